@@ -1436,11 +1436,11 @@ namespace Janus.Web.UI.CommandBars
                 normalStyle = string.Empty;
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    normalStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarItem);
+                    normalStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuBarItem);
                 }
                 else
                 {
-                    normalStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarItem);
+                    normalStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarItem);
                 }
 
                 if (css != null)
@@ -1465,11 +1465,11 @@ namespace Janus.Web.UI.CommandBars
                 hotStyle = string.Empty;
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    hotStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarHotItem);
+                    hotStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuBarHotItem);
                 }
                 else
                 {
-                    hotStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarHotItem);
+                    hotStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarHotItem);
                 }
 
                 if (css != null)
@@ -1492,11 +1492,11 @@ namespace Janus.Web.UI.CommandBars
             {
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    pressedStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarPressedItem);
+                    pressedStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuBarPressedItem);
                 }
                 else
                 {
-                    pressedStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarPressedItem);
+                    pressedStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarPressedItem);
                 }
 
                 if (css != null)
@@ -1517,7 +1517,7 @@ namespace Janus.Web.UI.CommandBars
             css = this.GetStyleIndex("SelectedStyle");
             if (GetCommandManager().IsStandard())
             {
-                selectedStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarSelectedItem);
+                selectedStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarSelectedItem);
                 if (css != null)
                 {
                     selectedStyle = string.Concat(css.First as string, " ", selectedStyle);
@@ -1538,7 +1538,7 @@ namespace Janus.Web.UI.CommandBars
             css = this.GetStyleIndex("DropDownArea");
             if (GetCommandManager().IsStandard())
             {
-                dropDownStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemDropDown);
+                dropDownStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuItemDropDown);
                 if (css != null)
                 {
                     dropDownStyle = string.Concat(css.First as string, " ", dropDownStyle);
@@ -1559,7 +1559,7 @@ namespace Janus.Web.UI.CommandBars
             css = this.GetStyleIndex("Border");
             if (GetCommandManager().IsStandard())
             {
-                borderStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItem);
+                borderStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuItem);
                 if (css != null)
                 {
                     borderStyle = string.Concat(css.First as string, " ", borderStyle);
@@ -1578,7 +1578,7 @@ namespace Janus.Web.UI.CommandBars
             css = this.GetStyleIndex("HotBorder");
             if (GetCommandManager().IsStandard())
             {
-                hotBorderStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemHot);
+                hotBorderStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuItemHot);
                 if (css != null)
                 {
                     hotBorderStyle = string.Concat(css.First as string, " ", hotBorderStyle);
@@ -1602,11 +1602,11 @@ namespace Janus.Web.UI.CommandBars
             {
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    pressedImageAreaStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarPressedItem);
+                    pressedImageAreaStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuBarPressedItem);
                 }
                 else
                 {
-                    pressedImageAreaStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarToolBarPressedItem);
+                    pressedImageAreaStyle = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuBarToolBarPressedItem);
                 }
 
                 if (css != null)
@@ -1631,7 +1631,7 @@ namespace Janus.Web.UI.CommandBars
                 css = this.GetStyleIndex("ImageArea");
                 if (GetCommandManager().IsStandard())
                 {
-                    imageArea = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemImageArea);
+                    imageArea = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuItemImageArea);
                     if (css != null)
                     {
                         imageArea = string.Concat(css.First as string, " ", imageArea);
@@ -1646,7 +1646,7 @@ namespace Janus.Web.UI.CommandBars
             // and only for themed commands with children.
             if (this.HasCommands() && GetCommandManager().IsStandard())
             {
-                pressedImageArea = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemImageAreaPressed);
+                pressedImageArea = this.GetCommandManager().GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.MenuItemImageAreaPressed);
             }
 
             // Field order is fixed: normal, hot, pressed, selected, drop-down, border, hot border,
@@ -1954,7 +1954,7 @@ namespace Janus.Web.UI.CommandBars
                         // UIFormatStyle and render it as inline attributes. This needs a
                         // style-table entry to exist.
                         UIFormatStyle style = (UIFormatStyle)css.Second;
-                        GetCommandManager().GetSchemeManager().a(style, elementStyle);
+                        GetCommandManager().GetSchemeManager().ApplySchemeStyle(style, elementStyle);
                         style.AddAttributesToRender(writer);
                     }
                     else
@@ -1962,7 +1962,7 @@ namespace Janus.Web.UI.CommandBars
                         // Themed managers join the table class name and the scheme class into one
                         // class attribute.
                         string className = (string)css.First;
-                        className = string.Concat(className, " ", GetCommandManager().GetSchemeManager().a(elementStyle));
+                        className = string.Concat(className, " ", GetCommandManager().GetSchemeManager().GetSchemeValue(elementStyle));
                         writer.AddAttribute(HtmlTextWriterAttribute.Class, className);
                     }
                 }
@@ -2019,11 +2019,11 @@ namespace Janus.Web.UI.CommandBars
                     {
                         if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                         {
-                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItem));
+                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItem));
                         }
                         else
                         {
-                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItem));
+                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItem));
                         }
                     }
                     else if ((css.Second as UIFormatStyle).HasStyle())
@@ -2037,11 +2037,11 @@ namespace Janus.Web.UI.CommandBars
                     {
                         if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                         {
-                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarHotItem));
+                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarHotItem));
                         }
                         else
                         {
-                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarHotItem));
+                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarHotItem));
                         }
                     }
                     else if ((css.Second as UIFormatStyle).HasStyle())
@@ -2096,11 +2096,11 @@ namespace Janus.Web.UI.CommandBars
                 {
                     if (GetCommandManager().IsStandard())
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator));
                     }
                     else
                     {
-                        GetCommandManager().GetSchemeManager().a(separatorStyle, Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator);
+                        GetCommandManager().GetSchemeManager().ApplySchemeStyle(separatorStyle, Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator);
                         separatorStyle.AddAttributesToRender(writer);
                     }
                 }
@@ -2148,11 +2148,11 @@ namespace Janus.Web.UI.CommandBars
                 {
                     if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItemInnerSpan));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItemInnerSpan));
                     }
                     else
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItemInnerSpan));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItemInnerSpan));
                     }
                 }
                 // swidth is set only in the toolbar-with-children case above.
@@ -2235,7 +2235,7 @@ namespace Janus.Web.UI.CommandBars
                 {
                     if (this.GetCommandManagerFromCommand().IsStandard())
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarDropDownIndicator));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarDropDownIndicator));
                     }
                     else
                     {
@@ -2290,7 +2290,7 @@ namespace Janus.Web.UI.CommandBars
                 // no settings.
                 if (this.GetCommandManager().IsStandard())
                 {
-                    string popupMenuClassName = this.GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemDropDown);
+                    string popupMenuClassName = this.GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemDropDown);
 
                     if (dropDownClass != null)
                     {
@@ -2379,7 +2379,7 @@ namespace Janus.Web.UI.CommandBars
                     }
                     else if (manager.IsStandard())
                     {
-                        string classname = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItem);
+                        string classname = GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItem);
                         if (dropDownClass != null)
                         {
                             classname = string.Concat(dropDownClass.First as string, " ", classname);
@@ -2440,7 +2440,7 @@ namespace Janus.Web.UI.CommandBars
                     {
                         if (GetCommandManager().IsStandard())
                         {
-                            string imageAreaClass = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
+                            string imageAreaClass = GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
                             if (popupMenuClass != null)
                             {
                                 imageAreaClass = string.Concat(popupMenuClass.First as string, " ", imageAreaClass);
@@ -2452,7 +2452,7 @@ namespace Janus.Web.UI.CommandBars
                             writer.Write("&nbsp;");
                             writer.RenderEndTag();
 
-                            writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemSeparator));
+                            writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemSeparator));
                             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, "2");
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
                             writer.RenderBeginTag(HtmlTextWriterTag.Div);
@@ -2487,11 +2487,11 @@ namespace Janus.Web.UI.CommandBars
                         // class prepended when present.
                         if (GetCommandManager().IsStandard())
                         {
-                            string imageAreaClass = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
+                            string imageAreaClass = GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
 
                             if (command.CommandType == CommandType.ToggleButton && command.Checked)
                             {
-                                imageAreaClass = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageAreaPressed);
+                                imageAreaClass = GetCommandManager().GetSchemeManager().GetSchemeValue(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageAreaPressed);
                             }
 
 

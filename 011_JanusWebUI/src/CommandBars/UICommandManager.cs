@@ -1605,12 +1605,12 @@ namespace Janus.Web.UI.CommandBars
 						UIFormatStyle inherited = new UIFormatStyle();
 						if(this.IsColorSchemeApplied())
 						{
-							this.GetSchemeManager().a(inherited,CommandsBarSchemeElement.ToolBarLeftSeparator);
+							this.GetSchemeManager().ApplySchemeStyle(inherited,CommandsBarSchemeElement.ToolBarLeftSeparator);
 							inherited.AddAttributesToRender(output);
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().a(CommandsBarSchemeElement.ToolBarLeftSeparator));
+							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarLeftSeparator));
 						}
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
 						output.RenderEndTag();
@@ -1660,12 +1660,12 @@ namespace Janus.Web.UI.CommandBars
 						UIFormatStyle inherited = new UIFormatStyle();
 						if(this.IsColorSchemeApplied())
 						{
-							this.GetSchemeManager().a(inherited,CommandsBarSchemeElement.ToolBarRightSeparator);
+							this.GetSchemeManager().ApplySchemeStyle(inherited,CommandsBarSchemeElement.ToolBarRightSeparator);
 							inherited.AddAttributesToRender(output);
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().a(CommandsBarSchemeElement.ToolBarRightSeparator));
+							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarRightSeparator));
 						}
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
 						output.RenderEndTag();

@@ -2448,11 +2448,11 @@ namespace Janus.Web.UI.Dock
                     if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlD = new UIFormatStyle();
-                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlD, UISchemeElement.TabButtonCellD, isSelected);
+                        this.PanelManager.GetSchemeProvider().ApplySchemeStyle(formatStyleCellCtrlD, UISchemeElement.TabButtonCellD, isSelected);
                         formatStyleCellCtrlD.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellD));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonCellD));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
 
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -2462,11 +2462,11 @@ namespace Janus.Web.UI.Dock
                     if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCtrlE = new UIFormatStyle();
-                        this.PanelManager.GetSchemeProvider().a(formatStyleCtrlE, UISchemeElement.TabButtonCellE, isSelected);
+                        this.PanelManager.GetSchemeProvider().ApplySchemeStyle(formatStyleCtrlE, UISchemeElement.TabButtonCellE, isSelected);
                         formatStyleCtrlE.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellE));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonCellE));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     if (PanelManager.TabSettings.TextOrientation == TextOrientation.Vertical)
                         wrt.AddStyleAttribute("text-orientation", "sideways-left");
@@ -2478,11 +2478,11 @@ namespace Janus.Web.UI.Dock
                     if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlA = new UIFormatStyle();
-                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlA, UISchemeElement.TabButtonCellA, isSelected);
+                        this.PanelManager.GetSchemeProvider().ApplySchemeStyle(formatStyleCellCtrlA, UISchemeElement.TabButtonCellA, isSelected);
                         formatStyleCellCtrlA.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellA));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonCellA));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
 
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -2492,11 +2492,11 @@ namespace Janus.Web.UI.Dock
                     if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlB = new UIFormatStyle();
-                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlB, UISchemeElement.TabButtonCellB, isSelected);
+                        this.PanelManager.GetSchemeProvider().ApplySchemeStyle(formatStyleCellCtrlB, UISchemeElement.TabButtonCellB, isSelected);
                         formatStyleCellCtrlB.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellB));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonCellB));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                 }
@@ -2586,11 +2586,11 @@ namespace Janus.Web.UI.Dock
                     if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlF = new UIFormatStyle();
-                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlF, UISchemeElement.TabButtonCellF, isSelected);
+                        this.PanelManager.GetSchemeProvider().ApplySchemeStyle(formatStyleCellCtrlF, UISchemeElement.TabButtonCellF, isSelected);
                         formatStyleCellCtrlF.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellF));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonCellF));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                     wrt.Write("&nbsp;");
@@ -2601,11 +2601,11 @@ namespace Janus.Web.UI.Dock
                     if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlC = new UIFormatStyle();
-                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlC, UISchemeElement.TabButtonCellC, isSelected);
+                        this.PanelManager.GetSchemeProvider().ApplySchemeStyle(formatStyleCellCtrlC, UISchemeElement.TabButtonCellC, isSelected);
                         formatStyleCellCtrlC.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellC));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonCellC));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                     wrt.Write("&nbsp;");
@@ -2659,7 +2659,7 @@ namespace Janus.Web.UI.Dock
                         wrt.AddStyleAttribute("vertical-align", "middle");
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonSeparator));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonSeparator));
                 }
                 else
                 {
@@ -3159,14 +3159,14 @@ namespace Janus.Web.UI.Dock
                 if (captionStyle == PanelCaptionStyle.Dark)
                 {
                     if (IsStyledAsOutlookNavigator)
-                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.DarkCaptionEx));
+                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.DarkCaptionEx));
                     else
-                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.DarkCaption));
+                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.DarkCaption));
                 }
                 else if (IsStyledAsOutlookNavigator)
-                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.LightCaptionEx));
+                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.LightCaptionEx));
                 else
-                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.LightCaption));
+                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.LightCaption));
                 RenderPanelSpaceAfterButton(output);
             }
             if (!ConsolidateBorderCaptionValueFromHierarchy() && !ConsolidateBorderPanelValueFromHierarchy())

@@ -1052,8 +1052,8 @@ namespace Janus.Web.UI.Dock
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 
 						if (this.GetTabStripAlignment() == TabStripAlignment.Top)
-							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonTopSelected), styleKey);
-						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonSelected), styleKey);
+							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonTopSelected), styleKey);
+						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonSelected), styleKey);
 
 						// The chosen name is also written into the style's CssClass, on the same
 						// object RenderTabs later reads from CssHotDefinitionTabs.
@@ -1094,8 +1094,8 @@ namespace Janus.Web.UI.Dock
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 
 						if (this.GetTabStripAlignment() == TabStripAlignment.Top)
-							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonTop), styleKey);
-						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButton), styleKey);
+							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonTop), styleKey);
+						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButton), styleKey);
 
 						style.CssClass = s;
 						this.CssPostBack.Add(itemKey, s);
@@ -1131,8 +1131,8 @@ namespace Janus.Web.UI.Dock
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 
 						if (this.GetTabStripAlignment() == TabStripAlignment.Top)
-							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonHotTop), styleKey);
-						else  s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonHot), styleKey);
+							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonHotTop), styleKey);
+						else  s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonHot), styleKey);
 
 						style.CssClass = s;
 						this.CssPostBack.Add(itemKeyHot, s);
@@ -1167,7 +1167,7 @@ namespace Janus.Web.UI.Dock
 						String styleKey = String.Empty;
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 						
-						s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonPressed), styleKey);				
+						s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonPressed), styleKey);				
 
 						style.CssClass = s;
 						this.CssPostBack.Add(itemKeyPressed, s);
@@ -1218,7 +1218,7 @@ namespace Janus.Web.UI.Dock
 					{
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItem), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItem), styleKey);
 
 						// Only the first occurrence of an equal style writes a rule; repeats
 						// return null from EnsureUniqueness and add nothing.
@@ -1250,7 +1250,7 @@ namespace Janus.Web.UI.Dock
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
 
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemHot), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItemHot), styleKey);
 
 						if (sharedStyle != null && styleKey.Length > 0)
 						{
@@ -1283,7 +1283,7 @@ namespace Janus.Web.UI.Dock
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
 
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemSelected), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItemSelected), styleKey);
 
 						if (sharedStyle != null && styleKey.Length > 0)
 						{
@@ -1316,7 +1316,7 @@ namespace Janus.Web.UI.Dock
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
 
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemPressed), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItemPressed), styleKey);
 
 						if (sharedStyle != null && styleKey.Length > 0)
 						{
@@ -1554,10 +1554,10 @@ namespace Janus.Web.UI.Dock
 					return "null";
 
 				return String.Format("[\"{0}\",\"{1}\",\"{2}\",\"{3}\"]",
-					this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItem),
-					this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemHot),
-					this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItem),
-					this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItemHot)					);
+					this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItem),
+					this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItemHot),
+					this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.MenuItem),
+					this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.MenuItemHot)					);
 			}
 		}
 
@@ -1906,7 +1906,7 @@ namespace Janus.Web.UI.Dock
 			// Adjust height of the row appropiately
 
 			if (this.PanelManager.IsAdvancedVisualStyle)
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.HorizontalTilesSplit));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.HorizontalTilesSplit));
 			else
 			{
 				output.AddStyleAttribute("border-right-style", "none");				
@@ -1959,7 +1959,7 @@ namespace Janus.Web.UI.Dock
 			// Advanced styles use a scheme class; otherwise inline styles take the width from
 			// PanelGroupSplitterSize and the colour from VerticalTilesSplitterColor.
 			if (this.PanelManager.IsAdvancedVisualStyle)
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.VerticalTilesSplit));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.VerticalTilesSplit));
 			else
 			{
 				output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
@@ -2581,7 +2581,7 @@ namespace Janus.Web.UI.Dock
 					output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(TranslateTilesColor(this.PanelManager.VisualStyle)));
 				}
 				else 
-					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonsBackground));
+					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.TabButtonsBackground));
 
 			}
 			else
@@ -2872,7 +2872,7 @@ namespace Janus.Web.UI.Dock
 			output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "2px");
 
 			if (this.PanelManager.IsAdvancedVisualStyle)
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItemDropDown));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.MenuItemDropDown));
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 
@@ -2908,7 +2908,7 @@ namespace Janus.Web.UI.Dock
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
 
 				if (this.PanelManager.IsAdvancedVisualStyle)
-							output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItem));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.MenuItem));
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 				output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
@@ -2919,7 +2919,7 @@ namespace Janus.Web.UI.Dock
 				
 
 				if (this.PanelManager.IsAdvancedVisualStyle)
-					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItemImageArea));
+					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.MenuItemImageArea));
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 
@@ -3010,7 +3010,7 @@ namespace Janus.Web.UI.Dock
 			// one through its CssClass. A 1px border is drawn on the right, top and left only.
 			if (this.PanelManager.IsAdvancedVisualStyle)
 			{
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItem));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorItem));
 				marginBottom.AddStyleToAttributeCollection(output);
 			}
 			else if (!marginBottom.IsDefined())
@@ -3176,7 +3176,7 @@ namespace Janus.Web.UI.Dock
 				if (this.PanelManager.SupportsMozilla())
 					output.AddStyleAttribute("-moz-font-selection", "none");
 
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorSplit));					
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorSplit));					
 			}
 
 			String id = ((IScriptObject)this).ObjectID;
@@ -3208,7 +3208,7 @@ namespace Janus.Web.UI.Dock
 			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("{0}", id));
 
 			if (this.PanelManager.IsAdvancedVisualStyle)
-					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorSplit));				
+					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().GetSchemeValue(UISchemeElement.OutlookNavigatorSplit));				
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 			output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());

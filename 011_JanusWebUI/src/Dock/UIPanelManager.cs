@@ -2955,7 +2955,7 @@ namespace Janus.Web.UI.Dock
         private void RegisterColorScheme() {
             if (GetSchemeProvider() != null) {
                 String url = Page.ClientScript.GetWebResourceUrl(
-                        typeof(UIPanelManager), GetSchemeProvider().b());
+                        typeof(UIPanelManager), GetSchemeProvider().GetGlobalSkinScript());
                 if (IsAjaxCallback())
                     colorSchemeUrl = url;
                 else
@@ -3189,7 +3189,7 @@ namespace Janus.Web.UI.Dock
                                 // SystemColors.Info background, a border in SystemColors.InfoText,
                                 // and the embedded resource images.
                                 if (UseColorScheme()) {
-                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().a(UISchemeElement.TabScroll));
+                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().GetSchemeValue(UISchemeElement.TabScroll));
                                 }
                                 else {
                                     output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(SystemColors.Info));
@@ -3210,7 +3210,7 @@ namespace Janus.Web.UI.Dock
                                 output.RenderEndTag();
                                 output.RenderEndTag();
                                 if (UseColorScheme()) {
-                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().a(UISchemeElement.TabScroll));
+                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().GetSchemeValue(UISchemeElement.TabScroll));
                                 }
                                 else {
                                     output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(SystemColors.Info));
@@ -3231,7 +3231,7 @@ namespace Janus.Web.UI.Dock
                                 // off, so the strip has only two cells.
                                 if (TabSettings.ShowCloseButton) {
                                     if (UseColorScheme()) {
-                                        output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().a(UISchemeElement.TabScroll));
+                                        output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().GetSchemeValue(UISchemeElement.TabScroll));
                                     }
                                     else {
                                         output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(SystemColors.Info));

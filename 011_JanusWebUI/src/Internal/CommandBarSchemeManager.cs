@@ -1,8 +1,8 @@
 /*
  * Supplies the colour scheme and styling for one command bar visual style. The constructor fills a
- * table of scheme strings indexed by CommandsBarSchemeElement value, and a(element) returns them
- * with null turned into an empty string. a(format, element) writes fixed sizes and theme images
- * into a format style. a(imageName) turns an image name into a web resource URL under the
+ * table of scheme strings indexed by CommandsBarSchemeElement value, and GetSchemeValue(element) returns them
+ * with null turned into an empty string. ApplySchemeStyle(format, element) writes fixed sizes and theme images
+ * into a format style. GetImageUrl(imageName) turns an image name into a web resource URL under the
  * lowercase style name, which needs the manager to be on a page.
  */
 namespace Janus.Web.UI.Internal
@@ -14,20 +14,20 @@ namespace Janus.Web.UI.Internal
 
     internal class CommandBarSchemeManager
     {
-        protected VisualStyle kw;
+        protected VisualStyle visualStyle;
         private UICommandManager manager;
         private string[] schemeValues;
 
         public CommandBarSchemeManager(UICommandManager manager, VisualStyle visualStyle)
         {
             this.manager = manager;
-            this.kw = visualStyle;
+            this.visualStyle = visualStyle;
             this.InitializeScheme();
         }
 
         private string GetStyleName()
         {
-            return this.kw.ToString().ToLower();
+            return this.visualStyle.ToString().ToLower();
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Janus.Web.UI.Internal
             this.schemeValues[1] = "%(menu_bg_color)";
             // For Office2007Blue only, a gradient formula between the Window and Menu colours at
             // 0.2 is appended directly after the token text.
-            if (this.kw == VisualStyle.Office2007Blue)
+            if (this.visualStyle == VisualStyle.Office2007Blue)
             {
                 string[] values = this.schemeValues;
                 values[1] = values[1] + string.Format(ColorUtils.gradient(ColorUtils.SetKnownColorFormula(KnownColor.Window), ColorUtils.SetKnownColorFormula(KnownColor.Menu), 0.2), new object[0]);
@@ -79,12 +79,12 @@ namespace Janus.Web.UI.Internal
             return string.Format("Janus.Web.UI.CommandBars.Resources.{0}.css", this.GetStyleName());
         }
 
-        public string b()
+        public string GetGlobalSkinScript()
         {
             return string.Format("Telerik.WebControls.GlobalSkinManager.CurrentSkinCS=\"{0}\";", this.GetStyleName());
         }
 
-        public string a(CommandsBarSchemeElement element)
+        public string GetSchemeValue(CommandsBarSchemeElement element)
         {
             string str = this.schemeValues[(int) element];
             if (str == null)
@@ -97,14 +97,14 @@ namespace Janus.Web.UI.Internal
         /// <summary>
         /// Elements that are not listed leave format unchanged.
         /// </summary>
-        public void a(UIFormatStyle format, CommandsBarSchemeElement element)
+        public void ApplySchemeStyle(UIFormatStyle format, CommandsBarSchemeElement element)
         {
             switch (element)
             {
                 case CommandsBarSchemeElement.ToolBar:
                 case CommandsBarSchemeElement.MenuBar:
                     format.BackColor = Color.Empty;
-                    format.BackgroundImage = this.a("menubar_bg.gif");
+                    format.BackgroundImage = this.GetImageUrl("menubar_bg.gif");
                     format.BackgroundImageDrawMode = BackgroundImageDrawMode.UseBackgroundRepeat;
                     format.BackgroundRepeat = ImageRepeat.RepeatX;
                     // 0x19 is 25 pixels, the same height the side separators get below.
@@ -126,7 +126,7 @@ namespace Janus.Web.UI.Internal
                     }
                     if (element == CommandsBarSchemeElement.ToolBarSeparator)
                     {
-                        format.BackgroundImage = this.a("toolbar_border.gif");
+                        format.BackgroundImage = this.GetImageUrl("toolbar_border.gif");
                         format.BackgroundImageDrawMode = BackgroundImageDrawMode.UseBackgroundRepeat;
                         format.BackgroundRepeat = ImageRepeat.RepeatNoRepeat;
                         format.SetStyleAttribute("background-position", "Center");
@@ -141,12 +141,12 @@ namespace Janus.Web.UI.Internal
                 case CommandsBarSchemeElement.ToolBarRightSeparator:
                     if (element == CommandsBarSchemeElement.ToolBarLeftSeparator)
                     {
-                        format.BackgroundImage = this.a("tabstrip_outer_bg.gif");
+                        format.BackgroundImage = this.GetImageUrl("tabstrip_outer_bg.gif");
                         format.Width = global::System.Web.UI.WebControls.Unit.Pixel(8);
                     }
                     else
                     {
-                        format.BackgroundImage = this.a("toolstrip_gripper.gif");
+                        format.BackgroundImage = this.GetImageUrl("toolstrip_gripper.gif");
                         format.Width = global::System.Web.UI.WebControls.Unit.Pixel(12);
                     }
                     format.BackgroundImageDrawMode = BackgroundImageDrawMode.UseBackgroundRepeat;
@@ -158,20 +158,20 @@ namespace Janus.Web.UI.Internal
                 case CommandsBarSchemeElement.ToolBarSelectedItem:
                 {
                     string str = string.Empty;
-                    format.BackgroundImage = this.a("toolbutton_bg_selected.gif");
+                    format.BackgroundImage = this.GetImageUrl("toolbutton_bg_selected.gif");
                     format.BackgroundImageDrawMode = BackgroundImageDrawMode.UseBackgroundRepeat;
                     format.BackgroundRepeat = ImageRepeat.RepeatX;
                     // The border colour is a fixed hex value for each Office 2003 style. For any
                     // other style str stays empty, so the border value has no colour part.
-                    if (this.kw == VisualStyle.Office2003Blue)
+                    if (this.visualStyle == VisualStyle.Office2003Blue)
                     {
                         str = "#b5bfde";
                     }
-                    else if (this.kw == VisualStyle.Office2003Olive)
+                    else if (this.visualStyle == VisualStyle.Office2003Olive)
                     {
                         str = "#cfcda4";
                     }
-                    else if (this.kw == VisualStyle.Office2003Silver)
+                    else if (this.visualStyle == VisualStyle.Office2003Silver)
                     {
                         str = "#dbdee7";
                     }
@@ -189,7 +189,7 @@ namespace Janus.Web.UI.Internal
         /// .office2003blue.menubar_bg.gif. The URL is looked up against UICommandManager's
         /// assembly, so manager.Page must be set.
         /// </summary>
-        public string a(string imageName)
+        public string GetImageUrl(string imageName)
         {
             return this.manager.Page.ClientScript.GetWebResourceUrl(typeof(UICommandManager), string.Format("Telerik.WebControls.Themes.{0}.{1}", this.GetStyleName(), imageName));
         }

@@ -1,8 +1,8 @@
 /*
  * Supplies the colour scheme and tab button images for one docking panel visual style. The
  * constructor fills a table of colour strings once, indexed by UISchemeElement value, and
- * a(element) reads it back with unset entries as empty strings. The styling method a builds image
- * paths with GetImagePath and hands them to the panel manager's a; a result is assigned only when
+ * GetSchemeValue(element) reads it back with unset entries as empty strings. The styling method ApplySchemeStyle builds image
+ * paths with GetImagePath and hands them to the panel manager's GetSchemeImageUrl; a result is assigned only when
  * it is not empty.
  */
 namespace Janus.Web.UI.Internal
@@ -19,13 +19,13 @@ namespace Janus.Web.UI.Internal
         /// The visual style. Its numeric value picks the image path form and prefix, and its
         /// lowercase name is the skin name.
         /// </summary>
-        protected PanelVisualStyle kp;
+        protected PanelVisualStyle visualStyle;
         private string[] schemeValues;
 
         public PanelSchemeProvider(UIPanelManager manager, PanelVisualStyle visualStyle)
         {
             this.manager = manager;
-            this.kp = visualStyle;
+            this.visualStyle = visualStyle;
             this.InitializeScheme();
         }
 
@@ -34,7 +34,7 @@ namespace Janus.Web.UI.Internal
         /// </summary>
         private string GetStyleName()
         {
-            return this.kp.ToString().ToLower();
+            return this.visualStyle.ToString().ToLower();
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace Janus.Web.UI.Internal
         private string GetImagePath(bool order, UISchemeElement element)
         {
             string str = string.Empty;
-            int index = ((int) this.kp) - 3;
+            int index = ((int) this.visualStyle) - 3;
             if (index < 3)
             {
                 string[] prefixes = new string[3];
@@ -104,25 +104,25 @@ namespace Janus.Web.UI.Internal
             // For Office2007Blue only, a darkened formula of the same system colour is appended
             // straight onto the base formula with no separator. Entries 3 and 5 are darkened by
             // 0.1, and entries 6 and 4 by 0.07.
-            if (this.kp == PanelVisualStyle.Office2007Blue)
+            if (this.visualStyle == PanelVisualStyle.Office2007Blue)
             {
                 string[] values = this.schemeValues;
                 values[3] = values[3] + string.Format(ColorUtils.darken(ColorUtils.SetKnownColorFormula(KnownColor.Window), 0.1), new object[0]);
             }
             this.schemeValues[5] = ColorUtils.SetKnownColorFormula(KnownColor.ButtonFace);
-            if (this.kp == PanelVisualStyle.Office2007Blue)
+            if (this.visualStyle == PanelVisualStyle.Office2007Blue)
             {
                 string[] values = this.schemeValues;
                 values[5] = values[5] + string.Format(ColorUtils.darken(ColorUtils.SetKnownColorFormula(KnownColor.ButtonFace), 0.1), new object[0]);
             }
             this.schemeValues[6] = ColorUtils.SetKnownColorFormula(KnownColor.ButtonShadow);
-            if (this.kp == PanelVisualStyle.Office2007Blue)
+            if (this.visualStyle == PanelVisualStyle.Office2007Blue)
             {
                 string[] values = this.schemeValues;
                 values[6] = values[6] + string.Format(ColorUtils.darken(ColorUtils.SetKnownColorFormula(KnownColor.ButtonShadow), 0.07), new object[0]);
             }
             this.schemeValues[4] = ColorUtils.SetKnownColorFormula(KnownColor.ControlDark);
-            if (this.kp == PanelVisualStyle.Office2007Blue)
+            if (this.visualStyle == PanelVisualStyle.Office2007Blue)
             {
                 string[] values = this.schemeValues;
                 values[4] = values[4] + string.Format(ColorUtils.darken(ColorUtils.SetKnownColorFormula(KnownColor.ControlDark), 0.07), new object[0]);
@@ -156,7 +156,7 @@ namespace Janus.Web.UI.Internal
         /// Builds a client script statement that assigns the quoted, lowercase style name to a
         /// global skin setting.
         /// </summary>
-        public string b()
+        public string GetGlobalSkinScript()
         {
             return string.Format("Telerik.WebControls.GlobalSkinManager.CurrentSkinCS=\"{0}\";", this.GetStyleName());
         }
@@ -165,7 +165,7 @@ namespace Janus.Web.UI.Internal
         /// Unset entries come back as an empty string, never null. An element value beyond the
         /// table throws IndexOutOfRangeException.
         /// </summary>
-        public string a(UISchemeElement element)
+        public string GetSchemeValue(UISchemeElement element)
         {
             string str = this.schemeValues[(int) element];
             if (str == null)
@@ -180,7 +180,7 @@ namespace Janus.Web.UI.Internal
         /// every other element leaves format unchanged. up is passed as GetImagePath's order, which
         /// chooses the dock or forms folder.
         /// </summary>
-        public void a(UIFormatStyle format, UISchemeElement element, bool up)
+        public void ApplySchemeStyle(UIFormatStyle format, UISchemeElement element, bool up)
         {
             switch (element)
             {
@@ -196,7 +196,7 @@ namespace Janus.Web.UI.Internal
                     format.Width = global::System.Web.UI.WebControls.Unit.Pixel(3);
                     // The image is assigned only when the manager's GetSchemeImageUrl returns something, so an
                     // empty result leaves any earlier BackgroundImage in place.
-                    string str = this.manager.GetSchemeImageUrl(this.kp, this.GetImagePath(up, element));
+                    string str = this.manager.GetSchemeImageUrl(this.visualStyle, this.GetImagePath(up, element));
                     if (!string.IsNullOrEmpty(str))
                     {
                         format.BackgroundImage = str;
@@ -209,7 +209,7 @@ namespace Janus.Web.UI.Internal
                     format.BackgroundRepeat = ImageRepeat.RepeatX;
                     format.Height = global::System.Web.UI.WebControls.Unit.Pixel(22);
                     format.Padding = "0px 6px 0px 6px";
-                    string str2 = this.manager.GetSchemeImageUrl(this.kp, this.GetImagePath(up, element));
+                    string str2 = this.manager.GetSchemeImageUrl(this.visualStyle, this.GetImagePath(up, element));
                     if (!string.IsNullOrEmpty(str2))
                     {
                         format.BackgroundImage = str2;
