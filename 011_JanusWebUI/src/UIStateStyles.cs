@@ -489,9 +489,9 @@ namespace Janus.Web.UI {
 			}
 		}
 	
-		// Callers: UIPopupSettings.qk, UICommand.OnBackColorChanged, UIPanelBase, UICommandManager
+		// Callers: UIPopupSettings.SetDirtyViewState, UICommand.OnBackColorChanged, UIPanelBase, UICommandManager
 		//.
-		internal void b() {
+		internal void SetDirtyViewState() {
 			if (this.formatStyle != null) {
 				this.formatStyle.SetDirtyViewStateCore();
 			}

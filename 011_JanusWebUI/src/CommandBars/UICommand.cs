@@ -3078,7 +3078,7 @@ namespace Janus.Web.UI.CommandBars
             {
                 this.mPopupSettings = (UIPopupSettings)obj;
                 // Parsed popup settings get their back reference to this command set here.
-                this.mPopupSettings.kk = this;
+                this.mPopupSettings.owner = this;
                 if (mSubscribedToViewStateEvents)
                 {
                     ((IStateManager)this.mPopupSettings).TrackViewState();
@@ -3196,12 +3196,12 @@ namespace Janus.Web.UI.CommandBars
 
             if (this.mPopupSettings != null)
             {
-                this.mPopupSettings.qk();
+                this.mPopupSettings.SetDirtyViewState();
             }
 
             if (this.mStateStyles != null)
             {
-                this.mStateStyles.b();
+                this.mStateStyles.SetDirtyViewState();
             }
         }
     

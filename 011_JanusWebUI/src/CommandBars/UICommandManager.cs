@@ -1121,7 +1121,7 @@ namespace Janus.Web.UI.CommandBars
             {
                 m_PopupSettings = (UIPopupSettings) obj;
                 // The adopted popup settings get this manager as their root.
-                m_PopupSettings.kk = this;
+                m_PopupSettings.owner = this;
                 if (this.IsTrackingViewState) ((IStateManager)m_PopupSettings).TrackViewState();
             }
 		}

@@ -23,7 +23,7 @@ namespace Janus.Web.UI.CommandBars
         /// UICommandManager or UICommand owner resolves to a manager; any other owner, or none,
         /// makes both resolvers return null.
         /// </summary>
-        internal ICommandManagerProvider kk;
+        internal ICommandManagerProvider owner;
         private UIFormatStyle imageAreaFormatStyle;
         private UIFormatStyle popupFormatStyle;
         private UIStateStyles stateStyles;
@@ -39,7 +39,7 @@ namespace Janus.Web.UI.CommandBars
 
         internal UIPopupSettings(ICommandManagerProvider owner)
         {
-            this.kk = owner;
+            this.owner = owner;
         }
 
         [Description("Gets the UIFormatStyle used to render the background of the area that where the images and checkboxes are displayed."), NotifyParentProperty(true), PersistenceMode(PersistenceMode.InnerProperty), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -68,10 +68,10 @@ namespace Janus.Web.UI.CommandBars
         /// exist. When this object is the manager's own PopupSettings, the copied style and the
         /// merged style are the same object.
         /// </summary>
-        internal UIFormatStyle qj()
+        internal UIFormatStyle GetMergedImageAreaFormatStyle()
         {
-            UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.ImageAreaFormatStyle);
-            style.CopyFontFrom(this.a().ControlStyle);
+            UIFormatStyle style = new UIFormatStyle(this.GetOwnerCommandManager().PopupSettings.ImageAreaFormatStyle);
+            style.CopyFontFrom(this.GetOwnerCommandManager().ControlStyle);
             style.MergeWith(this.ImageAreaFormatStyle);
             return style;
         }
@@ -94,12 +94,12 @@ namespace Janus.Web.UI.CommandBars
         }
 
         /// <summary>
-        /// Same three steps as qj, but for the popup area style.
+        /// Same three steps as GetMergedImageAreaFormatStyle, but for the popup area style.
         /// </summary>
-        internal UIFormatStyle b()
+        internal UIFormatStyle GetMergedPopupFormatStyle()
         {
-            UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.PopupFormatStyle);
-            style.CopyFontFrom(this.a().ControlStyle);
+            UIFormatStyle style = new UIFormatStyle(this.GetOwnerCommandManager().PopupSettings.PopupFormatStyle);
+            style.CopyFontFrom(this.GetOwnerCommandManager().ControlStyle);
             style.MergeWith(this.PopupFormatStyle);
             return style;
         }
@@ -125,10 +125,10 @@ namespace Janus.Web.UI.CommandBars
         /// Same composition for the normal command state, taken from StateStyles.FormatStyle on
         /// both sides.
         /// </summary>
-        internal UIFormatStyle c()
+        internal UIFormatStyle GetMergedFormatStyle()
         {
-            UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.StateStyles.FormatStyle);
-            style.CopyFontFrom(this.a().ControlStyle);
+            UIFormatStyle style = new UIFormatStyle(this.GetOwnerCommandManager().PopupSettings.StateStyles.FormatStyle);
+            style.CopyFontFrom(this.GetOwnerCommandManager().ControlStyle);
             style.MergeWith(this.StateStyles.FormatStyle);
             return style;
         }
@@ -136,10 +136,10 @@ namespace Janus.Web.UI.CommandBars
         /// <summary>
         /// Same composition for the hot command state, taken from StateStyles.HotFormatStyle.
         /// </summary>
-        internal UIFormatStyle d()
+        internal UIFormatStyle GetMergedHotFormatStyle()
         {
-            UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.StateStyles.HotFormatStyle);
-            style.CopyFontFrom(this.a().ControlStyle);
+            UIFormatStyle style = new UIFormatStyle(this.GetOwnerCommandManager().PopupSettings.StateStyles.HotFormatStyle);
+            style.CopyFontFrom(this.GetOwnerCommandManager().ControlStyle);
             style.MergeWith(this.StateStyles.HotFormatStyle);
             return style;
         }
@@ -149,19 +149,19 @@ namespace Janus.Web.UI.CommandBars
         /// asked through GetCommandManagerFromCommand.
         /// </summary>
         [SpecialName]
-        internal UICommandManager a()
+        internal UICommandManager GetOwnerCommandManager()
         {
-            if (this.kk == null)
+            if (this.owner == null)
             {
                 return null;
             }
-            if (this.kk is UICommandManager)
+            if (this.owner is UICommandManager)
             {
-                return (this.kk as UICommandManager);
+                return (this.owner as UICommandManager);
             }
-            if (this.kk is UICommand)
+            if (this.owner is UICommand)
             {
-                return (this.kk as UICommand).GetCommandManagerFromCommand();
+                return (this.owner as UICommand).GetCommandManagerFromCommand();
             }
             return null;
         }
@@ -170,7 +170,7 @@ namespace Janus.Web.UI.CommandBars
         /// Forwards only to sub-styles that already exist and never creates one, so untouched
         /// styles stay null.
         /// </summary>
-        internal void qk()
+        internal void SetDirtyViewState()
         {
             if (this.imageAreaFormatStyle != null)
             {
@@ -182,7 +182,7 @@ namespace Janus.Web.UI.CommandBars
             }
             if (this.stateStyles != null)
             {
-                this.stateStyles.b();
+                this.stateStyles.SetDirtyViewState();
             }
         }
 
@@ -344,17 +344,17 @@ namespace Janus.Web.UI.CommandBars
 
         /// <summary>
         /// Resolver behind both explicit interface members. For a command owner it goes through
-        /// en.mo, not mw as a does. A null owner fails both type tests and gives null.
+        /// en.mo, not mw as GetOwnerCommandManager does. A null owner fails both type tests and gives null.
         /// </summary>
         private UICommandManager ResolveCommandManager()
         {
-            if (this.kk is UICommandManager)
+            if (this.owner is UICommandManager)
             {
-                return (this.kk as UICommandManager);
+                return (this.owner as UICommandManager);
             }
-            if (this.kk is UICommand)
+            if (this.owner is UICommand)
             {
-                return (this.kk as UICommand).GetCommandManagerFromCommand();
+                return (this.owner as UICommand).GetCommandManagerFromCommand();
             }
             return null;
         }

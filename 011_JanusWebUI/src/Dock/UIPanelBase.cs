@@ -2027,7 +2027,7 @@ namespace Janus.Web.UI.Dock
             if (infoTextFormatStyle != null)
                 infoTextFormatStyle.SetDirtyViewStateCore();
             if (tabStateStyles != null)
-                tabStateStyles.b();
+                tabStateStyles.SetDirtyViewState();
         }
 
         internal void SetDirtyViewState()
