@@ -422,7 +422,7 @@ namespace Janus.Web.UI.Design
 
         /// <summary>
         /// Reads the License value from a PrivateAssemblies key under HKLM, with the last path
-        /// segment supplied by UIPanelManager.pf(). If that key is missing, it tries the same path
+        /// segment supplied by UIPanelManager.GetDesignerAssemblyName(). If that key is missing, it tries the same path
         /// under Wow6432Node. It returns an empty string when neither key exists, and null when a
         /// key exists without the value.
         /// </summary>
@@ -431,12 +431,12 @@ namespace Janus.Web.UI.Design
             String wapench = String.Empty;
             String crum = String.Empty;
             // Get the key that holds the licensing info for VS
-            String strKey = String.Format(@"SOFTWARE\Microsoft\VisualStudio\8.0\Common7\IDE\PrivateAssemblies\{0}", UIPanelManager.pf());
+            String strKey = String.Format(@"SOFTWARE\Microsoft\VisualStudio\8.0\Common7\IDE\PrivateAssemblies\{0}", UIPanelManager.GetDesignerAssemblyName());
 
             RegistryKey rk = Registry.LocalMachine.OpenSubKey(strKey);
             if (rk == null)
             {
-                rk = Registry.LocalMachine.OpenSubKey(String.Format((@"SOFTWARE\Wow6432Node\Microsoft\VisualStudio\8.0\Common7\IDE\PrivateAssemblies\{0}"), UIPanelManager.pf()));
+                rk = Registry.LocalMachine.OpenSubKey(String.Format((@"SOFTWARE\Wow6432Node\Microsoft\VisualStudio\8.0\Common7\IDE\PrivateAssemblies\{0}"), UIPanelManager.GetDesignerAssemblyName()));
             }
 
             if (rk != null)
@@ -519,11 +519,11 @@ namespace Janus.Web.UI.Design
             }
             else
             {
-                // Manager.pi and then Manager.pe run, in this order, before the base class renders
+                // Manager.EnsureDesignerChildControls and then Manager.EnsureDesignerStyles run, in this order, before the base class renders
                 // the control.
-                Manager.pi();
+                Manager.EnsureDesignerChildControls();
 
-                Manager.pe();
+                Manager.EnsureDesignerStyles();
                 result = base.GetDesignTimeHtml();
             }
 

@@ -75,7 +75,7 @@ namespace Janus.Web.UI.Dock
 		/// <summary>
 		/// The CSS padding value, top right bottom left, in pixels.
 		/// </summary>
-		internal string a() {
+		internal string ToCssValue() {
 			return string.Format(CultureInfo.InvariantCulture, "{0}px {1}px {2}px {3}px", this.Top, this.Right, this.Bottom, this.Left);
 		}
 

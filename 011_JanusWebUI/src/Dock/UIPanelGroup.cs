@@ -3416,13 +3416,13 @@ namespace Janus.Web.UI.Dock
 		}
 
 		// The group has a selected panel.
-		internal bool g()
+		internal bool HasSelectedPanel()
 		{
 			return this._selectedPanelObject != null;
 		}
 
 		// Multi-line tabs never scroll, so they need no scroll strip.
-		internal bool h()
+		internal bool HasMultiLineTabs()
 		{
 			return this.PanelManager.TabSettings.MultiLine;
 		}

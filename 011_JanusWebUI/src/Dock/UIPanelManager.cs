@@ -1014,7 +1014,7 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// Created on first read and tracked at once if this control is already tracking.
-        /// AddAttributesToRender writes PanelPadding.a() as the padding of the outer div.
+        /// AddAttributesToRender writes PanelPadding.ToCssValue() as the padding of the outer div.
         /// </summary>
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Description("Dock padding settings for all edges of the container control")]
@@ -1721,10 +1721,10 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// True only when the root is a UIPanelGroup and its g() returns true.
+        /// True only when the root is a UIPanelGroup and its HasSelectedPanel() returns true.
         /// </summary>
         internal bool IsRootGroupActive() {
-            return rootPanel != null && rootPanel is UIPanelGroup && (rootPanel as UIPanelGroup).g();
+            return rootPanel != null && rootPanel is UIPanelGroup && (rootPanel as UIPanelGroup).HasSelectedPanel();
         }
 
         /// <summary>
@@ -2556,7 +2556,7 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// Padding from PanelPadding.a() is written as an inline style. The exception is when
+        /// Padding from PanelPadding.ToCssValue() is written as an inline style. The exception is when
         /// SupportsMozilla holds and Width or Height is exactly 100%: Width 100% there skips the
         /// padding, while Width 99% keeps it.
         /// </summary>
@@ -2580,7 +2580,7 @@ namespace Janus.Web.UI.Dock
             // Padding is added before the base attributes, so it comes ahead of the style entries
             // that base.AddAttributesToRender adds.
             if (!fullSize) {
-                output.AddStyleAttribute("padding", PanelPadding.a());
+                output.AddStyleAttribute("padding", PanelPadding.ToCssValue());
             }
 
             base.AddAttributesToRender(output);
@@ -3162,14 +3162,14 @@ namespace Janus.Web.UI.Dock
                         output.RenderBeginTag(HtmlTextWriterTag.Div);
                         output.RenderEndTag();
                     }
-                    // Each Tab group whose h() is false gets a hidden 32-pixel div, TWR_ plus its
+                    // Each Tab group whose HasMultiLineTabs() is false gets a hidden 32-pixel div, TWR_ plus its
                     // ObjectID, holding a one-row table of 16-pixel cells: scroll left, scroll
                     // right, and a close cell only when TabSettings.ShowCloseButton is set.
                     if (ContainsGroupStyle(PanelGroupStyle.Tab)) {
                         ArrayList tabPanels = GetTabGroups();
                         foreach (UIPanelGroup p in tabPanels) {
-                            // Groups whose h() is true get no strip.
-                            if (!p.h()) {
+                            // Groups whose HasMultiLineTabs() is true get no strip.
+                            if (!p.HasMultiLineTabs()) {
                                 string strID = String.Format("TWR_{0}", ((IScriptObject)p).ObjectID);
                                 output.AddAttribute(HtmlTextWriterAttribute.Id, strID);
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Cursor, "default");
@@ -3840,16 +3840,16 @@ namespace Janus.Web.UI.Dock
         }
 
         // Registry subkey name used by the designer to find its dialogs' assembly.
-        internal static string pf() {
+        internal static string GetDesignerAssemblyName() {
             return "Janus.Web.UI.Designer";
         }
 
         // Design time, before rendering: the child controls, then the designer styles.
-        internal void pi() {
+        internal void EnsureDesignerChildControls() {
             EnsureChildControls();
         }
 
-        internal void pe() {
+        internal void EnsureDesignerStyles() {
             if (rootPanel != null)
                 (rootPanel as IDesignerStyleProvider).GetDesignerStyle();
         }
