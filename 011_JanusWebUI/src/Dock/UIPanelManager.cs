@@ -56,7 +56,7 @@ namespace Janus.Web.UI.Dock
     [ControlBuilder(typeof(UIPanelManagerPropertiesFilter))]
     public class UIPanelManager : WebControl,
                                   IWebControlOwner,
-                                  JNSO,
+                                  IPanelContainer,
                                   IJanusControl,
                                   IJanusXmlLayoutsSupport,
                                   INamingContainer,

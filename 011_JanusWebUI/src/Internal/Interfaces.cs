@@ -55,7 +55,7 @@ namespace Janus.Web.UI.Internal
 {
 	// UIPanelManager lists it among its interfaces, and nothing calls a
 	// member through it, so it declares none.
-	internal interface JNSO
+	internal interface IPanelContainer
 	{
 	}
 }
