@@ -19,10 +19,10 @@ namespace Janus.Web.UI.Design
 		{
 			base.FillFilteredProperties( ) ;
 
-			// CommandBars is registered as JNST when InDesigner is true, otherwise as
+			// CommandBars is registered as DesignTimeCommandContainer when InDesigner is true, otherwise as
 			// UICommandContainer.
 			if ( InDesigner )
-				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.JNST ) ) ;
+				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.DesignTimeCommandContainer ) ) ;
 			else
 				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.UICommandContainer ) ) ;
 

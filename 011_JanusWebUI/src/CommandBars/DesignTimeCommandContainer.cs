@@ -6,9 +6,9 @@ namespace Janus.Web.UI.CommandBars
     using System.Web.UI;
 
     [ControlBuilder(typeof(TemplateBuilder))]
-    internal class JNST : IParserAccessor
+    internal class DesignTimeCommandContainer : IParserAccessor
     {
-        public JNST()
+        public DesignTimeCommandContainer()
         {
         }
 
