@@ -1758,7 +1758,7 @@ namespace Janus.Web.UI
 			{
 				try
 				{
-					foreach (string styleAttributeKey in ((Hashtable)jd).Keys)
+					foreach (string styleAttributeKey in jd.Keys)
 					{
 						if (IsSpecialStyleAttribute(styleAttributeKey) == false)
 						{

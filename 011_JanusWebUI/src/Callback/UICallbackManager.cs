@@ -153,7 +153,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                 get
                 {
                     if (_ParentForm == null)
-                        _ParentForm = JanusCommon.GetParentForm((Control)this);
+                        _ParentForm = JanusCommon.GetParentForm(this);
                     return (_ParentForm as HtmlForm);
                 }
             }
@@ -195,7 +195,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
 			{
 			    get
 				{
-			        return (JanusClient.SupportsUpLevelScripts((WebControl)this));
+			        return (JanusClient.SupportsUpLevelScripts(this));
 			    }
 			}
 
@@ -207,7 +207,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
 			{
 			    get
 				{
-			        return (JanusClient.SupportsScripts((WebControl)this));
+			        return (JanusClient.SupportsScripts(this));
 			    }
 			}
 		#endregion

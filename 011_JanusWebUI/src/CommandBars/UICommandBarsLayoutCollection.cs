@@ -236,7 +236,7 @@ namespace Janus.Web.UI.CommandBars
 		{
 			for (int i = 0; i < this.Count; i++)
 			{
-				UICommandBarsLayout layout	= (UICommandBarsLayout)this[i];
+				UICommandBarsLayout layout	= this[i];
 				writer.AddValue(StringHelper.Decrypt("ᒵᓊᓢᓘᓞᓝ") + i, layout); // $NON-NLS-1$
 			}
 		}

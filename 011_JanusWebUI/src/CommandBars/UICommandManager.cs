@@ -907,7 +907,7 @@ namespace Janus.Web.UI.CommandBars
 		{
 			if(string.IsNullOrEmpty(resource))
 				return string.Empty;
-			return this.Page.ClientScript.GetWebResourceUrl(typeof(Janus.Web.UI.Dock.UIPanelManager), string.Format("Janus.Web.UI.CommandBars.Resources.{0}.{1}",((object)scheme).ToString().ToLower(),resource));
+			return this.Page.ClientScript.GetWebResourceUrl(typeof(Janus.Web.UI.Dock.UIPanelManager), string.Format("Janus.Web.UI.CommandBars.Resources.{0}.{1}",scheme.ToString().ToLower(),resource));
 		}
 
 		private string GetVisualStyleResourceDefinition()
@@ -927,7 +927,7 @@ namespace Janus.Web.UI.CommandBars
 				if(i>0) resList.AppendLine();
 				// Writes one assignment per line, named after the style plus the index. For
 				// example, the first line for a style S is S0="<url of UIMenuBarUpImage.gif>".
-				resList.AppendFormat("{0}{1}=\"{2}\"",((object)this.VisualStyle).ToString(),i,this.GetResourceUrl(resources[i]));
+				resList.AppendFormat("{0}{1}=\"{2}\"",this.VisualStyle.ToString(),i,this.GetResourceUrl(resources[i]));
 			}
 			return resList.ToString();
 		}
@@ -999,7 +999,7 @@ namespace Janus.Web.UI.CommandBars
 					resList.Append("script>\r\n");
 					// The key depends only on the style name, so managers that share a style emit
 					// its resource assignments once.
-					this.Page.ClientScript.RegisterStartupScript(this.GetType(),string.Format("__{0}ColorSchemeResoures",((object)this.VisualStyle).ToString()),resList.ToString());
+					this.Page.ClientScript.RegisterStartupScript(this.GetType(),string.Format("__{0}ColorSchemeResoures",this.VisualStyle.ToString()),resList.ToString());
 				}
 				else
 				{

@@ -129,7 +129,7 @@ namespace Janus.Web.UI.Dock
                 //if the panel is the root panel
                 if (panelMgr != null)
                     return true;
-                return (parentPanelGroup as UIPanelBase).ConsolidateAllowCloseValueFromHierarchy();
+                return parentPanelGroup.ConsolidateAllowCloseValueFromHierarchy();
             }
             else
             {
@@ -176,7 +176,7 @@ namespace Janus.Web.UI.Dock
                 //if the panel is the root panel
                 if (panelMgr != null)
                     return true;
-                return (parentPanelGroup as UIPanelBase).ConsolidateAllowResizeValueFromHierarchy();
+                return parentPanelGroup.ConsolidateAllowResizeValueFromHierarchy();
             }
             else
             {
@@ -278,7 +278,7 @@ namespace Janus.Web.UI.Dock
             {
                 //if the panel is in a group
                 if (parentPanelGroup != null)
-                    return (parentPanelGroup as UIPanelBase).ConsolidateBorderCaptionValueFromHierarchy();
+                    return parentPanelGroup.ConsolidateBorderCaptionValueFromHierarchy();
                 return panelMgr.DefaultPanelSettings.BorderCaption;
             }
             if (userValue == InheritableBoolean.True)
@@ -379,7 +379,7 @@ namespace Janus.Web.UI.Dock
             if (userValue == InheritableBoolean.Default)
             {
                 if (parentPanelGroup != null)
-                    return (parentPanelGroup as UIPanelBase).ConsolidateBorderPanelValueFromHierarchy();
+                    return parentPanelGroup.ConsolidateBorderPanelValueFromHierarchy();
                 return panelMgr.DefaultPanelSettings.BorderPanel;
             }
             if (userValue == InheritableBoolean.True)
@@ -626,7 +626,7 @@ namespace Janus.Web.UI.Dock
             if (CaptionVisible == InheritableBoolean.Default)
             {
                 if (parentPanelGroup != null)
-                    return (parentPanelGroup as UIPanelBase).ConsolidateCaptionVisibleValueFromHierarchy();
+                    return parentPanelGroup.ConsolidateCaptionVisibleValueFromHierarchy();
                 return panelMgr.DefaultPanelSettings.CaptionVisible;
             }
             if (CaptionVisible == InheritableBoolean.True)
@@ -705,7 +705,7 @@ namespace Janus.Web.UI.Dock
                 return Index;
             if (parentPanelGroup != null)
             {
-                return (parentPanelGroup as UIPanelBase).GetIndentationLevel() + Index;
+                return parentPanelGroup.GetIndentationLevel() + Index;
             }
             return Index;
         }
@@ -845,7 +845,7 @@ namespace Janus.Web.UI.Dock
         {
             UIFormatStyle parentStyle;
             if (parentPanelGroup != null)
-                parentStyle = (parentPanelGroup as UIPanelBase).ConsolidateInfoTextFormatStyleValueFromHierarchy();
+                parentStyle = parentPanelGroup.ConsolidateInfoTextFormatStyleValueFromHierarchy();
             else
                 parentStyle = panelMgr.DefaultPanelSettings.InfoTextFormatStyle;
             parentStyle.MergeWith(this.InfoTextFormatStyle);
@@ -1251,7 +1251,7 @@ namespace Janus.Web.UI.Dock
                     //all the child panels use OutlookNavigatorStyle
                     if (parentPanelGroup.GroupStyle == PanelGroupStyle.OutlookNavigator)
                         return true;
-                    return (parentPanelGroup as UIPanelBase).IsStyledAsOutlookNavigator;
+                    return parentPanelGroup.IsStyledAsOutlookNavigator;
                 }
 
 
@@ -2062,7 +2062,7 @@ namespace Janus.Web.UI.Dock
             if (this.parentPanelGroup != null)
             {
                 selectedPanelIndex = this.Index;
-                (panelGroup as UIPanelBase).SetParentPanelGroup(this.parentPanelGroup);
+                panelGroup.SetParentPanelGroup(this.parentPanelGroup);
             }
 
 

@@ -362,11 +362,11 @@ namespace Janus.Web.UI.Dock
 		{
 			// Reference comparison: selecting the current panel again, or null when nothing is
 			// selected, returns without events or view state changes.
-			if ((Object) selectedPanel != (Object) this._selectedPanelObject)
+			if (selectedPanel != this._selectedPanelObject)
 			{
 				// A panel whose _parentGroup is not this group throws InvalidOperationException;
 				// null is allowed and clears the selection.
-				if ((selectedPanel != null) && ((Object) selectedPanel.parentPanelGroup != (Object) this))
+				if ((selectedPanel != null) && (selectedPanel.parentPanelGroup != this))
 					throw new InvalidOperationException();
 
 				Boolean canceled = false;
@@ -712,7 +712,7 @@ namespace Janus.Web.UI.Dock
 			this.SplitterSize = (int) JanusLayoutReader.GetPropertyValue(info, "splitterSize", typeof(int), -1);
 			this.VisibleOutlookButtons = (int) JanusLayoutReader.GetPropertyValue(info, "visibleOutlookButtons", typeof(int), -1);
 		
-			int selectedPanel = (int) JanusLayoutReader.GetPropertyValue(info, "selectedPanel", typeof(int), (int)-1);
+			int selectedPanel = (int) JanusLayoutReader.GetPropertyValue(info, "selectedPanel", typeof(int), -1);
 			// false skips the manager's preview and changed events, so restoring a layout does not
 			// count as a user selection.
 			if (selectedPanel != -1)
@@ -2799,7 +2799,7 @@ namespace Janus.Web.UI.Dock
 				// the selected panel is closed, the flag lets the next open panel render without
 				// display:none. Example with PostBackOnSelection off: A selected but closed, then
 				// B and C, gives A skipped, B shown and C hidden.
-				Boolean isSelected = (Object) panel == (Object) this.SelectedPanel;
+				Boolean isSelected = panel == this.SelectedPanel;
 
 				if ((!isSelected && this.PanelManager.PostBackOnSelection) || panel.Closed)
 				{
