@@ -51,7 +51,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle DisabledFormatStyle {
 			get {
 				if (this.disabledStyle == null) {
-					this.disabledStyle = new UIFormatStyle((IWebControlOwner)this);
+					this.disabledStyle = new UIFormatStyle(this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.disabledStyle).TrackViewState();
 					}
@@ -67,7 +67,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle FormatStyle {
 			get {
 				if (this.formatStyle == null) {
-					this.formatStyle = new UIFormatStyle((IWebControlOwner)this);
+					this.formatStyle = new UIFormatStyle(this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.formatStyle).TrackViewState();
 					}
@@ -83,7 +83,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle HotFormatStyle {
 			get {
 				if (this.hotStyle == null) {
-					this.hotStyle = new UIFormatStyle((IWebControlOwner)this);
+					this.hotStyle = new UIFormatStyle(this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.hotStyle).TrackViewState();
 					}
@@ -99,7 +99,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle PressedFormatStyle {
 			get {
 				if (this.pressedStyle == null) {
-					this.pressedStyle = new UIFormatStyle((IWebControlOwner)this);
+					this.pressedStyle = new UIFormatStyle(this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.pressedStyle).TrackViewState();
 					}
@@ -115,7 +115,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle SelectedFormatStyle {
 			get {
 				if (this.selectedStyle == null) {
-					this.selectedStyle = new UIFormatStyle((IWebControlOwner)this);
+					this.selectedStyle = new UIFormatStyle(this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.selectedStyle).TrackViewState();
 					}

@@ -962,7 +962,7 @@ namespace Janus.Web.UI.CommandBars
         {
             if (field == null)
             {
-                field = new UIFormatStyle((IWebControlOwner)this);
+                field = new UIFormatStyle(this);
                 if (mSubscribedToViewStateEvents)
                     ((IStateManager)field).TrackViewState();
             }

@@ -130,7 +130,7 @@ namespace Janus.Web.UI.CommandBars
 		{
 			if (field == null)
 			{
-				field = new UIFormatStyle((IWebControlOwner)this);
+				field = new UIFormatStyle(this);
 				if (this.isTrackingViewState)
 					((IStateManager)field).TrackViewState();
 			}

@@ -1572,7 +1572,7 @@ namespace Janus.Web.UI.Dock
             {
                 if (tabStripFormatStyle == null)
                 {
-                    tabStripFormatStyle = new UIFormatStyle((IWebControlOwner)this);
+                    tabStripFormatStyle = new UIFormatStyle(this);
                     if (IsTrackingViewState)
                         ((IStateManager)tabStripFormatStyle).TrackViewState();
                 }
@@ -1586,9 +1586,9 @@ namespace Janus.Web.UI.Dock
         /// TabStripFormatStyle here creates it if it did not exist yet.
         /// </summary>
         internal UIFormatStyle GetTabStripFormatStyle() {
-            UIFormatStyle f = new UIFormatStyle(VisualStyle, (IWebControlOwner)this);
+            UIFormatStyle f = new UIFormatStyle(VisualStyle, this);
             f.SetDockWindowsStyle();
-            f.MergeWith((Style)TabStripFormatStyle);
+            f.MergeWith(TabStripFormatStyle);
             return f;
         }
 
@@ -2536,11 +2536,11 @@ namespace Janus.Web.UI.Dock
             {
                 // The parsed style is merged into a new UIFormatStyle owned by this control
                 // instead of being stored, so any earlier tab strip style is replaced.
-                tabStripFormatStyle = new UIFormatStyle((IWebControlOwner)this);
+                tabStripFormatStyle = new UIFormatStyle(this);
                 if (IsTrackingViewState)
                     ((IStateManager)tabStripFormatStyle).TrackViewState();
                 
-                tabStripFormatStyle.MergeWith((Style)(UIFormatStyle)obj);
+                tabStripFormatStyle.MergeWith((UIFormatStyle)obj);
             }
 
             // Any parsed panel or group becomes the root through Panel or GroupPanel, which go
