@@ -553,11 +553,11 @@ namespace Janus.Web.UI.Designer.Design
 				{
 					if (commandManagerDesigner != null)
 					{
-						((System.Web.UI.Design.ControlDesigner)commandManagerDesigner).UpdateDesignTimeHtml();
+						commandManagerDesigner.UpdateDesignTimeHtml();
 					}
 					else
 					{
-						((System.Web.UI.Design.ControlDesigner)panelManagerDesigner).UpdateDesignTimeHtml();
+						panelManagerDesigner.UpdateDesignTimeHtml();
 					}
 				}
 			}
@@ -685,7 +685,7 @@ namespace Janus.Web.UI.Designer.Design
 							layout.Update();
 						}
 
-						UICommandBarsLayout newLayout = (UICommandBarsLayout)layout.CloneLayout(true);
+						UICommandBarsLayout newLayout = layout.CloneLayout(true);
 						newLayout.Key = "Copy of " + layout.Key;
 
 						// A layout with no collection, the root, is cloned and made current
@@ -712,7 +712,7 @@ namespace Janus.Web.UI.Designer.Design
 							layout.Update();
 						}
 
-						UIPanelLayout newLayout = (UIPanelLayout)layout.CloneLayout(true);
+						UIPanelLayout newLayout = layout.CloneLayout(true);
 						newLayout.Key = "Copy of " + layout.Key;
 
 						if (layout.LayoutCollection != null)

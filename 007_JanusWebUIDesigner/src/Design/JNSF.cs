@@ -434,7 +434,7 @@ namespace Janus.Web.UI.Designer.Design
 			// options are checked against the current state. Example: MoveUp with entry 0 selected
 			// gives false. Add and Add|Remove need only the flag, and other combined values skip
 			// the state checks.
-			bool retorno = (option & this._ToolbarOptions) != (ToolbarOptions)0;
+			bool retorno = (option & this._ToolbarOptions) != 0;
 			if(retorno)
 				switch(option)
 				{
