@@ -16,7 +16,6 @@ namespace Janus.Web.UI.Designer.Internal
       string s = "";
       if (value is UICommandManager)
       {
-        UICommandManager _actBars = (UICommandManager)value;
         s = "CommandManager";
       }
       else if (value is UICommandBarCollection)
