@@ -1,6 +1,6 @@
 /*
  * JNSB edits a UICommandCollection for an IItemEditorPage host. The host assigns SelectedObject,
- * and InitGUI stores it as Commands and fills lbCommand with ON wrappers whose names stand in for
+ * and InitGUI stores it as Commands and fills lbCommand with NamedItem wrappers whose names stand in for
  * empty command text. Every button handler changes Commands directly, then calls RefreshMenuList
  * to rebuild the list, which ends in RefreshOptions to enable or disable buttons. Each handler
  * also raises RefreshTree. The UICommandManager given to the constructor is passed to JNSH
@@ -23,14 +23,14 @@ namespace Janus.Web.UI.Designer.Design
 	using System.Web.UI.Design.WebControls;
 
 	/// <summary>
-	/// Pairs any object with a display name. ToString returns the name, so a ListBox holding ON
+	/// Pairs any object with a display name. ToString returns the name, so a ListBox holding NamedItem
 	/// items shows the name.
 	/// </summary>
-	public class ON
+	public class NamedItem
 	{
 		private object _Object;
 		private string _Name;
-		internal ON(object obj, string name)
+		internal NamedItem(object obj, string name)
 		{
 			this._Object = obj;
 			this._Name = name;
@@ -348,7 +348,7 @@ namespace Janus.Web.UI.Designer.Design
 			lbSplits.BackColor = System.Drawing.SystemColors.Control;
             if (this.Manager != null)
 			{
-				ON All = new ON(null,"Tất Cả");
+				NamedItem All = new NamedItem(null,"Tất Cả");
 				cmbType.Items.Add(All);
 				cmbType.SelectedIndex = 0;
 				cmbType.DisplayMember = "Name";
@@ -372,7 +372,7 @@ namespace Janus.Web.UI.Designer.Design
 
 		#region RefreshMenuList
 		/// <summary>
-		/// Rebuilds lbCommand from Commands in collection order, wrapping each command in an ON.
+		/// Rebuilds lbCommand from Commands in collection order, wrapping each command in a NamedItem.
 		/// Clearing the items drops the selection, so callers that move an item select it again
 		/// afterwards. A separator or command with empty text gets a fixed label. Any other command
 		/// type with empty text shows as blank.
@@ -392,7 +392,7 @@ namespace Janus.Web.UI.Designer.Design
 				{
 					text = "Đối Tượng Mới"; 
 				}
-				this.lbCommand.Items.Add(new ON(menu,text));
+				this.lbCommand.Items.Add(new NamedItem(menu,text));
 			}
 			lbCommand.Refresh();
             RefreshOptions();
@@ -624,21 +624,21 @@ namespace Janus.Web.UI.Designer.Design
 			RefreshMenuList();
 			// select the new command
             for (int i = 0; i < lbCommand.Items.Count; ++i)
-                if (((ON)lbCommand.Items[i]).Object == sep)
+                if (((NamedItem)lbCommand.Items[i]).Object == sep)
                     lbCommand.SelectedIndex = i;
 
 			OnRefreshTree(EventArgs.Empty);
 		}
 		
 		/// <summary>
-		/// List items are ON wrappers, so the command is unwrapped before removal. The rebuild
+		/// List items are NamedItem wrappers, so the command is unwrapped before removal. The rebuild
 		/// drops the selection, which disables Remove, Up and Down.
 		/// </summary>
 		private void RemoveButton_Click(object sender, System.EventArgs e)
 		{
 			if (lbCommand.SelectedItem != null)
 			{
-				ON otem = (ON)lbCommand.SelectedItem;
+				NamedItem otem = (NamedItem)lbCommand.SelectedItem;
 				UICommand sp = (UICommand)otem.Object;
 				Commands.Remove(sp);
 

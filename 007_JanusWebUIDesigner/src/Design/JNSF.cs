@@ -229,7 +229,7 @@ namespace Janus.Web.UI.Designer.Design
 			{
 				// Entries are rebuilt in order, so the label of entry X always shows its current
 				// index X.
-				lbItems.Items.Add(new ON(this.tempDataCollection[X], GetNameString(X,this.tempDataCollection[X])));
+				lbItems.Items.Add(new NamedItem(this.tempDataCollection[X], GetNameString(X,this.tempDataCollection[X])));
 			}
 
 			//Esto se hace para evitar algunos errores cuando actualizar el Text de la vista
@@ -537,7 +537,7 @@ namespace Janus.Web.UI.Designer.Design
 			if (this.lbItems.SelectedItem != null)
 			{
 				int selectedIndex = lbItems.SelectedIndex;
-				object obj = ((ON)lbItems.SelectedItem).Object;
+				object obj = ((NamedItem)lbItems.SelectedItem).Object;
 				// Removes the first entry equal to the selected item and then rebuilds the list.
 				this.tempDataCollection.Remove(obj);
 				RefreshListBox();
@@ -866,7 +866,7 @@ namespace Janus.Web.UI.Designer.Design
 			else
 			{
 				// The grid edits the item object stored in tempDataCollection.
-				pgProperties.SelectedObject = ((ON)lbItems.SelectedItem).Object;
+				pgProperties.SelectedObject = ((NamedItem)lbItems.SelectedItem).Object;
 				// GetVisibleCollectionItem always returns true, so the grid stays enabled.
 				pgProperties.Enabled = GetVisibleCollectionItem();
 				pgProperties.Invalidate();
@@ -962,7 +962,7 @@ namespace Janus.Web.UI.Designer.Design
 				// keeps it on one line.
 				Rectangle rect = new Rectangle(textPos, e.Bounds.Y, e.Bounds.Right - textPos, e.Bounds.Height);
 				Brush brush = new SolidBrush(e.ForeColor);
-				e.Graphics.DrawString(((ON) lbItems.Items[e.Index]).Name, lbItems.Font, brush, rect, stf);
+				e.Graphics.DrawString(((NamedItem) lbItems.Items[e.Index]).Name, lbItems.Font, brush, rect, stf);
 				brush.Dispose();
 				brush = null;
 				stf.Dispose();

@@ -327,8 +327,8 @@ namespace Janus.Web.UI.Designer.Design
 				// The combo holds boxed CommandType values added in OnLoad, so this cast matches.
 				// SelectedIndex 0 set there means an item is always selected.
 				Item.CommandType = (CommandType)cmbCommandType.SelectedItem;			
-				ON onItemImageAlign = (ON)cmbImageAlign.SelectedItem;
-				ON onNormalIcon = (ON)cmbNormalIcon.SelectedItem;
+				NamedItem onItemImageAlign = (NamedItem)cmbImageAlign.SelectedItem;
+				NamedItem onNormalIcon = (NamedItem)cmbNormalIcon.SelectedItem;
 
 				return Item;
 			}
@@ -371,16 +371,16 @@ namespace Janus.Web.UI.Designer.Design
 		}
 		/// <summary>
 		/// Adds a Default entry valued -1, then one entry per image when imgIcons is set. It then
-		/// selects Default, so the cast of SelectedItem in Run always gets an ON.
+		/// selects Default, so the cast of SelectedItem in Run always gets a NamedItem.
 		/// </summary>
 		void fillImageIconList()
 		{
-			cmbImageAlign.Items.Add(new ON(-1, "Default"));
+			cmbImageAlign.Items.Add(new NamedItem(-1, "Default"));
 			if(imgIcons != null)
 			{
 				for (int i=0; i<imgIcons.Images.Count; i++)
 				{
-					cmbImageAlign.Items.Add(new ON(i, "Image " + i + ">"));
+					cmbImageAlign.Items.Add(new NamedItem(i, "Image " + i + ">"));
 				}
 			}
 			cmbImageAlign.DisplayMember = "name";
@@ -390,12 +390,12 @@ namespace Janus.Web.UI.Designer.Design
 
 		void fillStripImagesList()
 		{
-			cmbNormalIcon.Items.Add(new ON(-1, "Default"));
+			cmbNormalIcon.Items.Add(new NamedItem(-1, "Default"));
 			if(imgButtonsStrip != null)
 			{
 				for (int i=0; i<imgButtonsStrip.Images.Count; i++)
 				{
-					cmbNormalIcon.Items.Add(new ON(i, "Image " + i + ">"));
+					cmbNormalIcon.Items.Add(new NamedItem(i, "Image " + i + ">"));
 				}
 			}
 			cmbNormalIcon.DisplayMember = "name";

@@ -183,7 +183,7 @@ namespace Janus.Web.UI.Designer.Design {
             ArrayList items = new ArrayList();
             // The first entry carries a null layout, so picking it in the combo box sets the
             // manager's CurrentLayout to null.
-            items.Add(new ON(null, "(Default layout)"));
+            items.Add(new NamedItem(null, "(Default layout)"));
             if (commandManager != null) {
                 this.AddLayouts(items, commandManager.Layouts, 0);
             }
@@ -225,7 +225,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// </summary>
         private void AddLayouts(ArrayList items, UICommandBarsLayoutCollection layouts, int level) {
             foreach (UICommandBarsLayout layout in layouts) {
-                items.Add(new ON(layout, new string(' ', level * 3) + this.FormatLayoutText(layouts.IndexOf(layout), layout.Key)));
+                items.Add(new NamedItem(layout, new string(' ', level * 3) + this.FormatLayoutText(layouts.IndexOf(layout), layout.Key)));
                 this.AddLayouts(items, layout.ChildLayouts, level + 1);
             }
         }
@@ -235,7 +235,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// </summary>
         private void AddLayouts(ArrayList items, UIPanelLayoutCollection layouts, int level) {
             foreach (UIPanelLayout layout in layouts) {
-                items.Add(new ON(layout, new string(' ', level * 3) + this.FormatLayoutText(layouts.IndexOf(layout), layout.Key)));
+                items.Add(new NamedItem(layout, new string(' ', level * 3) + this.FormatLayoutText(layouts.IndexOf(layout), layout.Key)));
                 this.AddLayouts(items, layout.ChildLayouts, level + 1);
             }
         }
