@@ -344,7 +344,7 @@ namespace Janus.Web.UI.CommandBars
 
         /// <summary>
         /// Resolver behind both explicit interface members. For a command owner it goes through
-        /// en.mo, not mw as GetOwnerCommandManager does. A null owner fails both type tests and gives null.
+        /// GetCommandManagerFromCommand, as GetOwnerCommandManager does. A null owner fails both type tests and gives null.
         /// </summary>
         private UICommandManager ResolveCommandManager()
         {

@@ -1,6 +1,6 @@
 /*
  * Padding of the panel manager's outer div:
- * four pixel edges kept in view state and in the layout; a() gives the CSS padding value that
+ * four pixel edges kept in view state and in the layout; ToCssValue() gives the CSS padding value that
  * UIPanelManager.AddAttributesToRender writes, and UIPanelGroup subtracts Left and Right from the
  * root group's width.
  */

@@ -1582,7 +1582,7 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// Builds a new style on every call: first constructed for the current VisualStyle, then
-        /// passed through l(), then merged with the user's TabStripFormatStyle. Reading
+        /// passed through SetDockWindowsStyle(), then merged with the user's TabStripFormatStyle. Reading
         /// TabStripFormatStyle here creates it if it did not exist yet.
         /// </summary>
         internal UIFormatStyle GetTabStripFormatStyle() {
@@ -1701,7 +1701,7 @@ namespace Janus.Web.UI.Dock
         /// <summary>
         /// Used by LoadViewState to decide whether the saved slots belong to the layout now in
         /// force. It returns false when a key is saved but no layouts exist, or when a current
-        /// layout exists whose a() differs from the non-empty key.
+        /// layout exists whose FullKeyPath differs from the non-empty key.
         /// </summary>
         private bool IsCurrentLayoutLoaded() {
             if (layouts == null || layouts.Count == 0) {
@@ -2948,7 +2948,7 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// Resolves the web-resource URL of the scheme file named by the scheme provider's b().
+        /// Resolves the web-resource URL of the scheme file named by the scheme provider's GetGlobalSkinScript().
         /// Full requests register it through JanusClient at once, while AJAX requests keep it in
         /// colorSchemeUrl for RegisterStartupScripts.
         /// </summary>
@@ -3378,7 +3378,7 @@ namespace Janus.Web.UI.Dock
             if (savedState == null)
                 return;
 
-            // While this flag is set, CreateChildControls does not call lz(), so the root is
+            // While this flag is set, CreateChildControls does not call the root's EnsurePanelControls(), so the root is
             // prepared only once, at the end of this method.
             loadingViewState = true;
             object[] state = (object[])savedState;
@@ -3635,12 +3635,12 @@ namespace Janus.Web.UI.Dock
         private UIFormatStyle tabStripFormatStyle;
         /// <summary>
         /// True while a saved layout is restored. It suppresses the layout events, the child reset
-        /// in ApplyCurrentLayout, and the lz() call in CreateChildControls.
+        /// in ApplyCurrentLayout, and the EnsurePanelControls() call in CreateChildControls.
         /// </summary>
         private bool loadingLayout;
         private UIPanelLayout previousLayout;
         /// <summary>
-        /// True while LoadViewState runs, so CreateChildControls leaves lz() to the end of
+        /// True while LoadViewState runs, so CreateChildControls leaves EnsurePanelControls() to the end of
         /// LoadViewState.
         /// </summary>
         private bool loadingViewState;
