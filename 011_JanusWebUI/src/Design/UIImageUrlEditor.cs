@@ -1,7 +1,7 @@
 /*
  * A design-time URL editor for image properties. It first finds the web control that the edited
  * object belongs to, then opens the platform URL builder rooted at that control. For a format
- * style, the owner comes from di.Control. For a panel, or a type descriptor that wraps one, the
+ * style, the owner comes from mOwner.Control. For a panel, or a type descriptor that wraps one, the
  * owner is the panel's PanelManager. The picker is filtered to png, jpg, gif and bmp files and
  * returns relative URLs only.
  */
@@ -60,7 +60,7 @@ namespace Janus.Web.UI.Design
                     }
                 }
 
-                // Also reached when a format style has no di, or when a panel has no PanelManager.
+                // Also reached when a format style has no mOwner, or when a panel has no PanelManager.
                 if (currentWebControl == null)
                 {
                     throw new InvalidOperationException(@"Cannot locate component on your form.");

@@ -160,7 +160,7 @@ namespace Janus.Web.UI.Dock
             if (groupPanel == null || panel == null)
                 return;
 
-            // A handler that sets Cancel stops here, so lp is not called and SelectedPanelChanged
+            // A handler that sets Cancel stops here, so SelectInParentGroup is not called and SelectedPanelChanged
             // is not raised.
             if (OnSelectedPanelChanging(panel)) 
                 return;
@@ -796,8 +796,8 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// The setter's steps run in a fixed order. CurrentLayoutChanging may cancel, except during
-        /// a restore. The old layout gets a(null) and its dc flag cleared, and the new one gets
-        /// a(this). The Panels cache is dropped, the layout's properties are applied, and
+        /// a restore. The old layout gets PanelManager null and its isCurrentLayoutField flag cleared, and the new one gets
+        /// PanelManager this. The Panels cache is dropped, the layout's properties are applied, and
         /// currentLayout.FullKeyPath is stored as the key. Assigning the same instance does nothing.
         /// Assigning null resets all properties to defaults and clears the stored key.
         /// </summary>
@@ -895,7 +895,7 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// Created on first read with a reference to this control, and tracked at once if this
-        /// control is already tracking view state. VisualStyle calls ml on it whenever the style
+        /// control is already tracking view state. VisualStyle calls SetVisualStyled on it whenever the style
         /// changes.
         /// </summary>
         [DefaultValue((String)null)]
@@ -1210,7 +1210,7 @@ namespace Janus.Web.UI.Dock
             {
                 if (!Enum.IsDefined(typeof(PanelVisualStyle), value))
                     throw new InvalidEnumArgumentException();
-                // Only a real change reaches DefaultPanelSettings.ml, so assigning the current
+                // Only a real change reaches DefaultPanelSettings.SetVisualStyled, so assigning the current
                 // style again has no side effects.
                 if (value != VisualStyle)
                 {
@@ -1340,7 +1340,7 @@ namespace Janus.Web.UI.Dock
         #region RootPanel
 
         /// <summary>
-        /// Null throws. A panel whose bm is already set also throws, and SetRootPanel sets bm to
+        /// Null throws. A panel whose panelMgr is already set also throws, and SetRootPanel sets panelMgr to
         /// this control. A panel therefore cannot be assigned through this property a second time,
         /// not even to the same manager.
         /// </summary>
@@ -2393,7 +2393,7 @@ namespace Janus.Web.UI.Dock
                 tabStripFormatStyle = null;
             
             Width = (Unit)(JanusLayoutReader.GetPropertyValue(reader, "Width", typeof(Unit), Unit.Empty));
-            // VisualStyle is read last; its setter calls DefaultPanelSettings.ml only when the
+            // VisualStyle is read last; its setter calls DefaultPanelSettings.SetVisualStyled only when the
             // style actually changes.
             VisualStyle = (PanelVisualStyle)(JanusLayoutReader.GetPropertyValue(reader, "VisualStyle", typeof(PanelVisualStyle), PanelVisualStyle.Office2003Blue));
         }
@@ -3260,7 +3260,7 @@ namespace Janus.Web.UI.Dock
                     }
 
                     // Each OutlookNavigator group with ShowOutlookNavigatorConfigureMenu set
-                    // renders its configure menu through i(output), also after the div.
+                    // renders its configure menu through RenderAdvancedMenuGroup(output), also after the div.
                     foreach (UIPanelBase p in Panels) {
                         if (p as UIPanelGroup != null) {
                             UIPanelGroup gPanel = p as UIPanelGroup;
@@ -3293,7 +3293,7 @@ namespace Janus.Web.UI.Dock
         #region ViewState
         /// <summary>
         /// Packs nine slots: base state, default panel settings, padding, root panel state, the
-        /// root's bc, tab strip style, layouts, client events and tab settings. LoadViewState
+        /// root's panelType, tab strip style, layouts, client events and tab settings. LoadViewState
         /// relies on this order and on the array length viewStateSize.
         /// </summary>
         protected override object SaveViewState()
