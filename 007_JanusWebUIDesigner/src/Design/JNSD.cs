@@ -982,7 +982,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		private void OnSelectTab(EventArgs e)
 		{
-			EventHandler handler = (EventHandler)Events[selectTabEvent] as EventHandler;
+			EventHandler handler = (EventHandler)Events[selectTabEvent];
 			if (handler != null)
 				handler(this, e);
 		}
