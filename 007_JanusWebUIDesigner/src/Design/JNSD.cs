@@ -553,11 +553,11 @@ namespace Janus.Web.UI.Designer.Design
 				{
 					if (commandManagerDesigner != null)
 					{
-						((System.Web.UI.Design.ControlDesigner)commandManagerDesigner).UpdateDesignTimeHtml();
+						commandManagerDesigner.UpdateDesignTimeHtml();
 					}
 					else
 					{
-						((System.Web.UI.Design.ControlDesigner)panelManagerDesigner).UpdateDesignTimeHtml();
+						panelManagerDesigner.UpdateDesignTimeHtml();
 					}
 				}
 			}
@@ -604,7 +604,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		private void btnRemoveLayout_Click(object sender, System.EventArgs e)
 		{
-			PRIREREL dlg = new PRIREREL();
+			InsertTextForm dlg = new InsertTextForm();
 			dlg.InputText = "";
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
@@ -685,7 +685,7 @@ namespace Janus.Web.UI.Designer.Design
 							layout.Update();
 						}
 
-						UICommandBarsLayout newLayout = (UICommandBarsLayout)layout.CloneLayout(true);
+						UICommandBarsLayout newLayout = layout.CloneLayout(true);
 						newLayout.Key = "Copy of " + layout.Key;
 
 						// A layout with no collection, the root, is cloned and made current
@@ -712,7 +712,7 @@ namespace Janus.Web.UI.Designer.Design
 							layout.Update();
 						}
 
-						UIPanelLayout newLayout = (UIPanelLayout)layout.CloneLayout(true);
+						UIPanelLayout newLayout = layout.CloneLayout(true);
 						newLayout.Key = "Copy of " + layout.Key;
 
 						if (layout.LayoutCollection != null)
@@ -982,7 +982,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		private void OnSelectTab(EventArgs e)
 		{
-			EventHandler handler = (EventHandler)Events[selectTabEvent] as EventHandler;
+			EventHandler handler = (EventHandler)Events[selectTabEvent];
 			if (handler != null)
 				handler(this, e);
 		}

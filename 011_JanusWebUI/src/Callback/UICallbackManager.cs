@@ -32,7 +32,7 @@ namespace Janus.Web.UI.Callback
     /// <br />
     /// The UICallbackManager control allows you to update the content of other controls independently, without making a post to the server.
     /// </summary>
-    [ControlBuilder(typeof(JNSR))]
+    [ControlBuilder(typeof(UICallbackManagerBuilder))]
 	[ToolboxBitmap(typeof(Bitmap), "UICallbackManager.bmp")]
     [Designer(typeof(UICallbackManagerDesigner)), LicenseProvider(typeof(UIBarsLicenseProvider))]
     [ToolboxData("<{0}:uiCallbackManager runat=server></{0}:uiCallbackManager>")]
@@ -153,7 +153,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                 get
                 {
                     if (_ParentForm == null)
-                        _ParentForm = JanusCommon.GetParentForm((Control)this);
+                        _ParentForm = JanusCommon.GetParentForm(this);
                     return (_ParentForm as HtmlForm);
                 }
             }
@@ -195,7 +195,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
 			{
 			    get
 				{
-			        return (JanusClient.SupportsUpLevelScripts((WebControl)this));
+			        return (JanusClient.SupportsUpLevelScripts(this));
 			    }
 			}
 
@@ -207,7 +207,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
 			{
 			    get
 				{
-			        return (JanusClient.SupportsScripts((WebControl)this));
+			        return (JanusClient.SupportsScripts(this));
 			    }
 			}
 		#endregion

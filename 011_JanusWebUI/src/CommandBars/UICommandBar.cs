@@ -15,7 +15,7 @@ namespace Janus.Web.UI.CommandBars
 {
 	[ParseChildren(false)]
 	[PersistChildren(false)]
-	[ControlBuilder(typeof(Janus.Web.UI.Design.JNSK))]
+	[ControlBuilder(typeof(Janus.Web.UI.Design.UICommandBarBuilder))]
 	public class UICommandBar : IStateManager, IParserAccessor, IJanusXmlLayoutsSupport, IWebControlOwner, ICommandManagerProvider
 	{
 		private StateBag viewState;
@@ -130,7 +130,7 @@ namespace Janus.Web.UI.CommandBars
 		{
 			if (field == null)
 			{
-				field = new UIFormatStyle((IWebControlOwner)this);
+				field = new UIFormatStyle(this);
 				if (this.isTrackingViewState)
 					((IStateManager)field).TrackViewState();
 			}

@@ -41,7 +41,7 @@ namespace Janus.Web.UI.CommandBars
 	[
 		ToolboxData("<{0}:uiCommandManager runat=server></{0}:uiCommandManager>"),
 		System.ComponentModel.LicenseProvider(typeof(UIBarsLicenseProvider)),
-		ControlBuilder(typeof(Janus.Web.UI.Design.JNSH)),
+		ControlBuilder(typeof(Janus.Web.UI.Design.UICommandManagerBuilder)),
 		System.Drawing.ToolboxBitmap(typeof(System.Drawing.Bitmap), "UICommandManager.bmp"),
 		ParseChildren(false),
 		Designer(typeof(Janus.Web.UI.Design.UICommandManagerDesigner)),
@@ -730,15 +730,15 @@ namespace Janus.Web.UI.CommandBars
 			}
 		}
 
-		private JNSV m_SchemeManager;
+		private CommandBarSchemeManager m_SchemeManager;
 
 		/// <summary>
 		/// Built on first use from the current VisualStyle and cached until VisualStyle changes.
 		/// </summary>
-		internal JNSV GetSchemeManager()
+		internal CommandBarSchemeManager GetSchemeManager()
 		{
 			if(m_SchemeManager == null)
-				m_SchemeManager = new JNSV(this,this.VisualStyle);
+				m_SchemeManager = new CommandBarSchemeManager(this,this.VisualStyle);
 			return m_SchemeManager;
 		}
 
@@ -907,7 +907,7 @@ namespace Janus.Web.UI.CommandBars
 		{
 			if(string.IsNullOrEmpty(resource))
 				return string.Empty;
-			return this.Page.ClientScript.GetWebResourceUrl(typeof(Janus.Web.UI.Dock.UIPanelManager), string.Format("Janus.Web.UI.CommandBars.Resources.{0}.{1}",((object)scheme).ToString().ToLower(),resource));
+			return this.Page.ClientScript.GetWebResourceUrl(typeof(Janus.Web.UI.Dock.UIPanelManager), string.Format("Janus.Web.UI.CommandBars.Resources.{0}.{1}",scheme.ToString().ToLower(),resource));
 		}
 
 		private string GetVisualStyleResourceDefinition()
@@ -927,7 +927,7 @@ namespace Janus.Web.UI.CommandBars
 				if(i>0) resList.AppendLine();
 				// Writes one assignment per line, named after the style plus the index. For
 				// example, the first line for a style S is S0="<url of UIMenuBarUpImage.gif>".
-				resList.AppendFormat("{0}{1}=\"{2}\"",((object)this.VisualStyle).ToString(),i,this.GetResourceUrl(resources[i]));
+				resList.AppendFormat("{0}{1}=\"{2}\"",this.VisualStyle.ToString(),i,this.GetResourceUrl(resources[i]));
 			}
 			return resList.ToString();
 		}
@@ -999,7 +999,7 @@ namespace Janus.Web.UI.CommandBars
 					resList.Append("script>\r\n");
 					// The key depends only on the style name, so managers that share a style emit
 					// its resource assignments once.
-					this.Page.ClientScript.RegisterStartupScript(this.GetType(),string.Format("__{0}ColorSchemeResoures",((object)this.VisualStyle).ToString()),resList.ToString());
+					this.Page.ClientScript.RegisterStartupScript(this.GetType(),string.Format("__{0}ColorSchemeResoures",this.VisualStyle.ToString()),resList.ToString());
 				}
 				else
 				{
@@ -1121,7 +1121,7 @@ namespace Janus.Web.UI.CommandBars
             {
                 m_PopupSettings = (UIPopupSettings) obj;
                 // The adopted popup settings get this manager as their root.
-                m_PopupSettings.kk = this;
+                m_PopupSettings.owner = this;
                 if (this.IsTrackingViewState) ((IStateManager)m_PopupSettings).TrackViewState();
             }
 		}
@@ -1605,12 +1605,12 @@ namespace Janus.Web.UI.CommandBars
 						UIFormatStyle inherited = new UIFormatStyle();
 						if(this.IsColorSchemeApplied())
 						{
-							this.GetSchemeManager().a(inherited,CommandsBarSchemeElement.ToolBarLeftSeparator);
+							this.GetSchemeManager().ApplySchemeStyle(inherited,CommandsBarSchemeElement.ToolBarLeftSeparator);
 							inherited.AddAttributesToRender(output);
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().a(CommandsBarSchemeElement.ToolBarLeftSeparator));
+							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarLeftSeparator));
 						}
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
 						output.RenderEndTag();
@@ -1660,12 +1660,12 @@ namespace Janus.Web.UI.CommandBars
 						UIFormatStyle inherited = new UIFormatStyle();
 						if(this.IsColorSchemeApplied())
 						{
-							this.GetSchemeManager().a(inherited,CommandsBarSchemeElement.ToolBarRightSeparator);
+							this.GetSchemeManager().ApplySchemeStyle(inherited,CommandsBarSchemeElement.ToolBarRightSeparator);
 							inherited.AddAttributesToRender(output);
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().a(CommandsBarSchemeElement.ToolBarRightSeparator));
+							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().GetSchemeValue(CommandsBarSchemeElement.ToolBarRightSeparator));
 						}
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
 						output.RenderEndTag();

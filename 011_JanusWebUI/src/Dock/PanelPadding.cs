@@ -1,6 +1,6 @@
 /*
  * Padding of the panel manager's outer div:
- * four pixel edges kept in view state and in the layout; a() gives the CSS padding value that
+ * four pixel edges kept in view state and in the layout; ToCssValue() gives the CSS padding value that
  * UIPanelManager.AddAttributesToRender writes, and UIPanelGroup subtracts Left and Right from the
  * root group's width.
  */
@@ -75,7 +75,7 @@ namespace Janus.Web.UI.Dock
 		/// <summary>
 		/// The CSS padding value, top right bottom left, in pixels.
 		/// </summary>
-		internal string a() {
+		internal string ToCssValue() {
 			return string.Format(CultureInfo.InvariantCulture, "{0}px {1}px {2}px {3}px", this.Top, this.Right, this.Bottom, this.Left);
 		}
 

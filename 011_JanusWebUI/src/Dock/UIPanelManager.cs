@@ -56,7 +56,7 @@ namespace Janus.Web.UI.Dock
     [ControlBuilder(typeof(UIPanelManagerPropertiesFilter))]
     public class UIPanelManager : WebControl,
                                   IWebControlOwner,
-                                  JNSO,
+                                  IPanelContainer,
                                   IJanusControl,
                                   IJanusXmlLayoutsSupport,
                                   INamingContainer,
@@ -160,7 +160,7 @@ namespace Janus.Web.UI.Dock
             if (groupPanel == null || panel == null)
                 return;
 
-            // A handler that sets Cancel stops here, so lp is not called and SelectedPanelChanged
+            // A handler that sets Cancel stops here, so SelectInParentGroup is not called and SelectedPanelChanged
             // is not raised.
             if (OnSelectedPanelChanging(panel)) 
                 return;
@@ -796,8 +796,8 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// The setter's steps run in a fixed order. CurrentLayoutChanging may cancel, except during
-        /// a restore. The old layout gets a(null) and its dc flag cleared, and the new one gets
-        /// a(this). The Panels cache is dropped, the layout's properties are applied, and
+        /// a restore. The old layout gets PanelManager null and its isCurrentLayoutField flag cleared, and the new one gets
+        /// PanelManager this. The Panels cache is dropped, the layout's properties are applied, and
         /// currentLayout.FullKeyPath is stored as the key. Assigning the same instance does nothing.
         /// Assigning null resets all properties to defaults and clears the stored key.
         /// </summary>
@@ -895,7 +895,7 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// Created on first read with a reference to this control, and tracked at once if this
-        /// control is already tracking view state. VisualStyle calls ml on it whenever the style
+        /// control is already tracking view state. VisualStyle calls SetVisualStyled on it whenever the style
         /// changes.
         /// </summary>
         [DefaultValue((String)null)]
@@ -1014,7 +1014,7 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// Created on first read and tracked at once if this control is already tracking.
-        /// AddAttributesToRender writes PanelPadding.a() as the padding of the outer div.
+        /// AddAttributesToRender writes PanelPadding.ToCssValue() as the padding of the outer div.
         /// </summary>
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [Description("Dock padding settings for all edges of the container control")]
@@ -1210,7 +1210,7 @@ namespace Janus.Web.UI.Dock
             {
                 if (!Enum.IsDefined(typeof(PanelVisualStyle), value))
                     throw new InvalidEnumArgumentException();
-                // Only a real change reaches DefaultPanelSettings.ml, so assigning the current
+                // Only a real change reaches DefaultPanelSettings.SetVisualStyled, so assigning the current
                 // style again has no side effects.
                 if (value != VisualStyle)
                 {
@@ -1300,9 +1300,9 @@ namespace Janus.Web.UI.Dock
         /// Created once with the style in force at the first call, and reused for the rest of this
         /// control's lifetime.
         /// </summary>
-        internal JNSU GetSchemeProvider() {
+        internal PanelSchemeProvider GetSchemeProvider() {
             if (schemeProvider == null) {
-                schemeProvider = new JNSU(this, VisualStyle);
+                schemeProvider = new PanelSchemeProvider(this, VisualStyle);
             }
             return schemeProvider;
         }
@@ -1340,7 +1340,7 @@ namespace Janus.Web.UI.Dock
         #region RootPanel
 
         /// <summary>
-        /// Null throws. A panel whose bm is already set also throws, and SetRootPanel sets bm to
+        /// Null throws. A panel whose panelMgr is already set also throws, and SetRootPanel sets panelMgr to
         /// this control. A panel therefore cannot be assigned through this property a second time,
         /// not even to the same manager.
         /// </summary>
@@ -1572,7 +1572,7 @@ namespace Janus.Web.UI.Dock
             {
                 if (tabStripFormatStyle == null)
                 {
-                    tabStripFormatStyle = new UIFormatStyle((IWebControlOwner)this);
+                    tabStripFormatStyle = new UIFormatStyle(this);
                     if (IsTrackingViewState)
                         ((IStateManager)tabStripFormatStyle).TrackViewState();
                 }
@@ -1582,13 +1582,13 @@ namespace Janus.Web.UI.Dock
 
         /// <summary>
         /// Builds a new style on every call: first constructed for the current VisualStyle, then
-        /// passed through l(), then merged with the user's TabStripFormatStyle. Reading
+        /// passed through SetDockWindowsStyle(), then merged with the user's TabStripFormatStyle. Reading
         /// TabStripFormatStyle here creates it if it did not exist yet.
         /// </summary>
         internal UIFormatStyle GetTabStripFormatStyle() {
-            UIFormatStyle f = new UIFormatStyle(VisualStyle, (IWebControlOwner)this);
+            UIFormatStyle f = new UIFormatStyle(VisualStyle, this);
             f.SetDockWindowsStyle();
-            f.MergeWith((Style)TabStripFormatStyle);
+            f.MergeWith(TabStripFormatStyle);
             return f;
         }
 
@@ -1701,7 +1701,7 @@ namespace Janus.Web.UI.Dock
         /// <summary>
         /// Used by LoadViewState to decide whether the saved slots belong to the layout now in
         /// force. It returns false when a key is saved but no layouts exist, or when a current
-        /// layout exists whose a() differs from the non-empty key.
+        /// layout exists whose FullKeyPath differs from the non-empty key.
         /// </summary>
         private bool IsCurrentLayoutLoaded() {
             if (layouts == null || layouts.Count == 0) {
@@ -1721,10 +1721,10 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// True only when the root is a UIPanelGroup and its g() returns true.
+        /// True only when the root is a UIPanelGroup and its HasSelectedPanel() returns true.
         /// </summary>
         internal bool IsRootGroupActive() {
-            return rootPanel != null && rootPanel is UIPanelGroup && (rootPanel as UIPanelGroup).g();
+            return rootPanel != null && rootPanel is UIPanelGroup && (rootPanel as UIPanelGroup).HasSelectedPanel();
         }
 
         /// <summary>
@@ -2393,7 +2393,7 @@ namespace Janus.Web.UI.Dock
                 tabStripFormatStyle = null;
             
             Width = (Unit)(JanusLayoutReader.GetPropertyValue(reader, "Width", typeof(Unit), Unit.Empty));
-            // VisualStyle is read last; its setter calls DefaultPanelSettings.ml only when the
+            // VisualStyle is read last; its setter calls DefaultPanelSettings.SetVisualStyled only when the
             // style actually changes.
             VisualStyle = (PanelVisualStyle)(JanusLayoutReader.GetPropertyValue(reader, "VisualStyle", typeof(PanelVisualStyle), PanelVisualStyle.Office2003Blue));
         }
@@ -2536,11 +2536,11 @@ namespace Janus.Web.UI.Dock
             {
                 // The parsed style is merged into a new UIFormatStyle owned by this control
                 // instead of being stored, so any earlier tab strip style is replaced.
-                tabStripFormatStyle = new UIFormatStyle((IWebControlOwner)this);
+                tabStripFormatStyle = new UIFormatStyle(this);
                 if (IsTrackingViewState)
                     ((IStateManager)tabStripFormatStyle).TrackViewState();
                 
-                tabStripFormatStyle.MergeWith((Style)(UIFormatStyle)obj);
+                tabStripFormatStyle.MergeWith((UIFormatStyle)obj);
             }
 
             // Any parsed panel or group becomes the root through Panel or GroupPanel, which go
@@ -2556,7 +2556,7 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// Padding from PanelPadding.a() is written as an inline style. The exception is when
+        /// Padding from PanelPadding.ToCssValue() is written as an inline style. The exception is when
         /// SupportsMozilla holds and Width or Height is exactly 100%: Width 100% there skips the
         /// padding, while Width 99% keeps it.
         /// </summary>
@@ -2580,7 +2580,7 @@ namespace Janus.Web.UI.Dock
             // Padding is added before the base attributes, so it comes ahead of the style entries
             // that base.AddAttributesToRender adds.
             if (!fullSize) {
-                output.AddStyleAttribute("padding", PanelPadding.a());
+                output.AddStyleAttribute("padding", PanelPadding.ToCssValue());
             }
 
             base.AddAttributesToRender(output);
@@ -2948,14 +2948,14 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// Resolves the web-resource URL of the scheme file named by the scheme provider's b().
+        /// Resolves the web-resource URL of the scheme file named by the scheme provider's GetGlobalSkinScript().
         /// Full requests register it through JanusClient at once, while AJAX requests keep it in
         /// colorSchemeUrl for RegisterStartupScripts.
         /// </summary>
         private void RegisterColorScheme() {
             if (GetSchemeProvider() != null) {
                 String url = Page.ClientScript.GetWebResourceUrl(
-                        typeof(UIPanelManager), GetSchemeProvider().b());
+                        typeof(UIPanelManager), GetSchemeProvider().GetGlobalSkinScript());
                 if (IsAjaxCallback())
                     colorSchemeUrl = url;
                 else
@@ -3162,14 +3162,14 @@ namespace Janus.Web.UI.Dock
                         output.RenderBeginTag(HtmlTextWriterTag.Div);
                         output.RenderEndTag();
                     }
-                    // Each Tab group whose h() is false gets a hidden 32-pixel div, TWR_ plus its
+                    // Each Tab group whose HasMultiLineTabs() is false gets a hidden 32-pixel div, TWR_ plus its
                     // ObjectID, holding a one-row table of 16-pixel cells: scroll left, scroll
                     // right, and a close cell only when TabSettings.ShowCloseButton is set.
                     if (ContainsGroupStyle(PanelGroupStyle.Tab)) {
                         ArrayList tabPanels = GetTabGroups();
                         foreach (UIPanelGroup p in tabPanels) {
-                            // Groups whose h() is true get no strip.
-                            if (!p.h()) {
+                            // Groups whose HasMultiLineTabs() is true get no strip.
+                            if (!p.HasMultiLineTabs()) {
                                 string strID = String.Format("TWR_{0}", ((IScriptObject)p).ObjectID);
                                 output.AddAttribute(HtmlTextWriterAttribute.Id, strID);
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Cursor, "default");
@@ -3189,7 +3189,7 @@ namespace Janus.Web.UI.Dock
                                 // SystemColors.Info background, a border in SystemColors.InfoText,
                                 // and the embedded resource images.
                                 if (UseColorScheme()) {
-                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().a(UISchemeElement.TabScroll));
+                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().GetSchemeValue(UISchemeElement.TabScroll));
                                 }
                                 else {
                                     output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(SystemColors.Info));
@@ -3210,7 +3210,7 @@ namespace Janus.Web.UI.Dock
                                 output.RenderEndTag();
                                 output.RenderEndTag();
                                 if (UseColorScheme()) {
-                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().a(UISchemeElement.TabScroll));
+                                    output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().GetSchemeValue(UISchemeElement.TabScroll));
                                 }
                                 else {
                                     output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(SystemColors.Info));
@@ -3231,7 +3231,7 @@ namespace Janus.Web.UI.Dock
                                 // off, so the strip has only two cells.
                                 if (TabSettings.ShowCloseButton) {
                                     if (UseColorScheme()) {
-                                        output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().a(UISchemeElement.TabScroll));
+                                        output.AddAttribute(HtmlTextWriterAttribute.Class, GetSchemeProvider().GetSchemeValue(UISchemeElement.TabScroll));
                                     }
                                     else {
                                         output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(SystemColors.Info));
@@ -3260,7 +3260,7 @@ namespace Janus.Web.UI.Dock
                     }
 
                     // Each OutlookNavigator group with ShowOutlookNavigatorConfigureMenu set
-                    // renders its configure menu through i(output), also after the div.
+                    // renders its configure menu through RenderAdvancedMenuGroup(output), also after the div.
                     foreach (UIPanelBase p in Panels) {
                         if (p as UIPanelGroup != null) {
                             UIPanelGroup gPanel = p as UIPanelGroup;
@@ -3293,7 +3293,7 @@ namespace Janus.Web.UI.Dock
         #region ViewState
         /// <summary>
         /// Packs nine slots: base state, default panel settings, padding, root panel state, the
-        /// root's bc, tab strip style, layouts, client events and tab settings. LoadViewState
+        /// root's panelType, tab strip style, layouts, client events and tab settings. LoadViewState
         /// relies on this order and on the array length viewStateSize.
         /// </summary>
         protected override object SaveViewState()
@@ -3378,7 +3378,7 @@ namespace Janus.Web.UI.Dock
             if (savedState == null)
                 return;
 
-            // While this flag is set, CreateChildControls does not call lz(), so the root is
+            // While this flag is set, CreateChildControls does not call the root's EnsurePanelControls(), so the root is
             // prepared only once, at the end of this method.
             loadingViewState = true;
             object[] state = (object[])savedState;
@@ -3629,18 +3629,18 @@ namespace Janus.Web.UI.Dock
         /// Cached by GetParentForm.
         /// </summary>
         private Control parentForm;
-        private JNSU schemeProvider;
+        private PanelSchemeProvider schemeProvider;
         private UIPanelBase rootPanel;
         private TabSettings tabSettings;
         private UIFormatStyle tabStripFormatStyle;
         /// <summary>
         /// True while a saved layout is restored. It suppresses the layout events, the child reset
-        /// in ApplyCurrentLayout, and the lz() call in CreateChildControls.
+        /// in ApplyCurrentLayout, and the EnsurePanelControls() call in CreateChildControls.
         /// </summary>
         private bool loadingLayout;
         private UIPanelLayout previousLayout;
         /// <summary>
-        /// True while LoadViewState runs, so CreateChildControls leaves lz() to the end of
+        /// True while LoadViewState runs, so CreateChildControls leaves EnsurePanelControls() to the end of
         /// LoadViewState.
         /// </summary>
         private bool loadingViewState;
@@ -3840,16 +3840,16 @@ namespace Janus.Web.UI.Dock
         }
 
         // Registry subkey name used by the designer to find its dialogs' assembly.
-        internal static string pf() {
+        internal static string GetDesignerAssemblyName() {
             return "Janus.Web.UI.Designer";
         }
 
         // Design time, before rendering: the child controls, then the designer styles.
-        internal void pi() {
+        internal void EnsureDesignerChildControls() {
             EnsureChildControls();
         }
 
-        internal void pe() {
+        internal void EnsureDesignerStyles() {
             if (rootPanel != null)
                 (rootPanel as IDesignerStyleProvider).GetDesignerStyle();
         }

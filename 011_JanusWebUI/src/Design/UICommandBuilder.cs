@@ -1,5 +1,5 @@
 /*
- * Subclasses JNSG and, after the base entries, adds CommandBars, Command, PopupSettings and
+ * Subclasses FilteredPropertiesBuilder and, after the base entries, adds CommandBars, Command, PopupSettings and
  * StateStyles with their types to the inherited filteredProperties table.
  */
 using System.Windows.Forms;
@@ -9,9 +9,9 @@ using Janus.Web.UI.CommandBars;
 
 namespace Janus.Web.UI.Design
 {
-	internal class JNSL : JNSG
+	internal class UICommandBuilder : FilteredPropertiesBuilder
 	{
-		public JNSL( )
+		public UICommandBuilder( )
 		{
 		}
 
@@ -19,10 +19,10 @@ namespace Janus.Web.UI.Design
 		{
 			base.FillFilteredProperties( ) ;
 
-			// CommandBars is registered as JNST when InDesigner is true, otherwise as
+			// CommandBars is registered as DesignTimeCommandContainer when InDesigner is true, otherwise as
 			// UICommandContainer.
 			if ( InDesigner )
-				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.JNST ) ) ;
+				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.DesignTimeCommandContainer ) ) ;
 			else
 				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.UICommandContainer ) ) ;
 

@@ -9,14 +9,13 @@ using Janus.Web.UI.Designer;
 
 namespace Janus.Web.UI.Designer.Internal
 {
-  internal class JNSI
+  internal class CommandNames
   {
     public static string GetDisplayName(UICommandManager manager, object value)
     {
       string s = "";
       if (value is UICommandManager)
       {
-        UICommandManager _actBars = (UICommandManager)value;
         s = "CommandManager";
       }
       else if (value is UICommandBarCollection)
