@@ -1762,7 +1762,7 @@ namespace Janus.Web.UI
 					{
 						if (IsSpecialStyleAttribute(styleAttributeKey) == false)
 						{
-							object obj = ((Hashtable)jd)[styleAttributeKey];
+							object obj = jd[styleAttributeKey];
 							if (obj != null)
 								writer.AddStyleAttribute(styleAttributeKey, obj.ToString());
 						}
@@ -2432,7 +2432,7 @@ namespace Janus.Web.UI
 				jd = new JanusDictionary();
 				ViewState["styleAttributes"] = jd;
 			}
-			((Hashtable)jd)[key] = value;
+			jd[key] = value;
         }
         #endregion
 

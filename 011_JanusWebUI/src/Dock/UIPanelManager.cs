@@ -2948,7 +2948,7 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// Resolves the web-resource URL of the scheme file named by the scheme provider's GetGlobalSkinScript().
+        /// Resolves the web-resource URL named by the text of the scheme provider's GetGlobalSkinScript().
         /// Full requests register it through JanusClient at once, while AJAX requests keep it in
         /// colorSchemeUrl for RegisterStartupScripts.
         /// </summary>
