@@ -26,7 +26,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// The drop-downs of the grid that owns this one (null while it belongs to no grid): the grid's image list
-		/// (GridEX.12) and its GridEX are read through it.
+		/// (GridEX.HotTrackingImagesAndRows) and its GridEX are read through it.
 		/// </summary>
 		internal GridEXDropDownCollection ParentGridViewDropDown
 		{
