@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
                     // Wash mode.
                     Color washColor = this.washColor;
                     if (this.washMode == WashMode.System) {
-                        JNSDO colors = this.gridEX.ControlStyle.GetStyle(GridStyleArea.Cards).ColorTable;
+                        ThemeColors colors = this.gridEX.ControlStyle.GetStyle(GridStyleArea.Cards).ColorTable;
                         if (colors != null) {
                             washColor = colors.GetColor(GridColors.SelectedCardCaption);
                         } else {

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
     {
         private readonly ControlStyle owner;
         private readonly bool useThemes;
-        private JNSDO colorTable;
+        private ThemeColors colorTable;
         private bool colorTableDone;
 
         internal DrawingStyle(ControlStyle owner, bool useThemes)
@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
         }
 
         // The colours of the theme the area is drawn by; the system colours when it is drawn in the classic way.
-        internal JNSDO ColorTable
+        internal ThemeColors ColorTable
         {
             get
             {
@@ -79,9 +79,9 @@ namespace Janus.Windows.GridEX
                     if (renderer == null && this.VisualStyle == VisualStyle.VS2010)
                         renderer = new VS2010ControlRenderer();
                     if (renderer != null)
-                        this.colorTable = new JNSDO(renderer);
+                        this.colorTable = new ThemeColors(renderer);
                     else
-                        this.colorTable = new JNSDO();
+                        this.colorTable = new ThemeColors();
                     this.colorTableDone = true;
                 }
                 return this.colorTable;

@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
         /// when it is a different object from the style it came from, so the caller's formatStyle
         /// is never passed to cjq here.
         /// </summary>
-        private void DrawFormattedRow(Graphics g, JNSCJ rowElement, GridEXFormatStyle formatStyle)
+        private void DrawFormattedRow(Graphics g, CardLayoutInfo rowElement, GridEXFormatStyle formatStyle)
         {
             GridEXFormatStyle rowFormatStyle;
             // Selected cards get a style derived from formatStyle. It is used for the caption, the
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
             if (!Rectangle.Intersect(ClientRectangle, boxRect).IsEmpty)
             {
                 GridEXFormatStyle boxStyle = this.GroupByBoxFormatStyle;
-                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, ClientRectangle);
+                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (ILayoutRow)null, (GridEXColumn)null), boxStyle, boxRect, ClientRectangle);
             }
 
         }

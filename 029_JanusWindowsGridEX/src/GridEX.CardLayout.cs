@@ -25,7 +25,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.IGridEXHost, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Must run before vr is read. It sets vj and refills vk from the row at vh onward,
@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX
 			vj = true;
 
             if (vk == null)
-                vk = new Janus.Windows.GridEX.Internal.JNSCH();
+                vk = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
             vk.clw();
 
 			// The extra gap is 5 pixels only when the Cards style lookup is non-null and ys is
@@ -83,7 +83,7 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
 				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
-				Internal.JNSCJ drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
+				Internal.CardLayoutInfo drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
 
                 cFormatStyle.Dispose();
                 formatStyle.Dispose();
@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 			// vr becomes the tallest card whose left edge lies left of the right bound. The
 			// vertical scrollbar width is removed from that bound when base.IsVerticalScrollBarVisible is false.
 			vr = 0;
-			foreach (Internal.JNSCJ de in vk)
+			foreach (Internal.CardLayoutInfo de in vk)
 			{
 				Rectangle r = de.cly();
 				Rectangle rc = ClientRectangle;
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX
 				return;
 
 			if (vk == null)
-				this.vk = new Janus.Windows.GridEX.Internal.JNSCH();
+				this.vk = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
 
             int spacing = 0;
             if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
 			if (line >= 0 && line < rowManager.Count)
 				current = rowManager[line];
 
-            Internal.JNSCJ last = null;
+            Internal.CardLayoutInfo last = null;
 
 			if (current != null)
 			{
@@ -271,7 +271,7 @@ namespace Janus.Windows.GridEX
 			xo.c();
 
 			vr = 0;
-			foreach (Internal.JNSCJ de in vk)
+			foreach (Internal.CardLayoutInfo de in vk)
 				if (de.c() > vr)
 					vr = de.c();
 
@@ -376,7 +376,7 @@ namespace Janus.Windows.GridEX
 		/// subtracts yq. Example: 800 / 3 - 10 = 256. The card is measured with designMode true, so
 		/// its fields are always laid out.
 		/// </summary>
-		internal Janus.Windows.GridEX.Internal.JNSCJ CreatePrintRowDrawing(Graphics g, GridEXPrintDocument doc, GridEXRow row, Rectangle availableRectangle, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
+		internal Janus.Windows.GridEX.Internal.CardLayoutInfo CreatePrintRowDrawing(Graphics g, GridEXPrintDocument doc, GridEXRow row, Rectangle availableRectangle, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
 		{
 			int cardWidth = availableRectangle.Width / doc.CardColumnsPerPage - yq;
 
@@ -386,12 +386,12 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Uses yo as the card width.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
+		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
 		{
 			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, yo);
 		}
 
-		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
+		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
             if (RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
                 return b(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
@@ -402,7 +402,7 @@ namespace Janus.Windows.GridEX
 		/// The card of a table that uses column sets: the fields of its visible sets, set by set in their order of
 		/// position, each set's columns row by row.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.JNSCJ b(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
+		private Janus.Windows.GridEX.Internal.CardLayoutInfo b(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
 			ArrayList sets = new ArrayList(RootTable.ColumnSets);
 			sets.Sort(new GridEXColumnSetCollection.PositionComparer());
@@ -429,7 +429,7 @@ namespace Janus.Windows.GridEX
 		/// then a header and a cell for each shown field (the table's columns by position, or the given fields).
 		/// Its awd size is the card width by the summed height.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth, GridEXColumn[] fields)
+		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth, GridEXColumn[] fields)
 		{
 		    int captionHeight = 0;
 
@@ -439,7 +439,7 @@ namespace Janus.Windows.GridEX
 
             captionHeight = imageSize.Height;
 
-            Janus.Windows.GridEX.Internal.JNSCJ renderer = new Janus.Windows.GridEX.Internal.JNSCJ(Janus.Windows.GridEX.Internal.LayoutRowType.DataRow, RootTable);
+            Janus.Windows.GridEX.Internal.CardLayoutInfo renderer = new Janus.Windows.GridEX.Internal.CardLayoutInfo(Janus.Windows.GridEX.Internal.LayoutRowType.DataRow, RootTable);
 			renderer.awg = row;
 
 			int caption_0001 = 0;
@@ -448,7 +448,7 @@ namespace Janus.Windows.GridEX
             {
                 if (row.CardCaptionText.Length > 0 && row.Table.Columns.CardCaptionColumn != null)
                 {
-                    Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.GetStringFormatter(gridStyle, !UseCompatibleTextRendering);
+                    Janus.Windows.GridEX.Internal.TextFormat ftext = Internal.JNSCK.GetStringFormatter(gridStyle, !UseCompatibleTextRendering);
                     // The caption is measured at cardWidth - 4 within the caption column's
                     // MinLines and MaxLines, plus 8 pixels. Without caption text, or without a caption column,
                     // it is a single font line plus 8; for example, a font height of 15.4 gives
@@ -517,8 +517,8 @@ namespace Janus.Windows.GridEX
 			int dist = caption_0001;
 
 			// Fields are laid out whenever yy is off or the card is measured for design or print.
-			// Otherwise they are laid out only when JNSDN reports b() for the row.
-			if ((designMode || Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b() || !yy))
+			// Otherwise they are laid out only when JanusRowHelper reports b() for the row.
+			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !yy))
 			{
 				dist += yr;
 
@@ -544,7 +544,7 @@ namespace Janus.Windows.GridEX
                         }
 
 						GridEXFormatStyle sc = columnHeaderStyle.Merge(column.HeaderStyle);
-					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.GetStringFormat(sc, !UseCompatibleTextRendering);
+					    Janus.Windows.GridEX.Internal.TextFormat ftext = column.GetStringFormat(sc, !UseCompatibleTextRendering);
 						hCaptionWidth = this.GetTextWidth(g, column.Caption, sc, ftext, im, column);
                         ftext.Dispose();
 						// A derived style has cjq called only when it is a different object from
@@ -616,7 +616,7 @@ namespace Janus.Windows.GridEX
 							// space left after the label column and the margins.
 							if (fontColumn != font || column.WordWrap)
 							{
-								Janus.Windows.GridEX.Internal.JNSBO ftext = column.GetStringFormat(nc5, !UseCompatibleTextRendering);
+								Janus.Windows.GridEX.Internal.TextFormat ftext = column.GetStringFormat(nc5, !UseCompatibleTextRendering);
 								columnHeight = Internal.JNSCK.GetBestHeight(g, fontColumn, row.Cells[column.Index].Text, ftext, cardWidth - maxCaptionWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines) - 2;
                                 ftext.Dispose();
 							}
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX
 			// the total height does not count the pixel added to the last field for its line.
 			if (this.yt == CardViewGridlines.Both || this.yt == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
 			{
-				if (designMode || Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b() || !yy)
+				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !yy)
 				{
 					dist -= 1;
 				}

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
         IFormatStyleOwner, 
         IJanusXmlLayoutsSupport, 
         ITextBoxOwner, 
-        JNSAD, 
+        IGridEXHost, 
         IJanusContainer, 
         ISupportFilterEditor, 
         System.Configuration.IPersistComponentSettings, 
@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX
                 if ( row.CardCaptionText.Length > 0 && row.Table.Columns.CardCaptionConfiguration != null )
                 {
                     // Calculate required height of caption.
-                    JNSBO format2 = JNSCK.GetStringFormatter( captionStyle, !UseCompatibleTextRendering);
+                    TextFormat format2 = JNSCK.GetStringFormatter( captionStyle, !UseCompatibleTextRendering);
                     captionHeight = JNSCK.GetBestHeight( g, captionStyle.GetFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
                     format2.Dispose();
                 }
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
                             }
 
                             GridEXFormatStyle columnHeaderStyle = headerStyle.Merge( column.HeaderStyle );
-                            JNSBO headerStringFormat = JNSCK.GetStringFormatter( columnHeaderStyle, !UseCompatibleTextRendering);
+                            TextFormat headerStringFormat = JNSCK.GetStringFormatter( columnHeaderStyle, !UseCompatibleTextRendering);
                             // The result is used as the width of the header area for this grid
                             // column.
                             int captionWidth = GetColumnHeaderHeight( g, column.Caption, columnHeaderStyle, headerStringFormat, headerImage, column );
@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle columnRowCellStyle = columnCellRowMergedStyle.Merge( row.Cells[ column.Index ].RowStyle );
                                 GridEXFormatStyle cellSpecificStyle = columnRowCellStyle.Merge( row.Cells[ column.Index ].FormatStyle );
                                 Font font = cellSpecificStyle.GetFont( this.Font );
-                                JNSBO format2 = column.GetStringFormat( cellSpecificStyle, !UseCompatibleTextRendering);
+                                TextFormat format2 = column.GetStringFormat( cellSpecificStyle, !UseCompatibleTextRendering);
                                 // Text wraps in the width left after the caption, the margins, and
                                 // 2 pixels. For example, a width of 100 with caption 40 and
                                 // margins 2 and 2 leaves 54, and the line count is held between
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
             if ( column.WordWrap )
             {
                 SizeF size;
-                JNSBO format2 = column.GetStringFormat( style, !UseCompatibleTextRendering);
+                TextFormat format2 = column.GetStringFormat( style, !UseCompatibleTextRendering);
                 size = format2.MeasureString( g, text, font, width );
                 format2.Dispose();
 

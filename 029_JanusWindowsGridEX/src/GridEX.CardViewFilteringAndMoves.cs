@@ -31,7 +31,7 @@ using System.Runtime.InteropServices;
 
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Returns false when tryEndEdit() fails, when the filter row declines to filter, when i(tmp)
@@ -471,13 +471,13 @@ namespace Janus.Windows.GridEX
         public void CollapseCards()
         {
             // Rows are collapsed only outside TableView and when a row manager exists, but n()
-            // runs in every case. Each row is changed through JNSDN.a(row).b(false).
+            // runs in every case. Each row is changed through JanusRowHelper.a(row).b(false).
             if (viewMode != View.TableView && aR() != null)
             {
                 for (int i = 0; i < aR().Count; i++)
                 {
                     JanusRow row = aR()[i];
-                    JNSDN.a(row).b(false);
+                    JanusRowHelper.a(row).b(false);
                 }
             }
             n();
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < aR().Count; i++)
                 {
                     JanusRow row = aR()[i];
-                    JNSDN.a(row).b(true);
+                    JanusRowHelper.a(row).b(true);
                 }
             }
             n();
@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
                         selectedItems.Clear();
                         if (keepSelected)
                         {
-                            JNSDN.a(xq.a()).a(true);
+                            JanusRowHelper.a(xq.a()).a(true);
                             selectedItems.Add(new GridEXSelectedItem(this, xq.a()));
                             selectedItems.Sort();
                         }
@@ -875,7 +875,7 @@ namespace Janus.Windows.GridEX
                             cellText = EditTextBox.Text;
                         else
                             if (cell.Column.CompareTarget == ColumnCompareTarget.Value)
-                            cellText = System.Convert.ToString(Janus.Windows.GridEX.EditControls.JNSCA.FormatFilterValue(cell.Column, value));
+                            cellText = System.Convert.ToString(Janus.Windows.GridEX.EditControls.CellEditorContainer.FormatFilterValue(cell.Column, value));
                         else
                             cellText = cell.Text;
                     }
@@ -1102,7 +1102,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Syncs fx with xq, only when fx is set. A root-table row passes its RecordPosition and
         /// whether it is the new record (the navigator then shows the position button). A child-table
-        /// row passes the RecordPosition of the JanusRow given by JNSDN.coc and false. With no row, -1 is passed.
+        /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.coc and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         fx.ShowPositionButton = false;
-                        fx.Item = ((JanusRow)JNSDN.coc(xq.a())).RecordPosition;
+                        fx.Item = ((JanusRow)JanusRowHelper.coc(xq.a())).RecordPosition;
                     }
                 }
                 else
@@ -1487,7 +1487,7 @@ namespace Janus.Windows.GridEX
                 return null;
             return uh.RowManager;
         }
-		internal Janus.Windows.GridEX.Data.JNSAB aS()
+		internal Janus.Windows.GridEX.Data.GridEXDataSourceManager aS()
         {
             return uh;
         }

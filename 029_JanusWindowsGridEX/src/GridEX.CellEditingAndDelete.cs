@@ -313,7 +313,7 @@ namespace Janus.Windows.GridEX
 		/// Ignores drop-downs that do not belong to the current editor xz. DropDownHide is raised
 		/// for every row, but only the filter row continues.
 		/// </summary>
-		private void OnEditorDropDownHide(object sender, Janus.Windows.GridEX.EditControls.JNSBR e)
+		private void OnEditorDropDownHide(object sender, Janus.Windows.GridEX.EditControls.EditorDropDownHideEventArgs e)
 		{
 			if (sender != xz)
 				return;
@@ -399,7 +399,7 @@ namespace Janus.Windows.GridEX
 			else if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
 			{
 				GridEXValueListItemCollection conditions = CreateFilterConditionList(item.Column);
-				yd = new Janus.Windows.GridEX.EditControls.JNSG();
+				yd = new Janus.Windows.GridEX.EditControls.ValueListDropDown();
 				yd.a(conditions);
 				yd.hd = conditions.Count;
 
@@ -606,7 +606,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						EditType editType = Janus.Windows.GridEX.EditControls.JNSCA.GetFilterEditType(xs);
+						EditType editType = Janus.Windows.GridEX.EditControls.CellEditorContainer.GetFilterEditType(xs);
 						// A check-box filter cell with no value gets false as its editor value
 						// before the operator is stored.
 						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null

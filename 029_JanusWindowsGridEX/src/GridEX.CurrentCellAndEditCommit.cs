@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
 	using Janus.Data;
 	using Janus.Windows.GridEX.EditControls;
 
-	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, System.ComponentModel.ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Windows.GridEX.Internal.JNSAD, Janus.Windows.GridEX.Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
+	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, System.ComponentModel.ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Windows.GridEX.Internal.IGridEXHost, Janus.Windows.GridEX.Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
     {
         #region Private methods
         /// <summary>
@@ -65,11 +65,11 @@ namespace Janus.Windows.GridEX
                     col = GridEX.e(row);
                 }
 
-                // Outside Table view the column is kept only when the flag read through JNSDN for
+                // Outside Table view the column is kept only when the flag read through JanusRowHelper for
                 // the row's data, held in group, is true.
                 if (col != null && viewMode != View.TableView)
                 {
-                    bool group = Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b();
+                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b();
 
                     if (!group)
                         col = null;
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
                 // assignment is made only when the row's data has a ParentCollection.
                 if (currencyManager != null && yj)
                 {
-                    JanusDataRow r = Janus.Windows.GridEX.Data.JNSDN.coc(row.a());
+                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.a());
                     int position = -1;
 
                     if (r != null)
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool tryEndEdit(bool update)
 		{
-			JNSCA ec = xz;
+			CellEditorContainer ec = xz;
 			if (ec != null && yf == null)
 			{
 				aev = ec;
@@ -744,7 +744,7 @@ namespace Janus.Windows.GridEX
 		/// c and a there. Delegates for the same method and target compare equal, so a new delegate
 		/// removes the one added earlier.
 		/// </summary>
-		private void removeEditControlEvents(JNSCA ec)
+		private void removeEditControlEvents(CellEditorContainer ec)
 		{
 			if (ec != null)
 			{
@@ -752,7 +752,7 @@ namespace Janus.Windows.GridEX
 				ec.LostFocus -= new EventHandler(this.OnEditorFocusChange);
 				ec.MouseWheel -= new MouseEventHandler(this.OnEditorMouseWheel);
 				ec.d(new EventHandler(this.OnEditorFocusChange));
-				ec.b(new Janus.Windows.GridEX.EditControls.JNSBS(this.OnEditorDropDownHide));
+				ec.b(new Janus.Windows.GridEX.EditControls.EditorDropDownHideEventHandler(this.OnEditorDropDownHide));
 				ec.b(new EventHandler(this.OnEditorValueChanged));
 				ec.KeyPress -= new KeyPressEventHandler(this.OnEditorKeyPress);
 				ec.KeyDown -= new KeyEventHandler(this.OnEditorKeyDown);
@@ -780,7 +780,7 @@ namespace Janus.Windows.GridEX
 				xz.LostFocus += new EventHandler(this.OnEditorFocusChange);
 				xz.MouseWheel += new MouseEventHandler(this.OnEditorMouseWheel);
 				xz.c(new EventHandler(this.OnEditorFocusChange));
-				xz.a(new Janus.Windows.GridEX.EditControls.JNSBS(this.OnEditorDropDownHide));
+				xz.a(new Janus.Windows.GridEX.EditControls.EditorDropDownHideEventHandler(this.OnEditorDropDownHide));
 				xz.a(new EventHandler(this.OnEditorValueChanged));
 				xz.KeyPress += new KeyPressEventHandler(this.OnEditorKeyPress);
 				xz.KeyDown += new KeyEventHandler(this.OnEditorKeyDown);
@@ -924,21 +924,21 @@ namespace Janus.Windows.GridEX
                                     {
                                         JanusRow jrow = row.a();
 
-                                        // When the JNSDN flag is false it is set true, the grid is
+                                        // When the JanusRowHelper flag is false it is set true, the grid is
                                         // repainted at once, and then the flag is restored and the
                                         // grid repainted again.
-                                        bool oldExpanded = Janus.Windows.GridEX.Data.JNSDN.a(jrow).a();
+                                        bool oldExpanded = Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a();
                                         if (!oldExpanded)
                                         {
                                             jrow.EnsureVisible();
 
                                             this.EnsureVisible(jrow.RowManagerPosition);
 
-                                            Janus.Windows.GridEX.Data.JNSDN.a(jrow).a(true);
+                                            Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a(true);
                                             this.Invalidate();
                                             this.Update();
 
-                                            Janus.Windows.GridEX.Data.JNSDN.a(jrow).a(oldExpanded);
+                                            Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a(oldExpanded);
                                             this.Invalidate();
                                             this.Update();
                                         }

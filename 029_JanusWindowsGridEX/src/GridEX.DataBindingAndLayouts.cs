@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX
    /// The GridEX control presents tabular data in a grid, and allows users to change the column layout,
    /// sort and group the records.
    /// </summary>
-   public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+   public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
    {
       /// <summary>
       /// Takes one of two paths. If the table's root list is no longer the list manager's list, it
@@ -407,7 +407,7 @@ namespace Janus.Windows.GridEX
          // Every helper receives this control as its owner, so they must be created before any
          // property that reaches them is used.
          xo = new JNSA(this);
-         uh = new Janus.Windows.GridEX.Data.JNSAB(this);
+         uh = new Janus.Windows.GridEX.Data.GridEXDataSourceManager(this);
          // The grid's tables: none until a root table is set.
          xv = n((GridEXTable)null);
          builtInTextList = new GridEXBuiltInTextList(this);
@@ -418,10 +418,10 @@ namespace Janus.Windows.GridEX
          // The grid's background is the window colour its layout writer leaves out.
          this.BackColor = SystemColors.Window;
          // The container of the cell editors, shown over the cell being edited.
-         yb = new Janus.Windows.GridEX.EditControls.JNSCA();
+         yb = new Janus.Windows.GridEX.EditControls.CellEditorContainer();
          this.Controls.Add(yb);
          // The record navigator shows at the start of the horizontal scroll bar while RecordNavigator is set.
-         SetRecordNavigator(new Janus.Windows.GridEX.EditControls.JNSEY(controlStyle));
+         SetRecordNavigator(new Janus.Windows.GridEX.EditControls.RecordNavigator(controlStyle));
          SetRecordNavigatorText(builtInTextList[GridEXBuiltInText.RecordNavigator]);
          selectedItems = new GridEXSelectedItemCollection(this);
          formatStyles = new GridEXFormatStyleCollection(this);

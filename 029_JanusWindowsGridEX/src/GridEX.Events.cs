@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// Represents a Windows GridEX control.
 	/// </summary>
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD,
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost,
         IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         #region Public Events

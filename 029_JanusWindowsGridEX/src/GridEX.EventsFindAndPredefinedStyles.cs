@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// Provides a customizable Windows grid control for displaying and manipulating tabular data.
 	/// </summary>
-	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Occurs when the changes in a cell are about to be canceled by the user.
@@ -613,12 +613,12 @@ namespace Janus.Windows.GridEX
 				if (includeParentRows)
 				{
 					// Walks upward from the immediate parent until it reaches a JanusRootRow, so
-					// the root is never written. Virtual rows, rows for which JNSDN.a(parent).a()
+					// the root is never written. Virtual rows, rows for which JanusRowHelper.a(parent).a()
 					// is true, and rows already collected are left out. Ancestors are appended in
 					// the order met, immediate parent first.
 					for (JanusRow parent = selectedRow.ParentRow; !(parent is JanusRootRow); parent = parent.ParentRow)
 					{
-						if (!parent.IsVirtualRow() && !JNSDN.a(parent).a() && !rows.Contains(parent))
+						if (!parent.IsVirtualRow() && !JanusRowHelper.a(parent).a() && !rows.Contains(parent))
 							rows.Add(parent);
 					}
 				}

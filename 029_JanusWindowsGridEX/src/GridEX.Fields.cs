@@ -28,13 +28,13 @@ namespace Janus.Windows.GridEX
 		private GridEXColumn xs;
 
 		// The data source manager (RootRow, RowManager, CheckedBehavior).
-		private Janus.Windows.GridEX.Data.JNSAB uh;
+		private Janus.Windows.GridEX.Data.GridEXDataSourceManager uh;
 
 		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
 		private JNSBH wt;
 
 		// The edit control container of the cell being edited.
-		private JNSCA xz;
+		private CellEditorContainer xz;
 
 		// The layout item under the mouse.
 		private LayoutItem wu;
@@ -48,20 +48,20 @@ namespace Janus.Windows.GridEX
 		// Whether child tables are shown (the Hierarchical property).
 		private bool hierarchical;
 
-		private JNSCW vl;
+		private LayoutRowInfoCollection vl;
 
 		// The cards of the card and single-card views.
-		private JNSCH vk;
+		private CardLayoutInfoCollection vk;
 
 		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
-		private JNSCW vu;
+		private LayoutRowInfoCollection vu;
 		private int yq = 12;
 		private int yr;
 		private bool xt;
 		private bool vj;
 		private bool yk;
 		private int wf;
-		private JNSCW vm;
+		private LayoutRowInfoCollection vm;
 		private LayoutItem wq;
 		private bool ym;
 		private bool xx;
@@ -74,11 +74,11 @@ namespace Janus.Windows.GridEX
 		private SelectionMode xg;
 		private GridEXOwnerDrawnArea aap;
 		private Timer aeq;
-		private JNSCA aev;
+		private CellEditorContainer aev;
 		private string aep;
 		private int vr;
 		private bool yy = true;
-		private JNSCW vn;
+		private LayoutRowInfoCollection vn;
 		private LayoutItem ws;
 		private LayoutItem wo;
 		private UpdateMode aer;
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX
 		private bool ys = true;
 		private bool zk;
 		private GroupRowVisualStyle afb;
-		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.JNSK> afi;
+		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.IGridEXListener> afi;
 		private bool xy;
 		private FilterRowUpdateMode afx;
 		private int zd = 4;
@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
 		private int wm;
 		private bool xr;
 		private bool xu;
-		private JNSCA yb;
+		private CellEditorContainer yb;
 		private GridEXColumn yf;
 		private IncrementalSearchMode aen;
 		private string ael = "";

@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX
     /// GridEX
     /// </summary>
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport,
-        Janus.Windows.Common.ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+        Janus.Windows.Common.ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Handles one drag step: checks the field choosers, then the header row or group-by box
@@ -805,7 +805,7 @@ namespace Janus.Windows.GridEX
             }
             // Card view looks up the card under the point through GetCardAt, giving card.a() or -3
             // when no card is there.
-            JNSCJ card = this.GetCardAt(new Point(x, y));
+            CardLayoutInfo card = this.GetCardAt(new Point(x, y));
             if (card != null)
             {
                 return card.a();

@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : 
 		ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, 
 		ITextBoxOwner,
-		JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+		IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
         /// <summary>
         /// Gets the cell located at the ( clientX, clientY ) coordinates, in parent's client coordinates
@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX
         /// <param name="clientX"></param>
         /// <param name="clientY"></param>
         /// <returns></returns>
-        private LayoutItem GetItemAt(JNSCW jncw, int clientX, int clientY)
+        private LayoutItem GetItemAt(LayoutRowInfoCollection jncw, int clientX, int clientY)
         {
             // A row is tested on its vertical span first, from a().Y to a().Y + azz with both ends
             // included, so only the items of a row that can hold the point are tested. For
@@ -146,7 +146,7 @@ namespace Janus.Windows.GridEX
 				int i;                
 				Rectangle rect;
 				LayoutItem jnsc2;
-				foreach (JNSCJ jcnc in vk)
+				foreach (CardLayoutInfo jcnc in vk)
 				{
 					// Card bounds from cly() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
@@ -230,7 +230,7 @@ namespace Janus.Windows.GridEX
 		/// Tests cly() against the point directly, without the RectangleToParentClient conversion
 		/// used in GetItemAt, and returns the first card that contains it.
 		/// </summary>
-		private JNSCJ GetCardAt(Point point)
+		private CardLayoutInfo GetCardAt(Point point)
 		{
 			Rectangle r = ClientRectangle;
 			if (!r.Contains(point))
@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX
 
 			if (vk != null)
 			{
-				foreach (JNSCJ jcnc in vk)
+				foreach (CardLayoutInfo jcnc in vk)
 				{
 					if (jcnc.cly().Contains(point))
 						return jcnc;
@@ -724,7 +724,7 @@ namespace Janus.Windows.GridEX
 			// bounds first, and returns record.a() of the first box that contains the point.
 			if (this.vk == null)
 				return -1;
-		    foreach (JNSCJ record in this.vk)
+		    foreach (CardLayoutInfo record in this.vk)
 		    {
                 foreach (LayoutItem node in record.avy)
                 {
@@ -750,7 +750,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Toggles only when the current state differs from toExpand, so asking for the state a
 			// row already has does nothing. In card layout the current state comes from
-			// JNSDN.a(row).b().
+			// JanusRowHelper.a(row).b().
 			if (viewMode == View.TableView)
 			{
 				if (row.Expanded != toExpand)
@@ -758,7 +758,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				if (JNSDN.a(row).b() != toExpand)
+				if (JanusRowHelper.a(row).b() != toExpand)
 					ToggleCardExpand(row);
 			}
 		}
@@ -790,7 +790,7 @@ namespace Janus.Windows.GridEX
 				{
 					return;
 				}
-				JNSBW jwsrd = JNSDN.a(row);
+				JNSBW jwsrd = JanusRowHelper.a(row);
 				if (jwsrd.b())
 				{
 					if (!k(row))

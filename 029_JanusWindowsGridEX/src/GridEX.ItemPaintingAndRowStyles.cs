@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// GridEX is a table-based user interface for presenting and editing structured information.&nbsp;
 	/// </summary>
-	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, global::System.Configuration.IPersistComponentSettings, IDropListOwner
+	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, Janus.Data.ISupportFilterEditor, global::System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Sets Visible on each child of item so the paint pass knows which buttons to draw. When item
@@ -291,7 +291,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				bool handled = false;
-				JNSBO textRenderer = renderer.GetTextRenderer(item, style);
+				TextFormat textRenderer = renderer.GetTextRenderer(item, style);
 				if (IsOwnerDrawn(item))
 				{
 					// The font is cloned for the event and disposed right after it. If a handler
@@ -859,7 +859,7 @@ namespace Janus.Windows.GridEX
 			aQ();
 		}
 
-		void JNSAD.AddListener(Janus.Windows.GridEX.Internal.JNSK listener)
+		void IGridEXHost.AddListener(Janus.Windows.GridEX.Internal.IGridEXListener listener)
 		{
 			// null is rejected and afi is created on first use. Duplicates are allowed, since
 			// List.Add does not check for them.
@@ -870,13 +870,13 @@ namespace Janus.Windows.GridEX
 
 			if (afi == null)
 			{
-				afi = new List<Janus.Windows.GridEX.Internal.JNSK>();
+				afi = new List<Janus.Windows.GridEX.Internal.IGridEXListener>();
 			}
 
 			afi.Add(listener);
 		}
 
-		void JNSAD.RemoveListener(Janus.Windows.GridEX.Internal.JNSK listener)
+		void IGridEXHost.RemoveListener(Janus.Windows.GridEX.Internal.IGridEXListener listener)
 		{
 			if (afi != null)
 			{
@@ -886,7 +886,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		void JNSAD.StartDrag(Internal.LayoutItem item, int offsetX, int offsetY)
+		void IGridEXHost.StartDrag(Internal.LayoutItem item, int offsetX, int offsetY)
 		{
 			BeginDragItem(item, offsetX, offsetY);
 		}

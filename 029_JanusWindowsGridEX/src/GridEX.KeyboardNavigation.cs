@@ -26,7 +26,7 @@ namespace Janus.Windows.GridEX
     /// A powerful grid that allows constructing hierarchical tables of data using complex layouts before presenting them.
     /// </summary>
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner,
-        IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor,IPersistComponentSettings, IDropListOwner
+        IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor,IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Builds a fresh GridEXRow on every call without looking in xo, and returns null for a
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
                         break;
                     // In table view, Right on a collapsed group header calls d(0) and ToggleRowExpand,
                     // and on an expanded header it moves Row down by one. On a collapsed record
-                    // for which JNSDN.e(xq.a()) holds, the row expands when d(xq) gives no column
+                    // for which JanusRowHelper.e(xq.a()) holds, the row expands when d(xq) gives no column
                     // or xs already equals it; otherwise the next cell is used. With no current
                     // row, az() runs only if l(0, 0) returns true. Card views always take the next
                     // cell.
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JNSDN.e(xq.a()) && !xq.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(xq.a()) && !xq.Expanded)
                                     {
                                         GridEXColumn col = d(xq);
                                         if (col == null || xs == col)
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JNSDN.e(xq.a()) && xq.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(xq.a()) && xq.Expanded)
                                     {
                                         GridEXColumn col = GridEX.e(xq);
                                         if (CurrentColumn == null || col == null || xs == col)
@@ -719,7 +719,7 @@ namespace Janus.Windows.GridEX
             else
             {
                 // In card views with no current row, Down calls l(0, 0). With no current column it
-                // calls l(Row, 0) when JNSDN.a(xq.a()).b() holds, and otherwise calls c(Row + 1,
+                // calls l(Row, 0) when JanusRowHelper.a(xq.a()).b() holds, and otherwise calls c(Row + 1,
                 // null). With a current column it takes the next cell.
                 if (xq == null)
                 {
@@ -731,7 +731,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (xs == null)
                     {
-                        bool expandable = Janus.Windows.GridEX.Data.JNSDN.a(xq.a()).b();
+                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(xq.a()).b();
                         if (expandable)
                             l(Row, 0);
                         else
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.GridEX
         
         /// <summary>
         /// Ignores -1 and any position outside 0 to aR().Count - 1, including -2 and -3. For a
-        /// valid position it passes value to JNSDN.a(dr).a for the data row that uh.RowManager[pos] returns.
+        /// valid position it passes value to JanusRowHelper.a(dr).a for the data row that uh.RowManager[pos] returns.
         /// </summary>
         private void SetRowState(int pos, bool value)
         {
@@ -1235,7 +1235,7 @@ namespace Janus.Windows.GridEX
             if (pos >= 0 && pos < aR().Count)
             {
                 Janus.Data.JanusRow dr = uh.RowManager[pos];
-                Janus.Windows.GridEX.Data.JNSDN.a(dr).a(value);
+                Janus.Windows.GridEX.Data.JanusRowHelper.a(dr).a(value);
             }
         }
 
@@ -1524,7 +1524,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (k < vk.a())
                     {
-                        Janus.Windows.GridEX.Internal.JNSCJ card = vk[k];
+                        Janus.Windows.GridEX.Internal.CardLayoutInfo card = vk[k];
                         if (card.a() == row)
                         {
                             foreach (LayoutItem cell in card.avy)

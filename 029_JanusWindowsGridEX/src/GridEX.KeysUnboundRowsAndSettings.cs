@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// Represents a control that displays data in a flexible grid.
 	/// </summary>
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Returns true when the key is used up here and false to let default processing go on.
@@ -41,19 +41,19 @@ namespace Janus.Windows.GridEX
 			if ((keyData & Keys.Shift) != 0)
 			{
 				// Shift+Left acts only while the current row is expanded and Shift+Right only
-				// while it is not, and both need JNSDN.cny to accept xq.a(). Both keys are
+				// while it is not, and both need JanusRowHelper.cny to accept xq.a(). Both keys are
 				// consumed even when nothing is done.
 				if (keyData == (Keys.Left | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && xq != null && JNSDN.cny(xq.a()) && xq.Expanded)
+					if (!args.Handled && xq != null && JanusRowHelper.cny(xq.a()) && xq.Expanded)
 						this.ToggleRowExpand(xq.a());
 					return true;
 				}
 				if (keyData == (Keys.Right | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && xq != null && JNSDN.cny(xq.a()) && !xq.Expanded)
+					if (!args.Handled && xq != null && JanusRowHelper.cny(xq.a()) && !xq.Expanded)
 						this.ToggleRowExpand(xq.a());
 					return true;
 				}

@@ -27,7 +27,7 @@ using Janus.Windows.GridEX.Data;
 
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner         {
+    public partial class GridEX : ScrollableBase, ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner         {
         /// <summary>
         /// Builds a layout snapshot of the control's current state and attaches the data binding to
         /// it.
@@ -714,7 +714,7 @@ namespace Janus.Windows.GridEX
             // Rectangle.Empty.
             if (this.viewMode != 0)
             {
-                foreach (JNSCJ card in this.vk)
+                foreach (CardLayoutInfo card in this.vk)
                 {
                     if (card.awg.Position == rowPosition)
                     {

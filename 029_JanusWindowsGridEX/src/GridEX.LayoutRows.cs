@@ -34,7 +34,7 @@ using Janus.Windows.GridEX.Design;
 using Janus.Windows.GridEX.EditControls;
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Measures the group-by band at the top of the client area and stores its height in vw.
@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
         /// so later code sees an empty band. The height is returned so the caller can move its top
         /// coordinate down by that amount.
         /// </summary>
-        private int b(Internal.JNSCW layoutRows, Graphics graphics)
+        private int b(Internal.LayoutRowInfoCollection layoutRows, Graphics graphics)
         {
             int height = 0;
             int top = ClientRectangle.Top;
@@ -124,15 +124,15 @@ namespace Janus.Windows.GridEX
             // data area.
             if (vl == null)
             {
-                vl = new Internal.JNSCW();
+                vl = new Internal.LayoutRowInfoCollection();
             }
             if (vm == null)
             {
-                vm = new Internal.JNSCW();
+                vm = new Internal.LayoutRowInfoCollection();
             }
             if (vn == null)
             {
-                vn = new Internal.JNSCW();
+                vn = new Internal.LayoutRowInfoCollection();
             }
             // vl gets vu == null as its argument. Later steps ask vu for a layout row first and
             // build a new one only when vu returns null.
@@ -374,11 +374,11 @@ namespace Janus.Windows.GridEX
                                 }
                             }
 
-                            // A header is drawn when the table repeats its headers, when JNSDN.c(currentRow)
+                            // A header is drawn when the table repeats its headers, when JanusRowHelper.c(currentRow)
                             // is true, or when no previous row exists, and only if the table
-                            // shows column headers. azu is true only when JNSDN.c is false and a
+                            // shows column headers. azu is true only when JanusRowHelper.c is false and a
                             // previous row exists.
-                            if (table.GetDefaultOrGridEXRepeatHeaders() || JNSDN.c(currentRow) || previousRow == null)
+                            if (table.GetDefaultOrGridEXRepeatHeaders() || JanusRowHelper.c(currentRow) || previousRow == null)
                             {
                                 if (table.ShouldDisplayHeaderColumns)
                                 {
@@ -392,7 +392,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
-                                        layoutRow.azy = !JNSDN.c(currentRow) && previousRow!=null ;
+                                        layoutRow.azy = !JanusRowHelper.c(currentRow) && previousRow!=null ;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)
@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
             bool currentRowReset = false ;
             if (row != null)
             {
-                JNSDN.a( row ).a() ;
+                JanusRowHelper.a( row ).a() ;
             }
             if( xq != null && xq.a() != null )
             {

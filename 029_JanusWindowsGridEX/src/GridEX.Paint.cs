@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (this.vk != null && this.RootTable != null)
 				{
-					foreach (JNSCJ card in this.vk)
+					foreach (CardLayoutInfo card in this.vk)
 					{
 						if (card.GridEXRow == null || !card.cly().IntersectsWith(area))
 							continue;
@@ -79,7 +79,7 @@ namespace Janus.Windows.GridEX
 			base.a(g);
 		}
 
-		private void DrawLayoutRows(Graphics g, JNSCW rows, Rectangle area)
+		private void DrawLayoutRows(Graphics g, LayoutRowInfoCollection rows, Rectangle area)
 		{
 			if (rows == null)
 				return;

@@ -20,7 +20,7 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Returns true when the press is consumed: either a left-button resize start on the column edge GetColumnEdgeAt
@@ -685,7 +685,7 @@ namespace Janus.Windows.GridEX
 			// Nothing is refreshed while ul is set or afi is null.
 			if (!ul && afi != null)
 			{
-				foreach (JNSK attachedControl in afi)
+				foreach (IGridEXListener attachedControl in afi)
 					attachedControl.Refresh();
 			}
 		}

@@ -22,7 +22,7 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Paints every item of the row with one new default GridEXFormatStyle, so no table, row,
@@ -805,7 +805,7 @@ namespace Janus.Windows.GridEX
                 // when its right edge fits.
                 for (int cardIndex = vk.a() - 1; cardIndex >= 0; cardIndex--)
                 {
-                    JNSCJ card = vk[cardIndex];
+                    CardLayoutInfo card = vk[cardIndex];
                     Rectangle cardBounds = AdjustCalcRectangle(card.cly(), true);
                     if (includePartialRows)
                     {

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 				rect.Inflate(-3, 0);
 				if (rect.Width > 0 && rect.Height > 0)
 				{
-					JNSBO format = new JNSBO(!this.UseCompatibleTextRendering);
+					TextFormat format = new TextFormat(!this.UseCompatibleTextRendering);
 					format.LineAlignment = StringAlignment.Center;
 					if (this.RightToLeft == RightToLeft.Yes)
 						format.RTLLayout = RightToLeft.Yes;

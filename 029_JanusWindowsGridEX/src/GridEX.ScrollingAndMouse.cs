@@ -29,7 +29,7 @@ using Janus.Windows.GridEX.Data;
 using System.Runtime.ConstrainedExecution;
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		#region scrolling
 
@@ -425,18 +425,18 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				JNSCV.RECT_1 scrollRect = default(JNSCV.RECT_1);
+				UnsafeNativeMethods.RECT_1 scrollRect = default(UnsafeNativeMethods.RECT_1);
 				scrollRect.left = area.Left;
 				scrollRect.top = area.Top;
 				scrollRect.right = area.Right;
 				scrollRect.bottom = area.Bottom;
-				JNSCV.RECT_1 clipRect = scrollRect;
+				UnsafeNativeMethods.RECT_1 clipRect = scrollRect;
 
 				// The device context comes from the aft buffer's Graphics. It is released right
 				// after the call, because the Graphics cannot be drawn with while its HDC is held.
 				Graphics g = aft.Graphics;
 				IntPtr hdc = g.GetHdc();
-				JNSCV.ScrollDC(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
+				UnsafeNativeMethods.ScrollDC(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
 				g.ReleaseHdc(hdc);
 
 				// An odd shift flips the 0/1 rendering origin on that axis and an even shift
@@ -537,13 +537,13 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				JNSCV.RECT_1 rect = default(JNSCV.RECT_1);
+				UnsafeNativeMethods.RECT_1 rect = default(UnsafeNativeMethods.RECT_1);
 				Rectangle bounds = this.Bounds;
 				rect.left = 0;
 				rect.top = 0;
 				rect.bottom = bounds.Bottom;
 				rect.right = bounds.Right;
-				JNSCV.ValidateRect(this.Handle, ref rect);
+				UnsafeNativeMethods.ValidateRect(this.Handle, ref rect);
 				b(Rectangle.Empty);
 				afu = true;
 			}
@@ -705,7 +705,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// A null row toggles uh.RootRow. Otherwise, only when tryEndEdit() is true, the table row from
-		/// JNSDN.cod(row) is toggled. The new state is Unchecked only when the old one is Checked,
+		/// JanusRowHelper.cod(row) is toggled. The new state is Unchecked only when the old one is Checked,
 		/// so any other state becomes Checked. The toggle and event happen only if this.a(...)
 		/// returns true.
 		/// </summary>
@@ -732,7 +732,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (tryEndEdit())
 			{
-				JanusRow tableRow = Janus.Windows.GridEX.Data.JNSDN.cod(row);
+				JanusRow tableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(row);
 				RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(tableRow.CheckedState);
 				RowCheckState newState = RowCheckState.Checked;
 				if (oldState == RowCheckState.Checked)

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// Control para presentación y edición de tablas de datos.
 	/// </summary>
-    public partial class GridEX : ScrollableBase, System.ComponentModel.ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
+    public partial class GridEX : ScrollableBase, System.ComponentModel.ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
         #region Serialization
 

@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
 {
     public partial class GridEX
         : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner,
-        JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+        IGridEXHost, IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         #region  Properties
 
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
         /// replaces values. Margins are then added, and the result is floored and padded the same
         /// way as in GetTextWidth.
         /// </summary>
-        private int GetValueWidth(Graphics graphics, object value, GridEXFormatStyle formatStyle, JNSBO buffer, Image image, GridEXColumn column)
+        private int GetValueWidth(Graphics graphics, object value, GridEXFormatStyle formatStyle, TextFormat buffer, Image image, GridEXColumn column)
         {
             ILookUpTable list = null;
             if (column.ValueList != null && column.ValueList.ReplaceValues)
@@ -587,7 +587,7 @@ namespace Janus.Windows.GridEX
         /// style's font and the column's WordWrap setting. A null column means 2 pixels replace the
         /// margins and word wrap is off.
         /// </summary>
-        private int GetTextWidth(Graphics graphics, string text, GridEXFormatStyle formatStyle, JNSBO buffer,
+        private int GetTextWidth(Graphics graphics, string text, GridEXFormatStyle formatStyle, TextFormat buffer,
             Image image, GridEXColumn column)
         {
             if (!Janus.Windows.GridEX.Internal.JNSCK.IsSingleLine(text))
@@ -762,7 +762,7 @@ namespace Janus.Windows.GridEX
 							image = imageList.Images[column.HeaderImageIndex];
 					}
 
-					JNSBO headerBuffer = column.GetStringFormat(columnHeaderStyle, !UseCompatibleTextRendering);
+					TextFormat headerBuffer = column.GetStringFormat(columnHeaderStyle, !UseCompatibleTextRendering);
 
 					// A null column means 2 pixels replace the margins, and 3 more pixels are
 					// added on top. For example, a 60-pixel caption with no image gives 62,
@@ -958,7 +958,7 @@ namespace Janus.Windows.GridEX
 					|| column.ColumnType == ColumnType.Link || column.MultipleValues)
 					text = row.Cells[column.Index].Text;
 
-				JNSBO texBuffer = column.GetStringFormat(cellStyle, !UseCompatibleTextRendering);
+				TextFormat texBuffer = column.GetStringFormat(cellStyle, !UseCompatibleTextRendering);
 
 				// -1 marks a width not yet measured, so GetTextWidth runs unless a MultipleValues
 				// column was already measured by GetValueWidth.
@@ -973,12 +973,12 @@ namespace Janus.Windows.GridEX
 				texBuffer.Dispose();
 
 				// The hierarchy column adds room for indentation: one more than the level returned
-				// by JNSDN.coa, times the table's indent width, minus 4. For example, level 1
+				// by JanusRowHelper.coa, times the table's indent width, minus 4. For example, level 1
 				// with an indent of 16 adds 2*16-4 = 28.
 				if (column.Table.SelfReferencingExpandColumn == column)
 				{
 					//Get the level of the row
-					int level = JNSDN.coa(row.a()) + 1;
+					int level = JanusRowHelper.coa(row.a()) + 1;
 					level = level*column.Table.GetGroupIndentWidth();
 					maxWidth += (level) - 4;
 				}
@@ -1027,7 +1027,7 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetStringFormat(columnDefFormatStyle, !UseCompatibleTextRendering);
+            TextFormat texBuffer = column.GetStringFormat(columnDefFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefFormatStyle, texBuffer, image, column);
             texBuffer.Dispose();
             columnDefFormatStyle.Dispose();
@@ -1068,7 +1068,7 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
+            TextFormat texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
             texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
@@ -1096,7 +1096,7 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
+            TextFormat texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
             texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();

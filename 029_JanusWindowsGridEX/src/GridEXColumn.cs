@@ -428,9 +428,9 @@ namespace Janus.Windows.GridEX
 	
 
 		// The text format of the column's cells in a style: the style's alignments, with the column's wrapping.
-		internal Janus.Windows.GridEX.Internal.JNSBO GetStringFormat(GridEXFormatStyle style, bool useTextRenderer)
+		internal Janus.Windows.GridEX.Internal.TextFormat GetStringFormat(GridEXFormatStyle style, bool useTextRenderer)
 		{
-			Janus.Windows.GridEX.Internal.JNSBO format = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(style, useTextRenderer);
+			Janus.Windows.GridEX.Internal.TextFormat format = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(style, useTextRenderer);
 			format.WordWrap = this.WordWrap;
 			format.MultiLines = this.WordWrap || this.MaxLines > 1;
 			return format;
@@ -479,9 +479,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The format of a header's text: the column's format with the given alignment when one is set.
-		internal Janus.Windows.GridEX.Internal.JNSBO a(GridEXFormatStyle style, TextAlignment alignment, bool useTextRenderer)
+		internal Janus.Windows.GridEX.Internal.TextFormat a(GridEXFormatStyle style, TextAlignment alignment, bool useTextRenderer)
 		{
-			Janus.Windows.GridEX.Internal.JNSBO format = this.GetStringFormat(style, useTextRenderer);
+			Janus.Windows.GridEX.Internal.TextFormat format = this.GetStringFormat(style, useTextRenderer);
 			if (alignment != TextAlignment.Empty)
 				format.Alignment = Janus.Windows.GridEX.Internal.JNSCK.GetStringAlignmentFromNear(alignment);
 			return format;

@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The format of the set's header text.
-		internal Janus.Windows.GridEX.Internal.JNSBO a(GridEXFormatStyle style, bool useTextRenderer)
+		internal Janus.Windows.GridEX.Internal.TextFormat a(GridEXFormatStyle style, bool useTextRenderer)
 		{
 			return Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(style, useTextRenderer);
 		}

@@ -27,5 +27,5 @@ namespace Janus.Windows.GridEX
 
 namespace Janus.Windows.GridEX.EditControls
 {
-	internal delegate void EditControlTextChangedEventHandler(object sender, JNSBR e);
+	internal delegate void EditControlTextChangedEventHandler(object sender, EditorDropDownHideEventArgs e);
 }

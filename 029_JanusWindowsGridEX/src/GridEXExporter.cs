@@ -85,14 +85,14 @@ namespace Janus.Windows.GridEX
 			if (this.gridEX == null || this.gridEX.RootTable == null)
 				return;
 
-			JNSCC workbook = new JNSCC();
+			ExcelXmlWorkbook workbook = new ExcelXmlWorkbook();
 			List<GridEXColumn> columns = this.GetExportedColumns();
 			foreach (GridEXColumn column in columns)
 			{
-				workbook.GetColumns().Add(new JNSDT(column.Width));
+				workbook.GetColumns().Add(new ExcelXmlColumn(column.Width));
 			}
 
-			JNSEX header = new JNSEX();
+			ExcelXmlRow header = new ExcelXmlRow();
 			foreach (GridEXColumn column in columns)
 			{
 				ExcelXmlCell cell = new ExcelXmlCell();
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (row == null || row.RowType != RowType.Record)
 					continue;
-				JNSEX sheetRow = new JNSEX();
+				ExcelXmlRow sheetRow = new ExcelXmlRow();
 				foreach (GridEXColumn column in columns)
 				{
 					sheetRow.Cells.Add(this.CreateCell(row.Cells[column], column));

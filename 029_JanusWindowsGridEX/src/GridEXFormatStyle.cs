@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX
 		// This style with the format conditions' style of the grid row over the given data row laid on top.
 		internal GridEXFormatStyle a(Janus.Data.JanusRow row)
 		{
-			Janus.Windows.GridEX.Data.JNSAB manager = row == null ? null : row.DataSourceManager as Janus.Windows.GridEX.Data.JNSAB;
+			Janus.Windows.GridEX.Data.GridEXDataSourceManager manager = row == null ? null : row.DataSourceManager as Janus.Windows.GridEX.Data.GridEXDataSourceManager;
 			GridEXRow gridRow = manager == null ? null : manager.Grid.GetGridEXRow(row, false);
 			return this.Merge(gridRow == null ? null : gridRow.ApplyRowFormatStyle());
 		}

@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX
                         Font cellFont = cellFormatStyle.GetFont(font);
                         if (cellFont != headerRowFont)
                         {
-                            JNSBO stringAlignment = column.GetStringFormat(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
+                            TextFormat stringAlignment = column.GetStringFormat(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
                             totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.Dispose();
                         }
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
                                 Font cellFont = cellFormatStyle.GetFont(font);
                                 if (cellFont != groupFont || column.WordWrap)
                                 {
-                                    JNSBO stringAlignment = column.GetStringFormat(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
+                                    TextFormat stringAlignment = column.GetStringFormat(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
                                     cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     if (column.WordWrap && column.MaxLines > 1)
                                     {
@@ -391,7 +391,7 @@ namespace Janus.Windows.GridEX
                     wdt -= indent;
                     SizeF minSize = new SizeF(0,0);
                     LayoutItem cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null);
-                    JNSBO strAl = cItem.GetStringFormat(formatStyle, !GridEX.UseCompatibleTextRendering);
+                    TextFormat strAl = cItem.GetStringFormat(formatStyle, !GridEX.UseCompatibleTextRendering);
                     strAl.WordWrap = true;
                     minSize = strAl.MeasureString(graphics, text, cellFormatStyle.GetFont(font), wdt);
 
@@ -475,7 +475,7 @@ namespace Janus.Windows.GridEX
 
             if (((GridEXTable)row1.Table).HierarchyLevel > ((GridEXTable)row2.Table).HierarchyLevel)
             {
-                parents = JNSDN.cnz(row1);
+                parents = JanusRowHelper.cnz(row1);
                 for (int p = 0; p < parents.Count; p++)
                 {
                     JanusRow r = (JanusRow)parents[p];
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
                             if (t.GetDefaultOrGridEXGridLines() == GridLines.Both || t.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
                                     item.Borders = BorderFlags.Right;
-                            if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
+                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
-                            if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
+                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);
@@ -528,7 +528,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                parents = JNSDN.cnz(row2);
+                parents = JanusRowHelper.cnz(row2);
                 for (int p = 0; p < parents.Count; p++)
                 {
                     JanusRow r = (JanusRow)parents[p];
@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                                 item.Borders = BorderFlags.Right;
-                            if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
+                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
-                            if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
+                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);

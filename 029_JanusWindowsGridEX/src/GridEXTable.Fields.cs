@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
 		private InheritableBoolean alb; // HideColumnsWhenGrouped
 		private PropertyDescriptor akd; // PropTotalRowDescriptor
 		private GridEXColumnSetCollection ajy; // ColumnSets
-		private Internal.JNSS ala; // the print layout of the columns, made when the table is first printed
+		private Internal.ColumnPrintLayout ala; // the print layout of the columns, made when the table is first printed
 		private CellToolTip all; // CellToolTip
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns

@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.ala == null)
 			{
-				this.ala = new JNSS(this);
+				this.ala = new ColumnPrintLayout(this);
 				int indentWidth = this.GetGroupIndent(printDocument.PrintHierarchical);
 				if (this.ShouldDisplayRowHeaders)
 				{
@@ -581,10 +581,10 @@ namespace Janus.Windows.GridEX
 				rowHeights[i] = defaultRowHeight;
 				for (int j = 0; j < this.ala.LevelCount; j++)
 				{
-					JNSS page = this.ala.Levels[j];
+					ColumnPrintLayout page = this.ala.Levels[j];
 					for (int k = 0; k < page.Count; k++)
 					{
-						JNSR cell = page.GetColumnSetInfo(i, k);
+						PrintHeaderCell cell = page.GetColumnSetInfo(i, k);
 						if (cell != null && cell.RLineIndex + cell.RLineSpan - 1 == i && cell.ColumnIndex == k)
 						{
 							int cellHeight;
@@ -701,7 +701,7 @@ namespace Janus.Windows.GridEX
 			for (int pageIndex = 0; pageIndex < this.ala.LevelCount; pageIndex++)
 			{
 				layout.Top = headerTop;
-				JNSS page = this.ala.Levels[pageIndex];
+				ColumnPrintLayout page = this.ala.Levels[pageIndex];
 				if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
@@ -743,7 +743,7 @@ namespace Janus.Windows.GridEX
 					layout.Left = pageLeft;
 					for (int columnIndex = 0; columnIndex < page.Count; columnIndex++)
 					{
-						JNSR cell = page.GetColumnSetInfo(rowIndex, columnIndex);
+						PrintHeaderCell cell = page.GetColumnSetInfo(rowIndex, columnIndex);
 						if (cell != null && cell.RLineIndex == rowIndex && cell.ColumnIndex == columnIndex)
 						{
 							int cellWidth = page.GetMinReferenceAreaAllocation(cell.ColumnIndex, cell.ColumnIndex + cell.ColumnSpan - 1) + pendingIndent;

@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
 
                             if (columnFont != groupTotalRowFont)
                             {
-                                JNSBO writer = c.GetStringFormat(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
+                                TextFormat writer = c.GetStringFormat(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
                                 if (c.WordWrap)
                                 {
                                     cellHeight = Internal.JNSCK.GetBestHeight(graphics, columnFont,

@@ -164,10 +164,10 @@ namespace Janus.Windows.GridEX
 					rowHeights[index] = rowHeight;
 					for (int col = 0; col < this.ala.LevelCount; col++)
 					{
-						JNSS lvlLayout = this.ala.Levels[col];
+						ColumnPrintLayout lvlLayout = this.ala.Levels[col];
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
-							JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+							PrintHeaderCell jnsr = lvlLayout.GetColumnSetInfo(index, i);
 							if(jnsr == null)
 								continue;
 							if (jnsr.RLineIndex + jnsr.RLineSpan - 1 == index && jnsr.ColumnIndex == i)
@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX
 									// Calcula el alto del texto.
 									if (cellFont != rowFont || column.WordWrap)
 									{
-										Internal.JNSBO draw = column.GetStringFormat(cellFormatStyle, false);
+										Internal.TextFormat draw = column.GetStringFormat(cellFormatStyle, false);
 										cellHeight = Internal.JNSCK.GetBestHeight(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 											column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 											column.MinLines, column.MaxLines);
@@ -330,7 +330,7 @@ namespace Janus.Windows.GridEX
 				for (int col = 0; col < this.ala.LevelCount; col++)
 				{
 					total.Top = totalH;
-					JNSS lvlLayout = this.ala.Levels[col];
+					ColumnPrintLayout lvlLayout = this.ala.Levels[col];
 					Rectangle bounds = new Rectangle(start, total.Top - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
 					start = 0;
 
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX
 
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
-							JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+							PrintHeaderCell jnsr = lvlLayout.GetColumnSetInfo(index, i);
 
 							if (jnsr != null && jnsr.RLineIndex == index && jnsr.ColumnIndex == i)
 							{
@@ -463,10 +463,10 @@ namespace Janus.Windows.GridEX
 					rowHeights[index] = rowHeight;
 					for (int col = 0; col < this.ala.LevelCount; col++)
 					{
-						JNSS lvlLayout = this.ala.Levels[col];
+						ColumnPrintLayout lvlLayout = this.ala.Levels[col];
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
-							JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+							PrintHeaderCell jnsr = lvlLayout.GetColumnSetInfo(index, i);
 							if (jnsr == null)
 								continue;
 							if (jnsr.RLineIndex + jnsr.RLineSpan - 1 == index && jnsr.ColumnIndex == i)
@@ -479,7 +479,7 @@ namespace Janus.Windows.GridEX
 								// Calcula el alto del texto.
 								if (cellFont != rowFont || column.WordWrap)
 								{
-									Internal.JNSBO draw = column.GetStringFormat(cellLevelFormatStyle, false);
+									Internal.TextFormat draw = column.GetStringFormat(cellLevelFormatStyle, false);
 									cellHeight = Internal.JNSCK.GetBestHeight(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 										column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 										column.MinLines, column.MaxLines);
@@ -561,7 +561,7 @@ namespace Janus.Windows.GridEX
 			for (int col = 0; col < this.ala.LevelCount; col++)
 			{
 				total.Top = totalH;
-				JNSS lvlLayout = this.ala.Levels[col];
+				ColumnPrintLayout lvlLayout = this.ala.Levels[col];
 				for (int index = 0; index < rowCount; index++)
 				{
 					total.DetailAreaHeight = rowHeights[index];
@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
 
 					for (int i = 0; i < lvlLayout.Count; i++)
 					{
-						JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+						PrintHeaderCell jnsr = lvlLayout.GetColumnSetInfo(index, i);
 
 						if (jnsr != null && jnsr.RLineIndex == index && jnsr.ColumnIndex == i)
 						{
@@ -722,7 +722,7 @@ namespace Janus.Windows.GridEX
 				// Crea el primer link.
 				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.Left;
 				Rectangle bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
-				Internal.LayoutItem layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
+				Internal.LayoutItem layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (ILayoutRow)total, gridRow.Group.Column, bounds);
 				layout.RowIndex = 0;
 				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 					layout.Borders = BorderFlags.Right;
@@ -742,7 +742,7 @@ namespace Janus.Windows.GridEX
 					total.Left = 0;
 					lastLinkWidth = this.ala.Levels[i].GetReferenceAreaWidth();
 					bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
-					layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
+					layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (ILayoutRow)total, gridRow.Group.Column, bounds);
 					layout.RowIndex = i;
 					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 						layout.Borders = BorderFlags.Left | BorderFlags.Right;

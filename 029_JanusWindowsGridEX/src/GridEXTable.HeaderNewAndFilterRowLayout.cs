@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
                             Font cellFont = formatStyle2.GetFont(font);
                             if (cellFont != rowFont || column.WordWrap)
                             {
-                                JNSBO wordWrap = column.GetStringFormat(formatStyle2, !GridEX.UseCompatibleTextRendering);
+                                TextFormat wordWrap = column.GetStringFormat(formatStyle2, !GridEX.UseCompatibleTextRendering);
                                 rowHeight = JNSCK.GetBestHeight(g, cellFont, member.Cells[column.Index].Text, wordWrap, column.ActualWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 wordWrap.Dispose();
                             }

@@ -391,18 +391,18 @@ namespace Janus.Windows.GridEX
         {
             if (row == null) return -1;
 
-            ArrayList sources = JNSDN.cnz(row);
+            ArrayList sources = JanusRowHelper.cnz(row);
             Janus.Windows.GridEX.Internal.LayoutItem i;
             Rectangle r;
 
-            JanusRow nextRow = JNSDN.cof(row);
-            RowType rowT = JNSDN.coe(row);
+            JanusRow nextRow = JanusRowHelper.cof(row);
+            RowType rowT = JanusRowHelper.coe(row);
 
             int j;
             for (j = 0; j < sources.Count; j++)
             {
                 JanusRow obj = (JanusRow)sources[j];
-                RowType objT = JNSDN.coe(obj);
+                RowType objT = JanusRowHelper.coe(obj);
                 GridEXTable objTable = (GridEXTable)obj.Table;
                 if (objT == RowType.Record && objTable.IsLeafTable
                     && obj.Table == row.Table && (j == 0 || ((JanusRow)sources[j - 1]).Table == row.Table))
@@ -423,14 +423,14 @@ namespace Janus.Windows.GridEX
                             {
                                 // Connector.
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorRight);
-                                if (!obj.Expanded && JNSDN.cof(obj) != null ||
+                                if (!obj.Expanded && JanusRowHelper.cof(obj) != null ||
                                     ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                                     i.Borders |= BorderFlags.ConnectorBottom;
                                 else if (obj.FirstChild != null)
                                     i.Borders |= BorderFlags.ConnectorBottom;
                                 // End Connector;
                             }
-                            else if (!obj.Expanded && JNSDN.cof(obj) != null ||
+                            else if (!obj.Expanded && JanusRowHelper.cof(obj) != null ||
                                      ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                             {
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
                         }
-                        else if (!obj.Expanded && JNSDN.cof(obj) != null && JNSDN.coe(JNSDN.cof(obj)) != RowType.GroupFooter ||
+                        else if (!obj.Expanded && JanusRowHelper.cof(obj) != null && JanusRowHelper.coe(JanusRowHelper.cof(obj)) != RowType.GroupFooter ||
                                  ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow // The row header IS the fill gap that's why we need to check its type.
                             )
                         {
@@ -475,7 +475,7 @@ namespace Janus.Windows.GridEX
 
                             if (!obj.Expanded)
                             {
-                                if (JNSDN.cof(obj) == null)
+                                if (JanusRowHelper.cof(obj) == null)
                                 {
                                     i.Borders |= BorderFlags.Bottom;
                                 }
@@ -531,7 +531,7 @@ namespace Janus.Windows.GridEX
                     r = new Rectangle(ROW.Left, ROW.Top, this.GetGroupIndentWidth(), ROW.Height);
                     i = null;
 
-                    if (obj == row && !objTable.IsLeafTable && JNSDN.cny(row) &&
+                    if (obj == row && !objTable.IsLeafTable && JanusRowHelper.cny(row) &&
                         ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
                         ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
                     {
@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX
                             if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.TotalRow)
                             // Do NOT display the expand box since the row is a TotalRow.
                             {
-                                if (JNSDN.e(row))
+                                if (JanusRowHelper.e(row))
                                 {
                                     if (!addSubRowHeaders)
                                         continue;
@@ -550,7 +550,7 @@ namespace Janus.Windows.GridEX
                                     RowType nextT;
                                     if (nextRow != null &&
                                         nextRow.Table == row.Table &&
-                                        ((nextT = JNSDN.coe(nextRow)) == RowType.GroupHeader || nextT == RowType.GroupFooter))
+                                        ((nextT = JanusRowHelper.coe(nextRow)) == RowType.GroupHeader || nextT == RowType.GroupFooter))
                                         i.Borders = BorderFlags.Bottom;
                                 }
                             }

@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX {
                   GridEXFormatStyle cs = fs.Merge(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
                   Font cf = cs.GetFont(defaultFont);
                   if (cf != f || col.WordWrap) {
-                    JNSBO sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
+                    TextFormat sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
                     nrh = JNSCK.GetBestHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
                     sf.Dispose();
                   }

@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX {
                     GridEXFormatStyle cs = fs.Merge(col.CellStyle);
                     Font cf = cs.GetFont(defaultFont);
                     if (cf != f || col.WordWrap) {
-                      JNSBO sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
+                      TextFormat sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
                       nrh = JNSCK.GetBestHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
                       sf.Dispose();
                     }

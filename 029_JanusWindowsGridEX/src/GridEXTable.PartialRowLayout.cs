@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
 
                                         if (cellFont != font || c1.WordWrap)
                                         {
-                                            JNSBO drawRectangle = c1.GetStringFormat(s5, !this.GridEX.UseCompatibleTextRendering);
+                                            TextFormat drawRectangle = c1.GetStringFormat(s5, !this.GridEX.UseCompatibleTextRendering);
                                             c1Width = JNSCK.GetBestHeight(g, cellFont, ctRow.Cells[c1.Index].Text, drawRectangle, c1.ActualWidth - c1.LeftMargin - c1.RightMargin - 2, c1.MinLines, c1.MaxLines);
                                             drawRectangle.Dispose();
                                         }
@@ -662,7 +662,7 @@ namespace Janus.Windows.GridEX
 
                             SizeF size = new SizeF(0, 0);
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null);
-                            JNSBO sf = rect.GetStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
+                            TextFormat sf = rect.GetStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
                             sf.WordWrap = true;
 
                             size = sf.MeasureString(g, text, rowPreviewTableStyle.GetFont(ctDefFont), textWidth);

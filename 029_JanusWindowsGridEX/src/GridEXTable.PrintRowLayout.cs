@@ -50,11 +50,11 @@ namespace Janus.Windows.GridEX
 
                     for (int j = 0; j < ala.LevelCount; j++)
                     {
-                    	JNSS fInf = ala.Levels[j];
+                    	ColumnPrintLayout fInf = ala.Levels[j];
 
                         for (int k = 0; k < fInf.Count; k++)
                         {
-                            JNSR info = fInf.GetColumnSetInfo(i, k);
+                            PrintHeaderCell info = fInf.GetColumnSetInfo(i, k);
                             if (info == null || info.RLineIndex + info.RLineSpan - 1 != i || info.ColumnIndex != k)
                                 continue;
                             GridEXColumn column = info.Column;
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX
 
                                 if (f != maxHsf || column.WordWrap)
                                 {
-                                    JNSBO sbrush = column.GetStringFormat(fs, false);
+                                    TextFormat sbrush = column.GetStringFormat(fs, false);
                                     t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     sbrush.Dispose();
                                 }
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
             for (int setIndex = 0; setIndex < ala.LevelCount; setIndex++)
             {
                 layi.Top = rowStartY;
-                JNSS fInf = ala.Levels[setIndex];
+                ColumnPrintLayout fInf = ala.Levels[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
 
                     for (int k = 0; k < fInf.Count; k++)
                     {
-                        JNSR info = fInf.GetColumnSetInfo(i, k);
+                        PrintHeaderCell info = fInf.GetColumnSetInfo(i, k);
                         if (info != null && info.RLineIndex == i && info.ColumnIndex == k)
                         {
                             int w1 = fInf.GetMinReferenceAreaAllocation(info.ColumnIndex, info.ColumnIndex + info.ColumnSpan - 1);
@@ -278,7 +278,7 @@ namespace Janus.Windows.GridEX
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
-                        JNSBO dummy = litem.GetStringFormat(formatStyle, false);
+                        TextFormat dummy = litem.GetStringFormat(formatStyle, false);
                         dummy.WordWrap = true;
                         SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
@@ -396,11 +396,11 @@ namespace Janus.Windows.GridEX
 
                     for (int j = 0; j < ala.LevelCount; j++)
                     {
-                    	JNSS fInf = ala.Levels[j];
+                    	ColumnPrintLayout fInf = ala.Levels[j];
 
                         for (int k = 0; k < fInf.Count; k++)
                         {
-                            JNSR info = fInf.GetColumnSetInfo(i, k);
+                            PrintHeaderCell info = fInf.GetColumnSetInfo(i, k);
                             if (info == null || info.RLineIndex + info.RLineSpan - 1 != i || info.ColumnIndex != k)
                                 continue;
                             GridEXColumn column = info.Column;
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.Column]);
                                 Font f = fs.GetFont(docFont);
 
-                                JNSBO sbrush = column.GetStringFormat(fs, false);
+                                TextFormat sbrush = column.GetStringFormat(fs, false);
                                 t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 sbrush.Dispose();
 
@@ -502,7 +502,7 @@ namespace Janus.Windows.GridEX
             for (int setIndex = 0; setIndex < ala.LevelCount; setIndex++)
             {
                 layi.Top = rowStartY;
-                JNSS fInf = ala.Levels[setIndex];
+                ColumnPrintLayout fInf = ala.Levels[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -511,7 +511,7 @@ namespace Janus.Windows.GridEX
 
                     for (int k = 0; k < fInf.Count; k++)
                     {
-                        JNSR info = fInf.GetColumnSetInfo(i, k);
+                        PrintHeaderCell info = fInf.GetColumnSetInfo(i, k);
                         if (info != null && info.RLineIndex == i && info.ColumnIndex == k)
                         {
                             int w1 = fInf.GetMinReferenceAreaAllocation(info.ColumnIndex, info.ColumnIndex + info.ColumnSpan - 1);
@@ -605,7 +605,7 @@ namespace Janus.Windows.GridEX
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
-                        JNSBO dummy = litem.GetStringFormat(formatStyle, false);
+                        TextFormat dummy = litem.GetStringFormat(formatStyle, false);
                         dummy.WordWrap = true;
                         SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 

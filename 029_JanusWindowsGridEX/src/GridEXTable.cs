@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
 				if (parentTable != null) return parentTable.GridEX;
 				if (ajx == null)
 				{
-					Janus.Windows.GridEX.Data.JNSAB dataSourceManager = ((IJanusTable) this).DataSourceManager as Janus.Windows.GridEX.Data.JNSAB;
+					Janus.Windows.GridEX.Data.GridEXDataSourceManager dataSourceManager = ((IJanusTable) this).DataSourceManager as Janus.Windows.GridEX.Data.GridEXDataSourceManager;
 					if (dataSourceManager != null) return dataSourceManager.Grid;
 				}
 				return ajx;

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX
 		Internal.IFormatStyleOwner,
 		Common.Layouts.IJanusXmlLayoutsSupport,
 		Common.ITextBoxOwner,
-		Internal.JNSAD,
+		Internal.IGridEXHost,
 		Internal.IJanusContainer,
 		Janus.Data.ISupportFilterEditor,
 		System.Configuration.IPersistComponentSettings,
@@ -161,10 +161,10 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			Internal.JNSCJ card = null;
+			Internal.CardLayoutInfo card = null;
 			if (this.vk != null)
 			{
-				foreach (Internal.JNSCJ item in this.vk)
+				foreach (Internal.CardLayoutInfo item in this.vk)
 				{
 					if (item.a() == rowIndex)
 					{
@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX
 				{
 					return vh;
 				}
-				foreach (Internal.JNSCJ item in vk)
+				foreach (Internal.CardLayoutInfo item in vk)
 				{
 					if (item.awc == 1 && item.awf.Y == yq)
 					{
@@ -192,7 +192,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (vk == null)
 			{
-				vk = new Internal.JNSCH();
+				vk = new Internal.CardLayoutInfoCollection();
 			}
 			vk.clw();
 			Rectangle clientRectangle = base.ClientRectangle;
@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX
 				// Each style is passed to cjq() once the card item has been measured, as every
 				// style obtained in this file is.
 				GridEXFormatStyle rootStyle = GetRowFormatStyle(RootTable, row.a());
-				Internal.JNSCJ cardItem = CreateRowDrawing(g, false, row, cardStyle, tableStyle, rootStyle);
+				Internal.CardLayoutInfo cardItem = CreateRowDrawing(g, false, row, cardStyle, tableStyle, rootStyle);
 				rootStyle.Dispose();
 				tableStyle.Dispose();
 				// Only the very first card skips the height check, so it is placed even if it is
@@ -315,7 +315,7 @@ namespace Janus.Windows.GridEX
 					int rowHeight = 0;
 					// A change of table adds zd spacing when positive. It also adds the height
 					// from table.a(g, style, false), plus table.a(g) when q() holds, if l() or
-					// JNSDN.c() is true or the row is the first of the pass. These heights are not
+					// JanusRowHelper.c() is true or the row is the first of the pass. These heights are not
 					// cached in heights.
 					if (currentTable != table)
 					{
@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX
 							totalHeight += zd;
 							top += zd;
 						}
-						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
+						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JanusRowHelper.c(dataRow) || previousRow == null)
 						{
 							style = this.GetHeaderFormatStyle(table);
 							rowHeight = table.GetMaxColumnHeaderHeightForTable(g, style, false);
@@ -589,11 +589,11 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			GridEXSelectedItem item = null;
-			if (!Janus.Windows.GridEX.Data.JNSDN.a(row).a())
+			if (!Janus.Windows.GridEX.Data.JanusRowHelper.a(row).a())
 			{
 				item = new GridEXSelectedItem(this, row);
 				// The row is flagged and repainted before the item joins selectedItems.
-				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
+				Janus.Windows.GridEX.Data.JanusRowHelper.a(row).a(true);
 				this.h(row);
 				selectedItems.Add(item);
 			}
@@ -698,7 +698,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void a(GridEXSelectedItem item)
 		{
-			Janus.Windows.GridEX.Data.JNSDN.a(item.row).a(false);
+			Janus.Windows.GridEX.Data.JanusRowHelper.a(item.row).a(false);
 			this.h(item.row);
 			if (!xx)
 			{
@@ -718,7 +718,7 @@ namespace Janus.Windows.GridEX
 			}
 			foreach (GridEXSelectedItem selectedItem in selectedItems)
 			{
-				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.row).a(false);
+				Janus.Windows.GridEX.Data.JanusRowHelper.a(selectedItem.row).a(false);
 				this.h(selectedItem.row);
 			}
 			selectedItems.Clear();
@@ -1095,7 +1095,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (this.vk != null)
 			{
-				foreach (Internal.JNSCJ card in this.vk)
+				foreach (Internal.CardLayoutInfo card in this.vk)
 				{
 					if (card.awg == row)
 					{

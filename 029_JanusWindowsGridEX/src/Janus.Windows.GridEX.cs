@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
     using System.Configuration;
     using System.Drawing;
 
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         // Properties
         [Browsable(false)]

@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX.EditControls
         Cancel = 1,
         Deactivate = 2,
     }
-    internal delegate void EditControlEventHandler(object sender, JNSBR e);
+    internal delegate void EditControlEventHandler(object sender, EditorDropDownHideEventArgs e);
 
     internal enum NavigatorButton
     {

@@ -14,8 +14,8 @@ namespace Janus.Windows.GridEX
 		{
 			base.SetStyle(ControlStyles.UserPaint, true);
 			base.SetStyle(ControlStyles.Selectable, true);
-			this.verticalScrollBar = new JNSBY(ScrollBarType.Vertical);
-			this.horizontalScrollBar = new JNSBY(ScrollBarType.Horizontal);
+			this.verticalScrollBar = new StyledScrollBar(ScrollBarType.Vertical);
+			this.horizontalScrollBar = new StyledScrollBar(ScrollBarType.Horizontal);
 			this.verticalScrollBar.Visible = false;
 			this.horizontalScrollBar.Visible = false;
 			this.verticalScrollBar.Scroll += new ScrollEventHandler(this.OnVerticalScrollBarScroll);
@@ -26,18 +26,18 @@ namespace Janus.Windows.GridEX
 
 		// The scroll bars at the right (left, right to left) and bottom edges, shown as ScrollBars and the
 		// derived control ask, and the client area left inside the border and the shown bars.
-		private readonly JNSBY verticalScrollBar;
-		private readonly JNSBY horizontalScrollBar;
+		private readonly StyledScrollBar verticalScrollBar;
+		private readonly StyledScrollBar horizontalScrollBar;
 		private bool verticalScrollBarWanted;
 		private bool horizontalScrollBarWanted;
 		private Rectangle clientArea;
 
-		internal JNSBY VerticalScrollBar
+		internal StyledScrollBar VerticalScrollBar
 		{
 			get { return this.verticalScrollBar; }
 		}
 
-		internal JNSBY HorizontalScrollBar
+		internal StyledScrollBar HorizontalScrollBar
 		{
 			get { return this.horizontalScrollBar; }
 		}
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX
 			SetScrollRange(this.horizontalScrollBar, minimum, maximum, largeChange, value);
 		}
 
-		private static void SetScrollRange(JNSBY scrollBar, int minimum, int maximum, int largeChange, int value)
+		private static void SetScrollRange(StyledScrollBar scrollBar, int minimum, int maximum, int largeChange, int value)
 		{
 			scrollBar.Minimum = minimum;
 			scrollBar.Maximum = maximum < minimum ? minimum : maximum;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 
 		// The record navigator the derived control hands in (SetRecordNavigator), shown while RecordNavigator is
 		// set; its buttons and position box hand their actions on to the control.
-		internal JNSEY fx;
+		internal RecordNavigator fx;
 		private bool recordNavigator;
 
 		[Category("Behavior"), DefaultValue(false), Description("Indicates whether the record navigator should be shown.")]
@@ -276,12 +276,12 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		internal void SetRecordNavigator(JNSEY navigator)
+		internal void SetRecordNavigator(RecordNavigator navigator)
 		{
 			this.fx = navigator;
 			navigator.TabStop = false;
 			navigator.Visible = false;
-			navigator.Click += new JNSFA(this.OnNavigatorClick);
+			navigator.Click += new NavigatorButtonEventHandler(this.OnNavigatorClick);
 			navigator.MoveToRow += new EventHandler(this.OnNavigatorMoveToRow);
 			navigator.Resize += new EventHandler(this.OnNavigatorSizeChanged);
 			navigator.HandleCreated += new EventHandler(this.OnNavigatorSizeChanged);

@@ -176,7 +176,7 @@ namespace Janus.Windows.GridEX.Tests
 			Control navigator = null;
 			foreach (Control child in grid.Controls)
 			{
-				if (child.GetType().Name == "JNSEY")
+				if (child.GetType().Name == "RecordNavigator")
 					navigator = child;
 			}
 			Assert.NotNull(navigator);
@@ -200,7 +200,7 @@ namespace Janus.Windows.GridEX.Tests
 			Control navigator = null;
 			foreach (Control child in grid.Controls)
 			{
-				if (child.GetType().Name == "JNSEY")
+				if (child.GetType().Name == "RecordNavigator")
 					navigator = child;
 			}
 			Point header = FindHeaderRow(grid);

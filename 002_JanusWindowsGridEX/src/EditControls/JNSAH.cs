@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override bool IsInputKey(Keys keyData)
 		{
-			if (Parent == null || !(Parent is JNSCA))
+			if (Parent == null || !(Parent is CellEditorContainer))
 				switch (keyData)
 				{
 					case Keys.Up:

@@ -6,12 +6,12 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX.EditControls
 {
-    internal class IntegerUpDownEditControl : JNSBT
+    internal class IntegerUpDownEditControl : CellEditor
     {
         private IntegerUpDown iud { get { return (IntegerUpDown)EditControl; } }
 
         private EditType editType;
-        internal IntegerUpDownEditControl(JNSCA editContainer)
+        internal IntegerUpDownEditControl(CellEditorContainer editContainer)
             : base(editContainer) 
         {
         }
@@ -113,9 +113,9 @@ namespace Janus.Windows.GridEX.EditControls
             catch
             {
             }
-            iud.BackColor = JNSCA.GetBackColor(grid, style);
-            iud.ForeColor = JNSCA.GetForeColor(grid, style);
-            iud.Font = JNSCA.GetFont(grid, style);
+            iud.BackColor = CellEditorContainer.GetBackColor(grid, style);
+            iud.ForeColor = CellEditorContainer.GetForeColor(grid, style);
+            iud.Font = CellEditorContainer.GetFont(grid, style);
             iud.MaxLength = column.MaxLength;
         }
 

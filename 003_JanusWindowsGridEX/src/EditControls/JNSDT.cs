@@ -760,7 +760,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal static void DrawCheck(Graphics g, Rectangle r,
 									   GridEXColumn column,
-									   JNSDO colors,
+									   ThemeColors colors,
 									   TriState state,
 									   bool centered,
 									   bool hover, bool pressed, bool showIndeterminateCheck, bool enabled)
@@ -867,7 +867,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal static void DrawVS2010Check(Graphics g, Rectangle r,
 									   GridEXColumn column,
-                                       JNSDO colors,
+                                       ThemeColors colors,
 									   TriState state,
 									   bool centered,
 									   bool hover, bool pressed, bool showIndeterminateCheck, bool enabled)

@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX.Export
 
 		private object value;
 
-		private JNSBP style;
+		private ExcelXmlStyle style;
 
 		private string styleID;
 
@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX.Export
 
 		internal ExcelXmlCell()
 		{
-			this.style = new JNSBP();
+			this.style = new ExcelXmlStyle();
 			this.mergeAcross = 0;
 			this.formatString = "";
 		}
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX.Export
 			}
 		}
 
-		internal JNSBP Style
+		internal ExcelXmlStyle Style
 		{
 			get
 			{

@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
-                        JNSBO renderer = GetTextRenderer(item.ButtonOwner, style);
+                        TextFormat renderer = GetTextRenderer(item.ButtonOwner, style);
                         JNSCK.DrawImage(g, _UpDownPainter.GetTextBrush(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
@@ -291,7 +291,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.TextButton:
                         if (item.Text.Length > 0)
                         {
-                            JNSBO r = new JNSBO(!ds.CompatibleTextRendering);
+                            TextFormat r = new TextFormat(!ds.CompatibleTextRendering);
                             r.Alignment = StringAlignment.Center;
                             r.LineAlignment = StringAlignment.Center;
                             r.NoClipping = true;

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (((item.Value is IList)) && ((item.Column != null))) {
-		JNSBO renderer = this.GetTextRenderer(item, style);
+		TextFormat renderer = this.GetTextRenderer(item, style);
 		Brush brush = this.GetForeBrush(style, item, selected, focused);
 		Font font = this.GetFont(style);
 		ILookUpTable lookUpTable = null;
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.Internal
 	    base.PaintForeground(g, item, style, rect, selected, focused);
 	}
 
-	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, JNSBO renderer, bool rightToLeft) {
+	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, TextFormat renderer, bool rightToLeft) {
 	    if ((value is global::System.Collections.IList)) {
 		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
 		renderer.WordWrap = false;
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	}
 
-	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, JNSBO renderer) {
+	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, TextFormat renderer) {
 	    if ((value is global::System.Collections.IList)) {
 		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
 		renderer.WordWrap = false;
@@ -285,8 +285,8 @@ namespace Janus.Windows.GridEX.Internal
 	    this.UseEllipsis = false;
 	}
 
-	internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
-	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
+	internal override TextFormat GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
+	    TextFormat renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    renderer.WordWrap = true;
 	    if (this.owner.RightToLeft) {
 		renderer.RTLLayout = RightToLeft.Yes;
@@ -410,9 +410,9 @@ namespace Janus.Windows.GridEX.Internal
 			    break;
 		    }
 		    isRowCheck = true;
-		} else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(item.Column.CheckBoxTrueValue, value)) {
+		} else if (Janus.Windows.GridEX.EditControls.CellCheckBox.AreEqual(item.Column.CheckBoxTrueValue, value)) {
 		    state = TriState.True;
-		} else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(item.Column.CheckBoxFalseValue, value)) {
+		} else if (Janus.Windows.GridEX.EditControls.CellCheckBox.AreEqual(item.Column.CheckBoxFalseValue, value)) {
 		    state = TriState.False;
 		}
 	    }
@@ -645,7 +645,7 @@ namespace Janus.Windows.GridEX.Internal
 		rect.X += item.LeftMargin;
 	    }
 	    rect.Width -= item.LeftMargin;
-	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
+	    TextFormat renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    if (item.IsRightToLeft(this.owner.RightToLeft)) {
 		renderer.RTLLayout = RightToLeft.Yes;
 	    }

@@ -1055,7 +1055,7 @@ System.Windows.Forms.TextBox
 
         private void SetCaretNative(int position)
         {
-            JNSCV.SendMessage(base.Handle, 0xb1, (IntPtr)position, (IntPtr)position);
+            UnsafeNativeMethods.SendMessage(base.Handle, 0xb1, (IntPtr)position, (IntPtr)position);
             base.ScrollToCaret();
         }
         #endregion

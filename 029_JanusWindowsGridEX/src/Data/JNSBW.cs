@@ -7,7 +7,7 @@ namespace Janus.Windows.GridEX.Data
     {
         bool _AutomaticSize;
         bool _ResizeHandles;
-        JNSBO designerAdater;
+        TextFormat designerAdater;
         internal JNSBW()
         {
             this._AutomaticSize = true;
@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX.Data
 
             set { this._AutomaticSize = value; }
         }
-        internal JNSBO DesignerAdapter
+        internal TextFormat DesignerAdapter
         {
             get { return this.designerAdater; }
             set { this.designerAdater = value; }

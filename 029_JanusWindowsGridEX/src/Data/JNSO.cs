@@ -7,9 +7,9 @@ using Janus.Data;
 namespace Janus.Windows.GridEX.Data {
     internal class JNSO : JanusRow
     {
-        private JNSAB rowManager;
+        private GridEXDataSourceManager rowManager;
 
-        internal JNSO(JNSAB manager)
+        internal JNSO(GridEXDataSourceManager manager)
         {
             this.rowManager = manager;
         }

@@ -1,7 +1,7 @@
 namespace Janus.Windows.GridEX.EditControls
 {
 	/// <summary>
-	/// The members the multi-column cell editor (JNSEN) calls on its combo, under the names it calls.
+	/// The members the multi-column cell editor (DropDownCellEditor) calls on its combo, under the names it calls.
 	/// </summary>
 	internal partial class DropDownCombo
 	{

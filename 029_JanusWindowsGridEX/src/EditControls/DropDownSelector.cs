@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX.EditControls
                     textColor = this.ForeColor;
                 else
                     textColor = SystemColors.GrayText;
-                Internal.JNSBO textRenderer = new Internal.JNSBO(true);
+                Internal.TextFormat textRenderer = new Internal.TextFormat(true);
                 textRenderer.DrawText(e.Graphics, Internal.JNSCK.ToStringOrEmpty(this.SelectedItem), clientRectangle,
                      this.Font, textColor);
                 textRenderer.Dispose();

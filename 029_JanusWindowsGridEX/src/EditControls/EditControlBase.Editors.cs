@@ -6,7 +6,7 @@ using Janus.Windows.GridEX.Internal;
 namespace Janus.Windows.GridEX.EditControls
 {
 	/// <summary>
-	/// The settings the grid's cell editors (JNSBT and its subclasses) give an edit control, under the names
+	/// The settings the grid's cell editors (CellEditor and its subclasses) give an edit control, under the names
 	/// they call.
 	/// </summary>
 	internal partial class EditControlBase
@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX.EditControls
 			this.TextVerticalAlignment = lineAlignment;
 		}
 
-		internal void a(JNSBO stringFormat)
+		internal void a(TextFormat stringFormat)
 		{
 			this.UIAlignment = stringFormat;
 		}
@@ -210,12 +210,12 @@ namespace Janus.Windows.GridEX.EditControls
 			return this.DoMouseWheel(delta);
 		}
 
-		internal void a(JNSBS handler)
+		internal void a(EditorDropDownHideEventHandler handler)
 		{
 			this.AddDropDownHideHandler(handler);
 		}
 
-		internal void b(JNSBS handler)
+		internal void b(EditorDropDownHideEventHandler handler)
 		{
 			this.RemoveDropDownHideHandler(handler);
 		}

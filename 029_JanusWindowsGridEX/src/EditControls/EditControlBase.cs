@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.EditControls
 		private ImageHorizontalAlignment imageHorizontalAlignment;
 		private ImageVerticalAlignment imageVerticalAlignment;
 		private EditStyle editStyle = EditStyle.Combo;
-		private JNSBO uiAlignmentInfo = null;
+		private TextFormat uiAlignmentInfo = null;
         private Point imagePoint = new Point(0, 0);
 		private Rectangle clientRectangle = new Rectangle(0, 0, 0, 0);
 
@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX.EditControls
 		private bool maskIncludeLiterals = true;
 		private ControlStyle controlStyle;
 		private EventHandler drop;
-		private JNSBS dropDownHide;
+		private EditorDropDownHideEventHandler dropDownHide;
 		internal GridEXFormatStyle formatStyle;
 
 		private char passwordChar;
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX.EditControls
 				}
 			}
 		}
-		internal Janus.Windows.GridEX.Internal.JNSBO UIAlignment
+		internal Janus.Windows.GridEX.Internal.TextFormat UIAlignment
 		{
 			get
 			{
@@ -443,7 +443,7 @@ namespace Janus.Windows.GridEX.EditControls
         protected virtual void OnDropHide(bool cancel)
 		{
 			this.dropDownVisible = false;
-            this.OnDropDownHide(new JNSBR(!cancel));
+            this.OnDropDownHide(new EditorDropDownHideEventArgs(!cancel));
 
             if (this.textBoxControl is MaskEdit)
             {
@@ -1447,23 +1447,23 @@ namespace Janus.Windows.GridEX.EditControls
 		/// Adds a handler that is called when the drop-down portion is hidden.
 		/// </summary>
 		/// <param name="value"></param>
-		internal void AddDropDownHideHandler(JNSBS value)
+		internal void AddDropDownHideHandler(EditorDropDownHideEventHandler value)
 		{
-			this.dropDownHide = (JNSBS)Delegate.Combine(this.dropDownHide, value);
+			this.dropDownHide = (EditorDropDownHideEventHandler)Delegate.Combine(this.dropDownHide, value);
 		}
 		/// <summary>
 		/// Removes a handler that is called when the drop-down portion is hidden.
 		/// </summary>
 		/// <param name="value"></param>
-		internal void RemoveDropDownHideHandler(JNSBS value)
+		internal void RemoveDropDownHideHandler(EditorDropDownHideEventHandler value)
 		{
-			this.dropDownHide = (JNSBS)Delegate.Remove(this.dropDownHide, value);
+			this.dropDownHide = (EditorDropDownHideEventHandler)Delegate.Remove(this.dropDownHide, value);
 		}
 
 		/// <summary>
 		/// Triggers the DropDownHide event
 		/// </summary>
-		protected virtual void OnDropDownHide(JNSBR e)
+		protected virtual void OnDropDownHide(EditorDropDownHideEventArgs e)
 		{
 			if (this.dropDownHide != null)
 				dropDownHide(this, e);

@@ -141,12 +141,12 @@ namespace Janus.Windows.GridEX.EditControls
             int w = buttonWidth * 2 + 8;
 
             Rectangle r = new Rectangle((Width - w) / 2, ClientRectangle.Bottom - h - 6, buttonWidth, h);
-            LayoutItem layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
+            LayoutItem layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (ILayoutRow)null, (GridEXColumn)null, r);
             layoutButton.ButtonStyle = ButtonStyle.TextButton;
             okButton = layoutButton;
 
             r = new Rectangle((Width - w) / 2 + buttonWidth + 8, ClientRectangle.Bottom - h - 6, buttonWidth, h);
-            layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
+            layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (ILayoutRow)null, (GridEXColumn)null, r);
             layoutButton.ButtonStyle = ButtonStyle.TextButton;
             cancelButton = layoutButton;
         }
@@ -363,13 +363,13 @@ namespace Janus.Windows.GridEX.EditControls
             ControlStyle style = Style;
             if (style != null)
             {
-                JNSEY.DrawBackGround(e.Graphics, ClientRectangle, style);
+                RecordNavigator.DrawBackGround(e.Graphics, ClientRectangle, style);
 
                 DrawingStyle theme = style.Stylers.EditControls;
 
                 Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(e.Graphics, style, ClientRectangle, Janus.Windows.GridEX.BorderStyle.Flat);
 
-                JNSEO renderer = new JNSEO(theme, style);
+                EditButtonPainter renderer = new EditButtonPainter(theme, style);
                 if (okButton != null)
                 {
                     renderer.a(e.Graphics, okButton.Bounds, Font, okText, okButton.Pressed, okButton.Hot, RightToLeft == RightToLeft.Yes);

@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX.EditControls
 			JNSCK.DrawBackground(e.Graphics, SystemPens.ControlDark, rect);
 			rect.Inflate(-4, -4);
 			brush = null;
-			JNSBO stringFormat = new JNSBO(true);
+			TextFormat stringFormat = new TextFormat(true);
 			stringFormat.WordWrap = true;
 			string text;
 			if (this.cond1 != null)

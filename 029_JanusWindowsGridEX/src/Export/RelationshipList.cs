@@ -11,11 +11,11 @@ namespace Janus.Windows.GridEX.Export
 			relationships = new ArrayList();
 		}
 
-		public string GetRelationshipId(JNSBP relationship)
+		public string GetRelationshipId(ExcelXmlStyle relationship)
 		{
 			if (relationship.clo())
 				return null;
-			foreach (JNSBP existing in relationships)
+			foreach (ExcelXmlStyle existing in relationships)
 			{
 				if (existing.a(relationship))
 					return existing.b();

@@ -35,10 +35,10 @@ namespace Janus.Windows.GridEX.Internal
             base.ajq = item;
             this.bounds = new Rectangle(0, 0, width, height);
             this.headerImage = new Bitmap(width, height, graphics);
-            IntPtr screenDC = JNSCV.GetDC(IntPtr.Zero);
+            IntPtr screenDC = UnsafeNativeMethods.GetDC(IntPtr.Zero);
             this.headerImage = new Bitmap(width, height);
-            this.backgroundBitmap = JNSCV.CreateCompatibleBitmap(screenDC, width, height);
-            JNSCV.ReleaseDC(IntPtr.Zero, screenDC);
+            this.backgroundBitmap = UnsafeNativeMethods.CreateCompatibleBitmap(screenDC, width, height);
+            UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, screenDC);
         }
 
         internal override void Move()
@@ -55,10 +55,10 @@ namespace Janus.Windows.GridEX.Internal
                 int x = position.X;
                 position = Cursor.Position;
                 int y = position.Y;
-                screenDC = JNSCV.GetDC(IntPtr.Zero);
+                screenDC = UnsafeNativeMethods.GetDC(IntPtr.Zero);
                 Point point = new Point(x - base.aju.X, y - base.aju.Y);
-                backgroundDC = JNSCV.CreateCompatibleDC(screenDC);
-                oldBitmap = JNSCV.SelectObject(backgroundDC, this.backgroundBitmap);
+                backgroundDC = UnsafeNativeMethods.CreateCompatibleDC(screenDC);
+                oldBitmap = UnsafeNativeMethods.SelectObject(backgroundDC, this.backgroundBitmap);
                 int offsetX;
                 int offsetY;
                 if (this.isShown)
@@ -70,19 +70,19 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     offsetX = 0;
                     offsetY = 0;
-                    JNSCV.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, screenDC, point.X, point.Y, 0xcc0020);
+                    UnsafeNativeMethods.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, screenDC, point.X, point.Y, 0xcc0020);
                 }
                 bufferBitmap = this.CaptureBitmap(screenDC, point.X, point.Y, this.bounds.Width, this.bounds.Height);
-                bufferDC = JNSCV.CreateCompatibleDC(screenDC);
-                JNSCV.SelectObject(bufferDC, bufferBitmap);
-                JNSCV.BitBlt(bufferDC, offsetX, offsetY, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
+                bufferDC = UnsafeNativeMethods.CreateCompatibleDC(screenDC);
+                UnsafeNativeMethods.SelectObject(bufferDC, bufferBitmap);
+                UnsafeNativeMethods.BitBlt(bufferDC, offsetX, offsetY, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
                 this.DrawBitmap(screenDC, headerBitmap, point.X, point.Y, this.bounds.Width, this.bounds.Height);
                 this.DrawBitmap(backgroundDC, headerBitmap, -offsetX, -offsetY, this.bounds.Width, this.bounds.Height);
                 if (this.isShown)
                 {
-                    JNSCV.BitBlt(screenDC, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
+                    UnsafeNativeMethods.BitBlt(screenDC, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
                 }
-                JNSCV.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, bufferDC, 0, 0, 0xcc0020);
+                UnsafeNativeMethods.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, bufferDC, 0, 0, 0xcc0020);
                 this.lastLocation = point;
                 this.isShown = true;
             }
@@ -90,32 +90,32 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (backgroundDC != IntPtr.Zero)
                 {
-                    JNSCV.SelectObject(backgroundDC, oldBitmap);
-                    JNSCV.DeleteDC(backgroundDC);
+                    UnsafeNativeMethods.SelectObject(backgroundDC, oldBitmap);
+                    UnsafeNativeMethods.DeleteDC(backgroundDC);
                 }
                 if (bufferDC != IntPtr.Zero)
                 {
-                    JNSCV.DeleteDC(bufferDC);
+                    UnsafeNativeMethods.DeleteDC(bufferDC);
                 }
                 if (bufferBitmap != IntPtr.Zero)
                 {
-                    JNSCV.DeleteObject(bufferBitmap);
+                    UnsafeNativeMethods.DeleteObject(bufferBitmap);
                 }
                 if (headerBitmap != IntPtr.Zero)
                 {
-                    JNSCV.DeleteObject(headerBitmap);
+                    UnsafeNativeMethods.DeleteObject(headerBitmap);
                 }
-                JNSCV.ReleaseDC(JNSCV.GetDesktopWindow(), screenDC);
+                UnsafeNativeMethods.ReleaseDC(UnsafeNativeMethods.GetDesktopWindow(), screenDC);
             }
         }
 
         private void DrawBitmap(IntPtr targetDC, IntPtr bitmap, int x, int y, int width, int height)
         {
-            IntPtr memoryDC = JNSCV.CreateCompatibleDC(targetDC);
-            IntPtr oldBitmap = JNSCV.SelectObject(memoryDC, bitmap);
-            JNSCV.BitBlt(targetDC, x, y, width, height, memoryDC, 0, 0, 0xcc0020);
-            JNSCV.SelectObject(memoryDC, oldBitmap);
-            JNSCV.DeleteDC(memoryDC);
+            IntPtr memoryDC = UnsafeNativeMethods.CreateCompatibleDC(targetDC);
+            IntPtr oldBitmap = UnsafeNativeMethods.SelectObject(memoryDC, bitmap);
+            UnsafeNativeMethods.BitBlt(targetDC, x, y, width, height, memoryDC, 0, 0, 0xcc0020);
+            UnsafeNativeMethods.SelectObject(memoryDC, oldBitmap);
+            UnsafeNativeMethods.DeleteDC(memoryDC);
         }
 
         public override Graphics GetGraphics()
@@ -133,15 +133,15 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (this.isShown && (this.backgroundBitmap != IntPtr.Zero))
                 {
-                    window = JNSCV.GetDesktopWindow();
-                    screenDC = JNSCV.GetDC(window);
+                    window = UnsafeNativeMethods.GetDesktopWindow();
+                    screenDC = UnsafeNativeMethods.GetDC(window);
                     this.DrawBitmap(screenDC, this.backgroundBitmap, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height);
                 }
                 this.isShown = false;
             }
             finally
             {
-                JNSCV.ReleaseDC(window, screenDC);
+                UnsafeNativeMethods.ReleaseDC(window, screenDC);
             }
         }
 
@@ -157,8 +157,8 @@ namespace Janus.Windows.GridEX.Internal
                 try
                 {
                     this.EraseHeader();
-                    window = JNSCV.GetDesktopWindow();
-                    screenDC = JNSCV.GetDC(window);
+                    window = UnsafeNativeMethods.GetDesktopWindow();
+                    screenDC = UnsafeNativeMethods.GetDC(window);
                     g = Graphics.FromHdc(screenDC);
                     this.DrawBitmap(screenDC, this.arrowsBackground, this.arrowBounds.X, this.arrowBounds.Y, this.arrowBounds.Width, this.arrowBounds.Height);
                     this.Move();
@@ -168,7 +168,7 @@ namespace Janus.Windows.GridEX.Internal
                     this.arrowBounds = Rectangle.Empty;
                     if (this.arrowsBackground != IntPtr.Zero)
                     {
-                        JNSCV.DeleteObject(this.arrowsBackground);
+                        UnsafeNativeMethods.DeleteObject(this.arrowsBackground);
                         this.arrowsBackground = IntPtr.Zero;
                     }
                     if (g != null)
@@ -176,7 +176,7 @@ namespace Janus.Windows.GridEX.Internal
                         g.Dispose();
                         g = null;
                     }
-                    JNSCV.ReleaseDC(window, screenDC);
+                    UnsafeNativeMethods.ReleaseDC(window, screenDC);
                     CodeAccessPermission.RevertAssert();
                 }
             }
@@ -227,11 +227,11 @@ namespace Janus.Windows.GridEX.Internal
                     try
                     {
                         this.EraseHeader();
-                        window = JNSCV.GetDesktopWindow();
-                        screenDC = JNSCV.GetDC(window);
+                        window = UnsafeNativeMethods.GetDesktopWindow();
+                        screenDC = UnsafeNativeMethods.GetDC(window);
                         if (this.arrowsBackground != IntPtr.Zero)
                         {
-                            JNSCV.DeleteObject(this.arrowsBackground);
+                            UnsafeNativeMethods.DeleteObject(this.arrowsBackground);
                             this.arrowsBackground = IntPtr.Zero;
                         }
                         this.arrowsBackground = this.CaptureBitmap(screenDC, rect.Left, rect.Top, rect.Width, rect.Height);
@@ -243,10 +243,10 @@ namespace Janus.Windows.GridEX.Internal
                         this.DrawBitmap(imageDC, arrowsBitmap, 0, 0, rect.Width, rect.Height);
                         graphics.ReleaseHdc(imageDC);
                         this.PaintArrows(graphics, this.arrowBounds);
-                        JNSCV.DeleteObject(arrowsBitmap);
+                        UnsafeNativeMethods.DeleteObject(arrowsBitmap);
                         arrowsBitmap = image.GetHbitmap();
                         this.DrawBitmap(screenDC, arrowsBitmap, rect.X, rect.Y, rect.Width, rect.Height);
-                        JNSCV.DeleteObject(arrowsBitmap);
+                        UnsafeNativeMethods.DeleteObject(arrowsBitmap);
                         this.Move();
                     }
                     catch
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 finally
                 {
-                    JNSCV.ReleaseDC(window, screenDC);
+                    UnsafeNativeMethods.ReleaseDC(window, screenDC);
                     if (graphics != null)
                     {
                         graphics.Dispose();
@@ -274,12 +274,12 @@ namespace Janus.Windows.GridEX.Internal
         private IntPtr CaptureBitmap(IntPtr sourceDC, int x, int y, int width, int height)
         {
             IntPtr bitmap = IntPtr.Zero;
-            bitmap = JNSCV.CreateCompatibleBitmap(sourceDC, width, height);
-            IntPtr memoryDC = JNSCV.CreateCompatibleDC(sourceDC);
-            IntPtr oldBitmap = JNSCV.SelectObject(memoryDC, bitmap);
-            JNSCV.BitBlt(memoryDC, 0, 0, width, height, sourceDC, x, y, 0xcc0020);
-            JNSCV.SelectObject(memoryDC, oldBitmap);
-            JNSCV.DeleteDC(memoryDC);
+            bitmap = UnsafeNativeMethods.CreateCompatibleBitmap(sourceDC, width, height);
+            IntPtr memoryDC = UnsafeNativeMethods.CreateCompatibleDC(sourceDC);
+            IntPtr oldBitmap = UnsafeNativeMethods.SelectObject(memoryDC, bitmap);
+            UnsafeNativeMethods.BitBlt(memoryDC, 0, 0, width, height, sourceDC, x, y, 0xcc0020);
+            UnsafeNativeMethods.SelectObject(memoryDC, oldBitmap);
+            UnsafeNativeMethods.DeleteDC(memoryDC);
             return bitmap;
         }
 
@@ -292,12 +292,12 @@ namespace Janus.Windows.GridEX.Internal
             }
             if (this.backgroundBitmap != IntPtr.Zero)
             {
-                JNSCV.DeleteObject(this.backgroundBitmap);
+                UnsafeNativeMethods.DeleteObject(this.backgroundBitmap);
                 this.backgroundBitmap = IntPtr.Zero;
             }
             if (this.arrowsBackground != IntPtr.Zero)
             {
-                JNSCV.DeleteObject(this.arrowsBackground);
+                UnsafeNativeMethods.DeleteObject(this.arrowsBackground);
                 this.arrowsBackground = IntPtr.Zero;
             }
         }

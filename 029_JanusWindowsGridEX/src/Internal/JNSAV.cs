@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX.Internal
                 case ButtonStyle.ButtonCell:
                     {
                         Font font;
-                        JNSBO stringFormat;
+                        TextFormat stringFormat;
 
                         font = GetFont(style);
                         stringFormat = GetTextRenderer(item.ButtonOwner, style);
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX.Internal
                 case ButtonStyle.TextButton:
                     if (item.Text.Length > 0)
                     {
-                        JNSBO stringFormat = new JNSBO(!ds.CompatibleTextRendering);
+                        TextFormat stringFormat = new TextFormat(!ds.CompatibleTextRendering);
                         stringFormat.Alignment = StringAlignment.Center;
                         stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.NoClipping = true;

@@ -548,7 +548,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        public static int GetHorizontalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, string text, JNSBO format, Font font, bool rightToLeft)
+        public static int GetHorizontalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, string text, TextFormat format, Font font, bool rightToLeft)
         {
             switch (imageHorizontalAlignment)
             {
@@ -617,7 +617,7 @@ namespace Janus.Windows.GridEX.Internal
             return x;
         }
 
-        public static int GetVerticalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageVerticalAlignment imageVerticalAlignment, string text, JNSBO format, Font font, bool rightToLeft)
+        public static int GetVerticalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageVerticalAlignment imageVerticalAlignment, string text, TextFormat format, Font font, bool rightToLeft)
         {
             switch (imageVerticalAlignment)
             {
@@ -648,7 +648,7 @@ namespace Janus.Windows.GridEX.Internal
             return contentBounds.Top + ((contentBounds.Height - imageSize.Height) / 2);
         }
 
-        public static void DrawImage(Graphics g, Brush brush, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, JNSBO format, Font font, bool rightToLeft, int imageIndex, ImageList imageList, bool fromColumn)
+        public static void DrawImage(Graphics g, Brush brush, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, TextFormat format, Font font, bool rightToLeft, int imageIndex, ImageList imageList, bool fromColumn)
         {
             if (!contentBounds.IsEmpty)
             {
@@ -716,7 +716,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        public static Size ImageMeasureString(Graphics g, GridEXColumn column, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, JNSBO format, Font font, bool rightToLeft)
+        public static Size ImageMeasureString(Graphics g, GridEXColumn column, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, TextFormat format, Font font, bool rightToLeft)
         {
             if (!IsTextLengthValid(text))
             {
@@ -1002,9 +1002,9 @@ namespace Janus.Windows.GridEX.Internal
             return StringAlignment.Center;
         }
 
-        public static JNSBO GetStringFormatter(GridEXFormatStyle style, bool rtl)
+        public static TextFormat GetStringFormatter(GridEXFormatStyle style, bool rtl)
         {
-            JNSBO format = new JNSBO(rtl);
+            TextFormat format = new TextFormat(rtl);
             if (style != null)
             {
                 format.Alignment = GetStringAlignmentFromNear(style.TextAlignment);
@@ -1200,7 +1200,7 @@ namespace Janus.Windows.GridEX.Internal
             return (int)Math.Ceiling((double)value);
         }
 
-        public static int GetBestHeight(Graphics g, Font f, string text, JNSBO format, int width, int minLines, int maxLines)
+        public static int GetBestHeight(Graphics g, Font f, string text, TextFormat format, int width, int minLines, int maxLines)
         {
             if (!IsTextLengthValid(text))
             {
@@ -1559,21 +1559,21 @@ namespace Janus.Windows.GridEX.Internal
         public static void DrawSolidLines(Control control, Rectangle r, int width, Color color)
         {
             r.Location = control.PointToClient(r.Location);
-            IntPtr hdc = JNSCV.GetWindowDC(control.Handle);
+            IntPtr hdc = UnsafeNativeMethods.GetWindowDC(control.Handle);
             IntPtr hBrush = CreateBrush(color);
-            IntPtr hOldBrush = JNSCV.SelectObject(hdc, hBrush);
-            JNSCV.PatBlt(hdc, r.Left, r.Top, r.Width, r.Height, 0x005a0049);
-            JNSCV.SelectObject(hdc, hOldBrush);
-            JNSCV.DeleteObject(hBrush);
-            JNSCV.ReleaseDC(control.Handle, hdc);
+            IntPtr hOldBrush = UnsafeNativeMethods.SelectObject(hdc, hBrush);
+            UnsafeNativeMethods.PatBlt(hdc, r.Left, r.Top, r.Width, r.Height, 0x005a0049);
+            UnsafeNativeMethods.SelectObject(hdc, hOldBrush);
+            UnsafeNativeMethods.DeleteObject(hBrush);
+            UnsafeNativeMethods.ReleaseDC(control.Handle, hdc);
         }
 
         internal static IntPtr CreateBrush(Color color)
         {
-            JNSCV.brush logBrush = new JNSCV.brush();
+            UnsafeNativeMethods.brush logBrush = new UnsafeNativeMethods.brush();
             logBrush.lbStyle = 0;
             logBrush.lbColor = (uint)ColorTranslator.ToWin32(Color.White);
-            IntPtr brush = JNSCV.CreateBrushIndirect(ref logBrush);
+            IntPtr brush = UnsafeNativeMethods.CreateBrushIndirect(ref logBrush);
             return brush;
         }
     }

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
         private int left;
         private int rc;
         private int top;
-        internal JNSCW ot;
+        internal LayoutRowInfoCollection ot;
         private int maxTableValue = 1;
 
         internal JNST(Rectangle marginBounds, float scale)
@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Internal
             this.rc = (int) (marginBounds.Height / scale);
             this.left = (int) (marginBounds.Left / scale);
             this.top = (int) (marginBounds.Top / scale);
-            this.ot = new JNSCW();
+            this.ot = new LayoutRowInfoCollection();
         }
 
         [System.Runtime.CompilerServices.SpecialName]

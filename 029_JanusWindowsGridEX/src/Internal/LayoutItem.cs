@@ -20,7 +20,7 @@ internal class LayoutItem
         internal bool Enabled = true;
         internal BorderFlags Borders;
         internal BorderFlags HeaderBorders;
-        internal JNSCI LayoutRow;
+        internal ILayoutRow LayoutRow;
         internal GridEXColumn Column;
         internal bool Visible = true;
         internal System.Drawing.Rectangle Bounds;
@@ -53,11 +53,11 @@ internal class LayoutItem
             get { return !this.Enabled; }
         }
 
-        internal LayoutItem(LayoutItemType type, JNSCI owner, GridEXColumn column) : this(type, owner, column, Rectangle.Empty)
+        internal LayoutItem(LayoutItemType type, ILayoutRow owner, GridEXColumn column) : this(type, owner, column, Rectangle.Empty)
         {
         }
 
-        internal LayoutItem(LayoutItemType type, JNSCI owner, GridEXColumn column, Rectangle rect)
+        internal LayoutItem(LayoutItemType type, ILayoutRow owner, GridEXColumn column, Rectangle rect)
         {
             this.Column = column;
             this.LayoutRow = owner;
@@ -243,10 +243,10 @@ internal class LayoutItem
                 {
                     if (this.Column == this.Column.Table.SelfReferencingExpandColumn)
                     {
-                        indent = Janus.Windows.GridEX.Data.JNSDN.coa(this.LayoutRow.GridEXRow.a()) + 1;
+                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.coa(this.LayoutRow.GridEXRow.a()) + 1;
                         indent *= this.Column.Table.GetGroupIndentWidth();
                         this.LeftMargin += indent;
-                        hasExpandBox = Janus.Windows.GridEX.Data.JNSDN.b(this.LayoutRow.GridEXRow.a());
+                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.b(this.LayoutRow.GridEXRow.a());
                     }
                     if (this.Column.ShowRowSelector)
                     {
@@ -500,7 +500,7 @@ internal class LayoutItem
             }
             else if (((buttonStyle == ButtonStyle.TextButton) && (text.Length > 0)) && ((graphics != null) && (font != null)))
             {
-                var stringAlignment = new JNSBO(rightToLeft);
+                var stringAlignment = new TextFormat(rightToLeft);
                 stringAlignment.Alignment = StringAlignment.Center;
                 stringAlignment.LineAlignment = StringAlignment.Center;
                 width = (int) stringAlignment.MeasureString(graphics, text, font, 0).Width;
@@ -579,11 +579,11 @@ internal class LayoutItem
         {
             bool isChecked = false;
             bool isIndeterminate = false;
-            if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(this.Column.CheckBoxTrueValue, this.Value))
+            if (Janus.Windows.GridEX.EditControls.CellCheckBox.AreEqual(this.Column.CheckBoxTrueValue, this.Value))
             {
                 isChecked = true;
             }
-            else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(this.Column.CheckBoxNullValue, this.Value))
+            else if (Janus.Windows.GridEX.EditControls.CellCheckBox.AreEqual(this.Column.CheckBoxNullValue, this.Value))
             {
                 isIndeterminate = true;
             }
@@ -694,9 +694,9 @@ internal class LayoutItem
             }
         }
 
-        internal JNSBO GetStringFormat(GridEXFormatStyle formatStyle, bool rightToLeft)
+        internal TextFormat GetStringFormat(GridEXFormatStyle formatStyle, bool rightToLeft)
         {
-            JNSBO stringFormat;
+            TextFormat stringFormat;
             switch (this.ItemType)
             {
                 case LayoutItemType.Cell:
@@ -889,7 +889,7 @@ internal class LayoutItem
                                 }
                                 else
                                 {
-                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JNSDN.cod(this.boundRow);
+                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(this.boundRow);
                                     return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
@@ -956,7 +956,7 @@ internal class LayoutItem
                                 }
                                 else
                                 {
-                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JNSDN.cod(this.boundRow);
+                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(this.boundRow);
                                     return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }

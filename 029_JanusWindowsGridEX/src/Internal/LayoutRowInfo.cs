@@ -4,7 +4,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX.Internal
 {
-    internal class LayoutRowInfo : JNSCI
+    internal class LayoutRowInfo : ILayoutRow
     {
         internal bool isMarked;
         // Whether the row follows a spacer row: its first items draw their top border.

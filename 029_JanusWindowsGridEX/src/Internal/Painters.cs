@@ -138,7 +138,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				text = item.Text;
 			}
-			JNSBO textRenderer = GetTextRenderer( item , style );
+			TextFormat textRenderer = GetTextRenderer( item , style );
 			if (!this.UseEllipsis)
 				textRenderer.Trimming = StringTrimming.None;
 			Brush foreBrush = GetForeBrush( style , item , selected , focused);
@@ -171,9 +171,9 @@ namespace Janus.Windows.GridEX.Internal
 			return foreBrush;
 		}
 
-		internal virtual JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
+		internal virtual TextFormat GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
-			JNSBO textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
+			TextFormat textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
             if (item.IsRightToLeft(owner.RightToLeft))
                 textRenderer.RTLLayout = RightToLeft.Yes;
 			return textRenderer;
@@ -492,9 +492,9 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			this.DrawImages = false;
 		}
-		internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
+		internal override TextFormat GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
-			JNSBO textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
+			TextFormat textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
 			textRenderer.MultiLines = true;
 			if (owner.RightToLeft)
 			{
@@ -561,11 +561,11 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					showSmallCheckBox = true;
 				}
-				else if (JNSDH.AreEqual(item.Column.CheckBoxTrueValue, val))
+				else if (CellCheckBox.AreEqual(item.Column.CheckBoxTrueValue, val))
 				{
 					checkState = TriState.True;
 				}
-				else if (JNSDH.AreEqual(item.Column.CheckBoxFalseValue, val))
+				else if (CellCheckBox.AreEqual(item.Column.CheckBoxFalseValue, val))
 				{
 					checkState = TriState.False;
 				}

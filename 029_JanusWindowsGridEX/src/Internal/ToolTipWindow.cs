@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX.Internal
         private bool layered;
         private bool fadeIn = true;
         private bool visible;
-        private JNSH messageFilter;
+        private ToolTipMouseDownFilter messageFilter;
         private Point location = Point.Empty;
         private int initialDelay = 500;
         private int autoPopDelay = 5000;
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX.Internal
 
         private void DrawTip(Graphics graphics, Rectangle bounds)
         {
-            JNSBO textRenderer = new JNSBO(false);
+            TextFormat textRenderer = new TextFormat(false);
             textRenderer.RTLLayout = ownerControl.RightToLeft;
             if (layered)
             {
@@ -196,12 +196,12 @@ namespace Janus.Windows.GridEX.Internal
 
             try
             {
-                JNSBO textRenderer = new JNSBO(false);
+                TextFormat textRenderer = new TextFormat(false);
                 textRenderer.WordWrap = wordWrap;
                 actualSize = infoSize;
                 if (actualSize.Width == 0)
                 {
-                    IntPtr hdc = JNSCV.GetDC(IntPtr.Zero);
+                    IntPtr hdc = UnsafeNativeMethods.GetDC(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
                     if (!JNSCK.IsTextLengthValid(text))
                         actualSize = textRenderer.MeasureString(graphics, JNSCK.TruncateText(text), font, 0).ToSize();
@@ -210,15 +210,15 @@ namespace Janus.Windows.GridEX.Internal
                     actualSize.Height += 1;
                     actualSize.Width += 1;
                     graphics.Dispose();
-                    JNSCV.ReleaseDC(IntPtr.Zero, hdc);
+                    UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, hdc);
                 }
                 else if (actualSize.Height == 0)
                 {
-                    IntPtr hdc = JNSCV.GetDC(IntPtr.Zero);
+                    IntPtr hdc = UnsafeNativeMethods.GetDC(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
                     actualSize.Height = (int)textRenderer.MeasureString(graphics, text, GetFont(), actualSize.Width).Height + 1;
                     graphics.Dispose();
-                    JNSCV.ReleaseDC(IntPtr.Zero, hdc);
+                    UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, hdc);
                 }
                 actualSize.Width += 6;
                 actualSize.Height += 8;
@@ -288,7 +288,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (layered)
                     createParams.ExStyle |= WS_EX_LAYERED;
                 CreateHandle(createParams);
-                JNSCV.ShowWindow(Handle, SW_SHOWNOACTIVATE);
+                UnsafeNativeMethods.ShowWindow(Handle, SW_SHOWNOACTIVATE);
                 if (layered && fadeIn)
                 {
                     EnsureFadeTimer();
@@ -383,7 +383,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (topLevel != null && !topLevel.ContainsFocus)
                     return;
             }
-            messageFilter = new JNSH(this);
+            messageFilter = new ToolTipMouseDownFilter(this);
             SecurityPermission securityPermission =
                 new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
             securityPermission.Assert();
@@ -396,7 +396,7 @@ namespace Janus.Windows.GridEX.Internal
                 CodeAccessPermission.RevertAssert();
             }
             CreateTipWindow();
-            JNSCV.SetCursor(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
+            UnsafeNativeMethods.SetCursor(UnsafeNativeMethods.LoadCursor(IntPtr.Zero, IDC_ARROW));
             visible = true;
         }
 
@@ -424,7 +424,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 location = position;
 
-                JNSCV.SetWindowPos(Handle, IntPtr.Zero, position.X, position.Y, 0, 0, SWP_NOSIZE | SWP_NOACTIVATE | SWP_NOOWNERZORDER);
+                UnsafeNativeMethods.SetWindowPos(Handle, IntPtr.Zero, position.X, position.Y, 0, 0, SWP_NOSIZE | SWP_NOACTIVATE | SWP_NOOWNERZORDER);
                 if (layered)
                     UpdateLayered(location);
             }
@@ -445,7 +445,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             if (visible)
             {
-                JNSCV.ShowWindow(Handle, SW_HIDE);
+                UnsafeNativeMethods.ShowWindow(Handle, SW_HIDE);
                 DestroyHandle();
                 filterRemovalTimer = new System.Windows.Forms.Timer();
                 filterRemovalTimer.Tick += new EventHandler(OnFilterRemovalTimerTick);
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX.Internal
             shown = false;
             if (visible)
             {
-                JNSCV.ShowWindow(Handle, SW_HIDE);
+                UnsafeNativeMethods.ShowWindow(Handle, SW_HIDE);
                 DestroyHandle();
                 Application.RemoveMessageFilter(messageFilter);
                 messageFilter = null;
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX.Internal
                     return;
 
                 case WM_SETCURSOR:
-                    JNSCV.SetCursor(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
+                    UnsafeNativeMethods.SetCursor(UnsafeNativeMethods.LoadCursor(IntPtr.Zero, IDC_ARROW));
                     return;
             }
 
@@ -537,30 +537,30 @@ namespace Janus.Windows.GridEX.Internal
             Graphics graphics = Graphics.FromImage(bitmap);
             Rectangle bounds = new Rectangle(0, 0, actualSize.Width, actualSize.Height);
             DrawTip(graphics, bounds);
-            IntPtr screenDc = JNSCV.GetDC(IntPtr.Zero);
-            IntPtr memoryDc = JNSCV.CreateCompatibleDC(screenDc);
+            IntPtr screenDc = UnsafeNativeMethods.GetDC(IntPtr.Zero);
+            IntPtr memoryDc = UnsafeNativeMethods.CreateCompatibleDC(screenDc);
             IntPtr hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
-            IntPtr oldBitmap = JNSCV.SelectObject(memoryDc, hBitmap);
-            JNSCV.SIZE1 size;
+            IntPtr oldBitmap = UnsafeNativeMethods.SelectObject(memoryDc, hBitmap);
+            UnsafeNativeMethods.SIZE1 size;
             size.cx = actualSize.Width;
             size.cy = actualSize.Height;
-            JNSCV.POINT1 destination;
+            UnsafeNativeMethods.POINT1 destination;
             destination.x = position.X;
             destination.y = position.Y;
-            JNSCV.POINT1 source;
+            UnsafeNativeMethods.POINT1 source;
             source.x = 0;
             source.y = 0;
-            JNSCV.BLENDFUNCTION1 blend = new JNSCV.BLENDFUNCTION1();
+            UnsafeNativeMethods.BLENDFUNCTION1 blend = new UnsafeNativeMethods.BLENDFUNCTION1();
             blend.BlendOp = 0;
             blend.BlendFlags = 0;
             blend.SourceConstantAlpha = (byte)opacity;
             blend.AlphaFormat = 0x1;
-            JNSCV.UpdateLayeredWindow(Handle, screenDc, ref destination, ref size, memoryDc, ref source, 0, ref blend,
+            UnsafeNativeMethods.UpdateLayeredWindow(Handle, screenDc, ref destination, ref size, memoryDc, ref source, 0, ref blend,
               ULW_ALPHA);
-            JNSCV.SelectObject(memoryDc, oldBitmap);
-            JNSCV.ReleaseDC(IntPtr.Zero, screenDc);
-            JNSCV.DeleteObject(hBitmap);
-            JNSCV.DeleteDC(memoryDc);
+            UnsafeNativeMethods.SelectObject(memoryDc, oldBitmap);
+            UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, screenDc);
+            UnsafeNativeMethods.DeleteObject(hBitmap);
+            UnsafeNativeMethods.DeleteDC(memoryDc);
             graphics.Dispose();
             bitmap.Dispose();
         }
@@ -572,10 +572,10 @@ namespace Janus.Windows.GridEX.Internal
             permission.Assert();
             try
             {
-                JNSCV.PAINTSTRUCT_1 paintStruct = new JNSCV.PAINTSTRUCT_1();
-                IntPtr hdc = JNSCV.BeginPaint(message.HWnd, ref paintStruct);
-                JNSCV.RECT_1 clientRect = new JNSCV.RECT_1();
-                JNSCV.GetWindowRect(message.HWnd, ref clientRect);
+                UnsafeNativeMethods.PAINTSTRUCT_1 paintStruct = new UnsafeNativeMethods.PAINTSTRUCT_1();
+                IntPtr hdc = UnsafeNativeMethods.BeginPaint(message.HWnd, ref paintStruct);
+                UnsafeNativeMethods.RECT_1 clientRect = new UnsafeNativeMethods.RECT_1();
+                UnsafeNativeMethods.GetWindowRect(message.HWnd, ref clientRect);
                 Rectangle bounds = new Rectangle(0, 0, clientRect.right - clientRect.left, clientRect.bottom - clientRect.top);
                 Graphics windowGraphics = Graphics.FromHdc(hdc);
                 Bitmap buffer = new Bitmap(bounds.Width, bounds.Height);
@@ -586,7 +586,7 @@ namespace Janus.Windows.GridEX.Internal
                 bufferGraphics.Dispose();
                 buffer.Dispose();
                 windowGraphics.Dispose();
-                JNSCV.EndPaint(message.HWnd, ref paintStruct);
+                UnsafeNativeMethods.EndPaint(message.HWnd, ref paintStruct);
             }
             finally
             {

@@ -1261,7 +1261,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 					indent += this.itemImage.Width + shift;
 				}
 
-				JNSBO uiComboBoxDrawString = new JNSBO(true);
+				TextFormat uiComboBoxDrawString = new TextFormat(true);
 				Rectangle textBounds = new Rectangle(indent, e.Bounds.Y, e.Bounds.Right - indent, e.Bounds.Height);
 				string itemText = ((GridEXValueListItem)this.listBox.Items[e.Index]).Text;
 				

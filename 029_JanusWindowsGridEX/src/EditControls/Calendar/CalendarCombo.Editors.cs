@@ -3,7 +3,7 @@ using Janus.Windows.GridEX.EditControls;
 namespace Janus.Windows.GridEX.EditControls.Calendar
 {
 	/// <summary>
-	/// The members the calendar cell editor (JNSCE) calls on its combo, under the names it calls.
+	/// The members the calendar cell editor (CalendarCellEditor) calls on its combo, under the names it calls.
 	/// </summary>
 	internal partial class CalendarCombo
 	{

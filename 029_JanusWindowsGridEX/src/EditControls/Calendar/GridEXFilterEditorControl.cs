@@ -105,7 +105,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			DateTime month;
 			int row;
 			int top;
-			Janus.Windows.GridEX.Internal.JNSBO textRenderer = new Janus.Windows.GridEX.Internal.JNSBO(drawRightToLeft);
+			Janus.Windows.GridEX.Internal.TextFormat textRenderer = new Janus.Windows.GridEX.Internal.TextFormat(drawRightToLeft);
 			textRenderer.Alignment = StringAlignment.Center;
 			bounds = ClientRectangle;
 			top = bounds.Top;
@@ -204,16 +204,16 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				FirstMonth = DateTime.MinValue;
 			}
-			previousHandle = JNSCV.SetParent(Handle, IntPtr.Zero);
+			previousHandle = UnsafeNativeMethods.SetParent(Handle, IntPtr.Zero);
 			this.Location = location;
-			JNSCV.SetWindowPos(Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE_NOMOVE_SHOWWINDOW);
+			UnsafeNativeMethods.SetWindowPos(Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE_NOMOVE_SHOWWINDOW);
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
 		}
 
 		internal void ClosePopup()
 		{
 			scrollTimer.Enabled = false;
-			JNSCV.SetParent(Handle, previousHandle);
+			UnsafeNativeMethods.SetParent(Handle, previousHandle);
 			previousHandle = IntPtr.Zero;
 			owner.a(SelectedValue);
 		}

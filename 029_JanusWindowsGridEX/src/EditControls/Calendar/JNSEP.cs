@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Indexed [row, column]. It starts empty, so the first CreateMonths call sees a size
 		/// mismatch and builds it.
 		/// </summary>
-		private JNSCQ[,] months = new JNSCQ[0, 0];
+		private CalendarMonthLayout[,] months = new CalendarMonthLayout[0, 0];
 		/// <summary>
 		/// Built in UpdateMonths from the first and last month blocks. MonthOf and DayOf return
 		/// null for dates outside it.
@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// One measured month block. Its size decides the column and row counts and the hit-test
 		/// cells, and its bounds are copied into every block in months.
 		/// </summary>
-		private JNSCQ templateMonth;
+		private CalendarMonthLayout templateMonth;
 		/// <summary>
 		/// A clone of the font, used to measure header height and button text. The Font setter
 		/// replaces it.
@@ -82,7 +82,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Default means the first weekday comes from the culture in LoadDayNames.
 		/// </summary>
 		private DaysOfWeekEnum firstDayOfWeek = DaysOfWeekEnum.Default;
-		JNSCL todayButton, noneButton;
+		ButtonDrawState todayButton, noneButton;
 		/// <summary>
 		/// Kept between mouse-down and mouse-up so that a release acts only on the button that was
 		/// pressed.
@@ -142,7 +142,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		private GridEXFormatStyle selectedFormatStyle;
 		/// <summary>
-		/// Handle returned by JNSCV.a when dropping down; q hands it back and resets this field.
+		/// Handle returned by UnsafeNativeMethods.a when dropping down; q hands it back and resets this field.
 		/// </summary>
 		private IntPtr previousFocus = IntPtr.Zero;
 		private System.Windows.Forms.Timer refocusTimer;
@@ -206,7 +206,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void InitializeResources()
 		{
-            this.templateMonth = new JNSCQ();
+            this.templateMonth = new CalendarMonthLayout();
             this.LoadDayNames();
 			this.firstMonth = System.DateTime.Now;
 			this.bys = (System.Drawing.Font)this.Font.Clone();
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					// A release on a day commits through f(false). A release on empty area queues
 					// the focus call instead.
-					JNSCR day = this.DayAt(e.X, e.Y);
+					CalendarDayCell day = this.DayAt(e.X, e.Y);
 					if (day != null)
 						f(false);
 					else
@@ -310,7 +310,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					this.SetNonePressed(this.noneButton.awn.Contains(e.X, e.Y));
 				else if (this.isRangeSelecting)
 				{
-					JNSCR day = this.DayAt(e.X, e.Y);
+					CalendarDayCell day = this.DayAt(e.X, e.Y);
 					if (day != null)
 						this.a(new DateRange(this.rangeAnchor, day.Day));
 				}
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				}
 
 				// Select a day
-				JNSCQ cal = this.MonthHeaderAt(e.X, e.Y);
+				CalendarMonthLayout cal = this.MonthHeaderAt(e.X, e.Y);
 				if (cal != null)
 				{
 					// Saved so a(object) can shift the picked month back to the first block.
@@ -431,7 +431,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 				// What a day click does depends on the selection style: Free does nothing, Single
 				// selects at once, and Range starts a drag anchored at the clicked day.
-				JNSCR result = this.DayAt(e.X, e.Y);
+				CalendarDayCell result = this.DayAt(e.X, e.Y);
 				if (result != null)
 				{
 					switch (this.selectionStyle)
@@ -474,7 +474,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// with 180x150 blocks the point (370, 20) gives row 0, column 2. Coordinates beyond the
 		/// last row or column, and any exception, return null.
 		/// </summary>
-		JNSCR DayAt(int x, int y)
+		CalendarDayCell DayAt(int x, int y)
 		{
 			try
 			{
@@ -484,7 +484,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if (row > this.rowCount - 1 || column > this.columnCount - 1)
 					return null;
 
-				JNSCQ month = this.months[row, column];
+				CalendarMonthLayout month = this.months[row, column];
 				return month.GetDayRectByMousePoint(x, y);
 			}
 			catch
@@ -546,7 +546,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			if (this.columnCount > 0 && this.rowCount > 0)
 			{
                 // Header and days are painted for the block at [0, 0].
-                JNSCQ cal = this.months[0, 0];
+                CalendarMonthLayout cal = this.months[0, 0];
 				this.PaintMonthHeader(graphics, cal);
 				this.PaintDays(graphics, cal);
 
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					graphics.DrawLine(this.byo.GetPen3(), _left, _bottom, _right, _bottom);
 			}
 
-			Janus.Windows.GridEX.EditControls.JNSEO knseo = new Janus.Windows.GridEX.EditControls.JNSEO(this.visualSettings, this.byo);
+			Janus.Windows.GridEX.EditControls.EditButtonPainter knseo = new Janus.Windows.GridEX.EditControls.EditButtonPainter(this.visualSettings, this.byo);
 
 			// Buttons are drawn only when i has marked them visible by their text being non-empty.
 			if (this.todayButton.c)
@@ -581,10 +581,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// column-header painter, or byo. Scroll arrows are then drawn in squares as tall as the
 		/// header at each end.
 		/// </summary>
-		void PaintMonthHeader(Graphics graphics, JNSCQ month)
+		void PaintMonthHeader(Graphics graphics, CalendarMonthLayout month)
 		{
 			Rectangle rec = month.CalendarRenderInfo.awn;
-			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(!this.visualSettings.CompatibleTextRendering);
+			Janus.Windows.GridEX.Internal.TextFormat stringFormat = new Janus.Windows.GridEX.Internal.TextFormat(!this.visualSettings.CompatibleTextRendering);
 			stringFormat.Alignment = StringAlignment.Center;
 
 			if (visualSettings.IsOfficeStyle)
@@ -612,13 +612,13 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Each header is inset 12 px at the sides and 1 px at top and bottom, so clicks at the
 		/// header edges do not count as header hits.
 		/// </summary>
-		JNSCQ MonthHeaderAt(int x, int y)
+		CalendarMonthLayout MonthHeaderAt(int x, int y)
 		{
 			for (int i = 0; i < this.rowCount; i++)
 			{
 				for (int j = 0; j < this.columnCount; j++)
 				{
-                    JNSCQ cal = this.months[i, j];
+                    CalendarMonthLayout cal = this.months[i, j];
 
 					Rectangle rec = cal.CalendarRenderInfo.awn;
 					rec.Inflate(-12, -1);
@@ -633,9 +633,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Draws the weekday-name row with an underline, then a 6 by 7 grid of day cells. The grid
 		/// shows highlight, bold text and the today border.
 		/// </summary>
-		void PaintDays(Graphics graphics, JNSCQ month)
+		void PaintDays(Graphics graphics, CalendarMonthLayout month)
 		{
-			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(!this.visualSettings.CompatibleTextRendering);
+			Janus.Windows.GridEX.Internal.TextFormat stringFormat = new Janus.Windows.GridEX.Internal.TextFormat(!this.visualSettings.CompatibleTextRendering);
 			stringFormat.Alignment = StringAlignment.Far;
 
 			Pen pen1;
@@ -649,7 +649,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// Painting the day names
 			for (int i = 0; i < 7; i++)
 			{
-				JNSCR result = month.GetWeekRect(i);
+				CalendarDayCell result = month.GetWeekRect(i);
 				rec = result.Bounds;
                 rec.Height -= 1;
 				graphics.DrawLine(pen1, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
@@ -692,7 +692,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				for (int j = 0; j < 7; j++)
 				{
-					JNSCR result = month.GetDayRect(i, j);
+					CalendarDayCell result = month.GetDayRect(i, j);
 
 					rec = result.Bounds;
 
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// copied from the header item. It paints it with the layout's column-header painter in
 		/// background, adornment and foreground passes.
 		/// </summary>
-		void PaintThemedHeader(Graphics graphics, JNSCQ month, Rectangle bounds)
+		void PaintThemedHeader(Graphics graphics, CalendarMonthLayout month, Rectangle bounds)
 		{
 			GridEXColumn column1 = new GridEXColumn();
 			column1.Caption = month.MonthName;
@@ -814,7 +814,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                 if (byo != null)
                     this.visualSettings = this.byo.Stylers.EditControls;
 
-				templateMonth = new JNSCQ();
+				templateMonth = new CalendarMonthLayout();
 
 				Graphics graphics = CreateGraphics();
 				graphics.PageUnit = GraphicsUnit.Pixel;
@@ -1129,16 +1129,16 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			if (force || months.GetUpperBound(0) + 1 != rowCount || months.GetUpperBound(1) + 1 != columnCount)
 			{
-				months = new JNSCQ[rowCount , columnCount];
+				months = new CalendarMonthLayout[rowCount , columnCount];
 				int _counter = 0;
 
-                JNSCQ cal;
+                CalendarMonthLayout cal;
 
 				for (int i=0; i<rowCount; i++ )
 				{
 					for (int j=0; j<columnCount; j++ )
 					{
-                        cal = new JNSCQ();
+                        cal = new CalendarMonthLayout();
 						cal.Index = _counter;
 						cal.Bounds = templateMonth.CalendarRenderInfo.awn;
 						cal.SetSizes(dayWidth, dayHeight, monthMargin, pt);
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				for (int j = 0; j < this.columnCount; j++)
 				{
-                    JNSCQ cal = this.months[i, j];
+                    CalendarMonthLayout cal = this.months[i, j];
 					cal.MonthShown = date1.Month;
 					cal.YearShown = date1.Year;
 
@@ -1229,7 +1229,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Returns null for a non-DateTime value or a date outside visibleRange; otherwise it scans
 		/// the blocks for the one whose range holds the date.
 		/// </summary>
-		private JNSCQ MonthOf(object date)
+		private CalendarMonthLayout MonthOf(object date)
 		{
 			// If date is not DateTime
 			if (date == null || !(date is System.DateTime))
@@ -1245,7 +1245,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			for (_col = 0; _col < rowCount; _col++)
 				for (_row = 0; _row < columnCount; _row++)
 				{
-                    JNSCQ cal = this.months[_col, _row];
+                    CalendarMonthLayout cal = this.months[_col, _row];
 					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.GetSelBounds().Start) >= 0 &&
 						Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.GetSelBounds().End) <= 0)
 						return cal;
@@ -1309,7 +1309,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Returns null for a non-DateTime value or a date outside visibleRange; otherwise it asks
 		/// the block that holds the date for its cell.
 		/// </summary>
-		JNSCR DayOf(object date)
+		CalendarDayCell DayOf(object date)
 		{
 			if (date == null || !(date is System.DateTime))
 				return null;
@@ -1319,7 +1319,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.End) > 0)
 				return null;
 
-			JNSCQ container = MonthOf(date);
+			CalendarMonthLayout container = MonthOf(date);
 
 			if (container != null)
 				return container.GetDayRectByDate(date);
@@ -1328,7 +1328,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		}
 		void InvalidateDate(DateTime date)
 		{
-			JNSCR result = DayOf(date);
+			CalendarDayCell result = DayOf(date);
 
 			if (result != null)
 				InvalidateRectangle(result.Bounds);
@@ -1375,7 +1375,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 			}
 
-			JNSCR result;
+			CalendarDayCell result;
 			if (range.Start == this.selection.Start && range.End == this.selection.End)
 				return;
 
@@ -1621,7 +1621,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			int _left = bounds.Right - this.Width - 3;
 			int _top = bounds.Bottom + 1;
 
-			this.previousFocus = JNSCV.SetParent(this.Handle, IntPtr.Zero);
+			this.previousFocus = UnsafeNativeMethods.SetParent(this.Handle, IntPtr.Zero);
 
 			Point p = new Point(_left, _top);
 
@@ -1667,7 +1667,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.Location = p;
 			// Keeps this window on the top
-			JNSCV.SetWindowPos(this.Handle, new IntPtr(-1), 0, 0, 0, 0, 0x3);
+			UnsafeNativeMethods.SetWindowPos(this.Handle, new IntPtr(-1), 0, 0, 0, 0, 0x3);
 			this.Visible = true;
 			this.Update();
 		}
@@ -1698,7 +1698,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.Hide();
 
-			JNSCV.SetParent(this.Handle, previousFocus);
+			UnsafeNativeMethods.SetParent(this.Handle, previousFocus);
 
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this , false);
 

@@ -1,7 +1,0 @@
-namespace Janus.Windows.GridEX.EditControls
-{
-	/// <summary>
-	/// Handles a click on a button of the record navigator.
-	/// </summary>
-	internal delegate void JNSFA(object sender, NavigatorButtonEventArgs e);
-}

@@ -1,0 +1,94 @@
+// A card of the card and single-card views: its layout items (caption, expand box, selector, headers and cells),
+// the grid row it shows, its size and its place on the screen.
+using System.Collections;
+using System.Drawing;
+using Janus.Data;
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class CardLayoutInfo : ILayoutRow
+	{
+		private readonly LayoutRowType rowType;
+		private readonly GridEXTable table;
+
+		// The card's items.
+		internal ArrayList avy = new ArrayList();
+
+		// The grid row the card shows.
+		internal GridEXRow awg;
+
+		// The selector item of the card, when the card has one.
+		internal LayoutItem awa;
+
+		// The height of the caption.
+		internal int awb;
+
+		// The size of the card.
+		internal Size awd;
+
+		// The column of cards the card stands in, and its location.
+		internal int awc;
+		internal Point awf;
+
+		internal CardLayoutInfo(LayoutRowType rowType, GridEXTable table)
+		{
+			this.rowType = rowType;
+			this.table = table;
+		}
+
+		public IList Items
+		{
+			get { return this.avy; }
+		}
+
+		public GridEXRow GridEXRow
+		{
+			get { return this.awg; }
+		}
+
+		public GridEXTable Table
+		{
+			get { return this.table; }
+		}
+
+		internal LayoutRowType RowType
+		{
+			get { return this.rowType; }
+		}
+
+		// An item rectangle in the card, moved to the card's location.
+		public Rectangle GetItemRect(Rectangle rect)
+		{
+			rect.Offset(this.awf);
+			return rect;
+		}
+
+		// The position of the card's row.
+		internal int a()
+		{
+			return this.awg == null ? -1 : this.awg.Position;
+		}
+
+		// The data row of the card's row.
+		internal JanusRow b()
+		{
+			return this.awg == null ? null : this.awg.a();
+		}
+
+		internal int c()
+		{
+			return this.awd.Height;
+		}
+
+		internal int d()
+		{
+			return this.awd.Width;
+		}
+
+		// The bounds of the card.
+		internal Rectangle cly()
+		{
+			return new Rectangle(this.awf, this.awd);
+		}
+	}
+}
