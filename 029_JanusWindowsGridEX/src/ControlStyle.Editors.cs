@@ -1,5 +1,5 @@
 // The button and arrow drawing the edit controls call on the style: the scroll bar (EditControls/StyledScrollBar), the
-// record navigator (RecordNavigator), the calendar (Calendar/JNSEP), the drop-down selector and the button renderer (EditButtonPainter).
+// record navigator (RecordNavigator), the calendar (Calendar/MonthCalendarControl), the drop-down selector and the button renderer (EditButtonPainter).
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;

@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX
       {
          // Every helper receives this control as its owner, so they must be created before any
          // property that reaches them is used.
-         xo = new JNSA(this);
+         xo = new GridEXRowMap(this);
          uh = new Janus.Windows.GridEX.Data.GridEXDataSourceManager(this);
          // The grid's tables: none until a root table is set.
          xv = n((GridEXTable)null);

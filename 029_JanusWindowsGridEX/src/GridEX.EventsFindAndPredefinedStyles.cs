@@ -606,9 +606,9 @@ namespace Janus.Windows.GridEX
 			foreach (GridEXSelectedItem item in this.SelectedItems)
 			{
 				JanusRow selectedRow = rowManager[item.Position];
-				// Rows of type JNSDC and JanusNewDataRow are skipped, and so are their parents,
+				// Rows of type FilterRowDataRow and JanusNewDataRow are skipped, and so are their parents,
 				// since the parent walk below is not reached.
-				if (selectedRow is JNSDC || selectedRow is JanusNewDataRow)
+				if (selectedRow is FilterRowDataRow || selectedRow is JanusNewDataRow)
 					continue;
 				if (includeParentRows)
 				{

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX
 		private GridEXRow xq;
 
 		// The grid rows made for data rows, looked up by their data row.
-		private JNSA xo;
+		private GridEXRowMap xo;
 
 		// The window of the grid's tooltips, made on first need.
 		private ToolTipWindow toolTip;
@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX
 		private Janus.Windows.GridEX.Data.GridEXDataSourceManager uh;
 
 		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
-		private JNSBH wt;
+		private HeaderDragImage wt;
 
 		// The edit control container of the cell being edited.
 		private CellEditorContainer xz;

@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Resolves a data row in a fixed order. It tries the row in xq when its a() returns dr,
-        /// then the xo lookup, then the filter row for JNSDC data rows. As a last resort it builds
+        /// then the xo lookup, then the filter row for FilterRowDataRow data rows. As a last resort it builds
         /// a new wrapper, hands it to xo.b, raises LoadingRow and calls a(grRow, false).
         /// </summary>
         internal GridEXRow GetGridEXRow(Janus.Data.JanusRow dr)
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX
 
             if (grRow == null)
             {
-                if (dr is Janus.Windows.GridEX.Data.JNSDC)
+                if (dr is Janus.Windows.GridEX.Data.FilterRowDataRow)
                     grRow = this.GetFilterRow();
                 else if (xq != null && dr == xq.a())
                     grRow = xq;

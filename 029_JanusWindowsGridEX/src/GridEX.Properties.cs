@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 		/// The UnmanagedCode assertion covers only the ColumnHeaderDragImage constructor; RevertAssert runs in
 		/// finally, so it is removed even if construction throws.
 		/// </summary>
-		private static JNSBH CreateDragHeader(Graphics graphics, LayoutItem item, int width, int height)
+		private static HeaderDragImage CreateDragHeader(Graphics graphics, LayoutItem item, int width, int height)
 		{
 			SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 			permission.Assert();

@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX
 				{
 					return this.dataRow.ParentRow is JanusGroupRow ? RowType.GroupFooter : RowType.TotalRow;
 				}
-				if (this.dataRow is Janus.Windows.GridEX.Data.JNSDC)
+				if (this.dataRow is Janus.Windows.GridEX.Data.FilterRowDataRow)
 				{
 					return RowType.FilterRow;
 				}

@@ -763,7 +763,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         Saturday = 6,
         Default = 7,
     }
-    internal delegate void CalendarEventHandler(object sender, JNSDV e);
+    internal delegate void CalendarEventHandler(object sender, CalendarDateEventArgs e);
     internal enum SelectionStyleEnum
     {
         Single = 0,

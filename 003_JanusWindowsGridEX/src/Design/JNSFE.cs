@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX.Design
     /// <exclude />
     internal class JNSFE : Form, IDesignDialog
 	{
-		private JNSDE jsonCtlFilterEditor;
+		private FilterEditorPanel jsonCtlFilterEditor;
 		private Button _btnOK;
 		private Button _btnCancel;
 		private Container _components = null;
@@ -79,7 +79,7 @@ namespace Janus.Windows.GridEX.Design
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(JNSFE));
-			this.jsonCtlFilterEditor = new JNSDE();
+			this.jsonCtlFilterEditor = new FilterEditorPanel();
 			this._btnOK = new System.Windows.Forms.Button();
 			this._btnCancel = new System.Windows.Forms.Button();
 			this.SuspendLayout();

@@ -32,9 +32,9 @@ namespace Janus.Windows.GridEX.Internal
 			if (hot)
 			{
 				if (!expanded)
-					JNSB.a(g, rect);
+					ExpandBoxHotArrow.a(g, rect);
 				else
-					JNSB.b(g, rect);
+					ExpandBoxHotArrow.b(g, rect);
 			}
 			else
 			{

@@ -7,7 +7,7 @@ namespace Janus.Windows.GridEX.Internal
     {
         private Image _ExpandCollapseImage;
         private Image _ExpandCollapseImageExpanded;
-        private JNSAG _ExpandCollapseControlStyle;
+        private HeaderItemPainter _ExpandCollapseControlStyle;
         internal GridEXFormatStyle _ExpandCollapseParentStyle;
         internal GridEXTable _ExpandCollapseTable;
 
@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             else if (ge.cal)
             {
-                _ExpandCollapseControlStyle = new JNSAG(owner, drawingStyle);
+                _ExpandCollapseControlStyle = new HeaderItemPainter(owner, drawingStyle);
             }
         }
 

@@ -343,22 +343,22 @@ namespace Janus.Windows.GridEX.Internal
 		    break;
 	    }
 	    if (this.ds.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.ds.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.ds.IsThemed) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
 		return;
 	    }
 	    if (this.ds.IsOfficeStyle) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
 		return;
 	    }
-	    Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, true, true, enabled);
+	    Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, true, true, enabled);
 	}
     }
 
@@ -440,22 +440,22 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    if (this.ds.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.ds.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.ds.IsThemed) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.ds.IsOfficeStyle) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 		return;
 	    }
-	    Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+	    Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 	}
     }
 

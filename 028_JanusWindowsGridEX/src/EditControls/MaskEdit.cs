@@ -32,7 +32,7 @@ System.Windows.Forms.TextBox
     /// </summary>
     public MaskEdit()
     {
-      if(!(this is JNSAV))
+      if(!(this is CellButtonPainter))
       {
             this.ValidateLicense();
       }

@@ -35,11 +35,11 @@ namespace Janus.Windows.GridEX.Data
             get { return this.RootRow == null ? null : this.RootRow.TotalRow; }
         }
 
-        private JNSDC filterRow;
+        private FilterRowDataRow filterRow;
 
         // The data row of the grid's filter row over the root table, made again when the root table changes; null
         // while nothing is bound.
-        internal JNSDC FilterRow
+        internal FilterRowDataRow FilterRow
         {
             get
             {
@@ -47,7 +47,7 @@ namespace Janus.Windows.GridEX.Data
                 if (rootTable == null)
                     return null;
                 if (this.filterRow == null || this.filterRow.Table != rootTable)
-                    this.filterRow = new JNSDC(rootTable);
+                    this.filterRow = new FilterRowDataRow(rootTable);
                 return this.filterRow;
             }
         }
@@ -152,7 +152,7 @@ namespace Janus.Windows.GridEX.Data
 
         private void AddPrintRow(ArrayList rows, JanusRow row, bool selectionOnly, bool childTables)
         {
-            if (row.IsVirtualRow() || row is JanusNewDataRow || row is JNSDC)
+            if (row.IsVirtualRow() || row is JanusNewDataRow || row is FilterRowDataRow)
                 return;
             if (!childTables && row.Table != this.RootTable)
                 return;

@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX.Data
 				return RowType.TotalRow;
 			}
 
-			if( r is JNSDC ) return RowType.FilterRow;
+			if( r is FilterRowDataRow ) return RowType.FilterRow;
 			if( r is JNSO ) return RowType.Record;
 			throw new System.InvalidOperationException();
 		}

@@ -33,7 +33,7 @@ namespace Janus.Windows.GridEX.Design
                 this.editorService = (IWindowsFormsEditorService) provider.GetService(typeof(IWindowsFormsEditorService));
                 if (this.editorService != null)
                 {
-                    JNSDI dropDown = new JNSDI();
+                    DataMemberTreeView dropDown = new DataMemberTreeView();
                     dropDown.Width = 200;
                     dropDown.a(true);
                     dropDown.a(context.Container);

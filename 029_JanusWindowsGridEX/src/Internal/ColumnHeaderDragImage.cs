@@ -6,7 +6,7 @@ namespace Janus.Windows.GridEX.Internal
     using System.Security.Permissions;
     using System.Windows.Forms;
 
-    internal class ColumnHeaderDragImage : JNSBH
+    internal class ColumnHeaderDragImage : HeaderDragImage
     {
         private bool isShown;
         private Rectangle arrowBounds;

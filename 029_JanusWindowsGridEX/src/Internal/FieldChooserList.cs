@@ -112,9 +112,9 @@ namespace Janus.Windows.GridEX.Internal
             base.Dispose(disposing);
         }
 
-        private Janus.Windows.GridEX.Design.JNSN designSurface;
+        private Janus.Windows.GridEX.Design.IColumnSetsDesigner designSurface;
 
-        internal Janus.Windows.GridEX.Design.JNSN DesignSurface
+        internal Janus.Windows.GridEX.Design.IColumnSetsDesigner DesignSurface
         {
             get
             {

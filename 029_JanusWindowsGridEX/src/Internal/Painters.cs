@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// Internal Use Only. DON'T remove or change its visibility.
 		/// </summary>
 		protected IRenderContext owner;
-		internal JNSAL rowBorders;
+		internal GridLinesPainter rowBorders;
 
 		internal bool DrawImages;
 
@@ -594,19 +594,19 @@ namespace Janus.Windows.GridEX.Internal
 			}
  
 			if (ds.VisualStyle==VisualStyle.Office2007)
-				JNSDT.DrawCheck(g, rect, item.Column, ds.GetOffice2007Renderer(),
+				CellCheckBoxControl.DrawCheck(g, rect, item.Column, ds.GetOffice2007Renderer(),
 					checkState, textAlignment == TextAlignment.Center,
 					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox, true);
 			else if (ds.VisualStyle==VisualStyle.Office2003 && ds.ColorTable != null)
-				JNSDT.DrawCheck(g, rect, item.Column, ds.ColorTable,
+				CellCheckBoxControl.DrawCheck(g, rect, item.Column, ds.ColorTable,
 					checkState, textAlignment == TextAlignment.Center,
 					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox, true);
 			else if (ds.IsThemed)
-				JNSDT.DrawCheck(g, rect, item.Column, checkState,
+				CellCheckBoxControl.DrawCheck(g, rect, item.Column, checkState,
 					item.CheckBoxHot, item.CheckBoxPressed, textAlignment == TextAlignment.Center,
 					showSmallCheckBox, true);
 			else
-				JNSDT.DrawCheck(g, rect, item.Column, checkState,
+				CellCheckBoxControl.DrawCheck(g, rect, item.Column, checkState,
 					textAlignment == TextAlignment.Center, showSmallCheckBox, true);
 		}
 	}

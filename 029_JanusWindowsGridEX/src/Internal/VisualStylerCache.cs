@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
         private DrawingStyle treeGlyphsStyle;
         private Painter[] stylers;
         private ControlStyle controlStyle;
-        private JNSAL gridLinesPen;
+        private GridLinesPainter gridLinesPen;
         internal Rectangle groupRowBounds;
         internal TextAlignment checkBoxAlignment;
         internal ControlStyle buttonControlStyle;
@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Internal
             this.stylers = null;
         }
 
-        internal JNSAL GridLinesPen
+        internal GridLinesPainter GridLinesPen
         {
             get
             {
@@ -70,7 +70,7 @@ namespace Janus.Windows.GridEX.Internal
                     {
                         color = ((GridEXPrintDocument)this.controlStyle.Owner).GridEX.GridLineColor;
                     }
-                    this.gridLinesPen = new JNSAL(color, this.controlStyle);
+                    this.gridLinesPen = new GridLinesPainter(color, this.controlStyle);
                 }
                 return this.gridLinesPen;
             }
@@ -353,7 +353,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (this.stylers[3] == null)
             {
-                JNSAQ styler = new JNSAQ(this.controlStyle, this.GroupRows);
+                ThemedGroupRowPainter styler = new ThemedGroupRowPainter(this.controlStyle, this.GroupRows);
                 styler.a = this.groupRowBounds;
                 this.stylers[3] = styler;
             }
@@ -364,7 +364,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (this.stylers[4] == null)
             {
-                JNSAQ styler = new JNSAQ(this.controlStyle, this.GroupRows);
+                ThemedGroupRowPainter styler = new ThemedGroupRowPainter(this.controlStyle, this.GroupRows);
                 styler.a = this.groupRowBounds;
                 this.stylers[4] = styler;
             }
@@ -374,35 +374,35 @@ namespace Janus.Windows.GridEX.Internal
         private Painter EmptyHeader()
         {
             if (this.stylers[5] == null)
-                this.stylers[5] = new JNSAG(this.controlStyle, this.Headers);
+                this.stylers[5] = new HeaderItemPainter(this.controlStyle, this.Headers);
             return this.stylers[5];
         }
 
         private Painter ColumnHeader()
         {
             if (this.stylers[6] == null)
-                this.stylers[6] = new JNSAJ(this.controlStyle, this.Headers);
+                this.stylers[6] = new ColumnHeaderItemPainter(this.controlStyle, this.Headers);
             return this.stylers[6];
         }
 
         private Painter GroupByBoxHeaderCell()
         {
             if (this.stylers[22] == null)
-                this.stylers[22] = new JNSAH(this.controlStyle, this.Headers);
+                this.stylers[22] = new SortHeaderPainter(this.controlStyle, this.Headers);
             return this.stylers[22];
         }
 
         private Painter RowHeader()
         {
             if (this.stylers[7] == null)
-                this.stylers[7] = new JNSAK(this.controlStyle, this.Headers);
+                this.stylers[7] = new RowHeaderItemPainter(this.controlStyle, this.Headers);
             return this.stylers[7];
         }
 
         private Painter Connector()
         {
             if (this.stylers[9] == null)
-                this.stylers[9] = new JNSAZ(this.controlStyle, this.GridLines, this.treeBackColor, this.useTreeBackColor);
+                this.stylers[9] = new ConnectorPainter(this.controlStyle, this.GridLines, this.treeBackColor, this.useTreeBackColor);
             return this.stylers[9];
         }
 
@@ -434,7 +434,7 @@ namespace Janus.Windows.GridEX.Internal
         private Painter CheckBoxHeader()
         {
             if (this.stylers[11] == null)
-                this.stylers[11] = new JNSAI(this.controlStyle, this.Headers, this.CheckBoxes);
+                this.stylers[11] = new CheckBoxHeaderPainter(this.controlStyle, this.Headers, this.CheckBoxes);
             return this.stylers[11];
         }
 
@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (this.stylers[14] == null)
             {
-                JNSAV styler = new JNSAV(this.controlStyle, this.EditControls);
+                CellButtonPainter styler = new CellButtonPainter(this.controlStyle, this.EditControls);
                 if (this.buttonControlStyle != null)
                 {
                     styler.aje = this.buttonControlStyle;
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (this.stylers[17] == null)
             {
-                JNSAB styler = new JNSAB(this.controlStyle, this.EditControls);
+                UpDownBoxPainter styler = new UpDownBoxPainter(this.controlStyle, this.EditControls);
                 if (this.buttonControlStyle != null)
                 {
                     styler._UpDownPainter = this.buttonControlStyle;
@@ -512,7 +512,7 @@ namespace Janus.Windows.GridEX.Internal
         private Painter GroupbyBoxBorder3D()
         {
             if (this.stylers[15] == null)
-                this.stylers[15] = new JNSZ(this.controlStyle, this.GroupByBox);
+                this.stylers[15] = new GroupByBoxBorderPainter(this.controlStyle, this.GroupByBox);
             return this.stylers[15];
         }
 

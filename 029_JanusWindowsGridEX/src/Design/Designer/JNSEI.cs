@@ -548,7 +548,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                         this.PropertyPanel = null;
                     else if (this._selectedObject is GridEXBuiltInTextList)
                         // Built in texts.
-                        this.PropertyPanel = new JNSEJ((GridEXBuiltInTextList)this._selectedObject);
+                        this.PropertyPanel = new BuiltInTextListPage((GridEXBuiltInTextList)this._selectedObject);
                     else if (!typeof(System.Collections.ICollection).IsAssignableFrom(this._selectedObject.GetType()))
                         // Non list properties.
                         this.PropertyPanel = new JNSBM();

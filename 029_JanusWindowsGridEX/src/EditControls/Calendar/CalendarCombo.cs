@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 	internal partial class CalendarCombo : EditControlBase
 	{
-		private JNSEP calendar;
+		private MonthCalendarControl calendar;
 
 		private object currentValue;
 
@@ -29,11 +29,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			this.a(EditStyle.Combo);
 		}
 
-		internal event JNSDW DateSelected;
+		internal event CalendarDateEventHandler DateSelected;
 
 		private void InitializeCalendar()
 		{
-			this.calendar = new JNSEP();
+			this.calendar = new MonthCalendarControl();
 			this.calendar.a(global::a.ciu(""));
 			this.calendar.b(global::a.ciu(""));
 			this.calendar.byo = this.D();
@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 					this.Value = dateTime2;
 					this.a(base.Text.Length, 0);
-					this.OnDateSelected(new JNSDV((DateTime)this.calendar.l()));
+					this.OnDateSelected(new CalendarDateEventArgs((DateTime)this.calendar.l()));
 				}
 			}
 			this.calendar.f(cancel);
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 		}
 
-		protected internal virtual void OnDateSelected(JNSDV e)
+		protected internal virtual void OnDateSelected(CalendarDateEventArgs e)
 		{
 			if (this.DateSelected != null)
 			{

@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		private static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
 
 		private Timer scrollTimer;
-		internal JNSEP owner;
+		internal MonthCalendarControl owner;
 		private int scrollDirection;
 		protected int itemHeight;
 		internal Color selectedBackColor;

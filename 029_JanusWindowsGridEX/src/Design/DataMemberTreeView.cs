@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX.Design
 	/// The drop-down of the data member editor: a tree of a data source's lists (a data set's tables with their
 	/// relations below them, or the list properties of a list's items); a click on a list picks its member.
 	/// </summary>
-	internal class JNSDI : TreeView
+	internal class DataMemberTreeView : TreeView
 	{
 		private const string NoneText = "(none)";
 
@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Design
 		private string selectedMember = "";
 		private EventHandler closed;
 
-		internal JNSDI()
+		internal DataMemberTreeView()
 		{
 			this.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			this.HideSelection = false;

@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX.Design
 	/// values. Edits are written into the condition as they are made. a() reads the condition (null when there
 	/// is none), a(condition) shows one, a(table) sets the table whose columns are offered.
 	/// </summary>
-	internal class JNSDE : UserControl
+	internal class FilterEditorPanel : UserControl
 	{
 		private readonly ListBox conditionList = new ListBox();
 		private readonly Button addButton = new Button();
@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX.Design
 			}
 		}
 
-		internal JNSDE()
+		internal FilterEditorPanel()
 		{
 			this.SuspendLayout();
 			this.conditionList.IntegralHeight = false;

@@ -9,9 +9,9 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAK : JNSAG
+	internal class RowHeaderItemPainter : HeaderItemPainter
 	{
-		internal JNSAK(IRenderContext owner, DrawingStyle drawingStyle)
+		internal RowHeaderItemPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 		}

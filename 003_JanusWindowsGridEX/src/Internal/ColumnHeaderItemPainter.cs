@@ -9,9 +9,9 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAJ : JNSAH
+	internal class ColumnHeaderItemPainter : SortHeaderPainter
 	{
-		internal JNSAJ(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle)
+		internal ColumnHeaderItemPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle)
 		{
 		}
 

@@ -4,7 +4,7 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX.Design
 {
-	internal interface JNSN
+	internal interface IColumnSetsDesigner
 	{
 		void FireClickColumnView(LayoutItem column, int x, int y);
 	}

@@ -8,7 +8,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Design.Designer
 {
-	internal class JNSEJ : UserControl, IDesignerPage
+	internal class BuiltInTextListPage : UserControl, IDesignerPage
 	{
 		private System.ComponentModel.Container components=null;
 		private GridEXBuiltInTextList builtInTextList ;
@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private GridEX gridEX1;
 		private object selectedObject;
 
-		public JNSEJ(GridEXBuiltInTextList textList)
+		public BuiltInTextListPage(GridEXBuiltInTextList textList)
 		{
 			InitializeComponent();
 			builtInTextList = textList;

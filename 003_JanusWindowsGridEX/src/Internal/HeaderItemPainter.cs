@@ -9,12 +9,12 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {
-    internal class JNSAG : Painter
+    internal class HeaderItemPainter : Painter
 	{
 		internal bool gr;
 		Pen headerBorderPen;
 
-		internal JNSAG(IRenderContext owner, DrawingStyle drawingStyle)
+		internal HeaderItemPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 		}

@@ -3,7 +3,7 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAZ : Painter
+	internal class ConnectorPainter : Painter
 	{
 		internal Color TreelineColor;
 
@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 
 
 
-		internal JNSAZ(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
+		internal ConnectorPainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
 		{
 			if (drawingStyle.UseThemes)
 			{

@@ -3,9 +3,9 @@ namespace Janus.Windows.GridEX.Internal
     using System.Drawing;
     using Janus.Windows.Common;
 
-    internal class JNSAB : JNSAA
+    internal class UpDownBoxPainter : CellUpDownPainter
     {
-        internal JNSAB(IRenderContext owner, DrawingStyle drawingStyle)
+        internal UpDownBoxPainter(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
         }
@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDownButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            VistaButtonPainter.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
                             ControlStyle.DrawArrow(g, rect.Width, rect, 1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellUpButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            VistaButtonPainter.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
                             ControlStyle.DrawArrow(g, rect.Width, rect, -1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else

@@ -6,7 +6,7 @@ using VisualStyles = System.Windows.Forms.VisualStyles;
 
 namespace Janus.Windows.GridEX.Internal
 {
-    internal static class JNSCL
+    internal static class VistaButtonPainter
     {
         private static class Palette
         {
@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX.Internal
         public static void a(Graphics graphics, Rectangle bounds, bool enabled)
         {
             int width = bounds.Width - 2;
-            Pen pen = enabled ? new Pen(SystemColors.ControlText) : new Pen(JNSCL.Palette.DisabledBorder);
+            Pen pen = enabled ? new Pen(SystemColors.ControlText) : new Pen(VistaButtonPainter.Palette.DisabledBorder);
             ControlStyle.DrawArrow(graphics, width, bounds, 1, pen);
             pen.Dispose();
         }
@@ -76,15 +76,15 @@ namespace Janus.Windows.GridEX.Internal
 
         public static bool a(Graphics graphics, Rectangle bounds, bool leftSide, bool enabled, bool pressed, bool hot, bool rounded)
         {
-            Color borderColor = JNSCL.Palette.BorderDark;
+            Color borderColor = VistaButtonPainter.Palette.BorderDark;
             if (pressed || hot)
             {
                 if (pressed)
                 {
-                    borderColor = JNSCL.Palette.PressedBorder;
+                    borderColor = VistaButtonPainter.Palette.PressedBorder;
                     Rectangle rectangle = bounds;
                     rectangle.Inflate(-1, -1);
-                    Drawing2D.LinearGradientBrush fillBrush = new Drawing2D.LinearGradientBrush(rectangle, JNSCL.Palette.PressedFill1, JNSCL.Palette.PressedFill3, Drawing2D.LinearGradientMode.Vertical);
+                    Drawing2D.LinearGradientBrush fillBrush = new Drawing2D.LinearGradientBrush(rectangle, VistaButtonPainter.Palette.PressedFill1, VistaButtonPainter.Palette.PressedFill3, Drawing2D.LinearGradientMode.Vertical);
                     Drawing2D.ColorBlend colorBlend = new Drawing2D.ColorBlend();
                     colorBlend.Positions = new float[]
 					{
@@ -95,10 +95,10 @@ namespace Janus.Windows.GridEX.Internal
 					};
                     colorBlend.Colors = new Color[]
 					{
-						JNSCL.Palette.PressedFill1,
-						JNSCL.Palette.PressedFill2,
-						JNSCL.Palette.PressedFill3,
-						JNSCL.Palette.PressedFill4
+						VistaButtonPainter.Palette.PressedFill1,
+						VistaButtonPainter.Palette.PressedFill2,
+						VistaButtonPainter.Palette.PressedFill3,
+						VistaButtonPainter.Palette.PressedFill4
 					};
                     fillBrush.InterpolationColors = colorBlend;
                     graphics.FillRectangle(fillBrush, rectangle);
@@ -108,9 +108,9 @@ namespace Janus.Windows.GridEX.Internal
                         Rectangle rectangle2 = new Rectangle(bounds.X, bounds.Y + 1, 3, bounds.Height - 2);
                         Rectangle rectangle3 = new Rectangle(bounds.X, bounds.Y, bounds.Width - 1, 3);
                         Rectangle rectangle4 = new Rectangle(bounds.Right - 3, bounds.Y + 1, 2, bounds.Height - 2);
-                        Drawing2D.LinearGradientBrush linearGradientBrush = new Drawing2D.LinearGradientBrush(Rectangle.Inflate(rectangle2, 1, 1), JNSCL.Palette.PressedShadowLight, Color.Transparent, Drawing2D.LinearGradientMode.Horizontal);
-                        Drawing2D.LinearGradientBrush linearGradientBrush2 = new Drawing2D.LinearGradientBrush(Rectangle.Inflate(rectangle4, 1, 1), JNSCL.Palette.PressedShadowLight, Color.Transparent, Drawing2D.LinearGradientMode.Horizontal);
-                        Drawing2D.LinearGradientBrush linearGradientBrush3 = new Drawing2D.LinearGradientBrush(Rectangle.Inflate(rectangle3, 1, 1), JNSCL.Palette.PressedShadowStrong, Color.Transparent, Drawing2D.LinearGradientMode.Vertical);
+                        Drawing2D.LinearGradientBrush linearGradientBrush = new Drawing2D.LinearGradientBrush(Rectangle.Inflate(rectangle2, 1, 1), VistaButtonPainter.Palette.PressedShadowLight, Color.Transparent, Drawing2D.LinearGradientMode.Horizontal);
+                        Drawing2D.LinearGradientBrush linearGradientBrush2 = new Drawing2D.LinearGradientBrush(Rectangle.Inflate(rectangle4, 1, 1), VistaButtonPainter.Palette.PressedShadowLight, Color.Transparent, Drawing2D.LinearGradientMode.Horizontal);
+                        Drawing2D.LinearGradientBrush linearGradientBrush3 = new Drawing2D.LinearGradientBrush(Rectangle.Inflate(rectangle3, 1, 1), VistaButtonPainter.Palette.PressedShadowStrong, Color.Transparent, Drawing2D.LinearGradientMode.Vertical);
                         rectangle2.Width--;
                         rectangle3.Height--;
                         rectangle4.X++;
@@ -124,8 +124,8 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 else if (hot)
                 {
-                    borderColor = JNSCL.Palette.HotBorder;
-                    Drawing2D.LinearGradientBrush linearGradientBrush4 = new Drawing2D.LinearGradientBrush(bounds, JNSCL.Palette.HotFill1, JNSCL.Palette.HotFill4, Drawing2D.LinearGradientMode.Vertical);
+                    borderColor = VistaButtonPainter.Palette.HotBorder;
+                    Drawing2D.LinearGradientBrush linearGradientBrush4 = new Drawing2D.LinearGradientBrush(bounds, VistaButtonPainter.Palette.HotFill1, VistaButtonPainter.Palette.HotFill4, Drawing2D.LinearGradientMode.Vertical);
                     Drawing2D.ColorBlend hotBlend = new Drawing2D.ColorBlend();
                     hotBlend.Positions = new float[]
 					{
@@ -136,10 +136,10 @@ namespace Janus.Windows.GridEX.Internal
 					};
                     hotBlend.Colors = new Color[]
 					{
-						JNSCL.Palette.HotFill1,
-						JNSCL.Palette.HotFill2,
-						JNSCL.Palette.HotFill3,
-						JNSCL.Palette.HotFill4
+						VistaButtonPainter.Palette.HotFill1,
+						VistaButtonPainter.Palette.HotFill2,
+						VistaButtonPainter.Palette.HotFill3,
+						VistaButtonPainter.Palette.HotFill4
 					};
                     linearGradientBrush4.InterpolationColors = hotBlend;
                     graphics.FillRectangle(linearGradientBrush4, Rectangle.Inflate(bounds, -1, 0));
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.Internal
                 Pen pen = new Pen(borderColor);
                 try
                 {
-                    JNSCL.DrawBorderPath(graphics, bounds, pen, leftSide && rounded, !leftSide && rounded);
+                    VistaButtonPainter.DrawBorderPath(graphics, bounds, pen, leftSide && rounded, !leftSide && rounded);
                 }
                 finally
                 {
@@ -160,13 +160,13 @@ namespace Janus.Windows.GridEX.Internal
                 if (hot)
                 {
                     Rectangle rect = Rectangle.Inflate(bounds, -1, -1);
-                    Brush brush = new Drawing2D.LinearGradientBrush(rect, JNSCL.Palette.HotHighlightTop, JNSCL.Palette.HotHighlightBottom, Drawing2D.LinearGradientMode.Vertical);
+                    Brush brush = new Drawing2D.LinearGradientBrush(rect, VistaButtonPainter.Palette.HotHighlightTop, VistaButtonPainter.Palette.HotHighlightBottom, Drawing2D.LinearGradientMode.Vertical);
                     try
                     {
-                        Pen pen2 = new Pen(JNSCL.Palette.HotInnerBorder);
+                        Pen pen2 = new Pen(VistaButtonPainter.Palette.HotInnerBorder);
                         try
                         {
-                            JNSCL.DrawBorderPath(graphics, rect, pen2, leftSide && rounded, !leftSide && rounded);
+                            VistaButtonPainter.DrawBorderPath(graphics, rect, pen2, leftSide && rounded, !leftSide && rounded);
                         }
                         finally
                         {
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX.Internal
             Brush brush;
             if (!enabled)
             {
-                brush = new SolidBrush(JNSCL.Palette.DisabledBorder);
+                brush = new SolidBrush(VistaButtonPainter.Palette.DisabledBorder);
             }
             else if (focused)
             {
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             else
             {
-                brush = new Drawing2D.LinearGradientBrush(bounds, JNSCL.Palette.BorderDark, JNSCL.Palette.BorderLight, Drawing2D.LinearGradientMode.Vertical);
+                brush = new Drawing2D.LinearGradientBrush(bounds, VistaButtonPainter.Palette.BorderDark, VistaButtonPainter.Palette.BorderLight, Drawing2D.LinearGradientMode.Vertical);
                 Drawing2D.Blend blend2 = new Drawing2D.Blend(4);
                 blend2.Positions = new float[]
 					{
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX.Internal
             Pen pen = new Pen(brush);
             try
             {
-                JNSCL.DrawBorderPath(graphics, bounds, pen, true, true);
+                VistaButtonPainter.DrawBorderPath(graphics, bounds, pen, true, true);
             }
             finally
             {
@@ -254,7 +254,7 @@ namespace Janus.Windows.GridEX.Internal
             Pen pen2 = new Pen(Color.FromArgb(190, Color.White));
             try
             {
-                JNSCL.DrawBorderPath(graphics, bounds, pen2, true, true);
+                VistaButtonPainter.DrawBorderPath(graphics, bounds, pen2, true, true);
             }
             finally
             {

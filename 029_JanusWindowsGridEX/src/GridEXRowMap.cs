@@ -6,14 +6,14 @@ using Janus.Data;
 namespace Janus.Windows.GridEX
 {
 	[DefaultMemberAttribute("Item")]
-	internal class JNSA : ICollection
+	internal class GridEXRowMap : ICollection
 	{
         // Fields
 		private Hashtable rowTable;
 		internal readonly GridEX cz;
 
         // Methods
-		internal JNSA(GridEX owner)
+		internal GridEXRowMap(GridEX owner)
 		{
 			this.cz = owner;
 			this.rowTable = new Hashtable();

@@ -7,11 +7,11 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAI : JNSAH
+	internal class CheckBoxHeaderPainter : SortHeaderPainter
 	{
 		private DrawingStyle checkStyle;
 
-		internal JNSAI(IRenderContext owner, DrawingStyle drawingStyle, DrawingStyle checkStyle)
+		internal CheckBoxHeaderPainter(IRenderContext owner, DrawingStyle drawingStyle, DrawingStyle checkStyle)
 			: base(owner, drawingStyle)
 		{
 			this.checkStyle = checkStyle;
@@ -47,24 +47,24 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					if (this.ds.VisualStyle == VisualStyle.Standard)
 					{
-						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
+						Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
 					}
 					else if (this.ds.VisualStyle == VisualStyle.VS2010)
 					{
-						Janus.Windows.GridEX.EditControls.JNSDT.DrawVS2010Check(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
+						Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawVS2010Check(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
 					}
 					else if (this.checkStyle.IsOfficeStyle)
 					{
-						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
+						Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
 
 					}
 					else if (this.checkStyle.UseThemes == true)
 					{
-						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, triState, item.Hot, item.Pressed, true, true, true);
+						Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, null, triState, item.Hot, item.Pressed, true, true, true);
 					}
 					else
 					{
-						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, triState, true, true, true);
+						Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, null, triState, true, true, true);
 					}
 				}
 			}

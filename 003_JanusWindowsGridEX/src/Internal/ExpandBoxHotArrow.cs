@@ -7,7 +7,7 @@ namespace Janus.Windows.GridEX.Internal
 	/// Draws the arrow of an expand box under the mouse: a collapsed row's arrow pointing right (a) and an
 	/// expanded row's arrow pointing down to the right (b), in the hot colour.
 	/// </summary>
-	internal static class JNSB
+	internal static class ExpandBoxHotArrow
 	{
 		private static readonly Color HotColor = Color.FromArgb(28, 196, 247);
 

@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX.EditControls
 	/// <summary>
 	/// Represents a check box edit control for displaying and managing editable boolean data type column values.
 	/// </summary>
-	internal class JNSDT : Control
+	internal class CellCheckBoxControl : Control
 	{
 		private GridEXColumn _column;
 
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Creates the control for the specified column.
 		/// </summary>
-		internal JNSDT(GridEXColumn column)
+		internal CellCheckBoxControl(GridEXColumn column)
 		{
 			SetStyle(ControlStyles.Selectable, true);
 			SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
@@ -1136,16 +1136,16 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal class CheckBoxAccessibleObject : ControlAccessibleObject
 		{
-			internal CheckBoxAccessibleObject(JNSDT owner)
+			internal CheckBoxAccessibleObject(CellCheckBoxControl owner)
 				: base(owner)
 			{
 			}
 
-			private JNSDT CheckBox
+			private CellCheckBoxControl CheckBox
 			{
 				get
 				{
-					return (JNSDT)Owner;
+					return (CellCheckBoxControl)Owner;
 				}
 			}
 
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				get
 				{
-					JNSDT CheckBoxWithBackground = CheckBox;
+					CellCheckBoxControl CheckBoxWithBackground = CheckBox;
 
 					if (CheckBoxWithBackground.CurrentCheckState == CheckState.Checked)
 					{

@@ -9,9 +9,9 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAH : JNSAG
+	internal class SortHeaderPainter : HeaderItemPainter
 	{
-		internal JNSAH(IRenderContext owner, DrawingStyle drawingStyle)
+		internal SortHeaderPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 		}
@@ -125,11 +125,11 @@ namespace Janus.Windows.GridEX.Internal
 			Image image = null;
             if (direction == SortOrder.Ascending)
             {
-                image = JNSCK.FillImageBackground(JNSAH.GetSortGlyph(JNSBX._156_1310_A_SortAscending(), true), Color.Magenta);
+                image = JNSCK.FillImageBackground(SortHeaderPainter.GetSortGlyph(JNSBX._156_1310_A_SortAscending(), true), Color.Magenta);
             }
 			else if (direction == SortOrder.Descending)
 			{
-                image = JNSCK.FillImageBackground(JNSAH.GetSortGlyph(JNSBX._156_1310_A_SortDescending(), false), Color.Magenta);
+                image = JNSCK.FillImageBackground(SortHeaderPainter.GetSortGlyph(JNSBX._156_1310_A_SortDescending(), false), Color.Magenta);
 			}
 			if (image != null)
 			{

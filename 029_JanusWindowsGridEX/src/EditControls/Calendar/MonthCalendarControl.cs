@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 	/// <summary>
 	/// Summary description for MonthCalendarControl.
 	/// </summary>
-	internal class JNSEP : System.Windows.Forms.Control
+	internal class MonthCalendarControl : System.Windows.Forms.Control
 	{
 		/// <summary>
 		/// Indexed [row, column]. It starts empty, so the first CreateMonths call sees a size
@@ -151,7 +151,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Enables double buffering and opaque user painting. OnPaint fills the whole client area
 		/// itself, so the background is never erased separately.
 		/// </summary>
-		internal JNSEP()
+		internal MonthCalendarControl()
 		{
 			this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint, true);
@@ -1354,7 +1354,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				range.End = temp;
 			}
 
-			int days = JNSEP.DaysBetween((System.DateTime)range.Start, (System.DateTime)range.End);
+			int days = MonthCalendarControl.DaysBetween((System.DateTime)range.Start, (System.DateTime)range.End);
 			if (days > maxSelectionDays)
 			{
 				if (this.rangeAnchor == null)

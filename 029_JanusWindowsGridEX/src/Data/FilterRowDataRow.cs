@@ -7,12 +7,12 @@ namespace Janus.Windows.GridEX.Data
 	/// The data row under the grid's filter row: it stands for no item of the data source and keeps the value
 	/// typed into each of its cells, by column, for the filter the grid makes of them.
 	/// </summary>
-	internal class JNSDC : JanusRow
+	internal class FilterRowDataRow : JanusRow
 	{
 		private readonly JanusTableBase table;
 		private readonly Hashtable values = new Hashtable();
 
-		internal JNSDC(JanusTableBase table)
+		internal FilterRowDataRow(JanusTableBase table)
 		{
 			this.table = table;
 		}

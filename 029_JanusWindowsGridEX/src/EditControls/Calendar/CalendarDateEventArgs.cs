@@ -2,10 +2,10 @@ using System;
 
 namespace Janus.Windows.GridEX.EditControls.Calendar
 {
-    internal class JNSDV : EventArgs
+    internal class CalendarDateEventArgs : EventArgs
     {
         private DateTime date;
-        public JNSDV(DateTime date)
+        public CalendarDateEventArgs(DateTime date)
         {
             this.date = date;
         }

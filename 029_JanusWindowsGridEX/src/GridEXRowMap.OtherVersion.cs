@@ -5,7 +5,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	internal partial class JNSA
+	internal partial class GridEXRowMap
 	{
 		internal void ciw()
 		{

@@ -7,7 +7,7 @@ using System.Drawing.Imaging;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSBH
+	internal class HeaderDragImage
 	{
 		
 
@@ -26,11 +26,11 @@ namespace Janus.Windows.GridEX.Internal
 		private bool canDrop;
 
 		#endregion
-		public JNSBH()
+		public HeaderDragImage()
 		{
 		}
 
-		internal JNSBH(Graphics graphics, LayoutItem item, int width, int height)
+		internal HeaderDragImage(Graphics graphics, LayoutItem item, int width, int height)
 		{
 			if (width > 10000)
 				width = 10000;

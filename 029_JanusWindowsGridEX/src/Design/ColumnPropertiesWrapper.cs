@@ -4,21 +4,21 @@ using Janus.Windows.GridEX;
 
 namespace Janus.Windows.GridEX.Design
 {
-    #region JNSDK
+    #region ColumnPropertiesWrapper
 
     /// <summary>
-    /// JNSDK is a <see cref="GridEXColumn"/> property wrapper that exposes only a fixed
+    /// ColumnPropertiesWrapper is a <see cref="GridEXColumn"/> property wrapper that exposes only a fixed
     /// subset of the column's properties.
     /// </summary>
-    internal class JNSDK : ICustomTypeDescriptor
+    internal class ColumnPropertiesWrapper : ICustomTypeDescriptor
     {
         GridEXColumn _column;
 
         /// <summary>
-        /// Initializes a JNSDK instance.
+        /// Initializes a ColumnPropertiesWrapper instance.
         /// </summary>
         /// <param name="column"><see cref="GridEXColumn"/> to compile properties list from.</param>
-        internal JNSDK(GridEXColumn column)
+        internal ColumnPropertiesWrapper(GridEXColumn column)
         {
             this._column = column;
         }

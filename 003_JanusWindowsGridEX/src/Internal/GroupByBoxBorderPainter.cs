@@ -4,9 +4,9 @@ namespace Janus.Windows.GridEX.Internal
     using System.Drawing.Drawing2D;
     using Janus.Windows.Common;
 
-    internal class JNSZ : Painter
+    internal class GroupByBoxBorderPainter : Painter
     {
-        internal JNSZ(IRenderContext owner, DrawingStyle drawingStyle)
+        internal GroupByBoxBorderPainter(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
         }

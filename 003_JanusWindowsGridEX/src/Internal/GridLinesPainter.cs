@@ -6,13 +6,13 @@ using Janus.Windows.GridEX.Data;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAL
+	internal class GridLinesPainter
 	{
 		private Color color;
 		private IRenderContext owner;
 		private Pen pen;
 
-		internal JNSAL(Color color, IRenderContext owner)
+		internal GridLinesPainter(Color color, IRenderContext owner)
 		{
 			this.owner = owner;
 			this.color = color;

@@ -11,15 +11,15 @@ namespace Janus.Windows.GridEX.Internal
     /// <summary>
     /// Paints group rows with a themed gradient background.
     /// </summary>
-    internal class JNSAQ : Painter
+    internal class ThemedGroupRowPainter : Painter
     {
         internal System.Drawing.Rectangle a;
         /// <summary>
-        /// Initializes a new instance of the <see cref="JNSAQ"/> class.
+        /// Initializes a new instance of the <see cref="ThemedGroupRowPainter"/> class.
         /// </summary>
         /// <param name="owner">The owner.</param>
         /// <param name="drawingStyle">The drawing style.</param>
-        internal JNSAQ(IRenderContext owner, DrawingStyle drawingStyle)
+        internal ThemedGroupRowPainter(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             this.a = new System.Drawing.Rectangle(0, 0, 200, 200);

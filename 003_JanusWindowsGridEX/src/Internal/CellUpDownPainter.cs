@@ -6,14 +6,14 @@ namespace Janus.Windows.GridEX.Internal
     using Janus.Windows.Common;
     using Janus.Data;
 
-    internal class JNSAA : Painter
+    internal class CellUpDownPainter : Painter
     {
         internal bool _isThemedScrollBar;
         internal ControlStyle _UpDownPainter;
         internal bool _shrinkUp;
         internal bool _shrinkDown;
 
-        internal JNSAA(IRenderContext owner, DrawingStyle drawingStyle)
+        internal CellUpDownPainter(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             _isThemedScrollBar = false;
@@ -145,8 +145,8 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDropDownButton:
                         if(JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
-                            JNSCL.a(g, rect, !item.Disabled);
+                            VistaButtonPainter.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            VistaButtonPainter.a(g, rect, !item.Disabled);
                         }
                         else
                             JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
