@@ -410,29 +410,29 @@ namespace Janus.Windows.GridEX
 
         protected override void OnEnter(EventArgs e)
         {
-            // With AutoEdit on, a current xs, EditMode off and the current cell visible, a(false,
+            // With AutoEdit on, a current currentGridEXColumn, EditMode off and the current cell visible, a(false,
             // '\0', false) is called with wc held true for the duration of the call and reset
             // afterwards.
-            if (this.AutoEdit && xs != null && this.EditMode == EditMode.EditOff && IsCellVisible(Row, CurrentColumn))
+            if (this.AutoEdit && currentGridEXColumn != null && this.EditMode == EditMode.EditOff && IsCellVisible(Row, CurrentColumn))
             {
                 wc = true;
                 this.StartCellEdit(false, '\0', false);
                 wc = false;
             }
 
-            // If xz is visible, focus moves into it: to xz.EditControl when that is non-null, otherwise to
-            // xz itself.
+            // If editContainer is visible, focus moves into it: to editContainer.EditControl when that is non-null, otherwise to
+            // editContainer itself.
             // Under Mono the focus moved into the editor enters the grid again before the form takes the editor as
             // its active control: that second Enter leaves the focus where the first puts it.
-            if (xz != null && xz.Visible && !this.enteringEditor)
+            if (editContainer != null && editContainer.Visible && !this.enteringEditor)
             {
                 this.enteringEditor = true;
                 try
                 {
-                    if (xz.EditControl != null)
-                        xz.EditControl.Select();
+                    if (editContainer.EditControl != null)
+                        editContainer.EditControl.Select();
                     else
-                        xz.Select();
+                        editContainer.Select();
                 }
                 finally
                 {
@@ -877,26 +877,26 @@ namespace Janus.Windows.GridEX
 
                         switch (wd.ItemType)
                         {
-                            // Entering a drop-down button while xz exists first calls Update, then
-                            // xz.b().
+                            // Entering a drop-down button while editContainer exists first calls Update, then
+                            // editContainer.b().
                             case LayoutItemType.CellDropDownButton:
-                                if (xz != null)
+                                if (editContainer != null)
                                 {
                                     Update();
-                                    xz.OnDropDownMouseDown();
+                                    editContainer.OnDropDownMouseDown();
                                 }
                                 break;
 
-                            // Spin buttons call xz.a with -1 for the down button and 1 for the up
+                            // Spin buttons call editContainer.a with -1 for the down button and 1 for the up
                             // button.
                             case LayoutItemType.CellUpButton:
                             case LayoutItemType.CellDownButton:
-                                if (xz != null)
+                                if (editContainer != null)
                                 {
                                     if (wd.ItemType == LayoutItemType.CellDownButton)
-                                        xz.OnUpDownClick(-1);
+                                        editContainer.OnUpDownClick(-1);
                                     else
-                                        xz.OnUpDownClick(1);
+                                        editContainer.OnUpDownClick(1);
                                 }
                                 break;
 
@@ -939,22 +939,22 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// When wu is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to e and repainted at
+        /// When hotLayoutItem is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to e and repainted at
         /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
         /// </summary>
         private void DrawRolloverCell(Graphics g)
         {
-            if (wu != null)
+            if (hotLayoutItem != null)
             {
-                if (wu.IsHotTrackable(controlStyle.Stylers))
+                if (hotLayoutItem.IsHotTrackable(controlStyle.Stylers))
                 {
-                    wu.Pressed = true;
-                    this.e(wu);
+                    hotLayoutItem.Pressed = true;
+                    this.e(hotLayoutItem);
                     Update();
                 }
                 else
                 {
-                    Rectangle rect = this.AdjustCalcRectangle(wu.GetBounds(), wu.Scrollable);
+                    Rectangle rect = this.AdjustCalcRectangle(hotLayoutItem.GetBounds(), hotLayoutItem.Scrollable);
                     rect = Rectangle.Intersect(rect, ClientRectangle);
 
                     // FillReversibleRectangle works in screen coordinates and inverts colors, so
@@ -970,13 +970,13 @@ namespace Janus.Windows.GridEX
 #region Focus related Draw ------------------------------------------------------------------------------------------------------------------------
 
         /// <summary>
-        /// Does nothing unless xq is set and the grid has the focus or an open drop-down (HasFocusOrDropDown). When g is null, a Graphics is
+        /// Does nothing unless currentGridEXRow is set and the grid has the focus or an open drop-down (HasFocusOrDropDown). When g is null, a Graphics is
         /// created for the control and disposed at the end, unless the control is disposed or
         /// disposing, in which case nothing is drawn.
         /// </summary>
         private void DrawFocusCell(Graphics g, LayoutRowInfo layout)
         {
-            if (xq == null || !HasFocusOrDropDown())
+            if (currentGridEXRow == null || !HasFocusOrDropDown())
                 return;
 
             bool dispose = false;
@@ -990,11 +990,11 @@ namespace Janus.Windows.GridEX
             }
 
             Rectangle cellRect;
-            // The row frame is drawn for whole-row selection, when there is no current xs, when selectedItems
+            // The row frame is drawn for whole-row selection, when there is no current currentGridEXColumn, when selectedItems
             // holds more than one entry, or on group header rows. The single-cell frame below may
             // be drawn as well.
             if (xh == CellSelectionMode.EntireRow ||
-                   xs == null ||
+                   currentGridEXColumn == null ||
                    selectedItems.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
             {
@@ -1025,14 +1025,14 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            if (xs != null)
+            if (currentGridEXColumn != null)
             {
                 // In SingleCell mode the focused cell is framed when the layout has an item for
-                // xs. A right and a bottom border each trim one pixel, from the width and the height
+                // currentGridEXColumn. A right and a bottom border each trim one pixel, from the width and the height
                 // respectively.
                 if (xh == CellSelectionMode.SingleCell)
                 {
-                    LayoutItem layoutColumn = layout.b(xs);
+                    LayoutItem layoutColumn = layout.b(currentGridEXColumn);
                     if (layoutColumn != null)
                     {
                         cellRect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);

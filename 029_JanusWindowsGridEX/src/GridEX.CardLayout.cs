@@ -1,10 +1,10 @@
 /*
- * Computes the card view's layout. PerformCalcCardsSize walks rows from index vh and builds each
+ * Computes the card view's layout. PerformCalcCardsSize walks rows from index firstRowIndex and builds each
  * card with CreateRowDrawing. It stacks the cards top to bottom and starts a new column when the
- * next card would pass the client bottom. PerformCalcRowSize instead lays out only the row at vh,
- * as one card as wide as the client area. Both passes collect drawings in vk, store the tallest
- * card height in vr and set scroll ranges from it, and JNSSetVScrolling later clamps offsets
- * against that same vr. CreatePrintRowDrawing reuses the measuring code with a width taken from
+ * next card would pass the client bottom. PerformCalcRowSize instead lays out only the row at firstRowIndex,
+ * as one card as wide as the client area. Both passes collect drawings in cardLayouts, store the tallest
+ * card height in maxCardHeight and set scroll ranges from it, and JNSSetVScrolling later clamps offsets
+ * against that same maxCardHeight. CreatePrintRowDrawing reuses the measuring code with a width taken from
  * the page's card columns.
  */
 using System;
@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.IGridEXHost, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Must run before vr is read. It sets vj and refills vk from the row at vh onward,
+		/// Must run before maxCardHeight is read. It sets vj and refills cardLayouts from the row at firstRowIndex onward,
 		/// stopping once a new column would start past the client's right edge, so only cards that
 		/// begin on screen are built.
 		/// </summary>
@@ -36,9 +36,9 @@ namespace Janus.Windows.GridEX
 		{
 			vj = true;
 
-            if (vk == null)
-                vk = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
-            vk.clw();
+            if (cardLayouts == null)
+                cardLayouts = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
+            cardLayouts.clw();
 
 			// The extra gap is 5 pixels only when the Cards style lookup is non-null and ys is
 			// set, and 0 otherwise. It widens both the column step and the vertical gap between
@@ -48,14 +48,14 @@ namespace Janus.Windows.GridEX
                 spacing = 5;
             JNSAdjustVirtualVerticalScroll(CardWidth + spacing);
 
-		    // This check comes after vk is cleared and the separator array is rebuilt, so a grid
+		    // This check comes after cardLayouts is cleared and the separator array is rebuilt, so a grid
 		    // with no root table still ends with an empty layout.
 		    if (RootTable == null)
 			    return;
 
 		    Rectangle clientRectangle = ClientRectangle;
 
-			xo.a(xq);
+			rowMap.a(currentGridEXRow);
 
 			int width = 0;
 			int p = 0;
@@ -67,7 +67,7 @@ namespace Janus.Windows.GridEX
             Janus.Data.JanusRowManager rowManager = aR();
             Point pLocation = new Point(yq, yq);
 
-			int line = vh;
+			int line = firstRowIndex;
 
 			Janus.Data.JanusRow current = null;
 			if (line >= 0 && line < rowManager.Count)
@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX
 				if (tNoFirst == 0)
 					p = p + 1;
 
-				vk.a(drawing);
+				cardLayouts.a(drawing);
 				// The next Y adds the card height plus yq and the extra gap, matching the
 				// subtraction of spacing in the overflow test above.
 				pLocation.Y = pLocation.Y + drawing.c() + yq + spacing;
@@ -132,14 +132,14 @@ namespace Janus.Windows.GridEX
 					current = null;
 			}
 
-			vk.a(width);
+			cardLayouts.a(width);
 
-			xo.c();
+			rowMap.c();
 
-			// vr becomes the tallest card whose left edge lies left of the right bound. The
+			// maxCardHeight becomes the tallest card whose left edge lies left of the right bound. The
 			// vertical scrollbar width is removed from that bound when base.IsVerticalScrollBarVisible is false.
-			vr = 0;
-			foreach (Internal.CardLayoutInfo de in vk)
+			maxCardHeight = 0;
+			foreach (Internal.CardLayoutInfo de in cardLayouts)
 			{
 				Rectangle r = de.cly();
 				Rectangle rc = ClientRectangle;
@@ -148,17 +148,17 @@ namespace Janus.Windows.GridEX
 					right = right - SystemInformation.VerticalScrollBarWidth;
 				if (r.X < right)
 				{
-					if (de.c() > vr)
-						vr = de.c();
+					if (de.c() > maxCardHeight)
+						maxCardHeight = de.c();
 				}
 			}
 
-			// The range passed is vr + 2 * yq, the same bound JNSSetVScrolling clamps to. When the
+			// The range passed is maxCardHeight + 2 * yq, the same bound JNSSetVScrolling clamps to. When the
 			// tallest card fits, vq is reset so no stale offset remains.
-			if (vr + yq > ClientRectangle.Height)
+			if (maxCardHeight + yq > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				SetVerticalScrollRange(0, vr + yq * 2, ClientRectangle.Height, vq);
+				SetVerticalScrollRange(0, maxCardHeight + yq * 2, ClientRectangle.Height, vq);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
@@ -168,10 +168,10 @@ namespace Janus.Windows.GridEX
 			}
 
 			// Horizontal scrolling is enabled only when fewer cards than RowCount are fully
-			// visible; vh is passed as the current position.
+			// visible; firstRowIndex is passed as the current position.
 			if (width < RowCount)
 			{
-				base.SetHorizontalScrollRange(0, RowCount - 1, width, vh);
+				base.SetHorizontalScrollRange(0, RowCount - 1, width, firstRowIndex);
 				base.HorizontalScrollBar.SmallChange = p;
 				base.ShowHorizontalScrollBar(true);
 			}
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Builds a single card for the row at vh, stretched to the client width minus yq on both
+		/// Builds a single card for the row at firstRowIndex, stretched to the client width minus yq on both
 		/// sides and the extra gap. It never enables horizontal scrolling.
 		/// </summary>
 		private void PerformCalcRowSize(Graphics g)
@@ -190,18 +190,18 @@ namespace Janus.Windows.GridEX
 			if (RootTable == null)
 				return;
 
-			if (vk == null)
-				this.vk = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
+			if (cardLayouts == null)
+				this.cardLayouts = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
 
             int spacing = 0;
             if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
                 spacing = 5;
 
-			vk.clw();
+			cardLayouts.clw();
 
 			Rectangle clientRectangle = ClientRectangle;
 
-			xo.a(xq);
+			rowMap.a(currentGridEXRow);
 
 			int width = 0;
 			int p = 0;
@@ -211,11 +211,11 @@ namespace Janus.Windows.GridEX
 			Janus.Data.JanusRowManager rowManager = this.aR();
 			Point pLocation = new Point(yq, yq);
 
-			// n(FirstRow) is called whenever FirstRow differs from Row, before vh is read.
+			// n(FirstRow) is called whenever FirstRow differs from Row, before firstRowIndex is read.
 			if (FirstRow != Row)
 				n(FirstRow);
 
-			int line = vh;
+			int line = firstRowIndex;
 
 			Janus.Data.JanusRow current = null;
 			if (line >= 0 && line < rowManager.Count)
@@ -261,26 +261,26 @@ namespace Janus.Windows.GridEX
 				if (p == 0)
 					height = height + 1;
 
-				vk.a(last);
+				cardLayouts.a(last);
 				pLocation.Y = pLocation.Y + last.c() + yq;
 			}
 
-			// vk.a always receives 1 here, because at most one card is built.
-			vk.a(1);
+			// cardLayouts.a always receives 1 here, because at most one card is built.
+			cardLayouts.a(1);
 
-			xo.c();
+			rowMap.c();
 
-			vr = 0;
-			foreach (Internal.CardLayoutInfo de in vk)
-				if (de.c() > vr)
-					vr = de.c();
+			maxCardHeight = 0;
+			foreach (Internal.CardLayoutInfo de in cardLayouts)
+				if (de.c() > maxCardHeight)
+					maxCardHeight = de.c();
 
 			// The extra gap is included in both the overflow test and the scroll range. In this
 			// single-card pass it is added once rather than per card.
-			if (vr + yq + spacing > ClientRectangle.Height)
+			if (maxCardHeight + yq + spacing > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				base.SetVerticalScrollRange(0, vr + yq * 2 + spacing, ClientRectangle.Height, vq);
+				base.SetVerticalScrollRange(0, maxCardHeight + yq * 2 + spacing, ClientRectangle.Height, vq);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
@@ -289,7 +289,7 @@ namespace Janus.Windows.GridEX
 				{
 					// When the card fits with room to spare and aan is set, it is centred
 					// vertically. Example: client height 400 and card height 100 give Y = 150.
-					if (vr + this.CardSpacing * 2 < ClientRectangle.Height && aan)
+					if (maxCardHeight + this.CardSpacing * 2 < ClientRectangle.Height && aan)
 						last.awf = new Point(yq, (ClientRectangle.Height - last.c()) / 2);
 				}
 				vq = 0;
@@ -312,18 +312,18 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Clamps the requested offset to the range 0 through vr + 2 * yq minus the client height.
-		/// Example: vr 600, yq 10 and height 400 turn a request of 300 into 220, and any negative
+		/// Clamps the requested offset to the range 0 through maxCardHeight + 2 * yq minus the client height.
+		/// Example: maxCardHeight 600, yq 10 and height 400 turn a request of 300 into 220, and any negative
 		/// result becomes 0.
 		/// </summary>
 		private void JNSSetVScrolling(int offset)
 		{
-			// vj is set by both layout passes; while it is false, t() is called first, before vr is
+			// vj is set by both layout passes; while it is false, t() is called first, before maxCardHeight is
 			// used as the limit.
 			if (!vj)
 				t();
 
-			int maxOffset = vr + yq * 2;
+			int maxOffset = maxCardHeight + yq * 2;
 			if (offset + ClientRectangle.Height > maxOffset)
 				offset = maxOffset - ClientRectangle.Height;
 			if (offset < 0)

@@ -1,9 +1,9 @@
 /*
- * Part of the GridEX grid control. It commits or cancels the edit of the row held in xq, and turns
+ * Part of the GridEX grid control. It commits or cancels the edit of the row held in currentGridEXRow, and turns
  * filter-row cells into one AND-joined filter on the root table. It also stores card-view and
  * appearance settings that relayout through n() or repaint, moves between root-table records for
- * the record navigator, and keeps a single field chooser window. Most paths share the row in xq,
- * the filter row in xp and the data source object uh. They end with n(), and moves end with az(),
+ * the record navigator, and keeps a single field chooser window. Most paths share the row in currentGridEXRow,
+ * the filter row in filterRow and the data source object dataSourceManager. They end with n(), and moves end with az(),
  * so the display follows every change. Edits are committed through aL before a new record is
  * started, because MoveToNewRecord calls UpdateData first.
  */
@@ -46,26 +46,26 @@ namespace Janus.Windows.GridEX
             {
                 if (!tryEndEdit())
                     return false;
-                if (xq.RowType == RowType.FilterRow)
+                if (currentGridEXRow.RowType == RowType.FilterRow)
                 {
                     return n(false);
                 }
-                if (xq.DataChanged)
+                if (currentGridEXRow.DataChanged)
                 {
                     // Only rows whose a() result is a JanusDataRow or JanusNewDataRow are
                     // committed; any other result skips straight to the final return true.
-                    if (xq.a() is Janus.Data.JanusDataRow || xq.a() is Janus.Data.JanusNewDataRow)
+                    if (currentGridEXRow.a() is Janus.Data.JanusDataRow || currentGridEXRow.a() is Janus.Data.JanusNewDataRow)
                     {
-                        // ensureEdit() may replace xq, so the row is saved in tmp and put back before it
+                        // ensureEdit() may replace currentGridEXRow, so the row is saved in tmp and put back before it
                         // is validated and written.
-                        GridEXRow tmp = xq;
+                        GridEXRow tmp = currentGridEXRow;
                         ensureEdit();
-                        xq = tmp;
-                        // When AddingRecord or UpdatingRecord refuses the row (canUpdateRow), f(xq) is
+                        currentGridEXRow = tmp;
+                        // When AddingRecord or UpdatingRecord refuses the row (canUpdateRow), f(currentGridEXRow) is
                         // called and the edit stays open, so the caller sees false and the row is not ended.
                         if (!canUpdateRow(tmp))
                         {
-                            f(xq);
+                            f(currentGridEXRow);
                             return false;
                         }
                         // A row that was entered but not changed counts as a commit that
@@ -73,11 +73,11 @@ namespace Janus.Windows.GridEX
                         if (!DataChanged)
                             return true;
                         // xr and yk stay true from here until EndEdit returns; the catch block
-                        // resets yk (and xt) so the flags are never left set after a failure.
+                        // resets yk (and suspendEnsureVisible) so the flags are never left set after a failure.
                         xr = true;
-                        object dataRow = xq.DataRow;
+                        object dataRow = currentGridEXRow.DataRow;
                         // A DataRowView is unwrapped to its underlying DataRow, because that is
-                        // the object later handed to uh.FindDataRow to find the row again after
+                        // the object later handed to dataSourceManager.FindDataRow to find the row again after
                         // EndEdit.
                         if (dataRow is System.Data.DataRowView)
                             dataRow = ((System.Data.DataRowView)dataRow).Row;
@@ -87,37 +87,37 @@ namespace Janus.Windows.GridEX
                         // UnboundFetch columns are never written.
                         {
                             //fill with default value in a new row
-                            if (xq.RowType == RowType.NewRecord)
+                            if (currentGridEXRow.RowType == RowType.NewRecord)
                             {
                                 // In the other update modes only the default values of a new
                                 // record are filled here. A cell the user changed keeps its value,
                                 // because defaults apply only where DataChanged is false.
-                                foreach (GridEXCell tempCell in xq.Cells)
+                                foreach (GridEXCell tempCell in currentGridEXRow.Cells)
                                 {
                                     if (tempCell.Column.BoundMode != ColumnBoundMode.UnboundFetch)
                                     {
                                         if (tempCell.Column.DefaultValue != null && !tempCell.DataChanged)
-                                            tempCell.Column.a(xq.a(), tempCell.Column.DefaultValue);
+                                            tempCell.Column.a(currentGridEXRow.a(), tempCell.Column.DefaultValue);
                                     }
                                 }
                             }
                         }
-                        // The row is kept in tempRow because xq is replaced below; its RowType
+                        // The row is kept in tempRow because currentGridEXRow is replaced below; its RowType
                         // decides whether RecordAdded or RecordUpdated is raised.
-                        GridEXRow tempRow = xq;
-                        xq.EndEdit();
+                        GridEXRow tempRow = currentGridEXRow;
+                        currentGridEXRow.EndEdit();
                         xr = false;
                         yk = false;
                         // After EndEdit the grid row is looked up again from the data row. If the
-                        // data row is not found, or GetGridEXRow(dr, true) gives null, the old xq is kept.
-                        JanusRow dr = uh.FindDataRow(dataRow);
+                        // data row is not found, or GetGridEXRow(dr, true) gives null, the old currentGridEXRow is kept.
+                        JanusRow dr = dataSourceManager.FindDataRow(dataRow);
                         GridEXRow newRow = dr == null ? null : this.GetGridEXRow(dr, true);
                         if (newRow == null)
-                            newRow = xq;
-                        xq = newRow;
+                            newRow = currentGridEXRow;
+                        currentGridEXRow = newRow;
                         // az() is called only when the row is not already selected, so a committed
                         // row ends up selected.
-                        if (xq != null && !xq.Selected)
+                        if (currentGridEXRow != null && !currentGridEXRow.Selected)
                             az();
                         // afl holds the committed row only while the Added or Updated event runs;
                         // the finally block clears it even if a handler throws.
@@ -141,19 +141,19 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    // When xq.a() is false the pending edit is cancelled instead, with yk set for
+                    // When currentGridEXRow.a() is false the pending edit is cancelled instead, with yk set for
                     // the duration of CancelEdit.
                     yk = true;
-                    xq.CancelEdit();
+                    currentGridEXRow.CancelEdit();
                     yk = false;
                     return true;
                 }
             }
             catch (Exception ex)
             {
-                // Any exception in the commit resets xt and yk, is passed to a(ex, true), and
+                // Any exception in the commit resets suspendEnsureVisible and yk, is passed to a(ex, true), and
                 // makes the method return false instead of propagating.
-                xt = false;
+                suspendEnsureVisible = false;
                 yk = false;
                 HandleAnError(ex, true);
                 return false;
@@ -487,10 +487,10 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void ExpandCards()
         {
-            // aR() returns null only when uh is null, so this check also guards the aR() calls in
+            // aR() returns null only when dataSourceManager is null, so this check also guards the aR() calls in
             // the loop. Unlike CollapseCards, this runs in any view, which lets the
             // ExpandableCards setter call it freely.
-            if (uh != null)
+            if (dataSourceManager != null)
             {
                 for (int i = 0; i < aR().Count; i++)
                 {
@@ -626,17 +626,17 @@ namespace Janus.Windows.GridEX
 
         #region Internal Miscellaneous Methods
         /// <summary>
-        /// Does nothing unless xq's row exists, a row manager exists and its index is not
-        /// suspended. When the row belongs to uh and forceChanged is true, the row at the same Row
+        /// Does nothing unless currentGridEXRow's row exists, a row manager exists and its index is not
+        /// suspended. When the row belongs to dataSourceManager and forceChanged is true, the row at the same Row
         /// position is fetched again and its selection rebuilt. When the row belongs to another
         /// data source manager, the grid repositions from currencyManager.Current instead. If the row belongs to
-        /// uh and forceChanged is false, nothing happens.
+        /// dataSourceManager and forceChanged is false, nothing happens.
         /// </summary>
         internal void l(bool forceChanged)
         {
-            if (xq != null && xq.a() != null && aR() != null && !aR().IsIndexSuspend)
+            if (currentGridEXRow != null && currentGridEXRow.a() != null && aR() != null && !aR().IsIndexSuspend)
             {
-                if (xq.a().DataSourceManager == uh)
+                if (currentGridEXRow.a().DataSourceManager == dataSourceManager)
                 {
                     if (forceChanged)
                     {
@@ -653,24 +653,24 @@ namespace Janus.Windows.GridEX
                             }
                         }
                         int oldRow = Row;
-                        xq = null;
-                        // If t(oldRow) fails, the grid calls n(-3) and stops, so xq stays null and
+                        currentGridEXRow = null;
+                        // If t(oldRow) fails, the grid calls n(-3) and stops, so currentGridEXRow stays null and
                         // the selection is not rebuilt.
                         if (!t(oldRow))
                         {
                             n(-3);
                             return;
                         }
-                        xq = GetRow(oldRow);
+                        currentGridEXRow = GetRow(oldRow);
                         // The selection list is cleared with selectedItems.Clear(). Only a fresh item for the
                         // refetched row is added back, when that row is selected (as it was before the clear
                         // unselected the rows), and the list is then sorted again.
-                        bool keepSelected = xq != null && xq.Selected;
+                        bool keepSelected = currentGridEXRow != null && currentGridEXRow.Selected;
                         selectedItems.Clear();
                         if (keepSelected)
                         {
-                            JanusRowHelper.a(xq.a()).a(true);
-                            selectedItems.Add(new GridEXSelectedItem(this, xq.a()));
+                            JanusRowHelper.a(currentGridEXRow.a()).a(true);
+                            selectedItems.Add(new GridEXSelectedItem(this, currentGridEXRow.a()));
                             selectedItems.Sort();
                         }
                         n();
@@ -679,14 +679,14 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    // The old row came from another data source manager, so xq is dropped and the
+                    // The old row came from another data source manager, so currentGridEXRow is dropped and the
                     // row is found again from currencyManager.Current.
-                    xq = null;
+                    currentGridEXRow = null;
                     if (currencyManager != null)
                     {
                         if (currencyManager != null && currencyManager.Position >= 0)
                         {
-                            JanusRow data = uh.FindDataRow(currencyManager.Current);
+                            JanusRow data = dataSourceManager.FindDataRow(currencyManager.Current);
                             if (data != null)
                             {
                                 // A data row with RowManagerPosition -1 has no displayed position.
@@ -735,23 +735,23 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Rebuilds the display after a data change. A row that has no data row, or that belongs to
-        /// a manager other than uh, always forces the full re-fetch in l. A filter row is kept as
+        /// a manager other than dataSourceManager, always forces the full re-fetch in l. A filter row is kept as
         /// is and not re-fetched.
         /// </summary>
         internal void m(bool forceChanged)
         {
-            if (xq != null)
+            if (currentGridEXRow != null)
             {
-                if (xq.a() == null || xq.a().DataSourceManager != uh)
+                if (currentGridEXRow.a() == null || currentGridEXRow.a().DataSourceManager != dataSourceManager)
                     forceChanged = true;
             }
-            xo.b();
+            rowMap.b();
             n();
-            if (xq != null)
-                if (xq.RowType != RowType.FilterRow)
+            if (currentGridEXRow != null)
+                if (currentGridEXRow.RowType != RowType.FilterRow)
                     l(forceChanged);
             Hashtable ht = null;
-            if (xp != null && FilterMode != FilterMode.None)
+            if (filterRow != null && FilterMode != FilterMode.None)
             {
                 // The old filter cell values are saved in a Hashtable keyed by column object.
                 // After GetFilterRow() builds a new filter row, a column keeps its typed value only if the
@@ -759,16 +759,16 @@ namespace Janus.Windows.GridEX
                 if (RootTable != null && RootTable.Columns.Count > 0)
                 {
                     ht = new Hashtable();
-                    for (int i = 0; i < xp.Cells.Count; i++)
+                    for (int i = 0; i < filterRow.Cells.Count; i++)
                     {
-                        ht.Add(xp.Cells[i].Column, xp.Cells[i].Value);
+                        ht.Add(filterRow.Cells[i].Column, filterRow.Cells[i].Value);
                     }
                 }
-                xp = null;
-                xp = GetFilterRow();
+                filterRow = null;
+                filterRow = GetFilterRow();
                 for (int i = 0; i < RootTable.Columns.Count; i++)
                 {
-                    GridEXCell dataCell = xp.Cells[i];
+                    GridEXCell dataCell = filterRow.Cells[i];
                     // Saved values are put back with a(value, false). A column that is new since
                     // the last build finds no key and its cell stays empty.
                     if (ht.ContainsKey(dataCell.Column))
@@ -830,7 +830,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void RemoveFilters()
         {
-            xp = null;
+            filterRow = null;
             if (RootTable != null)
             {
                 RootTable.ClearFilters();
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
         {
             // zf is true while ApplyingFilter handlers run, so a nested call from a handler skips
             // the event and does not raise it again.
-            if (!zf && xq != null && xq.RowType == RowType.FilterRow && xq.DataChanged)
+            if (!zf && currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow && currentGridEXRow.DataChanged)
             {
                 if (FilterRowUpdateMode == FilterRowUpdateMode.WhenReturnKeyIsPressed && !force)
                     return false;
@@ -856,13 +856,13 @@ namespace Janus.Windows.GridEX
                 if (args.Cancel)
                     return false;
             }
-            // Conditions are built only in Automatic mode and only while xq is a filter row whose
+            // Conditions are built only in Automatic mode and only while currentGridEXRow is a filter row whose
             // a() is true; Manual mode goes to the else branch at the end.
-            if (zi == FilterMode.Automatic && xq != null && xq.RowType == RowType.FilterRow && xq.DataChanged)
+            if (zi == FilterMode.Automatic && currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow && currentGridEXRow.DataChanged)
             {
                 GridEXFilterCondition cond = new GridEXFilterCondition();
                 GridEXFilterCondition c;
-                foreach (GridEXCell cell in xp.Cells)
+                foreach (GridEXCell cell in filterRow.Cells)
                 {
                     object value = GetValue(cell.Column);
                     string cellText;
@@ -969,28 +969,28 @@ namespace Janus.Windows.GridEX
                 }
                 // The DataChanged flags of the filter cells and the filter row are cleared, so the
                 // typed values are no longer treated as pending edits.
-                if (xp != null)
+                if (filterRow != null)
                 {
-                    foreach (GridEXCell cell in xp.Cells)
+                    foreach (GridEXCell cell in filterRow.Cells)
                     {
                         if (cell.DataChanged)
                             cell.DataChanged = false;
                     }
-                    xp.DataChanged = false;
+                    filterRow.DataChanged = false;
                 }
                 // The selected column is saved before the filter is applied and restored
                 // afterwards, so filtering does not change which column is active. zh is true
                 // while the filter is applied.
-                GridEXColumn currentColumn = this.xs;
+                GridEXColumn currentColumn = this.currentGridEXColumn;
                 zh = true;
-                // With conditions, the filter is applied, b(xp, true) is called, the view scrolls
+                // With conditions, the filter is applied, b(filterRow, true) is called, the view scrolls
                 // to the top and Row is set to -2 before t(). With none, the filter is removed and
                 // zg records that no filter is active.
                 if (cond.Conditions.Count > 0)
                 {
                     zg = false;
                     RootTable.ApplyFilter(cond);
-                    ChangeCurrentRow(xp, true);
+                    ChangeCurrentRow(filterRow, true);
                     FirstRow = 0;
                     Row = -2;
                     t();
@@ -1011,14 +1011,14 @@ namespace Janus.Windows.GridEX
                 // are reset, the same way as after an automatic filter.
                 if (FilterMode == FilterMode.Manual)
                 {
-                    if (xp != null && xp.DataChanged && xp != null)
+                    if (filterRow != null && filterRow.DataChanged && filterRow != null)
                     {
-                        foreach (GridEXCell cell in xp.Cells)
+                        foreach (GridEXCell cell in filterRow.Cells)
                         {
                             if (cell.DataChanged)
                                 cell.DataChanged = false;
                         }
-                        xp.DataChanged = false;
+                        filterRow.DataChanged = false;
                     }
                 }
             }
@@ -1040,9 +1040,9 @@ namespace Janus.Windows.GridEX
             {
                 if (value != zi)
                 {
-                    // If xq is the filter row, tryEndEdit() is called before the mode changes. Switching
+                    // If currentGridEXRow is the filter row, tryEndEdit() is called before the mode changes. Switching
                     // to None also removes any filter, so hidden rows come back.
-                    if (xq != null && xq.RowType == RowType.FilterRow)
+                    if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow)
                     {
                         tryEndEdit();
                     }
@@ -1100,7 +1100,7 @@ namespace Janus.Windows.GridEX
             FocusGridOrEditor();
         }
         /// <summary>
-        /// Syncs fx with xq, only when fx is set. A root-table row passes its RecordPosition and
+        /// Syncs fx with currentGridEXRow, only when fx is set. A root-table row passes its RecordPosition and
         /// whether it is the new record (the navigator then shows the position button). A child-table
         /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.coc and false. With no row, -1 is passed.
         /// </summary>
@@ -1108,17 +1108,17 @@ namespace Janus.Windows.GridEX
         {
             if (fx != null)
             {
-                if (xq != null && xq.Table != null)
+                if (currentGridEXRow != null && currentGridEXRow.Table != null)
                 {
-                    if (xq.Table == RootTable)
+                    if (currentGridEXRow.Table == RootTable)
                     {
-                        fx.Item = xq.a().RecordPosition;
-                        fx.ShowPositionButton = xq.RowType == RowType.NewRecord;
+                        fx.Item = currentGridEXRow.a().RecordPosition;
+                        fx.ShowPositionButton = currentGridEXRow.RowType == RowType.NewRecord;
                     }
                     else
                     {
                         fx.ShowPositionButton = false;
-                        fx.Item = ((JanusRow)JanusRowHelper.coc(xq.a())).RecordPosition;
+                        fx.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.a())).RecordPosition;
                     }
                 }
                 else
@@ -1148,9 +1148,9 @@ namespace Janus.Windows.GridEX
                 MoveFirst();
                 return;
             }
-            if (RootTable != null && uh.RootRow != null)
+            if (RootTable != null && dataSourceManager.RootRow != null)
             {
-                JanusRow[] drs = ((JanusRow)uh.RootRow).GetDataRows(RootTable);
+                JanusRow[] drs = ((JanusRow)dataSourceManager.RootRow).GetDataRows(RootTable);
                 if (recordPosition < 0 || recordPosition >= drs.Length)
                     throw new ArgumentOutOfRangeException();
                 JanusRow dr = drs[recordPosition];
@@ -1198,10 +1198,10 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void MoveFirst()
         {
-            if (RootTable != null && uh.RootRow != null)
+            if (RootTable != null && dataSourceManager.RootRow != null)
             {
                 FirstRow = 0;
-                JanusRow[] drs = ((JanusRow)uh.RootRow).GetDataRows(RootTable);
+                JanusRow[] drs = ((JanusRow)dataSourceManager.RootRow).GetDataRows(RootTable);
                 if (drs.Length > 0)
                 {
                     JanusRow dr = drs[0];
@@ -1221,9 +1221,9 @@ namespace Janus.Windows.GridEX
         {
             if (RootTable != null)
             {
-                if (Row >= 0 && xq != null)
+                if (Row >= 0 && currentGridEXRow != null)
                 {
-                    JanusRow row = xq.a();
+                    JanusRow row = currentGridEXRow.a();
                     while (row != null)
                     {
                         row = row.PreviousRowLoaded;
@@ -1247,9 +1247,9 @@ namespace Janus.Windows.GridEX
             {
                 if (Row >= 0)
                 {
-                    if (xq != null)
+                    if (currentGridEXRow != null)
                     {
-                        JanusRow row = xq.a();
+                        JanusRow row = currentGridEXRow.a();
                         while (row != null)
                         {
                             row = row.NextRowLoaded;
@@ -1282,7 +1282,7 @@ namespace Janus.Windows.GridEX
         {
             if (RootTable != null && aS() != null)
             {
-                JanusRow[] drs = ((JanusRow)uh.RootRow).GetDataRows(RootTable);
+                JanusRow[] drs = ((JanusRow)dataSourceManager.RootRow).GetDataRows(RootTable);
                 if (drs.Length > 0)
                 {
                     JanusRow dr = drs[drs.Length - 1];
@@ -1294,12 +1294,12 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// If xq is already the root table's new record, the method returns at once, so
+        /// If currentGridEXRow is already the root table's new record, the method returns at once, so
         /// the pending new record is not committed or recreated.
         /// </summary>
         public void MoveToNewRecord()
         {
-            if (xq != null && xq.Table != null && xq.Table._IsRoot() && xq.RowType == RowType.NewRecord)
+            if (currentGridEXRow != null && currentGridEXRow.Table != null && currentGridEXRow.Table._IsRoot() && currentGridEXRow.RowType == RowType.NewRecord)
             {
                 return;
             }
@@ -1313,7 +1313,7 @@ namespace Janus.Windows.GridEX
                     {
                         int parentPos;
                         // With the new row at the top, the parent position is -1. Otherwise it is
-                        // uh.a()'s RowManagerPosition, and the move is given up when that row is
+                        // dataSourceManager.a()'s RowManagerPosition, and the move is given up when that row is
                         // missing or has no displayed position.
                         if (RootTable.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
                         {
@@ -1321,18 +1321,18 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            if (uh.NewRow != null)
+                            if (dataSourceManager.NewRow != null)
                             {
-                                parentPos = ((JanusRow)uh.NewRow).RowManagerPosition;
+                                parentPos = ((JanusRow)dataSourceManager.NewRow).RowManagerPosition;
                             }
                             else
                                 parentPos = -1;
                             if (parentPos == -1)
                                 return;
                         }
-                        // The row is selected only when c(parentPos, xs) reports that the new
+                        // The row is selected only when c(parentPos, currentGridEXColumn) reports that the new
                         // record was entered.
-                        if (this.c(parentPos, xs))
+                        if (this.c(parentPos, currentGridEXColumn))
                             az();
                     }
                 }
@@ -1479,17 +1479,17 @@ namespace Janus.Windows.GridEX
         #region Private Methods
 
 		/// <summary>
-		/// Returns null when uh is not set, so callers must check before indexing rows.
+		/// Returns null when dataSourceManager is not set, so callers must check before indexing rows.
 		/// </summary>
 		internal JanusRowManager aR() 
         {
-            if (uh == null)
+            if (dataSourceManager == null)
                 return null;
-            return uh.RowManager;
+            return dataSourceManager.RowManager;
         }
 		internal Janus.Windows.GridEX.Data.GridEXDataSourceManager aS()
         {
-            return uh;
+            return dataSourceManager;
         }
 		#endregion
     }

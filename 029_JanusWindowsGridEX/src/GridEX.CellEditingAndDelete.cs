@@ -24,13 +24,13 @@ namespace Janus.Windows.GridEX
 		#region Cell edit
 
 		/// <summary>
-		/// Returns at once when xz is already set or xu is true. xu stays raised for the whole
+		/// Returns at once when editContainer is already set or xu is true. xu stays raised for the whole
 		/// call, so an event raised by EnsureVisible, EditingCell or the editor setup cannot start
 		/// a nested edit. It is cleared on each normal exit.
 		/// </summary>
 		private void StartCellEdit(bool fromKey, char keyChar, bool deferActivation)
 		{
-			if (xz != null || xu)
+			if (editContainer != null || xu)
 				return;
 
 			xu = true;
@@ -48,9 +48,9 @@ namespace Janus.Windows.GridEX
 				}
 			}
 
-			// The item for the current row xq and column xs is tested with g(item). When it is
-			// rejected, the else branch tries filter-row editing through b(xq, xs) instead.
-			Janus.Windows.GridEX.Internal.LayoutItem item = this.a(xq, xs);
+			// The item for the current row currentGridEXRow and column currentGridEXColumn is tested with g(item). When it is
+			// rejected, the else branch tries filter-row editing through b(currentGridEXRow, currentGridEXColumn) instead.
+			Janus.Windows.GridEX.Internal.LayoutItem item = this.a(currentGridEXRow, currentGridEXColumn);
 			if (g(item))
 			{
 				// Records in yn whether the cell already had changes before editing began, read
@@ -60,10 +60,10 @@ namespace Janus.Windows.GridEX
 
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
-				// values, an unchanged cell takes xs.b applied to xq.a() instead.
+				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.a() instead.
 				object value = item.Value;
-				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
-					value = xs.b(xq.a());
+				if (currentGridEXColumn.MultipleValues && currentGridEXColumn.IsGrouped && !currentGridEXRow.Cells[currentGridEXColumn].DataChanged)
+					value = currentGridEXColumn.b(currentGridEXRow.a());
 
 				bool editsText = item.Column.CompareTarget == ColumnCompareTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
@@ -74,11 +74,11 @@ namespace Janus.Windows.GridEX
 				if (editsText && !replacesByValueList && !replacesByDropDown && item.Column.EditType != EditType.CheckBox)
 					value = item.Text;
 
-				if (xs != null)
+				if (currentGridEXColumn != null)
 				{
 					// EditingCell handlers may cancel the edit or replace the value the editor
 					// starts with.
-					EditingCellEventArgs editingArgs = new EditingCellEventArgs(xs, value);
+					EditingCellEventArgs editingArgs = new EditingCellEventArgs(currentGridEXColumn, value);
 					OnEditingCell(editingArgs);
 					cancel = editingArgs.Cancel;
 					value = editingArgs.Value;
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX
 				// The item is looked up again after EditingCell, because handlers may have changed
 				// the current row or column. If it is no longer accepted by g, the guard is
 				// cleared and nothing is edited.
-				item = this.a(xq, xs);
+				item = this.a(currentGridEXRow, currentGridEXColumn);
 				if (!g(item))
 				{
 					xu = false;
@@ -103,22 +103,22 @@ namespace Janus.Windows.GridEX
 					yc = this.ContainsFocus;
 					yb.A();
 					yc = false;
-					// From here xz is the editor used by the rest of the call. Its control style
+					// From here editContainer is the editor used by the rest of the call. Its control style
 					// comes from EditorsControlStyle when aag is set, otherwise from controlStyle.
-					xz = yb;
-					xz.RightToLeft = item.Column.RightToLeft;
+					editContainer = yb;
+					editContainer.RightToLeft = item.Column.RightToLeft;
 					if (aag)
-						xz.ControlStyle = EditorsControlStyle;
+						editContainer.ControlStyle = EditorsControlStyle;
 					else
-						xz.ControlStyle = controlStyle;
+						editContainer.ControlStyle = controlStyle;
 
 					// The editor control is added only once and is reused by later edits.
-					if (!this.Controls.Contains(xz))
-						this.Controls.Add(xz);
+					if (!this.Controls.Contains(editContainer))
+						this.Controls.Add(editContainer);
 
 					if (item.Column.EditType == EditType.Custom)
 					{
-						// InitCustomEditor may set xz back to null. The null checks after this
+						// InitCustomEditor may set editContainer back to null. The null checks after this
 						// branch rely on that, so no focus or EditModeChanged follows a refused
 						// custom editor.
 						InitCustomEditor(item, value, keyChar);
@@ -135,12 +135,12 @@ namespace Janus.Windows.GridEX
 						if (image == null)
 							image = this.GetImage(item.GetImageIndex());
 
-						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
+						editContainer.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						editContainer.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
 					addEditControlEvents();
@@ -154,12 +154,12 @@ namespace Janus.Windows.GridEX
 					else
 					{
 						updateEditControl(true);
-						if (xz != null && wb)
+						if (editContainer != null && wb)
 						{
-							if (xz.EditControl != null)
-								xz.EditControl.Select();
+							if (editContainer.EditControl != null)
+								editContainer.EditControl.Select();
 							else
-								xz.Select();
+								editContainer.Select();
 						}
 					}
 				}
@@ -169,7 +169,7 @@ namespace Janus.Windows.GridEX
 				// For the filter row, columns whose FilterEditType is NoEdit are never edited.
 				// When the item has child items (its buttons), their visibility is refreshed and the item
 				// repainted before the editor opens.
-				item = b(xq, xs);
+				item = b(currentGridEXRow, currentGridEXColumn);
 				if (item != null && item.Column.FilterEditType != FilterEditType.NoEdit)
 				{
 					if (item.ChildItems != null)
@@ -185,21 +185,21 @@ namespace Janus.Windows.GridEX
 					{
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
-						if (xz != null)
-							xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						if (editContainer != null)
+							editContainer.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}
 
-			// xz.j() runs only for key-started edits, and only once an editor exists.
-			if (fromKey && xz != null)
-				xz.ToggleCheckBoxValue();
+			// editContainer.j() runs only for key-started edits, and only once an editor exists.
+			if (fromKey && editContainer != null)
+				editContainer.ToggleCheckBoxValue();
 
-			// EditModeChanged is raised only when an editor actually ended up in xz, whatever path
+			// EditModeChanged is raised only when an editor actually ended up in editContainer, whatever path
 			// was taken.
-			if (xz != null)
+			if (editContainer != null)
 			{
-				f(xq);
+				f(currentGridEXRow);
 				OnEditModeChanged(EventArgs.Empty);
 			}
 			xu = false;
@@ -207,20 +207,20 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Acts only in CellUpdate mode with a current row. Record and new-record rows whose apy is
-		/// false get ensureEdit, xq.BeginEdit and f in that order before the editor opens; other row types are left
+		/// false get ensureEdit, currentGridEXRow.BeginEdit and f in that order before the editor opens; other row types are left
 		/// alone.
 		/// </summary>
 		private void PrepareCellUpdate()
 		{
-			if (this.UpdateMode != Janus.Windows.GridEX.UpdateMode.CellUpdate || xq == null)
+			if (this.UpdateMode != Janus.Windows.GridEX.UpdateMode.CellUpdate || currentGridEXRow == null)
 				return;
 
-			bool isDataRow = xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord;
-			if (isDataRow && !xq.IsEditing)
+			bool isDataRow = currentGridEXRow.RowType == RowType.Record || currentGridEXRow.RowType == RowType.NewRecord;
+			if (isDataRow && !currentGridEXRow.IsEditing)
 			{
 				ensureEdit();
-				xq.BeginEdit();
-				f(xq);
+				currentGridEXRow.BeginEdit();
+				f(currentGridEXRow);
 			}
 		}
 
@@ -232,17 +232,17 @@ namespace Janus.Windows.GridEX
 			if (style.Font == null)
 				style.Font = (Font)style.GetFont(this.Font).Clone();
 
-			InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.Column, style, value, keyChar);
+			InitCustomEditEventArgs args = new InitCustomEditEventArgs(currentGridEXRow, item.Column, style, value, keyChar);
 			OnInitCustomEdit(args);
-			// A handler that leaves EditControl null refuses the custom editor. xz is cleared, so
+			// A handler that leaves EditControl null refuses the custom editor. editContainer is cleared, so
 			// StartCellEdit neither focuses an editor nor raises EditModeChanged.
 			if (args.EditControl == null)
 			{
-				xz = null;
+				editContainer = null;
 				return;
 			}
 
-			xz.StartEdit(this, item.Column, style, value, item.GetImage(GetImageList()), false, args.EditControl);
+			editContainer.StartEdit(this, item.Column, style, value, item.GetImage(GetImageList()), false, args.EditControl);
 		}
 
 		/// <summary>
@@ -253,12 +253,12 @@ namespace Janus.Windows.GridEX
 			if (item.Column.ActAsSelector)
 				return;
 
-			xz = yb;
+			editContainer = yb;
 			if (HasEditorsControlStyle)
-				xz.ControlStyle = EditorsControlStyle;
+				editContainer.ControlStyle = EditorsControlStyle;
 			else
-				xz.ControlStyle = controlStyle;
-			this.Controls.Add(xz);
+				editContainer.ControlStyle = controlStyle;
+			this.Controls.Add(editContainer);
 
 			// Non-custom filter editors use the grid's row style, with no table's, merged with the
 			// column's CellStyle, not the per-item style f(item).
@@ -275,15 +275,15 @@ namespace Janus.Windows.GridEX
 				if (style.Font == null)
 					style.Font = (Font)style.GetFont(this.Font).Clone();
 
-				InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.Column, style, value, keyChar);
+				InitCustomEditEventArgs args = new InitCustomEditEventArgs(currentGridEXRow, item.Column, style, value, keyChar);
 				OnInitCustomEdit(args);
 				// Filter editors always receive zi as their image. On the custom path, fromKey is
 				// passed as false.
-				xz.StartEditFilterBar(this, item.Column, style, value, zi, false, args.EditControl);
+				editContainer.StartEditFilterBar(this, item.Column, style, value, zi, false, args.EditControl);
 			}
 			else
 			{
-				xz.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
+				editContainer.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
 			addEditControlEvents();
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX
 			if (column.Table != RootTable)
 				return null;
 
-			return (GridEXValueListItemCollection)(object)uh.GetNonDuplicatedList(column.Table, column, true);
+			return (GridEXValueListItemCollection)(object)dataSourceManager.GetNonDuplicatedList(column.Table, column, true);
 		}
 
 		#endregion
@@ -310,17 +310,17 @@ namespace Janus.Windows.GridEX
 		#region Filter row
 
 		/// <summary>
-		/// Ignores drop-downs that do not belong to the current editor xz. DropDownHide is raised
+		/// Ignores drop-downs that do not belong to the current editor editContainer. DropDownHide is raised
 		/// for every row, but only the filter row continues.
 		/// </summary>
 		private void OnEditorDropDownHide(object sender, Janus.Windows.GridEX.EditControls.EditorDropDownHideEventArgs e)
 		{
-			if (sender != xz)
+			if (sender != editContainer)
 				return;
 
 			HotItem = null;
-			OnDropDownHide(new DropDownHideEventArgs(xz.Column, e.a()));
-			if (xq.RowType != RowType.FilterRow)
+			OnDropDownHide(new DropDownHideEventArgs(editContainer.Column, e.a()));
+			if (currentGridEXRow.RowType != RowType.FilterRow)
 				return;
 
 			// WhenValueChanges reapplies the filter at once. Default, when e.a() is true, runs aE
@@ -433,7 +433,7 @@ namespace Janus.Windows.GridEX
 				row.Cells[column].DataChanged = true;
 
 			column.ResetFilterRowComparison();
-			xq.Cells[column].SetValue((object)null, true);
+			currentGridEXRow.Cells[column].SetValue((object)null, true);
 			this.n(true);
 			// Exceptions from this second assignment to Row are ignored, so ClearFilterButtonClick
 			// can still be raised.
@@ -602,22 +602,22 @@ namespace Janus.Windows.GridEX
 					Janus.Windows.GridEX.GridEXValueListItem value = yd.k();
 					if (value.Value == System.DBNull.Value)
 					{
-						this.ClearFilterCell(xs, xp);
+						this.ClearFilterCell(currentGridEXColumn, filterRow);
 					}
 					else
 					{
-						EditType editType = Janus.Windows.GridEX.EditControls.CellEditorContainer.GetFilterEditType(xs);
+						EditType editType = Janus.Windows.GridEX.EditControls.CellEditorContainer.GetFilterEditType(currentGridEXColumn);
 						// A check-box filter cell with no value gets false as its editor value
 						// before the operator is stored.
-						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null
-							&& xz != null)
+						if (editType == EditType.CheckBox && filterRow.Cells[currentGridEXColumn].Value == null
+							&& editContainer != null)
 						{
-							xz.Value = (object)false;
+							editContainer.Value = (object)false;
 						}
 
-						xs.FilterRowComparison =
+						currentGridEXColumn.FilterRowComparison =
 							(ConditionOperator)value.Value;
-						xp.Cells[xs].DataChanged = true;
+						filterRow.Cells[currentGridEXColumn].DataChanged = true;
 
 						ApplyFilterRowKeepingSelection();
 
@@ -648,7 +648,7 @@ namespace Janus.Windows.GridEX
 
 		#region CheckRow/UncheckRow
 		/// <summary>
-		/// ye guards re-entry: while j(xq) redraws after a refused change, a nested call returns at
+		/// ye guards re-entry: while j(currentGridEXRow) redraws after a refused change, a nested call returns at
 		/// once. this.a must approve the change from the old state to the new one. On refusal, the
 		/// row is redrawn and no event is raised.
 		/// </summary>
@@ -657,48 +657,48 @@ namespace Janus.Windows.GridEX
 			if (ye)
 				return;
 
-			RowCheckState rowCheckState = xq.CheckState;
+			RowCheckState rowCheckState = currentGridEXRow.CheckState;
 			if (this.RowCheckStateBehavior ==
 								Janus.Windows.GridEX.RowCheckStateBehavior.CheckStateDependsOnChild)
 			{
 				RowCheckState newCheckState = RowCheckState.Checked;
 				if (!value)
 					newCheckState = RowCheckState.Unchecked;
-				// In CheckStateDependsOnChild mode the new CheckState is assigned and j(xq) runs.
+				// In CheckStateDependsOnChild mode the new CheckState is assigned and j(currentGridEXRow) runs.
 				// The other branch sets IsChecked instead.
-				if (!this.CanChangeRowCheckState(xq, CheckStateChangeType.RowChange,
+				if (!this.CanChangeRowCheckState(currentGridEXRow, CheckStateChangeType.RowChange,
 													  rowCheckState,
 													  newCheckState))
 				{
 					ye = true;
-					this.j(xq);
+					this.j(currentGridEXRow);
 					ye = false;
 					return;
 				}
-				xq.CheckState = newCheckState;
-				this.j(xq);
+				currentGridEXRow.CheckState = newCheckState;
+				this.j(currentGridEXRow);
 			}
 			else
 			{
 				RowCheckState newCheckState = RowCheckState.Unchecked;
 				if (value)
 					newCheckState = RowCheckState.Checked;
-				if (!this.CanChangeRowCheckState(xq, CheckStateChangeType.RowChange,
+				if (!this.CanChangeRowCheckState(currentGridEXRow, CheckStateChangeType.RowChange,
 												rowCheckState,
 												newCheckState))
 				{
 					ye = true;
-					this.j(xq);
+					this.j(currentGridEXRow);
 					ye = false;
 					return;
 				}
-				xq.IsChecked = value;
+				currentGridEXRow.IsChecked = value;
 			}
-			// The event reports the state read back from xq.CheckState, so it carries whatever the
+			// The event reports the state read back from currentGridEXRow.CheckState, so it carries whatever the
 			// setter stored.
-			OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(xq, CheckStateChangeType.RowChange,
+			OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(currentGridEXRow, CheckStateChangeType.RowChange,
 							rowCheckState,
-												xq.CheckState));
+												currentGridEXRow.CheckState));
 		}
 		#endregion
 
@@ -711,11 +711,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void OnEditorValueChanged(object sender, System.EventArgs e)
 		{
-			if (xs != null && xq != null && xz != null)
+			if (currentGridEXColumn != null && currentGridEXRow != null && editContainer != null)
 			{
-				if (xs.ActAsSelector)
+				if (currentGridEXColumn.ActAsSelector)
 				{
-					object value = xz.Value;
+					object value = editContainer.Value;
 					bool cv = false;
 
 					// A RowCheckState value counts as checked only when it is Checked. Any other
@@ -739,13 +739,13 @@ namespace Janus.Windows.GridEX
 
 					// First change to the row. A new-record row on a table whose new row sits at
 					// the bottom gets an extra new row. Filter rows skip FirstChange, but all rows
-					// reach f(xq).
-					if (!xq.DataChanged)
+					// reach f(currentGridEXRow).
+					if (!currentGridEXRow.DataChanged)
 					{
-						if (xq.RowType == RowType.NewRecord &&
-							xq.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
+						if (currentGridEXRow.RowType == RowType.NewRecord &&
+							currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
 						{
-							((Janus.Data.JanusNewDataRow)xq.a()).AddExtraNewRow();
+							((Janus.Data.JanusNewDataRow)currentGridEXRow.a()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is
 							// drawn before updateEditControl(true) runs.
 							this.Invalidate();
@@ -753,24 +753,24 @@ namespace Janus.Windows.GridEX
 							updateEditControl(true);
 						}
 
-						if (xq.RowType != RowType.FilterRow)
+						if (currentGridEXRow.RowType != RowType.FilterRow)
 						{
-							xq.Cells[xs].DataChanged = true;
-							OnFirstChange(new RowActionEventArgs(xq));
+							currentGridEXRow.Cells[currentGridEXColumn].DataChanged = true;
+							OnFirstChange(new RowActionEventArgs(currentGridEXRow));
 						}
 
-						f(xq);
+						f(currentGridEXRow);
 					}
 
-					xq.Cells[xs].DataChanged = true;
+					currentGridEXRow.Cells[currentGridEXColumn].DataChanged = true;
 				}
 
 				// Data rows raise CellValueChanged. A filter row in WhenValueChanges mode
 				// reapplies the filter immediately instead.
-				if (xq != null)
+				if (currentGridEXRow != null)
 				{
-					if (xq.RowType != RowType.FilterRow)
-						OnCellValueChanged(new ColumnActionEventArgs(xs));
+					if (currentGridEXRow.RowType != RowType.FilterRow)
+						OnCellValueChanged(new ColumnActionEventArgs(currentGridEXColumn));
 					else if (afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
 						ApplyFilterRowKeepingSelection();
 				}
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.GridEX
 						e.Cancel = true;
 					}
 				}
-				else if (xq != null && xq.RowType == RowType.FilterRow)
+				else if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow)
 				{
 					UpdateData();
 				}
@@ -1129,16 +1129,16 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Both helpers test against current state: one pairs a position with the current column
-		/// xs, the other pairs a column with the current row's position.
+		/// currentGridEXColumn, the other pairs a column with the current row's position.
 		/// </summary>
 		private bool IsSelectablePosition(int position)
 		{
-			return this.IsSelectable(position, xs);
+			return this.IsSelectable(position, currentGridEXColumn);
 		}
 
 		private bool IsSelectableColumn(Janus.Windows.GridEX.GridEXColumn columnId)
 		{
-			return this.IsSelectable(xq.Position, columnId);
+			return this.IsSelectable(currentGridEXRow.Position, columnId);
 		}
 
 		/// <summary>
@@ -1150,8 +1150,8 @@ namespace Janus.Windows.GridEX
 		private bool IsSelectableCellAt(int position, int column)
 		{
 			// Rows are resolved as follows. Positions below -2, or -1 when IsNewRowOnTop() is false, give no
-			// row. Position ay() maps to the total row uh.TotalRow, and positions past RowCount-1 give
-			// none. Others come from uh.RowManager[position].
+			// row. Position ay() maps to the total row dataSourceManager.TotalRow, and positions past RowCount-1 give
+			// none. Others come from dataSourceManager.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
 			if (
@@ -1162,7 +1162,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == ay())
 			{
-				row = this.GetGridEXRow(uh.TotalRow);
+				row = this.GetGridEXRow(dataSourceManager.TotalRow);
 			}
 			else if (position > RowCount - 1)
 			{
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				row = this.GetGridEXRow(uh.RowManager[position]);
+				row = this.GetGridEXRow(dataSourceManager.RowManager[position]);
 			}
 
 			if (row != null &&

@@ -3,10 +3,10 @@
  * keeps the edit control placed over its cell. moveCurrentCell raises CurrentCellChanging, ends
  * any open edit through tryEndEdit, commits the row through UpdateData when the row changes, moves
  * currencyManager.Position to the matching data row and then raises CurrentCellChanged. tryEndEdit moves the
- * edit control out of xz into aev while it converts the value and raises ParseEditValue and
- * UpdatingCell; every refusal puts the control back into xz and returns false, and success
+ * edit control out of editContainer into aev while it converts the value and raises ParseEditValue and
+ * UpdatingCell; every refusal puts the control back into editContainer and returns false, and success
  * detaches its events and hides it. endEdit and cancelEdit choose their steps from the RowType of
- * xq, and ensureEdit calls BeginEdit on xq with the currencyManager handlers detached. The flags yk and afh are
+ * currentGridEXRow, and ensureEdit calls BeginEdit on currentGridEXRow with the currencyManager handlers detached. The flags yk and afh are
  * set around data source changes that the grid makes itself.
  */
 #pragma warning disable 1591
@@ -81,12 +81,12 @@ namespace Janus.Windows.GridEX
             }
 
             // The same row and column are already held, so it succeeds without raising any events.
-            if (row == xq && col == xs)
+            if (row == currentGridEXRow && col == currentGridEXColumn)
                 return true;
 
-            // The move is refused, with no events, when it would leave xq while xq is also xp, afx
-            // is WhenReturnKeyIsPressed and xq.DataChanged is set.
-            if (xq != null && row != xq && xq == xp && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && xq.DataChanged)
+            // The move is refused, with no events, when it would leave currentGridEXRow while currentGridEXRow is also filterRow, afx
+            // is WhenReturnKeyIsPressed and currentGridEXRow.DataChanged is set.
+            if (currentGridEXRow != null && row != currentGridEXRow && currentGridEXRow == filterRow && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && currentGridEXRow.DataChanged)
             {
                 return false;
             }
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
                 col = null;
             // Entering another row commits the row being left; if that fails, the selection stays
             // put.
-            if (row != xq)
+            if (row != currentGridEXRow)
             {
                 if (!UpdateData())
                     return false;
@@ -146,32 +146,32 @@ namespace Janus.Windows.GridEX
                     {
                         row = this.GetRow(rowIndex);
                     }
-                    // f runs on xq both before and after ChangeCurrentRow, so it reaches the row held before
+                    // f runs on currentGridEXRow both before and after ChangeCurrentRow, so it reaches the row held before
                     // and the one held after it.
-                    this.f(xq);
+                    this.f(currentGridEXRow);
                     this.ChangeCurrentRow(row, true);
-                    this.f(xq);
+                    this.f(currentGridEXRow);
                 }
                 else
                 {
-                    this.f(xq);
+                    this.f(currentGridEXRow);
                     this.ChangeCurrentRow((GridEXRow)null, true);
                 }
             }
-            else if (xs != col)
-                this.f(xq);
+            else if (currentGridEXColumn != col)
+                this.f(currentGridEXRow);
 
             // tryEndEdit runs again after the row switch, and its result is not checked.
             tryEndEdit();
 
-            // xs takes col only when xq exists and belongs to the column's table; otherwise it
+            // currentGridEXColumn takes col only when currentGridEXRow exists and belongs to the column's table; otherwise it
             // becomes null.
-            xs = xq != null && col != null && xq.Table == col.Table ? col : null;
+            currentGridEXColumn = currentGridEXRow != null && col != null && currentGridEXRow.Table == col.Table ? col : null;
             if (row != null)
             {
-                // A row whose Position is -1 is replaced by xq for the position sync below.
+                // A row whose Position is -1 is replaced by currentGridEXRow for the position sync below.
                 if (row.Position == -1)
-                    row = xq;
+                    row = currentGridEXRow;
                 // When currencyManager is set and yj is true, currencyManager.Position moves to the DataRowIndex of the
                 // row's data. When there is no data row but the list has items, it moves to 0. yk
                 // stays true during the assignment. A failure is shown through a(ex, true), yk is
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX
 
             // A filter row with afx set to WhenValueChanges applies its values through UpdateData
             // on every move.
-            if (xq != null && xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
+            if (currentGridEXRow != null && currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
             {
                 UpdateData();
             }
@@ -223,11 +223,11 @@ namespace Janus.Windows.GridEX
             EnsureVisible();
 
             // With AutoEdit on and focus inside the grid, a(invalidate, '\0', false) runs.
-            // invalidate is forced false when the column finally held in xs differs from the one
+            // invalidate is forced false when the column finally held in currentGridEXColumn differs from the one
             // requested.
             if (ym && ContainsFocus)
             {
-                if (xs != column)
+                if (currentGridEXColumn != column)
                     invalidate = false;
                 this.StartCellEdit(invalidate, '\0', false);
             }
@@ -250,23 +250,23 @@ namespace Janus.Windows.GridEX
 		}
 		/// <summary>
 		/// Returns true when there is no edit to end, or when the edit ended. Returns false when
-		/// the value was refused, with the control left in xz. With update false, a changed value
-		/// is thrown away. Nothing happens while yf is set. During processing xz is null and the
+		/// the value was refused, with the control left in editContainer. With update false, a changed value
+		/// is thrown away. Nothing happens while yf is set. During processing editContainer is null and the
 		/// control sits in aev, so handlers raised here see no open edit.
 		/// </summary>
 		private bool tryEndEdit(bool update)
 		{
-			CellEditorContainer ec = xz;
+			CellEditorContainer ec = editContainer;
 			if (ec != null && yf == null)
 			{
 				aev = ec;
-				xz = null;
-				// The value is processed only when xq, its a() and xs are all set; otherwise the
+				editContainer = null;
+				// The value is processed only when currentGridEXRow, its a() and currentGridEXColumn are all set; otherwise the
 				// control is just closed below.
-				if (xq != null && xq.a() != null && xs != null)
+				if (currentGridEXRow != null && currentGridEXRow.a() != null && currentGridEXColumn != null)
 				{
 					ec.DroppedDown = false;
-					GridEXColumn column = xs;
+					GridEXColumn column = currentGridEXColumn;
 
 					object value = null;
 					bool dataChanged = false;
@@ -281,27 +281,27 @@ namespace Janus.Windows.GridEX
 					// DataChanged. CancelUpdate starts as the opposite of update.
 					if (ec.EditType == EditType.Custom)
 					{
-						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(xq, ec.Column, ec.EditControl, ec.n());
+						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(currentGridEXRow, ec.Column, ec.EditControl, ec.n());
 						ecuce.CancelUpdate = !update;
 						OnEndCustomEdit(ecuce);
 
 						// OnEditorValueChanged, the handler that addEditControlEvents attaches to the control, runs
-						// with xz briefly restored so it sees the control, and xz is cleared again
+						// with editContainer briefly restored so it sees the control, and editContainer is cleared again
 						// afterwards.
 						if (ecuce.DataChanged)
 						{
-							xz = ec;
+							editContainer = ec;
 							this.OnEditorValueChanged(ec, EventArgs.Empty);
-							xz = null;
+							editContainer = null;
 						}
 
                         // A handler that sets CancelUpdate during a commit keeps the editor open
                         // and makes the caller's move fail.
                         if (ecuce.CancelUpdate && update) 
                         {
-                            this.xz = ec;
+                            this.editContainer = ec;
                             this.aev = null;
-                            Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
+                            Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
                             return false;
                         }
 
@@ -325,8 +325,8 @@ namespace Janus.Windows.GridEX
 								switch (ipmeare.Action)
 								{
 									case InputMaskErrorAction.CancelUpdate:
-										xz = ec;
-										Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
+										editContainer = ec;
+										Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 										return false;
 									case InputMaskErrorAction.DiscardChanges:
 										update = false;
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 							}
 							// The list check runs only for LimitToList columns when ec.NotInList is
 							// true, and never for the filter row.
-							if (update && ec.Column.LimitToList && ec.NotInList && xq.RowType != RowType.FilterRow)
+							if (update && ec.Column.LimitToList && ec.NotInList && currentGridEXRow.RowType != RowType.FilterRow)
 							{
 								// For multiple values each entry is looked up in EditValueList,
 								// then ValueList, then DropDown. A null table skips the check.
@@ -377,9 +377,9 @@ namespace Janus.Windows.GridEX
 
 												if (args.Cancel)
 												{
-													xz = ec;
+													editContainer = ec;
 													aev = null;
-													Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
+													Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 													return false;
 												}
 												else
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 								{
 									// A single value raises NotInList here with no lookup of its
 									// own; ec.NotInList has already gated it. The text is empty when
-									// ec.Value is null, and a cancel selects xz through Select
+									// ec.Value is null, and a cancel selects editContainer through Select
 									// instead of cme.
 									string textValue = "";
 									if (ec.Value != null)
@@ -405,9 +405,9 @@ namespace Janus.Windows.GridEX
 
 									if (d.Cancel)
 									{
-										xz = ec;
+										editContainer = ec;
 										aev = null;
-										xz.Select();
+										editContainer.Select();
 										return false;
 									}
 									else
@@ -428,7 +428,7 @@ namespace Janus.Windows.GridEX
 
                                 // A filter row that compares by text takes the text shown by
                                 // ec.EditControl.
-                                if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.Column.CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text && !ec.Column.MultipleValues && ec.EditControl != null)
+                                if (this.currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.Column.CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text && !ec.Column.MultipleValues && ec.EditControl != null)
                                     {
                                         value = ec.EditControl.Text;
                                     }
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 								// The target type is the column Type, except that a text-compare
 								// filter row always uses string.
 								Type t = ec.Column.Type;
-							    if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.Column.CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text)
+							    if (this.currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.Column.CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text)
 							        t = typeof(string);
 
 								if (!ec.Column.MultipleValues)
@@ -458,8 +458,8 @@ namespace Janus.Windows.GridEX
 										string str = value as string;
 										if (str != null)
 										{
-											if (str.Length == 0 && this.xq.RowType != RowType.FilterRow)
-												convertedValue = ec.Column.b(xq.DataRow);
+											if (str.Length == 0 && this.currentGridEXRow.RowType != RowType.FilterRow)
+												convertedValue = ec.Column.b(currentGridEXRow.DataRow);
 											else
 											{
                                                 if (t == typeof(DateTime))
@@ -489,8 +489,8 @@ namespace Janus.Windows.GridEX
 												convertedValue = System.Convert.ChangeType(value, t);
 										}
 									}
-									else if (value == null && this.xq.RowType != RowType.FilterRow)
-										convertedValue = ec.Column.b(xq.DataRow);
+									else if (value == null && this.currentGridEXRow.RowType != RowType.FilterRow)
+										convertedValue = ec.Column.b(currentGridEXRow.DataRow);
 									else
 										convertedValue = value;
 								}
@@ -506,11 +506,11 @@ namespace Janus.Windows.GridEX
 
 							// A null result on a normal row is replaced by the default that
 							// CurrentColumn.b gives for the data row.
-							if (convertedValue == null && this.xq.RowType != RowType.FilterRow)
-								convertedValue = CurrentColumn.b(xq.DataRow);
+							if (convertedValue == null && this.currentGridEXRow.RowType != RowType.FilterRow)
+								convertedValue = CurrentColumn.b(currentGridEXRow.DataRow);
 
 							// Raise the event;
-							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(xq, ec.Column, convertedValue, value);
+							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(currentGridEXRow, ec.Column, convertedValue, value);
 							pevea.ParseException = ex;
 							// The handler may replace ConvertedValue and set or clear
 							// ParseException. dataChanged becomes true for every non-custom
@@ -532,14 +532,14 @@ namespace Janus.Windows.GridEX
 							// UpdatingCell, on filter rows as well.
 							string svalue = value as string;
 							if (svalue != null && svalue.Length == 0)
-								value = column.b(xq.DataRow);
+								value = column.b(currentGridEXRow.DataRow);
 
 							// UpdatingCell is raised only for normal rows, with yl holding the
 							// arguments while it runs. A handler that sets Value to something
 							// different drops the earlier failure: for example, a parse error on
 							// "abc" followed by a Value of 0 writes 0.
 							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.n(), value);
-							if (this.xq.RowType != RowType.FilterRow)
+							if (this.currentGridEXRow.RowType != RowType.FilterRow)
 							{
 								yl = ecuce;
 								OnUpdatingCell(ecuce);
@@ -554,19 +554,19 @@ namespace Janus.Windows.GridEX
 								// In CellUpdate mode a normal row is written at once. If row
 								// editing has not started (apy false), ensureEdit and g begin it
 								// for Record and NewRecord rows.
-								if (aer == Janus.Windows.GridEX.UpdateMode.CellUpdate && this.xq.RowType != RowType.FilterRow)
+								if (aer == Janus.Windows.GridEX.UpdateMode.CellUpdate && this.currentGridEXRow.RowType != RowType.FilterRow)
 								{
 									if (ex == null)
 									{
 										try
 										{
 											// Begin editing the row if it is not edited already.
-											if (!xq.IsEditing)
+											if (!currentGridEXRow.IsEditing)
 											{
-												if (xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord)
+												if (currentGridEXRow.RowType == RowType.Record || currentGridEXRow.RowType == RowType.NewRecord)
 												{
                                                     this.ensureEdit();
-													xq.BeginEdit();
+													currentGridEXRow.BeginEdit();
 												}
 											}
 											// A bound column sets Cells[column].Value and then
@@ -575,15 +575,15 @@ namespace Janus.Windows.GridEX
 											// cell through a.
 											if (!(column.BoundMode == Janus.Windows.GridEX.ColumnBoundMode.UnboundFetch))
 											{
-												xq.Cells[column].Value = ecuce.Value;
+												currentGridEXRow.Cells[column].Value = ecuce.Value;
 
-												xq.Cells[column.Index].SetValue(xq.Cells[column].Value, true);
-												xq.d();
-												xq.Cells[column.Index].bvi = false;
+												currentGridEXRow.Cells[column.Index].SetValue(currentGridEXRow.Cells[column].Value, true);
+												currentGridEXRow.d();
+												currentGridEXRow.Cells[column.Index].bvi = false;
 											}
 											else
 											{
-												xq.Cells[column.Index].SetValue(ecuce.Value, true);
+												currentGridEXRow.Cells[column.Index].SetValue(ecuce.Value, true);
 											}
 										}
 										catch (Exception exp)
@@ -603,12 +603,12 @@ namespace Janus.Windows.GridEX
 										{
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
 												this.HandleAnError(ex, false);
-												xz = ec;
+												editContainer = ec;
 												aev = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
 												this.HandleAnError(ex, true);
-												xz = ec;
+												editContainer = ec;
 												aev = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
@@ -662,9 +662,9 @@ namespace Janus.Windows.GridEX
 											catch
 											{
 											}
-											xz = ec;
+											editContainer = ec;
 											aev = null;
-											Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
+											Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 											return false;
 										}
 										else
@@ -675,21 +675,21 @@ namespace Janus.Windows.GridEX
 									}
 								    // The cell is updated unless discarding; a filter row with zi
 								    // set to Manual is always updated.
-								    if (!discard || this.xq.RowType == RowType.FilterRow && zi == FilterMode.Manual)
+								    if (!discard || this.currentGridEXRow.RowType == RowType.FilterRow && zi == FilterMode.Manual)
 								    {
-                                        xq.Cells[column.Index].SetValue(ecuce.Value, true);
+                                        currentGridEXRow.Cells[column.Index].SetValue(ecuce.Value, true);
 								    }
 								}
 
 							    // CellUpdated is raised for every committed normal row cell,
 							    // whichever update mode is in use.
-							    if (xq.RowType != RowType.FilterRow)
+							    if (currentGridEXRow.RowType != RowType.FilterRow)
                                     this.OnCellUpdated(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.Column));
 							}
 							else
 							{
 								// A cancelled UpdatingCell puts ecuce.Value back into the control,
-								// keeps the edit open, runs f on xq and returns false.
+								// keeps the edit open, runs f on currentGridEXRow and returns false.
 								if (ec != null)
 								{
 									try
@@ -699,9 +699,9 @@ namespace Janus.Windows.GridEX
 									catch
 									{
 									}
-									xz = ec;
+									editContainer = ec;
 									aev = null;
-									this.f(xq);
+									this.f(currentGridEXRow);
 									return false;
 								}
 							}
@@ -711,13 +711,13 @@ namespace Janus.Windows.GridEX
 				// Reached after success or after a discard. Custom editors get x(). CellEdited is
 				// raised for normal rows. The events are detached and the control hidden. Focus
 				// returns to the grid through cme only when the grid held focus. EditModeChanged
-				// is raised only if no handler has opened a new editor in xz meanwhile.
+				// is raised only if no handler has opened a new editor in editContainer meanwhile.
 				if (ec != null)
 				{
-					xz = null;
+					editContainer = null;
 					if (ec.EditType == EditType.Custom)
 						ec.EndCustomEdit();
-				    if (xq != null && xq.RowType != RowType.FilterRow)
+				    if (currentGridEXRow != null && currentGridEXRow.RowType != RowType.FilterRow)
 				        this.OnCellEdited(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.Column));
 
 					removeEditControlEvents(ec);
@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX
 					}
 					ec = null;
 					aev = null;
-				    if (xz == null) OnEditModeChanged(EventArgs.Empty);
+				    if (editContainer == null) OnEditModeChanged(EventArgs.Empty);
 				}
 			}
 			return true;
@@ -768,34 +768,34 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Attaches the grid's handlers to the control in xz and does nothing when xz is null.
+		/// Attaches the grid's handlers to the control in editContainer and does nothing when editContainer is null.
 		/// Calling it twice without removeEditControlEvents in between attaches each += handler
 		/// twice.
 		/// </summary>
 		private void addEditControlEvents()
 		{
-			if (xz != null)
+			if (editContainer != null)
 			{
-				xz.GotFocus += new EventHandler(this.OnEditorFocusChange);
-				xz.LostFocus += new EventHandler(this.OnEditorFocusChange);
-				xz.MouseWheel += new MouseEventHandler(this.OnEditorMouseWheel);
-				xz.c(new EventHandler(this.OnEditorFocusChange));
-				xz.a(new Janus.Windows.GridEX.EditControls.EditorDropDownHideEventHandler(this.OnEditorDropDownHide));
-				xz.a(new EventHandler(this.OnEditorValueChanged));
-				xz.KeyPress += new KeyPressEventHandler(this.OnEditorKeyPress);
-				xz.KeyDown += new KeyEventHandler(this.OnEditorKeyDown);
-				xz.KeyUp += new KeyEventHandler(this.OnEditorKeyUp);
-				xz.MouseDown += new MouseEventHandler(this.OnEditorMouseDown);
-				xz.MouseUp += new MouseEventHandler(this.OnEditorMouseUp);
-				xz.MouseClick += new MouseEventHandler(this.OnEditorMouseClick);
-				xz.MouseDoubleClick += new MouseEventHandler(this.OnEditorMouseDoubleClick);
-				xz.MouseMove += new MouseEventHandler(this.OnEditorMouseMove);
-				xz.Click += new EventHandler(this.OnEditorClick);
-				xz.DoubleClick += new EventHandler(this.OnEditorDoubleClick);
+				editContainer.GotFocus += new EventHandler(this.OnEditorFocusChange);
+				editContainer.LostFocus += new EventHandler(this.OnEditorFocusChange);
+				editContainer.MouseWheel += new MouseEventHandler(this.OnEditorMouseWheel);
+				editContainer.c(new EventHandler(this.OnEditorFocusChange));
+				editContainer.a(new Janus.Windows.GridEX.EditControls.EditorDropDownHideEventHandler(this.OnEditorDropDownHide));
+				editContainer.a(new EventHandler(this.OnEditorValueChanged));
+				editContainer.KeyPress += new KeyPressEventHandler(this.OnEditorKeyPress);
+				editContainer.KeyDown += new KeyEventHandler(this.OnEditorKeyDown);
+				editContainer.KeyUp += new KeyEventHandler(this.OnEditorKeyUp);
+				editContainer.MouseDown += new MouseEventHandler(this.OnEditorMouseDown);
+				editContainer.MouseUp += new MouseEventHandler(this.OnEditorMouseUp);
+				editContainer.MouseClick += new MouseEventHandler(this.OnEditorMouseClick);
+				editContainer.MouseDoubleClick += new MouseEventHandler(this.OnEditorMouseDoubleClick);
+				editContainer.MouseMove += new MouseEventHandler(this.OnEditorMouseMove);
+				editContainer.Click += new EventHandler(this.OnEditorClick);
+				editContainer.DoubleClick += new EventHandler(this.OnEditorDoubleClick);
 			}
 		}
 		/// <summary>
-		/// Stored in ym. Turning it on while no edit control is in xz calls a(false, '\0', false)
+		/// Stored in ym. Turning it on while no edit control is in editContainer calls a(false, '\0', false)
 		/// at once, and setting the same value again does nothing.
 		/// </summary>
 		[Category("Behavior"), DefaultValue(false), Description("Indicates whether the control should enter into edit mode when a cell is selected.")]
@@ -810,7 +810,7 @@ namespace Janus.Windows.GridEX
 			    if (value != ym)
 			    {
 			        ym = value;
-			        if (ym && xz == null)
+			        if (ym && editContainer == null)
 			        {
 			            this.StartCellEdit(false, '\0', false);
 			        }
@@ -819,12 +819,12 @@ namespace Janus.Windows.GridEX
 		}
 
         /// <summary>
-        /// Commits according to the RowType of xq and does nothing when xq is null.
+        /// Commits according to the RowType of currentGridEXRow and does nothing when currentGridEXRow is null.
         /// </summary>
         private void endEdit()
 		{
-            if (xq != null)
-				switch (xq.RowType)
+            if (currentGridEXRow != null)
+				switch (currentGridEXRow.RowType)
 				{
 					// The filter row ends its edit and then calls n(true).
 					case Janus.Windows.GridEX.RowType.FilterRow:
@@ -833,7 +833,7 @@ namespace Janus.Windows.GridEX
 						return;
 					case Janus.Windows.GridEX.RowType.Record:
 						// The column index and the next row are taken before UpdateData, because
-						// the commit can reorder rows. The next row is fetched only when xq is not
+						// the commit can reorder rows. The next row is fetched only when currentGridEXRow is not
 						// the last row.
 						int currentColumnIndex = Col;
 
@@ -866,7 +866,7 @@ namespace Janus.Windows.GridEX
                             // on, the card's Expanded state toggles instead of committing further.
                             if (currentColumnIndex == -1 && ExpandableCards)
                             {
-                                xq.Expanded = !xq.Expanded;
+                                currentGridEXRow.Expanded = !currentGridEXRow.Expanded;
                                 break;
                             }
                             this.CheckNextRow(true);
@@ -885,7 +885,7 @@ namespace Janus.Windows.GridEX
 
 						if (Row != -1)
 						{
-							if (UpdateData() && xq != null && xq.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
+							if (UpdateData() && currentGridEXRow != null && currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
 							{
 								int r = Row + 1;
 								if (this.t(r))
@@ -900,12 +900,12 @@ namespace Janus.Windows.GridEX
 							break;
 						}
 
-                        if (xq != null)
+                        if (currentGridEXRow != null)
                             ensureEdit();
 
 						// A DataRowView is unwrapped to its DataRow, so GetRow can find the added
 						// row after the commit.
-						object o = xq.DataRow;
+						object o = currentGridEXRow.DataRow;
 						if (o is DataRowView)
 							o = ((DataRowView)o).Row;
 
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
 
 					// A group header row is expanded or collapsed instead of committing.
 					case RowType.GroupHeader:
-						this.ToggleRowExpand(xq.a());
+						this.ToggleRowExpand(currentGridEXRow.a());
 						break;
 				}
 		}
@@ -983,25 +983,25 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void cancelEdit()
 		{
-		    if (xq != null)
+		    if (currentGridEXRow != null)
 			{
-                if (xq.RowType == Janus.Windows.GridEX.RowType.Record || xq.RowType == Janus.Windows.GridEX.RowType.NewRecord)
+                if (currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.Record || currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
 				{
 					bool cancelRow = false;
 					// The row edit is cancelled too only when no other cell changed. If only Name
 					// changed, CancelingCellEdit and then CancelingRowEdit run; if Price had
 					// changed earlier as well, only the cell is cancelled.
-					if (EditMode == Janus.Windows.GridEX.EditMode.EditOn && xs != null && xq.Cells[xs].DataChanged)
+					if (EditMode == Janus.Windows.GridEX.EditMode.EditOn && currentGridEXColumn != null && currentGridEXRow.Cells[currentGridEXColumn].DataChanged)
 					{
 						cancelRow = true;
-						foreach (GridEXCell cell in xq.Cells)
-							if (cell.DataChanged && cell.Column != xs)
+						foreach (GridEXCell cell in currentGridEXRow.Cells)
+							if (cell.DataChanged && cell.Column != currentGridEXColumn)
 							{
 								cancelRow = false;
 								break;
 							}
 
-						ColumnActionCancelEventArgs cce = new ColumnActionCancelEventArgs(xs, false);
+						ColumnActionCancelEventArgs cce = new ColumnActionCancelEventArgs(currentGridEXColumn, false);
 						OnCancelingCellEdit(cce);
 
 						if (cce.Cancel)
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.GridEX
 
 						if (cancelRow)
 						{
-							RowActionCancelEventArgs cre = new RowActionCancelEventArgs(xq);
+							RowActionCancelEventArgs cre = new RowActionCancelEventArgs(currentGridEXRow);
 							OnCancelingRowEdit(cre);
 
 							if (cre.Cancel)
@@ -1017,27 +1017,27 @@ namespace Janus.Windows.GridEX
 						}
 
                         // tryEndEdit(false) drops the edit value. The cell's DataChanged flag is
-                        // restored from yn, and xq.d() runs.
+                        // restored from yn, and currentGridEXRow.d() runs.
                         if (this.tryEndEdit(false))
                         {
-                            if (xq != null && xs != null)
-                                xq.Cells[xs].DataChanged = yn;
+                            if (currentGridEXRow != null && currentGridEXColumn != null)
+                                currentGridEXRow.Cells[currentGridEXColumn].DataChanged = yn;
 
-                            xq.d();
+                            currentGridEXRow.d();
 
-                            // When xq.DataChanged is false, the row is reset with yk and afh set, so
-                            // moveCurrentCell raises no cell events. xq is cleared and n(row)
+                            // When currentGridEXRow.DataChanged is false, the row is reset with yk and afh set, so
+                            // moveCurrentCell raises no cell events. currentGridEXRow is cleared and n(row)
                             // runs, then the column is restored.
-                            if (!xq.DataChanged)
+                            if (!currentGridEXRow.DataChanged)
                             {
                                 // This may happen in new record, particularly when a combo is used.
                                 int row = Row;
                                 int col = Col;
                                 yk = true;
                                 afh = true;
-                                xq.DataChanged = false;
-                                xq.CancelEdit();
-                                xq = null;
+                                currentGridEXRow.DataChanged = false;
+                                currentGridEXRow.CancelEdit();
+                                currentGridEXRow = null;
                                 this.n(row);
                                 Col = col;
                                 this.n();
@@ -1046,46 +1046,46 @@ namespace Janus.Windows.GridEX
                             }
                             else
                             {
-                                this.f(xq);
+                                this.f(currentGridEXRow);
                             }
-                            this.f(xq);
+                            this.f(currentGridEXRow);
                         }
-						OnCellEditCanceled(new Janus.Windows.GridEX.ColumnActionEventArgs(xs));
+						OnCellEditCanceled(new Janus.Windows.GridEX.ColumnActionEventArgs(currentGridEXColumn));
 						if (cancelRow)
-							OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(xq));
+							OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(currentGridEXRow));
 					}
 					else if (DataChanged)
 					{
-						RowActionCancelEventArgs cre = new RowActionCancelEventArgs(xq);
+						RowActionCancelEventArgs cre = new RowActionCancelEventArgs(currentGridEXRow);
 						OnCancelingRowEdit(cre);
 
 						if (cre.Cancel)
 							return;
-						if (xq.IsEditing)
+						if (currentGridEXRow.IsEditing)
 						{
 							yk = true;
 
 							int rowPosition = Row;
-							xq.DataChanged = false;
-							xq.CancelEdit();
-							xq = null;
+							currentGridEXRow.DataChanged = false;
+							currentGridEXRow.CancelEdit();
+							currentGridEXRow = null;
 							this.n(rowPosition);
 							this.n();
 							yk = false;
 						}
-						else if (xq.DataRow != null)
+						else if (currentGridEXRow.DataRow != null)
 						{
 							int rowPosition = Row;
 							yk = true;
-							xq.DataChanged = false;
-							xq.CancelEdit();
-							xq = null;
+							currentGridEXRow.DataChanged = false;
+							currentGridEXRow.CancelEdit();
+							currentGridEXRow = null;
 							this.n(rowPosition);
 							this.n();
 							yk = false;
 						}
 						DataChanged = false;
-						OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(xq));
+						OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(currentGridEXRow));
 					}
 					// The open editor is placed and styled again for the row's restored values.
 					updateEditControl();
@@ -1101,17 +1101,17 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void hideDropDownList()
 		{
-			if (xz != null)
+			if (editContainer != null)
 			{
-				xz.OnUpDownMouseUp();
+				editContainer.OnUpDownMouseUp();
 				if (this.ContainsFocus)
 				{
-					xz.Hide();
+					editContainer.Hide();
 					Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this);
 				}
 				else
 				{
-					xz.Hide();
+					editContainer.Hide();
 				}
 			}
 		}
@@ -1130,16 +1130,16 @@ namespace Janus.Windows.GridEX
 		{
 			if (ya != null || !vj)
 				return;
-			if (xz != null && xq != null && xs != null)
+			if (editContainer != null && currentGridEXRow != null && currentGridEXColumn != null)
 			{
 				Janus.Windows.GridEX.Internal.LayoutItem cellStyle;
-				if (xq.RowType == Janus.Windows.GridEX.RowType.FilterRow)
+				if (currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow)
 				{
-					cellStyle = this.b(xq, xs);
+					cellStyle = this.b(currentGridEXRow, currentGridEXColumn);
 				}
 				else
 				{
-					cellStyle = this.a(xq, xs);
+					cellStyle = this.a(currentGridEXRow, currentGridEXColumn);
 				}
 				if (cellStyle != null)
 				{
@@ -1180,32 +1180,32 @@ namespace Janus.Windows.GridEX
 
 					// When the editor moves, the spot it leaves is repainted; an editor that stays where it is asks
 					// for no paint (it is placed again after each paint).
-					Rectangle oldEditorBounds = xz.Bounds;
+					Rectangle oldEditorBounds = editContainer.Bounds;
 
-                    xz.SetBounds(cellRectangle, clientRectangle);
-					if (xz.Bounds != oldEditorBounds)
+                    editContainer.SetBounds(cellRectangle, clientRectangle);
+					if (editContainer.Bounds != oldEditorBounds)
 						Invalidate(oldEditorBounds);
 				 
 	                Size size = cellStyle.ExcludeGridLines(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes).Size;
-					xz.SetComboVirtualWidth(size.Width);
+					editContainer.SetComboVirtualWidth(size.Width);
 					// On first showing, focus goes to the control or to its inner control p(), and
 					// only while the grid holds focus; errors while focusing are ignored.
-					if (!xz.Visible)
+					if (!editContainer.Visible)
 					{
-						xz.Show();
+						editContainer.Show();
 						if (this.ContainsFocus)
 						{
 							try
 							{
-								if (xz.EditControl == null)
+								if (editContainer.EditControl == null)
 								{
-									ActiveControl = xz;
-									xz.Focus();
+									ActiveControl = editContainer;
+									editContainer.Focus();
 								}
 								else
 								{
-									ActiveControl = xz.EditControl;
-									Janus.Windows.GridEX.Internal.JNSCK.FocusControl(xz.EditControl);
+									ActiveControl = editContainer.EditControl;
+									Janus.Windows.GridEX.Internal.JNSCK.FocusControl(editContainer.EditControl);
 								}
 							}
 							catch
@@ -1213,7 +1213,7 @@ namespace Janus.Windows.GridEX
 							}
 						}
 					}
-					xz.Update();
+					editContainer.Update();
 				}
 			}
 		}
@@ -1221,14 +1221,14 @@ namespace Janus.Windows.GridEX
 		#endregion
 
         /// <summary>
-        /// Returns true when there is no row in xq. It ends the cell edit first, and a refusal
+        /// Returns true when there is no row in currentGridEXRow. It ends the cell edit first, and a refusal
         /// returns false. With DataChanged, aL() commits and ym is restored afterwards. A filter
         /// row applies through n(false). A row edit with no changes is cancelled for a new record
         /// and ended otherwise.
         /// </summary>
         public bool UpdateData()
 		{
-			if (xq == null)
+			if (currentGridEXRow == null)
 				return true;
 
 		    if (!tryEndEdit())
@@ -1243,21 +1243,21 @@ namespace Janus.Windows.GridEX
 
 		        return updated;
 		    }
-		    else if (xq != null && xq.RowType == RowType.FilterRow)
+		    else if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow)
 			{
                 tryEndEdit();
                 return this.n(false);
 			}
 
-            if (xq != null && xq.IsEditing)
+            if (currentGridEXRow != null && currentGridEXRow.IsEditing)
             {
-                if (xq.RowType == RowType.NewRecord)
+                if (currentGridEXRow.RowType == RowType.NewRecord)
                 {
-                    xq.CancelEdit();
+                    currentGridEXRow.CancelEdit();
                 }
                 else
                 {
-                    xq.EndEdit();
+                    currentGridEXRow.EndEdit();
                 }
             }
 			return true;
@@ -1266,7 +1266,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Commits a row whose a() is true, and cancels the edit of any other row. AddingRecord or
 		/// UpdatingRecord can refuse the commit. When DataChanged is false it returns true without
-		/// ending the edit. xq briefly holds the row found again for the data source, so the
+		/// ending the edit. currentGridEXRow briefly holds the row found again for the data source, so the
 		/// RecordAdded or RecordUpdated handlers see it; it is restored only if those handlers left
 		/// it unchanged.
 		/// </summary>
@@ -1292,13 +1292,13 @@ namespace Janus.Windows.GridEX
                     row.EndEdit();
                     yk = false;
                     
-                    GridEXRow tmpRow = xq;
+                    GridEXRow tmpRow = currentGridEXRow;
 
 					GridEXRow gridexRow = GetRow(rowSource);
 					if (gridexRow == null)
-						gridexRow = xq;
+						gridexRow = currentGridEXRow;
 
-					xq = gridexRow;
+					currentGridEXRow = gridexRow;
 
 				    if (row.RowType == RowType.NewRecord)
 				    {
@@ -1309,8 +1309,8 @@ namespace Janus.Windows.GridEX
 				        OnRecordUpdated(EventArgs.Empty);
 				    }
 
-				    if (xq == gridexRow)
-						xq = tmpRow;
+				    if (currentGridEXRow == gridexRow)
+						currentGridEXRow = tmpRow;
 				}
 				else
 				{
@@ -1351,18 +1351,18 @@ namespace Janus.Windows.GridEX
                 currencyManager.PositionChanged -= new EventHandler(CurrencyManager_PositionChanged);
                 currencyManager.ItemChanged -= new ItemChangedEventHandler(CurrencyManager_ItemChanged);
 			}
-		    xq.BeginEdit();
-			if (xq.RowType == RowType.NewRecord && xq.DataRow != null && xq.Table == RootTable && currencyManager != null)
+		    currentGridEXRow.BeginEdit();
+			if (currentGridEXRow.RowType == RowType.NewRecord && currentGridEXRow.DataRow != null && currentGridEXRow.Table == RootTable && currencyManager != null)
 			{
 			    for (int i = currencyManager.Count - 1; i >= 0; i--)
 			    {
-			        if (currencyManager.List[i] == xq.DataRow)
+			        if (currencyManager.List[i] == currentGridEXRow.DataRow)
 			        {
 			            if (currencyManager.Position == i)
 			                break;
 			            currencyManager.Position = i;
 
-			            foreach (GridEXCell cell in xq.Cells)
+			            foreach (GridEXCell cell in currentGridEXRow.Cells)
 			            {
                             cell.c();
 			            }

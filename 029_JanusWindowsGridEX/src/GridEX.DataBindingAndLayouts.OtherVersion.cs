@@ -142,7 +142,7 @@ namespace Janus.Windows.GridEX
 
       private void DrawGridEX(Graphics gi)
       {
-         if (uh == null)
+         if (dataSourceManager == null)
          {
             return;
          }
@@ -182,13 +182,13 @@ namespace Janus.Windows.GridEX
          Draw(fieldChooserPainter, gi);
          Draw(buttonFlatPainter, gi);
          // An open cell editor is cancelled if its cell is no longer visible after painting.
-         if (xz != null && !IsCellVisible(Row, Col))
+         if (editContainer != null && !IsCellVisible(Row, Col))
          {
             tryEndEdit(false);
          }
          // The navigator gets the current root row on every paint. The new-record button is only
          // ever set visible here, never hidden.
-         recordNavigator.SetRootRow(uh.RootRow);
+         recordNavigator.SetRootRow(dataSourceManager.RootRow);
          if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
          {
             recordNavigator.SetNewRecordVisible(true);

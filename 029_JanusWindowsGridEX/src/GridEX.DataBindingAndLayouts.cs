@@ -42,20 +42,20 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private void reinitRootList()
       {
-         if (uh.RootList != currencyManager.List)
+         if (dataSourceManager.RootList != currencyManager.List)
          {
-            uh.BindableRootList = new CurrencyManagerBindableList(currencyManager);
+            dataSourceManager.BindableRootList = new CurrencyManagerBindableList(currencyManager);
             UpdateRecords();
             RepaintControl();
             return;
          }
 
-         if (xq != null && xq.RowType == RowType.NewRecord && !isEscapeAfterInvalidUpdateContainer)
+         if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.NewRecord && !isEscapeAfterInvalidUpdateContainer)
          {
             // The column is read before CancelEdit and MoveToNewRecord, which may change it. It is
             // kept in saveRestoreColumnOrdinal, which UpdateRecords resets to null.
             GridEXColumn oldColumn = CurrentColumn;
-            xq.CancelEdit();
+            currentGridEXRow.CancelEdit();
             MoveToNewRecord();
             saveRestoreColumnOrdinal = oldColumn;
          }
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX
          }
 
          // Sample rows are used only while the control is hosted in a designer.
-         uh.UseSampleRows = this.DesignMode;
+         dataSourceManager.UseSampleRows = this.DesignMode;
 
          if (yd != null)
          {
@@ -189,7 +189,7 @@ namespace Janus.Windows.GridEX
          {
             // In this mode obj and dataMember are not stored. The grid binds to the currency
             // manager of whatever list the table exposes as its root.
-            BoundCurrencyManager = (CurrencyManager) bindingCtx[uh.RootList];
+            BoundCurrencyManager = (CurrencyManager) bindingCtx[dataSourceManager.RootList];
          }
 
          if (DesignMode)
@@ -251,9 +251,9 @@ namespace Janus.Windows.GridEX
             }
 
             oldRowCount = RowCount;
-            if (oldRowCount > 0 && vh < 0)
+            if (oldRowCount > 0 && firstRowIndex < 0)
             {
-               vh = 0;
+               firstRowIndex = 0;
             }
 
             // When the grid becomes empty, it moves to the new-record row if the root table has
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX
          // afterwards, either by resetRootTable(true) or directly when no root table was created.
          setRootTable(null, false);
          isCreatingStructure = true;
-         uh.CreateTableStructure(retrieveChildTables);
+         dataSourceManager.CreateTableStructure(retrieveChildTables);
          isCreatingStructure = false;
          if (RootTable != null)
          {
@@ -406,8 +406,8 @@ namespace Janus.Windows.GridEX
       {
          // Every helper receives this control as its owner, so they must be created before any
          // property that reaches them is used.
-         xo = new GridEXRowMap(this);
-         uh = new Janus.Windows.GridEX.Data.GridEXDataSourceManager(this);
+         rowMap = new GridEXRowMap(this);
+         dataSourceManager = new Janus.Windows.GridEX.Data.GridEXDataSourceManager(this);
          // The grid's tables: none until a root table is set.
          xv = n((GridEXTable)null);
          builtInTextList = new GridEXBuiltInTextList(this);
@@ -439,7 +439,7 @@ namespace Janus.Windows.GridEX
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public GridEXTable RootTable
       {
-         get { return (GridEXTable) uh.RootTable; }
+         get { return (GridEXTable) dataSourceManager.RootTable; }
          set { setRootTable(value, true); }
       }
 
@@ -450,13 +450,13 @@ namespace Janus.Windows.GridEX
       /// </summary>
       internal void setRootTable(GridEXTable value, bool calculateDimensions)
       {
-         if (uh.RootTable != value)
+         if (dataSourceManager.RootTable != value)
          {
             if (RootTable != null)
             {
                RootTable._SetGridEX(null);
             }
-            uh.RootTable = value;
+            dataSourceManager.RootTable = value;
             if (value != null)
             {
                value._SetGridEX(this);
@@ -611,7 +611,7 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private void applyCurrentLayout()
       {
-         xq = null;
+         currentGridEXRow = null;
          lastAppliedLayout = currentLayout;
          GridEXLayout layout = null;
          if (currentLayout != null)
@@ -679,7 +679,7 @@ namespace Janus.Windows.GridEX
          PropertyValue value = reader["GridEX"];
          if (value != null)
          {
-            xq = null;
+            currentGridEXRow = null;
             // A drop-down deserializes every saved property into itself. The grid reads only the
             // parts named by the layout's LayoutType, so parts the layout does not persist keep
             // their current values.
@@ -879,12 +879,12 @@ namespace Janus.Windows.GridEX
 
          // Records whether a current row existed before the refresh. Later branches raise
          // SelectionChanged only when one did, so an already empty grid raises no event.
-         bool noCurrentRow = xq == null;
+         bool noCurrentRow = currentGridEXRow == null;
          m(true);
 
          suspendUpdateUI = false;
 
-         vh = 0;
+         firstRowIndex = 0;
 
          if (currencyManager != null && currencyManager.Count > 0)
          {
@@ -898,7 +898,7 @@ namespace Janus.Windows.GridEX
             // falls back to the new-record row, then to -2 if that index is valid, and otherwise
             // only raises SelectionChanged.
             GridEXRow row = GetRow(currencyManager.Current);
-            if (row != null && row.IsVisible && !uh.RowManager.IsIndexSuspend)
+            if (row != null && row.IsVisible && !dataSourceManager.RowManager.IsIndexSuspend)
             {
                Row = row.Position;
             }
@@ -1026,7 +1026,7 @@ namespace Janus.Windows.GridEX
          }
          // The expandable cell editor is placed again after each paint, but only while the current
          // cell is visible.
-         if (xz != null && IsCellVisible(Row, CurrentColumn))
+         if (editContainer != null && IsCellVisible(Row, CurrentColumn))
          {
             updateEditControl();
          }
@@ -1178,7 +1178,7 @@ namespace Janus.Windows.GridEX
                RepaintControl();
                // Non-table views show only root-table rows, so a current row from a child table
                // moves to row 0.
-               if (viewMode != View.TableView && xq != null && xq.Table != RootTable)
+               if (viewMode != View.TableView && currentGridEXRow != null && currentGridEXRow.Table != RootTable)
                {
                   Row = 0;
                }
@@ -1251,7 +1251,7 @@ namespace Janus.Windows.GridEX
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public int FirstRow
       {
-         get { return vh; }
+         get { return firstRowIndex; }
          set
          {
             // Clamps the value to the range 0 to RowCount minus 1. With no rows, RowCount minus 1
@@ -1264,13 +1264,13 @@ namespace Janus.Windows.GridEX
             {
                value = 0;
             }
-            if (value != vh)
+            if (value != firstRowIndex)
             {
                if (View == View.TableView)
                {
                   // Table view first tries an incremental top-row change. Only if that fails does
                   // it set TopIndex and repaint in full.
-                  if (!TryFastVerticalScroll(vh, value))
+                  if (!TryFastVerticalScroll(firstRowIndex, value))
                   {
                      TopIndex = value;
                      RepaintControl();
@@ -1291,7 +1291,7 @@ namespace Janus.Windows.GridEX
 
       private int TopIndex
       {
-         get { return vh; }
+         get { return firstRowIndex; }
          set
          {
             // Uses the same clamp as FirstRow. Any open cell editor is cancelled before the top
@@ -1305,16 +1305,16 @@ namespace Janus.Windows.GridEX
                value = 0;
             }
 
-            if (value != vh)
+            if (value != firstRowIndex)
             {
                tryEndEdit(false);
-               vh = value;
-               // In single-card view the top row is the current row. After the UI moves, vh
+               firstRowIndex = value;
+               // In single-card view the top row is the current row. After the UI moves, firstRowIndex
                // is set to whatever Row actually became.
                if (viewMode == View.SingleCard)
                {
-                  n(vh);
-                  vh = Row;
+                  n(firstRowIndex);
+                  firstRowIndex = Row;
                }
             }
          }

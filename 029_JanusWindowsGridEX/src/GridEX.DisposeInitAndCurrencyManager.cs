@@ -54,10 +54,10 @@ namespace Janus.Windows.GridEX
 
 				// A header drag image and the tooltip window (with its message filter) are let go and set
 				// to null, so a repeated Dispose call skips them.
-				if (wt != null)
+				if (headerDrag != null)
 				{
-					wt.Dispose();
-					wt = null;
+					headerDrag.Dispose();
+					headerDrag = null;
 				}
 				if (toolTip != null)
 				{
@@ -244,9 +244,9 @@ namespace Janus.Windows.GridEX
 							// BindableRootList assignment and then put back to false, bracketing
 							// that single step.
 							boundDataManager = true;
-							uh.RootListReleased = true;
-							uh.BindableRootList = new CurrencyManagerBindableList(this.currencyManager);
-							uh.RootListReleased = false;
+							dataSourceManager.RootListReleased = true;
+							dataSourceManager.BindableRootList = new CurrencyManagerBindableList(this.currencyManager);
+							dataSourceManager.RootListReleased = false;
 							boundDataManager = false;
 							this.currencyManager.PositionChanged += new EventHandler(CurrencyManager_PositionChanged);
 							this.currencyManager.ItemChanged += new ItemChangedEventHandler(CurrencyManager_ItemChanged);
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 					{
 						// With no manager the root table loses its list, so the grid holds no
 						// bound rows.
-						uh.BindableRootList = null;
+						dataSourceManager.BindableRootList = null;
 					}
 
 					this.UpdateRecords();
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
 					// adding rows. Otherwise Row is set to -3.
 					if (allowInserion)
 						Refetch();
-					if (uh.AllowAddNew)
+					if (dataSourceManager.AllowAddNew)
 					{
 						MoveToNewRecord();
 						return;
@@ -382,7 +382,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (!this.DataChanged)
 			{
-				if (!uh.RowManager.IsIndexSuspend)
+				if (!dataSourceManager.RowManager.IsIndexSuspend)
 				{
 				}
 			}

@@ -2,7 +2,7 @@
  * Exposes the grid's events through the inherited Events list, each with a protected virtual
  * raiser, and uses some of them as veto points or callbacks for internal code. Check-state and
  * column-visibility changes ask handlers through a Cancel flag, and child lists and new combo
- * items come from args that handlers fill in. The search methods pass a filter condition to uh,
+ * items come from args that handlers fill in. The search methods pass a filter condition to dataSourceManager,
  * then bring matching rows into view and move to them or select them. GetClipString walks the
  * selected items, can add their ancestor rows, and writes each row as delimited text, with a
  * header whenever the table changes. The predefined format styles are created together in one
@@ -502,7 +502,7 @@ namespace Janus.Windows.GridEX
             // Only a non-null result counts as a match. The found row is made visible and then
             // moved to through g, and the method returns true. Otherwise nothing is moved and
             // false is returned.
-            JanusRow fromRow = this.uh.FindRow(condition, row, direction, false);
+            JanusRow fromRow = this.dataSourceManager.FindRow(condition, row, direction, false);
             if (fromRow != null)
             {
                 fromRow.EnsureVisible();
@@ -540,9 +540,9 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		public int FindAll(GridEXFilterCondition condition)
 		{
-			// uh.FindAll returns every match. An empty array returns 0 at once, without touching
+			// dataSourceManager.FindAll returns every match. An empty array returns 0 at once, without touching
 			// Row or the selection.
-			JanusRow[] foundRows = this.uh.FindAll(condition);
+			JanusRow[] foundRows = this.dataSourceManager.FindAll(condition);
 			if (foundRows.Length == 0)
 				return 0;
 			List<JanusRow> visibleRows = new List<JanusRow>();

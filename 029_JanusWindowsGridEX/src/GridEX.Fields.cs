@@ -13,34 +13,34 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX
 	{
 		// The current row (RowType, CancelEdit, Table; a() gives its Janus.Data row).
-		private GridEXRow xq;
+		private GridEXRow currentGridEXRow;
 
 		// The grid rows made for data rows, looked up by their data row.
-		private GridEXRowMap xo;
+		private GridEXRowMap rowMap;
 
 		// The window of the grid's tooltips, made on first need.
 		private ToolTipWindow toolTip;
 
 		// The data row of the last current record, by which the current row is found again after the rows are refreshed.
-		private object ui;
+		private object lastCurrentDataRow;
 
 		// The current column.
-		private GridEXColumn xs;
+		private GridEXColumn currentGridEXColumn;
 
 		// The data source manager (RootRow, RowManager, CheckedBehavior).
-		private Janus.Windows.GridEX.Data.GridEXDataSourceManager uh;
+		private Janus.Windows.GridEX.Data.GridEXDataSourceManager dataSourceManager;
 
 		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
-		private HeaderDragImage wt;
+		private HeaderDragImage headerDrag;
 
 		// The edit control container of the cell being edited.
-		private CellEditorContainer xz;
+		private CellEditorContainer editContainer;
 
 		// The layout item under the mouse.
-		private LayoutItem wu;
+		private LayoutItem hotLayoutItem;
 
-		// The new row.
-		private GridEXRow xp;
+		// The filter row.
+		private GridEXRow filterRow;
 
 		// The view (table, card or single card) that the View property sets.
 		private View viewMode;
@@ -48,26 +48,26 @@ namespace Janus.Windows.GridEX
 		// Whether child tables are shown (the Hierarchical property).
 		private bool hierarchical;
 
-		private LayoutRowInfoCollection vl;
+		private LayoutRowInfoCollection bodyLayoutRows;
 
 		// The cards of the card and single-card views.
-		private CardLayoutInfoCollection vk;
+		private CardLayoutInfoCollection cardLayouts;
 
 		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
-		private LayoutRowInfoCollection vu;
+		private LayoutRowInfoCollection previousLayoutRows;
 		private int yq = 12;
 		private int yr;
-		private bool xt;
+		private bool suspendEnsureVisible;
 		private bool vj;
 		private bool yk;
 		private int wf;
-		private LayoutRowInfoCollection vm;
+		private LayoutRowInfoCollection topLayoutRows;
 		private LayoutItem wq;
 		private bool ym;
 		private bool xx;
 		private BufferedGraphics aft;
 		private int vt;
-		private int vh;
+		private int firstRowIndex;
 		private int vs;
 		private Timer ya;
 		private LayoutItem wd;
@@ -76,9 +76,9 @@ namespace Janus.Windows.GridEX
 		private Timer aeq;
 		private CellEditorContainer aev;
 		private string aep;
-		private int vr;
+		private int maxCardHeight;
 		private bool yy = true;
-		private LayoutRowInfoCollection vn;
+		private LayoutRowInfoCollection bottomLayoutRows;
 		private LayoutItem ws;
 		private LayoutItem wo;
 		private UpdateMode aer;

@@ -1,10 +1,10 @@
 /*
  * Gives the grid live feedback while a header is dragged, and maps points to grid elements. aa
- * runs on each drag step. It takes the layout row under the pointer and stores it in wt.ajp. It
- * then compares that row with the dragged item in wt.ajq and calls wt.a with whether the drop is
+ * runs on each drag step. It takes the layout row under the pointer and stores it in headerDrag.ajp. It
+ * then compares that row with the dragged item in headerDrag.ajq and calls headerDrag.a with whether the drop is
  * allowed. On header rows it scrolls sideways in 80-pixel steps near the edges. It also works out
- * a target position in wt.ajo, where -1 means none, and a zero-width marker rectangle that is
- * drawn in screen coordinates with wt.DrawArrows. The public FromPoint and HitTest methods turn
+ * a target position in headerDrag.ajo, where -1 means none, and a zero-width marker rectangle that is
+ * drawn in screen coordinates with headerDrag.DrawArrows. The public FromPoint and HitTest methods turn
  * the cursor position into client coordinates and look up the layout item under the point with
  * this.e.
  */
@@ -27,36 +27,36 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Handles one drag step: checks the field choosers, then the header row or group-by box
         /// under the pointer, and finishes by drawing or erasing the arrows. Every exit sets the
-        /// acceptance flag through wt.a. Only the header-row path may also scroll the grid.
+        /// acceptance flag through headerDrag.a. Only the header-row path may also scroll the grid.
         /// </summary>
         // Whether a header of the layout is the one being dragged: the drag carries a copy of it (the layout's own
         // items are released when it is laid out again), so the two are matched by kind, column, set and group.
         private bool IsDraggedHeader(LayoutItem item)
         {
-            LayoutItem dragged = wt == null ? null : wt.ajq;
+            LayoutItem dragged = headerDrag == null ? null : headerDrag.ajq;
             return dragged != null && item != null && item.ItemType == dragged.ItemType && item.Column == dragged.Column
                 && item.ColumnSet == dragged.ColumnSet && item.Group == dragged.Group;
         }
 
         private void aa()
         {
-            // The pointer is read in screen coordinates before wt.Move() and only then turned into
+            // The pointer is read in screen coordinates before headerDrag.Move() and only then turned into
             // client coordinates, so the row lookup below uses client space.
             Point pt = Control.MousePosition;
-            wt.Move();
+            headerDrag.Move();
             pt = this.PointToClient(pt);
             // A drop over the visible field chooser (zj), where a dropped column is hidden, is
             // accepted straight away and skips all grid-side handling; the chooser is tested with
             // the screen position, not the client point.
             if (zj != null && zj.c())
             {
-                wt.a(true);
+                headerDrag.a(true);
                 return;
             }
-            // Later code reads the row through both row and wt.ajp, so the two must stay the same
+            // Later code reads the row through both row and headerDrag.ajp, so the two must stay the same
             // object for the rest of the call.
             LayoutRowInfo row = this.GetRowAt(pt);
-            wt.ajp = row;
+            headerDrag.ajp = row;
             if (row != null)
             {
                 int frozenX;
@@ -66,29 +66,29 @@ namespace Janus.Windows.GridEX
                         // A group-by box header can be dropped back onto the header row only when
                         // it carries a column (bau not null) and that column's table is the table
                         // of this row.
-                        if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                        if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            wt.a(wt.ajq.Column != null && row.Table == wt.ajq.Column.Table);
+                            headerDrag.a(headerDrag.ajq.Column != null && row.Table == headerDrag.ajq.Column.Table);
                         }
-                        else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
+                        else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
                         {
                             // A dragged column whose Position is below this.bw() is accepted only
                             // while it is hidden. Any other column is accepted only on a header
                             // row of its own table.
-                            if (wt.ajq.Column.Position < this.bw())
-                                wt.a(!wt.ajq.Column.Visible);
+                            if (headerDrag.ajq.Column.Position < this.bw())
+                                headerDrag.a(!headerDrag.ajq.Column.Visible);
                             else
-                                wt.a(row.Table == wt.ajq.Column.Table);
+                                headerDrag.a(row.Table == headerDrag.ajq.Column.Table);
                         }
                         else {
                             // Any remaining item type (a column set header) must belong to the
                             // row's table.
-                            wt.a(row.Table == wt.ajq.ColumnSet.Table);
+                            headerDrag.a(row.Table == headerDrag.ajq.ColumnSet.Table);
                         }
                         
                         // Once the drop is rejected, no scrolling and no marker work happens, and
                         // any arrows already drawn are left as they are.
-                        if (!wt.a())
+                        if (!headerDrag.a())
                             break;
 
                         // frozenX marks where back-scrolling starts. With this.bw() at zero it
@@ -120,13 +120,13 @@ namespace Janus.Windows.GridEX
                             {
                                 // The arrows and the drag header image are erased before scrolling
                                 // and Update repaints at once, so neither is left behind on the
-                                // moved content. wt.Move() then redraws the drag image at its new
+                                // moved content. headerDrag.Move() then redraws the drag image at its new
                                 // place.
-                                wt.EraseArrows();
-                                wt.EraseHeader();
+                                headerDrag.EraseArrows();
+                                headerDrag.EraseHeader();
                                 this.d(this.vg - 80);
                                 this.Update();
-                                wt.Move();
+                                headerDrag.Move();
                             }
                         }
                         else
@@ -150,8 +150,8 @@ namespace Janus.Windows.GridEX
                                 // the client edge.
                                 if (tableWidth - this.vg > this.ClientRectangle.Width)
                                 {
-                                    wt.EraseArrows();
-                                    wt.EraseHeader();
+                                    headerDrag.EraseArrows();
+                                    headerDrag.EraseHeader();
                                     int newPos = this.vg + 80;
                                     if (tableWidth - newPos < this.ClientRectangle.Width)
                                     {
@@ -159,7 +159,7 @@ namespace Janus.Windows.GridEX
                                     }
                                     this.d(newPos);
                                     this.Update();
-                                    wt.Move();
+                                    headerDrag.Move();
                                 }
                             }
                         }
@@ -168,14 +168,14 @@ namespace Janus.Windows.GridEX
 
                         // The target is reset before the scan, so it stays -1 if no header under
                         // the pointer fits the dragged item's kind.
-                        wt.ajo = -1;
+                        headerDrag.ajo = -1;
                         foreach (LayoutItem column in row.items)
                         {
                             // Each cell's client rectangle is computed before the type test, so
                             // after the loop marker holds the last cell visited even when nothing
                             // matched.
                             marker = this.AdjustCalcRectangle(column.GetBounds(), column.Scrollable);
-                            if (wt.ajq.ItemType == LayoutItemType.ColumnHeader || wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                            if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader || headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                             {
                                 if (column.ItemType == LayoutItemType.ColumnHeader &&
                                     marker.Contains(pt))
@@ -197,22 +197,22 @@ namespace Janus.Windows.GridEX
                                             // Reordering by target index is done only in
                                             // UseColumns layout. In any other cell layout mode,
                                             // dropping onto a column header is refused.
-                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.Position + 1;
+                                                headerDrag.ajo = column.Column.Position + 1;
                                                 // A target index below this.bw() is refused, so a
                                                 // column cannot be dropped in front of that
                                                 // boundary.
-                                                if (wt.ajo < this.bw())
+                                                if (headerDrag.ajo < this.bw())
                                                 {
-                                                    wt.ajo = -1;
-                                                    wt.a(false);
+                                                    headerDrag.ajo = -1;
+                                                    headerDrag.a(false);
                                                 }
                                             }
                                             else
                                             {
-                                                wt.ajo = -1;
-                                                wt.a(false);
+                                                headerDrag.ajo = -1;
+                                                headerDrag.a(false);
                                             }
                                         }
                                         else
@@ -221,13 +221,13 @@ namespace Janus.Windows.GridEX
                                             // edge and the target is the column's own bcs, meaning
                                             // before it.
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.Position;
-                                                if (wt.ajo < this.bw())
+                                                headerDrag.ajo = column.Column.Position;
+                                                if (headerDrag.ajo < this.bw())
                                                 {
-                                                    wt.ajo = -1;
-                                                    wt.a(false);
+                                                    headerDrag.ajo = -1;
+                                                    headerDrag.a(false);
                                                 }
                                                 else if (this.bw() != 0)
                                                 {
@@ -242,15 +242,15 @@ namespace Janus.Windows.GridEX
                                                     frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
-                                                        wt.ajo = -1;
-                                                        wt.a(false);
+                                                        headerDrag.ajo = -1;
+                                                        headerDrag.a(false);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                wt.ajo = -1;
-                                                wt.a(false);
+                                                headerDrag.ajo = -1;
+                                                headerDrag.a(false);
                                             }
                                         }
                                     }
@@ -264,31 +264,31 @@ namespace Janus.Windows.GridEX
                                         if (marker.Right - pt.X > pt.X - marker.X)
                                         {
                                             marker = new Rectangle(marker.X, marker.Top, 0, marker.Height);
-                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.Position + 1;
-                                                if (wt.ajo < this.bw())
+                                                headerDrag.ajo = column.Column.Position + 1;
+                                                if (headerDrag.ajo < this.bw())
                                                 {
-                                                    wt.ajo = -1;
-                                                    wt.a(false);
+                                                    headerDrag.ajo = -1;
+                                                    headerDrag.a(false);
                                                 }
                                             }
                                             else
                                             {
-                                                wt.ajo = -1;
-                                                wt.a(false);
+                                                headerDrag.ajo = -1;
+                                                headerDrag.a(false);
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.Position;
-                                                if (wt.ajo < this.bw())
+                                                headerDrag.ajo = column.Column.Position;
+                                                if (headerDrag.ajo < this.bw())
                                                 {
-                                                    wt.ajo = -1;
-                                                    wt.a(false);
+                                                    headerDrag.ajo = -1;
+                                                    headerDrag.a(false);
                                                 }
                                                 else if (this.bw() != 0)
                                                 {
@@ -302,22 +302,22 @@ namespace Janus.Windows.GridEX
                                                     frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
-                                                        wt.ajo = -1;
-                                                        wt.a(false);
+                                                        headerDrag.ajo = -1;
+                                                        headerDrag.a(false);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                wt.ajo = -1;
-                                                wt.a(false);
+                                                headerDrag.ajo = -1;
+                                                headerDrag.a(false);
                                             }
                                         }
                                     }
                                     break;
                                 }
                             }
-                            else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+                            else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
                             {
                                 // Column set headers are compared only with other column set
                                 // headers, and their targets use the set's Position. These targets
@@ -332,12 +332,12 @@ namespace Janus.Windows.GridEX
                                             if (pt.X - marker.X > marker.Right - pt.X)
                                             {
                                                 marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.ColumnSet.Position + 1;
+                                                headerDrag.ajo = column.ColumnSet.Position + 1;
                                             }
                                             else
                                             {
                                                 marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.ColumnSet.Position;
+                                                headerDrag.ajo = column.ColumnSet.Position;
                                             }
                                         }
                                         else
@@ -349,17 +349,17 @@ namespace Janus.Windows.GridEX
                                             if (marker.Right - pt.X > pt.X - marker.X)
                                             {
                                                 marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.ColumnSet.Position + 1;
+                                                headerDrag.ajo = column.ColumnSet.Position + 1;
                                             }
                                             else
                                             {
                                                 marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.ColumnSet.Position;
+                                                headerDrag.ajo = column.ColumnSet.Position;
                                             }
                                         }
                                     }
                                     else
-                                        wt.ajo = -1;
+                                        headerDrag.ajo = -1;
                                     break;
                                 }
                             }
@@ -368,38 +368,38 @@ namespace Janus.Windows.GridEX
                         // layout. That covers UseColumns when Columns.a() returns null, and
                         // UseColumnSets with no visible set. The marker comes from cmz() and takes
                         // the dragged header's height.
-                        if (wt.ajo == -1)
+                        if (headerDrag.ajo == -1)
                         {
-                            if (wt.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumns &&
-                                wt.ajp.Table.Columns.a() == null)
+                            if (headerDrag.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumns &&
+                                headerDrag.ajp.Table.Columns.a() == null)
                             {
-                                wt.ajo = 0;
-                                marker = wt.ajp.GetBounds();
-                                marker.Height = wt.ajq.Bounds.Height;
+                                headerDrag.ajo = 0;
+                                marker = headerDrag.ajp.GetBounds();
+                                marker.Height = headerDrag.ajq.Bounds.Height;
                             }
-                            else if (wt.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+                            else if (headerDrag.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
                             {
                                 int visibleSets = 0;
-                                foreach (GridEXColumnSet cs in wt.ajp.Table.ColumnSets)
+                                foreach (GridEXColumnSet cs in headerDrag.ajp.Table.ColumnSets)
                                 {
                                     if (cs.Visible)
                                         visibleSets++;
                                 }
                                 if (visibleSets == 0)
                                 {
-                                    wt.ajo = 0;
-                                    marker = wt.ajp.GetBounds();
-                                    marker.Height = wt.ajq.Bounds.Height;
+                                    headerDrag.ajo = 0;
+                                    marker = headerDrag.ajp.GetBounds();
+                                    marker.Height = headerDrag.ajq.Bounds.Height;
                                 }
                             }
                         }
-                        if (wt.ajo != -1)
+                        if (headerDrag.ajo != -1)
                         {
                             // A marker on either vertical edge of the dragged header itself, at
                             // the same top, means the drop would not move it, so the arrows are
                             // erased. Only a marker on another header, or at another height, is
                             // drawn.
-                            Rectangle col = this.AdjustCalcRectangle(wt.ajq.GetBounds(), wt.ajq.Scrollable);
+                            Rectangle col = this.AdjustCalcRectangle(headerDrag.ajq.GetBounds(), headerDrag.ajq.Scrollable);
                             if ((marker.X != col.X && marker.X != col.Right) || marker.Y != col.Y)
                             {
                                 // The marker's x is clamped into the client area before turning it
@@ -410,57 +410,57 @@ namespace Janus.Windows.GridEX
                                 if (marker.X > this.ClientRectangle.Right)
                                     marker.X = this.ClientRectangle.Right;
                                 marker.Location = this.PointToScreen(marker.Location);
-                                wt.DrawArrows(marker);
+                                headerDrag.DrawArrows(marker);
                             }
                             else
-                                wt.EraseArrows();
+                                headerDrag.EraseArrows();
                         }
                         else
-                            wt.EraseArrows();
+                            headerDrag.EraseArrows();
                         break;
                     case LayoutRowType.GroupByBox:
                         // Only column headers and group-by box headers may be dropped into the
                         // group-by box. Acceptance starts from the AllowGroup of the table given
-                        // by wt.ajq.a(). A column header also needs the column's own AllowGroup.
-                        if (wt.ajq.ItemType == LayoutItemType.ColumnHeader || wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                        // by headerDrag.ajq.a(). A column header also needs the column's own AllowGroup.
+                        if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader || headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            wt.a(wt.ajq.Table.AllowGroup);
-                            if (wt.ajq.ItemType == LayoutItemType.ColumnHeader &&
-                                !wt.ajq.Column.AllowGroup)
-                                wt.a(false);
+                            headerDrag.a(headerDrag.ajq.Table.AllowGroup);
+                            if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader &&
+                                !headerDrag.ajq.Column.AllowGroup)
+                                headerDrag.a(false);
                             // When the dragged item's table is the root table, or its parent table
                             // does not group by the item's column (CanGroupBy), the box row must belong
                             // to that same table. Otherwise it must belong to the parent table, or to
                             // RootTable when there is none.
-                            if (wt.ajq.Table._IsRoot() || wt.ajq.Table.ParentTable == null || wt.ajq.Column == null || !wt.ajq.Table.ParentTable.CanGroupBy(wt.ajq.Column))
+                            if (headerDrag.ajq.Table._IsRoot() || headerDrag.ajq.Table.ParentTable == null || headerDrag.ajq.Column == null || !headerDrag.ajq.Table.ParentTable.CanGroupBy(headerDrag.ajq.Column))
                             {
-                                if (row.Table != wt.ajq.Table)
-                                    wt.a(false);
+                                if (row.Table != headerDrag.ajq.Table)
+                                    headerDrag.a(false);
                             }
                             else
                             {
-                                GridEXTable parentTable = wt.ajq.Table.ParentTable;
+                                GridEXTable parentTable = headerDrag.ajq.Table.ParentTable;
                                 if (parentTable == null)
                                     parentTable = this.RootTable;
                                 if (parentTable != row.Table)
-                                    wt.a(false);
+                                    headerDrag.a(false);
                             }
                         }
                         else
-                            wt.a(false);
-                        if (row != null && row.Table != null && wt.ajq.ItemType == LayoutItemType.ColumnHeader)
+                            headerDrag.a(false);
+                        if (row != null && row.Table != null && headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
                         {
                             // When the row's table cannot group by the column, acceptance is
                             // worked out again, which can overturn the result above. The table
-                            // from wt.ajq.Table.ParentTable must be null or the row's table; a null falls
+                            // from headerDrag.ajq.Table.ParentTable must be null or the row's table; a null falls
                             // back to row.azx. That table must not allow child-table groups,
                             // through an explicit False or a Default that inherits a false
                             // grid-level AllowChildTableGroups. The column must come from another
                             // table. Then both AllowGroup flags decide; in every other case the
                             // drop is refused.
-                            if (!row.Table.CanGroupBy(wt.ajq.Column))
+                            if (!row.Table.CanGroupBy(headerDrag.ajq.Column))
                             {
-                                GridEXTable groupTable = wt.ajq.Table.ParentTable;
+                                GridEXTable groupTable = headerDrag.ajq.Table.ParentTable;
 
                                 if (groupTable == null || groupTable == row.Table)
                                 {
@@ -470,24 +470,24 @@ namespace Janus.Windows.GridEX
                                         (groupTable.AllowChildTableGroups == InheritableBoolean.Default &&
                                         !this.AllowChildTableGroups))
                                     {
-                                        if (groupTable != wt.ajq.Column.Table)
-                                            wt.a(wt.ajq.Table.AllowGroup &&
-                                                wt.ajq.Column.AllowGroup);
+                                        if (groupTable != headerDrag.ajq.Column.Table)
+                                            headerDrag.a(headerDrag.ajq.Table.AllowGroup &&
+                                                headerDrag.ajq.Column.AllowGroup);
                                         else
-                                            wt.a(false);
+                                            headerDrag.a(false);
                                     }
                                     else
-                                        wt.a(false);
+                                        headerDrag.a(false);
                                 }
                                 else
-                                    wt.a(false);
+                                    headerDrag.a(false);
                             }
                         }
-                        if (wt.a())
+                        if (headerDrag.a())
                         {
                             marker = Rectangle.Empty;
 
-                            wt.ajo = -1;
+                            headerDrag.ajo = -1;
                             foreach (LayoutItem column in row.items)
                             {
                                 // In left-to-right layout the first group header whose right edge
@@ -503,13 +503,13 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
-                                                wt.ajo = column.Group.Index;
+                                                headerDrag.ajo = column.Group.Index;
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            wt.ajo = column.Group.Index + 1;
+                                            headerDrag.ajo = column.Group.Index + 1;
                                         }
                                         break;
                                     }
@@ -528,13 +528,13 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
-                                                wt.ajo = column.Group.Index + 1;
+                                                headerDrag.ajo = column.Group.Index + 1;
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            wt.ajo = column.Group.Index;
+                                            headerDrag.ajo = column.Group.Index;
                                         }
                                         break;
                                     }
@@ -544,29 +544,29 @@ namespace Janus.Windows.GridEX
                             // groups present the target is the last group's Index + 1. With none
                             // the target is 0 and the marker is taken from the GroupByBoxInfo
                             // item.
-                            if (wt.ajo == -1)
+                            if (headerDrag.ajo == -1)
                             {
-                                wt.ajo = wt.ajp.Table.Groups.Count;
+                                headerDrag.ajo = headerDrag.ajp.Table.Groups.Count;
 
                                 GridEXGroup lastGroup = null;
                                 LayoutItemType itemType = LayoutItemType.GroupByBoxInfo;
 
-                                if (wt.ajp.Table.Groups.Count > 0)
+                                if (headerDrag.ajp.Table.Groups.Count > 0)
                                 {
-                                    lastGroup = wt.ajp.Table.Groups[wt.ajp.Table.Groups.Count - 1];
+                                    lastGroup = headerDrag.ajp.Table.Groups[headerDrag.ajp.Table.Groups.Count - 1];
                                     itemType = LayoutItemType.GroupByBoxHeader;
-                                    wt.ajo = lastGroup.Index + 1;
+                                    headerDrag.ajo = lastGroup.Index + 1;
                                 }
                                 else
                                 {
-                                    wt.ajo = 0;
+                                    headerDrag.ajo = 0;
                                 }
 
 
                                 // The loop keeps the last matching cell. That is the last group's
                                 // header, or the info item when lastGroup is null because only the
                                 // info item has a null group, and its edge becomes the marker.
-                                foreach (LayoutItem cell in wt.ajp.Items)
+                                foreach (LayoutItem cell in headerDrag.ajp.Items)
                                 {
                                     if (cell.ItemType == itemType && cell.Group == lastGroup)
                                     {
@@ -586,29 +586,29 @@ namespace Janus.Windows.GridEX
                                     }
                                 }
                             }
-                            if (wt.ajo != -1)
+                            if (headerDrag.ajo != -1)
                             {
                                 // A column header being dropped into the box always shows arrows
                                 // at the computed place.
-                                if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
+                                if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
                                 {
                                     if (marker.X < 0)
                                         marker.X = 0;
                                     if (marker.X > this.ClientRectangle.Right)
                                         marker.X = this.ClientRectangle.Right;
                                     marker.Location = this.PointToScreen(marker.Location);
-                                    wt.DrawArrows(marker);
+                                    headerDrag.DrawArrows(marker);
                                 }
-                                else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                                else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                                 {
                                     // A group header moved within its own table shows arrows only
                                     // when the target changes its order. For a group at Index 2,
                                     // targets 2 and 3 would leave it in place and are skipped. An
                                     // Index of -1 bypasses the second check.
-                                    if (wt.ajq.Table == wt.ajp.Table && wt.ajq.Group.Index != wt.ajo &&
-                                        (wt.ajq.Group.Index + 1 != wt.ajo || wt.ajq.Group.Index == -1))
+                                    if (headerDrag.ajq.Table == headerDrag.ajp.Table && headerDrag.ajq.Group.Index != headerDrag.ajo &&
+                                        (headerDrag.ajq.Group.Index + 1 != headerDrag.ajo || headerDrag.ajq.Group.Index == -1))
                                     {
-                                        Rectangle headerRect = this.AdjustCalcRectangle(wt.ajq.GetBounds(), wt.ajq.Scrollable);
+                                        Rectangle headerRect = this.AdjustCalcRectangle(headerDrag.ajq.GetBounds(), headerDrag.ajq.Scrollable);
                                         if (marker.X != headerRect.X && marker.X != headerRect.Right)
                                         {
                                             if (marker.X < 0)
@@ -616,27 +616,27 @@ namespace Janus.Windows.GridEX
                                             if (marker.X > this.ClientRectangle.Right)
                                                 marker.X = this.ClientRectangle.Right;
                                             marker.Location = this.PointToScreen(marker.Location);
-                                            wt.DrawArrows(marker);
+                                            headerDrag.DrawArrows(marker);
                                         }
                                         else
-                                            wt.EraseArrows();
+                                            headerDrag.EraseArrows();
                                     }
                                     else
                                     {
                                         // A group header dragged in from another table's box
                                         // always shows arrows, because any target there is a real
                                         // move.
-                                        if (wt.ajq.Table != wt.ajp.Table)
+                                        if (headerDrag.ajq.Table != headerDrag.ajp.Table)
                                         {
                                             if (marker.X < 0)
                                                 marker.X = 0;
                                             if (marker.X > this.ClientRectangle.Right)
                                                 marker.X = this.ClientRectangle.Right;
                                             marker.Location = this.PointToScreen(marker.Location);
-                                            wt.DrawArrows(marker);
+                                            headerDrag.DrawArrows(marker);
                                         }
                                         else
-                                            wt.EraseArrows();
+                                            headerDrag.EraseArrows();
                                     }
                                 }
                             }
@@ -644,12 +644,12 @@ namespace Janus.Windows.GridEX
                         break;
                     default:
                         // Any other row type under the pointer refuses the drop.
-                        wt.a(false);
+                        headerDrag.a(false);
                         break;
                 }
             }
             else
-                wt.a(false);
+                headerDrag.a(false);
         }
 
         /// <summary>

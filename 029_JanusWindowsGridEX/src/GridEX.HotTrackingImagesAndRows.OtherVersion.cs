@@ -81,7 +81,7 @@ namespace Janus.Windows.GridEX
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
 			// Negative positions: -2 gives GetFilterRow() when newRecordNavigationMode is not None, -1 gives
-			// g(uh.NewRow) when IsNewRowOnTop() is true, and any other negative value gives null.
+			// g(dataSourceManager.NewRow) when IsNewRowOnTop() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (rowPosition == -1 && IsNewRowOnTop())
 				{
-					return g(uh.NewRow);
+					return g(dataSourceManager.NewRow);
 				}
 				return null;
 			}
@@ -98,7 +98,7 @@ namespace Janus.Windows.GridEX
 				return null;
 			else if (rowPosition == TableHeaderPosition)
 			{
-				return g(uh.a());
+				return g(dataSourceManager.a());
 			}
 			else if (rowPosition <= RowCount - 1)
 			{

@@ -6,7 +6,7 @@
  * when no button is down does it hit-test and
  * call SetHotItem, which also picks the tooltip item. Layout properties store their backing field
  * and call n(); the rest of the file expands rows and cards, selects the image list, and maps
- * positions, data records and totals to GridEXRow objects through uh and g.
+ * positions, data records and totals to GridEXRow objects through dataSourceManager and g.
  */
 using System;
 using System.Collections.Generic;
@@ -131,22 +131,22 @@ namespace Janus.Windows.GridEX
 			// returned, so where rows overlap, top and bottom rows take precedence over body rows.
 			if (this.viewMode == View.TableView)
 			{
-				jnsc = this.GetItemAt(vm, clientX, clientY);
+				jnsc = this.GetItemAt(topLayoutRows, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
-				jnsc = this.GetItemAt(vn, clientX, clientY);
+				jnsc = this.GetItemAt(bottomLayoutRows, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
-				jnsc = this.GetItemAt(vl, clientX, clientY);
+				jnsc = this.GetItemAt(bodyLayoutRows, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
 			}
-			else if (vk != null)
+			else if (cardLayouts != null)
 			{
 				int i;                
 				Rectangle rect;
 				LayoutItem jnsc2;
-				foreach (CardLayoutInfo jcnc in vk)
+				foreach (CardLayoutInfo jcnc in cardLayouts)
 				{
 					// Card bounds from cly() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Returns the first top row, then the first body row, whose span contains point.Y. Here
 		/// the span is half-open, from a().Y inclusive to a().Y + azz exclusive, so a boundary
-		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and vn
+		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and bottomLayoutRows
 		/// is not searched.
 		/// </summary>
 		private LayoutRowInfo GetRowAt(Point point)
@@ -200,9 +200,9 @@ namespace Janus.Windows.GridEX
 				return null;
 
 			// Search in all rows.
-			if (vm != null)
+			if (topLayoutRows != null)
 			{                
-				foreach (LayoutRowInfo jsnr in vm)
+				foreach (LayoutRowInfo jsnr in topLayoutRows)
 				{
 					if (point.Y >= jsnr.Location.Y)
 					{
@@ -211,9 +211,9 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			if (vl != null)
+			if (bodyLayoutRows != null)
 			{
-				foreach (LayoutRowInfo jsnr in vl)
+				foreach (LayoutRowInfo jsnr in bodyLayoutRows)
 				{
 					if (point.Y >= jsnr.Location.Y)
 					{
@@ -236,9 +236,9 @@ namespace Janus.Windows.GridEX
 			if (!r.Contains(point))
 				return null;
 
-			if (vk != null)
+			if (cardLayouts != null)
 			{
-				foreach (CardLayoutInfo jcnc in vk)
+				foreach (CardLayoutInfo jcnc in cardLayouts)
 				{
 					if (jcnc.cly().Contains(point))
 						return jcnc;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 				this.toolTipItem = jnsr;
 				// The tooltip is hidden for a null item, and for the current cell when EditMode is
 				// Never.
-				if (this.toolTipItem == null || (this.toolTipItem == this.a(this.xq, this.xs) && this.EditMode == EditMode.Never))
+				if (this.toolTipItem == null || (this.toolTipItem == this.a(this.currentGridEXRow, this.currentGridEXColumn) && this.EditMode == EditMode.Never))
 				{
 					HideToolTip();
 					return;
@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX
 			// starts the header drag. The drag image is made only when the pressed header may be
 			// dragged (wv 1), and wv is reset in every case.
 			Size dragSize = SystemInformation.DragSize;
-			if (wu != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
+			if (hotLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
 			{
 				int tmpRet = wv;
 				wv = 0;
@@ -567,8 +567,8 @@ namespace Janus.Windows.GridEX
 						HotItem.Pressed = true;
                         if (this.wd.ItemType == LayoutItemType.CellDownButton || this.wd.ItemType == LayoutItemType.CellUpButton)
 						{
-							if (this.xz != null)
-								this.xz.ResumeUpDownRepeater();
+							if (this.editContainer != null)
+								this.editContainer.ResumeUpDownRepeater();
 						}
 						this.e(wd);                        
 					}
@@ -579,8 +579,8 @@ namespace Janus.Windows.GridEX
                     HotItem.Pressed = false;
                     if (this.wd.ItemType == LayoutItemType.CellDownButton || this.wd.ItemType == LayoutItemType.CellUpButton)
 					{
-						if (this.xz != null)
-							this.xz.SuspendUpDownRepeater();
+						if (this.editContainer != null)
+							this.editContainer.SuspendUpDownRepeater();
 					}
 					this.e(wd);
 				}
@@ -704,7 +704,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Row, group and self-referencing expand boxes all map to the Position of their row's
 			// GridEXRow.
-			if (vl == null)
+			if (bodyLayoutRows == null)
 				return -1;
 			LayoutItem node = GetItemAt(clientX, clientY);
 			if (node.ItemType == LayoutItemType.ExpandBox || node.ItemType == LayoutItemType.GroupExpandBox || node.ItemType == LayoutItemType.SelfReferencingExpandBox)
@@ -722,9 +722,9 @@ namespace Janus.Windows.GridEX
 		{
 			// Checks the CardExpandBox items of every card directly, without testing the card
 			// bounds first, and returns record.a() of the first box that contains the point.
-			if (this.vk == null)
+			if (this.cardLayouts == null)
 				return -1;
-		    foreach (CardLayoutInfo record in this.vk)
+		    foreach (CardLayoutInfo record in this.cardLayouts)
 		    {
                 foreach (LayoutItem node in record.avy)
                 {
@@ -1204,21 +1204,21 @@ namespace Janus.Windows.GridEX
 		internal void RefreshTotals()
 		{
 			// After the row manager refresh, every group footer or total row among the grid rows
-			// in xo gets apm set, and c() then drops the marked rows so they are made again.
-			uh.RowManager.Refresh();
-			foreach (GridEXRow updateTotalRow in xo)
+			// in rowMap gets apm set, and c() then drops the marked rows so they are made again.
+			dataSourceManager.RowManager.Refresh();
+			foreach (GridEXRow updateTotalRow in rowMap)
 			{
 				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
 					updateTotalRow.apm = true;
 			}
-			xo.c();
+			rowMap.c();
 
 			// A current footer or total row is set to null and then back to the same position so
 			// that it is set again. For example, Row 12 becomes ChangeCurrentRow(null) followed by
 			// ChangeCurrentRow(GetRow(12)).
-			if (this.xq != null)
+			if (this.currentGridEXRow != null)
 			{
-                if (this.xq.RowType == RowType.GroupFooter || this.xq.RowType == RowType.TotalRow)
+                if (this.currentGridEXRow.RowType == RowType.GroupFooter || this.currentGridEXRow.RowType == RowType.TotalRow)
 				{
 					int pos = Row;
 					ChangeCurrentRow((GridEXRow)null, true);
@@ -1264,7 +1264,7 @@ namespace Janus.Windows.GridEX
 			// wrapped by GetGridEXRow; no range check is done here.
 			if (rowPosition == -2)
 				return GetFilterRow();
-			JanusRow row = uh.RowManager[rowPosition];
+			JanusRow row = dataSourceManager.RowManager[rowPosition];
 			return GetGridEXRow(row);
 		}
 
@@ -1277,7 +1277,7 @@ namespace Janus.Windows.GridEX
 		public GridEXRow GetRow(object dataRow)
 		{
 			// Gives null when the data record is not found by FindDataRow.
-			JanusRow row = uh.FindDataRow(dataRow);
+			JanusRow row = dataSourceManager.FindDataRow(dataRow);
 			if (row == null)
 				return null;
 			return GetGridEXRow(row);
@@ -1292,9 +1292,9 @@ namespace Janus.Windows.GridEX
 			// Returns only top-level rows of the root row that pass IsRowVisible, in their
 			// original order. The result is an empty array, never null, when there is no data
 			// manager or root row.
-			if (uh != null && uh.RootRow != null)
+			if (dataSourceManager != null && dataSourceManager.RootRow != null)
 			{
-				JanusRowCollection rows = uh.RootRow.Rows;
+				JanusRowCollection rows = dataSourceManager.RootRow.Rows;
 				List<GridEXRow> gridRows = new List<GridEXRow>();
 				for (int i = 0; i < rows.Count; i++)
 				{
@@ -1314,11 +1314,11 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		public GridEXRow[] GetDataRows()
 		{
-			if (uh != null && uh.RootRow != null)
+			if (dataSourceManager != null && dataSourceManager.RootRow != null)
 			{
 				// Collects the root row's data rows for RootTable and wraps each one with g, with
 				// no visibility filter here.
-				JanusRow[] dataRows = uh.RootRow.GetDataRows(RootTable);
+				JanusRow[] dataRows = dataSourceManager.RootRow.GetDataRows(RootTable);
 				GridEXRow[] gridRows = new GridEXRow[dataRows.Length];
 				for (int i = 0; i < dataRows.Length; i++)
 				{
@@ -1336,7 +1336,7 @@ namespace Janus.Windows.GridEX
 		public GridEXRow GetTotalRow()
 		{
 			// Gives null when there is no root row or the root row has no total row.
-			JanusTableRow rootRow = uh.RootRow;
+			JanusTableRow rootRow = dataSourceManager.RootRow;
 			if (rootRow != null)
 			{
 				JanusRow totalRow = rootRow.TotalRow;
@@ -1355,15 +1355,15 @@ namespace Janus.Windows.GridEX
 		}
 		internal void RefreshRowTotal(GridEXRow row)
 		{
-            // The grid row is looked up in xo by row.a(). Only when it is this same row
-            // object is apm set, the marked rows dropped from xo and n() called; otherwise nothing
+            // The grid row is looked up in rowMap by row.a(). Only when it is this same row
+            // object is apm set, the marked rows dropped from rowMap and n() called; otherwise nothing
             // happens.
-            GridEXRow row2 = xo.a(row.a());
+            GridEXRow row2 = rowMap.a(row.a());
 
 			if (row2 == row)
 			{
 				row.apm = true;
-				xo.c();
+				rowMap.c();
 				n();
 			}			
 		}

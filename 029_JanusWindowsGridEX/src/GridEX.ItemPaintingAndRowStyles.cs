@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Decides visibility for one button by comparing its row and column with xq and xs.
+		/// Decides visibility for one button by comparing its row and column with currentGridEXRow and currentGridEXColumn.
 		/// </summary>
 		bool IsButtonVisible(Janus.Windows.GridEX.Internal.LayoutItem item, Janus.Windows.GridEX.CellButtonDisplayMode displayMode)
 		{
@@ -113,29 +113,29 @@ namespace Janus.Windows.GridEX
 				case CellButtonDisplayMode.CurrentRow:
 					// Compares the a() results rather than the row objects, so two GridEXRow
 					// instances whose a() match count as the same row.
-					return xq != null && item.LayoutRow.GridEXRow.a() == xq.a();
+					return currentGridEXRow != null && item.LayoutRow.GridEXRow.a() == currentGridEXRow.a();
 				case CellButtonDisplayMode.Always:
 					// Always still hides buttons on new-record and filter rows unless that row is
-					// xq. It also hides them on any row whose a() is a JNSO.
+					// currentGridEXRow. It also hides them on any row whose a() is a JNSO.
 					if (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord)
-						return item.LayoutRow.GridEXRow == xq;
+						return item.LayoutRow.GridEXRow == currentGridEXRow;
 					else if (item.LayoutRow.GridEXRow.RowType == RowType.FilterRow)
-						return item.LayoutRow.GridEXRow == xq;
+						return item.LayoutRow.GridEXRow == currentGridEXRow;
 					else if (item.LayoutRow.GridEXRow.a() is JNSO)
 						return false;
 					else
 						return true;
 				case CellButtonDisplayMode.EditingCell:
-					// When xz is set and ya is null, the button shows in the cell matching xq and
-					// xs. Otherwise it shows there only when xs has EditType NoEdit.
-					if (xz != null && ya == null)
-						return xq != null && item.LayoutRow.GridEXRow.a() == xq.a() && item.Column == xs;
+					// When editContainer is set and ya is null, the button shows in the cell matching currentGridEXRow and
+					// currentGridEXColumn. Otherwise it shows there only when currentGridEXColumn has EditType NoEdit.
+					if (editContainer != null && ya == null)
+						return currentGridEXRow != null && item.LayoutRow.GridEXRow.a() == currentGridEXRow.a() && item.Column == currentGridEXColumn;
 					else
-						return xs != null && xs.EditType == EditType.NoEdit && (item.LayoutRow.GridEXRow == xq && item.Column == xs);
-				// Any other mode, CurrentCell included, shows the button only where the row is xq
-				// and the column is xs.
+						return currentGridEXColumn != null && currentGridEXColumn.EditType == EditType.NoEdit && (item.LayoutRow.GridEXRow == currentGridEXRow && item.Column == currentGridEXColumn);
+				// Any other mode, CurrentCell included, shows the button only where the row is currentGridEXRow
+				// and the column is currentGridEXColumn.
 				default:
-					return item.LayoutRow.GridEXRow == xq && item.Column == xs;
+					return item.LayoutRow.GridEXRow == currentGridEXRow && item.Column == currentGridEXColumn;
 			}
 		}
 
@@ -186,7 +186,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			// Button flags are refreshed before painting, so the Visible values the children carry
-			// match the current xq and xs.
+			// match the current currentGridEXRow and currentGridEXColumn.
 			PrepareButtons(item, graphics, style.GetFont(this.Font));
 			Painter renderer = controlStyle.Stylers.VisualStyler(item);
 			bool useClip = aez;
@@ -319,11 +319,11 @@ namespace Janus.Windows.GridEX
 				}
 
 				Rectangle foregroundBounds = renderer.GetForegroundRect(bounds, item, style);
-				// New-record cells on a row other than xq get no foreground, so their values are
+				// New-record cells on a row other than currentGridEXRow get no foreground, so their values are
 				// not drawn until that row becomes current.
 				if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell)
 				{
-					if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.RowType == RowType.NewRecord && item.LayoutRow.GridEXRow != xq)
+					if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.RowType == RowType.NewRecord && item.LayoutRow.GridEXRow != currentGridEXRow)
 					{
 						handled = true;
 					}
@@ -482,11 +482,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				// Only in OnProgrammaticEdit mode with xz set does this return xz.EditTextBox; in every
+				// Only in OnProgrammaticEdit mode with editContainer set does this return editContainer.EditTextBox; in every
 				// other case it returns null.
-				if (EditMode == EditMode.OnProgrammaticEdit && xz != null)
+				if (EditMode == EditMode.OnProgrammaticEdit && editContainer != null)
 				{
-					return xz.EditTextBox;
+					return editContainer.EditTextBox;
 				}
 
 				return null;
@@ -613,24 +613,24 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return uh.DynamicFiltering;
+				return dataSourceManager.DynamicFiltering;
 			}
-			// The value lives only on uh, so the control keeps no copy of it.
+			// The value lives only on dataSourceManager, so the control keeps no copy of it.
 			set
 			{
-				uh.DynamicFiltering = value;
+				dataSourceManager.DynamicFiltering = value;
 			}
 		}
 
 		/// <summary>
-		/// Picks the visible row with the lowest RowManagerPosition among those uh reports for
-		/// dataItem and converts it with g. Returns null when uh returns null or no row is visible.
+		/// Picks the visible row with the lowest RowManagerPosition among those dataSourceManager reports for
+		/// dataItem and converts it with g. Returns null when dataSourceManager returns null or no row is visible.
 		/// Example: visible rows at 12 and 5 and a hidden one at 2 give the row at 5. On a tie the
 		/// first one seen is kept.
 		/// </summary>
 		GridEXRow GetFirstVisibleRow(object dataItem)
 		{
-			Janus.Data.JanusDataRow[] rows = uh.GetRowsOfDataRow(dataItem);
+			Janus.Data.JanusDataRow[] rows = dataSourceManager.GetRowsOfDataRow(dataItem);
 
 			if (rows != null)
 			{
@@ -662,8 +662,8 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Saves the current row's kind for bA and must run before it. aff records whether Row was
 		/// -3. afd is 0 by default, -1 for a new-record row and -2 for a filter row. afe keeps
-		/// xq.a() for other non-record kinds, and afg records whether the row's cell bounds were
-		/// non-empty. A Record row saves nothing beyond afg, so bA later falls back to ui.
+		/// currentGridEXRow.a() for other non-record kinds, and afg records whether the row's cell bounds were
+		/// non-empty. A Record row saves nothing beyond afg, so bA later falls back to lastCurrentDataRow.
 		/// </summary>
 		internal void bz()
 		{
@@ -671,39 +671,39 @@ namespace Janus.Windows.GridEX
 			afe = null;
 			afd = 0;
 
-			if (xq != null)
+			if (currentGridEXRow != null)
 			{
 				Rectangle bounds = GetCellBounds(Row, null);
 				afg = !bounds.IsEmpty;
 
-				if (xq.RowType == RowType.NewRecord)
+				if (currentGridEXRow.RowType == RowType.NewRecord)
 				{
 					afd = -1;
 				}
-				else if (xq.RowType == RowType.Record)
+				else if (currentGridEXRow.RowType == RowType.Record)
 				{
 					return;
 				}
-				else if (xq.RowType == RowType.FilterRow)
+				else if (currentGridEXRow.RowType == RowType.FilterRow)
 				{
 					afd = -2;
 				}
-				else if (xq != null)
+				else if (currentGridEXRow != null)
 				{
-					afe = xq.a();
+					afe = currentGridEXRow.a();
 				}
 			}
 		}
 
 		/// <summary>
-		/// After xo.b(), fallbacks are tried in order. A Row of -3 is set back directly. Next comes
-		/// a saved afe still owned by uh and visible. Then the row for ui, keeping column xs and
-		/// the selection. Then the first visible row of ui. Last come the saved new-record or other
+		/// After rowMap.b(), fallbacks are tried in order. A Row of -3 is set back directly. Next comes
+		/// a saved afe still owned by dataSourceManager and visible. Then the row for lastCurrentDataRow, keeping column currentGridEXColumn and
+		/// the selection. Then the first visible row of lastCurrentDataRow. Last come the saved new-record or other
 		/// kind.
 		/// </summary>
 		internal void bA()
 		{
-			xo.b();
+			rowMap.b();
 
 			if (aff)
 			{
@@ -711,11 +711,11 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				xq = null;
+				currentGridEXRow = null;
 
 				if (afe != null)
 				{
-					if (afe.DataSourceManager == uh && afe.IsRowVisible())
+					if (afe.DataSourceManager == dataSourceManager && afe.IsRowVisible())
 					{
 						GridEXRow row = GetGridEXRow(afe);
 
@@ -734,9 +734,9 @@ namespace Janus.Windows.GridEX
 						return;
 					}
 				}
-				else if (ui != null)
+				else if (lastCurrentDataRow != null)
 				{
-					GridEXRow currentRow = GetRow(ui);
+					GridEXRow currentRow = GetRow(lastCurrentDataRow);
 					bool wasSelected = false;
 
 					if (currentRow != null && currentRow.a().IsRowVisible())
@@ -755,15 +755,15 @@ namespace Janus.Windows.GridEX
 						}
 						afh = true;
 						xx = true;
-						xq = null;
+						currentGridEXRow = null;
 						selectedItems.Clear();
 						xx = false;
 						xy = false;
-						// xt is true during the moveCurrentCell(position, xs, false) call only when the old
+						// suspendEnsureVisible is true during the moveCurrentCell(position, currentGridEXColumn, false) call only when the old
 						// current row had empty cell bounds, and it is reset right after.
-						xt = !afg;
-						moveCurrentCell(currentRow.Position, xs, false);
-						xt = false;
+						suspendEnsureVisible = !afg;
+						moveCurrentCell(currentRow.Position, currentGridEXColumn, false);
+						suspendEnsureVisible = false;
 						// Every selection mode allows selection: az() runs only if the row was
 						// selected before, and the other rows that are still visible are re-added by
 						// RowManagerPosition.
@@ -794,11 +794,11 @@ namespace Janus.Windows.GridEX
 					}
 				}
 
-				// afd 0 means a record row or no saved kind, so the first visible row showing ui
+				// afd 0 means a record row or no saved kind, so the first visible row showing lastCurrentDataRow
 				// is tried before the saved-kind branches.
-				if (afd == 0 && ui != null)
+				if (afd == 0 && lastCurrentDataRow != null)
 				{
-					GridEXRow row = this.GetFirstVisibleRow(ui);
+					GridEXRow row = this.GetFirstVisibleRow(lastCurrentDataRow);
 					if (row != null)
 					{
 						MoveTo(row);
@@ -809,7 +809,7 @@ namespace Janus.Windows.GridEX
 
 				if (afd == -1)
 				{
-					// A TopRow new row uses position -1. Otherwise the position comes from uh.NewRow,
+					// A TopRow new row uses position -1. Otherwise the position comes from dataSourceManager.NewRow,
 					// and if none is found the method returns without calling n() or
 					// EnsureVisible(). ym is switched off around w(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
@@ -821,9 +821,9 @@ namespace Janus.Windows.GridEX
 						}
 						else
 						{
-							if (uh.NewRow != null)
+							if (dataSourceManager.NewRow != null)
 							{
-								position = uh.NewRow.RowManagerPosition;
+								position = dataSourceManager.NewRow.RowManagerPosition;
 							}
 							if (position == -1)
 							{
@@ -896,7 +896,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		public void SuspendBinding()
 		{
-			uh.RowManager.SuspendIndex();
+			dataSourceManager.RowManager.SuspendIndex();
 		}
 
 		/// <summary>
@@ -904,11 +904,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		public void ResumeBinding()
 		{
-			uh.RowManager.ResumeIndex();
+			dataSourceManager.RowManager.ResumeIndex();
 
 			// m(true) runs only once IsIndexSuspend reads false, so a resume that leaves the index
 			// suspended does no further work.
-			if (uh.RowManager.IsIndexSuspend == false)
+			if (dataSourceManager.RowManager.IsIndexSuspend == false)
 			{
 				m(true);
 			}
@@ -927,7 +927,7 @@ namespace Janus.Windows.GridEX
 			}
 			set
 			{
-				// Undefined values throw. A change refreshes aR() only while uh exists, then calls
+				// Undefined values throw. A change refreshes aR() only while dataSourceManager exists, then calls
 				// n().
 				if (!Enum.IsDefined(typeof(TotalRowPosition), value))
 				{
@@ -937,7 +937,7 @@ namespace Janus.Windows.GridEX
 				{
 					afj = value;
 
-					if (uh != null)
+					if (dataSourceManager != null)
 					{
 						aR().Refresh();
 					}

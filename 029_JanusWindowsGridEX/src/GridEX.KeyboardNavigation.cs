@@ -2,9 +2,9 @@
  * Routes keyboard input for the grid into changes of the current row and column, and keeps the
  * current cell scrolled into view. OnKeyDown and OnKeyPress turn keys into calls to HandleDown,
  * HandleUp, gotoNextCell, gotoPreviousCell, LastColumn and the page-index helpers, which finally
- * set Row, Col or CurrentColumn. Row reads the row held in xq, and CurrentColumn reads xs. Both
+ * set Row, Col or CurrentColumn. Row reads the row held in currentGridEXRow, and CurrentColumn reads currentGridEXColumn. Both
  * the Row setter and the CurrentColumn setter end in EnsureVisible, which picks EnsureTableVisible
- * or EnsureCardVisible by view. The xt flag is raised around several moves so EnsureVisible
+ * or EnsureCardVisible by view. The suspendEnsureVisible flag is raised around several moves so EnsureVisible
  * returns early until the move is complete, and then it is called once for the final position.
  * GetRow, GetGridEXRow and GetFilterRow build or look up row wrappers, raising LoadingRow for
  * every wrapper whose data row is not of the new-row type.
@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
         IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor,IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
-        /// Builds a fresh GridEXRow on every call without looking in xo, and returns null for a
+        /// Builds a fresh GridEXRow on every call without looking in rowMap, and returns null for a
         /// null data row. LoadingRow is raised for every wrapper except one over a new-row data
         /// row. Only when insert is true is the wrapper passed on to a(grRow, false).
         /// </summary>
@@ -58,44 +58,44 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Resolves a data row in a fixed order. It tries the row in xq when its a() returns dr,
-        /// then the xo lookup, then the filter row for FilterRowDataRow data rows. As a last resort it builds
-        /// a new wrapper, hands it to xo.b, raises LoadingRow and calls a(grRow, false).
+        /// Resolves a data row in a fixed order. It tries the row in currentGridEXRow when its a() returns dr,
+        /// then the rowMap lookup, then the filter row for FilterRowDataRow data rows. As a last resort it builds
+        /// a new wrapper, hands it to rowMap.b, raises LoadingRow and calls a(grRow, false).
         /// </summary>
         internal GridEXRow GetGridEXRow(Janus.Data.JanusRow dr)
         {
             int row;
-            if (xq != null && dr == xq.a())
+            if (currentGridEXRow != null && dr == currentGridEXRow.a())
             {
                 // When vv is set, the current row is cleared and then set again at the same
                 // position through ChangeCurrentRow. vv is reset so this happens only once, and
-                // the row left in xq after that is what gets returned.
+                // the row left in currentGridEXRow after that is what gets returned.
                 if (vv)
                 {
-                    row = xq.Position;
+                    row = currentGridEXRow.Position;
                     ChangeCurrentRow(null, true);
                     ChangeCurrentRow(GetRow(row), true);
                     vv = false;
                 }
-                return xq;
+                return currentGridEXRow;
             }
 
-            // A data row that has no table is never resolved, even when xo might hold it.
+            // A data row that has no table is never resolved, even when rowMap might hold it.
             if (dr == null || dr.Table == null)
                 return null;
 
-            GridEXRow grRow = xo.a(dr);
+            GridEXRow grRow = rowMap.a(dr);
 
             if (grRow == null)
             {
                 if (dr is Janus.Windows.GridEX.Data.FilterRowDataRow)
                     grRow = this.GetFilterRow();
-                else if (xq != null && dr == xq.a())
-                    grRow = xq;
+                else if (currentGridEXRow != null && dr == currentGridEXRow.a())
+                    grRow = currentGridEXRow;
                 else
                 {
                     grRow = new GridEXRow(dr, this);
-                    xo.b(grRow);
+                    rowMap.b(grRow);
 
                     if (!(dr is Janus.Data.JanusNewDataRow))
                         OnLoadingRow(new RowLoadEventArgs(grRow));
@@ -107,18 +107,18 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Creates the filter row lazily and caches it in xp. Creation needs FilterMode other than
-        /// None and the data manager's filter row (uh.FilterRow) with a table. Until then the result is null. Once xp
+        /// Creates the filter row lazily and caches it in filterRow. Creation needs FilterMode other than
+        /// None and the data manager's filter row (dataSourceManager.FilterRow) with a table. Until then the result is null. Once filterRow
         /// exists it is returned without testing FilterMode again.
         /// </summary>
         internal GridEXRow GetFilterRow()
         {
-            if (xp == null &&
+            if (filterRow == null &&
                 FilterMode != FilterMode.None &&
-                uh.FilterRow != null &&
-                uh.FilterRow.Table != null)
-                xp = new GridEXRow(uh.FilterRow, this);
-            return xp;
+                dataSourceManager.FilterRow != null &&
+                dataSourceManager.FilterRow.Table != null)
+                filterRow = new GridEXRow(dataSourceManager.FilterRow, this);
+            return filterRow;
         }
 
         [Browsable(false)]
@@ -142,8 +142,8 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Claims the arrow, Home and End keys so the form does not spend them on focus changes and
         /// they reach OnKeyDown. keyData carries modifier bits, so combinations such as Shift+Up
-        /// match none of these cases and fall to the base decision. F2 is claimed only when xs and
-        /// xq are both set and the column's EditType is not NoEdit.
+        /// match none of these cases and fall to the base decision. F2 is claimed only when currentGridEXColumn and
+        /// currentGridEXRow are both set and the column's EditType is not NoEdit.
         /// </summary>
         [UIPermission(SecurityAction.Assert, Window = UIPermissionWindow.AllWindows)]
         protected override bool IsInputKey(Keys keyData)
@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX
                 case Keys.Right:                    
                     return true;
                 case Keys.F2:
-                    if (xs != null && xq != null && xs.EditType != EditType.NoEdit)
+                    if (currentGridEXColumn != null && currentGridEXRow != null && currentGridEXColumn.EditType != EditType.NoEdit)
                         return true;
                     return base.IsInputKey(keyData);
                 default:
@@ -205,8 +205,8 @@ namespace Janus.Windows.GridEX
                 if (e.KeyCode == Keys.Down && e.Alt)
                 {
                     this.StartCellEdit(false, '\0', false);
-                    if (xz != null)
-                        xz.DropList();
+                    if (editContainer != null)
+                        editContainer.DropList();
                     return;
                 }
 
@@ -220,31 +220,31 @@ namespace Janus.Windows.GridEX
                         break;
                     // In table view, Right on a collapsed group header calls d(0) and ToggleRowExpand,
                     // and on an expanded header it moves Row down by one. On a collapsed record
-                    // for which JanusRowHelper.e(xq.a()) holds, the row expands when d(xq) gives no column
-                    // or xs already equals it; otherwise the next cell is used. With no current
+                    // for which JanusRowHelper.e(currentGridEXRow.a()) holds, the row expands when d(currentGridEXRow) gives no column
+                    // or currentGridEXColumn already equals it; otherwise the next cell is used. With no current
                     // row, az() runs only if l(0, 0) returns true. Card views always take the next
                     // cell.
                     case Keys.Right:
                         if (viewMode == View.TableView)
                         {
-                            if (xq != null)
-                                if (xq.RowType == RowType.GroupHeader)
+                            if (currentGridEXRow != null)
+                                if (currentGridEXRow.RowType == RowType.GroupHeader)
                                 {
-                                    if (!xq.Expanded)
+                                    if (!currentGridEXRow.Expanded)
                                     {
                                         d(0);
-                                        this.ToggleRowExpand(xq.a());
+                                        this.ToggleRowExpand(currentGridEXRow.a());
                                     }
                                     else
                                         Row += 1;
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(xq.a()) && !xq.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.a()) && !currentGridEXRow.Expanded)
                                     {
-                                        GridEXColumn col = d(xq);
-                                        if (col == null || xs == col)
-                                            xq.Expanded = true;
+                                        GridEXColumn col = d(currentGridEXRow);
+                                        if (col == null || currentGridEXColumn == col)
+                                            currentGridEXRow.Expanded = true;
                                         else
                                             gotoNextCell();
                                     }
@@ -261,18 +261,18 @@ namespace Janus.Windows.GridEX
                     // Mirrors Right. An expanded group header calls d(0) and ToggleRowExpand. A
                     // collapsed header moves up one row only when t(Row - 1) accepts that
                     // position. An expanded expandable record collapses when there is no current
-                    // column, no column from e(xq), or xs already is that column. Unlike Right, a
+                    // column, no column from e(currentGridEXRow), or currentGridEXColumn already is that column. Unlike Right, a
                     // missing current row does nothing in table view.
                     case Keys.Left:
                         if (viewMode == View.TableView)
                         {
-                            if (xq != null)
-                                if (xq.RowType == RowType.GroupHeader)
+                            if (currentGridEXRow != null)
+                                if (currentGridEXRow.RowType == RowType.GroupHeader)
                                 {
-                                    if (xq.Expanded)
+                                    if (currentGridEXRow.Expanded)
                                     {
                                         d(0);
-                                        this.ToggleRowExpand(xq.a());
+                                        this.ToggleRowExpand(currentGridEXRow.a());
                                     }
                                     else
                                         if (t(Row - 1))
@@ -280,11 +280,11 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(xq.a()) && xq.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.a()) && currentGridEXRow.Expanded)
                                     {
-                                        GridEXColumn col = GridEX.e(xq);
-                                        if (CurrentColumn == null || col == null || xs == col)
-                                            xq.Expanded = false;
+                                        GridEXColumn col = GridEX.e(currentGridEXRow);
+                                        if (CurrentColumn == null || col == null || currentGridEXColumn == col)
+                                            currentGridEXRow.Expanded = false;
                                         else
                                             gotoPreviousCell();
                                     }
@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
                         break;
                     case Keys.Home:
                         // Home calls d(0) and then sets Col to 0. The Col setter moves forward
-                        // past any columns that IsSelectableCell(xq, column) rejects.
+                        // past any columns that IsSelectableCell(currentGridEXRow, column) rejects.
                         d(0);
                         Col = 0;
                         break;
@@ -312,14 +312,14 @@ namespace Janus.Windows.GridEX
                     case Keys.F4:
                         // KeyData equals KeyCode only when no Shift, Control or Alt bit is set, so
                         // modified F4 is ignored and left unhandled. The cell is made visible and
-                        // painted with Update before xz.h() runs.
+                        // painted with Update before editContainer.h() runs.
                         if (e.KeyCode != e.KeyData)
                             return;
                         EnsureVisible();
                         this.StartCellEdit(false, '\0', false);
                         Update();
-                        if (xz != null)
-                            xz.DropList();
+                        if (editContainer != null)
+                            editContainer.DropList();
                         break;
                     // Shift+PageDown passes the page target to w and, if w returns true, rebuilds
                     // the selection between the new Row and wf. In MultipleSelectionSameTable the
@@ -361,16 +361,16 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            xt = true;
+                            suspendEnsureVisible = true;
                             if (w(RowIndexByPageDown()))
                             {
                                 az();
-                                xt = false;
+                                suspendEnsureVisible = false;
                                 EnsureVisible();
                                 Update();
                             }
                             else
-                                xt = false;
+                                suspendEnsureVisible = false;
                         }
                         break;
                     // PageUp mirrors PageDown. PreviousRowOfTable(target + 1) scans down from the
@@ -418,16 +418,16 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            xt = true;
+                            suspendEnsureVisible = true;
                             if (w(RowIndexByPageUp()))
                             {
                                 az();
-                                xt = false;
+                                suspendEnsureVisible = false;
                                 EnsureVisible();
                                 Update();
                             }
                             else
-                                xt = false;
+                                suspendEnsureVisible = false;
                         }
                         break;
                     case Keys.Delete:
@@ -450,19 +450,19 @@ namespace Janus.Windows.GridEX
                         // ShowRowSelector set. The loop stops at that first match, so the state
                         // flips only once. Only the ActAsSelector case raises CellValueChanged.
                         az();
-                        if (xs == null && xq != null && xq.Table != null)
-                            if (xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord)
-                                foreach (GridEXColumn col in xq.Table.Columns)
+                        if (currentGridEXColumn == null && currentGridEXRow != null && currentGridEXRow.Table != null)
+                            if (currentGridEXRow.RowType == RowType.Record || currentGridEXRow.RowType == RowType.NewRecord)
+                                foreach (GridEXColumn col in currentGridEXRow.Table.Columns)
                                 {
                                     if (col.ActAsSelector && col.Visible)
                                     {
-                                        this.SetCurrentRowChecked(!xq.IsChecked);
+                                        this.SetCurrentRowChecked(!currentGridEXRow.IsChecked);
                                         OnCellValueChanged(new ColumnActionEventArgs(col));
                                         break;
                                     }
                                     if (col.ShowRowSelector && col.Visible)
                                     {
-                                        this.SetCurrentRowChecked(!xq.IsChecked);
+                                        this.SetCurrentRowChecked(!currentGridEXRow.IsChecked);
                                         break;
                                     }
                                 }
@@ -548,7 +548,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Clears selectedItems, then calls u for every position from the smaller to the larger of pos and
         /// endPos, inclusive; for example, 7 and 3 give positions 3 to 7, five calls. With
-        /// sameTable only positions whose row has the table of xq are taken, and -2 is taken when
+        /// sameTable only positions whose row has the table of currentGridEXRow are taken, and -2 is taken when
         /// that table is RootTable. xx stays true for the whole loop, and SelectionChanged is
         /// raised once after it.
         /// </summary>
@@ -568,8 +568,8 @@ namespace Janus.Windows.GridEX
                 JanusRowManager rows = aR();
                 for (int p = pos; p <= endPos; p++)
                 {
-                    if ((p == -2 && xq.Table == RootTable)
-                        || rows[p].Table == xq.Table)
+                    if ((p == -2 && currentGridEXRow.Table == RootTable)
+                        || rows[p].Table == currentGridEXRow.Table)
                         u(p);
                 }
             }
@@ -584,48 +584,48 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Characters are handled only while yg is clear, xz is null and the base handlers left
+        /// Characters are handled only while yg is clear, editContainer is null and the base handlers left
         /// Handled false. On a group header whose table's p() holds, '+' expands and '-' collapses.
-        /// In card views with no current column, either sign calls f(xq.a()).
+        /// In card views with no current column, either sign calls f(currentGridEXRow.a()).
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
             if (yg)
                 return;
-            if (xz == null)
+            if (editContainer == null)
             {
                 if (!e.Handled)
                 {
-                    if (xq != null)
+                    if (currentGridEXRow != null)
                     {
-                        if (xq.RowType == RowType.GroupHeader && CurrentTable.IsExpandable())
+                        if (currentGridEXRow.RowType == RowType.GroupHeader && CurrentTable.IsExpandable())
                         {
                             if (e.KeyChar == '+')
-                                xq.Expanded = true;
+                                currentGridEXRow.Expanded = true;
                             else if (e.KeyChar == '-')
-                                xq.Expanded = false;
+                                currentGridEXRow.Expanded = false;
                         }
                         else if (viewMode != View.TableView)
-                            if (xs == null)
+                            if (currentGridEXColumn == null)
                                 if (e.KeyChar == '+' || e.KeyChar == '-')
-                                    ToggleCardExpand(xq.a());
+                                    ToggleCardExpand(currentGridEXRow.a());
                     }
 
                     // The sign keys are not consumed above, so they fall through to this test. If
                     // a(e.KeyChar) returns false, a printable character calls a(false, KeyChar,
-                    // false). If xz is then set, the same character is sent to xz.a and any
+                    // false). If editContainer is then set, the same character is sent to editContainer.a and any
                     // exception it throws is discarded.
                     if (!this.a(e.KeyChar))
                         if (!Char.IsControl(e.KeyChar))
                         {
                             this.StartCellEdit(false, e.KeyChar, false);
 
-                            if (xz != null && !char.IsControl(e.KeyChar))
+                            if (editContainer != null && !char.IsControl(e.KeyChar))
                             {
                                 try
                                 {
-                                    xz.InitEdit(e.KeyChar);
+                                    editContainer.InitEdit(e.KeyChar);
                                 }
                                 catch { }
                             }
@@ -649,8 +649,8 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// In table view with UseColumns layout, or with no current column, Down goes to the next
-        /// row through CheckNextRow. Otherwise it scans bdu[r, xs.k] for r from xs.RowIndex + 1 up to
-        /// ColumnSetRowCount - 1 and takes the first entry that is neither null nor xs, staying in
+        /// row through CheckNextRow. Otherwise it scans bdu[r, currentGridEXColumn.k] for r from currentGridEXColumn.RowIndex + 1 up to
+        /// ColumnSetRowCount - 1 and takes the first entry that is neither null nor currentGridEXColumn, staying in
         /// the same row. Update repaints invalidated areas at once, so each move is drawn before
         /// the next key arrives.
         /// </summary>
@@ -667,7 +667,7 @@ namespace Janus.Windows.GridEX
                         return;
                     }
 
-                    if (xs == null)
+                    if (currentGridEXColumn == null)
                     {
                         CheckNextRow(true);
                         Update();
@@ -675,10 +675,10 @@ namespace Janus.Windows.GridEX
                     }
 
                     GridEXColumn nextCol = null;
-                    for (int nextRow = xs.RowIndex + 1; nextRow < CurrentTable.ColumnSetRowCount; nextRow++)
+                    for (int nextRow = currentGridEXColumn.RowIndex + 1; nextRow < CurrentTable.ColumnSetRowCount; nextRow++)
                     {
-                        nextCol = xs.ColumnSet[nextRow, xs.ColumnIndex];
-                        if (nextCol != null && nextCol != xs)
+                        nextCol = currentGridEXColumn.ColumnSet[nextRow, currentGridEXColumn.ColumnIndex];
+                        if (nextCol != null && nextCol != currentGridEXColumn)
                             break;
                         else
                             nextCol = null;
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
                     // stops at that entry.
                     for (int ncol = 0; ncol < CurrentTable.ColumnSetRowCount; ncol++)
                     {
-                        nextCol = xs.ColumnSet[ncol, xs.ColumnIndex];
+                        nextCol = currentGridEXColumn.ColumnSet[ncol, currentGridEXColumn.ColumnIndex];
                         if (nextCol != null)
                         {
                             if ((Row < RowCount - 1))
@@ -719,9 +719,9 @@ namespace Janus.Windows.GridEX
             else
             {
                 // In card views with no current row, Down calls l(0, 0). With no current column it
-                // calls l(Row, 0) when JanusRowHelper.a(xq.a()).b() holds, and otherwise calls c(Row + 1,
+                // calls l(Row, 0) when JanusRowHelper.a(currentGridEXRow.a()).b() holds, and otherwise calls c(Row + 1,
                 // null). With a current column it takes the next cell.
-                if (xq == null)
+                if (currentGridEXRow == null)
                 {
                     l(0, 0);
                     az();
@@ -729,9 +729,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (xs == null)
+                    if (currentGridEXColumn == null)
                     {
-                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(xq.a()).b();
+                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(currentGridEXRow.a()).b();
                         if (expandable)
                             l(Row, 0);
                         else
@@ -747,7 +747,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Mirrors HandleDown, scanning bdu upward from xs.RowIndex - 1 to 0 in the same xs.k slot. When
+        /// Mirrors HandleDown, scanning bdu upward from currentGridEXColumn.RowIndex - 1 to 0 in the same currentGridEXColumn.k slot. When
         /// that finds nothing, the bottom-most entry of the slot is used on the previous row. From
         /// row 0 that means position -1, and only when the new row is on top. Card views always
         /// take the previous cell.
@@ -764,7 +764,7 @@ namespace Janus.Windows.GridEX
                         Update();
                         return;
                     }
-                    if (xs == null)
+                    if (currentGridEXColumn == null)
                     {
                         CheckPreviousRow(true);
                         Update();
@@ -772,10 +772,10 @@ namespace Janus.Windows.GridEX
                     }
 
                     GridEXColumn nextCol = null;
-                    for (int nextRow = xs.RowIndex - 1; nextRow >= 0; nextRow--)
+                    for (int nextRow = currentGridEXColumn.RowIndex - 1; nextRow >= 0; nextRow--)
                     {
-                        nextCol = xs.ColumnSet[nextRow, xs.ColumnIndex];
-                        if (nextCol != null && nextCol != xs)
+                        nextCol = currentGridEXColumn.ColumnSet[nextRow, currentGridEXColumn.ColumnIndex];
+                        if (nextCol != null && nextCol != currentGridEXColumn)
                             break;
                         else
                             nextCol = null;
@@ -791,7 +791,7 @@ namespace Janus.Windows.GridEX
 
                     for (int ncol = CurrentTable.ColumnSetRowCount - 1; ncol >= 0; ncol--)
                     {
-                        nextCol = xs.ColumnSet[ncol, xs.ColumnIndex];
+                        nextCol = currentGridEXColumn.ColumnSet[ncol, currentGridEXColumn.ColumnIndex];
                         if (nextCol != null)
                         {
                             if (Row == 0)
@@ -821,7 +821,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                if (xq == null)
+                if (currentGridEXRow == null)
                 {
                     l(0, 0);
                     az();
@@ -836,19 +836,19 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// With no current row this goes to l(0, 0), and on a group header to l(Row + 1, 0) after
-        /// d(0). Otherwise l(Row, Col + 1) is used until xs reaches the column d(xq) returns; with
+        /// d(0). Otherwise l(Row, Col + 1) is used until currentGridEXColumn reaches the column d(currentGridEXRow) returns; with
         /// no current column Col is -1, so Col + 1 targets position 0. At that last column the move
         /// wraps to column 0 of the next row, except in SingleCard view. On the last row, a changed
         /// new record is committed with UpdateData instead, and if that succeeds Col returns to 0.
         /// </summary>
         private void gotoNextCell()
         {
-            if (xq == null)
+            if (currentGridEXRow == null)
             {
                 l(0, 0);
                 az();
             }
-            else if (xq.RowType == RowType.GroupHeader)
+            else if (currentGridEXRow.RowType == RowType.GroupHeader)
             {
                 d(0);
                 l(Row + 1, 0);
@@ -856,8 +856,8 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                GridEXColumn nextLastColumn = d(xq);
-                if (xs != nextLastColumn)
+                GridEXColumn nextLastColumn = d(currentGridEXRow);
+                if (currentGridEXColumn != nextLastColumn)
                 {
                     this.l(Row, Col + 1);
                     az();
@@ -876,7 +876,7 @@ namespace Janus.Windows.GridEX
                                     JNSSetVScrolling(0);
                             }
                         }
-                        else if (xq != null && xq.RowType == RowType.NewRecord && DataChanged)
+                        else if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.NewRecord && DataChanged)
                         {
                             if (UpdateData())
                             {
@@ -914,14 +914,14 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Never moves in SingleCard view. With no current row it goes to position 0. Otherwise it
         /// advances only while Row is below RowCount - 1. From -2 the next position is -1 when
-        /// t(-1) accepts it, and 0 otherwise. xt blocks scrolling during w and az, and
+        /// t(-1) accepts it, and 0 otherwise. suspendEnsureVisible blocks scrolling during w and az, and
         /// EnsureVisible then runs once for the final row.
         /// </summary>
         private void CheckNextRow(bool activate)
         {
             if (viewMode == View.SingleCard)
                 return;
-            if (xq == null)
+            if (currentGridEXRow == null)
             {
                 w(0);
                 if (activate)
@@ -931,7 +931,7 @@ namespace Janus.Windows.GridEX
             {
                 if (Row < RowCount - 1)
                 {
-                    xt = true;
+                    suspendEnsureVisible = true;
                     if (Row == -2)
                     {
                         if (t(-1))
@@ -943,7 +943,7 @@ namespace Janus.Windows.GridEX
                         w(Row + 1);
                     if (activate)
                         az();
-                    xt = false;
+                    suspendEnsureVisible = false;
                     this.EnsureVisible();
                 }
             }
@@ -953,13 +953,13 @@ namespace Janus.Windows.GridEX
         /// With no current row it sets Row to -1 if t(-1) accepts it, or else to 0 if t(0) accepts
         /// it. In table view, row 0 goes to -1 when the new row is on top, or else to -2 when zi is
         /// not FilterMode.None. From -1 it goes to -2 under the same filter test. Card views stop
-        /// at row 0. Only the Row &gt; 0 branch raises xt and scrolls explicitly.
+        /// at row 0. Only the Row &gt; 0 branch raises suspendEnsureVisible and scrolls explicitly.
         /// </summary>
         void CheckPreviousRow(bool activate)
         {
             if (viewMode == View.SingleCard)
                 return;
-            if (xq == null)
+            if (currentGridEXRow == null)
             {
                 if (t(-1))
                 {
@@ -996,11 +996,11 @@ namespace Janus.Windows.GridEX
                 else
                     if (Row > 0)
                     {
-                        xt = true;
+                        suspendEnsureVisible = true;
                         w(Row - 1);
                         if (activate)
                             az();
-                        xt = false;
+                        suspendEnsureVisible = false;
                         this.EnsureVisible();
                     }
                     else
@@ -1072,28 +1072,28 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// On a group header this goes to the last column of the row above. Otherwise, when xs is
-        /// set and is not the column e(xq) returns, positions Col - 1 down to 0 are scanned for the
-        /// first column that IsSelectableCell(xq, column) accepts. The result, or null when none is accepted, is
+        /// On a group header this goes to the last column of the row above. Otherwise, when currentGridEXColumn is
+        /// set and is not the column e(currentGridEXRow) returns, positions Col - 1 down to 0 are scanned for the
+        /// first column that IsSelectableCell(currentGridEXRow, column) accepts. The result, or null when none is accepted, is
         /// passed to d.
         /// </summary>
         private void gotoPreviousCell()
         {
-            if (xq == null)
+            if (currentGridEXRow == null)
                 return;
-            if (xq.RowType == RowType.GroupHeader)
+            if (currentGridEXRow.RowType == RowType.GroupHeader)
             {
                 LastColumn(Row - 1);
                 return;
             }
-            GridEXColumn firstColumn = e(xq);
+            GridEXColumn firstColumn = e(currentGridEXRow);
             GridEXColumn previousColumn = null;
-            if (xs != null && xs != firstColumn)
+            if (currentGridEXColumn != null && currentGridEXColumn != firstColumn)
             {
                 for (int position = Col - 1; position >= 0; position--)
                 {
                     GridEXColumn column = CurrentTable.Columns.GetColumnInPosition(position);
-                    if (IsSelectableCell(xq, column))
+                    if (IsSelectableCell(currentGridEXRow, column))
                     {
                         previousColumn = column;
                         break;
@@ -1110,14 +1110,14 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Clamps position before assigning Row. Values below -1 become -1. A value of -1 becomes 0
-        /// when uh.NewRow is null and rows exist. Values past the end become RowCount - 1. For
-        /// example, with 8 rows and uh.NewRow null, -5 gives 0 and 12 gives 7.
+        /// when dataSourceManager.NewRow is null and rows exist. Values past the end become RowCount - 1. For
+        /// example, with 8 rows and dataSourceManager.NewRow null, -5 gives 0 and 12 gives 7.
         /// </summary>
         internal void MoveToRow(int position)
         {
             if (position < -1)
                 position = -1;
-            if (position == -1 && uh.NewRow == null && RowCount > 0)
+            if (position == -1 && dataSourceManager.NewRow == null && RowCount > 0)
                 position = 0;
             if (position >= RowCount)
                 position = RowCount - 1;
@@ -1133,7 +1133,7 @@ namespace Janus.Windows.GridEX
             if (!t(position) && position != -3)
                 position = -3;
             w(position);
-            if (xq == null || !xq.Selected)
+            if (currentGridEXRow == null || !currentGridEXRow.Selected)
                 az();
         }
 
@@ -1156,21 +1156,21 @@ namespace Janus.Windows.GridEX
             // positions.
             get
             {
-                if (xq != null)
-                    return xq.Position;
+                if (currentGridEXRow != null)
+                    return currentGridEXRow.Position;
                 return -3;
             }
-            // Throws for any value that t rejects, except -3, which can always be assigned. xt is
+            // Throws for any value that t rejects, except -3, which can always be assigned. suspendEnsureVisible is
             // held around w and az so EnsureVisible returns early there, and the final
             // EnsureVisible scrolls once.
             set
             {
                 if (!t(value) && value != -3)
                     throw new ArgumentOutOfRangeException();
-                xt = true;
+                suspendEnsureVisible = true;
                 w(value);
                 az();
-                xt = false;
+                suspendEnsureVisible = false;
                 this.EnsureVisible();
             }
         }
@@ -1181,7 +1181,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private bool w(int position)
         {
-            if (xq != null && xq.Position == position)
+            if (currentGridEXRow != null && currentGridEXRow.Position == position)
                 return true;
             if (!UpdateData())
                 return false;
@@ -1191,34 +1191,34 @@ namespace Janus.Windows.GridEX
             GridEXRow row = position == -3 ? null : GetRow(position);
             if (row == null && position != -3)
                 return false;
-            ChangeCurrentRow(row, xq == null || position >= xq.Position);
-            return xq == row;
+            ChangeCurrentRow(row, currentGridEXRow == null || position >= currentGridEXRow.Position);
+            return currentGridEXRow == row;
         }
 
         /// <summary>
-        /// Does nothing when row is already in xq. The outgoing row gets CancelEdit when its a()
-        /// holds and xr is false; this runs before xq is replaced so it applies to the old row. A
-        /// NewRecord row has its changed flag read from its cells (d()) before it becomes current. ui takes the DataRow of a record, and
+        /// Does nothing when row is already in currentGridEXRow. The outgoing row gets CancelEdit when its a()
+        /// holds and xr is false; this runs before currentGridEXRow is replaced so it applies to the old row. A
+        /// NewRecord row has its changed flag read from its cells (d()) before it becomes current. lastCurrentDataRow takes the DataRow of a record, and
         /// for other rows it is cleared only when isForward is true. aN() runs after the switch.
         /// </summary>
         void ChangeCurrentRow(GridEXRow row, bool isForward)
         {
-            if (xq != row)
+            if (currentGridEXRow != row)
             {
-                if (xq != null &&
-                    xq.DataChanged && !xr)
-                    xq.CancelEdit();
+                if (currentGridEXRow != null &&
+                    currentGridEXRow.DataChanged && !xr)
+                    currentGridEXRow.CancelEdit();
 
                 if (row != null && row.RowType == RowType.NewRecord)
                     row.d();
 
                 if (row != null && row.RowType == RowType.Record)
-                    ui = row.DataRow;
+                    lastCurrentDataRow = row.DataRow;
                 else
                     if (isForward)
-                        ui = null;
+                        lastCurrentDataRow = null;
 
-                xq = row;
+                currentGridEXRow = row;
 
                 aN();
             }
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.GridEX
         
         /// <summary>
         /// Ignores -1 and any position outside 0 to aR().Count - 1, including -2 and -3. For a
-        /// valid position it passes value to JanusRowHelper.a(dr).a for the data row that uh.RowManager[pos] returns.
+        /// valid position it passes value to JanusRowHelper.a(dr).a for the data row that dataSourceManager.RowManager[pos] returns.
         /// </summary>
         private void SetRowState(int pos, bool value)
         {
@@ -1234,7 +1234,7 @@ namespace Janus.Windows.GridEX
                 return;
             if (pos >= 0 && pos < aR().Count)
             {
-                Janus.Data.JanusRow dr = uh.RowManager[pos];
+                Janus.Data.JanusRow dr = dataSourceManager.RowManager[pos];
                 Janus.Windows.GridEX.Data.JanusRowHelper.a(dr).a(value);
             }
         }
@@ -1246,13 +1246,13 @@ namespace Janus.Windows.GridEX
             get
             {
                 // -1 means no current column.
-                if (xs == null)
+                if (currentGridEXColumn == null)
                     return -1;
-                return xs.Position;
+                return currentGridEXColumn.Position;
             }
             // Throws for values below -1, and returns at once when the value is already current.
-            // -1 sets xs to null directly, skipping the CurrentColumn setter and its
-            // CurrentCellChanging event. Nothing changes when CurrentTable is null or d(xq)
+            // -1 sets currentGridEXColumn to null directly, skipping the CurrentColumn setter and its
+            // CurrentCellChanging event. Nothing changes when CurrentTable is null or d(currentGridEXRow)
             // returns null.
             set
             {
@@ -1263,21 +1263,21 @@ namespace Janus.Windows.GridEX
                     return;
                 if (value == -1)
                 {
-                    xs = null;
+                    currentGridEXColumn = null;
                     return;
                 }
                 if (CurrentTable == null)
                     return;
 
-                // Values at or past the position of d(xq) select that column. A rejected position
+                // Values at or past the position of d(currentGridEXRow) select that column. A rejected position
                 // retries the next one through recursion. For example, Col = 2 with positions 2
-                // and 3 rejected and d(xq) at position 5 tries 4 next.
-                GridEXColumn nextLastColumn = d(xq);
+                // and 3 rejected and d(currentGridEXRow) at position 5 tries 4 next.
+                GridEXColumn nextLastColumn = d(currentGridEXRow);
                 if (nextLastColumn != null)
                     if (value < nextLastColumn.Position)
                     {
                         GridEXColumn column = CurrentTable.Columns.GetColumnInPosition(value);
-                        if (IsSelectableCell(xq, column))
+                        if (IsSelectableCell(currentGridEXRow, column))
                             this.CurrentColumn = column;
                         else
                             this.Col = value + 1;
@@ -1290,7 +1290,7 @@ namespace Janus.Windows.GridEX
         public GridEXTable CurrentTable
         {
             // Falls back to RootTable when there is no current row.
-            get { return xq != null ? xq.Table : RootTable; }
+            get { return currentGridEXRow != null ? currentGridEXRow.Table : RootTable; }
         }
 
         [Browsable(false)]
@@ -1299,40 +1299,40 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.xs;
+                return this.currentGridEXColumn;
             }
             // A column from a table other than the current row's is not stored; only its Position
             // is passed to Col, which picks the column at that position in the current table.
             // Otherwise CurrentCellChanging may cancel the change (it is not raised while afh is
-            // set), and tryEndEdit() must return true before xs changes.
+            // set), and tryEndEdit() must return true before currentGridEXColumn changes.
             set
             {
-                if (value != this.xs)
+                if (value != this.currentGridEXColumn)
                 {
-                    if (xq != null && value != null && xq.Table != value.Table)
+                    if (currentGridEXRow != null && value != null && currentGridEXRow.Table != value.Table)
                     {
                         Col = value.Position;
                         return;
                     }
 
-                    CurrentCellChangingEventArgs ce = new CurrentCellChangingEventArgs(xq, value, false);
+                    CurrentCellChangingEventArgs ce = new CurrentCellChangingEventArgs(currentGridEXRow, value, false);
                     if (!afh)
                         OnCurrentCellChanging(ce);
                     if (ce.Cancel)
                         return;
                     if (!tryEndEdit())
                         return;
-                    this.xs = value;
+                    this.currentGridEXColumn = value;
 
-                    // After xs changes, the cell is scrolled into view except on group headers,
-                    // and f(xq) runs. When ym is set and the control has focus, a(false, '\0',
+                    // After currentGridEXColumn changes, the cell is scrolled into view except on group headers,
+                    // and f(currentGridEXRow) runs. When ym is set and the control has focus, a(false, '\0',
                     // false) is called. CurrentCellChanged follows, and like the changing event it
                     // is not raised while afh is set.
-                    if (xq != null)
-                        if (xq.RowType != RowType.GroupHeader)
+                    if (currentGridEXRow != null)
+                        if (currentGridEXRow.RowType != RowType.GroupHeader)
                             EnsureVisible();
 
-                    f(xq);
+                    f(currentGridEXRow);
 
                     if (ym && this.ContainsFocus)
                         this.StartCellEdit(false, '\0', false);
@@ -1345,7 +1345,7 @@ namespace Janus.Windows.GridEX
 
         public void EnsureVisible()
         {
-            EnsureVisible(Row, this.xs);
+            EnsureVisible(Row, this.currentGridEXColumn);
         }
 
         public void EnsureVisible(int rowPosition)
@@ -1356,13 +1356,13 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Returns at once while xt is set or before the window handle exists. OnHandleCreated
+        /// Returns at once while suspendEnsureVisible is set or before the window handle exists. OnHandleCreated
         /// calls EnsureVisible again, so a position set earlier is scrolled to once the handle
         /// exists. Views other than table and the two card views just get rowPosition as FirstRow.
         /// </summary>
         public void EnsureVisible(int rowPosition, GridEXColumn column)
         {
-            if (xt || !IsHandleCreated)
+            if (suspendEnsureVisible || !IsHandleCreated)
                 return;
             if (viewMode == View.TableView)
                 EnsureTableVisible(rowPosition, column);
@@ -1401,7 +1401,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Does nothing after disposal, or for a row outside -1 to RowCount - 1 unless it is -2
         /// with zi not FilterMode.None. It calls t() repeatedly until vj is true. Rows other than
-        /// -1 and -2 that q rejects become FirstRow when at or above vh, and otherwise go to
+        /// -1 and -2 that q rejects become FirstRow when at or above firstRowIndex, and otherwise go to
         /// o(row).
         /// </summary>
         private void EnsureTableVisible(int row, GridEXColumn column)
@@ -1416,7 +1416,7 @@ namespace Janus.Windows.GridEX
 
             if (row != -1 && row != -2 && !q(row))
             {
-                if (row <= vh)
+                if (row <= firstRowIndex)
                     FirstRow = row;
                 else
                     o(row);
@@ -1487,7 +1487,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Negative rows are ignored, so -1 and -2 are never scrolled to in card views. After the
         /// same wait on vj as the table routine, a row that r rejects becomes FirstRow when it is
-        /// before vh, and otherwise goes to p(row).
+        /// before firstRowIndex, and otherwise goes to p(row).
         /// </summary>
         private void EnsureCardVisible(int row, GridEXColumn column)
         {
@@ -1499,7 +1499,7 @@ namespace Janus.Windows.GridEX
 
             if (!r(row))
             {
-                if (row < vh)
+                if (row < firstRowIndex)
                     FirstRow = row;
                 else
                     p(row);
@@ -1507,9 +1507,9 @@ namespace Janus.Windows.GridEX
 
             if (column != null && column.Visible)
             {
-                // When the column is the one e(xq) returns and u() is not 0, f(0) is called before
+                // When the column is the one e(currentGridEXRow) returns and u() is not 0, f(0) is called before
                 // the card cell is searched.
-                if (column == e(xq) && JNSVdisplacement != 0)
+                if (column == e(currentGridEXRow) && JNSVdisplacement != 0)
                     JNSSetVScrolling(0);
 
                 if (column.Table.GridEX != this)
@@ -1520,11 +1520,11 @@ namespace Janus.Windows.GridEX
                 // using the cell's layout rectangle, a top above u() passes bounds.Top - 4 to f;
                 // for example, a top of 100 passes 96. A bottom past the client bottom passes the
                 // overflow plus 4; for example, 510 against 480 passes 34.
-                for (int i = vk.a(), k = 0; k < i; k++)
+                for (int i = cardLayouts.a(), k = 0; k < i; k++)
                 {
-                    if (k < vk.a())
+                    if (k < cardLayouts.a())
                     {
-                        Janus.Windows.GridEX.Internal.CardLayoutInfo card = vk[k];
+                        Janus.Windows.GridEX.Internal.CardLayoutInfo card = cardLayouts[k];
                         if (card.a() == row)
                         {
                             foreach (LayoutItem cell in card.avy)

@@ -41,20 +41,20 @@ namespace Janus.Windows.GridEX
 			if ((keyData & Keys.Shift) != 0)
 			{
 				// Shift+Left acts only while the current row is expanded and Shift+Right only
-				// while it is not, and both need JanusRowHelper.cny to accept xq.a(). Both keys are
+				// while it is not, and both need JanusRowHelper.cny to accept currentGridEXRow.a(). Both keys are
 				// consumed even when nothing is done.
 				if (keyData == (Keys.Left | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && xq != null && JanusRowHelper.cny(xq.a()) && xq.Expanded)
-						this.ToggleRowExpand(xq.a());
+					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.a()) && currentGridEXRow.Expanded)
+						this.ToggleRowExpand(currentGridEXRow.a());
 					return true;
 				}
 				if (keyData == (Keys.Right | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && xq != null && JanusRowHelper.cny(xq.a()) && !xq.Expanded)
-						this.ToggleRowExpand(xq.a());
+					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.a()) && !currentGridEXRow.Expanded)
+						this.ToggleRowExpand(currentGridEXRow.a());
 					return true;
 				}
 				if (keyData == (Keys.Tab | Keys.Shift) && aai == TabKeyBehavior.ColumnNavigation)
@@ -164,14 +164,14 @@ namespace Janus.Windows.GridEX
 					return true;
 				}
 				// Ctrl+Space toggles the selection of the current row between v and u, depending
-				// on xq.Selected. It is skipped when SelectionMode is SingleSelection or there is
+				// on currentGridEXRow.Selected. It is skipped when SelectionMode is SingleSelection or there is
 				// no current row, and the key then goes on to the later tests.
-				if (keyData == (Keys.Space | Keys.Control) && xg != SelectionMode.SingleSelection && xq != null)
+				if (keyData == (Keys.Space | Keys.Control) && xg != SelectionMode.SingleSelection && currentGridEXRow != null)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
 					{
-						if (xq.Selected)
+						if (currentGridEXRow.Selected)
 							v(Row);
 						else
 							u(Row);
@@ -285,14 +285,14 @@ namespace Janus.Windows.GridEX
 					base.OnKeyDown(args);
 					if (!args.Handled)
 					{
-						if (xq != null && xq.RowType == RowType.NewRecord)
+						if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.NewRecord)
 						{
-							// On a new-record row, Enter in the column returned by d(xq) commits
+							// On a new-record row, Enter in the column returned by d(currentGridEXRow) commits
 							// with UpdateData and opens a fresh new record. If that leaves the
 							// column unchanged, for example still 3 after starting in column 3,
 							// Col is reset to 0 so entry starts again at the first column. If
 							// UpdateData fails the grid stays where it is.
-							if (CurrentColumn != null && CurrentColumn == d(xq))
+							if (CurrentColumn != null && CurrentColumn == d(currentGridEXRow))
 							{
 								int column = Col;
 								if (UpdateData())
@@ -360,7 +360,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Reacts to a change of a data-manager row. The virtual hook runs first. Accessibility
 		/// clients then get a Reorder notice for structural or item changes. Finally, when uo is
-		/// false and an item was changed or deleted while there is no current row xq, the current row
+		/// false and an item was changed or deleted while there is no current row currentGridEXRow, the current row
 		/// is taken from the currency manager again (SyncCurrentRow(false), with no refetch).
 		/// </summary>
 		internal void a(JanusRow row, RowChangeType change)
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (change == RowChangeType.Change || change == RowChangeType.Delete)
 				{
-					if (xq == null)
+					if (currentGridEXRow == null)
 						SyncCurrentRow(false);
 				}
 			}
@@ -401,15 +401,15 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(BoundMode.Bound), Description("Determines whether the control acts as a bound or unbound control.")]
 		public BoundMode BoundMode
 		{
-            // The stored mode lives in uh and is converted with JNSEB.a in both directions.
-            get => Janus.Windows.GridEX.Data.DataEnumConverter.Convert(uh.BoundMode);
+            // The stored mode lives in dataSourceManager and is converted with JNSEB.a in both directions.
+            get => Janus.Windows.GridEX.Data.DataEnumConverter.Convert(dataSourceManager.BoundMode);
             set
 			{
 				if (!Enum.IsDefined(typeof (BoundMode), value))
 					throw new InvalidEnumArgumentException();
 				if (BoundMode != value)
 				{
-                    uh.BoundMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
+                    dataSourceManager.BoundMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
 					// Switching to Unbound drops the data source and member before rebinding, so
 					// internalSetData rebinds with no source. Other changes rebind with the source
 					// and member already held.
@@ -444,7 +444,7 @@ namespace Janus.Windows.GridEX
 			// consumers are not updated while items are being removed.
 			if (dm != null)
 				dm.SuspendBinding();
-			uh.ClearItems();
+			dataSourceManager.ClearItems();
 			if (dm != null)
 				dm.ResumeBinding();
 		}
@@ -464,7 +464,7 @@ namespace Janus.Windows.GridEX
 			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
 			// The row is added before any values are set. A null array returns an empty row.
-			JanusDataRow row = uh.AddItem();
+			JanusDataRow row = dataSourceManager.AddItem();
 			GridEXRow result = GetGridEXRow(row);
 			if (rowValues != null)
 			{
@@ -493,7 +493,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
-			return GetGridEXRow(uh.AddItem());
+			return GetGridEXRow(dataSourceManager.AddItem());
 		}
 
 		/// <summary>
@@ -509,7 +509,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
-			return GetGridEXRow(uh.AddItem(index));
+			return GetGridEXRow(dataSourceManager.AddItem(index));
 		}
 
 		/// <summary>
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (tableRow == null)
 				throw new System.ComponentModel.InvalidEnumArgumentException("The child table does not belong to the current hierarchy.");
-			JanusDataRow row = uh.AddItem((JanusDataRow)parent.a(), table);
+			JanusDataRow row = dataSourceManager.AddItem((JanusDataRow)parent.a(), table);
 			return GetGridEXRow(row);
 		}
 		#endregion
@@ -637,18 +637,18 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Passes straight to uh.cjj. It is called only when KeepRowSettings is turned off.
+		/// Passes straight to dataSourceManager.cjj. It is called only when KeepRowSettings is turned off.
 		/// </summary>
 		private void bD()
 		{
-			uh.cjj();
+			dataSourceManager.cjj();
 		}
 
-		// Drops the grid rows (with their row and cell settings) kept in xo, but for the current row.
+		// Drops the grid rows (with their row and cell settings) kept in rowMap, but for the current row.
 		internal void ReleaseKeptRows()
 		{
-			xo.a(xq);
-			xo.c();
+			rowMap.a(currentGridEXRow);
+			rowMap.c();
 		}
 
 		/// <summary>

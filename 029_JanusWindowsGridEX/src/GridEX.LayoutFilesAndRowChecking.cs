@@ -70,7 +70,7 @@ namespace Janus.Windows.GridEX
             // A stream without a "GridEX" entry is ignored; only the commit above has any effect.
             if (pv != null)
             {
-                this.xq = null;
+                this.currentGridEXRow = null;
                 JanusLayoutReader layoutReader = pv.GetLayoutReader();
                 this.ReadXmlLayout(layoutReader, 0);
                 // Clears the Layouts before deserializing, so entries from the previous layout never carry
@@ -174,25 +174,25 @@ namespace Janus.Windows.GridEX
             this.W();
         }
         /// <summary>
-        /// Called after a row's check state changes: it mirrors the new state into xz when needed,
+        /// Called after a row's check state changes: it mirrors the new state into editContainer when needed,
         /// then redraws.
         /// </summary>
         internal void j(GridEXRow row)
         {
-            // The state is pushed to xz only when row.a() and xq.a() are the same object by
-            // reference, xs acts as a selector and xz exists.
-            if (this.xq != null && (object)row.a() == (object)this.xq.a() && this.xs != null && this.xs.ActAsSelector && this.xz != null)
+            // The state is pushed to editContainer only when row.a() and currentGridEXRow.a() are the same object by
+            // reference, currentGridEXColumn acts as a selector and editContainer exists.
+            if (this.currentGridEXRow != null && (object)row.a() == (object)this.currentGridEXRow.a() && this.currentGridEXColumn != null && this.currentGridEXColumn.ActAsSelector && this.editContainer != null)
             {
                 // With CheckStateDependsOnChild the tri-state CheckState is passed on, so a partly
                 // checked parent keeps its indeterminate look; otherwise only the boolean
                 // IsChecked is passed.
                 if (this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild)
                 {
-                    this.xz.a(row.CheckState);
+                    this.editContainer.a(row.CheckState);
                 }
                 else
                 {
-                    this.xz.a(row.IsChecked);
+                    this.editContainer.a(row.IsChecked);
                 }
             }
             this.a(row, true);
@@ -204,14 +204,14 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void CheckAllRecords()
         {
-            if (this.tryEndEdit() && this.uh.RootRow != null)
+            if (this.tryEndEdit() && this.dataSourceManager.RootRow != null)
             {
                 // Saves CheckedBehavior and puts CheckChildRows in force (checking the root checks every row) while the root is checked,
                 // then restores it. The caller's setting is therefore the same after the call.
-                CheckedBehavior behavior = this.uh.CheckedBehavior;
-                this.uh.CheckedBehavior = CheckedBehavior.CheckChildRows;
-                this.uh.RootRow.IsChecked = true;
-                this.uh.CheckedBehavior = behavior;
+                CheckedBehavior behavior = this.dataSourceManager.CheckedBehavior;
+                this.dataSourceManager.CheckedBehavior = CheckedBehavior.CheckChildRows;
+                this.dataSourceManager.RootRow.IsChecked = true;
+                this.dataSourceManager.CheckedBehavior = behavior;
                 this.n();
             }
         }
@@ -221,12 +221,12 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void UnCheckAllRecords()
         {
-            if (this.tryEndEdit() && this.uh.RootRow != null)
+            if (this.tryEndEdit() && this.dataSourceManager.RootRow != null)
             {
-                CheckedBehavior behavior = this.uh.CheckedBehavior;
-                this.uh.CheckedBehavior = CheckedBehavior.CheckChildRows;
-                this.uh.RootRow.IsChecked = false;
-                this.uh.CheckedBehavior = behavior;
+                CheckedBehavior behavior = this.dataSourceManager.CheckedBehavior;
+                this.dataSourceManager.CheckedBehavior = CheckedBehavior.CheckChildRows;
+                this.dataSourceManager.RootRow.IsChecked = false;
+                this.dataSourceManager.CheckedBehavior = behavior;
                 this.n();
             }
         }
@@ -238,16 +238,16 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.uh.RootRow != null && this.uh.RootRow.CheckedState != CheckedState.Unchecked;
+                return this.dataSourceManager.RootRow != null && this.dataSourceManager.RootRow.CheckedState != CheckedState.Unchecked;
             }
         }
         /// <summary>
-        /// Converts the data rows from uh.cjh() into grid rows through g, in the list's order. An
+        /// Converts the data rows from dataSourceManager.cjh() into grid rows through g, in the list's order. An
         /// empty list gives an empty array, never null.
         /// </summary>
         public GridEXRow[] GetCheckedRows()
         {
-            ArrayList list = this.uh.cjh();
+            ArrayList list = this.dataSourceManager.cjh();
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
@@ -256,11 +256,11 @@ namespace Janus.Windows.GridEX
             return rs;
         }
         /// <summary>
-        /// Same conversion as GetCheckedRows, applied to the list from uh.b().
+        /// Same conversion as GetCheckedRows, applied to the list from dataSourceManager.b().
         /// </summary>
         public GridEXRow[] GetUncheckedRows()
         {
-            ArrayList list = this.uh.b();
+            ArrayList list = this.dataSourceManager.b();
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
@@ -327,7 +327,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Redraws zj together with its children and tells xz whether the EditControls area is
+        /// Redraws zj together with its children and tells editContainer whether the EditControls area is
         /// currently themed.
         /// </summary>
         protected override void OnThemedAreasChanged()
@@ -335,8 +335,8 @@ namespace Janus.Windows.GridEX
             base.OnThemedAreasChanged();
             if (this.zj != null)
                 this.zj.Invalidate(true);
-            if (this.xz != null)
-                this.xz.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None;
+            if (this.editContainer != null)
+                this.editContainer.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None;
         }
         [Description("Text used as tool tip for cells"), DefaultValue("")]        public string CellToolTipText
         {
@@ -556,9 +556,9 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction, GridEXFilterCondition filterCondition)
         {
-            if (this.uh.RootRow != null)
+            if (this.dataSourceManager.RootRow != null)
             {
-                return this.uh.RootRow.GetTotal(column, Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aggregateFunction), filterCondition);
+                return this.dataSourceManager.RootRow.GetTotal(column, Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aggregateFunction), filterCondition);
             }
             return null;
         }
@@ -710,11 +710,11 @@ namespace Janus.Windows.GridEX
             {
                 this.t();
             }
-            // When vf is 0, or no card in vk has the requested position, the result is
+            // When vf is 0, or no card in cardLayouts has the requested position, the result is
             // Rectangle.Empty.
             if (this.viewMode != 0)
             {
-                foreach (CardLayoutInfo card in this.vk)
+                foreach (CardLayoutInfo card in this.cardLayouts)
                 {
                     if (card.awg.Position == rowPosition)
                     {
@@ -740,12 +740,12 @@ namespace Janus.Windows.GridEX
             else
             {
                 // Otherwise, when editing is allowed, a(false, '\0', false) is called first, and
-                // the edit text box is selected only when xz and EditTextBox both exist.
+                // the edit text box is selected only when editContainer and EditTextBox both exist.
                 if (this.EditMode != EditMode.EditOff)
                 {
                     this.StartCellEdit(false, '\0', false);
                 }
-                if (this.xz != null && this.EditTextBox != null)
+                if (this.editContainer != null && this.EditTextBox != null)
                 {
                     this.EditTextBox.SelectAll();
                 }
@@ -875,26 +875,26 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.xz != null && this.xz.DroppedDown;
+                return this.editContainer != null && this.editContainer.DroppedDown;
             }
             // Acts only on a change. It scrolls the current row into view and calls a(false, '\0',
-            // false) before telling xz the new dropped state.
+            // false) before telling editContainer the new dropped state.
             set
             {
                 if (this.CurrentCellDroppedDown != value)
                 {
                     this.EnsureVisible();
                     this.StartCellEdit(false, '\0', false);
-                    if (this.xz != null)
+                    if (this.editContainer != null)
                     {
-                        this.xz.DroppedDown = value;
-                        // When opening with no mouse button held, the drop-down button from xz.DropControl
+                        this.editContainer.DroppedDown = value;
+                        // When opening with no mouse button held, the drop-down button from editContainer.DropControl
                         // is passed to JNSCK.a with true, unless it already has capture.
                         if (Control.MouseButtons == MouseButtons.None)
                         {
                             if (value)
                             {
-                                Control btn = this.xz.DropControl;
+                                Control btn = this.editContainer.DropControl;
                                 if (btn != null && !btn.Capture)
                                 {
                                     JNSCK.SetCapture(btn, true);

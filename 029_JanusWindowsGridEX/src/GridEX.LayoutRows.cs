@@ -2,11 +2,11 @@
  * Builds the stack of layout rows that the grid paints and keeps the formatted grid rows in step
  * with data changes. The layout pass a(Graphics, bool) sets horizontal scrolling from the root
  * table width. It then stacks the group-by band, the column header, the filter and top new-record
- * rows into vm, pins a bottom-fixed total row into vn, and fills vl with spacer, header, group,
+ * rows into topLayoutRows, pins a bottom-fixed total row into bottomLayoutRows, and fills bodyLayoutRows with spacer, header, group,
  * total, data and empty rows read from the row manager. Every grid row placed goes through
  * a(GridEXRow, bool), which applies format conditions and raises OnFormattingRow only once unless
  * forced. The refresh methods set apm on the visible rows a data change touches and move the
- * current row when needed, and the print method gathers rows from uh by print range and view.
+ * current row when needed, and the print method gathers rows from dataSourceManager by print range and view.
  */
 using System;
 using System.Collections;
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
                 return height;
             }
             // layoutRows and the current top go to the five-argument overload, which supplies the
-            // height; in the layout pass the list given here is vm.
+            // height; in the layout pass the list given here is topLayoutRows.
             height = a(layoutRows, graphics, RootTable, xm, top);
             vw = height;
             return height;
@@ -92,8 +92,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
-        /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
+        /// Rebuilds all layout rows. With measureAll false the data rows start at index firstRowIndex and stop
+        /// once top reaches vt. With measureAll true, firstRowIndex is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
         /// the pass stops early after a change in horizontal scrollbar state.
         /// </summary>
@@ -119,26 +119,26 @@ namespace Janus.Windows.GridEX
                     }
                 }
             }
-            // The three lists are created on first use and reused by later passes. vm gets the
-            // fixed top rows, vn the bottom-fixed total row, and vl everything laid out in the
+            // The three lists are created on first use and reused by later passes. topLayoutRows gets the
+            // fixed top rows, bottomLayoutRows the bottom-fixed total row, and bodyLayoutRows everything laid out in the
             // data area.
-            if (vl == null)
+            if (bodyLayoutRows == null)
             {
-                vl = new Internal.LayoutRowInfoCollection();
+                bodyLayoutRows = new Internal.LayoutRowInfoCollection();
             }
-            if (vm == null)
+            if (topLayoutRows == null)
             {
-                vm = new Internal.LayoutRowInfoCollection();
+                topLayoutRows = new Internal.LayoutRowInfoCollection();
             }
-            if (vn == null)
+            if (bottomLayoutRows == null)
             {
-                vn = new Internal.LayoutRowInfoCollection();
+                bottomLayoutRows = new Internal.LayoutRowInfoCollection();
             }
-            // vl gets vu == null as its argument. Later steps ask vu for a layout row first and
-            // build a new one only when vu returns null.
-            vl.Clear(vu == null);
-            vm.Clear();
-            vn.Clear();
+            // bodyLayoutRows gets previousLayoutRows == null as its argument. Later steps ask previousLayoutRows for a layout row first and
+            // build a new one only when previousLayoutRows returns null.
+            bodyLayoutRows.Clear(previousLayoutRows == null);
+            topLayoutRows.Clear();
+            bottomLayoutRows.Clear();
 
             // The root table width in vi is compared with the client width below to decide whether
             // horizontal scrolling is needed.
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX
                 base.ShowHorizontalScrollBar(false);
                 this.d(0);
                 vi = clientBounds.Width;
-                b(vm, graphics);
+                b(topLayoutRows, graphics);
                 return;
             }
 
@@ -230,7 +230,7 @@ namespace Janus.Windows.GridEX
                 }
 
                 // The group-by band comes first, and every fixed row below is placed under it.
-                top += b(vm, graphics);
+                top += b(topLayoutRows, graphics);
 
                 // The root column header row is placed under the band and ends the fixed area so
                 // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
@@ -247,7 +247,7 @@ namespace Janus.Windows.GridEX
                         layoutRow.azy = true;
                     }
 
-                    vm.Add(layoutRow);
+                    topLayoutRows.Add(layoutRow);
                 }
 
                 // The filter row is added whenever a filter mode is active. Its bad value comes
@@ -260,26 +260,26 @@ namespace Janus.Windows.GridEX
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
-                    vm.Add(layoutRow);
+                    topLayoutRows.Add(layoutRow);
                 }
 
-                // rowIndex keeps the value vh had before measureAll sets vh to 0.
-                int rowIndex = vh;
+                // rowIndex keeps the value firstRowIndex had before measureAll sets firstRowIndex to 0.
+                int rowIndex = firstRowIndex;
                 if (measureAll)
                 {
-                    vh = 0;
+                    firstRowIndex = 0;
                 }
 
                 JanusRowManager rowManager = this.aR();
-                // xo.a(xq) here is paired with xo.c() at the end of the data loop.
-                this.xo.a(this.xq);
+                // rowMap.a(currentGridEXRow) here is paired with rowMap.c() at the end of the data loop.
+                this.rowMap.a(this.currentGridEXRow);
 
                 // A top-positioned new-record row for the root table is fixed under the filter
                 // row, so it does not scroll with the data. Its apm flag is cleared and it is
                 // formatted before its layout row is built.
-                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.NewRow))
+                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != dataSourceManager.NewRow))
                 {
-                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.NewRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)dataSourceManager.NewRow);
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX
                     layoutRow.gridEXRow = row;
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
-                    vm.Add(layoutRow);
+                    topLayoutRows.Add(layoutRow);
                     vs = top;
                 }
 
@@ -298,9 +298,9 @@ namespace Janus.Windows.GridEX
                 // excludes it. For example, a client bottom of 400 and a total row height of 20
                 // place the row at y 380, and data rows stop at 380. The row is used only if it
                 // really is the root table's total row.
-                if (afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
+                if (afj == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)
                 {
-                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.TotalRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)dataSourceManager.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.apm = false;
@@ -311,11 +311,11 @@ namespace Janus.Windows.GridEX
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
                         layoutRow.Location = new Point(ClientRectangle.Left, vt);
-                        vn.Add(layoutRow);
+                        bottomLayoutRows.Add(layoutRow);
                     }
                 }
 
-                // rowsTop marks where the data area begins; it is later given to vl with the
+                // rowsTop marks where the data area begins; it is later given to bodyLayoutRows with the
                 // area's height.
                 int rowsTop = top;
                 {
@@ -355,15 +355,15 @@ namespace Janus.Windows.GridEX
                                     // which marks it as following a spacer.
                                     afterSpace = true;
                                     layoutRow = null;
-                                    if( vu != null )
-                                        layoutRow = vu.Find(Internal.LayoutRowType.Space, currentRow, true );
+                                    if( previousLayoutRows != null )
+                                        layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.Space, currentRow, true );
                                     if( layoutRow == null )
                                     {
                                         layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
                                         layoutRow.dataRow = currentRow;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
-                                    vl.Add(layoutRow);
+                                    bodyLayoutRows.Add(layoutRow);
                                     top += layoutRow.Height;
                                 }
                                 // On the first row, previousRow is cleared again after the spacer,
@@ -382,8 +382,8 @@ namespace Janus.Windows.GridEX
                             {
                                 if (table.ShouldDisplayHeaderColumns)
                                 {
-                                    if( vu != null )
-                                        layoutRow = vu.Find(Internal.LayoutRowType.ColumnHeader, currentRow, true );
+                                    if( previousLayoutRows != null )
+                                        layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.ColumnHeader, currentRow, true );
                                     else
                                         layoutRow = null;
                                     if( layoutRow == null )
@@ -401,7 +401,7 @@ namespace Janus.Windows.GridEX
                                         afterSpace = false;
                                     }
 
-                                    vl.Add(layoutRow);
+                                    bodyLayoutRows.Add(layoutRow);
                                     top += layoutRow.Height;
                                 }
 
@@ -414,19 +414,19 @@ namespace Janus.Windows.GridEX
                         isFirst = false;
 
                         // Every row is formatted and has apm cleared before its layout row is
-                        // chosen, including rows that vu supplies.
+                        // chosen, including rows that previousLayoutRows supplies.
                         GridEXRow row = this.GetGridEXRow(currentRow);
                         this.a(row, false);
                         row.apm = false;
 
-                        // Each row type tries vu first with its own LayoutRowType and builds a new
+                        // Each row type tries previousLayoutRows first with its own LayoutRowType and builds a new
                         // layout row with a type-specific style only on a miss. Every style has
                         // cjq() called after the build.
                         switch (row.RowType)
                         {
                             case RowType.GroupHeader:
-                                if( vu != null )
-                                    layoutRow = vu.Find(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
+                                if( previousLayoutRows != null )
+                                    layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -438,8 +438,8 @@ namespace Janus.Windows.GridEX
                                 }
                                 break;
                             case RowType.NewRecord:
-                                if( vu != null )
-                                    layoutRow = vu.Find(Internal.LayoutRowType.NewRow, currentRow, true );
+                                if( previousLayoutRows != null )
+                                    layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.NewRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -467,8 +467,8 @@ namespace Janus.Windows.GridEX
 
                                 break;
                             case RowType.GroupFooter:
-                                if( vu != null )
-                                    layoutRow = vu.Find(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
+                                if( previousLayoutRows != null )
+                                    layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -480,8 +480,8 @@ namespace Janus.Windows.GridEX
                                 }
                                 break;
                             case RowType.TotalRow:
-                                if( vu != null )
-                                    layoutRow = vu.Find(Internal.LayoutRowType.TotalRow, currentRow, true );
+                                if( previousLayoutRows != null )
+                                    layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.TotalRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -505,8 +505,8 @@ namespace Janus.Windows.GridEX
                                 break;
                             default:
 
-                                if( vu != null )
-                                    layoutRow = vu.Find(Internal.LayoutRowType.DataRow, currentRow, true );
+                                if( previousLayoutRows != null )
+                                    layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.DataRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
                             afterSpace = false;
                         }
                         layoutRow.dataRow = currentRow;
-                        vl.Add(layoutRow);
+                        bodyLayoutRows.Add(layoutRow);
                         top += layoutRow.Height;
                         // previousRow feeds the next row's build and the next table-change check.
                         previousRow = currentRow;
@@ -556,12 +556,12 @@ namespace Janus.Windows.GridEX
                     }
 
                     // When zy is set, the space left above vt is filled with empty rows that share
-                    // one GridEXRow over uh.EmptyRow. rowPosition goes up by one for each, so each
+                    // one GridEXRow over dataSourceManager.EmptyRow. rowPosition goes up by one for each, so each
                     // empty row gets the style for the next position. For example, after root row
                     // 6 the fill uses positions 7, 8 and so on.
                     if (zy && top < vt)
                     {
-                        GridEXRow row = new GridEXRow( uh.EmptyRow , this );
+                        GridEXRow row = new GridEXRow( dataSourceManager.EmptyRow , this );
                         while (top < vt )
                         {
                             rowPosition++;
@@ -569,24 +569,24 @@ namespace Janus.Windows.GridEX
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
-                            previousRow = uh.EmptyRow;
+                            previousRow = dataSourceManager.EmptyRow;
                             emptyRow.gridEXRow = row;
                             emptyRow.position = rowPosition;
                             emptyRow.Location = new Point(ClientRectangle.Left, top);
-                            vl.Add(emptyRow);
+                            bodyLayoutRows.Add(emptyRow);
                             top += emptyRow.Height;
                         }
                     }
-                    // The data area given to vl runs from rowsTop to vt. For example, rowsTop 60
+                    // The data area given to bodyLayoutRows runs from rowsTop to vt. For example, rowsTop 60
                     // and vt 380 give a height of 320.
-                    vl.SetTop(rowsTop, vt - rowsTop);
-                    // When the grid has more rows than vl.CountVisible, base.a(true) is called after b
-                    // receives the full row range, vl.CountVisible and vh; for example 500 rows and c() =
-                    // 16 give b(0, 499, 16, vh). Otherwise FirstRow goes back to 0 and
+                    bodyLayoutRows.SetTop(rowsTop, vt - rowsTop);
+                    // When the grid has more rows than bodyLayoutRows.CountVisible, base.a(true) is called after b
+                    // receives the full row range, bodyLayoutRows.CountVisible and firstRowIndex; for example 500 rows and c() =
+                    // 16 give b(0, 499, 16, firstRowIndex). Otherwise FirstRow goes back to 0 and
                     // base.a(false) is called.
-                    if (RowCount > vl.CountVisible)
+                    if (RowCount > bodyLayoutRows.CountVisible)
                     {
-                        SetVerticalScrollRange(0, RowCount - 1, vl.CountVisible, vh);
+                        SetVerticalScrollRange(0, RowCount - 1, bodyLayoutRows.CountVisible, firstRowIndex);
                         base.ShowVerticalScrollBar(true);
                     }
                     else
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
                         FirstRow = 0;
                         base.ShowVerticalScrollBar(false);
                     }
-                    this.xo.c();
+                    this.rowMap.c();
                 }
         }
 
@@ -712,9 +712,9 @@ namespace Janus.Windows.GridEX
             if( row == null )
                 return;
             GridEXRow gridRow = null ;
-            gridRow = xo.a( row );
+            gridRow = rowMap.a( row );
             bool invalidated = false;
-            foreach (GridEXRow visibleRow in xo)
+            foreach (GridEXRow visibleRow in rowMap)
             {
                 if( visibleRow.a( ) != null && visibleRow.a( ).IsDescendentOf( row ) )
                 {
@@ -729,7 +729,7 @@ namespace Janus.Windows.GridEX
             }
             if (invalidated)
             {
-                xo.c();
+                rowMap.c();
                 n();
             }
             bool currentRowReset = false ;
@@ -737,14 +737,14 @@ namespace Janus.Windows.GridEX
             {
                 JanusRowHelper.a( row ).a() ;
             }
-            if( xq != null && xq.a() != null )
+            if( currentGridEXRow != null && currentGridEXRow.a() != null )
             {
-                if( xq.a() == row || xq.RowType != RowType.FilterRow && xq.a().DataSourceManager == null )
+                if( currentGridEXRow.a() == row || currentGridEXRow.RowType != RowType.FilterRow && currentGridEXRow.a().DataSourceManager == null )
                 {
                     this.tryEndEdit( false );
                     currentRowReset = true;
                     this.ChangeCurrentRow((GridEXRow)null, false);
-                    this.xs = null;
+                    this.currentGridEXColumn = null;
                 }
             }
             try
@@ -781,8 +781,8 @@ namespace Janus.Windows.GridEX
                 {
                     // If the current row was kept, its position is restored with m unless the row
                     // manager's index is suspended.
-                    if( xq != null && !uh.RowManager.IsIndexSuspend )
-                        m(xq.Position);
+                    if( currentGridEXRow != null && !dataSourceManager.RowManager.IsIndexSuspend )
+                        m(currentGridEXRow.Position);
                 }
             }
             catch
@@ -801,9 +801,9 @@ namespace Janus.Windows.GridEX
             if (row == null)
                 return;
             GridEXRow gridRow = null ;
-            gridRow = xo.a( row );
+            gridRow = rowMap.a( row );
             bool invalidated = false;
-            foreach (GridEXRow visibleRow in xo)
+            foreach (GridEXRow visibleRow in rowMap)
             {
                 if( visibleRow.RowType == RowType.GroupHeader || visibleRow.RowType == RowType.TotalRow )
                 {
@@ -819,10 +819,10 @@ namespace Janus.Windows.GridEX
             invalidated |= !( gridRow == null );
             if (invalidated)
             {
-                xo.c();
+                rowMap.c();
                 n();
             }
-            if (xq != null && xq.a() == row && !xr)
+            if (currentGridEXRow != null && currentGridEXRow.a() == row && !xr)
             {
                 this.c(row);
             }
@@ -830,33 +830,33 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Refreshes the one grid row for row. When the current row wraps it and xq.a() is true,
+        /// Refreshes the one grid row for row. When the current row wraps it and currentGridEXRow.a() is true,
         /// only Format runs. Otherwise the grid row, or the current row if it matches, gets apm.
         /// </summary>
         internal void c(JanusRow row)
         {
-            if (xq != null && xq.a() == row && xq.DataChanged)
+            if (currentGridEXRow != null && currentGridEXRow.a() == row && currentGridEXRow.DataChanged)
             {
-                this.a(xq, true);
+                this.a(currentGridEXRow, true);
                 return;
             }
-            GridEXRow gridRow = xo.a( row );
+            GridEXRow gridRow = rowMap.a( row );
             bool invalidated = false;
             bool isCurrent = false;
-            if( xq != null && xq.a() == row )
-                gridRow = xq ;
+            if( currentGridEXRow != null && currentGridEXRow.a() == row )
+                gridRow = currentGridEXRow ;
             if (gridRow != null)
             {
                 gridRow.apm = true;
                 invalidated = true;
-                if (gridRow == xq)
+                if (gridRow == currentGridEXRow)
                 {
                     isCurrent = true;
                 }
             }
             if (invalidated)
             {
-                xo.c();
+                rowMap.c();
                 n();
             }
             if (isCurrent)
@@ -864,22 +864,22 @@ namespace Janus.Windows.GridEX
                 // When the current row's apy is false, vv is set and reformatting is skipped.
                 // Otherwise every cell's bvi is cleared and the row is formatted again with force,
                 // because apo would block a normal pass.
-                if (!xq.IsEditing)
+                if (!currentGridEXRow.IsEditing)
                 {
                     vv = true;
                     return;
                 }
-                foreach (GridEXCell cell in xq.Cells)
+                foreach (GridEXCell cell in currentGridEXRow.Cells)
                 {
                     cell.bvi = false;
                 }
-                a(xq, true);
+                a(currentGridEXRow, true);
             }
         }
 
         /// <summary>
         /// Collects the rows to print. A Selection print range limits them to selected rows.
-        /// Hierarchical printing uses uh.b only in the default view of a hierarchical grid. Other
+        /// Hierarchical printing uses dataSourceManager.b only in the default view of a hierarchical grid. Other
         /// views never include collapsed rows.
         /// </summary>
         internal ArrayList a(GridEXPrintDocument document)
@@ -892,16 +892,16 @@ namespace Janus.Windows.GridEX
                 selectionOnly = true ;
             }
             if( document.PrintHierarchical && viewMode == View.TableView && Hierarchical )
-                rows = uh.b( document.PrintCollapsedRows , selectionOnly );
+                rows = dataSourceManager.b( document.PrintCollapsedRows , selectionOnly );
             else if( viewMode == View.TableView )
-                rows = uh.a( document.PrintCollapsedRows , selectionOnly );
+                rows = dataSourceManager.a( document.PrintCollapsedRows , selectionOnly );
             else
-                rows = uh.a( false , selectionOnly );
+                rows = dataSourceManager.a( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
-            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
+            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)
             {
-                rows.Add(uh.TotalRow);
+                rows.Add(dataSourceManager.TotalRow);
             }
             return rows;
         }

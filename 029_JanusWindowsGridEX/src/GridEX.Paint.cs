@@ -53,13 +53,13 @@ namespace Janus.Windows.GridEX
 				this.PaintGridExBackground(g, this.ClientRectangle, area, false, true);
 				if (this.viewMode == View.TableView)
 				{
-					this.DrawLayoutRows(g, this.vl, area);
-					this.DrawLayoutRows(g, this.vm, area);
-					this.DrawLayoutRows(g, this.vn, area);
+					this.DrawLayoutRows(g, this.bodyLayoutRows, area);
+					this.DrawLayoutRows(g, this.topLayoutRows, area);
+					this.DrawLayoutRows(g, this.bottomLayoutRows, area);
 				}
-				else if (this.vk != null && this.RootTable != null)
+				else if (this.cardLayouts != null && this.RootTable != null)
 				{
-					foreach (CardLayoutInfo card in this.vk)
+					foreach (CardLayoutInfo card in this.cardLayouts)
 					{
 						if (card.GridEXRow == null || !card.cly().IntersectsWith(area))
 							continue;
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
 						this.DrawDataRow(g, row, area);
 						break;
 				}
-				if (this.xq != null && row.dataRow != null && row.dataRow == this.xq.a())
+				if (this.currentGridEXRow != null && row.dataRow != null && row.dataRow == this.currentGridEXRow.a())
 					this.DrawFocusCell(g, row);
 			}
 		}

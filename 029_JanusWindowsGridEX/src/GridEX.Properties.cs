@@ -2,7 +2,7 @@
  * Handles mouse work on the grid's headers and rows. A left press over a resize area stores the
  * header in wq and a clamp limit in wh.b; a press on a draggable header goes to BeginHeaderDrag
  * instead. A header drag runs BeginHeaderDrag, then StartHeaderDragImage (or BeginDragItem from
- * elsewhere), then EndHeaderDrag, all sharing the drag image in wt, the dragged item in wu and the
+ * elsewhere), then EndHeaderDrag, all sharing the drag image in headerDrag, the dragged item in hotLayoutItem and the
  * flags wx and wy. Column and card resizes pair a Track method with an End method over the shared
  * wh fields, calling JNSCK.a at the previous position in wh.d before the new one. SelectLayoutItem
  * applies the selection mode to a clicked item, and two methods measure header and row height from
@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
 				return;
 			bool ensureVisible = false;
 			// Cell-type items for which IsSelectableCell(row, column) is false, and edit buttons, set
-			// ensureVisible; xt then stays true until selection is done and is cleared before
+			// ensureVisible; suspendEnsureVisible then stays true until selection is done and is cleared before
 			// EnsureVisible(Row).
 			if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell || item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 			{
@@ -87,26 +87,26 @@ namespace Janus.Windows.GridEX
 			if (item.IsEditButton)
 				ensureVisible = true;
 			if (ensureVisible)
-				xt = true;
+				suspendEnsureVisible = true;
 			switch (xg)
 			{
 				case SelectionMode.SingleSelection:
 					// A press on an already selected row, unless on an edit button or selection is
 					// forced, leaves the selection as it is, remembers the item in ws and clears
-					// xt before returning.
+					// suspendEnsureVisible before returning.
 					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
-						xt = false;
+						suspendEnsureVisible = false;
 						return;
 					}
 					if (this.a(item, true))
 					{
 						az();
-						// Editing is started only when the item's bau equals xs and the left
+						// Editing is started only when the item's bau equals currentGridEXColumn and the left
 						// button was used; card headers and items where c() is true pass false for
 						// beginEdit.
-						if (item.Column == xs && button == MouseButtons.Left)
+						if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 						{
 							bool beginEdit = true;
 							if (item.ItemType == LayoutItemType.CardHeader)
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
 					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
-						xt = false;
+						suspendEnsureVisible = false;
 						return;
 					}
 					// With Shift the range runs from the anchor wf to the new Row. If no anchor
@@ -130,10 +130,10 @@ namespace Janus.Windows.GridEX
 					if (Control.ModifierKeys == Keys.Shift)
 					{
 						// Shift and Control selections are refused across tables: a press in a
-						// table other than CurrentTable clears xt and does nothing.
+						// table other than CurrentTable clears suspendEnsureVisible and does nothing.
 						if (item.Table != CurrentTable)
 						{
-							xt = false;
+							suspendEnsureVisible = false;
 							return;
 						}
 						if (this.a(item, true))
@@ -147,7 +147,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (item.Table != CurrentTable)
 						{
-							xt = false;
+							suspendEnsureVisible = false;
 							return;
 						}
 						// Control toggles the row: v(Row) is called when it was already selected,
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX
 					{
 						wf = Row;
 						az();
-						if (item.Column == xs && button == MouseButtons.Left)
+						if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 							this.StartCellEdit(true, '\0', aek && !item.Disabled);
 					}
 					break;
@@ -176,7 +176,7 @@ namespace Janus.Windows.GridEX
 					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
-						xt = false;
+						suspendEnsureVisible = false;
 						return;
 					}
 					if (item.LayoutRow.GridEXRow != null && this.a(item, true))
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
 						{
 							wf = Row;
 							az();
-							if (item.Column == xs && button == MouseButtons.Left)
+							if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 								this.StartCellEdit(true, '\0', aek && !item.Disabled);
 						}
 					}
@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX
 			// selection has changed.
 			if (ensureVisible)
 			{
-				xt = false;
+				suspendEnsureVisible = false;
 				EnsureVisible(Row);
 			}
 		}
@@ -266,12 +266,12 @@ namespace Janus.Windows.GridEX
 			}
 			if (cancel)
 				return;
-			// wu is stored and DrawRolloverCell(null) called for every item that passes the cancel and tryEndEdit()
+			// hotLayoutItem is stored and DrawRolloverCell(null) called for every item that passes the cancel and tryEndEdit()
 			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
 			// is allowed.
 			if (!tryEndEdit())
 				return;
-			wu = item;
+			hotLayoutItem = item;
 			DrawRolloverCell((Graphics)null);
 			if (allowDrag)
 			{
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
 
 		private void StartHeaderDragImage()
 		{
-			LayoutItem item = wu;
+			LayoutItem item = hotLayoutItem;
 			Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
@@ -308,17 +308,17 @@ namespace Janus.Windows.GridEX
 			// ends this drag.
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
-			wt = CreateDragHeader(graphics, item.Copy(), bounds.Width, bounds.Height);
+			headerDrag = CreateDragHeader(graphics, item.Copy(), bounds.Width, bounds.Height);
 			graphics.Dispose();
-			// Update() lets pending painting finish before wt.a(true) and the header is painted
-			// into wt.
+			// Update() lets pending painting finish before headerDrag.a(true) and the header is painted
+			// into headerDrag.
 			this.Update();
-			wt.a(true);
-			graphics = wt.GetGraphics();
+			headerDrag.a(true);
+			graphics = headerDrag.GetGraphics();
 			Point mouseDownPoint = vz;
 			// aju keeps the press point relative to the header. Example: press at (150, 30) on a
 			// header at (100, 20) gives (50, 10).
-			wt.aju = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
+			headerDrag.aju = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
 			// Moving the bounds to the origin makes the item paint at the top-left of the drag
 			// image rather than at its grid position.
 			bounds.Offset(-bounds.X, -bounds.Y);
@@ -363,12 +363,12 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle style = GetHeaderFormatStyle(item.Table);
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
-			wt = CreateDragHeader(graphics, item.Copy(), bounds.Width, bounds.Height);
+			headerDrag = CreateDragHeader(graphics, item.Copy(), bounds.Width, bounds.Height);
 			graphics.Dispose();
 			this.Update();
-			wt.a(true);
-			graphics = wt.GetGraphics();
-			wt.aju = new Point(offsetX, offsetY);
+			headerDrag.a(true);
+			graphics = headerDrag.GetGraphics();
+			headerDrag.aju = new Point(offsetX, offsetY);
 			bounds.Offset(-bounds.X, -bounds.Y);
 			p();
 			item.Pressed = false;
@@ -413,10 +413,10 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXFormatStyle style = this.GetDefaultFormatStyle(RootTable);
 				GridEXRow row;
-				// An empty grid has no row 0, so the new row (uh.NewRow) is laid out instead, at
+				// An empty grid has no row 0, so the new row (dataSourceManager.NewRow) is laid out instead, at
 				// the full client width.
 				if (RecordCount == 0)
-					row = this.GetGridEXRow((JanusRow)uh.NewRow);
+					row = this.GetGridEXRow((JanusRow)dataSourceManager.NewRow);
 				else
 					row = GetRow(0);
 				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
@@ -437,16 +437,16 @@ namespace Janus.Windows.GridEX
 		private void EndHeaderDrag(bool cancel)
 		{
 			Point mousePosition = this.PointToClient(Cursor.Position);
-			if (wt != null && !wy)
+			if (headerDrag != null && !wy)
 			{
 				wy = true;
-				if (wu != null)
+				if (hotLayoutItem != null)
 				{
-					wu.Pressed = false;
-					wu = null;
+					hotLayoutItem.Pressed = false;
+					hotLayoutItem = null;
 				}
-				wt.EraseArrows();
-				wt.EraseHeader();
+				headerDrag.EraseArrows();
+				headerDrag.EraseHeader();
 				if (!cancel)
 				{
 					bool droppedOnFieldChooser = false;
@@ -455,47 +455,47 @@ namespace Janus.Windows.GridEX
 					// handling.
 					if (zj != null && zj.Visible && zj.c())
 					{
-						if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
+						if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+							if (headerDrag.ajq.Column.ShowInFieldChooser && headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 							{
-								wt.ajq.Column.Visible = false;
+								headerDrag.ajq.Column.Visible = false;
 								droppedOnFieldChooser = true;
 							}
 						}
-						else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+						else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
 						{
-							wt.ajq.ColumnSet.Visible = false;
+							headerDrag.ajq.ColumnSet.Visible = false;
 							droppedOnFieldChooser = true;
 						}
 					}
 					if (!droppedOnFieldChooser)
 					{
-						if (wt.a())
+						if (headerDrag.a())
 						{
-							if (wt.ajp != null && wt.ajo != -1)
+							if (headerDrag.ajp != null && headerDrag.ajo != -1)
 							{
 								// Drop on a column header row with a valid position ajo.
-								if (wt.ajp.rowType == LayoutRowType.ColumnHeader)
+								if (headerDrag.ajp.rowType == LayoutRowType.ColumnHeader)
 								{
-									if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+									if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group header dropped here first removes its group,
 										// then moves its column to ajo when the table uses
 										// plain columns; each step raises its own cancellable event.
-										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Table, GroupChangeAction.Remove, -1);
+										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Table, GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
 										{
 											removeArgs.Table.Groups.Remove(removeArgs.Group);
 											OnGroupsChanged(new GroupsChangedEventArgs(removeArgs.Table));
 										}
-										if (wt.ajq.Group != null && wt.ajq.Group.Column != null)
+										if (headerDrag.ajq.Group != null && headerDrag.ajq.Group.Column != null)
 										{
-											GridEXColumn groupColumn = wt.ajq.Group.Column;
-											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && wt.ajo != groupColumn.Position)
+											GridEXColumn groupColumn = headerDrag.ajq.Group.Column;
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && headerDrag.ajo != groupColumn.Position)
 											{
-												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, wt.ajo);
+												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, headerDrag.ajo);
 												OnMovingColumn(moveArgs);
 												if (!moveArgs.Cancel)
 												{
@@ -513,56 +513,56 @@ namespace Janus.Windows.GridEX
 											}
 										}
 									}
-									else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+									else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
 									{
 										// Same index adjustment for column sets, but with no
 										// event: a drop at or before the current Position is used
 										// directly, later ones minus 1.
-										if (wt.ajo <= wt.ajq.ColumnSet.Position)
-											wt.ajq.ColumnSet.Position = wt.ajo;
+										if (headerDrag.ajo <= headerDrag.ajq.ColumnSet.Position)
+											headerDrag.ajq.ColumnSet.Position = headerDrag.ajo;
 										else
-											wt.ajq.ColumnSet.Position = wt.ajo - 1;
-										wt.ajq.ColumnSet.Visible = true;
+											headerDrag.ajq.ColumnSet.Position = headerDrag.ajo - 1;
+										headerDrag.ajq.ColumnSet.Visible = true;
 									}
-									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (wt.ajo != wt.ajq.Column.Position || !wt.ajq.Column.Visible))
+									else if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (headerDrag.ajo != headerDrag.ajq.Column.Position || !headerDrag.ajq.Column.Visible))
 									{
-										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.Column, wt.ajo);
+										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(headerDrag.ajq.Column, headerDrag.ajo);
 										OnMovingColumn(columnMoveArgs);
 										if (!columnMoveArgs.Cancel)
 										{
-											if (columnMoveArgs.ProposedPosition < wt.ajq.Column.Position)
-												wt.ajq.Column.Position = columnMoveArgs.ProposedPosition;
-											else if (columnMoveArgs.ProposedPosition > wt.ajq.Column.Position)
-												wt.ajq.Column.Position = columnMoveArgs.ProposedPosition - 1;
-											wt.ajq.Column.Visible = true;
-											OnColumnMoved(new ColumnActionEventArgs(wt.ajq.Column));
+											if (columnMoveArgs.ProposedPosition < headerDrag.ajq.Column.Position)
+												headerDrag.ajq.Column.Position = columnMoveArgs.ProposedPosition;
+											else if (columnMoveArgs.ProposedPosition > headerDrag.ajq.Column.Position)
+												headerDrag.ajq.Column.Position = columnMoveArgs.ProposedPosition - 1;
+											headerDrag.ajq.Column.Visible = true;
+											OnColumnMoved(new ColumnActionEventArgs(headerDrag.ajq.Column));
 										}
 									}
 								}
-								else if (wt.ajp.rowType == LayoutRowType.GroupByBox)
+								else if (headerDrag.ajp.rowType == LayoutRowType.GroupByBox)
 								{
 									// A column with a CustomGroup turns the dragged item into a
 									// group-by-box header for that group and clears bau, so the
 									// group-by-box header branch below handles it.
-									if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.CustomGroup != null)
+									if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader && headerDrag.ajq.Column.CustomGroup != null)
 									{
-										wt.ajq.ItemType = LayoutItemType.GroupByBoxHeader;
-										wt.ajq.Group = new GridEXGroup(wt.ajq.Column.CustomGroup);
-										wt.ajq.Column = null;
+										headerDrag.ajq.ItemType = LayoutItemType.GroupByBoxHeader;
+										headerDrag.ajq.Group = new GridEXGroup(headerDrag.ajq.Column.CustomGroup);
+										headerDrag.ajq.Column = null;
 									}
-									if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
+									if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
 									{
-										GridEXGroup newGroup = new GridEXGroup(wt.ajq.Column);
+										GridEXGroup newGroup = new GridEXGroup(headerDrag.ajq.Column);
 										// A new group keeps the column's sort order unless that is
 										// None; it goes to the target row's table, or to the
 										// column's own table when that one cannot group by the
 										// column.
-										if (wt.ajq.Column.SortOrder != SortOrder.Unsorted)
-											newGroup.SortOrder = wt.ajq.Column.SortOrder;
-										GridEXTable targetTable = wt.ajp.Table;
-										if (!targetTable.CanGroupBy(wt.ajq.Column))
-											targetTable = wt.ajq.Column.Table;
-										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, wt.ajo);
+										if (headerDrag.ajq.Column.SortOrder != SortOrder.Unsorted)
+											newGroup.SortOrder = headerDrag.ajq.Column.SortOrder;
+										GridEXTable targetTable = headerDrag.ajp.Table;
+										if (!targetTable.CanGroupBy(headerDrag.ajq.Column))
+											targetTable = headerDrag.ajq.Column.Table;
+										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, headerDrag.ajo);
 										OnGroupsChanging(addArgs);
 										if (!addArgs.Cancel)
 										{
@@ -570,28 +570,28 @@ namespace Janus.Windows.GridEX
 											OnGroupsChanged(new GroupsChangedEventArgs(targetTable));
 										}
 									}
-									else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+									else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group with no table but a CustomGroup is inserted into
 										// azx; a group already in azx is moved there with
 										// Groups.a.
-										if (wt.ajq.Group.Table == null && wt.ajq.Group.CustomGroup != null)
+										if (headerDrag.ajq.Group.Table == null && headerDrag.ajq.Group.CustomGroup != null)
 										{
-											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.Table, GroupChangeAction.Add, wt.ajo);
+											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajp.Table, GroupChangeAction.Add, headerDrag.ajo);
 											OnGroupsChanging(customAddArgs);
 											if (!customAddArgs.Cancel)
 											{
-												wt.ajp.Table.Groups.Insert(customAddArgs.ProposedPosition, wt.ajq.Group);
+												headerDrag.ajp.Table.Groups.Insert(customAddArgs.ProposedPosition, headerDrag.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(customAddArgs.Table));
 											}
 										}
-										else if (wt.ajq.Group.Table == wt.ajp.Table)
+										else if (headerDrag.ajq.Group.Table == headerDrag.ajp.Table)
 										{
-											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.Table, GroupChangeAction.Move, wt.ajo);
+											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajp.Table, GroupChangeAction.Move, headerDrag.ajo);
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												wt.ajp.Table.Groups.Move(moveGroupArgs.ProposedPosition, wt.ajq.Group);
+												headerDrag.ajp.Table.Groups.Move(moveGroupArgs.ProposedPosition, headerDrag.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -601,56 +601,56 @@ namespace Janus.Windows.GridEX
 											// and a new group for bau with the same sort order is
 											// added to azx. The two events are separate, so one
 											// can be cancelled while the other applies.
-											GridEXGroup movedGroup = new GridEXGroup(wt.ajq.Column, wt.ajq.Group.SortOrder);
-											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
+											GridEXGroup movedGroup = new GridEXGroup(headerDrag.ajq.Column, headerDrag.ajq.Group.SortOrder);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												wt.ajq.Group.Table.Groups.Remove(wt.ajq.Group);
+												headerDrag.ajq.Group.Table.Groups.Remove(headerDrag.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
-											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.Table, GroupChangeAction.Add, wt.ajo);
+											changeArgs = new GroupsChangingEventArgs(movedGroup, headerDrag.ajp.Table, GroupChangeAction.Add, headerDrag.ajo);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												wt.ajp.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
+												headerDrag.ajp.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 										}
 									}
 								}
 							}
-							else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+							else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 							{
 								// A valid drop with no target position ungroups a group header and
 								// shows its column, hides a column header released outside the
 								// column header area, or hides a column set in UseColumnSets mode.
-								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
+								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
 								OnGroupsChanging(ungroupArgs);
 								if (!ungroupArgs.Cancel)
 								{
-									if (wt.ajq.Column != null)
-										wt.ajq.Column.Visible = true;
-									if (wt.ajq.Group != null && wt.ajq.Group.Table != null)
+									if (headerDrag.ajq.Column != null)
+										headerDrag.ajq.Column.Visible = true;
+									if (headerDrag.ajq.Group != null && headerDrag.ajq.Group.Table != null)
 									{
-										wt.ajq.Group.Table.Groups.Remove(wt.ajq.Group);
+										headerDrag.ajq.Group.Table.Groups.Remove(headerDrag.ajq.Group);
 										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
 									}
 								}
 							}
-							else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
+							else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
-									wt.ajq.Column.Visible = false;
+								if (headerDrag.ajq.Column.ShowInFieldChooser && headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+									headerDrag.ajq.Column.Visible = false;
 							}
-							else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader && wt.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+							else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader && headerDrag.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
 							{
-								wt.ajq.ColumnSet.Visible = false;
+								headerDrag.ajq.ColumnSet.Visible = false;
 							}
 						}
-						else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader && wt.ajq.Group.Table != null)
+						else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader && headerDrag.ajq.Group.Table != null)
 						{
-							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
+							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
 							OnGroupsChanging(removeGroupArgs);
 							if (!removeGroupArgs.Cancel)
 							{
@@ -660,18 +660,18 @@ namespace Janus.Windows.GridEX
 								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
 							}
 						}
-						else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader && headerDrag.ajq.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 						{
-							wt.ajq.Column.Visible = false;
+							headerDrag.ajq.Column.Visible = false;
 						}
 					}
 				}
 				// The drag image is disposed on every non-reentrant path, cancelled or not, and
 				// the control and attached controls are repainted.
-				if (wt != null)
+				if (headerDrag != null)
 				{
-					wt.Dispose();
-					wt = null;
+					headerDrag.Dispose();
+					headerDrag = null;
 				}
 				wx = false;
 				this.Invalidate();

@@ -28,12 +28,12 @@ namespace Janus.Windows.GridEX
 		// selects it; a current row already at the position stays as it is.
 		internal void m(int position)
 		{
-			if (this.xq == null || this.xq.Position != position)
+			if (this.currentGridEXRow == null || this.currentGridEXRow.Position != position)
 			{
 				GridEXRow row = position == -3 ? null : this.GetRow(position);
 				if (row == null && position != -3)
 					return;
-				this.ChangeCurrentRow(row, this.xq == null || position >= this.xq.Position);
+				this.ChangeCurrentRow(row, this.currentGridEXRow == null || position >= this.currentGridEXRow.Position);
 			}
 			this.az();
 		}

@@ -5,7 +5,7 @@
  * misses o(). It then splits the row at the frozen width b(row): items for which i(item) is true are clipped to the
  * frozen part on the left, and the rest to the scrollable part. Styles are layered table, row,
  * column, cell, then error, selection or focus; the selection layer comes from
- * GetSelectedFormatStyle and depends on xh, selectedItems, xs and xq. Row and cell error text comes from
+ * GetSelectedFormatStyle and depends on xh, selectedItems, currentGridEXColumn and currentGridEXRow. Row and cell error text comes from
  * IDataErrorInfo or DataRow sources through HasRowError and the UpdateCellError overloads.
  */
 using System;
@@ -68,7 +68,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
-                // it is set only if selectedItems.Count exceeds 1 or xs is null, so with selectedItems.Count of 1 and xs
+                // it is set only if selectedItems.Count exceeds 1 or currentGridEXColumn is null, so with selectedItems.Count of 1 and currentGridEXColumn
                 // set no selection style is taken.
                 if (row.gridEXRow.Selected)
                 {
@@ -78,7 +78,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (selectedItems.Count > 1 || xs == null)
+                        if (selectedItems.Count > 1 || currentGridEXColumn == null)
                         {
                             selectedStyle = GetSelectedFormatStyle();
                         }
@@ -138,16 +138,16 @@ namespace Janus.Windows.GridEX
                         }
                         GridEXFormatStyle finalStyle;
                         // In a selected row only EmptyCell and TotalRowCell items get the
-                        // selection layer. In the row that is xq, the cell whose column is xs
+                        // selection layer. In the row that is currentGridEXRow, the cell whose column is currentGridEXColumn
                         // keeps its plain cell style, while every such cell in other selected rows
                         // is highlighted.
                         if (row.gridEXRow.Selected)
                         {
                             if (item.ItemType == LayoutItemType.EmptyCell || item.ItemType == LayoutItemType.TotalRowCell)
                             {
-                                if (row.gridEXRow == xq)
+                                if (row.gridEXRow == currentGridEXRow)
                                 {
-                                    if ((xs == null || item.Column != xs))
+                                    if ((currentGridEXColumn == null || item.Column != currentGridEXColumn))
                                     {
                                         finalStyle = cellStyle.Merge(selectedStyle);
                                     }
@@ -513,7 +513,7 @@ namespace Janus.Windows.GridEX
                     baseStyle = GetRowFormatStyle(row.Table, row.position);
                 }
                 // Same selection rule as the other row painters: when xh is not EntireRow,
-                // selectedStyle is set only when selectedItems.Count exceeds 1 or xs is null.
+                // selectedStyle is set only when selectedItems.Count exceeds 1 or currentGridEXColumn is null.
                 if (row.gridEXRow.Selected)
                 {
                     if (xh == CellSelectionMode.EntireRow)
@@ -522,7 +522,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (selectedItems.Count > 1 || xs == null)
+                        if (selectedItems.Count > 1 || currentGridEXColumn == null)
                         {
                             selectedStyle = GetSelectedFormatStyle();
                         }
@@ -612,17 +612,17 @@ namespace Janus.Windows.GridEX
                             }
                             GridEXFormatStyle finalStyle;
                             // In a selected row only Cell and EmptyCell items are highlighted. In
-                            // the row matching xq by IsSameRow, while the control contains focus,
-                            // the cell in column xs gets aaw when FocusCellDisplayMode is
+                            // the row matching currentGridEXRow by IsSameRow, while the control contains focus,
+                            // the cell in column currentGridEXColumn gets aaw when FocusCellDisplayMode is
                             // UseFocusCellFormatStyle and abj otherwise. When focus is elsewhere,
                             // that cell is highlighted like its neighbours.
                             if (row.gridEXRow.Selected)
                             {
                                 if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell)
                                 {
-                                    if (IsSameRow(row.gridEXRow, xq))
+                                    if (IsSameRow(row.gridEXRow, currentGridEXRow))
                                     {
-                                        if (xs == null || item.Column != xs || !ContainsFocus)
+                                        if (currentGridEXColumn == null || item.Column != currentGridEXColumn || !ContainsFocus)
                                         {
                                             finalStyle = errorStyle.Merge(selectedStyle);
                                         }
@@ -768,15 +768,15 @@ namespace Janus.Windows.GridEX
             int result = FirstRow;
             if (viewMode == Janus.Windows.GridEX.View.TableView)
             {
-                if (vl != null)
+                if (bodyLayoutRows != null)
                 {
                     // For example, with ClientRectangle.Bottom at 300, a row spanning 280..320 is
                     // taken when includePartialRows is true, because its top is above 300. When it
                     // is false the row is skipped and the scan moves to an earlier row ending at
                     // or above 300. Layout rows with a null bad are skipped in both modes.
-                    for (int index = vl.Count - 1; index >= 0; index--)
+                    for (int index = bodyLayoutRows.Count - 1; index >= 0; index--)
                     {
-                        LayoutRowInfo layoutRow = vl[index];
+                        LayoutRowInfo layoutRow = bodyLayoutRows[index];
                         Rectangle rowBounds = AdjustCalcRectangle(layoutRow.GetBounds(), true);
                         if (includePartialRows)
                         {
@@ -798,14 +798,14 @@ namespace Janus.Windows.GridEX
                     }
                 }
             }
-            else if (viewMode == Janus.Windows.GridEX.View.CardView && vk != null)
+            else if (viewMode == Janus.Windows.GridEX.View.CardView && cardLayouts != null)
             {
                 // Cards are tested on the horizontal axis instead. With includePartialRows, a card
                 // counts once its left edge lies before ClientRectangle.Right; without it, only
                 // when its right edge fits.
-                for (int cardIndex = vk.a() - 1; cardIndex >= 0; cardIndex--)
+                for (int cardIndex = cardLayouts.a() - 1; cardIndex >= 0; cardIndex--)
                 {
-                    CardLayoutInfo card = vk[cardIndex];
+                    CardLayoutInfo card = cardLayouts[cardIndex];
                     Rectangle cardBounds = AdjustCalcRectangle(card.cly(), true);
                     if (includePartialRows)
                     {
@@ -830,8 +830,8 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Paints the filter row with a(row.Table) as base and each column's CellStyle on top. In a
-        /// selected row, FilterRowCell and EmptyCell items are highlighted, except the xs column's
-        /// cell when xq is this row. After all items, b(graphics, row) is called.
+        /// selected row, FilterRowCell and EmptyCell items are highlighted, except the currentGridEXColumn column's
+        /// cell when currentGridEXRow is this row. After all items, b(graphics, row) is called.
         /// </summary>
         private void DrawFilterRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
@@ -846,7 +846,7 @@ namespace Janus.Windows.GridEX
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
-                    else if (selectedItems.Count > 1 || xs == null)
+                    else if (selectedItems.Count > 1 || currentGridEXColumn == null)
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
@@ -888,9 +888,9 @@ namespace Janus.Windows.GridEX
                         {
                             if (item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.EmptyCell)
                             {
-                                if (xq == row.GridEXRow)
+                                if (currentGridEXRow == row.GridEXRow)
                                 {
-                                    if (xs == null || item.Column != xs)
+                                    if (currentGridEXColumn == null || item.Column != currentGridEXColumn)
                                     {
                                         finalStyle = cellStyle.Merge(selectedStyle);
                                     }
@@ -949,7 +949,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Paints a group total row from h(row.Table), the group's clt() and RowStyle, adding each
         /// cell's FormatStyle for items with a column. Selected rows highlight only EmptyCell and
-        /// GroupTotalCell items, with no exception for xq or the xs column. Every item is clipped
+        /// GroupTotalCell items, with no exception for currentGridEXRow or the currentGridEXColumn column. Every item is clipped
         /// to the frozen or scrollable part chosen by i(item).
         /// </summary>
         private void DrawGroupTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
@@ -971,7 +971,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (selectedItems.Count > 1 || xs == null)
+                        if (selectedItems.Count > 1 || currentGridEXColumn == null)
                         {
                             selectedStyle = GetSelectedFormatStyle();
                         }

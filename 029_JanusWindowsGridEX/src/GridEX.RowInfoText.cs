@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void a(Graphics graphics, LayoutRowInfo row)
 		{
-			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, xq))
+			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, currentGridEXRow))
 				return;
 			this.DrawRowInfoText(graphics, row, row.Table.NewRowInfoText, this.GetNewRowFormatStyle(row.Table));
 		}
@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void b(Graphics graphics, LayoutRowInfo row)
 		{
-			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, xq))
+			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, currentGridEXRow))
 				return;
 			foreach (GridEXCell cell in row.gridEXRow.Cells)
 			{

@@ -123,7 +123,7 @@ namespace Janus.Windows.GridEX
 		{
 			// The shift is refused while va is set, when aft is null, when there is a background
 			// image or an owner-drawn background, when an empty grid has info text to show, or
-			// when vl holds a group header or group total row.
+			// when bodyLayoutRows holds a group header or group total row.
 			if (va)
 				return false;
 			if (aft == null)
@@ -137,9 +137,9 @@ namespace Janus.Windows.GridEX
 			if (this.RowCount == 0 && builtInTextList[GridEXBuiltInText.EmptyGridInfo].Length > 0)
 				return false;
 
-			if (vl != null)
+			if (bodyLayoutRows != null)
 			{
-				foreach (Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow in vl)
+				foreach (Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow in bodyLayoutRows)
 				{
 					if (layoutRow.rowType == Internal.LayoutRowType.GroupHeaderRow ||
 						layoutRow.rowType == Internal.LayoutRowType.GroupTotalRow)
@@ -157,13 +157,13 @@ namespace Janus.Windows.GridEX
 
 			Rectangle area = this.ClientRectangle;
 
-			// The shifted area is narrowed so it starts below the lowest column header row in vm,
+			// The shifted area is narrowed so it starts below the lowest column header row in topLayoutRows,
 			// and header pixels are not moved here. For example, a header at Y 0 with height 24
 			// turns a 200-pixel client area into Y 24, height 176.
-			if (vm != null)
+			if (topLayoutRows != null)
 			{
 				int bottom;
-				foreach (Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow in vm)
+				foreach (Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow in topLayoutRows)
 				{
 					if (layoutRow.rowType == Internal.LayoutRowType.ColumnHeader)
 					{
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
 			int visibleCount = lastVisible - oldFirstRow;
 			int delta = newFirstRow - oldFirstRow;
 
-			if (Math.Abs(delta) >= visibleCount || vl == null || newFirstRow < 0 || newFirstRow >= this.RowCount)
+			if (Math.Abs(delta) >= visibleCount || bodyLayoutRows == null || newFirstRow < 0 || newFirstRow >= this.RowCount)
 				return false;
 
 			Rectangle clientBefore = this.ClientRectangle;
@@ -241,19 +241,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = vl.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = vl.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = vl.Find(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.NewRow, row.a(), false);
 						break;
 					case RowType.Record:
-						layoutRow = vl.Find(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.DataRow, row.a(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = vl.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
 						break;
 				}
 
@@ -262,15 +262,15 @@ namespace Janus.Windows.GridEX
 
 				int oldTop = layoutRow.Location.Y;
 
-				vu = vl.Clone();
+				previousLayoutRows = bodyLayoutRows.Clone();
 				this.TopIndex = newFirstRow;
 				vj = false;
 				ValidateWindow();
 				this.a(aft.Graphics);
-				if (vu != null)
+				if (previousLayoutRows != null)
 				{
-					vu.Clear();
-					vu = null;
+					previousLayoutRows.Clear();
+					previousLayoutRows = null;
 				}
 
 				int newTop = layoutRow.Location.Y;
@@ -301,7 +301,7 @@ namespace Janus.Windows.GridEX
 						PaintInvalidatedArea();
 					}
 
-					if (vn != null && vn.Count > 0)
+					if (bottomLayoutRows != null && bottomLayoutRows.Count > 0)
 					{
 						invalidArea = this.ClientRectangle;
 						invalidArea.Y = vt;
@@ -332,19 +332,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = vl.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = vl.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = vl.Find(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.NewRow, row.a(), false);
 						break;
 					case RowType.Record:
-						layoutRow = vl.Find(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.DataRow, row.a(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = vl.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
 						break;
 				}
 
@@ -353,14 +353,14 @@ namespace Janus.Windows.GridEX
 
 				int oldTop = layoutRow.Location.Y;
 
-				vu = vl.Clone();
+				previousLayoutRows = bodyLayoutRows.Clone();
 				this.TopIndex = newFirstRow;
 				vj = false;
 				t();
-				if (vu != null)
+				if (previousLayoutRows != null)
 				{
-					vu.Clear();
-					vu = null;
+					previousLayoutRows.Clear();
+					previousLayoutRows = null;
 				}
 
 				int newTop = layoutRow.Location.Y;
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX
 						PaintInvalidatedArea();
 					}
 
-					if (vn != null && vn.Count > 0)
+					if (bottomLayoutRows != null && bottomLayoutRows.Count > 0)
 					{
 						invalidArea = this.ClientRectangle;
 						invalidArea.Y = vt;
@@ -569,9 +569,9 @@ namespace Janus.Windows.GridEX
 
 			if (yv)
 			{
-				// xt is true only while this method changes group and sort order, and it is
+				// suspendEnsureVisible is true only while this method changes group and sort order, and it is
 				// cleared before EnsureVisible.
-				xt = true;
+				suspendEnsureVisible = true;
 				bool shift = (Control.ModifierKeys & Keys.Shift) != 0;
 				bool control = (Control.ModifierKeys & Keys.Control) != 0;
 				bool handled = false;
@@ -644,7 +644,7 @@ namespace Janus.Windows.GridEX
 					OnSortKeysChanged(EventArgs.Empty);
 				}
 
-				xt = false;
+				suspendEnsureVisible = false;
 				EnsureVisible(this.Row);
 			}
 		}
@@ -677,7 +677,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Acts only if the cursor is still over the pressed item and HotItem.IsButton is true, and cell up
-		/// and down buttons also call xz.d(). HotItem = null runs on every path, including when the cursor
+		/// and down buttons also call editContainer.d(). HotItem = null runs on every path, including when the cursor
 		/// has left the item.
 		/// </summary>
 		private void ReleasePressedButton(MouseEventArgs e)
@@ -690,8 +690,8 @@ namespace Janus.Windows.GridEX
 				wd.Hot = false;
 				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
-					if (xz != null)
-						xz.OnUpDownMouseUp();
+					if (editContainer != null)
+						editContainer.OnUpDownMouseUp();
 				}
 
 				Janus.Windows.GridEX.Internal.LayoutItem pressed = HotItem;
@@ -704,7 +704,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// A null row toggles uh.RootRow. Otherwise, only when tryEndEdit() is true, the table row from
+		/// A null row toggles dataSourceManager.RootRow. Otherwise, only when tryEndEdit() is true, the table row from
 		/// JanusRowHelper.cod(row) is toggled. The new state is Unchecked only when the old one is Checked,
 		/// so any other state becomes Checked. The toggle and event happen only if this.a(...)
 		/// returns true.
@@ -713,9 +713,9 @@ namespace Janus.Windows.GridEX
 		{
 			if (row == null)
 			{
-				if (uh.RootRow != null)
+				if (dataSourceManager.RootRow != null)
 				{
-					JanusRow rootRow = uh.RootRow;
+					JanusRow rootRow = dataSourceManager.RootRow;
 					RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(rootRow.CheckedState);
 					RowCheckState newState = RowCheckState.Checked;
 					if (oldState == RowCheckState.Checked)
@@ -751,7 +751,7 @@ namespace Janus.Windows.GridEX
 		#region mouse
 
 		/// <summary>
-		/// Completes what HandleMouseDown started. Each press field (HotItem, wu, ws, wo, wi) is
+		/// Completes what HandleMouseDown started. Each press field (HotItem, hotLayoutItem, ws, wo, wi) is
 		/// resolved and cleared, and a click counts only when the release is still over the same
 		/// item.
 		/// </summary>
@@ -768,7 +768,7 @@ namespace Janus.Windows.GridEX
 
 			if (CurrentCellDroppedDown)
 			{
-				Control dropDownControl = xz.DropControl;
+				Control dropDownControl = editContainer.DropControl;
 				if (dropDownControl != null && !dropDownControl.Capture)
 					Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDownControl, true);
 			}
@@ -786,33 +786,33 @@ namespace Janus.Windows.GridEX
 			if (vx)
 				vx = false;
 
-			if (wu != null)
+			if (hotLayoutItem != null)
 			{
 				// A header click fires only when the release is inside the header that was
 				// pressed. A selector column that uses a header selector toggles the check state
 				// instead of sorting.
-				if (this.AdjustCalcRectangle(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
+				if (this.AdjustCalcRectangle(hotLayoutItem.GetBounds(), hotLayoutItem.Scrollable).Contains(e.X, e.Y))
 				{
-					if (wu.ItemType == Internal.LayoutItemType.ColumnHeader)
+					if (hotLayoutItem.ItemType == Internal.LayoutItemType.ColumnHeader)
 					{
-						if (wu.Column.ActAsSelector && wu.Column.UseHeaderSelector)
+						if (hotLayoutItem.Column.ActAsSelector && hotLayoutItem.Column.UseHeaderSelector)
 						{
-							ToggleHeaderCheckState(wu.BoundRow);
-							OnColumnHeaderClick(new ColumnActionEventArgs(wu.Column));
+							ToggleHeaderCheckState(hotLayoutItem.BoundRow);
+							OnColumnHeaderClick(new ColumnActionEventArgs(hotLayoutItem.Column));
 						}
 						else
 						{
-							ColumnHeaderClicked(wu.Column);
+							ColumnHeaderClicked(hotLayoutItem.Column);
 						}
 					}
-					else if (wu.ItemType == Internal.LayoutItemType.GroupByBoxHeader)
+					else if (hotLayoutItem.ItemType == Internal.LayoutItemType.GroupByBoxHeader)
 					{
-						GroupByBoxHeaderClicked(wu.Group);
+						GroupByBoxHeaderClicked(hotLayoutItem.Group);
 					}
 				}
 
-				wu.Pressed = false;
-				wu = null;
+				hotLayoutItem.Pressed = false;
+				hotLayoutItem = null;
 				wv = 0;
 				DrawRolloverCell((Graphics)null);
 				this.Invalidate();
@@ -900,7 +900,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Focuses the visible editor xz when ya is null, and the grid otherwise. The UI permission
+		/// Focuses the visible editor editContainer when ya is null, and the grid otherwise. The UI permission
 		/// for all windows is asserted around Select and reverted in finally.
 		/// </summary>
 		private void FocusGridOrEditor()
@@ -909,10 +909,10 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				if (xz != null && ya == null)
+				if (editContainer != null && ya == null)
 				{
-					if (xz.Visible)
-						xz.Select();
+					if (editContainer.Visible)
+						editContainer.Select();
 					else
 						base.Select();
 				}
@@ -973,19 +973,19 @@ namespace Janus.Windows.GridEX
 			int position = -1;
 			bool outside = false;
 
-			// Above vs, FirstRow moves to vh - 1 and the selection extends to vh. Below the client
+			// Above vs, FirstRow moves to firstRowIndex - 1 and the selection extends to firstRowIndex. Below the client
 			// area, FirstRow advances one row unless q(RowCount - 1) is true, and the selection
 			// extends to the row at the bottom edge, or to the last row.
 			if (y < vs)
 			{
-				this.FirstRow = vh - 1;
-				position = vh;
+				this.FirstRow = firstRowIndex - 1;
+				position = firstRowIndex;
 				outside = true;
 			}
 			else if (y > this.ClientRectangle.Bottom)
 			{
 				if (!q(this.RowCount - 1))
-					this.FirstRow = vh + 1;
+					this.FirstRow = firstRowIndex + 1;
 				position = RowPositionFromPoint(x, this.ClientRectangle.Bottom - 1);
 				if (position == -1)
 					position = this.RowCount - 1;
@@ -1052,11 +1052,11 @@ namespace Janus.Windows.GridEX
 			if ((!this.ContainsFocus || base.Focused) && !(this is GridEXDropDown))
 				FocusGridOrEditor();
 
-			if (xz != null)
+			if (editContainer != null)
 			{
 				Control child = this.GetChildAtPoint(new Point(e.X, e.Y));
-				if (xz == child && xz.Column != null && xz.EditType == EditType.CheckBox)
-					xz.ToggleCheckBoxValue();
+				if (editContainer == child && editContainer.Column != null && editContainer.EditType == EditType.CheckBox)
+					editContainer.ToggleCheckBoxValue();
 			}
 
 			if (this.ContainsFocus || this.DesignMode || this is GridEXDropDown)
@@ -1121,20 +1121,20 @@ namespace Janus.Windows.GridEX
 					{
 						if (viewMode == View.TableView)
 						{
-							// In table view, an expand hit toggles the row when it is xq's row or
+							// In table view, an expand hit toggles the row when it is currentGridEXRow's row or
 							// when SelectOnExpand is false. Otherwise the row is not toggled here.
 							int expandPosition = this.GetExpandBoxRowAt(e.X, e.Y);
 							if (expandPosition != -1)
 							{
 								JanusRow row = aR()[expandPosition];
-								if (xq != null && xq.a() == row)
+								if (currentGridEXRow != null && currentGridEXRow.a() == row)
 								{
 									row.Expanded = !row.Expanded;
 								}
 								else if (!this.SelectOnExpand)
 								{
 									row.Expanded = !row.Expanded;
-									if (xq != null && !xq.IsVisible)
+									if (currentGridEXRow != null && !currentGridEXRow.IsVisible)
 										this.Row = expandPosition;
 								}
 

@@ -1,11 +1,11 @@
 /*
- * Extends the grid with members that read and write cell values of the row held in xq, refetch
+ * Extends the grid with members that read and write cell values of the row held in currentGridEXRow, refetch
  * data while restoring filter row entries, measure and auto-size columns, route wheel and
- * double-click input, and build a filter condition for Find. GetValue and SetValue prefer xz over
- * the cell whenever xs is the requested column, so reads and writes for that column go through xz.
+ * double-click input, and build a filter condition for Find. GetValue and SetValue prefer editContainer over
+ * the cell whenever currentGridEXColumn is the requested column, so reads and writes for that column go through editContainer.
  * In CellUpdate mode, SetValue starts a row edit before it assigns, and it raises OnFirstChange
  * only on the first change since DataChanged was last false. AutoSizeColumn gathers rows either by
- * walking the row tree with CollectRows or from the laid-out items in vl. It then measures each
+ * walking the row tree with CollectRows or from the laid-out items in bodyLayoutRows. It then measures each
  * row through a width helper for its row type; each helper merges format styles in layers and
  * releases every layer afterward.
  */
@@ -120,14 +120,14 @@ namespace Janus.Windows.GridEX
         /// <param name="e">Event argument</param>
         protected override void OnMouseWheel(MouseEventArgs e)
         {
-            // When xz exists, an open dropdown swallows the wheel entirely, and xz.OnMouseWheel
+            // When editContainer exists, an open dropdown swallows the wheel entirely, and editContainer.OnMouseWheel
             // returning true also ends handling; in both cases neither card scrolling nor the base
             // class runs.
-            if (xz != null)
+            if (editContainer != null)
             {
-                if (xz.IsDroppedDown())
+                if (editContainer.IsDroppedDown())
                     return;
-                else if (xz.OnMouseWheel(e.Delta))
+                else if (editContainer.OnMouseWheel(e.Delta))
                     return;
             }
             // In CardView the vertical scroll bar moves exactly one SmallChange per event whatever the
@@ -214,24 +214,24 @@ namespace Janus.Windows.GridEX
         public object GetValue(GridEXColumn column)
         {
             // A value in yl for this exact column takes priority over everything else, including
-            // xz and the cell itself.
+            // editContainer and the cell itself.
             if (yl != null && yl.Column == column)
                 return yl.Value;
 
-            // With no row in xq there is no cell to read, and the method returns null.
-            if (xq != null)
+            // With no row in currentGridEXRow there is no cell to read, and the method returns null.
+            if (currentGridEXRow != null)
             {
-                // When xs is the requested column and xz exists, xz.Value is returned instead of
+                // When currentGridEXColumn is the requested column and editContainer exists, editContainer.Value is returned instead of
                 // the cell value, provided the effective edit type allows editing.
-                if (xs == column && xz != null && column != null)
+                if (currentGridEXColumn == column && editContainer != null && column != null)
                 {
                     EditType editType = column.EditType;
 
                     // In the filter row, the column's FilterEditType overrides EditType unless it
                     // is SameAsEditType: NoEdit maps to NoEdit and every other filter edit type
                     // counts as TextBox. For example, a TextBox column whose FilterEditType is
-                    // NoEdit skips xz and reads the cell when xq is the filter row.
-                    if (xq.RowType == RowType.FilterRow && column.FilterEditType != FilterEditType.SameAsEditType)
+                    // NoEdit skips editContainer and reads the cell when currentGridEXRow is the filter row.
+                    if (currentGridEXRow.RowType == RowType.FilterRow && column.FilterEditType != FilterEditType.SameAsEditType)
                     {
                         if (column.FilterEditType == FilterEditType.NoEdit)
                             editType = EditType.NoEdit;
@@ -239,16 +239,16 @@ namespace Janus.Windows.GridEX
                             editType = EditType.TextBox;
                     }
 
-                    // Only an editable type reads xz; a NoEdit column falls through to the cell
+                    // Only an editable type reads editContainer; a NoEdit column falls through to the cell
                     // value below.
                     if (editType != EditType.NoEdit)
                     {
-                        return xz.Value;
+                        return editContainer.Value;
                     }
                 }
 
-                // Reads the value stored in xq's cell for this column.
-                object value = this.xq.Cells[column].Value;
+                // Reads the value stored in currentGridEXRow's cell for this column.
+                object value = this.currentGridEXRow.Cells[column].Value;
                 return value;
             }
 
@@ -284,19 +284,19 @@ namespace Janus.Windows.GridEX
         /// <exception cref="InvalidOperationException">There is no current row that can be modified</exception>
         public void SetValue(GridEXColumn column, object value)
         {
-            // Only Record, NewRecord and FilterRow rows accept values; any other row type in xq,
+            // Only Record, NewRecord and FilterRow rows accept values; any other row type in currentGridEXRow,
             // or no row at all, ends in InvalidOperationException.
-            if (xq != null && (xq.RowType == RowType.Record ||
-                xq.RowType == RowType.NewRecord || xq.RowType == RowType.FilterRow))
+            if (currentGridEXRow != null && (currentGridEXRow.RowType == RowType.Record ||
+                currentGridEXRow.RowType == RowType.NewRecord || currentGridEXRow.RowType == RowType.FilterRow))
             {
-                // When xs is this column, xz exists and the column is editable, the value goes
-                // into xz and xz.SetValue(true) is called; the method then returns without
+                // When currentGridEXColumn is this column, editContainer exists and the column is editable, the value goes
+                // into editContainer and editContainer.SetValue(true) is called; the method then returns without
                 // touching the cell, DataChanged or OnFirstChange.
-                if (xs == column && xz != null && column.EditType != EditType.NoEdit)
+                if (currentGridEXColumn == column && editContainer != null && column.EditType != EditType.NoEdit)
                 {
-                    xz.Value = value;
-                    if (xz != null)
-                        xz.SetValue(true);
+                    editContainer.Value = value;
+                    if (editContainer != null)
+                        editContainer.SetValue(true);
                     return;
                 }
                 else
@@ -320,20 +320,20 @@ namespace Janus.Windows.GridEX
                     // whether this call made the first change.
                     bool dataChanged = DataChanged;
                     // In CellUpdate mode (aer) a row other than the filter row is put into edit
-                    // first, calling ensureEdit and then xq.BeginEdit in that order, and only
-                    // when xq is not already editing. The cell is then assigned here, ahead of the
+                    // first, calling ensureEdit and then currentGridEXRow.BeginEdit in that order, and only
+                    // when currentGridEXRow is not already editing. The cell is then assigned here, ahead of the
                     // SetValue call below.
-                    if (aer == UpdateMode.CellUpdate && xq.RowType != RowType.FilterRow)
+                    if (aer == UpdateMode.CellUpdate && currentGridEXRow.RowType != RowType.FilterRow)
                     {
-                        if (!this.xq.IsEditing)
+                        if (!this.currentGridEXRow.IsEditing)
                         {
-                            if (this.xq.RowType == RowType.Record || this.xq.RowType == RowType.NewRecord)
+                            if (this.currentGridEXRow.RowType == RowType.Record || this.currentGridEXRow.RowType == RowType.NewRecord)
                             {
                                 this.ensureEdit();
-                                this.xq.BeginEdit();
+                                this.currentGridEXRow.BeginEdit();
                             }
                         }
-						GridEXCell cell = xq.Cells[column];
+						GridEXCell cell = currentGridEXRow.Cells[column];
 						// BoundImage columns store raw bytes: null clears the cell, an Image is
 						// converted to a byte array, and any other value is stored as given.
 						if (cell.Column.ColumnType == ColumnType.BoundImage)
@@ -378,28 +378,28 @@ namespace Janus.Windows.GridEX
 
                     // Runs in every update mode, and in CellUpdate mode it runs after the
                     // assignment above.
-                    xq.Cells[column].SetValue(value, true);
+                    currentGridEXRow.Cells[column].SetValue(value, true);
 
                     // Follow-up runs only on the first change since DataChanged was last false. A
                     // NewRecord row placed at the bottom gets an extra new row through
                     // AddExtraNewRow, and OnFirstChange fires for any row except the filter row.
                     if (!dataChanged)
                     {
-                        if (this.xq.RowType == RowType.NewRecord && xq.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
+                        if (this.currentGridEXRow.RowType == RowType.NewRecord && currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
                         {
                             // The cast requires a NewRecord row's Janus row to be a
                             // JanusNewDataRow.
-                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.xq.a();
+                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.currentGridEXRow.a();
                             janusNewDataRow.AddExtraNewRow();
                         }
-                        if (this.xq.RowType != RowType.FilterRow)
-                            this.OnFirstChange(new RowActionEventArgs(this.xq));
+                        if (this.currentGridEXRow.RowType != RowType.FilterRow)
+                            this.OnFirstChange(new RowActionEventArgs(this.currentGridEXRow));
                     }
-                    // When xz is showing a NoEdit column, it is refreshed with the cell's Text so
+                    // When editContainer is showing a NoEdit column, it is refreshed with the cell's Text so
                     // that it mirrors the value just written.
-                    if (xs == column && xz != null && xs.EditType == Janus.Windows.GridEX.EditType.NoEdit)
+                    if (currentGridEXColumn == column && editContainer != null && currentGridEXColumn.EditType == Janus.Windows.GridEX.EditType.NoEdit)
                     {
-                        xz.Value = xq.Cells[column].Text;
+                        editContainer.Value = currentGridEXRow.Cells[column].Text;
                     }
                     // Repaints the whole control so the new value is shown.
                     Invalidate();
@@ -444,21 +444,21 @@ namespace Janus.Windows.GridEX
             // as a first change again and raises OnFirstChange.
             this.DataChanged = false;
 
-            // Filter entries are captured only when xp exists, filtering is not None and RootTable
-            // has columns. The array is indexed by RootTable column position and filled from xp's
+            // Filter entries are captured only when filterRow exists, filtering is not None and RootTable
+            // has columns. The array is indexed by RootTable column position and filled from filterRow's
             // cells at the same positions.
             object[] filterValues = null;
-            if (xp != null && this.FilterMode != Janus.Windows.GridEX.FilterMode.None && RootTable != null
+            if (filterRow != null && this.FilterMode != Janus.Windows.GridEX.FilterMode.None && RootTable != null
                 && RootTable.Columns.Count > 0)
             {
                 filterValues = new object[RootTable.Columns.Count];
                 for (int i = 0; i < RootTable.Columns.Count; i++)
-                    filterValues[i] = xp.Cells[i].Value;
+                    filterValues[i] = filterRow.Cells[i].Value;
             }
 
-            // uh is refreshed and the view rebuilt before any filter value is restored; afterwards
-            // xp is reassigned from GetFilterRow rather than reused.
-            this.uh.Refresh(true);
+            // dataSourceManager is refreshed and the view rebuilt before any filter value is restored; afterwards
+            // filterRow is reassigned from GetFilterRow rather than reused.
+            this.dataSourceManager.Refresh(true);
             this.m(true);
 
             try
@@ -470,10 +470,10 @@ namespace Janus.Windows.GridEX
                 // in that order.
                 if (filterValues != null && zi == Janus.Windows.GridEX.FilterMode.Automatic)
                 {
-                    xp = GetFilterRow();
+                    filterRow = GetFilterRow();
                     for (int i = 0; i < filterValues.Length; i++)
                     {
-                        GridEXCell cell = xp.Cells[i];
+                        GridEXCell cell = filterRow.Cells[i];
 
                         cell.SetValue(filterValues[i], true);
                     }
@@ -676,8 +676,8 @@ namespace Janus.Windows.GridEX
         internal void AutoSizeColumn(GridEXColumn column, bool adjustingByUI)
         {
             // Returns without measuring when the control is disposed or disposing, has no data
-            // source manager (uh), is not in Table view, or has no column to size.
-            if (this.IsDisposed || this.Disposing || uh == null)
+            // source manager (dataSourceManager), is not in Table view, or has no column to size.
+            if (this.IsDisposed || this.Disposing || dataSourceManager == null)
                 return;
 
 			if (View != View.TableView) //autosize on table only
@@ -695,29 +695,29 @@ namespace Janus.Windows.GridEX
 			{
 				case ColumnAutoSizeMode.AllCellsAndHeader:
 				case ColumnAutoSizeMode.AllCells:
-					// The AllCells modes walk the whole tree from uh.RootRow with includeAll
+					// The AllCells modes walk the whole tree from dataSourceManager.RootRow with includeAll
 					// false, so only rows under expanded parents (or inside groups) and visible
 					// total rows are measured.
-					if (uh != null && uh.RootRow != null)
+					if (dataSourceManager != null && dataSourceManager.RootRow != null)
 					{
 						if (column.Table.SelfReferencingExpandColumn == column)
 						{
-							CollectRows(listForAdjust, column.Table, (JanusRow)uh.RootRow, false);
+							CollectRows(listForAdjust, column.Table, (JanusRow)dataSourceManager.RootRow, false);
 						}
 						else
 						{
-							CollectRows(listForAdjust, column.Table, (JanusRow)uh.RootRow, false);
+							CollectRows(listForAdjust, column.Table, (JanusRow)dataSourceManager.RootRow, false);
 						}
 					}
 					break;
 				case ColumnAutoSizeMode.DiaplayedCells:
 				case ColumnAutoSizeMode.DisplayedCellsAndHeader:
 					// The displayed-cell modes call the layout pass a(graph) repeatedly until vj is set,
-					// then take the Janus row of every item in vl that belongs to the column's
+					// then take the Janus row of every item in bodyLayoutRows that belongs to the column's
 					// table and has a GridEXRow.
 					while (!vj)
 						a(graph);
-					foreach (LayoutRowInfo item in vl)
+					foreach (LayoutRowInfo item in bodyLayoutRows)
 					{
 						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.a() != null)
 						{
@@ -1135,17 +1135,17 @@ namespace Janus.Windows.GridEX
                     ToggleRowExpand(GetRow(expandPosition).a());
                     return;
                 }
-                else if (xq != null)
+                else if (currentGridEXRow != null)
                 {
-                    // Without such an element but with a row in xq, a group-row hit toggles a
-                    // group and a card-caption hit toggles a card when yy is set; both act on xq's
+                    // Without such an element but with a row in currentGridEXRow, a group-row hit toggles a
+                    // group and a card-caption hit toggles a card when yy is set; both act on currentGridEXRow's
                     // row, not on the row under the point.
                     GridArea hitTestArea = HitTest(point.X, point.Y);
                     if (hitTestArea == GridArea.GroupRow)
-                        ToggleRowExpand(xq.a());
+                        ToggleRowExpand(currentGridEXRow.a());
                     else if (hitTestArea == GridArea.CardCaption && yy)
                     {
-                        ToggleCardExpand(xq.a());
+                        ToggleCardExpand(currentGridEXRow.a());
                     }
                 }
             }

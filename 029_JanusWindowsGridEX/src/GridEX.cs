@@ -1,6 +1,6 @@
 /*
  * Saves the grid's appearance settings to a layout writer and reads them back from a layout
- * reader, together with the cell values of xp. The save method writes most values only when they
+ * reader, together with the cell values of filterRow. The save method writes most values only when they
  * differ from a default. The load method asks for each key with that same default, so a key that
  * was never written restores the default. Format styles and other style objects are reset before
  * being read into, so nothing stale survives a load. The two cell methods store each non-empty
@@ -264,15 +264,15 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Reads one value per cell of xp, keyed "Cells" plus the cell's position in the Cells
+        /// Reads one value per cell of filterRow, keyed "Cells" plus the cell's position in the Cells
         /// collection. A missing key leaves that cell untouched.
         /// </summary>
         private void InternalLoadCellFormats(JanusLayoutReader dataReader)
         {
-            // Without RootTable or xp nothing is read, mirroring the guard in
+            // Without RootTable or filterRow nothing is read, mirroring the guard in
             // InternalSaveCellFormats.
-            if (this.RootTable != null && this.xp != null)
-                for (int i = 0; i < this.xp.Cells.Count; i++)
+            if (this.RootTable != null && this.filterRow != null)
+                for (int i = 0; i < this.filterRow.Cells.Count; i++)
                 {
                     // Values are requested as strings and converted afterwards, because the column
                     // type is only known here.
@@ -282,11 +282,11 @@ namespace Janus.Windows.GridEX
                         // Conversion happens only when the column has a Type and compares by value.
                         // Example: a column of type int with stored "42" gets 42. In any other
                         // case the raw string is passed on.
-                        if (this.xp.Cells[i].Column.Type != null && this.xp.Cells[i].Column.CompareTarget == ColumnCompareTarget.Value)
-                            value = PropertyValue.ConvertValue((string)value, this.xp.Cells[i].Column.Type);
+                        if (this.filterRow.Cells[i].Column.Type != null && this.filterRow.Cells[i].Column.CompareTarget == ColumnCompareTarget.Value)
+                            value = PropertyValue.ConvertValue((string)value, this.filterRow.Cells[i].Column.Type);
                         // zg is cleared each time a value is applied, and stays as it was when no
                         // key matched.
-                        this.xp.Cells[i].SetValue(value, true);
+                        this.filterRow.Cells[i].SetValue(value, true);
                         this.zg = false;
                     }
                 }
@@ -298,8 +298,8 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void InternalSaveCellFormats(JanusLayoutWriter dataWriter)
         {
-            if (this.RootTable != null && this.xp != null)
-                foreach (GridEXCell cell in this.xp.Cells)
+            if (this.RootTable != null && this.filterRow != null)
+                foreach (GridEXCell cell in this.filterRow.Cells)
                 {
                     // Cells with a null Value or empty Text are skipped, so on load they keep
                     // whatever they hold.

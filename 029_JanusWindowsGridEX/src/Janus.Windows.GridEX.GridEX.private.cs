@@ -4,8 +4,8 @@
  * affected. o() and p() measure with a temporary Graphics: table view walks rows upward from a
  * target row in b(), and card view stacks cards backward in columns in a(). Selection changes flag
  * the row, invalidate its band through h(), and raise SelectionChanged unless xx is set; az() sets
- * xx so a full rebuild raises at most one event. Cell lookups search the row layouts in vl, vm and
- * vn, or the cards in vk. f() merges a cell's format style in layers, and g() decides whether a
+ * xx so a full rebuild raises at most one event. Cell lookups search the row layouts in bodyLayoutRows, topLayoutRows and
+ * bottomLayoutRows, or the cards in cardLayouts. f() merges a cell's format style in layers, and g() decides whether a
  * cell can be edited.
  */
 using System;
@@ -148,23 +148,23 @@ namespace Janus.Windows.GridEX
         }
         
         /// <summary>
-        /// Card-view counterpart of b(). It first tries to answer from the current card list in vk,
-        /// otherwise it rebuilds vk by stacking cards from rowIndex back toward row 0. Cards fill
+        /// Card-view counterpart of b(). It first tries to answer from the current card list in cardLayouts,
+        /// otherwise it rebuilds cardLayouts by stacking cards from rowIndex back toward row 0. Cards fill
         /// columns top to bottom, and a new column starts when the client height would overflow.
         /// Example with yq 4, no extra spacing, a bottom of 300 and cards 100 high: cards sit at Y
         /// 4, 108, and the third (212 + 100 &gt; 300) moves to the next column.
         /// </summary>
         private int a(Graphics g, int rowIndex)
         {
-			// Keeps calling t() until vj is true before vk and vh are read.
+			// Keeps calling t() until vj is true before cardLayouts and firstRowIndex are read.
 			while (!vj)
 			{
 				this.t();
 			}
 			Internal.CardLayoutInfo card = null;
-			if (this.vk != null)
+			if (this.cardLayouts != null)
 			{
-				foreach (Internal.CardLayoutInfo item in this.vk)
+				foreach (Internal.CardLayoutInfo item in this.cardLayouts)
 				{
 					if (item.a() == rowIndex)
 					{
@@ -174,15 +174,15 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			// When the requested row already has a card, the result comes from that card. A card
-			// with awc 0 gives vh, otherwise the result is the row of the card with awc 1 whose Y
+			// with awc 0 gives firstRowIndex, otherwise the result is the row of the card with awc 1 whose Y
 			// equals yq. If no card matches, control falls through to a full rebuild.
 			if (card != null)
 			{
 				if (card.awc == 0)
 				{
-					return vh;
+					return firstRowIndex;
 				}
-				foreach (Internal.CardLayoutInfo item in vk)
+				foreach (Internal.CardLayoutInfo item in cardLayouts)
 				{
 					if (item.awc == 1 && item.awf.Y == yq)
 					{
@@ -190,13 +190,13 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			if (vk == null)
+			if (cardLayouts == null)
 			{
-				vk = new Internal.CardLayoutInfoCollection();
+				cardLayouts = new Internal.CardLayoutInfoCollection();
 			}
-			vk.clw();
+			cardLayouts.clw();
 			Rectangle clientRectangle = base.ClientRectangle;
-			xo.a(xq);
+			rowMap.a(currentGridEXRow);
 			int columnIndex = 0;
 			GridEXFormatStyle cardStyle = GetCardCaptionFormatStyle();
 			Janus.Data.JanusRowManager rows = aR();
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX
 				// The card keeps its column index, which the early-return check above reads on
 				// later calls. i decreases, so layout proceeds toward row 0.
 				cardItem.awc = columnIndex;
-				vk.a(cardItem);
+				cardLayouts.a(cardItem);
 				point.Y += cardItem.c() + yq + extraSpacing;
 				i--;
 				if (i >= 0 && i < rows.Count)
@@ -442,12 +442,12 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns true when position lies in [vh, vh + vl.CountVisible); for example, vh 10 and c() 5
-		/// accept 10 through 14. It returns true outright when vl is null.
+		/// Returns true when position lies in [firstRowIndex, firstRowIndex + bodyLayoutRows.CountVisible); for example, firstRowIndex 10 and c() 5
+		/// accept 10 through 14. It returns true outright when bodyLayoutRows is null.
 		/// </summary>
 		private bool q(int position)
 		{
-			if (vl == null)
+			if (bodyLayoutRows == null)
 			{
 				return true;
 			}
@@ -455,7 +455,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			if (position >= vh && position < vh + vl.CountVisible)
+			if (position >= firstRowIndex && position < firstRowIndex + bodyLayoutRows.CountVisible)
 			{
 				return true;
 			}
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Same range test against the card count vk.b(). Unlike q(), it returns false when vk is
+		/// Same range test against the card count cardLayouts.b(). Unlike q(), it returns false when cardLayouts is
 		/// null.
 		/// </summary>
 		private bool r(int position)
@@ -472,7 +472,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			if (vk != null && position >= vh && position < vh + vk.b())
+			if (cardLayouts != null && position >= firstRowIndex && position < firstRowIndex + cardLayouts.b())
 			{
 				return true;
 			}
@@ -480,8 +480,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing while ul is set. When a filter mode is active, it drops xp and removes the
-		/// root table's filter. When xo is null, it returns before m(true) and n() run.
+		/// Does nothing while ul is set. When a filter mode is active, it drops filterRow and removes the
+		/// root table's filter. When rowMap is null, it returns before m(true) and n() run.
 		/// </summary>
 		internal void l(GridEXTable table)
 		{
@@ -493,10 +493,10 @@ namespace Janus.Windows.GridEX
 			W();
 			if (zi != FilterMode.None)
 			{
-				xp = null;
+				filterRow = null;
 				RootTable.RemoveFilter();
 			}
-			if (xo == null)
+			if (rowMap == null)
 			{
 				return;
 			}
@@ -511,12 +511,12 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// After refreshing uh, it shows fx's add-new button as the root table allows new records, only when both RootTable and fx
+		/// After refreshing dataSourceManager, it shows fx's add-new button as the root table allows new records, only when both RootTable and fx
 		/// exist, then calls n().
 		/// </summary>
 		internal void au()
 		{
-			uh.Refresh(false);
+			dataSourceManager.Refresh(false);
             if (RootTable != null && fx != null)
             {
                 this.fx.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
@@ -576,7 +576,7 @@ namespace Janus.Windows.GridEX
 				throw new System.ArgumentNullException();
 			}
 			// Position -2 is the filter row, which the row manager does not hold.
-			Janus.Data.JanusRow row = position == -2 ? uh.FilterRow : uh.RowManager[position];
+			Janus.Data.JanusRow row = position == -2 ? dataSourceManager.FilterRow : dataSourceManager.RowManager[position];
 			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
 				foreach (GridEXSelectedItem selectedItem in selectedItems)
@@ -611,17 +611,17 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		public void ExpandGroups()
 		{
-			uh.ExpandGroups();
+			dataSourceManager.ExpandGroups();
 		}
 
 		internal void b(GridEXGroup group)
 		{
-			uh.ExpandGroup(group);
+			dataSourceManager.ExpandGroup(group);
 		}
 
 		internal void c(GridEXGroup group)
 		{
-			uh.CollapseGroup(group);
+			dataSourceManager.CollapseGroup(group);
 		}
 
 		/// <summary>
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		public void CollapseGroups()
 		{
-			uh.CollapseGroups();
+			dataSourceManager.CollapseGroups();
 		}
 
 		/// <summary>
@@ -651,10 +651,10 @@ namespace Janus.Windows.GridEX
 				throw new InvalidOperationException(Res.GetString("InvalidTableInGrid"));
 			}
 
-			// A null table is passed through to uh. Afterward, null falls back to RootTable for
+			// A null table is passed through to dataSourceManager. Afterward, null falls back to RootTable for
 			// the auto-size check, which resizes the expand column when the table is self-referencing and
 			// AutoSizeColumnOnExpand is set.
-			uh.ExpandDataRows(table);
+			dataSourceManager.ExpandDataRows(table);
 
 			if (table == null)
 			{
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX
 		public void CollapseRecords()
 		{
 			// Unlike ExpandRecords, there is no ownership check and no column auto-size.
-			uh.CollapseDataRows(null);
+			dataSourceManager.CollapseDataRows(null);
 		}
 
 		/// <summary>
@@ -689,7 +689,7 @@ namespace Janus.Windows.GridEX
 			{
 				throw new InvalidOperationException(Res.GetString("InvalidTableInGrid"));
 			}
-			uh.CollapseDataRows(table);
+			dataSourceManager.CollapseDataRows(table);
 		}
 
 		/// <summary>
@@ -742,7 +742,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// In table view it looks in vl, then vm, then vn for the layout whose row's a() is this
+		/// In table view it looks in bodyLayoutRows, then topLayoutRows, then bottomLayoutRows for the layout whose row's a() is this
 		/// data row. It invalidates a full-width band with one pixel of margin: Y 40 and height 20
 		/// become Y 39 and height 22. With no match nothing is invalidated. Other views repaint the
 		/// whole control.
@@ -756,9 +756,9 @@ namespace Janus.Windows.GridEX
 			if (viewMode == View.TableView)
 			{
 				Internal.LayoutRowInfo rowLayout = null;
-				if (this.vl != null)
+				if (this.bodyLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo item in this.vl)
+					foreach (Internal.LayoutRowInfo item in this.bodyLayoutRows)
 					{
 						if (item.gridEXRow != null && item.gridEXRow.a() == row)
 						{
@@ -767,9 +767,9 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				if (rowLayout == null && this.vm != null)
+				if (rowLayout == null && this.topLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo item in this.vm)
+					foreach (Internal.LayoutRowInfo item in this.topLayoutRows)
 					{
 						if (item.gridEXRow != null && item.gridEXRow.a() == row)
 						{
@@ -778,9 +778,9 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				if (rowLayout == null && this.vn != null)
+				if (rowLayout == null && this.bottomLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo item in this.vn)
+					foreach (Internal.LayoutRowInfo item in this.bottomLayoutRows)
 					{
 						if (item.gridEXRow != null && item.gridEXRow.a() == row)
 						{
@@ -829,9 +829,9 @@ namespace Janus.Windows.GridEX
 			if (viewMode == View.TableView)
 			{
 				Internal.LayoutRowInfo rowLayout = null;
-				if (this.vl != null)
+				if (this.bodyLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo item in this.vl)
+					foreach (Internal.LayoutRowInfo item in this.bodyLayoutRows)
 					{
 						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
@@ -840,9 +840,9 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				if (rowLayout == null && this.vm != null)
+				if (rowLayout == null && this.topLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo item in this.vm)
+					foreach (Internal.LayoutRowInfo item in this.topLayoutRows)
 					{
 						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
@@ -851,9 +851,9 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				if (rowLayout == null && this.vn != null)
+				if (rowLayout == null && this.bottomLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo item in this.vn)
+					foreach (Internal.LayoutRowInfo item in this.bottomLayoutRows)
 					{
 						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
@@ -876,8 +876,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing until vj is set. In table view it repaints each selected row in vl and vm,
-		/// without the margin h() adds, and vn is not searched.
+		/// Does nothing until vj is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
+		/// without the margin h() adds, and bottomLayoutRows is not searched.
 		/// </summary>
 		private void ax()
 		{
@@ -887,8 +887,8 @@ namespace Janus.Windows.GridEX
 			}
 			if (this.View == View.TableView)
 			{
-				if (vl != null)
-					foreach (Internal.LayoutRowInfo rowLayout in this.vl)
+				if (bodyLayoutRows != null)
+					foreach (Internal.LayoutRowInfo rowLayout in this.bodyLayoutRows)
 					{
 						if (rowLayout.gridEXRow != null && rowLayout.gridEXRow.Selected)
 						{
@@ -897,8 +897,8 @@ namespace Janus.Windows.GridEX
 							this.Invalidate(rc);
 						}
 					}
-				if (this.vm != null)
-					foreach (Internal.LayoutRowInfo rowLayout in this.vm)
+				if (this.topLayoutRows != null)
+					foreach (Internal.LayoutRowInfo rowLayout in this.topLayoutRows)
 					{
 						if (rowLayout.gridEXRow != null && rowLayout.gridEXRow.Selected)
 						{
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Makes the selection exactly the current Row. It skips the work when Row is -3 with
-		/// nothing selected, or when the single selected item already has Row and xq's row. While
+		/// nothing selected, or when the single selected item already has Row and currentGridEXRow's row. While
 		/// rebuilding, xx is set so per-item events stay quiet, and one SelectionChanged is raised
 		/// only when xy is set.
 		/// </summary>
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((xq != null) && (xq.a() == selectedItems[0].row)))
+			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((currentGridEXRow != null) && (currentGridEXRow.a() == selectedItems[0].row)))
 			{
 				return;
 			}
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Finds the layout item for a cell. Table view searches vm before vl, matching rows
+		/// Finds the layout item for a cell. Table view searches topLayoutRows before bodyLayoutRows, matching rows
 		/// through a(). Card view matches the card whose awg is the row and looks for a CardCell
 		/// item. It returns null when no item is found.
 		/// </summary>
@@ -1060,9 +1060,9 @@ namespace Janus.Windows.GridEX
 			if (viewMode == View.TableView)
 			{
 				Janus.Windows.GridEX.Internal.LayoutItemType itemType = Internal.LayoutItemType.Cell;
-				if (this.vm != null)
+				if (this.topLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo rowLayout in this.vm)
+					foreach (Internal.LayoutRowInfo rowLayout in this.topLayoutRows)
 					{
 						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
 						{
@@ -1076,9 +1076,9 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				if (this.vl != null)
+				if (this.bodyLayoutRows != null)
 				{
-					foreach (Internal.LayoutRowInfo rowLayout in this.vl)
+					foreach (Internal.LayoutRowInfo rowLayout in this.bodyLayoutRows)
 					{
 						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
 						{
@@ -1093,9 +1093,9 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			else if (this.vk != null)
+			else if (this.cardLayouts != null)
 			{
-				foreach (Internal.CardLayoutInfo card in this.vk)
+				foreach (Internal.CardLayoutInfo card in this.cardLayouts)
 				{
 					if (card.awg == row)
 					{
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Finds the FilterRowCell item, searching only vm and matching the row by reference.
+		/// Finds the FilterRowCell item, searching only topLayoutRows and matching the row by reference.
 		/// </summary>
 		private Janus.Windows.GridEX.Internal.LayoutItem b(GridEXRow row, GridEXColumn column)
 		{
@@ -1121,9 +1121,9 @@ namespace Janus.Windows.GridEX
 			{
 				return null;
 			}
-			if (viewMode == View.TableView && this.vm != null)
+			if (viewMode == View.TableView && this.topLayoutRows != null)
 			{
-				foreach (Internal.LayoutRowInfo rowLayout in this.vm)
+				foreach (Internal.LayoutRowInfo rowLayout in this.topLayoutRows)
 				{
 					if (rowLayout.gridEXRow == row)
 					{

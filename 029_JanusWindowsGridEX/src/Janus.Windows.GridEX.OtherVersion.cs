@@ -8,7 +8,7 @@ namespace Janus.Windows.GridEX
     public partial class GridEX
     {
         /// <summary>
-        /// Returns true whenever there is nothing to commit: xq is null, xq is not a new-record
+        /// Returns true whenever there is nothing to commit: currentGridEXRow is null, currentGridEXRow is not a new-record
         /// row, CurrentTable.i() is true, or currentTable names a table other than CurrentTable.
         /// Passing null applies the commit whichever table is current. Only when UpdateData() is
         /// reached does the result depend on it: on success n(0) runs before true is returned, on
@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool CommitNewRecord(GridEXTable currentTable)
         {
-            if (this.xq != null && this.xq.RowType == RowType.NewRecord && !this.CurrentTable.i())
+            if (this.currentGridEXRow != null && this.currentGridEXRow.RowType == RowType.NewRecord && !this.CurrentTable.i())
             {
                 if (currentTable == null || currentTable == this.CurrentTable)
                 {
@@ -34,13 +34,13 @@ namespace Janus.Windows.GridEX
             return true;
         }
         /// <summary>
-        /// A null table resets every row in xo; otherwise only rows whose Table is that very table.
+        /// A null table resets every row in rowMap; otherwise only rows whose Table is that very table.
         /// Each matching row gets e() and has apo cleared, and n() runs once after the loop even
         /// when no row matched.
         /// </summary>
         internal void ResetRowLayouts(GridEXTable table)
         {
-            foreach (GridEXRow row in this.xo)
+            foreach (GridEXRow row in this.rowMap)
             {
                 if (table == null || row.Table == table)
                 {

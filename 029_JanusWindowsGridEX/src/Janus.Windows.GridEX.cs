@@ -5,7 +5,7 @@
  * value, store the result in a private field, and then call n() or Invalidate() so the change is
  * drawn. Internal helpers such as ShowsRowHeaders turn each stored setting into a plain bool for
  * the rest of the control. Some settings, such as AllowAddNew, GroupTotals, GroupMode and
- * NewRowPosition, are not stored here at all but forwarded to uh through JNSEB.a conversions. The
+ * NewRowPosition, are not stored here at all but forwarded to dataSourceManager through JNSEB.a conversions. The
  * cell queries first call t() until vj is set, then find the row's layout item and map its
  * rectangle with a(...) before comparing it with ClientRectangle.
  */
@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Not kept in a field here: the getter and setter convert between InheritableBoolean and
-        /// the bool AllowAddNew on uh through JNSEB.a, passing false as the second argument when
+        /// the bool AllowAddNew on dataSourceManager through JNSEB.a, passing false as the second argument when
         /// setting.
         /// </summary>
         [Category("Edit")]
@@ -140,19 +140,19 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.AllowAddNew);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.dataSourceManager.AllowAddNew);
             }
             set
             {
-                this.uh.AllowAddNew = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
+                this.dataSourceManager.AllowAddNew = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
         }
         /// <summary>
-        /// Reads the bool straight from uh, with no InheritableBoolean mapping in between.
+        /// Reads the bool straight from dataSourceManager, with no InheritableBoolean mapping in between.
         /// </summary>
         internal bool AllowsAddNew()
         {
-            return this.uh.AllowAddNew;
+            return this.dataSourceManager.AllowAddNew;
         }
         /// <summary>
         /// Unlike most settings here, Default is stored as given and ShowsRowHeaders later treats
@@ -576,7 +576,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Stored on uh.GroupTotalRows through a JNSEB.a conversion in each direction; no field
+        /// Stored on dataSourceManager.GroupTotalRows through a JNSEB.a conversion in each direction; no field
         /// here holds it.
         /// </summary>
         [DefaultValue(Janus.Windows.GridEX.GroupTotals.Never)]
@@ -586,15 +586,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.GroupTotalRows);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.dataSourceManager.GroupTotalRows);
             }
             set
             {
-                this.uh.GroupTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
+                this.dataSourceManager.GroupTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
-        /// Stored on uh.NewRowPosition through JNSEB.a conversions, like GroupTotals.
+        /// Stored on dataSourceManager.NewRowPosition through JNSEB.a conversions, like GroupTotals.
         /// </summary>
         [Description("Indicates whether the new row should appear as the last row or in top of rows.")]
         [DefaultValue(Janus.Windows.GridEX.NewRowPosition.TopRow)]
@@ -603,15 +603,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.NewRowPosition);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.dataSourceManager.NewRowPosition);
             }
             set
             {
-                this.uh.NewRowPosition = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
+                this.dataSourceManager.NewRowPosition = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
-        /// Reads through the NewRowPosition getter, so the uh value is already converted; a Default
+        /// Reads through the NewRowPosition getter, so the dataSourceManager value is already converted; a Default
         /// result becomes TopRow and any other value is returned as is.
         /// </summary>
         internal NewRowPosition GetDefaultOrGridEXNewRowPosition()
@@ -667,7 +667,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Unlike AllowAddNew, this setter checks the enum first and then converts with
-        /// Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false) into uh.TableTotalRows.
+        /// Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false) into dataSourceManager.TableTotalRows.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
         [Category("Table View")]
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.TableTotalRows);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.dataSourceManager.TableTotalRows);
             }
             set
             {
@@ -684,11 +684,11 @@ namespace Janus.Windows.GridEX
                 {
                     throw new InvalidEnumArgumentException();
                 }
-                this.uh.TableTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
+                this.dataSourceManager.TableTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
         }
         /// <summary>
-        /// Copies xo into an array and loops over the copy, so the loop does not rely on xo staying
+        /// Copies rowMap into an array and loops over the copy, so the loop does not rely on rowMap staying
         /// unchanged while the row calls run. Group footers and total rows get clf() and group
         /// headers get apm set. For example, a list holding only record rows changes nothing in the
         /// loop, and n() is skipped.
@@ -696,9 +696,9 @@ namespace Janus.Windows.GridEX
         internal void RefreshSummaryRows()
         {
             bool updatedLayout = false;
-            GridEXRow[] rows = new GridEXRow[this.xo.Count];
+            GridEXRow[] rows = new GridEXRow[this.rowMap.Count];
             int index = 0;
-            foreach (GridEXRow row in this.xo)
+            foreach (GridEXRow row in this.rowMap)
             {
                 rows[index] = row;
                 index++;
@@ -716,15 +716,15 @@ namespace Janus.Windows.GridEX
                     updatedLayout = true;
                 }
             }
-            // xo.c() always runs, whether or not any summary or header row was seen.
-            this.xo.c();
+            // rowMap.c() always runs, whether or not any summary or header row was seen.
+            this.rowMap.c();
             if (updatedLayout)
             {
                 this.n();
             }
         }
         /// <summary>
-        /// The getter reports xq.DataChanged for any row except the filter row; with no xq, or on the
+        /// The getter reports currentGridEXRow.DataChanged for any row except the filter row; with no currentGridEXRow, or on the
         /// filter row, it is false.
         /// </summary>
         [Browsable(false)]
@@ -733,22 +733,22 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                if (this.xq != null && this.xq.RowType != RowType.FilterRow)
+                if (this.currentGridEXRow != null && this.currentGridEXRow.RowType != RowType.FilterRow)
                 {
-                    return this.xq.DataChanged;
+                    return this.currentGridEXRow.DataChanged;
                 }
                 return false;
             }
-            // Does nothing when xq is null or the value already matches xq.DataChanged. Otherwise
-            // xz.b(false) runs first if xz exists, and when clearing, tryEndEdit(false) can veto the change
+            // Does nothing when currentGridEXRow is null or the value already matches currentGridEXRow.DataChanged. Otherwise
+            // editContainer.b(false) runs first if editContainer exists, and when clearing, tryEndEdit(false) can veto the change
             // by returning false, leaving the flag as it was.
             set
             {
-                if (this.xq != null && value != this.xq.DataChanged)
+                if (this.currentGridEXRow != null && value != this.currentGridEXRow.DataChanged)
                 {
-                    if (this.xz != null)
+                    if (this.editContainer != null)
                     {
-                        this.xz.b(false);
+                        this.editContainer.b(false);
                     }
                     if (value == false && !this.tryEndEdit(value))
                     {
@@ -756,30 +756,30 @@ namespace Janus.Windows.GridEX
                     }
                     // The flag is written before the new-record handling below, so that block runs
                     // with it already set to the new value.
-                    this.xq.DataChanged = value;
+                    this.currentGridEXRow.DataChanged = value;
                     if (!value)
                     {
                         // ym is forced false for the length of this block and restored afterwards,
                         // whatever the row type.
                         bool oldState = this.ym;
                         this.ym = false;
-                        // For a new-record row, clearing the flag also cancels the edit on xq.a()
+                        // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.a()
                         // and calls n() with the row position read before the cancel; yk is true
                         // only while this runs.
-                        if (this.xq.RowType == RowType.NewRecord)
+                        if (this.currentGridEXRow.RowType == RowType.NewRecord)
                         {
                             int oldRow = this.Row;
                             this.yk = true;
-                            this.xq.DataChanged = false;
-                            this.xq.a().CancelEdit();
+                            this.currentGridEXRow.DataChanged = false;
+                            this.currentGridEXRow.a().CancelEdit();
                             this.n(oldRow);
                             this.yk = false;
                         }
                         this.ym = oldState;
                     }
-                    // Both paths end by passing xq to f() and calling RefreshSummaryRows, so
+                    // Both paths end by passing currentGridEXRow to f() and calling RefreshSummaryRows, so
                     // footer, total and group header rows are updated after the flag changes.
-                    this.f(this.xq);
+                    this.f(this.currentGridEXRow);
                     this.RefreshSummaryRows();
                 }
             }
@@ -820,7 +820,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Stored on uh.GroupMode through JNSEB.a conversions in each direction.
+        /// Stored on dataSourceManager.GroupMode through JNSEB.a conversions in each direction.
         /// </summary>
         [Category("Table View")]
         [DefaultValue(Janus.Windows.GridEX.GroupMode.Expanded)]
@@ -829,15 +829,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.GroupMode);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.dataSourceManager.GroupMode);
             }
             set
             {
-                this.uh.GroupMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
+                this.dataSourceManager.GroupMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
-        /// Computed by uh.RecordCount on each read; nothing is cached here.
+        /// Computed by dataSourceManager.RecordCount on each read; nothing is cached here.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.uh.RecordCount;
+                return this.dataSourceManager.RecordCount;
             }
         }
         /// <summary>
@@ -933,7 +933,7 @@ namespace Janus.Windows.GridEX
             this.n();
         }
         /// <summary>
-        /// The mode is derived, not stored: EditOn whenever xz or aev is non-null, otherwise
+        /// The mode is derived, not stored: EditOn whenever editContainer or aev is non-null, otherwise
         /// EditOff.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -942,7 +942,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                if (this.xz != null || this.aev != null)
+                if (this.editContainer != null || this.aev != null)
                 {
                     return EditMode.EditOn;
                 }
@@ -1316,12 +1316,12 @@ namespace Janus.Windows.GridEX
         // Methods
         private void OnEditorDropDown(object sender, EventArgs e)
         {
-            // Ignores events from any sender other than xz. It calls EnsureVisible() before
-            // raising OnDropDown with event arguments built from xz.Column.
-            if (sender == (object)this.xz)
+            // Ignores events from any sender other than editContainer. It calls EnsureVisible() before
+            // raising OnDropDown with event arguments built from editContainer.Column.
+            if (sender == (object)this.editContainer)
             {
                 this.EnsureVisible();
-                this.OnDropDown(new ColumnActionEventArgs(this.xz.Column));
+                this.OnDropDown(new ColumnActionEventArgs(this.editContainer.Column));
             }
         }
 
@@ -1399,7 +1399,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// With a null column the result is the whole record's area: vl is searched for the entry
+        /// With a null column the result is the whole record's area: bodyLayoutRows is searched for the entry
         /// whose bad is this row, and its cmz() area is mapped with a(area, true). Rectangle.Empty
         /// means no entry matched.
         /// </summary>
@@ -1414,9 +1414,9 @@ namespace Janus.Windows.GridEX
             if (column == null)
             {
                 LayoutRowInfo recordManager = null;
-                if (this.vl != null)
+                if (this.bodyLayoutRows != null)
                 {
-                    foreach (LayoutRowInfo manager in this.vl)
+                    foreach (LayoutRowInfo manager in this.bodyLayoutRows)
                     {
                         // Compared as object references, so any Equals override on the row is not
                         // consulted.
