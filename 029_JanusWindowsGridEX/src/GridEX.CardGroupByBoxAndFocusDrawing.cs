@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX
     {
         /// <summary>
         /// Draws one card: fills its background, paints each layout item with a style chain chosen
-        /// by item type, then frames the card when ys is set. A derived style is passed to cjq only
+        /// by item type, then frames the card when cardBorders is set. A derived style is passed to cjq only
         /// when it is a different object from the style it came from, so the caller's formatStyle
         /// is never passed to cjq here.
         /// </summary>
@@ -106,10 +106,10 @@ namespace Janus.Windows.GridEX
                             if (item.Column != null)
                             {
                                 GridEXFormatStyle baseStyle;
-                                // Link columns add aav below the column's CellStyle, so column,
+                                // Link columns add linkFormatStyle below the column's CellStyle, so column,
                                 // row-cell and cell settings are layered after it.
                                 if (item.Column.ColumnType == ColumnType.Link)
-                                    baseStyle = formatStyle2.Merge(aav);
+                                    baseStyle = formatStyle2.Merge(linkFormatStyle);
                                 else
                                     baseStyle = formatStyle2;
 
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
             // The frame is chosen in this order: a border color from controlStyle's style when one exists;
             // else gridlines on three sides when bmo is set; else a rectangle in the card's back
             // color.
-            if (ys)
+            if (cardBorders)
             {
                 if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null)
                 {
@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX
 
             // With a style-defined border, DrawRectangle paints the frame again, clipped to o().
             // The previous clip is restored before the temporary region is disposed.
-            if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null && ys)
+            if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null && cardBorders)
             {
                 Region clipRegion = new Region(ClientRectangle);
                 Region originalClip = g.Clip;
@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Area-level item types are decided by the grid's aap flags, and column-bound types by the
+        /// Area-level item types are decided by the grid's ownerDrawnAreas flags, and column-bound types by the
         /// column's OwnerDrawnMode. Column-bound types are never owner drawn when bau is null, and
         /// unlisted types return false.
         /// </summary>
@@ -779,11 +779,11 @@ namespace Janus.Windows.GridEX
             switch (layoutColumn.ItemType)
             {
                 case LayoutItemType.CardCaption:
-                    return (aap & GridEXOwnerDrawnArea.CardCaption) != 0;
+                    return (ownerDrawnAreas & GridEXOwnerDrawnArea.CardCaption) != 0;
                 case LayoutItemType.GroupByBoxBackground:
-                    return (aap & GridEXOwnerDrawnArea.GroupByBoxBackground) != 0;
+                    return (ownerDrawnAreas & GridEXOwnerDrawnArea.GroupByBoxBackground) != 0;
                 case LayoutItemType.GroupHeaderRow:
-                    return (aap & GridEXOwnerDrawnArea.GroupRow) != 0;
+                    return (ownerDrawnAreas & GridEXOwnerDrawnArea.GroupRow) != 0;
                 case LayoutItemType.CardCell:
                     // CardCell and Cells require every bit of their flag to be set, while the
                     // other column checks accept any bit.
@@ -818,32 +818,32 @@ namespace Janus.Windows.GridEX
                         return true;
                     break;
                 case LayoutItemType.RowHeader:
-                    if ((aap & GridEXOwnerDrawnArea.RowHeaders) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.RowHeaders) != 0)
                         return true;
                     break;
                 case LayoutItemType.GroupByBoxInfo:
-                    if ((aap & GridEXOwnerDrawnArea.GroupByBoxInfoText) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.GroupByBoxInfoText) != 0)
                         return true;
                     break;
                 case LayoutItemType.GroupByBoxTableHeader:
-                    if ((aap & GridEXOwnerDrawnArea.GroupByBoxTableInfo) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.GroupByBoxTableInfo) != 0)
                         return true;
                     break;
                 case LayoutItemType.PreviewRow:
-                    if ((aap & GridEXOwnerDrawnArea.PreviewRows) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.PreviewRows) != 0)
                         return true;
                     break;
                 case LayoutItemType.NewRowSeparator:
                 case LayoutItemType.TotalRowSeparator:
-                    if ((aap & GridEXOwnerDrawnArea.NewAndTotalRowSeparators) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.NewAndTotalRowSeparators) != 0)
                         return true;
                     break;
                 case LayoutItemType.TableHeader:
-                    if ((aap & GridEXOwnerDrawnArea.TableHeaders) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.TableHeaders) != 0)
                         return true;
                     break;
                 case LayoutItemType.ColumnSetHeader:
-                    if ((aap & GridEXOwnerDrawnArea.ColumnSetHeaders) != 0)
+                    if ((ownerDrawnAreas & GridEXOwnerDrawnArea.ColumnSetHeaders) != 0)
                         return true;
                     break;
 
@@ -859,23 +859,23 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private LayoutItem HotItem
         {
-            get { return wd; }
+            get { return hotItemValue; }
             set
             {
-                if (wd != value)
+                if (hotItemValue != value)
                 {
-                    if (wd != null)
+                    if (hotItemValue != null)
                     {
-                        wd.Pressed = false;
-                        this.e(wd);
+                        hotItemValue.Pressed = false;
+                        this.e(hotItemValue);
                     }
-                    wd = value;
-                    if (wd != null)
+                    hotItemValue = value;
+                    if (hotItemValue != null)
                     {
-                        wd.Pressed = true;
-                        this.e(wd);
+                        hotItemValue.Pressed = true;
+                        this.e(hotItemValue);
 
-                        switch (wd.ItemType)
+                        switch (hotItemValue.ItemType)
                         {
                             // Entering a drop-down button while editContainer exists first calls Update, then
                             // editContainer.b().
@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX
                             case LayoutItemType.CellDownButton:
                                 if (editContainer != null)
                                 {
-                                    if (wd.ItemType == LayoutItemType.CellDownButton)
+                                    if (hotItemValue.ItemType == LayoutItemType.CellDownButton)
                                         editContainer.OnUpDownClick(-1);
                                     else
                                         editContainer.OnUpDownClick(1);
@@ -922,7 +922,7 @@ namespace Janus.Windows.GridEX
         [DefaultValue(FocusCellDisplayMode.UseFocusCellFormatStyle)]
         public FocusCellDisplayMode FocusCellDisplayMode
         {
-            get { return we; }
+            get { return focusCellDisplayMode; }
             set
             {
                 // An undefined value throws InvalidEnumArgumentException even when the stored
@@ -930,31 +930,31 @@ namespace Janus.Windows.GridEX
                 if (!Enum.IsDefined((typeof(FocusCellDisplayMode)), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
-                if (we != value)
+                if (focusCellDisplayMode != value)
                 {
-                    we = value;
+                    focusCellDisplayMode = value;
                     this.Invalidate();
                 }
             }
         }
 
         /// <summary>
-        /// When hotLayoutItem is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to e and repainted at
+        /// When pressedLayoutItem is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to e and repainted at
         /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
         /// </summary>
         private void DrawRolloverCell(Graphics g)
         {
-            if (hotLayoutItem != null)
+            if (pressedLayoutItem != null)
             {
-                if (hotLayoutItem.IsHotTrackable(controlStyle.Stylers))
+                if (pressedLayoutItem.IsHotTrackable(controlStyle.Stylers))
                 {
-                    hotLayoutItem.Pressed = true;
-                    this.e(hotLayoutItem);
+                    pressedLayoutItem.Pressed = true;
+                    this.e(pressedLayoutItem);
                     Update();
                 }
                 else
                 {
-                    Rectangle rect = this.AdjustCalcRectangle(hotLayoutItem.GetBounds(), hotLayoutItem.Scrollable);
+                    Rectangle rect = this.AdjustCalcRectangle(pressedLayoutItem.GetBounds(), pressedLayoutItem.Scrollable);
                     rect = Rectangle.Intersect(rect, ClientRectangle);
 
                     // FillReversibleRectangle works in screen coordinates and inverts colors, so
@@ -993,7 +993,7 @@ namespace Janus.Windows.GridEX
             // The row frame is drawn for whole-row selection, when there is no current currentGridEXColumn, when selectedItems
             // holds more than one entry, or on group header rows. The single-cell frame below may
             // be drawn as well.
-            if (xh == CellSelectionMode.EntireRow ||
+            if (cellSelectionMode == CellSelectionMode.EntireRow ||
                    currentGridEXColumn == null ||
                    selectedItems.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
@@ -1021,7 +1021,7 @@ namespace Janus.Windows.GridEX
                        || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                         cellRect.Width--;
 
-                    DrawCellExtended(g, cellRect, aad, false);
+                    DrawCellExtended(g, cellRect, focusStyle, false);
                 }
             }
 
@@ -1030,7 +1030,7 @@ namespace Janus.Windows.GridEX
                 // In SingleCell mode the focused cell is framed when the layout has an item for
                 // currentGridEXColumn. A right and a bottom border each trim one pixel, from the width and the height
                 // respectively.
-                if (xh == CellSelectionMode.SingleCell)
+                if (cellSelectionMode == CellSelectionMode.SingleCell)
                 {
                     LayoutItem layoutColumn = layout.b(currentGridEXColumn);
                     if (layoutColumn != null)
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.GridEX
                         if (layoutColumn.HasBottomBorder)
                             cellRect.Height -= 1;
 
-                        FocusStyle appearance = aad;
+                        FocusStyle appearance = focusStyle;
 
                         DrawCellExtended(g, cellRect, appearance, true);
                     }
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Dotted draws a 50 percent black-and-white hatch outline. Solid uses the hot-element
-        /// border color from controlStyle's style when i().a() is true, and abj's BackColor otherwise. Any
+        /// border color from controlStyle's style when i().a() is true, and selectedFormatStyleValue's BackColor otherwise. Any
         /// other style draws nothing.
         /// </summary>
         private void DrawCellExtended(Graphics g, Rectangle rect, FocusStyle appearance, bool cellFocus)
@@ -1081,7 +1081,7 @@ namespace Janus.Windows.GridEX
                 if (controlStyle.Stylers.GridLines.UseThemes)
                     framePen = new Pen(controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HotElementBorder));
                 else
-                    framePen = new Pen(abj.BackColor);
+                    framePen = new Pen(selectedFormatStyleValue.BackColor);
 
                 JNSCK.DrawBackground(g, framePen, rect);
                 framePen.Dispose();
@@ -1118,17 +1118,17 @@ namespace Janus.Windows.GridEX
                 rowRect.Width = this.ClientRectangle.Right - rowRect.X;
 
             // For card gridlines Both, Horizontal or FieldsOnly the height loses one pixel, and
-            // the width also loses one when yr is nonzero.
-            if (yt == CardViewGridlines.Both ||
-               yt == CardViewGridlines.Horizontal ||
-               yt == CardViewGridlines.FieldsOnly)
+            // the width also loses one when cardInnerSpacing is nonzero.
+            if (cardViewGridlines == CardViewGridlines.Both ||
+               cardViewGridlines == CardViewGridlines.Horizontal ||
+               cardViewGridlines == CardViewGridlines.FieldsOnly)
             {
                 rowRect.Height -= 1;
-                if (yr != 0)
+                if (cardInnerSpacing != 0)
                     rowRect.Width -= 1;
             }
 
-            this.DrawCellExtended(g, rowRect, aad, true);
+            this.DrawCellExtended(g, rowRect, focusStyle, true);
 
             if (dispose)
             {
@@ -1141,7 +1141,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// In TableView, codes 2 and 3 pass j().g() to d, and 3 also forces an immediate repaint.
-        /// Code 1 moves FirstRow from k().g() only when zx is set and otherwise just updates k().
+        /// Code 1 moves FirstRow from k().g() only when continuousScroll is set and otherwise just updates k().
         /// Code 0 always moves FirstRow, and any other code does nothing.
         /// </summary>
         protected internal override void OnScrollBarScroll(int scrollCode)
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.GridEX
                         break;
 
                     case 1:
-                        if (zx)
+                        if (continuousScroll)
                         {
                             this.FirstRow = base.VerticalScrollBar.Value;
                             this.Update();
@@ -1177,7 +1177,7 @@ namespace Janus.Windows.GridEX
             else
             {
                 // In other views the roles swap: j() drives FirstRow for code 2, and for code 3
-                // only when zx is set, while codes 0 and 1 pass k().g() to f.
+                // only when continuousScroll is set, while codes 0 and 1 pass k().g() to f.
                 switch (scrollCode)
                 {
                     case 2:
@@ -1185,7 +1185,7 @@ namespace Janus.Windows.GridEX
                         break;
 
                     case 3:
-                        if (zx)
+                        if (continuousScroll)
                             this.FirstRow = base.HorizontalScrollBar.Value;
                         break;
 

@@ -40,11 +40,11 @@ namespace Janus.Windows.GridEX
                 cardLayouts = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
             cardLayouts.clw();
 
-			// The extra gap is 5 pixels only when the Cards style lookup is non-null and ys is
+			// The extra gap is 5 pixels only when the Cards style lookup is non-null and cardBorders is
 			// set, and 0 otherwise. It widens both the column step and the vertical gap between
 			// cards.
 			int spacing = 0;
-            if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
+            if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && cardBorders)
                 spacing = 5;
             JNSAdjustVirtualVerticalScroll(CardWidth + spacing);
 
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
 
 		    GridEXFormatStyle ci = GetCardCaptionFormatStyle();
             Janus.Data.JanusRowManager rowManager = aR();
-            Point pLocation = new Point(yq, yq);
+            Point pLocation = new Point(cardSpacingValue, cardSpacingValue);
 
 			int line = firstRowIndex;
 
@@ -91,20 +91,20 @@ namespace Janus.Windows.GridEX
 				// The first card of a column is placed without the overflow check, so a card
 				// taller than the client still takes the top slot instead of being pushed on to
 				// the next column without end.
-				if (pLocation.Y == yq)
+				if (pLocation.Y == cardSpacingValue)
 					drawing.awf = pLocation;
 				else
 				{
-					// Example with yq 10, spacing 0, card height 100 and client bottom 350: cards
+					// Example with cardSpacingValue 10, spacing 0, card height 100 and client bottom 350: cards
 					// sit at Y 10, 120 and 230. The next Y is 340, and 340 + 100 > 350, so that
-					// card moves right by CardWidth + yq into column 1 at Y 10.
+					// card moves right by CardWidth + cardSpacingValue into column 1 at Y 10.
 					if ((pLocation.Y - spacing) + drawing.c() > clientRectangle.Bottom)
 					{
-						pLocation.X = pLocation.X + CardWidth + yq + spacing;
+						pLocation.X = pLocation.X + CardWidth + cardSpacingValue + spacing;
 						if (pLocation.X > clientRectangle.Right)
 							break;
 						tNoFirst = tNoFirst + 1;
-						pLocation.Y = yq;
+						pLocation.Y = cardSpacingValue;
 					}
 					drawing.awf = pLocation;
 				}
@@ -120,9 +120,9 @@ namespace Janus.Windows.GridEX
 					p = p + 1;
 
 				cardLayouts.a(drawing);
-				// The next Y adds the card height plus yq and the extra gap, matching the
+				// The next Y adds the card height plus cardSpacingValue and the extra gap, matching the
 				// subtraction of spacing in the overflow test above.
-				pLocation.Y = pLocation.Y + drawing.c() + yq + spacing;
+				pLocation.Y = pLocation.Y + drawing.c() + cardSpacingValue + spacing;
 
 				line = line + 1;
 
@@ -153,12 +153,12 @@ namespace Janus.Windows.GridEX
 				}
 			}
 
-			// The range passed is maxCardHeight + 2 * yq, the same bound JNSSetVScrolling clamps to. When the
+			// The range passed is maxCardHeight + 2 * cardSpacingValue, the same bound JNSSetVScrolling clamps to. When the
 			// tallest card fits, vq is reset so no stale offset remains.
-			if (maxCardHeight + yq > ClientRectangle.Height)
+			if (maxCardHeight + cardSpacingValue > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				SetVerticalScrollRange(0, maxCardHeight + yq * 2, ClientRectangle.Height, vq);
+				SetVerticalScrollRange(0, maxCardHeight + cardSpacingValue * 2, ClientRectangle.Height, vq);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Builds a single card for the row at firstRowIndex, stretched to the client width minus yq on both
+		/// Builds a single card for the row at firstRowIndex, stretched to the client width minus cardSpacingValue on both
 		/// sides and the extra gap. It never enables horizontal scrolling.
 		/// </summary>
 		private void PerformCalcRowSize(Graphics g)
@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX
 				this.cardLayouts = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
 
             int spacing = 0;
-            if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
+            if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && cardBorders)
                 spacing = 5;
 
 			cardLayouts.clw();
@@ -209,7 +209,7 @@ namespace Janus.Windows.GridEX
 
 			GridEXFormatStyle ci = GetCardCaptionFormatStyle();
 			Janus.Data.JanusRowManager rowManager = this.aR();
-			Point pLocation = new Point(yq, yq);
+			Point pLocation = new Point(cardSpacingValue, cardSpacingValue);
 
 			// n(FirstRow) is called whenever FirstRow differs from Row, before firstRowIndex is read.
 			if (FirstRow != Row)
@@ -233,20 +233,20 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
 				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
-				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - yq * 2 - spacing);
+				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - cardSpacingValue * 2 - spacing);
                 
                 cFormatStyle.Dispose();
                 formatStyle.Dispose();
 
-                if (pLocation.Y == yq)
+                if (pLocation.Y == cardSpacingValue)
 					last.awf = pLocation;
 				else
 				{
 					if (pLocation.Y + last.c() > clientRectangle.Bottom)
 					{
-						pLocation.X = pLocation.X + CardWidth + yq;
+						pLocation.X = pLocation.X + CardWidth + cardSpacingValue;
 						p = p + 1;
-						pLocation.Y = yq;
+						pLocation.Y = cardSpacingValue;
 					}
 					last.awf = pLocation;
 				}
@@ -262,7 +262,7 @@ namespace Janus.Windows.GridEX
 					height = height + 1;
 
 				cardLayouts.a(last);
-				pLocation.Y = pLocation.Y + last.c() + yq;
+				pLocation.Y = pLocation.Y + last.c() + cardSpacingValue;
 			}
 
 			// cardLayouts.a always receives 1 here, because at most one card is built.
@@ -277,20 +277,20 @@ namespace Janus.Windows.GridEX
 
 			// The extra gap is included in both the overflow test and the scroll range. In this
 			// single-card pass it is added once rather than per card.
-			if (maxCardHeight + yq + spacing > ClientRectangle.Height)
+			if (maxCardHeight + cardSpacingValue + spacing > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				base.SetVerticalScrollRange(0, maxCardHeight + yq * 2 + spacing, ClientRectangle.Height, vq);
+				base.SetVerticalScrollRange(0, maxCardHeight + cardSpacingValue * 2 + spacing, ClientRectangle.Height, vq);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
 			{
 				if (last != null)
 				{
-					// When the card fits with room to spare and aan is set, it is centred
+					// When the card fits with room to spare and centerSingleCard is set, it is centred
 					// vertically. Example: client height 400 and card height 100 give Y = 150.
-					if (maxCardHeight + this.CardSpacing * 2 < ClientRectangle.Height && aan)
-						last.awf = new Point(yq, (ClientRectangle.Height - last.c()) / 2);
+					if (maxCardHeight + this.CardSpacing * 2 < ClientRectangle.Height && centerSingleCard)
+						last.awf = new Point(cardSpacingValue, (ClientRectangle.Height - last.c()) / 2);
 				}
 				vq = 0;
 				base.ShowVerticalScrollBar(false);
@@ -312,8 +312,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Clamps the requested offset to the range 0 through maxCardHeight + 2 * yq minus the client height.
-		/// Example: maxCardHeight 600, yq 10 and height 400 turn a request of 300 into 220, and any negative
+		/// Clamps the requested offset to the range 0 through maxCardHeight + 2 * cardSpacingValue minus the client height.
+		/// Example: maxCardHeight 600, cardSpacingValue 10 and height 400 turn a request of 300 into 220, and any negative
 		/// result becomes 0.
 		/// </summary>
 		private void JNSSetVScrolling(int offset)
@@ -323,7 +323,7 @@ namespace Janus.Windows.GridEX
 			if (!vj)
 				t();
 
-			int maxOffset = maxCardHeight + yq * 2;
+			int maxOffset = maxCardHeight + cardSpacingValue * 2;
 			if (offset + ClientRectangle.Height > maxOffset)
 				offset = maxOffset - ClientRectangle.Height;
 			if (offset < 0)
@@ -345,7 +345,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Rebuilds yx with one slot per whole card step that fits in the client width. It fills
-        /// the slots with 2-pixel-wide rectangles only when yw is set.
+        /// the slots with 2-pixel-wide rectangles only when allowCardSizing is set.
         /// </summary>
         private void JNSAdjustVirtualVerticalScroll(int width)
         {
@@ -353,7 +353,7 @@ namespace Janus.Windows.GridEX
             Rectangle clientRect = ClientRectangle;
             count = clientRect.Width / width;
             yx = new Rectangle[count];
-            if (yw && count > 0)
+            if (allowCardSizing && count > 0)
             {
                 int line = 0;
                 int pos = CardSpacing / 2;
@@ -373,12 +373,12 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Divides the page width evenly among the card columns, using integer division, and
-		/// subtracts yq. Example: 800 / 3 - 10 = 256. The card is measured with designMode true, so
+		/// subtracts cardSpacingValue. Example: 800 / 3 - 10 = 256. The card is measured with designMode true, so
 		/// its fields are always laid out.
 		/// </summary>
 		internal Janus.Windows.GridEX.Internal.CardLayoutInfo CreatePrintRowDrawing(Graphics g, GridEXPrintDocument doc, GridEXRow row, Rectangle availableRectangle, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
 		{
-			int cardWidth = availableRectangle.Width / doc.CardColumnsPerPage - yq;
+			int cardWidth = availableRectangle.Width / doc.CardColumnsPerPage - cardSpacingValue;
 
 			return CreateRowDrawing(g, true, row, gridStyle, columnHeaderStyle, cc, cardWidth);
 		}
@@ -444,7 +444,7 @@ namespace Janus.Windows.GridEX
 
 			int caption_0001 = 0;
 
-            if (yz)
+            if (cardHeaders)
             {
                 if (row.CardCaptionText.Length > 0 && row.Table.Columns.CardCaptionColumn != null)
                 {
@@ -470,12 +470,12 @@ namespace Janus.Windows.GridEX
                 if (RootTable.Columns.CardCaptionColumn != null)
                     item.CaptionImage = row.Cells[RootTable.Columns.CardCaptionColumn.Index].GetImage(GetImageList());
 
-                if (this.aes && HasRowError(row))
+                if (this.showErrors && HasRowError(row))
                     item.CaptionImage = this.bv();
 
                 renderer.avy.Add(item);
 
-                if (yy)
+                if (expandableCards)
                 {
                     // The expand box is a square as tall as the caption and sits at the right end.
                     // captionItem.bay is set to that size plus 4.
@@ -516,11 +516,11 @@ namespace Janus.Windows.GridEX
 
 			int dist = caption_0001;
 
-			// Fields are laid out whenever yy is off or the card is measured for design or print.
+			// Fields are laid out whenever expandableCards is off or the card is measured for design or print.
 			// Otherwise they are laid out only when JanusRowHelper reports b() for the row.
-			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !yy))
+			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !expandableCards))
 			{
-				dist += yr;
+				dist += cardInnerSpacing;
 
 				int maxCaptionWidth = 0;
 
@@ -652,14 +652,14 @@ namespace Janus.Windows.GridEX
 
 						columnHeight += 1;
 
-						if (this.yt == CardViewGridlines.Both || this.yt == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
+						if (this.cardViewGridlines == CardViewGridlines.Both || this.cardViewGridlines == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
 							columnHeight += 1;
 
-						// A field with empty text is skipped unless yu is set, and skipped fields
+						// A field with empty text is skipped unless showEmptyFields is set, and skipped fields
 						// add no height.
-						if (yu || row.Cells[column.Index].Text.Length > 0)
+						if (showEmptyFields || row.Cells[column.Index].Text.Length > 0)
 						{
-							int columnStart = yr;
+							int columnStart = cardInnerSpacing;
 							int captionWidth = 0;
 
 							if (column.CardViewCaptionVisible)
@@ -669,37 +669,37 @@ namespace Janus.Windows.GridEX
 								Janus.Windows.GridEX.Internal.LayoutItem item2 = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardHeader, renderer, column);
 								item2.Bounds = new Rectangle(columnStart, dist, captionWidth, columnHeight);
 
-								// With FieldsOnly gridlines and a non-zero yr, the header starts 1
+								// With FieldsOnly gridlines and a non-zero cardInnerSpacing, the header starts 1
 								// pixel higher and is 1 pixel taller.
-								if (yr > 0 && yt == CardViewGridlines.FieldsOnly)
+								if (cardInnerSpacing > 0 && cardViewGridlines == CardViewGridlines.FieldsOnly)
 									item2.Bounds = new Rectangle(columnStart, dist - 1, captionWidth, columnHeight + 1);
 
-								switch (yt)
+								switch (cardViewGridlines)
 								{
 									case CardViewGridlines.FieldsOnly:
-										if (yr == 0)
+										if (cardInnerSpacing == 0)
 											item2.Borders = BorderFlags.Right;
 										break;
 									case CardViewGridlines.Horizontal:
 										item2.Borders = BorderFlags.Bottom;
-										if (yr > 0)
+										if (cardInnerSpacing > 0)
 											item2.Borders |= BorderFlags.Top;
 										break;
 									case CardViewGridlines.Vertical:
 										item2.Borders = BorderFlags.Right;
-										if (yr > 0)
+										if (cardInnerSpacing > 0)
 											item2.Borders |= BorderFlags.Left;
 										break;
 									case CardViewGridlines.Both:
 										item2.Borders = BorderFlags.Right | BorderFlags.Bottom;
-										if (yr > 0)
+										if (cardInnerSpacing > 0)
 											item2.Borders |= BorderFlags.Left | BorderFlags.Top;
 										break;
 								}
 
 								renderer.avy.Add(item2);
 
-								columnStart += maxCaptionWidth + yr;
+								columnStart += maxCaptionWidth + cardInnerSpacing;
 							}
 
 							if (cardWidth > captionWidth)
@@ -707,41 +707,41 @@ namespace Janus.Windows.GridEX
 								Janus.Windows.GridEX.Internal.LayoutItem item2 = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCell, renderer, column);
 								item2.SetMargins(column);
 
-								switch (yt)
+								switch (cardViewGridlines)
 								{
 									case CardViewGridlines.Both:
 									case CardViewGridlines.FieldsOnly:
 										item2.Borders = BorderFlags.Bottom;
-										if (yr > 0)
+										if (cardInnerSpacing > 0)
 										{
                                             item2.Borders |= BorderFlags.Left | BorderFlags.Top | BorderFlags.Right;
 										}
 										break;
 									case CardViewGridlines.Horizontal:
 										item2.Borders = BorderFlags.Bottom;
-										if (yr > 0)
+										if (cardInnerSpacing > 0)
 											item2.Borders |= BorderFlags.Top;
 										break;
 									case CardViewGridlines.Vertical:
-										if (yq > 0)
+										if (cardSpacingValue > 0)
 											item2.Borders = BorderFlags.Left | BorderFlags.Right;
 										break;
 									default:
 										break;
 								}
 
-								// The cell ends yr before the card's right edge whether or not
-								// there is a label. Example: cardWidth 200, caption 60 and yr 4
+								// The cell ends cardInnerSpacing before the card's right edge whether or not
+								// there is a label. Example: cardWidth 200, caption 60 and cardInnerSpacing 4
 								// give X 68 and width 128, ending at 196.
 								if (captionWidth > 0)
-									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - captionWidth - yr * 3, columnHeight);
+									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - captionWidth - cardInnerSpacing * 3, columnHeight);
 								else
-									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - yr * 2, columnHeight);
+									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - cardInnerSpacing * 2, columnHeight);
 
 								renderer.avy.Add(item2);
 							}
 
-							dist += columnHeight + yr;
+							dist += columnHeight + cardInnerSpacing;
 						}
 					}
 				}
@@ -754,9 +754,9 @@ namespace Janus.Windows.GridEX
 
 			// When horizontal lines are drawn and fields were laid out, one pixel is taken back so
 			// the total height does not count the pixel added to the last field for its line.
-			if (this.yt == CardViewGridlines.Both || this.yt == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
+			if (this.cardViewGridlines == CardViewGridlines.Both || this.cardViewGridlines == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
 			{
-				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !yy)
+				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !expandableCards)
 				{
 					dist -= 1;
 				}

@@ -216,15 +216,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yp;
+                return cardCaptionPrefix;
             }
             set
             {
                 // The prefix changes card captions only in CardView, so relayout happens only
                 // there.
-                if (value != yp)
+                if (value != cardCaptionPrefix)
                 {
-                    yp = value;
+                    cardCaptionPrefix = value;
                     if (viewMode == View.CardView)
                     {
                         n();
@@ -242,15 +242,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yq;
+                return cardSpacingValue;
             }
             set
             {
                 // Spacing affects both card views, so any view other than TableView is laid out
                 // again.
-                if (value != yq)
+                if (value != cardSpacingValue)
                 {
-                    yq = value;
+                    cardSpacingValue = value;
                     if (viewMode != View.TableView)
                     {
                         n();
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yr;
+                return cardInnerSpacing;
             }
             set
             {
@@ -275,9 +275,9 @@ namespace Janus.Windows.GridEX
                 // default.
                 if (value < 0)
                     throw new ArgumentOutOfRangeException();
-                if (yr != value)
+                if (cardInnerSpacing != value)
                 {
-                    yr = value;
+                    cardInnerSpacing = value;
                     if (viewMode != View.TableView)
                     {
                         n();
@@ -295,15 +295,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return ys;
+                return cardBorders;
             }
             set
             {
                 // Borders only change how cards are painted, so a repaint is enough and no
                 // relayout is done.
-                if (value != ys)
+                if (value != cardBorders)
                 {
-                    ys = value;
+                    cardBorders = value;
                     if (viewMode != View.TableView)
                     {
                         Invalidate();
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yt;
+                return cardViewGridlines;
             }
             set
             {
@@ -329,9 +329,9 @@ namespace Janus.Windows.GridEX
                 // InvalidEnumArgumentException before anything is stored.
                 if (!Enum.IsDefined(typeof(CardViewGridlines), value))
                     throw new InvalidEnumArgumentException();
-                if (yt != value)
+                if (cardViewGridlines != value)
                 {
-                    yt = value;
+                    cardViewGridlines = value;
                     if (viewMode != View.TableView)
                     {
                         n();
@@ -349,13 +349,13 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yu;
+                return showEmptyFields;
             }
             set
             {
-                if (value != yu)
+                if (value != showEmptyFields)
                 {
-                    yu = value;
+                    showEmptyFields = value;
                     if (viewMode == View.CardView)
                     {
                         n();
@@ -394,13 +394,13 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yw;
+                return allowCardSizing;
             }
             set
             {
-                if (value != yw)
+                if (value != allowCardSizing)
                 {
-                    yw = value;
+                    allowCardSizing = value;
                     if (viewMode == View.CardView)
                     {
                         n();
@@ -418,16 +418,16 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yy;
+                return expandableCards;
             }
             set
             {
                 // Turning the option off first calls ExpandCards, so no card is left collapsed
                 // once cards can no longer be expanded or collapsed.
-                if (value != yy)
+                if (value != expandableCards)
                 {
-                    yy = value;
-                    if (!yy)
+                    expandableCards = value;
+                    if (!expandableCards)
                     {
                         ExpandCards();
                     }
@@ -449,15 +449,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return yz;
+                return cardHeaders;
             }
             set
             {
                 // Caption bars matter in CardView and also in TableView here, so relayout is
                 // skipped only for SingleCard.
-                if (value != yz)
+                if (value != cardHeaders)
                 {
-                    yz = value;
+                    cardHeaders = value;
                     if (viewMode != View.SingleCard)
                     {
                         n();
@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX
         [Description("Indicates how selected items will be displayed when the GridEX control is not focused.")]
         public HideSelection HideSelection
         {
-            get { return za; }
+            get { return hideSelection; }
             set
             {
                 // Undefined enum values are rejected. When the control does not contain focus,
@@ -518,9 +518,9 @@ namespace Janus.Windows.GridEX
                 // takes effect once focus leaves.
                 if (!Enum.IsDefined(typeof(HideSelection), value))
                     throw new InvalidEnumArgumentException();
-                if (value != za)
+                if (value != hideSelection)
                 {
-                    za = value;
+                    hideSelection = value;
                     if (!this.ContainsFocus)
                     {
                         ax();
@@ -537,16 +537,16 @@ namespace Janus.Windows.GridEX
         [Description("Indicates how the background image should be drawn.")]
         public BackgroundImageDrawMode BackgroundImageDrawMode
         {
-            get { return zb; }
+            get { return backgroundImageDrawMode; }
             set
             {
                 // Invalid modes throw InvalidEnumArgumentException; a valid change repaints so the
                 // image is drawn in the new mode.
                 if (!Enum.IsDefined(typeof (BackgroundImageDrawMode), value))
                     throw new InvalidEnumArgumentException();
-                if (value != zb)
+                if (value != backgroundImageDrawMode)
                 {
-                    zb = value;
+                    backgroundImageDrawMode = value;
                     Invalidate();
                 }
             }
@@ -584,13 +584,13 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return zc;
+                return alternatingColors;
             }
             set
             {
-                if (value != zc)
+                if (value != alternatingColors)
                 {
-                    zc = value;
+                    alternatingColors = value;
                     n();
                 }
             }
@@ -858,7 +858,7 @@ namespace Janus.Windows.GridEX
             }
             // Conditions are built only in Automatic mode and only while currentGridEXRow is a filter row whose
             // a() is true; Manual mode goes to the else branch at the end.
-            if (zi == FilterMode.Automatic && currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow && currentGridEXRow.DataChanged)
+            if (filterModeValue == FilterMode.Automatic && currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow && currentGridEXRow.DataChanged)
             {
                 GridEXFilterCondition cond = new GridEXFilterCondition();
                 GridEXFilterCondition c;
@@ -916,8 +916,8 @@ namespace Janus.Windows.GridEX
                             // string.
                             if (s == "*")
                                 s = "**";
-                            // Wildcards pick the operator: "*abc*" gives Contains "abc", "abc*"
-                            // gives BeginsWith "abc", and "*abc" gives EndsWith "abc". A string
+                            // Wildcards pick the operator: "*groupByBoxFormatStyle*" gives Contains "groupByBoxFormatStyle", "groupByBoxFormatStyle*"
+                            // gives BeginsWith "groupByBoxFormatStyle", and "*groupByBoxFormatStyle" gives EndsWith "groupByBoxFormatStyle". A string
                             // without wildcards uses the column's FilterRowComparison.
                             if (s.StartsWith("*") && s.EndsWith("*"))
                             {
@@ -1034,11 +1034,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return zi;
+                return filterModeValue;
             }
             set
             {
-                if (value != zi)
+                if (value != filterModeValue)
                 {
                     // If currentGridEXRow is the filter row, tryEndEdit() is called before the mode changes. Switching
                     // to None also removes any filter, so hidden rows come back.
@@ -1046,8 +1046,8 @@ namespace Janus.Windows.GridEX
                     {
                         tryEndEdit();
                     }
-                    zi = value;
-                    if (zi == FilterMode.None)
+                    filterModeValue = value;
+                    if (filterModeValue == FilterMode.None)
                     {
                         RemoveFilters();
                     }
@@ -1435,13 +1435,13 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return zk;
+                return columnAutoResize;
             }
             set
             {
-                if (zk != value)
+                if (columnAutoResize != value)
                 {
-                    zk = value;
+                    columnAutoResize = value;
                     // aQ acts only when the option is on; turning it off leaves current column
                     // widths as they are.
                     aQ();
@@ -1454,7 +1454,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         void aQ()
         {
-            if (viewMode == View.TableView && zk)
+            if (viewMode == View.TableView && columnAutoResize)
             {
                 foreach (GridEXTable t in xv)
                 {

@@ -104,10 +104,10 @@ namespace Janus.Windows.GridEX
 					yb.A();
 					yc = false;
 					// From here editContainer is the editor used by the rest of the call. Its control style
-					// comes from EditorsControlStyle when aag is set, otherwise from controlStyle.
+					// comes from EditorsControlStyle when hasEditorsControlStyle is set, otherwise from controlStyle.
 					editContainer = yb;
 					editContainer.RightToLeft = item.Column.RightToLeft;
-					if (aag)
+					if (hasEditorsControlStyle)
 						editContainer.ControlStyle = EditorsControlStyle;
 					else
 						editContainer.ControlStyle = controlStyle;
@@ -277,13 +277,13 @@ namespace Janus.Windows.GridEX
 
 				InitCustomEditEventArgs args = new InitCustomEditEventArgs(currentGridEXRow, item.Column, style, value, keyChar);
 				OnInitCustomEdit(args);
-				// Filter editors always receive zi as their image. On the custom path, fromKey is
+				// Filter editors always receive filterModeValue as their image. On the custom path, fromKey is
 				// passed as false.
-				editContainer.StartEditFilterBar(this, item.Column, style, value, zi, false, args.EditControl);
+				editContainer.StartEditFilterBar(this, item.Column, style, value, filterModeValue, false, args.EditControl);
 			}
 			else
 			{
-				editContainer.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
+				editContainer.StartEditFilterBar(this, item.Column, cellStyle, value, filterModeValue, fromKey, (Control)null);
 			}
 
 			addEditControlEvents();
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 			// WhenValueChanges reapplies the filter at once. Default, when e.a() is true, runs aE
 			// and n(false) and then reopens the editor on the same cell. Other modes do nothing
 			// here.
-			switch (afx)
+			switch (filterRowUpdateMode)
 			{
 				case Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges:
 					ApplyFilterRowKeepingSelection();
@@ -348,7 +348,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void ApplyFilterRowKeepingSelection()
 		{
-			if (afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed)
+			if (filterRowUpdateMode == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed)
 				return;
 
 			// The current column is kept in yf across n(false) and assigned back afterwards; yf is
@@ -622,12 +622,12 @@ namespace Janus.Windows.GridEX
 						ApplyFilterRowKeepingSelection();
 
 						// If Row has moved away from -2 after reapplying, tryEndEdit(false) runs, and
-						// editing restarts only when ym is set.
+						// editing restarts only when autoEdit is set.
 						if (Row != -2)
 						{
 							this.tryEndEdit(false);
 
-							if (ym)
+							if (autoEdit)
 							{
 								this.StartCellEdit(false, '\0', false);
 							}
@@ -771,7 +771,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (currentGridEXRow.RowType != RowType.FilterRow)
 						OnCellValueChanged(new ColumnActionEventArgs(currentGridEXColumn));
-					else if (afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
+					else if (filterRowUpdateMode == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
 						ApplyFilterRowKeepingSelection();
 				}
 			}
@@ -1045,10 +1045,10 @@ namespace Janus.Windows.GridEX
 			if (!tryEndEdit())
 				e.Cancel = true;
 
-			// When aej is set, pending changes go through UpdateData. A failure restores the
+			// When updateOnLeave is set, pending changes go through UpdateData. A failure restores the
 			// previous EditMode and cancels. A filter row without changes is also passed to
 			// UpdateData, and that result is not checked.
-			if (!e.Cancel && aej)
+			if (!e.Cancel && updateOnLeave)
 			{
 				if (DataChanged)
 				{
@@ -1078,14 +1078,14 @@ namespace Janus.Windows.GridEX
 		#region HandleAnError
 
 		/// <summary>
-		/// With EventErrorHandling (yi) on, Error is raised with DisplayErrorMessage preset from
+		/// With EventErrorHandling (eventErrorHandling) on, Error is raised with DisplayErrorMessage preset from
 		/// throwIfNotHandle. If it stays true, the message is shown and focus returns through
 		/// JNSCK.cme when the grid held it. With it off, the exception is rethrown only when
 		/// throwIfNotHandle is set; otherwise it is dropped.
 		/// </summary>
 		private void HandleAnError(Exception ex, bool throwIfNotHandle)
 		{
-			if (yi)
+			if (eventErrorHandling)
 			{
 				ErrorEventArgs ea = new ErrorEventArgs(ex);
 				ea.DisplayErrorMessage = throwIfNotHandle;
@@ -1116,8 +1116,8 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(true)]
 		public bool EventErrorHandling
 		{
-			get { return yi; }
-			set { yi = value; }
+			get { return eventErrorHandling; }
+			set { eventErrorHandling = value; }
 		}
 		#endregion
 
@@ -1240,8 +1240,8 @@ namespace Janus.Windows.GridEX
 
 		internal bool PendingState
 		{
-			get { return yj; }
-			set { yj = value; }
+			get { return pendingState; }
+			set { pendingState = value; }
 		}
 		#endregion
 

@@ -84,9 +84,9 @@ namespace Janus.Windows.GridEX
             if (row == currentGridEXRow && col == currentGridEXColumn)
                 return true;
 
-            // The move is refused, with no events, when it would leave currentGridEXRow while currentGridEXRow is also filterRow, afx
+            // The move is refused, with no events, when it would leave currentGridEXRow while currentGridEXRow is also filterRow, filterRowUpdateMode
             // is WhenReturnKeyIsPressed and currentGridEXRow.DataChanged is set.
-            if (currentGridEXRow != null && row != currentGridEXRow && currentGridEXRow == filterRow && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && currentGridEXRow.DataChanged)
+            if (currentGridEXRow != null && row != currentGridEXRow && currentGridEXRow == filterRow && filterRowUpdateMode == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && currentGridEXRow.DataChanged)
             {
                 return false;
             }
@@ -172,12 +172,12 @@ namespace Janus.Windows.GridEX
                 // A row whose Position is -1 is replaced by currentGridEXRow for the position sync below.
                 if (row.Position == -1)
                     row = currentGridEXRow;
-                // When currencyManager is set and yj is true, currencyManager.Position moves to the DataRowIndex of the
+                // When currencyManager is set and pendingState is true, currencyManager.Position moves to the DataRowIndex of the
                 // row's data. When there is no data row but the list has items, it moves to 0. yk
                 // stays true during the assignment. A failure is shown through a(ex, true), yk is
                 // cleared, and the handler a(currencyManager, EventArgs.Empty) is called directly. The
                 // assignment is made only when the row's data has a ParentCollection.
-                if (currencyManager != null && yj)
+                if (currencyManager != null && pendingState)
                 {
                     JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.a());
                     int position = -1;
@@ -213,9 +213,9 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            // A filter row with afx set to WhenValueChanges applies its values through UpdateData
+            // A filter row with filterRowUpdateMode set to WhenValueChanges applies its values through UpdateData
             // on every move.
-            if (currentGridEXRow != null && currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
+            if (currentGridEXRow != null && currentGridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && filterRowUpdateMode == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
             {
                 UpdateData();
             }
@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX
             // With AutoEdit on and focus inside the grid, a(invalidate, '\0', false) runs.
             // invalidate is forced false when the column finally held in currentGridEXColumn differs from the one
             // requested.
-            if (ym && ContainsFocus)
+            if (autoEdit && ContainsFocus)
             {
                 if (currentGridEXColumn != column)
                     invalidate = false;
@@ -537,7 +537,7 @@ namespace Janus.Windows.GridEX
 							// UpdatingCell is raised only for normal rows, with yl holding the
 							// arguments while it runs. A handler that sets Value to something
 							// different drops the earlier failure: for example, a parse error on
-							// "abc" followed by a Value of 0 writes 0.
+							// "groupByBoxFormatStyle" followed by a Value of 0 writes 0.
 							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.n(), value);
 							if (this.currentGridEXRow.RowType != RowType.FilterRow)
 							{
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
 								// In CellUpdate mode a normal row is written at once. If row
 								// editing has not started (apy false), ensureEdit and g begin it
 								// for Record and NewRecord rows.
-								if (aer == Janus.Windows.GridEX.UpdateMode.CellUpdate && this.currentGridEXRow.RowType != RowType.FilterRow)
+								if (updateMode == Janus.Windows.GridEX.UpdateMode.CellUpdate && this.currentGridEXRow.RowType != RowType.FilterRow)
 								{
 									if (ex == null)
 									{
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX
 									// ecuce.Value back into the control, ignoring errors, and
 									// keeps editing. Under the other actions a discard flag is
 									// taken from the column's action.
-									if (ex != null && aer == Janus.Windows.GridEX.UpdateMode.RowUpdate)
+									if (ex != null && updateMode == Janus.Windows.GridEX.UpdateMode.RowUpdate)
 									{
 										bool cancelUpdate = false;
 										switch (this.InvalidValueAction)
@@ -673,9 +673,9 @@ namespace Janus.Windows.GridEX
 												Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage;
 										}
 									}
-								    // The cell is updated unless discarding; a filter row with zi
+								    // The cell is updated unless discarding; a filter row with filterModeValue
 								    // set to Manual is always updated.
-								    if (!discard || this.currentGridEXRow.RowType == RowType.FilterRow && zi == FilterMode.Manual)
+								    if (!discard || this.currentGridEXRow.RowType == RowType.FilterRow && filterModeValue == FilterMode.Manual)
 								    {
                                         currentGridEXRow.Cells[column.Index].SetValue(ecuce.Value, true);
 								    }
@@ -795,7 +795,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 		/// <summary>
-		/// Stored in ym. Turning it on while no edit control is in editContainer calls a(false, '\0', false)
+		/// Stored in autoEdit. Turning it on while no edit control is in editContainer calls a(false, '\0', false)
 		/// at once, and setting the same value again does nothing.
 		/// </summary>
 		[Category("Behavior"), DefaultValue(false), Description("Indicates whether the control should enter into edit mode when a cell is selected.")]
@@ -803,14 +803,14 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-			    return ym;
+			    return autoEdit;
 			}
 			set
 			{
-			    if (value != ym)
+			    if (value != autoEdit)
 			    {
-			        ym = value;
-			        if (ym && editContainer == null)
+			        autoEdit = value;
+			        if (autoEdit && editContainer == null)
 			        {
 			            this.StartCellEdit(false, '\0', false);
 			        }
@@ -913,7 +913,7 @@ namespace Janus.Windows.GridEX
                         {
                             GridEXRow row;
 
-                            switch (afw)
+                            switch (newRowEnterKeyBehavior)
                             {
                                 case NewRowEnterKeyBehavior.Default:
                                 case NewRowEnterKeyBehavior.AddRowAndStayInCurrentCell:
@@ -948,7 +948,7 @@ namespace Janus.Windows.GridEX
                                     // AddRowAndMoveToFirstCellInNewRow also sets Col to 0.
                                     MoveToNewRecord();
 
-                                    if (afw == NewRowEnterKeyBehavior.AddRowAndMoveToFirstCellInNewRow)
+                                    if (newRowEnterKeyBehavior == NewRowEnterKeyBehavior.AddRowAndMoveToFirstCellInNewRow)
                                         Col = 0;
 
                                     break;
@@ -966,7 +966,7 @@ namespace Janus.Windows.GridEX
                         
                         // With AutoEdit on, a(false, '\0', false) is called after the new record
                         // is handled.
-                        if (ym)
+                        if (autoEdit)
                             this.StartCellEdit(false, '\0', false);
 						break;
 
@@ -1222,7 +1222,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Returns true when there is no row in currentGridEXRow. It ends the cell edit first, and a refusal
-        /// returns false. With DataChanged, aL() commits and ym is restored afterwards. A filter
+        /// returns false. With DataChanged, aL() commits and autoEdit is restored afterwards. A filter
         /// row applies through n(false). A row edit with no changes is cancelled for a new record
         /// and ended otherwise.
         /// </summary>
@@ -1237,9 +1237,9 @@ namespace Janus.Windows.GridEX
 		    }
 		    else if (DataChanged)
 		    {
-		        bool autoedit = ym;
+		        bool autoedit = autoEdit;
 		        bool updated = aL();
-		        ym = autoedit;
+		        autoEdit = autoedit;
 
 		        return updated;
 		    }

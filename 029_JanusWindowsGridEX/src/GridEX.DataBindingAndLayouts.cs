@@ -413,7 +413,7 @@ namespace Janus.Windows.GridEX
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
-         aah = new ControlStyle(this);
+         editorsControlStyle = new ControlStyle(this);
          CreatePredefinedStyles();
          // The grid's background is the window colour its layout writer leaves out.
          this.BackColor = SystemColors.Window;
@@ -1080,7 +1080,7 @@ namespace Janus.Windows.GridEX
          brush.Dispose();
          brush = null;
 
-         JNSCK.DrawBackgroundImage(gi, BackgroundImage, zb, cr, paintRect,
+         JNSCK.DrawBackgroundImage(gi, BackgroundImage, backgroundImageDrawMode, cr, paintRect,
                           255, AlphaMode.Opaque);
          if (watermarkImage.Image != null)
          {
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.GridEX
       protected override void OnClientResize()
       {
          // With ColumnAutoResize on, the columns are fitted again to the new client width.
-         if (zk && xv != null)
+         if (columnAutoResize && xv != null)
             foreach (GridEXTable table in xv)
                table.akz = true;
          t();

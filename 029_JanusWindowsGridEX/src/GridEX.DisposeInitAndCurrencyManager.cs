@@ -84,105 +84,105 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void CleanMemory()
 		{
-			if (aax != null)
+			if (rowFormatStyleValue != null)
 			{
-				aax.Owner = null;
-				aax = null;
+				rowFormatStyleValue.Owner = null;
+				rowFormatStyleValue = null;
 			}
-			if (abb != null)
+			if (alternatingRowFormatStyle != null)
 			{
-				abb.Owner = null;
-				abb = null;
+				alternatingRowFormatStyle.Owner = null;
+				alternatingRowFormatStyle = null;
 			}
-			if (abh != null)
+			if (newRowFormatStyle != null)
 			{
-				abh.Owner = null;
-				abh = null;
+				newRowFormatStyle.Owner = null;
+				newRowFormatStyle = null;
 			}
-			if (aaz != null)
+			if (headerFormatStyleValue != null)
 			{
-				aaz.Owner = null;
-				aaz = null;
+				headerFormatStyleValue.Owner = null;
+				headerFormatStyleValue = null;
 			}
-			if (abc != null)
+			if (groupByBoxFormatStyle != null)
 			{
-				abc.Owner = null;
-				abc = null;
+				groupByBoxFormatStyle.Owner = null;
+				groupByBoxFormatStyle = null;
 			}
-			if (abd != null)
+			if (groupByBoxInfoFormatStyle != null)
 			{
-				abd.Owner = null;
-				abd = null;
+				groupByBoxInfoFormatStyle.Owner = null;
+				groupByBoxInfoFormatStyle = null;
 			}
 			if (abe != null)
 			{
 				abe.Owner = null;
 				abe = null;
 			}
-			if (abf != null)
+			if (groupTotalRowFormatStyle != null)
 			{
-				abf.Owner = null;
-				abf = null;
+				groupTotalRowFormatStyle.Owner = null;
+				groupTotalRowFormatStyle = null;
 			}
-			if (abg != null)
+			if (totalRowFormatStyle != null)
 			{
-				abg.Owner = null;
-				abg = null;
+				totalRowFormatStyle.Owner = null;
+				totalRowFormatStyle = null;
 			}
-			if (abi != null)
+			if (previewRowFormatStyle != null)
 			{
-				abi.Owner = null;
-				abi = null;
+				previewRowFormatStyle.Owner = null;
+				previewRowFormatStyle = null;
 			}
 			if (abn != null)
 			{
 				abn.Owner = null;
 				abn = null;
 			}
-			if (abl != null)
+			if (cardCaptionFormatStyle != null)
 			{
-				abl.Owner = null;
-				abl = null;
+				cardCaptionFormatStyle.Owner = null;
+				cardCaptionFormatStyle = null;
 			}
-			if (abm != null)
+			if (cardColumnHeaderFormatStyle != null)
 			{
-				abm.Owner = null;
-				abm = null;
+				cardColumnHeaderFormatStyle.Owner = null;
+				cardColumnHeaderFormatStyle = null;
 			}
-			if (abj != null)
+			if (selectedFormatStyleValue != null)
 			{
-				abj.Owner = null;
-				abj = null;
+				selectedFormatStyleValue.Owner = null;
+				selectedFormatStyleValue = null;
 			}
-			if (abk != null)
+			if (selectedInactiveFormatStyle != null)
 			{
-				abk.Owner = null;
-				abk = null;
+				selectedInactiveFormatStyle.Owner = null;
+				selectedInactiveFormatStyle = null;
 			}
-			if (aav != null)
+			if (linkFormatStyle != null)
 			{
-				aav.Owner = null;
-				aav = null;
+				linkFormatStyle.Owner = null;
+				linkFormatStyle = null;
 			}
 			if (aau != null)
 			{
 				aau.Owner = null;
 				aau = null;
 			}
-			if (aba != null)
+			if (tableHeaderFormatStyle != null)
 			{
-				aba.Owner = null;
-				aba = null;
+				tableHeaderFormatStyle.Owner = null;
+				tableHeaderFormatStyle = null;
 			}
-			if (aaw != null)
+			if (focusCellFormatStyle != null)
 			{
-				aaw.Owner = null;
-				aaw = null;
+				focusCellFormatStyle.Owner = null;
+				focusCellFormatStyle = null;
 			}
-			if (aay != null)
+			if (rowHeaderFormatStyle != null)
 			{
-				aay.Owner = null;
-				aay = null;
+				rowHeaderFormatStyle.Owner = null;
+				rowHeaderFormatStyle = null;
 			}
 		}
 

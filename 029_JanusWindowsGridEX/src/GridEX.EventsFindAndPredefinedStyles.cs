@@ -558,10 +558,10 @@ namespace Janus.Windows.GridEX
 			if (visibleRows.Count > 0)
 			{
 				// The first kept row becomes the current Row. The rest are added to SelectedItems
-				// by position only when xg is not SelectionMode.SingleSelection, so in single
+				// by position only when selectionMode is not SelectionMode.SingleSelection, so in single
 				// selection only the first match is used.
 				this.Row = visibleRows[0].RowManagerPosition;
-				if (this.xg != SelectionMode.SingleSelection)
+				if (this.selectionMode != SelectionMode.SingleSelection)
 				{
 					for (int i = 1; i < visibleRows.Count; i++)
 						this.SelectedItems.Add(visibleRows[i].RowManagerPosition);
@@ -684,26 +684,26 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void CreatePredefinedStyles()
 		{
-			this.aax = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
-			this.aaz = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
-			this.aay = new GridEXFormatStyle(this, PredefinedStyle.RowHeaderFormatStyle);
-			this.abb = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
-			this.abc = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
-			this.abd = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
+			this.rowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
+			this.headerFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
+			this.rowHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.RowHeaderFormatStyle);
+			this.alternatingRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
+			this.groupByBoxFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
+			this.groupByBoxInfoFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
 			this.abe = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
-			this.abf = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
-			this.abg = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
-			this.abh = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
-			this.abi = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
-			this.abj = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
-			this.abk = new GridEXFormatStyle(this, PredefinedStyle.SelectedInactiveFormatStyle);
-			this.abl = new GridEXFormatStyle(this, PredefinedStyle.CardCaptionFormatStyle);
-			this.abm = new GridEXFormatStyle(this, PredefinedStyle.CardColumnHeaderFormatStyle);
+			this.groupTotalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
+			this.totalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
+			this.newRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
+			this.previewRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
+			this.selectedFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
+			this.selectedInactiveFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedInactiveFormatStyle);
+			this.cardCaptionFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.CardCaptionFormatStyle);
+			this.cardColumnHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.CardColumnHeaderFormatStyle);
 			this.abn = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
-			this.aav = new GridEXFormatStyle(this, PredefinedStyle.LinkFormatStyle);
+			this.linkFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.LinkFormatStyle);
 			this.aau = new GridEXFormatStyle(this, PredefinedStyle.RowWithErrorsFormatStyle);
-			this.aba = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
-			this.aaw = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
+			this.tableHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
+			this.focusCellFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
 		}
 
 		/// <summary>
@@ -717,7 +717,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aaq;
+				return this.defaultAlphaLevel;
 			}
 			set
 			{
@@ -730,9 +730,9 @@ namespace Janus.Windows.GridEX
 				// Setting the current value again causes no repaint. A real change stores the
 				// value and invalidates the whole control, and the other default alpha setters
 				// follow the same rule.
-				if (value != this.aaq)
+				if (value != this.defaultAlphaLevel)
 				{
-					this.aaq = value;
+					this.defaultAlphaLevel = value;
 					this.Invalidate();
 				}
 			}
@@ -748,7 +748,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aar;
+				return this.defaultAlphaMode;
 			}
 			set
 			{
@@ -765,9 +765,9 @@ namespace Janus.Windows.GridEX
 				{
 					throw new InvalidOperationException("Empty is not a valid option for DefaultAlphaMode.");
 				}
-				if (value != this.aar)
+				if (value != this.defaultAlphaMode)
 				{
-					this.aar = value;
+					this.defaultAlphaMode = value;
 					this.Invalidate();
 				}
 			}
@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aas;
+				return this.defaultBackColorAlphaMode;
 			}
 			set
 			{
@@ -793,9 +793,9 @@ namespace Janus.Windows.GridEX
 				}
 				// Unlike DefaultAlphaMode, Empty is allowed here. With Empty,
 				// GetBackColorAlphaMode uses DefaultAlphaMode instead.
-				if (value != this.aas)
+				if (value != this.defaultBackColorAlphaMode)
 				{
-					this.aas = value;
+					this.defaultBackColorAlphaMode = value;
 					this.Invalidate();
 				}
 			}
@@ -811,7 +811,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aat;
+				return this.defaultForeColorAlphaMode;
 			}
 			set
 			{
@@ -821,9 +821,9 @@ namespace Janus.Windows.GridEX
 				}
 				// Empty is accepted here too. With Empty, GetForeColorAlphaMode uses
 				// DefaultAlphaMode instead.
-				if (value != this.aat)
+				if (value != this.defaultForeColorAlphaMode)
 				{
-					this.aat = value;
+					this.defaultForeColorAlphaMode = value;
 					this.Invalidate();
 				}
 			}
@@ -835,11 +835,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal AlphaMode GetBackColorAlphaMode()
 		{
-			if (this.aas == AlphaMode.Empty)
+			if (this.defaultBackColorAlphaMode == AlphaMode.Empty)
 			{
-				return this.aar;
+				return this.defaultAlphaMode;
 			}
-			return this.aas;
+			return this.defaultBackColorAlphaMode;
 		}
 
 		/// <summary>
@@ -848,11 +848,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal AlphaMode GetForeColorAlphaMode()
 		{
-			if (this.aat == AlphaMode.Empty)
+			if (this.defaultForeColorAlphaMode == AlphaMode.Empty)
 			{
-				return this.aar;
+				return this.defaultAlphaMode;
 			}
-			return this.aat;
+			return this.defaultForeColorAlphaMode;
 		}
 
 		/// <summary>
@@ -882,7 +882,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aav;
+				return this.linkFormatStyle;
 			}
 		}
 
@@ -896,7 +896,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aaw;
+				return this.focusCellFormatStyle;
 			}
 		}
 
@@ -910,7 +910,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aax;
+				return this.rowFormatStyleValue;
 			}
 		}
 
@@ -924,7 +924,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aay;
+				return this.rowHeaderFormatStyle;
 			}
 		}
 
@@ -938,7 +938,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aaz;
+				return this.headerFormatStyleValue;
 			}
 		}
 
@@ -952,7 +952,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aba;
+				return this.tableHeaderFormatStyle;
 			}
 		}
 
@@ -966,7 +966,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abb;
+				return this.alternatingRowFormatStyle;
 			}
 		}
 
@@ -980,7 +980,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abc;
+				return this.groupByBoxFormatStyle;
 			}
 		}
 
@@ -994,7 +994,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abd;
+				return this.groupByBoxInfoFormatStyle;
 			}
 		}
 
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.GridEX
 			get
 			{
 				// Returns abe, the object built for PredefinedStyle.GroupRowFormatStyle. Group
-				// total rows use a separate object, abf.
+				// total rows use a separate object, groupTotalRowFormatStyle.
 				return this.abe;
 			}
 		}
@@ -1024,7 +1024,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abf;
+				return this.groupTotalRowFormatStyle;
 			}
 		}
 
@@ -1038,7 +1038,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abg;
+				return this.totalRowFormatStyle;
 			}
 		}
 		
@@ -1052,7 +1052,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abh;
+				return this.newRowFormatStyle;
 			}
 		}
 
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abi;
+				return this.previewRowFormatStyle;
 			}
 		}
 
@@ -1080,7 +1080,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abj;
+				return this.selectedFormatStyleValue;
 			}
 		}
 
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abk;
+				return this.selectedInactiveFormatStyle;
 			}
 		}
 
@@ -1108,7 +1108,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abl;
+				return this.cardCaptionFormatStyle;
 			}
 		}
 
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.abm;
+				return this.cardColumnHeaderFormatStyle;
 			}
 		}
 

@@ -36,8 +36,8 @@ namespace Janus.Windows.GridEX
 		// The edit control container of the cell being edited.
 		private CellEditorContainer editContainer;
 
-		// The layout item under the mouse.
-		private LayoutItem hotLayoutItem;
+		// The header or group-by box item the mouse pressed.
+		private LayoutItem pressedLayoutItem;
 
 		// The filter row.
 		private GridEXRow filterRow;
@@ -55,106 +55,106 @@ namespace Janus.Windows.GridEX
 
 		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
 		private LayoutRowInfoCollection previousLayoutRows;
-		private int yq = 12;
-		private int yr;
+		private int cardSpacingValue = 12;
+		private int cardInnerSpacing;
 		private bool suspendEnsureVisible;
 		private bool vj;
 		private bool yk;
 		private int wf;
 		private LayoutRowInfoCollection topLayoutRows;
 		private LayoutItem wq;
-		private bool ym;
+		private bool autoEdit;
 		private bool xx;
 		private BufferedGraphics aft;
 		private int vt;
 		private int firstRowIndex;
 		private int vs;
 		private Timer ya;
-		private LayoutItem wd;
-		private SelectionMode xg;
-		private GridEXOwnerDrawnArea aap;
+		private LayoutItem hotItemValue;
+		private SelectionMode selectionMode;
+		private GridEXOwnerDrawnArea ownerDrawnAreas;
 		private Timer aeq;
 		private CellEditorContainer aev;
 		private string aep;
 		private int maxCardHeight;
-		private bool yy = true;
+		private bool expandableCards = true;
 		private LayoutRowInfoCollection bottomLayoutRows;
 		private LayoutItem ws;
 		private LayoutItem wo;
-		private UpdateMode aer;
-		private GridEXFormatStyle abj;
+		private UpdateMode updateMode;
+		private GridEXFormatStyle selectedFormatStyleValue;
 		private Timer wj;
 		private int afd;
-		private bool ys = true;
-		private bool zk;
-		private GroupRowVisualStyle afb;
+		private bool cardBorders = true;
+		private bool columnAutoResize;
+		private GroupRowVisualStyle groupRowVisualStyle;
 		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.IGridEXListener> afi;
 		private bool xy;
-		private FilterRowUpdateMode afx;
+		private FilterRowUpdateMode filterRowUpdateMode;
 		private int zd = 4;
 		private GridEXFormatStyle aau;
-		private bool aes = true;
+		private bool showErrors = true;
 		private int vg;
-		private GridEXFormatStyle aav;
+		private GridEXFormatStyle linkFormatStyle;
 		private GridEXTableCollection xv;
 		private int wl = -1; // the row where a drag selection in the row-select area began; -1 for none
 		private bool yg;
 		private bool afh;
-		private AlphaMode aar;
-		private AlphaMode aas;
-		private AlphaMode aat;
-		private InvalidValueAction aew = InvalidValueAction.DiscardChanges;
+		private AlphaMode defaultAlphaMode;
+		private AlphaMode defaultBackColorAlphaMode;
+		private AlphaMode defaultForeColorAlphaMode;
+		private InvalidValueAction invalidValueAction = InvalidValueAction.DiscardChanges;
 		private int vq;
-		private Color zt = System.Drawing.SystemColors.ControlDark;
-		private GridEXFormatStyle aaw;
+		private Color gridLineColorValue = System.Drawing.SystemColors.ControlDark;
+		private GridEXFormatStyle focusCellFormatStyle;
 		private int yo = 250;
-		private FocusStyle aad;
+		private FocusStyle focusStyle;
 		private bool wx;
-		private GridLines zu = GridLines.Both;
-		private string aeu;
-		private int aet;
-		private Color aac = System.Drawing.SystemColors.Window;
-		private GridEXFormatStyle abi;
-		private GridEXFormatStyle abk;
+		private GridLines gridLinesValue = GridLines.Both;
+		private string errorImageKey;
+		private int errorImageIndex;
+		private Color blendColor = System.Drawing.SystemColors.Window;
+		private GridEXFormatStyle previewRowFormatStyle;
+		private GridEXFormatStyle selectedInactiveFormatStyle;
 		private bool yv = true;
-		private TotalRowPosition afj;
-		private bool yz = true;
+		private TotalRowPosition totalRowPosition;
+		private bool cardHeaders = true;
 		private bool ul;
-		private bool aek;
-		private InheritableBoolean aao = InheritableBoolean.False;
-		private GridEXFormatStyle aax;
-		private GridEXFormatStyle aaz;
-		private GridEXFormatStyle aay;
-		private GridEXFormatStyle abb;
-		private GridEXFormatStyle abc;
-		private GridEXFormatStyle abd;
+		private bool delayEditionOnClick;
+		private InheritableBoolean tableHeaders = InheritableBoolean.False;
+		private GridEXFormatStyle rowFormatStyleValue;
+		private GridEXFormatStyle headerFormatStyleValue;
+		private GridEXFormatStyle rowHeaderFormatStyle;
+		private GridEXFormatStyle alternatingRowFormatStyle;
+		private GridEXFormatStyle groupByBoxFormatStyle;
+		private GridEXFormatStyle groupByBoxInfoFormatStyle;
 		private GridEXFormatStyle abe;
-		private GridEXFormatStyle abf;
-		private GridEXFormatStyle abg;
-		private GridEXFormatStyle abl;
-		private GridEXFormatStyle abm;
+		private GridEXFormatStyle groupTotalRowFormatStyle;
+		private GridEXFormatStyle totalRowFormatStyle;
+		private GridEXFormatStyle cardCaptionFormatStyle;
+		private GridEXFormatStyle cardColumnHeaderFormatStyle;
 		private GridEXFormatStyle abn;
-		private GridEXFormatStyle aba;
-		private int aaq;
-		private InheritableBoolean zo = InheritableBoolean.False;
-		private InheritableBoolean zp = InheritableBoolean.True;
-		private InheritableBoolean zq = InheritableBoolean.True;
-		private InheritableBoolean zr = InheritableBoolean.True;
-		private InheritableBoolean aaa = InheritableBoolean.True;
-		private int aex;
-		private InheritableBoolean zw = InheritableBoolean.True;
-		private InheritableBoolean zn = InheritableBoolean.False;
+		private GridEXFormatStyle tableHeaderFormatStyle;
+		private int defaultAlphaLevel;
+		private InheritableBoolean allowDelete = InheritableBoolean.False;
+		private InheritableBoolean allowEdit = InheritableBoolean.True;
+		private InheritableBoolean columnHeaders = InheritableBoolean.True;
+		private InheritableBoolean columnSetHeaders = InheritableBoolean.True;
+		private InheritableBoolean expandableGroups = InheritableBoolean.True;
+		private int frozenColumns;
+		private InheritableBoolean repeatHeadersValue = InheritableBoolean.True;
+		private InheritableBoolean rowHeaders = InheritableBoolean.False;
 		private JanusRow afe;
-		private float aab;
-		private bool aae;
-		private bool zy;
-		private NewRowEnterKeyBehavior afw;
-		private bool yu = true;
-		private bool zc;
-		private bool zz = true;
-		private bool zx = true;
-		private TabKeyBehavior aai;
-		private bool aag;
+		private float defaultBlend;
+		private bool flatBorderInHeaders;
+		private bool emptyRows;
+		private NewRowEnterKeyBehavior newRowEnterKeyBehavior;
+		private bool showEmptyFields = true;
+		private bool alternatingColors;
+		private bool allowColumnDrag = true;
+		private bool continuousScroll = true;
+		private TabKeyBehavior tabKeyBehavior;
+		private bool hasEditorsControlStyle;
 		private bool afu;
 		private Rectangle wp;
 		private bool wr;
@@ -164,21 +164,21 @@ namespace Janus.Windows.GridEX
 		private bool ye;
 		private UpdatingCellEventArgs yl;
 		private bool afa;
-		private InheritableBoolean zm = InheritableBoolean.False;
-		private InheritableBoolean zl = InheritableBoolean.False;
+		private InheritableBoolean allowRemoveColumns = InheritableBoolean.False;
+		private InheritableBoolean hideColumnsWhenGrouped = InheritableBoolean.False;
 		private bool afm;
 		private Janus.Windows.Common.JanusApplicationSettings afq;
 		private Rectangle[] yx;
 		private PRIREREL wa;
-		private GridLineStyle zv;
-		private bool yw = true;
-		private bool aak = true;
-		private bool aej = true;
-		private bool yi = true;
-		private string yp = "";
-		private RowHeaderContent afk = RowHeaderContent.RowHeaderText;
+		private GridLineStyle gridLineStyleValue;
+		private bool allowCardSizing = true;
+		private bool acceptsEscape = true;
+		private bool updateOnLeave = true;
+		private bool eventErrorHandling = true;
+		private string cardCaptionPrefix = "";
+		private RowHeaderContent rowHeaderContent = RowHeaderContent.RowHeaderText;
 		private bool afn;
-		private FilterRowButtonStyle afz = FilterRowButtonStyle.ClearButton;
+		private FilterRowButtonStyle filterRowButtonStyle = FilterRowButtonStyle.ClearButton;
 		private bool va;
 		private bool wg;
 		private int wm;
@@ -186,26 +186,26 @@ namespace Janus.Windows.GridEX
 		private bool xu;
 		private CellEditorContainer yb;
 		private GridEXColumn yf;
-		private IncrementalSearchMode aen;
-		private string ael = "";
-		private GridEXColumn aeo;
+		private IncrementalSearchMode incrementalSearchMode;
+		private string cellToolTipText = "";
+		private GridEXColumn searchColumn;
 		private int vw;
 		private int vi;
-		private bool aan;
+		private bool centerSingleCard;
 		private bool xm;
-		private GridEXFormatStyle abh;
+		private GridEXFormatStyle newRowFormatStyle;
 		private bool xd = true;
-		private bool afo = true;
-		private FilterConditionOperator afy;
+		private bool selectOnExpand = true;
+		private FilterConditionOperator defaultFilterRowComparison;
 		private bool vv;
 		private bool yc;
-		private bool yj;
+		private bool pendingState;
 		private bool zf;
 		private ImageList aam;
 		private int xf = 16;
 		private string afs;
 		private bool wc;
-		private FocusCellDisplayMode we;
+		private FocusCellDisplayMode focusCellDisplayMode;
 		private Color xj = System.Drawing.SystemColors.ControlDark;
 		private bool wy;
 		private bool vx;
@@ -220,9 +220,9 @@ namespace Janus.Windows.GridEX
 		private bool xi = true;
 		private bool aff;
 		private bool afg;
-		private bool afr;
+		private bool saveSettings;
 		private Rectangle afv;
-		private ImageSource aal = ImageSource.ExternalImageList;
+		private ImageSource imageSource = ImageSource.ExternalImageList;
 		private int vp;
 		private bool xc;
 		private bool aez;
@@ -251,9 +251,9 @@ namespace Janus.Windows.GridEX
 		private string dataMm = "";
 
 		// The filter mode, the card view's grid lines and the cell selection mode.
-		private FilterMode zi;
-		private CardViewGridlines yt;
-		private CellSelectionMode xh;
+		private FilterMode filterModeValue;
+		private CardViewGridlines cardViewGridlines;
+		private CellSelectionMode cellSelectionMode;
 
 		internal GridEXSelectedItemCollection selectedItems;
 		private GridEXFormatStyleCollection formatStyles;
@@ -265,8 +265,8 @@ namespace Janus.Windows.GridEX
 		private ResizeState wh = new ResizeState();
 
 		// How selected rows look while the grid has no focus, and how the background image is drawn.
-		private HideSelection za = HideSelection.HideSelection;
-		private BackgroundImageDrawMode zb = BackgroundImageDrawMode.Center;
+		private HideSelection hideSelection = HideSelection.HideSelection;
+		private BackgroundImageDrawMode backgroundImageDrawMode = BackgroundImageDrawMode.Center;
 
 		// The handlers of the event whose accessors swap them in with CompareExchange.
 		private System.EventHandler ze;
@@ -288,14 +288,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The control style of the cell editors, used instead of the grid's while HasEditorsControlStyle is set.
-		private ControlStyle aah;
+		private ControlStyle editorsControlStyle;
 
 		// Whether the paint cache must be made again after a resize.
 		private bool resizeFlag;
 
 		// When cells show tooltips, and what the Enter key does.
-		private CellToolTip aem = CellToolTip.UseCellToolTipText;
-		private EnterKeyBehavior aaj = EnterKeyBehavior.NextRow;
+		private CellToolTip cellToolTip = CellToolTip.UseCellToolTipText;
+		private EnterKeyBehavior enterKeyBehavior = EnterKeyBehavior.NextRow;
 
 		// The grid's built-in texts, the images formatted for its columns, its mouse handling and the image drawn
 		// behind its rows.

@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX
 			// starts the header drag. The drag image is made only when the pressed header may be
 			// dragged (wv 1), and wv is reset in every case.
 			Size dragSize = SystemInformation.DragSize;
-			if (hotLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
+			if (pressedLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
 			{
 				int tmpRet = wv;
 				wv = 0;
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Acts only when HotItem.IsButton is true. Inside the item's rectangle, HotItem.Pressed is set when
 		/// it was false; outside, it is cleared when it was true. For up or down buttons the editor's
-		/// repeater is resumed or suspended alongside, and each change repaints with e(wd).
+		/// repeater is resumed or suspended alongside, and each change repaints with e(hotItemValue).
 		/// </summary>
 		private void UpdatePressedItem(MouseEventArgs e)
 		{
@@ -562,27 +562,27 @@ namespace Janus.Windows.GridEX
 			{
                 if (this.AdjustCalcRectangle(HotItem.GetBounds(), HotItem.Scrollable).Contains(e.X, e.Y))
 				{
-                    if (!wd.Pressed)
+                    if (!hotItemValue.Pressed)
 					{
 						HotItem.Pressed = true;
-                        if (this.wd.ItemType == LayoutItemType.CellDownButton || this.wd.ItemType == LayoutItemType.CellUpButton)
+                        if (this.hotItemValue.ItemType == LayoutItemType.CellDownButton || this.hotItemValue.ItemType == LayoutItemType.CellUpButton)
 						{
 							if (this.editContainer != null)
 								this.editContainer.ResumeUpDownRepeater();
 						}
-						this.e(wd);                        
+						this.e(hotItemValue);                        
 					}
                     return;
 				}
-				else if (wd.Pressed)
+				else if (hotItemValue.Pressed)
 				{
                     HotItem.Pressed = false;
-                    if (this.wd.ItemType == LayoutItemType.CellDownButton || this.wd.ItemType == LayoutItemType.CellUpButton)
+                    if (this.hotItemValue.ItemType == LayoutItemType.CellDownButton || this.hotItemValue.ItemType == LayoutItemType.CellUpButton)
 					{
 						if (this.editContainer != null)
 							this.editContainer.SuspendUpDownRepeater();
 					}
-					this.e(wd);
+					this.e(hotItemValue);
 				}
 			}
 		}
@@ -916,14 +916,14 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return xg;
+				return selectionMode;
 			}
 			set
 			{
 				// Only the field is updated; n() is not called for a selection mode change.
-				if (value != xg)
+				if (value != selectionMode)
 				{
-					xg = value;                    
+					selectionMode = value;                    
 				}
 			}
 		}
@@ -938,12 +938,12 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return xh;
+				return cellSelectionMode;
 			}
 			set
 			{
 				// Always calls n(), even when the value is unchanged.
-				xh = value;
+				cellSelectionMode = value;
 				n();
 			}
 		}
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.GridEX
 					return dp.ParentGridViewDropDown.GridEX.GetImageList();
 			}
 
-			if (aal == ImageSource.InternalImageList)
+			if (imageSource == ImageSource.InternalImageList)
 			{
  				return InternalImages;
 			}   
@@ -1189,7 +1189,7 @@ namespace Janus.Windows.GridEX
                 // Follows the same theme rule as GetImageList but reads imageList directly,
                 // without going to a parent drop-down's list, and returns Size.Empty when there is
                 // no list.
-                if (aal == ImageSource.InternalImageList)
+                if (imageSource == ImageSource.InternalImageList)
                     return InternalImages.ImageSize;
                 else if (imageList != null)
                     return imageList.ImageSize;

@@ -423,14 +423,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When afb is not UseRowStyle and controlStyle.Stylers.GroupRows.UseThemes is true, g(table) is returned as is.
+		/// When groupRowVisualStyle is not UseRowStyle and controlStyle.Stylers.GroupRows.UseThemes is true, g(table) is returned as is.
 		/// Otherwise the base comes from the row style (UseRowStyle) or from g(table) passed
 		/// through a(item.bap.clt()). Then a(row.RowStyle) and a(row.a()) are applied when there is
 		/// a row. A highlighted, selected GroupExpandBox finally gets a(A()).
 		/// </summary>
 		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.LayoutItem item, bool highlighted)
 		{
-			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.Stylers.GroupRows.UseThemes == true)
+			if (groupRowVisualStyle != GroupRowVisualStyle.UseRowStyle && controlStyle.Stylers.GroupRows.UseThemes == true)
 			{
 				return GetGroupRowFormatStyle(item.Group.Table);
 			}
@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
 			GridEXRow row = this.GetGridEXRow(item.BoundRow);
 			GridEXFormatStyle baseStyle, groupStyle;
 
-			if (afb == GroupRowVisualStyle.UseRowStyle)
+			if (groupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)
 			{
 				baseStyle = this.GetRowFormatStyle(row.Table, row.a());
 			}
@@ -540,7 +540,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return afb;
+				return groupRowVisualStyle;
 			}
 			set
 			{
@@ -550,9 +550,9 @@ namespace Janus.Windows.GridEX
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (afb != value)
+				if (groupRowVisualStyle != value)
 				{
-					afb = value;
+					groupRowVisualStyle = value;
 					OnVisualStyleAreaChanged();
 					n();
 				}
@@ -811,7 +811,7 @@ namespace Janus.Windows.GridEX
 				{
 					// A TopRow new row uses position -1. Otherwise the position comes from dataSourceManager.NewRow,
 					// and if none is found the method returns without calling n() or
-					// EnsureVisible(). ym is switched off around w(position) and then put back.
+					// EnsureVisible(). autoEdit is switched off around w(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
 						int position = -1;
@@ -830,13 +830,13 @@ namespace Janus.Windows.GridEX
 								return;
 							}
 						}
-						bool oldValue = ym;
-						ym = false;
+						bool oldValue = autoEdit;
+						autoEdit = false;
 						if (w(position))
 						{
 							az();
 						}
-						ym = oldValue;
+						autoEdit = oldValue;
 					}
 				}
 				else
@@ -923,7 +923,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return afj;
+				return totalRowPosition;
 			}
 			set
 			{
@@ -933,9 +933,9 @@ namespace Janus.Windows.GridEX
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (afj != value)
+				if (totalRowPosition != value)
 				{
-					afj = value;
+					totalRowPosition = value;
 
 					if (dataSourceManager != null)
 					{
@@ -955,7 +955,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return afk;
+				return rowHeaderContent;
 			}
 			set
 			{
@@ -971,9 +971,9 @@ namespace Janus.Windows.GridEX
 					value = Janus.Windows.GridEX.RowHeaderContent.RowHeaderText;
 				}
 
-				if (afk != value)
+				if (rowHeaderContent != value)
 				{
-					afk = value;
+					rowHeaderContent = value;
 					n();
 				}
 			}
@@ -983,7 +983,7 @@ namespace Janus.Windows.GridEX
 		/// Picks a base style by row type, then applies a(row.RowStyle) and a(row.a()) last. Group
 		/// headers and footers add their group column's GroupRowStyle when one is set. A top
 		/// new-record row starts from i(table). Other new-record rows start from the record style,
-		/// then add abh and the table's NewRowFormatStyle.
+		/// then add newRowFormatStyle and the table's NewRowFormatStyle.
 		/// </summary>
 		GridEXFormatStyle GetRowStyle(GridEXRow row)
 		{
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.GridEX
 					else
 					{
 						style = this.GetRowFormatStyle(row.Table, row.a());
-						style = style.Merge(abh);
+						style = style.Merge(newRowFormatStyle);
 						if (row.Table != null && row.Table.NewRowFormatStyle != null)
 						{
 							style = style.Merge(row.Table.NewRowFormatStyle);

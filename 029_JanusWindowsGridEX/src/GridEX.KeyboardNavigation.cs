@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX
                                 if (w(RowIndexByPageDown()))
                                     Update();
                             }
-                            else if (xg == SelectionMode.MultipleSelectionSameTable)
+                            else if (selectionMode == SelectionMode.MultipleSelectionSameTable)
                             {
                                 Janus.Data.JanusRow nextRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
                                 if (nextRow != null && w(nextRow.RowManagerPosition))
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
                                 if (w(RowIndexByPageUp()))
                                     Update();
                             }
-                            else if (xg == SelectionMode.MultipleSelectionSameTable)
+                            else if (selectionMode == SelectionMode.MultipleSelectionSameTable)
                             {
                                 Janus.Data.JanusRow previousRow = PreviousRowOfTable(RowIndexByPageUp() + 1, CurrentTable);
                                 if (previousRow == null)
@@ -951,7 +951,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// With no current row it sets Row to -1 if t(-1) accepts it, or else to 0 if t(0) accepts
-        /// it. In table view, row 0 goes to -1 when the new row is on top, or else to -2 when zi is
+        /// it. In table view, row 0 goes to -1 when the new row is on top, or else to -2 when filterModeValue is
         /// not FilterMode.None. From -1 it goes to -2 under the same filter test. Card views stop
         /// at row 0. Only the Row &gt; 0 branch raises suspendEnsureVisible and scrolls explicitly.
         /// </summary>
@@ -985,7 +985,7 @@ namespace Janus.Windows.GridEX
                                 az();
                         }
                         else
-                            if (zi != FilterMode.None)
+                            if (filterModeValue != FilterMode.None)
                             {
                                 w(-2);
                                 if (activate)
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                         if (Row == -1)
-                            if (zi != FilterMode.None)
+                            if (filterModeValue != FilterMode.None)
                             {
                                 w(-2);
                                 if (activate)
@@ -1325,7 +1325,7 @@ namespace Janus.Windows.GridEX
                     this.currentGridEXColumn = value;
 
                     // After currentGridEXColumn changes, the cell is scrolled into view except on group headers,
-                    // and f(currentGridEXRow) runs. When ym is set and the control has focus, a(false, '\0',
+                    // and f(currentGridEXRow) runs. When autoEdit is set and the control has focus, a(false, '\0',
                     // false) is called. CurrentCellChanged follows, and like the changing event it
                     // is not raised while afh is set.
                     if (currentGridEXRow != null)
@@ -1334,7 +1334,7 @@ namespace Janus.Windows.GridEX
 
                     f(currentGridEXRow);
 
-                    if (ym && this.ContainsFocus)
+                    if (autoEdit && this.ContainsFocus)
                         this.StartCellEdit(false, '\0', false);
 
                     if (!afh)
@@ -1400,7 +1400,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Does nothing after disposal, or for a row outside -1 to RowCount - 1 unless it is -2
-        /// with zi not FilterMode.None. It calls t() repeatedly until vj is true. Rows other than
+        /// with filterModeValue not FilterMode.None. It calls t() repeatedly until vj is true. Rows other than
         /// -1 and -2 that q rejects become FirstRow when at or above firstRowIndex, and otherwise go to
         /// o(row).
         /// </summary>
@@ -1409,7 +1409,7 @@ namespace Janus.Windows.GridEX
             if (this.IsDisposed || this.Disposing)
                 return;
 
-            if (!(row >= -1 && row < RowCount || row == -2 && zi != FilterMode.None))
+            if (!(row >= -1 && row < RowCount || row == -2 && filterModeValue != FilterMode.None))
                 return;
             while (!vj)
                 t();

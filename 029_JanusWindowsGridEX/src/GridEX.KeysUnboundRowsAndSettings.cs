@@ -57,7 +57,7 @@ namespace Janus.Windows.GridEX
 						this.ToggleRowExpand(currentGridEXRow.a());
 					return true;
 				}
-				if (keyData == (Keys.Tab | Keys.Shift) && aai == TabKeyBehavior.ColumnNavigation)
+				if (keyData == (Keys.Tab | Keys.Shift) && tabKeyBehavior == TabKeyBehavior.ColumnNavigation)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
@@ -67,7 +67,7 @@ namespace Janus.Windows.GridEX
 				// In MultipleSelection mode Shift+Up/Down moves with CheckNextRow or CheckPreviousRow and then calls a with
 				// Row and wf, which together give the rows to select. Any other Shift key returns
 				// false.
-				if (xg == SelectionMode.MultipleSelection)
+				if (selectionMode == SelectionMode.MultipleSelection)
 				{
 					if (keyData == (Keys.Down | Keys.Shift))
 					{
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
 				// CurrentTable. The selection changes only when such a row exists and w accepts
 				// its position. When there is no such row, for example at the end of the table,
 				// the key is still consumed but nothing changes.
-				if (xg == SelectionMode.MultipleSelectionSameTable)
+				if (selectionMode == SelectionMode.MultipleSelectionSameTable)
 				{
 					if (keyData == (Keys.Down | Keys.Shift))
 					{
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
 				// Ctrl+Space toggles the selection of the current row between v and u, depending
 				// on currentGridEXRow.Selected. It is skipped when SelectionMode is SingleSelection or there is
 				// no current row, and the key then goes on to the later tests.
-				if (keyData == (Keys.Space | Keys.Control) && xg != SelectionMode.SingleSelection && currentGridEXRow != null)
+				if (keyData == (Keys.Space | Keys.Control) && selectionMode != SelectionMode.SingleSelection && currentGridEXRow != null)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
@@ -178,7 +178,7 @@ namespace Janus.Windows.GridEX
 					}
 					return true;
 				}
-				if (xg == SelectionMode.MultipleSelection)
+				if (selectionMode == SelectionMode.MultipleSelection)
 				{
 					// Ctrl+Up/Down moves without extending the selection. Storing Row in wf makes
 					// the new position the starting point that later Shift moves pass to a(Row,
@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX
 			// does not raise KeyDown.
 			if (keyData == Keys.Tab)
 			{
-				if (aai == TabKeyBehavior.ColumnNavigation)
+				if (tabKeyBehavior == TabKeyBehavior.ColumnNavigation)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
@@ -273,14 +273,14 @@ namespace Janus.Windows.GridEX
 					}
 				}
 				// NextRow ends the edit as endEdit does: the row is committed and the next row becomes current.
-				if (aaj == EnterKeyBehavior.None || aaj == EnterKeyBehavior.NextRow)
+				if (enterKeyBehavior == EnterKeyBehavior.None || enterKeyBehavior == EnterKeyBehavior.NextRow)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
 						endEdit();
 					return true;
 				}
-				if (aaj == EnterKeyBehavior.NextCell)
+				if (enterKeyBehavior == EnterKeyBehavior.NextCell)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
@@ -344,10 +344,10 @@ namespace Janus.Windows.GridEX
 						EndHeaderDrag(true);
 						return true;
 					}
-					// With && binding tighter than ||, Escape falls through when aak is false, or
+					// With && binding tighter than ||, Escape falls through when acceptsEscape is false, or
 					// when nothing has changed and the grid is AutoEdit or not EditOff. Otherwise
 					// cancelEdit runs unless a KeyDown handler cancels it.
-					if (!aak || !DataChanged && (AutoEdit || EditMode != EditMode.EditOff))
+					if (!acceptsEscape || !DataChanged && (AutoEdit || EditMode != EditMode.EditOff))
 						return false;
 					base.OnKeyDown(args);
 					if (!args.Handled)
@@ -681,8 +681,8 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(true), Description("Determines whether a row should be selected when the user clicks in its expand box.")]
 		public bool SelectOnExpand
 		{
-			get { return afo; }
-			set { afo = value; }
+			get { return selectOnExpand; }
+			set { selectOnExpand = value; }
 		}
 
         /// <summary>
@@ -710,8 +710,8 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether the control should automatically persist its application settings properties."), DefaultValue(false)]
 		public bool SaveSettings
 		{
-			get => afr;
-		    set => afr = value;
+			get => saveSettings;
+		    set => saveSettings = value;
 		}
 
 	    /// <summary>
@@ -885,47 +885,47 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(NewRowEnterKeyBehavior.Default), Description("Indicates the behavior of the control when the enter key is pressed in the add new row.")]
 		public NewRowEnterKeyBehavior NewRowEnterKeyBehavior
         {
-            get => afw;
+            get => newRowEnterKeyBehavior;
             set
 			{
 				if (!Enum.IsDefined(typeof (NewRowEnterKeyBehavior), value))
 					throw new InvalidEnumArgumentException();
 				// The value is checked and stored with no other effect. ProcessKey reads it when
 				// Enter is pressed on row -1.
-				afw = value;
+				newRowEnterKeyBehavior = value;
 			}
 		}
 
 		[DefaultValue(FilterRowUpdateMode.Default)]
 		public FilterRowUpdateMode FilterRowUpdateMode
 		{
-			get => afx;
+			get => filterRowUpdateMode;
 		    set
 			{
 				if (!Enum.IsDefined(typeof (FilterRowUpdateMode), value))
 					throw new InvalidEnumArgumentException();
 				// Only checked and stored; no repaint is triggered.
-				afx = value;
+				filterRowUpdateMode = value;
 			}
 		}
 
 		[DefaultValue(FilterConditionOperator.Default)]
 		public FilterConditionOperator DefaultFilterRowComparison
 		{
-			get => afy;
+			get => defaultFilterRowComparison;
 		    set
 			{
 				if (!Enum.IsDefined(typeof (FilterConditionOperator), value))
 					throw new InvalidEnumArgumentException();
 				// Only checked and stored; no repaint is triggered.
-				afy = value;
+				defaultFilterRowComparison = value;
 			}
 		}
 
 		[DefaultValue(FilterRowButtonStyle.ClearButton)]
 		public FilterRowButtonStyle FilterRowButtonStyle
 		{
-			get => afz;
+			get => filterRowButtonStyle;
 		    set
 			{
 				if (!Enum.IsDefined(typeof (FilterRowButtonStyle), value))
@@ -934,9 +934,9 @@ namespace Janus.Windows.GridEX
 				// filtering is on, since with FilterMode None no filter row is shown.
 				if (value == FilterRowButtonStyle.Default)
 					value = FilterRowButtonStyle.ClearButton;
-				if (afz != value)
+				if (filterRowButtonStyle != value)
 				{
-					afz = value;
+					filterRowButtonStyle = value;
 					if (FilterMode != FilterMode.None)
 						n();
 				}

@@ -137,31 +137,31 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Plain stored flag; nothing in this code reads aej.
+        /// Plain stored flag; nothing in this code reads updateOnLeave.
         /// </summary>
         [DefaultValue(true), Description("Indicates whether the control should update the current row when users moves to another control."), Category("Behavior")]        public bool UpdateOnLeave
         {
             get
             { 
-                return this.aej;
+                return this.updateOnLeave;
             }
             set
             { 
-                this.aej = value;
+                this.updateOnLeave = value;
             }
         }
         /// <summary>
-        /// Plain stored flag kept in aek.
+        /// Plain stored flag kept in delayEditionOnClick.
         /// </summary>
         [Category("Behavior"), Description("Indicates whether the should should wait for presenting the edit control in a cell when the user clicks in it."), DefaultValue(false)]        public bool DelayEditionOnClick
         {
             get
             { 
-                return this.aek;
+                return this.delayEditionOnClick;
             }
             set
             { 
-                this.aek = value;
+                this.delayEditionOnClick = value;
             }
         }
         /// <summary>
@@ -342,21 +342,21 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.ael;
+                return this.cellToolTipText;
             }
             // Null is rejected with ArgumentNullException; use an empty string to clear the text.
             set
             {
                 if (value == null)
                     throw new ArgumentNullException();
-                this.ael = value;
+                this.cellToolTipText = value;
             }
         }
         [Description("Indicates which tool tip text is used in cells."), Category("Behavior"), DefaultValue(CellToolTip.UseCellToolTipText)]        public CellToolTip CellToolTip
         {
             get
             { 
-                return this.aem;
+                return this.cellToolTip;
             }
             // Rejects undefined enum values. None is stored as UseCellToolTipText, so the property
             // never reads back as None.
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
                 {
                     value = CellToolTip.UseCellToolTipText;
                 }
-                this.aem = value;
+                this.cellToolTip = value;
             }
         }
         /// <summary>
@@ -381,7 +381,7 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.aen;
+                return this.incrementalSearchMode;
             }
             set
             {
@@ -389,14 +389,14 @@ namespace Janus.Windows.GridEX
                 {
                     throw new InvalidEnumArgumentException();
                 }
-                this.aen = value;
+                this.incrementalSearchMode = value;
             }
         }
         [Description("Represents the column in the RootTable the control should search for values when it is in incremental search mode."), TypeConverter(typeof(ColumnConverter)), Editor(typeof(ColumnEditor), typeof(UITypeEditor)), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DefaultValue((String)null)]        public GridEXColumn SearchColumn
         {
             get
             { 
-                return this.aeo;
+                return this.searchColumn;
             }
             // Null is accepted and makes bu fall back to the first sort key. Any other column must
             // belong to RootTable, or ArgumentException is thrown.
@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX
                 {
                     throw new ArgumentException("Only columns from root table can be set to SearchColumn property.");
                 }
-                this.aeo = value;
+                this.searchColumn = value;
             }
         }
         /// <summary>
@@ -418,7 +418,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.RootTable != null && this.IncrementalSearchMode != IncrementalSearchMode.None)
             {
-                if (this.aeo == null)
+                if (this.searchColumn == null)
                 {
                     if (this.RootTable.SortKeys.Count > 0)
                     {
@@ -427,7 +427,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    return this.aeo;
+                    return this.searchColumn;
                 }
             }
             return null;
@@ -576,7 +576,7 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.aer;
+                return this.updateMode;
             }
             set
             {
@@ -587,28 +587,28 @@ namespace Janus.Windows.GridEX
                 // Setting the same mode again does nothing. When the mode changes away from
                 // CellUpdate, UpdateData runs first so pending cell changes are committed under
                 // the old mode.
-                if (this.aer != value)
+                if (this.updateMode != value)
                 {
-                    if (this.aer == UpdateMode.CellUpdate)
+                    if (this.updateMode == UpdateMode.CellUpdate)
                     {
                         this.UpdateData();
                     }
-                    this.aer = value;
+                    this.updateMode = value;
                     // Entering CellUpdate converts the two Continue actions that the
                     // InvalidValueAction setter refuses in this mode. Continue becomes
                     // DiscardChanges, and ContinueAndShowErrorMessage becomes
                     // DiscardChangesAndShowErrorMessage.
-                    if (this.aer == UpdateMode.CellUpdate)
+                    if (this.updateMode == UpdateMode.CellUpdate)
                     {
-                        if (this.aew == InvalidValueAction.Continue)
+                        if (this.invalidValueAction == InvalidValueAction.Continue)
                         {
-                            this.aew = InvalidValueAction.DiscardChanges;
+                            this.invalidValueAction = InvalidValueAction.DiscardChanges;
                         }
                         else
                         {
-                            if (this.aew == InvalidValueAction.ContinueAndShowErrorMessage)
+                            if (this.invalidValueAction == InvalidValueAction.ContinueAndShowErrorMessage)
                             {
-                                this.aew = InvalidValueAction.DiscardChangesAndShowErrorMessage;
+                                this.invalidValueAction = InvalidValueAction.DiscardChangesAndShowErrorMessage;
                             }
                         }
                     }
@@ -619,14 +619,14 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.aes;
+                return this.showErrors;
             }
             set
             {
                 // n() runs only on a real change.
-                if (value != this.aes)
+                if (value != this.showErrors)
                 {
-                    this.aes = value;
+                    this.showErrors = value;
                     this.n();
                 }
             }
@@ -634,27 +634,27 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Chooses the error image. A non-empty ErrorImageKey wins. Otherwise an index of -2 gives
         /// the bitmap from GridImageResources.Image09 with magenta made transparent, and any other index goes to
-        /// i(aet).
+        /// i(errorImageIndex).
         /// </summary>
         internal Image bv()
         {
-            if (this.aeu.Length > 0)
+            if (this.errorImageKey.Length > 0)
             {
-                return this.GetImage(this.aeu);
+                return this.GetImage(this.errorImageKey);
             }
-            if (this.aet == -2)
+            if (this.errorImageIndex == -2)
             {
                 Bitmap bp = GridImageResources.Image09;
                 bp.MakeTransparent(Color.Magenta);
                 return bp;
             }
-            return this.GetImage(this.aet);
+            return this.GetImage(this.errorImageIndex);
         }
         [Description("The image list index value of the image displayed in rows and cells with errors."), DefaultValue(-2), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]        public int ErrorImageIndex
         {
             get
             { 
-                return this.aet;
+                return this.errorImageIndex;
             }
             // Values below -2 throw. Any value other than -1 clears ErrorImageKey, so
             // ErrorImageKey "err" followed by ErrorImageIndex 3 makes bv use index 3.
@@ -664,12 +664,12 @@ namespace Janus.Windows.GridEX
                 {
                     throw new ArgumentException();
                 }
-                if (this.aet != value)
+                if (this.errorImageIndex != value)
                 {
-                    this.aet = value;
-                    if (this.aet != -1)
+                    this.errorImageIndex = value;
+                    if (this.errorImageIndex != -1)
                     {
-                        this.aeu = "";
+                        this.errorImageKey = "";
                     }
                     this.n();
                 }
@@ -679,7 +679,7 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.aeu;
+                return this.errorImageKey;
             }
             // Null is stored as an empty string. A non-empty key sets the index to -1, which ties
             // the pair back to the image key in bv.
@@ -689,12 +689,12 @@ namespace Janus.Windows.GridEX
                 {
                     value = "";
                 }
-                if (this.aeu != value)
+                if (this.errorImageKey != value)
                 {
-                    this.aeu = value;
-                    if (this.aeu.Length > 0)
+                    this.errorImageKey = value;
+                    if (this.errorImageKey.Length > 0)
                     {
-                        this.aet = -1;
+                        this.errorImageIndex = -1;
                     }
                     this.n();
                 }
@@ -755,7 +755,7 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.aew;
+                return this.invalidValueAction;
             }
             // Rejects undefined values. In CellUpdate mode the two Continue actions throw unless
             // ul is set, matching the conversion done by the UpdateMode setter.
@@ -765,7 +765,7 @@ namespace Janus.Windows.GridEX
                 {
                     throw new InvalidEnumArgumentException();
                 }
-                if (this.aer == UpdateMode.CellUpdate && !this.ul)
+                if (this.updateMode == UpdateMode.CellUpdate && !this.ul)
                 {
                     if (value == InvalidValueAction.Continue || value == InvalidValueAction.ContinueAndShowErrorMessage)
                     {
@@ -777,7 +777,7 @@ namespace Janus.Windows.GridEX
                 {
                     value = InvalidValueAction.DiscardChanges;
                 }
-                this.aew = value;
+                this.invalidValueAction = value;
             }
         }
         /// <summary>
@@ -796,7 +796,7 @@ namespace Janus.Windows.GridEX
         {
             get
             { 
-                return this.aex;
+                return this.frozenColumns;
             }
             // -1 is the lowest accepted value; anything lower throws ArgumentOutOfRangeException.
             // n() runs only when the value changes.
@@ -806,9 +806,9 @@ namespace Janus.Windows.GridEX
                 {
                     throw new ArgumentOutOfRangeException();
                 }
-                if (value != this.aex)
+                if (value != this.frozenColumns)
                 {
-                    this.aex = value;
+                    this.frozenColumns = value;
                     this.n();
                 }
             }
@@ -827,7 +827,7 @@ namespace Janus.Windows.GridEX
             {
                 return 0;
             }
-            return this.aex;
+            return this.frozenColumns;
         }
         /// <summary>
         /// True for layout items that are not baq and are neither preview rows nor table headers.
@@ -999,25 +999,25 @@ namespace Janus.Windows.GridEX
         protected override void OnVisualStyleAreaChanged()
         {
             base.OnVisualStyleAreaChanged();
-            this.aba.ClearCache();
+            this.tableHeaderFormatStyle.ClearCache();
             this.aau.ClearCache();
-            this.aav.ClearCache();
-            this.abb.ClearCache();
-            this.abl.ClearCache();
-            this.abm.ClearCache();
+            this.linkFormatStyle.ClearCache();
+            this.alternatingRowFormatStyle.ClearCache();
+            this.cardCaptionFormatStyle.ClearCache();
+            this.cardColumnHeaderFormatStyle.ClearCache();
             this.abn.ClearCache();
-            this.abc.ClearCache();
-            this.abd.ClearCache();
+            this.groupByBoxFormatStyle.ClearCache();
+            this.groupByBoxInfoFormatStyle.ClearCache();
             this.abe.ClearCache();
-            this.abf.ClearCache();
-            this.aaz.ClearCache();
-            this.aay.ClearCache();
-            this.abi.ClearCache();
-            this.aax.ClearCache();
-            this.abj.ClearCache();
-            this.abk.ClearCache();
-            this.abg.ClearCache();
-            this.aaw.ClearCache();
+            this.groupTotalRowFormatStyle.ClearCache();
+            this.headerFormatStyleValue.ClearCache();
+            this.rowHeaderFormatStyle.ClearCache();
+            this.previewRowFormatStyle.ClearCache();
+            this.rowFormatStyleValue.ClearCache();
+            this.selectedFormatStyleValue.ClearCache();
+            this.selectedInactiveFormatStyle.ClearCache();
+            this.totalRowFormatStyle.ClearCache();
+            this.focusCellFormatStyle.ClearCache();
             this.n();
         }
         /// <summary>
@@ -1136,7 +1136,7 @@ namespace Janus.Windows.GridEX
             this.DataChanged = false;
         }
         /// <summary>
-        /// Sets aey to true while the control holds focus. Without focus, aey is true unless za is
+        /// Sets aey to true while the control holds focus. Without focus, aey is true unless hideSelection is
         /// HideSelection.HideSelection.
         /// </summary>
         private void by()
@@ -1147,7 +1147,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                this.aey = this.za != HideSelection.HideSelection;
+                this.aey = this.hideSelection != HideSelection.HideSelection;
             }
         }
         /// <summary>

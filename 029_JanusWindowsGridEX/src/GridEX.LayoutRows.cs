@@ -109,7 +109,7 @@ namespace Janus.Windows.GridEX
             // vt is the lower limit for data rows. It starts at the client bottom and shrinks by
             // the height of a bottom-fixed total row.
             vt = clientBounds.Bottom;
-            if (zk)
+            if (columnAutoResize)
             {
                 foreach (GridEXTable childTable in xv)
                 {
@@ -252,7 +252,7 @@ namespace Janus.Windows.GridEX
 
                 // The filter row is added whenever a filter mode is active. Its bad value comes
                 // from GetFilterRow() instead of from a grid row.
-                if (zi != FilterMode.None) {
+                if (filterModeValue != FilterMode.None) {
                     GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.GetFilterRow();
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
                 // excludes it. For example, a client bottom of 400 and a total row height of 20
                 // place the row at y 380, and data rows stop at 380. The row is used only if it
                 // really is the root table's total row.
-                if (afj == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)
+                if (totalRowPosition == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)
                 {
                     GridEXRow row = this.GetGridEXRow((JanusRow)dataSourceManager.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
@@ -555,11 +555,11 @@ namespace Janus.Windows.GridEX
                         }
                     }
 
-                    // When zy is set, the space left above vt is filled with empty rows that share
+                    // When emptyRows is set, the space left above vt is filled with empty rows that share
                     // one GridEXRow over dataSourceManager.EmptyRow. rowPosition goes up by one for each, so each
                     // empty row gets the style for the next position. For example, after root row
                     // 6 the fill uses positions 7, 8 and so on.
-                    if (zy && top < vt)
+                    if (emptyRows && top < vt)
                     {
                         GridEXRow row = new GridEXRow( dataSourceManager.EmptyRow , this );
                         while (top < vt )
@@ -600,7 +600,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Formats a grid row once. apo records that it was done, and force repeats the work. Rows
-        /// whose a() is null or has no parent are skipped. When aes is set, data and new-record
+        /// whose a() is null or has no parent are skipped. When showErrors is set, data and new-record
         /// rows first read their row error (HasRowError) and each cell's error (UpdateCellError).
         /// </summary>
         internal void a(GridEXRow row, bool force)
@@ -609,7 +609,7 @@ namespace Janus.Windows.GridEX
             {
                 if (!row.apo || force)
                 {
-                    if (aes)
+                    if (showErrors)
                     {
                         if (row.RowType == RowType.Record || row.RowType == RowType.NewRecord)
                         {
@@ -899,7 +899,7 @@ namespace Janus.Windows.GridEX
                 rows = dataSourceManager.a( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
-            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)
+            if (viewMode == View.TableView && totalRowPosition == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)
             {
                 rows.Add(dataSourceManager.TotalRow);
             }

@@ -2,7 +2,7 @@
  * Handles mouse work on the grid's headers and rows. A left press over a resize area stores the
  * header in wq and a clamp limit in wh.b; a press on a draggable header goes to BeginHeaderDrag
  * instead. A header drag runs BeginHeaderDrag, then StartHeaderDragImage (or BeginDragItem from
- * elsewhere), then EndHeaderDrag, all sharing the drag image in headerDrag, the dragged item in hotLayoutItem and the
+ * elsewhere), then EndHeaderDrag, all sharing the drag image in headerDrag, the dragged item in pressedLayoutItem and the
  * flags wx and wy. Column and card resizes pair a Track method with an End method over the shared
  * wh fields, calling JNSCK.a at the previous position in wh.d before the new one. SelectLayoutItem
  * applies the selection mode to a clicked item, and two methods measure header and row height from
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX
 				ensureVisible = true;
 			if (ensureVisible)
 				suspendEnsureVisible = true;
-			switch (xg)
+			switch (selectionMode)
 			{
 				case SelectionMode.SingleSelection:
 					// A press on an already selected row, unless on an edit button or selection is
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX
 								beginEdit = false;
 							else if (item.Disabled)
 								beginEdit = false;
-							this.StartCellEdit(beginEdit, '\0', aek && !item.Disabled);
+							this.StartCellEdit(beginEdit, '\0', delayEditionOnClick && !item.Disabled);
 						}
 					}
 					break;
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
 						wf = Row;
 						az();
 						if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
-							this.StartCellEdit(true, '\0', aek && !item.Disabled);
+							this.StartCellEdit(true, '\0', delayEditionOnClick && !item.Disabled);
 					}
 					break;
 				// Unlike MultipleSelectionSameTable, this mode has no CurrentTable check, and
@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX
 							wf = Row;
 							az();
 							if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
-								this.StartCellEdit(true, '\0', aek && !item.Disabled);
+								this.StartCellEdit(true, '\0', delayEditionOnClick && !item.Disabled);
 						}
 					}
 					break;
@@ -227,10 +227,10 @@ namespace Janus.Windows.GridEX
 			}
 			bool allowDrag = false;
 			bool cancel = false;
-			// Column headers need zz and the column's AllowDrag; column sets read AllowDrag even
-			// when zz is false but raise DraggingColumnSet only when zz is true; group-by-box
+			// Column headers need allowColumnDrag and the column's AllowDrag; column sets read AllowDrag even
+			// when allowColumnDrag is false but raise DraggingColumnSet only when allowColumnDrag is true; group-by-box
 			// headers need AllowRemove and are cancelled otherwise.
-			if (zz && item.ItemType == LayoutItemType.ColumnHeader)
+			if (allowColumnDrag && item.ItemType == LayoutItemType.ColumnHeader)
 			{
 				allowDrag = item.Column.AllowDrag;
 				if (allowDrag)
@@ -243,7 +243,7 @@ namespace Janus.Windows.GridEX
 			else if (item.ItemType == LayoutItemType.ColumnSetHeader)
 			{
 				allowDrag = item.ColumnSet.AllowDrag;
-				if (zz && allowDrag)
+				if (allowColumnDrag && allowDrag)
 				{
 					ColumnSetActionCancelEventArgs columnSetArgs = new ColumnSetActionCancelEventArgs(item.ColumnSet, false);
 					OnDraggingColumnSet(columnSetArgs);
@@ -266,12 +266,12 @@ namespace Janus.Windows.GridEX
 			}
 			if (cancel)
 				return;
-			// hotLayoutItem is stored and DrawRolloverCell(null) called for every item that passes the cancel and tryEndEdit()
+			// pressedLayoutItem is stored and DrawRolloverCell(null) called for every item that passes the cancel and tryEndEdit()
 			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
 			// is allowed.
 			if (!tryEndEdit())
 				return;
-			hotLayoutItem = item;
+			pressedLayoutItem = item;
 			DrawRolloverCell((Graphics)null);
 			if (allowDrag)
 			{
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
 
 		private void StartHeaderDragImage()
 		{
-			LayoutItem item = hotLayoutItem;
+			LayoutItem item = pressedLayoutItem;
 			Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
@@ -440,10 +440,10 @@ namespace Janus.Windows.GridEX
 			if (headerDrag != null && !wy)
 			{
 				wy = true;
-				if (hotLayoutItem != null)
+				if (pressedLayoutItem != null)
 				{
-					hotLayoutItem.Pressed = false;
-					hotLayoutItem = null;
+					pressedLayoutItem.Pressed = false;
+					pressedLayoutItem = null;
 				}
 				headerDrag.EraseArrows();
 				headerDrag.EraseHeader();
@@ -752,13 +752,13 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			int cardWidth;
-			// The width is split over wh.a + 1 cards. Example: x 400, yq 10, wh.a 1, CardSpacing
+			// The width is split over wh.a + 1 cards. Example: x 400, cardSpacingValue 10, wh.a 1, CardSpacing
 			// 10 give (400 - 5) / 2 - 10 = 187 with integer division; right-to-left measures x
 			// from the right edge.
 			if (RightToLeft == RightToLeft.Yes)
-				cardWidth = (ClientRectangle.Right - x - yq / 2) / (wh.a + 1) - CardSpacing;
+				cardWidth = (ClientRectangle.Right - x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
 			else
-				cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
+				cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
 			this.JNSAdjustVirtualVerticalScroll(cardWidth);
 			wh.d = x;
 			foreach (Rectangle line in yx)
@@ -838,9 +838,9 @@ namespace Janus.Windows.GridEX
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
-						// With zk set and plain columns, the width goes through table.ResizeColumn and akz is
+						// With columnAutoResize set and plain columns, the width goes through table.ResizeColumn and akz is
 						// set before n(); otherwise Width is assigned directly.
-						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+						if (columnAutoResize && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
 							GridEXTable table = wq.Column.Table;
 							table.ResizeColumn(wq.Column, columnArgs.ProposedWidth);
@@ -894,14 +894,14 @@ namespace Janus.Windows.GridEX
 				int cardWidth;
 				if (RightToLeft == RightToLeft.No)
 				{
-					cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
+					cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
 				}
 				else
 				{
 					// Right-to-left mirrors x to its distance from the right edge, so the formula
 					// matches TrackCardResize.
 					x = ClientRectangle.Right - x;
-					cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
+					cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
 				}
 				SizingCardsEventArgs cardsArgs = new SizingCardsEventArgs(cardWidth, false);
 				OnSizingCards(cardsArgs);

@@ -5,7 +5,7 @@
  * misses o(). It then splits the row at the frozen width b(row): items for which i(item) is true are clipped to the
  * frozen part on the left, and the rest to the scrollable part. Styles are layered table, row,
  * column, cell, then error, selection or focus; the selection layer comes from
- * GetSelectedFormatStyle and depends on xh, selectedItems, currentGridEXColumn and currentGridEXRow. Row and cell error text comes from
+ * GetSelectedFormatStyle and depends on cellSelectionMode, selectedItems, currentGridEXColumn and currentGridEXRow. Row and cell error text comes from
  * IDataErrorInfo or DataRow sources through HasRowError and the UpdateCellError overloads.
  */
 using System;
@@ -67,12 +67,12 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle tableStyle = GetTotalRowFormatStyle(row.Table);
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
-                // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
+                // selectedStyle stays null unless the row is selected. When cellSelectionMode is not EntireRow,
                 // it is set only if selectedItems.Count exceeds 1 or currentGridEXColumn is null, so with selectedItems.Count of 1 and currentGridEXColumn
                 // set no selection style is taken.
                 if (row.gridEXRow.Selected)
                 {
-                    if (xh == CellSelectionMode.EntireRow)
+                    if (cellSelectionMode == CellSelectionMode.EntireRow)
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Paints a group header row; rows without a GridEXRow return before any style is built.
-        /// The group style is chosen by afb, then RowStyle and row.bad.a() are layered on it, and
+        /// The group style is chosen by groupRowVisualStyle, then RowStyle and row.bad.a() are layered on it, and
         /// the selection style is added for selected rows.
         /// </summary>
         private void DrawGroupHeaderRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
@@ -207,15 +207,15 @@ namespace Janus.Windows.GridEX
             }
             GridEXFormatStyle groupStyle;
             // With UseRowStyle the group header starts from a(row.azx, row.a()). Outlook2003 and
-            // every other afb value both layer the group's clt() on g(row.Table), so the two
+            // every other groupRowVisualStyle value both layer the group's clt() on g(row.Table), so the two
             // remaining branches build the same chain.
-            if (afb == GroupRowVisualStyle.UseRowStyle)
+            if (groupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)
             {
                 groupStyle = GetRowFormatStyle(row.Table, row.position);
             }
             else
             {
-                if (afb == GroupRowVisualStyle.Outlook2003)
+                if (groupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                 {
                     groupStyle = GetGroupRowFormatStyle(row.Table);
                     groupStyle = groupStyle.Merge(row.GridEXRow.Group.GroupFormatStyle);
@@ -345,13 +345,13 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Refreshes one cell's error marker from its row's data item, and does nothing while aes
+        /// Refreshes one cell's error marker from its row's data item, and does nothing while showErrors
         /// is false. IDataErrorInfo is tested before DataRow, so a data item implementing that
         /// interface never reaches the DataRow overload. Other data items leave the cell unchanged.
         /// </summary>
         internal void UpdateCellError(GridEXCell cell)
         {
-            if (!aes)
+            if (!showErrors)
             {
                 return;
             }
@@ -483,7 +483,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle customNewRowStyle = null;
                 GridEXFormatStyle selectedStyle = null;
                 // A new row placed at the top uses i(row.Table) alone. A new row elsewhere starts
-                // from the same a(row.Table, row.a()) style as data rows, adds abh, then adds the
+                // from the same a(row.Table, row.a()) style as data rows, adds newRowFormatStyle, then adds the
                 // table's NewRowFormatStyle when one is set. Empty rows and data rows share the
                 // plain a(row.Table, row.a()) base.
                 if (row.rowType == LayoutRowType.NewRow)
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         baseStyle = GetRowFormatStyle(row.Table, row.position);
-                        newRowStyle = baseStyle.Merge(abh);
+                        newRowStyle = baseStyle.Merge(newRowFormatStyle);
                         baseStyle = newRowStyle;
                         if (row.Table != null && row.Table.NewRowFormatStyle != null)
                         {
@@ -512,11 +512,11 @@ namespace Janus.Windows.GridEX
                 {
                     baseStyle = GetRowFormatStyle(row.Table, row.position);
                 }
-                // Same selection rule as the other row painters: when xh is not EntireRow,
+                // Same selection rule as the other row painters: when cellSelectionMode is not EntireRow,
                 // selectedStyle is set only when selectedItems.Count exceeds 1 or currentGridEXColumn is null.
                 if (row.gridEXRow.Selected)
                 {
-                    if (xh == CellSelectionMode.EntireRow)
+                    if (cellSelectionMode == CellSelectionMode.EntireRow)
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
@@ -569,7 +569,7 @@ namespace Janus.Windows.GridEX
                         // An item is painted when its overlap with o() has positive height.
                         if (Rectangle.Intersect(ClientRectangle, itemBounds).Height > 0)
                         {
-                            // Link columns get aav layered on the row style first. The column's
+                            // Link columns get linkFormatStyle layered on the row style first. The column's
                             // CellStyle, the cell's a() and the cell's FormatStyle then follow in
                             // that order. Items without a column, and preview items, use the row
                             // style directly.
@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (item.Column.ColumnType == ColumnType.Link)
                                 {
-                                    linkStyle = rowFormatStyle.Merge(aav);
+                                    linkStyle = rowFormatStyle.Merge(linkFormatStyle);
                                 }
                                 else
                                 {
@@ -613,8 +613,8 @@ namespace Janus.Windows.GridEX
                             GridEXFormatStyle finalStyle;
                             // In a selected row only Cell and EmptyCell items are highlighted. In
                             // the row matching currentGridEXRow by IsSameRow, while the control contains focus,
-                            // the cell in column currentGridEXColumn gets aaw when FocusCellDisplayMode is
-                            // UseFocusCellFormatStyle and abj otherwise. When focus is elsewhere,
+                            // the cell in column currentGridEXColumn gets focusCellFormatStyle when FocusCellDisplayMode is
+                            // UseFocusCellFormatStyle and selectedFormatStyleValue otherwise. When focus is elsewhere,
                             // that cell is highlighted like its neighbours.
                             if (row.gridEXRow.Selected)
                             {
@@ -632,11 +632,11 @@ namespace Janus.Windows.GridEX
                                             {
                                                 if (FocusCellDisplayMode == FocusCellDisplayMode.UseFocusCellFormatStyle)
                                                 {
-                                                    finalStyle = errorStyle.Merge(aaw);
+                                                    finalStyle = errorStyle.Merge(focusCellFormatStyle);
                                                 }
                                                 else
                                                 {
-                                                    finalStyle = errorStyle.Merge(abj);
+                                                    finalStyle = errorStyle.Merge(selectedFormatStyleValue);
                                                 }
                                             }
                                             else
@@ -711,14 +711,14 @@ namespace Janus.Windows.GridEX
                     a(graphics, row);
                 }
             }
-            // The preview starts from a(row.Table, row.a()) and adds abi. It then adds the
+            // The preview starts from a(row.Table, row.a()) and adds previewRowFormatStyle. It then adds the
             // PreviewRowFormatStyle when the preview item's table has one, then row.bad.b(), and finally
             // the selection style when row.GridEXRow is selected, with no focus-cell exception.
             if (previewItem != null)
             {
                 GridEXFormatStyle customPreviewStyle = null;
                 GridEXFormatStyle previewBaseStyle = GetRowFormatStyle(row.Table, row.position);
-                GridEXFormatStyle previewStyle = previewBaseStyle.Merge(abi);
+                GridEXFormatStyle previewStyle = previewBaseStyle.Merge(previewRowFormatStyle);
                 if (previewItem.Table != null && previewItem.Table.PreviewRowFormatStyle != null)
                 {
                     customPreviewStyle = previewStyle.Merge(previewItem.Table.PreviewRowFormatStyle);
@@ -842,7 +842,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle selectedStyle = null;
                 if (row.GridEXRow.Selected)
                 {
-                    if (xh == CellSelectionMode.EntireRow)
+                    if (cellSelectionMode == CellSelectionMode.EntireRow)
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
@@ -921,27 +921,27 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// True while the control or a child has focus, or while the current cell's drop-down is
-        /// open; in either case GetSelectedFormatStyle returns abj.
+        /// open; in either case GetSelectedFormatStyle returns selectedFormatStyleValue.
         /// </summary>
         private bool HasFocusOrDropDown()
         {
             return (ContainsFocus || CurrentCellDroppedDown);
         }
         /// <summary>
-        /// Returns abj whenever HasFocusOrDropDown is true. Otherwise za decides: Highlight still
-        /// returns abj, HighlightInactive returns abk, and any other value returns null.
+        /// Returns selectedFormatStyleValue whenever HasFocusOrDropDown is true. Otherwise hideSelection decides: Highlight still
+        /// returns selectedFormatStyleValue, HighlightInactive returns selectedInactiveFormatStyle, and any other value returns null.
         /// </summary>
         private GridEXFormatStyle GetSelectedFormatStyle()
         {
             if (HasFocusOrDropDown())
-                return abj;
-            switch (za)
+                return selectedFormatStyleValue;
+            switch (hideSelection)
             {
 
                 case HideSelection.Highlight:
-                    return abj;
+                    return selectedFormatStyleValue;
                 case HideSelection.HighlightInactive:
-                    return abk;
+                    return selectedInactiveFormatStyle;
                 default:
                     return null;
             }
@@ -965,7 +965,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle finalStyle = null;
                 if (row.gridEXRow.Selected)
                 {
-                    if (xh == CellSelectionMode.EntireRow)
+                    if (cellSelectionMode == CellSelectionMode.EntireRow)
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }

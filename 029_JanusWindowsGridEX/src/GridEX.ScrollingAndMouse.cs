@@ -687,8 +687,8 @@ namespace Janus.Windows.GridEX
 			if (this.AdjustCalcRectangle(HotItem.GetBounds(), HotItem.Scrollable).Contains(p.X, p.Y) && HotItem.IsButton)
 			{
 				HotItem.Pressed = false;
-				wd.Hot = false;
-				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
+				hotItemValue.Hot = false;
+				if (hotItemValue.ItemType == Internal.LayoutItemType.CellDownButton || hotItemValue.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
 					if (editContainer != null)
 						editContainer.OnUpDownMouseUp();
@@ -751,7 +751,7 @@ namespace Janus.Windows.GridEX
 		#region mouse
 
 		/// <summary>
-		/// Completes what HandleMouseDown started. Each press field (HotItem, hotLayoutItem, ws, wo, wi) is
+		/// Completes what HandleMouseDown started. Each press field (HotItem, pressedLayoutItem, ws, wo, wi) is
 		/// resolved and cleared, and a click counts only when the release is still over the same
 		/// item.
 		/// </summary>
@@ -786,33 +786,33 @@ namespace Janus.Windows.GridEX
 			if (vx)
 				vx = false;
 
-			if (hotLayoutItem != null)
+			if (pressedLayoutItem != null)
 			{
 				// A header click fires only when the release is inside the header that was
 				// pressed. A selector column that uses a header selector toggles the check state
 				// instead of sorting.
-				if (this.AdjustCalcRectangle(hotLayoutItem.GetBounds(), hotLayoutItem.Scrollable).Contains(e.X, e.Y))
+				if (this.AdjustCalcRectangle(pressedLayoutItem.GetBounds(), pressedLayoutItem.Scrollable).Contains(e.X, e.Y))
 				{
-					if (hotLayoutItem.ItemType == Internal.LayoutItemType.ColumnHeader)
+					if (pressedLayoutItem.ItemType == Internal.LayoutItemType.ColumnHeader)
 					{
-						if (hotLayoutItem.Column.ActAsSelector && hotLayoutItem.Column.UseHeaderSelector)
+						if (pressedLayoutItem.Column.ActAsSelector && pressedLayoutItem.Column.UseHeaderSelector)
 						{
-							ToggleHeaderCheckState(hotLayoutItem.BoundRow);
-							OnColumnHeaderClick(new ColumnActionEventArgs(hotLayoutItem.Column));
+							ToggleHeaderCheckState(pressedLayoutItem.BoundRow);
+							OnColumnHeaderClick(new ColumnActionEventArgs(pressedLayoutItem.Column));
 						}
 						else
 						{
-							ColumnHeaderClicked(hotLayoutItem.Column);
+							ColumnHeaderClicked(pressedLayoutItem.Column);
 						}
 					}
-					else if (hotLayoutItem.ItemType == Internal.LayoutItemType.GroupByBoxHeader)
+					else if (pressedLayoutItem.ItemType == Internal.LayoutItemType.GroupByBoxHeader)
 					{
-						GroupByBoxHeaderClicked(hotLayoutItem.Group);
+						GroupByBoxHeaderClicked(pressedLayoutItem.Group);
 					}
 				}
 
-				hotLayoutItem.Pressed = false;
-				hotLayoutItem = null;
+				pressedLayoutItem.Pressed = false;
+				pressedLayoutItem = null;
 				wv = 0;
 				DrawRolloverCell((Graphics)null);
 				this.Invalidate();
@@ -1010,10 +1010,10 @@ namespace Janus.Windows.GridEX
 			// Only multi-selection modes select the range from wl to wm, kept to one table for
 			// MultipleSelectionSameTable. The timer keeps running only while the cursor is outside
 			// the rows.
-			if (xg != SelectionMode.SingleSelection && wm != position)
+			if (selectionMode != SelectionMode.SingleSelection && wm != position)
 			{
 				wm = position;
-				this.a(wl, wm, xg == SelectionMode.MultipleSelectionSameTable);
+				this.a(wl, wm, selectionMode == SelectionMode.MultipleSelectionSameTable);
 				if (GetRow(position).Selected)
 					w(position);
 				this.Update();

@@ -40,85 +40,85 @@ namespace Janus.Windows.GridEX
                 writer.AddValue("BoundMode", this.BoundMode);
             // The default here is the named member DiscardChanges rather than the zero value, so
             // any other action is recorded.
-            if (this.aew != InvalidValueAction.DiscardChanges)
-                writer.AddValue("InvalidValueAction", this.aew);
-            if (!this.aes)
-                writer.AddValue(global::a.ciu("ᒼᓑᓘᓠᒮᓛᓛᓘᓛᓜ"), this.aes);
-            if (this.aer != default(UpdateMode))
-                writer.AddValue("UpdateMode", this.aer);
-            if (this.aen != default(IncrementalSearchMode))
-                writer.AddValue("IncrementalSearchMode", this.aen);
-            // InheritableBoolean defaults differ per setting: AllowAddNew and zo default to False,
-            // while zp defaults to True. Each check therefore names its own member instead of a
+            if (this.invalidValueAction != InvalidValueAction.DiscardChanges)
+                writer.AddValue("InvalidValueAction", this.invalidValueAction);
+            if (!this.showErrors)
+                writer.AddValue(global::a.ciu("ᒼᓑᓘᓠᒮᓛᓛᓘᓛᓜ"), this.showErrors);
+            if (this.updateMode != default(UpdateMode))
+                writer.AddValue("UpdateMode", this.updateMode);
+            if (this.incrementalSearchMode != default(IncrementalSearchMode))
+                writer.AddValue("IncrementalSearchMode", this.incrementalSearchMode);
+            // InheritableBoolean defaults differ per setting: AllowAddNew and allowDelete default to False,
+            // while allowEdit defaults to True. Each check therefore names its own member instead of a
             // shared default.
             if (this.AllowAddNew != InheritableBoolean.False)
                 writer.AddValue("AllowAddNew", this.AllowAddNew);
             if (!this.AllowCardSizing)
-                writer.AddValue("AllowCardSizing", this.yw);
-            if (!this.zz)
-                writer.AddValue("AllowColumnDrag", this.zz);
-            if (this.zo != InheritableBoolean.False)
-                writer.AddValue("AllowDelete", this.zo);
-            if (this.zp != InheritableBoolean.True)
-                writer.AddValue("AllowEdit", this.zp);
-            if (this.zm != InheritableBoolean.False)
-                writer.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), this.zm);
-            if (this.ym)
-                writer.AddValue("AutoEdit", this.ym);
+                writer.AddValue("AllowCardSizing", this.allowCardSizing);
+            if (!this.allowColumnDrag)
+                writer.AddValue("AllowColumnDrag", this.allowColumnDrag);
+            if (this.allowDelete != InheritableBoolean.False)
+                writer.AddValue("AllowDelete", this.allowDelete);
+            if (this.allowEdit != InheritableBoolean.True)
+                writer.AddValue("AllowEdit", this.allowEdit);
+            if (this.allowRemoveColumns != InheritableBoolean.False)
+                writer.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), this.allowRemoveColumns);
+            if (this.autoEdit)
+                writer.AddValue("AutoEdit", this.autoEdit);
             if (!this.yv)
                 writer.AddValue(global::a.ciu("ᒪᓞᓝᓘᓖᓊᓝᓒᓌᒼᓘᓛᓝ"), this.yv);
-            // String inequality in C# compares contents, so yp is written whenever it holds text.
+            // String inequality in C# compares contents, so cardCaptionPrefix is written whenever it holds text.
             // It is also written when it is null, because null differs from String.Empty.
-            if (this.yp != String.Empty)
-                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒬᓊᓙᓝᓒᓘᓗᒹᓛᓎᓏᓒᓡ"), this.yp);
-            if (!this.ys)
-                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒫᓘᓛᓍᓎᓛᓜ"), this.ys);
-            if (!this.yz)
-                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒱᓎᓊᓍᓎᓛᓜ"), this.yz);
-            // Numeric settings use literal defaults. yq is skipped only at exactly 12, so a value
-            // of 11 or 13 is written; yr is skipped only at 0.
-            if (this.yq != 12)
-                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒼᓙᓊᓌᓒᓗᓐ"), this.yq);
-            if (this.yr != 0)
-                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒲᓗᓗᓎᓛᒼᓙᓊᓌᓒᓗᓐ"), this.yr);
-            if (this.yt != default(CardViewGridlines))
-                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), this.yt);
+            if (this.cardCaptionPrefix != String.Empty)
+                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒬᓊᓙᓝᓒᓘᓗᒹᓛᓎᓏᓒᓡ"), this.cardCaptionPrefix);
+            if (!this.cardBorders)
+                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒫᓘᓛᓍᓎᓛᓜ"), this.cardBorders);
+            if (!this.cardHeaders)
+                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒱᓎᓊᓍᓎᓛᓜ"), this.cardHeaders);
+            // Numeric settings use literal defaults. cardSpacingValue is skipped only at exactly 12, so a value
+            // of 11 or 13 is written; cardInnerSpacing is skipped only at 0.
+            if (this.cardSpacingValue != 12)
+                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒼᓙᓊᓌᓒᓗᓐ"), this.cardSpacingValue);
+            if (this.cardInnerSpacing != 0)
+                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒲᓗᓗᓎᓛᒼᓙᓊᓌᓒᓗᓐ"), this.cardInnerSpacing);
+            if (this.cardViewGridlines != default(CardViewGridlines))
+                writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), this.cardViewGridlines);
             // With a default of 250, a card width of 300 is written as CardWidth with value 300,
             // while 250 leaves no entry at all.
             if (this.yo != 250)
                 writer.AddValue("CardWidth", this.yo);
-            if (this.aem != CellToolTip.UseCellToolTipText)
-                writer.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), this.aem);
-            if (this.ael != global::a.ciu(""))
-                writer.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), this.ael);
-            if (this.zk)
-                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒻᓎᓜᓒᓣᓎ"), this.zk);
-            if (this.zq != InheritableBoolean.True)
-                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), this.zq);
-            if (this.zr != InheritableBoolean.True)
-                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), this.zr);
-            if (!this.zx)
-                writer.AddValue(global::a.ciu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), this.zx);
-            if (this.zy)
-                writer.AddValue(global::a.ciu("ᒮᓖᓙᓝᓢᒻᓘᓠᓜ"), this.zy);
-            if (!this.yi)
-                writer.AddValue(global::a.ciu("ᒮᓟᓎᓗᓝᒮᓛᓛᓘᓛᒱᓊᓗᓍᓕᓒᓗᓐ"), this.yi);
-            if (!this.yy)
-                writer.AddValue(global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒬᓊᓛᓍᓜ"), this.yy);
-            if (this.aaa != InheritableBoolean.True)
-                writer.AddValue(global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), this.aaa);
-            if (this.zi != default(FilterMode))
-                writer.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ"), this.zi);
-            if (this.aad != default(FocusStyle))
-                writer.AddValue(global::a.ciu("ᒯᓘᓌᓞᓜᒼᓝᓢᓕᓎ"), this.aad);
-            // Any non-zero aex is written, negative values included, since the only test is
+            if (this.cellToolTip != CellToolTip.UseCellToolTipText)
+                writer.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), this.cellToolTip);
+            if (this.cellToolTipText != global::a.ciu(""))
+                writer.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), this.cellToolTipText);
+            if (this.columnAutoResize)
+                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒻᓎᓜᓒᓣᓎ"), this.columnAutoResize);
+            if (this.columnHeaders != InheritableBoolean.True)
+                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), this.columnHeaders);
+            if (this.columnSetHeaders != InheritableBoolean.True)
+                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), this.columnSetHeaders);
+            if (!this.continuousScroll)
+                writer.AddValue(global::a.ciu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), this.continuousScroll);
+            if (this.emptyRows)
+                writer.AddValue(global::a.ciu("ᒮᓖᓙᓝᓢᒻᓘᓠᓜ"), this.emptyRows);
+            if (!this.eventErrorHandling)
+                writer.AddValue(global::a.ciu("ᒮᓟᓎᓗᓝᒮᓛᓛᓘᓛᒱᓊᓗᓍᓕᓒᓗᓐ"), this.eventErrorHandling);
+            if (!this.expandableCards)
+                writer.AddValue(global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒬᓊᓛᓍᓜ"), this.expandableCards);
+            if (this.expandableGroups != InheritableBoolean.True)
+                writer.AddValue(global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), this.expandableGroups);
+            if (this.filterModeValue != default(FilterMode))
+                writer.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ"), this.filterModeValue);
+            if (this.focusStyle != default(FocusStyle))
+                writer.AddValue(global::a.ciu("ᒯᓘᓌᓞᓜᒼᓝᓢᓕᓎ"), this.focusStyle);
+            // Any non-zero frozenColumns is written, negative values included, since the only test is
             // inequality with 0.
-            if (this.aex != 0)
-                writer.AddValue(global::a.ciu("ᒯᓛᓘᓣᓎᓗᒬᓘᓕᓞᓖᓗᓜ"), this.aex);
+            if (this.frozenColumns != 0)
+                writer.AddValue(global::a.ciu("ᒯᓛᓘᓣᓎᓗᒬᓘᓕᓞᓖᓗᓜ"), this.frozenColumns);
             // GridLines defaults to Both rather than the zero value, so Both is never written
             // here.
-            if (this.zu != GridLines.Both)
-                writer.AddValue("GridLines", this.zu);
+            if (this.gridLinesValue != GridLines.Both)
+                writer.AddValue("GridLines", this.gridLinesValue);
             if (!this.xd)
                 writer.AddValue("GroupByBoxVisible", this.xd);
             if (this.xf != 16)
@@ -129,10 +129,10 @@ namespace Janus.Windows.GridEX
                 writer.AddValue("GroupMode", this.GroupMode);
             if (this.GroupTotals != GroupTotals.Never)
                 writer.AddValue("GroupTotals", this.GroupTotals);
-            if (this.zl != InheritableBoolean.False)
-                writer.AddValue(global::a.ciu("ᒱᓒᓍᓎᒬᓘᓕᓞᓖᓗᓜᓀᓑᓎᓗᒰᓛᓘᓞᓙᓎᓍ"), this.zl);
-            if (this.za != default(HideSelection))
-                writer.AddValue("HideSelection", this.za);
+            if (this.hideColumnsWhenGrouped != InheritableBoolean.False)
+                writer.AddValue(global::a.ciu("ᒱᓒᓍᓎᒬᓘᓕᓞᓖᓗᓜᓀᓑᓎᓗᒰᓛᓘᓞᓙᓎᓍ"), this.hideColumnsWhenGrouped);
+            if (this.hideSelection != default(HideSelection))
+                writer.AddValue("HideSelection", this.hideSelection);
             if (this.xm)
                 writer.AddValue(global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕ"), this.xm);
             if (this.xe != 18)
@@ -140,14 +140,14 @@ namespace Janus.Windows.GridEX
             // The default here is TopRow, so only another position produces an entry.
             if (this.NewRowPosition != NewRowPosition.TopRow)
                 writer.AddValue("NewRowPosition", this.NewRowPosition);
-            if (this.zw != InheritableBoolean.True)
-                writer.AddValue(global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), this.zw);
-            if (this.zn != InheritableBoolean.False)
-                writer.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), this.zn);
-            if (this.xg != default(SelectionMode))
-                writer.AddValue("SelectionMode", this.xg);
-            if (!this.yu)
-                writer.AddValue(global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), this.yu);
+            if (this.repeatHeadersValue != InheritableBoolean.True)
+                writer.AddValue(global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), this.repeatHeadersValue);
+            if (this.rowHeaders != InheritableBoolean.False)
+                writer.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), this.rowHeaders);
+            if (this.selectionMode != default(SelectionMode))
+                writer.AddValue("SelectionMode", this.selectionMode);
+            if (!this.showEmptyFields)
+                writer.AddValue(global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), this.showEmptyFields);
             if (this.zd != 4)
                 writer.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), this.zd);
             if (this.TotalRow != InheritableBoolean.False)
@@ -164,22 +164,22 @@ namespace Janus.Windows.GridEX
             // the default.
             if (this.ScrollBars != Janus.Windows.GridEX.ScrollBars.Automatic)
                 writer.AddValue("ScrollBars", this.ScrollBars);
-            if (this.aai != default(TabKeyBehavior))
-                writer.AddValue("TabKeyBehavior", this.aai);
-            if (this.aaj != default(EnterKeyBehavior))
-                writer.AddValue("EnterKeyBehavior", this.aaj);
-            if (this.afw != default(NewRowEnterKeyBehavior))
-                writer.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒮᓗᓝᓎᓛᒴᓎᓢᒫᓎᓑᓊᓟᓒᓘᓛ"), this.afw);
-            if (!this.aak)
-                writer.AddValue(global::a.ciu("ᒪᓌᓌᓎᓙᓝᓜᒮᓜᓌᓊᓙᓎ"), this.aak);
-            if (this.aao != InheritableBoolean.False)
-                writer.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ"), this.aao);
-            if (!this.aej)
-                writer.AddValue(global::a.ciu("ᒾᓙᓍᓊᓝᓎᒸᓗᒵᓎᓊᓟᓎ"), this.aej);
-            if (this.aek)
-                writer.AddValue(global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), this.aek);
-            if (this.xh != default(CellSelectionMode))
-                writer.AddValue("CellSelectionMode", this.xh);
+            if (this.tabKeyBehavior != default(TabKeyBehavior))
+                writer.AddValue("TabKeyBehavior", this.tabKeyBehavior);
+            if (this.enterKeyBehavior != default(EnterKeyBehavior))
+                writer.AddValue("EnterKeyBehavior", this.enterKeyBehavior);
+            if (this.newRowEnterKeyBehavior != default(NewRowEnterKeyBehavior))
+                writer.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒮᓗᓝᓎᓛᒴᓎᓢᒫᓎᓑᓊᓟᓒᓘᓛ"), this.newRowEnterKeyBehavior);
+            if (!this.acceptsEscape)
+                writer.AddValue(global::a.ciu("ᒪᓌᓌᓎᓙᓝᓜᒮᓜᓌᓊᓙᓎ"), this.acceptsEscape);
+            if (this.tableHeaders != InheritableBoolean.False)
+                writer.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ"), this.tableHeaders);
+            if (!this.updateOnLeave)
+                writer.AddValue(global::a.ciu("ᒾᓙᓍᓊᓝᓎᒸᓗᒵᓎᓊᓟᓎ"), this.updateOnLeave);
+            if (this.delayEditionOnClick)
+                writer.AddValue(global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), this.delayEditionOnClick);
+            if (this.cellSelectionMode != default(CellSelectionMode))
+                writer.AddValue("CellSelectionMode", this.cellSelectionMode);
             // Unlike the other checks, this one calls cpk() on builtInTextList to decide whether to write. The
             // object builtInTextList itself is then passed to the writer, not the result of that call.
             if (this.builtInTextList.cpk())
@@ -188,26 +188,26 @@ namespace Janus.Windows.GridEX
                 writer.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), this.AllowChildTableGroups);
             if (this.DynamicFiltering)
                 writer.AddValue(global::a.ciu("ᒭᓢᓗᓊᓖᓒᓌᒯᓒᓕᓝᓎᓛᓒᓗᓐ"), this.DynamicFiltering);
-            if (this.afj != default(TotalRowPosition))
-                writer.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ"), this.afj);
-            if (this.afk != RowHeaderContent.RowHeaderText)
-                writer.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), this.afk);
+            if (this.totalRowPosition != default(TotalRowPosition))
+                writer.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ"), this.totalRowPosition);
+            if (this.rowHeaderContent != RowHeaderContent.RowHeaderText)
+                writer.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), this.rowHeaderContent);
             if (this.RowCheckStateBehavior != default(RowCheckStateBehavior))
                 writer.AddValue(global::a.ciu("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ"), this.RowCheckStateBehavior);
             if (this.afn)
                 writer.AddValue(global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), this.afn);
-            if (!this.afo)
-                writer.AddValue(global::a.ciu("ᒼᓎᓕᓎᓌᓝᒸᓗᒮᓡᓙᓊᓗᓍ"), this.afo);
+            if (!this.selectOnExpand)
+                writer.AddValue(global::a.ciu("ᒼᓎᓕᓎᓌᓝᒸᓗᒮᓡᓙᓊᓗᓍ"), this.selectOnExpand);
             if (this.afp != default(ColumnAutoSizeMode))
                 writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒼᓒᓣᓎᒶᓘᓍᓎ"), this.afp);
-            if (this.afz != FilterRowButtonStyle.ClearButton)
-                writer.AddValue("FilterRowButtonStyle", this.afz);
-            if (this.afy != default(FilterConditionOperator))
-                writer.AddValue(global::a.ciu("ᒭᓎᓏᓊᓞᓕᓝᒯᓒᓕᓝᓎᓛᒻᓘᓠᒬᓘᓖᓙᓊᓛᓒᓜᓘᓗ"), this.afy);
+            if (this.filterRowButtonStyle != FilterRowButtonStyle.ClearButton)
+                writer.AddValue("FilterRowButtonStyle", this.filterRowButtonStyle);
+            if (this.defaultFilterRowComparison != default(FilterConditionOperator))
+                writer.AddValue(global::a.ciu("ᒭᓎᓏᓊᓞᓕᓝᒯᓒᓕᓝᓎᓛᒻᓘᓠᒬᓘᓖᓙᓊᓛᓒᓜᓘᓗ"), this.defaultFilterRowComparison);
             // This is the last setting written. A setting added to this method needs its default
             // stated the same way, so that unchanged values stay out of the layout.
-            if (this.afx != default(FilterRowUpdateMode))
-                writer.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒾᓙᓍᓊᓝᓎᒶᓘᓍᓎ"), this.afx);
+            if (this.filterRowUpdateMode != default(FilterRowUpdateMode))
+                writer.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒾᓙᓍᓊᓝᓎᒶᓘᓍᓎ"), this.filterRowUpdateMode);
         }
 
         /// <summary>
@@ -217,66 +217,66 @@ namespace Janus.Windows.GridEX
         private void DeserializeCodeGridEXProperties(JanusLayoutReader reader)
         {
             this.BoundMode = (BoundMode)JanusLayoutReader.GetPropertyValue(reader, "BoundMode", typeof(BoundMode), default(BoundMode));
-            this.aew = (InvalidValueAction)JanusLayoutReader.GetPropertyValue(reader, "InvalidValueAction", typeof(InvalidValueAction), InvalidValueAction.DiscardChanges);
-            this.aes = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓛᓛᓘᓛᓜ"), typeof(bool), true);
-            this.aer = (UpdateMode)JanusLayoutReader.GetPropertyValue(reader, "UpdateMode", typeof(UpdateMode), default(UpdateMode));
-            this.aen = (IncrementalSearchMode)JanusLayoutReader.GetPropertyValue(reader, "IncrementalSearchMode", typeof(IncrementalSearchMode), default(IncrementalSearchMode));
+            this.invalidValueAction = (InvalidValueAction)JanusLayoutReader.GetPropertyValue(reader, "InvalidValueAction", typeof(InvalidValueAction), InvalidValueAction.DiscardChanges);
+            this.showErrors = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓛᓛᓘᓛᓜ"), typeof(bool), true);
+            this.updateMode = (UpdateMode)JanusLayoutReader.GetPropertyValue(reader, "UpdateMode", typeof(UpdateMode), default(UpdateMode));
+            this.incrementalSearchMode = (IncrementalSearchMode)JanusLayoutReader.GetPropertyValue(reader, "IncrementalSearchMode", typeof(IncrementalSearchMode), default(IncrementalSearchMode));
             this.AllowAddNew = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowAddNew", typeof(InheritableBoolean), InheritableBoolean.False);
-            this.yw = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowCardSizing", typeof(bool), true);
-            this.zz = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowColumnDrag", typeof(bool), true);
-            this.zo = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowDelete", typeof(InheritableBoolean), InheritableBoolean.False);
-            this.zp = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(InheritableBoolean), InheritableBoolean.True);
-            this.zm = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
-            this.ym = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoEdit", typeof(bool), false);
+            this.allowCardSizing = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowCardSizing", typeof(bool), true);
+            this.allowColumnDrag = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowColumnDrag", typeof(bool), true);
+            this.allowDelete = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowDelete", typeof(InheritableBoolean), InheritableBoolean.False);
+            this.allowEdit = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(InheritableBoolean), InheritableBoolean.True);
+            this.allowRemoveColumns = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.autoEdit = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoEdit", typeof(bool), false);
             this.yv = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓞᓝᓘᓖᓊᓝᓒᓌᒼᓘᓛᓝ"), typeof(bool), true);
-            this.yp = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒬᓊᓙᓝᓒᓘᓗᒹᓛᓎᓏᓒᓡ"), typeof(string), String.Empty);
-            this.ys = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒫᓘᓛᓍᓎᓛᓜ"), typeof(bool), true);
-            this.yz = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒱᓎᓊᓍᓎᓛᓜ"), typeof(bool), true);
-            this.yq = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 12);
-            this.yr = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒲᓗᓗᓎᓛᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 0);
-            this.yt = (CardViewGridlines)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), typeof(CardViewGridlines), default(CardViewGridlines));
+            this.cardCaptionPrefix = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒬᓊᓙᓝᓒᓘᓗᒹᓛᓎᓏᓒᓡ"), typeof(string), String.Empty);
+            this.cardBorders = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒫᓘᓛᓍᓎᓛᓜ"), typeof(bool), true);
+            this.cardHeaders = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒱᓎᓊᓍᓎᓛᓜ"), typeof(bool), true);
+            this.cardSpacingValue = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 12);
+            this.cardInnerSpacing = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒲᓗᓗᓎᓛᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 0);
+            this.cardViewGridlines = (CardViewGridlines)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), typeof(CardViewGridlines), default(CardViewGridlines));
             this.yo = (int)JanusLayoutReader.GetPropertyValue(reader, "CardWidth", typeof(int), 250);
-            this.aem = (CellToolTip)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.UseCellToolTipText);
-            this.ael = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), global::a.ciu(""));
-            this.zk = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒻᓎᓜᓒᓣᓎ"), typeof(bool), false);
-            this.zq = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
-            this.zr = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
-            this.zx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
-            this.zy = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓖᓙᓝᓢᒻᓘᓠᓜ"), typeof(bool), false);
-            this.yi = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓟᓎᓗᓝᒮᓛᓛᓘᓛᒱᓊᓗᓍᓕᓒᓗᓐ"), typeof(bool), true);
-            this.yy = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒬᓊᓛᓍᓜ"), typeof(bool), true);
-            this.aaa = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
-            this.zi = (FilterMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ"), typeof(FilterMode), default(FilterMode));
-            this.aad = (FocusStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓘᓌᓞᓜᒼᓝᓢᓕᓎ"), typeof(FocusStyle), default(FocusStyle));
-            this.aex = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓛᓘᓣᓎᓗᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), 0);
-            this.zu = (GridLines)JanusLayoutReader.GetPropertyValue(reader, "GridLines", typeof(GridLines), GridLines.Both);
+            this.cellToolTip = (CellToolTip)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.UseCellToolTipText);
+            this.cellToolTipText = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), global::a.ciu(""));
+            this.columnAutoResize = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒻᓎᓜᓒᓣᓎ"), typeof(bool), false);
+            this.columnHeaders = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.columnSetHeaders = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.continuousScroll = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
+            this.emptyRows = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓖᓙᓝᓢᒻᓘᓠᓜ"), typeof(bool), false);
+            this.eventErrorHandling = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓟᓎᓗᓝᒮᓛᓛᓘᓛᒱᓊᓗᓍᓕᓒᓗᓐ"), typeof(bool), true);
+            this.expandableCards = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒬᓊᓛᓍᓜ"), typeof(bool), true);
+            this.expandableGroups = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.filterModeValue = (FilterMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ"), typeof(FilterMode), default(FilterMode));
+            this.focusStyle = (FocusStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓘᓌᓞᓜᒼᓝᓢᓕᓎ"), typeof(FocusStyle), default(FocusStyle));
+            this.frozenColumns = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓛᓘᓣᓎᓗᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), 0);
+            this.gridLinesValue = (GridLines)JanusLayoutReader.GetPropertyValue(reader, "GridLines", typeof(GridLines), GridLines.Both);
             this.xd = (bool)JanusLayoutReader.GetPropertyValue(reader, "GroupByBoxVisible", typeof(bool), true);
             this.xf = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupIndent", typeof(int), 16);
             this.GroupMode = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Expanded);
             this.GroupTotals = (GroupTotals)JanusLayoutReader.GetPropertyValue(reader, "GroupTotals", typeof(GroupTotals), GroupTotals.Never);
-            this.zl = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒱᓒᓍᓎᒬᓘᓕᓞᓖᓗᓜᓀᓑᓎᓗᒰᓛᓘᓞᓙᓎᓍ"), typeof(InheritableBoolean), InheritableBoolean.False);
-            this.za = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), default(HideSelection));
+            this.hideColumnsWhenGrouped = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒱᓒᓍᓎᒬᓘᓕᓞᓖᓗᓜᓀᓑᓎᓗᒰᓛᓘᓞᓙᓎᓍ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.hideSelection = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), default(HideSelection));
             this.xm = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕ"), typeof(bool), false);
             this.xe = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒲᓗᓍᓎᓗᓝ"), typeof(int), 18);
             this.NewRowPosition = (NewRowPosition)JanusLayoutReader.GetPropertyValue(reader, "NewRowPosition", typeof(NewRowPosition), NewRowPosition.TopRow);
-            this.zw = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
-            this.zn = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
-            this.xg = (SelectionMode)JanusLayoutReader.GetPropertyValue(reader, "SelectionMode", typeof(SelectionMode), default(SelectionMode));
-            this.yu = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), typeof(bool), true);
+            this.repeatHeadersValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.rowHeaders = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.selectionMode = (SelectionMode)JanusLayoutReader.GetPropertyValue(reader, "SelectionMode", typeof(SelectionMode), default(SelectionMode));
+            this.showEmptyFields = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), typeof(bool), true);
             this.zd = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 4);
             this.TotalRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "TotalRow", typeof(InheritableBoolean), InheritableBoolean.False);
             this.xi = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓛᓎᓎᒵᓒᓗᓎᓜ"), typeof(bool), true);
             this.viewMode = (View)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒿᓒᓎᓠ"), typeof(View), default(View));
             this.RecordNavigator = (bool)JanusLayoutReader.GetPropertyValue(reader, "RecordNavigator", typeof(bool), false);
             this.ScrollBars = (ScrollBars)JanusLayoutReader.GetPropertyValue(reader, "ScrollBars", typeof(ScrollBars), Janus.Windows.GridEX.ScrollBars.Automatic);
-            this.aai = (TabKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, "TabKeyBehavior", typeof(TabKeyBehavior), default(TabKeyBehavior));
-            this.aaj = (EnterKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, "EnterKeyBehavior", typeof(EnterKeyBehavior), default(EnterKeyBehavior));
-            this.afw = (NewRowEnterKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒮᓗᓝᓎᓛᒴᓎᓢᒫᓎᓑᓊᓟᓒᓘᓛ"), typeof(NewRowEnterKeyBehavior), default(NewRowEnterKeyBehavior));
-            this.aak = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓌᓌᓎᓙᓝᓜᒮᓜᓌᓊᓙᓎ"), typeof(bool), true);
-            this.aao = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
-            this.aej = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒾᓙᓍᓊᓝᓎᒸᓗᒵᓎᓊᓟᓎ"), typeof(bool), true);
-            this.aek = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), typeof(bool), false);
-            this.xh = (CellSelectionMode)JanusLayoutReader.GetPropertyValue(reader, "CellSelectionMode", typeof(CellSelectionMode), default(CellSelectionMode));
+            this.tabKeyBehavior = (TabKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, "TabKeyBehavior", typeof(TabKeyBehavior), default(TabKeyBehavior));
+            this.enterKeyBehavior = (EnterKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, "EnterKeyBehavior", typeof(EnterKeyBehavior), default(EnterKeyBehavior));
+            this.newRowEnterKeyBehavior = (NewRowEnterKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒮᓗᓝᓎᓛᒴᓎᓢᒫᓎᓑᓊᓟᓒᓘᓛ"), typeof(NewRowEnterKeyBehavior), default(NewRowEnterKeyBehavior));
+            this.acceptsEscape = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓌᓌᓎᓙᓝᓜᒮᓜᓌᓊᓙᓎ"), typeof(bool), true);
+            this.tableHeaders = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.updateOnLeave = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒾᓙᓍᓊᓝᓎᒸᓗᒵᓎᓊᓟᓎ"), typeof(bool), true);
+            this.delayEditionOnClick = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), typeof(bool), false);
+            this.cellSelectionMode = (CellSelectionMode)JanusLayoutReader.GetPropertyValue(reader, "CellSelectionMode", typeof(CellSelectionMode), default(CellSelectionMode));
             PropertyValue builtInTexts = reader[global::a.ciu("ᒫᓞᓒᓕᓝᒲᓗᒽᓎᓡᓝᓜ")];
             if (builtInTexts != null)
                 builtInTexts.DeserializeObject(this.builtInTextList);
@@ -284,15 +284,15 @@ namespace Janus.Windows.GridEX
                 this.builtInTextList.Reset();
             this.AllowChildTableGroups = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓕᓕᓘᓠᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), typeof(bool), false);
             this.DynamicFiltering = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓢᓗᓊᓖᓒᓌᒯᓒᓕᓝᓎᓛᓒᓗᓐ"), typeof(bool), false);
-            this.afj = (TotalRowPosition)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ"), typeof(TotalRowPosition), default(TotalRowPosition));
-            this.afk = (RowHeaderContent)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), typeof(RowHeaderContent), RowHeaderContent.RowHeaderText);
+            this.totalRowPosition = (TotalRowPosition)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ"), typeof(TotalRowPosition), default(TotalRowPosition));
+            this.rowHeaderContent = (RowHeaderContent)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), typeof(RowHeaderContent), RowHeaderContent.RowHeaderText);
             this.RowCheckStateBehavior = (RowCheckStateBehavior)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ"), typeof(RowCheckStateBehavior), default(RowCheckStateBehavior));
             this.afn = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), typeof(bool), false);
-            this.afo = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓎᓕᓎᓌᓝᒸᓗᒮᓡᓙᓊᓗᓍ"), typeof(bool), true);
+            this.selectOnExpand = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓎᓕᓎᓌᓝᒸᓗᒮᓡᓙᓊᓗᓍ"), typeof(bool), true);
             this.ColumnAutoSizeMode = (ColumnAutoSizeMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒼᓒᓣᓎᒶᓘᓍᓎ"), typeof(ColumnAutoSizeMode), default(ColumnAutoSizeMode));
-            this.afz = (FilterRowButtonStyle)JanusLayoutReader.GetPropertyValue(reader, "FilterRowButtonStyle", typeof(FilterRowButtonStyle), FilterRowButtonStyle.ClearButton);
-            this.afy = (FilterConditionOperator)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓎᓏᓊᓞᓕᓝᒯᓒᓕᓝᓎᓛᒻᓘᓠᒬᓘᓖᓙᓊᓛᓒᓜᓘᓗ"), typeof(FilterConditionOperator), default(FilterConditionOperator));
-            this.afx = (FilterRowUpdateMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒾᓙᓍᓊᓝᓎᒶᓘᓍᓎ"), typeof(FilterRowUpdateMode), default(FilterRowUpdateMode));
+            this.filterRowButtonStyle = (FilterRowButtonStyle)JanusLayoutReader.GetPropertyValue(reader, "FilterRowButtonStyle", typeof(FilterRowButtonStyle), FilterRowButtonStyle.ClearButton);
+            this.defaultFilterRowComparison = (FilterConditionOperator)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓎᓏᓊᓞᓕᓝᒯᓒᓕᓝᓎᓛᒻᓘᓠᒬᓘᓖᓙᓊᓛᓒᓜᓘᓗ"), typeof(FilterConditionOperator), default(FilterConditionOperator));
+            this.filterRowUpdateMode = (FilterRowUpdateMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒾᓙᓍᓊᓝᓎᒶᓘᓍᓎ"), typeof(FilterRowUpdateMode), default(FilterRowUpdateMode));
         }
 
         #endregion

@@ -86,15 +86,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aan;
+                return this.centerSingleCard;
             }
             set
             {
                 // Layout is recalculated only when the value actually changes and vf is
                 // SingleCard; in any other view the new value is only stored.
-                if (value != this.aan)
+                if (value != this.centerSingleCard)
                 {
-                    this.aan = value;
+                    this.centerSingleCard = value;
                     if (this.viewMode == View.SingleCard)
                         this.n();
                 }
@@ -319,11 +319,11 @@ namespace Janus.Windows.GridEX
                     // DataChanged is captured before any write, so the check further down can tell
                     // whether this call made the first change.
                     bool dataChanged = DataChanged;
-                    // In CellUpdate mode (aer) a row other than the filter row is put into edit
+                    // In CellUpdate mode (updateMode) a row other than the filter row is put into edit
                     // first, calling ensureEdit and then currentGridEXRow.BeginEdit in that order, and only
                     // when currentGridEXRow is not already editing. The cell is then assigned here, ahead of the
                     // SetValue call below.
-                    if (aer == UpdateMode.CellUpdate && currentGridEXRow.RowType != RowType.FilterRow)
+                    if (updateMode == UpdateMode.CellUpdate && currentGridEXRow.RowType != RowType.FilterRow)
                     {
                         if (!this.currentGridEXRow.IsEditing)
                         {
@@ -463,12 +463,12 @@ namespace Janus.Windows.GridEX
 
             try
             {
-                // Saved values are written back only in Automatic filter mode (zi), each through
+                // Saved values are written back only in Automatic filter mode (filterModeValue), each through
                 // SetValue(value, true) at its original index. Any exception stops the loop and is
                 // swallowed, which leaves the later entries unset. For example, with three columns
                 // and saved entries {null, "A", null}, cells 0, 1 and 2 receive null, "A" and null
                 // in that order.
-                if (filterValues != null && zi == Janus.Windows.GridEX.FilterMode.Automatic)
+                if (filterValues != null && filterModeValue == Janus.Windows.GridEX.FilterMode.Automatic)
                 {
                     filterRow = GetFilterRow();
                     for (int i = 0; i < filterValues.Length; i++)
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aao;
+                return this.tableHeaders;
             }
             set
             {
@@ -504,9 +504,9 @@ namespace Janus.Windows.GridEX
                 if (!Enum.IsDefined(typeof(InheritableBoolean), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
-                if (this.aao != value)
+                if (this.tableHeaders != value)
                 {
-                    this.aao = value;
+                    this.tableHeaders = value;
                     this.n();
                 }
             }
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX
             {
                 // Only an explicit True counts as visible; any other value, False included,
                 // reports the headers as hidden.
-                return this.aao == InheritableBoolean.True;
+                return this.tableHeaders == InheritableBoolean.True;
             }
         }
 
@@ -537,14 +537,14 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return aap;
+                return ownerDrawnAreas;
             }
             set
             {
                 // Layout is recalculated only when the flags change.
-                if (aap != value)
+                if (ownerDrawnAreas != value)
                 {
-                    aap = value;
+                    ownerDrawnAreas = value;
                     n();
                 }
             }
@@ -870,10 +870,10 @@ namespace Janus.Windows.GridEX
                 // Get New width
                 maxWidth = e.ProposedWidth;
             }
-            // When zk is set, AllowSize is switched off while the table's ResizeColumn gives the
+            // When columnAutoResize is set, AllowSize is switched off while the table's ResizeColumn gives the
             // column its width and the following columns the difference, and then restored; the
             // table is marked as needing layout before the relayout n() runs.
-            if (zk)
+            if (columnAutoResize)
             {
                 bool allowSize = column.AllowSize;
                 column.AllowSize = false;
@@ -929,7 +929,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				// Styles are layered in this order: row style, row format style, link style aav
+				// Styles are layered in this order: row style, row format style, link style linkFormatStyle
 				// for Link columns, CellStyle, conditional style, then cell style. The layers are
 				// released innermost first at the end, and a layer is skipped when it is the same
 				// object as the one below it, so the caller's formatStyle is never released here.
@@ -940,7 +940,7 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle cellFormatStyle = null;
 				headerStyle = themedFormatStyle;
 				if (column.ColumnType == ColumnType.Link)
-					headerStyle = themedFormatStyle.Merge(aav);
+					headerStyle = themedFormatStyle.Merge(linkFormatStyle);
 
 				columnDefaultFormatStyle = headerStyle.Merge(column.CellStyle);
 				cellFormatStyle = columnDefaultFormatStyle.Merge(row.Cells[column.Index].ApplyFormatStyle());
@@ -1138,12 +1138,12 @@ namespace Janus.Windows.GridEX
                 else if (currentGridEXRow != null)
                 {
                     // Without such an element but with a row in currentGridEXRow, a group-row hit toggles a
-                    // group and a card-caption hit toggles a card when yy is set; both act on currentGridEXRow's
+                    // group and a card-caption hit toggles a card when expandableCards is set; both act on currentGridEXRow's
                     // row, not on the row under the point.
                     GridArea hitTestArea = HitTest(point.X, point.Y);
                     if (hitTestArea == GridArea.GroupRow)
                         ToggleRowExpand(currentGridEXRow.a());
-                    else if (hitTestArea == GridArea.CardCaption && yy)
+                    else if (hitTestArea == GridArea.CardCaption && expandableCards)
                     {
                         ToggleCardExpand(currentGridEXRow.a());
                     }

@@ -144,8 +144,8 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.controlStyle != null)
 				this.controlStyle.RefreshStyles();
-			if (this.aah != null)
-				this.aah.RefreshStyles();
+			if (this.editorsControlStyle != null)
+				this.editorsControlStyle.RefreshStyles();
 			this.Invalidate(true);
 		}
 	}

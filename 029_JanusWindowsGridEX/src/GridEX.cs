@@ -34,87 +34,87 @@ namespace Janus.Windows.GridEX
             // Each format style is written only when its b() returns false. The load side resets
             // every style before reading it, so a style that was skipped comes back in its reset
             // state.
-            if (!this.aba.IsEmpty())
-                detailsWriter.AddValue("SelectedFormatStyle", this.aba);
+            if (!this.tableHeaderFormatStyle.IsEmpty())
+                detailsWriter.AddValue("SelectedFormatStyle", this.tableHeaderFormatStyle);
             if (!this.aau.IsEmpty())
                 detailsWriter.AddValue("NormalStyle", this.aau);
-            if (!this.aav.IsEmpty())
-                detailsWriter.AddValue("HeaderFormatStyle", this.aav);
-            if (!this.abb.IsEmpty())
-                detailsWriter.AddValue("PreviewRowFormatStyle", this.abb);
-            if (!this.abl.IsEmpty())
-                detailsWriter.AddValue("RowSubtotalBarFormatStyle", this.abl);
-            if (!this.abm.IsEmpty())
-                detailsWriter.AddValue("RowSubtotalLineFormatStyle", this.abm);
+            if (!this.linkFormatStyle.IsEmpty())
+                detailsWriter.AddValue("HeaderFormatStyle", this.linkFormatStyle);
+            if (!this.alternatingRowFormatStyle.IsEmpty())
+                detailsWriter.AddValue("PreviewRowFormatStyle", this.alternatingRowFormatStyle);
+            if (!this.cardCaptionFormatStyle.IsEmpty())
+                detailsWriter.AddValue("RowSubtotalBarFormatStyle", this.cardCaptionFormatStyle);
+            if (!this.cardColumnHeaderFormatStyle.IsEmpty())
+                detailsWriter.AddValue("RowSubtotalLineFormatStyle", this.cardColumnHeaderFormatStyle);
             if (!this.abn.IsEmpty())
                 detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.abn);
-            if (!this.abc.IsEmpty())
-                detailsWriter.AddValue("CardCaptionFormatStyle", this.abc);
-            if (!this.abd.IsEmpty())
-                detailsWriter.AddValue("CardFieldCaptionFormatStyle", this.abd);
+            if (!this.groupByBoxFormatStyle.IsEmpty())
+                detailsWriter.AddValue("CardCaptionFormatStyle", this.groupByBoxFormatStyle);
+            if (!this.groupByBoxInfoFormatStyle.IsEmpty())
+                detailsWriter.AddValue("CardFieldCaptionFormatStyle", this.groupByBoxInfoFormatStyle);
             if (!this.abe.IsEmpty())
                 detailsWriter.AddValue("CardFieldValueFormatStyle", this.abe);
-            if (!this.abf.IsEmpty())
-                detailsWriter.AddValue("HeaderFieldsFormatStyle", this.abf);
-            if (!this.aaz.IsEmpty())
-                detailsWriter.AddValue("AlternatingColorFormatStyle", this.aaz);
-            if (!this.aay.IsEmpty())
-                detailsWriter.AddValue("TotalRowFormatStyle", this.aay);
-            if (!this.abi.IsEmpty())
-                detailsWriter.AddValue("FilterRowButtonStyle", this.abi);
-            if (!this.aax.IsEmpty())
-                detailsWriter.AddValue("FilterRowFormatStyle", this.aax);
-            if (!this.abj.IsEmpty())
-                detailsWriter.AddValue("FilterRowInfoButtonStyle", this.abj);
-            if (!this.abk.IsEmpty())
-                detailsWriter.AddValue("NewRecordFormatStyle", this.abk);
-            if (!this.abg.IsEmpty())
-                detailsWriter.AddValue("GroupCaptionFormatStyle", this.abg);
-            if (!this.aaw.IsEmpty())
-                detailsWriter.AddValue("GroupTotalsFormatStyle", this.aaw);
-            if (this.afb != GroupRowVisualStyle.Standard)
-                detailsWriter.AddValue("GroupRowVisualStyle", this.afb);
+            if (!this.groupTotalRowFormatStyle.IsEmpty())
+                detailsWriter.AddValue("HeaderFieldsFormatStyle", this.groupTotalRowFormatStyle);
+            if (!this.headerFormatStyleValue.IsEmpty())
+                detailsWriter.AddValue("AlternatingColorFormatStyle", this.headerFormatStyleValue);
+            if (!this.rowHeaderFormatStyle.IsEmpty())
+                detailsWriter.AddValue("TotalRowFormatStyle", this.rowHeaderFormatStyle);
+            if (!this.previewRowFormatStyle.IsEmpty())
+                detailsWriter.AddValue("FilterRowButtonStyle", this.previewRowFormatStyle);
+            if (!this.rowFormatStyleValue.IsEmpty())
+                detailsWriter.AddValue("FilterRowFormatStyle", this.rowFormatStyleValue);
+            if (!this.selectedFormatStyleValue.IsEmpty())
+                detailsWriter.AddValue("FilterRowInfoButtonStyle", this.selectedFormatStyleValue);
+            if (!this.selectedInactiveFormatStyle.IsEmpty())
+                detailsWriter.AddValue("NewRecordFormatStyle", this.selectedInactiveFormatStyle);
+            if (!this.totalRowFormatStyle.IsEmpty())
+                detailsWriter.AddValue("GroupCaptionFormatStyle", this.totalRowFormatStyle);
+            if (!this.focusCellFormatStyle.IsEmpty())
+                detailsWriter.AddValue("GroupTotalsFormatStyle", this.focusCellFormatStyle);
+            if (this.groupRowVisualStyle != GroupRowVisualStyle.Standard)
+                detailsWriter.AddValue("GroupRowVisualStyle", this.groupRowVisualStyle);
 
             // Written with no condition; the load side reads it by deserializing into the existing
             // ve object rather than replacing it.
             detailsWriter.AddValue("ImageAlpha", watermarkImage);
             // Only true is written; on load a missing key yields false, so both values round-trip.
-            if (zc)
-                detailsWriter.AddValue("ImageTransparentColorKey", this.zc);
+            if (alternatingColors)
+                detailsWriter.AddValue("ImageTransparentColorKey", this.alternatingColors);
             if (this.BackgroundImage != null)
                 detailsWriter.AddValue("BackgroundImage", this.BackgroundImage);
-            if (this.zb != BackgroundImageDrawMode.Center)
-                detailsWriter.AddValue("BackgroundImageDrawMode", this.zb);
+            if (this.backgroundImageDrawMode != BackgroundImageDrawMode.Center)
+                detailsWriter.AddValue("BackgroundImageDrawMode", this.backgroundImageDrawMode);
             // -1 marks the unset value and is the load default too, so an unset value is never
             // written.
-            if (this.aaq != -1)
-                detailsWriter.AddValue("ColorTransparent", this.aaq);
-            if (this.aar != AlphaMode.Opaque)
-                detailsWriter.AddValue("TransparentAlphaMode", this.aar);
-            if (this.aas != AlphaMode.Empty)
-                detailsWriter.AddValue("BackgroundImageCenterAlphaMode", this.aas);
-            if (this.aat != AlphaMode.Empty)
-                detailsWriter.AddValue("BackgroundImageAlternateAlphaMode", this.aat);
+            if (this.defaultAlphaLevel != -1)
+                detailsWriter.AddValue("ColorTransparent", this.defaultAlphaLevel);
+            if (this.defaultAlphaMode != AlphaMode.Opaque)
+                detailsWriter.AddValue("TransparentAlphaMode", this.defaultAlphaMode);
+            if (this.defaultBackColorAlphaMode != AlphaMode.Empty)
+                detailsWriter.AddValue("BackgroundImageCenterAlphaMode", this.defaultBackColorAlphaMode);
+            if (this.defaultForeColorAlphaMode != AlphaMode.Empty)
+                detailsWriter.AddValue("BackgroundImageAlternateAlphaMode", this.defaultForeColorAlphaMode);
             // Example: 0.5f is written, 0f is left out and read back as 0f.
-            if (this.aab != 0f)
-                detailsWriter.AddValue("BackgroundImageAlpha", this.aab);
+            if (this.defaultBlend != 0f)
+                detailsWriter.AddValue("BackgroundImageAlpha", this.defaultBlend);
             // Written only when false, because the load default is true.
-            if (!this.aae)
-                detailsWriter.AddValue("DrawFlatBorders", this.aae);
+            if (!this.flatBorderInHeaders)
+                detailsWriter.AddValue("DrawFlatBorders", this.flatBorderInHeaders);
 
             // Color inequality also compares the colour's name and known-colour state, so an ARGB
             // colour with the same shade as ControlDark still counts as different and is written.
-            if (this.zt != SystemColors.ControlDark)
-                detailsWriter.AddValue("HeaderStyleColor", this.zt);
+            if (this.gridLineColorValue != SystemColors.ControlDark)
+                detailsWriter.AddValue("HeaderStyleColor", this.gridLineColorValue);
             if (this.GridLineStyle != GridLineStyle.SmallDots)
-                detailsWriter.AddValue("GridLineStyle", this.zv);
+                detailsWriter.AddValue("GridLineStyle", this.gridLineStyleValue);
             if (this.xj != SystemColors.ControlDark)
                 detailsWriter.AddValue("GroupByBoxStyleColor", this.xj);
 
-            // Two background keys exist: "BackColor" holds aac and "Background" holds the
+            // Two background keys exist: "BackColor" holds blendColor and "Background" holds the
             // BackColor property, and each is loaded back into the member it came from.
-            if (this.aac != SystemColors.Window)
-                detailsWriter.AddValue("BackColor", this.aac);
+            if (this.blendColor != SystemColors.Window)
+                detailsWriter.AddValue("BackColor", this.blendColor);
             if (this.BorderStyle != BorderStyle.SunkenLight3D)
                 detailsWriter.AddValue("BorderStyle", this.BorderStyle);
             if (this.ThemedAreas != ThemedArea.All)
@@ -135,13 +135,13 @@ namespace Janus.Windows.GridEX
             // deserializes into it whether or not the key was written.
             if (this.ControlStyle.ShouldSerialize())
                 detailsWriter.AddValue("ControlStyle", controlStyle);
-            // GridControlStyle is only saved while the override flag is set; on load aah is always
+            // GridControlStyle is only saved while the override flag is set; on load editorsControlStyle is always
             // reset first, so with the flag off it comes back reset.
-            if (aag)
+            if (hasEditorsControlStyle)
             {
-                detailsWriter.AddValue("OverrideControlStyleWithGridStyle", this.aag);
-                if (aah.ShouldSerialize())
-                    detailsWriter.AddValue("GridControlStyle", aah);
+                detailsWriter.AddValue("OverrideControlStyleWithGridStyle", this.hasEditorsControlStyle);
+                if (editorsControlStyle.ShouldSerialize())
+                    detailsWriter.AddValue("GridControlStyle", editorsControlStyle);
             }
             // Always written, unlike most values here; the load side only applies it when the key
             // is present.
@@ -171,51 +171,51 @@ namespace Janus.Windows.GridEX
         {
             #region Layout Properties.
 
-            DeserializeFiledFormatStyle(detailsReader, "SelectedFormatStyle", this.aba);
+            DeserializeFiledFormatStyle(detailsReader, "SelectedFormatStyle", this.tableHeaderFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "NormalStyle", this.aau);
-            DeserializeFiledFormatStyle(detailsReader, "HeaderFormatStyle", this.aav);
-            DeserializeFiledFormatStyle(detailsReader, "PreviewRowFormatStyle", this.abb);
-            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarFormatStyle", this.abl);
-            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalLineFormatStyle", this.abm);
+            DeserializeFiledFormatStyle(detailsReader, "HeaderFormatStyle", this.linkFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "PreviewRowFormatStyle", this.alternatingRowFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarFormatStyle", this.cardCaptionFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalLineFormatStyle", this.cardColumnHeaderFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarLineFormatStyle", this.abn);
-            DeserializeFiledFormatStyle(detailsReader, "CardCaptionFormatStyle", this.abc);
-            DeserializeFiledFormatStyle(detailsReader, "CardFieldCaptionFormatStyle", this.abd);
+            DeserializeFiledFormatStyle(detailsReader, "CardCaptionFormatStyle", this.groupByBoxFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "CardFieldCaptionFormatStyle", this.groupByBoxInfoFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "CardFieldValueFormatStyle", this.abe);
-            DeserializeFiledFormatStyle(detailsReader, "HeaderFieldsFormatStyle", this.abf);
-            DeserializeFiledFormatStyle(detailsReader, "AlternatingColorFormatStyle", this.aaz);
-            DeserializeFiledFormatStyle(detailsReader, "TotalRowFormatStyle", this.aay);
-            DeserializeFiledFormatStyle(detailsReader, "FilterRowButtonStyle", this.abi);
-            DeserializeFiledFormatStyle(detailsReader, "FilterRowFormatStyle", this.aax);
-            DeserializeFiledFormatStyle(detailsReader, "FilterRowInfoButtonStyle", this.abj);
-            DeserializeFiledFormatStyle(detailsReader, "NewRecordFormatStyle", this.abk);
-            DeserializeFiledFormatStyle(detailsReader, "GroupCaptionFormatStyle", this.abg);
-            DeserializeFiledFormatStyle(detailsReader, "GroupTotalsFormatStyle", this.aaw);
+            DeserializeFiledFormatStyle(detailsReader, "HeaderFieldsFormatStyle", this.groupTotalRowFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "AlternatingColorFormatStyle", this.headerFormatStyleValue);
+            DeserializeFiledFormatStyle(detailsReader, "TotalRowFormatStyle", this.rowHeaderFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "FilterRowButtonStyle", this.previewRowFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "FilterRowFormatStyle", this.rowFormatStyleValue);
+            DeserializeFiledFormatStyle(detailsReader, "FilterRowInfoButtonStyle", this.selectedFormatStyleValue);
+            DeserializeFiledFormatStyle(detailsReader, "NewRecordFormatStyle", this.selectedInactiveFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "GroupCaptionFormatStyle", this.totalRowFormatStyle);
+            DeserializeFiledFormatStyle(detailsReader, "GroupTotalsFormatStyle", this.focusCellFormatStyle);
 
             this.aga = (ContentAlignment)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageAlignment", typeof(ContentAlignment), ContentAlignment.TopCenter);
-            this.afb = (GroupRowVisualStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupRowVisualStyle", typeof(GroupRowVisualStyle), GroupRowVisualStyle.Standard);
+            this.groupRowVisualStyle = (GroupRowVisualStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupRowVisualStyle", typeof(GroupRowVisualStyle), GroupRowVisualStyle.Standard);
 
             // Runs before ImageAlpha is deserialized into ve, keeping that order.
             initWatermarkObject();
             detailsReader.DeserializeObject("ImageAlpha", this.watermarkImage);
 
-            this.zc = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageTransparentColorKey", typeof(bool), false);
+            this.alternatingColors = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageTransparentColorKey", typeof(bool), false);
 
             // The default is null, so loading a layout saved without a background image clears any
             // image currently set.
             this.BackgroundImage = (Image)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImage", typeof(Image), null);
-            this.zb = (BackgroundImageDrawMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageDrawMode", typeof(BackgroundImageDrawMode), BackgroundImageDrawMode.Center);
-            this.aaq = (int)JanusLayoutReader.GetPropertyValue(detailsReader, "ColorTransparent", typeof(int), -1);
-            this.aar = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "TransparentAlphaMode", typeof(AlphaMode), AlphaMode.Opaque);
-            this.aas = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageCenterAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
-            this.aat = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageAlternateAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
-            this.aab = (float)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageAlpha", typeof(float), 0f);
+            this.backgroundImageDrawMode = (BackgroundImageDrawMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageDrawMode", typeof(BackgroundImageDrawMode), BackgroundImageDrawMode.Center);
+            this.defaultAlphaLevel = (int)JanusLayoutReader.GetPropertyValue(detailsReader, "ColorTransparent", typeof(int), -1);
+            this.defaultAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "TransparentAlphaMode", typeof(AlphaMode), AlphaMode.Opaque);
+            this.defaultBackColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageCenterAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
+            this.defaultForeColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageAlternateAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
+            this.defaultBlend = (float)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageAlpha", typeof(float), 0f);
 
-            this.aae = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "DrawFlatBorders", typeof(bool), true);
+            this.flatBorderInHeaders = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "DrawFlatBorders", typeof(bool), true);
 
-            this.zt = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "HeaderStyleColor", typeof(Color), SystemColors.ControlDark);
-            this.zv = (GridLineStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GridLineStyle", typeof(GridLineStyle), GridLineStyle.SmallDots);
+            this.gridLineColorValue = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "HeaderStyleColor", typeof(Color), SystemColors.ControlDark);
+            this.gridLineStyleValue = (GridLineStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GridLineStyle", typeof(GridLineStyle), GridLineStyle.SmallDots);
             this.xj = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupByBoxStyleColor", typeof(Color), SystemColors.ControlDark);
-            this.aac = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "BackColor", typeof(Color), SystemColors.Window);
+            this.blendColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "BackColor", typeof(Color), SystemColors.Window);
 
             this.BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "BorderStyle", typeof(BorderStyle), BorderStyle.SunkenLight3D);
 
@@ -241,10 +241,10 @@ namespace Janus.Windows.GridEX
             controlStyle.Reset();
             detailsReader.DeserializeObject("ControlStyle", controlStyle);
 
-            this.aag = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "OverrideControlStyleWithGridStyle", typeof(bool), false);
+            this.hasEditorsControlStyle = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "OverrideControlStyleWithGridStyle", typeof(bool), false);
 
-            aah.Reset();
-            detailsReader.DeserializeObject("GridControlStyle", aah);
+            editorsControlStyle.Reset();
+            detailsReader.DeserializeObject("GridControlStyle", editorsControlStyle);
 
             // Applied only when the key exists, so a layout lacking it keeps the current style
             // instead of switching to Standard; the same variable is reused for the keys that

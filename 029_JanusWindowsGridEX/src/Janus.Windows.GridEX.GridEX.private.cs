@@ -151,7 +151,7 @@ namespace Janus.Windows.GridEX
         /// Card-view counterpart of b(). It first tries to answer from the current card list in cardLayouts,
         /// otherwise it rebuilds cardLayouts by stacking cards from rowIndex back toward row 0. Cards fill
         /// columns top to bottom, and a new column starts when the client height would overflow.
-        /// Example with yq 4, no extra spacing, a bottom of 300 and cards 100 high: cards sit at Y
+        /// Example with cardSpacingValue 4, no extra spacing, a bottom of 300 and cards 100 high: cards sit at Y
         /// 4, 108, and the third (212 + 100 &gt; 300) moves to the next column.
         /// </summary>
         private int a(Graphics g, int rowIndex)
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
 			}
 			// When the requested row already has a card, the result comes from that card. A card
 			// with awc 0 gives firstRowIndex, otherwise the result is the row of the card with awc 1 whose Y
-			// equals yq. If no card matches, control falls through to a full rebuild.
+			// equals cardSpacingValue. If no card matches, control falls through to a full rebuild.
 			if (card != null)
 			{
 				if (card.awc == 0)
@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
 				}
 				foreach (Internal.CardLayoutInfo item in cardLayouts)
 				{
-					if (item.awc == 1 && item.awf.Y == yq)
+					if (item.awc == 1 && item.awf.Y == cardSpacingValue)
 					{
 						return item.a();
 					}
@@ -200,11 +200,11 @@ namespace Janus.Windows.GridEX
 			int columnIndex = 0;
 			GridEXFormatStyle cardStyle = GetCardCaptionFormatStyle();
 			Janus.Data.JanusRowManager rows = aR();
-			Point point = new Point(yq, yq);
+			Point point = new Point(cardSpacingValue, cardSpacingValue);
 			int extraSpacing = 0;
 			// Cards are spaced 5 pixels further apart only when the Cards style area's a() is
-			// non-null and ys is set.
-			if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
+			// non-null and cardBorders is set.
+			if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && cardBorders)
 			{
 				extraSpacing = 5;
 			}
@@ -230,7 +230,7 @@ namespace Janus.Windows.GridEX
 				tableStyle.Dispose();
 				// Only the very first card skips the height check, so it is placed even if it is
 				// taller than the client area.
-				if (point.Y == yq)
+				if (point.Y == cardSpacingValue)
 				{
 					cardItem.awf = point;
 				}
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                     // spacing is subtracted before testing the bottom edge.
                     if (point.Y - extraSpacing + cardItem.c() > clientRectangle.Bottom)
 					{
-						point.X += yo + yq + extraSpacing;
+						point.X += yo + cardSpacingValue + extraSpacing;
 						// A new column that would cross the right edge ends the layout. Row i does
 						// not fit, so the first row shown is i + 1.
 						if (point.X + cardItem.d() > clientRectangle.Right)
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
 							return i + 1;
 						}
 						columnIndex++;
-						point.Y = yq;
+						point.Y = cardSpacingValue;
 					}
 					cardItem.awf = point;
 				}
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
 				// later calls. i decreases, so layout proceeds toward row 0.
 				cardItem.awc = columnIndex;
 				cardLayouts.a(cardItem);
-				point.Y += cardItem.c() + yq + extraSpacing;
+				point.Y += cardItem.c() + cardSpacingValue + extraSpacing;
 				i--;
 				if (i >= 0 && i < rows.Count)
 				{
@@ -491,7 +491,7 @@ namespace Janus.Windows.GridEX
 			}
 			tryEndEdit();
 			W();
-			if (zi != FilterMode.None)
+			if (filterModeValue != FilterMode.None)
 			{
 				filterRow = null;
 				RootTable.RemoveFilter();
@@ -567,7 +567,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal GridEXSelectedItem s(int position)
 		{
-			if (xg == Janus.Windows.GridEX.SelectionMode.SingleSelection && selectedItems.Count > 0)
+			if (selectionMode == Janus.Windows.GridEX.SelectionMode.SingleSelection && selectedItems.Count > 0)
 			{
 				throw new System.InvalidOperationException();
 			}
@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX
 			}
 			// Position -2 is the filter row, which the row manager does not hold.
 			Janus.Data.JanusRow row = position == -2 ? dataSourceManager.FilterRow : dataSourceManager.RowManager[position];
-			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
+			if (selectionMode == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
 				foreach (GridEXSelectedItem selectedItem in selectedItems)
 				{
@@ -928,7 +928,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == -2)
 			{
-				return zi != Janus.Windows.GridEX.FilterMode.None;
+				return filterModeValue != Janus.Windows.GridEX.FilterMode.None;
 			}
 			else if (position == -1)
 			{
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies aau when HasRowError(row) holds, and aaw or abj when the
+		/// FormatStyle. After that it applies aau when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1181,11 +1181,11 @@ namespace Janus.Windows.GridEX
 			{
 				if (this.FocusCellDisplayMode == FocusCellDisplayMode.UseFocusCellFormatStyle)
 				{
-					bn8 = bn7.Merge(this.aaw);
+					bn8 = bn7.Merge(this.focusCellFormatStyle);
 				}
 				else
 				{
-					bn8 = bn7.Merge(this.abj);
+					bn8 = bn7.Merge(this.selectedFormatStyleValue);
 				}
 			}
 			else

@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Setting Default stores False, so after any set zl holds only True or False; n() runs on
+        /// Setting Default stores False, so after any set hideColumnsWhenGrouped holds only True or False; n() runs on
         /// every accepted set, even when the value is unchanged.
         /// </summary>
         [Description("Indicates whether columns are hidden when grouping by them.")]
@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zl;
+                return this.hideColumnsWhenGrouped;
             }
             set
             {
@@ -70,7 +70,7 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.False;
                     }
-                    this.zl = value;
+                    this.hideColumnsWhenGrouped = value;
                     this.n();
                 }
             }
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool HidesColumnsWhenGrouped()
         {
-            InheritableBoolean setting = this.zl;
+            InheritableBoolean setting = this.hideColumnsWhenGrouped;
             if (setting == InheritableBoolean.True)
             {
                 return true;
@@ -98,7 +98,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zm;
+                return this.allowRemoveColumns;
             }
             set
             {
@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.False;
                     }
-                    this.zm = value;
+                    this.allowRemoveColumns = value;
                 }
             }
         }
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool AllowsRemoveColumns()
         {
-            InheritableBoolean setting = this.zm;
+            InheritableBoolean setting = this.allowRemoveColumns;
             if (setting == InheritableBoolean.True)
             {
                 return true;
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Unlike most settings here, Default is stored as given and ShowsRowHeaders later treats
         /// it as false. An unchanged value does nothing; on a change each table in xv gets akz set,
-        /// but only when zk is true and xv exists, and n() then runs.
+        /// but only when columnAutoResize is true and xv exists, and n() then runs.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
         [Description("Determines whether row headers are shown.")]
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zn;
+                return this.rowHeaders;
             }
             set
             {
@@ -176,10 +176,10 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (this.zn != value)
+                    if (this.rowHeaders != value)
                     {
-                        this.zn = value;
-                        if (this.zk && this.xv != null)
+                        this.rowHeaders = value;
+                        if (this.columnAutoResize && this.xv != null)
                         {
                             foreach (GridEXTable table in this.xv)
                             {
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool ShowsRowHeaders()
         {
-            InheritableBoolean setting = this.zn;
+            InheritableBoolean setting = this.rowHeaders;
             if (setting == InheritableBoolean.True)
             {
                 return true;
@@ -214,7 +214,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zo;
+                return this.allowDelete;
             }
             set
             {
@@ -228,9 +228,9 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.False;
                     }
-                    if (this.zo != value)
+                    if (this.allowDelete != value)
                     {
-                        this.zo = value;
+                        this.allowDelete = value;
                     }
                 }
             }
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool AllowsDelete()
         {
-            InheritableBoolean setting = this.zo;
+            InheritableBoolean setting = this.allowDelete;
             if (setting == InheritableBoolean.True)
             {
                 return true;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zp;
+                return this.allowEdit;
             }
             set
             {
@@ -272,16 +272,16 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.True;
                     }
-                    if (this.zp != value)
+                    if (this.allowEdit != value)
                     {
                         // Turning editing off first commits through UpdateData(); if that returns
-                        // false the setter throws InvalidOperationException and zp keeps its old
+                        // false the setter throws InvalidOperationException and allowEdit keeps its old
                         // value, so a caller setting False must be ready to catch it.
                         if (value == InheritableBoolean.False && !this.UpdateData())
                         {
                             throw new InvalidOperationException();
                         }
-                        this.zp = value;
+                        this.allowEdit = value;
                         this.Invalidate();
                     }
                 }
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool AllowsEdit()
         {
-            InheritableBoolean setting = this.zp;
+            InheritableBoolean setting = this.allowEdit;
             if (setting == InheritableBoolean.False)
             {
                 return false;
@@ -325,7 +325,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zq;
+                return this.columnHeaders;
             }
             set
             {
@@ -339,9 +339,9 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.True;
                     }
-                    if (this.zq != value)
+                    if (this.columnHeaders != value)
                     {
-                        this.zq = value;
+                        this.columnHeaders = value;
                         this.n();
                     }
                 }
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool ShowsColumnHeaders()
         {
-            InheritableBoolean setting = this.zq;
+            InheritableBoolean setting = this.columnHeaders;
             if (setting == InheritableBoolean.False)
             {
                 return false;
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zr;
+                return this.columnSetHeaders;
             }
             set
             {
@@ -384,9 +384,9 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.True;
                     }
-                    if (this.zr != value)
+                    if (this.columnSetHeaders != value)
                     {
-                        this.zr = value;
+                        this.columnSetHeaders = value;
                         this.n();
                     }
                 }
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
         }
         internal bool ShowsColumnSetHeaders()
         {
-            InheritableBoolean setting = this.zr;
+            InheritableBoolean setting = this.columnSetHeaders;
             if (setting == InheritableBoolean.False)
             {
                 return false;
@@ -435,7 +435,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// When the bmo flag on controlStyle.Stylers.GridLines is set, or the object from controlStyle.Stylers.GridLines.a() exists, the
-        /// colour comes from that object's a(GridColors.Gridline); zt, the value behind
+        /// colour comes from that object's a(GridColors.Gridline); gridLineColorValue, the value behind
         /// GridLineColor, is returned only when bmo is false and that object is null.
         /// </summary>
         internal Color GetGridLineColor()
@@ -450,7 +450,7 @@ namespace Janus.Windows.GridEX
                 {
                     return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.Gridline);
                 }
-                return this.zt;
+                return this.gridLineColorValue;
             }
         }
         /// <summary>
@@ -464,7 +464,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zt;
+                return this.gridLineColorValue;
             }
             set
             {
@@ -474,9 +474,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (!this.zt.Equals(value))
+                    if (!this.gridLineColorValue.Equals(value))
                     {
-                        this.zt = value;
+                        this.gridLineColorValue = value;
                         this.Invalidate();
                     }
                 }
@@ -498,7 +498,7 @@ namespace Janus.Windows.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeGridLineColor()
         {
-            return !this.zt.Equals(SystemColors.ControlDark);
+            return !this.gridLineColorValue.Equals(SystemColors.ControlDark);
         }
         /// <summary>
         /// Default is stored unchanged here and resolved later by GetEffectiveGridLines; a real
@@ -511,7 +511,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zu;
+                return this.gridLinesValue;
             }
             set
             {
@@ -521,9 +521,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (this.zu != value)
+                    if (this.gridLinesValue != value)
                     {
-                        this.zu = value;
+                        this.gridLinesValue = value;
                         this.n();
                     }
                 }
@@ -534,13 +534,13 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal GridLines GetDefaultOrGridEXGridLines()
         {
-            if (this.zu == Janus.Windows.GridEX.GridLines.Default)
+            if (this.gridLinesValue == Janus.Windows.GridEX.GridLines.Default)
             {
                 return Janus.Windows.GridEX.GridLines.Both;
             }
             else
             {
-                return this.zu;
+                return this.gridLinesValue;
             }
         }
         /// <summary>
@@ -553,7 +553,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zv;
+                return this.gridLineStyleValue;
             }
             set
             {
@@ -567,9 +567,9 @@ namespace Janus.Windows.GridEX
                     {
                         value = GridLineStyle.SmallDots;
                     }
-                    if (this.zv != value)
+                    if (this.gridLineStyleValue != value)
                     {
-                        this.zv = value;
+                        this.gridLineStyleValue = value;
                         this.Invalidate();
                     }
                 }
@@ -632,7 +632,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zw;
+                return this.repeatHeadersValue;
             }
             set
             {
@@ -646,9 +646,9 @@ namespace Janus.Windows.GridEX
                     {
                         value = InheritableBoolean.True;
                     }
-                    if (this.zw != value)
+                    if (this.repeatHeadersValue != value)
                     {
-                        this.zw = value;
+                        this.repeatHeadersValue = value;
                         this.n();
                     }
                 }
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool RepeatsHeaders()
         {
-            if (this.zw == InheritableBoolean.False)
+            if (this.repeatHeadersValue == InheritableBoolean.False)
             {
                 return false;
             }
@@ -759,10 +759,10 @@ namespace Janus.Windows.GridEX
                     this.currentGridEXRow.DataChanged = value;
                     if (!value)
                     {
-                        // ym is forced false for the length of this block and restored afterwards,
+                        // autoEdit is forced false for the length of this block and restored afterwards,
                         // whatever the row type.
-                        bool oldState = this.ym;
-                        this.ym = false;
+                        bool oldState = this.autoEdit;
+                        this.autoEdit = false;
                         // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.a()
                         // and calls n() with the row position read before the cancel; yk is true
                         // only while this runs.
@@ -775,7 +775,7 @@ namespace Janus.Windows.GridEX
                             this.n(oldRow);
                             this.yk = false;
                         }
-                        this.ym = oldState;
+                        this.autoEdit = oldState;
                     }
                     // Both paths end by passing currentGridEXRow to f() and calling RefreshSummaryRows, so
                     // footer, total and group header rows are updated after the flag changes.
@@ -982,11 +982,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zx;
+                return this.continuousScroll;
             }
             set
             {
-                this.zx = value;
+                this.continuousScroll = value;
             }
         }
         /// <summary>
@@ -999,13 +999,13 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zy;
+                return this.emptyRows;
             }
             set
             {
-                if (this.zy != value)
+                if (this.emptyRows != value)
                 {
-                    this.zy = value;
+                    this.emptyRows = value;
                     this.n();
                 }
             }
@@ -1020,11 +1020,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zz;
+                return this.allowColumnDrag;
             }
             set
             {
-                this.zz = value;
+                this.allowColumnDrag = value;
             }
         }
         /// <summary>
@@ -1038,7 +1038,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aaa;
+                return this.expandableGroups;
             }
             set
             {
@@ -1048,9 +1048,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (this.aaa != value)
+                    if (this.expandableGroups != value)
                     {
-                        this.aaa = value;
+                        this.expandableGroups = value;
                         this.n();
                     }
                 }
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal bool GroupsExpandable()
         {
-            if (this.aaa == InheritableBoolean.False)
+            if (this.expandableGroups == InheritableBoolean.False)
             {
                 return false;
             }
@@ -1078,7 +1078,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aab;
+                return this.defaultBlend;
             }
             set
             {
@@ -1088,9 +1088,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (this.aab != value)
+                    if (this.defaultBlend != value)
                     {
-                        this.aab = value;
+                        this.defaultBlend = value;
                         this.Invalidate();
                     }
                 }
@@ -1106,7 +1106,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aac;
+                return this.blendColor;
             }
             set
             {
@@ -1116,9 +1116,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (!this.aac.Equals(value))
+                    if (!this.blendColor.Equals(value))
                     {
-                        this.aac = value;
+                        this.blendColor = value;
                         this.Invalidate();
                     }
                 }
@@ -1139,7 +1139,7 @@ namespace Janus.Windows.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeBlendColor()
         {
-            return !this.aac.Equals(SystemColors.Window);
+            return !this.blendColor.Equals(SystemColors.Window);
         }
         /// <summary>
         /// No Default mapping; a change repaints with Invalidate(), and an equal value does
@@ -1152,7 +1152,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aad;
+                return this.focusStyle;
             }
             set
             {
@@ -1162,9 +1162,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (value != this.aad)
+                    if (value != this.focusStyle)
                     {
-                        this.aad = value;
+                        this.focusStyle = value;
                         this.Invalidate();
                     }
                 }
@@ -1180,13 +1180,13 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aae;
+                return this.flatBorderInHeaders;
             }
             set
             {
-                if (value != this.aae)
+                if (value != this.flatBorderInHeaders)
                 {
-                    this.aae = value;
+                    this.flatBorderInHeaders = value;
                     this.Invalidate();
                 }
             }
@@ -1213,11 +1213,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aag;
+                return this.hasEditorsControlStyle;
             }
             set
             {
-                this.aag = value;
+                this.hasEditorsControlStyle = value;
             }
         }
         /// <summary>
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aah;
+                return this.editorsControlStyle;
             }
         }
         /// <summary>
@@ -1244,7 +1244,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aai;
+                return this.tabKeyBehavior;
             }
             set
             {
@@ -1254,7 +1254,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    this.aai = value;
+                    this.tabKeyBehavior = value;
                 }
             }
         }
@@ -1268,11 +1268,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aaj;
+                return this.enterKeyBehavior;
             }
             set
             {
-                this.aaj = value;
+                this.enterKeyBehavior = value;
             }
         }
         /// <summary>
@@ -1285,15 +1285,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aak;
+                return this.acceptsEscape;
             }
             set
             {
-                this.aak = value;
+                this.acceptsEscape = value;
             }
         }
         /// <summary>
-        /// Hidden and obsolete; the value is only stored in aal here.
+        /// Hidden and obsolete; the value is only stored in imageSource here.
         /// </summary>
         [Category("Behavior")]
         [DefaultValue(Janus.Windows.GridEX.ImageSource.ExternalImageList)]
@@ -1305,11 +1305,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aal;
+                return this.imageSource;
             }
             set
             {
-                this.aal = value;
+                this.imageSource = value;
             }
         }
 
