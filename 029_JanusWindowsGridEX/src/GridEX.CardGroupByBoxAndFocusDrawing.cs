@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
             // Each item's rectangle is intersected with o(). Headers and cells with an empty
             // intersection are skipped. Selector, caption, expand box and other items are drawn
             // regardless and rely on the clipping area passed to DrawRow.
-            foreach (LayoutItem item in rowElement.avy)
+            foreach (LayoutItem item in rowElement.itemsValue)
             {
                 Rectangle rect3 = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                 rect3 = Rectangle.Intersect(rect3, ClientRectangle);
@@ -123,7 +123,7 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle hotFormatStyle;
 
                                 // aau is layered on top only when HasRowError(rowElement.awg) returns true.
-                                if (HasRowError(rowElement.awg))
+                                if (HasRowError(rowElement.gridEXRowValue))
                                     hotFormatStyle = formatting.Merge(aau);
                                 else
                                     hotFormatStyle = formatting;

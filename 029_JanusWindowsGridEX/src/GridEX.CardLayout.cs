@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
             captionHeight = imageSize.Height;
 
             Janus.Windows.GridEX.Internal.CardLayoutInfo renderer = new Janus.Windows.GridEX.Internal.CardLayoutInfo(Janus.Windows.GridEX.Internal.LayoutRowType.DataRow, RootTable);
-			renderer.awg = row;
+			renderer.gridEXRowValue = row;
 
 			int caption_0001 = 0;
 
@@ -473,7 +473,7 @@ namespace Janus.Windows.GridEX
                 if (this.showErrors && HasRowError(row))
                     item.CaptionImage = this.bv();
 
-                renderer.avy.Add(item);
+                renderer.itemsValue.Add(item);
 
                 if (expandableCards)
                 {
@@ -481,7 +481,7 @@ namespace Janus.Windows.GridEX
                     // captionItem.bay is set to that size plus 4.
                     item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardExpandBox, renderer, null, new Rectangle(cardWidth - caption_0001 - 2, 0, caption_0001, caption_0001));
                     captionItem.RightMargin = caption_0001 + 4;
-                    renderer.avy.Add(item);
+                    renderer.itemsValue.Add(item);
                 }
 
                 bool isSelectorVisible = false;
@@ -509,7 +509,7 @@ namespace Janus.Windows.GridEX
                     r.X = 2;
 
                     item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardSelector, renderer, selectorColumn, r);
-                    renderer.avy.Add(item);
+                    renderer.itemsValue.Add(item);
                     renderer.awa = item;
                 }
             }
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
 										break;
 								}
 
-								renderer.avy.Add(item2);
+								renderer.itemsValue.Add(item2);
 
 								columnStart += maxCaptionWidth + cardInnerSpacing;
 							}
@@ -738,7 +738,7 @@ namespace Janus.Windows.GridEX
 								else
 									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - cardInnerSpacing * 2, columnHeight);
 
-								renderer.avy.Add(item2);
+								renderer.itemsValue.Add(item2);
 							}
 
 							dist += columnHeight + cardInnerSpacing;

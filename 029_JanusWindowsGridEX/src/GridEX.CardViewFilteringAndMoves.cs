@@ -1458,7 +1458,7 @@ namespace Janus.Windows.GridEX
             {
                 foreach (GridEXTable t in xv)
                 {
-                    t.akz = true;
+                    t.needsLayout = true;
                 }
                 n();
             }

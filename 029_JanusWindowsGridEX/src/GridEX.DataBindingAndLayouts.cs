@@ -1124,7 +1124,7 @@ namespace Janus.Windows.GridEX
          // With ColumnAutoResize on, the columns are fitted again to the new client width.
          if (columnAutoResize && xv != null)
             foreach (GridEXTable table in xv)
-               table.akz = true;
+               table.needsLayout = true;
          t();
          RepaintControl();
          base.OnClientResize();
@@ -1171,7 +1171,7 @@ namespace Janus.Windows.GridEX
                // scroll offsets restart at 0.
                if (RootTable != null)
                {
-                  RootTable.akz = true;
+                  RootTable.needsLayout = true;
                }
 
                t();

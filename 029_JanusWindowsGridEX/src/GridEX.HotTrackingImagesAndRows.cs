@@ -155,9 +155,9 @@ namespace Janus.Windows.GridEX
 					{
 						// Card items are scanned from last to first, so where item rectangles
 						// overlap, the one later in avy wins.
-						for (i = jcnc.avy.Count - 1; i >= 0; i--)
+						for (i = jcnc.itemsValue.Count - 1; i >= 0; i--)
 						{
-							jnsc2 = (LayoutItem)jcnc.avy[i];
+							jnsc2 = (LayoutItem)jcnc.itemsValue[i];
 							if (jnsc2.Visible)
 							{
 								rect = this.AdjustCalcRectangle(jnsc2.GetBounds(), jnsc2.Scrollable);
@@ -726,7 +726,7 @@ namespace Janus.Windows.GridEX
 				return -1;
 		    foreach (CardLayoutInfo record in this.cardLayouts)
 		    {
-                foreach (LayoutItem node in record.avy)
+                foreach (LayoutItem node in record.itemsValue)
                 {
                     if (node.ItemType == LayoutItemType.CardExpandBox)
                     {

@@ -1527,7 +1527,7 @@ namespace Janus.Windows.GridEX
                         Janus.Windows.GridEX.Internal.CardLayoutInfo card = cardLayouts[k];
                         if (card.a() == row)
                         {
-                            foreach (LayoutItem cell in card.avy)
+                            foreach (LayoutItem cell in card.itemsValue)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)
                                 {
                                     Rectangle bounds = this.AdjustCalcRectangle(cell.GetBounds(), cell.Scrollable);

@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
         [DefaultValue(ColumnAutoSizeMode.AllCellsAndHeader), Description("Determines how the size of column is calculated when its AutoSize method is used.")]
         public ColumnAutoSizeMode ColumnAutoSizeMode
         {
-            get => afp;
+            get => columnAutoSizeMode;
             set
 			{
 				if (!Enum.IsDefined(typeof (ColumnAutoSizeMode), value))
@@ -699,8 +699,8 @@ namespace Janus.Windows.GridEX
 				// Default is stored as AllCellsAndHeader, so the setter never stores Default.
 				if (value == ColumnAutoSizeMode.Default)
 					value = ColumnAutoSizeMode.AllCellsAndHeader;
-				if (afp != value)
-					afp = value;
+				if (columnAutoSizeMode != value)
+					columnAutoSizeMode = value;
 			}
 		}
         

@@ -716,7 +716,7 @@ namespace Janus.Windows.GridEX
             {
                 foreach (CardLayoutInfo card in this.cardLayouts)
                 {
-                    if (card.awg.Position == rowPosition)
+                    if (card.gridEXRowValue.Position == rowPosition)
                     {
                         return AdjustCalcRectangle(card.cly(), true);
                     }

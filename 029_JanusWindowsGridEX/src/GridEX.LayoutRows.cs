@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX
             {
                 foreach (GridEXTable childTable in xv)
                 {
-                    if (childTable.akz)
+                    if (childTable.needsLayout)
                     {
                         childTable.AutoSizeColumns(clientBounds.Width);
                     }

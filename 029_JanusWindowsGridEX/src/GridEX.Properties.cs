@@ -844,7 +844,7 @@ namespace Janus.Windows.GridEX
 						{
 							GridEXTable table = wq.Column.Table;
 							table.ResizeColumn(wq.Column, columnArgs.ProposedWidth);
-							table.akz = true;
+							table.needsLayout = true;
 							this.n();
 						}
 						else

@@ -813,14 +813,14 @@ namespace Janus.Windows.GridEX
                         {
                             continue;
                         }
-                        result = card.awg.Position;
+                        result = card.gridEXRowValue.Position;
                         break;
                     }
                     else
                     {
                         if (cardBounds.Right <= ClientRectangle.Right)
                         {
-                            result = card.awg.Position;
+                            result = card.gridEXRowValue.Position;
                             break;
                         }
                     }

@@ -198,8 +198,8 @@ namespace Janus.Windows.GridEX
                 writer.AddValue(global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), this.afn);
             if (!this.selectOnExpand)
                 writer.AddValue(global::a.ciu("ᒼᓎᓕᓎᓌᓝᒸᓗᒮᓡᓙᓊᓗᓍ"), this.selectOnExpand);
-            if (this.afp != default(ColumnAutoSizeMode))
-                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒼᓒᓣᓎᒶᓘᓍᓎ"), this.afp);
+            if (this.columnAutoSizeMode != default(ColumnAutoSizeMode))
+                writer.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒼᓒᓣᓎᒶᓘᓍᓎ"), this.columnAutoSizeMode);
             if (this.filterRowButtonStyle != FilterRowButtonStyle.ClearButton)
                 writer.AddValue("FilterRowButtonStyle", this.filterRowButtonStyle);
             if (this.defaultFilterRowComparison != default(FilterConditionOperator))

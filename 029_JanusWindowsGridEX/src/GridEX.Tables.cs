@@ -14,10 +14,10 @@ namespace Janus.Windows.GridEX
 		private bool yn;
 
 		// How a column's AutoSize measures it (ColumnAutoSizeMode; never Default).
-		private ColumnAutoSizeMode afp = ColumnAutoSizeMode.AllCellsAndHeader;
+		private ColumnAutoSizeMode columnAutoSizeMode = ColumnAutoSizeMode.AllCellsAndHeader;
 
 		// How the current cell moves through the columns of tables laid out in column sets (ColumnSetNavigation).
-		private ColumnSetNavigation zs = ColumnSetNavigation.Row;
+		private ColumnSetNavigation columnSetNavigation = ColumnSetNavigation.Row;
 
 		// A table's row headers and row separators: the grid's row header style with the table's.
 		internal GridEXFormatStyle GetRowHeaderFormatStyle(GridEXTable table)

@@ -879,7 +879,7 @@ namespace Janus.Windows.GridEX
                 column.AllowSize = false;
                 column.Table.ResizeColumn(column, maxWidth);
                 column.AllowSize = allowSize;
-                column.Table.akz = true;
+                column.Table.needsLayout = true;
                 n();
             }
             else

@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX
         internal Internal.LayoutRowInfo d(Graphics graphics, GridEXRow row, JanusRow parent,
                GridEXFormatStyle formatStyle, int leftCellIndex)
         {
-            if (ajz == CellLayoutMode.UseColumnSets)
+            if (cellLayoutMode == CellLayoutMode.UseColumnSets)
             {
                 return BuildGroupTotalPartialRow(graphics, row, parent, formatStyle, leftCellIndex);
             }
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX
         internal Internal.LayoutRowInfo a(Graphics graphics, GridEXRow row, JanusRow parent, GridEXFormatStyle formatStyle,
                                   int specifiedWidth, int leftCellIndex)
         {
-            if (ajz == CellLayoutMode.UseColumnSets)
+            if (cellLayoutMode == CellLayoutMode.UseColumnSets)
             {
                 return BuildPartialRow(graphics, row, parent, formatStyle, specifiedWidth, leftCellIndex);
             }
@@ -372,9 +372,9 @@ namespace Janus.Windows.GridEX
 
                     groupStyle = emptyStyle.a(row.a());
                     cellFormatStyle = groupStyle.Merge(GridEX.PreviewRowFormatStyle);
-                    if (aly != null)
+                    if (previewRowFormatStyleValue != null)
                     {
-                        GridEXFormatStyle tmpCFS = cellFormatStyle.Merge(aly);
+                        GridEXFormatStyle tmpCFS = cellFormatStyle.Merge(previewRowFormatStyleValue);
                         cellFormatStyle.Dispose();
                         cellFormatStyle = tmpCFS;
                     }
@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
                     foreach (LayoutItem cellLayout in rItem.items)
                     {
                         if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.Top && 
-                            ajz == CellLayoutMode.UseColumns &&
+                            cellLayoutMode == CellLayoutMode.UseColumns &&
                             (cellLayout.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
                                 cellLayout.Borders = cellLayout.Borders ^ BorderFlags.Bottom;
                     }

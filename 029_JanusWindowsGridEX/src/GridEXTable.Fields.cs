@@ -6,51 +6,51 @@ namespace Janus.Windows.GridEX
 {
 	public partial class GridEXTable
 	{
-		private CellLayoutMode ajz; // CellLayoutMode
-		private GridEXFormatStyle aly; // PreviewRowFormatStyle
-		private GridEXFormatStyle alu; // GetGroupFormatStyle
-		private GridEXFormatStyle alt; // AlternatingRowFormatStyle
-		private GridEXFormatStyle alo; // GroupByBoxInfoFormatStyle
-		private GridEXFormatStyle alp; // RowFormatStyle
-		private GridEXFormatStyle alr; // HeaderFormatStyle
-		private GridEXFormatStyle alq; // RowHeaderFormatStyle
-		private GridEXFormatStyle alw; // TotalRowFormatStyle
-		private GridEXFormatStyle alv; // GroupTotalRowFormatStyle
-		private GridEX ajx; // GridEX
-		private GridEXFormatStyle als; // TableHeaderFormatStyle
-		private GridEXFormatStyle alx; // NewRowFormatStyle
-		private InheritableBoolean aka; // ColumnSetHeaders
-		internal bool akz; // the layout is to be built again
-		private Pen akp; // GridLinePen
-		private bool ake; // PreviewRow
+		private CellLayoutMode cellLayoutMode; // CellLayoutMode
+		private GridEXFormatStyle previewRowFormatStyleValue; // PreviewRowFormatStyle
+		private GridEXFormatStyle groupFormatStyle; // GetGroupFormatStyle
+		private GridEXFormatStyle alternatingRowFormatStyleValue; // AlternatingRowFormatStyle
+		private GridEXFormatStyle groupByBoxInfoFormatStyleValue; // GroupByBoxInfoFormatStyle
+		private GridEXFormatStyle rowFormatStyleValue; // RowFormatStyle
+		private GridEXFormatStyle headerFormatStyleValue; // HeaderFormatStyle
+		private GridEXFormatStyle rowHeaderFormatStyleValue; // RowHeaderFormatStyle
+		private GridEXFormatStyle totalRowFormatStyleValue; // TotalRowFormatStyle
+		private GridEXFormatStyle groupTotalRowFormatStyleValue; // GroupTotalRowFormatStyle
+		private GridEX gridEXValue; // GridEX
+		private GridEXFormatStyle tableHeaderFormatStyleValue; // TableHeaderFormatStyle
+		private GridEXFormatStyle newRowFormatStyleValue; // NewRowFormatStyle
+		private InheritableBoolean columnSetHeadersValue; // ColumnSetHeaders
+		internal bool needsLayout; // the layout is to be built again
+		private Pen gridLinePen; // GridLinePen
+		private bool previewRow; // PreviewRow
 		private int akc;
-		private InheritableBoolean aln; // UseGroupRowSelector
-		private InheritableBoolean alf; // TableHeader
-		private RowHeaderContent alm; // RowHeaderContent
-		private GridLines akn; // GridLines
-		private InheritableBoolean aks; // RepeatHeaders
-		private string alk; // CellToolTipText
-		private GridLineStyle ako; // GridLineStyle
-		private InheritableBoolean akq; // AllowEdit
-		private InheritableBoolean ald; // ExpandableGroups
-		private InheritableBoolean aki; // ColumnHeaders
-		private InheritableBoolean akk; // RowHeaders
-		private InheritableBoolean akr; // AllowDelete
+		private InheritableBoolean useGroupRowSelector; // UseGroupRowSelector
+		private InheritableBoolean tableHeaderValue; // TableHeader
+		private RowHeaderContent rowHeaderContentValue; // RowHeaderContent
+		private GridLines gridLinesValue; // GridLines
+		private InheritableBoolean repeatHeadersValue; // RepeatHeaders
+		private string cellToolTipTextValue; // CellToolTipText
+		private GridLineStyle gridLineStyleValue; // GridLineStyle
+		private InheritableBoolean allowEditValue; // AllowEdit
+		private InheritableBoolean expandableGroupsValue; // ExpandableGroups
+		private InheritableBoolean columnHeadersValue; // ColumnHeaders
+		private InheritableBoolean rowHeadersValue; // RowHeaders
+		private InheritableBoolean allowDeleteValue; // AllowDelete
 		private bool akw;
-		private bool akx; // ShowGroupConditionCount
-		private InheritableBoolean alc; // AllowRemoveColumns
-		private InheritableBoolean alb; // HideColumnsWhenGrouped
-		private PropertyDescriptor akd; // PropTotalRowDescriptor
-		private GridEXColumnSetCollection ajy; // ColumnSets
-		private Internal.ColumnPrintLayout ala; // the print layout of the columns, made when the table is first printed
-		private CellToolTip all; // CellToolTip
-		private GridEXFormatConditionCollection akt; // FormatConditions
-		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
+		private bool showGroupConditionCount; // ShowGroupConditionCount
+		private InheritableBoolean allowRemoveColumnsValue; // AllowRemoveColumns
+		private InheritableBoolean hideColumnsWhenGroupedValue; // HideColumnsWhenGrouped
+		private PropertyDescriptor propTotalRowDescriptor; // PropTotalRowDescriptor
+		private GridEXColumnSetCollection columnSetsValue; // ColumnSets
+		private Internal.ColumnPrintLayout printLayout; // the print layout of the columns, made when the table is first printed
+		private CellToolTip cellToolTipValue; // CellToolTip
+		private GridEXFormatConditionCollection formatConditions; // FormatConditions
+		private GridEXFormatCondition groupCondition; // the table's own condition, which the conditions collection owns
 
 		// Drops the print layouts of the table and its child tables: the next print builds them again.
 		internal void ResetPrintLayout()
 		{
-			this.ala = null;
+			this.printLayout = null;
 			foreach (GridEXTable childTable in this.ChildTables)
 				childTable.ResetPrintLayout();
 		}
@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX
 		// Whether the header shows the column sets' headers over their columns' headers.
 		internal bool IsFlatMultiHeader()
 		{
-			return this.ajz == CellLayoutMode.UseColumnSets && this._ShowColumnSetHeaders();
+			return this.cellLayoutMode == CellLayoutMode.UseColumnSets && this._ShowColumnSetHeaders();
 		}
 
 		// The height of the table's caption header: a line of its header style's font, at least as tall as the
@@ -77,10 +77,10 @@ namespace Janus.Windows.GridEX
 		// The grid lines' colour or style changed: the pen is made again and the grid lays out again.
 		private void OnGridLineChanged()
 		{
-			if (this.akp != null)
+			if (this.gridLinePen != null)
 			{
-				this.akp.Dispose();
-				this.akp = null;
+				this.gridLinePen.Dispose();
+				this.gridLinePen = null;
 			}
 			this.OnChanged();
 		}
@@ -89,7 +89,7 @@ namespace Janus.Windows.GridEX
 		// False).
 		internal bool IsExpandable()
 		{
-			return this.ald != InheritableBoolean.False;
+			return this.expandableGroupsValue != InheritableBoolean.False;
 		}
 
 		// Whether the table has no child tables, and whether it is a child table.
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The user data of the table (Tag).
-		private object alj;
+		private object tagValue;
 
 		// Whether the table's layout adds the filter row: the grid filters through it.
 		internal bool IsAddingFilterRow
@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX
 		// Whether the rows show a preview row: it is on and names the field it shows.
 		internal bool HasPreview
 		{
-			get { return this.ake && !string.IsNullOrEmpty(this.previewRowMember); }
+			get { return this.previewRow && !string.IsNullOrEmpty(this.previewRowMember); }
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.akv;
+				return this.groupCondition;
 			}
 		}
 
@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.akw && this.akv.Enabled;
+				return this.akw && this.groupCondition.Enabled;
 			}
 			set
 			{
@@ -69,13 +69,13 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.akx;
+				return this.showGroupConditionCount;
 			}
 			set
 			{
-				if (value != this.akx)
+				if (value != this.showGroupConditionCount)
 				{
-					this.akx = value;
+					this.showGroupConditionCount = value;
 					this.OnChanged();
 				}
 			}
@@ -178,7 +178,7 @@ namespace Janus.Windows.GridEX
 		{
 			// The widths set while the columns are fitted are the layout's own: they lay the grid out no second time.
 			this.IsAutoSizing = true;
-			if (this.ajz == CellLayoutMode.UseColumns)
+			if (this.cellLayoutMode == CellLayoutMode.UseColumns)
 			{
 				this.AutoSizeSingleCellColumns(width);
 				this.IsAutoSizing = false;
@@ -190,7 +190,7 @@ namespace Janus.Windows.GridEX
 
 		internal void ResizeColumn(GridEXColumn column, int width)
 		{
-			if (this.GridEX == null || this.ajz != CellLayoutMode.UseColumns)
+			if (this.GridEX == null || this.cellLayoutMode != CellLayoutMode.UseColumns)
 			{
 				return;
 			}
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 
 		private void AutoSizeSingleCellColumns(int width)
 		{
-			this.akz = false;
+			this.needsLayout = false;
 			int indentWidth = this.GetGroupIndent(true);
 			if (this.ShouldDisplayRowHeaders)
 			{
@@ -329,7 +329,7 @@ namespace Janus.Windows.GridEX
 				if (this.SelfReferencingSettings.AutoSizeColumnOnExpand)
 				{
 					this.GridEX.AutoSizeColumn(expandColumn, false);
-					this.akz = false;
+					this.needsLayout = false;
 					return;
 				}
 			}
@@ -410,7 +410,7 @@ namespace Janus.Windows.GridEX
 
 		private void AutoSizeColumnSets(int width)
 		{
-			this.akz = false;
+			this.needsLayout = false;
 			int indentWidth = this.GetGroupIndent(true);
 			if (this.ShouldDisplayRowHeaders)
 			{
@@ -419,7 +419,7 @@ namespace Janus.Windows.GridEX
 			int minimumWidth = 0;
 			int sizableWidth = 0;
 			int totalWidth = 0;
-			foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+			foreach (GridEXColumnSet gridEXColumnSet in this.columnSetsValue)
 			{
 				if (gridEXColumnSet.Visible)
 				{
@@ -443,7 +443,7 @@ namespace Janus.Windows.GridEX
 			minimumWidth += indentWidth;
 			if (minimumWidth >= width)
 			{
-				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				foreach (GridEXColumnSet gridEXColumnSet in this.columnSetsValue)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.AllowSize)
 					{
@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX
 				totalWidth += indentWidth;
 				int delta = width - totalWidth;
 				int distributed = 0;
-				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				foreach (GridEXColumnSet gridEXColumnSet in this.columnSetsValue)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.AllowSize)
 					{
@@ -473,15 +473,15 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[this.ajy.Count];
-				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[this.columnSetsValue.Count];
+				foreach (GridEXColumnSet gridEXColumnSet in this.columnSetsValue)
 				{
 					orderedColumnSets[gridEXColumnSet.Position] = gridEXColumnSet;
 				}
 				while (distributed != delta)
 				{
 					int changedCount = 0;
-					for (int j = this.ajy.Count - 1; j >= 0; j--)
+					for (int j = this.columnSetsValue.Count - 1; j >= 0; j--)
 					{
 						GridEXColumnSet gridEXColumnSet = orderedColumnSets[j];
 						if (distributed != delta && gridEXColumnSet.Visible && gridEXColumnSet.AllowSize)
@@ -510,18 +510,18 @@ namespace Janus.Windows.GridEX
 
 		internal int GetPrintPageCount()
 		{
-			if (this.ala != null)
+			if (this.printLayout != null)
 			{
-				return this.ala.LevelCount;
+				return this.printLayout.LevelCount;
 			}
 			return 0;
 		}
 
 		internal void PreparePrintLayout(GridEXPrintDocument printDocument, Rectangle bounds)
 		{
-			if (this.ala == null)
+			if (this.printLayout == null)
 			{
-				this.ala = new ColumnPrintLayout(this);
+				this.printLayout = new ColumnPrintLayout(this);
 				int indentWidth = this.GetGroupIndent(printDocument.PrintHierarchical);
 				if (this.ShouldDisplayRowHeaders)
 				{
@@ -529,13 +529,13 @@ namespace Janus.Windows.GridEX
 				}
 				if (printDocument.FitColumns == FitColumnsMode.SizingNone)
 				{
-					this.ala.a(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
+					this.printLayout.a(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
 					return;
 				}
-				this.ala.a(indentWidth, printDocument.ExpandFarColumn);
+				this.printLayout.a(indentWidth, printDocument.ExpandFarColumn);
 				if (printDocument.FitColumns == FitColumnsMode.SizingColumns)
 				{
-					this.ala.Levels[0].cje(bounds.Width);
+					this.printLayout.Levels[0].cje(bounds.Width);
 				}
 			}
 		}
@@ -547,7 +547,7 @@ namespace Janus.Windows.GridEX
 			int indent = 0;
 			int columnSetHeaderHeight = 0;
 			int headerRowCount;
-			if (this.ajz == CellLayoutMode.UseColumns)
+			if (this.cellLayoutMode == CellLayoutMode.UseColumns)
 			{
 				headerRowCount = 1;
 			}
@@ -579,9 +579,9 @@ namespace Janus.Windows.GridEX
 			for (int i = 0; i < headerRowCount; i++)
 			{
 				rowHeights[i] = defaultRowHeight;
-				for (int j = 0; j < this.ala.LevelCount; j++)
+				for (int j = 0; j < this.printLayout.LevelCount; j++)
 				{
-					ColumnPrintLayout page = this.ala.Levels[j];
+					ColumnPrintLayout page = this.printLayout.Levels[j];
 					for (int k = 0; k < page.Count; k++)
 					{
 						PrintHeaderCell cell = page.GetColumnSetInfo(i, k);
@@ -620,10 +620,10 @@ namespace Janus.Windows.GridEX
 				}
 				layout.Height += rowHeights[i];
 			}
-			if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
+			if (this._ShowColumnSetHeaders() && this.cellLayoutMode == CellLayoutMode.UseColumnSets)
 			{
 				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.columnSetHeaderLines;
-				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				foreach (GridEXColumnSet gridEXColumnSet in this.columnSetsValue)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.HeaderStyle != null)
 					{
@@ -698,11 +698,11 @@ namespace Janus.Windows.GridEX
 			int pageLeft = layout.Left;
 			int pendingIndent = indent;
 			int headerTop = layout.Top;
-			for (int pageIndex = 0; pageIndex < this.ala.LevelCount; pageIndex++)
+			for (int pageIndex = 0; pageIndex < this.printLayout.LevelCount; pageIndex++)
 			{
 				layout.Top = headerTop;
-				ColumnPrintLayout page = this.ala.Levels[pageIndex];
-				if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
+				ColumnPrintLayout page = this.printLayout.Levels[pageIndex];
+				if (this._ShowColumnSetHeaders() && this.cellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
 					layout.Left = pageLeft;

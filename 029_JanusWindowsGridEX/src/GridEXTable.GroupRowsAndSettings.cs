@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX
 
         internal LayoutRowInfo GetGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
         {
-            if (this.ajz == CellLayoutMode.UseColumnSets)
+            if (this.cellLayoutMode == CellLayoutMode.UseColumnSets)
             {
                 return BuildGroupTotalPartialRow(
                     graphics, group, gBand, groupStyle, freezeLevel); 
@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX
 
 		internal void LayoutGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel, LayoutRowInfo row, LayoutItem gridEXGroup)
 		{
-            if (this.ajz == CellLayoutMode.UseColumnSets)
+            if (this.cellLayoutMode == CellLayoutMode.UseColumnSets)
 			{
                 return;
 			}
@@ -575,12 +575,12 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(GridLines.Default)]
 		public GridLines GridLines
 		{
-			get {return this.akn;}
+			get {return this.gridLinesValue;}
 			set
 			{
-				if (value != this.akn)
+				if (value != this.gridLinesValue)
 				{
-					this.akn = value;
+					this.gridLinesValue = value;
                     OnGridLineChanged();
 				}
 			}
@@ -588,12 +588,12 @@ namespace Janus.Windows.GridEX
 
 		internal GridLines GetDefaultOrGridEXGridLines()
 		{
-			switch (this.akn)
+			switch (this.gridLinesValue)
 			{
 				case GridLines.Default:
 				    return (GridEX != null) ? GridEX.GetDefaultOrGridEXGridLines() : GridLines.Both;
 				default:
-					return this.akn;
+					return this.gridLinesValue;
 			}
 		}
 
@@ -604,12 +604,12 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(GridLineStyle.Default)]
 		public GridLineStyle GridLineStyle
 		{
-			get {return this.ako;}
+			get {return this.gridLineStyleValue;}
 			set
 			{
-				if (value != this.ako)
+				if (value != this.gridLineStyleValue)
 				{
-					this.ako = value;
+					this.gridLineStyleValue = value;
                     OnGridLineChanged();
 				}
 			}
@@ -632,42 +632,42 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.akp == null)
+				if (this.gridLinePen == null)
 				{
-					GridLineStyle gridLineStyle = this.ako;
+					GridLineStyle gridLineStyle = this.gridLineStyleValue;
 					if (gridLineStyle == GridLineStyle.Default)
 					{
                         if(GridEX !=  null)gridLineStyle = this.GridEX.GridLineStyle;
 					}
 					if (gridLineStyle == GridLineStyle.Solid)
 					{
-						this.akp = new Pen(this.GetDefaultOrGridLineColor(), 1);
+						this.gridLinePen = new Pen(this.GetDefaultOrGridLineColor(), 1);
 					}
 					else
 					{
                         if (this.GridEX != null)
                         {
                             GridEXFormatStyle style = this.GridEX.GetDefaultFormatStyle(this);
-                            this.akp = Internal.JNSCK.GetHatchPen(this.GetDefaultOrGridLineColor(), style.BackColor);
+                            this.gridLinePen = Internal.JNSCK.GetHatchPen(this.GetDefaultOrGridLineColor(), style.BackColor);
                         }
                         else
                         {
-                            this.akp = Internal.JNSCK.GetHatchPen(this.GetDefaultOrGridLineColor(), System.Drawing.SystemColors.Window);
+                            this.gridLinePen = Internal.JNSCK.GetHatchPen(this.GetDefaultOrGridLineColor(), System.Drawing.SystemColors.Window);
                         }
 						
 					}
 				}
 
-				return this.akp;
+				return this.gridLinePen;
 			}
 		}
 
 		internal void DisposeResources()
 		{
-			if (this.akp != null)
+			if (this.gridLinePen != null)
 			{
-				this.akp.Dispose();
-				this.akp = null;
+				this.gridLinePen.Dispose();
+				this.gridLinePen = null;
 			}
 
 			if (this.ChildTables != null)
@@ -742,7 +742,7 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean AllowEdit
 		{
-			get {return this.akq;}
+			get {return this.allowEditValue;}
 			set
 			{
 				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
@@ -750,7 +750,7 @@ namespace Janus.Windows.GridEX
 					throw new InvalidEnumArgumentException();
 				}
 
-                if (this.akq != value)
+                if (this.allowEditValue != value)
                 {
                     if (this.GridEX != null)
                     {
@@ -769,7 +769,7 @@ namespace Janus.Windows.GridEX
                             throw new InvalidOperationException();
                         }
                     }
-                    this.akq = value;
+                    this.allowEditValue = value;
                 }
 			}
 		}
@@ -781,7 +781,7 @@ namespace Janus.Windows.GridEX
         /// <returns>A boolean indicating the value of the setting during execution.</returns>
 		internal bool GetDefaultOrGridEXAllowEdit()
 		{
-			switch (this.akq)
+			switch (this.allowEditValue)
 			{
 				case InheritableBoolean.False:
 					return false;
@@ -802,14 +802,14 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether the user can delete rows.")]
 		public InheritableBoolean AllowDelete
 		{
-			get {return this.akr;}
+			get {return this.allowDeleteValue;}
 			set
 			{
 				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				this.akr = value;
+				this.allowDeleteValue = value;
 			}
 		}
 
@@ -820,7 +820,7 @@ namespace Janus.Windows.GridEX
         /// <returns>A boolean indicating the value of the setting during execution.</returns>
 		internal bool GetDefaultOrGridEXAllowDelete()
 		{
-			switch (this.akr)
+			switch (this.allowDeleteValue)
 			{
 				case InheritableBoolean.False:
 					return false;
@@ -866,15 +866,15 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether column headers should be drawn again when the previous record is from another table.")]
 		public InheritableBoolean RepeatHeaders
 		{
-			get {return this.aks;}
+			get {return this.repeatHeadersValue;}
 			set
 			{
 				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new InvalidEnumArgumentException();
 				}
-			    if (value == this.aks) return;
-			    this.aks = value;
+			    if (value == this.repeatHeadersValue) return;
+			    this.repeatHeadersValue = value;
 			    OnGridLineChanged();
 			}
 		}
@@ -886,14 +886,14 @@ namespace Janus.Windows.GridEX
         /// <returns>A boolean indicating the value of the setting during execution.</returns>
 		internal bool GetDefaultOrGridEXRepeatHeaders()
 		{
-			if (this.aks == InheritableBoolean.Default)
+			if (this.repeatHeadersValue == InheritableBoolean.Default)
 			{
                 if (GridEX != null)
                 {
                     return GridEX.RepeatsHeaders();
                 }
 			}
-			else if (this.aks == InheritableBoolean.False)return false;
+			else if (this.repeatHeadersValue == InheritableBoolean.False)return false;
             
 			return true;
 		}
@@ -910,7 +910,7 @@ namespace Janus.Windows.GridEX
         [Browsable(false)]
 		public GridEXFormatConditionCollection FormatConditions
 		{
-			get {return this.akt;}
+			get {return this.formatConditions;}
 		}
 
 		#endregion
@@ -941,12 +941,12 @@ namespace Janus.Windows.GridEX
 			}
 
 			// Remove format conditions that use this column.
-			for (int i = this.akt.Count - 1; i >= 0; i--)
+			for (int i = this.formatConditions.Count - 1; i >= 0; i--)
 			{
-				GridEXFormatCondition formatCondition = this.akt[i];
+				GridEXFormatCondition formatCondition = this.formatConditions[i];
 				if (formatCondition.Column == col)
 				{
-					this.akt.RemoveAt(i);
+					this.formatConditions.RemoveAt(i);
 				}
 				else if (formatCondition.TargetColumn == col)
 				{
@@ -1075,7 +1075,7 @@ namespace Janus.Windows.GridEX
         /// <returns>Integer indicating the height of the tallest header</returns>
 		internal int GetMaxColumnHeaderHeightForTable(Graphics graphics, GridEXFormatStyle groupStyle, bool fAddGroupHeaders)
 		{
-			if (this.ajz == CellLayoutMode.UseColumns)
+			if (this.cellLayoutMode == CellLayoutMode.UseColumns)
 			{
                 if (!fAddGroupHeaders && !this.ShouldDisplayHeaderColumns && !this.IsAddingFilterRow)
 				{

@@ -26,12 +26,12 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean HideColumnsWhenGrouped
 		{
-			get { return this.alb; }
+			get { return this.hideColumnsWhenGroupedValue; }
 			set 
 			{
-				if (this.alb != value)
+				if (this.hideColumnsWhenGroupedValue != value)
 				{
-					this.alb = value;
+					this.hideColumnsWhenGroupedValue = value;
 					this.OnChanged();
 				}
 			}
@@ -60,12 +60,12 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean AllowRemoveColumns
 		{
-			get { return this.alc; }
+			get { return this.allowRemoveColumnsValue; }
 			set 
 			{ 
 				if(!Enum.IsDefined(typeof(InheritableBoolean), value))
 					throw new InvalidEnumArgumentException();
-				this.alc = value;
+				this.allowRemoveColumnsValue = value;
 			}
 		}
 
@@ -121,15 +121,15 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean ExpandableGroups
 		{
-			get { return this.ald; }
+			get { return this.expandableGroupsValue; }
 			set 
 			{ 
 				if(!Enum.IsDefined(typeof(InheritableBoolean), value))
 					throw new InvalidEnumArgumentException();
 
-				if (this.ald != value)
+				if (this.expandableGroupsValue != value)
 				{
-                    this.ald = value;
+                    this.expandableGroupsValue = value;
 					this.OnChanged();
 				}
 			}
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 
 		internal Internal.LayoutRowInfo GetLayoutTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
-			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
+			int rowCount = (this.cellLayoutMode == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
 			Font gridFont = GridEX.Font;
 			int minLines = 0;
 
@@ -162,9 +162,9 @@ namespace Janus.Windows.GridEX
 				for (int index = 0; index < rowCount; index++)
 				{
 					rowHeights[index] = rowHeight;
-					for (int col = 0; col < this.ala.LevelCount; col++)
+					for (int col = 0; col < this.printLayout.LevelCount; col++)
 					{
-						ColumnPrintLayout lvlLayout = this.ala.Levels[col];
+						ColumnPrintLayout lvlLayout = this.printLayout.Levels[col];
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
 							PrintHeaderCell jnsr = lvlLayout.GetColumnSetInfo(index, i);
@@ -327,10 +327,10 @@ namespace Janus.Windows.GridEX
 				int totalH = total.Top;
 
 				#region Calculo de la posición de las celdas
-				for (int col = 0; col < this.ala.LevelCount; col++)
+				for (int col = 0; col < this.printLayout.LevelCount; col++)
 				{
 					total.Top = totalH;
-					ColumnPrintLayout lvlLayout = this.ala.Levels[col];
+					ColumnPrintLayout lvlLayout = this.printLayout.Levels[col];
 					Rectangle bounds = new Rectangle(start, total.Top - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
 					start = 0;
 
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 
 		internal LayoutRowInfo GetLayoutGroupTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
-			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
+			int rowCount = (this.cellLayoutMode == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
 			Font gridFont = GridEX.Font;
 			int minLines = 0;
 
@@ -461,9 +461,9 @@ namespace Janus.Windows.GridEX
 				for (int index = 0; index < rowCount; index++)
 				{
 					rowHeights[index] = rowHeight;
-					for (int col = 0; col < this.ala.LevelCount; col++)
+					for (int col = 0; col < this.printLayout.LevelCount; col++)
 					{
-						ColumnPrintLayout lvlLayout = this.ala.Levels[col];
+						ColumnPrintLayout lvlLayout = this.printLayout.Levels[col];
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
 							PrintHeaderCell jnsr = lvlLayout.GetColumnSetInfo(index, i);
@@ -558,10 +558,10 @@ namespace Janus.Windows.GridEX
 			int totalH = total.Top;
 
 			#region Calculo de la posición de las celdas
-			for (int col = 0; col < this.ala.LevelCount; col++)
+			for (int col = 0; col < this.printLayout.LevelCount; col++)
 			{
 				total.Top = totalH;
-				ColumnPrintLayout lvlLayout = this.ala.Levels[col];
+				ColumnPrintLayout lvlLayout = this.printLayout.Levels[col];
 				for (int index = 0; index < rowCount; index++)
 				{
 					total.DetailAreaHeight = rowHeights[index];
@@ -685,7 +685,7 @@ namespace Janus.Windows.GridEX
 					break;
 				}
 			}
-			if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
+			if (this.cellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
 				hasCaption = false;
 
 			// Verifica cual es la altura mínima del header.
@@ -720,7 +720,7 @@ namespace Janus.Windows.GridEX
 					item.RowIndex = 0;
 
 				// Crea el primer link.
-				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.Left;
+				int lastLinkWidth = this.printLayout.Levels[0].GetReferenceAreaWidth() - total.Left;
 				Rectangle bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
 				Internal.LayoutItem layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (ILayoutRow)total, gridRow.Group.Column, bounds);
 				layout.RowIndex = 0;
@@ -737,10 +737,10 @@ namespace Janus.Windows.GridEX
 				total.items.Add(layout);
 
 				// Calcula la posición de cada link.
-				for (int i = 1; i < this.ala.LevelCount; i++)
+				for (int i = 1; i < this.printLayout.LevelCount; i++)
 				{
 					total.Left = 0;
-					lastLinkWidth = this.ala.Levels[i].GetReferenceAreaWidth();
+					lastLinkWidth = this.printLayout.Levels[i].GetReferenceAreaWidth();
 					bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
 					layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (ILayoutRow)total, gridRow.Group.Column, bounds);
 					layout.RowIndex = i;

@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX
         #region "Internal Methods"
         internal LayoutRowInfo Layout(Graphics g, JanusRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn, bool forceHeader)
         {
-            if (ajz == CellLayoutMode.UseColumns)
+            if (cellLayoutMode == CellLayoutMode.UseColumns)
                 return BuildLayout(g, member, nextMember, formatStyle, startColumn, forceHeader);
 
             int tableHeaderLeft = 0;
@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX
                 {
                     tempHeight = formatStyle.GetFont(font).Height * this.headerLines;
                     if (tempHeight < (GridEX.ImageSize.Height + 2)) { tempHeight = GridEX.ImageSize.Height + 2; }
-                    foreach (GridEXColumnSet cs in ajy)
+                    foreach (GridEXColumnSet cs in columnSetsValue)
                     {
                         for (int y = 0; y < cs.ColumnCount; y++)
                         {
@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
             {
                 newRowHeight = formatStyle.GetFont(font).Height * this.columnSetHeaderLines;
                 if (newRowHeight < (GridEX.ImageSize.Height + 2)) { newRowHeight = GridEX.ImageSize.Height + 2; }
-                foreach (GridEXColumnSet cs in ajy)
+                foreach (GridEXColumnSet cs in columnSetsValue)
                 {
                     if (cs.HeaderStyle != null)
                     {
@@ -153,11 +153,11 @@ namespace Janus.Windows.GridEX
 
 
                 //Copy the columnsets to an array. so they are in the right place.
-                GridEXColumnSet[] arColumnSet = new GridEXColumnSet[ajy.Count];
+                GridEXColumnSet[] arColumnSet = new GridEXColumnSet[columnSetsValue.Count];
 
-                for (int x = 0; x < ajy.Count; x++)
+                for (int x = 0; x < columnSetsValue.Count; x++)
                 {
-                    GridEXColumnSet cs = ajy[x];
+                    GridEXColumnSet cs = columnSetsValue[x];
                     int index = cs.Position;
                     arColumnSet[index] = cs;
                 }
@@ -185,7 +185,7 @@ namespace Janus.Windows.GridEX
                     allColumnsWidth = startLeft + rowHeaderWidth;
                     row.Left = startLeft;
 
-                    for (int i = 0; i < ajy.Count; i++)
+                    for (int i = 0; i < columnSetsValue.Count; i++)
                     {
                         GridEXColumnSet cs = arColumnSet[i];
                         if (cs.Visible)
@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX
                         rowHeaderWidth = tableheaderWidth;
                         allColumnsWidth = startLeft + rowHeaderWidth;
                         row.Left = startLeft;
-                        for (int i = 0; i < ajy.Count; i++)
+                        for (int i = 0; i < columnSetsValue.Count; i++)
                         {
                             GridEXColumnSet cs = arColumnSet[i];
                             if (cs.Visible)
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
         }
         internal LayoutRowInfo Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
         {
-            if (ajz == CellLayoutMode.UseColumnSets)
+            if (cellLayoutMode == CellLayoutMode.UseColumnSets)
             {
                 return CreateGridEXLayoutRow(g, member, nextMember, formatStyle, startColumn);
             }
@@ -581,7 +581,7 @@ namespace Janus.Windows.GridEX
         }
         internal LayoutRowInfo Layout(Graphics g, GridEXFormatStyle formatStyle, int startColumn)
         {
-            if (ajz == CellLayoutMode.UseColumnSets)
+            if (cellLayoutMode == CellLayoutMode.UseColumnSets)
             {
                 return CreateGridEXLayoutRow(g, formatStyle, startColumn);
             }

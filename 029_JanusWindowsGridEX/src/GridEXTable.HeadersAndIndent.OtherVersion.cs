@@ -34,10 +34,10 @@ namespace Janus.Windows.GridEX
 
         internal Janus.Windows.GridEX.Internal.LayoutRowInfo BuildLayout(System.Drawing.Graphics g, GridEXFormatStyle initialStyle)
         {
-            InheritableBoolean oldTableHeader = this.aka;
-            this.aka = InheritableBoolean.True;
+            InheritableBoolean oldTableHeader = this.columnSetHeadersValue;
+            this.columnSetHeadersValue = InheritableBoolean.True;
             Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = BuildColumnSetLayout(g, null, null, initialStyle, 0, false);
-            this.aka = oldTableHeader;
+            this.columnSetHeadersValue = oldTableHeader;
             return ROW;
         }
 	}

@@ -17,20 +17,20 @@ namespace Janus.Windows.GridEX
         #region Public Properties
         internal PropertyDescriptor PropTotalRowDescriptor
         {
-            get { return akd; }
-            set { akd = value; }
+            get { return propTotalRowDescriptor; }
+            set { propTotalRowDescriptor = value; }
         }
 
         [DefaultValue(false)]
         [Description("Indicates whether preview rows should be displayed.")]
         public bool PreviewRow
         {
-            get { return this.ake; }
+            get { return this.previewRow; }
             set
             {
-                if (value != this.ake)
+                if (value != this.previewRow)
                 {
-                    this.ake = value;                    
+                    this.previewRow = value;                    
                     
 					OnChanged();
                     OnFormattingChanged();
@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX
                 if (value != this.previewRowMember)
                 {
                     this.previewRowMember = value;
-					if (this.ake)
+					if (this.previewRow)
 						OnChanged();
 
                     OnFormattingChanged();
@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX
                 if (value != this.previewRowLines)
                 {
                     this.previewRowLines = value;
-					if (this.ake)
+					if (this.previewRow)
 						OnChanged();
                 }
             }
@@ -83,7 +83,7 @@ namespace Janus.Windows.GridEX
 
         internal bool ShowPreview
         {
-            get { return this.ake && this.previewRowLines > 0; }
+            get { return this.previewRow && this.previewRowLines > 0; }
         }
 
         [DefaultValue(1)]
@@ -108,15 +108,15 @@ namespace Janus.Windows.GridEX
         [Description("Indicates whether coluwn headers should be displayed.")]
         public InheritableBoolean ColumnHeaders
         {
-            get { return this.aki; }
+            get { return this.columnHeadersValue; }
             set 
             {
                 if (!Enum.IsDefined(typeof(InheritableBoolean), value)) 
                     throw new InvalidEnumArgumentException();
 
-                if (value != this.aki)
+                if (value != this.columnHeadersValue)
                 {
-                    this.aki = value;
+                    this.columnHeadersValue = value;
 					OnChanged();
                 }
             }
@@ -163,17 +163,17 @@ namespace Janus.Windows.GridEX
         [Description("Indicates whether row headers should be shown in rows that belong to the table.")]
         public InheritableBoolean RowHeaders
         {
-            get { return this.akk; }
+            get { return this.rowHeadersValue; }
             set 
             {
                 if (!Enum.IsDefined(typeof(InheritableBoolean), value)) 
                     throw new InvalidEnumArgumentException();
 
-                if (value != this.akk)
+                if (value != this.rowHeadersValue)
                 {
-                    this.akk = value;
+                    this.rowHeadersValue = value;
                     if (this.GridEX != null && this.GridEX.ColumnAutoResize)
-                        akz = true;
+                        needsLayout = true;
 					OnChanged();
                 }
             }
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
         {
             int tableWidth = 0;
 
-            if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
+            if (this.cellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
             {
                 foreach (GridEXColumn col in this.Columns)
                 {
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                foreach (GridEXColumnSet cs in this.ajy)
+                foreach (GridEXColumnSet cs in this.columnSetsValue)
                 {
                     if (cs.Visible)
                         tableWidth += cs.Width;
@@ -710,7 +710,7 @@ namespace Janus.Windows.GridEX
             // Build design layout.
             Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = null;
             
-            if (this.ajz == CellLayoutMode.UseColumnSets)
+            if (this.cellLayoutMode == CellLayoutMode.UseColumnSets)
             {
                 ROW = Layout(g, parentRow, row, initialStyle, rowIndex, fillFreeSpace);
             }

@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX {
         row.DetailAreaHeight = 0;
         for (int i = 0; i < akb; i++) {
           rowHeights[i] = rh;
-          foreach (GridEXColumnSet columnSet in ajy) {
+          foreach (GridEXColumnSet columnSet in columnSetsValue) {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[i, cc];
@@ -104,18 +104,18 @@ namespace Janus.Windows.GridEX {
 
       int offsetWidth = 0;
       int save2 = row.Left;
-      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
+      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[columnSetsValue.Count];
 
       // order the column sets layout based on their arrangement in table
-      for (int i = 0; i < ajy.Count; i++) {
-        GridEXColumnSet columnSet = ajy[i];
+      for (int i = 0; i < columnSetsValue.Count; i++) {
+        GridEXColumnSet columnSet = columnSetsValue[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
-        for (int s = 0; s < ajy.Count; s++) {
+        for (int s = 0; s < columnSetsValue.Count; s++) {
           GridEXColumnSet columnSet = orderedColumnSets[s];
           if (columnSet.Visible) {
             for (int j = 0; j < columnSet.ColumnCount; j++) {

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX {
 
         for (int r = 0; r < columnSetRowCount; r++) {
           rowHeights[r] = rh;
-          foreach (GridEXColumnSet columnSet in ajy) {
+          foreach (GridEXColumnSet columnSet in columnSetsValue) {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[r, cc];
@@ -102,18 +102,18 @@ namespace Janus.Windows.GridEX {
       int offsetWidth = 0;
       int save = row.Left;
       int save2 = row.Left;
-      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
+      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[columnSetsValue.Count];
 
       // order the column sets layout based on their arrangement in table
-      for (int i = 0; i < ajy.Count; i++) {
-        GridEXColumnSet columnSet = ajy[i];
+      for (int i = 0; i < columnSetsValue.Count; i++) {
+        GridEXColumnSet columnSet = columnSetsValue[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int r = 0; r < columnSetRowCount; r++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[r];
         row.Left = save2;
-        for (int s = 0; s < ajy.Count; s++) {
+        for (int s = 0; s < columnSetsValue.Count; s++) {
           GridEXColumnSet columnSet = orderedColumnSets[s];
           if (columnSet.Visible) {
             for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX {
         int rh = (int) f.GetHeight(g) + 2;
         for (int i = 0; i < columnSetRowCount; i++) {
           rowHeights[i] = rh;
-          foreach (GridEXColumnSet columnSet in ajy) {
+          foreach (GridEXColumnSet columnSet in columnSetsValue) {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[i, cc];
@@ -298,18 +298,18 @@ namespace Janus.Windows.GridEX {
 
       int offsetWidth = 0;
       int save2 = row.Left;
-      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
+      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[columnSetsValue.Count];
 
       // order the column sets layout based on their arrangement in table
-      for (int i = 0; i < ajy.Count; i++) {
-        GridEXColumnSet columnSet = ajy[i];
+      for (int i = 0; i < columnSetsValue.Count; i++) {
+        GridEXColumnSet columnSet = columnSetsValue[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int i = 0; i < columnSetRowCount; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
-        for (int s = 0; s < ajy.Count; s++) {
+        for (int s = 0; s < columnSetsValue.Count; s++) {
           GridEXColumnSet columnSet = orderedColumnSets[s];
           if (columnSet.Visible) {
             for (int j = 0; j < columnSet.ColumnCount; j++) {

@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
 			}
 			foreach (GridEXGroup group in noFieldItems) Groups.Remove(group);
 			noFieldItems.Clear();
-			foreach (GridEXFormatCondition formatCondition in akt)
+			foreach (GridEXFormatCondition formatCondition in formatConditions)
 			{
 				if (formatCondition.TargetColumn != null && formatCondition.TargetColumn.a() == null)
 					formatCondition.TargetColumn = null;
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX
 					if (formatCondition.FilterCondition == null || !formatCondition.a(this))
 						noFieldItems.Add(formatCondition);
 			}
-			foreach (GridEXFormatCondition formatCondition in noFieldItems) akt.Remove(formatCondition);
+			foreach (GridEXFormatCondition formatCondition in noFieldItems) formatConditions.Remove(formatCondition);
 			if (FilterApplied != null) FilterApplied.cln();
 			foreach (GridEXStoredFilter storedFilter in StoredFilters)
 				if (storedFilter.FilterCondition != null)

@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
                 {
                     aCLayoutHeights[i] = tempLayoutHeightSize;
 
-                    foreach (GridEXColumnSet cs in ajy)
+                    foreach (GridEXColumnSet cs in columnSetsValue)
                     {
                         if (cs.Visible)
                         {
@@ -167,12 +167,12 @@ namespace Janus.Windows.GridEX
                 // Traverse every layout row.
                 // create the layouts horizontally
                 {
-                    GridEXColumnSet[] ctLayouts = new GridEXColumnSet[ajy.Count];
+                    GridEXColumnSet[] ctLayouts = new GridEXColumnSet[columnSetsValue.Count];
                     GridEXColumnSet lastPosOnFirstRow = null;
                     // Store the other layouts if there
-                    for (int i = 0; i < ajy.Count; i++)
+                    for (int i = 0; i < columnSetsValue.Count; i++)
                     {
-                        GridEXColumnSet l = ajy[i];
+                        GridEXColumnSet l = columnSetsValue[i];
                         int pos = l.Position;
                         ctLayouts[pos] = l;
                         if (lastPosOnFirstRow == null || lastPosOnFirstRow.Position < pos)
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
                         int startwidth = indentWidth;
                         objCX.DetailAreaHeight = aCLayoutHeights[i];
                         objCX.Left = originLayoutWidth;
-                        for (int j = 0; j < ajy.Count; j++)
+                        for (int j = 0; j < columnSetsValue.Count; j++)
                         {
 
                             GridEXColumnSet ctLayout = ctLayouts[j];
@@ -331,7 +331,7 @@ namespace Janus.Windows.GridEX
                 {
                     aCLayoutHeights[i] = tempLayoutHeightSize;
 
-                    foreach (GridEXColumnSet cs in this.ajy)
+                    foreach (GridEXColumnSet cs in this.columnSetsValue)
                     {
                         if (cs.Visible)
                         {
@@ -516,11 +516,11 @@ namespace Janus.Windows.GridEX
                     // Traverse every layout row.
                     // create the layouts horizontally
                     {
-                        GridEXColumnSet[] ctLayouts = new GridEXColumnSet[this.ajy.Count];
+                        GridEXColumnSet[] ctLayouts = new GridEXColumnSet[this.columnSetsValue.Count];
                         //Store the other layouts if there
-                        for (int i = 0; i < this.ajy.Count; i++)
+                        for (int i = 0; i < this.columnSetsValue.Count; i++)
                         {
-                            GridEXColumnSet l = this.ajy[i];
+                            GridEXColumnSet l = this.columnSetsValue[i];
                             int pos = l.Position;
                             ctLayouts[pos] = l;
                         }
@@ -531,7 +531,7 @@ namespace Janus.Windows.GridEX
                             int startwidth = rowHeaderWidth;
                             objCX.DetailAreaHeight = aCLayoutHeights[i];
                             objCX.Left = originLayoutWidth;
-                            for (int j = 0; j < this.ajy.Count; j++)
+                            for (int j = 0; j < this.columnSetsValue.Count; j++)
                             {
 
                                 GridEXColumnSet ctLayout = ctLayouts[j];
@@ -639,9 +639,9 @@ namespace Janus.Windows.GridEX
                             GridEXFormatStyle rowTableDataStyle = rowTableStyle.a(ctRow.a());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
-                            if (this.aly != null)
+                            if (this.previewRowFormatStyleValue != null)
                             {
-                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.Merge(this.aly);
+                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.Merge(this.previewRowFormatStyleValue);
                                 rowPreviewTableStyle.Dispose();
                                 rowPreviewTableStyle = tempFormatStyle;
                             }
@@ -698,7 +698,7 @@ namespace Janus.Windows.GridEX
 
                             foreach (LayoutItem cxRekt in objCX.Items)
                             {
-                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.GetBounds().Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.GetBounds().Bottom == objCX.Top && this.cellLayoutMode == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
                                 {
                                     cxRekt.Borders = cxRekt.Borders ^ BorderFlags.Bottom;
                                 }

@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX
 
 			int colSets;
 
-            if (ajz == CellLayoutMode.UseColumns)
+            if (cellLayoutMode == CellLayoutMode.UseColumns)
                 colSets = 1;
             else
                 colSets = this.columnSetRowCount;
@@ -48,9 +48,9 @@ namespace Janus.Windows.GridEX
                 {
                     maxHS[i] = p;
 
-                    for (int j = 0; j < ala.LevelCount; j++)
+                    for (int j = 0; j < printLayout.LevelCount; j++)
                     {
-                    	ColumnPrintLayout fInf = ala.Levels[j];
+                    	ColumnPrintLayout fInf = printLayout.Levels[j];
 
                         for (int k = 0; k < fInf.Count; k++)
                         {
@@ -172,10 +172,10 @@ namespace Janus.Windows.GridEX
             int rowStartY = layi.Top;
             int previewHeight = 0;
 
-            for (int setIndex = 0; setIndex < ala.LevelCount; setIndex++)
+            for (int setIndex = 0; setIndex < printLayout.LevelCount; setIndex++)
             {
                 layi.Top = rowStartY;
-                ColumnPrintLayout fInf = ala.Levels[setIndex];
+                ColumnPrintLayout fInf = printLayout.Levels[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -260,9 +260,9 @@ namespace Janus.Windows.GridEX
                         GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
                         GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
                         GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
-                        if (aly != null)
+                        if (previewRowFormatStyleValue != null)
                         {
-                            GridEXFormatStyle tps = printStyles.Merge(aly);
+                            GridEXFormatStyle tps = printStyles.Merge(previewRowFormatStyleValue);
                             printStyles.Dispose();
                             printStyles = tps;
                         }
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 
                         foreach (LayoutItem v in layi.items)
                         {
-                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && cellLayoutMode == CellLayoutMode.UseColumns)
                                 v.DrawBottomBorder = false;
                         }
 
@@ -372,7 +372,7 @@ namespace Janus.Windows.GridEX
 
 			int colSets;
 
-            if (ajz == CellLayoutMode.UseColumns)
+            if (cellLayoutMode == CellLayoutMode.UseColumns)
                 colSets = 1;
             else
                 colSets = this.columnSetRowCount;
@@ -394,9 +394,9 @@ namespace Janus.Windows.GridEX
                 {
                     maxHS[i] = -1;
 
-                    for (int j = 0; j < ala.LevelCount; j++)
+                    for (int j = 0; j < printLayout.LevelCount; j++)
                     {
-                    	ColumnPrintLayout fInf = ala.Levels[j];
+                    	ColumnPrintLayout fInf = printLayout.Levels[j];
 
                         for (int k = 0; k < fInf.Count; k++)
                         {
@@ -499,10 +499,10 @@ namespace Janus.Windows.GridEX
             int rowStartY = layi.Top;
             int previewHeight = 0;
 
-            for (int setIndex = 0; setIndex < ala.LevelCount; setIndex++)
+            for (int setIndex = 0; setIndex < printLayout.LevelCount; setIndex++)
             {
                 layi.Top = rowStartY;
-                ColumnPrintLayout fInf = ala.Levels[setIndex];
+                ColumnPrintLayout fInf = printLayout.Levels[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -587,9 +587,9 @@ namespace Janus.Windows.GridEX
                         GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
                         GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
                         GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
-                        if (aly != null)
+                        if (previewRowFormatStyleValue != null)
                         {
-                            GridEXFormatStyle tps = printStyles.Merge(aly);
+                            GridEXFormatStyle tps = printStyles.Merge(previewRowFormatStyleValue);
                             printStyles.Dispose();
                             printStyles = tps;
                         }
@@ -665,7 +665,7 @@ namespace Janus.Windows.GridEX
 
                         foreach (LayoutItem v in layi.items)
                         {
-                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && cellLayoutMode == CellLayoutMode.UseColumns)
                                 v.DrawBottomBorder = false;
                         }
 

@@ -14,28 +14,28 @@ namespace Janus.Windows.GridEX
 
 		internal void RethinkFormatStyles()
 		{
-			if (this.alt != null && this.alt.IsEmpty())
-				this.alt = null;
-			if (this.alo != null && this.alo.IsEmpty())
-				this.alo = null;
-			if (this.alp != null && this.alp.IsEmpty())
-				this.alp = null;
-			if (this.alr != null && this.alr.IsEmpty())
-				this.alr = null;
-			if (this.alq != null && this.alq.IsEmpty())
-				this.alq = null;
-			if (this.alu != null && this.alu.IsEmpty())
-				this.alu = null;
-			if (this.alw != null && this.alw.IsEmpty())
-				this.alw = null;
-			if (this.alv != null && this.alv.IsEmpty())
-				this.alv = null;
+			if (this.alternatingRowFormatStyleValue != null && this.alternatingRowFormatStyleValue.IsEmpty())
+				this.alternatingRowFormatStyleValue = null;
+			if (this.groupByBoxInfoFormatStyleValue != null && this.groupByBoxInfoFormatStyleValue.IsEmpty())
+				this.groupByBoxInfoFormatStyleValue = null;
+			if (this.rowFormatStyleValue != null && this.rowFormatStyleValue.IsEmpty())
+				this.rowFormatStyleValue = null;
+			if (this.headerFormatStyleValue != null && this.headerFormatStyleValue.IsEmpty())
+				this.headerFormatStyleValue = null;
+			if (this.rowHeaderFormatStyleValue != null && this.rowHeaderFormatStyleValue.IsEmpty())
+				this.rowHeaderFormatStyleValue = null;
+			if (this.groupFormatStyle != null && this.groupFormatStyle.IsEmpty())
+				this.groupFormatStyle = null;
+			if (this.totalRowFormatStyleValue != null && this.totalRowFormatStyleValue.IsEmpty())
+				this.totalRowFormatStyleValue = null;
+			if (this.groupTotalRowFormatStyleValue != null && this.groupTotalRowFormatStyleValue.IsEmpty())
+				this.groupTotalRowFormatStyleValue = null;
 
 			foreach (GridEXColumn col in this.Columns)
 				col.RethinkFormatStyle();
-			foreach (GridEXColumnSet colSet in this.ajy)
+			foreach (GridEXColumnSet colSet in this.columnSetsValue)
 				colSet.RethinkFormatStyle();
-			foreach (GridEXFormatCondition formatCondition in this.akt)
+			foreach (GridEXFormatCondition formatCondition in this.formatConditions)
 				formatCondition.SilverCheck();
 			foreach (GridEXTable childTable in this.ChildTables)
 				childTable.RethinkFormatStyles();
@@ -48,22 +48,22 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXFormatStyle f = new GridEXFormatStyle((IFormatStyleOwner)null, PredefinedStyle.GroupRowFormatStyle);
 
-				if (ajx != null)
+				if (gridEXValue != null)
 				{
-					f = f.Combine(ajx.DefaultAlphaLevel, ajx.UseBlendColors, ajx.UseAlphaLevels, ajx.BlendColor);
-					f = f.Combine(ajx.GroupRowFormatStyle, false, false);
+					f = f.Combine(gridEXValue.DefaultAlphaLevel, gridEXValue.UseBlendColors, gridEXValue.UseAlphaLevels, gridEXValue.BlendColor);
+					f = f.Combine(gridEXValue.GroupRowFormatStyle, false, false);
 				}
 
-				if (this.alu != null)
-					f = f.Merge(this.alu);
+				if (this.groupFormatStyle != null)
+					f = f.Merge(this.groupFormatStyle);
 
 				return f;
 			}
 			else
 			{
-				if (ajx != null)
-					return ajx.GetDefaultFormatStyle(this);
-				return this.alu;
+				if (gridEXValue != null)
+					return gridEXValue.GetDefaultFormatStyle(this);
+				return this.groupFormatStyle;
 			}
 		}
 	}

@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.ald == InheritableBoolean.Default)
+				if (this.expandableGroupsValue == InheritableBoolean.Default)
 				{
 					if (this.ParentTable != null)
 					{
@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX
 						return this.GridEX.GetAllowEdit();
 					}
 				}
-				else if (this.ald == InheritableBoolean.False)
+				else if (this.expandableGroupsValue == InheritableBoolean.False)
 				{
 					return false;
 				}
@@ -89,16 +89,16 @@ namespace Janus.Windows.GridEX
 		]
 		public InheritableBoolean TableHeader
 		{
-			get { return this.alf; }
+			get { return this.tableHeaderValue; }
 			set
 			{
 				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (this.alf != value)
+				if (this.tableHeaderValue != value)
 				{
-					this.alf = value;
+					this.tableHeaderValue = value;
 					this.OnChanged();
 				}
 			}
@@ -108,7 +108,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alf == InheritableBoolean.Default)
+				if (this.tableHeaderValue == InheritableBoolean.Default)
 				{
 					if (this.ParentTable != null)
 					{
@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX
 						return this.GridEX.TableHeaderInternal;
 					}
 				}
-				else if (this.alf == InheritableBoolean.True)
+				else if (this.tableHeaderValue == InheritableBoolean.True)
 				{
 					return true;
 				}
@@ -234,7 +234,7 @@ namespace Janus.Windows.GridEX
 
 		internal bool AddHeaders(StringBuilder headersBuilder, char delimiter, char linebreak)
 		{
-			if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
+			if (this.cellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
 				return AddSingleColumnHeader(headersBuilder, delimiter, linebreak);
 			else
 				return AddMultipleColumnHeader(headersBuilder, delimiter, linebreak);
@@ -295,8 +295,8 @@ namespace Janus.Windows.GridEX
 				isFirstInLine = false;
 			}
 
-			GridEXColumnSet[] sets = new GridEXColumnSet[ajy.Count];
-			foreach (GridEXColumnSet set in ajy)
+			GridEXColumnSet[] sets = new GridEXColumnSet[columnSetsValue.Count];
+			foreach (GridEXColumnSet set in columnSetsValue)
 				sets[set.Position] = set;
 			{
 				//add the headers
@@ -362,8 +362,8 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(null), Description("User defined data to associate with the column."), TypeConverter("System.ComponentModel.StringConverter")]
 		public object Tag
 		{
-			get { return this.alj; }
-			set { this.alj = value; }
+			get { return this.tagValue; }
+			set { this.tagValue = value; }
 		}
 
 		/// <summary>
@@ -390,10 +390,10 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(null), Description("The text to display in tool tips for cells that belong to the table.")]
 		public string CellToolTipText
 		{
-			get { return alk; }
+			get { return cellToolTipTextValue; }
 			set
 			{
-				alk = value;
+				cellToolTipTextValue = value;
 			}
 		}
 
@@ -401,13 +401,13 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alk == null)
+				if (this.cellToolTipTextValue == null)
 				{
 					if (GridEX != null)
 						return GridEX.CellToolTipText;
 					return "";
 				}
-				return this.alk;
+				return this.cellToolTipTextValue;
 			}
 		}
 
@@ -419,11 +419,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.all;
+				return this.cellToolTipValue;
 			}
 			set
 			{
-				this.all = value;
+				this.cellToolTipValue = value;
 			}
 		}
 
@@ -431,13 +431,13 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.all == CellToolTip.Default)
+				if (this.cellToolTipValue == CellToolTip.Default)
 				{
 					if (GridEX != null)
 						return GridEX.CellToolTip;
 					return CellToolTip.UseCellToolTipText;
 				}
-				return this.all;
+				return this.cellToolTipValue;
 			}
 		}
 
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.alm;
+				return this.rowHeaderContentValue;
 			}
 			set
 			{
@@ -529,9 +529,9 @@ namespace Janus.Windows.GridEX
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (this.alm != value)
+				if (this.rowHeaderContentValue != value)
 				{
-					this.alm = value;
+					this.rowHeaderContentValue = value;
 					this.OnChanged();
 				}
 			}
@@ -541,13 +541,13 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alm == RowHeaderContent.Default)
+				if (this.rowHeaderContentValue == RowHeaderContent.Default)
 				{
 					if (GridEX != null)
 						return GridEX.RowHeaderContent;
 					return RowHeaderContent.RowHeaderText;
 				}
-				return this.alm;
+				return this.rowHeaderContentValue;
 			}
 		}
 
@@ -555,12 +555,12 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (aln == InheritableBoolean.Default)
+				if (useGroupRowSelector == InheritableBoolean.Default)
 				{
 					if (GridEX != null)
 						return GridEX.UseGroupRowSelector;
 				}
-				else if (aln == InheritableBoolean.True)
+				else if (useGroupRowSelector == InheritableBoolean.True)
 				{
 					return true;
 				}
@@ -575,16 +575,16 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default), Description("Determines whether check box selectors are shown in group rows too.")]
 		public InheritableBoolean UseGroupRowSelector
 		{
-			get { return aln; }
+			get { return useGroupRowSelector; }
 			set
 			{
 				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (this.aln != value)
+				if (this.useGroupRowSelector != value)
 				{
-					aln = value;
+					useGroupRowSelector = value;
 					if (GridEX != null)
 						GridEX.n();
 				}
@@ -667,11 +667,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alo == null)
+				if (this.groupByBoxInfoFormatStyleValue == null)
 				{
-					this.alo = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.groupByBoxInfoFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alo;
+				return this.groupByBoxInfoFormatStyleValue;
 			}
 			set
 			{
@@ -679,7 +679,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (value != this.alo)
+				if (value != this.groupByBoxInfoFormatStyleValue)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -694,10 +694,10 @@ namespace Janus.Windows.GridEX
 						value.GridEXTable = this;
 					}
 
-					if (this.alo != null && this.alo.GridEXTable == this)
-						this.alo.GridEXTable = null;
+					if (this.groupByBoxInfoFormatStyleValue != null && this.groupByBoxInfoFormatStyleValue.GridEXTable == this)
+						this.groupByBoxInfoFormatStyleValue.GridEXTable = null;
 
-					this.alo = value;
+					this.groupByBoxInfoFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -715,11 +715,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alp == null)
+				if (this.rowFormatStyleValue == null)
 				{
-					this.alp = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.rowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alp;
+				return this.rowFormatStyleValue;
 			}
 			set
 			{
@@ -727,7 +727,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (value != this.alp)
+				if (value != this.rowFormatStyleValue)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -741,10 +741,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alp != null && this.alp.GridEXTable == this)
-						this.alp.GridEXTable = null;
+					if (this.rowFormatStyleValue != null && this.rowFormatStyleValue.GridEXTable == this)
+						this.rowFormatStyleValue.GridEXTable = null;
 
-					this.alp = value;
+					this.rowFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -762,11 +762,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alq == null)
+				if (this.rowHeaderFormatStyleValue == null)
 				{
-					this.alq = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.rowHeaderFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alq;
+				return this.rowHeaderFormatStyleValue;
 			}
 			set
 			{
@@ -774,7 +774,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (value != this.alq)
+				if (value != this.rowHeaderFormatStyleValue)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -788,10 +788,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alq != null && this.alq.GridEXTable == this)
-						this.alq.GridEXTable = null;
+					if (this.rowHeaderFormatStyleValue != null && this.rowHeaderFormatStyleValue.GridEXTable == this)
+						this.rowHeaderFormatStyleValue.GridEXTable = null;
 
-					this.alq = value;
+					this.rowHeaderFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -809,11 +809,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alr == null)
+				if (this.headerFormatStyleValue == null)
 				{
-					this.alr = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.headerFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alr;
+				return this.headerFormatStyleValue;
 			}
 			set
 			{
@@ -821,7 +821,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (value != this.alr)
+				if (value != this.headerFormatStyleValue)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -835,10 +835,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alr != null && this.alr.GridEXTable == this)
-						this.alr.GridEXTable = null;
+					if (this.headerFormatStyleValue != null && this.headerFormatStyleValue.GridEXTable == this)
+						this.headerFormatStyleValue.GridEXTable = null;
 
-					this.alr = value;
+					this.headerFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -856,11 +856,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.als == null)
+				if (this.tableHeaderFormatStyleValue == null)
 				{
-					this.als = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.tableHeaderFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.als;
+				return this.tableHeaderFormatStyleValue;
 			}
 			set
 			{
@@ -868,7 +868,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (value != this.als)
+				if (value != this.tableHeaderFormatStyleValue)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -882,10 +882,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.als != null && this.als.GridEXTable == this)
-						this.als.GridEXTable = null;
+					if (this.tableHeaderFormatStyleValue != null && this.tableHeaderFormatStyleValue.GridEXTable == this)
+						this.tableHeaderFormatStyleValue.GridEXTable = null;
 
-					this.als = value;
+					this.tableHeaderFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -903,11 +903,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alt == null)
+				if (this.alternatingRowFormatStyleValue == null)
 				{
-					this.alt = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.alternatingRowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alt;
+				return this.alternatingRowFormatStyleValue;
 			}
 			set
 			{
@@ -915,7 +915,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (this.alt != value)
+				if (this.alternatingRowFormatStyleValue != value)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -929,10 +929,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alt != null && this.alt.GridEXTable == this)
-						this.alt.GridEXTable = null;
+					if (this.alternatingRowFormatStyleValue != null && this.alternatingRowFormatStyleValue.GridEXTable == this)
+						this.alternatingRowFormatStyleValue.GridEXTable = null;
 
-					this.alt = value;
+					this.alternatingRowFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -950,11 +950,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alu == null)
+				if (this.groupFormatStyle == null)
 				{
-					this.alu = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.groupFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alu;
+				return this.groupFormatStyle;
 			}
 			set
 			{
@@ -962,7 +962,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (this.alu != value)
+				if (this.groupFormatStyle != value)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -976,10 +976,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alu != null && this.alu.GridEXTable == this)
-						this.alu.GridEXTable = null;
+					if (this.groupFormatStyle != null && this.groupFormatStyle.GridEXTable == this)
+						this.groupFormatStyle.GridEXTable = null;
 
-					this.alu = value;
+					this.groupFormatStyle = value;
 					this.OnChanged();
 				}
 			}
@@ -997,11 +997,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alv == null)
+				if (this.groupTotalRowFormatStyleValue == null)
 				{
-					this.alv = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.groupTotalRowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alv;
+				return this.groupTotalRowFormatStyleValue;
 			}
 			set
 			{
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (this.alv != value)
+				if (this.groupTotalRowFormatStyleValue != value)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -1023,10 +1023,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alv != null && this.alv.GridEXTable == this)
-						this.alv.GridEXTable = null;
+					if (this.groupTotalRowFormatStyleValue != null && this.groupTotalRowFormatStyleValue.GridEXTable == this)
+						this.groupTotalRowFormatStyleValue.GridEXTable = null;
 
-					this.alv = value;
+					this.groupTotalRowFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -1044,11 +1044,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alw == null)
+				if (this.totalRowFormatStyleValue == null)
 				{
-					this.alw = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.totalRowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alw;
+				return this.totalRowFormatStyleValue;
 			}
 			set
 			{
@@ -1056,7 +1056,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (this.alw != value)
+				if (this.totalRowFormatStyleValue != value)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -1070,10 +1070,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alw != null && this.alw.GridEXTable == this)
-						this.alw.GridEXTable = null;
+					if (this.totalRowFormatStyleValue != null && this.totalRowFormatStyleValue.GridEXTable == this)
+						this.totalRowFormatStyleValue.GridEXTable = null;
 
-					this.alw = value;
+					this.totalRowFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -1091,11 +1091,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.alx == null)
+				if (this.newRowFormatStyleValue == null)
 				{
-					this.alx = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.newRowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.alx;
+				return this.newRowFormatStyleValue;
 			}
 			set
 			{
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (this.alx != value)
+				if (this.newRowFormatStyleValue != value)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -1117,10 +1117,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.alx != null && this.alx.GridEXTable == this)
-						this.alx.GridEXTable = null;
+					if (this.newRowFormatStyleValue != null && this.newRowFormatStyleValue.GridEXTable == this)
+						this.newRowFormatStyleValue.GridEXTable = null;
 
-					this.alx = value;
+					this.newRowFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}
@@ -1138,11 +1138,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (this.aly == null)
+				if (this.previewRowFormatStyleValue == null)
 				{
-					this.aly = new GridEXFormatStyle(this, PredefinedStyle.None);
+					this.previewRowFormatStyleValue = new GridEXFormatStyle(this, PredefinedStyle.None);
 				}
-				return this.aly;
+				return this.previewRowFormatStyleValue;
 			}
 			set
 			{
@@ -1150,7 +1150,7 @@ namespace Janus.Windows.GridEX
 				{
 					value = new GridEXFormatStyle();
 				}
-				if (this.aly != value)
+				if (this.previewRowFormatStyleValue != value)
 				{
 					if (value.IsPredefinedFormatStyle())
 					{
@@ -1164,10 +1164,10 @@ namespace Janus.Windows.GridEX
 							throw new InvalidOperationException();
 						value.GridEXTable = this;
 					}
-					if (this.aly != null && this.aly.GridEXTable == this)
-						this.aly.GridEXTable = null;
+					if (this.previewRowFormatStyleValue != null && this.previewRowFormatStyleValue.GridEXTable == this)
+						this.previewRowFormatStyleValue.GridEXTable = null;
 
-					this.aly = value;
+					this.previewRowFormatStyleValue = value;
 					this.OnChanged();
 				}
 			}

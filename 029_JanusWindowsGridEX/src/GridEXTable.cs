@@ -47,47 +47,47 @@ namespace Janus.Windows.GridEX
 			Caption = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓊᓙᓝᓒᓘᓗ"), typeof(string), string.Empty);
 			info.DeserializeObject(global::a.ciu("ᒬᓘᓕᓞᓖᓗᓜ"), Columns);
 			info.DeserializeObject(global::a.ciu("ᒼᓘᓛᓝᒴᓎᓢᓜ"), SortKeys);
-			akr = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(InheritableBoolean), InheritableBoolean.Default);
-			akq = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			allowDeleteValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			allowEditValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(InheritableBoolean), InheritableBoolean.Default);
 			allowGroup = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒰᓛᓘᓞᓙ"), typeof(bool), true);
-			alc = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
-			ajz = (CellLayoutMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒵᓊᓢᓘᓞᓝᒶᓘᓍᓎ"), typeof(CellLayoutMode), CellLayoutMode.UseColumns);
-			all = (CellToolTip)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.Default);
-			alk = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), null);
+			allowRemoveColumnsValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			cellLayoutMode = (CellLayoutMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒵᓊᓢᓘᓞᓝᒶᓘᓍᓎ"), typeof(CellLayoutMode), CellLayoutMode.UseColumns);
+			cellToolTipValue = (CellToolTip)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.Default);
+			cellToolTipTextValue = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), null);
 			info.DeserializeObject(global::a.ciu("ᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᓜ"), ChildTables);
-			aki = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			columnHeadersValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
 			info.DeserializeObject(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᓜ"), ColumnSets);
 			columnSetHeaderLines = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᒵᓒᓗᓎᓜ"), typeof(int), 1);
-			aka = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			columnSetHeadersValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
 			columnSetRowCount = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒻᓘᓠᒬᓘᓞᓗᓝ"), typeof(int), 2);
 			info.DeserializeObject(global::a.ciu("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), FormatConditions);
 			gridLineColor = (Color)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-			akn = (GridLines)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.Default);
-			ako = (GridLineStyle)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(GridLineStyle), GridLineStyle.Default);
-			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), akv);
+			gridLinesValue = (GridLines)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.Default);
+			gridLineStyleValue = (GridLineStyle)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(GridLineStyle), GridLineStyle.Default);
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), groupCondition);
 			groupConditionCountTitle = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝᒽᓒᓝᓕᓎ"), typeof(string), string.Empty);
 			GroupMode = (GroupMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒶᓘᓍᓎ"), typeof(GroupMode), GroupMode.Default);
 			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᓜ"), Groups);
 			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒽᓘᓝᓊᓕᓜ"), GroupHeaderTotals);
 			headerLines = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒱᓎᓊᓍᓎᓛᒵᓒᓗᓎᓜ"), typeof(int), 1);
 			newRowInfoText = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒲᓗᓏᓘᒽᓎᓡᓝ"), typeof(string), string.Empty);
-			ake = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠ"), typeof(bool), false);
+			previewRow = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠ"), typeof(bool), false);
 			previewRowLeftMargin = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒵᓎᓏᓝᒶᓊᓛᓐᓒᓗ"), typeof(int), 16);
 			previewRowLines = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒵᓒᓗᓎᓜ"), typeof(int), 3);
 			previewRowMember = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒶᓎᓖᓋᓎᓛ"), typeof(string), string.Empty);
-			aks = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
-			akk = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
-			alm = (RowHeaderContent)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), typeof(RowHeaderContent), RowHeaderContent.Default);
+			repeatHeadersValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			rowHeadersValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			rowHeaderContentValue = (RowHeaderContent)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), typeof(RowHeaderContent), RowHeaderContent.Default);
 			rowHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓀᓒᓍᓝᓑ"), typeof(int), -1);
 			rowHeight = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), typeof(int), -1);
-			akx = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒼᓑᓘᓠᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝ"), typeof(bool), false);
+			showGroupConditionCount = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒼᓑᓘᓠᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝ"), typeof(bool), false);
 			TotalRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠ"), typeof(InheritableBoolean), InheritableBoolean.Default);
 			akw = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(bool), false);
-			alf = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			tableHeaderValue = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛ"), typeof(InheritableBoolean), InheritableBoolean.Default);
 			imageIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
 			imageKey = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), string.Empty);
 			HierarchicalMode = (HierarchicalMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕᒶᓘᓍᓎ"), typeof(HierarchicalMode), HierarchicalMode.UseChildTables);
-			aln = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			useGroupRowSelector = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), typeof(InheritableBoolean), InheritableBoolean.Default);
 			info.DeserializeObject(global::a.ciu("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), StoredFilters);
 			info.DeserializeObject(global::a.ciu("ᒬᓞᓜᓝᓘᓖᒰᓛᓘᓞᓙᓜ"), CustomGroups);
 			if (info[global::a.ciu("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ")] != null)
@@ -130,8 +130,8 @@ namespace Janus.Windows.GridEX
 			int alyIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
 			if (alyIndex >= 0 && GridEX != null && alyIndex < GridEX.FormatStyles.Count) PreviewRowFormatStyle = GridEX.FormatStyles[alyIndex];
 			info.DeserializeObject(global::a.ciu("ᒼᓎᓕᓏᒻᓎᓏᓎᓛᓎᓗᓌᓒᓗᓐᒼᓎᓝᓝᓒᓗᓐᓜ"), SelfReferencingSettings);
-			alj = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓐ"), typeof(string), null);
-			akz = true;
+			tagValue = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓐ"), typeof(string), null);
+			needsLayout = true;
 			RefreshGrid();
 		}
 
@@ -151,25 +151,25 @@ namespace Janus.Windows.GridEX
 			if (Caption != string.Empty) info.AddValue(global::a.ciu("ᒬᓊᓙᓝᓒᓘᓗ"), Caption);
 			if (Columns != null && Columns.Count > 0) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᓜ"), Columns);
 			if (SortKeys != null && SortKeys.Count > 0) info.AddValue(global::a.ciu("ᒼᓘᓛᓝᒴᓎᓢᓜ"), SortKeys);
-			if (akr != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), akr);
-			if (akq != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), akq);
+			if (allowDeleteValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), allowDeleteValue);
+			if (allowEditValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), allowEditValue);
 			if (!allowGroup) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒰᓛᓘᓞᓙ"), allowGroup);
-			if (alc != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), alc);
-			if (ajz != CellLayoutMode.UseColumns) info.AddValue(global::a.ciu("ᒬᓎᓕᓕᒵᓊᓢᓘᓞᓝᒶᓘᓍᓎ"), ajz);
-			if (all != CellToolTip.Default) info.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), all);
-			if (alk != null) info.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), alk);
+			if (allowRemoveColumnsValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), allowRemoveColumnsValue);
+			if (cellLayoutMode != CellLayoutMode.UseColumns) info.AddValue(global::a.ciu("ᒬᓎᓕᓕᒵᓊᓢᓘᓞᓝᒶᓘᓍᓎ"), cellLayoutMode);
+			if (cellToolTipValue != CellToolTip.Default) info.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), cellToolTipValue);
+			if (cellToolTipTextValue != null) info.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), cellToolTipTextValue);
 			if (ChildTables != null && ChildTables.Count > 0)
 				info.AddValue(global::a.ciu("ᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᓜ"), ChildTables);
-			if (aki != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), aki);
-			if (ajy != null && ajy.Count > 0) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᓜ"), ajy);
+			if (columnHeadersValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), columnHeadersValue);
+			if (columnSetsValue != null && columnSetsValue.Count > 0) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᓜ"), columnSetsValue);
 			if (columnSetHeaderLines != 1) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᒵᓒᓗᓎᓜ"), columnSetHeaderLines);
-			if (aka != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), aka);
+			if (columnSetHeadersValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), columnSetHeadersValue);
 			if (columnSetRowCount != 2) info.AddValue(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒻᓘᓠᒬᓘᓞᓗᓝ"), columnSetRowCount);
-			if (akt != null && akt.Count > 0) info.AddValue(global::a.ciu("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), akt);
+			if (formatConditions != null && formatConditions.Count > 0) info.AddValue(global::a.ciu("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), formatConditions);
 			if (!gridLineColor.Equals(Color.Empty)) info.AddValue(global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), gridLineColor);
-			if (akn != GridLines.Default) info.AddValue(global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), akn);
-			if (ako != GridLineStyle.Default) info.AddValue(global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), ako);
-			if (akv != null) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), akv);
+			if (gridLinesValue != GridLines.Default) info.AddValue(global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), gridLinesValue);
+			if (gridLineStyleValue != GridLineStyle.Default) info.AddValue(global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), gridLineStyleValue);
+			if (groupCondition != null) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), groupCondition);
 			if (groupConditionCountTitle != string.Empty)
 				info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝᒽᓒᓝᓕᓎ"), groupConditionCountTitle);
 			if (GroupMode != GroupMode.Default) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒶᓘᓍᓎ"), GroupMode);
@@ -178,196 +178,196 @@ namespace Janus.Windows.GridEX
 				info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒽᓘᓝᓊᓕᓜ"), GroupHeaderTotals);
 			if (headerLines != 1) info.AddValue(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒵᓒᓗᓎᓜ"), headerLines);
 			if (newRowInfoText != string.Empty) info.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒲᓗᓏᓘᒽᓎᓡᓝ"), newRowInfoText);
-			if (ake) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠ"), ake);
+			if (previewRow) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠ"), previewRow);
 			if (previewRowLeftMargin != 16) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒵᓎᓏᓝᒶᓊᓛᓐᓒᓗ"), previewRowLeftMargin);
 			if (previewRowLines != 3) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒵᓒᓗᓎᓜ"), previewRowLines);
 			if (previewRowMember != string.Empty) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒶᓎᓖᓋᓎᓛ"), previewRowMember);
-			if (aks != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), aks);
-			if (akk != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), akk);
-			if (alm != RowHeaderContent.Default) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), alm);
+			if (repeatHeadersValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), repeatHeadersValue);
+			if (rowHeadersValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), rowHeadersValue);
+			if (rowHeaderContentValue != RowHeaderContent.Default) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), rowHeaderContentValue);
 			if (ShouldSerializeRowHeaderWidth()) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓀᓒᓍᓝᓑ"), rowHeaderWidth);
 			if (rowHeight != -1) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), rowHeight);
-			if (akx) info.AddValue(global::a.ciu("ᒼᓑᓘᓠᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝ"), akx);
+			if (showGroupConditionCount) info.AddValue(global::a.ciu("ᒼᓑᓘᓠᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝ"), showGroupConditionCount);
 			if (TotalRow != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠ"), TotalRow);
 			if (akw) info.AddValue(global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), akw);
-			if (alf != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛ"), alf);
+			if (tableHeaderValue != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛ"), tableHeaderValue);
 			if (imageIndex != -1) info.AddValue(global::a.ciu("ᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), imageIndex);
 			if (imageKey.Length > 0) info.AddValue(global::a.ciu("ᒲᓖᓊᓐᓎᒴᓎᓢ"), imageKey);
 			if (HierarchicalMode != HierarchicalMode.UseChildTables)
 				info.AddValue(global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕᒶᓘᓍᓎ"), HierarchicalMode);
-			if (aln != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), aln);
+			if (useGroupRowSelector != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), useGroupRowSelector);
 			if (StoredFilters.Count > 0) info.AddValue(global::a.ciu("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), StoredFilters);
 			if (CustomGroups.Count > 0) info.AddValue(global::a.ciu("ᒬᓞᓜᓝᓘᓖᒰᓛᓘᓞᓙᓜ"), CustomGroups);
 			if (FilterCondition is GridEXFilterCondition) info.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), FilterCondition);
-			if (als != null)
+			if (tableHeaderFormatStyleValue != null)
 			{
-				if (als.GridEXTable == this)
+				if (tableHeaderFormatStyleValue.GridEXTable == this)
 				{
-					if (!als.IsEmpty()) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), als);
+					if (!tableHeaderFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), tableHeaderFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(als);
+						int i = GridEX.FormatStyles.IndexOf(tableHeaderFormatStyleValue);
 						if (i != -1) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alt != null)
+			if (alternatingRowFormatStyleValue != null)
 			{
-				if (alt.GridEXTable == this)
+				if (alternatingRowFormatStyleValue.GridEXTable == this)
 				{
-					if (!alt.IsEmpty()) info.AddValue(global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alt);
+					if (!alternatingRowFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alternatingRowFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alt);
+						int i = GridEX.FormatStyles.IndexOf(alternatingRowFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alo != null)
+			if (groupByBoxInfoFormatStyleValue != null)
 			{
-				if (alo.GridEXTable == this)
+				if (groupByBoxInfoFormatStyleValue.GridEXTable == this)
 				{
-					if (!alo.IsEmpty()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alo);
+					if (!groupByBoxInfoFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupByBoxInfoFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alo);
+						int i = GridEX.FormatStyles.IndexOf(groupByBoxInfoFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alp != null)
+			if (rowFormatStyleValue != null)
 			{
-				if (alp.GridEXTable == this)
+				if (rowFormatStyleValue.GridEXTable == this)
 				{
-					if (!alp.IsEmpty()) info.AddValue(global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alp);
+					if (!rowFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), rowFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alp);
+						int i = GridEX.FormatStyles.IndexOf(rowFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alr != null)
+			if (headerFormatStyleValue != null)
 			{
-				if (alr.GridEXTable == this)
+				if (headerFormatStyleValue.GridEXTable == this)
 				{
-					if (!alr.IsEmpty()) info.AddValue(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alr);
+					if (!headerFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), headerFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alr);
+						int i = GridEX.FormatStyles.IndexOf(headerFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alq != null)
+			if (rowHeaderFormatStyleValue != null)
 			{
-				if (alq.GridEXTable == this)
+				if (rowHeaderFormatStyleValue.GridEXTable == this)
 				{
-					if (!alq.IsEmpty()) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alq);
+					if (!rowHeaderFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), rowHeaderFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alq);
+						int i = GridEX.FormatStyles.IndexOf(rowHeaderFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alu != null)
+			if (groupFormatStyle != null)
 			{
-				if (alu.GridEXTable == this)
+				if (groupFormatStyle.GridEXTable == this)
 				{
-					if (!alu.IsEmpty()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alu);
+					if (!groupFormatStyle.IsEmpty()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupFormatStyle);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alu);
+						int i = GridEX.FormatStyles.IndexOf(groupFormatStyle);
 						info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alw != null)
+			if (totalRowFormatStyleValue != null)
 			{
-				if (alw.GridEXTable == this)
+				if (totalRowFormatStyleValue.GridEXTable == this)
 				{
-					if (!alw.IsEmpty()) info.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alw);
+					if (!totalRowFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), totalRowFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alw);
+						int i = GridEX.FormatStyles.IndexOf(totalRowFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alv != null)
+			if (groupTotalRowFormatStyleValue != null)
 			{
-				if (alv.GridEXTable == this)
+				if (groupTotalRowFormatStyleValue.GridEXTable == this)
 				{
-					if (!alv.IsEmpty())
-						info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alv);
+					if (!groupTotalRowFormatStyleValue.IsEmpty())
+						info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupTotalRowFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alv);
+						int i = GridEX.FormatStyles.IndexOf(groupTotalRowFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (alx != null)
+			if (newRowFormatStyleValue != null)
 			{
-				if (alx.GridEXTable == this)
+				if (newRowFormatStyleValue.GridEXTable == this)
 				{
-					if (!alx.IsEmpty()) info.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alx);
+					if (!newRowFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), newRowFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(alx);
+						int i = GridEX.FormatStyles.IndexOf(newRowFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
-			if (aly != null)
+			if (previewRowFormatStyleValue != null)
 			{
-				if (aly.GridEXTable == this)
+				if (previewRowFormatStyleValue.GridEXTable == this)
 				{
-					if (!aly.IsEmpty()) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), aly);
+					if (!previewRowFormatStyleValue.IsEmpty()) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), previewRowFormatStyleValue);
 				}
 				else
 				{
 					if (GridEX != null)
 					{
-						int i = GridEX.FormatStyles.IndexOf(aly);
+						int i = GridEX.FormatStyles.IndexOf(previewRowFormatStyleValue);
 						info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), i);
 					}
 				}
 			}
 			if (SelfReferencingSettings.civ())
 				info.AddValue(global::a.ciu("ᒼᓎᓕᓏᒻᓎᓏᓎᓛᓎᓗᓌᓒᓗᓐᒼᓎᓝᓝᓒᓗᓐᓜ"), SelfReferencingSettings);
-			if (alj is string) info.AddValue(global::a.ciu("ᒽᓊᓐ"), alj);
+			if (tagValue is string) info.AddValue(global::a.ciu("ᒽᓊᓐ"), tagValue);
 		}
 
 		#endregion Serialization
@@ -419,22 +419,22 @@ namespace Janus.Windows.GridEX
 		private void InitializeCollections()
 		{
 			BaseResetCollections();
-			if (ajy != null)
+			if (columnSetsValue != null)
 			{
-				ajy.table = null;
-				ajy.Clear();
+				columnSetsValue.table = null;
+				columnSetsValue.Clear();
 			}
-			ajy = new GridEXColumnSetCollection(this);
-			if (akt != null)
+			columnSetsValue = new GridEXColumnSetCollection(this);
+			if (formatConditions != null)
 			{
-				akt.table = null;
-				akt.Clear();
+				formatConditions.table = null;
+				formatConditions.Clear();
 			}
-			akt = new GridEXFormatConditionCollection(this);
-			if (akv != null) akv.bpv = null;
-			akv = new GridEXFormatCondition();
-			akv.bpv = this;
-			akv.bpz = true;
+			formatConditions = new GridEXFormatConditionCollection(this);
+			if (groupCondition != null) groupCondition.bpv = null;
+			groupCondition = new GridEXFormatCondition();
+			groupCondition.bpv = this;
+			groupCondition.bpz = true;
 		}
 
 		#endregion Members
@@ -573,12 +573,12 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXTable parentTable = ParentTable;
 				if (parentTable != null) return parentTable.GridEX;
-				if (ajx == null)
+				if (gridEXValue == null)
 				{
 					Janus.Windows.GridEX.Data.GridEXDataSourceManager dataSourceManager = ((IJanusTable) this).DataSourceManager as Janus.Windows.GridEX.Data.GridEXDataSourceManager;
 					if (dataSourceManager != null) return dataSourceManager.Grid;
 				}
-				return ajx;
+				return gridEXValue;
 			}
 		}
 
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 		/// <exclude />
 		internal void _SetGridEX(GridEX grid)
 		{
-			if (grid != ajx) ajx = grid;
+			if (grid != gridEXValue) gridEXValue = grid;
 		}
 
 		/// <exclude />
@@ -606,8 +606,8 @@ namespace Janus.Windows.GridEX
 		/// <exclude />
 		internal bool _IsRoot()
 		{
-			if (ajx != null)
-				return ajx.RootTable == this;
+			if (gridEXValue != null)
+				return gridEXValue.RootTable == this;
 			else
 				return ParentTable == null;
 		}
@@ -651,7 +651,7 @@ namespace Janus.Windows.GridEX
 		[Browsable(false)]
 		public GridEXColumnSetCollection ColumnSets
 		{
-			get { return ajy; }
+			get { return columnSetsValue; }
 		}
 
 		internal void RefreshGrid()
@@ -671,19 +671,19 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(CellLayoutMode.UseColumns)]
 		public CellLayoutMode CellLayoutMode
 		{
-			get { return ajz; }
+			get { return cellLayoutMode; }
 			set
 			{
 				if (!Enum.IsDefined(typeof (CellLayoutMode), value)) throw new InvalidEnumArgumentException();
-				if (value != ajz)
+				if (value != cellLayoutMode)
 				{
-					ajz = value;
-					if (ajz == CellLayoutMode.UseColumnSets)
+					cellLayoutMode = value;
+					if (cellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
-						ajy.d();
+						columnSetsValue.d();
 						ColumnSets.b();
 					}
-					akz = true;
+					needsLayout = true;
 					RefreshGrid();
 				}
 			}
@@ -696,14 +696,14 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean ColumnSetHeaders
 		{
-			get { return aka; }
+			get { return columnSetHeadersValue; }
 			set
 			{
 				if (!Enum.IsDefined(typeof (InheritableBoolean), value)) throw new InvalidEnumArgumentException();
-				if (value != aka)
+				if (value != columnSetHeadersValue)
 				{
-					aka = value;
-					if (ajz == CellLayoutMode.UseColumnSets)
+					columnSetHeadersValue = value;
+					if (cellLayoutMode == CellLayoutMode.UseColumnSets)
 						RefreshGrid();
 				}
 			}
@@ -712,11 +712,11 @@ namespace Janus.Windows.GridEX
 		/// <exclude />
 		internal bool _ShowColumnSetHeaders()
 		{
-			if (aka == InheritableBoolean.Default)
+			if (columnSetHeadersValue == InheritableBoolean.Default)
 			{
 				if (GridEX != null) return GridEX.ShowsColumnSetHeaders();
 			}
-			else if (aka == InheritableBoolean.False) return false;
+			else if (columnSetHeadersValue == InheritableBoolean.False) return false;
 			return true;
 		}
 
@@ -734,9 +734,9 @@ namespace Janus.Windows.GridEX
 				if (value != columnSetRowCount)
 				{
 					columnSetRowCount = value;
-					foreach (GridEXColumnSet columnSet in ajy)
+					foreach (GridEXColumnSet columnSet in columnSetsValue)
 						columnSet.e();
-					if (ajz == CellLayoutMode.UseColumnSets)
+					if (cellLayoutMode == CellLayoutMode.UseColumnSets)
 						RefreshGrid();
 				}
 			}

@@ -1097,9 +1097,9 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (Internal.CardLayoutInfo card in this.cardLayouts)
 				{
-					if (card.awg == row)
+					if (card.gridEXRowValue == row)
 					{
-						foreach (Internal.LayoutItem item in card.avy)
+						foreach (Internal.LayoutItem item in card.itemsValue)
 						{
 							if (item.Column == column && item.ItemType == Internal.LayoutItemType.CardCell)
 							{

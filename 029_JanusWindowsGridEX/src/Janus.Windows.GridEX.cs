@@ -183,7 +183,7 @@ namespace Janus.Windows.GridEX
                         {
                             foreach (GridEXTable table in this.xv)
                             {
-                                table.akz = true;
+                                table.needsLayout = true;
                             }
                         }
                         this.n();
@@ -412,7 +412,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.zs;
+                return this.columnSetNavigation;
             }
             set
             {
@@ -422,9 +422,9 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (value != this.zs)
+                    if (value != this.columnSetNavigation)
                     {
-                        this.zs = value;
+                        this.columnSetNavigation = value;
                         foreach (GridEXTable xtable in this.xv)
                         {
                             xtable.ColumnSets.d();

@@ -12,10 +12,10 @@ namespace Janus.Windows.GridEX.Internal
 		private readonly GridEXTable table;
 
 		// The card's items.
-		internal ArrayList avy = new ArrayList();
+		internal ArrayList itemsValue = new ArrayList();
 
 		// The grid row the card shows.
-		internal GridEXRow awg;
+		internal GridEXRow gridEXRowValue;
 
 		// The selector item of the card, when the card has one.
 		internal LayoutItem awa;
@@ -38,12 +38,12 @@ namespace Janus.Windows.GridEX.Internal
 
 		public IList Items
 		{
-			get { return this.avy; }
+			get { return this.itemsValue; }
 		}
 
 		public GridEXRow GridEXRow
 		{
-			get { return this.awg; }
+			get { return this.gridEXRowValue; }
 		}
 
 		public GridEXTable Table
@@ -66,13 +66,13 @@ namespace Janus.Windows.GridEX.Internal
 		// The position of the card's row.
 		internal int a()
 		{
-			return this.awg == null ? -1 : this.awg.Position;
+			return this.gridEXRowValue == null ? -1 : this.gridEXRowValue.Position;
 		}
 
 		// The data row of the card's row.
 		internal JanusRow b()
 		{
-			return this.awg == null ? null : this.awg.a();
+			return this.gridEXRowValue == null ? null : this.gridEXRowValue.a();
 		}
 
 		internal int c()
