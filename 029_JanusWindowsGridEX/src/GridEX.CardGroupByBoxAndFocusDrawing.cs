@@ -632,8 +632,8 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                if (vb == null ||
-                    vb.PrintCellBackground)
+                if (printDocument == null ||
+                    printDocument.PrintCellBackground)
                     return true;
                 else
                     return false;
@@ -660,7 +660,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
             {
-                Rectangle pageBounds = doc.aqm;
+                Rectangle pageBounds = doc.pageBounds;
                 int pageRight = (int)((double)pageBounds.Right / g.PageScale);
                 int offsetX = rowRect.X - (int)((double)pageBounds.X / g.PageScale);
                 Rectangle rect = new Rectangle(pageRight - offsetX - rowRect.Width, rowRect.Top, rowRect.Width, rowRect.Height);
@@ -686,7 +686,7 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle myStyle = formatStyle.Merge(doc);
 
             // Get Table for the Layout Item
-            Painter table = doc.aqa.Stylers.VisualStyler(layoutItem);
+            Painter table = doc.controlStyle.Stylers.VisualStyler(layoutItem);
 
             if (table != null)
             {
@@ -748,8 +748,8 @@ namespace Janus.Windows.GridEX
 
                 table.PaintAddornments(g, layoutItem, myStyle, rowRect);
 
-                // The gridline painter is taken from the print style doc.aqa on every call, before PaintGridlines runs.
-                table.rowBorders = doc.aqa.Stylers.GridLinesPen;
+                // The gridline painter is taken from the print style doc.controlStyle on every call, before PaintGridlines runs.
+                table.rowBorders = doc.controlStyle.Stylers.GridLinesPen;
                 table.PaintGridlines(g, layoutItem, rowRect);
             }
         }
@@ -762,7 +762,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                if (vb != null && vb.TranslateSystemColors)
+                if (printDocument != null && printDocument.TranslateSystemColors)
                     return true;
                 else
                     return false;

@@ -78,7 +78,7 @@ namespace Janus.Windows.GridEX
 				GridEXRow gRow = this.GetGridEXRow(current);
 
 				this.a(gRow, false);
-				gRow.apm = false;
+				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
 				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
@@ -114,7 +114,7 @@ namespace Janus.Windows.GridEX
 				if (pLocation.X == CardSpacing || pLocation.X + drawing.d() < clientRectangle.Right)
 					width = width + 1;
 
-				drawing.awc = tNoFirst;
+				drawing.cardColumn = tNoFirst;
 
 				if (tNoFirst == 0)
 					p = p + 1;
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX
 				GridEXRow gRow = this.GetGridEXRow(current);
 
 				this.a(gRow, false);
-				gRow.apm = false;
+				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
 				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
 					width = width + 1;
 				}
 
-				last.awc = p;
+				last.cardColumn = p;
 
 				if (p == 0)
 					height = height + 1;
@@ -427,7 +427,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Returns a drawing whose avy items are the caption, optional expand box and selector,
 		/// then a header and a cell for each shown field (the table's columns by position, or the given fields).
-		/// Its awd size is the card width by the summed height.
+		/// Its cardSize size is the card width by the summed height.
 		/// </summary>
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth, GridEXColumn[] fields)
 		{
@@ -461,7 +461,7 @@ namespace Janus.Windows.GridEX
                     caption_0001 = (int)gridStyle.GetFont(this.Font).GetHeight(g) + 8;
                 }
 
-                renderer.awb = caption_0001;
+                renderer.captionHeight = caption_0001;
 
                 Janus.Windows.GridEX.Internal.LayoutItem item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCaption, renderer, null, new Rectangle(0, 0, cardWidth + 1, caption_0001));
                 Janus.Windows.GridEX.Internal.LayoutItem captionItem = item;
@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX
 
                     item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardSelector, renderer, selectorColumn, r);
                     renderer.itemsValue.Add(item);
-                    renderer.awa = item;
+                    renderer.selectorItem = item;
                 }
             }
 
@@ -762,7 +762,7 @@ namespace Janus.Windows.GridEX
 				}
 			}
 
-			renderer.awd = new Size(cardWidth, dist);
+			renderer.cardSize = new Size(cardWidth, dist);
 
 			return renderer;
 		}

@@ -1349,27 +1349,27 @@ namespace Janus.Windows.GridEX
             if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
-            zj.a(this, RootTable,true);
-            return zj;
+            fieldChooser.a(this, RootTable,true);
+            return fieldChooser;
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner)
         {
             if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
-            zj.Owner = owner;
-            zj.a(this, RootTable,true);
-            return zj;
+            fieldChooser.Owner = owner;
+            fieldChooser.a(this, RootTable,true);
+            return fieldChooser;
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner, string caption)
         {
             if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
-            zj.Owner = owner;
-            zj.Text = caption;
-            zj.a(this, RootTable,true);
-            return zj;
+            fieldChooser.Owner = owner;
+            fieldChooser.Text = caption;
+            fieldChooser.a(this, RootTable,true);
+            return fieldChooser;
         }
         /// <summary>
         /// A table from another grid throws ArgumentException. A null table passes the view check
@@ -1384,18 +1384,18 @@ namespace Janus.Windows.GridEX
             if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
-            zj.Owner = owner;
-            zj.Text = caption;
-            zj.a(this, table, showTableList);
-            return zj;
+            fieldChooser.Owner = owner;
+            fieldChooser.Text = caption;
+            fieldChooser.a(this, table, showTableList);
+            return fieldChooser;
         }
         /// <summary>
         /// Closes the chooser if one exists; calling it with no chooser does nothing.
         /// </summary>
         public void HideFieldChooser()
         {
-            if (zj != null)
-                zj.Close();
+            if (fieldChooser != null)
+                fieldChooser.Close();
         }
         /// <summary>
         /// Creates the chooser once, kept out of the taskbar; later calls reuse it until aP
@@ -1403,28 +1403,28 @@ namespace Janus.Windows.GridEX
         /// </summary>
         void aO()
         {
-            if (zj == null)
+            if (fieldChooser == null)
             {
-                zj = new GridEXFieldChooser();
-                zj.ShowInTaskbar = false;
+                fieldChooser = new GridEXFieldChooser();
+                fieldChooser.ShowInTaskbar = false;
             }
         }
         public bool IsFieldChooserVisible()
         {
-            if (zj != null && zj.Visible)
+            if (fieldChooser != null && fieldChooser.Visible)
                 return true;
             return false;
         }
         /// <summary>
-        /// Raises FieldChooserClosed, then disposes the chooser and clears zj, so the next Show
+        /// Raises FieldChooserClosed, then disposes the chooser and clears fieldChooser, so the next Show
         /// call builds a new window.
         /// </summary>
         internal void aP()
         {
             OnFieldChooserClosed(EventArgs.Empty);
-            if (zj != null)
-                zj.Dispose();
-            zj = null;
+            if (fieldChooser != null)
+                fieldChooser.Dispose();
+            fieldChooser = null;
         }
         #endregion
 

@@ -53,9 +53,9 @@ namespace Janus.Windows.GridEX
 			Janus.Windows.GridEX.Internal.LayoutItem item = this.a(currentGridEXRow, currentGridEXColumn);
 			if (g(item))
 			{
-				// Records in yn whether the cell already had changes before editing began, read
+				// Records in cellChangedBeforeEdit whether the cell already had changes before editing began, read
 				// before PrepareCellUpdate runs.
-				yn = item.LayoutRow.GridEXRow.Cells[item.Column].DataChanged;
+				cellChangedBeforeEdit = item.LayoutRow.GridEXRow.Cells[item.Column].DataChanged;
 				PrepareCellUpdate();
 
 				bool cancel = false;
@@ -399,23 +399,23 @@ namespace Janus.Windows.GridEX
 			else if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
 			{
 				GridEXValueListItemCollection conditions = CreateFilterConditionList(item.Column);
-				yd = new Janus.Windows.GridEX.EditControls.ValueListDropDown();
-				yd.a(conditions);
-				yd.hd = conditions.Count;
+				filterConditionList = new Janus.Windows.GridEX.EditControls.ValueListDropDown();
+				filterConditionList.a(conditions);
+				filterConditionList.visibleItems = conditions.Count;
 
 				// A 16x16 ImageList is handed to the list; each condition item carries its own
 				// image.
 				ImageList images = new ImageList();
 				images.ImageSize = new Size(16, 16);
-				yd.a(images);
-				yd.a(conditions[(object)item.Column.FilterRowComparison]);
+				filterConditionList.a(images);
+				filterConditionList.a(conditions[(object)item.Column.FilterRowComparison]);
 
 				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 				bounds.Location = this.PointToScreen(bounds.Location);
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
-				// the closing list and disposes yd.
-				yd.a(bounds, (IDropListOwner)this);
-				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)yd, true);
+				// the closing list and disposes filterConditionList.
+				filterConditionList.a(bounds, (IDropListOwner)this);
+				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)filterConditionList, true);
 			}
 		}
 
@@ -587,19 +587,19 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Acts only while a condition list yd exists. On confirmation, the DBNull entry clears the
+		/// Acts only while a condition list filterConditionList exists. On confirmation, the DBNull entry clears the
 		/// filter cell. Any other entry sets the operator, marks the cell changed and reapplies the
-		/// filter. yd is disposed and cleared whether or not the list was cancelled.
+		/// filter. filterConditionList is disposed and cleared whether or not the list was cancelled.
 		/// </summary>
 		void IDropListOwner.OnDropListHide(bool cancel)
 		{
-			if (yd != null)
+			if (filterConditionList != null)
 			{
-				yd.c(cancel);
+				filterConditionList.c(cancel);
 
 				if (!cancel)
 				{
-					Janus.Windows.GridEX.GridEXValueListItem value = yd.k();
+					Janus.Windows.GridEX.GridEXValueListItem value = filterConditionList.k();
 					if (value.Value == System.DBNull.Value)
 					{
 						this.ClearFilterCell(currentGridEXColumn, filterRow);
@@ -636,10 +636,10 @@ namespace Janus.Windows.GridEX
 				}
 
 				this.Cursor = Cursors.Default;
-				if (yd != null)
+				if (filterConditionList != null)
 				{
-					yd.Dispose();
-					yd = null;
+					filterConditionList.Dispose();
+					filterConditionList = null;
 				}
 			}
 		}

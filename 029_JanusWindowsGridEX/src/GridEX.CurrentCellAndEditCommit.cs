@@ -50,14 +50,14 @@ namespace Janus.Windows.GridEX
                     col = column;
 
                     // When IsSelectableCell(row, col) is false, the request goes to l with the column's bcs or
-                    // bct, chosen by CellLayoutMode, and that result is returned without running
+                    // navigationIndex, chosen by CellLayoutMode, and that result is returned without running
                     // the rest of the method.
                     if (!IsSelectableCell(row, col))
                     {
                         if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                             return this.l(rowIndex, col.Position);
                         else
-                            return this.l(rowIndex, col.bct);
+                            return this.l(rowIndex, col.navigationIndex);
                     }
                 }
                 else
@@ -104,15 +104,15 @@ namespace Janus.Windows.GridEX
             if (!tryEndEdit())
                 return false;
 
-            // When yd is set, the drop list is closed through the IDropListOwner interface before the row is
+            // When filterConditionList is set, the drop list is closed through the IDropListOwner interface before the row is
             // touched again.
-            if (yd != null)
+            if (filterConditionList != null)
                 ((IDropListOwner) this).OnDropListHide(true);
 
             // "row" could have been modified by EndEdit (case when sorted by the edited column).
             row = this.GetRow(rowIndex);
-            // A value other than -1 in wl drops the column from the move.
-            if (wl != -1)
+            // A value other than -1 in dragSelectionStartRow drops the column from the move.
+            if (dragSelectionStartRow != -1)
                 col = null;
             // Entering another row commits the row being left; if that fails, the selection stays
             // put.
@@ -1017,11 +1017,11 @@ namespace Janus.Windows.GridEX
 						}
 
                         // tryEndEdit(false) drops the edit value. The cell's DataChanged flag is
-                        // restored from yn, and currentGridEXRow.d() runs.
+                        // restored from cellChangedBeforeEdit, and currentGridEXRow.d() runs.
                         if (this.tryEndEdit(false))
                         {
                             if (currentGridEXRow != null && currentGridEXColumn != null)
-                                currentGridEXRow.Cells[currentGridEXColumn].DataChanged = yn;
+                                currentGridEXRow.Cells[currentGridEXColumn].DataChanged = cellChangedBeforeEdit;
 
                             currentGridEXRow.d();
 

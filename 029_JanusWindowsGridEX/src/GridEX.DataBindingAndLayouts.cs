@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
          // Sample rows are used only while the control is hosted in a designer.
          dataSourceManager.UseSampleRows = this.DesignMode;
 
-         if (yd != null)
+         if (filterConditionList != null)
          {
             ((IDropListOwner) this).OnDropListHide(true);
          }
@@ -477,7 +477,7 @@ namespace Janus.Windows.GridEX
          av();
          vg = 0;
          vq = 0;
-         if (zj != null)
+         if (fieldChooser != null)
          {
             if (viewMode == View.TableView)
             {

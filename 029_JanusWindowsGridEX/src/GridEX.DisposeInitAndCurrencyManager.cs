@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
 				}
 				catch { }
 				// The grid lets go of a print document printing it.
-				vb = null;
+				printDocument = null;
 				// Every drop-down in dropDowns is disposed, but the collection itself is left as
 				// it is.
 				foreach (GridEXDropDown dropDown in gridEXDropDownCollection)

@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
 		private int vg;
 		private GridEXFormatStyle linkFormatStyle;
 		private GridEXTableCollection xv;
-		private int wl = -1; // the row where a drag selection in the row-select area began; -1 for none
+		private int dragSelectionStartRow = -1; // the row where a drag selection in the row-select area began; -1 for none
 		private bool yg;
 		private bool afh;
 		private AlphaMode defaultAlphaMode;
@@ -272,7 +272,7 @@ namespace Janus.Windows.GridEX
 		private System.EventHandler ze;
 
 		// The field chooser window, made once and reused.
-		private GridEXFieldChooser zj;
+		private GridEXFieldChooser fieldChooser;
 
 		// The grid's layouts, the one applied now and the one applied last.
 		private GridEXLayoutCollection myGridEXLayoutCollection;

@@ -45,10 +45,10 @@ namespace Janus.Windows.GridEX
             Point pt = Control.MousePosition;
             headerDrag.Move();
             pt = this.PointToClient(pt);
-            // A drop over the visible field chooser (zj), where a dropped column is hidden, is
+            // A drop over the visible field chooser (fieldChooser), where a dropped column is hidden, is
             // accepted straight away and skips all grid-side handling; the chooser is tested with
             // the screen position, not the client point.
-            if (zj != null && zj.c())
+            if (fieldChooser != null && fieldChooser.c())
             {
                 headerDrag.a(true);
                 return;
@@ -709,14 +709,14 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Keeps zj's visibility in line with the grid, clears the hot item, repaints the grid and
+        /// Keeps fieldChooser's visibility in line with the grid, clears the hot item, repaints the grid and
         /// closes any open dropdown on the current cell.
         /// </summary>
         private void ab()
         {
-            if (zj != null)
+            if (fieldChooser != null)
             {
-                zj.Visible = this.Visible;
+                fieldChooser.Visible = this.Visible;
             }
             this.SetHotItem(null);
             this.Invalidate();

@@ -473,10 +473,10 @@ namespace Janus.Windows.GridEX
 				// UpdatePressedItem runs only when HotItem returns an item.
 				if (HotItem != null)
 					UpdatePressedItem(e);
-				// While a row-selection drag is anchored (wl), X is clamped before the selection
+				// While a row-selection drag is anchored (dragSelectionStartRow), X is clamped before the selection
 				// is extended: any X outside the client rectangle becomes ClientRectangle.X + 1.
 				// For example, with a client area of 0..500, X = 620 becomes 1.
-				if (this.wl != -1)
+				if (this.dragSelectionStartRow != -1)
 				{
 					clientX = e.X;
 					if (clientX < ClientRectangle.X || clientX > ClientRectangle.Right)
@@ -1052,7 +1052,7 @@ namespace Janus.Windows.GridEX
 				{
 					this.hierarchical = value;
 					CollapseRecords();
-					if (zj != null)
+					if (fieldChooser != null)
 						ShowFieldChooser();
                     this.au();
 				}
@@ -1204,12 +1204,12 @@ namespace Janus.Windows.GridEX
 		internal void RefreshTotals()
 		{
 			// After the row manager refresh, every group footer or total row among the grid rows
-			// in rowMap gets apm set, and c() then drops the marked rows so they are made again.
+			// in rowMap gets layoutDirty set, and c() then drops the marked rows so they are made again.
 			dataSourceManager.RowManager.Refresh();
 			foreach (GridEXRow updateTotalRow in rowMap)
 			{
 				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
-					updateTotalRow.apm = true;
+					updateTotalRow.layoutDirty = true;
 			}
 			rowMap.c();
 
@@ -1356,13 +1356,13 @@ namespace Janus.Windows.GridEX
 		internal void RefreshRowTotal(GridEXRow row)
 		{
             // The grid row is looked up in rowMap by row.a(). Only when it is this same row
-            // object is apm set, the marked rows dropped from rowMap and n() called; otherwise nothing
+            // object is layoutDirty set, the marked rows dropped from rowMap and n() called; otherwise nothing
             // happens.
             GridEXRow row2 = rowMap.a(row.a());
 
 			if (row2 == row)
 			{
-				row.apm = true;
+				row.layoutDirty = true;
 				rowMap.c();
 				n();
 			}			

@@ -48,13 +48,13 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Raises FormattingRow first and sets apo only after the handlers have returned, so
+        /// Raises FormattingRow first and sets formatConditionsApplied only after the handlers have returned, so
         /// handlers run before the flag changes.
         /// </summary>
         internal void FormatRow(GridEXRow row)
         {
             OnFormattingRow(new RowLoadEventArgs(row));
-            row.apo = true;
+            row.formatConditionsApplied = true;
         }
 
         /// <summary>

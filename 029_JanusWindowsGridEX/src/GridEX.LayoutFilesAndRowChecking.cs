@@ -327,14 +327,14 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Redraws zj together with its children and tells editContainer whether the EditControls area is
+        /// Redraws fieldChooser together with its children and tells editContainer whether the EditControls area is
         /// currently themed.
         /// </summary>
         protected override void OnThemedAreasChanged()
         {
             base.OnThemedAreasChanged();
-            if (this.zj != null)
-                this.zj.Invalidate(true);
+            if (this.fieldChooser != null)
+                this.fieldChooser.Invalidate(true);
             if (this.editContainer != null)
                 this.editContainer.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None;
         }

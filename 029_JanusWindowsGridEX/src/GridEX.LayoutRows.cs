@@ -5,7 +5,7 @@
  * rows into topLayoutRows, pins a bottom-fixed total row into bottomLayoutRows, and fills bodyLayoutRows with spacer, header, group,
  * total, data and empty rows read from the row manager. Every grid row placed goes through
  * a(GridEXRow, bool), which applies format conditions and raises OnFormattingRow only once unless
- * forced. The refresh methods set apm on the visible rows a data change touches and move the
+ * forced. The refresh methods set layoutDirty on the visible rows a data change touches and move the
  * current row when needed, and the print method gathers rows from dataSourceManager by print range and view.
  */
 using System;
@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
                 top += b(topLayoutRows, graphics);
 
                 // The root column header row is placed under the band and ends the fixed area so
-                // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
+                // far. When xd is set, it gets the followsSpacer flag, which the data loop otherwise gives
                 // only to rows that follow a spacer.
                 if (RootTable.ShouldDisplayHeaderColumns) {
                     GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
@@ -244,7 +244,7 @@ namespace Janus.Windows.GridEX
                     vs = top;
                     if (xd)
                     {
-                        layoutRow.azy = true;
+                        layoutRow.followsSpacer = true;
                     }
 
                     topLayoutRows.Add(layoutRow);
@@ -275,14 +275,14 @@ namespace Janus.Windows.GridEX
                 this.rowMap.a(this.currentGridEXRow);
 
                 // A top-positioned new-record row for the root table is fixed under the filter
-                // row, so it does not scroll with the data. Its apm flag is cleared and it is
+                // row, so it does not scroll with the data. Its layoutDirty flag is cleared and it is
                 // formatted before its layout row is built.
                 if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != dataSourceManager.NewRow))
                 {
                     GridEXRow row = this.GetGridEXRow((JanusRow)dataSourceManager.NewRow);
-                    // apm is the flag the refresh methods set on affected visible rows; placing a
+                    // layoutDirty is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
-                    row.apm = false;
+                    row.layoutDirty = false;
                     this.a(row, false);
                     GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, row, null, formatStyle, bw() );
@@ -303,7 +303,7 @@ namespace Janus.Windows.GridEX
                     GridEXRow row = this.GetGridEXRow((JanusRow)dataSourceManager.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
-                        row.apm = false;
+                        row.layoutDirty = false;
                         this.a(row, false);
                         GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
                         Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
@@ -351,7 +351,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 if (previousRow != null)
                                 {
-                                    // afterSpace makes the next header or data row carry azy,
+                                    // afterSpace makes the next header or data row carry followsSpacer,
                                     // which marks it as following a spacer.
                                     afterSpace = true;
                                     layoutRow = null;
@@ -392,12 +392,12 @@ namespace Janus.Windows.GridEX
                                         layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
-                                        layoutRow.azy = !JanusRowHelper.c(currentRow) && previousRow!=null ;
+                                        layoutRow.followsSpacer = !JanusRowHelper.c(currentRow) && previousRow!=null ;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)
                                     {
-                                        layoutRow.azy = true;
+                                        layoutRow.followsSpacer = true;
                                         afterSpace = false;
                                     }
 
@@ -413,11 +413,11 @@ namespace Janus.Windows.GridEX
 
                         isFirst = false;
 
-                        // Every row is formatted and has apm cleared before its layout row is
+                        // Every row is formatted and has layoutDirty cleared before its layout row is
                         // chosen, including rows that previousLayoutRows supplies.
                         GridEXRow row = this.GetGridEXRow(currentRow);
                         this.a(row, false);
-                        row.apm = false;
+                        row.layoutDirty = false;
 
                         // Each row type tries previousLayoutRows first with its own LayoutRowType and builds a new
                         // layout row with a type-specific style only on a miss. Every style has
@@ -535,7 +535,7 @@ namespace Janus.Windows.GridEX
                         layoutRow.Location = new Point(ClientRectangle.Left, top);
                         if (afterSpace)
                         {
-                            layoutRow.azy = true;
+                            layoutRow.followsSpacer = true;
                             afterSpace = false;
                         }
                         layoutRow.dataRow = currentRow;
@@ -599,7 +599,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Formats a grid row once. apo records that it was done, and force repeats the work. Rows
+        /// Formats a grid row once. formatConditionsApplied records that it was done, and force repeats the work. Rows
         /// whose a() is null or has no parent are skipped. When showErrors is set, data and new-record
         /// rows first read their row error (HasRowError) and each cell's error (UpdateCellError).
         /// </summary>
@@ -607,7 +607,7 @@ namespace Janus.Windows.GridEX
         {
             if (row != null && row.a() != null && row.a().ParentRow != null)
             {
-                if (!row.apo || force)
+                if (!row.formatConditionsApplied || force)
                 {
                     if (showErrors)
                     {
@@ -678,10 +678,10 @@ namespace Janus.Windows.GridEX
                             row.ConditionRowCount = 0;
                         }
                     }
-                    // The event is raised before apo is set, so a handler sees the row while it is
+                    // The event is raised before formatConditionsApplied is set, so a handler sees the row while it is
                     // still marked unformatted.
                     OnFormattingRow(new RowLoadEventArgs(row));
-                    row.apo = true;
+                    row.formatConditionsApplied = true;
                 }
             }
         }
@@ -702,7 +702,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Responds to a change on row. Visible rows below it and its own grid row get apm, and the
+        /// Responds to a change on row. Visible rows below it and its own grid row get layoutDirty, and the
         /// display is refreshed if any were found. If the current row wraps row, or is not the
         /// filter row and its row has no DataSourceManager, the current row is dropped. The
         /// position is then restored.
@@ -719,13 +719,13 @@ namespace Janus.Windows.GridEX
                 if( visibleRow.a( ) != null && visibleRow.a( ).IsDescendentOf( row ) )
                 {
                     invalidated = true ;
-                    visibleRow.apm = true ;
+                    visibleRow.layoutDirty = true ;
                 }
             }
             if( gridRow != null )
             {
                 invalidated = true;
-                gridRow.apm = true ;
+                gridRow.layoutDirty = true ;
             }
             if (invalidated)
             {
@@ -792,8 +792,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Responds to a change below row. Every visible group header and total row gets apm, and
-        /// each visible row that row descends from gets apm unless its FormattingRow handlers are running. If the
+        /// Responds to a change below row. Every visible group header and total row gets layoutDirty, and
+        /// each visible row that row descends from gets layoutDirty unless its FormattingRow handlers are running. If the
         /// current row wraps row and xr is false, c(row) also runs for it.
         /// </summary>
         internal void b(JanusRow row)
@@ -808,12 +808,12 @@ namespace Janus.Windows.GridEX
                 if( visibleRow.RowType == RowType.GroupHeader || visibleRow.RowType == RowType.TotalRow )
                 {
                     invalidated = true ;
-                    visibleRow.apm = true ;
+                    visibleRow.layoutDirty = true ;
                 }
                 if (row != null && row.IsDescendentOf(visibleRow.a()))
                 {
                     invalidated = true ;
-                    visibleRow.apm =!visibleRow.isFormatting ;
+                    visibleRow.layoutDirty =!visibleRow.isFormatting ;
                 }
             }
             invalidated |= !( gridRow == null );
@@ -831,7 +831,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Refreshes the one grid row for row. When the current row wraps it and currentGridEXRow.a() is true,
-        /// only Format runs. Otherwise the grid row, or the current row if it matches, gets apm.
+        /// only Format runs. Otherwise the grid row, or the current row if it matches, gets layoutDirty.
         /// </summary>
         internal void c(JanusRow row)
         {
@@ -847,7 +847,7 @@ namespace Janus.Windows.GridEX
                 gridRow = currentGridEXRow ;
             if (gridRow != null)
             {
-                gridRow.apm = true;
+                gridRow.layoutDirty = true;
                 invalidated = true;
                 if (gridRow == currentGridEXRow)
                 {
@@ -863,7 +863,7 @@ namespace Janus.Windows.GridEX
             {
                 // When the current row's apy is false, vv is set and reformatting is skipped.
                 // Otherwise every cell's bvi is cleared and the row is formatted again with force,
-                // because apo would block a normal pass.
+                // because formatConditionsApplied would block a normal pass.
                 if (!currentGridEXRow.IsEditing)
                 {
                     vv = true;

@@ -450,10 +450,10 @@ namespace Janus.Windows.GridEX
 				if (!cancel)
 				{
 					bool droppedOnFieldChooser = false;
-					// Dropping on the visible zj hides the dragged column (only when it shows in the field chooser
+					// Dropping on the visible fieldChooser hides the dragged column (only when it shows in the field chooser
 					// and the table lays out plain columns) or the column set, and skips all other drop
 					// handling.
-					if (zj != null && zj.Visible && zj.c())
+					if (fieldChooser != null && fieldChooser.Visible && fieldChooser.c())
 					{
 						if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{

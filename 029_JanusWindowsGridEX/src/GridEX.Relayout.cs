@@ -12,8 +12,8 @@ namespace Janus.Windows.GridEX
 			// The record navigator shows where the current row stands now (a sort moves it).
 			this.aN();
 			// The open field chooser lists the columns hidden now.
-			if (this.zj != null)
-				this.zj.fieldList.UpdateTable();
+			if (this.fieldChooser != null)
+				this.fieldChooser.fieldList.UpdateTable();
 		}
 
 		// Makes the row at a position current (-3 for none) and selects it; the row is left as it is when its edit

@@ -773,8 +773,8 @@ namespace Janus.Windows.GridEX
 					Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDownControl, true);
 			}
 
-			// Resetting wl drops the drag anchor, so the next ExtendMouseSelection sets a new one.
-			wl = -1;
+			// Resetting dragSelectionStartRow drops the drag anchor, so the next ExtendMouseSelection sets a new one.
+			dragSelectionStartRow = -1;
 			StopSelectionScrollTimer();
 
 			if (wr)
@@ -999,21 +999,21 @@ namespace Janus.Windows.GridEX
 			if (position < 0)
 				return;
 
-			// The first valid position after wl was reset becomes the anchor and selects nothing.
-			if (wl == -1)
+			// The first valid position after dragSelectionStartRow was reset becomes the anchor and selects nothing.
+			if (dragSelectionStartRow == -1)
 			{
-				wl = position;
+				dragSelectionStartRow = position;
 				wm = position;
 				return;
 			}
 
-			// Only multi-selection modes select the range from wl to wm, kept to one table for
+			// Only multi-selection modes select the range from dragSelectionStartRow to wm, kept to one table for
 			// MultipleSelectionSameTable. The timer keeps running only while the cursor is outside
 			// the rows.
 			if (selectionMode != SelectionMode.SingleSelection && wm != position)
 			{
 				wm = position;
-				this.a(wl, wm, selectionMode == SelectionMode.MultipleSelectionSameTable);
+				this.a(dragSelectionStartRow, wm, selectionMode == SelectionMode.MultipleSelectionSameTable);
 				if (GetRow(position).Selected)
 					w(position);
 				this.Update();
@@ -1069,13 +1069,13 @@ namespace Janus.Windows.GridEX
 
 				if (!handled)
 				{
-					// A plain left press in the row-select area sets the drag anchor wl, and
+					// A plain left press in the row-select area sets the drag anchor dragSelectionStartRow, and
 					// negative positions leave it at -1.
 					if (e.Button == MouseButtons.Left && IsRowSelectArea(e.X, e.Y) && Control.ModifierKeys == Keys.None)
 					{
-						wl = RowPositionFromPoint(e.X, e.Y);
-						if (wl < 0)
-							wl = -1;
+						dragSelectionStartRow = RowPositionFromPoint(e.X, e.Y);
+						if (dragSelectionStartRow < 0)
+							dragSelectionStartRow = -1;
 					}
 
 					Janus.Windows.GridEX.Internal.LayoutItem item = this.GetItemAt(e.X, e.Y);

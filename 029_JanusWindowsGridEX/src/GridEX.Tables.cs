@@ -8,10 +8,10 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX
 	{
 		// The print document printing the grid, from its BeginPrint to its EndPrint; null otherwise.
-		internal GridEXPrintDocument vb;
+		internal GridEXPrintDocument printDocument;
 
 		// Whether the cell being edited held a change before its edit began; cancelling the edit gives the cell it back.
-		private bool yn;
+		private bool cellChangedBeforeEdit;
 
 		// How a column's AutoSize measures it (ColumnAutoSizeMode; never Default).
 		private ColumnAutoSizeMode columnAutoSizeMode = ColumnAutoSizeMode.AllCellsAndHeader;

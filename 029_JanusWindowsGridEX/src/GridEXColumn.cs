@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The column's place in the navigation order of its table's column sets; -1 when no set holds it.
-		internal int bct = -1;
+		internal int navigationIndex = -1;
 
 		// The property descriptor of the field the column is bound to; null when the column has no field.
 		internal System.ComponentModel.PropertyDescriptor a()

@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX
 			get { return (GridEXColumnSet)this.InnerList[index]; }
 		}
 
-		// Numbers the columns of the sets in the order the current cell moves through them (bct): row by row across
+		// Numbers the columns of the sets in the order the current cell moves through them (navigationIndex): row by row across
 		// all the sets in their order of position, or set after set, as the grid's ColumnSetNavigation says; a column
 		// spanning several places is numbered once, and columns outside the sets get -1.
 		internal void d()
@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 			if (this.table == null)
 				return;
 			foreach (GridEXColumn column in this.table.Columns)
-				column.bct = -1;
+				column.navigationIndex = -1;
 			ArrayList sets = new ArrayList(this.InnerList);
 			sets.Sort(new PositionComparer());
 			bool byRow = this.table.GridEX == null || this.table.GridEX.ColumnSetNavigation == ColumnSetNavigation.Row;
@@ -45,8 +45,8 @@ namespace Janus.Windows.GridEX
 					for (int columnIndex = 0; columnIndex < set.ColumnCount; columnIndex++)
 					{
 						GridEXColumn column = set[row, columnIndex];
-						if (column != null && column.bct == -1)
-							column.bct = place++;
+						if (column != null && column.navigationIndex == -1)
+							column.navigationIndex = place++;
 					}
 				}
 			}

@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX
 
 		// The table that holds the condition, and whether it is the table's own condition rather than one of
 		// its FormatConditions.
-		internal GridEXTable bpv;
+		internal GridEXTable ownerTable;
 		internal bool bpz;
 
 		public GridEXFormatCondition()
@@ -71,7 +71,7 @@ namespace Janus.Windows.GridEX
 
 		public GridEXTable Table
 		{
-			get { return this.collection != null ? this.collection.Table : this.bpv; }
+			get { return this.collection != null ? this.collection.Table : this.ownerTable; }
 		}
 
 		// The condition's place in its table's FormatConditions; -1 when no collection holds it.

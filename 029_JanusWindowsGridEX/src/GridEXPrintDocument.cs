@@ -44,12 +44,12 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// The control style the document's items are painted with; its owner is the document.
 		/// </summary>
-		internal ControlStyle aqa;
+		internal ControlStyle controlStyle;
 
 		/// <summary>
 		/// The bounds of the page being printed (its margin bounds).
 		/// </summary>
-		internal Rectangle aqm;
+		internal Rectangle pageBounds;
 
 		private ArrayList rows;
 		private int nextRow;
@@ -219,8 +219,8 @@ namespace Janus.Windows.GridEX
 				e.Cancel = true;
 				return;
 			}
-			this.aqa = new ControlStyle(this);
-			this.gridEX.vb = this;
+			this.controlStyle = new ControlStyle(this);
+			this.gridEX.printDocument = this;
 			this.gridEX.RootTable.ResetPrintLayout();
 			this.rows = this.gridEX.a(this);
 			this.nextRow = 0;
@@ -232,9 +232,9 @@ namespace Janus.Windows.GridEX
 		{
 			base.OnEndPrint(e);
 			this.rows = null;
-			this.aqa = null;
-			if (this.gridEX != null && this.gridEX.vb == this)
-				this.gridEX.vb = null;
+			this.controlStyle = null;
+			if (this.gridEX != null && this.gridEX.printDocument == this)
+				this.gridEX.printDocument = null;
 		}
 
 		protected override void OnPrintPage(PrintPageEventArgs e)
@@ -244,7 +244,7 @@ namespace Janus.Windows.GridEX
 				return;
 			this.pageNumber++;
 			Graphics g = e.Graphics;
-			this.aqm = e.MarginBounds;
+			this.pageBounds = e.MarginBounds;
 			Rectangle bounds = e.MarginBounds;
 			Font font = this.gridEX.Font;
 			int textHeight = (int)Math.Ceiling(font.GetHeight(g)) + 4;

@@ -361,15 +361,15 @@ namespace Janus.Windows.GridEX
 		internal void clf()
 		{
 			this.e();
-			this.apo = false;
-			this.apm = true;
+			this.formatConditionsApplied = false;
+			this.layoutDirty = true;
 		}
 
 		// Set on the visible rows a refresh affects; cleared when the row's layout row is built again.
-		internal bool apm;
+		internal bool layoutDirty;
 
 		// Whether the table's format conditions have been applied to the row.
-		internal bool apo;
+		internal bool formatConditionsApplied;
 
 		// Set while the grid's FormattingRow and LoadingRow handlers run for the row.
 		internal bool isFormatting;

@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (row != d)
 				{
-					row.apm = true;
+					row.layoutDirty = true;
 				}
 			}
 		}
@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX
 			foreach (object obj2 in this.rowTable.Keys)
 			{
 				GridEXRow row = (GridEXRow) this.rowTable[obj2];
-				if (row.apm)
+				if (row.layoutDirty)
 				{
 					row.e();
 					list.Add(obj2);

@@ -431,9 +431,9 @@ namespace Janus.Windows.GridEX
 				formatConditions.Clear();
 			}
 			formatConditions = new GridEXFormatConditionCollection(this);
-			if (groupCondition != null) groupCondition.bpv = null;
+			if (groupCondition != null) groupCondition.ownerTable = null;
 			groupCondition = new GridEXFormatCondition();
-			groupCondition.bpv = this;
+			groupCondition.ownerTable = this;
 			groupCondition.bpz = true;
 		}
 

@@ -174,17 +174,17 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			// When the requested row already has a card, the result comes from that card. A card
-			// with awc 0 gives firstRowIndex, otherwise the result is the row of the card with awc 1 whose Y
+			// with cardColumn 0 gives firstRowIndex, otherwise the result is the row of the card with cardColumn 1 whose Y
 			// equals cardSpacingValue. If no card matches, control falls through to a full rebuild.
 			if (card != null)
 			{
-				if (card.awc == 0)
+				if (card.cardColumn == 0)
 				{
 					return firstRowIndex;
 				}
 				foreach (Internal.CardLayoutInfo item in cardLayouts)
 				{
-					if (item.awc == 1 && item.awf.Y == cardSpacingValue)
+					if (item.cardColumn == 1 && item.awf.Y == cardSpacingValue)
 					{
 						return item.a();
 					}
@@ -218,7 +218,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow row = this.GetGridEXRow(dataRow);
                 this.a(row, false);
-                row.apm = false;
+                row.layoutDirty = false;
 
 				GridEXFormatStyle tableStyle = GetCardColumnHeaderFormatStyle(row.Table);
 
@@ -254,7 +254,7 @@ namespace Janus.Windows.GridEX
 				}
 				// The card keeps its column index, which the early-return check above reads on
 				// later calls. i decreases, so layout proceeds toward row 0.
-				cardItem.awc = columnIndex;
+				cardItem.cardColumn = columnIndex;
 				cardLayouts.a(cardItem);
 				point.Y += cardItem.c() + cardSpacingValue + extraSpacing;
 				i--;
@@ -342,7 +342,7 @@ namespace Janus.Windows.GridEX
 					{
 						GridEXRow row = GetGridEXRow(dataRow);
                         this.a(row, false);
-                        row.apm = false;
+                        row.layoutDirty = false;
 						// Each row type gets its own style and layout method. Group headers, group
 						// footers and top new records use table-level styles. Other new records
 						// and data rows use a style chosen by the row's position among its

@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// A null table resets every row in rowMap; otherwise only rows whose Table is that very table.
-        /// Each matching row gets e() and has apo cleared, and n() runs once after the loop even
+        /// Each matching row gets e() and has formatConditionsApplied cleared, and n() runs once after the loop even
         /// when no row matched.
         /// </summary>
         internal void ResetRowLayouts(GridEXTable table)
@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX
                 if (table == null || row.Table == table)
                 {
                     row.e();
-                    row.apo = false;
+                    row.formatConditionsApplied = false;
                 }
             }
             this.n();

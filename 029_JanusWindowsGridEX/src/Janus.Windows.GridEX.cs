@@ -690,7 +690,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Copies rowMap into an array and loops over the copy, so the loop does not rely on rowMap staying
         /// unchanged while the row calls run. Group footers and total rows get clf() and group
-        /// headers get apm set. For example, a list holding only record rows changes nothing in the
+        /// headers get layoutDirty set. For example, a list holding only record rows changes nothing in the
         /// loop, and n() is skipped.
         /// </summary>
         internal void RefreshSummaryRows()
@@ -712,7 +712,7 @@ namespace Janus.Windows.GridEX
                 }
                 if (row.RowType == RowType.GroupHeader)
                 {
-                    row.apm = true;
+                    row.layoutDirty = true;
                     updatedLayout = true;
                 }
             }

@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			((EditControlBase) editControl).a(column.GetStringFormat(style,!grid.UseCompatibleTextRendering));
 			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
 			((EditControlBase) editControl).a(style.ImageVerticalAlignment);
-			editControl.fi = grid.SelectedFormatStyle;
+			editControl.selectedItemFormatStyle = grid.SelectedFormatStyle;
 			if (column.CalendarTodayButtonVisible != TriState.False)
 				editControl.a(grid.BuiltInTexts[GridEXBuiltInText.CalendarTodayButton]);
 			else

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// The format style of the selected item in the drop-down (a day of the calendar, an item of a list).
 		/// </summary>
-		internal GridEXFormatStyle fi;
+		internal GridEXFormatStyle selectedItemFormatStyle;
 		private bool useThemes;
 
 		/// <summary>

@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			editControl.b(column.AutoComplete);
 			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
 			((EditControlBase) editControl).a(style.ImageVerticalAlignment);
-			editControl.fi = grid.SelectedFormatStyle;
+			editControl.selectedItemFormatStyle = grid.SelectedFormatStyle;
 			((EditControlBase) editControl).b(column.InputMask);
 			((EditControlBase) editControl).b(column.MaskPrompt);
 			editControl.i(column.IncludeLiterals);

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// The number of items the list shows without scrolling.
 		/// </summary>
-		internal int hd = DefaultVisibleItems;
+		internal int visibleItems = DefaultVisibleItems;
 
 		internal ValueListDropDown()
 		{
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private int VisibleItems
 		{
-			get { return Math.Max(1, Math.Min(this.hd > 0 ? this.hd : DefaultVisibleItems, Math.Max(1, this.Count))); }
+			get { return Math.Max(1, Math.Min(this.visibleItems > 0 ? this.visibleItems : DefaultVisibleItems, Math.Max(1, this.Count))); }
 		}
 
 		private int IndexOf(GridEXValueListItem item)

@@ -18,16 +18,16 @@ namespace Janus.Windows.GridEX.Internal
 		internal GridEXRow gridEXRowValue;
 
 		// The selector item of the card, when the card has one.
-		internal LayoutItem awa;
+		internal LayoutItem selectorItem;
 
 		// The height of the caption.
-		internal int awb;
+		internal int captionHeight;
 
 		// The size of the card.
-		internal Size awd;
+		internal Size cardSize;
 
 		// The column of cards the card stands in, and its location.
-		internal int awc;
+		internal int cardColumn;
 		internal Point awf;
 
 		internal CardLayoutInfo(LayoutRowType rowType, GridEXTable table)
@@ -77,18 +77,18 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal int c()
 		{
-			return this.awd.Height;
+			return this.cardSize.Height;
 		}
 
 		internal int d()
 		{
-			return this.awd.Width;
+			return this.cardSize.Width;
 		}
 
 		// The bounds of the card.
 		internal Rectangle cly()
 		{
-			return new Rectangle(this.awf, this.awd);
+			return new Rectangle(this.awf, this.cardSize);
 		}
 	}
 }

@@ -1240,7 +1240,7 @@ internal class LayoutItem
                 if (this.LayoutRow is LayoutRowInfo)
                 {
                     LayoutRowInfo layoutRow = (LayoutRowInfo) this.LayoutRow;
-                    if (!layoutRow.azy || this.Bounds.Y != 0)
+                    if (!layoutRow.followsSpacer || this.Bounds.Y != 0)
                     {
                         return false;
                     }

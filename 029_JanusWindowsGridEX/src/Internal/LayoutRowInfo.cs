@@ -8,7 +8,7 @@ namespace Janus.Windows.GridEX.Internal
     {
         internal bool isMarked;
         // Whether the row follows a spacer row: its first items draw their top border.
-        internal bool azy;
+        internal bool followsSpacer;
         internal JanusRow dataRow;
         internal ArrayList items;
         internal GridEXTable table;

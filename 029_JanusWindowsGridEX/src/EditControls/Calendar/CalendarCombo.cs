@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			this.calendar = new MonthCalendarControl();
 			this.calendar.a(global::a.ciu(""));
 			this.calendar.b(global::a.ciu(""));
-			this.calendar.byo = this.D();
+			this.calendar.controlStyle = this.D();
 			this.calendar.Visible = false;
 		}
 
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					this.calendar.c(DateTime.Today);
 				}
 			}
-			this.calendar.a(this.fi);
+			this.calendar.a(this.selectedItemFormatStyle);
 			this.calendar.a(rectangle, this);
 			JNSCK.SetCapture(this.calendar, setCapture);
 			MaskEdit maskEdit = this.ec as MaskEdit;
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			if (this.calendar != null)
 			{
-				this.calendar.byo = this.D();
+				this.calendar.controlStyle = this.D();
 				if (this.D() != null && this.D().Owner is Control)
 				{
 					this.calendar.Font = ((Control)this.D().Owner).Font;

@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Supplies the colors, brushes and border helpers used in painting. e reads visual
 		/// settings from it only when it is not null.
 		/// </summary>
-		internal ControlStyle byo;
+		internal ControlStyle controlStyle;
 		/// <summary>
 		/// While an arrow is held, fires every 150 ms and scrolls by scrollMonths. Mouse-up
 		/// disables it.
@@ -53,7 +53,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// A clone of the font, used to measure header height and button text. The Font setter
 		/// replaces it.
 		/// </summary>
-		internal Font bys;
+		internal Font fontClone;
 		internal Color byt;
 		/// <summary>
 		/// True from a mouse-down on a day in Range style until the next mouse-up. While it is
@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// True only while dropped down. f does nothing while it is false, and a mouse-down outside
 		/// the client area closes the popup only while it is true.
 		/// </summary>
-		protected bool byv = false;
+		protected bool isDroppedDown = false;
 		private DrawingStyle visualSettings;
 		/// <summary>
 		/// Layout metrics filled by e. columnCount and rowCount are set by h or forced to 1 by i.
@@ -209,7 +209,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             this.templateMonth = new CalendarMonthLayout();
             this.LoadDayNames();
 			this.firstMonth = System.DateTime.Now;
-			this.bys = (System.Drawing.Font)this.Font.Clone();
+			this.fontClone = (System.Drawing.Font)this.Font.Clone();
 			this.byt = System.Drawing.SystemColors.GrayText;
 
 			// Initializing System Resources
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				base.OnMouseDown (e);
 
-				if (this.byv && !this.ClientRectangle.Contains(e.X, e.Y))
+				if (this.isDroppedDown && !this.ClientRectangle.Contains(e.X, e.Y))
 				{
 					// A click outside the control while it is dropped closes it as cancelled.
 					JNSCK.SetCapture(this, false);
@@ -399,8 +399,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					Point location = next.Location;
 					location = this.PointToScreen(location);
 
-					monthPopup.BackColor = this.byo.WindowColor;
-					monthPopup.ForeColor = this.byo.WindowTextColor;
+					monthPopup.BackColor = this.controlStyle.WindowColor;
+					monthPopup.ForeColor = this.controlStyle.WindowTextColor;
 					monthPopup.Font = this.Font ;
 
 					this.monthPopup.SelectedValue = new DateTime (cal.YearShown, cal.MonthShown, 1) ;
@@ -503,7 +503,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		/// <summary>
 		/// With a non-standard visual style or the themed flag, it draws a single-line border in
-		/// the ControlBorder color. Otherwise it draws a flat border from byo.
+		/// the ControlBorder color. Otherwise it draws a flat border from controlStyle.
 		/// </summary>
 		private void PaintBorder(Graphics graphics)
 		{
@@ -530,7 +530,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				return;
 			}
 
-            Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(graphics, this.byo, rectangle, BorderStyle.Flat);
+            Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(graphics, this.controlStyle, rectangle, BorderStyle.Flat);
 		}
 		void PaintCalendar(Graphics graphics)
 		{
@@ -538,7 +538,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// painting.
 			this.CreateMonths(false);
 			System.Drawing.Rectangle clientRect = this.ClientRectangle;
-			using (SolidBrush background = new SolidBrush(this.byo.WindowColor))
+			using (SolidBrush background = new SolidBrush(this.controlStyle.WindowColor))
 			{
 				graphics.FillRectangle(background, clientRect);
 			}
@@ -565,10 +565,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					pen.Dispose();
 				}
 				else
-					graphics.DrawLine(this.byo.GetPen3(), _left, _bottom, _right, _bottom);
+					graphics.DrawLine(this.controlStyle.GetPen3(), _left, _bottom, _right, _bottom);
 			}
 
-			Janus.Windows.GridEX.EditControls.EditButtonPainter knseo = new Janus.Windows.GridEX.EditControls.EditButtonPainter(this.visualSettings, this.byo);
+			Janus.Windows.GridEX.EditControls.EditButtonPainter knseo = new Janus.Windows.GridEX.EditControls.EditButtonPainter(this.visualSettings, this.controlStyle);
 
 			// Buttons are drawn only when i has marked them visible by their text being non-empty.
 			if (this.todayButton.c)
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		}
 		/// <summary>
 		/// The header background comes from one of three paths: a solid gradient color, the themed
-		/// column-header painter, or byo. Scroll arrows are then drawn in squares as tall as the
+		/// column-header painter, or controlStyle. Scroll arrows are then drawn in squares as tall as the
 		/// header at each end.
 		/// </summary>
 		void PaintMonthHeader(Graphics graphics, CalendarMonthLayout month)
@@ -598,14 +598,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.PaintThemedHeader(graphics, month, month.CalendarRenderInfo.awn);
 			else
 			{
-				this.byo.DrawButton(graphics, rec, month.CalendarRenderInfo.b, month.CalendarRenderInfo.awo);
-				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.byo.ControlTextColor);
+				this.controlStyle.DrawButton(graphics, rec, month.CalendarRenderInfo.b, month.CalendarRenderInfo.awo);
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.controlStyle.ControlTextColor);
 			}
 
 			Rectangle rectangle = new Rectangle(rec.Left, rec.Top, rec.Height, rec.Height);
-			this.byo.DrawArrowRTL(graphics, rectangle, -1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
+			this.controlStyle.DrawArrowRTL(graphics, rectangle, -1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			rectangle = new Rectangle(rec.Right - rec.Height, rec.Top, rec.Height, rec.Height);
-			this.byo.DrawArrowRTL(graphics, rectangle, 1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
+			this.controlStyle.DrawArrowRTL(graphics, rectangle, 1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			stringFormat.Dispose();
 		}
 		/// <summary>
@@ -640,7 +640,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			Pen pen1;
 			if (visualSettings.VisualStyle == VisualStyle.Standard && !visualSettings.IsThemed)
-				pen1 = this.byo.GetPen3();
+				pen1 = this.controlStyle.GetPen3();
 			else
 				pen1 = new System.Drawing.Pen(visualSettings.ColorTable.GetColor(GridColors.Gridline));
 
@@ -653,10 +653,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				rec = result.Bounds;
                 rec.Height -= 1;
 				graphics.DrawLine(pen1, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
-				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.byo.WindowTextColor);
+				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.controlStyle.WindowTextColor);
 			}
-			// Disposed only when created here; the shared pen from byo is left alone.
-			if (pen1 != this.byo.GetPen3())
+			// Disposed only when created here; the shared pen from controlStyle is left alone.
+			if (pen1 != this.controlStyle.GetPen3())
 				pen1.Dispose();
 
 			Brush brush1;
@@ -678,14 +678,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 				// Gets the Color For The Selected Items' Fore Colors
 				if (o().ForeColor.IsEmpty)
-					brush4 = new SolidBrush(this.byo.WindowTextColor);
+					brush4 = new SolidBrush(this.controlStyle.WindowTextColor);
 				else
 					brush4 = new SolidBrush(o().ForeColor);
 			}
 
 			Brush brush3;
 			// the days of the shown month in the window text colour, the others grey
-			Brush textBrush = new SolidBrush(this.byo.WindowTextColor);
+			Brush textBrush = new SolidBrush(this.controlStyle.WindowTextColor);
 
 			// Painting the Days
 			for (int i = 0; i < 6; i++)
@@ -769,7 +769,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			headerFormat.TextAlignment = TextAlignment.Center;
 			headerFormat.ForeColor = visualSettings.ColorTable.GetColor(GridColors.HeaderText);
 
-			Janus.Windows.GridEX.Internal.Painter colPainter = this.byo.Stylers.VisualStyler(col);
+			Janus.Windows.GridEX.Internal.Painter colPainter = this.controlStyle.Stylers.VisualStyler(col);
 
 			colPainter.PaintBackground(graphics, col, headerFormat, bounds, false, false);
 			colPainter.PaintAddornments(graphics, col, headerFormat, bounds);
@@ -790,7 +790,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				base.Font = value;
 				this.boldFont = new Font(base.Font, FontStyle.Bold);
-				this.bys = (Font) value.Clone();
+				this.fontClone = (Font) value.Clone();
                 this.e();
                 this.h();
 			}
@@ -811,15 +811,15 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			try
 			{
-                if (byo != null)
-                    this.visualSettings = this.byo.Stylers.EditControls;
+                if (controlStyle != null)
+                    this.visualSettings = this.controlStyle.Stylers.EditControls;
 
 				templateMonth = new CalendarMonthLayout();
 
 				Graphics graphics = CreateGraphics();
 				graphics.PageUnit = GraphicsUnit.Pixel;
 				// Only the height of this sample is used.
-				SizeF sizeF = graphics.MeasureString("ڱڱ", this.bys);
+				SizeF sizeF = graphics.MeasureString("ڱڱ", this.fontClone);
 				this.headerHeight = (int)sizeF.Height;
 				if (visualSettings != null && visualSettings.IsOfficeStyle)
 					this.headerHeight += 8;
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					
 				Graphics graphics = CreateGraphics();
 
-				_delta = (int) this.bys.GetHeight( graphics);
+				_delta = (int) this.fontClone.GetHeight( graphics);
 				_height += _delta + 2 + 19;
 
 				this.buttonsArea = new System.Drawing.Rectangle(0, s.Height, s.Width , _delta + 2 + 19);
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 				if (this.todayText.Length > 0)
 				{
-					SizeF fSize = graphics.MeasureString (this.todayText, this.bys, -1);
+					SizeF fSize = graphics.MeasureString (this.todayText, this.fontClone, -1);
 					_maxWidthToday = (int) fSize.Width + 8;
 					if (_maxWidthToday < _maxWidth)
 						_maxWidthToday = _maxWidth;
@@ -1033,7 +1033,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 				if (this.noneText.Length > 0)
 				{
-					_maxWidthNone = (int) graphics.MeasureString (this.noneText, this.bys, -1).Width + 8;
+					_maxWidthNone = (int) graphics.MeasureString (this.noneText, this.fontClone, -1).Width + 8;
 					if (_maxWidthNone < _maxWidth)
 						_maxWidthNone = _maxWidth;
 				}
@@ -1605,7 +1605,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		internal void a(Rectangle bounds, IDropListOwner owner)
 		{
-			this.byv = true;
+			this.isDroppedDown = true;
 			this.dropOwner = owner;
 
 			this.e();
@@ -1677,7 +1677,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		internal void f(bool cancel)
 		{
-			if (!this.byv)
+			if (!this.isDroppedDown)
 				return;
 			this.q();
 
@@ -1689,12 +1689,12 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 		}
 		/// <summary>
-		/// Clears byv before hiding, so a later f call returns at once. It then hands focus back to
+		/// Clears isDroppedDown before hiding, so a later f call returns at once. It then hands focus back to
 		/// the saved handle and resets it.
 		/// </summary>
 		internal void q()
 		{
-			this.byv = false;
+			this.isDroppedDown = false;
 
 			this.Hide();
 
