@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void a(Graphics graphics, LayoutRowInfo row)
 		{
-			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, xq))
+			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, currentGridEXRow))
 				return;
 			this.DrawRowInfoText(graphics, row, row.Table.NewRowInfoText, this.GetNewRowFormatStyle(row.Table));
 		}
@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void b(Graphics graphics, LayoutRowInfo row)
 		{
-			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, xq))
+			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, currentGridEXRow))
 				return;
 			foreach (GridEXCell cell in row.gridEXRow.Cells)
 			{
@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 				rect.Inflate(-3, 0);
 				if (rect.Width > 0 && rect.Height > 0)
 				{
-					JNSBO format = new JNSBO(!this.UseCompatibleTextRendering);
+					TextFormat format = new TextFormat(!this.UseCompatibleTextRendering);
 					format.LineAlignment = StringAlignment.Center;
 					if (this.RightToLeft == RightToLeft.Yes)
 						format.RTLLayout = RightToLeft.Yes;

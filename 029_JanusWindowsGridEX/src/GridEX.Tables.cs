@@ -8,16 +8,16 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX
 	{
 		// The print document printing the grid, from its BeginPrint to its EndPrint; null otherwise.
-		internal GridEXPrintDocument vb;
+		internal GridEXPrintDocument printDocument;
 
 		// Whether the cell being edited held a change before its edit began; cancelling the edit gives the cell it back.
-		private bool yn;
+		private bool cellChangedBeforeEdit;
 
 		// How a column's AutoSize measures it (ColumnAutoSizeMode; never Default).
-		private ColumnAutoSizeMode afp = ColumnAutoSizeMode.AllCellsAndHeader;
+		private ColumnAutoSizeMode columnAutoSizeMode = ColumnAutoSizeMode.AllCellsAndHeader;
 
 		// How the current cell moves through the columns of tables laid out in column sets (ColumnSetNavigation).
-		private ColumnSetNavigation zs = ColumnSetNavigation.Row;
+		private ColumnSetNavigation columnSetNavigation = ColumnSetNavigation.Row;
 
 		// A table's row headers and row separators: the grid's row header style with the table's.
 		internal GridEXFormatStyle GetRowHeaderFormatStyle(GridEXTable table)

@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX
 				{
 					return this.dataRow.ParentRow is JanusGroupRow ? RowType.GroupFooter : RowType.TotalRow;
 				}
-				if (this.dataRow is Janus.Windows.GridEX.Data.JNSDC)
+				if (this.dataRow is Janus.Windows.GridEX.Data.FilterRowDataRow)
 				{
 					return RowType.FilterRow;
 				}
@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX
 		// grid's selected items, or takes it out of them.
 		public bool Selected
 		{
-			get { return this.dataRow != null && Janus.Windows.GridEX.Data.JNSDN.a(this.dataRow).a(); }
+			get { return this.dataRow != null && Janus.Windows.GridEX.Data.JanusRowHelper.a(this.dataRow).a(); }
 			set
 			{
 				if (value == this.Selected || this.gridEX == null)
@@ -361,15 +361,15 @@ namespace Janus.Windows.GridEX
 		internal void clf()
 		{
 			this.e();
-			this.apo = false;
-			this.apm = true;
+			this.formatConditionsApplied = false;
+			this.layoutDirty = true;
 		}
 
 		// Set on the visible rows a refresh affects; cleared when the row's layout row is built again.
-		internal bool apm;
+		internal bool layoutDirty;
 
 		// Whether the table's format conditions have been applied to the row.
-		internal bool apo;
+		internal bool formatConditionsApplied;
 
 		// Set while the grid's FormattingRow and LoadingRow handlers run for the row.
 		internal bool isFormatting;

@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX.EditControls
         Cancel = 1,
         Deactivate = 2,
     }
-    internal delegate void EditControlEventHandler(object sender, JNSBR e);
+    internal delegate void EditControlEventHandler(object sender, EditorDropDownHideEventArgs e);
 
     internal enum NavigatorButton
     {
@@ -763,7 +763,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         Saturday = 6,
         Default = 7,
     }
-    internal delegate void CalendarEventHandler(object sender, JNSDV e);
+    internal delegate void CalendarEventHandler(object sender, CalendarDateEventArgs e);
     internal enum SelectionStyleEnum
     {
         Single = 0,

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (((item.Value is IList)) && ((item.Column != null))) {
-		JNSBO renderer = this.GetTextRenderer(item, style);
+		TextFormat renderer = this.GetTextRenderer(item, style);
 		Brush brush = this.GetForeBrush(style, item, selected, focused);
 		Font font = this.GetFont(style);
 		ILookUpTable lookUpTable = null;
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.Internal
 	    base.PaintForeground(g, item, style, rect, selected, focused);
 	}
 
-	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, JNSBO renderer, bool rightToLeft) {
+	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, TextFormat renderer, bool rightToLeft) {
 	    if ((value is global::System.Collections.IList)) {
 		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
 		renderer.WordWrap = false;
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	}
 
-	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, JNSBO renderer) {
+	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, TextFormat renderer) {
 	    if ((value is global::System.Collections.IList)) {
 		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
 		renderer.WordWrap = false;
@@ -285,8 +285,8 @@ namespace Janus.Windows.GridEX.Internal
 	    this.UseEllipsis = false;
 	}
 
-	internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
-	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
+	internal override TextFormat GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
+	    TextFormat renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    renderer.WordWrap = true;
 	    if (this.owner.RightToLeft) {
 		renderer.RTLLayout = RightToLeft.Yes;
@@ -343,22 +343,22 @@ namespace Janus.Windows.GridEX.Internal
 		    break;
 	    }
 	    if (this.ds.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.ds.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.ds.IsThemed) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
 		return;
 	    }
 	    if (this.ds.IsOfficeStyle) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
 		return;
 	    }
-	    Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, true, true, enabled);
+	    Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, true, true, enabled);
 	}
     }
 
@@ -410,9 +410,9 @@ namespace Janus.Windows.GridEX.Internal
 			    break;
 		    }
 		    isRowCheck = true;
-		} else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(item.Column.CheckBoxTrueValue, value)) {
+		} else if (Janus.Windows.GridEX.EditControls.CellCheckBox.AreEqual(item.Column.CheckBoxTrueValue, value)) {
 		    state = TriState.True;
-		} else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(item.Column.CheckBoxFalseValue, value)) {
+		} else if (Janus.Windows.GridEX.EditControls.CellCheckBox.AreEqual(item.Column.CheckBoxFalseValue, value)) {
 		    state = TriState.False;
 		}
 	    }
@@ -440,22 +440,22 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    if (this.ds.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.ds.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawVS2010Check(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.ds.IsThemed) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.ds.IsOfficeStyle) {
-		Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 		return;
 	    }
-	    Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, item.Column, state, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+	    Janus.Windows.GridEX.EditControls.CellCheckBoxControl.DrawCheck(g, rect, item.Column, state, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 	}
     }
 
@@ -645,7 +645,7 @@ namespace Janus.Windows.GridEX.Internal
 		rect.X += item.LeftMargin;
 	    }
 	    rect.Width -= item.LeftMargin;
-	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
+	    TextFormat renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    if (item.IsRightToLeft(this.owner.RightToLeft)) {
 		renderer.RTLLayout = RightToLeft.Yes;
 	    }

@@ -4,11 +4,11 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX.Internal
 {
-    internal class LayoutRowInfo : JNSCI
+    internal class LayoutRowInfo : ILayoutRow
     {
         internal bool isMarked;
         // Whether the row follows a spacer row: its first items draw their top border.
-        internal bool azy;
+        internal bool followsSpacer;
         internal JanusRow dataRow;
         internal ArrayList items;
         internal GridEXTable table;

@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 	internal partial class CalendarCombo : EditControlBase
 	{
-		private JNSEP calendar;
+		private MonthCalendarControl calendar;
 
 		private object currentValue;
 
@@ -29,14 +29,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			this.a(EditStyle.Combo);
 		}
 
-		internal event JNSDW DateSelected;
+		internal event CalendarDateEventHandler DateSelected;
 
 		private void InitializeCalendar()
 		{
-			this.calendar = new JNSEP();
+			this.calendar = new MonthCalendarControl();
 			this.calendar.a(global::a.ciu(""));
 			this.calendar.b(global::a.ciu(""));
-			this.calendar.byo = this.D();
+			this.calendar.controlStyle = this.D();
 			this.calendar.Visible = false;
 		}
 
@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 					this.Value = dateTime2;
 					this.a(base.Text.Length, 0);
-					this.OnDateSelected(new JNSDV((DateTime)this.calendar.l()));
+					this.OnDateSelected(new CalendarDateEventArgs((DateTime)this.calendar.l()));
 				}
 			}
 			this.calendar.f(cancel);
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					this.calendar.c(DateTime.Today);
 				}
 			}
-			this.calendar.a(this.fi);
+			this.calendar.a(this.selectedItemFormatStyle);
 			this.calendar.a(rectangle, this);
 			JNSCK.SetCapture(this.calendar, setCapture);
 			MaskEdit maskEdit = this.ec as MaskEdit;
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 		}
 
-		protected internal virtual void OnDateSelected(JNSDV e)
+		protected internal virtual void OnDateSelected(CalendarDateEventArgs e)
 		{
 			if (this.DateSelected != null)
 			{
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			if (this.calendar != null)
 			{
-				this.calendar.byo = this.D();
+				this.calendar.controlStyle = this.D();
 				if (this.D() != null && this.D().Owner is Control)
 				{
 					this.calendar.Font = ((Control)this.D().Owner).Font;
