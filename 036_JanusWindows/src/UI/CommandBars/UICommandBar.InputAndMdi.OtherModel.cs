@@ -1,4 +1,4 @@
-// Six members of UICommandBar.8.cs as the first commit holds them, written against a newer bar (UIUtilities' image
+// Six members of UICommandBar.InputAndMdi.cs as the first commit holds them, written against a newer bar (UIUtilities' image
 // and colour drawing, a CommandBarVisualStyleRenderer with OSVersionInfo, IsFocusedBar, pens from the renderer, a
 // Lock/Clone/ClearAll command collection) that no part has: DrawCommandImage, DrawBackground, ProcessUpKey,
 // ClearDesignerCommands, SelectFirstElement and ShowCommandPopupMenu. Nothing calls them (the selected item's frame

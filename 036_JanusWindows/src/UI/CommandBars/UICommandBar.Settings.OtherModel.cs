@@ -1,7 +1,7 @@
-// CopyFrom of 036 UICommandBar.2.cs as the first commit holds it: it takes over another bar's settings, floating
+// CopyFrom of 036 UICommandBar.Settings.cs as the first commit holds it: it takes over another bar's settings, floating
 // window and popups during a merge, written against fields (_drawGripper, _popup, _overflowPopup, _floatingWindow,
 // _mergeRowIndex, DockedRow) and a UICommand (SetBaseCommand, AttachToManager) that no part has; nothing calls it.
-// With it stand UICommandBar.2's explicit JNSY.LayoutItems and JNSY.Commands, members of a drop-container contract
+// With it stand UICommandBar.Settings's explicit JNSY.LayoutItems and JNSY.Commands, members of a drop-container contract
 // that the kept JNSY does not have (its implementers give LayoutItems different types), the customize drop-down's
 // builder BuildCustomizeMenu with AddCommandBarItems and Command_Click (on a CustomizeMenuInfo, a PopupCloseInfo and
 // command members SetIsCheckable/SetMergeInfo that no part has), and SetKeepCustomizedMerged and
