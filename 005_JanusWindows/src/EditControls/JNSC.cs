@@ -9,13 +9,13 @@ namespace Janus.Windows.EditControls
 {
     /// <summary>
     /// Pop-up list shown under a combo box editing control; it draws items itself, scrolls by
-    /// FirstItemIndex, and reports closing to the owner passed to a(Rectangle, JNSF).
+    /// FirstItemIndex, and reports closing to the owner passed to a(Rectangle, IJanusDropHostControl).
     /// </summary>
     internal class JNSC : JNSB
     {
 
         private const int c_defaultItemVisibleCount = 8;
-        // Whether the list is open: set by a(Rectangle, JNSF), cleared by c(bool).
+        // Whether the list is open: set by a(Rectangle, IJanusDropHostControl), cleared by c(bool).
         private bool isOpen;
 
         private const int WS_CHILD = 0x40000000;
@@ -49,7 +49,7 @@ namespace Janus.Windows.EditControls
 
         internal bool cw = true;
 
-        protected JNSF cu;
+        protected IJanusDropHostControl cu;
 
         int firstItemIndex = 0; // first visible item index
 
@@ -112,7 +112,7 @@ namespace Janus.Windows.EditControls
 
         protected override AccessibleObject CreateAccessibilityInstance()
         {
-            return new JNSD(this);
+            return new DropDownListAccessibleObject(this);
         }
 
         /// <summary>
@@ -751,7 +751,7 @@ namespace Janus.Windows.EditControls
         /// to stay on the virtual screen, flipped above when there is more room there, and
         /// shortened otherwise.
         /// </summary>
-        internal void a(System.Drawing.Rectangle bounds, JNSF owner)
+        internal void a(System.Drawing.Rectangle bounds, IJanusDropHostControl owner)
         {
             Cursor = Cursors.Arrow;
 
@@ -1096,7 +1096,7 @@ namespace Janus.Windows.EditControls
         internal void EnsureChosenVisible() { this.l(); }
         internal bool ListExpanded { get { return this.DroppedDown; } }
         internal void AdjustWidth(int minWidth) { this.d(minWidth); }
-        internal void ShowDrop(System.Drawing.Rectangle bounds, JNSF owner) { this.a(bounds, owner); }
+        internal void ShowDrop(System.Drawing.Rectangle bounds, IJanusDropHostControl owner) { this.a(bounds, owner); }
         internal void AcceptChanges(bool cancel) { this.c(cancel); }
         // The font picker (005) drives the list through these names.
         internal void SelectItem(UIComboBoxItem item) { this.Selected = item; }
@@ -1106,7 +1106,7 @@ namespace Janus.Windows.EditControls
         internal UIFormatStyle SelectedItemFormatStyle { get { return this.SelectedFormatStyle; } set { this.SelectedFormatStyle = value; } }
         internal int MaxDropDownItemsLink { get { return this.ItemVisibleCount; } set { this.ItemVisibleCount = value; } }
         internal int MaxDropDownWidth { get { return this.DropDownWidth; } set { this.DropDownWidth = value; } }
-        internal void Display(System.Drawing.Rectangle bounds, JNSF owner) { this.a(bounds, owner); }
+        internal void Display(System.Drawing.Rectangle bounds, IJanusDropHostControl owner) { this.a(bounds, owner); }
         // The font picker hands its list its images, whether font names are drawn in their own font, and
         // whether the drop closes cancelled, and scrolls it by the wheel, under these names.
         internal ImageList ImageListFinal { get { return this.Images; } set { this.Images = value; } }

@@ -22,7 +22,7 @@ namespace Janus.Windows.EditControls
 	[ToolboxItem(false)]
 	public partial class UIComboBase :
 		Control,
-		JNSF,
+		IJanusDropHostControl,
 		JNSA,
 		IFormatStyleOwner,
 		ITextBoxOwner,
@@ -1936,17 +1936,17 @@ namespace Janus.Windows.EditControls
 			}
 		}
 
-		IntPtr JNSF.DropWindowHandle
+		IntPtr IJanusDropHostControl.DropWindowHandle
 		{
 			get { return dropTreeListControl.Handle; }
 		}
 
-		void JNSF.OnDropListHide(bool cancel)
+		void IJanusDropHostControl.OnDropListHide(bool cancel)
 		{
 			this.OnDropHide(cancel);
 		}
 
-		void JNSF.OnComputeRows()
+		void IJanusDropHostControl.OnComputeRows()
 		{
 		}
 

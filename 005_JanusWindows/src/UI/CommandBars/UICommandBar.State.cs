@@ -52,7 +52,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
-		internal JNSBC L() { return this.WindowSizedKEandling; }
+		internal RebarRow L() { return this.WindowSizedKEandling; }
 		internal Point ai() { return this.Origin; }
 		internal TextAlign A() { return this.InheritedTextAlign; }
 		internal VisualStyle D() { return this.InheritsVisualStyle; }
@@ -67,9 +67,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal int al() { return this.LengthMax; }
 		internal int ak() { return this.MinimumLength; }
 		// The row the bar lies in and the rebar that holds it.
-		internal void a(JNSBC row) { this.zq = row; }
-		internal JNSBC GetRow() { return this.zq; }
-		private JNSBC DockedRow { get { return this.zq; } }
+		internal void a(RebarRow row) { this.zq = row; }
+		internal RebarRow GetRow() { return this.zq; }
+		private RebarRow DockedRow { get { return this.zq; } }
 		private ToolTip _toolTip { get { return this.toolTip; } set { this.toolTip = value; } }
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
@@ -291,7 +291,7 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _showCustomizeButton;
 		private InheritableBoolean _showAddRemoveButton;
 		private InheritableBoolean _useThemes;
-		private JNSBC zq;
+		private RebarRow zq;
 		private JNSBP yg;
 		private FormBorderButtons abs;
 		private JNSAS aag;
@@ -378,12 +378,12 @@ namespace Janus.Windows.UI.CommandBars
 		internal void SetVisibleState(bool value) { this.serializeVisibleState = value; }
 
 		// The bar's Office colours are its manager's.
-		OfficeColorScheme JNSK.OfficeColorScheme
+		OfficeColorScheme IPopupMenuOwner.OfficeColorScheme
 		{
 			get { return this.CommandManager != null ? this.CommandManager.OfficeColorScheme : OfficeColorScheme.Default; }
 		}
 
-		Color JNSK.OfficeCustomColor
+		Color IPopupMenuOwner.OfficeCustomColor
 		{
 			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
 		}

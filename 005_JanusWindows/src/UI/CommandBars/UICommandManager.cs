@@ -485,7 +485,7 @@ namespace Janus.Windows.UI.CommandBars
 				bar.f(true);
 			foreach (UIRebar rebar in new UIRebar[] { _topRebar, _bottomRebar, _leftRebar, _rightRebar })
 				for (int i = 0; rebar != null && i < rebar.Rows.Count; i++)
-					((JNSBC)rebar.Rows[i]).SetBounds(((JNSBC)rebar.Rows[i]).ayc, true);
+					((RebarRow)rebar.Rows[i]).SetBounds(((RebarRow)rebar.Rows[i]).ayc, true);
 			InvalidateCommandBars();
 		}
 

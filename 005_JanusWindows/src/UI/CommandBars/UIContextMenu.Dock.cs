@@ -10,7 +10,7 @@ namespace Janus.Windows.UI.CommandBars
 	{
 		internal OfficeColorScheme OfficeColorScheme
 		{
-			get { return ((JNSK)this).OfficeColorScheme; }
+			get { return ((IPopupMenuOwner)this).OfficeColorScheme; }
 			set
 			{
 				if (CommandManager != null)
@@ -20,7 +20,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal Color OfficeCustomColor
 		{
-			get { return ((JNSK)this).OfficeCustomColor; }
+			get { return ((IPopupMenuOwner)this).OfficeCustomColor; }
 			set
 			{
 				if (CommandManager != null)

@@ -9,17 +9,17 @@ namespace Janus.Windows.UI.CommandBars
 	// control it is opened for; a command's closing is raised by the manager.
 	public partial class UIContextMenu
 	{
-		OfficeColorScheme JNSK.OfficeColorScheme
+		OfficeColorScheme IPopupMenuOwner.OfficeColorScheme
 		{
 			get { return CommandManager != null ? CommandManager.OfficeColorScheme : OfficeColorScheme.Default; }
 		}
 
-		Color JNSK.OfficeCustomColor
+		Color IPopupMenuOwner.OfficeCustomColor
 		{
 			get { return CommandManager != null ? CommandManager.OfficeCustomColor : Color.Empty; }
 		}
 
-		RightToLeft JNSK.RightToLeft
+		RightToLeft IPopupMenuOwner.RightToLeft
 		{
 			get { return sourceControl != null ? sourceControl.RightToLeft : RightToLeft.No; }
 		}

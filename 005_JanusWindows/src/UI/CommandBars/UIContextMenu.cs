@@ -34,7 +34,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </remarks>
     [DefaultProperty("VisualStyle"), DefaultEvent("CommandClick"), ToolboxItem(false)]
     [TypeConverter(typeof (ContextMenuConverter)), Editor(typeof (ContextMenuEditor), typeof (UITypeEditor))]
-    public partial class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport
+    public partial class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport
     {
         #region Private Events
 
@@ -639,7 +639,7 @@ namespace Janus.Windows.UI.CommandBars
 
         #region Internal Properties
 
-        Form JNSK.FindForm
+        Form IPopupMenuOwner.FindForm
         {
             get
             {
@@ -651,7 +651,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Font JNSK.Font
+        Font IPopupMenuOwner.Font
         {
             get
             {
@@ -666,13 +666,13 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Point JNSK.MousePoint
+        Point IPopupMenuOwner.MousePoint
         {
             get { return Point.Empty; }
             set { }
         }
 
-        bool JNSK.ShowToolTips
+        bool IPopupMenuOwner.ShowToolTips
         {
             get { return ActualShowToolTips; }
         }
@@ -681,7 +681,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Themes apply only when the platform allows them for the current style. Default then
         /// follows the manager, or counts as false when there is no manager.
         /// </summary>
-        bool JNSK.CanUseThemes
+        bool IPopupMenuOwner.CanUseThemes
         {
             get
             {
@@ -696,7 +696,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager JNSK.CommandManagerOwner
+        UICommandManager IPopupMenuOwner.CommandManagerOwner
         {
             get { return this.CommandManager; }
         }
@@ -705,7 +705,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Large images are used only in large-icon view and only when some large image list can be
         /// found. Otherwise small images are used.
         /// </summary>
-        bool JNSK.UseSmallImages
+        bool IPopupMenuOwner.UseSmallImages
         {
             get
             {
@@ -715,7 +715,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandCollection JNSK.Commands
+        UICommandCollection IPopupMenuOwner.Commands
         {
             get { return Commands; }
         }
@@ -724,38 +724,38 @@ namespace Janus.Windows.UI.CommandBars
         /// An empty size here means the manager's size is inherited. A menu with no manager keeps
         /// Size.Empty.
         /// </summary>
-        Size JNSK.LargeImageSize
+        Size IPopupMenuOwner.LargeImageSize
         {
             get { return (this._largeImageSize.IsEmpty && this.commandManager != null ? this.commandManager.LargeImageSize : this._largeImageSize); }
         }
 
-        Size JNSK.SmallImageSize
+        Size IPopupMenuOwner.SmallImageSize
         {
             get { return (this._smallImageSize.IsEmpty && this.commandManager != null ? this.commandManager.SmallImageSize : this._smallImageSize); }
         }
 
-        VisualStyle JNSK.RealStyle
+        VisualStyle IPopupMenuOwner.RealStyle
         {
             get { return GetRealStyle(); }
         }
 
-        DropDownAnimation JNSK.RealAnimation
+        DropDownAnimation IPopupMenuOwner.RealAnimation
         {
             get { return GetRealAnimation(); }
         }
 
-        ImageList JNSK.ImageList(UICommand cmd)
+        ImageList IPopupMenuOwner.ImageList(UICommand cmd)
         {
             return GetImageList(GetRealView(), cmd);
         }
 
-        UICommand JNSK.SelectedCommand
+        UICommand IPopupMenuOwner.SelectedCommand
         {
             get { return null; }
             set { }
         }
 
-        JNSCT JNSK.ChildMenu
+        JNSCT IPopupMenuOwner.ChildMenu
         {
             get
             {
@@ -767,7 +767,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.ShowInfrequentItems { get { return this.ShowInfrequentItems; } set { this.ShowInfrequentItems = value; } }
+        bool IPopupMenuOwner.ShowInfrequentItems { get { return this.ShowInfrequentItems; } set { this.ShowInfrequentItems = value; } }
 
         [Browsable(false)]
         public int Index

@@ -1,7 +1,6 @@
 // ArrangeLinesByCommands of UIRebar (UIRebar.cs) as the first commit holds it: it asks each row whether its
-// ArrangeBars moved a bar, while the kept row (JNSBC) arranges without answering; nothing calls it. The project
+// ArrangeBars moved a bar, while the kept row (RebarRow) arranges without answering; nothing calls it. The project
 // leaves this file out of the build.
-using RebarRow = Janus.Windows.UI.CommandBars.JNSBC;
 
 namespace Janus.Windows.UI.CommandBars
 {

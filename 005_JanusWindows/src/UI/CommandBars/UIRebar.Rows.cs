@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	// The rows of docked bars (JNSBC) under the names the command bars and the rows call: the row list,
+	// The rows of docked bars (RebarRow) under the names the command bars and the rows call: the row list,
 	// the orientation, the manager, whether layout runs, and the placement of a bar in a row.
 	public partial class UIRebar
 	{
@@ -16,7 +16,7 @@ namespace Janus.Windows.UI.CommandBars
 		// A bar that moves has the rebar repaint the rows behind it.
 		internal void UpdateBands() { this.Invalidate(); }
 		internal void u() { this.LayoutRows(); }
-		internal void a(JNSBC row) { this.RebarSizeInvalidate(row); }
+		internal void a(RebarRow row) { this.RebarSizeInvalidate(row); }
 
 		// Puts the bar in a new row after the last one.
 		internal void a(UICommandBar commandBar) { this.InsertCommandBar(commandBar, this.rows.Count); }
@@ -44,7 +44,7 @@ namespace Janus.Windows.UI.CommandBars
 				this.InsertCommandBar(commandBar, this.rows.Count);
 				return;
 			}
-			JNSBC row = (JNSBC)this.rows[rowIndex];
+			RebarRow row = (RebarRow)this.rows[rowIndex];
 			if (commandBar.GetRow() != null && commandBar.GetRow() != row)
 			{
 				commandBar.GetRow().GetBars().Remove(commandBar);
@@ -71,7 +71,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				commandBar.GetRow().GetBars().Remove(commandBar);
 			}
-			JNSBC row = new JNSBC(this, rowIndex, null);
+			RebarRow row = new RebarRow(this, rowIndex, null);
 			this.rows.Insert(rowIndex, row);
 			row.GetBars().Add(commandBar);
 			this.LayoutRows();
@@ -82,7 +82,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			for (int i = 0; i < this.rows.Count; i++)
 			{
-				if (((JNSBC)this.rows[i]).GetBars() == bars)
+				if (((RebarRow)this.rows[i]).GetBars() == bars)
 				{
 					return i;
 				}
@@ -91,7 +91,7 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		// Moves the row to index, as a drag of the bar asks.
-		internal void a(JNSBC row, int index, UICommandBar commandBar) { this.StableSwapAt(row, index, commandBar); }
-		internal void a(JNSBC row, int index) { this.SwapRebarsAt(row, index); }
+		internal void a(RebarRow row, int index, UICommandBar commandBar) { this.StableSwapAt(row, index, commandBar); }
+		internal void a(RebarRow row, int index) { this.SwapRebarsAt(row, index); }
 	}
 }

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Design;
 using Janus.Windows.UI.Internal;
-using RebarRow = Janus.Windows.UI.CommandBars.JNSBC;
 using BarPosition = Janus.Windows.UI.Internal.CommandBarOrderEntry;
 using BarPositionComparer = Janus.Windows.UI.Internal.CommandBarOrderComparer;
 using RebarLayoutCollection = Janus.Windows.UI.Internal.JNSCF;

@@ -84,7 +84,7 @@ namespace Janus.Windows.UI.Dock
 		private System.Drawing.Rectangle _sizingBounds;
 		private System.Drawing.Rectangle _sizingBarBounds;
 		private Point _sizingBarDifferenceFromLocation;
-		private JNSBL _bitmapDragger;
+		private SizingMessageFilter _bitmapDragger;
 		private bool _sizingBarErased = false;
 		private bool _holderChangedSuspended = false;
 		private Rectangle _clientRectangleWithoutCaption;
@@ -2553,7 +2553,7 @@ namespace Janus.Windows.UI.Dock
 			_sizingBarErased = true;
 			this.PanelManager.OnPanelSizing("BeginSizing", this);
 			ControlUtil.SetCapture(this, true);
-			_bitmapDragger = new JNSBL(this);
+			_bitmapDragger = new SizingMessageFilter(this);
 			new System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode).Assert();
 			try
 			{

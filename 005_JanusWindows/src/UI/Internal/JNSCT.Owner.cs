@@ -10,12 +10,12 @@ namespace Janus.Windows.UI.Internal
 	// command closes its submenu.
 	internal partial class JNSCT
 	{
-		OfficeColorScheme JNSK.OfficeColorScheme
+		OfficeColorScheme IPopupMenuOwner.OfficeColorScheme
 		{
 			get { return cao.OfficeColorScheme; }
 		}
 
-		Color JNSK.OfficeCustomColor
+		Color IPopupMenuOwner.OfficeCustomColor
 		{
 			get { return cao.OfficeCustomColor; }
 		}

@@ -16,11 +16,10 @@ using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
 using View = Janus.Windows.UI.CommandBars.View;
-using JNSF = Janus.Windows.EditControls.JNSF;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal partial class JNSCT : System.Windows.Forms.Control, JNSK, Janus.Windows.UI.CommandBars.JNSY
+	internal partial class JNSCT : System.Windows.Forms.Control, IPopupMenuOwner, Janus.Windows.UI.CommandBars.JNSY
 	{
 		
 		internal bool byb = false;
@@ -153,7 +152,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool can = false;
 		
-		private JNSK cao;
+		private IPopupMenuOwner cao;
 		
 		private JNSCT cap;
 		
@@ -184,7 +183,7 @@ namespace Janus.Windows.UI.Internal
 		/// another menu) with the popup settings given; a popup menu is a window of its own with a
 		/// shadow, a menu laid out inside a bar is not.
 		/// </summary>
-		internal JNSCT(UICommandCollection commands, JNSCL parentItem, JNSK owner, UIPopupSettings popupSettings, bool popup)
+		internal JNSCT(UICommandCollection commands, JNSCL parentItem, IPopupMenuOwner owner, UIPopupSettings popupSettings, bool popup)
 		{
 			q();
 			cam = commands;
@@ -221,7 +220,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Drawing.Point JNSK.MousePoint
+		System.Drawing.Point IPopupMenuOwner.MousePoint
 		{
 			get
 			{
@@ -233,7 +232,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Drawing.Size JNSK.LargeImageSize
+		System.Drawing.Size IPopupMenuOwner.LargeImageSize
 		{
 			get
 			{
@@ -245,7 +244,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Drawing.Size JNSK.SmallImageSize
+		System.Drawing.Size IPopupMenuOwner.SmallImageSize
 		{
 			get
 			{
@@ -257,7 +256,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		bool JNSK.UseSmallImages
+		bool IPopupMenuOwner.UseSmallImages
 		{
 			get
 			{
@@ -265,7 +264,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Windows.Forms.Form JNSK.FindForm
+		System.Windows.Forms.Form IPopupMenuOwner.FindForm
 		{
 			get
 			{
@@ -273,7 +272,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		UICommandManager JNSK.CommandManagerOwner
+		UICommandManager IPopupMenuOwner.CommandManagerOwner
 		{
 			get
 			{
@@ -281,7 +280,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		bool JNSK.ShowToolTips
+		bool IPopupMenuOwner.ShowToolTips
 		{
 			get
 			{
@@ -289,7 +288,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		bool JNSK.ShowInfrequentItems
+		bool IPopupMenuOwner.ShowInfrequentItems
 		{
 			get
 			{
@@ -1305,13 +1304,13 @@ namespace Janus.Windows.UI.Internal
 				{
 					return true;
 				}
-				else if (control is JNSF)
+				else if (control is IJanusDropHostControl)
 				{
-					if (((JNSF) control).DropWindowHandle == handle)
+					if (((IJanusDropHostControl) control).DropWindowHandle == handle)
 					{
 						return true;
 					}
-					else if (BRARORA.cso(((JNSF) control).DropWindowHandle, handle))
+					else if (BRARORA.cso(((IJanusDropHostControl) control).DropWindowHandle, handle))
 					{
 						return true;
 					}
@@ -1339,9 +1338,9 @@ namespace Janus.Windows.UI.Internal
 					{
 						return command;
 					}
-					else if (command.Control is JNSF)
+					else if (command.Control is IJanusDropHostControl)
 					{
-						JNSF dropControl = (JNSF) command.Control;
+						IJanusDropHostControl dropControl = (IJanusDropHostControl) command.Control;
 						if ((System.IntPtr) dropControl.DropWindowHandle == control.Handle)
 						{
 							isDropWindow = true;
@@ -1390,7 +1389,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool j()
 		{
-			JNSK owner = cao;
+			IPopupMenuOwner owner = cao;
 			while (owner != null)
 			{
 				if (owner is UIContextMenu)
@@ -2750,12 +2749,12 @@ namespace Janus.Windows.UI.Internal
 			can = value;
 		}
 		
-		public JNSK s()
+		public IPopupMenuOwner s()
 		{
 			return cao;
 		}
 		
-		public void a(JNSK owner)
+		public void a(IPopupMenuOwner owner)
 		{
 			cao = owner;
 		}

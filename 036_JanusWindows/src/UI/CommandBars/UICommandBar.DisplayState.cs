@@ -629,7 +629,7 @@ namespace Janus.Windows.UI.CommandBars
 
         #region WindowSizedKEandling
         [Browsable(false)]
-        internal JNSBC WindowSizedKEandling
+        internal RebarRow WindowSizedKEandling
         {
             get { return zq; }
             set

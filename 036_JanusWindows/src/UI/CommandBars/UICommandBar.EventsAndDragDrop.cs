@@ -25,7 +25,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// Represents a toolbar or menu bar.
     /// </summary>
-    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
 
         #region Commands

@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.CommandBars
     /// and can be displayed inside a Janus.Windows.UI.CommandBars.UIRebar control.
     /// </remarks>
     /// </summary>
-    public partial class UICommandBar : System.Windows.Forms.Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : System.Windows.Forms.Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         #region Location
         /// <summary>
@@ -203,7 +203,7 @@ namespace Janus.Windows.UI.CommandBars
                 // the origin.
                 if (M().n().Count > rowIndex)
                 {
-                    JNSBC row = (JNSBC)M().n()[rowIndex];
+                    RebarRow row = (RebarRow)M().n()[rowIndex];
                     if (!row.cyx(this))
                     {
                         M().a(L(), rowIndex);
@@ -221,7 +221,7 @@ namespace Janus.Windows.UI.CommandBars
                 else
                 {
 
-                    JNSBC newRow = (JNSBC)zr.n()[rowIndex];
+                    RebarRow newRow = (RebarRow)zr.n()[rowIndex];
                     newRow.a().Add(this);
                 }
             }
@@ -293,7 +293,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (M().n().Count > aav)
                             {
 
-                                JNSBC row = (JNSBC)M().n()[aav];
+                                RebarRow row = (RebarRow)M().n()[aav];
                                 if (!row.cyx(this))
                                 {
                                     // A lone bar moving to a higher row that does not already hold
@@ -332,7 +332,7 @@ namespace Janus.Windows.UI.CommandBars
                                 M().a(this);
                                 return;
                             }
-                            JNSBC newRow = (JNSBC)zr.n()[aav];
+                            RebarRow newRow = (RebarRow)zr.n()[aav];
                             try
                             {
                                 newRow.a().Add(this);

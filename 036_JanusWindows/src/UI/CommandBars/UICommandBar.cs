@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.CommandBars
     [DefaultEvent("CommandClick")]
     [Designer(typeof(Janus.Windows.UI.Design.CommandBarDesigner))]
     [ToolboxItem(false)]
-    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         /// <summary>
         /// True only while the body of Deserialize runs; it is cleared before the restored location
@@ -707,7 +707,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Form JNSK.FindForm
+        Form IPopupMenuOwner.FindForm
         {
             get
             {
@@ -715,7 +715,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Point JNSK.MousePoint
+        Point IPopupMenuOwner.MousePoint
         {
             get
             {
@@ -728,7 +728,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommand JNSK.SelectedCommand
+        UICommand IPopupMenuOwner.SelectedCommand
         {
             // Null when no item is selected.
             get
@@ -760,7 +760,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.CanUseThemes
+        bool IPopupMenuOwner.CanUseThemes
         {
             get
             {
@@ -768,7 +768,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandCollection JNSK.Commands
+        UICommandCollection IPopupMenuOwner.Commands
         {
             get
             {
@@ -776,7 +776,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        JNSCT JNSK.ChildMenu
+        JNSCT IPopupMenuOwner.ChildMenu
         {
             get
             {
@@ -789,7 +789,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.ShowToolTips
+        bool IPopupMenuOwner.ShowToolTips
         {
             get
             {
@@ -798,7 +798,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.ShowInfrequentItems
+        bool IPopupMenuOwner.ShowInfrequentItems
         {
             get
             {
@@ -811,7 +811,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager JNSK.CommandManagerOwner
+        UICommandManager IPopupMenuOwner.CommandManagerOwner
         {
             get
             {
@@ -819,7 +819,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        DropDownAnimation JNSK.RealAnimation
+        DropDownAnimation IPopupMenuOwner.RealAnimation
         {
             get
             {
@@ -827,7 +827,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Font JNSK.Font
+        Font IPopupMenuOwner.Font
         {
             get
             {
@@ -835,7 +835,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        ImageList JNSK.ImageList(UICommand cmd)
+        ImageList IPopupMenuOwner.ImageList(UICommand cmd)
         {
             // In LargeIcons view with no large list for the command, the small list is used. In
             // any other view a null result is returned as is.
@@ -845,7 +845,7 @@ namespace Janus.Windows.UI.CommandBars
             return img;
         }
 
-        Size JNSK.SmallImageSize
+        Size IPopupMenuOwner.SmallImageSize
         {
             get
             {
@@ -858,7 +858,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Size JNSK.LargeImageSize
+        Size IPopupMenuOwner.LargeImageSize
         {
             get
             {
@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.CommandBars
            }
         }
 
-        bool JNSK.UseSmallImages
+        bool IPopupMenuOwner.UseSmallImages
         {
             get
             {
@@ -879,7 +879,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        VisualStyle JNSK.RealStyle
+        VisualStyle IPopupMenuOwner.RealStyle
         {
             get
             {

@@ -7,11 +7,11 @@ namespace Janus.Windows.EditControls
     /// Exposes the list as a read-only drop list whose children are the items' own accessible
     /// objects.
     /// </summary>
-    class JNSD: System.Windows.Forms.Control.ControlAccessibleObject
+    class DropDownListAccessibleObject: System.Windows.Forms.Control.ControlAccessibleObject
     {
        private JNSC dropDownList = null;
 
-        public JNSD(JNSC dropDownList)
+        public DropDownListAccessibleObject(JNSC dropDownList)
             : base(dropDownList)
         {
             this.dropDownList = dropDownList;

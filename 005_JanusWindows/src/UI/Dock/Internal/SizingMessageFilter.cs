@@ -9,7 +9,7 @@ namespace Janus.Windows.UI.Dock.Internal
 	/// Message filter active during panel resizing: leaving the window or pressing Esc cancels
 	/// sizing.
 	/// </summary>
-	internal class JNSBL : IMessageFilter
+	internal class SizingMessageFilter : IMessageFilter
 	{
 		private const int WM_ACTIVATE		= 0x0006;
 		private const int WM_PAINT			= 0x000F;
@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		private ISizingFilterOwner	owner;
 		private Form				parentForm;
 
-		public JNSBL(ISizingFilterOwner owner)
+		public SizingMessageFilter(ISizingFilterOwner owner)
 		{
 			this.owner = owner;
 

@@ -4,12 +4,12 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-    internal class JNSBC : IRebarOwner
+    internal class RebarRow : IRebarOwner
     {
-        JNSBC parentRow;
+        RebarRow parentRow;
         UIRebar rebar;
         UICommandBarCollection commandBars;
-        JNSBC nextRow;
+        RebarRow nextRow;
         int barsLength;
         int rowIndex;
         int savedRowIndex = -1;
@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.CommandBars
         bool layoutEnabled = true;
         bool pushEnabled = true;
 
-        internal JNSBC(UIRebar rebar, int rowIndex, JNSBC rowOwner)
+        internal RebarRow(UIRebar rebar, int rowIndex, RebarRow rowOwner)
         {
             this.rebar = rebar;
             this.horizontal = rebar.jk;
@@ -230,7 +230,7 @@ namespace Janus.Windows.UI.CommandBars
             return false;
         }
 
-        public JNSBC NextRow
+        public RebarRow NextRow
         {
             get
             {
@@ -508,7 +508,7 @@ namespace Janus.Windows.UI.CommandBars
             this.commandBars.Remove(lastBar);
             if (this.nextRow == null)
             {
-                this.nextRow = new JNSBC(this.rebar, this.rowIndex, this);
+                this.nextRow = new RebarRow(this.rebar, this.rowIndex, this);
                 if (this.horizontal)
                 {
                     this.nextRow.Bounds = new Rectangle(this.Bounds.X, this.Bounds.Bottom, this.Bounds.Width, this.Bounds.Height);
@@ -1804,7 +1804,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 this.SavedRowIndex = commandBar.RowIndex;
             }
-            commandBar.a((JNSBC)null);
+            commandBar.a((RebarRow)null);
             commandBar.Resize -= new System.EventHandler(this.OnBarResize);
             commandBar.VisibleChanged -= new System.EventHandler(this.OnBarVisibleChanged);
             this.UpdateBarsLength();

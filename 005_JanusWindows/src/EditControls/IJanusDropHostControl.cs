@@ -1,11 +1,10 @@
 // A control that opens a drop-down window (UIComboBase): the drop list JNSC tells it when it closes, and
-// the menus ask for the drop window's handle. No part defines this interface, which UIComboBase names
-// IJanusDropHostControl.
+// the menus ask for the drop window's handle.
 using System;
 
 namespace Janus.Windows.EditControls
 {
-	internal interface JNSF
+	internal interface IJanusDropHostControl
 	{
 		IntPtr DropWindowHandle { get; }
 		void OnDropListHide(bool cancel);

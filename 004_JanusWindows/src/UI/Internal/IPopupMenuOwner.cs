@@ -9,7 +9,7 @@ namespace Janus.Windows.UI.Internal
     /// Contract a dropdown menu uses to reach the command bar or menu that owns it, for its
     /// commands, images, style, colours, animation, font and shared mouse and selection state.
     /// </summary>
-    internal interface JNSK
+    internal interface IPopupMenuOwner
     {
         JNSCT ChildMenu { get; set; }
         UICommandCollection Commands { get; }
