@@ -26,7 +26,7 @@ namespace Janus.Windows.UI
 			FillBackGround(g, renderOs, rcFill, rcPaint);
 		}
 
-		internal static int a(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		internal static int a(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
 			return GetImageIndex(imageList, item, view);
 		}
@@ -230,17 +230,17 @@ namespace Janus.Windows.UI
 		}
 
 		// A command item's image (GetCheckImage, csg) and image index.
-		internal static Image GetCheckImage(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		internal static Image GetCheckImage(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
 			return GetImage(imageList, item, view);
 		}
 
-		internal static int GetIconSize(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		internal static int GetIconSize(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
 			return GetImageIndex(imageList, item, view);
 		}
 
-		internal static Image csg(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		internal static Image csg(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
 			return GetImage(imageList, item, view);
 		}

@@ -1892,7 +1892,7 @@ namespace Janus.Windows.UI
 		/// Gets the index in the image list of the image to show for a command item in the given view.
 		/// </summary>
 		/// <returns>The image index, or -1 if none applies.</returns>
-		public static int GetImageIndex(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		public static int GetImageIndex(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
 			if (item.boo.q() == null && imageList != null)
 			{
@@ -1936,7 +1936,7 @@ namespace Janus.Windows.UI
 		/// Gets the image to show for a command item in the given view.
 		/// </summary>
 		/// <returns>The image, or null if none applies.</returns>
-		public static Image GetImage(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		public static Image GetImage(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
 			if (item.boo.q() != null)
 				return item.boo.q();

@@ -16,7 +16,7 @@ namespace Janus.Windows.UI.CommandBars
   {
     private System.ComponentModel.Container components = null;
     internal Janus.Windows.UI.Internal.JNSCK ns = null;
-    private Janus.Windows.UI.Internal.JNSCL dropDownButton = null;
+    private Janus.Windows.UI.Internal.CommandItem dropDownButton = null;
     private Janus.Windows.UI.Internal.JNSCK closeButton = null;
     private Janus.Windows.UI.Internal.MenuShadowWindow dropDownShadow = null;
     internal bool nw = false;
@@ -179,7 +179,7 @@ namespace Janus.Windows.UI.CommandBars
         // raised.
         if (bar.P() != null)
         {
-          Janus.Windows.UI.Internal.JNSCT
+          Janus.Windows.UI.Internal.PopupMenuControl
             menu = bar.P();
           BRARORA.a(menu.Handle, new IntPtr(0), 0, 0, 0, 0, 0x0013);
           while (menu.ChildMenu != null)
@@ -823,7 +823,7 @@ namespace Janus.Windows.UI.CommandBars
         if (dropDownButton == null)
         {
           this.dropDownButton =
-            new Janus.Windows.UI.Internal.JNSCL((UICommand)null, "",
+            new Janus.Windows.UI.Internal.CommandItem((UICommand)null, "",
             this);
         }
         // In plain Standard style the options button sits on the left, so the caption text starts
@@ -960,7 +960,7 @@ namespace Janus.Windows.UI.CommandBars
     }
     private void PaintDropDownPressedBorder(Graphics graphics, Rectangle bounds, UIFormatStyle format)
     {
-      Janus.Windows.UI.Internal.JNSCT
+      Janus.Windows.UI.Internal.PopupMenuControl
       menu = this.d().P();
       if (menu != null)
       {

@@ -11,7 +11,7 @@ namespace Janus.Windows.UI.Internal
     /// </summary>
     internal interface IPopupMenuOwner
     {
-        JNSCT ChildMenu { get; set; }
+        PopupMenuControl ChildMenu { get; set; }
         UICommandCollection Commands { get; }
         UICommandManager CommandManagerOwner { get; }
         Size SmallImageSize { get; }

@@ -8,7 +8,7 @@ using Janus.Windows.UI.Tab;
 using Drawing = System.Drawing.Drawing2D;
 using System.Windows.Forms.VisualStyles;
 using JNSBZ = Janus.Windows.UI.Internal.JNSCK;
-using JNSCA = Janus.Windows.UI.Internal.JNSCL;
+using JNSCA = Janus.Windows.UI.Internal.CommandItem;
 
 
 using System;

@@ -1163,7 +1163,7 @@ namespace Janus.Windows.UI.CommandBars
 
 				// Assumes lsmItems holds the entries in the same order as lbCommands. Both are
 				// cleared together in PersonalizeCategory and refilled from MeasureItem.
-				JNSCL updateParams = (JNSCL)lsmItems.GetItem(e.Index);
+				CommandItem updateParams = (CommandItem)lsmItems.GetItem(e.Index);
 				updateParams.Pressed = (e.State & DrawItemState.Selected) != 0;
 				updateParams.InCustomizeList = true;
 
@@ -1190,7 +1190,7 @@ namespace Janus.Windows.UI.CommandBars
 			try
 			{
 				UICommand cmd = (UICommand)lbCommands.Items[e.Index];
-				JNSCL jnscl = new JNSCL(cmd,cmd.Text);
+				CommandItem jnscl = new CommandItem(cmd,cmd.Text);
 				jnscl.theShortcut = JanusShortcutHandler.GetShortcutString(cmd.Shortcut);
 				// A command with no shortcut shows its Key in that slot instead.
 				if(jnscl.theShortcut.Length == 0)
@@ -1278,7 +1278,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		private bool IsParentToAComboForm(IntPtr hWnd)
 		{
-			foreach(JNSCT winForm in this.uiCommandManager.AssociatedPopupForms)
+			foreach(PopupMenuControl winForm in this.uiCommandManager.AssociatedPopupForms)
 			{
 				if(winForm.Handle == hWnd)
 					return true;
@@ -1438,7 +1438,7 @@ namespace Janus.Windows.UI.CommandBars
 											// Over a popup form the move is let through, unless
 											// the popup's control reports a hit there, in which
 											// case it stays eaten.
-											foreach(JNSCT form in this.uiCommandManager.AssociatedPopupForms)
+											foreach(PopupMenuControl form in this.uiCommandManager.AssociatedPopupForms)
 											{
 												if(form.Bounds.Contains(pt2))
 												{
@@ -1493,7 +1493,7 @@ namespace Janus.Windows.UI.CommandBars
 											// A press over a popup form is passed on so the popup
 											// can handle it. Every popup is tested and there is no
 											// early exit.
-											foreach(JNSCT form in this.CommandManager.AssociatedPopupForms)
+											foreach(PopupMenuControl form in this.CommandManager.AssociatedPopupForms)
 											{
 												if(form.Bounds.Contains(pt))
 												{

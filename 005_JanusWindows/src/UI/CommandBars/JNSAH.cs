@@ -42,7 +42,7 @@ namespace Janus.Windows.UI.CommandBars
         /// bounds the caption text.
         /// </summary>
         internal JNSCK aiq = null;
-        private JNSCL menuButton = null;
+        private CommandItem menuButton = null;
         private JNSCV popupShadow = null;
         /// <summary>
         /// Set once Dispose has run, so later Dispose calls return at once.
@@ -282,7 +282,7 @@ namespace Janus.Windows.UI.CommandBars
             if (result != 0 || !this.Visible)
                 this.Show();
 
-            JNSCT commandBarPopup;
+            PopupMenuControl commandBarPopup;
 
             foreach (UICommandBar bar in commandManager.CommandBars)
             {
@@ -963,7 +963,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void PaintPopupConnection(Graphics g, Rectangle bounds, UIFormatStyle formatStyle)
         {
-            JNSCT commandBarPopup = this.c().G();
+            PopupMenuControl commandBarPopup = this.c().G();
             if (commandBarPopup != null)
             {
                 Color backColor = formatStyle.BackColor;

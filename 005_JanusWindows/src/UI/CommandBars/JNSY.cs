@@ -22,6 +22,6 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>Ends the drag feedback at a screen point.</summary>
 		void f(Point screen);
 		/// <summary>The item under a screen point where a drag starts.</summary>
-		JNSCL g(Point screen);
+		CommandItem g(Point screen);
 	}
 }

@@ -11,9 +11,9 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     internal class JNSAC : Control.ControlAccessibleObject
     {
-        private JNSCL item;
+        private CommandItem item;
 
-        internal JNSAC(JNSCL item, Control controlOwner) : base(controlOwner)
+        internal JNSAC(CommandItem item, Control controlOwner) : base(controlOwner)
         {
             this.item = null;
             this.item = item;

@@ -42,14 +42,14 @@ namespace Janus.Windows.UI.CommandBars
 		private ToolTip aah { get { return this.toolTip; } set { this.toolTip = value; } }
 		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
 		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
-		private JNSCT aaa { get { return this.childMenu; } set { this.childMenu = value; } }
+		private PopupMenuControl aaa { get { return this.childMenu; } set { this.childMenu = value; } }
 		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
-		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		internal CommandItem abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
 		// The items that do not fit on the bar; the chevron opens them.
 		internal ControlItemCollection abm;
-		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
+		internal CommandItem aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
 		internal RebarRow L() { return this.WindowSizedKEandling; }
@@ -58,7 +58,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal VisualStyle D() { return this.InheritsVisualStyle; }
 		internal Office2007ColorScheme E() { return this.InheritsOffice2007ColorScheme; }
 		internal Color F() { return this.InheritsOffice2007CustomColor; }
-		internal JNSCT P() { return this.PopupMenu; }
+		internal PopupMenuControl P() { return this.PopupMenu; }
 		internal JanusColorScheme z() { return this.InheritsColorSchema; }
 		internal UIRebar M() { return this.ParentRebar; }
 		// True while the bar lies horizontally (docked top or bottom, or floating).
@@ -105,8 +105,8 @@ namespace Janus.Windows.UI.CommandBars
 		// A bar that wraps is laid out in rows of commands (the one-pass layout), not along one line.
 		internal bool v() { return this.IsWrappable(); }
 		// The selected item as the popup-owner contract reads and sets it.
-		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
-		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
+		internal CommandItem GetSelectedItem() { return this.SelectedElement; }
+		internal void SetSelectedItem(CommandItem item) { this.SelectedElement = item; }
 
 		// Whether the bar paints with the system themes: its own UseThemes, else the manager's.
 		internal bool s()
@@ -132,14 +132,14 @@ namespace Janus.Windows.UI.CommandBars
 			this.InitializeFields();
 		}
 		// The item under a point of the bar, and the image list of a view for a command.
-		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
+		internal CommandItem a(int x, int y) { return this.GetCommandElementAt(x, y); }
 		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
 
 		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces, except in
 		// customize mode, where the menus a drag opens run no loop that would close them.
-		internal void a(JNSCT menu)
+		internal void a(PopupMenuControl menu)
 		{
-			JNSCT old = this.aaa;
+			PopupMenuControl old = this.aaa;
 			this.aaa = menu;
 			if (old != null && old != menu && this.CommandManager != null && this.CommandManager.IsCustomizing)
 				old.Dispose();
@@ -147,22 +147,22 @@ namespace Janus.Windows.UI.CommandBars
 
 		// The element the pointer holds down, the selected element and the element the tooltip
 		// shows; the open popup menu and the focused element under the names the input code uses.
-		private JNSCL aae;
-		private JNSCL aaf;
-		private JNSCL aaj;
+		private CommandItem aae;
+		private CommandItem aaf;
+		private CommandItem aaj;
 		// The timer that ends the menu mode a pressed menu title starts.
 		private Timer yj;
-		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
-		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal PopupMenuControl GetActiveMenu() { return this.PopupMenu; }
+		internal void SetActiveMenu(PopupMenuControl menu) { this.PopupMenu = menu; }
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
-		internal JNSCL GetSelectedElement() { return this.FocusedElement; }
-		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+		internal CommandItem GetSelectedElement() { return this.FocusedElement; }
+		internal void SetActiveElement(CommandItem element) { this.SetFocusedElement(element); }
 		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (W, set by e).
-		internal JNSCL S() { return this.aae; }
-		internal JNSCL W() { return this.hotItem; }
-		internal void d(JNSCL item) { this.SetToolTip(item); }
+		internal CommandItem S() { return this.aae; }
+		internal CommandItem W() { return this.hotItem; }
+		internal void d(CommandItem item) { this.SetToolTip(item); }
 
-		internal void e(JNSCL item)
+		internal void e(CommandItem item)
 		{
 			if (this.hotItem == item)
 			{
@@ -273,8 +273,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal DropDownAnimation GetRealAnimation() { return this.InheritedAnimation; }
 		internal View GetRealView() { return this.InheritsView; }
 		internal ImageList GetImageList(View view, UICommand command) { return this.InheritsImageList(view, command); }
-		internal JNSCT GetChildMenu() { return this.PopupMenu; }
-		internal void SetChildMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal PopupMenuControl GetChildMenu() { return this.PopupMenu; }
+		internal void SetChildMenu(PopupMenuControl menu) { this.PopupMenu = menu; }
 		internal bool GetShowInfrequentItems() { return this.InheritedAlwaysShowFullMenu; }
 		internal void SetShowInfrequentItems(bool value) { this.InternalSetAlwaysShowFullMenu(value); }
 		internal void RefreshBar() { this.Refresh(); }
@@ -371,7 +371,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The command whose sub-commands the bar's own popup (the chevron's) shows.
 		private UICommand yv;
 
-		internal void SetPopupCommand(JNSCL element) { this.yv = element.Command; }
+		internal void SetPopupCommand(CommandItem element) { this.yv = element.Command; }
 
 		// Whether the layout keeps the commands' visible state: written only when set, and read back as set.
 		internal bool GetVisibleState() { return this.serializeVisibleState; }
@@ -389,7 +389,7 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		// The popup the bar has open in the designer, which takes its commands' events as the bar's own.
-		private JNSCT ActivePopupDesignMode { get { return this.DesignMode ? this.PopupMenu : null; } }
+		private PopupMenuControl ActivePopupDesignMode { get { return this.DesignMode ? this.PopupMenu : null; } }
 		// A command's hosted control is taken off the bar, and a new bar type or an expanded command lays the
 		// bar out again.
 		private void RemoveCommandControl(UICommand command) { this.DisplayCommand(command); }
@@ -403,7 +403,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool j() { return this.M() != null && this.M().j(); }
 		// An item's image is placed in its image area by the command's image alignment; a hosted control takes
 		// the bar's look; the items of a row of a vertical bar are centred across it.
-		private void a(JNSCL element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
+		private void a(CommandItem element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
 		private void a(Graphics g, Control control) { this.SetImageListColorScheme(g, control); }
 		private void b(int barWidth, ICollection items, TextAlign alignText) { this.HorizontallyAlignItemsInRow(barWidth, items, alignText); }
 
@@ -425,11 +425,11 @@ namespace Janus.Windows.UI.CommandBars
 		// Hot tracking starts again from nothing: no hot item and no item the tooltip follows.
 		private void ResetHotElements()
 		{
-			this.e((JNSCL)null);
+			this.e((CommandItem)null);
 			this.aaj = null;
 		}
 		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
-		private void SetKeyboardMode(JNSCL element, JNSCT menu)
+		private void SetKeyboardMode(CommandItem element, PopupMenuControl menu)
 		{
 			if (element == null && this.aak != null && this.aak.IsKeyboardFocus)
 				this.DeactivateControl(this.aak);
@@ -492,7 +492,7 @@ namespace Janus.Windows.UI.CommandBars
 		// that the popup does not join.
 		private void a(Graphics g, Rectangle r, UIFormatStyle format)
 		{
-			JNSCT menu = this.GetActiveMenu();
+			PopupMenuControl menu = this.GetActiveMenu();
 			if (menu == null || (this.aaf == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
 				return;
 			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
@@ -540,7 +540,7 @@ namespace Janus.Windows.UI.CommandBars
 			return text;
 		}
 
-		internal Size a(Graphics g, JNSCL item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
+		internal Size a(Graphics g, CommandItem item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
 		{
 			using (JNSAW text = this.a(format))
 			{
@@ -548,7 +548,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
-		internal void a(Graphics g, JNSCX theme, JNSCL item, UIStateStyles styles, StringFormat format, Rectangle clip)
+		internal void a(Graphics g, JNSCX theme, CommandItem item, UIStateStyles styles, StringFormat format, Rectangle clip)
 		{
 			using (JNSAW text = this.a(format))
 			{

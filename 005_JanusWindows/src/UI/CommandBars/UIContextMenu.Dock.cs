@@ -30,7 +30,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		// A closing popup menu sets the menu's open popup (closing the one before), and hides the infrequent
 		// items again.
-		internal void a(JNSCT menu) { this.ParentMenu = menu; }
+		internal void a(PopupMenuControl menu) { this.ParentMenu = menu; }
 		internal void b(bool showInfrequentItems) { this.ShowInfrequentItems = showInfrequentItems; }
 
 		// The height and width of the control the menu drops down from (a button's drop-down), -1 when it is
@@ -38,7 +38,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal int cuc = -1;
 		internal int cud = -1;
 
-		internal JNSCT s()
+		internal PopupMenuControl s()
 		{
 			return ParentMenu;
 		}

@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.CommandBars
         private InheritableBoolean _useThemes = InheritableBoolean.Default;
         private DropDownAnimation _animation = DropDownAnimation.Default;
         private InheritableBoolean _showToolTips = InheritableBoolean.Default;
-        private JNSCT _popupMenu = null;
+        private PopupMenuControl _popupMenu = null;
         internal bool isInternalShow = false;
         internal int popupIndex = -1;
 
@@ -755,7 +755,7 @@ namespace Janus.Windows.UI.CommandBars
             set { }
         }
 
-        JNSCT IPopupMenuOwner.ChildMenu
+        PopupMenuControl IPopupMenuOwner.ChildMenu
         {
             get
             {
@@ -1019,7 +1019,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Replacing or clearing the open popup always disposes the old one and raises Closed, so
         /// Close() on a hidden menu raises nothing.
         /// </summary>
-        internal JNSCT ParentMenu
+        internal PopupMenuControl ParentMenu
         {
             get { return _popupMenu; }
             set
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
             this.isInternalShow = true;
             UIPopupSettings settings = GetPopupSettings();
-            JNSCT parent = null;
+            PopupMenuControl parent = null;
             // A single color picker or control-popup command is shown by its own sub-commands, not
             // as a one-item list.
             if ((_commands.Count == 1))
@@ -1121,12 +1121,12 @@ namespace Janus.Windows.UI.CommandBars
                 UICommand cmd = _commands[0];
                 if ((cmd.CommandType == CommandType.ColorPickerCommand) || (cmd.CommandType == CommandType.ControlPopup))
                 {
-                    JNSCL cmdParent = new JNSCL(cmd, "");
-                    parent = new JNSCT(cmd.Commands, cmdParent, this, settings, true);
+                    CommandItem cmdParent = new CommandItem(cmd, "");
+                    parent = new PopupMenuControl(cmd.Commands, cmdParent, this, settings, true);
                 }
             }
             if (parent == null)
-                parent = new JNSCT(_commands, null, this, settings, true);
+                parent = new PopupMenuControl(_commands, null, this, settings, true);
             parent.popupIndex = popupIndex;
             parent.ShowDropped = flags;
 

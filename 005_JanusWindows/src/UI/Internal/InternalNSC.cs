@@ -13,9 +13,9 @@ namespace Janus.Windows.UI.Internal
 {
     internal class PopupMenuAccessibleObject : System.Windows.Forms.Control.ControlAccessibleObject
     {
-        JNSCT _Menu = null;
+        PopupMenuControl _Menu = null;
 
-        public PopupMenuAccessibleObject(JNSCT puMenu)
+        public PopupMenuAccessibleObject(PopupMenuControl puMenu)
             : base(puMenu)
         {
             _Menu = puMenu;
@@ -48,7 +48,7 @@ namespace Janus.Windows.UI.Internal
             {
                 // Only indexes within the item count return an item's accessible object; any other
                 // index returns the menu's own object rather than null.
-                return ((JNSCL)_Menu.byn.a(index)).AccessibleObject;
+                return ((CommandItem)_Menu.byn.a(index)).AccessibleObject;
             }
             else
             {

@@ -988,7 +988,7 @@ namespace Janus.Windows.UI.Internal
             return brush;
         }
 
-        public void DrawDisabledButtonBorder(Graphics g, Rectangle r, JNSCL pt)
+        public void DrawDisabledButtonBorder(Graphics g, Rectangle r, CommandItem pt)
         {
             r.Inflate(2, 2);
             Pen pen = null;

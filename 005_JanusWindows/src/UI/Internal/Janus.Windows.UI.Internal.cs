@@ -392,7 +392,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		UIFormatStyle GetFormatStyle(JNSCL data)
+		UIFormatStyle GetFormatStyle(CommandItem data)
 		{
 			// A fresh copy is made per item so merging command and hot styles never changes the
 			// shared base style.
@@ -421,7 +421,7 @@ namespace Janus.Windows.UI.Internal
 			return format;
 		}
 		// A checked command's image is framed sunken, as a pressed button.
-		void DrawButton(Graphics g, JNSCL da, Rectangle r)
+		void DrawButton(Graphics g, CommandItem da, Rectangle r)
 		{
 			if (da.Command != null && da.Command.IsChecked && !da.ImageRectangle.IsEmpty)
 				JNSCH.DrawRectangle(g, this.iControlColor, SystemColors.ControlDark, da.ImageRectangle, BorderStyle.SunkenLight3D);
@@ -433,12 +433,12 @@ namespace Janus.Windows.UI.Internal
 			return this.CalculateHeight(command, font);
 		}
 
-		internal void Paint(Graphics g, JNSCL da, Rectangle r)
+		internal void Paint(Graphics g, CommandItem da, Rectangle r)
 		{
 			this.Draw(g, da, r);
 		}
 
-		public void Draw(Graphics g, JNSCL da, Rectangle r)
+		public void Draw(Graphics g, CommandItem da, Rectangle r)
 		{
 			Brush brush = this.iFont.GetBackgroundBrush(r);
 			if (brush != null)
@@ -488,7 +488,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		/// <param name="g">Graphics Handle.</param>
 		/// <param name="da">Data structure for internal drawing;</param>
-		void DrawText(Graphics g, JNSCL da)
+		void DrawText(Graphics g, CommandItem da)
 		{
 			if (!iUseThemes || iVisualStyle == VisualStyle.Office2003)
 			{
@@ -544,7 +544,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		/// <param name="g">The graphics surface to draw the control on.</param>
 		/// <param name="da">Data structure for internal drawing.</param>
-		void DrawContent(Graphics g, JNSCL da, bool drawImageArea, UIFormatStyle format, Rectangle saEx)
+		void DrawContent(Graphics g, CommandItem da, bool drawImageArea, UIFormatStyle format, Rectangle saEx)
 		{
 			Rectangle r = da.Bounds;
 
@@ -604,7 +604,7 @@ namespace Janus.Windows.UI.Internal
 		/// <param name="g">The graphics surface to draw.</param>
 		/// <param name="da">The Data to draw.</param>
 		/// <param name="format">The format style for hot.</param>
-		void DrawComboBoxButton(Graphics g, JNSCL da, UIFormatStyle format)
+		void DrawComboBoxButton(Graphics g, CommandItem da, UIFormatStyle format)
 		{
 			g.FillRectangle(SystemBrushes.Window, da.TextBoxRectangle);
 
@@ -686,7 +686,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		/// <param name="g">The graphics surface to draw the control on.</param>
 		/// <param name="da">Data structure for internal drawing.</param>
-		void DrawIcon(Graphics g, JNSCL da, Brush textBrush, Color backBrush, Color foreBrush)
+		void DrawIcon(Graphics g, CommandItem da, Brush textBrush, Color backBrush, Color foreBrush)
 		{
 			Rectangle r = da.ImageRectangle;
 			Size imageSize = Size.Empty;

@@ -343,7 +343,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (targetBar != null)
                     {
                         targetBar.h(-1);
-                        targetBar.a((JNSCT)null);
+                        targetBar.a((PopupMenuControl)null);
                     }
                     else
                     {
@@ -352,7 +352,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             if (b != bar)
                             {
-                                b.a((JNSCT)null);
+                                b.a((PopupMenuControl)null);
                             }
                         }
                     }
@@ -421,7 +421,7 @@ namespace Janus.Windows.UI.CommandBars
                                 commandManager.a((JNSY)null);
                             }
                             targetBar.h(-1);
-                            targetBar.a((JNSCT)null);
+                            targetBar.a((PopupMenuControl)null);
                         }
                     }
                     else if (collection != null && !ctrlCopy)//Delete command only if we are MOVING (not copying)
@@ -447,7 +447,7 @@ namespace Janus.Windows.UI.CommandBars
                 foreach (UICommandBar bar in commandManager.CommandBars)
                 {
                     bar.h(-1);
-                    bar.a((JNSCT)null);
+                    bar.a((PopupMenuControl)null);
                 }
             }
         }

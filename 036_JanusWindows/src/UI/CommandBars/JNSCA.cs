@@ -20,7 +20,7 @@ namespace Janus.Windows.UI.CommandBars
 		// drag handle (st), inside which the bar stays put, and the menu itself (ss).
 		internal Point su;
 		internal Rectangle st = Rectangle.Empty;
-		internal Janus.Windows.UI.Internal.JNSCT ss;
+		internal Janus.Windows.UI.Internal.PopupMenuControl ss;
 		private ResizeMode mode = ResizeMode.Floating;
 		private Point start;
 		private Rectangle startBounds;

@@ -21,7 +21,7 @@ using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI.Dock;
-using IUIElement = Janus.Windows.UI.Internal.JNSCL;
+using IUIElement = Janus.Windows.UI.Internal.CommandItem;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -910,7 +910,7 @@ namespace Janus.Windows.UI.CommandBars
             return true;
         }
 
-        internal Janus.Windows.UI.Internal.JNSCT PopupMenu
+        internal Janus.Windows.UI.Internal.PopupMenuControl PopupMenu
         {
             get { return aaa; }
             set
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.UI.CommandBars
                 return null;
             }
         }
-        internal Janus.Windows.UI.Internal.JNSCL FocusedElement
+        internal Janus.Windows.UI.Internal.CommandItem FocusedElement
         {
             get { return aak; }
         }
@@ -1365,7 +1365,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 SelectedElement = element;
                 UIPopupSettings popupSettings = GetPopupSettings(element.cdo);
-                Janus.Windows.UI.Internal.JNSCT popupMenu = new Janus.Windows.UI.Internal.JNSCT(element.cdo.Commands, element, this, popupSettings, true);
+                Janus.Windows.UI.Internal.PopupMenuControl popupMenu = new Janus.Windows.UI.Internal.PopupMenuControl(element.cdo.Commands, element, this, popupSettings, true);
                 popupMenu.Horizontal = zj;
                 popupMenu.byc = yi;
                 yi = animateState;

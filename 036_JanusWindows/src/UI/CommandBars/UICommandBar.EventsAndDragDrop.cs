@@ -6,7 +6,7 @@
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
  * acc through h(int), and b removes the command from its old collection and inserts it into
  * Commands. The selected command is held in acd and set through h(UICommand), which may open a
- * JNSCT for a parent command. When P().a(screen) yields a JNSCT, the JNSAI members hand the call
+ * PopupMenuControl for a parent command. When P().a(screen) yields a PopupMenuControl, the JNSAI members hand the call
  * to it before the bar itself reacts.
  */
 using System;
@@ -273,7 +273,7 @@ namespace Janus.Windows.UI.CommandBars
             // EventArgs carries no coordinates, so the current cursor position is converted to
             // client coordinates.
             Point p = this.PointToClient(Cursor.Position);
-            JNSCL elm = this.a(p.X, p.Y);
+            CommandItem elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
             // which P() is true. Otherwise, unless abi is set, a double-click inside abr's bounds
             // sets Width or Height, depending on zj, to al().
@@ -363,7 +363,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The cell under the pointer may be null; it is passed to d before the checks below
             // use it.
-            JNSCL item = this.a(e.X, e.Y);
+            CommandItem item = this.a(e.X, e.Y);
             this.d(item);
             // Outside menu bars, moving onto a cell other than aaf while P() is non-null calls aP;
             // staying on aaf, or having no P(), calls aQ.
@@ -482,7 +482,7 @@ namespace Janus.Windows.UI.CommandBars
             base.OnLeave(e);
             // Leaving the bar clears the current cell through e(null) and resets S() with d(false)
             // and c(false). Mouse moves call c(true) instead.
-            this.e((JNSCL)null);
+            this.e((CommandItem)null);
             if (this.S() != null)
             {
                 this.S().d(false);
@@ -494,7 +494,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Losing focus performs the same reset as leaving the bar.
             base.OnLostFocus(e);
-            this.e((JNSCL)null);
+            this.e((CommandItem)null);
             if (this.S() != null)
             {
                 this.S().d(false);
@@ -506,13 +506,13 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            // With no W(), focus goes to the first item in ye that is a JNSCL. Other JNSCK items
+            // With no W(), focus goes to the first item in ye that is a CommandItem. Other JNSCK items
             // are skipped, and an empty or null ye changes nothing.
             if (this.W() == null && this.ye != null && this.ye.Count > 0)
             {
                 foreach (JNSCK item in this.ye)
                 {
-                    JNSCL cell = item as JNSCL;
+                    CommandItem cell = item as CommandItem;
                     if (cell != null)
                     {
                         this.e(cell);
@@ -603,7 +603,7 @@ namespace Janus.Windows.UI.CommandBars
         /// inverted for X above 55. isdrag selects Commands.IndexOf, which counts every command;
         /// otherwise g is used, which counts only visible commands.
         /// </summary>
-        private int a(JNSCL elm, Point pt, ref bool inverted, bool isdrag)
+        private int a(CommandItem elm, Point pt, ref bool inverted, bool isdrag)
         {
             int index = -1;
             if (elm != null)
@@ -700,7 +700,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Updates the drop target while command is dragged to a screen point. It recomputes the
-        /// index from visible positions, moves the drop index through h, and opens a JNSCT for a
+        /// index from visible positions, moves the drop index through h, and opens a PopupMenuControl for a
         /// parent cell under the pointer.
         /// </summary>
         void JNSY.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
@@ -709,7 +709,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.P() != null)
                 {
-                    JNSCT tb = this.P().a(screen);
+                    PopupMenuControl tb = this.P().a(screen);
                     if (tb != null)
                     {
                         tb.b(command, screen, newParent, duplicate);
@@ -723,7 +723,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (newParent != null)
                     drag = this.Commands.Contains(command);
                 Point pt = this.PointToClient(screen);
-                JNSCL cell = this.a(pt.X, pt.Y);
+                CommandItem cell = this.a(pt.X, pt.Y);
                 bool inverted = false;
                 int index = this.a(cell, pt, ref inverted, false);
                 // When the side flips, b is called for the old acc and acc is cleared directly, so
@@ -745,7 +745,7 @@ namespace Janus.Windows.UI.CommandBars
                 // cell is also cleared so that no popup opens for it.
                 if (drag && !duplicate)
                 {
-                    JNSCL elm = this.ye.a(command);
+                    CommandItem elm = this.ye.a(command);
                     if (elm != null)
                     {
                         if (elm.cdg == index || (elm.cdg - 1 == index && inverted) || (elm.cdg + 1 == index && !inverted))
@@ -764,7 +764,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (cell.cdo.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
                     {
                         UIPopupSettings settings = this.GetPopupSettings(cell.cdo);
-                        JNSCT toolbar = new JNSCT(cell.cdo.Commands, cell, this, settings, false);
+                        PopupMenuControl toolbar = new PopupMenuControl(cell.cdo.Commands, cell, this, settings, false);
                         this.a(toolbar);
                         toolbar.b(this.PointToScreen(cell.cdl.Location));
 
@@ -772,7 +772,7 @@ namespace Janus.Windows.UI.CommandBars
                     }                    
                 }
                 else if (this.P() != null)
-                    this.a((JNSCT)null);
+                    this.a((PopupMenuControl)null);
             }
             catch (Exception ex)
             {
@@ -780,7 +780,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
         /// <summary>
-        /// Drops command at a screen point. A JNSCT under the point takes the drop. Otherwise the
+        /// Drops command at a screen point. A PopupMenuControl under the point takes the drop. Otherwise the
         /// bar finds the index, takes the command out of newParent, inserts it into Commands, and
         /// finally clears the drop index and any popup.
         /// </summary>
@@ -788,7 +788,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             if (this.P() != null)
             {
-                JNSCT tb = this.P().a(screen);
+                PopupMenuControl tb = this.P().a(screen);
                 if (tb != null)
                 {
                     tb.a(command, screen, newParent, duplicate);
@@ -808,7 +808,7 @@ namespace Janus.Windows.UI.CommandBars
 
             #region Find Drop Location
             Point pt = this.PointToClient(screen);
-            JNSCL cell = this.a(pt.X, pt.Y);
+            CommandItem cell = this.a(pt.X, pt.Y);
             bool inverted = false;
 
             // isdrag is true here, so hidden commands are counted and the index matches
@@ -822,7 +822,7 @@ namespace Janus.Windows.UI.CommandBars
             if (drag && !duplicate)
             {
 
-                JNSCL elm = this.ye.a(command);
+                CommandItem elm = this.ye.a(command);
                 if (elm != null)
                 {
                     // This is the same no-move test used while dragging, but here it clears the
@@ -830,7 +830,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (elm.cdg == index || (elm.cdg - 1 == index && inverted) || (elm.cdg + 1 == index && !inverted))
                     {
                         this.h(-1);
-                        this.a((JNSCT)null);
+                        this.a((PopupMenuControl)null);
                         return;
                     }
                     // The old position is kept so the index can be shifted once the command has
@@ -922,12 +922,12 @@ namespace Janus.Windows.UI.CommandBars
 
             // The drop index and popup are cleared on every path that gets this far.
             this.h(-1);
-            this.a((JNSCT)null);
+            this.a((PopupMenuControl)null);
            
         }
 
         /// <summary>
-        /// A JNSCT found at the point takes the call. Otherwise any popup is closed, and a cell
+        /// A PopupMenuControl found at the point takes the call. Otherwise any popup is closed, and a cell
         /// whose cdo.ag() is false is selected with elm.IsParent false in force. h opens a popup only
         /// when elm.IsParent is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
@@ -935,17 +935,17 @@ namespace Janus.Windows.UI.CommandBars
         {
             if (this.P() != null)
             {
-                JNSCT tb = this.P().a(screen);
+                PopupMenuControl tb = this.P().a(screen);
                 if (tb != null)
                 {
                     tb.c(screen);
                     return;
                 }
-                this.a((JNSCT)null);
+                this.a((PopupMenuControl)null);
             }
 
             Point pt = this.PointToClient(screen);
-            JNSCL elm = this.a(pt.X, pt.Y);
+            CommandItem elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
                 bool old = elm.IsParent;
@@ -962,11 +962,11 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Starts a drag at a screen point. A point inside abr creates a JNSCA from the client
-        /// point. A JNSCT under the point handles the call and may return a cell. Otherwise a cell
+        /// point. A PopupMenuControl under the point handles the call and may return a cell. Otherwise a cell
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
-        JNSCL JNSY.g(Point screen)
+        CommandItem JNSY.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
             if (this.abr != null && this.abr.cdl.Contains(pt.X, pt.Y))
@@ -976,12 +976,12 @@ namespace Janus.Windows.UI.CommandBars
             }
             if (this.P() != null)
             {
-                JNSCT tb = this.P().a(screen);
+                PopupMenuControl tb = this.P().a(screen);
                 if (tb != null)
                     return tb.d(screen);
             }
 
-            JNSCL elm = this.a(pt.X, pt.Y);
+            CommandItem elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         /// <summary>
         /// Stores acd. With a command and no P(), a cell whose IsParent is true and whose
-        /// AllowCustomizeCommands is not False gets a JNSCT over its subcommands, shown at the
+        /// AllowCustomizeCommands is not False gets a PopupMenuControl over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
         /// selection is cleared while CommandManager.DropTarget is P().
         /// </summary>
@@ -1018,26 +1018,26 @@ namespace Janus.Windows.UI.CommandBars
 
                     if (this.P() == null)
                     {
-                        JNSCL elm = this.ye.a(this.acd);
+                        CommandItem elm = this.ye.a(this.acd);
                         if (elm != null && elm.IsParent)
                         {
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
                             {
                                 UIPopupSettings settings = this.GetPopupSettings(this.acd);
-                                JNSCT toolbar = new JNSCT(this.acd.Commands, elm, this, settings, false);
+                                PopupMenuControl toolbar = new PopupMenuControl(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((JNSY)toolbar);
                                 toolbar.b(this.PointToScreen(elm.cdl.Location));
                             }                            
                         }
                         else
-                            this.a((JNSCT)null);
+                            this.a((PopupMenuControl)null);
                     }
                     else
-                        this.a((JNSCT)null);
+                        this.a((PopupMenuControl)null);
                 }
                 else if (this.CommandManager.DropTarget != this.P())
-                    this.a((JNSCT)null);
+                    this.a((PopupMenuControl)null);
 
                 // The manager's SelectedCommand receives the new value only after the popup has been handled.
                 this.CommandManager.SelectedCommand = value;
@@ -1048,7 +1048,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Returns the cell in ye that holds acd, or null when no command is selected.
         /// </summary>
-        internal JNSCL aU()
+        internal CommandItem aU()
         {
             if (this.acd != null)
                 return this.ye.a(acd);
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.UI.CommandBars
             // index returns abq's when it exists. Any other index returns the bar's own
             // AccessibilityObject rather than null.
             if (index >= 0 && index < this.a.ye.Count)
-                return ((JNSCL)this.a.ye.a(index)).AccessibleObject;
+                return ((CommandItem)this.a.ye.a(index)).AccessibleObject;
             else if (index >= this.a.ye.Count && this.a.abq != null)
                 return this.a.abq.AccessibleObject;
 

@@ -9,7 +9,7 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
-using UIElement = Janus.Windows.UI.Internal.JNSCL;
+using UIElement = Janus.Windows.UI.Internal.CommandItem;
 
 namespace Janus.Windows.UI.CommandBars
 {

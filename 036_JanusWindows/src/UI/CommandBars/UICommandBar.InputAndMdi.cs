@@ -18,8 +18,8 @@ using System.Windows.Forms;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
 using Timer=System.Windows.Forms.Timer;
-using UIElement = Janus.Windows.UI.Internal.JNSCL;
-using UIRebarMenu = Janus.Windows.UI.Internal.JNSCT;
+using UIElement = Janus.Windows.UI.Internal.CommandItem;
+using UIRebarMenu = Janus.Windows.UI.Internal.PopupMenuControl;
 using UIUtilities = Janus.Windows.UI.UIHelper;
 using UIBaseRebar = Janus.Windows.UI.CommandBars.UIRebar;
 

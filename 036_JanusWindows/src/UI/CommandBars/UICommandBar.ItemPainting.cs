@@ -168,7 +168,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// is true, and the glyph images differ between the yg.bie, plain yg, w() and default
 		/// paths. The button counts as pressed only when it is aaf, and as hot when c() is true.
 		/// </summary>
-		private void a(Graphics g, ImagesState stateStyles, JNSCL command, Rectangle bounds)
+		private void a(Graphics g, ImagesState stateStyles, CommandItem command, Rectangle bounds)
 		{
 			bool pressed = command == aaf;
 			bool hot = command.c();
@@ -389,7 +389,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Unless Y() is true, it then draws the image, except in Text style, and the non-empty
 		/// caption in HighlightText, except in Image style.
 		/// </summary>
-		private void a(Graphics g, JNSCL command, Font font, JNSAW format)
+		private void a(Graphics g, CommandItem command, Font font, JNSAW format)
 		{
 			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, z())))
 			{
@@ -413,7 +413,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Draws Standard-style 3D button borders. When neither hot nor pressed is set, nothing is
 		/// drawn.
 		/// </summary>
-		private void a(Graphics g, JNSCL command, Color backColor, bool hot, bool pressed)
+		private void a(Graphics g, CommandItem command, Color backColor, bool hot, bool pressed)
 		{
 			if (backColor.IsEmpty)
 			{
@@ -508,7 +508,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			int position = 0;
 
-			JNSCL command = null;
+			CommandItem command = null;
 			int length = 0;
 			if (ye.Count == 0)
 			{
@@ -530,11 +530,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			else if (acc >= ye.Count)
 			{
-				command = (JNSCL)ye.a(ye.Count - 1);
+				command = (CommandItem)ye.a(ye.Count - 1);
 			}
 			else
 			{
-				command = (JNSCL)ye.a(acc);
+				command = (CommandItem)ye.a(acc);
 			}
 			if (acb && command != null)
 			{
@@ -543,7 +543,7 @@ namespace Janus.Windows.UI.CommandBars
 				// edge.
 				if (acc < ye.Count - 1)
 				{
-					JNSCL nextCommand = (JNSCL)ye.a(acc + 1);
+					CommandItem nextCommand = (CommandItem)ye.a(acc + 1);
 					if (!nextCommand.cdo.ag())
 					{
 						if (I())
@@ -650,7 +650,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// passes !zj. With yg set and w() false, yg draws it on its own. Otherwise the line is
 		/// centred. Example: a width of 8 gives x = X + 3, so the 2-pixel pair sits in the middle.
 		/// </summary>
-		private void a(Graphics g, JNSCL command, UIFormatStyle style, bool horizontal)
+		private void a(Graphics g, CommandItem command, UIFormatStyle style, bool horizontal)
 		{
 			if (yg != null && !w())
 			{
@@ -807,7 +807,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// helpers, then the drop-down arrow, and finally the image and caption. The caption comes
 		/// last so that it lies over the background.
 		/// </summary>
-		internal void a(Graphics g, JNSBP painter, JNSCL command, ImagesState stateStyles, JNSAW format, Rectangle paintBounds)
+		internal void a(Graphics g, JNSBP painter, CommandItem command, ImagesState stateStyles, JNSAW format, Rectangle paintBounds)
 		{
 			// A command is pushed when d() or IsChecked is true, or when it is aaf.
 			bool pushed = command.d() || command.cdo.IsChecked;
@@ -982,7 +982,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// unless ai() is also true. An empty style back colour falls back to abp, which is first
 		/// set from the system Control colour if it is empty.
 		/// </summary>
-		private void a(Graphics g, JNSCL command, UIFormatStyle style, JNSAW format)
+		private void a(Graphics g, CommandItem command, UIFormatStyle style, JNSAW format)
 		{
 			CommandStyle commandStyle = d(command.cdo);
 			if (!command.cdo.Y() || !zj || command.cdo.RuntimeShowTextInContainers)

@@ -88,7 +88,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         // The enabled flag is the command's IsEnabled combined with the bar's
                         // Enabled, unless CommandManager.IsCustomizing forces it on.
-                        JNSCL comData = new JNSCL(comm, comm.o());
+                        CommandItem comData = new CommandItem(comm, comm.o());
                         comData.b(comm.IsEnabled && Enabled || CommandManager.IsCustomizing);
 
                         saveStyle = oldStyle;
@@ -176,7 +176,7 @@ namespace Janus.Windows.UI.CommandBars
                 // the last S left at the end leaves A, S, B.
                 if (ye.Count>0)
                 {
-                    JNSCL co = (JNSCL) ye.a(ye.Count - 1);
+                    CommandItem co = (CommandItem) ye.a(ye.Count - 1);
                     if (co.cdo.ag())
                     {
                         ye.b(co);
@@ -212,7 +212,7 @@ namespace Janus.Windows.UI.CommandBars
                     // back to this bar.
                     if (this.abq == null)
                     {
-                        this.abq = new JNSCL(q(), global::a.cxq(""));
+                        this.abq = new CommandItem(q(), global::a.cxq(""));
                         this.abq.cdm = this;
                     }
                     
@@ -309,7 +309,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (this.abq == null)
                     {
-                        this.abq = new JNSCL(q(), global::a.cxq(""));
+                        this.abq = new CommandItem(q(), global::a.cxq(""));
                         this.abq.cdm = this;
                     }
 
@@ -384,7 +384,7 @@ namespace Janus.Windows.UI.CommandBars
                         else
                             hr = true;
 
-                        JNSCL comData = new JNSCL(comm, comm.o());
+                        CommandItem comData = new CommandItem(comm, comm.o());
                         comData.b(comm.IsEnabled && Enabled || CommandManager.IsCustomizing);
 
                         saveStyle = oldStyle;
@@ -453,7 +453,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (ye.Count>0)
                 {
-                    JNSCL co = (JNSCL) ye.a(ye.Count - 1);
+                    CommandItem co = (CommandItem) ye.a(ye.Count - 1);
                     if (co.cdo.ag())
                     {
                         ye.b(co);
@@ -484,7 +484,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (this.abq == null)
                         {
-                            this.abq = new JNSCL(q(), global::a.cxq(""));
+                            this.abq = new CommandItem(q(), global::a.cxq(""));
                             this.abq.cdm = this;
                         }
                     
@@ -567,7 +567,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (this.abq == null)
                     {
-                        this.abq = new JNSCL(q(), global::a.cxq(""));
+                        this.abq = new CommandItem(q(), global::a.cxq(""));
                         this.abq.cdm = this;
                     }
 
@@ -843,7 +843,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (bar.bgr)
                     {
-                        JNSCL cd = (JNSCL)bar.a()[0];
+                        CommandItem cd = (CommandItem)bar.a()[0];
                         // When I() holds, rectangles span the client width and keep their own top
                         // and height; otherwise they span the client height and keep their own
                         // left and width.
@@ -1320,7 +1320,7 @@ namespace Janus.Windows.UI.CommandBars
                 e.Graphics.Clip=clipRegion;
             }
 
-            foreach (JNSCL rb in this.ye)
+            foreach (CommandItem rb in this.ye)
             {
                 // Only commands whose a() is true and whose rectangle meets the invalid area are
                 // drawn. A command with a non-empty O() is clipped to its own rectangle, and the

@@ -800,12 +800,12 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal static void VerticallyAlignItemsInRow(int barHeight, ICollection items, TextAlign alignText)
         {
-            List<JNSCL> itemList = new List<JNSCL>();
-            foreach (JNSCL item in items)
+            List<CommandItem> itemList = new List<CommandItem>();
+            foreach (CommandItem item in items)
             {
                 itemList.Add(item);
             }
-            foreach (JNSCL item in itemList)
+            foreach (CommandItem item in itemList)
             {
                 // An item whose cdo.ag() is true is stretched to barHeight - 2 before centring,
                 // which leaves it a 1-pixel offset.
@@ -851,7 +851,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void HorizontallyAlignItemsInRow(int barWidth, ICollection items, TextAlign alignText)
         {
-            foreach (JNSCL item in items)
+            foreach (CommandItem item in items)
             {
                 if (item.cdo != null && item.cdo.ag())
                     item.cdl.Width = barWidth - 2;
@@ -879,7 +879,7 @@ namespace Janus.Windows.UI.CommandBars
         /// measured sizes, for layout along Y. A non-empty image gets 4 pixels of padding each way,
         /// and the cell gets 2 more.
         /// </summary>
-        private void CalculateButtonBounds(Internal.JNSCL rowItem, int startX, int startY, Size imageSize, Size textSize)
+        private void CalculateButtonBounds(Internal.CommandItem rowItem, int startX, int startY, Size imageSize, Size textSize)
         {
             UICommand command = rowItem.cdo;
             TextImageRelation textImageRelation = command.L();
@@ -955,7 +955,7 @@ namespace Janus.Windows.UI.CommandBars
         /// and the cell padding is 3 by 2, and ImageBeforeText places the text to the right of the
         /// image, not below it.
         /// </summary>
-        private void CalculateButtonBounds2(Internal.JNSCL rowItem, int startX, int startY, Size imageSize, Size textSize)
+        private void CalculateButtonBounds2(Internal.CommandItem rowItem, int startX, int startY, Size imageSize, Size textSize)
         {
             UICommand command = rowItem.cdo;
             TextImageRelation textImageRelation = command.L();
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Runs the full overload with Near alignment. startX is passed for both ref arguments, so
         /// the caller's horizAlignStart is the start on either path.
         /// </summary>
-        internal Size CalculateCommandBounds(Graphics g, Internal.JNSCL item, int horizAlignStart, int vertAlignStart, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, int horizAlignStart, int vertAlignStart, JNSAW textSize, UIFormatStyle formatStyle)
         {
             int startX = horizAlignStart;
             return CalculateCommandBounds(g, item, ref startX, ref startX, vertAlignStart, CommandAlignment.Near, textSize, formatStyle);
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.UI.CommandBars
         /// cell size, and moves the running start: forward by the item's height for Near alignment,
         /// or backward for Far.
         /// </summary>
-        internal Size CalculateCommandBounds(Graphics g, Internal.JNSCL item, ref int startX, ref int startY, int maxSize, CommandAlignment align, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, JNSAW textSize, UIFormatStyle formatStyle)
         {
             UICommand command = item.cdo;
             CommandStyle commandStyle = GetStyle(command);
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Runs CalculateCommandBounds2 with Near alignment, starting at horizAlignStart on either
         /// path.
         /// </summary>
-        internal Size CalculateCommandBounds2(Graphics g, Internal.JNSCL item, int horizAlignStart, int vertAlignStart, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, int horizAlignStart, int vertAlignStart, JNSAW textSize, UIFormatStyle formatStyle)
         {
             int startX = horizAlignStart;
             return this.CalculateCommandBounds2(g, item, ref startX, ref startX, vertAlignStart, CommandAlignment.Near, textSize, formatStyle);
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Measures one command for layout along X. It works like CalculateCommandBounds with width
         /// and height swapped, uses a minimum of 19 by 19, and also sizes a hosted control.
         /// </summary>
-        internal Size CalculateCommandBounds2(Graphics g, Internal.JNSCL item, ref int startX, ref int startY, int maxSize, CommandAlignment align, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, JNSAW textSize, UIFormatStyle formatStyle)
         {
             UICommand command = item.cdo;
             CommandStyle commandStyle = GetStyle(command);

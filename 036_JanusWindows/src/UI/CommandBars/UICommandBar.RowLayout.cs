@@ -157,14 +157,14 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Runs only for the three control-box children that were given this handler. yf is cleared
-        /// and a((JNSCT)null) is called before the key is examined, for every key. Any other key
+        /// and a((PopupMenuControl)null) is called before the key is examined, for every key. Any other key
         /// falls through the switch with only those two steps done.
         /// </summary>
         private void ControlBoxCommand_Click(object sender, CommandEventArgs args)
         {
             yf = false;
 
-            a((JNSCT)null);
+            a((PopupMenuControl)null);
 
             switch (args.Command.Key)
             {
@@ -275,7 +275,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (abq == null)
                 {
-                    abq = new JNSCL(q(), "");
+                    abq = new CommandItem(q(), "");
                     abq.cdm = this;
                 }
             }
@@ -306,7 +306,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 UICommand controlBoxCommand = CreateControlBoxCommand();
-                JNSCL controlBoxItem = new JNSCL(controlBoxCommand, "");
+                CommandItem controlBoxItem = new CommandItem(controlBoxCommand, "");
                 ye.a((JNSCK)controlBoxItem);
                 // zh is switched to SmallIcons only while the control-box item is measured and is
                 // then restored, so the commands measured afterward use the bar's own view.
@@ -368,7 +368,7 @@ namespace Janus.Windows.UI.CommandBars
                         else
                             hasPrecedingCommand = true;
 
-                        JNSCL item = new JNSCL(command, command.o());
+                        CommandItem item = new CommandItem(command, command.o());
                         // The item is enabled when its command is enabled and the bar is enabled,
                         // or whenever CommandManager.IsCustomizing is true, regardless of either.
                         item.b(command.IsEnabled && Enabled || CommandManager.IsCustomizing);
@@ -439,7 +439,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     for (int index = group.a().Count - 1; index >= 0; index--)
                     {
-                        JNSCL lastItem = (JNSCL)group.a()[index];
+                        CommandItem lastItem = (CommandItem)group.a()[index];
                         if (lastItem.cdo == null || !lastItem.cdo.ag())
                             break;
                         if (horizontal)
@@ -697,7 +697,7 @@ namespace Janus.Windows.UI.CommandBars
             // whatever the item measured.
             if (row.a().Count == 0)
             {
-                JNSCL firstItem = (JNSCL)group.a()[0];
+                CommandItem firstItem = (CommandItem)group.a()[0];
                 bool isSeparator = false;
                 if (firstItem.cdo != null && firstItem.cdo.ag())
                     isSeparator = true;
@@ -735,7 +735,7 @@ namespace Janus.Windows.UI.CommandBars
             int movedLength = 0;
             for (int index = 0; index < group.a().Count; index++)
             {
-                JNSCL item = (JNSCL)group.a()[index];
+                CommandItem item = (CommandItem)group.a()[index];
                 bool isSeparator = false;
                 if (item.cdo != null && item.cdo.ag())
                     isSeparator = true;
@@ -914,7 +914,7 @@ namespace Janus.Windows.UI.CommandBars
                     // height, 6 pixels tall, and adds no width to the bar.
                     if (row.bgr)
                     {
-                        JNSCL separatorItem = (JNSCL)row.a()[0];
+                        CommandItem separatorItem = (CommandItem)row.a()[0];
                         separatorItem.cdl = new Rectangle(0, height, 0, row.b);
                         rowSize = new System.Drawing.Size(0, row.b);
                     }
@@ -957,7 +957,7 @@ namespace Janus.Windows.UI.CommandBars
                     System.Drawing.Size rowSize;
                     if (row.bgr)
                     {
-                        JNSCL separatorItem = (JNSCL)row.a()[0];
+                        CommandItem separatorItem = (CommandItem)row.a()[0];
                         separatorItem.cdl = new Rectangle(width, 0, row.b, 0);
                         rowSize = new System.Drawing.Size(row.b, 0);
                     }
@@ -997,7 +997,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             int left = this.ClientRectangle.Left;
             int height = 22;
-            foreach (JNSCL item in row.a())
+            foreach (CommandItem item in row.a())
             {
                 System.Drawing.Rectangle bounds = new Rectangle(item.cdl.X + left, top, item.cdl.Width, item.cdl.Height);
                 item.cdl = bounds;
@@ -1059,7 +1059,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             int top = this.ClientRectangle.Top;
             int width = 0;
-            foreach (JNSCL item in row.a())
+            foreach (CommandItem item in row.a())
             {
                 System.Drawing.Rectangle bounds = new Rectangle(left, top + item.cdl.Y, item.cdl.Width, item.cdl.Height);
                 item.cdl = bounds;
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.UI.CommandBars
                     return;
 
                 Point point = PointToClient(System.Windows.Forms.Cursor.Position);
-                JNSCL item = a(point.X, point.Y);
+                CommandItem item = a(point.X, point.Y);
                 d(item);
                 e(item);
             }
@@ -1145,7 +1145,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             Point point = PointToClient(System.Windows.Forms.Cursor.Position);
-            JNSCL item = a(point.X, point.Y);
+            CommandItem item = a(point.X, point.Y);
             this.d(item);
             // While this bar is the manager's H(), leaving a combo toward no item or toward the
             // item hosting that same control calls b(true) on the combo and returns before
@@ -1380,7 +1380,7 @@ namespace Janus.Windows.UI.CommandBars
         /// pixels inside the item and centered, but Enabled is set before Bounds and yd is left
         /// untouched. Handlers are attached only on first add.
         /// </summary>
-        internal void f(JNSCL item)
+        internal void f(CommandItem item)
         {
             Control hosted = item.cdo.Control;
             int x = item.cdl.Right - hosted.Width - 2;

@@ -18,7 +18,6 @@ using System.Security;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Internal;
-using CommandItem = Janus.Windows.UI.Internal.JNSCL;
 using CommandItemCollection = Janus.Windows.UI.Internal.ControlItemCollection;
 
 namespace Janus.Windows.UI.CommandBars
@@ -71,7 +70,7 @@ namespace Janus.Windows.UI.CommandBars
         private UIFormatStyle formatStyle;
         private CommandStyle commandStyle;
         private UIPopupSettings popupSettings;
-        private JNSCT childMenu;
+        private PopupMenuControl childMenu;
         private InheritableBoolean allowDelete;
         private bool customizing;
         private CommandItem hotItem;
@@ -776,7 +775,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        JNSCT IPopupMenuOwner.ChildMenu
+        PopupMenuControl IPopupMenuOwner.ChildMenu
         {
             get
             {

@@ -1,6 +1,6 @@
 // CommandButtonElement.AccessibleObject of 036 Internal/CommandButtonElement.cs as the first commit holds it: it builds
 // an accessible object JNSCP(element, control) that no part defines (the kept JNSCP are a merge comparer and a
-// colour table); nothing reads it (the bar's accessible object takes its items' JNSCL.AccessibleObject).
+// colour table); nothing reads it (the bar's accessible object takes its items' CommandItem.AccessibleObject).
 // The project leaves this file out of the build.
 using System.Windows.Forms;
 

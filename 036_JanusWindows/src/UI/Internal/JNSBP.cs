@@ -1420,7 +1420,7 @@ namespace Janus.Windows.UI.Internal
 				b = new SolidBrush(C);
 			return b;
 		}
-		public void a(Graphics g, Rectangle r, JNSCL button)
+		public void a(Graphics g, Rectangle r, CommandItem button)
 		{
 			r.Inflate(2, 2);
 			Pen outsideBorderPen = null;

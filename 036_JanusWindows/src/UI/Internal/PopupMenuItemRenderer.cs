@@ -191,7 +191,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private UIFormatStyle GetItemFormatStyle(JNSCL item)
+		private UIFormatStyle GetItemFormatStyle(CommandItem item)
 		{
 			UIFormatStyle uIFormatStyle = new UIFormatStyle(this.baseFormatStyle);
 			if (!item.cdo.ac().FormatStyle.a())
@@ -215,7 +215,7 @@ namespace Janus.Windows.UI.Internal
 			return uIFormatStyle;
 		}
 
-		public void DrawItem(Graphics graphics, JNSCL item, Rectangle bounds)
+		public void DrawItem(Graphics graphics, CommandItem item, Rectangle bounds)
 		{
 			System.Drawing.Brush brush = this.baseFormatStyle.a(bounds);
 			if (brush != null)
@@ -248,7 +248,7 @@ namespace Janus.Windows.UI.Internal
 			uIFormatStyle.czo();
 		}
 
-		private void DrawSeparator(Graphics graphics, JNSCL item)
+		private void DrawSeparator(Graphics graphics, CommandItem item)
 		{
 			if (!this.useThemes || this.visualStyle == VisualStyle.Office2003 || this.visualStyle == VisualStyle.Office2007)
 			{
@@ -282,7 +282,7 @@ namespace Janus.Windows.UI.Internal
 			pen = null;
 		}
 
-		private void LayoutItem(Graphics graphics, JNSCL item, Rectangle bounds)
+		private void LayoutItem(Graphics graphics, CommandItem item, Rectangle bounds)
 		{
 			int offset = 0;
 			int textStart = this.imageAreaWidth + offset;
@@ -323,7 +323,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private void DrawItemBackground(Graphics graphics, JNSCL item, bool imageAreaDrawn, UIFormatStyle style, Rectangle clip)
+		private void DrawItemBackground(Graphics graphics, CommandItem item, bool imageAreaDrawn, UIFormatStyle style, Rectangle clip)
 		{
 			Rectangle itemBounds = item.cdl;
 			if (!imageAreaDrawn || item.d())
@@ -373,7 +373,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private void DrawEditArea(Graphics graphics, JNSCL item, UIFormatStyle style)
+		private void DrawEditArea(Graphics graphics, CommandItem item, UIFormatStyle style)
 		{
 			graphics.FillRectangle(SystemBrushes.Window, item.cds);
 			if (this.useThemes && this.visualStyle != VisualStyle.Office2003 && JNSAT.a())
@@ -445,7 +445,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private void DrawItemContent(Graphics graphics, JNSCL item, System.Drawing.Brush textBrush, System.Drawing.Color backColor, System.Drawing.Color foreColor)
+		private void DrawItemContent(Graphics graphics, CommandItem item, System.Drawing.Brush textBrush, System.Drawing.Color backColor, System.Drawing.Color foreColor)
 		{
 			Rectangle imageBounds = item.cdi;
 			System.Drawing.Size empty = System.Drawing.Size.Empty;

@@ -8,7 +8,7 @@ namespace Janus.Windows.UI.Internal
 	// bar's main menu, the item it dropped from and a command's row; as a drop target of dragged commands it
 	// answers through its own drag-handle test (c), end of feedback (c) and item lookup (d); a collapsing
 	// command closes its submenu.
-	internal partial class JNSCT
+	internal partial class PopupMenuControl
 	{
 		OfficeColorScheme IPopupMenuOwner.OfficeColorScheme
 		{
@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.Internal
 
 		void JNSY.f(Point screen) { c(screen); }
 
-		JNSCL JNSY.g(Point screen) { return d(screen); }
+		CommandItem JNSY.g(Point screen) { return d(screen); }
 	
 		// A command that collapses closes the submenu it opened, at whatever depth it is open.
 		internal void HandleCommandCollapsed(UICommand command)
@@ -67,7 +67,7 @@ namespace Janus.Windows.UI.Internal
 
 		// The customize dialog lets a press through over an open menu (one of its manager's popup forms) that
 		// holds an item under the screen point.
-		internal JNSCT GetPopupControl() { return this; }
+		internal PopupMenuControl GetPopupControl() { return this; }
 		internal bool HitTest(Point screen)
 		{
 			Point client = PointToClient(screen);
@@ -89,7 +89,7 @@ namespace Janus.Windows.UI.Internal
 		}
 
 		// The bar or menu item this menu dropped from.
-		internal JNSCL ActiveElement
+		internal CommandItem ActiveElement
 		{
 			get { return byg; }
 		}
@@ -97,7 +97,7 @@ namespace Janus.Windows.UI.Internal
 		// The bounds of the command's row in the menu; empty when the command is not in it.
 		internal Rectangle GetElementRectangle(UICommand command)
 		{
-			JNSCL item = byn.a(command);
+			CommandItem item = byn.a(command);
 			return item != null ? item.bol : Rectangle.Empty;
 		}
 }

@@ -149,7 +149,7 @@ namespace Janus.Windows.UI.Internal
 
         public Rectangle Bounds = Rectangle.Empty;
 
-        // The popup menu (JNSCT) reads and writes these fields under the names below.
+        // The popup menu (PopupMenuControl) reads and writes these fields under the names below.
         internal ref Rectangle bol { get { return ref this.Bounds; } }
         // The floating bar's window (JNSX) reads its caption and button rectangles under these names.
         internal ref Rectangle azp { get { return ref this.Bounds; } }
@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.Internal
     /// Command bar item: it ties a UICommand to layout rectangles and to state such as selected and
     /// checked.
     /// </summary>
-    internal partial class JNSCL : JNSCK
+    internal partial class CommandItem : JNSCK
     {
         #region Private members
 
@@ -206,15 +206,15 @@ namespace Janus.Windows.UI.Internal
 
         #region Constructors
 
-        public JNSCL()
+        public CommandItem()
         {
         }
-        public JNSCL(Janus.Windows.UI.CommandBars.UICommand command, string text)
+        public CommandItem(Janus.Windows.UI.CommandBars.UICommand command, string text)
         {
             this.Text = text;
             this.Command = command;
         }
-        public JNSCL(Janus.Windows.UI.CommandBars.UICommand command, string text, System.Windows.Forms.Control parentControl)
+        public CommandItem(Janus.Windows.UI.CommandBars.UICommand command, string text, System.Windows.Forms.Control parentControl)
             : this(command, text)
         {
             this.ParentControl = parentControl;
@@ -245,7 +245,7 @@ namespace Janus.Windows.UI.Internal
 
         public Janus.Windows.UI.CommandBars.UICommand Command = null;
 
-        // The popup menu (JNSCT) reads Command under this name, the command bar (036) under cdo, and its
+        // The popup menu (PopupMenuControl) reads Command under this name, the command bar (036) under cdo, and its
         // owning bar under cdm.
         internal ref Janus.Windows.UI.CommandBars.UICommand boo { get { return ref this.Command; } }
         internal ref Janus.Windows.UI.CommandBars.UICommand cdo { get { return ref this.Command; } }
@@ -444,19 +444,19 @@ namespace Janus.Windows.UI.Internal
 
         #region Accessors
 
-        public JNSCL GetItem(int i)
+        public CommandItem GetItem(int i)
         {
-            return (JNSCL)base.List[i];
+            return (CommandItem)base.List[i];
         }
         /// <summary>
         /// Linear search; every element must be a command item with a non-null Command, or the cast
         /// or the call fails.
         /// </summary>
-        public JNSCL this[Janus.Windows.UI.CommandBars.UICommand cmd]
+        public CommandItem this[Janus.Windows.UI.CommandBars.UICommand cmd]
         {
             get
             {
-                foreach (JNSCL jnsc in base.List)
+                foreach (CommandItem jnsc in base.List)
                 {
                     if (jnsc.Command.Equals(cmd))
                     {
@@ -515,11 +515,11 @@ namespace Janus.Windows.UI.Internal
         internal bool dcp(JNSCK value) { return this.Contains(value); }
         // The popup menu reaches them under these.
         internal bool csi(JNSCK value) { return this.Contains(value); }
-        internal JNSCL csj(int index) { return this.GetItem(index); }
-        internal JNSCL a(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
-        internal JNSCL GetElement(int index) { return this.GetItem(index); }
-        internal JNSCL GetElement(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
-        internal JNSCL FindByCommand(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal CommandItem csj(int index) { return this.GetItem(index); }
+        internal CommandItem a(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal CommandItem GetElement(int index) { return this.GetItem(index); }
+        internal CommandItem GetElement(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal CommandItem FindByCommand(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
         // The window theme's buttons (ButtonElement) repaint their area and find their control under these names.
         internal void a(System.Drawing.Rectangle rect) { this.Owner(rect); }
         internal System.Windows.Forms.Control cpc { get { return this.ParentControl; } }

@@ -7,7 +7,7 @@ namespace Janus.Windows.UI.Internal
 	// Opening the menu: the look is taken from the owner, the items are laid out in one column (image
 	// column, text, shortcut), the menu is placed against the item it drops from and shown; the first
 	// menu of a chain then runs the message loop until it closes (outside customize mode).
-	internal partial class JNSCT
+	internal partial class PopupMenuControl
 	{
 		/// <summary>
 		/// Opens the menu at a screen point: the top left of the item it drops from, or the point of
@@ -39,7 +39,7 @@ namespace Janus.Windows.UI.Internal
 				this.b(byn.GetElement(popupIndex));
 			else if (byc)
 			{
-				foreach (JNSCL item in byn)
+				foreach (CommandItem item in byn)
 				{
 					if (((JNSCK) item).b() && !item.boo.S())
 					{
@@ -55,7 +55,7 @@ namespace Janus.Windows.UI.Internal
 			if (u() != null && !u().AssociatedPopupForms.Contains(this))
 				u().AssociatedPopupForms.Add(this);
 			// In customize mode the menu stays open as a place to drop commands; the drag drives it.
-			if (!(cao is JNSCT) && (u() == null || !u().IsCustomizing))
+			if (!(cao is PopupMenuControl) && (u() == null || !u().IsCustomizing))
 				k();
 		}
 
@@ -103,7 +103,7 @@ namespace Janus.Windows.UI.Internal
 					continue;
 				}
 
-				JNSCL item = new JNSCL(command, command.RuntimeText, this);
+				CommandItem item = new CommandItem(command, command.RuntimeText, this);
 				item.b(command.IsEnabled);
 				item.theShortcut = JanusShortcutHandler.GetShortcutString(command.Shortcut);
 
@@ -127,7 +127,7 @@ namespace Janus.Windows.UI.Internal
 
 			for (int i = 0; i < byn.Count; i++)
 			{
-				JNSCL item = (JNSCL) byn.a(i);
+				CommandItem item = (CommandItem) byn.a(i);
 				Size size = (Size) sizes[i];
 				item.bol = new Rectangle(left, y, width2, size.Height);
 				item.boi = new Rectangle(left, y, imageColumnWidth, size.Height);

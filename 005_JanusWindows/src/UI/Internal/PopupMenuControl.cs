@@ -19,7 +19,7 @@ using View = Janus.Windows.UI.CommandBars.View;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal partial class JNSCT : System.Windows.Forms.Control, IPopupMenuOwner, Janus.Windows.UI.CommandBars.JNSY
+	internal partial class PopupMenuControl : System.Windows.Forms.Control, IPopupMenuOwner, Janus.Windows.UI.CommandBars.JNSY
 	{
 		
 		internal bool byb = false;
@@ -32,7 +32,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private System.Drawing.Point byf;
 		
-		internal JNSCL byg = null;
+		internal CommandItem byg = null;
 		
 		internal bool byh = true;
 		
@@ -154,7 +154,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private IPopupMenuOwner cao;
 		
-		private JNSCT cap;
+		private PopupMenuControl cap;
 		
 		private bool caq = false;
 		
@@ -168,9 +168,9 @@ namespace Janus.Windows.UI.Internal
 		
 		private VisualStyle cav;
 		
-		private JNSCL caw;
+		private CommandItem caw;
 		
-		private JNSCL cax;
+		private CommandItem cax;
 		
 		private JNSCY cay = null;
 		
@@ -183,7 +183,7 @@ namespace Janus.Windows.UI.Internal
 		/// another menu) with the popup settings given; a popup menu is a window of its own with a
 		/// shadow, a menu laid out inside a bar is not.
 		/// </summary>
-		internal JNSCT(UICommandCollection commands, JNSCL parentItem, IPopupMenuOwner owner, UIPopupSettings popupSettings, bool popup)
+		internal PopupMenuControl(UICommandCollection commands, CommandItem parentItem, IPopupMenuOwner owner, UIPopupSettings popupSettings, bool popup)
 		{
 			q();
 			cam = commands;
@@ -382,9 +382,9 @@ namespace Janus.Windows.UI.Internal
 			
 			// A parent popup drops its selected item; a bar clears its selected command only when
 			// that command is the one this popup dropped from.
-			if (cao is JNSCT)
+			if (cao is PopupMenuControl)
 			{
-				((JNSCT) cao).a((JNSCL) null);
+				((PopupMenuControl) cao).a((CommandItem) null);
 			}
 			else if ((object) byg != null && (object) cao.SelectedCommand == (object) byg.boo)
 			{
@@ -497,7 +497,7 @@ namespace Janus.Windows.UI.Internal
 		/// then the command's own style, then one state layer (disabled, checked, or hot). Only one
 		/// state branch runs, so disabled beats checked and checked beats hot.
 		/// </summary>
-		internal UIFormatStyle a(JNSCL item, UIFormatStyle baseStyle, bool isSelected, bool isHot, bool isInfrequent, bool isChecked, bool forceApply)
+		internal UIFormatStyle a(CommandItem item, UIFormatStyle baseStyle, bool isSelected, bool isHot, bool isInfrequent, bool isChecked, bool forceApply)
 		{
 			UIFormatStyle result = new UIFormatStyle(baseStyle);
 			if (isInfrequent)
@@ -596,7 +596,7 @@ namespace Janus.Windows.UI.Internal
 		/// shares one image column. Separators get a fixed height: 8 themed-classic, 10 Standard, 3
 		/// otherwise.
 		/// </summary>
-		private Size a(Graphics graphics, JNSCL item, string text, UICommand command, StringFormat format, UIFormatStyle style, ref int imageColumnWidth)
+		private Size a(Graphics graphics, CommandItem item, string text, UICommand command, StringFormat format, UIFormatStyle style, ref int imageColumnWidth)
 		{
 			if (command.S())
 			{
@@ -901,9 +901,9 @@ namespace Janus.Windows.UI.Internal
 					{
 						byw.X -= 3;
 					}
-					else if (cao is JNSCT)
+					else if (cao is PopupMenuControl)
 					{
-						JNSCT parentMenu = (JNSCT) cao;
+						PopupMenuControl parentMenu = (PopupMenuControl) cao;
 						if (parentMenu.bzp)
 						{
 							byw.X -= 3;
@@ -917,9 +917,9 @@ namespace Janus.Windows.UI.Internal
 					{
 						byw.X += 3;
 					}
-					else if (cao is JNSCT)
+					else if (cao is PopupMenuControl)
 					{
-						JNSCT parentMenu = (JNSCT) cao;
+						PopupMenuControl parentMenu = (PopupMenuControl) cao;
 						if (parentMenu.bzp)
 						{
 							byw.X += 3;
@@ -998,7 +998,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				return true;
 			}
-			else if (cao is JNSCT && ((JNSCT)cao).a(point))
+			else if (cao is PopupMenuControl && ((PopupMenuControl)cao).a(point))
 			{
 				return true;
 			}
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.UI.Internal
 		/// Finds the deepest open popup under a screen point, searching this menu then its child
 		/// chain; null when outside all of them.
 		/// </summary>
-		internal JNSCT a(Point screenPoint)
+		internal PopupMenuControl a(Point screenPoint)
 		{
 			Rectangle clientBounds = this.ClientRectangle;
 			Point clientPoint = PointToClient(screenPoint);
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.UI.Internal
 			if (cao is UICommandBar)
 			{
 				UICommandBar commandBar = t();
-				commandBar.a((JNSCT) null);
+				commandBar.a((PopupMenuControl) null);
 				
 				if (!commandBar.IsVertical())
 				{
@@ -1054,9 +1054,9 @@ namespace Janus.Windows.UI.Internal
 					commandBar.SelectElement(byg, false, false);
 				}
 			}
-			else if (cao is JNSCT)
+			else if (cao is PopupMenuControl)
 			{
-				((JNSCT) cao).ChildMenu = null;
+				((PopupMenuControl) cao).ChildMenu = null;
 			}
 			
 			return true;
@@ -1109,13 +1109,13 @@ namespace Janus.Windows.UI.Internal
 			int lastVisible = byn.Count - 1 - bzk;
 			for (int index = startIndex; index >= 0; index--)
 			{
-				JNSCL item = (JNSCL) byn.a(index);
+				CommandItem item = (CommandItem) byn.a(index);
 				
 				if (!item.boo.S())
 				{
 					if (!((JNSCK) item).a())
 					{
-						b((JNSCL) null);
+						b((CommandItem) null);
 						bzh = startIndex;
 						
 						if (startIndex < byt)
@@ -1168,7 +1168,7 @@ namespace Janus.Windows.UI.Internal
 				return false;
 			}
 			
-			JNSCL lastItem = (JNSCL) byn.a(count - 1);
+			CommandItem lastItem = (CommandItem) byn.a(count - 1);
 			if (lastItem.boo.S())
 			{
 				count--;
@@ -1202,13 +1202,13 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				
-				JNSCL item = (JNSCL) byn.a(index);
+				CommandItem item = (CommandItem) byn.a(index);
 				
 				if (!item.boo.S())
 				{
 					if (!((JNSCK) item).a())
 					{
-						b((JNSCL) null);
+						b((CommandItem) null);
 						bzh = startIndex;
 						
 						if (startIndex < byt)
@@ -1275,7 +1275,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (!commandBar.IsVertical())
 					{
-						commandBar.a((JNSCT) null);
+						commandBar.a((PopupMenuControl) null);
 						commandBar.SelectElement(byg, true, false);
 					}
 					else
@@ -1325,7 +1325,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private UICommand a(System.Windows.Forms.Control control, ref bool isDropWindow)
 		{
-			foreach (JNSCL item in byn)
+			foreach (CommandItem item in byn)
 			{
 				UICommand command = item.boo;
 				if (command != null && command.RuntimeIsEditableControl && command.Control != null)
@@ -1361,18 +1361,18 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool a(System.IntPtr handle)
 		{
-			if (cao is JNSCT)
+			if (cao is PopupMenuControl)
 			{
-				JNSCT menu = (JNSCT) cao;
+				PopupMenuControl menu = (PopupMenuControl) cao;
 				while (menu != null)
 				{
 					if (menu.Handle == handle)
 					{
 						return true;
 					}
-					else if (menu.cao is JNSCT)
+					else if (menu.cao is PopupMenuControl)
 					{
-						menu = (JNSCT) menu.cao;
+						menu = (PopupMenuControl) menu.cao;
 					}
 					else
 					{
@@ -1396,9 +1396,9 @@ namespace Janus.Windows.UI.Internal
 				{
 					return true;
 				}
-				else if (owner is JNSCT)
+				else if (owner is PopupMenuControl)
 				{
-					owner = ((JNSCT) owner).cao;
+					owner = ((PopupMenuControl) owner).cao;
 				}
 				else
 				{
@@ -1446,7 +1446,7 @@ namespace Janus.Windows.UI.Internal
 								
 								if (base.ClientRectangle.Contains(moveClientPoint))
 								{
-									JNSCL hoverItem = this.a(moveClientPoint.X, moveClientPoint.Y);
+									CommandItem hoverItem = this.a(moveClientPoint.X, moveClientPoint.Y);
 									if (hoverItem != null)
 									{
 										if (!((JNSCK)hoverItem).b() || hoverItem.boo.S())
@@ -1491,14 +1491,14 @@ namespace Janus.Windows.UI.Internal
 										CodeAccessPermission.RevertAssert();
 									}
 									
-									if (controlUnderMouse is JNSCT)
+									if (controlUnderMouse is PopupMenuControl)
 									{
 										break;
 									}
 									
 									if (cab)
 									{
-										b((JNSCL) null);
+										b((CommandItem) null);
 										cab = false;
 									}
 									
@@ -1673,7 +1673,7 @@ namespace Janus.Windows.UI.Internal
 									if (downCommandBar != null)
 									{
 										System.Drawing.Point barPoint = downCommandBar.PointToClient(new System.Drawing.Point(screenPoint.a, screenPoint.b));
-										JNSCL barItem = downCommandBar.a(barPoint.X, barPoint.Y);
+										CommandItem barItem = downCommandBar.a(barPoint.X, barPoint.Y);
 										if (barItem != null && barItem.Equals(byg))
 										{
 											break;
@@ -1698,7 +1698,7 @@ namespace Janus.Windows.UI.Internal
 								else if (message.a == this.Handle)
 								{
 									System.Drawing.Point downClientPoint = PointToClient(cursorPosition);
-									JNSCL downItem = null;
+									CommandItem downItem = null;
 									
 									if (base.ClientRectangle.Contains(downClientPoint))
 									{
@@ -1909,9 +1909,9 @@ namespace Janus.Windows.UI.Internal
 												cae = true;
 												break;
 											}
-											else if (cao is JNSCT)
+											else if (cao is PopupMenuControl)
 											{
-												JNSCT parentMenu = (JNSCT) cao;
+												PopupMenuControl parentMenu = (PopupMenuControl) cao;
 												parentMenu.ChildMenu = null;
 												break;
 											}
@@ -2022,7 +2022,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				for (int index = 0; index < byn.Count; index++)
 				{
-					UICommand command = ((JNSCL) byn.a(index)).boo;
+					UICommand command = ((CommandItem) byn.a(index)).boo;
 					
 					if (command.RuntimeVisible && command.IsEnabled && command.HasMnemonic && Enabled && command.CommandType != CommandType.Separator)
 					{
@@ -2093,7 +2093,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			Point clientPoint = PointToClient(screenPoint);
-			JNSCL targetItem = this.b(clientPoint.Y);
+			CommandItem targetItem = this.b(clientPoint.Y);
 			int targetIndex = -1;
 			bool insertAfter = false;
 			
@@ -2155,7 +2155,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (isOwnCommand && !copy)
 			{
-				JNSCL oldItem = byn.a(command);
+				CommandItem oldItem = byn.a(command);
 				if (oldItem != null)
 				{
 					// Dropping a command onto itself or into the gap beside it leaves the list
@@ -2241,7 +2241,7 @@ namespace Janus.Windows.UI.Internal
 			ChildMenu = null;
 			if (fromCommandBar && t() != null)
 			{
-				t().a((JNSCT) null);
+				t().a((PopupMenuControl) null);
 			}
 		}
 		
@@ -2265,14 +2265,14 @@ namespace Janus.Windows.UI.Internal
 				t().g(-1);
 			}
 			
-			if (cao is JNSCT)
+			if (cao is PopupMenuControl)
 			{
-				JNSCT parentMenu = (JNSCT) cao;
+				PopupMenuControl parentMenu = (PopupMenuControl) cao;
 				parentMenu.a(-1);
 			}
 			
 			Point clientPoint = PointToClient(screenPoint);
-			JNSCL targetItem = this.b(clientPoint.Y);
+			CommandItem targetItem = this.b(clientPoint.Y);
 			int targetIndex = -1;
 			bool insertAfter = false;
 			
@@ -2329,7 +2329,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (isOwnCommand && !copy)
 			{
-				JNSCL oldItem = byn.a(command);
+				CommandItem oldItem = byn.a(command);
 				
 				if (oldItem != null)
 				{
@@ -2369,7 +2369,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			Point clientPoint = PointToClient(screenPoint);
-			JNSCL item = this.b(clientPoint.Y);
+			CommandItem item = this.b(clientPoint.Y);
 			
 			if (item != null && !item.boo.S())
 			{
@@ -2380,11 +2380,11 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		internal JNSCL d(System.Drawing.Point screenPoint)
+		internal CommandItem d(System.Drawing.Point screenPoint)
 		{
-			if (cao is JNSCT)
+			if (cao is PopupMenuControl)
 			{
-				JNSCT parentMenu = (JNSCT) cao;
+				PopupMenuControl parentMenu = (PopupMenuControl) cao;
 				parentMenu.b((UICommand) null);
 			}
 			
@@ -2394,7 +2394,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			Point clientPoint = PointToClient(screenPoint);
-			JNSCL item = this.b(clientPoint.Y);
+			CommandItem item = this.b(clientPoint.Y);
 			
 			if (item != null && !item.boo.S())
 			{
@@ -2458,7 +2458,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		internal JNSCL o()
+		internal CommandItem o()
 		{
 			if (caj != null)
 			{
@@ -2478,7 +2478,7 @@ namespace Janus.Windows.UI.Internal
 					return System.Windows.Forms.Cursors.SizeAll;
 				}
 				
-				JNSCL item = this.a(clientPoint.X, clientPoint.Y);
+				CommandItem item = this.a(clientPoint.X, clientPoint.Y);
 				
 				if (item != null && item.boo != null && item.boo.Cursor != null)
 				{
@@ -2520,22 +2520,22 @@ namespace Janus.Windows.UI.Internal
 			if (cao is UICommandBar)
 			{
 				UICommandBar commandBar = (UICommandBar) cao;
-				commandBar.a((JNSCT) null);
+				commandBar.a((PopupMenuControl) null);
 				commandBar.e(false);
 			}
-			else if (cao is JNSCT)
+			else if (cao is PopupMenuControl)
 			{
-				((JNSCT) cao).p();
+				((PopupMenuControl) cao).p();
 			}
 			else if (cao is UIContextMenu)
 			{
 				UIContextMenu contextMenu = (UIContextMenu) cao;
-				contextMenu.a((JNSCT) null);
+				contextMenu.a((PopupMenuControl) null);
 				contextMenu.b(false);
 			}
 			else
 			{
-				((UICommandBar) cao).a((JNSCT) null);
+				((UICommandBar) cao).a((PopupMenuControl) null);
 			}
 		}
 		
@@ -2589,7 +2589,7 @@ namespace Janus.Windows.UI.Internal
 					
 					for (int index = 0; index < commandBar.abm.Count; index++)
 					{
-						JNSCL item = commandBar.abm.csj(index);
+						CommandItem item = commandBar.abm.csj(index);
 						item.c(false);
 						item.bon = commandBar;
 						itemStyle = barStyle;
@@ -2684,7 +2684,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			// Only items not marked as overflow items are pushed down.
-			foreach (JNSCL item in byn)
+			foreach (CommandItem item in byn)
 			{
 				if (!item.IsOverflowItem)
 				{
@@ -2765,9 +2765,9 @@ namespace Janus.Windows.UI.Internal
 			{
 				return (UICommandBar) cao;
 			}
-			else if (cao is JNSCT)
+			else if (cao is PopupMenuControl)
 			{
-				return ((JNSCT) cao).t();
+				return ((PopupMenuControl) cao).t();
 			}
 			return null;
 		}
@@ -2794,7 +2794,7 @@ namespace Janus.Windows.UI.Internal
 		/// Replacing the child menu disposes the old one, which in turn disposes its own child
 		/// chain.
 		/// </summary>
-		public JNSCT ChildMenu
+		public PopupMenuControl ChildMenu
 		{
 			get
 			{
@@ -2834,9 +2834,9 @@ namespace Janus.Windows.UI.Internal
 			N();
 		}
 		
-		internal JNSCL a(int x, int y)
+		internal CommandItem a(int x, int y)
 		{
-			foreach (JNSCL item in byn)
+			foreach (CommandItem item in byn)
 			{
 				if (((JNSCK) item).a() && item.bol.Contains(x, y))
 				{
@@ -2846,7 +2846,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (bzp && cal != null && cal.Count > 0)
 			{
-				foreach (JNSCL item in cal)
+				foreach (CommandItem item in cal)
 				{
 					if (item.bol.Contains(x, y))
 					{
@@ -2858,9 +2858,9 @@ namespace Janus.Windows.UI.Internal
 			return null;
 		}
 		
-		private JNSCL b(int y)
+		private CommandItem b(int y)
 		{
-			foreach (JNSCL item in byn)
+			foreach (CommandItem item in byn)
 			{
 				if (((JNSCK) item).a() && item.bol.Contains(item.bol.X, y))
 				{
@@ -3057,12 +3057,12 @@ namespace Janus.Windows.UI.Internal
 			
 			if (button != null)
 			{
-				b((JNSCL) null);
-				this.a((JNSCL) null);
+				b((CommandItem) null);
+				this.a((CommandItem) null);
 				return;
 			}
 			
-			JNSCL item = this.a(e.X, e.Y);
+			CommandItem item = this.a(e.X, e.Y);
 			
 			if (item != F())
 			{
@@ -3088,7 +3088,7 @@ namespace Janus.Windows.UI.Internal
 			base.OnDoubleClick(e);
 			
 			System.Drawing.Point clientPoint = PointToClient(System.Windows.Forms.Cursor.Position);
-			JNSCL item = this.a(clientPoint.X, clientPoint.Y);
+			CommandItem item = this.a(clientPoint.X, clientPoint.Y);
 			
 			if (item != null && ((JNSCK)item).b() && item.boo.IsParent)
 			{
@@ -3110,7 +3110,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (e.Button == MouseButtons.Left && bzc)
 			{
-				JNSCL item = this.a(e.X, e.Y);
+				CommandItem item = this.a(e.X, e.Y);
 				
 				if (item != null && item.boo.IsEnabled)
 				{
@@ -3171,7 +3171,7 @@ namespace Janus.Windows.UI.Internal
 				this.a((JNSCK)null);
 			}
 			
-			this.b((JNSCL) null);
+			this.b((CommandItem) null);
 		}
 		
 		private Brush a(Color color1, Color color2, float ratio)
@@ -3179,7 +3179,7 @@ namespace Janus.Windows.UI.Internal
 			return JNSCH.BackColorBrush(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
 		}
 		
-		private void a(Graphics graphics, JNSCL item)
+		private void a(Graphics graphics, CommandItem item)
 		{
 			if (!cat || !bzs)
 			{
@@ -3219,7 +3219,7 @@ namespace Janus.Windows.UI.Internal
 		/// Draws a hosted bar item in the bar-hosting layout; its background depends on the style
 		/// and on whether a submenu is open.
 		/// </summary>
-		private void a(Graphics graphics, JNSCL item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
+		private void a(Graphics graphics, CommandItem item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
 		{
 			UIFormatStyle backStyle = null;
 			
@@ -3329,7 +3329,7 @@ namespace Janus.Windows.UI.Internal
 		/// Draws a row background. Hot or selected rows get the full highlight; in the Standard
 		/// look it begins past the image or check column so the sunken box stays visible.
 		/// </summary>
-		private void a(Graphics graphics, JNSCL item, UIFormatStyle itemStyle, bool imageAreaPainted, UIFormatStyle infrequentStyle)
+		private void a(Graphics graphics, CommandItem item, UIFormatStyle itemStyle, bool imageAreaPainted, UIFormatStyle infrequentStyle)
 		{
 			if (!imageAreaPainted || item.c() || item.d())
 			{
@@ -3541,7 +3541,7 @@ namespace Janus.Windows.UI.Internal
 			
 			UIFormatStyle infrequentStyle = new UIFormatStyle(byz.InfrequentItemsFormatStyle);
 			
-			foreach (JNSCL item in byn)
+			foreach (CommandItem item in byn)
 			{
 				if (!item.IsOverflowItem && ((JNSCK) item).a())
 				{
@@ -3701,7 +3701,7 @@ namespace Janus.Windows.UI.Internal
 			highlightStyle.ForeColor = System.Drawing.SystemColors.HighlightText;
 			highlightStyle.BackColor = System.Drawing.SystemColors.Highlight;
 			
-			foreach (JNSCL item in byn)
+			foreach (CommandItem item in byn)
 			{
 				if (((JNSCK) item).a())
 				{
@@ -3797,7 +3797,7 @@ namespace Janus.Windows.UI.Internal
 		private void b(Graphics graphics)
 		{
 			int y = 0;
-			JNSCL item = null;
+			CommandItem item = null;
 			
 			if (byn.Count == 0)
 			{
@@ -3808,21 +3808,21 @@ namespace Janus.Windows.UI.Internal
 			}
 			else if (cai >= byn.Count)
 			{
-				item = (JNSCL) byn.a(byn.Count - 1);
+				item = (CommandItem) byn.a(byn.Count - 1);
 			}
 			else
 			{
-				item = (JNSCL) byn.a(cai);
+				item = (CommandItem) byn.a(cai);
 			}
 			
-			JNSCL nextItem;
+			CommandItem nextItem;
 			if (item != null)
 			{
 				if (cah)
 				{
 					if (cai < byn.Count - 1)
 					{
-						nextItem = (JNSCL) byn.a(cai + 1);
+						nextItem = (CommandItem) byn.a(cai + 1);
 						
 						if (!nextItem.boo.S())
 						{
@@ -3945,7 +3945,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (bzp && cal != null && cal.Count > 0)
 			{
-				foreach (JNSCL item in cal)
+				foreach (CommandItem item in cal)
 				{
 					item.bon.a(e.Graphics, cas, item, item.bon.O(), format, e.ClipRectangle);
 				}
@@ -4044,7 +4044,7 @@ namespace Janus.Windows.UI.Internal
 						pen = null;
 					}
 				}
-				else if (cao is JNSCT && RealStyle == VisualStyle.OfficeXP && ((JNSCT) cao).bzp && !byg.IsOverflowItem)
+				else if (cao is PopupMenuControl && RealStyle == VisualStyle.OfficeXP && ((PopupMenuControl) cao).bzp && !byg.IsOverflowItem)
 				{
 					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.GetRenderingBackColor());
 					
@@ -4105,7 +4105,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		private void b(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
+		private void b(System.Drawing.Graphics graphics, CommandItem item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
 		{
 			if (item.boo.RuntimeDefaultItem && item.boo.IsEnabled)
 			{
@@ -4115,7 +4115,7 @@ namespace Janus.Windows.UI.Internal
 			a(graphics, item, format, itemStyle.ctx(Font), itemStyle.GetForegroundBrush(), baseStyle, itemStyle.BackColor, itemStyle.ForeColor);
 		}
 		
-		private void a(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.Rectangle bounds, UIFormatStyle style, System.Drawing.Color backColor)
+		private void a(System.Drawing.Graphics graphics, CommandItem item, System.Drawing.Rectangle bounds, UIFormatStyle style, System.Drawing.Color backColor)
 		{
 			UIFormatStyle checkStyle = null;
 			if (cav != VisualStyle.Standard)
@@ -4163,7 +4163,7 @@ namespace Janus.Windows.UI.Internal
 		/// Draws image, check box, text, shortcut and submenu arrow. Drawing errors are swallowed
 		/// so one bad item does not break the menu.
 		/// </summary>
-		private void a(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.StringFormat format, System.Drawing.Font font, System.Drawing.Brush textBrush, UIFormatStyle style, System.Drawing.Color backColor, System.Drawing.Color foreColor)
+		private void a(System.Drawing.Graphics graphics, CommandItem item, System.Drawing.StringFormat format, System.Drawing.Font font, System.Drawing.Brush textBrush, UIFormatStyle style, System.Drawing.Color backColor, System.Drawing.Color foreColor)
 		{
 			try
 			{
@@ -4844,12 +4844,12 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		public JNSCL E()
+		public CommandItem E()
 		{
 			return caw;
 		}
 		
-		public void a(JNSCL item)
+		public void a(CommandItem item)
 		{
 			if (caw != item)
 			{
@@ -4869,19 +4869,19 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		internal JNSCL F()
+		internal CommandItem F()
 		{
 			return cax;
 		}
 		
 		// The command bar finds the item under a point of the menu under this name.
-		internal JNSCL GetCommandElementAt(int x, int y)
+		internal CommandItem GetCommandElementAt(int x, int y)
 		{
 			return this.a(x, y);
 		}
 		
 		// The command bar reads the item the menu opened from under this name.
-		internal JNSCL aml
+		internal CommandItem aml
 		{
 			get { return byg; }
 		}
@@ -4890,7 +4890,7 @@ namespace Janus.Windows.UI.Internal
 		/// Changes the hot item. When the old item's hosted control has focus, the change is
 		/// refused so typing there is not interrupted.
 		/// </summary>
-		internal void b(JNSCL item)
+		internal void b(CommandItem item)
 		{
 			if (cax != item)
 			{
@@ -4970,7 +4970,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						else
 						{
-							a((JNSCL) null);
+							a((CommandItem) null);
 						}
 					}
 					
@@ -5229,13 +5229,13 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Opens a submenu beside the item unless one for the same command is already open.
 		/// </summary>
-		internal void a(JNSCL item, bool selectFirst)
+		internal void a(CommandItem item, bool selectFirst)
 		{
 			if (ChildMenu == null || ChildMenu.byg.boo != item.boo)
 			{
 				UIPopupSettings popupSettings = byz.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
 				
-				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
+				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, bzq);
 				
 				childMenu.byh = false;
 				childMenu.byv = false;
@@ -5255,7 +5255,7 @@ namespace Janus.Windows.UI.Internal
 			bzq = false;
 			
 			this.b(screenPoint);
-			JNSCL item = byn.a(command);
+			CommandItem item = byn.a(command);
 			
 			if (item != null)
 			{
@@ -5264,7 +5264,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 			
-			foreach (JNSCL candidate in byn)
+			foreach (CommandItem candidate in byn)
 			{
 				if (!candidate.boo.S() && this.a(command.Key, candidate.boo))
 				{
@@ -5277,7 +5277,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				UIPopupSettings popupSettings = byz.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
 				
-				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
+				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, bzq);
 				childMenu.byh = false;
 				
 				ChildMenu = childMenu;
