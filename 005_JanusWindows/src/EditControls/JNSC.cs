@@ -170,14 +170,14 @@ namespace Janus.Windows.EditControls
         }
 
         /// <summary>
-        /// Releasing the scroll bar while the list is open sends the list back to JNSCH.a with
+        /// Releasing the scroll bar while the list is open sends the list back to DrawingHelper.a with
         /// true.
         /// </summary>
         private void OnScrollBarMouseUp(Object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (this.isOpen)
             {
-                JNSCH.a(this, true);
+                DrawingHelper.a(this, true);
             }
         }
 
@@ -499,7 +499,7 @@ namespace Janus.Windows.EditControls
             }
             else
             {
-                JNSCH.a(graphics, formatStyle, clipRectangle, base.ClientArea);
+                DrawingHelper.a(graphics, formatStyle, clipRectangle, base.ClientArea);
             }
 
 
@@ -615,7 +615,7 @@ namespace Janus.Windows.EditControls
                 }
                 else
                 {
-                    JNSCH.a(graphics, itemStyle, clipRectangle, bounds);
+                    DrawingHelper.a(graphics, itemStyle, clipRectangle, bounds);
                 }
 
                 foreBrush = itemStyle.ForeBrush;
@@ -626,7 +626,7 @@ namespace Janus.Windows.EditControls
             }
             else
             {
-                JNSCH.a(graphics, itemStyle, clipRectangle, bounds);
+                DrawingHelper.a(graphics, itemStyle, clipRectangle, bounds);
                 foreBrush = itemStyle.ForeBrush;
                 if (foreBrush == null)
                 {
@@ -645,7 +645,7 @@ namespace Janus.Windows.EditControls
             if (item.fFamily == null || !OwnerDrawText)
             {
                 itemFont = itemStyle.GetFont(this.Font);
-                JNSCH.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, itemFont, rightToLeft, true, Color.Empty);
+                DrawingHelper.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, itemFont, rightToLeft, true, Color.Empty);
             }
             else
             {
@@ -719,7 +719,7 @@ namespace Janus.Windows.EditControls
                     // Symbol fonts show the item name in a readable font followed by a sample.
                     Font editFont = new Font(Font.FontFamily, Font.Size - 3f);
                     int editFontWidth = (int)graphics.MeasureString(item.Text, editFont, 0, this.StringFormat).Width + 2;
-                    JNSCH.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, editFont, rightToLeft, true, Color.Empty);
+                    DrawingHelper.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, editFont, rightToLeft, true, Color.Empty);
                     editFont.Dispose();
                     editFont = null;
                     bounds.X += editFontWidth;
@@ -728,7 +728,7 @@ namespace Janus.Windows.EditControls
                 }
                 else
                 {
-                    JNSCH.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, itemFont, rightToLeft, true, Color.Empty);
+                    DrawingHelper.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, itemFont, rightToLeft, true, Color.Empty);
                 }
 
                 itemFont.Dispose();
@@ -821,7 +821,7 @@ namespace Janus.Windows.EditControls
                 return;
             }
 
-            JNSCH.a(this, false);
+            DrawingHelper.a(this, false);
             this.isOpen = false;
             BRARORA.cst(Handle, 0);
             BRARORA.SetParent(Handle, this.savedWindowValue);

@@ -38,12 +38,12 @@ namespace Janus.Windows.EditControls
             {
                 case VisualStyle.OfficeXP:
                     {
-                        dc = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.85f);
+                        dc = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.85f);
                         break;
                     }
                 case VisualStyle.Office2003:
                     {
-                        dc = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.25f);
+                        dc = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.25f);
                         b = SystemColors.Control;
                         break;
                     }
@@ -57,8 +57,8 @@ namespace Janus.Windows.EditControls
             // highlight.
             if (style != Janus.Windows.UI.VisualStyle.Standard)
             {
-                highlightTint = JNSCH.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
-                lightTint = JNSCH.a(highlightTint, SystemColors.Window, 0.33f);
+                highlightTint = DrawingHelper.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
+                lightTint = DrawingHelper.a(highlightTint, SystemColors.Window, 0.33f);
                 // Mean of the RGB channels scaled to 0–1; at 0.85 or above the tint is darkened so
                 // it still shows on a near-white window.
                 brightness = (float)(lightTint.R + lightTint.G + lightTint.B) / 3f / 255f;
@@ -67,14 +67,14 @@ namespace Janus.Windows.EditControls
                     // Example: brightness 0.9 gives 0.45, so the highlight tint is blended 0.55
                     // toward black before the window blend.
                     darkenAmount = brightness - 0.45f;
-                    c = JNSCH.a(JNSCH.a(highlightTint, Color.Black, 1f - darkenAmount), SystemColors.Window, 0.33f);
+                    c = DrawingHelper.a(DrawingHelper.a(highlightTint, Color.Black, 1f - darkenAmount), SystemColors.Window, 0.33f);
                 }
                 else
                 {
                     c = lightTint;
                 }
-                e = JNSCH.a(JNSCH.a(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
-                d = JNSCH.a(SystemColors.Highlight, SystemColors.Window, 0.5f);
+                e = DrawingHelper.a(DrawingHelper.a(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
+                d = DrawingHelper.a(SystemColors.Highlight, SystemColors.Window, 0.5f);
             }
         }
     }

@@ -48,7 +48,7 @@ namespace Janus.Windows.EditControls
 		}
 		private Label GetLabel()
 		{
-			Control control = UI.JNSCH.b((Control)comboBox);
+			Control control = UI.DrawingHelper.b((Control)comboBox);
 			if (control != null)
 			{
 				// GetNextControl with false walks backward in tab order, so only the control just

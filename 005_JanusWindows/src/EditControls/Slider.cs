@@ -500,7 +500,7 @@ namespace Janus.Windows.EditControls
         protected override void OnLostFocus(EventArgs e)
         {
             base.OnLostFocus(e);
-            JNSCH.Paint_ProgressBar(this, false);
+            DrawingHelper.Paint_ProgressBar(this, false);
             Invalidate();
         }
 
@@ -591,7 +591,7 @@ namespace Janus.Windows.EditControls
                 var p = new Pen(SystemColors.ControlText);
                 p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 
-                Janus.Windows.UI.JNSCH.DrawBorderLine(g, p, ClientRectangle);
+                Janus.Windows.UI.DrawingHelper.DrawBorderLine(g, p, ClientRectangle);
 
                 p.Dispose();
                 p = null;
@@ -637,7 +637,7 @@ namespace Janus.Windows.EditControls
             fillColorBrush.Dispose();
             fillColorBrush = null;
 
-            JNSCH.DrawBorderBox(
+            DrawingHelper.DrawBorderBox(
                 g,
                 backColor,
                 SystemColors.ControlDark,
@@ -655,7 +655,7 @@ namespace Janus.Windows.EditControls
             {
                 // fill rectangle so that there is no background from control underneath
                 // and nothing overlaps
-                rcChanThumbThere = JNSCH.DrawBorderBox(
+                rcChanThumbThere = DrawingHelper.DrawBorderBox(
                     g,
                     backColor,
                     SystemColors.ControlDark,
@@ -767,7 +767,7 @@ namespace Janus.Windows.EditControls
             {
                 // fill rectangle so that there is no background from control underneath
                 // and nothing overlaps
-                rcChanThumbThere = JNSCH.DrawBorderBox(
+                rcChanThumbThere = DrawingHelper.DrawBorderBox(
                     g,
                     backColor,
                     SystemColors.ControlDark,
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.EditControls
         {
             base.OnMouseDown(e);
 
-            JNSCH.FocusProgressBar_FixQuirk_UserClick(this);
+            DrawingHelper.FocusProgressBar_FixQuirk_UserClick(this);
 
             // A press on the thumb starts a drag and remembers the starting value so Escape can
             // restore it. No paging timer is started.

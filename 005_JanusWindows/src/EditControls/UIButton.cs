@@ -246,7 +246,7 @@ namespace Janus.Windows.EditControls {
                 return;
             
             // Validation.
-            for (Control parent = JNSCH.b(this); parent != null; parent = JNSCH.b(parent)) {
+            for (Control parent = DrawingHelper.b(this); parent != null; parent = DrawingHelper.b(parent)) {
                 if (parent is ContainerControl) {
                     ContainerControl container = (ContainerControl) parent;
                     if (container.Validate())
@@ -1140,9 +1140,9 @@ namespace Janus.Windows.EditControls {
 			// While the menu is showing, the click does not set a dialog result, run the command
 			// or raise Click.
 			if (!_dropDownForceClosed) {
-				// JNSCH.a(this) may return null, and then no dialog result is set. Assigning
+				// DrawingHelper.a(this) may return null, and then no dialog result is set. Assigning
 				// DialogResult to a modal form closes it.
-				Form frm = JNSCH.a(this);
+				Form frm = DrawingHelper.a(this);
 				if (frm != null)
 					if (DialogResult != DialogResult.None)
 						frm.DialogResult = DialogResult;
@@ -1172,9 +1172,9 @@ namespace Janus.Windows.EditControls {
         protected override void OnLostFocus(EventArgs e) {
             base.OnLostFocus(e);
         	
-			// Hot flags are cleared after the JNSCH.a call so a button that loses focus does not
+			// Hot flags are cleared after the DrawingHelper.a call so a button that loses focus does not
 			// stay highlighted.
-			JNSCH.a(this, false);
+			DrawingHelper.a(this, false);
         	
 			this.Invalidate();
         	this.SetHotState(false);
@@ -1347,7 +1347,7 @@ namespace Janus.Windows.EditControls {
             // Only the left button reacts. A press in the arrow rectangle marks the drop-down part
             // pressed; elsewhere the face is marked pressed unless the command is disabled.
             if (Enabled && e.Button == MouseButtons.Left) {
-				JNSCH.csf(this);
+				DrawingHelper.csf(this);
 				
               	if (_rectDropDown.Contains(e.X, e.Y)) {
             		SetDropDownPressedState(true);
@@ -1580,10 +1580,10 @@ namespace Janus.Windows.EditControls {
 						if (EffectiveButtonStyle == Janus.Windows.EditControls.ButtonStyle.DropDownButton)
 							_visualStyles.a(g, _rectDropDown, IsHot(), IsDropDownPressed() ? true : highlightDefault, Enabled, false, hasBorder, true);
 
-						// The arrow is drawn through JNSCH.b with a pen in the style's colour from
+						// The arrow is drawn through DrawingHelper.b with a pen in the style's colour from
 						// format.a(); the pen is disposed right after.
 						var arrowPen = new Pen(format.a());
-						JNSCH.b(g, 11, rectDropDown, 1, arrowPen);
+						DrawingHelper.b(g, 11, rectDropDown, 1, arrowPen);
 						arrowPen.Dispose();
 					}
 				} else {
@@ -1605,7 +1605,7 @@ namespace Janus.Windows.EditControls {
 						// drawn.
 						rectDropDown.Inflate(2, 0);
 						var arrowPen = new Pen(format.a());
-						JNSCH.b(g, 11, rectDropDown, 1, arrowPen);
+						DrawingHelper.b(g, 11, rectDropDown, 1, arrowPen);
 						arrowPen.Dispose();
 					}
 				}
@@ -1623,7 +1623,7 @@ namespace Janus.Windows.EditControls {
 				p.DashStyle = DashStyle.Dot;
 				Rectangle r = _rectFace;
 				r.Inflate(-3, -3);
-				JNSCH.a(g, p, r);
+				DrawingHelper.a(g, p, r);
 				p.Dispose();
 			}
 
@@ -1672,7 +1672,7 @@ namespace Janus.Windows.EditControls {
                     this.DrawFormat(g, formatDropDown, rectDropDown, e.ClipRectangle, this.IsHot(), this.IsDropDownPressed() ? true : forceSelected, hasBorder && EffectiveButtonStyle == Janus.Windows.EditControls.ButtonStyle.DropDownButton);
                 
                 var pen = new Pen(format.a());
-                JNSCH.b(g, 11, rectDropDown, 1, pen);
+                DrawingHelper.b(g, 11, rectDropDown, 1, pen);
                 formatDropDown.ctw();
 
                 pen.Dispose();
@@ -1722,7 +1722,7 @@ namespace Janus.Windows.EditControls {
 				if (icon == null && GetAssociatedCommand() != null)
 					icon = GetAssociatedCommand().Icon;
 				
-                JNSCH.a(g, icon, image, imageIndex, _imageList, this._rectImage, Enabled, false, false, style.BackColor, VisualStyle, UseThemes, null);
+                DrawingHelper.a(g, icon, image, imageIndex, _imageList, this._rectImage, Enabled, false, false, style.BackColor, VisualStyle, UseThemes, null);
 			}
 		}
 
@@ -1732,13 +1732,13 @@ namespace Janus.Windows.EditControls {
                     // Zero-sized bounds are skipped; a LinearGradientBrush cannot be built over an
                     // empty rectangle.
                     if (bounds.Height > 0 && bounds.Width > 0) {
-                        // Hot or selected states fill through JNSCH.a and take their border colour
+                        // Hot or selected states fill through DrawingHelper.a and take their border colour
                         // from style.a(hot, selected).
                         if (selected || hot) {
-                            JNSCH.a(g, style, clipRect, bounds);
+                            DrawingHelper.a(g, style, clipRect, bounds);
                             if (drawBorder) {
                                 var p = new Pen(style.a(hot, selected));
-                                JNSCH.a(g, p, bounds);
+                                DrawingHelper.a(g, p, bounds);
                                 p.Dispose();
                             }
                         } else {
@@ -1759,7 +1759,7 @@ namespace Janus.Windows.EditControls {
                             if (drawBorder) {
                                 // The resting border uses FlatBorderColor.
                                 var p = new Pen(_flatBorderColor);
-                                JNSCH.a(g, p, bounds);
+                                DrawingHelper.a(g, p, bounds);
                                 p.Dispose();
                             }
                         }
@@ -1768,17 +1768,17 @@ namespace Janus.Windows.EditControls {
                     break;
                 case VisualStyle.OfficeXP:
                     // OfficeXP always fills first; only the border colour depends on state.
-                    JNSCH.a(g, style, clipRect, bounds);
+                    DrawingHelper.a(g, style, clipRect, bounds);
                     if (selected || hot) {
                         if (drawBorder) {
                             var p = new Pen(style.a(hot, selected));
-                            JNSCH.a(g, p, bounds);
+                            DrawingHelper.a(g, p, bounds);
                             p.Dispose();
                         }
                     } else {
                         if (drawBorder) {
                             var p = new Pen(_flatBorderColor);
-                            JNSCH.a(g, p, bounds);
+                            DrawingHelper.a(g, p, bounds);
                             p.Dispose();
                         }
                     }
@@ -1786,7 +1786,7 @@ namespace Janus.Windows.EditControls {
                 default:
                     // Other styles fill and then draw a 3D or flat border. The pressed look comes
                     // from _isPressed, not from the selected argument.
-                    JNSCH.a(g, style, clipRect, bounds);
+                    DrawingHelper.a(g, style, clipRect, bounds);
                     if (drawBorder) {
                         DrawComponentBorder(g, bounds, style, hot, _isPressed);
                     }
@@ -1798,27 +1798,27 @@ namespace Janus.Windows.EditControls {
 			// The default-button frame is drawn around the whole client area, whatever rectangle
 			// was passed in.
 			if (_isActive && _highlightActiveButton && Enabled) {
-				JNSCH.a(g, Pens.Black, this.ClientRectangle);
+				DrawingHelper.a(g, Pens.Black, this.ClientRectangle);
 			}
 			// FlatBorderless matches no case and gets no border here.
 			switch (_appearance) {
 				case Appearance.Flat:
-					JNSCH.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.Flat);
+					DrawingHelper.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.Flat);
 					break;
 				case Appearance.Empty:
 				case Appearance.Light3D:
 					// The border sinks only while the button is both hot and pressed, so dragging
 					// off a pressed button shows it raised again.
 					if (hot && pressed)
-						JNSCH.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.SunkenLight3D);
+						DrawingHelper.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.SunkenLight3D);
 					else
-						JNSCH.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.RaisedLight3D);
+						DrawingHelper.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.RaisedLight3D);
 					break;
 				case Appearance.Normal:
 					if (hot && pressed)
-						JNSCH.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.Sunken);
+						DrawingHelper.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.Sunken);
 					else
-						JNSCH.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.Raised);
+						DrawingHelper.a(g, style.BackColor, _flatBorderColor, rect, BorderStyle.Raised);
 					break;
 			}
 		}

@@ -59,7 +59,7 @@ namespace Janus.Windows.EditControls
 		{
 			// The item's value text identifies the item in a layout, so items with no value have
 			// no identifier.
-			get	{ return JNSCH.IsDBNull(itemValue) ? null : itemValue.ToString(); }
+			get	{ return DrawingHelper.IsDBNull(itemValue) ? null : itemValue.ToString(); }
 		}
 
 		bool IJanusXmlLayoutsSupport.IsCollection

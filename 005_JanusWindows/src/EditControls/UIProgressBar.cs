@@ -490,7 +490,7 @@ namespace Janus.Windows.EditControls
             UIFormatStyle defaultStyle = new UIFormatStyle();
             if (VisualStyle == Janus.Windows.UI.VisualStyle.Office2003)
             {
-                defaultStyle.BackColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.25f);
+                defaultStyle.BackColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.25f);
                 defaultStyle.BackColorGradient = SystemColors.Control;
                 defaultStyle.BackgroundGradientMode = BackgroundGradientMode.Horizontal;
             }
@@ -515,8 +515,8 @@ namespace Janus.Windows.EditControls
             // text. The other styles use Highlight with HighlightText.
             if (_VisualStyle == Janus.Windows.UI.VisualStyle.OfficeXP || _VisualStyle == Janus.Windows.UI.VisualStyle.Office2003)
             {
-                Color baseColor = JNSCH.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
-                Color barColor = JNSCH.a(baseColor, SystemColors.Window, 0.33f);
+                Color baseColor = DrawingHelper.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
+                Color barColor = DrawingHelper.a(baseColor, SystemColors.Window, 0.33f);
                 // Brightness is the mean of R, G and B scaled to 0..1. At 0.85 or more the bar
                 // would be too pale, so darkness = brightness - 0.45 is used. For example,
                 // brightness 0.9 gives darkness 0.45, and 1 - 0.45 = 0.55 is passed as the weight
@@ -525,7 +525,7 @@ namespace Janus.Windows.EditControls
                 if (brightness >= 0.85f)
                 {
                     float darkness = brightness - 0.45f;
-                    barColor = JNSCH.a(JNSCH.a(baseColor, Color.Black, 1f - darkness), SystemColors.Window, 0.33f);
+                    barColor = DrawingHelper.a(DrawingHelper.a(baseColor, Color.Black, 1f - darkness), SystemColors.Window, 0.33f);
                 }
                 defaultStyle.BackColor = barColor;
                 defaultStyle.ForeColor = SystemColors.ControlText;
@@ -610,16 +610,16 @@ namespace Janus.Windows.EditControls
             {
                 // Unthemed path: the background is painted first, then the border, then the fill.
                 UIFormatStyle bgStyle = this.CreateDefaultBackgroundStyle();
-                JNSCH.a(graphics, bgStyle, e.ClipRectangle, base.ClientRectangle);
+                DrawingHelper.a(graphics, bgStyle, e.ClipRectangle, base.ClientRectangle);
                 Rectangle bounds = base.ClientRectangle;
                 // Standard honours the chosen BorderStyle, while every other visual style always
                 // uses a flat border. The returned rectangle becomes the area inside the border.
                 if (_BorderStyle != BorderStyle.None)
                 {
                     if (VisualStyle == Janus.Windows.UI.VisualStyle.Standard)
-                        bounds = JNSCH.a(graphics, bgStyle.BackColor, _FlatBorderColor, base.ClientRectangle, this._BorderStyle);
+                        bounds = DrawingHelper.a(graphics, bgStyle.BackColor, _FlatBorderColor, base.ClientRectangle, this._BorderStyle);
                     else
-                        bounds = JNSCH.a(graphics, bgStyle.BackColor, _FlatBorderColor, base.ClientRectangle, BorderStyle.Flat);
+                        bounds = DrawingHelper.a(graphics, bgStyle.BackColor, _FlatBorderColor, base.ClientRectangle, BorderStyle.Flat);
                 }
                 bgStyle.ctw();
                 // The text area is the whole inner track, taken before the width is cut to the
@@ -638,11 +638,11 @@ namespace Janus.Windows.EditControls
                 barStyle.a(bounds);
                 if (bounds.Width > 0)
                 {
-                    JNSCH.a(graphics, barStyle, e.ClipRectangle, bounds);
+                    DrawingHelper.a(graphics, barStyle, e.ClipRectangle, bounds);
                     // Visual styles other than Standard also get a Highlight pen outline around
                     // the filled part.
                     if (VisualStyle != Janus.Windows.UI.VisualStyle.Standard)
-                        JNSCH.a(graphics, SystemPens.Highlight, bounds);
+                        DrawingHelper.a(graphics, SystemPens.Highlight, bounds);
                 }
             }
             // Mirroring the whole bitmap makes the fill grow from the right edge in right-to-left

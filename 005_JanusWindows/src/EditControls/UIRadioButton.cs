@@ -201,7 +201,7 @@ namespace Janus.Windows.EditControls
         {
             // Grouping is by the root form's direct Controls collection, not by the immediate
             // parent container. Buttons nested inside panels or group boxes are not found here.
-            Control parent = JNSCH.FindRootForm(this);
+            Control parent = DrawingHelper.FindRootForm(this);
             if (parent != null)
             {
                 foreach (Control c in parent.Controls)
@@ -221,7 +221,7 @@ namespace Janus.Windows.EditControls
 
         private void UpdateRadioButtons(object value)
         {
-            Control parent = JNSCH.FindRootForm(this);
+            Control parent = DrawingHelper.FindRootForm(this);
             if (parent != null)
             {
                 foreach (Control c in parent.Controls)
@@ -319,7 +319,7 @@ namespace Janus.Windows.EditControls
                     // form. They check that control only when it is an enabled UIRadioButton with
                     // AutoCheck on. Because the next control is checked, it also gains focus
                     // through its own handling.
-                    Control parent = JNSCH.FindRootForm(this);
+                    Control parent = DrawingHelper.FindRootForm(this);
                     Control prev = parent.GetNextControl(this, false);
                     if (prev != null && prev.Enabled && prev is UIRadioButton && ((UIRadioButton)prev).AutoCheck)
                     {
@@ -329,7 +329,7 @@ namespace Janus.Windows.EditControls
 
                 case Keys.Down:
                 case Keys.Right:
-                    parent = JNSCH.FindRootForm(this);
+                    parent = DrawingHelper.FindRootForm(this);
                     Control next = parent.GetNextControl(this, true);
                     if (next != null && next.Enabled && next is UIRadioButton && ((UIRadioButton)next).AutoCheck)
                     {
@@ -398,7 +398,7 @@ namespace Janus.Windows.EditControls
             // and standard paths.
             if (VisualStyle == VisualStyle.Office2003)
             {
-                JNSCH.PaintBackground(graphics, formatStyle, clipRectangle, this.ClientRectangle);
+                DrawingHelper.PaintBackground(graphics, formatStyle, clipRectangle, this.ClientRectangle);
                 this.PaintBorder(graphics);
                 return;
             }
@@ -409,7 +409,7 @@ namespace Janus.Windows.EditControls
                 return;
             }
 
-            JNSCH.PaintBackground(graphics, formatStyle, clipRectangle, this.ClientRectangle);
+            DrawingHelper.PaintBackground(graphics, formatStyle, clipRectangle, this.ClientRectangle);
             // The Standard style uses the system radio glyph. Any other non-themed style falls
             // through to the hand-drawn ellipse below.
             if (VisualStyle == VisualStyle.Standard)

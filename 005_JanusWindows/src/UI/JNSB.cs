@@ -235,7 +235,7 @@ namespace Janus.Windows.UI
             }
             else
             {
-                JNSCH.DrawBorders(graphics, this.controlsLayout, base.ClientRectangle, this.borderStyle);
+                DrawingHelper.DrawBorders(graphics, this.controlsLayout, base.ClientRectangle, this.borderStyle);
             }
         }
 

@@ -1,4 +1,4 @@
-// Drawing helper: the blend and drawing helpers hand on to JNSCH's; colours come from the colour scheme,
+// Drawing helper: the blend and drawing helpers hand on to DrawingHelper's; colours come from the colour scheme,
 // else from the system colours; glyphs come from the bytes of a cursor or icon file.
 using System.Drawing;
 using Janus.Windows.Common;
@@ -51,7 +51,7 @@ namespace Janus.Windows.UI
 
 		internal static Color a(Color colorOne, Color colorTwo, float alpha)
 		{
-			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);
+			return DrawingHelper.GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}
 
 		internal static Color a(ColorName colorName, JanusColorScheme colorScheme)
@@ -95,37 +95,37 @@ namespace Janus.Windows.UI
 
 		internal static Color GetMixColor(Color colorOne, Color colorTwo, float alpha)
 		{
-			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);
+			return DrawingHelper.GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}
 
 		internal static Color GetColor(Color colorOne, Color colorTwo, float alpha)
 		{
-			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);
+			return DrawingHelper.GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}
 
 		internal static Color Blend(Color colorOne, Color colorTwo, float alpha)
 		{
-			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);
+			return DrawingHelper.GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}
 
 		internal static bool CompareColors(Color color1, Color color2)
 		{
-			return JNSCH.CompareColor(color1, color2);
+			return DrawingHelper.CompareColor(color1, color2);
 		}
 
 		internal static int Compare(object object1, object object2, System.Collections.IComparer comparer, bool caseInsensitive)
 		{
-			return JNSCH.Compare(object1, object2, comparer, caseInsensitive);
+			return DrawingHelper.Compare(object1, object2, comparer, caseInsensitive);
 		}
 
 		internal static void SetCapture(System.Windows.Forms.Control control, bool value)
 		{
-			JNSCH.Control_SetCapture(control, value);
+			DrawingHelper.Control_SetCapture(control, value);
 		}
 
 		internal static bool FocusControl(System.Windows.Forms.Control control)
 		{
-			return JNSCH.Control_Focus(control);
+			return DrawingHelper.Control_Focus(control);
 		}
 
 		// The button releases the mouse capture (a) and takes the focus on a press (dbg) under these names.
@@ -143,27 +143,27 @@ namespace Janus.Windows.UI
 		// asks the state of a window-theme button part (a(bool, bool, bool)).
 		internal static void a(Graphics g, System.IntPtr hdc)
 		{
-			JNSCH.Graphics_ReleaseHdc(g, hdc);
+			DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 		}
 
 		internal static int a(bool enabled, bool hot, bool pressed)
 		{
-			return JNSCH.GetRebarPartState(enabled, hot, pressed);
+			return DrawingHelper.GetRebarPartState(enabled, hot, pressed);
 		}
 
 		// The button places its image beside its text: the image's X (ImageHorizontalAlignment) or Y
 		// (ImageVerticalAlignment), with the text bounds made room for, in the text format's reading order.
 		internal static int a(Graphics g, Size imageSize, ref Rectangle textBounds, int buttonWidth,
-			Janus.Windows.EditControls.ImageHorizontalAlignment imageAlign, string text, Janus.Windows.UI.Internal.JNSAW format, Font font)
+			Janus.Windows.EditControls.ImageHorizontalAlignment imageAlign, string text, Janus.Windows.UI.Internal.TextFormat format, Font font)
 		{
-			return JNSCH.DrawImageListText(g, imageSize, ref textBounds, buttonWidth, imageAlign, text, format.a(), font,
+			return DrawingHelper.DrawImageListText(g, imageSize, ref textBounds, buttonWidth, imageAlign, text, format.a(), font,
 				format.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 		}
 
 		internal static int a(Graphics g, Size imageSize, ref Rectangle textBounds,
-			Janus.Windows.EditControls.ImageVerticalAlignment imageAlign, string text, Font font, Janus.Windows.UI.Internal.JNSAW format)
+			Janus.Windows.EditControls.ImageVerticalAlignment imageAlign, string text, Font font, Janus.Windows.UI.Internal.TextFormat format)
 		{
-			return JNSCH.DrawImageListText(g, imageSize, ref textBounds, imageAlign, text, format.a(), font,
+			return DrawingHelper.DrawImageListText(g, imageSize, ref textBounds, imageAlign, text, format.a(), font,
 				format.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 		}
 
@@ -180,12 +180,12 @@ namespace Janus.Windows.UI
 
 		internal static Graphics FromHDC(System.IntPtr hdc)
 		{
-			return JNSCH.Graphics_FromHdc(hdc);
+			return DrawingHelper.Graphics_FromHdc(hdc);
 		}
 
 		internal static void DrawImage(Graphics g, Image image, Rectangle rcBounds, Color newColor)
 		{
-			JNSCH.DrawImage(g, image, rcBounds, newColor);
+			DrawingHelper.DrawImage(g, image, rcBounds, newColor);
 		}
 
 		// The image at full colour, or greyed on the given back colour when disabled.
@@ -199,7 +199,7 @@ namespace Janus.Windows.UI
 
 		internal static System.Drawing.Drawing2D.Blend a(int autoSize)
 		{
-			return JNSCH.GetShadowBlend(autoSize);
+			return DrawingHelper.GetShadowBlend(autoSize);
 		}
 
 		internal static Rectangle a(Graphics g, Pen pen, Rectangle bounds)
@@ -226,13 +226,13 @@ namespace Janus.Windows.UI
 		// The image's shape in one colour.
 		internal static void a(Graphics g, Image image, Rectangle bounds, Color color)
 		{
-			JNSCH.DrawImage(g, image, bounds, color);
+			DrawingHelper.DrawImage(g, image, bounds, color);
 		}
 
 		// The form that owns the control's window (for a control on a floating window, that window's owner).
 		internal static System.Windows.Forms.Form a(System.Windows.Forms.Control control)
 		{
-			return JNSCH.GetOwnerWindow(control);
+			return DrawingHelper.GetOwnerWindow(control);
 		}
 
 		internal static System.Windows.Forms.Control b(System.Windows.Forms.Control control)
@@ -308,7 +308,7 @@ namespace Janus.Windows.UI
 
 		internal static Rectangle DrawBorder(Graphics g, Pen pen, Rectangle bounds)
 		{
-			return JNSCH.DrawFlatBorder(g, pen, bounds);
+			return DrawingHelper.DrawFlatBorder(g, pen, bounds);
 		}
 
 		internal static Rectangle DrawBorder(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)
@@ -318,7 +318,7 @@ namespace Janus.Windows.UI
 
 		internal static Rectangle DrawBorders(Graphics g, Pen pen, Rectangle bounds)
 		{
-			return JNSCH.DrawFlatBorder(g, pen, bounds);
+			return DrawingHelper.DrawFlatBorder(g, pen, bounds);
 		}
 
 		internal static Rectangle DrawBorders(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)

@@ -1,5 +1,5 @@
 // Window and resource helpers the font picker calls: a drop-down window kept above the other windows, the
-// text of a text box selected, and the images beside UIFormatStyle by name (JNSCH.LoadBitmap).
+// text of a text box selected, and the images beside UIFormatStyle by name (DrawingHelper.LoadBitmap).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -30,7 +30,7 @@ namespace Janus.Windows.UI
 
 		internal static Image GetResourceImage(string name)
 		{
-			return JNSCH.LoadBitmap(name);
+			return DrawingHelper.LoadBitmap(name);
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // The painting and focus helper that the tab control, the combo boxes, the check boxes and the rebar call as
 // UIHelper. Each member hands on to the helper that already draws the same for the rest of the assembly
-// (DrawingUtilities, JNSCH, ControlUtilities).
+// (DrawingUtilities, DrawingHelper, ControlUtilities).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -34,7 +34,7 @@ namespace Janus.Windows.UI
 
 		internal static Control GetTopLevelControl(Control control)
 		{
-			return JNSCH.TopLevelControl(control);
+			return DrawingHelper.TopLevelControl(control);
 		}
 
 		internal static MouseEventArgs PointInClientCoords(Control source, Control target, MouseEventArgs e)
@@ -46,7 +46,7 @@ namespace Janus.Windows.UI
 		internal static Control GetRebarParent(Control bar)
 		{
 			Control parent = bar.Parent;
-			return parent is Janus.Windows.UI.CommandBars.JNSX ? null : parent;
+			return parent is Janus.Windows.UI.CommandBars.FloatingForm ? null : parent;
 		}
 
 		// A combo about to drop its list from the keyboard closes a list it still has open.
@@ -58,7 +58,7 @@ namespace Janus.Windows.UI
 
 		internal static bool FocusControl(Control control)
 		{
-			return JNSCH.Control_Focus(control);
+			return DrawingHelper.Control_Focus(control);
 		}
 
 		// Gives the control the focus before a click or key moves its selection.
@@ -108,7 +108,7 @@ namespace Janus.Windows.UI
 		// The one-pixel flat border of the Office 2003 look.
 		internal static Rectangle DrawOffice2003(Graphics g, Pen pen, Rectangle bounds)
 		{
-			return JNSCH.DrawFlatBorder(g, pen, bounds);
+			return DrawingHelper.DrawFlatBorder(g, pen, bounds);
 		}
 
 		internal static void DrawArrowHead(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
@@ -183,7 +183,7 @@ namespace Janus.Windows.UI
 		// The images drawn by the tab strip, loaded as bitmaps beside UIFormatStyle (null when absent).
 		internal static Image GetResourceImage(string name)
 		{
-			return JNSCH.LoadBitmap(name + ".bmp");
+			return DrawingHelper.LoadBitmap(name + ".bmp");
 		}
 	}
 }

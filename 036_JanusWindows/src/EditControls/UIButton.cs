@@ -1529,7 +1529,7 @@ namespace Janus.Windows.EditControls
 		/// <summary>
 		/// Calculates the preferred size of the button and applies it when AutoSize is set.
 		/// </summary>
-        private void MeasurePreferredSize(Graphics g, Font font, Size currentImageSize, JNSAW stringFormat)
+        private void MeasurePreferredSize(Graphics g, Font font, Size currentImageSize, TextFormat stringFormat)
         {
             //Get layout dimentions
             int h = Height;
@@ -1589,7 +1589,7 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Calculates the face, drop-down, text and image areas of the button.
         /// </summary>
-        private void CalculateLayout(Graphics dc, JNSAW stringFormat)
+        private void CalculateLayout(Graphics dc, TextFormat stringFormat)
         {
             UIFormatStyle c = GetFormatStyle(IsHot, IsPressed);
 
@@ -1769,9 +1769,9 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Gets the alignment and justification for the text.
         /// </summary>
-        private JNSAW CreateStringFormat()
+        private TextFormat CreateStringFormat()
         {
-            JNSAW result = new JNSAW(!UseCompatibleTextRendering);
+            TextFormat result = new TextFormat(!UseCompatibleTextRendering);
             switch (TextHorizontalAlignment)
             {
                 case TextAlignment.Empty:
@@ -2183,7 +2183,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-			JNSAW sf = CreateStringFormat();
+			TextFormat sf = CreateStringFormat();
 
             if (layoutPending)
             {
@@ -2327,7 +2327,7 @@ namespace Janus.Windows.EditControls
             base.OnPaint(e);
 		}
 
-        private void DrawText(Graphics g, UIFormatStyle fs, JNSAW stringFormat)
+        private void DrawText(Graphics g, UIFormatStyle fs, TextFormat stringFormat)
         {
 			if (ButtonStyle == ButtonStyle.Ellipsis)
 			{

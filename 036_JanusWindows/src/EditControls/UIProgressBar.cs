@@ -1026,7 +1026,7 @@ namespace Janus.Windows.EditControls
                 }
                 string text = ((int) f).ToString() + "%";
 
-                JNSAW adjustTextWidth = new JNSAW(true); 
+                TextFormat adjustTextWidth = new TextFormat(true); 
                 adjustTextWidth.LineAlignment = StringAlignment.Center;
                 adjustTextWidth.Anchored = false;
                 adjustTextWidth.StringAlignment = stringAlignment;

@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.CommandBars
     /// Adds a command object to this collection.
     /// </summary>
     /// <param name="command"></param>
-    public void Add(JNSX command)
+    public void Add(FloatingForm command)
     {
       List.Add(command);
     }
@@ -36,7 +36,7 @@ namespace Janus.Windows.UI.CommandBars
     /// Removes a command object from this collection.
     /// </summary>
     /// <param name="command"></param>
-    public void Remove(JNSX command)
+    public void Remove(FloatingForm command)
     {
       if (List.Contains(command))
       {
@@ -48,12 +48,12 @@ namespace Janus.Windows.UI.CommandBars
     /// Gets a command object in this collection.
     /// </summary>
     /// <param name="key">The key of the command object to get.</param>
-    public JNSX this[string key]
+    public FloatingForm this[string key]
     {
       get
       {
         System.Globalization.CultureInfo ciCompare = System.Globalization.CultureInfo.InvariantCulture;
-        foreach (JNSX command in this)
+        foreach (FloatingForm command in this)
           if (string.Compare(command.e(), key, true, ciCompare) == 0)
             return command;
 

@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.Internal
         private UIPopupSettings settings;
         private UIFormatStyle backgroundStyle;
 
-        private JNSAW gdi;
+        private TextFormat gdi;
         private UICommandManager commandManager;
         private Font smallFont;
         private VisualStyle visualStyle;
@@ -78,7 +78,7 @@ namespace Janus.Windows.UI.Internal
         {
             if (this.gdi == null)
             {
-                this.gdi = new JNSAW(!this.commandManager.UseCompatibleTextRendering);
+                this.gdi = new TextFormat(!this.commandManager.UseCompatibleTextRendering);
                 this.gdi.AllowAllMnemonics(false);
                 this.gdi.HorizontalAlign = StringAlignment.Near;
                 this.gdi.VerticalAlign = StringAlignment.Center;

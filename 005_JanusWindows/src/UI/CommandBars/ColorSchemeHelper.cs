@@ -27,20 +27,20 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				PopupBackColor1 = SystemColors.Menu;
 				PopupMarginFrom = PopupMarginTo = SystemColors.Menu;
-				PopupInfrequentColorFrom = PopupInfrequentColorTo = JNSCH.GetColor(SystemColors.Menu, SystemColors.ControlDark, 0.2f);
+				PopupInfrequentColorFrom = PopupInfrequentColorTo = DrawingHelper.GetColor(SystemColors.Menu, SystemColors.ControlDark, 0.2f);
 				ButtonBackground1 = SystemColors.Highlight;
 				ButtonPressedBackground1 = SystemColors.Highlight;
 				ButtonCheckedBackground1 = SystemColors.Menu;
 				return;
 			}
-			PopupBackColor1 = JNSCH.GetColor(SystemColors.Control, SystemColors.Window, 0.85f);
-			PopupMarginFrom = JNSCH.GetColor(SystemColors.Control, SystemColors.Window, 0.6f);
+			PopupBackColor1 = DrawingHelper.GetColor(SystemColors.Control, SystemColors.Window, 0.85f);
+			PopupMarginFrom = DrawingHelper.GetColor(SystemColors.Control, SystemColors.Window, 0.6f);
 			PopupMarginTo = SystemColors.Control;
-			PopupInfrequentColorFrom = JNSCH.GetColor(SystemColors.Control, SystemColors.ControlDark, 0.1f);
-			PopupInfrequentColorTo = JNSCH.GetColor(SystemColors.Control, SystemColors.ControlDark, 0.2f);
+			PopupInfrequentColorFrom = DrawingHelper.GetColor(SystemColors.Control, SystemColors.ControlDark, 0.1f);
+			PopupInfrequentColorTo = DrawingHelper.GetColor(SystemColors.Control, SystemColors.ControlDark, 0.2f);
 			ButtonBackground1 = colors.HighlightBackColor;
 			ButtonPressedBackground1 = colors.HighlightColor;
-			ButtonCheckedBackground1 = JNSCH.GetColor(colors.HighlightBackColor, SystemColors.Window, 0.5f);
+			ButtonCheckedBackground1 = DrawingHelper.GetColor(colors.HighlightBackColor, SystemColors.Window, 0.5f);
 		}
 	}
 }

@@ -57,24 +57,24 @@ namespace Janus.Windows.UI.CommandBars
             {
                 case VisualStyle.OfficeXP:
                     this.CommandBarFaceColor = SystemColors.Control;
-                    this.CommandBarBorderColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.15f);
-                    this.EdgeColor = JNSCH.a(SystemColors.Control, SystemColors.ControlDarkDark, 0.95f);
-                    this.GridFaceColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.85f);
-                    this.BackgroundColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.85f);
+                    this.CommandBarBorderColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.15f);
+                    this.EdgeColor = DrawingHelper.a(SystemColors.Control, SystemColors.ControlDarkDark, 0.95f);
+                    this.GridFaceColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.85f);
+                    this.BackgroundColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.85f);
                     break;
                 case VisualStyle.Office2003:
                     this.CommandBarFaceColor = SystemColors.Control;
-                    this.SeparatorBorderColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.2f);
-                    this.BackgroundColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.25f);
+                    this.SeparatorBorderColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.2f);
+                    this.BackgroundColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.25f);
                     this.AlternateFaceColor = SystemColors.Control;
-                    this.CommandBarBorderColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.23f);
-                    this.GridFaceColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.15f);
-                    this.GridColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.95f);
-                    this.EdgeColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.6f);
-                    this.FrameBackColor = JNSCH.a(SystemColors.Control, SystemColors.ControlDark, 0.94f);
+                    this.CommandBarBorderColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.23f);
+                    this.GridFaceColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.15f);
+                    this.GridColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.95f);
+                    this.EdgeColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.6f);
+                    this.FrameBackColor = DrawingHelper.a(SystemColors.Control, SystemColors.ControlDark, 0.94f);
                     break;
                 case VisualStyle.Standard:
-                    this.EdgeColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.6f);
+                    this.EdgeColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.6f);
                     this.BackgroundColor = SystemColors.Control;
                     this.CommandBarBorderColor = SystemColors.Control;
                     this.CommandBarFaceColor = SystemColors.Control;
@@ -88,8 +88,8 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // All colours are derived from SystemColors, so the result follows the current
                 // Windows colour scheme and must be recomputed when it changes.
-                Color baseColor = JNSCH.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
-                Color blendedColor = JNSCH.a(baseColor, SystemColors.Window, 0.33f);
+                Color baseColor = DrawingHelper.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
+                Color blendedColor = DrawingHelper.a(baseColor, SystemColors.Window, 0.33f);
                 // Average of the R, G and B channels scaled to 0..1; for example a colour of (230,
                 // 230, 230) gives 230 / 255, about 0.90.
                 float brightness = ((blendedColor.R + blendedColor.G + blendedColor.B) / 3f) / 255.0f;
@@ -100,14 +100,14 @@ namespace Janus.Windows.UI.CommandBars
                     // At brightness 0.90 this gives 0.45, so the base keeps 0.55 of the black
                     // blend factor; the lighter the colour, the larger the amount.
                     float darkenAmount = brightness - 0.45f;
-                    this.MenuBarBackColor = JNSCH.a(JNSCH.a(baseColor, Color.Black, 1f - darkenAmount), SystemColors.Window, 0.33f);
+                    this.MenuBarBackColor = DrawingHelper.a(DrawingHelper.a(baseColor, Color.Black, 1f - darkenAmount), SystemColors.Window, 0.33f);
                 }
                 else
                 {
                     this.MenuBarBackColor = blendedColor;
                 }
-                this.HighlightBackColor = JNSCH.a(JNSCH.a(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
-                this.HighlightColor = JNSCH.a(SystemColors.Highlight, SystemColors.Window, 0.5f);
+                this.HighlightBackColor = DrawingHelper.a(DrawingHelper.a(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
+                this.HighlightColor = DrawingHelper.a(SystemColors.Highlight, SystemColors.Window, 0.5f);
             }
         }
     }

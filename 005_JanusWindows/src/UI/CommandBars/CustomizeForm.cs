@@ -816,7 +816,7 @@ namespace Janus.Windows.UI.CommandBars
 				// Selecting an index raises SelectedIndexChanged, which fills lbCommands; lsmItems
 				// must already exist by then, so it is created at the top of OnLoad.
 				lbCategories.SelectedIndex = 0;
-				this.Owner = JNSCH.FindParentForm(CommandManager.ContainerControl);
+				this.Owner = DrawingHelper.FindParentForm(CommandManager.ContainerControl);
 
 			}
 			if(lvwToolbars.Items.Count> 0)
@@ -1369,7 +1369,7 @@ namespace Janus.Windows.UI.CommandBars
 								case WM.MOUSEMOVE:
 									this.SetCursorFloating();
 									shouldTakeNoAction = true;
-									JNSCH.SetFormForeground(this,true);
+									DrawingHelper.SetFormForeground(this,true);
 									break;
 								case WM.KEYUP:
 								case WM.KEYDOWN:									
@@ -1444,7 +1444,7 @@ namespace Janus.Windows.UI.CommandBars
 												{
 													if(form.GetPopupControl().HitTest(pt2))
 														break;
-													JNSCH.SetFormForeground(this,false);
+													DrawingHelper.SetFormForeground(this,false);
 													shouldTakeNoAction = false;
 													break;
 												}
@@ -1453,7 +1453,7 @@ namespace Janus.Windows.UI.CommandBars
 												break;
 
 											SetCursorFloating();
-											JNSCH.SetFormForeground(this,true);
+											DrawingHelper.SetFormForeground(this,true);
 										}
 											break;
 
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.UI.CommandBars
 											if(this.BarToReceivedDragEvents != null && this.BarToReceivedDragEvents.HitTestCaption(pt))
 											{
 												this.BarToReceivedDragEvents.ProcessLButtonDown(pt);
-												JNSCH.SetFormForeground(this,true);
+												DrawingHelper.SetFormForeground(this,true);
 												break;
 											}
 
@@ -1482,7 +1482,7 @@ namespace Janus.Windows.UI.CommandBars
 												{
 													this.SetBarToReceivedDragEvents(bar);
 													this.BarToReceivedDragEvents.ProcessLButtonDown(pt);
-													JNSCH.SetFormForeground(this,true);
+													DrawingHelper.SetFormForeground(this,true);
 													handled = true;
 													break;
 												}
@@ -1497,7 +1497,7 @@ namespace Janus.Windows.UI.CommandBars
 											{
 												if(form.Bounds.Contains(pt))
 												{
-													JNSCH.SetFormForeground(this,false);
+													DrawingHelper.SetFormForeground(this,false);
 													shouldTakeNoAction = false;
 												}
 											}
@@ -1511,7 +1511,7 @@ namespace Janus.Windows.UI.CommandBars
 
 											if(this.BarToReceivedDragEvents != null && this.BarToReceivedDragEvents.HitTestCaption(pt))
 											{
-												JNSCH.SetFormForeground(this,true);
+												DrawingHelper.SetFormForeground(this,true);
                                                 BRARORA.MSG dummyMsgToEat1;
 												dummyMsgToEat1  = new BRARORA.MSG();
 
@@ -1523,7 +1523,7 @@ namespace Janus.Windows.UI.CommandBars
 												messageAlreadyRemoved = true;
 												this.BarToReceivedDragEvents.ProcessRButtonDown(Cursor.Position);
 
-												JNSCH.SetFormForeground(this,true);
+												DrawingHelper.SetFormForeground(this,true);
                                                 break;
 											}
 
@@ -1531,7 +1531,7 @@ namespace Janus.Windows.UI.CommandBars
 											{
 												if(bar.HitTestCaption(pt))
 												{
-													JNSCH.SetFormForeground(this,true);
+													DrawingHelper.SetFormForeground(this,true);
                                                     BRARORA.MSG dummyMsgToEat2;
 													dummyMsgToEat2  = new BRARORA.MSG();
 													BRARORA.synchRemoveMessage(ref dummyMsgToEat2, IntPtr.Zero,0,0);
@@ -1539,7 +1539,7 @@ namespace Janus.Windows.UI.CommandBars
 
 													this.SetBarToReceivedDragEvents(bar);
 													this.BarToReceivedDragEvents.ProcessRButtonDown(pt);
-													JNSCH.SetFormForeground(this,true);
+													DrawingHelper.SetFormForeground(this,true);
 													break;
 												}
 											}
@@ -1550,7 +1550,7 @@ namespace Janus.Windows.UI.CommandBars
 								else if(_msg.message == WM.MOUSEMOVE)
 								{
 									if(!this.IsParentToAComboForm(_msg.hwnd))
-										JNSCH.SetFormForeground(this,false);
+										DrawingHelper.SetFormForeground(this,false);
 								}
 								else if(this.pop != null)
 								{
@@ -1575,7 +1575,7 @@ namespace Janus.Windows.UI.CommandBars
 								if(_msg.message == WM.MOUSEMOVE)
 								{
 									if(!this.IsParentToAComboForm(_msg.hwnd))
-										JNSCH.SetFormForeground(this,false);
+										DrawingHelper.SetFormForeground(this,false);
 								}
 								else if(this.pop != null)
 								{

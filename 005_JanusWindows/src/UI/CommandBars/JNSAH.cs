@@ -6,7 +6,7 @@
  * the window with the manager's y() object and subscribes to owner and container events; Dispose
  * reverses each of these exactly once. Visibility follows the owner's activation, the
  * application's activation and the container's Visible flag, and painting branches on the bar's
- * w() style. JNSAI looks these windows up by key.
+ * w() style. FloatingFormCollection looks these windows up by key.
  */
 using System;
 using System.Collections;
@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.CommandBars
         internal bool aiu = false;
         private UICommandBar hostedBar = null;
         /// <summary>
-        /// Lookup key for JNSAI.a(string); starts from a decoded resource string and is replaced
+        /// Lookup key for FloatingFormCollection.a(string); starts from a decoded resource string and is replaced
         /// through a(string).
         /// </summary>
         private string key = global::b.a("");
@@ -86,7 +86,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The owner is worked out from the manager's container control and may be null, in
             // which case the font, Owner and activation hooks are all skipped.
-            this.ownerForm = JNSCH.a(commandBar.CommandManager.ContainerControl);
+            this.ownerForm = DrawingHelper.a(commandBar.CommandManager.ContainerControl);
             if (this.ownerForm != null)
                 this.Font = this.ownerForm.Font;
 
@@ -723,7 +723,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     Rectangle hotBounds = this.menuButton.bol;
                     hotBounds.Inflate(-2, -2);
-                    JNSCH.a(g, SystemPens.ActiveCaptionText, hotBounds);
+                    DrawingHelper.a(g, SystemPens.ActiveCaptionText, hotBounds);
                 }
             }
 
@@ -801,8 +801,8 @@ namespace Janus.Windows.UI.CommandBars
             else
                 uIFormatStyle = this.hostedBar.a(styles, hot, pressed, true, false);
 
-            Image image = JNSCH.a(global::b.a("ᒬᓕᓘᓜᓎᒗᓋᓖᓙ"));
-            JNSCH.a(g, this.closeButton, image, this.c().w(), uIFormatStyle, hot, this.closeButton.d());
+            Image image = DrawingHelper.a(global::b.a("ᒬᓕᓘᓜᓎᒗᓋᓖᓙ"));
+            DrawingHelper.a(g, this.closeButton, image, this.c().w(), uIFormatStyle, hot, this.closeButton.d());
 
             // Every UIFormatStyle made or copied here is released through ctw() once drawing is
             // done.
@@ -825,7 +825,7 @@ namespace Janus.Windows.UI.CommandBars
             if (this.menuButton.d() && this.c().w() != VisualStyle.Standard)
                 g.FillRectangle(SystemBrushes.Control, this.menuButton.bol);
 
-            JNSCH.a(g, (JNSCK)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
+            DrawingHelper.a(g, (JNSCK)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
             this.PaintArrow(g, this.menuButton.bol.Width, uIFormatStyle.ForeColor);
 
             uIFormatStyle.ctw();
@@ -898,7 +898,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else
                 {
-                    color1 = JNSCH.a(System.Drawing.SystemColors.ControlDark, System.Drawing.SystemColors.ControlDarkDark, 0.85f);
+                    color1 = DrawingHelper.a(System.Drawing.SystemColors.ControlDark, System.Drawing.SystemColors.ControlDarkDark, 0.85f);
                 }
             }
             else
@@ -914,10 +914,10 @@ namespace Janus.Windows.UI.CommandBars
             {
                 Pen pen = new Pen(color1);
                 Rectangle rectangle = base.ClientRectangle;
-                // Each JNSCH.a call draws one frame and returns the rectangle inside it, so two
+                // Each DrawingHelper.a call draws one frame and returns the rectangle inside it, so two
                 // calls give a 2-pixel border. The short diagonals then fill in its corners.
-                rectangle = JNSCH.a(e.Graphics, pen, rectangle);
-                rectangle = JNSCH.a(e.Graphics, pen, rectangle);
+                rectangle = DrawingHelper.a(e.Graphics, pen, rectangle);
+                rectangle = DrawingHelper.a(e.Graphics, pen, rectangle);
                 if (this.c().w() != VisualStyle.Standard)
                 {
                     e.Graphics.DrawLine(pen, rectangle.Left, rectangle.Top, rectangle.Left + 1, rectangle.Top + 1);
@@ -930,7 +930,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 color2 = System.Drawing.SystemColors.Highlight;
                 uIStyles.FormatStyle.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
-                JNSCH.a(e.Graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, base.ClientRectangle, BorderStyle.Raised);
+                DrawingHelper.a(e.Graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, base.ClientRectangle, BorderStyle.Raised);
             }
 
             this.PaintCaption(e.Graphics, uIStyles.FormatStyle, color2);

@@ -1914,7 +1914,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void SetMdiListLastFormFocused(Control control)
         {
-            Form frm = JNSCH.FindParentForm(control);
+            Form frm = DrawingHelper.FindParentForm(control);
 
             if (frm != null)
             {

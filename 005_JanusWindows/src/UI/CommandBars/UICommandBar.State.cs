@@ -16,7 +16,7 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandCollection _commands { get { return this.commands; } set { this.commands = value; } }
 		private UICommandManager yn { get { return this.commandManager; } set { this.commandManager = value; } }
 		private UICommandManager _commandManager { get { return this.commandManager; } set { this.commandManager = value; } }
-		private JNSX zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
+		private FloatingForm zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
 		private UIRebar zr { get { return this.rebar; } set { this.rebar = value; } }
 		private BarsDockStyle zp { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private BarsDockStyle _dockStyle { get { return this.dockStyle; } set { this.dockStyle = value; } }
@@ -86,7 +86,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
 		internal bool IsVertical() { return !this.zj; }
 		internal View C() { return this.InheritsView; }
-		internal JNSX K() { return this.Floater; }
+		internal FloatingForm K() { return this.Floater; }
 		internal UIStateStyles O() { return this.GetStateStyles(); }
 		// The command of the button at the bar's end that opens the customize menu.
 		internal UICommand q() { return this.GetCustomizeCommand(); }
@@ -200,7 +200,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void InvalidateMenu() { this.Refresh(); }
 		// The bar's shortest length along its row, and its floating window.
 		private int GetMinimumBarSize() { return this.MinimumLength; }
-		private JNSX GetTitleBar() { return this.Floater; }
+		private FloatingForm GetTitleBar() { return this.Floater; }
 		// The customize dialog hides a bar that the user may close.
 		internal bool CanHide { get { return this.GetAllowClose(); } }
 		// The floating window shows its close button when the bar may be closed.
@@ -265,8 +265,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
-		private JNSAW av() { return this.GetClipper(); }
-		private void b(Graphics g, JNSAW painter, UIStateStyles state, bool includeNonVisible) { this.DrawMask(g, painter, state, includeNonVisible); }
+		private TextFormat av() { return this.GetClipper(); }
+		private void b(Graphics g, TextFormat painter, UIStateStyles state, bool includeNonVisible) { this.DrawMask(g, painter, state, includeNonVisible); }
 
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
@@ -457,7 +457,7 @@ namespace Janus.Windows.UI.CommandBars
 		// reads the caption of the bar's floating window.
 		internal void SetHotCommand(UICommand command) { this.e(command == null ? null : this.ye.GetElement(command)); }
 		internal void OnDragDropOverlayed(UICommand command) { ((JNSY)this).f(Cursor.Position); }
-		internal JNSX FloatingMiniFrame { get { return this.Floater; } }
+		internal FloatingForm FloatingMiniFrame { get { return this.Floater; } }
 		// A layout read starts from a bar placed nowhere: no row, no docked row, no place kept from a merge.
 		private void ResetLayoutProperties()
 		{
@@ -531,9 +531,9 @@ namespace Janus.Windows.UI.CommandBars
 		// do not fit on the bar as the bar measures and paints them, with the menu's text format.
 		internal void e(bool showInfrequentItems) { this.SetShowInfrequentItems(showInfrequentItems); }
 
-		private JNSAW a(StringFormat format)
+		private TextFormat a(StringFormat format)
 		{
-			JNSAW text = new JNSAW(this.k());
+			TextFormat text = new TextFormat(this.k());
 			text.a(format.Alignment);
 			text.b(format.LineAlignment);
 			text.c(format.HotkeyPrefix == System.Drawing.Text.HotkeyPrefix.Show);
@@ -542,7 +542,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal Size a(Graphics g, CommandItem item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
 		{
-			using (JNSAW text = this.a(format))
+			using (TextFormat text = this.a(format))
 			{
 				return horizontal ? this.CalculateCommandBounds2(g, item, x, y, text, style) : this.CalculateCommandBounds(g, item, y, x, text, style);
 			}
@@ -550,7 +550,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal void a(Graphics g, JNSCX theme, CommandItem item, UIStateStyles styles, StringFormat format, Rectangle clip)
 		{
-			using (JNSAW text = this.a(format))
+			using (TextFormat text = this.a(format))
 			{
 				this.a(g, this.yg, item, styles, text, clip);
 			}

@@ -8,7 +8,7 @@ namespace Janus.Windows.UI.CommandBars
 	// control that has the focus, and the list of floating bar windows.
 	public partial class UICommandManager
 	{
-		private JNSAI _floatingWindows;
+		private FloatingFormCollection _floatingWindows;
 
 		internal Form z() { return this.Form; }
 		internal ImageList a(View view, UICommand command) { return this.GetImageList(view, command); }
@@ -18,10 +18,10 @@ namespace Janus.Windows.UI.CommandBars
 		internal void d(UICommandBar bar) { this.SetActiveCommandBar(bar); }
 		internal void d(Control control) { this.SelectedControl = control; }
 
-		internal JNSAI D()
+		internal FloatingFormCollection D()
 		{
 			if (_floatingWindows == null)
-				_floatingWindows = new JNSAI(this);
+				_floatingWindows = new FloatingFormCollection(this);
 			return _floatingWindows;
 		}
 	}

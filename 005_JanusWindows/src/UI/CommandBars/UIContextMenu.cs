@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using StringsOffice2003=Janus.Windows.UI.Internal.JNSAF;
 using StringsXPV2003=Janus.Windows.UI.Internal.JNSAY;
-using ControlExtensions = Janus.Windows.UI.JNSCH;
+using ControlExtensions = Janus.Windows.UI.DrawingHelper;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using System.Runtime.CompilerServices;

@@ -201,23 +201,23 @@ namespace Janus.Windows.UI.CommandBars
         private void CreateCommands()
         {
             UICommand undoCommand = new UICommand("cmdUndo", this.UndoText);
-            System.Drawing.Image img = JNSCH.LoadImage("Undo.png");
+            System.Drawing.Image img = DrawingHelper.LoadImage("Undo.png");
             undoCommand.Image = img;
             this.Commands.Add(undoCommand);
             this.Commands.AddSeparator();
 
             UICommand cutCommand = new UICommand("cmdCut", this.CutText);
-            img = JNSCH.LoadImage("Cut.png");
+            img = DrawingHelper.LoadImage("Cut.png");
             cutCommand.Image = img;
             this.Commands.Add(cutCommand);
 
             UICommand copyCommand = new UICommand("cmdCopy", this.CopyText);
-            img = JNSCH.LoadImage("Copy.png");
+            img = DrawingHelper.LoadImage("Copy.png");
             copyCommand.Image = img;
             this.Commands.Add(copyCommand);
 
             UICommand pasteCommand = new UICommand("cmdPaste", this.PasteText);
-            img = JNSCH.LoadImage("Paste.png");
+            img = DrawingHelper.LoadImage("Paste.png");
             pasteCommand.Image = img;
             this.Commands.Add(pasteCommand);
 

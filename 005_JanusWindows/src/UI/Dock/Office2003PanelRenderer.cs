@@ -35,9 +35,9 @@ namespace Janus.Windows.UI.Dock
 
             Pen pen = new Pen(bdj.a(PanelColors.FloatingWindowBorder));
 
-            JNSCH.a(g, pen, borderRect);
+            DrawingHelper.a(g, pen, borderRect);
             borderRect.Inflate(-1, -1);
-            JNSCH.a(g, pen, borderRect);
+            DrawingHelper.a(g, pen, borderRect);
 
             pen.Dispose();
         }
@@ -57,14 +57,14 @@ namespace Janus.Windows.UI.Dock
             // leaves it as set in the style.
             if (style.c() != 0f)
             {
-                color1 = JNSCH.a(color1, Color.White, style.c());
+                color1 = DrawingHelper.a(color1, Color.White, style.c());
             }
 
             Color color2 = style.BackColor;
 
             if (style.b() != 0f)
             {
-                color2 = JNSCH.a(color2, Color.White, style.b());
+                color2 = DrawingHelper.a(color2, Color.White, style.b());
             }
 
             LinearGradientBrush brush = new LinearGradientBrush
@@ -139,7 +139,7 @@ namespace Janus.Windows.UI.Dock
 
             // The blend positions come from the rectangle height, so this shape suits vertical
             // gradients; the vertical auto-hide tab builds its own blend from the width instead.
-            blend = JNSCH.a(bounds.Height);
+            blend = DrawingHelper.a(bounds.Height);
 
             if (!bdj.b())
             {
@@ -241,12 +241,12 @@ namespace Janus.Windows.UI.Dock
             Color color1 = formatStyle.BackColor;
             if (formatStyle.b() != 0f)
             {
-                color1 = JNSCH.a(color1, Color.White, formatStyle.Blend);
+                color1 = DrawingHelper.a(color1, Color.White, formatStyle.Blend);
             }
             Color color2 = formatStyle.BackColorGradient;
             if (formatStyle.c() != 0f)
             {
-                color2 = JNSCH.a(color2, Color.White, formatStyle.c());
+                color2 = DrawingHelper.a(color2, Color.White, formatStyle.c());
             }
 
             // Fill tabs
@@ -347,7 +347,7 @@ namespace Janus.Windows.UI.Dock
                 // Draw tabs outline
                 Color hotBorderColor = this.a().a(PanelColors.HotElementBorder);
                 Pen borderPen = new Pen(hotBorderColor);
-                JNSCH.a(g, borderPen, bounds);
+                DrawingHelper.a(g, borderPen, bounds);
                 borderPen.Dispose();
             }
             else
@@ -371,7 +371,7 @@ namespace Janus.Windows.UI.Dock
 
                 Blend blend = null;
 
-                blend = JNSCH.a(bounds.Height);
+                blend = DrawingHelper.a(bounds.Height);
 
                 if (!bdj.b())
                 {
@@ -390,7 +390,7 @@ namespace Janus.Windows.UI.Dock
                 // Draw tabs outline
                 Color borderColor = this.a().a(PanelColors.Border);
                 Pen borderPen = new Pen(borderColor);
-                JNSCH.a(g, borderPen, bounds);
+                DrawingHelper.a(g, borderPen, bounds);
                 borderPen.Dispose();
             }
         }
@@ -434,7 +434,7 @@ namespace Janus.Windows.UI.Dock
                 // Draw tabs outline
                 Color hotBorderColor = this.a().a(PanelColors.HotElementBorder);
                 Pen borderPen = new Pen(hotBorderColor);
-                JNSCH.a(g, borderPen, bounds);
+                DrawingHelper.a(g, borderPen, bounds);
                 borderPen.Dispose();
             }
             else
@@ -459,7 +459,7 @@ namespace Janus.Windows.UI.Dock
                 Blend blend = null;
 
                 // The blend is sized from the width because this gradient runs horizontally.
-                blend = JNSCH.a(bounds.Width);
+                blend = DrawingHelper.a(bounds.Width);
 
                 if (!bdj.b())
                 {
@@ -478,7 +478,7 @@ namespace Janus.Windows.UI.Dock
                 // Draw tabs outline
                 Color borderColor = this.a().a(PanelColors.Border);
                 Pen borderPen = new Pen(borderColor);
-                JNSCH.a(g, borderPen, bounds);
+                DrawingHelper.a(g, borderPen, bounds);
 
                 // Draw tabs separator
                 g.DrawLine(borderPen, new Point(bounds.Right - 1, bounds.Y + 3), new Point(bounds.Right - 1, bounds.Bottom - 3));
@@ -804,7 +804,7 @@ namespace Janus.Windows.UI.Dock
 
                 // Draw border
                 Pen borderPen = new Pen(bdj.a(PanelColors.HotElementBorder));
-                JNSCH.a(g, borderPen, buttonBounds);
+                DrawingHelper.a(g, borderPen, buttonBounds);
                 borderPen.Dispose();
 
                 foreColor = captionFormatStyle.ForeColor;
@@ -847,7 +847,7 @@ namespace Janus.Windows.UI.Dock
                     imageBounds.X = imageBounds.Right - buttonImage.Width;
                     imageBounds.Width = buttonImage.Width;
 
-                    JNSCH.a(g, buttonImage, imageBounds, foreColor);
+                    DrawingHelper.a(g, buttonImage, imageBounds, foreColor);
 
                     buttonBounds.Width -= buttonImage.Width + 2;
                 }
@@ -869,21 +869,21 @@ namespace Janus.Windows.UI.Dock
                 Pen blackPen = new Pen(captionFormatStyle.ForeColor);
                 // One pixel is trimmed from the height before the arrow size is taken from it.
                 buttonBounds.Height -= 1;
-                JNSCH.a(g, buttonBounds.Height, buttonBounds, -1, blackPen);
+                DrawingHelper.a(g, buttonBounds.Height, buttonBounds, -1, blackPen);
                 blackPen.Dispose();
             }
             else if (buttonType == PanelButtonType.ScrollRight)
             {
                 Pen blackPen = new Pen(captionFormatStyle.ForeColor);
                 buttonBounds.Height -= 1;
-                JNSCH.a(g, buttonBounds.Height, buttonBounds, 1, blackPen);
+                DrawingHelper.a(g, buttonBounds.Height, buttonBounds, 1, blackPen);
                 blackPen.Dispose();
             }
             else
             {
                 if (buttonImage != null)
                 {
-                    JNSCH.a(g, buttonImage, buttonBounds, foreColor);
+                    DrawingHelper.a(g, buttonImage, buttonBounds, foreColor);
                 }
             }
         }
@@ -941,7 +941,7 @@ namespace Janus.Windows.UI.Dock
         {
             Color borderColor = this.a().DefaultPanelSettings.BorderPanelColor;
             Pen pen = new Pen(borderColor);
-            JNSCH.a(g, pen, bounds);
+            DrawingHelper.a(g, pen, bounds);
             pen.Dispose();
         }
 

@@ -1,5 +1,5 @@
 // The window that holds a floating panel (or group).
-// (UIPanelBase, JNSCH). It carries its panel, follows the panel's text, and hands the panel over to
+// (UIPanelBase, DrawingHelper). It carries its panel, follows the panel's text, and hands the panel over to
 // a new owner when the panel is grouped.
 using System;
 using System.Drawing;

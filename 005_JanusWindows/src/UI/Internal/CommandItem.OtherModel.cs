@@ -63,7 +63,7 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     // The light edge is the back colour blended 30% toward the window colour.
-                    clrLight = JNSCH.GetColor(clrColor, System.Drawing.SystemColors.Window, 0.30f);
+                    clrLight = DrawingHelper.GetColor(clrColor, System.Drawing.SystemColors.Window, 0.30f);
                     // A solid mode makes both gradient ends the same, so the fill comes out flat.
                     if (FormatStyle.BackgroundGradientMode != Janus.Windows.UI.BackgroundGradientMode.Solid)
                     {

@@ -151,7 +151,7 @@ namespace Janus.Windows.UI.Internal
 
         // The popup menu (PopupMenuControl) reads and writes these fields under the names below.
         internal ref Rectangle bol { get { return ref this.Bounds; } }
-        // The floating bar's window (JNSX) reads its caption and button rectangles under these names.
+        // The floating bar's window (FloatingForm) reads its caption and button rectangles under these names.
         internal ref Rectangle azp { get { return ref this.Bounds; } }
         internal ref Rectangle azn { get { return ref this.TextBounds; } }
         internal ref Rectangle boi { get { return ref this.ImageBounds; } }

@@ -188,7 +188,7 @@ namespace Janus.Windows.UI.Internal
             // the top, with the origin fixed at zero.
             Rectangle loPaintRect = new Rectangle(0, 0, loRect.c - loRect.a, loRect.d - loRect.b);
 
-            using (Graphics loDC = JNSCH.a(hdc))
+            using (Graphics loDC = DrawingHelper.a(hdc))
             {
                 Bitmap bmp = new Bitmap(_Bounds.Width, _Bounds.Height);
 
@@ -223,7 +223,7 @@ namespace Janus.Windows.UI.Internal
             {
                 loStartColor = Color.FromArgb(113, 0, 0, 0);
                 if (_ShowRightEffects)
-                    JNSCH.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Y + 4), 24, 24, Color.Empty);
+                    DrawingHelper.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Y + 4), 24, 24, Color.Empty);
             }
             else
             {
@@ -238,7 +238,7 @@ namespace Janus.Windows.UI.Internal
                 loStartColor = Color.FromArgb(75, c2);
 
                 if (_ShowRightEffects)
-                    JNSCH.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Y + 4), 12, 12, c2);
+                    DrawingHelper.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Y + 4), 12, 12, c2);
             }
 
             int loTopSize;
@@ -324,10 +324,10 @@ namespace Janus.Windows.UI.Internal
                 // The left corner and the right corner use complementary conditions, so when
                 // _Smooth is false exactly one of them is drawn.
                 if (_Smooth || !_AllowShadowsTransparencyBottom)
-                    JNSCH.a(loGraphics, new Point(loPaintRect.X + 4, loPaintRect.Bottom), 24, 24, Color.Empty);
+                    DrawingHelper.a(loGraphics, new Point(loPaintRect.X + 4, loPaintRect.Bottom), 24, 24, Color.Empty);
 
                 if (_Smooth || _AllowShadowsTransparencyBottom)
-                    JNSCH.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Bottom), 96, -24, Color.Empty);
+                    DrawingHelper.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Bottom), 96, -24, Color.Empty);
 
             }
             else
@@ -341,10 +341,10 @@ namespace Janus.Windows.UI.Internal
                 loStartColor = Color.FromArgb(75, c2);
 
                 if (_Smooth || !_AllowShadowsTransparencyBottom)
-                    JNSCH.a(loGraphics, new Point(loPaintRect.X + 4, loPaintRect.Bottom), 12, 12, c2);
+                    DrawingHelper.a(loGraphics, new Point(loPaintRect.X + 4, loPaintRect.Bottom), 12, 12, c2);
 
                 if (_Smooth || _AllowShadowsTransparencyBottom)
-                    JNSCH.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Bottom), 48, -12, c2);
+                    DrawingHelper.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Bottom), 48, -12, c2);
             }
 
             Rectangle loRect;
@@ -606,7 +606,7 @@ namespace Janus.Windows.UI.Internal
             Pen loPen = new Pen(lNewColorC);
             // The first call returns a rectangle that the second pen then draws with, so the two
             // borders are nested rather than drawn over each other.
-            puBounds = JNSCH.a(poGraphics, loPen, puBounds);
+            puBounds = DrawingHelper.a(poGraphics, loPen, puBounds);
             loPen.Dispose();
             loPen = null;
 
@@ -614,7 +614,7 @@ namespace Janus.Windows.UI.Internal
             if (IsLunaColorScheme())
             {
                 loPen = new Pen(System.Drawing.SystemColors.Window);
-                JNSCH.a(poGraphics, loPen, puBounds);
+                DrawingHelper.a(poGraphics, loPen, puBounds);
                 loPen.Dispose();
                 loPen = null;
             }
@@ -645,7 +645,7 @@ namespace Janus.Windows.UI.Internal
             }
 
             Pen loPen = new Pen(lNewColorC);
-            puBounds = JNSCH.a(poGraphics, loPen, puBounds);
+            puBounds = DrawingHelper.a(poGraphics, loPen, puBounds);
             loPen.Dispose();
             loPen = null;
 
@@ -654,7 +654,7 @@ namespace Janus.Windows.UI.Internal
             if (!pbSunken)
             {
                 loPen = new Pen(System.Drawing.SystemColors.Window);
-                JNSCH.a(poGraphics, loPen, puBounds);
+                DrawingHelper.a(poGraphics, loPen, puBounds);
                 loPen.Dispose();
                 loPen = null;
             }

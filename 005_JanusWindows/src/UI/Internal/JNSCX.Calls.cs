@@ -102,7 +102,7 @@ namespace Janus.Windows.UI.Internal
             IntPtr hdc = g.GetHdc();
             BRARORA.RECT rr = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, partId, state, rr, rr);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
         }
     }

@@ -395,7 +395,7 @@ namespace Janus.Windows.UI.Internal
                     Rectangle rectbg = new Rectangle(0, 0, rect.Width, rect.Height);
                     BRARORA.RECT rbg = BRARORA.RECT.FromXywh(rectbg);
                     BRARORA.DrawThemeBackground(p_OfficeTheme, hdcbg, partId, state, rbg, rbg);
-                    JNSCH.Graphics_ReleaseHdc(bg, hdcbg);
+                    DrawingHelper.Graphics_ReleaseHdc(bg, hdcbg);
                     using (Pen pen = new Pen(bm.GetPixel(rect.Width - 1, 5)))
                     {
 
@@ -413,7 +413,7 @@ namespace Janus.Windows.UI.Internal
                 IntPtr hdc = g.GetHdc();
                 BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, partId, state, r, r);
-                JNSCH.Graphics_ReleaseHdc(g, hdc);
+                DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             }
         }
 
@@ -513,7 +513,7 @@ namespace Janus.Windows.UI.Internal
             {
 
 
-                JNSCH.DrawRectangle(g, GetSelectedOutlinePen, rect);
+                DrawingHelper.DrawRectangle(g, GetSelectedOutlinePen, rect);
             }
         }
 
@@ -583,7 +583,7 @@ namespace Janus.Windows.UI.Internal
             {
 
 
-                JNSCH.DrawRectangle(g, GetSelectedOutlinePen, rect);
+                DrawingHelper.DrawRectangle(g, GetSelectedOutlinePen, rect);
             }
         }
 
@@ -610,7 +610,7 @@ namespace Janus.Windows.UI.Internal
             {
                 BRARORA.DrawThemeBackground(hMenuTheme, hdc, 2, 1, r, r);
             }
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hMenuTheme);
             hMenuTheme = IntPtr.Zero;
@@ -636,7 +636,7 @@ namespace Janus.Windows.UI.Internal
             {
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 6, 1, r, r);
             }
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -666,7 +666,7 @@ namespace Janus.Windows.UI.Internal
                 r = BRARORA.RECT.FromXywh(dropDownRect);
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 1, state, r, r);
             }
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -680,7 +680,7 @@ namespace Janus.Windows.UI.Internal
             IntPtr hdc = g.GetHdc();
             BRARORA.RECT r = BRARORA.FromRectangle(rect);
             BRARORA.DrawThemeParentBackground(hwnd, hdc, ref r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -727,7 +727,7 @@ namespace Janus.Windows.UI.Internal
                 clip = BRARORA.RECT.FromXywh(clipRect);
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 4, 1, r, clip);
             }
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
         }
 
 
@@ -776,7 +776,7 @@ namespace Janus.Windows.UI.Internal
                 WindowColor = ColorTranslator.FromOle(nTextColor);
                 BRARORA.CloseThemeData(ref hOfficeTheme);
 
-                brush = new SolidBrush(JNSCH.BlendColors(SystemColors.Window, WindowColor,
+                brush = new SolidBrush(DrawingHelper.BlendColors(SystemColors.Window, WindowColor,
                              0.05f));
             }
 
@@ -1005,10 +1005,10 @@ namespace Janus.Windows.UI.Internal
             }
             else
             {
-                pen = new Pen(JNSCH.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.9f));
+                pen = new Pen(DrawingHelper.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.9f));
             }
 
-            JNSCH.DrawRectangle(g, pen, r);
+            DrawingHelper.DrawRectangle(g, pen, r);
             pen.Dispose();
             pen = null;
         }
@@ -1030,7 +1030,7 @@ namespace Janus.Windows.UI.Internal
 
             if (pt.d() || pt.c())
                 r =
-                    JNSCH.DrawRectangle(
+                    DrawingHelper.DrawRectangle(
                         g,
                         this.GetSelectedOutlinePen,
                         r);
@@ -1304,7 +1304,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, state, r, r);
 
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
         }
@@ -1377,7 +1377,7 @@ namespace Janus.Windows.UI.Internal
                         break;
                 }
             }
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTrackBarTheme);
             hTrackBarTheme = IntPtr.Zero;
         }
@@ -1402,7 +1402,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.DrawThemeBackground(hProgressBarTheme, hdc, 1, 1, r, r);
             r = BRARORA.RECT.FromXywh(contentRect);
             BRARORA.DrawThemeBackground(hProgressBarTheme, hdc, 3, 1, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hProgressBarTheme);
 
             hProgressBarTheme = IntPtr.Zero;
@@ -1491,7 +1491,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, 3, 1, r, r);
 
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
@@ -1509,7 +1509,7 @@ namespace Janus.Windows.UI.Internal
             {
                 Pen pen = new Pen(System.Drawing.SystemColors.Highlight);
 
-                JNSCH.DrawRectangle(g, pen, rect);
+                DrawingHelper.DrawRectangle(g, pen, rect);
                 pen.Dispose();
                 pen = null;
                 return;
@@ -1523,7 +1523,7 @@ namespace Janus.Windows.UI.Internal
 
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, 1, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
@@ -1562,13 +1562,13 @@ namespace Janus.Windows.UI.Internal
             if (bandButton != null)
             {
                 Rectangle r2 = bandButton.bol;
-                int state = JNSCH.GetRebarPartState(true, bandButton.c(), bandButton.d());
+                int state = DrawingHelper.GetRebarPartState(true, bandButton.c(), bandButton.d());
                 r2.Inflate(-2, -2);
                 r = BRARORA.RECT.FromXywh(r2);
                 BRARORA.DrawThemeBackground(hMenuBarTheme, hdc, 19, state, r, r);
             }
 
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 
             hMenuBarTheme = BRARORA.CloseThemeData(ref hMenuBarTheme);
         }
@@ -1652,7 +1652,7 @@ namespace Janus.Windows.UI.Internal
 
             BRARORA.DrawThemeBackground(hTheme, hdc, partId, 1, r, r);
 
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
         }
@@ -1679,7 +1679,7 @@ namespace Janus.Windows.UI.Internal
             else if (isDefault)
                 state = 5;
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, state, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
         }
@@ -1699,7 +1699,7 @@ namespace Janus.Windows.UI.Internal
             else if (isHot)
                 state = 2;
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, state, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
@@ -1756,7 +1756,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT rr = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, partId, state, rr, rr);
 
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
             return true;
@@ -1791,9 +1791,9 @@ namespace Janus.Windows.UI.Internal
             IntPtr hdc = g.GetHdc();
 
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
-            int state = JNSCH.GetRebarPartState(enabled, isSelected, isPressed);
+            int state = DrawingHelper.GetRebarPartState(enabled, isSelected, isPressed);
             BRARORA.DrawThemeBackground(hTheme, hdc, 19, state, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
 
             hTheme = BRARORA.CloseThemeData(ref hTheme);
         }
@@ -1876,7 +1876,7 @@ namespace Janus.Windows.UI.Internal
             else state = 1;
 
             BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 2, state, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -1907,7 +1907,7 @@ namespace Janus.Windows.UI.Internal
             else state = 9;
 
             BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 3, state, r, r);
-            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            DrawingHelper.Graphics_ReleaseHdc(g, hdc);
         }
 
 

@@ -424,7 +424,7 @@ namespace Janus.Windows.UI.Internal
 		void DrawButton(Graphics g, CommandItem da, Rectangle r)
 		{
 			if (da.Command != null && da.Command.IsChecked && !da.ImageRectangle.IsEmpty)
-				JNSCH.DrawRectangle(g, this.iControlColor, SystemColors.ControlDark, da.ImageRectangle, BorderStyle.SunkenLight3D);
+				DrawingHelper.DrawRectangle(g, this.iControlColor, SystemColors.ControlDark, da.ImageRectangle, BorderStyle.SunkenLight3D);
 		}
 
 		// The customize dialog's command list measures and draws its rows under these names.
@@ -503,7 +503,7 @@ namespace Janus.Windows.UI.Internal
 					if (this.iUseThemes)
 						drawPen = new Pen(JNSCX.GetSeparatorColor());
 					else
-						drawPen = new Pen(JNSCH.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7f));
+						drawPen = new Pen(DrawingHelper.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7f));
 
 					// The separator starts 8 pixels past the image column so it lines up with the
 					// text.
@@ -514,7 +514,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			else
 			{
-				Pen drawPen = new Pen(JNSCH.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7F));
+				Pen drawPen = new Pen(DrawingHelper.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7F));
 				g.DrawLine(drawPen, da.Bounds.X + 1, da.Bounds.Y + 3, da.Bounds.Right - 2, da.Bounds.Y + 3);
 				drawPen.Dispose();
 				drawPen = null;
@@ -563,7 +563,7 @@ namespace Janus.Windows.UI.Internal
 					if (da.HasSelection())
 					{
 						ImageList list = iCommandManager.GetImageList(View.SmallIcons, da.Command);
-						Image image = JNSCH.GetCheckImage(list, da, View.SmallIcons);
+						Image image = DrawingHelper.GetCheckImage(list, da, View.SmallIcons);
 
 						// In Standard style a check image sits in the image column, so the
 						// highlight is shifted right by that column's width to leave the check on
@@ -581,7 +581,7 @@ namespace Janus.Windows.UI.Internal
 					g.FillRectangle(brushBg, r);
 
 				if (this.iVisualStyle != VisualStyle.Standard && da.HasSelection() && this.iHoverPen != null)
-					JNSCH.DrawEmptyRectWithPen(g, this.iHoverPen, r);
+					DrawingHelper.DrawEmptyRectWithPen(g, this.iHoverPen, r);
 			}
 			else
 			{
@@ -627,7 +627,7 @@ namespace Janus.Windows.UI.Internal
 			if (!da.HasSelection())
 			{
 				Pen pen1 = new Pen(iControlColor);
-				JNSCH.DrawEmptyRectWithPen(g, pen1, da.TextBoxRectangle);
+				DrawingHelper.DrawEmptyRectWithPen(g, pen1, da.TextBoxRectangle);
 				pen1.Dispose();
 				pen1 = null;
 			}
@@ -635,11 +635,11 @@ namespace Janus.Windows.UI.Internal
 			{
 				Rectangle r = da.TextBoxRectangle;
 				r.Inflate(0, 1);
-				JNSCH.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, r, BorderStyle.SunkenLight3D);
+				DrawingHelper.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, r, BorderStyle.SunkenLight3D);
 			}
 			else if (this.iHoverPen != null)
 			{
-				JNSCH.DrawEmptyRectWithPen(g, this.iHoverPen, da.TextBoxRectangle);
+				DrawingHelper.DrawEmptyRectWithPen(g, this.iHoverPen, da.TextBoxRectangle);
 			}
 
 			if (da.Command.CommandType == CommandType.ComboBoxCommand || da.Command.CommandType == CommandType.FontPickerCommand)
@@ -670,14 +670,14 @@ namespace Janus.Windows.UI.Internal
 				if (da.HasSelection() && this.iHoverPen != null)
 				{
 					if (iVisualStyle == VisualStyle.Standard)
-						JNSCH.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, rComboButton, BorderStyle.RaisedLight3D);
+						DrawingHelper.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, rComboButton, BorderStyle.RaisedLight3D);
 					else
-						JNSCH.DrawEmptyRectWithPen(g, this.iHoverPen, rComboButton);
+						DrawingHelper.DrawEmptyRectWithPen(g, this.iHoverPen, rComboButton);
 				}
 				drawerBrush1.Dispose();
 				drawerBrush1 = null;
 
-				JNSCH.DrawArrow(g, 11, rComboButton, 1, SystemPens.ControlText);
+				DrawingHelper.DrawArrow(g, 11, rComboButton, 1, SystemPens.ControlText);
 			}
 		}
 
@@ -714,18 +714,18 @@ namespace Janus.Windows.UI.Internal
 					// The raised frame is drawn 2 pixels outside the image, then the rectangle is
 					// shrunk back so the image itself is not enlarged.
 					r.Inflate(2, 2);
-					JNSCH.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
+					DrawingHelper.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
 					r.Inflate(-2, -2);
 				}
 
-				JNSCH.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).Enabled, da.HasSelection(), false,
+				DrawingHelper.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).Enabled, da.HasSelection(), false,
  backBrush, this.iVisualStyle, this.iUseThemes, null);
 			}
 			else
 			{
 				ImageList list = iCommandManager.GetImageList(View.SmallIcons, da.Command);
-				Image image = JNSCH.GetCheckImage(list, da, View.SmallIcons);
-				int mode = JNSCH.GetIconSize(list, da, View.SmallIcons);
+				Image image = DrawingHelper.GetCheckImage(list, da, View.SmallIcons);
+				int mode = DrawingHelper.GetIconSize(list, da, View.SmallIcons);
 
 				if (image != null)
 				{
@@ -743,11 +743,11 @@ namespace Janus.Windows.UI.Internal
 					if (da.HasSelection() && this.iVisualStyle == VisualStyle.Standard && !this.iUseThemes)
 					{
 						r.Inflate(2, 2);
-						JNSCH.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
+						DrawingHelper.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
 						r.Inflate(-2, -2);
 					}
 
-					JNSCH.DrawImage(g, null, image, mode, list, r, ((JNSCK)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
+					DrawingHelper.DrawImage(g, null, image, mode, list, r, ((JNSCK)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
 						null);
 				}
 			}
@@ -771,7 +771,7 @@ namespace Janus.Windows.UI.Internal
 				// drawn in the item's text color.
 				Rectangle rectArrow = new Rectangle(da.Bounds.Right - 19, da.Bounds.Y, 17, da.Bounds.Height);
 				Pen drawPen = new Pen(foreBrush);
-				JNSCH.DrawArrow(g, 17, rectArrow, 1, drawPen);
+				DrawingHelper.DrawArrow(g, 17, rectArrow, 1, drawPen);
 				drawPen.Dispose();
 				drawPen = null;
 			}

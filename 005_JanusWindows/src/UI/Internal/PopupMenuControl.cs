@@ -1541,7 +1541,7 @@ namespace Janus.Windows.UI.Internal
 								
 								if (base.Capture)
 								{
-									JNSCH.a((System.Windows.Forms.Control)this, false);
+									DrawingHelper.a((System.Windows.Forms.Control)this, false);
 									// A release near the drag handle, inflated by 10 pixels, is
 									// swallowed so the tear-off gesture does not also close the
 									// menu.
@@ -2916,7 +2916,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			this.OnMouseMove(JNSCH.MapControlPointToDesktop((System.Windows.Forms.Control) sender, this, e));
+			this.OnMouseMove(DrawingHelper.MapControlPointToDesktop((System.Windows.Forms.Control) sender, this, e));
 		}
 		
 		private void c(object sender, System.EventArgs e)
@@ -3004,7 +3004,7 @@ namespace Janus.Windows.UI.Internal
 			Visible = false;
 			
 			commandBar.Floater.oa = ResizeMode.Floating;
-			JNSCH.a((Control)commandBar.Floater, true);
+			DrawingHelper.a((Control)commandBar.Floater, true);
 			commandBar.Floater.oc = cursorPosition;
 			
 			commandBar.Floater.ob = new JNSCA(commandBar, ResizeMode.Floating, cursorPosition, bzr);
@@ -3176,7 +3176,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private Brush a(Color color1, Color color2, float ratio)
 		{
-			return JNSCH.BackColorBrush(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
+			return DrawingHelper.BackColorBrush(DrawingHelper.a(color2, color1, ratio), 255, AlphaMode.Opaque);
 		}
 		
 		private void a(Graphics graphics, CommandItem item)
@@ -3198,7 +3198,7 @@ namespace Janus.Windows.UI.Internal
 					}
 					else
 					{
-						pen = new System.Drawing.Pen(JNSCH.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
+						pen = new System.Drawing.Pen(DrawingHelper.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
 					}
 					
 					graphics.DrawLine(pen, item.bol.X + item.boi.Width + 8, item.bol.Y + 1, item.bol.Right, item.bol.Y + 1);
@@ -3208,7 +3208,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			else
 			{
-				System.Drawing.Pen pen = new System.Drawing.Pen(JNSCH.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
+				System.Drawing.Pen pen = new System.Drawing.Pen(DrawingHelper.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
 				graphics.DrawLine(pen, item.bol.X + 1, item.bol.Y + 3, item.bol.Right - 2, item.bol.Y + 3);
 				pen.Dispose();
 				pen = null;
@@ -3251,7 +3251,7 @@ namespace Janus.Windows.UI.Internal
 					borderColor = cas.SelectOutlineColor;
 					if (cap != null)
 					{
-						Color openColor = JNSCH.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.8f);
+						Color openColor = DrawingHelper.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.8f);
 						backBrush = new System.Drawing.SolidBrush(openColor);
 					}
 					else
@@ -3288,7 +3288,7 @@ namespace Janus.Windows.UI.Internal
 				if (item.c() || cap != null)
 				{
 					Color backColor = baseStyle.BackColor;
-					JNSCH.a(graphics, backColor, ControlPaint.Dark(backColor, 0f), bounds, BorderStyle.SunkenLight3D);
+					DrawingHelper.a(graphics, backColor, ControlPaint.Dark(backColor, 0f), bounds, BorderStyle.SunkenLight3D);
 				}
 			}
 			
@@ -3304,7 +3304,7 @@ namespace Janus.Windows.UI.Internal
 				if (RealStyle != VisualStyle.Standard)
 				{
 					System.Drawing.Pen borderPen = new System.Drawing.Pen(borderColor);
-					JNSCH.a(graphics, borderPen, bounds);
+					DrawingHelper.a(graphics, borderPen, bounds);
 					borderPen.Dispose();
 					borderPen = null;
 				}
@@ -3369,7 +3369,7 @@ namespace Janus.Windows.UI.Internal
 							view = View.SmallIcons;
 						}
 						
-						System.Drawing.Image image = JNSCH.csg(ImageList(item.boo), item, view);
+						System.Drawing.Image image = DrawingHelper.csg(ImageList(item.boo), item, view);
 						
 						if (image != null)
 						{
@@ -3413,7 +3413,7 @@ namespace Janus.Windows.UI.Internal
 				else
 				{
 					borderPen = new System.Drawing.Pen(itemStyle.a(item.c() || item.d(), false));
-					JNSCH.a(graphics, itemStyle, bzd, bounds);
+					DrawingHelper.a(graphics, itemStyle, bzd, bounds);
 				}
 				
 				if (cav != VisualStyle.Standard)
@@ -3422,7 +3422,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						if (!byx)
 						{
-							JNSCH.a(graphics, borderPen, bounds);
+							DrawingHelper.a(graphics, borderPen, bounds);
 						}
 					}
 				}
@@ -3448,13 +3448,13 @@ namespace Janus.Windows.UI.Internal
 				textBounds.Width += item.bol.Right - item.boj.Right;
 				textBounds.Inflate(-1, -1);
 				
-				JNSCH.a(graphics, itemStyle, bzd, textBounds);
+				DrawingHelper.a(graphics, itemStyle, bzd, textBounds);
 				
 				if (item.boo.IsInfrequent)
 				{
 					if (imageAreaPainted && cav != VisualStyle.Standard)
 					{
-						JNSCH.a(graphics, infrequentStyle, bzd, item.boi);
+						DrawingHelper.a(graphics, infrequentStyle, bzd, item.boi);
 					}
 				}
 			}
@@ -3502,7 +3502,7 @@ namespace Janus.Windows.UI.Internal
 						gradientBounds.Width = 24;
 						brush = byz.ImageAreaFormatStyle.a(gradientBounds);
 						
-						JNSCH.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, gradientBounds);
+						DrawingHelper.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, gradientBounds);
 						
 						if (bza.Width > 24)
 						{
@@ -3521,7 +3521,7 @@ namespace Janus.Windows.UI.Internal
 					else
 					{
 						brush = byz.ImageAreaFormatStyle.a(bza);
-						JNSCH.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, bza);
+						DrawingHelper.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, bza);
 					}
 				}
 				
@@ -3615,7 +3615,7 @@ namespace Janus.Windows.UI.Internal
 							handleStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
 							if (!handleStyle.BackColorGradient.IsEmpty)
 							{
-								handleStyle.BackColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.87f);
+								handleStyle.BackColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.87f);
 								handleStyle.BackgroundGradientMode = BackgroundGradientMode.Solid;
 							}
 						}
@@ -3650,10 +3650,10 @@ namespace Janus.Windows.UI.Internal
 						
 						if (byq.d() || byq.c())
 						{
-							JNSCH.a(graphics, cas.GetSelectedOutlinePen, expandBounds);
+							DrawingHelper.a(graphics, cas.GetSelectedOutlinePen, expandBounds);
 						}
 						
-						Image expandImage = JNSCH.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
+						Image expandImage = DrawingHelper.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
 						
 						expandBounds.Inflate(0, -1);
 						
@@ -3789,7 +3789,7 @@ namespace Janus.Windows.UI.Internal
 			bounds.Width = bzd.Width - bzf.Width * 2;
 			
 			System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black, 2);
-			JNSCH.a(graphics, pen, bounds);
+			DrawingHelper.a(graphics, pen, bounds);
 			pen.Dispose();
 			pen = null;
 		}
@@ -3917,7 +3917,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (cas == null)
 			{
-				JNSCH.a(e.Graphics, style, e.ClipRectangle, bzd);
+				DrawingHelper.a(e.Graphics, style, e.ClipRectangle, bzd);
 			}
 			else
 			{
@@ -3927,7 +3927,7 @@ namespace Janus.Windows.UI.Internal
 			if (!bzb.IsEmpty)
 			{
 				UIFormatStyle sidebarStyle = new UIFormatStyle(byz.SidebarFormatStyle);
-				JNSCH.a(e.Graphics, sidebarStyle, bzd, bzb);
+				DrawingHelper.a(e.Graphics, sidebarStyle, bzd, bzb);
 				sidebarStyle.ctw();
 			}
 			
@@ -3940,7 +3940,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				b(e.Graphics, style, format, e.ClipRectangle);
 				
-				JNSCH.a(e.Graphics, System.Drawing.SystemPens.ControlDark, bzd);
+				DrawingHelper.a(e.Graphics, System.Drawing.SystemPens.ControlDark, bzd);
 			}
 			
 			if (bzp && cal != null && cal.Count > 0)
@@ -3996,7 +3996,7 @@ namespace Janus.Windows.UI.Internal
 					pen = new System.Drawing.Pen(ControlPaint.Dark(backColor, 0.4f));
 				}
 				
-				JNSCH.a(graphics, pen, bzd);
+				DrawingHelper.a(graphics, pen, bzd);
 				
 				if (disposePen)
 				{
@@ -4130,7 +4130,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						checkStyle = a(item, style, true, item.c(), item.boo.IsInfrequent, true, false);
 					}
-					JNSCH.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((JNSCK)item).b());
+					DrawingHelper.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((JNSCK)item).b());
 				}
 			}
 			else
@@ -4139,7 +4139,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (!item.c() || item.d())
 					{
-						Brush brush = JNSCH.CreateShadowBrush(System.Drawing.SystemColors.Control);
+						Brush brush = DrawingHelper.CreateShadowBrush(System.Drawing.SystemColors.Control);
 						
 						if (brush != null)
 						{
@@ -4150,7 +4150,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				
-				JNSCH.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, bounds, BorderStyle.SunkenLight3D);
+				DrawingHelper.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, bounds, BorderStyle.SunkenLight3D);
 			}
 			
 			if (checkStyle != null)
@@ -4209,13 +4209,13 @@ namespace Janus.Windows.UI.Internal
 						colorMap.OldColor = item.boo.m();
 						attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 						
-						JNSCH.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
 						
 						attributes.Dispose();
 					}
 					else
 					{
-						JNSCH.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
 					}
 				}
 				else
@@ -4227,8 +4227,8 @@ namespace Janus.Windows.UI.Internal
 					}
 					
 					ImageList imageList = ImageList(item.boo);
-					Image image = JNSCH.csg(imageList, item, view);
-					int imageIndex = JNSCH.a(imageList, item, view);
+					Image image = DrawingHelper.csg(imageList, item, view);
+					int imageIndex = DrawingHelper.a(imageList, item, view);
 					
 					if (image != null)
 					{
@@ -4253,7 +4253,7 @@ namespace Janus.Windows.UI.Internal
 							System.Drawing.Rectangle hotBounds = imageBounds;
 							hotBounds.Inflate(2, 2);
 							
-							JNSCH.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, hotBounds, BorderStyle.RaisedLight3D);
+							DrawingHelper.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, hotBounds, BorderStyle.RaisedLight3D);
 						}
 						
 						pickerColor = item.boo.m();
@@ -4265,13 +4265,13 @@ namespace Janus.Windows.UI.Internal
 							colorMap.OldColor = item.boo.m();
 							attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 							
-							JNSCH.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
 							
 							attributes.Dispose();
 						}
 						else
 						{
-							JNSCH.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
 						}
 					}
 				}
@@ -4357,19 +4357,19 @@ namespace Janus.Windows.UI.Internal
 							if (item.c() || item.d() || cat)
 							{
 								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
-								JNSCH.DrawTriangle(graphics, 10, arrowBounds, 1, grayPen);
+								DrawingHelper.DrawTriangle(graphics, 10, arrowBounds, 1, grayPen);
 								grayPen.Dispose();
 								grayPen = null;
 							}
 							else
 							{
-								JNSCH.DrawTriangle3D(graphics, 10, arrowBounds, 1, backColor);
+								DrawingHelper.DrawTriangle3D(graphics, 10, arrowBounds, 1, backColor);
 							}
 						}
 						else
 						{
 							System.Drawing.Pen arrowPen = new System.Drawing.Pen(foreColor);
-							JNSCH.DrawTriangle(graphics, 10, arrowBounds, 1, arrowPen);
+							DrawingHelper.DrawTriangle(graphics, 10, arrowBounds, 1, arrowPen);
 							arrowPen.Dispose();
 							arrowPen = null;
 						}
@@ -4391,20 +4391,20 @@ namespace Janus.Windows.UI.Internal
 							if (item.c() || item.d() || cat)
 							{
 								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
-								JNSCH.a(graphics, 17, arrowBounds, 1, grayPen);
+								DrawingHelper.a(graphics, 17, arrowBounds, 1, grayPen);
 								grayPen.Dispose();
 								grayPen = null;
 							}
 							else
 							{
-								JNSCH.a(graphics, 17, arrowBounds, 1, backColor);
+								DrawingHelper.a(graphics, 17, arrowBounds, 1, backColor);
 							}
 							
 						}
 						else
 						{
 							System.Drawing.Pen arrowPen = new System.Drawing.Pen(foreColor);
-							JNSCH.a(graphics, 17, arrowBounds, 1, arrowPen);
+							DrawingHelper.a(graphics, 17, arrowBounds, 1, arrowPen);
 							arrowPen.Dispose();
 							arrowPen = null;
 						}
@@ -4446,11 +4446,11 @@ namespace Janus.Windows.UI.Internal
 						a(graphics, item, imageBounds, style, SystemColors.Control);
 					}
 					
-					System.Drawing.Image checkImage = JNSCH.a(global::b.a("ᒬᓑᓎᓌᓔᒗᓋᓖᓙ"));
+					System.Drawing.Image checkImage = DrawingHelper.a(global::b.a("ᒬᓑᓎᓌᓔᒗᓋᓖᓙ"));
 					
 					if (checkImage != null)
 					{
-						JNSCH.a(graphics, checkImage, imageBounds, foreColor);
+						DrawingHelper.a(graphics, checkImage, imageBounds, foreColor);
 					}
 				}
 			}
@@ -4483,7 +4483,7 @@ namespace Janus.Windows.UI.Internal
 					if (cav != VisualStyle.Standard && (button.c() || button.d()) && !byx)
 					{
 						System.Drawing.Pen borderPen = new System.Drawing.Pen(borderColor);
-						JNSCH.a(graphics, borderPen, bounds);
+						DrawingHelper.a(graphics, borderPen, bounds);
 						borderPen.Dispose();
 						borderPen = null;
 					}
@@ -4513,7 +4513,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					Brush lineBrush = new System.Drawing.SolidBrush(JNSCH.a(foreColor, backColor, 0.2f));
+					Brush lineBrush = new System.Drawing.SolidBrush(DrawingHelper.a(foreColor, backColor, 0.2f));
 					linePen = new Pen(lineBrush);
 					lineBrush.Dispose();
 					lineBrush = null;
@@ -4538,10 +4538,10 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cav == VisualStyle.Standard && button.c() && button.c())
 				{
-					JNSCH.a(graphics, SystemColors.Control, SystemColors.ControlDark, bounds, BorderStyle.RaisedLight3D);
+					DrawingHelper.a(graphics, SystemColors.Control, SystemColors.ControlDark, bounds, BorderStyle.RaisedLight3D);
 				}
 				
-				image = JNSCH.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
+				image = DrawingHelper.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
 				
 				if (cav == VisualStyle.Office2003)
 				{
@@ -4553,18 +4553,18 @@ namespace Janus.Windows.UI.Internal
 			}
 			else if (button.bok == global::b.a("ᒫᓘᓝᓝᓘᓖᒻᓎᓋᓊᓛ"))
 			{
-				image = JNSCH.a(global::b.a("ᒭᓘᓠᓗᒪᓛᓛᓘᓠᒗᓋᓖᓙ"));
+				image = DrawingHelper.a(global::b.a("ᒭᓘᓠᓗᒪᓛᓛᓘᓠᒗᓋᓖᓙ"));
 			}
 			else if (button.bok == global::b.a("ᒽᓘᓙᒻᓎᓋᓊᓛ"))
 			{
-				image = JNSCH.a(global::b.a("ᒾᓙᒪᓛᓛᓘᓠᒗᓋᓖᓙ"));
+				image = DrawingHelper.a(global::b.a("ᒾᓙᒪᓛᓛᓘᓠᒗᓋᓖᓙ"));
 			}
 			
 			if (image != null)
 			{
 				bounds = button.bol;
 				
-				JNSCH.a(graphics, image, bounds, foreColor);
+				DrawingHelper.a(graphics, image, bounds, foreColor);
 			}
 		}
 		
@@ -4590,11 +4590,11 @@ namespace Janus.Windows.UI.Internal
 			Color surroundColor;
 			if (cas == null)
 			{
-				surroundColor = JNSCH.a(byz.ImageAreaFormatStyle.GetRenderingBackColor(), byz.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
+				surroundColor = DrawingHelper.a(byz.ImageAreaFormatStyle.GetRenderingBackColor(), byz.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
 			}
 			else
 			{
-				surroundColor = JNSCH.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.5f);
+				surroundColor = DrawingHelper.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.5f);
 			}
 			
 			gradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(path);

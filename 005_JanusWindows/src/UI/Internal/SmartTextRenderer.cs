@@ -1,4 +1,4 @@
-// Draws and measures the panels' caption and tab texts on one line, through the text format JNSAW
+// Draws and measures the panels' caption and tab texts on one line, through the text format TextFormat
 // (GDI or GDI+), under the names the panel painters and tabs use.
 using System;
 using System.Drawing;
@@ -7,11 +7,11 @@ namespace Janus.Windows.UI.Internal
 {
 	internal class SmartTextRenderer : IDisposable
 	{
-		private JNSAW _format;
+		private TextFormat _format;
 
 		internal SmartTextRenderer(bool useGdi)
 		{
-			this._format = new JNSAW(useGdi);
+			this._format = new TextFormat(useGdi);
 			this._format.a(false);
 		}
 

@@ -44,7 +44,7 @@ namespace Janus.Windows.UI.Internal
                 int value = 0;
                 if (theme != IntPtr.Zero && BRARORA.GetThemeColor(theme, 0, 0, TMT_FILLCOLOR, ref value) == IntPtr.Zero)
                     return ColorTranslator.FromWin32(value);
-                return JNSCH.BlendColors(SystemColors.Control, SystemColors.Window, 0.21f);
+                return DrawingHelper.BlendColors(SystemColors.Control, SystemColors.Window, 0.21f);
             }
         }
 
@@ -91,7 +91,7 @@ namespace Janus.Windows.UI.Internal
         // look starts from Control a half towards Window.
         internal static void DrawOutlookGradientRectangle(Graphics g, Rectangle rect, bool office2003)
         {
-            Color top = office2003 ? JNSCH.BlendColors(SystemColors.Control, SystemColors.Window, 0.5f) : SystemColors.Window;
+            Color top = office2003 ? DrawingHelper.BlendColors(SystemColors.Control, SystemColors.Window, 0.5f) : SystemColors.Window;
             Color bottom = SystemColors.Control;
             IntPtr barTheme = BRARORA.OpenThemeData(IntPtr.Zero, "EXPLORERBAR");
             if (barTheme != IntPtr.Zero)
@@ -119,8 +119,8 @@ namespace Janus.Windows.UI.Internal
                 return;
             }
             if (office2003)
-                FillGradient(g, rect, JNSCH.BlendColors(SystemColors.Control, SystemColors.Window, 0.15f),
-                    JNSCH.BlendColors(SystemColors.Control, SystemColors.Window, 0.2f));
+                FillGradient(g, rect, DrawingHelper.BlendColors(SystemColors.Control, SystemColors.Window, 0.15f),
+                    DrawingHelper.BlendColors(SystemColors.Control, SystemColors.Window, 0.2f));
             else
                 g.FillRectangle(SystemBrushes.Window, rect);
         }

@@ -143,13 +143,13 @@ namespace Janus.Windows.UI.StatusBar
 		#region Public properties
 
 		/// <summary>
-		/// True only when the control returned by JNSCH.b is a Form in the Normal state with a
+		/// True only when the control returned by DrawingHelper.b is a Form in the Normal state with a
 		/// Sizable or SizableToolWindow border. Maximized or minimized forms and fixed borders get
 		/// no grip.
 		/// </summary>
 		private bool MustDrawGrip()
 		{
-			Control parent = JNSCH.b(this);
+			Control parent = DrawingHelper.b(this);
 			if (parent != null && parent is Form)
 			{
 				Form parentForm = parent as Form;

@@ -58,7 +58,7 @@ namespace Janus.Windows.UI.StatusBar
 		protected override void OnParentChanged(EventArgs e)
 		{
 			base.OnParentChanged(e);
-			System.Windows.Forms.Form parentForm = JNSCH.a(this);
+			System.Windows.Forms.Form parentForm = DrawingHelper.a(this);
 			SetParentForm(parentForm);
 		}
 
@@ -80,7 +80,7 @@ namespace Janus.Windows.UI.StatusBar
 
 					if (_windowSize != Size.Empty)
 					{
-						Control c = JNSCH.b(this);
+						Control c = DrawingHelper.b(this);
 						c.Size = _windowSize;
 					}
 
@@ -172,7 +172,7 @@ namespace Janus.Windows.UI.StatusBar
 					Size sizeDelta = new Size(_windowLocation.X - loc.X,
 						_windowLocation.Y - loc.Y);
 
-					Control c = JNSCH.b(this);
+					Control c = DrawingHelper.b(this);
 
 					Size newSize
 						= new Size(c.Size.Width - sizeDelta.Width,
@@ -354,7 +354,7 @@ namespace Janus.Windows.UI.StatusBar
 			if(this._resizeGrip != null && _resizeGrip.bol.Contains(e.X, e.Y))
 			{
 				_windowLocation = System.Windows.Forms.Cursor.Position;
-				_windowSize = JNSCH.b(this).Size;
+				_windowSize = DrawingHelper.b(this).Size;
 			}
 
 		}

@@ -43,7 +43,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 			if (imagePanel != null || panel.Icon != null)
 			{
-				JNSCH.a(g, panel.Icon, imagePanel, imageIndex, ImageList, imageRectangle, base.Enabled, false, false, fadedColor, this.VisualStyle, UseWindowsThemes, (System.Drawing.Imaging.ImageAttributes)null);
+				DrawingHelper.a(g, panel.Icon, imagePanel, imageIndex, ImageList, imageRectangle, base.Enabled, false, false, fadedColor, this.VisualStyle, UseWindowsThemes, (System.Drawing.Imaging.ImageAttributes)null);
 				return true;
 			}
 			else return false;
@@ -57,7 +57,7 @@ namespace Janus.Windows.UI.StatusBar
 			gripRectangle.X += 2;
 			gripRectangle.Height -= 3;
 
-			JNSCH.a(g, defaultStyle, gripRectangle, gripRectangle);
+			DrawingHelper.a(g, defaultStyle, gripRectangle, gripRectangle);
 
 			Pen p1 = SystemPens.ControlDark;
 			Pen p2 = SystemPens.ControlLightLight;
@@ -97,7 +97,7 @@ namespace Janus.Windows.UI.StatusBar
 			// In a themed paint the panel background is left to the theme.
 			if (themedPainter == null)
 			{
-				JNSCH.a(g, panelStyle, panel.bounds, panel.bounds);
+				DrawingHelper.a(g, panelStyle, panel.bounds, panel.bounds);
 			}
 
 			if (panel.PanelType == StatusBarPanelType.Item || panel.PanelType == StatusBarPanelType.ToggleKeyState)
@@ -172,11 +172,11 @@ namespace Janus.Windows.UI.StatusBar
 						color = this.BackColor;
 
 					if (_visualStyle == VisualStyle.Standard)
-						JNSCH.a(g, color, GetPanelBorderColor(panel), panel.bounds, Janus.Windows.UI.BorderStyle.SunkenLight3D);
+						DrawingHelper.a(g, color, GetPanelBorderColor(panel), panel.bounds, Janus.Windows.UI.BorderStyle.SunkenLight3D);
 					else if (_visualStyle == VisualStyle.OfficeXP)
 					{
 						Pen pen = new Pen(GetPanelBorderColor(panel));
-						JNSCH.a(g, pen, panel.bounds);
+						DrawingHelper.a(g, pen, panel.bounds);
 						pen.Dispose();
 						pen = null;	
 					}
@@ -184,7 +184,7 @@ namespace Janus.Windows.UI.StatusBar
 					{
 						Color borderColor = GetPanelBorderColor(panel);
 						Pen pen = new Pen(borderColor);
-						JNSCH.a(g, pen, panel.bounds);
+						DrawingHelper.a(g, pen, panel.bounds);
 						pen.Dispose();
 						pen = null;
 					}
@@ -245,7 +245,7 @@ namespace Janus.Windows.UI.StatusBar
 
 				if (this.VisualStyle == VisualStyle.Office2003)
 				{
-					Color gradientStartColor = JNSCH.a(System.Drawing.SystemColors.Control,
+					Color gradientStartColor = DrawingHelper.a(System.Drawing.SystemColors.Control,
 						System.Drawing.SystemColors.Window, .2f);
 					Rectangle rectangle = this.ClientRectangle;
 

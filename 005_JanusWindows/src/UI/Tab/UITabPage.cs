@@ -124,7 +124,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 	#region Fields
 
 	/// <summary>
-	/// Cached bitmap passed by reference to JNSCH.PaintRoundedRectangle in the themed paint path.
+	/// Cached bitmap passed by reference to DrawingHelper.PaintRoundedRectangle in the themed paint path.
 	/// It is released on resize, visibility change and dispose so it is rebuilt at the current
 	/// size.
 	/// </summary>
@@ -748,21 +748,21 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     						// Top and Left keep the original color as the start and a 0.35 blend
     						// with the window color as the end. Bottom and Right swap the two,
     						// mirroring the gradient for strips on the opposite side.
-    						backColorGradient = JNSCH.Blend(backColor, SystemColors.Window, 0.35f);
+    						backColorGradient = DrawingHelper.Blend(backColor, SystemColors.Window, 0.35f);
     						gradientMode = BackgroundGradientMode.Vertical;
     						break;
     					case TabStripAlignment.Bottom:
     						backColorGradient = backColor;
-    						backColor = JNSCH.Blend(backColor, SystemColors.Window, 0.35f);
+    						backColor = DrawingHelper.Blend(backColor, SystemColors.Window, 0.35f);
     						gradientMode = BackgroundGradientMode.Vertical;
     						break;
     					case TabStripAlignment.Left:
-    						backColorGradient = JNSCH.Blend(backColor, SystemColors.Window, 0.35f);
+    						backColorGradient = DrawingHelper.Blend(backColor, SystemColors.Window, 0.35f);
     						gradientMode = BackgroundGradientMode.Horizontal;
     						break;
     					case TabStripAlignment.Right:
     						backColorGradient = backColor;
-    						backColor = JNSCH.Blend(backColor, SystemColors.Window, 0.35f);
+    						backColor = DrawingHelper.Blend(backColor, SystemColors.Window, 0.35f);
     						gradientMode = BackgroundGradientMode.Horizontal;
     						break;
     				}
@@ -772,7 +772,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     			tmpStyle.BackgroundGradientMode = gradientMode;
     			tmpStyle.BackColor = backColor;
     			
-    			JNSCH.PaintRectangle(e.Graphics, tmpStyle, e.ClipRectangle, this.ClientRectangle);
+    			DrawingHelper.PaintRectangle(e.Graphics, tmpStyle, e.ClipRectangle, this.ClientRectangle);
     			// The temporary style is freed once painting is done, here and in the plain path
     			// below.
     			tmpStyle.Dispose();
@@ -794,7 +794,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     			// inherited back color.
     			if (format.BackColor.IsEmpty) format.BackColor = this.GetBackColor();
     
-    			JNSCH.PaintRectangle(e.Graphics, format, e.ClipRectangle, this.ClientRectangle);
+    			DrawingHelper.PaintRectangle(e.Graphics, format, e.ClipRectangle, this.ClientRectangle);
     			
     			format.Dispose();
     		}

@@ -119,7 +119,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The edge that the drag holds follows the pointer; the window keeps a minimum of its border and caption.
 		private void Resize(Point screen)
 		{
-			JNSX floater = this.bar.Floater;
+			FloatingForm floater = this.bar.Floater;
 			if (floater == null)
 				return;
 			int dx = screen.X - this.start.X;

@@ -498,7 +498,7 @@ namespace Janus.Windows.UI.CommandBars
 
         #region Float
         [Browsable(false)]
-        internal JNSX Floater
+        internal FloatingForm Floater
         {
             get { return zn; }
             set
@@ -510,7 +510,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (zn != null)
                     {
-                        JNSX oldFloater = zn;
+                        FloatingForm oldFloater = zn;
                         zn = value;
                         oldFloater.Dispose();
                     }
@@ -606,7 +606,7 @@ namespace Janus.Windows.UI.CommandBars
                                     // and stored, the same sequence SetClose uses.
                                     if (CommandManager != null && !IsClosed)
                                     {
-                                        JNSX floater = new JNSX(this);
+                                        FloatingForm floater = new FloatingForm(this);
                                         Size = this.FloatingSize;
                                         floater.a(this.FloatingLocation);
                                         zn = floater;
@@ -750,7 +750,7 @@ namespace Janus.Windows.UI.CommandBars
                         CommandManager != null &&
                         zn == null)
                     {
-                        JNSX floater = new JNSX(this);
+                        FloatingForm floater = new FloatingForm(this);
                         Size = this.FloatingSize;
                         floater.a(this.FloatingLocation);
                         zn = floater;

@@ -430,7 +430,7 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
-            // yk is set while the JNSX below is created, so Visible changes caused by that
+            // yk is set while the FloatingForm below is created, so Visible changes caused by that
             // creation come back here and return at once.
             if (this.yk)
                 return;
@@ -445,7 +445,7 @@ namespace Janus.Windows.UI.CommandBars
                 this.zt = !this.Visible;
 
             // A floating bar without yb that becomes visible with no ancestor and has a
-            // CommandManager but no zn gets a new JNSX. Size is taken from FloatingSize before zn
+            // CommandManager but no zn gets a new FloatingForm. Size is taken from FloatingSize before zn
             // is set, the window is placed at FloatingLocation, and Z() runs after yk is cleared.
             if (this.zp == BarsDockStyle.Floating && !this.yb)
             {
@@ -455,7 +455,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // create top level control for this instance
                         this.yk = true;
-                        JNSX window = new JNSX(this);
+                        FloatingForm window = new FloatingForm(this);
                         this.Size = this.FloatingSize;
                         this.zn = window;
                         window.a(this.FloatingLocation);

@@ -63,8 +63,8 @@ namespace Janus.Windows.UI.CommandBars
 				actualView = View.SmallIcons;
 				il = GetImageList(actualView, element.Command);
 			}
-			Image lsourceImage = JNSCH.GetImage(il, element, actualView);
-			int num = JNSCH.GetImageIndex(il, element, actualView);
+			Image lsourceImage = DrawingHelper.GetImage(il, element, actualView);
+			int num = DrawingHelper.GetImageIndex(il, element, actualView);
 			// When neither an icon nor an image-list image exists, nothing is drawn.
 			if (lsourceImage != null)
 			{

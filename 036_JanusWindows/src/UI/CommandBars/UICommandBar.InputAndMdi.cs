@@ -204,7 +204,7 @@ namespace Janus.Windows.UI.CommandBars
 					// activated in either case.
 					if (element.IsKeyboardFocus)
 					{
-						Form active = JNSCH.FindParentForm(this);
+						Form active = DrawingHelper.FindParentForm(this);
 						setFocus = (active == null || !active.ContainsFocus);
                         ActivateControl(element);
 					}
@@ -324,7 +324,7 @@ namespace Janus.Windows.UI.CommandBars
                     bool setFocus = true;
 					if (element.IsKeyboardFocus)
 					{
-						Form active = JNSCH.FindParentForm(this);
+						Form active = DrawingHelper.FindParentForm(this);
 						setFocus = (active == null || !active.ContainsFocus);
                         ActivateControl(element);
 					}
@@ -803,7 +803,7 @@ namespace Janus.Windows.UI.CommandBars
                     zt = !this.Visible;
             }
 
-            Form form = JNSCH.FindParentForm(this);
+            Form form = DrawingHelper.FindParentForm(this);
             HostForm = form;
         }
 

@@ -323,7 +323,7 @@ namespace Janus.Windows.UI.CommandBars
 						// paints the button.
 						formatStyle.BackColor = abp;
 					}
-					JNSCH.DrawButtonBorders(g, (JNSCK)command, null, D(), formatStyle, hot, pressed);
+					DrawingHelper.DrawButtonBorders(g, (JNSCK)command, null, D(), formatStyle, hot, pressed);
 					formatStyle.czo();
 				}
 			}
@@ -389,7 +389,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Unless Y() is true, it then draws the image, except in Text style, and the non-empty
 		/// caption in HighlightText, except in Image style.
 		/// </summary>
-		private void a(Graphics g, CommandItem command, Font font, JNSAW format)
+		private void a(Graphics g, CommandItem command, Font font, TextFormat format)
 		{
 			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, z())))
 			{
@@ -427,7 +427,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (!hot && command.cdo.IsChecked)
 					{
-						Brush brush = JNSCH.CreateShadowBrush(backColor);
+						Brush brush = DrawingHelper.CreateShadowBrush(backColor);
 						if (brush != null)
 						{
 							g.FillRectangle(brush, command.cdl);
@@ -463,7 +463,7 @@ namespace Janus.Windows.UI.CommandBars
 					}
 					if (!hot && command.cdo.IsChecked)
 					{
-						Brush brush = JNSCH.CreateShadowBrush(backColor);
+						Brush brush = DrawingHelper.CreateShadowBrush(backColor);
 						if (brush != null)
 						{
 							g.FillRectangle(brush, buttonBounds);
@@ -758,7 +758,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// part as Near, Center or Far, and a() receives the left, centre or right part the same
 		/// way. Any other value leaves format unchanged.
 		/// </summary>
-		private void a(ref JNSAW format, UICommand command)
+		private void a(ref TextFormat format, UICommand command)
 		{
 			ContentAlignment alignment = command.M();
 			switch (alignment)
@@ -807,7 +807,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// helpers, then the drop-down arrow, and finally the image and caption. The caption comes
 		/// last so that it lies over the background.
 		/// </summary>
-		internal void a(Graphics g, JNSBP painter, CommandItem command, ImagesState stateStyles, JNSAW format, Rectangle paintBounds)
+		internal void a(Graphics g, JNSBP painter, CommandItem command, ImagesState stateStyles, TextFormat format, Rectangle paintBounds)
 		{
 			// A command is pushed when d() or IsChecked is true, or when it is aaf.
 			bool pushed = command.d() || command.cdo.IsChecked;
@@ -982,7 +982,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// unless ai() is also true. An empty style back colour falls back to abp, which is first
 		/// set from the system Control colour if it is empty.
 		/// </summary>
-		private void a(Graphics g, CommandItem command, UIFormatStyle style, JNSAW format)
+		private void a(Graphics g, CommandItem command, UIFormatStyle style, TextFormat format)
 		{
 			CommandStyle commandStyle = d(command.cdo);
 			if (!command.cdo.Y() || !zj || command.cdo.RuntimeShowTextInContainers)

@@ -36,7 +36,7 @@ namespace Janus.Windows.UI.CommandBars
         /// the first overflow every later command goes to abm. The method then sets the thickness,
         /// positions abq and assigns Size.
         /// </summary>
-        private void PushCaptionCommands(Graphics g, JNSAW painter, UIStateStyles style,
+        private void PushCaptionCommands(Graphics g, TextFormat painter, UIStateStyles style,
                                          int startOffset, int currentOffset, int barLength,
                                          int captionWidth, int startCaption, bool includeNonDisplayableCommands)
         {
@@ -345,7 +345,7 @@ namespace Janus.Windows.UI.CommandBars
         /// is the thickness and currentOffset the running y. The caption goes below the commands
         /// and the bar is always resized to currentOffset+1 in height.
         /// </summary>
-        private void PushVerticalCommands(Graphics g, JNSAW painter, UIStateStyles style, 
+        private void PushVerticalCommands(Graphics g, TextFormat painter, UIStateStyles style, 
                                          int startOffset, int currentOffset, int barLength,
                                          int captionWidth, int startCaption, bool includeNonDisplayableCommands)
         {
@@ -603,7 +603,7 @@ namespace Janus.Windows.UI.CommandBars
         /// PushCaptionCommands. Every pass starts with a fresh overflow list abm and cleared abh
         /// and abn. After layout the bar is handed to x().AddControl when x() exists.
         /// </summary>
-        private void DrawMask(Graphics g, JNSAW painter, UIStateStyles state, bool includeNonVisible)
+        private void DrawMask(Graphics g, TextFormat painter, UIStateStyles state, bool includeNonVisible)
         {
             this.yd=false;
             this.abh = null;
@@ -1178,9 +1178,9 @@ namespace Janus.Windows.UI.CommandBars
         /// switched on when there is no CommandManager or UseMnemonic is true. OnPaint calls cyt on
         /// it when painting ends.
         /// </summary>
-        private JNSAW GetClipper()
+        private TextFormat GetClipper()
         {
-            JNSAW clip = new JNSAW(!k());
+            TextFormat clip = new TextFormat(!k());
 
             clip.a(false);
             clip.a(StringAlignment.Center);
@@ -1209,7 +1209,7 @@ namespace Janus.Windows.UI.CommandBars
             this.acc = -1;
             this.acb=false;
 
-            JNSAW clip = GetClipper();
+            TextFormat clip = GetClipper();
 
             UIStateStyles drawStates = this.Y();
             // b gets true for Office2007, or when s() holds and JNSAT.a(w()) agrees, and false

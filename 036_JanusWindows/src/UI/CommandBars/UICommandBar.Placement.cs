@@ -1022,7 +1022,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Runs the full overload with Near alignment. startX is passed for both ref arguments, so
         /// the caller's horizAlignStart is the start on either path.
         /// </summary>
-        internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, int horizAlignStart, int vertAlignStart, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, int horizAlignStart, int vertAlignStart, TextFormat textSize, UIFormatStyle formatStyle)
         {
             int startX = horizAlignStart;
             return CalculateCommandBounds(g, item, ref startX, ref startX, vertAlignStart, CommandAlignment.Near, textSize, formatStyle);
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.UI.CommandBars
         /// cell size, and moves the running start: forward by the item's height for Near alignment,
         /// or backward for Far.
         /// </summary>
-        internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, TextFormat textSize, UIFormatStyle formatStyle)
         {
             UICommand command = item.cdo;
             CommandStyle commandStyle = GetStyle(command);
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Runs CalculateCommandBounds2 with Near alignment, starting at horizAlignStart on either
         /// path.
         /// </summary>
-        internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, int horizAlignStart, int vertAlignStart, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, int horizAlignStart, int vertAlignStart, TextFormat textSize, UIFormatStyle formatStyle)
         {
             int startX = horizAlignStart;
             return this.CalculateCommandBounds2(g, item, ref startX, ref startX, vertAlignStart, CommandAlignment.Near, textSize, formatStyle);
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Measures one command for layout along X. It works like CalculateCommandBounds with width
         /// and height swapped, uses a minimum of 19 by 19, and also sizes a hosted control.
         /// </summary>
-        internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, JNSAW textSize, UIFormatStyle formatStyle)
+        internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, TextFormat textSize, UIFormatStyle formatStyle)
         {
             UICommand command = item.cdo;
             CommandStyle commandStyle = GetStyle(command);
@@ -1428,7 +1428,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             Graphics g = CreateGraphics();
-            JNSAW textSize = av();
+            TextFormat textSize = av();
             UIStateStyles stateStyles = GetStateStyles();
 
             // The measuring pass b(...) gets the Graphics and the textSize object from av().

@@ -1,7 +1,7 @@
 /*
  * Measures a command bar's visible commands, plus an optional control box built from a generated
  * command, and lays them out into rows; it then places each item's rectangles and hosted controls
- * and resizes the bar. The main pass a(Graphics, JNSAW, UIStateStyles) measures items into ye and
+ * and resizes the bar. The main pass a(Graphics, TextFormat, UIStateStyles) measures items into ye and
  * splits them into groups at commands for which ag() is true. It derives a row length and row
  * count and hands the groups to ArrangeRows. ArrangeRows fills the abh row list using FitsInRow,
  * TryPlaceSeparatorRow and MoveCommandsToRow, then offsets items with ArrangeHorizontalRow or
@@ -189,7 +189,7 @@ namespace Janus.Windows.UI.CommandBars
         /// size and finally places abr, abq and abs. When zn and zq are both null it returns right
         /// after clearing ye, leaving the bar's size untouched.
         /// </summary>
-        private void a(Graphics graphics, JNSAW painter, UIStateStyles styles)
+        private void a(Graphics graphics, TextFormat painter, UIStateStyles styles)
         {
             // ye is cleared first so it holds only the items created in this pass: the control-box
             // item and the visible commands.
@@ -1227,7 +1227,7 @@ namespace Janus.Windows.UI.CommandBars
         /// bottom 300, Top 250 and ak() 80 give a new top of 220; if that is not above L().b(this),
         /// d(220) is called and no layout happens.
         /// </summary>
-        internal void a(Graphics graphics, JNSAW painter, UIStateStyles styles, bool limitToRebar)
+        internal void a(Graphics graphics, TextFormat painter, UIStateStyles styles, bool limitToRebar)
         {
             if (zq.ayc.Height <= 0)
                 return;

@@ -107,7 +107,7 @@ namespace Janus.Windows.UI.CommandBars
         private Form ownerForm;
         private Form mdiChildForm;
         private bool handlersAttached;
-        internal JNSX floatingForm;
+        internal FloatingForm floatingForm;
         private bool mergedState;
         private UICommand mdiCommand;
 
@@ -710,7 +710,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return JNSCH.FindParentForm(this);
+                return DrawingHelper.FindParentForm(this);
             }
         }
 

@@ -56,7 +56,7 @@ namespace Janus.Windows.UI.Design
 			if (this.Component != null)
 			{
 				Janus.Windows.UI.CommandBars.UICommandManager commandManager = (Janus.Windows.UI.CommandBars.UICommandManager)this.Component;
-				foreach (Janus.Windows.UI.CommandBars.JNSX current in commandManager.D())
+				foreach (Janus.Windows.UI.CommandBars.FloatingForm current in commandManager.D())
 				{
 					current.Hide();
 				}
@@ -68,7 +68,7 @@ namespace Janus.Windows.UI.Design
 			if (this.Component != null)
 			{
 				Janus.Windows.UI.CommandBars.UICommandManager commandManager = (Janus.Windows.UI.CommandBars.UICommandManager)this.Component;
-				foreach (Janus.Windows.UI.CommandBars.JNSX current in commandManager.D())
+				foreach (Janus.Windows.UI.CommandBars.FloatingForm current in commandManager.D())
 				{
 					current.Show();
 				}

@@ -114,7 +114,7 @@ namespace Janus.Windows.UI.Internal
             bounds = JNSCB.DrawBorder(g, SystemPens.ControlDarkDark, bounds);			//Draw border
             
             // Text
-            JNSAW flags = new JNSAW(!useGDIPlusTextRendering);
+            TextFormat flags = new TextFormat(!useGDIPlusTextRendering);
             flags.Align = StringAlignment.Near;
             flags.LineAlign = StringAlignment.Center;
             flags.NoWrap = Opaque;
@@ -183,7 +183,7 @@ namespace Janus.Windows.UI.Internal
             Size sizeNeeded;
             IntPtr hDC = NativeMethods.GetDC(IntPtr.Zero);
             Graphics g = JNSCB.FromHDC(hDC);
-            JNSAW flags = new JNSAW(!useGDIPlusTextRendering);
+            TextFormat flags = new TextFormat(!useGDIPlusTextRendering);
             flags.Align = StringAlignment.Near;
             flags.LineAlign = StringAlignment.Center;
             flags.NoWrap = Opaque;

@@ -18,7 +18,7 @@ namespace Janus.Windows.UI.Internal
 
 		private UIFormatStyle baseFormatStyle;
 
-		private JNSAW textRenderer;
+		private TextFormat textRenderer;
 
 		private System.Drawing.Font font;
 
@@ -72,7 +72,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (this.textRenderer == null)
 			{
-				this.textRenderer = new JNSAW(!this.commandManager.UseCompatibleTextRendering);
+				this.textRenderer = new TextFormat(!this.commandManager.UseCompatibleTextRendering);
 				this.textRenderer.a(false);
 				this.textRenderer.a(StringAlignment.Near);
 				this.textRenderer.b(StringAlignment.Center);

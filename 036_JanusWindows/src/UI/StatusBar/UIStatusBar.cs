@@ -918,7 +918,7 @@ namespace Janus.Windows.UI.StatusBar
 			this.ImageSize = new Size(16, 16);
 		}
 		
-		private int GetContentWidth(Graphics graphics, UIStatusBarPanel panel, JNSAW formatString, UIFormatStyle style)
+		private int GetContentWidth(Graphics graphics, UIStatusBarPanel panel, TextFormat formatString, UIFormatStyle style)
 		{
 			// Compute the width of the panel contents
 			int contentWidth = this.GetImageSize(panel).Width;
@@ -945,7 +945,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		private int GetPanelWidth(Graphics graphics, UIStatusBarPanel panel, JNSAW formatString, UIFormatStyle style)
+		private int GetPanelWidth(Graphics graphics, UIStatusBarPanel panel, TextFormat formatString, UIFormatStyle style)
 		{
 			if (panel.AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Contents)
 			{
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		private void LayoutPanel(Graphics graphics, UIStatusBarPanel panel, UIFormatStyle style, JNSAW formatString, int pos)
+		private void LayoutPanel(Graphics graphics, UIStatusBarPanel panel, UIFormatStyle style, TextFormat formatString, int pos)
 		{
 			int top = 2;
 			int height = this.ClientRectangle.Height - 4;
@@ -1096,7 +1096,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		private void ComputeLayout(Graphics graphics, JNSAW formatString, UIFormatStyle style)
+		private void ComputeLayout(Graphics graphics, TextFormat formatString, UIFormatStyle style)
 		{
 			int availableWidth = Width - 3;
 			if (this.CanShowSizeGrip)
@@ -1715,9 +1715,9 @@ namespace Janus.Windows.UI.StatusBar
 			return panel.BorderColor;
 		}
 		
-		private JNSAW CreateFormatString()
+		private TextFormat CreateFormatString()
 		{
-			JNSAW format = new JNSAW(!this.UseCompatibleTextRendering);
+			TextFormat format = new TextFormat(!this.UseCompatibleTextRendering);
 			format.a(false);
 			format.b(StringAlignment.Center);
 			
@@ -1734,7 +1734,7 @@ namespace Janus.Windows.UI.StatusBar
 				this.UpdateToggleKeyStates();
 			}
 			
-			JNSAW formatString = this.CreateFormatString();
+			TextFormat formatString = this.CreateFormatString();
 			UIFormatStyle rclCopy = new UIFormatStyle(this.PanelsFormatStyle);
 			
 			Region savedClip = null, previousClip = null;
@@ -1909,7 +1909,7 @@ namespace Janus.Windows.UI.StatusBar
 			lightPen.Dispose();
 		}
 		
-		private void PaintPanel(Graphics g, UIStatusBarPanel panel, UIFormatStyle style, JNSAW formatString)
+		private void PaintPanel(Graphics g, UIStatusBarPanel panel, UIFormatStyle style, TextFormat formatString)
 		{
 			// Get the style needed
 			UIFormatStyle panelStyle = style.a(panel.FormatStyle);

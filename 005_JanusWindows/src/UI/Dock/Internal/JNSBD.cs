@@ -229,7 +229,7 @@ namespace Janus.Windows.UI.Dock.Internal
             if (m_ctl != null && dockCtl != null)
             {
                 IntPtr hdc = BRARORA.GetWindowDC(m_ctl.Handle);
-                Graphics g = JNSCH.FromWin32Handle(hdc);
+                Graphics g = DrawingHelper.FromWin32Handle(hdc);
                 Rectangle clientRect = m_ctl.Bounds;
                 // Moves the rectangle to window coordinates, origin 0,0, to match the window DC.
                 clientRect.Offset(-clientRect.Left, -clientRect.Top);
@@ -244,7 +244,7 @@ namespace Janus.Windows.UI.Dock.Internal
             int msg, IntPtr wParam, IntPtr lParam)
         {
             // With the menu flag set, these messages are swallowed; otherwise they are forwarded
-            // to the window procedure with the handle of the control JNSCH.FindParent returns for
+            // to the window procedure with the handle of the control DrawingHelper.FindParent returns for
             // m_ctl.
             if (msg == 0x0230 || msg == 0x0234 )
             {
@@ -254,7 +254,7 @@ namespace Janus.Windows.UI.Dock.Internal
                 }
                 else
                 {
-                    Control c = JNSCH.FindParent(m_ctl);
+                    Control c = DrawingHelper.FindParent(m_ctl);
                     return base.WndProc(c.Handle, msg, wParam, lParam);
                 }
             }
@@ -274,12 +274,12 @@ namespace Janus.Windows.UI.Dock.Internal
                     // again and again.
                     IntPtr hdc = BRARORA.BeginPaint(hWnd, ref ps);
 
-                    Graphics g = JNSCH.FromWin32Handle(hdc);
+                    Graphics g = DrawingHelper.FromWin32Handle(hdc);
                     Rectangle useRect = m_ctl.ClientRectangle;
                     if (dockCtl.Visualizer.BackgroundImage != null)
                     {
                         // The visualizer's image is drawn over the client area.
-                        JNSCH.DrawImage(g,dockCtl.Visualizer.BackgroundImage,useRect);
+                        DrawingHelper.DrawImage(g,dockCtl.Visualizer.BackgroundImage,useRect);
                     }
                     else
                     {

@@ -32,7 +32,7 @@ namespace Janus.Windows.UI.Dock.Internal
 
 			if (owner is Control)
 			{
-				this.parentForm = JNSCH.GetParentForm((Control) owner);
+				this.parentForm = DrawingHelper.GetParentForm((Control) owner);
 				if (this.parentForm != null)
 					this.parentForm.Deactivate += this.HandleParentFormDeactivate;
 			}

@@ -141,7 +141,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			Size size = Size.Empty;
 			if (flag)
 			{
-				JNSAW jNSAW = new JNSAW(!this.panel.PanelManager.UseCompatibleTextRendering);
+				TextFormat jNSAW = new TextFormat(!this.panel.PanelManager.UseCompatibleTextRendering);
 				jNSAW.CUNQ(StringAlignment.Center);
 				jNSAW.LXS(false);
 				if (orientation == ItemOrientation.Vertical)

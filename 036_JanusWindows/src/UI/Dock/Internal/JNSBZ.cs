@@ -163,7 +163,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
             SizeF ef1;
 
-            JNSAW saw = new JNSAW(!this.useCompatibleTextRendering);
+            TextFormat saw = new TextFormat(!this.useCompatibleTextRendering);
 			saw.b(StringAlignment.Center);
 			saw.a(false);
 			if (orientation == ItemOrientation.Vertical)
@@ -218,7 +218,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			Size size = Size.Empty;
 			if (flag)
 			{
-				JNSAW saw = new JNSAW(!this.useCompatibleTextRendering);
+				TextFormat saw = new TextFormat(!this.useCompatibleTextRendering);
 				saw.b(StringAlignment.Center);
 				saw.a(false);
 				if (orientation == ItemOrientation.Vertical)

@@ -15,7 +15,7 @@ using Janus.Windows.EditControls;
 
 namespace Janus.Windows.UI
 {
-	internal partial class JNSCH
+	internal partial class DrawingHelper
 	{
 		#region GetOwnerWindow(UIPanelManager)
 		
@@ -697,7 +697,7 @@ namespace Janus.Windows.UI
 						{
 							if (Hot && ! Pushed)
 							{
-								JNSCH.DrawIcon(g, icon, Image, rcIcon);
+								DrawingHelper.DrawIcon(g, icon, Image, rcIcon);
 								rcIcon.Offset(-1, -1);
 							}
 						} 
@@ -770,7 +770,7 @@ namespace Janus.Windows.UI
 										g.DrawImage(Pic, RcIcon, 1, 1, RcIcon.Width, RcIcon.Height, GraphicsUnit.Pixel, Ia);
 										Pic.Dispose();
 										RcIcon.Offset(-2, -2);
-										JNSCH.DrawIcon(g, icon, RcIcon, false, Color.Empty);
+										DrawingHelper.DrawIcon(g, icon, RcIcon, false, Color.Empty);
 						}
 						else if (Image != null)
 						{
@@ -2538,9 +2538,9 @@ namespace Janus.Windows.UI
 			// The light copy is drawn one pixel down and right first, then the dark copy over it,
 			// which gives an embossed look.
 			Rc.Offset(1, 1);
-			JNSCH.DrawTriangle(g, width, Rc, GOT, penLightLight);
+			DrawingHelper.DrawTriangle(g, width, Rc, GOT, penLightLight);
 			Rc.Offset(-1, -1);
-			JNSCH.DrawTriangle(g, width, Rc, GOT, penDark);
+			DrawingHelper.DrawTriangle(g, width, Rc, GOT, penDark);
 
 			penLightLight.Dispose();
 			penLightLight = null;
@@ -2602,9 +2602,9 @@ namespace Janus.Windows.UI
 					penDark = new Pen(ControlPaint.Dark(backColor, 0));
 
 			Rc.Offset(1, 1);
-			JNSCH.DrawVerticalTriangle(g, width, Rc, GOT, penLightLight);
+			DrawingHelper.DrawVerticalTriangle(g, width, Rc, GOT, penLightLight);
 			Rc.Offset(-1, -1);
-			JNSCH.DrawVerticalTriangle(g, width, Rc, GOT, penDark);
+			DrawingHelper.DrawVerticalTriangle(g, width, Rc, GOT, penDark);
 
 			penLightLight.Dispose();
 			penLightLight = null;

@@ -9,7 +9,7 @@ namespace Janus.Windows.UI.Internal
     /// either through GDI (TextRenderer) or through GDI+ (a StringFormat), with the alignment,
     /// wrapping, mnemonic, direction and trimming set on it.
     /// </summary>
-    internal class JNSAW : IDisposable
+    internal class TextFormat : IDisposable
     {
         private readonly bool useGdi;
         private StringFormat format;
@@ -17,7 +17,7 @@ namespace Janus.Windows.UI.Internal
         private bool showMnemonic;
         private RightToLeft rightToLeft = RightToLeft.No;
 
-        internal JNSAW(bool useGdi)
+        internal TextFormat(bool useGdi)
         {
             this.useGdi = useGdi;
             this.format = new StringFormat();

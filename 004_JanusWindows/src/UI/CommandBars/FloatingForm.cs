@@ -12,7 +12,7 @@ using JNSBX = Janus.Windows.UI.Dock.JNSBX;
 
 namespace Janus.Windows.UI.CommandBars
 {
-  internal class JNSX : Form, JNSA
+  internal class FloatingForm : Form, JNSA
   {
     private System.ComponentModel.Container components = null;
     internal Janus.Windows.UI.Internal.JNSCK ns = null;
@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.CommandBars
     private Janus.Windows.UI.Internal.JNSCK pressedItem = null;
     private bool layoutDirty = true;
     private Janus.Windows.UI.Internal.JNSCM renderer = null;
-    public JNSX(UICommandBar commandBar)
+    public FloatingForm(UICommandBar commandBar)
     {
       this.ShowInTaskbar = false;
       this.Size = commandBar.FloatingSize;
@@ -523,8 +523,8 @@ namespace Janus.Windows.UI.CommandBars
         }
         pen.Dispose();
       }
-      JNSAW
-        textPainter = new JNSAW(!this.d().k());
+      TextFormat
+        textPainter = new TextFormat(!this.d().k());
       textPainter.a(false);
       textPainter.b(StringAlignment.Center);
       Rectangle textBounds = this.ns.azn;
@@ -543,8 +543,8 @@ namespace Janus.Windows.UI.CommandBars
     }
     private void PaintCaption(Graphics graphics, UIFormatStyle format, Color backColor)
     {
-      JNSAW
-        textPainter = new JNSAW(!this.d().k());
+      TextFormat
+        textPainter = new TextFormat(!this.d().k());
       textPainter.a(false);
       textPainter.a(StringAlignment.Near);
       textPainter.b(StringAlignment.Center);
@@ -619,7 +619,7 @@ namespace Janus.Windows.UI.CommandBars
           borderColor = this.renderer.J;
         }
         image = JNSCB.a(JNSBX.i());
-        JNSCH.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
+        DrawingHelper.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
         format.dgz();
         if (!borderColor.IsEmpty)
         {
@@ -635,7 +635,7 @@ namespace Janus.Windows.UI.CommandBars
         format = this.commandBar.GetFormatStyle(styles, highlighted, pressed, true, false);
       }
       image = JNSCB.a(JNSBX.i());
-      JNSCH.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
+      DrawingHelper.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
       format.dgz();
     }
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
@@ -693,7 +693,7 @@ namespace Janus.Windows.UI.CommandBars
             format.ForeColor = SystemColors.ControlText;
             borderColor = this.renderer.J;
           }
-          JNSCH.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
+          DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
           format.dgz();
@@ -719,7 +719,7 @@ namespace Janus.Windows.UI.CommandBars
             graphics.FillRectangle(brush, this.dropDownButton.azp);
           }
         }
-        JNSCH.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
+        DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
         format.dgz();

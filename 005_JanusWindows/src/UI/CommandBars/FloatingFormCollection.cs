@@ -1,4 +1,4 @@
-// JNSAI: the manager's list of floating bar windows (JNSX), looked up by their bar's key.
+// FloatingFormCollection: the manager's list of floating bar windows (FloatingForm), looked up by their bar's key.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -13,16 +13,16 @@ using Janus.Windows.UI.Internal;
 namespace Janus.Windows.UI.CommandBars
 {
     [DefaultMember("Item")]
-    internal class JNSAI : CollectionBase
+    internal class FloatingFormCollection : CollectionBase
     {
         private UICommandManager commandManager = null;
 
-        internal JNSAI(UICommandManager commandManager)
+        internal FloatingFormCollection(UICommandManager commandManager)
         {
             this.commandManager = commandManager;
         }
 
-        public void a(JNSX container)
+        public void a(FloatingForm container)
         {
             base.List.Add(container);
         }
@@ -30,7 +30,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Removing a window that is not in the list is ignored instead of throwing.
         /// </summary>
-        public void b(JNSX container)
+        public void b(FloatingForm container)
         {
             if (base.List.Contains(container))
                 base.List.Remove(container);
@@ -40,9 +40,9 @@ namespace Janus.Windows.UI.CommandBars
         /// Returns the first window whose key matches, ignoring case under the invariant culture,
         /// or null when none does.
         /// </summary>
-        public JNSX a(string key)
+        public FloatingForm a(string key)
         {
-            foreach (JNSX commandBarContainer in this)
+            foreach (FloatingForm commandBarContainer in this)
                 if (String.Compare(commandBarContainer.d().Key, key, true, CultureInfo.InvariantCulture) == 0)
                     return commandBarContainer;
 

@@ -1,5 +1,5 @@
-// The JNS-named files call JNSCH's helpers under the short name `a`; each overload here hands on to the
-// JNSCH method of the same signature and job (the callers show which), so no job is written twice.
+// The JNS-named files call DrawingHelper's helpers under the short name `a`; each overload here hands on to the
+// DrawingHelper method of the same signature and job (the callers show which), so no job is written twice.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -9,7 +9,7 @@ using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI
 {
-	internal partial class JNSCH
+	internal partial class DrawingHelper
 	{
 		internal static Color a(Color colorOne, Color colorTwo, float alpha)
 		{
@@ -66,7 +66,7 @@ namespace Janus.Windows.UI
 			return DrawBorders(g, backColor, borderColor, bounds, borderStyle);
 		}
 
-		// JNSCH has no shadow-corner helper of its own: DrawingUtilities draws the bottom corner.
+		// DrawingHelper has no shadow-corner helper of its own: DrawingUtilities draws the bottom corner.
 		internal static void a(Graphics graphics, Point location, int startAlpha, int alphaStep, Color color)
 		{
 			DrawingUtilities.DrawBottomShadowCorner(graphics, location, startAlpha, alphaStep, color);
