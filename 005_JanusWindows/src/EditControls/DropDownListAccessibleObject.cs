@@ -9,9 +9,9 @@ namespace Janus.Windows.EditControls
     /// </summary>
     class DropDownListAccessibleObject: System.Windows.Forms.Control.ControlAccessibleObject
     {
-       private JNSC dropDownList = null;
+       private DropDownList dropDownList = null;
 
-        public DropDownListAccessibleObject(JNSC dropDownList)
+        public DropDownListAccessibleObject(DropDownList dropDownList)
             : base(dropDownList)
         {
             this.dropDownList = dropDownList;

@@ -1,4 +1,4 @@
-// A control that opens a drop-down window (UIComboBase): the drop list JNSC tells it when it closes, and
+// A control that opens a drop-down window (UIComboBase): the drop list DropDownList tells it when it closes, and
 // the menus ask for the drop window's handle.
 using System;
 

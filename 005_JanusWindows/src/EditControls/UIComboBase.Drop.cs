@@ -5,7 +5,7 @@ namespace Janus.Windows.EditControls
 		/// <summary>
 		/// The drop-down list, under the name the combo box (036) uses for it.
 		/// </summary>
-		internal JNSC UIComboBoxDrop
+		internal DropDownList UIComboBoxDrop
 		{
 			get { return this.dropTreeListControl; }
 			set { this.dropTreeListControl = value; }
@@ -14,7 +14,7 @@ namespace Janus.Windows.EditControls
 		/// <summary>
 		/// The drop-down list, under the name the font picker uses for it.
 		/// </summary>
-		internal JNSC dropList
+		internal DropDownList dropList
 		{
 			get { return this.dropTreeListControl; }
 		}

@@ -23,7 +23,7 @@ namespace Janus.Windows.EditControls
 	public partial class UIComboBase :
 		Control,
 		IJanusDropHostControl,
-		JNSA,
+		IControlAppearanceOwner,
 		IFormatStyleOwner,
 		ITextBoxOwner,
 		IRibbonEditControl
@@ -31,7 +31,7 @@ namespace Janus.Windows.EditControls
 		#region Private Members
 
 		internal TextBox textBox;
-		internal JNSC dropTreeListControl;
+		internal DropDownList dropTreeListControl;
 		ContextMenu _contextMenu;
 		private UIBarsLicenseProvider.BarsLicense _runtimeLicenser;
 		private Pen _oneFlatBorderPen;
@@ -121,7 +121,7 @@ namespace Janus.Windows.EditControls
 			// The drop-down controls are created after the text box and before anything reads
 			// them. The VisualStyle setter and OnSystemColorsChanged dereference
 			// listControlDropList without a null check.
-			dropTreeListControl = new JNSC();
+			dropTreeListControl = new DropDownList();
 			dropTreeListControl.IndentWidth = _indentWidth;
 			listControlDropList = new JanusDropListControl();
 			listControlDropList.VisualStyle = _visualStyle;
@@ -248,14 +248,14 @@ namespace Janus.Windows.EditControls
 			base.Dispose(disposing);
 		}
 
-		#region JNSA implementation
+		#region IControlAppearanceOwner implementation
 
-		Pen JNSA.FlatBorderPen
+		Pen IControlAppearanceOwner.FlatBorderPen
 		{
 			get { return oneFlatBorderPen; }
 		}
 
-		void JNSA.OnControlStyleChanged()
+		void IControlAppearanceOwner.OnControlStyleChanged()
 		{
 			Invalidate();
 		}
@@ -887,7 +887,7 @@ namespace Janus.Windows.EditControls
 		/// <returns>The object corresponding to the accessibility instance for this control.</returns>
 		protected override AccessibleObject CreateAccessibilityInstance()
 		{
-			return new JNSM(this);
+			return new UIComboBaseAccessibleObject(this);
 		}
 		#endregion
 

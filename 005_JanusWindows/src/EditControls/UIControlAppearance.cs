@@ -9,7 +9,7 @@ namespace Janus.Windows.EditControls
 {
 	internal class UIControlAppearance
 	{
-		internal JNSA nm;
+		internal IControlAppearanceOwner nm;
 		private ButtonAppearance buttonAppearance = ButtonAppearance.Regular;
 		private Pen controlLightLightPen;
 		private Pen controlDarkPen;
@@ -19,7 +19,7 @@ namespace Janus.Windows.EditControls
 		private Brush controlBrush;
 		private Brush scrollBarBrush;
 
-		internal UIControlAppearance(JNSA owner)
+		internal UIControlAppearance(IControlAppearanceOwner owner)
 		{
 			nm = owner;
 		}

@@ -1713,7 +1713,7 @@ namespace Janus.Windows.EditControls
                 this.UIComboBoxDrop.BackColor = this.ControlAppearance.WindowColor;
                 this.UIComboBoxDrop.SetMaxDropDownItems(this.MaxDropDownItems);
                 this.UIComboBoxDrop.SetMaxDropDownWidth(this.MaxDropDownWidth);
-                // The pop-up list (JNSC) draws with the format styles above; it has no visual style of its own.
+                // The pop-up list (DropDownList) draws with the format styles above; it has no visual style of its own.
                 this.UIComboBoxDrop.UseThemes = this.UseThemes;
                 this.UIComboBoxDrop.ShowDrop(rectangle, this);
                 base.DropListControl(setCapture);

@@ -11,7 +11,7 @@ namespace Janus.Windows.EditControls
     /// Pop-up list shown under a combo box editing control; it draws items itself, scrolls by
     /// FirstItemIndex, and reports closing to the owner passed to a(Rectangle, IJanusDropHostControl).
     /// </summary>
-    internal class JNSC : JNSB
+    internal class DropDownList : ScrollSurface
     {
 
         private const int c_defaultItemVisibleCount = 8;
@@ -63,7 +63,7 @@ namespace Janus.Windows.EditControls
         private UIFormatStyle listFormatStyle;  // list items
         private UIFormatStyle selectedFormatStyle; // selected item in list
 
-        internal JNSC()
+        internal DropDownList()
         {
             this.SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);

@@ -7,10 +7,10 @@ namespace Janus.Windows.EditControls
 	/// Accessible object for a UIComboBase: reports its role and builds a name from the box's own
 	/// accessible name, or else from the preceding label's name plus the box's text.
 	/// </summary>
-	internal class JNSM : System.Windows.Forms.Control.ControlAccessibleObject
+	internal class UIComboBaseAccessibleObject : System.Windows.Forms.Control.ControlAccessibleObject
 	{
 		private UIComboBase comboBox = null;
-		public JNSM(UIComboBase comboBox):base (comboBox)
+		public UIComboBaseAccessibleObject(UIComboBase comboBox):base (comboBox)
 		{
 			this.comboBox = comboBox;
 		}

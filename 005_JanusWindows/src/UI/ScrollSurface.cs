@@ -11,7 +11,7 @@ namespace Janus.Windows.UI
     /// Provides a surface with a vertical and a horizontal scroll bar.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Advanced), ToolboxItem(false)]
-    internal class JNSB : System.Windows.Forms.Control, Janus.Windows.EditControls.JNSA
+    internal class ScrollSurface : System.Windows.Forms.Control, Janus.Windows.EditControls.IControlAppearanceOwner
     {
         private Janus.Windows.EditControls.ScrollBarControl hScrollBar;
         internal Panel hScrollPanel;
@@ -30,7 +30,7 @@ namespace Janus.Windows.UI
         private Color flatBorderColor = SystemColors.WindowFrame;
         private Pen flatBorderPen = null;
 
-        internal JNSB()
+        internal ScrollSurface()
         {
             InitializeBackColor();
             InitializeComponents();
@@ -59,7 +59,7 @@ namespace Janus.Windows.UI
             this.BackColor = SystemColors.Window;
         }
 
-        void Janus.Windows.EditControls.JNSA.OnControlStyleChanged()
+        void Janus.Windows.EditControls.IControlAppearanceOwner.OnControlStyleChanged()
         {
             hScrollPanel.BackColor = this.controlsLayout.ControlColor;
             this.Invalidate(true);
@@ -571,7 +571,7 @@ namespace Janus.Windows.UI
             }
         }
 
-        System.Drawing.Pen Janus.Windows.EditControls.JNSA.FlatBorderPen
+        System.Drawing.Pen Janus.Windows.EditControls.IControlAppearanceOwner.FlatBorderPen
         {
             get
             {
