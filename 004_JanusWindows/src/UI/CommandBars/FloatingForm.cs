@@ -7,7 +7,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
-using JNSCG = Janus.Windows.UI.CommandBars.JNSCA;
+using JNSCG = Janus.Windows.UI.CommandBars.CommandBarDragController;
 using JNSBX = Janus.Windows.UI.Dock.JNSBX;
 
 namespace Janus.Windows.UI.CommandBars
@@ -335,7 +335,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         else
         {
-          this.d().CommandManager.a((JNSY)null);
+          this.d().CommandManager.a((ICommandDropTarget)null);
           // The caption sets a move; an edge test after it overrides that, so a 3-pixel band on
           // any edge wins over the caption.
           if (ns.azp.Contains(e.X, e.Y))

@@ -389,7 +389,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (buttons != null)
             {
-                JNSAA rend = fs.PanelManager.j();
+                PanelPainterBase rend = fs.PanelManager.j();
                 if (fs.PanelManager.VisualStyle == PanelVisualStyle.Office2010)
                     rend.DrawBackground(e.Graphics, fs, fs.ClientRectangle);
                 foreach (JNSCZ but in buttons)
@@ -399,7 +399,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private void PaintButton(Graphics graphics, JNSAA renderer, JNSCZ button)
+        private void PaintButton(Graphics graphics, PanelPainterBase renderer, JNSCZ button)
         {
             UIFormatStyle style = null;
             switch (button.c())

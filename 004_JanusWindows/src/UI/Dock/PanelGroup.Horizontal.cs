@@ -363,7 +363,7 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (tabs != null)
 			{
-				JNSAA renderer = panelGroup.PanelManager.Renderer;
+				PanelPainterBase renderer = panelGroup.PanelManager.Renderer;
 
 				// draw tab strip
 				if (panelGroup.SelectedPanel != null)
@@ -395,7 +395,7 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 
-		private void DrawTab(Graphics g, JNSAA renderer, TabItem tab)
+		private void DrawTab(Graphics g, PanelPainterBase renderer, TabItem tab)
 		{
 			Rectangle tabBounds = tab.Bounds;
 			tabBounds.Offset(tabs.Bounds.Location);

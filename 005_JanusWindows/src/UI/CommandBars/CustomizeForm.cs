@@ -804,12 +804,12 @@ namespace Janus.Windows.UI.CommandBars
 				string text = "All Commands";
 				if(allCommandsText.Length> 0)
 					text =allCommandsText;
-				ON on = new ON(null,text);
+				NamedObject on = new NamedObject(null,text);
 				lbCategories.Items.Add(on);
 
 				foreach(UICommandCategory cat in FilteredCategories)
 				{
-					on = new ON(cat,cat.CategoryName);
+					on = new NamedObject(cat,cat.CategoryName);
 					lbCategories.Items.Add(on);
 				}
 
@@ -1671,7 +1671,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if(lbCategories.SelectedItem != null)
 			{
-				ON on = (ON)lbCategories.SelectedItem;
+				NamedObject on = (NamedObject)lbCategories.SelectedItem;
 				UICommandCategory cat = null;
 				if(on.Object != null)
 					cat = (UICommandCategory)on.Object;

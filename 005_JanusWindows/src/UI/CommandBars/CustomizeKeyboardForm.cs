@@ -389,11 +389,11 @@ namespace Janus.Windows.UI.CommandBars
             // The first category item carries a null object; lbCategories_SelectedIndexChanged
             // passes that null on, and CreateCategoryCommandCollection treats null as "list every
             // command".
-            ON i = new ON(null, allCmdString);
+            NamedObject i = new NamedObject(null, allCmdString);
             this.lbCategories.Items.Add(i);
             foreach (UICommandCategory category in AllCommandsCategories)
             {
-                i = new ON(category, category.CategoryName);
+                i = new NamedObject(category, category.CategoryName);
                 this.lbCategories.Items.Add(i);
             }
 
@@ -442,7 +442,7 @@ namespace Janus.Windows.UI.CommandBars
                 UICommand command = null;
                 if (this.lbCommands.SelectedItem != null)
                 {
-                    command = (UICommand)((ON)this.lbCommands.SelectedItem).Object;
+                    command = (UICommand)((NamedObject)this.lbCommands.SelectedItem).Object;
                 }
                 return command;
             }
@@ -502,7 +502,7 @@ namespace Janus.Windows.UI.CommandBars
             lbCurrentShortcut.Items.Clear();
             if (this.lbCommands.SelectedItem != null)
             {
-                UICommand shortcutCommand = (UICommand)((ON)lbCommands.SelectedItem).Object;
+                UICommand shortcutCommand = (UICommand)((NamedObject)lbCommands.SelectedItem).Object;
                 
                     // A command whose shortcut is None leaves lbCurrentShortcut empty, which keeps
                     // Remove disabled until a selection appears.
@@ -602,7 +602,7 @@ namespace Janus.Windows.UI.CommandBars
             lbCurrentShortcut.Items.Clear();
             if (lbCommands.SelectedItem != null)
             {
-                UICommand command = (UICommand)((ON)lbCommands.SelectedItem).Object;
+                UICommand command = (UICommand)((NamedObject)lbCommands.SelectedItem).Object;
                 this.lblDescription.Text = command.Description;
                 // Clearing the combo selection raises cboShortcuts_SelectedIndexChanged, which
                 // disables Assign and hides the "assigned to" labels for the newly selected
@@ -757,11 +757,11 @@ namespace Janus.Windows.UI.CommandBars
                             string text = command.Text.Replace("&", "");
                             if (text.Length > 0)
                             {
-                                this.lbCommands.Items.Add(new ON(command, text));
+                                this.lbCommands.Items.Add(new NamedObject(command, text));
                             }
                             else
                             {
-                                this.lbCommands.Items.Add(new ON(command, command.Key));
+                                this.lbCommands.Items.Add(new NamedObject(command, command.Key));
                             }
                         }
                     }
@@ -776,11 +776,11 @@ namespace Janus.Windows.UI.CommandBars
                         string str2 = command2.Text.Replace("&", "");
                         if (str2.Length > 0)
                         {
-                            this.lbCommands.Items.Add(new ON(command2, str2));
+                            this.lbCommands.Items.Add(new NamedObject(command2, str2));
                         }
                         else
                         {
-                            this.lbCommands.Items.Add(new ON(command2, command2.Key));
+                            this.lbCommands.Items.Add(new NamedObject(command2, command2.Key));
                         }
                     }
                 }
@@ -792,14 +792,14 @@ namespace Janus.Windows.UI.CommandBars
     
 
         /// <summary>
-        /// Only ON entries are ever added to lbCategories, so the cast is valid. A null
+        /// Only NamedObject entries are ever added to lbCategories, so the cast is valid. A null
         /// Object selects the all-commands view.
         /// </summary>
         private void lbCategories_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (lbCategories.SelectedItem != null)
             {
-                ON item = (ON)lbCategories.SelectedItem;
+                NamedObject item = (NamedObject)lbCategories.SelectedItem;
                 UICommandCategory tag = null;
                 if (item.Object != null)
                 {

@@ -488,7 +488,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else
                 {
-                    this.c().CommandManager.a((JNSY)null);
+                    this.c().CommandManager.a((ICommandDropTarget)null);
                     // The caption check runs first and the edge checks after it, so an edge wins
                     // near the caption. For example, a press at x = 2 inside the caption yields
                     // ResizeMode.Left. A press in the interior, away from the caption and edges,

@@ -239,7 +239,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal void af() { this.DelFromRebar(); }
 		internal void ag() { this.RemoveFromRebar(); }
 		// The drag of the bar by its grip, while one runs.
-		internal JNSCA aca;
+		internal CommandBarDragController aca;
 		// The command selected on the bar in customize mode (aT() reads it, h() selects it).
 		private UICommand SelectedControl { get { return this.aT(); } set { this.h(value); } }
 		// The bar's thickness as the layout sets and reads it (g, am), and its shortest length, the width a new bar starts with.
@@ -253,9 +253,9 @@ namespace Janus.Windows.UI.CommandBars
 		private Color GetOffice2007CustomColor() { return this.InheritsOffice2007CustomColor; }
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
-		internal JNSCA DragOperation { get { return this.aca; } }
+		internal CommandBarDragController DragOperation { get { return this.aca; } }
 		internal bool HitTestCaption(Point screen) { return this.abr != null && this.abr.cdl.Contains(this.PointToClient(screen)); }
-		internal void ProcessLButtonDown(Point screen) { ((JNSY)this).g(screen); }
+		internal void ProcessLButtonDown(Point screen) { ((ICommandDropTarget)this).g(screen); }
 		// A right press on the grip opens the quick customize menu, as a right click on the bar does.
 		internal void ProcessRButtonDown(Point screen)
 		{
@@ -456,7 +456,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The customize dialog drops the bar's hot command and drag feedback when the drag goes elsewhere, and
 		// reads the caption of the bar's floating window.
 		internal void SetHotCommand(UICommand command) { this.e(command == null ? null : this.ye.GetElement(command)); }
-		internal void OnDragDropOverlayed(UICommand command) { ((JNSY)this).f(Cursor.Position); }
+		internal void OnDragDropOverlayed(UICommand command) { ((ICommandDropTarget)this).f(Cursor.Position); }
 		internal FloatingForm FloatingMiniFrame { get { return this.Floater; } }
 		// A layout read starts from a bar placed nowhere: no row, no docked row, no place kept from a merge.
 		private void ResetLayoutProperties()

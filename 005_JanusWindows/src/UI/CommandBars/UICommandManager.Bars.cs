@@ -13,18 +13,18 @@ namespace Janus.Windows.UI.CommandBars
 		private View _popupView = View.SmallIcons;
 		private bool _allowMerge = true;
 
-		private JNSY _dropTarget;
+		private ICommandDropTarget _dropTarget;
 
 		// The bar or menu that a dragged command is over. When another one takes its place, the one
 		// before ends its drop feedback.
-		internal void a(JNSY target)
+		internal void a(ICommandDropTarget target)
 		{
 			if (_dropTarget != null && _dropTarget != target)
 				_dropTarget.f(System.Windows.Forms.Cursor.Position);
 			_dropTarget = target;
 		}
 
-		internal JNSY DropTarget
+		internal ICommandDropTarget DropTarget
 		{
 			get { return _dropTarget; }
 		}

@@ -17,7 +17,7 @@ namespace Janus.Windows.UI.CommandBars
 		private int _dropSide;
 
 		internal bool f() { return this.SuspendUpdates; }
-		internal JNSY A() { return this.DropTarget; }
+		internal ICommandDropTarget A() { return this.DropTarget; }
 		internal void r() { this.InvalidateCommandBars(); }
 
 		internal void a(Point dropPoint, int dropSide)

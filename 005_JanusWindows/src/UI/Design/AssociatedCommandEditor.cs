@@ -28,13 +28,13 @@ namespace Janus.Windows.UI.Design
         protected virtual void SetEditorProps(UIContextMenu ctMenu, string key, ListBox editor)
         {
             int num = -1;
-            editor.Items.Add(new ON(b.a(""), b.a("ᒑᓗᓘᓗᓎᒒ")));
+            editor.Items.Add(new NamedObject(b.a(""), b.a("ᒑᓗᓘᓗᓎᒒ")));
             if (ctMenu != null)
             {
                 CultureInfo invariantCulture = CultureInfo.InvariantCulture;
                 foreach (UICommand command in ctMenu.Commands)
                 {
-                    editor.Items.Add(new ON(command.Key, command.Key));
+                    editor.Items.Add(new NamedObject(command.Key, command.Key));
                     if (string.Compare(key, command.Key, true, invariantCulture) == 0)
                     {
                         num = editor.Items.Count - 1;
@@ -87,7 +87,7 @@ namespace Janus.Windows.UI.Design
                     // Blocks until the drop-down closes. SelectedItem is read without a null
                     // check, relying on SetEditorProps always selecting an item.
                     this.editorService.DropDownControl(component);
-                    value = ((ON)component.SelectedItem).Object;
+                    value = ((NamedObject)component.SelectedItem).Object;
                 }
             }
             return value;

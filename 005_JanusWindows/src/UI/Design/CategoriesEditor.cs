@@ -27,13 +27,13 @@ namespace Janus.Windows.UI.Design
             int num = -1;
             // Item 0 carries null, so choosing "none" clears the category, and index 0 is the
             // fallback selection.
-            editor.Items.Add(new ON(null, b.a("ᒑᓗᓘᓗᓎᒒ")));
+            editor.Items.Add(new NamedObject(null, b.a("ᒑᓗᓘᓗᓎᒒ")));
             if (manager != null)
             {
                 for (int i = 0; i < manager.Categories.Count; i++)
                 {
                     UICommandCategory category = manager.Categories[i];
-                    editor.Items.Add(new ON(category, category.CategoryName));
+                    editor.Items.Add(new NamedObject(category, category.CategoryName));
                     // Matches by reference, so only a category instance belonging to this manager
                     // gets selected.
                     if (categoryValue == category)
@@ -80,7 +80,7 @@ namespace Janus.Windows.UI.Design
                     // yields.
                     if (component.SelectedItem != null)
                     {
-                        value = ((ON)component.SelectedItem).Object;
+                        value = ((NamedObject)component.SelectedItem).Object;
                     }
                     else
                     {

@@ -30,7 +30,7 @@ namespace Janus.Windows.UI.Design
 				
 		private void FillList(Janus.Windows.UI.CommandBars.UICommandManager parent, ListBox listBox, System.ComponentModel.Component owner)
 		{
-			listBox.Items.Add(new ON(null, "<No control>"));
+			listBox.Items.Add(new NamedObject(null, "<No control>"));
 		
 			// With no manager or no menus, only the no-control entry is shown and nothing is
 			// selected.
@@ -49,7 +49,7 @@ namespace Janus.Windows.UI.Design
 					// Menus with an empty key are left out of the list.
 					if (contextMenu.Key.Length > 0) 
 					{
-						listBox.Items.Add(new ON(contextMenu, contextMenu.Key));
+						listBox.Items.Add(new NamedObject(contextMenu, contextMenu.Key));
 						if (key != null && string.Compare(key, contextMenu.Key) == 0) 
 						{
 							selectedIndex = listBox.Items.Count - 1;
@@ -121,7 +121,7 @@ namespace Janus.Windows.UI.Design
 								win.DropDownControl(listBox);
 								if (listBox.SelectedItem != null) 
 								{
-									value = ((ON) listBox.SelectedItem).Object;
+									value = ((NamedObject) listBox.SelectedItem).Object;
 								}
 								listBox.Dispose();
 							}

@@ -43,7 +43,7 @@ namespace Janus.Windows.UI.Design
 					string name = control.Name;
 					if (name != null && name.Length > 0)
 					{
-						listBox.Items.Add(new ON(control, name));
+						listBox.Items.Add(new NamedObject(control, name));
 						if (selectedControl == control) 
 						{
 							listBox.SelectedIndex = listBox.Items.Count - 1;
@@ -57,7 +57,7 @@ namespace Janus.Windows.UI.Design
 		private void FillList(Janus.Windows.UI.CommandBars.UICommand cmd, ListBox listBox)
 		{
 			// Index 0 is always the no-control entry, so picking it returns null.
-			listBox.Items.Add(new ON(null, "<No control>"));
+			listBox.Items.Add(new NamedObject(null, "<No control>"));
 			
 			if (cmd.CommandManager != null)
 			{
@@ -79,7 +79,7 @@ namespace Janus.Windows.UI.Design
 					string name = cmd.Control.Name;
 					if (name != null && name.Length > 0)
 					{
-						listBox.Items.Add(new ON(cmd.Control, name));
+						listBox.Items.Add(new NamedObject(cmd.Control, name));
 						listBox.SelectedIndex = listBox.Items.Count - 1;
 					}
 				}
@@ -89,7 +89,7 @@ namespace Janus.Windows.UI.Design
 
 		private void FillList(Janus.Windows.UI.Dock.UIPager pager, ListBox listBox)
 		{
-			listBox.Items.Add(new ON(null, "<No control>"));			
+			listBox.Items.Add(new NamedObject(null, "<No control>"));			
 			// Only pagers that are on a form are filled. Otherwise the list holds only the
 			// no-control entry.
 			Control parent = pager.FindForm();
@@ -111,7 +111,7 @@ namespace Janus.Windows.UI.Design
 					string name = pager.ChildControl.Name;
 					if (name != null && name.Length > 0)
 					{
-						listBox.Items.Add(new ON(pager.ChildControl, name));
+						listBox.Items.Add(new NamedObject(pager.ChildControl, name));
 						listBox.SelectedIndex = listBox.Items.Count - 1;
 					}
 				}
@@ -159,7 +159,7 @@ namespace Janus.Windows.UI.Design
 					// closes it and commits the choice.
 					if (listBox.SelectedItem != null)
 					{
-						value = ((ON) listBox.SelectedItem).Object;
+						value = ((NamedObject) listBox.SelectedItem).Object;
 					}
 					listBox.Dispose();
 				}

@@ -165,12 +165,12 @@ namespace Janus.Windows.UI.Design
 			// The image list is stored for editor_DrawItem, which only receives the ListBox.
 			isv=imageList;
 			// Agregar el item "None"
-			editor.Items.Add(new ON(-1,"(ninguno)"));
+			editor.Items.Add(new NamedObject(-1,"(ninguno)"));
 			if (imageList!=null)
 			{
 				for(int i=0;i<imageList.Images.Count;i++)
 				{
-                    editor.Items.Add(new ON(i, "Imagen " + i));
+                    editor.Items.Add(new NamedObject(i, "Imagen " + i));
 					// List positions are shifted by one against image indices because of the
 					// leading "none" entry. For example, image 2 sits at position 3.
 					if (i==imageIndex)
@@ -221,7 +221,7 @@ namespace Janus.Windows.UI.Design
 					// The dropdown always has a selection because SetEditorProps sets
 					// SelectedIndex. If the user leaves without clicking, the index that was
 					// preselected is returned.
-					value=((ON)editorListBox.SelectedItem).Object;
+					value=((NamedObject)editorListBox.SelectedItem).Object;
 
 				}
 			}
@@ -340,7 +340,7 @@ namespace Janus.Windows.UI.Design
 			e.DrawBackground();
 			if (e.Index != -1)
 			{
-				ON objectTmp = (ON)((ListBox)sender).Items[e.Index];	
+				NamedObject objectTmp = (NamedObject)((ListBox)sender).Items[e.Index];	
 				int tag=(int)objectTmp.Object;
 				DrawImageItem(e.Graphics,e.Bounds,tag,e.ForeColor,isv);
 			}

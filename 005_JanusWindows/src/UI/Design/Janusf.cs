@@ -163,7 +163,7 @@ namespace Janus.Windows.UI.Design
 			itemsListBox.Items.Clear();
 			for (int i = 0; i < items.Count; i++)
 			{
-				itemsListBox.Items.Add(new ON(items[i], GetItemText(i, items[i])));
+				itemsListBox.Items.Add(new NamedObject(items[i], GetItemText(i, items[i])));
 			}
 			itemsListBox.DrawMode = DrawMode.OwnerDrawFixed;
 			itemsListBox.Invalidate();
@@ -518,19 +518,19 @@ namespace Janus.Windows.UI.Design
 			{
 				if (collection is UICommandCollection)
 				{
-					UICommand uICommand = (UICommand)((ON)itemsListBox.SelectedItem).Object;
+					UICommand uICommand = (UICommand)((NamedObject)itemsListBox.SelectedItem).Object;
 					return uICommand.CanBeDeleted;
 				}
 				if (collection is UICommandBarCollection)
 				{
-					UICommandBar uICommandBar = (UICommandBar)((ON)itemsListBox.SelectedItem).Object;
+					UICommandBar uICommandBar = (UICommandBar)((NamedObject)itemsListBox.SelectedItem).Object;
 					return uICommandBar.CanBeDeleted;
 				}
 				if (!(collection is UIContextMenuCollection))
 				{
 					return true;
 				}
-				UIContextMenu uIContextMenu = (UIContextMenu)((ON)itemsListBox.SelectedItem).Object;
+				UIContextMenu uIContextMenu = (UIContextMenu)((NamedObject)itemsListBox.SelectedItem).Object;
 				return uIContextMenu.CanBeDeleted;
 			}
 		}
@@ -540,19 +540,19 @@ namespace Janus.Windows.UI.Design
 			{
 				if (collection is UICommandCollection)
 				{
-					UICommand uICommand = (UICommand)((ON)itemsListBox.SelectedItem).Object;
+					UICommand uICommand = (UICommand)((NamedObject)itemsListBox.SelectedItem).Object;
 					return uICommand.CanBeEdited;
 				}
 				if (collection is UICommandBarCollection)
 				{
-					UICommandBar uICommandBar = (UICommandBar)((ON)itemsListBox.SelectedItem).Object;
+					UICommandBar uICommandBar = (UICommandBar)((NamedObject)itemsListBox.SelectedItem).Object;
 					return uICommandBar.CanBeEdited;
 				}
 				if (!(collection is UIContextMenuCollection))
 				{
 					return true;
 				}
-				UIContextMenu uIContextMenu = (UIContextMenu)((ON)itemsListBox.SelectedItem).Object;
+				UIContextMenu uIContextMenu = (UIContextMenu)((NamedObject)itemsListBox.SelectedItem).Object;
 				return uIContextMenu.CanBeEdited;
 			}
 		}
@@ -587,7 +587,7 @@ namespace Janus.Windows.UI.Design
 			if (itemsListBox.SelectedItem != null)
 			{
 				int selectedIndex = itemsListBox.SelectedIndex;
-				object obj = ((ON)itemsListBox.SelectedItem).Object;
+				object obj = ((NamedObject)itemsListBox.SelectedItem).Object;
 				items.Remove(obj);
 				RefreshList();
 				if (selectedIndex < itemsListBox.Items.Count)
@@ -800,7 +800,7 @@ namespace Janus.Windows.UI.Design
 			}
 			else
 			{
-				propertyGrid.SelectedObject = ((ON)itemsListBox.SelectedItem).Object;
+				propertyGrid.SelectedObject = ((NamedObject)itemsListBox.SelectedItem).Object;
 				propertyGrid.Enabled = CanEditSelected;
 				propertyGrid.Invalidate();
 				propertyGrid.Refresh();
@@ -856,7 +856,7 @@ namespace Janus.Windows.UI.Design
                 int index = this.itemsListBox.IndexFromPoint(e.X, e.Y);
                 if (index != -1)
                 {
-                    UICommand uICommand = (UICommand)((ON)this.itemsListBox.Items[index]).Object;
+                    UICommand uICommand = (UICommand)((NamedObject)this.itemsListBox.Items[index]).Object;
                     if (uICommand != null && commandManager != null)
                     {
                         Janus.Windows.UI.CommandBars.Janush janush = new Janus.Windows.UI.CommandBars.Janush(this.commandManager, uICommand);

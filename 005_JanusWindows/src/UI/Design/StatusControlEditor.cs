@@ -37,7 +37,7 @@ namespace Janus.Windows.UI.Design
 		{			
 			foreach (Control con in parent.Controls) 
 			{
-				listBox.Items.Add(new ON(con, con.Name));
+				listBox.Items.Add(new NamedObject(con, con.Name));
 				if (selectedControl == con) 
 				{
 					listBox.SelectedIndex = listBox.Items.Count - 1;
@@ -48,7 +48,7 @@ namespace Janus.Windows.UI.Design
 		
 		private void FillList(Janus.Windows.UI.StatusBar.UIStatusBarPanel panel, ListBox listBox)
 		{
-			listBox.Items.Add(new ON(null, "<No control>"));
+			listBox.Items.Add(new NamedObject(null, "<No control>"));
 		
 			Control parentControl = null;
 			if (panel.panels != null)
@@ -69,7 +69,7 @@ namespace Janus.Windows.UI.Design
 					string name = panel.Control.Name;
 					if (name != null && name.Length > 0)
 					{
-						listBox.Items.Add(new ON(panel.Control, name));
+						listBox.Items.Add(new NamedObject(panel.Control, name));
 						listBox.SelectedIndex = listBox.Items.Count - 1;
 					}
 				}
@@ -99,7 +99,7 @@ namespace Janus.Windows.UI.Design
 					win.DropDownControl(listBox);
 					// The list always has the no-control entry at index 0, but the selection can
 					// be empty, and then the cast of a null item throws.
-					value = ((ON) listBox.SelectedItem).Object;
+					value = ((NamedObject) listBox.SelectedItem).Object;
 				}
 			} 
 			return value;

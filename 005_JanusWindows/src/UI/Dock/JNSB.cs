@@ -1,4 +1,4 @@
-// The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) and the manager read their colours from, under the name
+// The palette the 004 panel painters (PanelPainterBase, Office2003PanelPainter..Office2010PanelPainter, StandardPanelPainter, VS2010PanelPainter) and the manager read their colours from, under the name
 // they use: PanelColorTable, the panel palette of this part, built for the painter's visual style and colour scheme.
 using System;
 using System.Drawing;

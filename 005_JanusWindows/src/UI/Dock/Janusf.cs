@@ -141,7 +141,7 @@ namespace Janus.Windows.UI.Dock
                 }
                 if (uIPanelManager != null)
                 {
-                    JNSAA painter = uIPanelManager.PanelLayoutStyle;
+                    PanelPainterBase painter = uIPanelManager.PanelLayoutStyle;
                     foreach (Janusf.fm splitter in wg)
                     {
                         painter.DrawBackground(e.Graphics, panelGroup, splitter.a);

@@ -235,7 +235,7 @@ namespace Janus.Windows.UI.Dock
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			JNSAA painter = this._manager.PanelLayoutStyle;
+			PanelPainterBase painter = this._manager.PanelLayoutStyle;
 			Graphics g = e.Graphics;
 			painter.DrawAutoHideStripBackground(g, this, this.ClientRectangle, this._stripDock);
 			foreach (DictionaryEntry entry in GetTabBounds(g))

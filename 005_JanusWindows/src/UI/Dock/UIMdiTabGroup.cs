@@ -300,7 +300,7 @@ namespace Janus.Windows.UI.Dock
 			if (strip == null || manager == null)
 				return;
 			Graphics g = e.Graphics;
-			JNSAA painter = manager.Renderer;
+			PanelPainterBase painter = manager.Renderer;
 			UIFormatStyle stripStyle = GetStyle(null, _isActiveGroup ? Office2003TabColor.Active : Office2003TabColor.Inactive, false);
 			painter.DrawMdiBackground(g, this, this.ClientRectangle, stripStyle);
 			for (int i = 0; i < strip.Count; i++)

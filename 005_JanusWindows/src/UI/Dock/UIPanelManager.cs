@@ -42,7 +42,7 @@ namespace Janus.Windows.UI.Dock
 		private Color _office2007CustomColor = Color.Empty;
 		private int _layoutSuspendCount;
 		private bool _initializing;
-		private JNSAA _painter;
+		private PanelPainterBase _painter;
 		private PanelColorTable _colorTable;
 		private UIPanelBase _activePanel;
 		private Guid _id = Guid.NewGuid();
@@ -282,9 +282,9 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// The painter that draws the panels of this manager in its visual style (the JNSAA family).
+		/// The painter that draws the panels of this manager in its visual style (the PanelPainterBase family).
 		/// </summary>
-		internal JNSAA PanelLayoutStyle
+		internal PanelPainterBase PanelLayoutStyle
 		{
 			get
 			{
@@ -293,22 +293,22 @@ namespace Janus.Windows.UI.Dock
 					switch (_visualStyle)
 					{
 						case PanelVisualStyle.VS2005:
-							_painter = new JNSAM(this);
+							_painter = new VS2005PanelPainter(this);
 							break;
 						case PanelVisualStyle.Office2003:
-							_painter = new JNSAB(this);
+							_painter = new Office2003PanelPainter(this);
 							break;
 						case PanelVisualStyle.Office2007:
-							_painter = new JNSAC(this, true);
+							_painter = new Office2007PanelPainter(this, true);
 							break;
 						case PanelVisualStyle.VS2010:
-							_painter = new JNSBN(this, true);
+							_painter = new VS2010PanelPainter(this, true);
 							break;
 						case PanelVisualStyle.Office2010:
-							_painter = new JNSAD(this);
+							_painter = new Office2010PanelPainter(this);
 							break;
 						default:
-							_painter = new JNSBO(this);
+							_painter = new StandardPanelPainter(this);
 							break;
 					}
 				}
@@ -316,17 +316,17 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 
-		internal JNSAA Renderer
+		internal PanelPainterBase Renderer
 		{
 			get { return this.PanelLayoutStyle; }
 		}
 
-		internal JNSAA GetPanelRenderer()
+		internal PanelPainterBase GetPanelRenderer()
 		{
 			return this.PanelLayoutStyle;
 		}
 
-		internal JNSAA GetDisplayManager()
+		internal PanelPainterBase GetDisplayManager()
 		{
 			return this.PanelLayoutStyle;
 		}

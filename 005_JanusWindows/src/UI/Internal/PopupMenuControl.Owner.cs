@@ -20,11 +20,11 @@ namespace Janus.Windows.UI.Internal
 			get { return cao.OfficeCustomColor; }
 		}
 
-		bool JNSY.b(int x, int y) { return c(x, y); }
+		bool ICommandDropTarget.b(int x, int y) { return c(x, y); }
 
-		void JNSY.f(Point screen) { c(screen); }
+		void ICommandDropTarget.f(Point screen) { c(screen); }
 
-		CommandItem JNSY.g(Point screen) { return d(screen); }
+		CommandItem ICommandDropTarget.g(Point screen) { return d(screen); }
 	
 		// A command that collapses closes the submenu it opened, at whatever depth it is open.
 		internal void HandleCommandCollapsed(UICommand command)

@@ -19,7 +19,7 @@ using View = Janus.Windows.UI.CommandBars.View;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal partial class PopupMenuControl : System.Windows.Forms.Control, IPopupMenuOwner, Janus.Windows.UI.CommandBars.JNSY
+	internal partial class PopupMenuControl : System.Windows.Forms.Control, IPopupMenuOwner, Janus.Windows.UI.CommandBars.ICommandDropTarget
 	{
 		
 		internal bool byb = false;
@@ -303,7 +303,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Windows.Forms.Control Janus.Windows.UI.CommandBars.JNSY.Control
+		System.Windows.Forms.Control Janus.Windows.UI.CommandBars.ICommandDropTarget.Control
 		{
 			get
 			{
@@ -311,7 +311,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		UICommand Janus.Windows.UI.CommandBars.JNSY.SelectedCommand
+		UICommand Janus.Windows.UI.CommandBars.ICommandDropTarget.SelectedCommand
 		{
 			get
 			{
@@ -2429,7 +2429,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (t().CommandManager != null)
 					{
-						t().CommandManager.a((Janus.Windows.UI.CommandBars.JNSY) this);
+						t().CommandManager.a((Janus.Windows.UI.CommandBars.ICommandDropTarget) this);
 					}
 					
 					if (caj.IsParent && !this.IsDisposed)
@@ -3007,7 +3007,7 @@ namespace Janus.Windows.UI.Internal
 			DrawingHelper.a((Control)commandBar.Floater, true);
 			commandBar.Floater.oc = cursorPosition;
 			
-			commandBar.Floater.ob = new JNSCA(commandBar, ResizeMode.Floating, cursorPosition, bzr);
+			commandBar.Floater.ob = new CommandBarDragController(commandBar, ResizeMode.Floating, cursorPosition, bzr);
 			// The grab point's X is scaled to the bar width; e.g. grabbing at 50 of a 200-pixel
 			// menu over a 120-pixel bar gives 30.
 			commandBar.Floater.ob.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);

@@ -368,7 +368,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     JNSBV.d(cursor.Handle);
                 }
-                ((JNSY)bar).a(dragCommand, pos, collection, ctrlCopy);
+                ((ICommandDropTarget)bar).a(dragCommand, pos, collection, ctrlCopy);
             }
             else
             {
@@ -411,14 +411,14 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (targetBar.e(cp))
                         {
-                            ((JNSY)targetBar).b(dragCommand, cp, collection, ctrlCopy);
+                            ((ICommandDropTarget)targetBar).b(dragCommand, cp, collection, ctrlCopy);
                         }
                         else //If the command is dropped outside a command bar
                         {
                             if (collection != null && !ctrlCopy)
                             {
                                 collection.Remove(dragCommand);
-                                commandManager.a((JNSY)null);
+                                commandManager.a((ICommandDropTarget)null);
                             }
                             targetBar.h(-1);
                             targetBar.a((PopupMenuControl)null);
@@ -431,14 +431,14 @@ namespace Janus.Windows.UI.CommandBars
                             dragCommand.Visible = InheritableBoolean.False;
                             if (collection.owner is UICommandBar && ((UICommandBar)collection.owner).ap())
                             {
-                                commandManager.a((JNSY)null);
+                                commandManager.a((ICommandDropTarget)null);
                                 commandManager.r();
 
                                 return;
                             }
                         }
                         collection.Remove(dragCommand);
-                        commandManager.a((JNSY)null);
+                        commandManager.a((ICommandDropTarget)null);
                     }
                 }
             }

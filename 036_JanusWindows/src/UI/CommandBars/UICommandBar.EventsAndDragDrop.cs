@@ -25,7 +25,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// Represents a toolbar or menu bar.
     /// </summary>
-    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, ICommandDropTarget, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
 
         #region Commands
@@ -256,7 +256,7 @@ namespace Janus.Windows.UI.CommandBars
         /// the point held in abz. For example, with a 4x4 drag size and abz at (100,20), the box
         /// spans x 96 to 103 and y 16 to 23, so (104,20) returns true.
         /// </summary>
-        bool JNSY.b(int x, int y)
+        bool ICommandDropTarget.b(int x, int y)
         {
             Size size = SystemInformation.DragSize;
             Rectangle r = new Rectangle(this.abz.X - size.Width, this.abz.Y - size.Height, size.Width * 2, size.Height * 2);
@@ -304,21 +304,21 @@ namespace Janus.Windows.UI.CommandBars
             if (!this.Q())
                 return;
 
-            // While a JNSCA exists, every move goes to it in screen coordinates and nothing else
+            // While a CommandBarDragController exists, every move goes to it in screen coordinates and nothing else
             // on the bar reacts.
             if (this.aca != null)
             {
                 this.aca.b(Cursor.Position);
                 return;
             }
-            // With abr pressed and a point in abz, no JNSCA is made until the pointer leaves the
+            // With abr pressed and a point in abz, no CommandBarDragController is made until the pointer leaves the
             // drag box. Smaller moves return here, so hover state does not change during them.
             if (this.abr != null && this.abr.MouseDown && !this.abz.IsEmpty)
             {
-                if (((JNSY)this).b(e.X, e.Y) && this.aca == null)
+                if (((ICommandDropTarget)this).b(e.X, e.Y) && this.aca == null)
                 {
                     this.af();
-                    this.aca = new JNSCA(this.CommandManager, this, this.abz);
+                    this.aca = new CommandBarDragController(this.CommandManager, this, this.abz);
                 }
                 return;
             }
@@ -703,7 +703,7 @@ namespace Janus.Windows.UI.CommandBars
         /// index from visible positions, moves the drop index through h, and opens a PopupMenuControl for a
         /// parent cell under the pointer.
         /// </summary>
-        void JNSY.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
+        void ICommandDropTarget.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
             try
             {
@@ -784,7 +784,7 @@ namespace Janus.Windows.UI.CommandBars
         /// bar finds the index, takes the command out of newParent, inserts it into Commands, and
         /// finally clears the drop index and any popup.
         /// </summary>
-        void JNSY.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
+        void ICommandDropTarget.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
             if (this.P() != null)
             {
@@ -916,7 +916,7 @@ namespace Janus.Windows.UI.CommandBars
             else
             {
                 // A drop that found no index passes null to CommandManager.a and inserts nothing.
-                this.CommandManager.a((JNSY)null);
+                this.CommandManager.a((ICommandDropTarget)null);
             }
             #endregion
 
@@ -931,7 +931,7 @@ namespace Janus.Windows.UI.CommandBars
         /// whose cdo.ag() is false is selected with elm.IsParent false in force. h opens a popup only
         /// when elm.IsParent is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
-        void JNSY.f(Point screen)
+        void ICommandDropTarget.f(Point screen)
         {
             if (this.P() != null)
             {
@@ -961,17 +961,17 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Starts a drag at a screen point. A point inside abr creates a JNSCA from the client
+        /// Starts a drag at a screen point. A point inside abr creates a CommandBarDragController from the client
         /// point. A PopupMenuControl under the point handles the call and may return a cell. Otherwise a cell
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
-        CommandItem JNSY.g(Point screen)
+        CommandItem ICommandDropTarget.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
             if (this.abr != null && this.abr.cdl.Contains(pt.X, pt.Y))
             {
-                this.aca = new JNSCA(this.CommandManager, this, pt);
+                this.aca = new CommandBarDragController(this.CommandManager, this, pt);
                 return null;
             }
             if (this.P() != null)
@@ -986,7 +986,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
                 // command, because h also passes the bar to the same call when acd is non-null.
-                this.CommandManager.a((JNSY)this);
+                this.CommandManager.a((ICommandDropTarget)this);
                 this.h(elm.cdo);
                 Rectangle r = elm.cdl;
                 r.Location = PointToScreen(r.Location);
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.acd != null)
                 {
-                    this.CommandManager.a((JNSY)this);
+                    this.CommandManager.a((ICommandDropTarget)this);
 
                     if (this.P() == null)
                     {
@@ -1026,7 +1026,7 @@ namespace Janus.Windows.UI.CommandBars
                                 UIPopupSettings settings = this.GetPopupSettings(this.acd);
                                 PopupMenuControl toolbar = new PopupMenuControl(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
-                                this.CommandManager.a((JNSY)toolbar);
+                                this.CommandManager.a((ICommandDropTarget)toolbar);
                                 toolbar.b(this.PointToScreen(elm.cdl.Location));
                             }                            
                         }

@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.CommandBars
 	/// <summary>
 	/// UICommandBar defines a command bar to which commands may be added to.
 	/// </summary>
-	public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+	public partial class UICommandBar : Control, ICommandOwner, ICommandDropTarget, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
 	{
 		#region Drawing commands
 

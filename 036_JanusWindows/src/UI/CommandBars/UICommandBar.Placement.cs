@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.CommandBars
     /// and can be displayed inside a Janus.Windows.UI.CommandBars.UIRebar control.
     /// </remarks>
     /// </summary>
-    public partial class UICommandBar : System.Windows.Forms.Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : System.Windows.Forms.Control, ICommandOwner, ICommandDropTarget, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         #region Location
         /// <summary>

@@ -22,7 +22,7 @@ namespace Janus.Windows.UI.CommandBars
     using Janus.Windows.Common.Layouts;
     using Janus.Windows.EditControls;
 
-    public partial class UICommandBar : System.Windows.Forms.Control, IJanusXmlLayoutsSupport, ISupportVisualStyles, ISupportInitialize, JNSY, ICommandOwner, IPopupMenuOwner, IFormatStyleOwner
+    public partial class UICommandBar : System.Windows.Forms.Control, IJanusXmlLayoutsSupport, ISupportVisualStyles, ISupportInitialize, ICommandDropTarget, ICommandOwner, IPopupMenuOwner, IFormatStyleOwner
     {
         /// <summary>
         /// Returns zq.d() whenever zq is set and only falls back to the value stored by g(int)

@@ -1,8 +1,8 @@
 // CopyFrom of 036 UICommandBar.Settings.cs as the first commit holds it: it takes over another bar's settings, floating
 // window and popups during a merge, written against fields (_drawGripper, _popup, _overflowPopup, _floatingWindow,
 // _mergeRowIndex, DockedRow) and a UICommand (SetBaseCommand, AttachToManager) that no part has; nothing calls it.
-// With it stand UICommandBar.Settings's explicit JNSY.LayoutItems and JNSY.Commands, members of a drop-container contract
-// that the kept JNSY does not have (its implementers give LayoutItems different types), the customize drop-down's
+// With it stand UICommandBar.Settings's explicit ICommandDropTarget.LayoutItems and ICommandDropTarget.Commands, members of a drop-container contract
+// that the kept ICommandDropTarget does not have (its implementers give LayoutItems different types), the customize drop-down's
 // builder BuildCustomizeMenu with AddCommandBarItems and Command_Click (on a CustomizeMenuInfo, a PopupCloseInfo and
 // command members SetIsCheckable/SetMergeInfo that no part has), and SetKeepCustomizedMerged and
 // SetShowMinimizeDropdownButton (on a row's KeepCustomizedMerged and a _systemButtonsLayout that no part has); nothing
@@ -191,12 +191,12 @@ namespace Janus.Windows.UI.CommandBars
             InvalidateForCommandManager();
         }
 
-        LayoutItemCollection JNSY.LayoutItems
+        LayoutItemCollection ICommandDropTarget.LayoutItems
         {
             get { return _layoutItems; }
         }
 
-        UICommandCollection JNSY.Commands
+        UICommandCollection ICommandDropTarget.Commands
         {
             get { return Commands; }
         }

@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// Represents a command bar control.
     /// </summary>
-    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IColorSchemeSupport, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, ICommandDropTarget, IFormatStyleOwner, IColorSchemeSupport, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         #region Formatting Fields
 
@@ -970,12 +970,12 @@ namespace Janus.Windows.UI.CommandBars
         }
         #endregion
 
-        Control JNSY.Control
+        Control ICommandDropTarget.Control
         {
             get { return this; }
         }
 
-        UICommand JNSY.SelectedCommand
+        UICommand ICommandDropTarget.SelectedCommand
         {
             get { return SelectedControl; }
             set { SelectedControl = value; }

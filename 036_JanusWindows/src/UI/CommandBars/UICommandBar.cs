@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.CommandBars
     [DefaultEvent("CommandClick")]
     [Designer(typeof(Janus.Windows.UI.Design.CommandBarDesigner))]
     [ToolboxItem(false)]
-    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, ICommandDropTarget, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         /// <summary>
         /// True only while the body of Deserialize runs; it is cleared before the restored location

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal class JNSAN : JNSAM
+    internal class JNSAN : VS2005PanelPainter
     {
         #region Constructor
 

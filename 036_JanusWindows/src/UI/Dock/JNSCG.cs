@@ -372,7 +372,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (this.items != null)
             {
-                JNSAA renderer = this.SupergroupOwner.PanelManager.Renderer;
+                PanelPainterBase renderer = this.SupergroupOwner.PanelManager.Renderer;
 
                 foreach (JNSCZ item in this.items)
                 {
@@ -381,7 +381,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private void DrawItem(Graphics graphics, JNSAA render, JNSCZ item)
+        private void DrawItem(Graphics graphics, PanelPainterBase render, JNSCZ item)
         {
             UIFormatStyle format = null;
             switch (item.ItemType)

@@ -8,9 +8,9 @@ namespace Janus.Windows.UI.Dock
 	/// Painter for the Standard visual style. It always builds its own color scheme, with true as
 	/// the second scheme argument.
 	/// </summary>
-	internal class JNSBO : JNSAA
+	internal class StandardPanelPainter : PanelPainterBase
 	{
-		internal JNSBO(UIPanelManager manager) : base(manager, false)
+		internal StandardPanelPainter(UIPanelManager manager) : base(manager, false)
 		{
 			PanelStyles = new JNSB(PanelVisualStyle.Standard, true, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 		}

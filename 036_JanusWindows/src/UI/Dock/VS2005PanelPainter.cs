@@ -15,17 +15,17 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal class JNSAM : JNSAA
+    internal class VS2005PanelPainter : PanelPainterBase
     {
         /// <summary>
         /// Lets derived classes pass createColorScheme themselves; unlike the internal constructor,
         /// it does not build the VS2005 palette.
         /// </summary>
-        protected JNSAM(UIPanelManager manager, bool createColorScheme) : base(manager, createColorScheme)
+        protected VS2005PanelPainter(UIPanelManager manager, bool createColorScheme) : base(manager, createColorScheme)
 		{
 		}
 
-        internal JNSAM(UIPanelManager manager) : base(manager, false)
+        internal VS2005PanelPainter(UIPanelManager manager) : base(manager, false)
 		{
             // The palette is built for the VS2005 style; DrawFloatingBorder reads its border
             // color from it.

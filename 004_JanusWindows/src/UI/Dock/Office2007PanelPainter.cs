@@ -5,10 +5,10 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.UI.Dock
 {
-	internal class JNSAC : JNSAB
+	internal class Office2007PanelPainter : Office2003PanelPainter
 	{
 
-		internal JNSAC(UIPanelManager manager, bool createScheme) : base(manager, false)
+		internal Office2007PanelPainter(UIPanelManager manager, bool createScheme) : base(manager, false)
 		{
 			if (createScheme)
 				PanelStyles = new JNSB(PanelVisualStyle.Office2007, true,
@@ -54,7 +54,7 @@ namespace Janus.Windows.UI.Dock
 		public override void DrawCaptionBorder(Graphics g, UIPanelBase panel, Rectangle captionBounds)
 		{
 			Color clr = panel.GetBorderCaptionColor();
-            JNSAA.DrawBorderColor(g, captionBounds, clr);
+            PanelPainterBase.DrawBorderColor(g, captionBounds, clr);
 			Rectangle captionBounds2 = captionBounds;
 			captionBounds2.Inflate(-1 , -1);
 			if (panel.CaptionStyle2003 != PanelCaptionStyle.Dark)

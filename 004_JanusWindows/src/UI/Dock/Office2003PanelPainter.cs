@@ -4,15 +4,15 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal class JNSAB : JNSAA
+    internal class Office2003PanelPainter : PanelPainterBase
     {
         protected int tabCornerRadius = 5;
 
-        protected JNSAB(UIPanelManager manager, bool createColorScheme) : base(manager, createColorScheme)
+        protected Office2003PanelPainter(UIPanelManager manager, bool createColorScheme) : base(manager, createColorScheme)
         {
         }
 
-        internal JNSAB(UIPanelManager manager) : base(manager, false)
+        internal Office2003PanelPainter(UIPanelManager manager) : base(manager, false)
         {
             PanelStyles = new JNSB(PanelVisualStyle.Office2003, false, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
         }
@@ -493,7 +493,7 @@ namespace Janus.Windows.UI.Dock
         public override void DrawCaptionBorder(Graphics g, UIPanelBase panel, Rectangle captionBounds)
         {
             Color borderColor = panel.GetBorderCaptionColor();
-            JNSAA.DrawBorderColor(g, captionBounds, borderColor);
+            PanelPainterBase.DrawBorderColor(g, captionBounds, borderColor);
         }
 
         internal override void DrawAutoHideStripCorner(Graphics g, Control sender, Rectangle bounds, ContentAlignment cornerAlignment)

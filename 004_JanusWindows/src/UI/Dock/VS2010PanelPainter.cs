@@ -12,13 +12,13 @@ namespace Janus.Windows.UI.Dock
 	/// top half over a flat lower half) with hard-coded colors, and backgrounds get a vertical
 	/// gradient with a hatch overlay.
 	/// </summary>
-	internal class JNSBN : JNSAM
+	internal class VS2010PanelPainter : VS2005PanelPainter
 	{
 		/// <summary>
 		/// The base is always built with false, so a color scheme exists only when createScheme is
 		/// true. Callers passing false must set PanelStyles themselves before any method that reads it runs.
 		/// </summary>
-		internal JNSBN(UIPanelManager manager, bool createScheme) : base(manager, false)
+		internal VS2010PanelPainter(UIPanelManager manager, bool createScheme) : base(manager, false)
 		{
 			if (createScheme)
 			{

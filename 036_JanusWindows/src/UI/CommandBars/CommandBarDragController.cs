@@ -10,7 +10,7 @@ namespace Janus.Windows.UI.CommandBars
 	/// pointer less the point where the bar was taken. Elsewhere the bar floats, its window that far from the
 	/// pointer. A drag on an edge of the floating window resizes the window instead. Complete ends the drag.
 	/// </summary>
-	internal class JNSCA
+	internal class CommandBarDragController
 	{
 		private const int EdgeWidth = 10;
 
@@ -25,7 +25,7 @@ namespace Janus.Windows.UI.CommandBars
 		private Point start;
 		private Rectangle startBounds;
 
-		internal JNSCA(UICommandManager commandManager, UICommandBar bar, Point grip)
+		internal CommandBarDragController(UICommandManager commandManager, UICommandBar bar, Point grip)
 		{
 			this.commandManager = commandManager;
 			this.bar = bar;
@@ -37,7 +37,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// A drag on the floating window: mode Floating moves it (grip is the pointer in the window), the other
 		/// modes move the named edge; start is the pointer on the screen when the button went down.
 		/// </summary>
-		internal JNSCA(UICommandBar bar, ResizeMode mode, Point start, Point grip)
+		internal CommandBarDragController(UICommandBar bar, ResizeMode mode, Point start, Point grip)
 		{
 			this.commandManager = bar.CommandManager;
 			this.bar = bar;

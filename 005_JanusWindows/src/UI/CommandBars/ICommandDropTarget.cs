@@ -8,7 +8,7 @@ namespace Janus.Windows.UI.CommandBars
 	/// A command bar or popup menu that holds commands as items and takes commands dragged onto it.
 	/// The command manager keeps the one the pointer is over while a command is dragged.
 	/// </summary>
-	internal interface JNSY
+	internal interface ICommandDropTarget
 	{
 		Control Control { get; }
 		UICommand SelectedCommand { get; set; }

@@ -1,15 +1,15 @@
 namespace Janus.Windows.UI
 {
 	/// <summary>
-	/// Pairs any object with a display name. ToString returns the name, so a ListBox holding ON
+	/// Pairs any object with a display name. ToString returns the name, so a ListBox holding NamedObject
 	/// items shows the name.
 	/// </summary>
-	internal class ON
+	internal class NamedObject
 	{
 		private object _Object;
 		private string _Name;
 
-		internal ON(object obj, string name)
+		internal NamedObject(object obj, string name)
 		{
 			this._Object = obj;
 			this._Name = name;

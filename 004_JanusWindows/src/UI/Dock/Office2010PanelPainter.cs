@@ -16,13 +16,13 @@ namespace Janus.Windows.UI.Dock
 
 
 
-	internal class JNSAD : Janus.Windows.UI.Dock.JNSAC
+	internal class Office2010PanelPainter : Janus.Windows.UI.Dock.Office2007PanelPainter
 
 	{
 
 
 
-		internal JNSAD(UIPanelManager manager) : base(manager, false)
+		internal Office2010PanelPainter(UIPanelManager manager) : base(manager, false)
 
 		{
 
@@ -863,7 +863,7 @@ namespace Janus.Windows.UI.Dock
 
 			Color color = panel.GetBorderCaptionColor();
 
-			JNSAA.DrawBorderColor(g, captionBounds, color);
+			PanelPainterBase.DrawBorderColor(g, captionBounds, color);
 
 		}
 

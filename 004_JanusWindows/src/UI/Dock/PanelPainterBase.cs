@@ -12,14 +12,14 @@ namespace Janus.Windows.UI.Dock
     /// can replace one piece and keep the rest; the composite methods call the pieces in
     /// background, foreground, border order.
     /// </summary>
-    internal class JNSAA
+    internal class PanelPainterBase
     {
         protected JNSB PanelStyles;
         private UIPanelManager _panelManager;
         protected JanusColorScheme ColorScheme;
         private bool _compatibleTextRendering;
 
-        internal JNSAA(UIPanelManager manager) : this(manager, true)
+        internal PanelPainterBase(UIPanelManager manager) : this(manager, true)
         {
         }
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.Dock
         /// Derived painters pass createScheme false when they build their own PanelStyles. In that
         /// case PanelStyles stays null until they set it, and DrawFloatingBorder reads it.
         /// </summary>
-        protected JNSAA(UIPanelManager manager, bool createScheme)
+        protected PanelPainterBase(UIPanelManager manager, bool createScheme)
         {
             this._panelManager = manager;
             // The text mode is read once here, so a later change to the manager's
