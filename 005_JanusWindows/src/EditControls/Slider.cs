@@ -530,7 +530,7 @@ namespace Janus.Windows.EditControls
             // A new theme renderer is made each paint and cleaned up at the end. The null checks
             // below rely on it being reset to null after every paint.
             if (useThemes
-                && JNSAT.VisualStyleAvailable(VisualStyle == VisualStyle.Office2003))
+                && VisualStyleSupport.VisualStyleAvailable(VisualStyle == VisualStyle.Office2003))
             {
                 visualStyleManager =
                     new JNSCX(

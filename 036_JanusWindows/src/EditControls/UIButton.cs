@@ -53,7 +53,7 @@ namespace Janus.Windows.EditControls
         private bool rightButtonDown;
         private JNSAS balloonToolTip;
         private ToolTip toolTip;
-        private JNSBP renderer;
+        private Office2007Renderer renderer;
 
         private Rectangle faceBounds = Rectangle.Empty;
         private Rectangle dropDownBounds = Rectangle.Empty;
@@ -1460,7 +1460,7 @@ namespace Janus.Windows.EditControls
         private void CalculateContentBounds()
         {
             contentBounds = ClientRectangle;
-            if (VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || UseThemes && JNSAT.a(IsOfficeStyle))
+            if (VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || UseThemes && VisualStyleSupport.a(IsOfficeStyle))
             {
                 contentBounds.Inflate(-2, -2);
                 return;
@@ -1611,7 +1611,7 @@ namespace Janus.Windows.EditControls
 
             if (isDefault && highlightActiveButton && VisualStyle == Janus.Windows.UI.VisualStyle.Standard)
             {
-                if (!JNSAT.a(false) || !UseThemes)
+                if (!VisualStyleSupport.a(false) || !UseThemes)
                 {
                     if (appearance == Janus.Windows.UI.Appearance.Flat)
                         flat = true;
@@ -1949,7 +1949,7 @@ namespace Janus.Windows.EditControls
                 return;
             }
 
-            if (JNSAT.c())
+            if (VisualStyleSupport.c())
             {
                 if (balloonToolTip == null)
                 {
@@ -2197,9 +2197,9 @@ namespace Janus.Windows.EditControls
 
             bool opaque = appearance != Janus.Windows.UI.Appearance.FlatBorderless  ||  isActive || IsPressed || IsOfficeStyle && hot;
 
-            if ((VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || (UseThemes && JNSAT.a(IsOfficeStyle))) && (Enabled || !IsOfficeStyle))
+            if ((VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || (UseThemes && VisualStyleSupport.a(IsOfficeStyle))) && (Enabled || !IsOfficeStyle))
             {
-                renderer = new JNSBP("ButtonInternal", VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+                renderer = new Office2007Renderer("ButtonInternal", VisualStyle, Office2007ColorScheme, Office2007CustomColor);
                 if (IsOfficeStyle)
                 {
 					bool office2007 = VisualStyle == Janus.Windows.UI.VisualStyle.Office2007;

@@ -874,11 +874,11 @@ namespace Janus.Windows.EditControls
         {
             bool isOffice2007 = VisualStyle == VisualStyle.Office2007;
             // && binds tighter than ||, so the renderer is always used for Office2007, and for
-            // other styles only when UseThemes is on and JNSAT.IsValidOfficeRenderer accepts
+            // other styles only when UseThemes is on and VisualStyleSupport.IsValidOfficeRenderer accepts
             // UseVisualStyle.
-            if (isOffice2007 || UseThemes && JNSAT.IsValidOfficeRenderer(UseVisualStyle))
+            if (isOffice2007 || UseThemes && VisualStyleSupport.IsValidOfficeRenderer(UseVisualStyle))
             {
-                btP_Back = new JNSBP("ProgressBar", VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+                btP_Back = new Office2007Renderer("ProgressBar", VisualStyle, Office2007ColorScheme, Office2007CustomColor);
             }
 
             // value is a local snapshot of Value, which the renderer branch temporarily
@@ -1129,7 +1129,7 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Set only inside OnPaint and disposed and cleared before it returns.
         /// </summary>
-        private JNSBP btP_Back;
+        private Office2007Renderer btP_Back;
         #endregion
     }
 

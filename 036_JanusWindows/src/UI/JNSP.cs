@@ -251,19 +251,19 @@ namespace Janus.Windows.UI
                         break;
                     }
             }
-            if (nBorderDisplace != 0 && VisualStyle && JNSAT.IsVisualStyleEnabled())
+            if (nBorderDisplace != 0 && VisualStyle && VisualStyleSupport.IsVisualStyleEnabled())
             {
                 nBorderDisplace = 2;
             }
         }
 
-        internal void OnPaint(Graphics g, JNSAT z)
+        internal void OnPaint(Graphics g, VisualStyleSupport z)
         {
             if (VisualStyle && z != null)
             {
                 if (borderstyle != BorderStyle.None)
                 {
-                    JNSAT.DrawTextBox(g, ClientRectangle, true, true);
+                    VisualStyleSupport.DrawTextBox(g, ClientRectangle, true, true);
                     return;
                 }
             }

@@ -122,7 +122,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool ThemesAvailable() { return this.s(); }
 		// Whether the bar really draws with the system theme (its theme setting, and visual styles on), and
 		// whether it paints in the Office 2003 or 2007 style (the Office look of grips, strips and menu titles).
-		internal bool t() { return this.s() && JNSAT.VisualStyles(); }
+		internal bool t() { return this.s() && VisualStyleSupport.VisualStyles(); }
 		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003 || this.InheritsVisualStyle == VisualStyle.Office2007; }
 
 		// The bar's container and its commands and layout items, made before anything else.
@@ -292,7 +292,7 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _showAddRemoveButton;
 		private InheritableBoolean _useThemes;
 		private RebarRow zq;
-		private JNSBP yg;
+		private Office2007Renderer yg;
 		private FormBorderButtons abs;
 		private JNSAS aag;
 		private Form abx;

@@ -73,7 +73,7 @@ namespace Janus.Windows.UI.CommandBars
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
 				// The Office 2007 scheme's band (rebar) and toolbar strip colours.
-				Internal.JNSBP office = new Internal.JNSBP(string.Empty, VisualStyle.Office2007, this.Office2007ColorScheme, this.Office2007CustomColor);
+				Internal.Office2007Renderer office = new Internal.Office2007Renderer(string.Empty, VisualStyle.Office2007, this.Office2007ColorScheme, this.Office2007CustomColor);
 				light = style == PredefinedStyle.Rebar ? office.r : office.s;
 				dark = style == PredefinedStyle.Rebar ? office.q : office.t;
 			}

@@ -22,7 +22,7 @@ namespace Janus.Windows.UI.Dock
 			if (this.b())
 			{
 				// The captions take the Office 2007 panel colours of the scheme.
-				Janus.Windows.UI.Internal.JNSBP office = new Janus.Windows.UI.Internal.JNSBP(string.Empty, visualStyle, (Office2007ColorScheme)(int)officeColorScheme, officeCustomColor);
+				Janus.Windows.UI.Internal.Office2007Renderer office = new Janus.Windows.UI.Internal.Office2007Renderer(string.Empty, visualStyle, (Office2007ColorScheme)(int)officeColorScheme, officeCustomColor);
 				colors[(int)PanelColors.Caption] = office.V;
 				colors[(int)PanelColors.CaptionGradient] = office.Y;
 			}

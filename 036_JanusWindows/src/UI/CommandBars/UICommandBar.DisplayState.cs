@@ -1133,13 +1133,13 @@ namespace Janus.Windows.UI.CommandBars
                 else
                     return;
 
-                // The text is already stored, so it is kept even when tooltips are off. JNSAT.c()
+                // The text is already stored, so it is kept even when tooltips are off. VisualStyleSupport.c()
                 // chooses between two kinds. The custom aag is built once with the bar's font,
                 // color scheme and k(), and afterwards only receives new text. The other kind is a
                 // standard ToolTip attached to the bar.
                 if (InheritedShowToolTips)
                 {
-                    if (JNSAT.c())
+                    if (VisualStyleSupport.c())
                     {
                         if (aag == null)
                         {
@@ -1237,7 +1237,7 @@ namespace Janus.Windows.UI.CommandBars
                     command.Shortcut != Shortcut.None)
                     text += " (" + JanusShortcutHandler.GetShortcutString(command.Shortcut) + ")";
 
-                JNSAT.c();
+                VisualStyleSupport.c();
 
                 if (aah == null)
                 {

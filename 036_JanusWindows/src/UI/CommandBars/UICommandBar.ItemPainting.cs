@@ -807,7 +807,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// helpers, then the drop-down arrow, and finally the image and caption. The caption comes
 		/// last so that it lies over the background.
 		/// </summary>
-		internal void a(Graphics g, JNSBP painter, CommandItem command, ImagesState stateStyles, TextFormat format, Rectangle paintBounds)
+		internal void a(Graphics g, Office2007Renderer painter, CommandItem command, ImagesState stateStyles, TextFormat format, Rectangle paintBounds)
 		{
 			// A command is pushed when d() or IsChecked is true, or when it is aaf.
 			bool pushed = command.d() || command.cdo.IsChecked;

@@ -1212,10 +1212,10 @@ namespace Janus.Windows.UI.CommandBars
             TextFormat clip = GetClipper();
 
             UIStateStyles drawStates = this.Y();
-            // b gets true for Office2007, or when s() holds and JNSAT.a(w()) agrees, and false
+            // b gets true for Office2007, or when s() holds and VisualStyleSupport.a(w()) agrees, and false
             // otherwise, before anything is drawn.
             if (D() == Janus.Windows.UI.VisualStyle.Office2007 || 
-                (s() && JNSAT.a(w())))
+                (s() && VisualStyleSupport.a(w())))
             {
                 b(true);
             }
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.UI.CommandBars
                 // nulled at the end, so the next paint builds a new one.
                 if (this.yg==null)
                 {
-                    this.yg=new JNSBP(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), D(), E(), F());
+                    this.yg=new Office2007Renderer(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), D(), E(), F());
                 }
 
                 if (w())

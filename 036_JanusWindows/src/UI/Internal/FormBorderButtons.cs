@@ -293,7 +293,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		internal void Draw(Graphics g,JNSBP style,UIStateStyles buttonStyles,VisualStyle visualStyle,Color backColor)
+		internal void Draw(Graphics g,Office2007Renderer style,UIStateStyles buttonStyles,VisualStyle visualStyle,Color backColor)
 		{
 			Image image = null;
 			if(this.minimizeButton.Visible == true)
@@ -343,7 +343,7 @@ namespace Janus.Windows.UI.Internal
 			return formatStyle;
 		}
 
-		private void DrawButton(Graphics g,ButtonElement button,JNSBP renderer,UIStateStyles styles,VisualStyle visualStyle)
+		private void DrawButton(Graphics g,ButtonElement button,Office2007Renderer renderer,UIStateStyles styles,VisualStyle visualStyle)
 		{
 			if(renderer != null && !JNSCB.a(visualStyle))
 				renderer.c(g,button.Bounds,button.Enabled,button.Hot,button.Pushed,false);

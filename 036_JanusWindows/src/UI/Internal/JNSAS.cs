@@ -318,7 +318,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void MakeVisible()
 		{
-            layered = JNSAT.UseVistaComposite();
+            layered = VisualStyleSupport.UseVistaComposite();
             bounds.Size = GetSizeNeeded();
 			
 			//This is for NativeWindow

@@ -153,14 +153,14 @@ namespace Janus.Windows.UI.Internal
 				}
 				this.visualStyle = this.commandManager.VisualStyle;
 				bool flag = this.visualStyle == VisualStyle.Office2003 || this.visualStyle == VisualStyle.VS2005 || this.visualStyle == VisualStyle.Office2007;
-				this.useThemes = this.visualStyle == VisualStyle.Office2007 || this.commandManager.UseThemes && JNSAT.a(flag);
+				this.useThemes = this.visualStyle == VisualStyle.Office2007 || this.commandManager.UseThemes && VisualStyleSupport.a(flag);
 				this.popupSettings = this.commandManager.a(this.visualStyle);
 				this.popupSettings.StateStyles.FormatStyle.ForeColor = JNSCB.a(ColorName.ControlText, this.colorScheme);
 				if (this.useThemes)
 				{
 					if (flag)
 					{
-						JNSBP colors = new JNSBP(ColorName.Control.ToString(), this.visualStyle, this.commandManager.Office2007ColorScheme, this.commandManager.Office2007CustomColor);
+						Office2007Renderer colors = new Office2007Renderer(ColorName.Control.ToString(), this.visualStyle, this.commandManager.Office2007ColorScheme, this.commandManager.Office2007CustomColor);
 						this.popupSettings.ImageAreaFormatStyle.BackColor = colors.y;
 						this.popupSettings.ImageAreaFormatStyle.BackColorGradient = colors.z;
 						this.popupSettings.ImageAreaFormatStyle.BackgroundGradientMode = BackgroundGradientMode.Horizontal;
@@ -265,7 +265,7 @@ namespace Janus.Windows.UI.Internal
 				System.Drawing.Pen linePen = null;
 				if (this.useThemes)
 				{
-					linePen = new System.Drawing.Pen(JNSBP.a());
+					linePen = new System.Drawing.Pen(Office2007Renderer.a());
 				}
 				else
 				{
@@ -376,14 +376,14 @@ namespace Janus.Windows.UI.Internal
 		private void DrawEditArea(Graphics graphics, CommandItem item, UIFormatStyle style)
 		{
 			graphics.FillRectangle(SystemBrushes.Window, item.cds);
-			if (this.useThemes && this.visualStyle != VisualStyle.Office2003 && JNSAT.a())
+			if (this.useThemes && this.visualStyle != VisualStyle.Office2003 && VisualStyleSupport.a())
 			{
-				JNSAT.a(graphics, item.cds, true, true);
-				if ((item.cdo.CommandType == CommandType.ComboBoxCommand || item.cdo.CommandType == CommandType.FontPickerCommand) && JNSAT.a())
+				VisualStyleSupport.a(graphics, item.cds, true, true);
+				if ((item.cdo.CommandType == CommandType.ComboBoxCommand || item.cdo.CommandType == CommandType.FontPickerCommand) && VisualStyleSupport.a())
 				{
 					int verticalScrollBarWidth = SystemInformation.VerticalScrollBarWidth;
 					Rectangle rectangle = new Rectangle(item.cds.Right - verticalScrollBarWidth - 1, item.cds.Y + 1, verticalScrollBarWidth, item.cds.Height - 2);
-					JNSBP.czu(graphics, rectangle, item.d(), false, true);
+					Office2007Renderer.czu(graphics, rectangle, item.d(), false, true);
 				}
 				return;
 			}

@@ -69,7 +69,7 @@ namespace Janus.Windows.UI.StatusBar
 		private System.Windows.Forms.ToolTip _toolTip;
 		private UIStatusBarPanel _hotPanel;
 		private bool showToolTips = true;
-		private JNSBP _officeRenderer;
+		private Office2007Renderer _officeRenderer;
 		private Point _resizeStartPoint = Point.Empty;
 		private Size _resizeStartSize = Size.Empty;
 		private Color _panelsBorderColor = Color.Empty;
@@ -1457,7 +1457,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.ShowToolTips)
 			{
 				string toolTipText = value.ToolTipText;
-				if (Janus.Windows.UI.Internal.JNSAT.c())
+				if (Janus.Windows.UI.Internal.VisualStyleSupport.c())
 				{
 					if (this._customToolTip == null)
 					{
@@ -1741,7 +1741,7 @@ namespace Janus.Windows.UI.StatusBar
 			
 			if (this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2007)
 				this.IsActivexSkinned = true;
-			else if (this.UseThemes && Janus.Windows.UI.Internal.JNSAT.a(this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2003 || this.VisualStyle == Janus.Windows.UI.VisualStyle.VS2005))
+			else if (this.UseThemes && Janus.Windows.UI.Internal.VisualStyleSupport.a(this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2003 || this.VisualStyle == Janus.Windows.UI.VisualStyle.VS2005))
 				this.IsActivexSkinned = true;
 			else
 				this.IsActivexSkinned = false;
@@ -1754,7 +1754,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.IsActivexSkinned)
 			{
 				if (_officeRenderer == null)
-					_officeRenderer = new JNSBP(global::a.cxq("ᒻᓎᓋᓊᓛ"), this.VisualStyle, this.Office2007ColorScheme, this.Office2007CustomColor);
+					_officeRenderer = new Office2007Renderer(global::a.cxq("ᒻᓎᓋᓊᓛ"), this.VisualStyle, this.Office2007ColorScheme, this.Office2007CustomColor);
 				
 				// Paint appearance surface
 				if (this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2007)
@@ -1972,7 +1972,7 @@ namespace Janus.Windows.UI.StatusBar
 					percent = 0;
 				}
 				
-				if (_officeRenderer != null && Janus.Windows.UI.Internal.JNSAT.a())
+				if (_officeRenderer != null && Janus.Windows.UI.Internal.VisualStyleSupport.a())
 				{
 					// VS2005 or OFS
 					if (percent > 0)

@@ -2,7 +2,7 @@
 // hands on to the check of the same job.
 namespace Janus.Windows.UI.Internal
 {
-    internal partial class JNSAT
+    internal partial class VisualStyleSupport
     {
         // Whether the window theme draws; with checkForBlueSilver, only its blue, olive or silver colours.
         internal static bool a(bool checkForBlueSilver)

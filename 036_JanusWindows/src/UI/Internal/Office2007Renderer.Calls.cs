@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal partial class JNSBP
+	internal partial class Office2007Renderer
 	{
 		internal void Draw(Graphics g, Rectangle r, bool horz, bool oldStyle, bool pressed, bool drawBorders, bool lastRow)
 		{

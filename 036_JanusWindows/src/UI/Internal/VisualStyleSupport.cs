@@ -11,7 +11,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.UI.Internal
 {
-    internal partial class JNSAT
+    internal partial class VisualStyleSupport
     {
         public static bool VisualStyles()
         {

@@ -10,7 +10,7 @@ namespace Janus.Windows.UI.Internal
 	using System.Drawing.Design;
     using Janus.Windows.UI.CommandBars;
 	using JNSBV = Janus.Windows.UI.BRARORA;
-	internal partial class JNSBP
+	internal partial class Office2007Renderer
 	{
 		internal System.Drawing.Color bhu;
 		internal System.Drawing.Color bhv;
@@ -72,9 +72,9 @@ namespace Janus.Windows.UI.Internal
 		public bool bie = true;
 		private string themeClassName = string.Empty;
         private IntPtr themeHandle = IntPtr.Zero;
-        internal JNSBP() { }
+        internal Office2007Renderer() { }
       
-        internal JNSBP(string className, Janus.Windows.UI.Tab.TabVisualStyle style, Office2007ColorScheme colorScheme, Color customColor)
+        internal Office2007Renderer(string className, Janus.Windows.UI.Tab.TabVisualStyle style, Office2007ColorScheme colorScheme, Color customColor)
         {
             themeClassName = className;
             officeCustomColor = customColor;
@@ -103,7 +103,7 @@ namespace Janus.Windows.UI.Internal
             }
         }
 
-        internal JNSBP(string className, Janus.Windows.UI.Dock.PanelVisualStyle style, Office2007ColorScheme colorScheme,
+        internal Office2007Renderer(string className, Janus.Windows.UI.Dock.PanelVisualStyle style, Office2007ColorScheme colorScheme,
          Color customColor)
         {
             themeClassName = className;
@@ -133,7 +133,7 @@ namespace Janus.Windows.UI.Internal
             }
         }
 
-        internal JNSBP(string className, VisualStyle style, Office2007ColorScheme colorScheme, Color customColor)
+        internal Office2007Renderer(string className, VisualStyle style, Office2007ColorScheme colorScheme, Color customColor)
         {
             officeCustomColor = customColor;
             office2007Scheme = colorScheme;
