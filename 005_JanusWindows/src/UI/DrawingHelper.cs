@@ -1899,7 +1899,7 @@ namespace Janus.Windows.UI
 				bool smallIcons = view == Janus.Windows.UI.CommandBars.View.SmallIcons;
 				int index;
 
-				if (!((JNSCK)item).b())
+				if (!((ControlItem)item).b())
 				{
 					index = smallIcons ? item.boo.RuntimeDisabledImageIndex : item.boo.RuntimeLargeDisabledImageIndex;
 					if (index >= 0 && index < imageList.Images.Count)
@@ -1948,7 +1948,7 @@ namespace Janus.Windows.UI
 					bool smallIcons = view == Janus.Windows.UI.CommandBars.View.SmallIcons;
 					int index;
 
-					if (!((JNSCK)item).b())
+					if (!((ControlItem)item).b())
 					{
 						index = smallIcons ? item.boo.RuntimeDisabledImageIndex : item.boo.RuntimeLargeDisabledImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
@@ -2319,7 +2319,7 @@ namespace Janus.Windows.UI
 		/// <summary>
 		/// Draws the background, borders and image of a button based on the visual style.
 		/// </summary>
-		public static void DrawButtonBorders(Graphics g, JNSCK button, Image image, VisualStyle style, UIFormatStyle formatStyle, bool hot, bool pushed)
+		public static void DrawButtonBorders(Graphics g, ControlItem button, Image image, VisualStyle style, UIFormatStyle formatStyle, bool hot, bool pushed)
 		{
 			if (style == VisualStyle.Standard)
 			{

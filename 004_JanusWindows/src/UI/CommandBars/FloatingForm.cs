@@ -12,12 +12,12 @@ using JNSBX = Janus.Windows.UI.Dock.JNSBX;
 
 namespace Janus.Windows.UI.CommandBars
 {
-  internal class FloatingForm : Form, JNSA
+  internal class FloatingForm : Form, IControlItemHost
   {
     private System.ComponentModel.Container components = null;
-    internal Janus.Windows.UI.Internal.JNSCK ns = null;
+    internal Janus.Windows.UI.Internal.ControlItem ns = null;
     private Janus.Windows.UI.Internal.CommandItem dropDownButton = null;
-    private Janus.Windows.UI.Internal.JNSCK closeButton = null;
+    private Janus.Windows.UI.Internal.ControlItem closeButton = null;
     private Janus.Windows.UI.Internal.MenuShadowWindow dropDownShadow = null;
     internal bool nw = false;
     string tagText = "";
@@ -27,8 +27,8 @@ namespace Janus.Windows.UI.CommandBars
     internal Point oc = Point.Empty;
     internal JNSCG ob = null;
     private bool dropDownShowing;
-    private Janus.Windows.UI.Internal.JNSCK hotItem = null;
-    private Janus.Windows.UI.Internal.JNSCK pressedItem = null;
+    private Janus.Windows.UI.Internal.ControlItem hotItem = null;
+    private Janus.Windows.UI.Internal.ControlItem pressedItem = null;
     private bool layoutDirty = true;
     private Janus.Windows.UI.Internal.JNSCM renderer = null;
     public FloatingForm(UICommandBar commandBar)
@@ -284,7 +284,7 @@ namespace Janus.Windows.UI.CommandBars
       if (this.pressedItem != null && this.pressedItem.azp.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
         this.d().SetClose(true);
       // Mouse-up always ends any press and drag state; the drag helper is finished and dropped.
-      this.b((Janus.Windows.UI.Internal.JNSCK)null);
+      this.b((Janus.Windows.UI.Internal.ControlItem)null);
       this.oc = Point.Empty;
       if (this.ob != null)
       {
@@ -302,7 +302,7 @@ namespace Janus.Windows.UI.CommandBars
       if (this.ns == null) return;
       Point point = this.PointToClient(Cursor.Position);
       if (!this.ns.azp.Contains(point)) return;
-      Janus.Windows.UI.Internal.JNSCK
+      Janus.Windows.UI.Internal.ControlItem
         item = this.HitTest(point.X, point.Y);
       if (item == null)
       {
@@ -316,7 +316,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         // The window is raised in place without activation before hit testing.
         BRARORA.a(this.Handle, new IntPtr(0), this.Location.X, this.Location.Y, 0, 0, 0x0011);
-        Janus.Windows.UI.Internal.JNSCK
+        Janus.Windows.UI.Internal.ControlItem
           item = null;
         if (!this.IsCustomizing()) item = this.HitTest(e.X, e.Y);
         if (item != null)
@@ -372,11 +372,11 @@ namespace Janus.Windows.UI.CommandBars
         if (!this.IsCustomizing() && this.d().CommandManager.ShowQuickCustomizeMenu) this.d().CommandManager.ShowCustomizeMenu(this);
       }
     }
-    internal Janus.Windows.UI.Internal.JNSCK h()
+    internal Janus.Windows.UI.Internal.ControlItem h()
     {
       return this.hotItem;
     }
-    internal void a(Janus.Windows.UI.Internal.JNSCK item)
+    internal void a(Janus.Windows.UI.Internal.ControlItem item)
     {
       if (this.hotItem != item)
       {
@@ -385,14 +385,14 @@ namespace Janus.Windows.UI.CommandBars
         if (this.hotItem != null) this.hotItem.c(true);
       }
     }
-    internal Janus.Windows.UI.Internal.JNSCK i()
+    internal Janus.Windows.UI.Internal.ControlItem i()
     {
       return this.pressedItem;
     }
     /// <summary>
     /// Releasing the previous press also destroys the drop-down shadow that belongs to it.
     /// </summary>
-    internal void b(Janus.Windows.UI.Internal.JNSCK item)
+    internal void b(Janus.Windows.UI.Internal.ControlItem item)
     {
       if (this.pressedItem != item)
       {
@@ -413,7 +413,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// The close button is tested first, so it wins if the two rectangles ever overlap.
     /// </summary>
-    private Janus.Windows.UI.Internal.JNSCK HitTest(int x, int y)
+    private Janus.Windows.UI.Internal.ControlItem HitTest(int x, int y)
     {
       if (this.closeButton != null && this.closeButton.azp.Contains(x, y)) return this.closeButton;
       if (this.dropDownButton != null && this.dropDownButton.azp.Contains(x, y)) return this.dropDownButton;
@@ -422,7 +422,7 @@ namespace Janus.Windows.UI.CommandBars
     protected override void OnMouseLeave(EventArgs e)
     {
       base.OnMouseLeave(e);
-      this.a((Janus.Windows.UI.Internal.JNSCK)null);
+      this.a((Janus.Windows.UI.Internal.ControlItem)null);
     }
     protected override void OnMouseMove(MouseEventArgs e)
     {
@@ -443,7 +443,7 @@ namespace Janus.Windows.UI.CommandBars
         // then.
         if (this.IsCustomizing())
           return;
-        Janus.Windows.UI.Internal.JNSCK
+        Janus.Windows.UI.Internal.ControlItem
           item = this.HitTest(e.X, e.Y);
         this.a(item);
       }
@@ -505,7 +505,7 @@ namespace Janus.Windows.UI.CommandBars
         int width = this.dropDownButton.azp.Width - 2;
         this.DrawDropDownArrow(graphics, width, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
         Pen pen = new Pen(JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
-        if (((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).d())
+        if (((Janus.Windows.UI.Internal.ControlItem)this.dropDownButton).d())
         {
           Rectangle pressedBounds = this.dropDownButton.azp;
           pressedBounds.Inflate(-2, 0);
@@ -515,7 +515,7 @@ namespace Janus.Windows.UI.CommandBars
           graphics.DrawLine(pen, pressedBounds.X, pressedBounds.Y, pressedBounds.Right - 1, pressedBounds.Y);
           graphics.DrawLine(pen, pressedBounds.Right - 1, pressedBounds.Y, pressedBounds.Right - 1, pressedBounds.Bottom - 1);
         }
-        else if (((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).c())
+        else if (((Janus.Windows.UI.Internal.ControlItem)this.dropDownButton).c())
         {
           Rectangle hotBounds = this.dropDownButton.azp;
           hotBounds.Inflate(-2, -2);
@@ -641,9 +641,9 @@ namespace Janus.Windows.UI.CommandBars
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
     {
       bool
-        hot = ((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).c();
+        hot = ((Janus.Windows.UI.Internal.ControlItem)this.dropDownButton).c();
       bool
-        pressed = ((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).d() || this.dropDownShowing;
+        pressed = ((Janus.Windows.UI.Internal.ControlItem)this.dropDownButton).d() || this.dropDownShowing;
       // In Standard style, or while pressed, the hot look is dropped.
       if ((this.d().D() == VisualStyle.Standard) ||
         (pressed)) hot = false;
@@ -693,7 +693,7 @@ namespace Janus.Windows.UI.CommandBars
             format.ForeColor = SystemColors.ControlText;
             borderColor = this.renderer.J;
           }
-          DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
+          DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.ControlItem)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
           format.dgz();
@@ -719,7 +719,7 @@ namespace Janus.Windows.UI.CommandBars
             graphics.FillRectangle(brush, this.dropDownButton.azp);
           }
         }
-        DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
+        DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.ControlItem)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
         format.dgz();
@@ -792,7 +792,7 @@ namespace Janus.Windows.UI.CommandBars
         this.commandBar.Location = new Point(left, top + captionHeight);
         this.Size = new Size(this.commandBar.Width + border.Width, this.commandBar.Height + captionHeight + border.Height);
       }
-      this.ns = new Janus.Windows.UI.Internal.JNSCK();
+      this.ns = new Janus.Windows.UI.Internal.ControlItem();
       this.ns.azp = new Rectangle(left, top, this.Width - border.Width, captionHeight);
       this.ns.azn = this.ns.azp;
       // Buttons are placed from the caption's right end leftward; right tracks where the text must
@@ -800,7 +800,7 @@ namespace Janus.Windows.UI.CommandBars
       int right = this.ns.azp.Right - captionHeight;
       if (this.d().p())
       {
-        this.closeButton = new Janus.Windows.UI.Internal.JNSCK(this);
+        this.closeButton = new Janus.Windows.UI.Internal.ControlItem(this);
         if (this.commandBar.D() != VisualStyle.Standard || this.d().t())
         {
           this.closeButton.azp = new Rectangle(right, top, captionHeight, captionHeight);
@@ -1029,13 +1029,13 @@ namespace Janus.Windows.UI.CommandBars
     {
       get { return this.ns != null ? this.ns.azp : Rectangle.Empty; }
     }
-    #region JNSA Members
-    Control JNSA.ParentControl
+    #region IControlItemHost Members
+    Control IControlItemHost.ParentControl
     {
       get { return this; }
     }
 
-    void JNSA.DoDefaultAction(JNSCK item)
+    void IControlItemHost.DoDefaultAction(ControlItem item)
     {
       if (item == this.dropDownButton)
       {
@@ -1050,12 +1050,12 @@ namespace Janus.Windows.UI.CommandBars
         this.d().SetClose(true);
     }
 
-    void JNSA.Invalidate(Rectangle rect)
+    void IControlItemHost.Invalidate(Rectangle rect)
     {
       this.Invalidate(rect);
     }
 
-    void JNSA.AccessibleStateChanged(JNSCK item)
+    void IControlItemHost.AccessibleStateChanged(ControlItem item)
     {
     }
 

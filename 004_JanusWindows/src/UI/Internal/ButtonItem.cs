@@ -5,7 +5,7 @@ namespace Janus.Windows.UI.Internal
 {
     /// <summary>
     /// Base clickable item: holds text, bounds, image and hot/pressed/mouse-down state, and reports
-    /// changes either through an owning JNSA or straight to a parent control.
+    /// changes either through an owning IControlItemHost or straight to a parent control.
     /// </summary>
     internal class ButtonItem
     {
@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.Internal
 
         private bool m_hasFormatStyle;
 
-        internal JNSA m_owner;
+        internal IControlItemHost m_owner;
 
         protected bool m_mouseDown;
 
@@ -60,7 +60,7 @@ namespace Janus.Windows.UI.Internal
             this.m_text = text;
         }
 
-        public ButtonItem(JNSA owner)
+        public ButtonItem(IControlItemHost owner)
         {
             this.m_owner = owner;
         }

@@ -10,15 +10,15 @@ namespace Janus.Windows.UI.Internal
     /// </summary>
     internal class ButtonItemCollection : System.Collections.CollectionBase
     {
-		private JNSA m_owner;
+		private IControlItemHost m_owner;
         private System.Windows.Forms.Control m_parentControl;
         internal ButtonItemCollection(System.Windows.Forms.Control parentControl)
         {
-            // A JNSA parent becomes the owner; any other control is kept only as a plain parent
+            // A IControlItemHost parent becomes the owner; any other control is kept only as a plain parent
             // control.
-            if (parentControl is JNSA)
+            if (parentControl is IControlItemHost)
             {
-                m_owner = parentControl as JNSA;
+                m_owner = parentControl as IControlItemHost;
             }
             else
             {

@@ -47,7 +47,7 @@ namespace Janus.Windows.UI.Internal
 		{
 		}
 
-		public CommandButtonItem(UICommand command, string text, JNSA owner)
+		public CommandButtonItem(UICommand command, string text, IControlItemHost owner)
 		{
 			this.m_text = text;
 			// Set through the property, not the field, so the command's back-reference is linked

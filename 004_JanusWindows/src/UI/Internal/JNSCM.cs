@@ -7,7 +7,7 @@ using Janus.Windows.UI.Tab;
 
 using Drawing = System.Drawing.Drawing2D;
 using System.Windows.Forms.VisualStyles;
-using JNSBZ = Janus.Windows.UI.Internal.JNSCK;
+using JNSBZ = Janus.Windows.UI.Internal.ControlItem;
 using JNSCA = Janus.Windows.UI.Internal.CommandItem;
 
 

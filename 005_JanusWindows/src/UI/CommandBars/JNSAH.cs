@@ -30,7 +30,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Hit-tested before the options button, and the only item whose press-and-release calls
         /// d(true) on the hosted bar.
         /// </summary>
-        private JNSCK closeButton;
+        private ControlItem closeButton;
         /// <summary>
         /// Drag mode chosen in OnMouseDown and passed to JNSU when the first move after a press
         /// arrives.
@@ -41,7 +41,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Caption item: its bol rectangle is the drag and double-click zone, and its boj rectangle
         /// bounds the caption text.
         /// </summary>
-        internal JNSCK aiq = null;
+        internal ControlItem aiq = null;
         private CommandItem menuButton = null;
         private JNSCV popupShadow = null;
         /// <summary>
@@ -64,8 +64,8 @@ namespace Janus.Windows.UI.CommandBars
         /// drag is in progress.
         /// </summary>
         internal Point aja = Point.Empty;
-        private JNSCK hotItem = null;
-        private JNSCK pressedItem = null;
+        private ControlItem hotItem = null;
+        private ControlItem pressedItem = null;
         /// <summary>
         /// While true, OnPaint calls b(Graphics) before drawing; i() sets it again whenever the
         /// size changes.
@@ -427,7 +427,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The pressed item, the drag anchor and any drag object are always cleared on release,
             // whatever button was used.
-            this.b((JNSCK)null);
+            this.b((ControlItem)null);
             this.aja = Point.Empty;
             if (this.aiz != null)
             {
@@ -451,7 +451,7 @@ namespace Janus.Windows.UI.CommandBars
                 // hosted bar.
                 if (this.aiq.bol.Contains(point))
                 {
-                    JNSCK commandBarItem = this.GetItemAt(point.X, point.Y);
+                    ControlItem commandBarItem = this.GetItemAt(point.X, point.Y);
                     if (commandBarItem == null)
                         this.c().W();
                 }
@@ -468,7 +468,7 @@ namespace Janus.Windows.UI.CommandBars
                 // activating it.
                 BRARORA.a(this.Handle, new IntPtr(0), this.Location.X, this.Location.Y, 0, 0, (uint)(SWP.NOSIZE | SWP.NOACTIVATE));
 
-                JNSCK commandBarItem = null;
+                ControlItem commandBarItem = null;
                
                 // While the aex flag is set the buttons are not hit-tested, so every press falls
                 // through to drag or resize handling.
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        internal JNSCK g()
+        internal ControlItem g()
         {
             return this.hotItem;
         }
@@ -539,7 +539,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Swaps the hot item, calling c(false) on the old one and c(true) on the new one. Passing
         /// the current item, or null twice, does nothing.
         /// </summary>
-        internal void a(JNSCK item)
+        internal void a(ControlItem item)
         {
             if (this.hotItem != item)
             {
@@ -551,7 +551,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        internal JNSCK h()
+        internal ControlItem h()
         {
             return this.pressedItem;
         }
@@ -560,7 +560,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Swaps the pressed item through d(false) and d(true). Releasing a pressed item also
         /// destroys any popup shadow made in PaintPopupConnection.
         /// </summary>
-        internal void b(JNSCK item)
+        internal void b(ControlItem item)
         {
             if (this.pressedItem != item)
             {
@@ -587,7 +587,7 @@ namespace Janus.Windows.UI.CommandBars
         /// The close button is tested first, so it wins if the two rectangles overlap. It returns
         /// null anywhere else, including when a button does not exist.
         /// </summary>
-        private JNSCK GetItemAt(int x, int y)
+        private ControlItem GetItemAt(int x, int y)
         {
             if (this.closeButton != null && this.closeButton.bol.Contains(x, y))
                 return this.closeButton;
@@ -600,7 +600,7 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            this.a((JNSCK)null);
+            this.a((ControlItem)null);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -620,7 +620,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (!this.IsCustomizing())
                 {
-                    JNSCK commandBarItem = this.GetItemAt(e.X, e.Y);
+                    ControlItem commandBarItem = this.GetItemAt(e.X, e.Y);
                     this.a(commandBarItem);
                 }
             }
@@ -825,7 +825,7 @@ namespace Janus.Windows.UI.CommandBars
             if (this.menuButton.d() && this.c().w() != VisualStyle.Standard)
                 g.FillRectangle(SystemBrushes.Control, this.menuButton.bol);
 
-            DrawingHelper.a(g, (JNSCK)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
+            DrawingHelper.a(g, (ControlItem)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
             this.PaintArrow(g, this.menuButton.bol.Width, uIFormatStyle.ForeColor);
 
             uIFormatStyle.ctw();

@@ -47,9 +47,9 @@ namespace Janus.Windows.UI.CommandBars
                 // reports Default.
                 if ((this.item.AccessibleRole == AccessibleRole.MenuItem) && this.item.c())
                 {
-                    // This cast assumes such an item is always a JNSCK; any other type throws
+                    // This cast assumes such an item is always a ControlItem; any other type throws
                     // here.
-                    if (!((JNSCK) this.item).b())
+                    if (!((ControlItem) this.item).b())
                     {
                         return AccessibleStates.Unavailable | AccessibleStates.Focused;
                     }

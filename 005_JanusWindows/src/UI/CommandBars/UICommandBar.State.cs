@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal int preferRowIndex = -1;
 		internal int indexInCommandManager = -1;
 		// The grip at the bar's start.
-		internal JNSCK abr;
+		internal ControlItem abr;
 		private bool zj;
 		internal bool yd;
 		private bool abi;

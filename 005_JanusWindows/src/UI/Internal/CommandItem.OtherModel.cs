@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Janus.Windows.UI.Internal
 {
-    internal partial class CommandItem : JNSCK
+    internal partial class CommandItem : ControlItem
     {
         /// <summary>
         /// Fills and outlines the tab outline for the given alignment. Graphics smoothing mode is

@@ -9,7 +9,7 @@ namespace Janus.Windows.UI.Internal
     /// Base item held by an item collection. It tracks bounds and state, and some state changes
     /// repaint the item's area.
     /// </summary>
-    internal class JNSCK
+    internal class ControlItem
     {
         #region Private members
 
@@ -23,23 +23,23 @@ namespace Janus.Windows.UI.Internal
 
         #region Constructors
 
-        public JNSCK()
+        public ControlItem()
         {
         }
-        public JNSCK(string text, System.Windows.Forms.Control parentControl)
+        public ControlItem(string text, System.Windows.Forms.Control parentControl)
         {
             this.ParentControl = parentControl;
             this.Text = text;
         }
-        public JNSCK(System.Windows.Forms.Control parentControl)
+        public ControlItem(System.Windows.Forms.Control parentControl)
         {
             this.ParentControl = parentControl;
         }
-        public JNSCK(string text)
+        public ControlItem(string text)
         {
             this.Text = text;
         }
-        public JNSCK(string text, Rectangle bounds)
+        public ControlItem(string text, Rectangle bounds)
         {
             this.Text = text;
             this.Bounds = bounds;
@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.Internal
     /// Command bar item: it ties a UICommand to layout rectangles and to state such as selected and
     /// checked.
     /// </summary>
-    internal partial class CommandItem : JNSCK
+    internal partial class CommandItem : ControlItem
     {
         #region Private members
 
@@ -385,7 +385,7 @@ namespace Janus.Windows.UI.Internal
         /// Appends and sets the index to the old count, so the new item's CollectionIndex equals
         /// its list position.
         /// </summary>
-        public void Add(JNSCK value)
+        public void Add(ControlItem value)
         {
             value.Collection = this;
             value.CollectionIndex = base.List.Count;
@@ -396,7 +396,7 @@ namespace Janus.Windows.UI.Internal
         /// An index past the end is clamped to an append; a negative index is passed to the list
         /// unchanged.
         /// </summary>
-        public void Insert(int index, JNSCK value)
+        public void Insert(int index, ControlItem value)
         {
             if (index > base.List.Count)
             {
@@ -408,7 +408,7 @@ namespace Janus.Windows.UI.Internal
             this.UpdateIndex();
         }
 
-        public int IndexOf(JNSCK value)
+        public int IndexOf(ControlItem value)
         {
             return base.List.IndexOf(value);
         }
@@ -417,7 +417,7 @@ namespace Janus.Windows.UI.Internal
         /// Items not in the list are ignored. The index is reset before removal, and
         /// OnRemoveComplete then renumbers the rest.
         /// </summary>
-        public void Remove(JNSCK value)
+        public void Remove(ControlItem value)
         {
             if (base.List.Contains(value))
             {
@@ -436,7 +436,7 @@ namespace Janus.Windows.UI.Internal
         {
             for(int i = 0 ; i < base.Count ; i++)
             {
-                ((JNSCK)base.InnerList[i]).CollectionIndex = i;
+                ((ControlItem)base.InnerList[i]).CollectionIndex = i;
             }
         }
 
@@ -469,11 +469,11 @@ namespace Janus.Windows.UI.Internal
         /// <summary>
         /// Linear search; every element must be a tab item with a non-null TabPage.
         /// </summary>
-        public JNSCN this[Janus.Windows.UI.Tab.UITabPage tabPage]
+        public TabStripItem this[Janus.Windows.UI.Tab.UITabPage tabPage]
         {
             get
             {
-                foreach (JNSCN jnsc in base.List)
+                foreach (TabStripItem jnsc in base.List)
                 {
                     if (jnsc.TabPage.Equals(tabPage))
                     {
@@ -487,11 +487,11 @@ namespace Janus.Windows.UI.Internal
         /// Finds an item by its stored CollectionIndex first and falls back to list position, so an
         /// out-of-range value throws from the list.
         /// </summary>
-        public JNSCK this[int CollectionIndex]
+        public ControlItem this[int CollectionIndex]
         {
             get
             {
-                foreach (JNSCK obj in base.List)
+                foreach (ControlItem obj in base.List)
                 {
                     if (obj.CollectionIndex == CollectionIndex)
                     {
@@ -499,22 +499,22 @@ namespace Janus.Windows.UI.Internal
                     }
                 }
 
-                return (JNSCK)base.List[CollectionIndex];
+                return (ControlItem)base.List[CollectionIndex];
             }
         }
 
-        public bool Contains(JNSCK value)
+        public bool Contains(ControlItem value)
         {
             return base.List.Contains(value);
         }
 
         // The command bar (036) reaches the same members under these names.
-        internal JNSCK a(int index) { return this[index]; }
-        internal void a(JNSCK value) { this.Add(value); }
-        internal void b(JNSCK value) { this.Remove(value); }
-        internal bool dcp(JNSCK value) { return this.Contains(value); }
+        internal ControlItem a(int index) { return this[index]; }
+        internal void a(ControlItem value) { this.Add(value); }
+        internal void b(ControlItem value) { this.Remove(value); }
+        internal bool dcp(ControlItem value) { return this.Contains(value); }
         // The popup menu reaches them under these.
-        internal bool csi(JNSCK value) { return this.Contains(value); }
+        internal bool csi(ControlItem value) { return this.Contains(value); }
         internal CommandItem csj(int index) { return this.GetItem(index); }
         internal CommandItem a(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
         internal CommandItem GetElement(int index) { return this.GetItem(index); }
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.Internal
     /// <summary>
     /// Tab item that hit-tests and paints its own tab shape for top, bottom, left or right strips.
     /// </summary>
-    internal class JNSCN : JNSCK
+    internal class TabStripItem : ControlItem
     {
         #region Private members
 
@@ -546,14 +546,14 @@ namespace Janus.Windows.UI.Internal
 
         #region Constructors
 
-        public JNSCN()
+        public TabStripItem()
         {
         }
-        public JNSCN(System.Windows.Forms.Control parentControl)
+        public TabStripItem(System.Windows.Forms.Control parentControl)
         {
             this.ParentControl = parentControl;
         }
-        public JNSCN(string text, Janus.Windows.UI.Tab.UITabPage tabPage, Janus.Windows.UI.Tab.TabStripAlignment tabAlignment)
+        public TabStripItem(string text, Janus.Windows.UI.Tab.UITabPage tabPage, Janus.Windows.UI.Tab.TabStripAlignment tabAlignment)
         {
             this.Text = text;
             this.TabPage = tabPage;

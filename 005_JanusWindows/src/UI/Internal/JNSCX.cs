@@ -992,9 +992,9 @@ namespace Janus.Windows.UI.Internal
         {
             r.Inflate(2, 2);
             Pen pen = null;
-            if (((JNSCK)pt).b())
+            if (((ControlItem)pt).b())
             {
-                Brush brush = this.GetMenuBrush(((JNSCK)pt).b(), true, pt.c());
+                Brush brush = this.GetMenuBrush(((ControlItem)pt).b(), true, pt.c());
                 if (brush != null)
                 {
                     g.FillRectangle(brush, r);
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.UI.Internal
             pen = null;
         }
 
-        public void DrawPressedButtonBorder(Graphics g, JNSCK pt)
+        public void DrawPressedButtonBorder(Graphics g, ControlItem pt)
         {
             Rectangle r = pt.bol;
             r.Inflate(-1, -1);
@@ -1529,7 +1529,7 @@ namespace Janus.Windows.UI.Internal
             hTheme = IntPtr.Zero;
         }
 
-        public static void DrawEdge(Graphics g, Rectangle rect, Rectangle splitCoords, JNSCK bandButton)
+        public static void DrawEdge(Graphics g, Rectangle rect, Rectangle splitCoords, ControlItem bandButton)
         {
             IntPtr hMenuBarTheme = BRARORA.OpenThemeData(IntPtr.Zero, BRARORA.DragGripBrush);
             if (hMenuBarTheme == IntPtr.Zero) return;

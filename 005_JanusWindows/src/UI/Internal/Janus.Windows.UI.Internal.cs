@@ -718,7 +718,7 @@ namespace Janus.Windows.UI.Internal
 					r.Inflate(-2, -2);
 				}
 
-				DrawingHelper.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).Enabled, da.HasSelection(), false,
+				DrawingHelper.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((ControlItem)da).Enabled, da.HasSelection(), false,
  backBrush, this.iVisualStyle, this.iUseThemes, null);
 			}
 			else
@@ -747,7 +747,7 @@ namespace Janus.Windows.UI.Internal
 						r.Inflate(-2, -2);
 					}
 
-					DrawingHelper.DrawImage(g, null, image, mode, list, r, ((JNSCK)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
+					DrawingHelper.DrawImage(g, null, image, mode, list, r, ((ControlItem)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
 						null);
 				}
 			}

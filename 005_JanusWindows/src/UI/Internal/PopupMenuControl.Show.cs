@@ -41,7 +41,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				foreach (CommandItem item in byn)
 				{
-					if (((JNSCK) item).b() && !item.boo.S())
+					if (((ControlItem) item).b() && !item.boo.S())
 					{
 						this.b(item);
 						break;
@@ -137,7 +137,7 @@ namespace Janus.Windows.UI.Internal
 
 			if (hiddenInfrequent)
 			{
-				byq = new JNSCK(this);
+				byq = new ControlItem(this);
 				byq.bol = new Rectangle(left, y, width2, 16);
 				y += 16;
 			}

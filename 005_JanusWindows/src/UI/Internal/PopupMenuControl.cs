@@ -48,13 +48,13 @@ namespace Janus.Windows.UI.Internal
 		
 		internal ControlItemCollection byn = null;
 		
-		private JNSCK byo;
+		private ControlItem byo;
 		
-		private JNSCK byp;
+		private ControlItem byp;
 		
-		private JNSCK byq;
+		private ControlItem byq;
 		
-		private JNSCK byr;
+		private ControlItem byr;
 		
 		private int bys = 0;
 		
@@ -176,7 +176,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private ToolTip caz = null;
 		
-		private JNSCK cba;
+		private ControlItem cba;
 		
 		/// <summary>
 		/// A menu of the commands, opened from the item parentItem of owner (a bar, a context menu or
@@ -394,7 +394,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if ((object) t().K() != null)
 				{
-					t().K().b((JNSCK)null);
+					t().K().b((ControlItem)null);
 				}
 			}
 			
@@ -474,7 +474,7 @@ namespace Janus.Windows.UI.Internal
 		/// Pressed applies only when the item is both selected and hot; each state alone maps to
 		/// Selected or Hot.
 		/// </summary>
-		private UIFormatStyle a(JNSCK item, UIFormatStyle baseStyle)
+		private UIFormatStyle a(ControlItem item, UIFormatStyle baseStyle)
 		{
 			UIFormatStyle result = new UIFormatStyle(baseStyle);
 			if (item.d() && item.c())
@@ -517,7 +517,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			// Under the Standard unthemed look a disabled item is styled as enabled; the disabled
 			// look is drawn later by the text routine instead.
-			bool enabled = ((JNSCK)item).b() || !cat && cav == VisualStyle.Standard;
+			bool enabled = ((ControlItem)item).b() || !cat && cav == VisualStyle.Standard;
 			if (!enabled)
 			{
 				result = result.a(byz.StateStyles.DisabledFormatStyle, forceApply);
@@ -1068,7 +1068,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool e()
 		{
-			if (bzp && cax != null && cax.boo.IsParent && ((JNSCK) cax).b())
+			if (bzp && cax != null && cax.boo.IsParent && ((ControlItem) cax).b())
 			{
 				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.UI.Internal
 				
 				if (!item.boo.S())
 				{
-					if (!((JNSCK) item).a())
+					if (!((ControlItem) item).a())
 					{
 						b((CommandItem) null);
 						bzh = startIndex;
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.UI.Internal
 				
 				if (!item.boo.S())
 				{
-					if (!((JNSCK) item).a())
+					if (!((ControlItem) item).a())
 					{
 						b((CommandItem) null);
 						bzh = startIndex;
@@ -1234,7 +1234,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool h()
 		{
-			if (bzp && cax != null && cax.boo.IsParent && ((JNSCK) cax).b())
+			if (bzp && cax != null && cax.boo.IsParent && ((ControlItem) cax).b())
 			{
 				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
@@ -1263,7 +1263,7 @@ namespace Janus.Windows.UI.Internal
 					g();
 					return true;
 				}
-				else if (F() != null && cax.boo.IsParent && ((JNSCK)cax).b())
+				else if (F() != null && cax.boo.IsParent && ((ControlItem)cax).b())
 				{
 					this.a(cax, true);
 					return true;
@@ -1449,7 +1449,7 @@ namespace Janus.Windows.UI.Internal
 									CommandItem hoverItem = this.a(moveClientPoint.X, moveClientPoint.Y);
 									if (hoverItem != null)
 									{
-										if (!((JNSCK)hoverItem).b() || hoverItem.boo.S())
+										if (!((ControlItem)hoverItem).b() || hoverItem.boo.S())
 										{
 											hoverItem = null;
 										}
@@ -1705,7 +1705,7 @@ namespace Janus.Windows.UI.Internal
 										downItem = this.a(downClientPoint.X, downClientPoint.Y);
 										if (downItem != null)
 										{
-											if (!((JNSCK)downItem).b() || downItem.boo.S())
+											if (!((ControlItem)downItem).b() || downItem.boo.S())
 											{
 												downItem = null;
 											}
@@ -1824,7 +1824,7 @@ namespace Janus.Windows.UI.Internal
 												break;
 											}
 											
-											if (((JNSCK)F()).b())
+											if (((ControlItem)F()).b())
 											{
 												if (F().boo.Control != null && F().boo.RuntimeIsEditableControl)
 												{
@@ -1835,7 +1835,7 @@ namespace Janus.Windows.UI.Internal
 												// Enter on an enabled parent opens its submenu with
 												// the first item selected; on a command it stops the
 												// submenu timer and executes it.
-												if (this.ChildMenu == null && F().boo.IsParent && ((JNSCK)F()).b() && !F().boo.S())
+												if (this.ChildMenu == null && F().boo.IsParent && ((ControlItem)F()).b() && !F().boo.S())
 												{
 													BRARORA.MSG openMessage = new BRARORA.MSG();
 													BRARORA.a(ref openMessage, System.IntPtr.Zero, 0u, 0u);
@@ -2641,7 +2641,7 @@ namespace Janus.Windows.UI.Internal
 								int controlX = item.bol.X + (item.bol.Width - control.Width) / 2;
 								int controlY = item.bol.Y + (item.bol.Height - control.Height) / 2;
 								System.Drawing.Rectangle controlBounds = new Rectangle(controlX, controlY, control.Width, control.Height);
-								control.Enabled = ((JNSCK)item).b();
+								control.Enabled = ((ControlItem)item).b();
 								control.Font = Font;
 								
 								if (!this.Controls.Contains(control))
@@ -2838,7 +2838,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (CommandItem item in byn)
 			{
-				if (((JNSCK) item).a() && item.bol.Contains(x, y))
+				if (((ControlItem) item).a() && item.bol.Contains(x, y))
 				{
 					return item;
 				}
@@ -2862,7 +2862,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (CommandItem item in byn)
 			{
-				if (((JNSCK) item).a() && item.bol.Contains(item.bol.X, y))
+				if (((ControlItem) item).a() && item.bol.Contains(item.bol.X, y))
 				{
 					return item;
 				}
@@ -2870,7 +2870,7 @@ namespace Janus.Windows.UI.Internal
 			return null;
 		}
 		
-		private JNSCK b(int x, int y)
+		private ControlItem b(int x, int y)
 		{
 			if (byq != null && byq.bol.Contains(x, y))
 			{
@@ -3051,7 +3051,7 @@ namespace Janus.Windows.UI.Internal
 				cao.SelectedCommand = byg.boo;
 			}
 			
-			JNSCK button = this.b(e.X, e.Y);
+			ControlItem button = this.b(e.X, e.Y);
 			
 			a(button);
 			
@@ -3068,7 +3068,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				b(item);
 				
-				if (item != null && item.boo != null && item.boo.IsParent && ((JNSCK) item).b())
+				if (item != null && item.boo != null && item.boo.IsParent && ((ControlItem) item).b())
 				{
 					if (this.ChildMenu == null || this.ChildMenu.byg != item)
 					{
@@ -3090,7 +3090,7 @@ namespace Janus.Windows.UI.Internal
 			System.Drawing.Point clientPoint = PointToClient(System.Windows.Forms.Cursor.Position);
 			CommandItem item = this.a(clientPoint.X, clientPoint.Y);
 			
-			if (item != null && ((JNSCK)item).b() && item.boo.IsParent)
+			if (item != null && ((ControlItem)item).b() && item.boo.IsParent)
 			{
 				foreach (UICommand command in item.boo.Commands)
 				{
@@ -3114,7 +3114,7 @@ namespace Janus.Windows.UI.Internal
 				
 				if (item != null && item.boo.IsEnabled)
 				{
-					if (!item.boo.IsParent || (this.cal != null && this.cal.csi((JNSCK)item)))
+					if (!item.boo.IsParent || (this.cal != null && this.cal.csi((ControlItem)item)))
 					{
 						if (item.boo.CommandManager != null && t() != null)
 						{
@@ -3168,7 +3168,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (J() != null && !can)
 			{
-				this.a((JNSCK)null);
+				this.a((ControlItem)null);
 			}
 			
 			this.b((CommandItem) null);
@@ -3257,7 +3257,7 @@ namespace Janus.Windows.UI.Internal
 					else
 					{
 						bool highlighted = (object) item == (object) caw || item.c();
-						backBrush = cas.GetMenuBrush(((JNSCK)item).b(), highlighted, highlighted);
+						backBrush = cas.GetMenuBrush(((ControlItem)item).b(), highlighted, highlighted);
 					}
 				}
 				else
@@ -3403,7 +3403,7 @@ namespace Janus.Windows.UI.Internal
 				if (cas != null)
 				{
 					borderPen = cas.GetSelectedOutlinePen;
-					backBrush = cas.GetMenuBrush(((JNSCK)item).b(), false, (object) item == (object) caw || item.c());
+					backBrush = cas.GetMenuBrush(((ControlItem)item).b(), false, (object) item == (object) caw || item.c());
 					if (backBrush != null)
 					{
 						graphics.FillRectangle(backBrush, bounds);
@@ -3543,7 +3543,7 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (CommandItem item in byn)
 			{
-				if (!item.IsOverflowItem && ((JNSCK) item).a())
+				if (!item.IsOverflowItem && ((ControlItem) item).a())
 				{
 					if (!byx || !item.boo.IsInfrequent)
 					{
@@ -3703,7 +3703,7 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (CommandItem item in byn)
 			{
-				if (((JNSCK) item).a())
+				if (((ControlItem) item).a())
 				{
 					if (!byx || !item.boo.IsInfrequent)
 					{
@@ -4130,12 +4130,12 @@ namespace Janus.Windows.UI.Internal
 					{
 						checkStyle = a(item, style, true, item.c(), item.boo.IsInfrequent, true, false);
 					}
-					DrawingHelper.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((JNSCK)item).b());
+					DrawingHelper.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((ControlItem)item).b());
 				}
 			}
 			else
 			{
-				if (((JNSCK)item).b())
+				if (((ControlItem)item).b())
 				{
 					if (!item.c() || item.d())
 					{
@@ -4209,13 +4209,13 @@ namespace Janus.Windows.UI.Internal
 						colorMap.OldColor = item.boo.m();
 						attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 						
-						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
 						
 						attributes.Dispose();
 					}
 					else
 					{
-						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
 					}
 				}
 				else
@@ -4265,18 +4265,18 @@ namespace Janus.Windows.UI.Internal
 							colorMap.OldColor = item.boo.m();
 							attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 							
-							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
 							
 							attributes.Dispose();
 						}
 						else
 						{
-							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
 						}
 					}
 				}
 				
-				if (!((JNSCK)item).b() && cav == VisualStyle.Standard)
+				if (!((ControlItem)item).b() && cav == VisualStyle.Standard)
 				{
 					if (item.c() || item.d())
 					{
@@ -4332,7 +4332,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						if (foreColor == Color.Empty)
 						{
-							if (!((JNSCK)item).b())
+							if (!((ControlItem)item).b())
 							{
 								foreColor = SystemColors.ControlDark;
 							}
@@ -4352,7 +4352,7 @@ namespace Janus.Windows.UI.Internal
 							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
 						}
 						
-						if (!((JNSCK)item).b() && cav == VisualStyle.Standard)
+						if (!((ControlItem)item).b() && cav == VisualStyle.Standard)
 						{
 							if (item.c() || item.d() || cat)
 							{
@@ -4386,7 +4386,7 @@ namespace Janus.Windows.UI.Internal
 							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
 						}
 						
-						if (!((JNSCK)item).b() && cav == VisualStyle.Standard)
+						if (!((ControlItem)item).b() && cav == VisualStyle.Standard)
 						{
 							if (item.c() || item.d() || cat)
 							{
@@ -4459,7 +4459,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		private void a(Graphics graphics, JNSCK button, UIFormatStyle style, bool imageAreaPainted)
+		private void a(Graphics graphics, ControlItem button, UIFormatStyle style, bool imageAreaPainted)
 		{
 			Brush backBrush = style.a(button.bol);
 			if (style.ForeColor.IsEmpty)
@@ -4469,7 +4469,7 @@ namespace Janus.Windows.UI.Internal
 			a(graphics, button, backBrush, style.BackColor, style.a(button.c() || button.d(), false), style.ForeColor, imageAreaPainted);
 		}
 		
-		private void a(System.Drawing.Graphics graphics, JNSCK button, Brush backBrush, Color backColor, Color borderColor, Color foreColor, bool imageAreaPainted)
+		private void a(System.Drawing.Graphics graphics, ControlItem button, Brush backBrush, Color backColor, Color borderColor, Color foreColor, bool imageAreaPainted)
 		{
 			System.Drawing.Rectangle bounds = button.bol;
 			
@@ -4644,7 +4644,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				byi = new System.Windows.Forms.Timer();
 				
-				if (cal != null && cal.csi((JNSCK)cax))
+				if (cal != null && cal.csi((ControlItem)cax))
 				{
 					byi.Interval = 600;
 				}
@@ -5052,7 +5052,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		private JNSCK J()
+		private ControlItem J()
 		{
 			return cba;
 		}
@@ -5061,7 +5061,7 @@ namespace Janus.Windows.UI.Internal
 		/// Hot state for scroll, expand and drag-handle buttons. Scroll buttons repeat every 100
 		/// ms; the expand button waits 750 ms, or none when bzn is not positive.
 		/// </summary>
-		private void a(JNSCK button)
+		private void a(ControlItem button)
 		{
 			if (cba != button)
 			{

@@ -19,7 +19,7 @@ namespace Janus.Windows.UI.StatusBar
 			int availableWidth = this.Width - 3;
 			if (MustDrawGrip())
 			{
-				_resizeGrip = new Janus.Windows.UI.Internal.JNSCK();
+				_resizeGrip = new Janus.Windows.UI.Internal.ControlItem();
 				availableWidth -= 18;
 			}
 			else

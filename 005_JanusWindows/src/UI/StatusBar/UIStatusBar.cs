@@ -141,7 +141,7 @@ namespace Janus.Windows.UI.StatusBar
 		/// Set by InvalidatePanel; OnPaint calls DrawLicense whenever it is true.
 		/// </summary>
 		private bool licensed;
-		private Janus.Windows.UI.Internal.JNSCK _resizeGrip;
+		private Janus.Windows.UI.Internal.ControlItem _resizeGrip;
 		private UIBarsLicenseProvider.BarsLicense _licenseProviderRuntimeInfo;
 		private static readonly object _securityLock = new object();
 

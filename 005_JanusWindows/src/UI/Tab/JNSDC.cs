@@ -11,13 +11,13 @@ namespace Janus.Windows.UI.Tab
 	[System.ComponentModel.ToolboxItem(false)]
 	internal class JNSDC: AccessibleObject
 	{
-		private JNSCN tabItem=null;
+		private TabStripItem tabItem=null;
 
 		/// <summary>
 		/// Creates a new Instance of the <see cref="JNSDC"/> class
 		/// </summary>
 		/// <param name="tabItem">The UITabPage instance</param>
-		public JNSDC(JNSCN tabItem)
+		public JNSDC(TabStripItem tabItem)
 		{
 			this.tabItem=tabItem;
 		}

@@ -506,11 +506,11 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            // With no W(), focus goes to the first item in ye that is a CommandItem. Other JNSCK items
+            // With no W(), focus goes to the first item in ye that is a CommandItem. Other ControlItem items
             // are skipped, and an empty or null ye changes nothing.
             if (this.W() == null && this.ye != null && this.ye.Count > 0)
             {
-                foreach (JNSCK item in this.ye)
+                foreach (ControlItem item in this.ye)
                 {
                     CommandItem cell = item as CommandItem;
                     if (cell != null)

@@ -36,7 +36,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// look. Example: a vertical item of height 20 shifts down 2 and shrinks by 8 to 12, and
 		/// the loop draws at heights 12, 8 and 4, giving three dots.
 		/// </summary>
-		private void a(Graphics g, JNSCK item, bool vertical)
+		private void a(Graphics g, ControlItem item, bool vertical)
 		{
 			Brush darkBrush = null;
 			Brush lightBrush = new SolidBrush(JNSCB.a(ColorName.Window, z()));
@@ -91,7 +91,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Draws the grip area, using the dotted grip from the method above when w() is true, with
 		/// zj passed as its vertical flag.
 		/// </summary>
-		private void a(Graphics g, JNSCK item, Color backColor)
+		private void a(Graphics g, ControlItem item, Color backColor)
 		{
 			VisualStyle style = D();
 			if (w())
@@ -185,7 +185,7 @@ namespace Janus.Windows.UI.CommandBars
 					endGlyph = JNSCB.a(JNSF.d());
 					if (command.c()  || pressed)
 					{
-						yg.c(g, bounds, ((JNSCK)command).b(), command.c(), pressed, false);
+						yg.c(g, bounds, ((ControlItem)command).b(), command.c(), pressed, false);
 					}
 				}
 				else
@@ -323,7 +323,7 @@ namespace Janus.Windows.UI.CommandBars
 						// paints the button.
 						formatStyle.BackColor = abp;
 					}
-					DrawingHelper.DrawButtonBorders(g, (JNSCK)command, null, D(), formatStyle, hot, pressed);
+					DrawingHelper.DrawButtonBorders(g, (ControlItem)command, null, D(), formatStyle, hot, pressed);
 					formatStyle.czo();
 				}
 			}
@@ -824,7 +824,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			// The pushed look is applied only to non-parent or checked commands. b() false marks
 			// the disabled drawing used at 834 and 873.
-			UIFormatStyle style = GetFormatStyle(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((JNSCK)command).b(), !command.e);
+			UIFormatStyle style = GetFormatStyle(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((ControlItem)command).b(), !command.e);
 			if (command.cdo.ag())
 			{
 				a(g, command, style, !zj);
@@ -848,13 +848,13 @@ namespace Janus.Windows.UI.CommandBars
 				else if (painter.bie)
 				{
 					bool highlighted = command.c() || command.e;
-					painter.c(g, command.cdl, ((JNSCK)command).b(), highlighted, command.d(), command.cdo.IsChecked);
+					painter.c(g, command.cdl, ((ControlItem)command).b(), highlighted, command.d(), command.cdo.IsChecked);
 					if (!command.cds.IsEmpty)
 					{
-						painter.b(g, command.cds, ((JNSCK)command).b(), highlighted, command.e || command.d(), command.cdo.IsChecked);
+						painter.b(g, command.cds, ((ControlItem)command).b(), highlighted, command.e || command.d(), command.cdo.IsChecked);
 					}
 				}
-				else if (((JNSCK)command).b() && (command.c() || pushed))
+				else if (((ControlItem)command).b() && (command.c() || pushed))
 				{
 					if (command == aaf)
 					{
@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.CommandBars
 						{
 							bounds.X -= 1;
 						}
-						painter.a(g, bounds, command.c(), pushed, ((JNSCK)command).b(), true, zj);
+						painter.a(g, bounds, command.c(), pushed, ((ControlItem)command).b(), true, zj);
 						if (!command.cds.IsEmpty)
 						{
 							using (Pen pen = new Pen(painter.bhw))
@@ -913,7 +913,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					JNSCB.a(g, style, paintBounds, command.cdl);
 				}
-				if (((JNSCK)command).b())
+				if (((ControlItem)command).b())
 				{
 					if (command.c() || pushed)
 					{
@@ -944,7 +944,7 @@ namespace Janus.Windows.UI.CommandBars
 				// A disabled command in Standard style draws its arrow with the back colour when
 				// t() is false. Otherwise a pen is used, taking ForeColor first, then GrayText
 				// when disabled or ControlText when enabled.
-				if (!((JNSCK)command).b() && !t() && D() == VisualStyle.Standard)
+				if (!((ControlItem)command).b() && !t() && D() == VisualStyle.Standard)
 				{
 					Color arrowBackColor = style.BackColor;
 					if (arrowBackColor.IsEmpty)
@@ -958,7 +958,7 @@ namespace Janus.Windows.UI.CommandBars
 					Color arrowColor = style.ForeColor;
 					if (arrowColor == Color.Empty)
 					{
-						if (!((JNSCK)command).b())
+						if (!((ControlItem)command).b())
 						{
 							arrowColor = JNSCB.a(ColorName.GrayText, z());
 						}
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.UI.CommandBars
 					// In Standard style, a disabled caption uses DrawStringDisabled with the back
 					// colour and returns. Every other caption is drawn by format in the style's
 					// font and the czq() colour.
-					if (!((JNSCK)command).b() && D() == VisualStyle.Standard)
+					if (!((ControlItem)command).b() && D() == VisualStyle.Standard)
 					{
 						if (abp.IsEmpty)
 						{

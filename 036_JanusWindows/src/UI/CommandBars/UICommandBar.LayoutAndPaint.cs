@@ -120,7 +120,7 @@ namespace Janus.Windows.UI.CommandBars
                                     totalWidth = barLength - startOffset;
                                     if (!comData.cdo.ag())
                                     {
-                                        this.abm.a((JNSCK)comData);
+                                        this.abm.a((ControlItem)comData);
                                     }
                                     go = false;
                                     if (comData.cdo.Y())
@@ -142,7 +142,7 @@ namespace Janus.Windows.UI.CommandBars
                             if  (size.Height > barHeight)
                                 barHeight = size.Height;
                             comData.IsParent = comm.IsParent;
-                            this.ye.a((JNSCK)comData);
+                            this.ye.a((ControlItem)comData);
                         }
                         else
                         {
@@ -156,7 +156,7 @@ namespace Janus.Windows.UI.CommandBars
                                     DisplayCommand(comData.cdo);
                                 }
                                 comData.IsParent = comm.IsParent;
-                                this.abm.a((JNSCK)comData);
+                                this.abm.a((ControlItem)comData);
                             }
                         }
                         saveStyle.czo();
@@ -409,7 +409,7 @@ namespace Janus.Windows.UI.CommandBars
                                     totalHeight = barLength - currentOffset;
                                     if (!comData.cdo.ag())
                                     {
-                                        this.abm.a((JNSCK)comData);
+                                        this.abm.a((ControlItem)comData);
                                     }
                                     go = false;
                                     if (comData.cdo.Y())
@@ -425,7 +425,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (size.Width > barWidth)
                                 barWidth = size.Width;
                             comData.IsParent = comm.IsParent;
-                            this.ye.a((JNSCK)comData);   
+                            this.ye.a((ControlItem)comData);   
                         }
                         else
                         {
@@ -437,7 +437,7 @@ namespace Janus.Windows.UI.CommandBars
                                 }
 
                                 comData.IsParent = comm.IsParent;
-                                this.abm.a((JNSCK)comData);
+                                this.abm.a((ControlItem)comData);
                             }
                         }
                         saveStyle.czo();
@@ -703,7 +703,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.abr == null)
                 {
-                    this.abr = new JNSCK(this);
+                    this.abr = new ControlItem(this);
                 }
                 this.abr.cdl = new Rectangle(startOffset, currentOffset, 8,
                                              this.ClientRectangle.Height - 2);
@@ -1325,7 +1325,7 @@ namespace Janus.Windows.UI.CommandBars
                 // Only commands whose a() is true and whose rectangle meets the invalid area are
                 // drawn. A command with a non-empty O() is clipped to its own rectangle, and the
                 // previous clip is restored afterwards.
-                if (((JNSCK)rb).a())
+                if (((ControlItem)rb).a())
                 {
                     Rectangle inter = Rectangle.Intersect(e.ClipRectangle, rb.cdl);
                     if (inter.Width > 0 && inter.Height > 0)

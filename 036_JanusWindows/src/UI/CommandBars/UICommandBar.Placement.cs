@@ -548,7 +548,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 if (ye != null && ye.Count > 0)
                 {
-                    JNSCK tempRect = ye.a(0);
+                    ControlItem tempRect = ye.a(0);
                     if (zj)
                     {
                         size += tempRect.cdl.Width;

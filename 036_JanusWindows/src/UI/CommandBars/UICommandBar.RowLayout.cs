@@ -235,7 +235,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (abr == null)
                 {
-                    abr = new JNSCK((Control)this);
+                    abr = new ControlItem((Control)this);
                 }
 
                 if (horizontal)
@@ -307,7 +307,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 UICommand controlBoxCommand = CreateControlBoxCommand();
                 CommandItem controlBoxItem = new CommandItem(controlBoxCommand, "");
-                ye.a((JNSCK)controlBoxItem);
+                ye.a((ControlItem)controlBoxItem);
                 // zh is switched to SmallIcons only while the control-box item is measured and is
                 // then restored, so the commands measured afterward use the bar's own view.
                 View savedView = zh;
@@ -422,7 +422,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         item.IsParent = command.IsParent;
                         group.a().Add(item);
-                        ye.a((JNSCK)item);
+                        ye.a((ControlItem)item);
                         commandStyle.czo();
                     }
 
@@ -714,7 +714,7 @@ namespace Janus.Windows.UI.CommandBars
                     abh.Insert(rowIndex, separatorRow);
 
                     // The moved item is also removed from ye when ye holds it.
-                    if (ye.dcp((JNSCK)firstItem))
+                    if (ye.dcp((ControlItem)firstItem))
                         ye.b(firstItem);
 
                     return true;
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.UI.CommandBars
                     yd = false;
                     Rectangle hostedBounds = new Rectangle(x, y, hosted.Width, hosted.Height);
                     hosted.Bounds = hostedBounds;
-                    hosted.Enabled = ((JNSCK)item).b();
+                    hosted.Enabled = ((ControlItem)item).b();
 
                     // Handlers are attached only when the control is first added to Controls, so
                     // later layout passes never subscribe twice.
@@ -1270,7 +1270,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (abr == null)
                 {
-                    abr = new JNSCK((Control)this);
+                    abr = new ControlItem((Control)this);
                 }
 
                 // abr is always an 8-pixel strip along the top in this pass, and its 8 pixels
@@ -1386,7 +1386,7 @@ namespace Janus.Windows.UI.CommandBars
             int x = item.cdl.Right - hosted.Width - 2;
             int y = item.cdl.Y + (item.cdl.Height - hosted.Height) / 2;
             System.Drawing.Rectangle bounds = new Rectangle(x, y, hosted.Width, hosted.Height);
-            hosted.Enabled = ((JNSCK)item).b();
+            hosted.Enabled = ((ControlItem)item).b();
             hosted.Bounds = bounds;
 
             if (!Controls.Contains(hosted))

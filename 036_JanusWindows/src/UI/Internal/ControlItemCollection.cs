@@ -54,15 +54,15 @@ namespace Janus.Windows.UI.Internal
                 ((JNSCJ)this.InnerList[i]).cdg = i;
             }
         }
-        public Janus.Windows.UI.Internal.JNSCK GetCommandItem(int i)
+        public Janus.Windows.UI.Internal.ControlItem GetCommandItem(int i)
         {
-            return (Janus.Windows.UI.Internal.JNSCK)this.List[i];
+            return (Janus.Windows.UI.Internal.ControlItem)this.List[i];
         }
-        public Janus.Windows.UI.Internal.JNSCK this[Janus.Windows.UI.CommandBars.UICommand c]
+        public Janus.Windows.UI.Internal.ControlItem this[Janus.Windows.UI.CommandBars.UICommand c]
         {
             get
             {
-                foreach (JNSCK _ in List)
+                foreach (ControlItem _ in List)
                 {
                     if (_.cdo.Equals(c))
                         return _;

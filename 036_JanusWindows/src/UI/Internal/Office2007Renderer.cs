@@ -1424,9 +1424,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			r.Inflate(2, 2);
 			Pen outsideBorderPen = null;
-			if (((JNSCK)button).b())
+			if (((ControlItem)button).b())
 			{
-				Brush runBrush = this.a(((JNSCK)button).b(), true, button.c());
+				Brush runBrush = this.a(((ControlItem)button).b(), true, button.c());
 				if (runBrush != null)
 				{
 					g.FillRectangle(runBrush, r);
@@ -1443,7 +1443,7 @@ namespace Janus.Windows.UI.Internal
 			outsideBorderPen.Dispose();
 			outsideBorderPen = null;
 		}
-		public void a(Graphics g, JNSCK split)
+		public void a(Graphics g, ControlItem split)
 		{
 			Rectangle temp = split.cdl;
 			temp.Inflate(-1, -1);
@@ -2153,7 +2153,7 @@ namespace Janus.Windows.UI.Internal
 			if (TrySetElement(vse))
 				renderer.DrawBackground(g, r);
 		}
-		public void a(Graphics g, Rectangle clientR, Rectangle titleR, JNSCK dso)
+		public void a(Graphics g, Rectangle clientR, Rectangle titleR, ControlItem dso)
 		{
 			VisualStyleElement vse = VisualStyleElement.Window.SmallCaption.Active;
 			if (TrySetElement(vse))

@@ -25,7 +25,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (index >= 0 && index < this.popupMenu.ams.Count)
 			{
-				return ((JNSCK) this.popupMenu.ams.a(index)).a();
+				return ((ControlItem) this.popupMenu.ams.a(index)).a();
 			}
 			return this.popupMenu.AccessibilityObject;
 		}

@@ -477,7 +477,7 @@ namespace Janus.Windows.UI.Internal
 					JNSCB.a(graphics, this.baseFormatStyle.BackColor, imageBounds, BorderStyle.RaisedLight3D);
 					imageBounds.Inflate(-2, -2);
 				}
-				JNSCB.a(graphics, item.cdo.p(), null, -1, null, imageBounds, ((JNSCK)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
+				JNSCB.a(graphics, item.cdo.p(), null, -1, null, imageBounds, ((ControlItem)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
 			}
 			else
 			{
@@ -504,7 +504,7 @@ namespace Janus.Windows.UI.Internal
 						JNSCB.a(graphics, this.baseFormatStyle.BackColor, imageBounds, BorderStyle.RaisedLight3D);
 						imageBounds.Inflate(-2, -2);
 					}
-					JNSCB.a(graphics, null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
+					JNSCB.a(graphics, null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
 				}
 			}
 			if (textBrush != null)

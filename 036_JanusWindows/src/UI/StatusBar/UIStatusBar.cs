@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		private Container components;
 		
-		private JNSCK grip;
+		private ControlItem grip;
 		
 		private UIBarsLicenseProvider.BarsLicense _bp;
 		private static bool validated;
@@ -1101,7 +1101,7 @@ namespace Janus.Windows.UI.StatusBar
 			int availableWidth = Width - 3;
 			if (this.CanShowSizeGrip)
 			{
-				this.grip = new JNSCK();
+				this.grip = new ControlItem();
 				availableWidth -= 18;
 			}
 			else

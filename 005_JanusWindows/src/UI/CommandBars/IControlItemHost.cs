@@ -9,11 +9,11 @@ namespace Janus.Windows.UI.CommandBars
 	/// performs an item's default action, repaints an item's area and hears of an item's accessible
 	/// state changing.
 	/// </summary>
-	internal interface JNSA
+	internal interface IControlItemHost
 	{
 		Control ParentControl { get; }
-		void DoDefaultAction(JNSCK item);
+		void DoDefaultAction(ControlItem item);
 		void Invalidate(Rectangle rect);
-		void AccessibleStateChanged(JNSCK item);
+		void AccessibleStateChanged(ControlItem item);
 	}
 }
