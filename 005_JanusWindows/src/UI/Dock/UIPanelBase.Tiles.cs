@@ -1,4 +1,4 @@
-// What the tile layout (Janusf) asks of a panel and of its group: the panel's share of the tiles, its
+// What the tile layout (TilesPanelGroupLayout) asks of a panel and of its group: the panel's share of the tiles, its
 // place in its group, and whether the group is the top of a floating window.
 namespace Janus.Windows.UI.Dock
 {

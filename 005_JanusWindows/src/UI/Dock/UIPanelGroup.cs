@@ -1,6 +1,6 @@
 // A group of docking panels. It holds its panels and hands the work of
-// arranging them to one of the group layouts in 036 UIPanelGroup.cs / JNSCG, 004 PanelGroup.Horizontal.cs and 005
-// Janusf (tiles), and hands it the mouse and painting on its own parts.
+// arranging them to one of the group layouts in 036 UIPanelGroup.cs / OutlookNavigatorGroupLayout, 004 PanelGroup.Horizontal.cs and 005
+// TilesPanelGroupLayout (tiles), and hands it the mouse and painting on its own parts.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -197,11 +197,11 @@ namespace Janus.Windows.UI.Dock
 				case PanelGroupStyle.OfficeTaskPane:
 					return new DropDownPanelGroupLayout(this);
 				case PanelGroupStyle.OutlookNavigator:
-					return new JNSCG(this);
+					return new OutlookNavigatorGroupLayout(this);
 				case PanelGroupStyle.HorizontalTiles:
-					return new Janusf(this, Janusf.fn.a);
+					return new TilesPanelGroupLayout(this, TilesPanelGroupLayout.TileDirection.a);
 				default:
-					return new Janusf(this, Janusf.fn.b);
+					return new TilesPanelGroupLayout(this, TilesPanelGroupLayout.TileDirection.b);
 			}
 		}
 

@@ -45,7 +45,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
         internal ArrayList VisiblePanels { get { return visiblePanels; } }
-        // The names JNSCG (the Outlook navigator layout) reads the group, its panels and its selection by.
+        // The names OutlookNavigatorGroupLayout (the Outlook navigator layout) reads the group, its panels and its selection by.
         internal UIPanelGroup SupergroupOwner { get { return panelGroup; } }
         internal UIPanelCollection Panels { get { return panelGroup.Panels; } }
         internal UIPanelBase FirstNonEmptyPanel { get { return selectedPanel; } }

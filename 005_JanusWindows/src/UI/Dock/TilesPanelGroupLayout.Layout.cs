@@ -7,7 +7,7 @@ using System.Drawing;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal partial class Janusf
+    internal partial class TilesPanelGroupLayout
     {
         internal override void RefreshGroupLayout()
         {
@@ -35,7 +35,7 @@ namespace Janus.Windows.UI.Dock
             }
 
             DetachPanelEvents();
-            Janusf.fm[] splitters = new Janusf.fm[panels.Count - 1];
+            TilesPanelGroupLayout.TileSplitter[] splitters = new TilesPanelGroupLayout.TileSplitter[panels.Count - 1];
             int position = IsHorizontal() ? area.Left : area.Top;
             int used = 0;
             for (int i = 0; i < panels.Count; i++)
@@ -52,7 +52,7 @@ namespace Janus.Windows.UI.Dock
                     Rectangle bar = IsHorizontal()
                         ? new Rectangle(position, area.Top, splitterSize, area.Height)
                         : new Rectangle(area.Left, position, area.Width, splitterSize);
-                    splitters[i] = new Janusf.fm(bar, panel, (UIPanelBase)panels[i + 1]);
+                    splitters[i] = new TilesPanelGroupLayout.TileSplitter(bar, panel, (UIPanelBase)panels[i + 1]);
                     position += splitterSize;
                 }
             }

@@ -9,20 +9,20 @@ using Janus.Windows.UI.Internal;
 namespace Janus.Windows.UI.Dock
 {
 	/// <exclude/>
-	internal class JNSCG : PanelGroupLayout, IPanelButtonOwner
+	internal class OutlookNavigatorGroupLayout : PanelGroupLayout, IPanelButtonOwner
     {
         private int resizerHeight;
         private bool suspendInvalidate;
-        private JNSCZ selectedItem;
-        private JNSCZ hoverItem;
-        private JNSCZ grabItem;
+        private NavigatorItem selectedItem;
+        private NavigatorItem hoverItem;
+        private NavigatorItem grabItem;
         private System.Collections.ArrayList items;
-        private JNSCZ resizerItem;
+        private NavigatorItem resizerItem;
         private Rectangle panelBounds;
         private int buttonHeight;
         private int lastSmallButtonIndex = 0;
 
-        internal JNSCG(UIPanelGroup panelGroup) : base(panelGroup)
+        internal OutlookNavigatorGroupLayout(UIPanelGroup panelGroup) : base(panelGroup)
         {
             items = new System.Collections.ArrayList();
         }
@@ -83,7 +83,7 @@ namespace Janus.Windows.UI.Dock
 
         void IPanelButtonOwner.Invalidate(object panelButton)
         {
-            JNSCZ pnlButton = panelButton as JNSCZ;
+            NavigatorItem pnlButton = panelButton as NavigatorItem;
             if (pnlButton == null)
             {
                 return;
@@ -94,7 +94,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private JNSCZ SelectedItem
+        private NavigatorItem SelectedItem
         {
             get { return this.selectedItem; }
             set
@@ -114,7 +114,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private JNSCZ HoverItem
+        private NavigatorItem HoverItem
         {
             get { return this.hoverItem; }
             set
@@ -130,7 +130,7 @@ namespace Janus.Windows.UI.Dock
                     if (this.hoverItem != null)
                     {
                         this.hoverItem.SetHot(true);
-                        if (this.hoverItem.ItemType == JnsCzType.SmallButton)
+                        if (this.hoverItem.ItemType == NavigatorItemType.SmallButton)
                         {
                             text = this.hoverItem.Panel.Text;
                         }
@@ -140,7 +140,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private JNSCZ GrabItem
+        private NavigatorItem GrabItem
         {
             get { return this.grabItem; }
             set
@@ -160,11 +160,11 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private JNSCZ GetButton(UIPanelBase panel)
+        private NavigatorItem GetButton(UIPanelBase panel)
         {
-            foreach (JNSCZ item in this.items)
+            foreach (NavigatorItem item in this.items)
             {
-                if (item.Panel == panel && item.ItemType == JnsCzType.Button)
+                if (item.Panel == panel && item.ItemType == NavigatorItemType.Button)
                 {
                     return item;
                 }
@@ -215,7 +215,7 @@ namespace Janus.Windows.UI.Dock
             int dispHeight = dispRect.Height;
             int curBottom = dispHeight - contentHeight;
             int curTop = 0;
-            JNSCZ outlookNavBar = null;
+            NavigatorItem outlookNavBar = null;
 
             buttonHeight = this.GetButtonHeight();
             resizerHeight = 6;
@@ -226,16 +226,16 @@ namespace Janus.Windows.UI.Dock
             {
                 if (this.resizerItem == null)
                 {
-                    this.resizerItem = new JNSCZ(this, null);
+                    this.resizerItem = new NavigatorItem(this, null);
                 }
-                this.resizerItem.ItemType = JnsCzType.GrabResizer;
+                this.resizerItem.ItemType = NavigatorItemType.GrabResizer;
                 this.resizerItem.Rectangle = new Rectangle(dispRect.X, 0, dispRect.Width, this.resizerHeight);
                 this.items.Add(this.resizerItem);
                 curTop += this.resizerHeight;
 
-                outlookNavBar = new JNSCZ(this, null);
+                outlookNavBar = new NavigatorItem(this, null);
                 outlookNavBar.Rectangle = new Rectangle(dispRect.X, 0, dispRect.Width, buttonHeight - 1);
-                outlookNavBar.ItemType = JnsCzType.OutlookBar;
+                outlookNavBar.ItemType = NavigatorItemType.OutlookBar;
                 outlookNavBar.Enabled = false;
                 curTop += buttonHeight;
             }
@@ -256,7 +256,7 @@ namespace Janus.Windows.UI.Dock
                     break;
                 }
                 UIPanelBase panel = (UIPanelBase)this.Panels[i];
-                JNSCZ button = new JNSCZ(this, panel);
+                NavigatorItem button = new NavigatorItem(this, panel);
                 button.Rectangle = new Rectangle(dispRect.X, 0, dispRect.Width, buttonHeight);
                 button.Enabled = true;
                 button.PictureIndex = panel.ImageIndex;
@@ -279,7 +279,7 @@ namespace Janus.Windows.UI.Dock
 
             int contentTop = dispRect.Y + contentHeight;
 
-            foreach (JNSCZ item in this.items)
+            foreach (NavigatorItem item in this.items)
             {
                 Rectangle r = item.Rectangle;
                 r.Y = contentTop;
@@ -293,10 +293,10 @@ namespace Janus.Windows.UI.Dock
             // Add the settings button.
             if (this.SupergroupOwner.ShowOutlookNavigatorConfigureMenu && this.items.Count > 0)
             {
-                JNSCZ item = (JNSCZ)this.items[this.items.Count - 1];
-                JNSCZ pnlConfigureButton = new JNSCZ(this, null);
+                NavigatorItem item = (NavigatorItem)this.items[this.items.Count - 1];
+                NavigatorItem pnlConfigureButton = new NavigatorItem(this, null);
                 pnlConfigureButton.Rectangle = new Rectangle(item.Rectangle.Right - 19, item.Rectangle.Top + 1, 18, item.Rectangle.Height - 2);
-                pnlConfigureButton.ItemType = JnsCzType.OutlookSettingsButton;
+                pnlConfigureButton.ItemType = NavigatorItemType.OutlookSettingsButton;
                 this.items.Add(pnlConfigureButton);
                 curRight = pnlConfigureButton.Rectangle.X;
 
@@ -319,9 +319,9 @@ namespace Janus.Windows.UI.Dock
                 {
                     curRight -= maxVisibleCount - 1;
                     UIPanelBase panel = (UIPanelBase)this.Panels[i];
-                    JNSCZ button = new JNSCZ(this, panel);
+                    NavigatorItem button = new NavigatorItem(this, panel);
                     button.Rectangle = new Rectangle(curRight, outlookNavBar.Rectangle.Top + 1, maxVisibleCount, buttonHeight - 2);
-                    button.ItemType = JnsCzType.SmallButton;
+                    button.ItemType = NavigatorItemType.SmallButton;
                     button.PictureIndex = panel.ImageIndex;
                     button.Selected = (this.FirstNonEmptyPanel == panel);
                     this.items.Add(button);
@@ -333,12 +333,12 @@ namespace Janus.Windows.UI.Dock
             {
                 for (int i = this.items.Count - 1; i >= 0; i--)
                 {
-                    JNSCZ item = (JNSCZ)this.items[i];
-                    if (item.Panel != null && item.ItemType == JnsCzType.Button && item.Panel.OkToDrag())
+                    NavigatorItem item = (NavigatorItem)this.items[i];
+                    if (item.Panel != null && item.ItemType == NavigatorItemType.Button && item.Panel.OkToDrag())
                     {
-                        JNSCZ pnlIB = new JNSCZ(this, item.Panel);
+                        NavigatorItem pnlIB = new NavigatorItem(this, item.Panel);
                         pnlIB.Enabled = false;
-                        pnlIB.ItemType = JnsCzType.SmallButtonShadow;
+                        pnlIB.ItemType = NavigatorItemType.SmallButtonShadow;
                         pnlIB.Rectangle = new Rectangle(item.Rectangle.X, item.Rectangle.Y, 12, item.Rectangle.Height);
                         this.items.Add(pnlIB);
                     }
@@ -374,35 +374,35 @@ namespace Janus.Windows.UI.Dock
             {
                 PanelPainterBase renderer = this.SupergroupOwner.PanelManager.Renderer;
 
-                foreach (JNSCZ item in this.items)
+                foreach (NavigatorItem item in this.items)
                 {
                     this.DrawItem(e.Graphics, renderer, item);
                 }
             }
         }
 
-        private void DrawItem(Graphics graphics, PanelPainterBase render, JNSCZ item)
+        private void DrawItem(Graphics graphics, PanelPainterBase render, NavigatorItem item)
         {
             UIFormatStyle format = null;
             switch (item.ItemType)
             {
-                case JnsCzType.GrabResizer:
+                case NavigatorItemType.GrabResizer:
                     render.DrawResizeBar(graphics, this.SupergroupOwner, item.Rectangle);
                     return;
-                case JnsCzType.OutlookBar:
+                case NavigatorItemType.OutlookBar:
                     format = this.GetItemFormatStyle(item);
                     render.DrawBarGroupButtonBackground(graphics, this.SupergroupOwner, item.Rectangle, ButtonState.Normal, format);
                     render.DrawBarGroupButtonBorder(graphics, this.SupergroupOwner, item.Rectangle, ButtonState.Normal);
                     return;
-                case JnsCzType.SmallButtonShadow:
+                case NavigatorItemType.SmallButtonShadow:
                     render.DrawGrabItem(graphics, item.Rectangle);
                     return;
-                case JnsCzType.OutlookSettingsButton:
+                case NavigatorItemType.OutlookSettingsButton:
                     format = this.GetItemFormatStyle(item);
                     render.DrawBarGroupSmallButtonBackground(graphics, this.SupergroupOwner, item.Rectangle, GetItemState(item), format);
                     render.DrawBarGroupChevron(graphics, item.Rectangle, GetItemState(item), format);
                     return;
-                case JnsCzType.SmallButton:
+                case NavigatorItemType.SmallButton:
                     format = this.GetItemFormatStyle(item);
                     render.DrawBarGroupSmallButton(graphics, item.Panel, item.Rectangle, GetItemState(item), item.Panel.GetSmallIcon(), format);
                     return;
@@ -413,9 +413,9 @@ namespace Janus.Windows.UI.Dock
         }
 
         // The look of an item: pressed while pushed, selected for the panel shown, hot under the mouse.
-        private static ButtonState GetItemState(JNSCZ item)
+        private static ButtonState GetItemState(NavigatorItem item)
         {
-            if (!item.Enabled && item.ItemType != JnsCzType.OutlookBar)
+            if (!item.Enabled && item.ItemType != NavigatorItemType.OutlookBar)
                 return ButtonState.Disabled;
             if (item.Pushed)
                 return ButtonState.Pressed;
@@ -426,7 +426,7 @@ namespace Janus.Windows.UI.Dock
             return ButtonState.Normal;
         }
 
-        private UIFormatStyle GetItemFormatStyle(JNSCZ item)
+        private UIFormatStyle GetItemFormatStyle(NavigatorItem item)
         {
             if (item.Panel == null)
             {
@@ -603,18 +603,18 @@ namespace Janus.Windows.UI.Dock
             return base.GetChildPanelEdges(childPanel);
         }
 
-        private JNSCZ ItemHitTest(int mx, int my)
+        private NavigatorItem ItemHitTest(int mx, int my)
         {
             return ItemHitTest(mx, my, true);
         }
 
-        internal JNSCZ ItemHitTest(int mx, int my, bool mustBeEnabled)
+        internal NavigatorItem ItemHitTest(int mx, int my, bool mustBeEnabled)
         {
             if (this.items != null)
             {
                 for (int i = this.items.Count - 1; i >= 0; i--)
                 {
-                    JNSCZ item = (JNSCZ)this.items[i];
+                    NavigatorItem item = (NavigatorItem)this.items[i];
                     if (!mustBeEnabled || item.Enabled)
                     {
                         if (item.Rectangle.Contains(mx, my))
@@ -632,9 +632,9 @@ namespace Janus.Windows.UI.Dock
             if (e.Button == MouseButtons.Left)
             {
                 this.HoverItem = null;
-                JNSCZ item = ItemHitTest(e.X, e.Y, false);
+                NavigatorItem item = ItemHitTest(e.X, e.Y, false);
 
-                if (item != null && item.ItemType == JnsCzType.OutlookSettingsButton)
+                if (item != null && item.ItemType == NavigatorItemType.OutlookSettingsButton)
                 {
                     item.Selected = true;
                     ShowOutlookNavigatorContextMenu(item);
@@ -643,7 +643,7 @@ namespace Janus.Windows.UI.Dock
                 }
 
 
-                if (item == null || item.ItemType == JnsCzType.OutlookBar)
+                if (item == null || item.ItemType == NavigatorItemType.OutlookBar)
                 {
                     this.SelectedItem = null;
                 }
@@ -693,7 +693,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private void ShowOutlookNavigatorContextMenu(JNSCZ item)
+        private void ShowOutlookNavigatorContextMenu(NavigatorItem item)
         {
             string text;
             UICommandManager cmdMgr = new UICommandManager();
@@ -842,8 +842,8 @@ namespace Janus.Windows.UI.Dock
         internal override bool ProcessDoubleClick()
         {
             Point mousePt = this.SupergroupOwner.PointToClient(System.Windows.Forms.Cursor.Position);
-            JNSCZ item = ItemHitTest(mousePt.X, mousePt.Y, false);
-            if (item != null && item.Panel != null && item.ItemType == JnsCzType.SmallButtonShadow && item.Panel.CaptionDoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
+            NavigatorItem item = ItemHitTest(mousePt.X, mousePt.Y, false);
+            if (item != null && item.Panel != null && item.ItemType == NavigatorItemType.SmallButtonShadow && item.Panel.CaptionDoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
             {
                 if (item.Panel.IsFloating())
                 {
@@ -896,7 +896,7 @@ namespace Janus.Windows.UI.Dock
                         this.SelectedItem = this.resizerItem;
                     }
                 }
-                else if (this.selectedItem.ItemType == JnsCzType.SmallButtonShadow)
+                else if (this.selectedItem.ItemType == NavigatorItemType.SmallButtonShadow)
                 {
                     Rectangle r = this.selectedItem.Rectangle;
                     if (!r.Contains(e.X, e.Y))
@@ -928,12 +928,12 @@ namespace Janus.Windows.UI.Dock
 
         internal override Cursor GetCursor(Point pt)
         {
-            JNSCZ item = ItemHitTest(pt.X, pt.Y);
+            NavigatorItem item = ItemHitTest(pt.X, pt.Y);
             if (items != null)
             {
                 for (int i = this.items.Count - 1; i >= 0; i--)
                 {
-                    JNSCZ test = (JNSCZ)this.items[i];
+                    NavigatorItem test = (NavigatorItem)this.items[i];
                     if (test.Rectangle.Contains(pt))
                     {
                         item = test;
@@ -948,11 +948,11 @@ namespace Janus.Windows.UI.Dock
                 {
                     return System.Windows.Forms.Cursors.SizeNS;
                 }
-                if (item.ItemType == JnsCzType.SmallButtonShadow)
+                if (item.ItemType == NavigatorItemType.SmallButtonShadow)
                 {
                     return System.Windows.Forms.Cursors.SizeAll;
                 }
-                if (item.ItemType != JnsCzType.OutlookBar)
+                if (item.ItemType != NavigatorItemType.OutlookBar)
                 {
                     return System.Windows.Forms.Cursors.Hand;
                 }

@@ -7,7 +7,7 @@ using Janus.Windows.UI.Dock.Internal;
 
 namespace Janus.Windows.UI.Dock
 {
-	internal class JNSCZ
+	internal class NavigatorItem
 	{
 		private IPanelButtonOwner owner;
 		private UIPanelBase panel;
@@ -15,26 +15,26 @@ namespace Janus.Windows.UI.Dock
 		private bool pushed;
 		private bool selected;
 		internal Rectangle Rectangle;
-		internal JnsCzType ItemType = JnsCzType.Button;
+		internal NavigatorItemType ItemType = NavigatorItemType.Button;
 		internal bool Enabled = true;
 		internal int PictureIndex = -1;
 		internal string Text;
 		internal AccessibleRole AccessibleRole = AccessibleRole.PushButton;
 		internal string Name;
 
-		internal JNSCZ(IPanelButtonOwner owner, UIPanelBase panel)
+		internal NavigatorItem(IPanelButtonOwner owner, UIPanelBase panel)
 		{
 			this.owner = owner;
 			this.panel = panel;
 		}
 
-		internal JNSCZ(IPanelButtonOwner owner, UIPanelBase panel, AccessibleRole role)
+		internal NavigatorItem(IPanelButtonOwner owner, UIPanelBase panel, AccessibleRole role)
 			: this(owner, panel)
 		{
 			this.AccessibleRole = role;
 		}
 
-		internal JNSCZ(IPanelButtonOwner owner, UIPanelBase panel, AccessibleRole role, string name)
+		internal NavigatorItem(IPanelButtonOwner owner, UIPanelBase panel, AccessibleRole role, string name)
 			: this(owner, panel, role)
 		{
 			this.Name = name;

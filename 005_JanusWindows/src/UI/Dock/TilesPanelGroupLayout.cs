@@ -5,22 +5,22 @@ using Janus.Windows.UI.Dock.Internal;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal partial class Janusf : PanelGroupLayout, IMessageFilter
+    internal partial class TilesPanelGroupLayout : PanelGroupLayout, IMessageFilter
     {
         #region Types
 
-        internal enum fn
+        internal enum TileDirection
         {
             a = 0,
             b = 1,
         }
-        internal struct fm
+        internal struct TileSplitter
         {
             internal Rectangle a;
             internal UIPanelBase b;
             internal UIPanelBase c;
 
-            internal fm(Rectangle bounds, UIPanelBase first, UIPanelBase second)
+            internal TileSplitter(Rectangle bounds, UIPanelBase first, UIPanelBase second)
             {
                 a = bounds;
                 b = first;
@@ -29,14 +29,14 @@ namespace Janus.Windows.UI.Dock
         }
         #endregion Types
 
-        private Janusf.fn tileOrientation = Janusf.fn.a;
-        protected Janusf.fm[] wg;
+        private TilesPanelGroupLayout.TileDirection tileOrientation = TilesPanelGroupLayout.TileDirection.a;
+        protected TilesPanelGroupLayout.TileSplitter[] wg;
         private int splitterIndex = -1;
         private Rectangle dragBounds;
         private Rectangle splitterRectangle;
         private Point dragStart;
 
-        internal Janusf(UIPanelGroup group, Janusf.fn orientation) : base(group)
+        internal TilesPanelGroupLayout(UIPanelGroup group, TilesPanelGroupLayout.TileDirection orientation) : base(group)
         {
             tileOrientation = orientation;
             splitterIndex = -1;
@@ -69,7 +69,7 @@ namespace Janus.Windows.UI.Dock
         }
         private bool IsHorizontal()
         {
-            return tileOrientation == Janusf.fn.a;
+            return tileOrientation == TilesPanelGroupLayout.TileDirection.a;
         }
         internal override bool AcceptsGroups
         {
@@ -142,7 +142,7 @@ namespace Janus.Windows.UI.Dock
                 if (uIPanelManager != null)
                 {
                     PanelPainterBase painter = uIPanelManager.PanelLayoutStyle;
-                    foreach (Janusf.fm splitter in wg)
+                    foreach (TilesPanelGroupLayout.TileSplitter splitter in wg)
                     {
                         painter.DrawBackground(e.Graphics, panelGroup, splitter.a);
                     }
@@ -346,7 +346,7 @@ namespace Janus.Windows.UI.Dock
             {
                 for (int i = 0; i < wg.Length; i++)
                 {
-                    Janusf.fm splitter = wg[i];
+                    TilesPanelGroupLayout.TileSplitter splitter = wg[i];
                     if (splitter.a.Contains(x, y) && splitter.b.Visible && splitter.c.Visible)
                     {
                         return i;
@@ -362,7 +362,7 @@ namespace Janus.Windows.UI.Dock
             {
                 return;
             }
-            Janusf.fm splitter = wg[splitterIndex];
+            TilesPanelGroupLayout.TileSplitter splitter = wg[splitterIndex];
             int num;
             if (!IsHorizontal())
             {
@@ -498,7 +498,7 @@ namespace Janus.Windows.UI.Dock
             DrawingUtilities.DrawReversibleFrames(new Rectangle[] { splitterRectangle });
             if (!cancel)
             {
-                Janusf.fm splitter = wg[splitterIndex];
+                TilesPanelGroupLayout.TileSplitter splitter = wg[splitterIndex];
                 if (panelGroup.PanelManager != null)
                 {
                     panelGroup.PanelManager.OnPanelSizing("BeginSizing", panelGroup);

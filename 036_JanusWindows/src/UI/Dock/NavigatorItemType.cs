@@ -1,7 +1,7 @@
-// The kinds of button JNSCG (the Outlook-style panel group) lays out.
+// The kinds of button OutlookNavigatorGroupLayout (the Outlook-style panel group) lays out.
 namespace Janus.Windows.UI.Dock
 {
-	internal enum JnsCzType
+	internal enum NavigatorItemType
 	{
 		Button,
 		SmallButton,
