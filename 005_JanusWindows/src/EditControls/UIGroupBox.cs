@@ -618,7 +618,7 @@ namespace Janus.Windows.EditControls
                 backColorStyle = backColorStyle.Append(this.disabledFormatStyle);
             // Each paint builds its own theme renderer; it is closed and cleared afterwards, so a
             // null visualStyle outside painting means unthemed drawing.
-            if (useThemes && Janus.Windows.UI.Internal.Janusw.d())
+            if (useThemes && Janus.Windows.UI.Internal.ThemeSupport.d())
             {
                 this.visualStyle = new ThemeRenderer("ButtonMenu",
                     this.VisualStyle == PanelVisualStyle.Office2003);
@@ -655,7 +655,7 @@ namespace Janus.Windows.EditControls
                     textAlignment = TextAlignment.Far;
             }
             // Only remake the visual style object if neccessary
-            bool drawingMode = (useThemes && Janus.Windows.UI.Internal.Janusw.d());
+            bool drawingMode = (useThemes && Janus.Windows.UI.Internal.ThemeSupport.d());
             if (drawingMode)
             {
                 this.visualStyle = new ThemeRenderer("ButtonMenu", 

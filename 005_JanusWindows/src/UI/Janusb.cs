@@ -167,15 +167,15 @@ namespace Janus.Windows.UI
                     break;
             }
 
-            if (l != 0 && p() && Janusw.d()) l = 2;
+            if (l != 0 && p() && ThemeSupport.d()) l = 2;
         }
 
-        internal void a(Graphics graphics, Janusw theme)
+        internal void a(Graphics graphics, ThemeSupport theme)
         {
             if (p() && theme != null)
             {
                 if (borderStyle != 0)
-                    Janusw.a(graphics, ClientRectangle, true, true);
+                    ThemeSupport.a(graphics, ClientRectangle, true, true);
             }
             else
             {

@@ -217,7 +217,7 @@ namespace Janus.Windows.UI
         
             // With themes on and a visual-styles check passing, every non-None border is treated
             // as 2 pixels wide, to match the themed border drawing.
-            if ((this.borderWidth != 0 && this.UseThemes) && Janus.Windows.UI.Internal.Janusw.d())
+            if ((this.borderWidth != 0 && this.UseThemes) && Janus.Windows.UI.Internal.ThemeSupport.d())
                 this.borderWidth = 2;
 
         }
@@ -228,7 +228,7 @@ namespace Janus.Windows.UI
         {
             if (this.borderStyle == BorderStyle.None)
                 return;
-            if (this.UseThemes && Janusw.d() && System.Windows.Forms.VisualStyles.VisualStyleRenderer.IsSupported)
+            if (this.UseThemes && ThemeSupport.d() && System.Windows.Forms.VisualStyles.VisualStyleRenderer.IsSupported)
             {
                 ControlPaint.DrawBorder(graphics, base.ClientRectangle,
                     System.Windows.Forms.VisualStyles.VisualStyleInformation.TextControlBorder, ButtonBorderStyle.Solid);

@@ -749,7 +749,7 @@ namespace Janus.Windows.UI.CommandBars
 				bounds.Location = base.PointToScreen(bounds.Location);
 				bounds.Width += 4;
 				bounds.Height += 4;
-				if (this.shadowWindow == null && Janus.Windows.UI.Internal.Janusw.c())
+				if (this.shadowWindow == null && Janus.Windows.UI.Internal.ThemeSupport.c())
 				{
 					this.shadowWindow = new Janus.Windows.UI.Internal.Janusv();
 					this.shadowWindow.ain = childMenu.ahs;

@@ -1005,9 +1005,9 @@ namespace Janus.Windows.UI.CommandBars
                 bounds.Width += 4;
                 bounds.Height += 4;
 
-                // The shadow is created only while none exists and layered windows are there (Janusw.c); after that
+                // The shadow is created only while none exists and layered windows are there (ThemeSupport.c); after that
                 // it is only repositioned.
-                if (this.popupShadow == null && Janus.Windows.UI.Internal.Janusw.c())
+                if (this.popupShadow == null && Janus.Windows.UI.Internal.ThemeSupport.c())
                 {
                     this.popupShadow = new JNSCV();
                     this.popupShadow.cbc = commandBarPopup.byv;

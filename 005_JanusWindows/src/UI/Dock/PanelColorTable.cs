@@ -59,7 +59,7 @@ namespace Janus.Windows.UI.Dock
 
         private bool ThemesAvailable()
         {
-            return useThemes && Janus.Windows.UI.Internal.Janusw.d();
+            return useThemes && Janus.Windows.UI.Internal.ThemeSupport.d();
         }
 
         internal void Refresh()

@@ -142,10 +142,10 @@ namespace Janus.Windows.UI.Dock
 			{
 				Color backColor = SystemColors.Control;
 				Color borderColor;
-				// When Janusw.d() is true, both colors come from a ToolBar Janust. Otherwise the
+				// When ThemeSupport.d() is true, both colors come from a ToolBar Janust. Otherwise the
 				// back stays the control color and only the border changes: Highlight when hot,
 				// ControlDark when not.
-				if (Janus.Windows.UI.Internal.Janusw.d())
+				if (Janus.Windows.UI.Internal.ThemeSupport.d())
 				{
 					Janus.Windows.UI.Internal.Janust theme = new Janus.Windows.UI.Internal.Janust("ToolBar", true);
 					if (this.hot)

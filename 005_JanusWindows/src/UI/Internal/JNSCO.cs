@@ -14,7 +14,7 @@ namespace Janus.Windows.UI.Internal
         // Whether drop shadows can be shown (layered windows), as the popup menu asks before making its own.
         internal static bool b()
         {
-            return Janusw.c();
+            return ThemeSupport.c();
         }
 
         private UICommandCollection _OwnerCollection = null;

@@ -342,7 +342,7 @@ namespace Janus.Windows.UI.Internal
 				if (this.iCommandManager != null)
 				{
 					this.iVisualStyle = this.iCommandManager.VisualStyle;
-					this.iUseThemes = this.iCommandManager.UseThemes && Janusw.d();
+					this.iUseThemes = this.iCommandManager.UseThemes && ThemeSupport.d();
 					this.iToolBarSettings = this.iCommandManager.GetPopupSettings(this.iVisualStyle);
 					// This writes into the settings object returned by the manager, so the fore
 					// color change is visible to other users of those settings.
@@ -610,7 +610,7 @@ namespace Janus.Windows.UI.Internal
 
 			if (this.iUseThemes && this.iVisualStyle != VisualStyle.Office2003)
 			{
-				Janusw.a(g, da.TextBoxRectangle, true, true);
+				ThemeSupport.a(g, da.TextBoxRectangle, true, true);
 
 				if (da.Command.CommandType == CommandType.ComboBoxCommand || da.Command.CommandType == CommandType.FontPickerCommand)
 				{

@@ -2115,7 +2115,7 @@ namespace Janus.Windows.UI.Internal
 			base.OnVisibleChanged(e);
 
 			// Hiding destroys the shadow. It is recreated only after the menu has been shown, only
-			// in themed or non-Standard styles, and only when Janusw.c() holds.
+			// in themed or non-Standard styles, and only when ThemeSupport.c() holds.
 			if (!Visible)
 			{
 				if (shadow != null)
@@ -2128,7 +2128,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (canUseThemes || visualStyle != VisualStyle.Standard)
 				{
-					if (Janusw.c())
+					if (ThemeSupport.c())
 					{
 						shadow = new Janusv();
 						shadow.a(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)), canUseThemes, visualStyle);
@@ -3896,7 +3896,7 @@ namespace Janus.Windows.UI.Internal
 		internal void ac()
 		{
 			// Shows the manager's built-in expand tooltip text when the bar shows tooltips: a
-			// balloon when Janusw.b() holds, otherwise a standard ToolTip.
+			// balloon when ThemeSupport.b() holds, otherwise a standard ToolTip.
 			if (am() == null)
 				return;
 
@@ -3904,7 +3904,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				string tooltip = ag().BuiltInTexts[CommandsBuiltInText.ExpandToolTipText];
 
-				if (Janusw.b())
+				if (ThemeSupport.b())
 				{
 					if (balloonToolTip == null)
 					{

@@ -226,7 +226,7 @@ namespace Janus.Windows.UI.Internal
 
         private void CreateToolTipWindow()
         {
-            this.layered = Janusw.c();
+            this.layered = ThemeSupport.c();
             this.bounds.Size = this.MeasureText();
             if (this.ajh.IsEmpty)
             {

@@ -148,7 +148,7 @@ namespace Janus.Windows.UI.Internal
 					if (this.commandManager != null)
 					{
 						this.visualStyle = this.commandManager.VisualStyle;
-						this.useThemes = (this.commandManager.UseThemes && Janusw.d());
+						this.useThemes = (this.commandManager.UseThemes && ThemeSupport.d());
 						this.popupSettings = this.commandManager.a(this.visualStyle);
 						// Forces the normal item text color to ControlText before any style is
 						// copied from these settings.
@@ -367,11 +367,11 @@ namespace Janus.Windows.UI.Internal
 		private void DrawEditArea(Graphics graphics, Janusl item, UIFormatStyle style)
 		{
 			// The edit box always gets the window color first; themed non-Office2003 styles then
-			// draw a frame through Janusw.a and return.
+			// draw a frame through ThemeSupport.a and return.
 			graphics.FillRectangle(SystemBrushes.Window, item.agt);
 			if (this.useThemes && this.visualStyle != VisualStyle.Office2003)
 			{
-				Janusw.a(graphics, item.agt, true, true);
+				ThemeSupport.a(graphics, item.agt, true, true);
 				if (item.b.CommandType == CommandType.ComboBoxCommand || item.b.CommandType == CommandType.FontPickerCommand)
 				{
 					int verticalScrollBarWidth = SystemInformation.VerticalScrollBarWidth;

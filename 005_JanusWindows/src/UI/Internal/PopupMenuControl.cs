@@ -2929,7 +2929,7 @@ namespace Janus.Windows.UI.Internal
 		
 		/// <summary>
 		/// The shadow window exists only while visible, is never made for the Standard unthemed
-		/// look, and only when layered windows are there (Janusw.c).
+		/// look, and only when layered windows are there (ThemeSupport.c).
 		/// </summary>
 		protected override void OnVisibleChanged(System.EventArgs e)
 		{
@@ -2947,7 +2947,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cat || cav != VisualStyle.Standard)
 				{
-					if (Janusw.c())
+					if (ThemeSupport.c())
 					{
 						bze = new JNSCV();
 						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), cat, cav);
@@ -5027,7 +5027,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (G())
 			{
-				if (Janusw.c())
+				if (ThemeSupport.c())
 				{
 					if (cay == null)
 					{

@@ -5,11 +5,11 @@ namespace Janus.Windows.UI.Internal
 	{
 		/// <summary>
 		/// The custom tooltip (a layered window with a fade and a shadow) needs layered windows on a
-		/// display of 16 bits or more (Janusw.c); elsewhere the standard ToolTip component serves.
+		/// display of 16 bits or more (ThemeSupport.c); elsewhere the standard ToolTip component serves.
 		/// </summary>
 		internal static bool UseCustomToolTip()
 		{
-			return Janusw.c();
+			return ThemeSupport.c();
 		}
 	}
 }

@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		/// <summary>
 		/// Returns _paintingContainer, which OnPaint recomputes at the start of every paint from
-		/// UseThemes and Janusw.d().
+		/// UseThemes and ThemeSupport.d().
 		/// </summary>
 		internal bool UseWindowsThemes
 		{

@@ -258,9 +258,9 @@ namespace Janus.Windows.UI.StatusBar
 				{
 					string toolTipText = newHotPanel.ToolTipText;
 
-					// Janusw.c() chooses between the custom tooltip and a standard ToolTip. Each is
+					// ThemeSupport.c() chooses between the custom tooltip and a standard ToolTip. Each is
 					// created once, and after that only its text is updated.
-					if (Janus.Windows.UI.Internal.Janusw.c())
+					if (Janus.Windows.UI.Internal.ThemeSupport.c())
 					{
 						if (toolTipExtended == null)
 						{

@@ -223,7 +223,7 @@ namespace Janus.Windows.UI.StatusBar
 
 			// Re-evaluated on every paint, so a change in theme support takes effect at the next
 			// paint; SetPaintingContainer invalidates only when the result changes.
-			if (this.UseThemes && Janus.Windows.UI.Internal.Janusw.d())
+			if (this.UseThemes && Janus.Windows.UI.Internal.ThemeSupport.d())
 				SetPaintingContainer(true);
 			else SetPaintingContainer(false);
 

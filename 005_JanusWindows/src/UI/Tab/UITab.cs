@@ -2967,7 +2967,7 @@ namespace Janus.Windows.UI.Tab
                 // then shown again with each new text. Otherwise a standard ToolTip is attached to
                 // the whole control, with ShowAlways set so it also appears while the form is
                 // inactive.
-                if (Janusw.c())
+                if (ThemeSupport.c())
                 {
                     if (this.controlBoxToolTip == null)
                     {
@@ -3042,7 +3042,7 @@ namespace Janus.Windows.UI.Tab
         /// </summary>
         protected override void OnPaint(PaintEventArgs pe)
         {
-            if (useThemes && Janusw.d())
+            if (useThemes && ThemeSupport.d())
             {
                 IsThemed = true;
                 if (this.themeRenderer == null)

@@ -721,7 +721,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     		base.OnPaintBackground (e);
     
     		// Themes apply only when the tab allows them and a Windows XP theme is active.
-    		bool useThemes = (TabControl.UseThemes && Janus.Windows.UI.Internal.Janusw.d());
+    		bool useThemes = (TabControl.UseThemes && Janus.Windows.UI.Internal.ThemeSupport.d());
     
     		if (TabControl.VisualStyle == TabVisualStyle.Office2003)
     		{

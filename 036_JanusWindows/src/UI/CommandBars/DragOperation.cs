@@ -278,7 +278,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (copyCursor == null)
                 {
-                    stream = new MemoryStream(JNSF.c());
+                    stream = new MemoryStream(BuiltInPictures.c());
                     copyCursor = new Cursor(stream);
                     stream.Close();
                 }
@@ -288,7 +288,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (noDropCursor == null)
                 {
-                    stream = new MemoryStream(JNSF.d());
+                    stream = new MemoryStream(BuiltInPictures.d());
                     noDropCursor = new Cursor(stream);
                     stream.Close();
                 }
@@ -299,7 +299,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (moveCursor == null)
                 {
 
-                    stream = new MemoryStream(JNSF.e());
+                    stream = new MemoryStream(BuiltInPictures.e());
                     moveCursor = new Cursor(stream);
                     stream.Close();
                 }

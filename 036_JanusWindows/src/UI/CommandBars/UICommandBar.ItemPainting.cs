@@ -180,9 +180,9 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (!abi)
 					{
-						startGlyph = JNSCB.a(JNSF.h());
+						startGlyph = JNSCB.a(BuiltInPictures.h());
 					}
-					endGlyph = JNSCB.a(JNSF.d());
+					endGlyph = JNSCB.a(BuiltInPictures.d());
 					if (command.c()  || pressed)
 					{
 						yg.c(g, bounds, ((ControlItem)command).b(), command.c(), pressed, false);
@@ -192,9 +192,9 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (!abi)
 					{
-						startGlyph = JNSCB.a(JNSF.c());
+						startGlyph = JNSCB.a(BuiltInPictures.c());
 					}
-					endGlyph = JNSCB.a(JNSF.b());
+					endGlyph = JNSCB.a(BuiltInPictures.b());
                     if (yo == CommandBarType.Menu)
 					{
 						yg.a(g, bounds, command.c(), pressed, zj);
@@ -211,17 +211,17 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (!abi)
 					{
-						startGlyph = JNSCB.a(JNSF.c());
+						startGlyph = JNSCB.a(BuiltInPictures.c());
 					}
-					endGlyph = JNSCB.a(JNSF.b());
+					endGlyph = JNSCB.a(BuiltInPictures.b());
 				}
 				else
 				{
 					if (!abi)
 					{
-						startGlyph = JNSCB.a(JNSF.h());
+						startGlyph = JNSCB.a(BuiltInPictures.h());
 					}
-					endGlyph = JNSCB.a(JNSF.d());
+					endGlyph = JNSCB.a(BuiltInPictures.d());
 				}
 				// In every style other than Standard, a pressed end button is drawn with neither
 				// hot nor pressed set, so it looks idle while pressed.

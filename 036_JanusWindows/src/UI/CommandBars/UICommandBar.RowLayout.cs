@@ -103,7 +103,7 @@ namespace Janus.Windows.UI.CommandBars
             // The first constructor argument strings "Restore", "Minimize" and "Close" are the
             // same strings ControlBoxCommand_Click switches on, so they must be changed together.
             Janus.Windows.UI.CommandBars.UICommand template = new Janus.Windows.UI.CommandBars.UICommand("Restore", restoreText);
-            template.Image = JNSCB.a(JNSF.C());
+            template.Image = JNSCB.a(BuiltInPictures.C());
             // Each child is built from its own freshly created template, so settings such as Image
             // or Enabled on one template never carry over to the next child.
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
@@ -129,7 +129,7 @@ namespace Janus.Windows.UI.CommandBars
             // Minimize Command.
             string minimizeText = yn.BuiltInTexts[CommandsBuiltInText.Minimize];
             template = new Janus.Windows.UI.CommandBars.UICommand("Minimize", minimizeText);
-            template.Image = JNSCB.a(JNSF.y());
+            template.Image = JNSCB.a(BuiltInPictures.y());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
             abt.Commands.Add(command);
@@ -147,7 +147,7 @@ namespace Janus.Windows.UI.CommandBars
             // Close command.
             string closeText = yn.BuiltInTexts[CommandsBuiltInText.Close];
             template = new Janus.Windows.UI.CommandBars.UICommand("Close", closeText, -1, Shortcut.CtrlF4);
-            template.Image = JNSCB.a(JNSF.i());
+            template.Image = JNSCB.a(BuiltInPictures.i());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
             abt.Commands.Add(command);

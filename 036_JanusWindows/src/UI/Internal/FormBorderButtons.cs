@@ -299,21 +299,21 @@ namespace Janus.Windows.UI.Internal
 			if(this.minimizeButton.Visible == true)
 			{
 				this.DrawButton(g,this.minimizeButton,style,buttonStyles,visualStyle);
-				image = JNSCB.a(JNSF.y());
+				image = JNSCB.a(BuiltInPictures.y());
 				if(image != null)
 					JNSCB.a(g,image,this.minimizeButton.Bounds,backColor);
 			}
 			if(this.restoreButton.Visible == true)
 			{
 				this.DrawButton(g,this.restoreButton,style,buttonStyles,visualStyle);
-				image = JNSCB.a(JNSF.C());
+				image = JNSCB.a(BuiltInPictures.C());
 				if(image != null)
 					JNSCB.a(g,image,this.restoreButton.Bounds,backColor);
 			}
 			if(this.closeButton.Visible == true)
 			{
 				this.DrawButton(g,this.closeButton,style,buttonStyles,visualStyle);
-				image = JNSCB.a(JNSF.i());
+				image = JNSCB.a(BuiltInPictures.i());
 				if(image != null)
 					JNSCB.a(g,image,this.closeButton.Bounds,backColor);
 			}

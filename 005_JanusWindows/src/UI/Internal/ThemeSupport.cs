@@ -9,7 +9,7 @@ namespace Janus.Windows.UI.Internal
 /// <summary>
 ///Internal cllass.
 /// </summary>
-internal class Janusw
+internal class ThemeSupport
 {
 
 public static bool d()
@@ -22,7 +22,7 @@ return false;
 }
 SecurityPermission permission1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 permission1.Demand();
-if (Janusw.AreThemesActive())
+if (ThemeSupport.AreThemesActive())
 {
 IntPtr ptr1 = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
 int num1 = BRARORA.GetThemeSysColor(ptr1, 13);

@@ -7,7 +7,7 @@ namespace Janus.Windows.UI.CommandBars
 	/// the bar's end buttons and of the MDI child's buttons (b, c, d, h, i, y, C). Each is a blank 32x32
 	/// picture in the cursor format, which a Cursor and the glyph loader JNSCB.a(byte[]) both read.
 	/// </summary>
-	internal static class JNSF
+	internal static class BuiltInPictures
 	{
 		internal static byte[] b() { return Blank(); }
 		internal static byte[] c() { return Blank(); }
