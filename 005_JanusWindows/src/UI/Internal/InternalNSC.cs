@@ -39,16 +39,16 @@ namespace Janus.Windows.UI.Internal
 
         public override int GetChildCount()
         {
-            return _Menu.byn.Count;
+            return _Menu.items.Count;
         }
 
         public override AccessibleObject GetChild(int index)
         {
-            if (index >= 0 && index < _Menu.byn.Count)
+            if (index >= 0 && index < _Menu.items.Count)
             {
                 // Only indexes within the item count return an item's accessible object; any other
                 // index returns the menu's own object rather than null.
-                return ((CommandItem)_Menu.byn.a(index)).AccessibleObject;
+                return ((CommandItem)_Menu.items.a(index)).AccessibleObject;
             }
             else
             {

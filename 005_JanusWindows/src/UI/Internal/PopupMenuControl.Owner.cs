@@ -12,12 +12,12 @@ namespace Janus.Windows.UI.Internal
 	{
 		OfficeColorScheme IPopupMenuOwner.OfficeColorScheme
 		{
-			get { return cao.OfficeColorScheme; }
+			get { return owner.OfficeColorScheme; }
 		}
 
 		Color IPopupMenuOwner.OfficeCustomColor
 		{
-			get { return cao.OfficeCustomColor; }
+			get { return owner.OfficeCustomColor; }
 		}
 
 		bool ICommandDropTarget.b(int x, int y) { return c(x, y); }
@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (ChildMenu == null)
 				return;
-			if (ChildMenu.byg != null && ChildMenu.byg.boo == command)
+			if (ChildMenu.parentItem != null && ChildMenu.parentItem.boo == command)
 				ChildMenu = null;
 			else
 				ChildMenu.HandleCommandCollapsed(command);
@@ -85,19 +85,19 @@ namespace Janus.Windows.UI.Internal
 		// The first menu dropped from a bar's item, which joins the bar along one edge.
 		internal bool IsMainMenu
 		{
-			get { return cao is UICommandBar && byg != null; }
+			get { return owner is UICommandBar && parentItem != null; }
 		}
 
 		// The bar or menu item this menu dropped from.
 		internal CommandItem ActiveElement
 		{
-			get { return byg; }
+			get { return parentItem; }
 		}
 
 		// The bounds of the command's row in the menu; empty when the command is not in it.
 		internal Rectangle GetElementRectangle(UICommand command)
 		{
-			CommandItem item = byn.a(command);
+			CommandItem item = items.a(command);
 			return item != null ? item.bol : Rectangle.Empty;
 		}
 }

@@ -15,13 +15,13 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal void b(Point screenPoint)
 		{
-			cav = cao.RealStyle;
-			cat = cao.CanUseThemes;
-			cau = cao.RealAnimation;
-			bzs = cav == VisualStyle.Standard;
-			Font = cao.Font;
-			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
-			bzw = new Rectangle(screenPoint, byg != null && ownerSize.IsEmpty ? byg.bol.Size : ownerSize);
+			visualStyle = owner.RealStyle;
+			useThemes = owner.CanUseThemes;
+			animation = owner.RealAnimation;
+			bzs = visualStyle == VisualStyle.Standard;
+			Font = owner.Font;
+			bzf = visualStyle == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
+			bzw = new Rectangle(screenPoint, parentItem != null && ownerSize.IsEmpty ? parentItem.bol.Size : ownerSize);
 
 			// The window is made hidden, so that showing it below maps it: a window made with the popup styles
 			// (which leave out WS_VISIBLE) while the control counts as visible is never shown under Mono.
@@ -35,11 +35,11 @@ namespace Janus.Windows.UI.Internal
 			byf = location;
 			Bounds = new Rectangle(location, bye);
 
-			if (popupIndex >= 0 && popupIndex < byn.Count)
-				this.b(byn.GetElement(popupIndex));
+			if (popupIndex >= 0 && popupIndex < items.Count)
+				this.b(items.GetElement(popupIndex));
 			else if (byc)
 			{
-				foreach (CommandItem item in byn)
+				foreach (CommandItem item in items)
 				{
 					if (((ControlItem) item).b() && !item.boo.S())
 					{
@@ -55,7 +55,7 @@ namespace Janus.Windows.UI.Internal
 			if (u() != null && !u().AssociatedPopupForms.Contains(this))
 				u().AssociatedPopupForms.Add(this);
 			// In customize mode the menu stays open as a place to drop commands; the drag drives it.
-			if (!(cao is PopupMenuControl) && (u() == null || !u().IsCustomizing))
+			if (!(owner is PopupMenuControl) && (u() == null || !u().IsCustomizing))
 				k();
 		}
 
@@ -67,12 +67,12 @@ namespace Janus.Windows.UI.Internal
 		private void a(Graphics graphics, StringFormat format)
 		{
 			byd = false;
-			byn = new ControlItemCollection(this);
+			items = new ControlItemCollection(this);
 			byq = null;
 
 			// A menu dropped from a colour-picker or control-popup command holds that command's control alone,
 			// at the control's own size (a colour picker lays its cells out first).
-			UICommand popupCommand = byg != null ? byg.boo : null;
+			UICommand popupCommand = parentItem != null ? parentItem.boo : null;
 			if (popupCommand != null && popupCommand.Control != null && (popupCommand.CommandType == CommandType.ColorPickerCommand || popupCommand.CommandType == CommandType.ControlPopup))
 			{
 				Control control = popupCommand.Control;
@@ -86,18 +86,18 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 
-			UIFormatStyle style = new UIFormatStyle(byz.StateStyles.FormatStyle);
+			UIFormatStyle style = new UIFormatStyle(popupSettings.StateStyles.FormatStyle);
 			int imageColumnWidth = 0;
 			int textWidth = 0;
 			int shortcutWidth = 0;
 			bool hiddenInfrequent = false;
 			System.Collections.ArrayList sizes = new System.Collections.ArrayList();
 
-			foreach (UICommand command in cam)
+			foreach (UICommand command in commands)
 			{
 				if (!command.RuntimeVisible)
 					continue;
-				if (command.IsInfrequent && !cao.ShowInfrequentItems && !byx)
+				if (command.IsInfrequent && !owner.ShowInfrequentItems && !byx)
 				{
 					hiddenInfrequent = true;
 					continue;
@@ -117,7 +117,7 @@ namespace Janus.Windows.UI.Internal
 				if (size.Width > textWidth)
 					textWidth = size.Width;
 				sizes.Add(size);
-				byn.a(item);
+				items.a(item);
 			}
 
 			int arrowWidth = 17;
@@ -125,9 +125,9 @@ namespace Janus.Windows.UI.Internal
 			int left = bzf.Width;
 			int y = bzf.Height;
 
-			for (int i = 0; i < byn.Count; i++)
+			for (int i = 0; i < items.Count; i++)
 			{
-				CommandItem item = (CommandItem) byn.a(i);
+				CommandItem item = (CommandItem) items.a(i);
 				Size size = (Size) sizes[i];
 				item.bol = new Rectangle(left, y, width2, size.Height);
 				item.boi = new Rectangle(left, y, imageColumnWidth, size.Height);

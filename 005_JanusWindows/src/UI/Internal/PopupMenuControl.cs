@@ -32,7 +32,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private System.Drawing.Point byf;
 		
-		internal CommandItem byg = null;
+		internal CommandItem parentItem = null;
 		
 		internal bool byh = true;
 		
@@ -46,7 +46,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private System.ComponentModel.IContainer bym;
 		
-		internal ControlItemCollection byn = null;
+		internal ControlItemCollection items = null;
 		
 		private ControlItem byo;
 		
@@ -70,7 +70,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool byy;
 		
-		internal UIPopupSettings byz;
+		internal UIPopupSettings popupSettings;
 		
 		private System.Drawing.Rectangle bza;
 		
@@ -104,7 +104,7 @@ namespace Janus.Windows.UI.Internal
 		
 		internal bool bzp = false;
 		
-		private bool bzq;
+		private bool isPopup;
 		
 		private System.Drawing.Point bzr = System.Drawing.Point.Empty;
 		
@@ -148,11 +148,11 @@ namespace Janus.Windows.UI.Internal
 		
 		internal ControlItemCollection cal = null;
 		
-		private UICommandCollection cam;
+		private UICommandCollection commands;
 		
 		private bool can = false;
 		
-		private IPopupMenuOwner cao;
+		private IPopupMenuOwner owner;
 		
 		private PopupMenuControl cap;
 		
@@ -162,11 +162,11 @@ namespace Janus.Windows.UI.Internal
 		
 		private JNSCX cas = null;
 		
-		private bool cat;
+		private bool useThemes;
 		
-		private DropDownAnimation cau;
+		private DropDownAnimation animation;
 		
-		private VisualStyle cav;
+		private VisualStyle visualStyle;
 		
 		private CommandItem caw;
 		
@@ -186,12 +186,12 @@ namespace Janus.Windows.UI.Internal
 		internal PopupMenuControl(UICommandCollection commands, CommandItem parentItem, IPopupMenuOwner owner, UIPopupSettings popupSettings, bool popup)
 		{
 			q();
-			cam = commands;
-			byg = parentItem;
-			cao = owner;
-			byz = popupSettings;
-			bzq = popup;
-			byn = new ControlItemCollection(this);
+			this.commands = commands;
+			this.parentItem = parentItem;
+			this.owner = owner;
+			this.popupSettings = popupSettings;
+			isPopup = popup;
+			items = new ControlItemCollection(this);
 			cal = new ControlItemCollection(this);
 			a();
 		}
@@ -202,7 +202,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void a()
 		{
-			foreach (UICommand command in cam)
+			foreach (UICommand command in commands)
 			{
 				command.CommandInvalidated += new System.EventHandler(this.b);
 			}
@@ -214,7 +214,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void b()
 		{
-			foreach (UICommand command in cam)
+			foreach (UICommand command in commands)
 			{
 				command.CommandInvalidated -= new System.EventHandler(this.b);
 			}
@@ -224,11 +224,11 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return cao.MousePoint;
+				return owner.MousePoint;
 			}
 			set
 			{
-				cao.MousePoint = value;
+				owner.MousePoint = value;
 			}
 		}
 		
@@ -236,9 +236,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				if ((object) cao != null)
+				if ((object) owner != null)
 				{
-					return cao.LargeImageSize;
+					return owner.LargeImageSize;
 				}
 				return System.Drawing.Size.Empty;
 			}
@@ -248,9 +248,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				if ((object) cao != null)
+				if ((object) owner != null)
 				{
-					return cao.SmallImageSize;
+					return owner.SmallImageSize;
 				}
 				return System.Drawing.Size.Empty;
 			}
@@ -260,7 +260,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return (object) cao == null || cao.UseSmallImages;
+				return (object) owner == null || owner.UseSmallImages;
 			}
 		}
 		
@@ -268,7 +268,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return cao.FindForm;
+				return owner.FindForm;
 			}
 		}
 		
@@ -292,13 +292,13 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return (object) cao == null || cao.ShowInfrequentItems;
+				return (object) owner == null || owner.ShowInfrequentItems;
 			}
 			set
 			{
-				if ((object) cao != null)
+				if ((object) owner != null)
 				{
-					cao.ShowInfrequentItems = value;
+					owner.ShowInfrequentItems = value;
 				}
 			}
 		}
@@ -353,9 +353,9 @@ namespace Janus.Windows.UI.Internal
 			cae = true;
 			H();
 			
-			if ((object) byg != null && (object) byg.boo != null && (object) u() != null && !u().IsCustomizing)
+			if ((object) parentItem != null && (object) parentItem.boo != null && (object) u() != null && !u().IsCustomizing)
 			{
-				byg.boo.OnMdiListClosedUp();
+				parentItem.boo.OnMdiListClosedUp();
 			}
 			
 			if (ContainsFocus && (object) u() != null && (object) u().SelectedControl != null)
@@ -382,15 +382,15 @@ namespace Janus.Windows.UI.Internal
 			
 			// A parent popup drops its selected item; a bar clears its selected command only when
 			// that command is the one this popup dropped from.
-			if (cao is PopupMenuControl)
+			if (owner is PopupMenuControl)
 			{
-				((PopupMenuControl) cao).a((CommandItem) null);
+				((PopupMenuControl) owner).a((CommandItem) null);
 			}
-			else if ((object) byg != null && (object) cao.SelectedCommand == (object) byg.boo)
+			else if ((object) parentItem != null && (object) owner.SelectedCommand == (object) parentItem.boo)
 			{
-				cao.SelectedCommand = null;
+				owner.SelectedCommand = null;
 			}
-			else if (cao is UICommandBar)
+			else if (owner is UICommandBar)
 			{
 				if ((object) t().K() != null)
 				{
@@ -416,10 +416,10 @@ namespace Janus.Windows.UI.Internal
 			
 			// The owner form is invalidated and updated at once so the area the popup covered is
 			// redrawn without waiting for the next paint.
-			if (cao != null && (object) cao.FindForm != null)
+			if (owner != null && (object) owner.FindForm != null)
 			{
-				cao.FindForm.Invalidate();
-				cao.FindForm.Update();
+				owner.FindForm.Invalidate();
+				owner.FindForm.Update();
 			}
 			
 			Events.Dispose();
@@ -479,15 +479,15 @@ namespace Janus.Windows.UI.Internal
 			UIFormatStyle result = new UIFormatStyle(baseStyle);
 			if (item.d() && item.c())
 			{
-				result = result.a(byz.StateStyles.PressedFormatStyle);
+				result = result.a(popupSettings.StateStyles.PressedFormatStyle);
 			}
 			else if (item.d())
 			{
-				result = result.a(byz.StateStyles.SelectedFormatStyle);
+				result = result.a(popupSettings.StateStyles.SelectedFormatStyle);
 			}
 			else if (item.c())
 			{
-				result = result.a(byz.StateStyles.HotFormatStyle);
+				result = result.a(popupSettings.StateStyles.HotFormatStyle);
 			}
 			return result;
 		}
@@ -505,11 +505,11 @@ namespace Janus.Windows.UI.Internal
 				// In the Standard style the infrequent layer is only forced when forceApply is
 				// set; other styles always apply it.
 				bool applyInfrequent = false;
-				if (cav != VisualStyle.Standard || forceApply)
+				if (visualStyle != VisualStyle.Standard || forceApply)
 				{
 					applyInfrequent = true;
 				}
-				result = result.a(byz.InfrequentItemsFormatStyle, applyInfrequent);
+				result = result.a(popupSettings.InfrequentItemsFormatStyle, applyInfrequent);
 			}
 			if (!item.boo.O().FormatStyle.a())
 			{
@@ -517,10 +517,10 @@ namespace Janus.Windows.UI.Internal
 			}
 			// Under the Standard unthemed look a disabled item is styled as enabled; the disabled
 			// look is drawn later by the text routine instead.
-			bool enabled = ((ControlItem)item).b() || !cat && cav == VisualStyle.Standard;
+			bool enabled = ((ControlItem)item).b() || !useThemes && visualStyle == VisualStyle.Standard;
 			if (!enabled)
 			{
-				result = result.a(byz.StateStyles.DisabledFormatStyle, forceApply);
+				result = result.a(popupSettings.StateStyles.DisabledFormatStyle, forceApply);
 				if (!item.boo.O().DisabledFormatStyle.a())
 				{
 					result = result.a(item.boo.O().DisabledFormatStyle, forceApply);
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (isHot || (object) item == (object) caw)
 				{
-					result = result.a(byz.StateStyles.PressedFormatStyle, forceApply);
+					result = result.a(popupSettings.StateStyles.PressedFormatStyle, forceApply);
 					if (!item.boo.O().PressedFormatStyle.a())
 					{
 						result = result.a(item.boo.O().PressedFormatStyle, forceApply);
@@ -538,7 +538,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					result = result.a(byz.StateStyles.SelectedFormatStyle, forceApply);
+					result = result.a(popupSettings.StateStyles.SelectedFormatStyle, forceApply);
 					if (!item.boo.O().SelectedFormatStyle.a())
 					{
 						result = result.a(item.boo.O().SelectedFormatStyle, forceApply);
@@ -549,7 +549,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (isSelected || isHot)
 				{
-					result = result.a(byz.StateStyles.HotFormatStyle, forceApply);
+					result = result.a(popupSettings.StateStyles.HotFormatStyle, forceApply);
 					if (!item.boo.O().HotFormatStyle.a())
 					{
 						result = result.a(item.boo.O().HotFormatStyle, forceApply);
@@ -567,9 +567,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (view == View.SmallIcons)
 			{
-				if (!cao.SmallImageSize.IsEmpty)
+				if (!owner.SmallImageSize.IsEmpty)
 				{
-					return cao.SmallImageSize;
+					return owner.SmallImageSize;
 				}
 				
 				if (command.p() != null)
@@ -588,7 +588,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				return new Size(16, 16);
 			}
-			return cao.LargeImageSize;
+			return owner.LargeImageSize;
 		}
 		
 		/// <summary>
@@ -600,11 +600,11 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (command.S())
 			{
-				if (cat && bzs)
+				if (useThemes && bzs)
 				{
 					return new Size(0, 8);
 				}
-				else if (cav == VisualStyle.Standard)
+				else if (visualStyle == VisualStyle.Standard)
 				{
 					return new Size(0, 10);
 				}
@@ -637,9 +637,9 @@ namespace Janus.Windows.UI.Internal
 			
 			int height = (int) Font.GetHeight(graphics);
 			
-			if (!cat || !bzs)
+			if (!useThemes || !bzs)
 			{
-				if (cav == VisualStyle.Standard)
+				if (visualStyle == VisualStyle.Standard)
 				{
 					height += 2;
 				}
@@ -650,7 +650,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			int imageMargin = 8;
-			if (cav == VisualStyle.Standard)
+			if (visualStyle == VisualStyle.Standard)
 			{
 				imageMargin = 6;
 			}
@@ -698,8 +698,8 @@ namespace Janus.Windows.UI.Internal
 				if ((object) command.Control is UIComboBase)
 				{
 					UIComboBase combo = (UIComboBase) command.Control;
-					combo.UseThemes = cat;
-					combo.VisualStyle = cav;
+					combo.UseThemes = useThemes;
+					combo.VisualStyle = visualStyle;
 					combo.a(graphics);
 				}
 				
@@ -734,7 +734,7 @@ namespace Janus.Windows.UI.Internal
 			
 			// Minimum row heights: 20 for the themed-classic look, otherwise 24, or 20 when bzs is
 			// set.
-			if (cat && bzs)
+			if (useThemes && bzs)
 			{
 				height -= 2;
 				if (height < 20)
@@ -838,7 +838,7 @@ namespace Janus.Windows.UI.Internal
 					
 					// Non-Standard drop-downs overlap the bar by 3 pixels so the menu joins its
 					// button; Standard ones opening upward are shifted 3 the other way.
-					if (byg == null && cav != VisualStyle.Standard)
+					if (parentItem == null && visualStyle != VisualStyle.Standard)
 					{
 						location.Y -= 3;
 					}
@@ -859,7 +859,7 @@ namespace Janus.Windows.UI.Internal
 						location.Y = 0;
 					}
 					
-					if (byg == null && cav == VisualStyle.Standard)
+					if (parentItem == null && visualStyle == VisualStyle.Standard)
 					{
 						location.Y += 3;
 					}
@@ -875,7 +875,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					// Context menus flip to the left of the anchor when they run off the right
 					// edge; other drop-downs are slid back inside the screen.
-					if (cao is UIContextMenu)
+					if (owner is UIContextMenu)
 					{
 						location.X = byw.X - size.Width;
 					}
@@ -897,13 +897,13 @@ namespace Janus.Windows.UI.Internal
 				{
 					// The 3-pixel overlap makes a submenu touch its parent's border in the
 					// themed-classic and bar-hosting looks.
-					if (cat && bzs)
+					if (useThemes && bzs)
 					{
 						byw.X -= 3;
 					}
-					else if (cao is PopupMenuControl)
+					else if (owner is PopupMenuControl)
 					{
-						PopupMenuControl parentMenu = (PopupMenuControl) cao;
+						PopupMenuControl parentMenu = (PopupMenuControl) owner;
 						if (parentMenu.bzp)
 						{
 							byw.X -= 3;
@@ -913,13 +913,13 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (cat && bzs)
+					if (useThemes && bzs)
 					{
 						byw.X += 3;
 					}
-					else if (cao is PopupMenuControl)
+					else if (owner is PopupMenuControl)
 					{
-						PopupMenuControl parentMenu = (PopupMenuControl) cao;
+						PopupMenuControl parentMenu = (PopupMenuControl) owner;
 						if (parentMenu.bzp)
 						{
 							byw.X += 3;
@@ -998,7 +998,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				return true;
 			}
-			else if (cao is PopupMenuControl && ((PopupMenuControl)cao).a(point))
+			else if (owner is PopupMenuControl && ((PopupMenuControl)owner).a(point))
 			{
 				return true;
 			}
@@ -1040,23 +1040,23 @@ namespace Janus.Windows.UI.Internal
 				return true;
 			}
 			
-			if (cao is UICommandBar)
+			if (owner is UICommandBar)
 			{
 				UICommandBar commandBar = t();
 				commandBar.a((PopupMenuControl) null);
 				
 				if (!commandBar.IsVertical())
 				{
-					commandBar.SelectElement(byg, false, true);
+					commandBar.SelectElement(parentItem, false, true);
 				}
 				else
 				{
-					commandBar.SelectElement(byg, false, false);
+					commandBar.SelectElement(parentItem, false, false);
 				}
 			}
-			else if (cao is PopupMenuControl)
+			else if (owner is PopupMenuControl)
 			{
-				((PopupMenuControl) cao).ChildMenu = null;
+				((PopupMenuControl) owner).ChildMenu = null;
 			}
 			
 			return true;
@@ -1094,22 +1094,22 @@ namespace Janus.Windows.UI.Internal
 				startIndex = cax.bog - 1;
 			}
 			
-			if (byn.Count == 0)
+			if (items.Count == 0)
 			{
 				return false;
 			}
 			
 			if (startIndex < 0)
 			{
-				startIndex = byn.Count - 1;
+				startIndex = items.Count - 1;
 			}
 			
 			// lastVisible is the index of the last row shown when bzk rows are hidden at the
 			// bottom.
-			int lastVisible = byn.Count - 1 - bzk;
+			int lastVisible = items.Count - 1 - bzk;
 			for (int index = startIndex; index >= 0; index--)
 			{
-				CommandItem item = (CommandItem) byn.a(index);
+				CommandItem item = (CommandItem) items.a(index);
 				
 				if (!item.boo.S())
 				{
@@ -1162,13 +1162,13 @@ namespace Janus.Windows.UI.Internal
 			
 			bool hasExpandButton = false;
 			
-			int count = byn.Count;
+			int count = items.Count;
 			if (count <= 0)
 			{
 				return false;
 			}
 			
-			CommandItem lastItem = (CommandItem) byn.a(count - 1);
+			CommandItem lastItem = (CommandItem) items.a(count - 1);
 			if (lastItem.boo.S())
 			{
 				count--;
@@ -1193,16 +1193,16 @@ namespace Janus.Windows.UI.Internal
 					{
 						cax = null;
 						byc = true;
-						if (cao != null)
+						if (owner != null)
 						{
-							cao.ShowInfrequentItems = true;
+							owner.ShowInfrequentItems = true;
 						}
 						N();
 						return true;
 					}
 				}
 				
-				CommandItem item = (CommandItem) byn.a(index);
+				CommandItem item = (CommandItem) items.a(index);
 				
 				if (!item.boo.S())
 				{
@@ -1276,7 +1276,7 @@ namespace Janus.Windows.UI.Internal
 					if (!commandBar.IsVertical())
 					{
 						commandBar.a((PopupMenuControl) null);
-						commandBar.SelectElement(byg, true, false);
+						commandBar.SelectElement(parentItem, true, false);
 					}
 					else
 					{
@@ -1325,7 +1325,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private UICommand a(System.Windows.Forms.Control control, ref bool isDropWindow)
 		{
-			foreach (CommandItem item in byn)
+			foreach (CommandItem item in items)
 			{
 				UICommand command = item.boo;
 				if (command != null && command.RuntimeIsEditableControl && command.Control != null)
@@ -1361,18 +1361,18 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool a(System.IntPtr handle)
 		{
-			if (cao is PopupMenuControl)
+			if (owner is PopupMenuControl)
 			{
-				PopupMenuControl menu = (PopupMenuControl) cao;
+				PopupMenuControl menu = (PopupMenuControl) owner;
 				while (menu != null)
 				{
 					if (menu.Handle == handle)
 					{
 						return true;
 					}
-					else if (menu.cao is PopupMenuControl)
+					else if (menu.owner is PopupMenuControl)
 					{
-						menu = (PopupMenuControl) menu.cao;
+						menu = (PopupMenuControl) menu.owner;
 					}
 					else
 					{
@@ -1389,7 +1389,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool j()
 		{
-			IPopupMenuOwner owner = cao;
+			IPopupMenuOwner owner = this.owner;
 			while (owner != null)
 			{
 				if (owner is UIContextMenu)
@@ -1398,7 +1398,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				else if (owner is PopupMenuControl)
 				{
-					owner = ((PopupMenuControl) owner).cao;
+					owner = ((PopupMenuControl) owner).owner;
 				}
 				else
 				{
@@ -1465,7 +1465,7 @@ namespace Janus.Windows.UI.Internal
 									
 									this.b(hoverItem);
 									
-									if (hoverItem == null || ((object) this.ChildMenu != null && this.ChildMenu.byg == hoverItem))
+									if (hoverItem == null || ((object) this.ChildMenu != null && this.ChildMenu.parentItem == hoverItem))
 									{
 										break;
 									}
@@ -1502,7 +1502,7 @@ namespace Janus.Windows.UI.Internal
 										cab = false;
 									}
 									
-									UIContextMenu contextMenu = cao as UIContextMenu;
+									UIContextMenu contextMenu = owner as UIContextMenu;
 									
 									if (contextMenu == null || contextMenu.SourceControl == controlUnderMouse)
 									{
@@ -1674,7 +1674,7 @@ namespace Janus.Windows.UI.Internal
 									{
 										System.Drawing.Point barPoint = downCommandBar.PointToClient(new System.Drawing.Point(screenPoint.a, screenPoint.b));
 										CommandItem barItem = downCommandBar.a(barPoint.X, barPoint.Y);
-										if (barItem != null && barItem.Equals(byg))
+										if (barItem != null && barItem.Equals(parentItem))
 										{
 											break;
 										}
@@ -1685,7 +1685,7 @@ namespace Janus.Windows.UI.Internal
 										break;
 									}
 									
-									cao.MousePoint = System.Windows.Forms.Cursor.Position;
+									owner.MousePoint = System.Windows.Forms.Cursor.Position;
 									
 									if (this.t() != null)
 									{
@@ -1758,7 +1758,7 @@ namespace Janus.Windows.UI.Internal
 										// 38, 40, 37, 39 are the Up, Down, Left and Right virtual
 										// keys; 9 is Tab, 13 Enter, 27 Escape.
 										case 38:
-											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											owner.MousePoint = System.Windows.Forms.Cursor.Position;
 											e();
 											break;
 										
@@ -1774,7 +1774,7 @@ namespace Janus.Windows.UI.Internal
 												break;
 											}
 											
-											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											owner.MousePoint = System.Windows.Forms.Cursor.Position;
 											h();
 											break;
 										
@@ -1792,12 +1792,12 @@ namespace Janus.Windows.UI.Internal
 												break;
 											}
 											
-											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											owner.MousePoint = System.Windows.Forms.Cursor.Position;
 											h();
 											break;
 										
 										case 37:
-											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											owner.MousePoint = System.Windows.Forms.Cursor.Position;
 											
 											if (!d())
 											{
@@ -1808,7 +1808,7 @@ namespace Janus.Windows.UI.Internal
 											break;
 										
 										case 39:
-											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											owner.MousePoint = System.Windows.Forms.Cursor.Position;
 											
 											if (!i())
 											{
@@ -1888,9 +1888,9 @@ namespace Janus.Windows.UI.Internal
 												BRARORA.cta();
 												
 												UICommandBar floatingBar = null;
-												if (byg != null)
+												if (parentItem != null)
 												{
-													floatingBar = u().CommandBars.a(byg.boo);
+													floatingBar = u().CommandBars.a(parentItem.boo);
 												}
 												
 												if (floatingBar != null)
@@ -1902,16 +1902,16 @@ namespace Janus.Windows.UI.Internal
 												can = false;
 												break;
 											}
-											else if (cao is UICommandBar)
+											else if (owner is UICommandBar)
 											{
-												t().SelectElement(byg, false, false);
+												t().SelectElement(parentItem, false, false);
 												t().yf = false;
 												cae = true;
 												break;
 											}
-											else if (cao is PopupMenuControl)
+											else if (owner is PopupMenuControl)
 											{
-												PopupMenuControl parentMenu = (PopupMenuControl) cao;
+												PopupMenuControl parentMenu = (PopupMenuControl) owner;
 												parentMenu.ChildMenu = null;
 												break;
 											}
@@ -1971,7 +1971,7 @@ namespace Janus.Windows.UI.Internal
 									discard = true;
 								}
 								
-								cao.MousePoint = System.Windows.Forms.Cursor.Position;
+								owner.MousePoint = System.Windows.Forms.Cursor.Position;
 								break;
 						}
 						
@@ -2020,9 +2020,9 @@ namespace Janus.Windows.UI.Internal
 			
 			if (ChildMenu == null)
 			{
-				for (int index = 0; index < byn.Count; index++)
+				for (int index = 0; index < items.Count; index++)
 				{
-					UICommand command = ((CommandItem) byn.a(index)).boo;
+					UICommand command = ((CommandItem) items.a(index)).boo;
 					
 					if (command.RuntimeVisible && command.IsEnabled && command.HasMnemonic && Enabled && command.CommandType != CommandType.Separator)
 					{
@@ -2030,7 +2030,7 @@ namespace Janus.Windows.UI.Internal
 						
 						if (mnemonic == commandMnemonic)
 						{
-							b(byn.a(command));
+							b(items.a(command));
 							
 							if (command.IsParent)
 							{
@@ -2087,7 +2087,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		public void a(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
 		{
-			if (byg != null && byg.boo == command)
+			if (parentItem != null && parentItem.boo == command)
 			{
 				return;
 			}
@@ -2155,7 +2155,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (isOwnCommand && !copy)
 			{
-				CommandItem oldItem = byn.a(command);
+				CommandItem oldItem = items.a(command);
 				if (oldItem != null)
 				{
 					// Dropping a command onto itself or into the gap beside it leaves the list
@@ -2179,11 +2179,11 @@ namespace Janus.Windows.UI.Internal
 				// merge source list is not altered directly.
 				if (command.IsMergedCommand)
 				{
-					if (sourceCollection == cam && targetIndex > 0)
+					if (sourceCollection == commands && targetIndex > 0)
 					{
-						if (cam.advancedCommandCollection != null && cam.advancedCommandCollection.Contains(command))
+						if (commands.advancedCommandCollection != null && commands.advancedCommandCollection.Contains(command))
 						{
-							cam.advancedCommandCollection.Remove(command);
+							commands.advancedCommandCollection.Remove(command);
 						}
 						sourceCollection.Remove(command);
 					}
@@ -2265,9 +2265,9 @@ namespace Janus.Windows.UI.Internal
 				t().g(-1);
 			}
 			
-			if (cao is PopupMenuControl)
+			if (owner is PopupMenuControl)
 			{
-				PopupMenuControl parentMenu = (PopupMenuControl) cao;
+				PopupMenuControl parentMenu = (PopupMenuControl) owner;
 				parentMenu.a(-1);
 			}
 			
@@ -2329,7 +2329,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (isOwnCommand && !copy)
 			{
-				CommandItem oldItem = byn.a(command);
+				CommandItem oldItem = items.a(command);
 				
 				if (oldItem != null)
 				{
@@ -2382,9 +2382,9 @@ namespace Janus.Windows.UI.Internal
 		
 		internal CommandItem d(System.Drawing.Point screenPoint)
 		{
-			if (cao is PopupMenuControl)
+			if (owner is PopupMenuControl)
 			{
-				PopupMenuControl parentMenu = (PopupMenuControl) cao;
+				PopupMenuControl parentMenu = (PopupMenuControl) owner;
 				parentMenu.b((UICommand) null);
 			}
 			
@@ -2462,7 +2462,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (caj != null)
 			{
-				return byn.a(caj);
+				return items.a(caj);
 			}
 			return null;
 		}
@@ -2498,9 +2498,9 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		public void c(UICommand command)
 		{
-			if (byg != null)
+			if (parentItem != null)
 			{
-				if (byg.boo == command)
+				if (parentItem.boo == command)
 				{
 					base.Dispose();
 				}
@@ -2517,25 +2517,25 @@ namespace Janus.Windows.UI.Internal
 		
 		public void p()
 		{
-			if (cao is UICommandBar)
+			if (owner is UICommandBar)
 			{
-				UICommandBar commandBar = (UICommandBar) cao;
+				UICommandBar commandBar = (UICommandBar) owner;
 				commandBar.a((PopupMenuControl) null);
 				commandBar.e(false);
 			}
-			else if (cao is PopupMenuControl)
+			else if (owner is PopupMenuControl)
 			{
-				((PopupMenuControl) cao).p();
+				((PopupMenuControl) owner).p();
 			}
-			else if (cao is UIContextMenu)
+			else if (owner is UIContextMenu)
 			{
-				UIContextMenu contextMenu = (UIContextMenu) cao;
+				UIContextMenu contextMenu = (UIContextMenu) owner;
 				contextMenu.a((PopupMenuControl) null);
 				contextMenu.b(false);
 			}
 			else
 			{
-				((UICommandBar) cao).a((PopupMenuControl) null);
+				((UICommandBar) owner).a((PopupMenuControl) null);
 			}
 		}
 		
@@ -2667,7 +2667,7 @@ namespace Janus.Windows.UI.Internal
 							item.IsOverflowItem = true;
 							
 							cal.a(item);
-							byn.Insert(insertIndex, item);
+							items.Insert(insertIndex, item);
 							insertIndex++;
 						}
 					}
@@ -2684,7 +2684,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			// Only items not marked as overflow items are pushed down.
-			foreach (CommandItem item in byn)
+			foreach (CommandItem item in items)
 			{
 				if (!item.IsOverflowItem)
 				{
@@ -2735,7 +2735,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return cam;
+				return commands;
 			}
 		}
 		
@@ -2751,30 +2751,30 @@ namespace Janus.Windows.UI.Internal
 		
 		public IPopupMenuOwner s()
 		{
-			return cao;
+			return owner;
 		}
 		
 		public void a(IPopupMenuOwner owner)
 		{
-			cao = owner;
+			this.owner = owner;
 		}
 		
 		public UICommandBar t()
 		{
-			if (cao is UICommandBar)
+			if (owner is UICommandBar)
 			{
-				return (UICommandBar) cao;
+				return (UICommandBar) owner;
 			}
-			else if (cao is PopupMenuControl)
+			else if (owner is PopupMenuControl)
 			{
-				return ((PopupMenuControl) cao).t();
+				return ((PopupMenuControl) owner).t();
 			}
 			return null;
 		}
 		
 		public UICommandManager u()
 		{
-			return cao.CommandManagerOwner;
+			return owner.CommandManagerOwner;
 		}
 		
 		internal View v()
@@ -2783,9 +2783,9 @@ namespace Janus.Windows.UI.Internal
 			{
 				return t().GetRealView();
 			}
-			else if (cao is UIContextMenu)
+			else if (owner is UIContextMenu)
 			{
-				return ((UIContextMenu) cao).GetRealView();
+				return ((UIContextMenu) owner).GetRealView();
 			}
 			return View.SmallIcons;
 		}
@@ -2836,7 +2836,7 @@ namespace Janus.Windows.UI.Internal
 		
 		internal CommandItem a(int x, int y)
 		{
-			foreach (CommandItem item in byn)
+			foreach (CommandItem item in items)
 			{
 				if (((ControlItem) item).a() && item.bol.Contains(x, y))
 				{
@@ -2860,7 +2860,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private CommandItem b(int y)
 		{
-			foreach (CommandItem item in byn)
+			foreach (CommandItem item in items)
 			{
 				if (((ControlItem) item).a() && item.bol.Contains(item.bol.X, y))
 				{
@@ -2943,14 +2943,14 @@ namespace Janus.Windows.UI.Internal
 					bze = null;
 				}
 			}
-			else if (bze == null && bzq)
+			else if (bze == null && isPopup)
 			{
-				if (cat || cav != VisualStyle.Standard)
+				if (useThemes || visualStyle != VisualStyle.Standard)
 				{
 					if (ThemeSupport.c())
 					{
 						bze = new JNSCV();
-						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), cat, cav);
+						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), useThemes, visualStyle);
 					}
 				}
 			}
@@ -2962,7 +2962,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void y()
 		{
-			UICommandBar commandBar = u().CommandBars.a(byg.boo.BaseCommand);
+			UICommandBar commandBar = u().CommandBars.a(parentItem.boo.BaseCommand);
 			
 			foreach (System.Windows.Forms.Control child in this.Controls)
 			{
@@ -2973,10 +2973,10 @@ namespace Janus.Windows.UI.Internal
 			
 			if (commandBar == null)
 			{
-				string barKey = u().a(byg.boo.Key);
+				string barKey = u().a(parentItem.boo.Key);
 				
 				commandBar = new UICommandBar(barKey);
-				commandBar.SetPrvParent(byg.boo.BaseCommand);
+				commandBar.SetPrvParent(parentItem.boo.BaseCommand);
 				
 				u().CommandBars.Add(commandBar);
 			}
@@ -3046,9 +3046,9 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 			
-			if (byg != null)
+			if (parentItem != null)
 			{
-				cao.SelectedCommand = byg.boo;
+				owner.SelectedCommand = parentItem.boo;
 			}
 			
 			ControlItem button = this.b(e.X, e.Y);
@@ -3070,7 +3070,7 @@ namespace Janus.Windows.UI.Internal
 				
 				if (item != null && item.boo != null && item.boo.IsParent && ((ControlItem) item).b())
 				{
-					if (this.ChildMenu == null || this.ChildMenu.byg != item)
+					if (this.ChildMenu == null || this.ChildMenu.parentItem != item)
 					{
 						z();
 					}
@@ -3181,9 +3181,9 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(Graphics graphics, CommandItem item)
 		{
-			if (!cat || !bzs)
+			if (!useThemes || !bzs)
 			{
-				if (cav == VisualStyle.Standard)
+				if (visualStyle == VisualStyle.Standard)
 				{
 					graphics.DrawLine(System.Drawing.SystemPens.ControlDark, item.bol.X + 13, item.bol.Y + 5, item.bol.Right - 13, item.bol.Y + 5);
 					graphics.DrawLine(System.Drawing.SystemPens.ControlLightLight, item.bol.X + 13, item.bol.Y + 6, item.bol.Right - 13, item.bol.Y + 6);
@@ -3192,7 +3192,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					System.Drawing.Pen pen = null;
 					
-					if (cat)
+					if (useThemes)
 					{
 						pen = new System.Drawing.Pen(cas.ButtonSeparatorColor);
 					}
@@ -3233,7 +3233,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cap != null)
 				{
-					backStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
+					backStyle = new UIFormatStyle(popupSettings.ImageAreaFormatStyle);
 				}
 				else
 				{
@@ -3264,7 +3264,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (cap != null)
 					{
-						backStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
+						backStyle = new UIFormatStyle(popupSettings.ImageAreaFormatStyle);
 						backStyle.BackColor = backStyle.b();
 						backStyle.BackgroundGradientMode = BackgroundGradientMode.Solid;
 						backStyle.Blend = -1f;
@@ -3274,7 +3274,7 @@ namespace Janus.Windows.UI.Internal
 						backStyle = a(item, itemStyle, false, item.c(), false, false, false);
 					}
 					
-					borderColor = ControlPaint.Dark(byz.StateStyles.FormatStyle.BackColor, 0.4f);
+					borderColor = ControlPaint.Dark(popupSettings.StateStyles.FormatStyle.BackColor, 0.4f);
 					
 					backBrush = backStyle.a(bounds);
 				}
@@ -3310,7 +3310,7 @@ namespace Janus.Windows.UI.Internal
 				}
 			}
 			
-			if (this.cav != VisualStyle.Standard)
+			if (this.visualStyle != VisualStyle.Standard)
 			{
 				this.b(graphics, item, format, itemStyle, itemStyle);
 			}
@@ -3353,7 +3353,7 @@ namespace Janus.Windows.UI.Internal
 					bounds.Height -= 1;
 				}
 				
-				if (cav != VisualStyle.Standard)
+				if (visualStyle != VisualStyle.Standard)
 				{
 					bounds.Inflate(-1, -1);
 				}
@@ -3416,7 +3416,7 @@ namespace Janus.Windows.UI.Internal
 					DrawingHelper.a(graphics, itemStyle, bzd, bounds);
 				}
 				
-				if (cav != VisualStyle.Standard)
+				if (visualStyle != VisualStyle.Standard)
 				{
 					if (item.c() || item.d())
 					{
@@ -3452,7 +3452,7 @@ namespace Janus.Windows.UI.Internal
 				
 				if (item.boo.IsInfrequent)
 				{
-					if (imageAreaPainted && cav != VisualStyle.Standard)
+					if (imageAreaPainted && visualStyle != VisualStyle.Standard)
 					{
 						DrawingHelper.a(graphics, infrequentStyle, bzd, item.boi);
 					}
@@ -3482,7 +3482,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			Brush brush = null;
 			
-			if (!bzp && bza.Height > 0 && bza.Width > 0 && cav != VisualStyle.Standard)
+			if (!bzp && bza.Height > 0 && bza.Width > 0 && visualStyle != VisualStyle.Standard)
 			{
 				if (cas != null)
 				{
@@ -3494,19 +3494,19 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (cav == VisualStyle.Office2003)
+					if (visualStyle == VisualStyle.Office2003)
 					{
 						System.Drawing.Rectangle gradientBounds = bza;
 						// Office2003 gradients cover only the first 24 pixels; the rest is filled
 						// with the gradient end color.
 						gradientBounds.Width = 24;
-						brush = byz.ImageAreaFormatStyle.a(gradientBounds);
+						brush = popupSettings.ImageAreaFormatStyle.a(gradientBounds);
 						
-						DrawingHelper.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, gradientBounds);
+						DrawingHelper.a(graphics, popupSettings.ImageAreaFormatStyle, clipRectangle, gradientBounds);
 						
 						if (bza.Width > 24)
 						{
-							Brush restBrush = new System.Drawing.SolidBrush(byz.ImageAreaFormatStyle.BackColorGradient);
+							Brush restBrush = new System.Drawing.SolidBrush(popupSettings.ImageAreaFormatStyle.BackColorGradient);
 							
 							if (restBrush != null)
 							{
@@ -3520,8 +3520,8 @@ namespace Janus.Windows.UI.Internal
 					}
 					else
 					{
-						brush = byz.ImageAreaFormatStyle.a(bza);
-						DrawingHelper.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, bza);
+						brush = popupSettings.ImageAreaFormatStyle.a(bza);
+						DrawingHelper.a(graphics, popupSettings.ImageAreaFormatStyle, clipRectangle, bza);
 					}
 				}
 				
@@ -3539,9 +3539,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			bool imageAreaPainted = a(graphics, clipRectangle);
 			
-			UIFormatStyle infrequentStyle = new UIFormatStyle(byz.InfrequentItemsFormatStyle);
+			UIFormatStyle infrequentStyle = new UIFormatStyle(popupSettings.InfrequentItemsFormatStyle);
 			
-			foreach (CommandItem item in byn)
+			foreach (CommandItem item in items)
 			{
 				if (!item.IsOverflowItem && ((ControlItem) item).a())
 				{
@@ -3564,7 +3564,7 @@ namespace Janus.Windows.UI.Internal
 								a(graphics, item, itemStyle, imageAreaPainted, infrequentStyle);
 								b(graphics, item, format, itemStyle, baseStyle);
 								
-								if (bzp && cav == VisualStyle.OfficeXP)
+								if (bzp && visualStyle == VisualStyle.OfficeXP)
 								{
 									System.Drawing.Color backColor = baseStyle.BackColor;
 									
@@ -3592,7 +3592,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						cas.DrawPressedButtonBorder(graphics, byr);
 					}
-					else if (cav == VisualStyle.Standard)
+					else if (visualStyle == VisualStyle.Standard)
 					{
 						System.Drawing.Rectangle handleBounds = byr.bol;
 						handleBounds.Inflate(-1, -1);
@@ -3610,9 +3610,9 @@ namespace Janus.Windows.UI.Internal
 					{
 						UIFormatStyle handleStyle;
 						
-						if (cav == VisualStyle.Office2003 && !byr.c() && !byr.d())
+						if (visualStyle == VisualStyle.Office2003 && !byr.c() && !byr.d())
 						{
-							handleStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
+							handleStyle = new UIFormatStyle(popupSettings.ImageAreaFormatStyle);
 							if (!handleStyle.BackColorGradient.IsEmpty)
 							{
 								handleStyle.BackColor = DrawingHelper.a(SystemColors.Control, SystemColors.Window, 0.87f);
@@ -3621,7 +3621,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						else
 						{
-							handleStyle = a(byr, byz.ImageAreaFormatStyle);
+							handleStyle = a(byr, popupSettings.ImageAreaFormatStyle);
 						}
 						
 						a(graphics, byr, handleStyle, false);
@@ -3662,9 +3662,9 @@ namespace Janus.Windows.UI.Internal
 					else
 					{
 						UIFormatStyle expandStyle = a(byq, baseStyle);
-						if (cav == VisualStyle.Standard)
+						if (visualStyle == VisualStyle.Standard)
 						{
-							expandStyle = expandStyle.a(byz.InfrequentItemsFormatStyle);
+							expandStyle = expandStyle.a(popupSettings.InfrequentItemsFormatStyle);
 						}
 						
 						this.a(graphics, byq, expandStyle, imageAreaPainted);
@@ -3689,7 +3689,7 @@ namespace Janus.Windows.UI.Internal
 				}
 			}
 			
-			byz.ImageAreaFormatStyle.ctw();
+			popupSettings.ImageAreaFormatStyle.ctw();
 			infrequentStyle.ctw();
 		}
 		
@@ -3701,7 +3701,7 @@ namespace Janus.Windows.UI.Internal
 			highlightStyle.ForeColor = System.Drawing.SystemColors.HighlightText;
 			highlightStyle.BackColor = System.Drawing.SystemColors.Highlight;
 			
-			foreach (CommandItem item in byn)
+			foreach (CommandItem item in items)
 			{
 				if (((ControlItem) item).a())
 				{
@@ -3799,20 +3799,20 @@ namespace Janus.Windows.UI.Internal
 			int y = 0;
 			CommandItem item = null;
 			
-			if (byn.Count == 0)
+			if (items.Count == 0)
 			{
 				if (byr != null)
 				{
 					y += byr.bol.Height;
 				}
 			}
-			else if (cai >= byn.Count)
+			else if (cai >= items.Count)
 			{
-				item = (CommandItem) byn.a(byn.Count - 1);
+				item = (CommandItem) items.a(items.Count - 1);
 			}
 			else
 			{
-				item = (CommandItem) byn.a(cai);
+				item = (CommandItem) items.a(cai);
 			}
 			
 			CommandItem nextItem;
@@ -3820,9 +3820,9 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cah)
 				{
-					if (cai < byn.Count - 1)
+					if (cai < items.Count - 1)
 					{
-						nextItem = (CommandItem) byn.a(cai + 1);
+						nextItem = (CommandItem) items.a(cai + 1);
 						
 						if (!nextItem.boo.S())
 						{
@@ -3888,12 +3888,12 @@ namespace Janus.Windows.UI.Internal
 				
 				if (hotCommand != null)
 				{
-					b(byn.a(hotCommand));
+					b(items.a(hotCommand));
 				}
 			}
 			
 			UIFormatStyle style = null;
-			if (cat)
+			if (useThemes)
 			{
 				if (bzs)
 				{
@@ -3907,12 +3907,12 @@ namespace Janus.Windows.UI.Internal
 					{
 						cas = new JNSCX(global::b.a("ᒶᓎᓗᓞ"), true);
 					}
-					style = new UIFormatStyle(byz.StateStyles.FormatStyle);
+					style = new UIFormatStyle(popupSettings.StateStyles.FormatStyle);
 				}
 			}
 			else
 			{
-				style = new UIFormatStyle(byz.StateStyles.FormatStyle);
+				style = new UIFormatStyle(popupSettings.StateStyles.FormatStyle);
 			}
 			
 			if (cas == null)
@@ -3926,12 +3926,12 @@ namespace Janus.Windows.UI.Internal
 			
 			if (!bzb.IsEmpty)
 			{
-				UIFormatStyle sidebarStyle = new UIFormatStyle(byz.SidebarFormatStyle);
+				UIFormatStyle sidebarStyle = new UIFormatStyle(popupSettings.SidebarFormatStyle);
 				DrawingHelper.a(e.Graphics, sidebarStyle, bzd, bzb);
 				sidebarStyle.ctw();
 			}
 			
-			if (!cat || !bzs)
+			if (!useThemes || !bzs)
 			{
 				a(e.Graphics, style, format, e.ClipRectangle);
 				a(e.Graphics, style);
@@ -3965,7 +3965,7 @@ namespace Janus.Windows.UI.Internal
 			
 			style.ctw();
 			
-			byz.cqh();
+			popupSettings.cqh();
 			
 			format.Dispose();
 			format = null;
@@ -3981,7 +3981,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			bool disposePen = true;
-			if (cav != VisualStyle.Standard)
+			if (visualStyle != VisualStyle.Standard)
 			{
 				System.Drawing.Pen pen = null;
 				
@@ -4006,7 +4006,7 @@ namespace Janus.Windows.UI.Internal
 				
 				// Erases the border where a drop-down touches its bar button, so menu and button
 				// look joined.
-				if (cao is UICommandBar)
+				if (owner is UICommandBar)
 				{
 					if (RealStyle != VisualStyle.Office2003 || !bzp)
 					{
@@ -4044,9 +4044,9 @@ namespace Janus.Windows.UI.Internal
 						pen = null;
 					}
 				}
-				else if (cao is PopupMenuControl && RealStyle == VisualStyle.OfficeXP && ((PopupMenuControl) cao).bzp && !byg.IsOverflowItem)
+				else if (owner is PopupMenuControl && RealStyle == VisualStyle.OfficeXP && ((PopupMenuControl) owner).bzp && !parentItem.IsOverflowItem)
 				{
-					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.GetRenderingBackColor());
+					pen = new System.Drawing.Pen(popupSettings.ImageAreaFormatStyle.GetRenderingBackColor());
 					
 					System.Drawing.Point ownerLocation = byw.Location;
 					
@@ -4118,7 +4118,7 @@ namespace Janus.Windows.UI.Internal
 		private void a(System.Drawing.Graphics graphics, CommandItem item, System.Drawing.Rectangle bounds, UIFormatStyle style, System.Drawing.Color backColor)
 		{
 			UIFormatStyle checkStyle = null;
-			if (cav != VisualStyle.Standard)
+			if (visualStyle != VisualStyle.Standard)
 			{
 				if (cas != null)
 				{
@@ -4126,11 +4126,11 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (!cat || !bzs)
+					if (!useThemes || !bzs)
 					{
 						checkStyle = a(item, style, true, item.c(), item.boo.IsInfrequent, true, false);
 					}
-					DrawingHelper.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((ControlItem)item).b());
+					DrawingHelper.a(graphics, bounds, checkStyle, useThemes && bzs, item.c(), ((ControlItem)item).b());
 				}
 			}
 			else
@@ -4209,13 +4209,13 @@ namespace Janus.Windows.UI.Internal
 						colorMap.OldColor = item.boo.m();
 						attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 						
-						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, attributes);
 						
 						attributes.Dispose();
 					}
 					else
 					{
-						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, (System.Drawing.Imaging.ImageAttributes) null);
 					}
 				}
 				else
@@ -4240,7 +4240,7 @@ namespace Janus.Windows.UI.Internal
 						if (isChecked && !car)
 						{
 							System.Drawing.Rectangle checkBounds = imageBounds;
-							if (!cat && cav == VisualStyle.Standard)
+							if (!useThemes && visualStyle == VisualStyle.Standard)
 							{
 								checkBounds.Inflate(2, 2);
 							}
@@ -4248,7 +4248,7 @@ namespace Janus.Windows.UI.Internal
 							a(graphics, item, checkBounds, style, backColor);
 							isChecked = false;
 						}
-						else if (!cat && item.c() && cav == VisualStyle.Standard)
+						else if (!useThemes && item.c() && visualStyle == VisualStyle.Standard)
 						{
 							System.Drawing.Rectangle hotBounds = imageBounds;
 							hotBounds.Inflate(2, 2);
@@ -4265,18 +4265,18 @@ namespace Janus.Windows.UI.Internal
 							colorMap.OldColor = item.boo.m();
 							attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 							
-							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, attributes);
 							
 							attributes.Dispose();
 						}
 						else
 						{
-							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, (System.Drawing.Imaging.ImageAttributes) null);
 						}
 					}
 				}
 				
-				if (!((ControlItem)item).b() && cav == VisualStyle.Standard)
+				if (!((ControlItem)item).b() && visualStyle == VisualStyle.Standard)
 				{
 					if (item.c() || item.d())
 					{
@@ -4343,7 +4343,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						
 						System.Drawing.Rectangle arrowBounds;
-						if (!cat || !bzs)
+						if (!useThemes || !bzs)
 						{
 							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 19, item.bol.Y, 17, item.bol.Height);
 						}
@@ -4352,9 +4352,9 @@ namespace Janus.Windows.UI.Internal
 							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
 						}
 						
-						if (!((ControlItem)item).b() && cav == VisualStyle.Standard)
+						if (!((ControlItem)item).b() && visualStyle == VisualStyle.Standard)
 						{
-							if (item.c() || item.d() || cat)
+							if (item.c() || item.d() || useThemes)
 							{
 								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
 								DrawingHelper.DrawTriangle(graphics, 10, arrowBounds, 1, grayPen);
@@ -4377,7 +4377,7 @@ namespace Janus.Windows.UI.Internal
 					else
 					{
 						System.Drawing.Rectangle arrowBounds;
-						if (!cat || !bzs)
+						if (!useThemes || !bzs)
 						{
 							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 19, item.bol.Y, 17, item.bol.Height);
 						}
@@ -4386,9 +4386,9 @@ namespace Janus.Windows.UI.Internal
 							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
 						}
 						
-						if (!((ControlItem)item).b() && cav == VisualStyle.Standard)
+						if (!((ControlItem)item).b() && visualStyle == VisualStyle.Standard)
 						{
-							if (item.c() || item.d() || cat)
+							if (item.c() || item.d() || useThemes)
 							{
 								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
 								DrawingHelper.a(graphics, 17, arrowBounds, 1, grayPen);
@@ -4416,7 +4416,7 @@ namespace Janus.Windows.UI.Internal
 				if (isChecked)
 				{
 					imageSize = new Size(16, 16);
-					if (!cat && cav == VisualStyle.Standard)
+					if (!useThemes && visualStyle == VisualStyle.Standard)
 					{
 						imageSize = new Size(20, 20);
 					}
@@ -4425,7 +4425,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						imageSize = new Size(imageBounds.Size.Height, imageBounds.Size.Height);
 						
-						if (cat || cav != VisualStyle.Standard)
+						if (useThemes || visualStyle != VisualStyle.Standard)
 						{
 							imageSize.Height -= 8;
 							imageSize.Width -= 8;
@@ -4441,7 +4441,7 @@ namespace Janus.Windows.UI.Internal
 					imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
 					imageBounds.Size = imageSize;
 					
-					if (!cat || !bzs)
+					if (!useThemes || !bzs)
 					{
 						a(graphics, item, imageBounds, style, SystemColors.Control);
 					}
@@ -4475,12 +4475,12 @@ namespace Janus.Windows.UI.Internal
 			
 			if (backBrush != null)
 			{
-				if (!imageAreaPainted && cav != VisualStyle.Standard || (button.c() || button.d()))
+				if (!imageAreaPainted && visualStyle != VisualStyle.Standard || (button.c() || button.d()))
 				{
 					bounds.Inflate(-1, -1);
 					graphics.FillRectangle(backBrush, bounds);
 					
-					if (cav != VisualStyle.Standard && (button.c() || button.d()) && !byx)
+					if (visualStyle != VisualStyle.Standard && (button.c() || button.d()) && !byx)
 					{
 						System.Drawing.Pen borderPen = new System.Drawing.Pen(borderColor);
 						DrawingHelper.a(graphics, borderPen, bounds);
@@ -4488,7 +4488,7 @@ namespace Janus.Windows.UI.Internal
 						borderPen = null;
 					}
 				}
-				else if (cav != VisualStyle.Standard && !this.cat)
+				else if (visualStyle != VisualStyle.Standard && !this.useThemes)
 				{
 					bounds.Width -= bza.Width;
 					bounds.X += bza.Width;
@@ -4536,14 +4536,14 @@ namespace Janus.Windows.UI.Internal
 			
 			if (button.bok == global::b.a("ᒲᓗᓏᓛᓎᓚᓞᓎᓗᓝᒲᓝᓎᓖᓜᒫᓊᓛ"))
 			{
-				if (cav == VisualStyle.Standard && button.c() && button.c())
+				if (visualStyle == VisualStyle.Standard && button.c() && button.c())
 				{
 					DrawingHelper.a(graphics, SystemColors.Control, SystemColors.ControlDark, bounds, BorderStyle.RaisedLight3D);
 				}
 				
 				image = DrawingHelper.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
 				
-				if (cav == VisualStyle.Office2003)
+				if (visualStyle == VisualStyle.Office2003)
 				{
 					System.Drawing.Rectangle circleBounds = button.bol;
 					circleBounds.Inflate(0, -2);
@@ -4590,7 +4590,7 @@ namespace Janus.Windows.UI.Internal
 			Color surroundColor;
 			if (cas == null)
 			{
-				surroundColor = DrawingHelper.a(byz.ImageAreaFormatStyle.GetRenderingBackColor(), byz.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
+				surroundColor = DrawingHelper.a(popupSettings.ImageAreaFormatStyle.GetRenderingBackColor(), popupSettings.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
 			}
 			else
 			{
@@ -4801,14 +4801,14 @@ namespace Janus.Windows.UI.Internal
 		
 		public System.Windows.Forms.ImageList ImageList(UICommand cmd)
 		{
-			return cao.ImageList(cmd);
+			return owner.ImageList(cmd);
 		}
 		
 		public bool CanUseThemes
 		{
 			get
 			{
-				return cat;
+				return useThemes;
 			}
 		}
 		
@@ -4816,7 +4816,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return cau;
+				return animation;
 			}
 		}
 		
@@ -4824,7 +4824,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return cav;
+				return visualStyle;
 			}
 		}
 		
@@ -4840,7 +4840,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			set
 			{
-				a(byn.a(value));
+				a(items.a(value));
 			}
 		}
 		
@@ -4883,7 +4883,7 @@ namespace Janus.Windows.UI.Internal
 		// The command bar reads the item the menu opened from under this name.
 		internal CommandItem aml
 		{
-			get { return byg; }
+			get { return parentItem; }
 		}
 		
 		/// <summary>
@@ -4943,11 +4943,11 @@ namespace Janus.Windows.UI.Internal
 					
 					if (ChildMenu != null && item != null)
 					{
-						if (ChildMenu.byg != item)
+						if (ChildMenu.parentItem != item)
 						{
 							// Moving to another item while a different submenu is open starts the
 							// 400 ms close timer; returning to its item cancels it.
-							if (cap.byg != null && cap.byg.boo != item.boo)
+							if (cap.parentItem != null && cap.parentItem.boo != item.boo)
 							{
 								c(400);
 							}
@@ -4964,7 +4964,7 @@ namespace Janus.Windows.UI.Internal
 					
 					if (cax != E())
 					{
-						if (ChildMenu != null && cap.byg == cax)
+						if (ChildMenu != null && cap.parentItem == cax)
 						{
 							a(cax);
 						}
@@ -4995,7 +4995,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool G()
 		{
-			return cao != null && cao.ShowToolTips;
+			return owner != null && owner.ShowToolTips;
 		}
 		
 		internal void H()
@@ -5115,7 +5115,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
-			if (!bzq)
+			if (!isPopup)
 			{
 				base.WndProc(ref m);
 				return;
@@ -5231,11 +5231,11 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal void a(CommandItem item, bool selectFirst)
 		{
-			if (ChildMenu == null || ChildMenu.byg.boo != item.boo)
+			if (ChildMenu == null || ChildMenu.parentItem.boo != item.boo)
 			{
-				UIPopupSettings popupSettings = byz.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
+				UIPopupSettings popupSettings = this.popupSettings.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
 				
-				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, bzq);
+				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, isPopup);
 				
 				childMenu.byh = false;
 				childMenu.byv = false;
@@ -5252,19 +5252,19 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal void a(UICommand command, System.Drawing.Point screenPoint)
 		{
-			bzq = false;
+			isPopup = false;
 			
 			this.b(screenPoint);
-			CommandItem item = byn.a(command);
+			CommandItem item = items.a(command);
 			
 			if (item != null)
 			{
-				bzq = true;
+				isPopup = true;
 				a(item, true);
 				return;
 			}
 			
-			foreach (CommandItem candidate in byn)
+			foreach (CommandItem candidate in items)
 			{
 				if (!candidate.boo.S() && this.a(command.Key, candidate.boo))
 				{
@@ -5275,9 +5275,9 @@ namespace Janus.Windows.UI.Internal
 			
 			if (item != null)
 			{
-				UIPopupSettings popupSettings = byz.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
+				UIPopupSettings popupSettings = this.popupSettings.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
 				
-				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, bzq);
+				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, isPopup);
 				childMenu.byh = false;
 				
 				ChildMenu = childMenu;
@@ -5338,7 +5338,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void M()
 		{
-			if (cao !=  null && !cao.ShowInfrequentItems)
+			if (owner !=  null && !owner.ShowInfrequentItems)
 			{
 				if (ChildMenu !=  null)
 				{
@@ -5350,9 +5350,9 @@ namespace Janus.Windows.UI.Internal
 					byj = new System.Windows.Forms.Timer();
 					byj.Interval = 25;
 					byj.Tick += new EventHandler(this.d);
-					if (cao !=  null)
+					if (owner !=  null)
 					{
-						cao.ShowInfrequentItems = true;
+						owner.ShowInfrequentItems = true;
 					}
 					bys = 1;
 					byj.Enabled = true;
@@ -5366,9 +5366,9 @@ namespace Janus.Windows.UI.Internal
 						cax = null;
 					}
 					
-					if (cao != null)
+					if (owner != null)
 					{
-						cao.ShowInfrequentItems = true;
+						owner.ShowInfrequentItems = true;
 					}
 					
 					bys = -1;
