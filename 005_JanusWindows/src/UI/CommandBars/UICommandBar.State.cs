@@ -62,14 +62,14 @@ namespace Janus.Windows.UI.CommandBars
 		internal JanusColorScheme z() { return this.InheritsColorSchema; }
 		internal UIRebar M() { return this.ParentRebar; }
 		// True while the bar lies horizontally (docked top or bottom, or floating).
-		internal bool I() { return this.zj; }
+		internal bool I() { return this.isHorizontal; }
 		// The longest and the shortest length the bar may take along its row.
 		internal int al() { return this.LengthMax; }
 		internal int ak() { return this.MinimumLength; }
 		// The row the bar lies in and the rebar that holds it.
-		internal void a(RebarRow row) { this.zq = row; }
-		internal RebarRow GetRow() { return this.zq; }
-		private RebarRow DockedRow { get { return this.zq; } }
+		internal void a(RebarRow row) { this.dockedRow = row; }
+		internal RebarRow GetRow() { return this.dockedRow; }
+		private RebarRow DockedRow { get { return this.dockedRow; } }
 		private ToolTip _toolTip { get { return this.toolTip; } set { this.toolTip = value; } }
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
@@ -84,7 +84,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
 		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
 		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
-		internal bool IsVertical() { return !this.zj; }
+		internal bool IsVertical() { return !this.isHorizontal; }
 		internal View C() { return this.InheritsView; }
 		internal FloatingForm K() { return this.Floater; }
 		internal UIStateStyles O() { return this.GetStateStyles(); }
@@ -254,7 +254,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
 		internal CommandBarDragController DragOperation { get { return this.aca; } }
-		internal bool HitTestCaption(Point screen) { return this.abr != null && this.abr.cdl.Contains(this.PointToClient(screen)); }
+		internal bool HitTestCaption(Point screen) { return this.grip != null && this.grip.cdl.Contains(this.PointToClient(screen)); }
 		internal void ProcessLButtonDown(Point screen) { ((ICommandDropTarget)this).g(screen); }
 		// A right press on the grip opens the quick customize menu, as a right click on the bar does.
 		internal void ProcessRButtonDown(Point screen)
@@ -291,13 +291,13 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _showCustomizeButton;
 		private InheritableBoolean _showAddRemoveButton;
 		private InheritableBoolean _useThemes;
-		private RebarRow zq;
-		private Office2007Renderer yg;
-		private FormBorderButtons abs;
+		private RebarRow dockedRow;
+		private Office2007Renderer office2007Renderer;
+		private FormBorderButtons formButtons;
 		private JNSAS aag;
 		private Form abx;
 		private Form abw;
-		private ArrayList abh;
+		private ArrayList rows;
 		private UICommand abt;
 		private UICommand acd;
 		private UICommand _cmdCustomize;
@@ -326,8 +326,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal int preferRowIndex = -1;
 		internal int indexInCommandManager = -1;
 		// The grip at the bar's start.
-		internal ControlItem abr;
-		private bool zj;
+		internal ControlItem grip;
+		private bool isHorizontal;
 		internal bool yd;
 		private bool abi;
 		internal bool aay;
@@ -552,7 +552,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			using (TextFormat text = this.a(format))
 			{
-				this.a(g, this.yg, item, styles, text, clip);
+				this.a(g, this.office2007Renderer, item, styles, text, clip);
 			}
 		}
 

@@ -335,22 +335,22 @@ namespace Janus.Windows.UI.CommandBars
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal bool IsDynamicCustomized
         {
-            // While a floater (zn) exists this returns true whatever zj holds.
-            get { return zn != null ? true : zj; }
+            // While a floater (zn) exists this returns true whatever isHorizontal holds.
+            get { return zn != null ? true : isHorizontal; }
         }
         #endregion
 
         #region DynamicCustomize
         internal void DynamicCustomize(bool value)
         {
-            // Work happens only on a change. zj is set true for Top, Bottom and Floating and false
+            // Work happens only on a change. isHorizontal is set true for Top, Bottom and Floating and false
             // for Left and Right by the DockStyle setter. When switching to false, every command
             // whose Y() is true loses its hosted control (DisplayCommand) before the repaint; switching to true does no
             // per-command work.
-            if (zj != value)
+            if (isHorizontal != value)
             {
-                zj = value;
-                if (!zj)
+                isHorizontal = value;
+                if (!isHorizontal)
                 {
                     foreach (UICommand item in Commands)
                     {
@@ -435,11 +435,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // An unset size is derived from aba and the current Height or Width, chosen by zj.
-                // With aba 120, Height 26 and zj true the result is 120 x 32; with zj false and
+                // An unset size is derived from aba and the current Height or Width, chosen by isHorizontal.
+                // With aba 120, Height 26 and isHorizontal true the result is 120 x 32; with isHorizontal false and
                 // Width 30 it is 120 x 36. Once set, the stored size is returned unchanged.
                 if (zl.IsEmpty)
-                    return zj ? new Size(aba, Height + 6) : new Size(aba, Width + 6);
+                    return isHorizontal ? new Size(aba, Height + 6) : new Size(aba, Width + 6);
                 else
                     return zl;
             }
@@ -559,11 +559,11 @@ namespace Janus.Windows.UI.CommandBars
                         af();
 
                     zp = value;
-                    // When yl is set and the target is a docked style, only zp and zj change. No
+                    // When yl is set and the target is a docked style, only zp and isHorizontal change. No
                     // rebar is joined, no Refresh happens and DockStyleChanged is not raised.
                     if (yl && value != BarsDockStyle.Floating)
                     {
-                        zj = zp != BarsDockStyle.Right && zp != BarsDockStyle.Left;
+                        isHorizontal = zp != BarsDockStyle.Right && zp != BarsDockStyle.Left;
                     }
                     else
                     {
@@ -631,21 +631,21 @@ namespace Janus.Windows.UI.CommandBars
         [Browsable(false)]
         internal RebarRow WindowSizedKEandling
         {
-            get { return zq; }
+            get { return dockedRow; }
             set
             {
                 // When yp is set, the ayd flag moves from the old object to the new one, so only
                 // the current object carries it. With yp false the reference is swapped without
                 // touching either flag.
-                if (zq != value)
+                if (dockedRow != value)
                 {
-                    if (yp && zq != null)
-                        zq.ayd = false;
+                    if (yp && dockedRow != null)
+                        dockedRow.ayd = false;
 
-                    zq = value;
+                    dockedRow = value;
 
-                    if (yp && zq != null)
-                        zq.ayd = true;
+                    if (yp && dockedRow != null)
+                        dockedRow.ayd = true;
                 }
             }
         }
@@ -1327,9 +1327,9 @@ namespace Janus.Windows.UI.CommandBars
                     if (aak != SelectedElement && aak.cdo != null)
                     {
                         // Highlighting applies only to an element other than the selected one, and
-                        // only when its command's X() is true or zj is false. The second case
+                        // only when its command's X() is true or isHorizontal is false. The second case
                         // covers every command on a bar docked Left or Right.
-                        if (aak.cdo.X() || !zj)
+                        if (aak.cdo.X() || !isHorizontal)
                             aak.c(true);
                     }
                     aak.cdo.OnHover();
@@ -1356,7 +1356,7 @@ namespace Janus.Windows.UI.CommandBars
 
         private void ShowInternalPopup(IUIElement element, bool animateState)
         {
-            // Nothing opens if the current popup refuses to close. The new popup receives zj and
+            // Nothing opens if the current popup refuses to close. The new popup receives isHorizontal and
             // the previous yi (it selects its first item when shown from the keyboard), then yi is overwritten with animateState, so the value passed in
             // applies to the next popup shown, not this one. The popup is placed at the screen
             // position of the element's cdl location. The element becomes the selected one, so that the
@@ -1366,7 +1366,7 @@ namespace Janus.Windows.UI.CommandBars
                 SelectedElement = element;
                 UIPopupSettings popupSettings = GetPopupSettings(element.cdo);
                 Janus.Windows.UI.Internal.PopupMenuControl popupMenu = new Janus.Windows.UI.Internal.PopupMenuControl(element.cdo.Commands, element, this, popupSettings, true);
-                popupMenu.Horizontal = zj;
+                popupMenu.Horizontal = isHorizontal;
                 popupMenu.byc = yi;
                 yi = animateState;
                 PopupMenu = popupMenu;

@@ -275,8 +275,8 @@ namespace Janus.Windows.UI.CommandBars
             Point p = this.PointToClient(Cursor.Position);
             CommandItem elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
-            // which P() is true. Otherwise, unless abi is set, a double-click inside abr's bounds
-            // sets Width or Height, depending on zj, to al().
+            // which P() is true. Otherwise, unless abi is set, a double-click inside grip's bounds
+            // sets Width or Height, depending on isHorizontal, to al().
             if (elm != null && elm.cdo.IsParent)
             {
                 // launch command
@@ -286,9 +286,9 @@ namespace Janus.Windows.UI.CommandBars
             }
             else if (!this.abi)
             {
-                if (this.abr != null && this.abr.cdl.Contains(p))
+                if (this.grip != null && this.grip.cdl.Contains(p))
                 {
-                    if (this.zj)
+                    if (this.isHorizontal)
                         this.Width = this.al();
                     else
                         this.Height = this.al();
@@ -311,9 +311,9 @@ namespace Janus.Windows.UI.CommandBars
                 this.aca.b(Cursor.Position);
                 return;
             }
-            // With abr pressed and a point in abz, no CommandBarDragController is made until the pointer leaves the
+            // With grip pressed and a point in abz, no CommandBarDragController is made until the pointer leaves the
             // drag box. Smaller moves return here, so hover state does not change during them.
-            if (this.abr != null && this.abr.MouseDown && !this.abz.IsEmpty)
+            if (this.grip != null && this.grip.MouseDown && !this.abz.IsEmpty)
             {
                 if (((ICommandDropTarget)this).b(e.X, e.Y) && this.aca == null)
                 {
@@ -340,8 +340,8 @@ namespace Janus.Windows.UI.CommandBars
             if (this.CommandManager.IsCustomizing)
                 return;
 
-            if (this.abs != null && this.abs.OnMouseMove(e))
-                this.SetToolTip(this.abs.ToolTipText);
+            if (this.formButtons != null && this.formButtons.OnMouseMove(e))
+                this.SetToolTip(this.formButtons.ToolTipText);
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
             // inside its bounds calls ay and shows the customize command's tooltip (SetToolTip) and then returns; a point outside it calls
@@ -599,7 +599,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Maps a client point to a drop index and side. For a cell, inverted is true past its
-        /// midpoint, on X when zj is set and on Y otherwise: a cell at Left 40, Width 30 is
+        /// midpoint, on X when isHorizontal is set and on Y otherwise: a cell at Left 40, Width 30 is
         /// inverted for X above 55. isdrag selects Commands.IndexOf, which counts every command;
         /// otherwise g is used, which counts only visible commands.
         /// </summary>
@@ -608,7 +608,7 @@ namespace Janus.Windows.UI.CommandBars
             int index = -1;
             if (elm != null)
             {
-                if (this.zj)
+                if (this.isHorizontal)
                 {
                     if (pt.X > elm.cdl.Left + elm.cdl.Width / 2)
                         inverted = true;
@@ -663,11 +663,11 @@ namespace Janus.Windows.UI.CommandBars
                     }
                 }
             }
-            else if (this.abr != null)
+            else if (this.grip != null)
             {
-                // With no cell, a point inside abr maps to index 0. When abr is null, the first 15
+                // With no cell, a point inside grip maps to index 0. When grip is null, the first 15
                 // pixels of the client area along the same axis map to index 0 instead.
-                if (this.abr.cdl.Contains(pt.X, pt.Y))
+                if (this.grip.cdl.Contains(pt.X, pt.Y))
                 {
                     index = 0;
                     inverted = false;
@@ -676,7 +676,7 @@ namespace Janus.Windows.UI.CommandBars
             else
             {
                 Rectangle r = this.ClientRectangle;
-                if (this.zj)
+                if (this.isHorizontal)
                     r.Width = 15;
                 else
                     r.Height = 15;
@@ -961,7 +961,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Starts a drag at a screen point. A point inside abr creates a CommandBarDragController from the client
+        /// Starts a drag at a screen point. A point inside grip creates a CommandBarDragController from the client
         /// point. A PopupMenuControl under the point handles the call and may return a cell. Otherwise a cell
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
@@ -969,7 +969,7 @@ namespace Janus.Windows.UI.CommandBars
         CommandItem ICommandDropTarget.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
-            if (this.abr != null && this.abr.cdl.Contains(pt.X, pt.Y))
+            if (this.grip != null && this.grip.cdl.Contains(pt.X, pt.Y))
             {
                 this.aca = new CommandBarDragController(this.CommandManager, this, pt);
                 return null;

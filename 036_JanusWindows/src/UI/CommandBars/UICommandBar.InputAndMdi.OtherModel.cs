@@ -109,13 +109,13 @@ namespace Janus.Windows.UI.CommandBars
 
 					Pen pen = null;
 					//Cache Pens
-					if (yg == null)
+					if (office2007Renderer == null)
 						pen = new Pen(ControlPaint.Dark(color, 0.4f));
 					else
 					{
 						// This pen is not created here, so releasePen is cleared and the pen is
 						// not disposed at the end.
-						pen = yg.GetPen();
+						pen = office2007Renderer.GetPen();
 						releasePen = false;
 					}
 
@@ -177,15 +177,15 @@ namespace Janus.Windows.UI.CommandBars
 					if (OSVersionInfo.IsXPOrLater())
 					{
 						aad = new CommandBarVisualStyleRenderer();
-						// The background is filled when zj is false or the menu is the main menu.
-						// Without zj the start edge is left out, and with zj a main menu leaves
+						// The background is filled when isHorizontal is false or the menu is the main menu.
+						// Without isHorizontal the start edge is left out, and with isHorizontal a main menu leaves
 						// out the end edge.
-						aad.FillBackground = !zj || aaa.IsMainMenu;
+						aad.FillBackground = !isHorizontal || aaa.IsMainMenu;
 
-						if (!aaa.Horizontal && !aaa.IsMainMenu && !zj)
+						if (!aaa.Horizontal && !aaa.IsMainMenu && !isHorizontal)
 							aad.DrawMainMenu = false;
 
-						if (!zj)
+						if (!isHorizontal)
 							aad.DrawStartEdge = false;
 						else if (aaa.IsMainMenu)
 							aad.DrawEndEdge = false;
@@ -288,7 +288,7 @@ namespace Janus.Windows.UI.CommandBars
 				UIPopupSettings ups = GetPopupSettings(element.Command);
 				
 				UIRebarMenu menu = new UIRebarMenu(element.Command.Commands, element, this, ups, true);
-				menu.Horizontal = zj;
+				menu.Horizontal = isHorizontal;
 				SetActiveMenu(menu);
 				
 				GetActiveMenu().a(command, PointToScreen(element.Bounds.Location));

@@ -674,7 +674,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// With a tracked child the getter reads its WindowState, so aby is used only when there is
-		/// no child. A new value invalidates the menu. False also clears abs and abt, and true sets
+		/// no child. A new value invalidates the menu. False also clears formButtons and abt, and true sets
 		/// Wrappable to True.
 		/// </summary>
 		internal bool MdiMaximized
@@ -694,7 +694,7 @@ namespace Janus.Windows.UI.CommandBars
 
 					if (!value)
 					{
-						this.abs = null;
+						this.formButtons = null;
 						this.abt = null;
 					}
 					else
@@ -765,7 +765,7 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
-		/// abz ends empty whether or not aca was set, and abr, if present, has MouseDown cleared.
+		/// abz ends empty whether or not aca was set, and grip, if present, has MouseDown cleared.
 		/// </summary>
 		internal void ResetMouseState()
 		{
@@ -775,9 +775,9 @@ namespace Janus.Windows.UI.CommandBars
 				aca = null;
 			}
 
-            if (abr != null)
+            if (grip != null)
             {
-                abr.MouseDown = false;
+                grip.MouseDown = false;
             }
 
             abz = Point.Empty;
@@ -830,14 +830,14 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// The bar is never smaller than GetMinimumBarSize: its width is checked when zj is true,
+        /// The bar is never smaller than GetMinimumBarSize: its width is checked when isHorizontal is true,
         /// its height otherwise. Enforcing the minimum returns at once and leaves the repaint to
         /// the resize that the new size causes.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            if (zj)
+            if (isHorizontal)
             {
                 if (Width < GetMinimumBarSize())
                 {
@@ -888,21 +888,21 @@ namespace Janus.Windows.UI.CommandBars
 
         
 		/// <summary>
-		/// Clears the hot element of abs and the active element, and deselects abr and abq. All hot
+		/// Clears the hot element of formButtons and the active element, and deselects grip and abq. All hot
 		/// elements are reset only when the pointer is outside the client area.
 		/// </summary>
 		internal void ClearHotTracking()
 		{
-			if (abs != null)
-				abs.HotButton = null;
+			if (formButtons != null)
+				formButtons.HotButton = null;
 
             SetActiveElement(null);
 
 			if (!ClientRectangle.Contains(PointToClient(Cursor.Position)))
                 ResetHotElements();
 
-			if (abr != null)
-				abr.Selected = false;
+			if (grip != null)
+				grip.Selected = false;
 
 			if (abq != null)
 				abq.Selected = false;
@@ -911,7 +911,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>
 		/// When aca is set, it is completed and nothing is clicked. Otherwise an element under the
 		/// pointer that received the mouse-down has its command clicked after active menus close.
-		/// When zj is true, an element with keyboard focus is not clicked. The pressed element is
+		/// When isHorizontal is true, an element with keyboard focus is not clicked. The pressed element is
 		/// always cleared afterwards, and yf is cleared when no popup is open.
 		/// </summary>
 		protected override void OnMouseUp(MouseEventArgs e)
@@ -924,8 +924,8 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			else
 			{
-                if (abs != null)
-                    abs.OnMouseUp(e);
+                if (formButtons != null)
+                    formButtons.OnMouseUp(e);
 
 				UIElement element = GetCommandElementAt(e.X, e.Y);
 				if (element != null && element.MouseDown)
@@ -934,7 +934,7 @@ namespace Janus.Windows.UI.CommandBars
 
 					if (element != null )
 					{
-						if (!element.IsKeyboardFocus || !zj)
+						if (!element.IsKeyboardFocus || !isHorizontal)
 						{
 							element.Selected = false;
 							element.Pressed = false;
@@ -944,8 +944,8 @@ namespace Janus.Windows.UI.CommandBars
 					}
 				}
 
-				if (abr != null)
-					abr.MouseDown = false;
+				if (grip != null)
+					grip.MouseDown = false;
 
 				abz = Point.Empty;
             }
@@ -983,7 +983,7 @@ namespace Janus.Windows.UI.CommandBars
 				UIPopupSettings ups = GetPopupSettings(yv);
 				UIRebarMenu menu = new UIRebarMenu(yv.Commands, vActiveElement, this, ups, true);
 				menu.UseScreenCoordinates = true;
-				menu.Horizontal = zj;
+				menu.Horizontal = isHorizontal;
 	            SetActiveMenu(menu);
 	            menu.b(location);
             }
@@ -1039,19 +1039,19 @@ namespace Janus.Windows.UI.CommandBars
 
 			CommandManager.BroadcastCommandClicking(CommandCloseReason.AppClicked);
 
-			// A left click is handled in this order: abr (position saved in abz), then abs, then
+			// A left click is handled in this order: grip (position saved in abz), then formButtons, then
 			// abq's popup, then the command element under the pointer.
 			if(e.Button == MouseButtons.Left)
 			{
-				if(abr != null && abr.Bounds.Contains(e.X, e.Y))
+				if(grip != null && grip.Bounds.Contains(e.X, e.Y))
 				{
 					abz = new Point(e.X, e.Y);
-					abr.MouseDown = true;
+					grip.MouseDown = true;
 					return;
 				}
 				
-				if (abs != null)
-					abs.OnMouseDown(e);
+				if (formButtons != null)
+					formButtons.OnMouseDown(e);
 
 				if (abq != null && abq.Bounds.Contains(e.X, e.Y))
 				{
@@ -1198,11 +1198,11 @@ namespace Janus.Windows.UI.CommandBars
                 // this getter does not call itself.
                 Point clientMousePos = PointToClient(Cursor.Position);
 
-                // SizeAll is returned over abr's bounds. While abr exists, command cursors are
+                // SizeAll is returned over grip's bounds. While grip exists, command cursors are
                 // never used.
-                if (abr != null)
+                if (grip != null)
                 {
-                    if (abr.Bounds.Contains(clientMousePos))
+                    if (grip.Bounds.Contains(clientMousePos))
                         return Cursors.SizeAll;
                 }
                 else

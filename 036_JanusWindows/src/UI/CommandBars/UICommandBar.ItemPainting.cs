@@ -3,7 +3,7 @@
  * the drag insertion marker. The method at 700 does most of the work for one command: it decides
  * whether the command is hot or pushed, picks a format style, and paints through the painter
  * argument or through JNSCB helpers. It then hands off to the method at 853 for the image and
- * caption. Most helpers choose among three paths: a yg path, a w() path, or a path keyed on the
+ * caption. Most helpers choose among three paths: a office2007Renderer path, a w() path, or a path keyed on the
  * VisualStyle from D(). Pens, brushes and paths are disposed in the method that creates them, and
  * czo() is called on each UIFormatStyle obtained here once it has been used.
  */
@@ -40,11 +40,11 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			Brush darkBrush = null;
 			Brush lightBrush = new SolidBrush(JNSCB.a(ColorName.Window, z()));
-			// The dark dot colour comes from yg.J when yg is set; otherwise it is the system
+			// The dark dot colour comes from office2007Renderer.J when office2007Renderer is set; otherwise it is the system
 			// ControlDark colour resolved through z().
-			if (yg != null)
+			if (office2007Renderer != null)
 			{
-				darkBrush = new SolidBrush(yg.J);
+				darkBrush = new SolidBrush(office2007Renderer.J);
 			}
 			else
 			{
@@ -89,24 +89,24 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Draws the grip area, using the dotted grip from the method above when w() is true, with
-		/// zj passed as its vertical flag.
+		/// isHorizontal passed as its vertical flag.
 		/// </summary>
 		private void a(Graphics g, ControlItem item, Color backColor)
 		{
 			VisualStyle style = D();
 			if (w())
 			{
-				a(g, item, zj);
+				a(g, item, isHorizontal);
 				return;
 			}
 			Rectangle bounds = item.cdl;
 			bounds.Inflate(-1, -1);
-			// With yg set, the area is shrunk by one more pixel top and bottom and yg draws it, so
+			// With office2007Renderer set, the area is shrunk by one more pixel top and bottom and office2007Renderer draws it, so
 			// the back colour argument is not used on this path.
-			if (yg != null)
+			if (office2007Renderer != null)
 			{
 				bounds.Inflate(0, -1);
-				yg.a(g, bounds, zj);
+				office2007Renderer.a(g, bounds, isHorizontal);
 				return;
 			}
 			// An empty back colour falls back to the system Control colour, which only the
@@ -116,9 +116,9 @@ namespace Janus.Windows.UI.CommandBars
 				backColor = JNSCB.a(ColorName.Control, z());
 			}
 			// The area shrinks 2 pixels on every side, then regains one pixel along its length:
-			// width when zj is true, height otherwise.
+			// width when isHorizontal is true, height otherwise.
 			bounds.Inflate(-2, -2);
-			if (zj)
+			if (isHorizontal)
 			{
 				bounds.Width += 1;
 			}
@@ -134,7 +134,7 @@ namespace Janus.Windows.UI.CommandBars
 			// Non-Standard styles draw GrayText lines every 2 pixels across the area, so the count
 			// is half the span. Example: a span of 11 gives 5 lines.
 			int lineCount = 0;
-			if (zj)
+			if (isHorizontal)
 			{
 				bounds.Inflate(0, -1);
 				lineCount = bounds.Height / 2;
@@ -148,7 +148,7 @@ namespace Janus.Windows.UI.CommandBars
 			Pen pen = new Pen(lineColor);
 			for (int i = 0; i < lineCount; i++)
 			{
-				if (zj)
+				if (isHorizontal)
 				{
 					g.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
 					bounds.Y += 2;
@@ -165,7 +165,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Paints the end button of the bar and its two glyphs. The start glyph is skipped when abi
-		/// is true, and the glyph images differ between the yg.bie, plain yg, w() and default
+		/// is true, and the glyph images differ between the office2007Renderer.bie, plain office2007Renderer, w() and default
 		/// paths. The button counts as pressed only when it is aaf, and as hot when c() is true.
 		/// </summary>
 		private void a(Graphics g, ImagesState stateStyles, CommandItem command, Rectangle bounds)
@@ -174,9 +174,9 @@ namespace Janus.Windows.UI.CommandBars
 			bool hot = command.c();
 			Image endGlyph = null;
 			Image startGlyph = null;
-			if (yg != null)
+			if (office2007Renderer != null)
 			{
-				if (yg.bie)
+				if (office2007Renderer.bie)
 				{
 					if (!abi)
 					{
@@ -185,7 +185,7 @@ namespace Janus.Windows.UI.CommandBars
 					endGlyph = JNSCB.a(BuiltInPictures.d());
 					if (command.c()  || pressed)
 					{
-						yg.c(g, bounds, ((ControlItem)command).b(), command.c(), pressed, false);
+						office2007Renderer.c(g, bounds, ((ControlItem)command).b(), command.c(), pressed, false);
 					}
 				}
 				else
@@ -197,11 +197,11 @@ namespace Janus.Windows.UI.CommandBars
 					endGlyph = JNSCB.a(BuiltInPictures.b());
                     if (yo == CommandBarType.Menu)
 					{
-						yg.a(g, bounds, command.c(), pressed, zj);
+						office2007Renderer.a(g, bounds, command.c(), pressed, isHorizontal);
 					}
 					else
 					{
-						yg.a(g, bounds, command.c(), pressed, command.c() ? true : pressed, true, zj);
+						office2007Renderer.a(g, bounds, command.c(), pressed, command.c() ? true : pressed, true, isHorizontal);
 					}
 				}
 			}
@@ -234,7 +234,7 @@ namespace Janus.Windows.UI.CommandBars
 					}
 				}
 				// Menu bars in the w() look draw the button as an eight-point polygon with clipped
-				// corners. A vertical gradient is used when zj is true and a horizontal one
+				// corners. A vertical gradient is used when isHorizontal is true and a horizontal one
 				// otherwise.
 				if (w() && yo == CommandBarType.Menu)
 				{
@@ -243,7 +243,7 @@ namespace Janus.Windows.UI.CommandBars
 					Rectangle shapeBounds = command.cdl;
 					Point[] points = new Point[8];
 					LinearGradientMode gradientMode = LinearGradientMode.Vertical;
-					if (zj)
+					if (isHorizontal)
 					{
 						shapeBounds.Y += 1;
 						points[0] = new Point(shapeBounds.X, shapeBounds.Top);
@@ -329,11 +329,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			if (endGlyph != null)
 			{
-				// The end glyph is placed at the far end of the bounds. When zj is false it is
+				// The end glyph is placed at the far end of the bounds. When isHorizontal is false it is
 				// rotated and right-aligned. Example: bounds width 20 and glyph width 8 give an
 				// offset of 12, so the glyph area starts 12 pixels in and is 8 wide.
 				Rectangle endBounds = bounds;
-				if (!zj)
+				if (!isHorizontal)
 				{
 					endGlyph.RotateFlip(RotateFlipType.Rotate90FlipX);
 					int offset = bounds.Width - endGlyph.Width;
@@ -347,9 +347,9 @@ namespace Janus.Windows.UI.CommandBars
 					endBounds.Height -= offset;
 					endBounds.X += 1;
 				}
-				// HighlightText is used only on the plain yg path when the button is both pressed
+				// HighlightText is used only on the plain office2007Renderer path when the button is both pressed
 				// and hot. Every other case uses ControlText.
-				if (yg != null && !yg.bie && pressed != false && command.c())
+				if (office2007Renderer != null && !office2007Renderer.bie && pressed != false && command.c())
 				{
 					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.HighlightText, z()));
 				}
@@ -363,7 +363,7 @@ namespace Janus.Windows.UI.CommandBars
 				// The start glyph takes the near end of the bounds: the glyph size plus 2 pixels,
 				// along the bar's length.
 				Rectangle startBounds = bounds;
-				if (!zj)
+				if (!isHorizontal)
 				{
 					startGlyph.RotateFlip(RotateFlipType.Rotate90FlipX);
 					startBounds.Width = startGlyph.Width + 2;
@@ -372,7 +372,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					startBounds.Height = startGlyph.Height + 2;
 				}
-				if (yg != null && !yg.bie)
+				if (office2007Renderer != null && !office2007Renderer.bie)
 				{
 					if (pressed && command.c())
 					{
@@ -501,7 +501,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>
 		/// Draws the drag insertion marker at the slot given by acc in ye. When acb is set, the
 		/// marker goes after the command at acc rather than before it. When ye is empty, the marker
-		/// goes just past abr, or at 0 with no length when abr is null. An acc past the end is
+		/// goes just past grip, or at 0 with no length when grip is null. An acc past the end is
 		/// clamped to the last command.
 		/// </summary>
 		internal void b(Graphics g)
@@ -512,19 +512,19 @@ namespace Janus.Windows.UI.CommandBars
 			int length = 0;
 			if (ye.Count == 0)
 			{
-				if (abr != null)
+				if (grip != null)
 				{
 					// I() chooses layout along X; otherwise position and length are measured along
 					// Y.
 					if (I())
 					{
-						position += abr.cdl.Width;
-						length = abr.cdl.Height;
+						position += grip.cdl.Width;
+						length = grip.cdl.Height;
 					}
 					else
 					{
-						position += abr.cdl.Height;
-						length = abr.cdl.Width;
+						position += grip.cdl.Height;
+						length = grip.cdl.Width;
 					}
 				}
 			}
@@ -647,18 +647,18 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Draws a separator. The horizontal argument picks the line direction, and the caller
-		/// passes !zj. With yg set and w() false, yg draws it on its own. Otherwise the line is
+		/// passes !isHorizontal. With office2007Renderer set and w() false, office2007Renderer draws it on its own. Otherwise the line is
 		/// centred. Example: a width of 8 gives x = X + 3, so the 2-pixel pair sits in the middle.
 		/// </summary>
 		private void a(Graphics g, CommandItem command, UIFormatStyle style, bool horizontal)
 		{
-			if (yg != null && !w())
+			if (office2007Renderer != null && !w())
 			{
-				yg.b(g, command.cdl, !horizontal);
+				office2007Renderer.b(g, command.cdl, !horizontal);
 				return;
 			}
 			Rectangle bounds = command.cdl;
-			if (yg == null)
+			if (office2007Renderer == null)
 			{
 				JNSCB.a(g, style, bounds, bounds);
 			}
@@ -677,9 +677,9 @@ namespace Janus.Windows.UI.CommandBars
 				x = bounds.X;
 			}
 			Color lineColor;
-			if (yg != null)
+			if (office2007Renderer != null)
 			{
-				lineColor = yg.K;
+				lineColor = office2007Renderer.K;
 			}
 			else
 			{
@@ -827,7 +827,7 @@ namespace Janus.Windows.UI.CommandBars
 			UIFormatStyle style = GetFormatStyle(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((ControlItem)command).b(), !command.e);
 			if (command.cdo.ag())
 			{
-				a(g, command, style, !zj);
+				a(g, command, style, !isHorizontal);
 				style.czo();
 				return;
 			}
@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.CommandBars
 						{
 							bounds.X -= 1;
 						}
-						painter.a(g, bounds, command.c(), pushed, ((ControlItem)command).b(), true, zj);
+						painter.a(g, bounds, command.c(), pushed, ((ControlItem)command).b(), true, isHorizontal);
 						if (!command.cds.IsEmpty)
 						{
 							using (Pen pen = new Pen(painter.bhw))
@@ -978,14 +978,14 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
-		/// Draws a command's image and caption. Nothing is drawn when Y() is true on a zj bar,
+		/// Draws a command's image and caption. Nothing is drawn when Y() is true on a isHorizontal bar,
 		/// unless ai() is also true. An empty style back colour falls back to abp, which is first
 		/// set from the system Control colour if it is empty.
 		/// </summary>
 		private void a(Graphics g, CommandItem command, UIFormatStyle style, TextFormat format)
 		{
 			CommandStyle commandStyle = d(command.cdo);
-			if (!command.cdo.Y() || !zj || command.cdo.RuntimeShowTextInContainers)
+			if (!command.cdo.Y() || !isHorizontal || command.cdo.RuntimeShowTextInContainers)
 			{
 				Color backColor = style.BackColor;
 				if (backColor.IsEmpty)

@@ -1,11 +1,11 @@
 /*
  * Lays out, sizes and paints a command bar. DrawMask is the layout entry point. It resets the
  * per-pass state and takes one of several early paths. On the main path it works out the length
- * available from L(), reserves room for the 8-pixel grip abr and the caption, and calls
+ * available from L(), reserves room for the 8-pixel grip and the caption, and calls
  * PushCaptionCommands. That pass walks zu and measures each command. Commands that fit go into ye
  * and the rest go into abm. It then grows the bar's thickness, places the caption abq and resizes
  * the control, sometimes re-entering DrawMask. OnPaint runs DrawMask first whenever yd is set, so
- * rectangles are current. It then paints the background through yg or DrawFormat, then the
+ * rectangles are current. It then paints the background through office2007Renderer or DrawFormat, then the
  * commands in ye, the grip, the caption and aaf, and finally releases its per-paint objects.
  */
 using System;
@@ -105,14 +105,14 @@ namespace Janus.Windows.UI.CommandBars
                         if (go)
                         {
                             // A command overflows when the remainder drops below zero. The very
-                            // first one is still kept if it fits within zq.ayc. For example,
-                            // remaining 30 and width 50 give -20; with ye empty and zq.ayc.Width
+                            // first one is still kept if it fits within dockedRow.ayc. For example,
+                            // remaining 30 and width 50 give -20; with ye empty and dockedRow.ayc.Width
                             // 100 the command is still placed.
                             remaining -= size.Width;
                             if (remaining < 0)
                             {
                                 if (this.ye.Count > 0 ||
-                                    this.zq.ayc.Width < size.Width)
+                                    this.dockedRow.ayc.Width < size.Width)
                                 {
                                     // After overflow the bar uses its whole length. Items with
                                     // ag() true are not put into the overflow list, and a command
@@ -341,7 +341,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Vertical counterpart of PushCaptionCommands. The same rules apply with heights in place
         /// of widths: items with ag() true are collapsed, the first command is kept if it fits
-        /// zq.ayc, later commands overflow into abm and a trailing ag() item is trimmed. barWidth
+        /// dockedRow.ayc, later commands overflow into abm and a trailing ag() item is trimmed. barWidth
         /// is the thickness and currentOffset the running y. The caption goes below the commands
         /// and the bar is always resized to currentOffset+1 in height.
         /// </summary>
@@ -402,9 +402,9 @@ namespace Janus.Windows.UI.CommandBars
                             if (remaining < 0)
                             {
                                 // Overflow test as in the horizontal pass, comparing heights
-                                // against zq.ayc.Height.
+                                // against dockedRow.ayc.Height.
                                 if (this.ye.Count > 0 ||
-                                    this.zq.ayc.Height < size.Height)
+                                    this.dockedRow.ayc.Height < size.Height)
                                 {
                                     totalHeight = barLength - currentOffset;
                                     if (!comData.cdo.ag())
@@ -600,13 +600,13 @@ namespace Janus.Windows.UI.CommandBars
         #region Paintings
         /// <summary>
         /// Layout entry point, called from OnPaint when yd is set and re-entered from
-        /// PushCaptionCommands. Every pass starts with a fresh overflow list abm and cleared abh
+        /// PushCaptionCommands. Every pass starts with a fresh overflow list abm and cleared rows
         /// and abn. After layout the bar is handed to x().AddControl when x() exists.
         /// </summary>
         private void DrawMask(Graphics g, TextFormat painter, UIStateStyles state, bool includeNonVisible)
         {
             this.yd=false;
-            this.abh = null;
+            this.rows = null;
             this.abm=new ControlItemCollection(this);
             this.abn = false;
 
@@ -658,8 +658,8 @@ namespace Janus.Windows.UI.CommandBars
                 return;
             }
 
-            // A zero or negative zq.ayc width means there is nothing to lay out against.
-            if (this.zq.ayc.Width <= 0)
+            // A zero or negative dockedRow.ayc width means there is nothing to lay out against.
+            if (this.dockedRow.ayc.Width <= 0)
                 return;
 
             int startOffset, currentOffset;
@@ -701,18 +701,18 @@ namespace Janus.Windows.UI.CommandBars
             // width move by 8.
             if (r())
             {
-                if (this.abr == null)
+                if (this.grip == null)
                 {
-                    this.abr = new ControlItem(this);
+                    this.grip = new ControlItem(this);
                 }
-                this.abr.cdl = new Rectangle(startOffset, currentOffset, 8,
+                this.grip.cdl = new Rectangle(startOffset, currentOffset, 8,
                                              this.ClientRectangle.Height - 2);
                 startOffset += 8;
                 captionWidth += 8;
             }
             else
             {
-                this.abr = null;
+                this.grip = null;
             }
 
 
@@ -745,10 +745,10 @@ namespace Janus.Windows.UI.CommandBars
                                      barLength - this.Left, captionWidth, startCaption,
                                      includeNonVisible);
             this.yd=false;
-            if (this.abr != null)
+            if (this.grip != null)
             {
                 // The grip height follows the final thickness, which is only known after the pass.
-                this.abr.cdl.Height = am() - 2;
+                this.grip.cdl.Height = am() - 2;
             }
             // When L().i() is false, a bar hanging past the host's right edge is moved back by e.
             // A bar with no overflow whose Left plus al() crosses that edge gets e(Left).
@@ -826,7 +826,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Runs only when abh holds more than one entry. For each entry with bgr set, the first
+        /// Runs only when rows holds more than one entry. For each entry with bgr set, the first
         /// element's rectangle is stretched across the bar. When a grip exists, its size plus 4
         /// pixels is taken off. states may be null, as OnPaint passes, in which case a gets a null
         /// style.
@@ -837,9 +837,9 @@ namespace Janus.Windows.UI.CommandBars
             if (states != null)
                 oldStyle = states.FormatStyle;
 
-            if (this.abh != null && this.abh.Count>1)
+            if (this.rows != null && this.rows.Count>1)
             {
-                foreach (JNSBN bar in this.abh)
+                foreach (JNSBN bar in this.rows)
                 {
                     if (bar.bgr)
                     {
@@ -849,10 +849,10 @@ namespace Janus.Windows.UI.CommandBars
                         // left and width.
                         if (I())
                         {
-                            if (this.abr != null)
+                            if (this.grip != null)
                             {
-                                cd.cdl = new Rectangle(ClientRectangle.Left + abr.cdl.Width, cd.cdl.Top,
-                                                       ClientRectangle.Width - abr.cdl.Width - 4, cd.cdl.Height);
+                                cd.cdl = new Rectangle(ClientRectangle.Left + grip.cdl.Width, cd.cdl.Top,
+                                                       ClientRectangle.Width - grip.cdl.Width - 4, cd.cdl.Height);
                             }
                             else
                                 cd.cdl = new Rectangle(ClientRectangle.Left, cd.cdl.Top,
@@ -860,20 +860,20 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         else
                         {
-                            if (this.abr != null)
+                            if (this.grip != null)
                             {
-                                cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top + abr.cdl.Height,
-                                                       cd.cdl.Width, ClientRectangle.Height - abr.cdl.Height - 4);
+                                cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top + grip.cdl.Height,
+                                                       cd.cdl.Width, ClientRectangle.Height - grip.cdl.Height - 4);
                             }
                             else
                                 cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top,
                                                        cd.cdl.Width, ClientRectangle.Height);
                         }
 
-                        // With a yg renderer and w() false, the divider is drawn as a white line
+                        // With a office2007Renderer renderer and w() false, the divider is drawn as a white line
                         // with a darker line one pixel below, or to the right in the other
                         // orientation. The rectangle is shrunk by one pixel at both ends first.
-                        if (this.yg!=null && !w())
+                        if (this.office2007Renderer!=null && !w())
                         {
                             Pen darkPen = new Pen(Color.FromArgb(216, 210, 189));
                             Pen lightPen = new Pen(Color.White);
@@ -903,9 +903,9 @@ namespace Janus.Windows.UI.CommandBars
 
         #region General Draw & DrawBackground
         /// <summary>
-        /// Fills r with a two-color gradient, vertical when zj holds and horizontal otherwise. When
+        /// Fills r with a two-color gradient, vertical when isHorizontal holds and horizontal otherwise. When
         /// K() is null, the bar is drawn as an octagon with one-pixel cut corners plus a lighter
-        /// one-pixel line along the bottom, or along the right side when zj is false. Empty
+        /// one-pixel line along the bottom, or along the right side when isHorizontal is false. Empty
         /// rectangles are ignored.
         /// </summary>
         private void DrawFormatBackground(Graphics g, UIFormatStyle style, Rectangle r)
@@ -914,7 +914,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             LinearGradientMode lgm  = LinearGradientMode.Vertical;
-            if (!this.zj)
+            if (!this.isHorizontal)
                 lgm = LinearGradientMode.Horizontal;
             Color Start = style.GetRenderingBackColor();
             Color End = style.GetRenderingBackColorGradient();
@@ -926,7 +926,7 @@ namespace Janus.Windows.UI.CommandBars
                 r.Inflate(-1, -1);
 
                 Blend blend = null;
-                if (this.zj)
+                if (this.isHorizontal)
                     blend = JNSCB.a(r.Height);
                 else
                     blend = JNSCB.a(r.Width);
@@ -960,7 +960,7 @@ namespace Janus.Windows.UI.CommandBars
                     // Eight points trace the rectangle with each corner cut by one pixel, going
                     // round the outline. The starting corner and direction differ between the two
                     // orientations.
-                    if (this.zj)
+                    if (this.isHorizontal)
                     {
                         points[0] = new Point(r.Left, r.Top+1);
                         points[1] = new Point(r.Left+1, r.Top);
@@ -996,7 +996,7 @@ namespace Janus.Windows.UI.CommandBars
                     gp.Dispose();
                     gp = null;
 
-                    if (this.zj)
+                    if (this.isHorizontal)
                     {
                         g.DrawLine(standardRectagle, r.X+2, r.Bottom, r.Right-4, r.Bottom);
                     }
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             oldStyle = oldStyle.a(this.FormatStyle, false);
             // abp keeps the resolved back color; OnPaint sets it to SystemColors.Control instead
-            // when a yg renderer paints.
+            // when a office2007Renderer renderer paints.
             this.abp = oldStyle.BackColor;
 
             Rectangle currentBarFrame = this.ClientRectangle;
@@ -1055,7 +1055,7 @@ namespace Janus.Windows.UI.CommandBars
                         // The Standard style fills, then re-expands the frame by one pixel along
                         // the short axis. It draws a RaisedLight3D border only when zn is null,
                         // using the style's rendering back color or BackColor when that is empty.
-                        if (zj)
+                        if (isHorizontal)
                             currentBarFrame.Inflate(0, 1);
                         else
                             currentBarFrame.Inflate(1, 0);
@@ -1077,13 +1077,13 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if(currentBarFrame.Height>0 && currentBarFrame.Width>0)
                         {
-                            // With zn set and several rows in abh, each row is painted as its own
+                            // With zn set and several rows in rows, each row is painted as its own
                             // band. For example, rows of 26 and 24 pixels fill y 0–26 and 26–50 in
                             // turn.
-                            if (zn!=null && this.abh!=null && this.abh.Count>1)
+                            if (zn!=null && this.rows!=null && this.rows.Count>1)
                             {
                                 Rectangle cr2 = this.ClientRectangle;
-                                foreach (JNSBN bar in this.abh)
+                                foreach (JNSBN bar in this.rows)
                                 {
                                     cr2.Height = bar.b;
                                     DrawFormatBackground(g, oldStyle, cr2);
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Builds the text format used for every command in OnPaint. Alignment is centered on both
-        /// axes. d is switched on for bars where zj is false unless text sits Underneath. c is
+        /// axes. d is switched on for bars where isHorizontal is false unless text sits Underneath. c is
         /// switched on when there is no CommandManager or UseMnemonic is true. OnPaint calls cyt on
         /// it when painting ends.
         /// </summary>
@@ -1184,7 +1184,7 @@ namespace Janus.Windows.UI.CommandBars
 
             clip.a(false);
             clip.a(StringAlignment.Center);
-            if (!this.zj && A() != Janus.Windows.UI.CommandBars.TextAlign.Underneath)
+            if (!this.isHorizontal && A() != Janus.Windows.UI.CommandBars.TextAlign.Underneath)
                 clip.d(true);
             clip.b(StringAlignment.Center);
             if (this.CommandManager == null || this.CommandManager.UseMnemonic)
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Bars without yn paint only the base control. Otherwise the paint order is: optional
-        /// relayout, background, abs, the commands in ye, grip, caption, aaf, then a(g) when aT()
+        /// relayout, background, formButtons, the commands in ye, grip, caption, aaf, then a(g) when aT()
         /// is present, and finally base.OnPaint.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
@@ -1242,11 +1242,11 @@ namespace Janus.Windows.UI.CommandBars
 
             if (t())
             {
-                // The yg renderer is created for this paint only; it is released through czs and
+                // The office2007Renderer renderer is created for this paint only; it is released through czs and
                 // nulled at the end, so the next paint builds a new one.
-                if (this.yg==null)
+                if (this.office2007Renderer==null)
                 {
-                    this.yg=new Office2007Renderer(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), D(), E(), F());
+                    this.office2007Renderer=new Office2007Renderer(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), D(), E(), F());
                 }
 
                 if (w())
@@ -1254,14 +1254,14 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.yo == CommandBarType.ToolBar)
                     {
                         // hasStatusBarAppend mirrors DrawFormat's multi-row banding: zn set and
-                        // more than one row in abh.
+                        // more than one row in rows.
                         bool hasStatusBarAppend = false;
-                        if (this.zn!=null && this.abh!=null && this.abh.Count>1)
+                        if (this.zn!=null && this.rows!=null && this.rows.Count>1)
                         {
                             hasStatusBarAppend = true;
                         }
-                        this.yg.a(e.Graphics, this.ClientRectangle, I(), K()==null, hasStatusBarAppend, 
-                            this.abh, D());
+                        this.office2007Renderer.a(e.Graphics, this.ClientRectangle, I(), K()==null, hasStatusBarAppend, 
+                            this.rows, D());
 
                         if (this.zn==null)
                         {
@@ -1276,7 +1276,7 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             // Without a renderer the background comes from DrawFormat.
-            if (this.yg==null)
+            if (this.office2007Renderer==null)
             {
                 this.DrawFormat(e.Graphics, e.ClipRectangle, drawStates);
             }
@@ -1285,12 +1285,12 @@ namespace Janus.Windows.UI.CommandBars
                 this.abp = System.Drawing.SystemColors.Control;
             }
 
-            if (this.abs!=null)
+            if (this.formButtons!=null)
             {
-                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.Bounds);
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.formButtons.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
-                    this.abs.Draw(e.Graphics, this.yg, drawStates, D(), ForeColor);
+                    this.formButtons.Draw(e.Graphics, this.office2007Renderer, drawStates, D(), ForeColor);
                 }
             }
 
@@ -1305,7 +1305,7 @@ namespace Janus.Windows.UI.CommandBars
                 cs.Inflate(-1, -1);
                 if (this.abq != null)
                 {
-                    if (zj)
+                    if (isHorizontal)
                     {
                         cs.Width = this.abq.cdl.Left;
                     }
@@ -1332,14 +1332,14 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (rb.cdo.O().IsEmpty)
                         {
-                            this.a(e.Graphics, this.yg, rb, drawStates, clip, e.ClipRectangle);
+                            this.a(e.Graphics, this.office2007Renderer, rb, drawStates, clip, e.ClipRectangle);
                         }
                         else
                         {
                             Region cms = new Region(rb.cdl);
                             Region oldcms = e.Graphics.Clip;
                             e.Graphics.Clip = cms;
-                            this.a(e.Graphics, this.yg, rb, drawStates, clip, e.ClipRectangle);
+                            this.a(e.Graphics, this.office2007Renderer, rb, drawStates, clip, e.ClipRectangle);
                             e.Graphics.Clip = oldcms;
                             oldcms.Dispose();
                             cms.Dispose();
@@ -1359,12 +1359,12 @@ namespace Janus.Windows.UI.CommandBars
                 clipRegion = null;
             }
 
-            if (this.abr != null)
+            if (this.grip != null)
             {
-                Rectangle ct = Rectangle.Intersect(e.ClipRectangle, this.abr.cdl);
+                Rectangle ct = Rectangle.Intersect(e.ClipRectangle, this.grip.cdl);
                 if (ct.Width > 0 && ct.Height > 0)
                 {
-                    this.a(e.Graphics, this.abr, drawStates.FormatStyle.BackColor);
+                    this.a(e.Graphics, this.grip, drawStates.FormatStyle.BackColor);
                 }
             }
 
@@ -1408,10 +1408,10 @@ namespace Janus.Windows.UI.CommandBars
                 drawStates.a();
                 clip.cyt();
 
-                if (this.yg!=null)
+                if (this.office2007Renderer!=null)
                 {
-                    this.yg.czs();
-                    this.yg = null;
+                    this.office2007Renderer.czs();
+                    this.office2007Renderer = null;
                 }
 
                 base.OnPaint(e);

@@ -269,10 +269,10 @@ namespace Janus.Windows.UI.CommandBars
                     // count further down.
                     if (value < 0)
                         value = 0;
-                    // If zq reports through cyx that it holds this bar, the bar is removed from
-                    // zq's collection before any row work starts.
-                    if (zq != null && zq.cyx(this))
-                        zq.a().Remove(this);
+                    // If dockedRow reports through cyx that it holds this bar, the bar is removed from
+                    // dockedRow's collection before any row work starts.
+                    if (dockedRow != null && dockedRow.cyx(this))
+                        dockedRow.a().Remove(this);
 
                     aav = value;
                     // While yl is true, only the index is stored and no row is changed. The else
@@ -343,7 +343,7 @@ namespace Janus.Windows.UI.CommandBars
 
                     // Once the bar is in a row, an empty Origin is seeded from the current
                     // Location. Then, unless j() is true, the origin's coordinate is re-applied
-                    // along X when zj is true and along Y otherwise.
+                    // along X when isHorizontal is true and along Y otherwise.
                     if (L() != null)
                     {
                         Point pt = Origin;
@@ -355,7 +355,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         if (!j())
                         {
-                            if (zj)
+                            if (isHorizontal)
                             {
                                 SetLocationX(Origin.X);
                                 return;
@@ -480,14 +480,14 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
         /// <summary>
-        /// True when the stored origin differs from the live Location on the axis chosen by zj, X
-        /// when zj is true and Y otherwise.
+        /// True when the stored origin differs from the live Location on the axis chosen by isHorizontal, X
+        /// when isHorizontal is true and Y otherwise.
         /// </summary>
         internal bool OriginChanged
         {
             get
             {
-                if (zj)
+                if (isHorizontal)
                     return aaw.X != Location.X;
                 else
                     return aaw.Y != Location.Y;
@@ -495,7 +495,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Gives the smallest length the bar may be given along its layout axis, Width when zj is
+        /// Gives the smallest length the bar may be given along its layout axis, Width when isHorizontal is
         /// true and Height otherwise. It is the lower bound used by SetLocationX and SetLocationY.
         /// </summary>
         internal int MinimumLength
@@ -515,7 +515,7 @@ namespace Janus.Windows.UI.CommandBars
                 // on the axis, or 26 when that extent is zero.
                 if (u() && L() != null)
                 {
-                    if (zj)
+                    if (isHorizontal)
                     {
                         size = L().ayc.Width;
                     }
@@ -533,23 +533,23 @@ namespace Janus.Windows.UI.CommandBars
 
                 }
 
-                // Otherwise the length is added up from parts: the extent of abr.cdl, the extent
+                // Otherwise the length is added up from parts: the extent of grip.cdl, the extent
                 // of the first item in ye (or 26 when ye is null or empty), a chevron allowance,
                 // and 2.
-                if (abr != null)
+                if (grip != null)
                 {
-                    if (zj)
+                    if (isHorizontal)
                     {
-                        size += abr.cdl.Width;
+                        size += grip.cdl.Width;
                     }
                     else
-                        size += abr.cdl.Height;
+                        size += grip.cdl.Height;
 
                 }
                 if (ye != null && ye.Count > 0)
                 {
                     ControlItem tempRect = ye.a(0);
-                    if (zj)
+                    if (isHorizontal)
                     {
                         size += tempRect.cdl.Width;
                     }
@@ -567,14 +567,14 @@ namespace Janus.Windows.UI.CommandBars
                     else
                         size += 13;
                 }
-                // Worked example, horizontal: abr width 10, first ye item width 23 and three
+                // Worked example, horizontal: grip width 10, first ye item width 23 and three
                 // items, t() true and w() false, gives 10 + 23 + 17 + 2 = 52.
                 size += 2;
                 // The summed length never exceeds the extent of L().ayc. With ayc 40 wide, the 52
                 // above becomes 40.
                 if (L() != null)
                 {
-                    if (zj)
+                    if (isHorizontal)
                     {
                         if (L().ayc.Width < size)
                             return L().ayc.Width;
@@ -772,7 +772,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         /// <summary>
         /// Upper bound on the bar's length, used by the negative-position and grow branches of
-        /// SetLocationX and SetLocationY. A change calls L().cyz() when zq is not null.
+        /// SetLocationX and SetLocationY. A change calls L().cyz() when dockedRow is not null.
         /// </summary>
         internal int LengthMax
         {
@@ -785,7 +785,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (aba != value)
                 {
                     aba = value;
-                    if (zq != null)
+                    if (dockedRow != null)
                         L().cyz();
                 }
             }

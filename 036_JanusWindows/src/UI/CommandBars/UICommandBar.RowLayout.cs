@@ -3,7 +3,7 @@
  * command, and lays them out into rows; it then places each item's rectangles and hosted controls
  * and resizes the bar. The main pass a(Graphics, TextFormat, UIStateStyles) measures items into ye and
  * splits them into groups at commands for which ag() is true. It derives a row length and row
- * count and hands the groups to ArrangeRows. ArrangeRows fills the abh row list using FitsInRow,
+ * count and hands the groups to ArrangeRows. ArrangeRows fills the rows row list using FitsInRow,
  * TryPlaceSeparatorRow and MoveCommandsToRow, then offsets items with ArrangeHorizontalRow or
  * ArrangeVerticalRow. Hosted controls are added to Controls once and wired to the Hosted*
  * handlers, which pass hover and focus on to CommandManager. ar and @as snapshot and restore
@@ -25,14 +25,14 @@ namespace Janus.Windows.UI.CommandBars
     public partial class UICommandBar : System.Windows.Forms.Control, IJanusXmlLayoutsSupport, ISupportVisualStyles, ISupportInitialize, ICommandDropTarget, ICommandOwner, IPopupMenuOwner, IFormatStyleOwner
     {
         /// <summary>
-        /// Returns zq.d() whenever zq is set and only falls back to the value stored by g(int)
+        /// Returns dockedRow.d() whenever dockedRow is set and only falls back to the value stored by g(int)
         /// otherwise; the layout passes use it as the cross extent of abq's rectangle and as the
-        /// width of abr's rectangle.
+        /// width of grip's rectangle.
         /// </summary>
         internal int am()
         {
-            if (zq != null)
-                return zq.d();
+            if (dockedRow != null)
+                return dockedRow.d();
             return abb;
         }
 
@@ -183,10 +183,10 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Lays out a docked or floating bar in one pass. It clears ye and reserves the abr strip
+        /// Lays out a docked or floating bar in one pass. It clears ye and reserves the grip strip
         /// and the abq size, adds the control box when it applies, and measures visible commands
         /// into groups. It then derives a row length and row count, arranges the rows, sets the bar
-        /// size and finally places abr, abq and abs. When zn and zq are both null it returns right
+        /// size and finally places grip, abq and formButtons. When zn and dockedRow are both null it returns right
         /// after clearing ye, leaving the bar's size untouched.
         /// </summary>
         private void a(Graphics graphics, TextFormat painter, UIStateStyles styles)
@@ -214,7 +214,7 @@ namespace Janus.Windows.UI.CommandBars
             // offset.
             if (zn == null)
             {
-                if (zq == null)
+                if (dockedRow == null)
                     return;
 
                 if (this.I())
@@ -228,30 +228,30 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            // abr is created once and reused across passes. It gets an 8-pixel strip at the start
+            // grip is created once and reused across passes. It gets an 8-pixel strip at the start
             // edge, spanning the client extent minus 2, and the start position moves past it. When
-            // r() is false or zn is set, abr is dropped.
+            // r() is false or zn is set, grip is dropped.
             if (this.r() && zn == null)
             {
-                if (abr == null)
+                if (grip == null)
                 {
-                    abr = new ControlItem((Control)this);
+                    grip = new ControlItem((Control)this);
                 }
 
                 if (horizontal)
                 {
-                    abr.cdl = new Rectangle(left, top, 8, ClientRectangle.Height - 2);
+                    grip.cdl = new Rectangle(left, top, 8, ClientRectangle.Height - 2);
                     left += 8;
                 }
                 else
                 {
-                    abr.cdl = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
+                    grip.cdl = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
                     top += 8;
                 }
             }
             else
             {
-                abr = null;
+                grip = null;
             }
 
             if (this.n() && zn == null)
@@ -287,22 +287,22 @@ namespace Janus.Windows.UI.CommandBars
             UIFormatStyle formatStyle = styles.FormatStyle;
 
             // The control box is added only when aK() is true and abx.ControlBox is set. It adds
-            // 51 to totalLength and gets an abs element with 20 as its fixed cross size.
+            // 51 to totalLength and gets an formButtons element with 20 as its fixed cross size.
             if (aK() && abx != null && abx.ControlBox)
             {
                 totalLength += 51;
-                if (abs == null)
+                if (formButtons == null)
                 {
-                    abs = new FormBorderButtons(this);
+                    formButtons = new FormBorderButtons(this);
                 }
 
                 if (horizontal)
                 {
-                    abs.Bounds = new Rectangle(0, 0, totalLength, 20);
+                    formButtons.Bounds = new Rectangle(0, 0, totalLength, 20);
                 }
                 else
                 {
-                    abs.Bounds = new Rectangle(0, 0, 20, totalLength);
+                    formButtons.Bounds = new Rectangle(0, 0, 20, totalLength);
                 }
 
                 UICommand controlBoxCommand = CreateControlBoxCommand();
@@ -342,7 +342,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             else
             {
-                abs = null;
+                formButtons = null;
             }
 
             if (zu.Count > 0)
@@ -469,12 +469,12 @@ namespace Janus.Windows.UI.CommandBars
                 totalLength = ak();
             }
 
-            if (abs != null)
+            if (formButtons != null)
             {
                 // The control-box element always gets its own row of 144 by 18, appended after
                 // every command group.
                 JNSBN controlBoxRow = new JNSBN();
-                controlBoxRow.a().Add(abs);
+                controlBoxRow.a().Add(formButtons);
                 controlBoxRow.bgs = 144;
                 controlBoxRow.b = 18;
                 groups.Add(controlBoxRow);
@@ -487,8 +487,8 @@ namespace Janus.Windows.UI.CommandBars
 
             int rowLength = 0;
             // A floating bar wraps at FloatingSize.Width. A docked bar uses the L().ayc extent
-            // minus 9 when abr exists or 1 otherwise, minus the chevron length plus 1. For
-            // example, 400 with abr and a 13-pixel chevron gives 400-9-14 = 377.
+            // minus 9 when grip exists or 1 otherwise, minus the chevron length plus 1. For
+            // example, 400 with grip and a 13-pixel chevron gives 400-9-14 = 377.
             if (zn != null)
             {
                 rowLength = this.FloatingSize.Width;
@@ -504,7 +504,7 @@ namespace Janus.Windows.UI.CommandBars
                     rowLength = L().ayc.Height;
                 }
 
-                if (abr != null)
+                if (grip != null)
                 {
                     rowLength -= 9;
                 }
@@ -575,17 +575,17 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             this.Size = barSize;
-            if (abr != null)
+            if (grip != null)
             {
-                // abr is stretched to the final client size minus 2 after Size is set, along the
-                // axis chosen by zj.
-                if (zj)
+                // grip is stretched to the final client size minus 2 after Size is set, along the
+                // axis chosen by isHorizontal.
+                if (isHorizontal)
                 {
-                    abr.cdl.Height = ClientRectangle.Height - 2;
+                    grip.cdl.Height = ClientRectangle.Height - 2;
                 }
                 else
                 {
-                    abr.cdl.Width = ClientRectangle.Width - 2;
+                    grip.cdl.Width = ClientRectangle.Width - 2;
                 }
             }
 
@@ -618,10 +618,10 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (abs != null)
+            if (formButtons != null)
             {
                 // The control box is placed within the client rectangle minus the chevron area,
-                // with an offset argument of 0xB when abr exists and 2 otherwise.
+                // with an offset argument of 0xB when grip exists and 2 otherwise.
                 Rectangle controlBoxBounds = this.ClientRectangle;
                 if (abq != null)
                 {
@@ -635,13 +635,13 @@ namespace Janus.Windows.UI.CommandBars
                     }
                 }
 
-                if (abr != null)
+                if (grip != null)
                 {
-                    abs.Layout(controlBoxBounds, horizontal, 0xB);
+                    formButtons.Layout(controlBoxBounds, horizontal, 0xB);
                 }
                 else
                 {
-                    abs.Layout(controlBoxBounds, horizontal, 2);
+                    formButtons.Layout(controlBoxBounds, horizontal, 2);
                 }
             }
 
@@ -711,7 +711,7 @@ namespace Janus.Windows.UI.CommandBars
                     separatorRow.a().Add(firstItem);
                     separatorRow.b = 6;
                     separatorRow.bgr = true;
-                    abh.Insert(rowIndex, separatorRow);
+                    rows.Insert(rowIndex, separatorRow);
 
                     // The moved item is also removed from ye when ye holds it.
                     if (ye.dcp((ControlItem)firstItem))
@@ -824,14 +824,14 @@ namespace Janus.Windows.UI.CommandBars
             int maxRowLength = 0;
 
             maxRowLength = rowLength;
-            abh = new System.Collections.ArrayList();
+            rows = new System.Collections.ArrayList();
 
             int index;
             JNSBN newRow;
             for (index = 0; index < rowCount; index++)
             {
                 newRow = new JNSBN();
-                abh.Add(newRow);
+                rows.Add(newRow);
             }
 
             // rowCount now holds the index of the last row; for example, 3 rows give 2, and
@@ -851,7 +851,7 @@ namespace Janus.Windows.UI.CommandBars
                 // branch below never moves past the last row.
                 if (rowIndex == rowCount || rowSpace == maxRowLength || this.FitsInRow(rowSpace, totalSpace, group.bgs, group.a().Count, remainingLength))
                 {
-                    currentRow = (JNSBN)abh[rowIndex];
+                    currentRow = (JNSBN)rows[rowIndex];
 
                     // A separator row was inserted, so the current index and the row count both
                     // move up by one, and the same group is retried on the row after it.
@@ -877,7 +877,7 @@ namespace Janus.Windows.UI.CommandBars
                             {
                                 rowCount++;
                                 JNSBN extraRow = new JNSBN();
-                                abh.Add(extraRow);
+                                rows.Add(extraRow);
                             }
                             totalSpace = maxRowLength * (rowCount + 1 - rowIndex);
                             rowSpace = maxRowLength;
@@ -906,7 +906,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 int height = 0;
                 int width = 0;
-                foreach (JNSBN row in this.abh)
+                foreach (JNSBN row in this.rows)
                 {
                     System.Drawing.Size rowSize;
 
@@ -952,7 +952,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 int width = 0;
                 int height = 0;
-                foreach (JNSBN row in this.abh)
+                foreach (JNSBN row in this.rows)
                 {
                     System.Drawing.Size rowSize;
                     if (row.bgr)
@@ -1229,7 +1229,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal void a(Graphics graphics, TextFormat painter, UIStateStyles styles, bool limitToRebar)
         {
-            if (zq.ayc.Height <= 0)
+            if (dockedRow.ayc.Height <= 0)
                 return;
 
             int top, left, bottom, extraLength, newTop, minTop, chevronSize;
@@ -1268,20 +1268,20 @@ namespace Janus.Windows.UI.CommandBars
 
             if (r())
             {
-                if (abr == null)
+                if (grip == null)
                 {
-                    abr = new ControlItem((Control)this);
+                    grip = new ControlItem((Control)this);
                 }
 
-                // abr is always an 8-pixel strip along the top in this pass, and its 8 pixels
+                // grip is always an 8-pixel strip along the top in this pass, and its 8 pixels
                 // count toward extraLength.
-                abr.cdl = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
+                grip.cdl = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
                 top += 8;
                 extraLength += 8;
             }
             else
             {
-                abr = null;
+                grip = null;
             }
 
             chevronSize = 0;
@@ -1314,9 +1314,9 @@ namespace Janus.Windows.UI.CommandBars
             this.PushVerticalCommands(graphics, painter, styles, left, top, bottom - Top, extraLength, chevronSize, limitToRebar);
             yd = false;
 
-            if (abr != null)
+            if (grip != null)
             {
-                abr.cdl.Width = am() - 2;
+                grip.cdl.Width = am() - 2;
             }
 
             // When L() exists and L().i() is false, a bar that ends below L().ayc.Bottom is moved
@@ -1343,14 +1343,14 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Fills the bar with J().Control. abr is dropped, a color picker takes the bar's theme and
+        /// Fills the bar with J().Control. grip is dropped, a color picker takes the bar's theme and
         /// visual style with a transparent background, and the control is added once with only a
         /// resize handler. It is placed at the client origin, the bar is sized to it, and abn is
         /// set. yd is false while this runs and true afterward.
         /// </summary>
         private void at()
         {
-            abr = null;
+            grip = null;
             System.Windows.Forms.Control control = J().Control;
             yd = false;
             if (control is UIColorPicker)
