@@ -1894,14 +1894,14 @@ namespace Janus.Windows.UI
 		/// <returns>The image index, or -1 if none applies.</returns>
 		public static int GetImageIndex(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
-			if (item.boo.q() == null && imageList != null)
+			if (item.Command.q() == null && imageList != null)
 			{
 				bool smallIcons = view == Janus.Windows.UI.CommandBars.View.SmallIcons;
 				int index;
 
 				if (!((ControlItem)item).b())
 				{
-					index = smallIcons ? item.boo.RuntimeDisabledImageIndex : item.boo.RuntimeLargeDisabledImageIndex;
+					index = smallIcons ? item.Command.RuntimeDisabledImageIndex : item.Command.RuntimeLargeDisabledImageIndex;
 					if (index >= 0 && index < imageList.Images.Count)
 						return index;
 				}
@@ -1909,20 +1909,20 @@ namespace Janus.Windows.UI
 				{
 					if (item.c())
 					{
-						index = smallIcons ? item.boo.RuntimeHotImageIndex : item.boo.RuntimeLargeHotImageIndex;
+						index = smallIcons ? item.Command.RuntimeHotImageIndex : item.Command.RuntimeLargeHotImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
 							return index;
 					}
 
-					if (item.boo != null && item.boo.IsChecked)
+					if (item.Command != null && item.Command.IsChecked)
 					{
-						index = smallIcons ? item.boo.RuntimeSelectedImageIndex : item.boo.RuntimeLargeSelectedImageIndex;
+						index = smallIcons ? item.Command.RuntimeSelectedImageIndex : item.Command.RuntimeLargeSelectedImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
 							return index;
 					}
 				}
 
-				index = smallIcons ? item.boo.RuntimeImageIndex : item.boo.RuntimeLargeImageIndex;
+				index = smallIcons ? item.Command.RuntimeImageIndex : item.Command.RuntimeLargeImageIndex;
 				if (index >= 0 && index < imageList.Images.Count)
 					return index;
 			}
@@ -1938,8 +1938,8 @@ namespace Janus.Windows.UI
 		/// <returns>The image, or null if none applies.</returns>
 		public static Image GetImage(ImageList imageList, CommandItem item, Janus.Windows.UI.CommandBars.View view)
 		{
-			if (item.boo.q() != null)
-				return item.boo.q();
+			if (item.Command.q() != null)
+				return item.Command.q();
 
 			try
 			{
@@ -1950,7 +1950,7 @@ namespace Janus.Windows.UI
 
 					if (!((ControlItem)item).b())
 					{
-						index = smallIcons ? item.boo.RuntimeDisabledImageIndex : item.boo.RuntimeLargeDisabledImageIndex;
+						index = smallIcons ? item.Command.RuntimeDisabledImageIndex : item.Command.RuntimeLargeDisabledImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
 							return imageList.Images[index];
 					}
@@ -1958,20 +1958,20 @@ namespace Janus.Windows.UI
 					{
 						if (item.c())
 						{
-							index = smallIcons ? item.boo.RuntimeHotImageIndex : item.boo.RuntimeLargeHotImageIndex;
+							index = smallIcons ? item.Command.RuntimeHotImageIndex : item.Command.RuntimeLargeHotImageIndex;
 							if (index >= 0 && index < imageList.Images.Count)
 								return imageList.Images[index];
 						}
 
 						if (item.d())
 						{
-							index = smallIcons ? item.boo.RuntimeSelectedImageIndex : item.boo.RuntimeLargeSelectedImageIndex;
+							index = smallIcons ? item.Command.RuntimeSelectedImageIndex : item.Command.RuntimeLargeSelectedImageIndex;
 							if (index >= 0 && index < imageList.Images.Count)
 								return imageList.Images[index];
 						}
 					}
 
-					index = smallIcons ? item.boo.RuntimeImageIndex : item.boo.RuntimeLargeImageIndex;
+					index = smallIcons ? item.Command.RuntimeImageIndex : item.Command.RuntimeLargeImageIndex;
 					if (index != -1 && index < imageList.Images.Count)
 						return imageList.Images[index];
 				}
@@ -2323,24 +2323,24 @@ namespace Janus.Windows.UI
 		{
 			if (style == VisualStyle.Standard)
 			{
-				DrawBorders(g, image, button.bol, pushed, hot, formatStyle.BackColor, formatStyle.ForeColor);
+				DrawBorders(g, image, button.Bounds, pushed, hot, formatStyle.BackColor, formatStyle.ForeColor);
 				return;
 			}
 
 			if (pushed || hot)
 			{
-				Brush backBrush = formatStyle.a(button.bol);
+				Brush backBrush = formatStyle.a(button.Bounds);
 				if (backBrush != null)
-					g.FillRectangle(backBrush, button.bol);
+					g.FillRectangle(backBrush, button.Bounds);
 
 				Pen borderPen = new Pen(formatStyle.a(hot, pushed));
-				DrawFlatBorder(g, borderPen, button.bol);
+				DrawFlatBorder(g, borderPen, button.Bounds);
 				borderPen.Dispose();
 				borderPen = null;
 			}
 
 			if (image != null)
-				DrawImage(g, image, button.bol, formatStyle.ForeColor);
+				DrawImage(g, image, button.Bounds, formatStyle.ForeColor);
 		}
 		#endregion
 

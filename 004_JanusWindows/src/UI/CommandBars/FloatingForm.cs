@@ -281,7 +281,7 @@ namespace Janus.Windows.UI.CommandBars
       base.OnMouseUp(e);
       // The close button fires only if the release lands inside the same button that was pressed,
       // so dragging off it cancels.
-      if (this.pressedItem != null && this.pressedItem.azp.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
+      if (this.pressedItem != null && this.pressedItem.Bounds.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
         this.d().SetClose(true);
       // Mouse-up always ends any press and drag state; the drag helper is finished and dropped.
       this.b((Janus.Windows.UI.Internal.ControlItem)null);
@@ -301,7 +301,7 @@ namespace Janus.Windows.UI.CommandBars
       base.OnDoubleClick(e);
       if (this.ns == null) return;
       Point point = this.PointToClient(Cursor.Position);
-      if (!this.ns.azp.Contains(point)) return;
+      if (!this.ns.Bounds.Contains(point)) return;
       Janus.Windows.UI.Internal.ControlItem
         item = this.HitTest(point.X, point.Y);
       if (item == null)
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.CommandBars
           {
             // dropDownShowing is held true only while the call below runs, so the button paints
             // pressed during that call.
-            Point location = this.PointToScreen(this.dropDownButton.azp.Location);
+            Point location = this.PointToScreen(this.dropDownButton.Bounds.Location);
             this.dropDownShowing = true;
             this.d().CreateAndShowPopup(this.dropDownButton, location);
             this.dropDownShowing = false;
@@ -338,7 +338,7 @@ namespace Janus.Windows.UI.CommandBars
           this.d().CommandManager.a((ICommandDropTarget)null);
           // The caption sets a move; an edge test after it overrides that, so a 3-pixel band on
           // any edge wins over the caption.
-          if (ns.azp.Contains(e.X, e.Y))
+          if (ns.Bounds.Contains(e.X, e.Y))
           {
             this.oc = Cursor.Position;
             this.oa = ResizeMode.Floating;
@@ -415,8 +415,8 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     private Janus.Windows.UI.Internal.ControlItem HitTest(int x, int y)
     {
-      if (this.closeButton != null && this.closeButton.azp.Contains(x, y)) return this.closeButton;
-      if (this.dropDownButton != null && this.dropDownButton.azp.Contains(x, y)) return this.dropDownButton;
+      if (this.closeButton != null && this.closeButton.Bounds.Contains(x, y)) return this.closeButton;
+      if (this.dropDownButton != null && this.dropDownButton.Bounds.Contains(x, y)) return this.dropDownButton;
       return null;
     }
     protected override void OnMouseLeave(EventArgs e)
@@ -492,7 +492,7 @@ namespace Janus.Windows.UI.CommandBars
     }
     private void PaintThemed(Graphics graphics)
     {
-      Rectangle captionBounds = this.ns.azp;
+      Rectangle captionBounds = this.ns.Bounds;
       // Inflating by 3 reaches into the border, and trimming 3 from the height keeps the caption
       // bottom in place.
       captionBounds.Inflate(3, 3);
@@ -502,12 +502,12 @@ namespace Janus.Windows.UI.CommandBars
       painter.a(graphics, this.ClientRectangle, captionBounds, this.closeButton);
       if (this.dropDownButton != null)
       {
-        int width = this.dropDownButton.azp.Width - 2;
+        int width = this.dropDownButton.Bounds.Width - 2;
         this.DrawDropDownArrow(graphics, width, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
         Pen pen = new Pen(JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
         if (((Janus.Windows.UI.Internal.ControlItem)this.dropDownButton).d())
         {
-          Rectangle pressedBounds = this.dropDownButton.azp;
+          Rectangle pressedBounds = this.dropDownButton.Bounds;
           pressedBounds.Inflate(-2, 0);
           pressedBounds.Y += 2;
           pressedBounds.Height -= 2;
@@ -517,7 +517,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         else if (((Janus.Windows.UI.Internal.ControlItem)this.dropDownButton).c())
         {
-          Rectangle hotBounds = this.dropDownButton.azp;
+          Rectangle hotBounds = this.dropDownButton.Bounds;
           hotBounds.Inflate(-2, -2);
           JNSCB.a(graphics, pen, hotBounds);
         }
@@ -529,13 +529,13 @@ namespace Janus.Windows.UI.CommandBars
       textPainter.b(StringAlignment.Center);
       Rectangle textBounds = this.ns.azn;
       if (this.dropDownButton != null)
-        textBounds.Width = this.dropDownButton.azp.Left;
+        textBounds.Width = this.dropDownButton.Bounds.Left;
       else if (this.closeButton != null)
-        textBounds.Width = this.closeButton.azp.Left;
+        textBounds.Width = this.closeButton.Bounds.Left;
       textPainter.a(graphics, this.d().Text, textBounds, this.d().Font, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
       Rectangle bodyBounds = this.ClientRectangle;
-      bodyBounds.Y += this.ns.azp.Height;
-      bodyBounds.Height -= this.ns.azp.Height;
+      bodyBounds.Y += this.ns.Bounds.Height;
+      bodyBounds.Height -= this.ns.Bounds.Height;
       bodyBounds.Inflate(-3, -3);
       painter.a(graphics, bodyBounds, bodyBounds, true, DockStyle.Top, VisualStyle.Standard);
       painter.b();
@@ -549,7 +549,7 @@ namespace Janus.Windows.UI.CommandBars
       textPainter.a(StringAlignment.Near);
       textPainter.b(StringAlignment.Center);
       Brush brush = new SolidBrush(backColor);
-      graphics.FillRectangle(brush, this.ns.azp);
+      graphics.FillRectangle(brush, this.ns.Bounds);
       brush.Dispose();
       brush = null;
       textPainter.a(graphics, this.d().Text, this.ns.azn, format.dha(this.d().Font), format.dhb());
@@ -568,7 +568,7 @@ namespace Janus.Windows.UI.CommandBars
       Image image = null;
       if (this.commandBar.D() == VisualStyle.Standard)
       {
-        Rectangle bounds = this.closeButton.azp;
+        Rectangle bounds = this.closeButton.Bounds;
         highlighted = true;
         format = new UIFormatStyle(styles.FormatStyle);
         format.BackColor = JNSCB.a(ColorName.Control, this.GetColorScheme());
@@ -582,12 +582,12 @@ namespace Janus.Windows.UI.CommandBars
         if (this.renderer == null)
           this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (highlighted || pressed)
-          this.renderer.b(graphics, this.closeButton.azp, Color.Empty, highlighted, pressed, true, true);
+          this.renderer.b(graphics, this.closeButton.Bounds, Color.Empty, highlighted, pressed, true, true);
         format = new UIFormatStyle(styles.FormatStyle);
         image = JNSCB.a(JNSBX.i());
         if (image != null)
         {
-          JNSCB.a(graphics, image, closeButton.azp, format.ForeColor);
+          JNSCB.a(graphics, image, closeButton.Bounds, format.ForeColor);
         }
         return;
       }
@@ -625,7 +625,7 @@ namespace Janus.Windows.UI.CommandBars
         {
           using (Pen pen = new Pen(borderColor))
           {
-            JNSCB.a(graphics, pen, this.closeButton.azp);
+            JNSCB.a(graphics, pen, this.closeButton.Bounds);
           }
         }
         return;
@@ -652,8 +652,8 @@ namespace Janus.Windows.UI.CommandBars
         if (this.renderer == null)
           this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (hot || pressed)
-          this.renderer.b(graphics, this.dropDownButton.azp, Color.Empty, hot, pressed, true, true);
-        Rectangle arrowBounds = Rectangle.Inflate(this.dropDownButton.azp, 0, -1);
+          this.renderer.b(graphics, this.dropDownButton.Bounds, Color.Empty, hot, pressed, true, true);
+        Rectangle arrowBounds = Rectangle.Inflate(this.dropDownButton.Bounds, 0, -1);
         arrowBounds.Y += 1;
         UIFormatStyle format = new UIFormatStyle(styles.FormatStyle);
         JNSCB.b(graphics, arrowBounds, false, format.ForeColor, 1);
@@ -671,17 +671,17 @@ namespace Janus.Windows.UI.CommandBars
           using (Brush
             brush = new SolidBrush(this.renderer.brt))
           {
-            graphics.FillRectangle(brush, this.dropDownButton.azp);
+            graphics.FillRectangle(brush, this.dropDownButton.Bounds);
           }
           using (Pen pen = new Pen(this.renderer.ad))
           {
-            Rectangle bounds = this.dropDownButton.azp;
+            Rectangle bounds = this.dropDownButton.Bounds;
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
             graphics.DrawLine(pen, bounds.Right - 1, bounds.Y, bounds.Right - 1, bounds.Bottom - 1);
           }
 
-          this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
+          this.DrawDropDownArrow(graphics, this.dropDownButton.Bounds.Width, format.ForeColor);
           format.dgz();
         }
         else
@@ -694,14 +694,14 @@ namespace Janus.Windows.UI.CommandBars
             borderColor = this.renderer.J;
           }
           DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.ControlItem)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
-          this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
+          this.DrawDropDownArrow(graphics, this.dropDownButton.Bounds.Width, format.ForeColor);
 
           format.dgz();
           if (!borderColor.IsEmpty)
           {
             using (Pen pen = new Pen(borderColor))
             {
-              JNSCB.a(graphics, pen, this.dropDownButton.azp);
+              JNSCB.a(graphics, pen, this.dropDownButton.Bounds);
             }
           }
         }
@@ -716,11 +716,11 @@ namespace Janus.Windows.UI.CommandBars
           format.ForeColor = JNSCB.a(ColorName.ControlText, this.GetColorScheme());
           using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Control, this.GetColorScheme())))
           {
-            graphics.FillRectangle(brush, this.dropDownButton.azp);
+            graphics.FillRectangle(brush, this.dropDownButton.Bounds);
           }
         }
         DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.ControlItem)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
-        this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
+        this.DrawDropDownArrow(graphics, this.dropDownButton.Bounds.Width, format.ForeColor);
 
         format.dgz();
       }
@@ -735,7 +735,7 @@ namespace Janus.Windows.UI.CommandBars
         size--;
       int height = size / 2 + 1; 
       int y, x;
-      Rectangle bounds = this.dropDownButton.azp;
+      Rectangle bounds = this.dropDownButton.Bounds;
 
       Pen pen = new Pen(color);
 
@@ -793,24 +793,24 @@ namespace Janus.Windows.UI.CommandBars
         this.Size = new Size(this.commandBar.Width + border.Width, this.commandBar.Height + captionHeight + border.Height);
       }
       this.ns = new Janus.Windows.UI.Internal.ControlItem();
-      this.ns.azp = new Rectangle(left, top, this.Width - border.Width, captionHeight);
-      this.ns.azn = this.ns.azp;
+      this.ns.Bounds = new Rectangle(left, top, this.Width - border.Width, captionHeight);
+      this.ns.azn = this.ns.Bounds;
       // Buttons are placed from the caption's right end leftward; right tracks where the text must
       // stop.
-      int right = this.ns.azp.Right - captionHeight;
+      int right = this.ns.Bounds.Right - captionHeight;
       if (this.d().p())
       {
         this.closeButton = new Janus.Windows.UI.Internal.ControlItem(this);
         if (this.commandBar.D() != VisualStyle.Standard || this.d().t())
         {
-          this.closeButton.azp = new Rectangle(right, top, captionHeight, captionHeight);
+          this.closeButton.Bounds = new Rectangle(right, top, captionHeight, captionHeight);
           right -= captionHeight + 1;
         }
         else
         {
           // In plain Standard style the close button is shrunk 2 pixels each side inside its
           // square.
-          this.closeButton.azp = new Rectangle(right + 2, top + 2, captionHeight - 4, captionHeight - 4);
+          this.closeButton.Bounds = new Rectangle(right + 2, top + 2, captionHeight - 4, captionHeight - 4);
           right -= captionHeight;
         }
       }
@@ -830,13 +830,13 @@ namespace Janus.Windows.UI.CommandBars
         // after it.
         if (this.commandBar.D() == VisualStyle.Standard && !this.commandBar.t())
         {
-          this.dropDownButton.azp = new Rectangle(left + 2, top + 2, captionHeight - 4, captionHeight - 4);
+          this.dropDownButton.Bounds = new Rectangle(left + 2, top + 2, captionHeight - 4, captionHeight - 4);
           this.ns.azn.X += captionHeight;
           this.ns.azn.Width -= captionHeight;
         }
         else
         {
-          this.dropDownButton.azp = new Rectangle(right, top, captionHeight, captionHeight);
+          this.dropDownButton.Bounds = new Rectangle(right, top, captionHeight, captionHeight);
           right -= captionHeight;
         }
       }
@@ -944,10 +944,10 @@ namespace Janus.Windows.UI.CommandBars
       if (!this.d().t() && this.pressedItem != null && this.d().D() == VisualStyle.OfficeXP && this.pressedItem == this.dropDownButton)
       {
         UIStateStyles
-        buttonStyles = styles.a(this.dropDownButton.cdo.ac());
+        buttonStyles = styles.a(this.dropDownButton.Command.ac());
         UIFormatStyle
           format = this.d().GetFormatStyle(buttonStyles, false, false, true, false);
-        this.PaintDropDownPressedBorder(e.Graphics, this.pressedItem.azp, format);
+        this.PaintDropDownPressedBorder(e.Graphics, this.pressedItem.Bounds, format);
         format.dgz();
       }
       // A renderer left by the button painters is released here, so each paint builds a fresh one.
@@ -1027,7 +1027,7 @@ namespace Janus.Windows.UI.CommandBars
     // The caption of the window, which the customize dialog shows the move cursor over.
     internal Rectangle captionRect
     {
-      get { return this.ns != null ? this.ns.azp : Rectangle.Empty; }
+      get { return this.ns != null ? this.ns.Bounds : Rectangle.Empty; }
     }
     #region IControlItemHost Members
     Control IControlItemHost.ParentControl
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.UI.CommandBars
     {
       if (item == this.dropDownButton)
       {
-        Point location = this.PointToScreen(this.dropDownButton.azp.Location);
+        Point location = this.PointToScreen(this.dropDownButton.Bounds.Location);
         this.dropDownShowing = true;
         this.d().CreateAndShowPopup(this.dropDownButton, location);
         this.dropDownShowing = false;

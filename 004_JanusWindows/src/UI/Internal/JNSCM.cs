@@ -2958,7 +2958,7 @@ namespace Janus.Windows.UI.Internal
         internal void a(Graphics at, JNSBZ au)
         {
             int num = 17;
-            Rectangle azp = au.azp;
+            Rectangle azp = au.Bounds;
             azp = Rectangle.Inflate(azp, -1, 0);
             // Example: an inner width of 41 gives num2 = X + (41 - 17) / 2 = X + 12, and the dots
             // start at X + 12, 17, 22 and 27.
@@ -3010,7 +3010,7 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         public void b(Graphics at, JNSBZ au)
         {
-            Rectangle azp = au.azp;
+            Rectangle azp = au.Bounds;
             azp.Inflate(-1, -1);
             Brush brush = this.a(true, au.d(), au.c());
             if (brush == null)
@@ -4155,7 +4155,7 @@ namespace Janus.Windows.UI.Internal
             }
             if (aw != null)
             {
-                Rectangle azp = aw.azp;
+                Rectangle azp = aw.Bounds;
                 JNSCB.a(true, aw.c(), aw.d());
                 azp.Inflate(-2, -2);
                 this.e(at, azp, aw.c(), aw.c() && aw.d(), true);

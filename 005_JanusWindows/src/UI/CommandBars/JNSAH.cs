@@ -38,7 +38,7 @@ namespace Janus.Windows.UI.CommandBars
         internal ResizeMode aiy;
         private Container components = null;
         /// <summary>
-        /// Caption item: its bol rectangle is the drag and double-click zone, and its boj rectangle
+        /// Caption item: its Bounds rectangle is the drag and double-click zone, and its boj rectangle
         /// bounds the caption text.
         /// </summary>
         internal ControlItem aiq = null;
@@ -422,7 +422,7 @@ namespace Janus.Windows.UI.CommandBars
             base.OnMouseUp(e);
             // The close action runs only when the press began on the close button and the release
             // is still inside it; dragging off cancels it.
-            if (this.pressedItem != null && this.pressedItem.bol.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
+            if (this.pressedItem != null && this.pressedItem.Bounds.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
                 this.c().d(true);
 
             // The pressed item, the drag anchor and any drag object are always cleared on release,
@@ -449,7 +449,7 @@ namespace Janus.Windows.UI.CommandBars
                 Point point = base.PointToClient(Cursor.Position);
                 // A double-click inside the caption zone but not on a button calls W() on the
                 // hosted bar.
-                if (this.aiq.bol.Contains(point))
+                if (this.aiq.Bounds.Contains(point))
                 {
                     ControlItem commandBarItem = this.GetItemAt(point.X, point.Y);
                     if (commandBarItem == null)
@@ -482,7 +482,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // The options button's top-left corner is converted to screen coordinates
                         // and passed to the bar as the popup anchor.
-                        Point point = base.PointToScreen(this.menuButton.bol.Location);
+                        Point point = base.PointToScreen(this.menuButton.Bounds.Location);
                         this.c().a(this.menuButton, point);
                     }
                 }
@@ -493,7 +493,7 @@ namespace Janus.Windows.UI.CommandBars
                     // near the caption. For example, a press at x = 2 inside the caption yields
                     // ResizeMode.Left. A press in the interior, away from the caption and edges,
                     // leaves aja empty and starts nothing.
-                    if (this.aiq.bol.Contains(e.X, e.Y))
+                    if (this.aiq.Bounds.Contains(e.X, e.Y))
                     {
                         this.aja = Cursor.Position;
                         this.aiy = ResizeMode.Floating;
@@ -589,9 +589,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private ControlItem GetItemAt(int x, int y)
         {
-            if (this.closeButton != null && this.closeButton.bol.Contains(x, y))
+            if (this.closeButton != null && this.closeButton.Bounds.Contains(x, y))
                 return this.closeButton;
-            if (this.menuButton != null && this.menuButton.bol.Contains(x, y))
+            if (this.menuButton != null && this.menuButton.Bounds.Contains(x, y))
                 return this.menuButton;
 
             return null;
@@ -699,7 +699,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void PaintManagedCaption(Graphics g)
         {
-            Rectangle captionBounds = this.aiq.bol;
+            Rectangle captionBounds = this.aiq.Bounds;
             captionBounds.Inflate(3, 3);
             captionBounds.Height -= 3;
             JNSCX.a(g, base.ClientRectangle, captionBounds, this.closeButton);
@@ -708,10 +708,10 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The arrow is drawn 2 pixels narrower than the button. A pressed button gets an
                 // outline open at the bottom, and a hot one gets an inset frame.
-                this.PaintArrow(g, this.menuButton.bol.Width - 2, SystemColors.ActiveCaptionText);
+                this.PaintArrow(g, this.menuButton.Bounds.Width - 2, SystemColors.ActiveCaptionText);
                 if (this.menuButton.d())
                 {
-                    Rectangle pressedBounds = this.menuButton.bol;
+                    Rectangle pressedBounds = this.menuButton.Bounds;
                     pressedBounds.Inflate(-2, 0);
                     pressedBounds.Y += 2;
                     pressedBounds.Height -= 2;
@@ -721,7 +721,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else if (this.menuButton.c())
                 {
-                    Rectangle hotBounds = this.menuButton.bol;
+                    Rectangle hotBounds = this.menuButton.Bounds;
                     hotBounds.Inflate(-2, -2);
                     DrawingHelper.a(g, SystemPens.ActiveCaptionText, hotBounds);
                 }
@@ -735,9 +735,9 @@ namespace Janus.Windows.UI.CommandBars
             // Caption text stops at the left edge of the options button, or of the close button
             // when there is no options button.
             if (this.menuButton != null)
-                textBounds.Width = this.menuButton.bol.Left;
+                textBounds.Width = this.menuButton.Bounds.Left;
             else if (this.closeButton != null)
-                textBounds.Width = this.closeButton.bol.Left;
+                textBounds.Width = this.closeButton.Bounds.Left;
 
             g.DrawString(this.c().Text, this.c().Font, SystemBrushes.ActiveCaptionText, textBounds, stringFormat);
             stringFormat.Dispose();
@@ -746,8 +746,8 @@ namespace Janus.Windows.UI.CommandBars
             Rectangle clientBounds = base.ClientRectangle;
             // The body below the caption, inset by 3 on every side, is painted by a separate
             // renderer that is released through ctc() afterwards.
-            clientBounds.Y += this.aiq.bol.Height;
-            clientBounds.Height -= this.aiq.bol.Height;
+            clientBounds.Y += this.aiq.Bounds.Height;
+            clientBounds.Height -= this.aiq.Bounds.Height;
             clientBounds.Inflate(-3, -3);
             renderer.a(g, clientBounds, clientBounds, true, DockStyle.Top);
             renderer.ctc();
@@ -761,7 +761,7 @@ namespace Janus.Windows.UI.CommandBars
             stringFormat.LineAlignment = StringAlignment.Center;
 
             Brush brush = new SolidBrush(backColor);
-            g.FillRectangle(brush, this.aiq.bol);
+            g.FillRectangle(brush, this.aiq.Bounds);
             brush.Dispose();
             brush = null;
 
@@ -789,7 +789,7 @@ namespace Janus.Windows.UI.CommandBars
             // a(...).
             if (this.hostedBar.w() == VisualStyle.Standard)
             {
-                rectangle = this.closeButton.bol;
+                rectangle = this.closeButton.Bounds;
                 hot = true;
                 uIFormatStyle = new UIFormatStyle(styles.FormatStyle);
                 uIFormatStyle.BackColor = SystemColors.Control;
@@ -823,10 +823,10 @@ namespace Janus.Windows.UI.CommandBars
 
             UIFormatStyle uIFormatStyle = this.hostedBar.a(styles, hot, pressed, true, false);
             if (this.menuButton.d() && this.c().w() != VisualStyle.Standard)
-                g.FillRectangle(SystemBrushes.Control, this.menuButton.bol);
+                g.FillRectangle(SystemBrushes.Control, this.menuButton.Bounds);
 
             DrawingHelper.a(g, (ControlItem)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
-            this.PaintArrow(g, this.menuButton.bol.Width, uIFormatStyle.ForeColor);
+            this.PaintArrow(g, this.menuButton.Bounds.Width, uIFormatStyle.ForeColor);
 
             uIFormatStyle.ctw();
         }
@@ -844,7 +844,7 @@ namespace Janus.Windows.UI.CommandBars
                 lineLength--;
 
             int height = lineLength / 2 + 1;
-            Rectangle bounds = this.menuButton.bol;
+            Rectangle bounds = this.menuButton.Bounds;
             Pen pen = new Pen(color);
             int y = bounds.Top + (bounds.Height - height) / 2;
             int x = bounds.Left + (bounds.Width - lineLength) / 2;
@@ -943,10 +943,10 @@ namespace Janus.Windows.UI.CommandBars
             // joined to the open popup.
             if (!this.c().r() && this.pressedItem != null && this.c().w() == VisualStyle.OfficeXP && this.pressedItem == this.menuButton)
             {
-                UIStateStyles stateStyle = uIStyles.a(this.menuButton.boo.O());
+                UIStateStyles stateStyle = uIStyles.a(this.menuButton.Command.O());
                 UIFormatStyle cFormatStyle = this.c().a(stateStyle, false, false, true, false);
 
-                this.PaintPopupConnection(e.Graphics, this.pressedItem.bol, cFormatStyle);
+                this.PaintPopupConnection(e.Graphics, this.pressedItem.Bounds, cFormatStyle);
 
                 cFormatStyle.ctw();
             }

@@ -23,7 +23,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return this.item.boo;
+                return this.item.Command;
             }
         }
 
@@ -55,7 +55,7 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     // Checked is added only when a command is attached and that command is
                     // checked.
-                    if ((this.Command != null) && this.item.boo.IsChecked)
+                    if ((this.Command != null) && this.item.Command.IsChecked)
                     {
                         return AccessibleStates.Focused | AccessibleStates.Checked;
                     }

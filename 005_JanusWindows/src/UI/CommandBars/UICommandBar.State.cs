@@ -254,7 +254,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
 		internal CommandBarDragController DragOperation { get { return this.aca; } }
-		internal bool HitTestCaption(Point screen) { return this.grip != null && this.grip.cdl.Contains(this.PointToClient(screen)); }
+		internal bool HitTestCaption(Point screen) { return this.grip != null && this.grip.Bounds.Contains(this.PointToClient(screen)); }
 		internal void ProcessLButtonDown(Point screen) { ((ICommandDropTarget)this).g(screen); }
 		// A right press on the grip opens the quick customize menu, as a right click on the bar does.
 		internal void ProcessRButtonDown(Point screen)

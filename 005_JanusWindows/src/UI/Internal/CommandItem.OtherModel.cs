@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.Internal
             // format style.
             if (inclusive == true && theme != null)
             {
-                clrLight = theme.cdl;
+                clrLight = theme.Bounds;
                 clrShadow = theme.cdm;
             }
             else

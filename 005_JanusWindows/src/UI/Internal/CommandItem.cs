@@ -149,19 +149,13 @@ namespace Janus.Windows.UI.Internal
 
         public Rectangle Bounds = Rectangle.Empty;
 
-        // The popup menu (PopupMenuControl) reads and writes these fields under the names below.
-        internal ref Rectangle bol { get { return ref this.Bounds; } }
         // The floating bar's window (FloatingForm) reads its caption and button rectangles under these names.
-        internal ref Rectangle azp { get { return ref this.Bounds; } }
         internal ref Rectangle azn { get { return ref this.TextBounds; } }
         internal ref Rectangle boi { get { return ref this.ImageBounds; } }
         internal ref Rectangle boj { get { return ref this.TextBounds; } }
         internal ref string bok { get { return ref this.Text; } }
         internal ref int bog { get { return ref this.CollectionIndex; } }
-        // UICommandBar (036) reads and writes the item, image and text rectangles under these names.
-        internal ref Rectangle cdl { get { return ref this.Bounds; } }
-        internal ref Rectangle cdi { get { return ref this.ImageBounds; } }
-        internal ref Rectangle cdj { get { return ref this.TextBounds; } }
+        // UICommandBar (036) reads and writes the item's text, sub-image, index and collection under these names.
         internal ref string cdk { get { return ref this.Text; } }
         internal ref Image cdh { get { return ref this.SubImage; } }
         internal ref int cdg { get { return ref this.CollectionIndex; } }
@@ -245,10 +239,7 @@ namespace Janus.Windows.UI.Internal
 
         public Janus.Windows.UI.CommandBars.UICommand Command = null;
 
-        // The popup menu (PopupMenuControl) reads Command under this name, the command bar (036) under cdo, and its
-        // owning bar under cdm.
-        internal ref Janus.Windows.UI.CommandBars.UICommand boo { get { return ref this.Command; } }
-        internal ref Janus.Windows.UI.CommandBars.UICommand cdo { get { return ref this.Command; } }
+        // The command bar (036) reads and writes its owning bar under cdm, the popup menu under bon.
         internal ref Janus.Windows.UI.CommandBars.UICommandBar cdm { get { return ref this.Owner; } }
         internal ref Janus.Windows.UI.CommandBars.UICommandBar bon { get { return ref this.Owner; } }
         // The command bar (036) reads the open submenu, the rectangles, the focus and the index under
@@ -269,7 +260,6 @@ namespace Janus.Windows.UI.Internal
         /// The box of the edit part of a combo or text-box command; empty for other commands.
         /// </summary>
         public System.Drawing.Rectangle TextBoxRectangle = Rectangle.Empty;
-        internal ref System.Drawing.Rectangle cds { get { return ref this.TextBoxRectangle; } }
 
         /// <summary>
         /// True while the item is selected, that is drawn highlighted.

@@ -1015,7 +1015,7 @@ namespace Janus.Windows.UI.Internal
 
         public void DrawPressedButtonBorder(Graphics g, ControlItem pt)
         {
-            Rectangle r = pt.bol;
+            Rectangle r = pt.Bounds;
             r.Inflate(-1, -1);
             Brush brush = this.GetMenuBrush(true, pt.d(), pt.c());
             if (brush == null)
@@ -1561,7 +1561,7 @@ namespace Janus.Windows.UI.Internal
 
             if (bandButton != null)
             {
-                Rectangle r2 = bandButton.bol;
+                Rectangle r2 = bandButton.Bounds;
                 int state = DrawingHelper.GetRebarPartState(true, bandButton.c(), bandButton.d());
                 r2.Inflate(-2, -2);
                 r = BRARORA.RECT.FromXywh(r2);

@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (ChildMenu == null)
 				return;
-			if (ChildMenu.parentItem != null && ChildMenu.parentItem.boo == command)
+			if (ChildMenu.parentItem != null && ChildMenu.parentItem.Command == command)
 				ChildMenu = null;
 			else
 				ChildMenu.HandleCommandCollapsed(command);
@@ -98,7 +98,7 @@ namespace Janus.Windows.UI.Internal
 		internal Rectangle GetElementRectangle(UICommand command)
 		{
 			CommandItem item = items.a(command);
-			return item != null ? item.bol : Rectangle.Empty;
+			return item != null ? item.Bounds : Rectangle.Empty;
 		}
 }
 }

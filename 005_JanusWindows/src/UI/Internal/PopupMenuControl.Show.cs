@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.Internal
 			bzs = visualStyle == VisualStyle.Standard;
 			Font = owner.Font;
 			bzf = visualStyle == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
-			bzw = new Rectangle(screenPoint, parentItem != null && ownerSize.IsEmpty ? parentItem.bol.Size : ownerSize);
+			bzw = new Rectangle(screenPoint, parentItem != null && ownerSize.IsEmpty ? parentItem.Bounds.Size : ownerSize);
 
 			// The window is made hidden, so that showing it below maps it: a window made with the popup styles
 			// (which leave out WS_VISIBLE) while the control counts as visible is never shown under Mono.
@@ -41,7 +41,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				foreach (CommandItem item in items)
 				{
-					if (((ControlItem) item).b() && !item.boo.S())
+					if (((ControlItem) item).b() && !item.Command.S())
 					{
 						this.b(item);
 						break;
@@ -72,7 +72,7 @@ namespace Janus.Windows.UI.Internal
 
 			// A menu dropped from a colour-picker or control-popup command holds that command's control alone,
 			// at the control's own size (a colour picker lays its cells out first).
-			UICommand popupCommand = parentItem != null ? parentItem.boo : null;
+			UICommand popupCommand = parentItem != null ? parentItem.Command : null;
 			if (popupCommand != null && popupCommand.Control != null && (popupCommand.CommandType == CommandType.ColorPickerCommand || popupCommand.CommandType == CommandType.ControlPopup))
 			{
 				Control control = popupCommand.Control;
@@ -129,7 +129,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				CommandItem item = (CommandItem) items.a(i);
 				Size size = (Size) sizes[i];
-				item.bol = new Rectangle(left, y, width2, size.Height);
+				item.Bounds = new Rectangle(left, y, width2, size.Height);
 				item.boi = new Rectangle(left, y, imageColumnWidth, size.Height);
 				item.boj = new Rectangle(left + imageColumnWidth + 4, y, width2 - imageColumnWidth - 4 - arrowWidth, size.Height);
 				y += size.Height;
@@ -138,7 +138,7 @@ namespace Janus.Windows.UI.Internal
 			if (hiddenInfrequent)
 			{
 				byq = new ControlItem(this);
-				byq.bol = new Rectangle(left, y, width2, 16);
+				byq.Bounds = new Rectangle(left, y, width2, 16);
 				y += 16;
 			}
 

@@ -353,9 +353,9 @@ namespace Janus.Windows.UI.Internal
 			cae = true;
 			H();
 			
-			if ((object) parentItem != null && (object) parentItem.boo != null && (object) u() != null && !u().IsCustomizing)
+			if ((object) parentItem != null && (object) parentItem.Command != null && (object) u() != null && !u().IsCustomizing)
 			{
-				parentItem.boo.OnMdiListClosedUp();
+				parentItem.Command.OnMdiListClosedUp();
 			}
 			
 			if (ContainsFocus && (object) u() != null && (object) u().SelectedControl != null)
@@ -386,7 +386,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				((PopupMenuControl) owner).a((CommandItem) null);
 			}
-			else if ((object) parentItem != null && (object) owner.SelectedCommand == (object) parentItem.boo)
+			else if ((object) parentItem != null && (object) owner.SelectedCommand == (object) parentItem.Command)
 			{
 				owner.SelectedCommand = null;
 			}
@@ -511,9 +511,9 @@ namespace Janus.Windows.UI.Internal
 				}
 				result = result.a(popupSettings.InfrequentItemsFormatStyle, applyInfrequent);
 			}
-			if (!item.boo.O().FormatStyle.a())
+			if (!item.Command.O().FormatStyle.a())
 			{
-				result = result.a(item.boo.O().FormatStyle, forceApply);
+				result = result.a(item.Command.O().FormatStyle, forceApply);
 			}
 			// Under the Standard unthemed look a disabled item is styled as enabled; the disabled
 			// look is drawn later by the text routine instead.
@@ -521,9 +521,9 @@ namespace Janus.Windows.UI.Internal
 			if (!enabled)
 			{
 				result = result.a(popupSettings.StateStyles.DisabledFormatStyle, forceApply);
-				if (!item.boo.O().DisabledFormatStyle.a())
+				if (!item.Command.O().DisabledFormatStyle.a())
 				{
-					result = result.a(item.boo.O().DisabledFormatStyle, forceApply);
+					result = result.a(item.Command.O().DisabledFormatStyle, forceApply);
 				}
 			}
 			else if (isChecked)
@@ -531,17 +531,17 @@ namespace Janus.Windows.UI.Internal
 				if (isHot || (object) item == (object) caw)
 				{
 					result = result.a(popupSettings.StateStyles.PressedFormatStyle, forceApply);
-					if (!item.boo.O().PressedFormatStyle.a())
+					if (!item.Command.O().PressedFormatStyle.a())
 					{
-						result = result.a(item.boo.O().PressedFormatStyle, forceApply);
+						result = result.a(item.Command.O().PressedFormatStyle, forceApply);
 					}
 				}
 				else
 				{
 					result = result.a(popupSettings.StateStyles.SelectedFormatStyle, forceApply);
-					if (!item.boo.O().SelectedFormatStyle.a())
+					if (!item.Command.O().SelectedFormatStyle.a())
 					{
-						result = result.a(item.boo.O().SelectedFormatStyle, forceApply);
+						result = result.a(item.Command.O().SelectedFormatStyle, forceApply);
 					}
 				}
 			}
@@ -550,9 +550,9 @@ namespace Janus.Windows.UI.Internal
 				if (isSelected || isHot)
 				{
 					result = result.a(popupSettings.StateStyles.HotFormatStyle, forceApply);
-					if (!item.boo.O().HotFormatStyle.a())
+					if (!item.Command.O().HotFormatStyle.a())
 					{
-						result = result.a(item.boo.O().HotFormatStyle, forceApply);
+						result = result.a(item.Command.O().HotFormatStyle, forceApply);
 					}
 				}
 			}
@@ -624,9 +624,9 @@ namespace Janus.Windows.UI.Internal
 			int width = 0;
 			if (text.Length > 0)
 			{
-				UIFormatStyle textStyle = a(item, style, item.d(), item.c(), item.boo.IsInfrequent, item.boo.IsChecked, true);
+				UIFormatStyle textStyle = a(item, style, item.d(), item.c(), item.Command.IsInfrequent, item.Command.IsChecked, true);
 				
-				if (item.boo.RuntimeDefaultItem && item.boo.IsEnabled)
+				if (item.Command.RuntimeDefaultItem && item.Command.IsEnabled)
 				{
 					textStyle.FontBold = TriState.True;
 				}
@@ -1068,7 +1068,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool e()
 		{
-			if (bzp && cax != null && cax.boo.IsParent && ((ControlItem) cax).b())
+			if (bzp && cax != null && cax.Command.IsParent && ((ControlItem) cax).b())
 			{
 				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				CommandItem item = (CommandItem) items.a(index);
 				
-				if (!item.boo.S())
+				if (!item.Command.S())
 				{
 					if (!((ControlItem) item).a())
 					{
@@ -1169,7 +1169,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			CommandItem lastItem = (CommandItem) items.a(count - 1);
-			if (lastItem.boo.S())
+			if (lastItem.Command.S())
 			{
 				count--;
 			}
@@ -1204,7 +1204,7 @@ namespace Janus.Windows.UI.Internal
 				
 				CommandItem item = (CommandItem) items.a(index);
 				
-				if (!item.boo.S())
+				if (!item.Command.S())
 				{
 					if (!((ControlItem) item).a())
 					{
@@ -1234,7 +1234,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool h()
 		{
-			if (bzp && cax != null && cax.boo.IsParent && ((ControlItem) cax).b())
+			if (bzp && cax != null && cax.Command.IsParent && ((ControlItem) cax).b())
 			{
 				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
@@ -1263,7 +1263,7 @@ namespace Janus.Windows.UI.Internal
 					g();
 					return true;
 				}
-				else if (F() != null && cax.boo.IsParent && ((ControlItem)cax).b())
+				else if (F() != null && cax.Command.IsParent && ((ControlItem)cax).b())
 				{
 					this.a(cax, true);
 					return true;
@@ -1327,7 +1327,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (CommandItem item in items)
 			{
-				UICommand command = item.boo;
+				UICommand command = item.Command;
 				if (command != null && command.RuntimeIsEditableControl && command.Control != null)
 				{
 					if (command.Control == control)
@@ -1449,7 +1449,7 @@ namespace Janus.Windows.UI.Internal
 									CommandItem hoverItem = this.a(moveClientPoint.X, moveClientPoint.Y);
 									if (hoverItem != null)
 									{
-										if (!((ControlItem)hoverItem).b() || hoverItem.boo.S())
+										if (!((ControlItem)hoverItem).b() || hoverItem.Command.S())
 										{
 											hoverItem = null;
 										}
@@ -1547,7 +1547,7 @@ namespace Janus.Windows.UI.Internal
 									// menu.
 									if (byr != null)
 									{
-										System.Drawing.Rectangle dragHandleBounds = byr.bol;
+										System.Drawing.Rectangle dragHandleBounds = byr.Bounds;
 										dragHandleBounds.Inflate(10, 10);
 										dragHandleBounds.Location = PointToScreen(dragHandleBounds.Location);
 										if (dragHandleBounds.Contains(cursorPosition))
@@ -1705,7 +1705,7 @@ namespace Janus.Windows.UI.Internal
 										downItem = this.a(downClientPoint.X, downClientPoint.Y);
 										if (downItem != null)
 										{
-											if (!((ControlItem)downItem).b() || downItem.boo.S())
+											if (!((ControlItem)downItem).b() || downItem.Command.S())
 											{
 												downItem = null;
 											}
@@ -1717,7 +1717,7 @@ namespace Janus.Windows.UI.Internal
 										this.b(downItem);
 										break;
 									}
-									else if (F() != null && F().boo.Control != null && F().boo.Control.ContainsFocus)
+									else if (F() != null && F().Command.Control != null && F().Command.Control.ContainsFocus)
 									{
 										cae = true;
 										break;
@@ -1826,16 +1826,16 @@ namespace Janus.Windows.UI.Internal
 											
 											if (((ControlItem)F()).b())
 											{
-												if (F().boo.Control != null && F().boo.RuntimeIsEditableControl)
+												if (F().Command.Control != null && F().Command.RuntimeIsEditableControl)
 												{
-													BasicHelpers.SetFocusOnControl(F().boo.Control);
+													BasicHelpers.SetFocusOnControl(F().Command.Control);
 													break;
 												}
 												
 												// Enter on an enabled parent opens its submenu with
 												// the first item selected; on a command it stops the
 												// submenu timer and executes it.
-												if (this.ChildMenu == null && F().boo.IsParent && ((ControlItem)F()).b() && !F().boo.S())
+												if (this.ChildMenu == null && F().Command.IsParent && ((ControlItem)F()).b() && !F().Command.S())
 												{
 													BRARORA.MSG openMessage = new BRARORA.MSG();
 													BRARORA.a(ref openMessage, System.IntPtr.Zero, 0u, 0u);
@@ -1857,7 +1857,7 @@ namespace Janus.Windows.UI.Internal
 												// not hold it, and closes the menu.
 												if (t() != null)
 													t()._forceCommandClick = true;
-												F().boo.InvokeOnClick();
+												F().Command.InvokeOnClick();
 												
 												if (t() == null || t().CommandManager == null)
 												{
@@ -1890,7 +1890,7 @@ namespace Janus.Windows.UI.Internal
 												UICommandBar floatingBar = null;
 												if (parentItem != null)
 												{
-													floatingBar = u().CommandBars.a(parentItem.boo);
+													floatingBar = u().CommandBars.a(parentItem.Command);
 												}
 												
 												if (floatingBar != null)
@@ -1952,7 +1952,7 @@ namespace Janus.Windows.UI.Internal
 									if (F() != null)
 									{
 										B();
-										F().boo.InvokeOnClick();
+										F().Command.InvokeOnClick();
 									}
 									cae = true;
 									break;
@@ -2022,7 +2022,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				for (int index = 0; index < items.Count; index++)
 				{
-					UICommand command = ((CommandItem) items.a(index)).boo;
+					UICommand command = ((CommandItem) items.a(index)).Command;
 					
 					if (command.RuntimeVisible && command.IsEnabled && command.HasMnemonic && Enabled && command.CommandType != CommandType.Separator)
 					{
@@ -2087,7 +2087,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		public void a(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
 		{
-			if (parentItem != null && parentItem.boo == command)
+			if (parentItem != null && parentItem.Command == command)
 			{
 				return;
 			}
@@ -2099,7 +2099,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (targetItem != null)
 			{
-				if (clientPoint.Y > targetItem.bol.Top + targetItem.bol.Height / 2)
+				if (clientPoint.Y > targetItem.Bounds.Top + targetItem.Bounds.Height / 2)
 				{
 					insertAfter = true;
 				}
@@ -2108,21 +2108,21 @@ namespace Janus.Windows.UI.Internal
 					insertAfter = false;
 				}
 				
-				if (targetItem.boo.S())
+				if (targetItem.Command.S())
 				{
 					if (insertAfter)
 					{
-						clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Bottom + 1));
+						clientPoint = PointToScreen(new System.Drawing.Point(targetItem.Bounds.X, targetItem.Bounds.Bottom + 1));
 						this.a(command, clientPoint, sourceCollection, copy);
 						return;
 					}
-					clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Top - 1));
+					clientPoint = PointToScreen(new System.Drawing.Point(targetItem.Bounds.X, targetItem.Bounds.Top - 1));
 					this.a(command, clientPoint, sourceCollection, copy);
 					return;
 				}
 				targetIndex = targetItem.bog;
 			}
-			else if (byr != null && byr.bol.Contains(clientPoint.X, clientPoint.Y))
+			else if (byr != null && byr.Bounds.Contains(clientPoint.X, clientPoint.Y))
 			{
 				targetIndex = 0;
 				insertAfter = false;
@@ -2284,7 +2284,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (targetItem != null)
 			{
-				if (clientPoint.Y > targetItem.bol.Top + targetItem.bol.Height / 2)
+				if (clientPoint.Y > targetItem.Bounds.Top + targetItem.Bounds.Height / 2)
 				{
 					insertAfter = true;
 				}
@@ -2292,21 +2292,21 @@ namespace Janus.Windows.UI.Internal
 				{
 					insertAfter = false;
 				}
-				if (targetItem.boo.S())
+				if (targetItem.Command.S())
 				{
 					if (insertAfter)
 					{
-						clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Bottom + 1));
+						clientPoint = PointToScreen(new System.Drawing.Point(targetItem.Bounds.X, targetItem.Bounds.Bottom + 1));
 						this.b(command, clientPoint, sourceCollection, copy);
 						return;
 					}
-					clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Top - 1));
+					clientPoint = PointToScreen(new System.Drawing.Point(targetItem.Bounds.X, targetItem.Bounds.Top - 1));
 					this.b(command, clientPoint, sourceCollection, copy);
 					return;
 				}
 				targetIndex = targetItem.bog;
 			}
-			else if (this.byr != null && this.byr.bol.Contains(clientPoint.X, clientPoint.Y))
+			else if (this.byr != null && this.byr.Bounds.Contains(clientPoint.X, clientPoint.Y))
 			{
 				targetIndex = 0;
 				insertAfter = false;
@@ -2347,7 +2347,7 @@ namespace Janus.Windows.UI.Internal
 			
 			this.a(targetIndex);
 			
-			if (targetItem != null && targetItem.boo.IsParent && command != targetItem.boo.BaseCommand && command.BaseCommand != targetItem.boo.BaseCommand)
+			if (targetItem != null && targetItem.Command.IsParent && command != targetItem.Command.BaseCommand && command.BaseCommand != targetItem.Command.BaseCommand)
 			{
 				this.a(targetItem, false);
 				return;
@@ -2371,10 +2371,10 @@ namespace Janus.Windows.UI.Internal
 			Point clientPoint = PointToClient(screenPoint);
 			CommandItem item = this.b(clientPoint.Y);
 			
-			if (item != null && !item.boo.S())
+			if (item != null && !item.Command.S())
 			{
 				caj = null;
-				this.b(item.boo);
+				this.b(item.Command);
 				ChildMenu = null;
 				u().a(Point.Empty, 0);
 			}
@@ -2396,14 +2396,14 @@ namespace Janus.Windows.UI.Internal
 			Point clientPoint = PointToClient(screenPoint);
 			CommandItem item = this.b(clientPoint.Y);
 			
-			if (item != null && !item.boo.S())
+			if (item != null && !item.Command.S())
 			{
-				this.b(item.boo);
+				this.b(item.Command);
 				
-				System.Drawing.Rectangle itemBounds = item.bol;
+				System.Drawing.Rectangle itemBounds = item.Bounds;
 				itemBounds.Location = PointToScreen(itemBounds.Location);
 				
-				DragOperation drag = new DragOperation(t().CommandManager, item.boo, Commands, itemBounds);
+				DragOperation drag = new DragOperation(t().CommandManager, item.Command, Commands, itemBounds);
 				drag.DragStart();
 				
 				return item;
@@ -2473,16 +2473,16 @@ namespace Janus.Windows.UI.Internal
 			{
 				System.Drawing.Point clientPoint = base.PointToClient(System.Windows.Forms.Cursor.Position);
 				
-				if (byr != null && byr.bol.Contains(clientPoint))
+				if (byr != null && byr.Bounds.Contains(clientPoint))
 				{
 					return System.Windows.Forms.Cursors.SizeAll;
 				}
 				
 				CommandItem item = this.a(clientPoint.X, clientPoint.Y);
 				
-				if (item != null && item.boo != null && item.boo.Cursor != null)
+				if (item != null && item.Command != null && item.Command.Cursor != null)
 				{
-					return item.boo.Cursor;
+					return item.Command.Cursor;
 				}
 				return base.Cursor;
 			}
@@ -2500,7 +2500,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (parentItem != null)
 			{
-				if (parentItem.boo == command)
+				if (parentItem.Command == command)
 				{
 					base.Dispose();
 				}
@@ -2593,11 +2593,11 @@ namespace Janus.Windows.UI.Internal
 						item.c(false);
 						item.bon = commandBar;
 						itemStyle = barStyle;
-						item.bol = Rectangle.Empty;
+						item.Bounds = Rectangle.Empty;
 						
-						if (!item.boo.O().FormatStyle.a())
+						if (!item.Command.O().FormatStyle.a())
 						{
-							itemStyle = itemStyle.a(item.boo.O().FormatStyle);
+							itemStyle = itemStyle.a(item.Command.O().FormatStyle);
 						}
 						
 						
@@ -2633,13 +2633,13 @@ namespace Janus.Windows.UI.Internal
 								rowHeight = itemSize.Height;
 							}
 							
-							item.IsParent = item.boo.IsParent;
+							item.IsParent = item.Command.IsParent;
 							
-							if (item.boo.Control != null && !item.IsParent)
+							if (item.Command.Control != null && !item.IsParent)
 							{
-								System.Windows.Forms.Control control = item.boo.Control;
-								int controlX = item.bol.X + (item.bol.Width - control.Width) / 2;
-								int controlY = item.bol.Y + (item.bol.Height - control.Height) / 2;
+								System.Windows.Forms.Control control = item.Command.Control;
+								int controlX = item.Bounds.X + (item.Bounds.Width - control.Width) / 2;
+								int controlY = item.Bounds.Y + (item.Bounds.Height - control.Height) / 2;
 								System.Drawing.Rectangle controlBounds = new Rectangle(controlX, controlY, control.Width, control.Height);
 								control.Enabled = ((ControlItem)item).b();
 								control.Font = Font;
@@ -2688,7 +2688,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (!item.IsOverflowItem)
 				{
-					item.bol.Y += totalHeight;
+					item.Bounds.Y += totalHeight;
 					item.boj.Y += totalHeight;
 					item.boi.Y += totalHeight;
 				}
@@ -2838,7 +2838,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (CommandItem item in items)
 			{
-				if (((ControlItem) item).a() && item.bol.Contains(x, y))
+				if (((ControlItem) item).a() && item.Bounds.Contains(x, y))
 				{
 					return item;
 				}
@@ -2848,7 +2848,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				foreach (CommandItem item in cal)
 				{
-					if (item.bol.Contains(x, y))
+					if (item.Bounds.Contains(x, y))
 					{
 						return item;
 					}
@@ -2862,7 +2862,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (CommandItem item in items)
 			{
-				if (((ControlItem) item).a() && item.bol.Contains(item.bol.X, y))
+				if (((ControlItem) item).a() && item.Bounds.Contains(item.Bounds.X, y))
 				{
 					return item;
 				}
@@ -2872,19 +2872,19 @@ namespace Janus.Windows.UI.Internal
 		
 		private ControlItem b(int x, int y)
 		{
-			if (byq != null && byq.bol.Contains(x, y))
+			if (byq != null && byq.Bounds.Contains(x, y))
 			{
 				return byq;
 			}
-			else if (byo != null && byo.bol.Contains(x, y))
+			else if (byo != null && byo.Bounds.Contains(x, y))
 			{
 				return byo;
 			}
-			else if (byp != null && byp.bol.Contains(x, y))
+			else if (byp != null && byp.Bounds.Contains(x, y))
 			{
 				return byp;
 			}
-			else if (byr != null && byr.bol.Contains(x, y))
+			else if (byr != null && byr.Bounds.Contains(x, y))
 			{
 				return byr;
 			}
@@ -2962,7 +2962,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void y()
 		{
-			UICommandBar commandBar = u().CommandBars.a(parentItem.boo.BaseCommand);
+			UICommandBar commandBar = u().CommandBars.a(parentItem.Command.BaseCommand);
 			
 			foreach (System.Windows.Forms.Control child in this.Controls)
 			{
@@ -2973,10 +2973,10 @@ namespace Janus.Windows.UI.Internal
 			
 			if (commandBar == null)
 			{
-				string barKey = u().a(parentItem.boo.Key);
+				string barKey = u().a(parentItem.Command.Key);
 				
 				commandBar = new UICommandBar(barKey);
-				commandBar.SetPrvParent(parentItem.boo.BaseCommand);
+				commandBar.SetPrvParent(parentItem.Command.BaseCommand);
 				
 				u().CommandBars.Add(commandBar);
 			}
@@ -2997,7 +2997,7 @@ namespace Janus.Windows.UI.Internal
 				commandBar.DockStyle = BarsDockStyle.Floating;
 			}
 			
-			System.Drawing.Rectangle dragHandleBounds = byr.bol;
+			System.Drawing.Rectangle dragHandleBounds = byr.Bounds;
 			dragHandleBounds.Inflate(10, 10);
 			dragHandleBounds.Location = PointToScreen(dragHandleBounds.Location);
 			
@@ -3048,7 +3048,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (parentItem != null)
 			{
-				owner.SelectedCommand = parentItem.boo;
+				owner.SelectedCommand = parentItem.Command;
 			}
 			
 			ControlItem button = this.b(e.X, e.Y);
@@ -3068,7 +3068,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				b(item);
 				
-				if (item != null && item.boo != null && item.boo.IsParent && ((ControlItem) item).b())
+				if (item != null && item.Command != null && item.Command.IsParent && ((ControlItem) item).b())
 				{
 					if (this.ChildMenu == null || this.ChildMenu.parentItem != item)
 					{
@@ -3090,9 +3090,9 @@ namespace Janus.Windows.UI.Internal
 			System.Drawing.Point clientPoint = PointToClient(System.Windows.Forms.Cursor.Position);
 			CommandItem item = this.a(clientPoint.X, clientPoint.Y);
 			
-			if (item != null && ((ControlItem)item).b() && item.boo.IsParent)
+			if (item != null && ((ControlItem)item).b() && item.Command.IsParent)
 			{
-				foreach (UICommand command in item.boo.Commands)
+				foreach (UICommand command in item.Command.Commands)
 				{
 					if (command.IsEnabled && command.IsVisible && command.RuntimeDefaultItem)
 					{
@@ -3112,16 +3112,16 @@ namespace Janus.Windows.UI.Internal
 			{
 				CommandItem item = this.a(e.X, e.Y);
 				
-				if (item != null && item.boo.IsEnabled)
+				if (item != null && item.Command.IsEnabled)
 				{
-					if (!item.boo.IsParent || (this.cal != null && this.cal.csi((ControlItem)item)))
+					if (!item.Command.IsParent || (this.cal != null && this.cal.csi((ControlItem)item)))
 					{
-						if (item.boo.CommandManager != null && t() != null)
+						if (item.Command.CommandManager != null && t() != null)
 						{
 							t()._forceCommandClick = true;
 						}
 						
-						item.boo.InvokeOnClick();
+						item.Command.InvokeOnClick();
 						
 						if (t() != null)
 						{
@@ -3133,7 +3133,7 @@ namespace Janus.Windows.UI.Internal
 							u().d((UICommandBar) null);
 						}
 						
-						if (item.boo.IsParent)
+						if (item.Command.IsParent)
 						{
 							p();
 						}
@@ -3147,7 +3147,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal bool c(int x, int y)
 		{
-			System.Drawing.Rectangle dragHandleBounds = byr.bol;
+			System.Drawing.Rectangle dragHandleBounds = byr.Bounds;
 			dragHandleBounds.Inflate(10, 10);
 			if (!dragHandleBounds.Contains(x, y))
 			{
@@ -3185,8 +3185,8 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (visualStyle == VisualStyle.Standard)
 				{
-					graphics.DrawLine(System.Drawing.SystemPens.ControlDark, item.bol.X + 13, item.bol.Y + 5, item.bol.Right - 13, item.bol.Y + 5);
-					graphics.DrawLine(System.Drawing.SystemPens.ControlLightLight, item.bol.X + 13, item.bol.Y + 6, item.bol.Right - 13, item.bol.Y + 6);
+					graphics.DrawLine(System.Drawing.SystemPens.ControlDark, item.Bounds.X + 13, item.Bounds.Y + 5, item.Bounds.Right - 13, item.Bounds.Y + 5);
+					graphics.DrawLine(System.Drawing.SystemPens.ControlLightLight, item.Bounds.X + 13, item.Bounds.Y + 6, item.Bounds.Right - 13, item.Bounds.Y + 6);
 				}
 				else
 				{
@@ -3201,7 +3201,7 @@ namespace Janus.Windows.UI.Internal
 						pen = new System.Drawing.Pen(DrawingHelper.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
 					}
 					
-					graphics.DrawLine(pen, item.bol.X + item.boi.Width + 8, item.bol.Y + 1, item.bol.Right, item.bol.Y + 1);
+					graphics.DrawLine(pen, item.Bounds.X + item.boi.Width + 8, item.Bounds.Y + 1, item.Bounds.Right, item.Bounds.Y + 1);
 					pen.Dispose();
 					pen = null;
 				}
@@ -3209,7 +3209,7 @@ namespace Janus.Windows.UI.Internal
 			else
 			{
 				System.Drawing.Pen pen = new System.Drawing.Pen(DrawingHelper.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
-				graphics.DrawLine(pen, item.bol.X + 1, item.bol.Y + 3, item.bol.Right - 2, item.bol.Y + 3);
+				graphics.DrawLine(pen, item.Bounds.X + 1, item.Bounds.Y + 3, item.Bounds.Right - 2, item.Bounds.Y + 3);
 				pen.Dispose();
 				pen = null;
 			}
@@ -3223,7 +3223,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			UIFormatStyle backStyle = null;
 			
-			System.Drawing.Rectangle bounds = item.bol;
+			System.Drawing.Rectangle bounds = item.Bounds;
 			bounds.Inflate(-2, -2);
 			
 			Brush backBrush = null;
@@ -3333,13 +3333,13 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (!imageAreaPainted || item.c() || item.d())
 			{
-				System.Drawing.Rectangle bounds = item.bol;
+				System.Drawing.Rectangle bounds = item.Bounds;
 				
 				if (item.bop)
 				{
 					System.Drawing.Pen linePen;
 					
-					if (item.boo.IsInfrequent)
+					if (item.Command.IsInfrequent)
 					{
 						linePen = System.Drawing.SystemPens.ControlDark;
 					}
@@ -3369,7 +3369,7 @@ namespace Janus.Windows.UI.Internal
 							view = View.SmallIcons;
 						}
 						
-						System.Drawing.Image image = DrawingHelper.csg(ImageList(item.boo), item, view);
+						System.Drawing.Image image = DrawingHelper.csg(ImageList(item.Command), item, view);
 						
 						if (image != null)
 						{
@@ -3377,7 +3377,7 @@ namespace Janus.Windows.UI.Internal
 							bounds.X += imageAreaWidth - 1;
 							bounds.Width -= imageAreaWidth - 1;
 						}
-						else if (item.boo.IsChecked)
+						else if (item.Command.IsChecked)
 						{
 							int checkWidth = 0;
 							
@@ -3445,12 +3445,12 @@ namespace Janus.Windows.UI.Internal
 			else if (cas == null)
 			{
 				System.Drawing.Rectangle textBounds = item.boj;
-				textBounds.Width += item.bol.Right - item.boj.Right;
+				textBounds.Width += item.Bounds.Right - item.boj.Right;
 				textBounds.Inflate(-1, -1);
 				
 				DrawingHelper.a(graphics, itemStyle, bzd, textBounds);
 				
-				if (item.boo.IsInfrequent)
+				if (item.Command.IsInfrequent)
 				{
 					if (imageAreaPainted && visualStyle != VisualStyle.Standard)
 					{
@@ -3458,7 +3458,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 			}
-			else if (item.boo.IsInfrequent)
+			else if (item.Command.IsInfrequent)
 			{
 				if (imageAreaPainted)
 				{
@@ -3545,17 +3545,17 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (!item.IsOverflowItem && ((ControlItem) item).a())
 				{
-					if (!byx || !item.boo.IsInfrequent)
+					if (!byx || !item.Command.IsInfrequent)
 					{
-						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.bol).IsEmpty)
+						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.Bounds).IsEmpty)
 						{
-							UIFormatStyle itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.IsInfrequent, false, false);
+							UIFormatStyle itemStyle = a(item, baseStyle, item.d(), item.c(), item.Command.IsInfrequent, false, false);
 							
 							if (bzp)
 							{
 								a(graphics, item, format, itemStyle, baseStyle);
 							}
-							else if (item.boo.S())
+							else if (item.Command.S())
 							{
 								a(graphics, item);
 							}
@@ -3586,7 +3586,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byr != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byr.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byr.Bounds).IsEmpty)
 				{
 					if (cas != null)
 					{
@@ -3594,7 +3594,7 @@ namespace Janus.Windows.UI.Internal
 					}
 					else if (visualStyle == VisualStyle.Standard)
 					{
-						System.Drawing.Rectangle handleBounds = byr.bol;
+						System.Drawing.Rectangle handleBounds = byr.Bounds;
 						handleBounds.Inflate(-1, -1);
 						
 						if (byr.c() || byr.d())
@@ -3633,11 +3633,11 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byq != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.Bounds).IsEmpty)
 				{
 					if (cas != null)
 					{
-						System.Drawing.Rectangle expandBounds = byq.bol;
+						System.Drawing.Rectangle expandBounds = byq.Bounds;
 						expandBounds.Inflate(-1, -1);
 						
 						Brush expandBrush = cas.GetMenuBrush(true, byq.d(), byq.c());
@@ -3675,7 +3675,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byp != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byp.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byp.Bounds).IsEmpty)
 				{
 					this.a(graphics, byp, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, imageAreaPainted);
 				}
@@ -3683,7 +3683,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byo != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byo.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byo.Bounds).IsEmpty)
 				{
 					this.a(graphics, byo, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, imageAreaPainted);
 				}
@@ -3705,25 +3705,25 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (((ControlItem) item).a())
 				{
-					if (!byx || !item.boo.IsInfrequent)
+					if (!byx || !item.Command.IsInfrequent)
 					{
-						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.bol).IsEmpty)
+						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.Bounds).IsEmpty)
 						{
-							if (item.boo.S())
+							if (item.Command.S())
 							{
 								itemStyle = a(item, baseStyle, false, false, false, false, true);
 								a(graphics, item);
 							}
 							else if (item.c() || item.d())
 							{
-								System.Drawing.Rectangle bounds = item.bol;
+								System.Drawing.Rectangle bounds = item.Bounds;
 								graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, bounds);
 								
 								this.b(graphics, item, format, highlightStyle, highlightStyle);
 							}
 							else
 							{
-								itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.IsInfrequent, item.boo.IsChecked, true);
+								itemStyle = a(item, baseStyle, item.d(), item.c(), item.Command.IsInfrequent, item.Command.IsChecked, true);
 								
 								this.b(graphics, item, format, itemStyle, baseStyle);
 							}
@@ -3738,7 +3738,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byq != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.Bounds).IsEmpty)
 				{
 					if (byq.c())
 					{
@@ -3753,7 +3753,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byp != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byp.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byp.Bounds).IsEmpty)
 				{
 					a(graphics, byp, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, false);
 				}
@@ -3761,7 +3761,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byo != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byo.bol).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byo.Bounds).IsEmpty)
 				{
 					a(graphics, byo, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, false);
 				}
@@ -3769,13 +3769,13 @@ namespace Janus.Windows.UI.Internal
 			
 			if (byr != null)
 			{
-				System.Drawing.Rectangle handleBounds = byr.bol;
-				handleBounds.Inflate((40 - byr.bol.Width) / 2, -1);
+				System.Drawing.Rectangle handleBounds = byr.Bounds;
+				handleBounds.Inflate((40 - byr.Bounds.Width) / 2, -1);
 				handleBounds.Height -= 1;
 				
 				if (byr.c() || byr.d())
 				{
-					graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, byr.bol);
+					graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, byr.Bounds);
 				}
 				
 				JNSCX.a(graphics, handleBounds, false);
@@ -3803,7 +3803,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (byr != null)
 				{
-					y += byr.bol.Height;
+					y += byr.Bounds.Height;
 				}
 			}
 			else if (cai >= items.Count)
@@ -3824,23 +3824,23 @@ namespace Janus.Windows.UI.Internal
 					{
 						nextItem = (CommandItem) items.a(cai + 1);
 						
-						if (!nextItem.boo.S())
+						if (!nextItem.Command.S())
 						{
-							y = nextItem.bol.Top;
+							y = nextItem.Bounds.Top;
 						}
 						else
 						{
-							y = item.bol.Bottom - 6;
+							y = item.Bounds.Bottom - 6;
 						}
 					}
 					else
 					{
-						y = item.bol.Bottom - 6;
+						y = item.Bounds.Bottom - 6;
 					}
 				}
 				else
 				{
-					y = item.bol.Top;
+					y = item.Bounds.Top;
 				}
 			}
 			
@@ -3879,9 +3879,9 @@ namespace Janus.Windows.UI.Internal
 			if (byd)
 			{
 				UICommand hotCommand = null;
-				if (F() != null && F().boo != null)
+				if (F() != null && F().Command != null)
 				{
-					hotCommand = cax.boo;
+					hotCommand = cax.Command;
 				}
 				
 				a(e.Graphics, format);
@@ -3953,7 +3953,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (o() != null)
 			{
-				b(e.Graphics, o().bol);
+				b(e.Graphics, o().Bounds);
 			}
 			
 			// The theme renderer is rebuilt on every paint and released at the end.
@@ -4107,7 +4107,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void b(System.Drawing.Graphics graphics, CommandItem item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
 		{
-			if (item.boo.RuntimeDefaultItem && item.boo.IsEnabled)
+			if (item.Command.RuntimeDefaultItem && item.Command.IsEnabled)
 			{
 				itemStyle.FontBold = TriState.True;
 			}
@@ -4128,7 +4128,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (!useThemes || !bzs)
 					{
-						checkStyle = a(item, style, true, item.c(), item.boo.IsInfrequent, true, false);
+						checkStyle = a(item, style, true, item.c(), item.Command.IsInfrequent, true, false);
 					}
 					DrawingHelper.a(graphics, bounds, checkStyle, useThemes && bzs, item.c(), ((ControlItem)item).b());
 				}
@@ -4177,7 +4177,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				
 				System.Drawing.Size imageSize = Size.Empty;
-				bool isChecked = item.boo.IsChecked;
+				bool isChecked = item.Command.IsChecked;
 				
 				if (backColor.IsEmpty)
 				{
@@ -4186,9 +4186,9 @@ namespace Janus.Windows.UI.Internal
 				
 				Color pickerColor;
 				
-				if (item.boo.p() != null)
+				if (item.Command.p() != null)
 				{
-					imageSize = a(v(), item.boo);
+					imageSize = a(v(), item.Command);
 					imageBounds.X += (imageBounds.Width - imageSize.Width) / 2;
 					imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
 					imageBounds.Size = imageSize;
@@ -4199,23 +4199,23 @@ namespace Janus.Windows.UI.Internal
 						isChecked = false;
 					}
 					
-					pickerColor = item.boo.m();
+					pickerColor = item.Command.m();
 					
-					if (!(pickerColor.Equals(Color.Empty)) && item.boo.CommandType == CommandType.ColorPickerCommand)
+					if (!(pickerColor.Equals(Color.Empty)) && item.Command.CommandType == CommandType.ColorPickerCommand)
 					{
 						System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
 						System.Drawing.Imaging.ColorMap colorMap = new System.Drawing.Imaging.ColorMap();
-						colorMap.NewColor = (Color) item.boo.ControlValue;
-						colorMap.OldColor = item.boo.m();
+						colorMap.NewColor = (Color) item.Command.ControlValue;
+						colorMap.OldColor = item.Command.m();
 						attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 						
-						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, attributes);
+						DrawingHelper.a(graphics, item.Command.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, attributes);
 						
 						attributes.Dispose();
 					}
 					else
 					{
-						DrawingHelper.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, (System.Drawing.Imaging.ImageAttributes) null);
+						DrawingHelper.a(graphics, item.Command.p(), (Image) null, -1, (ImageList) null, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, (System.Drawing.Imaging.ImageAttributes) null);
 					}
 				}
 				else
@@ -4226,13 +4226,13 @@ namespace Janus.Windows.UI.Internal
 						view = View.SmallIcons;
 					}
 					
-					ImageList imageList = ImageList(item.boo);
+					ImageList imageList = ImageList(item.Command);
 					Image image = DrawingHelper.csg(imageList, item, view);
 					int imageIndex = DrawingHelper.a(imageList, item, view);
 					
 					if (image != null)
 					{
-						imageSize = a(v(), item.boo);
+						imageSize = a(v(), item.Command);
 						imageBounds.X += (imageBounds.Width - imageSize.Width) / 2;
 						imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
 						imageBounds.Size = imageSize;
@@ -4256,13 +4256,13 @@ namespace Janus.Windows.UI.Internal
 							DrawingHelper.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, hotBounds, BorderStyle.RaisedLight3D);
 						}
 						
-						pickerColor = item.boo.m();
-						if (!(pickerColor.Equals(Color.Empty)) && item.boo.CommandType == CommandType.ColorPickerCommand)
+						pickerColor = item.Command.m();
+						if (!(pickerColor.Equals(Color.Empty)) && item.Command.CommandType == CommandType.ColorPickerCommand)
 						{
 							System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
 							System.Drawing.Imaging.ColorMap colorMap = new System.Drawing.Imaging.ColorMap();
-							colorMap.NewColor = (Color) item.boo.ControlValue;
-							colorMap.OldColor = item.boo.m();
+							colorMap.NewColor = (Color) item.Command.ControlValue;
+							colorMap.OldColor = item.Command.m();
 							attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
 							
 							DrawingHelper.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((ControlItem)item).b(), item.c() || item.d(), false, backColor, visualStyle, useThemes, attributes);
@@ -4326,7 +4326,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				
-				if (item.boo.IsParent)
+				if (item.Command.IsParent)
 				{
 					if (bzp)
 					{
@@ -4345,11 +4345,11 @@ namespace Janus.Windows.UI.Internal
 						System.Drawing.Rectangle arrowBounds;
 						if (!useThemes || !bzs)
 						{
-							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 19, item.bol.Y, 17, item.bol.Height);
+							arrowBounds = new System.Drawing.Rectangle(item.Bounds.Right - 19, item.Bounds.Y, 17, item.Bounds.Height);
 						}
 						else
 						{
-							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
+							arrowBounds = new System.Drawing.Rectangle(item.Bounds.Right - 17, item.Bounds.Y, 17, item.Bounds.Height);
 						}
 						
 						if (!((ControlItem)item).b() && visualStyle == VisualStyle.Standard)
@@ -4379,11 +4379,11 @@ namespace Janus.Windows.UI.Internal
 						System.Drawing.Rectangle arrowBounds;
 						if (!useThemes || !bzs)
 						{
-							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 19, item.bol.Y, 17, item.bol.Height);
+							arrowBounds = new System.Drawing.Rectangle(item.Bounds.Right - 19, item.Bounds.Y, 17, item.Bounds.Height);
 						}
 						else
 						{
-							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
+							arrowBounds = new System.Drawing.Rectangle(item.Bounds.Right - 17, item.Bounds.Y, 17, item.Bounds.Height);
 						}
 						
 						if (!((ControlItem)item).b() && visualStyle == VisualStyle.Standard)
@@ -4461,7 +4461,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(Graphics graphics, ControlItem button, UIFormatStyle style, bool imageAreaPainted)
 		{
-			Brush backBrush = style.a(button.bol);
+			Brush backBrush = style.a(button.Bounds);
 			if (style.ForeColor.IsEmpty)
 			{
 				style.ForeColor = SystemColors.ControlText;
@@ -4471,7 +4471,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(System.Drawing.Graphics graphics, ControlItem button, Brush backBrush, Color backColor, Color borderColor, Color foreColor, bool imageAreaPainted)
 		{
-			System.Drawing.Rectangle bounds = button.bol;
+			System.Drawing.Rectangle bounds = button.Bounds;
 			
 			if (backBrush != null)
 			{
@@ -4545,7 +4545,7 @@ namespace Janus.Windows.UI.Internal
 				
 				if (visualStyle == VisualStyle.Office2003)
 				{
-					System.Drawing.Rectangle circleBounds = button.bol;
+					System.Drawing.Rectangle circleBounds = button.Bounds;
 					circleBounds.Inflate(0, -2);
 					a(graphics, circleBounds, button.c(), image);
 					return;
@@ -4562,7 +4562,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (image != null)
 			{
-				bounds = button.bol;
+				bounds = button.Bounds;
 				
 				DrawingHelper.a(graphics, image, bounds, foreColor);
 			}
@@ -4834,7 +4834,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (E() != null)
 				{
-					return E().boo;
+					return E().Command;
 				}
 				return null;
 			}
@@ -4911,7 +4911,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					H();
 					
-					if (cax.boo.Control != null && cax.boo.Control.ContainsFocus)
+					if (cax.Command.Control != null && cax.Command.Control.ContainsFocus)
 					{
 						return;
 					}
@@ -4922,7 +4922,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						B();
 					}
-					cax.boo.OnMouseLeave();
+					cax.Command.OnMouseLeave();
 				}
 				
 				cax = item;
@@ -4930,15 +4930,15 @@ namespace Janus.Windows.UI.Internal
 				if (cax != null)
 				{
 					// Disabled commands still raise their hover event but do not become hot.
-					if (cax.boo != null && !cax.boo.IsEnabled)
+					if (cax.Command != null && !cax.Command.IsEnabled)
 					{
-						cax.boo.OnHover();
+						cax.Command.OnHover();
 						return;
 					}
 					
-					if (cax.boo.ToolTipText.Length > 0)
+					if (cax.Command.ToolTipText.Length > 0)
 					{
-						a(cax.boo.ToolTipText);
+						a(cax.Command.ToolTipText);
 					}
 					
 					if (ChildMenu != null && item != null)
@@ -4947,7 +4947,7 @@ namespace Janus.Windows.UI.Internal
 						{
 							// Moving to another item while a different submenu is open starts the
 							// 400 ms close timer; returning to its item cancels it.
-							if (cap.parentItem != null && cap.parentItem.boo != item.boo)
+							if (cap.parentItem != null && cap.parentItem.Command != item.Command)
 							{
 								c(400);
 							}
@@ -4974,9 +4974,9 @@ namespace Janus.Windows.UI.Internal
 						}
 					}
 					
-					if (cax.boo != null)
+					if (cax.Command != null)
 					{
-						cax.boo.OnHover();
+						cax.Command.OnHover();
 					}
 					
 					cax.c(true);
@@ -5218,7 +5218,7 @@ namespace Janus.Windows.UI.Internal
 		private void g(object sender, System.EventArgs e)
 		{
 			B();
-			if (cax != null && cax.boo.IsParent)
+			if (cax != null && cax.Command.IsParent)
 			{
 				a(cax, false);
 				return;
@@ -5231,11 +5231,11 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal void a(CommandItem item, bool selectFirst)
 		{
-			if (ChildMenu == null || ChildMenu.parentItem.boo != item.boo)
+			if (ChildMenu == null || ChildMenu.parentItem.Command != item.Command)
 			{
-				UIPopupSettings popupSettings = this.popupSettings.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
+				UIPopupSettings popupSettings = this.popupSettings.Combine(item.Command.RuntimePopupSettings, (UIStateStyles) null);
 				
-				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, isPopup);
+				PopupMenuControl childMenu = new PopupMenuControl(item.Command.Commands, item, this, popupSettings, isPopup);
 				
 				childMenu.byh = false;
 				childMenu.byv = false;
@@ -5243,7 +5243,7 @@ namespace Janus.Windows.UI.Internal
 				ChildMenu = childMenu;
 				
 				childMenu.byc = selectFirst;
-				childMenu.b(PointToScreen(item.bol.Location));
+				childMenu.b(PointToScreen(item.Bounds.Location));
 			}
 		}
 		
@@ -5266,7 +5266,7 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (CommandItem candidate in items)
 			{
-				if (!candidate.boo.S() && this.a(command.Key, candidate.boo))
+				if (!candidate.Command.S() && this.a(command.Key, candidate.Command))
 				{
 					item = candidate;
 					break;
@@ -5275,14 +5275,14 @@ namespace Janus.Windows.UI.Internal
 			
 			if (item != null)
 			{
-				UIPopupSettings popupSettings = this.popupSettings.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
+				UIPopupSettings popupSettings = this.popupSettings.Combine(item.Command.RuntimePopupSettings, (UIStateStyles) null);
 				
-				PopupMenuControl childMenu = new PopupMenuControl(item.boo.Commands, item, this, popupSettings, isPopup);
+				PopupMenuControl childMenu = new PopupMenuControl(item.Command.Commands, item, this, popupSettings, isPopup);
 				childMenu.byh = false;
 				
 				ChildMenu = childMenu;
 				childMenu.byc = true;
-				childMenu.a(command, PointToScreen(item.bol.Location));
+				childMenu.a(command, PointToScreen(item.Bounds.Location));
 			}
 		}
 		
@@ -5360,9 +5360,9 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (cax !=  null && cax.boo.Control != null && cax.boo.Control.ContainsFocus)
+					if (cax !=  null && cax.Command.Control != null && cax.Command.Control.ContainsFocus)
 					{
-						bzi = cax.boo;
+						bzi = cax.Command;
 						cax = null;
 					}
 					

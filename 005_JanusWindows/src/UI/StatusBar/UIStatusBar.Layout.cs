@@ -71,7 +71,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 
 			if (_resizeGrip != null)
-				_resizeGrip.bol = new Rectangle(this.ClientRectangle.Right - 19, this.ClientRectangle.Top, 19, this.ClientRectangle.Height);
+				_resizeGrip.Bounds = new Rectangle(this.ClientRectangle.Right - 19, this.ClientRectangle.Top, 19, this.ClientRectangle.Height);
 			licensed = false;
 		}
 

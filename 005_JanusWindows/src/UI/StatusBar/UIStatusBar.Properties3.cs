@@ -32,7 +32,7 @@ namespace Janus.Windows.UI.StatusBar
 				if (_resizeGrip != null)
 				{
 					Point point = PointToClient(System.Windows.Forms.Cursor.Position);
-					if (_resizeGrip.bol.Contains(point))
+					if (_resizeGrip.Bounds.Contains(point))
 						return System.Windows.Forms.Cursors.SizeNWSE;
 				}
 
@@ -351,7 +351,7 @@ namespace Janus.Windows.UI.StatusBar
 			
 			// Only a press inside the grip starts a drag. The screen position and the parent's
 			// current size are recorded for OnMouseMove and Escape.
-			if(this._resizeGrip != null && _resizeGrip.bol.Contains(e.X, e.Y))
+			if(this._resizeGrip != null && _resizeGrip.Bounds.Contains(e.X, e.Y))
 			{
 				_windowLocation = System.Windows.Forms.Cursor.Position;
 				_windowSize = DrawingHelper.b(this).Size;

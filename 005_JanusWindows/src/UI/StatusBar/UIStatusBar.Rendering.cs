@@ -52,7 +52,7 @@ namespace Janus.Windows.UI.StatusBar
 		private void DrawGrip(Graphics g, UIFormatStyle defaultStyle)
 		{
 			// The grip background is inset 2 px from the left and 3 px from the top.
-			Rectangle gripRectangle = _resizeGrip.bol;
+			Rectangle gripRectangle = _resizeGrip.Bounds;
 			gripRectangle.Y += 3;
 			gripRectangle.X += 2;
 			gripRectangle.Height -= 3;
@@ -64,7 +64,7 @@ namespace Janus.Windows.UI.StatusBar
 
 			// Shrinking by one pixel makes Right - 1 and Bottom - 1 land on the last pixel inside
 			// the grip.
-			Rectangle gr = _resizeGrip.bol;
+			Rectangle gr = _resizeGrip.Bounds;
 			gr.Width -= 1;
 			gr.Height -= 1;
 
@@ -274,7 +274,7 @@ namespace Janus.Windows.UI.StatusBar
 				Rectangle clipRectangle = this.ClientRectangle;
 				// The clip ends one pixel past the grip's left edge, so panels that reach under
 				// the grip are cut off there.
-				clipRectangle.Width = _resizeGrip.bol.Left + 1;
+				clipRectangle.Width = _resizeGrip.Bounds.Left + 1;
 
 				resizeGripClip = new Region(clipRectangle);
 				oldClip = e.Graphics.Clip;
@@ -310,7 +310,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (_resizeGrip != null)
 			{
 				if (themedPainter != null)
-					themedPainter.DrawGripper(e.Graphics, _resizeGrip.bol);
+					themedPainter.DrawGripper(e.Graphics, _resizeGrip.Bounds);
 				else
 					this.DrawGrip(e.Graphics, statusBarDefaultStyle);
 			}

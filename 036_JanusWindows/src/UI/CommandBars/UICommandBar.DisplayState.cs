@@ -897,9 +897,9 @@ namespace Janus.Windows.UI.CommandBars
             // or command. With a popup open, the command's a(reason) decides. On true the popup is
             // dropped through PopupMenu, which disposes it. On false the popup stays and the false
             // result stops ShowInternalPopup from opening another.
-            if (aaa != null && aaa.aml != null && aaa.aml.cdo != null)
+            if (aaa != null && aaa.aml != null && aaa.aml.Command != null)
             {
-                UICommand currentPopup = aaa.aml.cdo;
+                UICommand currentPopup = aaa.aml.Command;
                 if (currentPopup.a(reason))
                 {
                     PopupMenu = null;
@@ -1114,7 +1114,7 @@ namespace Janus.Windows.UI.CommandBars
             if (element != null)
             {
                 if (!ContainsFocus)
-                    SetToolTip(element.cdo, element);
+                    SetToolTip(element.Command, element);
             }
             else if (aai.Length <= 0)
                 ClearToolTip();
@@ -1166,12 +1166,12 @@ namespace Janus.Windows.UI.CommandBars
             // Rebuilds the text from the current element's command. When CommandManager asks for
             // it, the formatted shortcut is appended in brackets after a space. Only an existing
             // tooltip is updated; none is created here.
-            if (aaj != null && aaj.cdo != null)
+            if (aaj != null && aaj.Command != null)
             {
-                aai = aaj.cdo.ToolTipText;
+                aai = aaj.Command.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
-                    aaj.cdo.Shortcut != Shortcut.None)
-                    aai += " (" + JanusShortcutHandler.GetShortcutString(aaj.cdo.Shortcut) + ")";
+                    aaj.Command.Shortcut != Shortcut.None)
+                    aai += " (" + JanusShortcutHandler.GetShortcutString(aaj.Command.Shortcut) + ")";
 
                 if (aag != null)
                 {
@@ -1269,7 +1269,7 @@ namespace Janus.Windows.UI.CommandBars
                     return aaa.SelectedCommand;
 
                 if (aak != null)
-                    return aak.cdo;
+                    return aak.Command;
 
                 return null;
             }
@@ -1289,10 +1289,10 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (value == null)
                         return;
-                    if (aak != null && aak.cdo != null &&
-                        value.cdo != null &&
-                        value.cdo.Key == aak.cdo.Key &&
-                        value.cdo.Q() == aak.cdo.Q())
+                    if (aak != null && aak.Command != null &&
+                        value.Command != null &&
+                        value.Command.Key == aak.Command.Key &&
+                        value.Command.Q() == aak.Command.Q())
                         return;
                 }
 
@@ -1309,8 +1309,8 @@ namespace Janus.Windows.UI.CommandBars
 
                     aak.c(false);
 
-                    if (aak.cdo != null)
-                        aak.cdo.OnMouseLeave();
+                    if (aak.Command != null)
+                        aak.Command.OnMouseLeave();
                 }
 
                 aak = value;
@@ -1319,26 +1319,26 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // A disabled command only raises its hover, and the method returns. The
                     // element is stored as focused but is not highlighted and opens no popup.
-                    if (aak.cdo != null && !aak.cdo.IsEnabled)
+                    if (aak.Command != null && !aak.Command.IsEnabled)
                     {
-                        aak.cdo.OnHover();
+                        aak.Command.OnHover();
                         return;
                     }
-                    if (aak != SelectedElement && aak.cdo != null)
+                    if (aak != SelectedElement && aak.Command != null)
                     {
                         // Highlighting applies only to an element other than the selected one, and
                         // only when its command's X() is true or isHorizontal is false. The second case
                         // covers every command on a bar docked Left or Right.
-                        if (aak.cdo.X() || !isHorizontal)
+                        if (aak.Command.X() || !isHorizontal)
                             aak.c(true);
                     }
-                    aak.cdo.OnHover();
+                    aak.Command.OnHover();
 
                     // With yf set, focusing a parent command opens its popup unless one for this
                     // element is already open. Focusing any other command closes the open popup.
                     if (yf)
                     {
-                        if (aak.cdo.IsParent)
+                        if (aak.Command.IsParent)
                         {
                             if (PopupMenu != null && PopupMenu.aml == aak)
                                 return;
@@ -1364,13 +1364,13 @@ namespace Janus.Windows.UI.CommandBars
             if (ClosePopup(CommandCloseReason.CommandFocused))
             {
                 SelectedElement = element;
-                UIPopupSettings popupSettings = GetPopupSettings(element.cdo);
-                Janus.Windows.UI.Internal.PopupMenuControl popupMenu = new Janus.Windows.UI.Internal.PopupMenuControl(element.cdo.Commands, element, this, popupSettings, true);
+                UIPopupSettings popupSettings = GetPopupSettings(element.Command);
+                Janus.Windows.UI.Internal.PopupMenuControl popupMenu = new Janus.Windows.UI.Internal.PopupMenuControl(element.Command.Commands, element, this, popupSettings, true);
                 popupMenu.Horizontal = isHorizontal;
                 popupMenu.byc = yi;
                 yi = animateState;
                 PopupMenu = popupMenu;
-                popupMenu.b(PointToScreen(element.cdl.Location));
+                popupMenu.b(PointToScreen(element.Bounds.Location));
             }
         }
         #endregion
@@ -1584,14 +1584,14 @@ namespace Janus.Windows.UI.CommandBars
         #region UICommandBar - Image and Text Positioning
         private void GetCommandRegionContentAlignment(IUIElement element, ContentAlignment alignment, Size size)
         {
-            // Replaces element.cdi with a rectangle of the given size aligned inside the old cdi,
+            // Replaces element.ImageBounds with a rectangle of the given size aligned inside the old cdi,
             // keeping a 2-pixel inset from whichever edge it is aligned to; nothing is returned.
             // For example, cdi (10, 20, 40, 30) with size 16 x 16 and MiddleCenter gives x 10 +
             // (40 - 16) / 2 = 22, y 20 + (30 - 16) / 2 = 27 and a new cdi of (22, 27, 16, 16).
-            int x = element.cdi.X;
-            int y = element.cdi.Y;
-            int cx = element.cdi.Width;
-            int cy = element.cdi.Height;
+            int x = element.ImageBounds.X;
+            int y = element.ImageBounds.Y;
+            int cx = element.ImageBounds.Width;
+            int cy = element.ImageBounds.Height;
 
             switch (alignment)
             {
@@ -1637,7 +1637,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The old cdi is overwritten, so a second call aligns within the already shrunk
             // rectangle rather than the original area.
-            element.cdi = new Rectangle(x, y, size.Width, size.Height);
+            element.ImageBounds = new Rectangle(x, y, size.Width, size.Height);
         }
         #endregion
     }

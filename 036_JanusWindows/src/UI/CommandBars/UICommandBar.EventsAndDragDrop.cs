@@ -277,16 +277,16 @@ namespace Janus.Windows.UI.CommandBars
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
             // which P() is true. Otherwise, unless abi is set, a double-click inside grip's bounds
             // sets Width or Height, depending on isHorizontal, to al().
-            if (elm != null && elm.cdo.IsParent)
+            if (elm != null && elm.Command.IsParent)
             {
                 // launch command
-                foreach (UICommand command in elm.cdo.Commands)
+                foreach (UICommand command in elm.Command.Commands)
                     if (command.IsEnabled && command.IsVisible && command.RuntimeDefaultItem)
                         command.InvokeOnClick();
             }
             else if (!this.abi)
             {
-                if (this.grip != null && this.grip.cdl.Contains(p))
+                if (this.grip != null && this.grip.Bounds.Contains(p))
                 {
                     if (this.isHorizontal)
                         this.Width = this.al();
@@ -350,7 +350,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.abq.MouseDown || e.Button == MouseButtons.None)
                 {
-                    if (this.abq.cdl.Contains(e.X, e.Y))
+                    if (this.abq.Bounds.Contains(e.X, e.Y))
                     {
                         this.ay();
                         this.SetToolTip(this.q(), this.abq);
@@ -610,33 +610,33 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.isHorizontal)
                 {
-                    if (pt.X > elm.cdl.Left + elm.cdl.Width / 2)
+                    if (pt.X > elm.Bounds.Left + elm.Bounds.Width / 2)
                         inverted = true;
                     else
                         inverted = false;
                 }
                 else
                 {
-                    if (pt.Y > elm.cdl.Top + elm.cdl.Height / 2)
+                    if (pt.Y > elm.Bounds.Top + elm.Bounds.Height / 2)
                         inverted = true;
                     else
                         inverted = false;
                 }
 
-                // When cdo.ag() holds, the index moves past the cell on the far half and before it
+                // When Command.ag() holds, the index moves past the cell on the far half and before it
                 // on the near half, and inverted flips. For example, 5 becomes 6 with inverted
                 // false, or 4 with inverted true.
-                if (elm.cdo.ag())
+                if (elm.Command.ag())
                 {
-                    // cdg is kept as the index when cdo is null.
+                    // cdg is kept as the index when Command is null.
                     index = elm.cdg;
 
-                    if (elm.cdo != null)
+                    if (elm.Command != null)
                     {
                         if (isdrag)
-                            index = this.Commands.IndexOf(elm.cdo);
+                            index = this.Commands.IndexOf(elm.Command);
                         else
-                            index = this.g(elm.cdo);
+                            index = this.g(elm.Command);
                     }
 
                     if (inverted)
@@ -654,12 +654,12 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     index = elm.cdg;
 
-                    if (elm.cdo != null)
+                    if (elm.Command != null)
                     {
                         if (isdrag)
-                            index = this.Commands.IndexOf(elm.cdo);
+                            index = this.Commands.IndexOf(elm.Command);
                         else
-                            index = this.g(elm.cdo);
+                            index = this.g(elm.Command);
                     }
                 }
             }
@@ -667,7 +667,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // With no cell, a point inside grip maps to index 0. When grip is null, the first 15
                 // pixels of the client area along the same axis map to index 0 instead.
-                if (this.grip.cdl.Contains(pt.X, pt.Y))
+                if (this.grip.Bounds.Contains(pt.X, pt.Y))
                 {
                     index = 0;
                     inverted = false;
@@ -689,7 +689,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // A point on abq that found no index targets the last command with inverted set, so
             // callers place the drop after it.
-            if (this.abq != null && index < 0 && this.abq.cdl.Contains(pt.X, pt.Y))
+            if (this.abq != null && index < 0 && this.abq.Bounds.Contains(pt.X, pt.Y))
             {
                 index = this.Commands.Count - 1;
                 inverted = true;
@@ -759,14 +759,14 @@ namespace Janus.Windows.UI.CommandBars
                 // A popup opens only for a parent cell that is not the dragged command and does
                 // not share its BaseCommand, whose AllowCustomizeCommands is not False, and that
                 // is not already P()'s aml.
-                if (cell != null && cell.cdo.IsParent && command != cell.cdo.BaseCommand && command.BaseCommand != cell.cdo.BaseCommand)
+                if (cell != null && cell.Command.IsParent && command != cell.Command.BaseCommand && command.BaseCommand != cell.Command.BaseCommand)
                 {
-                    if (cell.cdo.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
+                    if (cell.Command.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
                     {
-                        UIPopupSettings settings = this.GetPopupSettings(cell.cdo);
-                        PopupMenuControl toolbar = new PopupMenuControl(cell.cdo.Commands, cell, this, settings, false);
+                        UIPopupSettings settings = this.GetPopupSettings(cell.Command);
+                        PopupMenuControl toolbar = new PopupMenuControl(cell.Command.Commands, cell, this, settings, false);
                         this.a(toolbar);
-                        toolbar.b(this.PointToScreen(cell.cdl.Location));
+                        toolbar.b(this.PointToScreen(cell.Bounds.Location));
 
                         this.Invalidate();
                     }                    
@@ -928,7 +928,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// A PopupMenuControl found at the point takes the call. Otherwise any popup is closed, and a cell
-        /// whose cdo.ag() is false is selected with elm.IsParent false in force. h opens a popup only
+        /// whose Command.ag() is false is selected with elm.IsParent false in force. h opens a popup only
         /// when elm.IsParent is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
         void ICommandDropTarget.f(Point screen)
@@ -946,11 +946,11 @@ namespace Janus.Windows.UI.CommandBars
 
             Point pt = this.PointToClient(screen);
             CommandItem elm = this.a(pt.X, pt.Y);
-            if (elm != null && !elm.cdo.ag())
+            if (elm != null && !elm.Command.ag())
             {
                 bool old = elm.IsParent;
                 elm.IsParent = false;
-                this.h(elm.cdo);
+                this.h(elm.Command);
                 elm.IsParent = old;
                 this.Invalidate();
                 // Update paints the bar at once instead of waiting for the queued invalidation,
@@ -963,13 +963,13 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Starts a drag at a screen point. A point inside grip creates a CommandBarDragController from the client
         /// point. A PopupMenuControl under the point handles the call and may return a cell. Otherwise a cell
-        /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
+        /// whose Command.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
         CommandItem ICommandDropTarget.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
-            if (this.grip != null && this.grip.cdl.Contains(pt.X, pt.Y))
+            if (this.grip != null && this.grip.Bounds.Contains(pt.X, pt.Y))
             {
                 this.aca = new CommandBarDragController(this.CommandManager, this, pt);
                 return null;
@@ -982,16 +982,16 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             CommandItem elm = this.a(pt.X, pt.Y);
-            if (elm != null && !elm.cdo.ag())
+            if (elm != null && !elm.Command.ag())
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
                 // command, because h also passes the bar to the same call when acd is non-null.
                 this.CommandManager.a((ICommandDropTarget)this);
-                this.h(elm.cdo);
-                Rectangle r = elm.cdl;
+                this.h(elm.Command);
+                Rectangle r = elm.Bounds;
                 r.Location = PointToScreen(r.Location);
                 this.Invalidate();
-                JNSDK drag = new JNSDK(this.yn, elm.cdo, this.Commands, r);
+                JNSDK drag = new JNSDK(this.yn, elm.Command, this.Commands, r);
                 drag.ddb();
             }
             return null;
@@ -1021,13 +1021,13 @@ namespace Janus.Windows.UI.CommandBars
                         CommandItem elm = this.ye.a(this.acd);
                         if (elm != null && elm.IsParent)
                         {
-                            if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
+                            if (elm.Command != null && elm.Command.AllowCustomizeCommands != InheritableBoolean.False)
                             {
                                 UIPopupSettings settings = this.GetPopupSettings(this.acd);
                                 PopupMenuControl toolbar = new PopupMenuControl(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((ICommandDropTarget)toolbar);
-                                toolbar.b(this.PointToScreen(elm.cdl.Location));
+                                toolbar.b(this.PointToScreen(elm.Bounds.Location));
                             }                            
                         }
                         else

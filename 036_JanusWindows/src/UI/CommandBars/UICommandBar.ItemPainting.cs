@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				darkBrush = new SolidBrush(JNSCB.a(ColorName.ControlDark, z()));
 			}
-			Rectangle bounds = item.cdl;
+			Rectangle bounds = item.Bounds;
 			if (vertical)
 			{
 				bounds.Y += 2;
@@ -99,7 +99,7 @@ namespace Janus.Windows.UI.CommandBars
 				a(g, item, isHorizontal);
 				return;
 			}
-			Rectangle bounds = item.cdl;
+			Rectangle bounds = item.Bounds;
 			bounds.Inflate(-1, -1);
 			// With office2007Renderer set, the area is shrunk by one more pixel top and bottom and office2007Renderer draws it, so
 			// the back colour argument is not used on this path.
@@ -240,7 +240,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					GraphicsPath path = new GraphicsPath();
 					path.StartFigure();
-					Rectangle shapeBounds = command.cdl;
+					Rectangle shapeBounds = command.Bounds;
 					Point[] points = new Point[8];
 					LinearGradientMode gradientMode = LinearGradientMode.Vertical;
 					if (isHorizontal)
@@ -393,18 +393,18 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, z())))
 			{
-				g.FillRectangle(brush, command.cdl);
+				g.FillRectangle(brush, command.Bounds);
 			}	
-			if (!command.cdo.Y())
+			if (!command.Command.Y())
 			{
-				CommandStyle commandStyle = d(command.cdo);
+				CommandStyle commandStyle = d(command.Command);
 				if (commandStyle != CommandStyle.Text)
 				{
 					a(g, command, JNSCB.a(ColorName.Highlight, z()));
 				}
 				if (commandStyle != CommandStyle.Image && command.cdk.Length > 0)
 				{
-					format.a(g, command.cdk, command.cdj, font, JNSCB.a(ColorName.HighlightText, z()));
+					format.a(g, command.cdk, command.TextBounds, font, JNSCB.a(ColorName.HighlightText, z()));
 				}
 			}
 		}
@@ -421,26 +421,26 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			// With no drop-down area (cds empty), a pressed button gets a sunken border. A checked
 			// button that is pressed but not hot is first filled with a dotted brush of its back colour.
-			if (command.cds.IsEmpty)
+			if (command.TextBoxRectangle.IsEmpty)
 			{
 				if (pressed)
 				{
-					if (!hot && command.cdo.IsChecked)
+					if (!hot && command.Command.IsChecked)
 					{
 						Brush brush = DrawingHelper.CreateShadowBrush(backColor);
 						if (brush != null)
 						{
-							g.FillRectangle(brush, command.cdl);
+							g.FillRectangle(brush, command.Bounds);
 							brush.Dispose();
 							brush = null;
 						}
 					}
-					JNSCB.a(g, backColor, command.cdl, BorderStyle.SunkenLight3D);
+					JNSCB.a(g, backColor, command.Bounds, BorderStyle.SunkenLight3D);
 					return;
 				}
 				if (hot)
 				{
-					JNSCB.a(g, backColor, command.cdl, BorderStyle.RaisedLight3D);
+					JNSCB.a(g, backColor, command.Bounds, BorderStyle.RaisedLight3D);
 					return;
 				}
 			}
@@ -449,8 +449,8 @@ namespace Janus.Windows.UI.CommandBars
 				// With a drop-down area, the button part is cdl minus the width of cds, which lies
 				// on its right. Example: a cdl width of 40 and a cds width of 12 leave a button
 				// part 28 wide.
-				Rectangle buttonBounds = command.cdl;
-				buttonBounds.Width -= command.cds.Width;
+				Rectangle buttonBounds = command.Bounds;
+				buttonBounds.Width -= command.TextBoxRectangle.Width;
 				if (pressed)
 				{
 					// When e is true, the split is reversed: the button part stays raised and only
@@ -458,10 +458,10 @@ namespace Janus.Windows.UI.CommandBars
 					if (command.e)
 					{
 						JNSCB.a(g, backColor, buttonBounds, BorderStyle.RaisedLight3D);
-						JNSCB.a(g, backColor, command.cds, BorderStyle.SunkenLight3D);
+						JNSCB.a(g, backColor, command.TextBoxRectangle, BorderStyle.SunkenLight3D);
 						return;
 					}
-					if (!hot && command.cdo.IsChecked)
+					if (!hot && command.Command.IsChecked)
 					{
 						Brush brush = DrawingHelper.CreateShadowBrush(backColor);
 						if (brush != null)
@@ -472,13 +472,13 @@ namespace Janus.Windows.UI.CommandBars
 						}
 					}
 					JNSCB.a(g, backColor, buttonBounds, BorderStyle.SunkenLight3D);
-					JNSCB.a(g, backColor, command.cds, BorderStyle.RaisedLight3D);
+					JNSCB.a(g, backColor, command.TextBoxRectangle, BorderStyle.RaisedLight3D);
 					return;
 				}
 				if (hot)
 				{
 					JNSCB.a(g, backColor, buttonBounds, BorderStyle.RaisedLight3D);
-					JNSCB.a(g, backColor, command.cds, BorderStyle.RaisedLight3D);
+					JNSCB.a(g, backColor, command.TextBoxRectangle, BorderStyle.RaisedLight3D);
 				}
 			}
 		}
@@ -490,7 +490,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (aU() != null)
 			{
-				Rectangle bounds = aU().cdl;
+				Rectangle bounds = aU().Bounds;
 				Pen pen = new Pen(Color.Black, 2);
 				JNSCB.a(g, pen, bounds);
 				pen.Dispose();
@@ -518,13 +518,13 @@ namespace Janus.Windows.UI.CommandBars
 					// Y.
 					if (I())
 					{
-						position += grip.cdl.Width;
-						length = grip.cdl.Height;
+						position += grip.Bounds.Width;
+						length = grip.Bounds.Height;
 					}
 					else
 					{
-						position += grip.cdl.Height;
-						length = grip.cdl.Width;
+						position += grip.Bounds.Height;
+						length = grip.Bounds.Width;
 					}
 				}
 			}
@@ -544,54 +544,54 @@ namespace Janus.Windows.UI.CommandBars
 				if (acc < ye.Count - 1)
 				{
 					CommandItem nextCommand = (CommandItem)ye.a(acc + 1);
-					if (!nextCommand.cdo.ag())
+					if (!nextCommand.Command.ag())
 					{
 						if (I())
 						{
-							position = nextCommand.cdl.Left;
-							length = nextCommand.cdl.Height;
+							position = nextCommand.Bounds.Left;
+							length = nextCommand.Bounds.Height;
 						}
 						else
 						{
-							position = nextCommand.cdl.Top;
-							length = nextCommand.cdl.Width;
+							position = nextCommand.Bounds.Top;
+							length = nextCommand.Bounds.Width;
 						}
 					}
 					else if (I())
 					{
-						position = command.cdl.Right;
-						length = command.cdl.Height;
+						position = command.Bounds.Right;
+						length = command.Bounds.Height;
 					}
 					else
 					{
-						position = command.cdl.Bottom;
-						length = command.cdl.Width;
+						position = command.Bounds.Bottom;
+						length = command.Bounds.Width;
 					}
 				}
 				else if (I())
 				{
 					// After the last command, the marker is moved back 6 pixels so that its
 					// 7-pixel caps stay inside that command.
-					position = command.cdl.Right - 6;
-					length = command.cdl.Height;
+					position = command.Bounds.Right - 6;
+					length = command.Bounds.Height;
 				}
 				else
 				{
-					position = command.cdl.Bottom - 6;
-					length = command.cdl.Width;
+					position = command.Bounds.Bottom - 6;
+					length = command.Bounds.Width;
 				}
 			}
 			else if (command != null)
 			{
 				if (I())
 				{
-					position = command.cdl.Left;
-					length = command.cdl.Height;
+					position = command.Bounds.Left;
+					length = command.Bounds.Height;
 				}
 				else
 				{
-					position = command.cdl.Top;
-					length = command.cdl.Width;
+					position = command.Bounds.Top;
+					length = command.Bounds.Width;
 				}
 			}
 			Color lineColor = JNSCB.a(ColorName.Control, z());
@@ -602,8 +602,8 @@ namespace Janus.Windows.UI.CommandBars
 				int height = ClientRectangle.Height - 3;
 				if (command != null)
 				{
-					top = command.cdl.Y;
-					height = command.cdl.Height;
+					top = command.Bounds.Y;
+					height = command.Bounds.Height;
 				}
 				// The marker's extent always comes from the length found above. Its cross-axis
 				// start comes from the command when there is one, otherwise from the client area.
@@ -629,8 +629,8 @@ namespace Janus.Windows.UI.CommandBars
 				int width = ClientRectangle.Width - 3;
 				if (command != null)
 				{
-					left = command.cdl.X;
-					width = command.cdl.Width;
+					left = command.Bounds.X;
+					width = command.Bounds.Width;
 				}
 				width = length;
 				Point screenPoint = PointToScreen(new Point(left, position));
@@ -654,10 +654,10 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (office2007Renderer != null && !w())
 			{
-				office2007Renderer.b(g, command.cdl, !horizontal);
+				office2007Renderer.b(g, command.Bounds, !horizontal);
 				return;
 			}
-			Rectangle bounds = command.cdl;
+			Rectangle bounds = command.Bounds;
 			if (office2007Renderer == null)
 			{
 				JNSCB.a(g, style, bounds, bounds);
@@ -810,28 +810,28 @@ namespace Janus.Windows.UI.CommandBars
 		internal void a(Graphics g, Office2007Renderer painter, CommandItem command, ImagesState stateStyles, TextFormat format, Rectangle paintBounds)
 		{
 			// A command is pushed when d() or IsChecked is true, or when it is aaf.
-			bool pushed = command.d() || command.cdo.IsChecked;
+			bool pushed = command.d() || command.Command.IsChecked;
 			if (!pushed && aaf == command)
 			{
 				pushed = true;
 			}
-			ImagesState commandStyles = stateStyles.a(command.cdo.ac());
+			ImagesState commandStyles = stateStyles.a(command.Command.ac());
 			bool hot = command.c();
 			// A parent command whose popup is currently open (P().aml) is not drawn hot.
-			if (hot && command.cdo.IsParent && P() != null && P().aml == command)
+			if (hot && command.Command.IsParent && P() != null && P().aml == command)
 			{
 				hot = false;
 			}
 			// The pushed look is applied only to non-parent or checked commands. b() false marks
 			// the disabled drawing used at 834 and 873.
-			UIFormatStyle style = GetFormatStyle(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((ControlItem)command).b(), !command.e);
-			if (command.cdo.ag())
+			UIFormatStyle style = GetFormatStyle(commandStyles, hot, pushed && (!command.Command.IsParent || command.Command.IsChecked), ((ControlItem)command).b(), !command.e);
+			if (command.Command.ag())
 			{
 				a(g, command, style, !isHorizontal);
 				style.czo();
 				return;
 			}
-			a(ref format, command.cdo);
+			a(ref format, command.Command);
 			if (painter != null)
 			{
                 // A menu painter with bie draws a hot or pushed item as a highlighted menu item
@@ -848,33 +848,33 @@ namespace Janus.Windows.UI.CommandBars
 				else if (painter.bie)
 				{
 					bool highlighted = command.c() || command.e;
-					painter.c(g, command.cdl, ((ControlItem)command).b(), highlighted, command.d(), command.cdo.IsChecked);
-					if (!command.cds.IsEmpty)
+					painter.c(g, command.Bounds, ((ControlItem)command).b(), highlighted, command.d(), command.Command.IsChecked);
+					if (!command.TextBoxRectangle.IsEmpty)
 					{
-						painter.b(g, command.cds, ((ControlItem)command).b(), highlighted, command.e || command.d(), command.cdo.IsChecked);
+						painter.b(g, command.TextBoxRectangle, ((ControlItem)command).b(), highlighted, command.e || command.d(), command.Command.IsChecked);
 					}
 				}
 				else if (((ControlItem)command).b() && (command.c() || pushed))
 				{
 					if (command == aaf)
 					{
-						painter.b(g, command.cdl);
+						painter.b(g, command.Bounds);
 					}
 					else
 					{
-						Rectangle bounds = command.cdl;
+						Rectangle bounds = command.Bounds;
 						// Hosted-control commands, other than ControlPopup and ColorPickerCommand,
 						// have their highlight moved one pixel left.
-						if (command.cdo != null && command.cdo.Control != null && command.cdo.CommandType != CommandType.ControlPopup && command.cdo.CommandType != CommandType.ColorPickerCommand)
+						if (command.Command != null && command.Command.Control != null && command.Command.CommandType != CommandType.ControlPopup && command.Command.CommandType != CommandType.ColorPickerCommand)
 						{
 							bounds.X -= 1;
 						}
 						painter.a(g, bounds, command.c(), pushed, ((ControlItem)command).b(), true, isHorizontal);
-						if (!command.cds.IsEmpty)
+						if (!command.TextBoxRectangle.IsEmpty)
 						{
 							using (Pen pen = new Pen(painter.bhw))
 							{
-								JNSCB.a(g, pen, command.cds);
+								JNSCB.a(g, pen, command.TextBoxRectangle);
 							}	
 						}
 					}
@@ -902,16 +902,16 @@ namespace Janus.Windows.UI.CommandBars
 							activeStyle.BackColorGradient = Color.FromArgb(237, 235, 232);
 						}
 						activeStyle.BackgroundGradientMode = BackgroundGradientMode.Vertical;
-						JNSCB.a(g, activeStyle, paintBounds, command.cdl);
+						JNSCB.a(g, activeStyle, paintBounds, command.Bounds);
 					}
 					else
 					{
-						JNSCB.a(g, style, paintBounds, command.cdl);
+						JNSCB.a(g, style, paintBounds, command.Bounds);
 					}
 				}
 				else
 				{
-					JNSCB.a(g, style, paintBounds, command.cdl);
+					JNSCB.a(g, style, paintBounds, command.Bounds);
 				}
 				if (((ControlItem)command).b())
 				{
@@ -928,10 +928,10 @@ namespace Janus.Windows.UI.CommandBars
 						else
 						{
 							Pen borderPen = new Pen(style.a(command.c(), pushed, z()));
-							JNSCB.a(g, borderPen, command.cdl);
-							if (!command.cds.IsEmpty)
+							JNSCB.a(g, borderPen, command.Bounds);
+							if (!command.TextBoxRectangle.IsEmpty)
 							{
-								JNSCB.a(g, borderPen, command.cds);
+								JNSCB.a(g, borderPen, command.TextBoxRectangle);
 							}
 							borderPen.Dispose();
 							borderPen = null;
@@ -939,7 +939,7 @@ namespace Janus.Windows.UI.CommandBars
 					}
 				}
 			}
-			if (!command.cds.Size.IsEmpty)
+			if (!command.TextBoxRectangle.Size.IsEmpty)
 			{
 				// A disabled command in Standard style draws its arrow with the back colour when
 				// t() is false. Otherwise a pen is used, taking ForeColor first, then GrayText
@@ -951,7 +951,7 @@ namespace Janus.Windows.UI.CommandBars
 					{
 						arrowBackColor = abp;
 					}
-					JNSCB.b(g, JNSCD.PopUpArrow, command.cds, 1, arrowBackColor);
+					JNSCB.b(g, JNSCD.PopUpArrow, command.TextBoxRectangle, 1, arrowBackColor);
 				}
 				else
 				{
@@ -968,7 +968,7 @@ namespace Janus.Windows.UI.CommandBars
 						}
 					}
 					Pen arrowPen = new Pen(arrowColor);
-					JNSCB.b(g, JNSCD.PopUpArrow, command.cds, 1, arrowPen);
+					JNSCB.b(g, JNSCD.PopUpArrow, command.TextBoxRectangle, 1, arrowPen);
 					arrowPen.Dispose();
 					arrowPen = null;
 				}
@@ -984,8 +984,8 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		private void a(Graphics g, CommandItem command, UIFormatStyle style, TextFormat format)
 		{
-			CommandStyle commandStyle = d(command.cdo);
-			if (!command.cdo.Y() || !isHorizontal || command.cdo.RuntimeShowTextInContainers)
+			CommandStyle commandStyle = d(command.Command);
+			if (!command.Command.Y() || !isHorizontal || command.Command.RuntimeShowTextInContainers)
 			{
 				Color backColor = style.BackColor;
 				if (backColor.IsEmpty)
@@ -1011,10 +1011,10 @@ namespace Janus.Windows.UI.CommandBars
 						{
 							abp = JNSCB.a(ColorName.Control, z());
 						}
-						ControlPaint.DrawStringDisabled(g, command.cdk, style.czp(Font), backColor, command.cdj, format.a());
+						ControlPaint.DrawStringDisabled(g, command.cdk, style.czp(Font), backColor, command.TextBounds, format.a());
 						return;
 					}
-					format.a(g, command.cdk, command.cdj, style.czp(Font), style.czq());
+					format.a(g, command.cdk, command.TextBounds, style.czp(Font), style.czq());
 				}
 			}
 		}

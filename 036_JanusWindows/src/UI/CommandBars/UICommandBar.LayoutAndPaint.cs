@@ -99,7 +99,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         // captionWidth adds every measured width, including commands that end up
                         // in the overflow list, and is later stored as LengthMax.
-                        var size = CalculateCommandBounds2(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
+                        var size = CalculateCommandBounds2(g, comData, ref currentCaption, ref rx, currentOffset, comData.Command.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Width;
 
                         if (go)
@@ -118,14 +118,14 @@ namespace Janus.Windows.UI.CommandBars
                                     // ag() true are not put into the overflow list, and a command
                                     // whose Y() is true has its hosted control taken off the bar.
                                     totalWidth = barLength - startOffset;
-                                    if (!comData.cdo.ag())
+                                    if (!comData.Command.ag())
                                     {
                                         this.abm.a((ControlItem)comData);
                                     }
                                     go = false;
-                                    if (comData.cdo.Y())
+                                    if (comData.Command.Y())
                                     {
-                                        DisplayCommand(comData.cdo);
+                                        DisplayCommand(comData.Command);
                                     }
                                     continue;
                                 }
@@ -149,11 +149,11 @@ namespace Janus.Windows.UI.CommandBars
                             // Commands after the first overflow skip measurement checks and all go
                             // to abm, except items with ag() true; any hosted control is removed
                             // from the bar first.
-                            if (!comData.cdo.ag())
+                            if (!comData.Command.ag())
                             {
-                                if (comData.cdo.Y())
+                                if (comData.Command.Y())
                                 {
-                                    DisplayCommand(comData.cdo);
+                                    DisplayCommand(comData.Command);
                                 }
                                 comData.IsParent = comm.IsParent;
                                 this.abm.a((ControlItem)comData);
@@ -177,7 +177,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (ye.Count>0)
                 {
                     CommandItem co = (CommandItem) ye.a(ye.Count - 1);
-                    if (co.cdo.ag())
+                    if (co.Command.ag())
                     {
                         ye.b(co);
                     }
@@ -244,13 +244,13 @@ namespace Janus.Windows.UI.CommandBars
                     // otherwise it is inset 2 pixels with height am()-4.
                     if (w())
                     {
-                        this.abq.cdl = new Rectangle(startOffset,
+                        this.abq.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      startCaption, am() - 2);
                     }
                     else
                     {
-                        this.abq.cdl = new Rectangle(startOffset, currentOffset + 2,
+                        this.abq.Bounds = new Rectangle(startOffset, currentOffset + 2,
                                                      startCaption, am() - 4);
                     }
                     startOffset += startCaption;
@@ -316,13 +316,13 @@ namespace Janus.Windows.UI.CommandBars
                     startOffset = ak() - startCaption;
                     if (w())
                     {
-                        this.abq.cdl = new Rectangle(startOffset,
+                        this.abq.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      startCaption, am() - 2);
                     }
                     else
                     {
-                        this.abq.cdl = new Rectangle(startOffset,
+                        this.abq.Bounds = new Rectangle(startOffset,
                                                      currentOffset + 2,
                                                      startCaption, am() - 4);
                     }
@@ -407,14 +407,14 @@ namespace Janus.Windows.UI.CommandBars
                                     this.dockedRow.ayc.Height < size.Height)
                                 {
                                     totalHeight = barLength - currentOffset;
-                                    if (!comData.cdo.ag())
+                                    if (!comData.Command.ag())
                                     {
                                         this.abm.a((ControlItem)comData);
                                     }
                                     go = false;
-                                    if (comData.cdo.Y())
+                                    if (comData.Command.Y())
                                     {
-                                        this.DisplayCommand(comData.cdo);
+                                        this.DisplayCommand(comData.Command);
                                     }
                                     continue;
                                 }
@@ -429,11 +429,11 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         else
                         {
-                            if (!comData.cdo.ag())
+                            if (!comData.Command.ag())
                             {
-                                if (comData.cdo.Y())
+                                if (comData.Command.Y())
                                 {
-                                    this.DisplayCommand(comData.cdo);
+                                    this.DisplayCommand(comData.Command);
                                 }
 
                                 comData.IsParent = comm.IsParent;
@@ -454,7 +454,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (ye.Count>0)
                 {
                     CommandItem co = (CommandItem) ye.a(ye.Count - 1);
-                    if (co.cdo.ag())
+                    if (co.Command.ag())
                     {
                         ye.b(co);
                     }
@@ -515,13 +515,13 @@ namespace Janus.Windows.UI.CommandBars
                         // otherwise inset 2 pixels with width am()-4.
                         if (w())
                         {
-                            this.abq.cdl = new Rectangle(startOffset,
+                            this.abq.Bounds = new Rectangle(startOffset,
                                                          currentOffset,
                                                          am() - 2, startCaption);
                         }
                         else
                         {
-                            this.abq.cdl = new Rectangle(
+                            this.abq.Bounds = new Rectangle(
                                                          startOffset + 2,
                                                          currentOffset,
                                                          am() - 4, startCaption);
@@ -574,13 +574,13 @@ namespace Janus.Windows.UI.CommandBars
                     currentOffset = ak() - startCaption;
                     if (w())
                     {
-                        this.abq.cdl = new Rectangle(startOffset,
+                        this.abq.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      am() - 2, startCaption);
                     }
                     else
                     {
-                        this.abq.cdl = new Rectangle(startOffset + 2,
+                        this.abq.Bounds = new Rectangle(startOffset + 2,
                                                      currentOffset,
                                                      am() - 4, startCaption);
                     }
@@ -705,7 +705,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     this.grip = new ControlItem(this);
                 }
-                this.grip.cdl = new Rectangle(startOffset, currentOffset, 8,
+                this.grip.Bounds = new Rectangle(startOffset, currentOffset, 8,
                                              this.ClientRectangle.Height - 2);
                 startOffset += 8;
                 captionWidth += 8;
@@ -748,7 +748,7 @@ namespace Janus.Windows.UI.CommandBars
             if (this.grip != null)
             {
                 // The grip height follows the final thickness, which is only known after the pass.
-                this.grip.cdl.Height = am() - 2;
+                this.grip.Bounds.Height = am() - 2;
             }
             // When L().i() is false, a bar hanging past the host's right edge is moved back by e.
             // A bar with no overflow whose Left plus al() crosses that edge gets e(Left).
@@ -766,7 +766,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (W() != null)
             {
-                this.e(this.ye.a(W().cdo));
+                this.e(this.ye.a(W().Command));
             }
 
             // Atasare la Form
@@ -851,23 +851,23 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             if (this.grip != null)
                             {
-                                cd.cdl = new Rectangle(ClientRectangle.Left + grip.cdl.Width, cd.cdl.Top,
-                                                       ClientRectangle.Width - grip.cdl.Width - 4, cd.cdl.Height);
+                                cd.Bounds = new Rectangle(ClientRectangle.Left + grip.Bounds.Width, cd.Bounds.Top,
+                                                       ClientRectangle.Width - grip.Bounds.Width - 4, cd.Bounds.Height);
                             }
                             else
-                                cd.cdl = new Rectangle(ClientRectangle.Left, cd.cdl.Top,
-                                                       ClientRectangle.Width, cd.cdl.Height);
+                                cd.Bounds = new Rectangle(ClientRectangle.Left, cd.Bounds.Top,
+                                                       ClientRectangle.Width, cd.Bounds.Height);
                         }
                         else
                         {
                             if (this.grip != null)
                             {
-                                cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top + grip.cdl.Height,
-                                                       cd.cdl.Width, ClientRectangle.Height - grip.cdl.Height - 4);
+                                cd.Bounds = new Rectangle(cd.Bounds.Left, ClientRectangle.Top + grip.Bounds.Height,
+                                                       cd.Bounds.Width, ClientRectangle.Height - grip.Bounds.Height - 4);
                             }
                             else
-                                cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top,
-                                                       cd.cdl.Width, ClientRectangle.Height);
+                                cd.Bounds = new Rectangle(cd.Bounds.Left, ClientRectangle.Top,
+                                                       cd.Bounds.Width, ClientRectangle.Height);
                         }
 
                         // With a office2007Renderer renderer and w() false, the divider is drawn as a white line
@@ -877,7 +877,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             Pen darkPen = new Pen(Color.FromArgb(216, 210, 189));
                             Pen lightPen = new Pen(Color.White);
-                            Rectangle r = cd.cdl;
+                            Rectangle r = cd.Bounds;
 							if (I())
 							{
 								r.Inflate(-1, 0);
@@ -1307,11 +1307,11 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (isHorizontal)
                     {
-                        cs.Width = this.abq.cdl.Left;
+                        cs.Width = this.abq.Bounds.Left;
                     }
                     else
                     {
-                        cs.Height = this.abq.cdl.Top;
+                        cs.Height = this.abq.Bounds.Top;
                     }
                 }
 
@@ -1327,16 +1327,16 @@ namespace Janus.Windows.UI.CommandBars
                 // previous clip is restored afterwards.
                 if (((ControlItem)rb).a())
                 {
-                    Rectangle inter = Rectangle.Intersect(e.ClipRectangle, rb.cdl);
+                    Rectangle inter = Rectangle.Intersect(e.ClipRectangle, rb.Bounds);
                     if (inter.Width > 0 && inter.Height > 0)
                     {
-                        if (rb.cdo.O().IsEmpty)
+                        if (rb.Command.O().IsEmpty)
                         {
                             this.a(e.Graphics, this.office2007Renderer, rb, drawStates, clip, e.ClipRectangle);
                         }
                         else
                         {
-                            Region cms = new Region(rb.cdl);
+                            Region cms = new Region(rb.Bounds);
                             Region oldcms = e.Graphics.Clip;
                             e.Graphics.Clip = cms;
                             this.a(e.Graphics, this.office2007Renderer, rb, drawStates, clip, e.ClipRectangle);
@@ -1361,7 +1361,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (this.grip != null)
             {
-                Rectangle ct = Rectangle.Intersect(e.ClipRectangle, this.grip.cdl);
+                Rectangle ct = Rectangle.Intersect(e.ClipRectangle, this.grip.Bounds);
                 if (ct.Width > 0 && ct.Height > 0)
                 {
                     this.a(e.Graphics, this.grip, drawStates.FormatStyle.BackColor);
@@ -1370,10 +1370,10 @@ namespace Janus.Windows.UI.CommandBars
 
             if (this.abq != null)
             {
-                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abq.cdl);
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abq.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
-                    this.a(e.Graphics, drawStates, this.abq, this.abq.cdl);
+                    this.a(e.Graphics, drawStates, this.abq, this.abq.Bounds);
                 }
             }
 
@@ -1385,14 +1385,14 @@ namespace Janus.Windows.UI.CommandBars
                     // ac() states.
                     if (!t() || w())
                     {
-                        Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.aaf.cdl);
+                        Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.aaf.Bounds);
                         if (inter.Width > 0 && inter.Height > 0)
                         {
                             if (D() != Janus.Windows.UI.VisualStyle.Standard)
                             {
-                                UIStateStyles states = drawStates.a(this.aaf.cdo.ac());
+                                UIStateStyles states = drawStates.a(this.aaf.Command.ac());
                                 UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);
-                                this.a(e.Graphics, this.aaf.cdl, oldStyle);
+                                this.a(e.Graphics, this.aaf.Bounds, oldStyle);
                                 oldStyle.czo();
                             }
                         }

@@ -533,17 +533,17 @@ namespace Janus.Windows.UI.CommandBars
 
                 }
 
-                // Otherwise the length is added up from parts: the extent of grip.cdl, the extent
+                // Otherwise the length is added up from parts: the extent of grip.Bounds, the extent
                 // of the first item in ye (or 26 when ye is null or empty), a chevron allowance,
                 // and 2.
                 if (grip != null)
                 {
                     if (isHorizontal)
                     {
-                        size += grip.cdl.Width;
+                        size += grip.Bounds.Width;
                     }
                     else
-                        size += grip.cdl.Height;
+                        size += grip.Bounds.Height;
 
                 }
                 if (ye != null && ye.Count > 0)
@@ -551,10 +551,10 @@ namespace Janus.Windows.UI.CommandBars
                     ControlItem tempRect = ye.a(0);
                     if (isHorizontal)
                     {
-                        size += tempRect.cdl.Width;
+                        size += tempRect.Bounds.Width;
                     }
                     else
-                        size += tempRect.cdl.Height;
+                        size += tempRect.Bounds.Height;
                 }
                 else
                     size += 26;
@@ -809,12 +809,12 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // An item whose cdo.ag() is true is stretched to barHeight - 2 before centring,
                 // which leaves it a 1-pixel offset.
-                if (item.cdo != null && item.cdo.ag())
-                    item.cdl.Height = barHeight - 2;
+                if (item.Command != null && item.Command.ag())
+                    item.Bounds.Height = barHeight - 2;
                 // Integer division rounds the offset down. For example, barHeight 26 and item
                 // height 21 give (26 - 21) / 2 = 2.
-                int deltaY = ((barHeight - item.cdl.Height) / 2);
-                item.cdl.Y += deltaY;
+                int deltaY = ((barHeight - item.Bounds.Height) / 2);
+                item.Bounds.Y += deltaY;
                 //Align Standard controls
                 if (item.HostsControl)
                 {
@@ -822,25 +822,25 @@ namespace Janus.Windows.UI.CommandBars
                     // item's right edge and centred vertically in it. deltaY then takes the
                     // control's absolute top, and that value is what the later rectangles are
                     // shifted by.
-                    System.Windows.Forms.Control control = item.cdo.Control;
-                    int deltaX = item.cdl.X + (item.cdl.Width - control.Width - 2);
-                    int deltaYControl = item.cdl.Y + (item.cdl.Height - control.Height) / 2;
+                    System.Windows.Forms.Control control = item.Command.Control;
+                    int deltaX = item.Bounds.X + (item.Bounds.Width - control.Width - 2);
+                    int deltaYControl = item.Bounds.Y + (item.Bounds.Height - control.Height) / 2;
                     Rectangle controlBounds = new Rectangle(deltaX, deltaYControl, control.Width, control.Height);
                     control.Bounds = controlBounds;
                     deltaY = deltaYControl;
                 }
                 // Empty rectangles are left alone, so an item without a split part, image or text
                 // keeps a zero rectangle for it.
-                Size tempSize = item.cds.Size;
+                Size tempSize = item.TextBoxRectangle.Size;
                 if (!tempSize.IsEmpty)
-                    item.cds.Y += deltaY;
+                    item.TextBoxRectangle.Y += deltaY;
 
-                Size imageSize = item.cdi.Size;
+                Size imageSize = item.ImageBounds.Size;
                 if (!imageSize.IsEmpty)
-                    item.cdi.Y += deltaY;
+                    item.ImageBounds.Y += deltaY;
                 //Align texts
-                if (!item.cdj.Size.IsEmpty)
-                    item.cdj.Y += deltaY;
+                if (!item.TextBounds.Size.IsEmpty)
+                    item.TextBounds.Y += deltaY;
             }
 
         }
@@ -853,21 +853,21 @@ namespace Janus.Windows.UI.CommandBars
         {
             foreach (CommandItem item in items)
             {
-                if (item.cdo != null && item.cdo.ag())
-                    item.cdl.Width = barWidth - 2;
+                if (item.Command != null && item.Command.ag())
+                    item.Bounds.Width = barWidth - 2;
                 // For example, barWidth 26 and item width 23 give an offset of (26 - 23) / 2 = 1.
-                int deltaX = ((barWidth - item.cdl.Width) / 2);
-                item.cdl.X += deltaX;
-                Size tempSize = item.cds.Size;
+                int deltaX = ((barWidth - item.Bounds.Width) / 2);
+                item.Bounds.X += deltaX;
+                Size tempSize = item.TextBoxRectangle.Size;
                 if (!tempSize.IsEmpty)
-                    item.cds.X += deltaX;
+                    item.TextBoxRectangle.X += deltaX;
 
-                Size imageSize = item.cdi.Size;
+                Size imageSize = item.ImageBounds.Size;
                 if (!imageSize.IsEmpty)
-                    item.cdi.X += deltaX;
+                    item.ImageBounds.X += deltaX;
                 //Align texts
-                if (!item.cdj.Size.IsEmpty)
-                    item.cdj.X += deltaX;
+                if (!item.TextBounds.Size.IsEmpty)
+                    item.TextBounds.X += deltaX;
             }
         }
         #endregion
@@ -881,7 +881,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void CalculateButtonBounds(Internal.CommandItem rowItem, int startX, int startY, Size imageSize, Size textSize)
         {
-            UICommand command = rowItem.cdo;
+            UICommand command = rowItem.Command;
             TextImageRelation textImageRelation = command.L();
 
             // DefaultValue is resolved from A(): Underneath means the image is above the text, and
@@ -913,34 +913,34 @@ namespace Janus.Windows.UI.CommandBars
             switch (textImageRelation)
             {
                 case TextImageRelation.Overlay:
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, itemHeight);
-                    rowItem.cdi = new Rectangle(startX, startY, itemWidth, itemHeight);
-                    rowItem.cdj = new Rectangle(startX, startY, itemWidth, itemHeight);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, itemHeight);
+                    rowItem.ImageBounds = new Rectangle(startX, startY, itemWidth, itemHeight);
+                    rowItem.TextBounds = new Rectangle(startX, startY, itemWidth, itemHeight);
                     break;
                 case TextImageRelation.ImageAboveText:
-                    rowItem.cdj = new Rectangle(startX, startY + imageSize.Height, itemWidth, textSize.Height);
-                    rowItem.cdi = new Rectangle(startX, startY, itemWidth, imageSize.Height);
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
+                    rowItem.TextBounds = new Rectangle(startX, startY + imageSize.Height, itemWidth, textSize.Height);
+                    rowItem.ImageBounds = new Rectangle(startX, startY, itemWidth, imageSize.Height);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
                     break;
                 // With the example sizes, cdi is 42x20 at startY, cdj starts 2 pixels inside the
                 // image at startY + 18, and cdl is 42 by 35.
                 case TextImageRelation.ImageBeforeText:
-                    rowItem.cdi = new Rectangle(startX, startY, itemWidth, imageSize.Height);
+                    rowItem.ImageBounds = new Rectangle(startX, startY, itemWidth, imageSize.Height);
                     if (!imageSize.IsEmpty)
-                        rowItem.cdj = new Rectangle(startX, startY + imageSize.Height - 2, itemWidth, textSize.Height);
+                        rowItem.TextBounds = new Rectangle(startX, startY + imageSize.Height - 2, itemWidth, textSize.Height);
                     else
-                        rowItem.cdj = new Rectangle(startX, startY, itemWidth, textSize.Height);
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
+                        rowItem.TextBounds = new Rectangle(startX, startY, itemWidth, textSize.Height);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
                     break;
                 case TextImageRelation.TextAboveImage:
-                    rowItem.cdj = new Rectangle(startX, startY, textSize.Width, itemHeight);
-                    rowItem.cdi = new Rectangle(startX + textSize.Width, startY, imageSize.Width, itemHeight);
-                    rowItem.cdl = new Rectangle(startX, startY, imageSize.Width + textSize.Width, itemHeight);
+                    rowItem.TextBounds = new Rectangle(startX, startY, textSize.Width, itemHeight);
+                    rowItem.ImageBounds = new Rectangle(startX + textSize.Width, startY, imageSize.Width, itemHeight);
+                    rowItem.Bounds = new Rectangle(startX, startY, imageSize.Width + textSize.Width, itemHeight);
                     break;
                 case TextImageRelation.TextBeforeImage:
-                    rowItem.cdj = new Rectangle(startX, startY, itemWidth, textSize.Height);
-                    rowItem.cdi = new Rectangle(startX, startY + textSize.Height, itemWidth, imageSize.Height);
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
+                    rowItem.TextBounds = new Rectangle(startX, startY, itemWidth, textSize.Height);
+                    rowItem.ImageBounds = new Rectangle(startX, startY + textSize.Height, itemWidth, imageSize.Height);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
                     break;
             }
             // The image size without the padding is passed on to a(rowItem, command.N(), ...), and
@@ -957,7 +957,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void CalculateButtonBounds2(Internal.CommandItem rowItem, int startX, int startY, Size imageSize, Size textSize)
         {
-            UICommand command = rowItem.cdo;
+            UICommand command = rowItem.Command;
             TextImageRelation textImageRelation = command.L();
 
             if (textImageRelation == TextImageRelation.Default)
@@ -985,32 +985,32 @@ namespace Janus.Windows.UI.CommandBars
             switch (textImageRelation)
             {
                 case TextImageRelation.Overlay:
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, itemHeight);
-                    rowItem.cdi = new Rectangle(startX, startY, itemWidth, itemHeight);
-                    rowItem.cdj = new Rectangle(startX, startY, itemWidth, itemHeight);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, itemHeight);
+                    rowItem.ImageBounds = new Rectangle(startX, startY, itemWidth, itemHeight);
+                    rowItem.TextBounds = new Rectangle(startX, startY, itemWidth, itemHeight);
                     break;
                 case TextImageRelation.ImageAboveText:
-                    rowItem.cdj = new Rectangle(startX, startY + imageSize.Height, itemWidth, textSize.Height);
-                    rowItem.cdi = new Rectangle(startX, startY, itemWidth, imageSize.Height);
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
+                    rowItem.TextBounds = new Rectangle(startX, startY + imageSize.Height, itemWidth, textSize.Height);
+                    rowItem.ImageBounds = new Rectangle(startX, startY, itemWidth, imageSize.Height);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
                     break;
                 case TextImageRelation.ImageBeforeText:
-                    rowItem.cdi = new Rectangle(startX, startY, imageSize.Width, itemHeight);
+                    rowItem.ImageBounds = new Rectangle(startX, startY, imageSize.Width, itemHeight);
                     if (!imageSize.IsEmpty)
-                        rowItem.cdj = new Rectangle(startX + imageSize.Width - 2, startY, textSize.Width, itemHeight);
+                        rowItem.TextBounds = new Rectangle(startX + imageSize.Width - 2, startY, textSize.Width, itemHeight);
                     else
-                        rowItem.cdj = new Rectangle(startX, startY, textSize.Width, itemHeight);
-                    rowItem.cdl = new Rectangle(startX, startY, imageSize.Width + textSize.Width, itemHeight);
+                        rowItem.TextBounds = new Rectangle(startX, startY, textSize.Width, itemHeight);
+                    rowItem.Bounds = new Rectangle(startX, startY, imageSize.Width + textSize.Width, itemHeight);
                     break;
                 case TextImageRelation.TextAboveImage:
-                    rowItem.cdj = new Rectangle(startX, startY, itemWidth, textSize.Height);
-                    rowItem.cdi = new Rectangle(startX, startY + textSize.Height, itemWidth, imageSize.Height);
-                    rowItem.cdl = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
+                    rowItem.TextBounds = new Rectangle(startX, startY, itemWidth, textSize.Height);
+                    rowItem.ImageBounds = new Rectangle(startX, startY + textSize.Height, itemWidth, imageSize.Height);
+                    rowItem.Bounds = new Rectangle(startX, startY, itemWidth, imageSize.Height + textSize.Height);
                     break;
                 case TextImageRelation.TextBeforeImage:
-                    rowItem.cdj = new Rectangle(startX, startY, textSize.Width, itemHeight);
-                    rowItem.cdi = new Rectangle(startX + textSize.Width, startY, imageSize.Width, itemHeight);
-                    rowItem.cdl = new Rectangle(startX, startY, imageSize.Width + textSize.Width, itemHeight);
+                    rowItem.TextBounds = new Rectangle(startX, startY, textSize.Width, itemHeight);
+                    rowItem.ImageBounds = new Rectangle(startX + textSize.Width, startY, imageSize.Width, itemHeight);
+                    rowItem.Bounds = new Rectangle(startX, startY, imageSize.Width + textSize.Width, itemHeight);
                     break;
             }
             if (!imageSize.IsEmpty)
@@ -1034,7 +1034,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal Size CalculateCommandBounds(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, TextFormat textSize, UIFormatStyle formatStyle)
         {
-            UICommand command = item.cdo;
+            UICommand command = item.Command;
             CommandStyle commandStyle = GetStyle(command);
             // With Near alignment the cell starts at startX; with Far it starts at startY.
             bool isForward = align == CommandAlignment.Near;
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.UI.CommandBars
             if (command.ag())
             {
                 item.b(false);
-                item.cdl = new Rectangle(maxSize, vertAlignStart, 0, 6);
+                item.Bounds = new Rectangle(maxSize, vertAlignStart, 0, 6);
             }
             else
             {
@@ -1094,8 +1094,8 @@ namespace Janus.Windows.UI.CommandBars
                 // same column.
                 CalculateButtonBounds(item, maxSize, vertAlignStart, imageSize, stringSize);
             }
-            int itemWidth = item.cdl.Width;
-            int itemHeight = item.cdl.Height;
+            int itemWidth = item.Bounds.Width;
+            int itemHeight = item.Bounds.Height;
             // Every cell except those with ag() true is at least 20 by 20, or 20 by 19 when t() is
             // true and w() is false.
             if (!command.ag())
@@ -1116,12 +1116,12 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (yx && !w())
                 {
-                    item.cds = new Rectangle(maxSize + itemWidth, vertAlignStart, 14, itemHeight);
+                    item.TextBoxRectangle = new Rectangle(maxSize + itemWidth, vertAlignStart, 14, itemHeight);
                     itemWidth += 14;
                 }
                 else
                 {
-                    item.cds = new Rectangle(maxSize + itemWidth, vertAlignStart, 11, itemHeight);
+                    item.TextBoxRectangle = new Rectangle(maxSize + itemWidth, vertAlignStart, 11, itemHeight);
                     itemWidth += 11;
                 }
             }
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.UI.CommandBars
                 itemWidth = size.Width;
                 itemHeight = command.Size.Height;
             }
-            item.cdl = new Rectangle(item.cdl.X, item.cdl.Y, itemWidth, itemHeight);
+            item.Bounds = new Rectangle(item.Bounds.X, item.Bounds.Y, itemWidth, itemHeight);
             // Near alignment advances startX by the item's height.
             if (isForward)
                 startX = startX + itemHeight;
@@ -1144,13 +1144,13 @@ namespace Janus.Windows.UI.CommandBars
                 // startY becomes 178 and every non-empty rectangle moves up 22, so the item ends
                 // at the old start.
                 startY = startY - itemHeight;
-                item.cdl.Y -= itemHeight;
-                if (!item.cdj.IsEmpty)
-                    item.cdj.Y -= itemHeight;
-                if (!item.cdi.IsEmpty)
-                    item.cdi.Y -= itemHeight;
-                if (!item.cds.IsEmpty)
-                    item.cds.Y -= itemHeight;
+                item.Bounds.Y -= itemHeight;
+                if (!item.TextBounds.IsEmpty)
+                    item.TextBounds.Y -= itemHeight;
+                if (!item.ImageBounds.IsEmpty)
+                    item.ImageBounds.Y -= itemHeight;
+                if (!item.TextBoxRectangle.IsEmpty)
+                    item.TextBoxRectangle.Y -= itemHeight;
             }
             return new Size(itemWidth, itemHeight);
         }
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal Size CalculateCommandBounds2(Graphics g, Internal.CommandItem item, ref int startX, ref int startY, int maxSize, CommandAlignment align, TextFormat textSize, UIFormatStyle formatStyle)
         {
-            UICommand command = item.cdo;
+            UICommand command = item.Command;
             CommandStyle commandStyle = GetStyle(command);
             bool isForward = align == CommandAlignment.Near;
             int horizAlignStart = startX;
@@ -1181,7 +1181,7 @@ namespace Janus.Windows.UI.CommandBars
             if (command.ag())
             {
                 item.b(false);
-                item.cdl = new Rectangle(horizAlignStart, maxSize, 6, 0);
+                item.Bounds = new Rectangle(horizAlignStart, maxSize, 6, 0);
             }
             else
             {
@@ -1227,8 +1227,8 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            int itemWidth = item.cdl.Width;
-            int itemHeight = item.cdl.Height;
+            int itemWidth = item.Bounds.Width;
+            int itemHeight = item.Bounds.Height;
             // A command whose Y() is true is marked with HostsControl = true, which tells
             // VerticallyAlignItemsInRow to position its control. The control's width is added to
             // the cell, plus 2 when no image or text took any width.
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.UI.CommandBars
                 int controlHeight = command.Control.Height + 2;
                 if (controlHeight > itemHeight)
                     itemHeight = controlHeight;
-                item.cdl = new Rectangle(horizAlignStart, maxSize, itemWidth, itemHeight);
+                item.Bounds = new Rectangle(horizAlignStart, maxSize, itemWidth, itemHeight);
             }
             if (!command.ag())
             {
@@ -1263,12 +1263,12 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (yx && !w())
                 {
-                    item.cds = new Rectangle(horizAlignStart + itemWidth, maxSize, 14, itemHeight);
+                    item.TextBoxRectangle = new Rectangle(horizAlignStart + itemWidth, maxSize, 14, itemHeight);
                     itemWidth += 14;
                 }
                 else
                 {
-                    item.cds = new Rectangle(horizAlignStart + itemWidth, maxSize, 11, itemHeight);
+                    item.TextBoxRectangle = new Rectangle(horizAlignStart + itemWidth, maxSize, 11, itemHeight);
                     itemWidth += 11;
                 }
             }
@@ -1279,7 +1279,7 @@ namespace Janus.Windows.UI.CommandBars
                 itemWidth = size.Width;
                 itemHeight = command.Size.Height;
             }
-            item.cdl = new Rectangle(item.cdl.X, item.cdl.Y, itemWidth, itemHeight);
+            item.Bounds = new Rectangle(item.Bounds.X, item.Bounds.Y, itemWidth, itemHeight);
             // Near alignment advances startX by the width. Far alignment lowers startY by the
             // width and moves every non-empty rectangle left by the same amount.
             if (isForward)
@@ -1287,13 +1287,13 @@ namespace Janus.Windows.UI.CommandBars
             else
             {
                 startY = startY - itemWidth;
-                item.cdl.X -= itemWidth;
-                if (!item.cdj.IsEmpty)
-                    item.cdj.X -= itemWidth;
-                if (!item.cdi.IsEmpty)
-                    item.cdi.X -= itemWidth;
-                if (!item.cds.IsEmpty)
-                    item.cds.X -= itemWidth;
+                item.Bounds.X -= itemWidth;
+                if (!item.TextBounds.IsEmpty)
+                    item.TextBounds.X -= itemWidth;
+                if (!item.ImageBounds.IsEmpty)
+                    item.ImageBounds.X -= itemWidth;
+                if (!item.TextBoxRectangle.IsEmpty)
+                    item.TextBoxRectangle.X -= itemWidth;
             }
             return new Size(itemWidth, itemHeight);
         }

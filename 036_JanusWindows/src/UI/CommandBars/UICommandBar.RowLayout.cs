@@ -240,12 +240,12 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (horizontal)
                 {
-                    grip.cdl = new Rectangle(left, top, 8, ClientRectangle.Height - 2);
+                    grip.Bounds = new Rectangle(left, top, 8, ClientRectangle.Height - 2);
                     left += 8;
                 }
                 else
                 {
-                    grip.cdl = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
+                    grip.Bounds = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
                     top += 8;
                 }
             }
@@ -440,15 +440,15 @@ namespace Janus.Windows.UI.CommandBars
                     for (int index = group.a().Count - 1; index >= 0; index--)
                     {
                         CommandItem lastItem = (CommandItem)group.a()[index];
-                        if (lastItem.cdo == null || !lastItem.cdo.ag())
+                        if (lastItem.Command == null || !lastItem.Command.ag())
                             break;
                         if (horizontal)
                         {
-                            totalLength -= lastItem.cdl.Width;
+                            totalLength -= lastItem.Bounds.Width;
                         }
                         else
                         {
-                            totalLength -= lastItem.cdl.Height;
+                            totalLength -= lastItem.Bounds.Height;
                         }
 
                         group.a().Remove(lastItem);
@@ -581,11 +581,11 @@ namespace Janus.Windows.UI.CommandBars
                 // axis chosen by isHorizontal.
                 if (isHorizontal)
                 {
-                    grip.cdl.Height = ClientRectangle.Height - 2;
+                    grip.Bounds.Height = ClientRectangle.Height - 2;
                 }
                 else
                 {
-                    grip.cdl.Width = ClientRectangle.Width - 2;
+                    grip.Bounds.Width = ClientRectangle.Width - 2;
                 }
             }
 
@@ -598,22 +598,22 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (w())
                     {
-                        abq.cdl = new Rectangle(ClientRectangle.Right - chevronSize, top, chevronSize, am() - 2);
+                        abq.Bounds = new Rectangle(ClientRectangle.Right - chevronSize, top, chevronSize, am() - 2);
                     }
                     else
                     {
-                        abq.cdl = new Rectangle(ClientRectangle.Right - chevronSize - 2, top + 2, chevronSize, am() - 4);
+                        abq.Bounds = new Rectangle(ClientRectangle.Right - chevronSize - 2, top + 2, chevronSize, am() - 4);
                     }
                 }
                 else
                 {
                     if (w())
                     {
-                        abq.cdl = new Rectangle(left, ClientRectangle.Bottom - chevronSize, am() - 2, chevronSize);
+                        abq.Bounds = new Rectangle(left, ClientRectangle.Bottom - chevronSize, am() - 2, chevronSize);
                     }
                     else
                     {
-                        abq.cdl = new Rectangle(left + 2, ClientRectangle.Bottom - chevronSize - 2, am() - 4, chevronSize);
+                        abq.Bounds = new Rectangle(left + 2, ClientRectangle.Bottom - chevronSize - 2, am() - 4, chevronSize);
                     }
                 }
             }
@@ -699,7 +699,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 CommandItem firstItem = (CommandItem)group.a()[0];
                 bool isSeparator = false;
-                if (firstItem.cdo != null && firstItem.cdo.ag())
+                if (firstItem.Command != null && firstItem.Command.ag())
                     isSeparator = true;
                 if (isSeparator)
                 {
@@ -737,13 +737,13 @@ namespace Janus.Windows.UI.CommandBars
             {
                 CommandItem item = (CommandItem)group.a()[index];
                 bool isSeparator = false;
-                if (item.cdo != null && item.cdo.ag())
+                if (item.Command != null && item.Command.ag())
                     isSeparator = true;
                 int itemLength = 0;
                 if (horizontal)
-                    itemLength = item.cdl.Width;
+                    itemLength = item.Bounds.Width;
                 else
-                    itemLength = item.cdl.Height;
+                    itemLength = item.Bounds.Height;
                 // A leading item whose command has ag() true at the start of an empty row is
                 // dropped from the group without joining the row, but its length still counts as
                 // consumed.
@@ -915,7 +915,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (row.bgr)
                     {
                         CommandItem separatorItem = (CommandItem)row.a()[0];
-                        separatorItem.cdl = new Rectangle(0, height, 0, row.b);
+                        separatorItem.Bounds = new Rectangle(0, height, 0, row.b);
                         rowSize = new System.Drawing.Size(0, row.b);
                     }
                     else
@@ -958,7 +958,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (row.bgr)
                     {
                         CommandItem separatorItem = (CommandItem)row.a()[0];
-                        separatorItem.cdl = new Rectangle(width, 0, row.b, 0);
+                        separatorItem.Bounds = new Rectangle(width, 0, row.b, 0);
                         rowSize = new System.Drawing.Size(row.b, 0);
                     }
                     else
@@ -999,21 +999,21 @@ namespace Janus.Windows.UI.CommandBars
             int height = 22;
             foreach (CommandItem item in row.a())
             {
-                System.Drawing.Rectangle bounds = new Rectangle(item.cdl.X + left, top, item.cdl.Width, item.cdl.Height);
-                item.cdl = bounds;
-                // cds is shifted only for items whose a() is true on non-menu bars, and only when
+                System.Drawing.Rectangle bounds = new Rectangle(item.Bounds.X + left, top, item.Bounds.Width, item.Bounds.Height);
+                item.Bounds = bounds;
+                // TextBoxRectangle is shifted only for items whose a() is true on non-menu bars, and only when
                 // the item has no command or its command is a split button.
                 if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
-                    if (item.cdo == null || item.cdo.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+                    if (item.Command == null || item.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
-                        item.cds = new Rectangle(item.cds.X + left, top, item.cds.Width, item.cds.Height);
+                        item.TextBoxRectangle = new Rectangle(item.TextBoxRectangle.X + left, top, item.TextBoxRectangle.Width, item.TextBoxRectangle.Height);
                     }
                 }
-                System.Drawing.Rectangle imageBounds = new Rectangle(item.cdj.X + left, item.cdj.Y + top, item.cdj.Width, item.cdj.Height);
-                item.cdj = imageBounds;
-                System.Drawing.Rectangle textBounds = new Rectangle(item.cdi.X + left, item.cdi.Top + top, item.cdi.Width, item.cdi.Height);
-                item.cdi = textBounds;
+                System.Drawing.Rectangle imageBounds = new Rectangle(item.TextBounds.X + left, item.TextBounds.Y + top, item.TextBounds.Width, item.TextBounds.Height);
+                item.TextBounds = imageBounds;
+                System.Drawing.Rectangle textBounds = new Rectangle(item.ImageBounds.X + left, item.ImageBounds.Top + top, item.ImageBounds.Width, item.ImageBounds.Height);
+                item.ImageBounds = textBounds;
                 if (bounds.Height > height)
                     height = bounds.Height;
                 left = left + bounds.Width;
@@ -1021,11 +1021,11 @@ namespace Janus.Windows.UI.CommandBars
                 // The hosted control is right-aligned 2 pixels inside the item and centered across
                 // it. For example, an item at y 4 that is 22 tall with a 20-pixel control gives y
                 // = 4+1 = 5. Its Enabled state follows the item.
-                if (item.cdo != null && item.HostsControl)
+                if (item.Command != null && item.HostsControl)
                 {
-                    Control hosted = item.cdo.Control;
-                    int x = item.cdl.Right - hosted.Width - 2;
-                    int y = item.cdl.Y + (item.cdl.Height - hosted.Height) / 2;
+                    Control hosted = item.Command.Control;
+                    int x = item.Bounds.Right - hosted.Width - 2;
+                    int y = item.Bounds.Y + (item.Bounds.Height - hosted.Height) / 2;
                     yd = false;
                     Rectangle hostedBounds = new Rectangle(x, y, hosted.Width, hosted.Height);
                     hosted.Bounds = hostedBounds;
@@ -1061,19 +1061,19 @@ namespace Janus.Windows.UI.CommandBars
             int width = 0;
             foreach (CommandItem item in row.a())
             {
-                System.Drawing.Rectangle bounds = new Rectangle(left, top + item.cdl.Y, item.cdl.Width, item.cdl.Height);
-                item.cdl = bounds;
+                System.Drawing.Rectangle bounds = new Rectangle(left, top + item.Bounds.Y, item.Bounds.Width, item.Bounds.Height);
+                item.Bounds = bounds;
                 if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
-                    if (item.cdo == null || item.cdo.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+                    if (item.Command == null || item.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
-                        item.cds = new Rectangle(left + item.cds.X, item.cds.Y + top, item.cds.Width, item.cds.Height);
+                        item.TextBoxRectangle = new Rectangle(left + item.TextBoxRectangle.X, item.TextBoxRectangle.Y + top, item.TextBoxRectangle.Width, item.TextBoxRectangle.Height);
                     }
                 }
-                System.Drawing.Rectangle imageBounds = new Rectangle(item.cdj.X + left, item.cdj.Y + top, item.cdj.Width, item.cdj.Height);
-                item.cdj = imageBounds;
-                System.Drawing.Rectangle textBounds = new Rectangle(item.cdi.X + left, item.cdi.Top + top, item.cdi.Width, item.cdi.Height);
-                item.cdi = textBounds;
+                System.Drawing.Rectangle imageBounds = new Rectangle(item.TextBounds.X + left, item.TextBounds.Y + top, item.TextBounds.Width, item.TextBounds.Height);
+                item.TextBounds = imageBounds;
+                System.Drawing.Rectangle textBounds = new Rectangle(item.ImageBounds.X + left, item.ImageBounds.Top + top, item.ImageBounds.Width, item.ImageBounds.Height);
+                item.ImageBounds = textBounds;
                 if (bounds.Width > width)
                     width = bounds.Width;
                 top = top + bounds.Height;
@@ -1152,7 +1152,7 @@ namespace Janus.Windows.UI.CommandBars
             // e(item).
             if (CommandManager.H() == this)
             {
-                if (item == null || item.cdo.Control == sender)
+                if (item == null || item.Command.Control == sender)
                 {
                     if (sender is UIComboBase)
                     {
@@ -1275,7 +1275,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 // grip is always an 8-pixel strip along the top in this pass, and its 8 pixels
                 // count toward extraLength.
-                grip.cdl = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
+                grip.Bounds = new Rectangle(left, top, ClientRectangle.Width - 2, 8);
                 top += 8;
                 extraLength += 8;
             }
@@ -1316,7 +1316,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (grip != null)
             {
-                grip.cdl.Width = am() - 2;
+                grip.Bounds.Width = am() - 2;
             }
 
             // When L() exists and L().i() is false, a bar that ends below L().ayc.Bottom is moved
@@ -1338,7 +1338,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The item for W()'s command is looked up again in the rebuilt ye before it is
                 // passed to e.
-                e(ye.a(W().cdo));
+                e(ye.a(W().Command));
             }
         }
 
@@ -1382,9 +1382,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal void f(CommandItem item)
         {
-            Control hosted = item.cdo.Control;
-            int x = item.cdl.Right - hosted.Width - 2;
-            int y = item.cdl.Y + (item.cdl.Height - hosted.Height) / 2;
+            Control hosted = item.Command.Control;
+            int x = item.Bounds.Right - hosted.Width - 2;
+            int y = item.Bounds.Y + (item.Bounds.Height - hosted.Height) / 2;
             System.Drawing.Rectangle bounds = new Rectangle(x, y, hosted.Width, hosted.Height);
             hosted.Enabled = ((ControlItem)item).b();
             hosted.Bounds = bounds;

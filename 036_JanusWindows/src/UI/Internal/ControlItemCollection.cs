@@ -64,7 +64,7 @@ namespace Janus.Windows.UI.Internal
             {
                 foreach (ControlItem _ in List)
                 {
-                    if (_.cdo.Equals(c))
+                    if (_.Command.Equals(c))
                         return _;
                 }
                 return null;

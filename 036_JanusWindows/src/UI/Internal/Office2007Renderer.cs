@@ -1445,7 +1445,7 @@ namespace Janus.Windows.UI.Internal
 		}
 		public void a(Graphics g, ControlItem split)
 		{
-			Rectangle temp = split.cdl;
+			Rectangle temp = split.Bounds;
 			temp.Inflate(-1, -1);
 			Brush b = this.a(true, split.d(), split.c());
 			if (b == null)
@@ -2181,7 +2181,7 @@ namespace Janus.Windows.UI.Internal
 				renderer.DrawBackground(g, leftR);
 			if (dso != null)
 			{
-				Rectangle btnR = dso.cdl;
+				Rectangle btnR = dso.Bounds;
 				JNSCB.a(true, dso.c(), dso.d());
 				btnR.Inflate(-2, -2);
 				f(g, btnR, dso.c(), dso.c() && dso.d(), true);

@@ -194,9 +194,9 @@ namespace Janus.Windows.UI.Internal
 		private UIFormatStyle GetItemFormatStyle(CommandItem item)
 		{
 			UIFormatStyle uIFormatStyle = new UIFormatStyle(this.baseFormatStyle);
-			if (!item.cdo.ac().FormatStyle.a())
+			if (!item.Command.ac().FormatStyle.a())
 			{
-				uIFormatStyle = uIFormatStyle.a(item.cdo.ac().FormatStyle);
+				uIFormatStyle = uIFormatStyle.a(item.Command.ac().FormatStyle);
 			}
 			if (item.d())
 			{
@@ -237,7 +237,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			this.LayoutItem(graphics, item, bounds);
 			this.DrawItemBackground(graphics, item, imageAreaDrawn, uIFormatStyle, Rectangle.Empty);
-			if (item.cdo != null && item.cdo.ag())
+			if (item.Command != null && item.Command.ag())
 			{
 				this.DrawSeparator(graphics, item);
 			}
@@ -256,8 +256,8 @@ namespace Janus.Windows.UI.Internal
 				{
 					System.Drawing.Pen darkPen = new System.Drawing.Pen(JNSCB.a(ColorName.ControlDark, this.colorScheme));
 					System.Drawing.Pen lightPen = new System.Drawing.Pen(ControlPaint.LightLight(JNSCB.a(ColorName.Control, this.colorScheme)));
-					graphics.DrawLine(darkPen, item.cdl.X + 13, item.cdl.Y + 5, item.cdl.Right - 13, item.cdl.Y + 5);
-					graphics.DrawLine(lightPen, item.cdl.X + 13, item.cdl.Y + 6, item.cdl.Right - 13, item.cdl.Y + 6);
+					graphics.DrawLine(darkPen, item.Bounds.X + 13, item.Bounds.Y + 5, item.Bounds.Right - 13, item.Bounds.Y + 5);
+					graphics.DrawLine(lightPen, item.Bounds.X + 13, item.Bounds.Y + 6, item.Bounds.Right - 13, item.Bounds.Y + 6);
 					darkPen.Dispose();
 					lightPen.Dispose();
 					return;
@@ -271,13 +271,13 @@ namespace Janus.Windows.UI.Internal
 				{
 					linePen = new System.Drawing.Pen(JNSCB.a(JNSCB.a(ColorName.ControlDark, this.colorScheme), JNSCB.a(ColorName.Window, this.colorScheme), 0.7f));
 				}
-				graphics.DrawLine(linePen, item.cdl.X + item.cdi.Width + 8, item.cdl.Y + 1, item.cdl.Right, item.cdl.Y + 1);
+				graphics.DrawLine(linePen, item.Bounds.X + item.ImageBounds.Width + 8, item.Bounds.Y + 1, item.Bounds.Right, item.Bounds.Y + 1);
 				linePen.Dispose();
 				linePen = null;
 				return;
 			}
 			System.Drawing.Pen pen = new System.Drawing.Pen(JNSCB.a(JNSCB.a(ColorName.ControlDark, this.colorScheme), JNSCB.a(ColorName.Window, this.colorScheme), 0.7f));
-			graphics.DrawLine(pen, item.cdl.X + 1, item.cdl.Y + 3, item.cdl.Right - 2, item.cdl.Y + 3);
+			graphics.DrawLine(pen, item.Bounds.X + 1, item.Bounds.Y + 3, item.Bounds.Right - 2, item.Bounds.Y + 3);
 			pen.Dispose();
 			pen = null;
 		}
@@ -286,23 +286,23 @@ namespace Janus.Windows.UI.Internal
 		{
 			int offset = 0;
 			int textStart = this.imageAreaWidth + offset;
-			item.cdl = bounds;
-			item.cdi = new Rectangle(bounds.X + offset, bounds.Y, this.imageAreaWidth, bounds.Height);
-			if (item.cdo.Y())
+			item.Bounds = bounds;
+			item.ImageBounds = new Rectangle(bounds.X + offset, bounds.Y, this.imageAreaWidth, bounds.Height);
+			if (item.Command.Y())
 			{
 				int width = (int)this.textRenderer.a(graphics, item.cdk, this.font, 0).Width + 4;
-				item.cdj = new Rectangle(bounds.X + textStart + 6, bounds.Y, width, bounds.Height);
-				int editWidth = item.cdl.Width - item.cdj.Right - 1;
+				item.TextBounds = new Rectangle(bounds.X + textStart + 6, bounds.Y, width, bounds.Height);
+				int editWidth = item.Bounds.Width - item.TextBounds.Right - 1;
 				if (editWidth < 35)
 				{
-					item.cdj.Width -= 35 - editWidth;
+					item.TextBounds.Width -= 35 - editWidth;
 					editWidth = 35;
 				}
-				item.cds = new Rectangle(item.cdj.Right, bounds.Y + 1, editWidth, bounds.Height - 2);
+				item.TextBoxRectangle = new Rectangle(item.TextBounds.Right, bounds.Y + 1, editWidth, bounds.Height - 2);
 			}
 			else
 			{
-				item.cdj = new Rectangle(bounds.X + textStart + 6, bounds.Y, bounds.Width - textStart - 2, bounds.Height);
+				item.TextBounds = new Rectangle(bounds.X + textStart + 6, bounds.Y, bounds.Width - textStart - 2, bounds.Height);
 			}
 		}
 
@@ -325,7 +325,7 @@ namespace Janus.Windows.UI.Internal
 
 		private void DrawItemBackground(Graphics graphics, CommandItem item, bool imageAreaDrawn, UIFormatStyle style, Rectangle clip)
 		{
-			Rectangle itemBounds = item.cdl;
+			Rectangle itemBounds = item.Bounds;
 			if (!imageAreaDrawn || item.d())
 			{
 				if (this.visualStyle != VisualStyle.Standard || this.useThemes)
@@ -337,12 +337,12 @@ namespace Janus.Windows.UI.Internal
 					itemBounds.Inflate(-1, 0);
 					if (item.d())
 					{
-						ImageList imageList = this.commandManager.a(Janus.Windows.UI.CommandBars.View.SmallIcons, item.cdo);
+						ImageList imageList = this.commandManager.a(Janus.Windows.UI.CommandBars.View.SmallIcons, item.Command);
 						System.Drawing.Image image = JNSCB.dbi(imageList, item, Janus.Windows.UI.CommandBars.View.SmallIcons);
 						if (image != null)
 						{
-							itemBounds.X += item.cdi.Width;
-							itemBounds.Width -= item.cdi.Width;
+							itemBounds.X += item.ImageBounds.Width;
+							itemBounds.Width -= item.ImageBounds.Width;
 						}
 					}
 				}
@@ -358,8 +358,8 @@ namespace Janus.Windows.UI.Internal
 			}
 			else
 			{
-				itemBounds = item.cdj;
-				itemBounds.Width += item.cdl.Right - item.cdj.Right;
+				itemBounds = item.TextBounds;
+				itemBounds.Width += item.Bounds.Right - item.TextBounds.Right;
 				itemBounds.Inflate(-1, -1);
 				System.Drawing.Brush textBrush = style.a(itemBounds);
 				if (textBrush != null)
@@ -367,7 +367,7 @@ namespace Janus.Windows.UI.Internal
 					graphics.FillRectangle(textBrush, itemBounds);
 				}
 			}
-			if (!item.cds.IsEmpty)
+			if (!item.TextBoxRectangle.IsEmpty)
 			{
 				this.DrawEditArea(graphics, item, style);
 			}
@@ -375,14 +375,14 @@ namespace Janus.Windows.UI.Internal
 
 		private void DrawEditArea(Graphics graphics, CommandItem item, UIFormatStyle style)
 		{
-			graphics.FillRectangle(SystemBrushes.Window, item.cds);
+			graphics.FillRectangle(SystemBrushes.Window, item.TextBoxRectangle);
 			if (this.useThemes && this.visualStyle != VisualStyle.Office2003 && VisualStyleSupport.a())
 			{
-				VisualStyleSupport.a(graphics, item.cds, true, true);
-				if ((item.cdo.CommandType == CommandType.ComboBoxCommand || item.cdo.CommandType == CommandType.FontPickerCommand) && VisualStyleSupport.a())
+				VisualStyleSupport.a(graphics, item.TextBoxRectangle, true, true);
+				if ((item.Command.CommandType == CommandType.ComboBoxCommand || item.Command.CommandType == CommandType.FontPickerCommand) && VisualStyleSupport.a())
 				{
 					int verticalScrollBarWidth = SystemInformation.VerticalScrollBarWidth;
-					Rectangle rectangle = new Rectangle(item.cds.Right - verticalScrollBarWidth - 1, item.cds.Y + 1, verticalScrollBarWidth, item.cds.Height - 2);
+					Rectangle rectangle = new Rectangle(item.TextBoxRectangle.Right - verticalScrollBarWidth - 1, item.TextBoxRectangle.Y + 1, verticalScrollBarWidth, item.TextBoxRectangle.Height - 2);
 					Office2007Renderer.czu(graphics, rectangle, item.d(), false, true);
 				}
 				return;
@@ -390,23 +390,23 @@ namespace Janus.Windows.UI.Internal
 			if (!item.d())
 			{
 				System.Drawing.Pen pen = new System.Drawing.Pen(this.borderColor);
-				JNSCB.a(graphics, pen, item.cds);
+				JNSCB.a(graphics, pen, item.TextBoxRectangle);
 				pen.Dispose();
 				pen = null;
 			}
 			else if (this.visualStyle != VisualStyle.Standard)
 			{
-				Rectangle editBounds = item.cds;
+				Rectangle editBounds = item.TextBoxRectangle;
 				editBounds.Inflate(0, 1);
 				JNSCB.a(graphics, this.borderColor, editBounds, BorderStyle.SunkenLight3D);
 			}
 			else if (this.highlightPen != null)
 			{
-				JNSCB.a(graphics, this.highlightPen, item.cds);
+				JNSCB.a(graphics, this.highlightPen, item.TextBoxRectangle);
 			}
-			if (item.cdo.CommandType == CommandType.ComboBoxCommand || item.cdo.CommandType == CommandType.FontPickerCommand)
+			if (item.Command.CommandType == CommandType.ComboBoxCommand || item.Command.CommandType == CommandType.FontPickerCommand)
 			{
-				Rectangle buttonBounds = new Rectangle(item.cds.Right - 13, item.cds.Y + 2, 11, item.cds.Height - 4);
+				Rectangle buttonBounds = new Rectangle(item.TextBoxRectangle.Right - 13, item.TextBoxRectangle.Y + 2, 11, item.TextBoxRectangle.Height - 4);
 				System.Drawing.Brush brush = null;
 				if (item.d())
 				{
@@ -447,7 +447,7 @@ namespace Janus.Windows.UI.Internal
 
 		private void DrawItemContent(Graphics graphics, CommandItem item, System.Drawing.Brush textBrush, System.Drawing.Color backColor, System.Drawing.Color foreColor)
 		{
-			Rectangle imageBounds = item.cdi;
+			Rectangle imageBounds = item.ImageBounds;
 			System.Drawing.Size empty = System.Drawing.Size.Empty;
 			if (backColor.IsEmpty)
 			{
@@ -457,12 +457,12 @@ namespace Janus.Windows.UI.Internal
 			{
 				foreColor = JNSCB.a(ColorName.ControlText, this.colorScheme);
 			}
-			if (item.cdo.p() != null)
+			if (item.Command.p() != null)
 			{
 				System.Drawing.Size smallImageSize = this.commandManager.SmallImageSize;
 				if (smallImageSize.IsEmpty)
 				{
-					empty = item.cdo.p().Size;
+					empty = item.Command.p().Size;
 				}
 				else
 				{
@@ -477,11 +477,11 @@ namespace Janus.Windows.UI.Internal
 					JNSCB.a(graphics, this.baseFormatStyle.BackColor, imageBounds, BorderStyle.RaisedLight3D);
 					imageBounds.Inflate(-2, -2);
 				}
-				JNSCB.a(graphics, item.cdo.p(), null, -1, null, imageBounds, ((ControlItem)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
+				JNSCB.a(graphics, item.Command.p(), null, -1, null, imageBounds, ((ControlItem)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
 			}
 			else
 			{
-				ImageList imageList = this.commandManager.a(Janus.Windows.UI.CommandBars.View.SmallIcons, item.cdo);
+				ImageList imageList = this.commandManager.a(Janus.Windows.UI.CommandBars.View.SmallIcons, item.Command);
 				System.Drawing.Image image = JNSCB.dbi(imageList, item, Janus.Windows.UI.CommandBars.View.SmallIcons);
 				int imageIndex = JNSCB.a(imageList, item, Janus.Windows.UI.CommandBars.View.SmallIcons);
 				if (image != null)
@@ -509,17 +509,17 @@ namespace Janus.Windows.UI.Internal
 			}
 			if (textBrush != null)
 			{
-				this.textRenderer.a(graphics, item.cdk, item.cdj, this.font, textBrush);
+				this.textRenderer.a(graphics, item.cdk, item.TextBounds, this.font, textBrush);
 				if (item.a() != "")
 				{
 					this.textRenderer.a(StringAlignment.Far);
-					this.textRenderer.a(graphics, item.a(), item.cdj, this.font, textBrush);
+					this.textRenderer.a(graphics, item.a(), item.TextBounds, this.font, textBrush);
 					this.textRenderer.a(StringAlignment.Near);
 				}
 			}
-			if (item.cdo.IsParent)
+			if (item.Command.IsParent)
 			{
-				Rectangle rectangle = new Rectangle(item.cdl.Right - 19, item.cdl.Y, 17, item.cdl.Height);
+				Rectangle rectangle = new Rectangle(item.Bounds.Right - 19, item.Bounds.Y, 17, item.Bounds.Height);
 				System.Drawing.Pen pen = new System.Drawing.Pen(foreColor);
 				JNSCB.a(graphics, 17, rectangle, 1, pen);
 				pen.Dispose();

@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.StatusBar
 			#region size of grip
 			if (this.grip != null)
 			{
-				this.grip.cdl = new Rectangle(ClientRectangle.Right - 19, ClientRectangle.Top, 19, ClientRectangle.Height);
+				this.grip.Bounds = new Rectangle(ClientRectangle.Right - 19, ClientRectangle.Top, 19, ClientRectangle.Height);
 			}
 			#endregion
 			
@@ -1225,7 +1225,7 @@ namespace Janus.Windows.UI.StatusBar
 				if (this.grip != null)
 				{
 					Point cursorPos = this.PointToClient(Cursor.Position);
-					if (this.grip.cdl.Contains(cursorPos))
+					if (this.grip.Bounds.Contains(cursorPos))
 					{
 						return Cursors.SizeNWSE;
 					}
@@ -1545,7 +1545,7 @@ namespace Janus.Windows.UI.StatusBar
 			
 			if (this.grip != null)
 			{
-				if (this.grip.cdl.Contains(e.X, e.Y))
+				if (this.grip.Bounds.Contains(e.X, e.Y))
 				{
 					this._resizeStartPoint = Cursor.Position;
 					this._resizeStartSize = JNSCB.b(this).Size;
@@ -1577,7 +1577,7 @@ namespace Janus.Windows.UI.StatusBar
 					Point cursorPos = this.PointToClient(Cursor.Position);
 					if (this.grip != null)
 					{
-						if (this.grip.cdl.Contains(cursorPos.X, cursorPos.Y))
+						if (this.grip.Bounds.Contains(cursorPos.X, cursorPos.Y))
 						{
 							m.Result = new IntPtr(HTBOTTOMRIGHT);
 							return;
@@ -1796,7 +1796,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.grip != null)
 			{
 				Rectangle clipRect = ClientRectangle;
-				clipRect.Width = grip.cdl.Left + 1;
+				clipRect.Width = grip.Bounds.Left + 1;
 				savedClip = new Region(clipRect);
 				previousClip = e.Graphics.Clip;
 				e.Graphics.Clip = savedClip;
@@ -1825,7 +1825,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.grip != null)
 			{
 				if (this._officeRenderer != null)
-					this._officeRenderer.a(e.Graphics, this.grip.cdl, this.VisualStyle);
+					this._officeRenderer.a(e.Graphics, this.grip.Bounds, this.VisualStyle);
 				else
 					this.DrawGrip(e.Graphics, rclCopy);
 			}
@@ -1879,7 +1879,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		private void DrawGrip(Graphics graphics, UIFormatStyle style)
 		{
-			Rectangle rect = this.grip.cdl;
+			Rectangle rect = this.grip.Bounds;
 			
 			// Ajust
 			rect.Y += 3;
@@ -1892,7 +1892,7 @@ namespace Janus.Windows.UI.StatusBar
 			Pen lightPen = new Pen(ControlPaint.LightLight(JNSCB.a(ColorName.Control, this.AppliedColorScheme)));
 			
 			// Drawing grip
-			Rectangle rectG = grip.cdl;
+			Rectangle rectG = grip.Bounds;
 			rectG.Width -= 1;
 			rectG.Height -= 1;
 			graphics.DrawLine(darkPen, rectG.Right - 2, rectG.Bottom - 1, rectG.Right - 1, rectG.Bottom - 2);
