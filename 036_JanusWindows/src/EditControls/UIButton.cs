@@ -53,7 +53,7 @@ namespace Janus.Windows.EditControls
         private bool rightButtonDown;
         private JNSAS balloonToolTip;
         private ToolTip toolTip;
-        private JNSBP renderer;
+        private Office2007Renderer renderer;
 
         private Rectangle faceBounds = Rectangle.Empty;
         private Rectangle dropDownBounds = Rectangle.Empty;
@@ -1460,7 +1460,7 @@ namespace Janus.Windows.EditControls
         private void CalculateContentBounds()
         {
             contentBounds = ClientRectangle;
-            if (VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || UseThemes && JNSAT.a(IsOfficeStyle))
+            if (VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || UseThemes && VisualStyleSupport.a(IsOfficeStyle))
             {
                 contentBounds.Inflate(-2, -2);
                 return;
@@ -1529,7 +1529,7 @@ namespace Janus.Windows.EditControls
 		/// <summary>
 		/// Calculates the preferred size of the button and applies it when AutoSize is set.
 		/// </summary>
-        private void MeasurePreferredSize(Graphics g, Font font, Size currentImageSize, JNSAW stringFormat)
+        private void MeasurePreferredSize(Graphics g, Font font, Size currentImageSize, TextFormat stringFormat)
         {
             //Get layout dimentions
             int h = Height;
@@ -1589,7 +1589,7 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Calculates the face, drop-down, text and image areas of the button.
         /// </summary>
-        private void CalculateLayout(Graphics dc, JNSAW stringFormat)
+        private void CalculateLayout(Graphics dc, TextFormat stringFormat)
         {
             UIFormatStyle c = GetFormatStyle(IsHot, IsPressed);
 
@@ -1611,7 +1611,7 @@ namespace Janus.Windows.EditControls
 
             if (isDefault && highlightActiveButton && VisualStyle == Janus.Windows.UI.VisualStyle.Standard)
             {
-                if (!JNSAT.a(false) || !UseThemes)
+                if (!VisualStyleSupport.a(false) || !UseThemes)
                 {
                     if (appearance == Janus.Windows.UI.Appearance.Flat)
                         flat = true;
@@ -1769,9 +1769,9 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Gets the alignment and justification for the text.
         /// </summary>
-        private JNSAW CreateStringFormat()
+        private TextFormat CreateStringFormat()
         {
-            JNSAW result = new JNSAW(!UseCompatibleTextRendering);
+            TextFormat result = new TextFormat(!UseCompatibleTextRendering);
             switch (TextHorizontalAlignment)
             {
                 case TextAlignment.Empty:
@@ -1949,7 +1949,7 @@ namespace Janus.Windows.EditControls
                 return;
             }
 
-            if (JNSAT.c())
+            if (VisualStyleSupport.c())
             {
                 if (balloonToolTip == null)
                 {
@@ -2183,7 +2183,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-			JNSAW sf = CreateStringFormat();
+			TextFormat sf = CreateStringFormat();
 
             if (layoutPending)
             {
@@ -2197,9 +2197,9 @@ namespace Janus.Windows.EditControls
 
             bool opaque = appearance != Janus.Windows.UI.Appearance.FlatBorderless  ||  isActive || IsPressed || IsOfficeStyle && hot;
 
-            if ((VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || (UseThemes && JNSAT.a(IsOfficeStyle))) && (Enabled || !IsOfficeStyle))
+            if ((VisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || (UseThemes && VisualStyleSupport.a(IsOfficeStyle))) && (Enabled || !IsOfficeStyle))
             {
-                renderer = new JNSBP("ButtonInternal", VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+                renderer = new Office2007Renderer("ButtonInternal", VisualStyle, Office2007ColorScheme, Office2007CustomColor);
                 if (IsOfficeStyle)
                 {
 					bool office2007 = VisualStyle == Janus.Windows.UI.VisualStyle.Office2007;
@@ -2327,7 +2327,7 @@ namespace Janus.Windows.EditControls
             base.OnPaint(e);
 		}
 
-        private void DrawText(Graphics g, UIFormatStyle fs, JNSAW stringFormat)
+        private void DrawText(Graphics g, UIFormatStyle fs, TextFormat stringFormat)
         {
 			if (ButtonStyle == ButtonStyle.Ellipsis)
 			{

@@ -804,19 +804,19 @@ namespace Janus.Windows.UI.CommandBars
 				string text = "All Commands";
 				if(allCommandsText.Length> 0)
 					text =allCommandsText;
-				ON on = new ON(null,text);
+				NamedObject on = new NamedObject(null,text);
 				lbCategories.Items.Add(on);
 
 				foreach(UICommandCategory cat in FilteredCategories)
 				{
-					on = new ON(cat,cat.CategoryName);
+					on = new NamedObject(cat,cat.CategoryName);
 					lbCategories.Items.Add(on);
 				}
 
 				// Selecting an index raises SelectedIndexChanged, which fills lbCommands; lsmItems
 				// must already exist by then, so it is created at the top of OnLoad.
 				lbCategories.SelectedIndex = 0;
-				this.Owner = JNSCH.FindParentForm(CommandManager.ContainerControl);
+				this.Owner = DrawingHelper.FindParentForm(CommandManager.ContainerControl);
 
 			}
 			if(lvwToolbars.Items.Count> 0)
@@ -1163,7 +1163,7 @@ namespace Janus.Windows.UI.CommandBars
 
 				// Assumes lsmItems holds the entries in the same order as lbCommands. Both are
 				// cleared together in PersonalizeCategory and refilled from MeasureItem.
-				JNSCL updateParams = (JNSCL)lsmItems.GetItem(e.Index);
+				CommandItem updateParams = (CommandItem)lsmItems.GetItem(e.Index);
 				updateParams.Pressed = (e.State & DrawItemState.Selected) != 0;
 				updateParams.InCustomizeList = true;
 
@@ -1190,7 +1190,7 @@ namespace Janus.Windows.UI.CommandBars
 			try
 			{
 				UICommand cmd = (UICommand)lbCommands.Items[e.Index];
-				JNSCL jnscl = new JNSCL(cmd,cmd.Text);
+				CommandItem jnscl = new CommandItem(cmd,cmd.Text);
 				jnscl.theShortcut = JanusShortcutHandler.GetShortcutString(cmd.Shortcut);
 				// A command with no shortcut shows its Key in that slot instead.
 				if(jnscl.theShortcut.Length == 0)
@@ -1278,7 +1278,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		private bool IsParentToAComboForm(IntPtr hWnd)
 		{
-			foreach(JNSCT winForm in this.uiCommandManager.AssociatedPopupForms)
+			foreach(PopupMenuControl winForm in this.uiCommandManager.AssociatedPopupForms)
 			{
 				if(winForm.Handle == hWnd)
 					return true;
@@ -1369,7 +1369,7 @@ namespace Janus.Windows.UI.CommandBars
 								case WM.MOUSEMOVE:
 									this.SetCursorFloating();
 									shouldTakeNoAction = true;
-									JNSCH.SetFormForeground(this,true);
+									DrawingHelper.SetFormForeground(this,true);
 									break;
 								case WM.KEYUP:
 								case WM.KEYDOWN:									
@@ -1438,13 +1438,13 @@ namespace Janus.Windows.UI.CommandBars
 											// Over a popup form the move is let through, unless
 											// the popup's control reports a hit there, in which
 											// case it stays eaten.
-											foreach(JNSCT form in this.uiCommandManager.AssociatedPopupForms)
+											foreach(PopupMenuControl form in this.uiCommandManager.AssociatedPopupForms)
 											{
 												if(form.Bounds.Contains(pt2))
 												{
 													if(form.GetPopupControl().HitTest(pt2))
 														break;
-													JNSCH.SetFormForeground(this,false);
+													DrawingHelper.SetFormForeground(this,false);
 													shouldTakeNoAction = false;
 													break;
 												}
@@ -1453,7 +1453,7 @@ namespace Janus.Windows.UI.CommandBars
 												break;
 
 											SetCursorFloating();
-											JNSCH.SetFormForeground(this,true);
+											DrawingHelper.SetFormForeground(this,true);
 										}
 											break;
 
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.UI.CommandBars
 											if(this.BarToReceivedDragEvents != null && this.BarToReceivedDragEvents.HitTestCaption(pt))
 											{
 												this.BarToReceivedDragEvents.ProcessLButtonDown(pt);
-												JNSCH.SetFormForeground(this,true);
+												DrawingHelper.SetFormForeground(this,true);
 												break;
 											}
 
@@ -1482,7 +1482,7 @@ namespace Janus.Windows.UI.CommandBars
 												{
 													this.SetBarToReceivedDragEvents(bar);
 													this.BarToReceivedDragEvents.ProcessLButtonDown(pt);
-													JNSCH.SetFormForeground(this,true);
+													DrawingHelper.SetFormForeground(this,true);
 													handled = true;
 													break;
 												}
@@ -1493,11 +1493,11 @@ namespace Janus.Windows.UI.CommandBars
 											// A press over a popup form is passed on so the popup
 											// can handle it. Every popup is tested and there is no
 											// early exit.
-											foreach(JNSCT form in this.CommandManager.AssociatedPopupForms)
+											foreach(PopupMenuControl form in this.CommandManager.AssociatedPopupForms)
 											{
 												if(form.Bounds.Contains(pt))
 												{
-													JNSCH.SetFormForeground(this,false);
+													DrawingHelper.SetFormForeground(this,false);
 													shouldTakeNoAction = false;
 												}
 											}
@@ -1511,7 +1511,7 @@ namespace Janus.Windows.UI.CommandBars
 
 											if(this.BarToReceivedDragEvents != null && this.BarToReceivedDragEvents.HitTestCaption(pt))
 											{
-												JNSCH.SetFormForeground(this,true);
+												DrawingHelper.SetFormForeground(this,true);
                                                 BRARORA.MSG dummyMsgToEat1;
 												dummyMsgToEat1  = new BRARORA.MSG();
 
@@ -1523,7 +1523,7 @@ namespace Janus.Windows.UI.CommandBars
 												messageAlreadyRemoved = true;
 												this.BarToReceivedDragEvents.ProcessRButtonDown(Cursor.Position);
 
-												JNSCH.SetFormForeground(this,true);
+												DrawingHelper.SetFormForeground(this,true);
                                                 break;
 											}
 
@@ -1531,7 +1531,7 @@ namespace Janus.Windows.UI.CommandBars
 											{
 												if(bar.HitTestCaption(pt))
 												{
-													JNSCH.SetFormForeground(this,true);
+													DrawingHelper.SetFormForeground(this,true);
                                                     BRARORA.MSG dummyMsgToEat2;
 													dummyMsgToEat2  = new BRARORA.MSG();
 													BRARORA.synchRemoveMessage(ref dummyMsgToEat2, IntPtr.Zero,0,0);
@@ -1539,7 +1539,7 @@ namespace Janus.Windows.UI.CommandBars
 
 													this.SetBarToReceivedDragEvents(bar);
 													this.BarToReceivedDragEvents.ProcessRButtonDown(pt);
-													JNSCH.SetFormForeground(this,true);
+													DrawingHelper.SetFormForeground(this,true);
 													break;
 												}
 											}
@@ -1550,7 +1550,7 @@ namespace Janus.Windows.UI.CommandBars
 								else if(_msg.message == WM.MOUSEMOVE)
 								{
 									if(!this.IsParentToAComboForm(_msg.hwnd))
-										JNSCH.SetFormForeground(this,false);
+										DrawingHelper.SetFormForeground(this,false);
 								}
 								else if(this.pop != null)
 								{
@@ -1575,7 +1575,7 @@ namespace Janus.Windows.UI.CommandBars
 								if(_msg.message == WM.MOUSEMOVE)
 								{
 									if(!this.IsParentToAComboForm(_msg.hwnd))
-										JNSCH.SetFormForeground(this,false);
+										DrawingHelper.SetFormForeground(this,false);
 								}
 								else if(this.pop != null)
 								{
@@ -1671,7 +1671,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if(lbCategories.SelectedItem != null)
 			{
-				ON on = (ON)lbCategories.SelectedItem;
+				NamedObject on = (NamedObject)lbCategories.SelectedItem;
 				UICommandCategory cat = null;
 				if(on.Object != null)
 					cat = (UICommandCategory)on.Object;

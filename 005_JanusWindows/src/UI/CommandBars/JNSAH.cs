@@ -6,7 +6,7 @@
  * the window with the manager's y() object and subscribes to owner and container events; Dispose
  * reverses each of these exactly once. Visibility follows the owner's activation, the
  * application's activation and the container's Visible flag, and painting branches on the bar's
- * w() style. JNSAI looks these windows up by key.
+ * w() style. FloatingFormCollection looks these windows up by key.
  */
 using System;
 using System.Collections;
@@ -30,7 +30,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Hit-tested before the options button, and the only item whose press-and-release calls
         /// d(true) on the hosted bar.
         /// </summary>
-        private JNSCK closeButton;
+        private ControlItem closeButton;
         /// <summary>
         /// Drag mode chosen in OnMouseDown and passed to JNSU when the first move after a press
         /// arrives.
@@ -38,11 +38,11 @@ namespace Janus.Windows.UI.CommandBars
         internal ResizeMode aiy;
         private Container components = null;
         /// <summary>
-        /// Caption item: its bol rectangle is the drag and double-click zone, and its boj rectangle
+        /// Caption item: its Bounds rectangle is the drag and double-click zone, and its boj rectangle
         /// bounds the caption text.
         /// </summary>
-        internal JNSCK aiq = null;
-        private JNSCL menuButton = null;
+        internal ControlItem aiq = null;
+        private CommandItem menuButton = null;
         private JNSCV popupShadow = null;
         /// <summary>
         /// Set once Dispose has run, so later Dispose calls return at once.
@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.CommandBars
         internal bool aiu = false;
         private UICommandBar hostedBar = null;
         /// <summary>
-        /// Lookup key for JNSAI.a(string); starts from a decoded resource string and is replaced
+        /// Lookup key for FloatingFormCollection.a(string); starts from a decoded resource string and is replaced
         /// through a(string).
         /// </summary>
         private string key = global::b.a("");
@@ -64,8 +64,8 @@ namespace Janus.Windows.UI.CommandBars
         /// drag is in progress.
         /// </summary>
         internal Point aja = Point.Empty;
-        private JNSCK hotItem = null;
-        private JNSCK pressedItem = null;
+        private ControlItem hotItem = null;
+        private ControlItem pressedItem = null;
         /// <summary>
         /// While true, OnPaint calls b(Graphics) before drawing; i() sets it again whenever the
         /// size changes.
@@ -86,7 +86,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The owner is worked out from the manager's container control and may be null, in
             // which case the font, Owner and activation hooks are all skipped.
-            this.ownerForm = JNSCH.a(commandBar.CommandManager.ContainerControl);
+            this.ownerForm = DrawingHelper.a(commandBar.CommandManager.ContainerControl);
             if (this.ownerForm != null)
                 this.Font = this.ownerForm.Font;
 
@@ -282,7 +282,7 @@ namespace Janus.Windows.UI.CommandBars
             if (result != 0 || !this.Visible)
                 this.Show();
 
-            JNSCT commandBarPopup;
+            PopupMenuControl commandBarPopup;
 
             foreach (UICommandBar bar in commandManager.CommandBars)
             {
@@ -422,12 +422,12 @@ namespace Janus.Windows.UI.CommandBars
             base.OnMouseUp(e);
             // The close action runs only when the press began on the close button and the release
             // is still inside it; dragging off cancels it.
-            if (this.pressedItem != null && this.pressedItem.bol.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
+            if (this.pressedItem != null && this.pressedItem.Bounds.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
                 this.c().d(true);
 
             // The pressed item, the drag anchor and any drag object are always cleared on release,
             // whatever button was used.
-            this.b((JNSCK)null);
+            this.b((ControlItem)null);
             this.aja = Point.Empty;
             if (this.aiz != null)
             {
@@ -449,9 +449,9 @@ namespace Janus.Windows.UI.CommandBars
                 Point point = base.PointToClient(Cursor.Position);
                 // A double-click inside the caption zone but not on a button calls W() on the
                 // hosted bar.
-                if (this.aiq.bol.Contains(point))
+                if (this.aiq.Bounds.Contains(point))
                 {
-                    JNSCK commandBarItem = this.GetItemAt(point.X, point.Y);
+                    ControlItem commandBarItem = this.GetItemAt(point.X, point.Y);
                     if (commandBarItem == null)
                         this.c().W();
                 }
@@ -468,7 +468,7 @@ namespace Janus.Windows.UI.CommandBars
                 // activating it.
                 BRARORA.a(this.Handle, new IntPtr(0), this.Location.X, this.Location.Y, 0, 0, (uint)(SWP.NOSIZE | SWP.NOACTIVATE));
 
-                JNSCK commandBarItem = null;
+                ControlItem commandBarItem = null;
                
                 // While the aex flag is set the buttons are not hit-tested, so every press falls
                 // through to drag or resize handling.
@@ -482,18 +482,18 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // The options button's top-left corner is converted to screen coordinates
                         // and passed to the bar as the popup anchor.
-                        Point point = base.PointToScreen(this.menuButton.bol.Location);
+                        Point point = base.PointToScreen(this.menuButton.Bounds.Location);
                         this.c().a(this.menuButton, point);
                     }
                 }
                 else
                 {
-                    this.c().CommandManager.a((JNSY)null);
+                    this.c().CommandManager.a((ICommandDropTarget)null);
                     // The caption check runs first and the edge checks after it, so an edge wins
                     // near the caption. For example, a press at x = 2 inside the caption yields
                     // ResizeMode.Left. A press in the interior, away from the caption and edges,
                     // leaves aja empty and starts nothing.
-                    if (this.aiq.bol.Contains(e.X, e.Y))
+                    if (this.aiq.Bounds.Contains(e.X, e.Y))
                     {
                         this.aja = Cursor.Position;
                         this.aiy = ResizeMode.Floating;
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        internal JNSCK g()
+        internal ControlItem g()
         {
             return this.hotItem;
         }
@@ -539,7 +539,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Swaps the hot item, calling c(false) on the old one and c(true) on the new one. Passing
         /// the current item, or null twice, does nothing.
         /// </summary>
-        internal void a(JNSCK item)
+        internal void a(ControlItem item)
         {
             if (this.hotItem != item)
             {
@@ -551,7 +551,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        internal JNSCK h()
+        internal ControlItem h()
         {
             return this.pressedItem;
         }
@@ -560,7 +560,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Swaps the pressed item through d(false) and d(true). Releasing a pressed item also
         /// destroys any popup shadow made in PaintPopupConnection.
         /// </summary>
-        internal void b(JNSCK item)
+        internal void b(ControlItem item)
         {
             if (this.pressedItem != item)
             {
@@ -587,11 +587,11 @@ namespace Janus.Windows.UI.CommandBars
         /// The close button is tested first, so it wins if the two rectangles overlap. It returns
         /// null anywhere else, including when a button does not exist.
         /// </summary>
-        private JNSCK GetItemAt(int x, int y)
+        private ControlItem GetItemAt(int x, int y)
         {
-            if (this.closeButton != null && this.closeButton.bol.Contains(x, y))
+            if (this.closeButton != null && this.closeButton.Bounds.Contains(x, y))
                 return this.closeButton;
-            if (this.menuButton != null && this.menuButton.bol.Contains(x, y))
+            if (this.menuButton != null && this.menuButton.Bounds.Contains(x, y))
                 return this.menuButton;
 
             return null;
@@ -600,7 +600,7 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            this.a((JNSCK)null);
+            this.a((ControlItem)null);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -620,7 +620,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (!this.IsCustomizing())
                 {
-                    JNSCK commandBarItem = this.GetItemAt(e.X, e.Y);
+                    ControlItem commandBarItem = this.GetItemAt(e.X, e.Y);
                     this.a(commandBarItem);
                 }
             }
@@ -699,7 +699,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void PaintManagedCaption(Graphics g)
         {
-            Rectangle captionBounds = this.aiq.bol;
+            Rectangle captionBounds = this.aiq.Bounds;
             captionBounds.Inflate(3, 3);
             captionBounds.Height -= 3;
             JNSCX.a(g, base.ClientRectangle, captionBounds, this.closeButton);
@@ -708,10 +708,10 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The arrow is drawn 2 pixels narrower than the button. A pressed button gets an
                 // outline open at the bottom, and a hot one gets an inset frame.
-                this.PaintArrow(g, this.menuButton.bol.Width - 2, SystemColors.ActiveCaptionText);
+                this.PaintArrow(g, this.menuButton.Bounds.Width - 2, SystemColors.ActiveCaptionText);
                 if (this.menuButton.d())
                 {
-                    Rectangle pressedBounds = this.menuButton.bol;
+                    Rectangle pressedBounds = this.menuButton.Bounds;
                     pressedBounds.Inflate(-2, 0);
                     pressedBounds.Y += 2;
                     pressedBounds.Height -= 2;
@@ -721,9 +721,9 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else if (this.menuButton.c())
                 {
-                    Rectangle hotBounds = this.menuButton.bol;
+                    Rectangle hotBounds = this.menuButton.Bounds;
                     hotBounds.Inflate(-2, -2);
-                    JNSCH.a(g, SystemPens.ActiveCaptionText, hotBounds);
+                    DrawingHelper.a(g, SystemPens.ActiveCaptionText, hotBounds);
                 }
             }
 
@@ -735,9 +735,9 @@ namespace Janus.Windows.UI.CommandBars
             // Caption text stops at the left edge of the options button, or of the close button
             // when there is no options button.
             if (this.menuButton != null)
-                textBounds.Width = this.menuButton.bol.Left;
+                textBounds.Width = this.menuButton.Bounds.Left;
             else if (this.closeButton != null)
-                textBounds.Width = this.closeButton.bol.Left;
+                textBounds.Width = this.closeButton.Bounds.Left;
 
             g.DrawString(this.c().Text, this.c().Font, SystemBrushes.ActiveCaptionText, textBounds, stringFormat);
             stringFormat.Dispose();
@@ -746,8 +746,8 @@ namespace Janus.Windows.UI.CommandBars
             Rectangle clientBounds = base.ClientRectangle;
             // The body below the caption, inset by 3 on every side, is painted by a separate
             // renderer that is released through ctc() afterwards.
-            clientBounds.Y += this.aiq.bol.Height;
-            clientBounds.Height -= this.aiq.bol.Height;
+            clientBounds.Y += this.aiq.Bounds.Height;
+            clientBounds.Height -= this.aiq.Bounds.Height;
             clientBounds.Inflate(-3, -3);
             renderer.a(g, clientBounds, clientBounds, true, DockStyle.Top);
             renderer.ctc();
@@ -761,7 +761,7 @@ namespace Janus.Windows.UI.CommandBars
             stringFormat.LineAlignment = StringAlignment.Center;
 
             Brush brush = new SolidBrush(backColor);
-            g.FillRectangle(brush, this.aiq.bol);
+            g.FillRectangle(brush, this.aiq.Bounds);
             brush.Dispose();
             brush = null;
 
@@ -789,7 +789,7 @@ namespace Janus.Windows.UI.CommandBars
             // a(...).
             if (this.hostedBar.w() == VisualStyle.Standard)
             {
-                rectangle = this.closeButton.bol;
+                rectangle = this.closeButton.Bounds;
                 hot = true;
                 uIFormatStyle = new UIFormatStyle(styles.FormatStyle);
                 uIFormatStyle.BackColor = SystemColors.Control;
@@ -801,8 +801,8 @@ namespace Janus.Windows.UI.CommandBars
             else
                 uIFormatStyle = this.hostedBar.a(styles, hot, pressed, true, false);
 
-            Image image = JNSCH.a(global::b.a("ᒬᓕᓘᓜᓎᒗᓋᓖᓙ"));
-            JNSCH.a(g, this.closeButton, image, this.c().w(), uIFormatStyle, hot, this.closeButton.d());
+            Image image = DrawingHelper.a(global::b.a("ᒬᓕᓘᓜᓎᒗᓋᓖᓙ"));
+            DrawingHelper.a(g, this.closeButton, image, this.c().w(), uIFormatStyle, hot, this.closeButton.d());
 
             // Every UIFormatStyle made or copied here is released through ctw() once drawing is
             // done.
@@ -823,10 +823,10 @@ namespace Janus.Windows.UI.CommandBars
 
             UIFormatStyle uIFormatStyle = this.hostedBar.a(styles, hot, pressed, true, false);
             if (this.menuButton.d() && this.c().w() != VisualStyle.Standard)
-                g.FillRectangle(SystemBrushes.Control, this.menuButton.bol);
+                g.FillRectangle(SystemBrushes.Control, this.menuButton.Bounds);
 
-            JNSCH.a(g, (JNSCK)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
-            this.PaintArrow(g, this.menuButton.bol.Width, uIFormatStyle.ForeColor);
+            DrawingHelper.a(g, (ControlItem)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
+            this.PaintArrow(g, this.menuButton.Bounds.Width, uIFormatStyle.ForeColor);
 
             uIFormatStyle.ctw();
         }
@@ -844,7 +844,7 @@ namespace Janus.Windows.UI.CommandBars
                 lineLength--;
 
             int height = lineLength / 2 + 1;
-            Rectangle bounds = this.menuButton.bol;
+            Rectangle bounds = this.menuButton.Bounds;
             Pen pen = new Pen(color);
             int y = bounds.Top + (bounds.Height - height) / 2;
             int x = bounds.Left + (bounds.Width - lineLength) / 2;
@@ -898,7 +898,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else
                 {
-                    color1 = JNSCH.a(System.Drawing.SystemColors.ControlDark, System.Drawing.SystemColors.ControlDarkDark, 0.85f);
+                    color1 = DrawingHelper.a(System.Drawing.SystemColors.ControlDark, System.Drawing.SystemColors.ControlDarkDark, 0.85f);
                 }
             }
             else
@@ -914,10 +914,10 @@ namespace Janus.Windows.UI.CommandBars
             {
                 Pen pen = new Pen(color1);
                 Rectangle rectangle = base.ClientRectangle;
-                // Each JNSCH.a call draws one frame and returns the rectangle inside it, so two
+                // Each DrawingHelper.a call draws one frame and returns the rectangle inside it, so two
                 // calls give a 2-pixel border. The short diagonals then fill in its corners.
-                rectangle = JNSCH.a(e.Graphics, pen, rectangle);
-                rectangle = JNSCH.a(e.Graphics, pen, rectangle);
+                rectangle = DrawingHelper.a(e.Graphics, pen, rectangle);
+                rectangle = DrawingHelper.a(e.Graphics, pen, rectangle);
                 if (this.c().w() != VisualStyle.Standard)
                 {
                     e.Graphics.DrawLine(pen, rectangle.Left, rectangle.Top, rectangle.Left + 1, rectangle.Top + 1);
@@ -930,7 +930,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 color2 = System.Drawing.SystemColors.Highlight;
                 uIStyles.FormatStyle.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
-                JNSCH.a(e.Graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, base.ClientRectangle, BorderStyle.Raised);
+                DrawingHelper.a(e.Graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, base.ClientRectangle, BorderStyle.Raised);
             }
 
             this.PaintCaption(e.Graphics, uIStyles.FormatStyle, color2);
@@ -943,10 +943,10 @@ namespace Janus.Windows.UI.CommandBars
             // joined to the open popup.
             if (!this.c().r() && this.pressedItem != null && this.c().w() == VisualStyle.OfficeXP && this.pressedItem == this.menuButton)
             {
-                UIStateStyles stateStyle = uIStyles.a(this.menuButton.boo.O());
+                UIStateStyles stateStyle = uIStyles.a(this.menuButton.Command.O());
                 UIFormatStyle cFormatStyle = this.c().a(stateStyle, false, false, true, false);
 
-                this.PaintPopupConnection(e.Graphics, this.pressedItem.bol, cFormatStyle);
+                this.PaintPopupConnection(e.Graphics, this.pressedItem.Bounds, cFormatStyle);
 
                 cFormatStyle.ctw();
             }
@@ -963,7 +963,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void PaintPopupConnection(Graphics g, Rectangle bounds, UIFormatStyle formatStyle)
         {
-            JNSCT commandBarPopup = this.c().G();
+            PopupMenuControl commandBarPopup = this.c().G();
             if (commandBarPopup != null)
             {
                 Color backColor = formatStyle.BackColor;
@@ -1005,9 +1005,9 @@ namespace Janus.Windows.UI.CommandBars
                 bounds.Width += 4;
                 bounds.Height += 4;
 
-                // The shadow is created only while none exists and layered windows are there (Janusw.c); after that
+                // The shadow is created only while none exists and layered windows are there (ThemeSupport.c); after that
                 // it is only repositioned.
-                if (this.popupShadow == null && Janus.Windows.UI.Internal.Janusw.c())
+                if (this.popupShadow == null && Janus.Windows.UI.Internal.ThemeSupport.c())
                 {
                     this.popupShadow = new JNSCV();
                     this.popupShadow.cbc = commandBarPopup.byv;

@@ -11,9 +11,9 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     internal class JNSAC : Control.ControlAccessibleObject
     {
-        private JNSCL item;
+        private CommandItem item;
 
-        internal JNSAC(JNSCL item, Control controlOwner) : base(controlOwner)
+        internal JNSAC(CommandItem item, Control controlOwner) : base(controlOwner)
         {
             this.item = null;
             this.item = item;
@@ -23,7 +23,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return this.item.boo;
+                return this.item.Command;
             }
         }
 
@@ -47,15 +47,15 @@ namespace Janus.Windows.UI.CommandBars
                 // reports Default.
                 if ((this.item.AccessibleRole == AccessibleRole.MenuItem) && this.item.c())
                 {
-                    // This cast assumes such an item is always a JNSCK; any other type throws
+                    // This cast assumes such an item is always a ControlItem; any other type throws
                     // here.
-                    if (!((JNSCK) this.item).b())
+                    if (!((ControlItem) this.item).b())
                     {
                         return AccessibleStates.Unavailable | AccessibleStates.Focused;
                     }
                     // Checked is added only when a command is attached and that command is
                     // checked.
-                    if ((this.Command != null) && this.item.boo.IsChecked)
+                    if ((this.Command != null) && this.item.Command.IsChecked)
                     {
                         return AccessibleStates.Focused | AccessibleStates.Checked;
                     }

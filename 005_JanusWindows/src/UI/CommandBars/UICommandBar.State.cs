@@ -16,7 +16,7 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandCollection _commands { get { return this.commands; } set { this.commands = value; } }
 		private UICommandManager yn { get { return this.commandManager; } set { this.commandManager = value; } }
 		private UICommandManager _commandManager { get { return this.commandManager; } set { this.commandManager = value; } }
-		private JNSX zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
+		private FloatingForm zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
 		private UIRebar zr { get { return this.rebar; } set { this.rebar = value; } }
 		private BarsDockStyle zp { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private BarsDockStyle _dockStyle { get { return this.dockStyle; } set { this.dockStyle = value; } }
@@ -42,34 +42,34 @@ namespace Janus.Windows.UI.CommandBars
 		private ToolTip aah { get { return this.toolTip; } set { this.toolTip = value; } }
 		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
 		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
-		private JNSCT aaa { get { return this.childMenu; } set { this.childMenu = value; } }
+		private PopupMenuControl aaa { get { return this.childMenu; } set { this.childMenu = value; } }
 		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
-		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		internal CommandItem abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
 		// The items that do not fit on the bar; the chevron opens them.
 		internal ControlItemCollection abm;
-		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
+		internal CommandItem aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
-		internal JNSBC L() { return this.WindowSizedKEandling; }
+		internal RebarRow L() { return this.WindowSizedKEandling; }
 		internal Point ai() { return this.Origin; }
 		internal TextAlign A() { return this.InheritedTextAlign; }
 		internal VisualStyle D() { return this.InheritsVisualStyle; }
 		internal Office2007ColorScheme E() { return this.InheritsOffice2007ColorScheme; }
 		internal Color F() { return this.InheritsOffice2007CustomColor; }
-		internal JNSCT P() { return this.PopupMenu; }
+		internal PopupMenuControl P() { return this.PopupMenu; }
 		internal JanusColorScheme z() { return this.InheritsColorSchema; }
 		internal UIRebar M() { return this.ParentRebar; }
 		// True while the bar lies horizontally (docked top or bottom, or floating).
-		internal bool I() { return this.zj; }
+		internal bool I() { return this.isHorizontal; }
 		// The longest and the shortest length the bar may take along its row.
 		internal int al() { return this.LengthMax; }
 		internal int ak() { return this.MinimumLength; }
 		// The row the bar lies in and the rebar that holds it.
-		internal void a(JNSBC row) { this.zq = row; }
-		internal JNSBC GetRow() { return this.zq; }
-		private JNSBC DockedRow { get { return this.zq; } }
+		internal void a(RebarRow row) { this.dockedRow = row; }
+		internal RebarRow GetRow() { return this.dockedRow; }
+		private RebarRow DockedRow { get { return this.dockedRow; } }
 		private ToolTip _toolTip { get { return this.toolTip; } set { this.toolTip = value; } }
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
@@ -84,9 +84,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
 		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
 		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
-		internal bool IsVertical() { return !this.zj; }
+		internal bool IsVertical() { return !this.isHorizontal; }
 		internal View C() { return this.InheritsView; }
-		internal JNSX K() { return this.Floater; }
+		internal FloatingForm K() { return this.Floater; }
 		internal UIStateStyles O() { return this.GetStateStyles(); }
 		// The command of the button at the bar's end that opens the customize menu.
 		internal UICommand q() { return this.GetCustomizeCommand(); }
@@ -105,8 +105,8 @@ namespace Janus.Windows.UI.CommandBars
 		// A bar that wraps is laid out in rows of commands (the one-pass layout), not along one line.
 		internal bool v() { return this.IsWrappable(); }
 		// The selected item as the popup-owner contract reads and sets it.
-		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
-		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
+		internal CommandItem GetSelectedItem() { return this.SelectedElement; }
+		internal void SetSelectedItem(CommandItem item) { this.SelectedElement = item; }
 
 		// Whether the bar paints with the system themes: its own UseThemes, else the manager's.
 		internal bool s()
@@ -122,7 +122,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool ThemesAvailable() { return this.s(); }
 		// Whether the bar really draws with the system theme (its theme setting, and visual styles on), and
 		// whether it paints in the Office 2003 or 2007 style (the Office look of grips, strips and menu titles).
-		internal bool t() { return this.s() && JNSAT.VisualStyles(); }
+		internal bool t() { return this.s() && VisualStyleSupport.VisualStyles(); }
 		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003 || this.InheritsVisualStyle == VisualStyle.Office2007; }
 
 		// The bar's container and its commands and layout items, made before anything else.
@@ -132,14 +132,14 @@ namespace Janus.Windows.UI.CommandBars
 			this.InitializeFields();
 		}
 		// The item under a point of the bar, and the image list of a view for a command.
-		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
+		internal CommandItem a(int x, int y) { return this.GetCommandElementAt(x, y); }
 		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
 
 		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces, except in
 		// customize mode, where the menus a drag opens run no loop that would close them.
-		internal void a(JNSCT menu)
+		internal void a(PopupMenuControl menu)
 		{
-			JNSCT old = this.aaa;
+			PopupMenuControl old = this.aaa;
 			this.aaa = menu;
 			if (old != null && old != menu && this.CommandManager != null && this.CommandManager.IsCustomizing)
 				old.Dispose();
@@ -147,22 +147,22 @@ namespace Janus.Windows.UI.CommandBars
 
 		// The element the pointer holds down, the selected element and the element the tooltip
 		// shows; the open popup menu and the focused element under the names the input code uses.
-		private JNSCL aae;
-		private JNSCL aaf;
-		private JNSCL aaj;
+		private CommandItem aae;
+		private CommandItem aaf;
+		private CommandItem aaj;
 		// The timer that ends the menu mode a pressed menu title starts.
 		private Timer yj;
-		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
-		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal PopupMenuControl GetActiveMenu() { return this.PopupMenu; }
+		internal void SetActiveMenu(PopupMenuControl menu) { this.PopupMenu = menu; }
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
-		internal JNSCL GetSelectedElement() { return this.FocusedElement; }
-		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+		internal CommandItem GetSelectedElement() { return this.FocusedElement; }
+		internal void SetActiveElement(CommandItem element) { this.SetFocusedElement(element); }
 		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (W, set by e).
-		internal JNSCL S() { return this.aae; }
-		internal JNSCL W() { return this.hotItem; }
-		internal void d(JNSCL item) { this.SetToolTip(item); }
+		internal CommandItem S() { return this.aae; }
+		internal CommandItem W() { return this.hotItem; }
+		internal void d(CommandItem item) { this.SetToolTip(item); }
 
-		internal void e(JNSCL item)
+		internal void e(CommandItem item)
 		{
 			if (this.hotItem == item)
 			{
@@ -200,7 +200,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void InvalidateMenu() { this.Refresh(); }
 		// The bar's shortest length along its row, and its floating window.
 		private int GetMinimumBarSize() { return this.MinimumLength; }
-		private JNSX GetTitleBar() { return this.Floater; }
+		private FloatingForm GetTitleBar() { return this.Floater; }
 		// The customize dialog hides a bar that the user may close.
 		internal bool CanHide { get { return this.GetAllowClose(); } }
 		// The floating window shows its close button when the bar may be closed.
@@ -239,7 +239,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal void af() { this.DelFromRebar(); }
 		internal void ag() { this.RemoveFromRebar(); }
 		// The drag of the bar by its grip, while one runs.
-		internal JNSCA aca;
+		internal CommandBarDragController aca;
 		// The command selected on the bar in customize mode (aT() reads it, h() selects it).
 		private UICommand SelectedControl { get { return this.aT(); } set { this.h(value); } }
 		// The bar's thickness as the layout sets and reads it (g, am), and its shortest length, the width a new bar starts with.
@@ -253,9 +253,9 @@ namespace Janus.Windows.UI.CommandBars
 		private Color GetOffice2007CustomColor() { return this.InheritsOffice2007CustomColor; }
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
-		internal JNSCA DragOperation { get { return this.aca; } }
-		internal bool HitTestCaption(Point screen) { return this.abr != null && this.abr.cdl.Contains(this.PointToClient(screen)); }
-		internal void ProcessLButtonDown(Point screen) { ((JNSY)this).g(screen); }
+		internal CommandBarDragController DragOperation { get { return this.aca; } }
+		internal bool HitTestCaption(Point screen) { return this.grip != null && this.grip.Bounds.Contains(this.PointToClient(screen)); }
+		internal void ProcessLButtonDown(Point screen) { ((ICommandDropTarget)this).g(screen); }
 		// A right press on the grip opens the quick customize menu, as a right click on the bar does.
 		internal void ProcessRButtonDown(Point screen)
 		{
@@ -265,16 +265,16 @@ namespace Janus.Windows.UI.CommandBars
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
-		private JNSAW av() { return this.GetClipper(); }
-		private void b(Graphics g, JNSAW painter, UIStateStyles state, bool includeNonVisible) { this.DrawMask(g, painter, state, includeNonVisible); }
+		private TextFormat av() { return this.GetClipper(); }
+		private void b(Graphics g, TextFormat painter, UIStateStyles state, bool includeNonVisible) { this.DrawMask(g, painter, state, includeNonVisible); }
 
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
 		internal DropDownAnimation GetRealAnimation() { return this.InheritedAnimation; }
 		internal View GetRealView() { return this.InheritsView; }
 		internal ImageList GetImageList(View view, UICommand command) { return this.InheritsImageList(view, command); }
-		internal JNSCT GetChildMenu() { return this.PopupMenu; }
-		internal void SetChildMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal PopupMenuControl GetChildMenu() { return this.PopupMenu; }
+		internal void SetChildMenu(PopupMenuControl menu) { this.PopupMenu = menu; }
 		internal bool GetShowInfrequentItems() { return this.InheritedAlwaysShowFullMenu; }
 		internal void SetShowInfrequentItems(bool value) { this.InternalSetAlwaysShowFullMenu(value); }
 		internal void RefreshBar() { this.Refresh(); }
@@ -291,13 +291,13 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _showCustomizeButton;
 		private InheritableBoolean _showAddRemoveButton;
 		private InheritableBoolean _useThemes;
-		private JNSBC zq;
-		private JNSBP yg;
-		private FormBorderButtons abs;
+		private RebarRow dockedRow;
+		private Office2007Renderer office2007Renderer;
+		private FormBorderButtons formButtons;
 		private JNSAS aag;
 		private Form abx;
 		private Form abw;
-		private ArrayList abh;
+		private ArrayList rows;
 		private UICommand abt;
 		private UICommand acd;
 		private UICommand _cmdCustomize;
@@ -326,8 +326,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal int preferRowIndex = -1;
 		internal int indexInCommandManager = -1;
 		// The grip at the bar's start.
-		internal JNSCK abr;
-		private bool zj;
+		internal ControlItem grip;
+		private bool isHorizontal;
 		internal bool yd;
 		private bool abi;
 		internal bool aay;
@@ -371,25 +371,25 @@ namespace Janus.Windows.UI.CommandBars
 		// The command whose sub-commands the bar's own popup (the chevron's) shows.
 		private UICommand yv;
 
-		internal void SetPopupCommand(JNSCL element) { this.yv = element.Command; }
+		internal void SetPopupCommand(CommandItem element) { this.yv = element.Command; }
 
 		// Whether the layout keeps the commands' visible state: written only when set, and read back as set.
 		internal bool GetVisibleState() { return this.serializeVisibleState; }
 		internal void SetVisibleState(bool value) { this.serializeVisibleState = value; }
 
 		// The bar's Office colours are its manager's.
-		OfficeColorScheme JNSK.OfficeColorScheme
+		OfficeColorScheme IPopupMenuOwner.OfficeColorScheme
 		{
 			get { return this.CommandManager != null ? this.CommandManager.OfficeColorScheme : OfficeColorScheme.Default; }
 		}
 
-		Color JNSK.OfficeCustomColor
+		Color IPopupMenuOwner.OfficeCustomColor
 		{
 			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
 		}
 
 		// The popup the bar has open in the designer, which takes its commands' events as the bar's own.
-		private JNSCT ActivePopupDesignMode { get { return this.DesignMode ? this.PopupMenu : null; } }
+		private PopupMenuControl ActivePopupDesignMode { get { return this.DesignMode ? this.PopupMenu : null; } }
 		// A command's hosted control is taken off the bar, and a new bar type or an expanded command lays the
 		// bar out again.
 		private void RemoveCommandControl(UICommand command) { this.DisplayCommand(command); }
@@ -403,7 +403,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool j() { return this.M() != null && this.M().j(); }
 		// An item's image is placed in its image area by the command's image alignment; a hosted control takes
 		// the bar's look; the items of a row of a vertical bar are centred across it.
-		private void a(JNSCL element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
+		private void a(CommandItem element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
 		private void a(Graphics g, Control control) { this.SetImageListColorScheme(g, control); }
 		private void b(int barWidth, ICollection items, TextAlign alignText) { this.HorizontallyAlignItemsInRow(barWidth, items, alignText); }
 
@@ -425,11 +425,11 @@ namespace Janus.Windows.UI.CommandBars
 		// Hot tracking starts again from nothing: no hot item and no item the tooltip follows.
 		private void ResetHotElements()
 		{
-			this.e((JNSCL)null);
+			this.e((CommandItem)null);
 			this.aaj = null;
 		}
 		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
-		private void SetKeyboardMode(JNSCL element, JNSCT menu)
+		private void SetKeyboardMode(CommandItem element, PopupMenuControl menu)
 		{
 			if (element == null && this.aak != null && this.aak.IsKeyboardFocus)
 				this.DeactivateControl(this.aak);
@@ -456,8 +456,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The customize dialog drops the bar's hot command and drag feedback when the drag goes elsewhere, and
 		// reads the caption of the bar's floating window.
 		internal void SetHotCommand(UICommand command) { this.e(command == null ? null : this.ye.GetElement(command)); }
-		internal void OnDragDropOverlayed(UICommand command) { ((JNSY)this).f(Cursor.Position); }
-		internal JNSX FloatingMiniFrame { get { return this.Floater; } }
+		internal void OnDragDropOverlayed(UICommand command) { ((ICommandDropTarget)this).f(Cursor.Position); }
+		internal FloatingForm FloatingMiniFrame { get { return this.Floater; } }
 		// A layout read starts from a bar placed nowhere: no row, no docked row, no place kept from a merge.
 		private void ResetLayoutProperties()
 		{
@@ -492,7 +492,7 @@ namespace Janus.Windows.UI.CommandBars
 		// that the popup does not join.
 		private void a(Graphics g, Rectangle r, UIFormatStyle format)
 		{
-			JNSCT menu = this.GetActiveMenu();
+			PopupMenuControl menu = this.GetActiveMenu();
 			if (menu == null || (this.aaf == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
 				return;
 			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
@@ -531,28 +531,28 @@ namespace Janus.Windows.UI.CommandBars
 		// do not fit on the bar as the bar measures and paints them, with the menu's text format.
 		internal void e(bool showInfrequentItems) { this.SetShowInfrequentItems(showInfrequentItems); }
 
-		private JNSAW a(StringFormat format)
+		private TextFormat a(StringFormat format)
 		{
-			JNSAW text = new JNSAW(this.k());
+			TextFormat text = new TextFormat(this.k());
 			text.a(format.Alignment);
 			text.b(format.LineAlignment);
 			text.c(format.HotkeyPrefix == System.Drawing.Text.HotkeyPrefix.Show);
 			return text;
 		}
 
-		internal Size a(Graphics g, JNSCL item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
+		internal Size a(Graphics g, CommandItem item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
 		{
-			using (JNSAW text = this.a(format))
+			using (TextFormat text = this.a(format))
 			{
 				return horizontal ? this.CalculateCommandBounds2(g, item, x, y, text, style) : this.CalculateCommandBounds(g, item, y, x, text, style);
 			}
 		}
 
-		internal void a(Graphics g, JNSCX theme, JNSCL item, UIStateStyles styles, StringFormat format, Rectangle clip)
+		internal void a(Graphics g, JNSCX theme, CommandItem item, UIStateStyles styles, StringFormat format, Rectangle clip)
 		{
-			using (JNSAW text = this.a(format))
+			using (TextFormat text = this.a(format))
 			{
-				this.a(g, this.yg, item, styles, text, clip);
+				this.a(g, this.office2007Renderer, item, styles, text, clip);
 			}
 		}
 

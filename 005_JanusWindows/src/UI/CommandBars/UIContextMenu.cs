@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using StringsOffice2003=Janus.Windows.UI.Internal.JNSAF;
 using StringsXPV2003=Janus.Windows.UI.Internal.JNSAY;
-using ControlExtensions = Janus.Windows.UI.JNSCH;
+using ControlExtensions = Janus.Windows.UI.DrawingHelper;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using System.Runtime.CompilerServices;
@@ -34,7 +34,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </remarks>
     [DefaultProperty("VisualStyle"), DefaultEvent("CommandClick"), ToolboxItem(false)]
     [TypeConverter(typeof (ContextMenuConverter)), Editor(typeof (ContextMenuEditor), typeof (UITypeEditor))]
-    public partial class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport
+    public partial class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport
     {
         #region Private Events
 
@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.CommandBars
         private InheritableBoolean _useThemes = InheritableBoolean.Default;
         private DropDownAnimation _animation = DropDownAnimation.Default;
         private InheritableBoolean _showToolTips = InheritableBoolean.Default;
-        private JNSCT _popupMenu = null;
+        private PopupMenuControl _popupMenu = null;
         internal bool isInternalShow = false;
         internal int popupIndex = -1;
 
@@ -639,7 +639,7 @@ namespace Janus.Windows.UI.CommandBars
 
         #region Internal Properties
 
-        Form JNSK.FindForm
+        Form IPopupMenuOwner.FindForm
         {
             get
             {
@@ -651,7 +651,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Font JNSK.Font
+        Font IPopupMenuOwner.Font
         {
             get
             {
@@ -666,13 +666,13 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Point JNSK.MousePoint
+        Point IPopupMenuOwner.MousePoint
         {
             get { return Point.Empty; }
             set { }
         }
 
-        bool JNSK.ShowToolTips
+        bool IPopupMenuOwner.ShowToolTips
         {
             get { return ActualShowToolTips; }
         }
@@ -681,7 +681,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Themes apply only when the platform allows them for the current style. Default then
         /// follows the manager, or counts as false when there is no manager.
         /// </summary>
-        bool JNSK.CanUseThemes
+        bool IPopupMenuOwner.CanUseThemes
         {
             get
             {
@@ -696,7 +696,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager JNSK.CommandManagerOwner
+        UICommandManager IPopupMenuOwner.CommandManagerOwner
         {
             get { return this.CommandManager; }
         }
@@ -705,7 +705,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Large images are used only in large-icon view and only when some large image list can be
         /// found. Otherwise small images are used.
         /// </summary>
-        bool JNSK.UseSmallImages
+        bool IPopupMenuOwner.UseSmallImages
         {
             get
             {
@@ -715,7 +715,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandCollection JNSK.Commands
+        UICommandCollection IPopupMenuOwner.Commands
         {
             get { return Commands; }
         }
@@ -724,38 +724,38 @@ namespace Janus.Windows.UI.CommandBars
         /// An empty size here means the manager's size is inherited. A menu with no manager keeps
         /// Size.Empty.
         /// </summary>
-        Size JNSK.LargeImageSize
+        Size IPopupMenuOwner.LargeImageSize
         {
             get { return (this._largeImageSize.IsEmpty && this.commandManager != null ? this.commandManager.LargeImageSize : this._largeImageSize); }
         }
 
-        Size JNSK.SmallImageSize
+        Size IPopupMenuOwner.SmallImageSize
         {
             get { return (this._smallImageSize.IsEmpty && this.commandManager != null ? this.commandManager.SmallImageSize : this._smallImageSize); }
         }
 
-        VisualStyle JNSK.RealStyle
+        VisualStyle IPopupMenuOwner.RealStyle
         {
             get { return GetRealStyle(); }
         }
 
-        DropDownAnimation JNSK.RealAnimation
+        DropDownAnimation IPopupMenuOwner.RealAnimation
         {
             get { return GetRealAnimation(); }
         }
 
-        ImageList JNSK.ImageList(UICommand cmd)
+        ImageList IPopupMenuOwner.ImageList(UICommand cmd)
         {
             return GetImageList(GetRealView(), cmd);
         }
 
-        UICommand JNSK.SelectedCommand
+        UICommand IPopupMenuOwner.SelectedCommand
         {
             get { return null; }
             set { }
         }
 
-        JNSCT JNSK.ChildMenu
+        PopupMenuControl IPopupMenuOwner.ChildMenu
         {
             get
             {
@@ -767,7 +767,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.ShowInfrequentItems { get { return this.ShowInfrequentItems; } set { this.ShowInfrequentItems = value; } }
+        bool IPopupMenuOwner.ShowInfrequentItems { get { return this.ShowInfrequentItems; } set { this.ShowInfrequentItems = value; } }
 
         [Browsable(false)]
         public int Index
@@ -1019,7 +1019,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Replacing or clearing the open popup always disposes the old one and raises Closed, so
         /// Close() on a hidden menu raises nothing.
         /// </summary>
-        internal JNSCT ParentMenu
+        internal PopupMenuControl ParentMenu
         {
             get { return _popupMenu; }
             set
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
             this.isInternalShow = true;
             UIPopupSettings settings = GetPopupSettings();
-            JNSCT parent = null;
+            PopupMenuControl parent = null;
             // A single color picker or control-popup command is shown by its own sub-commands, not
             // as a one-item list.
             if ((_commands.Count == 1))
@@ -1121,12 +1121,12 @@ namespace Janus.Windows.UI.CommandBars
                 UICommand cmd = _commands[0];
                 if ((cmd.CommandType == CommandType.ColorPickerCommand) || (cmd.CommandType == CommandType.ControlPopup))
                 {
-                    JNSCL cmdParent = new JNSCL(cmd, "");
-                    parent = new JNSCT(cmd.Commands, cmdParent, this, settings, true);
+                    CommandItem cmdParent = new CommandItem(cmd, "");
+                    parent = new PopupMenuControl(cmd.Commands, cmdParent, this, settings, true);
                 }
             }
             if (parent == null)
-                parent = new JNSCT(_commands, null, this, settings, true);
+                parent = new PopupMenuControl(_commands, null, this, settings, true);
             parent.popupIndex = popupIndex;
             parent.ShowDropped = flags;
 

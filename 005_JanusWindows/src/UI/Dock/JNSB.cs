@@ -1,4 +1,4 @@
-// The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) and the manager read their colours from, under the name
+// The palette the 004 panel painters (PanelPainterBase, Office2003PanelPainter..Office2010PanelPainter, StandardPanelPainter, VS2010PanelPainter) and the manager read their colours from, under the name
 // they use: PanelColorTable, the panel palette of this part, built for the painter's visual style and colour scheme.
 using System;
 using System.Drawing;
@@ -22,7 +22,7 @@ namespace Janus.Windows.UI.Dock
 			if (this.b())
 			{
 				// The captions take the Office 2007 panel colours of the scheme.
-				Janus.Windows.UI.Internal.JNSBP office = new Janus.Windows.UI.Internal.JNSBP(string.Empty, visualStyle, (Office2007ColorScheme)(int)officeColorScheme, officeCustomColor);
+				Janus.Windows.UI.Internal.Office2007Renderer office = new Janus.Windows.UI.Internal.Office2007Renderer(string.Empty, visualStyle, (Office2007ColorScheme)(int)officeColorScheme, officeCustomColor);
 				colors[(int)PanelColors.Caption] = office.V;
 				colors[(int)PanelColors.CaptionGradient] = office.Y;
 			}

@@ -342,7 +342,7 @@ namespace Janus.Windows.UI.Internal
 				if (this.iCommandManager != null)
 				{
 					this.iVisualStyle = this.iCommandManager.VisualStyle;
-					this.iUseThemes = this.iCommandManager.UseThemes && Janusw.d();
+					this.iUseThemes = this.iCommandManager.UseThemes && ThemeSupport.d();
 					this.iToolBarSettings = this.iCommandManager.GetPopupSettings(this.iVisualStyle);
 					// This writes into the settings object returned by the manager, so the fore
 					// color change is visible to other users of those settings.
@@ -392,7 +392,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		UIFormatStyle GetFormatStyle(JNSCL data)
+		UIFormatStyle GetFormatStyle(CommandItem data)
 		{
 			// A fresh copy is made per item so merging command and hot styles never changes the
 			// shared base style.
@@ -421,10 +421,10 @@ namespace Janus.Windows.UI.Internal
 			return format;
 		}
 		// A checked command's image is framed sunken, as a pressed button.
-		void DrawButton(Graphics g, JNSCL da, Rectangle r)
+		void DrawButton(Graphics g, CommandItem da, Rectangle r)
 		{
 			if (da.Command != null && da.Command.IsChecked && !da.ImageRectangle.IsEmpty)
-				JNSCH.DrawRectangle(g, this.iControlColor, SystemColors.ControlDark, da.ImageRectangle, BorderStyle.SunkenLight3D);
+				DrawingHelper.DrawRectangle(g, this.iControlColor, SystemColors.ControlDark, da.ImageRectangle, BorderStyle.SunkenLight3D);
 		}
 
 		// The customize dialog's command list measures and draws its rows under these names.
@@ -433,12 +433,12 @@ namespace Janus.Windows.UI.Internal
 			return this.CalculateHeight(command, font);
 		}
 
-		internal void Paint(Graphics g, JNSCL da, Rectangle r)
+		internal void Paint(Graphics g, CommandItem da, Rectangle r)
 		{
 			this.Draw(g, da, r);
 		}
 
-		public void Draw(Graphics g, JNSCL da, Rectangle r)
+		public void Draw(Graphics g, CommandItem da, Rectangle r)
 		{
 			Brush brush = this.iFont.GetBackgroundBrush(r);
 			if (brush != null)
@@ -488,7 +488,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		/// <param name="g">Graphics Handle.</param>
 		/// <param name="da">Data structure for internal drawing;</param>
-		void DrawText(Graphics g, JNSCL da)
+		void DrawText(Graphics g, CommandItem da)
 		{
 			if (!iUseThemes || iVisualStyle == VisualStyle.Office2003)
 			{
@@ -503,7 +503,7 @@ namespace Janus.Windows.UI.Internal
 					if (this.iUseThemes)
 						drawPen = new Pen(JNSCX.GetSeparatorColor());
 					else
-						drawPen = new Pen(JNSCH.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7f));
+						drawPen = new Pen(DrawingHelper.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7f));
 
 					// The separator starts 8 pixels past the image column so it lines up with the
 					// text.
@@ -514,7 +514,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			else
 			{
-				Pen drawPen = new Pen(JNSCH.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7F));
+				Pen drawPen = new Pen(DrawingHelper.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.7F));
 				g.DrawLine(drawPen, da.Bounds.X + 1, da.Bounds.Y + 3, da.Bounds.Right - 2, da.Bounds.Y + 3);
 				drawPen.Dispose();
 				drawPen = null;
@@ -544,7 +544,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		/// <param name="g">The graphics surface to draw the control on.</param>
 		/// <param name="da">Data structure for internal drawing.</param>
-		void DrawContent(Graphics g, JNSCL da, bool drawImageArea, UIFormatStyle format, Rectangle saEx)
+		void DrawContent(Graphics g, CommandItem da, bool drawImageArea, UIFormatStyle format, Rectangle saEx)
 		{
 			Rectangle r = da.Bounds;
 
@@ -563,7 +563,7 @@ namespace Janus.Windows.UI.Internal
 					if (da.HasSelection())
 					{
 						ImageList list = iCommandManager.GetImageList(View.SmallIcons, da.Command);
-						Image image = JNSCH.GetCheckImage(list, da, View.SmallIcons);
+						Image image = DrawingHelper.GetCheckImage(list, da, View.SmallIcons);
 
 						// In Standard style a check image sits in the image column, so the
 						// highlight is shifted right by that column's width to leave the check on
@@ -581,7 +581,7 @@ namespace Janus.Windows.UI.Internal
 					g.FillRectangle(brushBg, r);
 
 				if (this.iVisualStyle != VisualStyle.Standard && da.HasSelection() && this.iHoverPen != null)
-					JNSCH.DrawEmptyRectWithPen(g, this.iHoverPen, r);
+					DrawingHelper.DrawEmptyRectWithPen(g, this.iHoverPen, r);
 			}
 			else
 			{
@@ -604,13 +604,13 @@ namespace Janus.Windows.UI.Internal
 		/// <param name="g">The graphics surface to draw.</param>
 		/// <param name="da">The Data to draw.</param>
 		/// <param name="format">The format style for hot.</param>
-		void DrawComboBoxButton(Graphics g, JNSCL da, UIFormatStyle format)
+		void DrawComboBoxButton(Graphics g, CommandItem da, UIFormatStyle format)
 		{
 			g.FillRectangle(SystemBrushes.Window, da.TextBoxRectangle);
 
 			if (this.iUseThemes && this.iVisualStyle != VisualStyle.Office2003)
 			{
-				Janusw.a(g, da.TextBoxRectangle, true, true);
+				ThemeSupport.a(g, da.TextBoxRectangle, true, true);
 
 				if (da.Command.CommandType == CommandType.ComboBoxCommand || da.Command.CommandType == CommandType.FontPickerCommand)
 				{
@@ -627,7 +627,7 @@ namespace Janus.Windows.UI.Internal
 			if (!da.HasSelection())
 			{
 				Pen pen1 = new Pen(iControlColor);
-				JNSCH.DrawEmptyRectWithPen(g, pen1, da.TextBoxRectangle);
+				DrawingHelper.DrawEmptyRectWithPen(g, pen1, da.TextBoxRectangle);
 				pen1.Dispose();
 				pen1 = null;
 			}
@@ -635,11 +635,11 @@ namespace Janus.Windows.UI.Internal
 			{
 				Rectangle r = da.TextBoxRectangle;
 				r.Inflate(0, 1);
-				JNSCH.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, r, BorderStyle.SunkenLight3D);
+				DrawingHelper.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, r, BorderStyle.SunkenLight3D);
 			}
 			else if (this.iHoverPen != null)
 			{
-				JNSCH.DrawEmptyRectWithPen(g, this.iHoverPen, da.TextBoxRectangle);
+				DrawingHelper.DrawEmptyRectWithPen(g, this.iHoverPen, da.TextBoxRectangle);
 			}
 
 			if (da.Command.CommandType == CommandType.ComboBoxCommand || da.Command.CommandType == CommandType.FontPickerCommand)
@@ -670,14 +670,14 @@ namespace Janus.Windows.UI.Internal
 				if (da.HasSelection() && this.iHoverPen != null)
 				{
 					if (iVisualStyle == VisualStyle.Standard)
-						JNSCH.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, rComboButton, BorderStyle.RaisedLight3D);
+						DrawingHelper.DrawRectangle(g, iControlColor, System.Drawing.SystemColors.ControlDark, rComboButton, BorderStyle.RaisedLight3D);
 					else
-						JNSCH.DrawEmptyRectWithPen(g, this.iHoverPen, rComboButton);
+						DrawingHelper.DrawEmptyRectWithPen(g, this.iHoverPen, rComboButton);
 				}
 				drawerBrush1.Dispose();
 				drawerBrush1 = null;
 
-				JNSCH.DrawArrow(g, 11, rComboButton, 1, SystemPens.ControlText);
+				DrawingHelper.DrawArrow(g, 11, rComboButton, 1, SystemPens.ControlText);
 			}
 		}
 
@@ -686,7 +686,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		/// <param name="g">The graphics surface to draw the control on.</param>
 		/// <param name="da">Data structure for internal drawing.</param>
-		void DrawIcon(Graphics g, JNSCL da, Brush textBrush, Color backBrush, Color foreBrush)
+		void DrawIcon(Graphics g, CommandItem da, Brush textBrush, Color backBrush, Color foreBrush)
 		{
 			Rectangle r = da.ImageRectangle;
 			Size imageSize = Size.Empty;
@@ -714,18 +714,18 @@ namespace Janus.Windows.UI.Internal
 					// The raised frame is drawn 2 pixels outside the image, then the rectangle is
 					// shrunk back so the image itself is not enlarged.
 					r.Inflate(2, 2);
-					JNSCH.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
+					DrawingHelper.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
 					r.Inflate(-2, -2);
 				}
 
-				JNSCH.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).Enabled, da.HasSelection(), false,
+				DrawingHelper.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((ControlItem)da).Enabled, da.HasSelection(), false,
  backBrush, this.iVisualStyle, this.iUseThemes, null);
 			}
 			else
 			{
 				ImageList list = iCommandManager.GetImageList(View.SmallIcons, da.Command);
-				Image image = JNSCH.GetCheckImage(list, da, View.SmallIcons);
-				int mode = JNSCH.GetIconSize(list, da, View.SmallIcons);
+				Image image = DrawingHelper.GetCheckImage(list, da, View.SmallIcons);
+				int mode = DrawingHelper.GetIconSize(list, da, View.SmallIcons);
 
 				if (image != null)
 				{
@@ -743,11 +743,11 @@ namespace Janus.Windows.UI.Internal
 					if (da.HasSelection() && this.iVisualStyle == VisualStyle.Standard && !this.iUseThemes)
 					{
 						r.Inflate(2, 2);
-						JNSCH.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
+						DrawingHelper.DrawRectangle(g, this.iFont.BackColor, SystemColors.ControlDark, r, BorderStyle.RaisedLight3D);
 						r.Inflate(-2, -2);
 					}
 
-					JNSCH.DrawImage(g, null, image, mode, list, r, ((JNSCK)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
+					DrawingHelper.DrawImage(g, null, image, mode, list, r, ((ControlItem)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
 						null);
 				}
 			}
@@ -771,7 +771,7 @@ namespace Janus.Windows.UI.Internal
 				// drawn in the item's text color.
 				Rectangle rectArrow = new Rectangle(da.Bounds.Right - 19, da.Bounds.Y, 17, da.Bounds.Height);
 				Pen drawPen = new Pen(foreBrush);
-				JNSCH.DrawArrow(g, 17, rectArrow, 1, drawPen);
+				DrawingHelper.DrawArrow(g, 17, rectArrow, 1, drawPen);
 				drawPen.Dispose();
 				drawPen = null;
 			}

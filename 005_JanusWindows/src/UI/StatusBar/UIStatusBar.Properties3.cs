@@ -32,7 +32,7 @@ namespace Janus.Windows.UI.StatusBar
 				if (_resizeGrip != null)
 				{
 					Point point = PointToClient(System.Windows.Forms.Cursor.Position);
-					if (_resizeGrip.bol.Contains(point))
+					if (_resizeGrip.Bounds.Contains(point))
 						return System.Windows.Forms.Cursors.SizeNWSE;
 				}
 
@@ -58,7 +58,7 @@ namespace Janus.Windows.UI.StatusBar
 		protected override void OnParentChanged(EventArgs e)
 		{
 			base.OnParentChanged(e);
-			System.Windows.Forms.Form parentForm = JNSCH.a(this);
+			System.Windows.Forms.Form parentForm = DrawingHelper.a(this);
 			SetParentForm(parentForm);
 		}
 
@@ -80,7 +80,7 @@ namespace Janus.Windows.UI.StatusBar
 
 					if (_windowSize != Size.Empty)
 					{
-						Control c = JNSCH.b(this);
+						Control c = DrawingHelper.b(this);
 						c.Size = _windowSize;
 					}
 
@@ -172,7 +172,7 @@ namespace Janus.Windows.UI.StatusBar
 					Size sizeDelta = new Size(_windowLocation.X - loc.X,
 						_windowLocation.Y - loc.Y);
 
-					Control c = JNSCH.b(this);
+					Control c = DrawingHelper.b(this);
 
 					Size newSize
 						= new Size(c.Size.Width - sizeDelta.Width,
@@ -258,9 +258,9 @@ namespace Janus.Windows.UI.StatusBar
 				{
 					string toolTipText = newHotPanel.ToolTipText;
 
-					// Janusw.c() chooses between the custom tooltip and a standard ToolTip. Each is
+					// ThemeSupport.c() chooses between the custom tooltip and a standard ToolTip. Each is
 					// created once, and after that only its text is updated.
-					if (Janus.Windows.UI.Internal.Janusw.c())
+					if (Janus.Windows.UI.Internal.ThemeSupport.c())
 					{
 						if (toolTipExtended == null)
 						{
@@ -351,10 +351,10 @@ namespace Janus.Windows.UI.StatusBar
 			
 			// Only a press inside the grip starts a drag. The screen position and the parent's
 			// current size are recorded for OnMouseMove and Escape.
-			if(this._resizeGrip != null && _resizeGrip.bol.Contains(e.X, e.Y))
+			if(this._resizeGrip != null && _resizeGrip.Bounds.Contains(e.X, e.Y))
 			{
 				_windowLocation = System.Windows.Forms.Cursor.Position;
-				_windowSize = JNSCH.b(this).Size;
+				_windowSize = DrawingHelper.b(this).Size;
 			}
 
 		}

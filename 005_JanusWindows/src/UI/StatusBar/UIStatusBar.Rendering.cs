@@ -43,7 +43,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 			if (imagePanel != null || panel.Icon != null)
 			{
-				JNSCH.a(g, panel.Icon, imagePanel, imageIndex, ImageList, imageRectangle, base.Enabled, false, false, fadedColor, this.VisualStyle, UseWindowsThemes, (System.Drawing.Imaging.ImageAttributes)null);
+				DrawingHelper.a(g, panel.Icon, imagePanel, imageIndex, ImageList, imageRectangle, base.Enabled, false, false, fadedColor, this.VisualStyle, UseWindowsThemes, (System.Drawing.Imaging.ImageAttributes)null);
 				return true;
 			}
 			else return false;
@@ -52,19 +52,19 @@ namespace Janus.Windows.UI.StatusBar
 		private void DrawGrip(Graphics g, UIFormatStyle defaultStyle)
 		{
 			// The grip background is inset 2 px from the left and 3 px from the top.
-			Rectangle gripRectangle = _resizeGrip.bol;
+			Rectangle gripRectangle = _resizeGrip.Bounds;
 			gripRectangle.Y += 3;
 			gripRectangle.X += 2;
 			gripRectangle.Height -= 3;
 
-			JNSCH.a(g, defaultStyle, gripRectangle, gripRectangle);
+			DrawingHelper.a(g, defaultStyle, gripRectangle, gripRectangle);
 
 			Pen p1 = SystemPens.ControlDark;
 			Pen p2 = SystemPens.ControlLightLight;
 
 			// Shrinking by one pixel makes Right - 1 and Bottom - 1 land on the last pixel inside
 			// the grip.
-			Rectangle gr = _resizeGrip.bol;
+			Rectangle gr = _resizeGrip.Bounds;
 			gr.Width -= 1;
 			gr.Height -= 1;
 
@@ -97,7 +97,7 @@ namespace Janus.Windows.UI.StatusBar
 			// In a themed paint the panel background is left to the theme.
 			if (themedPainter == null)
 			{
-				JNSCH.a(g, panelStyle, panel.bounds, panel.bounds);
+				DrawingHelper.a(g, panelStyle, panel.bounds, panel.bounds);
 			}
 
 			if (panel.PanelType == StatusBarPanelType.Item || panel.PanelType == StatusBarPanelType.ToggleKeyState)
@@ -172,11 +172,11 @@ namespace Janus.Windows.UI.StatusBar
 						color = this.BackColor;
 
 					if (_visualStyle == VisualStyle.Standard)
-						JNSCH.a(g, color, GetPanelBorderColor(panel), panel.bounds, Janus.Windows.UI.BorderStyle.SunkenLight3D);
+						DrawingHelper.a(g, color, GetPanelBorderColor(panel), panel.bounds, Janus.Windows.UI.BorderStyle.SunkenLight3D);
 					else if (_visualStyle == VisualStyle.OfficeXP)
 					{
 						Pen pen = new Pen(GetPanelBorderColor(panel));
-						JNSCH.a(g, pen, panel.bounds);
+						DrawingHelper.a(g, pen, panel.bounds);
 						pen.Dispose();
 						pen = null;	
 					}
@@ -184,7 +184,7 @@ namespace Janus.Windows.UI.StatusBar
 					{
 						Color borderColor = GetPanelBorderColor(panel);
 						Pen pen = new Pen(borderColor);
-						JNSCH.a(g, pen, panel.bounds);
+						DrawingHelper.a(g, pen, panel.bounds);
 						pen.Dispose();
 						pen = null;
 					}
@@ -223,7 +223,7 @@ namespace Janus.Windows.UI.StatusBar
 
 			// Re-evaluated on every paint, so a change in theme support takes effect at the next
 			// paint; SetPaintingContainer invalidates only when the result changes.
-			if (this.UseThemes && Janus.Windows.UI.Internal.Janusw.d())
+			if (this.UseThemes && Janus.Windows.UI.Internal.ThemeSupport.d())
 				SetPaintingContainer(true);
 			else SetPaintingContainer(false);
 
@@ -245,7 +245,7 @@ namespace Janus.Windows.UI.StatusBar
 
 				if (this.VisualStyle == VisualStyle.Office2003)
 				{
-					Color gradientStartColor = JNSCH.a(System.Drawing.SystemColors.Control,
+					Color gradientStartColor = DrawingHelper.a(System.Drawing.SystemColors.Control,
 						System.Drawing.SystemColors.Window, .2f);
 					Rectangle rectangle = this.ClientRectangle;
 
@@ -274,7 +274,7 @@ namespace Janus.Windows.UI.StatusBar
 				Rectangle clipRectangle = this.ClientRectangle;
 				// The clip ends one pixel past the grip's left edge, so panels that reach under
 				// the grip are cut off there.
-				clipRectangle.Width = _resizeGrip.bol.Left + 1;
+				clipRectangle.Width = _resizeGrip.Bounds.Left + 1;
 
 				resizeGripClip = new Region(clipRectangle);
 				oldClip = e.Graphics.Clip;
@@ -310,7 +310,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (_resizeGrip != null)
 			{
 				if (themedPainter != null)
-					themedPainter.DrawGripper(e.Graphics, _resizeGrip.bol);
+					themedPainter.DrawGripper(e.Graphics, _resizeGrip.Bounds);
 				else
 					this.DrawGrip(e.Graphics, statusBarDefaultStyle);
 			}

@@ -278,7 +278,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (copyCursor == null)
                 {
-                    stream = new MemoryStream(JNSF.c());
+                    stream = new MemoryStream(BuiltInPictures.c());
                     copyCursor = new Cursor(stream);
                     stream.Close();
                 }
@@ -288,7 +288,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (noDropCursor == null)
                 {
-                    stream = new MemoryStream(JNSF.d());
+                    stream = new MemoryStream(BuiltInPictures.d());
                     noDropCursor = new Cursor(stream);
                     stream.Close();
                 }
@@ -299,7 +299,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (moveCursor == null)
                 {
 
-                    stream = new MemoryStream(JNSF.e());
+                    stream = new MemoryStream(BuiltInPictures.e());
                     moveCursor = new Cursor(stream);
                     stream.Close();
                 }
@@ -343,7 +343,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (targetBar != null)
                     {
                         targetBar.h(-1);
-                        targetBar.a((JNSCT)null);
+                        targetBar.a((PopupMenuControl)null);
                     }
                     else
                     {
@@ -352,7 +352,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             if (b != bar)
                             {
-                                b.a((JNSCT)null);
+                                b.a((PopupMenuControl)null);
                             }
                         }
                     }
@@ -368,7 +368,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     JNSBV.d(cursor.Handle);
                 }
-                ((JNSY)bar).a(dragCommand, pos, collection, ctrlCopy);
+                ((ICommandDropTarget)bar).a(dragCommand, pos, collection, ctrlCopy);
             }
             else
             {
@@ -411,17 +411,17 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (targetBar.e(cp))
                         {
-                            ((JNSY)targetBar).b(dragCommand, cp, collection, ctrlCopy);
+                            ((ICommandDropTarget)targetBar).b(dragCommand, cp, collection, ctrlCopy);
                         }
                         else //If the command is dropped outside a command bar
                         {
                             if (collection != null && !ctrlCopy)
                             {
                                 collection.Remove(dragCommand);
-                                commandManager.a((JNSY)null);
+                                commandManager.a((ICommandDropTarget)null);
                             }
                             targetBar.h(-1);
-                            targetBar.a((JNSCT)null);
+                            targetBar.a((PopupMenuControl)null);
                         }
                     }
                     else if (collection != null && !ctrlCopy)//Delete command only if we are MOVING (not copying)
@@ -431,14 +431,14 @@ namespace Janus.Windows.UI.CommandBars
                             dragCommand.Visible = InheritableBoolean.False;
                             if (collection.owner is UICommandBar && ((UICommandBar)collection.owner).ap())
                             {
-                                commandManager.a((JNSY)null);
+                                commandManager.a((ICommandDropTarget)null);
                                 commandManager.r();
 
                                 return;
                             }
                         }
                         collection.Remove(dragCommand);
-                        commandManager.a((JNSY)null);
+                        commandManager.a((ICommandDropTarget)null);
                     }
                 }
             }
@@ -447,7 +447,7 @@ namespace Janus.Windows.UI.CommandBars
                 foreach (UICommandBar bar in commandManager.CommandBars)
                 {
                     bar.h(-1);
-                    bar.a((JNSCT)null);
+                    bar.a((PopupMenuControl)null);
                 }
             }
         }

@@ -18,7 +18,6 @@ using System.Security;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Internal;
-using CommandItem = Janus.Windows.UI.Internal.JNSCL;
 using CommandItemCollection = Janus.Windows.UI.Internal.ControlItemCollection;
 
 namespace Janus.Windows.UI.CommandBars
@@ -27,7 +26,7 @@ namespace Janus.Windows.UI.CommandBars
     [DefaultEvent("CommandClick")]
     [Designer(typeof(Janus.Windows.UI.Design.CommandBarDesigner))]
     [ToolboxItem(false)]
-    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, ICommandDropTarget, IFormatStyleOwner, IPopupMenuOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         /// <summary>
         /// True only while the body of Deserialize runs; it is cleared before the restored location
@@ -71,7 +70,7 @@ namespace Janus.Windows.UI.CommandBars
         private UIFormatStyle formatStyle;
         private CommandStyle commandStyle;
         private UIPopupSettings popupSettings;
-        private JNSCT childMenu;
+        private PopupMenuControl childMenu;
         private InheritableBoolean allowDelete;
         private bool customizing;
         private CommandItem hotItem;
@@ -108,7 +107,7 @@ namespace Janus.Windows.UI.CommandBars
         private Form ownerForm;
         private Form mdiChildForm;
         private bool handlersAttached;
-        internal JNSX floatingForm;
+        internal FloatingForm floatingForm;
         private bool mergedState;
         private UICommand mdiCommand;
 
@@ -707,15 +706,15 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Form JNSK.FindForm
+        Form IPopupMenuOwner.FindForm
         {
             get
             {
-                return JNSCH.FindParentForm(this);
+                return DrawingHelper.FindParentForm(this);
             }
         }
 
-        Point JNSK.MousePoint
+        Point IPopupMenuOwner.MousePoint
         {
             get
             {
@@ -728,7 +727,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommand JNSK.SelectedCommand
+        UICommand IPopupMenuOwner.SelectedCommand
         {
             // Null when no item is selected.
             get
@@ -760,7 +759,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.CanUseThemes
+        bool IPopupMenuOwner.CanUseThemes
         {
             get
             {
@@ -768,7 +767,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandCollection JNSK.Commands
+        UICommandCollection IPopupMenuOwner.Commands
         {
             get
             {
@@ -776,7 +775,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        JNSCT JNSK.ChildMenu
+        PopupMenuControl IPopupMenuOwner.ChildMenu
         {
             get
             {
@@ -789,7 +788,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.ShowToolTips
+        bool IPopupMenuOwner.ShowToolTips
         {
             get
             {
@@ -798,7 +797,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSK.ShowInfrequentItems
+        bool IPopupMenuOwner.ShowInfrequentItems
         {
             get
             {
@@ -811,7 +810,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager JNSK.CommandManagerOwner
+        UICommandManager IPopupMenuOwner.CommandManagerOwner
         {
             get
             {
@@ -819,7 +818,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        DropDownAnimation JNSK.RealAnimation
+        DropDownAnimation IPopupMenuOwner.RealAnimation
         {
             get
             {
@@ -827,7 +826,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Font JNSK.Font
+        Font IPopupMenuOwner.Font
         {
             get
             {
@@ -835,7 +834,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        ImageList JNSK.ImageList(UICommand cmd)
+        ImageList IPopupMenuOwner.ImageList(UICommand cmd)
         {
             // In LargeIcons view with no large list for the command, the small list is used. In
             // any other view a null result is returned as is.
@@ -845,7 +844,7 @@ namespace Janus.Windows.UI.CommandBars
             return img;
         }
 
-        Size JNSK.SmallImageSize
+        Size IPopupMenuOwner.SmallImageSize
         {
             get
             {
@@ -858,7 +857,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Size JNSK.LargeImageSize
+        Size IPopupMenuOwner.LargeImageSize
         {
             get
             {
@@ -869,7 +868,7 @@ namespace Janus.Windows.UI.CommandBars
            }
         }
 
-        bool JNSK.UseSmallImages
+        bool IPopupMenuOwner.UseSmallImages
         {
             get
             {
@@ -879,7 +878,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        VisualStyle JNSK.RealStyle
+        VisualStyle IPopupMenuOwner.RealStyle
         {
             get
             {

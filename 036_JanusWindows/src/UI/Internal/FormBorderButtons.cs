@@ -293,27 +293,27 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		internal void Draw(Graphics g,JNSBP style,UIStateStyles buttonStyles,VisualStyle visualStyle,Color backColor)
+		internal void Draw(Graphics g,Office2007Renderer style,UIStateStyles buttonStyles,VisualStyle visualStyle,Color backColor)
 		{
 			Image image = null;
 			if(this.minimizeButton.Visible == true)
 			{
 				this.DrawButton(g,this.minimizeButton,style,buttonStyles,visualStyle);
-				image = JNSCB.a(JNSF.y());
+				image = JNSCB.a(BuiltInPictures.y());
 				if(image != null)
 					JNSCB.a(g,image,this.minimizeButton.Bounds,backColor);
 			}
 			if(this.restoreButton.Visible == true)
 			{
 				this.DrawButton(g,this.restoreButton,style,buttonStyles,visualStyle);
-				image = JNSCB.a(JNSF.C());
+				image = JNSCB.a(BuiltInPictures.C());
 				if(image != null)
 					JNSCB.a(g,image,this.restoreButton.Bounds,backColor);
 			}
 			if(this.closeButton.Visible == true)
 			{
 				this.DrawButton(g,this.closeButton,style,buttonStyles,visualStyle);
-				image = JNSCB.a(JNSF.i());
+				image = JNSCB.a(BuiltInPictures.i());
 				if(image != null)
 					JNSCB.a(g,image,this.closeButton.Bounds,backColor);
 			}
@@ -343,7 +343,7 @@ namespace Janus.Windows.UI.Internal
 			return formatStyle;
 		}
 
-		private void DrawButton(Graphics g,ButtonElement button,JNSBP renderer,UIStateStyles styles,VisualStyle visualStyle)
+		private void DrawButton(Graphics g,ButtonElement button,Office2007Renderer renderer,UIStateStyles styles,VisualStyle visualStyle)
 		{
 			if(renderer != null && !JNSCB.a(visualStyle))
 				renderer.c(g,button.Bounds,button.Enabled,button.Hot,button.Pushed,false);

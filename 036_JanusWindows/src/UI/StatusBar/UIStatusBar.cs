@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		private Container components;
 		
-		private JNSCK grip;
+		private ControlItem grip;
 		
 		private UIBarsLicenseProvider.BarsLicense _bp;
 		private static bool validated;
@@ -69,7 +69,7 @@ namespace Janus.Windows.UI.StatusBar
 		private System.Windows.Forms.ToolTip _toolTip;
 		private UIStatusBarPanel _hotPanel;
 		private bool showToolTips = true;
-		private JNSBP _officeRenderer;
+		private Office2007Renderer _officeRenderer;
 		private Point _resizeStartPoint = Point.Empty;
 		private Size _resizeStartSize = Size.Empty;
 		private Color _panelsBorderColor = Color.Empty;
@@ -918,7 +918,7 @@ namespace Janus.Windows.UI.StatusBar
 			this.ImageSize = new Size(16, 16);
 		}
 		
-		private int GetContentWidth(Graphics graphics, UIStatusBarPanel panel, JNSAW formatString, UIFormatStyle style)
+		private int GetContentWidth(Graphics graphics, UIStatusBarPanel panel, TextFormat formatString, UIFormatStyle style)
 		{
 			// Compute the width of the panel contents
 			int contentWidth = this.GetImageSize(panel).Width;
@@ -945,7 +945,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		private int GetPanelWidth(Graphics graphics, UIStatusBarPanel panel, JNSAW formatString, UIFormatStyle style)
+		private int GetPanelWidth(Graphics graphics, UIStatusBarPanel panel, TextFormat formatString, UIFormatStyle style)
 		{
 			if (panel.AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Contents)
 			{
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		private void LayoutPanel(Graphics graphics, UIStatusBarPanel panel, UIFormatStyle style, JNSAW formatString, int pos)
+		private void LayoutPanel(Graphics graphics, UIStatusBarPanel panel, UIFormatStyle style, TextFormat formatString, int pos)
 		{
 			int top = 2;
 			int height = this.ClientRectangle.Height - 4;
@@ -1096,12 +1096,12 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		private void ComputeLayout(Graphics graphics, JNSAW formatString, UIFormatStyle style)
+		private void ComputeLayout(Graphics graphics, TextFormat formatString, UIFormatStyle style)
 		{
 			int availableWidth = Width - 3;
 			if (this.CanShowSizeGrip)
 			{
-				this.grip = new JNSCK();
+				this.grip = new ControlItem();
 				availableWidth -= 18;
 			}
 			else
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.StatusBar
 			#region size of grip
 			if (this.grip != null)
 			{
-				this.grip.cdl = new Rectangle(ClientRectangle.Right - 19, ClientRectangle.Top, 19, ClientRectangle.Height);
+				this.grip.Bounds = new Rectangle(ClientRectangle.Right - 19, ClientRectangle.Top, 19, ClientRectangle.Height);
 			}
 			#endregion
 			
@@ -1225,7 +1225,7 @@ namespace Janus.Windows.UI.StatusBar
 				if (this.grip != null)
 				{
 					Point cursorPos = this.PointToClient(Cursor.Position);
-					if (this.grip.cdl.Contains(cursorPos))
+					if (this.grip.Bounds.Contains(cursorPos))
 					{
 						return Cursors.SizeNWSE;
 					}
@@ -1457,7 +1457,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.ShowToolTips)
 			{
 				string toolTipText = value.ToolTipText;
-				if (Janus.Windows.UI.Internal.JNSAT.c())
+				if (Janus.Windows.UI.Internal.VisualStyleSupport.c())
 				{
 					if (this._customToolTip == null)
 					{
@@ -1545,7 +1545,7 @@ namespace Janus.Windows.UI.StatusBar
 			
 			if (this.grip != null)
 			{
-				if (this.grip.cdl.Contains(e.X, e.Y))
+				if (this.grip.Bounds.Contains(e.X, e.Y))
 				{
 					this._resizeStartPoint = Cursor.Position;
 					this._resizeStartSize = JNSCB.b(this).Size;
@@ -1577,7 +1577,7 @@ namespace Janus.Windows.UI.StatusBar
 					Point cursorPos = this.PointToClient(Cursor.Position);
 					if (this.grip != null)
 					{
-						if (this.grip.cdl.Contains(cursorPos.X, cursorPos.Y))
+						if (this.grip.Bounds.Contains(cursorPos.X, cursorPos.Y))
 						{
 							m.Result = new IntPtr(HTBOTTOMRIGHT);
 							return;
@@ -1715,9 +1715,9 @@ namespace Janus.Windows.UI.StatusBar
 			return panel.BorderColor;
 		}
 		
-		private JNSAW CreateFormatString()
+		private TextFormat CreateFormatString()
 		{
-			JNSAW format = new JNSAW(!this.UseCompatibleTextRendering);
+			TextFormat format = new TextFormat(!this.UseCompatibleTextRendering);
 			format.a(false);
 			format.b(StringAlignment.Center);
 			
@@ -1734,14 +1734,14 @@ namespace Janus.Windows.UI.StatusBar
 				this.UpdateToggleKeyStates();
 			}
 			
-			JNSAW formatString = this.CreateFormatString();
+			TextFormat formatString = this.CreateFormatString();
 			UIFormatStyle rclCopy = new UIFormatStyle(this.PanelsFormatStyle);
 			
 			Region savedClip = null, previousClip = null;
 			
 			if (this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2007)
 				this.IsActivexSkinned = true;
-			else if (this.UseThemes && Janus.Windows.UI.Internal.JNSAT.a(this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2003 || this.VisualStyle == Janus.Windows.UI.VisualStyle.VS2005))
+			else if (this.UseThemes && Janus.Windows.UI.Internal.VisualStyleSupport.a(this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2003 || this.VisualStyle == Janus.Windows.UI.VisualStyle.VS2005))
 				this.IsActivexSkinned = true;
 			else
 				this.IsActivexSkinned = false;
@@ -1754,7 +1754,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.IsActivexSkinned)
 			{
 				if (_officeRenderer == null)
-					_officeRenderer = new JNSBP(global::a.cxq("ᒻᓎᓋᓊᓛ"), this.VisualStyle, this.Office2007ColorScheme, this.Office2007CustomColor);
+					_officeRenderer = new Office2007Renderer(global::a.cxq("ᒻᓎᓋᓊᓛ"), this.VisualStyle, this.Office2007ColorScheme, this.Office2007CustomColor);
 				
 				// Paint appearance surface
 				if (this.VisualStyle == Janus.Windows.UI.VisualStyle.Office2007)
@@ -1796,7 +1796,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.grip != null)
 			{
 				Rectangle clipRect = ClientRectangle;
-				clipRect.Width = grip.cdl.Left + 1;
+				clipRect.Width = grip.Bounds.Left + 1;
 				savedClip = new Region(clipRect);
 				previousClip = e.Graphics.Clip;
 				e.Graphics.Clip = savedClip;
@@ -1825,7 +1825,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (this.grip != null)
 			{
 				if (this._officeRenderer != null)
-					this._officeRenderer.a(e.Graphics, this.grip.cdl, this.VisualStyle);
+					this._officeRenderer.a(e.Graphics, this.grip.Bounds, this.VisualStyle);
 				else
 					this.DrawGrip(e.Graphics, rclCopy);
 			}
@@ -1879,7 +1879,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		private void DrawGrip(Graphics graphics, UIFormatStyle style)
 		{
-			Rectangle rect = this.grip.cdl;
+			Rectangle rect = this.grip.Bounds;
 			
 			// Ajust
 			rect.Y += 3;
@@ -1892,7 +1892,7 @@ namespace Janus.Windows.UI.StatusBar
 			Pen lightPen = new Pen(ControlPaint.LightLight(JNSCB.a(ColorName.Control, this.AppliedColorScheme)));
 			
 			// Drawing grip
-			Rectangle rectG = grip.cdl;
+			Rectangle rectG = grip.Bounds;
 			rectG.Width -= 1;
 			rectG.Height -= 1;
 			graphics.DrawLine(darkPen, rectG.Right - 2, rectG.Bottom - 1, rectG.Right - 1, rectG.Bottom - 2);
@@ -1909,7 +1909,7 @@ namespace Janus.Windows.UI.StatusBar
 			lightPen.Dispose();
 		}
 		
-		private void PaintPanel(Graphics g, UIStatusBarPanel panel, UIFormatStyle style, JNSAW formatString)
+		private void PaintPanel(Graphics g, UIStatusBarPanel panel, UIFormatStyle style, TextFormat formatString)
 		{
 			// Get the style needed
 			UIFormatStyle panelStyle = style.a(panel.FormatStyle);
@@ -1972,7 +1972,7 @@ namespace Janus.Windows.UI.StatusBar
 					percent = 0;
 				}
 				
-				if (_officeRenderer != null && Janus.Windows.UI.Internal.JNSAT.a())
+				if (_officeRenderer != null && Janus.Windows.UI.Internal.VisualStyleSupport.a())
 				{
 					// VS2005 or OFS
 					if (percent > 0)
