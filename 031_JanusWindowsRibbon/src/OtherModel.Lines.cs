@@ -9,7 +9,7 @@
  * renderer (JNSDL) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
  * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
- * 030's popup menu window (JNSO.cs.cs): in design mode the gallery command placed after its items
+ * 030's popup menu window (JNSO.cs): in design mode the gallery command placed after its items
  * as a menu item (a command is no layout item here), and a gallery item's size read and a flag
  * ajp set before it is sized, which the built gallery item (JNSDI) lacks.
  * The file is left out of the build.
