@@ -2,7 +2,7 @@
  * Opening and closing the backstage view (BackstagePopup) of a ribbon whose control box mode is
  * BackstageMenu. The tab row's backstage item (JNSAN) calls a(JNSAN) when it is clicked, and its
  * key tip drop-down does too; BackstageMenu.DropDown and Hide come through ShowBackstage and
- * HideBackstage. The order is the one the ribbon's events give (Ribbon.2): BackstageOpening can
+ * HideBackstage. The order is the one the ribbon's events give (Ribbon.MessagesAndEvents.cs): BackstageOpening can
  * cancel, BackstageOpened follows a shown view; BackstageClosing can cancel the closing,
  * BackstageClosed follows it. A view that cannot show (no room, no items) is disposed unseen.
  */
