@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
     internal class JNSCY : JNSBZ, ILayoutNavigator, IDropDownCommand
     {
         private int columns;
-        private IList<JNSW> items;
+        private IList<LayoutItem> items;
         private Gallery gallery;
         private int itemWidth;
         private int itemHeight;
@@ -28,12 +28,12 @@ namespace Janus.Windows.Ribbon
         private int maxScrollPosition;
         private Rectangle galleryBounds;
         private Ribbon ribbon;
-        private JNSW hotItem;
+        private LayoutItem hotItem;
         internal bool collapseWhenEmpty;
         // Set once the group has taken columns away (JNSDK): the layout keeps the shrunk count.
         internal bool aig;
 
-        public JNSCY(Gallery gallery, ICommandHost owner, JNSW itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
+        public JNSCY(Gallery gallery, ICommandHost owner, LayoutItem itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
         {
             this.gallery = gallery;
             this.scrollPosition = 0;
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW HotItem
+        internal LayoutItem HotItem
         {
             get
             {
@@ -472,7 +472,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
         {
-            this.items = new List<JNSW>();
+            this.items = new List<LayoutItem>();
             foreach (GalleryItem item in this.gallery.GalleryItems)
             {
                 if (item.ItemType == GalleryItemType.Item)
@@ -577,11 +577,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW GetItemAt(int x, int y)
+        internal LayoutItem GetItemAt(int x, int y)
         {
             if (this.items != null)
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -652,7 +652,7 @@ namespace Janus.Windows.Ribbon
                 System.Drawing.Region clipRegion = new Region(this.itemsBounds);
                 System.Drawing.Region oldClip = g.Clip;
                 g.Clip = clipRegion;
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     Rectangle visibleBounds = Rectangle.Intersect(this.itemsBounds, item.ml);
                     if ((visibleBounds.Width > 0) && (visibleBounds.Height > 0))
@@ -685,7 +685,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSW item = this.GetItemAt(e.X, e.Y);
+                    LayoutItem item = this.GetItemAt(e.X, e.Y);
                     this.HotItem = item;
                     if (item != null)
                     {
@@ -704,7 +704,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 this.PushedButton = null;
-                JNSW item = this.GetItemAt(e.X, e.Y);
+                LayoutItem item = this.GetItemAt(e.X, e.Y);
                 if (item != null)
                 {
                     item.OnMouseUp(e);
@@ -727,7 +727,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (button == null)
                 {
-                    JNSW item = this.GetItemAt(e.X, e.Y);
+                    LayoutItem item = this.GetItemAt(e.X, e.Y);
                     Owner.MouseDownItem = item;
                     if ((item != null) && (e.Button == MouseButtons.Left))
                     {
@@ -742,7 +742,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if ((this.ribbon != null))
                     {
-                        ((ICommandHost)this.ribbon).ShowQuickCustomizeMenu(((JNSW)this).Command);
+                        ((ICommandHost)this.ribbon).ShowQuickCustomizeMenu(((LayoutItem)this).Command);
                     }
                 }
             }
@@ -876,17 +876,17 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
-        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(LayoutItem selectedItem)
         {
             return ((ILayoutNavigator)this).MoveRight(selectedItem);
         }
 
-        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(LayoutItem selectedItem)
         {
             return ((ILayoutNavigator)this).MoveLeft(selectedItem);
         }
 
-        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -895,7 +895,7 @@ namespace Janus.Windows.Ribbon
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveRight(this);
         }
 
-        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -904,12 +904,12 @@ namespace Janus.Windows.Ribbon
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveLeft(this);
         }
 
-        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(LayoutItem selectedItem)
         {
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveDown(this);
         }
 
-        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(LayoutItem selectedItem)
         {
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveUp(this);
         }
@@ -918,19 +918,19 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ml.Contains(x, y))
             {
-                JNSW item = this.GetItemAt(x, y);
+                LayoutItem item = this.GetItemAt(x, y);
                 if (item != null)
                 {
                     return item.Command;
                 }
-                return ((JNSW)this).Command;
+                return ((LayoutItem)this).Command;
             }
             return null;
         }
 
-        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
+        LayoutItem ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (item.Command == command)
                 {
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
         {
             if (((Owner != null) && (Owner.ParentControl != null)))
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     if (item is BRARORA)
                     {

@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon {
     using System.Drawing;
     using System.Windows.Forms;
 
-    internal class JNSX : JNSW {
+    internal class JNSX : LayoutItem {
         private CommandSizeStyle sizeStyle;
         private bool showText;
         /// <summary>
@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon {
         internal bool forceParseNewLines;
         private bool combine;
 
-        public JNSX(CommandBase command, ICommandHost owner, JNSW layoutItemOwner) : base(command, owner, layoutItemOwner) {
+        public JNSX(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner) : base(command, owner, layoutItemOwner) {
             ButtonCommand button = command as ButtonCommand;
             if (button == null) {
                 this.sizeStyle = CommandSizeStyle.Small;

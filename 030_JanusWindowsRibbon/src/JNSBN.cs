@@ -8,7 +8,7 @@ using System.Drawing.Imaging;
 using Janus.Windows.Ribbon.Design;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBN : JNSW
+    internal class JNSBN : LayoutItem
     {
         public JNSBN(ICommandHost itemOwner, ICommandLayout owner, bool drawImageArea)
             : base(null, itemOwner, null)

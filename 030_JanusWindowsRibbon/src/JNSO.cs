@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
         protected bool requiresRecalculate;
         protected bool requiresRemeasure;
         protected CommandBase parentItem;
-        internal JNSW ownerItem;
+        internal LayoutItem ownerItem;
         internal bool selectFirstAvailable;
         internal bool positionBelow;
         internal bool positionFlipped;
@@ -86,8 +86,8 @@ namespace Janus.Windows.Ribbon
         protected int mostHeightFreeSpace;
         private bool exitPreFilterMessageLoop;
         private bool ignoreNextMouseUp;
-        protected JNSW focusItem;
-        private JNSW designHotItem;
+        protected LayoutItem focusItem;
+        private LayoutItem designHotItem;
         private JNSO childMenu;
         internal ICommandHost parentMenu;
         private Timer openSubMenuTimer;
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
         private Size oldSize;
         private JNSDO pressedScrollBar;
         private JNSDO verticalScrollBar;
-        private JNSW selectedItem;
+        private LayoutItem selectedItem;
         internal int currentVerticalScrollPos;
         protected bool ownsVerticalScroll;
         private bool delayToSetSize;
@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
         internal bool designInMenu;
         private JNSBN newItemButton;
         internal JNSCR editItem;
-        private JNSW designSelectedItem;
+        private LayoutItem designSelectedItem;
         internal CommandBase editingCommand;
         private CommandBase newCommand;
         private bool isPrimarySelection;
@@ -139,7 +139,7 @@ namespace Janus.Windows.Ribbon
         private bool eatMessage;
         private Point lastMouseMovePosition;
         // The item under the mouse while a control inside the menu holds it.
-        private JNSW mouseItem;
+        private LayoutItem mouseItem;
         private Size imageSize = Size.Empty;
         private int visualStyleRevision;
         private bool noActiveForm;
@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
         private static readonly object DropDownEvent = new object();
 
         public JNSO(ICommandHost owner, CommandCollection commands,
-                               JNSW item, DropDownCommand parentCommand)
+                               LayoutItem item, DropDownCommand parentCommand)
         {
             animateOnHide = true;
             InitializeComponent();
@@ -423,7 +423,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual JNSW FocusItem
+        internal virtual LayoutItem FocusItem
         {
             get { return focusItem; }
             set
@@ -476,7 +476,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSW SelectedItem
+        public LayoutItem SelectedItem
         {
             get { return selectedItem; }
             set
@@ -624,7 +624,7 @@ namespace Janus.Windows.Ribbon
         {
             if (flat != null)
             {
-                foreach (JNSW itm in flat)
+                foreach (LayoutItem itm in flat)
                 {
                     if (itm.Command == command)
                     {
@@ -640,11 +640,11 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
-        public JNSW GetItemOfCommand(CommandBase command)
+        public LayoutItem GetItemOfCommand(CommandBase command)
         {
             if (flat != null)
             {
-                foreach (JNSW itm in flat)
+                foreach (LayoutItem itm in flat)
                 {
                     if (itm.Command == command)
                     {
@@ -659,11 +659,11 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal JNSW FindItemFromPoint(int x, int y)
+        internal LayoutItem FindItemFromPoint(int x, int y)
         {
             if (flat != null)
             {
-                foreach (JNSW itm in flat)
+                foreach (LayoutItem itm in flat)
                 {
                     if (itm.ml.Contains(x, y))
                     {
@@ -678,7 +678,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        protected JNSW CreateItem(CommandBase command)
+        protected LayoutItem CreateItem(CommandBase command)
         {
             if (command == editingCommand)
             {
@@ -713,7 +713,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected int CalculateItemHeight(JNSW wi, int itemHeight)
+        protected int CalculateItemHeight(LayoutItem wi, int itemHeight)
         {
             switch (wi.CommandType)
             {
@@ -833,11 +833,11 @@ namespace Janus.Windows.Ribbon
             int sumh = cliprect.Top;
             int y = sumh - currentVerticalScrollPos;
             int i;
-            JNSW itm;
+            LayoutItem itm;
             int height;
             for (i = 0; i < flat.Count; i++)
             {
-                itm = (JNSW)flat[i];
+                itm = (LayoutItem)flat[i];
                 height = CalculateItemHeight(itm, itemHeight);
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
@@ -852,7 +852,7 @@ namespace Janus.Windows.Ribbon
 
             if (focusItem == null && selectFirstAvailable)
             {
-                foreach (JNSW wi in flat)
+                foreach (LayoutItem wi in flat)
                 {
                     if (wi.mo && wi.CommandType != CommandType.Separator)
                     {
@@ -932,7 +932,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected void RelocateItem(JNSW wi, int index,
+        protected void RelocateItem(LayoutItem wi, int index,
                                  ArrayList itemsList, ref MenuItemGroup wiContainer)
         {
             if (wiContainer == null || !wiContainer.a(wi.CommandType))
@@ -963,7 +963,7 @@ namespace Janus.Windows.Ribbon
         protected void RelocateGalleryItems(JNSDI gallery, int index)
         {
             MenuItemGroup wiContainer = null;
-            JNSW wi;
+            LayoutItem wi;
             foreach (CommandBase cmd in gallery.Gallery.Commands)
             {
                 if (cmd.Visible)
@@ -1010,14 +1010,14 @@ namespace Janus.Windows.Ribbon
                 {
                     if (command.Visible)
                     {
-                        JNSW wi = CreateItem(command);
+                        LayoutItem wi = CreateItem(command);
                         RelocateItem(wi, flat.Count, flat, ref wiContainer);
                     }
                 }
             }
             if (designInMenu && !(parentItem is Gallery))
             {
-                JNSW wiInsertHere = NewItemButton;
+                LayoutItem wiInsertHere = NewItemButton;
                 RelocateItem(wiInsertHere, flat.Count, flat, ref wiContainer);
             }
 
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (CommandBase command in mdiCommands)
                 {
-                    JNSW wi = CreateItem(command);
+                    LayoutItem wi = CreateItem(command);
                     RelocateItem(wi, flat.Count, flat, ref wiContainer);
                 }
             }
@@ -1034,11 +1034,11 @@ namespace Janus.Windows.Ribbon
             MenuItemOrderComparer comparer = new MenuItemOrderComparer();
             flat.Sort(comparer);
 
-            JNSW item;
+            LayoutItem item;
             int i;
             for (i = 0; i < flat.Count; i++)
             {
-                item = (JNSW)flat[i];
+                item = (LayoutItem)flat[i];
                 if (item.CommandType == CommandType.Gallery)
                     RelocateGalleryItems((JNSDI)item, i + 1);
             }
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.Ribbon
             bool contaisGallery = false;
             menuItemFullTextMaxLength = 0;
             int fullHeight = y;
-            foreach (JNSW wi in flat)
+            foreach (LayoutItem wi in flat)
             {
                 wi.CalculateFullItemWidth(g, splitItemText, parentMenu.Font);
                 cmdHeight = CalculateItemHeight(wi, itemHeight);
@@ -1135,7 +1135,7 @@ namespace Janus.Windows.Ribbon
         {
             int galHeight = menuHeight - otherItemsHeight;
             IList<JNSDI> gallContainerList = new List<JNSDI>();
-            foreach (JNSW win in flat)
+            foreach (LayoutItem win in flat)
                 if (win is JNSDI)
                     gallContainerList.Add(win as JNSDI);
 
@@ -1331,7 +1331,7 @@ namespace Janus.Windows.Ribbon
                 }
                 return;
             }
-            foreach (JNSW win in flat)
+            foreach (LayoutItem win in flat)
             {
                 if (win.Command == cmd && win.HasChildren)
                 {
@@ -1341,11 +1341,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private JNSW GetLastItem()
+        private LayoutItem GetLastItem()
         {
             for (int i = flat.Count - 1; i >= 0; i--)
             {
-                JNSW win = (JNSW)flat[i];
+                LayoutItem win = (LayoutItem)flat[i];
                 if (win.CommandType != CommandType.Separator)
                     return win;
             }
@@ -1367,7 +1367,7 @@ namespace Janus.Windows.Ribbon
                 lastIndex = flat.Count - 1;
             for (int i = lastIndex; i >= 0; i--)
             {
-                JNSW wi = (JNSW)flat[i];
+                LayoutItem wi = (LayoutItem)flat[i];
                 if (wi.CommandType == CommandType.Separator)
                 {
                     if (lastIndex != 0) continue;
@@ -1409,7 +1409,7 @@ namespace Janus.Windows.Ribbon
             int length = flat.Count;
             if (length <= 0) return;
 
-            JNSW last = (JNSW)flat[length - 1];
+            LayoutItem last = (LayoutItem)flat[length - 1];
             if (last.CommandType == CommandType.Separator)
                 length--;
 
@@ -1424,7 +1424,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = index; i < length; i++)
             {
-                JNSW wi = (JNSW)flat[i];
+                LayoutItem wi = (LayoutItem)flat[i];
                 if (wi.CommandType != CommandType.Separator)
                 {
                     if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
@@ -1511,7 +1511,7 @@ namespace Janus.Windows.Ribbon
             {
                 for (int i = 0; i < flat.Count; i++)
                 {
-                    CommandBase command = ((JNSW)flat[i]).Command;
+                    CommandBase command = ((LayoutItem)flat[i]).Command;
                     if (command != null && command.HasMnemonic &&
                         command.IsEnabled && command.Visible && command is ButtonCommand)
                     {
@@ -1519,7 +1519,7 @@ namespace Janus.Windows.Ribbon
 
                         if (ichar == ch1)
                         {
-                            this.FocusItem = (JNSW)flat[i];
+                            this.FocusItem = (LayoutItem)flat[i];
                             if (this.FocusItem.HasChildren)
                             {
                                 ShowChildMenu(FocusItem, true);
@@ -1554,7 +1554,7 @@ namespace Janus.Windows.Ribbon
 
             JNSO tempM;
             Point p;
-            JNSW wi;
+            LayoutItem wi;
 
             Rectangle r = this.Bounds;
             if (!r.Contains(cp.x, cp.y))
@@ -2013,7 +2013,7 @@ namespace Janus.Windows.Ribbon
             if (Ribbon != null)
             {
                 Ribbon.bfp = DropDownItem as ICommandContainer;
-                foreach (JNSW wi in this.flat)
+                foreach (LayoutItem wi in this.flat)
                 {
                     if (!(wi.Command is Gallery) && wi.Command is IKeyTipProvider)
                     {
@@ -2071,12 +2071,12 @@ namespace Janus.Windows.Ribbon
             if (itemList == null)
                 return null;
 
-            foreach (JNSW wi in itemList)
+            foreach (LayoutItem wi in itemList)
             {
                 if (wi is JNSBD)
                 {
                     ArrayList wl = new ArrayList();
-                    foreach (JNSW wi2 in ((JNSBD)wi).items)
+                    foreach (LayoutItem wi2 in ((JNSBD)wi).items)
                         wl.Add(wi2);
                     ContainerControlCommand wci = GetParentCommand(childControl, ref exitLoop, wl);
                     if (wci != null)
@@ -2116,7 +2116,7 @@ namespace Janus.Windows.Ribbon
             lastToolTipCommand = null;
         }
 
-        internal void ShowToolTip(JNSW wi)
+        internal void ShowToolTip(LayoutItem wi)
         {
             if (parentMenu != null && !parentMenu.ShowToolTips)
                 return;
@@ -2223,7 +2223,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void HandleNonGalleryClick(JNSW wi)
+        private void HandleNonGalleryClick(LayoutItem wi)
         {
             StopOpenSubMenuTimer();
             if (wi.Command is ContainerControlCommand)
@@ -2385,7 +2385,7 @@ namespace Janus.Windows.Ribbon
             catch { }
         }
 
-        internal virtual void ShowChildMenu(JNSW wi, bool selectItem)
+        internal virtual void ShowChildMenu(LayoutItem wi, bool selectItem)
         {
             if (ChildMenu == null ||
                 ChildMenu.ownerItem.Command != wi.Command)
@@ -2504,7 +2504,7 @@ namespace Janus.Windows.Ribbon
                 addY = withSc - this.Size.Height;
             }
 
-            foreach (JNSW win in flat)
+            foreach (LayoutItem win in flat)
             {
                 Size s;
                 if (win.CommandType == CommandType.Gallery)
@@ -2549,7 +2549,7 @@ namespace Janus.Windows.Ribbon
         private void OnWheelOfMouse(int delta)
         {
             Point location = PointToClient(Cursor.Position);
-            JNSW item = FindItemFromPoint(location.X, location.Y);
+            LayoutItem item = FindItemFromPoint(location.X, location.Y);
             if (item is JNSDI)
             {
                 ((JNSDI)item).ScrollBy(delta);
@@ -2655,7 +2655,7 @@ namespace Janus.Windows.Ribbon
             if (s != null && s.SelectionCount > 0)
             {
                 // reset state of subgalleries
-                foreach (JNSW win in flat)
+                foreach (LayoutItem win in flat)
                 {
                     if (win is JNSDI)
                         ((JNSDI)win).SelectedCommand = null;
@@ -2674,7 +2674,7 @@ namespace Janus.Windows.Ribbon
                         }
 
                         bool gallItem = wc is GalleryItem;
-                        foreach (JNSW win in flat)
+                        foreach (LayoutItem win in flat)
                         {
                             if (gallItem)
                             {
@@ -2799,7 +2799,7 @@ namespace Janus.Windows.Ribbon
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
                     }
 
-                    foreach (JNSW win in container.ahy)
+                    foreach (LayoutItem win in container.ahy)
                     {
                         Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.ml);
                         if (rect1.Width > 0 && rect1.Height > 0)
@@ -2861,7 +2861,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSW wi = FindItemFromPoint(e.X, e.Y);
+            LayoutItem wi = FindItemFromPoint(e.X, e.Y);
 
             if (designInMenu)
             {
@@ -2899,7 +2899,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Tells the items the mouse entered and left while a control inside the menu holds the mouse.
-        protected void TrackMouseLeave(JNSW item)
+        protected void TrackMouseLeave(LayoutItem item)
         {
             if (item == mouseItem)
                 return;
@@ -2938,7 +2938,7 @@ namespace Janus.Windows.Ribbon
             }
             if (designInMenu)
             {
-                JNSW wi = FindItemFromPoint(e.X, e.Y);
+                LayoutItem wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
                     if (wi is JNSBN)
@@ -2948,7 +2948,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (wi.CommandType == CommandType.Gallery)
                     {
-                        JNSW witemp = ((JNSDI)wi).GetItemAt(e.X, e.Y);
+                        LayoutItem witemp = ((JNSDI)wi).GetItemAt(e.X, e.Y);
                         if (witemp != null)
                             wi = witemp;
                     }
@@ -2962,7 +2962,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSW wi = FindItemFromPoint(e.X, e.Y);
+                LayoutItem wi = FindItemFromPoint(e.X, e.Y);
                 if (wi is JNSBD)
                 {
                     wi.OnMouseDown(e);
@@ -2988,7 +2988,7 @@ namespace Janus.Windows.Ribbon
             // DESIGN TIME
             if (designInMenu)
             {
-                JNSW wi = FindItemFromPoint(e.X, e.Y);
+                LayoutItem wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
                     if (e.Button == MouseButtons.Left)
@@ -3004,7 +3004,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSW wi2 = FindItemFromPoint(e.X, e.Y);
+            LayoutItem wi2 = FindItemFromPoint(e.X, e.Y);
             if (wi2 is JNSBD)
             {
                 wi2.OnMouseUp(e);
@@ -3042,7 +3042,7 @@ namespace Janus.Windows.Ribbon
             if (drgevent.Data.GetDataPresent(typeof(JNSCQ)))
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
-                JNSW wi = this.FindItemFromPoint(p.X, p.Y);
+                LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
                 if (!(wi is JNSBN))
                 {
                     if (Control.ModifierKeys == Keys.Control)
@@ -3073,8 +3073,8 @@ namespace Janus.Windows.Ribbon
             {
                 JNSCQ dd = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
                 Point p = this.PointToClient(new Point(e.X, e.Y));
-                JNSW wi = this.FindItemFromPoint(p.X, p.Y);
-                if (wi != null && wi != dd.JNSW)
+                LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
+                if (wi != null && wi != dd.LayoutItem)
                 {
                     int index = flat.IndexOf(wi);
                     if (this.parentMenu is RibbonContextMenu)
@@ -3092,7 +3092,7 @@ namespace Janus.Windows.Ribbon
                         this.Ribbon.a((Component)Ribbon, "DropDown");
                     else if (this.parentMenu is RibbonStatusBar)
                         RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
-                    ItemCollection.InsertInternal(index, dd.JNSW.Command);
+                    ItemCollection.InsertInternal(index, dd.LayoutItem.Command);
                     RemeasureItems();
                 }
             }
@@ -3234,7 +3234,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (v4 is CommandBase)
                         {
-                            foreach (JNSW wii in flat)
+                            foreach (LayoutItem wii in flat)
                             {
                                 if (wii.Command == v4)
                                 {
@@ -3378,7 +3378,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW DesignSelectedItem
+        internal LayoutItem DesignSelectedItem
         {
             get
             {
@@ -3409,7 +3409,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW DesignHotItem
+        internal LayoutItem DesignHotItem
         {
             get
             {
@@ -3617,7 +3617,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void BeginItemEdit(JNSW wi)
+        private void BeginItemEdit(LayoutItem wi)
         {
             if (wi != null && CanEditSelection)
             {
@@ -3626,7 +3626,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void ShowDesignContextMenu(JNSW wi)
+        private void ShowDesignContextMenu(LayoutItem wi)
         {
             if (wi != null && wi.Command != null)
             {
@@ -3711,7 +3711,7 @@ namespace Janus.Windows.Ribbon
             rcm1.Dispose();
         }
 
-        private void DoDesignMouseUp(JNSW wi, MouseEventArgs e)
+        private void DoDesignMouseUp(LayoutItem wi, MouseEventArgs e)
         {
             if (wi is JNSBN)
             {
@@ -3721,7 +3721,7 @@ namespace Janus.Windows.Ribbon
             if (wi is JNSDI)
             {
                 JNSDI gall = (JNSDI)wi;
-                JNSW wi2 = gall.GetItemAt(e.X, e.Y);
+                LayoutItem wi2 = gall.GetItemAt(e.X, e.Y);
                 if (wi2 is JNSBE)
                 {
                     wi2.OnMouseUp(e);
@@ -3815,7 +3815,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        JNSW ICommandHost.FocusItem
+        LayoutItem ICommandHost.FocusItem
         {
             get
             {
@@ -3827,7 +3827,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        JNSW ICommandHost.MouseDownItem
+        LayoutItem ICommandHost.MouseDownItem
         {
             get
             {
@@ -3857,7 +3857,7 @@ namespace Janus.Windows.Ribbon
             get { return parentMenu.MaxItemRows; }
         }
 
-        JNSW ICommandHost.ActiveInputItem
+        LayoutItem ICommandHost.ActiveInputItem
         {
             get { return parentMenu.ActiveInputItem; }
             set { parentMenu.ActiveInputItem = value; }
@@ -3910,7 +3910,7 @@ namespace Janus.Windows.Ribbon
             get { return parentMenu.ParentForm; }
         }
 
-        JNSW ICommandHost.SelectedItem
+        LayoutItem ICommandHost.SelectedItem
         {
             get
             {
@@ -3988,7 +3988,7 @@ namespace Janus.Windows.Ribbon
             }
             if (flat != null)
             {
-                foreach (JNSW win in flat)
+                foreach (LayoutItem win in flat)
                 {
                     if (win.CommandType == CommandType.Gallery)
                         ((JNSDI)win).Dispose();
@@ -4027,8 +4027,8 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (object win in flat)
                 {
-                    if (win is JNSW)
-                        ((JNSW)win).Dispose();
+                    if (win is LayoutItem)
+                        ((LayoutItem)win).Dispose();
                 }
                 flat.Clear();
                 flat = null;

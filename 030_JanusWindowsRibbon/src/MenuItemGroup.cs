@@ -4,7 +4,7 @@ namespace Janus.Windows.Ribbon
 {
     internal class MenuItemGroup
     {
-        public IList<JNSW> ahy;
+        public IList<LayoutItem> ahy;
         private CommandType buttonType;
 
         public MenuItemGroup(CommandType commandType)
@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
                 commandType = CommandType.SmallButton;
 
             this.buttonType = commandType;
-            this.ahy = new List<JNSW>();
+            this.ahy = new List<LayoutItem>();
         }
 
         /// <summary>
@@ -44,14 +44,14 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        public void a(JNSW item)
+        public void a(LayoutItem item)
         {
             ahy.Add(item);
         }
         public int blz()
         {
             int num = 0;
-            foreach (JNSW item in ahy)
+            foreach (LayoutItem item in ahy)
             {
                 num += item.ml.Height;
             }

@@ -13,10 +13,10 @@ namespace Janus.Windows.Ribbon
 		
 		public int Compare(object x, object y)
 		{
-			if (!(x is JNSW) || !(y is JNSW))
+			if (!(x is LayoutItem) || !(y is LayoutItem))
 				throw new InvalidOperationException();
-			JNSW jI = (JNSW)x;
-			JNSW jI2 =(JNSW)y;
+			LayoutItem jI = (LayoutItem)x;
+			LayoutItem jI2 =(LayoutItem)y;
 			if (jI.CommandType == CommandType.Gallery && jI2.CommandType != CommandType.Gallery)
 			{
 				return 1;

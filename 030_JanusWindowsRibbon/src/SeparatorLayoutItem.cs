@@ -12,10 +12,10 @@ namespace Janus.Windows.Ribbon
     /// <summary>
     /// Specifies a layout item that is a Separator
     /// </summary>
-    internal class SeparatorLayoutItem : JNSW
+    internal class SeparatorLayoutItem : LayoutItem
     {
         /// <exclude/>
-        public SeparatorLayoutItem(CommandBase command, ICommandHost owner, JNSW layoutItemOwner)
+        public SeparatorLayoutItem(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
         }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class BRARORA : JNSW
+    internal class BRARORA : LayoutItem
     {
         #region Fields
 
@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="command">Comando referenciado por el <see cref="BRARORA"/>.</param>
         /// <param name="owner">Propietario del <see cref="BRARORA"/>.</param>
         /// <param name="layoutItemOwner">Elemento propietario.</param>
-        public BRARORA(ContainerControlCommand command, ICommandHost owner, JNSW layoutItemOwner)
+        public BRARORA(ContainerControlCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
             this.showImage = !(command.Style == CommandStyle.Image);

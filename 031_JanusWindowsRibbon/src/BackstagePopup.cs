@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		internal JNSAB itemsPanel;
 		private ICommandHost parentHost;
 		private BackstageTab selectedTab;
-		private JNSW selectedItem;
+		private LayoutItem selectedItem;
 		internal Rectangle tabBounds;
 		internal System.Windows.Forms.Panel tabPagePanel;
 		private bool forwardMouseWheel = true;
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private JNSW SelectedItemCore
+		private LayoutItem SelectedItemCore
 		{
 			get
 			{
@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (selectedItem != value)
 				{
-					// An item's Selected reads this host's SelectedItem (JNSW), so as JNSO does the old and
+					// An item's Selected reads this host's SelectedItem (LayoutItem), so as JNSO does the old and
 					// the new item only repaint.
 					if (selectedItem != null)
 					{
@@ -290,7 +290,7 @@ namespace Janus.Windows.Ribbon
 			}
 			int num = Math.Max(MinSize.Height, ClientRectangle.Height);
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
-			foreach (JNSW item in itemsPanel.CommandLayoutItems)
+			foreach (LayoutItem item in itemsPanel.CommandLayoutItems)
 			{
 				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Tab.SelectedCore && SelectedItemCore != item)
 				{
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave(e);
-			((JNSAA)(object)itemsPanel).a((JNSW)null);
+			((JNSAA)(object)itemsPanel).a((LayoutItem)null);
 			if (ribbon != null)
 			{
 				ribbon.ShowSuperTip(null);
@@ -557,7 +557,7 @@ namespace Janus.Windows.Ribbon
 				// The key tips shown are the backstage menu's level (Ribbon.KeyTipsBack goes from it
 				// back to the top level tips).
 				ribbon.bfp = OwnerMenu;
-				foreach (JNSW item in itemsPanel.CommandLayoutItems)
+				foreach (LayoutItem item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.Command is IKeyTipProvider)
 					{
@@ -615,7 +615,7 @@ namespace Janus.Windows.Ribbon
 
 		VisualStyle ICommandHost.VisualStyle => VisualStyle;
 
-		JNSW ICommandHost.FocusItem
+		LayoutItem ICommandHost.FocusItem
 		{
 			get
 			{
@@ -627,7 +627,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW ICommandHost.MouseDownItem
+		LayoutItem ICommandHost.MouseDownItem
 		{
 			get
 			{
@@ -643,7 +643,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW ICommandHost.ActiveInputItem
+		LayoutItem ICommandHost.ActiveInputItem
 		{
 			get
 			{
@@ -681,7 +681,7 @@ namespace Janus.Windows.Ribbon
 
 		System.Windows.Forms.Form ICommandHost.ParentForm => parentHost.ParentForm;
 
-		JNSW ICommandHost.SelectedItem
+		LayoutItem ICommandHost.SelectedItem
 		{
 			get
 			{

@@ -9,9 +9,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    class CommandSeparator : JNSW
+    class CommandSeparator : LayoutItem
     {
-        public CommandSeparator(CommandBase command, ICommandHost owner, JNSW layoutItemOwner) : base(command, owner, layoutItemOwner)
+        public CommandSeparator(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner) : base(command, owner, layoutItemOwner)
         {
         }
 

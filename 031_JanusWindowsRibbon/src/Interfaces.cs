@@ -38,13 +38,13 @@ namespace Janus.Windows.Ribbon
         Font Font { get; }
         JNSDF ColorScheme { get; }
         VisualStyle VisualStyle { get; }
-        JNSW FocusItem { get; set; }
-        JNSW MouseDownItem { get; set; }
+        LayoutItem FocusItem { get; set; }
+        LayoutItem MouseDownItem { get; set; }
         AccessibleObject AccessibilityObject { get; }
         ImageList GetImageList(CommandBase command);
         ImageList GetLargeImageList(CommandBase command);
         int MaxItemRows { get; }
-        JNSW ActiveInputItem { get; set; }
+        LayoutItem ActiveInputItem { get; set; }
         ISite Site { get; }
         Point PointToScreen(Point clientPoint);
         bool UseCompatibleTextRendering { get; }
@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
         JNSO ChildMenu { get; set; }
         CommandCollection Commands { get; }
         Form ParentForm { get; }
-        JNSW SelectedItem { get; set; }
+        LayoutItem SelectedItem { get; set; }
         bool ShowToolTips { get; }
         void ShowQuickCustomizeMenu(CommandBase command);
         Ribbon Ribbon { get; }
@@ -72,15 +72,15 @@ namespace Janus.Windows.Ribbon
 
     internal interface ILayoutNavigator
     {
-        bool MoveRight(JNSW selectedItem);
-        bool MoveLeft(JNSW selectedItem);
-        bool MoveDown(JNSW selectedItem);
-        bool MoveUp(JNSW selectedItem);
-        bool MoveNext(JNSW selectedItem);
-        bool MovePrevious(JNSW selectedItem);
+        bool MoveRight(LayoutItem selectedItem);
+        bool MoveLeft(LayoutItem selectedItem);
+        bool MoveDown(LayoutItem selectedItem);
+        bool MoveUp(LayoutItem selectedItem);
+        bool MoveNext(LayoutItem selectedItem);
+        bool MovePrevious(LayoutItem selectedItem);
         void RemoveControls();
         CommandBase GetCommandAt(int x, int y);
-        JNSW GetCommandLayoutItem(CommandBase command);
+        LayoutItem GetCommandLayoutItem(CommandBase command);
         bool SelectFirstItem();
         bool SelectLastItem();
         void AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip);

@@ -8,7 +8,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Represents the designer button that adds a new command to a status bar.
 	/// </summary>
-	internal class ItemButtonAddCommand : JNSW
+	internal class ItemButtonAddCommand : LayoutItem
 	{
 		private int textstartwidth = 12;
 

@@ -10,12 +10,12 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAA : JNSW
+	internal class JNSAA : LayoutItem
 	{
-		internal List<JNSW> CommandLayoutItems = new List<JNSW>();
-		private JNSW selectedItem;
+		internal List<LayoutItem> CommandLayoutItems = new List<LayoutItem>();
+		private LayoutItem selectedItem;
 
-		public JNSAA(object component, ICommandHost owner, JNSW layoutItemOwner)
+		public JNSAA(object component, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(component, owner, layoutItemOwner)
 		{
 		}
@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
 		// The height a child item takes in a column at most maxHeight high (the host's rows of
 		// small items): a large button, a gallery or a separator spans the column, a button group
 		// or a command box is as high as its own items need, anything else takes one small row.
-		internal int GetAdjustedHeight(JNSW item, int maxHeight)
+		internal int GetAdjustedHeight(LayoutItem item, int maxHeight)
 		{
 			if (item is JNSDG)
 				return ((JNSDG)item).GetFullItemHeight(maxHeight);
@@ -44,7 +44,7 @@ namespace Janus.Windows.Ribbon
 
 		// The layout item of one of the container's commands, owned by the container and shown by
 		// the container's host (the kinds a ribbon group holds; the backstage panel has its own).
-		public virtual JNSW CreateLayoutItem(CommandBase command)
+		public virtual LayoutItem CreateLayoutItem(CommandBase command)
 		{
 			switch (command.CommandType)
 			{
@@ -80,15 +80,15 @@ namespace Janus.Windows.Ribbon
 			get { return this.CommandLayoutItems.Count > 0; }
 		}
 
-		internal JNSW a()
+		internal LayoutItem a()
 		{
 			return this.selectedItem;
 		}
 
 		// The child item whose bounds hold a point, or null.
-		internal JNSW a(int x, int y)
+		internal LayoutItem a(int x, int y)
 		{
-			foreach (JNSW item in this.CommandLayoutItems)
+			foreach (LayoutItem item in this.CommandLayoutItems)
 			{
 				if (item.ml.Contains(x, y))
 					return item;
@@ -101,15 +101,15 @@ namespace Janus.Windows.Ribbon
 		// pointer is the selected (hot) one.
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			JNSW item = this.a(e.X, e.Y);
+			LayoutItem item = this.a(e.X, e.Y);
 			if (item != null)
 				item.OnMouseDown(e);
 		}
 
 		public override void OnMouseMove(MouseEventArgs e)
 		{
-			JNSW item = this.a(e.X, e.Y);
-			JNSW previous = this.a();
+			LayoutItem item = this.a(e.X, e.Y);
+			LayoutItem previous = this.a();
 			if (previous != item)
 			{
 				if (previous != null)
@@ -130,16 +130,16 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseUp(MouseEventArgs e)
 		{
-			JNSW item = this.Owner != null && this.CommandLayoutItems.Contains(this.Owner.MouseDownItem) ? this.Owner.MouseDownItem : this.a(e.X, e.Y);
+			LayoutItem item = this.Owner != null && this.CommandLayoutItems.Contains(this.Owner.MouseDownItem) ? this.Owner.MouseDownItem : this.a(e.X, e.Y);
 			if (item != null)
 				item.OnMouseUp(e);
 		}
 
-		internal void a(JNSW item)
+		internal void a(LayoutItem item)
 		{
 			if (this.selectedItem == item)
 				return;
-			JNSW previous = this.selectedItem;
+			LayoutItem previous = this.selectedItem;
 			this.selectedItem = item;
 			if (previous != null)
 				previous.Invalidate();

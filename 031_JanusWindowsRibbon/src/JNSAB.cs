@@ -21,30 +21,30 @@ namespace Janus.Windows.Ribbon
         }
 
         [SpecialName]
-        public JNSW a()
+        public LayoutItem a()
         {
-            if (((JNSW) this).Owner != null)
+            if (((LayoutItem) this).Owner != null)
             {
-                return ((JNSW) this).Owner.SelectedItem;
+                return ((LayoutItem) this).Owner.SelectedItem;
             }
             return null;
         }
 
         [SpecialName]
-        public void a(JNSW g)
+        public void a(LayoutItem g)
         {
-            if (((JNSW) this).Owner != null)
+            if (((LayoutItem) this).Owner != null)
             {
-                ((JNSW) this).Owner.SelectedItem = g;
+                ((LayoutItem) this).Owner.SelectedItem = g;
             }
         }
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            this.CommandLayoutItems = new List<JNSW>();
-            JNSW item = null;
+            this.CommandLayoutItems = new List<LayoutItem>();
+            LayoutItem item = null;
             int val = 0;
-            JNSW j = null;
+            LayoutItem j = null;
             foreach (global::Janus.Windows.Ribbon.CommandBase base2 in this.backstageMenu.Commands)
             {
                 if (base2.Visible)
@@ -101,13 +101,13 @@ namespace Janus.Windows.Ribbon
             int num2 = top + 6;
             if (this.CommandLayoutItems != null)
             {
-                foreach (JNSW jnsw in this.CommandLayoutItems)
+                foreach (LayoutItem jnsw in this.CommandLayoutItems)
                 {
-                    int num3 = this.GetAdjustedHeight(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
+                    int num3 = this.GetAdjustedHeight(jnsw, ((LayoutItem) this).Owner.SmallItemHeight * ((LayoutItem) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
-                    if (num3 < (((JNSW) this).Owner.SmallItemHeight + 4))
+                    if (num3 < (((LayoutItem) this).Owner.SmallItemHeight + 4))
                     {
-                        num3 = ((JNSW) this).Owner.SmallItemHeight + 4;
+                        num3 = ((LayoutItem) this).Owner.SmallItemHeight + 4;
                     }
                     num2 += num3 + 2;
                 }
@@ -117,14 +117,14 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseDown(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
+            LayoutItem item = this.a(e.X, e.Y);
             if ((item != null) && (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab))
             {
                 this.a(item);
             }
             else
             {
-                ((JNSW) this).Owner.MouseDownItem = item;
+                ((LayoutItem) this).Owner.MouseDownItem = item;
             }
             if (item != null)
             {
@@ -140,16 +140,16 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                ((JNSW) this).Owner.MouseDownItem = this;
+                ((LayoutItem) this).Owner.MouseDownItem = this;
             }
         }
 
         public override void OnMouseMove(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
-            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).Owner.MouseDownItem))
+            LayoutItem item = this.a(e.X, e.Y);
+            if ((e.Button != MouseButtons.None) && (item != ((LayoutItem) this).Owner.MouseDownItem))
             {
-                base.a((JNSW) null);
+                base.a((LayoutItem) null);
             }
             else
             {
@@ -167,7 +167,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
+            LayoutItem item = this.a(e.X, e.Y);
             if (item != null)
             {
                 item.OnMouseUp(e);
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreColor = Color.White;
             }
-            foreach (JNSW jnsw in this.CommandLayoutItems)
+            foreach (LayoutItem jnsw in this.CommandLayoutItems)
             {
                 Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.ml);
                 if ((rectangle.Width > 0) && (rectangle.Height > 0))
@@ -207,7 +207,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (component is CommandBase)
                         {
-                            foreach (JNSW jnsw in this.CommandLayoutItems)
+                            foreach (LayoutItem jnsw in this.CommandLayoutItems)
                             {
                                 if (jnsw.Component == component)
                                 {
@@ -233,16 +233,16 @@ namespace Janus.Windows.Ribbon
             pen.Dispose();
         }
 
-        public override JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
+        public override LayoutItem CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
         {
             switch (command.CommandType)
             {
                 case Janus.Windows.Ribbon.CommandType.SmallButton:
                 case Janus.Windows.Ribbon.CommandType.LargeButton:
-                    return new JNSX(command, ((JNSW) this).Owner, this);
+                    return new JNSX(command, ((LayoutItem) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
-                    return new JNSAC((BackstageTab) command, ((JNSW) this).Owner, this);
+                    return new JNSAC((BackstageTab) command, ((LayoutItem) this).Owner, this);
             }
             return null;
         }
@@ -262,12 +262,12 @@ namespace Janus.Windows.Ribbon
 
         Point ICommandLayout.PointToScreen(Point clientPoint)
         {
-            return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.PointToScreen(clientPoint) : clientPoint;
+            return ((LayoutItem) this).Owner != null ? ((LayoutItem) this).Owner.PointToScreen(clientPoint) : clientPoint;
         }
 
         Control ICommandLayout.Control
         {
-            get { return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.ParentControl : null; }
+            get { return ((LayoutItem) this).Owner != null ? ((LayoutItem) this).Owner.ParentControl : null; }
         }
 
         ImageList ICommandLayout.DesingerImageList
@@ -369,7 +369,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            JNSW jnsw = this.CommandLayoutItems[count - 1];
+            LayoutItem jnsw = this.CommandLayoutItems[count - 1];
             if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
             {
                 count--;
@@ -380,7 +380,7 @@ namespace Janus.Windows.Ribbon
             }
             for (int i = index; i < count; i++)
             {
-                JNSW item = this.CommandLayoutItems[i];
+                LayoutItem item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).SelectFirstItem())
@@ -388,9 +388,9 @@ namespace Janus.Windows.Ribbon
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
                             this.a(item);
-                            if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
+                            if ((((LayoutItem) this).Owner != null) && (((LayoutItem) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
+                                JNSDJ.SetFocus(((LayoutItem) this).Owner.ParentControl);
                             }
                         }
                         base.a(this.CommandLayoutItems[i]);
@@ -399,7 +399,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (index == (count - 1))
                 {
-                    base.a((JNSW) null);
+                    base.a((LayoutItem) null);
                     this.Invalidate();
                 }
             }
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
             for (int i = index; i >= 0; i--)
             {
                 num3 = i;
-                JNSW jnsw = this.CommandLayoutItems[i];
+                LayoutItem jnsw = this.CommandLayoutItems[i];
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if (index != 0)
@@ -450,9 +450,9 @@ namespace Janus.Windows.Ribbon
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                 {
                     this.a(jnsw);
-                    if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
+                    if ((((LayoutItem) this).Owner != null) && (((LayoutItem) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
+                        JNSDJ.SetFocus(((LayoutItem) this).Owner.ParentControl);
                     }
                 }
                 base.a(this.CommandLayoutItems[num3]);
@@ -460,11 +460,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private JNSW GetLastSelectableItem()
+        private LayoutItem GetLastSelectableItem()
         {
             for (int i = this.CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = this.CommandLayoutItems[i];
+                LayoutItem item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     return item;

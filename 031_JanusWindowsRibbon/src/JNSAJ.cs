@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 		JNSBD bottomPanel;
 		int bottomAreaHeight;
 		JNSAN backstageItem;
-		System.Collections.Generic.IList<JNSW> allItems;
+		System.Collections.Generic.IList<LayoutItem> allItems;
 
 
 		public JNSAJ(ControlBoxMenu controlBoxMenu)
@@ -48,17 +48,17 @@ namespace Janus.Windows.Ribbon
 
 		void BuildItemList()
 		{
-			allItems = new System.Collections.Generic.List < JNSW >();
+			allItems = new System.Collections.Generic.List < LayoutItem >();
 			if (leftPanel != null)
 			{
-				foreach (JNSW  item in leftPanel.items)
+				foreach (LayoutItem  item in leftPanel.items)
 				{
 					allItems.Add(item);
 				}
 			}
 			if (rightPanel != null)
 			{
-				foreach (JNSW  item in rightPanel.items)
+				foreach (LayoutItem  item in rightPanel.items)
 				{
 					allItems.Add(item);
 				}
@@ -83,12 +83,12 @@ namespace Janus.Windows.Ribbon
 				}
 				return;
 			}
-			foreach (JNSW  entry in flat)
+			foreach (LayoutItem  entry in flat)
 			{
 				if (entry is JNSBD)
 				{
 					JNSBD panel = (JNSBD)entry;
-					foreach (JNSW child in panel.items)
+					foreach (LayoutItem child in panel.items)
 					{
 						if (child.Command == cmd && child.HasChildren)
 						{
@@ -287,7 +287,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (FocusItem == null && selectFirstAvailable)
 			{
-				foreach (JNSW  item in allItems)
+				foreach (LayoutItem  item in allItems)
 				{
 					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).SelectFirstItem()))
 					{
@@ -310,7 +310,7 @@ namespace Janus.Windows.Ribbon
 			requiresRecalculate = false;
 		}
 
-		internal override void ShowChildMenu(JNSW item, bool selectItem)
+		internal override void ShowChildMenu(LayoutItem item, bool selectItem)
 		{
 			if (ChildMenu == null || ChildMenu.ownerItem.Command != item.Command)
 			{
@@ -464,47 +464,47 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSCQ jNSCQ = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
 				System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
-				JNSW jNSW = FindItemFromPoint(point.X, point.Y);
-				if (jNSW != null && jNSW != jNSCQ.JNSW)
+				LayoutItem jNSW = FindItemFromPoint(point.X, point.Y);
+				if (jNSW != null && jNSW != jNSCQ.LayoutItem)
 				{
 					int num = 0;
 					if (leftPanel != null && leftPanel.items.Contains(jNSW))
 					{
 						num = leftPanel.items.IndexOf(jNSW);
-						if (menu.LeftCommands.Contains(jNSCQ.JNSW.Command))
+						if (menu.LeftCommands.Contains(jNSCQ.LayoutItem.Command))
 						{
-							menu.LeftCommands.InsertInternal(num, jNSCQ.JNSW.Command);
+							menu.LeftCommands.InsertInternal(num, jNSCQ.LayoutItem.Command);
 						}
 						else
 						{
-							menu.CleanupCommand(jNSCQ.JNSW.Command);
-							menu.LeftCommands.Insert(num, jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.LayoutItem.Command);
+							menu.LeftCommands.Insert(num, jNSCQ.LayoutItem.Command);
 						}
 					}
 					else if (rightPanel != null && rightPanel.items.Contains(jNSW))
 					{
 						num = rightPanel.items.IndexOf(jNSW);
-						if (menu.RightCommands.Contains(jNSCQ.JNSW.Command))
+						if (menu.RightCommands.Contains(jNSCQ.LayoutItem.Command))
 						{
-							menu.RightCommands.InsertInternal(num, jNSCQ.JNSW.Command);
+							menu.RightCommands.InsertInternal(num, jNSCQ.LayoutItem.Command);
 						}
 						else
 						{
-							menu.CleanupCommand(jNSCQ.JNSW.Command);
-							menu.RightCommands.Insert(num, jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.LayoutItem.Command);
+							menu.RightCommands.Insert(num, jNSCQ.LayoutItem.Command);
 						}
 					}
 					else if (bottomPanel != null && bottomPanel.items.Contains(jNSW))
 					{
 						num = bottomPanel.items.IndexOf(jNSW);
-						if (menu.BottomCommands.Contains(jNSCQ.JNSW.Command))
+						if (menu.BottomCommands.Contains(jNSCQ.LayoutItem.Command))
 						{
-							menu.BottomCommands.InsertInternal(num, jNSCQ.JNSW.Command);
+							menu.BottomCommands.InsertInternal(num, jNSCQ.LayoutItem.Command);
 						}
 						else
 						{
-							menu.CleanupCommand(jNSCQ.JNSW.Command);
-							menu.BottomCommands.Insert(num, jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.LayoutItem.Command);
+							menu.BottomCommands.Insert(num, jNSCQ.LayoutItem.Command);
 						}
 					}
 					RemeasureItems();
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
 				{
 					parentForeColor = base.Ribbon.ForeColorDark;
 				}
-				foreach (JNSW item in flat)
+				foreach (LayoutItem item in flat)
 				{
 					if (item != bottomPanel)
 					{
@@ -645,7 +645,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x = leftPanel.ml.X + 4;
 						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW = leftPanel.GetLayoutItem(x, num);
+						LayoutItem jNSW = leftPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
 							FocusItem = leftPanel.LastItem;
@@ -663,7 +663,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x2 = rightPanel.ml.X + 4;
 						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW2 = rightPanel.GetLayoutItem(x2, num2);
+						LayoutItem jNSW2 = rightPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
 							FocusItem = rightPanel.LastItem;
@@ -719,7 +719,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x = rightPanel.ml.X + 4;
 						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW = rightPanel.GetLayoutItem(x, num);
+						LayoutItem jNSW = rightPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
 							FocusItem = rightPanel.LastItem;
@@ -737,7 +737,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x2 = leftPanel.ml.X + 4;
 						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW2 = leftPanel.GetLayoutItem(x2, num2);
+						LayoutItem jNSW2 = leftPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
 							FocusItem = leftPanel.LastItem;
@@ -791,7 +791,7 @@ namespace Janus.Windows.Ribbon
 			}
 			for (int i = num; i >= 0; i--)
 			{
-				JNSW jNSW = allItems[i];
+				LayoutItem jNSW = allItems[i];
 				if (jNSW.CommandType == CommandType.Separator)
 				{
 					if (num != 0)
@@ -839,7 +839,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			JNSW jNSW = allItems[num2 - 1];
+			LayoutItem jNSW = allItems[num2 - 1];
 			if (jNSW.CommandType == CommandType.Separator)
 			{
 				num2--;
@@ -854,7 +854,7 @@ namespace Janus.Windows.Ribbon
 			}
 			for (int i = num; i < num2; i++)
 			{
-				JNSW jNSW2 = allItems[i];
+				LayoutItem jNSW2 = allItems[i];
 				if (jNSW2.CommandType != CommandType.Separator)
 				{
 					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).SelectFirstItem())
@@ -879,12 +879,12 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW GetLastNonSeparatorItem()
+		LayoutItem GetLastNonSeparatorItem()
 		{
 			int i = allItems.Count - 1;
 			while (i >= 0)
 			{
-				JNSW  item = allItems[i];
+				LayoutItem  item = allItems[i];
 				if (item.CommandType == CommandType.Separator)
 				{
 					i--;
@@ -906,7 +906,7 @@ namespace Janus.Windows.Ribbon
 			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
 			if (base.Ribbon != null)
 			{
-				foreach (JNSW current in allItems)
+				foreach (LayoutItem current in allItems)
 				{
 					if (current.Command is IKeyTipProvider)
 					{
@@ -947,7 +947,7 @@ namespace Janus.Windows.Ribbon
 							return true;
 						}
 						bool flag = commandBase is GalleryItem;
-						foreach (JNSW current2 in allItems)
+						foreach (LayoutItem current2 in allItems)
 						{
 							if (flag)
 							{

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAL : JNSW
+    internal class JNSAL : LayoutItem
     {
         #region private fields
         /// <summary>

@@ -38,30 +38,30 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
 		{
-			mv = JNSDJ.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			mv = JNSDJ.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
 			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
-				Width += ((JNSW)this).Owner.SmallImageSize.Width + 4;
+				Width += ((LayoutItem)this).Owner.SmallImageSize.Width + 4;
 			}
 			Width += 30;
 			spacingWidth = 0;
-			((JNSW)this).AssignItemWidth(Width);
+			((LayoutItem)this).AssignItemWidth(Width);
 		}
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int num = 0;
 			if (mv)
 			{
-				((JNSV)this).c = new Rectangle(left, top + (itemHeight - ((JNSW)this).Owner.SmallImageSize.Height) / 2, ((JNSW)this).Owner.SmallImageSize.Width, ((JNSW)this).Owner.SmallImageSize.Height);
-				num += ((JNSW)this).Owner.SmallImageSize.Width + 4;
+				((JNSV)this).c = new Rectangle(left, top + (itemHeight - ((LayoutItem)this).Owner.SmallImageSize.Height) / 2, ((LayoutItem)this).Owner.SmallImageSize.Width, ((LayoutItem)this).Owner.SmallImageSize.Height);
+				num += ((LayoutItem)this).Owner.SmallImageSize.Width + 4;
 			}
 			else
 			{
 				((JNSV)this).c = Rectangle.Empty;
 			}
 			int num2 = width + spacingWidth + 8;
-			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
+			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((LayoutItem)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{
 				mm = new Rectangle(left + num, top, num2, itemHeight);
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
+				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((JNSV)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).RendersOnGlass)
 			{

@@ -4,7 +4,7 @@ using Janus.Windows.UI;
 using Janus.Windows.UI.Dock;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAO : JNSW, IDropDownCommand
+	internal class JNSAO : LayoutItem, IDropDownCommand
 	{
 		private bool showPressed;
 		// The hot glow's alpha (255: fully hot; below, JNSBY paints the glow faded over the normal

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAP : JNSW
+	internal class JNSAP : LayoutItem
 	{
 		private RibbonContextMenu contextMenu;
 		private ICommandLayout owner;
@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
 			if (contextMenu == null)
 			{
 				contextMenu = new RibbonContextMenu();
-				contextMenu.VisualStyle = ((JNSW)this).VisualStyle;
+				contextMenu.VisualStyle = ((LayoutItem)this).VisualStyle;
 				contextMenu.ImageList = owner.DesingerImageList;
 				if (owner.CanAddCommand(Janus.Windows.Ribbon.CommandType.BackstageTab))
 				{

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAQ : JNSW
+	internal class JNSAQ : LayoutItem
     {
         private GalleryItem _galleryItem;
         private Gallery _galleryItemsOwner;
@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Constructors ·
 
-        public JNSAQ(GalleryItem item, ICommandHost owner, JNSW layoutItemOwner, bool displayDescription)
+        public JNSAQ(GalleryItem item, ICommandHost owner, LayoutItem layoutItemOwner, bool displayDescription)
             : base(item, owner, layoutItemOwner)
         {
             this._galleryItem = item;

@@ -15,7 +15,7 @@
 // In CalculateFullItemWidth, after the columns:
             if (HasDialogBox && Parent.ShowDialogBox)
             {
-                JNSW item = new JNSAV(Ribbon, this);
+                LayoutItem item = new JNSAV(Ribbon, this);
                 item.CalculateFullItemWidth(g, textRenderer, font);
 
                 int heightMargin = GetAdjustedHeight(item, width);

@@ -250,7 +250,7 @@ namespace Janus.Windows.Ribbon
                 int maxX = 0;
 
                 int i;
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     item.CalculateFullItemWidth(g, textRenderer, font);
                     i = GetAdjustedHeight(item, subHeight);
@@ -331,7 +331,7 @@ namespace Janus.Windows.Ribbon
                 if (tabGroup.commandsType == CommandType.LargeButton)
                     groupItemRow = 0;
 
-                JNSW item;
+                LayoutItem item;
                 if (forward)
                     item = tabGroup.items[groupItemRow];
                 else
@@ -389,7 +389,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            CommandLayoutItems = new List<JNSW>();
+            CommandLayoutItems = new List<LayoutItem>();
             vertical = false;
 
             int itemWidth = Group.ItemsSpace;
@@ -413,7 +413,7 @@ namespace Janus.Windows.Ribbon
                 if (!command.Visible)
                     continue;
 
-                JNSW item = CreateLayoutItem(command);
+                LayoutItem item = CreateLayoutItem(command);
                 item.CalculateFullItemWidth(g, textRenderer, font);
 
                 int heightMargin = GetAdjustedHeight(item, width);
@@ -499,7 +499,7 @@ namespace Janus.Windows.Ribbon
             for (int groupIndex = 0; groupIndex < groupLayout.Count; groupIndex++)
             {
                 JNSDK itemGroup = groupLayout[groupIndex];
-                foreach (JNSW item in itemGroup.items)
+                foreach (LayoutItem item in itemGroup.items)
                 {
                     if (item.CommandType == CommandType.ButtonGroup)
                     {
@@ -555,13 +555,13 @@ namespace Janus.Windows.Ribbon
                 {
                     JNSDK nextGroup = groupLayout[groupIndex + 1];
                     int nextGroupTotalHeight = 0;
-                    foreach (JNSW subItem in nextGroup.items)
+                    foreach (LayoutItem subItem in nextGroup.items)
                     {
                         nextGroupTotalHeight += GetAdjustedHeight(subItem, width);
                     }
 
                     int groupTotalHeight = 0;
-                    foreach (JNSW subItem in itemGroup.items)
+                    foreach (LayoutItem subItem in itemGroup.items)
                     {
                         if (subItem == item)
                             break;
@@ -585,7 +585,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                     if (item.CommandType == CommandType.LargeButton)
                         return true;
                 return false;
@@ -689,7 +689,7 @@ namespace Janus.Windows.Ribbon
             int maxWidth = 0;
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
 
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 int realHeight = GetAdjustedHeight(item, Owner.SmallItemHeight * Owner.MaxItemRows);
 
@@ -1571,7 +1571,7 @@ namespace Janus.Windows.Ribbon
 
                 DrawOffice2003NonVerticalHotTrackedRectangle(graphics, textRenderer, colorScheme, font, foreColor);
 
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     Rectangle r1 = Rectangle.Intersect(r, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
@@ -1629,7 +1629,7 @@ namespace Janus.Windows.Ribbon
                 DrawOffice2003NonVerticalGroupTextarea(g, textRenderer, colorScheme, font, foreColor);
                 DrawOffice2003NonVerticalGroup(g, colorScheme);
 
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     Rectangle r1 = Rectangle.Intersect(clipRectangle, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
@@ -1738,14 +1738,14 @@ namespace Janus.Windows.Ribbon
                         if (pt.Y < r.Y)
                         {
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
-                            JNSW firstcommand = subGroup.items[0];
+                            LayoutItem firstcommand = subGroup.items[0];
                             di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
                             di.Index = CommandLayoutItems.IndexOf(firstcommand);
                             return di;
                         }
                         else
                         {
-                            JNSW lastCommand = subGroup.items[subGroup.items.Count - 1];
+                            LayoutItem lastCommand = subGroup.items[subGroup.items.Count - 1];
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
                             di.Index = CommandLayoutItems.IndexOf(lastCommand);
@@ -1839,7 +1839,7 @@ namespace Janus.Windows.Ribbon
         {
             for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = CommandLayoutItems[i];
+                LayoutItem item = CommandLayoutItems[i];
                 if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
@@ -1855,7 +1855,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectFirstItem()
         {
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
@@ -1869,7 +1869,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -1895,7 +1895,7 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(nextGroupIndex, rowNumber, true);
         }
 
-        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -1921,7 +1921,7 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(subIndex, row, false);
         }
 
-        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(LayoutItem selectedItem)
         {
             if (selectedItem == null)
                 return ((ILayoutNavigator)this).SelectFirstItem();
@@ -1939,7 +1939,7 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(groupIndex, row, true);
         }
 
-        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(LayoutItem selectedItem)
         {
             if (selectedItem == null)
                 return ((ILayoutNavigator)this).SelectLastItem();
@@ -1957,7 +1957,7 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(groupIndex, row, false);
         }
 
-        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(LayoutItem selectedItem)
         {
             int groupIndex = -1;
 
@@ -2027,7 +2027,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(LayoutItem selectedItem)
         {
             int groupIndex = -1;
 
@@ -2089,7 +2089,7 @@ namespace Janus.Windows.Ribbon
         {
             if (ml.Contains(x, y))
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -2108,16 +2108,16 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
+        LayoutItem ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 if (item.Command == command)
                     return item;
 
                 if (item is ILayoutNavigator)
                 {
-                    JNSW cmd = ((ILayoutNavigator)item).GetCommandLayoutItem(command);
+                    LayoutItem cmd = ((ILayoutNavigator)item).GetCommandLayoutItem(command);
                     if (cmd != null)
                         return cmd;
                 }
@@ -2148,7 +2148,7 @@ namespace Janus.Windows.Ribbon
                 keyTips.Add(keyTip);
             }
 
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 if (item is ILayoutNavigator)
                 {
@@ -2218,7 +2218,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Owner != null && Owner.ParentControl != null)
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     if (item is BRARORA)
                     {

@@ -3,10 +3,10 @@ using System.Windows.Forms;
 namespace Janus.Windows.Ribbon
 {
     /// <summary>
-    /// Special item, which is an extended <see cref="T:Janus.Windows.Ribbon.JNSW"/> that used only internally to display the dialog button to 
+    /// Special item, which is an extended <see cref="T:Janus.Windows.Ribbon.LayoutItem"/> that used only internally to display the dialog button to 
     /// add an element on the group to support Dialog Button SuperTip.
     /// </summary>
-    internal class JNSAY : JNSW
+    internal class JNSAY : LayoutItem
     {
         #region Constructor
         /// <summary>
@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>   
         /// <param name="owner">The owner.</param>
         /// <param name="layoutItemOwner"></param>
-        public JNSAY(ICommandHost owner, JNSW layoutItemOwner)
+        public JNSAY(ICommandHost owner, LayoutItem layoutItemOwner)
             : base(null, owner, layoutItemOwner)
         {
         }

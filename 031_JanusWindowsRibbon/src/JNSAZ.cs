@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
 	internal class JNSAZ : JNSX
 	{
 
-		public JNSAZ(LabelCommand command, ICommandHost owner, JNSW layoutItemOwner)
+		public JNSAZ(LabelCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 		}
@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
 					textRenderer.LineAlignment = StringAlignment.Center;
 					textRenderer.Alignment = StringAlignment.Near;
 				}
-				textRenderer.DrawText(g, base.Text, item, ((ButtonCommand)base.Command).ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).Command.IsEnabled);
+				textRenderer.DrawText(g, base.Text, item, ((ButtonCommand)base.Command).ForegroundStyle, font, foreColor, colorScheme.en, ((LayoutItem)this).Command.IsEnabled);
 				// Resetting to false after every text draw keeps the setting made for Large from
 				// staying on the renderer for later draws.
 				textRenderer.WordWrap = false;
@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
 			// size style.
 			if (mv)
 			{
-				JNSDJ.CommandButtonDrawImage(g, (ButtonCommand)((JNSW)this).Command, ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
+				JNSDJ.CommandButtonDrawImage(g, (ButtonCommand)((LayoutItem)this).Command, ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
 			}
 
 		}

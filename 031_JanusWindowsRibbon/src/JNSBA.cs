@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBA : JNSW
+    internal class JNSBA : LayoutItem
     {
         ButtonCommand buttonCommand;
         Size smallImageSize;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBB : JNSW, IDropDownCommand
+    internal class JNSBB : LayoutItem, IDropDownCommand
     {
         internal bool CliLeftPart;
         bool Left;
@@ -416,7 +416,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="JNSV"/>.<see cref="JNSW.Focusable"/> value.
+        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="JNSV"/>.<see cref="LayoutItem.Focusable"/> value.
         /// </summary>
         public override bool Focusable
         {

@@ -17,17 +17,17 @@ namespace Janus.Windows.Ribbon
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			if (((JNSW)this).Owner != null)
+			if (((LayoutItem)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = JNSDJ.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
+				mv = JNSDJ.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command));
 				int imageWidth = 0;
 				if (mv)
 				{
-					imageWidth = ((JNSW)this).Owner.SmallImageSize.Width + 8;
+					imageWidth = ((LayoutItem)this).Owner.SmallImageSize.Width + 8;
 				}
 				// The measured width is truncated, then 5 pixels of padding are added.
-				int textWidth = ((int)textRenderer.MeasureText(g, base.ButtonCommand.Text, base.ButtonCommand.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
+				int textWidth = ((int)textRenderer.MeasureText(g, base.ButtonCommand.Text, base.ButtonCommand.ForegroundStyle, ((LayoutItem)this).Owner.Font, 0, 0).Width) + 1 + 4;
 				// Example: a 16-pixel image gives 24, text measuring 50.7 gives 55, so mu = 24 +
 				// 55 + 18 = 97.
 				Width = imageWidth + textWidth + dropDownButtonWidth;
@@ -37,9 +37,9 @@ namespace Janus.Windows.Ribbon
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int dropDownButtonWidth = 18;
-			if (((JNSW)this).Owner != null)
+			if (((LayoutItem)this).Owner != null)
 			{
-				Size size = ((JNSW)this).Owner.SmallImageSize;
+				Size size = ((LayoutItem)this).Owner.SmallImageSize;
 				int imageWidth = 0;
 				if (mv)
 				{

@@ -10,17 +10,17 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Summary description for JNSBD.
 	/// </summary>
-	internal class JNSBD : JNSW, ICommandLayout
+	internal class JNSBD : LayoutItem, ICommandLayout
 	{
 		#region Private Members
 
-		internal IList<JNSW> items;
+		internal IList<LayoutItem> items;
 		private CommandCollection m_commands;
 		private JNSO menuOwner;
 		private int smallItemHeight;
 		private ControlBoxPanelType panelType;
-		private JNSW focusedItem;
-		private JNSW pressedItem;
+		private LayoutItem focusedItem;
+		private LayoutItem pressedItem;
 		private JNSBN containerLayoutItem;
 
 		#endregion
@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
 			m_commands = null;
 			focusedItem = null;
 			menuOwner = null;
-			(this as JNSW).Owner = null;
+			(this as LayoutItem).Owner = null;
 			items.Clear();
 		}
 
@@ -133,7 +133,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal JNSW FocusedItem
+		internal LayoutItem FocusedItem
 		{
 			get { return focusedItem; }
 			set
@@ -146,7 +146,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal JNSW PressedItem
+		internal LayoutItem PressedItem
 		{
 			get { return pressedItem; }
 			set
@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		protected JNSW CreateLayoutItem(CommandBase command)
+		protected LayoutItem CreateLayoutItem(CommandBase command)
 		{
 			if (command == menuOwner.editingCommand)
 			{
@@ -205,7 +205,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		protected int GetLayoutItemHeight(JNSW item, int defaultSmallItemHeight)
+		protected int GetLayoutItemHeight(LayoutItem item, int defaultSmallItemHeight)
 		{
 			if (item is JNSCR)
 			{
@@ -246,18 +246,18 @@ namespace Janus.Windows.Ribbon
 				return defaultSmallItemHeight;
 			}
 
-			foreach (JNSW child in items)
+			foreach (LayoutItem child in items)
 			{
 				height += GetLayoutItemHeight(child, defaultSmallItemHeight);
 			}
 			return height;
 		}
 
-		internal JNSW GetLayoutItem(int x, int y)
+		internal LayoutItem GetLayoutItem(int x, int y)
 		{
 			if (items != null)
 			{
-				foreach (JNSW item in items)
+				foreach (LayoutItem item in items)
 				{
 					if (item.ml.Contains(x, y))
 					{
@@ -268,13 +268,13 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-		internal JNSW LastItem
+		internal LayoutItem LastItem
 		{
 			get
 			{
 				for (int i = items.Count - 1; i >= 0; i--)
 				{
-					JNSW item = items[i];
+					LayoutItem item = items[i];
 					if (item.CommandType != CommandType.Separator)
 					{
 						return item;
@@ -316,9 +316,9 @@ namespace Janus.Windows.Ribbon
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			items = new List<JNSW>();
+			items = new List<LayoutItem>();
 
-			JNSW commandLayoutItem;
+			LayoutItem commandLayoutItem;
 
 			foreach (CommandBase command in m_commands)
 			{
@@ -335,7 +335,7 @@ namespace Janus.Windows.Ribbon
 			}
 
 			int maxWidth = 0;
-			foreach (JNSW item in items)
+			foreach (LayoutItem item in items)
 			{
 				item.CalculateFullItemWidth(g, textRenderer, menuOwner.Font);
 
@@ -362,7 +362,7 @@ namespace Janus.Windows.Ribbon
 			{
 				for (int i = 0; i < items.Count; i++)
 				{
-					JNSW item = items[i];
+					LayoutItem item = items[i];
 					int panelItemHeight = GetLayoutItemHeight(item, smallItemHeight);
 					item.ComputeLayout(g, textRenderer, left, cy, width, panelItemHeight);
 					if (item is JNSCT)
@@ -381,7 +381,7 @@ namespace Janus.Windows.Ribbon
 				int cx = this.ml.Right + 2;
 				for (int i = 0; i < items.Count; i++)
 				{
-					JNSW item = items[i];
+					LayoutItem item = items[i];
 					int itemHeight = GetLayoutItemHeight(item, smallItemHeight);
 
 					cx -= item.Width;
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 
-			foreach (JNSW item in items)
+			foreach (LayoutItem item in items)
 			{
 				Rectangle rc = Rectangle.Intersect(clipRectangle,item.ml);
 				if (rc.Width > 0 && rc.Height > 0)

@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
     /// <summary>
     /// Summary description for JNSBE.
     /// </summary>
-    internal class JNSBE : JNSW, IDropDownCommand
+    internal class JNSBE : LayoutItem, IDropDownCommand
     {
         #region Private Members
 

@@ -8,7 +8,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Summary description for JNSBF.
 	/// </summary>
-	internal class JNSBF : JNSW, IDropDownCommand
+	internal class JNSBF : LayoutItem, IDropDownCommand
 	{
 		#region Private Members
 		

@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBG(ButtonCommand command, ICommandHost owner, JNSW layoutItemOwner)
+		public JNSBG(ButtonCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			textCenterAligned = command.Style != CommandStyle.Image;

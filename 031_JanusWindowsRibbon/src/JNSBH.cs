@@ -13,13 +13,13 @@ namespace Janus.Windows.Ribbon
 
         #region Constructor.
 
-        public JNSBH(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, JNSW item)
+        public JNSBH(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, LayoutItem item)
             : base(owner, null, item, null)
         {
             this.ownerRibbon = ribbon;
             this.flat = layoutItems;
 
-            foreach (JNSW layoutItem in this.flat)
+            foreach (LayoutItem layoutItem in this.flat)
             {
                 layoutItem.Owner = this;
             }
@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 
         #region Overridden properties.
 
-        internal override JNSW FocusItem
+        internal override LayoutItem FocusItem
         {
             get
             {
@@ -112,7 +112,7 @@ namespace Janus.Windows.Ribbon
                 height += 2;
             }
 
-            foreach (JNSW layoutItem in this.flat)
+            foreach (LayoutItem layoutItem in this.flat)
             {
                 layoutItem.CalculateFullItemWidth(g, textRenderer, this.Ribbon.Font);
                 width += layoutItem.Width;
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
             int locY = 2; // 1 client + 1 border.
             if (this.VisualStyle == VisualStyle.Office2010) { locX++; locY++; }
 
-            foreach (JNSW item in this.flat)
+            foreach (LayoutItem item in this.flat)
             {
                 item.ComputeLayout(g, null, locX, locY, item.Width, this.iconHeight);
                 locX += item.ml.Width;
@@ -145,7 +145,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.FocusItem == null && this.selectFirstAvailable && this.flat.Count > 0)
             {
-                this.FocusItem = (JNSW)this.flat[0];
+                this.FocusItem = (LayoutItem)this.flat[0];
                 this.selectFirstAvailable = false;
             }
 
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            JNSW item = this.FindItemFromPoint(e.X, e.Y);
+            LayoutItem item = this.FindItemFromPoint(e.X, e.Y);
             if (this.PressedScrollBar != null)
             {
                 if (item is JNSBN)
@@ -212,7 +212,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            JNSW item = this.FindItemFromPoint(e.X, e.Y);
+            LayoutItem item = this.FindItemFromPoint(e.X, e.Y);
             ((ICommandHost)this.Ribbon).MouseDownItem = item;
             if (item != null && e.Button == MouseButtons.Left)
             {
@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            JNSW item = this.FindItemFromPoint(e.X, e.Y);
+            LayoutItem item = this.FindItemFromPoint(e.X, e.Y);
             if (item != null)
             {
                 item.OnMouseUp(e);
@@ -271,7 +271,7 @@ namespace Janus.Windows.Ribbon
 					color = this.Ribbon.ForeColorDark;
 				}
 
-                foreach (JNSW item in this.flat)
+                foreach (LayoutItem item in this.flat)
                 {
                     item.Paint(e.Graphics, textRenderer, this.Ribbon.ColorScheme, this.Font, color, e.ClipRectangle);
                 }
@@ -372,7 +372,7 @@ namespace Janus.Windows.Ribbon
             bool isEnded = false;
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
-            foreach (JNSW item in this.Ribbon.bem.items)
+            foreach (LayoutItem item in this.Ribbon.bem.items)
             {
                 if (this.flat.Contains(item))
                 {

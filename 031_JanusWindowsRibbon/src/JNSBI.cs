@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
     {
         public Rectangle bounds;
         protected Ribbon ribbon;
-        public IList<JNSW> items;
+        public IList<LayoutItem> items;
 
         internal int fullWidth;
 
@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// The current item under the mouse.
         /// </summary>
-        private JNSW hotItem;
+        private LayoutItem hotItem;
 
         /// <summary>
         /// The customzie quick access menu item.
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Gets or sets the item under the mouse.
         /// </summary>
-        internal JNSW ItemUnderMouse
+        internal LayoutItem ItemUnderMouse
         {
             get
             {
@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
         /// Set the item under the mouse.
         /// </summary>
         /// <param name="value">The new item under mouse.</param>
-        internal void SetItemUnderMouse(JNSW value)
+        internal void SetItemUnderMouse(LayoutItem value)
         {
             if (this.hotItem != value)
             {
@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal bool Contains(JNSW item)
+        internal bool Contains(LayoutItem item)
         {
             if (item == this.customizeItem)
             {
@@ -143,7 +143,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Creates the layout items for the child items defined in QuickAccessCommands.
         /// </summary>
-        private JNSW CreateLayoutFromCommand(CommandBase item)
+        private LayoutItem CreateLayoutFromCommand(CommandBase item)
         {
             if (item is DropDownCommand)
             {
@@ -165,8 +165,8 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void CreateQuickaccessLayout()
         {
-            this.items = new List<JNSW>();
-            JNSW lItem;
+            this.items = new List<LayoutItem>();
+            LayoutItem lItem;
             foreach (CommandBase item in this.ribbon.QuickAccessCommands)
             {
                 if (!item.Visible)
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (item.mn)
                 {
@@ -227,7 +227,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = this.items.Count - 1; i >= 0; i--)
             {
-                JNSW item = this.items[i];
+                LayoutItem item = this.items[i];
                 if (item.mn)
                 {
                     item.mn = false;
@@ -238,7 +238,7 @@ namespace Janus.Windows.Ribbon
             this.fullWidth = 0;
 
             JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (item.mn)
                 {
@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon
                 int clientHeight = bottom - 4;
                 JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
 
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     item.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
                     totalItemSize += item.Width;
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
                 x += 2; //border
                 y += 2; //border
 
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     item.ComputeLayout(g, null, x, y, item.Width, clientHeight);
                     item.mn = true;
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
         internal ArrayList GetNonVisibleChildItems()
         {
             ArrayList list = new ArrayList();
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (!item.mn)
                 {
@@ -358,7 +358,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Given a X,Y coord, returns the Item at that point (or null).
         /// </summary>
-        internal virtual JNSW GetItemAt(Point pt)
+        internal virtual LayoutItem GetItemAt(Point pt)
         {
             if (this.customizeItem != null && this.customizeItem.mn && this.customizeItem.ml.Contains(pt))
             {
@@ -372,7 +372,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.items != null)
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     if (item.mn && item.ml.Contains(pt))
                     {
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (!item.mn)
                 {
@@ -452,7 +452,7 @@ namespace Janus.Windows.Ribbon
         /// <returns>Whether the mouse operation was successful.</returns>
         public bool FormMouseMove(Point pt)
         {
-            JNSW item = this.GetItemAt(pt);
+            LayoutItem item = this.GetItemAt(pt);
 
             this.SetItemUnderMouse(item);
 
@@ -473,7 +473,7 @@ namespace Janus.Windows.Ribbon
         public bool FormMouseDown(Point pt, MouseButtons btn)
         {
             this.ribbon.ShowSuperTip(null);
-            JNSW item = this.GetItemAt(pt);
+            LayoutItem item = this.GetItemAt(pt);
             ((ICommandHost)this.ribbon).MouseDownItem = item;
 
             if (item != null && btn == MouseButtons.Left)
@@ -517,7 +517,7 @@ namespace Janus.Windows.Ribbon
             {
                 // Only fire if we were actually pushed down...
                 this.pushed = false;
-                JNSW item = this.GetItemAt(pt);
+                LayoutItem item = this.GetItemAt(pt);
                 if (btn == MouseButtons.Right && item == null)
                 {
                     // A right click on the bar outside its items: the customize menu without a
@@ -572,7 +572,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Gets the screen coordinates of the specified client point.
         /// </summary>
-        internal virtual Point PointToScreen(JNSW item, Point clientPt)
+        internal virtual Point PointToScreen(LayoutItem item, Point clientPt)
         {
             if (item.Owner is JNSO)
             {
@@ -671,7 +671,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public bool ProcessMouseMove(int x)
         {
-            JNSW item = this.GetItemAt(new Point(x, this.bounds.Y + 2));
+            LayoutItem item = this.GetItemAt(new Point(x, this.bounds.Y + 2));
 
             if (item != null)
             {
@@ -705,7 +705,7 @@ namespace Janus.Windows.Ribbon
         /// Gets the first item in the layout that is visible.  This method is used
         /// by the IAccessible and IKeyboardSupport interfaces.
         /// </summary>
-        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -729,10 +729,10 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            JNSW next = null;
+            LayoutItem next = null;
             if (index < this.items.Count)
             {
-                next = (JNSW)this.items[index];
+                next = (LayoutItem)this.items[index];
             }
             else if (this.items.Count == index)
             {
@@ -769,7 +769,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(LayoutItem selectedItem)
         {
             return ((ILayoutNavigator)this).MoveLeft(selectedItem);
         }
@@ -778,7 +778,7 @@ namespace Janus.Windows.Ribbon
         /// Gets the first item in the layout that is visible and selectable.  This method is used
         /// by the IAccessible and IKeyboardSupport interfaces.
         /// </summary>
-        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -802,10 +802,10 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            JNSW next = null;
+            LayoutItem next = null;
             if (index < this.items.Count)
             {
-                next = (JNSW)this.items[index];
+                next = (LayoutItem)this.items[index];
             }
             else if (this.items.Count == index && (this.customizeItem != null || this.popupItem != null))
             {
@@ -825,7 +825,7 @@ namespace Janus.Windows.Ribbon
             }
             else if (this.items.Count > 0)
             {
-                next = (JNSW)this.items[0];
+                next = (LayoutItem)this.items[0];
             }
 
             if (next != null)
@@ -836,7 +836,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
         /// <param name="selectedItem">Could be null</param>
-        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -853,10 +853,10 @@ namespace Janus.Windows.Ribbon
                 index = this.items.IndexOf(selectedItem) - 1;
             }
 
-            JNSW next = null;
+            LayoutItem next = null;
             if (index >= 0)
             {
-                next = (JNSW)this.items[index];
+                next = (LayoutItem)this.items[index];
             }
             else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
             {
@@ -873,7 +873,7 @@ namespace Janus.Windows.Ribbon
             }
             else if (this.items.Count > 0)
             {
-                next = ((JNSW)this.items[this.items.Count - 1]);
+                next = ((LayoutItem)this.items[this.items.Count - 1]);
             }
 
             if (next != null)
@@ -884,7 +884,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(LayoutItem selectedItem)
         {
             if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
@@ -905,7 +905,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(LayoutItem selectedItem)
         {
             if (this.ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
             {
@@ -948,7 +948,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.items.Count > 0)
             {
-                this.ribbon.a((JNSW)this.items[this.items.Count - 1]);
+                this.ribbon.a((LayoutItem)this.items[this.items.Count - 1]);
                 return true;
             }
             return false;
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items.Count > 0)
             {
-                this.ribbon.a((JNSW)this.items[0]);
+                this.ribbon.a((LayoutItem)this.items[0]);
                 return true;
             }
             return false;
@@ -976,7 +976,7 @@ namespace Janus.Windows.Ribbon
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
 
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (item.mn)
                 {
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.bounds.Contains(x, y))
             {
-                foreach (JNSW layout in this.items)
+                foreach (LayoutItem layout in this.items)
                 {
                     if (layout.mn && layout.ml.Contains(x, y))
                     {
@@ -1055,9 +1055,9 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns the layout item that belongs to the given command, or null.
         /// </summary>
-        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
+        LayoutItem ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW layout in this.items)
+            foreach (LayoutItem layout in this.items)
             {
                 if (layout.Command == command)
                 {

@@ -6,7 +6,7 @@ using Janus.Windows.UI.Dock;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBX : JNSW, IDropDownCommand
+	internal class JNSBX : LayoutItem, IDropDownCommand
 	{
 		private JNSBI qaBarOwner;
 

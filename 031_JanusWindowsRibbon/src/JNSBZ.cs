@@ -29,7 +29,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public JNSBZ(DropDownCommand command, ICommandHost owner, JNSW layoutItemOwner)
+		public JNSBZ(DropDownCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			this.canDropDown = true;
@@ -151,7 +151,7 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				Font font = this.Command().ForegroundStyle.GetFont(((JNSW)this).Owner.Font);
+				Font font = this.Command().ForegroundStyle.GetFont(((LayoutItem)this).Owner.Font);
 				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.forceParseNewLines);
 				this.Command().ForegroundStyle.ResetFont();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon
 		{
 			base.Paint(g, textRenderer, colorScheme, font, foreColor, clipRect);
 			Rectangle rect = this.arrowGlyphBounds;
-			if (((JNSW)this).VisualStyle == VisualStyle.Office2010)
+			if (((LayoutItem)this).VisualStyle == VisualStyle.Office2010)
 			{
 				JNSBY.a(g, rect, 1, this.mo, colorScheme.ca);
 				return;
@@ -174,7 +174,7 @@ namespace Janus.Windows.Ribbon
 				JNSDJ.DrawVerticalArrow(g, rect.Width, rect, 1, pen1);
 			}
 			Color color = colorScheme.bZ;
-			if (!((JNSW)this).Command.IsEnabled)
+			if (!((LayoutItem)this).Command.IsEnabled)
 			{
 				color = colorScheme.ca;
 			}
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			((IMouseEventTarget)((JNSW)this).Command).InvokeMouseDown(e);
+			((IMouseEventTarget)((LayoutItem)this).Command).InvokeMouseDown(e);
 			if (e.Button == MouseButtons.Left && this.Command().Enabled)
 			{
 				if (this.Command().DropDownStyle == DropDownButtonStyle.DropDown)
@@ -219,20 +219,20 @@ namespace Janus.Windows.Ribbon
 		public override void OnMouseUp(MouseEventArgs e)
 		{
 			this.SetArrowPressed(false);
-			if (((JNSW)this).Command.Enabled)
+			if (((LayoutItem)this).Command.Enabled)
 			{
 				if (e.Button == MouseButtons.Left && this.Command().DropDownStyle == DropDownButtonStyle.SplitButton)
 				{
 					if (!this.arrowPressed && !this.arrowBounds.Contains(e.X, e.Y))
 					{
-						((ButtonCommand)((JNSW)this).Command).InvokeOnClick();
+						((ButtonCommand)((LayoutItem)this).Command).InvokeOnClick();
 					}
 				}
 				else if (e.Button == MouseButtons.Right)
 				{
-					((JNSW)this).Owner.ShowQuickCustomizeMenu(((JNSW)this).Command);
+					((LayoutItem)this).Owner.ShowQuickCustomizeMenu(((LayoutItem)this).Command);
 				}
-				((IMouseEventTarget)((JNSW)this).Command).InvokeMouseUp(e);
+				((IMouseEventTarget)((LayoutItem)this).Command).InvokeMouseUp(e);
 			}
 		}
 
@@ -242,13 +242,13 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			DropDownCommand dropDown = ((JNSW)this).Command as DropDownCommand;
+			DropDownCommand dropDown = ((LayoutItem)this).Command as DropDownCommand;
 			if (dropDown.c())
 			{
-				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
-				if (owner == null && ((JNSW)this).Ribbon is Ribbon)
+				ICommandHost owner = ((LayoutItem)this).Owner.ParentControl as ICommandHost;
+				if (owner == null && ((LayoutItem)this).Ribbon is Ribbon)
 				{
-					owner = (Ribbon)((JNSW)this).Ribbon;
+					owner = (Ribbon)((LayoutItem)this).Ribbon;
 				}
 				JNSO pop = new JNSO(owner, dropDown.Commands, this, dropDown);
 				pop.selectFirstAvailable = selectFirstItem;
@@ -260,7 +260,7 @@ namespace Janus.Windows.Ribbon
 				}
 				else
 				{
-					pop.ShowMenuInternal(((JNSW)this).Owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
+					pop.ShowMenuInternal(((LayoutItem)this).Owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
 				}
 				this.canDropDown = true;
 				this.DroppedDown = false;
@@ -271,7 +271,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.Command().DropDownStyle == DropDownButtonStyle.SplitButton)
 			{
-				if (((JNSW)this).VisualStyle == VisualStyle.Office2010)
+				if (((LayoutItem)this).VisualStyle == VisualStyle.Office2010)
 				{
 					this.DrawOffice2010SplitButton(g, colorScheme, hot, selected, pushed);
 				}

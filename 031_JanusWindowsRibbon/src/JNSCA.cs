@@ -17,12 +17,12 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				// A command merged in from another ribbon draws as the ribbon it is merged into.
-				CommandBase command = ((JNSW)this).Command;
+				CommandBase command = ((LayoutItem)this).Command;
 				if (command != null && command.i() && command.loadLayoutTo != null)
 				{
 					return command.loadLayoutTo.IsCompositionEnabled;
 				}
-				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.IsCompositionEnabled);
+				return (((LayoutItem)this).Owner.Ribbon != null && ((LayoutItem)this).Owner.Ribbon.IsCompositionEnabled);
 			}
 		}
 
@@ -80,13 +80,13 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			DropDownCommand dropDown = ((JNSW)this).Command as DropDownCommand;
+			DropDownCommand dropDown = ((LayoutItem)this).Command as DropDownCommand;
 			if (dropDown.c())
 			{
-				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
-				if (owner == null && ((JNSW)this).Ribbon is Ribbon)
+				ICommandHost owner = ((LayoutItem)this).Owner.ParentControl as ICommandHost;
+				if (owner == null && ((LayoutItem)this).Ribbon is Ribbon)
 				{
-					owner = (Ribbon)((JNSW)this).Ribbon;
+					owner = (Ribbon)((LayoutItem)this).Ribbon;
 				}
 				JNSO pop = new JNSO(owner, dropDown.Commands, this, dropDown);
 				pop.selectFirstAvailable = selectFirstItem;

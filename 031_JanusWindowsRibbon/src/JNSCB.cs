@@ -17,12 +17,12 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				// A command merged in from another ribbon draws as the ribbon it is merged into.
-				CommandBase command = ((JNSW)this).Command;
+				CommandBase command = ((LayoutItem)this).Command;
 				if (command != null && command.i() && command.loadLayoutTo != null)
 				{
 					return command.loadLayoutTo.IsCompositionEnabled;
 				}
-				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.IsCompositionEnabled);
+				return (((LayoutItem)this).Owner.Ribbon != null && ((LayoutItem)this).Owner.Ribbon.IsCompositionEnabled);
 			}
 		}
 
@@ -84,9 +84,9 @@ namespace Janus.Windows.Ribbon
 
 		internal Ribbon GetRibbon()
 		{
-			if (((JNSW)this).Owner != null)
+			if (((LayoutItem)this).Owner != null)
 			{
-				return ((JNSW)this).Owner.Ribbon;
+				return ((LayoutItem)this).Owner.Ribbon;
 			}
 			return null;
 		}

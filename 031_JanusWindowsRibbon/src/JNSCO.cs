@@ -8,9 +8,9 @@ namespace Janus.Windows.Ribbon
         private object command;
         private JNSDD toolTip;
         private bool isEnabled;
-        private JNSW layoutItem;
+        private LayoutItem layoutItem;
 
-        public JNSCO(string keyTip, object command, JNSW layoutItem, JNSDD toolTip, bool enabled)
+        public JNSCO(string keyTip, object command, LayoutItem layoutItem, JNSDD toolTip, bool enabled)
         {
             this.keyTip = keyTip;
             this.command = command;
@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSW JNSW
+        public LayoutItem LayoutItem
         {
             get
             {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCP : JNSW
+    internal class JNSCP : LayoutItem
     {
         #region Fields
 

@@ -3,13 +3,13 @@ namespace Janus.Windows.Ribbon
 {
     internal class JNSCQ
     {
-        private JNSW layoutItem;
+        private LayoutItem layoutItem;
 
         private CommandBase command;
 
         private RibbonTab tab;
 
-        public JNSCQ(JNSW item)
+        public JNSCQ(LayoutItem item)
         {
             this.layoutItem = item;
         }
@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSW JNSW
+        public LayoutItem LayoutItem
         {
             get
             {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCR : JNSW
+    internal class JNSCR : LayoutItem
     {
         #region Fields
 
@@ -28,7 +28,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Construye un nuevo objeto de elemento de comando.
         /// </summary>
-        /// <param name="command">Comando referenciado por el <see cref="JNSW"/>.</param>
+        /// <param name="command">Comando referenciado por el <see cref="LayoutItem"/>.</param>
         /// <param name="owner">Propietario del <see cref="JNSCR"/>.</param>
         /// <param name="sizeStyle">Estilo del tamaño.</param>
         public JNSCR(CommandBase command, ICommandHost owner, CommandSizeStyle sizeStyle)

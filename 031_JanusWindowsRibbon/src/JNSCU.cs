@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCU : JNSW
+    internal class JNSCU : LayoutItem
     {
         #region Constructors
 

@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = items.Count - 1; i >= 0; i--)
             {
-                JNSW item = items[i];
+                LayoutItem item = items[i];
                 if(item.mn)
                 {
                     item.mn = false;
@@ -51,7 +51,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
 
-            foreach (JNSW item in items)
+            foreach (LayoutItem item in items)
             {
                 if (item.mn)
                 {
@@ -151,7 +151,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal override JNSW GetItemAt(Point pt)
+        internal override LayoutItem GetItemAt(Point pt)
         {
             if (customizeItem != null && customizeItem.mn && customizeItem.ml.Contains(pt))
                 return customizeItem;
@@ -360,7 +360,7 @@ namespace Janus.Windows.Ribbon
             if (_headerLayoutHandler != null && !Ribbon._isMerging)
                 _headerLayoutHandler.Invalidate(update);
         }
-        internal override System.Drawing.Point PointToScreen(JNSW item, System.Drawing.Point clientPt)
+        internal override System.Drawing.Point PointToScreen(LayoutItem item, System.Drawing.Point clientPt)
         {
             if (item.Owner is JNSO)
                 return item.Owner.PointToScreen(clientPt);

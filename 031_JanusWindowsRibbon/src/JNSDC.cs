@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
         private JNSAT _tabContent;
         private System.ComponentModel.IContainer components = null;
 
-        public JNSDC(ICommandHost owner, CommandCollection commands, JNSW item, RibbonGroup group)
+        public JNSDC(ICommandHost owner, CommandCollection commands, LayoutItem item, RibbonGroup group)
             : base(owner, commands, item, null)
         {
             _group = group;
@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (_tabContent != null)
                 {
-                    foreach (JNSW item in _tabContent.CommandLayoutItems)
+                    foreach (LayoutItem item in _tabContent.CommandLayoutItems)
                     {
                         if (item.Command == cmd && item.HasChildren)
                             ShowChildMenu(item, true);
@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
             IList<JNSCO> list = new List<JNSCO>();
             if (_group != null && _tabContent != null)
             {
-                foreach (JNSW item in _tabContent.CommandLayoutItems)
+                foreach (LayoutItem item in _tabContent.CommandLayoutItems)
                 {
                     if (item.Command is IKeyTipProvider)
                     {

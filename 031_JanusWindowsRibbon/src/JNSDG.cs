@@ -8,11 +8,11 @@ namespace Janus.Windows.Ribbon
 {
 	#region Internal classes for command layout engine
 	
-	#region Command group JNSW command
+	#region Command group LayoutItem command
 
 	internal class JNSDG : JNSAA, ILayoutNavigator
 	{
-		public JNSDG(CommandBase command, ICommandHost owner, JNSW layoutItemOwner)
+		public JNSDG(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 		}
@@ -73,7 +73,7 @@ namespace Janus.Windows.Ribbon
 			int maxHeight = Owner.SmallItemHeight;
 			int num;
 
-			foreach (JNSW layoutItemBase in CommandLayoutItems)
+			foreach (LayoutItem layoutItemBase in CommandLayoutItems)
 			{
 				num = GetAdjustedHeight(layoutItemBase, maximumHeight);
 
@@ -88,8 +88,8 @@ namespace Janus.Windows.Ribbon
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			this.CommandLayoutItems = new List<JNSW>();
-			JNSW layoutItem = null;
+			this.CommandLayoutItems = new List<LayoutItem>();
+			LayoutItem layoutItem = null;
 			int minWidth = 4;
 
 			if (VisualStyle == VisualStyle.Office2010)
@@ -139,7 +139,7 @@ namespace Janus.Windows.Ribbon
 			int currentTop = ml.Top;
             
 			int mw;
-			foreach (JNSW layoutItem in CommandLayoutItems)
+			foreach (LayoutItem layoutItem in CommandLayoutItems)
 			{
 				mw = GetAdjustedHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
 				layoutItem.ComputeFrom = ComputeFrom;
@@ -148,7 +148,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-	    bool ILayoutNavigator.MoveNext(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveNext(LayoutItem selectedItem)
 		{
 			if (selectedItem == null)
 			{
@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
 
 			for (int i = selectedIndex; i < CommandLayoutItems.Count; i++)
 			{
-				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+				LayoutItem layoutItem = (LayoutItem)CommandLayoutItems[i];
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}       	
         
-	    bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
+	    bool ILayoutNavigator.MovePrevious(LayoutItem selectedItem)
 		{
 			if (selectedItem == null)
 			{
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
 
 			for (int i = selectedIndex; i >= 0; i--)
 			{
-				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+				LayoutItem layoutItem = (LayoutItem)CommandLayoutItems[i];
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
@@ -204,7 +204,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    bool ILayoutNavigator.MoveRight(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveRight(LayoutItem selectedItem)
 		{
 			if (selectedItem == null)
 			{
@@ -215,7 +215,7 @@ namespace Janus.Windows.Ribbon
 
 			for (int i = selectedIndex; i < CommandLayoutItems.Count; i++)
 			{
-				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+				LayoutItem layoutItem = (LayoutItem)CommandLayoutItems[i];
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
@@ -232,7 +232,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveLeft(LayoutItem selectedItem)
 		{
 			if (selectedItem == null)
 			{
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
 
 			for (int i = selectedIndex; i >= 0; i--)
 			{
-				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+				LayoutItem layoutItem = (LayoutItem)CommandLayoutItems[i];
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
@@ -260,7 +260,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    bool ILayoutNavigator.MoveDown(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveDown(LayoutItem selectedItem)
 		{
 			if (LayoutItemOwner is ILayoutNavigator)
 			{
@@ -270,7 +270,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    bool ILayoutNavigator.MoveUp(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveUp(LayoutItem selectedItem)
 		{
 			if (LayoutItemOwner is ILayoutNavigator)
 			{
@@ -284,7 +284,7 @@ namespace Janus.Windows.Ribbon
 		{
 			for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
 			{
-				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+				LayoutItem layoutItem = (LayoutItem)CommandLayoutItems[i];
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
@@ -303,7 +303,7 @@ namespace Janus.Windows.Ribbon
 	
 		bool ILayoutNavigator.SelectFirstItem()
 		{
-			foreach (JNSW layoutItem in CommandLayoutItems)
+			foreach (LayoutItem layoutItem in CommandLayoutItems)
 			{
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
 		{
 			bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
 			
-			foreach (JNSW layoutItem in CommandLayoutItems)
+			foreach (LayoutItem layoutItem in CommandLayoutItems)
 			{
 				if (layoutItem is ILayoutNavigator)
 				{
@@ -358,7 +358,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (ml.Contains(x, y))
 			{
-				foreach (JNSW layoutItem in CommandLayoutItems)
+				foreach (LayoutItem layoutItem in CommandLayoutItems)
 				{
 					if (layoutItem.ml.Contains(x, y))
 					{
@@ -377,9 +377,9 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-	    JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
+	    LayoutItem ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
 		{
-			foreach (JNSW layoutItem in CommandLayoutItems)
+			foreach (LayoutItem layoutItem in CommandLayoutItems)
 			{
 				if (layoutItem.Command == command)
 				{
@@ -388,7 +388,7 @@ namespace Janus.Windows.Ribbon
 
 				if (layoutItem is ILayoutNavigator)
 				{
-					JNSW layout = ((ILayoutNavigator)layoutItem).GetCommandLayoutItem(command);
+					LayoutItem layout = ((ILayoutNavigator)layoutItem).GetCommandLayoutItem(command);
 
 					if (layout != null)
 					{
@@ -404,7 +404,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Owner != null && Owner.ParentControl != null)
 			{
-				foreach (JNSW layoutItem in CommandLayoutItems)
+				foreach (LayoutItem layoutItem in CommandLayoutItems)
 				{
 					if (layoutItem is BRARORA)
 					{
@@ -427,7 +427,7 @@ namespace Janus.Windows.Ribbon
 		{
 			for (int i = 0; i < CommandLayoutItems.Count; i++)
 			{
-				JNSW item = CommandLayoutItems[i];
+				LayoutItem item = CommandLayoutItems[i];
 				Rectangle intersect = Rectangle.Intersect(clip, item.ml);
 				if (intersect.Width > 0 && intersect.Height > 0)
 				{
@@ -479,7 +479,7 @@ namespace Janus.Windows.Ribbon
 
 				for (int i = 0; i < CommandLayoutItems.Count; i++)
 				{
-					JNSW layoutItem = CommandLayoutItems[i];
+					LayoutItem layoutItem = CommandLayoutItems[i];
 
 					Rectangle intersect = Rectangle.Intersect(clipRectangle, layoutItem.ml);
 					if (intersect.Width > 0 && intersect.Height > 0)
@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
 		{
 			base.MoveY(y);
 			
-			foreach (JNSW layoutItem in CommandLayoutItems)
+			foreach (LayoutItem layoutItem in CommandLayoutItems)
 			{
 				layoutItem.MoveY(y);
 			}

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructors
 
-        public JNSDH(CommandBox command, Janus.Windows.Ribbon.ICommandHost owner, JNSW layoutItemOwner)
+        public JNSDH(CommandBox command, Janus.Windows.Ribbon.ICommandHost owner, LayoutItem layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
             
@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
             if (Command.BoxStyle == BoxStyle.Horizontal)
             {
                 int h = Owner.SmallItemHeight;
-                foreach (JNSW item in this.CommandLayoutItems)
+                foreach (LayoutItem item in this.CommandLayoutItems)
                 {
                     int max = GetAdjustedHeight(item, height);
                     if (max > h)
@@ -99,14 +99,14 @@ namespace Janus.Windows.Ribbon
                     if (pt.Y < colRect.Y)
                     {
                         JNSE tgl = new JNSE();
-                        JNSW firstItem = col.items[0];
+                        LayoutItem firstItem = col.items[0];
                         tgl.Bounds = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
-                        JNSW lastItem = col.items[col.items.Count - 1];
+                        LayoutItem lastItem = col.items[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Bounds = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(lastItem);
@@ -124,14 +124,14 @@ namespace Janus.Windows.Ribbon
                     if (pt.X < colRect.X)
                     {
                         JNSE tgl = new JNSE();
-                        JNSW firstItem = col.items[0];
+                        LayoutItem firstItem = col.items[0];
                         tgl.Bounds = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
-                        JNSW lastItem = col.GetItems()[col.items.Count - 1];
+                        LayoutItem lastItem = col.GetItems()[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Bounds = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            CommandLayoutItems = new List<JNSW>();
+            CommandLayoutItems = new List<LayoutItem>();
              
             int maxWidth = 0;
             int height = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
                     if (command.Visible)
                     {
                         // Prepare layout item.
-                        JNSW item = CreateLayoutItem(command);
+                        LayoutItem item = CreateLayoutItem(command);
                         item.CalculateFullItemWidth(g, textRenderer, font);
 
                         int itemHeight = GetAdjustedHeight(item, height);
@@ -214,7 +214,7 @@ namespace Janus.Windows.Ribbon
                     if (command.Visible)
                     {
                         // Prepare layout item.
-                        JNSW item = CreateLayoutItem(command);
+                        LayoutItem item = CreateLayoutItem(command);
                         item.CalculateFullItemWidth(g, textRenderer, font);
                         item.rowIndex = 0;
                         item.groupIndex = 0;
@@ -255,7 +255,7 @@ namespace Janus.Windows.Ribbon
 
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     int itemMinHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     if (y + itemMinHeight > ml.Top + realHeight + 2)
@@ -273,7 +273,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     int itemHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     item.ComputeFrom = ComputeFrom;
@@ -328,7 +328,7 @@ namespace Janus.Windows.Ribbon
         public override void MoveY(int y)
         {
             base.MoveY(y);
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 item.MoveY(y);
             }
@@ -349,7 +349,7 @@ namespace Janus.Windows.Ribbon
                     row = col.items.Count - 1;
                 if (col.commandsType == CommandType.LargeButton)
                     row = 0;
-                JNSW itemToGo;
+                LayoutItem itemToGo;
                 if (goDown)
                 {
                     itemToGo = col.items[row];
@@ -384,7 +384,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -401,7 +401,7 @@ namespace Janus.Windows.Ribbon
             return SelectItem(column, row, true);
         }
 
-        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
             return SelectItem(column, row, false);
         }
 
-        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -441,7 +441,7 @@ namespace Janus.Windows.Ribbon
             return LayoutItemOwner is ILayoutNavigator && ((ILayoutNavigator)LayoutItemOwner).MoveRight(this);
         }
 
-        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -463,7 +463,7 @@ namespace Janus.Windows.Ribbon
             return LayoutItemOwner is ILayoutNavigator && ((ILayoutNavigator)LayoutItemOwner).MoveLeft(this);
         }
 
-        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(LayoutItem selectedItem)
         {
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
@@ -501,7 +501,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(LayoutItem selectedItem)
         {
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
         {
             for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = CommandLayoutItems[i];
+                LayoutItem item = CommandLayoutItems[i];
                 if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
@@ -561,7 +561,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectFirstItem()
         {
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
@@ -583,7 +583,7 @@ namespace Janus.Windows.Ribbon
         void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useGDI = Ribbon.UseCompatibleTextRendering;
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 if (item is ILayoutNavigator)
                 {
@@ -613,7 +613,7 @@ namespace Janus.Windows.Ribbon
         {
             if (ml.Contains(x, y))
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -627,15 +627,15 @@ namespace Janus.Windows.Ribbon
             }
             return null;
         }
-        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
+        LayoutItem ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 if (item.Command == command)
                     return item;
                 if (item is ILayoutNavigator)
                 {
-                    JNSW foundItem = ((ILayoutNavigator)item).GetCommandLayoutItem(command);
+                    LayoutItem foundItem = ((ILayoutNavigator)item).GetCommandLayoutItem(command);
                     if (foundItem != null)
                         return foundItem;
                 }
@@ -647,7 +647,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Owner != null && Owner.ParentControl != null)
             {
-                foreach (JNSW item in CommandLayoutItems)
+                foreach (LayoutItem item in CommandLayoutItems)
                 {
                     if (item is BRARORA)
                     {
@@ -672,7 +672,7 @@ namespace Janus.Windows.Ribbon
                 JNSDJ.DrawRectangleCorner(g, pen, ml);                
                 pen.Dispose();
             }
-            foreach (JNSW item in CommandLayoutItems)
+            foreach (LayoutItem item in CommandLayoutItems)
             {
                 Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ml);
                 if (intersect.Width > 0 && intersect.Height > 0)

@@ -7,11 +7,11 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDI : JNSW, ICommandLayout
+    internal class JNSDI : LayoutItem, ICommandLayout
     {
         #region | Fields |
 
-        internal IList<JNSW> items;
+        internal IList<LayoutItem> items;
 
         private Gallery gallery;
 
@@ -35,13 +35,13 @@ namespace Janus.Windows.Ribbon
 
         private int scrollPosition;
 
-        private JNSW hoverItem;
+        private LayoutItem hoverItem;
 
         private JNSBN contextMenu;
 
         private JNSDO scrollBar;
 
-        private JNSW selectedItem;
+        private LayoutItem selectedItem;
 
         private CommandBase selectedCommand;
 
@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
 
         private bool mandatoryGrouping;
 
-        private IList<List<JNSW>> rows;
+        private IList<List<LayoutItem>> rows;
 
         #endregion
 
@@ -304,7 +304,7 @@ namespace Janus.Windows.Ribbon
 
         #region | Hover item |
 
-        public JNSW HoverItem
+        public LayoutItem HoverItem
         {
             get
             {
@@ -413,7 +413,7 @@ namespace Janus.Windows.Ribbon
 
         #region | Selected item |
 
-        internal JNSW SelectedItem
+        internal LayoutItem SelectedItem
         {
             get
             {
@@ -444,11 +444,11 @@ namespace Janus.Windows.Ribbon
 
         #region | Find item at |
 
-        internal JNSW GetItemAt(int x, int y)
+        internal LayoutItem GetItemAt(int x, int y)
         {
             if (this.items != null)
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -612,7 +612,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            this.items = new List<JNSW>();
+            this.items = new List<LayoutItem>();
             foreach (GalleryItem galleryItem in this.gallery.GalleryItems)
             {
                 if (galleryItem.Visible)
@@ -649,7 +649,7 @@ namespace Janus.Windows.Ribbon
             int visibleRows = this.gallery.MaxGalleryRows;
             int itemCount = 0;
             int separatorCount = 0;
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (item.CommandType == CommandType.Separator)
                 {
@@ -764,27 +764,27 @@ namespace Janus.Windows.Ribbon
 
         public void BuildRows()
         {
-            this.rows = new List<List<JNSW>>();
-            List<JNSW> list = new List<JNSW>();
-            foreach (JNSW jnsw in this.items)
+            this.rows = new List<List<LayoutItem>>();
+            List<LayoutItem> list = new List<LayoutItem>();
+            foreach (LayoutItem jnsw in this.items)
             {
                 if (jnsw.CommandType == CommandType.Separator)
                 {
                     if (list.Count > 0)
                     {
                         this.rows.Add(list);
-                        list = new List<JNSW>();
+                        list = new List<LayoutItem>();
                     }
                     list.Add(jnsw);
                     this.rows.Add(list);
-                    list = new List<JNSW>();
+                    list = new List<LayoutItem>();
                 }
                 else
                 {
                     if (list.Count >= this.ItemsPerRow)
                     {
                         this.rows.Add(list);
-                        list = new List<JNSW>();
+                        list = new List<LayoutItem>();
                         list.Add(jnsw);
                     }
                     else
@@ -809,9 +809,9 @@ namespace Janus.Windows.Ribbon
             int height = 0;
             this.contentHeight = 0;
             y -= this.ScrollPosition;
-            foreach (List<JNSW> row in this.rows)
+            foreach (List<LayoutItem> row in this.rows)
             {
-                foreach (JNSW item in row)
+                foreach (LayoutItem item in row)
                 {
                     if (item.CommandType == CommandType.Separator)
                     {
@@ -924,10 +924,10 @@ namespace Janus.Windows.Ribbon
                 int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex >= 0; rowIndex--)
                 {
-                    List<JNSW> row = this.rows[rowIndex];
+                    List<LayoutItem> row = this.rows[rowIndex];
                     if (row.Count > column)
                     {
-                        JNSW candidate = row[column];
+                        LayoutItem candidate = row[column];
                         if (candidate.CommandType != CommandType.Separator)
                         {
                             this.HoverItem = candidate;
@@ -951,10 +951,10 @@ namespace Janus.Windows.Ribbon
                 int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex < this.rows.Count; rowIndex++)
                 {
-                    List<JNSW> row = this.rows[rowIndex];
+                    List<LayoutItem> row = this.rows[rowIndex];
                     if (row.Count > column)
                     {
-                        JNSW candidate = row[column];
+                        LayoutItem candidate = row[column];
                         if (candidate.CommandType != CommandType.Separator)
                         {
                             this.HoverItem = candidate;
@@ -974,7 +974,7 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                List<JNSW> row = this.rows[current.rowIndex];
+                List<LayoutItem> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
                     return;
@@ -982,7 +982,7 @@ namespace Janus.Windows.Ribbon
                 int startColumn = current.groupIndex - 1;
                 for (int column = startColumn; column >= 0; column--)
                 {
-                    JNSW candidate = row[column];
+                    LayoutItem candidate = row[column];
                     if (candidate.CommandType != CommandType.Separator)
                     {
                         this.HoverItem = candidate;
@@ -991,7 +991,7 @@ namespace Janus.Windows.Ribbon
                 }
                 for (int column = row.Count - 1; column >= 0; column--)
                 {
-                    JNSW candidate = row[column];
+                    LayoutItem candidate = row[column];
                     if (candidate.CommandType != CommandType.Separator)
                     {
                         this.HoverItem = candidate;
@@ -1006,7 +1006,7 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                List<JNSW> row = this.rows[current.rowIndex];
+                List<LayoutItem> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
                     return;
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.Ribbon
                 int startColumn = current.groupIndex + 1;
                 for (int column = startColumn; column < row.Count; column++)
                 {
-                    JNSW candidate = row[column];
+                    LayoutItem candidate = row[column];
                     if (candidate.CommandType != CommandType.Separator)
                     {
                         this.HoverItem = candidate;
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.Ribbon
                 }
                 for (int column = 0; column < row.Count; column++)
                 {
-                    JNSW candidate = row[column];
+                    LayoutItem candidate = row[column];
                     if (candidate.CommandType != CommandType.Separator)
                     {
                         this.HoverItem = candidate;
@@ -1063,7 +1063,7 @@ namespace Janus.Windows.Ribbon
             {
                 for (int index = this.items.Count - 1; index >= 0; index--)
                 {
-                    JNSW item = this.items[index];
+                    LayoutItem item = this.items[index];
                     if (item.CommandType != CommandType.Separator && item.mo)
                     {
                         this.HoverItem = item;
@@ -1078,7 +1078,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items != null)
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     if (item.CommandType != CommandType.Separator && item.mo)
                     {
@@ -1095,7 +1095,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseDown(MouseEventArgs e)
         {
-            JNSW item = this.GetItemAt(e.X, e.Y);
+            LayoutItem item = this.GetItemAt(e.X, e.Y);
             this.Owner.MouseDownItem = item;
             if (item != null && e.Button == MouseButtons.Left)
             {
@@ -1109,7 +1109,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseMove(MouseEventArgs e)
         {
-            JNSW item = this.GetItemAt(e.X, e.Y);
+            LayoutItem item = this.GetItemAt(e.X, e.Y);
             if (item != null && item.CommandType == CommandType.Separator)
             {
                 item = null;
@@ -1127,7 +1127,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(MouseEventArgs e)
         {
-            JNSW item = this.GetItemAt(e.X, e.Y);
+            LayoutItem item = this.GetItemAt(e.X, e.Y);
             if (item != null && item.Command.Enabled)
             {
                 if (!item.Pushed && e.Button == MouseButtons.Left)
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.Ribbon
             Region region2 = new Region(this.ml);
             g.Clip = region2;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
             }
@@ -1207,11 +1207,11 @@ namespace Janus.Windows.Ribbon
             }
             if (this.SelectedCommand != null)
             {
-                using (IEnumerator<JNSW> enumerator = this.items.GetEnumerator())
+                using (IEnumerator<LayoutItem> enumerator = this.items.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        JNSW item = enumerator.Current;
+                        LayoutItem item = enumerator.Current;
                         if (item.Command == this.SelectedCommand)
                         {
                             this.DrawSelectionFrame(g, item.ml, DashStyle.Solid);
@@ -1227,7 +1227,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (component is GalleryItem)
                     {
-                        foreach (JNSW item in this.items)
+                        foreach (LayoutItem item in this.items)
                         {
                             if (item.Command == component)
                             {

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSDK
 	{
-		public IList<JNSW> items;
+		public IList<LayoutItem> items;
 		private int groupTitleRealWidth;
 		private ICommandHost owner;
 		public CommandType commandsType;
@@ -26,7 +26,7 @@ namespace Janus.Windows.Ribbon
 
 		public JNSDK(ICommandHost owner, CommandType commandsType)
 		{
-			items = new List<JNSW>();
+			items = new List<LayoutItem>();
 			this.owner = owner;
 			this.commandsType = commandsType;
 		}
@@ -84,7 +84,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (items.Count > 0)
 			{
-				JNSW item = items[0];
+				LayoutItem item = items[0];
 
 				int left = item.ml.Left;
 				int top = item.ml.Top;
@@ -123,14 +123,14 @@ namespace Janus.Windows.Ribbon
 			return Rectangle.Empty;
 		}
 
-		public IList<JNSW> GetItems()
+		public IList<LayoutItem> GetItems()
 		{
 			return items;
 		}
 
 		public bool Contains(CommandBase command)
 		{
-			foreach (JNSW item in items)
+			foreach (LayoutItem item in items)
 			{
 				if (item.Command == command)
 				{
@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.SmallButton:
 					// Small buttons can lose their text only when no item is a container control
 					// and every item has both mv and mw set.
-					foreach (JNSW item in items)
+					foreach (LayoutItem item in items)
 					{
 						if (item.CommandType == CommandType.ContainerControl)
 						{
@@ -258,7 +258,7 @@ namespace Janus.Windows.Ribbon
 		/// a null start; any other chosen item becomes active. False means nothing was chosen and
 		/// the active item is unchanged.
 		/// </summary>
-		internal bool SelectPreviousDown(JNSW current)
+		internal bool SelectPreviousDown(LayoutItem current)
 		{
 			int startIndex = 0;
 
@@ -267,11 +267,11 @@ namespace Janus.Windows.Ribbon
 				startIndex = items.IndexOf(current) - 1;
 			}
 
-			JNSW target = null;
+			LayoutItem target = null;
 
 			for (int i = startIndex; i >= 0; i--)
 			{
-				JNSW candidate = items[i];
+				LayoutItem candidate = items[i];
 
 				if (candidate.Command is SeparatorCommand)
 				{
@@ -300,7 +300,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		internal bool SelectNextDown(JNSW current)
+		internal bool SelectNextDown(LayoutItem current)
 		{
 			int startIndex = 0;
 
@@ -309,11 +309,11 @@ namespace Janus.Windows.Ribbon
 				startIndex = items.IndexOf(current) + 1;
 			}
 
-			JNSW target = null;
+			LayoutItem target = null;
 
 			for (int i = startIndex; i < items.Count; i++)
 			{
-				JNSW candidate = items[i];
+				LayoutItem candidate = items[i];
 
 				if (candidate.Command is SeparatorCommand)
 				{
@@ -342,7 +342,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		internal bool SelectNextRight(JNSW current)
+		internal bool SelectNextRight(LayoutItem current)
 		{
 			int startIndex = 0;
 
@@ -351,11 +351,11 @@ namespace Janus.Windows.Ribbon
 				startIndex = items.IndexOf(current) + 1;
 			}
 
-			JNSW target = null;
+			LayoutItem target = null;
 
 			for (int i = startIndex; i < items.Count; i++)
 			{
-				JNSW candidate = items[i];
+				LayoutItem candidate = items[i];
 
 				if (candidate.Command is SeparatorCommand)
 				{
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		internal bool SelectNextLeft(JNSW current)
+		internal bool SelectNextLeft(LayoutItem current)
 		{
 			int startIndex = 0;
 
@@ -420,11 +420,11 @@ namespace Janus.Windows.Ribbon
 				startIndex = items.IndexOf(current) - 1;
 			}
 
-			JNSW target = null;
+			LayoutItem target = null;
 
 			for (int i = startIndex; i >= 0; i--)
 			{
-				JNSW candidate = items[i];
+				LayoutItem candidate = items[i];
 
 				if (candidate.Command is SeparatorCommand)
 				{
@@ -478,7 +478,7 @@ namespace Janus.Windows.Ribbon
 		/// non-separator. A ILayoutNavigator is asked to select its first item and becomes active itself if it
 		/// declines.
 		/// </summary>
-		internal bool SelectFirstUp(JNSW current)
+		internal bool SelectFirstUp(LayoutItem current)
 		{
 			int startIndex = 0;
 
@@ -489,7 +489,7 @@ namespace Janus.Windows.Ribbon
 
 			for (int i = startIndex; i < items.Count; i++)
 			{
-				JNSW item = items[i];
+				LayoutItem item = items[i];
 
 				if (current != null && current.rowIndex >= item.rowIndex)
 				{
@@ -516,11 +516,11 @@ namespace Janus.Windows.Ribbon
 		/// Mirrors SelectFirstUp: it walks back from just before current, or from the last item,
 		/// while items have a smaller nc than current.
 		/// </summary>
-		internal bool SelectLastDown(JNSW current)
+		internal bool SelectLastDown(LayoutItem current)
 		{
 			for (int startIndex = ((current != null) ? (items.IndexOf(current) - 1) : (items.Count - 1)), i = startIndex; i >= 0; i--)
 			{
-				JNSW item = items[i];
+				LayoutItem item = items[i];
 
 				if (current != null && current.rowIndex <= item.rowIndex)
 				{
@@ -552,7 +552,7 @@ namespace Janus.Windows.Ribbon
 			int usedHeight = 0;
 			for (int i = 0; i < items.Count; i++)
 			{
-				JNSW item = items[i];
+				LayoutItem item = items[i];
 
 				if (usedHeight + item.ml.Height > maxHeight)
 				{
@@ -577,7 +577,7 @@ namespace Janus.Windows.Ribbon
 			int spacing = (maxHeight - usedHeight) / (items.Count - lastRowStart + 1);
 			for (int j = lastRowStart; j < items.Count; j++)
 			{
-				JNSW item = items[j];
+				LayoutItem item = items[j];
 
 				item.MoveY(item.ml.Y + spacing * (j - lastRowStart + 1));
 			}

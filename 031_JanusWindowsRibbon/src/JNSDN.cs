@@ -11,7 +11,7 @@ using Janus.Windows.UI.CommandBars;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSDN : JNSW
+	internal class JNSDN : LayoutItem
 	{
 		private string text;
 		private RibbonForegroundStyle foregroundStyle;

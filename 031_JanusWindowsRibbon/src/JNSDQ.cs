@@ -235,9 +235,9 @@ namespace Janus.Windows.Ribbon
 
         // The group that holds an element: the element itself, the group that lays it out, or the
         // group whose command items hold it.
-        private int IndexOf(JNSW element)
+        private int IndexOf(LayoutItem element)
         {
-            for (JNSW item = element; item != null; item = item.LayoutItemOwner)
+            for (LayoutItem item = element; item != null; item = item.LayoutItemOwner)
             {
                 JNSAT group = item as JNSAT;
                 if (group != null && this.items.Contains(group))
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Down from the tab row enters the first group; inside a group it moves down there.
-        internal void c(JNSW from)
+        internal void c(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -286,14 +286,14 @@ namespace Janus.Windows.Ribbon
         }
 
         // Up inside a group; false when the element is in the group's top row.
-        internal bool bsf(JNSW from)
+        internal bool bsf(LayoutItem from)
         {
             int index = this.IndexOf(from);
             return index >= 0 && Navigator(this.items[index]).MoveUp(from);
         }
 
         // Left inside a group, then into the group before it.
-        internal void bsb(JNSW from)
+        internal void bsb(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Right inside a group, then into the group after it.
-        internal void bse(JNSW from)
+        internal void bse(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -335,7 +335,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The next element in tab order; false after the last one.
-        internal bool b(JNSW from)
+        internal bool b(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The previous element in tab order; false before the first one.
-        internal bool bsc(JNSW from)
+        internal bool bsc(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)

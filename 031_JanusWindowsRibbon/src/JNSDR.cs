@@ -65,10 +65,10 @@ namespace Janus.Windows.Ribbon
         {
             this.tabAreaPadding = 0x30;
             this.ribbon = ribbon;
-            this.scrollRightButton = new JNSW(ribbon);
-            this.scrollLeftButton = new JNSW(ribbon);
+            this.scrollRightButton = new LayoutItem(ribbon);
+            this.scrollLeftButton = new LayoutItem(ribbon);
             this.minimizeButton = new JNSV(ribbon);
-            this.helpButton = new JNSW(ribbon);
+            this.helpButton = new LayoutItem(ribbon);
             this.minimizeButton.mn = false;
             this.helpButton.mn = false;
             this.scrollLeftButton.mn = false;
@@ -459,7 +459,7 @@ namespace Janus.Windows.Ribbon
                     if (item.mo)
                     {
                         this.ribbon.SelectedTab = item.Tab;
-                        this.ribbon.a((JNSW)item);
+                        this.ribbon.a((LayoutItem)item);
                     }
                 }
             }
@@ -475,7 +475,7 @@ namespace Janus.Windows.Ribbon
                     if (item.mo)
                     {
                         this.ribbon.SelectedTab = item.Tab;
-                        this.ribbon.a((JNSW)item);
+                        this.ribbon.a((LayoutItem)item);
                     }
                 }
             }
@@ -785,7 +785,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (spareWidth > 0 && wideItems.Count > 0)
                 {
-                    foreach (JNSW wideItem in wideItems)
+                    foreach (LayoutItem wideItem in wideItems)
                     {
                         wideItem.AssignItemWidth(minWidth);
                     }
@@ -794,9 +794,9 @@ namespace Janus.Windows.Ribbon
                         for (int index = 0; index < wideItems.Count; index++)
                         {
                             JNSAL candidate = (JNSAL)wideItems[index];
-                            if (candidate.Width > ((JNSW)candidate).ItemWidth)
+                            if (candidate.Width > ((LayoutItem)candidate).ItemWidth)
                             {
-                                ((JNSW)candidate).AssignItemWidth(((JNSW)candidate).ItemWidth + 1);
+                                ((LayoutItem)candidate).AssignItemWidth(((LayoutItem)candidate).ItemWidth + 1);
                                 spareWidth--;
                                 if (spareWidth > 0)
                                 {
@@ -831,11 +831,11 @@ namespace Janus.Windows.Ribbon
                 }
                 if (item is JNSAN)
                 {
-                    item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((JNSW)item).ItemWidth, this.tabsBounds.Height - 2);
+                    item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((LayoutItem)item).ItemWidth, this.tabsBounds.Height - 2);
                 }
                 else
                 {
-                    item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((JNSW)item).ItemWidth - 5, this.tabsBounds.Height - 2);
+                    item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((LayoutItem)item).ItemWidth - 5, this.tabsBounds.Height - 2);
                     x += item.ml.Width + 5;
                 }
             }

@@ -41,7 +41,7 @@ namespace Janus.Windows.Ribbon
             List<AccessibleObject> children = new List<AccessibleObject>();
             if (this.toolbar.items != null)
             {
-                foreach (JNSW item in this.toolbar.items)
+                foreach (LayoutItem item in this.toolbar.items)
                 {
                     if (item.mn)
                     {

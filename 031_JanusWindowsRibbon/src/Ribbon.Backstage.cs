@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void a(JNSAN item)
         {
-            a((JNSW)null);
+            a((LayoutItem)null);
             if (ChildMenu != null)
             {
                 a((JNSO)null);

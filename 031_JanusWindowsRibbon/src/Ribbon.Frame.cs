@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (group.CommandLayoutItems != null)
                 {
-                    foreach (JNSW element in group.CommandLayoutItems)
+                    foreach (LayoutItem element in group.CommandLayoutItems)
                     {
                         if (element.Command == command)
                         {
@@ -430,7 +430,7 @@ namespace Janus.Windows.Ribbon
             }
             if (bem != null && bem.items != null)
             {
-                foreach (JNSW element in bem.items)
+                foreach (LayoutItem element in bem.items)
                 {
                     if (element.Command == command && element.mn)
                     {

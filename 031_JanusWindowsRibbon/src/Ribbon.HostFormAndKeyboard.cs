@@ -148,9 +148,9 @@ namespace Janus.Windows.Ribbon
         private JanusApplicationSettings applicationSettings;
         private bool initializing;
         private bool showToolTips = true;
-        private JNSW focusItem;
-        private JNSW mouseDownItem;
-        private JNSW selectedItem;
+        private LayoutItem focusItem;
+        private LayoutItem mouseDownItem;
+        private LayoutItem selectedItem;
         private JNSO childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
@@ -940,7 +940,7 @@ namespace Janus.Windows.Ribbon
             JNSAT group = bel != null ? bel.FindItem(command) : null;
             if (group == null)
                 return Rectangle.Empty;
-            JNSW item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
+            LayoutItem item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
             return item != null ? item.ml : group.ml;
         }
 
@@ -1273,7 +1273,7 @@ namespace Janus.Windows.Ribbon
                 bool moved = bel.bsf(l());
                 if (!moved)
                 {
-                    this.a((JNSW)bek.FindItem(SelectedTab));
+                    this.a((LayoutItem)bek.FindItem(SelectedTab));
                 }
             }
         }
@@ -1304,11 +1304,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (bek.Items.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).Tab == ber && bgo != null)
                 {
-                    this.a((JNSW)bgo);
+                    this.a((LayoutItem)bgo);
                     return;
                 }
                 bek.SelectPreviousTab(true);
-                this.a((JNSW)bek.FindItem(ber));
+                this.a((LayoutItem)bek.FindItem(ber));
                 return;
             }
             bel.bsb(l());
@@ -1338,11 +1338,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (l() != null && bek.Items.IndexOf((JNSAL)l()) == bek.Items.Count - 1 && ((JNSAL)l()).Tab == ber && bgo != null)
                 {
-                    this.a((JNSW)bgo);
+                    this.a((LayoutItem)bgo);
                     return;
                 }
                 bek.SelectNextTab(true);
-                this.a((JNSW)bek.FindItem(ber));
+                this.a((LayoutItem)bek.FindItem(ber));
                 return;
             }
             bel.bse(l());
@@ -1369,7 +1369,7 @@ namespace Janus.Windows.Ribbon
                 JNSAL tabElement = bek.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
-                    this.a((JNSW)tabElement);
+                    this.a((LayoutItem)tabElement);
                 }
             }
             else
@@ -1393,7 +1393,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (bgo != null)
                         {
-                            this.a((JNSW)bgo);
+                            this.a((LayoutItem)bgo);
                             return;
                         }
                         if (bem != null)
@@ -1434,7 +1434,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (bgo != null)
                 {
-                    this.a((JNSW)bgo);
+                    this.a((LayoutItem)bgo);
                 }
             }
             else if (bel != null)
@@ -1445,7 +1445,7 @@ namespace Janus.Windows.Ribbon
                     JNSAL tabElement = bek.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
-                        this.a((JNSW)tabElement);
+                        this.a((LayoutItem)tabElement);
                     }
                 }
             }
@@ -1916,7 +1916,7 @@ namespace Janus.Windows.Ribbon
         /// DialogButtonSuperTipSettings from its JNSAT parent and takes that parent's command. With
         /// no element, no command or empty settings, any shown tip is hidden.
         /// </summary>
-        internal void ShowSuperTip(JNSW element)
+        internal void ShowSuperTip(LayoutItem element)
         {
             if (!ShowToolTips)
             {
@@ -1950,7 +1950,7 @@ namespace Janus.Windows.Ribbon
                     JNSAT groupElement = element.LayoutItemOwner as JNSAT;
                     if (groupElement != null)
                     {
-                        command = ((JNSW)groupElement).Command;
+                        command = ((LayoutItem)groupElement).Command;
                         settings = groupElement.Group.DialogButtonSuperTipSettings;
                     }
                 }
@@ -2129,7 +2129,7 @@ namespace Janus.Windows.Ribbon
                         // and item and ending with a(false).
                         if (keyTip.IsEnabled)
                         {
-                            this.a(keyTip.Command, keyTip.JNSW);
+                            this.a(keyTip.Command, keyTip.LayoutItem);
                         }
                         else
                         {

@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // A click ends keyboard navigation: the keyboard focus item is cleared first.
-            this.a((JNSW)null);
+            this.a((LayoutItem)null);
             Point point = new Point(e.X, e.Y);
             bool taken = e.Button == MouseButtons.Right ? bfz.HandleRightButtonDown(point) : bfz.HandleMouseDown(point);
             if (taken)

@@ -68,7 +68,7 @@ namespace Janus.Windows.Ribbon
                 if (keyTipMode)
                 {
                     keyTipMode = false;
-                    this.a((JNSW)null);
+                    this.a((LayoutItem)null);
                     Invalidate();
                 }
             }
@@ -174,7 +174,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void AddKeyTip(Graphics g, JNSDL textRenderer, IList<JNSCO> keyTips, string text, object command, JNSW item, bool enabled)
+        private void AddKeyTip(Graphics g, JNSDL textRenderer, IList<JNSCO> keyTips, string text, object command, LayoutItem item, bool enabled)
         {
             JNSDD tip = new JNSDD(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
             tip.CenterText = true;
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
         // Runs the command of a completed key tip: a tab is selected and shows its own tips, an
         // element that drops down opens and shows the tips of what it opened, a button is clicked
         // and key tip mode ends.
-        internal void a(object command, JNSW item)
+        internal void a(object command, LayoutItem item)
         {
             RibbonTab tab = command as RibbonTab;
             if (tab != null && !(tab is BackstageMenu))

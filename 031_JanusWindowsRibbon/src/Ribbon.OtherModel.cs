@@ -1124,7 +1124,7 @@ namespace Janus.Windows.Ribbon
         {
             // The keyboard focus item is cleared on every mouse-down, before any button or hit
             // test is checked.
-            this.a((JNSW)null);
+            this.a((LayoutItem)null);
             if (e.Button == MouseButtons.Left)
             {
                 // With the left button, focus is taken from any child control on the form, so no

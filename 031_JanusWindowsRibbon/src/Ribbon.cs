@@ -1137,7 +1137,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSAT groupLayout in bel.Items)
                 {
-                    foreach (JNSW item in groupLayout.CommandLayoutItems)
+                    foreach (LayoutItem item in groupLayout.CommandLayoutItems)
                     {
                         if (item.Command == command)
                         {
@@ -1425,12 +1425,12 @@ namespace Janus.Windows.Ribbon
         }
 
         // The item that has the keyboard focus; it is drawn hot while it has it.
-        internal JNSW l()
+        internal LayoutItem l()
         {
             return focusItem;
         }
 
-        internal void a(JNSW value)
+        internal void a(LayoutItem value)
         {
             if (focusItem == value)
                 return;
@@ -1467,13 +1467,13 @@ namespace Janus.Windows.Ribbon
             get { return ColorScheme; }
         }
 
-        JNSW ICommandHost.FocusItem
+        LayoutItem ICommandHost.FocusItem
         {
             get { return l(); }
             set { this.a(value); }
         }
 
-        JNSW ICommandHost.MouseDownItem
+        LayoutItem ICommandHost.MouseDownItem
         {
             get { return mouseDownItem; }
             set { mouseDownItem = value; }
@@ -1481,13 +1481,13 @@ namespace Janus.Windows.Ribbon
 
         // The element the keyboard moves to in the groups and the quick access bar: the ribbon's
         // focused item, drawn hot (l() and a(item)).
-        JNSW ICommandHost.ActiveInputItem
+        LayoutItem ICommandHost.ActiveInputItem
         {
             get { return l(); }
             set { a(value); }
         }
 
-        JNSW ICommandHost.SelectedItem
+        LayoutItem ICommandHost.SelectedItem
         {
             get { return selectedItem; }
             set { selectedItem = value; }

@@ -8,7 +8,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Represents the designer button that adds a new command to a ribbon container.
 	/// </summary>
-	internal class RibbonButtonAddCommand : JNSW
+	internal class RibbonButtonAddCommand : LayoutItem
 	{
 		private int textstartwidth = 12;
 

@@ -1586,13 +1586,13 @@ namespace Janus.Windows.Ribbon
 			get { return this.VisualStyle; }
 		}
 
-		JNSW ICommandHost.FocusItem
+		LayoutItem ICommandHost.FocusItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		JNSW ICommandHost.MouseDownItem
+		LayoutItem ICommandHost.MouseDownItem
 		{
 			get { return null; }
 			set { }
@@ -1613,7 +1613,7 @@ namespace Janus.Windows.Ribbon
 			get { return 3; }
 		}
 
-		JNSW ICommandHost.ActiveInputItem
+		LayoutItem ICommandHost.ActiveInputItem
 		{
 			get { return null; }
 			set { }
@@ -1672,7 +1672,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW ICommandHost.SelectedItem
+		LayoutItem ICommandHost.SelectedItem
 		{
 			get { return null; }
 			set { }

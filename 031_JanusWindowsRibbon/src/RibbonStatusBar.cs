@@ -232,13 +232,13 @@ namespace Janus.Windows.Ribbon
             get { return VisualStyle; }
         }
 
-        JNSW ICommandHost.FocusItem
+        LayoutItem ICommandHost.FocusItem
         {
             get { return FocusedItem;}
             set { FocusedItem = value; }
         }
 
-        JNSW ICommandHost.MouseDownItem
+        LayoutItem ICommandHost.MouseDownItem
         {
             get { return PushCommand; }
             set { PushCommand = value; }
@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
             get { return 1; }
         }
 
-        JNSW ICommandHost.ActiveInputItem
+        LayoutItem ICommandHost.ActiveInputItem
         {
             get { return null; }
             set
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
             get { return JNSDJ.GetTopForm(this); }
         }
 
-        JNSW ICommandHost.SelectedItem
+        LayoutItem ICommandHost.SelectedItem
         {
             get { return null; }
             set
@@ -348,7 +348,7 @@ namespace Janus.Windows.Ribbon
 
         Rectangle IRibbonContainer.GetCommandBounds(CommandBase command)
         {
-            JNSW element = GetRenderObject(command);
+            LayoutItem element = GetRenderObject(command);
             if (element != null)
                 return element.ml;
             return Rectangle.Empty;
@@ -443,8 +443,8 @@ namespace Janus.Windows.Ribbon
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
-        private JNSW hotCommand;
-        private JNSW pushCommand;
+        private LayoutItem hotCommand;
+        private LayoutItem pushCommand;
         internal JNSDF colorScheme;
         private bool showToolTips;
         private OfficeColorScheme officeColorScheme;
@@ -602,13 +602,13 @@ namespace Janus.Windows.Ribbon
                 return HitTest.StatusBarResizePanel;
             if (this.leftBarManager != null)
             {
-                JNSW element = this.leftBarManager.GetLayoutItemFromPoint(x, y);
+                LayoutItem element = this.leftBarManager.GetLayoutItemFromPoint(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
             if (this.rightBarManager != null)
             {
-                JNSW element = this.rightBarManager.GetLayoutItemFromPoint(x, y);
+                LayoutItem element = this.rightBarManager.GetLayoutItemFromPoint(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
 
         internal Rectangle GetCommandBounds(CommandBase command)
         {
-            JNSW element = GetRenderObject(command);
+            LayoutItem element = GetRenderObject(command);
             if (element != null)
             {
                 Rectangle rectangle = element.ml;
@@ -667,7 +667,7 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
-        internal JNSW GetRenderObject(CommandBase command)
+        internal LayoutItem GetRenderObject(CommandBase command)
         {
             if (!IsHandleCreated)
                 return null;
@@ -681,7 +681,7 @@ namespace Janus.Windows.Ribbon
                 g.Dispose();
                 g = null;
             }
-            JNSW renderObject = this.leftBarManager.GetLayoutItemFromCommand(command);
+            LayoutItem renderObject = this.leftBarManager.GetLayoutItemFromCommand(command);
             if (renderObject != null)
                 return renderObject;
             renderObject = this.rightBarManager.GetLayoutItemFromCommand(command);
@@ -721,14 +721,14 @@ namespace Janus.Windows.Ribbon
         private void AddMaxItemSpringWidth(int width)
         {
             bool foundSpring = false;
-            foreach (JNSW element in this.leftBarManager.layoutItems_)
+            foreach (LayoutItem element in this.leftBarManager.layoutItems_)
             {
                 if (element is JNSBG &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
             
-            foreach (JNSW element in this.rightBarManager.layoutItems_)
+            foreach (LayoutItem element in this.rightBarManager.layoutItems_)
             {
                 if (element is JNSBG &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -741,7 +741,7 @@ namespace Janus.Windows.Ribbon
             { 
                 while (width > 0)
                 {
-                    foreach (JNSW element in this.leftBarManager.layoutItems_)
+                    foreach (LayoutItem element in this.leftBarManager.layoutItems_)
                     {
                         if (element is JNSBG && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -753,7 +753,7 @@ namespace Janus.Windows.Ribbon
                                 break;
                         }
                     }
-                    foreach (JNSW element in this.rightBarManager.layoutItems_)
+                    foreach (LayoutItem element in this.rightBarManager.layoutItems_)
                     {
                         if (element is JNSBG && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -941,7 +941,7 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
-        internal void UpdateToolTip(JNSW renderObject)
+        internal void UpdateToolTip(LayoutItem renderObject)
         {
             if (!ShowToolTips)
                 return;
@@ -1108,7 +1108,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW FocusedItem
+        internal LayoutItem FocusedItem
         {
             get { return this.hotCommand; }
             set
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW PushCommand
+        internal LayoutItem PushCommand
         {
             get { return this.pushCommand; }
             set

@@ -377,7 +377,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar != null)
                 {
-                    ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
+                    ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
                 }
                 this.HotButton = (JNSV)this.controlBoxButton;
                 return true;
@@ -398,7 +398,7 @@ namespace Janus.Windows.Ribbon
             this.menuPoint = Point.Empty;
 
         }
-        private JNSW controlBoxButton;
+        private LayoutItem controlBoxButton;
 
         private JNSDB quickAccessToolbar;
 
@@ -546,7 +546,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.quickAccessToolbar != null)
             {
-                ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
+                ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
             }
         }
         public void ComputeLayout(Graphics g, JNSDL textRenderer)

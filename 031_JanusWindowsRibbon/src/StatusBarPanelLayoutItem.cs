@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 
         private bool mustInitializeLayoutItems_;
 
-        internal IList<JNSW> layoutItems_;
+        internal IList<LayoutItem> layoutItems_;
 
         private RibbonStatusBar statusBar_ = null;
 
@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
             mustInitializeLayoutItems_ = true;
         }
 
-        internal JNSW CreateLayoutItem(CommandBase command)
+        internal LayoutItem CreateLayoutItem(CommandBase command)
         {
             switch (command.CommandType)
             {
@@ -112,13 +112,13 @@ namespace Janus.Windows.Ribbon
             {
                 statusBar_.Controls.Clear();
             }
-            layoutItems_ = new List<JNSW>();
+            layoutItems_ = new List<LayoutItem>();
 
             foreach (CommandBase command in commands_)
             {
                 if (command.Visible)
                 {
-                    JNSW layoutItem = CreateLayoutItem(command);
+                    LayoutItem layoutItem = CreateLayoutItem(command);
                     if (layoutItem != null)
                     {
                         layoutItems_.Add(layoutItem);
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 
             if (DesignerMouseIn)
             {
-                JNSW addCommandLayoutItem = new JNSBN(statusBar_, this, false);
+                LayoutItem addCommandLayoutItem = new JNSBN(statusBar_, this, false);
                 layoutItems_.Add(addCommandLayoutItem);
             }
 
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 layoutItem.CalculateFullItemWidth(g, textRenderer, font);
 
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 count += layoutItem.Width;
 
@@ -225,7 +225,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 if (x + layoutItem.Width > bounds.Right || x < 0)
                 {
@@ -265,11 +265,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW GetLayoutItemFromPoint(int x, int y)
+        internal LayoutItem GetLayoutItemFromPoint(int x, int y)
         {
             if (layoutItems_ != null)
             {
-                foreach (JNSW layoutItem in layoutItems_)
+                foreach (LayoutItem layoutItem in layoutItems_)
                 {
                     if (layoutItem.mn && layoutItem.ml.Contains(x, y))
                     {
@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
 
         internal CommandBase GetCommandFromPoint(int x, int y)
         {
-            JNSW itemPoint = GetLayoutItemFromPoint(x, y);
+            LayoutItem itemPoint = GetLayoutItemFromPoint(x, y);
 
             if (itemPoint != null)
             {
@@ -292,11 +292,11 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal JNSW GetLayoutItemFromCommand(CommandBase command)
+        internal LayoutItem GetLayoutItemFromCommand(CommandBase command)
         {
             if (layoutItems_ != null)
             {
-                foreach (JNSW layoutItem in layoutItems_)
+                foreach (LayoutItem layoutItem in layoutItems_)
                 {
                     if (layoutItem.Command == command)
                     {
@@ -313,7 +313,7 @@ namespace Janus.Windows.Ribbon
             {
                 mouseDown_ = false;
 
-                JNSW layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
+                LayoutItem layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
                 if (layoutItem != null)
                 {
                     layoutItem.OnMouseUp(e);
@@ -327,7 +327,7 @@ namespace Janus.Windows.Ribbon
 
         internal bool OnWmMouseDown(MouseEventArgs e)
         {
-            JNSW layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
+            LayoutItem layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
             if (layoutItem != null)
             {
                 mouseDown_ = true;
@@ -343,7 +343,7 @@ namespace Janus.Windows.Ribbon
 
         internal bool OnMouseMove(MouseEventArgs e)
         {
-            JNSW layoutItemMouseIn = GetLayoutItemFromPoint(e.X, e.Y);
+            LayoutItem layoutItemMouseIn = GetLayoutItemFromPoint(e.X, e.Y);
 
             if (layoutItemMouseIn != null)
             {
@@ -373,7 +373,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 if (layoutItem.mn)
                 {

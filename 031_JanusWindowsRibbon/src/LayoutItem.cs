@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSW : JNSV
+	internal class LayoutItem : JNSV
 	{
 		// mm is the text area inside ml; mv and mw say whether the item draws an image and a text.
 		internal Rectangle mm;
@@ -28,12 +28,12 @@ namespace Janus.Windows.Ribbon
 		private object component;
 		internal Ribbon ribbon;
 		private ICommandHost owner;
-		private JNSW layoutItemOwner;
+		private LayoutItem layoutItemOwner;
 		private int width;
 		private int itemWidth;
 		private bool active;
 
-		public JNSW(object component, ICommandHost owner, JNSW layoutItemOwner)
+		public LayoutItem(object component, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(owner != null ? owner.ParentControl : null)
 		{
 			this.component = component;
@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
 			this.ribbon = owner != null ? owner.Ribbon : null;
 		}
 
-		public JNSW(Control parentControl)
+		public LayoutItem(Control parentControl)
 			: base(parentControl)
 		{
 			this.owner = parentControl as ICommandHost;
@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
 			set { this.owner = value; }
 		}
 
-		public JNSW LayoutItemOwner
+		public LayoutItem LayoutItemOwner
 		{
 			get { return this.layoutItemOwner; }
 		}
