@@ -22,8 +22,8 @@ namespace Janus.Windows.Ribbon
 		private JNSDP.fe compositionData ;
 		private bool compositionApplied ;
 		private bool active ;
-		private JNSV hotButton ;
-		private JNSV pushedButton ;
+		private ButtonArea hotButton ;
+		private ButtonArea pushedButton ;
 		internal BufferedGraphics captionBuffer ;
 		internal BufferedGraphics leftBuffer ;
 		internal BufferedGraphics rightBuffer ;
@@ -31,10 +31,10 @@ namespace Janus.Windows.Ribbon
 		internal Font captionFont ;
 		internal bool buffersCreated ;
 		internal RibbonTitleBar	renderer;
-		internal JNSV closeButton ;
-		internal JNSV maximizeButton ;
-		internal JNSV minimizeButton ;
-		internal JNSV helpButton ;
+		internal ButtonArea closeButton ;
+		internal ButtonArea maximizeButton ;
+		internal ButtonArea minimizeButton ;
+		internal ButtonArea helpButton ;
 		internal RibbonStatusBar statusBar ;
 		internal bool ignoreMdiActivation ;
 		internal FormBorderStyle savedBorderStyle ;
@@ -458,12 +458,12 @@ namespace Janus.Windows.Ribbon
 		{
 		}
 
-		internal JNSV GetHotButton()
+		internal ButtonArea GetHotButton()
 		{
 			return this.hotButton;
 		}
 
-		internal void SetHotButton(JNSV button)
+		internal void SetHotButton(ButtonArea button)
 		{
 			if (this.hotButton != button)
 			{
@@ -487,12 +487,12 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal JNSV GetPushedButton()
+		internal ButtonArea GetPushedButton()
 		{
 			return this.pushedButton;
 		}
 
-		internal void SetPushedButton(JNSV button)
+		internal void SetPushedButton(ButtonArea button)
 		{
 			if (this.pushedButton != button)
 			{
@@ -702,7 +702,7 @@ namespace Janus.Windows.Ribbon
 			this.compositionApplied = false;
 		}
 
-		internal virtual void PaintCaptionButtons(JNSV button)
+		internal virtual void PaintCaptionButtons(ButtonArea button)
 		{
 			if (this.captionBuffer != null)
 			{

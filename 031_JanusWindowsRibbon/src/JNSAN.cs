@@ -53,12 +53,12 @@ namespace Janus.Windows.Ribbon
 			int num = 0;
 			if (mv)
 			{
-				((JNSV)this).c = new Rectangle(left, top + (itemHeight - ((LayoutItem)this).Owner.SmallImageSize.Height) / 2, ((LayoutItem)this).Owner.SmallImageSize.Width, ((LayoutItem)this).Owner.SmallImageSize.Height);
+				((ButtonArea)this).c = new Rectangle(left, top + (itemHeight - ((LayoutItem)this).Owner.SmallImageSize.Height) / 2, ((LayoutItem)this).Owner.SmallImageSize.Width, ((LayoutItem)this).Owner.SmallImageSize.Height);
 				num += ((LayoutItem)this).Owner.SmallImageSize.Width + 4;
 			}
 			else
 			{
-				((JNSV)this).c = Rectangle.Empty;
+				((ButtonArea)this).c = Rectangle.Empty;
 			}
 			int num2 = width + spacingWidth + 8;
 			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((LayoutItem)this).Owner.Font, 0, 0).Width + 1;
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((JNSV)this).c, true, false, colorScheme);
+				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).RendersOnGlass)
 			{

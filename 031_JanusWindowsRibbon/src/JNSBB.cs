@@ -416,7 +416,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="JNSV"/>.<see cref="LayoutItem.Focusable"/> value.
+        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="ButtonArea"/>.<see cref="LayoutItem.Focusable"/> value.
         /// </summary>
         public override bool Focusable
         {

@@ -44,11 +44,11 @@ namespace Janus.Windows.Ribbon
 				if (mv)
 				{
 					imageWidth = size.Width + 8;
-					((JNSV)this).c = new Rectangle(left + 4, top + 4, size.Width, size.Height);
+					((ButtonArea)this).c = new Rectangle(left + 4, top + 4, size.Width, size.Height);
 				}
 				else
 				{
-					((JNSV)this).c = Rectangle.Empty;
+					((ButtonArea)this).c = Rectangle.Empty;
 				}
 				// Text starts 7 pixels past the image column and leaves the arrow plus 2 pixels;
 				// left 0, width 97, image 24 gives x 31, width 53.

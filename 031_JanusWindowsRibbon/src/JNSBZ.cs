@@ -117,9 +117,9 @@ namespace Janus.Windows.Ribbon
 			{
 				this.mm.Y -= dy;
 			}
-			if (!((JNSV)this).c.IsEmpty)
+			if (!((ButtonArea)this).c.IsEmpty)
 			{
-				((JNSV)this).c.Y -= dy;
+				((ButtonArea)this).c.Y -= dy;
 			}
 			if (!this.arrowGlyphBounds.IsEmpty)
 			{

@@ -5,10 +5,10 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSCD
 	{
-		private Janus.Windows.Ribbon.JNSV maximizeButton;
-		private Janus.Windows.Ribbon.JNSV minimizeButton;
-		private Janus.Windows.Ribbon.JNSV closeButton;
-		private Janus.Windows.Ribbon.JNSV hotButton;
+		private Janus.Windows.Ribbon.ButtonArea maximizeButton;
+		private Janus.Windows.Ribbon.ButtonArea minimizeButton;
+		private Janus.Windows.Ribbon.ButtonArea closeButton;
+		private Janus.Windows.Ribbon.ButtonArea hotButton;
 
 		private Ribbon ribbon;
 		private Rectangle bounds;
@@ -16,9 +16,9 @@ namespace Janus.Windows.Ribbon
 		public JNSCD(Ribbon ribbon)
 		{
 			this.ribbon = ribbon;
-			this.maximizeButton = new JNSV(ribbon);
-			this.minimizeButton = new JNSV(ribbon);
-			this.closeButton = new JNSV(ribbon);
+			this.maximizeButton = new ButtonArea(ribbon);
+			this.minimizeButton = new ButtonArea(ribbon);
+			this.closeButton = new ButtonArea(ribbon);
 		}
 
 		internal AccessibleObject GetMaximizeAccessibilityObject()
@@ -48,12 +48,12 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-		public Janus.Windows.Ribbon.JNSV GetHotButton()
+		public Janus.Windows.Ribbon.ButtonArea GetHotButton()
 		{
 			return this.hotButton;
 		}
 
-		public void SetHotButton(Janus.Windows.Ribbon.JNSV value)
+		public void SetHotButton(Janus.Windows.Ribbon.ButtonArea value)
 		{
 			if (this.hotButton != value)
 			{
@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.bounds.Contains(e.X, e.Y) && e.Button == MouseButtons.Left)
 			{
-				JNSV rbButton = this.HitTest(e.X, e.Y);
+				ButtonArea rbButton = this.HitTest(e.X, e.Y);
 				if (rbButton != null && rbButton.mo)
 				{
 					rbButton.Pushed = true;
@@ -146,7 +146,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.bounds.Contains(location.X, location.Y))
 			{
-				Janus.Windows.Ribbon.JNSV btn = this.HitTest(location.X, location.Y);
+				Janus.Windows.Ribbon.ButtonArea btn = this.HitTest(location.X, location.Y);
 				if (btn != null && !btn.mo)
 				{
 					btn = null;
@@ -161,7 +161,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		public Janus.Windows.Ribbon.JNSV HitTest(int x, int y)
+		public Janus.Windows.Ribbon.ButtonArea HitTest(int x, int y)
 		{
 			Rectangle r = this.maximizeButton.ml;
 			r.Inflate(1, 1);
@@ -257,7 +257,7 @@ namespace Janus.Windows.Ribbon
 			JNSBY.e(g, Rectangle.Inflate(this.closeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
 		}
 
-		private void PaintButtonBackground(Graphics g, JNSV btn)
+		private void PaintButtonBackground(Graphics g, ButtonArea btn)
 		{
 			if (btn.Hot)
 			{

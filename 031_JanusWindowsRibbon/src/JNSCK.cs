@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 
 
 namespace Janus.Windows.Ribbon {
-    internal class JNSCK : JNSV {
+    internal class JNSCK : ButtonArea {
         private Ribbon ribbon;
         private ScrollButtonType buttonType;
         private Gallery gallery;

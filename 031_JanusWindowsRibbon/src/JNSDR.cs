@@ -17,9 +17,9 @@ namespace Janus.Windows.Ribbon
 
         private int scrollOffset;
 
-        internal JNSV scrollLeftButton;
+        internal ButtonArea scrollLeftButton;
 
-        internal JNSV scrollRightButton;
+        internal ButtonArea scrollRightButton;
 
         private bool itemsDirty;
 
@@ -45,13 +45,13 @@ namespace Janus.Windows.Ribbon
 
         private JNSAL hotItem;
 
-        private JNSV pressedItem;
+        private ButtonArea pressedItem;
 
         internal JNSCD controlBox;
 
-        private JNSV minimizeButton;
+        private ButtonArea minimizeButton;
 
-        private JNSV helpButton;
+        private ButtonArea helpButton;
 
         private bool tabsCompressed;
 
@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
             this.ribbon = ribbon;
             this.scrollRightButton = new LayoutItem(ribbon);
             this.scrollLeftButton = new LayoutItem(ribbon);
-            this.minimizeButton = new JNSV(ribbon);
+            this.minimizeButton = new ButtonArea(ribbon);
             this.helpButton = new LayoutItem(ribbon);
             this.minimizeButton.mn = false;
             this.helpButton.mn = false;
@@ -1284,7 +1284,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintScrollButtonOffice2010(Graphics graphics, JNSDF colors, JNSV button, bool left)
+        private void PaintScrollButtonOffice2010(Graphics graphics, JNSDF colors, ButtonArea button, bool left)
         {
             BorderFlags flag = BorderFlags.All;
             System.Drawing.Rectangle rectangle = button.ml;
@@ -1390,7 +1390,7 @@ namespace Janus.Windows.Ribbon
             JNSBY.b(graphics, r2, -1, button.mo, colors.aq);
         }
 
-        private void PaintScrollRightButton(Graphics graphics, JNSDF colors, JNSV button)
+        private void PaintScrollRightButton(Graphics graphics, JNSDF colors, ButtonArea button)
         {
             System.Drawing.Rectangle bounds = button.ml;
             if (bounds.Height <= 0 || bounds.Width <= 0)
@@ -1497,7 +1497,7 @@ namespace Janus.Windows.Ribbon
             brush7.Dispose();
         }
 
-        private void PaintScrollLeftButton(Graphics graphics, JNSDF colors, JNSV button)
+        private void PaintScrollLeftButton(Graphics graphics, JNSDF colors, ButtonArea button)
         {
             System.Drawing.Rectangle bounds = button.ml;
             if (bounds.Height <= 0 || bounds.Width <= 0)
@@ -1900,7 +1900,7 @@ namespace Janus.Windows.Ribbon
             this.HelpButtonHot = false;
             if (this.controlBox != null)
             {
-                this.controlBox.SetHotButton((JNSV)null);
+                this.controlBox.SetHotButton((ButtonArea)null);
             }
             return false;
         }
@@ -1909,7 +1909,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBox != null)
             {
-                this.controlBox.SetHotButton((JNSV)null);
+                this.controlBox.SetHotButton((ButtonArea)null);
             }
             this.HotItem = null;
             this.ScrollRightHot = false;

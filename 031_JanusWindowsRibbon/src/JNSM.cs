@@ -52,8 +52,8 @@ namespace Janus.Windows.Ribbon
         private List<AccessibleObject> Children()
         {
             List<AccessibleObject> children = new List<AccessibleObject>();
-            JNSV[] buttons = { this.frame.minimizeButton, this.frame.maximizeButton, this.frame.closeButton, this.frame.helpButton };
-            foreach (JNSV button in buttons)
+            ButtonArea[] buttons = { this.frame.minimizeButton, this.frame.maximizeButton, this.frame.closeButton, this.frame.helpButton };
+            foreach (ButtonArea button in buttons)
             {
                 if (button != null && button.mn)
                 {

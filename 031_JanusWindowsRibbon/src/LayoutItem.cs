@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class LayoutItem : JNSV
+	internal class LayoutItem : ButtonArea
 	{
 		// mm is the text area inside ml; mv and mw say whether the item draws an image and a text.
 		internal Rectangle mm;

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
                 captionFont = null;
             }
         }
-        private JNSV CloseButton
+        private ButtonArea CloseButton
         {
             get
             {
@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV MinimizeButton
+        private ButtonArea MinimizeButton
         {
             get
             {
@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV HelpButton
+        private ButtonArea HelpButton
         {
             get
             {
@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV MaximizeButton
+        private ButtonArea MaximizeButton
         {
             get
             {
@@ -220,15 +220,15 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV hotButton;
+        private ButtonArea hotButton;
 
-        private JNSV pushedButton;
+        private ButtonArea pushedButton;
 
-        private JNSV pressedCaptionButton;
+        private ButtonArea pressedCaptionButton;
 
-        private JNSV hotCaptionButton;
+        private ButtonArea hotCaptionButton;
 
-        public JNSV HotButton
+        public ButtonArea HotButton
         {
             get
             {
@@ -251,7 +251,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        public JNSV PushedButton
+        public ButtonArea PushedButton
         {
             get
             {
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal JNSV PressedCaptionButton
+        internal ButtonArea PressedCaptionButton
         {
             get
             {
@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal JNSV HotCaptionButton
+        internal ButtonArea HotCaptionButton
         {
             get
             {
@@ -379,7 +379,7 @@ namespace Janus.Windows.Ribbon
                 {
                     ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
                 }
-                this.HotButton = (JNSV)this.controlBoxButton;
+                this.HotButton = (ButtonArea)this.controlBoxButton;
                 return true;
             }
             if (this.iconBounds.Contains(point))
@@ -445,7 +445,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                this.PushedButton = (JNSV)this.controlBoxButton;
+                this.PushedButton = (ButtonArea)this.controlBoxButton;
                 this.ribbon.ax();
                 return true;
             }
@@ -1221,7 +1221,7 @@ namespace Janus.Windows.Ribbon
             }
             this.ribbon.Invalidate(this.Bounds);
         }
-        internal void RepaintCaptionButton(JNSV button)
+        internal void RepaintCaptionButton(ButtonArea button)
         {
             if (this.ribbon != null)
             {
@@ -1232,7 +1232,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal void PaintCaptionButtons(Graphics g, JNSV button)
+        internal void PaintCaptionButtons(Graphics g, ButtonArea button)
         {
             if (button == null || button == this.CloseButton)
             {

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSV
+	internal class ButtonArea
 	{
 		internal Rectangle ml;
 		internal Rectangle c;
@@ -22,7 +22,7 @@ namespace Janus.Windows.Ribbon
 		private AccessibleObject accessibilityObject;
 		private readonly Control parentControl;
 
-		public JNSV(Control parentControl)
+		public ButtonArea(Control parentControl)
 		{
 			this.parentControl = parentControl;
 		}
@@ -143,9 +143,9 @@ namespace Janus.Windows.Ribbon
 
 		private class ItemAccessibleObject : AccessibleObject
 		{
-			private readonly JNSV item;
+			private readonly ButtonArea item;
 
-			public ItemAccessibleObject(JNSV item)
+			public ItemAccessibleObject(ButtonArea item)
 			{
 				this.item = item;
 			}
