@@ -130,7 +130,7 @@ namespace Janus.Windows.Ribbon
         private void RecalculateLayout()
         {
             System.Drawing.Graphics graphics = this.ribbon.CreateGraphics();
-            JNSDL textRenderer = new JNSDL(!Owner.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!Owner.UseCompatibleTextRendering);
             this.ComputeLayout(graphics, textRenderer, this.ml.Left, this.ml.Top, this.ml.Width, this.ml.Height);
             graphics.Dispose();
         }
@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
             return System.Drawing.Size.Empty;
         }
 
-        protected virtual int GetItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
+        protected virtual int GetItemWidth(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
             if (this.gallery.ItemsWidth > 0)
             {
@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon
             return width;
         }
 
-        protected virtual int GetItemHeight(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
+        protected virtual int GetItemHeight(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
             if (this.gallery.ItemsHeight > 0)
             {
@@ -470,7 +470,7 @@ namespace Janus.Windows.Ribbon
             this.expandButton.ml = bounds;
         }
 
-        public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
+        public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
             this.items = new List<LayoutItem>();
             foreach (GalleryItem item in this.gallery.GalleryItems)
@@ -512,7 +512,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(System.Drawing.Graphics graphics, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (width == 0)
             {
@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public override void Paint(System.Drawing.Graphics g, JNSDL textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
+        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
         {
             if (this.IsCollapsed)
             {
@@ -940,7 +940,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             IKeyTipProvider keyTipOwner = this.gallery;
             if (keyTipOwner.HasKeyTip)
@@ -981,7 +981,7 @@ namespace Janus.Windows.Ribbon
             this.DropDown(selectFirstItem);
         }
 
-        public override Point GetKeyTipLocation(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, string keyTip)
+        public override Point GetKeyTipLocation(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, string keyTip)
         {
             if (this.expandButton != null)
             {

@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
         /// 18-pixel right column; for a 32-pixel image and a 60-pixel text that gives 44 + 63 + 18
         /// = 125.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.Owner != null)
             {
@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             Size largeImageSize = this.Owner.LargeImageSize;
             int num = largeImageSize.Width + 12;
@@ -101,13 +101,13 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {
             // The key tip sits at a fixed offset of 22 pixels from the row's left and bottom
             // edges.
             return new Point(this.ml.X + 22, this.ml.Bottom - 22);
         }
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // A highlight is drawn only when the row is hot or selected, with a separate style for
             // disabled commands.

@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon {
         /// Small style puts it 11 px from me.X and picks a row from mr, which is reduced modulo 3
         /// from 3 on: mr 3 and 6 give 0, mr 4 gives 1.
         /// </summary>
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip) {
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip) {
             int x = 0;
             int y = 0;
             if (this.SizeStyle == CommandSizeStyle.Large) {
@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon {
         /// Must run before ComputeLayout and Paint, because it sets mk, ml and the width those
         /// methods rely on.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font) {
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font) {
             if (base.Owner != null && this.Button != null) {
                 base.mv = JNSDJ.ButtonCommandImageAvailable(this.Button, this.SizeStyle, base.Owner.GetImageList(base.Command), base.Owner.GetLargeImageList(base.Command));
                 if (this.SizeStyle == CommandSizeStyle.Large) {
@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon {
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight) {
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight) {
             if (base.Owner != null && this.Button != null) {
                 if (this.SizeStyle == CommandSizeStyle.Large) {
                     // The large image is centered horizontally, 4 px below the top, so the text,
@@ -268,7 +268,7 @@ namespace Janus.Windows.Ribbon {
             }
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect) {
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect) {
             // Returns without drawing when the item is not attached to a command and its owner.
             if ((this.Button == null) || (base.Owner == null)) {
                 return;

@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.Owner != null)
             {
@@ -177,7 +177,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (this.Owner != null)
             {
@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             if ((_drawImageArea))
             {

@@ -782,7 +782,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public virtual void ComputeLayout(Graphics g, JNSDL textRenderer)
+        public virtual void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer)
         {
             this.SuspendLayout();
 
@@ -978,7 +978,7 @@ namespace Janus.Windows.Ribbon
         public virtual void ComputeMenuBounds(Graphics g)
         {
             flat = new ArrayList();
-            JNSDL splitItemText = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+            RibbonTextRenderer splitItemText = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
             splitItemText.ShowHotkeyPrefix = true;
             int maxWidth = 0;
             int y = menuMargins.Height;
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.Ribbon
             requiresRemeasure = false;
         }
 
-        private void RecalculateGalleryDimensions(Graphics g, JNSDL splitItemText, int menuHeight, int otherItemsHeight, ref int width)
+        private void RecalculateGalleryDimensions(Graphics g, RibbonTextRenderer splitItemText, int menuHeight, int otherItemsHeight, ref int width)
         {
             int galHeight = menuHeight - otherItemsHeight;
             IList<JNSDI> gallContainerList = new List<JNSDI>();
@@ -2004,7 +2004,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+        internal virtual IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
         {
             if (ChildMenu != null)
                 return ChildMenu.GetKeyTips(g, textRenderer);
@@ -2772,7 +2772,7 @@ namespace Janus.Windows.Ribbon
 
             if (flat != null && flat.Count > 0)
             {
-                JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
                 textRenderer.ShowHotkeyPrefix = true;
 
                 if (requiresRemeasure)

@@ -29,20 +29,20 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <exclude/>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             Width = 8;
         }
 
         /// <exclude/>
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             // The given width is kept as is, not clamped to the fixed width.
             ml = new Rectangle(left, top, width, itemHeight);
         }
 
         /// <exclude/>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             // Centres the two-pixel pair, e.g. X=10, Width=8 gives x=13, so the lines fall at 13
             // and 14.

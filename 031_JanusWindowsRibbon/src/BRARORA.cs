@@ -91,7 +91,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Calcula el ancho total del commando cuando son los elementos completos que se muestran.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.Control != null)
             {
@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
             base.AssignItemWidth(this.Width);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (this.Control != null)
             {
@@ -218,7 +218,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="BRARORA"/>.
         /// </summary>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
             Font font, Color foreColor, Rectangle clipRectangle)
         {
             this.Control.BringToFront();
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
         // (counted modulo 3 from 3 on).
         internal int KeyTipAttempt { get; set; }
 
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {
             int x = 0;
             int y = 0;

@@ -189,7 +189,7 @@ namespace Janus.Windows.Ribbon
 			if (ribbon != null)
 			{
 				Graphics graphics = CreateGraphics();
-				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
 				graphics.Dispose();
 			}
@@ -201,7 +201,7 @@ namespace Janus.Windows.Ribbon
 			{
 				Point point = new Point(0, tabBounds.Bottom + 1);
 				Graphics graphics = CreateGraphics();
-				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 				itemsPanel.CalculateFullItemWidth(graphics, textRenderer, ribbon.Font);
 				if (itemsPanel.Width > 0)
 				{
@@ -269,7 +269,7 @@ namespace Janus.Windows.Ribbon
 			{
 				UpdatePopupBounds();
 				Graphics graphics = CreateGraphics();
-				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
 				graphics.Dispose();
 				Show();
@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private void LayoutContent(Graphics o, JNSDL p)
+		private void LayoutContent(Graphics o, RibbonTextRenderer p)
 		{
 			if (ClientRectangle.Width <= 0 || ClientRectangle.Height <= 0)
 			{
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 				e.Graphics.DrawLine(pen2, 0, 1, Right - 1, 1);
 			}
 			linearGradientBrush.Dispose();
-			JNSDL p = new JNSDL(!ribbon.UseCompatibleTextRendering);
+			RibbonTextRenderer p = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 			if (itemsPanel != null)
 			{
 				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.Width - ScrollPosition.X, ClientRectangle.Height);
@@ -549,7 +549,7 @@ namespace Janus.Windows.Ribbon
 			return 0;
 		}
 
-		internal virtual System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+		internal virtual System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
 		{
 			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
 			if (ribbon != null)

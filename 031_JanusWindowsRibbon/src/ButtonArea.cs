@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// Draws the hot or pressed background of the area; the parent draws the glyph over it.
-		public virtual void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public virtual void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.mn && !this.ml.IsEmpty && (this.Hot || this.Pushed))
 				this.DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, this.Hot, false, this.Pushed);

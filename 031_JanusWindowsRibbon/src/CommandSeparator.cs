@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
         {
             get { return CommandType.Separator; }
         }
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             // Padding.Vertical is Top plus Bottom. If it is 2, the newer style gets 2*2+5 = 9 and
             // the other style gets 8. The extra pixel makes room for three lines instead of two.
@@ -43,14 +43,14 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             // The width passed in is used as given, not the Width computed earlier, so the divider
             // is centred in whatever slot the parent assigns.
             ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {

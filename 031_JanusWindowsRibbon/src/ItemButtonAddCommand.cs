@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="g">The <see cref="System.Drawing.Graphics"/> associated with the ribbon.</param>
 		/// <param name="textRenderer">The <see cref="Janus.Windows.Ribbon.TextRenderer"/> used to draw the item caption.</param>
 		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			textRenderer.ShowHotkeyPrefix = true;
 			this.textstartwidth = 12;
@@ -86,7 +86,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="top">The top coordinates of the item.</param>
 		/// <param name="width">The width of the item.</param>
 		/// <param name="itemHeight">The height of the item.</param>
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			displayRectangle = new Rectangle(left + 2, top, width - 4, itemHeight);
 			innerRectangle = new Rectangle(left, top, width, itemHeight);
@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> used to display the item.</param>
 		/// <param name="foreColor">The foreground color of the text displayed by the item.</param>
 		/// <param name="clipRectangle">The <see cref="System.Drawing.Rectangle"/> of the item's displayed contents.</param>
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.Pushed)
 				VisualStyleHelper.FillPushedItem(g, innerRectangle, colorScheme, true);

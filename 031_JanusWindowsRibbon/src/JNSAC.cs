@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void CalculateFullItemWidth(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, System.Drawing.Font font)
+        public override void CalculateFullItemWidth(System.Drawing.Graphics g, Janus.Windows.Ribbon.RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
             if (this.backstageTab != null && this.backstageTab.Font != null)
             {
@@ -73,7 +73,7 @@ namespace Janus.Windows.Ribbon
             this.AssignItemWidth(this.Width);
         }
 
-        public override void ComputeLayout(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(System.Drawing.Graphics g, Janus.Windows.Ribbon.RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (base.Owner != null)
             {
@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, Janus.Windows.Ribbon.JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
+        public override void Paint(System.Drawing.Graphics g, Janus.Windows.Ribbon.RibbonTextRenderer textRenderer, Janus.Windows.Ribbon.JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
         {
             if (base.Command != null)
             {
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override System.Drawing.Point GetKeyTipLocation(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, System.Drawing.Font font, string keyTip)
+        public override System.Drawing.Point GetKeyTipLocation(System.Drawing.Graphics g, Janus.Windows.Ribbon.RibbonTextRenderer textRenderer, System.Drawing.Font font, string keyTip)
         {
             if (this.backstageTab != null && this.backstageTab.Font != null)
             {

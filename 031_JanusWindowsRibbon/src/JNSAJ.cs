@@ -127,7 +127,7 @@ namespace Janus.Windows.Ribbon
 			}
 			int num = 0;
 			flat = new System.Collections.ArrayList();
-			JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+			RibbonTextRenderer textRenderer = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
 			textRenderer.ShowHotkeyPrefix = true;
 			int height = menuMargins.Height;
 			currentRowsHeight = 0;
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
 			requiresRemeasure = false;
 		}
 
-		public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer)
+		public override void ComputeLayout(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
 		{
 			SuspendLayout();
 			cliprect = ClientRectangle;
@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
 				{
 					foreColorDark = Ribbon.ForeColorLight;
 				}
-				JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
 				backstageItem.Paint(g, textRenderer, Ribbon.bes, Ribbon.Font, foreColorDark, ClientRectangle);
 			}
 			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect2, parentMenuColorScheme.dj, parentMenuColorScheme.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
@@ -526,7 +526,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if ((flat != null) && (flat.Count > 0))
 			{
-				JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
 				textRenderer.ShowHotkeyPrefix = true;
 				if (requiresRemeasure)
 				{
@@ -897,7 +897,7 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
+		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
 		{
 			if (ChildMenu != null)
 			{

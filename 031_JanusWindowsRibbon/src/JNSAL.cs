@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
         }
 
         public override Point GetKeyTipLocation(Graphics g,
-            JNSDL textRenderer,
+            RibbonTextRenderer textRenderer,
             Font font,
             string keyTip)
         {
@@ -156,7 +156,7 @@ namespace Janus.Windows.Ribbon
             return new Point(x, y);
         }
         public override void CalculateFullItemWidth(Graphics g,
-            JNSDL textRender, Font font)
+            RibbonTextRenderer textRender, Font font)
         {
             mv = JNSDJ.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
             Width = ((int)textRender.MeasureText(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
         }
 
         public override void ComputeLayout(Graphics g,
-            JNSDL textRenderer,
+            RibbonTextRenderer textRenderer,
             int left, int top, int width, int itemHeight)
         {
             int tabTextOffset = 0;
@@ -312,7 +312,7 @@ namespace Janus.Windows.Ribbon
             }
             base.Invalidate();
         }
-        public override void Paint(Graphics g, JNSDL textRenderer,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer,
             JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             if (Selected)
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
                 Font f = tab.ForegroundStyle.GetFont(font);
                 if (JNSDJ.IsFontSafe(f))
                 {
-                    JNSDL renderer = new JNSDL(false);
+                    RibbonTextRenderer renderer = new RibbonTextRenderer(false);
                     TextRenderingHint hint = g.TextRenderingHint;
                     SmoothingMode mode = g.SmoothingMode;
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;

@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 			}
 			backstageMenu = null;
 		}
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRender, Font font)
 		{
 			mv = JNSDJ.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
 			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
 			spacingWidth = 0;
 			((LayoutItem)this).AssignItemWidth(Width);
 		}
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int num = 0;
 			if (mv)
@@ -307,7 +307,7 @@ namespace Janus.Windows.Ribbon
 			region.Dispose();
 			g.SmoothingMode = smoothingMode;
 		}
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			if (Selected || Ribbon.q())
 			{
@@ -323,7 +323,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (((JNSAL)this).RendersOnGlass)
 			{
-				JNSDL jNSDL = new JNSDL(false);
+				RibbonTextRenderer jNSDL = new RibbonTextRenderer(false);
 				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 				jNSDL.ResetFormat();
 			}

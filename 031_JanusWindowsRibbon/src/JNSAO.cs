@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
 			{
@@ -130,7 +130,7 @@ namespace Janus.Windows.Ribbon
 				Ribbon.bff.HideActiveToolTip();
 			}
 		}
-		public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
 		{
 			if (keyTip.Length == 1)
 			{

@@ -29,7 +29,7 @@ namespace Janus.Windows.Ribbon
 			}
 			base.Dispose();
 		}
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			textRenderer.WordWrap = false;
 			arrowWidth = 12;
@@ -37,14 +37,14 @@ namespace Janus.Windows.Ribbon
 			mw = true;
 			Width = num + arrowWidth;
 		}
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			mm = new Rectangle(left + 2, top, width - 4, itemHeight);
 			ml = new Rectangle(left, top, width, itemHeight);
 			arrowBounds = new Rectangle(ml.Right - arrowWidth - 1, ml.Top, arrowWidth, ml.Height);
 			dropDownBounds = new Rectangle(ml.Right - arrowWidth - 1, mm.Y, arrowWidth + 1, mm.Height);
 		}
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (base.Pushed)
 			{

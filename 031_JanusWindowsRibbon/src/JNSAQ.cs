@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Computing layout ·
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             this.ml = new Rectangle(left, top, width, itemHeight);
 
@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Paint ·
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             // Drawing background.
             bool isHot = this.Hot || this.Active;

@@ -23,19 +23,19 @@ namespace Janus.Windows.Ribbon
 
         #region · Computing layout ·
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             this.Width = (int)textRenderer.MeasureText(g, "__more_options__", font, 0, 0).Width + 4;
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
         #endregion
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
             JNSBY.e(g, this.ml, colorScheme, true);

@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon
         #region Layout methods
 
 
-        public void Measure(Graphics g, JNSDL textRenderer, Font font)
+        public void Measure(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (vertical)
             {
@@ -377,7 +377,7 @@ namespace Janus.Windows.Ribbon
         #region Painting methods
 
        
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, String keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, String keyTip)
         {
             if (keyTip.Length == 1)
                 keyTip = ".";
@@ -387,7 +387,7 @@ namespace Janus.Windows.Ribbon
             return new Point(x, y);
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             CommandLayoutItems = new List<LayoutItem>();
             vertical = false;
@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (HasLargeItem || vertical)
             {
@@ -679,7 +679,7 @@ namespace Janus.Windows.Ribbon
             ComputePictureRectangle();
         }
 
-        private void LayoutGroup(Graphics g, JNSDL textRenderer, int width)
+        private void LayoutGroup(Graphics g, RibbonTextRenderer textRenderer, int width)
         {
 
             int x = ml.Left + Ribbon.GroupPadding.Left;
@@ -732,7 +732,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public void SetVertical(Graphics g, JNSDL textRenderer, bool makeVertical, Font font)
+        public void SetVertical(Graphics g, RibbonTextRenderer textRenderer, bool makeVertical, Font font)
         {
             if (Group != null)
             {
@@ -822,7 +822,7 @@ namespace Janus.Windows.Ribbon
 
         #region Paint methods
 
-        private void DrawOffice2003NonVerticalHotTrackedRectangle(Graphics graphics, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor)
+        private void DrawOffice2003NonVerticalHotTrackedRectangle(Graphics graphics, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor)
         {
             Rectangle rectangle = titleRectangle;
             rectangle.Y -= 1;
@@ -847,7 +847,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawOffice2003NonVerticalGroupTextarea(Graphics graphics, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor)
+        private void DrawOffice2003NonVerticalGroupTextarea(Graphics graphics, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor)
         {
             Rectangle bgBounds = titleRectangle;
             bgBounds.Y -= 1;
@@ -1533,7 +1533,7 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        private void InternalPaintOffice2010(Graphics graphics, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle r)
+        private void InternalPaintOffice2010(Graphics graphics, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle r)
         {
             if (vertical)
             {
@@ -1580,7 +1580,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
 
             if (Owner.VisualStyle == VisualStyle.Office2010)
@@ -2126,7 +2126,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
             if (dialogBox != null && Group.DialogButtonKeyTip.Length > 0)

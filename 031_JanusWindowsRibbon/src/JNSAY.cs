@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object to paint with</param>
         /// <param name="clipRectangle">The clipping rectangle.</param>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Hot || Active)
             {
@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font of this item</param>
         /// <param name="keyTip">The key tip text</param>
         /// <returns></returns>
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {
             if (keyTip.Length == 1)
                 keyTip = "Z";

@@ -15,7 +15,7 @@ namespace Janus.Windows.Ribbon
             this.smallImageSize = smallImageSize;
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
 
             mv = JNSDJ.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
             if (Width < smallImageSize.Width + 6)
                 Width = smallImageSize.Width + 6;
         }
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (mv)
             {
@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
             ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             bool isHot = (Hot || Active);
             bool isPushed = Pushed;

@@ -146,7 +146,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font of this item</param>
         /// <param name="keyTip">The key tip text</param>
         /// <returns></returns>
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {
             return new Point(
                 ml.X + 12,
@@ -161,7 +161,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="top">Y coordinate of client rectangle</param>
         /// <param name="width">width of the client rectangle</param>
         /// <param name="itemHeight">height of the client rectangle</param>
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             int dropWidth = 18;
             if (Owner != null)
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object used to paint</param>
         /// <param name="font">The font of this item</param>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (Owner != null)
             {
@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object to paint with</param>
         /// <param name="clipRectangle">The clipping rectangle.</param>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Hot || Selected)
             {

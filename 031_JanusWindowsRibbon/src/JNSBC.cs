@@ -15,7 +15,7 @@ namespace Janus.Windows.Ribbon
 		{
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			if (((LayoutItem)this).Owner != null)
 			{
@@ -34,7 +34,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int dropDownButtonWidth = 18;
 			if (((LayoutItem)this).Owner != null)

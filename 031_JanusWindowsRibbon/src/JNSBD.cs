@@ -314,7 +314,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			items = new List<LayoutItem>();
 
@@ -352,7 +352,7 @@ namespace Janus.Windows.Ribbon
 			Width = maxWidth;
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int panelHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int panelHeight)
 		{
 			this.ml = new Rectangle(left, top, width, panelHeight);
 
@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			// Fill panel background.
 			if (panelType == ControlBoxPanelType.Right)

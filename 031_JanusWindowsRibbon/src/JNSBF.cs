@@ -167,7 +167,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="g">The g.</param>
         /// <param name="textRenderer">The text renderer.</param>
         /// <param name="font">The font.</param>
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			// The group's image as the group element (JNSAT) finds it: the host's image list for the group.
 			mv = JNSDJ.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="top">The top.</param>
         /// <param name="width">The width.</param>
         /// <param name="itemHeight">Height of the item.</param>
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			if (mv)
 			{
@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font.</param>
         /// <param name="foreColor">Color of the fore.</param>
         /// <param name="clipRectangle">The clip rectangle.</param>
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			// A quick access item is a small button (CalculateFullItemWidth: small image + 6).
 			{
@@ -334,7 +334,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font.</param>
         /// <param name="keyTip">The key tip.</param>
         /// <returns></returns>
-		public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
 		{
 			if (keyTip.Length == 1)
 			{

@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			base.CalculateFullItemWidth(g, textRenderer, font);
 			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
@@ -97,7 +97,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			this.ml = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
 
 		}
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{			
 			StringAlignment align = textRenderer.Alignment;
 			switch (this.Command.TextAlignment)

@@ -102,7 +102,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeMenuBounds(Graphics g)
         {
-            JNSDL textRenderer = new JNSDL(!this.Ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.Ribbon.UseCompatibleTextRendering);
 
             int width = 2 + 2;
             int height = 2 + 2;
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
             this.ComputeLayout(g, textRenderer);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer)
         {
             this.cliprect = this.ClientRectangle;
             this.cliprect.Inflate(-3, -3);
@@ -255,7 +255,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.flat != null && this.flat.Count > 0)
             {                
-                JNSDL textRenderer = new JNSDL(!this.Ribbon.UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.Ribbon.UseCompatibleTextRendering);
                 if (this.requiresRemeasure)
                 {
                     this.ComputeMenuBounds(e.Graphics); // This may have slow resizing performance.
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         #endregion
         #endregion
 
-        internal override IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+        internal override IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
         {
             // An open child menu shows its own key tips, as in the other menus.
             if (this.ChildMenu != null)

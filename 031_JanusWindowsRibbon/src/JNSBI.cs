@@ -237,7 +237,7 @@ namespace Janus.Windows.Ribbon
 
             this.fullWidth = 0;
 
-            JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             foreach (LayoutItem item in this.items)
             {
                 if (item.mn)
@@ -287,7 +287,7 @@ namespace Janus.Windows.Ribbon
                 int totalItemSize = 0;
                 this.fullWidth = 0;
                 int clientHeight = bottom - 4;
-                JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
 
                 foreach (LayoutItem item in this.items)
                 {
@@ -418,7 +418,7 @@ namespace Janus.Windows.Ribbon
                 this.DrawBorder(g, colorScheme, this.bounds);
             }
 
-            JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             foreach (LayoutItem item in this.items)
             {
                 if (!item.mn)
@@ -968,7 +968,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Used internally for the KeyTips.
         /// </summary>
-        void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             int number = 1;
             string totalKeyTipSequence = "";

@@ -40,11 +40,11 @@ namespace Janus.Windows.Ribbon
 			int height = ((ICommandHost)this).SmallItemHeight * ((ICommandHost)this).MaxItemRows + this.Ribbon._barBaseHeight + 2 * this.menuMargins.Height + 4;
 			Size size = new Size(width, height);
 			this.Bounds = new Rectangle(this.GetPosition(size), size);
-			this.ComputeLayout(g, new JNSDL(!((ICommandHost)this).UseCompatibleTextRendering));
+			this.ComputeLayout(g, new RibbonTextRenderer(!((ICommandHost)this).UseCompatibleTextRendering));
 			this.requiresRemeasure = false;
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer)
 		{
 			this.cliprect = this.ClientRectangle;
 			this.cliprect.Inflate(-1, -this.menuMargins.Height);
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 			if (this.requiresRemeasure)
 				this.ComputeMenuBounds(e.Graphics);
 			if (this.requiresRecalculate)
-				this.ComputeLayout(e.Graphics, new JNSDL(!((ICommandHost)this).UseCompatibleTextRendering));
+				this.ComputeLayout(e.Graphics, new RibbonTextRenderer(!((ICommandHost)this).UseCompatibleTextRendering));
 			this.content.Paint(e.Graphics, e.ClipRectangle);
 			this.DrawBorder(e.Graphics);
 		}
@@ -109,7 +109,7 @@ namespace Janus.Windows.Ribbon
 			return item != null && item.Tab != null && !(item is JNSAN);
 		}
 
-		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
 		{
 			System.Collections.Generic.List<JNSCO> keyTips = new System.Collections.Generic.List<JNSCO>();
 			this.content.AddKeyTips(g, textRenderer, this.Font, keyTips, true);

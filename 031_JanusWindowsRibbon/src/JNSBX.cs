@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Size calculation methods
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			this.Width = 13;
 		}
@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
 
 		#region ComputeLayout
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
             this.ml = new Rectangle(left, top, width, itemHeight); ;
 		}
@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
 
 		#region OnPaint
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.mo)
 			{

@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			this.arrowWidth = (int)textRenderer.MeasureText(g, global::a.bpk("ᒉᒉ"), this.Command().ForegroundStyle, font, 0, 0).Width - 1;
 			if (this.arrowWidth < 12)
@@ -141,7 +141,7 @@ namespace Janus.Windows.Ribbon
 			base.CalculateFullItemWidth(g, textRenderer, font);
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			base.ComputeLayout(g, textRenderer, left, top, width, itemHeight);
 			if (this.CommandType == Janus.Windows.Ribbon.CommandType.SmallButton)
@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			base.Paint(g, textRenderer, colorScheme, font, foreColor, clipRect);
 			Rectangle rect = this.arrowGlyphBounds;

@@ -98,7 +98,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
 		{
 			if (keyTip.Length == 1)
 			{

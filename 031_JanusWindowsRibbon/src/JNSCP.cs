@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Calcula el ancho total de la parte relacionada con la pestaña de ficha contextual del elemento cuando son los elementos completos que se muestran.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRender, Font font)
         {
             Font textFont = font;
             bool setbold = false;
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             this.ml = new Rectangle(left, top, width, itemHeight);
 
@@ -119,7 +119,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="JNSCP"/>.
         /// </summary>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             Font textFont = font;
             bool setbold = false;
@@ -155,7 +155,7 @@ namespace Janus.Windows.Ribbon
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
                     if (this.Ribbon.IsCompositionEnabled)
                     {
-                        JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
+                        RibbonTextRenderer traslucent_holoPen_VistaGlass_Softkey_Mask = new RibbonTextRenderer(false);
                         traslucent_holoPen_VistaGlass_Softkey_Mask.Trimming = StringTrimming.EllipsisCharacter;
                         traslucent_holoPen_VistaGlass_Softkey_Mask.DrawText(g, this.ContextualTab.Text, this.textBounds, textFont, foreColor);
                     }

@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Calcula el ancho total del elemento cuando son los elementos completos que se muestran.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.TextBox != null)
             {
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
             base.AssignItemWidth(this.Width);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (this.TextBox != null)
             {
@@ -172,7 +172,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="JNSCR"/>.
         /// </summary>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
                 // Dibuja el rectángulo de imagen.            

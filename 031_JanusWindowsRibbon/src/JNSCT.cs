@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 
         #region Methods
 
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {            
                 // compute the location
                 return new Point(this.ml.X + 12, this.ml.Bottom - 12);
@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Calculates the total width of the item when showing the full items.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.Control != null)
             {
@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
             base.AssignItemWidth(this.Width);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (this.Control != null)
             {
@@ -154,7 +154,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Paints the <see cref="JNSCT"/>.
         /// </summary>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
             if (this.Control != null)

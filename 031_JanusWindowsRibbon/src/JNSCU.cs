@@ -48,12 +48,12 @@ namespace Janus.Windows.Ribbon
 
         #region Methods
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
             using (Pen pen = new Pen(colorScheme.r))

@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
             int headerWidth = 0;
 
 
-            JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!Ribbon.UseCompatibleTextRendering);
 
             foreach (LayoutItem item in items)
             {
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
                 int headerWidth = 0;
                 int headerHeight = 22;
                 popupItem = null;
-                JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!Ribbon.UseCompatibleTextRendering);
                 foreach (var item in items)
                 {//First we need to compute the total width of all the items
                     item.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
@@ -220,7 +220,7 @@ namespace Janus.Windows.Ribbon
             else
                 PaintTabHeaderBackground(g, colorScheme);
 
-            JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!Ribbon.UseCompatibleTextRendering);
 
             foreach (var item in items)
             {

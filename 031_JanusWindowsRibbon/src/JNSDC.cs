@@ -24,7 +24,7 @@ namespace Janus.Windows.Ribbon
             flat = new ArrayList();
             if (_group == null)
                 return;
-            JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
             int width = VisualStyle == VisualStyle.Office2007 ? 6 : 2;
             int height = 0;
 
@@ -57,7 +57,7 @@ namespace Janus.Windows.Ribbon
             ComputeLayout(g, textRenderer);
         }
 
-        public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer)
+        public override void ComputeLayout(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
         {
             cliprect = ClientRectangle;
 
@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal override IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
+        internal override IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
         {
             if (ChildMenu != null)
                 return ChildMenu.GetKeyTips(g, textRenderer);
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon
             }
             if (flat != null)
             {
-                JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!parentMenu.UseCompatibleTextRendering);
 
                 if (requiresRecalculate)
                     ComputeLayout(e.Graphics, textRenderer);

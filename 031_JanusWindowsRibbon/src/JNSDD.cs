@@ -312,7 +312,7 @@ namespace Janus.Windows.Ribbon
 			innerRect.Inflate(-1, -1);
 			graphics.FillRectangle(brush, innerRect);
 			this.DrawBorder(graphics, rect);
-			JNSDL textRenderer = new JNSDL(!this.compatibleTextRendering);
+			RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.compatibleTextRendering);
 			textRenderer.Alignment = this.centerText ? StringAlignment.Center : StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			this.DrawSection(graphics, textRenderer, this.superTipSettings.HeaderImage, this.HeaderCaption, this.Font, this.headerImageBounds, this.headerTextBounds);
@@ -328,7 +328,7 @@ namespace Janus.Windows.Ribbon
 			brush.Dispose();
 		}
 
-		private void DrawSection(Graphics graphics, JNSDL textRenderer, System.Drawing.Image image, string text, Font font, Rectangle imageRectangle, Rectangle textRectangle)
+		private void DrawSection(Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Image image, string text, Font font, Rectangle imageRectangle, Rectangle textRectangle)
 		{
 			if (image != null)
 			{
@@ -387,7 +387,7 @@ namespace Janus.Windows.Ribbon
 		{
 			IntPtr screenDC = JNSDP.GetDC(IntPtr.Zero);
 			Graphics graphics = JNSDJ.Graphics_FromHdc(screenDC);
-			JNSDL textRenderer = new JNSDL(!this.compatibleTextRendering);
+			RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.compatibleTextRendering);
 			textRenderer.Alignment = StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			int footerHeight = 0;

@@ -86,7 +86,7 @@ namespace Janus.Windows.Ribbon
 			return maxHeight;
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			this.CommandLayoutItems = new List<LayoutItem>();
 			LayoutItem layoutItem = null;
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 			base.AssignItemWidth(minWidth);
 		}
 
-       	public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
+       	public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int height)
 		{
 			ml = new Rectangle(left, top, width, height);
 
@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+	    void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
 		{
 			bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
 			
@@ -423,7 +423,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-	    private void PaintItems(Graphics g, JNSDL textRenderer, JNSDF scheme, Font font, Color foreColor, Rectangle clip)
+	    private void PaintItems(Graphics g, RibbonTextRenderer textRenderer, JNSDF scheme, Font font, Color foreColor, Rectangle clip)
 		{
 			for (int i = 0; i < CommandLayoutItems.Count; i++)
 			{
@@ -467,7 +467,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if(VisualStyle == VisualStyle.Office2010)
 			{

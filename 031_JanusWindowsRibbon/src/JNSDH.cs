@@ -145,7 +145,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             CommandLayoutItems = new List<LayoutItem>();
              
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
             base.AssignItemWidth(Width);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int height)
         {
             ml = new Rectangle(left, top, width, height);
             int x = ml.Left;
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        public void AutoSizeItems(Graphics g, JNSDL textRenderer, bool reduceHeight, Font font)
+        public void AutoSizeItems(Graphics g, RibbonTextRenderer textRenderer, bool reduceHeight, Font font)
         {
             if (((CommandBox)Command).AllowAutoSizeItems)
             {
@@ -580,7 +580,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useGDI = Ribbon.UseCompatibleTextRendering;
             foreach (LayoutItem item in CommandLayoutItems)
@@ -663,7 +663,7 @@ namespace Janus.Windows.Ribbon
             }
         }
         
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Ribbon.IsInDesignMode)
             {

@@ -486,7 +486,7 @@ namespace Janus.Windows.Ribbon
             return Size.Empty;
         }
 
-        protected int CalculateItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        protected int CalculateItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.gallery.ItemsWidth > 0)
             {
@@ -539,7 +539,7 @@ namespace Janus.Windows.Ribbon
             return maxWidth;
         }
 
-        protected int CalculateItemHeight(Graphics g, JNSDL textRenderer, Font font)
+        protected int CalculateItemHeight(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.gallery.ItemsHeight > 0)
             {
@@ -590,7 +590,7 @@ namespace Janus.Windows.Ribbon
 
         #region | Layout |
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int height)
         {
             if (this.scrollPosition < 0)
             {
@@ -610,7 +610,7 @@ namespace Janus.Windows.Ribbon
 
         #region | Compute item widths |
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             this.items = new List<LayoutItem>();
             foreach (GalleryItem galleryItem in this.gallery.GalleryItems)
@@ -801,7 +801,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void LayoutItems(Graphics g, JNSDL textRenderer, Font font, int left, int top)
+        private void LayoutItems(Graphics g, RibbonTextRenderer textRenderer, Font font, int left, int top)
         {
             int y = top;
             int x = left;
@@ -1142,7 +1142,7 @@ namespace Janus.Windows.Ribbon
 
         #region | Paint |
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             ContentAlignment verticalAlignment = this.gallery.ItemsTextAlignment;
             if (verticalAlignment == ContentAlignment.BottomLeft || verticalAlignment == ContentAlignment.BottomCenter || verticalAlignment == ContentAlignment.BottomRight)

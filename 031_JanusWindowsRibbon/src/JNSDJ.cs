@@ -356,7 +356,7 @@ namespace Janus.Windows.Ribbon
 			return TypeDescriptor.GetConverter(typeof(Keys)).ConvertToString((Keys)shortcut);
 		}
 
-		public static int countChars(Graphics g, JNSDL ribbonLayoutAlgorithm, string displayText, RibbonForegroundStyle foregroundStyle,
+		public static int countChars(Graphics g, RibbonTextRenderer ribbonLayoutAlgorithm, string displayText, RibbonForegroundStyle foregroundStyle,
 			Font font, int width, int marginRight)
 		{
 			string[] split = displayText.Split();
@@ -972,7 +972,7 @@ namespace Janus.Windows.Ribbon
 			return result;
 		}
 
-		public static Rectangle CalculateBaseLineRectangle(Graphics g, JNSDL ribbonLayoutAlgorithm,
+		public static Rectangle CalculateBaseLineRectangle(Graphics g, RibbonTextRenderer ribbonLayoutAlgorithm,
 			string text, Rectangle rect, Font font, int width, bool drawGlow)
 		{
 			if (text.Length == 0)
@@ -1151,7 +1151,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		public static int CalculateImageLeft(Graphics g, Size imageSize, ref Rectangle rect, int marginRight, HorizontalAlignment previewAlign,
-			string displayText, JNSDL ribbonLayoutAlgorithm, Font font, RibbonForegroundStyle foregroundStyle)
+			string displayText, RibbonTextRenderer ribbonLayoutAlgorithm, Font font, RibbonForegroundStyle foregroundStyle)
 		{
 			int left = 0;
 			StringAlignment alignStyle = ribbonLayoutAlgorithm.Alignment;

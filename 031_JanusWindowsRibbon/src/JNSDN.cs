@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
 			return 2;
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			if (text.Length > 0)
 			{
@@ -84,7 +84,7 @@ namespace Janus.Windows.Ribbon
 			Width = 4;
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			ml = new Rectangle(left, top, width, itemHeight);
 
@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
 			mm = new Rectangle(left + 10, top, width - 10, itemHeight);
 		}
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			Pen pen = new Pen(colorScheme.r);
 			if (text.Length > 0)

@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.BuildItems();
             }
-            JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             Font font = this.ribbon.Font;
             int total = 0;
             foreach (JNSAT item in this.items)
@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
 
         public void Paint(Graphics g, Rectangle clipRectangle)
         {
-            JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             foreach (JNSAT item in this.items)
             {
                 if (item.ml.IntersectsWith(clipRectangle))
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The key tips of every group of the content.
-        internal void AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        internal void AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             foreach (JNSAT item in this.items)
             {

@@ -700,7 +700,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            JNSDL format = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer format = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             int totalWidth = 0;
             RibbonContextualTab contextualTab = null;
             int contextualSpacing = 0;
@@ -964,7 +964,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
             }
-            JNSDL format = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
+            RibbonTextRenderer format = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             format.Alignment = StringAlignment.Near;
             format.LineAlignment = StringAlignment.Center;
             if (!this.IsGlassMode)

@@ -52,7 +52,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="g">The g.</param>
         /// <param name="textRenderer">The text renderer.</param>
         /// <param name="font">The font.</param>
-        public override void CalculateFullItemWidth(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font)
+        public override void CalculateFullItemWidth(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font)
 		{
 			if (command != null) {
                 // This column is reserved whatever the drop-down style, so every large button
@@ -102,7 +102,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="top">The top.</param>
         /// <param name="width">The width.</param>
         /// <param name="itemHeight">Height of the item.</param>
-        public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
             Size imageSize = command.LargeImageSize;
 			int iconWidth = imageSize.Width + 12;
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The base font.</param>
         /// <param name="foreColor">The fore color.</param>
         /// <param name="clipRect">The clip rectangle.</param>
-        public override void Paint(System.Drawing.Graphics g, JNSDL textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
+        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
 		{
 			// A background is drawn only while the item is hot or selected. A disabled command
 			// gets the disabled background instead.
@@ -201,7 +201,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font.</param>
         /// <param name="keyTip">The key tip.</param>
         /// <returns></returns>
-        public override Point GetKeyTipLocation(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, string keyTip)
+        public override Point GetKeyTipLocation(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, string keyTip)
         {
             // The badge sits 22 pixels right of the item's left edge and 22 pixels above its
             // bottom.

@@ -162,14 +162,14 @@ namespace Janus.Windows.Ribbon
 			get { return false; }
 		}
 
-		public virtual void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public virtual void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			string text = this.Text;
 			int textWidth = string.IsNullOrEmpty(text) ? 0 : (int)g.MeasureString(text, font).Width + 1;
 			this.width = textWidth + this.PopupItemMargin.Horizontal * 2;
 		}
 
-		public virtual void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public virtual void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			this.ml = new Rectangle(left, top, width, itemHeight);
 		}
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// A key tip sits centred under the item.
-		public virtual Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		public virtual Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
 		{
 			return new Point(this.ml.X + this.ml.Width / 2, this.ml.Bottom);
 		}

@@ -6,7 +6,7 @@
  * an item's click time cleared when it stops being hot; built items keep no click time. The
  * backstage tab item (JNSAC): a flag q set to whether it has a command, which built items lack.
  * JNSDJ.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
- * renderer (JNSDL) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
+ * renderer (RibbonTextRenderer) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
  * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
  * 030's popup menu window (JNSO.cs): in design mode the gallery command placed after its items

@@ -117,7 +117,7 @@ namespace Janus.Windows.Ribbon
             List<JNSCO> keyTips = new List<JNSCO>();
             using (Graphics g = CreateGraphics())
             {
-                JNSDL textRenderer = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 if (bgo != null && bdy != null && bdy.KeyTip.Length > 0)
                 {
                     AddKeyTip(g, textRenderer, keyTips, bdy.KeyTip, bdy, bgo, true);
@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
             {
                 using (Graphics g = CreateGraphics())
                 {
-                    bel.AddKeyTips(g, new JNSDL(!UseCompatibleTextRendering), Font, keyTips, true);
+                    bel.AddKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering), Font, keyTips, true);
                 }
             }
             bfi = keyTips;
@@ -170,11 +170,11 @@ namespace Janus.Windows.Ribbon
             }
             using (Graphics g = ChildMenu.CreateGraphics())
             {
-                bfi = ChildMenu.GetKeyTips(g, new JNSDL(!UseCompatibleTextRendering));
+                bfi = ChildMenu.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
             }
         }
 
-        private void AddKeyTip(Graphics g, JNSDL textRenderer, IList<JNSCO> keyTips, string text, object command, LayoutItem item, bool enabled)
+        private void AddKeyTip(Graphics g, RibbonTextRenderer textRenderer, IList<JNSCO> keyTips, string text, object command, LayoutItem item, bool enabled)
         {
             JNSDD tip = new JNSDD(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
             tip.CenterText = true;
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
                     // The backstage item opened the backstage: its commands' tips show next.
                     using (Graphics g = backstageControl.CreateGraphics())
                     {
-                        bfi = backstageControl.GetKeyTips(g, new JNSDL(!UseCompatibleTextRendering));
+                        bfi = backstageControl.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
                     }
                 }
                 else

@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="g">The <see cref="System.Drawing.Graphics"/> associated with the ribbon.</param>
 		/// <param name="textRenderer">The <see cref="Janus.Windows.Ribbon.TextRenderer"/> used to draw the item caption.</param>
 		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			this.textstartwidth = (int)textRenderer.MeasureText(g, "++", null, font, 0, 0).Width - 1;
 			if (this.textstartwidth < 12)
@@ -98,7 +98,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="top">The top coordinates of the item.</param>
 		/// <param name="width">The width of the item.</param>
 		/// <param name="itemHeight">The height of the item.</param>
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int top2 = top + ((ICommandHost)this.ribbon).LargeImageSize.Height + 4;
 			this.displayRectangle = new Rectangle(left, top2, width, this.ribbon.Font.Height * 2 + 2);
@@ -115,7 +115,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> used to display the item.</param>
 		/// <param name="foreColor">The foreground color of the text displayed by the item.</param>
 		/// <param name="clipRectangle">The <see cref="System.Drawing.Rectangle"/> of the item's displayed contents.</param>
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.Pushed)
 				VisualStyleHelper.FillPushedItem(g, innerRectangle, colorScheme, true);

@@ -674,7 +674,7 @@ namespace Janus.Windows.Ribbon
             if (this.needLayout)
             {
                 Graphics g = CreateGraphics();
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
                 drawKit = null;
@@ -769,7 +769,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void PerformLayout(Graphics g, JNSDL kit, bool raisePerformLayout)
+        internal void PerformLayout(Graphics g, RibbonTextRenderer kit, bool raisePerformLayout)
         {
             this.needLayout = false;
             int leftWidth = this.leftBarManager.CalculateLayoutWidth(g, kit, Font);
@@ -1614,7 +1614,7 @@ namespace Janus.Windows.Ribbon
 
         private void Paint(Graphics g, Rectangle clientRectangle)
         {
-            JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+            RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
             if (this.needLayout)
                 PerformLayout(g, drawKit, true);
 
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
             }
@@ -1697,7 +1697,7 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
             }
@@ -1718,7 +1718,7 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
             }

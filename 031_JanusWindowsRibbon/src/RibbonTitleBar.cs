@@ -549,7 +549,7 @@ namespace Janus.Windows.Ribbon
                 ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
             }
         }
-        public void ComputeLayout(Graphics g, JNSDL textRenderer)
+        public void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer)
         {
             if (this.contextualTabsDirty)
             {
@@ -1026,12 +1026,12 @@ namespace Janus.Windows.Ribbon
                 {
                     compatibleText = false;
                 }
-                JNSDL textRenderer = new JNSDL(compatibleText);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(compatibleText);
                 textRenderer.NoPadding = true;
                 this.PaintContextualTabs(g, textRenderer);
             }
         }
-        private void PaintContextualTabs(Graphics g, JNSDL textRenderer)
+        private void PaintContextualTabs(Graphics g, RibbonTextRenderer textRenderer)
         {
             if (this.contextualTabs != null)
             {
@@ -1085,7 +1085,7 @@ namespace Janus.Windows.Ribbon
                 {
                     compatibleText = false;
                 }
-                JNSDL textRenderer = new JNSDL(compatibleText);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(compatibleText);
                 textRenderer.NoPadding = true;
                 if (this.layoutDirty)
                 {

@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
             mustInitializeLayoutItems_ = false;
         }
 
-        internal int CalculateLayoutWidth(Graphics g, JNSDL textRenderer, Font font)
+        internal int CalculateLayoutWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (mustInitializeLayoutItems_)
             {
@@ -210,7 +210,7 @@ namespace Janus.Windows.Ribbon
             return count;
         }
 
-        internal void ComputeLayout(Graphics g, JNSDL textRenderer, Rectangle bounds)
+        internal void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, Rectangle bounds)
         {
             panelBounds_ = bounds;
             int x = bounds.X;
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void Draw(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        internal void Draw(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
                                   Font font, Rectangle clipBounds)
         {
             if (panelBounds_.Width <= 0 || panelBounds_.Height <= 0)

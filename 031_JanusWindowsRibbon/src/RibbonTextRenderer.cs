@@ -13,7 +13,7 @@ using Janus.Windows.Common;
 namespace Janus.Windows.Ribbon
 {
 
-    internal class JNSDL
+    internal class RibbonTextRenderer
 	{
 		internal bool useTextRenderer;
 		/// <summary>
@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
 		private StringFormat stringFormat;
 		private TextFormatFlags textFormatFlags;
 
-		internal JNSDL(bool useTextRenderer)
+		internal RibbonTextRenderer(bool useTextRenderer)
 		{
 			this.useTextRenderer = useTextRenderer;
 			alignment = StringAlignment.Center;
