@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
+        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
         {
             if (this.IsCollapsed)
             {

@@ -107,7 +107,7 @@ namespace Janus.Windows.Ribbon
             // edges.
             return new Point(this.ml.X + 22, this.ml.Bottom - 22);
         }
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // A highlight is drawn only when the row is hot or selected, with a separate style for
             // disabled commands.

@@ -268,7 +268,7 @@ namespace Janus.Windows.Ribbon {
             }
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect) {
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect) {
             // Returns without drawing when the item is not attached to a command and its owner.
             if ((this.Button == null) || (base.Owner == null)) {
                 return;

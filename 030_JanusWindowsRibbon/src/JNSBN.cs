@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             if ((_drawImageArea))
             {
@@ -231,7 +231,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawArrow(Graphics g, JNSDF h)
+        private void DrawArrow(Graphics g, RibbonColors h)
         {
             if ((_arrowHot))
             {

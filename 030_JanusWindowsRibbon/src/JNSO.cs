@@ -109,7 +109,7 @@ namespace Janus.Windows.Ribbon
         protected int currentRowsHeight;
         private List<CommandBase> mdiCommands;
         internal bool mousePassedInsideMenu;
-        public JNSDF parentMenuColorScheme;
+        public RibbonColors parentMenuColorScheme;
         internal MenuShadowWindow shadow;
         internal bool designInMenu;
         private JNSBN newItemButton;
@@ -3365,7 +3365,7 @@ namespace Janus.Windows.Ribbon
         }
 
         private void DrawImageMargin(Graphics g, Rectangle messageSquare,
-                                     JNSDF colors)
+                                     RibbonColors colors)
         {
             using (Brush brush2 = new SolidBrush(colors.ImageAreaBackground))
             {
@@ -3807,7 +3807,7 @@ namespace Janus.Windows.Ribbon
             get { return parentMenu.Font; }
         }
 
-        JNSDF ICommandHost.ColorScheme
+        RibbonColors ICommandHost.ColorScheme
         {
             get
             {

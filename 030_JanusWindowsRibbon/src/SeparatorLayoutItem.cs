@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <exclude/>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             // Centres the two-pixel pair, e.g. X=10, Width=8 gives x=13, so the lines fall at 13
             // and 14.

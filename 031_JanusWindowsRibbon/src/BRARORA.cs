@@ -218,7 +218,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="BRARORA"/>.
         /// </summary>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRectangle)
         {
             this.Control.BringToFront();

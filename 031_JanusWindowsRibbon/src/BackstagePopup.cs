@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
 
 		Font ICommandHost.Font => parentHost.Font;
 
-		JNSDF ICommandHost.ColorScheme => parentHost.ColorScheme;
+		RibbonColors ICommandHost.ColorScheme => parentHost.ColorScheme;
 
 		System.Windows.Forms.ImageList ICommandHost.GetImageList(CommandBase command)
 		{

@@ -66,13 +66,13 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// Draws the hot or pressed background of the area; the parent draws the glyph over it.
-		public virtual void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public virtual void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.mn && !this.ml.IsEmpty && (this.Hot || this.Pushed))
 				this.DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, this.Hot, false, this.Pushed);
 		}
 
-		internal virtual void DrawButtonBackground(Graphics g, Rectangle rect, JNSDF colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+		internal virtual void DrawButtonBackground(Graphics g, Rectangle rect, RibbonColors colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
 		{
 			if (hot || selected || pushed)
 				JNSBY.a(g, rect, colorScheme, hot || pushed, selected || pushed);

@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
         Size SmallImageSize { get; }
         Size LargeImageSize { get; }
         Font Font { get; }
-        JNSDF ColorScheme { get; }
+        RibbonColors ColorScheme { get; }
         VisualStyle VisualStyle { get; }
         LayoutItem FocusItem { get; set; }
         LayoutItem MouseDownItem { get; set; }

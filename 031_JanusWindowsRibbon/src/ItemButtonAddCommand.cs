@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> used to display the item.</param>
 		/// <param name="foreColor">The foreground color of the text displayed by the item.</param>
 		/// <param name="clipRectangle">The <see cref="System.Drawing.Rectangle"/> of the item's displayed contents.</param>
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.Pushed)
 				VisualStyleHelper.FillPushedItem(g, innerRectangle, colorScheme, true);

@@ -174,7 +174,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             this.PaintBackground(g, colorScheme, this.ml);
             foreColor = Color.Black;
@@ -287,7 +287,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintBackground(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        private void PaintBackground(Graphics g, RibbonColors colorScheme, Rectangle bounds)
         {
             Color color = Color.Empty;
             Color color2 = Color.Empty;

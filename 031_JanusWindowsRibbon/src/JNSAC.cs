@@ -254,7 +254,7 @@ namespace Janus.Windows.Ribbon
             g.SmoothingMode = smoothingMode;
         }
 
-        internal override void DrawButtonBackground(System.Drawing.Graphics g, System.Drawing.Rectangle rect, Janus.Windows.Ribbon.JNSDF colorScheme, Janus.Windows.Ribbon.CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+        internal override void DrawButtonBackground(System.Drawing.Graphics g, System.Drawing.Rectangle rect, Janus.Windows.Ribbon.RibbonColors colorScheme, Janus.Windows.Ribbon.CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
         {
             System.Drawing.Color color = System.Drawing.Color.FromArgb(252, 161, 10);
             if (this.backstageMenu != null)
@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(System.Drawing.Graphics g, Janus.Windows.Ribbon.RibbonTextRenderer textRenderer, Janus.Windows.Ribbon.JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
+        public override void Paint(System.Drawing.Graphics g, Janus.Windows.Ribbon.RibbonTextRenderer textRenderer, Janus.Windows.Ribbon.RibbonColors colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
         {
             if (base.Command != null)
             {

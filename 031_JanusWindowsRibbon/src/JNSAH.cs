@@ -376,13 +376,13 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// When overridden in a derived class, gets the associated <see cref="JNSDF"/> instance.
+        /// When overridden in a derived class, gets the associated <see cref="RibbonColors"/> instance.
         /// </summary>
         /// <value>The color scheme used to paint the non-client area.</value>
         /// <remarks>
         /// The base implementation returns <b>null</b>.
         /// </remarks>
-        public virtual JNSDF ColorScheme
+        public virtual RibbonColors ColorScheme
         {
             get { return null; }
         }

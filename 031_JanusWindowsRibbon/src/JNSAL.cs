@@ -313,7 +313,7 @@ namespace Janus.Windows.Ribbon
             base.Invalidate();
         }
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer,
-            JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+            RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             if (Selected)
             {
@@ -427,7 +427,7 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
         #region private methods
-        private void DrawSelectedTabBack2007(Graphics g, JNSDF colorScheme)
+        private void DrawSelectedTabBack2007(Graphics g, RibbonColors colorScheme)
         {
             SmoothingMode oldMode = g.SmoothingMode;
 
@@ -578,7 +578,7 @@ namespace Janus.Windows.Ribbon
             g.SmoothingMode = oldMode;
         }
 
-        private void DrawActiveTabBack(Graphics graphics, JNSDF colorScheme)
+        private void DrawActiveTabBack(Graphics graphics, RibbonColors colorScheme)
         {
             SmoothingMode oldMode = graphics.SmoothingMode;
             Rectangle rect = ml;
@@ -683,7 +683,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawSelectedTabBack(Graphics g, JNSDF colorScheme)
+        private void DrawSelectedTabBack(Graphics g, RibbonColors colorScheme)
         {
             SmoothingMode oldMode = g.SmoothingMode;
             Rectangle rect = ml;
@@ -809,7 +809,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
         }
 
-        private void DrawHotTabBack2010(Graphics g, Rectangle rect, JNSDF colorScheme)
+        private void DrawHotTabBack2010(Graphics g, Rectangle rect, RibbonColors colorScheme)
         {
             Rectangle r = rect;
             r.Inflate(-2, -2);

@@ -73,7 +73,7 @@ namespace Janus.Windows.Ribbon
 			ml = new Rectangle(left, top, width, itemHeight);
 			ComputeImageAndTextBounds();
 		}
-		private void PaintNormalTab(Graphics g, JNSDF h)
+		private void PaintNormalTab(Graphics g, RibbonColors h)
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			Rectangle tabBounds = ml;
@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = smoothingMode;
 		}
-		private void PaintSelectedTab(Graphics g, JNSDF h)
+		private void PaintSelectedTab(Graphics g, RibbonColors h)
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			Rectangle tabBounds = ml;
@@ -307,7 +307,7 @@ namespace Janus.Windows.Ribbon
 			region.Dispose();
 			g.SmoothingMode = smoothingMode;
 		}
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			if (Selected || Ribbon.q())
 			{

@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
 			{

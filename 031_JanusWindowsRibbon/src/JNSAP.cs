@@ -44,7 +44,7 @@ namespace Janus.Windows.Ribbon
 			arrowBounds = new Rectangle(ml.Right - arrowWidth - 1, ml.Top, arrowWidth, ml.Height);
 			dropDownBounds = new Rectangle(ml.Right - arrowWidth - 1, mm.Y, arrowWidth + 1, mm.Height);
 		}
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (base.Pushed)
 			{

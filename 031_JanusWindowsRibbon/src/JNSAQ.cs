@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Paint ·
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             // Drawing background.
             bool isHot = this.Hot || this.Active;

@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
             JNSBY.e(g, this.ml, colorScheme, true);

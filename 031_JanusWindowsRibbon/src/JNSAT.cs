@@ -822,7 +822,7 @@ namespace Janus.Windows.Ribbon
 
         #region Paint methods
 
-        private void DrawOffice2003NonVerticalHotTrackedRectangle(Graphics graphics, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor)
+        private void DrawOffice2003NonVerticalHotTrackedRectangle(Graphics graphics, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor)
         {
             Rectangle rectangle = titleRectangle;
             rectangle.Y -= 1;
@@ -847,7 +847,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawOffice2003NonVerticalGroupTextarea(Graphics graphics, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor)
+        private void DrawOffice2003NonVerticalGroupTextarea(Graphics graphics, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor)
         {
             Rectangle bgBounds = titleRectangle;
             bgBounds.Y -= 1;
@@ -908,7 +908,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawOffice2003SubTabNormal(Graphics graphics, JNSDF colorScheme)
+        private void DrawOffice2003SubTabNormal(Graphics graphics, RibbonColors colorScheme)
         {
             Rectangle rectangle = ml;
             rectangle.Inflate(-2, -2);
@@ -929,7 +929,7 @@ namespace Janus.Windows.Ribbon
             brush2.Dispose();
         }
 
-        private void DrawOffice2003SubTab(Graphics graphics, JNSDF colorScheme)
+        private void DrawOffice2003SubTab(Graphics graphics, RibbonColors colorScheme)
         {
             Rectangle r = ml;
             r.Height += 1;
@@ -961,7 +961,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawOffice2003HotTrackedRectangle(Graphics graphics, JNSDF colorScheme)
+        private void DrawOffice2003HotTrackedRectangle(Graphics graphics, RibbonColors colorScheme)
         {
             Rectangle bgBounds = ml;
             bgBounds.Inflate(-1, -2);
@@ -1010,7 +1010,7 @@ namespace Janus.Windows.Ribbon
             BgBottomBrush.Dispose();
         }
 
-        private void DrawOffice2003PressedGroup(Graphics graphics, JNSDF colorScheme)
+        private void DrawOffice2003PressedGroup(Graphics graphics, RibbonColors colorScheme)
         {
             Rectangle r = ml;
             r.Width -= 3;
@@ -1031,7 +1031,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
         }
 
-        private void DrawOffice2003HotTrackedGroupBorder(Graphics g, JNSDF colorScheme)
+        private void DrawOffice2003HotTrackedGroupBorder(Graphics g, RibbonColors colorScheme)
         {
             DrawOffice2003HotTrackedRectangle(g, colorScheme);
 
@@ -1109,7 +1109,7 @@ namespace Janus.Windows.Ribbon
             pen1.Dispose();
         }
 
-        public void DrawOffice2003NonVerticalNormalGroup(Graphics graphics, JNSDF colorScheme)
+        public void DrawOffice2003NonVerticalNormalGroup(Graphics graphics, RibbonColors colorScheme)
         {
             Rectangle inflatedRectangle;
             SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
@@ -1208,7 +1208,7 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Paint for Normal 2003
-        internal void PaintOffice2003Normal(Graphics g, JNSDF colorScheme)
+        internal void PaintOffice2003Normal(Graphics g, RibbonColors colorScheme)
         {
             if (Hot)
             {
@@ -1268,7 +1268,7 @@ namespace Janus.Windows.Ribbon
 
         #region Paint for Hot Track 2003
 
-        private void DrawOffice2003HotTrackGroup(Graphics g, JNSDF colorScheme)
+        private void DrawOffice2003HotTrackGroup(Graphics g, RibbonColors colorScheme)
         {
             DrawOffice2003SubTab(g, colorScheme);
 
@@ -1324,7 +1324,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
         }
 
-        private void DrawGroupShadow(Graphics g, JNSDF colorScheme)
+        private void DrawGroupShadow(Graphics g, RibbonColors colorScheme)
         {
             if (PopupOpened)
             {
@@ -1374,7 +1374,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
         }
 
-        private void DrawOffice2003NonVerticalGroup(Graphics g, JNSDF colorScheme)
+        private void DrawOffice2003NonVerticalGroup(Graphics g, RibbonColors colorScheme)
         {
             if (Hot || this.hotTrackOpacity != 255)
             {
@@ -1450,7 +1450,7 @@ namespace Janus.Windows.Ribbon
 
         #region HOT TRACKING
 
-        private void DrawSubImageBox(Graphics g, JNSDF colorScheme)
+        private void DrawSubImageBox(Graphics g, RibbonColors colorScheme)
         {
             Rectangle r1 = pictureRectangle;
             GraphicsPath path = new GraphicsPath();
@@ -1491,7 +1491,7 @@ namespace Janus.Windows.Ribbon
             path.Dispose();
         }
 
-        private void DrawHotTrackedVerticalImage(Graphics g, JNSDF colorScheme)
+        private void DrawHotTrackedVerticalImage(Graphics g, RibbonColors colorScheme)
         {
             Rectangle r = pictureRectangle;
             r.Width -= 1;
@@ -1533,7 +1533,7 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        private void InternalPaintOffice2010(Graphics graphics, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle r)
+        private void InternalPaintOffice2010(Graphics graphics, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle r)
         {
             if (vertical)
             {
@@ -1580,7 +1580,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
 
             if (Owner.VisualStyle == VisualStyle.Office2010)

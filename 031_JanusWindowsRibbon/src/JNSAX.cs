@@ -26,7 +26,7 @@ namespace Janus.Windows.Ribbon
             ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             JNSBY.e(g, ml, colorScheme, true);
             textRenderer.Alignment = StringAlignment.Center;

@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object to paint with</param>
         /// <param name="clipRectangle">The clipping rectangle.</param>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Hot || Active)
             {

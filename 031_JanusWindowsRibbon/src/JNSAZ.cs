@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			// Text is drawn only when mw is set, inside mm; the Large style swaps the two
 			// alignments used for other sizes and moves the text down 2 pixels.

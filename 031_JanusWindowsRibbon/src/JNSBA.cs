@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
             ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             bool isHot = (Hot || Active);
             bool isPushed = Pushed;
@@ -84,7 +84,7 @@ namespace Janus.Windows.Ribbon
                 JNSDJ.CommandButtonDrawImage(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
             }
         }
-        private void DrawRectangle(Graphics g, JNSDF colorScheme)
+        private void DrawRectangle(Graphics g, RibbonColors colorScheme)
         {
             Rectangle rectangle = ml;
             rectangle.Inflate(-1, -1);

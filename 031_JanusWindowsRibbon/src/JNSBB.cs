@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object to paint with</param>
         /// <param name="clipRectangle">The clipping rectangle.</param>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Hot || Selected)
             {
@@ -279,7 +279,7 @@ namespace Janus.Windows.Ribbon
         }
         
         
-        internal void DrawCheckBoxText(Graphics g, Rectangle rectangle, JNSDF c, bool smallImageSize, Color foreColor)
+        internal void DrawCheckBoxText(Graphics g, Rectangle rectangle, RibbonColors c, bool smallImageSize, Color foreColor)
         {
             SmoothingMode prevSmooth = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -318,7 +318,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawButtonBackground(Graphics g, JNSDF c, bool hot, bool selected, bool pushed)
+        internal void DrawButtonBackground(Graphics g, RibbonColors c, bool hot, bool selected, bool pushed)
         {
             Rectangle ddBounds = DropDownBounds;
             Rectangle clientBounds = this.ml;
@@ -405,7 +405,7 @@ namespace Janus.Windows.Ribbon
             }
         }
         
-        internal override void DrawButtonBackground(Graphics g, Rectangle rect, JNSDF colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+        internal override void DrawButtonBackground(Graphics g, Rectangle rect, RibbonColors colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
         {
             if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
             {

@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
             this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Hot || Active)
             {

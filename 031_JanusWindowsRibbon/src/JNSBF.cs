@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font.</param>
         /// <param name="foreColor">Color of the fore.</param>
         /// <param name="clipRectangle">The clip rectangle.</param>
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			// A quick access item is a small button (CalculateFullItemWidth: small image + 6).
 			{
@@ -251,7 +251,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The g.</param>
         /// <param name="colorScheme">The color scheme.</param>
-		private void DrawArrow(Graphics g, JNSDF colorScheme)
+		private void DrawArrow(Graphics g, RibbonColors colorScheme)
 		{
 			Brush borderBrush = new LinearGradientBrush(ml, colorScheme.m_ToolbarButtonArrowColor, colorScheme.m_ToolbarButtonArrowColor2, LinearGradientMode.Vertical);
 

@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
 
 		}
 
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{			
 			StringAlignment align = textRenderer.Alignment;
 			switch (this.Command.TextAlignment)

@@ -279,7 +279,7 @@ namespace Janus.Windows.Ribbon
         }
         #region Office2010MenuPanel.
 
-        private void DrawOuterBorder(Graphics g, JNSDF profile, Rectangle rect)
+        private void DrawOuterBorder(Graphics g, RibbonColors profile, Rectangle rect)
         {
             Rectangle rect3 = rect;
             System.Drawing.Brush brush6 = new SolidBrush(profile.MenuPanelBackColor3);
@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
             #endregion
         }
 
-        private void OnPaintByOffice2010(Graphics g, JNSDF profile)
+        private void OnPaintByOffice2010(Graphics g, RibbonColors profile)
         {
 #region Outer Border
             // Left top - Top line - Right top

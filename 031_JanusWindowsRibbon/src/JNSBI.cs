@@ -388,7 +388,7 @@ namespace Janus.Windows.Ribbon
 
         #region Event bubbling (Paint, MouseDown, MouseUp).
 
-        public virtual void OnPaint(Graphics g, JNSDF colorScheme, Rectangle clipRectangle)
+        public virtual void OnPaint(Graphics g, RibbonColors colorScheme, Rectangle clipRectangle)
         {
             if (this.bounds.Width <= 0 || this.bounds.Height <= 0)
             {
@@ -581,7 +581,7 @@ namespace Janus.Windows.Ribbon
             return this.ribbon.PointToScreen(clientPt);
         }
         #endregion
-        private void DrawBorder(Graphics g, JNSDF profile, Rectangle rect)
+        private void DrawBorder(Graphics g, RibbonColors profile, Rectangle rect)
         {
             using (Pen shadowPen = new Pen(profile.tab2010QuickAccessBorbder))
             {
@@ -598,7 +598,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Office 2010 OnPaint.
-        private void OnPaintByOffice2010(Graphics g, JNSDF profile)
+        private void OnPaintByOffice2010(Graphics g, RibbonColors profile)
         {
 #region OuterBorder
             // Left top - Top line - Right top

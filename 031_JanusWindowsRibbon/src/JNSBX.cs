@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
 
 		#region OnPaint
 
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (this.mo)
 			{

@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
 			pen.Dispose();
 		}
 
-		internal static void a(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 
-		internal static void a(Graphics graphics, Rectangle bounds, int alpha, JNSDF colors)
+		internal static void a(Graphics graphics, Rectangle bounds, int alpha, RibbonColors colors)
 		{
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void b(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void b(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -742,7 +742,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal static void a(Graphics graphics, Rectangle bounds, JNSDF colors, bool simple)
+		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool simple)
 		{
 			if (colors.a() == VisualStyle.Office2010)
 			{
@@ -862,7 +862,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void c(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			int alpha = 120;
 			Rectangle rectangle = Rectangle.Inflate(bounds, -1, -1);
@@ -900,7 +900,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void b(Graphics graphics, Rectangle bounds, JNSDF colors, bool simple)
+		internal static void b(Graphics graphics, Rectangle bounds, RibbonColors colors, bool simple)
 		{
 			if (colors.a() == VisualStyle.Office2010)
 			{
@@ -987,7 +987,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void c(Graphics graphics, Rectangle bounds, JNSDF colors, bool simple)
+		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors, bool simple)
 		{
 			if (colors.a() == VisualStyle.Office2010)
 			{
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void d(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			Rectangle rectangle = Rectangle.Inflate(bounds, -1, -1);
 			rectangle.Y--;
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = sm;
 		}
 
-		internal static void e(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void e(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			Rectangle rectangle = Rectangle.Inflate(bounds, -1, -1);
 			rectangle.Y--;
@@ -1163,7 +1163,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = sm;
 		}
 
-		internal static void d(Graphics graphics, Rectangle bounds, JNSDF colors, bool simple)
+		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors, bool simple)
 		{
 			if (colors.a() == VisualStyle.Office2010)
 			{
@@ -1267,7 +1267,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void a(Graphics graphics, Rectangle bounds, JNSDF colors, bool hot, bool selected)
+		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool hot, bool selected)
 		{
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			graphics.SmoothingMode = SmoothingMode.None;
@@ -1321,7 +1321,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void f(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void f(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			Rectangle rectangle = Rectangle.Inflate(bounds, -1, -1);
 			rectangle.Y--;
@@ -1396,7 +1396,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void a(Graphics graphics, Rectangle bounds, Rectangle buttonBounds, Rectangle dropDownBounds, JNSDF colors, bool dropDownActive, bool vertical)
+		internal static void a(Graphics graphics, Rectangle bounds, Rectangle buttonBounds, Rectangle dropDownBounds, RibbonColors colors, bool dropDownActive, bool vertical)
 		{
 			Rectangle rect = buttonBounds;
 			rect.Inflate(-1, -1);
@@ -1506,7 +1506,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void b(Graphics graphics, Rectangle bounds, Rectangle buttonBounds, Rectangle dropDownBounds, JNSDF colors, bool dropDownActive, bool vertical)
+		internal static void b(Graphics graphics, Rectangle bounds, Rectangle buttonBounds, Rectangle dropDownBounds, RibbonColors colors, bool dropDownActive, bool vertical)
 		{
 			Rectangle rect = !dropDownActive ? buttonBounds : dropDownBounds;
 			rect.Inflate(-1, -1);
@@ -1561,7 +1561,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void g(Graphics graphics, Rectangle bounds, JNSDF colors)
+		internal static void g(Graphics graphics, Rectangle bounds, RibbonColors colors)
 		{
 			Rectangle rectangle = Rectangle.Inflate(bounds, -1, -1);
 			rectangle.Y--;
@@ -1597,7 +1597,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = sm;
 		}
 
-		internal static void e(Graphics graphics, Rectangle bounds, JNSDF colors, bool simple)
+		internal static void e(Graphics graphics, Rectangle bounds, RibbonColors colors, bool simple)
 		{
 			if (colors.a() == VisualStyle.Office2010)
 			{
@@ -1697,7 +1697,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void f(Graphics graphics, Rectangle bounds, JNSDF colors, bool simple)
+		internal static void f(Graphics graphics, Rectangle bounds, RibbonColors colors, bool simple)
 		{
 			if (colors.a() == VisualStyle.Office2010)
 			{
@@ -1922,7 +1922,7 @@ namespace Janus.Windows.Ribbon
 			brush.Dispose();
 		}
 
-		internal static void b(Graphics graphics, Rectangle bounds, JNSDF colors, bool pressed, bool hot)
+		internal static void b(Graphics graphics, Rectangle bounds, RibbonColors colors, bool pressed, bool hot)
 		{
 			Rectangle rectangle = bounds;
 			rectangle.Inflate(-1, -1);
@@ -1968,7 +1968,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal static void c(Graphics graphics, Rectangle bounds, JNSDF colors, bool pressed, bool hot)
+		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors, bool pressed, bool hot)
 		{
 			Color outerTop;
 			Color outerMiddle;
@@ -2084,7 +2084,7 @@ namespace Janus.Windows.Ribbon
 			graphics.SmoothingMode = smoothingMode;
 		}
 
-		internal static void a(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
+		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Color color = colors.m;
 			bounds.Inflate(-1, -1);
@@ -2096,7 +2096,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		internal static void b(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
+		internal static void b(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			if (pressed)
 			{
@@ -2194,7 +2194,7 @@ namespace Janus.Windows.Ribbon
 			graphics.FillRectangle(brush2, rectangle);
 			brush2.Dispose();
 		}
-		internal static void c(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
+		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Color topColor = Color.Empty;
 			Color bottomColor = Color.Empty;
@@ -2224,7 +2224,7 @@ namespace Janus.Windows.Ribbon
 				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
 			}
 		}
-		internal static void d(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
+		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Color color = colors.aB;
 			Image image = JNSDJ.ObtainBitmap(JNSBM.h());
@@ -2233,7 +2233,7 @@ namespace Janus.Windows.Ribbon
 				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);
 			}
 		}
-		internal static void e(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
+		internal static void e(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Rectangle rectangle = bounds;
 			rectangle.Inflate(-1, -1);
@@ -2324,7 +2324,7 @@ namespace Janus.Windows.Ribbon
 			pen5.Dispose();
 			pen4.Dispose();
 		}
-		internal static void f(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
+		internal static void f(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			if (pressed)
 			{
@@ -2627,7 +2627,7 @@ namespace Janus.Windows.Ribbon
 			linearGradientBrush.Dispose();
 		}
 
-		internal static void a(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot, bool enabled)
+		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
 			Color color = colors.m;
 			Pen pen = new Pen(Color.FromArgb(160, color));
@@ -2640,7 +2640,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		internal static void b(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot, bool enabled)
+		internal static void b(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
 			if (pressed)
 			{
@@ -2717,7 +2717,7 @@ namespace Janus.Windows.Ribbon
 			rectangle.Height--;
 			graphics.FillRectangle(fillBrush, rectangle);
 		}
-		internal static void c(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot, bool enabled)
+		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
 			Color color = colors.m;
 			bounds.Inflate(-1, -1);
@@ -2729,7 +2729,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		internal static void d(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot, bool enabled)
+		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
 			if (pressed)
 			{

@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			base.Paint(g, textRenderer, colorScheme, font, foreColor, clipRect);
 			Rectangle rect = this.arrowGlyphBounds;
@@ -267,7 +267,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal override void DrawButtonBackground(Graphics g, Rectangle rect, JNSDF colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+		internal override void DrawButtonBackground(Graphics g, Rectangle rect, RibbonColors colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
 		{
 			if (this.Command().DropDownStyle == DropDownButtonStyle.SplitButton)
 			{
@@ -290,7 +290,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private void DrawSplitDropDownLargeButton(Graphics g, JNSDF colorScheme, bool hot, bool selected, bool pushed)
+		private void DrawSplitDropDownLargeButton(Graphics g, RibbonColors colorScheme, bool hot, bool selected, bool pushed)
 		{
 			Rectangle arrowRectangle = this.arrowBounds;
 			arrowRectangle.Inflate(-2, 0);
@@ -410,7 +410,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private void DrawOffice2010SplitButton(Graphics g, JNSDF colorScheme, bool hot, bool selected, bool pushed)
+		private void DrawOffice2010SplitButton(Graphics g, RibbonColors colorScheme, bool hot, bool selected, bool pushed)
 		{
 			Rectangle wholeRect = this.ml;
 			if (this.SizeStyle == CommandSizeStyle.Large)
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private void DrawSplitDropDownSmallButton(Graphics g, JNSDF colorScheme, bool hot, bool selected, bool pushed)
+		private void DrawSplitDropDownSmallButton(Graphics g, RibbonColors colorScheme, bool hot, bool selected, bool pushed)
 		{
 			Rectangle arrowRectangle = this.arrowBounds;
 			Rectangle rect = this.ml;

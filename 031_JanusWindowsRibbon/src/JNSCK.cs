@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon {
             }
         }
 
-        public void c(Graphics graphics, JNSDF colors) {
+        public void c(Graphics graphics, RibbonColors colors) {
             if (CurrentVisualStyle == VisualStyle.Office2010) {
                 PaintOffice2010(graphics, colors);
             } else {
@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon {
         /// </summary>
         /// <param name="graphics">A graphics object capable of painting over the ribbon</param>
         /// <param name="colors">Ribbon scheme to use</param>
-        private void PaintOffice2010(Graphics graphics, JNSDF colors) {
+        private void PaintOffice2010(Graphics graphics, RibbonColors colors) {
 
             if (Hot && mo) {
                 if (Pushed) {
@@ -267,7 +267,7 @@ namespace Janus.Windows.Ribbon {
         /// </summary>
         /// <param name="graphics">A graphics object capable of painting over the ribbon</param>
         /// <param name="colors">Ribbon scheme to use</param>
-        private void PaintDefault(Graphics graphics, JNSDF colors) {
+        private void PaintDefault(Graphics graphics, RibbonColors colors) {
 
             #region Hot and pushed
             if (this.Hot && mo) {

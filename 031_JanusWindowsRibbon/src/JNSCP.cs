@@ -119,7 +119,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="JNSCP"/>.
         /// </summary>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             Font textFont = font;
             bool setbold = false;
@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon
         // band over the contextual tabs themselves (JNSDR.PaintContextualTabGroups).
         private const int BandOffset = 0;
 
-        private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, JNSDF colorScheme)
+        private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, RibbonColors colorScheme)
         {
             if (this.Ribbon.IsCompositionEnabled)
                 themeColor = Color.FromArgb(254, themeColor);

@@ -172,7 +172,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="JNSCR"/>.
         /// </summary>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
                 // Dibuja el rectángulo de imagen.            

@@ -154,7 +154,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Paints the <see cref="JNSCT"/>.
         /// </summary>
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
             if (this.Control != null)
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="g">The graphics object.</param>
         /// <param name="rectangle">The target rectangle.</param>
         /// <param name="colorScheme">The theme color scheme.</param>
-        internal void DrawCheck(Graphics g, Rectangle rectangle, JNSDF colorScheme, bool imageDrawn, Color foreColor)
+        internal void DrawCheck(Graphics g, Rectangle rectangle, RibbonColors colorScheme, bool imageDrawn, Color foreColor)
         {
             // Draws the background.
             SmoothingMode oldMode = g.SmoothingMode;

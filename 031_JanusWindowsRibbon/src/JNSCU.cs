@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
             this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
             using (Pen pen = new Pen(colorScheme.r))

@@ -205,7 +205,7 @@ namespace Janus.Windows.Ribbon
                 backPath.AddLine(rec.Right - 1, rec.Y, firstPt.X, rec.Y);
                 return backPath;
         }
-        public override void OnPaint(Graphics g, JNSDF  colorScheme, Rectangle clipRectangle)
+        public override void OnPaint(Graphics g, RibbonColors  colorScheme, Rectangle clipRectangle)
         {//Draw all items that are visible in the current state of ribbon. The items should already have been positioned.
 
             if (bounds.Width <= 0 || bounds.Height <= 0)
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintSeparator(Graphics g, JNSDF  colorScheme, int x)
+        private void PaintSeparator(Graphics g, RibbonColors  colorScheme, int x)
         {
             SmoothingMode mode = g.SmoothingMode;
 
@@ -284,7 +284,7 @@ namespace Janus.Windows.Ribbon
             innerBr.Dispose();
         }
 
-        private void PaintTabHeaderBackground(Graphics g, JNSDF  colorScheme)
+        private void PaintTabHeaderBackground(Graphics g, RibbonColors  colorScheme)
         {
             bool active = Ribbon.v();
             if (_tabsBackRect.Width > 0 && _tabsBackRect.Height > 0)

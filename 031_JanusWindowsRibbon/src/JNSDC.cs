@@ -156,7 +156,7 @@ namespace Janus.Windows.Ribbon
                 _tabContent.OnMouseMove(e);
         }
 
-        private void PaintGlowBorder(Graphics g, Rectangle recPopup, JNSDF  colorScheme)
+        private void PaintGlowBorder(Graphics g, Rectangle recPopup, RibbonColors  colorScheme)
         {
             Rectangle rec = recPopup;
             rec.Inflate(-1, -1);
@@ -220,7 +220,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private static void PaintRibbonBorder(Graphics g, Rectangle rec, JNSDF  colorScheme)
+        private static void PaintRibbonBorder(Graphics g, Rectangle rec, RibbonColors  colorScheme)
         {
 
             Rectangle recInner = rec;
@@ -273,7 +273,7 @@ namespace Janus.Windows.Ribbon
             borderBrush.Dispose();
         }
 
-        private static void PaintPopupBackground(Graphics g, Rectangle rec, JNSDF  colorScheme)
+        private static void PaintPopupBackground(Graphics g, Rectangle rec, RibbonColors  colorScheme)
         {
                 if (rec.Width <= 0 || rec.Height <= 0)
                     return;

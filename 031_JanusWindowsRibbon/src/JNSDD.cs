@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
 		public Point ShowLocation = System.Drawing.Point.Empty;
 		private int initialDelay = 900;
 		private int autoPopDelay = 20000;
-		public JNSDF Colors;
+		public RibbonColors Colors;
 		internal System.Windows.Forms.Control OwnerControl;
 		private bool persistent;
 		private System.Windows.Forms.Timer removeFilterTimer;
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructors
 
-		internal JNSDD(System.Drawing.Font font, bool useCompatibleTextRendering, string text, VisualStyle visualStyle, JNSDF office2007Colors)
+		internal JNSDD(System.Drawing.Font font, bool useCompatibleTextRendering, string text, VisualStyle visualStyle, RibbonColors office2007Colors)
 		{
 			this.InitializeTimers();
 
@@ -93,8 +93,8 @@ namespace Janus.Windows.Ribbon
 			if (office2007Colors == null) 
 			{
 				this.Colors = visualStyle == VisualStyle.Office2010
-					? new JNSDF(Office2010SchemeInformation.GetSchemeColors(), visualStyle)
-					: new JNSDF(Office2007SchemeInformation.GetSchemeColors(), visualStyle);
+					? new RibbonColors(Office2010SchemeInformation.GetSchemeColors(), visualStyle)
+					: new RibbonColors(Office2007SchemeInformation.GetSchemeColors(), visualStyle);
 			}
 			this.superTipSettings = new SuperTipSettings();
 			this.superTipSettings.HeaderText = text;

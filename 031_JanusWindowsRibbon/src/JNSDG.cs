@@ -423,7 +423,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-	    private void PaintItems(Graphics g, RibbonTextRenderer textRenderer, JNSDF scheme, Font font, Color foreColor, Rectangle clip)
+	    private void PaintItems(Graphics g, RibbonTextRenderer textRenderer, RibbonColors scheme, Font font, Color foreColor, Rectangle clip)
 		{
 			for (int i = 0; i < CommandLayoutItems.Count; i++)
 			{
@@ -467,7 +467,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if(VisualStyle == VisualStyle.Office2010)
 			{
@@ -509,7 +509,7 @@ namespace Janus.Windows.Ribbon
 			pen.Dispose();
 		}
 
-		private Rectangle DrawOutlineOffice(Graphics g, JNSDF scheme)
+		private Rectangle DrawOutlineOffice(Graphics g, RibbonColors scheme)
 		{
 			Rectangle region = ml;
 			Rectangle region2 = region;
@@ -566,7 +566,7 @@ namespace Janus.Windows.Ribbon
 			return region;
 		}
 		
-		private void DrawSubBackgroundOffice(Graphics g, Rectangle rect, JNSDF scheme)
+		private void DrawSubBackgroundOffice(Graphics g, Rectangle rect, RibbonColors scheme)
 		{
 			if (rect.Width > 0 && rect.Height > 0)
 			{

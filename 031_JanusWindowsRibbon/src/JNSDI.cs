@@ -1142,7 +1142,7 @@ namespace Janus.Windows.Ribbon
 
         #region | Paint |
 
-        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             ContentAlignment verticalAlignment = this.gallery.ItemsTextAlignment;
             if (verticalAlignment == ContentAlignment.BottomLeft || verticalAlignment == ContentAlignment.BottomCenter || verticalAlignment == ContentAlignment.BottomRight)

@@ -507,7 +507,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public static void DrawDisabledImage(Graphics g, Image image, Rectangle r, JNSDF colorTable)
+		public static void DrawDisabledImage(Graphics g, Image image, Rectangle r, RibbonColors colorTable)
 		{
 			Size s = image.Size;
 			float[][] imageMatrix = new float[5][];
@@ -538,7 +538,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		public static void DrawButtonImage(Graphics g, Icon icon, Image image, int imageIndex, string imageKey,
-			ImageList imageList, Rectangle r, bool enabled, bool drawIconAsImage, JNSDF colorTable)
+			ImageList imageList, Rectangle r, bool enabled, bool drawIconAsImage, RibbonColors colorTable)
 		{
 			if ((r.Width <= 0) || (r.Height <= 0))
 				return;
@@ -598,7 +598,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		public static void CommandButtonDrawImage(Graphics g, ButtonCommand button, ImageList largeImageList, ImageList imageList,
-			Rectangle r, CommandSizeStyle sizeStyle, bool drawIconAsImage, JNSDF colorTable)
+			Rectangle r, CommandSizeStyle sizeStyle, bool drawIconAsImage, RibbonColors colorTable)
 		{
 			if ((r.Width <= 0) || (r.Height <= 0))
 				return;

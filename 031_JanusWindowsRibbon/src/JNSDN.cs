@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
 			mm = new Rectangle(left + 10, top, width - 10, itemHeight);
 		}
 
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			Pen pen = new Pen(colorScheme.r);
 			if (text.Length > 0)

@@ -1150,7 +1150,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintContextualTabGroupOffice2010(Graphics graphics, System.Drawing.Rectangle bounds, JNSCP group, JNSDF colors)
+        private void PaintContextualTabGroupOffice2010(Graphics graphics, System.Drawing.Rectangle bounds, JNSCP group, RibbonColors colors)
         {
             int extraHeight = 0;
             if (this.IsGlassMode)
@@ -1217,7 +1217,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
         }
 
-        private void PaintHelpButton(Graphics graphics, JNSDF colors)
+        private void PaintHelpButton(Graphics graphics, RibbonColors colors)
         {
             if (this.helpButton.mo)
             {
@@ -1244,7 +1244,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintMinimizeButton(Graphics graphics, JNSDF colors)
+        private void PaintMinimizeButton(Graphics graphics, RibbonColors colors)
         {
             if (this.minimizeButton.mo)
             {
@@ -1284,7 +1284,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintScrollButtonOffice2010(Graphics graphics, JNSDF colors, ButtonArea button, bool left)
+        private void PaintScrollButtonOffice2010(Graphics graphics, RibbonColors colors, ButtonArea button, bool left)
         {
             BorderFlags flag = BorderFlags.All;
             System.Drawing.Rectangle rectangle = button.ml;
@@ -1390,7 +1390,7 @@ namespace Janus.Windows.Ribbon
             JNSBY.b(graphics, r2, -1, button.mo, colors.aq);
         }
 
-        private void PaintScrollRightButton(Graphics graphics, JNSDF colors, ButtonArea button)
+        private void PaintScrollRightButton(Graphics graphics, RibbonColors colors, ButtonArea button)
         {
             System.Drawing.Rectangle bounds = button.ml;
             if (bounds.Height <= 0 || bounds.Width <= 0)
@@ -1497,7 +1497,7 @@ namespace Janus.Windows.Ribbon
             brush7.Dispose();
         }
 
-        private void PaintScrollLeftButton(Graphics graphics, JNSDF colors, ButtonArea button)
+        private void PaintScrollLeftButton(Graphics graphics, RibbonColors colors, ButtonArea button)
         {
             System.Drawing.Rectangle bounds = button.ml;
             if (bounds.Height <= 0 || bounds.Width <= 0)

@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon
         CommandBase GetCommandAt(System.Drawing.Point pt);
         System.Drawing.Rectangle GetCommandBounds(CommandBase command);
         System.Drawing.Rectangle GetBackstageBarBounds();
-        JNSDF ColorScheme { get; }
+        RibbonColors ColorScheme { get; }
     }
     internal enum PopupMenuType {
         CommandList,

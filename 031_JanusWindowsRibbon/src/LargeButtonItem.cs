@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The base font.</param>
         /// <param name="foreColor">The fore color.</param>
         /// <param name="clipRect">The clip rectangle.</param>
-        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
+        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
 		{
 			// A background is drawn only while the item is hot or selected. A disabled command
 			// gets the disabled background instead.

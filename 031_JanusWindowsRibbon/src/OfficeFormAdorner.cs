@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon
         /// Rebuilt as a whole by RefreshColors whenever the scheme, custom color or visual style
         /// changes.
         /// </summary>
-        internal JNSDF data;
+        internal RibbonColors data;
 
         private OfficeColorScheme officeColorScheme;
 		private System.Drawing.Color officeCustomColor;
@@ -624,12 +624,12 @@ namespace Janus.Windows.Ribbon
             // custom color is passed in both cases.
             if (VisualStyle == VisualStyle.Office2010)
             {
-                data = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
+                data = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
                     JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
             else
             {
-                data = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
+                data = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
                     JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
 

@@ -44,7 +44,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Gets the adorner's colours (built from its visual style and colour scheme).
         /// </summary>
-        public override JNSDF ColorScheme
+        public override RibbonColors ColorScheme
         {
             get { return this.adorner != null ? this.adorner.data : null; }
         }

@@ -583,7 +583,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             a(g, false);
-            JNSDF colors = bes;
+            RibbonColors colors = bes;
             using (Brush brush = new SolidBrush(h()))
             {
                 g.FillRectangle(brush, client);

@@ -194,14 +194,14 @@ namespace Janus.Windows.Ribbon
             get { return childMenu; }
         }
 
-        private JNSDF colorSchemeCache;
+        private RibbonColors colorSchemeCache;
         private VisualStyle colorSchemeStyle;
         private OfficeColorScheme colorSchemeScheme;
         private Color colorSchemeCustomColor;
 
         // The colour scheme the ribbon paints with, built again when the style, the scheme or the
         // custom colour has changed since the last one.
-        internal JNSDF bes
+        internal RibbonColors bes
         {
             get
             {
@@ -212,7 +212,7 @@ namespace Janus.Windows.Ribbon
                     Color[] colors = _visualStyle == VisualStyle.Office2010
                         ? Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor)
                         : Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor);
-                    colorSchemeCache = new JNSDF(colors, _visualStyle);
+                    colorSchemeCache = new RibbonColors(colors, _visualStyle);
                     colorSchemeStyle = _visualStyle;
                     colorSchemeScheme = scheme;
                     colorSchemeCustomColor = customColor;

@@ -291,7 +291,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// The colours the ribbon and its items paint with.
         /// </summary>
-        internal JNSDF ColorScheme
+        internal RibbonColors ColorScheme
         {
             get { return bes; }
         }
@@ -1462,7 +1462,7 @@ namespace Janus.Windows.Ribbon
             get { return bee; }
         }
 
-        JNSDF ICommandHost.ColorScheme
+        RibbonColors ICommandHost.ColorScheme
         {
             get { return ColorScheme; }
         }

@@ -56,7 +56,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> used to display the item.</param>
 		/// <param name="foreColor">The foreground color of the text displayed by the item.</param>
 		/// <param name="clipRect">The clipping rectangle of the paint operation.</param>
-		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, false);
 			textRenderer.ShowHotkeyPrefix = false;

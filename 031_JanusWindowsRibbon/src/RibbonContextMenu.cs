@@ -256,7 +256,7 @@ namespace Janus.Windows.Ribbon
         private OfficeColorScheme officeColorScheme = OfficeColorScheme.Default;
 		private Color customOfficeColor = Color.Empty;
 		private VisualStyle visualStyle;
-		internal JNSDF colorScheme;
+		internal RibbonColors colorScheme;
 		private ContextMenu menuItem;
 		private ArrayList extendedComponents;
 		private bool filterInstalled;
@@ -1062,11 +1062,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new RibbonColors(Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
             else
             {
-                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new RibbonColors(Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
         }
 
@@ -1576,7 +1576,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSDF ICommandHost.ColorScheme
+		RibbonColors ICommandHost.ColorScheme
 		{
 			get { return this.colorScheme; }
 		}

@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon
             get { return Font; }
         }
 
-        JNSDF ICommandHost.ColorScheme
+        RibbonColors ICommandHost.ColorScheme
         {
             get { return colorScheme; }
         }
@@ -364,7 +364,7 @@ namespace Janus.Windows.Ribbon
             return GetCommandAt(pt);
         }
 
-        JNSDF IRibbonContainer.ColorScheme
+        RibbonColors IRibbonContainer.ColorScheme
         {
             get { return colorScheme; }
         }
@@ -445,7 +445,7 @@ namespace Janus.Windows.Ribbon
         private Size imageSize;
         private LayoutItem hotCommand;
         private LayoutItem pushCommand;
-        internal JNSDF colorScheme;
+        internal RibbonColors colorScheme;
         private bool showToolTips;
         private OfficeColorScheme officeColorScheme;
         private Color officeCustomColor;
@@ -532,9 +532,9 @@ namespace Janus.Windows.Ribbon
         private void InitColorScheme()
         {
             if (this.VisualStyle == VisualStyle.Office2010)
-                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             else
-                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)

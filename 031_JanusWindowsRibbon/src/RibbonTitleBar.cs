@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSDF ColorScheme
+        public RibbonColors ColorScheme
         {
             get
             {

@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void Draw(Graphics g, RibbonTextRenderer textRenderer, JNSDF colorScheme,
+        internal void Draw(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
                                   Font font, Rectangle clipBounds)
         {
             if (panelBounds_.Width <= 0 || panelBounds_.Height <= 0)
@@ -404,7 +404,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawSizeGrip(Graphics g, JNSDF colorScheme)
+        private void DrawSizeGrip(Graphics g, RibbonColors colorScheme)
         {
             System.Drawing.Brush darkBrush = null;
             System.Drawing.Brush lightBrush = null;
@@ -462,7 +462,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawPanelSeparator(Graphics g, int x, JNSDF colorScheme)
+        private void DrawPanelSeparator(Graphics g, int x, RibbonColors colorScheme)
         {
             if (panelBounds_.Height < 3)
             {
@@ -603,7 +603,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawBackground(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        internal void DrawBackground(Graphics g, RibbonColors colorScheme, Rectangle bounds)
         {
             try
             {
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawBackgroundGradient(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        internal void DrawBackgroundGradient(Graphics g, RibbonColors colorScheme, Rectangle bounds)
         {
             if (VisualStyle == VisualStyle.Office2007)
             {

@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon.Design
             ItemsBox itemsBox = ctl as ItemsBox;
             if (itemsBox != null)
             {
-                JNSDF colorScheme = itemsBox.ColorScheme;
+                RibbonColors colorScheme = itemsBox.ColorScheme;
                 RibbonPainter.DrawRectangleFromColorScheme(graphics, bounds, colorScheme, true);
             }
         }

@@ -10,7 +10,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSDF
+	internal class RibbonColors
 	{
 		private readonly VisualStyle visualStyle;
 
@@ -18,7 +18,7 @@ namespace Janus.Windows.Ribbon
 		internal Color MenuBorder, ImageAreaBackground, MenuSeparator, MenuResizeBarBorder, MenuResizeBarBackgroundGradient, ResizeGripperColor1, ResizeGripperColor2, ResizeGripperColor3, ResizeGripperColor4, WindowShadowColor;
 		internal Color ButtonGroupBorder, ButtonGroupBottomEnd, ButtonGroupBottomStart, ButtonGroupTopEnd, ButtonGroupTopStart, ClnBorder, DarkTabGroupBackColor1, DarkTabGroupBackColor2, DarkTabGroupBottomGradientMid, DarkTabGroupBottomGradientStart, DarkTabGroupInnerStroke, DarkTabGroupOuterStrokeBottom, DarkTabGroupOuterStrokeTopEnd, DarkTabGroupTopColor1, DarkTabGroupTopColor2, DarkTabGroupTopGradientMid, DarkTabGroupTopGradientStart, ForeColor, ForeColorWhenTextIsHidden, HighlightTextColor, MenuPanelBackColor2, MenuPanelBackColor3, OuterBorder, OuterBorderGradient, RibbonContextGroupHotTrakedShadowColor, RibbonContextGroupHotTrakedStartColor, RibbonGroupHotTrakedBoder1, RibbonGroupHotTrakedBoder2, RibbonGroupHotTrakedBorderEnd, RibbonGroupHotTrakedBorderStart, RibbonGroupHotTrakedBottomGradientEnd, RibbonGroupHotTrakedBottomGradientStart, RibbonGroupHotTrakedLight, RibbonGroupHotTrakedTopGradientEnd, RibbonGroupHotTrakedTopGradientStart, RibbonGroupNormalBottomGradientEnd, RibbonGroupNormalBottomGradientStart, RibbonGroupNormalTopGradientEnd, RibbonGroupNormalTopGradientStart, RibbonGroupTextBottomGradientEnd, RibbonGroupTextBottomGradientStart, RibbonGroupTextColor, RibbonGroupTextRectangleGradientEnd, RibbonGroupTextRectangleGradientStart, RibbonGroupTextSmoothing, RibbonGroupVerticalBottomBackground, RibbonGroupVerticalBottomGradientEnd, RibbonGroupVerticalHotTrakedBorderEnd, RibbonGroupVerticalHotTrakedBorderStart, RibbonGroupVerticalTopBackground, RibbonInactiveGroupTextColor, SeparatorDark, SeparatorDarkEnd, SeparatorDarkStart, SeparatorLight, SeparatorLightEnd, SeparatorLightStart, SeparatorShadow, SeparatorShadowDark, SeparatorShadowLight, TopColor, TopColor2, backgroundGradientDark, backgroundGradientLight, backgroundGradientLighter, backgroundGradientLightest, backgroundGradientSelectedDark, backgroundGradientSelectedLight, backgroundGradientSelectedLighter, backgroundGradientSelectedLightest, cellBackColor, commandTextColor, commandTextHiddenColor, m_ToolbarButtonArrowColor, m_ToolbarButtonArrowColor2, menuSeparatorDark, normalText, sizeGripDark, sizeGripLight, tab2010QuickAccessBorbder, tab2010QuickAccessBorbderBack, tab2010QuickAcess1, tab2010QuickAcess2, TooltipBackgroundGradient, TooltipBorder, TooltipSeparator;
 
-		public JNSDF(Color[] colors, VisualStyle visualStyle)
+		public RibbonColors(Color[] colors, VisualStyle visualStyle)
 		{
 			this.visualStyle = visualStyle;
 			this.m = At(colors, OfficeSchemeInformationBase.StateButtonGlyphColor1);
