@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSDP.brm(Handle, SW_SHOWNOACTIVATE);
+            Win32NativeMethods.brm(Handle, SW_SHOWNOACTIVATE);
             if (Control.MouseButtons != MouseButtons.None)
             {
                 ignoreNextMouseUp = true;
@@ -575,7 +575,7 @@ namespace Janus.Windows.Ribbon
 
             if (takeFocusOnShow)
             {
-                JNSDP.f(Handle);
+                Win32NativeMethods.f(Handle);
                 takeFocusOnShow = false;
             }
             if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
 
             if (!designInMenu)
             {
-                JNSDP.b();
+                Win32NativeMethods.b();
 
                 // pop-up...
                 DoPopMenu();
@@ -1483,7 +1483,7 @@ namespace Janus.Windows.Ribbon
                 CloseMenu(CommandCloseReason.Keyboard);
         }
 
-        public virtual bool HandleKeyRight(JNSDP.n msg)
+        public virtual bool HandleKeyRight(Win32NativeMethods.n msg)
         {
             if (focusItem != null && childMenu == null)
             {
@@ -1494,8 +1494,8 @@ namespace Janus.Windows.Ribbon
                 }
                 if (focusItem.mo && focusItem.HasChildren)
                 {
-                    JNSDP.n msg2 = default(JNSDP.n);
-                    JNSDP.a(ref msg2, IntPtr.Zero, 0u, 0u);
+                    Win32NativeMethods.n msg2 = default(Win32NativeMethods.n);
+                    Win32NativeMethods.a(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
                     return true;
@@ -1542,10 +1542,10 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseDown(JNSDP.n msg)
+        protected virtual void OnWMMouseDown(Win32NativeMethods.n msg)
         {
             // user clicked somewhere
-            JNSDP.POINT cp = default(JNSDP.POINT);
+            Win32NativeMethods.POINT cp = default(Win32NativeMethods.POINT);
             Point p1 = Cursor.Position;
             cp.x = p1.X;
             cp.y = p1.Y;
@@ -1603,9 +1603,9 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseUp(JNSDP.n msg)
+        protected virtual void OnWMMouseUp(Win32NativeMethods.n msg)
         {
-            JNSDP.POINT cp = default(JNSDP.POINT);
+            Win32NativeMethods.POINT cp = default(Win32NativeMethods.POINT);
             Point p1 = Cursor.Position;
             cp.x = p1.X;
             cp.y = p1.Y;
@@ -1741,17 +1741,17 @@ namespace Janus.Windows.Ribbon
 
         private void DoPopMenu()
         {
-            JNSDP.n msg = default(JNSDP.n);
+            Win32NativeMethods.n msg = default(Win32NativeMethods.n);
             bool post_quit = false;
             Point p1;
-            JNSDP.POINT lCurPos = default(JNSDP.POINT);
+            Win32NativeMethods.POINT lCurPos = default(Win32NativeMethods.POINT);
             bool redirectToMenu = false;
 
             while (!exitPreFilterMessageLoop)
             {
-                if (JNSDP.a())
+                if (Win32NativeMethods.a())
                 {
-                    while (!exitPreFilterMessageLoop && JNSDP.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
+                    while (!exitPreFilterMessageLoop && Win32NativeMethods.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
                     {
                         eatMessage = false;
 
@@ -1771,7 +1771,7 @@ namespace Janus.Windows.Ribbon
                                     {
                                         if (wheelCatcher != IntPtr.Zero)
                                         {
-                                            JNSDP.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+                                            Win32NativeMethods.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
                                         }
                                         eatMessage = true;
                                     }
@@ -1877,8 +1877,8 @@ namespace Janus.Windows.Ribbon
                                             if (FocusItem != null &&
                                                 FocusItem.mo)
                                             {
-                                                JNSDP.n msgPlaceholder = default(JNSDP.n);
-                                                JNSDP.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
+                                                Win32NativeMethods.n msgPlaceholder = default(Win32NativeMethods.n);
+                                                Win32NativeMethods.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
                                                 post_quit = true;
@@ -1919,7 +1919,7 @@ namespace Janus.Windows.Ribbon
                                 }
                                 else if ((int)msg.wParam == VK_RETURN)
                                 {
-                                    JNSDP.SetCursor(JNSDP.LoadCursor(IntPtr.Zero, (int)IDC_ARROW));
+                                    Win32NativeMethods.SetCursor(Win32NativeMethods.LoadCursor(IntPtr.Zero, (int)IDC_ARROW));
                                     if (FocusItem != null)
                                     {
                                         StopOpenSubMenuTimer();
@@ -1973,12 +1973,12 @@ namespace Janus.Windows.Ribbon
                         if (eatMessage)
                         {
                             // remove the message from the queue
-                            JNSDP.n removed = default(JNSDP.n);
-                            JNSDP.a(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
+                            Win32NativeMethods.n removed = default(Win32NativeMethods.n);
+                            Win32NativeMethods.a(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
                         }
                         else if (!post_quit)
                         {
-                            if (JNSDP.a(ref msg, IntPtr.Zero, 0u, 0u) != 0)
+                            if (Win32NativeMethods.a(ref msg, IntPtr.Zero, 0u, 0u) != 0)
                             {
                                 if (msg.message == WM_KEYDOWN || msg.message == WM_CHAR)
                                 {
@@ -1989,10 +1989,10 @@ namespace Janus.Windows.Ribbon
                                     }
                                 }
 
-                                JNSDP.a(ref msg);
+                                Win32NativeMethods.a(ref msg);
                                 try
                                 {
-                                    JNSDP.b(ref msg);
+                                    Win32NativeMethods.b(ref msg);
                                 }
                                 catch (SEHException) { }
                             }
@@ -2037,7 +2037,7 @@ namespace Janus.Windows.Ribbon
             return keyTips;
         }
 
-        private JNSO GetParentMenuAt(JNSDP.POINT cursorPos)
+        private JNSO GetParentMenuAt(Win32NativeMethods.POINT cursorPos)
         {
             if (parentMenu is JNSO)
             {
@@ -2052,7 +2052,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        private bool CheckIfMenuContainsClick(JNSDP.POINT cursorPos)
+        private bool CheckIfMenuContainsClick(Win32NativeMethods.POINT cursorPos)
         {
             if (this.Bounds.Contains(cursorPos.x, cursorPos.y))
             {
@@ -2091,7 +2091,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (cch.Control == childControl)
                             return cch;
-                        if (JNSDP.bmu(cch.Control.Handle, childControl.Handle))
+                        if (Win32NativeMethods.bmu(cch.Control.Handle, childControl.Handle))
                             return cch;
 
                         Control ctrl = JNSDJ.GetParent(childControl);
@@ -2281,7 +2281,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (c.Handle == handle)
                     return true;
-                if (JNSDP.bmu(c.Handle, handle))
+                if (Win32NativeMethods.bmu(c.Handle, handle))
                     return true;
                 Control ctrl2 = Control.FromHandle(handle);
                 if (ctrl2 != null)

@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
         {
             IntPtr handle = this.Handle;
             this.ReleaseHandle();
-            JNSDP.DestroyWindow(handle);
+            Win32NativeMethods.DestroyWindow(handle);
         }
 
         public void ControlBounds(Rectangle bounds)
@@ -45,7 +45,7 @@ namespace Janus.Windows.Ribbon
             this.bounds = bounds;
             cp.ExStyle += 0x80000;
             this.CreateHandle(cp);
-            JNSDP.brm(this.Handle, 4);
+            Win32NativeMethods.brm(this.Handle, 4);
             this.PaintLayeredWindow();
         }
 
@@ -60,33 +60,33 @@ namespace Janus.Windows.Ribbon
                 graphics.ExcludeClip(this.clientbounds);
             }
             this.Paint(graphics, rect);
-            IntPtr hdc = JNSDP.GetDC(IntPtr.Zero);
-            IntPtr dC = JNSDP.CreateCompatibleDC(hdc);
+            IntPtr hdc = Win32NativeMethods.GetDC(IntPtr.Zero);
+            IntPtr dC = Win32NativeMethods.CreateCompatibleDC(hdc);
             IntPtr ptr3 = image.GetHbitmap(Color.FromArgb(0));
-            IntPtr ptr4 = JNSDP.SelectObject(dC, ptr3);
-            JNSDP.SIZE size = new JNSDP.SIZE {
+            IntPtr ptr4 = Win32NativeMethods.SelectObject(dC, ptr3);
+            Win32NativeMethods.SIZE size = new Win32NativeMethods.SIZE {
                 cx = bounds.Width,
                 cy = bounds.Height
             };
-            JNSDP.POINT point = new JNSDP.POINT {
+            Win32NativeMethods.POINT point = new Win32NativeMethods.POINT {
                 x = bounds.X,
                 y = bounds.Y
             };
-            JNSDP.POINT point2 = new JNSDP.POINT {
+            Win32NativeMethods.POINT point2 = new Win32NativeMethods.POINT {
                 x = 0,
                 y = 0
             };
-            JNSDP.BLENDFUNCTION blendfunc = new JNSDP.BLENDFUNCTION {
+            Win32NativeMethods.BLENDFUNCTION blendfunc = new Win32NativeMethods.BLENDFUNCTION {
                 BlendOp = 0,
                 SourceConstantAlpha = 0xff,
                 AlphaFormat = 1,
                 BlendFlags = 0
             };
-            JNSDP.UpdateLayeredWindow(this.Handle, hdc, ref point, ref size, dC, ref point2, 0, ref blendfunc, 2);
-            JNSDP.SelectObject(dC, ptr4);
-            JNSDP.ReleaseDC(IntPtr.Zero, hdc);
-            JNSDP.DeleteObject(ptr3);
-            JNSDP.DeleteDC(dC);
+            Win32NativeMethods.UpdateLayeredWindow(this.Handle, hdc, ref point, ref size, dC, ref point2, 0, ref blendfunc, 2);
+            Win32NativeMethods.SelectObject(dC, ptr4);
+            Win32NativeMethods.ReleaseDC(IntPtr.Zero, hdc);
+            Win32NativeMethods.DeleteObject(ptr3);
+            Win32NativeMethods.DeleteDC(dC);
             graphics.Dispose();
             graphics = null;
             image.Dispose();
@@ -109,10 +109,10 @@ namespace Janus.Windows.Ribbon
 
         protected void WmPaint(ref System.Windows.Forms.Message m)
         {
-            JNSDP.PAINTSTRUCT lpPaint = new JNSDP.PAINTSTRUCT();
-            IntPtr dC = JNSDP.BeginPaint(m.HWnd, ref lpPaint);
-            JNSDP.RECT lpRect = new JNSDP.RECT();
-            JNSDP.GetClientRect(m.HWnd, ref lpRect);
+            Win32NativeMethods.PAINTSTRUCT lpPaint = new Win32NativeMethods.PAINTSTRUCT();
+            IntPtr dC = Win32NativeMethods.BeginPaint(m.HWnd, ref lpPaint);
+            Win32NativeMethods.RECT lpRect = new Win32NativeMethods.RECT();
+            Win32NativeMethods.GetClientRect(m.HWnd, ref lpRect);
             Rectangle rect = new Rectangle(0, 0, lpRect.Right - lpRect.Left, lpRect.Bottom - lpRect.Top);
             using (Graphics graphics = JNSDJ.Graphics_FromHdc(dC))
             {
@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
                 image.Dispose();
                 image = null;
             }
-            JNSDP.EndPaint(m.HWnd, ref lpPaint);
+            Win32NativeMethods.EndPaint(m.HWnd, ref lpPaint);
         }
 
         internal void MoveShadow(Rectangle newBounds)

@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 		protected Ribbon ribbon ;
 		protected OfficeFormAdorner adorner ;
 		protected int captionHeight ;
-		private JNSDP.fe compositionData ;
+		private Win32NativeMethods.fe compositionData ;
 		private bool compositionApplied ;
 		private bool active ;
 		private ButtonArea hotButton ;
@@ -622,7 +622,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    JNSDP.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 1025);
+                    Win32NativeMethods.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 1025);
                 }
                 catch
                 {
@@ -636,7 +636,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    JNSDP.a(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
+                    Win32NativeMethods.a(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
                     bool flag = (this.ribbon != null) && this.ribbon.IsInDesignMode;
                     if (!flag)
                     {
@@ -644,7 +644,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (!flag)
                     {
-                        JNSDP.a(this.form.Handle, IntPtr.Zero, 0, 0, 0, 0, (uint)(0x1 | 0x2 | 0x10 | 0x20));
+                        Win32NativeMethods.a(this.form.Handle, IntPtr.Zero, 0, 0, 0, 0, (uint)(0x1 | 0x2 | 0x10 | 0x20));
                     }
                 }
                 catch
@@ -659,7 +659,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    JNSDP.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 0x441);
+                    Win32NativeMethods.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 0x441);
                 }
                 catch
                 {
@@ -687,13 +687,13 @@ namespace Janus.Windows.Ribbon
 		{
 			if (!this.compositionApplied)
 			{
-				this.compositionData = new JNSDP.fe
+				this.compositionData = new Win32NativeMethods.fe
 							  {
 								  b = 0x13,
-                                  a = System.Runtime.InteropServices.Marshal.SizeOf(typeof(JNSDP.fe)),
+                                  a = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Win32NativeMethods.fe)),
                                   bao = this.form.Handle
 							  };
-			    this.compositionApplied = JNSDP.a(ref this.compositionData);
+			    this.compositionApplied = Win32NativeMethods.a(ref this.compositionData);
 			}
 		}
 
@@ -893,8 +893,8 @@ namespace Janus.Windows.Ribbon
                 {
                     CodeAccessPermission.RevertAssert();
                 }
-                JNSDP.i windowRect = new JNSDP.i();
-				JNSDP.a(this.Handle, ref windowRect);
+                Win32NativeMethods.i windowRect = new Win32NativeMethods.i();
+				Win32NativeMethods.a(this.Handle, ref windowRect);
 				Rectangle bounds = Rectangle.FromLTRB(windowRect.a, windowRect.b, windowRect.c, windowRect.d);
 				bounds.X = 0;
 				bounds.Y = 0;
@@ -987,7 +987,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.Handle != IntPtr.Zero)
 			{
-				IntPtr hDC = JNSDP.d(this.Handle);
+				IntPtr hDC = Win32NativeMethods.d(this.Handle);
 				try
 				{
 					this.CreateBuffers(hDC);
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.Ribbon
 				}
 				finally
 				{
-					JNSDP.brq(this.Handle, hDC);
+					Win32NativeMethods.brq(this.Handle, hDC);
 				}
 			}
 		}

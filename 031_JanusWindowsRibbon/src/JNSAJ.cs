@@ -702,14 +702,14 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override bool HandleKeyRight(JNSDP.n msg)
+		public override bool HandleKeyRight(Win32NativeMethods.n msg)
 		{
 			if (FocusItem != null && ChildMenu == null)
 			{
 				if (FocusItem.mo && FocusItem.HasChildren)
 				{
-					JNSDP.n nmsg = default(JNSDP.n);
-					JNSDP.a(ref nmsg, System.IntPtr.Zero, 0u, 0u);
+					Win32NativeMethods.n nmsg = default(Win32NativeMethods.n);
+					Win32NativeMethods.a(ref nmsg, System.IntPtr.Zero, 0u, 0u);
 					ShowChildMenu(FocusItem, true);
 					return true;
 				}

@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
         private IntPtr hWnd = IntPtr.Zero;
 
         internal IntPtr nextWindowProc;
-        private JNSDP.WndProc m_WndProc;
+        private Win32NativeMethods.WndProc m_WndProc;
 
         #endregion
 
@@ -56,10 +56,10 @@ namespace Janus.Windows.Ribbon
                 this.hWnd = handle;
 
                 // Creates WindowProc Delegate.
-                this.m_WndProc = new JNSDP.WndProc(this.newWndProc);
+                this.m_WndProc = new Win32NativeMethods.WndProc(this.newWndProc);
 
                 // Assigns the new Window Proc.
-                this.nextWindowProc = JNSDP.SetWindowLong(this.hWnd, GWL_WNDPROC, this.m_WndProc);
+                this.nextWindowProc = Win32NativeMethods.SetWindowLong(this.hWnd, GWL_WNDPROC, this.m_WndProc);
             }
         }
 
@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
             // Restaura los valores originales de la ventana.
             if (this.hWnd != IntPtr.Zero)
             {
-                JNSDP.SetWindowLong(this.hWnd, GWL_WNDPROC, this.nextWindowProc);
+                Win32NativeMethods.SetWindowLong(this.hWnd, GWL_WNDPROC, this.nextWindowProc);
 
                 this.hWnd = System.IntPtr.Zero;
                 this.nextWindowProc = System.IntPtr.Zero;
@@ -90,7 +90,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.nextWindowProc != IntPtr.Zero)
             {
-                return JNSDP.CallWindowProc(this.nextWindowProc, hWnd, iMsg, wParam, lParam);
+                return Win32NativeMethods.CallWindowProc(this.nextWindowProc, hWnd, iMsg, wParam, lParam);
 
             }
             return IntPtr.Zero;

@@ -385,7 +385,7 @@ namespace Janus.Windows.Ribbon
 
 		private Size MeasureSize(bool addMarginSize) 
 		{
-			IntPtr screenDC = JNSDP.GetDC(IntPtr.Zero);
+			IntPtr screenDC = Win32NativeMethods.GetDC(IntPtr.Zero);
 			Graphics graphics = JNSDJ.Graphics_FromHdc(screenDC);
 			RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.compatibleTextRendering);
 			textRenderer.Alignment = StringAlignment.Near;
@@ -488,7 +488,7 @@ namespace Janus.Windows.Ribbon
 			}
 			Size result = new Size(width, headerHeight + textHeight + footerHeight);
 			graphics.Dispose();
-			JNSDP.ReleaseDC(IntPtr.Zero, screenDC);
+			Win32NativeMethods.ReleaseDC(IntPtr.Zero, screenDC);
 			if (addMarginSize) 
 			{
 				result.Width += 4;
@@ -607,7 +607,7 @@ namespace Janus.Windows.Ribbon
 				createParams.ExStyle += 524288;
 			}
 			this.CreateHandle(createParams);
-			JNSDP.brm(this.Handle, 4);
+			Win32NativeMethods.brm(this.Handle, 4);
 			this.OnShown(EventArgs.Empty);
 			if (this.paintOnCreate) 
 			{
@@ -663,7 +663,7 @@ namespace Janus.Windows.Ribbon
 				CodeAccessPermission.RevertAssert();
 			}
 			this.CreateWindow();
-			JNSDP.SetCursor(JNSDP.LoadCursor(System.IntPtr.Zero, 32512));
+			Win32NativeMethods.SetCursor(Win32NativeMethods.LoadCursor(System.IntPtr.Zero, 32512));
 			this.visible = true;
 		}
 
@@ -672,7 +672,7 @@ namespace Janus.Windows.Ribbon
 			this.Opacity = 255;
 			this.paintOnCreate = false;
 			this.bounds.Location = location;
-			JNSDP.a(this.Handle, System.IntPtr.Zero, location.X, location.Y, 0, 0, 529u);
+			Win32NativeMethods.a(this.Handle, System.IntPtr.Zero, location.X, location.Y, 0, 0, 529u);
 			if (this.hasShadow)
 			{
 				this.UpdateLayered();
@@ -705,7 +705,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.visible) 
 			{
-				JNSDP.brm(this.Handle, 0);
+				Win32NativeMethods.brm(this.Handle, 0);
 				this.DestroyHandle();
 				this.removeFilterTimer = new System.Windows.Forms.Timer();
 				this.removeFilterTimer.Tick += new System.EventHandler(this.OnRemoveFilterTimerTick);
@@ -721,7 +721,7 @@ namespace Janus.Windows.Ribbon
 		{
 			IntPtr handle = this.Handle;
 			this.ReleaseHandle();
-			JNSDP.DestroyWindow(handle);
+			Win32NativeMethods.DestroyWindow(handle);
 		}
 
 		internal void Destroy()
@@ -754,7 +754,7 @@ namespace Janus.Windows.Ribbon
 			this.autoPopArmed = false;
 			if (this.visible) 
 			{
-				JNSDP.brm(this.Handle, 0);
+				Win32NativeMethods.brm(this.Handle, 0);
 				this.DestroyHandle();
 				SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 				securityPermission.Assert();
@@ -832,7 +832,7 @@ namespace Janus.Windows.Ribbon
 				}
 				case 32:
 				{
-					JNSDP.SetCursor(JNSDP.LoadCursor(System.IntPtr.Zero, 32512));
+					Win32NativeMethods.SetCursor(Win32NativeMethods.LoadCursor(System.IntPtr.Zero, 32512));
 					return;
 				}
 				case 33:
@@ -869,39 +869,39 @@ namespace Janus.Windows.Ribbon
 				graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
 			this.PaintTip(graphics, rect);
-			System.IntPtr screenDC = JNSDP.GetDC(System.IntPtr.Zero);
-			System.IntPtr memoryDC = JNSDP.CreateCompatibleDC(screenDC);
+			System.IntPtr screenDC = Win32NativeMethods.GetDC(System.IntPtr.Zero);
+			System.IntPtr memoryDC = Win32NativeMethods.CreateCompatibleDC(screenDC);
 			System.IntPtr hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
-			System.IntPtr oldBitmap = JNSDP.SelectObject(memoryDC, hBitmap);
-			JNSDP.POINT position;
+			System.IntPtr oldBitmap = Win32NativeMethods.SelectObject(memoryDC, hBitmap);
+			Win32NativeMethods.POINT position;
 			position.x = this.bounds.X;
 			position.y = this.bounds.Y;
-			JNSDP.POINT sourcePoint;
+			Win32NativeMethods.POINT sourcePoint;
 			sourcePoint.x = 0;
 			sourcePoint.y = 0;
-			JNSDP.SIZE size;
+			Win32NativeMethods.SIZE size;
 			size.cx = this.bounds.Width;
 			size.cy = this.bounds.Height;
-			JNSDP.BLENDFUNCTION blendFunction = default(JNSDP.BLENDFUNCTION);
+			Win32NativeMethods.BLENDFUNCTION blendFunction = default(Win32NativeMethods.BLENDFUNCTION);
 			blendFunction.BlendOp = 0;
 			blendFunction.SourceConstantAlpha = (byte)this.Opacity;
 			blendFunction.BlendFlags = 0;
 			blendFunction.AlphaFormat = 1;
-			JNSDP.UpdateLayeredWindow(this.Handle, screenDC, ref position, ref size, memoryDC, ref sourcePoint, 0, ref blendFunction, 2);
-			JNSDP.SelectObject(memoryDC, oldBitmap);
-			JNSDP.ReleaseDC(IntPtr.Zero, screenDC);
-			JNSDP.DeleteObject(hBitmap);
-			JNSDP.DeleteDC(memoryDC);
+			Win32NativeMethods.UpdateLayeredWindow(this.Handle, screenDC, ref position, ref size, memoryDC, ref sourcePoint, 0, ref blendFunction, 2);
+			Win32NativeMethods.SelectObject(memoryDC, oldBitmap);
+			Win32NativeMethods.ReleaseDC(IntPtr.Zero, screenDC);
+			Win32NativeMethods.DeleteObject(hBitmap);
+			Win32NativeMethods.DeleteDC(memoryDC);
 			graphics.Dispose();
 			bitmap.Dispose();
 		}
 
 		protected void PaintWindow(System.Windows.Forms.Message m)
 		{
-			JNSDP.PAINTSTRUCT paintStruct = default(JNSDP.PAINTSTRUCT);
-			System.IntPtr dc = JNSDP.BeginPaint(m.HWnd, ref paintStruct);
-			JNSDP.RECT clientRect = default(JNSDP.RECT);
-			JNSDP.GetClientRect(m.HWnd, ref clientRect);
+			Win32NativeMethods.PAINTSTRUCT paintStruct = default(Win32NativeMethods.PAINTSTRUCT);
+			System.IntPtr dc = Win32NativeMethods.BeginPaint(m.HWnd, ref paintStruct);
+			Win32NativeMethods.RECT clientRect = default(Win32NativeMethods.RECT);
+			Win32NativeMethods.GetClientRect(m.HWnd, ref clientRect);
 			Rectangle rect = new Rectangle(0, 0, clientRect.Right - clientRect.Left, clientRect.Bottom - clientRect.Top);
 			Graphics graphics = JNSDJ.Graphics_FromHdc(dc);
 			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
@@ -915,7 +915,7 @@ namespace Janus.Windows.Ribbon
 			bufferGraphics.Dispose();
 			bitmap.Dispose();
 			graphics.Dispose();
-			JNSDP.EndPaint(m.HWnd, ref paintStruct);
+			Win32NativeMethods.EndPaint(m.HWnd, ref paintStruct);
 		}
 				
 		#endregion

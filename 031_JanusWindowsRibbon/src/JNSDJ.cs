@@ -22,8 +22,8 @@ namespace Janus.Windows.Ribbon
 			{
 				try
 				{
-					int frameBorderSize = JNSDP.GetSystemMetrics(JNSDP.SystemMetric.SM_CXFRAME);
-					int frameBorderPaddedSize = JNSDP.GetSystemMetrics(JNSDP.SystemMetric.SM_CXPADDEDBORDER);
+					int frameBorderSize = Win32NativeMethods.GetSystemMetrics(Win32NativeMethods.SystemMetric.SM_CXFRAME);
+					int frameBorderPaddedSize = Win32NativeMethods.GetSystemMetrics(Win32NativeMethods.SystemMetric.SM_CXPADDEDBORDER);
 					return new Size(frameBorderSize + frameBorderPaddedSize, frameBorderSize + frameBorderPaddedSize);
 				}
 				catch
@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
 			GraphicsPath tPath = new GraphicsPath();
 			SolidBrush textBrush = new SolidBrush(textColor);
 
-			JNSDP.LOGFONT logFont = new JNSDP.LOGFONT();
+			Win32NativeMethods.LOGFONT logFont = new Win32NativeMethods.LOGFONT();
 			SecurityPermission f1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 			f1.Assert();
 			try
@@ -739,10 +739,10 @@ namespace Janus.Windows.Ribbon
 			{
 				if (!OSFeature.Feature.IsPresent(OSFeature.LayeredWindows))
 					return false;
-				IntPtr hdc = JNSDP.GetDC(IntPtr.Zero);
-				IntPtr bits = JNSDP.GetDeviceCaps(hdc, 12 /* BITSPIXEL */);
+				IntPtr hdc = Win32NativeMethods.GetDC(IntPtr.Zero);
+				IntPtr bits = Win32NativeMethods.GetDeviceCaps(hdc, 12 /* BITSPIXEL */);
 				int bitpixel = bits.ToInt32();
-				JNSDP.ReleaseDC(IntPtr.Zero, hdc);
+				Win32NativeMethods.ReleaseDC(IntPtr.Zero, hdc);
 				if (bitpixel < 16)
 					return false;
 				return true;
@@ -766,11 +766,11 @@ namespace Janus.Windows.Ribbon
 			f1.Assert();
 			try
 			{
-				JNSDP.ICONINFO iconInfo = new JNSDP.ICONINFO();
-				JNSDP.GetIconInfo(icon.Handle, out iconInfo);
+				Win32NativeMethods.ICONINFO iconInfo = new Win32NativeMethods.ICONINFO();
+				Win32NativeMethods.GetIconInfo(icon.Handle, out iconInfo);
 				Bitmap bmp = Image.FromHbitmap(iconInfo.hbmColor);
-				JNSDP.DeleteObject(iconInfo.hbmColor);
-				JNSDP.DeleteObject(iconInfo.hbmMask);
+				Win32NativeMethods.DeleteObject(iconInfo.hbmColor);
+				Win32NativeMethods.DeleteObject(iconInfo.hbmMask);
 
 				// Fewer than 32 bits per pixel: return the icon as it is.
 				if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
@@ -844,8 +844,8 @@ namespace Janus.Windows.Ribbon
 
 			const int SRCCOPY = 0x00CC0020;
 
-			JNSDP.RECT rcText = new JNSDP.RECT();
-			JNSDP.RECT rcPaint = new JNSDP.RECT();
+			Win32NativeMethods.RECT rcText = new Win32NativeMethods.RECT();
+			Win32NativeMethods.RECT rcPaint = new Win32NativeMethods.RECT();
 			rcText.Left = r.Left - margin;
 			rcText.Right = r.Right + 2 * margin;
 			rcText.Top = r.Top;
@@ -857,62 +857,62 @@ namespace Janus.Windows.Ribbon
 
 			IntPtr srcDc = g.GetHdc();
 			// A new empty HDC.
-			IntPtr hdc = JNSDP.CreateCompatibleDC(srcDc);
+			IntPtr hdc = Win32NativeMethods.CreateCompatibleDC(srcDc);
 			IntPtr paintedBitmap;
 
 			IntPtr oldHdcBmp = IntPtr.Zero;
 			IntPtr hFont;
-			JNSDP.BITMAPINFO dib = new JNSDP.BITMAPINFO();
+			Win32NativeMethods.BITMAPINFO dib = new Win32NativeMethods.BITMAPINFO();
 			dib.bmiHeader.biHeight = -(rcText.Bottom - rcText.Top);
 			dib.bmiHeader.biWidth = rcText.Right - rcText.Left;
 			dib.bmiHeader.biPlanes = 1;
-			dib.bmiHeader.biSize = Marshal.SizeOf(typeof(JNSDP.BITMAPINFOHEADER));
+			dib.bmiHeader.biSize = Marshal.SizeOf(typeof(Win32NativeMethods.BITMAPINFOHEADER));
 			dib.bmiHeader.biBitCount = 32;
 			dib.bmiHeader.biCompression = 0;
 
-			if (JNSDP.SaveDC(hdc) != 0)
+			if (Win32NativeMethods.SaveDC(hdc) != 0)
 			{
-				paintedBitmap = JNSDP.CreateDIBSection(hdc, ref dib, 0/* DIB_RGB_COLORS */, 0, IntPtr.Zero, 0);
+				paintedBitmap = Win32NativeMethods.CreateDIBSection(hdc, ref dib, 0/* DIB_RGB_COLORS */, 0, IntPtr.Zero, 0);
 
 				if (paintedBitmap != IntPtr.Zero)
 				{
-					oldHdcBmp = JNSDP.SelectObject(hdc, paintedBitmap);
+					oldHdcBmp = Win32NativeMethods.SelectObject(hdc, paintedBitmap);
 
 					Font fontClone = (Font)font.Clone();
 					hFont = fontClone.ToHfont();
 					fontClone.Dispose();
 					IntPtr oldHdcFont;
-					oldHdcFont = JNSDP.SelectObject(hdc, hFont);
+					oldHdcFont = Win32NativeMethods.SelectObject(hdc, hFont);
 					try
 					{
 						VisualStyleRenderer wr = new VisualStyleRenderer(VisualStyleElement.Window.Caption.Active);
-						JNSDP.DTTOPTS op = new JNSDP.DTTOPTS();
-						op.dwSize = (uint)Marshal.SizeOf(typeof(JNSDP.DTTOPTS));
+						Win32NativeMethods.DTTOPTS op = new Win32NativeMethods.DTTOPTS();
+						op.dwSize = (uint)Marshal.SizeOf(typeof(Win32NativeMethods.DTTOPTS));
 						op.dwFlags = DTT_COMPOSITED | DTT_TEXTCOLOR | DTT_GLOWSIZE;
 						op.iGlowSize = margin;
 
 						IntPtr bstr = Marshal.StringToBSTR(text);
 						try
 						{
-							JNSDP.DrawThemeTextEx(wr.Handle, hdc, 0, 0, bstr, -1, DT_CENTER | DT_SINGLELINE | DT_VCENTER | DT_NOPREFIX, ref rcPaint, ref op);
+							Win32NativeMethods.DrawThemeTextEx(wr.Handle, hdc, 0, 0, bstr, -1, DT_CENTER | DT_SINGLELINE | DT_VCENTER | DT_NOPREFIX, ref rcPaint, ref op);
 						}
 						finally
 						{
 							Marshal.FreeBSTR(bstr);
 						}
 
-						JNSDP.BitBlt(srcDc, rcText.Left, rcText.Top, rcText.Right - rcText.Left, rcText.Bottom - rcText.Top, hdc, 0, 0, SRCCOPY);
+						Win32NativeMethods.BitBlt(srcDc, rcText.Left, rcText.Top, rcText.Right - rcText.Left, rcText.Bottom - rcText.Top, hdc, 0, 0, SRCCOPY);
 					}
 					catch
 					{
 						// ignored
 					}
-					JNSDP.SelectObject(hdc, oldHdcBmp);
-					JNSDP.SelectObject(hdc, oldHdcFont);
-					JNSDP.DeleteObject(paintedBitmap);
-					JNSDP.DeleteObject(hFont);
-					JNSDP.RestoreDC(hdc, new IntPtr(-1));
-					JNSDP.DeleteDC(hdc);
+					Win32NativeMethods.SelectObject(hdc, oldHdcBmp);
+					Win32NativeMethods.SelectObject(hdc, oldHdcFont);
+					Win32NativeMethods.DeleteObject(paintedBitmap);
+					Win32NativeMethods.DeleteObject(hFont);
+					Win32NativeMethods.RestoreDC(hdc, new IntPtr(-1));
+					Win32NativeMethods.DeleteDC(hdc);
 				}
 			}
 			g.ReleaseHdc(srcDc);

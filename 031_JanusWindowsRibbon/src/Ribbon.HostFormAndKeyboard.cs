@@ -268,13 +268,13 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         private void InitializeMembers()
         {
-            // The JNSDP.a query runs only when the OS major version is 6 or higher. On older
+            // The Win32NativeMethods.a query runs only when the OS major version is 6 or higher. On older
             // systems bgr is forced to false. In design mode bgr is false whatever the query
             // reports.
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 bool enabled = false;
-                JNSDP.a(ref enabled);
+                Win32NativeMethods.a(ref enabled);
                 bgr = enabled && !DesignMode;
             }
             else
@@ -477,20 +477,20 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Acts only when bex exists. It passes the form's new handle, read through GetHookForm(), to
-        /// JNSDP.b.
+        /// Win32NativeMethods.b.
         /// </summary>
         private void ParentForm_HandleCreated(object sender, EventArgs e)
         {
             if (bex != null)
             {
-                JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                Win32NativeMethods.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
             }
         }
 
         /// <summary>
         /// After the host form recreates its handle, key tip mode ends first (a(false)). bex is then either moved to
         /// the new handle, which ends the method in design mode, or the new handle goes to
-        /// JNSDP.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
+        /// Win32NativeMethods.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
         /// disposal and when bex is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
@@ -506,7 +506,7 @@ namespace Janus.Windows.Ribbon
                     bex.AssignHandle(GetHookForm().Handle);
                     return;
                 }
-                JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                Win32NativeMethods.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 bex.Dispose();
             }
             this.a(!IsInDesignMode, true);

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSDP
+	internal class Win32NativeMethods
 	{
 		internal delegate IntPtr WndProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
