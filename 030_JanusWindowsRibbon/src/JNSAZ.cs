@@ -119,7 +119,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSBY.f(g, this.ml, colorScheme, true);
+                    DrawingHelper.f(g, this.ml, colorScheme, true);
                 }
             }
             if (this.HasChildren)

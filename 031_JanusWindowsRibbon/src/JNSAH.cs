@@ -743,12 +743,12 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				JNSBY.c(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-				JNSBY.c(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+				DrawingHelper.c(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+				DrawingHelper.c(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 				return;
 			}
-			JNSBY.b(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-			JNSBY.d(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+			DrawingHelper.b(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+			DrawingHelper.d(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 		}
 
 		private void DrawMaximizeButton(Graphics g)
@@ -759,25 +759,25 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                JNSBY.c(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+                DrawingHelper.c(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Maximized)
 				{
-					JNSBY.b(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+					DrawingHelper.b(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 				}
 				else
 				{
-                    JNSBY.d(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
+                    DrawingHelper.d(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
 				}
 				return;
 			}
-            JNSBY.b(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+            DrawingHelper.b(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Maximized)
 			{
-				JNSBY.a(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+				DrawingHelper.a(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			}
 			else
 			{
-                JNSBY.c(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
+                DrawingHelper.c(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
 			}
 		}
 
@@ -789,25 +789,25 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                JNSBY.c(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+                DrawingHelper.c(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Minimized)
 				{
-					JNSBY.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+					DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 				}
 				else
 				{
-                    JNSBY.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+                    DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
 				}
 				return;
 			}
-			JNSBY.b(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+			DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Minimized)
 			{
-				JNSBY.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+				DrawingHelper.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 			}
 			else
 			{
-                JNSBY.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+                DrawingHelper.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
 			}
 		}
 
@@ -819,11 +819,11 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                JNSBY.c(g, this.closeButton.ml, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
-                JNSBY.f(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+                DrawingHelper.c(g, this.closeButton.ml, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
+                DrawingHelper.f(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
                 return;
 			}
-            JNSBY.e(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+            DrawingHelper.e(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal virtual void DrawHeader(Graphics g)

@@ -610,19 +610,19 @@ namespace Janus.Windows.Ribbon
 				}
 				if (Ribbon.bgo.Pushed || Ribbon.bgo.a())
 				{
-					JNSBY.b(g, bga, parentMenuColorScheme);
+					DrawingHelper.b(g, bga, parentMenuColorScheme);
 				}
 				else if ((Ribbon.bgo.Hot || Ribbon.bgo.Active) || Ribbon.bgo.my)
 				{
 					if (Ribbon.bgo.na != 255)
 					{
-						JNSBY.a(g, bga, parentMenuColorScheme);
+						DrawingHelper.a(g, bga, parentMenuColorScheme);
 					}
-					JNSBY.a(g, bga, Ribbon.bgo.na, parentMenuColorScheme);
+					DrawingHelper.a(g, bga, Ribbon.bgo.na, parentMenuColorScheme);
 				}
 				else
 				{
-					JNSBY.a(g, bga, parentMenuColorScheme);
+					DrawingHelper.a(g, bga, parentMenuColorScheme);
 				}
 				if (Ribbon.GetHookForm() != null)
 				{

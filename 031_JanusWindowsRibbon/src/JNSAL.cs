@@ -618,7 +618,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (contextualTab)
                 {
-                    JNSBY.a(graphics, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
+                    DrawingHelper.a(graphics, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
             }
             myPath.Dispose();
@@ -739,7 +739,7 @@ namespace Janus.Windows.Ribbon
 
                 if (contextualTab)
                 {
-                    JNSBY.a(g, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
+                    DrawingHelper.a(g, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
 
             }

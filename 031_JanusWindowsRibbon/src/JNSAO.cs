@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
 	internal class JNSAO : LayoutItem, IDropDownCommand
 	{
 		private bool showPressed;
-		// The hot glow's alpha (255: fully hot; below, JNSBY paints the glow faded over the normal
+		// The hot glow's alpha (255: fully hot; below, DrawingHelper paints the glow faded over the normal
 		// face) and whether the glow shows without the mouse over the button. Nothing animates
 		// them: the button paints fully hot or not at all.
 		internal byte na;
@@ -68,19 +68,19 @@ namespace Janus.Windows.Ribbon
 			bool flag = base.Hot || my || base.Active;
 			if (base.Pushed || this.a())
 			{
-				JNSBY.b(g, ml, colorScheme);
+				DrawingHelper.b(g, ml, colorScheme);
 			}
 			else if (flag)
 			{
 				if (na != byte.MaxValue)
 				{
-					JNSBY.a(g, ml, colorScheme);
+					DrawingHelper.a(g, ml, colorScheme);
 				}
-				JNSBY.a(g, ml, Ribbon.bgo.na, colorScheme);
+				DrawingHelper.a(g, ml, Ribbon.bgo.na, colorScheme);
 			}
 			else
 			{
-				JNSBY.a(g, ml, colorScheme);
+				DrawingHelper.a(g, ml, colorScheme);
 			}
 			if (Ribbon.GetHookForm() != null)
 			{

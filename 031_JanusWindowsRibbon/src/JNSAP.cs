@@ -48,11 +48,11 @@ namespace Janus.Windows.Ribbon
 		{
 			if (base.Pushed)
 			{
-				JNSBY.c(g, ml, colorScheme, true);
+				DrawingHelper.c(g, ml, colorScheme, true);
 			}
 			else
 			{
-				JNSBY.e(g, ml, colorScheme, true);
+				DrawingHelper.e(g, ml, colorScheme, true);
 			}
 			Rectangle c = mm;
 			textRenderer.LineAlignment = StringAlignment.Center;

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
-            JNSBY.e(g, this.ml, colorScheme, true);
+            DrawingHelper.e(g, this.ml, colorScheme, true);
 
             using (Brush foreBrush = new SolidBrush(foreColor))
             {

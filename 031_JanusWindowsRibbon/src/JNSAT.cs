@@ -952,12 +952,12 @@ namespace Janus.Windows.Ribbon
             if (vertical)
             {
                 i = hotTrackOpacity / 255d * 155d;
-                JNSBY.b(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
+                DrawingHelper.b(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
             }
             else
             {
                 double alpha = hotTrackOpacity / 255d * 210d;
-                JNSBY.c(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
+                DrawingHelper.c(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
             }
         }
 
@@ -1551,7 +1551,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle textShadowRectangle = titleTextBounds;
                 textShadowRectangle.Offset(0, 1);
 
-                JNSBY.a(graphics, textShadowRectangle, 1, mo, colorScheme.RibbonInactiveGroupTextColor);
+                DrawingHelper.a(graphics, textShadowRectangle, 1, mo, colorScheme.RibbonInactiveGroupTextColor);
 
                 if (!this.subImageRectangle.IsEmpty)
                 {

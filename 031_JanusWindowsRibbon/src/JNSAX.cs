@@ -28,7 +28,7 @@ namespace Janus.Windows.Ribbon
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
-            JNSBY.e(g, ml, colorScheme, true);
+            DrawingHelper.e(g, ml, colorScheme, true);
             textRenderer.Alignment = StringAlignment.Center;
             textRenderer.LineAlignment = StringAlignment.Center;
             using (Brush brush = new SolidBrush(foreColor))

@@ -59,9 +59,9 @@ namespace Janus.Windows.Ribbon
             if (Hot || Active)
             {
                 if (Pushed)
-                    JNSBY.a(g, this.ml, colorScheme, true);
+                    DrawingHelper.a(g, this.ml, colorScheme, true);
                 else
-                    JNSBY.e(g, this.ml, colorScheme, true);
+                    DrawingHelper.e(g, this.ml, colorScheme, true);
             }
 
             Image image = JNSDJ.ObtainBitmap(JNSBM.b());

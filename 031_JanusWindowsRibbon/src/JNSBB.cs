@@ -239,7 +239,7 @@ namespace Janus.Windows.Ribbon
                 if (enabled)
                     DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, true, false, false);
                 else
-                    JNSBY.f(g, this.ml, colorScheme, true);
+                    DrawingHelper.f(g, this.ml, colorScheme, true);
                   
             }
 

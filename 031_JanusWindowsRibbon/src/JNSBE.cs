@@ -66,16 +66,16 @@ namespace Janus.Windows.Ribbon
             {
                 if (Selected || Pushed)
                 {
-                    JNSBY.c(g, this.ml, colorScheme, true);
+                    DrawingHelper.c(g, this.ml, colorScheme, true);
                 }
                 else
                 {
-                    JNSBY.e(g, this.ml, colorScheme, true);
+                    DrawingHelper.e(g, this.ml, colorScheme, true);
                 }
             }
             else if (Selected)
             {
-                JNSBY.d(g, this.ml, colorScheme, true);
+                DrawingHelper.d(g, this.ml, colorScheme, true);
             }
             // Hot, pushed and selected backgrounds as the quick access menu button (JNSBX) draws them.
             // The glyph: two right-pointing arrows 4 pixels apart, each over a lighter shadow copy

@@ -84,16 +84,16 @@ namespace Janus.Windows.Ribbon
 				{
 					if (Selected || Pushed)
 					{
-                        JNSBY.c(g, this.ml, colorScheme, true);
+                        DrawingHelper.c(g, this.ml, colorScheme, true);
 					}
 					else
 					{
-                        JNSBY.e(g, this.ml, colorScheme, true);
+                        DrawingHelper.e(g, this.ml, colorScheme, true);
 						}
 				}
 				else if (Selected)
 				{
-					JNSBY.d(g, this.ml, colorScheme, true);
+					DrawingHelper.d(g, this.ml, colorScheme, true);
 				}
 			}
 

@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
 			Rectangle rect = this.arrowGlyphBounds;
 			if (((LayoutItem)this).VisualStyle == VisualStyle.Office2010)
 			{
-				JNSBY.a(g, rect, 1, this.mo, colorScheme.ca);
+				DrawingHelper.a(g, rect, 1, this.mo, colorScheme.ca);
 				return;
 			}
 			rect.Offset(0, 1);
@@ -423,12 +423,12 @@ namespace Janus.Windows.Ribbon
 			}
 			if (pushed || selected)
 			{
-				JNSBY.a(g, this.ml, wholeRect, this.arrowBounds, colorScheme
+				DrawingHelper.a(g, this.ml, wholeRect, this.arrowBounds, colorScheme
 					, this.GetArrowPressed() ? true : selected, this.SizeStyle == CommandSizeStyle.Large);
 			}
 			else if (hot)
 			{
-				JNSBY.b(g, this.ml, wholeRect, this.arrowBounds, colorScheme
+				DrawingHelper.b(g, this.ml, wholeRect, this.arrowBounds, colorScheme
 					, this.GetArrowHovering(), this.SizeStyle == CommandSizeStyle.Large);
 			}
 		}

@@ -235,26 +235,26 @@ namespace Janus.Windows.Ribbon
 		{
 			// Minimize.
 			PaintButtonBackground(g, this.minimizeButton);
-			JNSBY.b(g, this.minimizeButton.ml, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+			DrawingHelper.b(g, this.minimizeButton.ml, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
 			// Maximize\restore.
 			PaintButtonBackground(g, this.maximizeButton);
-			JNSBY.b(g, this.maximizeButton.ml, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+			DrawingHelper.b(g, this.maximizeButton.ml, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			// Close.
 			PaintButtonBackground(g, this.closeButton);
-			JNSBY.f(g, this.closeButton.ml, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
+			DrawingHelper.f(g, this.closeButton.ml, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal void PaintButtonGlyphs(Graphics g)
 		{
 			// Minimize.
 			PaintButtonBackground(g, this.minimizeButton);
-			JNSBY.a(g, Rectangle.Inflate(this.minimizeButton.ml, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.mo);
+			DrawingHelper.a(g, Rectangle.Inflate(this.minimizeButton.ml, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.mo);
 			// Maximize\restore.
 			PaintButtonBackground(g, this.maximizeButton);
-			JNSBY.a(g, Rectangle.Inflate(this.maximizeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
+			DrawingHelper.a(g, Rectangle.Inflate(this.maximizeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
 			// Close.
 			PaintButtonBackground(g, this.closeButton);
-			JNSBY.e(g, Rectangle.Inflate(this.closeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
+			DrawingHelper.e(g, Rectangle.Inflate(this.closeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
 		}
 
 		private void PaintButtonBackground(Graphics g, ButtonArea btn)
@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
 			{
 				if (btn.Pushed)
 				{
-					JNSBY.a(g, btn.ml, this.ribbon.bes, true);
+					DrawingHelper.a(g, btn.ml, this.ribbon.bes, true);
 				}
 				else
 				{
-					JNSBY.e(g, btn.ml, this.ribbon.bes, true);
+					DrawingHelper.e(g, btn.ml, this.ribbon.bes, true);
 				}
 			}
 		}

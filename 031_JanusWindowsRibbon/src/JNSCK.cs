@@ -129,7 +129,7 @@ namespace Janus.Windows.Ribbon {
                     LinearGradientBrush gradientBrush = new LinearGradientBrush(bounds,
                         colors.aX, colors.aY, LinearGradientMode.Vertical);
                     Pen gradientPen = new Pen(gradientBrush);
-                    JNSBY.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
+                    DrawingHelper.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
                     gradientBrush.Dispose();
                     gradientPen.Dispose();
 
@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon {
                         gradientBrush = new LinearGradientBrush(innerBounds,
                          Color.FromArgb(alphas[i], colors.bf), Color.FromArgb(alphas[i], colors.bg), LinearGradientMode.Vertical);
                         gradientPen = new Pen(gradientBrush);
-                        JNSBY.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
+                        DrawingHelper.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
                         gradientBrush.Dispose();
                         gradientPen.Dispose();
                     }
@@ -167,16 +167,16 @@ namespace Janus.Windows.Ribbon {
                     Brush fillBrush = new SolidBrush(colors.aM);
                     graphics.FillRectangle(fillBrush, bounds);
                     fillBrush.Dispose();
-                    JNSBY.e(graphics, bounds, colors.aS);
+                    DrawingHelper.e(graphics, bounds, colors.aS);
 
                     Rectangle borderBounds = Rectangle.Inflate(this.ml, -1, -1);
                     using (Pen borderPen = new Pen(colors.aQ))
-                        JNSBY.a(graphics, borderBounds, borderPen, this.ButtonBorderFlags);
+                        DrawingHelper.a(graphics, borderBounds, borderPen, this.ButtonBorderFlags);
 
                     LinearGradientBrush gradientBrush = new LinearGradientBrush(gradientBounds,
                         colors.aJ, colors.aK, LinearGradientMode.Vertical);
                     using (Pen gradientPen = new Pen(gradientBrush))
-                        JNSBY.a(graphics, this.ml, gradientPen, this.ButtonBorderFlags);
+                        DrawingHelper.a(graphics, this.ml, gradientPen, this.ButtonBorderFlags);
                     gradientBrush.Dispose();
 
                 }
@@ -194,7 +194,7 @@ namespace Janus.Windows.Ribbon {
                     graphics.DrawLine(borderPen, this.ml.X, this.ml.Y, this.ml.X, this.ml.Bottom - 1);
                     graphics.DrawLine(borderPen, this.ml.Right - 1, this.ml.Y, this.ml.Right - 1, this.ml.Bottom - 1);
                 } else {
-                    JNSBY.a(graphics, this.ml, borderPen, this.ButtonBorderFlags);
+                    DrawingHelper.a(graphics, this.ml, borderPen, this.ButtonBorderFlags);
                 }
                 borderPen.Dispose();
             } else {
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon {
                     graphics.DrawLine(borderPen, this.ml.X, this.ml.Y, this.ml.X, this.ml.Bottom - 1);
                     graphics.DrawLine(borderPen, this.ml.Right - 1, this.ml.Y, this.ml.Right - 1, this.ml.Bottom - 1);
                 } else {
-                    JNSBY.a(graphics, this.ml, borderPen, this.ButtonBorderFlags);
+                    DrawingHelper.a(graphics, this.ml, borderPen, this.ButtonBorderFlags);
                 }
                 borderPen.Dispose();
             }
@@ -250,13 +250,13 @@ namespace Janus.Windows.Ribbon {
 
                     arrowBounds.Offset(0, 2);
 
-                    JNSBY.a(graphics, arrowBounds, 1, mo, arrowColor);
+                    DrawingHelper.a(graphics, arrowBounds, 1, mo, arrowColor);
                     break;
                 case JNSCK.ScrollButtonType.ScrollDown:
-                    JNSBY.a(graphics, arrowBounds, 1, mo, arrowColor);
+                    DrawingHelper.a(graphics, arrowBounds, 1, mo, arrowColor);
                     break;
                 case JNSCK.ScrollButtonType.ScrollUp:
-                    JNSBY.a(graphics, arrowBounds, -1, mo, arrowColor);
+                    DrawingHelper.a(graphics, arrowBounds, -1, mo, arrowColor);
                     break;
 
             }
@@ -272,9 +272,9 @@ namespace Janus.Windows.Ribbon {
             #region Hot and pushed
             if (this.Hot && mo) {
                 if (Pushed) {
-                    JNSBY.a(graphics, this.ml, colors, true);
+                    DrawingHelper.a(graphics, this.ml, colors, true);
                 } else {
-                    JNSBY.e(graphics, this.ml, colors, true);
+                    DrawingHelper.e(graphics, this.ml, colors, true);
                 }
             } else if (mo) {
                 Pen borderPen = new Pen(colors.ax);

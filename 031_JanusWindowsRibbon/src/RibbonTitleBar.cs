@@ -1276,12 +1276,12 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-                JNSBY.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
                 return;
             }
-            JNSBY.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-            JNSBY.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+            DrawingHelper.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
         }
         private void PaintMaximizeButton(Graphics g)
         {
@@ -1296,22 +1296,22 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
                 if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
-                    JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
                 }
-                JNSBY.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
                 return;
             }
-            JNSBY.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+            DrawingHelper.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
             if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
-                JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;
             }
-            JNSBY.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
         }
         private void PaintMinimizeButton(Graphics g)
         {
@@ -1326,12 +1326,12 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-                JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
                 return;
             }
-            JNSBY.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-            JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+            DrawingHelper.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
         }
         private void PaintCloseButton(Graphics g)
         {
@@ -1346,11 +1346,11 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
-                JNSBY.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
+                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
                 return;
             }
-            JNSBY.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Contains static methods that provide drawing functionality inside a ribbon form.
 	/// </summary>
-	internal class JNSBY
+	internal class DrawingHelper
 	{
 		internal static void a(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
 		{
