@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
 
         private Size GetImageSize(GalleryItem item)
         {
-            bool hasImage = JNSDJ.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
+            bool hasImage = RibbonUtilities.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
             if (hasImage)
             {
                 if (!this.gallery.ImageSize.IsEmpty)
@@ -611,7 +611,7 @@ namespace Janus.Windows.Ribbon
                 }
                 using (Pen pen = new Pen(colorScheme.ay))
                 {
-                    JNSDJ.DrawRectangleCorner(g, pen, this.galleryBounds);
+                    RibbonUtilities.DrawRectangleCorner(g, pen, this.galleryBounds);
                 }
                 switch (this.gallery.ItemsTextAlignment)
                 {

@@ -34,14 +34,14 @@ namespace Janus.Windows.Ribbon
                 {
                     num = 0x12;
                 }
-                this.mv = JNSDJ.ButtonCommandImageAvailable(this.ButtonCommand, CommandSizeStyle.Large, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.mv = RibbonUtilities.ButtonCommandImageAvailable(this.ButtonCommand, CommandSizeStyle.Large, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
                 int height = this.Owner.LargeImageSize.Width + 12;
                 string text1 = this.ButtonCommand.Text;
                 if (this.ShowShortcut)
                 {
                     // Measuring the caption and shortcut as one tab-joined string makes the width
                     // cover both.
-                    text1 = text1 + "\t" + JNSDJ.ShortcutToText(this.ButtonCommand.Shortcut);
+                    text1 = text1 + "\t" + RibbonUtilities.ShortcutToText(this.ButtonCommand.Shortcut);
                 }
                 int num3 = ((int) textRenderer.MeasureText(g, text1, this.ButtonCommand.ForegroundStyle, font, 0, 0).Width) + 3;
                 int num4 = height;
@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
                 {
                     // Measuring the description can only widen the item, never narrow it below the
                     // caption width.
-                    int num6 = JNSDJ.countChars(g, textRenderer, this.ButtonCommand.Description, this.ButtonCommand.DescriptionForegroundStyle, font, num3, 0);
+                    int num6 = RibbonUtilities.countChars(g, textRenderer, this.ButtonCommand.Description, this.ButtonCommand.DescriptionForegroundStyle, font, num3, 0);
                     // The description adds two more text lines, so the height becomes the larger
                     // of the image column and three lines; with a 13-pixel font that is max(44, 16
                     // + 32) = 48.
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
                 // The arrow fills the rightmost 18 pixels, matching the column reserved in the
                 // layout.
                 Rectangle rectangle = new Rectangle(this.ml.Right - 19, this.ml.Y, 18, this.ml.Height);
-                JNSDJ.DrawHorzArrow(g, 0x11, rectangle, 1, pen);
+                RibbonUtilities.DrawHorzArrow(g, 0x11, rectangle, 1, pen);
                 pen.Dispose();
             }
             textRenderer.WordWrap = true;
@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
                 // The shortcut is drawn into the caption rectangle with Far alignment, then Near
                 // is set again for later text.
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, JNSDJ.ShortcutToText(this.ButtonCommand.Shortcut), this.mm, this.ButtonCommand.ForegroundStyle, font, foreColor, colorScheme.en, this.ButtonCommand.IsEnabled);
+                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(this.ButtonCommand.Shortcut), this.mm, this.ButtonCommand.ForegroundStyle, font, foreColor, colorScheme.en, this.ButtonCommand.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (this.ButtonCommand.Description.Length > 0)
@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon
             }
             // The image is drawn last so it stays on top of the check frame.
             if (this.mv)
-                JNSDJ.CommandButtonDrawImage(g, this.ButtonCommand, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Large, false, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, this.ButtonCommand, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Large, false, colorScheme);
         }
 
         // Properties

@@ -1,7 +1,7 @@
 /*
  * JNSBL (built as JNSX, the name 031 calls it by) is the ribbon layout item for a button command, in large style with the image above the
  * text or small style with the image beside it. Callers first run CalculateFullItemWidth, which
- * sets mv from JNSDJ.ButtonCommandImageAvailable and mw from whether text is shown, and stores the
+ * sets mv from RibbonUtilities.ButtonCommandImageAvailable and mw from whether text is shown, and stores the
  * width in Width and the item width. ComputeLayout then fills c with the image rectangle, mm with
  * the text rectangle and ml with the item bounds. Paint and GetKeyTipLocation read these results, so they depend on the two earlier
  * calls having run. ArrowWidth, UseBitmap and SmallItemSize are virtual and return fixed or base
@@ -18,7 +18,7 @@ namespace Janus.Windows.Ribbon {
         /// <summary>
         /// True when the text has no newline after its first character; IndexOf &gt; 0 means a
         /// newline at index 0 also counts as none. In large style, true selects plain single-line
-        /// measurement and false selects measurement through JNSDJ.countChars.
+        /// measurement and false selects measurement through RibbonUtilities.countChars.
         /// </summary>
         internal bool forceParseNewLines;
         private bool combine;
@@ -146,21 +146,21 @@ namespace Janus.Windows.Ribbon {
         /// </summary>
         public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font) {
             if (base.Owner != null && this.Button != null) {
-                base.mv = JNSDJ.ButtonCommandImageAvailable(this.Button, this.SizeStyle, base.Owner.GetImageList(base.Command), base.Owner.GetLargeImageList(base.Command));
+                base.mv = RibbonUtilities.ButtonCommandImageAvailable(this.Button, this.SizeStyle, base.Owner.GetImageList(base.Command), base.Owner.GetLargeImageList(base.Command));
                 if (this.SizeStyle == CommandSizeStyle.Large) {
                     int textWidth = 0;
                     if (this.ShowText && (this.Button.Style != CommandStyle.Image) && (this.Text.Length > 0)) {
                         if (!this.forceParseNewLines) {
-                            // Multi-line text is measured through JNSDJ.countChars with room for
+                            // Multi-line text is measured through RibbonUtilities.countChars with room for
                             // ArrowWidth, plus 4 px of padding.
-                            textWidth = JNSDJ.countChars(g, textRenderer, this.Text, this.Button.ForegroundStyle, font, 0, this.ArrowWidth) + 4;
+                            textWidth = RibbonUtilities.countChars(g, textRenderer, this.Text, this.Button.ForegroundStyle, font, 0, this.ArrowWidth) + 4;
                             if (this.ArrowWidth > 0) {
                                 Font tempFont = this.Button.ForegroundStyle.GetFont(font);
                                 // When an arrow exists and the measured text reaches into the last
                                 // 4 px of the width, the arrow's width is added. The
                                 // ForegroundStyle.a call is paired with ForegroundStyle.b
                                 // afterwards.
-                                RectangleF stringRectangle = JNSDJ.MeasureStringCharRanges(g, this.Button.Text, new Rectangle(0, 0, textWidth, font.Height * 2), tempFont);
+                                RectangleF stringRectangle = RibbonUtilities.MeasureStringCharRanges(g, this.Button.Text, new Rectangle(0, 0, textWidth, font.Height * 2), tempFont);
                                 if (stringRectangle.Right > (textWidth - 4)) {
                                     textWidth += this.ArrowWidth;
                                 }
@@ -310,7 +310,7 @@ namespace Janus.Windows.Ribbon {
             // The image is drawn last, after the background and text, into the rectangle c chosen
             // by ComputeLayout.
             if (base.mv) {
-                JNSDJ.CommandButtonDrawImage(g, this.Button, base.Owner.GetLargeImageList(base.Command), base.Owner.GetImageList(base.Command), base.c, this.SizeStyle, this.UseBitmap, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, this.Button, base.Owner.GetLargeImageList(base.Command), base.Owner.GetImageList(base.Command), base.c, this.SizeStyle, this.UseBitmap, colorScheme);
             }
         }
     }

@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
                 pen = new Pen(Color.FromArgb(171, 171, 171));
             }
             Brush brush = new SolidBrush(Color.FromArgb(171, 171, 171));
-            JNSDJ.DrawRectangleCorner(g, pen, _inputRectangle);
+            RibbonUtilities.DrawRectangleCorner(g, pen, _inputRectangle);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
@@ -242,8 +242,8 @@ namespace Janus.Windows.Ribbon
             Rectangle k = _arrowRectangle;
             k.Inflate(-1, -1);
             Rectangle l = k;
-            JNSDJ.DrawVerticalArrow(g, l.Width + 3, l, 1, i);
-            JNSDJ.DrawVerticalArrow(g, k.Width + 3, k, 1, j);
+            RibbonUtilities.DrawVerticalArrow(g, l.Width + 3, l, 1, i);
+            RibbonUtilities.DrawVerticalArrow(g, k.Width + 3, k, 1, j);
             i.Dispose();
             j.Dispose();
         }

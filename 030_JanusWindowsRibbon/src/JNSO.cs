@@ -578,7 +578,7 @@ namespace Janus.Windows.Ribbon
                 Win32NativeMethods.f(Handle);
                 takeFocusOnShow = false;
             }
-            if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
+            if (shadow == null && !designInMenu && RibbonUtilities.SupportsLayeredWindows())
             {
                 shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
                 Point p = this.Location;
@@ -1965,7 +1965,7 @@ namespace Janus.Windows.Ribbon
                                 }
                                 else
                                 {
-                                    JNSDJ.SetFocus(this);
+                                    RibbonUtilities.SetFocus(this);
                                 }
                                 break;
                         }
@@ -2094,12 +2094,12 @@ namespace Janus.Windows.Ribbon
                         if (Win32NativeMethods.bmu(cch.Control.Handle, childControl.Handle))
                             return cch;
 
-                        Control ctrl = JNSDJ.GetParent(childControl);
+                        Control ctrl = RibbonUtilities.GetParent(childControl);
                         while (ctrl != null)
                         {
                             if (ctrl == cch.Control)
                                 return cch;
-                            ctrl = JNSDJ.GetParent(ctrl);
+                            ctrl = RibbonUtilities.GetParent(ctrl);
                         }
                     }
                 }
@@ -2142,12 +2142,12 @@ namespace Janus.Windows.Ribbon
                 lastToolTipCommand = b;
                 string text = "";
                 if (ShowShortcutInToolTips && b.Shortcut != Shortcut.None)
-                    text += "<br/><i>" + JNSDJ.ShortcutToText(b.Shortcut) + "</ i>";
+                    text += "<br/><i>" + RibbonUtilities.ShortcutToText(b.Shortcut) + "</ i>";
                 Point p1 = new Point(PointToClient(Cursor.Position).X, wi.ml.Bottom + 10);
                 p1 = PointToScreen(p1);
                 SuperTipSettings sp1 = b.SuperTipSettings.Clone();
                 sp1.HeaderText += text;
-                superTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(JNSDJ.ConvertOfficeColorScheme(SuperTipOffice2007ColorScheme));
+                superTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(RibbonUtilities.ConvertOfficeColorScheme(SuperTipOffice2007ColorScheme));
                 superTip.Office2007CustomColor = SuperTipOffice2007CustomColor;
                 if (Ribbon != null)
                 {
@@ -2198,7 +2198,7 @@ namespace Janus.Windows.Ribbon
                     if (parentMenu is JNSO)
                         return ((JNSO)parentMenu).SuperTipOffice2007ColorScheme;
                     if (parentMenu is Ribbon)
-                        return JNSDJ.ConvertToOffice2007OfficeColorScheme(((Ribbon)parentMenu).EffectiveOfficeColorScheme);
+                        return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(((Ribbon)parentMenu).EffectiveOfficeColorScheme);
                     if (parentMenu is RibbonContextMenu)
                         return ((RibbonContextMenu)parentMenu).Office2007ColorScheme;
                 }
@@ -2231,8 +2231,8 @@ namespace Janus.Windows.Ribbon
                 Control control = ((ContainerControlCommand)wi.Command).Control;
                 if (control != null)
                 {
-                    JNSDJ.SetFocus(control);
-                    JNSDJ.SetControlCapture(control, true);
+                    RibbonUtilities.SetFocus(control);
+                    RibbonUtilities.SetControlCapture(control, true);
                 }
                 if (wi.Command.Enabled)
                 {
@@ -2289,12 +2289,12 @@ namespace Janus.Windows.Ribbon
                     Form frm = ctrl2.FindForm();
                     if (frm != null && frm.Owner == this)
                         return true;
-                    ctrl2 = JNSDJ.GetParent(ctrl2);
+                    ctrl2 = RibbonUtilities.GetParent(ctrl2);
                     while (ctrl2 != null)
                     {
                         if (ctrl2 == c)
                             return true;
-                        ctrl2 = JNSDJ.GetParent(ctrl2);
+                        ctrl2 = RibbonUtilities.GetParent(ctrl2);
                     }
                 }
             }
@@ -2464,7 +2464,7 @@ namespace Janus.Windows.Ribbon
                 this.RemeasureItems();
             }
             else if (this.Capture)
-                JNSDJ.SetControlCapture(this, false);
+                RibbonUtilities.SetControlCapture(this, false);
 
             collectMouseMoveLocation = false;
             resizeMouseDownLocation = Point.Empty;
@@ -2485,7 +2485,7 @@ namespace Janus.Windows.Ribbon
         private void doChangeMouseDownSize(Point mouseMovePoint)
         {
             collectMouseMoveLocation = true;
-            JNSDJ.SetControlCapture(this, true);
+            RibbonUtilities.SetControlCapture(this, true);
             if (delayToSetSize)
             {
                 if (mouseMovePoint.Y < dragRect.Top)
@@ -3163,7 +3163,7 @@ namespace Janus.Windows.Ribbon
                     NativeMethods.AnimateWindow(Handle, HideAnimationTime, HideAnimationFlags);
                 }
             }
-            else if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
+            else if (shadow == null && !designInMenu && RibbonUtilities.SupportsLayeredWindows())
             {
                 shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
                 if (this is JNSDC || this is JNSBJ)
@@ -3210,7 +3210,7 @@ namespace Janus.Windows.Ribbon
                 rect1.Y -= 2;
                 rect1.Height = 4;
             }
-            JNSDJ.DrawRectangleCorner(graphics, pen, rect1);
+            RibbonUtilities.DrawRectangleCorner(graphics, pen, rect1);
             pen.Dispose();
         }
 
@@ -3252,7 +3252,7 @@ namespace Janus.Windows.Ribbon
         {
             using (Pen pen = new Pen(parentMenuColorScheme.MenuBorder))
             {
-                JNSDJ.DrawRectangleCorner(g, pen, this.ClientRectangle);
+                RibbonUtilities.DrawRectangleCorner(g, pen, this.ClientRectangle);
             }
         }
 

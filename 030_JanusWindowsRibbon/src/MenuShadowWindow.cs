@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
             Win32NativeMethods.RECT lpRect = new Win32NativeMethods.RECT();
             Win32NativeMethods.GetClientRect(m.HWnd, ref lpRect);
             Rectangle rect = new Rectangle(0, 0, lpRect.Right - lpRect.Left, lpRect.Bottom - lpRect.Top);
-            using (Graphics graphics = JNSDJ.Graphics_FromHdc(dC))
+            using (Graphics graphics = RibbonUtilities.Graphics_FromHdc(dC))
             {
                 Bitmap image = new Bitmap(bounds.Width, bounds.Height);
                 using (Graphics graphics2 = Graphics.FromImage(image))

@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
 
-                this.mv = JNSDJ.ButtonCommandImageAvailable(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.mv = RibbonUtilities.ButtonCommandImageAvailable(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
                 textRenderer.WordWrap = false;
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
@@ -233,7 +233,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.mv)
             {
-                JNSDJ.CommandButtonDrawImage(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.Command.SizeStyle, false, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.Command.SizeStyle, false, colorScheme);
             }
         }
 

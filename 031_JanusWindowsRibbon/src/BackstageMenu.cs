@@ -344,7 +344,7 @@ namespace Janus.Windows.Ribbon
 
         private void ComputeColors()
         {
-            int value = JNSDJ.GetBrightness(backColor);
+            int value = RibbonUtilities.GetBrightness(backColor);
 
             double XD = 2.0, YD = 2.0, ZD = 2.0;
 
@@ -358,7 +358,7 @@ namespace Janus.Windows.Ribbon
             double Z = Math.Min(backColor.B * ZD, 255);
             Color grayColor = Color.FromArgb((int)X, (int)Y, (int)Z);
 
-            leftColor = JNSDJ.BlendColors(this.BackColor, grayColor, 0.65f);
+            leftColor = RibbonUtilities.BlendColors(this.BackColor, grayColor, 0.65f);
 
             if (value > 120)
             {

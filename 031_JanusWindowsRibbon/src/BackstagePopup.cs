@@ -246,7 +246,7 @@ namespace Janus.Windows.Ribbon
 			if (!Size.IsEmpty)
 			{
 				Show();
-				JNSDJ.SetFocus(this);
+				RibbonUtilities.SetFocus(this);
 				tabPagePanel.Show();
 				return true;
 			}
@@ -273,7 +273,7 @@ namespace Janus.Windows.Ribbon
 				LayoutContent(graphics, textRenderer);
 				graphics.Dispose();
 				Show();
-				JNSDJ.SetFocus(this);
+				RibbonUtilities.SetFocus(this);
 				Win32NativeMethods.brm(Handle, 4);
 				if (ribbon.IsInDesignMode)
 				{
@@ -316,14 +316,14 @@ namespace Janus.Windows.Ribbon
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-			Color color = JNSDJ.BlendColors(backstageMenu.RightColor, Color.White, 0.85f);
+			Color color = RibbonUtilities.BlendColors(backstageMenu.RightColor, Color.White, 0.85f);
 			System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen = new Pen(linearGradientBrush))
 			{
 				e.Graphics.DrawLine(pen, 0, 0, Right - 1, 0);
 			}
 			linearGradientBrush.Dispose();
-			color = JNSDJ.BlendColors(backstageMenu.BackColor, backstageMenu.RightColor, 0.3f);
+			color = RibbonUtilities.BlendColors(backstageMenu.BackColor, backstageMenu.RightColor, 0.3f);
 			linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen2 = new Pen(linearGradientBrush))
 			{
@@ -432,7 +432,7 @@ namespace Janus.Windows.Ribbon
 			{
 				ribbon.GetHookForm().Activate();
 			}
-			JNSDJ.SetFocus(this);
+			RibbonUtilities.SetFocus(this);
 			if (itemsPanel.ml.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseDown(o);

@@ -462,10 +462,10 @@ namespace Janus.Windows.Ribbon
 
 		private static Rectangle FillLightenedGradient(Graphics graphics, Rectangle rectangle, Rectangle bounds, bool extend, Color topStart, Color topEnd, Color bottomStart, Color bottomEnd, float amount)
 		{
-			topStart = JNSDJ.BlendColors(topStart, Color.White, amount);
-			topEnd = JNSDJ.BlendColors(topEnd, Color.White, amount);
-			bottomStart = JNSDJ.BlendColors(bottomStart, Color.White, amount);
-			bottomEnd = JNSDJ.BlendColors(bottomEnd, Color.White, amount);
+			topStart = RibbonUtilities.BlendColors(topStart, Color.White, amount);
+			topEnd = RibbonUtilities.BlendColors(topEnd, Color.White, amount);
+			bottomStart = RibbonUtilities.BlendColors(bottomStart, Color.White, amount);
+			bottomEnd = RibbonUtilities.BlendColors(bottomEnd, Color.White, amount);
 			int split = rectangle.Height / 4 + 1;
 			if (rectangle.Height % 4 != 0)
 			{
@@ -1280,8 +1280,8 @@ namespace Janus.Windows.Ribbon
 			if (selected)
 			{
 				amount = 1f;
-				Color bottomStart = JNSDJ.BlendColors(colors.bd, colors.bw, 0.75f);
-				Color bottomEnd = JNSDJ.BlendColors(colors.be, colors.bw, 0.75f);
+				Color bottomStart = RibbonUtilities.BlendColors(colors.bd, colors.bw, 0.75f);
+				Color bottomEnd = RibbonUtilities.BlendColors(colors.be, colors.bw, 0.75f);
 				rectangle = FillLightenedGradient(graphics, rectangle, bounds, false, colors.aZ, colors.ba, bottomStart, bottomEnd, amount);
 				DrawGlow(graphics, Rectangle.Inflate(rectangle, 1, 0), colors.bw, true);
 				DrawGlow(graphics, Rectangle.Inflate(rectangle, 1, 0), colors.bx, true);
@@ -1289,7 +1289,7 @@ namespace Janus.Windows.Ribbon
 			else if (hot)
 			{
 				amount = 1f;
-				rectangle = FillLightenedGradient(graphics, rectangle, bounds, false, JNSDJ.BlendColors(colors.aZ, Color.White, 0.75f), colors.aZ, colors.bA, colors.bA, amount);
+				rectangle = FillLightenedGradient(graphics, rectangle, bounds, false, RibbonUtilities.BlendColors(colors.aZ, Color.White, 0.75f), colors.aZ, colors.bA, colors.bA, amount);
 				DrawGlow(graphics, rectangle, colors.bw, false);
 				DrawGlow(graphics, rectangle, colors.bx, false);
 			}
@@ -1302,7 +1302,7 @@ namespace Janus.Windows.Ribbon
 			rectangle = original;
 			if (!hot)
 			{
-				using (Pen pen = new Pen(JNSDJ.BlendColors(colors.bi, Color.White, 0.5f)))
+				using (Pen pen = new Pen(RibbonUtilities.BlendColors(colors.bi, Color.White, 0.5f)))
 				{
 					graphics.DrawLine(pen, rectangle.X, rectangle.Y, rectangle.Right - 1, rectangle.Y);
 					if (selected)
@@ -2218,19 +2218,19 @@ namespace Janus.Windows.Ribbon
 				topColor = colors.cz;
 				bottomColor = colors.cA;
 			}
-			Image image = JNSDJ.ObtainBitmap(JNSBM.c());
+			Image image = RibbonUtilities.ObtainBitmap(JNSBM.c());
 			if (image != null)
 			{
-				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
+				RibbonUtilities.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
 			}
 		}
 		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Color color = colors.aB;
-			Image image = JNSDJ.ObtainBitmap(JNSBM.h());
+			Image image = RibbonUtilities.ObtainBitmap(JNSBM.h());
 			if (image != null)
 			{
-				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);
+				RibbonUtilities.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);
 			}
 		}
 		internal static void e(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)

@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
                 r.Y -= 2;
                 r.Height = 4;
             }
-            JNSDJ.DrawRectangleCorner(g, pen, r);
+            RibbonUtilities.DrawRectangleCorner(g, pen, r);
             pen.Dispose();
         }
 
@@ -296,8 +296,8 @@ namespace Janus.Windows.Ribbon
                 case OfficeColorScheme.Custom:
                     {
                         Color baseColor = this.Ribbon.EffectiveOfficeCustomColor;
-                        color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
-                        color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
+                        color = RibbonUtilities.BlendColors(baseColor, Color.White, 0.43f);
+                        color2 = RibbonUtilities.BlendColors(baseColor, Color.White, 0.6f);
                         break;
                     }
                 case OfficeColorScheme.Blue:
@@ -390,7 +390,7 @@ namespace Janus.Windows.Ribbon
                             this.a(item);
                             if ((((LayoutItem) this).Owner != null) && (((LayoutItem) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.SetFocus(((LayoutItem) this).Owner.ParentControl);
+                                RibbonUtilities.SetFocus(((LayoutItem) this).Owner.ParentControl);
                             }
                         }
                         base.a(this.CommandLayoutItems[i]);
@@ -452,7 +452,7 @@ namespace Janus.Windows.Ribbon
                     this.a(jnsw);
                     if ((((LayoutItem) this).Owner != null) && (((LayoutItem) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.SetFocus(((LayoutItem) this).Owner.ParentControl);
+                        RibbonUtilities.SetFocus(((LayoutItem) this).Owner.ParentControl);
                     }
                 }
                 base.a(this.CommandLayoutItems[num3]);

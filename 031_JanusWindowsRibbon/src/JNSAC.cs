@@ -114,14 +114,14 @@ namespace Janus.Windows.Ribbon
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             System.Drawing.Color color2 = System.Windows.Forms.ControlPaint.Light(baseColor);
             this.DrawGlow(g, bounds, baseColor);
-            int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(baseColor);
+            int num = Janus.Windows.Ribbon.RibbonUtilities.GetBrightness(baseColor);
             if (num > 120)
             {
-                color2 = Janus.Windows.Ribbon.JNSDJ.GetDarkerColor(baseColor, 0.35f);
+                color2 = Janus.Windows.Ribbon.RibbonUtilities.GetDarkerColor(baseColor, 0.35f);
             }
             else
             {
-                color2 = Janus.Windows.Ribbon.JNSDJ.GetDarkerColor(baseColor, 0.1f);
+                color2 = Janus.Windows.Ribbon.RibbonUtilities.GetDarkerColor(baseColor, 0.1f);
             }
             int[] array = new int[]
             {
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(baseColor);
+            int num = Janus.Windows.Ribbon.RibbonUtilities.GetBrightness(baseColor);
             System.Drawing.Region clip = g.Clip;
             System.Drawing.Region region = new System.Drawing.Region(bounds);
             g.Clip = region;
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
             double num5 = System.Math.Min(baseColor.R * num2, 255.0);
             double num6 = System.Math.Min(baseColor.G * num3, 255.0);
             double num7 = System.Math.Min(baseColor.B * num4, 255.0);
-            System.Drawing.Color color = System.Drawing.Color.FromArgb(255, Janus.Windows.Ribbon.JNSDJ.BlendColors(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.85f));
+            System.Drawing.Color color = System.Drawing.Color.FromArgb(255, Janus.Windows.Ribbon.RibbonUtilities.BlendColors(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.85f));
             glowBounds = new System.Drawing.Rectangle(bounds.X - bounds.Width / 2, bounds.Top - bounds.Height / 2, bounds.Width + bounds.Width / 2 * 2, bounds.Height * 3);
             graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
             graphicsPath.AddEllipse(glowBounds);
@@ -240,7 +240,7 @@ namespace Janus.Windows.Ribbon
             graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
             graphicsPath.AddEllipse(glowBounds);
             pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(graphicsPath);
-            color = System.Drawing.Color.FromArgb(160, Janus.Windows.Ribbon.JNSDJ.BlendColors(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.65f));
+            color = System.Drawing.Color.FromArgb(160, Janus.Windows.Ribbon.RibbonUtilities.BlendColors(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.65f));
             pathGradientBrush.CenterColor = color;
             System.Drawing.Color[] array3 = new System.Drawing.Color[1];
             array3[0] = System.Drawing.Color.Transparent;
@@ -267,18 +267,18 @@ namespace Janus.Windows.Ribbon
             }
             else if (hot)
             {
-                int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(color);
+                int num = Janus.Windows.Ribbon.RibbonUtilities.GetBrightness(color);
                 System.Drawing.Color color2;
                 System.Drawing.Color color3;
                 if (num > 120)
                 {
-                    color3 = Janus.Windows.Ribbon.JNSDJ.BlendColors(color, System.Drawing.Color.White, 0.25f);
-                    color2 = Janus.Windows.Ribbon.JNSDJ.GetLightColor(color, 0.3f);
+                    color3 = Janus.Windows.Ribbon.RibbonUtilities.BlendColors(color, System.Drawing.Color.White, 0.25f);
+                    color2 = Janus.Windows.Ribbon.RibbonUtilities.GetLightColor(color, 0.3f);
                 }
                 else
                 {
-                    color3 = Janus.Windows.Ribbon.JNSDJ.BlendColors(color, System.Drawing.Color.White, 0.15f);
-                    color2 = Janus.Windows.Ribbon.JNSDJ.GetLightColor(color, 0.6f);
+                    color3 = Janus.Windows.Ribbon.RibbonUtilities.BlendColors(color, System.Drawing.Color.White, 0.15f);
+                    color2 = Janus.Windows.Ribbon.RibbonUtilities.GetLightColor(color, 0.6f);
                 }
                 using (System.Drawing.Pen pen = new System.Drawing.Pen(color2))
                 {
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (this.mv)
                     {
-                        Janus.Windows.Ribbon.JNSDJ.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.IsCompositionEnabled, colorScheme);
+                        Janus.Windows.Ribbon.RibbonUtilities.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.IsCompositionEnabled, colorScheme);
                     }
                 }
             }

@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.renderer = this.ribbon.bfz;
             }
-            this.SetBorderWidth(JNSDJ.SystemFrameBorderSize.Width);
+            this.SetBorderWidth(RibbonUtilities.SystemFrameBorderSize.Width);
             if (this.GetBorderWidth() < 4)
             {
                 this.SetBorderWidth(4);
@@ -232,7 +232,7 @@ namespace Janus.Windows.Ribbon
 			{
 				captionSize = SystemInformation.ToolWindowCaptionHeight;
 			}
-			Size size = JNSDJ.SystemFrameBorderSize;
+			Size size = RibbonUtilities.SystemFrameBorderSize;
 			if (((FormBorderStyle.FixedDialog == this.form.FormBorderStyle) || (FormBorderStyle.FixedToolWindow == this.form.FormBorderStyle)) || ((FormBorderStyle.FixedSingle == this.form.FormBorderStyle) || (FormBorderStyle.Fixed3D == this.form.FormBorderStyle)))
 			{
 				size = SystemInformation.FixedFrameBorderSize;

@@ -376,7 +376,7 @@ namespace Janus.Windows.Ribbon
 			}
 			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.cj))
 			{
-				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
+				clientRectangle = RibbonUtilities.DrawRectangleCorner(g, pen, clientRectangle);
 				g.DrawLine(pen, clientRectangle.X, rect.Bottom - 1, clientRectangle.Right - 1, rect.Bottom - 1);
 				g.DrawLine(pen, rect2.X, rect2.Y, rect2.Right - 1, rect2.Y);
 			}
@@ -393,11 +393,11 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle clientRectangle = ClientRectangle;
 			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.cj))
 			{
-				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
+				clientRectangle = RibbonUtilities.DrawRectangleCorner(g, pen, clientRectangle);
 			}
 			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(parentMenuColorScheme.ck))
 			{
-				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen2, clientRectangle);
+				clientRectangle = RibbonUtilities.DrawRectangleCorner(g, pen2, clientRectangle);
 			}
 			int val = (menuMargins.Width - 8) / 2;
 			int val2 = 14;
@@ -448,11 +448,11 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle rect7 = new System.Drawing.Rectangle(rect2.Right, rect.Bottom, rect3.X - rect2.Right, rect4.Top - rect.Bottom);
 			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(parentMenuColorScheme.ck))
 			{
-				rect7 = JNSDJ.DrawRectangleCorner(g, pen3, rect7);
+				rect7 = RibbonUtilities.DrawRectangleCorner(g, pen3, rect7);
 			}
 			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(parentMenuColorScheme.cj))
 			{
-				rect7 = JNSDJ.DrawRectangleCorner(g, pen4, rect7);
+				rect7 = RibbonUtilities.DrawRectangleCorner(g, pen4, rect7);
 			}
 			DrawApplicationButton(g);
 		}
@@ -630,7 +630,7 @@ namespace Janus.Windows.Ribbon
 					rectangle.Inflate(-6, -6);
 					rectangle.X++;
 					rectangle.Y++;
-					JNSDJ.DrawImage(g, Ribbon.r(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.r(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 			}
 		}

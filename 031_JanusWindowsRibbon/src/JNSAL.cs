@@ -158,7 +158,7 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g,
             RibbonTextRenderer textRender, Font font)
         {
-            mv = JNSDJ.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
+            mv = RibbonUtilities.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
             Width = ((int)textRender.MeasureText(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
             if (mv)
             {
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
 
             if (mv)
             {
-                JNSDJ.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
+                RibbonUtilities.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
                     tab.ImageKey, Owner.GetImageList(this.Command), c,
                     tab.CommandEnabled, false, colorScheme);
             }
@@ -401,7 +401,7 @@ namespace Janus.Windows.Ribbon
             if (RendersOnGlass)
             {
                 Font f = tab.ForegroundStyle.GetFont(font);
-                if (JNSDJ.IsFontSafe(f))
+                if (RibbonUtilities.IsFontSafe(f))
                 {
                     RibbonTextRenderer renderer = new RibbonTextRenderer(false);
                     TextRenderingHint hint = g.TextRenderingHint;
@@ -415,7 +415,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSDJ.DrawTextPath(g, tab.Text, mm, f, foreColor, colorScheme.en,
+                    RibbonUtilities.DrawTextPath(g, tab.Text, mm, f, foreColor, colorScheme.en,
                     tab.CommandEnabled, tab.ForegroundStyle);
                 }
             }
@@ -605,7 +605,7 @@ namespace Janus.Windows.Ribbon
                 Color backColor = colorScheme.aM;
                 if (contextualTab)
                 {
-                    backColor = Color.FromArgb(120, JNSDJ.BlendColors(cntxBackColor, Color.White, 0.5f));
+                    backColor = Color.FromArgb(120, RibbonUtilities.BlendColors(cntxBackColor, Color.White, 0.5f));
                 }
                 using (LinearGradientBrush innerBrush = new LinearGradientBrush(rect2, backColor, colorScheme.ap, LinearGradientMode.Vertical))
                 {
@@ -618,7 +618,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (contextualTab)
                 {
-                    DrawingHelper.a(graphics, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
+                    DrawingHelper.a(graphics, rect, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
             }
             myPath.Dispose();
@@ -636,7 +636,7 @@ namespace Janus.Windows.Ribbon
             Color penColor = Color.FromArgb(223, 159, 2);
             if (contextualTab)
             {
-                penColor = JNSDJ.BlendColors(Color.White, cntxBackColor, 0.3f);
+                penColor = RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.3f);
                 using (Pen pen = new Pen(penColor))
                 {
                     graphics.DrawPath(pen, myPath);
@@ -668,7 +668,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle rectangle = rect;
                 rectangle.Y -= 1;
                 rectangle.Height += 1;
-                Color strongGlassColor = !contextualTab ? colorScheme.aM : JNSDJ.BlendColors(cntxBackColor, Color.White, 0.4F);
+                Color strongGlassColor = !contextualTab ? colorScheme.aM : RibbonUtilities.BlendColors(cntxBackColor, Color.White, 0.4F);
                 using (Brush brush = new LinearGradientBrush(rectangle, strongGlassColor, Color.FromArgb(60, strongGlassColor), LinearGradientMode.Vertical))
                 {
                     using (Pen pen = new Pen(brush))
@@ -717,7 +717,7 @@ namespace Janus.Windows.Ribbon
                         return;
                     }
 
-                    LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, JNSDJ.GetGrayColor(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
+                    LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, RibbonUtilities.GetGrayColor(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
                     g.FillRectangle(linearGradientBrush, rect2);
                     linearGradientBrush.Dispose();
                     color = Color.FromArgb(100, color);
@@ -739,7 +739,7 @@ namespace Janus.Windows.Ribbon
 
                 if (contextualTab)
                 {
-                    DrawingHelper.a(g, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
+                    DrawingHelper.a(g, rect, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
 
             }
@@ -758,8 +758,8 @@ namespace Janus.Windows.Ribbon
             Color borderColor = colorScheme.C;
             if (contextualTab)
             {
-                borderColor = JNSDJ.BlendColors(borderColor, cntxBackColor, 0.1f);
-                borderColor = JNSDJ.BlendColors(borderColor, Color.White, 0.6f);
+                borderColor = RibbonUtilities.BlendColors(borderColor, cntxBackColor, 0.1f);
+                borderColor = RibbonUtilities.BlendColors(borderColor, Color.White, 0.6f);
             }
 
             Pen pen = new Pen(borderColor);
@@ -832,7 +832,7 @@ namespace Janus.Windows.Ribbon
                 Blend blend;
                 if (contextualTab)
                 {
-                    topColor = Color.FromArgb(190, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.8f));
+                    topColor = Color.FromArgb(190, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.8f));
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0f, 0.33f, 0.4f, 1f };
                     blend.Factors = new float[] { 0f, 0.6f, 0.8f, 1f };
@@ -885,7 +885,7 @@ namespace Janus.Windows.Ribbon
             Color borderColor = colorScheme.cK;
             if (contextualTab)
             {
-                borderColor = JNSDJ.BlendColors(borderColor, cntxBackColor, 0.3f);
+                borderColor = RibbonUtilities.BlendColors(borderColor, cntxBackColor, 0.3f);
             }
 
             Pen borderPen = new Pen(borderColor);
@@ -992,8 +992,8 @@ namespace Janus.Windows.Ribbon
             GraphicsPath path2 = GetExpandedTabPath(bottomR);
 
             using (Brush bottomBrush = new LinearGradientBrush(
-                r, Color.FromArgb(64, JNSDJ.GetGrayColor(bg1, 0.7f)),
-                Color.FromArgb(160, JNSDJ.GetGrayColor(bg1, 0.6f)), LinearGradientMode.Vertical))
+                r, Color.FromArgb(64, RibbonUtilities.GetGrayColor(bg1, 0.7f)),
+                Color.FromArgb(160, RibbonUtilities.GetGrayColor(bg1, 0.6f)), LinearGradientMode.Vertical))
             { g.FillPath(bottomBrush, path2); }
 
             using (GraphicsPath path3 = new GraphicsPath())
@@ -1078,8 +1078,8 @@ namespace Janus.Windows.Ribbon
             r.Inflate(-1, 0);
 
             using (Brush brush = new LinearGradientBrush(r,
-                                                               JNSDJ.GetGrayColor(backColor, 0.5f),
-                                                               JNSDJ.GetGrayColor(backColor, 0.2f),
+                                                               RibbonUtilities.GetGrayColor(backColor, 0.5f),
+                                                               RibbonUtilities.GetGrayColor(backColor, 0.2f),
                                                                LinearGradientMode.Vertical))
             {
                 g.FillRectangle(brush, r);
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.Ribbon
             g.DrawLine(pen, rect.X + 1, rect.Bottom - 2, rect.X, rect.Bottom - 1);
             pen.Dispose();
 
-            pen = new Pen(Color.FromArgb(160, JNSDJ.GetGrayColor(backColor, 0.75f)));
+            pen = new Pen(Color.FromArgb(160, RibbonUtilities.GetGrayColor(backColor, 0.75f)));
             g.DrawLine(pen, rect.Right - 2, rect.Y + 2, rect.Right - 2, rect.Bottom - 2);
             g.DrawLine(pen, rect.Right - 2, rect.Bottom - 2, rect.Right - 1, rect.Bottom - 1);
             pen.Dispose();

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRender, Font font)
 		{
-			mv = JNSDJ.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			mv = RibbonUtilities.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
 			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
@@ -105,10 +105,10 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color = JNSDJ.BlendColors(backstageMenu.RightColor, backstageMenu.BackColor, 0.5f);
+			Color color = RibbonUtilities.BlendColors(backstageMenu.RightColor, backstageMenu.BackColor, 0.5f);
 			if (base.Hot)
 			{
-				color = JNSDJ.BlendColors(color, Color.White, 0.7f);
+				color = RibbonUtilities.BlendColors(color, Color.White, 0.7f);
 			}
 			using (Pen pen = new Pen(color))
 			{
@@ -118,14 +118,14 @@ namespace Janus.Windows.Ribbon
 			a(g, tabBounds, backColor);
 			tabBounds.Height--;
 			graphicsPath = GetTabPath(tabBounds);
-			int num = JNSDJ.GetBrightness(backColor);
+			int num = RibbonUtilities.GetBrightness(backColor);
 			if (num > 120)
 			{
-				color = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.15f);
+				color = RibbonUtilities.GetDarkerColor(backstageMenu.LeftColor, 0.15f);
 			}
 			else
 			{
-				color = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.1f);
+				color = RibbonUtilities.GetDarkerColor(backstageMenu.LeftColor, 0.1f);
 			}
 			using (Pen pen2 = new Pen(color))
 			{
@@ -162,7 +162,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color2 = JNSDJ.BlendColors(backstageMenu.RightColor, backstageMenu.BackColor, 0.1f);
+			Color color2 = RibbonUtilities.BlendColors(backstageMenu.RightColor, backstageMenu.BackColor, 0.1f);
 			using (Pen pen = new Pen(color2))
 			{
 				g.DrawPath(pen, graphicsPath);
@@ -171,14 +171,14 @@ namespace Janus.Windows.Ribbon
 			b(g, tabBounds, backstageMenu.BackColor);
 			tabBounds.Height--;
 			graphicsPath = GetTabPath(tabBounds);
-			int num = JNSDJ.GetBrightness(backstageMenu.BackColor);
+			int num = RibbonUtilities.GetBrightness(backstageMenu.BackColor);
 			if (num > 120)
 			{
-				color2 = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.2f);
+				color2 = RibbonUtilities.GetDarkerColor(backstageMenu.LeftColor, 0.2f);
 			}
 			else
 			{
-				color2 = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.1f);
+				color2 = RibbonUtilities.GetDarkerColor(backstageMenu.LeftColor, 0.1f);
 			}
 			using (Pen pen2 = new Pen(color2))
 			{
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			int num = JNSDJ.GetBrightness(i);
+			int num = RibbonUtilities.GetBrightness(i);
 			Region clip = g.Clip;
 			Region region = new Region(h);
 			g.Clip = region;
@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon
 			Color c3 = backstageMenu.RightColor;
 			if (base.Hot)
 			{
-				c3 = JNSDJ.BlendColors(c3, Color.White, 0.4f);
+				c3 = RibbonUtilities.BlendColors(c3, Color.White, 0.4f);
 			}
 			graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(empty);
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(empty);
-			int num = JNSDJ.GetBrightness(i);
+			int num = RibbonUtilities.GetBrightness(i);
 			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath);
 			if (num > 120)
 			{
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, true, false, colorScheme);
+				RibbonUtilities.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).RendersOnGlass)
 			{

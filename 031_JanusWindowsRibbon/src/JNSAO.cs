@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					JNSDJ.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
-				JNSDJ.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+				RibbonUtilities.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 			}
 		}
 		public override void Invalidate()
@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
 					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
 				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
-				Ribbon.bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
 				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
 				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}

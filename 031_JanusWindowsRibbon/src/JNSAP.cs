@@ -67,11 +67,11 @@ namespace Janus.Windows.Ribbon
 			c.Offset(0, 1);
 			using (Pen pen = new Pen(Color.FromArgb(130, Color.White)))
 			{
-				JNSDJ.DrawVerticalArrow(g, c.Width, c, 1, pen);
+				RibbonUtilities.DrawVerticalArrow(g, c.Width, c, 1, pen);
 			}
 			using (Pen pen2 = new Pen(colorScheme.bZ))
 			{
-				JNSDJ.DrawVerticalArrow(g, arrowBounds.Width, arrowBounds, 1, pen2);
+				RibbonUtilities.DrawVerticalArrow(g, arrowBounds.Width, arrowBounds, 1, pen2);
 			}
 		}
 		public override void OnMouseDown(MouseEventArgs e)

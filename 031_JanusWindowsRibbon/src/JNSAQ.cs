@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 
             // Checking if we have images.
             if (_galleryItem.Style != CommandStyle.Text)
-                this.mv = JNSDJ.PreviewAvailable(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
+                this.mv = RibbonUtilities.PreviewAvailable(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
             else
                 this.mv = false;
 
@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
                     if (this._showDescription)
                     {
                         // Checking if have to expand the text area to fit description.
-                        int maxDescriptionWidth = JNSDJ.countChars(g, textRenderer, _galleryItem.Description, _galleryItem.DescriptionForegroundStyle, font, width - 4 - imageSize.Width, 0);
+                        int maxDescriptionWidth = RibbonUtilities.countChars(g, textRenderer, _galleryItem.Description, _galleryItem.DescriptionForegroundStyle, font, width - 4 - imageSize.Width, 0);
 
                         if (maxDescriptionWidth > textWidth)
                             textWidth = maxDescriptionWidth;
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
 
             // Drawing the icon.
             if (this.mv)
-                JNSDJ.DrawButtonImage(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
+                RibbonUtilities.DrawButtonImage(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
         }
 
         #endregion

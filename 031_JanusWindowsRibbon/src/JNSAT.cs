@@ -214,8 +214,8 @@ namespace Janus.Windows.Ribbon
                 int maxWidth = 0;
                 if (!isSingleRow)
                 {
-                    maxWidth = JNSDJ.countChars(g, textRenderer, Group.Text, Group.ForegroundStyle, font, 0, titleWidth);
-                    RectangleF layoutRectangle = JNSDJ.MeasureStringCharRanges(g, Group.Text,
+                    maxWidth = RibbonUtilities.countChars(g, textRenderer, Group.Text, Group.ForegroundStyle, font, 0, titleWidth);
+                    RectangleF layoutRectangle = RibbonUtilities.MeasureStringCharRanges(g, Group.Text,
                         new Rectangle(0, 0, maxWidth, font.Height * 2), Owner.Font
                     );
 
@@ -657,7 +657,7 @@ namespace Janus.Windows.Ribbon
                 mm = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
 
                 Font font = Group.ForegroundStyle.GetFont(Owner.Font);
-                titleTextBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
+                titleTextBounds = RibbonUtilities.CalculateBaseLineRectangle(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
                 if (Owner.VisualStyle == VisualStyle.Office2010)
                     titleTextBounds.Y -= 3;
 
@@ -1283,7 +1283,7 @@ namespace Janus.Windows.Ribbon
             if (Ribbon.SelectedTab != null && Ribbon.SelectedTab.ParentCommandContainer is RibbonContextualTab)
             {
                 Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.ParentCommandContainer).BackColor;
-                topBottomColorWhite = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
+                topBottomColorWhite = Color.FromArgb(178, RibbonUtilities.BlendColors(Color.White, RibbonUtilities.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
             LinearGradientBrush brush = new LinearGradientBrush(r2, colorScheme.DarkTabGroupTopColor1, topBottomColorWhite, LinearGradientMode.Vertical);
@@ -1347,7 +1347,7 @@ namespace Janus.Windows.Ribbon
             if (Ribbon.SelectedTab != null && Ribbon.SelectedTab.ParentCommandContainer is RibbonContextualTab)
             {
                 Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.ParentCommandContainer).BackColor;
-                endColor = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
+                endColor = Color.FromArgb(178, RibbonUtilities.BlendColors(Color.White, RibbonUtilities.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
             LinearGradientBrush brush = new LinearGradientBrush(r2, colorScheme.DarkTabGroupTopColor1, endColor, LinearGradientMode.Vertical);
@@ -1557,7 +1557,7 @@ namespace Janus.Windows.Ribbon
                 {
                     DrawHotTrackedVerticalImage(graphics, colorScheme);
 
-                    JNSDJ.DrawButtonImage(graphics, Group.Icon, Group.Image, Group.ImageIndex,
+                    RibbonUtilities.DrawButtonImage(graphics, Group.Icon, Group.Image, Group.ImageIndex,
                        Group.ImageKey,
                        Owner.GetImageList(Group),
                        this.subImageRectangle, Group.IsEnabled, false, colorScheme
@@ -1610,7 +1610,7 @@ namespace Janus.Windows.Ribbon
 
                 using (Pen shadow = new Pen(Color.FromArgb(130, Color.White)))
                 {
-                    JNSDJ.DrawVerticalArrow(g, this.titleWidth, r1, 1, shadow);
+                    RibbonUtilities.DrawVerticalArrow(g, this.titleWidth, r1, 1, shadow);
                 }
 
                 Color col = colorScheme.RibbonGroupTextColor;
@@ -1621,7 +1621,7 @@ namespace Janus.Windows.Ribbon
 
                 using (Pen titleBarLine = new Pen(col))
                 {
-                    JNSDJ.DrawVerticalArrow(g, titleWidth, titleTextBounds, 1, titleBarLine);
+                    RibbonUtilities.DrawVerticalArrow(g, titleWidth, titleTextBounds, 1, titleBarLine);
                 }
             }
             else
@@ -1641,7 +1641,7 @@ namespace Janus.Windows.Ribbon
             {
                 DrawSubImageBox(g, colorScheme);
 
-                JNSDJ.DrawButtonImage(g, Group.Icon, Group.Image, Group.ImageIndex,
+                RibbonUtilities.DrawButtonImage(g, Group.Icon, Group.Image, Group.ImageIndex,
                     Group.ImageKey, Owner.GetImageList(Group),
                     this.subImageRectangle, Group.IsEnabled, false, colorScheme);
             }

@@ -64,13 +64,13 @@ namespace Janus.Windows.Ribbon
                     DrawingHelper.e(g, this.ml, colorScheme, true);
             }
 
-            Image image = JNSDJ.ObtainBitmap(JNSBM.b());
+            Image image = RibbonUtilities.ObtainBitmap(JNSBM.b());
             if (image != null)
             {
                 Rectangle imageBounds = new Rectangle(ml.X + (ml.Width - image.Size.Width) / 2 + 1,
                                                    ml.Y + (ml.Height - image.Size.Height) / 2,
                                                    image.Size.Width, image.Size.Height);
-                JNSDJ.DrawInternalImage(g, image, imageBounds, colorScheme.em);
+                RibbonUtilities.DrawInternalImage(g, image, imageBounds, colorScheme.em);
             }
         }
 

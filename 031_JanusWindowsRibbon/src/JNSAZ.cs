@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
 			// size style.
 			if (mv)
 			{
-				JNSDJ.CommandButtonDrawImage(g, (ButtonCommand)((LayoutItem)this).Command, ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
+				RibbonUtilities.CommandButtonDrawImage(g, (ButtonCommand)((LayoutItem)this).Command, ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
 			}
 
 		}

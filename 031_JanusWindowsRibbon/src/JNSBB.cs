@@ -185,13 +185,13 @@ namespace Janus.Windows.Ribbon
             if (Owner != null)
             {
                 int dropWidth = 18;
-                mv = JNSDJ.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
+                mv = RibbonUtilities.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList,
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
                 int imageWidth = Owner.SmallImageSize.Width + 8;
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)
-                    val += "   |   " + JNSDJ.ShortcutToText(this.DDCommand.Shortcut);
+                    val += "   |   " + RibbonUtilities.ShortcutToText(this.DDCommand.Shortcut);
                 int textWidth = (int)textRenderer.MeasureText(g,val, this.DDCommand.ForegroundStyle, Owner.Font, 0, 0).Width + 1 + 8;
                 Width = imageWidth + textWidth + dropWidth;
             }
@@ -252,7 +252,7 @@ namespace Janus.Windows.Ribbon
                     ml.Y, 
                     18, 
                     ml.Height);
-                JNSDJ.DrawHorzArrow(g, 17, arrowRect, 1, arrowPen);
+                RibbonUtilities.DrawHorzArrow(g, 17, arrowRect, 1, arrowPen);
                 arrowPen.Dispose();
             }
 
@@ -262,7 +262,7 @@ namespace Janus.Windows.Ribbon
             if (ShowShortcut)
             {
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, JNSDJ.ShortcutToText(ButtonCommand.Shortcut), mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
+                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(ButtonCommand.Shortcut), mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (ButtonCommand != null)
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             if (mv)
-                JNSDJ.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
         
@@ -308,12 +308,12 @@ namespace Janus.Windows.Ribbon
 
             if (!smallImageSize)
             {
-                Image image = JNSDJ.ObtainBitmap(JNSBM.a());
+                Image image = RibbonUtilities.ObtainBitmap(JNSBM.a());
                 Rectangle bounds = this.c;
                 if (image != null)
                 {
                     
-                        JNSDJ.DrawInternalImage(g, image, bounds, foreColor);
+                        RibbonUtilities.DrawInternalImage(g, image, bounds, foreColor);
                 }
             }
         }

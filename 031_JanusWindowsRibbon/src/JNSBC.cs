@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
 			if (((LayoutItem)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = JNSDJ.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command));
+				mv = RibbonUtilities.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command));
 				int imageWidth = 0;
 				if (mv)
 				{

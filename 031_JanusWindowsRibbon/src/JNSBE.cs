@@ -92,13 +92,13 @@ namespace Janus.Windows.Ribbon
 
             rcDots.Offset(-2, 1);
             rcDotsShadow.Offset(-2, 1);
-            JNSDJ.DrawHorzArrow(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
-            JNSDJ.DrawHorzArrow(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
+            RibbonUtilities.DrawHorzArrow(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
+            RibbonUtilities.DrawHorzArrow(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
 
             rcDots.Offset(4, 0);
             rcDotsShadow.Offset(4, 0);
-            JNSDJ.DrawHorzArrow(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
-            JNSDJ.DrawHorzArrow(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
+            RibbonUtilities.DrawHorzArrow(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
+            RibbonUtilities.DrawHorzArrow(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
 
             focusPenDark.Dispose();
             focusPenLight.Dispose();

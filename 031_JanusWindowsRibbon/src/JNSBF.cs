@@ -170,7 +170,7 @@ namespace Janus.Windows.Ribbon
 		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			// The group's image as the group element (JNSAT) finds it: the host's image list for the group.
-			mv = JNSDJ.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
+			mv = RibbonUtilities.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
 			Width = this.DefaultSmallImageSize.Width + 6;
 			base.AssignItemWidth(Width);
 		}
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
 
 			if (this.mv)
 			{
-				JNSDJ.DrawButtonImage(g, group.Icon, group.Image, group.ImageIndex, group.ImageKey, Owner.GetImageList(group), this.c, group.IsEnabled, false, colorScheme);
+				RibbonUtilities.DrawButtonImage(g, group.Icon, group.Image, group.ImageIndex, group.ImageKey, Owner.GetImageList(group), this.c, group.IsEnabled, false, colorScheme);
 			}
 		}
 

@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 
 					Rectangle textBounds = this.ml;
 
-					int aNewx = JNSDJ.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
+					int aNewx = RibbonUtilities.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
 					c = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
 					mm = textBounds;
 				}
@@ -195,7 +195,7 @@ namespace Janus.Windows.Ribbon
 			// Draw image.
 			if (mv)
 			{
-				JNSDJ.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
+				RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
 			}
 
 			textRenderer.Alignment = align;

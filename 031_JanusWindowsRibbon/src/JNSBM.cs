@@ -1,7 +1,7 @@
 /*
  * Stand-in for the ribbon's built-in glyph images (JNSBM): the first commit holds no such images, so each glyph
  * is drawn here as a small pixel picture. Black marks the glyph and magenta the background, which
- * JNSDJ.ObtainBitmap makes transparent; the help glyphs mark their lower part navy, the second colour the
+ * RibbonUtilities.ObtainBitmap makes transparent; the help glyphs mark their lower part navy, the second colour the
  * caption button painter (DrawingHelper) recolours. Each call returns a new bitmap.
  */
 using System.Drawing;

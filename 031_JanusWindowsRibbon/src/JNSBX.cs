@@ -133,8 +133,8 @@ namespace Janus.Windows.Ribbon
             penRectWhite.Offset(0, 3);
             itemRect.Offset(0, 2);
 
-            JNSDJ.DrawVerticalArrow(g, penRectWhite.Width, penRectWhite, 1, penWhite);
-            JNSDJ.DrawVerticalArrow(g, itemRect.Width, itemRect, 1, penBlack);
+            RibbonUtilities.DrawVerticalArrow(g, penRectWhite.Width, penRectWhite, 1, penWhite);
+            RibbonUtilities.DrawVerticalArrow(g, itemRect.Width, itemRect, 1, penBlack);
 
             penWhite.Dispose();
             penBlack.Dispose();

@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon
 			else
 			{
 				Font font = this.Command().ForegroundStyle.GetFont(((LayoutItem)this).Owner.Font);
-				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.forceParseNewLines);
+				this.arrowGlyphBounds = RibbonUtilities.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.forceParseNewLines);
 				this.Command().ForegroundStyle.ResetFont();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
 				this.arrowBounds.Inflate(0, -1);
@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
 			rect.Offset(0, 1);
 			using (Pen pen1 = new Pen(Color.FromArgb(130, Color.White)))
 			{
-				JNSDJ.DrawVerticalArrow(g, rect.Width, rect, 1, pen1);
+				RibbonUtilities.DrawVerticalArrow(g, rect.Width, rect, 1, pen1);
 			}
 			Color color = colorScheme.bZ;
 			if (!((LayoutItem)this).Command.IsEnabled)
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
 			}
 			using (Pen pen2 = new Pen(color))
 			{
-				JNSDJ.DrawVerticalArrow(g, this.arrowGlyphBounds.Width, this.arrowGlyphBounds, 1, pen2);
+				RibbonUtilities.DrawVerticalArrow(g, this.arrowGlyphBounds.Width, this.arrowGlyphBounds, 1, pen2);
 			}
 		}
 

@@ -278,7 +278,7 @@ namespace Janus.Windows.Ribbon {
                 }
             } else if (mo) {
                 Pen borderPen = new Pen(colors.ax);
-                JNSDJ.DrawRectangleCorner(graphics, borderPen, this.ml);
+                RibbonUtilities.DrawRectangleCorner(graphics, borderPen, this.ml);
                 borderPen.Dispose();
 
                 Rectangle bounds = this.ml;
@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon {
                         Color.FromArgb(130, Color.White), LinearGradientMode.Vertical);
 
                 Pen highlightPen = new Pen(highlightBrush);
-                JNSDJ.DrawRectangleCorner(graphics, highlightPen, bounds);
+                RibbonUtilities.DrawRectangleCorner(graphics, highlightPen, bounds);
                 highlightBrush.Dispose();
                 highlightPen.Dispose();
 
@@ -316,7 +316,7 @@ namespace Janus.Windows.Ribbon {
                 bottomBrush.Dispose();
             } else {
                 Pen borderPen = new Pen(colors.W);
-                JNSDJ.DrawRectangleCorner(graphics, borderPen, this.ml);
+                RibbonUtilities.DrawRectangleCorner(graphics, borderPen, this.ml);
                 borderPen.Dispose();
 
                 Rectangle bounds = this.ml;
@@ -327,7 +327,7 @@ namespace Janus.Windows.Ribbon {
                         Color.FromArgb(130, Color.White), LinearGradientMode.Vertical);
 
                 Pen highlightPen = new Pen(highlightBrush);
-                JNSDJ.DrawRectangleCorner(graphics, highlightPen, bounds);
+                RibbonUtilities.DrawRectangleCorner(graphics, highlightPen, bounds);
                 highlightBrush.Dispose();
                 highlightPen.Dispose();
 
@@ -397,20 +397,20 @@ namespace Janus.Windows.Ribbon {
                     shadowBounds.Offset(0, 3);
                     arrowBounds.Offset(0, 2);
 
-                    JNSDJ.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
-                    JNSDJ.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
+                    RibbonUtilities.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
+                    RibbonUtilities.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
                     break;
                 case JNSCK.ScrollButtonType.ScrollDown:
                     shadowBounds.Offset(0, 1);
 
-                    JNSDJ.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
-                    JNSDJ.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
+                    RibbonUtilities.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
+                    RibbonUtilities.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
                     break;
                 case JNSCK.ScrollButtonType.ScrollUp:
                     shadowBounds.Offset(0, -1);
 
-                    JNSDJ.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, -1, shadowPen);
-                    JNSDJ.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, -1, arrowPen);
+                    RibbonUtilities.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, -1, shadowPen);
+                    RibbonUtilities.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, -1, arrowPen);
                     break;
 
             }

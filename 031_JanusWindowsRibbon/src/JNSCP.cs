@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
                 setbold = true;
             }
-            this.mv = JNSDJ.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.mv = RibbonUtilities.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
             this.Width = (int)textRender.MeasureText(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
             if (this.mv)
             {
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
             this.ml = new Rectangle(left, top, width, itemHeight);
 
             int iconWidth = 0;
-            this.mv = JNSDJ.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+            this.mv = RibbonUtilities.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
 
             if (this.mv)
             {
@@ -132,7 +132,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.Alignment = StringAlignment.Center;
             if (this.mv && !this.Ribbon.Minimized)
             {
-                JNSDJ.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
+                RibbonUtilities.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.Ribbon;
                 if (this.ContextualTab.e())
@@ -141,7 +141,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (ActTab != null && ActTab.IsCompositionEnabled && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
                 {
-                    JNSDJ.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
+                    RibbonUtilities.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
                     if (this.VisualStyle == VisualStyle.Office2007)
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.aB);
                     else
@@ -174,7 +174,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    JNSDJ.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
+                    RibbonUtilities.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
                     if (im != this.ContextualTab.Image)
                         im.Dispose();
 
@@ -201,7 +201,7 @@ namespace Janus.Windows.Ribbon
                 visibleBounds.Width - 2, visibleBounds.Height - 5 + BandOffset - 5);
             if (fillRectangle.Width <= 0 || fillRectangle.Height <= 0) return;
             {
-                Color colorTab = JNSDJ.BlendColors(themeColor, Color.White, 0.75F);
+                Color colorTab = RibbonUtilities.BlendColors(themeColor, Color.White, 0.75F);
                 using (LinearGradientBrush linearBrush = new LinearGradientBrush(fillRectangle,
                     System.Drawing.Color.FromArgb(170, colorTab),
                     System.Drawing.Color.FromArgb(5, colorTab),
@@ -252,7 +252,7 @@ namespace Janus.Windows.Ribbon
         {
             if (visibleBounds.Width <= 0 || visibleBounds.Height <= 0)
                 return;
-            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, JNSDJ.GetGrayColor(themeColor, 1f)), LinearGradientMode.Vertical);
+            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, RibbonUtilities.GetGrayColor(themeColor, 1f)), LinearGradientMode.Vertical);
             Blend blend = new Blend();
             blend.Positions = new float[] { 0f, 0.25F, 0.75F, 1f };
             blend.Factors = new float[] { 0f, 0.1F, 0.3F, 1f };

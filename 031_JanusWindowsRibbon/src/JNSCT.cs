@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin;
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.mv = JNSDJ.ButtonCommandImageAvailable(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.mv = RibbonUtilities.ButtonCommandImageAvailable(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
 
                 textRenderer.WordWrap = false;
                 this.textWidth = 0;
@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon
                         if (this.mv)
                         {
                             // si se muestra
-                            JNSDJ.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Small ,false, colorScheme);
+                            RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Small ,false, colorScheme);
 
                         }
 
@@ -230,13 +230,13 @@ namespace Janus.Windows.Ribbon
             // Draws a check mark.
             if (!imageDrawn)
             {
-                Image check = JNSDJ.ObtainBitmap(JNSBM.a());
+                Image check = RibbonUtilities.ObtainBitmap(JNSBM.a());
 
                 Rectangle checkBounds = this.c;
 
                 if (check != null)
                 {
-                    JNSDJ.DrawInternalImage(g, check, checkBounds, foreColor);
+                    RibbonUtilities.DrawInternalImage(g, check, checkBounds, foreColor);
                 }
             }
         }

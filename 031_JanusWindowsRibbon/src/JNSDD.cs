@@ -386,7 +386,7 @@ namespace Janus.Windows.Ribbon
 		private Size MeasureSize(bool addMarginSize) 
 		{
 			IntPtr screenDC = Win32NativeMethods.GetDC(IntPtr.Zero);
-			Graphics graphics = JNSDJ.Graphics_FromHdc(screenDC);
+			Graphics graphics = RibbonUtilities.Graphics_FromHdc(screenDC);
 			RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.compatibleTextRendering);
 			textRenderer.Alignment = StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
@@ -582,7 +582,7 @@ namespace Janus.Windows.Ribbon
 
 		private void CreateWindow() 
 		{
-			bool layered = JNSDJ.SupportsLayeredWindows();
+			bool layered = RibbonUtilities.SupportsLayeredWindows();
 			this.hasShadow = layered && this.dropShadow;
 			this.bounds.Size = this.MeasureSize(this.hasShadow);
 			if (this.ShowLocation.IsEmpty) 
@@ -903,7 +903,7 @@ namespace Janus.Windows.Ribbon
 			Win32NativeMethods.RECT clientRect = default(Win32NativeMethods.RECT);
 			Win32NativeMethods.GetClientRect(m.HWnd, ref clientRect);
 			Rectangle rect = new Rectangle(0, 0, clientRect.Right - clientRect.Left, clientRect.Bottom - clientRect.Top);
-			Graphics graphics = JNSDJ.Graphics_FromHdc(dc);
+			Graphics graphics = RibbonUtilities.Graphics_FromHdc(dc);
 			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
 			System.Drawing.Graphics bufferGraphics = Graphics.FromImage(bitmap);
 			if (!this.compatibleTextRendering)

@@ -669,7 +669,7 @@ namespace Janus.Windows.Ribbon
             {
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = DashStyle.Dot;
-                JNSDJ.DrawRectangleCorner(g, pen, ml);                
+                RibbonUtilities.DrawRectangleCorner(g, pen, ml);                
                 pen.Dispose();
             }
             foreach (LayoutItem item in CommandLayoutItems)

@@ -463,7 +463,7 @@ namespace Janus.Windows.Ribbon
         #region | Sizes |
         private Size GetImageSize(GalleryItem item)
         {
-            bool hasImage = JNSDJ.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
+            bool hasImage = RibbonUtilities.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
             if (hasImage)
             {
                 if (!this.gallery.ImageSize.IsEmpty)
@@ -513,7 +513,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (item.Description.Length > 0)
                         {
-                            int descriptionWidth = JNSDJ.countChars(g, textRenderer, item.Description, item.DescriptionForegroundStyle, font, textWidth, 0);
+                            int descriptionWidth = RibbonUtilities.countChars(g, textRenderer, item.Description, item.DescriptionForegroundStyle, font, textWidth, 0);
                             if (descriptionWidth > textWidth)
                             {
                                 textWidth = descriptionWidth;
@@ -1249,7 +1249,7 @@ namespace Janus.Windows.Ribbon
                 bounds.Y -= 2;
                 bounds.Height = 4;
             }
-            JNSDJ.DrawRectangleCorner(g, pen, bounds);
+            RibbonUtilities.DrawRectangleCorner(g, pen, bounds);
             pen.Dispose();
         }
 

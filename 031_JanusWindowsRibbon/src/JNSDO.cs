@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 
         internal void a(Janus.Windows.Ribbon.OfficeColorScheme scheme)
         {
-            this.ColorScheme = JNSDJ.ConvertToOffice2007OfficeColorScheme(scheme);
+            this.ColorScheme = RibbonUtilities.ConvertToOffice2007OfficeColorScheme(scheme);
         }
 
         internal void a(Color customColor)
@@ -121,7 +121,7 @@ namespace Janus.Windows.Ribbon
 
             internal Renderer(RibbonScrollBar bar)
             {
-                Common.OfficeColorScheme scheme = JNSDJ.ConvertOfficeColorScheme(JNSDJ.ConvertOfficeColorScheme(bar.ColorScheme));
+                Common.OfficeColorScheme scheme = RibbonUtilities.ConvertOfficeColorScheme(RibbonUtilities.ConvertOfficeColorScheme(bar.ColorScheme));
                 JNSDO styled = bar as JNSDO;
                 if (styled != null && styled.visualStyle == VisualStyle.Office2010)
                 {

@@ -1161,7 +1161,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return;
                 }
-                Color color = JNSDJ.BlendColors(group.ContextualTab.BackColor, Color.White, 0.75f);
+                Color color = RibbonUtilities.BlendColors(group.ContextualTab.BackColor, Color.White, 0.75f);
                 LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rect, Color.FromArgb(170, color), Color.FromArgb(5, color), LinearGradientMode.Vertical);
                 var positions = new float[5];
                 positions[1] = 0.5f;
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             System.Drawing.Image image = this.ribbon.HelpButton.Image;
-            JNSDJ.ButtonCommandImageAvailable(this.ribbon.HelpButton, CommandSizeStyle.Small, this.ribbon.ImageList, this.ribbon.LargeImageList);
+            RibbonUtilities.ButtonCommandImageAvailable(this.ribbon.HelpButton, CommandSizeStyle.Small, this.ribbon.ImageList, this.ribbon.LargeImageList);
             if (image != null)
             {
                 int width = 16;
@@ -1239,7 +1239,7 @@ namespace Janus.Windows.Ribbon
                 CompositingQuality compositingQuality = graphics.CompositingQuality;
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
                 System.Drawing.Rectangle dstRect = new System.Drawing.Rectangle(this.helpButton.ml.X + (this.helpButton.ml.Width - width) / 2, this.helpButton.ml.Y + (this.helpButton.ml.Height - height) / 2, width, height);
-                JNSDJ.CommandButtonDrawImage(graphics, this.ribbon.HelpButton, this.ribbon.LargeImageList, this.ribbon.ImageList, dstRect, CommandSizeStyle.Small, this.IsGlassMode, colors);
+                RibbonUtilities.CommandButtonDrawImage(graphics, this.ribbon.HelpButton, this.ribbon.LargeImageList, this.ribbon.ImageList, dstRect, CommandSizeStyle.Small, this.IsGlassMode, colors);
                 graphics.CompositingQuality = compositingQuality;
             }
         }
@@ -1263,18 +1263,18 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.ribbon.ChildMenu != null)
                     {
-                        image = JNSDJ.ObtainBitmap(JNSBM.f());
+                        image = RibbonUtilities.ObtainBitmap(JNSBM.f());
                         width = 12;
                         height = 9;
                     }
                     else
                     {
-                        image = JNSDJ.ObtainBitmap(JNSBM.e());
+                        image = RibbonUtilities.ObtainBitmap(JNSBM.e());
                     }
                 }
                 else
                 {
-                    image = JNSDJ.ObtainBitmap(JNSBM.d());
+                    image = RibbonUtilities.ObtainBitmap(JNSBM.d());
                 }
                 System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.ml.X + (this.minimizeButton.ml.Width - width) / 2, this.minimizeButton.ml.Y + (this.minimizeButton.ml.Height - height) / 2, width, height);
                 if (image != null)
@@ -1927,7 +1927,7 @@ namespace Janus.Windows.Ribbon
             int y = this.Bounds.Bottom;
             if (this.IsGlassMode && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon != null)
             {
-                x -= JNSDJ.SystemFrameBorderSize.Width;
+                x -= RibbonUtilities.SystemFrameBorderSize.Width;
             }
             if (this.CurrentVisualStyle == VisualStyle.Office2010)
             {

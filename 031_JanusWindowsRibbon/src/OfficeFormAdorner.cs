@@ -533,10 +533,10 @@ namespace Janus.Windows.Ribbon
 			get {
                 // An obsolete alias that converts to and from OfficeColorScheme, so both names
                 // share one stored value.
-                return JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
+                return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
 			}
 			set {
-				this.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value);
+				this.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(value);
 			}
 		}
 
@@ -625,12 +625,12 @@ namespace Janus.Windows.Ribbon
             if (VisualStyle == VisualStyle.Office2010)
             {
                 data = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
-                    JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
+                    RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
             else
             {
                 data = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
-                    JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
+                    RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
 
 

@@ -5,7 +5,7 @@
  * itself (ComputeMenuBounds) and its menus close through JNSO. The quick access toolbar (JNSBI):
  * an item's click time cleared when it stops being hot; built items keep no click time. The
  * backstage tab item (JNSAC): a flag q set to whether it has a command, which built items lack.
- * JNSDJ.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
+ * RibbonUtilities.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
  * renderer (RibbonTextRenderer) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
  * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
@@ -28,7 +28,7 @@
 // JNSAC.CalculateFullItemWidth, after the font is chosen:
             base.q = (base.Command != null);
 
-// JNSDJ.CalculateBaseLineRectangle, after int f1 = (int)(font.SizeInPoints / 2);
+// RibbonUtilities.CalculateBaseLineRectangle, after int f1 = (int)(font.SizeInPoints / 2);
 			if (ribbonLayoutAlgorithm.IsPrimaryRow)
 				f1 = (int)font.SizeInPoints - (int)font.SizeInPoints / 4;
 

@@ -210,8 +210,8 @@ namespace Janus.Windows.Ribbon
                 if (colorSchemeCache == null || colorSchemeStyle != _visualStyle || colorSchemeScheme != scheme || colorSchemeCustomColor != customColor)
                 {
                     Color[] colors = _visualStyle == VisualStyle.Office2010
-                        ? Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor)
-                        : Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor);
+                        ? Office2010SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(scheme), customColor)
+                        : Office2007SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(scheme), customColor);
                     colorSchemeCache = new RibbonColors(colors, _visualStyle);
                     colorSchemeStyle = _visualStyle;
                     colorSchemeScheme = scheme;
@@ -312,7 +312,7 @@ namespace Janus.Windows.Ribbon
             bgw = OfficeColorScheme.Default;
             bgx = Color.Empty;
             aI();
-            bia.Image = JNSDJ.ObtainBitmap(JNSBM.g());
+            bia.Image = RibbonUtilities.ObtainBitmap(JNSBM.g());
             bia.Visible = false;
             bia.AllowAddToQuickAccessBar = false;
             bef = 3;
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
             base.OnParentChanged(e);
             if (!DesignMode)
             {
-                SetParentForm(JNSDJ.GetTopForm(this));
+                SetParentForm(RibbonUtilities.GetTopForm(this));
                 UpdateHeight();
                 InvalidateRibbonLayout();
             }
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            for (Control c = form.ActiveControl; c != null; c = JNSDJ.GetParent(c))
+            for (Control c = form.ActiveControl; c != null; c = RibbonUtilities.GetParent(c))
             {
                 if (contextualTab.Controls.Contains(c))
                 {
@@ -1463,7 +1463,7 @@ namespace Janus.Windows.Ribbon
         private bool ProcessFilterMessage(ref Message msg)
         {
             bool handled = false;
-            Control topLevel = JNSDJ.GetTopForm(this);
+            Control topLevel = RibbonUtilities.GetTopForm(this);
             if (topLevel == null || !topLevel.Enabled)
             {
                 return false;
@@ -1968,11 +1968,11 @@ namespace Janus.Windows.Ribbon
                 HideSuperTip();
                 bfc = command;
                 string shortcutText = global::a.bpk("");
-                // When ShowShortcutInToolTips is on and the button has a Shortcut, the JNSDJ.a
+                // When ShowShortcutInToolTips is on and the button has a Shortcut, the RibbonUtilities.a
                 // text for that Shortcut is added to the header text between two further strings.
                 if (ShowShortcutInToolTips && buttonCommand != null && buttonCommand.Shortcut != Shortcut.None)
                 {
-                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), JNSDJ.ShortcutToText(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
+                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), RibbonUtilities.ShortcutToText(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
                 }
                 // The header change is made on the object Clone() returns, not on settings itself.
                 SuperTipSettings tipSettings = settings.Clone();
@@ -1989,7 +1989,7 @@ namespace Janus.Windows.Ribbon
                     bff.AutoPopDelay = bhr;
                 }
                 bff.BodyWidth = SuperTipWidth;
-                bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
+                bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
                 // Most tips sit 2 pixels below element.ComputeFrom. Groups and JNSO and BackstagePopup commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use

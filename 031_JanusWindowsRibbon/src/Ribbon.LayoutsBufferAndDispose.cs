@@ -100,11 +100,11 @@ namespace Janus.Windows.Ribbon
             bhd = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
             // The two VisualStyleManager_Office2007 values are read only to serve as fallbacks: if
             // OfficeColorScheme is absent, the stored Office2007 scheme converted by
-            // JNSDJ.ConvertOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
+            // RibbonUtilities.ConvertOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
             // Office2007 custom color is used.
             Office2007ColorScheme color = (Office2007ColorScheme)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007ColorScheme", typeof(Office2007ColorScheme), Office2007ColorScheme.Default);
             Color customColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007CustomColor", typeof(Color), Color.Empty);
-            OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, "OfficeColorScheme", typeof(OfficeColorScheme), JNSDJ.ConvertOfficeColorScheme(color));
+            OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, "OfficeColorScheme", typeof(OfficeColorScheme), RibbonUtilities.ConvertOfficeColorScheme(color));
             OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "OfficeCustomColor", typeof(Color), customColor);
             bin = (OfficeScrollBarStyle) JanusLayoutReader.GetPropertyValue(reader, "OfficeScrollBarStyle", typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
             bgs = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoHideApplicationMenu", typeof(bool), true);

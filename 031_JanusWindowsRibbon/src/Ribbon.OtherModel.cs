@@ -402,7 +402,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         // Walks from the form's focused control up its parent chain using
-                        // JNSDJ.GetParent, stopping at the first control the tab is
+                        // RibbonUtilities.GetParent, stopping at the first control the tab is
                         // associated with.
                         Control tempC = GetHookForm().ActiveControl;
                         while (tempC != null)
@@ -412,7 +412,7 @@ namespace Janus.Windows.Ribbon
                                 contextualTab.Active = true;
                                 break;
                             }
-                            tempC = JNSDJ.GetParent(tempC);
+                            tempC = RibbonUtilities.GetParent(tempC);
                         }
                     }
                 }
@@ -1420,7 +1420,7 @@ namespace Janus.Windows.Ribbon
             // designer.
             if (!this.DesignMode)
             {
-                this.SetParentForm(JNSDJ.GetTopForm(this));
+                this.SetParentForm(RibbonUtilities.GetTopForm(this));
                 // The flag passed is true only when the ribbon sits directly on its parent form,
                 // not inside another container.
                 this.ChangeCorrectVisibleForm(this.Parent == this.ParentForm && this.Parent != null);
@@ -1590,7 +1590,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!IsInThemeChanging() || this._inThemeChangingTermination)
                     {
-                        Form parentForm = JNSDJ.GetTopForm(this);
+                        Form parentForm = RibbonUtilities.GetTopForm(this);
                         HookForm(parentForm);
                     }
                 }

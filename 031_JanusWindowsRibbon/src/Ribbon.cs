@@ -132,7 +132,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bgw == OfficeColorScheme.Default)
                 {
-                    return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+                    return RibbonUtilities.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
                 return bgw;
             }
@@ -382,7 +382,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                Form form = JNSDJ.GetTopForm(this);
+                Form form = RibbonUtilities.GetTopForm(this);
                 if (_documentName.Length == 0 && form != null)
                     return form.Text;
                 return _documentName;
@@ -404,7 +404,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Form GetHookForm()
         {
-            return JNSDJ.GetTopForm(this);
+            return RibbonUtilities.GetTopForm(this);
         }
 
         /// <summary>
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         bool containsFocus = false;
-                        for (Control c = GetHookForm().ActiveControl; c != null; c = JNSDJ.GetParent(c))
+                        for (Control c = GetHookForm().ActiveControl; c != null; c = RibbonUtilities.GetParent(c))
                         {
                             if (contextualTab.Controls.Contains(c))
                             {

@@ -868,7 +868,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (officeColorScheme == OfficeColorScheme.Default)
 				{
-					return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+					return RibbonUtilities.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
 				}
 				return officeColorScheme; 
 			}
@@ -894,8 +894,8 @@ namespace Janus.Windows.Ribbon
 		[Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme
         {
-            get { return JNSDJ.ConvertToOffice2007OfficeColorScheme(OfficeColorScheme); }
-            set { OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value); }
+            get { return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(OfficeColorScheme); }
+            set { OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(value); }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1062,11 +1062,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                colorScheme = new RibbonColors(Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new RibbonColors(Office2010SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
             else
             {
-                colorScheme = new RibbonColors(Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new RibbonColors(Office2007SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
         }
 
@@ -1567,7 +1567,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (this.sourceControl != null)
 				{
-					Form form = JNSDJ.GetTopForm(this.sourceControl);
+					Form form = RibbonUtilities.GetTopForm(this.sourceControl);
 					if (form != null)
 						return form.Font;
 					return this.sourceControl.Font;
@@ -1667,7 +1667,7 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				if (this.sourceControl != null)
-					return JNSDJ.GetTopForm(this.sourceControl);
+					return RibbonUtilities.GetTopForm(this.sourceControl);
 				return null;
 			}
 		}

@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
 
         Form ICommandHost.ParentForm
         {
-            get { return JNSDJ.GetTopForm(this); }
+            get { return RibbonUtilities.GetTopForm(this); }
         }
 
         LayoutItem ICommandHost.SelectedItem
@@ -532,9 +532,9 @@ namespace Janus.Windows.Ribbon
         private void InitColorScheme()
         {
             if (this.VisualStyle == VisualStyle.Office2010)
-                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             else
-                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
@@ -967,7 +967,7 @@ namespace Janus.Windows.Ribbon
 
                 SuperTipSettings tipSettings = command.SuperTipSettings.Clone();
                 tipSettings.HeaderText += hintText;
-                this.toolTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme);
+                this.toolTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme);
                 this.toolTip.OfficeCustomColor = OfficeCustomColor;
                 this.toolTip.InitialDelay = 900;
                 if (toolTipDelay <= 0)
@@ -1231,8 +1231,8 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme 
         {
-            get { return JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme); }
-            set { this.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value); }
+            get { return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme); }
+            set { this.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(value); }
         }
         [EditorBrowsable(EditorBrowsableState.Never), Obsolete()]
         public bool ShouldSerializeOffice2007ColorScheme()

@@ -582,10 +582,10 @@ namespace Janus.Windows.Ribbon
                     topOffset += 4;
                 }
                 int iconLeft = 4;
-                Size systemSize = JNSDJ.SystemFrameBorderSize;
+                Size systemSize = RibbonUtilities.SystemFrameBorderSize;
                 if (!systemSize.IsEmpty)
                 {
-                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, JNSDJ.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, RibbonUtilities.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 else
                 {
@@ -602,7 +602,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.frameSize = JNSDJ.SystemFrameBorderSize;
+                this.frameSize = RibbonUtilities.SystemFrameBorderSize;
             }
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
@@ -1121,7 +1121,7 @@ namespace Janus.Windows.Ribbon
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
+                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
                             }
                         }
                     }
@@ -1141,7 +1141,7 @@ namespace Janus.Windows.Ribbon
                                 Rectangle textBounds = this.documentNameBounds;
                                 textBounds.Width += this.applicationNameBounds.Width;
                                 string text = this.DocumentText + this.ApplicationText;
-                                JNSDJ.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                                RibbonUtilities.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
                             }
                             else
                             {
@@ -1149,12 +1149,12 @@ namespace Janus.Windows.Ribbon
                                 {
                                     Rectangle documentBounds = this.documentNameBounds;
                                     string documentText = this.DocumentText;
-                                    JNSDJ.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
                                 }
                                 if (this.ApplicationText.Length > 0)
                                 {
                                     Rectangle applicationBounds = this.applicationNameBounds;
-                                    JNSDJ.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
                                 }
                             }
                         }
@@ -1272,7 +1272,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = HelpButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1292,7 +1292,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MaximizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1322,7 +1322,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MinimizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1342,7 +1342,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = this.CloseButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {

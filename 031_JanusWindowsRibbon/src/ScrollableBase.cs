@@ -465,11 +465,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return Janus.Windows.Ribbon.JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
+                return Janus.Windows.Ribbon.RibbonUtilities.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
             }
             set
             {
-                this.OfficeColorScheme = Janus.Windows.Ribbon.JNSDJ.ConvertOfficeColorScheme(value);
+                this.OfficeColorScheme = Janus.Windows.Ribbon.RibbonUtilities.ConvertOfficeColorScheme(value);
             }
         }
 

@@ -510,7 +510,7 @@ namespace Janus.Windows.Ribbon
                 OfficeColorScheme scheme = statusBar_.OfficeColorScheme;
                 if (scheme == OfficeColorScheme.Default)
                 {
-                    scheme = JNSDJ.ConvertOfficeColorScheme(Common.VisualStyleManager.DefaultOfficeColorScheme);
+                    scheme = RibbonUtilities.ConvertOfficeColorScheme(Common.VisualStyleManager.DefaultOfficeColorScheme);
                 }
 
                 switch (scheme)
@@ -549,20 +549,20 @@ namespace Janus.Windows.Ribbon
 
                         if (accentColor.GetBrightness() > 0.85)
                         {
-                            accentColor = JNSDJ.BlendColors(accentColor, Color.Black, (float)0.75);
+                            accentColor = RibbonUtilities.BlendColors(accentColor, Color.Black, (float)0.75);
                         }
 
                         if (accentColor.GetBrightness() > 0.35f)
                         {
-                            dark1 = JNSDJ.BlendColors(accentColor, Color.White, 0.45f);
-                            dark2 = JNSDJ.BlendColors(accentColor, Color.White, 0.95f);
+                            dark1 = RibbonUtilities.BlendColors(accentColor, Color.White, 0.45f);
+                            dark2 = RibbonUtilities.BlendColors(accentColor, Color.White, 0.95f);
 
                             light1 = Color.FromArgb(50, Color.White);
                             light2 = Color.FromArgb(115, Color.White);
                         }
                         else
                         {
-                            dark1 = JNSDJ.BlendColors(accentColor, Color.White, 0.7f);
+                            dark1 = RibbonUtilities.BlendColors(accentColor, Color.White, 0.7f);
                             dark2 = accentColor;
 
                             light1 = Color.FromArgb(13, Color.White);

@@ -271,7 +271,7 @@ namespace Janus.Windows.Ribbon.Design
     private void InternalDrawImageIndexesRow(Graphics g, Rectangle bounds, int indexValue, Color foreColor, ImageList imageList)
     {
       Rectangle imageBounds = new Rectangle(bounds.Left + 1, bounds.Top + 1, 18, bounds.Height - 2);
-      imageBounds = JNSDJ.DrawRectangleCorner(g, SystemPens.WindowFrame, imageBounds);
+      imageBounds = RibbonUtilities.DrawRectangleCorner(g, SystemPens.WindowFrame, imageBounds);
       g.FillRectangle(SystemBrushes.Window, imageBounds);
       string indexString = "";
       if (indexValue == -1)

@@ -254,7 +254,7 @@ namespace Janus.Windows.Ribbon.Design
                 bounds.Top + 1,
                 18,
                 bounds.Height - 2);
-            r = JNSDJ.DrawRectangleCorner(gr, SystemPens.WindowFrame, r);
+            r = RibbonUtilities.DrawRectangleCorner(gr, SystemPens.WindowFrame, r);
             gr.FillRectangle(SystemBrushes.Window, r);
 
             string txt = "";

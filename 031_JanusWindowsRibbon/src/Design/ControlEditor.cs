@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon.Design
             else if (contrCommand.CommandsOwner != null && contrCommand.CommandsOwner.parent is RibbonContextMenu)
             {
                 Control ctl = ((RibbonContextMenu)contrCommand.CommandsOwner.parent).SourceControl;
-                Form form = JNSDJ.GetTopForm(ctl);
+                Form form = RibbonUtilities.GetTopForm(ctl);
                 ribbonsContainer = form;
             }
 

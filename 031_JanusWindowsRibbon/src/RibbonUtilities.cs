@@ -12,7 +12,7 @@ using System.ComponentModel;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSDJ
+	internal class RibbonUtilities
 	{
 		private static Dictionary<string, int> _fontFamilyDictionary;
 
@@ -486,7 +486,7 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				Bitmap b = JNSDJ.ObtainBitmap(originalIcon);
+				Bitmap b = RibbonUtilities.ObtainBitmap(originalIcon);
 
 				if (b.Size != r.Size)
 				{
@@ -545,7 +545,7 @@ namespace Janus.Windows.Ribbon
 
 			if (icon != null)
 			{
-				JNSDJ.DrawImage(g, icon, r, enabled, SystemColors.Window, drawIconAsImage);
+				RibbonUtilities.DrawImage(g, icon, r, enabled, SystemColors.Window, drawIconAsImage);
 				return;
 			}
 
@@ -554,7 +554,7 @@ namespace Janus.Windows.Ribbon
 				if (enabled)
 					g.DrawImage(image, r);
 				else
-					JNSDJ.DrawDisabledImage(g, image, r, colorTable);
+					RibbonUtilities.DrawDisabledImage(g, image, r, colorTable);
 			}
 			else if (imageList != null)
 			{
@@ -574,7 +574,7 @@ namespace Janus.Windows.Ribbon
 							g.DrawImage(imageList.Images[imageKey], r);
 					}
 					else
-						JNSDJ.DrawDisabledImage(g, imageList.Images[imageKey], r, colorTable);
+						RibbonUtilities.DrawDisabledImage(g, imageList.Images[imageKey], r, colorTable);
 				}
 				else if ((imageIndex >= 0) && (imageIndex < imageList.Images.Count))
 				{
@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
 							g.DrawImage(imageList.Images[imageIndex], r);
 					}
 					else
-						JNSDJ.DrawDisabledImage(g, imageList.Images[imageIndex], r, colorTable);
+						RibbonUtilities.DrawDisabledImage(g, imageList.Images[imageIndex], r, colorTable);
 				}
 			}
 		}
@@ -607,7 +607,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (button.LargeIcon != null)
 				{
-					JNSDJ.DrawImage(g, button.LargeIcon, r, button.IsEnabled, SystemColors.Window, drawIconAsImage);
+					RibbonUtilities.DrawImage(g, button.LargeIcon, r, button.IsEnabled, SystemColors.Window, drawIconAsImage);
 					return;
 				}
 
@@ -663,7 +663,7 @@ namespace Janus.Windows.Ribbon
 					if (button.IsEnabled)
 						g.DrawImage(image, r);
 					else if (r.Width > 0 && r.Height > 0)
-						JNSDJ.DrawDisabledImage(g, image, r, colorTable);
+						RibbonUtilities.DrawDisabledImage(g, image, r, colorTable);
 
 					return;
 				}
@@ -671,7 +671,7 @@ namespace Janus.Windows.Ribbon
 
 			if (button.Icon != null)
 			{
-				JNSDJ.DrawImage(g, button.Icon, r, button.IsEnabled, SystemColors.Window, drawIconAsImage);
+				RibbonUtilities.DrawImage(g, button.Icon, r, button.IsEnabled, SystemColors.Window, drawIconAsImage);
 				return;
 			}
 
@@ -726,7 +726,7 @@ namespace Janus.Windows.Ribbon
 				if (button.IsEnabled)
 					g.DrawImage(smallImage, r);
 				else if (r.Width > 0 && r.Height > 0)
-					JNSDJ.DrawDisabledImage(g, smallImage, r, colorTable);
+					RibbonUtilities.DrawDisabledImage(g, smallImage, r, colorTable);
 			}
 		}
 
