@@ -845,7 +845,7 @@ namespace Janus.Windows.Ribbon
                     {
                         control = (Ribbon)Owner;
                     }
-                    JNSO dropDown = new JNSO(control, this.gallery.Commands, null, this.gallery);
+                    PopupMenuWindow dropDown = new PopupMenuWindow(control, this.gallery.Commands, null, this.gallery);
                     System.Drawing.Point location;
                     if (control != null)
                     {

@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
                     parent = (Ribbon)((JNSI)this).a();
                 }
 
-                JNSO pcPanel = new JNSO(parent, dd.Commands, this, dd);
+                PopupMenuWindow pcPanel = new PopupMenuWindow(parent, dd.Commands, this, dd);
                 pcPanel.ns = selectFirstItem;
                 ((JNSBL)this).a(true);
                 akm = false;

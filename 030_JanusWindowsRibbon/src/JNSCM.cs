@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
     using Janus.Windows.UI;
     using Janus.Windows.UI.CommandBars;
 
-    internal class JNSCM : JNSO
+    internal class JNSCM : PopupMenuWindow
     {
         ControlBoxMenu controlBoxMenu;
         JNSDF leftPanel;
@@ -242,14 +242,14 @@ namespace Janus.Windows.Ribbon
         }
         internal override void ShowChildMenu(JNSI item,bool selectItem)
         {
-            if (this.Parent == null || ((JNSO)(this.Parent)).Source != item.Command)
+            if (this.Parent == null || ((PopupMenuWindow)(this.Parent)).Source != item.Command)
             {
                 if (!base.m(CommandCloseReason.CommandFocused))
                     return;
                 DropDownCommand dropDownCommand = item.Command as DropDownCommand;
                 if ((dropDownCommand != null) && dropDownCommand.Enabled)
                 {
-                    JNSO popup = new JNSO(this,dropDownCommand.Commands,item , item.Command as DropDownCommand);
+                    PopupMenuWindow popup = new PopupMenuWindow(this,dropDownCommand.Commands,item , item.Command as DropDownCommand);
                     if (leftPanel != null && leftPanel.c.Contains(item))
                     {
                         if (rightPanel != null)
@@ -532,7 +532,7 @@ namespace Janus.Windows.Ribbon
 
                         }
             }
-            if (Document is JNSO)
+            if (Document is PopupMenuWindow)
                 base.n(CommandCloseReason.Keyboard);
             
         }

@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
 
         internal virtual Point PointToScreen(JNSI item, Point clientPt)
         {
-            if(item.a() is JNSO)
+            if(item.a() is PopupMenuWindow)
             {
                 return item.a().PointToScreen(clientPt);
             }

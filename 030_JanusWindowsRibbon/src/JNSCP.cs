@@ -276,7 +276,7 @@ namespace Janus.Windows.Ribbon
 
         internal override Point PointToScreen(JNSI item, Point clientPt)
         {
-            if(item.a() is JNSO)
+            if(item.a() is PopupMenuWindow)
             {
                 return item.a().PointToScreen(clientPt);
             }

@@ -7,7 +7,7 @@ using Janus.Windows.Ribbon.Design;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCY : JNSO
+	internal class JNSCY : PopupMenuWindow
 	{
 		private int rh;
 

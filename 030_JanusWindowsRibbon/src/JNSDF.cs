@@ -9,14 +9,14 @@ namespace Janus.Windows.Ribbon
     {
         internal IList<JNSI> commandItems;
         private CommandCollection commands;
-        private JNSO menuOwner;
+        private PopupMenuWindow menuOwner;
         private int smallItemHeight;
         private ControlBoxPanelType panelType;
         private JNSI hotItem;
         private JNSI pressedItem;
         private JNSBN optionsItem;
 
-        public JNSDF(CommandCollection commands, JNSC owner, JNSO menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
+        public JNSDF(CommandCollection commands, JNSC owner, PopupMenuWindow menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
             : base((CommandBase)null, owner, (JNSI)null)
         {
             this.commands = commands;

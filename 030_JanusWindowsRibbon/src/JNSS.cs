@@ -43,9 +43,9 @@ namespace Janus.Windows.Ribbon
                         {
                             return this.ItemsCollection.Ribbon.ShowShortcutInMenus;
                         }
-                        if (this.ItemsCollection is JNSO)
+                        if (this.ItemsCollection is PopupMenuWindow)
                         {
-                            RibbonContextMenu cm = ((JNSO)this.ItemsCollection).GetRibbonContextMenu();
+                            RibbonContextMenu cm = ((PopupMenuWindow)this.ItemsCollection).GetRibbonContextMenu();
                             if (cm != null)
                             {
                                 return cm.ShowShortcutInMenus;

@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
 
-    internal class JNSU : JNSO
+    internal class JNSU : PopupMenuWindow
     {
         private IContainer components;
         private RibbonGroup group;

@@ -10,7 +10,7 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class MDISysmenu : JNSO
+    internal class MDISysmenu : PopupMenuWindow
     {
         JNSAY dropDownContent;
         int clippedHeight;

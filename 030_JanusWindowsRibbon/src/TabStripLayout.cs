@@ -1252,7 +1252,7 @@ namespace Janus.Windows.Ribbon
                         {
                             if (wasSelected)
                             {
-                                ribbon.a((JNSO)null);
+                                ribbon.a((PopupMenuWindow)null);
                             }
                             else
                             {

@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (selectedItem != value)
 				{
-					// An item's Selected reads this host's SelectedItem (LayoutItem), so as JNSO does the old and
+					// An item's Selected reads this host's SelectedItem (LayoutItem), so as PopupMenuWindow does the old and
 					// the new item only repaint.
 					if (selectedItem != null)
 					{
@@ -665,7 +665,7 @@ namespace Janus.Windows.Ribbon
 
 		bool ICommandHost.IsInDesignMode => parentHost.IsInDesignMode;
 
-		JNSO ICommandHost.ChildMenu
+		PopupMenuWindow ICommandHost.ChildMenu
 		{
 			get
 			{

@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
         bool UseCompatibleTextRendering { get; }
         RightToLeft RightToLeft { get; }
         bool IsInDesignMode { get; }
-        JNSO ChildMenu { get; set; }
+        PopupMenuWindow ChildMenu { get; set; }
         CommandCollection Commands { get; }
         Form ParentForm { get; }
         LayoutItem SelectedItem { get; set; }

@@ -3,7 +3,7 @@ namespace Janus.Windows.Ribbon
 
 
 
-	internal class JNSAJ : JNSO
+	internal class JNSAJ : PopupMenuWindow
 	{
 		ControlBoxMenu menu;
 		JNSBD leftPanel;
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 					DropDownCommand dropDownCommand = item.Command as DropDownCommand;
 					if (dropDownCommand != null && dropDownCommand.c())
 					{
-						JNSO jNSAI = new JNSO(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
+						PopupMenuWindow jNSAI = new PopupMenuWindow(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
 						if (leftPanel != null && leftPanel.items.Contains(item))
 						{
 							if (rightPanel != null)
@@ -696,7 +696,7 @@ namespace Janus.Windows.Ribbon
 					}
 				}
 			}
-			if (parentMenu is JNSO)
+			if (parentMenu is PopupMenuWindow)
 			{
 				CloseMenu(CommandCloseReason.Keyboard);
 			}

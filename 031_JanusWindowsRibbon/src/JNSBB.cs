@@ -54,9 +54,9 @@ namespace Janus.Windows.Ribbon
                         if (Owner.Ribbon != null)
                             return Owner.Ribbon.ShowShortcutInMenus;
                         else
-                            if (Owner is JNSO)
+                            if (Owner is PopupMenuWindow)
                             {
-                                RibbonContextMenu menu = ((JNSO)Owner).RibbonContextMenu;
+                                RibbonContextMenu menu = ((PopupMenuWindow)Owner).RibbonContextMenu;
                                 if (menu != null)
                                     return menu.ShowShortcutInMenus;
                             }

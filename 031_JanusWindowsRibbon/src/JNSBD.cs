@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 
 		internal IList<LayoutItem> items;
 		private CommandCollection m_commands;
-		private JNSO menuOwner;
+		private PopupMenuWindow menuOwner;
 		private int smallItemHeight;
 		private ControlBoxPanelType panelType;
 		private LayoutItem focusedItem;
@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBD(CommandCollection commands, ICommandHost owner, JNSO menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
+		public JNSBD(CommandCollection commands, ICommandHost owner, PopupMenuWindow menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
 			: base(null, owner, null)
 		{
 			m_commands = commands;

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBH : JNSO
+    internal class JNSBH : PopupMenuWindow
     {
         private int iconHeight;
 
@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.focusItem != null)
                     {
-                        // As JNSO's setter: the item that owns the open child menu keeps its focus.
+                        // As PopupMenuWindow's setter: the item that owns the open child menu keeps its focus.
                         if (value == null && this.ChildMenu != null && this.focusItem == this.ChildMenu.ownerItem)
                         {
                             return;
@@ -71,9 +71,9 @@ namespace Janus.Windows.Ribbon
 
                     if (this.focusItem != null)
                     {
-                        if (this.parentMenu is JNSO)
+                        if (this.parentMenu is PopupMenuWindow)
                         {
-                            ((JNSO)this.parentMenu).FocusItem = null;
+                            ((PopupMenuWindow)this.parentMenu).FocusItem = null;
                         }
 
                         if (this.focusItem != this.SelectedItem)

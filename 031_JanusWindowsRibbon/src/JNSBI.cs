@@ -574,7 +574,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal virtual Point PointToScreen(LayoutItem item, Point clientPt)
         {
-            if (item.Owner is JNSO)
+            if (item.Owner is PopupMenuWindow)
             {
                 return item.Owner.PointToScreen(clientPt);
             }

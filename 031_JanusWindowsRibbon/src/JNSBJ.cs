@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBJ : JNSO
+	internal class JNSBJ : PopupMenuWindow
 	{
 		private JNSDQ content;
 

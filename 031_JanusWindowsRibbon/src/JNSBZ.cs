@@ -250,7 +250,7 @@ namespace Janus.Windows.Ribbon
 				{
 					owner = (Ribbon)((LayoutItem)this).Ribbon;
 				}
-				JNSO pop = new JNSO(owner, dropDown.Commands, this, dropDown);
+				PopupMenuWindow pop = new PopupMenuWindow(owner, dropDown.Commands, this, dropDown);
 				pop.selectFirstAvailable = selectFirstItem;
 				this.DroppedDown = true;
 				this.canDropDown = false;

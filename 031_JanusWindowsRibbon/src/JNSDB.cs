@@ -362,7 +362,7 @@ namespace Janus.Windows.Ribbon
         }
         internal override System.Drawing.Point PointToScreen(LayoutItem item, System.Drawing.Point clientPt)
         {
-            if (item.Owner is JNSO)
+            if (item.Owner is PopupMenuWindow)
                 return item.Owner.PointToScreen(clientPt);
             // The title bar strip lies in the ribbon's client area unless the frame handler (bex)
             // paints it in the form's frame, above and left of the client area.

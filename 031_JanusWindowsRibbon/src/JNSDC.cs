@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDC : JNSO
+    internal class JNSDC : PopupMenuWindow
     {
         private RibbonGroup _group;
         private JNSAT _tabContent;

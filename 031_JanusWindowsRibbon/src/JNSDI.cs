@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
 
         private int itemWidth;
 
-        private JNSO menuOwner;
+        private PopupMenuWindow menuOwner;
 
         internal bool scrollable;
 
@@ -59,12 +59,12 @@ namespace Janus.Windows.Ribbon
 
         #region | Constructor, Dispose |
 
-        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSO menuOwner)
+        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, PopupMenuWindow menuOwner)
             : this(gallery, owner, proposedColumns, menuOwner, true)
         {
         }
 
-        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSO menuOwner, bool displayDescription)
+        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, PopupMenuWindow menuOwner, bool displayDescription)
             : base(gallery, owner, null)
         {
             this.gallery = gallery;

@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 
         private AccessibleObject accessibilityObject;
 
-        private JNSO minimizedPopup;
+        private PopupMenuWindow minimizedPopup;
 
         public JNSDR(Ribbon ribbon)
         {
@@ -1661,7 +1661,7 @@ namespace Janus.Windows.Ribbon
                     else if (this.ribbon.Minimized)
                     {
                         this.ribbon.Minimized = false;
-                        this.ribbon.a((JNSO)null);
+                        this.ribbon.a((PopupMenuWindow)null);
                     }
                 }
                 return true;
@@ -1756,7 +1756,7 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wasSelected)
                                 {
-                                    this.ribbon.a((JNSO)null);
+                                    this.ribbon.a((PopupMenuWindow)null);
                                 }
                                 else
                                 {
@@ -1777,7 +1777,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.ribbon.a((JNSO)null);
+                this.ribbon.a((PopupMenuWindow)null);
             }
             return this.Bounds.Contains(e.X, e.Y) && item != null;
         }

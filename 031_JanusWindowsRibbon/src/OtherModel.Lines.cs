@@ -2,14 +2,14 @@
  * Lines written against another model. The collapsed group's popup (JNSDC): the group handing
  * its tab content's label item over before the key tips are listed (GetKeyTips), and the group
  * closing its menu on a press in the popup (OnMouseDown); the built popup lays the group out
- * itself (ComputeMenuBounds) and its menus close through JNSO. The quick access toolbar (JNSBI):
+ * itself (ComputeMenuBounds) and its menus close through PopupMenuWindow. The quick access toolbar (JNSBI):
  * an item's click time cleared when it stops being hot; built items keep no click time. The
  * backstage tab item (JNSAC): a flag q set to whether it has a command, which built items lack.
  * RibbonUtilities.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
  * renderer (RibbonTextRenderer) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
  * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
- * 030's popup menu window (JNSO.cs): in design mode the gallery command placed after its items
+ * 030's popup menu window (PopupMenuWindow.cs): in design mode the gallery command placed after its items
  * as a menu item (a command is no layout item here), and a gallery item's size read and a flag
  * ajp set before it is sized, which the built gallery item (JNSDI) lacks.
  * The file is left out of the build.
@@ -48,12 +48,12 @@
 // JNSCY.HotItem setter, first inside if (this.hotItem != null):
                         this.hotItem.b();
 
-// JNSO.RelocateGalleryItems, after the loop over the gallery's commands:
+// PopupMenuWindow.RelocateGalleryItems, after the loop over the gallery's commands:
             if (designInMenu)
             {
                 RelocateItem((JNSI)gallery.a(), index, flat, ref wiContainer);
             }
 
-// JNSO.RecalculateGalleryDimensions, first in the loop over the gallery items:
+// PopupMenuWindow.RecalculateGalleryDimensions, first in the loop over the gallery items:
                 gallWin.b();
                 gallWin.ajp = true;

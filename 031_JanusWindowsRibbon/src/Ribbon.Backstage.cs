@@ -34,7 +34,7 @@ namespace Janus.Windows.Ribbon
             a((LayoutItem)null);
             if (ChildMenu != null)
             {
-                a((JNSO)null);
+                a((PopupMenuWindow)null);
             }
 
             if (backstageControl != null)

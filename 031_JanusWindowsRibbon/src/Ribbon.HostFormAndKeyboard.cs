@@ -151,7 +151,7 @@ namespace Janus.Windows.Ribbon
         private LayoutItem focusItem;
         private LayoutItem mouseDownItem;
         private LayoutItem selectedItem;
-        private JNSO childMenu;
+        private PopupMenuWindow childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
         private System.ComponentModel.IContainer bju;
@@ -189,7 +189,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The drop-down or application menu window open on the ribbon, if any.
-        internal JNSO ChildMenu
+        internal PopupMenuWindow ChildMenu
         {
             get { return childMenu; }
         }
@@ -1843,7 +1843,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when d() is null or the close went ahead. Returns false when the
         /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
-        /// Cancel. On success, a((JNSO)null) runs, while a(false) is skipped for keyboard closes.
+        /// Cancel. On success, a((PopupMenuWindow)null) runs, while a(false) is skipped for keyboard closes.
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
@@ -1858,7 +1858,7 @@ namespace Janus.Windows.Ribbon
                         {
                             this.a(false);
                         }
-                        this.a((JNSO)null);
+                        this.a((PopupMenuWindow)null);
                         return true;
                     }
                     return false;
@@ -1875,7 +1875,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.a(false);
                 }
-                this.a((JNSO)null);
+                this.a((PopupMenuWindow)null);
                 OnControlBoxClosed(EventArgs.Empty);
                 return true;
             }
@@ -1991,7 +1991,7 @@ namespace Janus.Windows.Ribbon
                 bff.BodyWidth = SuperTipWidth;
                 bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
-                // Most tips sit 2 pixels below element.ComputeFrom. Groups and JNSO and BackstagePopup commands use
+                // Most tips sit 2 pixels below element.ComputeFrom. Groups and PopupMenuWindow and BackstagePopup commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
@@ -2006,7 +2006,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element.Owner != null)
                 {
-                    if (element.Owner is JNSO)
+                    if (element.Owner is PopupMenuWindow)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }

@@ -241,13 +241,13 @@ namespace Janus.Windows.Ribbon
         }
 
         // Replaces the drop-down or application menu open on the ribbon, closing the old one.
-        internal void a(JNSO menu)
+        internal void a(PopupMenuWindow menu)
         {
             if (childMenu == menu)
             {
                 return;
             }
-            JNSO old = childMenu;
+            PopupMenuWindow old = childMenu;
             childMenu = menu;
             if (old != null && !old.IsDisposed)
             {

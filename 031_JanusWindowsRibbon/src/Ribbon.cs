@@ -1518,7 +1518,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSO ICommandHost.ChildMenu
+        PopupMenuWindow ICommandHost.ChildMenu
         {
             get { return childMenu; }
             set { this.a(value); }

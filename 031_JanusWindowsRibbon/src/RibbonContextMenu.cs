@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 
 		private CommandCollection commands;
-		private JNSO childMenu;
+		private PopupMenuWindow childMenu;
   		private string key;
 		private ImageList largeImageList;
 		private ImageList imageList;
@@ -629,7 +629,7 @@ namespace Janus.Windows.Ribbon
 			get { return null; }
 		}
 
-		internal JNSO ChildMenu
+		internal PopupMenuWindow ChildMenu
 		{
 			get { return this.childMenu; }
 			set
@@ -1430,10 +1430,10 @@ namespace Janus.Windows.Ribbon
 			if (this.commands.Count == 0 && !DesignMode)
 				return;
 
-			JNSO jp = null;
+			PopupMenuWindow jp = null;
 			if (jp == null)
 			{
-				jp = new JNSO(this, this.commands, null, null);
+				jp = new PopupMenuWindow(this, this.commands, null, null);
 			}
 
 			// Set some member variables on the popup object.
@@ -1510,11 +1510,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				JNSO menu = this.childMenu;
+				PopupMenuWindow menu = this.childMenu;
 				if (menu != null)
 				{
-					while (menu.parentMenu is JNSO)
-						menu = (JNSO)menu.parentMenu;
+					while (menu.parentMenu is PopupMenuWindow)
+						menu = (PopupMenuWindow)menu.parentMenu;
 				}
 				return menu;
 			}
@@ -1626,11 +1626,11 @@ namespace Janus.Windows.Ribbon
 
 		Point ICommandHost.PointToScreen(Point clientPoint)
 		{
-			JNSO menu = this.childMenu;
+			PopupMenuWindow menu = this.childMenu;
 			if (menu != null)
 			{
-				while (menu.parentMenu is JNSO)
-					menu = (JNSO)menu.parentMenu;
+				while (menu.parentMenu is PopupMenuWindow)
+					menu = (PopupMenuWindow)menu.parentMenu;
 				return menu.PointToScreen(clientPoint);
 			}
 			return clientPoint;
@@ -1651,7 +1651,7 @@ namespace Janus.Windows.Ribbon
 			get { return DesignMode; }
 		}
 
-		JNSO ICommandHost.ChildMenu
+		PopupMenuWindow ICommandHost.ChildMenu
 		{
 			get { return this.childMenu; }
 			set { this.ChildMenu = value; }

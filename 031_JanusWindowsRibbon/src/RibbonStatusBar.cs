@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSO ICommandHost.ChildMenu
+        PopupMenuWindow ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
@@ -439,7 +439,7 @@ namespace Janus.Windows.Ribbon
         private CommandCollection leftPanelCommands;
         private CommandCollection rightPanelCommands;
         private bool needLayout = false;
-        private JNSO popupMenu;
+        private PopupMenuWindow popupMenu;
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal JNSO Popup
+        internal PopupMenuWindow Popup
         {
             get { return PopupMenu; }
             set { PopupMenu = value; }
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.Ribbon
             get { return this.rightPanelCommands; }
         }
 
-        internal JNSO PopupMenu
+        internal PopupMenuWindow PopupMenu
         {
             get { return this.popupMenu; }
             set

@@ -1,4 +1,4 @@
-/* Stand-in for the user32 calls that the Ribbon's popup menu window (JNSO) makes around its modal loop, for Mono
+/* Stand-in for the user32 calls that the Ribbon's popup menu window (PopupMenuWindow) makes around its modal loop, for Mono
  * on X11 (built into the same libjanuswin32.so; the loop itself runs on UI.c's WaitMessage and PeekMessage). Mono
  * keeps capture, focus and the window tree in its own managed toolkit: ReleaseCapture lets Mono's capture go
  * (System.Windows.Forms.XplatUI.GrabInfo and UngrabWindow, reached through Mono's embedding functions as UI.c

@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon.Tests
 			Pump();
 		}
 
-		// Gives the input in a menu once it is up. The menu runs its own message loop (JNSO.DoPopMenu) from the
+		// Gives the input in a menu once it is up. The menu runs its own message loop (PopupMenuWindow.DoPopMenu) from the
 		// moment its window shows until it closes (open() returns then): a timer that ticks inside that loop gives
 		// the input (or after 10 s), after shown() if given.
 		internal static void InMenu(string arguments, System.Action open, System.Action shown = null)

@@ -13,7 +13,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSO : Form, ICommandHost, ICommandLayout
+    internal class PopupMenuWindow : Form, ICommandHost, ICommandLayout
     {
         private const int WS_POPUP = unchecked((int)0x80000000);
         private const int WS_CLIPSIBLINGS = 0x04000000;
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
         private bool ignoreNextMouseUp;
         protected LayoutItem focusItem;
         private LayoutItem designHotItem;
-        private JNSO childMenu;
+        private PopupMenuWindow childMenu;
         internal ICommandHost parentMenu;
         private Timer openSubMenuTimer;
         private Timer closeSubMenuTimer;
@@ -148,7 +148,7 @@ namespace Janus.Windows.Ribbon
 
         private static readonly object DropDownEvent = new object();
 
-        public JNSO(ICommandHost owner, CommandCollection commands,
+        public PopupMenuWindow(ICommandHost owner, CommandCollection commands,
                                LayoutItem item, DropDownCommand parentCommand)
         {
             animateOnHide = true;
@@ -249,8 +249,8 @@ namespace Janus.Windows.Ribbon
             {
                 if (ownerRibbon != null)
                     return ownerRibbon;
-                if (parentMenu is JNSO)
-                    return ((JNSO)parentMenu).Ribbon;
+                if (parentMenu is PopupMenuWindow)
+                    return ((PopupMenuWindow)parentMenu).Ribbon;
                 return parentMenu as Ribbon;
             }
         }
@@ -259,8 +259,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (parentMenu is JNSO)
-                    return ((JNSO)parentMenu).RibbonStatusBar;
+                if (parentMenu is PopupMenuWindow)
+                    return ((PopupMenuWindow)parentMenu).RibbonStatusBar;
                 return parentMenu as RibbonStatusBar;
             }
         }
@@ -269,8 +269,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (parentMenu is JNSO)
-                    return ((JNSO)parentMenu).RibbonContextMenu;
+                if (parentMenu is PopupMenuWindow)
+                    return ((PopupMenuWindow)parentMenu).RibbonContextMenu;
                 return parentMenu as RibbonContextMenu;
             }
         }
@@ -451,8 +451,8 @@ namespace Janus.Windows.Ribbon
                     focusItem = value;
                     if (focusItem != null)
                     {
-                        if (parentMenu is JNSO)
-                            ((JNSO)parentMenu).FocusItem = null;
+                        if (parentMenu is PopupMenuWindow)
+                            ((PopupMenuWindow)parentMenu).FocusItem = null;
                         if (ChildMenu != null && value != null)
                         {
                             if (ChildMenu.ownerItem != value)
@@ -496,7 +496,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSO ChildMenu
+        internal PopupMenuWindow ChildMenu
         {
             get { return childMenu; }
             set
@@ -1268,9 +1268,9 @@ namespace Janus.Windows.Ribbon
                 ((Ribbon)parentMenu).a(false);
                 parentMenu.ChildMenu = null;
             }
-            else if (parentMenu is JNSO)
+            else if (parentMenu is PopupMenuWindow)
             {
-                ((JNSO)parentMenu).ClosePopup();
+                ((PopupMenuWindow)parentMenu).ClosePopup();
             }
             else if (parentMenu is RibbonContextMenu)
             {
@@ -1284,8 +1284,8 @@ namespace Janus.Windows.Ribbon
 
         public bool CloseMenu(CommandCloseReason reason)
         {
-            if (parentMenu is JNSO)
-                return ((JNSO)parentMenu).CloseChildMenu(reason);
+            if (parentMenu is PopupMenuWindow)
+                return ((PopupMenuWindow)parentMenu).CloseChildMenu(reason);
             if (parentMenu is Ribbon)
                 return ((Ribbon)parentMenu).CloseDropDown(reason);
             if (parentMenu is RibbonContextMenu)
@@ -1295,8 +1295,8 @@ namespace Janus.Windows.Ribbon
 
         public bool CloseAllMenus(CommandCloseReason reason)
         {
-            if (parentMenu is JNSO)
-                return ((JNSO)parentMenu).CloseAllMenus(reason);
+            if (parentMenu is PopupMenuWindow)
+                return ((PopupMenuWindow)parentMenu).CloseAllMenus(reason);
             if (parentMenu is Ribbon)
                 return ((Ribbon)parentMenu).CloseDropDown(reason);
             if (parentMenu is RibbonContextMenu)
@@ -1479,7 +1479,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            if (parentMenu is JNSO)
+            if (parentMenu is PopupMenuWindow)
                 CloseMenu(CommandCloseReason.Keyboard);
         }
 
@@ -1552,7 +1552,7 @@ namespace Janus.Windows.Ribbon
 
             bool doUpdateRibbon;
 
-            JNSO tempM;
+            PopupMenuWindow tempM;
             Point p;
             LayoutItem wi;
 
@@ -2037,16 +2037,16 @@ namespace Janus.Windows.Ribbon
             return keyTips;
         }
 
-        private JNSO GetParentMenuAt(Win32NativeMethods.POINT cursorPos)
+        private PopupMenuWindow GetParentMenuAt(Win32NativeMethods.POINT cursorPos)
         {
-            if (parentMenu is JNSO)
+            if (parentMenu is PopupMenuWindow)
             {
-                JNSO m1 = (JNSO)parentMenu;
+                PopupMenuWindow m1 = (PopupMenuWindow)parentMenu;
                 if (m1.Bounds.Contains(cursorPos.x, cursorPos.y))
                     return m1;
-                else if (m1.parentMenu is JNSO)
+                else if (m1.parentMenu is PopupMenuWindow)
                 {
-                    return ((JNSO)m1.parentMenu).GetParentMenuAt(cursorPos);
+                    return ((PopupMenuWindow)m1.parentMenu).GetParentMenuAt(cursorPos);
                 }
             }
             return null;
@@ -2058,7 +2058,7 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            return parentMenu is JNSO && ((JNSO)parentMenu).CheckIfMenuContainsClick(cursorPos);
+            return parentMenu is PopupMenuWindow && ((PopupMenuWindow)parentMenu).CheckIfMenuContainsClick(cursorPos);
         }
 
         protected virtual ContainerControlCommand GetParentCommand(Control childControl, ref bool exitLoop)
@@ -2178,8 +2178,8 @@ namespace Janus.Windows.Ribbon
             {
                 if (parentMenu != null)
                 {
-                    if (parentMenu is JNSO)
-                        return ((JNSO)parentMenu).ShowShortcutInToolTips;
+                    if (parentMenu is PopupMenuWindow)
+                        return ((PopupMenuWindow)parentMenu).ShowShortcutInToolTips;
                     if (parentMenu is Ribbon)
                         return ((Ribbon)parentMenu).ShowShortcutInToolTips;
                     if (parentMenu is RibbonContextMenu)
@@ -2195,8 +2195,8 @@ namespace Janus.Windows.Ribbon
             {
                 if (parentMenu != null)
                 {
-                    if (parentMenu is JNSO)
-                        return ((JNSO)parentMenu).SuperTipOffice2007ColorScheme;
+                    if (parentMenu is PopupMenuWindow)
+                        return ((PopupMenuWindow)parentMenu).SuperTipOffice2007ColorScheme;
                     if (parentMenu is Ribbon)
                         return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(((Ribbon)parentMenu).EffectiveOfficeColorScheme);
                     if (parentMenu is RibbonContextMenu)
@@ -2212,8 +2212,8 @@ namespace Janus.Windows.Ribbon
             {
                 if (parentMenu != null)
                 {
-                    if (parentMenu is JNSO)
-                        return ((JNSO)parentMenu).SuperTipOffice2007CustomColor;
+                    if (parentMenu is PopupMenuWindow)
+                        return ((PopupMenuWindow)parentMenu).SuperTipOffice2007CustomColor;
                     if (parentMenu is Ribbon)
                         return ((Ribbon)parentMenu).EffectiveOfficeCustomColor;
                     if (parentMenu is RibbonContextMenu)
@@ -2303,15 +2303,15 @@ namespace Janus.Windows.Ribbon
 
         private bool ContainsMenu(IntPtr handle)
         {
-            if (parentMenu is JNSO)
+            if (parentMenu is PopupMenuWindow)
             {
-                JNSO m1 = (JNSO)parentMenu;
+                PopupMenuWindow m1 = (PopupMenuWindow)parentMenu;
                 while (m1 != null)
                 {
                     if (m1.Handle == handle)
                         return true;
-                    if (m1.parentMenu is JNSO)
-                        m1 = (JNSO)m1.parentMenu;
+                    if (m1.parentMenu is PopupMenuWindow)
+                        m1 = (PopupMenuWindow)m1.parentMenu;
                     else
                         m1 = null;
                 }
@@ -2395,7 +2395,7 @@ namespace Janus.Windows.Ribbon
                     DropDownCommand dc = wi.Command as DropDownCommand;
                     if (dc != null && dc.c())
                     {
-                        JNSO m1 = new JNSO(this, dc.Commands, wi,
+                        PopupMenuWindow m1 = new PopupMenuWindow(this, dc.Commands, wi,
                                                           wi.Command as DropDownCommand);
                         m1.defaultSizeStyle = defaultSizeStyle;
                         if (popupType != PopupMenuType.RibbonGroupCommands)
@@ -2539,8 +2539,8 @@ namespace Janus.Windows.Ribbon
             this.Update();
             if (parentMenu != null && parentMenu.ParentForm != null)
             {
-                if (parentMenu is JNSO)
-                    ((JNSO)parentMenu).Update();
+                if (parentMenu is PopupMenuWindow)
+                    ((PopupMenuWindow)parentMenu).Update();
                 parentMenu.ParentForm.Invalidate();
                 parentMenu.ParentForm.Update();
             }
@@ -3031,7 +3031,7 @@ namespace Janus.Windows.Ribbon
         {
             base.OnMouseEnter(e);
             mousePassedInsideMenu = true;
-            if (parentMenu is JNSO)
+            if (parentMenu is PopupMenuWindow)
             {
                 parentMenu.SelectedItem = ownerItem;
             }
@@ -3888,7 +3888,7 @@ namespace Janus.Windows.Ribbon
             get { return parentMenu.IsInDesignMode; }
         }
 
-        JNSO ICommandHost.ChildMenu
+        PopupMenuWindow ICommandHost.ChildMenu
         {
             get
             {
