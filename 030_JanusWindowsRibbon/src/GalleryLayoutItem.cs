@@ -940,16 +940,16 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
             IKeyTipProvider keyTipOwner = this.gallery;
             if (keyTipOwner.HasKeyTip)
             {
-                JNSDD keyTipWindow = new JNSDD(font, Owner.UseCompatibleTextRendering, keyTipOwner.KeyTip, this.ribbon.VisualStyle, Owner.ColorScheme);
+                KeyTipWindow keyTipWindow = new KeyTipWindow(font, Owner.UseCompatibleTextRendering, keyTipOwner.KeyTip, this.ribbon.VisualStyle, Owner.ColorScheme);
                 keyTipWindow.CenterText = true;
                 keyTipWindow.IsEnabled = this.gallery.IsEnabled;
                 keyTipWindow.Show(Owner.ParentControl, Owner.ParentControl.PointToScreen(this.GetKeyTipLocation(g, textRenderer, font, keyTipOwner.KeyTip)));
-                JNSCO keyTip = new JNSCO(keyTipOwner.KeyTip, this.gallery, this, keyTipWindow, keyTipWindow.IsEnabled);
+                KeyTipItem keyTip = new KeyTipItem(keyTipOwner.KeyTip, this.gallery, this, keyTipWindow, keyTipWindow.IsEnabled);
                 keyTips.Add(keyTip);
             }
         }

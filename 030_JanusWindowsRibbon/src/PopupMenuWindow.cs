@@ -2004,12 +2004,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
+        internal virtual IList<KeyTipItem> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
         {
             if (ChildMenu != null)
                 return ChildMenu.GetKeyTips(g, textRenderer);
 
-            IList<JNSCO> keyTips = new List<JNSCO>();
+            IList<KeyTipItem> keyTips = new List<KeyTipItem>();
             if (Ribbon != null)
             {
                 Ribbon.bfp = DropDownItem as ICommandContainer;
@@ -2023,11 +2023,11 @@ namespace Janus.Windows.Ribbon
                             Point center = wi.GetKeyTipLocation(g, textRenderer, Font, keyTiped.KeyTip);
                             if (center.Y < this.ClientRectangle.Bottom && center.Y >= this.ClientRectangle.Top)
                             {
-                                JNSDD tip = new JNSDD(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, parentMenu.VisualStyle, this.parentMenuColorScheme);
+                                KeyTipWindow tip = new KeyTipWindow(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, parentMenu.VisualStyle, this.parentMenuColorScheme);
                                 tip.IsEnabled = wi.Command.IsEnabled;
                                 tip.CenterText = true;
                                 tip.Show(parentMenu.ParentControl, PointToScreen(center));
-                                JNSCO w = new JNSCO(keyTiped.KeyTip, wi.Command, wi, tip, tip.IsEnabled);
+                                KeyTipItem w = new KeyTipItem(keyTiped.KeyTip, wi.Command, wi, tip, tip.IsEnabled);
                                 keyTips.Add(w);
                             }
                         }

@@ -549,9 +549,9 @@ namespace Janus.Windows.Ribbon
 			return 0;
 		}
 
-		internal virtual System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
+		internal virtual System.Collections.Generic.IList<KeyTipItem> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
 		{
-			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
+			System.Collections.Generic.IList<KeyTipItem> list = new System.Collections.Generic.List<KeyTipItem>();
 			if (ribbon != null)
 			{
 				// The key tips shown are the backstage menu's level (Ribbon.KeyTipsBack goes from it
@@ -574,12 +574,12 @@ namespace Janus.Windows.Ribbon
 						System.Windows.Forms.Control parentControl = parentHost.ParentControl;
 						Point screenPoint = PointToScreen(keyTipLocation);
 						bool isEnabled = item.Command.IsEnabled;
-						JNSDD keyTipView = new JNSDD(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
+						KeyTipWindow keyTipView = new KeyTipWindow(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
 						keyTipView.CenterText = true;
 						keyTipView.IsEnabled = isEnabled;
 						keyTipView.Persistent = true;
 						keyTipView.Show(parentControl, screenPoint);
-						JNSCO keyTip = new JNSCO(command.KeyTip, item.Command, item, keyTipView, isEnabled);
+						KeyTipItem keyTip = new KeyTipItem(command.KeyTip, item.Command, item, keyTipView, isEnabled);
 						list.Add(keyTip);
 					}
 				}

@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
         LayoutItem GetCommandLayoutItem(CommandBase command);
         bool SelectFirstItem();
         bool SelectLastItem();
-        void AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip);
+        void AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip);
     }
 
     internal interface IInvalidatable

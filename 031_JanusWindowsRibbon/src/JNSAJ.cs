@@ -897,13 +897,13 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
+		internal override System.Collections.Generic.IList<KeyTipItem> GetKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
 		{
 			if (ChildMenu != null)
 			{
 				return ChildMenu.GetKeyTips(g, textRenderer);
 			}
-			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
+			System.Collections.Generic.IList<KeyTipItem> list = new System.Collections.Generic.List<KeyTipItem>();
 			if (base.Ribbon != null)
 			{
 				foreach (LayoutItem current in allItems)
@@ -916,12 +916,12 @@ namespace Janus.Windows.Ribbon
 							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);
 							if (keyTipLocation.Y < ClientRectangle.Bottom && keyTipLocation.Y >= ClientRectangle.Top)
 							{
-								JNSDD jNSDD = new JNSDD(Font, parentMenu.UseCompatibleTextRendering, jNSC.KeyTip, VisualStyle, parentMenuColorScheme);
+								KeyTipWindow jNSDD = new KeyTipWindow(Font, parentMenu.UseCompatibleTextRendering, jNSC.KeyTip, VisualStyle, parentMenuColorScheme);
 								jNSDD.CenterText = true;
 								jNSDD.IsEnabled = current.Command.IsEnabled;
 								jNSDD.Persistent = true;
 								jNSDD.Show(parentMenu.ParentControl, PointToScreen(keyTipLocation));
-								JNSCO item = new JNSCO(jNSC.KeyTip, current.Command, current, jNSDD, jNSDD.IsEnabled);
+								KeyTipItem item = new KeyTipItem(jNSC.KeyTip, current.Command, current, jNSDD, jNSDD.IsEnabled);
 								list.Add(item);
 							}
 						}

@@ -2126,12 +2126,12 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
             bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
             if (dialogBox != null && Group.DialogButtonKeyTip.Length > 0)
             {
-                JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
+                KeyTipWindow keyTipToolTip = new KeyTipWindow(font, useCompatibleTextRendering,
                     Group.DialogButtonKeyTip, Group.Ribbon.VisualStyle, Group.Ribbon.ColorScheme);
 
                 keyTipToolTip.CenterText = true;
@@ -2144,7 +2144,7 @@ namespace Janus.Windows.Ribbon
                         keyTipToolTip.Show(Owner.ParentControl, Owner.PointToScreen(dialogBox.GetKeyTipLocation(g, textRenderer, font, Group.DialogButtonKeyTip)));
                 }
 
-                JNSCO keyTip = new JNSCO(Group.DialogButtonKeyTip, Group, dialogBox, keyTipToolTip, keyTipToolTip.IsEnabled);
+                KeyTipItem keyTip = new KeyTipItem(Group.DialogButtonKeyTip, Group, dialogBox, keyTipToolTip, keyTipToolTip.IsEnabled);
                 keyTips.Add(keyTip);
             }
 
@@ -2159,7 +2159,7 @@ namespace Janus.Windows.Ribbon
                     IKeyTipProvider currentCommand = (IKeyTipProvider)item.Command;
                     if (currentCommand.HasKeyTip)
                     {
-                        JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
+                        KeyTipWindow keyTipToolTip = new KeyTipWindow(font, useCompatibleTextRendering,
                             currentCommand.KeyTip, Owner.VisualStyle, Group.Ribbon.ColorScheme
                             );
 
@@ -2174,7 +2174,7 @@ namespace Janus.Windows.Ribbon
                                     Owner.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, currentCommand.KeyTip)));
                         }
 
-                        JNSCO keyTip = new JNSCO(currentCommand.KeyTip, item.Command, item, keyTipToolTip, keyTipToolTip.IsEnabled);
+                        KeyTipItem keyTip = new KeyTipItem(currentCommand.KeyTip, item.Command, item, keyTipToolTip, keyTipToolTip.IsEnabled);
 
                         keyTips.Add(keyTip);
                     }
@@ -2188,7 +2188,7 @@ namespace Janus.Windows.Ribbon
 
                 if (subCommand.HasKeyTip)
                 {
-                    JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
+                    KeyTipWindow keyTipToolTip = new KeyTipWindow(font, useCompatibleTextRendering,
                         subCommand.KeyTip, Owner.VisualStyle, Group.Ribbon.ColorScheme
                         );
 
@@ -2201,7 +2201,7 @@ namespace Janus.Windows.Ribbon
                         keyTipToolTip.Show(Owner.ParentControl,
                             Owner.PointToScreen(GetKeyTipLocation(g, textRenderer, font, subCommand.KeyTip)));
 
-                    JNSCO keyTip = new JNSCO(subCommand.KeyTip, Group, this, keyTipToolTip, keyTipToolTip.IsEnabled);
+                    KeyTipItem keyTip = new KeyTipItem(subCommand.KeyTip, Group, this, keyTipToolTip, keyTipToolTip.IsEnabled);
                     keyTips.Add(keyTip);
                 }
             }

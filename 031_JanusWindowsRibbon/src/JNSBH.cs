@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         #endregion
         #endregion
 
-        internal override IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
+        internal override IList<KeyTipItem> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
         {
             // An open child menu shows its own key tips, as in the other menus.
             if (this.ChildMenu != null)
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
                 return this.ChildMenu.GetKeyTips(g, textRenderer);
             }
 
-            IList<JNSCO> result = new List<JNSCO>();
+            IList<KeyTipItem> result = new List<KeyTipItem>();
 
             int number = 1;
             string totalKeyTipSequence = "";
@@ -387,12 +387,12 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(this.Ribbon.Font, this.Ribbon.UseCompatibleTextRendering, currentKeyTip, this.Ribbon.VisualStyle, this.Ribbon.bes);
+                    KeyTipWindow keyTipTip = new KeyTipWindow(this.Ribbon.Font, this.Ribbon.UseCompatibleTextRendering, currentKeyTip, this.Ribbon.VisualStyle, this.Ribbon.bes);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
                     keyTipTip.IsEnabled = item.Command.IsEnabled;
                     keyTipTip.Show(this.Ribbon, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.Ribbon.Font, currentKeyTip)));
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
+                    KeyTipItem commandKeyTips = new KeyTipItem(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     result.Add(commandKeyTips);
                 }
                 if (!isEnded && totalKeyTipSequence.Length > 0)

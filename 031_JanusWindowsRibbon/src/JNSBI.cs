@@ -968,7 +968,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Used internally for the KeyTips.
         /// </summary>
-        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
             int number = 1;
             string totalKeyTipSequence = "";
@@ -990,7 +990,7 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
+                    KeyTipWindow keyTipTip = new KeyTipWindow(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
                     keyTipTip.IsEnabled = item.Command.IsEnabled;
@@ -998,7 +998,7 @@ namespace Janus.Windows.Ribbon
                     {
                         keyTipTip.Show(ribbon, item.GetKeyTipLocation(g, textRenderer, font, currentKeyTip));
                     }
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
+                    KeyTipItem commandKeyTips = new KeyTipItem(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     keyTips.Add(commandKeyTips);
                     if (!isEnded && totalKeyTipSequence.Length > 0)
                     {
@@ -1023,11 +1023,11 @@ namespace Janus.Windows.Ribbon
 
             if (this.popupItem != null)
             {
-                JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.ColorScheme); // not for storage just for calculation
+                KeyTipWindow keyTipTip = new KeyTipWindow(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.ColorScheme); // not for storage just for calculation
                 keyTipTip.CenterText = true;
                 keyTipTip.Persistent = true;
                 keyTipTip.Show(ribbon, popupItem.GetKeyTipLocation(g, textRenderer, font, "OO"));
-                JNSCO commandKeyTips = new JNSCO("OO", null, popupItem, keyTipTip, keyTipTip.IsEnabled); // no command.
+                KeyTipItem commandKeyTips = new KeyTipItem("OO", null, popupItem, keyTipTip, keyTipTip.IsEnabled); // no command.
                 keyTips.Add(commandKeyTips);
             }
         }

@@ -109,9 +109,9 @@ namespace Janus.Windows.Ribbon
 			return item != null && item.Tab != null && !(item is JNSAN);
 		}
 
-		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
+		internal override System.Collections.Generic.IList<KeyTipItem> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
 		{
-			System.Collections.Generic.List<JNSCO> keyTips = new System.Collections.Generic.List<JNSCO>();
+			System.Collections.Generic.List<KeyTipItem> keyTips = new System.Collections.Generic.List<KeyTipItem>();
 			this.content.AddKeyTips(g, textRenderer, this.Font, keyTips, true);
 			return keyTips;
 		}

@@ -111,11 +111,11 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal override IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
+        internal override IList<KeyTipItem> GetKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer)
         {
             if (ChildMenu != null)
                 return ChildMenu.GetKeyTips(g, textRenderer);
-            IList<JNSCO> list = new List<JNSCO>();
+            IList<KeyTipItem> list = new List<KeyTipItem>();
             if (_group != null && _tabContent != null)
             {
                 foreach (LayoutItem item in _tabContent.CommandLayoutItems)
@@ -126,12 +126,12 @@ namespace Janus.Windows.Ribbon
                         if (cg.HasKeyTip)
                         {
                             Point pt = item.GetKeyTipLocation(g, textRenderer, Font, cg.KeyTip);
-                            JNSDD keyTip = new JNSDD(Font, parentMenu.UseCompatibleTextRendering, cg.KeyTip,
+                            KeyTipWindow keyTip = new KeyTipWindow(Font, parentMenu.UseCompatibleTextRendering, cg.KeyTip,
                                                      VisualStyle, parentMenuColorScheme);
                             keyTip.Show(parentMenu.ParentControl, PointToScreen(pt));
                             keyTip.IsEnabled = item.Command.IsEnabled;
                             keyTip.Persistent = true;
-                            JNSCO key = new JNSCO(cg.KeyTip, item.Command, item,keyTip, keyTip.IsEnabled);
+                            KeyTipItem key = new KeyTipItem(cg.KeyTip, item.Command, item,keyTip, keyTip.IsEnabled);
                             list.Add(key);
                         }
                     }

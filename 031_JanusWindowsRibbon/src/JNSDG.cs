@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+	    void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip)
 		{
 			bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
 			
@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon
 					
 					if (command.HasKeyTip)
 					{
-						JNSDD keyTipTooltip = new JNSDD(font, useCompatibleTextRendering, command.KeyTip, CommandBase.Ribbon.VisualStyle, CommandBase.Ribbon.ColorScheme);
+						KeyTipWindow keyTipTooltip = new KeyTipWindow(font, useCompatibleTextRendering, command.KeyTip, CommandBase.Ribbon.VisualStyle, CommandBase.Ribbon.ColorScheme);
 						keyTipTooltip.CenterText = true;
 						keyTipTooltip.Persistent = true;
 						keyTipTooltip.IsEnabled = layoutItem.Command.IsEnabled;
@@ -347,7 +347,7 @@ namespace Janus.Windows.Ribbon
 								layoutItem.GetKeyTipLocation(g, textRenderer, font, command.KeyTip)));
 						}
 
-						JNSCO ki = new JNSCO(command.KeyTip, layoutItem.Command, layoutItem, keyTipTooltip, keyTipTooltip.IsEnabled);
+						KeyTipItem ki = new KeyTipItem(command.KeyTip, layoutItem.Command, layoutItem, keyTipTooltip, keyTipTooltip.IsEnabled);
 						keyTips.Add(ki);
 					}
 				}

@@ -580,7 +580,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
             bool useGDI = Ribbon.UseCompatibleTextRendering;
             foreach (LayoutItem item in CommandLayoutItems)
@@ -594,14 +594,14 @@ namespace Janus.Windows.Ribbon
                     IKeyTipProvider cmd = (IKeyTipProvider)item.Command;
                     if (cmd.HasKeyTip)
                     {
-                        JNSDD toolTip = new JNSDD(font, useGDI, cmd.KeyTip, this.Ribbon.VisualStyle, this.Ribbon.ColorScheme);
+                        KeyTipWindow toolTip = new KeyTipWindow(font, useGDI, cmd.KeyTip, this.Ribbon.VisualStyle, this.Ribbon.ColorScheme);
                         toolTip.CenterText = true;
                         toolTip.Persistent = true;
                         toolTip.IsEnabled = item.Command.IsEnabled;
                         if (showToolTip)
                             toolTip.Show(this.Ribbon, this.Ribbon.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, cmd.KeyTip)));
 
-                        JNSCO keyTip = new JNSCO(cmd.KeyTip, item.Command, item, toolTip, toolTip.IsEnabled);
+                        KeyTipItem keyTip = new KeyTipItem(cmd.KeyTip, item.Command, item, toolTip, toolTip.IsEnabled);
 
                         keyTips.Add(keyTip);
                     }

@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The key tips of every group of the content.
-        internal void AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        internal void AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
             foreach (JNSAT item in this.items)
             {

@@ -162,7 +162,7 @@ namespace Janus.Windows.Ribbon
         internal CommandBase bfo;
         internal int bfr;
         internal bool bhv;
-        internal IList<JNSCO> bfi;
+        internal IList<KeyTipItem> bfi;
         internal Form bgc;
         internal JNSAO bgo;
         internal JNSBI bem;
@@ -2119,8 +2119,8 @@ namespace Janus.Windows.Ribbon
             bfm += keyChar.ToString();
             if (bfi != null)
             {
-                IList<JNSCO> matches = new List<JNSCO>();
-                foreach (JNSCO keyTip in bfi)
+                IList<KeyTipItem> matches = new List<KeyTipItem>();
+                foreach (KeyTipItem keyTip in bfi)
                 {
                     if (string.Compare(bfm, keyTip.KeyTip, true) == 0)
                     {

@@ -79,7 +79,7 @@ namespace Janus.Windows.Ribbon
         {
             if (bfi != null)
             {
-                foreach (JNSCO keyTip in bfi)
+                foreach (KeyTipItem keyTip in bfi)
                 {
                     keyTip.ReleaseToolTip();
                 }
@@ -88,11 +88,11 @@ namespace Janus.Windows.Ribbon
         }
 
         // Keeps only the given tips on screen: the ones that start with the typed characters.
-        internal void a(IList<JNSCO> keyTips)
+        internal void a(IList<KeyTipItem> keyTips)
         {
             if (bfi != null)
             {
-                foreach (JNSCO keyTip in bfi)
+                foreach (KeyTipItem keyTip in bfi)
                 {
                     if (!keyTips.Contains(keyTip))
                     {
@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
             ar();
             bfm = "";
             bfp = this;
-            List<JNSCO> keyTips = new List<JNSCO>();
+            List<KeyTipItem> keyTips = new List<KeyTipItem>();
             using (Graphics g = CreateGraphics())
             {
                 RibbonTextRenderer textRenderer = new RibbonTextRenderer(!UseCompatibleTextRendering);
@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon
             ar();
             bfm = "";
             bfp = tab;
-            List<JNSCO> keyTips = new List<JNSCO>();
+            List<KeyTipItem> keyTips = new List<KeyTipItem>();
             if (bel != null)
             {
                 using (Graphics g = CreateGraphics())
@@ -174,14 +174,14 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void AddKeyTip(Graphics g, RibbonTextRenderer textRenderer, IList<JNSCO> keyTips, string text, object command, LayoutItem item, bool enabled)
+        private void AddKeyTip(Graphics g, RibbonTextRenderer textRenderer, IList<KeyTipItem> keyTips, string text, object command, LayoutItem item, bool enabled)
         {
-            JNSDD tip = new JNSDD(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
+            KeyTipWindow tip = new KeyTipWindow(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
             tip.CenterText = true;
             tip.Persistent = true;
             tip.IsEnabled = enabled;
             tip.Show(this, PointToScreen(item.GetKeyTipLocation(g, textRenderer, Font, text)));
-            keyTips.Add(new JNSCO(text, command, item, tip, enabled));
+            keyTips.Add(new KeyTipItem(text, command, item, tip, enabled));
         }
 
         // Runs the command of a completed key tip: a tab is selected and shows its own tips, an

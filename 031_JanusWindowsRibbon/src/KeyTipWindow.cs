@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 
 	using Janus.Windows.Common;
 
-	internal class JNSDD : NativeWindow, IMessageFilter
+	internal class KeyTipWindow : NativeWindow, IMessageFilter
 	{
 		#region Fields
 
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructors
 
-		internal JNSDD(System.Drawing.Font font, bool useCompatibleTextRendering, string text, VisualStyle visualStyle, RibbonColors office2007Colors)
+		internal KeyTipWindow(System.Drawing.Font font, bool useCompatibleTextRendering, string text, VisualStyle visualStyle, RibbonColors office2007Colors)
 		{
 			this.InitializeTimers();
 

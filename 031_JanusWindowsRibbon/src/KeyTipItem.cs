@@ -2,15 +2,15 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCO
+    internal class KeyTipItem
     {
         private string keyTip;
         private object command;
-        private JNSDD toolTip;
+        private KeyTipWindow toolTip;
         private bool isEnabled;
         private LayoutItem layoutItem;
 
-        public JNSCO(string keyTip, object command, LayoutItem layoutItem, JNSDD toolTip, bool enabled)
+        public KeyTipItem(string keyTip, object command, LayoutItem layoutItem, KeyTipWindow toolTip, bool enabled)
         {
             this.keyTip = keyTip;
             this.command = command;
@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSDD ToolTip
+        public KeyTipWindow ToolTip
         {
             get
             {
