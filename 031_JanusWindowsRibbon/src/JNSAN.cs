@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAN : JNSAL, IDropDownCommand
+	internal class JNSAN : RibbonTabItem, IDropDownCommand
 	{
 		private BackstageMenu backstageMenu;
 		public JNSAN(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
 			{
 				RibbonUtilities.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, true, false, colorScheme);
 			}
-			if (((JNSAL)this).RendersOnGlass)
+			if (((RibbonTabItem)this).RendersOnGlass)
 			{
 				RibbonTextRenderer jNSDL = new RibbonTextRenderer(false);
 				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAX : JNSAL
+    internal class JNSAX : RibbonTabItem
     {
         public JNSAX(Ribbon ribbon)
             : base(null, ribbon, false)

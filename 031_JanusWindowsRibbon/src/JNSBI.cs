@@ -758,7 +758,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.ribbon != null)
             {
-                JNSAL activeTab = this.ribbon.bek.FindItem(this.ribbon.SelectedTab);
+                RibbonTabItem activeTab = this.ribbon.bek.FindItem(this.ribbon.SelectedTab);
                 if (activeTab != null)
                 {
                     this.ribbon.a(activeTab);
@@ -890,7 +890,7 @@ namespace Janus.Windows.Ribbon
             {
                 int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
 
-                JNSAL ribbonPage = ribbon.bek.GetItemAt(location, this.ribbon.bek.Bounds.Top + 6);
+                RibbonTabItem ribbonPage = ribbon.bek.GetItemAt(location, this.ribbon.bek.Bounds.Top + 6);
                 if (ribbonPage != null)
                 {
                     this.ribbon.SelectedTab = ribbonPage.Tab;
@@ -912,7 +912,7 @@ namespace Janus.Windows.Ribbon
                 if (this.ribbon.Minimized)
                 {
                     int x = selectedItem.ml.X + selectedItem.ml.Width / 2;
-                    JNSAL ribbonItem = this.ribbon.bek.GetItemAt(x, this.ribbon.bek.Bounds.Top + 6);
+                    RibbonTabItem ribbonItem = this.ribbon.bek.GetItemAt(x, this.ribbon.bek.Bounds.Top + 6);
                     if (ribbonItem != null)
                     {
                         this.ribbon.SelectedTab = ribbonItem.Tab;

@@ -105,7 +105,7 @@ namespace Janus.Windows.Ribbon
 		private bool OverTab()
 		{
 			Point p = this.Ribbon.PointToClient(Cursor.Position);
-			JNSAL item = this.Ribbon.bek.GetItemAt(p.X, p.Y);
+			RibbonTabItem item = this.Ribbon.bek.GetItemAt(p.X, p.Y);
 			return item != null && item.Tab != null && !(item is JNSAN);
 		}
 

@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 
         private Ribbon ribbon;
 
-        private IList<JNSAL> items;
+        private IList<RibbonTabItem> items;
 
         private int scrollOffset;
 
@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon
 
         private System.Drawing.Rectangle tabsClip;
 
-        private JNSAL hotItem;
+        private RibbonTabItem hotItem;
 
         private ButtonArea pressedItem;
 
@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
             this.scrollLeftButton.mn = false;
             this.scrollRightButton.mn = false;
             this.itemsDirty = true;
-            this.items = new List<JNSAL>();
+            this.items = new List<RibbonTabItem>();
         }
 
         public Ribbon Owner
@@ -170,7 +170,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public IList<JNSAL> Items
+        public IList<RibbonTabItem> Items
         {
             get
             {
@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSAL HotItem
+        public RibbonTabItem HotItem
         {
             get
             {
@@ -435,11 +435,11 @@ namespace Janus.Windows.Ribbon
             this.itemsDirty = true;
         }
 
-        public JNSAL FindItem(RibbonTab tab)
+        public RibbonTabItem FindItem(RibbonTab tab)
         {
             if (this.items != null)
             {
-                foreach (JNSAL item in this.items)
+                foreach (RibbonTabItem item in this.items)
                 {
                     if (item.Tab == tab)
                     {
@@ -454,7 +454,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items.Count > 0)
             {
-                foreach (JNSAL item in this.Items)
+                foreach (RibbonTabItem item in this.Items)
                 {
                     if (item.mo)
                     {
@@ -471,7 +471,7 @@ namespace Janus.Windows.Ribbon
             {
                 for (int index = this.Items.Count - 1; index >= 0; index--)
                 {
-                    JNSAL item = this.Items[index];
+                    RibbonTabItem item = this.Items[index];
                     if (item.mo)
                     {
                         this.ribbon.SelectedTab = item.Tab;
@@ -488,7 +488,7 @@ namespace Janus.Windows.Ribbon
                 int nextIndex = 0;
                 for (int index = 0; index < this.items.Count; index++)
                 {
-                    JNSAL item = this.items[index];
+                    RibbonTabItem item = this.items[index];
                     if (item.Tab == this.ribbon.SelectedTab)
                     {
                         nextIndex = index + 1;
@@ -514,7 +514,7 @@ namespace Janus.Windows.Ribbon
                 int previousIndex = 0;
                 for (int index = 0; index < this.items.Count; index++)
                 {
-                    JNSAL item = this.items[index];
+                    RibbonTabItem item = this.items[index];
                     if (item.Tab == this.ribbon.SelectedTab)
                     {
                         previousIndex = index - 1;
@@ -539,7 +539,7 @@ namespace Janus.Windows.Ribbon
             int right = 0;
             if (this.items != null)
             {
-                foreach (JNSAL item in this.items)
+                foreach (RibbonTabItem item in this.items)
                 {
                     if (!contextualTab.Tabs.Contains(item.Tab))
                     {
@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
             return new System.Drawing.Rectangle(left, 0, right - left, 0);
         }
 
-        internal System.Drawing.Rectangle GetVisibleBounds(JNSAL item)
+        internal System.Drawing.Rectangle GetVisibleBounds(RibbonTabItem item)
         {
             System.Drawing.Rectangle result = item.ml;
             if (this.scrollLeftButton.mn && result.X < this.scrollLeftButton.ml.Right)
@@ -596,7 +596,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.ribbon.Controls.Clear();
             }
-            this.items = new List<JNSAL>();
+            this.items = new List<RibbonTabItem>();
             if (this.ribbon.o() == ControlBoxMode.BackstageMenu || this.ribbon.o() == ControlBoxMode.ControlBoxTab)
             {
                 this.backstageItem = new JNSAN(this.ribbon.BackstageMenu);
@@ -606,7 +606,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (ribbonTab.Visible)
                 {
-                    this.items.Add(new JNSAL(ribbonTab, this.ribbon));
+                    this.items.Add(new RibbonTabItem(ribbonTab, this.ribbon));
                 }
             }
             using (var contextualEnumerator = this.ribbon.bec.GetEnumerator())
@@ -618,7 +618,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (tab.Visible)
                         {
-                            this.items.Add(new JNSAL(tab, this.ribbon, true));
+                            this.items.Add(new RibbonTabItem(tab, this.ribbon, true));
                         }
                     }
                 }
@@ -705,11 +705,11 @@ namespace Janus.Windows.Ribbon
             RibbonContextualTab contextualTab = null;
             int contextualSpacing = 0;
             int backstageWidth = 0;
-            using (IEnumerator<JNSAL> enumerator = this.items.GetEnumerator())
+            using (IEnumerator<RibbonTabItem> enumerator = this.items.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    JNSAL item = enumerator.Current;
+                    RibbonTabItem item = enumerator.Current;
                     if (item.mn)
                     {
                         item.CalculateFullItemWidth(graphics, format, this.ribbon.Font);
@@ -743,7 +743,7 @@ namespace Janus.Windows.Ribbon
                 {
                     padding = 0xb;
                 }
-                foreach (JNSAL item in this.items)
+                foreach (RibbonTabItem item in this.items)
                 {
                     item.spacingWidth = padding;
                 }
@@ -767,11 +767,11 @@ namespace Janus.Windows.Ribbon
                 }
                 int spareWidth = 0;
                 ArrayList wideItems = new ArrayList();
-                using (IEnumerator<JNSAL> enumerator2 = this.items.GetEnumerator())
+                using (IEnumerator<RibbonTabItem> enumerator2 = this.items.GetEnumerator())
                 {
                     while (enumerator2.MoveNext())
                     {
-                        JNSAL item = enumerator2.Current;
+                        RibbonTabItem item = enumerator2.Current;
                         item.spacingWidth = 0;
                         if (item.Width > minWidth)
                         {
@@ -793,7 +793,7 @@ namespace Janus.Windows.Ribbon
                     {
                         for (int index = 0; index < wideItems.Count; index++)
                         {
-                            JNSAL candidate = (JNSAL)wideItems[index];
+                            RibbonTabItem candidate = (RibbonTabItem)wideItems[index];
                             if (candidate.Width > ((LayoutItem)candidate).ItemWidth)
                             {
                                 ((LayoutItem)candidate).AssignItemWidth(((LayoutItem)candidate).ItemWidth + 1);
@@ -819,7 +819,7 @@ namespace Janus.Windows.Ribbon
             }
             int x = this.tabsBounds.X;
             contextualTab = null;
-            foreach (JNSAL item in this.items)
+            foreach (RibbonTabItem item in this.items)
             {
                 if (contextualSpacing > 0 && item.Tab != null && item.Tab.ParentCommandContainer is RibbonContextualTab)
                 {
@@ -866,7 +866,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             int x = this.tabsBounds.X + offset;
-            foreach (JNSAL item in this.items)
+            foreach (RibbonTabItem item in this.items)
             {
                 if (!(item is JNSAN))
                 {
@@ -927,11 +927,11 @@ namespace Janus.Windows.Ribbon
             this.tabsClip = new System.Drawing.Rectangle(left, area.Y, width, area.Height + 1);
         }
 
-        public JNSAL GetItemAt(int x, int y)
+        public RibbonTabItem GetItemAt(int x, int y)
         {
             if (this.items != null)
             {
-                foreach (JNSAL item in this.items)
+                foreach (RibbonTabItem item in this.items)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -1030,7 +1030,7 @@ namespace Janus.Windows.Ribbon
             }
             for (int i = 0; i < this.items.Count; i++)
             {
-                JNSAL item = this.items[i];
+                RibbonTabItem item = this.items[i];
                 if (!this.tabsClip.IsEmpty && item is JNSAN)
                 {
                     graphics.Clip = clip;
@@ -1625,7 +1625,7 @@ namespace Janus.Windows.Ribbon
             {
                 return HitTest.MinimizeRibbonButton;
             }
-            JNSAL item = this.GetItemAt(x, y);
+            RibbonTabItem item = this.GetItemAt(x, y);
             if (item != null)
             {
                 if (item is JNSAN)
@@ -1642,7 +1642,7 @@ namespace Janus.Windows.Ribbon
 
         public bool OnDoubleClick(Point location)
         {
-            JNSAL item = this.GetItemAt(location.X, location.Y);
+            RibbonTabItem item = this.GetItemAt(location.X, location.Y);
             if (item != null && this.ribbon != null && this.ribbon.MinimizeOnDoubleClick)
             {
                 if (item.Tab != null && !(item.Tab is BackstageMenu) && item.Tab.CommandEnabled)
@@ -1705,7 +1705,7 @@ namespace Janus.Windows.Ribbon
                     return true;
                 }
             }
-            JNSAL item = this.GetItemAt(e.X, e.Y);
+            RibbonTabItem item = this.GetItemAt(e.X, e.Y);
             if (item != null)
             {
                 this.mouseCaptured = true;
@@ -1803,7 +1803,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.ribbon.HelpButton.InvokeOnClick();
                 }
-                JNSAL item = this.GetItemAt(e.X, e.Y);
+                RibbonTabItem item = this.GetItemAt(e.X, e.Y);
                 if (e.Button == MouseButtons.Right && item == this.pressedItem)
                 {
                     // A right click on a tab: the customize menu without a command (as the quick
@@ -1885,7 +1885,7 @@ namespace Janus.Windows.Ribbon
                     }
                     this.MinimizeButtonHot = false;
                 }
-                JNSAL item = this.GetItemAt(location.X, location.Y);
+                RibbonTabItem item = this.GetItemAt(location.X, location.Y);
                 if (item != null && item.Tab != null && !item.Tab.Enabled)
                 {
                     item = null;

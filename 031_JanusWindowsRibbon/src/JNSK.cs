@@ -41,7 +41,7 @@ namespace Janus.Windows.Ribbon
             List<AccessibleObject> children = new List<AccessibleObject>();
             if (this.tabRow.Items != null)
             {
-                foreach (JNSAL item in this.tabRow.Items)
+                foreach (RibbonTabItem item in this.tabRow.Items)
                 {
                     if (item.mn)
                     {

@@ -277,7 +277,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The colour a hot tab's border fades to at its foot, where it meets the tab content: the
-        // colour the tab row draws a tab's border with (JNSAL's corner colour).
+        // colour the tab row draws a tab's border with (RibbonTabItem's corner colour).
         internal Color i()
         {
             return bes.C;
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
                     a(g, false);
                 }
             }
-            JNSAL item = bek.FindItem(tab);
+            RibbonTabItem item = bek.FindItem(tab);
             return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
         }
 

@@ -72,7 +72,7 @@ namespace Janus.Windows.Ribbon
         internal JNSAH bex;
         // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
         // the second one on that element, so a double click minimizes the ribbon.
-        internal JNSAL bhg;
+        internal RibbonTabItem bhg;
         internal bool bhh;
         // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
         // merged into this one.
@@ -1241,7 +1241,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Up follows the same bem-then-backstage order. From a JNSAL element, focus goes to bem only
+        /// Up follows the same bem-then-backstage order. From a RibbonTabItem element, focus goes to bem only
         /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
         /// ml.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
         /// move, focus returns to the element bek gives for SelectedTab.
@@ -1261,7 +1261,7 @@ namespace Janus.Windows.Ribbon
                 backstageControl.SelectPreviousItem();
                 return;
             }
-            if (l() is JNSAL)
+            if (l() is RibbonTabItem)
             {
                 if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
                 {
@@ -1281,7 +1281,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// bgo sits at the ends of the bek row. Left from bgo calls bek.SelectLastTab(). Left from the first
         /// bek element, when that element is the one for ber and bgo exists, moves to bgo. Any
-        /// other Left on a JNSAL element, or with nothing focused, calls bek.SelectPreviousTab(true) and then
+        /// other Left on a RibbonTabItem element, or with nothing focused, calls bek.SelectPreviousTab(true) and then
         /// focuses the element for ber. Elements owned by bem go to its MoveLeft, and all others go
         /// to bel.bsb.
         /// </summary>
@@ -1300,9 +1300,9 @@ namespace Janus.Windows.Ribbon
                 ((ILayoutNavigator)bem).MoveLeft(l());
                 return;
             }
-            if (l() == null || l() is JNSAL)
+            if (l() == null || l() is RibbonTabItem)
             {
-                if (bek.Items.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).Tab == ber && bgo != null)
+                if (bek.Items.IndexOf((RibbonTabItem)l()) == 0 && ((RibbonTabItem)l()).Tab == ber && bgo != null)
                 {
                     this.a((LayoutItem)bgo);
                     return;
@@ -1334,9 +1334,9 @@ namespace Janus.Windows.Ribbon
                 ((ILayoutNavigator)bem).MoveRight(l());
                 return;
             }
-            if (l() == null || l() is JNSAL)
+            if (l() == null || l() is RibbonTabItem)
             {
-                if (l() != null && bek.Items.IndexOf((JNSAL)l()) == bek.Items.Count - 1 && ((JNSAL)l()).Tab == ber && bgo != null)
+                if (l() != null && bek.Items.IndexOf((RibbonTabItem)l()) == bek.Items.Count - 1 && ((RibbonTabItem)l()).Tab == ber && bgo != null)
                 {
                     this.a((LayoutItem)bgo);
                     return;
@@ -1350,7 +1350,7 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Tab order as coded. From bgo, focus goes to bem through MoveNext(null), or to the
-        /// element for SelectedTab when there is no bem. From a JNSAL element, bel.brw() is tried,
+        /// element for SelectedTab when there is no bem. From a RibbonTabItem element, bel.brw() is tried,
         /// and bek.SelectNextTab(false) runs when it returns false. From any other element, bel.b is tried;
         /// when it cannot move, focus goes to bgo, or to bem when bgo is null.
         /// </summary>
@@ -1366,7 +1366,7 @@ namespace Janus.Windows.Ribbon
                     ((ILayoutNavigator)bem).MoveNext(null);
                     return;
                 }
-                JNSAL tabElement = bek.FindItem(SelectedTab);
+                RibbonTabItem tabElement = bek.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
                     this.a((LayoutItem)tabElement);
@@ -1379,7 +1379,7 @@ namespace Janus.Windows.Ribbon
                     ((ILayoutNavigator)bem).MoveNext(l());
                     return;
                 }
-                if (l() is JNSAL)
+                if (l() is RibbonTabItem)
                 {
                     if (!bel.brw())
                     {
@@ -1406,7 +1406,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Reverses MoveFocusNext. bgo goes back through bel.c(). A JNSAL element goes to bem
+        /// Reverses MoveFocusNext. bgo goes back through bel.c(). A RibbonTabItem element goes to bem
         /// through MovePrevious(null), or to bgo when there is no bem. An element under bel that
         /// cannot move back goes to the element for SelectedTab.
         /// </summary>
@@ -1425,7 +1425,7 @@ namespace Janus.Windows.Ribbon
                 ((ILayoutNavigator)bem).MovePrevious(l());
                 return;
             }
-            if (l() is JNSAL)
+            if (l() is RibbonTabItem)
             {
                 if (bem != null)
                 {
@@ -1442,7 +1442,7 @@ namespace Janus.Windows.Ribbon
                 bool moved = bel.bsc(l());
                 if (!moved)
                 {
-                    JNSAL tabElement = bek.FindItem(SelectedTab);
+                    RibbonTabItem tabElement = bek.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
                         this.a((LayoutItem)tabElement);

@@ -126,7 +126,7 @@ namespace Janus.Windows.Ribbon
                 {
                     ((ILayoutNavigator)bem).AddKeyTips(g, textRenderer, Font, keyTips, true);
                 }
-                foreach (JNSAL item in bek.Items)
+                foreach (RibbonTabItem item in bek.Items)
                 {
                     RibbonTab tab = item.Tab;
                     if (tab != null && tab.Visible && tab.KeyTip.Length > 0)

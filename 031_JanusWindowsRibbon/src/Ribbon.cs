@@ -512,7 +512,7 @@ namespace Janus.Windows.Ribbon
             // Delegates to the tab row. The result is null when no tab element covers the point.
             if (bek != null)
             {
-                JNSAL item = bek.GetItemAt(x, y);
+                RibbonTabItem item = bek.GetItemAt(x, y);
                 if (item != null)
                 {
                     return item.Tab;

@@ -5,12 +5,12 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAL : LayoutItem
+    internal class RibbonTabItem : LayoutItem
     {
         #region private fields
         /// <summary>
         /// The <see cref="RibbonTab"/> object which this
-        /// <see cref="JNSAL"/> instance represents.
+        /// <see cref="RibbonTabItem"/> instance represents.
         /// </summary>
         private RibbonTab tab;
 
@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
         private int minimumWidth;
         #endregion
         #region constructors
-        public JNSAL(RibbonTab tab, Ribbon ribbon, bool contextualTab)
+        public RibbonTabItem(RibbonTab tab, Ribbon ribbon, bool contextualTab)
             : base(null, ribbon, null)
         {
             Ribbon = ribbon;
@@ -40,7 +40,7 @@ namespace Janus.Windows.Ribbon
             this.contextualTab = contextualTab;
         }
 
-        public JNSAL(RibbonTab tab, Ribbon ribbon)
+        public RibbonTabItem(RibbonTab tab, Ribbon ribbon)
             : this(tab, ribbon, false)
         {
         }
