@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 		JNSBD rightPanel;
 		JNSBD bottomPanel;
 		int bottomAreaHeight;
-		JNSAN backstageItem;
+		BackstageMenuTabItem backstageItem;
 		System.Collections.Generic.IList<LayoutItem> allItems;
 
 
@@ -261,7 +261,7 @@ namespace Janus.Windows.Ribbon
 			num = num - currentVerticalScrollPos;
 			if ((Ribbon != null && Ribbon.o() == ControlBoxMode.BackstageMenu) || Ribbon.o() == ControlBoxMode.ControlBoxTab)
 			{
-				backstageItem = new JNSAN(Ribbon.BackstageMenu);
+				backstageItem = new BackstageMenuTabItem(Ribbon.BackstageMenu);
 				backstageItem.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
 				backstageItem.ComputeLayout(g, textRenderer, 1, 1, backstageItem.Width, verticalLineSpacing - 1);
 			}

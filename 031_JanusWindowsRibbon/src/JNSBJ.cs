@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
 		{
 			Point p = this.Ribbon.PointToClient(Cursor.Position);
 			RibbonTabItem item = this.Ribbon.bek.GetItemAt(p.X, p.Y);
-			return item != null && item.Tab != null && !(item is JNSAN);
+			return item != null && item.Tab != null && !(item is BackstageMenuTabItem);
 		}
 
 		internal override System.Collections.Generic.IList<KeyTipItem> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)

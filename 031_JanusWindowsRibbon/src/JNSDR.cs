@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
 
         private bool tabsCompressed;
 
-        internal JNSAN backstageItem;
+        internal BackstageMenuTabItem backstageItem;
 
         private AccessibleObject accessibilityObject;
 
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
             this.items = new List<RibbonTabItem>();
             if (this.ribbon.o() == ControlBoxMode.BackstageMenu || this.ribbon.o() == ControlBoxMode.ControlBoxTab)
             {
-                this.backstageItem = new JNSAN(this.ribbon.BackstageMenu);
+                this.backstageItem = new BackstageMenuTabItem(this.ribbon.BackstageMenu);
                 this.items.Add(this.backstageItem);
             }
             foreach (RibbonTab ribbonTab in this.ribbon.Tabs)
@@ -714,7 +714,7 @@ namespace Janus.Windows.Ribbon
                     {
                         item.CalculateFullItemWidth(graphics, format, this.ribbon.Font);
                         totalWidth += item.Width;
-                        if (item is JNSAN)
+                        if (item is BackstageMenuTabItem)
                         {
                             backstageWidth = item.Width;
                         }
@@ -829,7 +829,7 @@ namespace Janus.Windows.Ribbon
                     }
                     contextualTab = (item.Tab.ParentCommandContainer as RibbonContextualTab);
                 }
-                if (item is JNSAN)
+                if (item is BackstageMenuTabItem)
                 {
                     item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((LayoutItem)item).ItemWidth, this.tabsBounds.Height - 2);
                 }
@@ -868,7 +868,7 @@ namespace Janus.Windows.Ribbon
             int x = this.tabsBounds.X + offset;
             foreach (RibbonTabItem item in this.items)
             {
-                if (!(item is JNSAN))
+                if (!(item is BackstageMenuTabItem))
                 {
                     item.b(x);
                     x += item.ml.Width + 5;
@@ -1031,7 +1031,7 @@ namespace Janus.Windows.Ribbon
             for (int i = 0; i < this.items.Count; i++)
             {
                 RibbonTabItem item = this.items[i];
-                if (!this.tabsClip.IsEmpty && item is JNSAN)
+                if (!this.tabsClip.IsEmpty && item is BackstageMenuTabItem)
                 {
                     graphics.Clip = clip;
                 }
@@ -1083,7 +1083,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                 }
-                if (!this.tabsClip.IsEmpty && item is JNSAN)
+                if (!this.tabsClip.IsEmpty && item is BackstageMenuTabItem)
                 {
                     graphics.Clip = region;
                 }
@@ -1628,7 +1628,7 @@ namespace Janus.Windows.Ribbon
             RibbonTabItem item = this.GetItemAt(x, y);
             if (item != null)
             {
-                if (item is JNSAN)
+                if (item is BackstageMenuTabItem)
                 {
                     return HitTest.BackstageMenuButton;
                 }
@@ -1712,11 +1712,11 @@ namespace Janus.Windows.Ribbon
                 this.pressedItem = item;
                 if (e.Button == MouseButtons.Left)
                 {
-                    if (item is JNSAN)
+                    if (item is BackstageMenuTabItem)
                     {
                         if (this.ribbon.o() == ControlBoxMode.BackstageMenu)
                         {
-                            this.ribbon.a(item as JNSAN);
+                            this.ribbon.a(item as BackstageMenuTabItem);
                             this.mouseCaptured = false;
                             this.pressedItem = null;
                         }

@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAN : RibbonTabItem, IDropDownCommand
+	internal class BackstageMenuTabItem : RibbonTabItem, IDropDownCommand
 	{
 		private BackstageMenu backstageMenu;
-		public JNSAN(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
+		public BackstageMenuTabItem(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
 		{
 			backstageMenu = backStageMenu;
 			backStageMenu.gv = this;
