@@ -625,7 +625,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.ribbon.IsInDesignMode)
             {
-                this.items.Add(new JNSAX(this.ribbon));
+                this.items.Add(new NewTabDesignerItem(this.ribbon));
             }
         }
 

@@ -9,9 +9,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAX : RibbonTabItem
+    internal class NewTabDesignerItem : RibbonTabItem
     {
-        public JNSAX(Ribbon ribbon)
+        public NewTabDesignerItem(Ribbon ribbon)
             : base(null, ribbon, false)
         {
         }
