@@ -117,9 +117,9 @@ namespace Janus.Windows.Ribbon
 					{
 						selectedItem.Invalidate();
 					}
-					if (value is JNSAC)
+					if (value is BackstageTabItem)
 					{
-						SelectedTab = ((JNSAC)(object)value).Tab;
+						SelectedTab = ((BackstageTabItem)(object)value).Tab;
 					}
 				}
 			}
@@ -292,7 +292,7 @@ namespace Janus.Windows.Ribbon
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
 			foreach (LayoutItem item in itemsPanel.CommandLayoutItems)
 			{
-				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Tab.SelectedCore && SelectedItemCore != item)
+				if (item is BackstageTabItem && ((BackstageTabItem)(object)item).Tab != null && ((BackstageTabItem)(object)item).Tab.SelectedCore && SelectedItemCore != item)
 				{
 					SelectedItemCore = item;
 					break;
@@ -303,9 +303,9 @@ namespace Janus.Windows.Ribbon
 			int width = Math.Max(MinSize.Width, num2);
 			int left = itemsPanel.Width - ScrollPosition.X;
 			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.Width + ScrollPosition.X, ClientRectangle.Height - 2);
-			if (selectedItem != null && selectedItem is JNSAC)
+			if (selectedItem != null && selectedItem is BackstageTabItem)
 			{
-				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).Tab;
+				BackstageTab backstageTab = ((BackstageTabItem)(object)selectedItem).Tab;
 				if (backstageTab != null)
 				{
 					backstageTab.TabPage.Bounds = new Rectangle(0, -ScrollPosition.Y, width, height);

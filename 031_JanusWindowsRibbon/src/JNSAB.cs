@@ -242,7 +242,7 @@ namespace Janus.Windows.Ribbon
                     return new JNSX(command, ((LayoutItem) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
-                    return new JNSAC((BackstageTab) command, ((LayoutItem) this).Owner, this);
+                    return new BackstageTabItem((BackstageTab) command, ((LayoutItem) this).Owner, this);
             }
             return null;
         }

@@ -4,7 +4,7 @@
  * closing its menu on a press in the popup (OnMouseDown); the built popup lays the group out
  * itself (ComputeMenuBounds) and its menus close through PopupMenuWindow. The quick access toolbar (JNSBI):
  * an item's click time cleared when it stops being hot; built items keep no click time. The
- * backstage tab item (JNSAC): a flag q set to whether it has a command, which built items lack.
+ * backstage tab item (BackstageTabItem): a flag q set to whether it has a command, which built items lack.
  * RibbonUtilities.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
  * renderer (RibbonTextRenderer) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
  * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
@@ -25,7 +25,7 @@
 // JNSBI.SetItemUnderMouse, first inside if (this.hotItem != null):
                     this.hotItem.CleanClickTime();
 
-// JNSAC.CalculateFullItemWidth, after the font is chosen:
+// BackstageTabItem.CalculateFullItemWidth, after the font is chosen:
             base.q = (base.Command != null);
 
 // RibbonUtilities.CalculateBaseLineRectangle, after int f1 = (int)(font.SizeInPoints / 2);

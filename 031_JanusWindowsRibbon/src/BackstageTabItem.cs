@@ -1,12 +1,12 @@
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAC : LayoutItem
+    internal class BackstageTabItem : LayoutItem
     {
         private BackstageTab backstageTab;
 
         private BackstageMenu backstageMenu;
 
-        public JNSAC(BackstageTab backStageTab, ICommandHost owner, LayoutItem layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
+        public BackstageTabItem(BackstageTab backStageTab, ICommandHost owner, LayoutItem layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
         {
             this.backstageTab = backStageTab;
             // A tab item's host is the backstage view (JNSAB hands it its own host, the BackstagePopup).
