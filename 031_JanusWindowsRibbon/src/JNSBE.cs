@@ -11,13 +11,13 @@ namespace Janus.Windows.Ribbon
     {
         #region Private Members
 
-        private JNSBI qaBarOwner;
+        private QuickAccessToolbar qaBarOwner;
 
         #endregion
 
         #region Constructor
 
-        public JNSBE(Ribbon ribbon, JNSBI qaBarOwner)
+        public JNSBE(Ribbon ribbon, QuickAccessToolbar qaBarOwner)
             : base(null, ribbon, null)
         {
             this.Ribbon = ribbon;

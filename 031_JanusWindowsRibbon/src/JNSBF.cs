@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
 	{
 		#region Private Members
 		
-		private JNSBI qaBarOwner;
+		private QuickAccessToolbar qaBarOwner;
 		private RibbonGroup group;
         private bool showingPopup;
 
@@ -26,7 +26,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="group">The group.</param>
         /// <param name="owner">The owner.</param>
         /// <param name="qaBarOwner">The qa bar owner.</param>
-		public JNSBF(RibbonGroup group, ICommandHost owner, JNSBI qaBarOwner)
+		public JNSBF(RibbonGroup group, ICommandHost owner, QuickAccessToolbar qaBarOwner)
 			: base(group, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;

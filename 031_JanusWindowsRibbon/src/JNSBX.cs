@@ -8,9 +8,9 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSBX : LayoutItem, IDropDownCommand
 	{
-		private JNSBI qaBarOwner;
+		private QuickAccessToolbar qaBarOwner;
 
-		public JNSBX(Ribbon ribbon, JNSBI qaBarOwner) : base(null, ribbon, null)
+		public JNSBX(Ribbon ribbon, QuickAccessToolbar qaBarOwner) : base(null, ribbon, null)
 		{
             this.Ribbon = ribbon;
 			this.qaBarOwner = qaBarOwner;

@@ -4,9 +4,9 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSCA : JNSBZ
 	{
-		private JNSBI qaBarOwner;
+		private QuickAccessToolbar qaBarOwner;
 
-		public JNSCA(DropDownCommand command, ICommandHost owner, JNSBI qaBarOwner)
+		public JNSCA(DropDownCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
 			: base(command, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;

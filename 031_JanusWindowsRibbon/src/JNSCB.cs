@@ -4,9 +4,9 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSCB : JNSX
 	{
-		private JNSBI qaBarOwner;
+		private QuickAccessToolbar qaBarOwner;
 
-		public JNSCB(ButtonCommand command, ICommandHost owner, JNSBI qaBarOwner)
+		public JNSCB(ButtonCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
 			: base(command, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;

@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDB : JNSBI
+    internal class JNSDB : QuickAccessToolbar
     {
         private RibbonTitleBar _headerLayoutHandler;
 
@@ -27,9 +27,9 @@ namespace Janus.Windows.Ribbon
                 return VisualStyle.Office2007;
             }
         }
-        // The bar's items, customize button, overflow button and bounds are JNSBI's items,
+        // The bar's items, customize button, overflow button and bounds are QuickAccessToolbar's items,
         // customizeItem, popupItem and bounds; an item is shown while its mn is set and ml holds
-        // its bounds, as in JNSBI.
+        // its bounds, as in QuickAccessToolbar.
         public override void Shrink(Graphics g)
         {
             if (customizeItem != null && customizeItem.mn)
@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
         }
         public override void ComputeLayout(System.Drawing.Graphics g, int x, int y)
         {
-            // As JNSBI.ComputeLayout: the items are made again after the quick access commands changed.
+            // As QuickAccessToolbar.ComputeLayout: the items are made again after the quick access commands changed.
             if (isUpdateLayout)
                 CreateQuickaccessLayout();
 

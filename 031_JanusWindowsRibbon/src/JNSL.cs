@@ -1,5 +1,5 @@
 /*
- * The accessible object of a quick access toolbar (JNSBI): a tool bar whose children are its
+ * The accessible object of a quick access toolbar (QuickAccessToolbar): a tool bar whose children are its
  * shown commands and its customize button.
  */
 using System.Collections.Generic;
@@ -10,9 +10,9 @@ namespace Janus.Windows.Ribbon
 {
     internal class JNSL : AccessibleObject
     {
-        private readonly JNSBI toolbar;
+        private readonly QuickAccessToolbar toolbar;
 
-        public JNSL(JNSBI toolbar)
+        public JNSL(QuickAccessToolbar toolbar)
         {
             this.toolbar = toolbar;
         }

@@ -2,7 +2,7 @@
  * Lines written against another model. The collapsed group's popup (JNSDC): the group handing
  * its tab content's label item over before the key tips are listed (GetKeyTips), and the group
  * closing its menu on a press in the popup (OnMouseDown); the built popup lays the group out
- * itself (ComputeMenuBounds) and its menus close through PopupMenuWindow. The quick access toolbar (JNSBI):
+ * itself (ComputeMenuBounds) and its menus close through PopupMenuWindow. The quick access toolbar (QuickAccessToolbar):
  * an item's click time cleared when it stops being hot; built items keep no click time. The
  * backstage tab item (BackstageTabItem): a flag q set to whether it has a command, which built items lack.
  * RibbonUtilities.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
@@ -22,7 +22,7 @@
             if (_group != null)
                 _group.CloseMenu(false);
 
-// JNSBI.SetItemUnderMouse, first inside if (this.hotItem != null):
+// QuickAccessToolbar.SetItemUnderMouse, first inside if (this.hotItem != null):
                     this.hotItem.CleanClickTime();
 
 // BackstageTabItem.CalculateFullItemWidth, after the font is chosen:

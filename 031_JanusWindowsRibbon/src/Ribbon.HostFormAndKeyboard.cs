@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
         internal IList<KeyTipItem> bfi;
         internal Form bgc;
         internal JNSAO bgo;
-        internal JNSBI bem;
+        internal QuickAccessToolbar bem;
         internal Rectangle bga;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;

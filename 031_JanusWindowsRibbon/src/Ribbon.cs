@@ -920,7 +920,7 @@ namespace Janus.Windows.Ribbon
                     height += quickAccessHeight;
                     if (bem == null || bem is JNSDB)
                     {
-                        bem = new JNSBI(this);
+                        bem = new QuickAccessToolbar(this);
                     }
                 }
 

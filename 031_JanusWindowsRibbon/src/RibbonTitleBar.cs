@@ -377,7 +377,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar != null)
                 {
-                    ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
+                    ((QuickAccessToolbar)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
                 }
                 this.HotButton = (ButtonArea)this.controlBoxButton;
                 return true;
@@ -417,7 +417,7 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Right);
+            return this.quickAccessToolbar != null && ((QuickAccessToolbar)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Right);
         }
         public bool HandleDoubleClick(Point point)
         {
@@ -449,7 +449,7 @@ namespace Janus.Windows.Ribbon
                 this.ribbon.ax();
                 return true;
             }
-            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
+            if (this.quickAccessToolbar != null && ((QuickAccessToolbar)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
             {
                 return true;
             }
@@ -546,7 +546,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.quickAccessToolbar != null)
             {
-                ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
+                ((QuickAccessToolbar)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
             }
         }
         public void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer)
@@ -701,7 +701,7 @@ namespace Janus.Windows.Ribbon
                     int remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                     while (remaining < 30)
                     {
-                        // JNSBI.AnyPopupOpen answers whether an item (or the customize button) is
+                        // QuickAccessToolbar.AnyPopupOpen answers whether an item (or the customize button) is
                         // still shown, that is, whether Shrink has anything left to hide.
                         if (!this.quickAccessToolbar.AnyPopupOpen())
                         {

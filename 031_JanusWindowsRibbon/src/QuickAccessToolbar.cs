@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBI : ILayoutNavigator
+    internal class QuickAccessToolbar : ILayoutNavigator
     {
         public Rectangle bounds;
         protected Ribbon ribbon;
@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon
 
         #region Constructor.
 
-        public JNSBI(Ribbon ribbon)
+        public QuickAccessToolbar(Ribbon ribbon)
         {
             this.ribbon = ribbon;
             this.isUpdateLayout = true;
