@@ -918,7 +918,7 @@ namespace Janus.Windows.Ribbon
                 {
                     int quickAccessHeight = 26;
                     height += quickAccessHeight;
-                    if (bem == null || bem is JNSDB)
+                    if (bem == null || bem is TitleBarQuickAccessToolbar)
                     {
                         bem = new QuickAccessToolbar(this);
                     }

@@ -400,7 +400,7 @@ namespace Janus.Windows.Ribbon
         }
         private LayoutItem controlBoxButton;
 
-        private JNSDB quickAccessToolbar;
+        private TitleBarQuickAccessToolbar quickAccessToolbar;
 
         internal Rectangle iconBounds;
         public bool HandleRightButtonDown(Point point)
@@ -685,7 +685,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar == null)
                 {
-                    this.quickAccessToolbar = new JNSDB(this.ribbon, this);
+                    this.quickAccessToolbar = new TitleBarQuickAccessToolbar(this.ribbon, this);
                     this.ribbon.bem = this.quickAccessToolbar;
                 }
                 if (this.frameSize.Height > 0)

@@ -7,13 +7,13 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDB : QuickAccessToolbar
+    internal class TitleBarQuickAccessToolbar : QuickAccessToolbar
     {
         private RibbonTitleBar _headerLayoutHandler;
 
         private Rectangle _tabsBackRect;
 
-        public JNSDB(Ribbon ribbon, RibbonTitleBar headerLayoutHandler) : base(ribbon)
+        public TitleBarQuickAccessToolbar(Ribbon ribbon, RibbonTitleBar headerLayoutHandler) : base(ribbon)
         {
             _headerLayoutHandler = headerLayoutHandler;
         }
