@@ -185,7 +185,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // How far the header's band reaches below the header: nothing, since the tab row paints the
-        // band over the contextual tabs themselves (JNSDR.PaintContextualTabGroups).
+        // band over the contextual tabs themselves (RibbonTabStrip.PaintContextualTabGroups).
         private const int BandOffset = 0;
 
         private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, RibbonColors colorScheme)

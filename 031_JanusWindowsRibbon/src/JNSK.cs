@@ -1,5 +1,5 @@
 /*
- * The accessible object of the ribbon's tab row (JNSDR): a page tab list whose children are the
+ * The accessible object of the ribbon's tab row (RibbonTabStrip): a page tab list whose children are the
  * shown tabs, then the minimize and help buttons and the MDI child's window buttons.
  */
 using System.Collections.Generic;
@@ -10,9 +10,9 @@ namespace Janus.Windows.Ribbon
 {
     internal class JNSK : AccessibleObject
     {
-        private readonly JNSDR tabRow;
+        private readonly RibbonTabStrip tabRow;
 
-        public JNSK(JNSDR tabRow)
+        public JNSK(RibbonTabStrip tabRow)
         {
             this.tabRow = tabRow;
         }

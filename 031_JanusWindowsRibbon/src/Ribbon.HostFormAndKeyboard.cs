@@ -65,7 +65,7 @@ namespace Janus.Windows.Ribbon
         internal CommandCollection beb;
         internal List<RibbonContextualTab> bec;
         internal Size bed;
-        internal JNSDR bek;
+        internal RibbonTabStrip bek;
         internal JNSDQ bel;
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
             bgu = new Size(4, 4);
             ben = true;
             beo = true;
-            bek = new JNSDR(this);
+            bek = new RibbonTabStrip(this);
             bel = new JNSDQ(this, this);
             bfz = new RibbonTitleBar(this);
             bec = new List<RibbonContextualTab>();

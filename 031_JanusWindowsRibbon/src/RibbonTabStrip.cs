@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDR
+    internal class RibbonTabStrip
     {
         private int tabAreaPadding;
 
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 
         private PopupMenuWindow minimizedPopup;
 
-        public JNSDR(Ribbon ribbon)
+        public RibbonTabStrip(Ribbon ribbon)
         {
             this.tabAreaPadding = 0x30;
             this.ribbon = ribbon;
