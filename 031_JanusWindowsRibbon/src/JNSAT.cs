@@ -791,7 +791,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Ribbon != null)
             {
-                JNSDQ popupCoordinator = Ribbon.bel;
+                RibbonTabContent popupCoordinator = Ribbon.bel;
                 popupCoordinator.ClosePopup(this);
             }
         }

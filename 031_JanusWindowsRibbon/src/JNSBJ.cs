@@ -1,6 +1,6 @@
 /*
  * The popup of a minimized ribbon: a click on a tab shows the tab's groups in a window under the
- * tab row, as wide as the ribbon. The groups are the popup's own tab content (JNSDQ), owned by
+ * tab row, as wide as the ribbon. The groups are the popup's own tab content (RibbonTabContent), owned by
  * the popup so that they paint and take the mouse there; a click on another tab builds them again
  * (RefreshItems, when the ribbon's bel.brv() asks the popup to measure itself again).
  */
@@ -11,12 +11,12 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSBJ : PopupMenuWindow
 	{
-		private JNSDQ content;
+		private RibbonTabContent content;
 
 		public JNSBJ(Ribbon ribbon)
 			: base(ribbon, null, null, null)
 		{
-			this.content = new JNSDQ(ribbon, this);
+			this.content = new RibbonTabContent(ribbon, this);
 		}
 
 		// Builds the groups again for the selected tab and, with relayout, measures and lays the

@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
         internal List<RibbonContextualTab> bec;
         internal Size bed;
         internal RibbonTabStrip bek;
-        internal JNSDQ bel;
+        internal RibbonTabContent bel;
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
         internal JNSAH bex;
@@ -322,7 +322,7 @@ namespace Janus.Windows.Ribbon
             ben = true;
             beo = true;
             bek = new RibbonTabStrip(this);
-            bel = new JNSDQ(this, this);
+            bel = new RibbonTabContent(this, this);
             bfz = new RibbonTitleBar(this);
             bec = new List<RibbonContextualTab>();
             bhi = true;

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDQ
+    internal class RibbonTabContent
     {
         // The space between two groups.
         private const int GroupSpacing = 2;
@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
         private JNSAT pressedItem;
         public Rectangle Bounds;
 
-        public JNSDQ(Ribbon ribbon, ICommandHost owner)
+        public RibbonTabContent(Ribbon ribbon, ICommandHost owner)
         {
             this.ribbon = ribbon;
             this.owner = owner;
