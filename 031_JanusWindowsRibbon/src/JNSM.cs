@@ -1,5 +1,5 @@
 /*
- * The accessible object of a form frame that the frame handler (JNSAH) paints: a title bar whose
+ * The accessible object of a form frame that the frame handler (NonClientAreaHandler) paints: a title bar whose
  * children are its shown caption buttons (minimize, maximize, close, help).
  */
 using System.Collections.Generic;
@@ -10,9 +10,9 @@ namespace Janus.Windows.Ribbon
 {
     internal class JNSM : AccessibleObject
     {
-        private readonly JNSAH frame;
+        private readonly NonClientAreaHandler frame;
 
-        public JNSM(JNSAH frame)
+        public JNSM(NonClientAreaHandler frame)
         {
             this.frame = frame;
         }

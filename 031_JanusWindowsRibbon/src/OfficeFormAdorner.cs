@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon
 		/// The live renderer for the form's non-client area. It is null while no form is attached,
 		/// before the form has a handle, or when the glass effect leaves the frame to the OS.
 		/// </summary>
-		internal JNSAH formAdorner;
+		internal NonClientAreaHandler formAdorner;
 
         /// <summary>
         /// Rebuilt as a whole by RefreshColors whenever the scheme, custom color or visual style

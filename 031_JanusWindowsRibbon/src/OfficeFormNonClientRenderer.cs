@@ -1,5 +1,5 @@
 /*
- * The frame handler an OfficeFormAdorner puts on its form: the form's frame handler JNSAH with no
+ * The frame handler an OfficeFormAdorner puts on its form: the form's frame handler NonClientAreaHandler with no
  * ribbon, whose title bar reads the adorner's document and application names and whose frame is
  * painted in the adorner's colours. On creation the form's frame is recomputed (performUpdate) and
  * its non-client area repainted (invalidate).
@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class OfficeFormNonClientRenderer : JNSAH
+    internal class OfficeFormNonClientRenderer : NonClientAreaHandler
     {
         public OfficeFormNonClientRenderer(Form form, OfficeFormAdorner adorner, bool invalidate, bool performUpdate)
             : base(form, null)

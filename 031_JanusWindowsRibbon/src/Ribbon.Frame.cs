@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
         // was recreated or the system colours changed); update paints at once. hookFrame tells
         // whether a frame handler may hook the form (false in the designer), but this model
         // leaves the frame to the system: no frame handler here handles the form's non-client
-        // messages (JNSAH has no WndProc of its own), so bex stays unset, the title bar strip is
+        // messages (NonClientAreaHandler has no WndProc of its own), so bex stays unset, the title bar strip is
         // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
         // means computing the heights that depend on it and laying out.
         internal void a(bool hookFrame, bool update)

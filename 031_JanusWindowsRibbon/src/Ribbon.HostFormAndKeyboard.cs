@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
         internal RibbonTabContent bel;
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
-        internal JNSAH bex;
+        internal NonClientAreaHandler bex;
         // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
         // the second one on that element, so a double click minimizes the ribbon.
         internal RibbonTabItem bhg;

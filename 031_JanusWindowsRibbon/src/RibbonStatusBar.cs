@@ -1633,9 +1633,9 @@ namespace Janus.Windows.Ribbon
         // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
         // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
         // status bar has it repaint the frame when the colours change.
-        private JNSAH frameHandler;
+        private NonClientAreaHandler frameHandler;
 
-        internal void a(JNSAH handler)
+        internal void a(NonClientAreaHandler handler)
         {
             this.frameHandler = handler;
         }

@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Non Client Area Handler for <see cref="Form"/>.
 	/// </summary>
-	internal class JNSAH : NativeWindow
+	internal class NonClientAreaHandler : NativeWindow
 	{
 		internal bool maximized ;
 		protected Form form ;
@@ -45,11 +45,11 @@ namespace Janus.Windows.Ribbon
 		private bool hasStatusBar ;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="JNSAH"/> class.
+		/// Initializes a new instance of the <see cref="NonClientAreaHandler"/> class.
 		/// </summary>
 		/// <param name="form">The form.</param>
 		/// <param name="ribbon">The ribbon.</param>
-		public JNSAH(Form form, Ribbon ribbon)
+		public NonClientAreaHandler(Form form, Ribbon ribbon)
 		{
 			this.form = form;
             this.ribbon = ribbon;
@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.statusBar.VisibleChanged -= new EventHandler(this.OnStatusBarVisibleChanged);
                 this.statusBar.d(new EventHandler(this.OnStatusBarChanged));
-                this.statusBar.a((JNSAH)null);
+                this.statusBar.a((NonClientAreaHandler)null);
             }
             this.statusBar = null;
             if (this.form != null)
@@ -585,10 +585,10 @@ namespace Janus.Windows.Ribbon
             base.ReleaseHandle();
             if (this.statusBar != null)
             {
-                this.statusBar.a((JNSAH)null);
+                this.statusBar.a((NonClientAreaHandler)null);
                 this.statusBar.VisibleChanged -= new EventHandler(this.OnStatusBarVisibleChanged);
                 this.statusBar.d(new EventHandler(this.OnStatusBarChanged));
-                this.statusBar.a((JNSAH)null);
+                this.statusBar.a((NonClientAreaHandler)null);
             }
 		}
 
