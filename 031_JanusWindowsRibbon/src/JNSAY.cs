@@ -29,9 +29,9 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                // The dialog button belongs to its group element (JNSAT), whose group holds the
+                // The dialog button belongs to its group element (RibbonGroupItem), whose group holds the
                 // button's super tip, as Ribbon.ShowSuperTip reads it.
-                JNSAT groupElement = LayoutItemOwner as JNSAT;
+                RibbonGroupItem groupElement = LayoutItemOwner as RibbonGroupItem;
                 if (groupElement != null && groupElement.Group != null)
                     text = groupElement.Group.DialogButtonSuperTipSettings.HeaderText;
                 if (text != null && text.Length > 0)
@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
                 {
                     base.Hot = value;
                     // The ribbon shows the group's dialog button super tip while the button is hot.
-                    JNSAT groupElement = LayoutItemOwner as JNSAT;
+                    RibbonGroupItem groupElement = LayoutItemOwner as RibbonGroupItem;
                     if (groupElement != null && groupElement.Group != null && groupElement.Group.Ribbon != null)
                     {
                         if (value)

@@ -169,7 +169,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font.</param>
 		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
-			// The group's image as the group element (JNSAT) finds it: the host's image list for the group.
+			// The group's image as the group element (RibbonGroupItem) finds it: the host's image list for the group.
 			mv = RibbonUtilities.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
 			Width = this.DefaultSmallImageSize.Width + 6;
 			base.AssignItemWidth(Width);

@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
     internal class JNSDC : PopupMenuWindow
     {
         private RibbonGroup _group;
-        private JNSAT _tabContent;
+        private RibbonGroupItem _tabContent;
         private System.ComponentModel.IContainer components = null;
 
         public JNSDC(ICommandHost owner, CommandCollection commands, LayoutItem item, RibbonGroup group)
@@ -28,7 +28,7 @@ namespace Janus.Windows.Ribbon
             int width = VisualStyle == VisualStyle.Office2007 ? 6 : 2;
             int height = 0;
 
-            _tabContent = new JNSAT(_group, Ribbon, this);
+            _tabContent = new RibbonGroupItem(_group, Ribbon, this);
             // (The group element reads the visual style from its host, this popup.)
             _tabContent.CalculateFullItemWidth(g, textRenderer, Font);
             flat.Add(_tabContent);
@@ -303,8 +303,8 @@ namespace Janus.Windows.Ribbon
 
         protected override void Dispose(bool disposing)
         {
-            if (ownerItem is JNSAT)
-                ((JNSAT)ownerItem).PopupOpened = false;
+            if (ownerItem is RibbonGroupItem)
+                ((RibbonGroupItem)ownerItem).PopupOpened = false;
             if (disposing && components != null)
                 components.Dispose();
 

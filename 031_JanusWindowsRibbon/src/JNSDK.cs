@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
 			this.commandsType = commandsType;
 		}
 
-		// The width of the column the group element (JNSAT) measures for these items while it
+		// The width of the column the group element (RibbonGroupItem) measures for these items while it
 		// splits its commands into sub groups.
 		public int Width { get; set; }
 

@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
         // quick access toolbar; empty while the command shows nowhere.
         internal Rectangle GetBounds(CommandBase command)
         {
-            foreach (JNSAT group in bel.Items)
+            foreach (RibbonGroupItem group in bel.Items)
             {
                 if (group.Command == command)
                 {

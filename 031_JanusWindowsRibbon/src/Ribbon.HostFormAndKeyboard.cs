@@ -937,7 +937,7 @@ namespace Janus.Windows.Ribbon
         // coordinates, or Rectangle.Empty when no group shows it.
         internal Rectangle GetCommandBounds(CommandBase command)
         {
-            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
             if (group == null)
                 return Rectangle.Empty;
             LayoutItem item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
@@ -948,7 +948,7 @@ namespace Janus.Windows.Ribbon
         // ribbon when no group of the selected tab does.
         internal void UpdateCommand(CommandBase command)
         {
-            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
             if (group != null)
                 Invalidate(group.ml);
             else
@@ -1913,7 +1913,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Tooltip settings come from the element's command. ButtonCommand, GalleryItem,
         /// RibbonGroup and BackstageTab each carry SuperTipSettings. A JNSAY element uses
-        /// DialogButtonSuperTipSettings from its JNSAT parent and takes that parent's command. With
+        /// DialogButtonSuperTipSettings from its RibbonGroupItem parent and takes that parent's command. With
         /// no element, no command or empty settings, any shown tip is hidden.
         /// </summary>
         internal void ShowSuperTip(LayoutItem element)
@@ -1947,7 +1947,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element is JNSAY)
                 {
-                    JNSAT groupElement = element.LayoutItemOwner as JNSAT;
+                    RibbonGroupItem groupElement = element.LayoutItemOwner as RibbonGroupItem;
                     if (groupElement != null)
                     {
                         command = ((LayoutItem)groupElement).Command;

@@ -1039,7 +1039,7 @@ namespace Janus.Windows.Ribbon
                     {
                         // The group is looked up directly, and if that fails by searching for the
                         // command, before its collapsed state is checked.
-                        JNSAT groupLayout = bel.FindItem(parent as RibbonGroup);
+                        RibbonGroupItem groupLayout = bel.FindItem(parent as RibbonGroup);
                         if (groupLayout == null)
                         {
                             groupLayout = bel.FindItem(command);
@@ -1135,7 +1135,7 @@ namespace Janus.Windows.Ribbon
 
             if (bel != null)
             {
-                foreach (JNSAT groupLayout in bel.Items)
+                foreach (RibbonGroupItem groupLayout in bel.Items)
                 {
                     foreach (LayoutItem item in groupLayout.CommandLayoutItems)
                     {

@@ -29,7 +29,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.ribbon.bel != null && !this.ribbon.Minimized)
             {
-                foreach (JNSAT group in this.ribbon.bel.Items)
+                foreach (RibbonGroupItem group in this.ribbon.bel.Items)
                 {
                     children.Add(group.AccessibilityObject);
                 }

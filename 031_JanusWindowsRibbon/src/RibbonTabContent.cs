@@ -1,5 +1,5 @@
 /*
- * The ribbon's tab content: the group elements (JNSAT) of the selected tab, laid out left to right
+ * The ribbon's tab content: the group elements (RibbonGroupItem) of the selected tab, laid out left to right
  * in the area under the tab row. Groups that do not fit are collapsed from the right into their
  * one-button form. The content paints the groups, sends them the mouse, walks the keyboard focus
  * through them (c, b, bsb, bse, bsf, bsc, brw) and collects their key tips.
@@ -17,23 +17,23 @@ namespace Janus.Windows.Ribbon
 
         private Ribbon ribbon;
         private ICommandHost owner;
-        private List<JNSAT> items;
+        private List<RibbonGroupItem> items;
         private RibbonTab tab;
         private bool itemsDirty;
         private int overflow;
-        private JNSAT hotItem;
-        private JNSAT pressedItem;
+        private RibbonGroupItem hotItem;
+        private RibbonGroupItem pressedItem;
         public Rectangle Bounds;
 
         public RibbonTabContent(Ribbon ribbon, ICommandHost owner)
         {
             this.ribbon = ribbon;
             this.owner = owner;
-            this.items = new List<JNSAT>();
+            this.items = new List<RibbonGroupItem>();
             this.itemsDirty = true;
         }
 
-        public IList<JNSAT> Items
+        public IList<RibbonGroupItem> Items
         {
             get { return this.items; }
         }
@@ -56,7 +56,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (group.Visible || this.ribbon.IsInDesignMode)
                     {
-                        this.items.Add(new JNSAT(group, this.ribbon, this.owner));
+                        this.items.Add(new RibbonGroupItem(group, this.ribbon, this.owner));
                     }
                 }
             }
@@ -74,21 +74,21 @@ namespace Janus.Windows.Ribbon
             RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             Font font = this.ribbon.Font;
             int total = 0;
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 item.CalculateFullItemWidth(g, textRenderer, font);
                 total += item.Width + GroupSpacing;
             }
             for (int i = this.items.Count - 1; i >= 0 && total > bounds.Width; i--)
             {
-                JNSAT item = this.items[i];
+                RibbonGroupItem item = this.items[i];
                 int before = item.Width;
                 item.SetVertical(g, textRenderer, true, font);
                 total += item.Width - before;
             }
             this.overflow = System.Math.Max(0, total - bounds.Width);
             int left = bounds.Left + GroupSpacing;
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 item.ComputeLayout(g, textRenderer, left, bounds.Top, item.Width, bounds.Height);
                 left += item.Width + GroupSpacing;
@@ -104,7 +104,7 @@ namespace Janus.Windows.Ribbon
         public void Paint(Graphics g, Rectangle clipRectangle)
         {
             RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 if (item.ml.IntersectsWith(clipRectangle))
                 {
@@ -114,9 +114,9 @@ namespace Janus.Windows.Ribbon
         }
 
         // The element of a group, or of the group that lays out a command.
-        public JNSAT FindItem(RibbonGroup group)
+        public RibbonGroupItem FindItem(RibbonGroup group)
         {
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 if (item.Group == group)
                 {
@@ -126,10 +126,10 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public JNSAT FindItem(CommandBase command)
+        public RibbonGroupItem FindItem(CommandBase command)
         {
             // A command inside a button group or a command box counts as its group's too.
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 if (item.CommandLayoutItems != null && Navigator(item).GetCommandLayoutItem(command) != null)
                 {
@@ -142,13 +142,13 @@ namespace Janus.Windows.Ribbon
         // The command at a point of the content.
         public CommandBase GetCommandAt(int x, int y)
         {
-            JNSAT item = this.GetItemAt(x, y);
+            RibbonGroupItem item = this.GetItemAt(x, y);
             return item != null ? Navigator(item).GetCommandAt(x, y) : null;
         }
 
-        public JNSAT GetItemAt(int x, int y)
+        public RibbonGroupItem GetItemAt(int x, int y)
         {
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 if (item.ml.Contains(x, y))
                 {
@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
 
         public bool OnMouseUp(MouseEventArgs e)
         {
-            JNSAT item = this.pressedItem != null ? this.pressedItem : this.GetItemAt(e.X, e.Y);
+            RibbonGroupItem item = this.pressedItem != null ? this.pressedItem : this.GetItemAt(e.X, e.Y);
             this.pressedItem = null;
             if (item == null)
             {
@@ -183,7 +183,7 @@ namespace Janus.Windows.Ribbon
 
         public bool OnMouseMove(MouseEventArgs e)
         {
-            JNSAT item = this.pressedItem != null ? this.pressedItem : this.GetItemAt(e.X, e.Y);
+            RibbonGroupItem item = this.pressedItem != null ? this.pressedItem : this.GetItemAt(e.X, e.Y);
             if (item != this.hotItem)
             {
                 if (this.hotItem != null)
@@ -214,7 +214,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Closes the popup open on a collapsed group before another one opens.
-        public void ClosePopup(JNSAT group)
+        public void ClosePopup(RibbonGroupItem group)
         {
             if (this.ribbon.ChildMenu != null)
             {
@@ -239,7 +239,7 @@ namespace Janus.Windows.Ribbon
         {
             for (LayoutItem item = element; item != null; item = item.LayoutItemOwner)
             {
-                JNSAT group = item as JNSAT;
+                RibbonGroupItem group = item as RibbonGroupItem;
                 if (group != null && this.items.Contains(group))
                 {
                     return this.items.IndexOf(group);
@@ -255,7 +255,7 @@ namespace Janus.Windows.Ribbon
             return -1;
         }
 
-        private static ILayoutNavigator Navigator(JNSAT group)
+        private static ILayoutNavigator Navigator(RibbonGroupItem group)
         {
             return group;
         }
@@ -359,7 +359,7 @@ namespace Janus.Windows.Ribbon
         // The key tips of every group of the content.
         internal void AddKeyTips(Graphics g, RibbonTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
-            foreach (JNSAT item in this.items)
+            foreach (RibbonGroupItem item in this.items)
             {
                 Navigator(item).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
             }

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal partial class JNSAT : JNSAA, ILayoutNavigator, IDropDownCommand, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
+    internal partial class RibbonGroupItem : JNSAA, ILayoutNavigator, IDropDownCommand, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
     {
         
         #region Private members
@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
 
         #region Constructors
 
-        internal JNSAT(RibbonGroup group, Ribbon ribbon, ICommandHost owner)
+        internal RibbonGroupItem(RibbonGroup group, Ribbon ribbon, ICommandHost owner)
             : base(group, owner, null)
         {
             if (group != null)

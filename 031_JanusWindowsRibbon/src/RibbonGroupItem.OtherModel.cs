@@ -1,5 +1,5 @@
 /*
- * Group element (JNSAT) text written against another layout model: the group's container controls
+ * Group element (RibbonGroupItem) text written against another layout model: the group's container controls
  * attached to their column's bounds and the dialog button laid out as one of the group's command
  * items (CalculateFullItemWidth), and a resize test for a docked ribbon that nothing calls. The
  * built group element places the dialog button in its caption (ComputeLayout) and collapses
