@@ -83,11 +83,11 @@ namespace Janus.Windows.Ribbon
 
 		internal void EnsureFocusItem()
 		{
-			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() == null)
+			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).a() == null)
 			{
 				if (itemsPanel.CommandLayoutItems.Count > 0)
 				{
-					((JNSAA)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
+					((ContainerItem)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
 				}
 				else
 				{
@@ -405,11 +405,11 @@ namespace Janus.Windows.Ribbon
 				}
 				return base.ProcessDialogKey(keyData);
 			}
-			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() != null)
+			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).a() != null)
 			{
-				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
+				if (((ContainerItem)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
 				{
-					((JNSAA)(object)itemsPanel).a().Command.InvokeOnClick();
+					((ContainerItem)(object)itemsPanel).a().Command.InvokeOnClick();
 				}
 				return true;
 			}
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave(e);
-			((JNSAA)(object)itemsPanel).a((LayoutItem)null);
+			((ContainerItem)(object)itemsPanel).a((LayoutItem)null);
 			if (ribbon != null)
 			{
 				ribbon.ShowSuperTip(null);
@@ -619,11 +619,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				return ((JNSAA)(object)itemsPanel).a();
+				return ((ContainerItem)(object)itemsPanel).a();
 			}
 			set
 			{
-				((JNSAA)(object)itemsPanel).a(value);
+				((ContainerItem)(object)itemsPanel).a(value);
 			}
 		}
 

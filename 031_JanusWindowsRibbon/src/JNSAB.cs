@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    internal class JNSAB : JNSAA, ICommandLayout
+    internal class JNSAB : ContainerItem, ICommandLayout
     {
         private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
         internal bool nm;

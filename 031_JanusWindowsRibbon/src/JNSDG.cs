@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 	
 	#region Command group LayoutItem command
 
-	internal class JNSDG : JNSAA, ILayoutNavigator
+	internal class JNSDG : ContainerItem, ILayoutNavigator
 	{
 		public JNSDG(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)

@@ -11,7 +11,7 @@ using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
     /// <exclude/>
-    internal class JNSDH : JNSAA, ILayoutNavigator
+    internal class JNSDH : ContainerItem, ILayoutNavigator
     {
         private IList<JNSDK> mColumns;
 

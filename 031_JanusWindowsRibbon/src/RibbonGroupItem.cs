@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal partial class RibbonGroupItem : JNSAA, ILayoutNavigator, IDropDownCommand, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
+    internal partial class RibbonGroupItem : ContainerItem, ILayoutNavigator, IDropDownCommand, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
     {
         
         #region Private members

@@ -10,12 +10,12 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAA : LayoutItem
+	internal class ContainerItem : LayoutItem
 	{
 		internal List<LayoutItem> CommandLayoutItems = new List<LayoutItem>();
 		private LayoutItem selectedItem;
 
-		public JNSAA(object component, ICommandHost owner, LayoutItem layoutItemOwner)
+		public ContainerItem(object component, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(component, owner, layoutItemOwner)
 		{
 		}
