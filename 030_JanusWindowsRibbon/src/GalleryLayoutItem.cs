@@ -18,11 +18,11 @@ namespace Janus.Windows.Ribbon
         private int itemWidth;
         private int itemHeight;
         private Rectangle itemsBounds;
-        private JNSCK pushedButton;
-        private JNSCK hotButton;
-        private JNSCK scrollUpButton;
-        private JNSCK scrollDownButton;
-        private JNSCK expandButton;
+        private GalleryScrollButton pushedButton;
+        private GalleryScrollButton hotButton;
+        private GalleryScrollButton scrollUpButton;
+        private GalleryScrollButton scrollDownButton;
+        private GalleryScrollButton expandButton;
         private int scrollPosition;
         private Timer scrollTimer;
         private int maxScrollPosition;
@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSCK HotButton
+        public GalleryScrollButton HotButton
         {
             get
             {
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSCK PushedButton
+        public GalleryScrollButton PushedButton
         {
             get
             {
@@ -434,15 +434,15 @@ namespace Janus.Windows.Ribbon
         {
             if (this.scrollUpButton == null)
             {
-                this.scrollUpButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.ScrollUp);
+                this.scrollUpButton = new GalleryScrollButton(this.ribbon, this.gallery, GalleryScrollButton.ScrollButtonType.ScrollUp);
             }
             if (this.scrollDownButton == null)
             {
-                this.scrollDownButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.ScrollDown);
+                this.scrollDownButton = new GalleryScrollButton(this.ribbon, this.gallery, GalleryScrollButton.ScrollButtonType.ScrollDown);
             }
             if (this.expandButton == null)
             {
-                this.expandButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.Expand);
+                this.expandButton = new GalleryScrollButton(this.ribbon, this.gallery, GalleryScrollButton.ScrollButtonType.Expand);
             }
             int buttonHeight = this.galleryBounds.Height / 3;
             int remainder = this.galleryBounds.Height % 3;
@@ -677,7 +677,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSCK button = this.GetScrollButtonAt(e.X, e.Y);
+                GalleryScrollButton button = this.GetScrollButtonAt(e.X, e.Y);
                 this.HotButton = button;
                 if ((button != null))
                 {
@@ -720,7 +720,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSCK button = this.GetScrollButtonAt(e.X, e.Y);
+                GalleryScrollButton button = this.GetScrollButtonAt(e.X, e.Y);
                 if ((e.Button == MouseButtons.Left))
                 {
                     this.PushedButton = button;
@@ -748,7 +748,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSCK GetScrollButtonAt(int x, int y)
+        internal GalleryScrollButton GetScrollButtonAt(int x, int y)
         {
             if (this.scrollUpButton != null && this.scrollUpButton.ml.Contains(x, y))
             {
@@ -765,24 +765,24 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public void PressScrollButton(JNSCK button)
+        public void PressScrollButton(GalleryScrollButton button)
         {
             if (button.mo)
             {
                 button.Pushed = true;
                 switch (button.ButtonType)
                 {
-                    case JNSCK.ScrollButtonType.ScrollUp:
+                    case GalleryScrollButton.ScrollButtonType.ScrollUp:
                         this.ScrollPosition = this.ScrollPosition - 1;
                         this.StartScrollTimer();
                         break;
 
-                    case JNSCK.ScrollButtonType.ScrollDown:
+                    case GalleryScrollButton.ScrollButtonType.ScrollDown:
                         this.ScrollPosition = this.ScrollPosition + 1;
                         this.StartScrollTimer();
                         break;
 
-                    case JNSCK.ScrollButtonType.Expand:
+                    case GalleryScrollButton.ScrollButtonType.Expand:
                         this.DropDown(false);
                         break;
 
@@ -819,7 +819,7 @@ namespace Janus.Windows.Ribbon
             this.scrollTimer.Interval = 100;
             if (this.pushedButton != null)
             {
-                if (this.pushedButton.ButtonType == JNSCK.ScrollButtonType.ScrollUp)
+                if (this.pushedButton.ButtonType == GalleryScrollButton.ScrollButtonType.ScrollUp)
                 {
                     this.ScrollPosition = this.ScrollPosition - 1;
                 }

@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 
 
 namespace Janus.Windows.Ribbon {
-    internal class JNSCK : ButtonArea {
+    internal class GalleryScrollButton : ButtonArea {
         private Ribbon ribbon;
         private ScrollButtonType buttonType;
         private Gallery gallery;
@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon {
         /// Used to initialize a new ScrollButton object. Specify the control to which this object belongs and the style
         /// of the button.
         /// </summary>
-        public JNSCK(Ribbon ribbon, Gallery gallery, ScrollButtonType buttonType)
+        public GalleryScrollButton(Ribbon ribbon, Gallery gallery, ScrollButtonType buttonType)
             : base(ribbon) {
             this.ribbon = ribbon;
             this.buttonType = buttonType;
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon {
                 using (Brush backgroundBrush = new LinearGradientBrush(gradientBounds,
                     colors.cb, colors.cd, LinearGradientMode.Vertical))
                     graphics.FillRectangle(backgroundBrush, bounds);
-                if (this.buttonType == JNSCK.ScrollButtonType.ScrollDown) {
+                if (this.buttonType == GalleryScrollButton.ScrollButtonType.ScrollDown) {
                     graphics.DrawLine(borderPen, this.ml.X, this.ml.Y, this.ml.X, this.ml.Bottom - 1);
                     graphics.DrawLine(borderPen, this.ml.Right - 1, this.ml.Y, this.ml.Right - 1, this.ml.Bottom - 1);
                 } else {
@@ -199,7 +199,7 @@ namespace Janus.Windows.Ribbon {
                 borderPen.Dispose();
             } else {
                 Pen borderPen = new Pen(colors.ay);
-                if (this.buttonType == JNSCK.ScrollButtonType.ScrollDown) {
+                if (this.buttonType == GalleryScrollButton.ScrollButtonType.ScrollDown) {
                     graphics.DrawLine(borderPen, this.ml.X, this.ml.Y, this.ml.X, this.ml.Bottom - 1);
                     graphics.DrawLine(borderPen, this.ml.Right - 1, this.ml.Y, this.ml.Right - 1, this.ml.Bottom - 1);
                 } else {
@@ -219,7 +219,7 @@ namespace Janus.Windows.Ribbon {
 
 
             switch (this.buttonType) {
-                case JNSCK.ScrollButtonType.Expand:
+                case GalleryScrollButton.ScrollButtonType.Expand:
                     //Draw horizontal arrow and prepare to draw the three dot ellipsis
                     //Width of horizontal arrow
                     int width = arrowBounds.Width / 2;
@@ -252,10 +252,10 @@ namespace Janus.Windows.Ribbon {
 
                     DrawingHelper.a(graphics, arrowBounds, 1, mo, arrowColor);
                     break;
-                case JNSCK.ScrollButtonType.ScrollDown:
+                case GalleryScrollButton.ScrollButtonType.ScrollDown:
                     DrawingHelper.a(graphics, arrowBounds, 1, mo, arrowColor);
                     break;
-                case JNSCK.ScrollButtonType.ScrollUp:
+                case GalleryScrollButton.ScrollButtonType.ScrollUp:
                     DrawingHelper.a(graphics, arrowBounds, -1, mo, arrowColor);
                     break;
 
@@ -371,7 +371,7 @@ namespace Janus.Windows.Ribbon {
             Rectangle shadowBounds = arrowBounds;
 
             switch (this.buttonType) {
-                case JNSCK.ScrollButtonType.Expand:
+                case GalleryScrollButton.ScrollButtonType.Expand:
                     //Width of horizontal arrow
                     int width = arrowBounds.Width / 2;
                     bool isEven = (width % 2 == 0);
@@ -400,13 +400,13 @@ namespace Janus.Windows.Ribbon {
                     RibbonUtilities.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
                     RibbonUtilities.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
                     break;
-                case JNSCK.ScrollButtonType.ScrollDown:
+                case GalleryScrollButton.ScrollButtonType.ScrollDown:
                     shadowBounds.Offset(0, 1);
 
                     RibbonUtilities.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
                     RibbonUtilities.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
                     break;
-                case JNSCK.ScrollButtonType.ScrollUp:
+                case GalleryScrollButton.ScrollButtonType.ScrollUp:
                     shadowBounds.Offset(0, -1);
 
                     RibbonUtilities.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, -1, shadowPen);
@@ -421,7 +421,7 @@ namespace Janus.Windows.Ribbon {
 
         public override string AccessibleName {
             get {
-                if (this.buttonType == JNSCK.ScrollButtonType.Expand) {
+                if (this.buttonType == GalleryScrollButton.ScrollButtonType.Expand) {
                     if (this.gallery != null) {
                         string name = this.gallery.Text;
                         if (name == null || name.Length == 0) {
@@ -431,10 +431,10 @@ namespace Janus.Windows.Ribbon {
                     }
                     return base.AccessibleName;
                 }
-                if (this.buttonType == JNSCK.ScrollButtonType.ScrollDown) {
+                if (this.buttonType == GalleryScrollButton.ScrollButtonType.ScrollDown) {
                     return "Scroll Down";
                 }
-                if (this.buttonType == JNSCK.ScrollButtonType.ScrollUp) {
+                if (this.buttonType == GalleryScrollButton.ScrollButtonType.ScrollUp) {
                     return "Scroll Up";
                 }
                 return base.AccessibleName;
@@ -443,7 +443,7 @@ namespace Janus.Windows.Ribbon {
 
         public override System.Windows.Forms.AccessibleRole AccessibleRole {
             get {
-                if (this.buttonType == JNSCK.ScrollButtonType.Expand) {
+                if (this.buttonType == GalleryScrollButton.ScrollButtonType.Expand) {
                     return System.Windows.Forms.AccessibleRole.ButtonDropDownGrid;
                 }
                 return System.Windows.Forms.AccessibleRole.PushButton;
