@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
 
                 if (ct.VisibleTabCount == 1)
                 {
-                    JNSCP headerItem = new JNSCP(
+                    ContextualTabGroupItem headerItem = new ContextualTabGroupItem(
                         tab.ParentCommandContainer as RibbonContextualTab,
                         Owner);
 

@@ -1112,7 +1112,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintContextualTabGroups(Graphics graphics)
         {
-            foreach (JNSCP group in this.ribbon.bfz.contextualTabs)
+            foreach (ContextualTabGroupItem group in this.ribbon.bfz.contextualTabs)
             {
                 var groupArea = new System.Drawing.Rectangle(group.ml.X, this.Bounds.Y, group.ml.Width, this.Bounds.Height + 2);
                 if (groupArea.Width <= 0 || groupArea.Height <= 0)
@@ -1150,7 +1150,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintContextualTabGroupOffice2010(Graphics graphics, System.Drawing.Rectangle bounds, JNSCP group, RibbonColors colors)
+        private void PaintContextualTabGroupOffice2010(Graphics graphics, System.Drawing.Rectangle bounds, ContextualTabGroupItem group, RibbonColors colors)
         {
             int extraHeight = 0;
             if (this.IsGlassMode)

@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal IList<JNSCP> contextualTabs;
+        internal IList<ContextualTabGroupItem> contextualTabs;
 
         private bool contextualTabsDirty;
 
@@ -329,12 +329,12 @@ namespace Janus.Windows.Ribbon
 
         public void CreateContextualTabs()
         {
-            this.contextualTabs = new List<JNSCP>();
+            this.contextualTabs = new List<ContextualTabGroupItem>();
             if (this.ribbon.Visible && !this.ribbon.aB())
             {
                 foreach (RibbonContextualTab current in this.ribbon.bec)
                 {
-                    this.contextualTabs.Add(new JNSCP(current, this.ribbon));
+                    this.contextualTabs.Add(new ContextualTabGroupItem(current, this.ribbon));
                 }
             }
             this.contextualTabsDirty = false;
@@ -455,11 +455,11 @@ namespace Janus.Windows.Ribbon
             }
             if (this.contextualTabs != null)
             {
-                using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        JNSCP current = enumerator.Current;
+                        ContextualTabGroupItem current = enumerator.Current;
                         if (current.ml.Contains(point))
                         {
                             return true;
@@ -490,11 +490,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.contextualTabs != null)
                 {
-                    using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                    using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
-                            JNSCP current = enumerator.Current;
+                            ContextualTabGroupItem current = enumerator.Current;
                             if (current.ml.Contains(point))
                             {
                                 foreach (RibbonTab tab in current.ContextualTab.Tabs)
@@ -735,11 +735,11 @@ namespace Janus.Windows.Ribbon
             Rectangle captionArea = new Rectangle(left, this.layoutBounds.Y + topOffset, availableWidth, this.layoutBounds.Height);
             int tabsLeft = -1;
             int tabsRight = -1;
-            using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+            using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    JNSCP current = enumerator.Current;
+                    ContextualTabGroupItem current = enumerator.Current;
                     Rectangle tabBounds = this.ribbon.a(g, current.ContextualTab);
                     if (tabBounds.IsEmpty)
                     {
@@ -1035,11 +1035,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.contextualTabs != null)
             {
-                using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        JNSCP current = enumerator.Current;
+                        ContextualTabGroupItem current = enumerator.Current;
                         if (current.mn)
                         {
                             current.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, Color.White, Rectangle.Empty);

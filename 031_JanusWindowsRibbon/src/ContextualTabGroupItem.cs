@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCP : LayoutItem
+    internal class ContextualTabGroupItem : LayoutItem
     {
         #region Fields
 
@@ -35,8 +35,8 @@ namespace Janus.Windows.Ribbon
         /// Construye un nuevo objeto de elemento de comando.
         /// </summary>
         /// <param name="tab">Comando referenciado.</param>
-        /// <param name="owner">Propietario del <see cref="JNSCP"/>.</param>
-        public JNSCP(RibbonContextualTab tab,ICommandHost owner)
+        /// <param name="owner">Propietario del <see cref="ContextualTabGroupItem"/>.</param>
+        public ContextualTabGroupItem(RibbonContextualTab tab,ICommandHost owner)
             : base(null, owner,null)
         {
             this.contextualTab = tab;
@@ -117,7 +117,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Dibuja el <see cref="JNSCP"/>.
+        /// Dibuja el <see cref="ContextualTabGroupItem"/>.
         /// </summary>
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
