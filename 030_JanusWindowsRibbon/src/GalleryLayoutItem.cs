@@ -139,8 +139,8 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items != null)
             {
-                JNSAQ found = null;
-                foreach (JNSAQ layoutItem in this.items)
+                GalleryItemLayoutItem found = null;
+                foreach (GalleryItemLayoutItem layoutItem in this.items)
                 {
                     if (layoutItem.Command == galleryItem)
                     {
@@ -477,7 +477,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (item.ItemType == GalleryItemType.Item)
                 {
-                    this.items.Add(new JNSAQ(item, Owner, this, false));
+                    this.items.Add(new GalleryItemLayoutItem(item, Owner, this, false));
                 }
             }
             this.itemWidth = this.GetItemWidth(graphics, textRenderer, font);
@@ -544,7 +544,7 @@ namespace Janus.Windows.Ribbon
                     int right = left + width - 15 - 2;
                     this.LayoutScrollButtons();
                     int row = 1;
-                    foreach (JNSAQ layoutItem in this.items)
+                    foreach (GalleryItemLayoutItem layoutItem in this.items)
                     {
                         if ((x + this.itemWidth) > right)
                         {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAR : JNSAQ
+    internal class JNSAR : GalleryItemLayoutItem
     {
         /// <summary>
         /// The owner gallery.

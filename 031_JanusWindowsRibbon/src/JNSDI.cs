@@ -623,7 +623,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        this.items.Add(new JNSAQ(galleryItem, this.Owner, this, this.displayDescription));
+                        this.items.Add(new GalleryItemLayoutItem(galleryItem, this.Owner, this, this.displayDescription));
                     }
                 }
             }
@@ -791,8 +791,8 @@ namespace Janus.Windows.Ribbon
                     {
                         list.Add(jnsw);
                     }
-                    ((JNSAQ)jnsw).rowIndex = this.rows.Count;
-                    ((JNSAQ)jnsw).groupIndex = list.Count - 1;
+                    ((GalleryItemLayoutItem)jnsw).rowIndex = this.rows.Count;
+                    ((GalleryItemLayoutItem)jnsw).groupIndex = list.Count - 1;
                 }
             }
             if (list.Count > 0)
@@ -919,7 +919,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.HoverItem != null)
             {
-                JNSAQ current = (JNSAQ)this.HoverItem;
+                GalleryItemLayoutItem current = (GalleryItemLayoutItem)this.HoverItem;
                 int startRow = current.rowIndex - 1;
                 int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex >= 0; rowIndex--)
@@ -946,7 +946,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.HoverItem != null)
             {
-                JNSAQ current = (JNSAQ)this.HoverItem;
+                GalleryItemLayoutItem current = (GalleryItemLayoutItem)this.HoverItem;
                 int startRow = current.rowIndex + 1;
                 int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex < this.rows.Count; rowIndex++)
@@ -973,7 +973,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
-                JNSAQ current = (JNSAQ)this.HoverItem;
+                GalleryItemLayoutItem current = (GalleryItemLayoutItem)this.HoverItem;
                 List<LayoutItem> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
-                JNSAQ current = (JNSAQ)this.HoverItem;
+                GalleryItemLayoutItem current = (GalleryItemLayoutItem)this.HoverItem;
                 List<LayoutItem> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {

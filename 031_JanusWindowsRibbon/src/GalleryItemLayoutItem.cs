@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAQ : LayoutItem
+	internal class GalleryItemLayoutItem : LayoutItem
     {
         private GalleryItem _galleryItem;
         private Gallery _galleryItemsOwner;
@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Constructors ·
 
-        public JNSAQ(GalleryItem item, ICommandHost owner, LayoutItem layoutItemOwner, bool displayDescription)
+        public GalleryItemLayoutItem(GalleryItem item, ICommandHost owner, LayoutItem layoutItemOwner, bool displayDescription)
             : base(item, owner, layoutItemOwner)
         {
             this._galleryItem = item;
