@@ -722,9 +722,9 @@ namespace Janus.Windows.Ribbon
                 case CommandType.SmallButton:
                     return itemHeight;
                 case CommandType.ContainerControl:
-                    if (wi is BRARORA && ((BRARORA)wi).Control != null)
+                    if (wi is ContainerControlItem && ((ContainerControlItem)wi).Control != null)
                     {
-                        int h = ((BRARORA)wi).Control.Height;
+                        int h = ((ContainerControlItem)wi).Control.Height;
                         if (h < itemHeight)
                             return itemHeight;
                         else return h;
@@ -2085,7 +2085,7 @@ namespace Janus.Windows.Ribbon
 
                 if (wi.CommandType == CommandType.ContainerControl)
                 {
-                    ContainerControlCommand cch = ((BRARORA)wi).Command;
+                    ContainerControlCommand cch = ((ContainerControlItem)wi).Command;
 
                     if (cch.Control != null)
                     {

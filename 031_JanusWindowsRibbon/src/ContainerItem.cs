@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.Box:
 					return new JNSDH((CommandBox)command, Owner, this);
 				case CommandType.ContainerControl:
-					return new BRARORA((ContainerControlCommand)command, Owner, this);
+					return new ContainerControlItem((ContainerControlCommand)command, Owner, this);
 				case CommandType.DropDownButton:
 					return new JNSBZ((DropDownCommand)command, Owner, this);
 				case CommandType.Label:

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCT : BRARORA
+    internal class JNSCT : ContainerControlItem
     {
         #region Fields
         /// <summary>

@@ -406,9 +406,9 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (LayoutItem layoutItem in CommandLayoutItems)
 				{
-					if (layoutItem is BRARORA)
+					if (layoutItem is ContainerControlItem)
 					{
-						Control control = ((BRARORA)layoutItem).Control;
+						Control control = ((ContainerControlItem)layoutItem).Control;
 
 						if (Owner.ParentControl.Controls.Contains(control))
 						{

@@ -649,9 +649,9 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
-                    if (item is BRARORA)
+                    if (item is ContainerControlItem)
                     {
-                        Control ctrl = ((BRARORA)item).Control;
+                        Control ctrl = ((ContainerControlItem)item).Control;
                         if (Owner.ParentControl.Controls.Contains(ctrl))
                             Owner.ParentControl.Controls.Remove(ctrl);
                     }

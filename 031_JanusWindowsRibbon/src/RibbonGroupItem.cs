@@ -2220,9 +2220,9 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
-                    if (item is BRARORA)
+                    if (item is ContainerControlItem)
                     {
-                        Control control = ((BRARORA)item).Control;
+                        Control control = ((ContainerControlItem)item).Control;
                         if (Owner.ParentControl.Controls.Contains(control))
                         {
                             Owner.ParentControl.Controls.Remove(control);

@@ -91,7 +91,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.ButtonGroup:
                     return new JNSDG(command, statusBar_, null);
                 case CommandType.ContainerControl:
-                    return new BRARORA((ContainerControlCommand)command, statusBar_, null);
+                    return new ContainerControlItem((ContainerControlCommand)command, statusBar_, null);
                 case CommandType.DropDownButton:
                     return new JNSBZ((DropDownCommand)command, statusBar_, null);
                 case CommandType.LargeButton:

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class BRARORA : LayoutItem
+    internal class ContainerControlItem : LayoutItem
     {
         #region Fields
 
@@ -22,10 +22,10 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Construye un nuevo objeto de elemento de comando.
         /// </summary>
-        /// <param name="command">Comando referenciado por el <see cref="BRARORA"/>.</param>
-        /// <param name="owner">Propietario del <see cref="BRARORA"/>.</param>
+        /// <param name="command">Comando referenciado por el <see cref="ContainerControlItem"/>.</param>
+        /// <param name="owner">Propietario del <see cref="ContainerControlItem"/>.</param>
         /// <param name="layoutItemOwner">Elemento propietario.</param>
-        public BRARORA(ContainerControlCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
+        public ContainerControlItem(ContainerControlCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
             this.showImage = !(command.Style == CommandStyle.Image);
@@ -216,7 +216,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Dibuja el <see cref="BRARORA"/>.
+        /// Dibuja el <see cref="ContainerControlItem"/>.
         /// </summary>
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRectangle)
