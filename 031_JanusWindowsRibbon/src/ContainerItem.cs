@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.DropDownButton:
 					return new JNSBZ((DropDownCommand)command, Owner, this);
 				case CommandType.Label:
-					return new JNSAZ((LabelCommand)command, Owner, this);
+					return new LabelItem((LabelCommand)command, Owner, this);
 				case CommandType.Gallery:
 					// The in-ribbon gallery item the sub groups resize column by column (JNSDK).
 					return new JNSCY((Gallery)command, Owner, this, -1);

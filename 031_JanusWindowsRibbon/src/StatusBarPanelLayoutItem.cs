@@ -98,7 +98,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.SmallButton:
                     return new JNSX((ButtonCommand)command, statusBar_, null);
                 case CommandType.Label:
-                    return new JNSAZ(command as LabelCommand, statusBar_, null);
+                    return new LabelItem(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:
                     return new JNSBG(command as StatusBarPanel, statusBar_, null);
                 default:

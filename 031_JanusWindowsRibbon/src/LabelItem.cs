@@ -6,10 +6,10 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAZ : JNSX
+	internal class LabelItem : JNSX
 	{
 
-		public JNSAZ(LabelCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
+		public LabelItem(LabelCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 		}
