@@ -25,8 +25,8 @@ namespace Janus.Windows.Ribbon
 		// or a command box is as high as its own items need, anything else takes one small row.
 		internal int GetAdjustedHeight(LayoutItem item, int maxHeight)
 		{
-			if (item is JNSDG)
-				return ((JNSDG)item).GetFullItemHeight(maxHeight);
+			if (item is ButtonGroupItem)
+				return ((ButtonGroupItem)item).GetFullItemHeight(maxHeight);
 			if (item is JNSDH)
 				return ((JNSDH)item).GetMinSmallHeight(maxHeight);
 			if (item is JNSX)
@@ -51,7 +51,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.Separator:
 					return new CommandSeparator(command, Owner, this);
 				case CommandType.ButtonGroup:
-					return new JNSDG(command, Owner, this);
+					return new ButtonGroupItem(command, Owner, this);
 				case CommandType.Box:
 					return new JNSDH((CommandBox)command, Owner, this);
 				case CommandType.ContainerControl:

@@ -35,7 +35,7 @@
 // JNSDK.PerformNextResize, first case of the switch:
 				case CommandType.ButtonGroup:
 					{
-						JNSDG buttonGroup = items[0] as JNSDG;
+						ButtonGroupItem buttonGroup = items[0] as ButtonGroupItem;
 
 						if (buttonGroup != null)
 						{

@@ -503,7 +503,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.CommandType == CommandType.ButtonGroup)
                     {
-                        totalWidth = AdjustedGroupForVersion(item as JNSDG, groupIndex, totalWidth, width);
+                        totalWidth = AdjustedGroupForVersion(item as ButtonGroupItem, groupIndex, totalWidth, width);
                     }
 
                 }
@@ -539,7 +539,7 @@ namespace Janus.Windows.Ribbon
 
 
 
-        private int AdjustedGroupForVersion(JNSDG item, int groupIndex, int totalHeight, int width)
+        private int AdjustedGroupForVersion(ButtonGroupItem item, int groupIndex, int totalHeight, int width)
         {
             JNSDK itemGroup = groupLayout[groupIndex];
 

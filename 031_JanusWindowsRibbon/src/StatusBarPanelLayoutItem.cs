@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Separator:
                     return new SeparatorLayoutItem(command, statusBar_, null);
                 case CommandType.ButtonGroup:
-                    return new JNSDG(command, statusBar_, null);
+                    return new ButtonGroupItem(command, statusBar_, null);
                 case CommandType.ContainerControl:
                     return new ContainerControlItem((ContainerControlCommand)command, statusBar_, null);
                 case CommandType.DropDownButton:

@@ -10,9 +10,9 @@ namespace Janus.Windows.Ribbon
 	
 	#region Command group LayoutItem command
 
-	internal class JNSDG : ContainerItem, ILayoutNavigator
+	internal class ButtonGroupItem : ContainerItem, ILayoutNavigator
 	{
-		public JNSDG(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner)
+		public ButtonGroupItem(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 		}
