@@ -27,8 +27,8 @@ namespace Janus.Windows.Ribbon
 		{
 			if (item is ButtonGroupItem)
 				return ((ButtonGroupItem)item).GetFullItemHeight(maxHeight);
-			if (item is JNSDH)
-				return ((JNSDH)item).GetMinSmallHeight(maxHeight);
+			if (item is CommandBoxItem)
+				return ((CommandBoxItem)item).GetMinSmallHeight(maxHeight);
 			if (item is JNSX)
 				return ((JNSX)item).SizeStyle == CommandSizeStyle.Large ? maxHeight : Owner.SmallItemHeight;
 			switch (item.CommandType)
@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.ButtonGroup:
 					return new ButtonGroupItem(command, Owner, this);
 				case CommandType.Box:
-					return new JNSDH((CommandBox)command, Owner, this);
+					return new CommandBoxItem((CommandBox)command, Owner, this);
 				case CommandType.ContainerControl:
 					return new ContainerControlItem((ContainerControlCommand)command, Owner, this);
 				case CommandType.DropDownButton:

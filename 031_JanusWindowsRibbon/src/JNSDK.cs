@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
 					return false;
 
 				case CommandType.Box:
-					return ((JNSDH)items[0]).AllowAutoSizeItems();
+					return ((CommandBoxItem)items[0]).AllowAutoSizeItems();
 
 				case CommandType.Gallery:
 					return ((JNSCY)items[0]).ResizeToNextSize(considerGroupSize);

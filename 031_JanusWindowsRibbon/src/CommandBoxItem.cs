@@ -11,13 +11,13 @@ using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
     /// <exclude/>
-    internal class JNSDH : ContainerItem, ILayoutNavigator
+    internal class CommandBoxItem : ContainerItem, ILayoutNavigator
     {
         private IList<JNSDK> mColumns;
 
 		#region Constructors
 
-        public JNSDH(CommandBox command, Janus.Windows.Ribbon.ICommandHost owner, LayoutItem layoutItemOwner)
+        public CommandBoxItem(CommandBox command, Janus.Windows.Ribbon.ICommandHost owner, LayoutItem layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
             
