@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
     using System.Windows.Forms;
     using System.Drawing.Imaging;
 
-    internal class JNSCY : JNSBZ, ILayoutNavigator, IDropDownCommand
+    internal class JNSCY : DropDownButtonItem, ILayoutNavigator, IDropDownCommand
     {
         private int columns;
         private IList<LayoutItem> items;

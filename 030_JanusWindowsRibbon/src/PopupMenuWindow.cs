@@ -157,8 +157,8 @@ namespace Janus.Windows.Ribbon
             if (item != null)
             {
                 item.Active = true;
-                if (item is JNSBZ)
-                    ((JNSBZ)item).DroppedDown = true;
+                if (item is DropDownButtonItem)
+                    ((DropDownButtonItem)item).DroppedDown = true;
             }
 
             FormBorderStyle = FormBorderStyle.None;
@@ -3972,9 +3972,9 @@ namespace Janus.Windows.Ribbon
                 if (ownerItem.Command is DropDownCommand)
                 {
                     ((DropDownCommand)ownerItem.Command).InvokeDropDownClosed();
-                    if (ownerItem is JNSBZ)
+                    if (ownerItem is DropDownButtonItem)
                     {
-                        ((JNSBZ)ownerItem).DroppedDown = false;
+                        ((DropDownButtonItem)ownerItem).DroppedDown = false;
                         ownerItem.Hot = false;
                     }
                 }

@@ -57,7 +57,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.ContainerControl:
 					return new ContainerControlItem((ContainerControlCommand)command, Owner, this);
 				case CommandType.DropDownButton:
-					return new JNSBZ((DropDownCommand)command, Owner, this);
+					return new DropDownButtonItem((DropDownCommand)command, Owner, this);
 				case CommandType.Label:
 					return new LabelItem((LabelCommand)command, Owner, this);
 				case CommandType.Gallery:

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCA : JNSBZ
+	internal class JNSCA : DropDownButtonItem
 	{
 		private QuickAccessToolbar qaBarOwner;
 

@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.ContainerControl:
                     return new ContainerControlItem((ContainerControlCommand)command, statusBar_, null);
                 case CommandType.DropDownButton:
-                    return new JNSBZ((DropDownCommand)command, statusBar_, null);
+                    return new DropDownButtonItem((DropDownCommand)command, statusBar_, null);
                 case CommandType.LargeButton:
                 case CommandType.SmallButton:
                     return new JNSX((ButtonCommand)command, statusBar_, null);

@@ -5,7 +5,7 @@ using System;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBZ : JNSX, IDropDownCommand
+	internal class DropDownButtonItem : JNSX, IDropDownCommand
 	{
 		private Rectangle arrowGlyphBounds;
 		private Rectangle arrowBounds;
@@ -29,7 +29,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public JNSBZ(DropDownCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
+		public DropDownButtonItem(DropDownCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			this.canDropDown = true;
