@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
     using System.Windows.Forms;
     using System.Drawing.Imaging;
 
-    internal class JNSCY : DropDownButtonItem, ILayoutNavigator, IDropDownCommand
+    internal class GalleryLayoutItem : DropDownButtonItem, ILayoutNavigator, IDropDownCommand
     {
         private int columns;
         private IList<LayoutItem> items;
@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
         // Set once the group has taken columns away (JNSDK): the layout keeps the shrunk count.
         internal bool aig;
 
-        public JNSCY(Gallery gallery, ICommandHost owner, LayoutItem itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
+        public GalleryLayoutItem(Gallery gallery, ICommandHost owner, LayoutItem itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
         {
             this.gallery = gallery;
             this.scrollPosition = 0;

@@ -62,7 +62,7 @@ namespace Janus.Windows.Ribbon
 					return new LabelItem((LabelCommand)command, Owner, this);
 				case CommandType.Gallery:
 					// The in-ribbon gallery item the sub groups resize column by column (JNSDK).
-					return new JNSCY((Gallery)command, Owner, this, -1);
+					return new GalleryLayoutItem((Gallery)command, Owner, this, -1);
 				default:
 					return new JNSX(command, Owner, this);
 			}

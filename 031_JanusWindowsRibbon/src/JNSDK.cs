@@ -185,7 +185,7 @@ namespace Janus.Windows.Ribbon
 					return ((CommandBoxItem)items[0]).AllowAutoSizeItems();
 
 				case CommandType.Gallery:
-					return ((JNSCY)items[0]).ResizeToNextSize(considerGroupSize);
+					return ((GalleryLayoutItem)items[0]).ResizeToNextSize(considerGroupSize);
 
 				case CommandType.ContainerControl:
 					return false;
@@ -233,7 +233,7 @@ namespace Janus.Windows.Ribbon
 
 				case CommandType.Gallery:
 					{
-						JNSCY gallery = items[0] as JNSCY;
+						GalleryLayoutItem gallery = items[0] as GalleryLayoutItem;
 
 						if (gallery != null)
 						{

@@ -7,7 +7,7 @@
  * backstage tab item (BackstageTabItem): a flag q set to whether it has a command, which built items lack.
  * RibbonUtilities.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
  * renderer (RibbonTextRenderer) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
- * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
+ * offers none for button groups, so the step is never taken. The in-ribbon gallery (GalleryLayoutItem, 030's
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
  * 030's popup menu window (PopupMenuWindow.cs): in design mode the gallery command placed after its items
  * as a menu item (a command is no layout item here), and a gallery item's size read and a flag
@@ -45,7 +45,7 @@
 						break;
 					}
 
-// JNSCY.HotItem setter, first inside if (this.hotItem != null):
+// GalleryLayoutItem.HotItem setter, first inside if (this.hotItem != null):
                         this.hotItem.b();
 
 // PopupMenuWindow.RelocateGalleryItems, after the loop over the gallery's commands:
