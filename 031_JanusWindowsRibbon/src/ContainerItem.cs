@@ -29,8 +29,8 @@ namespace Janus.Windows.Ribbon
 				return ((ButtonGroupItem)item).GetFullItemHeight(maxHeight);
 			if (item is CommandBoxItem)
 				return ((CommandBoxItem)item).GetMinSmallHeight(maxHeight);
-			if (item is JNSX)
-				return ((JNSX)item).SizeStyle == CommandSizeStyle.Large ? maxHeight : Owner.SmallItemHeight;
+			if (item is ButtonItem)
+				return ((ButtonItem)item).SizeStyle == CommandSizeStyle.Large ? maxHeight : Owner.SmallItemHeight;
 			switch (item.CommandType)
 			{
 				case CommandType.LargeButton:
@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
 					// The in-ribbon gallery item the sub groups resize column by column (JNSDK).
 					return new GalleryLayoutItem((Gallery)command, Owner, this, -1);
 				default:
-					return new JNSX(command, Owner, this);
+					return new ButtonItem(command, Owner, this);
 			}
 		}
 

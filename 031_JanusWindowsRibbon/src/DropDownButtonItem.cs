@@ -5,7 +5,7 @@ using System;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class DropDownButtonItem : JNSX, IDropDownCommand
+	internal class DropDownButtonItem : ButtonItem, IDropDownCommand
 	{
 		private Rectangle arrowGlyphBounds;
 		private Rectangle arrowBounds;

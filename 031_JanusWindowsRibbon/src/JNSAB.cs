@@ -239,7 +239,7 @@ namespace Janus.Windows.Ribbon
             {
                 case Janus.Windows.Ribbon.CommandType.SmallButton:
                 case Janus.Windows.Ribbon.CommandType.LargeButton:
-                    return new JNSX(command, ((LayoutItem) this).Owner, this);
+                    return new ButtonItem(command, ((LayoutItem) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
                     return new BackstageTabItem((BackstageTab) command, ((LayoutItem) this).Owner, this);

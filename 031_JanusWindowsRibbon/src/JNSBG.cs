@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Summary description for JNSBG.
 	/// </summary>
-	internal class JNSBG : JNSX
+	internal class JNSBG : ButtonItem
 	{
 		#region Private Members
 		

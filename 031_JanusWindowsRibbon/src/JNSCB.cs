@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCB : JNSX
+	internal class JNSCB : ButtonItem
 	{
 		private QuickAccessToolbar qaBarOwner;
 

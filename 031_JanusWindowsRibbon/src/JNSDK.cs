@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 				{
 					for (int count = items.Count / 3 * 3, offset = 1; offset <= count; offset++)
 					{
-						JNSX button = (JNSX)items[items.Count - offset];
+						ButtonItem button = (ButtonItem)items[items.Count - offset];
 
 						if (button.SizeStyle == CommandSizeStyle.Small && button.mv && button.mw)
 						{
@@ -199,14 +199,14 @@ namespace Janus.Windows.Ribbon
 		/// <summary>
 		/// Applies one shrink step for the group's type, then sets VisibilityIsUndefined so
 		/// ResizeToNextSize stops offering steps. Call it only after ResizeToNextSize returned
-		/// true, because the SmallButton and LargeButton cases cast every affected item to JNSX.
+		/// true, because the SmallButton and LargeButton cases cast every affected item to ButtonItem.
 		/// </summary>
 		public void PerformNextResize()
 		{
 			switch (commandsType)
 			{
 				case CommandType.SmallButton:
-					foreach (JNSX item in items)
+					foreach (ButtonItem item in items)
 					{
 						item.ShowText = false;
 					}
@@ -218,7 +218,7 @@ namespace Janus.Windows.Ribbon
 					// two steps take a large button to small without text.
 					for (int count = items.Count / 3 * 3, offset = 1; offset <= count; offset++)
 					{
-						JNSX button = (JNSX)items[items.Count - offset];
+						ButtonItem button = (ButtonItem)items[items.Count - offset];
 
 						if (button.SizeStyle == CommandSizeStyle.Large)
 						{

@@ -6,7 +6,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class LabelItem : JNSX
+	internal class LabelItem : ButtonItem
 	{
 
 		public LabelItem(LabelCommand command, ICommandHost owner, LayoutItem layoutItemOwner)

@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
                     return new DropDownButtonItem((DropDownCommand)command, statusBar_, null);
                 case CommandType.LargeButton:
                 case CommandType.SmallButton:
-                    return new JNSX((ButtonCommand)command, statusBar_, null);
+                    return new ButtonItem((ButtonCommand)command, statusBar_, null);
                 case CommandType.Label:
                     return new LabelItem(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:

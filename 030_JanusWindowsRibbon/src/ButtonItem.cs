@@ -1,5 +1,5 @@
 /*
- * JNSBL (built as JNSX, the name 031 calls it by) is the ribbon layout item for a button command, in large style with the image above the
+ * ButtonItem (030's JNSBL) is the ribbon layout item for a button command, in large style with the image above the
  * text or small style with the image beside it. Callers first run CalculateFullItemWidth, which
  * sets mv from RibbonUtilities.ButtonCommandImageAvailable and mw from whether text is shown, and stores the
  * width in Width and the item width. ComputeLayout then fills c with the image rectangle, mm with
@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon {
     using System.Drawing;
     using System.Windows.Forms;
 
-    internal class JNSX : LayoutItem {
+    internal class ButtonItem : LayoutItem {
         private CommandSizeStyle sizeStyle;
         private bool showText;
         /// <summary>
@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon {
         internal bool forceParseNewLines;
         private bool combine;
 
-        public JNSX(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner) : base(command, owner, layoutItemOwner) {
+        public ButtonItem(CommandBase command, ICommandHost owner, LayoutItem layoutItemOwner) : base(command, owner, layoutItemOwner) {
             ButtonCommand button = command as ButtonCommand;
             if (button == null) {
                 this.sizeStyle = CommandSizeStyle.Small;
