@@ -707,7 +707,7 @@ namespace Janus.Windows.Ribbon
                     if (styleSmall == CommandSizeStyle.Default)
                         styleSmall = defaultSizeStyle;
                     if (styleSmall == CommandSizeStyle.Large)
-                        return new JNSDM(command as ButtonCommand, this);
+                        return new LargeMenuItem(command as ButtonCommand, this);
                     else
                         return new JNSBC(command as ButtonCommand, this);
             }
@@ -718,7 +718,7 @@ namespace Janus.Windows.Ribbon
             switch (wi.CommandType)
             {
                 case CommandType.LargeButton:
-                    return ((JNSDM)wi).staticHeight;
+                    return ((LargeMenuItem)wi).staticHeight;
                 case CommandType.SmallButton:
                     return itemHeight;
                 case CommandType.ContainerControl:

@@ -192,7 +192,7 @@ namespace Janus.Windows.Ribbon
 				default:
 					if (panelType == ControlBoxPanelType.Left)
 					{
-						return new JNSDM(command as ButtonCommand, this.Owner);
+						return new LargeMenuItem(command as ButtonCommand, this.Owner);
 					}
 					else if (panelType == ControlBoxPanelType.Bottom)
 					{
@@ -216,7 +216,7 @@ namespace Janus.Windows.Ribbon
 			switch (item.CommandType)
 			{
 				case CommandType.LargeButton:
-					return (item as JNSDM).staticHeight;
+					return (item as LargeMenuItem).staticHeight;
 
 				case CommandType.SmallButton:
 					return defaultSmallItemHeight;

@@ -9,14 +9,14 @@ namespace Janus.Windows.Ribbon
 {
     using System.Drawing;
 
-    internal class JNSDM : JNSBC
+    internal class LargeMenuItem : JNSBC
     {
         // Fields
         public int staticHeight;
         private Rectangle descriptionBounds;
 
         // Methods
-        public JNSDM(ButtonCommand command, ICommandHost owner) : base(command, owner)
+        public LargeMenuItem(ButtonCommand command, ICommandHost owner) : base(command, owner)
         {
         }
 
