@@ -697,7 +697,7 @@ namespace Janus.Windows.Ribbon
             switch (command.CommandType)
             {
                 case CommandType.Gallery:
-                    return new JNSDI(command as Gallery, (ICommandHost)this, PopupWidth, this);
+                    return new MenuGalleryItem(command as Gallery, (ICommandHost)this, PopupWidth, this);
                 case CommandType.ContainerControl:
                     return new JNSCT(command as ContainerControlCommand, this, true);
                 case CommandType.Separator:
@@ -732,7 +732,7 @@ namespace Janus.Windows.Ribbon
                     else
                         return itemHeight;
                 case CommandType.Gallery:
-                    return ((JNSDI)wi).ViewportSize.Height;
+                    return ((MenuGalleryItem)wi).ViewportSize.Height;
                 case CommandType.Separator:
                     if (wi is JNSCU)
                         return 2;
@@ -856,7 +856,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (wi.mo && wi.CommandType != CommandType.Separator)
                     {
-                        if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
+                        if (wi.CommandType != CommandType.Gallery || ((MenuGalleryItem)wi).SelectFirstItem())
                         {
                             FocusItem = wi;
                             break;
@@ -960,7 +960,7 @@ namespace Janus.Windows.Ribbon
             itemsList.Insert(index, wi);
         }
 
-        protected void RelocateGalleryItems(JNSDI gallery, int index)
+        protected void RelocateGalleryItems(MenuGalleryItem gallery, int index)
         {
             MenuItemGroup wiContainer = null;
             LayoutItem wi;
@@ -1001,7 +1001,7 @@ namespace Janus.Windows.Ribbon
 
             if (parentItem is Gallery)
             {
-                JNSDI gallWin = new JNSDI(parentItem as Gallery, (ICommandHost)this, this.PopupWidth, this, false);
+                MenuGalleryItem gallWin = new MenuGalleryItem(parentItem as Gallery, (ICommandHost)this, this.PopupWidth, this, false);
                 RelocateItem(gallWin, 0, flat, ref wiContainer);
             }
             else
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.Ribbon
             {
                 item = (LayoutItem)flat[i];
                 if (item.CommandType == CommandType.Gallery)
-                    RelocateGalleryItems((JNSDI)item, i + 1);
+                    RelocateGalleryItems((MenuGalleryItem)item, i + 1);
             }
 
             bool contaisGallery = false;
@@ -1134,16 +1134,16 @@ namespace Janus.Windows.Ribbon
         private void RecalculateGalleryDimensions(Graphics g, RibbonTextRenderer splitItemText, int menuHeight, int otherItemsHeight, ref int width)
         {
             int galHeight = menuHeight - otherItemsHeight;
-            IList<JNSDI> gallContainerList = new List<JNSDI>();
+            IList<MenuGalleryItem> gallContainerList = new List<MenuGalleryItem>();
             foreach (LayoutItem win in flat)
-                if (win is JNSDI)
-                    gallContainerList.Add(win as JNSDI);
+                if (win is MenuGalleryItem)
+                    gallContainerList.Add(win as MenuGalleryItem);
 
             int winHeight = galHeight / gallContainerList.Count;
             int winHeightExtra = galHeight % gallContainerList.Count;
             for (int i = 0; i < gallContainerList.Count; i++)
             {
-                JNSDI gallWin = gallContainerList[i];
+                MenuGalleryItem gallWin = gallContainerList[i];
                 if (i == gallContainerList.Count - 1)
                     gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + SystemInformation.VerticalScrollBarWidth, winHeight + winHeightExtra);
                 else
@@ -1377,7 +1377,7 @@ namespace Janus.Windows.Ribbon
                     if (wi == null)
                         return;
                 }
-                else if (wi.CommandType == CommandType.Gallery && !((JNSDI)wi).SelectLastItem())
+                else if (wi.CommandType == CommandType.Gallery && !((MenuGalleryItem)wi).SelectLastItem())
                     continue;
 
                 FocusItem = wi;
@@ -1427,7 +1427,7 @@ namespace Janus.Windows.Ribbon
                 LayoutItem wi = (LayoutItem)flat[i];
                 if (wi.CommandType != CommandType.Separator)
                 {
-                    if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
+                    if (wi.CommandType != CommandType.Gallery || ((MenuGalleryItem)wi).SelectFirstItem())
                     {
                         FocusItem = wi;
 
@@ -1451,9 +1451,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyUp()
         {
-            if (focusItem is JNSDI)
+            if (focusItem is MenuGalleryItem)
             {
-                ((JNSDI)focusItem).SelectUp();
+                ((MenuGalleryItem)focusItem).SelectUp();
                 return;
             }
 
@@ -1462,9 +1462,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyDown()
         {
-            if (focusItem is JNSDI)
+            if (focusItem is MenuGalleryItem)
             {
-                ((JNSDI)focusItem).SelectDown();
+                ((MenuGalleryItem)focusItem).SelectDown();
                 return;
             }
 
@@ -1473,9 +1473,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyLeft()
         {
-            if (focusItem != null && focusItem is JNSDI)
+            if (focusItem != null && focusItem is MenuGalleryItem)
             {
-                ((JNSDI)focusItem).SelectLeft();
+                ((MenuGalleryItem)focusItem).SelectLeft();
                 return;
             }
 
@@ -1487,9 +1487,9 @@ namespace Janus.Windows.Ribbon
         {
             if (focusItem != null && childMenu == null)
             {
-                if (focusItem is JNSDI)
+                if (focusItem is MenuGalleryItem)
                 {
-                    ((JNSDI)focusItem).SelectRight();
+                    ((MenuGalleryItem)focusItem).SelectRight();
                     return false;
                 }
                 if (focusItem.mo && focusItem.HasChildren)
@@ -1882,9 +1882,9 @@ namespace Janus.Windows.Ribbon
 
                                                 eatMessage = false;
                                                 post_quit = true;
-                                                if (FocusItem is JNSDI)
+                                                if (FocusItem is MenuGalleryItem)
                                                 {
-                                                    ((JNSDI)FocusItem).ClickHoverItem();
+                                                    ((MenuGalleryItem)FocusItem).ClickHoverItem();
                                                 }
                                                 else
                                                 {
@@ -2496,7 +2496,7 @@ namespace Janus.Windows.Ribbon
             int addY = mouseMovePoint.Y - resizeMouseDownLocation.Y;
             int withSc = SystemInformation.VerticalScrollBarArrowHeight * 2 + 4;
             withSc += messageRect.Height;
-            JNSDI gallWin;
+            MenuGalleryItem gallWin;
             if (Size.Height + addY < withSc)
             {
                 delayToSetSize = true;
@@ -2509,7 +2509,7 @@ namespace Janus.Windows.Ribbon
                 Size s;
                 if (win.CommandType == CommandType.Gallery)
                 {
-                    gallWin = win as JNSDI;
+                    gallWin = win as MenuGalleryItem;
                     if (this.dropDownResizeMode == DropDownResizeMode.Both)
                     {
                         addW = mouseMovePoint.X - resizeMouseDownLocation.X;
@@ -2550,9 +2550,9 @@ namespace Janus.Windows.Ribbon
         {
             Point location = PointToClient(Cursor.Position);
             LayoutItem item = FindItemFromPoint(location.X, location.Y);
-            if (item is JNSDI)
+            if (item is MenuGalleryItem)
             {
-                ((JNSDI)item).ScrollBy(delta);
+                ((MenuGalleryItem)item).ScrollBy(delta);
                 return;
             }
             if (verticalScrollBar != null)
@@ -2657,8 +2657,8 @@ namespace Janus.Windows.Ribbon
                 // reset state of subgalleries
                 foreach (LayoutItem win in flat)
                 {
-                    if (win is JNSDI)
-                        ((JNSDI)win).SelectedCommand = null;
+                    if (win is MenuGalleryItem)
+                        ((MenuGalleryItem)win).SelectedCommand = null;
                 }
 
                 foreach (Component v2 in s.GetSelectedComponents())
@@ -2681,8 +2681,8 @@ namespace Janus.Windows.Ribbon
                                 if (win.Command != wc.ParentCommand)
                                     continue;
 
-                                if (win is JNSDI)
-                                    ((JNSDI)win).SelectedCommand = wc;
+                                if (win is MenuGalleryItem)
+                                    ((MenuGalleryItem)win).SelectedCommand = wc;
                                 else
                                     DesignSelectedItem = null;
                                 return true;
@@ -2867,9 +2867,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (wi is JNSBN) wi.OnMouseMove(e);
                 DesignHotItem = wi;
-                if (wi is JNSDI)
+                if (wi is MenuGalleryItem)
                 {
-                    JNSDI gall = wi as JNSDI;
+                    MenuGalleryItem gall = wi as MenuGalleryItem;
                     gall.HoverItem = gall.GetItemAt(e.X, e.Y);
                 }
                 return;
@@ -2948,7 +2948,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (wi.CommandType == CommandType.Gallery)
                     {
-                        LayoutItem witemp = ((JNSDI)wi).GetItemAt(e.X, e.Y);
+                        LayoutItem witemp = ((MenuGalleryItem)wi).GetItemAt(e.X, e.Y);
                         if (witemp != null)
                             wi = witemp;
                     }
@@ -3425,7 +3425,7 @@ namespace Janus.Windows.Ribbon
                         if (this.designHotItem is JNSBN)
                             this.designHotItem.Hot = false;
                         else if (this.designHotItem.CommandType == CommandType.Gallery)
-                            ((JNSDI)this.designHotItem).HoverItem = null;
+                            ((MenuGalleryItem)this.designHotItem).HoverItem = null;
                     }
                     if (value is JNSBN)
                         value.Hot = true;
@@ -3718,9 +3718,9 @@ namespace Janus.Windows.Ribbon
                 wi.OnMouseUp(e);
                 return;
             }
-            if (wi is JNSDI)
+            if (wi is MenuGalleryItem)
             {
-                JNSDI gall = (JNSDI)wi;
+                MenuGalleryItem gall = (MenuGalleryItem)wi;
                 LayoutItem wi2 = gall.GetItemAt(e.X, e.Y);
                 if (wi2 is JNSBE)
                 {
@@ -3991,7 +3991,7 @@ namespace Janus.Windows.Ribbon
                 foreach (LayoutItem win in flat)
                 {
                     if (win.CommandType == CommandType.Gallery)
-                        ((JNSDI)win).Dispose();
+                        ((MenuGalleryItem)win).Dispose();
                 }
             }
 

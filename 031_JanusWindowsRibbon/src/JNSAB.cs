@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
                 LayoutItem item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
-                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).SelectFirstItem())
+                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((MenuGalleryItem) item).SelectFirstItem())
                     {
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {

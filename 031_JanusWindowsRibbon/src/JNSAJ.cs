@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (LayoutItem  item in allItems)
 				{
-					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).SelectFirstItem()))
+					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((MenuGalleryItem)item).SelectFirstItem()))
 					{
 						FocusItem = item;
 						break;
@@ -804,7 +804,7 @@ namespace Janus.Windows.Ribbon
 						return;
 					}
 				}
-				else if (jNSW.CommandType == CommandType.Gallery && !((JNSDI)jNSW).SelectLastItem())
+				else if (jNSW.CommandType == CommandType.Gallery && !((MenuGalleryItem)jNSW).SelectLastItem())
 				{
 					continue;
 				}
@@ -857,7 +857,7 @@ namespace Janus.Windows.Ribbon
 				LayoutItem jNSW2 = allItems[i];
 				if (jNSW2.CommandType != CommandType.Separator)
 				{
-					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).SelectFirstItem())
+					if (jNSW2.CommandType != CommandType.Gallery || ((MenuGalleryItem)jNSW2).SelectFirstItem())
 					{
 						FocusItem = jNSW2;
 						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= cliprect.Bottom)

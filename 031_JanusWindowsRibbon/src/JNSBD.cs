@@ -175,7 +175,7 @@ namespace Janus.Windows.Ribbon
 			switch (command.CommandType)
 			{
 				case CommandType.Gallery:
-					return new JNSDI(command as Gallery, this.Owner, -1, menuOwner);
+					return new MenuGalleryItem(command as Gallery, this.Owner, -1, menuOwner);
 
 				case CommandType.ContainerControl:
 					return new JNSCT(command as ContainerControlCommand, this.Owner, panelType != ControlBoxPanelType.Bottom);
@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon
 					return defaultSmallItemHeight;
 
 				case CommandType.Gallery:
-					JNSDI galleryItem = item as JNSDI;
+					MenuGalleryItem galleryItem = item as MenuGalleryItem;
 					return galleryItem.ViewportSize.Height;
 
 				case CommandType.Separator:

@@ -11,7 +11,7 @@
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
  * 030's popup menu window (PopupMenuWindow.cs): in design mode the gallery command placed after its items
  * as a menu item (a command is no layout item here), and a gallery item's size read and a flag
- * ajp set before it is sized, which the built gallery item (JNSDI) lacks.
+ * ajp set before it is sized, which the built gallery item (MenuGalleryItem) lacks.
  * The file is left out of the build.
  */
 

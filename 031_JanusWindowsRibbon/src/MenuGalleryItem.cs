@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDI : LayoutItem, ICommandLayout
+    internal class MenuGalleryItem : LayoutItem, ICommandLayout
     {
         #region | Fields |
 
@@ -59,12 +59,12 @@ namespace Janus.Windows.Ribbon
 
         #region | Constructor, Dispose |
 
-        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, PopupMenuWindow menuOwner)
+        public MenuGalleryItem(Gallery gallery, ICommandHost owner, int proposedColumns, PopupMenuWindow menuOwner)
             : this(gallery, owner, proposedColumns, menuOwner, true)
         {
         }
 
-        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, PopupMenuWindow menuOwner, bool displayDescription)
+        public MenuGalleryItem(Gallery gallery, ICommandHost owner, int proposedColumns, PopupMenuWindow menuOwner, bool displayDescription)
             : base(gallery, owner, null)
         {
             this.gallery = gallery;
