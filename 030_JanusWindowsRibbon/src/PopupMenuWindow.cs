@@ -699,7 +699,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Gallery:
                     return new MenuGalleryItem(command as Gallery, (ICommandHost)this, PopupWidth, this);
                 case CommandType.ContainerControl:
-                    return new JNSCT(command as ContainerControlCommand, this, true);
+                    return new MenuContainerControlItem(command as ContainerControlCommand, this, true);
                 case CommandType.Separator:
                     return new JNSDN(command, this);
                 default:
@@ -842,9 +842,9 @@ namespace Janus.Windows.Ribbon
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
                 //ensure tabbing in ContainerControl are tabbable
-                if (itm is JNSCT && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
+                if (itm is MenuContainerControlItem && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
                 {
-                    ((JNSCT)itm).RemoveControl();
+                    ((MenuContainerControlItem)itm).RemoveControl();
                 }
 
                 y += height;

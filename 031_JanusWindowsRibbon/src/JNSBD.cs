@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon
 					return new MenuGalleryItem(command as Gallery, this.Owner, -1, menuOwner);
 
 				case CommandType.ContainerControl:
-					return new JNSCT(command as ContainerControlCommand, this.Owner, panelType != ControlBoxPanelType.Bottom);
+					return new MenuContainerControlItem(command as ContainerControlCommand, this.Owner, panelType != ControlBoxPanelType.Bottom);
 
 				case CommandType.Separator:
 					JNSDN separator = new JNSDN(command, this.Owner);
@@ -365,12 +365,12 @@ namespace Janus.Windows.Ribbon
 					LayoutItem item = items[i];
 					int panelItemHeight = GetLayoutItemHeight(item, smallItemHeight);
 					item.ComputeLayout(g, textRenderer, left, cy, width, panelItemHeight);
-					if (item is JNSCT)
+					if (item is MenuContainerControlItem)
 					{
 						if (item.ml.Top < this.ml.Top || item.ml.Bottom > this.ml.Bottom)
 						{
 							// A container item outside the panel takes its control off the menu.
-							(item as JNSCT).RemoveControl();
+							(item as MenuContainerControlItem).RemoveControl();
 						}
 					}
 					cy += panelItemHeight;

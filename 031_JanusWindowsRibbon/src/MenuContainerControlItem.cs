@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCT : ContainerControlItem
+    internal class MenuContainerControlItem : ContainerControlItem
     {
         #region Fields
         /// <summary>
@@ -24,12 +24,12 @@ namespace Janus.Windows.Ribbon
         #region Constructors
 
         /// <summary>
-        /// Constructs a new instance of <see cref="JNSCT"/>.
+        /// Constructs a new instance of <see cref="MenuContainerControlItem"/>.
         /// </summary>
         /// <param name="command"></param>
         /// <param name="owner"></param>
         /// <param name="drawImageMenuBackground"></param>
-        public JNSCT(ContainerControlCommand command, ICommandHost owner,
+        public MenuContainerControlItem(ContainerControlCommand command, ICommandHost owner,
             bool drawImageMenuBackground): base(command, owner, null)
         {
             this.drawImageMenuBackground = drawImageMenuBackground;
@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Paints the <see cref="JNSCT"/>.
+        /// Paints the <see cref="MenuContainerControlItem"/>.
         /// </summary>
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
