@@ -701,7 +701,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.ContainerControl:
                     return new MenuContainerControlItem(command as ContainerControlCommand, this, true);
                 case CommandType.Separator:
-                    return new JNSDN(command, this);
+                    return new MenuSeparatorItem(command, this);
                 default:
                     CommandSizeStyle styleSmall = ((ButtonCommand)command).GetSizeStyle();
                     if (styleSmall == CommandSizeStyle.Default)
@@ -737,7 +737,7 @@ namespace Janus.Windows.Ribbon
                     if (wi is JNSCU)
                         return 2;
                     else
-                        return ((JNSDN)wi).GetHeight(this.Font);
+                        return ((MenuSeparatorItem)wi).GetHeight(this.Font);
                 default: return itemHeight;
             }
         }

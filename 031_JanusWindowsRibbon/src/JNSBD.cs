@@ -181,7 +181,7 @@ namespace Janus.Windows.Ribbon
 					return new MenuContainerControlItem(command as ContainerControlCommand, this.Owner, panelType != ControlBoxPanelType.Bottom);
 
 				case CommandType.Separator:
-					JNSDN separator = new JNSDN(command, this.Owner);
+					MenuSeparatorItem separator = new MenuSeparatorItem(command, this.Owner);
 					if (panelType == ControlBoxPanelType.Right)
 					{
 						// The right panel has no image column: its separators run from the left edge.
@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
 					{
 						return 2;
 					}
-					return (item as JNSDN).GetHeight(menuOwner.Font);
+					return (item as MenuSeparatorItem).GetHeight(menuOwner.Font);
 
 				default:
 					return defaultSmallItemHeight;

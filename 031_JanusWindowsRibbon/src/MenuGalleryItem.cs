@@ -619,7 +619,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (galleryItem.ItemType == GalleryItemType.GalleryTitle)
                     {
-                        this.items.Add(new JNSDN(galleryItem, this.Owner));
+                        this.items.Add(new MenuSeparatorItem(galleryItem, this.Owner));
                     }
                     else
                     {
@@ -820,7 +820,7 @@ namespace Janus.Windows.Ribbon
                         {
                             width -= SystemInformation.VerticalScrollBarWidth;
                         }
-                        height = ((JNSDN)item).GetHeight(font);
+                        height = ((MenuSeparatorItem)item).GetHeight(font);
                     }
                     else
                     {

@@ -11,13 +11,13 @@ using Janus.Windows.UI.CommandBars;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSDN : LayoutItem
+	internal class MenuSeparatorItem : LayoutItem
 	{
 		private string text;
 		private RibbonForegroundStyle foregroundStyle;
 		internal bool simpleStyle;
 
-		public JNSDN(CommandBase command, ICommandHost owner) : base(command, owner, null)
+		public MenuSeparatorItem(CommandBase command, ICommandHost owner) : base(command, owner, null)
 		{
 			if (command is GalleryItem)
 			{
