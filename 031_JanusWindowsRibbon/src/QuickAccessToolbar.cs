@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
         {
             if (item is DropDownCommand)
             {
-                return new JNSCA(item as DropDownCommand, this.ribbon, this);
+                return new QuickAccessDropDownItem(item as DropDownCommand, this.ribbon, this);
             }
             if (item is RibbonGroup)
             {

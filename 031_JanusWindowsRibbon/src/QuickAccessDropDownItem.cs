@@ -2,11 +2,11 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCA : DropDownButtonItem
+	internal class QuickAccessDropDownItem : DropDownButtonItem
 	{
 		private QuickAccessToolbar qaBarOwner;
 
-		public JNSCA(DropDownCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
+		public QuickAccessDropDownItem(DropDownCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
 			: base(command, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;
