@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
             Color focusColorLight = Color.FromArgb(130, Color.White);
             Rectangle rcDots = ml;
             Rectangle rcDotsShadow = ml;
-            // The quick access bar holds small buttons only (JNSBF: small image + 6; this one 13 wide).
+            // The quick access bar holds small buttons only (QuickAccessGroupItem: small image + 6; this one 13 wide).
             rcDots.Inflate(-1, -1);
             rcDotsShadow.Inflate(-1, -1);
 

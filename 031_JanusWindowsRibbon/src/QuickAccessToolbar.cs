@@ -151,7 +151,7 @@ namespace Janus.Windows.Ribbon
             }
             if (item is RibbonGroup)
             {
-                return new JNSBF(item as RibbonGroup, this.ribbon, this);
+                return new QuickAccessGroupItem(item as RibbonGroup, this.ribbon, this);
             }
             if (item is SeparatorCommand)
             {

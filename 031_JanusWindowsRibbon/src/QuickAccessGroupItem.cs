@@ -6,9 +6,9 @@ using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
 	/// <summary>
-	/// Summary description for JNSBF.
+	/// Summary description for QuickAccessGroupItem.
 	/// </summary>
-	internal class JNSBF : LayoutItem, IDropDownCommand
+	internal class QuickAccessGroupItem : LayoutItem, IDropDownCommand
 	{
 		#region Private Members
 		
@@ -21,12 +21,12 @@ namespace Janus.Windows.Ribbon
 		#region Constructor
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="JNSBF"/> class.
+        /// Initializes a new instance of the <see cref="QuickAccessGroupItem"/> class.
         /// </summary>
         /// <param name="group">The group.</param>
         /// <param name="owner">The owner.</param>
         /// <param name="qaBarOwner">The qa bar owner.</param>
-		public JNSBF(RibbonGroup group, ICommandHost owner, QuickAccessToolbar qaBarOwner)
+		public QuickAccessGroupItem(RibbonGroup group, ICommandHost owner, QuickAccessToolbar qaBarOwner)
 			: base(group, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;
