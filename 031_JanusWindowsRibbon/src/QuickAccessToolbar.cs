@@ -157,7 +157,7 @@ namespace Janus.Windows.Ribbon
             {
                 return new SeparatorLayoutItem(item, this.ribbon, null);
             }
-            return new JNSCB(item as ButtonCommand, this.ribbon, this);
+            return new QuickAccessButtonItem(item as ButtonCommand, this.ribbon, this);
         }
 
         /// <summary>

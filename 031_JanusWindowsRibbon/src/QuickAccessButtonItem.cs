@@ -2,11 +2,11 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCB : ButtonItem
+	internal class QuickAccessButtonItem : ButtonItem
 	{
 		private QuickAccessToolbar qaBarOwner;
 
-		public JNSCB(ButtonCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
+		public QuickAccessButtonItem(ButtonCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
 			: base(command, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;
