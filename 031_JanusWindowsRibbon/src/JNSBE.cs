@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
             {
                 DrawingHelper.d(g, this.ml, colorScheme, true);
             }
-            // Hot, pushed and selected backgrounds as the quick access menu button (JNSBX) draws them.
+            // Hot, pushed and selected backgrounds as the quick access menu button (QuickAccessCustomizeItem) draws them.
             // The glyph: two right-pointing arrows 4 pixels apart, each over a lighter shadow copy
             // (the overflow chevron of the items Shrink hid).
             Color focusColorLight = Color.FromArgb(130, Color.White);

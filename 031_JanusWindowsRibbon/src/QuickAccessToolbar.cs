@@ -28,7 +28,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// The customzie quick access menu item.
         /// </summary>
-        protected internal JNSBX customizeItem;
+        protected internal QuickAccessCustomizeItem customizeItem;
 
         /// <summary>
         /// The menu expand item.
@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.ribbon.ShowCustomizeButton)
             {
-                this.customizeItem = new JNSBX(this.ribbon, this);
+                this.customizeItem = new QuickAccessCustomizeItem(this.ribbon, this);
             }
             else
             {

@@ -1,5 +1,5 @@
 /*
- * The menu of the quick access toolbar's customize button (JNSBX.ShowQuickAccessMenu calls
+ * The menu of the quick access toolbar's customize button (QuickAccessCustomizeItem.ShowQuickAccessMenu calls
  * a(location, size)). It lists, under a Customize Quick Access Toolbar caption, the commands of
  * QuickAccessCustomizeList (the collection CommandBase's obsolete member points to for "the
  * customize menu"), each checked while it is on the toolbar; a click adds the command to

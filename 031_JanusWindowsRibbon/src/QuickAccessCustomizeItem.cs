@@ -6,11 +6,11 @@ using Janus.Windows.UI.Dock;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBX : LayoutItem, IDropDownCommand
+	internal class QuickAccessCustomizeItem : LayoutItem, IDropDownCommand
 	{
 		private QuickAccessToolbar qaBarOwner;
 
-		public JNSBX(Ribbon ribbon, QuickAccessToolbar qaBarOwner) : base(null, ribbon, null)
+		public QuickAccessCustomizeItem(Ribbon ribbon, QuickAccessToolbar qaBarOwner) : base(null, ribbon, null)
 		{
             this.Ribbon = ribbon;
 			this.qaBarOwner = qaBarOwner;
