@@ -3722,7 +3722,7 @@ namespace Janus.Windows.Ribbon
             {
                 MenuGalleryItem gall = (MenuGalleryItem)wi;
                 LayoutItem wi2 = gall.GetItemAt(e.X, e.Y);
-                if (wi2 is JNSBE)
+                if (wi2 is QuickAccessOverflowItem)
                 {
                     wi2.OnMouseUp(e);
                     return;

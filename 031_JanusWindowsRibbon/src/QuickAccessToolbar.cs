@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// The menu expand item.
         /// </summary>
-        protected internal JNSBE popupItem;
+        protected internal QuickAccessOverflowItem popupItem;
 
         /// <summary>
         /// Indicates that the mouse button was pressed and is not yet released.
@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.popupItem == null)
             {
-                this.popupItem = new JNSBE(this.ribbon, this);
+                this.popupItem = new QuickAccessOverflowItem(this.ribbon, this);
             }
 
             for (int i = this.items.Count - 1; i >= 0; i--)

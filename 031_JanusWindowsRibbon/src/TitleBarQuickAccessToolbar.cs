@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
             if (customizeItem != null && customizeItem.mn)
                 customizeItem.mn = false;
             if (popupItem == null)
-                popupItem = new JNSBE(Ribbon, this);
+                popupItem = new QuickAccessOverflowItem(Ribbon, this);
 
             for (int i = items.Count - 1; i >= 0; i--)
             {

@@ -5,9 +5,9 @@ using System.Collections;
 namespace Janus.Windows.Ribbon
 {
     /// <summary>
-    /// Summary description for JNSBE.
+    /// Summary description for QuickAccessOverflowItem.
     /// </summary>
-    internal class JNSBE : LayoutItem, IDropDownCommand
+    internal class QuickAccessOverflowItem : LayoutItem, IDropDownCommand
     {
         #region Private Members
 
@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
 
         #region Constructor
 
-        public JNSBE(Ribbon ribbon, QuickAccessToolbar qaBarOwner)
+        public QuickAccessOverflowItem(Ribbon ribbon, QuickAccessToolbar qaBarOwner)
             : base(null, ribbon, null)
         {
             this.Ribbon = ribbon;
