@@ -3168,7 +3168,7 @@ namespace Janus.Windows.Ribbon
                 shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
                 if (this is JNSDC || this is JNSBJ)
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
-                else if (this is JNSBH)
+                else if (this is QuickAccessOverflowWindow)
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));
                 else
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));

@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
             ArrayList items = qaBarOwner.GetNonVisibleChildItems();
 
             // Show Manage QA toolbar menu.            
-            JNSBH popup = new JNSBH(this.Ribbon, this.Owner, items, this);
+            QuickAccessOverflowWindow popup = new QuickAccessOverflowWindow(this.Ribbon, this.Owner, items, this);
             this.Active = true;
 
             popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));

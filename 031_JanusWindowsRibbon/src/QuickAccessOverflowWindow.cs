@@ -7,13 +7,13 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBH : PopupMenuWindow
+    internal class QuickAccessOverflowWindow : PopupMenuWindow
     {
         private int iconHeight;
 
         #region Constructor.
 
-        public JNSBH(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, LayoutItem item)
+        public QuickAccessOverflowWindow(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, LayoutItem item)
             : base(owner, null, item, null)
         {
             this.ownerRibbon = ribbon;
