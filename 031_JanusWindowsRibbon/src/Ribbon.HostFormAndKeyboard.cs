@@ -164,7 +164,7 @@ namespace Janus.Windows.Ribbon
         internal bool bhv;
         internal IList<KeyTipItem> bfi;
         internal Form bgc;
-        internal JNSAO bgo;
+        internal ControlBoxButtonItem bgo;
         internal QuickAccessToolbar bem;
         internal Rectangle bga;
         private CommandBase customizedCommand;

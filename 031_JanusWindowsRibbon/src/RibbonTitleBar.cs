@@ -559,7 +559,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.bgo == null)
                 {
-                    this.ribbon.bgo = new JNSAO(this.ribbon);
+                    this.ribbon.bgo = new ControlBoxButtonItem(this.ribbon);
                 }
             }
             else

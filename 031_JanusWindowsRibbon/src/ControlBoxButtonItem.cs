@@ -4,7 +4,7 @@ using Janus.Windows.UI;
 using Janus.Windows.UI.Dock;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAO : LayoutItem, IDropDownCommand
+	internal class ControlBoxButtonItem : LayoutItem, IDropDownCommand
 	{
 		private bool showPressed;
 		// The hot glow's alpha (255: fully hot; below, DrawingHelper paints the glow faded over the normal
@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
 		// them: the button paints fully hot or not at all.
 		internal byte na;
 		internal bool my;
-		public JNSAO(Ribbon ribbon) : base((Control)ribbon)
+		public ControlBoxButtonItem(Ribbon ribbon) : base((Control)ribbon)
 		{
 			Ribbon = ribbon;
 			na = byte.MaxValue;
