@@ -1889,7 +1889,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void ax()
         {
-            if (ChildMenu is JNSAJ)
+            if (ChildMenu is ControlBoxMenuWindow)
             {
                 CloseDropDown(CommandCloseReason.CloseCalled);
                 return;
@@ -1904,7 +1904,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            JNSAJ menu = new JNSAJ(bdy);
+            ControlBoxMenuWindow menu = new ControlBoxMenuWindow(bdy);
             menu.selectFirstAvailable = m();
             OnControlBoxOpened(EventArgs.Empty);
             menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
@@ -2191,7 +2191,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
                 // A drop-down is resolved through its owner from l(). An owning drop-down calls
-                // ap(). If the owner is the ribbon, ap() runs when d() is a JNSAJ and bgo exists;
+                // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and bgo exists;
                 // otherwise ber, when set, takes the ribbon's place. bfp then becomes that owner
                 // and the method recurses on it. A null owner does nothing.
                 if (bfp is DropDownCommand)
@@ -2206,7 +2206,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (owner == this)
                         {
-                            if (ChildMenu != null && ChildMenu is JNSAJ && bgo != null)
+                            if (ChildMenu != null && ChildMenu is ControlBoxMenuWindow && bgo != null)
                             {
                                 ap();
                                 return;

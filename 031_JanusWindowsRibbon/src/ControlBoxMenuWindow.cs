@@ -3,7 +3,7 @@ namespace Janus.Windows.Ribbon
 
 
 
-	internal class JNSAJ : PopupMenuWindow
+	internal class ControlBoxMenuWindow : PopupMenuWindow
 	{
 		ControlBoxMenu menu;
 		JNSBD leftPanel;
@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		System.Collections.Generic.IList<LayoutItem> allItems;
 
 
-		public JNSAJ(ControlBoxMenu controlBoxMenu)
+		public ControlBoxMenuWindow(ControlBoxMenu controlBoxMenu)
 			: base(controlBoxMenu.Ribbon, null, null, null)
 		{
 			menu = controlBoxMenu;
