@@ -667,9 +667,9 @@ namespace Janus.Windows.Ribbon
                 {
                     if (itm.ml.Contains(x, y))
                     {
-                        if (itm is JNSBD)
+                        if (itm is ControlBoxPanelItem)
                         {
-                            return ((JNSBD)itm).GetLayoutItem(x, y);
+                            return ((ControlBoxPanelItem)itm).GetLayoutItem(x, y);
                         }
                         return itm;
                     }
@@ -1534,7 +1534,7 @@ namespace Janus.Windows.Ribbon
                             return;
                         }
                     }
-                    else if (flat[i] is JNSBD && ((JNSBD)flat[i]).HandleMnemonic(ichar))
+                    else if (flat[i] is ControlBoxPanelItem && ((ControlBoxPanelItem)flat[i]).HandleMnemonic(ichar))
                     {
                         return;
                     }
@@ -2073,10 +2073,10 @@ namespace Janus.Windows.Ribbon
 
             foreach (LayoutItem wi in itemList)
             {
-                if (wi is JNSBD)
+                if (wi is ControlBoxPanelItem)
                 {
                     ArrayList wl = new ArrayList();
-                    foreach (LayoutItem wi2 in ((JNSBD)wi).items)
+                    foreach (LayoutItem wi2 in ((ControlBoxPanelItem)wi).items)
                         wl.Add(wi2);
                     ContainerControlCommand wci = GetParentCommand(childControl, ref exitLoop, wl);
                     if (wci != null)
@@ -2963,7 +2963,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 LayoutItem wi = FindItemFromPoint(e.X, e.Y);
-                if (wi is JNSBD)
+                if (wi is ControlBoxPanelItem)
                 {
                     wi.OnMouseDown(e);
                     return;
@@ -3005,7 +3005,7 @@ namespace Janus.Windows.Ribbon
             }
 
             LayoutItem wi2 = FindItemFromPoint(e.X, e.Y);
-            if (wi2 is JNSBD)
+            if (wi2 is ControlBoxPanelItem)
             {
                 wi2.OnMouseUp(e);
                 return;

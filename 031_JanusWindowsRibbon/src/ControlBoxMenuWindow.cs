@@ -6,9 +6,9 @@ namespace Janus.Windows.Ribbon
 	internal class ControlBoxMenuWindow : PopupMenuWindow
 	{
 		ControlBoxMenu menu;
-		JNSBD leftPanel;
-		JNSBD rightPanel;
-		JNSBD bottomPanel;
+		ControlBoxPanelItem leftPanel;
+		ControlBoxPanelItem rightPanel;
+		ControlBoxPanelItem bottomPanel;
 		int bottomAreaHeight;
 		BackstageMenuTabItem backstageItem;
 		System.Collections.Generic.IList<LayoutItem> allItems;
@@ -85,9 +85,9 @@ namespace Janus.Windows.Ribbon
 			}
 			foreach (LayoutItem  entry in flat)
 			{
-				if (entry is JNSBD)
+				if (entry is ControlBoxPanelItem)
 				{
-					JNSBD panel = (JNSBD)entry;
+					ControlBoxPanelItem panel = (ControlBoxPanelItem)entry;
 					foreach (LayoutItem child in panel.items)
 					{
 						if (child.Command == cmd && child.HasChildren)
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
 			int num3 = 0;
 			if (menu.LeftCommands.Count > 0 || designInMenu)
 			{
-				leftPanel = new JNSBD(menu.LeftCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Left);
+				leftPanel = new ControlBoxPanelItem(menu.LeftCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Left);
 				leftPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if ((menu.LeftPanelWidth > 0) && (leftPanel.items.Count > 0))
 				{
@@ -158,7 +158,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (menu.RightCommands.Count > 0 || designInMenu)
 			{
-				rightPanel = new JNSBD(menu.RightCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Right);
+				rightPanel = new ControlBoxPanelItem(menu.RightCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Right);
 				rightPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if ((menu.RightPanelWidth > 0) && (rightPanel.items.Count > 0))
 				{
@@ -181,7 +181,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (menu.BottomCommands.Count > 0 || designInMenu)
 			{
-				bottomPanel = new JNSBD(menu.BottomCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Bottom);
+				bottomPanel = new ControlBoxPanelItem(menu.BottomCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Bottom);
 				bottomPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if (bottomPanel.Width > 0)
 				{

@@ -116,7 +116,7 @@ namespace Janus.Windows.Ribbon
         void InvokeMouseUp(MouseEventArgs e);
     }
 
-    // A layout area that the designer drops new commands into (StatusBarPanelLayoutItem, JNSBD and MenuGalleryItem).
+    // A layout area that the designer drops new commands into (StatusBarPanelLayoutItem, ControlBoxPanelItem and MenuGalleryItem).
     internal interface ICommandLayout
     {
         bool CanAddCommand(CommandType commandType);

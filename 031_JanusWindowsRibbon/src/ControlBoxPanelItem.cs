@@ -8,9 +8,9 @@ using Janus.Windows.Ribbon.Design;
 namespace Janus.Windows.Ribbon
 {
 	/// <summary>
-	/// Summary description for JNSBD.
+	/// Summary description for ControlBoxPanelItem.
 	/// </summary>
-	internal class JNSBD : LayoutItem, ICommandLayout
+	internal class ControlBoxPanelItem : LayoutItem, ICommandLayout
 	{
 		#region Private Members
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBD(CommandCollection commands, ICommandHost owner, PopupMenuWindow menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
+		public ControlBoxPanelItem(CommandCollection commands, ICommandHost owner, PopupMenuWindow menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
 			: base(null, owner, null)
 		{
 			m_commands = commands;
