@@ -1752,7 +1752,7 @@ namespace Janus.Windows.Ribbon
                         if (minimized == this.ribbon.Minimized && minimized)
                         {
                             this.HotItem = null;
-                            if (this.ribbon.ChildMenu != null && this.ribbon.ChildMenu is JNSBJ)
+                            if (this.ribbon.ChildMenu != null && this.ribbon.ChildMenu is MinimizedRibbonPopup)
                             {
                                 if (wasSelected)
                                 {
@@ -1922,7 +1922,7 @@ namespace Janus.Windows.Ribbon
         internal void ShowMinimizedPopup()
         {
             this.ribbon.d(true);
-            this.minimizedPopup = new JNSBJ(this.ribbon);
+            this.minimizedPopup = new MinimizedRibbonPopup(this.ribbon);
             int x = this.Bounds.X;
             int y = this.Bounds.Bottom;
             if (this.IsGlassMode && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon != null)

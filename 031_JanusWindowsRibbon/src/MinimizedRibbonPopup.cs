@@ -9,11 +9,11 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBJ : PopupMenuWindow
+	internal class MinimizedRibbonPopup : PopupMenuWindow
 	{
 		private RibbonTabContent content;
 
-		public JNSBJ(Ribbon ribbon)
+		public MinimizedRibbonPopup(Ribbon ribbon)
 			: base(ribbon, null, null, null)
 		{
 			this.content = new RibbonTabContent(ribbon, this);
