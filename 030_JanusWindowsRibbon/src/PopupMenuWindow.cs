@@ -3166,7 +3166,7 @@ namespace Janus.Windows.Ribbon
             else if (shadow == null && !designInMenu && RibbonUtilities.SupportsLayeredWindows())
             {
                 shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
-                if (this is JNSDC || this is MinimizedRibbonPopup)
+                if (this is GroupPopupWindow || this is MinimizedRibbonPopup)
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
                 else if (this is QuickAccessOverflowWindow)
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));

@@ -1,5 +1,5 @@
 /*
- * Lines written against another model. The collapsed group's popup (JNSDC): the group handing
+ * Lines written against another model. The collapsed group's popup (GroupPopupWindow): the group handing
  * its tab content's label item over before the key tips are listed (GetKeyTips), and the group
  * closing its menu on a press in the popup (OnMouseDown); the built popup lays the group out
  * itself (ComputeMenuBounds) and its menus close through PopupMenuWindow. The quick access toolbar (QuickAccessToolbar):

@@ -313,7 +313,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (!this.ShowingPopup)
 			{
-                JNSDC popup = new JNSDC(
+                GroupPopupWindow popup = new GroupPopupWindow(
                     this.Owner,
                     group.Commands,
                     this, group);

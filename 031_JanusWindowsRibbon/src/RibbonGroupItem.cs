@@ -802,7 +802,7 @@ namespace Janus.Windows.Ribbon
 
             this.PopupOpened = true;
 
-            JNSDC tabPopup = new JNSDC(Ribbon, Group.Commands, this, Group);
+            GroupPopupWindow tabPopup = new GroupPopupWindow(Ribbon, Group.Commands, this, Group);
             tabPopup.Disposed += new EventHandler(OnPopupDisposed);
             Rectangle r = ml;
 

@@ -7,13 +7,13 @@ using System.Collections.Generic;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDC : PopupMenuWindow
+    internal class GroupPopupWindow : PopupMenuWindow
     {
         private RibbonGroup _group;
         private RibbonGroupItem _tabContent;
         private System.ComponentModel.IContainer components = null;
 
-        public JNSDC(ICommandHost owner, CommandCollection commands, LayoutItem item, RibbonGroup group)
+        public GroupPopupWindow(ICommandHost owner, CommandCollection commands, LayoutItem item, RibbonGroup group)
             : base(owner, commands, item, null)
         {
             _group = group;
