@@ -1912,7 +1912,7 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Tooltip settings come from the element's command. ButtonCommand, GalleryItem,
-        /// RibbonGroup and BackstageTab each carry SuperTipSettings. A JNSAY element uses
+        /// RibbonGroup and BackstageTab each carry SuperTipSettings. A GroupDialogButtonItem element uses
         /// DialogButtonSuperTipSettings from its RibbonGroupItem parent and takes that parent's command. With
         /// no element, no command or empty settings, any shown tip is hidden.
         /// </summary>
@@ -1945,7 +1945,7 @@ namespace Janus.Windows.Ribbon
                 {
                     settings = ((BackstageTab)element.Command).SuperTipSettings;
                 }
-                else if (element is JNSAY)
+                else if (element is GroupDialogButtonItem)
                 {
                     RibbonGroupItem groupElement = element.LayoutItemOwner as RibbonGroupItem;
                     if (groupElement != null)

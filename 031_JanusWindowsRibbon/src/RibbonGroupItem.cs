@@ -24,7 +24,7 @@ namespace Janus.Windows.Ribbon
         private bool isSingleRow;
         private int titleWidth;
         private Rectangle titleRectangle;
-        internal JNSAY dialogBox;
+        internal GroupDialogButtonItem dialogBox;
         private Timer hotTrackTimer;
         private int hotTrackOpacity;
 
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
 
                 if (Group.DialogButtonVisible)
                 {
-                    dialogBox = new JNSAY(Owner, this);
+                    dialogBox = new GroupDialogButtonItem(Owner, this);
                     dialogBox.ml = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
                     textWidth -= 18;
 

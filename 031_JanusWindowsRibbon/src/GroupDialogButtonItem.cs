@@ -6,15 +6,15 @@ namespace Janus.Windows.Ribbon
     /// Special item, which is an extended <see cref="T:Janus.Windows.Ribbon.LayoutItem"/> that used only internally to display the dialog button to 
     /// add an element on the group to support Dialog Button SuperTip.
     /// </summary>
-    internal class JNSAY : LayoutItem
+    internal class GroupDialogButtonItem : LayoutItem
     {
         #region Constructor
         /// <summary>
-        /// Initializes a new instance of the <see cref="JNSAY"/> class.
+        /// Initializes a new instance of the <see cref="GroupDialogButtonItem"/> class.
         /// </summary>   
         /// <param name="owner">The owner.</param>
         /// <param name="layoutItemOwner"></param>
-        public JNSAY(ICommandHost owner, LayoutItem layoutItemOwner)
+        public GroupDialogButtonItem(ICommandHost owner, LayoutItem layoutItemOwner)
             : base(null, owner, layoutItemOwner)
         {
         }
