@@ -91,7 +91,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.accessibilityObject == null)
                 {
-                    this.accessibilityObject = new JNSK(this);
+                    this.accessibilityObject = new RibbonTabStripAccessibleObject(this);
                 }
                 return this.accessibilityObject;
             }

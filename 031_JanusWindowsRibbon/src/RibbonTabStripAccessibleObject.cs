@@ -8,11 +8,11 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSK : AccessibleObject
+    internal class RibbonTabStripAccessibleObject : AccessibleObject
     {
         private readonly RibbonTabStrip tabRow;
 
-        public JNSK(RibbonTabStrip tabRow)
+        public RibbonTabStripAccessibleObject(RibbonTabStrip tabRow)
         {
             this.tabRow = tabRow;
         }
