@@ -68,7 +68,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.accessibilityObject == null)
                 {
-                    this.accessibilityObject = new JNSL(this);
+                    this.accessibilityObject = new QuickAccessToolbarAccessibleObject(this);
                 }
 
                 return accessibilityObject;

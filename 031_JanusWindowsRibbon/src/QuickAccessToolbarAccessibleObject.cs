@@ -8,11 +8,11 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSL : AccessibleObject
+    internal class QuickAccessToolbarAccessibleObject : AccessibleObject
     {
         private readonly QuickAccessToolbar toolbar;
 
-        public JNSL(QuickAccessToolbar toolbar)
+        public QuickAccessToolbarAccessibleObject(QuickAccessToolbar toolbar)
         {
             this.toolbar = toolbar;
         }
