@@ -339,7 +339,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.accessibleObject == null)
             {
-                this.accessibleObject = new JNSM(this);
+                this.accessibleObject = new NonClientAreaAccessibleObject(this);
             }
             return this.accessibleObject;
         }

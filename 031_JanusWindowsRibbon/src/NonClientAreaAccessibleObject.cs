@@ -8,11 +8,11 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSM : AccessibleObject
+    internal class NonClientAreaAccessibleObject : AccessibleObject
     {
         private readonly NonClientAreaHandler frame;
 
-        public JNSM(NonClientAreaHandler frame)
+        public NonClientAreaAccessibleObject(NonClientAreaHandler frame)
         {
             this.frame = frame;
         }
