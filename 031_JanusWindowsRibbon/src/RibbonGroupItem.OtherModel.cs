@@ -44,7 +44,7 @@
                     // schimbam groupul
                     row = 0;
 
-                    lastGroup = new JNSDK(Ribbon, commandType);
+                    lastGroup = new GroupItemColumn(Ribbon, commandType);
                     groupLayout.Add(lastGroup);
                 }
 
@@ -72,7 +72,7 @@
 
             if (Group.AllowAutoSizeItems && !vertical)
             {
-                foreach (JNSDK group in groupLayout)
+                foreach (GroupItemColumn group in groupLayout)
                 {
                     if (group.HasResizableItem(ignoreSizingState))
                         return true;

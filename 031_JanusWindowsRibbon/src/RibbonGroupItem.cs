@@ -13,8 +13,8 @@ namespace Janus.Windows.Ribbon
         
         #region Private members
 
-        private IList<JNSDK> groupLayout;
-        internal IList<JNSDK> galleryGroupLayout;
+        private IList<GroupItemColumn> groupLayout;
+        internal IList<GroupItemColumn> galleryGroupLayout;
         public bool vertical;
         internal int fullHeight;
         internal int fullWidth;
@@ -193,10 +193,10 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        private void AddGalleryGroup(JNSDK subGroup)
+        private void AddGalleryGroup(GroupItemColumn subGroup)
         {
             if (galleryGroupLayout == null)
-                galleryGroupLayout = new List<JNSDK>();
+                galleryGroupLayout = new List<GroupItemColumn>();
             galleryGroupLayout.Add(subGroup);
         }
 
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
         {
             if (groupIndex < groupLayout.Count && groupIndex >= 0)
             {
-                JNSDK tabGroup = groupLayout[groupIndex];
+                GroupItemColumn tabGroup = groupLayout[groupIndex];
                 int maxRows = Owner.MaxItemRows - 1;
                 if ((tabGroup.items.Count - 2) > (maxRows) && (tabGroup.items.Count % 3) != 0)
                 {
@@ -400,10 +400,10 @@ namespace Janus.Windows.Ribbon
             int totalWidth = 0;
             int row = 0;
 
-            this.groupLayout = new List<JNSDK>();
+            this.groupLayout = new List<GroupItemColumn>();
             this.galleryGroupLayout = null;
 
-            JNSDK lastGroup = null;
+            GroupItemColumn lastGroup = null;
             bool ignoreSizingState = false;
             bool subItemAdded = false;
             bool startNewGroup = true;
@@ -474,7 +474,7 @@ namespace Janus.Windows.Ribbon
 
                     row = 0;
 
-                    lastGroup = new JNSDK(Ribbon, commandType);
+                    lastGroup = new GroupItemColumn(Ribbon, commandType);
                     lastGroup.Width = subWidth;
                     groupLayout.Add(lastGroup);
 
@@ -498,7 +498,7 @@ namespace Janus.Windows.Ribbon
 
             for (int groupIndex = 0; groupIndex < groupLayout.Count; groupIndex++)
             {
-                JNSDK itemGroup = groupLayout[groupIndex];
+                GroupItemColumn itemGroup = groupLayout[groupIndex];
                 foreach (LayoutItem item in itemGroup.items)
                 {
                     if (item.CommandType == CommandType.ButtonGroup)
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
 
         private int AdjustedGroupForVersion(ButtonGroupItem item, int groupIndex, int totalHeight, int width)
         {
-            JNSDK itemGroup = groupLayout[groupIndex];
+            GroupItemColumn itemGroup = groupLayout[groupIndex];
 
             if (item != null && Owner.VisualStyle == VisualStyle.Office2010)
             {
@@ -553,7 +553,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSDK nextGroup = groupLayout[groupIndex + 1];
+                    GroupItemColumn nextGroup = groupLayout[groupIndex + 1];
                     int nextGroupTotalHeight = 0;
                     foreach (LayoutItem subItem in nextGroup.items)
                     {
@@ -725,9 +725,9 @@ namespace Janus.Windows.Ribbon
         private void AdjustSubItemHeight()
         {
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
-            foreach (JNSDK group in groupLayout)
+            foreach (GroupItemColumn group in groupLayout)
             {
-                // JNSDK.ComputeLayout spreads the items of a sub group's last column over the height.
+                // GroupItemColumn.ComputeLayout spreads the items of a sub group's last column over the height.
                 group.ComputeLayout(subHeight, Group.ItemsSpace);
             }
         }
@@ -740,7 +740,7 @@ namespace Janus.Windows.Ribbon
                 {
                     for (int i = groupLayout.Count - 1; i >= 0; i--)
                     {
-                        JNSDK group = groupLayout[i];
+                        GroupItemColumn group = groupLayout[i];
                         if (group.ResizeToNextSize(true))
                         {
                             group.PerformNextResize();
@@ -1725,7 +1725,7 @@ namespace Janus.Windows.Ribbon
 
             if (clip.Contains(pt))
             {
-                foreach (JNSDK subGroup in groupLayout)
+                foreach (GroupItemColumn subGroup in groupLayout)
                 {
                     Rectangle r = subGroup.GetBounds();
 
@@ -1885,7 +1885,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            JNSDK group = this.groupLayout[selectedItem.groupIndex];
+            GroupItemColumn group = this.groupLayout[selectedItem.groupIndex];
 
             if (group.SelectNextDown(selectedItem))
                 return true;
@@ -1911,7 +1911,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            JNSDK group = this.groupLayout[selectedItem.groupIndex];
+            GroupItemColumn group = this.groupLayout[selectedItem.groupIndex];
 
             if (group.SelectPreviousDown(selectedItem))
                 return true;
@@ -1926,7 +1926,7 @@ namespace Janus.Windows.Ribbon
             if (selectedItem == null)
                 return ((ILayoutNavigator)this).SelectFirstItem();
 
-            JNSDK group = groupLayout[selectedItem.groupIndex];
+            GroupItemColumn group = groupLayout[selectedItem.groupIndex];
             if (group.SelectNextRight(selectedItem))
                 return true;
 
@@ -1944,7 +1944,7 @@ namespace Janus.Windows.Ribbon
             if (selectedItem == null)
                 return ((ILayoutNavigator)this).SelectLastItem();
 
-            JNSDK group = groupLayout[selectedItem.groupIndex];
+            GroupItemColumn group = groupLayout[selectedItem.groupIndex];
             if (group.SelectNextLeft(selectedItem))
                 return true;
 
@@ -2002,7 +2002,7 @@ namespace Janus.Windows.Ribbon
             }
 
 
-            JNSDK group = null;
+            GroupItemColumn group = null;
             if (groupIndex >= 0 && groupLayout.Count > groupIndex)
                 group = groupLayout[groupIndex];
 
@@ -2078,7 +2078,7 @@ namespace Janus.Windows.Ribbon
 
             }
 
-            JNSDK group = null;
+            GroupItemColumn group = null;
             if (groupIndex >= 0 && groupLayout.Count > groupIndex)
                 group = groupLayout[groupIndex];
 
