@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
                     DrawingHelper.e(g, this.ml, colorScheme, true);
             }
 
-            Image image = RibbonUtilities.ObtainBitmap(JNSBM.b());
+            Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.b());
             if (image != null)
             {
                 Rectangle imageBounds = new Rectangle(ml.X + (ml.Width - image.Size.Width) / 2 + 1,

@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
 
             if (!smallImageSize)
             {
-                Image image = RibbonUtilities.ObtainBitmap(JNSBM.a());
+                Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.a());
                 Rectangle bounds = this.c;
                 if (image != null)
                 {

@@ -312,7 +312,7 @@ namespace Janus.Windows.Ribbon
             bgw = OfficeColorScheme.Default;
             bgx = Color.Empty;
             aI();
-            bia.Image = RibbonUtilities.ObtainBitmap(JNSBM.g());
+            bia.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.g());
             bia.Visible = false;
             bia.AllowAddToQuickAccessBar = false;
             bef = 3;

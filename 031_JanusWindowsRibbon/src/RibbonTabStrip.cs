@@ -1263,18 +1263,18 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.ribbon.ChildMenu != null)
                     {
-                        image = RibbonUtilities.ObtainBitmap(JNSBM.f());
+                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.f());
                         width = 12;
                         height = 9;
                     }
                     else
                     {
-                        image = RibbonUtilities.ObtainBitmap(JNSBM.e());
+                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.e());
                     }
                 }
                 else
                 {
-                    image = RibbonUtilities.ObtainBitmap(JNSBM.d());
+                    image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.d());
                 }
                 System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.ml.X + (this.minimizeButton.ml.Width - width) / 2, this.minimizeButton.ml.Y + (this.minimizeButton.ml.Height - height) / 2, width, height);
                 if (image != null)

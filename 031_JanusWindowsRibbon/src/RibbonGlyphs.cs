@@ -1,5 +1,5 @@
 /*
- * Stand-in for the ribbon's built-in glyph images (JNSBM): the first commit holds no such images, so each glyph
+ * Stand-in for the ribbon's built-in glyph images (RibbonGlyphs): the first commit holds no such images, so each glyph
  * is drawn here as a small pixel picture. Black marks the glyph and magenta the background, which
  * RibbonUtilities.ObtainBitmap makes transparent; the help glyphs mark their lower part navy, the second colour the
  * caption button painter (DrawingHelper) recolours. Each call returns a new bitmap.
@@ -8,7 +8,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-    internal static class JNSBM
+    internal static class RibbonGlyphs
     {
         private static readonly Color Back = Color.Magenta;
         private static readonly Color Mark = Color.Black;
