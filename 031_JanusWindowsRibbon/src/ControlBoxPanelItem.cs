@@ -196,7 +196,7 @@ namespace Janus.Windows.Ribbon
 					}
 					else if (panelType == ControlBoxPanelType.Bottom)
 					{
-						return new JNSBA(command as ButtonCommand, this.Owner, ((ICommandHost)menuOwner).SmallImageSize);
+						return new ControlBoxBottomButtonItem(command as ButtonCommand, this.Owner, ((ICommandHost)menuOwner).SmallImageSize);
 					}
 					else
 					{

@@ -3,12 +3,12 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBA : LayoutItem
+    internal class ControlBoxBottomButtonItem : LayoutItem
     {
         ButtonCommand buttonCommand;
         Size smallImageSize;
 
-        public JNSBA(ButtonCommand command, ICommandHost owner, Size smallImageSize)
+        public ControlBoxBottomButtonItem(ButtonCommand command, ICommandHost owner, Size smallImageSize)
             : base(command, owner, null)
         {
             buttonCommand = command;
