@@ -10,30 +10,30 @@ namespace Janus.Windows.Ribbon
     using System.Windows.Forms;
     using System.Drawing.Imaging;
 
-    internal class JNSCY : JNSBZ, ILayoutNavigator, IDropDownCommand
+    internal class GalleryLayoutItem : DropDownButtonItem, ILayoutNavigator, IDropDownCommand
     {
         private int columns;
-        private IList<JNSW> items;
+        private IList<LayoutItem> items;
         private Gallery gallery;
         private int itemWidth;
         private int itemHeight;
         private Rectangle itemsBounds;
-        private JNSCK pushedButton;
-        private JNSCK hotButton;
-        private JNSCK scrollUpButton;
-        private JNSCK scrollDownButton;
-        private JNSCK expandButton;
+        private GalleryScrollButton pushedButton;
+        private GalleryScrollButton hotButton;
+        private GalleryScrollButton scrollUpButton;
+        private GalleryScrollButton scrollDownButton;
+        private GalleryScrollButton expandButton;
         private int scrollPosition;
         private Timer scrollTimer;
         private int maxScrollPosition;
         private Rectangle galleryBounds;
         private Ribbon ribbon;
-        private JNSW hotItem;
+        private LayoutItem hotItem;
         internal bool collapseWhenEmpty;
-        // Set once the group has taken columns away (JNSDK): the layout keeps the shrunk count.
+        // Set once the group has taken columns away (GroupItemColumn): the layout keeps the shrunk count.
         internal bool aig;
 
-        public JNSCY(Gallery gallery, ICommandHost owner, JNSW itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
+        public GalleryLayoutItem(Gallery gallery, ICommandHost owner, LayoutItem itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
         {
             this.gallery = gallery;
             this.scrollPosition = 0;
@@ -130,7 +130,7 @@ namespace Janus.Windows.Ribbon
         private void RecalculateLayout()
         {
             System.Drawing.Graphics graphics = this.ribbon.CreateGraphics();
-            JNSDL textRenderer = new JNSDL(!Owner.UseCompatibleTextRendering);
+            RibbonTextRenderer textRenderer = new RibbonTextRenderer(!Owner.UseCompatibleTextRendering);
             this.ComputeLayout(graphics, textRenderer, this.ml.Left, this.ml.Top, this.ml.Width, this.ml.Height);
             graphics.Dispose();
         }
@@ -139,8 +139,8 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items != null)
             {
-                JNSAQ found = null;
-                foreach (JNSAQ layoutItem in this.items)
+                GalleryItemLayoutItem found = null;
+                foreach (GalleryItemLayoutItem layoutItem in this.items)
                 {
                     if (layoutItem.Command == galleryItem)
                     {
@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSCK HotButton
+        public GalleryScrollButton HotButton
         {
             get
             {
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW HotItem
+        internal LayoutItem HotItem
         {
             get
             {
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSCK PushedButton
+        public GalleryScrollButton PushedButton
         {
             get
             {
@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
 
         private Size GetImageSize(GalleryItem item)
         {
-            bool hasImage = JNSDJ.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
+            bool hasImage = RibbonUtilities.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
             if (hasImage)
             {
                 if (!this.gallery.ImageSize.IsEmpty)
@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
             return System.Drawing.Size.Empty;
         }
 
-        protected virtual int GetItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
+        protected virtual int GetItemWidth(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
             if (this.gallery.ItemsWidth > 0)
             {
@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon
             return width;
         }
 
-        protected virtual int GetItemHeight(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
+        protected virtual int GetItemHeight(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
             if (this.gallery.ItemsHeight > 0)
             {
@@ -434,15 +434,15 @@ namespace Janus.Windows.Ribbon
         {
             if (this.scrollUpButton == null)
             {
-                this.scrollUpButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.ScrollUp);
+                this.scrollUpButton = new GalleryScrollButton(this.ribbon, this.gallery, GalleryScrollButton.ScrollButtonType.ScrollUp);
             }
             if (this.scrollDownButton == null)
             {
-                this.scrollDownButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.ScrollDown);
+                this.scrollDownButton = new GalleryScrollButton(this.ribbon, this.gallery, GalleryScrollButton.ScrollButtonType.ScrollDown);
             }
             if (this.expandButton == null)
             {
-                this.expandButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.Expand);
+                this.expandButton = new GalleryScrollButton(this.ribbon, this.gallery, GalleryScrollButton.ScrollButtonType.Expand);
             }
             int buttonHeight = this.galleryBounds.Height / 3;
             int remainder = this.galleryBounds.Height % 3;
@@ -470,14 +470,14 @@ namespace Janus.Windows.Ribbon
             this.expandButton.ml = bounds;
         }
 
-        public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
+        public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
         {
-            this.items = new List<JNSW>();
+            this.items = new List<LayoutItem>();
             foreach (GalleryItem item in this.gallery.GalleryItems)
             {
                 if (item.ItemType == GalleryItemType.Item)
                 {
-                    this.items.Add(new JNSAQ(item, Owner, this, false));
+                    this.items.Add(new GalleryItemLayoutItem(item, Owner, this, false));
                 }
             }
             this.itemWidth = this.GetItemWidth(graphics, textRenderer, font);
@@ -512,7 +512,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(System.Drawing.Graphics graphics, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (width == 0)
             {
@@ -544,7 +544,7 @@ namespace Janus.Windows.Ribbon
                     int right = left + width - 15 - 2;
                     this.LayoutScrollButtons();
                     int row = 1;
-                    foreach (JNSAQ layoutItem in this.items)
+                    foreach (GalleryItemLayoutItem layoutItem in this.items)
                     {
                         if ((x + this.itemWidth) > right)
                         {
@@ -577,11 +577,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW GetItemAt(int x, int y)
+        internal LayoutItem GetItemAt(int x, int y)
         {
             if (this.items != null)
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public override void Paint(System.Drawing.Graphics g, JNSDL textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
+        public override void Paint(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
         {
             if (this.IsCollapsed)
             {
@@ -611,7 +611,7 @@ namespace Janus.Windows.Ribbon
                 }
                 using (Pen pen = new Pen(colorScheme.ay))
                 {
-                    JNSDJ.DrawRectangleCorner(g, pen, this.galleryBounds);
+                    RibbonUtilities.DrawRectangleCorner(g, pen, this.galleryBounds);
                 }
                 switch (this.gallery.ItemsTextAlignment)
                 {
@@ -652,7 +652,7 @@ namespace Janus.Windows.Ribbon
                 System.Drawing.Region clipRegion = new Region(this.itemsBounds);
                 System.Drawing.Region oldClip = g.Clip;
                 g.Clip = clipRegion;
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     Rectangle visibleBounds = Rectangle.Intersect(this.itemsBounds, item.ml);
                     if ((visibleBounds.Width > 0) && (visibleBounds.Height > 0))
@@ -677,7 +677,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSCK button = this.GetScrollButtonAt(e.X, e.Y);
+                GalleryScrollButton button = this.GetScrollButtonAt(e.X, e.Y);
                 this.HotButton = button;
                 if ((button != null))
                 {
@@ -685,7 +685,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSW item = this.GetItemAt(e.X, e.Y);
+                    LayoutItem item = this.GetItemAt(e.X, e.Y);
                     this.HotItem = item;
                     if (item != null)
                     {
@@ -704,7 +704,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 this.PushedButton = null;
-                JNSW item = this.GetItemAt(e.X, e.Y);
+                LayoutItem item = this.GetItemAt(e.X, e.Y);
                 if (item != null)
                 {
                     item.OnMouseUp(e);
@@ -720,14 +720,14 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSCK button = this.GetScrollButtonAt(e.X, e.Y);
+                GalleryScrollButton button = this.GetScrollButtonAt(e.X, e.Y);
                 if ((e.Button == MouseButtons.Left))
                 {
                     this.PushedButton = button;
                 }
                 if (button == null)
                 {
-                    JNSW item = this.GetItemAt(e.X, e.Y);
+                    LayoutItem item = this.GetItemAt(e.X, e.Y);
                     Owner.MouseDownItem = item;
                     if ((item != null) && (e.Button == MouseButtons.Left))
                     {
@@ -742,13 +742,13 @@ namespace Janus.Windows.Ribbon
                 {
                     if ((this.ribbon != null))
                     {
-                        ((ICommandHost)this.ribbon).ShowQuickCustomizeMenu(((JNSW)this).Command);
+                        ((ICommandHost)this.ribbon).ShowQuickCustomizeMenu(((LayoutItem)this).Command);
                     }
                 }
             }
         }
 
-        internal JNSCK GetScrollButtonAt(int x, int y)
+        internal GalleryScrollButton GetScrollButtonAt(int x, int y)
         {
             if (this.scrollUpButton != null && this.scrollUpButton.ml.Contains(x, y))
             {
@@ -765,24 +765,24 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public void PressScrollButton(JNSCK button)
+        public void PressScrollButton(GalleryScrollButton button)
         {
             if (button.mo)
             {
                 button.Pushed = true;
                 switch (button.ButtonType)
                 {
-                    case JNSCK.ScrollButtonType.ScrollUp:
+                    case GalleryScrollButton.ScrollButtonType.ScrollUp:
                         this.ScrollPosition = this.ScrollPosition - 1;
                         this.StartScrollTimer();
                         break;
 
-                    case JNSCK.ScrollButtonType.ScrollDown:
+                    case GalleryScrollButton.ScrollButtonType.ScrollDown:
                         this.ScrollPosition = this.ScrollPosition + 1;
                         this.StartScrollTimer();
                         break;
 
-                    case JNSCK.ScrollButtonType.Expand:
+                    case GalleryScrollButton.ScrollButtonType.Expand:
                         this.DropDown(false);
                         break;
 
@@ -819,7 +819,7 @@ namespace Janus.Windows.Ribbon
             this.scrollTimer.Interval = 100;
             if (this.pushedButton != null)
             {
-                if (this.pushedButton.ButtonType == JNSCK.ScrollButtonType.ScrollUp)
+                if (this.pushedButton.ButtonType == GalleryScrollButton.ScrollButtonType.ScrollUp)
                 {
                     this.ScrollPosition = this.ScrollPosition - 1;
                 }
@@ -845,7 +845,7 @@ namespace Janus.Windows.Ribbon
                     {
                         control = (Ribbon)Owner;
                     }
-                    JNSO dropDown = new JNSO(control, this.gallery.Commands, null, this.gallery);
+                    PopupMenuWindow dropDown = new PopupMenuWindow(control, this.gallery.Commands, null, this.gallery);
                     System.Drawing.Point location;
                     if (control != null)
                     {
@@ -876,17 +876,17 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
-        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(LayoutItem selectedItem)
         {
             return ((ILayoutNavigator)this).MoveRight(selectedItem);
         }
 
-        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(LayoutItem selectedItem)
         {
             return ((ILayoutNavigator)this).MoveLeft(selectedItem);
         }
 
-        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -895,7 +895,7 @@ namespace Janus.Windows.Ribbon
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveRight(this);
         }
 
-        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(LayoutItem selectedItem)
         {
             if (selectedItem == null)
             {
@@ -904,12 +904,12 @@ namespace Janus.Windows.Ribbon
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveLeft(this);
         }
 
-        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(LayoutItem selectedItem)
         {
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveDown(this);
         }
 
-        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(LayoutItem selectedItem)
         {
             return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveUp(this);
         }
@@ -918,19 +918,19 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ml.Contains(x, y))
             {
-                JNSW item = this.GetItemAt(x, y);
+                LayoutItem item = this.GetItemAt(x, y);
                 if (item != null)
                 {
                     return item.Command;
                 }
-                return ((JNSW)this).Command;
+                return ((LayoutItem)this).Command;
             }
             return null;
         }
 
-        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
+        LayoutItem ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in this.items)
+            foreach (LayoutItem item in this.items)
             {
                 if (item.Command == command)
                 {
@@ -940,16 +940,16 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, IList<KeyTipItem> keyTips, bool showToolTip)
         {
             IKeyTipProvider keyTipOwner = this.gallery;
             if (keyTipOwner.HasKeyTip)
             {
-                JNSDD keyTipWindow = new JNSDD(font, Owner.UseCompatibleTextRendering, keyTipOwner.KeyTip, this.ribbon.VisualStyle, Owner.ColorScheme);
+                KeyTipWindow keyTipWindow = new KeyTipWindow(font, Owner.UseCompatibleTextRendering, keyTipOwner.KeyTip, this.ribbon.VisualStyle, Owner.ColorScheme);
                 keyTipWindow.CenterText = true;
                 keyTipWindow.IsEnabled = this.gallery.IsEnabled;
                 keyTipWindow.Show(Owner.ParentControl, Owner.ParentControl.PointToScreen(this.GetKeyTipLocation(g, textRenderer, font, keyTipOwner.KeyTip)));
-                JNSCO keyTip = new JNSCO(keyTipOwner.KeyTip, this.gallery, this, keyTipWindow, keyTipWindow.IsEnabled);
+                KeyTipItem keyTip = new KeyTipItem(keyTipOwner.KeyTip, this.gallery, this, keyTipWindow, keyTipWindow.IsEnabled);
                 keyTips.Add(keyTip);
             }
         }
@@ -958,11 +958,11 @@ namespace Janus.Windows.Ribbon
         {
             if (((Owner != null) && (Owner.ParentControl != null)))
             {
-                foreach (JNSW item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
-                    if (item is BRARORA)
+                    if (item is ContainerControlItem)
                     {
-                        Control control = ((BRARORA)item).Control;
+                        Control control = ((ContainerControlItem)item).Control;
                         if (Owner.ParentControl.Controls.Contains(control))
                         {
                             Owner.ParentControl.Controls.Remove(control);
@@ -981,7 +981,7 @@ namespace Janus.Windows.Ribbon
             this.DropDown(selectFirstItem);
         }
 
-        public override Point GetKeyTipLocation(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, string keyTip)
+        public override Point GetKeyTipLocation(System.Drawing.Graphics g, RibbonTextRenderer textRenderer, System.Drawing.Font font, string keyTip)
         {
             if (this.expandButton != null)
             {

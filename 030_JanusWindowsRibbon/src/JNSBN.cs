@@ -8,7 +8,7 @@ using System.Drawing.Imaging;
 using Janus.Windows.Ribbon.Design;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBN : JNSW
+    internal class JNSBN : LayoutItem
     {
         public JNSBN(ICommandHost itemOwner, ICommandLayout owner, bool drawImageArea)
             : base(null, itemOwner, null)
@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.Owner != null)
             {
@@ -177,7 +177,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (this.Owner != null)
             {
@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             if ((_drawImageArea))
             {
@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
                 pen = new Pen(Color.FromArgb(171, 171, 171));
             }
             Brush brush = new SolidBrush(Color.FromArgb(171, 171, 171));
-            JNSDJ.DrawRectangleCorner(g, pen, _inputRectangle);
+            RibbonUtilities.DrawRectangleCorner(g, pen, _inputRectangle);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
@@ -231,19 +231,19 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawArrow(Graphics g, JNSDF h)
+        private void DrawArrow(Graphics g, RibbonColors h)
         {
             if ((_arrowHot))
             {
-                JNSBY.b(g, _arrowRectangle, h, true);
+                DrawingHelper.b(g, _arrowRectangle, h, true);
             }
             Pen i = new Pen(Color.FromArgb(130, Color.White));
             Pen j = new Pen(h.m_ToolbarButtonArrowColor);
             Rectangle k = _arrowRectangle;
             k.Inflate(-1, -1);
             Rectangle l = k;
-            JNSDJ.DrawVerticalArrow(g, l.Width + 3, l, 1, i);
-            JNSDJ.DrawVerticalArrow(g, k.Width + 3, k, 1, j);
+            RibbonUtilities.DrawVerticalArrow(g, l.Width + 3, l, 1, i);
+            RibbonUtilities.DrawVerticalArrow(g, k.Width + 3, k, 1, j);
             i.Dispose();
             j.Dispose();
         }

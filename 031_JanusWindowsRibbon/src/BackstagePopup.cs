@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		internal JNSAB itemsPanel;
 		private ICommandHost parentHost;
 		private BackstageTab selectedTab;
-		private JNSW selectedItem;
+		private LayoutItem selectedItem;
 		internal Rectangle tabBounds;
 		internal System.Windows.Forms.Panel tabPagePanel;
 		private bool forwardMouseWheel = true;
@@ -83,11 +83,11 @@ namespace Janus.Windows.Ribbon
 
 		internal void EnsureFocusItem()
 		{
-			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() == null)
+			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).a() == null)
 			{
 				if (itemsPanel.CommandLayoutItems.Count > 0)
 				{
-					((JNSAA)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
+					((ContainerItem)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
 				}
 				else
 				{
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private JNSW SelectedItemCore
+		private LayoutItem SelectedItemCore
 		{
 			get
 			{
@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (selectedItem != value)
 				{
-					// An item's Selected reads this host's SelectedItem (JNSW), so as JNSO does the old and
+					// An item's Selected reads this host's SelectedItem (LayoutItem), so as PopupMenuWindow does the old and
 					// the new item only repaint.
 					if (selectedItem != null)
 					{
@@ -117,9 +117,9 @@ namespace Janus.Windows.Ribbon
 					{
 						selectedItem.Invalidate();
 					}
-					if (value is JNSAC)
+					if (value is BackstageTabItem)
 					{
-						SelectedTab = ((JNSAC)(object)value).Tab;
+						SelectedTab = ((BackstageTabItem)(object)value).Tab;
 					}
 				}
 			}
@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
 				if (SelectedTab != null && SelectedTab.TabPage != null)
 				{
 					forwardMouseWheel = false;
-					JNSDP.a(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
+					Win32NativeMethods.a(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
 					forwardMouseWheel = true;
 				}
 			}
@@ -189,7 +189,7 @@ namespace Janus.Windows.Ribbon
 			if (ribbon != null)
 			{
 				Graphics graphics = CreateGraphics();
-				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
 				graphics.Dispose();
 			}
@@ -201,7 +201,7 @@ namespace Janus.Windows.Ribbon
 			{
 				Point point = new Point(0, tabBounds.Bottom + 1);
 				Graphics graphics = CreateGraphics();
-				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 				itemsPanel.CalculateFullItemWidth(graphics, textRenderer, ribbon.Font);
 				if (itemsPanel.Width > 0)
 				{
@@ -246,7 +246,7 @@ namespace Janus.Windows.Ribbon
 			if (!Size.IsEmpty)
 			{
 				Show();
-				JNSDJ.SetFocus(this);
+				RibbonUtilities.SetFocus(this);
 				tabPagePanel.Show();
 				return true;
 			}
@@ -269,12 +269,12 @@ namespace Janus.Windows.Ribbon
 			{
 				UpdatePopupBounds();
 				Graphics graphics = CreateGraphics();
-				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				RibbonTextRenderer textRenderer = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
 				graphics.Dispose();
 				Show();
-				JNSDJ.SetFocus(this);
-				JNSDP.brm(Handle, 4);
+				RibbonUtilities.SetFocus(this);
+				Win32NativeMethods.brm(Handle, 4);
 				if (ribbon.IsInDesignMode)
 				{
 					tabPagePanel.Show();
@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		private void LayoutContent(Graphics o, JNSDL p)
+		private void LayoutContent(Graphics o, RibbonTextRenderer p)
 		{
 			if (ClientRectangle.Width <= 0 || ClientRectangle.Height <= 0)
 			{
@@ -290,9 +290,9 @@ namespace Janus.Windows.Ribbon
 			}
 			int num = Math.Max(MinSize.Height, ClientRectangle.Height);
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
-			foreach (JNSW item in itemsPanel.CommandLayoutItems)
+			foreach (LayoutItem item in itemsPanel.CommandLayoutItems)
 			{
-				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Tab.SelectedCore && SelectedItemCore != item)
+				if (item is BackstageTabItem && ((BackstageTabItem)(object)item).Tab != null && ((BackstageTabItem)(object)item).Tab.SelectedCore && SelectedItemCore != item)
 				{
 					SelectedItemCore = item;
 					break;
@@ -303,9 +303,9 @@ namespace Janus.Windows.Ribbon
 			int width = Math.Max(MinSize.Width, num2);
 			int left = itemsPanel.Width - ScrollPosition.X;
 			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.Width + ScrollPosition.X, ClientRectangle.Height - 2);
-			if (selectedItem != null && selectedItem is JNSAC)
+			if (selectedItem != null && selectedItem is BackstageTabItem)
 			{
-				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).Tab;
+				BackstageTab backstageTab = ((BackstageTabItem)(object)selectedItem).Tab;
 				if (backstageTab != null)
 				{
 					backstageTab.TabPage.Bounds = new Rectangle(0, -ScrollPosition.Y, width, height);
@@ -316,14 +316,14 @@ namespace Janus.Windows.Ribbon
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-			Color color = JNSDJ.BlendColors(backstageMenu.RightColor, Color.White, 0.85f);
+			Color color = RibbonUtilities.BlendColors(backstageMenu.RightColor, Color.White, 0.85f);
 			System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen = new Pen(linearGradientBrush))
 			{
 				e.Graphics.DrawLine(pen, 0, 0, Right - 1, 0);
 			}
 			linearGradientBrush.Dispose();
-			color = JNSDJ.BlendColors(backstageMenu.BackColor, backstageMenu.RightColor, 0.3f);
+			color = RibbonUtilities.BlendColors(backstageMenu.BackColor, backstageMenu.RightColor, 0.3f);
 			linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen2 = new Pen(linearGradientBrush))
 			{
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 				e.Graphics.DrawLine(pen2, 0, 1, Right - 1, 1);
 			}
 			linearGradientBrush.Dispose();
-			JNSDL p = new JNSDL(!ribbon.UseCompatibleTextRendering);
+			RibbonTextRenderer p = new RibbonTextRenderer(!ribbon.UseCompatibleTextRendering);
 			if (itemsPanel != null)
 			{
 				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.Width - ScrollPosition.X, ClientRectangle.Height);
@@ -405,11 +405,11 @@ namespace Janus.Windows.Ribbon
 				}
 				return base.ProcessDialogKey(keyData);
 			}
-			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() != null)
+			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).a() != null)
 			{
-				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
+				if (((ContainerItem)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
 				{
-					((JNSAA)(object)itemsPanel).a().Command.InvokeOnClick();
+					((ContainerItem)(object)itemsPanel).a().Command.InvokeOnClick();
 				}
 				return true;
 			}
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave(e);
-			((JNSAA)(object)itemsPanel).a((JNSW)null);
+			((ContainerItem)(object)itemsPanel).a((LayoutItem)null);
 			if (ribbon != null)
 			{
 				ribbon.ShowSuperTip(null);
@@ -432,7 +432,7 @@ namespace Janus.Windows.Ribbon
 			{
 				ribbon.GetHookForm().Activate();
 			}
-			JNSDJ.SetFocus(this);
+			RibbonUtilities.SetFocus(this);
 			if (itemsPanel.ml.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseDown(o);
@@ -549,15 +549,15 @@ namespace Janus.Windows.Ribbon
 			return 0;
 		}
 
-		internal virtual System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+		internal virtual System.Collections.Generic.IList<KeyTipItem> GetKeyTips(Graphics g, RibbonTextRenderer textRenderer)
 		{
-			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
+			System.Collections.Generic.IList<KeyTipItem> list = new System.Collections.Generic.List<KeyTipItem>();
 			if (ribbon != null)
 			{
 				// The key tips shown are the backstage menu's level (Ribbon.KeyTipsBack goes from it
 				// back to the top level tips).
 				ribbon.bfp = OwnerMenu;
-				foreach (JNSW item in itemsPanel.CommandLayoutItems)
+				foreach (LayoutItem item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.Command is IKeyTipProvider)
 					{
@@ -574,12 +574,12 @@ namespace Janus.Windows.Ribbon
 						System.Windows.Forms.Control parentControl = parentHost.ParentControl;
 						Point screenPoint = PointToScreen(keyTipLocation);
 						bool isEnabled = item.Command.IsEnabled;
-						JNSDD keyTipView = new JNSDD(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
+						KeyTipWindow keyTipView = new KeyTipWindow(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
 						keyTipView.CenterText = true;
 						keyTipView.IsEnabled = isEnabled;
 						keyTipView.Persistent = true;
 						keyTipView.Show(parentControl, screenPoint);
-						JNSCO keyTip = new JNSCO(command.KeyTip, item.Command, item, keyTipView, isEnabled);
+						KeyTipItem keyTip = new KeyTipItem(command.KeyTip, item.Command, item, keyTipView, isEnabled);
 						list.Add(keyTip);
 					}
 				}
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
 
 		Font ICommandHost.Font => parentHost.Font;
 
-		JNSDF ICommandHost.ColorScheme => parentHost.ColorScheme;
+		RibbonColors ICommandHost.ColorScheme => parentHost.ColorScheme;
 
 		System.Windows.Forms.ImageList ICommandHost.GetImageList(CommandBase command)
 		{
@@ -615,19 +615,19 @@ namespace Janus.Windows.Ribbon
 
 		VisualStyle ICommandHost.VisualStyle => VisualStyle;
 
-		JNSW ICommandHost.FocusItem
+		LayoutItem ICommandHost.FocusItem
 		{
 			get
 			{
-				return ((JNSAA)(object)itemsPanel).a();
+				return ((ContainerItem)(object)itemsPanel).a();
 			}
 			set
 			{
-				((JNSAA)(object)itemsPanel).a(value);
+				((ContainerItem)(object)itemsPanel).a(value);
 			}
 		}
 
-		JNSW ICommandHost.MouseDownItem
+		LayoutItem ICommandHost.MouseDownItem
 		{
 			get
 			{
@@ -643,7 +643,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW ICommandHost.ActiveInputItem
+		LayoutItem ICommandHost.ActiveInputItem
 		{
 			get
 			{
@@ -665,7 +665,7 @@ namespace Janus.Windows.Ribbon
 
 		bool ICommandHost.IsInDesignMode => parentHost.IsInDesignMode;
 
-		JNSO ICommandHost.ChildMenu
+		PopupMenuWindow ICommandHost.ChildMenu
 		{
 			get
 			{
@@ -681,7 +681,7 @@ namespace Janus.Windows.Ribbon
 
 		System.Windows.Forms.Form ICommandHost.ParentForm => parentHost.ParentForm;
 
-		JNSW ICommandHost.SelectedItem
+		LayoutItem ICommandHost.SelectedItem
 		{
 			get
 			{

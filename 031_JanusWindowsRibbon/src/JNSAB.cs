@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    internal class JNSAB : JNSAA, ICommandLayout
+    internal class JNSAB : ContainerItem, ICommandLayout
     {
         private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
         internal bool nm;
@@ -21,30 +21,30 @@ namespace Janus.Windows.Ribbon
         }
 
         [SpecialName]
-        public JNSW a()
+        public LayoutItem a()
         {
-            if (((JNSW) this).Owner != null)
+            if (((LayoutItem) this).Owner != null)
             {
-                return ((JNSW) this).Owner.SelectedItem;
+                return ((LayoutItem) this).Owner.SelectedItem;
             }
             return null;
         }
 
         [SpecialName]
-        public void a(JNSW g)
+        public void a(LayoutItem g)
         {
-            if (((JNSW) this).Owner != null)
+            if (((LayoutItem) this).Owner != null)
             {
-                ((JNSW) this).Owner.SelectedItem = g;
+                ((LayoutItem) this).Owner.SelectedItem = g;
             }
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
-            this.CommandLayoutItems = new List<JNSW>();
-            JNSW item = null;
+            this.CommandLayoutItems = new List<LayoutItem>();
+            LayoutItem item = null;
             int val = 0;
-            JNSW j = null;
+            LayoutItem j = null;
             foreach (global::Janus.Windows.Ribbon.CommandBase base2 in this.backstageMenu.Commands)
             {
                 if (base2.Visible)
@@ -95,19 +95,19 @@ namespace Janus.Windows.Ribbon
             this.AssignItemWidth(this.Width);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int barHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int barHeight)
         {
             int num = left;
             int num2 = top + 6;
             if (this.CommandLayoutItems != null)
             {
-                foreach (JNSW jnsw in this.CommandLayoutItems)
+                foreach (LayoutItem jnsw in this.CommandLayoutItems)
                 {
-                    int num3 = this.GetAdjustedHeight(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
+                    int num3 = this.GetAdjustedHeight(jnsw, ((LayoutItem) this).Owner.SmallItemHeight * ((LayoutItem) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
-                    if (num3 < (((JNSW) this).Owner.SmallItemHeight + 4))
+                    if (num3 < (((LayoutItem) this).Owner.SmallItemHeight + 4))
                     {
-                        num3 = ((JNSW) this).Owner.SmallItemHeight + 4;
+                        num3 = ((LayoutItem) this).Owner.SmallItemHeight + 4;
                     }
                     num2 += num3 + 2;
                 }
@@ -117,14 +117,14 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseDown(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
+            LayoutItem item = this.a(e.X, e.Y);
             if ((item != null) && (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab))
             {
                 this.a(item);
             }
             else
             {
-                ((JNSW) this).Owner.MouseDownItem = item;
+                ((LayoutItem) this).Owner.MouseDownItem = item;
             }
             if (item != null)
             {
@@ -140,16 +140,16 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                ((JNSW) this).Owner.MouseDownItem = this;
+                ((LayoutItem) this).Owner.MouseDownItem = this;
             }
         }
 
         public override void OnMouseMove(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
-            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).Owner.MouseDownItem))
+            LayoutItem item = this.a(e.X, e.Y);
+            if ((e.Button != MouseButtons.None) && (item != ((LayoutItem) this).Owner.MouseDownItem))
             {
-                base.a((JNSW) null);
+                base.a((LayoutItem) null);
             }
             else
             {
@@ -167,14 +167,14 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
+            LayoutItem item = this.a(e.X, e.Y);
             if (item != null)
             {
                 item.OnMouseUp(e);
             }
         }
 
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             this.PaintBackground(g, colorScheme, this.ml);
             foreColor = Color.Black;
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreColor = Color.White;
             }
-            foreach (JNSW jnsw in this.CommandLayoutItems)
+            foreach (LayoutItem jnsw in this.CommandLayoutItems)
             {
                 Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.ml);
                 if ((rectangle.Width > 0) && (rectangle.Height > 0))
@@ -207,7 +207,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (component is CommandBase)
                         {
-                            foreach (JNSW jnsw in this.CommandLayoutItems)
+                            foreach (LayoutItem jnsw in this.CommandLayoutItems)
                             {
                                 if (jnsw.Component == component)
                                 {
@@ -229,20 +229,20 @@ namespace Janus.Windows.Ribbon
                 r.Y -= 2;
                 r.Height = 4;
             }
-            JNSDJ.DrawRectangleCorner(g, pen, r);
+            RibbonUtilities.DrawRectangleCorner(g, pen, r);
             pen.Dispose();
         }
 
-        public override JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
+        public override LayoutItem CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
         {
             switch (command.CommandType)
             {
                 case Janus.Windows.Ribbon.CommandType.SmallButton:
                 case Janus.Windows.Ribbon.CommandType.LargeButton:
-                    return new JNSX(command, ((JNSW) this).Owner, this);
+                    return new ButtonItem(command, ((LayoutItem) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
-                    return new JNSAC((BackstageTab) command, ((JNSW) this).Owner, this);
+                    return new BackstageTabItem((BackstageTab) command, ((LayoutItem) this).Owner, this);
             }
             return null;
         }
@@ -262,12 +262,12 @@ namespace Janus.Windows.Ribbon
 
         Point ICommandLayout.PointToScreen(Point clientPoint)
         {
-            return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.PointToScreen(clientPoint) : clientPoint;
+            return ((LayoutItem) this).Owner != null ? ((LayoutItem) this).Owner.PointToScreen(clientPoint) : clientPoint;
         }
 
         Control ICommandLayout.Control
         {
-            get { return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.ParentControl : null; }
+            get { return ((LayoutItem) this).Owner != null ? ((LayoutItem) this).Owner.ParentControl : null; }
         }
 
         ImageList ICommandLayout.DesingerImageList
@@ -287,7 +287,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintBackground(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        private void PaintBackground(Graphics g, RibbonColors colorScheme, Rectangle bounds)
         {
             Color color = Color.Empty;
             Color color2 = Color.Empty;
@@ -296,8 +296,8 @@ namespace Janus.Windows.Ribbon
                 case OfficeColorScheme.Custom:
                     {
                         Color baseColor = this.Ribbon.EffectiveOfficeCustomColor;
-                        color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
-                        color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
+                        color = RibbonUtilities.BlendColors(baseColor, Color.White, 0.43f);
+                        color2 = RibbonUtilities.BlendColors(baseColor, Color.White, 0.6f);
                         break;
                     }
                 case OfficeColorScheme.Blue:
@@ -369,7 +369,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            JNSW jnsw = this.CommandLayoutItems[count - 1];
+            LayoutItem jnsw = this.CommandLayoutItems[count - 1];
             if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
             {
                 count--;
@@ -380,17 +380,17 @@ namespace Janus.Windows.Ribbon
             }
             for (int i = index; i < count; i++)
             {
-                JNSW item = this.CommandLayoutItems[i];
+                LayoutItem item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
-                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).SelectFirstItem())
+                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((MenuGalleryItem) item).SelectFirstItem())
                     {
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
                             this.a(item);
-                            if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
+                            if ((((LayoutItem) this).Owner != null) && (((LayoutItem) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
+                                RibbonUtilities.SetFocus(((LayoutItem) this).Owner.ParentControl);
                             }
                         }
                         base.a(this.CommandLayoutItems[i]);
@@ -399,7 +399,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (index == (count - 1))
                 {
-                    base.a((JNSW) null);
+                    base.a((LayoutItem) null);
                     this.Invalidate();
                 }
             }
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
             for (int i = index; i >= 0; i--)
             {
                 num3 = i;
-                JNSW jnsw = this.CommandLayoutItems[i];
+                LayoutItem jnsw = this.CommandLayoutItems[i];
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if (index != 0)
@@ -450,9 +450,9 @@ namespace Janus.Windows.Ribbon
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                 {
                     this.a(jnsw);
-                    if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
+                    if ((((LayoutItem) this).Owner != null) && (((LayoutItem) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
+                        RibbonUtilities.SetFocus(((LayoutItem) this).Owner.ParentControl);
                     }
                 }
                 base.a(this.CommandLayoutItems[num3]);
@@ -460,11 +460,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private JNSW GetLastSelectableItem()
+        private LayoutItem GetLastSelectableItem()
         {
             for (int i = this.CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = this.CommandLayoutItems[i];
+                LayoutItem item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     return item;

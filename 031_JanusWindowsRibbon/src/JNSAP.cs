@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAP : JNSW
+	internal class JNSAP : LayoutItem
 	{
 		private RibbonContextMenu contextMenu;
 		private ICommandLayout owner;
@@ -29,7 +29,7 @@ namespace Janus.Windows.Ribbon
 			}
 			base.Dispose();
 		}
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			textRenderer.WordWrap = false;
 			arrowWidth = 12;
@@ -37,22 +37,22 @@ namespace Janus.Windows.Ribbon
 			mw = true;
 			Width = num + arrowWidth;
 		}
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			mm = new Rectangle(left + 2, top, width - 4, itemHeight);
 			ml = new Rectangle(left, top, width, itemHeight);
 			arrowBounds = new Rectangle(ml.Right - arrowWidth - 1, ml.Top, arrowWidth, ml.Height);
 			dropDownBounds = new Rectangle(ml.Right - arrowWidth - 1, mm.Y, arrowWidth + 1, mm.Height);
 		}
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (base.Pushed)
 			{
-				JNSBY.c(g, ml, colorScheme, true);
+				DrawingHelper.c(g, ml, colorScheme, true);
 			}
 			else
 			{
-				JNSBY.e(g, ml, colorScheme, true);
+				DrawingHelper.e(g, ml, colorScheme, true);
 			}
 			Rectangle c = mm;
 			textRenderer.LineAlignment = StringAlignment.Center;
@@ -67,11 +67,11 @@ namespace Janus.Windows.Ribbon
 			c.Offset(0, 1);
 			using (Pen pen = new Pen(Color.FromArgb(130, Color.White)))
 			{
-				JNSDJ.DrawVerticalArrow(g, c.Width, c, 1, pen);
+				RibbonUtilities.DrawVerticalArrow(g, c.Width, c, 1, pen);
 			}
 			using (Pen pen2 = new Pen(colorScheme.bZ))
 			{
-				JNSDJ.DrawVerticalArrow(g, arrowBounds.Width, arrowBounds, 1, pen2);
+				RibbonUtilities.DrawVerticalArrow(g, arrowBounds.Width, arrowBounds, 1, pen2);
 			}
 		}
 		public override void OnMouseDown(MouseEventArgs e)
@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
 			if (contextMenu == null)
 			{
 				contextMenu = new RibbonContextMenu();
-				contextMenu.VisualStyle = ((JNSW)this).VisualStyle;
+				contextMenu.VisualStyle = ((LayoutItem)this).VisualStyle;
 				contextMenu.ImageList = owner.DesingerImageList;
 				if (owner.CanAddCommand(Janus.Windows.Ribbon.CommandType.BackstageTab))
 				{

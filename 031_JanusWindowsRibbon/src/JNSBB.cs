@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBB : JNSW, IDropDownCommand
+    internal class JNSBB : LayoutItem, IDropDownCommand
     {
         internal bool CliLeftPart;
         bool Left;
@@ -54,9 +54,9 @@ namespace Janus.Windows.Ribbon
                         if (Owner.Ribbon != null)
                             return Owner.Ribbon.ShowShortcutInMenus;
                         else
-                            if (Owner is JNSO)
+                            if (Owner is PopupMenuWindow)
                             {
-                                RibbonContextMenu menu = ((JNSO)Owner).RibbonContextMenu;
+                                RibbonContextMenu menu = ((PopupMenuWindow)Owner).RibbonContextMenu;
                                 if (menu != null)
                                     return menu.ShowShortcutInMenus;
                             }
@@ -146,7 +146,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font of this item</param>
         /// <param name="keyTip">The key tip text</param>
         /// <returns></returns>
-        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {
             return new Point(
                 ml.X + 12,
@@ -161,7 +161,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="top">Y coordinate of client rectangle</param>
         /// <param name="width">width of the client rectangle</param>
         /// <param name="itemHeight">height of the client rectangle</param>
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             int dropWidth = 18;
             if (Owner != null)
@@ -180,18 +180,18 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object used to paint</param>
         /// <param name="font">The font of this item</param>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (Owner != null)
             {
                 int dropWidth = 18;
-                mv = JNSDJ.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
+                mv = RibbonUtilities.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList,
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
                 int imageWidth = Owner.SmallImageSize.Width + 8;
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)
-                    val += "   |   " + JNSDJ.ShortcutToText(this.DDCommand.Shortcut);
+                    val += "   |   " + RibbonUtilities.ShortcutToText(this.DDCommand.Shortcut);
                 int textWidth = (int)textRenderer.MeasureText(g,val, this.DDCommand.ForegroundStyle, Owner.Font, 0, 0).Width + 1 + 8;
                 Width = imageWidth + textWidth + dropWidth;
             }
@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="g">The graphics object to paint with</param>
         /// <param name="clipRectangle">The clipping rectangle.</param>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (Hot || Selected)
             {
@@ -239,7 +239,7 @@ namespace Janus.Windows.Ribbon
                 if (enabled)
                     DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, true, false, false);
                 else
-                    JNSBY.f(g, this.ml, colorScheme, true);
+                    DrawingHelper.f(g, this.ml, colorScheme, true);
                   
             }
 
@@ -252,7 +252,7 @@ namespace Janus.Windows.Ribbon
                     ml.Y, 
                     18, 
                     ml.Height);
-                JNSDJ.DrawHorzArrow(g, 17, arrowRect, 1, arrowPen);
+                RibbonUtilities.DrawHorzArrow(g, 17, arrowRect, 1, arrowPen);
                 arrowPen.Dispose();
             }
 
@@ -262,7 +262,7 @@ namespace Janus.Windows.Ribbon
             if (ShowShortcut)
             {
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, JNSDJ.ShortcutToText(ButtonCommand.Shortcut), mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
+                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(ButtonCommand.Shortcut), mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (ButtonCommand != null)
@@ -275,11 +275,11 @@ namespace Janus.Windows.Ribbon
                 }
             }
             if (mv)
-                JNSDJ.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
         
-        internal void DrawCheckBoxText(Graphics g, Rectangle rectangle, JNSDF c, bool smallImageSize, Color foreColor)
+        internal void DrawCheckBoxText(Graphics g, Rectangle rectangle, RibbonColors c, bool smallImageSize, Color foreColor)
         {
             SmoothingMode prevSmooth = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -308,17 +308,17 @@ namespace Janus.Windows.Ribbon
 
             if (!smallImageSize)
             {
-                Image image = JNSDJ.ObtainBitmap(JNSBM.a());
+                Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.a());
                 Rectangle bounds = this.c;
                 if (image != null)
                 {
                     
-                        JNSDJ.DrawInternalImage(g, image, bounds, foreColor);
+                        RibbonUtilities.DrawInternalImage(g, image, bounds, foreColor);
                 }
             }
         }
 
-        internal void DrawButtonBackground(Graphics g, JNSDF c, bool hot, bool selected, bool pushed)
+        internal void DrawButtonBackground(Graphics g, RibbonColors c, bool hot, bool selected, bool pushed)
         {
             Rectangle ddBounds = DropDownBounds;
             Rectangle clientBounds = this.ml;
@@ -405,7 +405,7 @@ namespace Janus.Windows.Ribbon
             }
         }
         
-        internal override void DrawButtonBackground(Graphics g, Rectangle rect, JNSDF colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+        internal override void DrawButtonBackground(Graphics g, Rectangle rect, RibbonColors colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
         {
             if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
             {
@@ -416,7 +416,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="JNSV"/>.<see cref="JNSW.Focusable"/> value.
+        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="ButtonArea"/>.<see cref="LayoutItem.Focusable"/> value.
         /// </summary>
         public override bool Focusable
         {

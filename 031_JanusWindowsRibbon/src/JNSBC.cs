@@ -15,40 +15,40 @@ namespace Janus.Windows.Ribbon
 		{
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
-			if (((JNSW)this).Owner != null)
+			if (((LayoutItem)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = JNSDJ.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
+				mv = RibbonUtilities.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command));
 				int imageWidth = 0;
 				if (mv)
 				{
-					imageWidth = ((JNSW)this).Owner.SmallImageSize.Width + 8;
+					imageWidth = ((LayoutItem)this).Owner.SmallImageSize.Width + 8;
 				}
 				// The measured width is truncated, then 5 pixels of padding are added.
-				int textWidth = ((int)textRenderer.MeasureText(g, base.ButtonCommand.Text, base.ButtonCommand.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
+				int textWidth = ((int)textRenderer.MeasureText(g, base.ButtonCommand.Text, base.ButtonCommand.ForegroundStyle, ((LayoutItem)this).Owner.Font, 0, 0).Width) + 1 + 4;
 				// Example: a 16-pixel image gives 24, text measuring 50.7 gives 55, so mu = 24 +
 				// 55 + 18 = 97.
 				Width = imageWidth + textWidth + dropDownButtonWidth;
 			}
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int dropDownButtonWidth = 18;
-			if (((JNSW)this).Owner != null)
+			if (((LayoutItem)this).Owner != null)
 			{
-				Size size = ((JNSW)this).Owner.SmallImageSize;
+				Size size = ((LayoutItem)this).Owner.SmallImageSize;
 				int imageWidth = 0;
 				if (mv)
 				{
 					imageWidth = size.Width + 8;
-					((JNSV)this).c = new Rectangle(left + 4, top + 4, size.Width, size.Height);
+					((ButtonArea)this).c = new Rectangle(left + 4, top + 4, size.Width, size.Height);
 				}
 				else
 				{
-					((JNSV)this).c = Rectangle.Empty;
+					((ButtonArea)this).c = Rectangle.Empty;
 				}
 				// Text starts 7 pixels past the image column and leaves the arrow plus 2 pixels;
 				// left 0, width 97, image 24 gives x 31, width 53.

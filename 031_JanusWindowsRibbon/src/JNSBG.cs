@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Summary description for JNSBG.
 	/// </summary>
-	internal class JNSBG : JNSX
+	internal class JNSBG : ButtonItem
 	{
 		#region Private Members
 		
@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBG(ButtonCommand command, ICommandHost owner, JNSW layoutItemOwner)
+		public JNSBG(ButtonCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			textCenterAligned = command.Style != CommandStyle.Image;
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			base.CalculateFullItemWidth(g, textRenderer, font);
 			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
@@ -97,7 +97,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			this.ml = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 
 					Rectangle textBounds = this.ml;
 
-					int aNewx = JNSDJ.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
+					int aNewx = RibbonUtilities.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
 					c = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
 					mm = textBounds;
 				}
@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
 
 		}
 
-		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{			
 			StringAlignment align = textRenderer.Alignment;
 			switch (this.Command.TextAlignment)
@@ -195,7 +195,7 @@ namespace Janus.Windows.Ribbon
 			// Draw image.
 			if (mv)
 			{
-				JNSDJ.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
+				RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
 			}
 
 			textRenderer.Alignment = align;

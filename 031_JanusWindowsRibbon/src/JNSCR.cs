@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCR : JNSW
+    internal class JNSCR : LayoutItem
     {
         #region Fields
 
@@ -28,7 +28,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Construye un nuevo objeto de elemento de comando.
         /// </summary>
-        /// <param name="command">Comando referenciado por el <see cref="JNSW"/>.</param>
+        /// <param name="command">Comando referenciado por el <see cref="LayoutItem"/>.</param>
         /// <param name="owner">Propietario del <see cref="JNSCR"/>.</param>
         /// <param name="sizeStyle">Estilo del tamaño.</param>
         public JNSCR(CommandBase command, ICommandHost owner, CommandSizeStyle sizeStyle)
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Calcula el ancho total del elemento cuando son los elementos completos que se muestran.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (this.TextBox != null)
             {
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
             base.AssignItemWidth(this.Width);
         }
 
-        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             if (this.TextBox != null)
             {
@@ -172,7 +172,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Dibuja el <see cref="JNSCR"/>.
         /// </summary>
-        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
         {
                 // Dibuja el rectángulo de imagen.            

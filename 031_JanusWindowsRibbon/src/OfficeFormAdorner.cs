@@ -37,13 +37,13 @@ namespace Janus.Windows.Ribbon
 		/// The live renderer for the form's non-client area. It is null while no form is attached,
 		/// before the form has a handle, or when the glass effect leaves the frame to the OS.
 		/// </summary>
-		internal JNSAH formAdorner;
+		internal NonClientAreaHandler formAdorner;
 
         /// <summary>
         /// Rebuilt as a whole by RefreshColors whenever the scheme, custom color or visual style
         /// changes.
         /// </summary>
-        internal JNSDF data;
+        internal RibbonColors data;
 
         private OfficeColorScheme officeColorScheme;
 		private System.Drawing.Color officeCustomColor;
@@ -533,10 +533,10 @@ namespace Janus.Windows.Ribbon
 			get {
                 // An obsolete alias that converts to and from OfficeColorScheme, so both names
                 // share one stored value.
-                return JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
+                return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
 			}
 			set {
-				this.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value);
+				this.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(value);
 			}
 		}
 
@@ -624,13 +624,13 @@ namespace Janus.Windows.Ribbon
             // custom color is passed in both cases.
             if (VisualStyle == VisualStyle.Office2010)
             {
-                data = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
-                    JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
+                data = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
+                    RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
             else
             {
-                data = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
-                    JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
+                data = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
+                    RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
 
 

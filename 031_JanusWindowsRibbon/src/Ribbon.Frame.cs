@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
         // was recreated or the system colours changed); update paints at once. hookFrame tells
         // whether a frame handler may hook the form (false in the designer), but this model
         // leaves the frame to the system: no frame handler here handles the form's non-client
-        // messages (JNSAH has no WndProc of its own), so bex stays unset, the title bar strip is
+        // messages (NonClientAreaHandler has no WndProc of its own), so bex stays unset, the title bar strip is
         // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
         // means computing the heights that depend on it and laying out.
         internal void a(bool hookFrame, bool update)
@@ -277,7 +277,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The colour a hot tab's border fades to at its foot, where it meets the tab content: the
-        // colour the tab row draws a tab's border with (JNSAL's corner colour).
+        // colour the tab row draws a tab's border with (RibbonTabItem's corner colour).
         internal Color i()
         {
             return bes.C;
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
                     a(g, false);
                 }
             }
-            JNSAL item = bek.FindItem(tab);
+            RibbonTabItem item = bek.FindItem(tab);
             return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
         }
 
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
         // quick access toolbar; empty while the command shows nowhere.
         internal Rectangle GetBounds(CommandBase command)
         {
-            foreach (JNSAT group in bel.Items)
+            foreach (RibbonGroupItem group in bel.Items)
             {
                 if (group.Command == command)
                 {
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (group.CommandLayoutItems != null)
                 {
-                    foreach (JNSW element in group.CommandLayoutItems)
+                    foreach (LayoutItem element in group.CommandLayoutItems)
                     {
                         if (element.Command == command)
                         {
@@ -430,7 +430,7 @@ namespace Janus.Windows.Ribbon
             }
             if (bem != null && bem.items != null)
             {
-                foreach (JNSW element in bem.items)
+                foreach (LayoutItem element in bem.items)
                 {
                     if (element.Command == command && element.mn)
                     {
@@ -583,7 +583,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             a(g, false);
-            JNSDF colors = bes;
+            RibbonColors colors = bes;
             using (Brush brush = new SolidBrush(h()))
             {
                 g.FillRectangle(brush, client);

@@ -68,7 +68,7 @@ namespace Janus.Windows.Ribbon
                 if (keyTipMode)
                 {
                     keyTipMode = false;
-                    this.a((JNSW)null);
+                    this.a((LayoutItem)null);
                     Invalidate();
                 }
             }
@@ -79,7 +79,7 @@ namespace Janus.Windows.Ribbon
         {
             if (bfi != null)
             {
-                foreach (JNSCO keyTip in bfi)
+                foreach (KeyTipItem keyTip in bfi)
                 {
                     keyTip.ReleaseToolTip();
                 }
@@ -88,11 +88,11 @@ namespace Janus.Windows.Ribbon
         }
 
         // Keeps only the given tips on screen: the ones that start with the typed characters.
-        internal void a(IList<JNSCO> keyTips)
+        internal void a(IList<KeyTipItem> keyTips)
         {
             if (bfi != null)
             {
-                foreach (JNSCO keyTip in bfi)
+                foreach (KeyTipItem keyTip in bfi)
                 {
                     if (!keyTips.Contains(keyTip))
                     {
@@ -114,10 +114,10 @@ namespace Janus.Windows.Ribbon
             ar();
             bfm = "";
             bfp = this;
-            List<JNSCO> keyTips = new List<JNSCO>();
+            List<KeyTipItem> keyTips = new List<KeyTipItem>();
             using (Graphics g = CreateGraphics())
             {
-                JNSDL textRenderer = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 if (bgo != null && bdy != null && bdy.KeyTip.Length > 0)
                 {
                     AddKeyTip(g, textRenderer, keyTips, bdy.KeyTip, bdy, bgo, true);
@@ -126,7 +126,7 @@ namespace Janus.Windows.Ribbon
                 {
                     ((ILayoutNavigator)bem).AddKeyTips(g, textRenderer, Font, keyTips, true);
                 }
-                foreach (JNSAL item in bek.Items)
+                foreach (RibbonTabItem item in bek.Items)
                 {
                     RibbonTab tab = item.Tab;
                     if (tab != null && tab.Visible && tab.KeyTip.Length > 0)
@@ -144,12 +144,12 @@ namespace Janus.Windows.Ribbon
             ar();
             bfm = "";
             bfp = tab;
-            List<JNSCO> keyTips = new List<JNSCO>();
+            List<KeyTipItem> keyTips = new List<KeyTipItem>();
             if (bel != null)
             {
                 using (Graphics g = CreateGraphics())
                 {
-                    bel.AddKeyTips(g, new JNSDL(!UseCompatibleTextRendering), Font, keyTips, true);
+                    bel.AddKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering), Font, keyTips, true);
                 }
             }
             bfi = keyTips;
@@ -170,24 +170,24 @@ namespace Janus.Windows.Ribbon
             }
             using (Graphics g = ChildMenu.CreateGraphics())
             {
-                bfi = ChildMenu.GetKeyTips(g, new JNSDL(!UseCompatibleTextRendering));
+                bfi = ChildMenu.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
             }
         }
 
-        private void AddKeyTip(Graphics g, JNSDL textRenderer, IList<JNSCO> keyTips, string text, object command, JNSW item, bool enabled)
+        private void AddKeyTip(Graphics g, RibbonTextRenderer textRenderer, IList<KeyTipItem> keyTips, string text, object command, LayoutItem item, bool enabled)
         {
-            JNSDD tip = new JNSDD(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
+            KeyTipWindow tip = new KeyTipWindow(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
             tip.CenterText = true;
             tip.Persistent = true;
             tip.IsEnabled = enabled;
             tip.Show(this, PointToScreen(item.GetKeyTipLocation(g, textRenderer, Font, text)));
-            keyTips.Add(new JNSCO(text, command, item, tip, enabled));
+            keyTips.Add(new KeyTipItem(text, command, item, tip, enabled));
         }
 
         // Runs the command of a completed key tip: a tab is selected and shows its own tips, an
         // element that drops down opens and shows the tips of what it opened, a button is clicked
         // and key tip mode ends.
-        internal void a(object command, JNSW item)
+        internal void a(object command, LayoutItem item)
         {
             RibbonTab tab = command as RibbonTab;
             if (tab != null && !(tab is BackstageMenu))
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
                     // The backstage item opened the backstage: its commands' tips show next.
                     using (Graphics g = backstageControl.CreateGraphics())
                     {
-                        bfi = backstageControl.GetKeyTips(g, new JNSDL(!UseCompatibleTextRendering));
+                        bfi = backstageControl.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
                     }
                 }
                 else
@@ -241,13 +241,13 @@ namespace Janus.Windows.Ribbon
         }
 
         // Replaces the drop-down or application menu open on the ribbon, closing the old one.
-        internal void a(JNSO menu)
+        internal void a(PopupMenuWindow menu)
         {
             if (childMenu == menu)
             {
                 return;
             }
-            JNSO old = childMenu;
+            PopupMenuWindow old = childMenu;
             childMenu = menu;
             if (old != null && !old.IsDisposed)
             {

@@ -132,7 +132,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bgw == OfficeColorScheme.Default)
                 {
-                    return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+                    return RibbonUtilities.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
                 return bgw;
             }
@@ -291,7 +291,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// The colours the ribbon and its items paint with.
         /// </summary>
-        internal JNSDF ColorScheme
+        internal RibbonColors ColorScheme
         {
             get { return bes; }
         }
@@ -382,7 +382,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                Form form = JNSDJ.GetTopForm(this);
+                Form form = RibbonUtilities.GetTopForm(this);
                 if (_documentName.Length == 0 && form != null)
                     return form.Text;
                 return _documentName;
@@ -404,7 +404,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Form GetHookForm()
         {
-            return JNSDJ.GetTopForm(this);
+            return RibbonUtilities.GetTopForm(this);
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace Janus.Windows.Ribbon
             // Delegates to the tab row. The result is null when no tab element covers the point.
             if (bek != null)
             {
-                JNSAL item = bek.GetItemAt(x, y);
+                RibbonTabItem item = bek.GetItemAt(x, y);
                 if (item != null)
                 {
                     return item.Tab;
@@ -918,9 +918,9 @@ namespace Janus.Windows.Ribbon
                 {
                     int quickAccessHeight = 26;
                     height += quickAccessHeight;
-                    if (bem == null || bem is JNSDB)
+                    if (bem == null || bem is TitleBarQuickAccessToolbar)
                     {
-                        bem = new JNSBI(this);
+                        bem = new QuickAccessToolbar(this);
                     }
                 }
 
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.Ribbon
                     {
                         // The group is looked up directly, and if that fails by searching for the
                         // command, before its collapsed state is checked.
-                        JNSAT groupLayout = bel.FindItem(parent as RibbonGroup);
+                        RibbonGroupItem groupLayout = bel.FindItem(parent as RibbonGroup);
                         if (groupLayout == null)
                         {
                             groupLayout = bel.FindItem(command);
@@ -1135,9 +1135,9 @@ namespace Janus.Windows.Ribbon
 
             if (bel != null)
             {
-                foreach (JNSAT groupLayout in bel.Items)
+                foreach (RibbonGroupItem groupLayout in bel.Items)
                 {
-                    foreach (JNSW item in groupLayout.CommandLayoutItems)
+                    foreach (LayoutItem item in groupLayout.CommandLayoutItems)
                     {
                         if (item.Command == command)
                         {
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         bool containsFocus = false;
-                        for (Control c = GetHookForm().ActiveControl; c != null; c = JNSDJ.GetParent(c))
+                        for (Control c = GetHookForm().ActiveControl; c != null; c = RibbonUtilities.GetParent(c))
                         {
                             if (contextualTab.Controls.Contains(c))
                             {
@@ -1425,12 +1425,12 @@ namespace Janus.Windows.Ribbon
         }
 
         // The item that has the keyboard focus; it is drawn hot while it has it.
-        internal JNSW l()
+        internal LayoutItem l()
         {
             return focusItem;
         }
 
-        internal void a(JNSW value)
+        internal void a(LayoutItem value)
         {
             if (focusItem == value)
                 return;
@@ -1462,18 +1462,18 @@ namespace Janus.Windows.Ribbon
             get { return bee; }
         }
 
-        JNSDF ICommandHost.ColorScheme
+        RibbonColors ICommandHost.ColorScheme
         {
             get { return ColorScheme; }
         }
 
-        JNSW ICommandHost.FocusItem
+        LayoutItem ICommandHost.FocusItem
         {
             get { return l(); }
             set { this.a(value); }
         }
 
-        JNSW ICommandHost.MouseDownItem
+        LayoutItem ICommandHost.MouseDownItem
         {
             get { return mouseDownItem; }
             set { mouseDownItem = value; }
@@ -1481,13 +1481,13 @@ namespace Janus.Windows.Ribbon
 
         // The element the keyboard moves to in the groups and the quick access bar: the ribbon's
         // focused item, drawn hot (l() and a(item)).
-        JNSW ICommandHost.ActiveInputItem
+        LayoutItem ICommandHost.ActiveInputItem
         {
             get { return l(); }
             set { a(value); }
         }
 
-        JNSW ICommandHost.SelectedItem
+        LayoutItem ICommandHost.SelectedItem
         {
             get { return selectedItem; }
             set { selectedItem = value; }
@@ -1518,7 +1518,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSO ICommandHost.ChildMenu
+        PopupMenuWindow ICommandHost.ChildMenu
         {
             get { return childMenu; }
             set { this.a(value); }

@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 
 		private CommandCollection commands;
-		private JNSO childMenu;
+		private PopupMenuWindow childMenu;
   		private string key;
 		private ImageList largeImageList;
 		private ImageList imageList;
@@ -256,7 +256,7 @@ namespace Janus.Windows.Ribbon
         private OfficeColorScheme officeColorScheme = OfficeColorScheme.Default;
 		private Color customOfficeColor = Color.Empty;
 		private VisualStyle visualStyle;
-		internal JNSDF colorScheme;
+		internal RibbonColors colorScheme;
 		private ContextMenu menuItem;
 		private ArrayList extendedComponents;
 		private bool filterInstalled;
@@ -629,7 +629,7 @@ namespace Janus.Windows.Ribbon
 			get { return null; }
 		}
 
-		internal JNSO ChildMenu
+		internal PopupMenuWindow ChildMenu
 		{
 			get { return this.childMenu; }
 			set
@@ -868,7 +868,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (officeColorScheme == OfficeColorScheme.Default)
 				{
-					return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+					return RibbonUtilities.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
 				}
 				return officeColorScheme; 
 			}
@@ -894,8 +894,8 @@ namespace Janus.Windows.Ribbon
 		[Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme
         {
-            get { return JNSDJ.ConvertToOffice2007OfficeColorScheme(OfficeColorScheme); }
-            set { OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value); }
+            get { return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(OfficeColorScheme); }
+            set { OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(value); }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1062,11 +1062,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new RibbonColors(Office2010SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
             else
             {
-                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new RibbonColors(Office2007SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
         }
 
@@ -1430,10 +1430,10 @@ namespace Janus.Windows.Ribbon
 			if (this.commands.Count == 0 && !DesignMode)
 				return;
 
-			JNSO jp = null;
+			PopupMenuWindow jp = null;
 			if (jp == null)
 			{
-				jp = new JNSO(this, this.commands, null, null);
+				jp = new PopupMenuWindow(this, this.commands, null, null);
 			}
 
 			// Set some member variables on the popup object.
@@ -1510,11 +1510,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				JNSO menu = this.childMenu;
+				PopupMenuWindow menu = this.childMenu;
 				if (menu != null)
 				{
-					while (menu.parentMenu is JNSO)
-						menu = (JNSO)menu.parentMenu;
+					while (menu.parentMenu is PopupMenuWindow)
+						menu = (PopupMenuWindow)menu.parentMenu;
 				}
 				return menu;
 			}
@@ -1567,7 +1567,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (this.sourceControl != null)
 				{
-					Form form = JNSDJ.GetTopForm(this.sourceControl);
+					Form form = RibbonUtilities.GetTopForm(this.sourceControl);
 					if (form != null)
 						return form.Font;
 					return this.sourceControl.Font;
@@ -1576,7 +1576,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSDF ICommandHost.ColorScheme
+		RibbonColors ICommandHost.ColorScheme
 		{
 			get { return this.colorScheme; }
 		}
@@ -1586,13 +1586,13 @@ namespace Janus.Windows.Ribbon
 			get { return this.VisualStyle; }
 		}
 
-		JNSW ICommandHost.FocusItem
+		LayoutItem ICommandHost.FocusItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		JNSW ICommandHost.MouseDownItem
+		LayoutItem ICommandHost.MouseDownItem
 		{
 			get { return null; }
 			set { }
@@ -1613,7 +1613,7 @@ namespace Janus.Windows.Ribbon
 			get { return 3; }
 		}
 
-		JNSW ICommandHost.ActiveInputItem
+		LayoutItem ICommandHost.ActiveInputItem
 		{
 			get { return null; }
 			set { }
@@ -1626,11 +1626,11 @@ namespace Janus.Windows.Ribbon
 
 		Point ICommandHost.PointToScreen(Point clientPoint)
 		{
-			JNSO menu = this.childMenu;
+			PopupMenuWindow menu = this.childMenu;
 			if (menu != null)
 			{
-				while (menu.parentMenu is JNSO)
-					menu = (JNSO)menu.parentMenu;
+				while (menu.parentMenu is PopupMenuWindow)
+					menu = (PopupMenuWindow)menu.parentMenu;
 				return menu.PointToScreen(clientPoint);
 			}
 			return clientPoint;
@@ -1651,7 +1651,7 @@ namespace Janus.Windows.Ribbon
 			get { return DesignMode; }
 		}
 
-		JNSO ICommandHost.ChildMenu
+		PopupMenuWindow ICommandHost.ChildMenu
 		{
 			get { return this.childMenu; }
 			set { this.ChildMenu = value; }
@@ -1667,12 +1667,12 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				if (this.sourceControl != null)
-					return JNSDJ.GetTopForm(this.sourceControl);
+					return RibbonUtilities.GetTopForm(this.sourceControl);
 				return null;
 			}
 		}
 
-		JNSW ICommandHost.SelectedItem
+		LayoutItem ICommandHost.SelectedItem
 		{
 			get { return null; }
 			set { }

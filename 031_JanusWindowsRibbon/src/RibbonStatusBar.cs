@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon
             get { return Font; }
         }
 
-        JNSDF ICommandHost.ColorScheme
+        RibbonColors ICommandHost.ColorScheme
         {
             get { return colorScheme; }
         }
@@ -232,13 +232,13 @@ namespace Janus.Windows.Ribbon
             get { return VisualStyle; }
         }
 
-        JNSW ICommandHost.FocusItem
+        LayoutItem ICommandHost.FocusItem
         {
             get { return FocusedItem;}
             set { FocusedItem = value; }
         }
 
-        JNSW ICommandHost.MouseDownItem
+        LayoutItem ICommandHost.MouseDownItem
         {
             get { return PushCommand; }
             set { PushCommand = value; }
@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
             get { return 1; }
         }
 
-        JNSW ICommandHost.ActiveInputItem
+        LayoutItem ICommandHost.ActiveInputItem
         {
             get { return null; }
             set
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSO ICommandHost.ChildMenu
+        PopupMenuWindow ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
@@ -306,10 +306,10 @@ namespace Janus.Windows.Ribbon
 
         Form ICommandHost.ParentForm
         {
-            get { return JNSDJ.GetTopForm(this); }
+            get { return RibbonUtilities.GetTopForm(this); }
         }
 
-        JNSW ICommandHost.SelectedItem
+        LayoutItem ICommandHost.SelectedItem
         {
             get { return null; }
             set
@@ -348,7 +348,7 @@ namespace Janus.Windows.Ribbon
 
         Rectangle IRibbonContainer.GetCommandBounds(CommandBase command)
         {
-            JNSW element = GetRenderObject(command);
+            LayoutItem element = GetRenderObject(command);
             if (element != null)
                 return element.ml;
             return Rectangle.Empty;
@@ -364,7 +364,7 @@ namespace Janus.Windows.Ribbon
             return GetCommandAt(pt);
         }
 
-        JNSDF IRibbonContainer.ColorScheme
+        RibbonColors IRibbonContainer.ColorScheme
         {
             get { return colorScheme; }
         }
@@ -439,13 +439,13 @@ namespace Janus.Windows.Ribbon
         private CommandCollection leftPanelCommands;
         private CommandCollection rightPanelCommands;
         private bool needLayout = false;
-        private JNSO popupMenu;
+        private PopupMenuWindow popupMenu;
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
-        private JNSW hotCommand;
-        private JNSW pushCommand;
-        internal JNSDF colorScheme;
+        private LayoutItem hotCommand;
+        private LayoutItem pushCommand;
+        internal RibbonColors colorScheme;
         private bool showToolTips;
         private OfficeColorScheme officeColorScheme;
         private Color officeCustomColor;
@@ -532,9 +532,9 @@ namespace Janus.Windows.Ribbon
         private void InitColorScheme()
         {
             if (this.VisualStyle == VisualStyle.Office2010)
-                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             else
-                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new RibbonColors(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
@@ -602,13 +602,13 @@ namespace Janus.Windows.Ribbon
                 return HitTest.StatusBarResizePanel;
             if (this.leftBarManager != null)
             {
-                JNSW element = this.leftBarManager.GetLayoutItemFromPoint(x, y);
+                LayoutItem element = this.leftBarManager.GetLayoutItemFromPoint(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
             if (this.rightBarManager != null)
             {
-                JNSW element = this.rightBarManager.GetLayoutItemFromPoint(x, y);
+                LayoutItem element = this.rightBarManager.GetLayoutItemFromPoint(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
 
         internal Rectangle GetCommandBounds(CommandBase command)
         {
-            JNSW element = GetRenderObject(command);
+            LayoutItem element = GetRenderObject(command);
             if (element != null)
             {
                 Rectangle rectangle = element.ml;
@@ -667,21 +667,21 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
-        internal JNSW GetRenderObject(CommandBase command)
+        internal LayoutItem GetRenderObject(CommandBase command)
         {
             if (!IsHandleCreated)
                 return null;
             if (this.needLayout)
             {
                 Graphics g = CreateGraphics();
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
                 drawKit = null;
                 g.Dispose();
                 g = null;
             }
-            JNSW renderObject = this.leftBarManager.GetLayoutItemFromCommand(command);
+            LayoutItem renderObject = this.leftBarManager.GetLayoutItemFromCommand(command);
             if (renderObject != null)
                 return renderObject;
             renderObject = this.rightBarManager.GetLayoutItemFromCommand(command);
@@ -721,14 +721,14 @@ namespace Janus.Windows.Ribbon
         private void AddMaxItemSpringWidth(int width)
         {
             bool foundSpring = false;
-            foreach (JNSW element in this.leftBarManager.layoutItems_)
+            foreach (LayoutItem element in this.leftBarManager.layoutItems_)
             {
                 if (element is JNSBG &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
             
-            foreach (JNSW element in this.rightBarManager.layoutItems_)
+            foreach (LayoutItem element in this.rightBarManager.layoutItems_)
             {
                 if (element is JNSBG &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -741,7 +741,7 @@ namespace Janus.Windows.Ribbon
             { 
                 while (width > 0)
                 {
-                    foreach (JNSW element in this.leftBarManager.layoutItems_)
+                    foreach (LayoutItem element in this.leftBarManager.layoutItems_)
                     {
                         if (element is JNSBG && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -753,7 +753,7 @@ namespace Janus.Windows.Ribbon
                                 break;
                         }
                     }
-                    foreach (JNSW element in this.rightBarManager.layoutItems_)
+                    foreach (LayoutItem element in this.rightBarManager.layoutItems_)
                     {
                         if (element is JNSBG && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -769,7 +769,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void PerformLayout(Graphics g, JNSDL kit, bool raisePerformLayout)
+        internal void PerformLayout(Graphics g, RibbonTextRenderer kit, bool raisePerformLayout)
         {
             this.needLayout = false;
             int leftWidth = this.leftBarManager.CalculateLayoutWidth(g, kit, Font);
@@ -941,7 +941,7 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
-        internal void UpdateToolTip(JNSW renderObject)
+        internal void UpdateToolTip(LayoutItem renderObject)
         {
             if (!ShowToolTips)
                 return;
@@ -967,7 +967,7 @@ namespace Janus.Windows.Ribbon
 
                 SuperTipSettings tipSettings = command.SuperTipSettings.Clone();
                 tipSettings.HeaderText += hintText;
-                this.toolTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme);
+                this.toolTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(this.OfficeColorScheme);
                 this.toolTip.OfficeCustomColor = OfficeCustomColor;
                 this.toolTip.InitialDelay = 900;
                 if (toolTipDelay <= 0)
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal JNSO Popup
+        internal PopupMenuWindow Popup
         {
             get { return PopupMenu; }
             set { PopupMenu = value; }
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.Ribbon
             get { return this.rightPanelCommands; }
         }
 
-        internal JNSO PopupMenu
+        internal PopupMenuWindow PopupMenu
         {
             get { return this.popupMenu; }
             set
@@ -1108,7 +1108,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW FocusedItem
+        internal LayoutItem FocusedItem
         {
             get { return this.hotCommand; }
             set
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW PushCommand
+        internal LayoutItem PushCommand
         {
             get { return this.pushCommand; }
             set
@@ -1231,8 +1231,8 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme 
         {
-            get { return JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme); }
-            set { this.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value); }
+            get { return RibbonUtilities.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme); }
+            set { this.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(value); }
         }
         [EditorBrowsable(EditorBrowsableState.Never), Obsolete()]
         public bool ShouldSerializeOffice2007ColorScheme()
@@ -1614,7 +1614,7 @@ namespace Janus.Windows.Ribbon
 
         private void Paint(Graphics g, Rectangle clientRectangle)
         {
-            JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+            RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
             if (this.needLayout)
                 PerformLayout(g, drawKit, true);
 
@@ -1633,9 +1633,9 @@ namespace Janus.Windows.Ribbon
         // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
         // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
         // status bar has it repaint the frame when the colours change.
-        private JNSAH frameHandler;
+        private NonClientAreaHandler frameHandler;
 
-        internal void a(JNSAH handler)
+        internal void a(NonClientAreaHandler handler)
         {
             this.frameHandler = handler;
         }
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
             }
@@ -1697,7 +1697,7 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
             }
@@ -1718,7 +1718,7 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
+                RibbonTextRenderer drawKit = new RibbonTextRenderer(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
                 drawKit.ResetFormat();
             }

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
                 captionFont = null;
             }
         }
-        private JNSV CloseButton
+        private ButtonArea CloseButton
         {
             get
             {
@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV MinimizeButton
+        private ButtonArea MinimizeButton
         {
             get
             {
@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV HelpButton
+        private ButtonArea HelpButton
         {
             get
             {
@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV MaximizeButton
+        private ButtonArea MaximizeButton
         {
             get
             {
@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSDF ColorScheme
+        public RibbonColors ColorScheme
         {
             get
             {
@@ -220,15 +220,15 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        private JNSV hotButton;
+        private ButtonArea hotButton;
 
-        private JNSV pushedButton;
+        private ButtonArea pushedButton;
 
-        private JNSV pressedCaptionButton;
+        private ButtonArea pressedCaptionButton;
 
-        private JNSV hotCaptionButton;
+        private ButtonArea hotCaptionButton;
 
-        public JNSV HotButton
+        public ButtonArea HotButton
         {
             get
             {
@@ -251,7 +251,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        public JNSV PushedButton
+        public ButtonArea PushedButton
         {
             get
             {
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal JNSV PressedCaptionButton
+        internal ButtonArea PressedCaptionButton
         {
             get
             {
@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal JNSV HotCaptionButton
+        internal ButtonArea HotCaptionButton
         {
             get
             {
@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal IList<JNSCP> contextualTabs;
+        internal IList<ContextualTabGroupItem> contextualTabs;
 
         private bool contextualTabsDirty;
 
@@ -329,12 +329,12 @@ namespace Janus.Windows.Ribbon
 
         public void CreateContextualTabs()
         {
-            this.contextualTabs = new List<JNSCP>();
+            this.contextualTabs = new List<ContextualTabGroupItem>();
             if (this.ribbon.Visible && !this.ribbon.aB())
             {
                 foreach (RibbonContextualTab current in this.ribbon.bec)
                 {
-                    this.contextualTabs.Add(new JNSCP(current, this.ribbon));
+                    this.contextualTabs.Add(new ContextualTabGroupItem(current, this.ribbon));
                 }
             }
             this.contextualTabsDirty = false;
@@ -377,9 +377,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar != null)
                 {
-                    ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
+                    ((QuickAccessToolbar)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
                 }
-                this.HotButton = (JNSV)this.controlBoxButton;
+                this.HotButton = (ButtonArea)this.controlBoxButton;
                 return true;
             }
             if (this.iconBounds.Contains(point))
@@ -393,14 +393,14 @@ namespace Janus.Windows.Ribbon
         {
             this.showingSystemMenu = true;
             this.menuPoint = point;
-            JNSDP.a(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
+            Win32NativeMethods.a(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
             this.showingSystemMenu = false;
             this.menuPoint = Point.Empty;
 
         }
-        private JNSW controlBoxButton;
+        private LayoutItem controlBoxButton;
 
-        private JNSDB quickAccessToolbar;
+        private TitleBarQuickAccessToolbar quickAccessToolbar;
 
         internal Rectangle iconBounds;
         public bool HandleRightButtonDown(Point point)
@@ -417,7 +417,7 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Right);
+            return this.quickAccessToolbar != null && ((QuickAccessToolbar)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Right);
         }
         public bool HandleDoubleClick(Point point)
         {
@@ -445,21 +445,21 @@ namespace Janus.Windows.Ribbon
             }
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                this.PushedButton = (JNSV)this.controlBoxButton;
+                this.PushedButton = (ButtonArea)this.controlBoxButton;
                 this.ribbon.ax();
                 return true;
             }
-            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
+            if (this.quickAccessToolbar != null && ((QuickAccessToolbar)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
             {
                 return true;
             }
             if (this.contextualTabs != null)
             {
-                using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        JNSCP current = enumerator.Current;
+                        ContextualTabGroupItem current = enumerator.Current;
                         if (current.ml.Contains(point))
                         {
                             return true;
@@ -490,11 +490,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.contextualTabs != null)
                 {
-                    using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                    using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
-                            JNSCP current = enumerator.Current;
+                            ContextualTabGroupItem current = enumerator.Current;
                             if (current.ml.Contains(point))
                             {
                                 foreach (RibbonTab tab in current.ContextualTab.Tabs)
@@ -546,10 +546,10 @@ namespace Janus.Windows.Ribbon
             }
             if (this.quickAccessToolbar != null)
             {
-                ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
+                ((QuickAccessToolbar)this.quickAccessToolbar).SetItemUnderMouse((LayoutItem)null);
             }
         }
-        public void ComputeLayout(Graphics g, JNSDL textRenderer)
+        public void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer)
         {
             if (this.contextualTabsDirty)
             {
@@ -559,7 +559,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.bgo == null)
                 {
-                    this.ribbon.bgo = new JNSAO(this.ribbon);
+                    this.ribbon.bgo = new ControlBoxButtonItem(this.ribbon);
                 }
             }
             else
@@ -582,10 +582,10 @@ namespace Janus.Windows.Ribbon
                     topOffset += 4;
                 }
                 int iconLeft = 4;
-                Size systemSize = JNSDJ.SystemFrameBorderSize;
+                Size systemSize = RibbonUtilities.SystemFrameBorderSize;
                 if (!systemSize.IsEmpty)
                 {
-                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, JNSDJ.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, RibbonUtilities.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 else
                 {
@@ -602,7 +602,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.frameSize = JNSDJ.SystemFrameBorderSize;
+                this.frameSize = RibbonUtilities.SystemFrameBorderSize;
             }
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
@@ -685,7 +685,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar == null)
                 {
-                    this.quickAccessToolbar = new JNSDB(this.ribbon, this);
+                    this.quickAccessToolbar = new TitleBarQuickAccessToolbar(this.ribbon, this);
                     this.ribbon.bem = this.quickAccessToolbar;
                 }
                 if (this.frameSize.Height > 0)
@@ -701,7 +701,7 @@ namespace Janus.Windows.Ribbon
                     int remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                     while (remaining < 30)
                     {
-                        // JNSBI.AnyPopupOpen answers whether an item (or the customize button) is
+                        // QuickAccessToolbar.AnyPopupOpen answers whether an item (or the customize button) is
                         // still shown, that is, whether Shrink has anything left to hide.
                         if (!this.quickAccessToolbar.AnyPopupOpen())
                         {
@@ -735,11 +735,11 @@ namespace Janus.Windows.Ribbon
             Rectangle captionArea = new Rectangle(left, this.layoutBounds.Y + topOffset, availableWidth, this.layoutBounds.Height);
             int tabsLeft = -1;
             int tabsRight = -1;
-            using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+            using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    JNSCP current = enumerator.Current;
+                    ContextualTabGroupItem current = enumerator.Current;
                     Rectangle tabBounds = this.ribbon.a(g, current.ContextualTab);
                     if (tabBounds.IsEmpty)
                     {
@@ -1026,20 +1026,20 @@ namespace Janus.Windows.Ribbon
                 {
                     compatibleText = false;
                 }
-                JNSDL textRenderer = new JNSDL(compatibleText);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(compatibleText);
                 textRenderer.NoPadding = true;
                 this.PaintContextualTabs(g, textRenderer);
             }
         }
-        private void PaintContextualTabs(Graphics g, JNSDL textRenderer)
+        private void PaintContextualTabs(Graphics g, RibbonTextRenderer textRenderer)
         {
             if (this.contextualTabs != null)
             {
-                using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                using (IEnumerator<ContextualTabGroupItem> enumerator = this.contextualTabs.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
-                        JNSCP current = enumerator.Current;
+                        ContextualTabGroupItem current = enumerator.Current;
                         if (current.mn)
                         {
                             current.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, Color.White, Rectangle.Empty);
@@ -1085,7 +1085,7 @@ namespace Janus.Windows.Ribbon
                 {
                     compatibleText = false;
                 }
-                JNSDL textRenderer = new JNSDL(compatibleText);
+                RibbonTextRenderer textRenderer = new RibbonTextRenderer(compatibleText);
                 textRenderer.NoPadding = true;
                 if (this.layoutDirty)
                 {
@@ -1121,7 +1121,7 @@ namespace Janus.Windows.Ribbon
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
+                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
                             }
                         }
                     }
@@ -1141,7 +1141,7 @@ namespace Janus.Windows.Ribbon
                                 Rectangle textBounds = this.documentNameBounds;
                                 textBounds.Width += this.applicationNameBounds.Width;
                                 string text = this.DocumentText + this.ApplicationText;
-                                JNSDJ.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                                RibbonUtilities.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
                             }
                             else
                             {
@@ -1149,12 +1149,12 @@ namespace Janus.Windows.Ribbon
                                 {
                                     Rectangle documentBounds = this.documentNameBounds;
                                     string documentText = this.DocumentText;
-                                    JNSDJ.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
                                 }
                                 if (this.ApplicationText.Length > 0)
                                 {
                                     Rectangle applicationBounds = this.applicationNameBounds;
-                                    JNSDJ.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
                                 }
                             }
                         }
@@ -1221,7 +1221,7 @@ namespace Janus.Windows.Ribbon
             }
             this.ribbon.Invalidate(this.Bounds);
         }
-        internal void RepaintCaptionButton(JNSV button)
+        internal void RepaintCaptionButton(ButtonArea button)
         {
             if (this.ribbon != null)
             {
@@ -1232,7 +1232,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal void PaintCaptionButtons(Graphics g, JNSV button)
+        internal void PaintCaptionButtons(Graphics g, ButtonArea button)
         {
             if (button == null || button == this.CloseButton)
             {
@@ -1272,16 +1272,16 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = HelpButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-                JNSBY.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
                 return;
             }
-            JNSBY.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-            JNSBY.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+            DrawingHelper.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
         }
         private void PaintMaximizeButton(Graphics g)
         {
@@ -1292,26 +1292,26 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MaximizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
                 if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
-                    JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
                 }
-                JNSBY.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
                 return;
             }
-            JNSBY.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+            DrawingHelper.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
             if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
-                JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;
             }
-            JNSBY.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
         }
         private void PaintMinimizeButton(Graphics g)
         {
@@ -1322,16 +1322,16 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MinimizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-                JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
                 return;
             }
-            JNSBY.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-            JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+            DrawingHelper.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
         }
         private void PaintCloseButton(Graphics g)
         {
@@ -1342,15 +1342,15 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = this.CloseButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
+                buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                JNSBY.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
-                JNSBY.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
+                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
                 return;
             }
-            JNSBY.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
         }
     }
 }

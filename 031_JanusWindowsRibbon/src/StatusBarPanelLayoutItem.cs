@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 
         private bool mustInitializeLayoutItems_;
 
-        internal IList<JNSW> layoutItems_;
+        internal IList<LayoutItem> layoutItems_;
 
         private RibbonStatusBar statusBar_ = null;
 
@@ -82,23 +82,23 @@ namespace Janus.Windows.Ribbon
             mustInitializeLayoutItems_ = true;
         }
 
-        internal JNSW CreateLayoutItem(CommandBase command)
+        internal LayoutItem CreateLayoutItem(CommandBase command)
         {
             switch (command.CommandType)
             {
                 case CommandType.Separator:
                     return new SeparatorLayoutItem(command, statusBar_, null);
                 case CommandType.ButtonGroup:
-                    return new JNSDG(command, statusBar_, null);
+                    return new ButtonGroupItem(command, statusBar_, null);
                 case CommandType.ContainerControl:
-                    return new BRARORA((ContainerControlCommand)command, statusBar_, null);
+                    return new ContainerControlItem((ContainerControlCommand)command, statusBar_, null);
                 case CommandType.DropDownButton:
-                    return new JNSBZ((DropDownCommand)command, statusBar_, null);
+                    return new DropDownButtonItem((DropDownCommand)command, statusBar_, null);
                 case CommandType.LargeButton:
                 case CommandType.SmallButton:
-                    return new JNSX((ButtonCommand)command, statusBar_, null);
+                    return new ButtonItem((ButtonCommand)command, statusBar_, null);
                 case CommandType.Label:
-                    return new JNSAZ(command as LabelCommand, statusBar_, null);
+                    return new LabelItem(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:
                     return new JNSBG(command as StatusBarPanel, statusBar_, null);
                 default:
@@ -112,13 +112,13 @@ namespace Janus.Windows.Ribbon
             {
                 statusBar_.Controls.Clear();
             }
-            layoutItems_ = new List<JNSW>();
+            layoutItems_ = new List<LayoutItem>();
 
             foreach (CommandBase command in commands_)
             {
                 if (command.Visible)
                 {
-                    JNSW layoutItem = CreateLayoutItem(command);
+                    LayoutItem layoutItem = CreateLayoutItem(command);
                     if (layoutItem != null)
                     {
                         layoutItems_.Add(layoutItem);
@@ -128,14 +128,14 @@ namespace Janus.Windows.Ribbon
 
             if (DesignerMouseIn)
             {
-                JNSW addCommandLayoutItem = new JNSBN(statusBar_, this, false);
+                LayoutItem addCommandLayoutItem = new JNSBN(statusBar_, this, false);
                 layoutItems_.Add(addCommandLayoutItem);
             }
 
             mustInitializeLayoutItems_ = false;
         }
 
-        internal int CalculateLayoutWidth(Graphics g, JNSDL textRenderer, Font font)
+        internal int CalculateLayoutWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
             if (mustInitializeLayoutItems_)
             {
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 layoutItem.CalculateFullItemWidth(g, textRenderer, font);
 
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 count += layoutItem.Width;
 
@@ -210,7 +210,7 @@ namespace Janus.Windows.Ribbon
             return count;
         }
 
-        internal void ComputeLayout(Graphics g, JNSDL textRenderer, Rectangle bounds)
+        internal void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, Rectangle bounds)
         {
             panelBounds_ = bounds;
             int x = bounds.X;
@@ -225,7 +225,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 if (x + layoutItem.Width > bounds.Right || x < 0)
                 {
@@ -265,11 +265,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSW GetLayoutItemFromPoint(int x, int y)
+        internal LayoutItem GetLayoutItemFromPoint(int x, int y)
         {
             if (layoutItems_ != null)
             {
-                foreach (JNSW layoutItem in layoutItems_)
+                foreach (LayoutItem layoutItem in layoutItems_)
                 {
                     if (layoutItem.mn && layoutItem.ml.Contains(x, y))
                     {
@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
 
         internal CommandBase GetCommandFromPoint(int x, int y)
         {
-            JNSW itemPoint = GetLayoutItemFromPoint(x, y);
+            LayoutItem itemPoint = GetLayoutItemFromPoint(x, y);
 
             if (itemPoint != null)
             {
@@ -292,11 +292,11 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal JNSW GetLayoutItemFromCommand(CommandBase command)
+        internal LayoutItem GetLayoutItemFromCommand(CommandBase command)
         {
             if (layoutItems_ != null)
             {
-                foreach (JNSW layoutItem in layoutItems_)
+                foreach (LayoutItem layoutItem in layoutItems_)
                 {
                     if (layoutItem.Command == command)
                     {
@@ -313,7 +313,7 @@ namespace Janus.Windows.Ribbon
             {
                 mouseDown_ = false;
 
-                JNSW layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
+                LayoutItem layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
                 if (layoutItem != null)
                 {
                     layoutItem.OnMouseUp(e);
@@ -327,7 +327,7 @@ namespace Janus.Windows.Ribbon
 
         internal bool OnWmMouseDown(MouseEventArgs e)
         {
-            JNSW layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
+            LayoutItem layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
             if (layoutItem != null)
             {
                 mouseDown_ = true;
@@ -343,7 +343,7 @@ namespace Janus.Windows.Ribbon
 
         internal bool OnMouseMove(MouseEventArgs e)
         {
-            JNSW layoutItemMouseIn = GetLayoutItemFromPoint(e.X, e.Y);
+            LayoutItem layoutItemMouseIn = GetLayoutItemFromPoint(e.X, e.Y);
 
             if (layoutItemMouseIn != null)
             {
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void Draw(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+        internal void Draw(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
                                   Font font, Rectangle clipBounds)
         {
             if (panelBounds_.Width <= 0 || panelBounds_.Height <= 0)
@@ -373,7 +373,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                JNSW layoutItem = layoutItems_[i];
+                LayoutItem layoutItem = layoutItems_[i];
 
                 if (layoutItem.mn)
                 {
@@ -404,7 +404,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawSizeGrip(Graphics g, JNSDF colorScheme)
+        private void DrawSizeGrip(Graphics g, RibbonColors colorScheme)
         {
             System.Drawing.Brush darkBrush = null;
             System.Drawing.Brush lightBrush = null;
@@ -462,7 +462,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawPanelSeparator(Graphics g, int x, JNSDF colorScheme)
+        private void DrawPanelSeparator(Graphics g, int x, RibbonColors colorScheme)
         {
             if (panelBounds_.Height < 3)
             {
@@ -510,7 +510,7 @@ namespace Janus.Windows.Ribbon
                 OfficeColorScheme scheme = statusBar_.OfficeColorScheme;
                 if (scheme == OfficeColorScheme.Default)
                 {
-                    scheme = JNSDJ.ConvertOfficeColorScheme(Common.VisualStyleManager.DefaultOfficeColorScheme);
+                    scheme = RibbonUtilities.ConvertOfficeColorScheme(Common.VisualStyleManager.DefaultOfficeColorScheme);
                 }
 
                 switch (scheme)
@@ -549,20 +549,20 @@ namespace Janus.Windows.Ribbon
 
                         if (accentColor.GetBrightness() > 0.85)
                         {
-                            accentColor = JNSDJ.BlendColors(accentColor, Color.Black, (float)0.75);
+                            accentColor = RibbonUtilities.BlendColors(accentColor, Color.Black, (float)0.75);
                         }
 
                         if (accentColor.GetBrightness() > 0.35f)
                         {
-                            dark1 = JNSDJ.BlendColors(accentColor, Color.White, 0.45f);
-                            dark2 = JNSDJ.BlendColors(accentColor, Color.White, 0.95f);
+                            dark1 = RibbonUtilities.BlendColors(accentColor, Color.White, 0.45f);
+                            dark2 = RibbonUtilities.BlendColors(accentColor, Color.White, 0.95f);
 
                             light1 = Color.FromArgb(50, Color.White);
                             light2 = Color.FromArgb(115, Color.White);
                         }
                         else
                         {
-                            dark1 = JNSDJ.BlendColors(accentColor, Color.White, 0.7f);
+                            dark1 = RibbonUtilities.BlendColors(accentColor, Color.White, 0.7f);
                             dark2 = accentColor;
 
                             light1 = Color.FromArgb(13, Color.White);
@@ -603,7 +603,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawBackground(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        internal void DrawBackground(Graphics g, RibbonColors colorScheme, Rectangle bounds)
         {
             try
             {
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawBackgroundGradient(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        internal void DrawBackgroundGradient(Graphics g, RibbonColors colorScheme, Rectangle bounds)
         {
             if (VisualStyle == VisualStyle.Office2007)
             {

@@ -1,0 +1,150 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI;
+using Janus.Windows.UI.Dock;
+namespace Janus.Windows.Ribbon
+{
+	internal class ControlBoxButtonItem : LayoutItem, IDropDownCommand
+	{
+		private bool showPressed;
+		// The hot glow's alpha (255: fully hot; below, DrawingHelper paints the glow faded over the normal
+		// face) and whether the glow shows without the mouse over the button. Nothing animates
+		// them: the button paints fully hot or not at all.
+		internal byte na;
+		internal bool my;
+		public ControlBoxButtonItem(Ribbon ribbon) : base((Control)ribbon)
+		{
+			Ribbon = ribbon;
+			na = byte.MaxValue;
+		}
+		public bool a()
+		{
+			return showPressed;
+		}
+		public void a(bool g)
+		{
+			if (showPressed != g)
+			{
+				showPressed = g;
+				Invalidate();
+			}
+		}
+		public override bool Hot
+		{
+			get
+			{
+				return base.Hot;
+			}
+			set
+			{
+				if (base.Hot != value)
+				{
+					if (!value)
+					{
+						this.b();
+					}
+					base.Hot = value;
+					if (value)
+					{
+						bpr();
+					}
+					else
+					{
+						b();
+					}
+				}
+			}
+		}
+		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
+			{
+				if (Ribbon.GetHookForm() != null)
+				{
+					RibbonUtilities.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+				}
+				return;
+			}
+			bool flag = base.Hot || my || base.Active;
+			if (base.Pushed || this.a())
+			{
+				DrawingHelper.b(g, ml, colorScheme);
+			}
+			else if (flag)
+			{
+				if (na != byte.MaxValue)
+				{
+					DrawingHelper.a(g, ml, colorScheme);
+				}
+				DrawingHelper.a(g, ml, Ribbon.bgo.na, colorScheme);
+			}
+			else
+			{
+				DrawingHelper.a(g, ml, colorScheme);
+			}
+			if (Ribbon.GetHookForm() != null)
+			{
+				Rectangle b = ml;
+				b.Inflate(-6, -6);
+				b.X++;
+				b.Y++;
+				RibbonUtilities.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+			}
+		}
+		public override void Invalidate()
+		{
+			if (Ribbon != null)
+			{
+				Ribbon.Invalidate(Ribbon.bga);
+				Ribbon.Update();
+				if (Ribbon.bfz != null)
+				{
+					Ribbon.bfz.Invalidate(true);
+				}
+			}
+		}
+		internal void bpr()
+		{
+			if (Ribbon.ShowToolTips && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
+			{
+				Ribbon.bff.InitialDelay = 900;
+				if (Ribbon.SuperTipDelay <= 0)
+				{
+					Ribbon.bff.ShowAlways = true;
+				}
+				else
+				{
+					Ribbon.bff.ShowAlways = false;
+					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
+				}
+				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
+				Ribbon.bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
+				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
+			}
+		}
+		internal void b()
+		{
+			if (Ribbon != null && !Ribbon.Disposing && !Ribbon.IsDisposed && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
+			{
+				Ribbon.bff.HideActiveToolTip();
+			}
+		}
+		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
+		{
+			if (keyTip.Length == 1)
+			{
+				keyTip = global::a.bpk("ᓀ");
+			}
+			int val = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
+			Rectangle bga = Ribbon.bga;
+			int x = bga.X + (bga.Width - val) / 2;
+			int y = bga.Y + bga.Height / 2 - 8;
+			return new Point(x, y);
+		}
+		void IDropDownCommand.DropDown(bool selectFirstItem)
+		{
+			Ribbon.ax();
+		}
+	}
+}

@@ -1,0 +1,94 @@
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class QuickAccessButtonItem : ButtonItem
+	{
+		private QuickAccessToolbar qaBarOwner;
+
+		public QuickAccessButtonItem(ButtonCommand command, ICommandHost owner, QuickAccessToolbar qaBarOwner)
+			: base(command, owner, null)
+		{
+			this.qaBarOwner = qaBarOwner;
+		}
+
+		public override bool UseBitmap
+		{
+			get
+			{
+				// A command merged in from another ribbon draws as the ribbon it is merged into.
+				CommandBase command = ((LayoutItem)this).Command;
+				if (command != null && command.i() && command.loadLayoutTo != null)
+				{
+					return command.loadLayoutTo.IsCompositionEnabled;
+				}
+				return (((LayoutItem)this).Owner.Ribbon != null && ((LayoutItem)this).Owner.Ribbon.IsCompositionEnabled);
+			}
+		}
+
+		public override Janus.Windows.Ribbon.CommandSizeStyle SizeStyle
+		{
+			get
+			{
+				return CommandSizeStyle.Small;
+			}
+			set
+			{
+                base.SizeStyle = value;
+			}
+		}
+
+		public override bool ShowText
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+                base.ShowText = value;
+			}
+		}
+
+		public override Size SmallItemSize
+		{
+			get
+			{
+				return new Size(16, 16);
+			}
+		}
+
+		public override void Invalidate()
+		{
+			if (this.qaBarOwner != null)
+			{
+				this.qaBarOwner.Invalidate(true);
+			}
+		}
+
+		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
+		{
+			if (keyTip.Length == 1)
+			{
+				keyTip = (global::a.bpk("ᓀ"));
+			}
+			int keyTipWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
+			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
+			int keyTipY = this.ml.Bottom - 10;
+			if (this.mn)
+			{
+				return this.qaBarOwner.PointToScreen(this, new Point(keyTipX, keyTipY));
+			}
+			return new Point(keyTipX, keyTipY);
+		}
+
+		internal Ribbon GetRibbon()
+		{
+			if (((LayoutItem)this).Owner != null)
+			{
+				return ((LayoutItem)this).Owner.Ribbon;
+			}
+			return null;
+		}
+	}
+}

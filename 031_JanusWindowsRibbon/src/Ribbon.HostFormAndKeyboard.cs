@@ -1,0 +1,2232 @@
+/*
+ * Connects a Ribbon control to its host form and to keyboard and mouse input. InitializeMembers
+ * sets every field to its starting value: it creates the command and tab collections, the
+ * JanusSuperTip held in bff and helper objects such as bek and bel, then calls UpdateHeight() and registers
+ * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
+ * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
+ * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
+ * to ProcessKeyTipChar and key combinations to ProcessShortcut. These methods share state in bfm
+ * (typed key tip text), bfp (the level KeyTipsBack returns from) and bfc (the command whose tip is
+ * shown).
+ */
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Collections;
+using Janus.Windows.Common;
+using System.Collections.Generic;
+using Janus.Windows.Common.Layouts;
+using System.Security;
+using System.Security.Permissions;
+namespace Janus.Windows.Ribbon
+{
+    #region Ribbon
+
+    public partial class Ribbon
+    {
+        #region Fields
+
+        private static readonly object BackstageClosedEvent = new object();
+        private static readonly object BackstageClosingEvent = new object();
+        private static readonly object BackstageOpenedEvent = new object();
+        private static readonly object BackstageOpeningEvent = new object();
+        private static readonly object ChangingSelectedTabEvent = new object();
+        private static readonly object CommandClickEvent = new object();
+        private static readonly object CommandDropDownClosedEvent = new object();
+        private static readonly object CommandDropDownClosingEvent = new object();
+        private static readonly object CommandDropDownOpenedEvent = new object();
+        private static readonly object CommandDropDownOpeningEvent = new object();
+        private static readonly object ControlBoxClosedEvent = new object();
+        private static readonly object ControlBoxClosingEvent = new object();
+        private static readonly object ControlBoxOpenedEvent = new object();
+        private static readonly object ControlBoxOpeningEvent = new object();
+        private static readonly object CurrentLayoutChangedEvent = new object();
+        private static readonly object CurrentLayoutChangingEvent = new object();
+        private static readonly object CustomizeCommandClickEvent = new object();
+        private static readonly object LayoutLoadEvent = new object();
+        private static readonly object MinimizedChangedEvent = new object();
+        private static readonly object QuickAccessCommandAddedEvent = new object();
+        private static readonly object QuickAccessCommandRemovedEvent = new object();
+        private static readonly object SelectedTabChangedEvent = new object();
+
+        internal int _barBaseHeight;
+        internal Rectangle _bodyBounds;
+        internal bool _invalidateRibbon;
+        internal bool _invalidateRibbonTabLayout;
+        internal bool _isPainting;
+        internal int _ribbonTabsTop;
+        internal int _titleBarHeight;
+        internal CommandCollection bdw;
+        internal CommandCollection bdx;
+        internal ControlBoxMenu bdy;
+        internal RibbonTabCollection bdz;
+        internal RibbonContextualTabCollection bea;
+        internal CommandCollection beb;
+        internal List<RibbonContextualTab> bec;
+        internal Size bed;
+        internal RibbonTabStrip bek;
+        internal RibbonTabContent bel;
+        // The handler of the host form's frame (caption buttons, activation) while the ribbon
+        // draws the form's title bar.
+        internal NonClientAreaHandler bex;
+        // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
+        // the second one on that element, so a double click minimizes the ribbon.
+        internal RibbonTabItem bhg;
+        internal bool bhh;
+        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
+        // merged into this one.
+        internal Ribbon fakeParentRibbon;
+        internal Ribbon bfu;
+        internal RibbonTitleBar bfz;
+        internal RibbonTab ber;
+        internal JanusSuperTip bff;
+        internal bool bfn;
+        internal BuiltInTextList bgf;
+        internal bool bgr;
+        internal bool bhb;
+        // Set while the designer's add-command menu is open.
+        internal bool bgz;
+        // Set while a quick access item handles a mouse release.
+        internal bool mouseUpIn;
+        internal bool bhc;
+        internal bool bhn;
+        internal bool bho;
+        internal bool bhq;
+        internal BufferedGraphics bhp;
+        internal int bhr;
+        internal BackstageMenu bhy;
+        internal ButtonCommand bia;
+        internal bool bii;
+        internal bool bjr;
+        internal bool bjv;
+        internal Size bee;
+        internal int bef;
+        internal bool? beg;
+        internal bool ben;
+        internal bool beo;
+        internal bool bep;
+        internal int beq;
+        internal int bfb;
+        internal bool bfd;
+        internal bool bfe;
+        internal bool bfs;
+        internal bool bgd;
+        internal bool bgm;
+        internal int bgq;
+        internal bool bgs;
+        internal bool bgt;
+        internal Size bgu;
+        internal Size bhd;
+        internal Color bhe;
+        internal Color bhf;
+        internal bool bhi;
+        internal string bhj;
+        internal string bhk;
+        internal Font bhl;
+        internal int bhs;
+        internal bool bht;
+        internal ControlBoxDoubleClickAction bhu;
+        internal ControlBoxMode bhz;
+        internal bool bib;
+        internal bool bij;
+        internal int bim;
+
+        private VisualStyle _visualStyle = VisualStyle.Office2007;
+        internal OfficeScrollBarStyle bin = OfficeScrollBarStyle.Dark;
+        internal OfficeColorScheme bgw = OfficeColorScheme.Default;
+        internal Color bgx = Color.Empty;
+        private bool _minimized;
+        private int _captionIndent;
+        private int _tabRowHeight;
+        private object _stateTag;
+
+        internal RibbonLayoutCollection bgi;
+        private RibbonLayout currentLayout;
+        internal bool bif;
+        private string settingsKey = "";
+        private JanusApplicationSettings applicationSettings;
+        private bool initializing;
+        private bool showToolTips = true;
+        private LayoutItem focusItem;
+        private LayoutItem mouseDownItem;
+        private LayoutItem selectedItem;
+        private PopupMenuWindow childMenu;
+        internal RibbonContextMenu bgp;
+        internal Form ch;
+        private System.ComponentModel.IContainer bju;
+        internal ImageList bjw;
+        internal string bfm;
+        internal ICommandContainer bfp;
+        internal CommandBase bfc;
+        internal CommandBase bfo;
+        internal int bfr;
+        internal bool bhv;
+        internal IList<KeyTipItem> bfi;
+        internal Form bgc;
+        internal ControlBoxButtonItem bgo;
+        internal QuickAccessToolbar bem;
+        internal Rectangle bga;
+        private CommandBase customizedCommand;
+        internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
+        private ImageList _imageList;
+        private ImageList _largeImageList;
+        private bool? _useCompatibleTextRendering;
+        private string _applicationName = "";
+        private string _documentName = "";
+        // True when the desktop composes windows (DWM, glass frames): bgr, queried when the ribbon
+        // is built and again when the system colours (and so the theme or frame) change.
+        internal bool IsCompositionEnabled
+        {
+            get { return bgr; }
+            set { bgr = value; }
+        }
+
+        // True while a designer hosts the ribbon.
+        internal bool IsInDesignMode
+        {
+            get { return DesignMode; }
+        }
+
+        // The drop-down or application menu window open on the ribbon, if any.
+        internal PopupMenuWindow ChildMenu
+        {
+            get { return childMenu; }
+        }
+
+        private RibbonColors colorSchemeCache;
+        private VisualStyle colorSchemeStyle;
+        private OfficeColorScheme colorSchemeScheme;
+        private Color colorSchemeCustomColor;
+
+        // The colour scheme the ribbon paints with, built again when the style, the scheme or the
+        // custom colour has changed since the last one.
+        internal RibbonColors bes
+        {
+            get
+            {
+                OfficeColorScheme scheme = EffectiveOfficeColorScheme;
+                Color customColor = EffectiveOfficeCustomColor;
+                if (colorSchemeCache == null || colorSchemeStyle != _visualStyle || colorSchemeScheme != scheme || colorSchemeCustomColor != customColor)
+                {
+                    Color[] colors = _visualStyle == VisualStyle.Office2010
+                        ? Office2010SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(scheme), customColor)
+                        : Office2007SchemeInformation.GetSchemeColors(RibbonUtilities.ConvertOfficeColorScheme(scheme), customColor);
+                    colorSchemeCache = new RibbonColors(colors, _visualStyle);
+                    colorSchemeStyle = _visualStyle;
+                    colorSchemeScheme = scheme;
+                    colorSchemeCustomColor = customColor;
+                }
+                return colorSchemeCache;
+            }
+        }
+
+        // The scheme's dark and light ribbon text colours: items draw their text in the dark one,
+        // an unselected backstage entry on the coloured bar in the light one.
+        internal Color ForeColorDark
+        {
+            get { return bes.ForeColor; }
+        }
+
+        internal Color ForeColorLight
+        {
+            get { return bes.HighlightTextColor; }
+        }
+
+        #endregion
+
+        #region 4.0 Members
+
+        /// <summary>
+        /// Returns the one JanusSuperTip that InitializeMembers creates. Content visibility makes
+        /// the designer serialize the settings inside it rather than assign a new instance.
+        /// ShowSuperTip reconfigures this same object before each Show.
+        /// </summary>
+        [Description("Represents the JanusSuperTip component to show the supertip settings of the commands")]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public Janus.Windows.Common.JanusSuperTip SuperTipComponent { get { return bff; } }
+        #endregion
+
+        #region Initialization
+
+        /// <summary>
+        /// Initializes a new instance of the Ribbon control. The ribbon paints every pixel itself
+        /// through its own buffer.
+        /// </summary>
+        public Ribbon()
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
+            InitializeComponent();
+            InitializeMembers();
+        }
+
+        /// <summary>
+        /// Every other method here relies on the fields set in this method. ShowSuperTip reads bff
+        /// and bhr, the MoveFocus* methods read bek, bel and bfm, and ProcessShortcut walks the
+        /// collections built here. bia is handed to this ribbon before the tab collections exist,
+        /// and its image, visibility and hs flag are set only after aI() has run.
+        /// </summary>
+        private void InitializeMembers()
+        {
+            // The Win32NativeMethods.a query runs only when the OS major version is 6 or higher. On older
+            // systems bgr is forced to false. In design mode bgr is false whatever the query
+            // reports.
+            if (Environment.OSVersion.Version.Major >= 6)
+            {
+                bool enabled = false;
+                Win32NativeMethods.a(ref enabled);
+                bgr = enabled && !DesignMode;
+            }
+            else
+            {
+                bgr = false;
+            }
+            bib = true;
+            bff = new JanusSuperTip();
+            // Only the delay before a tip appears is fixed here; how long it stays is set per tip
+            // in ShowSuperTip from bhr.
+            bff.InitialDelay = 900;
+            bff.Font = Font;
+            bff.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
+            bhk = global::a.bpk("");
+            bhj = global::a.bpk("");
+            bhd = Size.Empty;
+            bhc = true;
+            bgf = new BuiltInTextList(this);
+            // ShowSuperTip passes bhr to bff as AutoPopDelay. A value of zero or less makes it
+            // switch to ShowAlways instead.
+            bhr = 9000;
+            bdw = new CommandCollection(this, true);
+            bdx = new CommandCollection(this, true);
+            quickAccessCustomizeList = new CommandCollection(this, true);
+            bdy = new ControlBoxMenu(this);
+            bhy = new BackstageMenu(this);
+            // bdw and bdx are built with this ribbon and true. beb is built with bhy as its owner
+            // argument and false as the flag.
+            beb = new CommandCollection(bhy, false);
+            bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
+            bia.SetParentCommand((ICommandContainer)this);
+            bdz = new RibbonTabCollection(this);
+            bea = new RibbonContextualTabCollection(this);
+            bgi = new RibbonLayoutCollection(this);
+            bgw = OfficeColorScheme.Default;
+            bgx = Color.Empty;
+            aI();
+            bia.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.g());
+            bia.Visible = false;
+            bia.AllowAddToQuickAccessBar = false;
+            bef = 3;
+            bed = new Size(16, 16);
+            bee = new Size(32, 32);
+            bgu = new Size(4, 4);
+            ben = true;
+            beo = true;
+            bek = new RibbonTabStrip(this);
+            bel = new RibbonTabContent(this, this);
+            bfz = new RibbonTitleBar(this);
+            bec = new List<RibbonContextualTab>();
+            bhi = true;
+            bgq = 0;
+            beq = 34;
+            bhs = -1;
+            bfs = true;
+            bfb = 210;
+            bep = true;
+            bgd = true;
+            bgs = true;
+            bgt = true;
+            bht = true;
+            bhu = ControlBoxDoubleClickAction.CloseForm;
+            // UpdateHeight() and the VisualStyleManager registration come last, after every field has its
+            // starting value.
+            UpdateHeight();
+            VisualStyleManager.AddListener(this);
+        }
+        #endregion
+
+        /// <summary>
+        /// Gets or sets how the ribbon shows its application menu.
+        /// </summary>
+        [DefaultValue(ControlBoxMode.Default)]
+        public ControlBoxMode ControlBoxMode
+        {
+            get { return bhz; }
+            set
+            {
+                if (bhz != value)
+                {
+                    bhz = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        // The mode in effect: none while ShowControlBoxButton is off; Default is the round button in
+        // the Office 2007 style and the tab in the Office 2010 style.
+        internal ControlBoxMode o()
+        {
+            if (!showControlBoxButton)
+                return ControlBoxMode.None;
+            if (bhz != ControlBoxMode.Default)
+                return bhz;
+            return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
+        }
+
+        private bool showControlBoxButton = true;
+
+        /// <summary>
+        /// Specifies whether the ribbon shows its application button (or tab); false shows none,
+        /// whatever ControlBoxMode says.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the ribbon shows its application button.")]
+        public bool ShowControlBoxButton
+        {
+            get { return showControlBoxButton; }
+            set
+            {
+                if (showControlBoxButton != value)
+                {
+                    showControlBoxButton = value;
+                    bek.InvalidateLayout();
+                    bfz.InvalidateLayout();
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the form size at or below which the ribbon hides itself; a zero width or
+        /// height leaves that side unchecked.
+        /// </summary>
+        public Size MinimumFormSize
+        {
+            get { return bhd; }
+            set { bhd = value; }
+        }
+
+        /// <summary>
+        /// Gets the backstage menu the ribbon opens as its application menu.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public BackstageMenu BackstageMenu
+        {
+            get { return bhy; }
+        }
+
+        #region Parent form events
+
+        /// <summary>
+        /// The form the ribbon was last attached to by SetParentForm.
+        /// </summary>
+        internal Form ParentForm
+        {
+            get { return ch; }
+        }
+
+        /// <summary>
+        /// At run time the ribbon follows the form it sits on: the form's handlers move to it and
+        /// the heights, which depend on the form's frame, are computed again.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (!DesignMode)
+            {
+                SetParentForm(RibbonUtilities.GetTopForm(this));
+                UpdateHeight();
+                InvalidateRibbonLayout();
+            }
+        }
+
+        /// <summary>
+        /// Moves the ParentForm_* handlers from the previous form to the new one. At run time the
+        /// ribbon reads the application's messages while it sits on a form.
+        /// </summary>
+        internal void SetParentForm(Form form)
+        {
+            if (ch == form)
+                return;
+            if (ch != null)
+            {
+                ch.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
+                ch.LostFocus -= new EventHandler(ParentForm_LostFocus);
+                ch.Deactivate -= new EventHandler(ParentForm_Deactivate);
+                ch.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
+                ch.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
+                ch.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
+                ch.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
+                ch.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
+                Application.RemoveMessageFilter(this);
+            }
+            ch = form;
+            if (ch != null)
+            {
+                ch.HandleCreated += new EventHandler(ParentForm_HandleCreated);
+                ch.LostFocus += new EventHandler(ParentForm_LostFocus);
+                ch.Deactivate += new EventHandler(ParentForm_Deactivate);
+                ch.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
+                ch.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
+                ch.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
+                ch.LocationChanged += new EventHandler(ParentForm_LocationChanged);
+                ch.SizeChanged += new EventHandler(ParentForm_SizeChanged);
+                if (!DesignMode)
+                    Application.AddMessageFilter(this);
+            }
+        }
+
+        /// <summary>
+        /// Acts only when bex exists. It passes the form's new handle, read through GetHookForm(), to
+        /// Win32NativeMethods.b.
+        /// </summary>
+        private void ParentForm_HandleCreated(object sender, EventArgs e)
+        {
+            if (bex != null)
+            {
+                Win32NativeMethods.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+            }
+        }
+
+        /// <summary>
+        /// After the host form recreates its handle, key tip mode ends first (a(false)). bex is then either moved to
+        /// the new handle, which ends the method in design mode, or the new handle goes to
+        /// Win32NativeMethods.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
+        /// disposal and when bex is null.
+        /// </summary>
+        private void ParentForm_HandleRecreated(object sender, EventArgs e)
+        {
+            this.a(false);
+            if (bex != null)
+            {
+                if (IsInDesignMode)
+                {
+                    // The old handle is released before the new one is assigned, so bex is never
+                    // left bound to the destroyed window.
+                    bex.ReleaseHandle();
+                    bex.AssignHandle(GetHookForm().Handle);
+                    return;
+                }
+                Win32NativeMethods.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                bex.Dispose();
+            }
+            this.a(!IsInDesignMode, true);
+        }
+
+        private void ParentForm_LostFocus(object sender, EventArgs e)
+        {
+            // a(false) runs only while d() is null. Whatever d() refers to therefore keeps the
+            // ribbon's state while focus moves away from the form.
+            if (ChildMenu == null)
+            {
+                this.a(false);
+            }
+        }
+
+        private void ParentForm_Deactivate(object sender, EventArgs e)
+        {
+            // au() runs on every deactivation, and bex.a(false) runs whenever bex exists. As on
+            // LostFocus, a(false) is skipped while d() is non-null.
+            au();
+            if (bex != null)
+            {
+                bex.SetActive(false);
+            }
+            if (ChildMenu == null)
+            {
+                this.a(false);
+            }
+        }
+
+        // Sets the ribbon this one is merged into.
+        internal void SetOwnerRibbon(Ribbon owner)
+        {
+            fakeParentRibbon = owner;
+        }
+
+        // The colour scheme (bes) is built again from the scheme and custom colour set.
+        internal void aI()
+        {
+            colorSchemeCache = null;
+        }
+
+        // Records the host form's active MDI child in bgc.
+        internal void aE()
+        {
+            Form form = GetHookForm();
+            bgc = form != null ? form.ActiveMdiChild : null;
+        }
+
+        // The ribbon that sits on a form, or null.
+        internal Ribbon b(Form form)
+        {
+            foreach (Control control in form.Controls)
+            {
+                if (control is Ribbon)
+                {
+                    return (Ribbon)control;
+                }
+            }
+            return null;
+        }
+
+        private void ParentForm_MdiChildActivate(object sender, EventArgs e)
+        {
+            // Does nothing unless u() is true.
+            if (!u())
+            {
+                return;
+            }
+            aE();
+            // On an MDI container, the ribbon merges with the one that b(bgc) returns, but only
+            // when both this ribbon and that one allow merging. bjr records that a merge was made.
+            // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
+            // happened before.
+            if (GetHookForm().IsMdiContainer)
+            {
+                if (bgc != null && AllowMerge)
+                {
+                    Ribbon childRibbon = b(bgc);
+                    if (childRibbon != null && childRibbon.AllowMerge)
+                    {
+                        MergeRibbon(childRibbon);
+                        bjr = true;
+                        U();
+                        return;
+                    }
+                }
+                if (AllowMerge && bjr)
+                {
+                    UnmergeRibbon();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The designer's rename event is raised for any renamed component. Each branch therefore
+        /// first checks that the command, tab or contextual tab belongs to this ribbon before
+        /// calling that item's own update method.
+        /// </summary>
+        private void ComponentChangeService_ComponentRename(object sender, System.ComponentModel.Design.ComponentRenameEventArgs e)
+        {
+            if (e.Component is CommandBase)
+            {
+                CommandBase command = (CommandBase)e.Component;
+                if (command.Ribbon == this)
+                {
+                    command.AddSiteName();
+                }
+            }
+            else if (e.Component is RibbonTab)
+            {
+                RibbonTab tab = (RibbonTab)e.Component;
+                if (tab.Ribbon == this)
+                {
+                    tab.ReadName();
+                }
+            }
+            else if (e.Component is RibbonContextualTab)
+            {
+                RibbonContextualTab contextualTab = (RibbonContextualTab)e.Component;
+                if (contextualTab.Ribbon == this)
+                {
+                    contextualTab.SetRibbonNameIfEmpty();
+                }
+            }
+        }
+
+        private void ParentForm_ControlRemoved(object sender, ControlEventArgs e)
+        {
+            // Every MdiClient removed from the form is passed to JNSCC.Detach, with no design-mode or
+            // handle check.
+            if (e.Control is MdiClient)
+            {
+                JNSCC.Detach((MdiClient)e.Control);
+            }
+        }
+
+        private void ParentForm_ControlAdded(object sender, ControlEventArgs e)
+        {
+            // An added MdiClient is passed to JNSCC.Attach only at run time, after the form handle
+            // exists and while u() is true.
+            if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
+            {
+                JNSCC.Attach((MdiClient)e.Control);
+            }
+        }
+
+        private void ParentForm_LocationChanged(object sender, EventArgs e)
+        {
+            // The open backstage lays itself out again over the form on every move and resize of
+            // the form (see ParentForm_SizeChanged).
+            if (backstageControl != null)
+            {
+                backstageControl.UpdatePopupBounds();
+            }
+        }
+
+        private void ParentForm_SizeChanged(object sender, EventArgs e)
+        {
+            UpdateVisibilityForFormSize();
+            if (backstageControl != null)
+            {
+                backstageControl.UpdatePopupBounds();
+            }
+        }
+
+        /// <summary>
+        /// Sets Visible from the form size. With MinimumFormSize 500x0, a form 500 wide hides the
+        /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to bhc. A
+        /// zero width or height turns off the check for that axis. Minimized or hidden forms leave
+        /// Visible untouched. bhb is set true while Visible is changed here.
+        /// </summary>
+        private void UpdateVisibilityForFormSize()
+        {
+            if (DesignMode)
+            {
+                return;
+            }
+            bhb = true;
+            if (GetHookForm() != null && GetHookForm().Visible && GetHookForm().WindowState != FormWindowState.Minimized)
+            {
+                if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHookForm().Width)
+                {
+                    Visible = false;
+                    bhb = false;
+                    return;
+                }
+                if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHookForm().Height)
+                {
+                    Visible = false;
+                    bhb = false;
+                    return;
+                }
+                // Restores bhc rather than true, so the result follows whatever bhc holds.
+                Visible = bhc;
+                // For an MDI child form, UpdateHeight() runs again when aB() is true and the ribbon already
+                // has a height.
+                if (GetHookForm().IsMdiChild && aB() && Height > 0)
+                {
+                    UpdateHeight();
+                }
+            }
+            bhb = false;
+        }
+
+        /// <summary>
+        /// Represents the width of the supertip shown for the commands.
+        /// </summary>
+        [DefaultValue(210)]
+        [Description("Represents the width of the supertip for the commands")]
+        public int SuperTipWidth
+        {
+            get { return bfb; }
+            set { bfb = value; }
+        }
+
+        private bool showShortcutInMenus;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed in menus.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed in menus")]
+        public bool ShowShortcutInMenus
+        {
+            get { return showShortcutInMenus; }
+            set { showShortcutInMenus = value; }
+        }
+
+        private bool showShortcutInToolTips;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed on its tooltip.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed on its tooltip")]
+        public bool ShowShortcutInToolTips
+        {
+            get { return showShortcutInToolTips; }
+            set { showShortcutInToolTips = value; }
+        }
+
+        /// <summary>
+        /// Returns the help button shown at the right of the tab row.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("Represents the help button shown at the right of the tab row.")]
+        public ButtonCommand HelpButton
+        {
+            get { return bia; }
+        }
+
+        /// <summary>
+        /// Gets or sets the time in milliseconds a supertip stays up; zero or less keeps it up
+        /// until the mouse leaves.
+        /// </summary>
+        [DefaultValue(9000)]
+        [Description("The time in milliseconds a supertip stays up; zero or less keeps it up.")]
+        public int SuperTipDelay
+        {
+            get { return bhr; }
+            set { bhr = value; }
+        }
+
+        /// <summary>
+        /// Returns the texts the Ribbon shows on its built-in buttons and menus.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("The texts the Ribbon shows on its built-in buttons and menus.")]
+        public BuiltInTextList BuiltInTexts
+        {
+            get { return bgf; }
+        }
+
+        private Font titleBarFont;
+
+        /// <summary>
+        /// Gets or sets the font of the caption the Ribbon draws in the form's title bar; null
+        /// uses the system caption font.
+        /// </summary>
+        [DefaultValue(null)]
+        [Description("The font of the caption the Ribbon draws in the form's title bar.")]
+        public Font TitleBarFont
+        {
+            get { return titleBarFont; }
+            set
+            {
+                titleBarFont = value;
+                bfz.ResetFont();
+                Invalidate();
+            }
+        }
+
+        private bool showCustomizeButton = true;
+
+        /// <summary>
+        /// Specifies whether the Quick Access Toolbar shows its customize button.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Quick Access Toolbar shows its customize button.")]
+        public bool ShowCustomizeButton
+        {
+            get { return showCustomizeButton; }
+            set
+            {
+                if (showCustomizeButton != value)
+                {
+                    showCustomizeButton = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Specifies what a double click on the application button does.
+        /// </summary>
+        [DefaultValue(ControlBoxDoubleClickAction.CloseForm)]
+        [Description("Specifies what a double click on the application button does.")]
+        public ControlBoxDoubleClickAction ControlBoxDoubleClickAction
+        {
+            get { return bhu; }
+            set { bhu = value; }
+        }
+
+        private bool minimizeOnDoubleClick = true;
+
+        /// <summary>
+        /// Specifies whether a double click on the selected tab minimizes or restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether a double click on the selected tab minimizes or restores the Ribbon.")]
+        public bool MinimizeOnDoubleClick
+        {
+            get { return minimizeOnDoubleClick; }
+            set { minimizeOnDoubleClick = value; }
+        }
+
+        /// <summary>
+        /// Specifies the minimum width of the tabs when the tab row is too narrow for them.
+        /// </summary>
+        [DefaultValue(34)]
+        [Description("Specifies the minimum width of the tabs.")]
+        public int TabMinWidth
+        {
+            get { return beq; }
+            set
+            {
+                if (beq != value)
+                {
+                    beq = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        private bool allowMinimize = true;
+
+        /// <summary>
+        /// Specifies whether the Office 2010 tab row shows the button that minimizes and restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the tab row shows the button that minimizes and restores the Ribbon.")]
+        public bool AllowMinimize
+        {
+            get { return allowMinimize; }
+            set
+            {
+                if (allowMinimize != value)
+                {
+                    allowMinimize = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        private bool allowMerge = true;
+
+        /// <summary>
+        /// Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.")]
+        public bool AllowMerge
+        {
+            get { return allowMerge; }
+            set { allowMerge = value; }
+        }
+
+        internal bool IsRibbonVisible
+        {
+            get
+            {
+                // False when GetHookForm() returns no form, as well as when either the ribbon or its form is
+                // hidden.
+                return Visible && GetHookForm() != null && GetHookForm().Visible;
+            }
+        }
+        #endregion
+
+        #region Timers and command events
+
+        // A property of a command on this ribbon changed: the tab row and the tab content are
+        // laid out again and the ribbon repaints.
+        internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
+        {
+            InvalidateRibbonLayout();
+        }
+
+        // The designer hears that a member of a component on the ribbon is about to change.
+        internal void a(Component component, string memberName)
+        {
+            ISite site = component != null && component.Site != null ? component.Site : this.Site;
+            System.ComponentModel.Design.IComponentChangeService service = site != null ? (System.ComponentModel.Design.IComponentChangeService)site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService)) : null;
+            if (service != null && component != null)
+                service.OnComponentChanging(component, TypeDescriptor.GetProperties(component).Find(memberName, true));
+        }
+
+        // Makes a component on the ribbon the designer's selection (a click on it in design mode).
+        internal void a(Component component)
+        {
+            ISite site = component != null && component.Site != null ? component.Site : this.Site;
+            System.ComponentModel.Design.ISelectionService service = site != null ? (System.ComponentModel.Design.ISelectionService)site.GetService(typeof(System.ComponentModel.Design.ISelectionService)) : null;
+            if (service != null && component != null)
+                service.SetSelectedComponents(new object[] { component }, System.ComponentModel.Design.SelectionTypes.Replace);
+        }
+
+        // The bounds of a command's element in the selected tab's groups, in the ribbon's client
+        // coordinates, or Rectangle.Empty when no group shows it.
+        internal Rectangle GetCommandBounds(CommandBase command)
+        {
+            RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
+            if (group == null)
+                return Rectangle.Empty;
+            LayoutItem item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
+            return item != null ? item.ml : group.ml;
+        }
+
+        // A command's look changed: the ribbon repaints the group that shows it, or the whole
+        // ribbon when no group of the selected tab does.
+        internal void UpdateCommand(CommandBase command)
+        {
+            RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
+            if (group != null)
+                Invalidate(group.ml);
+            else
+                Invalidate();
+        }
+
+        private void Command_Click(object sender, CommandEventArgs e)
+        {
+            // When bfo is set and a different command is clicked, the click only drops bfo through
+            // d().DropCommand and ends. Otherwise bfn makes ap() run once, and bfn is then
+            // cleared.
+            if (bfo != null && bfo != e.Command)
+            {
+                ChildMenu.DropCommand(bfo as DropDownCommand);
+                bfo = null;
+                return;
+            }
+            if (bfn)
+            {
+                ap();
+                bfn = false;
+            }
+        }
+
+        /// <summary>
+        /// Moves bfr 10 pixels per tick toward the available width, which is the client width minus
+        /// g().Left and g().Right. Once bfr plus bel.a() crosses that width, bfr snaps to it and
+        /// av() runs. Example: 600 available, bel.a() of 0 and bfr at 625. The ticks give 615, then
+        /// 605, then 595, which is snapped to 600 before av() is called.
+        /// </summary>
+        private void AnimationTimer_Tick(object sender, EventArgs e)
+        {
+            if (bfr > ClientRectangle.Width - g().Left - g().Right)
+            {
+                bfr -= 10;
+                if (bfr + bel.a() < ClientRectangle.Width - g().Left - g().Right)
+                {
+                    bfr = ClientRectangle.Width - g().Left - g().Right;
+                    ((Timer)sender).Stop();
+                }
+            }
+            else
+            {
+                bfr += 10;
+                if (bfr + bel.a() > ClientRectangle.Width - g().Left - g().Right)
+                {
+                    bfr = ClientRectangle.Width - g().Left - g().Right;
+                    ((Timer)sender).Stop();
+                }
+            }
+            // Update() paints at once inside the tick, so each 10-pixel step is drawn before the
+            // next tick.
+            InvalidateRibbonLayout();
+            Update();
+        }
+
+        private void KeyTipsTimer_Tick(object sender, EventArgs e)
+        {
+            // au() runs on every tick first. a(true) is called only when m() and bhv are both
+            // false. bhn then records that call, so the Alt key-up handled in ProcessFilterMessage
+            // does not toggle it back with a(!m()).
+            au();
+            if (!m() && !bhv)
+            {
+                this.a(true);
+                bhn = true;
+            }
+        }
+
+        private void SuperTip_ToolTipPopUp(object sender, ToolTipPopUpEventArgs e)
+        {
+        }
+        #endregion
+
+        #region Tab selection
+
+        /// <summary>
+        /// Asked when the focus left one of a contextual tab's controls: the tab stays active (true)
+        /// while the host form or the control that has the focus, or one of its parents, is among
+        /// the tab's controls, as OnLeave decides.
+        /// </summary>
+        internal bool RemoveContextualTab(RibbonContextualTab contextualTab)
+        {
+            Form form = GetHookForm();
+            if (form == null)
+            {
+                return false;
+            }
+            if (contextualTab.Controls.Contains(form))
+            {
+                return true;
+            }
+            for (Control c = form.ActiveControl; c != null; c = RibbonUtilities.GetParent(c))
+            {
+                if (contextualTab.Controls.Contains(c))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
+        /// contextual tabs the tab row and the title bar show; an inactive one leaves it, and when
+        /// it held SelectedTab another visible tab is selected.
+        /// </summary>
+        internal void SelectTab(RibbonContextualTab contextualTab)
+        {
+            if (contextualTab.Active)
+            {
+                if (!bec.Contains(contextualTab))
+                {
+                    bec.Add(contextualTab);
+                }
+            }
+            else if (bec.Remove(contextualTab) && ber != null && contextualTab.Tabs.Contains(ber))
+            {
+                SelectFirstVisibleTab();
+            }
+            bek.InvalidateLayout();
+            bfz.InvalidateContextualTabs();
+            InvalidateRibbonLayout();
+        }
+
+        /// <summary>
+        /// Acts only on a created control with a non-empty client area, and a delta of zero does
+        /// nothing. A negative delta (wheel turned toward the user) calls bek.SelectNextTab(false), the same
+        /// call MoveFocusNext makes. A positive delta calls bek.SelectPreviousTab(false) unless the tab at index 0
+        /// is already selected.
+        /// </summary>
+        private void ScrollTabs(int delta)
+        {
+            if (Created && ClientRectangle.Width > 0 && ClientRectangle.Height > 0)
+            {
+                if (delta < 0)
+                {
+                    bek.SelectNextTab(false);
+                    return;
+                }
+                if (delta > 0)
+                {
+                    if (SelectedTab != null && SelectedTab.Index == 0)
+                    {
+                        return;
+                    }
+                    bek.SelectPreviousTab(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the selected tab. ChangingSelectedTab may cancel a change from one tab to
+        /// another; the tab row is laid out again and SelectedTabChanged follows the change.
+        /// </summary>
+        [DefaultValue(null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
+        public RibbonTab SelectedTab
+        {
+            get { return ber; }
+            set
+            {
+                if (ber == value)
+                    return;
+                TabCancelEventArgs cancelArgs = new TabCancelEventArgs(ber, value);
+                OnChangingSelectedTab(cancelArgs);
+                if (cancelArgs.Cancel && ber != null && value != null)
+                    return;
+                if (ber != null)
+                    ber.SetSelected(false);
+                ber = value;
+                if (ber != null)
+                {
+                    ber.SetSelected(true);
+                    RibbonContextualTab contextualTab = ber.ParentCommandContainer as RibbonContextualTab;
+                    if (contextualTab != null && !contextualTab.Active)
+                        contextualTab.Active = true;
+                }
+                if (bek != null)
+                    bek.InvalidateLayout();
+                InvalidateRibbonLayout();
+                OnSelectedTabChanged(new TabEventArgs(ber));
+            }
+        }
+
+        /// <summary>
+        /// Searches from the SelectedTab index (when ber is set) to the end, then wraps around from
+        /// 0. Example: five tabs, index 2 selected but hidden, tabs 3 and 4 hidden, so tab 0 is
+        /// chosen. Contextual tabs in bec are searched only when Tabs is empty. SelectedTab becomes
+        /// null when nothing visible is found.
+        /// </summary>
+        private void SelectFirstVisibleTab()
+        {
+            if (Tabs.Count > 0)
+            {
+                int startIndex = 0;
+                if (ber != null)
+                {
+                    startIndex = SelectedTab.Index;
+                }
+                for (int i = startIndex; i < bdz.Count; i++)
+                {
+                    RibbonTab tab = bdz[i];
+                    if (tab.Visible)
+                    {
+                        SelectedTab = tab;
+                        return;
+                    }
+                }
+                // Reached only when no tab from startIndex onward is visible. It rescans from 0,
+                // including tabs the first loop already checked.
+                for (int i = 0; i < bdz.Count; i++)
+                {
+                    RibbonTab tab = bdz[i];
+                    if (tab.Visible)
+                    {
+                        SelectedTab = tab;
+                        return;
+                    }
+                }
+                return;
+            }
+            if (bec != null && bec.Count > 0)
+            {
+                foreach (RibbonContextualTab contextualTab in bec)
+                {
+                    foreach (RibbonTab tab in contextualTab.Tabs)
+                    {
+                        if (tab.Visible)
+                        {
+                            SelectedTab = tab;
+                            return;
+                        }
+                    }
+                }
+                SelectedTab = null;
+                return;
+            }
+            SelectedTab = null;
+        }
+        #endregion
+
+        #region Keyboard navigation
+
+        /// <summary>
+        /// Returns wParam (the virtual key) plus the Shift and Control flags read from
+        /// ModifierKeys. Adding works like OR because the modifier flags sit above the 16-bit key
+        /// code, so Shift+Tab gives Keys.Tab | Keys.Shift. The result can be matched against Keys
+        /// or cast to Shortcut. While Alt is held no modifier is added at all; callers that need
+        /// Alt add Keys.Alt themselves, as the WM_SYSKEYDOWN branch does.
+        /// </summary>
+        private int GetKeyData(IntPtr wParam)
+        {
+            int keyData = (int)wParam;
+            if ((ModifierKeys & Keys.Alt) != Keys.Alt)
+            {
+                if ((ModifierKeys & Keys.Shift) == Keys.Shift)
+                {
+                    keyData += (int)Keys.Shift;
+                }
+                if ((ModifierKeys & Keys.Control) == Keys.Control)
+                {
+                    keyData += (int)Keys.Control;
+                }
+            }
+            return keyData;
+        }
+
+        /// <summary>
+        /// Each MoveFocus* method starts the same way: ar(), then bfp and bfm are cleared. This
+        /// drops a partly typed key tip sequence, and a later KeyTipsBack with bfp null ends in
+        /// a(false). Down is then given to bem when it owns the focused element l(), otherwise to
+        /// the open backstage, otherwise to bel.c.
+        /// </summary>
+        private void MoveFocusDown()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bem != null && bem.Contains(l()))
+            {
+                ((ILayoutNavigator)bem).MoveDown(l());
+                return;
+            }
+            if (backstageControl != null)
+            {
+                backstageControl.SelectNextItem();
+                return;
+            }
+            bel.c(l());
+        }
+
+        /// <summary>
+        /// Up follows the same bem-then-backstage order. From a RibbonTabItem element, focus goes to bem only
+        /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
+        /// ml.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
+        /// move, focus returns to the element bek gives for SelectedTab.
+        /// </summary>
+        private void MoveFocusUp()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bem != null && bem.Contains(l()))
+            {
+                ((ILayoutNavigator)bem).MoveUp(l());
+                return;
+            }
+            if (backstageControl != null)
+            {
+                backstageControl.SelectPreviousItem();
+                return;
+            }
+            if (l() is RibbonTabItem)
+            {
+                if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
+                {
+                    bem.ProcessMouseMove(l().ml.X + l().ml.Width / 2);
+                }
+            }
+            else
+            {
+                bool moved = bel.bsf(l());
+                if (!moved)
+                {
+                    this.a((LayoutItem)bek.FindItem(SelectedTab));
+                }
+            }
+        }
+
+        /// <summary>
+        /// bgo sits at the ends of the bek row. Left from bgo calls bek.SelectLastTab(). Left from the first
+        /// bek element, when that element is the one for ber and bgo exists, moves to bgo. Any
+        /// other Left on a RibbonTabItem element, or with nothing focused, calls bek.SelectPreviousTab(true) and then
+        /// focuses the element for ber. Elements owned by bem go to its MoveLeft, and all others go
+        /// to bel.bsb.
+        /// </summary>
+        private void MoveFocusLeft()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                bek.SelectLastTab();
+                return;
+            }
+            if (bem != null && bem.Contains(l()))
+            {
+                ((ILayoutNavigator)bem).MoveLeft(l());
+                return;
+            }
+            if (l() == null || l() is RibbonTabItem)
+            {
+                if (bek.Items.IndexOf((RibbonTabItem)l()) == 0 && ((RibbonTabItem)l()).Tab == ber && bgo != null)
+                {
+                    this.a((LayoutItem)bgo);
+                    return;
+                }
+                bek.SelectPreviousTab(true);
+                this.a((LayoutItem)bek.FindItem(ber));
+                return;
+            }
+            bel.bsb(l());
+        }
+
+        /// <summary>
+        /// Mirrors MoveFocusLeft. The last bek element for ber leads to bgo, and bgo itself calls
+        /// bek.SelectFirstTab(). Otherwise bek.SelectNextTab(true) runs before the element for ber is focused. Unlike the
+        /// left case, a null l() skips the bgo test.
+        /// </summary>
+        private void MoveFocusRight()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                bek.SelectFirstTab();
+                return;
+            }
+            if (bem != null && bem.Contains(l()))
+            {
+                ((ILayoutNavigator)bem).MoveRight(l());
+                return;
+            }
+            if (l() == null || l() is RibbonTabItem)
+            {
+                if (l() != null && bek.Items.IndexOf((RibbonTabItem)l()) == bek.Items.Count - 1 && ((RibbonTabItem)l()).Tab == ber && bgo != null)
+                {
+                    this.a((LayoutItem)bgo);
+                    return;
+                }
+                bek.SelectNextTab(true);
+                this.a((LayoutItem)bek.FindItem(ber));
+                return;
+            }
+            bel.bse(l());
+        }
+
+        /// <summary>
+        /// Tab order as coded. From bgo, focus goes to bem through MoveNext(null), or to the
+        /// element for SelectedTab when there is no bem. From a RibbonTabItem element, bel.brw() is tried,
+        /// and bek.SelectNextTab(false) runs when it returns false. From any other element, bel.b is tried;
+        /// when it cannot move, focus goes to bgo, or to bem when bgo is null.
+        /// </summary>
+        private void MoveFocusNext()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                if (bem != null)
+                {
+                    ((ILayoutNavigator)bem).MoveNext(null);
+                    return;
+                }
+                RibbonTabItem tabElement = bek.FindItem(SelectedTab);
+                if (tabElement != null)
+                {
+                    this.a((LayoutItem)tabElement);
+                }
+            }
+            else
+            {
+                if (bem != null && bem.Contains(l()))
+                {
+                    ((ILayoutNavigator)bem).MoveNext(l());
+                    return;
+                }
+                if (l() is RibbonTabItem)
+                {
+                    if (!bel.brw())
+                    {
+                        bek.SelectNextTab(false);
+                    }
+                }
+                else if (bel != null)
+                {
+                    bool moved = bel.b(l());
+                    if (!moved)
+                    {
+                        if (bgo != null)
+                        {
+                            this.a((LayoutItem)bgo);
+                            return;
+                        }
+                        if (bem != null)
+                        {
+                            ((ILayoutNavigator)bem).MoveNext(null);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reverses MoveFocusNext. bgo goes back through bel.c(). A RibbonTabItem element goes to bem
+        /// through MovePrevious(null), or to bgo when there is no bem. An element under bel that
+        /// cannot move back goes to the element for SelectedTab.
+        /// </summary>
+        private void MoveFocusPrevious()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                bel.c();
+                return;
+            }
+            if (bem != null && bem.Contains(l()))
+            {
+                ((ILayoutNavigator)bem).MovePrevious(l());
+                return;
+            }
+            if (l() is RibbonTabItem)
+            {
+                if (bem != null)
+                {
+                    ((ILayoutNavigator)bem).MovePrevious(null);
+                    return;
+                }
+                if (bgo != null)
+                {
+                    this.a((LayoutItem)bgo);
+                }
+            }
+            else if (bel != null)
+            {
+                bool moved = bel.bsc(l());
+                if (!moved)
+                {
+                    RibbonTabItem tabElement = bek.FindItem(SelectedTab);
+                    if (tabElement != null)
+                    {
+                        this.a((LayoutItem)tabElement);
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region Message filtering
+
+        /// <summary>
+        /// Returns true when the message is consumed. It returns false early when the top-level
+        /// control is missing or disabled. It also returns false when this ribbon's form is neither
+        /// the active form nor the active form's active MDI child; in that case it calls au() and
+        /// a(false) first.
+        /// </summary>
+        private bool ProcessFilterMessage(ref Message msg)
+        {
+            bool handled = false;
+            Control topLevel = RibbonUtilities.GetTopForm(this);
+            if (topLevel == null || !topLevel.Enabled)
+            {
+                return false;
+            }
+            // Reading Form.ActiveForm requires UIPermission for all windows, so the permission is
+            // asserted here and reverted in the finally block. Any exception during the check
+            // counts as not active, and the message is left alone.
+            UIPermission permission = new UIPermission(UIPermissionWindow.AllWindows);
+            permission.Assert();
+            try
+            {
+                try
+                {
+                    Form form = FindForm();
+                    if (form != Form.ActiveForm &&
+                        (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || Form.ActiveForm.ActiveMdiChild != form))
+                    {
+                        au();
+                        this.a(false);
+                        return false;
+                    }
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+            finally
+            {
+                CodeAccessPermission.RevertAssert();
+            }
+            // Activation messages and any mouse button press, in the client or non-client area,
+            // call a(false) but leave handled false. The message still reaches its target.
+            switch (msg.Msg)
+            {
+                case 6: // WM_ACTIVATE
+                case 28: // WM_ACTIVATEAPP
+                    this.a(false);
+                    break;
+                case 161: // WM_NCLBUTTONDOWN
+                case 164: // WM_NCRBUTTONDOWN
+                case 167: // WM_NCMBUTTONDOWN
+                case 513: // WM_LBUTTONDOWN
+                case 516: // WM_RBUTTONDOWN
+                case 519: // WM_MBUTTONDOWN
+                case 523: // WM_XBUTTONDOWN
+                    this.a(false);
+                    break;
+                case 522: // WM_MOUSEWHEEL
+                    // The wheel scrolls tabs only when the ribbon is not Minimized and q() is
+                    // false. The cursor must also be over the ribbon, and focus must not be on one
+                    // of its child controls.
+                    if (!Minimized && !q() && ClientRectangle.Contains(PointToClient(Cursor.Position)) && (!ContainsFocus || Focused))
+                    {
+                        int delta = 0;
+                        try
+                        {
+                            // The delta is the signed high word of the low 32 bits of wParam. On
+                            // 64-bit, shifting left and then right by 32 sign-extends those 32
+                            // bits. >> 16 then keeps the high word with its sign, and / 120 counts
+                            // notches. 0x00780000 gives 120, so 1. A high word of -120 gives -1. A
+                            // half notch of 60 gives 0, which ScrollTabs ignores.
+                            if (IntPtr.Size == 8)
+                            {
+                                delta = (int)((long)msg.WParam << 32 >> 32);
+                            }
+                            else
+                            {
+                                delta = (int)msg.WParam;
+                            }
+                            delta = (delta >> 16) / 120;
+                        }
+                        catch
+                        {
+                            // On any exception, the sign of the whole wParam decides the
+                            // direction.
+                            delta = (long)msg.WParam > 0L ? 1 : -1;
+                        }
+                        ScrollTabs(delta);
+                        handled = true;
+                    }
+                    break;
+                case 256: // WM_KEYDOWN
+                    {
+                        // au() runs on every key press before the key is examined.
+                        au();
+                        Keys keyData = (Keys)GetKeyData(msg.WParam);
+                        switch (keyData)
+                        {
+                            // Escape, the arrows and Tab return straight away, handled only when
+                            // m() is true. These keys never reach ProcessShortcut below.
+                            case Keys.Escape:
+                                HideSuperTip();
+                                if (m())
+                                {
+                                    KeyTipsBack();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Left:
+                                if (m())
+                                {
+                                    MoveFocusLeft();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Shift | Keys.Tab:
+                                if (m())
+                                {
+                                    MoveFocusPrevious();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Tab:
+                                if (m())
+                                {
+                                    if (ModifierKeys == Keys.Shift)
+                                    {
+                                        MoveFocusPrevious();
+                                    }
+                                    else
+                                    {
+                                        MoveFocusNext();
+                                    }
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Right:
+                                if (m())
+                                {
+                                    MoveFocusRight();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Down:
+                                if (m())
+                                {
+                                    MoveFocusDown();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Up:
+                                if (m())
+                                {
+                                    MoveFocusUp();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.F4:
+                                // F4 is consumed only when m() is true and l() is a IDropDownCommand, which
+                                // gets DropDown(true). Otherwise the case breaks out to the
+                                // shortcut lookup, so an F4 Shortcut can still fire.
+                                if (m() && l() is IDropDownCommand)
+                                {
+                                    ((IDropDownCommand)l()).DropDown(true);
+                                    return true;
+                                }
+                                break;
+                            case Keys.Enter:
+                            case Keys.Space:
+                                // Enter and Space are consumed whenever m() is true, even when l()
+                                // is null or its command is disabled; in those cases nothing runs.
+                                // A IDropDownCommand drops down, and a command that is a IMouseEventTarget gets
+                                // InvokeOnClick. Other commands are ignored.
+                                if (m())
+                                {
+                                    if (l() != null && (l().Command == null || l().Command.Enabled))
+                                    {
+                                        if (l() is IDropDownCommand)
+                                        {
+                                            ((IDropDownCommand)l()).DropDown(true);
+                                        }
+                                        else if (l().Command is IMouseEventTarget)
+                                        {
+                                            l().Command.InvokeOnClick();
+                                        }
+                                    }
+                                    handled = true;
+                                }
+                                return handled;
+                        }
+                        // Keys and Shortcut share numeric values, so the key combination is cast
+                        // directly: Keys.Control | Keys.C equals Shortcut.CtrlC. Enum.IsDefined
+                        // limits the lookup to combinations that exist as Shortcut values.
+                        Shortcut shortcut = (Shortcut)keyData;
+                        if (Enum.IsDefined(typeof(Shortcut), shortcut))
+                        {
+                            // The unmanaged code permission is asserted only around
+                            // Control.FromHandle and always reverted. If the lookup fails, control
+                            // stays null and ProcessShortcut still runs.
+                            SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+                            securityPermission.Assert();
+                            Control control = null;
+                            try
+                            {
+                                try
+                                {
+                                    control = Control.FromHandle(msg.HWnd);
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            finally
+                            {
+                                CodeAccessPermission.RevertAssert();
+                            }
+                            if (ProcessShortcut(shortcut, control, msg))
+                            {
+                                handled = true;
+                            }
+                        }
+                        break;
+                    }
+                case 262: // WM_SYSCHAR
+                    // Runs only when m() is false and bhv is true. F10 is cast through GetKeyData,
+                    // and any other key is cast as Keys.Alt plus wParam. Only letters and digits
+                    // get through, whether or not they form a defined Alt shortcut; they cause
+                    // a(true) and then ProcessKeyTipChar. A repeat (lParam bit 30, the previous
+                    // key state, set) is skipped. handled stays false in every case.
+                    if (!m() && bhv)
+                    {
+                        bool isAltKey = false;
+                        Shortcut shortcut;
+                        if ((int)msg.WParam == (int)Keys.F10)
+                        {
+                            shortcut = (Shortcut)GetKeyData(msg.WParam);
+                        }
+                        else
+                        {
+                            isAltKey = true;
+                            shortcut = (Shortcut)((int)Keys.Alt + (int)msg.WParam);
+                        }
+                        if (!Enum.IsDefined(typeof(Shortcut), shortcut) || isAltKey && char.IsLetterOrDigit((char)(int)msg.WParam))
+                        {
+                            int lParam = msg.LParam.ToInt32();
+                            if ((lParam & 1073741824) != 1073741824)
+                            {
+                                char keyChar = (char)(int)msg.WParam;
+                                if (char.IsLetterOrDigit(keyChar))
+                                {
+                                    this.a(true);
+                                    ProcessKeyTipChar(keyChar);
+                                }
+                            }
+                        }
+                    }
+                    break;
+                case 258: // WM_CHAR
+                    // While m() is true, a typed character goes to ProcessKeyTipChar and is
+                    // consumed. The exception is when bii is set and PreProcessMessage takes the
+                    // message; then a(false) runs instead. bii is cleared by the first character
+                    // it lets through, and PreProcessMessage is not called while bii is false.
+                    if (m())
+                    {
+                        if (!bii || !PreProcessMessage(ref msg))
+                        {
+                            bii = false;
+                            ProcessKeyTipChar((char)(int)msg.WParam);
+                            handled = true;
+                        }
+                        else
+                        {
+                            this.a(false);
+                        }
+                    }
+                    break;
+                case 261: // WM_SYSKEYUP
+                    // Skipped when Control alone is held. For F10, a(false) runs unless bho shows
+                    // that the matching key-down just called a(true). For Alt (Keys.Menu), a(!m())
+                    // toggles unless bhn shows the timer already called a(true). Both keys are
+                    // marked handled either way. Both flags are cleared after every system key-up,
+                    // so they never outlive one press.
+                    au();
+                    if (ModifierKeys != Keys.Control)
+                    {
+                        if ((int)msg.WParam == (int)Keys.F10)
+                        {
+                            if (!bho)
+                            {
+                                this.a(false);
+                            }
+                            handled = true;
+                        }
+                        else if ((int)msg.WParam == (int)Keys.Menu)
+                        {
+                            if (!bhn)
+                            {
+                                this.a(!m());
+                            }
+                            handled = true;
+                        }
+                    }
+                    bho = false;
+                    bhn = false;
+                    break;
+                case 260: // WM_SYSKEYDOWN
+                    // While m() is true, Alt plus any key other than Alt or F10 goes to
+                    // ProcessKeyTipChar when it is not a defined Alt shortcut, and that method's
+                    // result becomes handled. When m() and bhv are both false, a defined shortcut
+                    // is searched in the same way as for WM_KEYDOWN.
+                    if (m())
+                    {
+                        if ((int)msg.WParam != (int)Keys.Menu && (int)msg.WParam != (int)Keys.F10)
+                        {
+                            Shortcut shortcut = (Shortcut)((int)Keys.Alt + (int)msg.WParam);
+                            if (!Enum.IsDefined(typeof(Shortcut), shortcut))
+                            {
+                                handled = ProcessKeyTipChar((char)(int)msg.WParam);
+                            }
+                        }
+                    }
+                    else if (!bhv)
+                    {
+                        Shortcut shortcut;
+                        if ((int)msg.WParam == (int)Keys.F10)
+                        {
+                            shortcut = (Shortcut)GetKeyData(msg.WParam);
+                        }
+                        else
+                        {
+                            shortcut = (Shortcut)((int)Keys.Alt + (int)msg.WParam);
+                        }
+                        if (Enum.IsDefined(typeof(Shortcut), shortcut))
+                        {
+                            au();
+                            SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+                            securityPermission.Assert();
+                            Control control = null;
+                            try
+                            {
+                                try
+                                {
+                                    control = Control.FromHandle(msg.HWnd);
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            finally
+                            {
+                                CodeAccessPermission.RevertAssert();
+                            }
+                            if (ProcessShortcut(shortcut, control, msg))
+                            {
+                                handled = true;
+                            }
+                            else if ((int)msg.WParam == (int)Keys.F10 &&
+                                (control == null || control.PreProcessControlMessage(ref msg) == PreProcessControlState.MessageNotNeeded))
+                            {
+                                // An F10 that matched no shortcut calls a(true) and sets bho,
+                                // unless the focused control wants the message. bho stops the
+                                // following key-up from undoing this.
+                                this.a(true);
+                                bho = true;
+                            }
+                        }
+                        else if ((int)msg.WParam == (int)Keys.Menu)
+                        {
+                            // A bare Alt press calls at(). Any other key that is not a shortcut
+                            // calls au().
+                            at();
+                        }
+                        else
+                        {
+                            au();
+                        }
+                    }
+                    break;
+            }
+            return handled;
+        }
+        #endregion
+
+        #region Drop downs and supertips
+
+        /// <summary>
+        /// Returns true when d() is null or the close went ahead. Returns false when the
+        /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
+        /// Cancel. On success, a((PopupMenuWindow)null) runs, while a(false) is skipped for keyboard closes.
+        /// </summary>
+        internal bool CloseDropDown(CommandCloseReason reason)
+        {
+            if (ChildMenu != null)
+            {
+                if (ChildMenu.DropDownItem != null && ChildMenu.DropDownItem is DropDownCommand)
+                {
+                    DropDownCommand dropDown = ChildMenu.DropDownItem as DropDownCommand;
+                    if (dropDown.ClosePopup(reason))
+                    {
+                        if (reason != CommandCloseReason.Keyboard)
+                        {
+                            this.a(false);
+                        }
+                        this.a((PopupMenuWindow)null);
+                        return true;
+                    }
+                    return false;
+                }
+                // Any object from d() other than a DropDownCommand takes this path. It raises the
+                // cancelable ControlBoxClosing before closing and ControlBoxClosed after.
+                CancelEventArgs args = new CancelEventArgs();
+                OnControlBoxClosing(args);
+                if (args.Cancel)
+                {
+                    return false;
+                }
+                if (reason != CommandCloseReason.Keyboard)
+                {
+                    this.a(false);
+                }
+                this.a((PopupMenuWindow)null);
+                OnControlBoxClosed(EventArgs.Empty);
+                return true;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Opens the application menu (the control box menu) under the application button, or
+        /// closes it when it is open. ControlBoxOpening can cancel the opening; ControlBoxOpened
+        /// follows it. The call returns when the menu is closed.
+        /// </summary>
+        internal void ax()
+        {
+            if (ChildMenu is ControlBoxMenuWindow)
+            {
+                CloseDropDown(CommandCloseReason.CloseCalled);
+                return;
+            }
+            if (!CloseDropDown(CommandCloseReason.CloseCalled))
+            {
+                return;
+            }
+            CancelEventArgs args = new CancelEventArgs();
+            OnControlBoxOpening(args);
+            if (args.Cancel)
+            {
+                return;
+            }
+            ControlBoxMenuWindow menu = new ControlBoxMenuWindow(bdy);
+            menu.selectFirstAvailable = m();
+            OnControlBoxOpened(EventArgs.Empty);
+            menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
+        }
+
+        /// <summary>
+        /// Tooltip settings come from the element's command. ButtonCommand, GalleryItem,
+        /// RibbonGroup and BackstageTab each carry SuperTipSettings. A GroupDialogButtonItem element uses
+        /// DialogButtonSuperTipSettings from its RibbonGroupItem parent and takes that parent's command. With
+        /// no element, no command or empty settings, any shown tip is hidden.
+        /// </summary>
+        internal void ShowSuperTip(LayoutItem element)
+        {
+            if (!ShowToolTips)
+            {
+                return;
+            }
+            ButtonCommand buttonCommand = null;
+            SuperTipSettings settings = null;
+            CommandBase command = null;
+            if (element != null)
+            {
+                command = element.Command;
+                if (element.Component is ButtonCommand)
+                {
+                    buttonCommand = element.Command as ButtonCommand;
+                    settings = ((ButtonCommand)element.Command).SuperTipSettings;
+                }
+                else if (element.Command is GalleryItem)
+                {
+                    settings = ((GalleryItem)element.Command).SuperTipSettings;
+                }
+                else if (element.Command is RibbonGroup)
+                {
+                    settings = ((RibbonGroup)element.Command).SuperTipSettings;
+                }
+                else if (element.Command is BackstageTab)
+                {
+                    settings = ((BackstageTab)element.Command).SuperTipSettings;
+                }
+                else if (element is GroupDialogButtonItem)
+                {
+                    RibbonGroupItem groupElement = element.LayoutItemOwner as RibbonGroupItem;
+                    if (groupElement != null)
+                    {
+                        command = ((LayoutItem)groupElement).Command;
+                        settings = groupElement.Group.DialogButtonSuperTipSettings;
+                    }
+                }
+            }
+            if (element == null || command == null || settings == null || settings.IsEmpty)
+            {
+                HideSuperTip();
+                return;
+            }
+            // bfc holds the command whose tip is up, so calling again for the same command does
+            // not restart the tip. HideSuperTip clears bfc so that the next call shows a tip
+            // again.
+            if (command != bfc)
+            {
+                HideSuperTip();
+                bfc = command;
+                string shortcutText = global::a.bpk("");
+                // When ShowShortcutInToolTips is on and the button has a Shortcut, the RibbonUtilities.a
+                // text for that Shortcut is added to the header text between two further strings.
+                if (ShowShortcutInToolTips && buttonCommand != null && buttonCommand.Shortcut != Shortcut.None)
+                {
+                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), RibbonUtilities.ShortcutToText(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
+                }
+                // The header change is made on the object Clone() returns, not on settings itself.
+                SuperTipSettings tipSettings = settings.Clone();
+                tipSettings.HeaderText = string.Concat(tipSettings.HeaderText, shortcutText);
+                // bhr, 9000 from InitializeMembers, is the auto-pop delay. Zero or less keeps the
+                // tip up through ShowAlways.
+                if (bhr <= 0)
+                {
+                    bff.ShowAlways = true;
+                }
+                else
+                {
+                    bff.ShowAlways = false;
+                    bff.AutoPopDelay = bhr;
+                }
+                bff.BodyWidth = SuperTipWidth;
+                bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
+                bff.OfficeCustomColor = EffectiveOfficeCustomColor;
+                // Most tips sit 2 pixels below element.ComputeFrom. Groups and PopupMenuWindow and BackstagePopup commands use
+                // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
+                // bem.PointToScreen. Other points are converted to screen coordinates through
+                // element.a() when it exists, otherwise through the ribbon.
+                Point location = new Point(element.ml.X, element.ComputeFrom + 2);
+                if (element.Command is RibbonGroup)
+                {
+                    location = new Point(element.ml.X, element.ml.Bottom + 2);
+                }
+                if (bem != null && bem.Contains(element))
+                {
+                    location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
+                }
+                else if (element.Owner != null)
+                {
+                    if (element.Owner is PopupMenuWindow)
+                    {
+                        location = new Point(element.ml.X, element.ml.Bottom + 2);
+                    }
+                    else if (element.Owner is BackstagePopup)
+                    {
+                        location = new Point(element.ml.X, element.ml.Bottom + 2);
+                    }
+                    location = element.Owner.PointToScreen(location);
+                }
+                else
+                {
+                    location = PointToScreen(location);
+                }
+                bff.Show(tipSettings, this, location, bhr);
+            }
+        }
+
+        internal void HideSuperTip()
+        {
+            if (bff != null)
+            {
+                bff.HideActiveToolTip();
+            }
+            // Clearing bfc makes the next ShowSuperTip treat any command as new, even the one just
+            // hidden.
+            bfc = null;
+        }
+        #endregion
+
+        #region Shortcuts and key tips
+
+        /// <summary>
+        /// Searches in a fixed order and stops at the first match: regular tabs, contextual tabs
+        /// from s(), then the control box left, right and bottom commands. These first five are
+        /// searched only when bek exists. QuickAccessCommands and QuickAccessCustomizeList come
+        /// next. Ctrl+F1 toggles Minimized only when no command claimed it, so a command bound to
+        /// Ctrl+F1 wins.
+        /// </summary>
+        private bool ProcessShortcut(Shortcut shortcut, Control control, Message msg)
+        {
+            if (bek != null)
+            {
+                foreach (RibbonTab tab in Tabs)
+                {
+                    if (tab.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (RibbonContextualTab contextualTab in bec)
+                {
+                    if (contextualTab.HandleShortCut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (CommandBase command in ControlBoxMenu.LeftCommands)
+                {
+                    if (command.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (CommandBase command in ControlBoxMenu.RightCommands)
+                {
+                    if (command.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (CommandBase command in ControlBoxMenu.BottomCommands)
+                {
+                    if (command.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+            }
+            foreach (CommandBase command in QuickAccessCommands)
+            {
+                if (command.SearchShortcut(shortcut, control, msg))
+                {
+                    return true;
+                }
+            }
+            foreach (CommandBase command in QuickAccessCustomizeList)
+            {
+                if (command.SearchShortcut(shortcut, control, msg))
+                {
+                    return true;
+                }
+            }
+            if (shortcut == Shortcut.CtrlF1)
+            {
+                Minimized = !Minimized;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// bfm collects the typed characters and is compared, ignoring case, with each key tip text
+        /// in bfi. An exact match empties bfm and returns true. Otherwise the tips that start with
+        /// bfm are passed to a(matches); when none do, the last character is removed again. With
+        /// tips FA, FB and H: f narrows the list to FA and FB, x is discarded leaving f, and a
+        /// completes FA. Every other result is false, including when bfi is null.
+        /// </summary>
+        internal bool ProcessKeyTipChar(char keyChar)
+        {
+            bfm += keyChar.ToString();
+            if (bfi != null)
+            {
+                IList<KeyTipItem> matches = new List<KeyTipItem>();
+                foreach (KeyTipItem keyTip in bfi)
+                {
+                    if (string.Compare(bfm, keyTip.KeyTip, true) == 0)
+                    {
+                        bfm = global::a.bpk("");
+                        // The tip's IsEnabled chooses between calling this.a with the tip's command
+                        // and item and ending with a(false).
+                        if (keyTip.IsEnabled)
+                        {
+                            this.a(keyTip.Command, keyTip.LayoutItem);
+                        }
+                        else
+                        {
+                            this.a(false);
+                        }
+                        return true;
+                    }
+                    if (keyTip.KeyTip.Length > bfm.Length)
+                    {
+                        string prefix = keyTip.KeyTip.Substring(0, bfm.Length);
+                        if (string.Compare(prefix, bfm, true) == 0)
+                        {
+                            matches.Add(keyTip);
+                        }
+                    }
+                }
+                if (matches.Count == 0)
+                {
+                    bfm = bfm.Remove(bfm.Length - 1);
+                }
+                else
+                {
+                    this.a(matches);
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Steps back one level, chosen by the type of bfp. The ribbon itself calls a(false), and a
+        /// tab or BackstageMenu calls aq(). A group calls ap() with bfp set to SelectedTab when d()
+        /// is non-null, and b(SelectedTab) otherwise. With bfp null, a(false) runs.
+        /// </summary>
+        internal void KeyTipsBack()
+        {
+            bfm = global::a.bpk("");
+            ar();
+            if (bfp != null)
+            {
+                if (bfp is Ribbon)
+                {
+                    this.a(false);
+                    return;
+                }
+                if (bfp is RibbonTab || bfp is BackstageMenu)
+                {
+                    aq();
+                    return;
+                }
+                if (bfp is RibbonGroup)
+                {
+                    if (ChildMenu != null)
+                    {
+                        bfp = SelectedTab;
+                        ap();
+                        return;
+                    }
+                    b(SelectedTab);
+                    return;
+                }
+                // A drop-down is resolved through its owner from l(). An owning drop-down calls
+                // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and bgo exists;
+                // otherwise ber, when set, takes the ribbon's place. bfp then becomes that owner
+                // and the method recurses on it. A null owner does nothing.
+                if (bfp is DropDownCommand)
+                {
+                    ICommandContainer owner = ((CommandBase)bfp).ParentCommand;
+                    if (owner != null)
+                    {
+                        if (owner is DropDownCommand)
+                        {
+                            ap();
+                            return;
+                        }
+                        if (owner == this)
+                        {
+                            if (ChildMenu != null && ChildMenu is ControlBoxMenuWindow && bgo != null)
+                            {
+                                ap();
+                                return;
+                            }
+                            if (ber != null)
+                            {
+                                owner = ber;
+                            }
+                        }
+                        bfp = owner;
+                        KeyTipsBack();
+                    }
+                }
+            }
+            else
+            {
+                this.a(false);
+            }
+        }
+        #endregion
+    }
+    #endregion
+}
