@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX
 		private static readonly object akf = new object();
 
 		/// <summary>
-		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.4.cs).
+		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.FormatStyleAndPagingProperties.cs).
 		/// </summary>
 		internal int PageCount
 		{
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX
 		private int aci = -1;
 		private int ach = -1;
 		internal System.Collections.ArrayList _columnsCollection;
-		// State of the layout loading (GridEX.9.cs).
+		// State of the layout loading (GridEX.ChildControlsAndLayouts.cs).
 		private GridEXLayout previousLayout;
 		private bool isCurrentLayoutLoadedByCode;
 		private bool isLayoutLoading;

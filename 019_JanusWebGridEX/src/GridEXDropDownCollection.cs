@@ -1,4 +1,4 @@
-// The drop-downs of a grid: GridEX.DropDowns, the markup parser (GridEX.9.cs), column layouts that store a drop-down
+// The drop-downs of a grid: GridEX.DropDowns, the markup parser (GridEX.ChildControlsAndLayouts.cs), column layouts that store a drop-down
 // by its index, and the grid layout ("DropDowns").
 using System.Collections;
 using Janus.Windows.Common.Layouts;
