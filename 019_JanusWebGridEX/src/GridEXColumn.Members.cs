@@ -29,7 +29,7 @@ namespace Janus.Web.GridEX
 		internal string h = string.Empty;
 		// The value list items that the column's markup gives, and the markup's values as text (default value,
 		// empty-string value and its type, check box values), which the table converts to the column's type once
-		// it parses the column (GridEXTable.9.cs).
+		// it parses the column (GridEXTable.ParsedObjects.cs).
 		internal ArrayList kw;
 		private int kg = -1;
 		internal int kt = -1;

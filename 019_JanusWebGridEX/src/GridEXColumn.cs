@@ -495,7 +495,7 @@ namespace Janus.Web.GridEX
 				this._headerStyle.Validate();
 			if (this.ValueList != null)
 				this.ValueList.Validate();
-            // The bag (GridEXColumn.4.cs) is saved only when it has been created.
+            // The bag (GridEXColumn.TypeAndValues.cs) is saved only when it has been created.
             if (jt != null) JNSAW.SaveCollectionToDictionary(ViewState);
 		}
 

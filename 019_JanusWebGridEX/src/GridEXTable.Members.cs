@@ -11,11 +11,11 @@ namespace Janus.Web.GridEX
 		private bool? hasTemplateColumns;
 		private bool? hasPreviewRowTemplate;
 
-		// The columns that use each format condition key (GridEXTable.5.cs).
+		// The columns that use each format condition key (GridEXTable.Methods.cs).
 		private Hashtable formatsByKey;
 
 		// The custom groups, stored filters, groups, group header totals and other child objects that the
-		// table's markup gives (GridEXTable.9.cs), kept until the table resolves them.
+		// table's markup gives (GridEXTable.ParsedObjects.cs), kept until the table resolves them.
 		private ArrayList db;
 		private ArrayList dc;
 		private ArrayList dd;
@@ -127,7 +127,7 @@ namespace Janus.Web.GridEX
 			sb.Append('"').Append(column.Caption.Replace("\"", "\"\"")).Append('"');
 		}
 		/// <summary>
-		/// Hands the table, once its grid holds it, the parts its markup gave (AddParsedSubObject, GridEXTable.9.cs):
+		/// Hands the table, once its grid holds it, the parts its markup gave (AddParsedSubObject, GridEXTable.ParsedObjects.cs):
 		/// the custom groups, groups, group header totals, sort keys and stored filters join their collections with
 		/// their columns resolved, and the filter condition is applied. The child tables do the same.
 		/// </summary>

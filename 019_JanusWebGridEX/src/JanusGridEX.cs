@@ -2,7 +2,7 @@ namespace Janus.Web.GridEX
 {
 	/// <summary>
 	/// The values a table's properties take when a layout leaves them out: the table's layout writer omits a
-	/// property that holds one of them and its reader gives it back (GridEXTable.8.cs, GridEXTable.9.XmlProperties.cs).
+	/// property that holds one of them and its reader gives it back (GridEXTable.LayoutProperties.cs, GridEXTable.XmlProperties.cs).
 	/// They are the properties' own defaults.
 	/// </summary>
 	internal static class JanusGridEX

@@ -1,5 +1,5 @@
-// Layout property names of a column: the reader in GridEXColumn.7.cs reads back under these the values that
-// GridEXColumn.6.cs writes; Bound, DataType, FilterRowComparison and Width are read only (older layouts).
+// Layout property names of a column: the reader in GridEXColumn.LayoutAndParsing.cs reads back under these the values that
+// GridEXColumn.Serialization.cs writes; Bound, DataType, FilterRowComparison and Width are read only (older layouts).
 namespace Janus.Web.GridEX
 {
 	internal static class LayoutsHelper
