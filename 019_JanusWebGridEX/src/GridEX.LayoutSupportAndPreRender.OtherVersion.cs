@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
 			
 				if(preparedTables != null && preparedTables.Count > 0)
 				{
-					foreach(JNSAI t in preparedTables)
+					foreach(GridEXTableControl t in preparedTables)
 					{
 						t.WriteStyles(tableStyles);
 					}

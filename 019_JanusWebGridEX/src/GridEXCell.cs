@@ -359,7 +359,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        private JNSAI TableStyles
+        private GridEXTableControl TableStyles
         {
             get
             {
@@ -462,7 +462,7 @@ namespace Janus.Web.GridEX
         {
             GridEXColumn Column = c.Column;
             GridEXTable Table = c.Table;
-            JNSAI stylecoll = Table.TableStyles;
+            GridEXTableControl stylecoll = Table.TableStyles;
 
             GridEXRow row = c.Row;
             GridEX gridEX = Table.GridEX;

@@ -15,7 +15,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-    internal partial class JNSAK : WebControl, INamingContainer, IPostBackEventHandler
+    internal partial class GridEXRowControl : WebControl, INamingContainer, IPostBackEventHandler
 	{
         internal void RenderIndent(HtmlTextWriter writer)
         {

@@ -1,5 +1,5 @@
 // Names of the table-wide border settings: the CSS properties that the cells write, and the keys under which a
-// table's render control (JNSAI.StyleCollObject) keeps the values that the cells read.
+// table's render control (GridEXTableControl.StyleCollObject) keeps the values that the cells read.
 namespace Janus.Web.GridEX
 {
 	internal static class GridEXObjects

@@ -58,7 +58,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The control that renders the row's table, with its per-rendering state.
 		/// </summary>
-		internal JNSAI GetRenderInfo()
+		internal GridEXTableControl GetRenderInfo()
 		{
 			return this.Table.GetJNSAI();
 		}

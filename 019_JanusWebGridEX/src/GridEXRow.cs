@@ -90,7 +90,7 @@ namespace Janus.Web.GridEX
 		/// Container created on demand by RowControl. Template cell containers and the preview
 		/// template container are added to its Controls collection.
 		/// </summary>
-		private JNSAK rowControl;
+		private GridEXRowControl rowControl;
 
 		/// <summary>
 		/// Per-row display state kept under fixed string keys: selection, group caption and group
@@ -1100,7 +1100,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal JNSAI StyleManager
+		internal GridEXTableControl StyleManager
 		{
 			get
 			{
@@ -1532,13 +1532,13 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal JNSAK RowControl
+		internal GridEXRowControl RowControl
 		{
 			get
 			{
 				if (this.rowControl == null)
 				{
-					this.rowControl = new JNSAK(this);
+					this.rowControl = new GridEXRowControl(this);
 				}
 				return this.rowControl;
 			}

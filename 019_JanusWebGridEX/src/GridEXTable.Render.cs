@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The control that renders this table and keeps its style classes.
 		/// </summary>
-		internal JNSAI TableStyles
+		internal GridEXTableControl TableStyles
 		{
 			get { return this.GetJNSAI(); }
 		}
@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX
 				childTable.RefreshSorts();
 		}
 
-		internal JNSAI HI()
+		internal GridEXTableControl HI()
 		{
 			return this.GetJNSAI();
 		}
@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The control that renders this table, with its per-rendering state.
 		/// </summary>
-		internal JNSAI GetRenderInfo()
+		internal GridEXTableControl GetRenderInfo()
 		{
 			return this.GetJNSAI();
 		}

@@ -80,7 +80,7 @@ namespace Janus.Web.GridEX
    private GridEXFormatStyle formatStyle10;
    private GridEXFormatStyle formatStyle11;
    private GridEXFormatStyle formatStyle12;
-   private JNSAI _JNSAI;
+   private GridEXTableControl _JNSAI;
    private bool flag1;
    internal bool flag2;
    /// <summary>
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 
    public GridEXTable()
    {
-     _JNSAI = new JNSAI(this);
+     _JNSAI = new GridEXTableControl(this);
    }
 
    /// <summary>
@@ -952,7 +952,7 @@ namespace Janus.Web.GridEX
    return _ClientID;
   }
 
-  internal JNSAI GetJNSAI()
+  internal GridEXTableControl GetJNSAI()
   {
     return this._JNSAI;
   }

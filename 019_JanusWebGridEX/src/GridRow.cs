@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private JNSAI GridInfo
+		private GridEXTableControl GridInfo
 		{
 			get
 			{

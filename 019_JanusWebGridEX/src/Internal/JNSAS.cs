@@ -7,12 +7,12 @@ namespace Janus.Web.GridEX.Internal
 {
 	internal class JNSAS : JNSI
 	{
-		private JNSAI table;
+		private GridEXTableControl table;
 
 		/// <summary>
 		/// Initializes a new instance of the JNSAS class.
 		/// </summary>
-		public JNSAS(GridEXFormatStyle formatStyle, JNSAI table)
+		public JNSAS(GridEXFormatStyle formatStyle, GridEXTableControl table)
 		{
 			this.formatStyle = formatStyle;
 			this.styletype = StyleType.RowHeader;

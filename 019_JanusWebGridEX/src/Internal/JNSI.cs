@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.Internal
 		protected string _csssetstring = string.Empty;
 		protected StyleType styletype;
 		protected JNSS owner;
-		protected JNSAI gridclass;
+		protected GridEXTableControl gridclass;
 		protected JNSI parent;
 		protected GridEXFormatStyle formatStyle;
 		protected bool previeRowBackColorSet;
@@ -453,7 +453,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		public JNSAI GridClass
+		public GridEXTableControl GridClass
 		{
 			get
 			{

@@ -6,7 +6,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAK : System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer, System.Web.UI.IPostBackEventHandler
+	internal partial class GridEXRowControl : System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer, System.Web.UI.IPostBackEventHandler
 	{
 		private void RenderTotalRow(HtmlTextWriter writer)
 		{

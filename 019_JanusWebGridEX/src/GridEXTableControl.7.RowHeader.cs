@@ -10,7 +10,7 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
 {
-    internal partial class JNSAI : WebControl, INamingContainer
+    internal partial class GridEXTableControl : WebControl, INamingContainer
     {
         /// <summary>
         /// Everything queued before the Td begin tag lands on the cell. Attributes queued after it

@@ -8,7 +8,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAK: System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer, System.Web.UI.IPostBackEventHandler
+	internal partial class GridEXRowControl: System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer, System.Web.UI.IPostBackEventHandler
 	{
 		private void RenderHierarchicalRow(HtmlTextWriter writer, GridEXFormatStyle formatStyle)
 		{

@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX
     using Janus.Web.GridEX.Internal;
     using Janus.Web.GridEX.EditControls;
 
-    internal partial class JNSAI : WebControl, INamingContainer
+    internal partial class GridEXTableControl : WebControl, INamingContainer
     {
         internal int TotalWidth
         {

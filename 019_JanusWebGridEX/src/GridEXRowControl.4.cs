@@ -4,7 +4,7 @@ using Janus.Data;
 using Janus.Web.GridEX.Internal;
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAK:System.Web.UI.WebControls.WebControl,System.Web.UI.INamingContainer,System.Web.UI.IPostBackEventHandler
+	internal partial class GridEXRowControl:System.Web.UI.WebControls.WebControl,System.Web.UI.INamingContainer,System.Web.UI.IPostBackEventHandler
 	{
 		private void p(System.Web.UI.HtmlTextWriter writer)
 		{

@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX
 {
-    internal partial class JNSAI : WebControl, INamingContainer
+    internal partial class GridEXTableControl : WebControl, INamingContainer
     {
         private Pair SearchCellEquivalent(SortedList sortedList, GridEXColumn original)
         {

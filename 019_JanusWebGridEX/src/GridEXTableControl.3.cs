@@ -12,7 +12,7 @@ using Janus.Web.GridEX;
 
 namespace Janus.Web.GridEX
 {
-    internal partial class JNSAI : System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer
+    internal partial class GridEXTableControl : System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer
     {
         #region Methods
         private void FillTextBoxIDs()

@@ -9,7 +9,7 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAK : WebControl, INamingContainer, System.Web.UI.IPostBackEventHandler
+	internal partial class GridEXRowControl : WebControl, INamingContainer, System.Web.UI.IPostBackEventHandler
 	{
 		private GridEXRow vb;
 		private void r(HtmlTextWriter z)

@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX
     using Janus.Web.GridEX.Internal;
     using Janus.Web.GridEX.EditControls;
     
-    internal partial class JNSAI : WebControl, INamingContainer
+    internal partial class GridEXTableControl : WebControl, INamingContainer
     {
         private GridEXTable tableOwner;
         
@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX
 
         internal bool stateFlag;
 
-        public JNSAI(GridEXTable tableOwner): base(System.Web.UI.HtmlTextWriterTag.Div)
+        public GridEXTableControl(GridEXTable tableOwner): base(System.Web.UI.HtmlTextWriterTag.Div)
         {
             this.tableOwner = tableOwner;
         }

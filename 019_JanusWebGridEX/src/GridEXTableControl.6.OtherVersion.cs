@@ -6,7 +6,7 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAI : WebControl, INamingContainer
+	internal partial class GridEXTableControl : WebControl, INamingContainer
 	{
 		private void g(HtmlTextWriter writer)
 		{

@@ -13,7 +13,7 @@ using Janus.Web.GridEX.StyleLayout;
 namespace Janus.Web.GridEX
 {
 	/// <exclude/>
-	internal partial class JNSAI : WebControl, INamingContainer
+	internal partial class GridEXTableControl : WebControl, INamingContainer
 	{
 		#region Methods
 

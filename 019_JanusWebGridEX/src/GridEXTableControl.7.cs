@@ -22,7 +22,7 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
 {
-    internal partial class JNSAI : WebControl, INamingContainer
+    internal partial class GridEXTableControl : WebControl, INamingContainer
     {
         /// <summary>
         /// Unlike GetRowHeaderWidth2, this returns -1 when no row header width is set, and adds the

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 	/// Represents a group header row in the 
 	/// <see cref="Janus.Web.GridEX.GridEX">GridEX</see> control.
 	/// </summary>
-    internal partial class JNSAK : WebControl, INamingContainer, IPostBackEventHandler
+    internal partial class GridEXRowControl : WebControl, INamingContainer, IPostBackEventHandler
     {
 		private void o(HtmlTextWriter writer)
 		{

@@ -10,9 +10,9 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
 {
-    #region JNSAK
+    #region GridEXRowControl
     
-    internal partial class JNSAK : WebControl, INamingContainer, IPostBackEventHandler
+    internal partial class GridEXRowControl : WebControl, INamingContainer, IPostBackEventHandler
     {
         #region Methods
      

@@ -7,7 +7,7 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAI : WebControl, INamingContainer
+	internal partial class GridEXTableControl : WebControl, INamingContainer
 	{
 		private void b(HtmlTextWriter writer, GridEXFormatStyle headerStyle, bool nested, GridEXRow row)
 		{

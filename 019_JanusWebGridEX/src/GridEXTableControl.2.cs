@@ -12,7 +12,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-    internal partial class JNSAI : System.Web.UI.WebControls.WebControl, INamingContainer
+    internal partial class GridEXTableControl : System.Web.UI.WebControls.WebControl, INamingContainer
     {
         #region Methods
 

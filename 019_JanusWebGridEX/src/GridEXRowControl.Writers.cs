@@ -1,4 +1,4 @@
-// Writers of the row control JNSAK that its row renderers share: the indent cells that stand before the cells of a
+// Writers of the row control GridEXRowControl that its row renderers share: the indent cells that stand before the cells of a
 // nested row (a group indent for each parent group header, a tree-line cell for each parent record) and their
 // columns, the attributes of the row's cell table, the postbacks that expand, collapse and select the row, the
 // command cells of the script-less column-set layout, the cells of a column set and the group footer row.
@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAK
+	internal partial class GridEXRowControl
 	{
 		/// <summary>
 		/// Whether the tree-line cell being written stands beside the row itself (true), which joins the line to

@@ -1,10 +1,10 @@
-// Members of the table control JNSAI that its parts, the row control and the style classes use: other names for the
+// Members of the table control GridEXTableControl that its parts, the row control and the style classes use: other names for the
 // table it renders (a(), ChildTable) and that table's grid, the row it is rendering, its row header cell, the
 // table-wide border values that the cells read, and the per-rendering state the grid resets and counts with
 // (alternating records, widths worked out once) and the style definitions it writes.
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAI
+	internal partial class GridEXTableControl
 	{
 		internal GridEXTable ChildTable
 		{
@@ -275,7 +275,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The control that keeps the grid-wide state of a rendering: the root table's.
 		/// </summary>
-		private JNSAI RenderRoot
+		private GridEXTableControl RenderRoot
 		{
 			get { return this.Grid.RootTable == null ? this : this.Grid.RootTable.GetJNSAI(); }
 		}

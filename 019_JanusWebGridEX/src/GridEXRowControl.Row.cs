@@ -1,13 +1,13 @@
-// Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
+// Members of the row control GridEXRowControl that its parts use: the row it renders (held in vb, GridEXRowControl.5.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
 // class the row renders with while selected (b()), the style it renders with (RowStyle), the width of the row's own
 // table (d()), the columns of its cell table (e(writer)) and its cells (j(writer, style)), and the postbacks aimed at
 // the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
-	internal partial class JNSAK
+	internal partial class GridEXRowControl
 	{
-		internal JNSAK(GridEXRow row)
+		internal GridEXRowControl(GridEXRow row)
 		{
 			this.vb = row;
 		}
@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 			get { return this.vb.GridEX; }
 		}
 
-		internal JNSAI a()
+		internal GridEXTableControl a()
 		{
 			return this.vb.Table.GetJNSAI();
 		}
