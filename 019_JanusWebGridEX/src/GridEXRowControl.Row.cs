@@ -1,4 +1,4 @@
-// Members of the row control GridEXRowControl that its parts use: the row it renders (held in vb, GridEXRowControl.5.cs), that row's grid,
+// Members of the row control GridEXRowControl that its parts use: the row it renders (held in vb, GridEXRowControl.RecordRow.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
 // class the row renders with while selected (b()), the style it renders with (RowStyle), the width of the row's own
 // table (d()), the columns of its cell table (e(writer)) and its cells (j(writer, style)), and the postbacks aimed at
