@@ -17,7 +17,7 @@ using Janus.Web.Common;
 using Janus.Windows.Common.Layouts;
 namespace Janus.Web.GridEX
 {
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
     {
         internal String GetCallbackResponse(string argument, bool includeState)
         {

@@ -206,7 +206,7 @@ namespace Janus.Web.GridEX
 			{
 				foreach (GridEXRow child in parent.GetChildRows(table))
 				{
-					((JNSS)child).SetStyleClass();
+					((IStyleClassOwner)child).SetStyleClass();
 					child.RowControl.RenderControl(writer);
 				}
 			}

@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Represents a GridEX Web server control.
 	/// </summary>
-	public partial class GridEX : DataBoundControl, JNSA, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Common.IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	public partial class GridEX : DataBoundControl, IGridEXOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Common.IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
 		private void AddFormatStyle(GridEXFormatStyle formatStyle)
 		{

@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents the GridEX control.
     /// </summary>
-    public partial class GridEX : DataBoundControl, JNSA
+    public partial class GridEX : DataBoundControl, IGridEXOwner
     {
         #region Protected Methods
 

@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// The Janus.GridEX Web control displays information according to a specified data source.
 	/// </summary>
-	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, System.Web.UI.ICallbackEventHandler
+	public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, System.Web.UI.ICallbackEventHandler
 	{
 
 		private void bbt()
@@ -409,8 +409,8 @@ namespace Janus.Web.GridEX
 			style.InheritFrom(this.ControlStyle);
 			style.Key = "Selected";
 			this.GetDesignTimeGridEXClass().AddStyle(style);
-			this.adh = new JNSI(StyleType.SelectedRowDefault, style);
-			this.adh.ClassName = JNSAW.GetClassName(styleKey);
+			this.adh = new InternalStyleBase(StyleType.SelectedRowDefault, style);
+			this.adh.ClassName = GridEXHelper.GetClassName(styleKey);
 			
 			if (this.FilterMode != Janus.Web.GridEX.FilterMode.None)
 			{
@@ -440,7 +440,7 @@ namespace Janus.Web.GridEX
 			style.InheritFrom(this.ControlStyle);
 			style.Key = "Selected";
 			this.GetDesignTimeGridEXClass().AddStyle(style);
-			this.adh = new JNSI(StyleType.SelectedRowDefault, style);
+			this.adh = new InternalStyleBase(StyleType.SelectedRowDefault, style);
 			style = new GridEXFormatStyle(this.FilterRowFormatStyle);
 			style.InheritFrom(this.ControlStyle);
 			style.Key = "Filter";
@@ -493,7 +493,7 @@ namespace Janus.Web.GridEX
 					recordIndex++;
 					row.HasAlternateRow(alternate);
 				}
-				((JNSS) row).SetStyleClass();
+				((IStyleClassOwner) row).SetStyleClass();
 			}
 			
 			if (this.RootTable != null)
@@ -510,11 +510,11 @@ namespace Janus.Web.GridEX
                 row.IsApplyingFormat = true;
                 this.SaveState(row);
                 row.IsApplyingFormat = false;
-                ((JNSS) row).SetStyleClass();
+                ((IStyleClassOwner) row).SetStyleClass();
                 row.ApplyStyleEvents();
 
-                if (((JNSS) row).StyleClass.GetStyleType() == StyleType.Row ||
-                    ((JNSS) row).StyleClass.GetStyleType() == StyleType.RowCondition)
+                if (((IStyleClassOwner) row).StyleClass.GetStyleType() == StyleType.Row ||
+                    ((IStyleClassOwner) row).StyleClass.GetStyleType() == StyleType.RowCondition)
                 {
                     if (this.aea.Length > 0)
                     {
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX
                     this.aea.Append(
                         string.Format(
                             "var_rs[{0}]=[\'{1}\',\'{2}\']", row.GetPosition(),
-                            ((JNSS) row).StyleClass.ClassName, ((JNSS) row).SelectedStyleClass.ClassName));
+                            ((IStyleClassOwner) row).StyleClass.ClassName, ((IStyleClassOwner) row).SelectedStyleClass.ClassName));
                 }
             }
         }

@@ -15,7 +15,7 @@ using Janus.Windows.Common.Layouts;
     using System.Web.UI.Design;
     using System.Web.UI.WebControls;
 
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
     {
         [PersistenceMode(PersistenceMode.InnerProperty), Category("Predefined Styles"), NotifyParentProperty(true), Description("Gets the GridEXFormatStyle used to render cells in total rows.")]
         public GridEXFormatStyle TotalRowFormatStyle

@@ -10,15 +10,15 @@ namespace Janus.Web.GridEX
 {
 	public partial class GridEX
 	{
-		internal static System.Collections.Generic.List<Data.JNSBE> CreateDataItems(object source, GridEXTable table)
+		internal static System.Collections.Generic.List<Data.GridEXDataItem> CreateDataItems(object source, GridEXTable table)
 		{
-			System.Collections.Generic.List<Data.JNSBE> items = new System.Collections.Generic.List<Data.JNSBE>();
+			System.Collections.Generic.List<Data.GridEXDataItem> items = new System.Collections.Generic.List<Data.GridEXDataItem>();
 			if (source is IEnumerable)
 			{
 				IEnumerator enumerator = ((IEnumerable)source).GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					items.Add(new Data.JNSBE(enumerator.Current, table));
+					items.Add(new Data.GridEXDataItem(enumerator.Current, table));
 				}
 			}
 

@@ -9,7 +9,7 @@ using Janus.Data;
 namespace Janus.Web.GridEX
 {
 	#region GridEX
-	public partial class GridEX : DataBoundControl, JNSA, 
+	public partial class GridEX : DataBoundControl, IGridEXOwner, 
 		Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Web.Common.IJanusControl,
 		INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
@@ -412,7 +412,7 @@ namespace Janus.Web.GridEX
 					int firstIndex = 0, current = -1, counter = 0;
 					while (current == -1 && counter < rows.Length)
 					{
-						if (((Data.JNSBV)rows[counter].Tag).rowPosition >= 0)
+						if (((Data.RowPositionTag)rows[counter].Tag).rowPosition >= 0)
 						{
 							current = counter;
 						}
@@ -432,7 +432,7 @@ namespace Janus.Web.GridEX
 					{
 						row = rows[current];
 						rowsInPage = 0;
-						startPosition = ((Data.JNSBV)row.Tag).rowPosition;
+						startPosition = ((Data.RowPositionTag)row.Tag).rowPosition;
 						if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
 							firstRecord = row as JanusDataRow;
 						int parentLevels = 0;
@@ -465,7 +465,7 @@ namespace Janus.Web.GridEX
 									current++;
 								else
 								{
-									endPosition = ((Data.JNSBV)rows[current].Tag).rowPosition;
+									endPosition = ((Data.RowPositionTag)rows[current].Tag).rowPosition;
 									current = -1;
 								}
 								rowsInPage++;
@@ -477,7 +477,7 @@ namespace Janus.Web.GridEX
 						if (current == -1)
 							done = true;
 						else
-							endPosition = ((Data.JNSBV)rows[current - 1].Tag).rowPosition;
+							endPosition = ((Data.RowPositionTag)rows[current - 1].Tag).rowPosition;
 
 						agn.Add(new Triplet(startPosition, endPosition, rowsInPage));
 						if (sendFirstRecord)
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX
 										JanusRow candidate = rows[rowIndex];
 										if (candidate is JanusDataRow)
 										{
-											if (((Data.JNSBV)candidate.Tag).rowPosition >= pageStart && ((Data.JNSBV)candidate.Tag).rowPosition <= pageEnd)
+											if (((Data.RowPositionTag)candidate.Tag).rowPosition >= pageStart && ((Data.RowPositionTag)candidate.Tag).rowPosition <= pageEnd)
 												firstRecord = candidate as JanusDataRow;
 										}
 										rowIndex++;
@@ -564,7 +564,7 @@ namespace Janus.Web.GridEX
 				for (int index = 0; index < rows.Length; index++)
 				{
 					JanusRow row = rows[index];
-					if (((Data.JNSBV)row.Tag).rowPosition > -1)
+					if (((Data.RowPositionTag)row.Tag).rowPosition > -1)
 					{
 						lastRow = row;
 						if (((GridEXTable)row.Table).IsMainTable)
@@ -605,7 +605,7 @@ namespace Janus.Web.GridEX
 						}
 						if (parentCount > 0 && parentCount % i() == 0)
 						{
-							int rangeEnd = ((Data.JNSBV)row.Tag).rowPosition;
+							int rangeEnd = ((Data.RowPositionTag)row.Tag).rowPosition;
 							if (row.ChildrenLoaded && row.HasChildren())
 							{
 								ArrayList children = new ArrayList();
@@ -615,9 +615,9 @@ namespace Janus.Web.GridEX
 								{
 									for (int k = childRows.Length - 1; k >= 0; k--)
 									{
-										if (((Data.JNSBV)childRows[k].Tag).rowPosition != -1)
+										if (((Data.RowPositionTag)childRows[k].Tag).rowPosition != -1)
 										{
-											rangeEnd = ((Data.JNSBV)childRows[k].Tag).rowPosition;
+											rangeEnd = ((Data.RowPositionTag)childRows[k].Tag).rowPosition;
 											break;
 										}
 									}
@@ -652,7 +652,7 @@ namespace Janus.Web.GridEX
 				if (parentCount == 0 && agn.Count > 0)
 				{
 					Triplet lastRange = (Triplet)agn[agn.Count - 1];
-					lastRange.Second = ((Data.JNSBV)lastRow.Tag).rowPosition;
+					lastRange.Second = ((Data.RowPositionTag)lastRow.Tag).rowPosition;
 				}
 				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count > 0)
 				{
@@ -680,13 +680,13 @@ namespace Janus.Web.GridEX
 						{
 							if (index + 1 < topGroups.Count)
 							{
-								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).rowPosition - 1;
+								rangeEnd = ((Data.RowPositionTag)((JanusRow)topGroups[index + 1]).Tag).rowPosition - 1;
 								if (sendFirstRecord)
 									firstRecord = ((JanusRow)topGroups[index + 1]).GetDataRows(((JanusRow)topGroups[index + 1]).Table)[0] as JanusDataRow;
 							}
 							else
 							{
-								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).rowPosition;
+								rangeEnd = ((Data.RowPositionTag)((JanusRow)topGroups[index]).Tag).rowPosition;
 								if (sendFirstRecord)
 									firstRecord = (topGroups[index] as JanusRow).GetDataRows((topGroups[index] as JanusRow).Table)[0] as JanusDataRow;
 							}
@@ -699,9 +699,9 @@ namespace Janus.Web.GridEX
 							}
 							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
 							if (index + 1 < topGroups.Count)
-								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).rowPosition;
+								rangeStart = ((Data.RowPositionTag)((JanusRow)topGroups[index + 1]).Tag).rowPosition;
 							else
-								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).rowPosition + 1;
+								rangeStart = ((Data.RowPositionTag)((JanusRow)topGroups[index]).Tag).rowPosition + 1;
 							parentCount = rangeRowCount = 0;
 							pageCount++;
 						}
@@ -714,7 +714,7 @@ namespace Janus.Web.GridEX
 					if (parentCount == 0)
 					{
 						JanusRow[] groupRows = GridEXRow.GetGridChildRows(topGroups[index - 1] as JanusRow);
-						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
+						rangeEnd = ((Data.RowPositionTag)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
@@ -729,7 +729,7 @@ namespace Janus.Web.GridEX
 					else
 					{
 						JanusRow[] groupRows = GridEXRow.GetGridChildRows(topGroups[index - 1] as JanusRow);
-						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
+						rangeEnd = ((Data.RowPositionTag)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
@@ -744,7 +744,7 @@ namespace Janus.Web.GridEX
 							firstRecord = null;
 							for (int k = 0; k < groupRows.Length && firstRecord == null; k++)
 							{
-								if (groupRows[k] is JanusDataRow && ((Data.JNSBV)groupRows[k].Tag).rowPosition >= rangeStart)
+								if (groupRows[k] is JanusDataRow && ((Data.RowPositionTag)groupRows[k].Tag).rowPosition >= rangeStart)
 								{
 									firstRecord = groupRows[k] as JanusDataRow;
 								}
@@ -769,13 +769,13 @@ namespace Janus.Web.GridEX
 						firstRecord = null;
 					for (int k = 0; k < rows.Length; k++)
 					{
-						if (((Data.JNSBV)rows[k].Tag).rowPosition > -1)
+						if (((Data.RowPositionTag)rows[k].Tag).rowPosition > -1)
 						{
 							if (sendFirstRecord && firstRecord == null && rows[k] is JanusDataRow)
 								firstRecord = rows[k] as JanusDataRow;
 							if (first == -1)
-								first = ((Data.JNSBV)rows[k].Tag).rowPosition;
-							last = ((Data.JNSBV)rows[k].Tag).rowPosition;
+								first = ((Data.RowPositionTag)rows[k].Tag).rowPosition;
+							last = ((Data.RowPositionTag)rows[k].Tag).rowPosition;
 							if (rows[k] is JanusDataRow || rows[k] is DataHolderRow)
 							{
 								count++;
@@ -801,7 +801,7 @@ namespace Janus.Web.GridEX
 						pageCount = 0;
 					}
 				}
-				else if (rangeStart < ((Data.JNSBV)lastRow.Tag).rowPosition + 1)
+				else if (rangeStart < ((Data.RowPositionTag)lastRow.Tag).rowPosition + 1)
 				{
 
 					if (expandedGroups.Count > 0)
@@ -827,10 +827,10 @@ namespace Janus.Web.GridEX
 							JanusRow candidate = rows[k];
 							if (candidate is JanusDataRow)
 							{
-								if (((Data.JNSBV)candidate.Tag).rowPosition >= rangeStart)
+								if (((Data.RowPositionTag)candidate.Tag).rowPosition >= rangeStart)
 									firstRecord = candidate as JanusDataRow;
 							}
-							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.JNSBV)candidate.Tag).rowPosition >= rangeStart)
+							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.RowPositionTag)candidate.Tag).rowPosition >= rangeStart)
 							{
 								JanusRow[] dataRows = candidate.GetDataRows(candidate.Table);
 								if (dataRows != null && dataRows.Length > 0)
@@ -844,7 +844,7 @@ namespace Janus.Web.GridEX
 							ago = new ArrayList();
 						ago.Add(firstRecord);
 					}
-					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).rowPosition, rangeRowCount));
+					agn.Add(new Triplet(rangeStart, ((Data.RowPositionTag)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
 				PageNavigatorSettings.InternalSetPageData("RowsCount", totalRows);

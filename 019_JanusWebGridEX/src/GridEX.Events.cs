@@ -24,7 +24,7 @@ using Janus.Web.GridEX.Design;
 namespace Janus.Web.GridEX {
     #region GridEX class
 
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
         protected virtual void OnFilterApplied(EventArgs e) {
             EventHandler handler = (EventHandler)Events[aio];
             if (handler != null) {
@@ -596,7 +596,7 @@ namespace Janus.Web.GridEX {
                 if (aeq.RootList != null && aeq.RootList is IBindingList) {
                     return null;
                 }
-                Data.JNSBE newRow =    new Data.JNSBE(((JanusRow) newDataRow).Table as GridEXTable);
+                Data.GridEXDataItem newRow =    new Data.GridEXDataItem(((JanusRow) newDataRow).Table as GridEXTable);
                 return newRow;
             }
             return args.NewRow;

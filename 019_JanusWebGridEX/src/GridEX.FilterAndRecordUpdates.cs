@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX
 	using Janus.Data;
 	using Janus.Web.GridEX.Internal;
 
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
         private void LoadFilterRow(XmlNode JNPC)
 		{

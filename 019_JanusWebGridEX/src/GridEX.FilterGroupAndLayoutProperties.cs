@@ -409,11 +409,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.aeq.GroupMode);
+        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.aeq.GroupMode);
       }
       set
       {
-        this.aeq.GroupMode = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+        this.aeq.GroupMode = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
         if (this.GroupMode != GroupMode.Expanded)
           this.ViewState[TextDecoder.Decode("ᒰᓛᓘᓞᓙᒶᓘᓍᓎ")] = this.GroupMode;
         else
@@ -428,11 +428,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.aeq.GroupTotalRows);
+        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.aeq.GroupTotalRows);
       }
       set
       {
-        this.aeq.GroupTotalRows = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+        this.aeq.GroupTotalRows = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
         if (this.GroupTotals != GroupTotals.Never)
           this.ViewState[TextDecoder.Decode("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᓜ")] = this.GroupTotals;
         else
@@ -675,11 +675,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.aeq.NewRowPosition);
+        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.aeq.NewRowPosition);
       }
       set
       {
-        this.aeq.NewRowPosition = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+        this.aeq.NewRowPosition = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
         if (this.NewRowPosition != NewRowPosition.TopRow)
           this.ViewState[TextDecoder.Decode("ᒷᓎᓠᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")] = this.NewRowPosition;
         else

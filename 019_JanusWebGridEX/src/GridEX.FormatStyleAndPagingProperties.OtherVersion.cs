@@ -26,12 +26,12 @@ namespace Janus.Web.GridEX
                 {
                     if (table.Groups.Count > 0)
                     {
-                        res += JNSAW.ayr(table.d().Height);
+                        res += GridEXHelper.ayr(table.d().Height);
                     }
                 }
                 if (res == 0)
                 {
-                    res += JNSAW.ayr(this.HeaderFormatStyle.Height);
+                    res += GridEXHelper.ayr(this.HeaderFormatStyle.Height);
                 }
                 res += 11;
             }
@@ -39,21 +39,21 @@ namespace Janus.Web.GridEX
             {
                 if (this.RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets && RootTable.ColumnSets.Count > 0)
                 {
-                    res += JNSAW.ayr(RootTable.d().Height) * RootTable.ColumnSetRowCount;
+                    res += GridEXHelper.ayr(RootTable.d().Height) * RootTable.ColumnSetRowCount;
                 }
                 else if (this.RootTable.CellLayoutMode == CellLayoutMode.UseColumns)
                 {
-                    res += JNSAW.ayr(RootTable.d().Height);
+                    res += GridEXHelper.ayr(RootTable.d().Height);
                 }
             }
             if (RootTable.HasNewRow && RootTable.NewRowPosition == Janus.Web.GridEX.NewRowPosition.TopRow)
             {
-                res += JNSAW.ayr(RootTable.VisibleRow.Height);
+                res += GridEXHelper.ayr(RootTable.VisibleRow.Height);
                 res += 5;
             }
             if (RootTable.HasTotalRow && TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)
             {
-                res += JNSAW.ayr(RootTable.TotalRow.Height);
+                res += GridEXHelper.ayr(RootTable.TotalRow.Height);
                 res += 5;
             }
             //if size filter row
@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
                 }
                 else
                 {
-                    res += JNSAW.ayr(this.FilterRowFormatStyle.Height);
+                    res += GridEXHelper.ayr(this.FilterRowFormatStyle.Height);
                 }
                 res += 5;
             }

@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
     /// Represents the GridEX control. It provides a full featured grid that supports relations and hierarchies, groups, free filtering, FilterAdvanced and FilterEditor features,row templating, integrated row selection and custom editing, asp.net 2.0 binding, total row, column footers and column captions, client build-in scripts and much more.
     /// </summary>
     /// <version>  1.0 19 Sep 2005 </version>
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
     {
         /// <summary>
         /// Gets or sets a value indicating wheter a sort, group or pagesize operation ocurrs the gridex should display the page that contains the selected row.
@@ -856,11 +856,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return Data.JNSV.ConvertOut(aeq.BoundMode);
+                return Data.DataEnumConverter.ConvertOut(aeq.BoundMode);
             }
             set
             {
-                aeq.BoundMode = Data.JNSV.ConvertIn(value);
+                aeq.BoundMode = Data.DataEnumConverter.ConvertIn(value);
                 if (BoundMode != BoundMode.Bound)
                 {
                     this.ViewState["_bd"] = this.BoundMode;

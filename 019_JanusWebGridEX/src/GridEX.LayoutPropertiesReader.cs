@@ -8,7 +8,7 @@ namespace Janus.Web.GridEX
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
     {
         private void ReadLayoutProperties(JanusLayoutReader reader)
         {

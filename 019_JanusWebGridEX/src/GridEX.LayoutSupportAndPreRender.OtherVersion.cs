@@ -17,7 +17,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-	public partial class GridEX:DataBoundControl,JNSA,IJanusXmlLayoutsSupport,IJanusControl,INamingContainer,IPostBackDataHandler,IPostBackEventHandler,ICallbackEventHandler
+	public partial class GridEX:DataBoundControl,IGridEXOwner,IJanusXmlLayoutsSupport,IJanusControl,INamingContainer,IPostBackDataHandler,IPostBackEventHandler,ICallbackEventHandler
 	{
 		#region PrepareRows
 		private void PrepareRows()
@@ -173,16 +173,16 @@ namespace Janus.Web.GridEX
 							row.SetAlternating(alternate);
 						}
 
-						((JNSS)row).SetStyleClass();
+						((IStyleClassOwner)row).SetStyleClass();
 						row.ApplyFormatConditions();
-						if(((JNSS)row).StyleClass.AppearanceType == StyleType.Row || 
-							((JNSS)row).StyleClass.AppearanceType == StyleType.RowCondition)
+						if(((IStyleClassOwner)row).StyleClass.AppearanceType == StyleType.Row || 
+							((IStyleClassOwner)row).StyleClass.AppearanceType == StyleType.RowCondition)
 						{
 							if(rowStyles.Length > 0)
 								rowStyles.Append(",");
 							rowStyles.AppendFormat("{{'Key':'{0}','ClassName':'{1}','SelectedClassName':'{2}'}}",
-								row.RowIndex,((JNSS)row).StyleClass.ClassName,
-								((JNSS)row).SelectedStyleClass.ClassName);
+								row.RowIndex,((IStyleClassOwner)row).StyleClass.ClassName,
+								((IStyleClassOwner)row).SelectedStyleClass.ClassName);
 						}
 					}
 				}

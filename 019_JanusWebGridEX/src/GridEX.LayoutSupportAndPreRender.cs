@@ -18,7 +18,7 @@ using Janus.Data;
 namespace Janus.Web.GridEX
 {
 	#region GridEX
-	public partial class GridEX:DataBoundControl,JNSA,IJanusXmlLayoutsSupport,IJanusControl,INamingContainer,IPostBackDataHandler,IPostBackEventHandler,ICallbackEventHandler
+	public partial class GridEX:DataBoundControl,IGridEXOwner,IJanusXmlLayoutsSupport,IJanusControl,INamingContainer,IPostBackDataHandler,IPostBackEventHandler,ICallbackEventHandler
 	{
 		#region Support & Internal methods, properties and variables
 

@@ -17,7 +17,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
 {
-	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
 		private void WriteLayoutProperties(JanusLayoutWriter writer)
 		{

@@ -6,7 +6,7 @@ namespace Janus.Web.GridEX {
     /// <summary>
     /// Represents the GridEX control.
     /// </summary>
-    public partial class GridEX : DataBoundControl, JNSA {
+    public partial class GridEX : DataBoundControl, IGridEXOwner {
         #region AddItem
         /// <summary>
         /// Creates a new row at the specified position. Only works when BoundMode is Unbound.
@@ -444,7 +444,7 @@ namespace Janus.Web.GridEX {
             if(this.agg != null) {
                 for(int i = 0; i < agg.Length && exRow == null; i++) {
                     Janus.Data.JanusRow currentExRow = agg[i];
-                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == rowPosition) {
+                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition == rowPosition) {
                         exRow = currentExRow;
                     }
                 }
@@ -541,7 +541,7 @@ namespace Janus.Web.GridEX {
         /// <returns>The value of the specified column based on the aggregate function.</returns>
         public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction, GridEXFilterCondition filterCondition) {
             if(aeq.RootRow != null) {
-                return aeq.RootRow.GetTotal(column, Janus.Web.GridEX.Data.JNSV.ConvertIn(aggregateFunction), filterCondition);
+                return aeq.RootRow.GetTotal(column, Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(aggregateFunction), filterCondition);
             }
             return null;
         }
@@ -649,10 +649,10 @@ namespace Janus.Web.GridEX {
             } else {
                 if(!res.Contains(row)) {
                     res.Add(row);
-                    if(!(row.Tag is Janus.Web.GridEX.Data.JNSBV)) {
-                        row.Tag = new Janus.Web.GridEX.Data.JNSBV();
+                    if(!(row.Tag is Janus.Web.GridEX.Data.RowPositionTag)) {
+                        row.Tag = new Janus.Web.GridEX.Data.RowPositionTag();
                     }
-                    (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
+                    (row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition = rowPosition;
                     this.ahf.Add(rowPosition, row);
                     rowPosition++;
                 }
@@ -692,10 +692,10 @@ namespace Janus.Web.GridEX {
                 if(this.RootTable != null && (this.RootTable.IsTotalRowVisible() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
                     Janus.Data.JanusRow totalRow = azk();
                     if(totalRow != null) {
-                        if(!(totalRow.Tag is Janus.Web.GridEX.Data.JNSBV)) {
-                            totalRow.Tag = new Janus.Web.GridEX.Data.JNSBV();
+                        if(!(totalRow.Tag is Janus.Web.GridEX.Data.RowPositionTag)) {
+                            totalRow.Tag = new Janus.Web.GridEX.Data.RowPositionTag();
                         }
-                        (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
+                        (totalRow.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition = rowPosition;
                     }
                 }
                 this.agg = (Janus.Data.JanusRow[])res.ToArray(typeof(Janus.Data.JanusRow));

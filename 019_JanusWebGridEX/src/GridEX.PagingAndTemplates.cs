@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 	public partial class GridEX:
 	DataBoundControl ,
 	IPostBackDataHandler,
-	JNSA,
+	IGridEXOwner,
 	INamingContainer,
 	Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport,
     Janus.Web.Common.IJanusControl, IPostBackEventHandler, ICallbackEventHandler
@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX
 			{
 				Janus.Data.JanusRow[] rows = azl();
 				f(0);
-				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).rowPosition);				
+				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.RowPositionTag).rowPosition);				
 			}
 			else
 			{
@@ -667,7 +667,7 @@ namespace Janus.Web.GridEX
 				int i = 0;
 				bool isValidOperation = true;
 				if (rows.Length == 0 || 
-					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.JNSBV).rowPosition != 0)))
+					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.RowPositionTag).rowPosition != 0)))
 				{
 					if (!(fromPageIndex == 0 && toPageIndex == 0 && rows.Length > 0 && globalPageIndex > 0 && globalPageIndex < g()))
 					{
@@ -683,7 +683,7 @@ namespace Janus.Web.GridEX
 						#region AllRows Paging
 						while (idx == -1 && i < rows.Length)
 						{
-							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == fromPageIndex)
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition == fromPageIndex)
 							{
 								idx = i;
 							}
@@ -710,10 +710,10 @@ namespace Janus.Web.GridEX
 							if (idx < rows.Length && found == false)
 							{
 								row = rows[idx];
-								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition <= toPageIndex)
+								if ((row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition <= toPageIndex)
 								{
 									Ret.Add(row);
-									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == toPageIndex)
+									if ((row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition == toPageIndex)
 										found = true;
 								}
 								idx++;
@@ -729,7 +729,7 @@ namespace Janus.Web.GridEX
 						#region ParentRecords
 						while (idx == -1 && i < rows.Length)
 						{
-							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= 0)
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition >= 0)
 							{
 								idx = i;
 							}
@@ -741,7 +741,7 @@ namespace Janus.Web.GridEX
 							if (idx < rows.Length && found == false)
 							{
 								row = rows[idx];
-								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition <= toPageIndex) 
+								if ((row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition <= toPageIndex) 
 								{
 									if (RepeatBrokenHierarchy == true)
 									{
@@ -765,7 +765,7 @@ namespace Janus.Web.GridEX
 									{
 										Ret.Add(row);
 									}
-									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == toPageIndex)
+									if ((row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition == toPageIndex)
 										found = true;
 								}
 								idx++;

@@ -16,7 +16,7 @@ using Janus.Web.GridEX.EditControls;
 #endregion
 
 namespace Janus.Web.GridEX {
-    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
+    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
 
         #region--- Eventos del Proceso ASP.NET ---
         /// <summary>

@@ -63,7 +63,7 @@ namespace Janus.Web.GridEX
 								if (result.Length > 0)
 									result.Append("|");
 
-								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).rowPosition), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
+								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as RowPositionTag).rowPosition), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
 							}
 						}
 					}
@@ -82,7 +82,7 @@ namespace Janus.Web.GridEX
 										if (result.Length > 0)
 											result.Append("|");
 
-										result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).rowPosition), childTable.e(), this.a(row, childTable).Length, this.c(row, childTable).Length);
+										result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as RowPositionTag).rowPosition), childTable.e(), this.a(row, childTable).Length, this.c(row, childTable).Length);
 									}
 								}
 							}
@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX
 								if (result.Length > 0)
 									result.Append("|");
 
-								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).rowPosition), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
+								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as RowPositionTag).rowPosition), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
 							}
 						}
 					}

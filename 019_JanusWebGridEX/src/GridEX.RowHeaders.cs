@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Represents a highly customizable grid used to display hierarchical data.
 	/// </summary>
-	public partial class GridEX : System.Web.UI.WebControls.DataBoundControl, JNSA
+	public partial class GridEX : System.Web.UI.WebControls.DataBoundControl, IGridEXOwner
 	{
 		
 		protected internal void RenderRowHeaders(System.Web.UI.HtmlTextWriter output)

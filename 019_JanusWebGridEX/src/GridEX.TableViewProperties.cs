@@ -9,14 +9,14 @@ using Janus.Windows.Common.Layouts;
 using System.Web.UI.Design;
 
 namespace Janus.Web.GridEX {
-	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport {
+	public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport {
 		[Category("Table View")]
 		[Description("Gets or sets a value indicating whether a total row should be displayed at the end of the list.")]
 		[DefaultValue(InheritableBoolean.False)]
 		public InheritableBoolean TotalRow {
-			get { return Janus.Web.GridEX.Data.JNSV.ConvertInheritableBoolean(this.aeq.TableTotalRows); }
+			get { return Janus.Web.GridEX.Data.DataEnumConverter.ConvertInheritableBoolean(this.aeq.TableTotalRows); }
 			set {
-				this.aeq.TableTotalRows = Janus.Web.GridEX.Data.JNSV.ConvertBool(value, false);
+				this.aeq.TableTotalRows = Janus.Web.GridEX.Data.DataEnumConverter.ConvertBool(value, false);
 				if (this.TotalRow != InheritableBoolean.False) {
 					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = TotalRow;
 				}
@@ -107,9 +107,9 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets a value that specifies how rows are checked in a hierarchical grid.")]
 		[DefaultValue(RowCheckStateBehavior.CheckIndividualRows)]
 		public RowCheckStateBehavior RowCheckStateBehavior {
-			get { return JNSV.ConvertOut(this.aeq.CheckedBehavior); }
+			get { return DataEnumConverter.ConvertOut(this.aeq.CheckedBehavior); }
 			set {
-				this.aeq.CheckedBehavior = JNSV.ConvertIn(value);
+				this.aeq.CheckedBehavior = DataEnumConverter.ConvertIn(value);
 				if (this.RowCheckStateBehavior != RowCheckStateBehavior.CheckIndividualRows) {
 					ViewState[global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ")] = this.RowCheckStateBehavior;
 				}

@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 {
 	#region GridEX UI Control
 
-	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
 		#region viewstate support
 		protected override void LoadViewState(object savedState)

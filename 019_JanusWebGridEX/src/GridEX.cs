@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 	[PersistChildren(false)]
 	[ToolboxData("<{0}:GridEX runat=server></{0}:GridEX>")]
 	[LicenseProvider(typeof(JNSBR))]
-	public partial class GridEX : DataBoundControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, JNSA, IJanusControl, IJanusXmlLayoutsSupport, ICallbackEventHandler {
+	public partial class GridEX : DataBoundControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, IGridEXOwner, IJanusControl, IJanusXmlLayoutsSupport, ICallbackEventHandler {
 		/// <summary>
 		/// The filter row position
 		/// </summary>
@@ -811,7 +811,7 @@ namespace Janus.Web.GridEX
 		/// Gets the grid ex.
 		/// </summary>
 		/// <value>The grid ex.</value>
-		GridEX JNSA.GridEX {
+		GridEX IGridEXOwner.GridEX {
 			get {
 				return this;
 			}
@@ -820,7 +820,7 @@ namespace Janus.Web.GridEX
 		/// Gets the control.
 		/// </summary>
 		/// <value>The control.</value>
-		WebControl JNSA.Control {
+		WebControl IGridEXOwner.Control {
 			get {
 				return this;
 			}
@@ -1154,11 +1154,11 @@ namespace Janus.Web.GridEX
 		public InheritableBoolean AllowAddNew {
 			get
 			{
-				return Janus.Web.GridEX.Data.JNSV.ConvertInheritableBoolean(this._gridDataBinder.AllowAddNew);
+				return Janus.Web.GridEX.Data.DataEnumConverter.ConvertInheritableBoolean(this._gridDataBinder.AllowAddNew);
 			}
 			set
 			{
-				this._gridDataBinder.AllowAddNew = Janus.Web.GridEX.Data.JNSV.ConvertBool(value, false);
+				this._gridDataBinder.AllowAddNew = Janus.Web.GridEX.Data.DataEnumConverter.ConvertBool(value, false);
 				if (this.AllowAddNew != InheritableBoolean.False)
 				{
 					this.ViewState[global::a.asl("ᒪᓕᓕᓘᓠᒪᓍᓍᒷᓎᓠ")] = this.AllowAddNew;

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
                 if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
                 {
-                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                    if (!Column.Width.IsEmpty && GridEXHelper.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
                     output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
                 }
@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX
         {
             if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
             {
-                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((JNSS)this).StyleClass.ChildClassName));
+                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((IStyleClassOwner)this).StyleClass.ChildClassName));
             }
         }
     }

@@ -137,7 +137,7 @@ namespace Janus.Web.GridEX
                     if (this.TheGridEX.SelfReferencingSettings.ExpandColumn == this.Column ||
                         (this.Column.ColumnSet != null && IsLastColumnChildUnit(this.Column, this.TheGridEX.SelfReferencingSettings.ExpandColumn)))
                     {
-                        if (JNSAW.IsNotNothing(this.TheGridEX.Indent))
+                        if (GridEXHelper.IsNotNothing(this.TheGridEX.Indent))
                         {
                             int indent = 0;
                             if (this.Row.ParentRow == null || this.Row.ParentRow.Table == this.TheGridEX.RootTable)
@@ -162,7 +162,7 @@ namespace Janus.Web.GridEX
 
             if (maxWidth != -1 && Row.RowType != RowType.NewRecord && Row.RowType != RowType.TotalRow && Row.RowType != RowType.FilterRow)
             {
-                if (JNSAW.IsNotNothing(Column.Width))
+                if (GridEXHelper.IsNotNothing(Column.Width))
                     maxWidth += (int)Column.Width.Value;
                 output.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, maxWidth.ToString());
             }
@@ -239,13 +239,13 @@ namespace Janus.Web.GridEX
                     arr[i] = ostrs[i];
             }
             string newOleText = string.Empty;
-            if (!JNSAW.IsNothing(arr))
+            if (!GridEXHelper.IsNothing(arr))
             {
                 for (int i = 0; i < arr.Length; i++)
                 {
                     if (i > 0)
                         newOleText += ",";
-                    newOleText += JNSAW.ConvertToString(arr[i]);
+                    newOleText += GridEXHelper.ConvertToString(arr[i]);
                 }
             }
 
@@ -258,7 +258,7 @@ namespace Janus.Web.GridEX
             {
                 if (_column.Type == typeof(DateTime))
                 {
-                    if (!JNSAW.IsNothing(this.Value))
+                    if (!GridEXHelper.IsNothing(this.Value))
                     {
                         string fomatStr = this._column.FormatString;
                         if (!this._column.Table.IsDefaultDateValue(ref fomatStr))
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX
                 }
                 else if (_column.EditType != EditType.CheckBox)
                 {
-                    if (!JNSAW.IsNothing(this.Value))
+                    if (!GridEXHelper.IsNothing(this.Value))
                         output.AddAttribute(HtmlTextWriterAttribute.Value, this.Value.ToString());
                 }
             }
@@ -280,12 +280,12 @@ namespace Janus.Web.GridEX
                 else if (_column.EditType == EditType.MultiColumnCombo || _column.EditType == EditType.MultiColumnDropDown || _column.EditType == EditType.Combo || _column.EditType == EditType.DropDownList ||
                     ((_column.FilterEditType == FilterEditType.Combo || _column.FilterEditType == FilterEditType.DropDownList) && Row.RowType == RowType.FilterRow))
                 {
-                    if (!JNSAW.IsNothing(Value))
+                    if (!GridEXHelper.IsNothing(Value))
                         output.AddAttribute(HtmlTextWriterAttribute.Value, this.Value.ToString());
                 }
                 else if (_column.EditType == EditType.CalendarCombo || _column.EditType == EditType.CalendarDropDown)
                 {
-                    if (_column.Type == typeof(DateTime) && !JNSAW.IsNothing(this.Value))
+                    if (_column.Type == typeof(DateTime) && !GridEXHelper.IsNothing(this.Value))
                     {
                         string fomatStr = this._column.FormatString;
                         if (!this._column.Table.IsDefaultDateValue(ref fomatStr))
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
             }
             else if (Row.RowType == RowType.NewRecord && _column.EditType != EditType.NoEdit)
             {
-                if (!JNSAW.IsNothing(_column.DefaultValue))
+                if (!GridEXHelper.IsNothing(_column.DefaultValue))
                 {
                     if (_column.EditType == EditType.CalendarCombo || _column.EditType == EditType.CalendarDropDown)
                     {
@@ -375,7 +375,7 @@ namespace Janus.Web.GridEX
                         output.AddAttribute("defaultValue", _column.GetFormattedText(_column.DefaultValue, true));
                 }
 
-                if (!JNSAW.IsNothing(Value))
+                if (!GridEXHelper.IsNothing(Value))
                 {
                     output.AddAttribute("yes", "1");
                     if (_column.EditType == EditType.CalendarCombo ||
@@ -463,7 +463,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                if (!JNSAW.IsNothing(Value))
+                if (!GridEXHelper.IsNothing(Value))
                 {
                     output.Write(this.GetHtmlText());
                 }
@@ -531,7 +531,7 @@ namespace Janus.Web.GridEX
                         (Column.ColumnType == ColumnType.CheckBox
                         && Column.FilterEditType == FilterEditType.SameAsEditType && Column.EditType == EditType.CheckBox))
                     OuputChecBoxHtml(output);
-                else if (Column.ColumnType == ColumnType.Link && Column.FilterEditType == FilterEditType.DropDownList && (!JNSAW.IsNothing(this.Value)))
+                else if (Column.ColumnType == ColumnType.Link && Column.FilterEditType == FilterEditType.DropDownList && (!GridEXHelper.IsNothing(this.Value)))
                     OuputTextHTML(output, fmtstyle);
                 else if (Column.ColumnType == ColumnType.Template)
                 {
@@ -539,7 +539,7 @@ namespace Janus.Web.GridEX
                     {
                         this.RenderColumnTemplate(output);
                     }
-                    else if (!JNSAW.IsNothing(this.Value))
+                    else if (!GridEXHelper.IsNothing(this.Value))
                         OuputTextHTML(output, fmtstyle);
                 }
                 else if (Column.ColumnType == ColumnType.Link)
@@ -584,7 +584,7 @@ namespace Janus.Web.GridEX
 
             if (Row.RowType == RowType.NewRecord)
             {
-                if (!JNSAW.IsNothing(_column.DefaultValue) && JNSAW.EqualValue(_column.CheckBoxTrueValue, _column.DefaultValue))
+                if (!GridEXHelper.IsNothing(_column.DefaultValue) && GridEXHelper.EqualValue(_column.CheckBoxTrueValue, _column.DefaultValue))
                 {
                     output.AddAttribute(HtmlTextWriterAttribute.Checked, "Checked");
                 }
@@ -598,9 +598,9 @@ namespace Janus.Web.GridEX
                 {
                     object first = _column.CheckBoxTrueValue;
                     object second = Value;
-                    if (first != null && !JNSAW.IsNothing(second))
+                    if (first != null && !GridEXHelper.IsNothing(second))
                         first = System.Convert.ChangeType(first, second.GetType());
-                    isChecked = JNSAW.EqualValue(first, second);
+                    isChecked = GridEXHelper.EqualValue(first, second);
                 }
 
                 if (isChecked)
@@ -737,7 +737,7 @@ namespace Janus.Web.GridEX
             if (Column.EditType == EditType.CheckBox)
             {
                 output.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
-                if (!JNSAW.IsNothing(this.Value) && ((bool)this.Value) == true)
+                if (!GridEXHelper.IsNothing(this.Value) && ((bool)this.Value) == true)
                     output.AddAttribute(HtmlTextWriterAttribute.Checked, "Checked");
                 output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlName());
 
@@ -752,7 +752,7 @@ namespace Janus.Web.GridEX
                 output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlName());
                 output.AddAttribute(HtmlTextWriterAttribute.Wrap, "Soft");
                 output.RenderBeginTag(HtmlTextWriterTag.Textarea);
-                if (!JNSAW.IsNothing(Value))
+                if (!GridEXHelper.IsNothing(Value))
                     output.Write(this.TheGridEX.Page.Server.HtmlEncode(this.Value.ToString()));
                 output.RenderEndTag();
             }
@@ -765,7 +765,7 @@ namespace Janus.Web.GridEX
                 output.AddAttribute(HtmlTextWriterAttribute.Type, "text");
                 if (Column.MaxLength > 0)
                     output.AddAttribute(HtmlTextWriterAttribute.Maxlength, Column.MaxLength.ToString());
-                output.AddAttribute(HtmlTextWriterAttribute.Value, JNSAW.IsNothing(this.Value) ? string.Empty : this.Value.ToString());
+                output.AddAttribute(HtmlTextWriterAttribute.Value, GridEXHelper.IsNothing(this.Value) ? string.Empty : this.Value.ToString());
 
                 output.RenderBeginTag(HtmlTextWriterTag.Input);
                 output.RenderEndTag();
@@ -808,7 +808,7 @@ namespace Janus.Web.GridEX
                         output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
                     output.AddAttribute(HtmlTextWriterAttribute.Wrap, "Soft");
                     output.RenderBeginTag(HtmlTextWriterTag.Textarea);
-                    if (!JNSAW.IsNothing(this.Value))
+                    if (!GridEXHelper.IsNothing(this.Value))
                         output.Write(this.TheGridEX.Page.Server.HtmlEncode(this.Value.ToString()));
                     output.RenderEndTag();
                 }
@@ -818,7 +818,7 @@ namespace Janus.Web.GridEX
                     if (Column.Width != Unit.Empty)
                         output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
                     output.AddAttribute(HtmlTextWriterAttribute.Type, "text");
-                    if (!JNSAW.IsNothing(this.Value))
+                    if (!GridEXHelper.IsNothing(this.Value))
                         output.AddAttribute(HtmlTextWriterAttribute.Value, this.Value.ToString());
                     if (Column.MaxLength > 0)
                         output.AddAttribute(HtmlTextWriterAttribute.Maxlength, Column.MaxLength.ToString());

@@ -13,7 +13,7 @@ using Janus.Data;
 namespace Janus.Web.GridEX
 {
     #region GridEXCell
-    public partial class GridEXCell: JNSS
+    public partial class GridEXCell: IStyleClassOwner
     {
         #region Private Fields
 
@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
         private GridEXFormatStyle _formatStyle;
         private GridEXFormatStyle _imageStyle;
 
-        private Internal.JNSI _styleClass;
+        private Internal.InternalStyleBase _styleClass;
         private StateBag _attributes;
         private bool _isDirty;
         private bool _isEvaluated;
@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX
             this._formatStyle = cell._formatStyle;
             this._imageStyle = cell._imageStyle;
             this._styleClass = cell._styleClass;
-            JNSAW.SetStateBagCopy(cell.ViewState, this.ViewState);
+            GridEXHelper.SetStateBagCopy(cell.ViewState, this.ViewState);
         }
 
         internal GridEXCell(GridEXRow row, GridEXColumn column)
@@ -250,7 +250,7 @@ namespace Janus.Web.GridEX
 
                 if (string.IsNullOrEmpty(text) && Row != null && Row.RowType == RowType.FilterRow)
                 {
-                    if (JNSAW.IsNothing(Value))
+                    if (GridEXHelper.IsNothing(Value))
                         text = string.Empty;
                     else
                         text = Column.GetFormattedText(Value, true);
@@ -311,7 +311,7 @@ namespace Janus.Web.GridEX
                          && _row.DataRow != null)
                 {
                     _oldValue = Value;
-                    if (_column.MultipleValues && JNSAW.IsNothing(value))
+                    if (_column.MultipleValues && GridEXHelper.IsNothing(value))
                         value = new object[0];
                     _column.SetValue(_row.DataRow, value);
                     value = _row.GetRawData(_column);
@@ -402,14 +402,14 @@ namespace Janus.Web.GridEX
                 if (ldm.Length > 0 && lfs.Length > 0)
                 {
                     object val = Row.GetDataRowProp(ldm);
-                    if (JNSAW.IsNothing(val))
+                    if (GridEXHelper.IsNothing(val))
                     {
                         GridEXColumn col = Column.Table.Columns.TryFindByKey(ldm);
                         if (col != null)
                             val = Row.GetRawData(col);
                     }
 
-                    if (!JNSAW.IsNothing(val))
+                    if (!GridEXHelper.IsNothing(val))
                     {
                         retVal = string.Format(lfs, val);
                         try
@@ -426,7 +426,7 @@ namespace Janus.Web.GridEX
                 else if (ldm.Length > 0)
                 {
                     object val = Row.GetDataRowProp(ldm);
-                    if (JNSAW.IsNothing(val))
+                    if (GridEXHelper.IsNothing(val))
                     {
                         retVal = string.Empty;
                     }
@@ -611,8 +611,8 @@ namespace Janus.Web.GridEX
             System.Web.UI.WebControls.Unit w = GetColumnWidth();
             if (!w.IsEmpty)
             {
-                if (JNSAW.IsNotNothing(w) && this.TheGridEX.WantsStandardAppearance())
-                    w = System.Web.UI.WebControls.Unit.Pixel(JNSAW.ConvertToType<int>(w) - 1);
+                if (GridEXHelper.IsNotNothing(w) && this.TheGridEX.WantsStandardAppearance())
+                    w = System.Web.UI.WebControls.Unit.Pixel(GridEXHelper.ConvertToType<int>(w) - 1);
                 sb.AppendFormat(";{0}:{1};", System.Web.UI.HtmlTextWriterStyle.Width, w.ToString());
             }
         }
@@ -624,7 +624,7 @@ namespace Janus.Web.GridEX
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
                 if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                 {
-                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                    if (!Column.Width.IsEmpty && GridEXHelper.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
                     return System.Web.UI.WebControls.Unit.Pixel(indent);
                 }
@@ -749,7 +749,7 @@ namespace Janus.Web.GridEX
         {
             if (this._attributes != null && this._attributes.Keys.Count > 0)
             {
-                JNSAW.CompactStateBag(this._attributes);
+                GridEXHelper.CompactStateBag(this._attributes);
             }
         }
 
@@ -842,23 +842,23 @@ namespace Janus.Web.GridEX
 
         #endregion
 
-        #region JNSS Members
+        #region IStyleClassOwner Members
 
-        Janus.Web.GridEX.Internal.JNSI JNSS.StyleClass
+        Janus.Web.GridEX.Internal.InternalStyleBase IStyleClassOwner.StyleClass
         {
             get { return _styleClass; }
         }
-        Janus.Web.GridEX.Internal.JNSI JNSS.SelectedStyleClass
+        Janus.Web.GridEX.Internal.InternalStyleBase IStyleClassOwner.SelectedStyleClass
         {
             get { return null; }
         }
 
-        void JNSS.ApplyDesignStyleSheet()
+        void IStyleClassOwner.ApplyDesignStyleSheet()
         {
             if (!_styleClass.StyleAttributes.IsDynamic)
             {
                 if (_styleClass.StyleAttributes.Appearance == Appearance.Empty)
-                    _styleClass.StyleAttributes.Appearance = ((JNSS)Row).StyleClass.StyleAttributes.Appearance;
+                    _styleClass.StyleAttributes.Appearance = ((IStyleClassOwner)Row).StyleClass.StyleAttributes.Appearance;
                 this.AddCustomAppearanceAttribute(_styleClass.StyleAttributes);
             }
 
@@ -867,19 +867,19 @@ namespace Janus.Web.GridEX
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
                 if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                 {
-                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                    if (!Column.Width.IsEmpty && GridEXHelper.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
                     this._styleClass.StyleAttributes.Width = System.Web.UI.WebControls.Unit.Pixel(indent);
                 }
             }
         }
 
-        void JNSS.AddDesignStyleAttributes(HtmlTextWriter output)
+        void IStyleClassOwner.AddDesignStyleAttributes(HtmlTextWriter output)
         {
             this._styleClass.StyleAttributes.AddAttributesToRender(output);
         }
 
-        void JNSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
+        void IStyleClassOwner.AddDesignChildStyleAttributes(HtmlTextWriter output)
         {
             output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 
@@ -901,7 +901,7 @@ namespace Janus.Web.GridEX
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
                 if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                 {
-                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                    if (!Column.Width.IsEmpty && GridEXHelper.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
                     output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
                 }
@@ -967,35 +967,35 @@ namespace Janus.Web.GridEX
         }
 
         private bool _IsProccessing;
-        bool JNSS.ConditionalFormatting
+        bool IStyleClassOwner.ConditionalFormatting
         {
             get { return _IsProccessing; }
         }
 
         private Boolean _IsCloned;
-        bool JNSS.IsRegistered
+        bool IStyleClassOwner.IsRegistered
         {
             get { return _IsCloned; }
         }
 
-        void JNSS.BeginFormatCondition()
+        void IStyleClassOwner.BeginFormatCondition()
         {
             _IsProccessing = true;
             _styleclassFormatStyle = null;
         }
 
-        void JNSS.EndFormatCondition()
+        void IStyleClassOwner.EndFormatCondition()
         {
             if (_styleclassFormatStyle != null)
             {
-                Janus.Web.GridEX.Internal.JNSI row_sc = ((JNSS)Row).StyleClass;
+                Janus.Web.GridEX.Internal.InternalStyleBase row_sc = ((IStyleClassOwner)Row).StyleClass;
                 if (row_sc.RegisterMode != StyleType.Row && row_sc.RegisterMode != StyleType.RowCondition)
                 {
                     this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, _styleclassFormatStyle);
                     if (this._styleClass == null)
                     {
                         string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionColumnKeys[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
-                        this._styleClass = new Internal.JNSI(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
+                        this._styleClass = new Internal.InternalStyleBase(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         this._styleClass.ClassName = clsname;
                         if (this.TheGridEX.WantsStandardAppearance())
@@ -1011,7 +1011,7 @@ namespace Janus.Web.GridEX
                     if (this._styleClass == null)
                     {
                         string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionColumnKeys[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
-                        this._styleClass = new Internal.JNSI(this, tmpfs, StyleType.CustomCell, row_sc);
+                        this._styleClass = new Internal.InternalStyleBase(this, tmpfs, StyleType.CustomCell, row_sc);
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         this._styleClass.ClassName = clsname;
                         if (this.TheGridEX.WantsStandardAppearance())
@@ -1027,7 +1027,7 @@ namespace Janus.Web.GridEX
                     if (this._styleClass == null)
                     {
                         string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionColumnKeys[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
-                        this._styleClass = new Internal.JNSI(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
+                        this._styleClass = new Internal.InternalStyleBase(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
                         this._styleClass.ClassName = clsname;
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         if (this.TheGridEX.WantsStandardAppearance())
@@ -1040,7 +1040,7 @@ namespace Janus.Web.GridEX
             _styleclassFormatStyle = null;
         }
 
-        void JNSS.ApplyFormatCondition(GridEXFormatStyle style, bool allowMerge)
+        void IStyleClassOwner.ApplyFormatCondition(GridEXFormatStyle style, bool allowMerge)
         {
             if (!style.IsEmpty)
             {
@@ -1061,9 +1061,9 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void JNSS.RegenerateStyleClass()
+        void IStyleClassOwner.RegenerateStyleClass()
         {   
-            Janus.Web.GridEX.Internal.JNSI row_sc = ((JNSS)Row).StyleClass;
+            Janus.Web.GridEX.Internal.InternalStyleBase row_sc = ((IStyleClassOwner)Row).StyleClass;
             if (!row_sc.StyleAttributes.ForeColor.IsEmpty)
             {
                 switch (this.Column.ColumnType)
@@ -1078,10 +1078,10 @@ namespace Janus.Web.GridEX
                         {
                             GridEXFormatStyle fs = new GridEXFormatStyle(_styleClass.StyleAttributes);
                             fs.ForeColor = row_sc.StyleAttributes.ForeColor;
-                            Janus.Web.GridEX.Internal.JNSI newSc = Table.GridEX.ConditionalStyles.GetStyleClass(StyleType.SelectedLinkCell, fs, row_sc);
+                            Janus.Web.GridEX.Internal.InternalStyleBase newSc = Table.GridEX.ConditionalStyles.GetStyleClass(StyleType.SelectedLinkCell, fs, row_sc);
                             if (newSc == null)
                             {
-                                newSc = new Internal.JNSI(this, fs, StyleType.SelectedLinkCell, row_sc);
+                                newSc = new Internal.InternalStyleBase(this, fs, StyleType.SelectedLinkCell, row_sc);
                                 newSc.ClassName = _styleClass.ClassName;
                                 newSc.ChildClassName = _styleClass.ChildClassName;
                                 Table.GridEX.ConditionalStyles.AddStyleClass(newSc);
@@ -1092,11 +1092,11 @@ namespace Janus.Web.GridEX
             }            
         }
 
-        void JNSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
+        void IStyleClassOwner.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
         {
             try
             {
-                Janus.Web.GridEX.Internal.JNSI sc = ((JNSS)Row).SelectedStyleClass;
+                Janus.Web.GridEX.Internal.InternalStyleBase sc = ((IStyleClassOwner)Row).SelectedStyleClass;
                 Janus.Web.GridEX.Internal.JNSAX.OutputDefinitionForGridRow(sc.RegisterMode, sc.StyleAttributes, this._styleClass.ClassName, this, styledefinition);
                 GridEXFormatStyle ccfs = new GridEXFormatStyle(_styleClass.StyleAttributes);                
                 if (!(ccfs.isRegisteredStyleClass() || sc.StyleAttributes.isRegisteredStyleClass()))
@@ -1134,7 +1134,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void JNSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
+        void IStyleClassOwner.RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
             string Registerprop = string.Empty;
             if (!this._styleClass.IsCustomClass)
@@ -1144,7 +1144,7 @@ namespace Janus.Web.GridEX
                 if (!this._styleClass.StyleAttributes.IsDynamic)
                 {
                     if (this._styleClass.StyleAttributes.Appearance == Appearance.Empty)
-                        this._styleClass.StyleAttributes.Appearance = ((JNSS)Row).StyleClass.StyleAttributes.Appearance;
+                        this._styleClass.StyleAttributes.Appearance = ((IStyleClassOwner)Row).StyleClass.StyleAttributes.Appearance;
                     this.AddCustomAppearanceAttribute(this._styleClass.StyleAttributes);
                 }
 
@@ -1154,7 +1154,7 @@ namespace Janus.Web.GridEX
                     int indent = this.TheGridEX.GetHeaderbarColumnIndent();
                     if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                     {
-                        if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                        if (!Column.Width.IsEmpty && GridEXHelper.IsNotNothing(Column.Width))
                             indent += (int)Column.Width.Value;
                         this._styleClass.StyleAttributes.Width = System.Web.UI.WebControls.Unit.Pixel(indent);
                     }
@@ -1211,17 +1211,17 @@ namespace Janus.Web.GridEX
             _IsCloned = true;
         }
 
-        void JNSS.SetSelectedStyleClass(Janus.Web.GridEX.Internal.JNSI styleclass)
+        void IStyleClassOwner.SetSelectedStyleClass(Janus.Web.GridEX.Internal.InternalStyleBase styleclass)
         {
 
         }
 
-        void JNSS.SetStyleClass(Janus.Web.GridEX.Internal.JNSI styleclass)
+        void IStyleClassOwner.SetStyleClass(Janus.Web.GridEX.Internal.InternalStyleBase styleclass)
         {
 
         }
 
-        void JNSS.SetStyleClass()
+        void IStyleClassOwner.SetStyleClass()
         {
             try
             {
@@ -1231,7 +1231,7 @@ namespace Janus.Web.GridEX
                     _styleClass = TheGridEX.ConditionalStyles.GetStyleClass(StyleType.CustomCell, this.FormatStyle);
                     if (_styleClass == null)
                     {
-                        this._styleClass = new Janus.Web.GridEX.Internal.JNSI(this, FormatStyle, StyleType.CustomCell, ((JNSS)Row).StyleClass);
+                        this._styleClass = new Janus.Web.GridEX.Internal.InternalStyleBase(this, FormatStyle, StyleType.CustomCell, ((IStyleClassOwner)Row).StyleClass);
                         this._styleClass.ClassName = this._styleClass.StyleAttributes.CssClass;
                         this._styleClass.ChildClassName = string.Format("gridEXCommonRow_{0}_0", this._styleClass.ClassName);
                         TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
@@ -1248,15 +1248,15 @@ namespace Janus.Web.GridEX
                     if (_styleClass == null)
                     {
                         int RegCounter = TheGridEX.ConditionalStyles.GetStyleTableCounter();
-                        _styleClass = new Janus.Web.GridEX.Internal.JNSI(this, newFsFromCC, StyleType.CustomCell, ((JNSS)Row).StyleClass);
+                        _styleClass = new Janus.Web.GridEX.Internal.InternalStyleBase(this, newFsFromCC, StyleType.CustomCell, ((IStyleClassOwner)Row).StyleClass);
                         _styleClass.ClassName = string.Format("gridEXCellStyle{0}_{1}", RegCounter.ToString(), Column.EditControlID);
                         if (!TheGridEX.WantsStandardAppearance())
-                            _styleClass.ClassName = JNSAW.EscapeClientName(_styleClass.ClassName);
+                            _styleClass.ClassName = GridEXHelper.EscapeClientName(_styleClass.ClassName);
                         if (this.TheGridEX.WantsStandardAppearance())
                             this._styleClass.SetRegisterClassName(string.Format("gridEXCommonCell_{0}", this._styleClass.ClassName));
                         _styleClass.ChildClassName = string.Format("gridEXCellStyle{0}_{1}_0", RegCounter.ToString(), Column.EditControlID);
                         if (!TheGridEX.WantsStandardAppearance())
-                            _styleClass.ChildClassName = JNSAW.EscapeClientName(_styleClass.ChildClassName);
+                            _styleClass.ChildClassName = GridEXHelper.EscapeClientName(_styleClass.ChildClassName);
                         TheGridEX.ConditionalStyles.AddStyleClass(_styleClass);
                     }
                 }

@@ -454,11 +454,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return JNSV.ConvertOut(BaseCompareTarget);
+				return DataEnumConverter.ConvertOut(BaseCompareTarget);
 			}
 			set
 			{
-                BaseCompareTarget = JNSV.ConvertIn(value);
+                BaseCompareTarget = DataEnumConverter.ConvertIn(value);
 
 				if (CompareTarget != ColumnCompareTarget.Value)
 				{
@@ -481,11 +481,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return JNSV.ConvertOut(BaseFormatMode);
+                return DataEnumConverter.ConvertOut(BaseFormatMode);
             }
             set
             {
-                BaseFormatMode = JNSV.ConvertIn(value);
+                BaseFormatMode = DataEnumConverter.ConvertIn(value);
 
                 if (this.FormatMode != FormatMode.UseDefault)
                 {

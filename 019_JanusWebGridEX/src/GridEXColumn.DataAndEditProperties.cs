@@ -275,11 +275,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return Data.JNSV.ConvertOut(this.BaseGroupInterval);
+                return Data.DataEnumConverter.ConvertOut(this.BaseGroupInterval);
             }
             set
             {
-                this.BaseGroupInterval = Data.JNSV.ConvertIn(value);
+                this.BaseGroupInterval = Data.DataEnumConverter.ConvertIn(value);
 
                 if (this.DefaultGroupInterval != GroupInterval.Value)
                     this.ViewState["DefaultGroupInterval"] = this.DefaultGroupInterval;
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
 	    {
 		    get
 		    {
-                if (JNSAW.IsNothing(this.DefaultValue))
+                if (GridEXHelper.IsNothing(this.DefaultValue))
 				    return null;
 			    
                 return Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.DefaultValue);

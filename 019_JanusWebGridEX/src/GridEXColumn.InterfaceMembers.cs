@@ -17,16 +17,16 @@ namespace Janus.Web.GridEX {
     /// <summary>
     /// Provides columns declaration for a GridEX table.
     /// </summary>
-    public partial class GridEXColumn : JanusFieldBase, IJanusXmlLayoutsSupport, IGridEXColumnDesigner, JNSA, IStateManager, IParserAccessor { 
-        #region JNSA Members
+    public partial class GridEXColumn : JanusFieldBase, IJanusXmlLayoutsSupport, IGridEXColumnDesigner, IGridEXOwner, IStateManager, IParserAccessor { 
+        #region IGridEXOwner Members
 
-        GridEX JNSA.GridEX {
+        GridEX IGridEXOwner.GridEX {
             get {
                 return this.GridEX;
             }
         }
 
-        WebControl JNSA.Control {
+        WebControl IGridEXOwner.Control {
             get {
                 return this.GridEX;
             }

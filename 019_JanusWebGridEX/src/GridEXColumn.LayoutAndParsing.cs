@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 {
 	#region GridEXColumn
 	public partial class GridEXColumn : JanusFieldBase, IJanusXmlLayoutsSupport, IGridEXColumnDesigner,
-		JNSA, IStateManager, IParserAccessor
+		IGridEXOwner, IStateManager, IParserAccessor
 	{
 		#region Methods
 

@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal int a(int extraWidth, bool expandablePreview)
 		{
-			int width = JNSAW.ayr(this.Width);
+			int width = GridEXHelper.ayr(this.Width);
 			if (extraWidth != -1)
 			{
 				width += extraWidth;
@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void SetDirty()
 		{
-			JNSAW.a(this.ViewState);
+			GridEXHelper.a(this.ViewState);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal string ColumnIDFS
 		{
-			get { return JNSAW.EscapeClientName(string.Format("gridEXCell_{0}_{1}", this.Table.Key, ((Janus.Data.JanusCollectionElement)this).Index)); }
+			get { return GridEXHelper.EscapeClientName(string.Format("gridEXCell_{0}_{1}", this.Table.Key, ((Janus.Data.JanusCollectionElement)this).Index)); }
 		}
 
 		/// <summary>

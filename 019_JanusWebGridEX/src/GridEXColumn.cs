@@ -29,7 +29,7 @@ namespace Janus.Web.GridEX
 	[ParseChildren(false)]
 	[PersistChildren(false)]
 	[ControlBuilderAttribute(typeof(Design.JNSZ))]
-	public partial class GridEXColumn: JanusFieldBase, IJanusXmlLayoutsSupport, Design.IGridEXColumnDesigner, JNSA, IStateManager, IParserAccessor
+	public partial class GridEXColumn: JanusFieldBase, IJanusXmlLayoutsSupport, Design.IGridEXColumnDesigner, IGridEXOwner, IStateManager, IParserAccessor
 	{
 		#region Fields
 
@@ -404,13 +404,13 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// The base value is converted through JNSV in both directions, so the public
+				// The base value is converted through DataEnumConverter in both directions, so the public
 				// and base enums can differ.
-				return Janus.Web.GridEX.Data.JNSV.ConvertOut(BaseBoundMode);
+				return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(BaseBoundMode);
 			}
 			set
 			{
-				BaseBoundMode = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+				BaseBoundMode = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
 				// Records the mode only when it differs from Bound, the default.
 				if (BoundMode != ColumnBoundMode.Bound)
 					LayoutProperties[Layout.BoundMode] = BoundMode;
@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX
 			if (this.ValueList != null)
 				this.ValueList.Validate();
             // The bag (GridEXColumn.TypeAndValues.cs) is saved only when it has been created.
-            if (jt != null) JNSAW.SaveCollectionToDictionary(ViewState);
+            if (jt != null) GridEXHelper.SaveCollectionToDictionary(ViewState);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -794,11 +794,11 @@ namespace Janus.Web.GridEX
                         // Under column-set layout, when JNSAX accepts both widths, the change is
                         // applied to the set's column widths. It goes to the last set column this
                         // column spans.
-                        if (Janus.Web.GridEX.JNSAW.JNSAX(value) && Janus.Web.GridEX.JNSAW.JNSAX(this.Width))
+                        if (Janus.Web.GridEX.GridEXHelper.JNSAX(value) && Janus.Web.GridEX.GridEXHelper.JNSAX(this.Width))
                         {
                             // For example, ColumnSetColumn 1 with ColSpan 2 gives lastColumn 2.
                             // Going from 100 to 130 adds 30, so a set column of 80 becomes 110.
-                            int diference = Janus.Web.GridEX.JNSAW.JNSAY(value) - Janus.Web.GridEX.JNSAW.JNSAY(this.Width);
+                            int diference = Janus.Web.GridEX.GridEXHelper.JNSAY(value) - Janus.Web.GridEX.GridEXHelper.JNSAY(this.Width);
                             int lastColumn = this.ColumnSetColumn + this.ColSpan - 1;
                             // Set columns are kept wider than 10 pixels.
                             if (columnSet.GetColumnWidth(lastColumn) + diference > 10)
@@ -812,7 +812,7 @@ namespace Janus.Web.GridEX
                                 // -50 gives 40 - 50 - 10 = -20 for the set width.
                                 diference = columnSet.GetColumnWidth(lastColumn) + diference - 10;
                                 this.columnSet.SetColumnWidth(lastColumn, 10);
-                                ((Design.IGridEXColumnSetDesigner)this.columnSet).SetWidth(Janus.Web.GridEX.JNSAW.JNSAY(columnSet.Width) + diference);
+                                ((Design.IGridEXColumnSetDesigner)this.columnSet).SetWidth(Janus.Web.GridEX.GridEXHelper.JNSAY(columnSet.Width) + diference);
                             }
                         }
                         else

@@ -95,10 +95,10 @@ namespace Janus.Web.GridEX
 		]
 		public CustomGroupType CustomGroupType {
 			get {
-				return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.BaseCustomGroupType);
+				return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.BaseCustomGroupType);
 			}
 			set {
-				this.BaseCustomGroupType = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+				this.BaseCustomGroupType = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
 				if (this.CustomGroupType != CustomGroupType.ConditionalGroupRows)
 					this.ViewState["CustomGroupType"] = this.CustomGroupType;
 				else
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX
 		// Marks all recorded values dirty, so the next SaveViewState writes them even if they were set before
 		// tracking began.
 		internal void SetDirty() {
-			JNSAW.a(this.ViewState);
+			GridEXHelper.a(this.ViewState);
 		}
 
 		private StateBag ViewState {

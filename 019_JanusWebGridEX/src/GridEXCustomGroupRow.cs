@@ -193,7 +193,7 @@ namespace Janus.Web.GridEX
         // Marks all recorded values dirty, so the next SaveViewState writes them even if they were set before
         // tracking began.
         internal void SetDirty() {
-            JNSAW.a(this.ViewState);
+            GridEXHelper.a(this.ViewState);
         }
 
         private StateBag ViewState {
@@ -343,10 +343,10 @@ namespace Janus.Web.GridEX
 		#endregion
 
 		internal void Clear() {
-			// Empties the bag through JNSAW.ClearStateBag only when it was created, then calls
+			// Empties the bag through GridEXHelper.ClearStateBag only when it was created, then calls
 			// MarkStateDirty on the current condition.
 			if (this.stateBag != null)
-				JNSAW.ClearStateBag(this.ViewState);
+				GridEXHelper.ClearStateBag(this.ViewState);
 			if (this.Condition != null)
 				this.Condition.MarkStateDirty();
 		}

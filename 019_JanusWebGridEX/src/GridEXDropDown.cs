@@ -1275,7 +1275,7 @@ return null;
 		{
 			get
 			{
-				int rowHeight = this.RowFormatStyle.Height.IsEmpty ? 18 : JNSAW.toPixels(this.RowFormatStyle.Height);
+				int rowHeight = this.RowFormatStyle.Height.IsEmpty ? 18 : GridEXHelper.toPixels(this.RowFormatStyle.Height);
 				return this.d() * rowHeight;
 			}
 		}
@@ -1296,7 +1296,7 @@ return null;
 			this.azl();
 			foreach (Janus.Data.JanusRow row in ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable))
 			{
-				if (Data.JNSBV.GetRowPosition(row) == position)
+				if (Data.RowPositionTag.GetRowPosition(row) == position)
 					return row;
 			}
 			return null;

@@ -39,7 +39,7 @@ namespace Janus.Web.GridEX {
 		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1) : this(column, conditionOperator, value1, null) {
 		}
 
-		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1, object value2) : base(column, JNSV.ConvertIn(conditionOperator), value1, value2) {
+		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1, object value2) : base(column, DataEnumConverter.ConvertIn(conditionOperator), value1, value2) {
 		}
 
 		internal GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1, bool isTrackingViewState) : this(column, conditionOperator, value1) {
@@ -128,10 +128,10 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets the operator used for comparison.")]
 		public ConditionOperator ConditionOperator {
 			get {
-				return JNSV.ConvertOut(base.BaseConditionOperator);
+				return DataEnumConverter.ConvertOut(base.BaseConditionOperator);
 			}
 			set {
-				base.BaseConditionOperator = JNSV.ConvertIn(value);
+				base.BaseConditionOperator = DataEnumConverter.ConvertIn(value);
 				if (this.ConditionOperator != ConditionOperator.Equal) {
 					ViewState[global::a.asl("ᒬᓘᓗᓍᓒᓝᓒᓘᓗᒸᓙᓎᓛᓊᓝᓘᓛ")] = this.ConditionOperator;
 				} else {
@@ -152,10 +152,10 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets the logical conjunction operator to use with the previous condition in the collection.")]
 		public LogicalOperator LogicalOperator {
 			get {
-				return JNSV.ConvertOut(base.BaseLogicalOperator);
+				return DataEnumConverter.ConvertOut(base.BaseLogicalOperator);
 			}
 			set {
-				base.BaseLogicalOperator = JNSV.ConvertIn(value);
+				base.BaseLogicalOperator = DataEnumConverter.ConvertIn(value);
 				if (this.LogicalOperator != LogicalOperator.None) {
 					ViewState[global::a.asl("ᒵᓘᓐᓒᓌᓊᓕᒸᓙᓎᓛᓊᓝᓘᓛ")] = this.LogicalOperator;
 				} else {
@@ -580,7 +580,7 @@ namespace Janus.Web.GridEX {
 		}
 
 		public void AddCondition(LogicalOperator logicalOperator, GridEXFilterCondition condition) {
-			base.BaseAddCondition(JNSV.ConvertIn(logicalOperator), condition);
+			base.BaseAddCondition(DataEnumConverter.ConvertIn(logicalOperator), condition);
 			if (isTrackingViewState) {
 				if (!((IStateManager)condition).IsTrackingViewState) {
 					condition.MarkStateDirty();
@@ -756,7 +756,7 @@ namespace Janus.Web.GridEX {
 
 		internal void MarkStateDirty() {
 			if (viewState != null) {
-				JNSAW.a(viewState);
+				GridEXHelper.a(viewState);
 			}
 			if (Conditions != null) {
 				foreach (GridEXFilterCondition condition in Conditions) {

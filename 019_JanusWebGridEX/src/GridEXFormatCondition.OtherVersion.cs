@@ -13,7 +13,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-    public class GridEXFormatCondition : JanusConditionBase, JNSA, IJanusValidate, IConditionOwner, IJanusXmlLayoutsSupport, IStateManager
+    public class GridEXFormatCondition : JanusConditionBase, IGridEXOwner, IJanusValidate, IConditionOwner, IJanusXmlLayoutsSupport, IStateManager
     {
         /// <summary>
         /// Passes the cleanup down to the state bag, the format style and the filter condition, but
@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
         internal void DiscardUnusedObject()
         {
             if (this.viewState != null)
-                JNSAW.DiscardUnusedState(this.viewState);
+                GridEXHelper.DiscardUnusedState(this.viewState);
             if (this.formatStyle != null)
                 this.formatStyle.DiscardUnusedObject();
             if (m_filterCondition != null)

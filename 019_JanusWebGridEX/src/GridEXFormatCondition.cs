@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Defines a style highlighting condition that can be applied in a GridEX control.
     /// </summary>
-    public class GridEXFormatCondition : JanusConditionBase, JNSA, IJanusValidate, IConditionOwner, IJanusXmlLayoutsSupport, IStateManager
+    public class GridEXFormatCondition : JanusConditionBase, IGridEXOwner, IJanusValidate, IConditionOwner, IJanusXmlLayoutsSupport, IStateManager
     {
     	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
@@ -181,13 +181,13 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                // The base class keeps the operator in its own operator type; JNSV
+                // The base class keeps the operator in its own operator type; DataEnumConverter
                 // translates in both directions.
-                return Data.JNSV.ConvertOut(base.BaseConditionOperator);
+                return Data.DataEnumConverter.ConvertOut(base.BaseConditionOperator);
             }
             set
             {
-                base.BaseConditionOperator = Data.JNSV.ConvertIn(value);
+                base.BaseConditionOperator = Data.DataEnumConverter.ConvertIn(value);
                 // The check reads back through the getter, so it tests the converted value; Equal,
                 // the default, is not kept in view state.
                 if (this.ConditionOperator != ConditionOperator.Equal)
@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX
         {
             if (this.Key.Length == 0)
                 this.Key = string.Format("FormatCondition{0}", ((JanusCollectionElement)this).Index);
-            JNSAW.a(this.ViewState);
+            GridEXHelper.a(this.ViewState);
             if (this.formatStyle != null)
                 this.formatStyle.AddStyleAttributesToRenderIfDefined();
         }
@@ -592,12 +592,12 @@ namespace Janus.Web.GridEX
         /// Both members reach the control through Table, so they need the condition to be linked to
         /// a table.
         /// </summary>
-        GridEX JNSA.GridEX
+        GridEX IGridEXOwner.GridEX
         {
             get { return Table.GridEX; }
         }
 
-        WebControl JNSA.Control
+        WebControl IGridEXOwner.Control
         {
             get { return Table.GridEX; }
         }

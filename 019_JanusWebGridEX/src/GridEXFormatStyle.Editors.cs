@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void Validate()
 		{
-			JNSAW.CompactStateBag(this.ViewState);
+			GridEXHelper.CompactStateBag(this.ViewState);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// The style-sheet side of a format style that the style classes (JNSI) read while they write their CSS rules: the
+// The style-sheet side of a format style that the style classes (InternalStyleBase) read while they write their CSS rules: the
 // style's own CSS text and name, the colour scheme of the grid that owns it, and the look options of its rules.
 using System.Drawing;
 using System.Web.UI.WebControls;

@@ -72,7 +72,7 @@ namespace Janus.Web.GridEX
         bool internalManaged = false;
 
         // Owner of this current GEXFormatStyle
-        internal JNSA _owner = null;
+        internal IGridEXOwner _owner = null;
 
         // Indica el nombre de la propiedad que tiene el objeto
         internal String _NamingProperty = String.Empty;
@@ -110,14 +110,14 @@ namespace Janus.Web.GridEX
             CopyFrom(formatStyle);
         }
 
-        internal GridEXFormatStyle(JNSA owner, System.Web.UI.WebControls.Style formatStyle) : this(formatStyle)
+        internal GridEXFormatStyle(IGridEXOwner owner, System.Web.UI.WebControls.Style formatStyle) : this(formatStyle)
         {
             _owner = owner;
         }
         
-        internal GridEXFormatStyle(JNSA owner) : this() { _owner = owner; }
+        internal GridEXFormatStyle(IGridEXOwner owner) : this() { _owner = owner; }
 
-        internal GridEXFormatStyle(JNSA owner, Appearance Appearance) : this()
+        internal GridEXFormatStyle(IGridEXOwner owner, Appearance Appearance) : this()
         {
             _owner = owner;
             // Goes through the validating setter, so an undefined Appearance value throws
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
             this.Appearance = Appearance;
         }
 
-        internal GridEXFormatStyle(JNSA owner, DefinedEditControlsFormatStyle definedStyle) : this(owner)
+        internal GridEXFormatStyle(IGridEXOwner owner, DefinedEditControlsFormatStyle definedStyle) : this(owner)
         {
             // The owner is set before the edit-control values are written. Those values go partly
             // into typed properties and partly into the attributes dictionary, depending on how
@@ -140,7 +140,7 @@ namespace Janus.Web.GridEX
         /// BackColor Window, ForeColor WindowText, Height 20px, TextAlign "left", VerticalAlign
         /// "top", Width empty, no cursor entry and no padding.
         /// </summary>
-        internal GridEXFormatStyle(JNSA owner, PredefinedStyle predefinedStyle)
+        internal GridEXFormatStyle(IGridEXOwner owner, PredefinedStyle predefinedStyle)
             : this(owner)
         {
 
@@ -1736,11 +1736,11 @@ namespace Janus.Web.GridEX
 		
 		internal void AddStyleAttributesToRenderIfDefined()
 		{			
-			// Hands the whole bag to JNSAW.a only when it holds at least one key, so an untouched
+			// Hands the whole bag to GridEXHelper.a only when it holds at least one key, so an untouched
 			// style causes no call.
 			if (this.ViewState.Keys.Count > 0)
 			{
-                JNSAW.a(this.ViewState);
+                GridEXHelper.a(this.ViewState);
             }
 		}
 
@@ -1975,7 +1975,7 @@ namespace Janus.Web.GridEX
             return false;
         }
 
-        internal JNSA GetInternalOwner()
+        internal IGridEXOwner GetInternalOwner()
         {
             return this._owner;
         }
@@ -2001,7 +2001,7 @@ namespace Janus.Web.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         void IGridEXFormatStyleDesigner.SetOwner(object owner)
         {
-            // Null detaches the style. Any object that is not a JNSA throws InvalidCastException,
+            // Null detaches the style. Any object that is not an IGridEXOwner throws InvalidCastException,
             // and the current owner is left unchanged in that case.
             if (owner == null) 
             {
@@ -2009,11 +2009,11 @@ namespace Janus.Web.GridEX
             }
             else 
             {
-                if (!(owner is JNSA)) 
+                if (!(owner is IGridEXOwner)) 
                 {
                     throw new InvalidCastException();
                 }
-                _owner = (JNSA)owner;
+                _owner = (IGridEXOwner)owner;
             }
         }
 
@@ -3660,7 +3660,7 @@ namespace Janus.Web.GridEX
                     {
                         if (this.BackgroundImageDrawMode != Janus.Web.GridEX.BackgroundImageDrawMode.None)
                         {
-                            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(value));
+                            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(value));
                         }
                     }
                     else

@@ -19,11 +19,11 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents a collection of <see cref="Janus.Web.GridEX.GridEXFormatStyle">GridEXFormatStyle</see> objects
     /// </summary>
-	public partial class GridEXFormatStyleCollection : System.Collections.CollectionBase, JNSA, IJanusXmlLayoutsSupport, IStateManager
+	public partial class GridEXFormatStyleCollection : System.Collections.CollectionBase, IGridEXOwner, IJanusXmlLayoutsSupport, IStateManager
 	{
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
-        /// Owning grid, passed to the internal constructor and exposed through JNSA;
+        /// Owning grid, passed to the internal constructor and exposed through IGridEXOwner;
         /// it stays null when the public parameterless constructor is used.
         /// </summary>
         private GridEX _gridex;
@@ -174,12 +174,12 @@ namespace Janus.Web.GridEX
         /// Returns the grid given at construction; the explicit implementation makes it visible
         /// only through the interface.
         /// </summary>
-        GridEX JNSA.GridEX
+        GridEX IGridEXOwner.GridEX
         {
             get { return _gridex; }
         }
 
-        System.Web.UI.WebControls.WebControl JNSA.Control
+        System.Web.UI.WebControls.WebControl IGridEXOwner.Control
         {
             // Returns the same grid object typed as a WebControl.
             get { return this._gridex; }

@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <param name="column">A GridEXColumn identifying the group values.</param>
         /// <param name="sortOrder">The sort order for the group.</param>
-        public GridEXGroup(GridEXColumn column, SortOrder sortOrder) : base(column,JNSV.ConvertIn(sortOrder))
+        public GridEXGroup(GridEXColumn column, SortOrder sortOrder) : base(column,DataEnumConverter.ConvertIn(sortOrder))
         {
            // Only a non-ascending order is recorded, because an absent key already means Ascending
            // when LoadState runs.
@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX
         /// <param name="column">A GridEXColumn identifying the group values.</param>
         /// <param name="sortOrder">The sort order for the group.</param>
         /// <param name="groupInterval">A GridEXInterval value, determining how groups are formed.</param>
-        public GridEXGroup(GridEXColumn column, SortOrder sortOrder, GroupInterval groupInterval) : base(column, JNSV.ConvertIn(sortOrder))
+        public GridEXGroup(GridEXColumn column, SortOrder sortOrder, GroupInterval groupInterval) : base(column, DataEnumConverter.ConvertIn(sortOrder))
         {
 			// Same as the two-argument constructor. The GroupInterval setter then records the
 			// interval only if it is not Default.
@@ -249,11 +249,11 @@ namespace Janus.Web.GridEX
             {
                 // The base keeps the order in its own enum, and GridEXUtils converts it both ways.
                 // SaveViewState and LoadState work with the grid's own SortOrder.
-                return JNSV.ConvertOut(base.BaseSortOrder);
+                return DataEnumConverter.ConvertOut(base.BaseSortOrder);
             }
             set
             {
-                base.BaseSortOrder = JNSV.ConvertIn(value);
+                base.BaseSortOrder = DataEnumConverter.ConvertIn(value);
 				// The value is read back through the getter after conversion. Ascending clears the
 				// key instead of storing it, so an unchanged order adds nothing to view state.
 				if(this.SortOrder!=SortOrder.Ascending)
@@ -325,11 +325,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return JNSV.ConvertOut(base.BaseGroupFormatMode);
+                return DataEnumConverter.ConvertOut(base.BaseGroupFormatMode);
             }
             set
             {
-                base.BaseGroupFormatMode = JNSV.ConvertIn(value);
+                base.BaseGroupFormatMode = DataEnumConverter.ConvertIn(value);
 				// As with the other setters, the default clears the key and only other values are
 				// stored.
 				if(GroupFormatMode!=FormatMode.UseDefault)
@@ -392,11 +392,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return JNSV.ConvertOut(base.BaseGroupInterval);
+                return DataEnumConverter.ConvertOut(base.BaseGroupInterval);
             }
             set
             {
-                base.BaseGroupInterval = JNSV.ConvertIn(value);
+                base.BaseGroupInterval = DataEnumConverter.ConvertIn(value);
 				// Default clears the key. The effective interval that PartitionValueFromRow uses
 				// is worked out later in Interval.
 				if (this.GroupInterval != GroupInterval.Default)
@@ -921,7 +921,7 @@ namespace Janus.Web.GridEX
         {
             if (state != null)
             {
-                JNSAW.a(state);
+                GridEXHelper.a(state);
             }
             if (CustomGroup != null)
             {

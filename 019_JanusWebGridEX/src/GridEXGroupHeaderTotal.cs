@@ -38,10 +38,10 @@ namespace Janus.Web.GridEX
         [System.ComponentModel.DefaultValue(AggregateFunction.None)]
         public AggregateFunction AggregateFunction
         {
-            get { return JNSV.ConvertOut(base.BaseAggregateFunction); }
+            get { return DataEnumConverter.ConvertOut(base.BaseAggregateFunction); }
             set
             {
-                base.BaseAggregateFunction = JNSV.ConvertIn(value);
+                base.BaseAggregateFunction = DataEnumConverter.ConvertIn(value);
                 if (this.AggregateFunction != AggregateFunction.None)
                     this.ViewState["algjazlpqly"] = this.AggregateFunction;
                 else
@@ -349,7 +349,7 @@ namespace Janus.Web.GridEX
         internal void SaveViewState()
         {
             if (this.viewState != null)
-                JNSAW.a(this.viewState);
+                GridEXHelper.a(this.viewState);
             if (filterCondition != null)
                 filterCondition.MarkStateDirty();
         }

@@ -832,7 +832,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void OnChanging()
         {
-            JNSAW.a(this.ViewState);
+            GridEXHelper.a(this.ViewState);
         }
 
         internal void DecodeLayoutString()
@@ -1020,7 +1020,7 @@ namespace Janus.Web.GridEX
         {
             if (this.myViewState != null)
             {
-                JNSAW.SetDefinedInViewState(this.myViewState);
+                GridEXHelper.SetDefinedInViewState(this.myViewState);
             }
         }
 

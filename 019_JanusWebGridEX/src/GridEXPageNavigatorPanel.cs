@@ -314,7 +314,7 @@ namespace Janus.Web.GridEX
         internal void ResetState()
         {
             if (this.state != null)
-                JNSAW.ClearBag(this.state);
+                GridEXHelper.ClearBag(this.state);
         }
 
         void IStateManager.TrackViewState()

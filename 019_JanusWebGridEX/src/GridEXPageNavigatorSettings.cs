@@ -644,7 +644,7 @@ namespace Janus.Web.GridEX
         {
             if (this._gridEX.PageNavigatorFormatStyle.Height.IsEmpty)
                 return 22;
-            return JNSAW.toPixels(this._gridEX.PageNavigatorFormatStyle.Height);
+            return GridEXHelper.toPixels(this._gridEX.PageNavigatorFormatStyle.Height);
         }
 
         internal bool HasTopNavigator()

@@ -63,7 +63,7 @@ namespace Janus.Web.GridEX
 				for (int i = 0; i < groupRows.Length && !found; i++)
 				{
 					lastGroupFooter = groupRows[i];
-					if (JNSBV.GetRowPosition(lastGroupFooter) > this.Position)
+					if (RowPositionTag.GetRowPosition(lastGroupFooter) > this.Position)
 					{
 						found = true;
 					}
@@ -78,11 +78,11 @@ namespace Janus.Web.GridEX
 						// used.
 						if (lastGroupFooter.ParentRow == this.logicalRow.ParentRow)
 						{
-							this.lastGroupRow = this.GridEX.baq(JNSBV.GetRowPosition(lastGroupFooter) - 1);
+							this.lastGroupRow = this.GridEX.baq(RowPositionTag.GetRowPosition(lastGroupFooter) - 1);
 						}
 						else
 						{
-							this.lastGroupRow = this.FindLastRowInGroup(JNSBV.GetRowPosition(lastGroupFooter), JNSBV.GetRowPosition(this.logicalRow));
+							this.lastGroupRow = this.FindLastRowInGroup(RowPositionTag.GetRowPosition(lastGroupFooter), RowPositionTag.GetRowPosition(this.logicalRow));
 						}
 					}
 					else

@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
 			get { return this.isAlternate; }
 		}
 
-		internal JNSI StyleClass
+		internal InternalStyleBase StyleClass
 		{
 			get { return this.styleClass; }
 		}

@@ -6,7 +6,7 @@
  * while display settings such as selection, caption and image overrides, preview text and header
  * text live in a lazily created StateBag. Navigation helpers walk the logical tree, skip virtual
  * rows and map logical rows back to grid rows through the grid. Styling runs through the explicit
- * JNSS members: SetStyleClass picks or registers a normal and a selected style class,
+ * IStyleClassOwner members: SetStyleClass picks or registers a normal and a selected style class,
  * ApplyFormatConditions brackets condition merging between BeginFormatCondition and
  * EndFormatCondition, and the two Register methods append CSS text.
  */
@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Represents a row in a GridEX control.
 	/// </summary>
-	public partial class GridEXRow : JNSS
+	public partial class GridEXRow : IStyleClassOwner
 	{
 		/// <summary>
 		/// Set by the owner for alternating records. SetStyleClass reads it to choose the alternate
@@ -62,14 +62,14 @@ namespace Janus.Web.GridEX
 		/// again. ApplyFormatCondition copies its style as the base of a condition pass, so it has
 		/// to be set before that pass.
 		/// </summary>
-		private JNSI styleClass;
+		private InternalStyleBase styleClass;
 
 		/// <summary>
 		/// Class used while the row is selected. It is either a shared class from the style manager
 		/// or the normal style merged with the grid's selected style, and it is rebuilt whenever
 		/// styleClass is replaced by a condition class.
 		/// </summary>
-		private JNSI selectedStyleClass;
+		private InternalStyleBase selectedStyleClass;
 
 		/// <summary>
 		/// Built on first read of Cells. Members that must not create cells (CommitCellValues,
@@ -420,15 +420,15 @@ namespace Janus.Web.GridEX
 						keys = (this.logicalRow as DataHolderRow).DataRowKeys;
 
 						// A holder row without stored keys falls back to its inner row. When that
-						// row is a JNSBE, the value at the DataKeyMember column's collection index
+						// row is a GridEXDataItem, the value at the DataKeyMember column's collection index
 						// in its FieldValues array is used; keys stays null, so this value is
 						// returned as is.
 						if (keys == null)
 						{
 							object innerRow = (this.logicalRow as DataHolderRow).DataRow;
-							if (innerRow != null && innerRow is Data.JNSBE)
+							if (innerRow != null && innerRow is Data.GridEXDataItem)
 							{
-								Data.JNSBE innerDataRow = (Data.JNSBE)innerRow;
+								Data.GridEXDataItem innerDataRow = (Data.GridEXDataItem)innerRow;
 								GridEXTable table = (GridEXTable)this.logicalRow.Table;
 								if (table.Columns.Contains(table.DataKeyMember))
 								{
@@ -522,7 +522,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return JNSBV.GetRowPosition(this.logicalRow);
+				return RowPositionTag.GetRowPosition(this.logicalRow);
 			}
 		}
 
@@ -773,12 +773,12 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Converts between the logical row's check state and RowCheckState with JNSV.a. A
+				// Converts between the logical row's check state and RowCheckState with DataEnumConverter.a. A
 				// row without a logical row reads as Unchecked, but setting the state on it throws
 				// InvalidOperationException.
 				if (this.logicalRow != null)
 				{
-					return JNSV.ConvertOut(this.logicalRow.CheckedState);
+					return DataEnumConverter.ConvertOut(this.logicalRow.CheckedState);
 				}
 
 				return RowCheckState.Unchecked;
@@ -787,7 +787,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.logicalRow != null)
 				{
-					this.logicalRow.CheckedState = JNSV.ConvertIn(value);
+					this.logicalRow.CheckedState = DataEnumConverter.ConvertIn(value);
 				}
 				else
 				{
@@ -1329,11 +1329,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Prefers the rowPosition value of a JNSBV tag unless it is -1, then falls back to the
+				// Prefers the rowPosition value of a RowPositionTag tag unless it is -1, then falls back to the
 				// logical row's RowManagerPosition, and gives -1 when there is no logical row.
-				if (this.logicalRow != null && this.logicalRow.Tag is JNSBV)
+				if (this.logicalRow != null && this.logicalRow.Tag is RowPositionTag)
 				{
-					JNSBV tag = this.logicalRow.Tag as JNSBV;
+					RowPositionTag tag = this.logicalRow.Tag as RowPositionTag;
 
 					if (tag.rowPosition != -1)
 					{
@@ -2466,13 +2466,13 @@ namespace Janus.Web.GridEX
 		{
 			JanusRow r = this.logicalRow;
 			// A total row aggregates over its parent's rows, so the request goes to the parent.
-			// The aggregate is converted with JNSV.a, and the condition is passed through
+			// The aggregate is converted with DataEnumConverter.a, and the condition is passed through
 			// unchanged.
 			if (r is JanusTotalRow)
 			{
 				r = r.ParentRow;
 			}
-			return r.GetTotal(column, JNSV.ConvertIn(aggregateFunction), filterCondition);
+			return r.GetTotal(column, DataEnumConverter.ConvertIn(aggregateFunction), filterCondition);
 		}
 
 		/// <summary>
@@ -3150,26 +3150,26 @@ namespace Janus.Web.GridEX
 
 
 
-		void JNSS.RegenerateStyleClass()
+		void IStyleClassOwner.RegenerateStyleClass()
 		{
 		}
 
-		void JNSS.AddDesignStyleAttributes(HtmlTextWriter output)
+		void IStyleClassOwner.AddDesignStyleAttributes(HtmlTextWriter output)
 		{
 			// Adds the current style class's attributes, so a style class must already be
 			// assigned.
 			this.styleClass.StyleSheet.AddAttributesToRender(output);
 		}
 
-		void JNSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
+		void IStyleClassOwner.AddDesignChildStyleAttributes(HtmlTextWriter output)
 		{
 		}
 
-		void JNSS.ApplyDesignStyleSheet()
+		void IStyleClassOwner.ApplyDesignStyleSheet()
 		{
 		}
 
-		bool JNSS.ConditionalFormatting
+		bool IStyleClassOwner.ConditionalFormatting
 		{
 			get
 			{
@@ -3177,7 +3177,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		bool JNSS.IsRegistered
+		bool IStyleClassOwner.IsRegistered
 		{
 			get
 			{
@@ -3185,7 +3185,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		void JNSS.BeginFormatCondition()
+		void IStyleClassOwner.BeginFormatCondition()
 		{
 			// Starts a pass. The condition style is created by the first non-empty
 			// ApplyFormatCondition, so a pass where nothing applies leaves it null.
@@ -3193,7 +3193,7 @@ namespace Janus.Web.GridEX
 			this.conditionStyle = null;
 		}
 
-		void JNSS.EndFormatCondition()
+		void IStyleClassOwner.EndFormatCondition()
 		{
 			// With no applied style nothing is rebuilt, but both flags below are still reset, so
 			// every Begin is closed by this call.
@@ -3215,7 +3215,7 @@ namespace Janus.Web.GridEX
 				else
 				{
 					// See if this combination already exists
-					JNSI oldStyleClass = this.styleClass;
+					InternalStyleBase oldStyleClass = this.styleClass;
 					int index = -1;
 
 					// Otherwise a registered RowCondition class with an equal style is looked up,
@@ -3230,7 +3230,7 @@ namespace Janus.Web.GridEX
 							this.StyleManager.a().beo(oldStyleClass);
 						}
 						formatStyle = new GridEXFormatStyle(this.conditionStyle);
-						this.styleClass = new JNSI(this, formatStyle, StyleType.RowCondition, null);
+						this.styleClass = new InternalStyleBase(this, formatStyle, StyleType.RowCondition, null);
 						this.StyleManager.a().b(this.styleClass);
 
 						// Generated names use the table prefix from e() plus either a new index
@@ -3254,11 +3254,11 @@ namespace Janus.Web.GridEX
 							this.styleClass.ClassName = formatStyle.CssClass;
 						}
 
-						// Generated names go through JNSAW.b unless GridEX.AllowRegisterOnClick() is true, and the
+						// Generated names go through GridEXHelper.b unless GridEX.AllowRegisterOnClick() is true, and the
 						// selected names below follow the same rule.
 						if (!this.GridEX.AllowRegisterOnClick() && !this.styleClass.IsCustomClass)
 						{
-							this.styleClass.ClassName = JNSAW.b(this.styleClass.ClassName);
+							this.styleClass.ClassName = GridEXHelper.b(this.styleClass.ClassName);
 						}
 
 						// Group rows have a parent element and a child element
@@ -3280,11 +3280,11 @@ namespace Janus.Web.GridEX
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
 							formatStyle.MergeWithEx(this.selectedStyleClass.StyleSheet, false);
-							this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
+							this.selectedStyleClass = new InternalStyleBase(this, formatStyle, StyleType.SelectedRow, null);
 							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 							if (!this.GridEX.AllowRegisterOnClick())
 							{
-								this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
+								this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 							}
 							this.StyleManager.a().b(this.selectedStyleClass);
 						}
@@ -3305,9 +3305,9 @@ namespace Janus.Web.GridEX
 							// whose name contains this class name is reused, so the selected
 							// variant stays tied to this condition class. A new one is registered
 							// when none matches.
-							JNSI[] stFormatStyles = this.StyleManager.a().beq(StyleType.SelectedRow, formatStyle);
+							InternalStyleBase[] stFormatStyles = this.StyleManager.a().beq(StyleType.SelectedRow, formatStyle);
 							this.selectedStyleClass = null;
-							foreach (JNSI sc in stFormatStyles)
+							foreach (InternalStyleBase sc in stFormatStyles)
 							{
 								if (sc.ClassName.IndexOf(this.styleClass.ClassName, StringComparison.Ordinal) >= 0)
 								{
@@ -3317,11 +3317,11 @@ namespace Janus.Web.GridEX
 							}
 							if (this.selectedStyleClass == null)
 							{
-								this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
+								this.selectedStyleClass = new InternalStyleBase(this, formatStyle, StyleType.SelectedRow, null);
 								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 								if (!this.GridEX.AllowRegisterOnClick())
 								{
-									this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
+									this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 								}
 								this.StyleManager.a().b(this.selectedStyleClass);
 							}
@@ -3335,7 +3335,7 @@ namespace Janus.Web.GridEX
 						for (int i = 0; i < this.conditionCells.Count; i++)
 						{
 							GridEXCell gridexcell = (GridEXCell)this.conditionCells[i];
-							((JNSS)gridexcell).EndFormatCondition();
+							((IStyleClassOwner)gridexcell).EndFormatCondition();
 						}
 					}
 				}
@@ -3347,7 +3347,7 @@ namespace Janus.Web.GridEX
 					// the style derived from this row.
 					foreach (GridEXCell cell in this.Cells)
 					{
-						((JNSS)cell).RegenerateStyleClass();
+						((IStyleClassOwner)cell).RegenerateStyleClass();
 					}
 				}
 			}
@@ -3357,7 +3357,7 @@ namespace Janus.Web.GridEX
 			this.conditionStyle = null;
 		}
 
-		void JNSS.ApplyFormatCondition(GridEXFormatStyle style, bool merge)
+		void IStyleClassOwner.ApplyFormatCondition(GridEXFormatStyle style, bool merge)
 		{
 			// Empty styles are ignored. The first non-empty condition copies the current class
 			// style as the base of the pass, and styles are merged into that copy only when merge
@@ -3378,7 +3378,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		JNSI JNSS.SelectedStyleClass
+		InternalStyleBase IStyleClassOwner.SelectedStyleClass
 		{
 			get
 			{
@@ -3386,7 +3386,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		JNSI JNSS.StyleClass
+		InternalStyleBase IStyleClassOwner.StyleClass
 		{
 			get
 			{
@@ -3394,24 +3394,24 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		void JNSS.SetSelectedStyleClass(JNSI selectedstyleclass)
+		void IStyleClassOwner.SetSelectedStyleClass(InternalStyleBase selectedstyleclass)
 		{
 			this.selectedStyleClass = selectedstyleclass;
 		}
 
-		void JNSS.SetStyleClass(JNSI styleclass)
+		void IStyleClassOwner.SetStyleClass(InternalStyleBase styleclass)
 		{
 			this.styleClass = styleclass;
 		}
 
-		void JNSS.SetStyleClass()
+		void IStyleClassOwner.SetStyleClass()
 		{
 			// Three cases: a custom RowStyle (Z() true) reuses or registers a class keyed by that
 			// style; a non-empty, non-custom RowStyle is merged into the table's default for this
 			// row type; an empty RowStyle takes the shared classes of the style manager.
 			if (this.HasCustomStyle)
 			{
-				JNSI oldStyleClass = this.styleClass;
+				InternalStyleBase oldStyleClass = this.styleClass;
 				// A registered Row class with an equal style is reused. In both outcomes the
 				// previous class is passed to beo before it is replaced.
 				this.styleClass = this.StyleManager.a().a(StyleType.Row, this.RowStyle);
@@ -3421,7 +3421,7 @@ namespace Janus.Web.GridEX
 					{
 						this.StyleManager.a().beo(oldStyleClass);
 					}
-					this.styleClass = new JNSI(this, this.RowStyle, StyleType.Row, null);
+					this.styleClass = new InternalStyleBase(this, this.RowStyle, StyleType.Row, null);
 					this.styleClass.ClassName = this.RowStyle.CssClass;
 					this.StyleManager.a().b(this.styleClass);
 				}
@@ -3453,13 +3453,13 @@ namespace Janus.Web.GridEX
 						{
 							if (cell.Column.ColumnSet != null)
 							{
-								((JNSS)cell).SetStyleClass();
+								((IStyleClassOwner)cell).SetStyleClass();
 							}
 						}
 						else
 							if (cell.Column.Visible)
 						{
-							((JNSS)cell).SetStyleClass();
+							((IStyleClassOwner)cell).SetStyleClass();
 						}
 					}
 				}
@@ -3513,11 +3513,11 @@ namespace Janus.Web.GridEX
 				this.styleClass = this.StyleManager.a().a(StyleType.Row, defaultstyle, this.RowType);
 				if (this.styleClass == null)
 				{
-					this.styleClass = new JNSI(this, defaultstyle, StyleType.Row, null);
+					this.styleClass = new InternalStyleBase(this, defaultstyle, StyleType.Row, null);
 					this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						this.styleClass.ClassName = JNSAW.b(this.styleClass.ClassName);
+						this.styleClass.ClassName = GridEXHelper.b(this.styleClass.ClassName);
 					}
 
 					// The child class name that applies to conform to the Outlook or Real style
@@ -3534,11 +3534,11 @@ namespace Janus.Web.GridEX
 
 					// Applies the selected style
 					defaultstyle.MergeWith(this.GridEX.InternalFormatStyles[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
-					this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
+					this.selectedStyleClass = new InternalStyleBase(this, defaultstyle, StyleType.SelectedRow, null);
 					this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
+						this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 					}
 					this.StyleManager.a().b(this.selectedStyleClass);
 
@@ -3556,13 +3556,13 @@ namespace Janus.Web.GridEX
 							{
 								if (cell.Column.ColumnSet != null)
 								{
-									((JNSS)cell).SetStyleClass();
+									((IStyleClassOwner)cell).SetStyleClass();
 								}
 							}
 							else
 								if (cell.Column.Visible)
 							{
-								((JNSS)cell).SetStyleClass();
+								((IStyleClassOwner)cell).SetStyleClass();
 							}
 						}
 					}
@@ -3578,11 +3578,11 @@ namespace Janus.Web.GridEX
 					this.selectedStyleClass = this.StyleManager.a().a(StyleType.SelectedRow, defaultstyle, this.RowType);
 					if (this.selectedStyleClass == null)
 					{
-						this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
+						this.selectedStyleClass = new InternalStyleBase(this, defaultstyle, StyleType.SelectedRow, null);
 						this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 						if (!this.GridEX.AllowRegisterOnClick())
 						{
-							this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
+							this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 						}
 						this.StyleManager.a().b(this.selectedStyleClass);
 					}
@@ -3601,13 +3601,13 @@ namespace Janus.Web.GridEX
 							{
 								if (cell.Column.ColumnSet != null)
 								{
-									((JNSS)cell).SetStyleClass();
+									((IStyleClassOwner)cell).SetStyleClass();
 								}
 							}
 							else
 								if (cell.Column.Visible)
 							{
-								((JNSS)cell).SetStyleClass();
+								((IStyleClassOwner)cell).SetStyleClass();
 							}
 						}
 					}
@@ -3675,20 +3675,20 @@ namespace Janus.Web.GridEX
 						{
 							if (cell.Column.ColumnSet != null)
 							{
-								((JNSS)cell).SetStyleClass();
+								((IStyleClassOwner)cell).SetStyleClass();
 							}
 						}
 						else
 							if (cell.Column.Visible)
 						{
-							((JNSS)cell).SetStyleClass();
+							((IStyleClassOwner)cell).SetStyleClass();
 						}
 					}
 				}
 			}
 		}
 
-		void JNSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
+		void IStyleClassOwner.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
 		{
 			// Writes CSS only for a SelectedRow class and only while GridEX.IsCustom is false. Shared
 			// selected classes from the style manager are of this type as well, so every row using
@@ -3848,7 +3848,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		void JNSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
+		void IStyleClassOwner.RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
 			// Nothing is written while GridEX.IsCustom is true, but the row is still marked registered
 			// at the end.
@@ -3890,7 +3890,7 @@ namespace Janus.Web.GridEX
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
-							JNSI.GetGradientColor(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
+							InternalStyleBase.GetGradientColor(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
 
 							if (!this.GridEX.RightToLeft)
 							{
@@ -3901,7 +3901,7 @@ namespace Janus.Web.GridEX
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 							}
 
-							JNSI sk = this.selectedStyleClass;
+							InternalStyleBase sk = this.selectedStyleClass;
 
 							// For each of three border sides that this style has and the selected
 							// style lacks, a border is added using the selected style's width and
@@ -4061,12 +4061,12 @@ namespace Janus.Web.GridEX
 					{
 						if (condition.EvaluateRow(row))
 						{
-							if (!((JNSS)this).ConditionalFormatting)
+							if (!((IStyleClassOwner)this).ConditionalFormatting)
 							{
-								((JNSS)this).BeginFormatCondition();
+								((IStyleClassOwner)this).BeginFormatCondition();
 							}
-							((JNSS)this).ApplyFormatCondition(condition.FormatStyle, condition.AllowMerge);
-							((JNSS)this).EndFormatCondition();
+							((IStyleClassOwner)this).ApplyFormatCondition(condition.FormatStyle, condition.AllowMerge);
+							((IStyleClassOwner)this).EndFormatCondition();
 							break;
 						}
 					}
@@ -4089,9 +4089,9 @@ namespace Janus.Web.GridEX
 						{
 							cell = this.Cells[condition.TargetColumn];
 
-							if (!((JNSS)cell).ConditionalFormatting)
+							if (!((IStyleClassOwner)cell).ConditionalFormatting)
 							{
-								((JNSS)cell).BeginFormatCondition();
+								((IStyleClassOwner)cell).BeginFormatCondition();
 								// Each cell is listed once, when its pass opens, so later matches
 								// on the same cell only merge into its open pass.
 								this.conditionCells.Add(cell);
@@ -4138,13 +4138,13 @@ namespace Janus.Web.GridEX
 							// the end of this method.
 							this.conditionColumnKeys[((JanusCollectionElement)condition.TargetColumn).Index] = ckey;
 
-							((JNSS)cell).ApplyFormatCondition(condition.FormatStyle, condition.AllowMerge);
+							((IStyleClassOwner)cell).ApplyFormatCondition(condition.FormatStyle, condition.AllowMerge);
 						}
 						else
 						{
-							if (!((JNSS)this).ConditionalFormatting)
+							if (!((IStyleClassOwner)this).ConditionalFormatting)
 							{
-								((JNSS)this).BeginFormatCondition();
+								((IStyleClassOwner)this).BeginFormatCondition();
 							}
 
 							// The row key follows the same rule as the column keys: the first
@@ -4175,11 +4175,11 @@ namespace Janus.Web.GridEX
 								}
 							}
 
-							((JNSS)this).ApplyFormatCondition(condition.FormatStyle, condition.AllowMerge);
+							((IStyleClassOwner)this).ApplyFormatCondition(condition.FormatStyle, condition.AllowMerge);
 						}
 					}
 				}
-				if (((JNSS)this).ConditionalFormatting)
+				if (((IStyleClassOwner)this).ConditionalFormatting)
 				{
 					// Alternate rows get a fixed prefix on their key, so their condition class
 					// name differs from that of normal rows matching the same conditions.
@@ -4192,7 +4192,7 @@ namespace Janus.Web.GridEX
 						this.conditionKey = clientKey;
 					}
 
-					((JNSS)this).EndFormatCondition();
+					((IStyleClassOwner)this).EndFormatCondition();
 				}
 				else
 				{
@@ -4201,7 +4201,7 @@ namespace Janus.Web.GridEX
 					{
 						for (int f = 0; f < this.conditionCells.Count; f++)
 						{
-							((JNSS)(GridEXCell)this.conditionCells[f]).EndFormatCondition();
+							((IStyleClassOwner)(GridEXCell)this.conditionCells[f]).EndFormatCondition();
 						}
 					}
 				}
@@ -4295,7 +4295,7 @@ namespace Janus.Web.GridEX
 			{
 				if (c.AggregateFunction != AggregateFunction.None)
 				{
-					object t = this.logicalRow.ParentRow.GetTotal(c, JNSV.ConvertIn(c.AggregateFunction));
+					object t = this.logicalRow.ParentRow.GetTotal(c, DataEnumConverter.ConvertIn(c.AggregateFunction));
 					this.Cells[((JanusCollectionElement)c).Index].SetValue(t, false);
 				}
 			}

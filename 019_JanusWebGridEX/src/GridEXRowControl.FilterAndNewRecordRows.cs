@@ -517,7 +517,7 @@ namespace Janus.Web.GridEX
 				separatorWidth=a().b();
 				if(((JanusCollectionBase)this.vb.Table.Groups).Count==0&&((JanusCollectionBase)this.vb.Table.ChildTables).Count>0)
 				{
-					separatorWidth-=JNSAW.ayr(this.GridEX.Indent);
+					separatorWidth-=GridEXHelper.ayr(this.GridEX.Indent);
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(separatorWidth).ToString());
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),this.Row.Table.e()));

@@ -59,12 +59,12 @@ namespace Janus.Web.GridEX
 			indent = this.a().d();
 
 			if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * JNSAW.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
 			else
-				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * JNSAW.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * GridEXHelper.ayr(this.GridEX.GroupIndent);
 
 			if (this.Row.Group.Index != 0)
-				innerRowsMarginLef -= this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef -= this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
 
 			if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 			{
@@ -186,16 +186,16 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 			writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(JNSAW.ayr(this.GridEX.GroupIndent)).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.ayr(this.GridEX.GroupIndent)).ToString());
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 
-			width = (innerRowsMarginLef + indent) - JNSAW.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0);
+			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0);
 			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
 
 			if (this.Row.Group.Index != 0)
 			{
-				groupOffset = this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
+				groupOffset = this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
 				if (this.GridEX.IsIE)
 					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
@@ -274,9 +274,9 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassNameControl);
 						if (groupStyles.controlStyle.Z())
 						{
-							if (JNSAW.ayr(groupStyles.indent) > 0)
+							if (GridEXHelper.ayr(groupStyles.indent) > 0)
 							{
-								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(groupStyles.indent) - (1)).ToString());
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.ayr(groupStyles.indent) - (1)).ToString());
 							}
 							else
 							{
@@ -592,7 +592,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderChildStyle = this.RowStyle;
-							Janus.Web.GridEX.Internal.JNSI.GetGradientColor(groupHeaderChildStyle, this.GridEX.RightToLeft);
+							Janus.Web.GridEX.Internal.InternalStyleBase.GetGradientColor(groupHeaderChildStyle, this.GridEX.RightToLeft);
 							if (this.GridEX.RightToLeft == false)
 							{
 								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");

@@ -380,7 +380,7 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        GridEXFormatStyle rowStyle = ((JNSS)vd).StyleClass.GetFormatStyle();
+                        GridEXFormatStyle rowStyle = ((IStyleClassOwner)vd).StyleClass.GetFormatStyle();
                         if (!rowStyle.BackColor.IsEmpty)
                         {
                             writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(rowStyle.BackColor));

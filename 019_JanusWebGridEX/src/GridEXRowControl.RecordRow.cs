@@ -333,11 +333,11 @@ namespace Janus.Web.GridEX
 								int num2 = 0;
 								if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								{
-									num2 = (this.Row.Table.Groups.Count - 1) * JNSAW.ayr(this.GridEX.GroupIndent);
+									num2 = (this.Row.Table.Groups.Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
 								}
 								else
 								{
-									num2 = this.Row.Table.Groups.Count * JNSAW.ayr(this.GridEX.GroupIndent);
+									num2 = this.Row.Table.Groups.Count * GridEXHelper.ayr(this.GridEX.GroupIndent);
 								}
 								if (num2 != 0)
 								{
@@ -355,7 +355,7 @@ namespace Janus.Web.GridEX
 					{
 						this.a().drawHeaderElement(z, RowHeaderType.RowPreview, this.vb);
 					}
-					Janus.Web.GridEX.Internal.JNSI columnCell = this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowContent);
+					Janus.Web.GridEX.Internal.InternalStyleBase columnCell = this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowContent);
 					if (!this.a().o())
 					{
 						int num3 = this.Row.Table.Columns.VisibleColumnCount;

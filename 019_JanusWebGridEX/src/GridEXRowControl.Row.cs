@@ -32,9 +32,9 @@ namespace Janus.Web.GridEX
 			return this.vb.Table.GetJNSAI();
 		}
 
-		internal Janus.Web.GridEX.Internal.JNSI b()
+		internal Janus.Web.GridEX.Internal.InternalStyleBase b()
 		{
-			return ((JNSS)this.vb).SelectedStyleClass;
+			return ((IStyleClassOwner)this.vb).SelectedStyleClass;
 		}
 
 		/// <summary>
@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				Janus.Web.GridEX.Internal.JNSI styleClass = ((JNSS)this.vb).StyleClass;
+				Janus.Web.GridEX.Internal.InternalStyleBase styleClass = ((IStyleClassOwner)this.vb).StyleClass;
 				return styleClass == null ? null : styleClass.Style;
 			}
 		}

@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX
 						int width = this.d();
 						if(this.Row.ParentRow != null)
 						{
-							width += JNSAW.ayr(this.GridEX.Indent);
+							width += GridEXHelper.ayr(this.GridEX.Indent);
 						}
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(width).ToString());
 					}

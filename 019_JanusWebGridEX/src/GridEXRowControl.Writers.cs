@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
 
 		private void WriteIndentColumn(HtmlTextWriter writer, Unit width)
 		{
-			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(JNSAW.ayr(width)).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.ayr(width)).ToString());
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 		}
@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX
 			if (this.vb.RowType == RowType.GroupHeader)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
-				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(this.GridEX.GroupIndent)).ToString());
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.ayr(this.GridEX.GroupIndent)).ToString());
 				if (separator)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(4).ToString());
@@ -152,7 +152,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void c(HtmlTextWriter writer, bool separator)
 		{
-			int indent = JNSAW.ayr(this.GridEX.Indent);
+			int indent = GridEXHelper.ayr(this.GridEX.Indent);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(indent).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX
 			{
 				return string.Empty;
 			}
-			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.vb.Group.Index * JNSAW.ayr(groupIndent)));
+			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.vb.Group.Index * GridEXHelper.ayr(groupIndent)));
 		}
 
 		/// <summary>

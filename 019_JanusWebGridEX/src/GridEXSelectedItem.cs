@@ -171,7 +171,7 @@ namespace Janus.Web.GridEX
 			{
 				return null;
 			}
-			JNSAW.DiscardUnusedState(_stateBag);			
+			GridEXHelper.DiscardUnusedState(_stateBag);			
 			return ((IStateManager)this._stateBag).SaveViewState();
 		}
 

@@ -287,11 +287,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-                return JNSV.ConvertOut( base.BaseHierarchicalGroupMode );
+                return DataEnumConverter.ConvertOut( base.BaseHierarchicalGroupMode );
 			}
 			set
 			{
-                base.BaseHierarchicalGroupMode = JNSV.ConvertIn( ( HierarchicalGroupMode )value );
+                base.BaseHierarchicalGroupMode = DataEnumConverter.ConvertIn( ( HierarchicalGroupMode )value );
                 if (this.HierarchicalGroupMode!=HierarchicalGroupMode.ParentRows)
                 {
                     this.ViewState["HierarchicalGroupMode"]=this.HierarchicalGroupMode;
@@ -331,11 +331,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-			    return JNSV.ConvertOut( base.BaseParentRootMode );
+			    return DataEnumConverter.ConvertOut( base.BaseParentRootMode );
 			}
 			set
 			{
-                base.BaseParentRootMode = JNSV.ConvertIn( value );
+                base.BaseParentRootMode = DataEnumConverter.ConvertIn( value );
                 if (this.ParentRootMode!=ParentRootMode.UseParentRootValue)
                 {
                     this.ViewState["ParentRootMode"] = this.ParentRootMode;
@@ -580,7 +580,7 @@ namespace Janus.Web.GridEX
         {
             if (this._stateBag!=null)
             {
-                JNSAW.a(this._stateBag);
+                GridEXHelper.a(this._stateBag);
             }
         }
 

@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 		{
 		}
 
-		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder) : base(column, Janus.Web.GridEX.Data.JNSV.ConvertIn(sortOrder))
+		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder) : base(column, Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(sortOrder))
 		{
 			if(base.BaseField != null)
 				ViewState["_oColumnIndex"] = ((JanusCollectionElement)base.BaseField).Index;
@@ -81,13 +81,13 @@ namespace Janus.Web.GridEX
 		[Description("Gets a value that represents the order in which values will be sorted.")]
 		public SortOrder SortOrder
 		{
-			get { return Janus.Web.GridEX.Data.JNSV.ConvertOut(base.BaseSortOrder); }
+			get { return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(base.BaseSortOrder); }
 			set
 			{
 				if(value == SortOrder.Unsorted)
 					throw new System.InvalidOperationException();
 
-				base.BaseSortOrder = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+				base.BaseSortOrder = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
 
 				if(SortOrder == SortOrder.Descending)
 					ViewState["_oSortOrder"] = SortOrder;
@@ -225,13 +225,13 @@ namespace Janus.Web.GridEX
 		// Marks every entry of the key's state as changed, so that the key saves all of it.
 		internal void SetDirty()
 		{
-			JNSAW.a(ViewState);
+			GridEXHelper.a(ViewState);
 		}
 
 		internal void ClearViewState()
 		{
 			if(_objViewState != null)
-				JNSAW.ClearViewState(_objViewState);
+				GridEXHelper.ClearViewState(_objViewState);
 		}
 
 		bool IStateManager.IsTrackingViewState

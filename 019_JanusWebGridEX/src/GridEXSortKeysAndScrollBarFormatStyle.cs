@@ -683,7 +683,7 @@ namespace Janus.Web.GridEX
 			{
 				case RowModeComparer.ByPosition:
 					if (janusRows)
-						result = Comparer.Default.Compare(Janus.Web.GridEX.Data.JNSBV.GetRowPosition(x as JanusRow), Janus.Web.GridEX.Data.JNSBV.GetRowPosition(y as JanusRow));
+						result = Comparer.Default.Compare(Janus.Web.GridEX.Data.RowPositionTag.GetRowPosition(x as JanusRow), Janus.Web.GridEX.Data.RowPositionTag.GetRowPosition(y as JanusRow));
 					else
 						result = Comparer.Default.Compare(((GridEXRow)x).Position, ((GridEXRow)y).Position);
 					break;

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents a table in a <see cref="GridEX">GridEX</see> control.
     /// </summary>
-    public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+    public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
         internal void a(StringBuilder sb, int index, string className)
         {

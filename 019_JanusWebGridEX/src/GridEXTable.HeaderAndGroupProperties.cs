@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents a table in a JanusGridEX control.
     /// </summary>
-    public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner,
+    public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner,
                                        IJanusXmlLayoutsSupport
     {
                                        	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
@@ -790,10 +790,10 @@ namespace Janus.Web.GridEX
             DefaultValue(GroupMode.Default)]
         public GroupMode GroupMode
         {
-            get { return JNSV.ConvertOut(BaseGroupMode); }
+            get { return DataEnumConverter.ConvertOut(BaseGroupMode); }
             set
             {
-                BaseGroupMode = JNSV.ConvertIn(value);
+                BaseGroupMode = DataEnumConverter.ConvertIn(value);
                 if (GroupMode != GroupMode.Default)
                     GetStateBag()["GroupMode"] = GroupMode;
                 else

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
     using Janus.Web.Common;
     using Janus.Windows.Common.Layouts;
 
-    public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport
+    public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport
     {
         #region SYNC with UII_COPY
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)

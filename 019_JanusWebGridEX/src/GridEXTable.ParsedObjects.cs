@@ -12,7 +12,7 @@ using Janus.Windows.Common.Layouts;
 using System.Web;
 namespace Janus.Web.GridEX
 {	
-	public partial class GridEXTable : Janus.Data.JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+	public partial class GridEXTable : Janus.Data.JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{
 		#region Xml properties
 		#endregion

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Defines a group of records that shares the same columns.
 	/// </summary>
-    public partial class GridEXTable : Janus.Data.JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, System.Web.UI.IParserAccessor, System.Web.UI.IStateManager
+    public partial class GridEXTable : Janus.Data.JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, System.Web.UI.IParserAccessor, System.Web.UI.IStateManager
 	{
         #region properties
 
@@ -195,11 +195,11 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return JNSV.ConvertOut(BaseGroupTotalRows);
+				return DataEnumConverter.ConvertOut(BaseGroupTotalRows);
 			}
 			set 
 			{
-				BaseGroupTotalRows = JNSV.ConvertIn(value);
+				BaseGroupTotalRows = DataEnumConverter.ConvertIn(value);
 				if (GroupTotals != Janus.Web.GridEX.GroupTotals.Default)
 					this.GetStateBag()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] = GroupTotals;
 				else
@@ -341,11 +341,11 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return JNSV.ConvertOut(BaseHierarchicalMode);
+				return DataEnumConverter.ConvertOut(BaseHierarchicalMode);
 			}
 			set 
 			{
-				BaseHierarchicalMode = JNSV.ConvertIn(value);
+				BaseHierarchicalMode = DataEnumConverter.ConvertIn(value);
 				if (HierarchicalMode != Janus.Web.GridEX.HierarchicalMode.UseChildTables)
 					this.GetStateBag()["AH_MODE"] = HierarchicalMode;
 				else
@@ -692,11 +692,11 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return JNSV.ConvertOut(BaseNewRowPosition);
+				return DataEnumConverter.ConvertOut(BaseNewRowPosition);
 			}
 			set 
 			{
-				BaseNewRowPosition = JNSV.ConvertIn(value);
+				BaseNewRowPosition = DataEnumConverter.ConvertIn(value);
 				if (NewRowPosition != Janus.Web.GridEX.NewRowPosition.Default)
 					this.GetStateBag()["POSNEWROW"] = NewRowPosition;
 				else

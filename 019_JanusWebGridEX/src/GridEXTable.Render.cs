@@ -110,7 +110,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Registers a style class for the table; the class then knows the control that renders the table.
 		/// </summary>
-		internal void b(Janus.Web.GridEX.Internal.JNSI styleClass)
+		internal void b(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
 		{
 			styleClass.GridClass = this.GetJNSAI();
 			this.StyleClasses.AddStyleClass(styleClass);
@@ -123,12 +123,12 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The registered class of the given kind whose style equals the given one, or null; a row takes the class found.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSI b(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase b(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
 			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle));
 		}
 
-		internal Janus.Web.GridEX.Internal.JNSI a(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase a(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
 			return this.b(styleType, formatStyle);
 		}
@@ -137,12 +137,12 @@ namespace Janus.Web.GridEX
 		/// The registered class of the given kind for rows of the given kind whose style equals the given one, or null;
 		/// a row takes the class found.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSI a(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase a(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
 		{
 			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle, rowType));
 		}
 
-		private Janus.Web.GridEX.Internal.JNSI Taken(Janus.Web.GridEX.Internal.JNSI styleClass)
+		private Janus.Web.GridEX.Internal.InternalStyleBase Taken(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
 		{
 			if (styleClass != null)
 			{
@@ -154,12 +154,12 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// A row gives up the class it held (it takes another one).
 		/// </summary>
-		internal void beo(Janus.Web.GridEX.Internal.JNSI styleClass)
+		internal void beo(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
 		{
 			this.StyleClasses.Release(styleClass);
 		}
 
-		internal Janus.Web.GridEX.Internal.JNSI[] beq(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase[] beq(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
 			return this.StyleClasses.GetStyleClasses(styleType, formatStyle);
 		}
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The number that names a registered class of a row: its place among the table's classes.
 		/// </summary>
-		internal int a(Janus.Web.GridEX.Internal.JNSI styleClass, GridEXRow row)
+		internal int a(Janus.Web.GridEX.Internal.InternalStyleBase styleClass, GridEXRow row)
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}

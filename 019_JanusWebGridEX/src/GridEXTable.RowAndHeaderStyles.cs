@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
 	/// Represents a Table object of an to a GridEX. You can have multiple tables per
 	/// GridEX object.
 	/// </summary>
-	public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+	public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{
 		/// <summary>
 		/// Gets or sets a value indicating whether column headers should be drawn again when 
@@ -539,7 +539,7 @@ namespace Janus.Web.GridEX
 			{
 				if (value != RowHeaderWidth)
 				{
-					if (JNSAW.ayq(value) && JNSAW.ayr(value) == Unit.Pixel(18) && ResolveRowHeaderContent() == RowHeaderContent.RowHeaderText)
+					if (GridEXHelper.ayq(value) && GridEXHelper.ayr(value) == Unit.Pixel(18) && ResolveRowHeaderContent() == RowHeaderContent.RowHeaderText)
 					{
 						GetStateBag()[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓀᓒᓍᓝᓑ")] = null;
 					}
@@ -936,10 +936,10 @@ namespace Janus.Web.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean TotalRow
 		{
-			get => Janus.Web.GridEX.Data.JNSV.ConvertOut(base.BaseTotalRow);
+			get => Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(base.BaseTotalRow);
             set
 			{
-				base.BaseTotalRow = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
+				base.BaseTotalRow = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
 				if (TotalRow != InheritableBoolean.Default)
 				{
 					GetStateBag()[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = TotalRow;
@@ -956,7 +956,7 @@ namespace Janus.Web.GridEX
 		// made before the grid tracked its state (RetrieveStructure) saves its key and data member this way.
 		internal void SetDirty()
 		{
-			JNSAW.a(GetStateBag());
+			GridEXHelper.a(GetStateBag());
 			foreach (GridEXTable child in this.ChildTables)
 			{
 				child.SetDirty();

@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this.viewState != null)
 			{
-				JNSAW.a(this.viewState);
+				GridEXHelper.a(this.viewState);
 			}
 			if ((object)Columns != null)
 			{

@@ -16,7 +16,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
 {
-	public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+	public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{
 		// The number of slots in the table's saved view state (its bag, collections and styles, 0 to 23).
 		private const int bs = 24;
@@ -34,7 +34,7 @@ namespace Janus.Web.GridEX
 				GetStateBag()["Caption"] = this.Caption;
 			if (this.viewState != null)
 			{
-				JNSAW.a(this.viewState);
+				GridEXHelper.a(this.viewState);
 			}
 			object stateBag = this.viewState != null ? ((IStateManager)this.viewState).SaveViewState() : null;
 			object columns = (object)Columns != null ? ((IStateManager)Columns).SaveViewState() : null;
@@ -398,11 +398,11 @@ namespace Janus.Web.GridEX
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		GridEX JNSA.GridEX => GridEX;
+		GridEX IGridEXOwner.GridEX => GridEX;
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		WebControl JNSA.Control => GridEX;
+		WebControl IGridEXOwner.Control => GridEX;
 
 		#endregion
 

@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 [ParseChildren(false, "PreviewRowTemplate")]
 [ControlBuilder(typeof(JNSU))]
 [PersistChildren(false)]
- public partial class GridEXTable:JanusTableBase,IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+ public partial class GridEXTable:JanusTableBase,IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
   { 
    /// <summary>
    /// View state keys, one per persisted property. A value is read and written only under its own
@@ -939,7 +939,7 @@ namespace Janus.Web.GridEX
   {
    // The id is built once and kept. A root table formats it from the grid's ClientID, and a child
    // formats it from its parent's id plus its own Index, which recurses up the chain. The result
-   // is then passed by reference to JNSAW.a before it is stored. A later change to Index does not
+   // is then passed by reference to GridEXHelper.a before it is stored. A later change to Index does not
    // rebuild an id that has already been cached.
    if (_ClientID==string.Empty)
    {
@@ -947,7 +947,7 @@ namespace Janus.Web.GridEX
            _ClientID = string.Format(global::a.asl("ᓤᒙᓦᓛᓝ"), this.GridEX.ClientID);
        else
            _ClientID = string.Format(global::a.asl("ᓤᒙᓦᓈᓤᒚᓦ"), this.ParentTable.GetClientID(), this.Index);
-       JNSAW.a(ref _ClientID);
+       GridEXHelper.a(ref _ClientID);
    }
    return _ClientID;
   }
@@ -982,13 +982,13 @@ namespace Janus.Web.GridEX
       {
           get
           {
-              // Both the getter and the setter pass the value through JNSV.a. The entry is saved
+              // Both the getter and the setter pass the value through DataEnumConverter.a. The entry is saved
               // only when the converted value is not Default.
-              return JNSV.ConvertOut(base.BaseAllowAddNew);
+              return DataEnumConverter.ConvertOut(base.BaseAllowAddNew);
           }
           set
           {
-              base.BaseAllowAddNew = JNSV.ConvertIn(value);
+              base.BaseAllowAddNew = DataEnumConverter.ConvertIn(value);
               if (AllowAddNew != InheritableBoolean.Default)
                   this.GetStateBag()[AllowAddNewKey] = this.AllowAddNew;
               else
@@ -1021,13 +1021,13 @@ namespace Janus.Web.GridEX
       {
           get
           {
-              // Uses the same JNSV.a conversion and the same rule for saving to view state as
+              // Uses the same DataEnumConverter.a conversion and the same rule for saving to view state as
               // AllowAddNew.
-              return JNSV.ConvertOut(base.BaseAllowChildTableGroups);
+              return DataEnumConverter.ConvertOut(base.BaseAllowChildTableGroups);
           }
           set
           {
-              base.BaseAllowChildTableGroups = JNSV.ConvertIn(value);
+              base.BaseAllowChildTableGroups = DataEnumConverter.ConvertIn(value);
               if (AllowChildTableGroups != InheritableBoolean.Default)
                   this.GetStateBag()[AllowChildTableGroupsKey] = this.AllowChildTableGroups;
               else

@@ -151,15 +151,15 @@ namespace Janus.Web.GridEX
                         if (row_ != null && row_.RowType == RowType.GroupHeader)
                         {
                             int targetRowIndex_ = GetVisibleColumnIndex();
-                            int totalWdth_ = (this.ChildTable.Groups.Count*JNSAW.ParseInt(this.ChildTable.GroupIndent));
+                            int totalWdth_ = (this.ChildTable.Groups.Count*GridEXHelper.ParseInt(this.ChildTable.GroupIndent));
 
                             if (row_.Group.Index != 0)
                             {
-                                totalWdth_ -= row_.Group.Index*JNSAW.ParseInt(this.ChildTable.GroupIndent);
+                                totalWdth_ -= row_.Group.Index*GridEXHelper.ParseInt(this.ChildTable.GroupIndent);
                             }
 
                             preview2TotalWidth = totalWdth_ + targetRowIndex_;
-                            leftIndt = (row_.Group.Index*JNSAW.ParseInt(this.ChildTable.GroupIndent));
+                            leftIndt = (row_.Group.Index*GridEXHelper.ParseInt(this.ChildTable.GroupIndent));
                         }
                         else if (row_ != null && row_.RowType != RowType.GroupHeader)
                         {
@@ -167,10 +167,10 @@ namespace Janus.Web.GridEX
 
                             if (row_.ParentRow == null || row_.ParentRow.Table == row_.Table)
                             {
-                                leftIndt += JNSAW.ParseInt(this.ChildTable.Indent);
+                                leftIndt += GridEXHelper.ParseInt(this.ChildTable.Indent);
                             }
 
-                            leftIndt += this.ChildTable.Groups.Count * JNSAW.ParseInt(this.ChildTable.GroupIndent);
+                            leftIndt += this.ChildTable.Groups.Count * GridEXHelper.ParseInt(this.ChildTable.GroupIndent);
                         }
                     }
                     else
@@ -271,7 +271,7 @@ namespace Janus.Web.GridEX
             writer.WriteLine();
             this.RenderDropDownBody(writer, column_, string.Format("jnsDDBFltr_{0}", column_.GetClientID()));
 
-            JNSI style_ = this.ChildTable.GetFilterEditorStyle();
+            InternalStyleBase style_ = this.ChildTable.GetFilterEditorStyle();
 
             writer.AddAttribute(HtmlTextWriterAttribute.Id, column_.GetClientID());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));			
@@ -393,7 +393,7 @@ namespace Janus.Web.GridEX
 
         internal void RenderValueListItems(GridEXColumn column_, HtmlTextWriter writer_)
         {
-            JNSI styleInternal_ = this.ChildTable.GetFilterEditorStyle();
+            InternalStyleBase styleInternal_ = this.ChildTable.GetFilterEditorStyle();
             writer_.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
             writer_.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
             if (!this.ChildTable.RightFreeze)
@@ -540,7 +540,7 @@ namespace Janus.Web.GridEX
 
         internal void RenderValueListItems(GridEXValueListItemCollection valueListItems_, HtmlTextWriter writer_)
         {
-            JNSI styleInternal_ = null;
+            InternalStyleBase styleInternal_ = null;
             if (this.ChildTable != null)
             {
                 styleInternal_ = this.ChildTable.GetFilterEditorStyle();

@@ -235,7 +235,7 @@ namespace Janus.Web.GridEX
             this.RenderDropDownButton(renderWriter, column, dropDownListID);
 
             // DropDownList
-            Janus.Web.GridEX.Internal.JNSI galleryStyle = this.sr.GetDropDownFormatStyle();
+            Janus.Web.GridEX.Internal.InternalStyleBase galleryStyle = this.sr.GetDropDownFormatStyle();
 
             renderWriter.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}DDL", column.GetAbsoluteIndex()));
             renderWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
@@ -321,7 +321,7 @@ namespace Janus.Web.GridEX
             this.RenderDropDownEditor(renderWriter, column);
 
             //dropDown
-            Janus.Web.GridEX.Internal.JNSI galleryStyle = this.sr.GetDropDownFormatStyle();
+            Janus.Web.GridEX.Internal.InternalStyleBase galleryStyle = this.sr.GetDropDownFormatStyle();
 
             renderWriter.AddAttribute(HtmlTextWriterAttribute.Name, string.Format("{0}SecondDropDown", column.GetAbsoluteIndex()));
             renderWriter.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}SecondDropDown", column.GetAbsoluteIndex()));

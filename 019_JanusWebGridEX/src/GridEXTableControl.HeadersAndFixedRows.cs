@@ -250,7 +250,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			((JNSS)row).SetStyleClass();
+			((IStyleClassOwner)row).SetStyleClass();
 			this.j(writer);
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
@@ -266,7 +266,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			((JNSS)row).SetStyleClass();
+			((IStyleClassOwner)row).SetStyleClass();
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute("border-collapse", "collapse");
 			if (!this.a().GridEX.RightToLeft)

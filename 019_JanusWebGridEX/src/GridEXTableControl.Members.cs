@@ -228,7 +228,7 @@ namespace Janus.Web.GridEX
 					recordIndex++;
 				}
 				this.Grid.i(row);
-				((JNSS)row).SetStyleClass();
+				((IStyleClassOwner)row).SetStyleClass();
 				row.ApplyFormatConditions();
 			}
 		}
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The table's registered classes whose parent class is the given one.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSI[] GetJNSIChildrenList(Janus.Web.GridEX.Internal.JNSI parent)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase[] GetJNSIChildrenList(Janus.Web.GridEX.Internal.InternalStyleBase parent)
 		{
 			return this.tableOwner.StyleClasses.GetChildren(parent);
 		}
@@ -327,7 +327,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The table's registered default class for selected rows.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSI SelectedRowStyle
+		internal Janus.Web.GridEX.Internal.InternalStyleBase SelectedRowStyle
 		{
 			get { return this.tableOwner.StyleClasses.GetFirst(StyleType.SelectedRowDefault); }
 		}
@@ -456,12 +456,12 @@ namespace Janus.Web.GridEX
 		/// The class that stands for the table's style: its registered default row class, else one made from the
 		/// table's row format style.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSI TableStyle
+		internal Janus.Web.GridEX.Internal.InternalStyleBase TableStyle
 		{
 			get
 			{
-				Janus.Web.GridEX.Internal.JNSI rowClass = this.tableOwner.StyleClasses.GetFirst(StyleType.RowDefault);
-				return rowClass ?? new Janus.Web.GridEX.Internal.JNSI(StyleType.RowDefault, this.tableOwner.GetRowFormatStyle());
+				Janus.Web.GridEX.Internal.InternalStyleBase rowClass = this.tableOwner.StyleClasses.GetFirst(StyleType.RowDefault);
+				return rowClass ?? new Janus.Web.GridEX.Internal.InternalStyleBase(StyleType.RowDefault, this.tableOwner.GetRowFormatStyle());
 			}
 		}
 	}

@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
                     if (!this.Grid.Height.IsEmpty) {
                         if ((this.Grid.Height.Type != UnitType.Percentage)) {
                             if ((this.Grid.Height.Type == UnitType.Pixel)) {
-                                int value = (JNSAW.toPixels(this.Grid.Height) - this.Grid.e());
+                                int value = (GridEXHelper.toPixels(this.Grid.Height) - this.Grid.e());
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(value).ToString());
                             }
                             else {
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
                 else {
                     if (!this.Grid.Height.IsEmpty && (!this.Grid.b() || (this.Grid.Height.Type == UnitType.Percentage) == false)) {
                         if ((this.Grid.Height.Type == UnitType.Pixel)) {
-                            int value = (JNSAW.toPixels(this.Grid.Height) - this.Grid.e());
+                            int value = (GridEXHelper.toPixels(this.Grid.Height) - this.Grid.e());
                             output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(value).ToString());
                         }
                         else {

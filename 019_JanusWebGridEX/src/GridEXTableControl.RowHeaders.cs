@@ -85,7 +85,7 @@ namespace Janus.Web.GridEX
                     // class. A null row or a null style leaves the cell without a class.
                     if (vrwRow != null)
                     {
-                        JNSI rowClass = ((JNSS)vrwRow).StyleClass;
+                        InternalStyleBase rowClass = ((IStyleClassOwner)vrwRow).StyleClass;
                         if (rowClass != null)
                         {
                             vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, rowClass.ClassName);
@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
             // It centres the new-record image as an unrepeated background.
             if (vrwkType == RowHeaderType.NewRecord)
             {
-                vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(this.Grid.RowHeaderNewImageUrl));
+                vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(this.Grid.RowHeaderNewImageUrl));
                 vbtWriter.AddStyleAttribute("background-position", "center center");
                 vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
             }
@@ -229,7 +229,7 @@ namespace Janus.Web.GridEX
                 {
                     if (vrwRow != null)
                     {
-                        JNSI rowClass = ((JNSS)vrwRow).StyleClass;
+                        InternalStyleBase rowClass = ((IStyleClassOwner)vrwRow).StyleClass;
                         if (rowClass != null)
                         {
                             vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, rowClass.ChildClassName);
@@ -262,14 +262,14 @@ namespace Janus.Web.GridEX
             {
                 if (vrwkType == RowHeaderType.TotalRow)
                 {
-                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(this.Grid.TotalImageUrl));
+                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(this.Grid.TotalImageUrl));
                     vbtWriter.AddStyleAttribute("background-position", "center center");
                     vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
 
                 }
                 else if (vrwkType == RowHeaderType.FilterRow)
                 {
-                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(this.Grid.RowHeaderFilterImageUrl));
+                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(this.Grid.RowHeaderFilterImageUrl));
                     vbtWriter.AddStyleAttribute("background-position", "center center");
                     vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
                 }
@@ -576,7 +576,7 @@ namespace Janus.Web.GridEX
             {
                 return;
             }
-            vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(this.Grid.RowHeadersImageUrl));
+            vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(this.Grid.RowHeadersImageUrl));
             vbtWriter.AddStyleAttribute("background-position", "center center");
             vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
             if (vbNoText)

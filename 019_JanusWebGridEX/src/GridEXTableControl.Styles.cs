@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX
 							{
 								string s = string.Format(global::a.asl("ᓤᒙᓦᓤᒚᓦᒪ"), column.e(), lastStyleOwnerCssClassIndex);
 
-								s = JNSAW.b(s);
+								s = GridEXHelper.b(s);
 								string coreCssName = s;
 
 								styleOwner.CoreCssName = s;
@@ -178,8 +178,8 @@ namespace Janus.Web.GridEX
 				!this.Grid.aft)
 			{
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
-				JNSI kx = new JNSI(StyleType.FocusRow, formatStyle);
-				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
+				InternalStyleBase kx = new InternalStyleBase(StyleType.FocusRow, formatStyle);
+				kx.ClassName = GridEXHelper.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
 				a().b(kx);
 				this.Grid.afq = kx.ClassName;
 				this.Grid.aft = true;
@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
 				a().a().a(filterStyle);
 				GridEXFormatStyle formatStyle = a().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
-				JNSI kx = new JNSI(StyleType.FilterDefault, formatStyle);
+				InternalStyleBase kx = new InternalStyleBase(StyleType.FilterDefault, formatStyle);
 				a().b(kx);
 
 
@@ -212,7 +212,7 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle style = a().GetInheritedNewRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				a().a().a(style);
-				a().b(new JNSI(StyleType.NewRecordDefault, style));
+				a().b(new InternalStyleBase(StyleType.NewRecordDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
@@ -229,7 +229,7 @@ namespace Janus.Web.GridEX
 					style.Height = Unit.Percentage(100);
 				}
 				a().a().a(style);
-				a().b(new JNSI(StyleType.TotalRowDefault, style));
+				a().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
@@ -241,7 +241,7 @@ namespace Janus.Web.GridEX
 				&& this.ChildTable.ParentTable != null))
 			{
 				GridEXFormatStyle style;
-				JNSI js;
+				InternalStyleBase js;
 				
 #region RowDefault style
 
@@ -259,7 +259,7 @@ namespace Janus.Web.GridEX
 
 				if (!style.IsEmpty)
 				{
-					js = new JNSI(StyleType.RowDefault, style);
+					js = new InternalStyleBase(StyleType.RowDefault, style);
 					a().b(js);
 				}
 #endregion
@@ -281,7 +281,7 @@ namespace Janus.Web.GridEX
 
 				if (!style.IsEmpty || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
-					js = new JNSI(StyleType.RowHot, style);
+					js = new InternalStyleBase(StyleType.RowHot, style);
 					a().b(js);
 				}
 #endregion
@@ -302,7 +302,7 @@ namespace Janus.Web.GridEX
 
 				if (!style.IsEmpty  || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
-					js = new JNSI(StyleType.RowPressed, style);
+					js = new InternalStyleBase(StyleType.RowPressed, style);
 					a().b(js);
 				}
 
@@ -318,8 +318,8 @@ namespace Janus.Web.GridEX
 							GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
 							{
-								JNSI kx = new JNSI(StyleType.FocusCell, formatStyle);
-								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
+								InternalStyleBase kx = new InternalStyleBase(StyleType.FocusCell, formatStyle);
+								kx.ClassName = GridEXHelper.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
 								a().b(kx);
 								this.Grid.afr = kx.ClassName;
 							}
@@ -360,7 +360,7 @@ namespace Janus.Web.GridEX
 					style.Height = Unit.Percentage(100);
 				}
 
-				JNSI jt = new JNSI(StyleType.SelectedRowDefault, style);
+				InternalStyleBase jt = new InternalStyleBase(StyleType.SelectedRowDefault, style);
 				a().b(jt);	
 	
 #endregion
@@ -379,7 +379,7 @@ namespace Janus.Web.GridEX
 
 					if (!style.IsEmpty)
 					{
-						a().b(new JNSI(StyleType.AlternateRowDefault, style));
+						a().b(new InternalStyleBase(StyleType.AlternateRowDefault, style));
 					}
 
 					style = new GridEXFormatStyle(style);
@@ -389,7 +389,7 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					a().b(new JNSI(StyleType.SelectedAlternateRowDefault, style));
+					a().b(new InternalStyleBase(StyleType.SelectedAlternateRowDefault, style));
 
 				}
 #endregion
@@ -408,7 +408,7 @@ namespace Janus.Web.GridEX
 
 					if (!style.IsEmpty)
 					{
-						JNSI laa = new JNSI(StyleType.PreviewRowDefault, style);
+						InternalStyleBase laa = new InternalStyleBase(StyleType.PreviewRowDefault, style);
 						a().b(laa);
 					}
 
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 						style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓊᓕᓝ")]);
 						style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
-						JNSI nz = new JNSI(StyleType.AlternatePreviewRowDefault, style);
+						InternalStyleBase nz = new InternalStyleBase(StyleType.AlternatePreviewRowDefault, style);
 						a().b(nz);
 					}
 				}
@@ -433,7 +433,7 @@ namespace Janus.Web.GridEX
 					{
 						style.Height = previewRowMinHeight;
 					}
-					a().b(new JNSI(StyleType.SelectedPreviewRowDefault, style));
+					a().b(new InternalStyleBase(StyleType.SelectedPreviewRowDefault, style));
 	
 
 				}
@@ -447,7 +447,7 @@ namespace Janus.Web.GridEX
 					style = a().ResolveGroupRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 					a().a().a(style);
-					a().b(new JNSI(StyleType.GroupRowDefault, style));
+					a().b(new InternalStyleBase(StyleType.GroupRowDefault, style));
 
 					a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
 					style = new GridEXFormatStyle(a().ResolveGroupRowFormatStyle());
@@ -460,7 +460,7 @@ namespace Janus.Web.GridEX
 					{
 						style.Height = a().ResolveGroupRowFormatStyle().Height;
 					}
-					a().b(new JNSI(StyleType.SelectedGroupRowDefault, style));
+					a().b(new InternalStyleBase(StyleType.SelectedGroupRowDefault, style));
 
 					if (a().GetInheritedGroupTotals() != GroupTotals.Never)
 					{ 
@@ -472,7 +472,7 @@ namespace Janus.Web.GridEX
 							style.Height = Unit.Percentage(100);
 						}
 						a().a().a(style);
-						a().b(new JNSI(StyleType.GroupFooterRowDefault, style));
+						a().b(new InternalStyleBase(StyleType.GroupFooterRowDefault, style));
 
 						secondaryCache = new SortedList();
 						this.PopulateCellSchema(secondaryCache);
@@ -492,7 +492,7 @@ namespace Janus.Web.GridEX
 						style.Height = Unit.Percentage(100);
 					}
 					a().a().a(style);
-					a().b(new JNSI(StyleType.TotalRowDefault, style));
+					a().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				}
 #endregion
 
@@ -662,13 +662,13 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				if (row != null && ((JNSS) row).StyleClass != null)
+				if (row != null && ((IStyleClassOwner) row).StyleClass != null)
 				{
 
-					FontUnit rowFontSize = ((JNSS) row).StyleClass.Style.Font.Size;
+					FontUnit rowFontSize = ((IStyleClassOwner) row).StyleClass.Style.Font.Size;
 					if (!rowFontSize.IsEmpty)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((JNSS) row).StyleClass.Style.Font.Size.ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((IStyleClassOwner) row).StyleClass.Style.Font.Size.ToString());
 					}
 
 				}

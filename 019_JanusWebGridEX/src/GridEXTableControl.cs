@@ -104,14 +104,14 @@ namespace Janus.Web.GridEX
                 if (this.Grid.ParentTable != null) {
                     
                     if ((this.Grid.ParentTable.Groups.Count > 0)) {
-                        num = (num + (this.Grid.ParentTable.Groups.Count * JNSAW.toPixels(this.Grid.GroupIndent)));
+                        num = (num + (this.Grid.ParentTable.Groups.Count * GridEXHelper.toPixels(this.Grid.GroupIndent)));
                     }
                     
                     if ((this.Grid.ParentTable.ResolveRowHeaders() == InheritableBoolean.True)) {
-                        num = (num + JNSAW.toPixels(this.Grid.ParentTable.RowHeaderWidth));
+                        num = (num + GridEXHelper.toPixels(this.Grid.ParentTable.RowHeaderWidth));
                     }
                     
-                    num = (num + JNSAW.toPixels(this.Grid.Indent));
+                    num = (num + GridEXHelper.toPixels(this.Grid.Indent));
                     num = (num + this.Grid.ParentTable.HI().ParentIndent);
                 }
                 
@@ -129,10 +129,10 @@ namespace Janus.Web.GridEX
                     if ((this.Grid.Groups.Count > 0)) {
                         
                         if ((this.Grid.GroupRowVisualStyle == GroupRowVisualStyle.Standard)) {
-                            num = (num + (this.Grid.Groups.Count * JNSAW.toPixels(this.Grid.GroupIndent)));
+                            num = (num + (this.Grid.Groups.Count * GridEXHelper.toPixels(this.Grid.GroupIndent)));
                         }
                         else {
-                            num = (num + ((this.Grid.Groups.Count - 1) * JNSAW.toPixels(this.Grid.GroupIndent)));
+                            num = (num + ((this.Grid.Groups.Count - 1) * GridEXHelper.toPixels(this.Grid.GroupIndent)));
                         }
                     }
                     
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX
                 if (this.columnsWidth == -1) {
                     int num = 0;
                     if ((this.f() == InheritableBoolean.True)) {
-                        num = (num + JNSAW.toPixels(this.Grid.RowHeaderWidth));
+                        num = (num + GridEXHelper.toPixels(this.Grid.RowHeaderWidth));
                     }
                     
                     if (this.Grid.PreviewRow && this.Grid.ExpandablePreviewRows) {

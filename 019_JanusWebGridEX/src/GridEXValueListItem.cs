@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX
 
         internal void bpi()
         {
-            JNSAW.a(viewState);
+            GridEXHelper.a(viewState);
         }
 
         #region IJanusXmlLayoutsSupport Members
@@ -212,7 +212,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void ResetSavedState()
         {
-            JNSAW.ClearBag(viewState);
+            GridEXHelper.ClearBag(viewState);
         }
 
         #region IStateManager Members

@@ -301,7 +301,7 @@ namespace Janus.Web.GridEX
 		{
             foreach (GridEXValueListItem item in this)
             {
-                if (JNSAW.Compare(item.Value, value, null, ignoreCase) == 0)
+                if (GridEXHelper.Compare(item.Value, value, null, ignoreCase) == 0)
                 {
                     return item.Text;
                 }
@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX
 
         internal void ResetSavedState()
         {
-            JNSAW.ClearBag(savedState);
+            GridEXHelper.ClearBag(savedState);
 
             foreach (GridEXValueListItem item in this)
             {
@@ -484,7 +484,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void Validate()
         {
-            JNSAW.CompactStateBag(this.savedState);
+            GridEXHelper.CompactStateBag(this.savedState);
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 			return false;
 		}
 
-		internal JNSI TabOp()
+		internal InternalStyleBase TabOp()
 		{
 			return adh;
 		}

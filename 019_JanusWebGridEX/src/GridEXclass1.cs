@@ -23,7 +23,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-	public partial class GridEX : DataBoundControl, JNSA, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler, IJanusXmlLayoutsSupport, IJanusControl
+	public partial class GridEX : DataBoundControl, IGridEXOwner, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler, IJanusXmlLayoutsSupport, IJanusControl
 	{
 		#region RightToLeft
 
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX
 					bool currentRowNotFound = true;
 					foreach (JanusRow r in GetLoadedDataRows(this.RootTable))
 					{
-						if (r.Tag != null && Data.JNSBV.GetRowPosition(r) == value)
+						if (r.Tag != null && Data.RowPositionTag.GetRowPosition(r) == value)
 						{
 							c(b(r));
 							currentRowNotFound = false;

@@ -105,7 +105,7 @@ namespace Janus.Web.GridEX
         }
 
         /// <summary>
-        /// Builds six style classes, each prefixed with the scoped name from JNSCB.a(ClientID,
+        /// Builds six style classes, each prefixed with the scoped name from CssClassNameHelper.a(ClientID,
         /// false), so two grids on one page do not share calendar styles. Their colours come from
         /// the system palette at the time the request runs.
         /// </summary>
@@ -114,7 +114,7 @@ namespace Janus.Web.GridEX
             StringBuilder sb = new StringBuilder();
             sb.AppendFormat(a.ase(@"ᑶᑳᒥᓜᓝᓢᓕᓎᒉᓝᓢᓙᓎᒦᒋᓝᓎᓡᓝᒘᓌᓜᓜᒋᒉᓒᓍᒦᒋᓤᒙᓦᓈᓜᓝᓢᓕᓎᓜᓑᓎᓎᓝᒋᒧ"), ClientID);
 
-            string _st = JNSCB.a(ClientID, false);
+            string _st = CssClassNameHelper.a(ClientID, false);
 
             string calendarRowClass = _st + a.ase(@"ᓈᓖᓘᓗᓝᓑᓍᓊᓢᒉᓤᒉᓌᓞᓛᓜᓘᓛᒣᓍᓎᓏᓊᓞᓕᓝᒤᓙᓊᓍᓍᓒᓗᓐᒣᒜᓙᓡᒉᒝᓙᓡᒉᒞᓙᓡᒉᒡᓙᓡᒤ")
                 + string.Format(a.ase(@"ᓌᓘᓕᓘᓛᒣᓤᒙᓦᒤ"),
@@ -524,7 +524,7 @@ namespace Janus.Web.GridEX
                 for (int i = 0; i < 7; i++)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class,
-                        JNSCB.a(string.Format(a.ase(@"ᓤᒙᓦᓈᓗᓘᓛᓖᓊᓕᓖᓘᓗᓝᓑ"), ClientID), false));
+                        CssClassNameHelper.a(string.Format(a.ase(@"ᓤᒙᓦᓈᓗᓘᓛᓖᓊᓕᓖᓘᓗᓝᓑ"), ClientID), false));
                     writer.RenderBeginTag(HtmlTextWriterTag.Tr);
                     writer.AddStyleAttribute(a.ase(@"ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                     writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, a.ase(@"ᒚᓙᓡᒉᒙᓙᓡᒉᒚᓙᓡᒉᒙᓙᓡ"));
@@ -755,7 +755,7 @@ namespace Janus.Web.GridEX
                     {
                         writer.AddAttribute(HtmlTextWriterAttribute.Align, a.ase(@"ᓛᓒᓐᓑᓝ"));
                         writer.AddAttribute(HtmlTextWriterAttribute.Class,
-                            JNSCB.a(string.Format(a.ase(@"ᓤᒙᓦᓈᓖᓘᓗᓝᓑᓍᓊᓢ"), ClientID), false));
+                            CssClassNameHelper.a(string.Format(a.ase(@"ᓤᒙᓦᓈᓖᓘᓗᓝᓑᓍᓊᓢ"), ClientID), false));
                         writer.RenderBeginTag(HtmlTextWriterTag.Td);
                         writer.RenderEndTag();
                     }

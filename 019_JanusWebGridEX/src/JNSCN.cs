@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
             foreach (object value in __Hashtable.Values)
             {
                 JanusRow myrow = value as JanusRow;
-                if (((JNSBV)myrow.Tag).rowIndex == idrow)
+                if (((RowPositionTag)myrow.Tag).rowIndex == idrow)
                 {
                     GridEXRow grrow = this.GetRow(myrow);
                     return grrow;
@@ -219,7 +219,7 @@ namespace Janus.Web.GridEX
                     {
                         if (row.LogicalRow != null && row.LogicalRow.Tag != null)
                         {
-                            if ((row.LogicalRow.Tag as JNSBV).rowIndex == value)
+                            if ((row.LogicalRow.Tag as RowPositionTag).rowIndex == value)
                             {
                                 return row;
                             }

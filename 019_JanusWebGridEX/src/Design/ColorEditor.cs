@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX.Design {
 			try{
 				string Assembly = GridEXDesigner.GetDesignerAssembly();
 				if ( Assembly!= "" ){
-					System.Reflection.Assembly remoteAssembly = System.AppDomain.CurrentDomain.Load ( JNSAW.ToAssemblyName( Assembly) );
+					System.Reflection.Assembly remoteAssembly = System.AppDomain.CurrentDomain.Load ( GridEXHelper.ToAssemblyName( Assembly) );
 					System.Type remoteType = remoteAssembly.GetType("Janus.Web.GridEX.Designer.Design.ColorEditor");
 					editor = System.Activator.CreateInstance ( remoteType, null );
 					if ( editor == null ){

@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX.Design
 				string path = GridEXDesigner.GetDesignerAssembly();
 				if ( path != "" )
 				{
-					System.Reflection.Assembly assembly = System.AppDomain.CurrentDomain.Load( JNSAW.JNSCU( path ) );
+					System.Reflection.Assembly assembly = System.AppDomain.CurrentDomain.Load( GridEXHelper.JNSCU( path ) );
 					Type type = assembly.GetType( "Janus.Web.GridEX.Designer.Design.FilterConditionEditor" );
 					editor = Activator.CreateInstance( type );
 

@@ -532,14 +532,14 @@ namespace Janus.Web.GridEX.EditControls
             {
                 // For Value Lists.
                 if (row != null && row.DataRow == null)
-                    info.RowIndex = Data.JNSBV.GetRowPosition(row);
+                    info.RowIndex = Data.RowPositionTag.GetRowPosition(row);
 
                 info.Text = string.Empty + value;
                 info.NotInList = true;
             }
             else
             {
-                info.RowIndex = Data.JNSBV.GetRowPosition(row);                
+                info.RowIndex = Data.RowPositionTag.GetRowPosition(row);                
                 info.NotInList = false;
                 if (this.DropDownList.ReplaceValues)
                     info.Text = this.DropDownList.getDisplayText(value);

@@ -779,7 +779,7 @@ namespace Janus.Web.GridEX.EditControls
                 string img = this.Image;
                 if (img.Length > 0)
                 {
-                    writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(img));
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(img));
                     writer.AddStyleAttribute(EncodedStrings.Decode("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗ"), EncodedStrings.Decode("ᓌᓎᓗᓝᓎᓛᒉᓕᓎᓏᓝ"));
                     writer.AddStyleAttribute(EncodedStrings.Decode("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝ"), EncodedStrings.Decode("ᓗᓘᒖᓛᓎᓙᓎᓊᓝ"));
                     writer.AddStyleAttribute(HtmlTextWriterStyle.PaddingLeft, Unit.Pixel(18).ToString());

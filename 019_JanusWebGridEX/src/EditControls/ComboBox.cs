@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX.EditControls
 	PersistChildren(false),
 	ToolboxData("<{0}:ComboBox runat=server></{0}:ComboBox>")
 	]
-	public class ComboBox : EditBaseBound, IComboBoxSchemeClient, JNSA, ICallbackEventHandler
+	public class ComboBox : EditBaseBound, IComboBoxSchemeClient, IGridEXOwner, ICallbackEventHandler
 	{
 	#region Private Members
 		private string m_text = string.Empty;
@@ -1814,7 +1814,7 @@ namespace Janus.Web.GridEX.EditControls
 				{
 					if (selItem.Image.Length > 0)
 					{
-						output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(selItem.Image));
+						output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(selItem.Image));
 						output.AddStyleAttribute(StringResources.BackgroundPosition, "left center");
 						output.AddStyleAttribute(StringResources.BackgroundRepeat, "no-repeat");
 						output.AddStyleAttribute(StringResources.TextIndent, Unit.Pixel(18).ToString());
@@ -2467,11 +2467,11 @@ namespace Janus.Web.GridEX.EditControls
 		{
 			get { return this; }
 		}
-		GridEX JNSA.GridEX
+		GridEX IGridEXOwner.GridEX
 		{
 			get { return null; }
 		}
-		WebControl JNSA.Control
+		WebControl IGridEXOwner.Control
 		{
 			get { return this; }
 		}

@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX.EditControls
 	Designer(typeof(IntegerUpDownDesigner)),
 	ToolboxBitmap(typeof(IntegerUpDown), "IntegerUpDown.bmp"),
 	ControlBuilderAttribute(typeof(JNSBO))]
-	public class IntegerUpDown : EditBase, JNSA
+	public class IntegerUpDown : EditBase, IGridEXOwner
 	{
 		// Events
 		private static object s_bindableValueChanged = new object();
@@ -642,7 +642,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.NumericEditBoxContainer);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.NumericEditBoxContainer);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 
@@ -678,7 +678,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.UpDownButtons);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.UpDownButtons);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
@@ -712,7 +712,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.UpDownButtonUp);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.UpDownButtonUp);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 
@@ -751,7 +751,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.UpDownButtonDown);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.UpDownButtonDown);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 
@@ -884,12 +884,12 @@ namespace Janus.Web.GridEX.EditControls
 			return false;
 		}
 
-		GridEX JNSA.GridEX
+		GridEX IGridEXOwner.GridEX
 		{
 			get { return null; }
 		}
 
-		WebControl JNSA.Control
+		WebControl IGridEXOwner.Control
 		{
 			get { return this; }
 		}		

@@ -563,8 +563,8 @@ namespace Janus.Web.GridEX.Export
 			}
 			baseStyle = grid.a(row.Table, row.Position);
 			GridEXFormatStyle rowStyle = null;
-			if ((row != null) && (((JNSS) row).StyleClass != null))
-			    rowStyle = baseStyle.a(((JNSS) row).StyleClass.StyleSheet);
+			if ((row != null) && (((IStyleClassOwner) row).StyleClass != null))
+			    rowStyle = baseStyle.a(((IStyleClassOwner) row).StyleClass.StyleSheet);
 			if (rowStyle == null)
 				rowStyle = baseStyle.a(row.RowStyle);
 			int position;
@@ -577,8 +577,8 @@ namespace Janus.Web.GridEX.Export
 					{
 						GridEXFormatStyle columnStyle = rowStyle.a(column.CellStyle);
 						GridEXFormatStyle cellStyle = null;
-						if ((row.Cells[column] != null) && (((JNSS) row.Cells[column]).StyleClass != null))
-						    cellStyle = columnStyle.a(((JNSS) row.Cells[column]).StyleClass.StyleSheet);
+						if ((row.Cells[column] != null) && (((IStyleClassOwner) row.Cells[column]).StyleClass != null))
+						    cellStyle = columnStyle.a(((IStyleClassOwner) row.Cells[column]).StyleClass.StyleSheet);
 						
 						if (cellStyle == null)
 							cellStyle = columnStyle.a(row.Cells[column].FormatStyle);

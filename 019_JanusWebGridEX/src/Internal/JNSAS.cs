@@ -5,7 +5,7 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSAS : JNSI
+	internal class JNSAS : InternalStyleBase
 	{
 		private GridEXTableControl table;
 
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.a().e());
 			if (!this.table.Grid.WantsStandardAppearance())
-				ClassName = JNSAW.b(styleClassName);
+				ClassName = GridEXHelper.b(styleClassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
 			attribute.Remove(0, attribute.Length);
 			attribute.Append(global::a.asl("ᓤ"));
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.a().e());
 			if (!this.table.Grid.WantsStandardAppearance())
-				ChildClassName = JNSAW.b(childclassName);
+				ChildClassName = GridEXHelper.b(childclassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());
 		}
 	}

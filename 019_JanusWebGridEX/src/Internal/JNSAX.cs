@@ -8,10 +8,10 @@ namespace Janus.Web.GridEX.Internal
 	/// control keeps one for each column (its cell cache) and the column's cells share it; the cell that owns it
 	/// writes its rules. Its kind follows the row kind of that cell.
 	/// </summary>
-	internal class JNSAX : JNSI
+	internal class JNSAX : InternalStyleBase
 	{
 		public JNSAX(GridEXCell cell, GridEXFormatStyle formatStyle)
-			: base((JNSS)cell, new GridEXFormatStyle(formatStyle), JNSAX.CellType(cell.Row.RowType), ((JNSS)cell.Row).StyleClass)
+			: base((IStyleClassOwner)cell, new GridEXFormatStyle(formatStyle), JNSAX.CellType(cell.Row.RowType), ((IStyleClassOwner)cell.Row).StyleClass)
 		{
 			this.ClassName = cell.Column.ColumnIDFS;
 			this.ChildClassName = this.ClassName + "_0";
@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		internal static void OutputDefinitionForGridRow(StyleType registerMode, GridEXFormatStyle selectedStyle, string className, GridEXCell cell, StringBuilder styledefinition)
 		{
-			JNSI styleClass = ((JNSS)cell).StyleClass;
+			InternalStyleBase styleClass = ((IStyleClassOwner)cell).StyleClass;
 			if (styleClass == null || string.IsNullOrEmpty(styleClass.ChildClassName))
 			{
 				return;

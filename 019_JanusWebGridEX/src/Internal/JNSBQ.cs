@@ -10,17 +10,17 @@ namespace Janus.Web.GridEX.Internal
 	{
 		internal static bool a(object value)
 		{
-			return JNSAW.IsNothing(value);
+			return GridEXHelper.IsNothing(value);
 		}
 
 		internal static bool IsNull(object value)
 		{
-			return JNSAW.IsNothing(value);
+			return GridEXHelper.IsNothing(value);
 		}
 
 		internal static bool IsEmpty(object value)
 		{
-			return JNSAW.IsNothing(value) || (value is string && ((string)value).Length == 0);
+			return GridEXHelper.IsNothing(value) || (value is string && ((string)value).Length == 0);
 		}
 
 		internal static bool IsEmptyValue(object value)
@@ -30,27 +30,27 @@ namespace Janus.Web.GridEX.Internal
 
 		internal static int a(object value1, object value2, CultureInfo culture, bool ignoreCase)
 		{
-			return JNSAW.Compare(value1, value2, culture, ignoreCase);
+			return GridEXHelper.Compare(value1, value2, culture, ignoreCase);
 		}
 
 		internal static int CompareValues(object value1, object value2, CultureInfo culture, bool ignoreCase)
 		{
-			return JNSAW.Compare(value1, value2, culture, ignoreCase);
+			return GridEXHelper.Compare(value1, value2, culture, ignoreCase);
 		}
 
 		internal static bool IsDifferent(object value1, object value2)
 		{
-			return JNSAW.Compare(value1, value2, null, false) != 0;
+			return GridEXHelper.Compare(value1, value2, null, false) != 0;
 		}
 
 		internal static string azh(object value)
 		{
-			return JNSAW.ConvertToString(value);
+			return GridEXHelper.ConvertToString(value);
 		}
 
 		internal static string ConvertToString(object value)
 		{
-			return JNSAW.ConvertToString(value);
+			return GridEXHelper.ConvertToString(value);
 		}
 
 		/// <summary>

@@ -7,7 +7,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSBY : JNSI
+	internal class JNSBY : InternalStyleBase
 	{
 		#region Private members
 
@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX.Internal
 				}
 				if (!Column.IsAJAXEnabled)
 				{
-					ClassName = JNSAW.CorrectClassName(this.ClassName);
+					ClassName = GridEXHelper.CorrectClassName(this.ClassName);
 				}
 				
 				if (_useSchemes)
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX.Internal
 				this.ClassNameExtraSettings = string.Format("{0}{1}",GetColumnColumnHeadersExtraSettingsStyleName(),this.Column.Index);
 				if (!Column.IsAJAXEnabled)
 				{
-					ClassNameExtraSettings = JNSAW.CorrectClassName(this.ClassNameExtraSettings);
+					ClassNameExtraSettings = GridEXHelper.CorrectClassName(this.ClassNameExtraSettings);
 				}
 					
 				styledefinition.AppendFormat(" {0}{1}", this.ClassNameExtraSettings,GetCssColumnHeaderStyleAttributes(_style));
@@ -189,7 +189,7 @@ namespace Janus.Web.GridEX.Internal
 			this.ChildClassName = string.Format("{0}{1}",GetColumnColumnHeaderChildStyleName(),this.Column.Index);
 			if (!Column.IsAJAXEnabled)
 			{
-				this.ChildClassName = JNSAW.CorrectClassName(this.ChildClassName);
+				this.ChildClassName = GridEXHelper.CorrectClassName(this.ChildClassName);
 			}
 			styledefinition.AppendFormat(" {0}{1}", this.ChildClassName, _style.GetCssStyleAttributesAsString());
 

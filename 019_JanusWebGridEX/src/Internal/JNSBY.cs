@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX.Internal
 	/// <summary>
 	/// Summary description for JNSBY.
 	/// </summary>
-	internal class JNSBY : JNSI
+	internal class JNSBY : InternalStyleBase
 	{
 		#region Methods
 

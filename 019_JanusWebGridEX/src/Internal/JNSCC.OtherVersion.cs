@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX.Internal
 		{
 			if(style.useGroupFilterColorStyle)
 			{
-				JNSI parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
+				InternalStyleBase parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
 				if(parent != null && !parent.paintingManager.useGroupFilterColorStyle)
 				{
 					style.SetStyleAttribute("border-top-color",string.Format("{0},{1},{2}",parent.paintingManager.GroupFilterColor.ToString(),parent.paintingManager.BorderStyle,ColorTranslator.ToHtml(this.mstyle.BackColor)));
@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.Internal
 
 		private void addControlStyleFilterColors()
 		{
-			JNSI parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
+			InternalStyleBase parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
 			if(this.controlStyle.useGroupFilterColorStyle) 
 			{
 				if(parent != null && !parent.paintingManager.useGroupFilterColorStyle)

@@ -7,7 +7,7 @@ using Janus.Web.GridEX;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal partial class JNSCC:JNSI
+	internal partial class JNSCC:InternalStyleBase
 	{
 		private System.Drawing.Color bufbackColor = System.Drawing.Color.Empty;
 
@@ -252,9 +252,9 @@ namespace Janus.Web.GridEX.Internal
 		{
 			style.Height = this.mstyle.Height;
 
-			if(JNSAW.toPixels(this.indent)>0)
+			if(GridEXHelper.toPixels(this.indent)>0)
 			{
-				style.Width = System.Web.UI.WebControls.Unit.Pixel(JNSAW.toPixels(this.indent)-1);
+				style.Width = System.Web.UI.WebControls.Unit.Pixel(GridEXHelper.toPixels(this.indent)-1);
 			}
 			else
 			{
@@ -342,9 +342,9 @@ namespace Janus.Web.GridEX.Internal
 			this.controlStyle.Cursor = "left";
 			this.controlStyle.Height = this.mstyle.Height;
 
-			if(JNSAW.toPixels(this.indent)>0)
+			if(GridEXHelper.toPixels(this.indent)>0)
 			{
-				this.controlStyle.Width = System.Web.UI.WebControls.Unit.Pixel(JNSAW.toPixels(this.indent)-1);
+				this.controlStyle.Width = System.Web.UI.WebControls.Unit.Pixel(GridEXHelper.toPixels(this.indent)-1);
 			}
 			else
 			{
@@ -387,9 +387,9 @@ namespace Janus.Web.GridEX.Internal
 		{
 			if(!this.Table.PreviewRow)
 			{
-				if(JNSAW.toPixels(this.indent)>0)
+				if(GridEXHelper.toPixels(this.indent)>0)
 				{
-					style.Width = System.Web.UI.WebControls.Unit.Pixel(JNSAW.toPixels(this.indent)-1);
+					style.Width = System.Web.UI.WebControls.Unit.Pixel(GridEXHelper.toPixels(this.indent)-1);
 				}
 				else
 				{
@@ -460,7 +460,7 @@ namespace Janus.Web.GridEX.Internal
 			
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				styledefinitioncsstext.Append(this.headerStyle.CsStyleSheet);
-				this.classNameHeaderIndent = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameHeaderIndent);
+				this.classNameHeaderIndent = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameHeaderIndent);
 				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameHeaderIndent,styledefinitioncsstext.ToString());	
 			}
 			else
@@ -474,7 +474,7 @@ namespace Janus.Web.GridEX.Internal
 				firstStyle = new GridEXFormatStyle();
 				this.addGroupCaptionAltColumnStyleAttributes(firstStyle);
 				styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
-				this.classAltNameNormalColumn = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumnExpanded);
+				this.classAltNameNormalColumn = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumnExpanded);
 				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameNormalColumn ,styledefinitioncsstext.ToString());	
 			}
 			// GroupRow style: borders, border colors, vertical alignment and appearance of the group row
@@ -502,7 +502,7 @@ namespace Janus.Web.GridEX.Internal
 			this.addGroupCaptionExpandingStyleAttributes(firstStyle);
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 			styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
-			this.classNameGroupBox = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRow);
+			this.classNameGroupBox = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRow);
 			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameGroupBox ,styledefinitioncsstext.ToString());	
 
 			// Alternate GroupRow style
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX.Internal
                 firstStyle.BorderTopColor = this.mstyle.BorderTopColor;
 			this.addGroupCaptionExpandedControlStyle(firstStyle);
 			styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
-			this.classAltNameExpandandShowTree = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRowCollapsed);
+			this.classAltNameExpandandShowTree = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRowCollapsed);
 			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameExpandandShowTree ,styledefinitioncsstext.ToString());	
 			
             // GroupCaptionStyle
@@ -547,7 +547,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("position:relative;");
 			styledefinitioncsstext.Append("width:0px;");
 			styledefinitioncsstext.Append("");
-            this.classNameCaption = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupText);
+            this.classNameCaption = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupText);
 			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameCaption ,styledefinitioncsstext.ToString());
 			
             // AltCaptionStyle
@@ -571,7 +571,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("top:0px;");
 			styledefinitioncsstext.Append("width:" + indent.ToString()+";");
 			styledefinitioncsstext.Append("");
-            this.classNameControl = JNSAW.fixKeyName(this.ClassNamePrefix+ Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControl);
+            this.classNameControl = GridEXHelper.fixKeyName(this.ClassNamePrefix+ Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControl);
 			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameControl,styledefinitioncsstext.ToString());
 
             // AltTextStyle
@@ -594,7 +594,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("top:0px;");
 			styledefinitioncsstext.Append("width:" + this.mstyle.Width.ToString()+";");
 			styledefinitioncsstext.Append("");
-            this.classNameNormalColumn = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumn);
+            this.classNameNormalColumn = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumn);
 			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameNormalColumn ,styledefinitioncsstext.ToString());
 
 			if(!this.controlStyle.IsEmpty)
@@ -603,7 +603,7 @@ namespace Janus.Web.GridEX.Internal
 
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				styledefinitioncsstext.Append(this.controlStyle.CsStyleSheet);
-				this.classNameExpandShowTree = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControlExpanded);
+				this.classNameExpandShowTree = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControlExpanded);
 				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameExpandShowTree ,styledefinitioncsstext.ToString());	
 			}
 			else
@@ -616,7 +616,7 @@ namespace Janus.Web.GridEX.Internal
 				this.addGroupCaptionHeaderIndentStyleAttributes(firstStyle);
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
-				this.classAltNameJunction = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameJunctionExpanded);
+				this.classAltNameJunction = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameJunctionExpanded);
 				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameJunction ,styledefinitioncsstext.ToString());	
 			}
 		}

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Internal
                 }
             }
 
-            JNSI rowstyle = f.Row.GroupByBox;
+            InternalStyleBase rowstyle = f.Row.GroupByBox;
             if (rowstyle != null) {
                 return rowstyle.Style.BackColor;
             }
@@ -83,7 +83,7 @@ namespace Janus.Web.GridEX.Internal
                                 }
 
                                 if (Column.ColumnSetRow == 0) {
-                                    JNSI columnsetstyle = Column.Table.TableHeader.Style;
+                                    InternalStyleBase columnsetstyle = Column.Table.TableHeader.Style;
                                     if (columnsetstyle != null && !columnsetstyle.Style.ff () && columnsetstyle.Style.BorderTop.Length > 0) {
                                         style.SetStyleAttribute("borderTop", string.Format ("{0}px {1} {2}", columnsetstyle.Style.a ().ToString (), columnsetstyle.Style.BorderStyle, ColorTranslator.ToHtml (GetBackColor (style))));
                                     }
@@ -108,7 +108,7 @@ namespace Janus.Web.GridEX.Internal
             style.FinalizeSelfStyle (true);
         }
 
-        public override void RegisterSelectedStyleSheetDefinition (JNSI selectedclass, StringBuilder styledefinition)
+        public override void RegisterSelectedStyleSheetDefinition (InternalStyleBase selectedclass, StringBuilder styledefinition)
         {
             GridEXFormatStyle selectedstyle = selectedclass.Style;
             if (! f.Style.HasForeColor() && ! selectedclass.Style.HasForeColor()) {
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX.Internal
         {
             if (! formatStyle.fc()) {
                 if (formatStyle.Appearance == Appearance.Empty) {
-                    formatStyle.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((IStyleClassOwner) This).StyleClass.Style.Appearance;
                 }
                 ApplyAppearance (formatStyle);
             }
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX.Internal
         {
             ClassName = This.UniqueID + "_DGR";
             if (! f.Design) {
-                ClassName = JNSAW.b(styleClassName);
+                ClassName = GridEXHelper.b(styleClassName);
             }
 
             if (f.@as ())
@@ -162,24 +162,24 @@ namespace Janus.Web.GridEX.Internal
                 fr = This.UniqueID + "_DSRDGR";
                 if (!f.Design)
                 {
-                    fr = JNSAW.b(fr);
+                    fr = GridEXHelper.b(fr);
                 }
             }
 
             ChildClassName = This.UniqueID + "_DGRC";
 
             if (! f.Design) {
-                ChildClassName = JNSAW.b(childclassName);
+                ChildClassName = GridEXHelper.b(childclassName);
             }
 
             if (! formatStyle.fc()) 
             {
                 if (formatStyle.Appearance == Appearance.Empty) 
                 {
-                    formatStyle.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((IStyleClassOwner) This).StyleClass.Style.Appearance;
                 }
 
-                formatStyle.CopyUnsetPropertiesFrom(((JNSS) This).StyleClass.Style);
+                formatStyle.CopyUnsetPropertiesFrom(((IStyleClassOwner) This).StyleClass.Style);
 
                 ApplyAppearance(formatStyle);
             }

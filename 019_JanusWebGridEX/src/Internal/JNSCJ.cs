@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX.Internal
     /// <summary>
     /// This is an internal System class. Do not work with this API.
     /// </summary>
-    internal partial class JNSCJ : JNSI
+    internal partial class JNSCJ : InternalStyleBase
     {
         /// <summary>
         /// The grid's container class, under which the rules of the classes are nested.
@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX.Internal
 
         public JNSCJ (GridEXCell cell, GridEXFormatStyle formatStyle)
         {
-            owner = (JNSS) cell;
+            owner = (IStyleClassOwner) cell;
             styletype = StyleType.GroupFooterCell;
             this.formatStyle = new GridEXFormatStyle (formatStyle);
         }
@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX.Internal
                 return style.BackColor;
             }
 
-            JNSI rowstyle = ((JNSS) Row).StyleClass;
+            InternalStyleBase rowstyle = ((IStyleClassOwner) Row).StyleClass;
             if (rowstyle != null) {
                 return rowstyle.Style.BackColor;
             }
@@ -56,10 +56,10 @@ namespace Janus.Web.GridEX.Internal
             if (style.BackColor.IsEmpty) {
                 style.BackColor = GetBackColor (style);
             }
-            JNSI.GetGradientColor (style, false);
+            InternalStyleBase.GetGradientColor (style, false);
         }
 
-        public override void RegisterSelectedStyleSheetDefinition (JNSI selectedclass, StringBuilder styledefinition)
+        public override void RegisterSelectedStyleSheetDefinition (InternalStyleBase selectedclass, StringBuilder styledefinition)
         {
             GridEXFormatStyle selectedstyle = selectedclass.Style;
             if (formatStyle.ForeColor.IsEmpty && ! selectedstyle.ForeColor.IsEmpty) {
@@ -79,14 +79,14 @@ namespace Janus.Web.GridEX.Internal
 
         public override void AddDesignChildStyleAttributes (HtmlTextWriter output)
         {
-            ((JNSS) This).AddDesignChildStyleAttributes (output);
+            ((IStyleClassOwner) This).AddDesignChildStyleAttributes (output);
         }
 
         public override void ApplyDesignStyleSheet()
         {
             if (! formatStyle.IsDynamic) {
                 if (formatStyle.Appearance == Appearance.Empty) {
-                    formatStyle.Appearance = ((JNSS) Row).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((IStyleClassOwner) Row).StyleClass.Style.Appearance;
                 }
                 ApplyAppearance (formatStyle);
             }
@@ -97,17 +97,17 @@ namespace Janus.Web.GridEX.Internal
         public override void RegisterStyleSheetDefinition (StringBuilder styledefinition)
         {
             string name = string.Format ("gridEXGroupFooterCell_{0}_{1}", Row.Table.Key, ((JanusCollectionElement) Column).Index);
-            ClassName = JNSAW.EscapeClientName (name + "_DGR");
-            ChildClassName = JNSAW.EscapeClientName (name + "_DGRC");
+            ClassName = GridEXHelper.EscapeClientName (name + "_DGR");
+            ChildClassName = GridEXHelper.EscapeClientName (name + "_DGRC");
 
             if (! formatStyle.IsDynamic) 
             {
                 if (formatStyle.Appearance == Appearance.Empty) 
                 {
-                    formatStyle.Appearance = ((JNSS) Row).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((IStyleClassOwner) Row).StyleClass.Style.Appearance;
                 }
 
-                formatStyle.MergeWith(((JNSS) Row).StyleClass.Style);
+                formatStyle.MergeWith(((IStyleClassOwner) Row).StyleClass.Style);
 
                 ApplyAppearance(formatStyle);
             }

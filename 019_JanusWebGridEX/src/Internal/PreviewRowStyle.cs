@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace Janus.Web.GridEX.Internal
 {
-    internal class PreviewRowStyle : JNSI
+    internal class PreviewRowStyle : InternalStyleBase
     {
         public PreviewRowStyle(GridEXFormatStyle formatStyle)
         {
@@ -95,9 +95,9 @@ namespace Janus.Web.GridEX.Internal
                 int width = 0;
                 foreach (GridEXColumn col in this.Table.Columns)
                 {
-                    if (col.Visible && JNSAW.ayq(col.Width))
+                    if (col.Visible && GridEXHelper.ayq(col.Width))
                     {
-                        width += JNSAW.ayr(col.Width);
+                        width += GridEXHelper.ayr(col.Width);
                     }
                 }
 

@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX.Internal
 	{
 		private readonly ArrayList styleClasses = new ArrayList();
 
-		internal void AddStyleClass(JNSI styleClass)
+		internal void AddStyleClass(InternalStyleBase styleClass)
 		{
 			if (!this.styleClasses.Contains(styleClass))
 			{
@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		internal JNSI FindStyleClass(JNSI styleClass)
+		internal InternalStyleBase FindStyleClass(InternalStyleBase styleClass)
 		{
 			return this.styleClasses.Contains(styleClass) ? styleClass : null;
 		}
@@ -26,9 +26,9 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// The registered class of the given kind and parent class whose style equals the given one, or null.
 		/// </summary>
-		internal JNSI GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, JNSI parent)
+		internal InternalStyleBase GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, InternalStyleBase parent)
 		{
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				if (styleClass.StyleType == styleType && styleClass.Parent == parent && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
 				{
@@ -41,9 +41,9 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// The registered class of the given kind whose style equals the given one, whatever its parent, or null.
 		/// </summary>
-		internal JNSI GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal InternalStyleBase GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				if (styleClass.StyleType == styleType && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
 				{
@@ -53,7 +53,7 @@ namespace Janus.Web.GridEX.Internal
 			return null;
 		}
 
-		internal JNSI CheckContiditionalCellClass(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal InternalStyleBase CheckContiditionalCellClass(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
 			return this.GetStyleClass(styleType, formatStyle);
 		}
@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		internal void RegisterStyleSheetDefinition(StringBuilder styleDefinition)
 		{
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				styleClass.RegisterStyleSheetDefinition(styleDefinition);
 			}
@@ -80,41 +80,41 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// Every registered class of the given kind whose style equals the given one.
 		/// </summary>
-		internal JNSI[] GetStyleClasses(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal InternalStyleBase[] GetStyleClasses(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
 			ArrayList found = new ArrayList();
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				if (styleClass.StyleType == styleType && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
 				{
 					found.Add(styleClass);
 				}
 			}
-			return (JNSI[])found.ToArray(typeof(JNSI));
+			return (InternalStyleBase[])found.ToArray(typeof(InternalStyleBase));
 		}
 
 		/// <summary>
 		/// The registered classes whose parent class is the given one.
 		/// </summary>
-		internal JNSI[] GetChildren(JNSI parent)
+		internal InternalStyleBase[] GetChildren(InternalStyleBase parent)
 		{
 			ArrayList found = new ArrayList();
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				if (styleClass.Parent == parent)
 				{
 					found.Add(styleClass);
 				}
 			}
-			return (JNSI[])found.ToArray(typeof(JNSI));
+			return (InternalStyleBase[])found.ToArray(typeof(InternalStyleBase));
 		}
 
 		/// <summary>
 		/// The first registered class of the given kind, or null.
 		/// </summary>
-		internal JNSI GetFirst(StyleType styleType)
+		internal InternalStyleBase GetFirst(StyleType styleType)
 		{
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				if (styleClass.StyleType == styleType)
 				{
@@ -128,9 +128,9 @@ namespace Janus.Web.GridEX.Internal
 		/// The registered class of the given kind, owned by a row of the given kind, whose style equals the given one,
 		/// or null.
 		/// </summary>
-		internal JNSI GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
+		internal InternalStyleBase GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
 		{
-			foreach (JNSI styleClass in this.styleClasses)
+			foreach (InternalStyleBase styleClass in this.styleClasses)
 			{
 				GridEXRow row = styleClass.Owner as GridEXRow;
 				if (styleClass.StyleType == styleType && row != null && row.RowType == rowType && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
@@ -146,7 +146,7 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// A row takes a registered class as its own; the class stays registered while a row holds it.
 		/// </summary>
-		internal void Take(JNSI styleClass)
+		internal void Take(InternalStyleBase styleClass)
 		{
 			object count = this.holders[styleClass];
 			this.holders[styleClass] = count == null ? 1 : (int)count + 1;
@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX.Internal
 		/// A row gives up a class it held. A class that no row holds any more is forgotten, so its rule is not
 		/// written; classes no row took (the table's default classes) stay.
 		/// </summary>
-		internal void Release(JNSI styleClass)
+		internal void Release(InternalStyleBase styleClass)
 		{
 			object count = this.holders[styleClass];
 			if (count == null)
@@ -172,7 +172,7 @@ namespace Janus.Web.GridEX.Internal
 			this.styleClasses.Remove(styleClass);
 		}
 
-		internal int IndexOf(JNSI styleClass)
+		internal int IndexOf(InternalStyleBase styleClass)
 		{
 			return this.styleClasses.IndexOf(styleClass);
 		}

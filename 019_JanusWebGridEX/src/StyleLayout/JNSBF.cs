@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX.StyleLayout
 		{
 			get
 			{
-                return JNSAW.b(string.Format("{0}MZ", mCoreCssName));
+                return GridEXHelper.b(string.Format("{0}MZ", mCoreCssName));
 			}
 		}
 	}

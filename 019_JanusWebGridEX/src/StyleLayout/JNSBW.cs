@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX.StyleLayout
 			get
 			{
 				// Not cached, so the minimizing call runs on every read.
-				return JNSCB.b(string.Format(a.ase("ᓤᒙᓦᓌᓁ"), mCoreCssName));
+				return CssClassNameHelper.b(string.Format(a.ase("ᓤᒙᓦᓌᓁ"), mCoreCssName));
 			}
 		}
 		#endregion

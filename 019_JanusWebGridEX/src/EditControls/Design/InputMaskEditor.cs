@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX.EditControls.Design
 				string assemblyFile = GridEXDesigner.GetDesignerAssembly();
 				if (assemblyFile != "")
 				{
-					System.Reflection.Assembly remoteAssembly = AppDomain.CurrentDomain.Load(JNSAW.ToAssemblyName(assemblyFile));
+					System.Reflection.Assembly remoteAssembly = AppDomain.CurrentDomain.Load(GridEXHelper.ToAssemblyName(assemblyFile));
 					Type remoteType = remoteAssembly.GetType("Janus.Web.GridEX.Design.InputMaskEditor");
 					editor = Activator.CreateInstance(remoteType, null);
 					if (editor == null)

@@ -2,7 +2,7 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX
 {
-	internal interface JNSA
+	internal interface IGridEXOwner
 	{
 		Janus.Web.GridEX.GridEX GridEX
 		{

@@ -1,10 +1,10 @@
-// Members of the style slot JNSI that its users call under other names: the format style it holds (StyleSheet),
+// Members of the style slot InternalStyleBase that its users call under other names: the format style it holds (StyleSheet),
 // its kind (StyleType), its class names, the grid it belongs to.
 using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal partial class JNSI
+	internal partial class InternalStyleBase
 	{
 		public GridEXFormatStyle StyleAttributes
 		{

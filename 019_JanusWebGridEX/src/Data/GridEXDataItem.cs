@@ -8,16 +8,16 @@ namespace Janus.Web.GridEX.Data
 	/// row's item starts empty (its values are typed in the grid); an item made from a source item holds the
 	/// values of the bound columns read from it (each by its data member).
 	/// </summary>
-	internal class JNSBE : JanusRowCache
+	internal class GridEXDataItem : JanusRowCache
 	{
 		private readonly object dataItem;
 
-		public JNSBE(GridEXTable table)
+		public GridEXDataItem(GridEXTable table)
 		{
 			this.FieldValues = new object[table.Columns.Count];
 		}
 
-		public JNSBE(object dataItem, GridEXTable table) : this(table)
+		public GridEXDataItem(object dataItem, GridEXTable table) : this(table)
 		{
 			this.dataItem = dataItem;
 			foreach (GridEXColumn column in table.Columns)

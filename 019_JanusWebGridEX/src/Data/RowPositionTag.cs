@@ -3,20 +3,20 @@ using Janus.Web.GridEX.Data;
 
 namespace Janus.Web.GridEX.Data
 {
-	internal class JNSBV
+	internal class RowPositionTag
 	{
-		internal JNSBV()
+		internal RowPositionTag()
 			: this( -1 )
 		{
 		}
-		internal JNSBV( int index )
+		internal RowPositionTag( int index )
 			: this( index, -1 )
 		{
 		}
 		internal int rowIndex = -1;
 		internal int rowPosition = -1;
 
-		internal JNSBV( int index, int position )
+		internal RowPositionTag( int index, int position )
 		{
 			this.rowIndex = index;
 			this.rowPosition = position;
@@ -24,9 +24,9 @@ namespace Janus.Web.GridEX.Data
 
 		internal static int GetRowPosition( JanusRow targetRow )
 		{
-			if ( targetRow != null && ( targetRow.Tag is JNSBV ) )
+			if ( targetRow != null && ( targetRow.Tag is RowPositionTag ) )
 			{
-				JNSBV rowData = targetRow.Tag as JNSBV;
+				RowPositionTag rowData = targetRow.Tag as RowPositionTag;
 				if ( rowData.rowPosition != -1 )
 				{
 					return rowData.rowPosition;

@@ -1,4 +1,4 @@
-// Internal helper class JNSAW: unit sizes in pixels, null tests, value compare, CSS class and client names, and
+// Internal helper class GridEXHelper: unit sizes in pixels, null tests, value compare, CSS class and client names, and
 // view-state bag upkeep.
 using System;
 using System.Globalization;
@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX
 {
-	internal static class JNSAW
+	internal static class GridEXHelper
 	{
 		#region Units
 

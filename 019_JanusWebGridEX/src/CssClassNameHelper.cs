@@ -1,11 +1,11 @@
-// Internal helper class JNSCB: makes CSS class names from generated ones (JNSAW.b keeps letters, digits, '_' and '-').
+// Internal helper class CssClassNameHelper: makes CSS class names from generated ones (GridEXHelper.b keeps letters, digits, '_' and '-').
 namespace Janus.Web.GridEX
 {
-	internal static class JNSCB
+	internal static class CssClassNameHelper
 	{
 		internal static string CreateClassName(string name)
 		{
-			return JNSAW.b(name);
+			return GridEXHelper.b(name);
 		}
 
 		/// <summary>
@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal static string NormalizeClassName(string name, bool lowerCase)
 		{
-			string className = JNSAW.b(name);
+			string className = GridEXHelper.b(name);
 			return lowerCase && className != null ? className.ToLowerInvariant() : className;
 		}
 
@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 
 		internal static string b(string name)
 		{
-			return JNSAW.b(name);
+			return GridEXHelper.b(name);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX.Data
 	/// Static conversion methods from/to Library external values and internal Data Classes.
 	/// Provides static converting methods/functions.
 	/// </summary>
-	internal class JNSV
+	internal class DataEnumConverter
 	{
 		// GENERICS
 		internal static bool ConvertBool(InheritableBoolean b, bool defaultValue)

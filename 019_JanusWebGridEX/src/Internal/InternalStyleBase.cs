@@ -11,49 +11,49 @@ namespace Janus.Web.GridEX.Internal
 	/// text for that kind. Row and Row-condition slots, and custom cells, hand their work to the
 	/// owning row or cell, then repeat it for their children.
 	/// </summary>
-	internal partial class JNSI
+	internal partial class InternalStyleBase
 	{
 		protected string styleClassName = string.Empty;
 		protected string childclassName = string.Empty;
 		protected string _csssetstring = string.Empty;
 		protected StyleType styletype;
-		protected JNSS owner;
+		protected IStyleClassOwner owner;
 		protected GridEXTableControl gridclass;
-		protected JNSI parent;
+		protected InternalStyleBase parent;
 		protected GridEXFormatStyle formatStyle;
 		protected bool previeRowBackColorSet;
 		protected bool cssFormatted;
 
-		public JNSI()
+		public InternalStyleBase()
 		{
 		}
 
-		public JNSI(GridEXFormatStyle formatstyle): this()
+		public InternalStyleBase(GridEXFormatStyle formatstyle): this()
 		{
 			this.formatStyle = formatstyle;
 		}
 
-		public JNSI(StyleType styletype): this()
+		public InternalStyleBase(StyleType styletype): this()
 		{
 			this.styletype = styletype;
 		}
 
-		public JNSI(StyleType styletype, GridEXFormatStyle formatStyle): this(styletype)
+		public InternalStyleBase(StyleType styletype, GridEXFormatStyle formatStyle): this(styletype)
 		{
 			this.formatStyle = formatStyle;
 		}
 
-		public JNSI(StyleType styletype, JNSI parent): this(styletype)
+		public InternalStyleBase(StyleType styletype, InternalStyleBase parent): this(styletype)
 		{
 			this.parent = parent;
 		}
 
-		public JNSI(JNSS owner, StyleType styletype, JNSI parent): this(styletype, parent)
+		public InternalStyleBase(IStyleClassOwner owner, StyleType styletype, InternalStyleBase parent): this(styletype, parent)
 		{
 			this.owner = owner;
 		}
 
-		public JNSI(JNSS owner, GridEXFormatStyle formatStyle, StyleType styletype, JNSI parent): this(owner, styletype, parent)
+		public InternalStyleBase(IStyleClassOwner owner, GridEXFormatStyle formatStyle, StyleType styletype, InternalStyleBase parent): this(owner, styletype, parent)
 		{
 			this.formatStyle = formatStyle;
 		}
@@ -346,7 +346,7 @@ namespace Janus.Web.GridEX.Internal
 			{
 				// The set value is normalized. Names made by RegisterStyleSheetDefinition skip
 				// this, because they are assigned to the field directly.
-				this.styleClassName = JNSCB.NormalizeClassName(value, false);
+				this.styleClassName = CssClassNameHelper.NormalizeClassName(value, false);
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			set
 			{
-				this.childclassName = JNSCB.NormalizeClassName(value, false);
+				this.childclassName = CssClassNameHelper.NormalizeClassName(value, false);
 			}
 		}
 
@@ -418,7 +418,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		public JNSS Owner
+		public IStyleClassOwner Owner
 		{
 			get
 			{
@@ -445,7 +445,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		public JNSI Parent
+		public InternalStyleBase Parent
 		{
 			get
 			{
@@ -512,7 +512,7 @@ namespace Janus.Web.GridEX.Internal
 		/// This registers the owner's selected-state rule once for each instance. The flag is set
 		/// after the first call, whether or not anything was written, so later calls do nothing.
 		/// </summary>
-		public virtual void RegisterSelectedStyleSheetDefinition(JNSI selectedclass, StringBuilder styledefinition)
+		public virtual void RegisterSelectedStyleSheetDefinition(InternalStyleBase selectedclass, StringBuilder styledefinition)
 		{
 			if (this.previeRowBackColorSet == false)
 			{
@@ -559,7 +559,7 @@ namespace Janus.Web.GridEX.Internal
 					{
 						this.owner.ApplyDesignStyleSheet();
 
-						foreach (JNSI child in this.GridClass.GetJNSIChildrenList(this))
+						foreach (InternalStyleBase child in this.GridClass.GetJNSIChildrenList(this))
 						{
 							child.ApplyDesignStyleSheet();
 						}
@@ -666,7 +666,7 @@ namespace Janus.Web.GridEX.Internal
 					{
 						this.owner.AddDesignStyleAttributes(output);
 
-						foreach (JNSI child in this.GridClass.GetJNSIChildrenList(this))
+						foreach (InternalStyleBase child in this.GridClass.GetJNSIChildrenList(this))
 						{
 							child.AddDesignStyleAttributes(output);
 						}
@@ -778,7 +778,7 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		internal static void GetGradientColor(GridEXFormatStyle styleClone, bool addTrailingBorder)
 		{
-			JNSI.GetGradientColor(styleClone, addTrailingBorder, false);
+			InternalStyleBase.GetGradientColor(styleClone, addTrailingBorder, false);
 		}
 
 		public virtual void RegisterStyleSheetDefinition(StringBuilder styledefinition)
@@ -794,7 +794,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 
 			string csssrc, cssColumnSrc, altCsssrc, altrPreviewSrc, previewSrc, selpreviewCsssrc, selCsssrc, fcellCsssrc, headerCsssrc;
-			JNSI parentStyle;
+			InternalStyleBase parentStyle;
 			StringBuilder _bstr;
 			string gcss;
 			GridEXFormatStyle cleanStyle;
@@ -813,7 +813,7 @@ namespace Janus.Web.GridEX.Internal
 
 					// The class name comes from the style's UniqueID, so the same style always
 					// gets the same name. The suffix letter keeps each row kind apart.
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}p", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}p", this.StyleSheet.UniqueID));
 
 					if (this.StyleSheet.FormatStyle.ApplyGradientColor == false)
 					{
@@ -874,7 +874,7 @@ namespace Janus.Web.GridEX.Internal
 						break;
 					}
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}h", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}h", this.StyleSheet.UniqueID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -928,7 +928,7 @@ namespace Janus.Web.GridEX.Internal
 						break;
 					}
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}w", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}w", this.StyleSheet.UniqueID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -976,7 +976,7 @@ namespace Janus.Web.GridEX.Internal
 					}
 
 					gcss = string.Empty;
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}wg", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}wg", this.StyleSheet.UniqueID));
 
 					if (this.StyleSheet.DesignStyleSheetOn)
 					{
@@ -1002,7 +1002,7 @@ namespace Janus.Web.GridEX.Internal
 
 					// The gradient flag is passed as the trailing-border switch, and the
 					// Outlook2003 visual style turns on the internal border.
-					JNSI.GetGradientColor(cleanStyle, this.StyleSheet.ApplyGradientColor, this.StyleSheet.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
+					InternalStyleBase.GetGradientColor(cleanStyle, this.StyleSheet.ApplyGradientColor, this.StyleSheet.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
 
 					if (!this.StyleSheet.ApplyGradientColor)
 					{
@@ -1039,7 +1039,7 @@ namespace Janus.Web.GridEX.Internal
 
 					// The child class must be assigned before the child rule is appended, because
 					// that rule is keyed by childclassName.
-					this.ChildClassName = JNSCB.CreateClassName(string.Format("r{0}wgc", this.StyleSheet.UniqueID));
+					this.ChildClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}wgc", this.StyleSheet.UniqueID));
 					styledefinition.AppendFormat(".GridEXCnt1 .{0}{{{1}}}", this.childclassName, cleanStyle.CsStyleSheet);
 
 					break;
@@ -1053,7 +1053,7 @@ namespace Janus.Web.GridEX.Internal
 
 					csssrc = string.Empty;
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}t", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}t", this.StyleSheet.UniqueID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -1090,7 +1090,7 @@ namespace Janus.Web.GridEX.Internal
 						break;
 					}
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}n", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}n", this.StyleSheet.UniqueID));
 
 					csssrc = string.Empty;
 
@@ -1134,7 +1134,7 @@ namespace Janus.Web.GridEX.Internal
 
 					// Unlike the other row kinds, this one builds its name from ClientID rather
 					// than UniqueID.
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}f", this.StyleSheet.ClientID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}f", this.StyleSheet.ClientID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -1168,7 +1168,7 @@ namespace Janus.Web.GridEX.Internal
 				case StyleType.GroupFooterRowDefault:
 					// There is no CSS-class early exit here, so a rule is written even when the
 					// style is a user CSS class.
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}wf", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}wf", this.StyleSheet.UniqueID));
 
 					csssrc = string.Empty;
 
@@ -1210,7 +1210,7 @@ namespace Janus.Web.GridEX.Internal
 
 					altCsssrc = string.Empty;
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}a", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}a", this.StyleSheet.UniqueID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -1246,11 +1246,11 @@ namespace Janus.Web.GridEX.Internal
 					// alternate preview rows never share a rule.
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
-						this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}aw", this.StyleSheet.UniqueID));
+						this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}aw", this.StyleSheet.UniqueID));
 					}
 					else
 					{
-						this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}awg", this.StyleSheet.UniqueID));
+						this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}awg", this.StyleSheet.UniqueID));
 					}
 
 					altrPreviewSrc = string.Empty;
@@ -1270,7 +1270,7 @@ namespace Janus.Web.GridEX.Internal
 
 				case StyleType.PreviewRowDefault:
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}pw", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}pw", this.StyleSheet.UniqueID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -1307,7 +1307,7 @@ namespace Janus.Web.GridEX.Internal
 
 				case StyleType.SelectedPreviewRowDefault:
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}pws", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}pws", this.StyleSheet.UniqueID));
 
 					if (this.StyleSheet.FormatStyle.ApplyGradientColor == false)
 					{
@@ -1361,7 +1361,7 @@ namespace Janus.Web.GridEX.Internal
 						break;
 					}
 
-					this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}as", this.StyleSheet.UniqueID));
+					this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}as", this.StyleSheet.UniqueID));
 
 					if (!this.StyleSheet.FormatStyle.ApplyGradientColor)
 					{
@@ -1384,11 +1384,11 @@ namespace Janus.Web.GridEX.Internal
 
 					if (this.StyleType == StyleType.SelectedRowDefault)
 					{
-						this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}s", this.StyleSheet.UniqueID));
+						this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}s", this.StyleSheet.UniqueID));
 					}
 					else
 					{
-						this.styleClassName = JNSCB.CreateClassName(string.Format("r{0}sg", this.StyleSheet.UniqueID));
+						this.styleClassName = CssClassNameHelper.CreateClassName(string.Format("r{0}sg", this.StyleSheet.UniqueID));
 					}
 
 					if (this.StyleType == StyleType.SelectedRowDefault)
@@ -1597,8 +1597,8 @@ namespace Janus.Web.GridEX.Internal
 						// The same declarations go to both group cell classes. The "dg1o" and
 						// "dg2o" names are derived from the client id, so they must match the
 						// classes the rendered cells carry.
-						styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{{2}}}", this.styleClassName, JNSCB.CreateClassName(this.StyleSheet.ClientID + "dg1o"), cleanStyle.CsStyleSheet);
-						styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{{2}}}", this.styleClassName, JNSCB.CreateClassName(this.StyleSheet.ClientID + "dg2o"), cleanStyle.CsStyleSheet);
+						styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{{2}}}", this.styleClassName, CssClassNameHelper.CreateClassName(this.StyleSheet.ClientID + "dg1o"), cleanStyle.CsStyleSheet);
+						styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{{2}}}", this.styleClassName, CssClassNameHelper.CreateClassName(this.StyleSheet.ClientID + "dg2o"), cleanStyle.CsStyleSheet);
 
 						// A fresh copy is taken here so that the "dotted" and bottom-align
 						// settings for the group child cell do not carry over the border changes
@@ -1611,7 +1611,7 @@ namespace Janus.Web.GridEX.Internal
 							cleanStyle.VerticalAlign = "bottom";
 						}
 
-						styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{{2}}}", this.styleClassName, JNSCB.CreateClassName(this.StyleSheet.ClientID + "dgc1"), cleanStyle.CsStyleSheet);
+						styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{{2}}}", this.styleClassName, CssClassNameHelper.CreateClassName(this.StyleSheet.ClientID + "dgc1"), cleanStyle.CsStyleSheet);
 
 						break;
 					}
@@ -1628,7 +1628,7 @@ namespace Janus.Web.GridEX.Internal
 							this.owner.RegisterStyleSheetDefinition(styledefinition);
 						}
 
-						foreach (JNSI child in this.GridClass.GetJNSIChildrenList(this))
+						foreach (InternalStyleBase child in this.GridClass.GetJNSIChildrenList(this))
 						{
 							child.RegisterStyleSheetDefinition(styledefinition);
 						}

@@ -4,14 +4,14 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX
 {
-	internal interface JNSS
+	internal interface IStyleClassOwner
 	{
-		JNSI StyleClass
+		InternalStyleBase StyleClass
 		{
 			get;
 		}
 
-		JNSI SelectedStyleClass
+		InternalStyleBase SelectedStyleClass
 		{
 			get;
 		}
@@ -44,10 +44,10 @@ namespace Janus.Web.GridEX
 
 		void RegisterStyleSheetDefinition(StringBuilder styledefinition);
 
-		void SetSelectedStyleClass(JNSI selectedstyleclass);
+		void SetSelectedStyleClass(InternalStyleBase selectedstyleclass);
 
 		void SetStyleClass();
 
-		void SetStyleClass(JNSI styleclass);
+		void SetStyleClass(InternalStyleBase styleclass);
 	}
 }

@@ -4,19 +4,19 @@ using System.Security.Cryptography;
 
 namespace Janus.Web.GridEX.Data
 {	   
-	#region class JNSCB
-	internal class JNSCB : CollectionBase
+	#region class GridEXDataItemCollection
+	internal class GridEXDataItemCollection : CollectionBase
 	{       
-        public void Add(JNSBE Range)
+        public void Add(GridEXDataItem Range)
         {
             this.List.Add((object)Range);
         }
 
-        public JNSBE this[int index]
+        public GridEXDataItem this[int index]
         {
             get
             {
-                return (JNSBE)this.List[index];
+                return (GridEXDataItem)this.List[index];
             }
         }
     }
