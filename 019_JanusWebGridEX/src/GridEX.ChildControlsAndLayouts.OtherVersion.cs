@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
                         {
                             if (this.calCombo == null)
                             {
-                                this.calCombo = new JNSBE(this);
+                                this.calCombo = new CalendarPicker(this);
                                 this.calCombo.Visible = false;
                             }
                         }
@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX
                         {
                             if (this.calendarComboEditor == null)
                             {
-                                this.calendarComboEditor = new JNSBE(this, true);
+                                this.calendarComboEditor = new CalendarPicker(this, true);
                                 this.calendarComboEditor.Visible = false;
                             }
                         }

@@ -184,20 +184,20 @@ using Janus.Windows.Common.Layouts;
             return this.aez;
         }
 
-        internal JNSBE GetDefaultHelper()
+        internal CalendarPicker GetDefaultHelper()
         {
             if (this.adc == null)
             {
-                this.adc = new JNSBE(this);
+                this.adc = new CalendarPicker(this);
             }
             return this.adc;
         }
 
-        internal JNSBE GetSecondaryHelper()
+        internal CalendarPicker GetSecondaryHelper()
         {
             if (this.ade == null)
             {
-                this.ade = new JNSBE(this, true);
+                this.ade = new CalendarPicker(this, true);
             }
             return this.ade;
         }

@@ -195,8 +195,8 @@ namespace Janus.Web.GridEX
 		private bool isInCallback;
 		private string callbackArgument;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
-		private JNSBE adc;
-		private JNSBE ade;
+		private CalendarPicker adc;
+		private CalendarPicker ade;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;

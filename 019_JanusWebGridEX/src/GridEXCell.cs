@@ -1049,7 +1049,7 @@ namespace Janus.Web.GridEX
                     if (_styleclassFormatStyle == null)
                     {
                         _styleclassFormatStyle = new GridEXFormatStyle(_styleClass.StyleAttributes);
-                        if (_styleClass is Janus.Web.GridEX.Internal.JNSAX)
+                        if (_styleClass is Janus.Web.GridEX.Internal.ColumnCellStyle)
                             _styleclassFormatStyle.Width = Unit.Empty;
                     }
                     _styleclassFormatStyle.MergeWith(style);
@@ -1097,7 +1097,7 @@ namespace Janus.Web.GridEX
             try
             {
                 Janus.Web.GridEX.Internal.InternalStyleBase sc = ((IStyleClassOwner)Row).SelectedStyleClass;
-                Janus.Web.GridEX.Internal.JNSAX.OutputDefinitionForGridRow(sc.RegisterMode, sc.StyleAttributes, this._styleClass.ClassName, this, styledefinition);
+                Janus.Web.GridEX.Internal.ColumnCellStyle.OutputDefinitionForGridRow(sc.RegisterMode, sc.StyleAttributes, this._styleClass.ClassName, this, styledefinition);
                 GridEXFormatStyle ccfs = new GridEXFormatStyle(_styleClass.StyleAttributes);                
                 if (!(ccfs.isRegisteredStyleClass() || sc.StyleAttributes.isRegisteredStyleClass()))
                 {
@@ -1267,13 +1267,13 @@ namespace Janus.Web.GridEX
                     {
                         if (pr.Second == null)
                         {
-                            this._styleClass = new Janus.Web.GridEX.Internal.JNSAX(this, ((GridEXColumn)pr.First).CellStyle);
+                            this._styleClass = new Janus.Web.GridEX.Internal.ColumnCellStyle(this, ((GridEXColumn)pr.First).CellStyle);
                             TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                             pr.Second = this._styleClass;
                         }
                         else
                         {
-                            this._styleClass = (Janus.Web.GridEX.Internal.JNSAX)pr.Second;
+                            this._styleClass = (Janus.Web.GridEX.Internal.ColumnCellStyle)pr.Second;
                             if (TheGridEX.ConditionalStyles.FindStyleClass(_styleClass) == null)
                                 TheGridEX.ConditionalStyles.AddStyleClass(_styleClass);
                         }
@@ -1286,13 +1286,13 @@ namespace Janus.Web.GridEX
                     {
                         if (pr.Second == null)
                         {
-                            this._styleClass = new Janus.Web.GridEX.Internal.JNSCJ(this, ((GridEXColumn)pr.First).CellStyle);
+                            this._styleClass = new Janus.Web.GridEX.Internal.GroupFooterCellStyle(this, ((GridEXColumn)pr.First).CellStyle);
                             TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                             pr.Second = this._styleClass;
                         }
                         else
                         {
-                            this._styleClass = (Janus.Web.GridEX.Internal.JNSCJ)pr.Second;
+                            this._styleClass = (Janus.Web.GridEX.Internal.GroupFooterCellStyle)pr.Second;
                         }
                     }
                 }

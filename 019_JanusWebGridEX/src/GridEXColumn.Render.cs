@@ -6,7 +6,7 @@ namespace Janus.Web.GridEX
 	{
 		/// <summary>
 		/// The CSS class of the column's cells in the record, new-record, total and filter rows (the cell style
-		/// class JNSAX's name).
+		/// class ColumnCellStyle's name).
 		/// </summary>
 		internal string ColumnIDFS
 		{

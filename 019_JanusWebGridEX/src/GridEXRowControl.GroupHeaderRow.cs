@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 			int indent = -1;
 
 			bool blockedChildren = this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle;
-			JNSCC groupStyles = (JNSCC) this.a().a().StyleClasses.GetFirst(StyleType.GroupRowHeader);
+			GroupRowHeaderStyle groupStyles = (GroupRowHeaderStyle) this.a().a().StyleClasses.GetFirst(StyleType.GroupRowHeader);
 			GridEXFormatStyle baseStyle = this.RowStyle;
 
 			AddAttributesToRender(writer);

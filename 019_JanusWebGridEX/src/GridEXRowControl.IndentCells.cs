@@ -252,7 +252,7 @@ namespace Janus.Web.GridEX
         {
             bool useScheme = this.GridEX.IsSchemeApplied || this.GridEX.IsInlineSchemeApplied;
             string className = String.Empty;
-            JNSCC cellStyle = null;
+            GroupRowHeaderStyle cellStyle = null;
             if (useScheme)
             {
                 writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, this.GridEX.GroupIndent.ToString());
@@ -273,7 +273,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                cellStyle = (JNSCC)this.GridEX.Layouts.GroupIndentStyles.Style;
+                cellStyle = (GroupRowHeaderStyle)this.GridEX.Layouts.GroupIndentStyles.Style;
                 if (this.GridEX.IsMasterLayout || (!this.GridEX.LoadOnDemandDesignMode && !this.GridEX.LiveCustomizationDesignMode))
                 {
                     cellStyle.RenderTag(writer);

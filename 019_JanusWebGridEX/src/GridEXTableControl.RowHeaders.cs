@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX
         {
             // Stays null in the Office2003 and XP layouts. The later child-style block that reads
             // it is guarded by the same use flag, so it is only dereferenced when it was assigned.
-            JNSAS ss = null;
+            RowHeaderStyle ss = null;
             // The grid's visual styles take their look from the grid's scheme styles instead of
             // the table's row header class.
             bool use = this.Grid.HasVisualStyleVersion || this.Grid.HasDownLevelVisualStyle;
@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
             else
             {
                 // The table's row header class, registered while the table's styles are prepared.
-                ss = (JNSAS)this.Parent.StyleClasses.GetFirst(StyleType.RowHeader);
+                ss = (RowHeaderStyle)this.Parent.StyleClasses.GetFirst(StyleType.RowHeader);
                 // When style caching is on, the row header's design style attributes are inlined
                 // on the cell. Group footers get nothing here in that mode.
                 if (this.Grid.IsDesignMode() || (!this.Grid.AllowRegisterOnClick() && !this.Grid.AllowRegisterServerOnClick()))

@@ -160,12 +160,12 @@ namespace Janus.Web.GridEX
 					this.ChildTable.GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
 					string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-					JNSAS kx = new JNSAS(a().a()[kr], this);
+					RowHeaderStyle kx = new RowHeaderStyle(a().a()[kr], this);
 					a().b(kx);
 				}
 				else
 				{
-					JNSAS kx = new JNSAS(new GridEXFormatStyle(a().HeaderFormatStyle), this);
+					RowHeaderStyle kx = new RowHeaderStyle(new GridEXFormatStyle(a().HeaderFormatStyle), this);
 					a().b(kx);
 				}
 			}
@@ -449,7 +449,7 @@ namespace Janus.Web.GridEX
 					a().a().a(style);
 					a().b(new InternalStyleBase(StyleType.GroupRowDefault, style));
 
-					a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
+					a().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
 					style = new GridEXFormatStyle(a().ResolveGroupRowFormatStyle());
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!this.Grid.SelectedFormatStyle.BorderWidth.IsEmpty)
@@ -519,7 +519,7 @@ namespace Janus.Web.GridEX
 					(this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencing ||
 					this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencingChildList))
 				{
-					a().b(new JNSAM());
+					a().b(new ColumnExpandHierarchyStyle());
 				}
 
 			}
@@ -553,7 +553,7 @@ namespace Janus.Web.GridEX
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 						a().a().a(style);
 
-						a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle(), true));
+						a().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle(), true));
 
 					}
 				}

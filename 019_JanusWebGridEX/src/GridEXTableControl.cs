@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
         
         private GridEXRow currentRow;
         
-        private JNSBE popup;
+        private CalendarPicker popup;
         
         private Hashtable values;
         
@@ -205,7 +205,7 @@ namespace Janus.Web.GridEX
             }
         }
         
-        internal JNSBE Popup
+        internal CalendarPicker Popup
         {
             get
             {

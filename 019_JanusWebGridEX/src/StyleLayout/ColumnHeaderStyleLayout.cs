@@ -88,14 +88,14 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     style.Appearance = styleOwner.FormatStyle.Appearance;
                 }
-                JNSBY.GetColumnHeaderStyleAttributes(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                ColumnHeaderCellStyle.GetColumnHeaderStyleAttributes(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
                 style.c(writer, !column.GridEX.HasDownLevelVisualStyle);
             }
             else
             {
                 if (column.ku)
                 {
-                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, JNSBY.GetColumnHeaderWidth(column).ToString());
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, ColumnHeaderCellStyle.GetColumnHeaderWidth(column).ToString());
                 }
                 if (!(styleOwner.FormatStyle.Z()))
                 {
@@ -159,11 +159,11 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     if (!column.GridEX.ColumnAutoResize && !column.GridEX.IsIE)
                     {
-                        JNSBY.SetDefaultCustomStyles(owner.FormatStyle, column);
+                        ColumnHeaderCellStyle.SetDefaultCustomStyles(owner.FormatStyle, column);
                     }
                     else
                     {
-                        JNSBY.SetDefaultCustomStyles(owner.FormatStyle);
+                        ColumnHeaderCellStyle.SetDefaultCustomStyles(owner.FormatStyle);
                     }
                 }
                 owner.FormatStyle.SetStyleAttribute("white-space", "nowrap");
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     style2.Appearance = owner.FormatStyle.Appearance;
                 }
-                JNSBY.GetColumnHeaderStyleAttributes(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                ColumnHeaderCellStyle.GetColumnHeaderStyleAttributes(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
                 if (!(column.GridEX.IsIE))
                 {
                     builder.AppendFormat(".{0} {{{1}}}", owner.CssNameMZ, this.GetMZStyleDefinition(style2));

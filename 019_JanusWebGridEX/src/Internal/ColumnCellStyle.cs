@@ -8,10 +8,10 @@ namespace Janus.Web.GridEX.Internal
 	/// control keeps one for each column (its cell cache) and the column's cells share it; the cell that owns it
 	/// writes its rules. Its kind follows the row kind of that cell.
 	/// </summary>
-	internal class JNSAX : InternalStyleBase
+	internal class ColumnCellStyle : InternalStyleBase
 	{
-		public JNSAX(GridEXCell cell, GridEXFormatStyle formatStyle)
-			: base((IStyleClassOwner)cell, new GridEXFormatStyle(formatStyle), JNSAX.CellType(cell.Row.RowType), ((IStyleClassOwner)cell.Row).StyleClass)
+		public ColumnCellStyle(GridEXCell cell, GridEXFormatStyle formatStyle)
+			: base((IStyleClassOwner)cell, new GridEXFormatStyle(formatStyle), ColumnCellStyle.CellType(cell.Row.RowType), ((IStyleClassOwner)cell.Row).StyleClass)
 		{
 			this.ClassName = cell.Column.ColumnIDFS;
 			this.ChildClassName = this.ClassName + "_0";
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX.Internal
 			{
 				return;
 			}
-			styledefinition.Append(JNSAX.RegisterSelectedStyleSheetDefinition(cell.Column, selectedStyle, registerMode.ToString(), styleClass.ChildClassName));
+			styledefinition.Append(ColumnCellStyle.RegisterSelectedStyleSheetDefinition(cell.Column, selectedStyle, registerMode.ToString(), styleClass.ChildClassName));
 		}
 	}
 }

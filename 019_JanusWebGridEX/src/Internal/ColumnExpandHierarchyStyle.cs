@@ -13,7 +13,7 @@ using Janus.Web.Common;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSAM : InternalStyleBase
+	internal class ColumnExpandHierarchyStyle : InternalStyleBase
 	{
 		private string m_normalID = String.Empty;
 
@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Internal
 
 		private string m_expandID = String.Empty;
 
-		public JNSAM() : base()
+		public ColumnExpandHierarchyStyle() : base()
 		{
 			this.Type = StyleType.ColumnExpandHierarchy;
 		}

@@ -7,12 +7,12 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX.Internal
 {
-	#region JNSBY
+	#region ColumnHeaderCellStyle
 
 	/// <summary>
-	/// Summary description for JNSBY.
+	/// Summary description for ColumnHeaderCellStyle.
 	/// </summary>
-	internal class JNSBY : InternalStyleBase
+	internal class ColumnHeaderCellStyle : InternalStyleBase
 	{
 		#region Methods
 

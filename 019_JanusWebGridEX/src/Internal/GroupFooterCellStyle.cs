@@ -12,14 +12,14 @@ namespace Janus.Web.GridEX.Internal
     /// <summary>
     /// This is an internal System class. Do not work with this API.
     /// </summary>
-    internal partial class JNSCJ : InternalStyleBase
+    internal partial class GroupFooterCellStyle : InternalStyleBase
     {
         /// <summary>
         /// The grid's container class, under which the rules of the classes are nested.
         /// </summary>
         private const string RulePrefix = ".GridEXCnt1 ";
 
-        public JNSCJ (GridEXCell cell, GridEXFormatStyle formatStyle)
+        public GroupFooterCellStyle (GridEXCell cell, GridEXFormatStyle formatStyle)
         {
             owner = (IStyleClassOwner) cell;
             styletype = StyleType.GroupFooterCell;
@@ -66,7 +66,7 @@ namespace Janus.Web.GridEX.Internal
                 styledefinition.AppendFormat("{0}.{1} .{2} {{color: {3};}}", RulePrefix, selectedclass.ClassName, ClassName, ColorTranslator.ToHtml (selectedstyle.ForeColor));
             }
 
-            string selectedstylesheet = JNSAX.RegisterSelectedStyleSheetDefinition (Column, selectedstyle, selectedclass.ClassName, ClassName);
+            string selectedstylesheet = ColumnCellStyle.RegisterSelectedStyleSheetDefinition (Column, selectedstyle, selectedclass.ClassName, ClassName);
             if (selectedstylesheet.Length > 0) {
                 styledefinition.Append (selectedstylesheet);
             }

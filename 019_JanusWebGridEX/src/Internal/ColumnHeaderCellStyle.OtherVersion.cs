@@ -7,7 +7,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSBY : InternalStyleBase
+	internal class ColumnHeaderCellStyle : InternalStyleBase
 	{
 		#region Private members
 
@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX.Internal
 
 		#region Constructors
 
-		public JNSBY(GridEXColumn column, GridEXFormatStyle formatStyle)
+		public ColumnHeaderCellStyle(GridEXColumn column, GridEXFormatStyle formatStyle)
 		{
 			this._column         = column;
 			this.formatStyle    = formatStyle;

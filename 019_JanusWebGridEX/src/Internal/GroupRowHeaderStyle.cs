@@ -7,7 +7,7 @@ using Janus.Web.GridEX;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal partial class JNSCC:InternalStyleBase
+	internal partial class GroupRowHeaderStyle:InternalStyleBase
 	{
 		private System.Drawing.Color bufbackColor = System.Drawing.Color.Empty;
 
@@ -28,10 +28,10 @@ namespace Janus.Web.GridEX.Internal
 		internal GridEXFormatStyle controlStyle;
 		internal GridEXFormatStyle headerStyle;
 
-		public JNSCC(Unit indent,GridEXFormatStyle formatstyle,GridEXFormatStyle junctionFormatStyle,GridEXFormatStyle indentFormatStyle) : this (indent,formatstyle,junctionFormatStyle,indentFormatStyle,false)
+		public GroupRowHeaderStyle(Unit indent,GridEXFormatStyle formatstyle,GridEXFormatStyle junctionFormatStyle,GridEXFormatStyle indentFormatStyle) : this (indent,formatstyle,junctionFormatStyle,indentFormatStyle,false)
 		{}
 
-		public JNSCC(Unit indent,GridEXFormatStyle formatstyle,GridEXFormatStyle junctionFormatStyle,GridEXFormatStyle indentFormatStyle,bool onlySeparator)
+		public GroupRowHeaderStyle(Unit indent,GridEXFormatStyle formatstyle,GridEXFormatStyle junctionFormatStyle,GridEXFormatStyle indentFormatStyle,bool onlySeparator)
 		{
 			this.indent = indent;
 			this.mstyletype = StyleType.GroupRowHeader;
@@ -461,7 +461,7 @@ namespace Janus.Web.GridEX.Internal
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				styledefinitioncsstext.Append(this.headerStyle.CsStyleSheet);
 				this.classNameHeaderIndent = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameHeaderIndent);
-				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameHeaderIndent,styledefinitioncsstext.ToString());	
+				styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classNameHeaderIndent,styledefinitioncsstext.ToString());	
 			}
 			else
 			{
@@ -475,7 +475,7 @@ namespace Janus.Web.GridEX.Internal
 				this.addGroupCaptionAltColumnStyleAttributes(firstStyle);
 				styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
 				this.classAltNameNormalColumn = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumnExpanded);
-				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameNormalColumn ,styledefinitioncsstext.ToString());	
+				styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classAltNameNormalColumn ,styledefinitioncsstext.ToString());	
 			}
 			// GroupRow style: borders, border colors, vertical alignment and appearance of the group row
 			firstStyle = new GridEXFormatStyle();
@@ -503,7 +503,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 			styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
 			this.classNameGroupBox = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRow);
-			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameGroupBox ,styledefinitioncsstext.ToString());	
+			styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classNameGroupBox ,styledefinitioncsstext.ToString());	
 
 			// Alternate GroupRow style
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -524,7 +524,7 @@ namespace Janus.Web.GridEX.Internal
 			this.addGroupCaptionExpandedControlStyle(firstStyle);
 			styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
 			this.classAltNameExpandandShowTree = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRowCollapsed);
-			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameExpandandShowTree ,styledefinitioncsstext.ToString());	
+			styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classAltNameExpandandShowTree ,styledefinitioncsstext.ToString());	
 			
             // GroupCaptionStyle
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -548,7 +548,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("width:0px;");
 			styledefinitioncsstext.Append("");
             this.classNameCaption = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupText);
-			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameCaption ,styledefinitioncsstext.ToString());
+			styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classNameCaption ,styledefinitioncsstext.ToString());
 			
             // AltCaptionStyle
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -572,7 +572,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("width:" + indent.ToString()+";");
 			styledefinitioncsstext.Append("");
             this.classNameControl = GridEXHelper.fixKeyName(this.ClassNamePrefix+ Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControl);
-			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameControl,styledefinitioncsstext.ToString());
+			styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classNameControl,styledefinitioncsstext.ToString());
 
             // AltTextStyle
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -595,7 +595,7 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("width:" + this.mstyle.Width.ToString()+";");
 			styledefinitioncsstext.Append("");
             this.classNameNormalColumn = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumn);
-			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameNormalColumn ,styledefinitioncsstext.ToString());
+			styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classNameNormalColumn ,styledefinitioncsstext.ToString());
 
 			if(!this.controlStyle.IsEmpty)
 			{
@@ -604,7 +604,7 @@ namespace Janus.Web.GridEX.Internal
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				styledefinitioncsstext.Append(this.controlStyle.CsStyleSheet);
 				this.classNameExpandShowTree = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControlExpanded);
-				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameExpandShowTree ,styledefinitioncsstext.ToString());	
+				styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classNameExpandShowTree ,styledefinitioncsstext.ToString());	
 			}
 			else
 			{
@@ -617,7 +617,7 @@ namespace Janus.Web.GridEX.Internal
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
 				this.classAltNameJunction = GridEXHelper.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameJunctionExpanded);
-				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameJunction ,styledefinitioncsstext.ToString());	
+				styledefinition.AppendFormat(GroupRowHeaderStyle.StyleFormatDefinition,this.classAltNameJunction ,styledefinitioncsstext.ToString());	
 			}
 		}
 	}

@@ -5,14 +5,14 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSAS : InternalStyleBase
+	internal class RowHeaderStyle : InternalStyleBase
 	{
 		private GridEXTableControl table;
 
 		/// <summary>
-		/// Initializes a new instance of the JNSAS class.
+		/// Initializes a new instance of the RowHeaderStyle class.
 		/// </summary>
-		public JNSAS(GridEXFormatStyle formatStyle, GridEXTableControl table)
+		public RowHeaderStyle(GridEXFormatStyle formatStyle, GridEXTableControl table)
 		{
 			this.formatStyle = formatStyle;
 			this.styletype = StyleType.RowHeader;

@@ -8,20 +8,20 @@ using System.Threading;
 
 namespace Janus.Web.GridEX
 {
-    internal class JNSBE : WebControl
+    internal class CalendarPicker : WebControl
     {
         private bool actAsCombo;
         private GridEX owner;
         private StringBuilder _scriptST;
         private bool _Rend;
 
-        public JNSBE(GridEX gridex) : this(gridex, false) { }
+        public CalendarPicker(GridEX gridex) : this(gridex, false) { }
 
         /// <summary>
         /// The ID depends on whether the picker acts as a combo drop-down, so a combo and a plain
         /// picker on the same grid get distinct client IDs.
         /// </summary>
-        internal JNSBE(GridEX gridex, bool actAsComboDropDown)
+        internal CalendarPicker(GridEX gridex, bool actAsComboDropDown)
             : base(HtmlTextWriterTag.Div)
         {
             owner = gridex;

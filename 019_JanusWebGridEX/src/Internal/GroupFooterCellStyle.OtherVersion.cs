@@ -1,4 +1,4 @@
-// Group-footer cell style class JNSCJ: the writers of another version, which read that version's painting context
+// Group-footer cell style class GroupFooterCellStyle: the writers of another version, which read that version's painting context
 // (its row header and group-by box styles, colour scheme, column-set borders, design wrapper class) and style
 // members this version has not. They are left out of the build (named in the project).
 using System.Drawing;
@@ -9,7 +9,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX.Internal
 {
-    internal partial class JNSCJ
+    internal partial class GroupFooterCellStyle
     {
         private Color GetBackColor (GridEXFormatStyle style)
         {
@@ -115,7 +115,7 @@ namespace Janus.Web.GridEX.Internal
                 styledefinition.AppendFormat("{0}.{1}, {0}.{2} {{color: {3};}}", (object)GridEXStyleSheet.grs, (object)selectedclass.ClassName, (object)ClassName, (object)selectedclass.Style.ForeColor);
             }
 
-            string selectedstylesheet = JNSAX.RegisterSelectedStyleSheetDefinition (Column, selectedstyle, selectedclass.ClassName, ClassName);
+            string selectedstylesheet = ColumnCellStyle.RegisterSelectedStyleSheetDefinition (Column, selectedstyle, selectedclass.ClassName, ClassName);
             if (selectedstylesheet.Length > 0) {
                 styledefinition.Append (selectedstylesheet);
             }

@@ -1,10 +1,10 @@
-// Members of the group-row style class JNSCC that the row control calls: the expand control's style written on
+// Members of the group-row style class GroupRowHeaderStyle that the row control calls: the expand control's style written on
 // the element itself (design time and grids without client clicks) and the class of its junction.
 using System.Web.UI;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal partial class JNSCC
+	internal partial class GroupRowHeaderStyle
 	{
 		/// <summary>
 		/// The CSS rule format of the classes: the class name and the rule body, nested under the grid's container.

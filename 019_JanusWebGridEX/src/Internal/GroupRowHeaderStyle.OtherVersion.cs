@@ -1,4 +1,4 @@
-// Group-row style class JNSCC: the parts written against another version's painting manager (its group-by box
+// Group-row style class GroupRowHeaderStyle: the parts written against another version's painting manager (its group-by box
 // info, its section's style list and the filter colours of its column and group filters), which this version has
 // not. They are left out of the build (named in the project).
 using System.Drawing;
@@ -6,7 +6,7 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal partial class JNSCC
+	internal partial class GroupRowHeaderStyle
 	{
 		public override void AddDesignChildStyleAttributes(HtmlTextWriter output)
 		{
