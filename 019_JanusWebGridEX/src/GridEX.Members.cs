@@ -116,7 +116,7 @@ namespace Janus.Web.GridEX
 		private object agz;
 		private GridEXBuiltInTextList afp;
 		private System.Web.UI.HtmlControls.HtmlForm afl;
-		private Janus.Web.GridEX.Internal.JNSAL agd;
+		private Janus.Web.GridEX.Internal.GridEXScheme agd;
 		private GridEXRow aid;
 		private GridEXRow adm;
 		private string ads;
@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The grid's resource manager: the class names of its scheme elements and the addresses of its images.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSAL a()
+		internal Janus.Web.GridEX.Internal.GridEXScheme a()
 		{
 			return this.ResourceManager();
 		}

@@ -180,7 +180,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The helper of the grid's colour scheme (ResourceManager).
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSAL Utilities
+		internal Janus.Web.GridEX.Internal.GridEXScheme Utilities
 		{
 			get { return this.ResourceManager(); }
 		}

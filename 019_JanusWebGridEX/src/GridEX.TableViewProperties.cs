@@ -118,7 +118,7 @@ namespace Janus.Web.GridEX {
 				}
 			}
 		}
-		internal Janus.Web.GridEX.Internal.JNSAL ThemeResources { get { return this.ResourceManager(); } }
+		internal Janus.Web.GridEX.Internal.GridEXScheme ThemeResources { get { return this.ResourceManager(); } }
 		internal bool ShowFilterRow {
 			get {
 				if (this.x()) {

@@ -416,7 +416,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The _edition markers
 		/// </summary>
-		private JNSAL _editionMarkers;
+		private GridEXScheme _editionMarkers;
 		/// <summary>
 		/// The _timer
 		/// </summary>

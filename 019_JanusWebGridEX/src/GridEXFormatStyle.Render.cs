@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal JNSAL Scheme
+		internal GridEXScheme Scheme
 		{
 			get { return this.GetGridEX().ResourceManager(); }
 		}

@@ -241,10 +241,10 @@ namespace Janus.Web.GridEX
 			this.logicalRow = logicalRow;
 			this.gridEX = gridex;
 
-			// The only virtual rows that can be wrapped are JNSD instances. Any other virtual row
+			// The only virtual rows that can be wrapped are VirtualRow instances. Any other virtual row
 			// throws InvalidOperationException, so callers must resolve virtual rows to their real
 			// children first.
-			if (logicalRow.IsVirtualRow() && !(this.logicalRow is JNSD))
+			if (logicalRow.IsVirtualRow() && !(this.logicalRow is VirtualRow))
 			{
 				throw new InvalidOperationException();
 			}
@@ -261,7 +261,7 @@ namespace Janus.Web.GridEX
 					this.ViewState[global::a.asl("ᒰᓛᓘᓞᓙᒲᓖᓊᓐᓎ")] = grc.GroupImage;
 				}
 
-				GridEXGroup group = JNSCH.bfd(this.logicalRow);
+				GridEXGroup group = BoundRowHelper.bfd(this.logicalRow);
 				GridEXColumn column = group.Column;
 				this.groupCaption = (this.logicalRow as JanusGroupRow).GroupText;
 
@@ -582,7 +582,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return JNSCH.bfe(this.logicalRow);
+				return BoundRowHelper.bfe(this.logicalRow);
 			}
 		}
 
@@ -2500,7 +2500,7 @@ namespace Janus.Web.GridEX
 			foreach (JanusRow row in rows)
 			{
 				rs.Add(row);
-				if (JNSCH.bfe(row) == RowType.GroupHeader)
+				if (BoundRowHelper.bfe(row) == RowType.GroupHeader)
 				{
 					rs.AddRange(GridEXRow.GetDisplayedRows(row, s));
 				}
@@ -2554,8 +2554,8 @@ namespace Janus.Web.GridEX
 			foreach (JanusRow row in rows)
 			{
 				rs.Add(row);
-				if (JNSCH.bfe(row) == RowType.GroupHeader ||
-					JNSCH.bfe(row) == RowType.Record)
+				if (BoundRowHelper.bfe(row) == RowType.GroupHeader ||
+					BoundRowHelper.bfe(row) == RowType.Record)
 				{
 					if (row.ChildrenLoaded)
 					{
@@ -2623,8 +2623,8 @@ namespace Janus.Web.GridEX
 				if (row.ParentRow == r)
 				{
 					rs.Add(row);
-					if (JNSCH.bfe(row) == RowType.GroupHeader ||
-						JNSCH.bfe(row) == RowType.Record)
+					if (BoundRowHelper.bfe(row) == RowType.GroupHeader ||
+						BoundRowHelper.bfe(row) == RowType.Record)
 					{
 						if (row.ChildrenLoaded)
 						{
@@ -2774,14 +2774,14 @@ namespace Janus.Web.GridEX
 					// When the row at mainpos is a group header whose table does not set group
 					// totals to Never, the result moves back to that header's own footer if one
 					// lies between, so the footer is returned instead of the last record.
-					if (JNSCH.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
+					if (BoundRowHelper.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;
 						for (; ti > mainpos; ti--)
 						{
 							JanusRow t = this.GridEX.baq(ti);
-							if (JNSCH.bfe(t) == RowType.GroupFooter && s == t.ParentRow)
+							if (BoundRowHelper.bfe(t) == RowType.GroupFooter && s == t.ParentRow)
 							{
 								groupfooter = true;
 								break;

@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
 
 						StyleOwner lastStyleOwner = null;
 						int lastStyleOwnerCssClassIndex = 0;
-						IStyleLayout[] stylesStack = JNSCM.a(te, typeof(ColumnHeaderStyleLayout));
+						IStyleLayout[] stylesStack = StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout));
 
 
 						if (stylesStack != null)
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 						}	
 	
 						column.ks = inversionState;
-						JNSCM.a(te, typeof(ColumnHeaderStyleLayout), inversionState);
+						StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout), inversionState);
 					}
 				}
 			}
@@ -568,7 +568,7 @@ namespace Janus.Web.GridEX
 
 		private void b(StringBuilder sb)
 		{
-			IStyleLayout[] stylesStack = JNSCM.a(te, typeof(ColumnHeaderStyleLayout));
+			IStyleLayout[] stylesStack = StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout));
 			if (stylesStack != null)
 			{
 				for (int i = 0; i < stylesStack.Length; i++)

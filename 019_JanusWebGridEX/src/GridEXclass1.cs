@@ -461,10 +461,10 @@ namespace Janus.Web.GridEX
 	
 		#region Private properties
 
-		internal JNSAL ResourceManager()
+		internal GridEXScheme ResourceManager()
 		{
 			if (agd == null)
-				agd = new JNSAL(this, VisualStyle);
+				agd = new GridEXScheme(this, VisualStyle);
 
 			return agd;
 		}

@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX.EditControls
 		protected const string ComboBaseValueFieldSuffix = "_Values";
 		protected const string ComboBaseEditActionFieldSuffix = "_EditAction";
 		protected readonly string ComboValueFieldSuffix = "_Value";
-        private Internal.JNSBS _appearance;
+        private Internal.ComboBaseScheme _appearance;
         private bool _isPrerendered;
         private bool _isCallBack;
         private string _args = String.Empty;
@@ -578,12 +578,12 @@ namespace Janus.Web.GridEX.EditControls
         }
 
         #region Appearance Management
-        internal Internal.JNSBS Appearance
+        internal Internal.ComboBaseScheme Appearance
         {
             get
             {
                 if(this._appearance == null)
-                    this._appearance = new Internal.JNSBS(this, this.VisualStyle);
+                    this._appearance = new Internal.ComboBaseScheme(this, this.VisualStyle);
                 return this._appearance;
             }
         }

@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX.EditControls
 		private ComboBoxSchemeItemsList schemeItemsList;
 		private GridEXFormatStyle selectedFormatStyle;
 		internal ComboBoxItem selectedItem;
-		private JNSW schemeElementsHelper;
+		private ComboBoxScheme schemeElementsHelper;
 		private object m_externalDataSource;
 		internal bool m_willUseSelectedIndexOnPostBack;
 
@@ -984,10 +984,10 @@ namespace Janus.Web.GridEX.EditControls
 		}
 	#endregion
 
-		internal JNSW GetSchemeElementsHelper()
+		internal ComboBoxScheme GetSchemeElementsHelper()
 		{
 			if (schemeElementsHelper == null)
-				schemeElementsHelper = new JNSW(this, VisualStyle);
+				schemeElementsHelper = new ComboBoxScheme(this, VisualStyle);
 			return schemeElementsHelper;
 		}
 	#region LoadingItem

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.EditControls
         #region Fields
         private EditBaseClientEvents clientEvents;
         protected StringBuilder cssFile=new StringBuilder();
-        private Internal.JNSBT clientTheme;
+        private Internal.EditBoxScheme clientTheme;
         #endregion
 
         #region Constructor
@@ -37,12 +37,12 @@ namespace Janus.Web.GridEX.EditControls
 
         #region Internal & Private methods
 
-        internal Internal.JNSBT InternalVisualTheme
+        internal Internal.EditBoxScheme InternalVisualTheme
         {
             get
             {
                 if(clientTheme==null)
-                    clientTheme=new Internal.JNSBT(this,this.VisualStyle);
+                    clientTheme=new Internal.EditBoxScheme(this,this.VisualStyle);
                 return clientTheme;
             }
         }

@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.EditControls
 		private EditBaseClientEvents _clientEvents;
 		private IntegerUpDownSchemeItemsList _schemeItems;
 
-		private JNSBU _renderer;
+		private IntegerUpDownScheme _renderer;
 
 		private NumericEditBox _editBox;
 
@@ -420,12 +420,12 @@ namespace Janus.Web.GridEX.EditControls
 			}
 		}
 
-		private JNSBU Renderer
+		private IntegerUpDownScheme Renderer
 		{
 			get
 			{
 				if (_renderer == null)
-					_renderer = new JNSBU(this, VisualStyle);
+					_renderer = new IntegerUpDownScheme(this, VisualStyle);
 				return _renderer;
 			}
 		}

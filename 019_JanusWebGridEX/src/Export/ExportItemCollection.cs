@@ -5,12 +5,12 @@ namespace Janus.Web.GridEX.Export
 {
 	internal class ExportItemCollection
 	{
-		List<JNSAE> items;
+		List<ExportCell> items;
 		internal int indexOffset;
 		internal ExportItemCollection() {
-			items = new List<JNSAE>();
+			items = new List<ExportCell>();
 		}
-		internal List<JNSAE> GetItems() {
+		internal List<ExportCell> GetItems() {
 			return items;
 		}
 		internal void Write(XmlTextWriter writer, string firstValue, string secondValue) {
@@ -20,13 +20,13 @@ namespace Janus.Web.GridEX.Export
 				if (indexOffset > 1) {
 					index = i + indexOffset;
 				}
-				JNSAE item = items[i];
+				ExportCell item = items[i];
 				item.Serialize(writer, firstValue, secondValue, index);
 			}
 			writer.WriteEndElement();
 		}
-		internal void Update(JNSBI source, bool flag) {
-			foreach (JNSAE item in items) {
+		internal void Update(ExportStyleList source, bool flag) {
+			foreach (ExportCell item in items) {
 				item.Scheme.SetIncludeFormat(flag);
 				item.CheckHAlign();
 				item.StyleClass = source.Add(item.Scheme);

@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX.Export
 
 		private void Serialize(Stream stream)
 		{
-			JNSAC serializer = new JNSAC();
+			ExportRowSerializer serializer = new ExportRowSerializer();
 			serializer.a(stream, this, gridEX.bbq(false));
 			gridEX.aho = true;
 		}

@@ -410,7 +410,7 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// Control is null when GridClass is not set, so this throws in that case.
 		/// </summary>
-		protected JNSAL resUtils
+		protected GridEXScheme resUtils
 		{
 			get
 			{

@@ -1308,13 +1308,13 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 
 
 		
-		internal Internal.JNSBS InternalColorScheme
+		internal Internal.CalendarComboScheme InternalColorScheme
 		{
 			get
 			{
 				if(colorScheme==null)
 				{
-					colorScheme=new Internal.JNSBS(this, VisualStyle);
+					colorScheme=new Internal.CalendarComboScheme(this, VisualStyle);
 				}
 				return colorScheme;
 			}
@@ -2824,7 +2824,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		{
 			if(VisualStyle!=VisualStyle.Custom && VisualStyle!=VisualStyle.Standard)
 			{
-				Internal.JNSBS scheme=InternalColorScheme;
+				Internal.CalendarComboScheme scheme=InternalColorScheme;
 			}
 			if(customSchemeItems==null)
 			{
@@ -2965,7 +2965,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		private string callBackEventArgument=String.Empty;
 		private string __cbCssStyle;
 		private StringBuilder __cbCssColorScheme = new StringBuilder(); 
-		private Internal.JNSBS colorScheme;
+		private Internal.CalendarComboScheme colorScheme;
 		internal Hashtable customSchemeItems;
 		internal DateTime[] dateMonths;
 		private string callBackLoadingFormat="{0}&nbsp;<img src=\"{1}\" align=\"top\">";

@@ -107,10 +107,10 @@ namespace Janus.Web.GridEX.EditControls.Internal
 	/// <summary>
 	/// Scheme helper for combo controls.
 	/// </summary>
-	internal class JNSBS : JNSBR
+	internal class ComboBaseScheme : JNSBR
 	{
 		
-		public JNSBS(ComboBase combo, VisualStyle visualStyle) : base(combo, visualStyle)
+		public ComboBaseScheme(ComboBase combo, VisualStyle visualStyle) : base(combo, visualStyle)
 		{
 			
 		}
@@ -170,10 +170,10 @@ namespace Janus.Web.GridEX.EditControls.Internal
 	/// <summary>
 	/// Scheme helper for edit boxes. Only the container element has a name and a design-time look.
 	/// </summary>
-	internal class JNSBT : JNSBR
+	internal class EditBoxScheme : JNSBR
 	{
 		
-		public JNSBT(EditBox editBox, VisualStyle visualStyle) : base(editBox, visualStyle)
+		public EditBoxScheme(EditBox editBox, VisualStyle visualStyle) : base(editBox, visualStyle)
 		{
 			
 		}
@@ -213,10 +213,10 @@ namespace Janus.Web.GridEX.EditControls.Internal
 	/// <summary>
 	/// Scheme helper for the integer up-down control.
 	/// </summary>
-	internal class JNSBU : JNSBR
+	internal class IntegerUpDownScheme : JNSBR
 	{
 		
-		public JNSBU(IntegerUpDown integerUpDown, VisualStyle visualStyle) : base(integerUpDown, visualStyle)
+		public IntegerUpDownScheme(IntegerUpDown integerUpDown, VisualStyle visualStyle) : base(integerUpDown, visualStyle)
 		{
 			
 		}

@@ -6,16 +6,16 @@ namespace Janus.Web.GridEX.Export {
 	using System.Collections;
     using System.Collections.Generic;
 
-	internal class JNSE {
+	internal class ExportWorkbook {
         private List<ExportItemCollection> _allTables;
-        private List<JNSCE> _allComboEditors;
-		private JNSBI _BuildItems;
+        private List<ExportColumn> _allComboEditors;
+		private ExportStyleList _BuildItems;
 		private string _nSpace;
 		private string _nsdocs;
-		internal JNSE() {
+		internal ExportWorkbook() {
             _allTables = new List<ExportItemCollection>();
-            _BuildItems = new JNSBI();
-            _allComboEditors = new List<JNSCE>();
+            _BuildItems = new ExportStyleList();
+            _allComboEditors = new List<ExportColumn>();
 			_nSpace = "ss";
 			_nsdocs = "urn:schemas-microsoft-com:office:spreadsheet";
 		}
@@ -29,7 +29,7 @@ namespace Janus.Web.GridEX.Export {
             }
         }
 
-        internal JNSBI BuildItems
+        internal ExportStyleList BuildItems
         {
             get
             {
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX.Export {
             }
         }
 
-        internal List<JNSCE> ComboEditors
+        internal List<ExportColumn> ComboEditors
         {
             get
             {
@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX.Export {
 				t.Update ( _BuildItems ,exporter.IncludeFormatStyle);
 			}
 			Hashtable __tab = new Hashtable();
-			foreach ( JNSC c in _BuildItems.StyleCollection() ) {
+			foreach ( ExportStyle c in _BuildItems.StyleCollection() ) {
 				if ( !c.ISEMPTY()) {
 					string f = c.GetFontName ();
 					if ( f.Length > 0&& !__tab.Contains(f) ) {
@@ -113,7 +113,7 @@ namespace Janus.Web.GridEX.Export {
 		private void WriteWorkSheetOptions ( XmlTextWriter xw ) {
 			if ( _BuildItems.StyleCollection().Count > 0 ) {
 				xw.WriteStartElement("o:Styles");
-				foreach ( JNSC c in _BuildItems.StyleCollection() ) {
+				foreach ( ExportStyle c in _BuildItems.StyleCollection() ) {
 					c.WriteXml(xw, _nSpace, _nsdocs);
 				}
 				xw.WriteEndElement();
@@ -123,7 +123,7 @@ namespace Janus.Web.GridEX.Export {
 		private void WriteWorkSheetTable ( XmlTextWriter xw ) {
 			if ( _allTables.Count > 0  ) {
 				xw.WriteStartElement("Table");
-                foreach (JNSCE ce in _allComboEditors)
+                foreach (ExportColumn ce in _allComboEditors)
                 {
                     ce.WriteToExcel(xw, _nSpace, _nsdocs);
                 }

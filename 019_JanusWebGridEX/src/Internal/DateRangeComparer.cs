@@ -8,7 +8,7 @@ namespace Janus.Web.GridEX.Internal
 	/// <summary>
 	/// Compares date values by the calendar-relative range they fall into.
 	/// </summary>
-	internal class JNSAT : IComparer
+	internal class DateRangeComparer : IComparer
 	{
 		#region Private Members
 
@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX.Internal
 		private GridEX grid;
 		private DateTime today;
 
-		internal JNSAT(GridEX grid)
+		internal DateRangeComparer(GridEX grid)
 		{
 			this.grid = grid;
 			this.today = DateTime.Today;
@@ -270,9 +270,9 @@ namespace Janus.Web.GridEX.Internal
 			internal DateTime min;
 			internal DateTime max;
 			internal string name;
-			internal JNSAT.DateRangeType rangeType;
+			internal DateRangeComparer.DateRangeType rangeType;
 
-			internal OutlookDateRange(DateTime min, DateTime max, JNSAT.DateRangeType rangeType, string name)
+			internal OutlookDateRange(DateTime min, DateTime max, DateRangeComparer.DateRangeType rangeType, string name)
 			{
 				this.min = min;
 				this.max = max;
@@ -280,7 +280,7 @@ namespace Janus.Web.GridEX.Internal
 				this.rangeType = rangeType;
 			}
 
-			internal OutlookDateRange(object nullValue, JNSAT.DateRangeType rangeType, string name)
+			internal OutlookDateRange(object nullValue, DateRangeComparer.DateRangeType rangeType, string name)
 			{
 				this.nullValue = nullValue;
 				this.name = name;
@@ -289,7 +289,7 @@ namespace Janus.Web.GridEX.Internal
 
 			internal bool IsValid(object value)
 			{
-				if (this.rangeType == JNSAT.DateRangeType.NullDate)
+				if (this.rangeType == DateRangeComparer.DateRangeType.NullDate)
 				{
 					if (value == null || value == DBNull.Value || value == this.nullValue)
 					{
@@ -310,11 +310,11 @@ namespace Janus.Web.GridEX.Internal
 					}
 					switch (this.rangeType)
 					{
-						case JNSAT.DateRangeType.LessThanMinimum:
+						case DateRangeComparer.DateRangeType.LessThanMinimum:
 							return dt < this.min;
-						case JNSAT.DateRangeType.GreaterThanMaximum:
+						case DateRangeComparer.DateRangeType.GreaterThanMaximum:
 							return dt >= this.max;
-						case JNSAT.DateRangeType.DateRange:
+						case DateRangeComparer.DateRangeType.DateRange:
 							{
 								DateTime max = this.max.AddDays(1.0);
 								return dt >= this.min && dt < max;

@@ -9,13 +9,13 @@ namespace Janus.Web.GridEX.EditControls.Internal
 	using Janus.Web.GridEX;
 	using Janus.Web.GridEX.Internal;
 
-	internal class JNSW
+	internal class ComboBoxScheme
 	{
 		private ComboBox comboBox;
 		private VisualStyle visualStyle;
 		private string[] styleNames;
 
-		public JNSW(ComboBox comboBox, VisualStyle visualStyle)
+		public ComboBoxScheme(ComboBox comboBox, VisualStyle visualStyle)
 		{
 			this.comboBox = comboBox;
 			this.visualStyle = visualStyle;

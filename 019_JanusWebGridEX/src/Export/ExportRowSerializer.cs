@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX.Export
 {
-	internal class JNSAC
+	internal class ExportRowSerializer
 	{
 		// Structure Constants
 	
@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX.Export
 	
 		private Hashtable tableColumnIndexes;
 		// Initialization
-		public JNSAC()
+		public ExportRowSerializer()
 		{
 			encoding = "utf-8";
 			version = "1.0";
@@ -42,9 +42,9 @@ namespace Janus.Web.GridEX.Export
 			return (float) unit.Value;
 		}
 	
-		private ExportItemCollection[] CreateHeaderRows(JNSE model, GridEX grid, GridEXTable[] tables)
+		private ExportItemCollection[] CreateHeaderRows(ExportWorkbook model, GridEX grid, GridEXTable[] tables)
 		{
-			JNSAE cell;
+			ExportCell cell;
 			int headerRowCount = 1;
 			int columnSetHeaderRow = 0; // Row of the column set headers
 			int columnHeaderRow = 0; // First row of the column headers
@@ -90,7 +90,7 @@ namespace Janus.Web.GridEX.Export
 				// Store inner group headers
 				for (index = 0; index < table.Groups.Count; index++)
 				{
-					model.ComboEditors.Add(new JNSCE(GetUnitValue(grid.GroupIndent)));
+					model.ComboEditors.Add(new ExportColumn(GetUnitValue(grid.GroupIndent)));
 					for (position = 0; position < headerRows.Length; position++)
 					{
 				    	cell = CreateCell(null, "");
@@ -110,7 +110,7 @@ namespace Janus.Web.GridEX.Export
 						{
 							if (column.Visible)
 							{
-								    model.ComboEditors.Add(new JNSCE(GetUnitValue(column.Width)));
+								    model.ComboEditors.Add(new ExportColumn(GetUnitValue(column.Width)));
 								GridEXFormatStyle headerStyle = tableStyle.a(column.HeaderStyle);
 								    cell = CreateCell(column.Caption, column.Caption);
 								    cell.Scheme.Initialize(headerStyle, grid);
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX.Export
 							int firstColumnIndex = columnIndex;
 							for (int setColumn = 0; setColumn < columnSet.ColumnCount; setColumn++)
 							{
-								model.ComboEditors.Add(new JNSCE(GetUnitValue((Unit) columnSet.GetColumnWidth(setColumn))));
+								model.ComboEditors.Add(new ExportColumn(GetUnitValue((Unit) columnSet.GetColumnWidth(setColumn))));
 								for (int setRow = 0; setRow < table.ColumnSetRowCount; setRow++)
 								{
 									if (table.k())
@@ -179,9 +179,9 @@ namespace Janus.Web.GridEX.Export
 			return headerRows;
 		}
 	
-		private void StoreRows(JNSE model, GridEXExporter exporter, GridEXRow[] rows, GridEXTable[] tables)
+		private void StoreRows(ExportWorkbook model, GridEXExporter exporter, GridEXRow[] rows, GridEXTable[] tables)
 		{
-			new JNSC();
+			new ExportStyle();
 			GridEX grid = exporter.GridEX;
 			ExportItemCollection[] headerRows = CreateHeaderRows(model, grid, tables);
 			// Store column headers if IncludeHeaders == true
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX.Export
 					StoreRow(model, exporter, exporter.GridEX.GetTotalRow());
 		}
 	
-		private void StoreRow(JNSE model, GridEXExporter exporter, GridEXRow row)
+		private void StoreRow(ExportWorkbook model, GridEXExporter exporter, GridEXRow row)
 		{
 			if (row == null)
 			    return;
@@ -271,22 +271,22 @@ namespace Janus.Web.GridEX.Export
 			}
 		}
 	
-		private JNSAE CreateCell(object value, string text)
+		private ExportCell CreateCell(object value, string text)
 		{
-			JNSAE cell = new JNSAE();
+			ExportCell cell = new ExportCell();
 			cell.Value = value;
 			cell.Text = text;
 			return cell;
 		}
 	
-		private void StoreGroupHeader(JNSE model, GridEX grid, GridEXRow row)
+		private void StoreGroupHeader(ExportWorkbook model, GridEX grid, GridEXRow row)
 		{
 			ExportItemCollection tableRow = new ExportItemCollection();
 			tableRow.indexOffset = (int) tableColumnIndexes[row.Table];
 			GridEXFormatStyle groupStyle = grid.bbo(row.Table);
 			GridEXFormatStyle style;
 			int index;
-			JNSAE cell;
+			ExportCell cell;
 			for(index = 0; index < row.Group.Index; index ++)
 			{
 				if (row.Table.Groups[index].Column != null)
@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX.Export
 				cell.Scheme.Initialize(style, grid);
 				tableRow.GetItems().Add(cell);
 			}
-            JNSAE caption = CreateCell(null, row.Group.GroupPrefix + " " + row.GroupCaption);
+            ExportCell caption = CreateCell(null, row.Group.GroupPrefix + " " + row.GroupCaption);
             caption.IsNull = true;
 			if (row.Group.Column != null)
 				style = groupStyle.a(row.Group.Column.CellStyle);
@@ -348,7 +348,7 @@ namespace Janus.Web.GridEX.Export
 			model.Tables.Add(tableRow);
 		}
 	
-		private void StoreGroupFooter(JNSE model, GridEX grid, GridEXRow row)
+		private void StoreGroupFooter(ExportWorkbook model, GridEX grid, GridEXRow row)
 		{
 			int rowCount = 1;
 			if (row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
@@ -365,7 +365,7 @@ namespace Janus.Web.GridEX.Export
 			GridEXFormatStyle footerStyle = grid.bbo(row.Table);
 			
 			GridEXFormatStyle style;
-			JNSAE cell;
+			ExportCell cell;
 			int groupIndex;
 			for(groupIndex = 0; groupIndex < row.Table.Groups.Count; groupIndex ++)
 			{
@@ -526,7 +526,7 @@ namespace Janus.Web.GridEX.Export
 			return string.Format("{0}{1}", indent, text);
 		}
 	
-		private void StoreRecord(JNSE model, GridEX grid, GridEXRow row)
+		private void StoreRecord(ExportWorkbook model, GridEX grid, GridEXRow row)
 		{
 			int rowCount = 1;
 			if (row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
@@ -541,7 +541,7 @@ namespace Janus.Web.GridEX.Export
 				tableRows[rowIndex].indexOffset = (int) tableColumnIndexes[row.Table];
 			}
 			GridEXFormatStyle baseStyle;
-			JNSAE cell;
+			ExportCell cell;
 			int groupIndex;
 			GridEXFormatStyle style;
 			if (row.Table.Groups.Count > 0)
@@ -691,7 +691,7 @@ namespace Janus.Web.GridEX.Export
 			  model.Tables.Add(tableRows[rowIndex]);
 		}
 	
-		private void StoreTotalRow(JNSE model, GridEX grid, GridEXRow row)
+		private void StoreTotalRow(ExportWorkbook model, GridEX grid, GridEXRow row)
 		{
 			int rowCount = 1;
 			if (row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
@@ -706,7 +706,7 @@ namespace Janus.Web.GridEX.Export
 				tableRows[rowIndex].indexOffset = (int) tableColumnIndexes[row.Table];
 			}
 			GridEXFormatStyle baseStyle;
-			JNSAE cell;
+			ExportCell cell;
 			int groupIndex;
 			GridEXFormatStyle style;
 			if (row.Table.Groups.Count > 0)
@@ -865,7 +865,7 @@ namespace Janus.Web.GridEX.Export
 			tableColumnIndexes = new Hashtable();
 		
 			// Create model
-			JNSE model = new JNSE();
+			ExportWorkbook model = new ExportWorkbook();
 			GridEXTable[] tables;
 			if (exporter.IncludeChildTables)
 			{

@@ -6,12 +6,12 @@ using System.Globalization;
 
 namespace Janus.Web.GridEX.Export
 {
-	internal class JNSAE
+	internal class ExportCell
 	{
 		// Fields
         internal string StyleClass;
 		private object value;
-		private JNSC scheme; // contains the styles
+		private ExportStyle scheme; // contains the styles
 		private string text; //the text to render when formatted
         internal int Width;
         internal TypeCode ColumnType;
@@ -22,9 +22,9 @@ namespace Janus.Web.GridEX.Export
         private string formatString;
 
 		// Methods
-		internal JNSAE()
+		internal ExportCell()
 		{
-			scheme=new JNSC();
+			scheme=new ExportStyle();
             Width=0;
             RenderText=string.Empty;
 		}
@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.Export
 			}
 		}
 
-        internal JNSC Scheme
+        internal ExportStyle Scheme
         {
             get
             {

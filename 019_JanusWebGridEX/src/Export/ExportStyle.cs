@@ -7,7 +7,7 @@ namespace Janus.Web.GridEX.Export
     using System.Web.UI.WebControls;
     using System.Xml;
 
-    internal class JNSC
+    internal class ExportStyle
     {
         // Fields
         private bool includeFormat;
@@ -24,11 +24,11 @@ namespace Janus.Web.GridEX.Export
         internal string AlignStyle;
 
         // Methods
-        internal JNSC() : this(null)
+        internal ExportStyle() : this(null)
         {
         }
 
-        internal JNSC(string name)
+        internal ExportStyle(string name)
         {
             this.name = name;
             backColor = Color.Empty;
@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX.Export
             foreColor = value;
         }
 
-        public bool CompareTo(JNSC styleInfo)
+        public bool CompareTo(ExportStyle styleInfo)
         {
             if (url != styleInfo.url)
             {

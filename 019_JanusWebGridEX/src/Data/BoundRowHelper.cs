@@ -5,7 +5,7 @@ namespace Janus.Web.GridEX.Data
 	/// <summary>
 	/// Answers about the bound rows: the kind of grid row each one makes, its group and its child tables.
 	/// </summary>
-	internal static class JNSCH
+	internal static class BoundRowHelper
 	{
 		/// <summary>
 		/// The kind of grid row that a bound row makes: a new row, a group footer (the total row of a group),

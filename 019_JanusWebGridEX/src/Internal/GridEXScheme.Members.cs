@@ -1,8 +1,8 @@
-// The grid's colour-scheme helper JNSAL under the names its readable users call: the class of a scheme element,
+// The grid's colour-scheme helper GridEXScheme under the names its readable users call: the class of a scheme element,
 // the scheme look (colours) applied to a style, the address of a scheme resource.
 namespace Janus.Web.GridEX.Internal
 {
-	internal partial class JNSAL
+	internal partial class GridEXScheme
 	{
 		public string GetClassName(GridEXSchemeElement element)
 		{

@@ -7,7 +7,7 @@ namespace Janus.Web.GridEX.StyleLayout
 	/// Keeps the style layouts a table registers while it prepares its styles, in a table keyed by layout type:
 	/// each type holds its layouts in the order they were added.
 	/// </summary>
-	internal static class JNSCM
+	internal static class StyleLayoutRegistry
 	{
 		/// <summary>
 		/// The layouts registered under the given type, or null when there are none.

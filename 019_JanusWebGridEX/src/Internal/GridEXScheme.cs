@@ -10,12 +10,12 @@ using System.Security.Cryptography;
 
 namespace Janus.Web.GridEX.Internal
 {
-    internal partial class JNSAL
+    internal partial class GridEXScheme
     {
         private GridEX gridex;
         private VisualStyle visualStyle;
 
-        public JNSAL(GridEX gridex, VisualStyle visualStyle)
+        public GridEXScheme(GridEX gridex, VisualStyle visualStyle)
         {
             this.gridex = gridex;
             this.visualStyle = visualStyle;

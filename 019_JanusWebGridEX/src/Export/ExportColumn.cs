@@ -6,11 +6,11 @@ namespace Janus.Web.GridEX.Export
 	/// <summary>
 	/// A column of the exported sheet: its width, written before the rows of the table.
 	/// </summary>
-	internal class JNSCE
+	internal class ExportColumn
 	{
 		private float width;
 
-		internal JNSCE(float width)
+		internal ExportColumn(float width)
 		{
 			this.width = width;
 		}

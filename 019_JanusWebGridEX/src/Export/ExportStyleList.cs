@@ -1,19 +1,19 @@
 using System.Collections;
 namespace Janus.Web.GridEX.Export
 {
-    class JNSBI
+    class ExportStyleList
     {
         ArrayList _styles;
-        public JNSBI()
+        public ExportStyleList()
         {
             _styles = new ArrayList();
         }
-        public string Add(JNSC style)
+        public string Add(ExportStyle style)
         {
             if (style.ISEMPTY() == true)
                 return null;
 
-            foreach (JNSC istyle in _styles)
+            foreach (ExportStyle istyle in _styles)
             {
                 if (istyle.CompareTo(style) == true)
                     return istyle.GetName();

@@ -11,18 +11,18 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo.Internal
 	/// <remarks>
 	/// Default values depend on the visual style the instance was created with.
 	/// </remarks>
-	internal class JNSBS
+	internal class CalendarComboScheme
 	{
 		VisualStyle visualStyle;
 		CalendarCombo calendarCombo;
 		string[] schemeStyles;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="JNSBS"/> class.
+		/// Initializes a new instance of the <see cref="CalendarComboScheme"/> class.
 		/// </summary>
 		/// <param name="calendarCombo">The owner <see cref="CalendarCombo"/> of this Style Manager.</param>
 		/// <param name="visualStyle">The value indicating the color scheme.</param>
-		public JNSBS( CalendarCombo calendarCombo, VisualStyle visualStyle )
+		public CalendarComboScheme( CalendarCombo calendarCombo, VisualStyle visualStyle )
 		{
 			this.calendarCombo = calendarCombo;
 			this.visualStyle = visualStyle;

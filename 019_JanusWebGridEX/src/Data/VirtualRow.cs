@@ -7,10 +7,10 @@ namespace Janus.Web.GridEX.Data
 	using Janus.Web.GridEX;
 	using Janus.Data;
 
-    internal class JNSD : JanusRow
+    internal class VirtualRow : JanusRow
     {
         private DataSourceManager m_manager;
-        internal JNSD(DataSourceManager manager)
+        internal VirtualRow(DataSourceManager manager)
         {
             m_manager = manager;
         }

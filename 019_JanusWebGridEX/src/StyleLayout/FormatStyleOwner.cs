@@ -6,9 +6,9 @@ namespace Janus.Web.GridEX.StyleLayout
 	/// Style owner for grid format styles. It derives child and minimized CSS names from the core
 	/// CSS name.
 	/// </summary>
-	internal class JNSBW : StyleOwner
+	internal class FormatStyleOwner : StyleOwner
 	{
-		public JNSBW(GridEXFormatStyle formatStyle) : base(formatStyle)
+		public FormatStyleOwner(GridEXFormatStyle formatStyle) : base(formatStyle)
 		{
 			 
 		}
