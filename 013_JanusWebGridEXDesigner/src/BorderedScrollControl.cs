@@ -22,12 +22,12 @@ using Janus.Web.GridEX.Designer.Internal;
 namespace Janus.Web.GridEX.Designer
 {
 	/// <summary>
-	/// Implements JNSD so a style change can recolor the horizontal panel and repaint the children.
+	/// Implements IButtonVisualStyleOwner so a style change can recolor the horizontal panel and repaint the children.
 	/// Subclasses override OnScrollBarScroll and OnClientResize to react to scrolling and to a new
 	/// client rectangle.
 	/// </summary>
 	[EditorBrowsable(EditorBrowsableState.Advanced), System.ComponentModel.ToolboxItem(false)]
-	internal class BorderedScrollControl : System.Windows.Forms.Control, JNSD {
+	internal class BorderedScrollControl : System.Windows.Forms.Control, IButtonVisualStyleOwner {
 		/// <summary>
 		/// Codes passed to OnScrollBarScroll: the Changed codes come from the bars' EventHandler
 		/// subscriptions, and the ThumbTrack codes only from scroll events of type ThumbTrack.
@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX.Designer
 		/// The horizontal bar is never a direct child of this control: it lives inside
 		/// horizontalPanel, which is what LayoutControls moves and shows.
 		/// </summary>
-		private JNSH horizontalScrollBar, verticalScrollBar;
+		private DesignerScrollBar horizontalScrollBar, verticalScrollBar;
 		internal Panel horizontalPanel;
 		/// <summary>
 		/// The rectangle left after removing the border and the visible bars; only LayoutControls
@@ -86,9 +86,9 @@ namespace Janus.Web.GridEX.Designer
 			SetStyle(ControlStyles.Selectable, true);
 			this.UpdateLayout();
 		}
-        #region Métodos de JNSD
+        #region Métodos de IButtonVisualStyleOwner
         #region ControlStyleChanged, LayoutChanged, ManagerChanged
-        void JNSD.OnControlStyleChanged()
+        void IButtonVisualStyleOwner.OnControlStyleChanged()
         {
             // Invalidate(true) also repaints the scroll bars, which share the same style object.
             this.horizontalPanel.BackColor = controlStyle.Control;
@@ -117,9 +117,9 @@ namespace Janus.Web.GridEX.Designer
         private void InitializeComponents()
         {
             this.controlStyle = new ButtonVisualStyle(this);
-            this.verticalScrollBar = new JNSH(ScrollBarType.Vertical);
+            this.verticalScrollBar = new DesignerScrollBar(ScrollBarType.Vertical);
             this.verticalScrollBar.dz = this.controlStyle;
-            this.horizontalScrollBar = new JNSH(ScrollBarType.Horizontal);
+            this.horizontalScrollBar = new DesignerScrollBar(ScrollBarType.Horizontal);
             this.horizontalScrollBar.dz = this.controlStyle;
             this.horizontalPanel = new Panel();
             this.horizontalPanel.TabStop = false;
@@ -312,7 +312,7 @@ namespace Janus.Web.GridEX.Designer
 		/// pen, to another JNSAC.a overload, and the pen is disposed afterwards. Style None draws
 		/// nothing on this path. Every other case hands the style and borderStyle to JNSAC.a.
 		/// </summary>
-		internal void DrawBorder(Graphics g, JNSAH theme) {
+		internal void DrawBorder(Graphics g, JanusGridEXUIRenderer theme) {
             System.Drawing.Rectangle rect = this.ClientRectangle;
 			if(IsThemed(ThemedArea.ControlBorder) && theme != null) {
 				BorderStyle style = borderStyle;
@@ -538,7 +538,7 @@ namespace Janus.Web.GridEX.Designer
 			catch {}
 		}
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal JNSH GetHorizontalScrollBar() {
+		internal DesignerScrollBar GetHorizontalScrollBar() {
 			return horizontalScrollBar;
 		}
 
@@ -560,7 +560,7 @@ namespace Janus.Web.GridEX.Designer
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal JNSH GetVerticalScrollBar() {
+		internal DesignerScrollBar GetVerticalScrollBar() {
 			return verticalScrollBar;
 		}
 
@@ -677,7 +677,7 @@ namespace Janus.Web.GridEX.Designer
 			return borderPen;
 		}
 
-        System.Drawing.Pen JNSD.FlatBorderPen
+        System.Drawing.Pen IButtonVisualStyleOwner.FlatBorderPen
         {
             get { return this.GetBorderPen(); }
         }

@@ -74,9 +74,9 @@ namespace Janus.Web.GridEX.Designer
 		/// May be null, and every use is guarded; it is told of style changes and supplies the idle
 		/// border pen for Flat and PopUp.
 		/// </summary>
-		internal JNSD owner;
+		internal IButtonVisualStyleOwner owner;
 
-		internal ButtonVisualStyle(JNSD owner)
+		internal ButtonVisualStyle(IButtonVisualStyleOwner owner)
 		{
 			this.owner = owner;
 		}

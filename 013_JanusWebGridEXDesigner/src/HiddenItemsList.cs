@@ -48,8 +48,8 @@ namespace Janus.Web.GridEX.Designer
         /// pressedItem and hotItem are items of layoutRow whose yc and yb flags are set to true
         /// while they are held.
         /// </summary>
-        private JNSAL pressedItem;
-        private JNSAL hotItem;
+        private LayoutItem pressedItem;
+        private LayoutItem hotItem;
 		
 		public HiddenItemsList() {
             AllowDrop = true;
@@ -205,7 +205,7 @@ namespace Janus.Web.GridEX.Designer
                     {
                         GridEXColumn itemColumn = columns[i];
 
-                        JNSAL item = new JNSAL(LayoutItemType.ColumnHeader, layoutRow, itemColumn);
+                        LayoutItem item = new LayoutItem(LayoutItemType.ColumnHeader, layoutRow, itemColumn);
                         item.Rectangle = new Rectangle(0, itemTop, itemWidth, itemHeight);
                         itemTop += itemHeight;
 
@@ -261,7 +261,7 @@ namespace Janus.Web.GridEX.Designer
 							for(int cnt = topIndex; cnt < hiddenColumns.Length; cnt++) {
 								GridEXColumn column = hiddenColumns[cnt];
 					
-								JNSAL columnItem = new JNSAL(LayoutItemType.ColumnHeader, layoutRow, column);
+								LayoutItem columnItem = new LayoutItem(LayoutItemType.ColumnHeader, layoutRow, column);
 					
 								columnItem.Rectangle = new Rectangle(0, top, width, itemHeight);
 								top += itemHeight;
@@ -312,7 +312,7 @@ namespace Janus.Web.GridEX.Designer
 								GridEXColumnSet columnSet3 = columnSets[cnt2];
 					
 								// Column set items carry no column; the set itself goes into ya.
-								JNSAL addedLayout = new JNSAL(LayoutItemType.ColumnSetHeader, layoutRow, null);
+								LayoutItem addedLayout = new LayoutItem(LayoutItemType.ColumnSetHeader, layoutRow, null);
 					
 								addedLayout.ColumnSet = columnSet3;
 								addedLayout.Rectangle = new Rectangle(0, setTop, setWidth, itemHeight);
@@ -372,7 +372,7 @@ namespace Janus.Web.GridEX.Designer
 				
                 PaintGridEXFormatStyle evalFormatStyle = gridPreview.a(this.table);
 				
-				foreach(JNSAL layoutItem in layoutRow.Headers)
+				foreach(LayoutItem layoutItem in layoutRow.Headers)
 					gridPreview.d(e.Graphics, layoutItem, evalFormatStyle,
 						layoutItem.Rectangle);
 				
@@ -433,12 +433,12 @@ namespace Janus.Web.GridEX.Designer
         }
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		private JNSAL GetPressedItem() {
+		private LayoutItem GetPressedItem() {
 			return pressedItem;
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		private void SetPressedItem(JNSAL value) {
+		private void SetPressedItem(LayoutItem value) {
             if (pressedItem != value)
             {
                 if (pressedItem != null)
@@ -449,7 +449,7 @@ namespace Janus.Web.GridEX.Designer
                 // Pressing an item clears the hot item, so at most one of the two flags is on.
                 if (pressedItem != null)
                 {
-                SetHotItem((JNSAL)null);
+                SetHotItem((LayoutItem)null);
                     pressedItem.yc = true;
                 }
                 Invalidate();
@@ -457,12 +457,12 @@ namespace Janus.Web.GridEX.Designer
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		private JNSAL GetHotItem() {
+		private LayoutItem GetHotItem() {
 			return hotItem;
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		private void SetHotItem(JNSAL value) {
+		private void SetHotItem(LayoutItem value) {
             if (hotItem != value)
             {
                 if (hotItem != null)
@@ -486,7 +486,7 @@ namespace Janus.Web.GridEX.Designer
 			// without a set, so SetColumnSetDesigner must have been called in that mode; otherwise
 			// it goes to the preview.
 			if(layoutRow != null && gridPreview != null)
-				foreach(JNSAL layoutItem in layoutRow.Headers) {
+				foreach(LayoutItem layoutItem in layoutRow.Headers) {
 					Rectangle bounds = layoutItem.RenderRectangle;
 
 					if(bounds.Contains(e.X, e.Y)) {
@@ -507,10 +507,10 @@ namespace Janus.Web.GridEX.Designer
 
             // The hot item is the first item under the pointer, or null, so moving off every item
             // clears it.
-            JNSAL layoutItem = null;
+            LayoutItem layoutItem = null;
 
             if (layoutRow != null && gridPreview != null)
-                foreach (JNSAL layoutItem2 in layoutRow.Headers)
+                foreach (LayoutItem layoutItem2 in layoutRow.Headers)
                 {
                     Rectangle bounds = layoutItem2.RenderRectangle;
 

@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX.Designer
 		internal static JNSP ga = null;
 		private GridEX gridEX;
 		private Janus.Web.GridEX.Designer.Internal.IGridEXRow currentRow;
-		private Janus.Web.GridEX.Designer.Internal.JNSY dragBuffer;
+		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer dragBuffer;
 		/// <summary>
 		/// Starts at gb (-1) and is passed into every style resolution; nothing in this class
 		/// changes it.
@@ -74,7 +74,7 @@ namespace Janus.Web.GridEX.Designer
 		/// paths read the painter whenever this is true.
 		/// </summary>
 		private bool themed;
-		private Janus.Web.GridEX.Designer.Internal.JNSAH themePainter;
+		private Janus.Web.GridEX.Designer.Internal.JanusGridEXUIRenderer themePainter;
 		public static readonly int gb = -1;
 		/// <summary>
 		/// Builds the format styles before publishing the instance through ga, so a reader of ga
@@ -379,10 +379,10 @@ namespace Janus.Web.GridEX.Designer
 		}
 		/// <summary>
 		/// Demand throws SecurityException when unmanaged code permission is not granted. In that
-		/// case the plain JNSY buffer is built instead of the JNSAG one, so a caller always gets a
+		/// case the plain FeedbackDrawer buffer is built instead of the TranslucentFeedbackDrawer one, so a caller always gets a
 		/// buffer of the requested size.
 		/// </summary>
-		private Janus.Web.GridEX.Designer.Internal.JNSY CreateDragBuffer(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, int width, int height)
+		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer CreateDragBuffer(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, int width, int height)
 		{
 			SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 			try
@@ -392,12 +392,12 @@ namespace Janus.Web.GridEX.Designer
 			}
 			catch (SecurityException)
 			{
-				return new Janus.Web.GridEX.Designer.Internal.JNSY(graphics, item, width, height);
+				return new Janus.Web.GridEX.Designer.Internal.FeedbackDrawer(graphics, item, width, height);
 			}
 		}
-		private Janus.Web.GridEX.Designer.Internal.JNSY CreateNativeDragBuffer(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, int width, int height)
+		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer CreateNativeDragBuffer(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, int width, int height)
 		{
-			return new Janus.Web.GridEX.Designer.Internal.JNSAG(graphics, item, width, height);
+			return new Janus.Web.GridEX.Designer.Internal.TranslucentFeedbackDrawer(graphics, item, width, height);
 		}
 		/// <summary>
 		/// Renders one item into an off-screen buffer that is anchored at the point (x, y). The
@@ -406,7 +406,7 @@ namespace Janus.Web.GridEX.Designer
 		/// dragBuffer is non-null, DrawSortArrow draws nothing, so the captured image has no sort
 		/// arrow. Setting Capture keeps later mouse messages coming to this control.
 		/// </summary>
-		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL item, int x, int y)
+		internal void a(Janus.Web.GridEX.Designer.Internal.LayoutItem item, int x, int y)
 		{
 			Rectangle bounds = item.RenderRectangle;
 			PaintGridEXFormatStyle style = this.a(item.TableHeader);
@@ -487,7 +487,7 @@ namespace Janus.Web.GridEX.Designer
 			}
 			return paintGridEXFormatStyle2;
 		}
-		private bool IsHighlighted(Janus.Web.GridEX.Designer.Internal.JNSAL item)
+		private bool IsHighlighted(Janus.Web.GridEX.Designer.Internal.LayoutItem item)
 		{
 			return false;
 		}
@@ -501,7 +501,7 @@ namespace Janus.Web.GridEX.Designer
 		/// Group-by box and column set headers are forced onto one line. Only column and group-by
 		/// headers take the column's sort order, so a column set header never shows an arrow here.
 		/// </summary>
-		private bool DrawThemedHeader(Graphics graphics, Rectangle bounds, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style)
+		private bool DrawThemedHeader(Graphics graphics, Rectangle bounds, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style)
 		{
 			try
 			{
@@ -579,7 +579,7 @@ namespace Janus.Web.GridEX.Designer
 		/// pixel. For example, Raised with all borders on (0, 0, 20, 10) gives (1, 1, 18, 8) after
 		/// the outer ring and (2, 2, 16, 6) after the inner one.
 		/// </summary>
-		private Rectangle DrawAppearanceBorder(Graphics graphics, Rectangle bounds, Appearance appearance, BorderFlags borders, Janus.Web.GridEX.Designer.Internal.JNSAL item)
+		private Rectangle DrawAppearanceBorder(Graphics graphics, Rectangle bounds, Appearance appearance, BorderFlags borders, Janus.Web.GridEX.Designer.Internal.LayoutItem item)
 		{
 			int num = bounds.X;
 			int num2 = bounds.Y;
@@ -747,7 +747,7 @@ namespace Janus.Web.GridEX.Designer
 			}
 			return new Rectangle(num, num2, num3, num4);
 		}
-		internal void a(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds)
+		internal void a(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style, Rectangle bounds)
 		{
 			this.a(graphics, item, style, bounds, true, false);
 		}
@@ -758,7 +758,7 @@ namespace Janus.Web.GridEX.Designer
 		/// all four sides. A null brush from the style skips the fill. Group header rows never get
 		/// content, whatever drawContent says.
 		/// </summary>
-		internal void a(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds, bool drawContent, bool unused)
+		internal void a(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style, Rectangle bounds, bool drawContent, bool unused)
 		{
 			if (!this.DrawThemedRowHeader(graphics, item, style, bounds))
 			{
@@ -799,7 +799,7 @@ namespace Janus.Web.GridEX.Designer
 		/// type, selector headers count as CheckBox, and other items count as ImageAndText when
 		/// they have an image, or Text otherwise.
 		/// </summary>
-		private void DrawContent(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds)
+		private void DrawContent(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style, Rectangle bounds)
 		{
 			ColumnType columnType;
 			Image image = item.GetImage((ImageList)null);
@@ -896,7 +896,7 @@ namespace Janus.Web.GridEX.Designer
 		/// path. The style argument given to d() is ignored here: the header style is resolved per
 		/// table and released at the end.
 		/// </summary>
-		private void DrawRowHeader(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, Rectangle bounds)
+		private void DrawRowHeader(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, Rectangle bounds)
 		{
 			if (bounds.Width == 0 || bounds.Height == 0)
 			{
@@ -915,12 +915,12 @@ namespace Janus.Web.GridEX.Designer
 					// classic drawing compares the row objects themselves.
 					if (item.Row.GridEXRow != null && item.Row.GridEXRow.a() != null && this.currentRow != null && item.Row.GridEXRow.a() == this.currentRow.a())
 					{
-						Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.ShadowControlDark);
+						Janus.Web.GridEX.Designer.Internal.JanusGridEXUIRenderer.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.ShadowControlDark);
 					}
 				}
 				else if (item.Row.GridEXRow != null && item.Row.GridEXRow == this.currentRow)
 				{
-					Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
+					Janus.Web.GridEX.Designer.Internal.JanusGridEXUIRenderer.PaintRemapImage(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
 				}
 			}
 			paintGridEXFormatStyle.DisposeResources();
@@ -990,7 +990,7 @@ namespace Janus.Web.GridEX.Designer
 		/// Only RowHeader items are painted here, with empty text, no sort order, no image and no
 		/// format; every other case returns false so the classic path runs.
 		/// </summary>
-		private bool DrawThemedRowHeader(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds)
+		private bool DrawThemedRowHeader(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style, Rectangle bounds)
 		{
 			if (this.themed)
 			{
@@ -1012,7 +1012,7 @@ namespace Janus.Web.GridEX.Designer
 		/// Scroll adjustment happens only on this path; a(item, x, y) passes its own zero-based
 		/// bounds straight to d().
 		/// </summary>
-		private void DrawItem(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style)
+		private void DrawItem(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style)
 		{
 			this.d(graphics, item, style, this.AdjustForScroll(item.RenderRectangle, item.xz));
 		}
@@ -1022,7 +1022,7 @@ namespace Janus.Web.GridEX.Designer
 		/// separators go to DrawRowHeader; everything else, including group header rows, goes
 		/// through a().
 		/// </summary>
-		internal void d(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds)
+		internal void d(Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutItem item, PaintGridEXFormatStyle style, Rectangle bounds)
 		{
 			if (this.themed)
 			{
@@ -1062,7 +1062,7 @@ namespace Janus.Web.GridEX.Designer
 				if (!this.themed)
 				{
 					this.themed = true;
-					this.themePainter = new Janus.Web.GridEX.Designer.Internal.JNSAH(this.GetImage(3), this.GetImage(4), this.GetImage(10), this.GetImage(11));
+					this.themePainter = new Janus.Web.GridEX.Designer.Internal.JanusGridEXUIRenderer(this.GetImage(3), this.GetImage(4), this.GetImage(10), this.GetImage(11));
 					return;
 				}
 			}

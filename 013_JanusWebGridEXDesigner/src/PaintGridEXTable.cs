@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX.Designer
 			// several rows can add up their heights.
 			int[] vRowsMaxHeight = new int[table.ColumnSetRowCount];
 			System.Drawing.Font vFont = JNSP.ga.Font;
-			Janus.Web.GridEX.Designer.Internal.JNSAL vLayoutItem;
+			Janus.Web.GridEX.Designer.Internal.LayoutItem vLayoutItem;
 			Janus.Web.GridEX.Designer.Internal.LayoutRow vRow = new Janus.Web.GridEX.Designer.Internal.LayoutRow(Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader, table);
 			int vColumnSetRowHeight;
 			int vRowMaxHeight;
@@ -220,7 +220,7 @@ namespace Janus.Web.GridEX.Designer
 				// as all header bands together. vRowMoveUp is then cleared, so the indent is not
 				// added again.
 				System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vRowMoveUp, vRow.Height);
-				vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader, vRow, null, vArea);
+				vLayoutItem = new Janus.Web.GridEX.Designer.Internal.LayoutItem(Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader, vRow, null, vArea);
 				vRow.Headers.Add(vLayoutItem);
 				vRow.c = vRow.c + vRowMoveUp;
 				vRowMoveUp = 0;
@@ -249,7 +249,7 @@ namespace Janus.Web.GridEX.Designer
 						// records that amount on its item.
 						int vColumnSetWidth = (int)vColumnSet.Width.Value + vIndent;
 						System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vColumnSetWidth, vRow.Height);
-						vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader, vRow, null, vArea);
+						vLayoutItem = new Janus.Web.GridEX.Designer.Internal.LayoutItem(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader, vRow, null, vArea);
 						vRow.c = vRow.c + vColumnSetWidth;
 						if (vIndent != 0)
 						{
@@ -306,7 +306,7 @@ namespace Janus.Web.GridEX.Designer
 										vColumnHeight = vRow.Height;
 									}
 									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vColumnWidth, vColumnHeight);
-									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader, vRow, vGridEXColumn, vArea);
+									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.LayoutItem(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader, vRow, vGridEXColumn, vArea);
 									vLayoutItem.ColumnSet = vColumnSet;
 									vRow.c = vRow.c + vLayoutItem.Rectangle.Width;
 									if (vIndent != 0)
@@ -322,7 +322,7 @@ namespace Janus.Web.GridEX.Designer
 									// its column in xw and its row in xx.
 									int vEmptyWidth = vColumnSet.GetColumnWidth(vColumnSetColumn) + vIndent;
 									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vEmptyWidth, vRow.Height);
-									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader, vRow, null, vArea);
+									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.LayoutItem(Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader, vRow, null, vArea);
 									vLayoutItem.IndentWidth = vColumnSetColumn;
 									vLayoutItem.RowIndex = vColumnSetRow;
 									vLayoutItem.ColumnSet = vColumnSet;
@@ -357,7 +357,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				// The table header sits at y 0 from the base x, spanning the full header width.
 				System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vTableLayoutRowColumnXBase, 0, PaintGridEXTable.GetHeaderWidth(table), vTableHeaderAreaHeight);
-				vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.TableHeader, vRow, null, vArea);
+				vLayoutItem = new Janus.Web.GridEX.Designer.Internal.LayoutItem(Janus.Web.GridEX.Designer.Internal.LayoutItemType.TableHeader, vRow, null, vArea);
 				vRow.Headers.Add(vLayoutItem);
 			}
 			vRow.e = 0;

@@ -1,7 +1,7 @@
 /*
  * Lets the designer's property grid edit a custom group's group rows in a modal dialog.
  * GetEditStyle asks for a modal editor when there is an instance. Given a GridEXCustomGroup and a
- * Windows Forms editor service, EditValue hands the group's GroupRows to a JNSN dialog and shows
+ * Windows Forms editor service, EditValue hands the group's GroupRows to a CustomGroupRowsDialog dialog and shows
  * it.
  */
 using System;
@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX.Designer.Design
                 GridEXCustomGroup gridEXCustomGroup = context.Instance as GridEXCustomGroup;
                 if (gridEXCustomGroup != null)
                 {
-                    JNSN dialog = new JNSN();
+                    CustomGroupRowsDialog dialog = new CustomGroupRowsDialog();
                     dialog.a(gridEXCustomGroup.GroupRows);
                     dialog.ShowDialog();
                     dialog.Dispose();

@@ -53,10 +53,10 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// the x of the line currently drawn, or -1 when no line is drawn.
 		/// </summary>
 		private Janus.Web.GridEX.Designer.Internal.JNSAD dragData = new Janus.Web.GridEX.Designer.Internal.JNSAD();
-		private Janus.Web.GridEX.Designer.Internal.JNSAL dragSource = null;
+		private Janus.Web.GridEX.Designer.Internal.LayoutItem dragSource = null;
 		private bool dragging = false;
 
-		private Janus.Web.GridEX.Designer.Internal.JNSY indicator = null;
+		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer indicator = null;
 		private bool dragDrop = false;
 		/// <summary>
 		/// beginTableDrag is true only while beginDrag waits for the cursor to leave the drag
@@ -66,7 +66,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		private bool cancelTableDrag = false;
 		private Rectangle dragRect = Rectangle.Empty;
 
-		private Janus.Web.GridEX.Designer.Internal.JNSAL hintSource = null;
+		private Janus.Web.GridEX.Designer.Internal.LayoutItem hintSource = null;
 		private EventHandler headerDraggedEvent;
 
 		private Cursor savedCursor;
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			this.width = 0;
 			// Width is the largest right edge among the items, so items ending at 120 and 340 give
 			// a width of 340.
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
+			foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l in this.layoutSource.Headers)
 			{
 				if (l.Rectangle.Right > this.width)
 					this.width = l.Rectangle.Right;
@@ -227,7 +227,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			if (this._selectedObject is GridEXColumnSet)
 			{
-				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
+				foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l in this.layoutSource.Headers)
 				{
 					if (l.ColumnSet == this._selectedObject || (l.Column != null && l.Column.ColumnSet == this._selectedObject))
 					{
@@ -240,7 +240,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			}
 			else if (this._selectedObject is GridEXColumn)
 			{
-				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
+				foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l in this.layoutSource.Headers)
 				{
 					if (l.Column == this._selectedObject)
 					{
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				object c = null;
 				// A hit on a header's right edge takes priority over selection and starts a width
 				// resize.
-				Janus.Web.GridEX.Designer.Internal.JNSAL l = this.b(e.X, e.Y);
+				Janus.Web.GridEX.Designer.Internal.LayoutItem l = this.b(e.X, e.Y);
 				if (l != null)
 				{
 					Rectangle r = this.a(l.RenderRectangle, l.xz);
@@ -303,7 +303,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					// The first item containing the point decides the selection: a column header
 					// selects its xt, a column-set header its ya, and any other item clears the
 					// selection.
-					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.Headers)
+					foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l0 in this.layoutSource.Headers)
 					{
 						Rectangle r = this.a(l0.RenderRectangle, l0.xz);
 						if (r.Contains(e.X, e.Y))
@@ -364,7 +364,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			// instead.
 			PaintGridEXFormatStyle f = this.m_gridPainter.a(this.table);
 			this.m_gridPainter.E();
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
+			foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l in this.layoutSource.Headers)
 			{
 				r = this.a(l.RenderRectangle, l.xz);
 
@@ -397,7 +397,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				drawFormat.Dispose();
 			}
 
-			base.DrawBorder(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
+			base.DrawBorder(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JanusGridEXUIRenderer)null);
 		}
 
 		private Janus.Web.GridEX.Designer.Internal.LayoutRow a(Point p)
@@ -547,7 +547,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				base.OnQueryContinueDrag(e);
 		}
 
-		private void startDragDrop(MouseEventArgs me, Janus.Web.GridEX.Designer.Internal.JNSAL item)
+		private void startDragDrop(MouseEventArgs me, Janus.Web.GridEX.Designer.Internal.LayoutItem item)
 		{
 			if (me.Button != MouseButtons.Left)
 				return;
@@ -608,10 +608,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			}
 		}
 
-		private Janus.Web.GridEX.Designer.Internal.JNSY PaintIndicator(Graphics g, Janus.Web.GridEX.Designer.Internal.JNSAL l, int w, int h)
+		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer PaintIndicator(Graphics g, Janus.Web.GridEX.Designer.Internal.LayoutItem l, int w, int h)
 		{
-			// When the unmanaged-code demand succeeds a JNSAG indicator is used; if it throws
-			// SecurityException, a plain JNSY is created instead.
+			// When the unmanaged-code demand succeeds a TranslucentFeedbackDrawer indicator is used; if it throws
+			// SecurityException, a plain FeedbackDrawer is created instead.
 			try
 			{
 				new SecurityPermission(SecurityPermissionFlag.UnmanagedCode).Demand();
@@ -619,20 +619,20 @@ namespace Janus.Web.GridEX.Designer.Design
 			}
 			catch (SecurityException)
 			{
-				return new Janus.Web.GridEX.Designer.Internal.JNSY(g, l, w, h);
+				return new Janus.Web.GridEX.Designer.Internal.FeedbackDrawer(g, l, w, h);
 			}
 		}
 
-		private Janus.Web.GridEX.Designer.Internal.JNSY createIndicator(Graphics g, Janus.Web.GridEX.Designer.Internal.JNSAL l, int w, int h)
+		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer createIndicator(Graphics g, Janus.Web.GridEX.Designer.Internal.LayoutItem l, int w, int h)
 		{
-			return new Janus.Web.GridEX.Designer.Internal.JNSAG(g, l, w ,h);
+			return new Janus.Web.GridEX.Designer.Internal.TranslucentFeedbackDrawer(g, l, w ,h);
 		}
 
 		/// <summary>
 		/// Drags a detached column item. Its header is painted into the indicator at the origin,
 		/// with x and y as the grab point, and AllowDrop is restored once DoDragDrop returns.
 		/// </summary>
-		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL l, int x, int y)
+		internal void a(Janus.Web.GridEX.Designer.Internal.LayoutItem l, int x, int y)
 		{
 			Rectangle r = l.RenderRectangle;
 			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.TableHeader);
@@ -737,7 +737,7 @@ namespace Janus.Web.GridEX.Designer.Design
 						
 						bool flag = false;
 
-						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.Headers)
+						foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem item in target.Headers)
 						{
 							drawRect = this.a(item.RenderRectangle, item.xz);
 
@@ -963,7 +963,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
-			Janus.Web.GridEX.Designer.Internal.JNSAL l = b(e.X, e.Y);
+			Janus.Web.GridEX.Designer.Internal.LayoutItem l = b(e.X, e.Y);
 			if (l != null)
 			{
 				this.a(Cursors.VSplit, true);
@@ -977,10 +977,10 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// Each column or column-set header has a 5-pixel edge zone from r.Right - 3 through
 		/// r.Right + 1, and the first match in layout order wins.
 		/// </summary>
-		private Janus.Web.GridEX.Designer.Internal.JNSAL b(int x, int y)
+		private Janus.Web.GridEX.Designer.Internal.LayoutItem b(int x, int y)
 		{
 			Point p = new Point(x, y);
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
+			foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l in this.layoutSource.Headers)
 			{
 				Rectangle r = this.a(l.RenderRectangle, l.xz);
 				if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)

@@ -16,7 +16,7 @@ using Janus.Web.GridEX.Designer.Internal;
 namespace Janus.Web.GridEX.Designer.EditControls
 {
 
-	internal class DropDownSelector : Control, JNSD
+	internal class DropDownSelector : Control, IButtonVisualStyleOwner
 	{
 		private ButtonVisualStyle renderer;
 
@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		/// <summary>
 		/// SystemPens owns this pen, so callers must not dispose it.
 		/// </summary>
-		Pen JNSD.FlatBorderPen
+		Pen IButtonVisualStyleOwner.FlatBorderPen
 		{
 			get
 			{
@@ -50,7 +50,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			}
 		}
 
-		void JNSD.OnControlStyleChanged()
+		void IButtonVisualStyleOwner.OnControlStyleChanged()
 		{
 			this.Invalidate();
 		}

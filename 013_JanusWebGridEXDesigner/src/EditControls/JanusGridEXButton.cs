@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace Janus.Web.GridEX.Designer.EditControls
 {
 	[System.ComponentModel.ToolboxItem(false)]
-	internal class JanusGridEXButton : Control, JNSD
+	internal class JanusGridEXButton : Control, IButtonVisualStyleOwner
 	{
 		private ButtonVisualStyle buttonStyle;
 		private object[] texts;
@@ -76,12 +76,12 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			set { this.SelectedIndex = this.texts == null || value == null ? -1 : Array.IndexOf(this.texts, value); }
 		}
 
-		Pen JNSD.FlatBorderPen
+		Pen IButtonVisualStyleOwner.FlatBorderPen
 		{
 			get { return this.buttonStyle.FlatBorderPen; }
 		}
 
-		void JNSD.OnControlStyleChanged()
+		void IButtonVisualStyleOwner.OnControlStyleChanged()
 		{
 			this.Invalidate();
 		}

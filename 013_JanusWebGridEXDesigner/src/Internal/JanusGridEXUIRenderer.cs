@@ -19,13 +19,13 @@ namespace Janus.Web.GridEX.Designer.Internal
     /// Holds the four glyph images and the theme colours. Dispose is a plain public method, so the
     /// cached pens and brushes are released only when a caller invokes it.
     /// </summary>
-    internal class JNSAH
+    internal class JanusGridEXUIRenderer
     {
         /// <summary>
         /// The four images are kept as given and may be null; the handle and sort painters then
         /// skip drawing them.
         /// </summary>
-        public JNSAH(Image downImage, Image upImage, Image sortedAsc, Image sortedDesc)
+        public JanusGridEXUIRenderer(Image downImage, Image upImage, Image sortedAsc, Image sortedDesc)
         {
             this.sortedAsc = sortedAsc;
             this.sortedDesc = sortedDesc;
@@ -235,7 +235,7 @@ namespace Janus.Web.GridEX.Designer.Internal
         /// Selection takes priority over withFilter, so a selected header never shows the filter
         /// border.
         /// </summary>
-        public void PaintHeader(Graphics graphics, Rectangle bounds, JNSAL layoutResult, Font font, string headerText, bool withFilter, bool vertSelected, SortOrder sortOrder, Image image, PaintGridEXFormatStyle headerstyle, StringFormat format, Brush foreColor)
+        public void PaintHeader(Graphics graphics, Rectangle bounds, LayoutItem layoutResult, Font font, string headerText, bool withFilter, bool vertSelected, SortOrder sortOrder, Image image, PaintGridEXFormatStyle headerstyle, StringFormat format, Brush foreColor)
         {
             Rectangle rectangle = bounds;
             Brush brush;

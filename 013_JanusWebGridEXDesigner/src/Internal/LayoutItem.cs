@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX.Designer.Internal
     /// <summary>
     /// Represents a column header.
     /// </summary>
-    internal class JNSAL
+    internal class LayoutItem
     {
         /// <summary>
         /// Associated column (if any).
@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX.Designer.Internal
         /// <summary>
         /// Creates new instance of the row header with an optional column.
         /// </summary>
-        internal JNSAL(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column)
+        internal LayoutItem(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column)
             : this(type, owner, column, Rectangle.Empty)
         {
         }
@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX.Designer.Internal
         /// <summary>
         /// Creates new instance of the row header with an optional column.
         /// </summary>
-        internal JNSAL(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column, Rectangle rect)
+        internal LayoutItem(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column, Rectangle rect)
         {
             this.Column = column;
             this.Row = owner;

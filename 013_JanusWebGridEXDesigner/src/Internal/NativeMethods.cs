@@ -1,6 +1,6 @@
 /*
- * The user32, gdi32 and uxtheme calls of the desktop drag feedback (JNSAG) and of the header
- * renderer's theme colours (JNSAH).
+ * The user32, gdi32 and uxtheme calls of the desktop drag feedback (TranslucentFeedbackDrawer) and of the header
+ * renderer's theme colours (JanusGridEXUIRenderer).
  */
 using System;
 using System.Runtime.InteropServices;

@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 	/// <summary>
 	/// Summary description for TranslucentFeedbackDrawer.
 	/// </summary>
-	internal class JNSAG : JNSY
+	internal class TranslucentFeedbackDrawer : FeedbackDrawer
 	{
 		/// <summary>
 		/// Becomes true once Move has drawn the image, so the next Move restores lastPosition;
@@ -44,12 +44,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		private IntPtr arrowsBitmap;
 
-		public JNSAG(Graphics g, JNSAL item, int width, int height)
+		public TranslucentFeedbackDrawer(Graphics g, LayoutItem item, int width, int height)
 		{
 			this.Initialize(g, item, width, height);
 		}
 
-		private void Initialize(Graphics g, JNSAL item, int width, int height)
+		private void Initialize(Graphics g, LayoutItem item, int width, int height)
 		{
 			this.pg = item;
 

@@ -15,7 +15,7 @@ using Janus.Windows.GridEX;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-	public class BuiltInTextsPage : UserControl, JNSB
+	public class BuiltInTextsPage : UserControl, IGridEXDesignerItem
 	{
         private Janus.Windows.GridEX.GridEX grid;
         private Container components = null;
@@ -148,7 +148,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		#region IGridEXDesignerItem Members
 
-		object JNSB.SelectedObject
+		object IGridEXDesignerItem.SelectedObject
 		{
 			get
 			{
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				DataChanged(this, e);
 		}
 
-		bool JNSB.CommitChanges()
+		bool IGridEXDesignerItem.CommitChanges()
 		{
 			// Called before any rows are read, so edits made in the grid are in the table when
 			// they are copied.
@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			return true;
 		}
 
-		Image JNSB.ItemImage
+		Image IGridEXDesignerItem.ItemImage
 		{
 			get
 			{
@@ -216,7 +216,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// Handlers are stored in the control's Events list under a private static key, and the
 		/// matching lookup uses the same key.
 		/// </summary>
-		event EventHandler JNSB.SelectedObjectChanged
+		event EventHandler IGridEXDesignerItem.SelectedObjectChanged
 		{
 			add
 			{
@@ -228,7 +228,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 		
-		event EventHandler JNSB.RefreshTree
+		event EventHandler IGridEXDesignerItem.RefreshTree
 		{
 			add
 			{
@@ -258,7 +258,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				DisableCancel(this, e);
 		}
 
-		bool JNSB.Support(ToolbarOptions option)
+		bool IGridEXDesignerItem.Support(ToolbarOptions option)
 		{
 			return false;
 		}

@@ -33,7 +33,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 	/// members to set the collection, commit, and listen for selection and tree-refresh events.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class CollectionEditorForm : UserControl, JNSB
+	internal class CollectionEditorForm : UserControl, IGridEXDesignerItem
 	{
 		private global::System.ComponentModel.IContainer components;
 		/// <summary>
@@ -128,7 +128,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// throws. Assigning the same reference again does nothing, so pending edits in _objects
 		/// are not discarded.
 		/// </summary>
-		object JNSB.SelectedObject
+		object IGridEXDesignerItem.SelectedObject
 		{
 			get { return _collection; }
 			set
@@ -333,7 +333,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// true is returned. A false result means a validator rejected an item and the live
 		/// collection was left as it was.
 		/// </summary>
-		bool JNSB.CommitChanges()
+		bool IGridEXDesignerItem.CommitChanges()
 		{
 			bool ok = true;
 
@@ -389,7 +389,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// The row height is the font height plus 2, raised to the image height plus 2 when the
 		/// image is taller. For example, a 13-pixel font with a 16-pixel image gives 18.
 		/// </summary>
-		System.Drawing.Image JNSB.ItemImage
+		System.Drawing.Image IGridEXDesignerItem.ItemImage
 		{
 			get
 			{
@@ -919,7 +919,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// last: with an empty list both values are -1, so it is false. Add keeps the masked
 		/// result.
 		/// </summary>
-		bool JNSB.Support(ToolbarOptions option)
+		bool IGridEXDesignerItem.Support(ToolbarOptions option)
 		{
 			bool supported = (option & supportedOptions) != 0;
 
@@ -1138,13 +1138,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// The handlers live in the Component.Events list under the static keys rather than in
 		/// delegate fields.
 		/// </summary>
-		event EventHandler JNSB.SelectedObjectChanged
+		event EventHandler IGridEXDesignerItem.SelectedObjectChanged
 		{
 			add { Events.AddHandler(CollectionEditorForm.EventSelectedObjectChanged, value); }
 			remove { Events.RemoveHandler( CollectionEditorForm.EventSelectedObjectChanged, value); }
 		}
 
-		event EventHandler JNSB.RefreshTree
+		event EventHandler IGridEXDesignerItem.RefreshTree
 		{
 			add { Events.AddHandler(CollectionEditorForm.EventRefreshTree, value); }
 			remove { Events.RemoveHandler( CollectionEditorForm.EventRefreshTree, value); }

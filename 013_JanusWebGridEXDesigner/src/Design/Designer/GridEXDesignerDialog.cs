@@ -1,7 +1,7 @@
 /*
  * A modal form that edits a GridEX component at design time. ShowDesigner stores the grid and its
  * designer, saves a snapshot of the grid's layout into a memory stream and shows the dialog. Each
- * tab switch commits the current JNSL editor and replaces it: JNSAP for the general page, JNSM for
+ * tab switch commits the current IDesignerTabControl editor and replaces it: JNSAP for the general page, LayoutsPage for
  * the layouts page. An editor's DataChanged enables Apply. Apply and the restore on cancel both
  * report through NotifyChanged to the designer host. The window's bounds are kept under the
  * current user's registry key, and when assemblies are passed in, failed loads in the app domain
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 						// and tabGeneral.Name. Any other page gets no editor.
 						if (name == global::a.adj("ᓝᓊᓋᒵᓊᓢᓘᓞᓝᓜ"))
 						{
-							this.DesignerControl = new JNSM();
+							this.DesignerControl = new LayoutsPage();
 							return;
 						}
 						if (name == global::a.adj("ᓝᓊᓋᒰᓎᓗᓎᓛᓊᓕ"))
@@ -286,9 +286,9 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 
-		private JNSL designerControl;
+		private IDesignerTabControl designerControl;
 
-		private JNSL DesignerControl
+		private IDesignerTabControl DesignerControl
 		{
 			get
 			{

@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
     /// Represents a framework for general designers.
     /// </summary>
     [ToolboxItem(false)]
-    internal class JNSAF : System.Windows.Forms.UserControl, JNSB
+    internal class JNSAF : System.Windows.Forms.UserControl, IGridEXDesignerItem
     {
         /// <summary>
         /// Identity keys for the two interface events, whose handlers live in the inherited Events
@@ -180,7 +180,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// Setting the object always rebuilds both the property grid and the toolbar, even when the
         /// same object is assigned again.
         /// </summary>
-        object JNSB.SelectedObject
+        object IGridEXDesignerItem.SelectedObject
         {
             get { return this.selectedObject; }
             set
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// Always succeeds because the property grid writes edits straight into the selected
         /// object, leaving nothing buffered to commit.
         /// </summary>
-        bool JNSB.CommitChanges()
+        bool IGridEXDesignerItem.CommitChanges()
         {
             return true;
         }
@@ -308,7 +308,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// <summary>
         /// No image is supplied, and any assigned image is ignored.
         /// </summary>
-        System.Drawing.Image JNSB.ItemImage
+        System.Drawing.Image IGridEXDesignerItem.ItemImage
         {
             get
             {
@@ -324,7 +324,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// True when option shares at least one flag bit with the supported options; for example,
         /// option bit 2 against supported bits 2 and 4 gives a non-zero result.
         /// </summary>
-        bool JNSB.Support(ToolbarOptions option)
+        bool IGridEXDesignerItem.Support(ToolbarOptions option)
         {
             return (this.supportedToolbarOptions & option) != 0;
         }
@@ -385,7 +385,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 case "GridEXSelfReferencingSettings.ConfigureRelation":
                     // Clearing and then reassigning SelectedObject makes the property grid reread
                     // every value the dialog changed.
-                    JNSC dialog = new JNSC();
+                    SelfReferencingSettingsDialog dialog = new SelfReferencingSettingsDialog();
                     if (dialog.display((GridEXSelfReferencingSettings)this.selectedObject) == DialogResult.OK)
                     {
                         ((PropertyGrid)this.propertyGrid).SelectedObject = null;
@@ -529,13 +529,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// <summary>
         /// Stored in the shared Events list under its static key; this class never raises it.
         /// </summary>
-        event EventHandler JNSB.SelectedObjectChanged
+        event EventHandler IGridEXDesignerItem.SelectedObjectChanged
         {
             add { this.Events.AddHandler(EventSelectedObjectChanged, value); }
             remove { this.Events.RemoveHandler(EventSelectedObjectChanged, value); }
         }
 
-        event EventHandler JNSB.RefreshTree
+        event EventHandler IGridEXDesignerItem.RefreshTree
         {
             add { this.Events.AddHandler(EventRefreshTree, value); }
             remove { this.Events.RemoveHandler(EventRefreshTree, value); }

@@ -1,7 +1,7 @@
 /*
  * Presents one grid in a tree of its layout, tables, column and group collections, styles,
  * drop-downs and navigator panels, and hosts an editing page for the selected node to the right of
- * a splitter. The host sets the designer and the grid through the JNSL interface; setting the grid
+ * a splitter. The host sets the designer and the grid through the IDesignerTabControl interface; setting the grid
  * fills the layout combo and the tree and selects the root node. Tree selection sets
  * SelectedObject, which picks a page type and swaps it in through CurrentPage. Leaving a page
  * first requires its CommitChanges to succeed, and page events are forwarded as DataChanged or
@@ -29,7 +29,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 	/// Shows the structure of the grid as a tree and the editing page of the selected item.
 	/// </summary>
     [ToolboxItem(false)]
-	internal class JNSAP : System.Windows.Forms.UserControl, JNSL
+	internal class JNSAP : System.Windows.Forms.UserControl, IDesignerTabControl
 	{
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Label lblLayoutSelect;
@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// <summary>
 		/// Page shown in pnlMain; at most one is subscribed to and hosted at a time.
 		/// </summary>
-		private JNSB currentPage = null;
+		private IGridEXDesignerItem currentPage = null;
 
 		public event System.EventHandler DataChanged;
 		
@@ -90,16 +90,16 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 
-		#region JNSL Members
+		#region IDesignerTabControl Members
 
-		Janus.Web.GridEX.Design.GridEXDesigner JNSL.GridEXDesigner
+		Janus.Web.GridEX.Design.GridEXDesigner IDesignerTabControl.GridEXDesigner
 		{
 			get {return designer;}
 			set {designer = value;}
 		}
 
 
-		GridEX JNSL.GridEX
+		GridEX IDesignerTabControl.GridEX
 		{
 			get {return grid;}
 			set
@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// <summary>
 		/// With no page open there is nothing to commit, so this reports success.
 		/// </summary>
-		bool JNSL.CommitChanges()
+		bool IDesignerTabControl.CommitChanges()
 		{
 			return currentPage == null || currentPage.CommitChanges();
 		}
@@ -842,7 +842,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
             }
 		}
 
-		private JNSB CurrentPage
+		private IGridEXDesignerItem CurrentPage
 		{
 			get
 			{
@@ -1023,7 +1023,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// <summary>
 		/// Handlers are kept in the control's Events list under the SelectTabEvent key.
 		/// </summary>
-		event EventHandler JNSL.SelectTab
+		event EventHandler IDesignerTabControl.SelectTab
 		{
 			add
 			{

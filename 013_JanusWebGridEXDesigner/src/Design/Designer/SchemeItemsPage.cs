@@ -18,7 +18,7 @@ using System.Data;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-	public partial class SchemeItemsPage : System.Windows.Forms.UserControl, JNSB
+	public partial class SchemeItemsPage : System.Windows.Forms.UserControl, IGridEXDesignerItem
 	{
 		/// <summary>
 		/// The list being edited. It must implement IDesignerSchemeItemsList and be one of the four
@@ -135,7 +135,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		}
 
 		#region ISelectableObjectDataPoster Members
-		object JNSB.SelectedObject
+		object IGridEXDesignerItem.SelectedObject
 		{
 			get
 			{
@@ -194,12 +194,12 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			return true;
 		}
 
-		bool JNSB.CommitChanges()
+		bool IGridEXDesignerItem.CommitChanges()
 		{
 			return this.CommitChanges();
 		}
 
-		System.Drawing.Image JNSB.ItemImage
+		System.Drawing.Image IGridEXDesignerItem.ItemImage
 		{
 			get
 			{
@@ -213,7 +213,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// Handlers are kept in the component's EventHandlerList under a static key instead of in a
 		/// field. RefreshTree reads them back with the same key.
 		/// </summary>
-		event System.EventHandler JNSB.SelectedObjectChanged {
+		event System.EventHandler IGridEXDesignerItem.SelectedObjectChanged {
 			add {
 				this.Events.AddHandler( EVENT_SELECTED_OBJECT_CHANGED, value );
 			}
@@ -222,7 +222,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 
-		event System.EventHandler JNSB.RefreshTree
+		event System.EventHandler IGridEXDesignerItem.RefreshTree
 		{
 			add
 			{
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// <summary>
 		/// Returns false for every toolbar option.
 		/// </summary>
-		bool JNSB.Support(ToolbarOptions option)
+		bool IGridEXDesignerItem.Support(ToolbarOptions option)
 		{
 			return false;
 		}

@@ -17,7 +17,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-    internal class JNSC : Form
+    internal class SelfReferencingSettingsDialog : Form
     {
         /// <summary>
         /// Table being edited. display sets it from the settings passed in, and it is written to
@@ -50,7 +50,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         private Button okButton;
         private Button cancelButton;
 
-        internal JNSC()
+        internal SelfReferencingSettingsDialog()
         {
             InitializeComponent();            
         }

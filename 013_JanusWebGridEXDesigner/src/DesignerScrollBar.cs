@@ -9,13 +9,13 @@ using System.Windows.Forms;
 namespace Janus.Web.GridEX.Designer
 {
 	[System.ComponentModel.ToolboxItem(false)]
-	internal class JNSH : Control
+	internal class DesignerScrollBar : Control
 	{
 		internal ButtonVisualStyle dz;
 		private ScrollBar bar;
 		private bool themed;
 
-		internal JNSH(ScrollBarType type)
+		internal DesignerScrollBar(ScrollBarType type)
 		{
 			if (type == ScrollBarType.Vertical)
 			{

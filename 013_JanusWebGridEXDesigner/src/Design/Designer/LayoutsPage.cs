@@ -10,7 +10,7 @@ using System.Windows.Forms;
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
 	[System.ComponentModel.ToolboxItem(false)]
-	internal class JNSM : UserControl, JNSL
+	internal class LayoutsPage : UserControl, IDesignerTabControl
 	{
 		private Janus.Web.GridEX.Design.GridEXDesigner designer;
 		private GridEX grid;
@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		public event EventHandler DataChanged;
 
-		internal JNSM()
+		internal LayoutsPage()
 		{
 			this.lstLayouts.SetBounds(8, 8, 200, 200);
 			this.lstLayouts.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
@@ -50,13 +50,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			this.Size = new Size(524, 248);
 		}
 
-		Janus.Web.GridEX.Design.GridEXDesigner JNSL.GridEXDesigner
+		Janus.Web.GridEX.Design.GridEXDesigner IDesignerTabControl.GridEXDesigner
 		{
 			get { return this.designer; }
 			set { this.designer = value; }
 		}
 
-		GridEX JNSL.GridEX
+		GridEX IDesignerTabControl.GridEX
 		{
 			get { return this.grid; }
 			set
@@ -66,7 +66,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 
-		bool JNSL.CommitChanges()
+		bool IDesignerTabControl.CommitChanges()
 		{
 			return true;
 		}

@@ -1,7 +1,7 @@
 /*
  * Drag feedback for a layout item being dragged in the designer's grid preview. Callers paint the
  * item's image through GetGraphics, and Move shows it at the cursor position minus the pk offset,
- * in a small borderless window that follows the cursor. JNSAG derives from it to draw straight onto
+ * in a small borderless window that follows the cursor. TranslucentFeedbackDrawer derives from it to draw straight onto
  * the desktop when unmanaged code may run.
  */
 using System.Drawing;
@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Janus.Web.GridEX.Designer.Internal
 {
-	internal class JNSY
+	internal class FeedbackDrawer
 	{
 		/// <summary>
 		/// Offset of the cursor inside the image.
@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// <summary>
 		/// The dragged layout item.
 		/// </summary>
-		internal JNSAL pg;
+		internal LayoutItem pg;
 		/// <summary>
 		/// The layout row under the cursor.
 		/// </summary>
@@ -31,11 +31,11 @@ namespace Janus.Web.GridEX.Designer.Internal
 		private Bitmap image;
 		private Form window;
 
-		protected JNSY()
+		protected FeedbackDrawer()
 		{
 		}
 
-		internal JNSY(Graphics g, JNSAL item, int width, int height)
+		internal FeedbackDrawer(Graphics g, LayoutItem item, int width, int height)
 		{
 			this.pg = item;
 			this.image = new Bitmap(width, height, g);

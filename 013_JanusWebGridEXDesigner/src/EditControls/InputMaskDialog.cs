@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX.Designer.EditControls {
 	using Janus.Windows.GridEX.EditControls;
 	using Janus.Windows.GridEX;
 
-	internal class JNSAM : System.Windows.Forms.Form {
+	internal class InputMaskDialog : System.Windows.Forms.Form {
 		private Janus.Windows.GridEX.GridEX MaskItemsGrid;
 		private System.Windows.Forms.Label label1;
 		private Janus.Windows.GridEX.EditControls.MaskEdit TestControl;
@@ -74,7 +74,7 @@ namespace Janus.Web.GridEX.Designer.EditControls {
 		/// </summary>
 		private string currentMask = "";
 
-		internal JNSAM() {
+		internal InputMaskDialog() {
 			this.InitializeComponent();
 		}
 
@@ -571,7 +571,7 @@ namespace Janus.Web.GridEX.Designer.EditControls {
 			this.toolTip1.AutomaticDelay = 50;
 			this.toolTip1.ShowAlways = true;
 			//
-			// JNSAM
+			// InputMaskDialog
 			//
 			this.AutoScaleDimensions = new System.Drawing.SizeF(5, 14);
 			this.ClientSize = new System.Drawing.Size(402, 308);

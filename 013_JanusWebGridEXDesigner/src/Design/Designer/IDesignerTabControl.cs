@@ -6,7 +6,7 @@ using System;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-	internal interface JNSL
+	internal interface IDesignerTabControl
 	{
 		Janus.Web.GridEX.Design.GridEXDesigner GridEXDesigner { get; set; }
 

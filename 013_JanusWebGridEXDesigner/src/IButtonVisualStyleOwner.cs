@@ -6,7 +6,7 @@ using System.Drawing;
 
 namespace Janus.Web.GridEX.Designer
 {
-	internal interface JNSD
+	internal interface IButtonVisualStyleOwner
 	{
 		Pen FlatBorderPen { get; }
 

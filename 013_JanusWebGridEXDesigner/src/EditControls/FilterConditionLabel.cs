@@ -15,7 +15,7 @@ using System.Resources;
 
 namespace Janus.Web.GridEX.Designer.EditControls
 {
-	internal class JNSAN : Control
+	internal class FilterConditionLabel : Control
 	{
 		#region Fields
 
@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 		#region Methods
 
-		public JNSAN()
+		public FilterConditionLabel()
 		{
 			this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 		}

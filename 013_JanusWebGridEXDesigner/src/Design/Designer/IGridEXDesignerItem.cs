@@ -8,7 +8,7 @@ using System.Drawing;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-	internal interface JNSB
+	internal interface IGridEXDesignerItem
 	{
 		object SelectedObject { get; set; }
 

@@ -9,13 +9,13 @@ using Janus.Web.GridEX.Designer.Design.Designer;
 
 namespace Janus.Web.GridEX.Designer.Design
 {
-	internal class JNSN : Form
+	internal class CustomGroupRowsDialog : Form
 	{
 		private CollectionEditorForm editor = new CollectionEditorForm();
 		private Button btnOk = new Button();
 		private Button btnCancel = new Button();
 
-		internal JNSN()
+		internal CustomGroupRowsDialog()
 		{
 			this.Text = "GroupRows";
 			this.ClientSize = new Size(600, 400);
@@ -39,7 +39,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		internal void a(GridEXCustomGroupRowCollection rows)
 		{
-			((JNSB)this.editor).SelectedObject = rows;
+			((IGridEXDesignerItem)this.editor).SelectedObject = rows;
 		}
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		private void btnOk_Click(object sender, EventArgs e)
 		{
-			if (((JNSB)this.editor).CommitChanges())
+			if (((IGridEXDesignerItem)this.editor).CommitChanges())
 			{
 				this.DialogResult = DialogResult.OK;
 			}
