@@ -405,7 +405,7 @@ namespace Janus.Web.GridEX
 			this.PageNavigatorSettings.RenderNavigator(writer, true);
 			if (this.RootTable != null)
 			{
-				this.RootTable.GetJNSAI().RenderControl(writer);
+				this.RootTable.GetTableControl().RenderControl(writer);
 			}
 			this.PageNavigatorSettings.RenderNavigator(writer, false);
 			foreach (System.Web.UI.Control child in this.Controls)

@@ -839,7 +839,7 @@ namespace Janus.Web.GridEX
 				trackingCollection = true;
 			}
             
-            Table.GetJNSAI().Reset();
+            Table.GetTableControl().Reset();
 		}
 		
 		/// <summary>
@@ -898,7 +898,7 @@ namespace Janus.Web.GridEX
                 }
             }
             
-            Table.GetJNSAI().Reset();
+            Table.GetTableControl().Reset();
 		}
 
 		/// <summary>
@@ -926,7 +926,7 @@ namespace Janus.Web.GridEX
 			{
 				trackingCollection = true;
 			}
-            Table.GetJNSAI().Reset();
+            Table.GetTableControl().Reset();
 		}
 		
 		#endregion

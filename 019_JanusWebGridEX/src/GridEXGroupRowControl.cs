@@ -19,21 +19,21 @@ namespace Janus.Web.GridEX
 	{
         internal void RenderIndent(HtmlTextWriter writer)
         {
-            if (this.vb.ParentRow != null)
+            if (this.row.ParentRow != null)
             {
-                this.vb.ParentRow.RowControl.RenderIndent(writer);
+                this.row.ParentRow.RowControl.RenderIndent(writer);
             }
                     
-           if ((this.vb.RowType == RowType.Record) && (this.vb.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
+           if ((this.row.RowType == RowType.Record) && (this.row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
            {
                 writer.AddAttribute(HtmlTextWriterAttribute.Width,this.Row.Table.Indent.ToString());
                 writer.RenderBeginTag(HtmlTextWriterTag.Col);
                 writer.RenderEndTag();
            };
         
-            if(this.vb.RowType == RowType.GroupHeader)
+            if(this.row.RowType == RowType.GroupHeader)
             {
-                if(this.vb.ParentRow != null && this.vb.ParentRow.RowType == RowType.Record)
+                if(this.row.ParentRow != null && this.row.ParentRow.RowType == RowType.Record)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Width,this.Row.Table.Indent.ToString());
                     writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -51,12 +51,12 @@ namespace Janus.Web.GridEX
         }
         internal void RenderGroupsIndent(HtmlTextWriter writer)
         {
-            if (this.vb.ParentRow != null)
+            if (this.row.ParentRow != null)
             {
-                this.vb.ParentRow.RowControl.RenderIndent(writer);
+                this.row.ParentRow.RowControl.RenderIndent(writer);
             }
 
-            if ((this.vb.RowType == RowType.Record) && (this.Row.Table.Hierarchical) && (this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
+            if ((this.row.RowType == RowType.Record) && (this.Row.Table.Hierarchical) && (this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
            {
                if ((this.Row.Table.ChildTables.Count > 0) || (this.Row.Table.ParentTable != null))
                {
@@ -73,10 +73,10 @@ namespace Janus.Web.GridEX
 		
 		private void RenderGroupValue(HtmlTextWriter writer,bool hierarchical)
 		{
-            if(this.vb.ParentRow != null)
-                this.vb.ParentRow.RowControl.RenderGroupCells(writer,hierarchical);
+            if(this.row.ParentRow != null)
+                this.row.ParentRow.RowControl.RenderGroupCells(writer,hierarchical);
             
-            if(this.vb.RowType == RowType.Record)
+            if(this.row.RowType == RowType.Record)
 			{
 				RenderRecordCells(writer, hierarchical);
 			}
@@ -84,42 +84,42 @@ namespace Janus.Web.GridEX
 		}
         private void RenderGroupIndentCell(HtmlTextWriter writer)
         {
-            if (this.vb.ParentRow != null && this.vb.ParentRow.RowType == RowType.GroupHeader && this.vb.ParentRow.Group != null)
+            if (this.row.ParentRow != null && this.row.ParentRow.RowType == RowType.GroupHeader && this.row.ParentRow.Group != null)
             {
-                for (int j = this.vb.ParentRow.Group.Index; j + 1 < this.Row.Table.Groups.Count; j++)
+                for (int j = this.row.ParentRow.Group.Index; j + 1 < this.Row.Table.Groups.Count; j++)
                 {
                     if (j + 1 <= this.Row.Table.Groups.Count - 1)
                     {
-                        this.vb.ParentRow.RowControl.vf = true;
-                        if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.RowControl.vd = this.Row;
+                        this.row.ParentRow.RowControl.vf = true;
+                        if (this.row.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+                            this.row.ParentRow.RowControl.vd = this.Row;
                     }
                     
                     if (j + 1 >= this.Row.Table.Groups.Count - 1)
                     {
-                        if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.RowControl.ve = true;
+                        if (this.row.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+                            this.row.ParentRow.RowControl.ve = true;
                     }
 
-                    if (this.vb.RowType == RowType.GroupFooter)
-                        this.vb.ParentRow.RowControl.vf = true;
+                    if (this.row.RowType == RowType.GroupFooter)
+                        this.row.ParentRow.RowControl.vf = true;
 
-                    this.vb.ParentRow.RowControl.RenderRow(writer, false);
+                    this.row.ParentRow.RowControl.RenderRow(writer, false);
                     
-                    if (this.vb.RowType == RowType.GroupFooter)
-                        this.vb.ParentRow.RowControl.vf = false;                    
+                    if (this.row.RowType == RowType.GroupFooter)
+                        this.row.ParentRow.RowControl.vf = false;                    
 
                     if (j + 1 <= this.Row.Table.Groups.Count - 1)
                     {
-                        this.vb.ParentRow.RowControl.vf = false;                    
-                        if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.RowControl.vd = null;
+                        this.row.ParentRow.RowControl.vf = false;                    
+                        if (this.row.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+                            this.row.ParentRow.RowControl.vd = null;
                     }
                     
                     if (j + 1 >= this.Row.Table.Groups.Count - 1)
                     {
-                        if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.RowControl.ve = false;
+                        if (this.row.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+                            this.row.ParentRow.RowControl.ve = false;
                     }
                 }
             }
@@ -187,7 +187,7 @@ namespace Janus.Web.GridEX
             Array sets;
 
             
-            if ((this.vb.ParentRow != null) || this.Row.Table.Hierarchical || 
+            if ((this.row.ParentRow != null) || this.Row.Table.Hierarchical || 
                 ((this.Row.Table.ParentTable == null) && (this.Row.Table.Groups.Count > 0)))
             {
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, Janus.Web.GridEX.Util.Con.Zero);
@@ -226,9 +226,9 @@ namespace Janus.Web.GridEX
 
                		RenderGroupsIndent(writer);
 
-                    if ((this.vb.ParentRow != null) && (this.vb.ParentRow.RowType == RowType.GroupHeader) && (this.vb.ParentRow.Group != null))
+                    if ((this.row.ParentRow != null) && (this.row.ParentRow.RowType == RowType.GroupHeader) && (this.row.ParentRow.Group != null))
                     {
-                        for (int z2 = this.vb.ParentRow.Group.Index; z2 + 1 < this.Row.Table.Groups.Count; z2++)
+                        for (int z2 = this.row.ParentRow.Group.Index; z2 + 1 < this.Row.Table.Groups.Count; z2++)
                         {
                             writer.AddAttribute(HtmlTextWriterAttribute.Width,this.Row.Table.GroupIndent.ToString());
                             writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -412,7 +412,7 @@ namespace Janus.Web.GridEX
 
             
 
-            if ((this.vb.ParentRow != null) || this.Row.Table.Hierarchical || 
+            if ((this.row.ParentRow != null) || this.Row.Table.Hierarchical || 
                 ((this.Row.Table.ParentTable == null) && (this.Row.Table.Groups.Count > 0)))
             {	
             	writer.RenderEndTag();
@@ -443,7 +443,7 @@ namespace Janus.Web.GridEX
         {
             int width = 0;
 
-            if (this.vb.ParentRow != null)
+            if (this.row.ParentRow != null)
                 width += ParentTableWidth();
 
             if (this.Row.Group.Index > 0)
@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX
             else
                 width += ((this.Row.Table.Groups.Count - this.Row.Group.Index) * ControlUtilities.IntUnit(this.Row.Table.GroupIndent));
 
-            if ((this.vb.ParentRow != null) && (this.vb.ParentRow.RowType == RowType.Record))
+            if ((this.row.ParentRow != null) && (this.row.ParentRow.RowType == RowType.Record))
                 width += ControlUtilities.IntUnit(this.Row.Table.Indent);
 
 

@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal GridEXTableControl GetRenderInfo()
 		{
-			return this.Table.GetJNSAI();
+			return this.Table.GetTableControl();
 		}
 	}
 }

@@ -1104,7 +1104,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return this.Table.GetJNSAI();
+				return this.Table.GetTableControl();
 			}
 		}
 
@@ -3220,18 +3220,18 @@ namespace Janus.Web.GridEX
 
 					// Otherwise a registered RowCondition class with an equal style is looked up,
 					// so rows with identical condition results share one class.
-					this.styleClass = this.StyleManager.a().b(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
+					this.styleClass = this.StyleManager.GetTable().b(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
 					if (this.styleClass == null)
 					{
 						// A Row class that is being replaced is handed to the style manager's beo
 						// before the new condition class is registered.
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
-							this.StyleManager.a().beo(oldStyleClass);
+							this.StyleManager.GetTable().beo(oldStyleClass);
 						}
 						formatStyle = new GridEXFormatStyle(this.conditionStyle);
 						this.styleClass = new InternalStyleBase(this, formatStyle, StyleType.RowCondition, null);
-						this.StyleManager.a().b(this.styleClass);
+						this.StyleManager.GetTable().b(this.styleClass);
 
 						// Generated names use the table prefix from e() plus either a new index
 						// from the style manager or the condition key supplied by
@@ -3241,7 +3241,7 @@ namespace Janus.Web.GridEX
 						{
 							if (this.conditionKey.Length == 0)
 							{
-								index = this.StyleManager.a().a(this.styleClass, this);
+								index = this.StyleManager.GetTable().a(this.styleClass, this);
 								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.e(), index.ToString());
 							}
 							else
@@ -3286,14 +3286,14 @@ namespace Janus.Web.GridEX
 							{
 								this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 							}
-							this.StyleManager.a().b(this.selectedStyleClass);
+							this.StyleManager.GetTable().b(this.selectedStyleClass);
 						}
 					}
 					else
 					{
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
-							this.StyleManager.a().beo(oldStyleClass);
+							this.StyleManager.GetTable().beo(oldStyleClass);
 						}
 
 						if (!this.selectedStyleClass.StyleSheet.Z())
@@ -3305,7 +3305,7 @@ namespace Janus.Web.GridEX
 							// whose name contains this class name is reused, so the selected
 							// variant stays tied to this condition class. A new one is registered
 							// when none matches.
-							InternalStyleBase[] stFormatStyles = this.StyleManager.a().beq(StyleType.SelectedRow, formatStyle);
+							InternalStyleBase[] stFormatStyles = this.StyleManager.GetTable().beq(StyleType.SelectedRow, formatStyle);
 							this.selectedStyleClass = null;
 							foreach (InternalStyleBase sc in stFormatStyles)
 							{
@@ -3323,7 +3323,7 @@ namespace Janus.Web.GridEX
 								{
 									this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 								}
-								this.StyleManager.a().b(this.selectedStyleClass);
+								this.StyleManager.GetTable().b(this.selectedStyleClass);
 							}
 						}
 					}
@@ -3414,32 +3414,32 @@ namespace Janus.Web.GridEX
 				InternalStyleBase oldStyleClass = this.styleClass;
 				// A registered Row class with an equal style is reused. In both outcomes the
 				// previous class is passed to beo before it is replaced.
-				this.styleClass = this.StyleManager.a().a(StyleType.Row, this.RowStyle);
+				this.styleClass = this.StyleManager.GetTable().a(StyleType.Row, this.RowStyle);
 				if (this.styleClass == null)
 				{
 					if (oldStyleClass != null)
 					{
-						this.StyleManager.a().beo(oldStyleClass);
+						this.StyleManager.GetTable().beo(oldStyleClass);
 					}
 					this.styleClass = new InternalStyleBase(this, this.RowStyle, StyleType.Row, null);
 					this.styleClass.ClassName = this.RowStyle.CssClass;
-					this.StyleManager.a().b(this.styleClass);
+					this.StyleManager.GetTable().b(this.styleClass);
 				}
 				else if (oldStyleClass != null)
 				{
-					this.StyleManager.a().beo(oldStyleClass);
+					this.StyleManager.GetTable().beo(oldStyleClass);
 				}
 
 				// Selected classes are the table's shared ones for records and for group headers; other
 				// row types keep their current selected class.
 				if (this.RowType == RowType.Record)
 				{
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.GroupHeader)
 				{
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedGroupRowDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedGroupRowDefault);
 				}
 
 				// Cells are styled after the row's class is chosen. Column-set layouts include
@@ -3510,7 +3510,7 @@ namespace Janus.Web.GridEX
 				// Looks for a registered Row class with this style for this row type. Only when
 				// none exists is a row-specific class created, with a name built from
 				// ClientObjectName.
-				this.styleClass = this.StyleManager.a().a(StyleType.Row, defaultstyle, this.RowType);
+				this.styleClass = this.StyleManager.GetTable().a(StyleType.Row, defaultstyle, this.RowType);
 				if (this.styleClass == null)
 				{
 					this.styleClass = new InternalStyleBase(this, defaultstyle, StyleType.Row, null);
@@ -3527,7 +3527,7 @@ namespace Janus.Web.GridEX
 						// name.
 						this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒬ"), this.ClientObjectName);
 					}
-					this.StyleManager.a().b(this.styleClass);
+					this.StyleManager.GetTable().b(this.styleClass);
 					// Creates the selected version of the style class.
 					// get a new instance of the same style
 					defaultstyle = new GridEXFormatStyle(defaultstyle);
@@ -3540,7 +3540,7 @@ namespace Janus.Web.GridEX
 					{
 						this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 					}
-					this.StyleManager.a().b(this.selectedStyleClass);
+					this.StyleManager.GetTable().b(this.selectedStyleClass);
 
 					if (this.RowType == RowType.GroupFooter ||
 						this.RowType == RowType.Record ||
@@ -3575,7 +3575,7 @@ namespace Janus.Web.GridEX
 					// by style and row type, or created and registered.
 					defaultstyle.MergeWith(this.GridEX.InternalFormatStyles[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
 
-					this.selectedStyleClass = this.StyleManager.a().a(StyleType.SelectedRow, defaultstyle, this.RowType);
+					this.selectedStyleClass = this.StyleManager.GetTable().a(StyleType.SelectedRow, defaultstyle, this.RowType);
 					if (this.selectedStyleClass == null)
 					{
 						this.selectedStyleClass = new InternalStyleBase(this, defaultstyle, StyleType.SelectedRow, null);
@@ -3584,7 +3584,7 @@ namespace Janus.Web.GridEX
 						{
 							this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
 						}
-						this.StyleManager.a().b(this.selectedStyleClass);
+						this.StyleManager.GetTable().b(this.selectedStyleClass);
 					}
 
 					if (this.RowType == RowType.GroupFooter ||
@@ -3623,43 +3623,43 @@ namespace Janus.Web.GridEX
 				{
 					if (this.IsAlternate)
 					{
-						this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.AlternateRowDefault);
+						this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.AlternateRowDefault);
 					}
 					else
 					{
-						this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.RowDefault);
+						this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.RowDefault);
 					}
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.GroupHeader)
 				{
-					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.GroupRowDefault);
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedGroupRowDefault);
+					this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.GroupRowDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedGroupRowDefault);
 				}
 				else
 					if (this.RowType == RowType.GroupFooter)
 				{
-					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.GroupFooterRowDefault);
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
+					this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.GroupFooterRowDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.NewRecord)
 				{
-					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.NewRecordDefault);
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
+					this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.NewRecordDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.TotalRow)
 				{
-					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.TotalRowDefault);
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
+					this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.TotalRowDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.FilterRow)
 				{
-					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.FilterDefault);
-					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
+					this.styleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.FilterDefault);
+					this.selectedStyleClass = this.StyleManager.GetTable().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				if (this.RowType == RowType.GroupFooter ||
 					this.RowType == RowType.Record ||
@@ -3842,7 +3842,7 @@ namespace Janus.Web.GridEX
 							this.selectedStyleClass.StyleSheet.apk = true;
 						}
 
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.RowControl.a(), definition);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.RowControl.GetTableControl(), definition);
 					}
 				}
 			}

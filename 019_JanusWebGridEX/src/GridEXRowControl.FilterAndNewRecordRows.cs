@@ -8,19 +8,19 @@ namespace Janus.Web.GridEX
 	{
 		private void p(System.Web.UI.HtmlTextWriter writer)
 		{
-			if(a()==null)
+			if(GetTableControl()==null)
 			{
 				return;
 			}
 			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.GridEX.AllowRegisterOnClick()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count==0&&this.GridEX.AllowRegisterOnClick()&&!GetTableControl().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-				if(a().f()==InheritableBoolean.True)
+				if(GetTableControl().f()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
-					headerWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
+					headerWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 					if(headerWidth!=-1)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(headerWidth).ToString());
@@ -28,14 +28,14 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 				}
-				e(writer);
+				WriteColumns(writer);
 				writer.RenderEndTag();
 			}
-			bool isSelected=this.vb.Selected;
+			bool isSelected=this.row.Selected;
 			AddAttributesToRender(writer);
 			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			int innerHeaderWidth;
-			if(this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
+			if(this.GridEX.Hierarchical||this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count>0)
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
@@ -46,22 +46,22 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
-				a().adq=vb;
+				GetTableControl().adq=row;
 				k(writer);
-				a().adq=null;
+				GetTableControl().adq=null;
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒙ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				if(!a().o())
+				if(!GetTableControl().o())
 				{
 					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 						if(!this.GridEX.IsIE)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
 						}
 					}
 					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.e()));
@@ -69,13 +69,13 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!a().o()&&this.GridEX.AllowRegisterOnClick())
+				if(!GetTableControl().o()&&this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-					if(a().f()==InheritableBoolean.True)
+					if(GetTableControl().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
+						innerHeaderWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -83,22 +83,22 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					e(writer);
+					WriteColumns(writer);
 					writer.RenderEndTag();
 				}
-				if(!a().o())
+				if(!GetTableControl().o())
 				{
 					if(isSelected)
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,GetSelectedStyleClass().ClassName);
 					}
 					else if(this.GridEX.IsDesignMode()||!this.GridEX.AllowRegisterOnClick()&&!this.GridEX.AllowRegisterServerOnClick())
 					{
-						this.vb.StyleClass.AddDesignStyleAttributes(writer);
+						this.row.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 					}
 					c(writer);
 				}
@@ -109,47 +109,47 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(a().o())
+			if(GetTableControl().o())
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒚ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				a().f();
+				GetTableControl().f();
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Height,global::a.asl("ᒚᒙᒙᒎ"));
 				if(isSelected)
 				{
 					if(!this.GridEX.AllowRegisterOnClick()&&!this.GridEX.AllowRegisterServerOnClick())
 					{
-						b().AddDesignStyleAttributes(writer);
+						GetSelectedStyleClass().AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,GetSelectedStyleClass().ClassName);
 					}
 				}
 				else if(this.GridEX.IsDesignMode()||!this.GridEX.AllowRegisterOnClick()&&!this.GridEX.AllowRegisterServerOnClick())
 				{
-					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+					this.row.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 				}
 				c(writer);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(a().f()==InheritableBoolean.True)
+			if(GetTableControl().f()==InheritableBoolean.True)
 			{
-				a().a(writer,RowHeaderType.FilterRow);
+				GetTableControl().a(writer,RowHeaderType.FilterRow);
 			}
 			Array columnSets;
-			if(a().o())
+			if(GetTableControl().o())
 			{
-				columnSets=this.vb.Table.ColumnSets.PRIVGETITEMS();
+				columnSets=this.row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -160,10 +160,10 @@ namespace Janus.Web.GridEX
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,columnSet.Width.ToString());
 						}
-						System.Web.UI.WebControls.Unit rowHeight=this.vb.Table.ColumnSetRowHeight;
+						System.Web.UI.WebControls.Unit rowHeight=this.row.Table.ColumnSetRowHeight;
 						if(!rowHeight.IsEmpty)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,this.vb.Table.ColumnSetRowHeight.ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,this.row.Table.ColumnSetRowHeight.ToString());
 						}
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.VerticalAlign,global::a.asl("ᓝᓘᓙ"));
@@ -182,9 +182,9 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				j(writer,rowStyle);
+				WriteCells(writer,rowStyle);
 			}
-			if(this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
+			if(this.GridEX.Hierarchical||this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count>0)
 			{
 				writer.RenderEndTag();
 				writer.RenderEndTag();
@@ -198,19 +198,19 @@ namespace Janus.Web.GridEX
 		}
 		private void q(System.Web.UI.HtmlTextWriter writer)
 		{
-			if(a()==null)
+			if(GetTableControl()==null)
 			{
 				return;
 			}
 			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.vb.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&this.GridEX.AllowRegisterOnClick()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count==0&&this.row.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&this.GridEX.AllowRegisterOnClick()&&!GetTableControl().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-				if(a().f()==InheritableBoolean.True)
+				if(GetTableControl().f()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
-					headerWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
+					headerWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 					if(headerWidth!=-1)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(headerWidth).ToString());
@@ -218,17 +218,17 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 				}
-				e(writer);
+				WriteColumns(writer);
 				writer.RenderEndTag();
 			}
-			bool isSelected=this.vb.Selected;
+			bool isSelected=this.row.Selected;
 			AddAttributesToRender(writer);
 			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			int innerHeaderWidth;
 			Array columnSets;
 			GridEXFormatStyle separatorStyle;
 			int separatorWidth;
-			if(vb.ParentRow!=null||this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
+			if(row.ParentRow!=null||this.GridEX.Hierarchical||this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count>0)
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
@@ -243,9 +243,9 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 					{
-						if(!this.GridEX.Hierarchical||this.vb.Table.HierarchicalMode==HierarchicalMode.UseChildTables)
+						if(!this.GridEX.Hierarchical||this.row.Table.HierarchicalMode==HierarchicalMode.UseChildTables)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(d()).ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetRowWidth()).ToString());
 						}
 					}
 				}
@@ -254,13 +254,13 @@ namespace Janus.Web.GridEX
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					j(writer);
-					if(vb.ParentRow!=null&&vb.ParentRow.RowType==RowType.Record)
+					if(row.ParentRow!=null&&row.ParentRow.RowType==RowType.Record)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 					writer.RenderEndTag();
@@ -274,10 +274,10 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
-				a().adq=vb;
+				GetTableControl().adq=row;
 				k(writer);
-				a().adq=null;
-				if(this.vb.ParentRow!=null&&this.vb.ParentRow.RowType==RowType.Record)
+				GetTableControl().adq=null;
+				if(this.row.ParentRow!=null&&this.row.ParentRow.RowType==RowType.Record)
 				{
 					f(writer);
 				}
@@ -286,14 +286,14 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒙ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				if(!a().o())
+				if(!GetTableControl().o())
 				{
 					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 						if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
 						}
 					}
 					writer.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"),global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
@@ -301,13 +301,13 @@ namespace Janus.Web.GridEX
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse,global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!a().o()&&this.GridEX.AllowRegisterOnClick())
+				if(!GetTableControl().o()&&this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-					if(a().f()==InheritableBoolean.True)
+					if(GetTableControl().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,this.vb);
+						innerHeaderWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,this.row);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -315,22 +315,22 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					e(writer);
+					WriteColumns(writer);
 					writer.RenderEndTag();
 				}
-				if(!a().o())
+				if(!GetTableControl().o())
 				{
 					if(isSelected)
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,GetSelectedStyleClass().ClassName);
 					}
 					else if(this.GridEX.IsDesignMode())
 					{
-						this.vb.StyleClass.AddDesignStyleAttributes(writer);
+						this.row.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 					}
 					c(writer);
 				}
@@ -341,27 +341,27 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,9.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(a().o())
+			if(GetTableControl().o())
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒚ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				a().f();
+				GetTableControl().f();
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Height,global::a.asl("ᒚᒙᒙᒎ"));
 				if(isSelected)
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,GetSelectedStyleClass().ClassName);
 				}
 				else if(this.GridEX.IsDesignMode())
 				{
-					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+					this.row.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 				}
 				if(this.Row.IsAlternate)
 				{
@@ -371,13 +371,13 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,9.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(a().f()==InheritableBoolean.True)
+			if(GetTableControl().f()==InheritableBoolean.True)
 			{
-				a().a(writer,RowHeaderType.NewRecord,this.vb);
+				GetTableControl().a(writer,RowHeaderType.NewRecord,this.row);
 			}
-			if(a().o())
+			if(GetTableControl().o())
 			{
-				columnSets=this.vb.Table.ColumnSets.PRIVGETITEMS();
+				columnSets=this.row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -388,10 +388,10 @@ namespace Janus.Web.GridEX
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,columnSet.Width.ToString());
 						}
-						System.Web.UI.WebControls.Unit rowHeight=this.vb.Table.ColumnSetRowHeight;
+						System.Web.UI.WebControls.Unit rowHeight=this.row.Table.ColumnSetRowHeight;
 						if(!rowHeight.IsEmpty)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,this.vb.Table.ColumnSetRowHeight.ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,this.row.Table.ColumnSetRowHeight.ToString());
 						}
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.VerticalAlign,global::a.asl("ᓝᓘᓙ"));
@@ -410,9 +410,9 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				j(writer,rowStyle);
+				WriteCells(writer,rowStyle);
 			}
-			if(vb.ParentRow!=null||this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
+			if(row.ParentRow!=null||this.GridEX.Hierarchical||this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count>0)
 			{
 				writer.RenderEndTag();
 				writer.RenderEndTag();
@@ -422,9 +422,9 @@ namespace Janus.Web.GridEX
 				writer.RenderEndTag();
 			}
 			writer.RenderEndTag();
-			if(vb.ParentRow!=null&&this.vb.Table.GetInheritedNewRowPosition()==NewRowPosition.TopRow)
+			if(row.ParentRow!=null&&this.row.Table.GetInheritedNewRowPosition()==NewRowPosition.TopRow)
 			{
-				if(!this.vb.IsVisible)
+				if(!this.row.IsVisible)
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"),global::a.asl("ᓗᓘᓗᓎ"));
 				}
@@ -440,7 +440,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE)
 					{
-						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(d()).ToString());
+						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetRowWidth()).ToString());
 					}
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
@@ -448,22 +448,22 @@ namespace Janus.Web.GridEX
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					j(writer);
-					if(vb.ParentRow!=null&&vb.ParentRow.RowType==RowType.Record)
+					if(row.ParentRow!=null&&row.ParentRow.RowType==RowType.Record)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 					writer.RenderEndTag();
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
-				a().adq=vb;
+				GetTableControl().adq=row;
 				f(writer,true);
-				a().adq=null;
-				if(this.vb.ParentRow!=null&&this.vb.ParentRow.RowType==RowType.Record)
+				GetTableControl().adq=null;
+				if(this.row.ParentRow!=null&&this.row.ParentRow.RowType==RowType.Record)
 				{
 					c(writer,true);
 				}
@@ -490,7 +490,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					separatorStyle=this.vb.Table.a()[this.vb.Table.e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle=this.row.Table.a()[this.row.Table.e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if(separatorStyle.BackColor!=Color.Empty)
 					{
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor,ColorTranslator.ToHtml(separatorStyle.BackColor));
@@ -514,8 +514,8 @@ namespace Janus.Web.GridEX
 				{
 					separatorStyle.AddAttributesToRender(writer);
 				}
-				separatorWidth=a().b();
-				if(((JanusCollectionBase)this.vb.Table.Groups).Count==0&&((JanusCollectionBase)this.vb.Table.ChildTables).Count>0)
+				separatorWidth=GetTableControl().b();
+				if(((JanusCollectionBase)this.row.Table.Groups).Count==0&&((JanusCollectionBase)this.row.Table.ChildTables).Count>0)
 				{
 					separatorWidth-=GridEXHelper.ayr(this.GridEX.Indent);
 				}

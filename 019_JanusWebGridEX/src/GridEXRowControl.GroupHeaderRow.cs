@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
     {
 		private void o(HtmlTextWriter writer)
 		{
-			if (this.a() == null)
+			if (this.GetTableControl() == null)
 				return;
 
 			int innerRowsMarginLef = -1;
@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 			int indent = -1;
 
 			bool blockedChildren = this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle;
-			GroupRowHeaderStyle groupStyles = (GroupRowHeaderStyle) this.a().a().StyleClasses.GetFirst(StyleType.GroupRowHeader);
+			GroupRowHeaderStyle groupStyles = (GroupRowHeaderStyle) this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.GroupRowHeader);
 			GridEXFormatStyle baseStyle = this.RowStyle;
 
 			AddAttributesToRender(writer);
@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 
 			childWidth = e();
 
-			indent = this.a().d();
+			indent = this.GetTableControl().d();
 
 			if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
@@ -79,12 +79,12 @@ namespace Janus.Web.GridEX
 				if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-					if (vb.ParentRow != null)
+					if (row.ParentRow != null)
 					{
-						vb.ParentRow.RowControl.i(writer);
+						row.ParentRow.RowControl.i(writer);
 					}
 
-					if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
+					if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -112,21 +112,21 @@ namespace Janus.Web.GridEX
 
 			GridEXFormatStyle groupHeaderChildStyle;
 
-			if (vb.ParentRow != null)
+			if (row.ParentRow != null)
 			{
 				FontUnit valSource = baseStyle.Font.Size;
 				if (!valSource.IsEmpty) { writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, baseStyle.Font.Size.ToString()); }
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
-			if (vb.ParentRow != null)
+			if (row.ParentRow != null)
 			{
-				this.a().adq = this.vb;
-				vb.ParentRow.RowControl.g(writer);
-				this.a().adq = null;
+				this.GetTableControl().adq = this.row;
+				row.ParentRow.RowControl.g(writer);
+				this.GetTableControl().adq = null;
 			}
 
-			if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
+			if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
             {
 				vg = true;
 				f(writer);
@@ -159,11 +159,11 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 
 			if (this.Row.Selected)
-				writer.AddAttribute(HtmlTextWriterAttribute.Class, b().ClassName);
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, GetSelectedStyleClass().ClassName);
 			else if ((this.GridEX.IsDesignMode()) || ((!this.GridEX.AllowRegisterOnClick()) && (!this.GridEX.AllowRegisterServerOnClick())))
-				this.vb.StyleClass.AddDesignStyleAttributes(writer);
+				this.row.StyleClass.AddDesignStyleAttributes(writer);
 			else
-				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) RowType.GroupHeader).ToString());
 			c(writer);
@@ -190,14 +190,14 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 
-			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0);
+			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().atm(this.Row.Group.Index) : 0);
 			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
 
 			if (this.Row.Group.Index != 0)
 			{
 				groupOffset = this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
 				if (this.GridEX.IsIE)
-					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0;
+					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().atm(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -587,7 +587,7 @@ namespace Janus.Web.GridEX
 					{
 						if (this.GridEX.IsDesignMode() == false)
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ChildClassName);
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ChildClassName);
 						}
 						else
 						{
@@ -606,12 +606,12 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 					}
 				}
 
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
-				b(writer, this.a().a());
+				b(writer, this.GetTableControl().GetTable());
 				writer.AddStyleAttribute("DISPLAY", "block");
 				writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
@@ -623,8 +623,8 @@ namespace Janus.Web.GridEX
 					if (this.Row.IsChecked)
 						writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
 
-					if (JanusClient.SupportsUpLevelScripts(this.a()))
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.Row.Table.e(), this.GridEX.ClientID, this.Row.GetRecordCount()));
+					if (JanusClient.SupportsUpLevelScripts(this.GetTableControl()))
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.GetTableControl().b(), this.Row.Table.e(), this.GridEX.ClientID, this.Row.GetRecordCount()));
 
 					writer.RenderBeginTag(HtmlTextWriterTag.Input);
 					writer.RenderEndTag();
@@ -699,7 +699,7 @@ namespace Janus.Web.GridEX
 							infoRangePropertiesImgs = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangePropertiesImgs.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.bga(), infoRangePropertiesImgs[1], this.bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.a().a()), infoRangePropertiesImgs[3]));
+								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.bga(), infoRangePropertiesImgs[1], this.bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.GetTableControl().GetTable()), infoRangePropertiesImgs[3]));
 							}
 						}
 					}

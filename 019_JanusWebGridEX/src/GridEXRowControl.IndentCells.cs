@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
                 cell = this.GridEX.Cells[column.Index];
 		        if (column.Visible)
 		        {
-		     	    if (first && this.Root.GetNeedsHorizontalScroll(vb))
+		     	    if (first && this.Root.GetNeedsHorizontalScroll(row))
                     {
                         int totalGroupIndent = this.Root.GetTotalGroupIndent();
                         if (totalGroupIndent != -1)
@@ -219,28 +219,28 @@ namespace Janus.Web.GridEX
 
         internal void ProcessGroupIndentItem(System.Web.UI.HtmlTextWriter writer, bool separator)
         {
-            if (vb.ParentRow != null)
+            if (row.ParentRow != null)
             {
-                vb.ParentRow.RowControl.ProcessGroupIndentItem(writer, separator);
+                row.ParentRow.RowControl.ProcessGroupIndentItem(writer, separator);
             }
-            if (vb.RowType == RowType.Record)
+            if (row.RowType == RowType.Record)
             {
-                vb.RowControl.ProcessRecordIndentItem(writer, separator);
+                row.RowControl.ProcessRecordIndentItem(writer, separator);
             }
-            if (vb.RowType == RowType.GroupHeader)
+            if (row.RowType == RowType.GroupHeader)
             {
-                if (vb.ParentRow != null && vb.ParentRow.RowType == RowType.Record)
+                if (row.ParentRow != null && row.ParentRow.RowType == RowType.Record)
                 {
-                    if (vb.ParentRow.GetLastChildRow() == this.GridEX)
+                    if (row.ParentRow.GetLastChildRow() == this.GridEX)
                     {
-                        vb.RowControl.vh = true;
+                        row.RowControl.vh = true;
                     }
-                    vb.RowControl.vg = false;
-                    vb.RowControl.ProcessHierarchicalTreeLines(writer, separator);
-                    vb.RowControl.vg = true;
-                    vb.RowControl.vh = false;
+                    row.RowControl.vg = false;
+                    row.RowControl.ProcessHierarchicalTreeLines(writer, separator);
+                    row.RowControl.vg = true;
+                    row.RowControl.vh = false;
                 }
-                vb.RowControl.ProcessGroupItem(writer, separator);
+                row.RowControl.ProcessGroupItem(writer, separator);
             }        
         }
         
@@ -470,7 +470,7 @@ namespace Janus.Web.GridEX
                 {
                     writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class, cellStyle.FixedStyleName);
                 }
-                if (!this.GridEX.TreeLines || vb.IsLastInGroup)
+                if (!this.GridEX.TreeLines || row.IsLastInGroup)
                 {
                     writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundImage, global::a.asl("ᓗᓘᓗᓎ"));
                 }
@@ -512,9 +512,9 @@ namespace Janus.Web.GridEX
                     }
                     if (this.GridEX.LoadOnDemandDesignMode)
                     {
-                        if ((!vb.ChildrenLoaded) || (vb.ChildrenLoaded && vb.Children > 0))
+                        if ((!row.ChildrenLoaded) || (row.ChildrenLoaded && row.Children > 0))
                         {
-                            if (!vb.Expanded)
+                            if (!row.Expanded)
                             {
                                 writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Onclick, this.GetCallbackFunctionName("Expand"));
                             }
@@ -525,7 +525,7 @@ namespace Janus.Web.GridEX
                         }
                         if (this.GridEX.ChildLoadingMode == ChildLoadingMode.OnPageLoad)
                         {
-                            if ((vb.ChildrenLoaded && vb.Expanded) || (this.GridEX.ChildTables.Count > 0 || this.GridEX.ChildTables.NeedCount))
+                            if ((row.ChildrenLoaded && row.Expanded) || (this.GridEX.ChildTables.Count > 0 || this.GridEX.ChildTables.NeedCount))
                             {
                                 writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Name, "Child");
                             }
@@ -608,10 +608,10 @@ namespace Janus.Web.GridEX
                     writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);
                     if (this.GridEX.ChildLoadingMode == ChildLoadingMode.OnDemand)
                     {
-                        if ((!vb.ChildrenLoaded) || (vb.ChildrenLoaded && vb.Children > 0))
+                        if ((!row.ChildrenLoaded) || (row.ChildrenLoaded && row.Children > 0))
                         {
                             string imageUrl;
-                            if (vb.ChildrenLoaded && vb.Expanded)
+                            if (row.ChildrenLoaded && row.Expanded)
                             {
                                 if (!this.GridEX.LoadOnDemandDesignMode)
                                 {
@@ -687,13 +687,13 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        if ((!vb.ChildrenLoaded) || (vb.ChildrenLoaded && vb.Children > 0))
+                        if ((!row.ChildrenLoaded) || (row.ChildrenLoaded && row.Children > 0))
                         {
-                            if (vb.ChildrenLoaded && vb.Expanded || (this.GridEX.ChildTables.Count > 0 || this.GridEX.ChildTables.NeedCount))
+                            if (row.ChildrenLoaded && row.Expanded || (this.GridEX.ChildTables.Count > 0 || this.GridEX.ChildTables.NeedCount))
                             {
                                 writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Border, "0");
                                 writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Align, "absmiddle");
-                                if (vb.ChildrenLoaded && vb.Expanded)
+                                if (row.ChildrenLoaded && row.Expanded)
                                 {
                                     if (this.GridEX.RecordCollapseImage.Length == 0 && !this.GridEX.IsFixedLayout)
                                     {

@@ -11,10 +11,10 @@ namespace Janus.Web.GridEX
 {
 	internal partial class GridEXRowControl : WebControl, INamingContainer, System.Web.UI.IPostBackEventHandler
 	{
-		private GridEXRow vb;
+		private GridEXRow row;
 		private void r(HtmlTextWriter z)
 		{
-			if (this.a() == null)
+			if (this.GetTableControl() == null)
 			{
 				return;
 			}
@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 				bool flag = this.Row.Selected;
 				this.AddAttributesToRender(z);
 				z.RenderBeginTag(HtmlTextWriterTag.Tr);
-				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
+				if (this.row.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute("table-layout", "fixed");
 						if (!this.GridEX.IsIE && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
-							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
+							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetRowWidth()).ToString());
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						this.j(z);
-						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a().c()).ToString());
+						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
 						z.RenderBeginTag(HtmlTextWriterTag.Col);
 						z.RenderEndTag();
 						z.RenderEndTag();
@@ -59,9 +59,9 @@ namespace Janus.Web.GridEX
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					this.a().adq = this.vb;
+					this.GetTableControl().adq = this.row;
 					this.k(z);
-					this.a().adq = null;
+					this.GetTableControl().adq = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
@@ -75,7 +75,7 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					}
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					if (!this.a().o())
+					if (!this.GetTableControl().o())
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX
 							z.AddStyleAttribute("table-layout", "fixed");
 							if (!this.GridEX.IsIE)
 							{
-								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
+								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
 							}
 						}
 					}
@@ -93,19 +93,19 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.a().o() && this.GridEX.AllowRegisterOnClick())
+					if (!this.GetTableControl().o() && this.GridEX.AllowRegisterOnClick())
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-						if (this.a().f() == InheritableBoolean.True)
+						if (this.GetTableControl().f() == InheritableBoolean.True)
 						{
 							int num = -1;
 							if (this.Row.Table.PreviewRow)
 							{
-								num = this.a().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
+								num = this.GetTableControl().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
 							}
 							else
 							{
-								num = this.a().GetRowHeaderWidth(RowHeaderType.Row, null);
+								num = this.GetTableControl().GetRowHeaderWidth(RowHeaderType.Row, null);
 							}
 							if (num != -1)
 							{
@@ -121,28 +121,28 @@ namespace Janus.Web.GridEX
 							z.RenderBeginTag(HtmlTextWriterTag.Col);
 							z.RenderEndTag();
 						}
-						this.e(z);
+						this.WriteColumns(z);
 						z.RenderEndTag();
 					}
-					if (!this.a().o())
+					if (!this.GetTableControl().o())
 					{
 						if (flag)
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 						}
-						else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+						else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 						{
-							this.vb.StyleClass.AddDesignStyleAttributes(z);
+							this.row.StyleClass.AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 						}
 						if (this.Row.IsAlternate)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 						}
-						if (this.a().ExpandRowByRow)
+						if (this.GetTableControl().ExpandRowByRow)
 						{
 							this.b(z);
 						}
@@ -162,33 +162,33 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.a().o())
+				if (this.GetTableControl().o())
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					this.a().f();
+					this.GetTableControl().f();
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
 					z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
 					if (flag)
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 					}
-					else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
-						this.vb.StyleClass.AddDesignStyleAttributes(z);
+						this.row.StyleClass.AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 					}
 					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
-					if (this.a().ExpandRowByRow)
+					if (this.GetTableControl().ExpandRowByRow)
 					{
 						this.b(z);
 					}
@@ -199,29 +199,29 @@ namespace Janus.Web.GridEX
 					this.c(z);
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.a().f() == InheritableBoolean.True)
+				if (this.GetTableControl().f() == InheritableBoolean.True)
 				{
 					if (this.Row.Table.PreviewRow)
 					{
-						this.a().drawHeaderElement(z, RowHeaderType.RowWithPreview, this.vb);
+						this.GetTableControl().drawHeaderElement(z, RowHeaderType.RowWithPreview, this.row);
 					}
 					else
 					{
-						this.a().drawHeaderElement(z, RowHeaderType.Row, this.vb);
+						this.GetTableControl().drawHeaderElement(z, RowHeaderType.Row, this.row);
 					}
 				}
 				if (this.Row.Table.ExpandablePreviewRows)
 				{
 					if (this.Row.Table.PreviewRow)
 					{
-						this.a().c(z, this.Row.PreviewRowVisible);
+						this.GetTableControl().c(z, this.Row.PreviewRowVisible);
 					}
 					else
 					{
-						this.a().l(z);
+						this.GetTableControl().l(z);
 					}
 				}
-				if (this.a().o())
+				if (this.GetTableControl().o())
 				{
 					GridEXColumnSetCollection columnSets = this.Row.Table.ColumnSets;
 					IEnumerator enumerator = columnSets.PRIVGETITEMS().GetEnumerator();
@@ -261,7 +261,7 @@ namespace Janus.Web.GridEX
 					}
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						if (this.a().AllowEdit || this.a().AllowDelete)
+						if (this.GetTableControl().AllowEdit || this.GetTableControl().AllowDelete)
 						{
 							this.h(z, formatStyle);
 						}
@@ -272,7 +272,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					this.j(z, formatStyle);
+					this.WriteCells(z, formatStyle);
 				}
 				z.RenderEndTag();
 				if (this.Row.Table.PreviewRow)
@@ -280,26 +280,26 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Type, 6.ToString());
 					if (flag)
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.SelectedPreviewRowDefault).ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.SelectedPreviewRowDefault).ClassName);
 					}
 					else if (this.Row.IsAlternate)
 					{
 						if (this.GridEX.IsDesignMode())
 						{
-							this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).AddDesignStyleAttributes(z);
+							this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).ClassName);
 						}
 					}
 					else if (this.GridEX.IsDesignMode())
 					{
-						this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).AddDesignStyleAttributes(z);
+						this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.PreviewRowDefault).AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.PreviewRowDefault).ClassName);
 					}
 					if (this.Row.IsAlternate)
 					{
@@ -311,7 +311,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					if (this.a().o())
+					if (this.GetTableControl().o())
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 						z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -327,7 +327,7 @@ namespace Janus.Web.GridEX
 						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-							z.AddAttribute(HtmlTextWriterAttribute.Width, this.a().c().ToString());
+							z.AddAttribute(HtmlTextWriterAttribute.Width, this.GetTableControl().c().ToString());
 							if (this.Row.ParentRow != null && this.Row.ParentRow.RowType == RowType.GroupHeader)
 							{
 								int num2 = 0;
@@ -351,12 +351,12 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
 						z.RenderBeginTag(HtmlTextWriterTag.Tr);
 					}
-					if (this.a().f() == InheritableBoolean.True)
+					if (this.GetTableControl().f() == InheritableBoolean.True)
 					{
-						this.a().drawHeaderElement(z, RowHeaderType.RowPreview, this.vb);
+						this.GetTableControl().drawHeaderElement(z, RowHeaderType.RowPreview, this.row);
 					}
-					Janus.Web.GridEX.Internal.InternalStyleBase columnCell = this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowContent);
-					if (!this.a().o())
+					Janus.Web.GridEX.Internal.InternalStyleBase columnCell = this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.PreviewRowContent);
+					if (!this.GetTableControl().o())
 					{
 						int num3 = this.Row.Table.Columns.VisibleColumnCount;
 						if (this.Row.Table.ExpandablePreviewRows)
@@ -365,7 +365,7 @@ namespace Janus.Web.GridEX
 						}
 						z.AddAttribute(HtmlTextWriterAttribute.Colspan, num3.ToString());
 					}
-					if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
 						columnCell.AddDesignStyleAttributes(z);
 					}
@@ -374,7 +374,7 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Class, columnCell.ClassName);
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
-					if (this.GridEX.IsDesignMode() || (!this.a().AllowDelete && !this.a().AllowEdit))
+					if (this.GridEX.IsDesignMode() || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
 						columnCell.AddDesignChildStyleAttributes(z);
 					}
@@ -394,7 +394,7 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderEndTag();
 					z.RenderEndTag();
-					if (this.a().o())
+					if (this.GetTableControl().o())
 					{
 						z.RenderEndTag();
 						z.RenderEndTag();
@@ -402,7 +402,7 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderEndTag();
 				}
-				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
+				if (this.row.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.RenderEndTag();
 					z.RenderEndTag();
@@ -418,7 +418,7 @@ namespace Janus.Web.GridEX
 				bool flag2 = this.Row.Selected;
 				this.AddAttributesToRender(z);
 				z.RenderBeginTag(HtmlTextWriterTag.Tr);
-				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
+				if (this.row.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -430,7 +430,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute("table-layout", "fixed");
 						if ((!this.GridEX.IsIE || this.GridEX.IsIE8) && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
-							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
+							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetRowWidth()).ToString());
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -438,7 +438,7 @@ namespace Janus.Web.GridEX
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						this.j(z);
-						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a().c()).ToString());
+						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
 						z.RenderBeginTag(HtmlTextWriterTag.Col);
 						z.RenderEndTag();
 						z.RenderEndTag();
@@ -452,9 +452,9 @@ namespace Janus.Web.GridEX
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					this.a().adq = this.vb;
+					this.GetTableControl().adq = this.row;
 					this.k(z);
-					this.a().adq = null;
+					this.GetTableControl().adq = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					if (!this.GridEX.AllowRegisterOnClick())
@@ -466,7 +466,7 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					}
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					if (!this.a().o())
+					if (!this.GetTableControl().o())
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
@@ -475,7 +475,7 @@ namespace Janus.Web.GridEX
 							z.AddStyleAttribute("table-layout", "fixed");
 							if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 							{
-								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
+								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
 							}
 						}
 					}
@@ -484,19 +484,19 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.a().o() && this.GridEX.AllowRegisterOnClick())
+					if (!this.GetTableControl().o() && this.GridEX.AllowRegisterOnClick())
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-						if (this.a().f() == InheritableBoolean.True)
+						if (this.GetTableControl().f() == InheritableBoolean.True)
 						{
 							int num4 = -1;
 							if (this.Row.Table.PreviewRow)
 							{
-								num4 = this.a().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
+								num4 = this.GetTableControl().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
 							}
 							else
 							{
-								num4 = this.a().GetRowHeaderWidth(RowHeaderType.Row, null);
+								num4 = this.GetTableControl().GetRowHeaderWidth(RowHeaderType.Row, null);
 							}
 							if (num4 != -1)
 							{
@@ -505,28 +505,28 @@ namespace Janus.Web.GridEX
 							z.RenderBeginTag(HtmlTextWriterTag.Col);
 							z.RenderEndTag();
 						}
-						this.e(z);
+						this.WriteColumns(z);
 						z.RenderEndTag();
 					}
-					if (!this.a().o())
+					if (!this.GetTableControl().o())
 					{
 						if (flag2)
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 						}
-						else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+						else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 						{
-							this.vb.StyleClass.AddDesignStyleAttributes(z);
+							this.row.StyleClass.AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 						}
 						if (this.Row.IsAlternate)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 						}
-						if (this.a().ExpandRowByRow)
+						if (this.GetTableControl().ExpandRowByRow)
 						{
 							this.b(z);
 						}
@@ -539,47 +539,47 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Type, 3.ToString());
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.a().o())
+				if (this.GetTableControl().o())
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					this.a().f();
+					this.GetTableControl().f();
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
 					z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
 					if (flag2)
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 					}
-					else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
-						this.vb.StyleClass.AddDesignStyleAttributes(z);
+						this.row.StyleClass.AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 					}
 					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
-					if (this.a().ExpandRowByRow)
+					if (this.GetTableControl().ExpandRowByRow)
 					{
 						this.b(z);
 					}
 					this.c(z);
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.a().f() == InheritableBoolean.True)
+				if (this.GetTableControl().f() == InheritableBoolean.True)
 				{
-					this.a().drawHeaderElement(z, RowHeaderType.Row, this.vb);
+					this.GetTableControl().drawHeaderElement(z, RowHeaderType.Row, this.row);
 				}
 				if (this.Row.Table.PreviewRow && this.Row.Table.ExpandablePreviewRows && this.Row.Table.PreviewRow)
 				{
-					this.a().c(z, false);
+					this.GetTableControl().c(z, false);
 				}
-				if (this.a().o())
+				if (this.GetTableControl().o())
 				{
 					GridEXColumnSetCollection columnSets2 = this.Row.Table.ColumnSets;
 					IEnumerator enumerator2 = columnSets2.PRIVGETITEMS().GetEnumerator();
@@ -618,7 +618,7 @@ namespace Janus.Web.GridEX
 					}
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						if (this.a().AllowEdit || this.a().AllowDelete)
+						if (this.GetTableControl().AllowEdit || this.GetTableControl().AllowDelete)
 						{
 							this.h(z, formatStyle);
 						}
@@ -629,9 +629,9 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					this.j(z, formatStyle);
+					this.WriteCells(z, formatStyle);
 				}
-				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
+				if (this.row.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.RenderEndTag();
 					z.RenderEndTag();

@@ -1,7 +1,7 @@
-// Members of the row control GridEXRowControl that its parts use: the row it renders (held in vb, GridEXRowControl.RecordRow.cs), that row's grid,
-// the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
-// class the row renders with while selected (b()), the style it renders with (RowStyle), the width of the row's own
-// table (d()), the columns of its cell table (e(writer)) and its cells (j(writer, style)), and the postbacks aimed at
+// Members of the row control GridEXRowControl that its parts use: the row it renders (held in row, GridEXRowControl.RecordRow.cs), that row's grid,
+// the control that renders the row's table (GetTableControl(), whose current row, row headers and widths the parts use), the
+// class the row renders with while selected (GetSelectedStyleClass()), the style it renders with (RowStyle), the width of the row's own
+// table (GetRowWidth()), the columns of its cell table (WriteColumns(writer)) and its cells (WriteCells(writer, style)), and the postbacks aimed at
 // the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX
 	{
 		internal GridEXRowControl(GridEXRow row)
 		{
-			this.vb = row;
+			this.row = row;
 		}
 
 		/// <summary>
@@ -19,22 +19,22 @@ namespace Janus.Web.GridEX
 
 		internal GridEXRow Row
 		{
-			get { return this.vb; }
+			get { return this.row; }
 		}
 
 		internal GridEX GridEX
 		{
-			get { return this.vb.GridEX; }
+			get { return this.row.GridEX; }
 		}
 
-		internal GridEXTableControl a()
+		internal GridEXTableControl GetTableControl()
 		{
-			return this.vb.Table.GetJNSAI();
+			return this.row.Table.GetTableControl();
 		}
 
-		internal Janus.Web.GridEX.Internal.InternalStyleBase b()
+		internal Janus.Web.GridEX.Internal.InternalStyleBase GetSelectedStyleClass()
 		{
-			return ((IStyleClassOwner)this.vb).SelectedStyleClass;
+			return ((IStyleClassOwner)this.row).SelectedStyleClass;
 		}
 
 		/// <summary>
@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				Janus.Web.GridEX.Internal.InternalStyleBase styleClass = ((IStyleClassOwner)this.vb).StyleClass;
+				Janus.Web.GridEX.Internal.InternalStyleBase styleClass = ((IStyleClassOwner)this.row).StyleClass;
 				return styleClass == null ? null : styleClass.Style;
 			}
 		}
@@ -52,16 +52,16 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The width in pixels of the table that holds the row's cells: the row width its table control works out.
 		/// </summary>
-		internal int d()
+		internal int GetRowWidth()
 		{
-			return this.a().RowWidth;
+			return this.GetTableControl().RowWidth;
 		}
 
 		/// <summary>
 		/// Writes a column of the row's cell table for each visible column of the row's table, in their order, as
 		/// wide as the column.
 		/// </summary>
-		private void e(System.Web.UI.HtmlTextWriter writer)
+		private void WriteColumns(System.Web.UI.HtmlTextWriter writer)
 		{
 			foreach (GridEXColumn column in this.Row.Table.Columns.SortedColumns)
 			{
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 		/// Writes the row's cells, one for each visible column of the row's table in their order, each through the
 		/// cell's own writer for the row's kind, with the row's style.
 		/// </summary>
-		private void j(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		private void WriteCells(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle rowStyle)
 		{
 			foreach (GridEXColumn column in this.Row.Table.Columns.SortedColumns)
 			{

@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX
 	{
 		private void RenderTotalRow(HtmlTextWriter writer)
 		{
-			if(this.a() == null)
+			if(this.GetTableControl() == null)
 			{
 				return;
 			}
@@ -18,8 +18,8 @@ namespace Janus.Web.GridEX
 			bool selected = this.Row.Selected;
 			this.AddAttributesToRender(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			bool nested = (vb.ParentRow != null || this.GridEX.Hierarchical || (this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0)) && (this.Row.Table.ParentTable != null || !this.a().n() || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed);
-			bool fixedBottomTotal = this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0 && this.a().n() && this.GridEX.TotalRowPosition == TotalRowPosition.BottomFixed;
+			bool nested = (row.ParentRow != null || this.GridEX.Hierarchical || (this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0)) && (this.Row.Table.ParentTable != null || !this.GetTableControl().n() || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed);
+			bool fixedBottomTotal = this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0 && this.GetTableControl().n() && this.GridEX.TotalRowPosition == TotalRowPosition.BottomFixed;
 			if(nested || fixedBottomTotal)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE)
 					{
-						int width = this.d();
+						int width = this.GetRowWidth();
 						if(this.Row.ParentRow != null)
 						{
 							width += GridEXHelper.ayr(this.GridEX.Indent);
@@ -55,13 +55,13 @@ namespace Janus.Web.GridEX
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					this.j(writer);
-					if(vb.ParentRow != null)
+					if(row.ParentRow != null)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a().c()).ToString());
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 					writer.RenderEndTag();
@@ -75,11 +75,11 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-				if(vb.ParentRow != null)
+				if(row.ParentRow != null)
 				{
-					this.a().adq = this.vb;
-					vb.ParentRow.RowControl.g(writer);
-					this.a().adq = null;
+					this.GetTableControl().adq = this.row;
+					row.ParentRow.RowControl.g(writer);
+					this.GetTableControl().adq = null;
 					this.f(writer);
 				}
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX
 				}
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, String.Format(global::a.asl("ᓤᒙᓦᓈᓒ"), this.Row.Table.e().ToString()));
-				if(!this.a().o())
+				if(!this.GetTableControl().o())
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 					if(this.GridEX.AllowRegisterOnClick())
@@ -104,7 +104,7 @@ namespace Janus.Web.GridEX
 					}
 					if(!this.GridEX.IsIE)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
 					}
 				}
 				if(this.Row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
@@ -112,12 +112,12 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(!this.a().o() && this.GridEX.AllowRegisterOnClick())
+				if(!this.GetTableControl().o() && this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-					if(this.a().f() == InheritableBoolean.True)
+					if(this.GetTableControl().f() == InheritableBoolean.True)
 					{
-						int headerWidth = this.a().GetRowHeaderWidth(RowHeaderType.TotalRow, null);
+						int headerWidth = this.GetTableControl().GetRowHeaderWidth(RowHeaderType.TotalRow, null);
 						if(headerWidth != -1)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());
@@ -125,22 +125,22 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					this.e(writer);
+					this.WriteColumns(writer);
 					writer.RenderEndTag();
 				}
-				if(!this.a().o())
+				if(!this.GetTableControl().o())
 				{
 					if(selected)
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 					}
 					else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 					{
-						this.vb.StyleClass.AddDesignStyleAttributes(writer);
+						this.row.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 					}
 					this.c(writer);
 				}
@@ -151,41 +151,41 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			}
-			if(this.a().o())
+			if(this.GetTableControl().o())
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒚ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
-				this.a().f();
+				this.GetTableControl().f();
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 				if(selected)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 				}
 				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
-					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+					this.row.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
 				this.c(writer);
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			}
-			if(this.a().f() == InheritableBoolean.True)
+			if(this.GetTableControl().f() == InheritableBoolean.True)
 			{
-				this.a().a(writer, RowHeaderType.TotalRow);
+				this.GetTableControl().a(writer, RowHeaderType.TotalRow);
 			}
 			if(this.Row.Table.ExpandablePreviewRows && this.Row.Table.Groups != null && this.Row.Table.Groups.Count == 0)
 			{
-				this.a().l(writer);
+				this.GetTableControl().l(writer);
 			}
-			if(this.a().o())
+			if(this.GetTableControl().o())
 			{
 				Array columnSets = this.Row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
@@ -214,7 +214,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				this.j(writer, formatStyle);
+				this.WriteCells(writer, formatStyle);
 			}
 			if(nested || fixedBottomTotal)
 			{
@@ -234,19 +234,19 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 			this.a(writer, formatStyle);
-			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null && this.Row.Table.Groups.Count == 0)
+			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 				}
 				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
-					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+					this.row.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
 				this.c(writer);
 			}
@@ -259,7 +259,7 @@ namespace Janus.Web.GridEX
 
 		private void AddGroupHeaderAttributes(HtmlTextWriter writer)
 		{
-			this.a().a();
+			this.GetTableControl().GetTable();
 			if (this.GridEX.IsIE)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
@@ -275,15 +275,15 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.FilterRow)).ToString());
-			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null && this.Row.Table.Groups.Count == 0)
+			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
 				this.c(writer);
 			}
@@ -293,15 +293,15 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.NewRecord)).ToString());
-			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null && this.Row.Table.Groups.Count == 0)
+			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
 				this.c(writer);
 			}
@@ -315,9 +315,9 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			}
 			this.a(writer);
-			if(!this.GridEX.Hierarchical && vb.ParentRow == null)
+			if(!this.GridEX.Hierarchical && row.ParentRow == null)
 			{
-				if(this.a().n() || this.Row.Table.PreviewRow)
+				if(this.GetTableControl().n() || this.Row.Table.PreviewRow)
 				{
 					if(this.Row.a() is JanusDataRow)
 					{
@@ -330,28 +330,28 @@ namespace Janus.Web.GridEX
 					this.a(writer, formatStyle, true);
 				}
 			}
-			else if(this.GridEX.Hierarchical || vb.ParentRow != null)
+			else if(this.GridEX.Hierarchical || row.ParentRow != null)
 			{
-				if(!this.a().n())
+				if(!this.GetTableControl().n())
 				{
 					this.a(writer, formatStyle, false);
 				}
 			}
-			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null)
+			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null)
 			{
 				if(this.Row.Selected)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 				}
 				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
-					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+					this.row.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
-				if(this.a().ExpandRowByRow)
+				if(this.GetTableControl().ExpandRowByRow)
 				{
 					this.b(writer);
 				}
@@ -453,59 +453,59 @@ namespace Janus.Web.GridEX
 			}
 			if(!(this.GridEX.TableSpacing.IsEmpty))
 			{
-				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null)))
+				if(((this.GetTableControl().v() != null && this.GetTableControl().v() != this.Row.Table.e()) || (this.GetTableControl().v() == null && this.Row.Table.ParentTable != null)))
 				{
-					this.GridEX.a(writer, this.a());
+					this.GridEX.a(writer, this.GetTableControl());
 				}
 			}
-			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().tf))
+			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.GetTableControl().tf) || (this.Row.Table.ParentTable != null && !this.GetTableControl().tf))
 			{
-				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null || this.a().adr)))
+				if(((this.GetTableControl().v() != null && this.GetTableControl().v() != this.Row.Table.e()) || (this.GetTableControl().v() == null && this.Row.Table.ParentTable != null || this.GetTableControl().adr)))
 				{
 					if(this.Row.RowType != RowType.GroupFooter)
 					{
-						this.a().c(writer, this.vb, false);
-						this.a().adr = false;
+						this.GetTableControl().c(writer, this.row, false);
+						this.GetTableControl().adr = false;
 						if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{
-							this.a().tf = true;
+							this.GetTableControl().tf = true;
 						}
 					}
 					else
 					{
-						this.a().adr = true;
+						this.GetTableControl().adr = true;
 					}
 				}
 			}
 			if(this.Row.IsVisible)
 			{
-				this.a().a(this.Row);
+				this.GetTableControl().a(this.Row);
 			}
 			switch(this.Row.RowType)
 			{
 			case RowType.NewRecord:
 				this.q(writer);
-				this.a().b(this.Row.Table.e());
+				this.GetTableControl().b(this.Row.Table.e());
 				break;
 			case RowType.FilterRow:
 				this.p(writer);
-				this.a().b(this.Row.Table.e());
+				this.GetTableControl().b(this.Row.Table.e());
 				break;
 			case RowType.Record:
 				this.r(writer);
-				this.a().b(this.Row.Table.e());
+				this.GetTableControl().b(this.Row.Table.e());
 				break;
 			case RowType.GroupHeader:
 				this.o(writer);
-				this.a().b(this.Row.Table.e());
+				this.GetTableControl().b(this.Row.Table.e());
 				break;
 			case RowType.GroupFooter:
 				this.n(writer);
-				this.a().b(this.Row.Table.e());
+				this.GetTableControl().b(this.Row.Table.e());
 				break;
 			case RowType.TotalRow:
 				this.RenderTotalRow(writer);
-				this.a().b(this.Row.Table.e());
+				this.GetTableControl().b(this.Row.Table.e());
 				break;
 			}
 		}

@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private int e()
 		{
-			return this.a().b();
+			return this.GetTableControl().b();
 		}
 
 		/// <summary>
@@ -34,15 +34,15 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void i(HtmlTextWriter writer)
 		{
-			if (this.vb.ParentRow != null)
+			if (this.row.ParentRow != null)
 			{
-				this.vb.ParentRow.RowControl.i(writer);
-				if (this.vb.ParentRow.RowType == RowType.Record)
+				this.row.ParentRow.RowControl.i(writer);
+				if (this.row.ParentRow.RowType == RowType.Record)
 				{
 					this.WriteIndentColumn(writer, this.GridEX.Indent);
 				}
 			}
-			if (this.vb.RowType == RowType.GroupHeader)
+			if (this.row.RowType == RowType.GroupHeader)
 			{
 				this.WriteIndentColumn(writer, this.GridEX.GroupIndent);
 			}
@@ -53,10 +53,10 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void j(HtmlTextWriter writer)
 		{
-			if (this.vb.ParentRow != null)
+			if (this.row.ParentRow != null)
 			{
-				this.vb.ParentRow.RowControl.i(writer);
-				if (this.vb.RowType == RowType.Record && this.a().b(this.vb))
+				this.row.ParentRow.RowControl.i(writer);
+				if (this.row.RowType == RowType.Record && this.GetTableControl().b(this.row))
 				{
 					this.WriteIndentColumn(writer, this.GridEX.Indent);
 				}
@@ -82,19 +82,19 @@ namespace Janus.Web.GridEX
 
 		private void g(HtmlTextWriter writer, bool separator)
 		{
-			if (this.vb.ParentRow != null)
+			if (this.row.ParentRow != null)
 			{
-				this.vb.ParentRow.RowControl.g(writer, separator);
-				if (this.vb.ParentRow.RowType == RowType.Record)
+				this.row.ParentRow.RowControl.g(writer, separator);
+				if (this.row.ParentRow.RowType == RowType.Record)
 				{
-					this.vh = this.GridEX.y() && this.vb.ParentRow.GetLastChildRow(this.vb.Table) == this.vb;
+					this.vh = this.GridEX.y() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 					this.vg = false;
 					this.c(writer, separator);
 					this.vg = true;
 					this.vh = false;
 				}
 			}
-			if (this.vb.RowType == RowType.GroupHeader)
+			if (this.row.RowType == RowType.GroupHeader)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.ayr(this.GridEX.GroupIndent)).ToString());
@@ -119,7 +119,7 @@ namespace Janus.Web.GridEX
 		private void k(HtmlTextWriter writer)
 		{
 			this.f(writer, false);
-			if (this.vb.RowType == RowType.Record && this.a().b(this.vb))
+			if (this.row.RowType == RowType.Record && this.GetTableControl().b(this.row))
 			{
 				this.f(writer);
 			}
@@ -130,9 +130,9 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void f(HtmlTextWriter writer, bool separator)
 		{
-			if (this.vb.ParentRow != null)
+			if (this.row.ParentRow != null)
 			{
-				this.vb.ParentRow.RowControl.g(writer, separator);
+				this.row.ParentRow.RowControl.g(writer, separator);
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			if (this.GridEX.TreeLines && !this.vh)
 			{
-				bool last = this.vg && this.vb.aqk && this.vb.ParentRow != null && this.GridEX.y() && this.vb.ParentRow.GetLastChildRow(this.vb.Table) == this.vb;
+				bool last = this.vg && this.row.aqk && this.row.ParentRow != null && this.GridEX.y() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.MarginLeft, Unit.Pixel(indent / 2).ToString());
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(last ? 50 : 100).ToString());
@@ -193,7 +193,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void c(HtmlTextWriter writer)
 		{
-			if (!this.GridEX.AllowRegisterOnClick() && this.GridEX.AllowRegisterServerOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null && this.vb.RowType == RowType.Record)
+			if (!this.GridEX.AllowRegisterOnClick() && this.GridEX.AllowRegisterServerOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null && this.row.RowType == RowType.Record)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.PostBackScript(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ")));
 			}
@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX
 		{
 			if (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null)
 			{
-				writer.AddAttribute("ondblclick", this.a(this.vb.Expanded ? "COLLAPSE" : "EXPAND"));
+				writer.AddAttribute("ondblclick", this.a(this.row.Expanded ? "COLLAPSE" : "EXPAND"));
 			}
 		}
 
@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private string PostBackScript(string command)
 		{
-			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, command + this.vb.RowID);
+			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, command + this.row.RowID);
 		}
 
 		/// <summary>
@@ -233,11 +233,11 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private string a(Unit groupIndent)
 		{
-			if (this.vb.ParentRow != null || this.vb.Group == null || this.vb.Group.Index == 0)
+			if (this.row.ParentRow != null || this.row.Group == null || this.row.Group.Index == 0)
 			{
 				return string.Empty;
 			}
-			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.vb.Group.Index * GridEXHelper.ayr(groupIndent)));
+			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.row.Group.Index * GridEXHelper.ayr(groupIndent)));
 		}
 
 		/// <summary>
@@ -251,7 +251,7 @@ namespace Janus.Web.GridEX
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
 			writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
-			if (this.vb.IsChecked)
+			if (this.row.IsChecked)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
 			}
@@ -264,8 +264,8 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private int bga()
 		{
-			GridEXRow[] records = this.vb.GetChildRecords(this.vb.Table);
-			GridEXRow[] pageRecords = this.vb.GetRecordsInRows(this.GridEX.GetRowsInPage());
+			GridEXRow[] records = this.row.GetChildRecords(this.row.Table);
+			GridEXRow[] pageRecords = this.row.GetRecordsInRows(this.GridEX.GetRowsInPage());
 			return pageRecords.Length == 0 ? 0 : Array.IndexOf(records, pageRecords[0]) + 1;
 		}
 
@@ -275,7 +275,7 @@ namespace Janus.Web.GridEX
 		private int bgc()
 		{
 			int first = this.bga();
-			return first == 0 ? 0 : first + this.vb.GetRecordsInRows(this.GridEX.GetRowsInPage()).Length - 1;
+			return first == 0 ? 0 : first + this.row.GetRecordsInRows(this.GridEX.GetRowsInPage()).Length - 1;
 		}
 
 		/// <summary>
@@ -322,7 +322,7 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
-			if (this.a().AllowDelete && this.GridEX.Page != null)
+			if (this.GetTableControl().AllowDelete && this.GridEX.Page != null)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Href, "javascript:" + this.PostBackScript(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ")));
 				writer.RenderBeginTag(HtmlTextWriterTag.A);
@@ -375,26 +375,26 @@ namespace Janus.Web.GridEX
 		{
 			GridEXFormatStyle formatStyle = this.RowStyle;
 			this.AddAttributesToRender(writer);
-			if (this.vb.StyleClass != null)
+			if (this.row.StyleClass != null)
 			{
 				if (this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
-					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+					this.row.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			this.a().adq = this.vb;
+			this.GetTableControl().adq = this.row;
 			this.f(writer, false);
-			this.a().adq = null;
-			if (this.a().f() == InheritableBoolean.True)
+			this.GetTableControl().adq = null;
+			if (this.GetTableControl().f() == InheritableBoolean.True)
 			{
-				this.a().drawHeaderElement(writer, RowHeaderType.GroupFooter, this.vb);
+				this.GetTableControl().drawHeaderElement(writer, RowHeaderType.GroupFooter, this.row);
 			}
-			if (this.a().o())
+			if (this.GetTableControl().o())
 			{
 				foreach (GridEXColumnSet columnSet in this.Row.Table.ColumnSets.PRIVGETITEMS())
 				{
@@ -410,7 +410,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				this.j(writer, formatStyle);
+				this.WriteCells(writer, formatStyle);
 			}
 			writer.RenderEndTag();
 		}
@@ -421,9 +421,9 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void a(HtmlTextWriter writer)
 		{
-			if (!this.vb.Selected && !this.vb.RowStyle.IsEmpty)
+			if (!this.row.Selected && !this.row.RowStyle.IsEmpty)
 			{
-				this.vb.RowStyle.AddAttributesToRender(writer);
+				this.row.RowStyle.AddAttributesToRender(writer);
 			}
 		}
 

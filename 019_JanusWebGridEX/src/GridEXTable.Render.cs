@@ -34,7 +34,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal GridEXTableControl TableStyles
 		{
-			get { return this.GetJNSAI(); }
+			get { return this.GetTableControl(); }
 		}
 
 		/// <summary>
@@ -59,7 +59,7 @@ namespace Janus.Web.GridEX
 
 		internal GridEXTableControl HI()
 		{
-			return this.GetJNSAI();
+			return this.GetTableControl();
 		}
 
 		internal bool IsEditing()
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal GridEXTableControl GetRenderInfo()
 		{
-			return this.GetJNSAI();
+			return this.GetTableControl();
 		}
 
 		/// <summary>
@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void b(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
 		{
-			styleClass.GridClass = this.GetJNSAI();
+			styleClass.GridClass = this.GetTableControl();
 			this.StyleClasses.AddStyleClass(styleClass);
 			if (styleClass.Owner is GridEXRow)
 			{
@@ -388,7 +388,7 @@ namespace Janus.Web.GridEX
 		internal void EnsureVisibilityOfColumns()
 		{
 			this.Columns._SortedColumns = null;
-			this.GetJNSAI().Reset();
+			this.GetTableControl().Reset();
 		}
 
 		/// <summary>

@@ -80,7 +80,7 @@ namespace Janus.Web.GridEX
    private GridEXFormatStyle formatStyle10;
    private GridEXFormatStyle formatStyle11;
    private GridEXFormatStyle formatStyle12;
-   private GridEXTableControl _JNSAI;
+   private GridEXTableControl _tableControl;
    private bool flag1;
    internal bool flag2;
    /// <summary>
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 
    public GridEXTable()
    {
-     _JNSAI = new GridEXTableControl(this);
+     _tableControl = new GridEXTableControl(this);
    }
 
    /// <summary>
@@ -952,9 +952,9 @@ namespace Janus.Web.GridEX
    return _ClientID;
   }
 
-  internal GridEXTableControl GetJNSAI()
+  internal GridEXTableControl GetTableControl()
   {
-    return this._JNSAI;
+    return this._tableControl;
   }
 
       internal bool AllowAddNewValue()

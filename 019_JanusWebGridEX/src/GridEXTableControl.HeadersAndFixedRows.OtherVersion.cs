@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this.ChildTable.ParentTable == null && this.ChildTable.ChildTables.Count == 0 || (this.ChildTable.ParentTable == null && !this.Grid.Hierarchical))
 			{
-				writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().e());
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, this.GetTable().e());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 				int indent = this.ChildTable.HierarchyLevel * 18 + 4;
 				writer.AddStyleAttribute("border-style", string.Format("none solid none solid;padding-{0}px", indent));
@@ -58,9 +58,9 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				if (this.ChildTable.Groups.Count > 0 || (this.Grid.Hierarchical && this.a().y()))
+				if (this.ChildTable.Groups.Count > 0 || (this.Grid.Hierarchical && this.GetTable().y()))
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().e());
+					writer.AddAttribute(HtmlTextWriterAttribute.Id, this.GetTable().e());
 					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 					int indent = this.ChildTable.HierarchyLevel * 18 + 4;
 					writer.AddStyleAttribute("border-style", string.Format("none solid none solid;padding-{0}px", indent));
@@ -72,36 +72,36 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Table);
 					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 					GridEXFormatStyle headerStyle = null;
-					bool useScheme = this.a().GridEX.HasVisualStyleVersion || this.a().GridEX.HasDownLevelVisualStyle;
+					bool useScheme = this.GetTable().GridEX.HasVisualStyleVersion || this.GetTable().GridEX.HasDownLevelVisualStyle;
 					if (useScheme)
 					{
 						headerStyle = new GridEXFormatStyle();
 						headerStyle.Appearance = Appearance.Custom;
-						if (this.a().GridEX.HasSchemeItems)
+						if (this.GetTable().GridEX.HasSchemeItems)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.GroupHeaderTable]);
 						}
-						else if (this.a().GridEX.HasDownLevelVisualStyle)
+						else if (this.GetTable().GridEX.HasDownLevelVisualStyle)
 						{
-							this.a().GridEX.ResourceManager().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
+							this.GetTable().GridEX.ResourceManager().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
 						}
 						else
 						{
-							if (!this.a().ResolveTableHeaderFormatStyle().ShouldSerializeBackColor())
+							if (!this.GetTable().ResolveTableHeaderFormatStyle().ShouldSerializeBackColor())
 							{
-								this.a().ResolveTableHeaderFormatStyle().c(writer);
+								this.GetTable().ResolveTableHeaderFormatStyle().c(writer);
 							}
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderTable));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetTable().GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderTable));
 						}
 					}
 					else
 					{
-						headerStyle = this.a().ResolveTableHeaderFormatStyle();
+						headerStyle = this.GetTable().ResolveTableHeaderFormatStyle();
 						headerStyle.ApplyAppearanceStyleAttributes();
 					}
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
 					headerStyle.VerticalAlign = "top";
-					if (!useScheme || this.a().GridEX.HasDownLevelVisualStyle)
+					if (!useScheme || this.GetTable().GridEX.HasDownLevelVisualStyle)
 					{
 						headerStyle.AddAttributesToRender(writer);
 					}
@@ -109,7 +109,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute("border-collapse", "collapse");
 					headerStyle.f(writer);
 					writer.RenderBeginTag(HtmlTextWriterTag.Span);
-					string imageUrl = this.a().GetResolvedImageUrl();
+					string imageUrl = this.GetTable().GetResolvedImageUrl();
 					if (!string.IsNullOrEmpty(imageUrl))
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX
 				{
 					foreach (GridEXTable childTable in this.ChildTable.ChildTables)
 					{
-						childTable.GetJNSAI().k(writer);
+						childTable.GetTableControl().k(writer);
 					}
 				}
 			}

@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute("tableID", this.ChildTable.ParentTable.e());
 					}
-                    writer.AddAttribute("columnSetID", this.a().e());
+                    writer.AddAttribute("columnSetID", this.GetTable().e());
 					if (row != null && row.ParentRow != null)
 					{
 						writer.AddAttribute("parentRowID", row.ParentRow.ClientObjectName);
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
                                 writer.AddStyleAttribute("border-style", "solid");
 								writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			}
-			if (this.a().GridEX.RightToLeft)
+			if (this.GetTable().GridEX.RightToLeft)
 			{
                 writer.AddAttribute("align", "right");
 			}
@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-			if (this.a().GridEX.RightToLeft)
+			if (this.GetTable().GridEX.RightToLeft)
 			{
 				writer.AddAttribute("align", "right");
 			}
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
 			{
                 writer.AddStyleAttribute("border-collapse", "collapse");
 				totalWidth = 0;
-				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
+				if (this.GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 				{
 					totalWidth += this.GetRowHeaderWidth(RowHeaderType.ColumnSetHeader, row);
 				}
@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirst && axl(row))
 						{
-							totalWidth += columnSet.GetColumnSetWidth(this.a().ast());
+							totalWidth += columnSet.GetColumnSetWidth(this.GetTable().ast());
 						}
 						else
 						{
@@ -101,7 +101,7 @@ namespace Janus.Web.GridEX
 			if (!this.Grid.IsIE || this.Grid.IsIE8)
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
+				if (this.GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetRowHeaderWidth(RowHeaderType.ColumnSetHeader, row)).ToString());
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -113,7 +113,7 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirst && axl(row))
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(this.a().ast())).ToString());
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(this.GetTable().ast())).ToString());
 						}
 						else
 						{
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX
 					if (!captionRowStarted)
 					{
 						writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-						if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
+						if (this.GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 						{
 							columnSet.RenderCS(writer, headerStyle, string.Empty);
 						}
@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX
 			isFirst = true;
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "0");
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
+			if (this.GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 				this.RenderRowHeader(writer, headerStyle, nested, RowHeaderType.ColumnSetHeader, row);
 			}
@@ -170,7 +170,7 @@ namespace Janus.Web.GridEX
 				{
 					if (isFirst && axl(row))
 					{
-						columnSet.Render(writer, headerStyle, this.a().ast());
+						columnSet.Render(writer, headerStyle, this.GetTable().ast());
 					}
 					else
 					{
@@ -195,19 +195,19 @@ namespace Janus.Web.GridEX
 
 		internal void b(HtmlTextWriter writer, GridEXRow row, bool nested)
 		{
-			if (this.a().GetColumnHeaders() == InheritableBoolean.True && this.a().GetColumnHeaders() == InheritableBoolean.True)
+			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True && this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
-					this.a().ct = row;
-					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
-					if (this.a().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
+					this.GetTable().ct = row;
+					GridEXFormatStyle headerStyle = this.GetTable().a()[this.GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					if (this.GetTable().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						b(writer, headerStyle, nested, row);
 					}
-					else if (this.a().GetColumnHeaders() == InheritableBoolean.True)
+					else if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						this.a(writer, headerStyle, nested, row);
 					}
-					this.a().ct = null;
+					this.GetTable().ct = null;
 				}
 			}
 
@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX
 
 		internal void h(HtmlTextWriter writer)
 		{
-			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.a().IsTotalRowVisible())
+			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.GetTable().IsTotalRowVisible())
 			{
 				this.a(writer, this.Grid.GetTotalRow(), InternalGridEXObjectType.TotalRow);
 			}
@@ -231,13 +231,13 @@ namespace Janus.Web.GridEX
 
 		internal void i(HtmlTextWriter writer)
 		{
-			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.a().g() && this.a().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
+			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.GetTable().g() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
 			{
 				if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 				{
 					b(writer, this.Grid.FilterRow, InternalGridEXObjectType.FilterRow);
 				}
-				if (this.ChildTable.ParentTable == null && this.a().g() && this.a().GetInheritedNewRowPosition() == NewRowPosition.TopRow)
+				if (this.ChildTable.ParentTable == null && this.GetTable().g() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow)
 				{
 					b(writer, this.Grid.NewRow, InternalGridEXObjectType.NewRecord);
 				}
@@ -269,11 +269,11 @@ namespace Janus.Web.GridEX
 			((IStyleClassOwner)row).SetStyleClass();
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute("border-collapse", "collapse");
-			if (!this.a().GridEX.RightToLeft)
+			if (!this.GetTable().GridEX.RightToLeft)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			}
-			if (this.a().GridEX.RightToLeft)
+			if (this.GetTable().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}
@@ -290,14 +290,14 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute("border-collapse", "collapse");
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}tc", new object[]
 				{
-					this.a().e()
+					this.GetTable().e()
 				}));
 				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.c()).ToString());
 				}
 			}
-			if (this.a().GridEX.RightToLeft)
+			if (this.GetTable().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}
@@ -311,32 +311,32 @@ namespace Janus.Web.GridEX
 		private void j(HtmlTextWriter writer)
 		{
 			GridEXFormatStyle separatorStyle = null;
-			if (this.a().GridEX.HasVisualStyleVersion || this.a().GridEX.HasDownLevelVisualStyle)
+			if (this.GetTable().GridEX.HasVisualStyleVersion || this.GetTable().GridEX.HasDownLevelVisualStyle)
 			{
 				separatorStyle = new GridEXFormatStyle();
 				separatorStyle.Appearance = Appearance.RaisedLight;
-				if (this.a().GridEX.HasSchemeItems)
+				if (this.GetTable().GridEX.HasSchemeItems)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 				}
-				else if (this.a().GridEX.HasVisualStyleVersion)
+				else if (this.GetTable().GridEX.HasVisualStyleVersion)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetTable().GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 				}
 				else
 				{
-					this.a().GridEX.ResourceManager().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
+					this.GetTable().GridEX.ResourceManager().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
 				}
 			}
 			else
 			{
-				if (this.a().GetColumnHeaders() == InheritableBoolean.True)
+				if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
-					separatorStyle = this.a().a()[this.a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle = this.GetTable().a()[this.GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 				}
 				else
 				{
-					separatorStyle = this.a().HeaderFormatStyle;
+					separatorStyle = this.GetTable().HeaderFormatStyle;
 				}
 				if (separatorStyle.BackColor != Color.Empty)
 				{
@@ -344,15 +344,15 @@ namespace Janus.Web.GridEX
 				}
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, 8.ToString());
-			if (!this.a().GridEX.HasVisualStyleVersion)
+			if (!this.GetTable().GridEX.HasVisualStyleVersion)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "1px");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			}
-			if (this.a().GridEX.HasDownLevelVisualStyle || this.a().GridEX.HasVisualStyleVersion)
+			if (this.GetTable().GridEX.HasDownLevelVisualStyle || this.GetTable().GridEX.HasVisualStyleVersion)
 			{
-				if (this.a().GridEX.HasDownLevelVisualStyle)
+				if (this.GetTable().GridEX.HasDownLevelVisualStyle)
 				{
 					separatorStyle.AddAttributesToRender(writer);
 				}
@@ -394,7 +394,7 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("Grids['{0}'].DoExpandCollapse('{1}')/* AllowMultipleExpand */;", new object[]
 			{
 				this.Grid.ClientID,
-				this.a().e()
+				this.GetTable().e()
 			}));
 			writer.AddStyleAttribute("border-bottom-color", "Black");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
@@ -404,9 +404,9 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddStyleAttribute("cursor", this.Grid.BrowserSpecificValue);
 			}
-			if (this.a().GridEX.HasVisualStyleVersion)
+			if (this.GetTable().GridEX.HasVisualStyleVersion)
 			{
-				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.RowPreview));
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GetTable().GridEX.ResourceManager().a(GridEXSchemeElement.RowPreview));
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
@@ -448,13 +448,13 @@ namespace Janus.Web.GridEX
 		internal void a(HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
 		{
 			GridEXFormatStyle headerStyle;
-			if (this.a().GetColumnHeaders() == InheritableBoolean.True)
+			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 			{
-				headerStyle = this.a().a()[this.a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+				headerStyle = this.GetTable().a()[this.GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 			}
 			else
 			{
-				headerStyle = new GridEXFormatStyle(this.a().ResolveHeaderFormatStyle());
+				headerStyle = new GridEXFormatStyle(this.GetTable().ResolveHeaderFormatStyle());
 			}
 			this.RenderRowHeader(writer, headerStyle, this.ChildTable.ParentTable != null, headerType, row);
 		}

@@ -1,5 +1,5 @@
 // Members of the table control GridEXTableControl that its parts, the row control and the style classes use: other names for the
-// table it renders (a(), ChildTable) and that table's grid, the row it is rendering, its row header cell, the
+// table it renders (GetTable(), ChildTable) and that table's grid, the row it is rendering, its row header cell, the
 // table-wide border values that the cells read, and the per-rendering state the grid resets and counts with
 // (alternating records, widths worked out once) and the style definitions it writes.
 namespace Janus.Web.GridEX
@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 			return this.tableOwner.ResolveRowHeaders();
 		}
 
-		internal GridEXTable a()
+		internal GridEXTable GetTable()
 		{
 			return this.tableOwner;
 		}
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private GridEXTableControl RenderRoot
 		{
-			get { return this.Grid.RootTable == null ? this : this.Grid.RootTable.GetJNSAI(); }
+			get { return this.Grid.RootTable == null ? this : this.Grid.RootTable.GetTableControl(); }
 		}
 
 		/// <summary>
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The table's registered classes whose parent class is the given one.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.InternalStyleBase[] GetJNSIChildrenList(Janus.Web.GridEX.Internal.InternalStyleBase parent)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase[] GetStyleChildrenList(Janus.Web.GridEX.Internal.InternalStyleBase parent)
 		{
 			return this.tableOwner.StyleClasses.GetChildren(parent);
 		}

@@ -34,13 +34,13 @@ namespace Janus.Web.GridEX
 					if (column.Visible || 
 						column.ColumnSet != null && !column.Visible)
 					{
-						if (a().GridEX.HasVisualStyleVersion || this.Grid.IsDesignMode() && a().GridEX.HasSchemeItems)
+						if (GetTable().GridEX.HasVisualStyleVersion || this.Grid.IsDesignMode() && GetTable().GridEX.HasSchemeItems)
 						{
 							headerStyle = new GridEXFormatStyle();
 						}
 						else
 						{
-							headerStyle = a().ResolveHeaderFormatStyle();
+							headerStyle = GetTable().ResolveHeaderFormatStyle();
 						}						
 
 						if (column.ColumnSet != null)
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							bool includeSchemeCss = a().GridEX.HasVisualStyleVersion || this.Grid.IsDesignMode() && a().GridEX.HasSchemeItems;
+							bool includeSchemeCss = GetTable().GridEX.HasVisualStyleVersion || this.Grid.IsDesignMode() && GetTable().GridEX.HasSchemeItems;
 
 							ColumnHeaderStyleOwner styleOwner = new ColumnHeaderStyleOwner(headerStyle);
 
@@ -97,9 +97,9 @@ namespace Janus.Web.GridEX
 
 								if (includeSchemeCss)
 								{
-									if (!a().GridEX.HasSchemeItems)
+									if (!GetTable().GridEX.HasSchemeItems)
 									{
-										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
+										s = GetTable().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 
 										if (!headerStyle.IsEmpty)
 											s = s + global::a.asl("ᒉ") + coreCssName;
@@ -120,9 +120,9 @@ namespace Janus.Web.GridEX
 
 								if (includeSchemeCss)
 								{
-									if (!a().GridEX.HasSchemeItems)
+									if (!GetTable().GridEX.HasSchemeItems)
 									{
-										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
+										s = GetTable().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 									}
 									else
 									{
@@ -149,24 +149,24 @@ namespace Janus.Web.GridEX
 
 #region headers
 
-			GridEXFormatStyle columnHeadersStyle = a().ResolveHeaderFormatStyle();
-			columnHeadersStyle.Key = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-			a().a().a(columnHeadersStyle);
+			GridEXFormatStyle columnHeadersStyle = GetTable().ResolveHeaderFormatStyle();
+			columnHeadersStyle.Key = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+			GetTable().a().a(columnHeadersStyle);
 
-			if (a().ResolveRowHeaders() == InheritableBoolean.True)
+			if (GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 
 				if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True ||
 					this.ChildTable.GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
-					string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-					RowHeaderStyle kx = new RowHeaderStyle(a().a()[kr], this);
-					a().b(kx);
+					string kr = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+					RowHeaderStyle kx = new RowHeaderStyle(GetTable().a()[kr], this);
+					GetTable().b(kx);
 				}
 				else
 				{
-					RowHeaderStyle kx = new RowHeaderStyle(new GridEXFormatStyle(a().HeaderFormatStyle), this);
-					a().b(kx);
+					RowHeaderStyle kx = new RowHeaderStyle(new GridEXFormatStyle(GetTable().HeaderFormatStyle), this);
+					GetTable().b(kx);
 				}
 			}
 
@@ -180,7 +180,7 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FocusRow, formatStyle);
 				kx.ClassName = GridEXHelper.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
-				a().b(kx);
+				GetTable().b(kx);
 				this.Grid.afq = kx.ClassName;
 				this.Grid.aft = true;
 			}
@@ -194,11 +194,11 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle filterStyle = new GridEXFormatStyle(this.Grid, this.Grid.FilterRowFormatStyle);
 				filterStyle.MergeControlStyle(this.Grid.ControlStyle);
 				filterStyle.Key = global::a.asl("ᓏᓒᓕᓝᓎᓛ");
-				a().a().a(filterStyle);
-				GridEXFormatStyle formatStyle = a().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
+				GetTable().a().a(filterStyle);
+				GridEXFormatStyle formatStyle = GetTable().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FilterDefault, formatStyle);
-				a().b(kx);
+				GetTable().b(kx);
 
 
 
@@ -207,37 +207,37 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region NewRecord styles
-			if (a().g())
+			if (GetTable().g())
 			{
-				GridEXFormatStyle style = a().GetInheritedNewRowFormatStyle();
-				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
-				a().a().a(style);
-				a().b(new InternalStyleBase(StyleType.NewRecordDefault, style));
+				GridEXFormatStyle style = GetTable().GetInheritedNewRowFormatStyle();
+				style.Key = GetTable().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
+				GetTable().a().a(style);
+				GetTable().b(new InternalStyleBase(StyleType.NewRecordDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
 #region TotalRow styles
 			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.ChildTable.ParentTable == null || 
-				a().IsTotalRowVisible())
+				GetTable().IsTotalRowVisible())
 			{
-				GridEXFormatStyle style = a().GetTotalRowFormatStyle();
-				style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
-				if (a().GridEX.HasVisualStyleVersion)
+				GridEXFormatStyle style = GetTable().GetTotalRowFormatStyle();
+				style.Key = GetTable().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
+				if (GetTable().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
 				}
-				a().a().a(style);
-				a().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
+				GetTable().a().a(style);
+				GetTable().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
 #region Rows styles
 
-			if ((a().t()
-				|| a().v() && this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad
+			if ((GetTable().t()
+				|| GetTable().v() && this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad
 				&& this.ChildTable.ParentTable != null))
 			{
 				GridEXFormatStyle style;
@@ -245,9 +245,9 @@ namespace Janus.Web.GridEX
 				
 #region RowDefault style
 
-				style = a().GetRowFormatStyle();
-				style.Key = a().e() + global::a.asl("ᓛᓘᓠ");
-				if (a().GridEX.HasVisualStyleVersion)
+				style = GetTable().GetRowFormatStyle();
+				style.Key = GetTable().e() + global::a.asl("ᓛᓘᓠ");
+				if (GetTable().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
@@ -255,72 +255,72 @@ namespace Janus.Web.GridEX
 
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 
-				a().a().a(style);
+				GetTable().a().a(style);
 
 				if (!style.IsEmpty)
 				{
 					js = new InternalStyleBase(StyleType.RowDefault, style);
-					a().b(js);
+					GetTable().b(js);
 				}
 #endregion
 				
 #region RowHot style
 
 
-				style = a().GetRowHotFormatStyle();
-				if (!style.IsEmpty || a().GridEX.HasSchemeItems)
+				style = GetTable().GetRowHotFormatStyle();
+				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems)
 				{
-					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
-					if (a().GridEX.HasVisualStyleVersion)
+					style.Key = GetTable().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
+					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
 				}
-				a().a().a(style);
+				GetTable().a().a(style);
 
-				if (!style.IsEmpty || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
+				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
 					js = new InternalStyleBase(StyleType.RowHot, style);
-					a().b(js);
+					GetTable().b(js);
 				}
 #endregion
 
 #region RowPressed style
 
-				style = a().ResolveRowPressedFormatStyle();
-				if (!style.IsEmpty || a().GridEX.HasSchemeItems)
+				style = GetTable().ResolveRowPressedFormatStyle();
+				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems)
 				{
-					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
-					if (a().GridEX.HasVisualStyleVersion)
+					style.Key = GetTable().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
+					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
 				}
-				a().a().a(style);
+				GetTable().a().a(style);
 
-				if (!style.IsEmpty  || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
+				if (!style.IsEmpty  || GetTable().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
 					js = new InternalStyleBase(StyleType.RowPressed, style);
-					a().b(js);
+					GetTable().b(js);
 				}
 
 #endregion
 
 #region FocusCell style
-				if (a().h() || this.Grid.FilterMode != FilterMode.None)
+				if (GetTable().h() || this.Grid.FilterMode != FilterMode.None)
 				{
 					if (!this.Grid.afs)
 					{
-						if (!a().GridEX.HasVisualStyleVersion)
+						if (!GetTable().GridEX.HasVisualStyleVersion)
 						{
 							GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
 							{
 								InternalStyleBase kx = new InternalStyleBase(StyleType.FocusCell, formatStyle);
 								kx.ClassName = GridEXHelper.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
-								a().b(kx);
+								GetTable().b(kx);
 								this.Grid.afr = kx.ClassName;
 							}
 							else if (formatStyle.Z())
@@ -344,7 +344,7 @@ namespace Janus.Web.GridEX
 
 #region SelectedItem style
 
-				style = a().GetRowFormatStyle();
+				style = GetTable().GetRowFormatStyle();
 				style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 				Unit bw = this.Grid.SelectedFormatStyle.BorderWidth;
 				if (!bw.IsEmpty)
@@ -352,44 +352,44 @@ namespace Janus.Web.GridEX
 					style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 				}
 				style.Key = global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ");
-				a().a().a(style);
+				GetTable().a().a(style);
 				
 
-				if (a().GridEX.HasVisualStyleVersion)
+				if (GetTable().GridEX.HasVisualStyleVersion)
 				{
 					style.Height = Unit.Percentage(100);
 				}
 
 				InternalStyleBase jt = new InternalStyleBase(StyleType.SelectedRowDefault, style);
-				a().b(jt);	
+				GetTable().b(jt);	
 	
 #endregion
 
 #region AlternateRow styles
 				if (this.Grid.AlternatingColors)
 				{
-					style = a().GetAlternatingRowFormatStyle();
-					style.Key = a().e() + global::a.asl("ᓊᓕᓝ");
-					if (a().GridEX.HasVisualStyleVersion)
+					style = GetTable().GetAlternatingRowFormatStyle();
+					style.Key = GetTable().e() + global::a.asl("ᓊᓕᓝ");
+					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					a().a().a(style);
+					GetTable().a().a(style);
 
 					if (!style.IsEmpty)
 					{
-						a().b(new InternalStyleBase(StyleType.AlternateRowDefault, style));
+						GetTable().b(new InternalStyleBase(StyleType.AlternateRowDefault, style));
 					}
 
 					style = new GridEXFormatStyle(style);
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
-					if (a().GridEX.HasVisualStyleVersion)
+					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					a().b(new InternalStyleBase(StyleType.SelectedAlternateRowDefault, style));
+					GetTable().b(new InternalStyleBase(StyleType.SelectedAlternateRowDefault, style));
 
 				}
 #endregion
@@ -399,41 +399,41 @@ namespace Janus.Web.GridEX
 
 				if (this.ChildTable.PreviewRow)
 				{
-						style = a().GetPreviewRowFormatStyle();
-						style.Key = a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
-						a().a().a(style);
+						style = GetTable().GetPreviewRowFormatStyle();
+						style.Key = GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
+						GetTable().a().a(style);
 
-					style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓛᓘᓠ")]);
-					style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					style = new GridEXFormatStyle(GetTable().a()[GetTable().e() + global::a.asl("ᓛᓘᓠ")]);
+					style.MergeWith(GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
 					if (!style.IsEmpty)
 					{
 						InternalStyleBase laa = new InternalStyleBase(StyleType.PreviewRowDefault, style);
-						a().b(laa);
+						GetTable().b(laa);
 					}
 
-					a().b(new PreviewRowStyle(style));
+					GetTable().b(new PreviewRowStyle(style));
 
 					if (this.Grid.AlternatingColors)
 					{
-						style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓊᓕᓝ")]);
-						style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+						style = new GridEXFormatStyle(GetTable().a()[GetTable().e() + global::a.asl("ᓊᓕᓝ")]);
+						style.MergeWith(GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
 						InternalStyleBase nz = new InternalStyleBase(StyleType.AlternatePreviewRowDefault, style);
-						a().b(nz);
+						GetTable().b(nz);
 					}
 				}
 
 				if (this.ChildTable.PreviewRow)
 				{
-					Unit previewRowMinHeight = a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
-					style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					Unit previewRowMinHeight = GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
+					style = new GridEXFormatStyle(GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!previewRowMinHeight.IsEmpty)
 					{
 						style.Height = previewRowMinHeight;
 					}
-					a().b(new InternalStyleBase(StyleType.SelectedPreviewRowDefault, style));
+					GetTable().b(new InternalStyleBase(StyleType.SelectedPreviewRowDefault, style));
 	
 
 				}
@@ -444,35 +444,35 @@ namespace Janus.Web.GridEX
 #region Group styles
 				if (this.ChildTable.Groups != null && this.ChildTable.Groups.Count > 0)
 				{
-					style = a().ResolveGroupRowFormatStyle();
-					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
-					a().a().a(style);
-					a().b(new InternalStyleBase(StyleType.GroupRowDefault, style));
+					style = GetTable().ResolveGroupRowFormatStyle();
+					style.Key = GetTable().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
+					GetTable().a().a(style);
+					GetTable().b(new InternalStyleBase(StyleType.GroupRowDefault, style));
 
-					a().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
-					style = new GridEXFormatStyle(a().ResolveGroupRowFormatStyle());
+					GetTable().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle()));
+					style = new GridEXFormatStyle(GetTable().ResolveGroupRowFormatStyle());
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!this.Grid.SelectedFormatStyle.BorderWidth.IsEmpty)
 					{
 						style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 					}
-					if (a().GridEX.HasVisualStyleVersion)
+					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
-						style.Height = a().ResolveGroupRowFormatStyle().Height;
+						style.Height = GetTable().ResolveGroupRowFormatStyle().Height;
 					}
-					a().b(new InternalStyleBase(StyleType.SelectedGroupRowDefault, style));
+					GetTable().b(new InternalStyleBase(StyleType.SelectedGroupRowDefault, style));
 
-					if (a().GetInheritedGroupTotals() != GroupTotals.Never)
+					if (GetTable().GetInheritedGroupTotals() != GroupTotals.Never)
 					{ 
-						style = a().ResolveGroupTotalRowFormatStyle();
-						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
-						if (a().GridEX.HasVisualStyleVersion)
+						style = GetTable().ResolveGroupTotalRowFormatStyle();
+						style.Key = GetTable().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
+						if (GetTable().GridEX.HasVisualStyleVersion)
 						{
 							style.BorderStyle = BorderStyle.None;
 							style.Height = Unit.Percentage(100);
 						}
-						a().a().a(style);
-						a().b(new InternalStyleBase(StyleType.GroupFooterRowDefault, style));
+						GetTable().a().a(style);
+						GetTable().b(new InternalStyleBase(StyleType.GroupFooterRowDefault, style));
 
 						secondaryCache = new SortedList();
 						this.PopulateCellSchema(secondaryCache);
@@ -482,17 +482,17 @@ namespace Janus.Web.GridEX
 
 #region InnerTotalRow style
 
-				if (a().IsTotalRowVisible() && this.ChildTable.ParentTable != null)
+				if (GetTable().IsTotalRowVisible() && this.ChildTable.ParentTable != null)
 				{
-					style = a().GetTotalRowFormatStyle();
-					style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
-					if (a().GridEX.HasVisualStyleVersion)
+					style = GetTable().GetTotalRowFormatStyle();
+					style.Key = GetTable().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
+					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					a().a().a(style);
-					a().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
+					GetTable().a().a(style);
+					GetTable().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				}
 #endregion
 
@@ -500,16 +500,16 @@ namespace Janus.Web.GridEX
 
 				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
-					if (a().GetColumnHeaders() == InheritableBoolean.True)
+					if (GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
-						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-						GridEXFormatStyle ih = a().a()[kr];
-						a().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						string kr = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+						GridEXFormatStyle ih = GetTable().a()[kr];
+						GetTable().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						a().b(new HierarchicalRowHeaderStyle(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						GetTable().b(new HierarchicalRowHeaderStyle(GetTable().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 				}
@@ -519,11 +519,11 @@ namespace Janus.Web.GridEX
 					(this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencing ||
 					this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencingChildList))
 				{
-					a().b(new ColumnExpandHierarchyStyle());
+					GetTable().b(new ColumnExpandHierarchyStyle());
 				}
 
 			}
-				else if (!a().t() && a().r() && 
+				else if (!GetTable().t() && GetTable().r() && 
 					!this.Grid.RepeatBrokenHierarchy &&
 					this.Grid.Hierarchical &&
 					this.ChildTable.ChildTables.Count > 0)
@@ -534,26 +534,26 @@ namespace Janus.Web.GridEX
 
 				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
-					if (a().GetColumnHeaders() == InheritableBoolean.True)
+					if (GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
-						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-						GridEXFormatStyle ih = a().a()[kr];
-						a().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						string kr = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+						GridEXFormatStyle ih = GetTable().a()[kr];
+						GetTable().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						a().b(new HierarchicalRowHeaderStyle(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						GetTable().b(new HierarchicalRowHeaderStyle(GetTable().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 
 					if (this.ChildTable.Groups.Count > 0)
 					{
-						style = a().ResolveGroupRowFormatStyle();
-						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
-						a().a().a(style);
+						style = GetTable().ResolveGroupRowFormatStyle();
+						style.Key = GetTable().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
+						GetTable().a().a(style);
 
-						a().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle(), true));
+						GetTable().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle(), true));
 
 					}
 				}
@@ -578,9 +578,9 @@ namespace Janus.Web.GridEX
 				}
 			}
 
-			a().StyleClasses.RegisterStyleSheetDefinition(sb);
+			GetTable().StyleClasses.RegisterStyleSheetDefinition(sb);
 
-			if (!a().d())
+			if (!GetTable().d())
 			{
 			}
 
@@ -599,7 +599,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(global::a.asl("ᓙᓝ"), this.ChildTable.ParentTable.e());
 				}
-				writer.AddAttribute(global::a.asl("ᓝ"), a().e());
+				writer.AddAttribute(global::a.asl("ᓝ"), GetTable().e());
 				if (row != null && row.ParentRow != null)
 				{
 					writer.AddAttribute(global::a.asl("ᓙᓛ"), row.ParentRow.ClientObjectName);
@@ -633,7 +633,7 @@ namespace Janus.Web.GridEX
 				{
 					if (row.ParentRow != null)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.RowControl.d()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.RowControl.GetRowWidth()).ToString());
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -646,7 +646,7 @@ namespace Janus.Web.GridEX
 						{
 							writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 							row.RowControl.j(writer);
-							if (!a().f())
+							if (!GetTable().f())
 							{
 								int rowHeaderWidth = GetRowHeaderWidth(RowHeaderType.Row, row);
 								writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(rowHeaderWidth).ToString());
@@ -696,7 +696,7 @@ namespace Janus.Web.GridEX
 
 			}
 
-			if (a().GridEX.RightToLeft)
+			if (GetTable().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
 			}
@@ -730,7 +730,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 			}
-			if (a().GridEX.RightToLeft)
+			if (GetTable().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
 			}
@@ -745,7 +745,7 @@ namespace Janus.Web.GridEX
 			if (this.Grid.AllowRegisterOnClick())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-				if (a().ResolveRowHeaders() == InheritableBoolean.True)
+				if (GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 				{
 					int headerWidth = GetRowHeaderWidth(RowHeaderType.ColumnHeader, row);
 					if (headerWidth != -1)
@@ -762,7 +762,7 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirstColumn && axl(row))
 						{
-							fixedWidthColumnsCount = a().ast();
+							fixedWidthColumnsCount = GetTable().ast();
 							actualColumnWidth = column.a(fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 						}
 						else
@@ -790,7 +790,7 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
-			if (a().ResolveRowHeaders() == InheritableBoolean.True)
+			if (GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 				RenderRowHeader(writer, formatStyle, usedForGroup, RowHeaderType.ColumnHeader, row);
 			}
@@ -803,7 +803,7 @@ namespace Janus.Web.GridEX
 				{
 					if (isFirstColumn && axl(row))
 					{
-						fixedWidthColumnsCount = a().ast();
+						fixedWidthColumnsCount = GetTable().ast();
 						column.Render(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					else

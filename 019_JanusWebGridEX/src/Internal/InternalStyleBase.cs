@@ -559,7 +559,7 @@ namespace Janus.Web.GridEX.Internal
 					{
 						this.owner.ApplyDesignStyleSheet();
 
-						foreach (InternalStyleBase child in this.GridClass.GetJNSIChildrenList(this))
+						foreach (InternalStyleBase child in this.GridClass.GetStyleChildrenList(this))
 						{
 							child.ApplyDesignStyleSheet();
 						}
@@ -666,7 +666,7 @@ namespace Janus.Web.GridEX.Internal
 					{
 						this.owner.AddDesignStyleAttributes(output);
 
-						foreach (InternalStyleBase child in this.GridClass.GetJNSIChildrenList(this))
+						foreach (InternalStyleBase child in this.GridClass.GetStyleChildrenList(this))
 						{
 							child.AddDesignStyleAttributes(output);
 						}
@@ -1628,7 +1628,7 @@ namespace Janus.Web.GridEX.Internal
 							this.owner.RegisterStyleSheetDefinition(styledefinition);
 						}
 
-						foreach (InternalStyleBase child in this.GridClass.GetJNSIChildrenList(this))
+						foreach (InternalStyleBase child in this.GridClass.GetStyleChildrenList(this))
 						{
 							child.RegisterStyleSheetDefinition(styledefinition);
 						}

@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		public override void RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
-			if (this.table.a().GridEX.HasVisualStyleVersion || this.table.a().GridEX.HasDownLevelVisualStyle)
+			if (this.table.GetTable().GridEX.HasVisualStyleVersion || this.table.GetTable().GridEX.HasDownLevelVisualStyle)
 				return;
 			StringBuilder attribute = new StringBuilder();
 			attribute.Append(global::a.asl("ᓤ"));
@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			attribute.Append(global::a.asl("ᓟᓎᓛᓝᓒᓌᓊᓕᒖᓊᓕᓒᓐᓗᒣᓖᓒᓍᓍᓕᓎᒤ"));
 			attribute.Append(global::a.asl("ᓦ"));
-			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.a().e());
+			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.GetTable().e());
 			if (!this.table.Grid.WantsStandardAppearance())
 				ClassName = GridEXHelper.b(styleClassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX.Internal
 					break;
 			}
 			attribute.Append(global::a.asl("ᓦ"));
-			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.a().e());
+			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.GetTable().e());
 			if (!this.table.Grid.WantsStandardAppearance())
 				ChildClassName = GridEXHelper.b(childclassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());
