@@ -122,11 +122,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                this.Events.AddHandler(ab, value);
+                this.Events.AddHandler(EventColumnButtonClick, value);
             }
             remove
             {
-                this.Events.RemoveHandler(ab, value);
+                this.Events.RemoveHandler(EventColumnButtonClick, value);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A <see cref="ColumnActionEventArgs"/> that contains the event data.</param>
         protected virtual void OnColumnButtonClick(ColumnActionEventArgs e)
         {
-            ColumnActionEventHandler handler = this.Events[ab] as ColumnActionEventHandler;
+            ColumnActionEventHandler handler = this.Events[EventColumnButtonClick] as ColumnActionEventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -147,7 +147,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return (this.Events[ab] != null);
+                return (this.Events[EventColumnButtonClick] != null);
             }
         }
 
@@ -177,11 +177,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                this.Events.AddHandler(ac, value);
+                this.Events.AddHandler(EventCustomCallBack, value);
             }
             remove
             {
-                this.Events.RemoveHandler(ac, value);
+                this.Events.RemoveHandler(EventCustomCallBack, value);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A <see cref="CustomCallBackEventArgs"/> that contains the event data.</param>
         protected virtual void OnCustomCallBack(CustomCallBackEventArgs e)
         {
-            CustomCallBackEventHandler handler = this.Events[ac] as CustomCallBackEventHandler;
+            CustomCallBackEventHandler handler = this.Events[EventCustomCallBack] as CustomCallBackEventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -215,11 +215,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                this.Events.AddHandler(ad, value);
+                this.Events.AddHandler(EventDoubleClick, value);
             }
             remove
             {
-                this.Events.RemoveHandler(ad, value);
+                this.Events.RemoveHandler(EventDoubleClick, value);
             }
         }
 
@@ -229,7 +229,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A <see cref="EventArgs"/> that contains the event data.</param>
         protected virtual void OnDoubleClick(EventArgs e)
         {
-            EventHandler handler = this.Events[ad] as EventHandler;
+            EventHandler handler = this.Events[EventDoubleClick] as EventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -240,7 +240,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return (this.Events[ad] != null);
+                return (this.Events[EventDoubleClick] != null);
             }
         }
         #endregion
@@ -254,11 +254,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                this.Events.AddHandler(ae, value);
+                this.Events.AddHandler(EventLinkClicked, value);
             }
             remove
             {
-                this.Events.RemoveHandler(ae, value);
+                this.Events.RemoveHandler(EventLinkClicked, value);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A <see cref="ColumnActionEventArgs"/> that contains the event data.</param>
         protected virtual void OnLinkClicked(ColumnActionEventArgs e)
         {
-            ColumnActionEventHandler handler = this.Events[ae] as ColumnActionEventHandler;
+            ColumnActionEventHandler handler = this.Events[EventLinkClicked] as ColumnActionEventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -279,7 +279,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return (this.Events[ae] != null);
+                return (this.Events[EventLinkClicked] != null);
             }
         }
 
@@ -312,11 +312,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                this.Events.AddHandler(af, value);
+                this.Events.AddHandler(EventSelectionChanged, value);
             }
             remove
             {
-                this.Events.RemoveHandler(af, value);
+                this.Events.RemoveHandler(EventSelectionChanged, value);
             }
         }
 
@@ -326,7 +326,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A <see cref="EventArgs"/> that contains the event data.</param>
         protected virtual void OnSelectionChanged(EventArgs e)
         {
-            EventHandler handler = this.Events[af] as EventHandler;
+            EventHandler handler = this.Events[EventSelectionChanged] as EventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -374,7 +374,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return (this.Events[af] != null);
+                return (this.Events[EventSelectionChanged] != null);
             }
         }
         #endregion
@@ -388,11 +388,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                this.Events.AddHandler(ag, value);
+                this.Events.AddHandler(EventRowCheckedChanged, value);
             }
             remove
             {
-                this.Events.RemoveHandler(ag, value);
+                this.Events.RemoveHandler(EventRowCheckedChanged, value);
             }
         }
 
@@ -402,7 +402,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A <see cref="RowCheckedChangedEventArgs"/> that contains the event data.</param>
         protected virtual void OnRowCheckedChanged(RowCheckedChangedEventArgs e)
         {
-            RowCheckedChangedEventHandler handler = this.Events[ag] as RowCheckedChangedEventHandler;
+            RowCheckedChangedEventHandler handler = this.Events[EventRowCheckedChanged] as RowCheckedChangedEventHandler;
             if (handler != null)
             {
                 handler(this, e);
@@ -413,7 +413,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return (this.Events[ag] != null);
+                return (this.Events[EventRowCheckedChanged] != null);
             }
         }
 

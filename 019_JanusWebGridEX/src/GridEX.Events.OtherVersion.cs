@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
             }
-            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aiu];
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[EventDropDownCallBack];
             if (handler != null) {
                 ColumnActionEventArgs args =      new ColumnActionEventArgs(column);
                 handler(this, args);

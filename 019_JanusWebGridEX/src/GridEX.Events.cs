@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX {
 
     public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
         protected virtual void OnFilterApplied(EventArgs e) {
-            EventHandler handler = (EventHandler)Events[aio];
+            EventHandler handler = (EventHandler)Events[EventFilterApplied];
             if (handler != null) {
                 handler(this, e);
             }
@@ -36,15 +36,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs After a new record has been added to the datasource.")]
         public event RowActionEventHandler RecordAdded {
             add {
-                Events.AddHandler(aip, value);
+                Events.AddHandler(EventRecordAdded, value);
             }
             remove {
-                Events.RemoveHandler(aip, value);
+                Events.RemoveHandler(EventRecordAdded, value);
             }
         }
 
         protected virtual void OnRecordAdded(RowActionEventArgs e) {
-            RowActionEventHandler handler = (RowActionEventHandler)Events[aip];
+            RowActionEventHandler handler = (RowActionEventHandler)Events[EventRecordAdded];
             if (handler != null) {
                 handler(this, e);
             }
@@ -55,15 +55,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before a row is deleted from the grid.")]
         public event RowActionCancelEventHandler DeletingRecord {
             add {
-                Events.AddHandler(aiq, value);
+                Events.AddHandler(EventDeletingRecord, value);
             }
             remove {
-                Events.RemoveHandler(aiq, value);
+                Events.RemoveHandler(EventDeletingRecord, value);
             }
         }
 
         protected virtual void OnDeletingRecord(RowActionCancelEventArgs e) {
-            RowActionCancelEventHandler handler = (RowActionCancelEventHandler)Events[aiq];
+            RowActionCancelEventHandler handler = (RowActionCancelEventHandler)Events[EventDeletingRecord];
             if (handler != null) {
                 handler(this, e);
             }
@@ -74,15 +74,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before one or more rows are about to be deleted.")]
         public event System.ComponentModel.CancelEventHandler DeletingRecords {
             add {
-                Events.AddHandler(air, value);
+                Events.AddHandler(EventDeletingRecords, value);
             }
             remove {
-                Events.RemoveHandler(air, value);
+                Events.RemoveHandler(EventDeletingRecords, value);
             }
         }
 
         protected virtual void OnDeletingRecords(System.ComponentModel.CancelEventArgs e) {
-            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)Events[air];
+            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)Events[EventDeletingRecords];
             if (handler != null) {
                 handler(this, e);
             }
@@ -93,15 +93,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs when the control is about to update a cell with the value entered by the user.")]
         public event ParseEditValueEventHandler ParseEditValue {
             add {
-                Events.AddHandler(ais, value);
+                Events.AddHandler(EventParseEditValue, value);
             }
             remove {
-                Events.RemoveHandler(ais, value);
+                Events.RemoveHandler(EventParseEditValue, value);
             }
         }
 
         protected virtual void OnParseEditValue(ParseEditValueEventArgs e) {
-            ParseEditValueEventHandler handler = (ParseEditValueEventHandler)Events[ais];
+            ParseEditValueEventHandler handler = (ParseEditValueEventHandler)Events[EventParseEditValue];
             if (handler != null) {
                 handler(this, e);
             }
@@ -112,15 +112,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs after one or more records have been deleted.")]
         public event EventHandler RecordsDeleted {
             add {
-                Events.AddHandler(ait, value);
+                Events.AddHandler(EventRecordsDeleted, value);
             }
             remove {
-                Events.RemoveHandler(ait, value);
+                Events.RemoveHandler(EventRecordsDeleted, value);
             }
         }
 
         protected virtual void OnRecordsDeleted(EventArgs e) {
-            EventHandler handler = (EventHandler)Events[ait];
+            EventHandler handler = (EventHandler)Events[EventRecordsDeleted];
             if (handler != null) {
                 handler(this, e);
             }
@@ -131,10 +131,10 @@ namespace Janus.Web.GridEX {
         [Description("CallBack event that occurs when a dropdown list is shown")]
         public event ColumnActionEventHandler DropDownCallBack {
             add {
-                Events.AddHandler(aiu, value);
+                Events.AddHandler(EventDropDownCallBack, value);
             }
             remove {
-                Events.RemoveHandler(aiu, value);
+                Events.RemoveHandler(EventDropDownCallBack, value);
             }
         }
 
@@ -145,10 +145,10 @@ namespace Janus.Web.GridEX {
         [Description("Occurs when a dropdown list is shown.")]
         public event ColumnActionEventHandler DropDown {
             add {
-                Events.AddHandler(aiv, value);
+                Events.AddHandler(EventDropDown, value);
             }
             remove {
-                Events.RemoveHandler(aiv, value);
+                Events.RemoveHandler(EventDropDown, value);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX {
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
             }
-            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aiv];
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[EventDropDown];
             if (handler != null) {
                 GridEXTable table = Tables.GetTable(parts[0]);
                 GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
@@ -181,11 +181,11 @@ namespace Janus.Web.GridEX {
         }
 
         internal bool HasDropDownHandlers() {
-            return !(Events[aiv] == null);
+            return !(Events[EventDropDown] == null);
         }
 
         internal bool HasDropDownCallBackHandlers() {
-            return !(Events[aiu] == null);
+            return !(Events[EventDropDownCallBack] == null);
         }
         #endregion DropDown
 
@@ -193,15 +193,15 @@ namespace Janus.Web.GridEX {
         [Description("Ocurrs after a change in the SortKeys collection has been committed.")]
         public event EventHandler SortKeysChanged {
             add {
-                Events.AddHandler(aiw, value);
+                Events.AddHandler(EventSortKeysChanged, value);
             }
             remove {
-                Events.RemoveHandler(aiw, value);
+                Events.RemoveHandler(EventSortKeysChanged, value);
             }
         }
 
         protected virtual void OnSortKeysChanged(EventArgs e) {
-            EventHandler handler = (EventHandler)Events[aiw];
+            EventHandler handler = (EventHandler)Events[EventSortKeysChanged];
             if (handler != null) {
                 handler(this, e);
             }
@@ -335,15 +335,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs after changes in a cell are copied into the row's buffer.")]
         public event ColumnActionEventHandler CellUpdated {
             add {
-                Events.AddHandler(aix, value);
+                Events.AddHandler(EventCellUpdated, value);
             }
             remove {
-                Events.RemoveHandler(aix, value);
+                Events.RemoveHandler(EventCellUpdated, value);
             }
         }
 
         protected virtual void OnCellUpdated(ColumnActionEventArgs e) {
-            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aix];
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[EventCellUpdated];
             if (handler != null) {
                 handler(this, e);
             }
@@ -354,15 +354,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before updating the changes in a cell to the row's buffer.")]
         public event UpdatingCellEventHandler UpdatingCell {
             add {
-                Events.AddHandler(aiy, value);
+                Events.AddHandler(EventUpdatingCell, value);
             }
             remove {
-                Events.RemoveHandler(aiy, value);
+                Events.RemoveHandler(EventUpdatingCell, value);
             }
         }
 
         protected virtual void OnUpdatingCell(UpdatingCellEventArgs e) {
-            UpdatingCellEventHandler handler = (UpdatingCellEventHandler)Events[aiy];
+            UpdatingCellEventHandler handler = (UpdatingCellEventHandler)Events[EventUpdatingCell];
             if (handler != null) {
                 handler(this, e);
             }
@@ -373,15 +373,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before updating the changes in a cell to the row's buffer.")]
         public event RowActionEventHandler RecordUpdated {
             add {
-                Events.AddHandler(aiz, value);
+                Events.AddHandler(EventRecordUpdated, value);
             }
             remove {
-                Events.RemoveHandler(aiz, value);
+                Events.RemoveHandler(EventRecordUpdated, value);
             }
         }
 
         protected virtual void OnRecordUpdated(RowActionEventArgs e) {
-            RowActionEventHandler handler = (RowActionEventHandler)Events[aiz];
+            RowActionEventHandler handler = (RowActionEventHandler)Events[EventRecordUpdated];
             if (handler != null) {
                 handler(this, e);
             }
@@ -392,15 +392,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before the changes made by the user are committed to the datasource.")]
         public event RowActionCancelEventHandler UpdatingRecord {
             add {
-                Events.AddHandler(aja, value);
+                Events.AddHandler(EventUpdatingRecord, value);
             }
             remove {
-                Events.RemoveHandler(aja, value);
+                Events.RemoveHandler(EventUpdatingRecord, value);
             }
         }
 
         protected virtual void OnUpdatingRecord(RowActionCancelEventArgs e) {
-            RowActionCancelEventHandler handler = (RowActionCancelEventHandler)Events[aja];
+            RowActionCancelEventHandler handler = (RowActionCancelEventHandler)Events[EventUpdatingRecord];
             if (handler != null) {
                 handler(this, e);
             }
@@ -411,15 +411,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurss after a column is hidden")]
         public event ColumnActionEventHandler ColumnVisibleChanged {
             add {
-                Events.AddHandler(ajb, value);
+                Events.AddHandler(EventColumnVisibleChanged, value);
             }
             remove {
-                Events.RemoveHandler(ajb, value);
+                Events.RemoveHandler(EventColumnVisibleChanged, value);
             }
         }
 
         protected virtual void OnColumnVisibleChanged(ColumnActionEventArgs e) {
-            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[ajb];
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[EventColumnVisibleChanged];
             if (handler != null) {
                 handler(this, e);
             }
@@ -434,15 +434,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs when the child source is retrieved.")]
         public event RetrieveActionEventHandler ChildSourceRetrieved {
             add {
-                Events.AddHandler(ajc, value);
+                Events.AddHandler(EventChildSourceRetrieved, value);
             }
             remove {
-                Events.RemoveHandler(ajc, value);
+                Events.RemoveHandler(EventChildSourceRetrieved, value);
             }
         }
 
         protected virtual void OnChildSourceRetrieved(RetrieveActionEventArgs e) {
-            RetrieveActionEventHandler handler = (RetrieveActionEventHandler)Events[ajc];
+            RetrieveActionEventHandler handler = (RetrieveActionEventHandler)Events[EventChildSourceRetrieved];
             if (handler != null) {
                 handler(this, e);
             }
@@ -453,15 +453,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs when the user clicks in a column header.")]
         public event ColumnActionEventHandler ColumnHeaderClick {
             add {
-                Events.AddHandler(ajd, value);
+                Events.AddHandler(EventColumnHeaderClick, value);
             }
             remove {
-                Events.RemoveHandler(ajd, value);
+                Events.RemoveHandler(EventColumnHeaderClick, value);
             }
         }
 
         protected virtual void OnColumnHeaderClick(ColumnActionEventArgs e) {
-            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[ajd];
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[EventColumnHeaderClick];
             if (handler != null) {
                 handler(this, e);
             }
@@ -497,15 +497,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs after a column has been moved by the user.")]
         public event ColumnActionEventHandler ColumnMoved {
             add {
-                Events.AddHandler(aje, value);
+                Events.AddHandler(EventColumnMoved, value);
             }
             remove {
-                Events.RemoveHandler(aje, value);
+                Events.RemoveHandler(EventColumnMoved, value);
             }
         }
 
         internal bool HasColumnMovedHandlers() {
-            return !(Events[aje] == null);
+            return !(Events[EventColumnMoved] == null);
         }
 
         internal void RaiseColumnMoved() {
@@ -520,7 +520,7 @@ namespace Janus.Web.GridEX {
             }
             GridEXTable table = Tables.GetTable(parts[0]);
             GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
-            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aje];
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[EventColumnMoved];
             if (handler != null) {
                 handler(this, new ColumnActionEventArgs(column));
             }
@@ -531,15 +531,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs after the CurrentLayout property has changed.")]
         public event EventHandler CurrentLayoutChanged {
             add {
-                Events.AddHandler(ajf, value);
+                Events.AddHandler(EventCurrentLayoutChanged, value);
             }
             remove {
-                Events.RemoveHandler(ajf, value);
+                Events.RemoveHandler(EventCurrentLayoutChanged, value);
             }
         }
 
         protected virtual void OnCurrentLayoutChanged(EventArgs e) {
-            EventHandler handler = (EventHandler)Events[ajf];
+            EventHandler handler = (EventHandler)Events[EventCurrentLayoutChanged];
             if (handler != null) {
                 handler(this, e);
             }
@@ -550,15 +550,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before the CurrentLayout property changes.")]
         public event System.ComponentModel.CancelEventHandler CurrentLayoutChanging {
             add {
-                Events.AddHandler(ajg, value);
+                Events.AddHandler(EventCurrentLayoutChanging, value);
             }
             remove {
-                Events.RemoveHandler(ajg, value);
+                Events.RemoveHandler(EventCurrentLayoutChanging, value);
             }
         }
 
         protected virtual void OnCancelCurrentLayoutChanging(System.ComponentModel.CancelEventArgs e) {
-            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)Events[ajg];
+            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)Events[EventCurrentLayoutChanging];
             if (handler != null) {
                 handler(this, e);
             }
@@ -575,15 +575,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs when the GridEX control is about to add a new row.")]
         public event GetNewRowEventHandler GetNewRow {
             add {
-                Events.AddHandler(ajh, value);
+                Events.AddHandler(EventGetNewRow, value);
             }
             remove {
-                Events.RemoveHandler(ajh, value);
+                Events.RemoveHandler(EventGetNewRow, value);
             }
         }
 
         protected virtual void OnGetNewRow(GetNewRowEventArgs e) {
-            GetNewRowEventHandler handler = (GetNewRowEventHandler)Events[ajh];
+            GetNewRowEventHandler handler = (GetNewRowEventHandler)Events[EventGetNewRow];
             if (handler != null) {
                 handler(this, e);
             }
@@ -607,15 +607,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs when the user clicks in a group by box header.")]
         public event GroupActionEventHandler GroupByBoxHeaderClick {
             add {
-                Events.AddHandler(aji, value);
+                Events.AddHandler(EventGroupByBoxHeaderClick, value);
             }
             remove {
-                Events.RemoveHandler(aji, value);
+                Events.RemoveHandler(EventGroupByBoxHeaderClick, value);
             }
         }
 
         protected virtual void OnGroupByBoxHeaderClick(GroupActionEventArgs e) {
-            GroupActionEventHandler handler = (GroupActionEventHandler)Events[aji];
+            GroupActionEventHandler handler = (GroupActionEventHandler)Events[EventGroupByBoxHeaderClick];
             if (handler != null) {
                 handler(this, e);
             }
@@ -643,15 +643,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs after a change in the groups collection has been committed.")]
         public event GroupsChangedEventHandler GroupsChanged {
             add {
-                Events.AddHandler(ajj, value);
+                Events.AddHandler(EventGroupsChanged, value);
             }
             remove {
-                Events.RemoveHandler(ajj, value);
+                Events.RemoveHandler(EventGroupsChanged, value);
             }
         }
 
         protected virtual void OnGroupsChanged(GroupsChangedEventArgs e) {
-            GroupsChangedEventHandler handler = (GroupsChangedEventHandler)Events[ajj];
+            GroupsChangedEventHandler handler = (GroupsChangedEventHandler)Events[EventGroupsChanged];
             if (handler != null) {
                 handler(this, e);
             }
@@ -688,15 +688,15 @@ namespace Janus.Web.GridEX {
         [Description("Occurs before changes in the groups collection are applied.")]
         public event GroupsChangingEventHandler GroupsChanging {
             add {
-                Events.AddHandler(ajk, value);
+                Events.AddHandler(EventGroupsChanging, value);
             }
             remove {
-                Events.RemoveHandler(ajk, value);
+                Events.RemoveHandler(EventGroupsChanging, value);
             }
         }
 
         protected virtual void OnGroupsChanging(GroupsChangingEventArgs e) {
-            GroupsChangingEventHandler handler = (GroupsChangingEventHandler)Events[ajk];
+            GroupsChangingEventHandler handler = (GroupsChangingEventHandler)Events[EventGroupsChanging];
             if (handler != null) {
                 handler(this, e);
             }

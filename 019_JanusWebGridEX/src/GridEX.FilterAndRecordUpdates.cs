@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 			if (r == null)
 				return;
 
-			NotInListEventHandler al = (NotInListEventHandler) Events[ajq];
+			NotInListEventHandler al = (NotInListEventHandler) Events[EventNotInList];
 			this.c(r);
 
 			GridEXColumn c = null;
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX
 							CultureInfo ci = CurrentCulture;
 							if (ci == null)
 								ci = Thread.CurrentThread.CurrentUICulture;
-							v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[aiy] != null, c.FormatString);
+							v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[EventUpdatingCell] != null, c.FormatString);
 						}
 						catch (Exception ex)
 						{
@@ -153,7 +153,7 @@ namespace Janus.Web.GridEX
 					pe.ParseException = e;
 					OnParseEditValue(pe);
 
-					if (Events[ais] != null)
+					if (Events[EventParseEditValue] != null)
 						parsed = true;
 
 					v = pe.ConvertedValue;
@@ -432,7 +432,7 @@ namespace Janus.Web.GridEX
 
             XmlAttribute A;
 
-            NotInListEventHandler al = (NotInListEventHandler)Events[ajq];
+            NotInListEventHandler al = (NotInListEventHandler)Events[EventNotInList];
 
             // To have the default values loaded process the C collection
             ArrayList ncar = null;
@@ -505,7 +505,7 @@ namespace Janus.Web.GridEX
                             CultureInfo ci = CurrentCulture;
                             if (ci == null)
                                 ci = Thread.CurrentThread.CurrentUICulture;
-                            v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[aiy] != null, c.FormatString);
+                            v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[EventUpdatingCell] != null, c.FormatString);
                         }
                         catch (Exception ex)
                         {
@@ -527,7 +527,7 @@ namespace Janus.Web.GridEX
                     pe.ParseException = e;
                     OnParseEditValue(pe);
 
-                    if (Events[ais] != null)
+                    if (Events[EventParseEditValue] != null)
                         parsed = true;
 
                     v = pe.ConvertedValue;
@@ -723,7 +723,7 @@ namespace Janus.Web.GridEX
 
             XmlAttribute A;
 
-            NotInListEventHandler al = (NotInListEventHandler)Events[ajq];
+            NotInListEventHandler al = (NotInListEventHandler)Events[EventNotInList];
 
             XmlNodeList
                 C = r.SelectNodes("Cell");
@@ -795,7 +795,7 @@ namespace Janus.Web.GridEX
                             CultureInfo ci = CurrentCulture;
                             if (ci == null)
                                 ci = Thread.CurrentThread.CurrentUICulture;
-                            v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[aiy] != null, c.FormatString);
+                            v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[EventUpdatingCell] != null, c.FormatString);
                         }
                         catch (Exception ex)
                         {
@@ -816,7 +816,7 @@ namespace Janus.Web.GridEX
                     pe.ParseException = e;
                     OnParseEditValue(pe);
 
-                    if (Events[ais] != null)
+                    if (Events[EventParseEditValue] != null)
                         fv = true;
 
                     v = pe.ConvertedValue;
@@ -965,17 +965,17 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(aim, value);
+                Events.AddHandler(EventAddingRecord, value);
             }
             remove
             {
-                Events.RemoveHandler(aim, value);
+                Events.RemoveHandler(EventAddingRecord, value);
             }
         }
 
         protected virtual void OnAddingRecord(RowActionCancelEventArgs e)
         {
-            RowActionCancelEventHandler h = Events[aim] as RowActionCancelEventHandler;
+            RowActionCancelEventHandler h = Events[EventAddingRecord] as RowActionCancelEventHandler;
             if (h != null)
                 h(this, e);
         }
@@ -985,17 +985,17 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ain, value);
+                Events.AddHandler(EventApplyingFilter, value);
             }
             remove
             {
-                Events.RemoveHandler(ain, value);
+                Events.RemoveHandler(EventApplyingFilter, value);
             }
         }
 
         protected virtual void OnApplyingFilter(CancelEventArgs e)
         {
-            CancelEventHandler h = Events[ain] as CancelEventHandler;
+            CancelEventHandler h = Events[EventApplyingFilter] as CancelEventHandler;
             if (h != null)
                 h(this, e);
         }
@@ -1005,11 +1005,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(aio, value);
+                Events.AddHandler(EventFilterApplied, value);
             }
             remove
             {
-                Events.RemoveHandler(aio, value);
+                Events.RemoveHandler(EventFilterApplied, value);
             }
         }
     }

@@ -20,54 +20,54 @@ namespace Janus.Web.GridEX
 		private static readonly object agf = new object();
 
 		// The keys of the grid's events in its event list.
-		private static readonly object aa = new object();
-		private static readonly object ab = new object();
-		private static readonly object ac = new object();
-		private static readonly object ad = new object();
-		private static readonly object ae = new object();
-		private static readonly object af = new object();
-		private static readonly object ag = new object();
-		private static readonly object aim = new object();
-		private static readonly object ain = new object();
-		private static readonly object aio = new object();
-		private static readonly object aip = new object();
-		private static readonly object aiq = new object();
-		private static readonly object air = new object();
-		private static readonly object ais = new object();
-		private static readonly object ait = new object();
-		private static readonly object aiu = new object();
-		private static readonly object aiv = new object();
-		private static readonly object aiw = new object();
-		private static readonly object aix = new object();
-		private static readonly object aiy = new object();
-		private static readonly object aiz = new object();
-		private static readonly object aja = new object();
-		private static readonly object ajb = new object();
-		private static readonly object ajc = new object();
-		private static readonly object ajd = new object();
-		private static readonly object aje = new object();
-		private static readonly object ajf = new object();
-		private static readonly object ajg = new object();
-		private static readonly object ajh = new object();
-		private static readonly object aji = new object();
-		private static readonly object ajj = new object();
-		private static readonly object ajk = new object();
-		private static readonly object ajl = new object();
-		private static readonly object ajm = new object();
-		private static readonly object ajp = new object();
-		private static readonly object ajq = new object();
-		private static readonly object ajr = new object();
-		private static readonly object aju = new object();
-		private static readonly object ajv = new object();
-		private static readonly object ajw = new object();
-		private static readonly object ajx = new object();
-		private static readonly object ajy = new object();
-		private static readonly object ajz = new object();
-		private static readonly object aka = new object();
-		private static readonly object akb = new object();
-		private static readonly object akc = new object();
-		private static readonly object ake = new object();
-		private static readonly object akf = new object();
+		private static readonly object EventFormattingRow = new object();
+		private static readonly object EventColumnButtonClick = new object();
+		private static readonly object EventCustomCallBack = new object();
+		private static readonly object EventDoubleClick = new object();
+		private static readonly object EventLinkClicked = new object();
+		private static readonly object EventSelectionChanged = new object();
+		private static readonly object EventRowCheckedChanged = new object();
+		private static readonly object EventAddingRecord = new object();
+		private static readonly object EventApplyingFilter = new object();
+		private static readonly object EventFilterApplied = new object();
+		private static readonly object EventRecordAdded = new object();
+		private static readonly object EventDeletingRecord = new object();
+		private static readonly object EventDeletingRecords = new object();
+		private static readonly object EventParseEditValue = new object();
+		private static readonly object EventRecordsDeleted = new object();
+		private static readonly object EventDropDownCallBack = new object();
+		private static readonly object EventDropDown = new object();
+		private static readonly object EventSortKeysChanged = new object();
+		private static readonly object EventCellUpdated = new object();
+		private static readonly object EventUpdatingCell = new object();
+		private static readonly object EventRecordUpdated = new object();
+		private static readonly object EventUpdatingRecord = new object();
+		private static readonly object EventColumnVisibleChanged = new object();
+		private static readonly object EventChildSourceRetrieved = new object();
+		private static readonly object EventColumnHeaderClick = new object();
+		private static readonly object EventColumnMoved = new object();
+		private static readonly object EventCurrentLayoutChanged = new object();
+		private static readonly object EventCurrentLayoutChanging = new object();
+		private static readonly object EventGetNewRow = new object();
+		private static readonly object EventGroupByBoxHeaderClick = new object();
+		private static readonly object EventGroupsChanged = new object();
+		private static readonly object EventGroupsChanging = new object();
+		private static readonly object EventLoadingRow = new object();
+		private static readonly object EventExpandingRow = new object();
+		private static readonly object EventCollapsingRow = new object();
+		private static readonly object EventNotInList = new object();
+		private static readonly object EventGetCustomPages = new object();
+		private static readonly object EventPageCountChanged = new object();
+		private static readonly object EventPageSizeChanged = new object();
+		private static readonly object EventPageSizeChanging = new object();
+		private static readonly object EventPageBlockChanged = new object();
+		private static readonly object EventPageBlockChanging = new object();
+		private static readonly object EventGetCustomPageData = new object();
+		private static readonly object EventPageIndexChanging = new object();
+		private static readonly object EventPageIndexChanged = new object();
+		private static readonly object EventRetrievingChildSource = new object();
+		private static readonly object EventRowCollapsed = new object();
+		private static readonly object EventRowExpanded = new object();
 
 		/// <summary>
 		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.FormatStyleAndPagingProperties.cs).
@@ -372,7 +372,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool akd
 		{
-			get { return this.Events[akc] != null; }
+			get { return this.Events[EventRetrievingChildSource] != null; }
 		}
 
 		/// <summary>

@@ -14,18 +14,18 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajl, value);
+                Events.AddHandler(EventLoadingRow, value);
             }
             remove
             {
-                Events.RemoveHandler(ajl, value);
+                Events.RemoveHandler(EventLoadingRow, value);
             }
         }
 
         /// <summary>Occurs each time a GridEXRow is loaded</summary>
         protected virtual void OnLoadingRow(RowLoadEventArgs e)
         {
-            RowLoadEventHandler handler = Events[ajl] as RowLoadEventHandler;
+            RowLoadEventHandler handler = Events[EventLoadingRow] as RowLoadEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -130,18 +130,18 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajm, value);
+                Events.AddHandler(EventExpandingRow, value);
             }
             remove
             {
-                Events.RemoveHandler(ajm, value);
+                Events.RemoveHandler(EventExpandingRow, value);
             }
         }
 
         /// <summary>Occurs before a row is expanded.</summary>
         protected virtual void OnExpandingRow(RowActionCancelEventArgs e)
         {
-            RowActionCancelEventHandler handler = Events[ajm] as RowActionCancelEventHandler;
+            RowActionCancelEventHandler handler = Events[EventExpandingRow] as RowActionCancelEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -168,17 +168,17 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajp, value);
+                Events.AddHandler(EventCollapsingRow, value);
             }
             remove
             {
-                Events.RemoveHandler(ajp, value);
+                Events.RemoveHandler(EventCollapsingRow, value);
             }
         }
 
         protected virtual void OnCollapsingRow(RowActionCancelEventArgs e)
         {
-            RowActionCancelEventHandler handler = Events[ajp] as RowActionCancelEventHandler;
+            RowActionCancelEventHandler handler = Events[EventCollapsingRow] as RowActionCancelEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -241,11 +241,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajq, value);
+                Events.AddHandler(EventNotInList, value);
             }
             remove
             {
-                Events.RemoveHandler(ajq, value);
+                Events.RemoveHandler(EventNotInList, value);
             }
         }
 
@@ -254,11 +254,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajr, value);
+                Events.AddHandler(EventGetCustomPages, value);
             }
             remove
             {
-                Events.RemoveHandler(ajr, value);
+                Events.RemoveHandler(EventGetCustomPages, value);
             }
         }
 
@@ -268,7 +268,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A GetCustomPagesEventArgs object that contains information about the GetCustomPages event.</param>
         protected virtual void OnGetCustomPages(GetCustomPagesEventArgs e)
         {
-            GetCustomPagesEventHandler handler = Events[ajr] as GetCustomPagesEventHandler;
+            GetCustomPagesEventHandler handler = Events[EventGetCustomPages] as GetCustomPagesEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -280,11 +280,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(aju, value);
+                Events.AddHandler(EventPageCountChanged, value);
             }
             remove
             {
-                Events.RemoveHandler(aju, value);
+                Events.RemoveHandler(EventPageCountChanged, value);
             }
         }
 
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A PageCountChangedEventArgs object that contains information about the PageCountChanged event.</param>
         protected virtual void OnPageCountChanged(PageCountChangedEventArgs e)
         {
-            PageCountChangedEventHandler handler = Events[aju] as PageCountChangedEventHandler;
+            PageCountChangedEventHandler handler = Events[EventPageCountChanged] as PageCountChangedEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -314,11 +314,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajv, value);
+                Events.AddHandler(EventPageSizeChanged, value);
             }
             remove
             {
-                Events.RemoveHandler(ajv, value);
+                Events.RemoveHandler(EventPageSizeChanged, value);
             }
         }
 
@@ -328,7 +328,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A PageSizeChangedEventArgs object that contains information about the PageSizeChanged event.</param>
         protected virtual void OnPageSizeChanged(PageSizeChangedEventArgs e)
         {
-            PageSizeChangedEventHandler handler = Events[ajv] as PageSizeChangedEventHandler;
+            PageSizeChangedEventHandler handler = Events[EventPageSizeChanged] as PageSizeChangedEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -339,11 +339,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajw, value);
+                Events.AddHandler(EventPageSizeChanging, value);
             }
             remove
             {
-                Events.RemoveHandler(ajw, value);
+                Events.RemoveHandler(EventPageSizeChanging, value);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A PageSizeChangingEventArgs object that contains information about the PageSizeChanging event.</param>
         protected virtual void OnPageSizeChanging(PageSizeChangingEventArgs e)
         {
-            PageSizeChangingEventHandler handler = Events[ajw] as PageSizeChangingEventHandler;
+            PageSizeChangingEventHandler handler = Events[EventPageSizeChanging] as PageSizeChangingEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -405,11 +405,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajx, value);
+                Events.AddHandler(EventPageBlockChanged, value);
             }
             remove
             {
-                Events.RemoveHandler(ajx, value);
+                Events.RemoveHandler(EventPageBlockChanged, value);
             }
         }
 
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A BlockChangedEventArgs object that contains information about the PageBlockChanged event.</param>
         protected virtual void OnPageBlockChanged(BlockChangedEventArgs e)
         {
-            PageBlockChangedEventHandler handler = Events[ajx] as PageBlockChangedEventHandler;
+            PageBlockChangedEventHandler handler = Events[EventPageBlockChanged] as PageBlockChangedEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -430,11 +430,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajy, value);
+                Events.AddHandler(EventPageBlockChanging, value);
             }
             remove
             {
-                Events.RemoveHandler(ajy, value);
+                Events.RemoveHandler(EventPageBlockChanging, value);
             }
         }
 
@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX
             if (RowStateMode == RowStateMode.Lite && !adu)
                 DataBind();
 
-            PageBlockChangingEventHandler handler = (PageBlockChangingEventHandler)Events[ajy];
+            PageBlockChangingEventHandler handler = (PageBlockChangingEventHandler)Events[EventPageBlockChanging];
             BlockChangingEventArgs e = null;
             if (handler != null)
             {
@@ -515,11 +515,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ajz, value);
+                Events.AddHandler(EventGetCustomPageData, value);
             }
             remove
             {
-                Events.RemoveHandler(ajz, value);
+                Events.RemoveHandler(EventGetCustomPageData, value);
             }
         }
 
@@ -528,11 +528,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(aka, value);
+                Events.AddHandler(EventPageIndexChanging, value);
             }
             remove
             {
-                Events.RemoveHandler(aka, value);
+                Events.RemoveHandler(EventPageIndexChanging, value);
             }
         }
 
@@ -609,7 +609,7 @@ namespace Janus.Web.GridEX
 
         private void RequestCustomPageData()
         {
-            GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[ajz];
+            GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[EventGetCustomPageData];
             GetCustomPageDataEventArgs e = new GetCustomPageDataEventArgs(this.NavigatorPageIndex);
             if (handler != null)
                 handler(this, e);
@@ -632,7 +632,7 @@ namespace Janus.Web.GridEX
                         throw new IndexOutOfRangeException("Could not validate page index");
                 }
 
-                GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[ajz];
+                GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[EventGetCustomPageData];
                 GetCustomPageDataEventArgs e = new GetCustomPageDataEventArgs(nextPageIndex);
                 if (handler != null)
                     handler(this, e);
@@ -653,7 +653,7 @@ namespace Janus.Web.GridEX
                         throw new IndexOutOfRangeException("Page index can only be between 0 and ");
                 }
 
-                PageIndexChangingEventHandler handler = (PageIndexChangingEventHandler)Events[aka];
+                PageIndexChangingEventHandler handler = (PageIndexChangingEventHandler)Events[EventPageIndexChanging];
                 PageChangingEventArgs e = null;
                 if (handler != null)
                 {
@@ -674,7 +674,7 @@ namespace Janus.Web.GridEX
             if (NewIndex < 0 || NewIndex > this.PageCount)
                 throw new IndexOutOfRangeException("Page index can only be between 0 and ");
             
-            PageIndexChangedEventHandler handler = (PageIndexChangedEventHandler)Events[akb];
+            PageIndexChangedEventHandler handler = (PageIndexChangedEventHandler)Events[EventPageIndexChanged];
             PageChangedEventArgs ev = null;
             if (handler != null)
             {
@@ -704,11 +704,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(akb, value);
+                Events.AddHandler(EventPageIndexChanged, value);
             }
             remove
             {
-                Events.RemoveHandler(akb, value);
+                Events.RemoveHandler(EventPageIndexChanged, value);
             }
         }
 
@@ -716,7 +716,7 @@ namespace Janus.Web.GridEX
         {
             if (nextPageIndex < 0 || nextPageIndex > this.PageCount)
                 throw new IndexOutOfRangeException("Page index can only be between 0 and ");
-            PageIndexChangedEventHandler handler = (PageIndexChangedEventHandler)Events[akb];
+            PageIndexChangedEventHandler handler = (PageIndexChangedEventHandler)Events[EventPageIndexChanged];
             PageChangedEventArgs e = null;
             if (handler != null)
             {
@@ -750,11 +750,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(akc, value);
+                Events.AddHandler(EventRetrievingChildSource, value);
             }
             remove
             {
-                Events.RemoveHandler(akc, value);
+                Events.RemoveHandler(EventRetrievingChildSource, value);
             }
         }
 
@@ -764,7 +764,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A RetrieveActionCancelEventArgs object that contains information about the RetrievingChildSourceevent.</param>
         protected virtual void OnRetrievingChildSource(RetrieveActionCancelEventArgs e)
         {
-            RetrieveActionCancelEventHandler handler = (RetrieveActionCancelEventHandler)Events[akc];
+            RetrieveActionCancelEventHandler handler = (RetrieveActionCancelEventHandler)Events[EventRetrievingChildSource];
 
             if (handler != null)
                 handler(this, e);
@@ -804,11 +804,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(ake, value);
+                Events.AddHandler(EventRowCollapsed, value);
             }
             remove
             {
-                Events.RemoveHandler(ake, value);
+                Events.RemoveHandler(EventRowCollapsed, value);
             }
         }
 
@@ -840,7 +840,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A RowActionEventArgs object that contains information about the RowCollapsed event.</param>
         protected virtual void OnRowCollapsed(RowActionEventArgs e)
         {
-            RowActionEventHandler handler = Events[ake] as RowActionEventHandler;
+            RowActionEventHandler handler = Events[EventRowCollapsed] as RowActionEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -851,11 +851,11 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(akf, value);
+                Events.AddHandler(EventRowExpanded, value);
             }
             remove
             {
-                Events.RemoveHandler(akf, value);
+                Events.RemoveHandler(EventRowExpanded, value);
             }
         }
 
@@ -875,7 +875,7 @@ namespace Janus.Web.GridEX
         /// <param name="e">A RowActionEventArgs object that contains information about the RowExpanded event.</param>
         protected virtual void OnRowExpanded(RowActionEventArgs e)
         {
-            RowActionEventHandler handler = Events[akf] as RowActionEventHandler;
+            RowActionEventHandler handler = Events[EventRowExpanded] as RowActionEventHandler;
 
             if (handler != null)
                 handler(this, e);
@@ -956,18 +956,18 @@ namespace Janus.Web.GridEX
         {
             add
             {
-                Events.AddHandler(aa, value);
+                Events.AddHandler(EventFormattingRow, value);
             }
             remove
             {
-                Events.RemoveHandler(aa, value);
+                Events.RemoveHandler(EventFormattingRow, value);
             }
         }
 
         /// <summary>Occurs each time a GridEXRow is loaded for display in a GridEX control</summary>
         protected virtual void OnFormattingRow(RowLoadEventArgs e)
         {
-            RowLoadEventHandler handler = Events[aa] as RowLoadEventHandler;
+            RowLoadEventHandler handler = Events[EventFormattingRow] as RowLoadEventHandler;
 
             if (handler != null)
                 handler(this, e);
