@@ -100,29 +100,29 @@ namespace Janus.Web.GridEX
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._filterRowStyle);
 			}
-			if (this.afu != null && !this.afu.IsEmpty)
+			if (this._focusCellStyle != null && !this._focusCellStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓌᓞᓜᒬᓎᓕᓕᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.afu);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓌᓞᓜᒬᓎᓕᓕᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._focusCellStyle);
 			}
 			if (this._groupByBoxStyle != null && !this._groupByBoxStyle.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupByBoxStyle);
 			}
-			if (this.acn != null && !this.acn.IsEmpty)
+			if (this._groupByBoxInfoStyle != null && !this._groupByBoxInfoStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acn);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupByBoxInfoStyle);
 			}
 			if (this._groupRowStyle != null && !this._groupRowStyle.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupRowStyle);
 			}
-			if (this.acq != null && !this.acq.IsEmpty)
+			if (this._groupIndentStyle != null && !this._groupIndentStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acq);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupIndentStyle);
 			}
-			if (this.acr != null && !this.acr.IsEmpty)
+			if (this._groupRowIndentJunctionStyle != null && !this._groupRowIndentJunctionStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒲᓗᓍᓎᓗᓝᒳᓞᓗᓌᓝᓒᓘᓗᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acr);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒲᓗᓍᓎᓗᓝᒳᓞᓗᓌᓝᓒᓘᓗᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupRowIndentJunctionStyle);
 			}
 			if (this._groupTotalRowStyle != null && !this._groupTotalRowStyle.IsEmpty)
 			{
@@ -136,9 +136,9 @@ namespace Janus.Web.GridEX
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._newRowStyle);
 			}
-			if (this.acu != null && !this.acu.IsEmpty)
+			if (this._pageNavigatorStyle != null && !this._pageNavigatorStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓊᓐᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acu);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓊᓐᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._pageNavigatorStyle);
 			}
 			if (this._previewRowStyle != null && !this._previewRowStyle.IsEmpty)
 			{
@@ -152,7 +152,7 @@ namespace Janus.Web.GridEX
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.SelectedFormatStyle);
 			}
-			if (this.acy != null && !this.acy.IsEmpty)
+			if (this._tableHeaderStyle != null && !this._tableHeaderStyle.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.TableHeaderFormatStyle);
 			}

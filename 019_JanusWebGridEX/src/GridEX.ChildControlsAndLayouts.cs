@@ -42,14 +42,14 @@ namespace Janus.Web.GridEX
 					}
 					case "EditorsFormatStyle" :
 					{
-						if (ack == null)
+						if (_editorsStyle == null)
 						{
-							ack = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
+							_editorsStyle = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
 						}
-						ack.MergeWith(formatStyle);
+						_editorsStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)ack).TrackViewState();
+							((IStateManager)_editorsStyle).TrackViewState();
 						}
 						return;
 					}
@@ -69,14 +69,14 @@ namespace Janus.Web.GridEX
 
 					case "FocusCellFormatStyle" :
 					{
-						if (afu == null)
+						if (_focusCellStyle == null)
 						{
-							afu = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
+							_focusCellStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
 						}
-						afu.MergeWith(formatStyle);
+						_focusCellStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)afu).TrackViewState();
+							((IStateManager)_focusCellStyle).TrackViewState();
 						}
 						return;
 					}
@@ -96,14 +96,14 @@ namespace Janus.Web.GridEX
 					}
 					case "GroupByBoxInfoFormatStyle" :
 					{
-						if (acn == null)
+						if (_groupByBoxInfoStyle == null)
 						{
-							acn = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
+							_groupByBoxInfoStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
 						}
-						acn.MergeWith(formatStyle);
+						_groupByBoxInfoStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)acn).TrackViewState();
+							((IStateManager)_groupByBoxInfoStyle).TrackViewState();
 						}
 						return;
 					}
@@ -135,27 +135,27 @@ namespace Janus.Web.GridEX
 					}
 					case "GroupIndentFormatStyle" :
 					{
-						if (acq == null)
+						if (_groupIndentStyle == null)
 						{
-							acq = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
+							_groupIndentStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
 						}
-						acq.MergeWith(formatStyle);
+						_groupIndentStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)acq).TrackViewState();
+							((IStateManager)_groupIndentStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupRowIndentJunctionFormatStyle" :
 					{
-						if (acr == null)
+						if (_groupRowIndentJunctionStyle == null)
 						{
-							acr = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
+							_groupRowIndentJunctionStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
 						}
-						acr.MergeWith(formatStyle);
+						_groupRowIndentJunctionStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)acr).TrackViewState();
+							((IStateManager)_groupRowIndentJunctionStyle).TrackViewState();
 						}
 						return;
 					}
@@ -187,14 +187,14 @@ namespace Janus.Web.GridEX
 					}
 					case "PageNavigatorFormatStyle" :
 					{
-						if (acu == null)
+						if (_pageNavigatorStyle == null)
 						{
-							acu = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
+							_pageNavigatorStyle = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
 						}
-						acu.MergeWith(formatStyle);
+						_pageNavigatorStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)acu).TrackViewState();
+							((IStateManager)_pageNavigatorStyle).TrackViewState();
 						}
 						return;
 					}
@@ -239,14 +239,14 @@ namespace Janus.Web.GridEX
 					}
 					case "TableHeaderFormatStyle" :
 					{
-						if (acy == null)
+						if (_tableHeaderStyle == null)
 						{
-							acy = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
+							_tableHeaderStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
 						}
-						acy.MergeWith(formatStyle);
+						_tableHeaderStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)acy).TrackViewState();
+							((IStateManager)_tableHeaderStyle).TrackViewState();
 						}
 						return;
 					}

@@ -536,9 +536,9 @@ namespace Janus.Web.GridEX
             }
             #endregion
 
-            if (this.adc != null)
+            if (this._calendarPicker != null)
             {                
-                this.adc.RegisterCultureScripts();
+                this._calendarPicker.RegisterCultureScripts();
             }
 
         }

@@ -100,7 +100,7 @@ namespace Janus.Web.GridEX
 				baseScripts.Add(this.GetUrl("GridEXBaseClassWithoutColumns.js"));
 				if (!isAjaxCallback)
 				{
-					if (this.adc != null || this.ade != null || this.OperationMode == Janus.Web.GridEX.OperationMode.CallBack)
+					if (this._calendarPicker != null || this._comboCalendarPicker != null || this.OperationMode == Janus.Web.GridEX.OperationMode.CallBack)
 					{
 						baseScripts.Add(this.GetUrl("GridEXBaseClassWithCallBack.js"));
 					}
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
 				
 				if (!isAjaxCallback)
 				{
-					if (this.adc != null || this.ade != null || this.OperationMode == Janus.Web.GridEX.OperationMode.CallBack)
+					if (this._calendarPicker != null || this._comboCalendarPicker != null || this.OperationMode == Janus.Web.GridEX.OperationMode.CallBack)
 					{
 						baseScripts.Add(this.GetUrl("GridEXBaseClassWithCallBack.js"));
 					}

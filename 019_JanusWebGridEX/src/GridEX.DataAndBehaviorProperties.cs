@@ -162,7 +162,7 @@ using Janus.Windows.Common.Layouts;
                     {
                         this.ViewState["ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"] = value;
                     }
-                    this.agd = null;
+                    this._scheme = null;
                 }
             }
         }
@@ -186,20 +186,20 @@ using Janus.Windows.Common.Layouts;
 
         internal CalendarPicker GetDefaultHelper()
         {
-            if (this.adc == null)
+            if (this._calendarPicker == null)
             {
-                this.adc = new CalendarPicker(this);
+                this._calendarPicker = new CalendarPicker(this);
             }
-            return this.adc;
+            return this._calendarPicker;
         }
 
         internal CalendarPicker GetSecondaryHelper()
         {
-            if (this.ade == null)
+            if (this._comboCalendarPicker == null)
             {
-                this.ade = new CalendarPicker(this, true);
+                this._comboCalendarPicker = new CalendarPicker(this, true);
             }
-            return this.ade;
+            return this._comboCalendarPicker;
         }
 
         [DefaultValue("None"), Obsolete("'CalendarNoneText' property is obsolete. Use GridEX.BuiltInTexts(GridEXBuiltInText.CalendarNoneButton) instead."), Browsable(false)]

@@ -159,13 +159,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.afu == null)
+        if (this._focusCellStyle == null)
         {
-          this.afu = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
+          this._focusCellStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.afu).TrackViewState();
+            ((IStateManager) this._focusCellStyle).TrackViewState();
         }
-        return this.afu;
+        return this._focusCellStyle;
       }
     }   
     /// <internalonly/>
@@ -239,13 +239,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.acq == null)
+        if (this._groupIndentStyle == null)
         {
-          this.acq = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
+          this._groupIndentStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.acq).TrackViewState();
+            ((IStateManager) this._groupIndentStyle).TrackViewState();
         }
-        return this.acq;
+        return this._groupIndentStyle;
       }
     }
     /// <summary>
@@ -256,13 +256,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.acr == null)
+        if (this._groupRowIndentJunctionStyle == null)
         {
-          this.acr = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
+          this._groupRowIndentJunctionStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.acr).TrackViewState();
+            ((IStateManager) this._groupRowIndentJunctionStyle).TrackViewState();
         }
-        return this.acr;
+        return this._groupRowIndentJunctionStyle;
       }
     }
 

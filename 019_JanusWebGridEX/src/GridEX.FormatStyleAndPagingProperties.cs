@@ -232,15 +232,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acy == null)
+                if (_tableHeaderStyle == null)
                 {
-                    acy = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
+                    _tableHeaderStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acy).TrackViewState();
+                        ((IStateManager)_tableHeaderStyle).TrackViewState();
                     }
                 }
-                return acy;
+                return _tableHeaderStyle;
             }
         }
 
@@ -283,15 +283,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acn == null)
+                if (_groupByBoxInfoStyle == null)
                 {
-                    acn = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
+                    _groupByBoxInfoStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acn).TrackViewState();
+                        ((IStateManager)_groupByBoxInfoStyle).TrackViewState();
                     }
                 }
-                return acn;
+                return _groupByBoxInfoStyle;
             }
         }
         /// <summary>
@@ -449,15 +449,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acu == null)
+                if (_pageNavigatorStyle == null)
                 {
-                    acu = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
+                    _pageNavigatorStyle = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acu).TrackViewState();
+                        ((IStateManager)_pageNavigatorStyle).TrackViewState();
                     }
                 }
-                return acu;
+                return _pageNavigatorStyle;
             }
         }
         /// <summary>
@@ -705,15 +705,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if ((afn == null))
+                if ((_rowHotStyle == null))
                 {
-                    afn = new GridEXFormatStyle(this, PredefinedStyle.RowHotFormatStyle);
+                    _rowHotStyle = new GridEXFormatStyle(this, PredefinedStyle.RowHotFormatStyle);
                     if ((this.IsTrackingViewState))
                     {
-                        ((IStateManager)afn).TrackViewState();
+                        ((IStateManager)_rowHotStyle).TrackViewState();
                     }
                 }
-                return afn;
+                return _rowHotStyle;
             }
         }
 
@@ -729,15 +729,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if ((afo == null))
+                if ((_rowPressedStyle == null))
                 {
-                    afo = new GridEXFormatStyle(this, PredefinedStyle.RowPressedFormatStyle);
+                    _rowPressedStyle = new GridEXFormatStyle(this, PredefinedStyle.RowPressedFormatStyle);
                     if ((this.IsTrackingViewState))
                     {
-                        ((IStateManager)afo).TrackViewState();
+                        ((IStateManager)_rowPressedStyle).TrackViewState();
                     }
                 }
-                return afo;
+                return _rowPressedStyle;
             }
         }
 
@@ -882,15 +882,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (afp == null)
+                if (_builtInTexts == null)
                 {
-                    afp = new GridEXBuiltInTextList(this);
+                    _builtInTexts = new GridEXBuiltInTextList(this);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)afp).TrackViewState();
+                        ((IStateManager)_builtInTexts).TrackViewState();
                     }
                 }
-                return afp;
+                return _builtInTexts;
             }
         }
         /// <summary>
@@ -966,15 +966,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (ack == null)
+                if (_editorsStyle == null)
                 {
-                    ack = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
+                    _editorsStyle = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)ack).TrackViewState();
+                        ((IStateManager)_editorsStyle).TrackViewState();
                     }
                 }
-                return ack;
+                return _editorsStyle;
             }
         }
         /// <summary>

@@ -307,17 +307,17 @@ namespace Janus.Web.GridEX
 		{
 			_alternatingRowStyle = null;
 			_filterRowStyle = null;
-			afu = null;
+			_focusCellStyle = null;
 			_groupByBoxStyle = null;
-			acn = null;
+			_groupByBoxInfoStyle = null;
 			_groupRowStyle = null;
 			_headerStyle = null;
 			_newRowStyle = null;
-			acu = null;
+			_pageNavigatorStyle = null;
 			_previewRowStyle = null;
 			_rowStyle = null;
 			_selectedStyle = null;
-			acy = null;
+			_tableHeaderStyle = null;
 			_totalRowStyle = null;
 		}
 		#endregion
@@ -370,7 +370,7 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.FocusCellFormatStyle);
 			else
-				afu = null;
+				_focusCellStyle = null;
 
 			pv = info["GroupByBoxFormatStyle"];
 			if ( pv != null)
@@ -382,7 +382,7 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupByBoxInfoFormatStyle);
 			else
-				acn = null;
+				_groupByBoxInfoStyle = null;
 
 			pv = info["GroupRowFormatStyle"];
 			if ( pv != null)
@@ -394,13 +394,13 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupIndentFormatStyle);
 			else
-				acq = null;
+				_groupIndentStyle = null;
 
 			pv = info["GroupRowIndentJunctionFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupRowIndentJunctionFormatStyle);
 			else
-				acr = null;
+				_groupRowIndentJunctionStyle = null;
 
 			pv = info["GroupTotalRowFormatStyle"];
 			if ( pv != null)
@@ -424,7 +424,7 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.PageNavigatorFormatStyle);
 			else
-				acu = null;
+				_pageNavigatorStyle = null;
 
 			pv = info["PreviewRowFormatStyle"];
 			if ( pv != null)
@@ -448,7 +448,7 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.TableHeaderFormatStyle);
 			else
-				acy = null;
+				_tableHeaderStyle = null;
 
 			pv = info["TotalRowFormatStyle"];
 			if ( pv != null)

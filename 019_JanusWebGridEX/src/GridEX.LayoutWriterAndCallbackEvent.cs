@@ -323,7 +323,7 @@ namespace Janus.Web.GridEX
 			}
 			if (this.BuiltInTexts.IsValueSetted())
 			{
-				writer.AddValue("BuiltInTexts", this.afp);
+				writer.AddValue("BuiltInTexts", this._builtInTexts);
 			}
 		}
 

@@ -91,15 +91,15 @@ namespace Janus.Web.GridEX
 		private GridEXRow[] agp;
 
 		// Backing fields of the format style properties that GridEX.cs does not declare.
-		private GridEXFormatStyle acu;
-		private GridEXFormatStyle acy;
-		private GridEXFormatStyle acn;
-		private GridEXFormatStyle ack;
-		private GridEXFormatStyle afu;
-		private GridEXFormatStyle acq;
-		private GridEXFormatStyle acr;
-		private GridEXFormatStyle afn;
-		private GridEXFormatStyle afo;
+		private GridEXFormatStyle _pageNavigatorStyle;
+		private GridEXFormatStyle _tableHeaderStyle;
+		private GridEXFormatStyle _groupByBoxInfoStyle;
+		private GridEXFormatStyle _editorsStyle;
+		private GridEXFormatStyle _focusCellStyle;
+		private GridEXFormatStyle _groupIndentStyle;
+		private GridEXFormatStyle _groupRowIndentJunctionStyle;
+		private GridEXFormatStyle _rowHotStyle;
+		private GridEXFormatStyle _rowPressedStyle;
 
 		// State the parts keep between calls.
 		internal JNSCO ahc;
@@ -114,9 +114,9 @@ namespace Janus.Web.GridEX
 		private object adt;
 		private object agj;
 		private object agz;
-		private GridEXBuiltInTextList afp;
+		private GridEXBuiltInTextList _builtInTexts;
 		private System.Web.UI.HtmlControls.HtmlForm afl;
-		private Janus.Web.GridEX.Internal.GridEXScheme agd;
+		private Janus.Web.GridEX.Internal.GridEXScheme _scheme;
 		private GridEXRow aid;
 		private GridEXRow adm;
 		private string ads;
@@ -195,8 +195,8 @@ namespace Janus.Web.GridEX
 		private bool isInCallback;
 		private string callbackArgument;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
-		private CalendarPicker adc;
-		private CalendarPicker ade;
+		private CalendarPicker _calendarPicker;
+		private CalendarPicker _comboCalendarPicker;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;

@@ -218,46 +218,46 @@ namespace Janus.Web.GridEX
 				((IStateManager)this._alternatingRowStyle).TrackViewState();
 			if(this._groupByBoxStyle != null)
 				((IStateManager)this._groupByBoxStyle).TrackViewState();
-			if(this.acn != null)
-				((IStateManager)this.acn).TrackViewState();
+			if(this._groupByBoxInfoStyle != null)
+				((IStateManager)this._groupByBoxInfoStyle).TrackViewState();
 			if(this._groupRowStyle != null)
 				((IStateManager)this._groupRowStyle).TrackViewState();
-			if(this.acq != null)
-				((IStateManager)this.acq).TrackViewState();
-			if(this.acr != null)
-				((IStateManager)this.acr).TrackViewState();
+			if(this._groupIndentStyle != null)
+				((IStateManager)this._groupIndentStyle).TrackViewState();
+			if(this._groupRowIndentJunctionStyle != null)
+				((IStateManager)this._groupRowIndentJunctionStyle).TrackViewState();
 			if(this._groupTotalRowStyle != null)
 				((IStateManager)this._groupTotalRowStyle).TrackViewState();
 			if(this._headerStyle != null)
 				((IStateManager)this._headerStyle).TrackViewState();
 			if(this._newRowStyle != null)
 				((IStateManager)this._newRowStyle).TrackViewState();
-			if(this.acu != null)
-				((IStateManager)this.acu).TrackViewState();
+			if(this._pageNavigatorStyle != null)
+				((IStateManager)this._pageNavigatorStyle).TrackViewState();
 			if(this._previewRowStyle != null)
 				((IStateManager)this._previewRowStyle).TrackViewState();
 			if(this._rowStyle != null)
 				((IStateManager)this._rowStyle).TrackViewState();
 			if(this._selectedStyle != null)
 				((IStateManager)this._selectedStyle).TrackViewState();
-			if(this.acy != null)
-				((IStateManager)this.acy).TrackViewState();
+			if(this._tableHeaderStyle != null)
+				((IStateManager)this._tableHeaderStyle).TrackViewState();
 			if(this._totalRowStyle != null)
 				((IStateManager)this._totalRowStyle).TrackViewState();
-			if(this.afu != null)
-				((IStateManager)this.afu).TrackViewState();
-			if(this.afn != null)
-				((IStateManager)this.afn).TrackViewState();
-			if(this.afo != null)
-				((IStateManager)this.afo).TrackViewState();
+			if(this._focusCellStyle != null)
+				((IStateManager)this._focusCellStyle).TrackViewState();
+			if(this._rowHotStyle != null)
+				((IStateManager)this._rowHotStyle).TrackViewState();
+			if(this._rowPressedStyle != null)
+				((IStateManager)this._rowPressedStyle).TrackViewState();
 			if(this._styles != null)
 				((IStateManager)this._styles).TrackViewState();
 			if(this._scrollBars != null)
 				((IStateManager)this._scrollBars).TrackViewState();
 			if(this._pageNavigatorSettings != null)
 				((IStateManager)this._pageNavigatorSettings).TrackViewState();
-			if(this.afp != null)
-				((IStateManager)this.afp).TrackViewState();
+			if(this._builtInTexts != null)
+				((IStateManager)this._builtInTexts).TrackViewState();
 			if(this.afm != null)
 				((IStateManager)this.afm).TrackViewState();
 			if(this.__standartStylesCacheInfo != null)

@@ -84,14 +84,14 @@ namespace Janus.Web.GridEX
 				myState[4] = this._columnsCollection.ToArray();
 			myState[5] = SaveItemState(this._clientEvents);
 			myState[6] = SaveItemState(this._layoutsCollection);
-			object[] styles = new object[] { this._alternatingRowStyle, this._groupByBoxStyle, this.acn, this._groupRowStyle,
-				this.acq, this.acr, this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this.acu,
-				this._previewRowStyle, this._rowStyle, this._selectedStyle, this.acy, this._totalRowStyle, this.afu,
-				this.afn, this.afo, this._styles, this._scrollBars };
+			object[] styles = new object[] { this._alternatingRowStyle, this._groupByBoxStyle, this._groupByBoxInfoStyle, this._groupRowStyle,
+				this._groupIndentStyle, this._groupRowIndentJunctionStyle, this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this._pageNavigatorStyle,
+				this._previewRowStyle, this._rowStyle, this._selectedStyle, this._tableHeaderStyle, this._totalRowStyle, this._focusCellStyle,
+				this._rowHotStyle, this._rowPressedStyle, this._styles, this._scrollBars };
 			for (int i = 0; i < styles.Length; i++)
 				myState[7 + i] = SaveItemState(styles[i]);
 			myState[27] = SaveItemState(this._pageNavigatorSettings);
-			myState[28] = SaveItemState(this.afp);
+			myState[28] = SaveItemState(this._builtInTexts);
 			myState[29] = SaveItemState(this.afm);
 			return myState;
 		}
@@ -105,10 +105,10 @@ namespace Janus.Web.GridEX
 		{
 			base.TrackViewState();
 			object[] items = new object[] { this.RootTable, this._selectedItems, this._clientEvents, this._layoutsCollection,
-				this._alternatingRowStyle, this._groupByBoxStyle, this.acn, this._groupRowStyle, this.acq, this.acr,
-				this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this.acu, this._previewRowStyle, this._rowStyle,
-				this._selectedStyle, this.acy, this._totalRowStyle, this.afu, this.afn, this.afo, this._styles, this._scrollBars,
-				this._pageNavigatorSettings, this.afp, this.afm };
+				this._alternatingRowStyle, this._groupByBoxStyle, this._groupByBoxInfoStyle, this._groupRowStyle, this._groupIndentStyle, this._groupRowIndentJunctionStyle,
+				this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this._pageNavigatorStyle, this._previewRowStyle, this._rowStyle,
+				this._selectedStyle, this._tableHeaderStyle, this._totalRowStyle, this._focusCellStyle, this._rowHotStyle, this._rowPressedStyle, this._styles, this._scrollBars,
+				this._pageNavigatorSettings, this._builtInTexts, this.afm };
 			foreach(object item in items)
 				if(item != null)
 					((IStateManager)item).TrackViewState();

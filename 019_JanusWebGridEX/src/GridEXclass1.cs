@@ -463,10 +463,10 @@ namespace Janus.Web.GridEX
 
 		internal GridEXScheme ResourceManager()
 		{
-			if (agd == null)
-				agd = new GridEXScheme(this, VisualStyle);
+			if (_scheme == null)
+				_scheme = new GridEXScheme(this, VisualStyle);
 
-			return agd;
+			return _scheme;
 		}
 
 		#endregion
