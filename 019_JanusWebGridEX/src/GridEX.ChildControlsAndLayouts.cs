@@ -795,13 +795,13 @@ namespace Janus.Web.GridEX
         }
 
         // The grid's rows, each made once for its data row, which a new layout makes again.
-        internal JNSCO GetActiveRows()
+        internal LogicalRowMap GetActiveRows()
         {
-            if (this.ahc == null)
+            if (this.activeRows == null)
             {
-                this.ahc = new JNSCO(this);
+                this.activeRows = new LogicalRowMap(this);
             }
-            return this.ahc;
+            return this.activeRows;
         }
 
         private bool IsCurrentLayoutKeyPending

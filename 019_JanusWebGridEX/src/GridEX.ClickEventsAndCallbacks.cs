@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX
             if (sa.Length < 3)
                 return;
 
-            GridEXRow row = this.ahf.GetRow(sa[1]);
+            GridEXRow row = this.RowMap.GetRow(sa[1]);
             if (row == null)
                 return;
 
@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX
             if (sa.Length != 4)
                 throw new InvalidOperationException("Link Error");
 
-            GridEXRow row = this.ahf.GetRow(sa[1] + "-" + sa[2]);
+            GridEXRow row = this.RowMap.GetRow(sa[1] + "-" + sa[2]);
             if (row == null)
                 throw new InvalidOperationException("Link error");
 
@@ -456,7 +456,7 @@ namespace Janus.Web.GridEX
                 // A row's selector ("command:action:row id"): the row takes the check, which raises
                 // RowCheckedChanged for it.
                 cca = (CheckedChangeAction)int.Parse(sa[1]);
-                GridEXRow checkedRow = this.ahf.GetRow(sa[2]);
+                GridEXRow checkedRow = this.RowMap.GetRow(sa[2]);
                 if (checkedRow != null)
                     checkedRow.IsChecked = cca == CheckedChangeAction.RowCheck;
                 this.KeepCheckedStates();
@@ -465,7 +465,7 @@ namespace Janus.Web.GridEX
             else
             {
                 cca = (CheckedChangeAction)int.Parse(sa[1]);
-                GridEXRow row = this.ahf.GetRow(sa[2] + "-" + sa[3]);
+                GridEXRow row = this.RowMap.GetRow(sa[2] + "-" + sa[3]);
                 if (row == null)
                     return;
 

@@ -29,13 +29,13 @@ namespace Janus.Web.GridEX
 			GridEXRow editRow = null;
 			try
 			{
-				if (ahc == null || ahc.Items().Count == 0)
+				if (activeRows == null || activeRows.Items().Count == 0)
 				{
 					return true;
 				}
-				foreach (JanusRow key in ahc.Items().Keys)
+				foreach (JanusRow key in activeRows.Items().Keys)
 				{
-					GridEXRow row = ahc[key];
+					GridEXRow row = activeRows[key];
 					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.IsDirty)
 					{
 						row.BeginEdit();

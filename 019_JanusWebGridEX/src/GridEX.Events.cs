@@ -248,14 +248,14 @@ namespace Janus.Web.GridEX {
                         if (removedRows == null) {
                             removedRows = new ArrayList();
                         }
-                        GridEXRow removedRow = ahf.GetRow(uniqueId);
+                        GridEXRow removedRow = RowMap.GetRow(uniqueId);
                         if (removedRow == null) {
                             throw new Exception(global::a.asl("ᓛᓘᓠᒉᓝᓘᒉᓍᓎᓕᓎᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
                         }
                         removedRows.Add(removedRow);
                         continue;
                     }
-                    row = ahf.GetRow(uniqueId);
+                    row = RowMap.GetRow(uniqueId);
                     if (row == null) {
                         throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
                     }
@@ -315,7 +315,7 @@ namespace Janus.Web.GridEX {
             if (attribute == null || attribute.Value.Length == 0) {
                 throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
             }
-            GridEXRow sourceRow = this.ahf.GetRow(attribute.Value);
+            GridEXRow sourceRow = this.RowMap.GetRow(attribute.Value);
             if (sourceRow == null) {
                 throw new Exception(global::a.asl("ᒾᓗᓊᓋᓕᓎᒉᓝᓘᒉᓏᓒᓗᓍᒉᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒗ"));
             }
@@ -593,7 +593,7 @@ namespace Janus.Web.GridEX {
             GetNewRowEventArgs args =       new GetNewRowEventArgs();
             OnGetNewRow(args);
             if (args.NewRow == null) {
-                if (aeq.RootList != null && aeq.RootList is IBindingList) {
+                if (DataSourceManager.RootList != null && DataSourceManager.RootList is IBindingList) {
                     return null;
                 }
                 Data.GridEXDataItem newRow =    new Data.GridEXDataItem(((JanusRow) newDataRow).Table as GridEXTable);

@@ -243,7 +243,7 @@ namespace Janus.Web.GridEX
 				if (e.Cancel)
 					return;
 
-				aeq.RowManager.SuspendIndex();
+				DataSourceManager.RowManager.SuspendIndex();
 				try
 				{
 					for (int j = 0; j < rd.Count; j++)
@@ -274,7 +274,7 @@ namespace Janus.Web.GridEX
 				}
 				finally
 				{
-					aeq.RowManager.ResumeIndex();
+					DataSourceManager.RowManager.ResumeIndex();
 					if (c > 0)
 					{
 						agg = null;
@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX
 			for (int i = 0; i < r.Count; i++)
 			{
 				string k = (string) r[i];
-				GridEXRow R = ahf.GetRow(k);
+				GridEXRow R = RowMap.GetRow(k);
 
 				aa.Add(R);
 			}
@@ -693,7 +693,7 @@ namespace Janus.Web.GridEX
             if (A == null || A.Value.Length == 0)
                 throw new Exception("Invalid/Missing Layout.Row attribute.");
 
-            GridEXRow R = ahf.GetRow(A.Value);
+            GridEXRow R = RowMap.GetRow(A.Value);
 
             if (R == null)
                 throw new Exception("No row with position");
@@ -886,7 +886,7 @@ namespace Janus.Web.GridEX
                     // We need to search the RowManager for a new Row and to update the new Row's 
                     // container to have the new update values because a BindingList can have a row
                     // position updated by the AllowSort feature.
-                    JanusDataRow dr = aeq.FindDataRow(ok) as JanusDataRow;
+                    JanusDataRow dr = DataSourceManager.FindDataRow(ok) as JanusDataRow;
                     if (dr != null)
                         R.logicalRow = dr;
                 }

@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        JanusRow jr = this.aeq.FilterRow;
+        JanusRow jr = this.DataSourceManager.FilterRow;
         if (jr != null)
           return this.b(jr);
         else

@@ -108,7 +108,7 @@ namespace Janus.Web.GridEX
           return null;
         else
         {
-          JanusRow row = this.aeq.FilterRow;
+          JanusRow row = this.DataSourceManager.FilterRow;
           if (row != null)
             return this.b(row);
           else
@@ -409,11 +409,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.aeq.GroupMode);
+        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.DataSourceManager.GroupMode);
       }
       set
       {
-        this.aeq.GroupMode = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
+        this.DataSourceManager.GroupMode = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
         if (this.GroupMode != GroupMode.Expanded)
           this.ViewState[TextDecoder.Decode("ᒰᓛᓘᓞᓙᒶᓘᓍᓎ")] = this.GroupMode;
         else
@@ -428,11 +428,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.aeq.GroupTotalRows);
+        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.DataSourceManager.GroupTotalRows);
       }
       set
       {
-        this.aeq.GroupTotalRows = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
+        this.DataSourceManager.GroupTotalRows = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
         if (this.GroupTotals != GroupTotals.Never)
           this.ViewState[TextDecoder.Decode("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᓜ")] = this.GroupTotals;
         else
@@ -675,11 +675,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.aeq.NewRowPosition);
+        return Janus.Web.GridEX.Data.DataEnumConverter.ConvertOut(this.DataSourceManager.NewRowPosition);
       }
       set
       {
-        this.aeq.NewRowPosition = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
+        this.DataSourceManager.NewRowPosition = Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(value);
         if (this.NewRowPosition != NewRowPosition.TopRow)
           this.ViewState[TextDecoder.Decode("ᒷᓎᓠᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")] = this.NewRowPosition;
         else

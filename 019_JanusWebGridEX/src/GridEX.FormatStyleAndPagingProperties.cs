@@ -856,11 +856,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return Data.DataEnumConverter.ConvertOut(aeq.BoundMode);
+                return Data.DataEnumConverter.ConvertOut(DataSourceManager.BoundMode);
             }
             set
             {
-                aeq.BoundMode = Data.DataEnumConverter.ConvertIn(value);
+                DataSourceManager.BoundMode = Data.DataEnumConverter.ConvertIn(value);
                 if (BoundMode != BoundMode.Bound)
                 {
                     this.ViewState["_bd"] = this.BoundMode;

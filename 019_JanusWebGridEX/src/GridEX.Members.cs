@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX
 		private GridEXFormatStyle _rowPressedStyle;
 
 		// State the parts keep between calls.
-		internal JNSCO ahc;
+		internal LogicalRowMap activeRows;
 		internal System.Text.StringBuilder ahr = new System.Text.StringBuilder();
 		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
 		private System.Collections.ArrayList agr;
@@ -227,15 +227,15 @@ namespace Janus.Web.GridEX
 			{
 				return null;
 			}
-			if (this.ahc == null)
+			if (this.activeRows == null)
 			{
-				this.ahc = new JNSCO(this);
+				this.activeRows = new LogicalRowMap(this);
 			}
-			GridEXRow gridRow = this.ahc[row];
+			GridEXRow gridRow = this.activeRows[row];
 			if (gridRow == null)
 			{
 				gridRow = new GridEXRow(row, this);
-				this.ahc.Add(gridRow);
+				this.activeRows.Add(gridRow);
 			}
 			return gridRow;
 		}
@@ -247,7 +247,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				Janus.Data.JanusRow row = this.aeq.JanusNewDataRow;
+				Janus.Data.JanusRow row = this.DataSourceManager.JanusNewDataRow;
 				return row != null ? this.b(row) : null;
 			}
 		}
@@ -298,15 +298,15 @@ namespace Janus.Web.GridEX
 		{
 			base.PerformDataBinding(data);
 			this.agi = data;
-			this.aeq.RootList = data as System.Collections.IList;
+			this.DataSourceManager.RootList = data as System.Collections.IList;
 			if (this.RootTable != null)
 				this.RootTable.RefreshSorts();
 			// The root of a self-referencing table starts collapsed, as its records do: it is expanded, so that
 			// the records at the top of the tree show.
-			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.aeq.RootRow != null)
-				this.aeq.RootRow.Expanded = true;
+			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.DataSourceManager.RootRow != null)
+				this.DataSourceManager.RootRow.Expanded = true;
 			this.RestoreExpandedStates();
-			this.RestoreCheckedStates(this.aeq.RootRow);
+			this.RestoreCheckedStates(this.DataSourceManager.RootRow);
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX
 			System.Xml.XmlAttribute row = r.Attributes["Row"];
 			if (row == null || row.Value.Length == 0)
 				throw new System.Exception("Invalid/Missing Layout.Row attribute.");
-			GridEXRow newRow = this.ahf.GetRow(row.Value);
+			GridEXRow newRow = this.RowMap.GetRow(row.Value);
 			if (newRow == null)
 				throw new System.Exception("No row with position");
 			this.AddRecord(r, newRow, this.Tables.GetTable(table.Value));
@@ -502,18 +502,18 @@ namespace Janus.Web.GridEX
 			this.pageLastRow = position;
 		}
 
-		private JNSCN rowMap;
+		private GridEXRowMap rowMap;
 
 		/// <summary>
 		/// The map between the grid's rows and the bound rows they show, created on first use.
 		/// </summary>
-		internal JNSCN ahf
+		internal GridEXRowMap RowMap
 		{
 			get
 			{
 				if (this.rowMap == null)
 				{
-					this.rowMap = new JNSCN(this);
+					this.rowMap = new GridEXRowMap(this);
 				}
 				return this.rowMap;
 			}
@@ -531,7 +531,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The manager of the grid's bound rows, created on first use.
 		/// </summary>
-		internal Janus.Web.GridEX.Data.DataSourceManager aeq
+		internal Janus.Web.GridEX.Data.DataSourceManager DataSourceManager
 		{
 			get
 			{

@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX {
             if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
                 throw new InvalidOperationException("You can call AddItem(index) within an unbound context only when BoundMode is Unbound.");
             }
-            return this.b((Janus.Data.JanusRow)this.aeq.AddItem(index));
+            return this.b((Janus.Data.JanusRow)this.DataSourceManager.AddItem(index));
         }
         /// <summary>
         /// Creates a new row (record) at the specified position for the GridEX control.
@@ -73,7 +73,7 @@ namespace Janus.Web.GridEX {
                 throw new System.ComponentModel.InvalidEnumArgumentException("table");
             }
 
-            Janus.Data.JanusDataRow dataRow = this.aeq.AddItem((Janus.Data.JanusDataRow)(object)parent.a(), table);
+            Janus.Data.JanusDataRow dataRow = this.DataSourceManager.AddItem((Janus.Data.JanusDataRow)(object)parent.a(), table);
 
             return this.b(dataRow);
         }
@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX {
             if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
                 throw new InvalidOperationException("You can call ClearItems() within an unbound context only when BoundMode is Unbound.");
             }
-            this.aeq.ClearItems();
+            this.DataSourceManager.ClearItems();
             if(this._selectedItems != null) {
                 this._selectedItems.Clear();
             }
@@ -106,7 +106,7 @@ namespace Janus.Web.GridEX {
         /// Collapses all group rows in the closed hierarchy of groups and subgroups.
         /// </summary>
         public void CollapseGroups() {
-            this.aeq.CollapseGroups();
+            this.DataSourceManager.CollapseGroups();
         }
         #endregion
 
@@ -115,7 +115,7 @@ namespace Janus.Web.GridEX {
         /// Collapses all records expanded in the GridEX hierarchy.
         /// </summary>
         public void CollapseRecords() {
-            aeq.CollapseDataRows(null);
+            DataSourceManager.CollapseDataRows(null);
         }
         /// <summary>
         /// Collapses all records expanded in the GridEX hierarchy that belong to GridEXTable .
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX {
                 throw new InvalidOperationException("The table's GridEX should be the same GridEX.");
             }
 
-            aeq.CollapseDataRows(table);
+            DataSourceManager.CollapseDataRows(table);
         }
         #endregion
 
@@ -159,11 +159,11 @@ namespace Janus.Web.GridEX {
         /// <param name="value">The primary key value of the row to be searched.</param>
         /// <returns>GridEXRow</returns>
         public GridEXRow FindRecord(GridEXTable table, object value) {
-            if(this.aeq == null || this.aeq.RootRow == null) {
+            if(this.DataSourceManager == null || this.DataSourceManager.RootRow == null) {
                 return null;
             }
 
-            Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
+            Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.DataSourceManager.RootRow).GetDataRows(table);
             foreach(Janus.Data.JanusRow _currentRow in rows) {
                 if(_currentRow is Janus.Data.JanusDataRow) {
                     Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX {
         /// <param name="values">The primary key values of the row to be searched.</param>
         /// <returns>GridEXRow</returns>
         public GridEXRow FindRecord(GridEXTable table, object[] values) {
-            if(this.aeq == null || this.aeq.RootRow == null) {
+            if(this.DataSourceManager == null || this.DataSourceManager.RootRow == null) {
                 return null;
             }
 
@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX {
                 throw new InvalidOperationException();
             }
 
-            Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
+            Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.DataSourceManager.RootRow).GetDataRows(table);
             foreach(Janus.Data.JanusRow _currentRow in rows) {
                 if(_currentRow is Janus.Data.JanusDataRow) {
                     Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
@@ -224,11 +224,11 @@ namespace Janus.Web.GridEX {
         /// The method has no effect if the GridEXTable.CheckedMember of the root table is not set.
         /// </remarks>
         public void CheckAllRecords() {
-            if((object)this.aeq.RootRow != null) {
-                Janus.Data.CheckedBehavior cb = this.aeq.CheckedBehavior;
-                this.aeq.CheckedBehavior = Janus.Data.CheckedBehavior.CheckIndividualRows;
-                ((Janus.Data.JanusRow)this.aeq.RootRow).IsChecked = true;
-                this.aeq.CheckedBehavior = cb;
+            if((object)this.DataSourceManager.RootRow != null) {
+                Janus.Data.CheckedBehavior cb = this.DataSourceManager.CheckedBehavior;
+                this.DataSourceManager.CheckedBehavior = Janus.Data.CheckedBehavior.CheckIndividualRows;
+                ((Janus.Data.JanusRow)this.DataSourceManager.RootRow).IsChecked = true;
+                this.DataSourceManager.CheckedBehavior = cb;
             }
         }
         #endregion CheckAllRecords
@@ -253,12 +253,12 @@ namespace Janus.Web.GridEX {
                 }
                 a(check, rows, this.RootTable);
             } else {
-                ((Janus.Data.JanusRow)aeq.RootRow).IsChecked = check;
+                ((Janus.Data.JanusRow)DataSourceManager.RootRow).IsChecked = check;
             }
         }
 
         private void a(bool check, GridEXTable table, string checkedMember) {
-            Janus.Data.JanusRow checkedRow = this.ahf[checkedMember];
+            Janus.Data.JanusRow checkedRow = this.RowMap[checkedMember];
             if(checkedRow != null) {
                 Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.BoundRowHelper.a(checkedRow, table);
                 if(tableRow != null) {
@@ -289,7 +289,7 @@ namespace Janus.Web.GridEX {
         /// Expands all closed groups in the groups hierarchy.
         /// </summary>
         public void ExpandGroups() {
-            this.aeq.ExpandGroups();
+            this.DataSourceManager.ExpandGroups();
         }
         #endregion
 
@@ -298,7 +298,7 @@ namespace Janus.Web.GridEX {
         /// Expands all records for this GridEX hierarchy.
         /// </summary>
         public void ExpandRecords() {
-            aeq.ExpandDataRows(null);
+            DataSourceManager.ExpandDataRows(null);
         }
         /// <summary>
         /// Expands all records for the specified table.
@@ -309,7 +309,7 @@ namespace Janus.Web.GridEX {
                 throw new InvalidOperationException("The table's GridEX should be the same GridEX.");
             }
 
-            aeq.ExpandDataRows(table);
+            DataSourceManager.ExpandDataRows(table);
         }
         #endregion
 
@@ -321,8 +321,8 @@ namespace Janus.Web.GridEX {
         /// The method has no effect if the GridEXTable.CheckedMember of the root table is not set.
         /// </remarks>
         public void UnCheckAllRecords() {
-            if((object)this.aeq.RootRow != null) {
-                ((Janus.Data.JanusRow)this.aeq.RootRow).IsChecked = false;
+            if((object)this.DataSourceManager.RootRow != null) {
+                ((Janus.Data.JanusRow)this.DataSourceManager.RootRow).IsChecked = false;
             }
         }
         #endregion UnCheckAllRecords
@@ -337,7 +337,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>An array of GridEXRow objects that represent the records marked as checked in the GridEX.</returns>
         public GridEXRow[] GetCheckedRows() {
-            ArrayList checkedRows = this.aeq.GetCheckedRows();
+            ArrayList checkedRows = this.DataSourceManager.GetCheckedRows();
             GridEXRow[] checkedExRows = new GridEXRow[checkedRows.Count];
             for(int i = 0; i < checkedRows.Count; i++) {
                 checkedExRows[i] = this.b((Janus.Data.JanusRow)checkedRows[i]);
@@ -352,7 +352,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>An array of GridEXRow objects that represent the unchecked records in the GridEX hierarchy .</returns>
         public GridEXRow[] GetUncheckedRows() {
-            ArrayList uncheckedRows = this.aeq.GetUncheckedRows();
+            ArrayList uncheckedRows = this.DataSourceManager.GetUncheckedRows();
             GridEXRow[] uncheckedExRows = new GridEXRow[uncheckedRows.Count];
             for(int i = 0; i < uncheckedRows.Count; i++) {
                 uncheckedExRows[i] = this.b((Janus.Data.JanusRow)uncheckedRows[i]);
@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX {
             }
             if(exRow == null) {
                 try {
-                    exRow = this.aeq.RowManager[rowPosition];
+                    exRow = this.DataSourceManager.RowManager[rowPosition];
                 } catch { }
 
             }
@@ -475,7 +475,7 @@ namespace Janus.Web.GridEX {
         /// <param name="dataRow">A record object whose associated GridEXRow is to be returned.</param>
         /// <returns>The GridEXRow that matches the specified record. Or null if the row is not found.</returns>
         public GridEXRow GetRow(object dataRow) {
-            Janus.Data.JanusRow exRow = this.aeq.FindDataRow(dataRow);
+            Janus.Data.JanusRow exRow = this.DataSourceManager.FindDataRow(dataRow);
             if(exRow == null) {
                 return null;
             }
@@ -489,8 +489,8 @@ namespace Janus.Web.GridEX {
             return bbq(true);
         }
         internal GridEXRow[] bbq(bool includeHidden) {
-            if(aeq != null && aeq.RootRow != null) {
-                Janus.Data.JanusRowCollection row = aeq.RootRow.Rows;
+            if(DataSourceManager != null && DataSourceManager.RootRow != null) {
+                Janus.Data.JanusRowCollection row = DataSourceManager.RootRow.Rows;
                 GridEXRow[] res = new GridEXRow[row.Count];
                 int j = 0;
                 for(int i = 0; i < row.Count; i++) {
@@ -510,7 +510,7 @@ namespace Janus.Web.GridEX {
             return new GridEXRow[0];
         }
         private Janus.Data.JanusRow azk() {
-            Janus.Data.JanusTableRow rootTableRow = this.aeq.RootRow;
+            Janus.Data.JanusTableRow rootTableRow = this.DataSourceManager.RootRow;
             if(rootTableRow != null) {
                 // Try find and return the render total row
                 Janus.Data.JanusRow jrow = rootTableRow.TotalRow;
@@ -540,8 +540,8 @@ namespace Janus.Web.GridEX {
         /// <param name="filterCondition">The GridEXFilterCondition to apply.</param>
         /// <returns>The value of the specified column based on the aggregate function.</returns>
         public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction, GridEXFilterCondition filterCondition) {
-            if(aeq.RootRow != null) {
-                return aeq.RootRow.GetTotal(column, Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(aggregateFunction), filterCondition);
+            if(DataSourceManager.RootRow != null) {
+                return DataSourceManager.RootRow.GetTotal(column, Janus.Web.GridEX.Data.DataEnumConverter.ConvertIn(aggregateFunction), filterCondition);
             }
             return null;
         }
@@ -653,7 +653,7 @@ namespace Janus.Web.GridEX {
                         row.Tag = new Janus.Web.GridEX.Data.RowPositionTag();
                     }
                     (row.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition = rowPosition;
-                    this.ahf.Add(rowPosition, row);
+                    this.RowMap.Add(rowPosition, row);
                     rowPosition++;
                 }
 
@@ -681,12 +681,12 @@ namespace Janus.Web.GridEX {
                     baw();
                 }
                 agg = new Janus.Data.JanusRow[0];
-                // The row map (ahf) takes each shown row by its position, by which postbacks name the rows.
-                this.ahf.Clear();
+                // The row map (RowMap) takes each shown row by its position, by which postbacks name the rows.
+                this.RowMap.Clear();
                 ArrayList res = new ArrayList();
                 int rowPosition = 0;
-                for(int i = 0; i < aeq.RowManager.Count; i++) {
-                    Janus.Data.JanusRow row = aeq.RowManager[i];
+                for(int i = 0; i < DataSourceManager.RowManager.Count; i++) {
+                    Janus.Data.JanusRow row = DataSourceManager.RowManager[i];
                     rowPosition = AddRows(rowPosition, res, row);
                 }
                 if(this.RootTable != null && (this.RootTable.IsTotalRowVisible() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
@@ -802,8 +802,8 @@ namespace Janus.Web.GridEX {
 
             Object dataSource = this.GetDataSourceData(DataMember);
             if(dataSource is IList) {
-                aeq.RootList = dataSource as IList;
-                aeq.CreateTableStructure(retrieveChildTables);
+                DataSourceManager.RootList = dataSource as IList;
+                DataSourceManager.CreateTableStructure(retrieveChildTables);
             } else if(dataSource is System.Web.UI.Design.IDataSourceViewSchema) {
                 this.SetRootTable(new GridEXTable(this));
                 this.RootTable.a(dataSource as System.Web.UI.Design.IDataSourceViewSchema);

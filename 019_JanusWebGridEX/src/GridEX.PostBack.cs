@@ -108,13 +108,13 @@ namespace Janus.Web.GridEX {
                 }
             }
             string hidClientRow = values.Get(this.ClientID + "RowsAux");
-            if (!string.IsNullOrEmpty(hidClientRow) && this.ahf != null) {
+            if (!string.IsNullOrEmpty(hidClientRow) && this.RowMap != null) {
                 string[] rows = hidClientRow.Split('|');
                 string[] infoRow = null;
                 GridEXRow row = null;
                 foreach (string info in rows) {
                     infoRow = info.Split(',');
-                    row = this.ahf.GetRow(infoRow[0]);
+                    row = this.RowMap.GetRow(infoRow[0]);
                     if (row != null) {
                         row.h(infoRow[1] == "1");
                         if (infoRow[2] != "-1" && row.RowType == RowType.Record) {

@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void ExpandRow(string args)
         {
-            GridEXRow row = ahf.GetRow(args);
+            GridEXRow row = RowMap.GetRow(args);
             if (row == null)
                 return;
             ajn = true;
@@ -34,7 +34,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                row = ahf.GetRow(args);
+                row = RowMap.GetRow(args);
             }
 
             if (row == null)
@@ -49,7 +49,7 @@ namespace Janus.Web.GridEX
 
         internal void CollapseRow(string args)
         {
-            GridEXRow row = ahf.GetRow(args);
+            GridEXRow row = RowMap.GetRow(args);
             if (row == null)
                 return;
             ajn = true;
@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                row = ahf.GetRow(args);
+                row = RowMap.GetRow(args);
             }
 
             if (row == null)

@@ -229,7 +229,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal GridEXRow bap(string argument)
         {
-            return ahf.GetRow(argument.Substring(argument.IndexOf(':') + 1));
+            return RowMap.GetRow(argument.Substring(argument.IndexOf(':') + 1));
         }
 
         #endregion
@@ -914,7 +914,7 @@ namespace Janus.Web.GridEX
                     this.KeepExpandedState(row);
                 // The row manager lists the shown rows again, so that the rows under an expanded record (of a
                 // self-referencing table too) stand right after it.
-                this.aeq.RowManager.Refresh();
+                this.DataSourceManager.RowManager.Refresh();
                 this.CancelPendingCallbacks();
                 this.c(false);
             }

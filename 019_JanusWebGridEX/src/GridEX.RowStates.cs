@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void RestoreExpandedStates()
 		{
-			if (this.aeq.RootRow == null)
+			if (this.DataSourceManager.RootRow == null)
 				return;
 			if (this.ViewState[ExpandedRowsKey] != null && (this.ViewState[ExpandedRowsOrderKey] as string) != this.GetRowOrder())
 			{
@@ -49,7 +49,7 @@ namespace Janus.Web.GridEX
 			Dictionary<string, bool> states = this.GetExpandedStates();
 			foreach (string path in paths)
 			{
-				JanusRow row = FindRowByPath(this.aeq.RootRow, path);
+				JanusRow row = FindRowByPath(this.DataSourceManager.RootRow, path);
 				if (row != null && row.Expanded != states[path])
 					this.ToggleRow(row, false);
 			}
@@ -63,7 +63,7 @@ namespace Janus.Web.GridEX
 		internal void KeepCheckedStates()
 		{
 			List<string> paths = new List<string>();
-			foreach (JanusRow row in this.aeq.GetCheckedRows())
+			foreach (JanusRow row in this.DataSourceManager.GetCheckedRows())
 				paths.Add(GetRecordPath(row));
 			this.ViewState[CheckedRowsKey] = string.Join(";", paths.ToArray());
 		}

@@ -14,9 +14,9 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets a value indicating whether a total row should be displayed at the end of the list.")]
 		[DefaultValue(InheritableBoolean.False)]
 		public InheritableBoolean TotalRow {
-			get { return Janus.Web.GridEX.Data.DataEnumConverter.ConvertInheritableBoolean(this.aeq.TableTotalRows); }
+			get { return Janus.Web.GridEX.Data.DataEnumConverter.ConvertInheritableBoolean(this.DataSourceManager.TableTotalRows); }
 			set {
-				this.aeq.TableTotalRows = Janus.Web.GridEX.Data.DataEnumConverter.ConvertBool(value, false);
+				this.DataSourceManager.TableTotalRows = Janus.Web.GridEX.Data.DataEnumConverter.ConvertBool(value, false);
 				if (this.TotalRow != InheritableBoolean.False) {
 					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = TotalRow;
 				}
@@ -101,15 +101,15 @@ namespace Janus.Web.GridEX {
 			}
 		}
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
-		public int RecordCount { get { return this.aeq.RecordCount; } }
+		public int RecordCount { get { return this.DataSourceManager.RecordCount; } }
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
-		public int RowCount { get { return this.aeq.RowManager.Count; } }
+		public int RowCount { get { return this.DataSourceManager.RowManager.Count; } }
 		[Description("Gets or sets a value that specifies how rows are checked in a hierarchical grid.")]
 		[DefaultValue(RowCheckStateBehavior.CheckIndividualRows)]
 		public RowCheckStateBehavior RowCheckStateBehavior {
-			get { return DataEnumConverter.ConvertOut(this.aeq.CheckedBehavior); }
+			get { return DataEnumConverter.ConvertOut(this.DataSourceManager.CheckedBehavior); }
 			set {
-				this.aeq.CheckedBehavior = DataEnumConverter.ConvertIn(value);
+				this.DataSourceManager.CheckedBehavior = DataEnumConverter.ConvertIn(value);
 				if (this.RowCheckStateBehavior != RowCheckStateBehavior.CheckIndividualRows) {
 					ViewState[global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ")] = this.RowCheckStateBehavior;
 				}
@@ -542,8 +542,8 @@ namespace Janus.Web.GridEX {
 					else {
 						ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")] = value;
 					}
-					if (this.aeq != null) {
-						this.aeq.RowManager.Refresh();
+					if (this.DataSourceManager != null) {
+						this.DataSourceManager.RowManager.Refresh();
 					}
 				}
 			}

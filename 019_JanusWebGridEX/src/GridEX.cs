@@ -520,7 +520,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The _inserted row
 		/// </summary>
-		internal JNSCO _insertedRow;
+		internal LogicalRowMap _insertedRow;
 		/// <summary>
 		/// The selected row to scroll
 		/// </summary>
@@ -532,7 +532,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The updating values
 		/// </summary>
-		internal JNSCN updatingValues;
+		internal GridEXRowMap updatingValues;
 		/// <summary>
 		/// The ensure clean
 		/// </summary>

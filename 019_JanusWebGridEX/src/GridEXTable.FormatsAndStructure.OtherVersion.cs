@@ -203,7 +203,7 @@ namespace Janus.Web.GridEX
             {
                 GridEX.baw();
                 GridEX.c(false);
-                GridEX.ahc = null;
+                GridEX.activeRows = null;
             }
         }
 

@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach (string id in expandedRows.Split('|'))
 			{
-				GridEXRow row = this.GridEX.ahf.GetRow(id);
+				GridEXRow row = this.GridEX.RowMap.GetRow(id);
 				if (row != null && row.Table == this)
 					row.Expanded = true;
 			}

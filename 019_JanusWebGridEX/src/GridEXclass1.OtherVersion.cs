@@ -114,7 +114,7 @@ namespace Janus.Web.GridEX
 
 		internal JanusRow[] GetGroupDataRows(GridEXTable table, GridEXGroup group)
 		{
-			return (JanusRow[]) aeq.GetRows(table as JanusTableBase, group as JanusGroupBase).ToArray(typeof(JanusRow));
+			return (JanusRow[]) DataSourceManager.GetRows(table as JanusTableBase, group as JanusGroupBase).ToArray(typeof(JanusRow));
 		}
 	}
 }

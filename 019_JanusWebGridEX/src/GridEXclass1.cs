@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
 	DefaultValue(null)]
 		public GridEXTable RootTable
 		{
-			get { return (GridEXTable) aeq.RootTable; }
+			get { return (GridEXTable) DataSourceManager.RootTable; }
 			set { SetRootTable(value); }
 		}
 
@@ -85,9 +85,9 @@ namespace Janus.Web.GridEX
 					Controls.Clear();
 				ConnectRootTable();
 			}
-			if (aeq.RootTable != null && IsTrackingViewState)
+			if (DataSourceManager.RootTable != null && IsTrackingViewState)
 			{
-				GridEXTable gridEXTable = aeq.RootTable as GridEXTable;
+				GridEXTable gridEXTable = DataSourceManager.RootTable as GridEXTable;
 				if (!((IStateManager) gridEXTable).IsTrackingViewState || agv)
 					gridEXTable.SetDirty();
 				((IStateManager) gridEXTable).TrackViewState();
@@ -99,12 +99,12 @@ namespace Janus.Web.GridEX
 		internal void SetRootTable(GridEXTable val, bool notify)
 		{
 			bool changed = false;
-			if (aeq.RootTable != val)
+			if (DataSourceManager.RootTable != val)
 			{
 				changed = true;
 				if (RootTable != null)
 					RootTable.SetGridEX(null);
-				aeq.RootTable = val;
+				DataSourceManager.RootTable = val;
 				if (val != null)
 					val.SetGridEX(this);
 			}
@@ -662,24 +662,24 @@ namespace Janus.Web.GridEX
 
 		internal void CollapseGroup(GridEXGroup group)
 		{
-			if (aeq.RootList == null && RequiresDataBinding)
+			if (DataSourceManager.RootList == null && RequiresDataBinding)
 				this.EnsureDataBound();
-			aeq.CollapseGroup(group);
+			DataSourceManager.CollapseGroup(group);
 		}
 
 		internal void ExpandGroup(GridEXGroup group)
 		{
-			if (aeq.RootList == null && RequiresDataBinding)
+			if (DataSourceManager.RootList == null && RequiresDataBinding)
 				this.EnsureDataBound();
-			aeq.ExpandGroup(group);
+			DataSourceManager.ExpandGroup(group);
 		}
 
 		internal JanusRow[] GetLoadedDataRows(JanusTableBase table)
 		{
-			if (aeq.RootRow == null)
+			if (DataSourceManager.RootRow == null)
 				return new JanusRow[0];
 
-			return aeq.RootRow.GetLoadedDataRows(table);
+			return DataSourceManager.RootRow.GetLoadedDataRows(table);
 		}
 
 		internal JanusRow[] GetChildRows(JanusRow parent, JanusTableBase table)
@@ -722,7 +722,7 @@ namespace Janus.Web.GridEX
 		internal JanusRow[] GetTableRowList(JanusTableBase table)
 		{
 			
-			ArrayList ret = this.aeq.GetRows(table);
+			ArrayList ret = this.DataSourceManager.GetRows(table);
 			return  (JanusRow[]) ret.ToArray(typeof(JanusRow));
 		}
 
@@ -739,14 +739,14 @@ namespace Janus.Web.GridEX
 
 		internal GridEXRow[] GetGroupRows(GridEXTable table, GridEXGroup group)
 		{
-			ArrayList groupRows = aeq.GetGroupRows(table as JanusTableBase, group as JanusGroupBase);
+			ArrayList groupRows = DataSourceManager.GetGroupRows(table as JanusTableBase, group as JanusGroupBase);
 			return ToGridEXRows(groupRows);
 		}
 		
 
 		internal GridEXRow[] GetTableGridEXRows(GridEXTable table)
 		{
-			ArrayList all = aeq.GetRows(table);
+			ArrayList all = DataSourceManager.GetRows(table);
 			return ToGridEXRows(all);
 		}
 
@@ -762,7 +762,7 @@ namespace Janus.Web.GridEX
 			if (BoundMode == BoundMode.Bound)
 				throw new InvalidOperationException("AddItem method can be called only when BindingMode property is set to Source");
 
-			JanusDataRow jrow = aeq.AddItem();
+			JanusDataRow jrow = DataSourceManager.AddItem();
 
 			GridEXRow outRow = b(jrow);
 			if (rowValues != null)
@@ -782,7 +782,7 @@ namespace Janus.Web.GridEX
 			if (BoundMode == BoundMode.Bound)
 				throw new InvalidOperationException("AddItem method can be called only when BindingMode property is set to Source");
 
-			return b(aeq.AddItem());
+			return b(DataSourceManager.AddItem());
 		}
 
 		#endregion

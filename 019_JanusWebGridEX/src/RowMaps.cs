@@ -5,11 +5,11 @@ using Janus.Web.GridEX.Data;
 
 namespace Janus.Web.GridEX
 {
-    internal class JNSCN
+    internal class GridEXRowMap
     {
-        //The JNSCN class is a collection of JanusRow objects used to synchronized a GridEXRow object
+        //The GridEXRowMap class is a collection of JanusRow objects used to synchronized a GridEXRow object
         //with the corresponding JanusRow object. More exactly, a JanusRow object may be shared bbetween
-        //more than one GridEXRow object (in the cas of a child row) and the JNSCN collection keep track of
+        //more than one GridEXRow object (in the cas of a child row) and the GridEXRowMap collection keep track of
         //the relation between a JanusRow and a GridEXRow object. Both JanusRow and GridEXRow objects map
         //the same record.
 
@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX
             return this.__Hashtable;
         }
 
-        public JNSCN(GridEX gridex)
+        public GridEXRowMap(GridEX gridex)
         {
             _GridEX = gridex;
             __Hashtable = new Hashtable();
@@ -73,7 +73,7 @@ namespace Janus.Web.GridEX
         //Return the GridEXRow object associated with a JanusRow through the JanusRow object reference.
         public GridEXRow GetRow(JanusRow row)
         {
-            //The JNSCN keep track of the GridEXRow objects by assosiating a GridEXROW key to a hashtable value
+            //The GridEXRowMap keep track of the GridEXRow objects by assosiating a GridEXROW key to a hashtable value
             //that holds the JanusRow oobject reference.
 
             if (__Hashtable.ContainsValue(row))
@@ -169,18 +169,18 @@ namespace Janus.Web.GridEX
         }
     }
 
-    internal class JNSCO
+    internal class LogicalRowMap
     {
-        //The JNSCO class is a collection of JanusRow objects used to synchronized a GridEXRow object
+        //The LogicalRowMap class is a collection of JanusRow objects used to synchronized a GridEXRow object
         //with the corresponding JanusRow object. More exactly, a JanusRow object may be shared bbetween
-        //more than one GridEXRow object (in the cas of a child row) and the JNSCO collection keep track of
+        //more than one GridEXRow object (in the cas of a child row) and the LogicalRowMap collection keep track of
         //the relation between a JanusRow and a GridEXRow object. Both JanusRow and GridEXRow objects map
         //the same record.
 
         Hashtable __Hashtable;
         private GridEX _GridEX;
 
-        public JNSCO(GridEX gridex)
+        public LogicalRowMap(GridEX gridex)
         {
             _GridEX = gridex;
             __Hashtable = new Hashtable();
