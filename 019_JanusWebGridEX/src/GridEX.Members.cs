@@ -20,57 +20,57 @@ namespace Janus.Web.GridEX
 		private static readonly object agf = new object();
 
 		// The keys of the grid's events in its event list.
-		private static readonly object aa = new object();
-		private static readonly object ab = new object();
-		private static readonly object ac = new object();
-		private static readonly object ad = new object();
-		private static readonly object ae = new object();
-		private static readonly object af = new object();
-		private static readonly object ag = new object();
-		private static readonly object aim = new object();
-		private static readonly object ain = new object();
-		private static readonly object aio = new object();
-		private static readonly object aip = new object();
-		private static readonly object aiq = new object();
-		private static readonly object air = new object();
-		private static readonly object ais = new object();
-		private static readonly object ait = new object();
-		private static readonly object aiu = new object();
-		private static readonly object aiv = new object();
-		private static readonly object aiw = new object();
-		private static readonly object aix = new object();
-		private static readonly object aiy = new object();
-		private static readonly object aiz = new object();
-		private static readonly object aja = new object();
-		private static readonly object ajb = new object();
-		private static readonly object ajc = new object();
-		private static readonly object ajd = new object();
-		private static readonly object aje = new object();
-		private static readonly object ajf = new object();
-		private static readonly object ajg = new object();
-		private static readonly object ajh = new object();
-		private static readonly object aji = new object();
-		private static readonly object ajj = new object();
-		private static readonly object ajk = new object();
-		private static readonly object ajl = new object();
-		private static readonly object ajm = new object();
-		private static readonly object ajp = new object();
-		private static readonly object ajq = new object();
-		private static readonly object ajr = new object();
-		private static readonly object aju = new object();
-		private static readonly object ajv = new object();
-		private static readonly object ajw = new object();
-		private static readonly object ajx = new object();
-		private static readonly object ajy = new object();
-		private static readonly object ajz = new object();
-		private static readonly object aka = new object();
-		private static readonly object akb = new object();
-		private static readonly object akc = new object();
-		private static readonly object ake = new object();
-		private static readonly object akf = new object();
+		private static readonly object EventFormattingRow = new object();
+		private static readonly object EventColumnButtonClick = new object();
+		private static readonly object EventCustomCallBack = new object();
+		private static readonly object EventDoubleClick = new object();
+		private static readonly object EventLinkClicked = new object();
+		private static readonly object EventSelectionChanged = new object();
+		private static readonly object EventRowCheckedChanged = new object();
+		private static readonly object EventAddingRecord = new object();
+		private static readonly object EventApplyingFilter = new object();
+		private static readonly object EventFilterApplied = new object();
+		private static readonly object EventRecordAdded = new object();
+		private static readonly object EventDeletingRecord = new object();
+		private static readonly object EventDeletingRecords = new object();
+		private static readonly object EventParseEditValue = new object();
+		private static readonly object EventRecordsDeleted = new object();
+		private static readonly object EventDropDownCallBack = new object();
+		private static readonly object EventDropDown = new object();
+		private static readonly object EventSortKeysChanged = new object();
+		private static readonly object EventCellUpdated = new object();
+		private static readonly object EventUpdatingCell = new object();
+		private static readonly object EventRecordUpdated = new object();
+		private static readonly object EventUpdatingRecord = new object();
+		private static readonly object EventColumnVisibleChanged = new object();
+		private static readonly object EventChildSourceRetrieved = new object();
+		private static readonly object EventColumnHeaderClick = new object();
+		private static readonly object EventColumnMoved = new object();
+		private static readonly object EventCurrentLayoutChanged = new object();
+		private static readonly object EventCurrentLayoutChanging = new object();
+		private static readonly object EventGetNewRow = new object();
+		private static readonly object EventGroupByBoxHeaderClick = new object();
+		private static readonly object EventGroupsChanged = new object();
+		private static readonly object EventGroupsChanging = new object();
+		private static readonly object EventLoadingRow = new object();
+		private static readonly object EventExpandingRow = new object();
+		private static readonly object EventCollapsingRow = new object();
+		private static readonly object EventNotInList = new object();
+		private static readonly object EventGetCustomPages = new object();
+		private static readonly object EventPageCountChanged = new object();
+		private static readonly object EventPageSizeChanged = new object();
+		private static readonly object EventPageSizeChanging = new object();
+		private static readonly object EventPageBlockChanged = new object();
+		private static readonly object EventPageBlockChanging = new object();
+		private static readonly object EventGetCustomPageData = new object();
+		private static readonly object EventPageIndexChanging = new object();
+		private static readonly object EventPageIndexChanged = new object();
+		private static readonly object EventRetrievingChildSource = new object();
+		private static readonly object EventRowCollapsed = new object();
+		private static readonly object EventRowExpanded = new object();
 
 		/// <summary>
-		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.4.cs).
+		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.FormatStyleAndPagingProperties.cs).
 		/// </summary>
 		internal int PageCount
 		{
@@ -91,18 +91,18 @@ namespace Janus.Web.GridEX
 		private GridEXRow[] agp;
 
 		// Backing fields of the format style properties that GridEX.cs does not declare.
-		private GridEXFormatStyle acu;
-		private GridEXFormatStyle acy;
-		private GridEXFormatStyle acn;
-		private GridEXFormatStyle ack;
-		private GridEXFormatStyle afu;
-		private GridEXFormatStyle acq;
-		private GridEXFormatStyle acr;
-		private GridEXFormatStyle afn;
-		private GridEXFormatStyle afo;
+		private GridEXFormatStyle _pageNavigatorStyle;
+		private GridEXFormatStyle _tableHeaderStyle;
+		private GridEXFormatStyle _groupByBoxInfoStyle;
+		private GridEXFormatStyle _editorsStyle;
+		private GridEXFormatStyle _focusCellStyle;
+		private GridEXFormatStyle _groupIndentStyle;
+		private GridEXFormatStyle _groupRowIndentJunctionStyle;
+		private GridEXFormatStyle _rowHotStyle;
+		private GridEXFormatStyle _rowPressedStyle;
 
 		// State the parts keep between calls.
-		internal JNSCO ahc;
+		internal LogicalRowMap activeRows;
 		internal System.Text.StringBuilder ahr = new System.Text.StringBuilder();
 		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
 		private System.Collections.ArrayList agr;
@@ -114,9 +114,9 @@ namespace Janus.Web.GridEX
 		private object adt;
 		private object agj;
 		private object agz;
-		private GridEXBuiltInTextList afp;
+		private GridEXBuiltInTextList _builtInTexts;
 		private System.Web.UI.HtmlControls.HtmlForm afl;
-		private Janus.Web.GridEX.Internal.JNSAL agd;
+		private Janus.Web.GridEX.Internal.GridEXScheme _scheme;
 		private GridEXRow aid;
 		private GridEXRow adm;
 		private string ads;
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX
 		private int aci = -1;
 		private int ach = -1;
 		internal System.Collections.ArrayList _columnsCollection;
-		// State of the layout loading (GridEX.9.cs).
+		// State of the layout loading (GridEX.ChildControlsAndLayouts.cs).
 		private GridEXLayout previousLayout;
 		private bool isCurrentLayoutLoadedByCode;
 		private bool isLayoutLoading;
@@ -195,8 +195,8 @@ namespace Janus.Web.GridEX
 		private bool isInCallback;
 		private string callbackArgument;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
-		private JNSBE adc;
-		private JNSBE ade;
+		private CalendarPicker _calendarPicker;
+		private CalendarPicker _comboCalendarPicker;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
@@ -227,15 +227,15 @@ namespace Janus.Web.GridEX
 			{
 				return null;
 			}
-			if (this.ahc == null)
+			if (this.activeRows == null)
 			{
-				this.ahc = new JNSCO(this);
+				this.activeRows = new LogicalRowMap(this);
 			}
-			GridEXRow gridRow = this.ahc[row];
+			GridEXRow gridRow = this.activeRows[row];
 			if (gridRow == null)
 			{
 				gridRow = new GridEXRow(row, this);
-				this.ahc.Add(gridRow);
+				this.activeRows.Add(gridRow);
 			}
 			return gridRow;
 		}
@@ -247,7 +247,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				Janus.Data.JanusRow row = this.aeq.JanusNewDataRow;
+				Janus.Data.JanusRow row = this.DataSourceManager.JanusNewDataRow;
 				return row != null ? this.b(row) : null;
 			}
 		}
@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The grid's resource manager: the class names of its scheme elements and the addresses of its images.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.JNSAL a()
+		internal Janus.Web.GridEX.Internal.GridEXScheme a()
 		{
 			return this.ResourceManager();
 		}
@@ -298,15 +298,15 @@ namespace Janus.Web.GridEX
 		{
 			base.PerformDataBinding(data);
 			this.agi = data;
-			this.aeq.RootList = data as System.Collections.IList;
+			this.DataSourceManager.RootList = data as System.Collections.IList;
 			if (this.RootTable != null)
 				this.RootTable.RefreshSorts();
 			// The root of a self-referencing table starts collapsed, as its records do: it is expanded, so that
 			// the records at the top of the tree show.
-			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.aeq.RootRow != null)
-				this.aeq.RootRow.Expanded = true;
+			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.DataSourceManager.RootRow != null)
+				this.DataSourceManager.RootRow.Expanded = true;
 			this.RestoreExpandedStates();
-			this.RestoreCheckedStates(this.aeq.RootRow);
+			this.RestoreCheckedStates(this.DataSourceManager.RootRow);
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX
 			System.Xml.XmlAttribute row = r.Attributes["Row"];
 			if (row == null || row.Value.Length == 0)
 				throw new System.Exception("Invalid/Missing Layout.Row attribute.");
-			GridEXRow newRow = this.ahf.GetRow(row.Value);
+			GridEXRow newRow = this.RowMap.GetRow(row.Value);
 			if (newRow == null)
 				throw new System.Exception("No row with position");
 			this.AddRecord(r, newRow, this.Tables.GetTable(table.Value));
@@ -372,7 +372,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool akd
 		{
-			get { return this.Events[akc] != null; }
+			get { return this.Events[EventRetrievingChildSource] != null; }
 		}
 
 		/// <summary>
@@ -405,7 +405,7 @@ namespace Janus.Web.GridEX
 			this.PageNavigatorSettings.RenderNavigator(writer, true);
 			if (this.RootTable != null)
 			{
-				this.RootTable.GetJNSAI().RenderControl(writer);
+				this.RootTable.GetTableControl().RenderControl(writer);
 			}
 			this.PageNavigatorSettings.RenderNavigator(writer, false);
 			foreach (System.Web.UI.Control child in this.Controls)
@@ -502,18 +502,18 @@ namespace Janus.Web.GridEX
 			this.pageLastRow = position;
 		}
 
-		private JNSCN rowMap;
+		private GridEXRowMap rowMap;
 
 		/// <summary>
 		/// The map between the grid's rows and the bound rows they show, created on first use.
 		/// </summary>
-		internal JNSCN ahf
+		internal GridEXRowMap RowMap
 		{
 			get
 			{
 				if (this.rowMap == null)
 				{
-					this.rowMap = new JNSCN(this);
+					this.rowMap = new GridEXRowMap(this);
 				}
 				return this.rowMap;
 			}
@@ -531,7 +531,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The manager of the grid's bound rows, created on first use.
 		/// </summary>
-		internal Janus.Web.GridEX.Data.DataSourceManager aeq
+		internal Janus.Web.GridEX.Data.DataSourceManager DataSourceManager
 		{
 			get
 			{

@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 	[PersistChildren(false)]
 	[ToolboxData("<{0}:GridEX runat=server></{0}:GridEX>")]
 	[LicenseProvider(typeof(JNSBR))]
-	public partial class GridEX : DataBoundControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, JNSA, IJanusControl, IJanusXmlLayoutsSupport, ICallbackEventHandler {
+	public partial class GridEX : DataBoundControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, IGridEXOwner, IJanusControl, IJanusXmlLayoutsSupport, ICallbackEventHandler {
 		/// <summary>
 		/// The filter row position
 		/// </summary>
@@ -416,7 +416,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The _edition markers
 		/// </summary>
-		private JNSAL _editionMarkers;
+		private GridEXScheme _editionMarkers;
 		/// <summary>
 		/// The _timer
 		/// </summary>
@@ -520,7 +520,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The _inserted row
 		/// </summary>
-		internal JNSCO _insertedRow;
+		internal LogicalRowMap _insertedRow;
 		/// <summary>
 		/// The selected row to scroll
 		/// </summary>
@@ -532,7 +532,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The updating values
 		/// </summary>
-		internal JNSCN updatingValues;
+		internal GridEXRowMap updatingValues;
 		/// <summary>
 		/// The ensure clean
 		/// </summary>
@@ -811,7 +811,7 @@ namespace Janus.Web.GridEX
 		/// Gets the grid ex.
 		/// </summary>
 		/// <value>The grid ex.</value>
-		GridEX JNSA.GridEX {
+		GridEX IGridEXOwner.GridEX {
 			get {
 				return this;
 			}
@@ -820,7 +820,7 @@ namespace Janus.Web.GridEX
 		/// Gets the control.
 		/// </summary>
 		/// <value>The control.</value>
-		WebControl JNSA.Control {
+		WebControl IGridEXOwner.Control {
 			get {
 				return this;
 			}
@@ -1154,11 +1154,11 @@ namespace Janus.Web.GridEX
 		public InheritableBoolean AllowAddNew {
 			get
 			{
-				return Janus.Web.GridEX.Data.JNSV.ConvertInheritableBoolean(this._gridDataBinder.AllowAddNew);
+				return Janus.Web.GridEX.Data.DataEnumConverter.ConvertInheritableBoolean(this._gridDataBinder.AllowAddNew);
 			}
 			set
 			{
-				this._gridDataBinder.AllowAddNew = Janus.Web.GridEX.Data.JNSV.ConvertBool(value, false);
+				this._gridDataBinder.AllowAddNew = Janus.Web.GridEX.Data.DataEnumConverter.ConvertBool(value, false);
 				if (this.AllowAddNew != InheritableBoolean.False)
 				{
 					this.ViewState[global::a.asl("ᒪᓕᓕᓘᓠᒪᓍᓍᒷᓎᓠ")] = this.AllowAddNew;

@@ -6,11 +6,11 @@ namespace Janus.Web.GridEX
 	{
 		/// <summary>
 		/// The CSS class of the column's cells in the record, new-record, total and filter rows (the cell style
-		/// class JNSAX's name).
+		/// class ColumnCellStyle's name).
 		/// </summary>
 		internal string ColumnIDFS
 		{
-			get { return JNSAW.EscapeClientName(string.Format("gridEXCell_{0}_{1}", this.Table.Key, ((Janus.Data.JanusCollectionElement)this).Index)); }
+			get { return GridEXHelper.EscapeClientName(string.Format("gridEXCell_{0}_{1}", this.Table.Key, ((Janus.Data.JanusCollectionElement)this).Index)); }
 		}
 
 		/// <summary>

@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
 			get { return this.isAlternate; }
 		}
 
-		internal JNSI StyleClass
+		internal InternalStyleBase StyleClass
 		{
 			get { return this.styleClass; }
 		}
@@ -58,9 +58,9 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The control that renders the row's table, with its per-rendering state.
 		/// </summary>
-		internal JNSAI GetRenderInfo()
+		internal GridEXTableControl GetRenderInfo()
 		{
-			return this.Table.GetJNSAI();
+			return this.Table.GetTableControl();
 		}
 	}
 }

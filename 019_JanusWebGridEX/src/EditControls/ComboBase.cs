@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX.EditControls
 		protected const string ComboBaseValueFieldSuffix = "_Values";
 		protected const string ComboBaseEditActionFieldSuffix = "_EditAction";
 		protected readonly string ComboValueFieldSuffix = "_Value";
-        private Internal.JNSBS _appearance;
+        private Internal.ComboBaseScheme _appearance;
         private bool _isPrerendered;
         private bool _isCallBack;
         private string _args = String.Empty;
@@ -578,12 +578,12 @@ namespace Janus.Web.GridEX.EditControls
         }
 
         #region Appearance Management
-        internal Internal.JNSBS Appearance
+        internal Internal.ComboBaseScheme Appearance
         {
             get
             {
                 if(this._appearance == null)
-                    this._appearance = new Internal.JNSBS(this, this.VisualStyle);
+                    this._appearance = new Internal.ComboBaseScheme(this, this.VisualStyle);
                 return this._appearance;
             }
         }
@@ -779,7 +779,7 @@ namespace Janus.Web.GridEX.EditControls
                 string img = this.Image;
                 if (img.Length > 0)
                 {
-                    writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(img));
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(img));
                     writer.AddStyleAttribute(EncodedStrings.Decode("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗ"), EncodedStrings.Decode("ᓌᓎᓗᓝᓎᓛᒉᓕᓎᓏᓝ"));
                     writer.AddStyleAttribute(EncodedStrings.Decode("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝ"), EncodedStrings.Decode("ᓗᓘᒖᓛᓎᓙᓎᓊᓝ"));
                     writer.AddStyleAttribute(HtmlTextWriterStyle.PaddingLeft, Unit.Pixel(18).ToString());

@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX.EditControls
 	PersistChildren(false),
 	ToolboxData("<{0}:ComboBox runat=server></{0}:ComboBox>")
 	]
-	public class ComboBox : EditBaseBound, IComboBoxSchemeClient, JNSA, ICallbackEventHandler
+	public class ComboBox : EditBaseBound, IComboBoxSchemeClient, IGridEXOwner, ICallbackEventHandler
 	{
 	#region Private Members
 		private string m_text = string.Empty;
@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX.EditControls
 		private ComboBoxSchemeItemsList schemeItemsList;
 		private GridEXFormatStyle selectedFormatStyle;
 		internal ComboBoxItem selectedItem;
-		private JNSW schemeElementsHelper;
+		private ComboBoxScheme schemeElementsHelper;
 		private object m_externalDataSource;
 		internal bool m_willUseSelectedIndexOnPostBack;
 
@@ -984,10 +984,10 @@ namespace Janus.Web.GridEX.EditControls
 		}
 	#endregion
 
-		internal JNSW GetSchemeElementsHelper()
+		internal ComboBoxScheme GetSchemeElementsHelper()
 		{
 			if (schemeElementsHelper == null)
-				schemeElementsHelper = new JNSW(this, VisualStyle);
+				schemeElementsHelper = new ComboBoxScheme(this, VisualStyle);
 			return schemeElementsHelper;
 		}
 	#region LoadingItem
@@ -1814,7 +1814,7 @@ namespace Janus.Web.GridEX.EditControls
 				{
 					if (selItem.Image.Length > 0)
 					{
-						output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(selItem.Image));
+						output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, GridEXHelper.BackgroundImageAddress(selItem.Image));
 						output.AddStyleAttribute(StringResources.BackgroundPosition, "left center");
 						output.AddStyleAttribute(StringResources.BackgroundRepeat, "no-repeat");
 						output.AddStyleAttribute(StringResources.TextIndent, Unit.Pixel(18).ToString());
@@ -2467,11 +2467,11 @@ namespace Janus.Web.GridEX.EditControls
 		{
 			get { return this; }
 		}
-		GridEX JNSA.GridEX
+		GridEX IGridEXOwner.GridEX
 		{
 			get { return null; }
 		}
-		WebControl JNSA.Control
+		WebControl IGridEXOwner.Control
 		{
 			get { return this; }
 		}

@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX.EditControls
 	Designer(typeof(IntegerUpDownDesigner)),
 	ToolboxBitmap(typeof(IntegerUpDown), "IntegerUpDown.bmp"),
 	ControlBuilderAttribute(typeof(JNSBO))]
-	public class IntegerUpDown : EditBase, JNSA
+	public class IntegerUpDown : EditBase, IGridEXOwner
 	{
 		// Events
 		private static object s_bindableValueChanged = new object();
@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.EditControls
 		private EditBaseClientEvents _clientEvents;
 		private IntegerUpDownSchemeItemsList _schemeItems;
 
-		private JNSBU _renderer;
+		private IntegerUpDownScheme _renderer;
 
 		private NumericEditBox _editBox;
 
@@ -420,12 +420,12 @@ namespace Janus.Web.GridEX.EditControls
 			}
 		}
 
-		private JNSBU Renderer
+		private IntegerUpDownScheme Renderer
 		{
 			get
 			{
 				if (_renderer == null)
-					_renderer = new JNSBU(this, VisualStyle);
+					_renderer = new IntegerUpDownScheme(this, VisualStyle);
 				return _renderer;
 			}
 		}
@@ -642,7 +642,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.NumericEditBoxContainer);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.NumericEditBoxContainer);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 
@@ -678,7 +678,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.UpDownButtons);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.UpDownButtons);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
@@ -712,7 +712,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.UpDownButtonUp);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.UpDownButtonUp);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 
@@ -751,7 +751,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				else
 				{
-					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((JNSA)this, DefinedEditControlsFormatStyle.UpDownButtonDown);
+					GridEXFormatStyle editBoxContainerStyle = new GridEXFormatStyle((IGridEXOwner)this, DefinedEditControlsFormatStyle.UpDownButtonDown);
 					editBoxContainerStyle.AddAttributesToRender(output);
 				}
 
@@ -884,12 +884,12 @@ namespace Janus.Web.GridEX.EditControls
 			return false;
 		}
 
-		GridEX JNSA.GridEX
+		GridEX IGridEXOwner.GridEX
 		{
 			get { return null; }
 		}
 
-		WebControl JNSA.Control
+		WebControl IGridEXOwner.Control
 		{
 			get { return this; }
 		}		
