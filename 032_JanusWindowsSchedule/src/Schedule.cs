@@ -552,7 +552,7 @@ namespace Janus.Windows.Schedule
 		internal bool _flagDateChanged;
 		internal bool _isExecutingDatesChanged;
 		internal bool _isWorkWeek;
-		// settings that only 033's layout reader and writer (Schedule.8) read and write
+		// settings that only 033's layout reader and writer (Schedule.LayoutProperties) read and write
 		internal bool ags = true;
 		internal bool ajb = true;
 		internal bool aix = true;

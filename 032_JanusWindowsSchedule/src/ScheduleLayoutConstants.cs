@@ -2,7 +2,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// The element names a layout file and a layout string keep the schedule's settings under
-	/// (written and read back by Schedule.9).
+	/// (written and read back by Schedule.LayoutsAndDataMembers).
 	/// </summary>
 	internal static class ScheduleLayoutConstants
 	{

@@ -1,4 +1,4 @@
-// SerializeControlLayout of 032 Schedule.5.cs, as the first commit holds it: it repeats 033 Schedule.6's
+// SerializeControlLayout of 032 Schedule.DataBinding.cs, as the first commit holds it: it repeats 033 Schedule.AppearanceWriter's
 // appearance writer (built as WriteAppearanceProperties), under plain keys that no reader in the build reads.
 // The project leaves this file out of the build.
 /*

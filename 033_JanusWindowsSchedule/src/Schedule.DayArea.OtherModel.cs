@@ -1,6 +1,6 @@
-// Members of 033 Schedule.10.cs, as the first commit holds them, written against a third model of the views (the
+// Members of 033 Schedule.OwnerColumnsAndEvents.cs, as the first commit holds them, written against a third model of the views (the
 // print root, the owner drop-down, the day area control, TextOptions, L10n): ResetViews, whose copy built in
-// Schedule.10.cs works on 032's owners and views, and TimeNavigatorWidth, DayAreaBounds, CloseOwnerDropDown and
+// Schedule.OwnerColumnsAndEvents.cs works on 032's owners and views, and TimeNavigatorWidth, DayAreaBounds, CloseOwnerDropDown and
 // RefreshDays, which nothing calls. The project leaves this file out of the build.
 using System;
 using System.ComponentModel;

@@ -1,9 +1,9 @@
-// Members of 033 Schedule.3.cs, as the first commit holds them, that work on a third model of the days and
+// Members of 033 Schedule.ViewSettingsAndQueries.cs, as the first commit holds them, that work on a third model of the days and
 // appointments (ScheduleItem, AppointmentVisual, _visuals, _col, _days, _dates, ...) that exists in no part:
 // the selected/focused day and appointment, UpdateDates and ShouldChangeWorkWeek, the appointment allocation of
 // the week and month views, and Reset. IsValidRange, DateRange and WorkWeek stand here in their first form too;
-// the copies built in Schedule.3.cs read 032's fields instead, and WorkWeek no longer calls UpdateDates. The two
-// EnsureVisible methods scroll that model's day tabs; the ones built in Schedule.3.cs scroll 032's day view.
+// the copies built in Schedule.ViewSettingsAndQueries.cs read 032's fields instead, and WorkWeek no longer calls UpdateDates. The two
+// EnsureVisible methods scroll that model's day tabs; the ones built in Schedule.ViewSettingsAndQueries.cs scroll 032's day view.
 // Nothing outside this file calls the other members; the project leaves this file out of the build.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
-// CurrentAppointment of 033 Schedule.9.cs, as the first commit holds it, written against a third model of the day
-// view (DateSeparatorArea, the day-view edit state, LastVisibleTime); the copy built in Schedule.9.cs selects the
+// CurrentAppointment of 033 Schedule.LayoutsAndDataMembers.cs, as the first commit holds it, written against a third model of the day
+// view (DateSeparatorArea, the day-view edit state, LastVisibleTime); the copy built in Schedule.LayoutsAndDataMembers.cs selects the
 // appointment in 032's views and scrolls it into view. The project leaves this file out of the build.
 using System;
 using System.ComponentModel;

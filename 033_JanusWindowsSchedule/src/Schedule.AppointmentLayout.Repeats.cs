@@ -1,5 +1,5 @@
-// Members of 033 Schedule.2.cs, as the first commit holds them, that repeat methods and properties built from
-// 032 (Schedule.2.cs: HourEvenOdd, the button and all-day texts, CustomDateFormat, the default alpha settings,
+// Members of 033 Schedule.BackgroundImageDrawMode.cs, as the first commit holds them, that repeat methods and properties built from
+// 032 (Schedule.AppointmentLayout.cs: HourEvenOdd, the button and all-day texts, CustomDateFormat, the default alpha settings,
 // AcceptsTab, WatermarkImage, the watermark painter, and the private helpers that lay appointments into day
 // columns and weeks), under other names. The project leaves this file out of the build.
 using System;

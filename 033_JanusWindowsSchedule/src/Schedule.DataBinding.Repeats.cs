@@ -1,8 +1,8 @@
-// Members of 033 Schedule.6.cs, as the first commit holds them, that repeat methods and properties built from
-// 032 Schedule.5 under other names: the bound-list members (UpdateAppointmentFromRow as RefreshItem,
+// Members of 033 Schedule.AppearanceWriter.cs, as the first commit holds them, that repeat methods and properties built from
+// 032 Schedule.DataBinding under other names: the bound-list members (UpdateAppointmentFromRow as RefreshItem,
 // RemoveAppointmentAt as RemoveItem, the currency manager and list change handlers, DataSource, DataMember,
 // SetDataBinding, SetDataConnection, CurrencyManager, Fields) and ReadFormatStyle as DeserializeFormatStyle. The appearance
-// writer that stood between them is built, as WriteAppearanceProperties in Schedule.6.cs. The project leaves this
+// writer that stood between them is built, as WriteAppearanceProperties in Schedule.AppearanceWriter.cs. The project leaves this
 // file out of the build.
 /*
  * Keeps the shown appointments in step with a bound list and writes the control's appearance

@@ -1,7 +1,7 @@
 /*
  * Public properties and small helpers that the other files call on the schedule and that neither
  * copy of the Schedule partials declares. Each one reads and writes the field that Schedule.cs
- * declares for it (or that the layout reader and writer in Schedule.6 already fill).
+ * declares for it (or that the layout reader and writer in Schedule.LayoutSerialization already fill).
  */
 using System;
 using System.ComponentModel;
