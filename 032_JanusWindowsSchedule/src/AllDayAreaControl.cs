@@ -31,9 +31,9 @@ namespace Janus.Windows.Schedule
 		internal StorageArea dayHeaders;
 		internal StorageArea ownerHeaders;
 		private bool useLongDates = true;
-		private JNSZ moreAppointmentsIndicator;
+		private HiddenAppointmentsButton moreAppointmentsIndicator;
 		private Rectangle allDayAreaBounds = Rectangle.Empty;
-		private JNSAO verticalScrollBar = null;
+		private ScheduleScrollBar verticalScrollBar = null;
 		private Rectangle displayBounds;
 		private int headerHeight;
 		private bool pageButtonsVisible;
@@ -601,7 +601,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.verticalScrollBar == null)
 			{
-				this.verticalScrollBar = new JNSAO(ScrollBarType.Vertical);
+				this.verticalScrollBar = new ScheduleScrollBar(ScrollBarType.Vertical);
 				this.verticalScrollBar.Bounds = bounds;
 				this.verticalScrollBar.a(new EventHandler(this.OnVerticalScroll));
 				Controls.Add(verticalScrollBar);
@@ -998,7 +998,7 @@ namespace Janus.Windows.Schedule
             foreach (StorageInfo header in this.dayHeaders)
             {
                 text = header.getDate().Date.ToLongDateString();
-                JNSAB textMetrics = new JNSAB(!schedule.UseCompatibleTextRendering);
+                TextDrawingHelper textMetrics = new TextDrawingHelper(!schedule.UseCompatibleTextRendering);
                 int textWidth = (int)textMetrics.a(g,
                     text,
                     this.Font,
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this.moreAppointmentsIndicator == null)
                 {
-                    this.moreAppointmentsIndicator = new JNSZ(this.schedule, this.dates[0], -1, HiddenAppointmentMode.Manual);
+                    this.moreAppointmentsIndicator = new HiddenAppointmentsButton(this.schedule, this.dates[0], -1, HiddenAppointmentMode.Manual);
                     this.Controls.Add(this.moreAppointmentsIndicator);
                 }
 

@@ -131,7 +131,7 @@ namespace Janus.Windows.Schedule
 
         private int index;
 
-        private JNSAH infoTip;
+        private AppointmentInfoTip infoTip;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AppointmentDrawer"/> class.
@@ -172,7 +172,7 @@ namespace Janus.Windows.Schedule
                         int imageIndex = schedule.RecurrenceExceptionImageIndex;
                         if (imageIndex == -2)
                         {
-                            return ScheduleUtility.MakeTransparent(JNSM.Bitmap5);
+                            return ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap5);
                         }
                         if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                         {
@@ -184,7 +184,7 @@ namespace Janus.Windows.Schedule
                         int imageIndex = schedule.RecurrenceImageIndex;
                         if (imageIndex == -2)
                         {
-                            return ScheduleUtility.MakeTransparent(JNSM.Bitmap4);
+                            return ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap4);
                         }
                         if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                         {
@@ -213,7 +213,7 @@ namespace Janus.Windows.Schedule
                     int imageIndex = schedule.ReminderImageIndex;
                     if (imageIndex == -2)
                     {
-                        return ScheduleUtility.MakeTransparent(JNSM.Bitmap6);
+                        return ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap6);
                     }
                     if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                     {
@@ -326,11 +326,11 @@ namespace Janus.Windows.Schedule
                 Bitmap clockImage = null;
                 if (isAfternoon)
                 {
-                    clockImage = ScheduleUtility.MakeTransparent(JNSM.Bitmap2);
+                    clockImage = ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap2);
                 }
                 else
                 {
-                    clockImage = ScheduleUtility.MakeTransparent(JNSM.Bitmap1);
+                    clockImage = ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap1);
                 }
                 g.DrawImageUnscaled(clockImage, (int) clockRect.X, (int) clockRect.Y);
             }
@@ -801,7 +801,7 @@ namespace Janus.Windows.Schedule
         private void DrawContent(Graphics g, Rectangle textBounds)
         {
             Region clipRegion = null;
-            JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+            TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
             renderer.b(StringAlignment.Center);
             renderer.a(false);
             int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
@@ -1056,7 +1056,7 @@ namespace Janus.Windows.Schedule
                 bounds.Inflate(-2, -2);
                 if (IsNewAppointment)
                 {
-                    JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+                    TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
                     renderer.a(StringAlignment.Center);
                     renderer.b(StringAlignment.Center);
                     renderer.a(StringTrimming.EllipsisCharacter);
@@ -1095,7 +1095,7 @@ namespace Janus.Windows.Schedule
         private void DrawOffice2007Content(Graphics g, Rectangle textBounds)
         {
             Region clipRegion = null;
-            JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+            TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
             renderer.b(StringAlignment.Center);
             renderer.a(false);
             int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
@@ -1533,7 +1533,7 @@ namespace Janus.Windows.Schedule
                 return;
             }
 
-            JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+            TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
             renderer.b(StringAlignment.Near);
             renderer.a(StringAlignment.Near);
             renderer.a(true);
@@ -1783,7 +1783,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+                    TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
                     // The caption width is measured only to centre images and text together in the
                     // centred case below.
                     int textWidth = (int) renderer.a(g, item.Text, TextFont, 0).Width;
@@ -2339,13 +2339,13 @@ namespace Janus.Windows.Schedule
             // Tooltips show only when the hosting form has focus, or when there is no form.
             if (form == null || form.ContainsFocus)
             {
-                if (JNSK.IsLayeredWindowSupported())
+                if (ScrollBarThemeRenderer.IsLayeredWindowSupported())
                 {
                     // The info tip is created once per hover and kept until HideToolTip, so
                     // repeated mouse moves do not rebuild it.
                     if (infoTip == null)
                     {
-                        infoTip = new JNSAH();
+                        infoTip = new AppointmentInfoTip();
                         if (((ScrollableBase) schedule).GetActiveColorScheme() != null)
                         {
                             infoTip.b(((ScrollableBase) schedule).GetActiveColorScheme().InfoColor);
@@ -2600,7 +2600,7 @@ namespace Janus.Windows.Schedule
 
         internal Rectangle DrawTimeText(Graphics g, Rectangle bounds)
         {
-            JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+            TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
             renderer.a(StringAlignment.Near);
             renderer.b(StringAlignment.Center);
             string startText;
@@ -2654,7 +2654,7 @@ namespace Janus.Windows.Schedule
 
         internal Rectangle DrawOffice2007TimeText(Graphics g, Rectangle bounds)
         {
-            JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+            TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
             renderer.a(StringAlignment.Near);
             renderer.b(StringAlignment.Center);
             string text = "";
@@ -2744,7 +2744,7 @@ namespace Janus.Windows.Schedule
 
         private Rectangle GetEditBounds(Graphics g)
         {
-            JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
+            TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
             renderer.a(false);
             Rectangle result = Rectangle.Empty;
             string startText = appointment.startTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);

@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            JNSAB originalString = new JNSAB(this.UseTextRenderer);
+            TextDrawingHelper originalString = new TextDrawingHelper(this.UseTextRenderer);
             originalString.a(StringAlignment.Center);
             originalString.b(StringAlignment.Center);
             Brush brush = new SolidBrush(this.BackColor);

@@ -23,8 +23,8 @@ namespace Janus.Windows.Schedule
 		private DateTime minDate;
 		private DateTime maxDate;
 		private Rectangle titleBounds;
-		private JNSS[] dayHeaders;
-		private JNSS[,] days;
+		private MonthLayoutCell[] dayHeaders;
+		private MonthLayoutCell[,] days;
 		private Size monthSize;
 		private Rectangle leftBounds;
 		private Rectangle rightBounds;
@@ -33,16 +33,16 @@ namespace Janus.Windows.Schedule
 		internal MonthLayout(WorkingHoursSchema schema, string headerFormat)
 		{
 			this.headerFormat = headerFormat;
-			dayHeaders = new JNSS[7];
+			dayHeaders = new MonthLayoutCell[7];
 			// Six rows always suffice: a 31-day month starting on the last column of a week spans
 			// at most six weeks.
-			days = new JNSS[6, 7];
+			days = new MonthLayoutCell[6, 7];
 			for (int i = 0; i < 7; i++)
 			{
-				dayHeaders[i] = new JNSS();
+				dayHeaders[i] = new MonthLayoutCell();
 				for (int week = 0; week < 6; week++)
 				{
-					days[week, i] = new JNSS();
+					days[week, i] = new MonthLayoutCell();
 				}
 			}
 			workingHoursSchema = schema;
@@ -143,11 +143,11 @@ namespace Janus.Windows.Schedule
 				titleBounds = value;
 			}
 		}
-		internal JNSS GetDayHeader(int i)
+		internal MonthLayoutCell GetDayHeader(int i)
 		{
 			return dayHeaders[i];
 		}
-		internal JNSS GetDay(int week, int day)
+		internal MonthLayoutCell GetDay(int week, int day)
 		{
 			return days[week, day];
 		}
@@ -289,7 +289,7 @@ namespace Janus.Windows.Schedule
 			{
 				for (int dayIndex = 0; dayIndex < 7; dayIndex++)
 				{
-					JNSS day = days[week, dayIndex];
+					MonthLayoutCell day = days[week, dayIndex];
 					day.Date = date;
 					// Days outside MinDate..MaxDate are marked through b(false) before styling,
 					// and ApplyWorkingHoursStyle reads that flag.
@@ -360,7 +360,7 @@ namespace Janus.Windows.Schedule
 				return rightBounds;
 			}
 		}
-		private void ApplyWorkingHoursStyle(JNSS e, DateTime d)
+		private void ApplyWorkingHoursStyle(MonthLayoutCell e, DateTime d)
 		{
 			if (e.Enabled && workingHoursSchema != null)
 			{
@@ -413,9 +413,9 @@ namespace Janus.Windows.Schedule
 		/// Returns the cell for a date, or null when the date is outside the displayed range; the
 		/// time of day is ignored.
 		/// </summary>
-		internal JNSS GetDay(DateTime date)
+		internal MonthLayoutCell GetDay(DateTime date)
 		{
-			JNSS result;
+			MonthLayoutCell result;
 			date = date.Date;
 			if (date >= displayedRange.Start && date <= displayedRange.End)
 			{
@@ -446,13 +446,13 @@ namespace Janus.Windows.Schedule
 		/// Returns the cell under a point, or null outside the grid; when valid is true and the
 		/// cell is hidden, the nearest visible cell in the same row is chosen instead.
 		/// </summary>
-		internal JNSS HitTest(int mouseX, int mouseY, bool valid)
+		internal MonthLayoutCell HitTest(int mouseX, int mouseY, bool valid)
 		{
-			JNSS result;
+			MonthLayoutCell result;
 			try
 			{
-				JNSS firstDay = days[0, 0];
-				JNSS lastDay = days[5, 6];
+				MonthLayoutCell firstDay = days[0, 0];
+				MonthLayoutCell lastDay = days[5, 6];
 				if (mouseY < firstDay.Bounds.Top || mouseY > lastDay.Bounds.Bottom)
 				{
 					result = null;
@@ -479,7 +479,7 @@ namespace Janus.Windows.Schedule
 						{
 							dayIndex = 6;
 						}
-						JNSS day = days[week, dayIndex];
+						MonthLayoutCell day = days[week, dayIndex];
 						if (day.Visible || !valid)
 						{
 							result = day;

@@ -1120,7 +1120,7 @@ namespace Janus.Windows.Schedule
             // a 20x100 rect becomes 100x20, placed about the same point and raised 2 px.
             rect = new Rectangle(centerPt.X - rect.Height / 2, centerPt.Y - rect.Width / 2 - 2, rect.Height, rect.Width);
 
-            JNSAB sf = new JNSAB(false);
+            TextDrawingHelper sf = new TextDrawingHelper(false);
             sf.a(StringAlignment.Center);
             sf.b(StringAlignment.Center);
             sf.b(true);

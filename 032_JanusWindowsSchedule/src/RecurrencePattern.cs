@@ -221,7 +221,7 @@ namespace Janus.Windows.Schedule
 		/// <returns>Date.</returns>
 		public DateTime GetFirstOccurrenceDate()
 		{
-			JNSAN calculator = new ScheduleRecurrenceManager(this);
+			RecurrenceCalculator calculator = new ScheduleRecurrenceManager(this);
 			return calculator.GetFirstOccurrence(base.PatternStartDate);
 		}
 
@@ -330,7 +330,7 @@ namespace Janus.Windows.Schedule
 				this.Exceptions.Clear();
 				if (this.Schedule != null && this.MasterAppointment != null)
 				{
-					JNSAN calculator = new ScheduleRecurrenceManager(this);
+					RecurrenceCalculator calculator = new ScheduleRecurrenceManager(this);
 					DateTime dateTime = calculator.GetFirstOccurrence(this.MasterAppointment.StartTime.Date);
 					if (this.MasterAppointment.StartTime.Date != dateTime)
 					{

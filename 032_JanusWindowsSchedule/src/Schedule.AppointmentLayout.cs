@@ -1868,13 +1868,13 @@ namespace Janus.Windows.Schedule
 				switch (imageDrawMode)
 				{
 					case ImageDrawMode.Centered:
-						JNSAF.DrawCenteredTiledImage(g, image, imageBounds, paintRect);
+						ScheduleHelper.DrawCenteredTiledImage(g, image, imageBounds, paintRect);
 						break;
 					case ImageDrawMode.Stretched:
-						JNSAF.DrawImageNoClip(g, image, imageBounds, paintRect);
+						ScheduleHelper.DrawImageNoClip(g, image, imageBounds, paintRect);
 						break;
 					case ImageDrawMode.Tiled:
-						JNSAF.DrawTiledImage(g, image, imageBounds, paintRect);
+						ScheduleHelper.DrawTiledImage(g, image, imageBounds, paintRect);
 						break;
 				}
 			}

@@ -286,7 +286,7 @@ namespace Janus.Windows.Schedule
 
 			// Everything from here to ml works out the width of the time ruler.
 			SizeF addsize;
-			JNSAB format = new JNSAB(!UseCompatibleTextRendering);
+			TextDrawingHelper format = new TextDrawingHelper(!UseCompatibleTextRendering);
 			int maxWidthLeft = 0;
 			int maxWidth = 0;
 			string s = CultureInfo.CurrentCulture.DateTimeFormat.AMDesignator;
@@ -618,7 +618,7 @@ namespace Janus.Windows.Schedule
 				int amount = scrollMaxAmount/this.lj;
 				if (amount>0)
 				{
-					JNSAO displayScrollBar = this.VertScrollBar;
+					ScheduleScrollBar displayScrollBar = this.VertScrollBar;
 					displayScrollBar.Value = displayScrollBar.Value + amount;
 				}
 			}
@@ -719,7 +719,7 @@ namespace Janus.Windows.Schedule
 			if (this.ia==null)
 				this.ia = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
 
-			JNSAB format = new JNSAB(false);
+			TextDrawingHelper format = new TextDrawingHelper(false);
 			format.a(StringAlignment.Center);
 
 			

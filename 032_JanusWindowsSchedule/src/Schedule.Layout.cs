@@ -105,7 +105,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void PaintScrollDownInAppointments(DateTime date, int direction, Rectangle bounds, HiddenAppointmentMode mode)
 		{
-			JNSZ button = new JNSZ(this, date, direction, mode);
+			HiddenAppointmentsButton button = new HiddenAppointmentsButton(this, date, direction, mode);
 			button.Bounds = bounds;
 			if (this.ov < this.list8.Count)
 			{
@@ -134,7 +134,7 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.mm != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek))
 			{
-				JNSAO bar = this.VertScrollBar;
+				ScheduleScrollBar bar = this.VertScrollBar;
 				int value = this.mm.GetViewMinute() - this.GetPageScrollMinimumAmt();
 				bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, value));
 			}
@@ -326,7 +326,7 @@ namespace Janus.Windows.Schedule
 				}
 			}
 			Color foreColor = style.ForeColor == Color.Empty ? this._ControlTextColor : style.ForeColor;
-			JNSAB text = new JNSAB(!this.UseCompatibleTextRendering);
+			TextDrawingHelper text = new TextDrawingHelper(!this.UseCompatibleTextRendering);
 			text.a(isDateHeader ? StringAlignment.Center : StringAlignment.Near);
 			text.b(StringAlignment.Center);
 			text.a(StringTrimming.EllipsisCharacter);

@@ -178,14 +178,14 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnMouseDown(e);
 			this.md = null;
-			// A click on a cell's Office 2007 arrow does what the mark of hidden appointments (JNSZ) does.
+			// A click on a cell's Office 2007 arrow does what the mark of hidden appointments (HiddenAppointmentsButton) does.
 			if (this.helper3 != null && this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
 			{
 				foreach (ScheduleDay cell in this.helper3)
 				{
 					if (cell.DatesHeaderScrollDown != null && cell.DatesHeaderScrollDown.storeBounds.Contains(e.Location))
 					{
-						JNSZ.a(this, cell.Date, this.hiddenAppointmentMode, true);
+						HiddenAppointmentsButton.a(this, cell.Date, this.hiddenAppointmentMode, true);
 						return;
 					}
 				}

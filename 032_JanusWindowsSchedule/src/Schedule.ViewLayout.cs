@@ -102,7 +102,7 @@ namespace Janus.Windows.Schedule
       {
         num15 += this.lj;
       }
-      JNSAB graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
+      TextDrawingHelper graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
       foreach (DateTime val in this.dates)
       {
         // Only the first cell and the first day of each month show a month name. Office 2007
@@ -332,7 +332,7 @@ namespace Janus.Windows.Schedule
     {
       DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
       bool flag = true;
-      JNSAB graphicsUtilsMeasure;
+      TextDrawingHelper graphicsUtilsMeasure;
       foreach (StorageInfo item in this.hm)
       {
         string text;
@@ -344,7 +344,7 @@ namespace Janus.Windows.Schedule
         {
           text = currentInfo.GetDayName(item.getHeaderBackgroundColumn());
         }
-        graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
+        graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
         int width = (int)graphicsUtilsMeasure.a(graphics, text, MonthFont, 0).Width;
         graphicsUtilsMeasure.bdi();
         if (width >= item.storeBounds.Width)
@@ -379,7 +379,7 @@ namespace Janus.Windows.Schedule
     /// left column. When any label fails, a recursive pass with forceDrawing set assigns the text
     /// of every label without measuring and ends the loop.
     /// </summary>
-    private void LabelMeasure(Graphics graphics, JNSAB graphicsUtilsMeasure, Font style, bool forceDrawing = false)
+    private void LabelMeasure(Graphics graphics, TextDrawingHelper graphicsUtilsMeasure, Font style, bool forceDrawing = false)
     {
       if (this.hu != null)
       {
@@ -438,7 +438,7 @@ namespace Janus.Windows.Schedule
       ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.headersFormatStyle);
       Rectangle bounds;
       StorageInfo header;
-      JNSAB graphicsUtilsMeasure;
+      TextDrawingHelper graphicsUtilsMeasure;
       int textWidth;
       foreach (ScheduleDay cell in this.helper3)
       {
@@ -452,7 +452,7 @@ namespace Janus.Windows.Schedule
         }
         header = new StorageInfo(bounds, text);
         header.setDate(cell.Date);
-        graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
+        graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
         textWidth = (int)graphicsUtilsMeasure.a(graphics, text, this.GetViewFont(formatStyle), 0).Width;
         graphicsUtilsMeasure.bdi();
         if (textWidth >= header.storeBounds.Width)

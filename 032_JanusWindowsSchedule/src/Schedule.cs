@@ -39,7 +39,7 @@ namespace Janus.Windows.Schedule
 	[Designer(typeof(Janus.Windows.Schedule.Design.ScheduleDesigner))]
 	[ListBindable(true)]
 	[LicenseProvider(typeof(ScheduleLicenseProvider))]
-	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
 	{
 		#region Variables
 
@@ -149,7 +149,7 @@ namespace Janus.Windows.Schedule
 		// Misc Fields
 		private Timer timer2;
 		private Timer timer3;
-		private JNSZ helper1;
+		private HiddenAppointmentsButton helper1;
 		private int appointmentsOption;
 		internal ArrayList list2 = new ArrayList();
 		/// <summary>
@@ -322,8 +322,8 @@ namespace Janus.Windows.Schedule
 		private ScheduleFormatConditionCollection formatConditions;
 		private IFilterCondition filterCondition;
 		private System.Drawing.Font font5;
-		internal JNSAX helper5 = new JNSAX();
-		internal JNSAX helper6 = new JNSAX();
+		internal DayAppointmentsCollection helper5 = new DayAppointmentsCollection();
+		internal DayAppointmentsCollection helper6 = new DayAppointmentsCollection();
 		private int value18;
 		internal ArrayList list6 = new ArrayList();
 		internal ArrayList list7 = new ArrayList();
@@ -870,13 +870,13 @@ namespace Janus.Windows.Schedule
         }
         #endregion
 
-        #region JNSG Members
-        void JNSG.OnDropListHide(bool cancel)
+        #region IDropListOwner Members
+        void IDropListOwner.OnDropListHide(bool cancel)
         {
             // Passes the cancel flag on to i unchanged.
             this.i(cancel);
         }
-        #endregion JNSG Members
+        #endregion IDropListOwner Members
 
         #region ICalendarOwner Members
         Schedule ICalendarOwner.Schedule
@@ -921,8 +921,8 @@ namespace Janus.Windows.Schedule
         }
         #endregion ICalendarOwner Members
 
-        #region JNSH Members
-        Schedule JNSH.Schedule
+        #region IConditionContainer Members
+        Schedule IConditionContainer.Schedule
         {
             get
             {
@@ -983,7 +983,7 @@ namespace Janus.Windows.Schedule
                 }
             }
         }
-        #endregion JNSH Members
+        #endregion IConditionContainer Members
 
         #region IFormatStyleOwner Members
         Schedule IFormatStyleOwner.Schedule

@@ -11,7 +11,7 @@ namespace Janus.Windows.Schedule
 	{
 		internal Schedule ownerSchedule;
 		internal ScheduleFilterConditionCollection parentCollection;
-		internal JNSH container;
+		internal IConditionContainer container;
 		private ConditionOperator filterOperator;
 		private ScheduleField filterField;
 		private object compareValue1;

@@ -14,7 +14,7 @@ namespace Janus.Windows.Schedule
 	/// Defines a condition that, if reached on a <see cref="N.ScheduleAppointment"/>, will apply the associated <see cref="ScheduleFormatStyle"/>.
 	/// </summary>
     [TypeConverter(typeof(ScheduleFormatConditionConverter))]
-	public class ScheduleFormatCondition : IFormatStyleOwner, ICloneable,  JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+	public class ScheduleFormatCondition : IFormatStyleOwner, ICloneable,  IConditionContainer, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
 	{
         private ScheduleField field;
         private ConditionOperator conditionOperator;
@@ -194,7 +194,7 @@ namespace Janus.Windows.Schedule
                 return this.Schedule;
             }
         }
-        Janus.Windows.Schedule.Schedule JNSH.Schedule
+        Janus.Windows.Schedule.Schedule IConditionContainer.Schedule
         {
             get
             {

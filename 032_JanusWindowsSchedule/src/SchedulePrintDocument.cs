@@ -694,7 +694,7 @@ namespace Janus.Windows.Schedule
 
             for (int i = 0; i < 7; i++)
             {
-                JNSS d = calendar.GetDayHeader(i);
+                MonthLayoutCell d = calendar.GetDayHeader(i);
                 day = d.Bounds;
                 day.Height -= 1;
                 g.DrawLine(noUnselectedPen, day.Left, day.Bottom, day.Right, day.Bottom);
@@ -712,7 +712,7 @@ namespace Janus.Windows.Schedule
             {
                 for (int j = 0; j < 7; j++)
                 {
-                    JNSS d = calendar.GetDay(i, j);
+                    MonthLayoutCell d = calendar.GetDay(i, j);
                     Brush brsh;
                     if (d.Trailing)
                         brsh = grayTextBrush;
@@ -3193,9 +3193,9 @@ namespace Janus.Windows.Schedule
                 Bitmap image = null;
 
                 if (isPM == true)
-                    image = ScheduleUtility.MakeTransparent(JNSM.Bitmap2);
+                    image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap2);
                 else
-                    image = ScheduleUtility.MakeTransparent(JNSM.Bitmap1);
+                    image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap1);
 
                 if (bounds.Right > clock.Right &&
                     bounds.Left <= clock.Left)

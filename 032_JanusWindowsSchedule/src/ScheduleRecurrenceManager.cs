@@ -7,7 +7,7 @@ namespace Janus.Windows.Schedule
     /// <summary>
     /// Summary description for ScheduleRecurrenceManager.
     /// </summary>
-    internal class ScheduleRecurrenceManager : JNSAN
+    internal class ScheduleRecurrenceManager : RecurrenceCalculator
     {
         /// <summary>
         /// Week start and work week come from the owning schedule only when there is one; otherwise

@@ -16,9 +16,9 @@ namespace Janus.Windows.Schedule
     public class ScrollableBase : Control, ISupportVisualStyles, IVisualStyleManagerListener
     {
         #region Private Variables
-        private JNSAO horizontalScroll;
+        private ScheduleScrollBar horizontalScroll;
         internal Panel horizontalPanel;
-        private JNSAO verticalScroll;
+        private ScheduleScrollBar verticalScroll;
         private int verticalScrollOffset;
         private VisualStyle visualStyle = VisualStyle.Standard;
         private ScheduleVisualStyleAreas visualStyleAreas;
@@ -101,9 +101,9 @@ namespace Janus.Windows.Schedule
         private void InitScrollBars()
         {
             scrollBarStyle = new ScrollBarStyle(this);
-            verticalScroll = new JNSAO(ScrollBarType.Vertical);
+            verticalScroll = new ScheduleScrollBar(ScrollBarType.Vertical);
             verticalScroll.amg = scrollBarStyle;
-            horizontalScroll = new JNSAO(ScrollBarType.Horizontal);
+            horizontalScroll = new ScheduleScrollBar(ScrollBarType.Horizontal);
             horizontalScroll.amg = scrollBarStyle;
             horizontalPanel = new Panel();
             verticalScroll.Visible = false;
@@ -463,12 +463,12 @@ namespace Janus.Windows.Schedule
 
         private void CalcBorder()
         {
-            // When the border is themed under the condition tested by JNSK.a, its width follows
+            // When the border is themed under the condition tested by ScrollBarThemeRenderer.a, its width follows
             // the border visual style: 1 pixel for the flat case and 2 otherwise. In all other
             // cases it follows the effective BorderStyle: 1 pixel for flat and light 3D styles, 2
             // for full 3D styles, and 0 for None.
             if ((ThemedAreas & ThemedArea.ControlBorder) != 0 &&
-                JNSK.a(IsOfficeVisualStyle()) && borderStyle != BorderStyle.None)
+                ScrollBarThemeRenderer.a(IsOfficeVisualStyle()) && borderStyle != BorderStyle.None)
             {
                 VisualStyle visualStyle = VisualStyleAreas.ControlBorderStyle;
                 if (visualStyle == VisualStyle.Default)
@@ -692,7 +692,7 @@ namespace Janus.Windows.Schedule
             }
             catch { }
         }
-        internal JNSAO GetHorizontalScroll()
+        internal ScheduleScrollBar GetHorizontalScroll()
         {
             return horizontalScroll;
         }
@@ -714,7 +714,7 @@ namespace Janus.Windows.Schedule
             }
             catch { }
         }
-        internal JNSAO GetVerticalScroll()
+        internal ScheduleScrollBar GetVerticalScroll()
         {
             return verticalScroll;
         }

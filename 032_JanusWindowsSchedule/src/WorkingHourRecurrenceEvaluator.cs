@@ -8,7 +8,7 @@ namespace Janus.Windows.Schedule
   /// <summary>
   /// Represents the days hours that occur in a specified range of times on a certain day of the week.
   /// </summary>
-  internal class WorkingHourRecurrenceEvaluator : JNSAN
+  internal class WorkingHourRecurrenceEvaluator : RecurrenceCalculator
   {
     #region Variable declaration
 

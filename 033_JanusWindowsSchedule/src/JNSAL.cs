@@ -45,7 +45,7 @@ namespace Janus.Windows.Schedule
         {
             if (officeColorScheme == OfficeColorScheme.Default)
             {
-                officeColorScheme = JNSAF.a(VisualStyleManager.DefaultOfficeColorScheme);
+                officeColorScheme = ScheduleHelper.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (officeCustomColor.IsEmpty)
             {
@@ -167,58 +167,58 @@ namespace Janus.Windows.Schedule
 
         private void SetColorsForCustomFaceColor(Color faceColor)
         {
-            Color lighterColor = JNSAF.a(faceColor, Color.White, 0x19);
+            Color lighterColor = ScheduleHelper.a(faceColor, Color.White, 0x19);
             Color originalColor = faceColor;
             this.baseColor = originalColor;
-            this.weekViewColor = JNSAF.a(faceColor, Color.White, 80);
-            this.accentColor = JNSAF.a(faceColor, Color.White, 40);
-            this.mediumColor = JNSAF.a(faceColor, Color.White, 0x41);
+            this.weekViewColor = ScheduleHelper.a(faceColor, Color.White, 80);
+            this.accentColor = ScheduleHelper.a(faceColor, Color.White, 40);
+            this.mediumColor = ScheduleHelper.a(faceColor, Color.White, 0x41);
             this.translucentMediumColor = Color.FromArgb(0x80, this.mediumColor);
-            this.activeRectangleColor = JNSAF.a(faceColor, Color.White, 0x41);
-            this.headerColor = JNSAF.a(faceColor, Color.White, 85);
-            this.headerColorGradient = JNSAF.a(faceColor, Color.White, 75);
-            this.headerLowerColor = JNSAF.a(faceColor, Color.White, 66);
-            this.headerLowerColorGradient = JNSAF.a(faceColor, Color.White, 80);
-            this.headerBorderColor = JNSAF.a(faceColor, Color.White, 50);
-            this.lightColor = JNSAF.a(lighterColor, Color.White, 80);
+            this.activeRectangleColor = ScheduleHelper.a(faceColor, Color.White, 0x41);
+            this.headerColor = ScheduleHelper.a(faceColor, Color.White, 85);
+            this.headerColorGradient = ScheduleHelper.a(faceColor, Color.White, 75);
+            this.headerLowerColor = ScheduleHelper.a(faceColor, Color.White, 66);
+            this.headerLowerColorGradient = ScheduleHelper.a(faceColor, Color.White, 80);
+            this.headerBorderColor = ScheduleHelper.a(faceColor, Color.White, 50);
+            this.lightColor = ScheduleHelper.a(lighterColor, Color.White, 80);
             this.darkColor = originalColor;
-            this.appointmentBackColor = JNSAF.a(faceColor, Color.White, 90);
-            this.appointmentBackColorGradient = JNSAF.a(faceColor, Color.White, 0x4b);
+            this.appointmentBackColor = ScheduleHelper.a(faceColor, Color.White, 90);
+            this.appointmentBackColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x4b);
             this.translucentAppointmentBackColor = Color.FromArgb(0xff, 0xff, 0xff);
-            this.translucentAppointmentBackColorGradient = JNSAF.a(faceColor, Color.White, 40);
-            this.appointmentBorderColor = JNSAF.a(faceColor, Color.White, 0x23);
-            this.appointmentBorderColorGradient = JNSAF.a(faceColor, Color.White, 0x19);
-            this.hotTrackButtonColor = JNSAF.a(faceColor, Color.White, 0x4b);
-            this.hotTrackButtonColorGradient = JNSAF.a(faceColor, Color.White, 0x38);
+            this.translucentAppointmentBackColorGradient = ScheduleHelper.a(faceColor, Color.White, 40);
+            this.appointmentBorderColor = ScheduleHelper.a(faceColor, Color.White, 0x23);
+            this.appointmentBorderColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x19);
+            this.hotTrackButtonColor = ScheduleHelper.a(faceColor, Color.White, 0x4b);
+            this.hotTrackButtonColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x38);
         }
 
         private void SetColorsForDarkFaceColor(Color faceColor)
         {
             Color originalColor = faceColor;
-            faceColor = JNSAF.a(faceColor, Color.White, 40);
+            faceColor = ScheduleHelper.a(faceColor, Color.White, 40);
             Color lightenedColor = faceColor;
-            Color shadeColor = JNSAF.a(originalColor, Color.White, 0x19);
+            Color shadeColor = ScheduleHelper.a(originalColor, Color.White, 0x19);
             this.baseColor = shadeColor;
             this.darkColor = shadeColor;
-            this.weekViewColor = JNSAF.a(faceColor, Color.White, 80);
-            this.accentColor = JNSAF.a(faceColor, Color.White, 40);
-            this.mediumColor = JNSAF.a(faceColor, Color.White, 0x41);
+            this.weekViewColor = ScheduleHelper.a(faceColor, Color.White, 80);
+            this.accentColor = ScheduleHelper.a(faceColor, Color.White, 40);
+            this.mediumColor = ScheduleHelper.a(faceColor, Color.White, 0x41);
             this.translucentMediumColor = Color.FromArgb(0x80, this.mediumColor);
-            this.activeRectangleColor = JNSAF.a(faceColor, Color.White, 0x41);
-            this.headerColor = JNSAF.a(faceColor, Color.White, 85);
-            this.headerColorGradient = JNSAF.a(faceColor, Color.White, 75);
-            this.headerLowerColor = JNSAF.a(faceColor, Color.White, 66);
-            this.headerLowerColorGradient = JNSAF.a(faceColor, Color.White, 80);
-            this.headerBorderColor = JNSAF.a(faceColor, Color.White, 50);
-            this.lightColor = JNSAF.a(lightenedColor, Color.White, 80);
+            this.activeRectangleColor = ScheduleHelper.a(faceColor, Color.White, 0x41);
+            this.headerColor = ScheduleHelper.a(faceColor, Color.White, 85);
+            this.headerColorGradient = ScheduleHelper.a(faceColor, Color.White, 75);
+            this.headerLowerColor = ScheduleHelper.a(faceColor, Color.White, 66);
+            this.headerLowerColorGradient = ScheduleHelper.a(faceColor, Color.White, 80);
+            this.headerBorderColor = ScheduleHelper.a(faceColor, Color.White, 50);
+            this.lightColor = ScheduleHelper.a(lightenedColor, Color.White, 80);
             this.translucentAppointmentBackColor = Color.FromArgb(0xff, 0xff, 0xff);
-            this.translucentAppointmentBackColorGradient = JNSAF.a(originalColor, Color.White, 60);
-            this.appointmentBackColor = JNSAF.a(originalColor, Color.White, 90);
-            this.appointmentBackColorGradient = JNSAF.a(originalColor, Color.White, 0x4b);
-            this.appointmentBorderColor = JNSAF.a(originalColor, Color.White, 0x2d);
-            this.appointmentBorderColorGradient = JNSAF.a(originalColor, Color.White, 0x23);
-            this.hotTrackButtonColor = JNSAF.a(faceColor, Color.White, 0x37);
-            this.hotTrackButtonColorGradient = JNSAF.a(faceColor, Color.White, 0x2e);
+            this.translucentAppointmentBackColorGradient = ScheduleHelper.a(originalColor, Color.White, 60);
+            this.appointmentBackColor = ScheduleHelper.a(originalColor, Color.White, 90);
+            this.appointmentBackColorGradient = ScheduleHelper.a(originalColor, Color.White, 0x4b);
+            this.appointmentBorderColor = ScheduleHelper.a(originalColor, Color.White, 0x2d);
+            this.appointmentBorderColorGradient = ScheduleHelper.a(originalColor, Color.White, 0x23);
+            this.hotTrackButtonColor = ScheduleHelper.a(faceColor, Color.White, 0x37);
+            this.hotTrackButtonColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x2e);
         }
 
         private void SetColorsForLightFaceColor(Color faceColor)
@@ -226,34 +226,34 @@ namespace Janus.Windows.Schedule
             Color originalColor = faceColor;
             if (faceColor.GetBrightness() > 0.95)
             {
-                faceColor = JNSAF.a(faceColor, Color.Black, 30);
+                faceColor = ScheduleHelper.a(faceColor, Color.Black, 30);
             }
             else
             {
-                faceColor = JNSAF.a(faceColor, Color.Black, 10);
+                faceColor = ScheduleHelper.a(faceColor, Color.Black, 10);
             }
-            Color shadeColor = JNSAF.a(faceColor, Color.Black, 10);
+            Color shadeColor = ScheduleHelper.a(faceColor, Color.Black, 10);
             this.baseColor = shadeColor;
             this.darkColor = shadeColor;
-            this.weekViewColor = JNSAF.a(faceColor, Color.White, 80);
-            this.accentColor = JNSAF.a(faceColor, Color.White, 40);
-            this.mediumColor = JNSAF.a(faceColor, Color.White, 0x41);
+            this.weekViewColor = ScheduleHelper.a(faceColor, Color.White, 80);
+            this.accentColor = ScheduleHelper.a(faceColor, Color.White, 40);
+            this.mediumColor = ScheduleHelper.a(faceColor, Color.White, 0x41);
             this.translucentMediumColor = Color.FromArgb(0x80, this.mediumColor);
-            this.activeRectangleColor = JNSAF.a(faceColor, Color.White, 0x41);
-            this.headerColor = JNSAF.a(faceColor, Color.White, 85);
-            this.headerColorGradient = JNSAF.a(faceColor, Color.White, 75);
-            this.headerLowerColor = JNSAF.a(faceColor, Color.White, 66);
-            this.headerLowerColorGradient = JNSAF.a(faceColor, Color.White, 80);
-            this.headerBorderColor = JNSAF.a(faceColor, Color.White, 50);
-            this.lightColor = JNSAF.a(originalColor, Color.White, 80);
-            this.appointmentBackColor = JNSAF.a(faceColor, Color.White, 90);
-            this.appointmentBackColorGradient = JNSAF.a(faceColor, Color.White, 0x4b);
+            this.activeRectangleColor = ScheduleHelper.a(faceColor, Color.White, 0x41);
+            this.headerColor = ScheduleHelper.a(faceColor, Color.White, 85);
+            this.headerColorGradient = ScheduleHelper.a(faceColor, Color.White, 75);
+            this.headerLowerColor = ScheduleHelper.a(faceColor, Color.White, 66);
+            this.headerLowerColorGradient = ScheduleHelper.a(faceColor, Color.White, 80);
+            this.headerBorderColor = ScheduleHelper.a(faceColor, Color.White, 50);
+            this.lightColor = ScheduleHelper.a(originalColor, Color.White, 80);
+            this.appointmentBackColor = ScheduleHelper.a(faceColor, Color.White, 90);
+            this.appointmentBackColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x4b);
             this.translucentAppointmentBackColor = Color.FromArgb(0xff, 0xff, 0xff);
-            this.translucentAppointmentBackColorGradient = JNSAF.a(faceColor, Color.White, 40);
-            this.appointmentBorderColor = JNSAF.a(faceColor, Color.White, 0x23);
-            this.appointmentBorderColorGradient = JNSAF.a(faceColor, Color.White, 0x19);
-            this.hotTrackButtonColor = JNSAF.a(faceColor, Color.White, 0x4b);
-            this.hotTrackButtonColorGradient = JNSAF.a(faceColor, Color.White, 0x38);
+            this.translucentAppointmentBackColorGradient = ScheduleHelper.a(faceColor, Color.White, 40);
+            this.appointmentBorderColor = ScheduleHelper.a(faceColor, Color.White, 0x23);
+            this.appointmentBorderColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x19);
+            this.hotTrackButtonColor = ScheduleHelper.a(faceColor, Color.White, 0x4b);
+            this.hotTrackButtonColorGradient = ScheduleHelper.a(faceColor, Color.White, 0x38);
         }
 
         public void paintActiveRectangle(Graphics g, Rectangle rectangle)
@@ -426,13 +426,13 @@ namespace Janus.Windows.Schedule
             {
                 backColorGradient = backColor;
                 borderColorGradient = ControlPaint.Dark(backColor, 0.3f);
-                borderColor = JNSAF.a(borderColorGradient, Color.White, 0.8f);
-                backColor = JNSAF.a(backColor, Color.White, 0.66f);
+                borderColor = ScheduleHelper.a(borderColorGradient, Color.White, 0.8f);
+                backColor = ScheduleHelper.a(backColor, Color.White, 0.66f);
             }
             else if (backColor.IsEmpty)
             {
                 borderColorGradient = ControlPaint.Dark(backColorGradient);
-                borderColor = JNSAF.a(borderColorGradient, Color.White, 0.8f);
+                borderColor = ScheduleHelper.a(borderColorGradient, Color.White, 0.8f);
             }
             GraphicsPath path = this.CreateAppointmentPath(rect, (int)duration.TotalMinutes, minuteInterval, appControl.a(), appControl.bv);
             Brush brush = null;
@@ -642,9 +642,9 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                JNSAF.a(g, pen, rect);
+                ScheduleHelper.a(g, pen, rect);
                 rect.Inflate(-1, -1);
-                JNSAF.a(g, pen3, rect);
+                ScheduleHelper.a(g, pen3, rect);
             }
             g.SmoothingMode = smoothingMode;
             if (selected)
@@ -664,8 +664,8 @@ namespace Janus.Windows.Schedule
                 Rectangle rectangle2 = new Rectangle(x, rect.Bottom - 4, 5, 5);
                 g.FillRectangle(Brushes.White, rectangle);
                 g.FillRectangle(Brushes.White, rectangle2);
-                JNSAF.a(g, Pens.Black, rectangle);
-                JNSAF.a(g, Pens.Black, rectangle2);
+                ScheduleHelper.a(g, Pens.Black, rectangle);
+                ScheduleHelper.a(g, Pens.Black, rectangle2);
             }
             else
             {
@@ -674,14 +674,14 @@ namespace Janus.Windows.Schedule
                     int leftY = rect.Y + ((rect.Height - 5) / 2);
                     Rectangle leftHandle = new Rectangle(rect.X - 1, leftY, 5, 5);
                     g.FillRectangle(Brushes.White, leftHandle);
-                    JNSAF.a(g, Pens.Black, leftHandle);
+                    ScheduleHelper.a(g, Pens.Black, leftHandle);
                 }
                 if (appointmentRightBorder)
                 {
                     int rightY = rect.Y + ((rect.Height - 5) / 2);
                     Rectangle rightHandle = new Rectangle(rect.Right - 4, rightY, 5, 5);
                     g.FillRectangle(Brushes.White, rightHandle);
-                    JNSAF.a(g, Pens.Black, rightHandle);
+                    ScheduleHelper.a(g, Pens.Black, rightHandle);
                 }
             }
         }

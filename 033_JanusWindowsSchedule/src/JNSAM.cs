@@ -117,56 +117,56 @@ namespace Janus.Windows.Schedule
             float brightness = color.GetBrightness();
             if (brightness < 0.35)
             {
-                this.xw = JNSAF.a(color, Color.White, 75);
-                this.xx = JNSAF.a(color, Color.White, 72);
-                this.xy = Color.FromArgb(128, JNSAF.a(color, Color.White, 79));
-                this.xz = JNSAF.a(color, Color.White, 55);
-                this.e = JNSAF.a(color, Color.White, 65);
-                this.g = JNSAF.a(color, Color.White, 55);
-                this.o = JNSAF.a(color, Color.White, 25);
-                this.i = JNSAF.a(color, Color.White, 18);
-                this.j = JNSAF.a(color, Color.White, 25);
-                this.k = JNSAF.a(color, Color.White, 83);
-                this.l = JNSAF.a(color, Color.White, 63);
+                this.xw = ScheduleHelper.a(color, Color.White, 75);
+                this.xx = ScheduleHelper.a(color, Color.White, 72);
+                this.xy = Color.FromArgb(128, ScheduleHelper.a(color, Color.White, 79));
+                this.xz = ScheduleHelper.a(color, Color.White, 55);
+                this.e = ScheduleHelper.a(color, Color.White, 65);
+                this.g = ScheduleHelper.a(color, Color.White, 55);
+                this.o = ScheduleHelper.a(color, Color.White, 25);
+                this.i = ScheduleHelper.a(color, Color.White, 18);
+                this.j = ScheduleHelper.a(color, Color.White, 25);
+                this.k = ScheduleHelper.a(color, Color.White, 83);
+                this.l = ScheduleHelper.a(color, Color.White, 63);
                 this.s = this.k;
                 this.t = this.l;
-                this.m = JNSAF.a(color, Color.White, 57);
+                this.m = ScheduleHelper.a(color, Color.White, 57);
                 this.n = this.m;
                 this.u = Color.FromArgb(255, 255, 255);
-                this.v = JNSAF.a(color, Color.White, 89);
-                this.B = JNSAF.a(color, Color.White, 70);
-                this.C = JNSAF.a(color, Color.White, 63);
+                this.v = ScheduleHelper.a(color, Color.White, 89);
+                this.B = ScheduleHelper.a(color, Color.White, 70);
+                this.C = ScheduleHelper.a(color, Color.White, 63);
             }
             else
             {
-                Color black = JNSAF.a(color, Color.Black, 15);
+                Color black = ScheduleHelper.a(color, Color.Black, 15);
                 if (brightness >= 0.85f)
                 {
-                    color = JNSAF.a(color, Color.Black, 25);
+                    color = ScheduleHelper.a(color, Color.Black, 25);
                 }
 
-                this.xw = JNSAF.a(color, Color.White, 60);
-                this.xz = JNSAF.a(color, Color.White, 26);
-                this.e = JNSAF.a(color, Color.White, 78);
-                this.g = JNSAF.a(color, Color.White, 60);
-                this.k = JNSAF.a(color, Color.White, 76);
-                this.l = JNSAF.a(color, Color.White, 37);
+                this.xw = ScheduleHelper.a(color, Color.White, 60);
+                this.xz = ScheduleHelper.a(color, Color.White, 26);
+                this.e = ScheduleHelper.a(color, Color.White, 78);
+                this.g = ScheduleHelper.a(color, Color.White, 60);
+                this.k = ScheduleHelper.a(color, Color.White, 76);
+                this.l = ScheduleHelper.a(color, Color.White, 37);
 
-                this.B = JNSAF.a(color, Color.White, 35);
-                this.C = JNSAF.a(color, Color.White, 10);
+                this.B = ScheduleHelper.a(color, Color.White, 35);
+                this.C = ScheduleHelper.a(color, Color.White, 10);
 
-                this.o = JNSAF.a(black, Color.White, 30);
-                this.xx = JNSAF.a(black, Color.White, 12);
-                this.xy = Color.FromArgb(128, JNSAF.a(black, Color.White, 65));
-                this.i = JNSAF.a(black, Color.White, 15);
-                this.m = JNSAF.a(black, Color.White, 20);
+                this.o = ScheduleHelper.a(black, Color.White, 30);
+                this.xx = ScheduleHelper.a(black, Color.White, 12);
+                this.xy = Color.FromArgb(128, ScheduleHelper.a(black, Color.White, 65));
+                this.i = ScheduleHelper.a(black, Color.White, 15);
+                this.m = ScheduleHelper.a(black, Color.White, 20);
 
                 this.j = this.o;
                 this.s = this.k;
                 this.t = this.l;
                 this.n = this.m;
                 this.u = Color.FromArgb(255, 255, 255);
-                this.v = JNSAF.a(color, Color.Black, 66);
+                this.v = ScheduleHelper.a(color, Color.Black, 66);
             }
         }
 
@@ -220,13 +220,13 @@ namespace Janus.Windows.Schedule
             {
                 color2 = color;
                 color4 = ControlPaint.Dark(color, 0.3f);
-                color3 = JNSAF.a(color4, Color.White, 0.8f);
-                color = JNSAF.a(color, Color.White, 0.66f);
+                color3 = ScheduleHelper.a(color4, Color.White, 0.8f);
+                color = ScheduleHelper.a(color, Color.White, 0.66f);
             }
             else if (color.IsEmpty)
             {
                 color4 = ControlPaint.Dark(color2);
-                color3 = JNSAF.a(color4, Color.White, 0.8f);
+                color3 = ScheduleHelper.a(color4, Color.White, 0.8f);
             }
 
             GraphicsPath path = this.a(rect, (int)duration.TotalMinutes, minuteInterval, appControl.Dock, appControl.DrawOfficce2007Path);
@@ -371,7 +371,7 @@ namespace Janus.Windows.Schedule
                 g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.X, rect.Y);
             }
             else
-                JNSAF.a(g, pen, rect);
+                ScheduleHelper.a(g, pen, rect);
 
             g.SmoothingMode = oldMode;
 

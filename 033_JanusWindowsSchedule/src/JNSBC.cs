@@ -48,7 +48,7 @@ namespace Janus.Windows.Schedule
         public JNSBC(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
             if (officeColorScheme == OfficeColorScheme.Default)
-                officeColorScheme = JNSAF.a(VisualStyleManager.DefaultOfficeColorScheme);
+                officeColorScheme = ScheduleHelper.a(VisualStyleManager.DefaultOfficeColorScheme);
             if (officeCustomColor.IsEmpty)
                 officeCustomColor = VisualStyleManager.DefaultOfficeCustomColor;
 
@@ -252,16 +252,16 @@ namespace Janus.Windows.Schedule
             float b = color.GetBrightness();
             if (b < 0.35)
             {
-                LightBackColorStart = JNSAF.a(color, Color.White, 75);
-                DisabledForColor = JNSAF.a(color, Color.White, 18);
+                LightBackColorStart = ScheduleHelper.a(color, Color.White, 75);
+                DisabledForColor = ScheduleHelper.a(color, Color.White, 18);
             }
             else
             {
                 if (b >= 0.85f)
-                    color = JNSAF.a(color, Color.Black, 25);
+                    color = ScheduleHelper.a(color, Color.Black, 25);
 
-                LightBackColorStart = JNSAF.a(color, Color.White, 60);
-                DisabledForColor = JNSAF.a(JNSAF.a(color, Color.Black, 15), Color.White, 12);
+                LightBackColorStart = ScheduleHelper.a(color, Color.White, 60);
+                DisabledForColor = ScheduleHelper.a(ScheduleHelper.a(color, Color.Black, 15), Color.White, 12);
             }
         }
 
@@ -279,37 +279,37 @@ namespace Janus.Windows.Schedule
 
         private void SetCustomColor1(Color color)
         {
-            LightBackColorStart = JNSAF.a(color, Color.White, 75);
+            LightBackColorStart = ScheduleHelper.a(color, Color.White, 75);
             DisabledForColor = color;
-            HighlightedBorderColor = JNSAF.a(color, Color.White, 10);
-            Color color2 = JNSAF.a(color, Color.White, 25);
-            Origin = JNSAF.a(color2, Color.Black, 15);
+            HighlightedBorderColor = ScheduleHelper.a(color, Color.White, 10);
+            Color color2 = ScheduleHelper.a(color, Color.White, 25);
+            Origin = ScheduleHelper.a(color2, Color.Black, 15);
         }
 
         private void InitPrelightColorStyleDarkColor(Color color)
         {
             Color temp = color;
-            color = JNSAF.a(color, Color.White, 40);
-            DisabledForColor = JNSAF.a(temp, Color.White, 25);
-            LightBackColorStart = JNSAF.a(color, Color.White, 75);
-            HighlightedBorderColor = JNSAF.a(color, Color.White, 10);
-            Origin = JNSAF.a(color, Color.Black, 15);
+            color = ScheduleHelper.a(color, Color.White, 40);
+            DisabledForColor = ScheduleHelper.a(temp, Color.White, 25);
+            LightBackColorStart = ScheduleHelper.a(color, Color.White, 75);
+            HighlightedBorderColor = ScheduleHelper.a(color, Color.White, 10);
+            Origin = ScheduleHelper.a(color, Color.Black, 15);
         }
 
         private void InitPrelightColorStyleLightColor(Color color)
         {
             if (color.GetBrightness() > 0.95)
             {
-                color = JNSAF.a(color, Color.Black, 30);
+                color = ScheduleHelper.a(color, Color.Black, 30);
             }
             else
             {
-                color = JNSAF.a(color, Color.Black, 10);
+                color = ScheduleHelper.a(color, Color.Black, 10);
             }
-            Origin = JNSAF.a(color, Color.Black, 15);
-            DisabledForColor = JNSAF.a(color, Color.Black, 10);
-            LightBackColorStart = JNSAF.a(color, Color.White, 75);
-            HighlightedBorderColor = JNSAF.a(color, Color.White, 10);
+            Origin = ScheduleHelper.a(color, Color.Black, 15);
+            DisabledForColor = ScheduleHelper.a(color, Color.Black, 10);
+            LightBackColorStart = ScheduleHelper.a(color, Color.White, 75);
+            HighlightedBorderColor = ScheduleHelper.a(color, Color.White, 10);
         }
 
         private bool CheckRenderer(VisualStyleElement element)
@@ -400,7 +400,7 @@ namespace Janus.Windows.Schedule
         {
             Brush result;
             if (rect.Width > 0 && rect.Height > 0)
-                result = new LinearGradientBrush(rect, JNSAF.a(Back_Shade, CaptionForeColor, .5f), SystemColors.ControlDark, 90f);
+                result = new LinearGradientBrush(rect, ScheduleHelper.a(Back_Shade, CaptionForeColor, .5f), SystemColors.ControlDark, 90f);
             else
                 result = new SolidBrush(Back_Shade);
             
@@ -423,7 +423,7 @@ namespace Janus.Windows.Schedule
                 if (Style == VisualStyle.VS2005 || Style == VisualStyle.VS2010)
                     shadePen = new Pen(DisabledForColor);
                 else
-                    shadePen = new Pen(JNSAF.a(Back_Shade, Shade, .75f));
+                    shadePen = new Pen(ScheduleHelper.a(Back_Shade, Shade, .75f));
 
             return shadePen;
         }
@@ -439,7 +439,7 @@ namespace Janus.Windows.Schedule
         public Pen GetPenDownLine()
         {
             if (darkPen == null)
-                darkPen = new Pen(JNSAF.a(CaptionForeColor, Back_Shade, .35f));
+                darkPen = new Pen(ScheduleHelper.a(CaptionForeColor, Back_Shade, .35f));
 
             return darkPen;
         }
@@ -447,7 +447,7 @@ namespace Janus.Windows.Schedule
         public Pen GetPenPaintLine()
         {
             if (darkDarkPen == null)
-                darkDarkPen = new Pen(JNSAF.a(CaptionForeColor, Back_Shade, .1f));
+                darkDarkPen = new Pen(ScheduleHelper.a(CaptionForeColor, Back_Shade, .1f));
 
             return darkDarkPen;
         } 
@@ -470,7 +470,7 @@ namespace Janus.Windows.Schedule
 
         internal Rectangle DrawTitleBackground(Graphics g, Rectangle outSectionRect, bool highlighted, bool selected, VisualStyle style, BorderFlags borders, bool isWhiteTableArea)
         {
-            if (JNSAF.a(style))
+            if (ScheduleHelper.a(style))
             {
                 outSectionRect.Y -= 1;
                 outSectionRect.Height += 1;
@@ -498,7 +498,7 @@ namespace Janus.Windows.Schedule
                 if (highlighted || selected)
                 {
                     Pen borderPen = new Pen(DisabledForColor);
-                    JNSAF.a(g, borderPen, outSectionRect);
+                    ScheduleHelper.a(g, borderPen, outSectionRect);
                     borderPen.Dispose();
                     borderPen = null;
                 }
@@ -555,7 +555,7 @@ namespace Janus.Windows.Schedule
                 }
                 else if (highlighted)
                 {
-                    brush = new LinearGradientBrush(new Rectangle(outSectionRect.X, outSectionRect.Y - 1, outSectionRect.Width, outSectionRect.Height + 1), JNSAF.a(CaptionLightColor, AccentColor, .5f), JNSAF.a(System.Drawing.Color.Red, AccentColor, .35f), 90f);
+                    brush = new LinearGradientBrush(new Rectangle(outSectionRect.X, outSectionRect.Y - 1, outSectionRect.Width, outSectionRect.Height + 1), ScheduleHelper.a(CaptionLightColor, AccentColor, .5f), ScheduleHelper.a(System.Drawing.Color.Red, AccentColor, .35f), 90f);
                     Pen pen = new Pen(brush);
                     g.DrawLine(pen, outSectionRect.Left, outSectionRect.Top, outSectionRect.Right - 1, outSectionRect.Top);
                     g.DrawLine(pen, outSectionRect.Left, outSectionRect.Bottom - 1, outSectionRect.Left, outSectionRect.Top);

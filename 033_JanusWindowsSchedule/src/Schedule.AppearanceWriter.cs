@@ -18,7 +18,7 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// Represents a powerful appointment control.
 	/// </summary>
-	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, Janus.Windows.Common.ITextBoxOwner, IPersistComponentSettings 
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, Janus.Windows.Common.ITextBoxOwner, IPersistComponentSettings 
 	{ 
 		private void WriteAppearanceProperties(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
 		{

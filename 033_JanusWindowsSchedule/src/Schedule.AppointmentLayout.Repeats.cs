@@ -1172,13 +1172,13 @@ namespace Janus.Windows.Schedule
 				switch (this.agu)
 				{
 					case ImageDrawMode.Centered:
-						JNSAF.b(graphics, image, imageBounds, area);
+						ScheduleHelper.b(graphics, image, imageBounds, area);
 						break;
 					case ImageDrawMode.Stretched:
-						JNSAF.c(graphics, image, imageBounds, area);
+						ScheduleHelper.c(graphics, image, imageBounds, area);
 						break;
 					case ImageDrawMode.Tiled:
-						JNSAF.a(graphics, image, imageBounds, area);
+						ScheduleHelper.a(graphics, image, imageBounds, area);
 						break;
 				}
 			}

@@ -17,7 +17,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.Schedule
 {
-	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
 	{
 		// Events
 		[Description("Event fired when the Dates collection of the Schedule is changed.")]

@@ -16,7 +16,7 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// The main control of Janus Schedule control suite.
 	/// </summary>
-    public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, Janus.Windows.Common.ITextBoxOwner, System.Configuration.IPersistComponentSettings
+    public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, Janus.Windows.Common.ITextBoxOwner, System.Configuration.IPersistComponentSettings
 	{
 		[DefaultValue(ImageDrawMode.Stretched)]
 		[Category("Appearance")]

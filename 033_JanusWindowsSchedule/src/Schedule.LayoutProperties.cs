@@ -14,7 +14,7 @@ namespace Janus.Windows.Schedule
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
+    public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
     {
         private void ReadLayoutProperties(JanusLayoutReader reader)
         {

@@ -105,7 +105,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this._MonthFont == null)
                 {
-                    Control parentControl = JNSAF.GetControlParent(this);
+                    Control parentControl = ScheduleHelper.GetControlParent(this);
                     if (parentControl == null)
                         return Control.DefaultFont;
                     return parentControl.Font;
@@ -202,7 +202,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this._WeekFont == null)
                 {
-                    Control parentControl = JNSAF.GetControlParent(this);
+                    Control parentControl = ScheduleHelper.GetControlParent(this);
                     if (parentControl == null)
                         return Control.DefaultFont;
                     return parentControl.Font;
@@ -328,7 +328,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this._DayFont == null)
                 {
-                    Control parentControl = JNSAF.GetControlParent(this);
+                    Control parentControl = ScheduleHelper.GetControlParent(this);
                     if (parentControl == null)
                         return Control.DefaultFont;
                     return parentControl.Font;

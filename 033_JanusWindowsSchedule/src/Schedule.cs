@@ -13,7 +13,7 @@ using Janus.Windows.Schedule.Design;
 
 namespace Janus.Windows.Schedule
 {
-	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
 	{
 
 		/// <summary>

@@ -1584,8 +1584,8 @@ namespace Janus.Windows.Schedule
                     this.defaultForeColor = Color.Black;
                     break;
                 case PredefinedStyle.Header:
-                    this.defaultBackColor = JNSAF.Blend(Color.FromArgb(188, 199, 216), Color.White, 75);
-                    this.defaultBackColorGradient = JNSAF.Blend(Color.FromArgb(70, 90, 125), Color.White, 50);
+                    this.defaultBackColor = ScheduleHelper.Blend(Color.FromArgb(188, 199, 216), Color.White, 75);
+                    this.defaultBackColorGradient = ScheduleHelper.Blend(Color.FromArgb(70, 90, 125), Color.White, 50);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                     break;
                 case PredefinedStyle.Selected:
@@ -1745,20 +1745,20 @@ namespace Janus.Windows.Schedule
 
             if (brightness <= 0.35)
             {
-                customColor = JNSAF.Blend(customColor, Color.White, 10);
+                customColor = ScheduleHelper.Blend(customColor, Color.White, 10);
 
                 switch (this.predefinedStyle)
                 {
                     case PredefinedStyle.AllDay:
-                        this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 55);
+                        this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 55);
                         break;
                     case PredefinedStyle.TimeNavigator:
-                        this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 75);
+                        this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 75);
                         this.defaultForeColor = officeRenderer.ControlTextColor;
                         break;
                     case PredefinedStyle.Header:
-                        this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
-                        this.defaultBackColorGradient = JNSAF.Blend(customColor, Color.White, 55);
+                        this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 65);
+                        this.defaultBackColorGradient = ScheduleHelper.Blend(customColor, Color.White, 55);
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                         break;
                     default:
@@ -1771,11 +1771,11 @@ namespace Janus.Windows.Schedule
                                 this.defaultBackColor = Color.FromArgb(255, 255, 255);
                                 break;
                             case PredefinedStyle.Hour:
-                                this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 90);
+                                this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 90);
                                 break;
                             case PredefinedStyle.Selected:
-                                customColor = JNSAF.Blend(customColor, Color.White, 20);
-                                this.defaultBackColor = JNSAF.Blend(customColor, Color.Black, 15);
+                                customColor = ScheduleHelper.Blend(customColor, Color.White, 20);
+                                this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.Black, 15);
                                 this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                                 break;
                             case PredefinedStyle.SelectedInactive:
@@ -1784,7 +1784,7 @@ namespace Janus.Windows.Schedule
                                 break;
                             case PredefinedStyle.AlternatingDay:
 
-                                this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
+                                this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 65);
                                 break;
 
                         }
@@ -1796,21 +1796,21 @@ namespace Janus.Windows.Schedule
 
             if (brightness >= 0.85)
             {
-                customColor = JNSAF.Blend(customColor, Color.Black, 25);
+                customColor = ScheduleHelper.Blend(customColor, Color.Black, 25);
             }
 
             switch (this.predefinedStyle)
             {
                 case PredefinedStyle.AllDay:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 26);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 26);
                     break;
                 case PredefinedStyle.TimeNavigator:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 60);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 60);
                     this.defaultForeColor = officeRenderer.ControlTextColor;
                     break;
                 case PredefinedStyle.Header:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 78);
-                    this.defaultBackColorGradient = JNSAF.Blend(customColor, Color.White, 60);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 78);
+                    this.defaultBackColorGradient = ScheduleHelper.Blend(customColor, Color.White, 60);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                     break;
                 default:
@@ -1823,12 +1823,12 @@ namespace Janus.Windows.Schedule
                             this.defaultBackColor = Color.FromArgb(255, 255, 255);
                             break;
                         case PredefinedStyle.Hour:
-                            this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 90);
+                            this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 90);
 
                             break;
                         case PredefinedStyle.Selected:
-                            customColor = JNSAF.Blend(customColor, Color.White, 20);
-                            this.defaultBackColor = JNSAF.Blend(customColor, Color.Black, 15);
+                            customColor = ScheduleHelper.Blend(customColor, Color.White, 20);
+                            this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.Black, 15);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                         case PredefinedStyle.SelectedInactive:
@@ -1837,7 +1837,7 @@ namespace Janus.Windows.Schedule
                             break;
                         case PredefinedStyle.AlternatingDay:
 
-                            this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
+                            this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 65);
                             break;
 
                     }
@@ -1851,11 +1851,11 @@ namespace Janus.Windows.Schedule
 
             if (brightness <= .25)
             {
-                customColor = JNSAF.Blend(customColor, Color.White, 10);
+                customColor = ScheduleHelper.Blend(customColor, Color.White, 10);
             }
             else if (brightness >= .75)
             {
-                customColor = JNSAF.Blend(customColor, Color.Black, 20);
+                customColor = ScheduleHelper.Blend(customColor, Color.Black, 20);
             }
 
             switch (this.predefinedStyle)
@@ -1873,10 +1873,10 @@ namespace Janus.Windows.Schedule
                     this.defaultBackColor = Color.FromArgb(255, 255, 255);
                     break;
                 case PredefinedStyle.Hour:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 90);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 90);
                     break;
                 case PredefinedStyle.AllDay:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 65);
                     break;
                 case PredefinedStyle.TimeNavigator:
                     if (officeRenderer == null)
@@ -1885,17 +1885,17 @@ namespace Janus.Windows.Schedule
                             Office2007SchemeInformation.GetControlRenderer(Janus.Windows.Common.OfficeColorScheme.Custom, customColor)
                             ;
                     }
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 80);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 80);
                     this.defaultForeColor = officeRenderer.ControlTextColor;
                     break;
                 case PredefinedStyle.Header:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 85);
-                    this.defaultBackColorGradient = JNSAF.Blend(customColor, Color.White, 80);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 85);
+                    this.defaultBackColorGradient = ScheduleHelper.Blend(customColor, Color.White, 80);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                     break;
                 case PredefinedStyle.Selected:
-                    customColor = JNSAF.Blend(customColor, Color.White, 20);
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.Black, 15);
+                    customColor = ScheduleHelper.Blend(customColor, Color.White, 20);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.Black, 15);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                     break;
                 case PredefinedStyle.SelectedInactive:
@@ -1909,7 +1909,7 @@ namespace Janus.Windows.Schedule
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                     break;
                 case PredefinedStyle.AlternatingDay:
-                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
+                    this.defaultBackColor = ScheduleHelper.Blend(customColor, Color.White, 65);
                     break;
 
             }
@@ -1982,17 +1982,17 @@ namespace Janus.Windows.Schedule
                         this.defaultBackColor = controlDarkColor;
                         break;
                     case PredefinedStyle.TimeNavigator:
-                        this.defaultBackColor = JNSAF.Blend(controlColor, windowColor, .27f);
+                        this.defaultBackColor = ScheduleHelper.Blend(controlColor, windowColor, .27f);
                         this.defaultBackColorGradient = controlColor;
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Horizontal;
                         break;
                     case PredefinedStyle.Header:
-                        this.defaultBackColor = JNSAF.Blend(controlColor, windowColor, .27f);
+                        this.defaultBackColor = ScheduleHelper.Blend(controlColor, windowColor, .27f);
                         this.defaultBackColorGradient = controlColor;
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                         break;
                     case PredefinedStyle.Selected:
-                        this.defaultBackColor = JNSAF.Blend(highlightColor, windowColor, .5f);
+                        this.defaultBackColor = ScheduleHelper.Blend(highlightColor, windowColor, .5f);
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                         this.defaultForeColor = hightlightTextColor;
                         break;

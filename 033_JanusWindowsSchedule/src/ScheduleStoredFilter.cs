@@ -10,7 +10,7 @@ namespace Janus.Windows.Schedule
 	/// Represents a stored filter for a Schedule.
 	/// </summary>
 	[TypeConverter( typeof( ScheduleStoredFilterConverter ) )]
-	public class ScheduleStoredFilter : ScheduleObject, IFilterCondition, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, JNSH
+	public class ScheduleStoredFilter : ScheduleObject, IFilterCondition, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, IConditionContainer
 	{
 		internal int				index		= -1;
 		private string				key			= "";

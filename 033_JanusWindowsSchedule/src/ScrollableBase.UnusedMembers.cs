@@ -25,22 +25,22 @@ namespace Janus.Windows.Schedule
                     style = this.VisualStyle;
                 }
 
-                if (JNSAF.UseVisualStyleManagerSupport(style))
+                if (ScheduleHelper.UseVisualStyleManagerSupport(style))
                 {
                     Pen borderFlatPen = new Pen(drawArgs.FlatBorderColor);
-                    rect = JNSAF.BorderStyleRectangle(Graph, borderFlatPen, rect);
+                    rect = ScheduleHelper.BorderStyleRectangle(Graph, borderFlatPen, rect);
                     borderFlatPen.Dispose();
                     borderFlatPen = null;
                 }
                 else
                 {
-                    rect = JNSAF.BorderStyleRectangle(Graph, drawArgs.WindowsXPBorderPen(), rect);
-                    JNSAF.BorderStyleRectangle(Graph, SystemPens.ControlLightLight, rect);
+                    rect = ScheduleHelper.BorderStyleRectangle(Graph, drawArgs.WindowsXPBorderPen(), rect);
+                    ScheduleHelper.BorderStyleRectangle(Graph, SystemPens.ControlLightLight, rect);
                 }
             }
             else
             {
-                JNSAF.BorderStyleRectangle(Graph, scrollBarStyle, rect, GetBorderStyle());
+                ScheduleHelper.BorderStyleRectangle(Graph, scrollBarStyle, rect, GetBorderStyle());
             }
         }
     }

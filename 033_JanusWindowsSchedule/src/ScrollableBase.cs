@@ -13,9 +13,9 @@ namespace Janus.Windows.Schedule
     {
         #region Private Members
 
-        private JNSAO _hScroll;
+        private ScheduleScrollBar _hScroll;
         internal Panel hscrollPanel;
-        private JNSAO _vScroll;
+        private ScheduleScrollBar _vScroll;
         private int _barWidth;
 
         private ScheduleVisualStyleAreas visualStyleAreas;
@@ -116,9 +116,9 @@ namespace Janus.Windows.Schedule
         {
             scrollBarStyle = new ScrollBarStyle(this);
 
-            _vScroll = new JNSAO(ScrollBarType.Vertical);
+            _vScroll = new ScheduleScrollBar(ScrollBarType.Vertical);
             _vScroll.BarStyle = scrollBarStyle;
-            _hScroll = new JNSAO(ScrollBarType.Horizontal);
+            _hScroll = new ScheduleScrollBar(ScrollBarType.Horizontal);
             _hScroll.BarStyle = scrollBarStyle;
 
             hscrollPanel = new Panel();
@@ -352,7 +352,7 @@ namespace Janus.Windows.Schedule
                 if (_scheme != null)
                 {
                     // colorscheme is related to visual style manager returns the colorscheme of visual style manager
-                    return JNSAF.ConvertFromOffice2003ColorScheme(this._scheme.OfficeColorScheme);
+                    return ScheduleHelper.ConvertFromOffice2003ColorScheme(this._scheme.OfficeColorScheme);
                 }
 
                 return _officeColorScheme;
@@ -401,12 +401,12 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return JNSAF.ConvertToOffice2007ColorScheme(this.OfficeColorScheme);
+                return ScheduleHelper.ConvertToOffice2007ColorScheme(this.OfficeColorScheme);
             }
 
             set
             {
-                this.OfficeColorScheme = JNSAF.ConvertFromOffice2007ColorScheme(value);
+                this.OfficeColorScheme = ScheduleHelper.ConvertFromOffice2007ColorScheme(value);
             }
         }
 
@@ -589,7 +589,7 @@ namespace Janus.Windows.Schedule
                 style = VisualStyle;
             }
 
-            if (JNSAF.UseVisualStyleManagerSupport(style))
+            if (ScheduleHelper.UseVisualStyleManagerSupport(style))
             {
                 return BorderStyle.Flat;
             }
@@ -679,7 +679,7 @@ namespace Janus.Windows.Schedule
                         controlBorderAreaStyle = VisualStyle;
                     }
 
-                    if (JNSAF.UseVisualStyleManagerSupport(controlBorderAreaStyle))
+                    if (ScheduleHelper.UseVisualStyleManagerSupport(controlBorderAreaStyle))
                     {
                         borderWidth = 1;
                         return;
@@ -903,7 +903,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        internal JNSAO HorzScrollBar
+        internal ScheduleScrollBar HorzScrollBar
         {
             get { return _hScroll; }
         }
@@ -945,7 +945,7 @@ namespace Janus.Windows.Schedule
             catch { }
         }
 
-        internal JNSAO VertScrollBar
+        internal ScheduleScrollBar VertScrollBar
         {
             get { return _vScroll; }
         }

@@ -151,15 +151,15 @@ namespace Janus.Windows.Schedule.Design
 					
 					if (context.PropertyDescriptor.Name == "AppointmentFormattingImageIndex")
 					{
-						iconImage = ScheduleUtility.MakeTransparent(JNSM.AppointmentFormattingIcon);
+						iconImage = ScheduleUtility.MakeTransparent(ResourceFileAccessor.AppointmentFormattingIcon);
 					}
 					else if (context.PropertyDescriptor.Name == "TaskImageIndex")
 					{
-						iconImage = ScheduleUtility.MakeTransparent(JNSM.TaskIcon);
+						iconImage = ScheduleUtility.MakeTransparent(ResourceFileAccessor.TaskIcon);
 					}
 					else if (context.PropertyDescriptor.Name == "TaskFormattingImageIndex")
 					{
-						iconImage = ScheduleUtility.MakeTransparent(JNSM.TaskFormattingIcon);
+						iconImage = ScheduleUtility.MakeTransparent(ResourceFileAccessor.TaskFormattingIcon);
 					}
 					InitializeListBox(schedule, (Int32) value, iconImage, listBox);
 					//--------------------
@@ -282,15 +282,15 @@ namespace Janus.Windows.Schedule.Design
 
 					if (e.Context.PropertyDescriptor.Name == "AppointmentFormattingImageIndex")
 					{
-						image = ScheduleUtility.MakeTransparent(JNSM.AppointmentFormattingIcon);
+						image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.AppointmentFormattingIcon);
 					}
 					else if (e.Context.PropertyDescriptor.Name == "TaskImageIndex")
 					{
-						image = ScheduleUtility.MakeTransparent(JNSM.TaskIcon);
+						image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.TaskIcon);
 					}
 					else if (e.Context.PropertyDescriptor.Name == "TaskFormattingImageIndex")
 					{
-						image = ScheduleUtility.MakeTransparent(JNSM.TaskFormattingIcon);
+						image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.TaskFormattingIcon);
 					}
 
 					if (image != null)

@@ -9,7 +9,7 @@ using System.Drawing.Design;
 namespace Janus.Windows.Schedule.Design
 {
 	[ToolboxItem(false)]
-	internal class JNSAL : System.Windows.Forms.UserControl, JNSR
+	internal class JNSAL : System.Windows.Forms.UserControl, IDesignerItemPage
 	{
 		private static readonly object SelectedObjectChangedEvent = new object();
 		private static readonly object RefreshTreeEvent = new object();
@@ -63,7 +63,7 @@ namespace Janus.Windows.Schedule.Design
 			WorkingDaysException
 		}
 
-		object JNSR.SelectedObject
+		object IDesignerItemPage.SelectedObject
 		{
 			get
 			{
@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule.Design
 		/// <summary>
 		/// Collection types with no commit method (None) report success without writing anything.
 		/// </summary>
-		bool JNSR.CommitChanges()
+		bool IDesignerItemPage.CommitChanges()
 		{
 			switch(collectionType)
 			{
@@ -188,7 +188,7 @@ namespace Janus.Windows.Schedule.Design
 			return true;
 		}
 
-		Image JNSR.ItemImage
+		Image IDesignerItemPage.ItemImage
 		{
 			get
 			{
@@ -209,11 +209,11 @@ namespace Janus.Windows.Schedule.Design
 			}
 		}
 
-		void JNSR.SetSite(System.ComponentModel.ISite site)
+		void IDesignerItemPage.SetSite(System.ComponentModel.ISite site)
 		{
 		}
 
-		void JNSR.Unload()
+		void IDesignerItemPage.Unload()
 		{
 		}
 
@@ -386,7 +386,7 @@ namespace Janus.Windows.Schedule.Design
     /// The toolbar options mask comes first. Clear, MoveUp, MoveDown and Remove are then narrowed
     /// by the current list state, while Add depends only on the mask.
     /// </summary>
-    bool JNSR.Support(ToolbarOptions option)
+    bool IDesignerItemPage.Support(ToolbarOptions option)
     {
       bool result = (option & this.toolbarOptions) != 0;
       if(result)
@@ -510,7 +510,7 @@ namespace Janus.Windows.Schedule.Design
 			this.MoveDown(itemsList.SelectedIndex);
 		}
 
-		event EventHandler JNSR.SelectedObjectChanged
+		event EventHandler IDesignerItemPage.SelectedObjectChanged
 		{
 			add
 			{
@@ -522,7 +522,7 @@ namespace Janus.Windows.Schedule.Design
 			}
 		}
 
-		event EventHandler JNSR.RefreshTree
+		event EventHandler IDesignerItemPage.RefreshTree
 		{
 			add
 			{

@@ -13,7 +13,7 @@ namespace Janus.Windows.Schedule.Design {
 	/// panel.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class JNSAW : System.Windows.Forms.UserControl, JNSR {
+	internal class JNSAW : System.Windows.Forms.UserControl, IDesignerItemPage {
 
 		#region Constructors
 
@@ -106,9 +106,9 @@ namespace Janus.Windows.Schedule.Design {
 		}
 
 		#endregion
-		#region JNSR interface
+		#region IDesignerItemPage interface
 
-		object JNSR.SelectedObject {
+		object IDesignerItemPage.SelectedObject {
 			get { return selectedObject; }
 			set {
 				selectedObject = value;
@@ -136,22 +136,22 @@ namespace Janus.Windows.Schedule.Design {
 			}
 		}
 
-		bool JNSR.CommitChanges() {
+		bool IDesignerItemPage.CommitChanges() {
 			return true;
 		}
 
-		void JNSR.SetSite(ISite site) {
+		void IDesignerItemPage.SetSite(ISite site) {
 		}
 
-		void JNSR.Unload() {
+		void IDesignerItemPage.Unload() {
 		}
 
-		Image JNSR.ItemImage {
+		Image IDesignerItemPage.ItemImage {
 			get { return null; }
 			set { }
 		}
 
-		bool JNSR.Support(ToolbarOptions option) {
+		bool IDesignerItemPage.Support(ToolbarOptions option) {
 			// Nothing in this class ever assigns toolbarOptions, so it keeps its default value
 			// unless set elsewhere.
 			return (toolbarOptions & option) != 0;
@@ -196,12 +196,12 @@ namespace Janus.Windows.Schedule.Design {
 		#endregion
 		#region JN interface
 
-		event EventHandler JNSR.SelectedObjectChanged {
+		event EventHandler IDesignerItemPage.SelectedObjectChanged {
 			add { Events.AddHandler(SelectedObjectChangedKey, value); }
 			remove { Events.RemoveHandler(SelectedObjectChangedKey, value); }
 		}
 
-		event EventHandler JNSR.RefreshTree {
+		event EventHandler IDesignerItemPage.RefreshTree {
 			add { Events.AddHandler(RefreshTreeKey, value); }
 			remove { Events.RemoveHandler(RefreshTreeKey, value); }
 		}

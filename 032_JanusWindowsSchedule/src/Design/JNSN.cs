@@ -9,7 +9,7 @@ namespace Janus.Windows.Schedule.Design
     using System.Windows.Forms;
 
     /// <summary>
-    /// Dialog that edits a Schedule on two tabs, each hosting one JNSQ editor; size, position and
+    /// Dialog that edits a Schedule on two tabs, each hosting one IScheduleEditorPage editor; size, position and
     /// window state persist under the current user's registry hive.
     /// </summary>
     [ToolboxItem(false)]
@@ -25,7 +25,7 @@ namespace Janus.Windows.Schedule.Design
         private ImageList ImageList1;
         private Schedule schedule;
         private TabPage currentTab;
-        private JNSQ currentEditor;
+        private IScheduleEditorPage currentEditor;
 
         internal JNSN()
         {
@@ -161,11 +161,11 @@ namespace Janus.Windows.Schedule.Design
                         string name = this.currentTab.Name;
                         if (name == global::a.bck("ᓝᓊᓋᒵᓊᓢᓘᓞᓝᓜ"))
                         {
-                            this.CurrentEditor = (JNSQ) new JNSAF();
+                            this.CurrentEditor = (IScheduleEditorPage) new LayoutManagerTab();
                         }
                         else if (name == global::a.bck("ᓝᓊᓋᒰᓎᓗᓎᓛᓊᓕ"))
                         {
-                            this.CurrentEditor = (JNSQ) new JNSAA();
+                            this.CurrentEditor = (IScheduleEditorPage) new PropertiesTab();
                         }
                         else
                         {
@@ -185,7 +185,7 @@ namespace Janus.Windows.Schedule.Design
         /// Replacing the editor unhooks the old one and disposes it, so the old instance must not
         /// be used afterwards.
         /// </summary>
-        private JNSQ CurrentEditor
+        private IScheduleEditorPage CurrentEditor
         {
             get
             {

@@ -56,7 +56,7 @@ namespace Janus.Windows.Schedule.Design {
 		}
 
 		private void Import(object sender, EventArgs e) {
-			new JNSAU().Import((Schedule)Control);
+			new LayoutFileImporter().Import((Schedule)Control);
 		}
 		#endregion
 		#region Private methods

@@ -201,7 +201,7 @@ namespace Janus.Windows.Schedule.EditControls
       /// <summary>
       /// Sets the range of a scroll bar; the large change is the visible extent.
       /// </summary>
-      private static void SetScrollRange(JNSAO bar, int minimum, int maximum, int largeChange, int value)
+      private static void SetScrollRange(ScheduleScrollBar bar, int minimum, int maximum, int largeChange, int value)
       {
           bar.Minimum = minimum;
           bar.Maximum = maximum;

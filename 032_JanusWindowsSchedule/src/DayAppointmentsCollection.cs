@@ -6,7 +6,7 @@ namespace Janus.Windows.Schedule {
 	/// Unsorted list of appointments; the lookups scan in insertion order, so each costs time in
 	/// proportion to Count.
 	/// </summary>
-	internal class JNSAX : ICollection {
+	internal class DayAppointmentsCollection : ICollection {
 		#region Private variables
 
 		private ArrayList appointments;
@@ -14,7 +14,7 @@ namespace Janus.Windows.Schedule {
 		#endregion
 		#region Constructors
 
-		internal JNSAX() {
+		internal DayAppointmentsCollection() {
 			appointments=new ArrayList();
 		}
 

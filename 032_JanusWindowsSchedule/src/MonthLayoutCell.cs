@@ -7,7 +7,7 @@ namespace Janus.Windows.Schedule
     /// Plain state holder for one calendar cell: date, display text, bounds and visual flags; it
     /// has no behaviour of its own.
     /// </summary>
-    internal class JNSS
+    internal class MonthLayoutCell
     {
         #region Member Variables
         private DateTime date;
@@ -30,9 +30,9 @@ namespace Janus.Windows.Schedule
 
         #region Constructors
         /// <summary>
-        /// Initializes a new instance of the JNSS class.
+        /// Initializes a new instance of the MonthLayoutCell class.
         /// </summary>
-        internal JNSS()
+        internal MonthLayoutCell()
         {
         }
         #endregion Constructors

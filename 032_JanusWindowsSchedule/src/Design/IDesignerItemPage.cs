@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Schedule.Design
 {
-	internal interface JNSR
+	internal interface IDesignerItemPage
 	{
 		object SelectedObject { get; set; }
 

@@ -1,11 +1,11 @@
 // Interfaces that Schedule implements and its helpers call (Schedule.cs implements both;
-// ScheduleFilterCondition holds a JNSH).
+// ScheduleFilterCondition holds an IConditionContainer).
 namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// Told when a drop-down list closes, with whether it was cancelled.
 	/// </summary>
-	internal interface JNSG
+	internal interface IDropListOwner
 	{
 		void OnDropListHide(bool cancel);
 	}
@@ -13,7 +13,7 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// Holds conditions and gives them the Schedule they belong to.
 	/// </summary>
-	internal interface JNSH
+	internal interface IConditionContainer
 	{
 		Schedule Schedule { get; }
 	}

@@ -3,7 +3,7 @@ using System;
 
 namespace Janus.Windows.Schedule.Design
 {
-	internal interface JNSQ
+	internal interface IScheduleEditorPage
 	{
 		/// <summary>
 		/// The schedule the page edits.

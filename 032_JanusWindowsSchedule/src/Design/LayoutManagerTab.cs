@@ -11,7 +11,7 @@ namespace Janus.Windows.Schedule.Design
 	/// made current. Each command acts on the schedule at once.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class JNSAF : UserControl, JNSQ
+	internal class LayoutManagerTab : UserControl, IScheduleEditorPage
 	{
 		private readonly ListBox list;
 		private readonly Button addButton;
@@ -20,7 +20,7 @@ namespace Janus.Windows.Schedule.Design
 		private Schedule schedule;
 		private EventHandler selectTab;
 
-		internal JNSAF()
+		internal LayoutManagerTab()
 		{
 			// The anchors below keep the list and the buttons in place as the dialog sizes the page.
 			this.Size = new Size(500, 300);
@@ -45,7 +45,7 @@ namespace Janus.Windows.Schedule.Design
 			return button;
 		}
 
-		Schedule JNSQ.Schedule
+		Schedule IScheduleEditorPage.Schedule
 		{
 			set
 			{
@@ -54,12 +54,12 @@ namespace Janus.Windows.Schedule.Design
 			}
 		}
 
-		bool JNSQ.CommitChanges()
+		bool IScheduleEditorPage.CommitChanges()
 		{
 			return true;
 		}
 
-		event EventHandler JNSQ.SelectTab
+		event EventHandler IScheduleEditorPage.SelectTab
 		{
 			add { this.selectTab += value; }
 			remove { this.selectTab -= value; }

@@ -6,13 +6,13 @@ namespace Janus.Windows.Schedule
     /// Serves for computing the end date and occurrence count for recurring appointments.
     /// </summary>
     /// <remarks>For internal use only.</remarks>
-    internal class JNSAN
+    internal class RecurrenceCalculator
     {
         internal RecurrencePatternBase rpBase;
         internal ScheduleDayOfWeek MonthViewStartDay = ScheduleDayOfWeek.Sunday;
         internal ScheduleDayOfWeek WeekDays;
 
-        internal JNSAN(RecurrencePatternBase pattern)
+        internal RecurrenceCalculator(RecurrencePatternBase pattern)
         {
             rpBase = pattern;
 
@@ -71,7 +71,7 @@ namespace Janus.Windows.Schedule
                             first = true;
                         if (first)
                         {
-                            DateTime p = JNSAF.GetSomeDayOfMonth(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            DateTime p = ScheduleHelper.GetSomeDayOfMonth(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                             number = p.Day;
                             first = false;
                         }
@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
                         {
                             if (first && d.Month == this.rpBase.MonthOfYear)
                             {
-                                number = JNSAF.GetSomeDayOfMonth(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Day;
+                                number = ScheduleHelper.GetSomeDayOfMonth(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Day;
                                 first = false;
                             }
                             if (d.Day == number && d.Month == this.rpBase.MonthOfYear)
@@ -115,7 +115,7 @@ namespace Janus.Windows.Schedule
         internal DateTime GetNextWeekStart(DateTime date)
         {
             int currentDayNumber = (int)date.DayOfWeek + 1;
-            int patternDayNumber = (int)JNSAF.GetDOW(this.MonthViewStartDay) + 1;
+            int patternDayNumber = (int)ScheduleHelper.GetDOW(this.MonthViewStartDay) + 1;
             int addDays = 0;
 
             if (currentDayNumber > patternDayNumber)
@@ -187,7 +187,7 @@ namespace Janus.Windows.Schedule
                                 while (counter < this.rpBase.Occurrences)
                                 {
                                     currentDate = endDate.AddDays(skip++);
-                                    ScheduleDayOfWeek currentDayOfWeek = JNSAF.GetDOW(currentDate.DayOfWeek);
+                                    ScheduleDayOfWeek currentDayOfWeek = ScheduleHelper.GetDOW(currentDate.DayOfWeek);
                                     bool isWeekDay = (this.WeekDays & currentDayOfWeek) != 0;
 
                                     if (isBusinessDay)
@@ -205,13 +205,13 @@ namespace Janus.Windows.Schedule
                             }
                             return endDate;
                         case RecurrenceType.MontNth:
-                            DateTime nth = JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            DateTime nth = ScheduleHelper.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                             if (nth.Day >= endDate.Day)
                                 endDate = new DateTime(endDate.Year, endDate.Month, 1).AddMonths((this.rpBase.Occurrences - 1) * this.rpBase.Interval);
                             else
                                 endDate = new DateTime(endDate.Year, endDate.Month, 1).AddMonths(this.rpBase.Occurrences * this.rpBase.Interval);
 
-                            return JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            return ScheduleHelper.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                         case RecurrenceType.Monthly:
                             int condition = 0;
                             if (this.rpBase.PatternStartDate.Day <= this.rpBase.DayOfMonth)
@@ -232,11 +232,11 @@ namespace Janus.Windows.Schedule
                             }
                         case RecurrenceType.YearNth:
                             DateTime yearStart = new DateTime(endDate.Year, this.rpBase.MonthOfYear, 1);
-                            if (JNSAF.GetSomeDayOfMonth(yearStart, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Date >= this.rpBase.PatternStartDate.Date)
+                            if (ScheduleHelper.GetSomeDayOfMonth(yearStart, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Date >= this.rpBase.PatternStartDate.Date)
                                 endDate = yearStart.AddYears((this.rpBase.Occurrences - 1) * this.rpBase.Interval);
                             else
                                 endDate = yearStart.AddYears(this.rpBase.Occurrences * this.rpBase.Interval);
-                            return JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            return ScheduleHelper.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                         case RecurrenceType.Yearly:
                             int condition1 = 0;
                             if (this.IsYearlyOccurrence(endDate, endDate))
@@ -259,7 +259,7 @@ namespace Janus.Windows.Schedule
                             int count = 0;
 
                             int patternDayNumber = (int)endDate.DayOfWeek;
-                            int startDayNumber = (int)JNSAF.GetDOW(this.MonthViewStartDay);
+                            int startDayNumber = (int)ScheduleHelper.GetDOW(this.MonthViewStartDay);
 
                             int addDays = 6;
 
@@ -278,7 +278,7 @@ namespace Janus.Windows.Schedule
                             for (int i = 0; i <= addDays; i++)
                             {
 
-                                if ((this.rpBase.DayOfWeek & JNSAF.GetDOW((DayOfWeek)modifiedPatternDayNumber)) != 0)
+                                if ((this.rpBase.DayOfWeek & ScheduleHelper.GetDOW((DayOfWeek)modifiedPatternDayNumber)) != 0)
                                 {
                                     count++;
                                     weekEnd = endDate.AddDays(i);
@@ -297,7 +297,7 @@ namespace Janus.Windows.Schedule
                             while (count < this.rpBase.Occurrences)
                             {
                                 int weekDaysForward = 7;
-                                if (fixOddity == false && weekStart.DayOfWeek == JNSAF.GetDOW(this.MonthViewStartDay))
+                                if (fixOddity == false && weekStart.DayOfWeek == ScheduleHelper.GetDOW(this.MonthViewStartDay))
                                 {
                                     weekStart = weekStart.AddDays(1);
                                     weekDaysForward = 6;
@@ -308,7 +308,7 @@ namespace Janus.Windows.Schedule
                                 for (int i = 0; i < weekDaysForward; i++)
                                 {
                                     DateTime currentDate = weekStart.AddDays(i);
-                                    if ((this.rpBase.DayOfWeek & JNSAF.GetDOW(currentDate.DayOfWeek)) != 0)
+                                    if ((this.rpBase.DayOfWeek & ScheduleHelper.GetDOW(currentDate.DayOfWeek)) != 0)
                                     {
                                         endDate = currentDate;
                                         count++;
@@ -401,7 +401,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    ScheduleDayOfWeek currentDayOfWeek = JNSAF.GetDOW(forDate.DayOfWeek);
+                    ScheduleDayOfWeek currentDayOfWeek = ScheduleHelper.GetDOW(forDate.DayOfWeek);
                     bool isWeekDay = (this.WeekDays & currentDayOfWeek) != 0;
 
                     if (this.rpBase.DailyRecurrenceMode == DailyRecurrenceMode.WeekDays)
@@ -416,15 +416,15 @@ namespace Janus.Windows.Schedule
 
         internal bool IsWeeklyOccurrence(DateTime forDate, DateTime rangeEnd)
         {
-            if (forDate >= this.rpBase.PatternStartDate && forDate <= rangeEnd && (JNSAF.GetDOW(forDate.DayOfWeek) & this.rpBase.DayOfWeek) != 0)
+            if (forDate >= this.rpBase.PatternStartDate && forDate <= rangeEnd && (ScheduleHelper.GetDOW(forDate.DayOfWeek) & this.rpBase.DayOfWeek) != 0)
             {
                 if (this.rpBase.Interval == 1)
                     return true;
 
                 DateTime weekOccured;
                 int counter = 0;
-                DateTime start = JNSAF.GetDateOfDayOfWeek(this.rpBase.PatternStartDate, this.MonthViewStartDay);
-                DateTime end = JNSAF.GetDateOfDayOfWeek(start, this.rpBase.DayOfWeek, forDate);
+                DateTime start = ScheduleHelper.GetDateOfDayOfWeek(this.rpBase.PatternStartDate, this.MonthViewStartDay);
+                DateTime end = ScheduleHelper.GetDateOfDayOfWeek(start, this.rpBase.DayOfWeek, forDate);
 
                 do
                 {
@@ -436,7 +436,7 @@ namespace Janus.Windows.Schedule
                         return false;
 
                     counter += this.rpBase.Interval;
-                    end = JNSAF.GetDateOfDayOfWeek(JNSAF.GetDateOfDayOfWeek(this.rpBase.PatternStartDate, this.MonthViewStartDay), this.rpBase.DayOfWeek, forDate);
+                    end = ScheduleHelper.GetDateOfDayOfWeek(ScheduleHelper.GetDateOfDayOfWeek(this.rpBase.PatternStartDate, this.MonthViewStartDay), this.rpBase.DayOfWeek, forDate);
                 } while (weekOccured < forDate);
             }
 

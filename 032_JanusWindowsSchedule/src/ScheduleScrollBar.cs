@@ -10,7 +10,7 @@ namespace Janus.Windows.Schedule
 	/// The scroll bar of the schedule and of its all-day area: a horizontal or vertical bar whose
 	/// value stays between Minimum and the last page; it hosts a standard scroll bar for the drawing and the input.
 	/// </summary>
-	internal class JNSAO : Control
+	internal class ScheduleScrollBar : Control
 	{
 		private ScrollBar bar;
 		private ScrollBarStyle barStyle;
@@ -18,7 +18,7 @@ namespace Janus.Windows.Schedule
 		private Office2007ColorScheme office2007ColorScheme;
 		private Color office2007CustomColor;
 
-		internal JNSAO(ScrollBarType type)
+		internal ScheduleScrollBar(ScrollBarType type)
 		{
 			if (type == ScrollBarType.Vertical)
 				this.bar = new VScrollBar();

@@ -8,12 +8,12 @@ namespace Janus.Windows.Schedule
     /// Accessor for the assembly's embedded resources; each property reads one named object and
     /// casts it to its expected type.
     /// </summary>
-    internal class JNSM
+    internal class ResourceFileAccessor
     {
         private static ResourceManager resourceManager;
         private static CultureInfo culture;
 
-        internal JNSM()
+        internal ResourceFileAccessor()
         {
         }
 

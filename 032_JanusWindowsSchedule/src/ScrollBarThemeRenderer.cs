@@ -17,7 +17,7 @@ namespace Janus.Windows.Schedule
   /// Provides themed scroll bar part drawing and checks for theme and display support. One renderer
   /// per instance is reused for every part.
   /// </summary>
-  internal class JNSK
+  internal class ScrollBarThemeRenderer
   {
       private VisualStyleRenderer Renderer;
 

@@ -8,7 +8,7 @@ namespace Janus.Windows.Schedule
 	/// The info tip window of an appointment: a borderless window that shows the appointment's
 	/// time and text below it without taking the focus, until it is hidden or its time runs out.
 	/// </summary>
-	internal class JNSAH : Form
+	internal class AppointmentInfoTip : Form
 	{
 		private Color textColor = SystemColors.InfoText;
 		private Size fixedSize = Size.Empty;
@@ -16,7 +16,7 @@ namespace Janus.Windows.Schedule
 		private string text = "";
 		private Timer hideTimer;
 
-		internal JNSAH()
+		internal AppointmentInfoTip()
 		{
 			this.FormBorderStyle = FormBorderStyle.None;
 			this.ShowInTaskbar = false;

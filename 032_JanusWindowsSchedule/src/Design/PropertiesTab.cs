@@ -9,29 +9,29 @@ namespace Janus.Windows.Schedule.Design
 	/// schedule, with its reset and field commands.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class JNSAA : UserControl, JNSQ
+	internal class PropertiesTab : UserControl, IScheduleEditorPage
 	{
 		private readonly JNSAW page;
 		private EventHandler selectTab;
 
-		internal JNSAA()
+		internal PropertiesTab()
 		{
 			this.page = new JNSAW();
 			this.page.Dock = DockStyle.Fill;
 			this.Controls.Add(this.page);
 		}
 
-		Schedule JNSQ.Schedule
+		Schedule IScheduleEditorPage.Schedule
 		{
-			set { ((JNSR)this.page).SelectedObject = value; }
+			set { ((IDesignerItemPage)this.page).SelectedObject = value; }
 		}
 
-		bool JNSQ.CommitChanges()
+		bool IScheduleEditorPage.CommitChanges()
 		{
-			return ((JNSR)this.page).CommitChanges();
+			return ((IDesignerItemPage)this.page).CommitChanges();
 		}
 
-		event EventHandler JNSQ.SelectTab
+		event EventHandler IScheduleEditorPage.SelectTab
 		{
 			add { this.selectTab += value; }
 			remove { this.selectTab -= value; }

@@ -5,13 +5,13 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Schedule
 {
-	internal class JNSAB
+	internal class TextDrawingHelper
 	{
 		private bool useTextRenderer;
 
 		private StringFormat format;
 
-		internal JNSAB(bool useTextRenderer)
+		internal TextDrawingHelper(bool useTextRenderer)
 		{
 			this.useTextRenderer = useTextRenderer;
 			this.format = new StringFormat();

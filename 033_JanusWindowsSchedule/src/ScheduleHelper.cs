@@ -13,7 +13,7 @@ using System.Collections;
 
 namespace Janus.Windows.Schedule
 {
-    internal class JNSAF
+    internal class ScheduleHelper
     {
 
         #region Private
@@ -472,7 +472,7 @@ namespace Janus.Windows.Schedule
             TimeSpan sStart = hrRange.StartTime;
             TimeSpan sEnd = hrRange.EndTime;
             ScheduleDayOfWeek dow;
-            dow = JNSAF.GetDOW(period.Start.DayOfWeek);
+            dow = ScheduleHelper.GetDOW(period.Start.DayOfWeek);
 
             if ((appliesTo & dow) != (ScheduleDayOfWeek)0)
             {
@@ -862,13 +862,13 @@ namespace Janus.Windows.Schedule
                 //Is IEnumerable indeed.
                 foreach (object v2 in iVal2Enum)
                 {
-                    if (JNSAF.CompareTo(val1, v2, ic, ignoreCase) == 0)
+                    if (ScheduleHelper.CompareTo(val1, v2, ic, ignoreCase) == 0)
                         return true;
                 }
                 return false;
             }
             else
-                return (JNSAF.CompareTo(val1, val2, ic, ignoreCase) == 0);
+                return (ScheduleHelper.CompareTo(val1, val2, ic, ignoreCase) == 0);
         }
 
         /// <summary>
@@ -879,7 +879,7 @@ namespace Janus.Windows.Schedule
         /// <param name="ic">An IComparer instance. Passing null means this method inits a default comparison in place.</param>
         public static int CompareTo(object val1, object val2, IComparer ic)
         {
-            return JNSAF.CompareTo(val1, val2, ic, true);
+            return ScheduleHelper.CompareTo(val1, val2, ic, true);
         }
 
         /// <summary>

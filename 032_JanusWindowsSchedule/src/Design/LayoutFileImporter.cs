@@ -8,7 +8,7 @@ namespace Janus.Windows.Schedule.Design
 	/// Imports into a schedule at design time the settings and layouts of a layout file the user
 	/// picks.
 	/// </summary>
-	internal class JNSAU
+	internal class LayoutFileImporter
 	{
 		internal void Import(Schedule schedule)
 		{

@@ -9,13 +9,13 @@ namespace Janus.Windows.Schedule
 	/// Marker control drawn in a day cell when appointments are hidden; draws an arrow with three
 	/// dots, or the date text when ShowingDescription is set.
 	/// </summary>
-	internal class JNSZ : Control
+	internal class HiddenAppointmentsButton : Control
 	{
 		private Container components = null;
 
 		#region Constructors
 
-	    internal JNSZ(Schedule schedule, DateTime date, int direction, HiddenAppointmentMode mode)
+	    internal HiddenAppointmentsButton(Schedule schedule, DateTime date, int direction, HiddenAppointmentMode mode)
 	    {
 	        this.schedule = schedule;
 	        this.day = date;
@@ -204,7 +204,7 @@ namespace Janus.Windows.Schedule
 					e.Graphics.DrawRectangle(pen, 0, 0, ClientRectangle.Width - 1, ClientRectangle.Height - 1);
 				}
 
-				JNSAB workspace = new JNSAB(!schedule.UseCompatibleTextRendering);
+				TextDrawingHelper workspace = new TextDrawingHelper(!schedule.UseCompatibleTextRendering);
 				workspace.a(StringAlignment.Center);
 				workspace.b(StringAlignment.Center);
                 workspace.a(StringTrimming.EllipsisCharacter);
