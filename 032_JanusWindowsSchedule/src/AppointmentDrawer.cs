@@ -2248,7 +2248,7 @@ namespace Janus.Windows.Schedule
         /// of the bounds in a half-tone of the text colour, which reads as inverted over any
         /// background.
         /// </summary>
-        internal void DrawInvertForm(Graphics g, ON dragged)
+        internal void DrawInvertForm(Graphics g, NamedObject dragged)
         {
             if (Bounds.Width <= 0 || Bounds.Height <= 0 || dragged == null || dragged.Object != appointment)
             {

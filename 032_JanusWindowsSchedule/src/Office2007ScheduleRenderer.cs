@@ -932,7 +932,7 @@ namespace Janus.Windows.Schedule
         /// inside the client area. A diagonal white highlight is added when r.b() is true. The
         /// arrow is drawn next and then, unless r.xf is set, the rotated label.
         /// </summary>
-        internal void PaintFindButton(Graphics g, JNSP r)
+        internal void PaintFindButton(Graphics g, Office2007FindButton r)
         {
 
             Pen borderPen = new Pen(findButton_Border);
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.Schedule
         /// centred across the width. FindPrevious places the bar on the left with the chevron
         /// pointing left; the other type mirrors it.
         /// </summary>
-        private void PaintFindButtonArrow(Graphics g, JNSP r)
+        private void PaintFindButtonArrow(Graphics g, Office2007FindButton r)
         {
             int startLeft = (r.Width - 9) / 2 + 1;
             int startTop = 11;

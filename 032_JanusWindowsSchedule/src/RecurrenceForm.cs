@@ -1068,17 +1068,17 @@ namespace Janus.Windows.Schedule
 				ScheduleDayOfWeek.Friday;
 			const ScheduleDayOfWeek weekEnds = ScheduleDayOfWeek.Sunday | 
 				ScheduleDayOfWeek.Saturday;
-			ON onDayCollection = new ON(dayCollection, "Day");
-			ON onWeekDays = new ON(weekDays, "Work days");
-			ON onWeekEnds = new ON(weekEnds, "Weekend days");
-			ON  onSunday  = new ON(ScheduleDayOfWeek.Sunday, "Sunday");
-			ON  onMonday  = new ON(ScheduleDayOfWeek.Monday, "Monday");
-			ON  onTuesday = new ON(ScheduleDayOfWeek.Tuesday, "Tuesday");
-			ON  onWednesday = new ON(ScheduleDayOfWeek.Wednesday, "Wednesday");
-			ON  onThursday = new ON(ScheduleDayOfWeek.Thursday, "Thursday");
-			ON  onFriday  = new ON(ScheduleDayOfWeek.Friday, "Friday");
-			ON  onSaturday = new ON(ScheduleDayOfWeek.Saturday, "Saturday");
-			// The same ON instances are shared by cboDayOfWeek and cboMonthly. SetItem compares by
+			NamedObject onDayCollection = new NamedObject(dayCollection, "Day");
+			NamedObject onWeekDays = new NamedObject(weekDays, "Work days");
+			NamedObject onWeekEnds = new NamedObject(weekEnds, "Weekend days");
+			NamedObject  onSunday  = new NamedObject(ScheduleDayOfWeek.Sunday, "Sunday");
+			NamedObject  onMonday  = new NamedObject(ScheduleDayOfWeek.Monday, "Monday");
+			NamedObject  onTuesday = new NamedObject(ScheduleDayOfWeek.Tuesday, "Tuesday");
+			NamedObject  onWednesday = new NamedObject(ScheduleDayOfWeek.Wednesday, "Wednesday");
+			NamedObject  onThursday = new NamedObject(ScheduleDayOfWeek.Thursday, "Thursday");
+			NamedObject  onFriday  = new NamedObject(ScheduleDayOfWeek.Friday, "Friday");
+			NamedObject  onSaturday = new NamedObject(ScheduleDayOfWeek.Saturday, "Saturday");
+			// The same NamedObject instances are shared by cboDayOfWeek and cboMonthly. SetItem compares by
 			// Object, so sharing does not affect selection.
 			this.cboDayOfWeek.Items.Add(onDayCollection);
 			this.cboDayOfWeek.Items.Add(onWeekDays);
@@ -1123,35 +1123,35 @@ namespace Janus.Windows.Schedule
 			this.cboWeeks2y.SelectedIndex = 0;
 			this.cboWeeks2y.ValueMember = "Index";
 
-			// Each ON pairs the month number with its display name. The number is what MonthOfYear
+			// Each NamedObject pairs the month number with its display name. The number is what MonthOfYear
 			// receives.
-			this.cboMonth.Items.Add(new ON(1 , "January"));
-			this.cboMonth.Items.Add(new ON(2 , "February"));
-			this.cboMonth.Items.Add(new ON(3 , "March"));
-			this.cboMonth.Items.Add(new ON(4 , "April"));
-			this.cboMonth.Items.Add(new ON(5 , "May"));
-			this.cboMonth.Items.Add(new ON(6 , "June"));
-			this.cboMonth.Items.Add(new ON(7 , "July"));
-			this.cboMonth.Items.Add(new ON(8 , "August"));
-			this.cboMonth.Items.Add(new ON(9 , "September"));
-			this.cboMonth.Items.Add(new ON(10 , "October"));
-			this.cboMonth.Items.Add(new ON(11 , "November"));
-			this.cboMonth.Items.Add(new ON(12 , "December"));
+			this.cboMonth.Items.Add(new NamedObject(1 , "January"));
+			this.cboMonth.Items.Add(new NamedObject(2 , "February"));
+			this.cboMonth.Items.Add(new NamedObject(3 , "March"));
+			this.cboMonth.Items.Add(new NamedObject(4 , "April"));
+			this.cboMonth.Items.Add(new NamedObject(5 , "May"));
+			this.cboMonth.Items.Add(new NamedObject(6 , "June"));
+			this.cboMonth.Items.Add(new NamedObject(7 , "July"));
+			this.cboMonth.Items.Add(new NamedObject(8 , "August"));
+			this.cboMonth.Items.Add(new NamedObject(9 , "September"));
+			this.cboMonth.Items.Add(new NamedObject(10 , "October"));
+			this.cboMonth.Items.Add(new NamedObject(11 , "November"));
+			this.cboMonth.Items.Add(new NamedObject(12 , "December"));
 			this.cboMonth.DisplayMember = "Text";
 			this.cboMonth.ValueMember = "Object";
 			
-			this.cboMonthof2y.Items.Add(new ON(1 , "January"));
-			this.cboMonthof2y.Items.Add(new ON(2 , "February"));
-			this.cboMonthof2y.Items.Add(new ON(3 , "March"));
-			this.cboMonthof2y.Items.Add(new ON(4 , "April"));
-			this.cboMonthof2y.Items.Add(new ON(5 , "May"));
-			this.cboMonthof2y.Items.Add(new ON(6 , "June"));
-			this.cboMonthof2y.Items.Add(new ON(7 , "July"));
-			this.cboMonthof2y.Items.Add(new ON(8 , "August"));
-			this.cboMonthof2y.Items.Add(new ON(9 , "September"));
-			this.cboMonthof2y.Items.Add(new ON(10 , "October"));
-			this.cboMonthof2y.Items.Add(new ON(11 , "November"));
-			this.cboMonthof2y.Items.Add(new ON(12 , "December"));
+			this.cboMonthof2y.Items.Add(new NamedObject(1 , "January"));
+			this.cboMonthof2y.Items.Add(new NamedObject(2 , "February"));
+			this.cboMonthof2y.Items.Add(new NamedObject(3 , "March"));
+			this.cboMonthof2y.Items.Add(new NamedObject(4 , "April"));
+			this.cboMonthof2y.Items.Add(new NamedObject(5 , "May"));
+			this.cboMonthof2y.Items.Add(new NamedObject(6 , "June"));
+			this.cboMonthof2y.Items.Add(new NamedObject(7 , "July"));
+			this.cboMonthof2y.Items.Add(new NamedObject(8 , "August"));
+			this.cboMonthof2y.Items.Add(new NamedObject(9 , "September"));
+			this.cboMonthof2y.Items.Add(new NamedObject(10 , "October"));
+			this.cboMonthof2y.Items.Add(new NamedObject(11 , "November"));
+			this.cboMonthof2y.Items.Add(new NamedObject(12 , "December"));
 			this.cboMonthof2y.DisplayMember = "Text";
 			this.cboMonthof2y.ValueMember = "Object";
 		}
@@ -1213,10 +1213,10 @@ namespace Janus.Windows.Schedule
 						// SelectedItem unboxes straight to the enum. If nothing is selected, the
 						// cast throws and lands in the catch.
 						this.recurrencePattern.OccurrenceInMonth = (OccurrenceInMonth) this.cboInterval.SelectedItem;
-						// cboDayOfWeek holds ON items whose Object is a ScheduleDayOfWeek. The
+						// cboDayOfWeek holds NamedObject items whose Object is a ScheduleDayOfWeek. The
 						// value may be a combined mask such as work days.
 						this.recurrencePattern.DayOfWeek = (ScheduleDayOfWeek) 
-							((ON) this.cboDayOfWeek.SelectedItem).Object;
+							((NamedObject) this.cboDayOfWeek.SelectedItem).Object;
 						this.recurrencePattern.Interval =(int) int.Parse(this.txtDOP2.Text);
 					}
 					else
@@ -1233,20 +1233,20 @@ namespace Janus.Windows.Schedule
 					{
 						// Set second type
 						this.recurrencePattern.RecurrenceType = RecurrenceType.YearNth;
-						// The month combos hold ON items whose Object is the month number as an
+						// The month combos hold NamedObject items whose Object is the month number as an
 						// int, from 1 for January to 12 for December.
-						this.recurrencePattern.MonthOfYear = (int) ((ON) 
+						this.recurrencePattern.MonthOfYear = (int) ((NamedObject) 
 							this.cboMonthof2y.SelectedItem).Object;
 						this.recurrencePattern.OccurrenceInMonth = 
 							(OccurrenceInMonth) this.cboWeeks2y.SelectedItem;
-						this.recurrencePattern.DayOfWeek = (ScheduleDayOfWeek) ((ON)
+						this.recurrencePattern.DayOfWeek = (ScheduleDayOfWeek) ((NamedObject)
 							this.cboMonthly.SelectedItem).Object;
 					}
 						// Set first type
 					else
 					{
 						this.recurrencePattern.RecurrenceType = RecurrenceType.Yearly;
-						this.recurrencePattern.MonthOfYear = (int) ((ON) 
+						this.recurrencePattern.MonthOfYear = (int) ((NamedObject) 
 							this.cboMonth.SelectedItem).Object;
 						this.recurrencePattern.DayOfMonth = (int) int.Parse(this.txtDayof2y.Text);
 					}
@@ -1312,13 +1312,13 @@ namespace Janus.Windows.Schedule
 
 
 		/// <summary>
-		/// Selects the first ON whose Object equals val, comparing boxed values through Equals.
-		/// When no item matches, the current selection is left unchanged. Every item must be an ON,
+		/// Selects the first NamedObject whose Object equals val, comparing boxed values through Equals.
+		/// When no item matches, the current selection is left unchanged. Every item must be a NamedObject,
 		/// or the foreach cast throws.
 		/// </summary>
 		private void SetItem (ComboBox cmb, object val)
 		{
-			foreach(ON on in cmb.Items)
+			foreach(NamedObject on in cmb.Items)
 			{
 				if (on.Object.Equals(val))
 				{

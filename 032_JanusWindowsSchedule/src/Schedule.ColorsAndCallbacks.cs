@@ -600,7 +600,7 @@ namespace Janus.Windows.Schedule
 			AppointmentView grabbed = this.SlotAt(this.PointToClient(screenPoint));
 			this.grabOffset = grabbed != null ? grabbed.GetIntervalStartTime() - appointment.StartTime : TimeSpan.Zero;
 			ScheduleUtility.SetAllowDrop(this, true);
-			this.lw = new ON(appointment, appointment.Text);
+			this.lw = new NamedObject(appointment, appointment.Text);
 			try
 			{
 				this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);

@@ -15,7 +15,7 @@ namespace Janus.Windows.Schedule
 	public partial class Schedule
 	{
 		// the appointment dragged over the view; its drawer draws an inverted outline where it lands
-		internal ON lw;
+		internal NamedObject lw;
 		// the position of the vertical scroll bar in month and week view (0 to 104, the shown week in the middle)
 		internal int hj = 52;
 		// the themed renderer of the header control's areas while it paints

@@ -81,8 +81,8 @@ namespace Janus.Windows.Schedule
 		private StorageInfo renderer3;
 		private TriState triState1;
 		private TriState triState2;
-		private JNSP partInfo1;
-		private JNSP partInfo2;
+		private Office2007FindButton partInfo1;
+		private Office2007FindButton partInfo2;
 		internal bool flag7;
 		/// <summary>
 		/// Starts true and is read and written through the text-box-owner UseDefaultMenu property,

@@ -39,17 +39,17 @@ namespace Janus.Windows.Schedule.Design
 
 			ListBox listBox = new ListBox();
 			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
-			listBox.Items.Add(new ON(null, "(None)"));
+			listBox.Items.Add(new NamedObject(null, "(None)"));
 			foreach (ScheduleField field in schedule.Fields)
 			{
-				listBox.Items.Add(new ON(field, field.Key));
+				listBox.Items.Add(new NamedObject(field, field.Key));
 				if (field == value)
 					listBox.SelectedIndex = listBox.Items.Count - 1;
 			}
 			listBox.Click += new EventHandler(this.ListBox_Click);
 			this.editorService.DropDownControl(listBox);
 			if (listBox.SelectedItem != null)
-				value = ((ON)listBox.SelectedItem).Object;
+				value = ((NamedObject)listBox.SelectedItem).Object;
 			listBox.Dispose();
 			return value;
 		}

@@ -56,12 +56,12 @@ namespace Janus.Windows.Schedule.Design
 
 			if (iconImage != null)
 			{
-				listBox.Items.Add(new ON(-2, "(Current task)"));
+				listBox.Items.Add(new NamedObject(-2, "(Current task)"));
 			}
 			//------------------------------
 			// Add the "none" option
 			//------------------------------
-			listBox.Items.Add(new ON(-1, "(None)"));	// Empty
+			listBox.Items.Add(new NamedObject(-1, "(None)"));	// Empty
 			//----------------------
 			// Add the items
 			//----------------------
@@ -69,7 +69,7 @@ namespace Janus.Windows.Schedule.Design
 			{
 				for (Int32 num1 = 0; num1 < this.imageList.Images.Count; num1++)
 				{
-					listBox.Items.Add(new ON(num1, "[" + num1 + "]"));
+					listBox.Items.Add(new NamedObject(num1, "[" + num1 + "]"));
 					//------------------------
 					// Keep track of the 
 					// selected value
@@ -169,7 +169,7 @@ namespace Janus.Windows.Schedule.Design
 					//--------------------
 					// Select the item
 					//--------------------
-					value = ((ON) listBox.SelectedItem).Object;
+					value = ((NamedObject) listBox.SelectedItem).Object;
 				}
 			}
 
@@ -356,7 +356,7 @@ namespace Janus.Windows.Schedule.Design
 			
 			if (e.Index != -1) 
 			{
-				ON item = (ON) ((ListBox) sender).Items[e.Index];
+				NamedObject item = (NamedObject) ((ListBox) sender).Items[e.Index];
 
 				Int32 icon = (Int32) item.Object;
 

@@ -47,7 +47,7 @@ namespace Janus.Windows.Schedule.Design
 			//------------------------------
 			// Add the "none" option
 			//------------------------------
-			listBox.Items.Add(new ON("", "(None)"));	// Empty
+			listBox.Items.Add(new NamedObject("", "(None)"));	// Empty
 			//----------------------
 			// Add the items
 			//----------------------
@@ -58,7 +58,7 @@ namespace Janus.Windows.Schedule.Design
 					// The key read from Keys is used as both the value and the caption; two images
 					// with the same key give two rows with the same value.
 					String key = this.imageList.Images.Keys[num1];
-					listBox.Items.Add(new ON(key, key));
+					listBox.Items.Add(new NamedObject(key, key));
 					//------------------------
 					// Keep track of the 
 					// selected value
@@ -135,7 +135,7 @@ namespace Janus.Windows.Schedule.Design
 					//--------------------
 					// Select the item
 					//--------------------
-					value = ((ON) listBox.SelectedItem).Object;
+					value = ((NamedObject) listBox.SelectedItem).Object;
 				}
 			}
 
@@ -292,7 +292,7 @@ namespace Janus.Windows.Schedule.Design
 			
 			if (e.Index != -1) 
 			{
-				ON item = (ON) ((ListBox) sender).Items[e.Index];
+				NamedObject item = (NamedObject) ((ListBox) sender).Items[e.Index];
 
 				String icon = (String) item.Object;
 

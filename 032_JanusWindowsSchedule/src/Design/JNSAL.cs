@@ -140,7 +140,7 @@ namespace Janus.Windows.Schedule.Design
 			itemsList.Items.Clear();
 			for(int i = 0; i < items.Count; i++)
 			{
-				itemsList.Items.Add(new ON(items[i], this.GetItemName(i, items[i])));
+				itemsList.Items.Add(new NamedObject(items[i], this.GetItemName(i, items[i])));
 			}
 		}
 
@@ -476,7 +476,7 @@ namespace Janus.Windows.Schedule.Design
 			if(itemsList.SelectedItem != null)
 			{
 				int index = itemsList.SelectedIndex;
-				items.Remove(((ON)itemsList.SelectedItem).Object);
+				items.Remove(((NamedObject)itemsList.SelectedItem).Object);
 				this.FillList();
 				if(index < itemsList.Items.Count)
 				{
@@ -792,7 +792,7 @@ namespace Janus.Windows.Schedule.Design
 			}
 			else
 			{
-				propertyGrid.SelectedObject = ((ON)itemsList.SelectedItem).Object;
+				propertyGrid.SelectedObject = ((NamedObject)itemsList.SelectedItem).Object;
 			}
 			this.OnSelectedObjectChanged(System.EventArgs.Empty);
 		}
@@ -871,7 +871,7 @@ namespace Janus.Windows.Schedule.Design
 				// centred without wrapping.
 				System.Drawing.Rectangle layoutRectangle = new System.Drawing.Rectangle(num, e.Bounds.Y, e.Bounds.Right - num, e.Bounds.Height);
 				System.Drawing.Brush brush = new System.Drawing.SolidBrush(e.ForeColor);
-				e.Graphics.DrawString(((ON)itemsList.Items[e.Index]).Name, itemsList.Font, brush, layoutRectangle, stringFormat);
+				e.Graphics.DrawString(((NamedObject)itemsList.Items[e.Index]).Name, itemsList.Font, brush, layoutRectangle, stringFormat);
 				brush.Dispose();
 				stringFormat.Dispose();
 			}

@@ -71,14 +71,14 @@ namespace Janus.Windows.Schedule.Design
 			if (this.schedule == null)
 				return;
 			foreach (ScheduleLayout layout in this.schedule.Layouts)
-				this.list.Items.Add(new ON(layout, layout == this.schedule.CurrentLayout ? layout.Key + " (current)" : layout.Key));
+				this.list.Items.Add(new NamedObject(layout, layout == this.schedule.CurrentLayout ? layout.Key + " (current)" : layout.Key));
 		}
 
 		private ScheduleLayout SelectedLayout
 		{
 			get
 			{
-				ON item = this.list.SelectedItem as ON;
+				NamedObject item = this.list.SelectedItem as NamedObject;
 				return item != null ? (ScheduleLayout)item.Object : null;
 			}
 		}

@@ -15,10 +15,10 @@ namespace Janus.Windows.Schedule.Design
 		{
 			// Index 0 always means no filter and index 1 always opens the advanced filter dialog;
 			// EditValue relies on these two fixed positions.
-			listBox.Items.Add(new ON(null, "None"));
+			listBox.Items.Add(new NamedObject(null, "None"));
 			// A fresh object gives this entry a non-null payload distinct from every stored
 			// filter, though EditValue never reads it.
-			listBox.Items.Add(new ON(new object(), "Advanced filter..."));
+			listBox.Items.Add(new NamedObject(new object(), "Advanced filter..."));
 			if (table.FilterCondition is ScheduleFilterCondition)
 			{
 				listBox.SelectedIndex = 1;
@@ -31,7 +31,7 @@ namespace Janus.Windows.Schedule.Design
 			// overrides any earlier selection.
 			foreach (ScheduleStoredFilter sf in table.StoredFilters)
 			{
-				listBox.Items.Add(new ON(sf, "("+table.StoredFilters.IndexOf(sf)+") ("+sf.Key+")"));
+				listBox.Items.Add(new NamedObject(sf, "("+table.StoredFilters.IndexOf(sf)+") ("+sf.Key+")"));
 				if (table.FilterCondition == sf)
 				{
 					// The entry was just appended, so its index is Count - 1.
@@ -84,7 +84,7 @@ namespace Janus.Windows.Schedule.Design
 						// With no selection SelectedItem is null and this cast would throw; the
 						// list only has no selection when the current condition is neither null, a
 						// ScheduleFilterCondition nor a listed stored filter.
-						value = ((ON) listBox.SelectedItem).Object;
+						value = ((NamedObject) listBox.SelectedItem).Object;
 					}
 				}
 			}

@@ -16,9 +16,9 @@ namespace Janus.Windows.Schedule.EditControls
         private System.Windows.Forms.TextBox txtValue2;
         private System.Windows.Forms.ComboBox cboFieldValue1;
         private System.Windows.Forms.ComboBox cboFieldValue2;
-        private JNSB btnValue1Mode;
-        private JNSB btnValue2Mode;
-        private JNSB btnNot;
+        private DropDownMenuButton btnValue1Mode;
+        private DropDownMenuButton btnValue2Mode;
+        private DropDownMenuButton btnNot;
         private System.ComponentModel.Container components;
         private Schedule schedule;
         private System.ComponentModel.PropertyDescriptor captionProperty;
@@ -204,18 +204,18 @@ namespace Janus.Windows.Schedule.EditControls
                 System.Collections.ArrayList items = new System.Collections.ArrayList();
                 // The leading entry carries a null field, so a condition without a field maps to
                 // index 0 in LoadCondition.
-                items.Add(new ON(null, global::a.bck("ᒑᓗᓘᓗᓎᒒ")));
+                items.Add(new NamedObject(null, global::a.bck("ᒑᓗᓘᓗᓎᒒ")));
                 foreach (ScheduleField field in fields)
                 {
                     // Without a caption member, captions come from JNSAT.a for the schedule. With
                     // one, they come from the named ScheduleField property.
                     if (captionProperty == null)
                     {
-                        items.Add(new ON(field, ScheduleUtility.GetObjectName(schedule, field)));
+                        items.Add(new NamedObject(field, ScheduleUtility.GetObjectName(schedule, field)));
                     }
                     else
                     {
-                        items.Add(new ON(field, captionProperty.GetChildProperties(field).ToString()));
+                        items.Add(new NamedObject(field, captionProperty.GetChildProperties(field).ToString()));
                     }
                 }
                 combo.DataSource = items;
@@ -229,24 +229,24 @@ namespace Janus.Windows.Schedule.EditControls
         {
             cboOperator.SelectedValueChanged -= new System.EventHandler(cboOperator_SelectedValueChanged);
             System.Collections.ArrayList items = new System.Collections.ArrayList();
-            items.Add(new ON(ConditionOperator.Equal, global::a.bck("ᒦ")));
-            items.Add(new ON(ConditionOperator.NotEqual, global::a.bck("ᒥᒧ")));
-            items.Add(new ON(ConditionOperator.GreaterThan, global::a.bck("ᒧ")));
-            items.Add(new ON(ConditionOperator.LessThan, global::a.bck("ᒥ")));
-            items.Add(new ON(ConditionOperator.GreaterThanOrEqualTo, global::a.bck("ᒧᒦ")));
-            items.Add(new ON(ConditionOperator.LessThanOrEqualTo, global::a.bck("ᒥᒦ")));
-            items.Add(new ON(ConditionOperator.Between, global::a.bck("ᒫᓎᓝᓠᓎᓎᓗ")));
-            items.Add(new ON(ConditionOperator.NotBetween, global::a.bck("ᒷᓘᓝᒉᒫᓎᓝᓠᓎᓎᓗ")));
-            items.Add(new ON(ConditionOperator.Contains, global::a.bck("ᒬᓘᓗᓝᓊᓒᓗᓜ")));
-            items.Add(new ON(ConditionOperator.NotContains, global::a.bck("ᒭᓘᓎᓜᓗᒐᓝᒉᓌᓘᓗᓝᓊᓒᓗ")));
-            items.Add(new ON(ConditionOperator.BeginsWith, global::a.bck("ᒫᓎᓐᓒᓗᓜᒉᓠᓒᓝᓑ")));
-            items.Add(new ON(ConditionOperator.EndsWith, global::a.bck("ᒮᓗᓍᓜᒉᓀᓒᓝᓑ")));
-            items.Add(new ON(ConditionOperator.IsNull, global::a.bck("ᒲᓜᒉᒷᓞᓕᓕ")));
-            items.Add(new ON(ConditionOperator.NotIsNull, global::a.bck("ᒲᓜᓗᒐᓝᒉᒷᓞᓕᓕ")));
-            items.Add(new ON(ConditionOperator.IsEmpty, global::a.bck("ᒲᓜᒉᓎᓖᓙᓝᓢ")));
-            items.Add(new ON(ConditionOperator.NotIsEmpty, global::a.bck("ᒲᓜᓗᒐᓝᒉᓎᓖᓙᓝᓢ")));
-            items.Add(new ON(ConditionOperator.In, global::a.bck("ᒲᓜᒉᒲᓗ")));
-            items.Add(new ON(ConditionOperator.NotIn, global::a.bck("ᒲᓜᒉᒷᓘᓝᒉᒲᓗ")));
+            items.Add(new NamedObject(ConditionOperator.Equal, global::a.bck("ᒦ")));
+            items.Add(new NamedObject(ConditionOperator.NotEqual, global::a.bck("ᒥᒧ")));
+            items.Add(new NamedObject(ConditionOperator.GreaterThan, global::a.bck("ᒧ")));
+            items.Add(new NamedObject(ConditionOperator.LessThan, global::a.bck("ᒥ")));
+            items.Add(new NamedObject(ConditionOperator.GreaterThanOrEqualTo, global::a.bck("ᒧᒦ")));
+            items.Add(new NamedObject(ConditionOperator.LessThanOrEqualTo, global::a.bck("ᒥᒦ")));
+            items.Add(new NamedObject(ConditionOperator.Between, global::a.bck("ᒫᓎᓝᓠᓎᓎᓗ")));
+            items.Add(new NamedObject(ConditionOperator.NotBetween, global::a.bck("ᒷᓘᓝᒉᒫᓎᓝᓠᓎᓎᓗ")));
+            items.Add(new NamedObject(ConditionOperator.Contains, global::a.bck("ᒬᓘᓗᓝᓊᓒᓗᓜ")));
+            items.Add(new NamedObject(ConditionOperator.NotContains, global::a.bck("ᒭᓘᓎᓜᓗᒐᓝᒉᓌᓘᓗᓝᓊᓒᓗ")));
+            items.Add(new NamedObject(ConditionOperator.BeginsWith, global::a.bck("ᒫᓎᓐᓒᓗᓜᒉᓠᓒᓝᓑ")));
+            items.Add(new NamedObject(ConditionOperator.EndsWith, global::a.bck("ᒮᓗᓍᓜᒉᓀᓒᓝᓑ")));
+            items.Add(new NamedObject(ConditionOperator.IsNull, global::a.bck("ᒲᓜᒉᒷᓞᓕᓕ")));
+            items.Add(new NamedObject(ConditionOperator.NotIsNull, global::a.bck("ᒲᓜᓗᒐᓝᒉᒷᓞᓕᓕ")));
+            items.Add(new NamedObject(ConditionOperator.IsEmpty, global::a.bck("ᒲᓜᒉᓎᓖᓙᓝᓢ")));
+            items.Add(new NamedObject(ConditionOperator.NotIsEmpty, global::a.bck("ᒲᓜᓗᒐᓝᒉᓎᓖᓙᓝᓢ")));
+            items.Add(new NamedObject(ConditionOperator.In, global::a.bck("ᒲᓜᒉᒲᓗ")));
+            items.Add(new NamedObject(ConditionOperator.NotIn, global::a.bck("ᒲᓜᒉᒷᓘᓝᒉᒲᓗ")));
             cboOperator.DataSource = items;
             cboOperator.ValueMember = global::a.bck("ᒸᓋᓓᓎᓌᓝ");
             cboOperator.DisplayMember = global::a.bck("ᒷᓊᓖᓎ");
@@ -444,7 +444,7 @@ namespace Janus.Windows.Schedule.EditControls
                     if (!condition.IsEmptyCondition() || condition.Conditions.IndexOf(child) > 0)
                     {
                         top += 2;
-                        JNSB button = CreateLogicalOperatorButton(child);
+                        DropDownMenuButton button = CreateLogicalOperatorButton(child);
                         button.Location = new System.Drawing.Point(cboField.Left + 8, top);
                         this.Controls.Add(button);
                         top += 22;
@@ -513,7 +513,7 @@ namespace Janus.Windows.Schedule.EditControls
                 // Only the buttons made by CreateLogicalOperatorButton get a non-null Tag (the
                 // child condition), which is how they are told apart from btnNot and the
                 // value-mode buttons.
-                if (control is JNSB && ((JNSB)control).Tag != null)
+                if (control is DropDownMenuButton && ((DropDownMenuButton)control).Tag != null)
                 {
                     toRemove.Add(control);
                 }
@@ -526,9 +526,9 @@ namespace Janus.Windows.Schedule.EditControls
                     editor.FilterChanged -= new System.EventHandler(Child_FilterChanged);
                     this.Controls.Remove(editor);
                 }
-                else if (control is JNSB)
+                else if (control is DropDownMenuButton)
                 {
-                    JNSB button = (JNSB)control;
+                    DropDownMenuButton button = (DropDownMenuButton)control;
                     button.SelectedIndexChanged -= new System.EventHandler(LogicalOperatorButton_ValueChanged);
                     this.Controls.Remove(button);
                 }
@@ -545,9 +545,9 @@ namespace Janus.Windows.Schedule.EditControls
             txtValue1 = new System.Windows.Forms.TextBox();
             lblAnd = new System.Windows.Forms.Label();
             txtValue2 = new System.Windows.Forms.TextBox();
-            btnValue1Mode = new JNSB();
-            btnValue2Mode = new JNSB();
-            btnNot = new JNSB();
+            btnValue1Mode = new DropDownMenuButton();
+            btnValue2Mode = new DropDownMenuButton();
+            btnNot = new DropDownMenuButton();
             this.SuspendLayout();
             lblField.AutoSize = true;
             lblField.Enabled = false;
@@ -1102,7 +1102,7 @@ namespace Janus.Windows.Schedule.EditControls
         {
             if (condition != null)
             {
-                JNSB button = (JNSB)sender;
+                DropDownMenuButton button = (DropDownMenuButton)sender;
                 ScheduleFilterCondition child = (ScheduleFilterCondition)button.Tag;
                 child.LogicalOperator = (LogicalOperator)button.SelectedItem;
                 NotifyFilterChanged();
@@ -1113,9 +1113,9 @@ namespace Janus.Windows.Schedule.EditControls
         /// Logical operator buttons are added after the constructor, so they hook GotFocus here to
         /// report the active control like the fixed controls do.
         /// </summary>
-        private JNSB CreateLogicalOperatorButton(ScheduleFilterCondition child)
+        private DropDownMenuButton CreateLogicalOperatorButton(ScheduleFilterCondition child)
         {
-            JNSB button = new JNSB();
+            DropDownMenuButton button = new DropDownMenuButton();
             button.Pressed = true;
             button.Items = new object[] { LogicalOperator.And, LogicalOperator.Or, LogicalOperator.Xor };
             button.SelectedItem = (object)child.LogicalOperator;

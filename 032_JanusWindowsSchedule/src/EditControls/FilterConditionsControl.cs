@@ -16,7 +16,7 @@ namespace Janus.Windows.Schedule.EditControls
 
     private Splitter splitter;
     private Panel panel;
-    private PRIREREL filterEditor;
+    private ScrollableFilterConditionEditor filterEditor;
     private Button clearButton;
     private Button deleteConditionButton;
     private Button addInnerConditionButton;
@@ -76,7 +76,7 @@ namespace Janus.Windows.Schedule.EditControls
       this.filterPreview = new FilterConditionPreview();
       this.splitter = new Splitter();
       this.panel = new Panel();
-      this.filterEditor = new PRIREREL();
+      this.filterEditor = new ScrollableFilterConditionEditor();
       this.clearButton = new Button();
       this.deleteConditionButton = new Button();
       this.addInnerConditionButton = new Button();

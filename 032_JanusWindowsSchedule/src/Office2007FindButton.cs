@@ -9,7 +9,7 @@ namespace Janus.Windows.Schedule
     /// Find-next or find-previous button for a Schedule; clicking calls the Schedule's forward or
     /// backward method depending on buttonType.
     /// </summary>
-    internal class JNSP : Control
+    internal class Office2007FindButton : Control
     {
         private IContainer components;
         internal Schedule schedule;
@@ -37,9 +37,9 @@ namespace Janus.Windows.Schedule
         #region Constructors
 
         /// <summary>
-        /// Initializes a new instance of the JNSP class.
+        /// Initializes a new instance of the Office2007FindButton class.
         /// </summary>
-        public JNSP(Schedule schedule, String text, FindButtonType buttonType)
+        public Office2007FindButton(Schedule schedule, String text, FindButtonType buttonType)
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
@@ -108,7 +108,7 @@ namespace Janus.Windows.Schedule
                 this.schedule.f(true);
         }
 
-        #region JNSP specific
+        #region Office2007FindButton specific
 
         /// <summary>
         /// In the non-compact state the inner area leaves 32 pixels at the top and bottom; for
@@ -136,7 +136,7 @@ namespace Janus.Windows.Schedule
         {
             this.schedule.GetOffice2007Colors().PaintFindButton(e.Graphics, this);
         }
-        #endregion JNSP specific
+        #endregion Office2007FindButton specific
 
         #endregion Protected
 

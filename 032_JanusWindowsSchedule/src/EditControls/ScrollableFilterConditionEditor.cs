@@ -12,7 +12,7 @@ namespace Janus.Windows.Schedule.EditControls
  /// negative offsets instead of using native scrolling.
  /// </summary>
  [ToolboxItem(false)]
- internal class PRIREREL:ScrollableBase
+ internal class ScrollableFilterConditionEditor:ScrollableBase
  {
   private FilterConditionEditor filterPanel;
 
@@ -26,7 +26,7 @@ namespace Janus.Windows.Schedule.EditControls
 
       #region Constructor
 
-      public PRIREREL()
+      public ScrollableFilterConditionEditor()
       {
           // The whole control is repainted on every resize so the background image is redrawn to
           // the new size.

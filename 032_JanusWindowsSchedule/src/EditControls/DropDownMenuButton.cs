@@ -6,10 +6,10 @@ using System.Windows.Forms;
 namespace Janus.Windows.Schedule.EditControls
 {
 	/// <summary>
-	/// Summary description for JNSB.
+	/// Summary description for DropDownMenuButton.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class JNSB : 
+	internal class DropDownMenuButton : 
         Control, 
 		IFlatBorderControl
 	{
@@ -19,7 +19,7 @@ namespace Janus.Windows.Schedule.EditControls
         /// </summary>
         private ScrollBarStyle _scrollBarStyle;
 
-		internal JNSB() : base ()
+		internal DropDownMenuButton() : base ()
 		{
 			// Painting is done entirely in OnPaint with double buffering, and ResizeRedraw
 			// repaints the whole control whenever its size changes.

@@ -2,11 +2,11 @@ using System;
 
 namespace Janus.Windows.Schedule
 {
-	public class ON
+	public class NamedObject
 	{
 		private object item;
 		private string label;
-		internal ON(object obj, string name)
+		internal NamedObject(object obj, string name)
 		{
 			item = obj;
 			label = name;

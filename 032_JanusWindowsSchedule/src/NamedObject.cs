@@ -3,12 +3,12 @@ namespace Janus.Windows.Schedule
     /// <summary>
     /// A name paired with an object. ToString returns the name, so lists show it.
     /// </summary>
-    public class ON
+    public class NamedObject
     {
         private object obj;
         private string name;
 
-        internal ON(object obj, string name)
+        internal NamedObject(object obj, string name)
         {
             this.obj = obj;
             this.name = name;
