@@ -563,7 +563,7 @@ namespace Janus.Windows.Schedule
             if (this.showOwners)
             {
                 // Example: 3 owners and 2 dates give 6 columns, before the DayColumns cap.
-                this.columnCount = this.schedule.jk.Count * this.dates.Count;
+                this.columnCount = this.schedule.visibleOwners.Count * this.dates.Count;
             }
             else
             {
@@ -589,7 +589,7 @@ namespace Janus.Windows.Schedule
         {
             // The new scroll position is copied into the schedule before it re-lays out the
             // all-day appointments.
-            schedule.hl = verticalScrollBar.j();
+            schedule.allDayFirstVisibleRow = verticalScrollBar.j();
             schedule.au();
         }
 
@@ -665,7 +665,7 @@ namespace Janus.Windows.Schedule
             int currentWidth = this.columnWidth;
 
             this.columns.Clear();
-            int ownerCount = this.schedule.jk.Count;
+            int ownerCount = this.schedule.visibleOwners.Count;
             int dayExtraWidth = 0;
 
             if (this.showOwners)
@@ -782,7 +782,7 @@ namespace Janus.Windows.Schedule
             if (showOwners)
             {
                 ownerHeaders = new StorageArea();
-                ArrayList owners = schedule.jk;
+                ArrayList owners = schedule.visibleOwners;
                 // columnIndex counts owner columns across all dates, starting at 1. Only the final
                 // column, with index columnCount, may take the leftover width.
                 int columnIndex = 1;  
@@ -847,8 +847,8 @@ namespace Janus.Windows.Schedule
                 this.SetScrollBarBounds(scrollBarBounds);
 
                 // Visible rows are rows that fit below the headers, each rowHeight plus spacing
-                // hn. The count is capped at MaxAllDayRows, one more when there is no add-new row.
-                int visibleRows = (this.displayBounds.Height - this.headerHeight) / (this.rowHeight + this.schedule.hn);
+                // allDayRowGap. The count is capped at MaxAllDayRows, one more when there is no add-new row.
+                int visibleRows = (this.displayBounds.Height - this.headerHeight) / (this.rowHeight + this.schedule.allDayRowGap);
                 if (this.schedule.MaxAllDayRows > 0)
                 {
                     int maxRows = this.schedule.MaxAllDayRows;
@@ -867,7 +867,7 @@ namespace Janus.Windows.Schedule
                 this.InitializeVerticalScrollBar(0,
                     this.schedule.hk - 1,
                     visibleRows,
-                    this.schedule.hl);
+                    this.schedule.allDayFirstVisibleRow);
             }
             else
             {
@@ -901,7 +901,7 @@ namespace Janus.Windows.Schedule
 
             // Each column with hidden appointments gets 13x13 arrow boxes at its top-right and
             // bottom-right corners. OnMouseDown and OnPaint use these for hit testing and drawing.
-            foreach (ScheduleDay hiddenRange in this.schedule.helper3)
+            foreach (ScheduleDay hiddenRange in this.schedule.shownDays)
             {
                 ScheduleDay range = this.columns.GetDay(hiddenRange.Date, hiddenRange.Owner);
                 if (range != null)
@@ -930,10 +930,10 @@ namespace Janus.Windows.Schedule
             // Paging happens only when a row limit is set and a scroll bar exists. If the
             // appointment is not listed, index ends up equal to the list count.
             if (this.schedule.MaxAllDayRows > 0 && this.verticalScrollBar != null &&
-                this.schedule != null && this.schedule.list7 != null)
+                this.schedule != null && this.schedule.allDayDrawers != null)
             {
                 int index = 0;
-                foreach (AppointmentDrawer item in this.schedule.list7)
+                foreach (AppointmentDrawer item in this.schedule.allDayDrawers)
                 {
                     if ((object)item.Appointment == (object)appointment)
                     {
@@ -1190,7 +1190,7 @@ namespace Janus.Windows.Schedule
 
         private void OnPaintAppointments(Graphics g, System.Drawing.Rectangle clip)
         {
-            foreach (AppointmentDrawer app in this.schedule.list7)
+            foreach (AppointmentDrawer app in this.schedule.allDayDrawers)
             {
                 // Appointments that are not visible, or whose bounds fall below the control or up
                 // into the header rows, are treated as hidden. Their bounds are cleared so hit

@@ -504,10 +504,10 @@ namespace Janus.Windows.Schedule
 
         public void OnDragOver(DragEventArgs e)
         {
-            // Only a move drag that the schedule itself started (gz is set around the drag call in
+            // Only a move drag that the schedule itself started (ownDragRunning is set around the drag call in
             // OnMouseMove) sets an effect. With the Control key alone held and gy set, it becomes
             // a copy.
-            if (schedule.gz && schedule.dragType == DragType.Move)
+            if (schedule.ownDragRunning && schedule.dragType == DragType.Move)
             {
                 if (schedule.gy && System.Windows.Forms.Control.ModifierKeys == Keys.Control)
                 {
@@ -585,11 +585,11 @@ namespace Janus.Windows.Schedule
             // the schedule can tell the two edit areas apart.
             if ((schedule.View == ScheduleView.WorkWeek) && allDay)
             {
-                schedule.list7.Add(this);
+                schedule.allDayDrawers.Add(this);
             }
             else
             {
-                schedule.list6.Add(this);
+                schedule.drawers.Add(this);
             }
             schedule.a(this, "");
             IsNewAppointment = false;
@@ -1368,7 +1368,7 @@ namespace Janus.Windows.Schedule
                 // first visible time. The time hint uses that to decide whether to show.
                 if (!HasVisibleStart)
                 {
-                    visibleStart = schedule.mk;
+                    visibleStart = schedule.firstVisibleSlotTime;
                 }
                 string text = "";
                 if (Appointment.Prefix != "")
@@ -1515,7 +1515,7 @@ namespace Janus.Windows.Schedule
             {
                 return true;
             }
-            TimeSpan limit = schedule.mk;
+            TimeSpan limit = schedule.firstVisibleSlotTime;
             // The visible limit is the first visible time plus the visible row count times the
             // minute interval.
             limit =
@@ -2151,7 +2151,7 @@ namespace Janus.Windows.Schedule
                 Rectangle textBounds = new Rectangle(TextLeft, bounds.Top, bounds.Right - TextLeft, bounds.Height);
                 if (!HasVisibleStart)
                 {
-                    visibleStart = schedule.mk;
+                    visibleStart = schedule.firstVisibleSlotTime;
                 }
                 string text = "";
                 if (Appointment.Prefix != "")
@@ -2461,12 +2461,12 @@ namespace Janus.Windows.Schedule
                 {
                     HideToolTip();
                     CancelEdit();
-                    schedule.lt = appointment;
-                    // gz is true only while the schedule's drag call runs, which lets OnDragOver
+                    schedule.draggedAppointment = appointment;
+                    // ownDragRunning is true only while the schedule's drag call runs, which lets OnDragOver
                     // tell this drag from external ones.
-                    schedule.gz = true;
+                    schedule.ownDragRunning = true;
                     schedule.a(appointment, Date.Add(visibleStart), mouseDownPoint);
-                    schedule.gz = false;
+                    schedule.ownDragRunning = false;
                     mouseDownPoint = Point.Empty;
                 }
                 return;

@@ -58,20 +58,20 @@ namespace Janus.Windows.Schedule
 			// Both values are for the given day only and are cut to whole minutes.
 			lengthInMinutes = (int) visibleTimeSpan.TotalMinutes;
 			startTimeInMinutes = (int) appTime.VisibleStartTime(dateInstance).TotalMinutes;
-			// Counts the jj-sized slots the appointment touches. The offset inside its first slot
-			// is added to its length, and the check below rounds the result up. Example with jj =
+			// Counts the slotMinutes-sized slots the appointment touches. The offset inside its first slot
+			// is added to its length, and the check below rounds the result up. Example with slotMinutes =
 			// 30, start at 555 minutes and length 45: 15 + 45 = 60, which gives 2 slots starting
 			// at slot 18. With length 50 the sum is 65, which gives 2 with a remainder, so 3
 			// slots.
-			columnsNumber = ((startTimeInMinutes%this.jj) + lengthInMinutes)/this.jj;
-			// The vertical origin is jz, unless mj exists, in which case its bottom edge is used
+			columnsNumber = ((startTimeInMinutes%this.slotMinutes) + lengthInMinutes)/this.slotMinutes;
+			// The vertical origin is allDayAreaHeight, unless allDayArea exists, in which case its bottom edge is used
 			// instead.
-			ikBigY = this.jz;
-			if(this.mj != null)
+			ikBigY = this.allDayAreaHeight;
+			if(this.allDayArea != null)
 			{
-				ikBigY = this.mj.Bottom;
+				ikBigY = this.allDayArea.Bottom;
 			}
-			if(((startTimeInMinutes%this.jj) + lengthInMinutes)%this.jj != 0)
+			if(((startTimeInMinutes%this.slotMinutes) + lengthInMinutes)%this.slotMinutes != 0)
 			{
 				columnsNumber = columnsNumber + 1;
 			}
@@ -81,7 +81,7 @@ namespace Janus.Windows.Schedule
 			{
 				columnsNumber = columnsNumber + 1;
 			}
-			startAt = startTimeInMinutes/this.jj;
+			startAt = startTimeInMinutes/this.slotMinutes;
 			// Clamps the range so the fill loop never runs past index 1440.
 			if(startAt + columnsNumber > 1440)
 			{
@@ -98,10 +98,10 @@ namespace Janus.Windows.Schedule
 				// Index records which array (side-by-side column) took the appointment.
 				// SetAppPositions later uses it as the appointment's left column.
 				appTime.apz = this.jx.IndexOf(appsTempAss);
-				// The top moves up by mm.GetOffset() rows. Example with startAt 18, lj 20, origin
+				// The top moves up by topSlot.GetOffset() rows. Example with startAt 18, slotHeight 20, origin
 				// 50 and offset 16: 360 + 50 - 320 = 90.
-				appTime.BoundsTop = (startAt*this.lj) + ikBigY - (this.mm.GetOffset()*this.lj);
-				appTime.BoundsHeight = columnsNumber*this.lj;
+				appTime.BoundsTop = (startAt*this.slotHeight) + ikBigY - (this.topSlot.GetOffset()*this.slotHeight);
+				appTime.BoundsHeight = columnsNumber*this.slotHeight;
 				AdjustHourColWidth(appTime, dateInstance, startAt, columnsNumber, dayNows, true);
 			}
 			else
@@ -145,13 +145,13 @@ namespace Janus.Windows.Schedule
 
 			lengthInMinutes = (int)visibleTimeSpan.TotalMinutes;
 			startTimeInMinutes = (int)appTime.VisibleStartTime(dateInstance).TotalMinutes;
-			// Each slot is one minute here, and an appointment claims at least jj slots. Example:
-			// a 10-minute appointment at 600 with jj 30 fills slots 600 to 629.
-			columnsNumber = Math.Max(lengthInMinutes, jj);
-			ikBigY = this.jz;
-			if (this.mj != null)
+			// Each slot is one minute here, and an appointment claims at least slotMinutes slots. Example:
+			// a 10-minute appointment at 600 with slotMinutes 30 fills slots 600 to 629.
+			columnsNumber = Math.Max(lengthInMinutes, slotMinutes);
+			ikBigY = this.allDayAreaHeight;
+			if (this.allDayArea != null)
 			{
-				ikBigY = this.mj.Bottom;
+				ikBigY = this.allDayArea.Bottom;
 			}
 			// Shifts every appointment in this style one pixel up from the origin.
 			ikBigY--;
@@ -162,12 +162,12 @@ namespace Janus.Windows.Schedule
 			bool hitEnd = true;
 			startAt = startTimeInMinutes;
 
-			// An appointment too close to the end is pulled back so that a full jj block still
-			// fits. Example with length 1440 and jj 30: a start of 1430 becomes 1410, and hitEnd
+			// An appointment too close to the end is pulled back so that a full slotMinutes block still
+			// fits. Example with length 1440 and slotMinutes 30: a start of 1430 becomes 1410, and hitEnd
 			// turns false for AdjustHourColWidth.
-			if (startAt + jj > appsTempAss.Length)
+			if (startAt + slotMinutes > appsTempAss.Length)
 			{
-				startAt = appsTempAss.Length - jj;
+				startAt = appsTempAss.Length - slotMinutes;
 				hitEnd = false;
 			}
 
@@ -189,14 +189,14 @@ namespace Janus.Windows.Schedule
 				appTime.apz = this.jx.IndexOf(appsTempAss);
 
 				// Computed in floating point, so a start inside a slot lands between rows. Example
-				// with jj 30 and lj 20: startAt 615 gives 20.5 × 20 = 410 before the origin and
+				// with slotMinutes 30 and slotHeight 20: startAt 615 gives 20.5 × 20 = 410 before the origin and
 				// offset are applied.
-				appTime.BoundsTop = (int)((double)startAt / (double)jj * lj + ikBigY - mm.GetOffset() * lj);
-				// The height is measured in MinuteInterval units rather than jj, with at least one
-				// unit. Example: 45 minutes with MinuteInterval 30 and lj 20 gives 1.5 × 20 = 30
+				appTime.BoundsTop = (int)((double)startAt / (double)slotMinutes * slotHeight + ikBigY - topSlot.GetOffset() * slotHeight);
+				// The height is measured in MinuteInterval units rather than slotMinutes, with at least one
+				// unit. Example: 45 minutes with MinuteInterval 30 and slotHeight 20 gives 1.5 × 20 = 30
 				// pixels.
 				int heightInMinutes = Math.Max(lengthInMinutes, MinuteInterval);
-				appTime.BoundsHeight = (int)Math.Round((double)heightInMinutes / (double)MinuteInterval * lj);
+				appTime.BoundsHeight = (int)Math.Round((double)heightInMinutes / (double)MinuteInterval * slotHeight);
 
 				AdjustHourColWidth(appTime, dateInstance, startAt, columnsNumber, dayNows, hitEnd);
 			}
@@ -218,15 +218,15 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Gives the appointment just placed in a day column its drawer in list6 (the one it had
+		/// Gives the appointment just placed in a day column its drawer in drawers (the one it had
 		/// for that day and owner, or a new one) and the span of time its rows cover, from which
-		/// the drawer's time bar is drawn. The rows are slots of jj minutes, or of one minute in
+		/// the drawer's time bar is drawn. The rows are slots of slotMinutes minutes, or of one minute in
 		/// the Office 2007 style. The end shows unless the placement had to be pulled back.
 		/// </summary>
 		private void AdjustHourColWidth(ScheduleAppointment appointment, DateTime date, int startSlot, int slots, ScheduleDay day, bool showEnd)
 		{
 			AppointmentDrawer drawer = null;
-			foreach (AppointmentDrawer candidate in this.list6)
+			foreach (AppointmentDrawer candidate in this.drawers)
 			{
 				if (candidate.Appointment == appointment && candidate.Date == date && candidate.Owner == day.Owner)
 				{
@@ -236,17 +236,17 @@ namespace Janus.Windows.Schedule
 			}
 			if (drawer == null)
 			{
-				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, ScheduleView.WorkWeek, date, this, this.UseCompatibleTextRendering);
+				drawer = new AppointmentDrawer(appointment, this.slotHeight, this.slotMinutes, false, ScheduleView.WorkWeek, date, this, this.UseCompatibleTextRendering);
 				drawer.Owner = day.Owner;
 				drawer.TextFont = this.DayFont;
 				drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
 				// The state is taken before the drawer has bounds: in the work-week look a change of state moves them.
 				drawer.State = appointment.Selected ? AppointmentState.Normal : AppointmentState.Focus;
-				this.list6.Add(drawer);
+				this.drawers.Add(drawer);
 			}
 			// In every day view the drawer of a day column takes the grips and look of the work-week view.
 			drawer.View = ScheduleView.WorkWeek;
-			int slotMinutes = this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 ? 1 : this.jj;
+			int slotMinutes = this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 ? 1 : this.slotMinutes;
 			drawer.VisibleStart = TimeSpan.FromMinutes(startSlot * slotMinutes);
 			drawer.VisibleEnd = TimeSpan.FromMinutes((startSlot + slots) * slotMinutes);
 			drawer.ShowEnd = showEnd;
@@ -257,7 +257,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void SortAppTime()
 		{
-			// Outside DayView only kd is sorted. In DayView every Appointments list in helper5 is sorted by
+			// Outside DayView only kd is sorted. In DayView every Appointments list in dayAppointments is sorted by
 			// start time instead. Placement is first-fit, so this order decides which appointments
 			// take the leftmost arrays.
 			if (this.previousView != ScheduleView.DayView)
@@ -267,7 +267,7 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			foreach (DayAppointments appInCache in helper5)
+			foreach (DayAppointments appInCache in dayAppointments)
 			{
 				ScheduleAppointmentComparer appByStartTime = new ScheduleAppointmentComparer();
 				appInCache.Appointments.Sort(appByStartTime);
@@ -275,21 +275,21 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Builds helper5 again from the appointments: for each shown day the appointments of the
+		/// Builds dayAppointments again from the appointments: for each shown day the appointments of the
 		/// owner it shows (the day's owner, or CurrentOwner when not grouped), then those of every
 		/// owner. The owner entries come first, since the indexer by date and owner stops at the
 		/// first entry of the date. Each list is sorted by start time.
 		/// </summary>
 		private void UpdateAppointmentsAssignmentIndex()
 		{
-			this.helper5.Clear();
+			this.dayAppointments.Clear();
 			ArrayList allOwnerDates = new ArrayList();
-			foreach (ScheduleDay day in this.helper3)
+			foreach (ScheduleDay day in this.shownDays)
 			{
 				ScheduleAppointmentOwner owner = IsOwnerView() ? day.Owner : CurrentOwner;
-				if (owner != null && this.helper5[day.Date, owner] == null)
+				if (owner != null && this.dayAppointments[day.Date, owner] == null)
 				{
-					this.helper5.Add(new DayAppointments(this.appointments, day.Date, false, owner));
+					this.dayAppointments.Add(new DayAppointments(this.appointments, day.Date, false, owner));
 				}
 				if (!allOwnerDates.Contains(day.Date))
 				{
@@ -298,9 +298,9 @@ namespace Janus.Windows.Schedule
 			}
 			foreach (DateTime date in allOwnerDates)
 			{
-				this.helper5.Add(new DayAppointments(this.appointments, date, false, null));
+				this.dayAppointments.Add(new DayAppointments(this.appointments, date, false, null));
 			}
-			foreach (DayAppointments entry in this.helper5)
+			foreach (DayAppointments entry in this.dayAppointments)
 			{
 				entry.Appointments.Sort(new ScheduleAppointmentComparer());
 			}
@@ -328,12 +328,12 @@ namespace Janus.Windows.Schedule
 				bool hasMoreUp = false;
 
 				// do some checkup before placing the stuff
-				if (this.jy)
+				if (this.appointmentsChanged)
 				{
-					// When jy is set, UpdateAppointmentsAssignmentIndex runs and jy is cleared.
+					// When appointmentsChanged is set, UpdateAppointmentsAssignmentIndex runs and appointmentsChanged is cleared.
 					// Otherwise only the existing caches are re-sorted.
 					UpdateAppointmentsAssignmentIndex();
-					this.jy = false;
+					this.appointmentsChanged = false;
 				}
 				else
 				{
@@ -344,34 +344,34 @@ namespace Janus.Windows.Schedule
 				// removed) are dropped, so the pass below does not place them. Out of the owner view
 				// the days hold the entries of CurrentOwner only, or those of every owner.
 				Hashtable shownApps = new Hashtable();
-				foreach (DayAppointments entry in this.helper5)
+				foreach (DayAppointments entry in this.dayAppointments)
 				{
 					if (!IsOwnerView() && entry.Owner != CurrentOwner)
 						continue;
 					foreach (ScheduleAppointment shownApp in entry.Appointments)
 						shownApps[shownApp] = null;
 				}
-				for (int i = list6.Count - 1; i >= 0; i--)
+				for (int i = drawers.Count - 1; i >= 0; i--)
 				{
-					if (!shownApps.ContainsKey(((AppointmentDrawer)list6[i]).Appointment))
-						list6.RemoveAt(i);
+					if (!shownApps.ContainsKey(((AppointmentDrawer)drawers[i]).Appointment))
+						drawers.RemoveAt(i);
 				}
 
 				try {
 					// Every rectangle is cleared first, so an appointment that is not laid out in
 					// this pass keeps an empty rectangle and is not painted.
-					foreach (AppointmentDrawer appInCache in list6) {
+					foreach (AppointmentDrawer appInCache in drawers) {
 						appInCache.Bounds = Rectangle.Empty;
 						appInCache.ResetOffScreenState();
 					}
 				} catch { }
 
-				// clRect leaves out the top jz pixels, and each appointment rectangle is clipped
+				// clRect leaves out the top allDayAreaHeight pixels, and each appointment rectangle is clipped
 				// to it further down.
 				Rectangle clRect = this.ClientRectangle;
-				clRect.Y += jz;
-				clRect.Height -= jz;
-				foreach (ScheduleDay inAss in this.helper3)
+				clRect.Y += allDayAreaHeight;
+				clRect.Height -= allDayAreaHeight;
+				foreach (ScheduleDay inAss in this.shownDays)
 				{
 					inAss.ProceedExceededCell = false;
 					inAss.ProceedExceededCellDown = false;
@@ -381,22 +381,22 @@ namespace Janus.Windows.Schedule
 					this.appointmentArray = new ScheduleAppointment[columns];
 					this.jx.Add(this.appointmentArray);
 					ArrayList applicableApps;
-					// The appointments come from helper5 for this day. When grouped they are filtered
+					// The appointments come from dayAppointments for this day. When grouped they are filtered
 					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
 					// also stored in kd.
 					if (IsOwnerView())
 					{
-						applicableApps = helper5[inAss.Date, inAss.Owner].Appointments;
+						applicableApps = dayAppointments[inAss.Date, inAss.Owner].Appointments;
 					}
 					else
 					{
 						if (CurrentOwner == null)
 						{
-							applicableApps = helper5[inAss.Date].Appointments;
+							applicableApps = dayAppointments[inAss.Date].Appointments;
 						}
 						else
 						{
-							applicableApps = helper5[inAss.Date, CurrentOwner].Appointments;
+							applicableApps = dayAppointments[inAss.Date, CurrentOwner].Appointments;
 						}
 					}
 
@@ -411,9 +411,9 @@ namespace Janus.Windows.Schedule
 
 						PlaceNextAppointment(this.appointmentArray, scheduleAppointment, inAss.Date, inAss);
 					}
-					// The second pass runs only over the list6 entries that belong to this day and
+					// The second pass runs only over the drawers entries that belong to this day and
 					// owner, and turns their array positions into rectangles.
-					foreach (AppointmentDrawer curAppG in this.list6)
+					foreach (AppointmentDrawer curAppG in this.drawers)
 					{
 						if (curAppG.Date == inAss.Date && curAppG.Owner == inAss.Owner)
 						{
@@ -474,7 +474,7 @@ namespace Janus.Windows.Schedule
 
 							// StartVisible is tested against the unclipped top, so it is false
 							// when the start is scrolled above the area.
-							if (sApp.BoundsTop < (jz + this.ClientRectangle.Top))
+							if (sApp.BoundsTop < (allDayAreaHeight + this.ClientRectangle.Top))
 							{
 								curAppG.ShowStart = false;
 							}
@@ -483,7 +483,7 @@ namespace Janus.Windows.Schedule
 								curAppG.ShowStart = true;
 							}
 
-							// Clips the rectangle to the area below jz, then caps the right edge
+							// Clips the rectangle to the area below allDayAreaHeight, then caps the right edge
 							// at hg pixels inside the day.
 							curRect = Rectangle.Intersect(clRect, curRect);
 
@@ -513,7 +513,7 @@ namespace Janus.Windows.Schedule
 							}
 
 							// Uses the unclipped bounds. A top within 2 pixels of the area's
-							// bottom counts as hidden below. A bottom at or above jz + 5 counts as
+							// bottom counts as hidden below. A bottom at or above allDayAreaHeight + 5 counts as
 							// hidden above. Both the day's flags and the overall flags are set.
 							if (maxWidthX > 0 && sApp.BoundsHeight > 0)
 							{
@@ -522,7 +522,7 @@ namespace Janus.Windows.Schedule
 									inAss.ProceedExceededCellDown = true;
 									hasMoreDown = true;
 								}
-								else if (sApp.BoundsTop + sApp.BoundsHeight <= (jz + 5 + this.ClientRectangle.Top))
+								else if (sApp.BoundsTop + sApp.BoundsHeight <= (allDayAreaHeight + 5 + this.ClientRectangle.Top))
 								{
 									inAss.ProceedExceededCell = true;
 									hasMoreUp = true;
@@ -541,7 +541,7 @@ namespace Janus.Windows.Schedule
 					{
 						this.PaintScrollDownInAppointments(this.dates[0], 1,
 							new Rectangle(
-								this.ml - 24, this.jz + 2, 20, 8), HiddenAppointmentMode.Manual);
+								this.ml - 24, this.allDayAreaHeight + 2, 20, 8), HiddenAppointmentMode.Manual);
 					}
 
 					if (hasMoreDown)
@@ -555,7 +555,7 @@ namespace Janus.Windows.Schedule
 				else
 				{
 					// paint office 2007 style scrolling
-					foreach (ScheduleDay onDTPaint in this.helper3)
+					foreach (ScheduleDay onDTPaint in this.shownDays)
 					{
 						if (onDTPaint.ProceedExceededCell)
 						{
@@ -584,8 +584,8 @@ namespace Janus.Windows.Schedule
 				this.ReAdjustAllDayApps();
 				this.AdjustAppSizes(0);
 				this.RefreshScrollState();
-				this.ov = 0;
-				foreach (AppointmentDrawer visibleApp in this.list6)
+				this.hiddenAppointmentsButtonCount = 0;
+				foreach (AppointmentDrawer visibleApp in this.drawers)
 				{
 					// Rectangles starting left of ml - 6 are dropped. The others get their inner
 					// layout and are cut at the bottom of clRect, with EndVisible recording
@@ -618,9 +618,9 @@ namespace Janus.Windows.Schedule
 
 				// The arrays are needed only during this call and are released here.
 				this.jx = null;
-				if (this.mj != null)
+				if (this.allDayArea != null)
 				{
-					this.mj.BringToFront();
+					this.allDayArea.BringToFront();
 				}
 
 				qe = false;
@@ -630,7 +630,7 @@ namespace Janus.Windows.Schedule
 					// In Office 2007 DayView with no appointments at all, the find-appointment
 					// buttons are painted if ShowFindAppointmentButtons is set. Otherwise the
 					// all-day area is repainted.
-					if (list6.Count == 0 && list7.Count == 0 && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 && ShowFindAppointmentButtons)
+					if (drawers.Count == 0 && allDayDrawers.Count == 0 && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 && ShowFindAppointmentButtons)
 					{
 						using (Graphics workingGraphics = this.CreateGraphics())
 						{
@@ -658,7 +658,7 @@ namespace Janus.Windows.Schedule
 			// Office 2007 stores a thumb for each day with hidden appointments, while the classic
 			// style paints its button at once using the hidden-appointment mode. Days without hidden
 			// appointments have their flag and thumb cleared.
-			foreach (ScheduleDay inAss in this.helper3)
+			foreach (ScheduleDay inAss in this.shownDays)
 			{
 				if (inAss.HasHiddenAppointments)
 				{
@@ -682,7 +682,7 @@ namespace Janus.Windows.Schedule
 			}
 
 			this.RefreshScrollState();
-			this.ov = 0;
+			this.hiddenAppointmentsButtonCount = 0;
 		}
 
 		/// <summary>
@@ -695,14 +695,14 @@ namespace Janus.Windows.Schedule
 		/// </returns>
 		private int GetFreeTop(int x, int y)
 		{
-			// Tests a single point at the left edge against every list7 rectangle. On a hit it moves
-			// down one row of lj + hn and tries again, so the result is the first free row.
-			// Example with lj 20 and hn 2: an occupied y of 21 becomes 43.
-			foreach (AppointmentDrawer KspsPoint in this.list7)
+			// Tests a single point at the left edge against every allDayDrawers rectangle. On a hit it moves
+			// down one row of slotHeight + allDayRowGap and tries again, so the result is the first free row.
+			// Example with slotHeight 20 and allDayRowGap 2: an occupied y of 21 becomes 43.
+			foreach (AppointmentDrawer KspsPoint in this.allDayDrawers)
 			{
 				if (KspsPoint.Bounds.Contains(x, y))
 				{
-					y += lj + hn;
+					y += slotHeight + allDayRowGap;
 					return GetFreeTop(x, y);
 				}
 			}
@@ -748,7 +748,7 @@ namespace Janus.Windows.Schedule
 			// Example: the added and subtracted hg cancel, so the walk starts ms columns left of
 			// ml. Each day before the target, whatever its owner, moves pxAllCol one column to the
 			// right.
-			int visibleColWidth = this.mj.columnWidth;
+			int visibleColWidth = this.allDayArea.columnWidth;
 			int widthForOtherColumn = 0;
 			int hSkip = this.hg;
 			int pxAllCol = this.ml - this.hg - (this.ms*visibleColWidth);
@@ -759,7 +759,7 @@ namespace Janus.Windows.Schedule
 			bool eDoSched = false;
 			DateTime dayDate;
 			AppointmentDrawer nextApp;
-			foreach (ScheduleDay ksdd in this.helper3)
+			foreach (ScheduleDay ksdd in this.shownDays)
 			{
 				if (ksdd.Owner.a(aVal.Owner))
 				{
@@ -846,16 +846,16 @@ namespace Janus.Windows.Schedule
 		private void PlaceAllDayLayout(AppointmentDrawer aApp, int width, bool startsHere, bool endsHere, int left)
 		{
 			// The row search starts one row below the client top, one row lower when grouped and
-			// qx is set, and moves up hl rows.
-			int sY = this.lj + ClientRectangle.Top + 1;
-			if (IsOwnerView() && qx)
+			// showOwnersHeader is set, and moves up allDayFirstVisibleRow rows.
+			int sY = this.slotHeight + ClientRectangle.Top + 1;
+			if (IsOwnerView() && showOwnersHeader)
 			{
-				sY += lj;
+				sY += slotHeight;
 			}
 
-			sY -= this.hl * this.lj;
+			sY -= this.allDayFirstVisibleRow * this.slotHeight;
 			this.kc = this.GetFreeTop(left, sY);
-			aApp.Bounds = new Rectangle(left, this.kc, width, this.lj);
+			aApp.Bounds = new Rectangle(left, this.kc, width, this.slotHeight);
 
 			if (this.lw != null && this.lw.Object == aApp.Appointment)
 			{
@@ -900,7 +900,7 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			int pix = this.mj.columnWidth;
+			int pix = this.allDayArea.columnWidth;
 			int otherColumn = 0;
 			int pwSkip = this.hg;
 			// The added and subtracted hg cancel, so the left edge starts at ml.
@@ -914,18 +914,18 @@ namespace Janus.Windows.Schedule
 			System.DateTime curY, actDay;
 			System.DateTime startDT = app.StartTime;
 			curY = startDT.Date;
-			actDay = this.helper3.GetDay(0).Date;
+			actDay = this.shownDays.GetDay(0).Date;
 			// The walk starts at the first day, or at day ms when not all days are shown as
 			// columns and rg and ms are positive.
-			if (DayColumns < this.helper3.Count && rg > 0 && this.ms > 0)
+			if (DayColumns < this.shownDays.Count && rg > 0 && this.ms > 0)
 			{
-				actDay = this.helper3.GetDay(ms).Date;
+				actDay = this.shownDays.GetDay(ms).Date;
 			}
 
 			// Example with columns of 100 and ml 60: for dates D1 to D4 and an appointment from D2
 			// 10:00 to D4 00:00, D1 shifts the left edge to 160. D2 and D3 add 200 to the width,
 			// D2 sets mid, and D3 sets end. The result is 200 - 2 × hg.
-			foreach (System.DateTime x in this.mj.GetDates())
+			foreach (System.DateTime x in this.allDayArea.GetDates())
 			{
 				if (x >= actDay)
 				{
@@ -970,16 +970,16 @@ namespace Janus.Windows.Schedule
 				}
 			}
 
-			int sY = this.lj + ClientRectangle.Top + 1;
-			if (IsOwnerView() && qx)
+			int sY = this.slotHeight + ClientRectangle.Top + 1;
+			if (IsOwnerView() && showOwnersHeader)
 			{
-				sY += lj;
+				sY += slotHeight;
 			}
 
-			// Unlike PlaceAllDayLayout, the upward move uses the full row pitch of lj + hn.
-			sY -= this.hl * (this.lj + this.hn);
+			// Unlike PlaceAllDayLayout, the upward move uses the full row pitch of slotHeight + allDayRowGap.
+			sY -= this.allDayFirstVisibleRow * (this.slotHeight + this.allDayRowGap);
 			this.kc = this.GetFreeTop(cacheHsep, sY);
-			appTime.Bounds = new Rectangle(cacheHsep, this.kc, otherColumn, this.lj);
+			appTime.Bounds = new Rectangle(cacheHsep, this.kc, otherColumn, this.slotHeight);
 			{
 				if (this.lw != null && this.lw.Object == appTime.Appointment)
 				{
@@ -1017,22 +1017,22 @@ namespace Janus.Windows.Schedule
 		internal bool CanFitAppointmentEndOffice2007(ScheduleAppointment[] matrix, ScheduleAppointment appTime, DateTime js)
 		{
 			int lenMi, startMi, lLongerThanWidth, startCAt;
-			// Mirrors PlaceNextAppointmentOffice2007: at least jj one-minute slots, with the start
+			// Mirrors PlaceNextAppointmentOffice2007: at least slotMinutes one-minute slots, with the start
 			// pulled back at the end of the array. It returns false at the first occupied slot.
 			TimeSpan javaCoffee = appTime.VisibleDuration(js);
 			lenMi = (int)javaCoffee.TotalMinutes;
 			startMi = (int)appTime.VisibleStartTime(js).TotalMinutes;
 
-			lLongerThanWidth = Math.Max(lenMi, this.jj);
+			lLongerThanWidth = Math.Max(lenMi, this.slotMinutes);
 			if (lLongerThanWidth == 0)
 			{
 				lLongerThanWidth = lLongerThanWidth + 1;
 			}
 
 			startCAt= startMi;
-			if (startCAt + this.jj > matrix.Length)
+			if (startCAt + this.slotMinutes > matrix.Length)
 			{
-				startCAt = matrix.Length - this.jj;
+				startCAt = matrix.Length - this.slotMinutes;
 			}
 
 			// Keeps the scan inside the array when the appointment runs past its end.
@@ -1075,8 +1075,8 @@ namespace Janus.Windows.Schedule
 			lenMi = (int) javaCoffee.TotalMinutes;
 			startMi = (int) appTime.VisibleStartTime(forTime).TotalMinutes;
 
-			columnsWidth = ((startMi % this.jj) + lenMi)/this.jj;
-			if (((startMi % this.jj) + lenMi)%this.jj != 0)
+			columnsWidth = ((startMi % this.slotMinutes) + lenMi)/this.slotMinutes;
+			if (((startMi % this.slotMinutes) + lenMi)%this.slotMinutes != 0)
 			{
 				columnsWidth = columnsWidth + 1;
 			}
@@ -1089,7 +1089,7 @@ namespace Janus.Windows.Schedule
 
 			// When the start lies beyond the array, the length goes negative, the loop does
 			// nothing, and the result is true.
-			startCAt = startMi/this.jj;
+			startCAt = startMi/this.slotMinutes;
 
 			if (startCAt + columnsWidth > matrix.Length)
 			{
@@ -1180,12 +1180,12 @@ namespace Janus.Windows.Schedule
 		/// </returns>
 		private int GetFreeTopBelow(int x, int y)
 		{
-			// Like GetFreeTop, but it checks the list6 rectangles one pixel below y.
-			foreach (AppointmentDrawer KspsPoint in this.list6)
+			// Like GetFreeTop, but it checks the drawers rectangles one pixel below y.
+			foreach (AppointmentDrawer KspsPoint in this.drawers)
 			{
 				if (KspsPoint.Bounds.Contains(x, y + 1))
 				{
-					y += lj + hn;
+					y += slotHeight + allDayRowGap;
 					return GetFreeTopBelow(x, y);
 				}
 			}
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// The drawer of an appointment in a week or month cell, at the first free row at or below
-		/// top: a drawer of list6 not placed in this pass, or a new one added there. When the row
+		/// top: a drawer of drawers not placed in this pass, or a new one added there. When the row
 		/// would pass the bottom of the cell, the cell (and, unless formatSaturday is set, the
 		/// following cells the appointment covers) is marked as hiding appointments and null is
 		/// returned.
@@ -1203,22 +1203,22 @@ namespace Janus.Windows.Schedule
 		private AppointmentDrawer CreateMonthLayout(int left, int top, ScheduleDay day, ScheduleAppointment appointment, Font font, bool formatSaturday)
 		{
 			top = this.GetFreeTopBelow(left + 5, top);
-			if (top + this.lj > day.Bounds.Bottom - 1)
+			if (top + this.slotHeight > day.Bounds.Bottom - 1)
 			{
 				day.HasHiddenAppointments = true;
 				if (!formatSaturday)
 				{
 					DateTime next = day.Date.AddDays(1);
-					for (int index = day.Index + 1; index < this.helper3.Count && next < appointment.EndTime; index++)
+					for (int index = day.Index + 1; index < this.shownDays.Count && next < appointment.EndTime; index++)
 					{
-						this.helper3.GetDay(index).HasHiddenAppointments = true;
+						this.shownDays.GetDay(index).HasHiddenAppointments = true;
 						next = next.AddDays(1);
 					}
 				}
 				return null;
 			}
 			AppointmentDrawer drawer = null;
-			foreach (AppointmentDrawer unplaced in this.list6)
+			foreach (AppointmentDrawer unplaced in this.drawers)
 			{
 				if (unplaced.Appointment == appointment && unplaced.Bounds.IsEmpty)
 				{
@@ -1228,8 +1228,8 @@ namespace Janus.Windows.Schedule
 			}
 			if (drawer == null)
 			{
-				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, this.View, day.Date, this, this.UseCompatibleTextRendering);
-				this.list6.Add(drawer);
+				drawer = new AppointmentDrawer(appointment, this.slotHeight, this.slotMinutes, false, this.View, day.Date, this, this.UseCompatibleTextRendering);
+				this.drawers.Add(drawer);
 			}
 			drawer.Date = day.Date;
 			drawer.View = this.View;
@@ -1241,23 +1241,23 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// The drawer of one segment of an all-day appointment: a drawer of list7 for it that is not
+		/// The drawer of one segment of an all-day appointment: a drawer of allDayDrawers for it that is not
 		/// placed in this pass, or a new one added there.
 		/// </summary>
 		private AppointmentDrawer GetAllDayLayout(ScheduleAppointment appointment)
 		{
-			foreach (AppointmentDrawer unplaced in this.list7)
+			foreach (AppointmentDrawer unplaced in this.allDayDrawers)
 			{
 				if (unplaced.Appointment == appointment && unplaced.Bounds.IsEmpty)
 				{
 					return unplaced;
 				}
 			}
-			AppointmentDrawer drawer = new AppointmentDrawer(appointment, this.lj, this.jj, true, this.View, appointment.StartTime, this, this.UseCompatibleTextRendering);
+			AppointmentDrawer drawer = new AppointmentDrawer(appointment, this.slotHeight, this.slotMinutes, true, this.View, appointment.StartTime, this, this.UseCompatibleTextRendering);
 			drawer.TextFont = this.DayFont;
 			drawer.SpansMultipleDays = true;
 			drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
-			this.list7.Add(drawer);
+			this.allDayDrawers.Add(drawer);
 			return drawer;
 		}
 
@@ -1273,12 +1273,12 @@ namespace Janus.Windows.Schedule
 
 			// Hidden-appointment flags and rectangles are cleared before layout, so
 			// SetScrollUpDownApps only sees this pass's state.
-			foreach (ScheduleDay dayToReset in this.helper3)
+			foreach (ScheduleDay dayToReset in this.shownDays)
 			{
 				dayToReset.HasHiddenAppointments = false;
 			}
 
-			foreach (AppointmentDrawer appToReset in this.list6)
+			foreach (AppointmentDrawer appToReset in this.drawers)
 			{
 				appToReset.Bounds = Rectangle.Empty;
 				appToReset.ResetOffScreenState();
@@ -1288,12 +1288,12 @@ namespace Janus.Windows.Schedule
 			int left, top;
 			AppointmentDrawer twoByFour;
 			DateRange nominaltotal;
-			if (this.jy)
+			if (this.appointmentsChanged)
 			{
 				// The range ends the day after the last shown day, so appointments on that day are
-				// fetched. owner2 filters them when grouped or when CurrentOwner is set, and jy is
+				// fetched. owner2 filters them when grouped or when CurrentOwner is set, and appointmentsChanged is
 				// cleared after the fetch.
-				nominaltotal = new DateRange(this.helper3.GetDay(0).Date, this.helper3.GetDay(this.helper3.Count - 1).Date.AddDays(1));
+				nominaltotal = new DateRange(this.shownDays.GetDay(0).Date, this.shownDays.GetDay(this.shownDays.Count - 1).Date.AddDays(1));
 				if (IsOwnerView() || CurrentOwner != null)
 				{
 					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, owner2);
@@ -1302,7 +1302,7 @@ namespace Janus.Windows.Schedule
 				{
 					this.kd = this.appointments.GetAppointmentsByDateRange(nominaltotal, true);
 				}
-				this.jy = false;
+				this.appointmentsChanged = false;
 			}
 			else
 			{
@@ -1311,7 +1311,7 @@ namespace Janus.Windows.Schedule
 
 			foreach (ScheduleAppointment wsTe in this.kd)
 			{
-				foreach (ScheduleDay dtanow in this.helper3)
+				foreach (ScheduleDay dtanow in this.shownDays)
 				{
 					// An end at exactly midnight after the start is moved back a day, so the
 					// appointment does not show on that next day. Example: 9:00 on D1 to 00:00 on
@@ -1328,13 +1328,13 @@ namespace Janus.Windows.Schedule
 					if (dtanow.Date >= wsTe.StartTime.Date && dtanow.Date <= outCall)
 					{
 						left = dtanow.Bounds.Left;
-						top = dtanow.Bounds.Top + lj + hn;
+						top = dtanow.Bounds.Top + slotHeight + allDayRowGap;
 						twoByFour = this.CreateMonthLayout(left, top, dtanow, wsTe, WeekFont, false);
 						// CreateMonthLayout may return null, and then the day is skipped.
 						// Otherwise the entry gets a row inset 4 pixels on each side.
 						if (twoByFour != null)
 						{
-							twoByFour.Bounds = new Rectangle(dtanow.Bounds.Left + 4, twoByFour.RowTop, dtanow.Bounds.Width - 8, lj);
+							twoByFour.Bounds = new Rectangle(dtanow.Bounds.Left + 4, twoByFour.RowTop, dtanow.Bounds.Width - 8, slotHeight);
 							if (dtanow.Date != wsTe.StartTime.Date)
 							{
 								twoByFour.ShowStart = false;
@@ -1500,14 +1500,14 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void PaintAllDayAreaAlone()
 		{
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.mj.Invalidate();
+				this.allDayArea.Invalidate();
 			}
 		}
 
 		/// <summary>
-		/// Lays the all-day appointments out again after the all-day area scrolled to hl, and
+		/// Lays the all-day appointments out again after the all-day area scrolled to allDayFirstVisibleRow, and
 		/// repaints the area.
 		/// </summary>
 		internal void au()
@@ -1516,24 +1516,24 @@ namespace Janus.Windows.Schedule
 			{
 				this.AdjustAllDaySizes(g);
 			}
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.mj.Invalidate();
+				this.allDayArea.Invalidate();
 			}
 		}
 
 		/// <summary>
 		/// The top of the first all-day row at the current scroll position: one row below the client
-		/// top (two when grouped and qx is set), moved up hl rows of lj + hn.
+		/// top (two when grouped and showOwnersHeader is set), moved up allDayFirstVisibleRow rows of slotHeight + allDayRowGap.
 		/// </summary>
 		private int GetAllDayRowsTop()
 		{
-			int top = this.lj + ClientRectangle.Top + 1;
-			if (IsOwnerView() && qx)
+			int top = this.slotHeight + ClientRectangle.Top + 1;
+			if (IsOwnerView() && showOwnersHeader)
 			{
-				top += lj;
+				top += slotHeight;
 			}
-			return top - this.hl * (this.lj + this.hn);
+			return top - this.allDayFirstVisibleRow * (this.slotHeight + this.allDayRowGap);
 		}
 
 		/// <summary>
@@ -1542,10 +1542,10 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void RefreshAllDayScrollState()
 		{
-			int pitch = this.lj + this.hn;
+			int pitch = this.slotHeight + this.allDayRowGap;
 			int top = this.GetAllDayRowsTop();
 			int rows = 0;
-			foreach (AppointmentDrawer drawer in this.list7)
+			foreach (AppointmentDrawer drawer in this.allDayDrawers)
 			{
 				if (!drawer.Bounds.IsEmpty)
 				{
@@ -1553,15 +1553,15 @@ namespace Janus.Windows.Schedule
 				}
 			}
 			this.hk = rows;
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.mj.layoutRequired = true;
-				this.mj.Invalidate();
+				this.allDayArea.layoutRequired = true;
+				this.allDayArea.Invalidate();
 			}
 		}
 
 		/// <summary>
-		/// The height the header with the all-day area needs: the header rows and one row of lj + hn
+		/// The height the header with the all-day area needs: the header rows and one row of slotHeight + allDayRowGap
 		/// for each all-day row (plus the add-new row), at most MaxAllDayRows when that is set.
 		/// </summary>
 		private int CalculateAllDayAreaHeight()
@@ -1580,12 +1580,12 @@ namespace Janus.Windows.Schedule
 			{
 				rows = maxRows;
 			}
-			int height = this.lj + 1;
-			if (IsOwnerView() && qx)
+			int height = this.slotHeight + 1;
+			if (IsOwnerView() && showOwnersHeader)
 			{
-				height += lj;
+				height += slotHeight;
 			}
-			return height + rows * (this.lj + this.hn);
+			return height + rows * (this.slotHeight + this.allDayRowGap);
 		}
 
 		/// <summary>
@@ -1595,12 +1595,12 @@ namespace Janus.Windows.Schedule
 		/// <returns>Returns true if a new height is set for the All-day area.</returns>
 		private bool AdjustAllDaySizes(Graphics g)
 		{
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.mj.hasHiddenAppointments = false;
+				this.allDayArea.hasHiddenAppointments = false;
 			}
 
-			foreach (AppointmentDrawer inAssNow in this.list7)
+			foreach (AppointmentDrawer inAssNow in this.allDayDrawers)
 			{
 				inAssNow.NeedsRedraw = false;
 				inAssNow.Bounds = Rectangle.Empty;
@@ -1624,11 +1624,11 @@ namespace Janus.Windows.Schedule
 
 			AppointmentDrawer allDayApp;
 			DateRange nominaltotal;
-			if (this.jy)
+			if (this.appointmentsChanged)
 			{
 				// Unlike month view, this range ends at the last day. owner2 is applied only when not
-				// grouped and CurrentOwner is set. jy is not cleared here.
-				nominaltotal = new DateRange(this.helper3.GetDay(0).Date, this.helper3.GetDay(this.helper3.Count - 1).Date);
+				// grouped and CurrentOwner is set. appointmentsChanged is not cleared here.
+				nominaltotal = new DateRange(this.shownDays.GetDay(0).Date, this.shownDays.GetDay(this.shownDays.Count - 1).Date);
 				if (!IsOwnerView() && CurrentOwner != null)
 				{
 					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, owner2);
@@ -1646,43 +1646,43 @@ namespace Janus.Windows.Schedule
 			foreach (ScheduleAppointment scheduleAppointment in this.ke)
 			{
 				// Only appointments of 24 hours or more go in the strip. A rectangle whose left
-				// edge lies left of ml - hn or past the right edge is dropped.
+				// edge lies left of ml - allDayRowGap or past the right edge is dropped.
 				if (scheduleAppointment.DurationInHours >= 24)
 				{
 					allDayApp = GetAllDayLayout(scheduleAppointment);
 					if (allDayApp != null)
 					{
 						this.AllDayLayout(allDayApp);
-						if (allDayApp.Bounds.Left + 1 < this.ml - this.hn || allDayApp.Bounds.Left + 1 > this.ClientRectangle.Right)
+						if (allDayApp.Bounds.Left + 1 < this.ml - this.allDayRowGap || allDayApp.Bounds.Left + 1 > this.ClientRectangle.Right)
 						{
 							allDayApp.Bounds = Rectangle.Empty;
 						}
 
-						if (this.mj != null)
+						if (this.allDayArea != null)
 						{
-							this.mj.Invalidate();
+							this.allDayArea.Invalidate();
 						}
 					}
 				}
 			}
 
-			if (this.mj != null && ShowsAllDayScrollBar())
+			if (this.allDayArea != null && ShowsAllDayScrollBar())
 			{
-				this.mj.layoutRequired = true;
-				this.mj.Invalidate();
+				this.allDayArea.layoutRequired = true;
+				this.allDayArea.Invalidate();
 			}
 
 			this.RefreshAllDayScrollState();
 			this.oy = 0;
-			// The strip only grows here. When the needed height exceeds jz, the area is resized,
+			// The strip only grows here. When the needed height exceeds allDayAreaHeight, the area is resized,
 			// the other controls are laid out again, and the method returns true.
 			int textFormat = this.CalculateAllDayAreaHeight() + 2;
-			if (this.jz < textFormat)
+			if (this.allDayAreaHeight < textFormat)
 			{
-				this.jz = textFormat;
-				if (this.mj != null)
+				this.allDayAreaHeight = textFormat;
+				if (this.allDayArea != null)
 				{
-					this.mj.Height = this.jz;
+					this.allDayArea.Height = this.allDayAreaHeight;
 					this.AdjustSizesOfControlsAndFormsNow(g);
 					return true;
 				}

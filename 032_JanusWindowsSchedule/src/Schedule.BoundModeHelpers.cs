@@ -34,7 +34,7 @@ namespace Janus.Windows.Schedule
 					this.AddItem(i);
 				}
 			}
-			this.jy = true;
+			this.appointmentsChanged = true;
 			this.qe = true;
 			this.Invalidate();
 		}

@@ -194,7 +194,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void SetDrawerStates()
 		{
-			foreach (System.Collections.ArrayList drawers in new System.Collections.ArrayList[] { this.list6, this.list7 })
+			foreach (System.Collections.ArrayList drawers in new System.Collections.ArrayList[] { this.drawers, this.allDayDrawers })
 				foreach (AppointmentDrawer drawer in drawers)
 					if (!drawer.Bounds.IsEmpty)
 						drawer.State = drawer.Appointment.Selected ? AppointmentState.Normal : AppointmentState.Focus;
@@ -437,11 +437,11 @@ namespace Janus.Windows.Schedule
 		[Description("The time of day shown at the top of the day and work-week views.")]
 		public System.TimeSpan FirstVisibleTime
 		{
-			get { return this.mq < 0 ? this.lz : this.mk; }
+			get { return this.mq < 0 ? this.lz : this.firstVisibleSlotTime; }
 			set
 			{
 				this.lz = value;
-				this.mm = null;
+				this.topSlot = null;
 				this.mq = -1;
 				this.RedrawControls();
 			}
@@ -459,7 +459,7 @@ namespace Janus.Windows.Schedule
 		internal System.TimeSpan ConvertDayEndHour(System.TimeSpan time)
 		{
 			System.TimeSpan first = System.TimeSpan.FromHours(this.DayStartHour);
-			System.TimeSpan last = System.TimeSpan.FromHours(this.DayEndHour).Subtract(System.TimeSpan.FromMinutes(this.jj));
+			System.TimeSpan last = System.TimeSpan.FromHours(this.DayEndHour).Subtract(System.TimeSpan.FromMinutes(this.slotMinutes));
 			if (time < first)
 				return first;
 			if (time > last)

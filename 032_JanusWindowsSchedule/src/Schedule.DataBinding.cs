@@ -167,7 +167,7 @@ namespace Janus.Windows.Schedule
                         }
                     }
                 }
-                this.jy = true;
+                this.appointmentsChanged = true;
                 this.qe = true;
                 Invalidate();
             }
@@ -187,7 +187,7 @@ namespace Janus.Windows.Schedule
                 if (a.IsEditing)
                     this.EndEdit();
 
-                this.jy = true;
+                this.appointmentsChanged = true;
                 this.appointments.FastRemove(a);
                 this.jn.FastRemove(a);
                 this.OnAppointmentRemoved(a);

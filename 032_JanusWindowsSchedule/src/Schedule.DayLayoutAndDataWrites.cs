@@ -62,16 +62,16 @@ namespace Janus.Windows.Schedule
 			get{ return this.allowAppointmentDrag; }
 			set
 			{
-				// Only a real change walks the appointments. In work week view the collection list7
+				// Only a real change walks the appointments. In work week view the collection allDayDrawers
 				// gets the same flags, so both stay consistent.
 				if(allowAppointmentDrag != value)
 				{
 					allowAppointmentDrag = value;
 					// go through the appointments to update them
-					foreach (AppointmentDrawer appointment in list6)
+					foreach (AppointmentDrawer appointment in drawers)
 						appointment.AllowDrag = value;
 					if (previousView==ScheduleView.WorkWeek)
-						foreach (AppointmentDrawer appointment in list7)
+						foreach (AppointmentDrawer appointment in allDayDrawers)
 							appointment.AllowDrag = value;
 				}
 			}
@@ -88,17 +88,17 @@ namespace Janus.Windows.Schedule
 			get{ return this.mw; }
 			set
 			{
-				// As with AllowAppointmentDrag, the appointments in list6 are updated, and those in
-				// list7 too when in work week view.
+				// As with AllowAppointmentDrag, the appointments in drawers are updated, and those in
+				// allDayDrawers too when in work week view.
 				if(mw != value)
 				{
 					mw = value;
 					// go through the appointments to update them
-					foreach (AppointmentDrawer appointment in list6)
+					foreach (AppointmentDrawer appointment in drawers)
 						appointment.AllowEdit = value;
 					
 					if (previousView==ScheduleView.WorkWeek)
-						foreach (AppointmentDrawer appointment in list7)
+						foreach (AppointmentDrawer appointment in allDayDrawers)
 							appointment.AllowEdit = value;
 				}
 			}
@@ -207,19 +207,19 @@ namespace Janus.Windows.Schedule
 			if (!hourLayoutChanged)
 			{
 				oldList = new ArrayList();
-				foreach (ScheduleDay d in helper3)
+				foreach (ScheduleDay d in shownDays)
 					oldList.Add(d);
 			}
 
 			//set up our visual DayViews
-			helper3 = new Janus.Windows.Schedule.ScheduleDayCollection();
+			shownDays = new Janus.Windows.Schedule.ScheduleDayCollection();
 			// In owner view a ScheduleDay is made for each date and owner pair, grouped by date: 2
-			// dates and 3 owners give 6 columns in helper3.
+			// dates and 3 owners give 6 columns in shownDays.
 			if (this.IsOwnerView())
 			{
 				foreach (DateTime day in this.dates)
 				{
-					foreach (ScheduleAppointmentOwner ownerAdded in jk)
+					foreach (ScheduleAppointmentOwner ownerAdded in visibleOwners)
 					{
 						ScheduleDay appView = new ScheduleDay(day,ownerAdded);
 						if (hourLayoutChanged)
@@ -238,7 +238,7 @@ namespace Janus.Windows.Schedule
 							ScheduleHourRangeCollection hourRangeCollection = FindDisplayAndWorkingHours(oldList, day, ownerAdded);
 							appView.SetHourRanges(hourRangeCollection);
 						}
-						helper3.Add(appView);
+						shownDays.Add(appView);
 					}
 				}
 			}
@@ -260,7 +260,7 @@ namespace Janus.Windows.Schedule
 						ScheduleHourRangeCollection hourRangeCollection = FindDisplayAndWorkingHours(oldList, day, null);
 						appView.SetHourRanges(hourRangeCollection);
 					}
-					helper3.Add(appView);
+					shownDays.Add(appView);
 				}
 			}
 
@@ -269,20 +269,20 @@ namespace Janus.Windows.Schedule
 			hourLayoutChanged = false;
 
 			//set the primary offset
-			if(mm != null)
+			if(topSlot != null)
 			{
-				// mm's slot index carries the vertical position across rebuilds. If it falls
-				// before DayStartHour it is moved there: jj 30 and hour 8 give mq 16.
-				mq = mm.GetViewMinute();
-				TimeSpan maskTimeSpan = new System.TimeSpan(0, jj * mq, 0);
+				// topSlot's slot index carries the vertical position across rebuilds. If it falls
+				// before DayStartHour it is moved there: slotMinutes 30 and hour 8 give mq 16.
+				mq = topSlot.GetViewMinute();
+				TimeSpan maskTimeSpan = new System.TimeSpan(0, slotMinutes * mq, 0);
 				if(maskTimeSpan.Hours < this.DayStartHour)
-					mq = this.DayStartHour * 60 / jj;
+					mq = this.DayStartHour * 60 / slotMinutes;
 			}
 			else if(mq<0) 
-				mq = (int)lz.TotalMinutes / jj;
+				mq = (int)lz.TotalMinutes / slotMinutes;
 
 			// used for rowHourCalculation
-			int rowcount = helper3.Count;
+			int rowcount = shownDays.Count;
 
 			// Everything from here to ml works out the width of the time ruler.
 			SizeF addsize;
@@ -333,57 +333,57 @@ namespace Janus.Windows.Schedule
 
 			// The header is created on the first layout and only re-sized later. Its shown width
 			// is moved left by ms column widths to follow horizontal scrolling.
-			if (mj==null)
+			if (allDayArea==null)
 			{
-				this.mj = new AllDayAreaControl(this, dates, lj, ml-hg-ClientRectangle.Left
+				this.allDayArea = new AllDayAreaControl(this, dates, slotHeight, ml-hg-ClientRectangle.Left
 					-ms*(columnWidth+hg), this.workWeek, this.FirstDayOfWeek);
-				this.mj.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left
+				this.allDayArea.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left
 					-ms*(columnWidth+hg));
-				this.mj.showOwners = this.IsOwnerView();
-				this.mj.Font = this.DayFont;
-				this.mj.columnWidth = columnWidth+hg;
-				this.mj.BringToFront();
-				this.mj.Bounds= new Rectangle(ClientRectangle.Left,
-					ClientRectangle.Top,GetHeaderControlWidth(),this.jz);
+				this.allDayArea.showOwners = this.IsOwnerView();
+				this.allDayArea.Font = this.DayFont;
+				this.allDayArea.columnWidth = columnWidth+hg;
+				this.allDayArea.BringToFront();
+				this.allDayArea.Bounds= new Rectangle(ClientRectangle.Left,
+					ClientRectangle.Top,GetHeaderControlWidth(),this.allDayAreaHeight);
 			
-				Controls.Add(this.mj);
-				this.mj.columnCount=rowcount;
+				Controls.Add(this.allDayArea);
+				this.allDayArea.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
 				if (this.AttemptSynchronization(graphics))
 				{
-					this.SetScrollBounds(this.mj,false);
+					this.SetScrollBounds(this.allDayArea,false);
 					if (wasCreated)
 						graphics.Dispose();
 					return;
 				}
 
 				// With ld the header height comes from the title. Otherwise it is lk, plus one
-				// more lk in owner view when qx is set.
+				// more lk in owner view when showOwnersHeader is set.
 				if (ld)
-					this.jz = CalculateAllDayAreaHeight()+2;
+					this.allDayAreaHeight = CalculateAllDayAreaHeight()+2;
 				else
 				{
-					this.jz = this.lk;
+					this.allDayAreaHeight = this.lk;
 
-					if (this.IsOwnerView() && qx)
-						jz += this.lk;
+					if (this.IsOwnerView() && showOwnersHeader)
+						allDayAreaHeight += this.lk;
 				}
 
-				this.SetScrollBounds(this.mj,false);
+				this.SetScrollBounds(this.allDayArea,false);
 			}
 			else
 			{
 				// The header stays hidden while its bounds, width and dates change, and is shown
 				// again once the layout is done.
-				this.mj.Visible = false;
-				this.mj.SetLeftDayPanelWidth(ml
+				this.allDayArea.Visible = false;
+				this.allDayArea.SetLeftDayPanelWidth(ml
 					-hg-ClientRectangle.Left-ms*(columnWidth+hg));
-				this.mj.showOwners = this.IsOwnerView();
-				this.mj.Bounds= new Rectangle(ClientRectangle.Left,ClientRectangle.Top,
-					GetHeaderControlWidth(), this.jz);
-				this.mj.columnWidth = columnWidth+hg;
-				this.mj.columnCount=rowcount;
+				this.allDayArea.showOwners = this.IsOwnerView();
+				this.allDayArea.Bounds= new Rectangle(ClientRectangle.Left,ClientRectangle.Top,
+					GetHeaderControlWidth(), this.allDayAreaHeight);
+				this.allDayArea.columnWidth = columnWidth+hg;
+				this.allDayArea.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
 				if (this.AttemptSynchronization(graphics))
@@ -393,32 +393,32 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				this.jz = CalculateAllDayAreaHeight()+2;
-				this.mj.rowHeight = lj;
-				this.mj.SetDays(this.dates);
-				this.mj.layoutRequired = true;
+				this.allDayAreaHeight = CalculateAllDayAreaHeight()+2;
+				this.allDayArea.rowHeight = slotHeight;
+				this.allDayArea.SetDays(this.dates);
+				this.allDayArea.layoutRequired = true;
 			}
 
 			// Must Have The Same Height In Order To Draw Line Properly
 			if (ld)
 			{
-				this.jz = CalculateAllDayAreaHeight()+2;
-				this.mj.rowHeight = lj;
+				this.allDayAreaHeight = CalculateAllDayAreaHeight()+2;
+				this.allDayArea.rowHeight = slotHeight;
 			}
 			else
 			{
-				this.jz = this.lk;
+				this.allDayAreaHeight = this.lk;
 
-				if (this.IsOwnerView() && qx)
-					jz += this.lk;
-				this.mj.rowHeight = lk;
+				if (this.IsOwnerView() && showOwnersHeader)
+					allDayAreaHeight += this.lk;
+				this.allDayArea.rowHeight = lk;
 			}
-			this.mj.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
+			this.allDayArea.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
 
 			// Set Up Bounds For Hours To Not Require A Resize	
-			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.jz) / lj );
-			int intNewResizeControlValue = (this.ClientRectangle.Height - this.jz) / lj;
-			newResizeControlValue = (newResizeControlValue - intNewResizeControlValue) * lj;	// how many extra pixels exist
+			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.allDayAreaHeight) / slotHeight );
+			int intNewResizeControlValue = (this.ClientRectangle.Height - this.allDayAreaHeight) / slotHeight;
+			newResizeControlValue = (newResizeControlValue - intNewResizeControlValue) * slotHeight;	// how many extra pixels exist
 			this.ka = (int)System.Math.Round(newResizeControlValue);
 		
 			// if there's uncovered space, and not resizing then spread entries over uncovered space
@@ -427,26 +427,26 @@ namespace Janus.Windows.Schedule
 				// With ld the leftover goes to the header. Otherwise it is divided over the slots,
 				// which is 19/21 = 0 extra pixels in the example above.
 				if (ld)
-					this.jz += this.ka;
+					this.allDayAreaHeight += this.ka;
 				else
 				{
 					int actualResizeControlValue = 
-						(this.ClientRectangle.Height - this.jz) / lj;
+						(this.ClientRectangle.Height - this.allDayAreaHeight) / slotHeight;
 					if (actualResizeControlValue>0)
-						this.lj += this.ka/actualResizeControlValue;
+						this.slotHeight += this.ka/actualResizeControlValue;
 				}
 			}
 		
 			// Make Sure Time Ruler Doesn't Exceed Bounds
-			int minuteDifference = (this.ClientRectangle.Height - this.jz) / lj;
-			// If more slots fit than the working day holds, lj grows so that exactly intervalConst
-			// slots fill the area: 460 pixels and 40 slots give lj 11. With ld the header takes
+			int minuteDifference = (this.ClientRectangle.Height - this.allDayAreaHeight) / slotHeight;
+			// If more slots fit than the working day holds, slotHeight grows so that exactly intervalConst
+			// slots fill the area: 460 pixels and 40 slots give slotHeight 11. With ld the header takes
 			// the remainder.
 			if (minuteDifference > intervalConst)
 			{
-				lj = (this.ClientRectangle.Height - this.jz) / intervalConst;
+				slotHeight = (this.ClientRectangle.Height - this.allDayAreaHeight) / intervalConst;
 				if (ld)
-					this.jz += this.ClientRectangle.Height - this.jz - intervalConst * lj;
+					this.allDayAreaHeight += this.ClientRectangle.Height - this.allDayAreaHeight - intervalConst * slotHeight;
 				minuteDifference = intervalConst;
 			}
 
@@ -470,30 +470,30 @@ namespace Janus.Windows.Schedule
 			if(mq<0)
 				mq=0;
 			
-			// mk is the time of day of the first shown slot, and mm is moved to the same index if
+			// firstVisibleSlotTime is the time of day of the first shown slot, and topSlot is moved to the same index if
 			// it differs.
-			this.mk = new System.TimeSpan(0,mq * jj, 0);
-			if (mm != null && mm.GetViewMinute() != mq)
-				mm.SetViewMinute(mq);
+			this.firstVisibleSlotTime = new System.TimeSpan(0,mq * slotMinutes, 0);
+			if (topSlot != null && topSlot.GetViewMinute() != mq)
+				topSlot.SetViewMinute(mq);
 	
 			// With ld, when the rest of the day fits with room to spare, the header takes the
 			// spare pixels so the last slot ends at the bottom.
 			if(ld)
 			{
-				if( this.ClientRectangle.Height - (hourva-mq) * lj - this.jz>0)
-					this.jz = this.ClientRectangle.Height - (hourva - mq) * lj;
+				if( this.ClientRectangle.Height - (hourva-mq) * slotHeight - this.allDayAreaHeight>0)
+					this.allDayAreaHeight = this.ClientRectangle.Height - (hourva - mq) * slotHeight;
 			}
 
 			// A fixed header makes the scroll minimum equal its height.
 			if (!this.HasFixedHeader())
 				this.BarWidth = 0;
 			else
-				this.BarWidth = this.jz;
+				this.BarWidth = this.allDayAreaHeight;
 
 			qd = false;
 
 			// Page scroll drawing is turned off only when every working slot fits on screen.
-			if ((this.ClientRectangle.Height - this.jz)/lj >= intervalConst)
+			if ((this.ClientRectangle.Height - this.allDayAreaHeight)/slotHeight >= intervalConst)
 				this.SetVerticalScrollBarVisible(false);
 			else
 				this.SetVerticalScrollBarVisible(true);
@@ -506,18 +506,18 @@ namespace Janus.Windows.Schedule
 			else
 				columnWidth = (this.GetAvailableWidth() - ml - (rowcount - 1) * hg)/rowcount;
 				
-			int buttonTop = this.jz + ClientRectangle.Top;
+			int buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
 			// ks spans the day column area below the header, from one gap left of ml to the
 			// available width.
-			this.ks = new System.Drawing.Rectangle(ml-hg, this.jz,
+			this.ks = new System.Drawing.Rectangle(ml-hg, this.allDayAreaHeight,
 				this.GetAvailableWidth()-(ml-hg),
-				(int)(this.ClientRectangle.Height) - this.jz);
+				(int)(this.ClientRectangle.Height) - this.allDayAreaHeight);
 		
 			// make sure that the buttons left aligned with TimeRuler
 			int left = ml-ms*(hg+columnWidth);
 			int extraPix = 0;
 
-			foreach (ScheduleDay appView in helper3)
+			foreach (ScheduleDay appView in shownDays)
 			{
 				appView.Slots.Clear();
 				// If the space left after this column is positive but fewer pixels than there are
@@ -526,7 +526,7 @@ namespace Janus.Windows.Schedule
 				if (GetAvailableWidth()-left-columnWidth< rowcount 
 					&& GetAvailableWidth()-left-columnWidth>0)
 				{
-					if (rowcount > columnWidth && appView.Index < helper3.Count - 1)
+					if (rowcount > columnWidth && appView.Index < shownDays.Count - 1)
 						extraPix = 0;
 					else
 						extraPix = GetAvailableWidth() - left - columnWidth;
@@ -534,54 +534,54 @@ namespace Janus.Windows.Schedule
 				else 
 					extraPix = 0;
 
-				appView.Bounds = new System.Drawing.Rectangle(left, this.jz + ClientRectangle.Top
-					, columnWidth + extraPix, this.ClientRectangle.Height - this.jz);
-				buttonTop = this.jz + ClientRectangle.Top;
+				appView.Bounds = new System.Drawing.Rectangle(left, this.allDayAreaHeight + ClientRectangle.Top
+					, columnWidth + extraPix, this.ClientRectangle.Height - this.allDayAreaHeight);
+				buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
 				// Slots before mq are built upward from the header line, above the visible area.
-				// They run backward from one slot before mk, each keeping its own index and start
+				// They run backward from one slot before firstVisibleSlotTime, each keeping its own index and start
 				// time.
-				System.DateTime hourLabel = appView.Date.Add(mk.Subtract(new System.TimeSpan(0,jj,0)));
+				System.DateTime hourLabel = appView.Date.Add(firstVisibleSlotTime.Subtract(new System.TimeSpan(0,slotMinutes,0)));
 				
 				for (int i=mq-1;i>=0;i--)
 				{
-					buttonTop -= lj;
+					buttonTop -= slotHeight;
 					System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, buttonTop,
-						columnWidth+extraPix, lj);
+						columnWidth+extraPix, slotHeight);
 					AppointmentView slot = new AppointmentView(i,r);
 					slot.SetIntervalStartTime(hourLabel);
 					slot.SetDayOfTheWeek(appView.Date.DayOfWeek);
 					// Working time is judged per slot from the day, the slot start and the slot
 					// length.
 					slot.SetIsWorkingTime(  this.IsWorkingTime(appView.Date, hourLabel,
-						new System.TimeSpan(0,jj,0), appView.HourRanges));
+						new System.TimeSpan(0,slotMinutes,0), appView.HourRanges));
 					slot.SetViewMinute(i);
 					appView.Slots.AddSubView(slot);
 					slot.SetDay(appView);
-					hourLabel = hourLabel.Subtract(new System.TimeSpan(0,jj,0));
+					hourLabel = hourLabel.Subtract(new System.TimeSpan(0,slotMinutes,0));
 				}
 
 				// MinuteRectsApplied is called after the earlier slots are added and before the
 				// visible ones; keep that order.
 				appView.Slots.MinuteRectsApplied();
-				buttonTop = this.jz + ClientRectangle.Top;
-				hourLabel = appView.Date.Add(mk);
+				buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
+				hourLabel = appView.Date.Add(firstVisibleSlotTime);
 
-				// Slots from mq to the end of the day are built downward from jz, one row of
-				// height lj each, with the start time moving forward jj minutes per slot.
+				// Slots from mq to the end of the day are built downward from allDayAreaHeight, one row of
+				// height slotHeight each, with the start time moving forward slotMinutes minutes per slot.
 				for(int i=mq;i<hourva;i++)
 				{
 					System.Drawing.Rectangle r = new System.Drawing.Rectangle(
-						left, buttonTop, columnWidth + extraPix, lj);
+						left, buttonTop, columnWidth + extraPix, slotHeight);
 				
 					AppointmentView slot = new AppointmentView(i,r);
 					slot.SetIntervalStartTime(hourLabel);
-					buttonTop+=lj;
+					buttonTop+=slotHeight;
 					slot.SetDayOfTheWeek(appView.Date.DayOfWeek);
 					slot.SetIsWorkingTime(this.IsWorkingTime(appView.Date,hourLabel,
-						new System.TimeSpan(0,jj,0), appView.HourRanges));
+						new System.TimeSpan(0,slotMinutes,0), appView.HourRanges));
 					appView.Slots.AddSubView(slot);
 					slot.SetDay(appView);
-					hourLabel = hourLabel.AddMinutes(jj);
+					hourLabel = hourLabel.AddMinutes(slotMinutes);
 				}
 
 				// The next column begins after this width, the gap, and any extra pixels given to
@@ -591,31 +591,31 @@ namespace Janus.Windows.Schedule
 			
 			//NOTE: This must be called in the second run for appointmentViews to map correctly to their corresponding
 			// AppointmentView object in  the day views.
-			if (this.mm == null)
-				this.mm = helper3.GetDay(0).Slots.GetRelative(mq);
+			if (this.topSlot == null)
+				this.topSlot = shownDays.GetDay(0).Slots.GetRelative(mq);
 			else
-				this.mm = helper3.GetDay(0).Slots.GetRelative(this.mm.GetViewMinute());
+				this.topSlot = shownDays.GetDay(0).Slots.GetRelative(this.topSlot.GetViewMinute());
 		
 			//need to reset our up and down scroll
 			int offset = mq - GetPageScrollMinimumAmt();
 
 			this.VertScrollBar.Value = offset;
 			this.SetVerticalScrollValues(0, intervalConst - 1, minuteDifference, offset);
-			this.mj.Size= new Size(GetHeaderControlWidth(), this.jz);
-			this.mj.Visible=true;
+			this.allDayArea.Size= new Size(GetHeaderControlWidth(), this.allDayAreaHeight);
+			this.allDayArea.Visible=true;
 		
 			// Appointments are placed only after the slots and scroll values exist.
 			this.SetAppPositions();
 
 			// Making Sure Not To Query A Time After A Max
-			mq = this.mm.GetViewMinute();
+			mq = this.topSlot.GetViewMinute();
 
 			// If the day's last slot ends above the bottom, the bar moves on by the whole slots of
-			// empty space. Example: 45 spare pixels with lj 20 add 2.
+			// empty space. Example: 45 spare pixels with slotHeight 20 add 2.
 			if (mq + VertScrollBar.Maximum >= hourva)
 			{
-				int scrollMaxAmount = this.GetAvailableHeight() - helper3.GetDay(0).Slots.GetRelative(hourva-1).rect.Bottom;
-				int amount = scrollMaxAmount/this.lj;
+				int scrollMaxAmount = this.GetAvailableHeight() - shownDays.GetDay(0).Slots.GetRelative(hourva-1).rect.Bottom;
+				int amount = scrollMaxAmount/this.slotHeight;
 				if (amount>0)
 				{
 					ScheduleScrollBar displayScrollBar = this.VertScrollBar;
@@ -661,7 +661,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void UpdateFindAppointmentButtons()
 		{
-			bool shown = this.hz != null || this.ia != null;
+			bool shown = this.findPreviousButton != null || this.findNextButton != null;
 			this.DestroyAuxButtons();
 			if (shown && this.IsHandleCreated)
 			{
@@ -677,9 +677,9 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void UpdateDateHeaders()
 		{
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.mj.SetDays(this.dates);
+				this.allDayArea.SetDays(this.dates);
 			}
 			this.RedrawControls();
 		}
@@ -690,15 +690,15 @@ namespace Janus.Windows.Schedule
 		private void DestroyAuxButtons()
 		{
 			// Nulling the fields lets the next CreateAuxButtons build fresh buttons.
-			if (hz != null)
+			if (findPreviousButton != null)
 			{
-				hz.Dispose();
-				hz = null;
+				findPreviousButton.Dispose();
+				findPreviousButton = null;
 			}
-			if (ia != null)
+			if (findNextButton != null)
 			{
-				ia.Dispose();
-				ia = null;
+				findNextButton.Dispose();
+				findNextButton = null;
 			}
 		}
 
@@ -714,10 +714,10 @@ namespace Janus.Windows.Schedule
                 h=24;
 			
 			// The buttons are created once and reused on later layouts.
-			if (this.hz==null)
-				this.hz = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
-			if (this.ia==null)
-				this.ia = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
+			if (this.findPreviousButton==null)
+				this.findPreviousButton = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
+			if (this.findNextButton==null)
+				this.findNextButton = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
 
 			TextDrawingHelper format = new TextDrawingHelper(false);
 			format.a(StringAlignment.Center);
@@ -736,19 +736,19 @@ namespace Janus.Windows.Schedule
 			int space=maxTextHeight+64;
 
 			// The buttons are centred on the control's height. If that puts them above the header,
-			// 32-pixel buttons are centred below the header instead: Height 300, jz 200 and text
+			// 32-pixel buttons are centred below the header instead: Height 300, allDayAreaHeight 200 and text
 			// 180 give a start of 234. If even that does not fit, both buttons are removed.
 			int startPoint = (this.Height - space)/2;
 			bool veryShort = false;
 
-			if (startPoint <this.jz)
+			if (startPoint <this.allDayAreaHeight)
 			{
 				veryShort = true;
 				space = 32;
-				int hSpace = this.Height-this.jz;
-				startPoint = this.jz+(hSpace-space)/2;
+				int hSpace = this.Height-this.allDayAreaHeight;
+				startPoint = this.allDayAreaHeight+(hSpace-space)/2;
 
-				if (startPoint < this.jz)	// Too little space to draw buttons
+				if (startPoint < this.allDayAreaHeight)	// Too little space to draw buttons
 				{
 					this.DestroyAuxButtons();
 					return;
@@ -767,24 +767,24 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			this.hz.Bounds= leftR;
-			this.ia.Bounds= rightR;
+			this.findPreviousButton.Bounds= leftR;
+			this.findNextButton.Bounds= rightR;
 
-			this.hz.compressedWidth = veryShort;
+			this.findPreviousButton.compressedWidth = veryShort;
 
-			this.ia.compressedWidth = veryShort;
+			this.findNextButton.compressedWidth = veryShort;
 
 			// Each button is enabled only when an earlier or later appointment exists.
-			this.hz.Enabled = PreviousAppointmentsExist(false);
-			this.ia.Enabled = NextAppointmentsExist(false);
+			this.findPreviousButton.Enabled = PreviousAppointmentsExist(false);
+			this.findNextButton.Enabled = NextAppointmentsExist(false);
 
-			this.hz.SetState(graphics, false);
-			this.ia.SetState(graphics, false);
+			this.findPreviousButton.SetState(graphics, false);
+			this.findNextButton.SetState(graphics, false);
 
-			Controls.Add(this.hz);
-			Controls.Add(this.ia);
-			this.hz.BringToFront();
-			this.ia.BringToFront();
+			Controls.Add(this.findPreviousButton);
+			Controls.Add(this.findNextButton);
+			this.findPreviousButton.BringToFront();
+			this.findNextButton.BringToFront();
 		}
 
 		/// <summary>
@@ -906,12 +906,12 @@ namespace Janus.Windows.Schedule
 				addAction = AddAction.DataSourceNotification;
 				if (positionChange < jn.Count - 1)
 				{
-					jy = true;
+					appointmentsChanged = true;
 					appointments.Insert(positionChange, appointment);
 				}
 				else
 				{
-					jy = true;
+					appointmentsChanged = true;
 					appointments.Add(appointment);
 				}
 				appointment.dbItem=null;
@@ -935,9 +935,9 @@ namespace Janus.Windows.Schedule
 		/// <param name="appointment">The appointment to remove.</param>
 		private void RemoveAppointmentFromDataSource(ScheduleAppointment appointment)
 		{
-			// Skipped when gz is set or nothing is bound. mt is false during the removal and true
+			// Skipped when ownDragRunning is set or nothing is bound. mt is false during the removal and true
 			// afterwards, even if the removal throws, because errors are swallowed.
-			if (!gz && currencyManager!=null)
+			if (!ownDragRunning && currencyManager!=null)
 			{
 				mt = false;
 
@@ -976,10 +976,10 @@ namespace Janus.Windows.Schedule
 		/// <param name="appointment">The appointment to add.</param>
 		internal void AddAppointmentToDataSource(ScheduleAppointment appointment)
 		{
-			// The write goes ahead when gz is clear, when the appointment is a recurrence
+			// The write goes ahead when ownDragRunning is clear, when the appointment is a recurrence
 			// exception, or when gx is missing or does not hold it. In every case it needs a data
 			// list and an appointment without a DataRow.
-			if (!gz || appointment.recurrenceState == RecurrenceState.Exception || gx == null || !gx.Contains(appointment))
+			if (!ownDragRunning || appointment.recurrenceState == RecurrenceState.Exception || gx == null || !gx.Contains(appointment))
 			{
 				if (GetDataList() != null && appointment.DataRow == null)
 				{
@@ -1177,7 +1177,7 @@ namespace Janus.Windows.Schedule
 		/// <param name="appointment">The appointment to update.</param>
 		private void UpdateAppointmentInDataSource(ScheduleAppointment appointment)
 		{
-			if (!gz)
+			if (!ownDragRunning)
 			{
 				if (currencyManager != null)
 				{

@@ -23,15 +23,15 @@ namespace Janus.Windows.Schedule
 		private AppointmentDragImage dragImage;
 
 		/// <summary>
-		/// Sets the slot length jj from the interval, and the slot, header and all-day row heights
+		/// Sets the slot length slotMinutes from the interval, and the slot, header and all-day row heights
 		/// from the day font: a slot is the font height plus 6 pixels, never under 18.
 		/// </summary>
 		private void SetAppointmentWidthValues()
 		{
-			this.jj = 60 / (int)this.interval;
-			this.lj = Math.Max(18, this.DayFont.Height + 6);
-			this.lk = this.lj;
-			this.hn = 2;
+			this.slotMinutes = 60 / (int)this.interval;
+			this.slotHeight = Math.Max(18, this.DayFont.Height + 6);
+			this.lk = this.slotHeight;
+			this.allDayRowGap = 2;
 			if (this.ku == null || this.ku.Size != this.DayFont.Size * 2)
 			{
 				this.ku = new Font(this.DayFont.FontFamily, this.DayFont.Size * 2, this.DayFont.Style);
@@ -52,11 +52,11 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void SetHourRanges()
 		{
-			if (this.helper3 == null)
+			if (this.shownDays == null)
 			{
 				return;
 			}
-			foreach (ScheduleDay day in this.helper3)
+			foreach (ScheduleDay day in this.shownDays)
 			{
 				day.SetHourRanges(null);
 			}
@@ -64,13 +64,13 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// Lays out the all-day area before the day columns, fetching its appointments when they
-		/// changed (jy) or were never fetched; when it has to grow, the layout ran again at the new
+		/// changed (appointmentsChanged) or were never fetched; when it has to grow, the layout ran again at the new
 		/// height and true is returned.
 		/// </summary>
 		private bool AttemptSynchronization(Graphics g)
 		{
 			if (this.ke == null)
-				this.jy = true;
+				this.appointmentsChanged = true;
 			return this.ld && this.AdjustAllDaySizes(g);
 		}
 
@@ -88,7 +88,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private bool HasFixedHeader()
 		{
-			return this.mj != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek);
+			return this.allDayArea != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek);
 		}
 
 		/// <summary>
@@ -100,25 +100,25 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Places the ov-th button that scrolls a day to its hidden appointments (direction 1 up,
+		/// Places the hiddenAppointmentsButtonCount-th button that scrolls a day to its hidden appointments (direction 1 up,
 		/// -1 down), in place of the one the previous layout put there.
 		/// </summary>
 		private void PaintScrollDownInAppointments(DateTime date, int direction, Rectangle bounds, HiddenAppointmentMode mode)
 		{
 			HiddenAppointmentsButton button = new HiddenAppointmentsButton(this, date, direction, mode);
 			button.Bounds = bounds;
-			if (this.ov < this.list8.Count)
+			if (this.hiddenAppointmentsButtonCount < this.hiddenAppointmentsButtons.Count)
 			{
-				((Control)this.list8[this.ov]).Dispose();
-				this.list8[this.ov] = button;
+				((Control)this.hiddenAppointmentsButtons[this.hiddenAppointmentsButtonCount]).Dispose();
+				this.hiddenAppointmentsButtons[this.hiddenAppointmentsButtonCount] = button;
 			}
 			else
 			{
-				this.list8.Add(button);
+				this.hiddenAppointmentsButtons.Add(button);
 			}
 			this.Controls.Add(button);
 			button.BringToFront();
-			this.ov++;
+			this.hiddenAppointmentsButtonCount++;
 		}
 
 		/// <summary>
@@ -127,15 +127,15 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void RefreshScrollState()
 		{
-			while (this.list8.Count > this.ov)
+			while (this.hiddenAppointmentsButtons.Count > this.hiddenAppointmentsButtonCount)
 			{
-				((Control)this.list8[this.list8.Count - 1]).Dispose();
-				this.list8.RemoveAt(this.list8.Count - 1);
+				((Control)this.hiddenAppointmentsButtons[this.hiddenAppointmentsButtons.Count - 1]).Dispose();
+				this.hiddenAppointmentsButtons.RemoveAt(this.hiddenAppointmentsButtons.Count - 1);
 			}
-			if (this.mm != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek))
+			if (this.topSlot != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek))
 			{
 				ScheduleScrollBar bar = this.VertScrollBar;
-				int value = this.mm.GetViewMinute() - this.GetPageScrollMinimumAmt();
+				int value = this.topSlot.GetViewMinute() - this.GetPageScrollMinimumAmt();
 				bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, value));
 			}
 		}
@@ -145,7 +145,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void AdjustSizesOfControlsAndFormsNow(Graphics g)
 		{
-			this.SetScrollBounds(this.mj, false);
+			this.SetScrollBounds(this.allDayArea, false);
 			this.UpdateUI(g);
 			this.Invalidate();
 		}
@@ -159,10 +159,10 @@ namespace Janus.Windows.Schedule
 			DayOfWeek firstDay = ScheduleUtility.ToDayOfWeek(this.FirstDayOfWeek);
 			// Saturday and Sunday share one cell in the week view, and in the month view with
 			// CompressWeekEnds, so there a week that would start on Sunday starts on Monday.
-			if (firstDay == DayOfWeek.Sunday && (this.previousView == ScheduleView.WeekView || this.pu))
+			if (firstDay == DayOfWeek.Sunday && (this.previousView == ScheduleView.WeekView || this.compressWeekEnds))
 				firstDay = DayOfWeek.Monday;
 			DateTime first = this.jp.Date.AddDays(-(((int)this.jp.DayOfWeek - (int)firstDay + 7) % 7));
-			int days = this.previousView == ScheduleView.MonthView ? Math.Max(1, this.mo) * 7 : 7;
+			int days = this.previousView == ScheduleView.MonthView ? Math.Max(1, this.monthWeeks) * 7 : 7;
 			this.dates.ClearDates();
 			for (int i = 0; i < days; i++)
 			{
@@ -171,21 +171,21 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Keeps the days of the previous layout in helper4, so the grid finds them by date.
+		/// Keeps the days of the previous layout in cachedDays, so the grid finds them by date.
 		/// </summary>
 		private void K()
 		{
-			this.helper4 = new ScheduleDayCollection();
-			if (this.helper3 != null)
+			this.cachedDays = new ScheduleDayCollection();
+			if (this.shownDays != null)
 			{
-				foreach (ScheduleDay day in this.helper3)
+				foreach (ScheduleDay day in this.shownDays)
 				{
-					this.helper4.Add(day);
+					this.cachedDays.Add(day);
 				}
 			}
-			if (this.helper3 == null)
+			if (this.shownDays == null)
 			{
-				this.helper3 = new ScheduleDayCollection();
+				this.shownDays = new ScheduleDayCollection();
 			}
 		}
 
@@ -194,14 +194,14 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void z()
 		{
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.Controls.Remove(this.mj);
-				this.mj.Dispose();
-				this.mj = null;
+				this.Controls.Remove(this.allDayArea);
+				this.allDayArea.Dispose();
+				this.allDayArea = null;
 			}
 			this.DestroyAuxButtons();
-			this.ov = 0;
+			this.hiddenAppointmentsButtonCount = 0;
 			this.RefreshScrollState();
 			this.BarWidth = 0;
 		}
@@ -361,7 +361,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void ReAdjustAllDayApps()
 		{
-			foreach (AppointmentDrawer drawer in this.list7)
+			foreach (AppointmentDrawer drawer in this.allDayDrawers)
 			{
 				drawer.Visible = !drawer.Bounds.IsEmpty;
 				if (drawer.Visible)
@@ -373,14 +373,14 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// The appointments of list6 from index first that were cut to nothing get empty bounds,
+		/// The appointments of drawers from index first that were cut to nothing get empty bounds,
 		/// so they are neither drawn nor hit; the others are repainted.
 		/// </summary>
 		private void AdjustAppSizes(int first)
 		{
-			for (int i = first; i < this.list6.Count; i++)
+			for (int i = first; i < this.drawers.Count; i++)
 			{
-				AppointmentDrawer drawer = (AppointmentDrawer)this.list6[i];
+				AppointmentDrawer drawer = (AppointmentDrawer)this.drawers[i];
 				if (drawer.Bounds.Width <= 1 || drawer.Bounds.Height <= 1)
 				{
 					drawer.Bounds = Rectangle.Empty;
@@ -407,11 +407,11 @@ namespace Janus.Windows.Schedule
 		protected override void OnDragOver(DragEventArgs e)
 		{
 			base.OnDragOver(e);
-			if (!this.gz || this.lt == null)
+			if (!this.ownDragRunning || this.draggedAppointment == null)
 			{
 				return;
 			}
-			AppointmentDrawer drawer = this.FindDrawer(this.lt);
+			AppointmentDrawer drawer = this.FindDrawer(this.draggedAppointment);
 			if (drawer != null)
 			{
 				drawer.OnDragOver(e);
@@ -421,12 +421,12 @@ namespace Janus.Windows.Schedule
 			{
 				e.Effect = DragDropEffects.Move;
 			}
-			Size size = drawer != null && !drawer.Bounds.IsEmpty ? drawer.Bounds.Size : new Size(100, this.lj);
-			this.dragImage = new AppointmentDragImage(this.lt.Text, this.PointToClient(new Point(e.X, e.Y)), size, this.DayFont);
+			Size size = drawer != null && !drawer.Bounds.IsEmpty ? drawer.Bounds.Size : new Size(100, this.slotHeight);
+			this.dragImage = new AppointmentDragImage(this.draggedAppointment.Text, this.PointToClient(new Point(e.X, e.Y)), size, this.DayFont);
 			this.Invalidate();
-			if (this.mj != null)
+			if (this.allDayArea != null)
 			{
-				this.mj.Invalidate();
+				this.allDayArea.Invalidate();
 			}
 		}
 
@@ -446,15 +446,15 @@ namespace Janus.Windows.Schedule
 		protected override void OnDragDrop(DragEventArgs e)
 		{
 			base.OnDragDrop(e);
-			// Under Mono the drop can arrive after the drag call has returned (gz already lowered):
+			// Under Mono the drop can arrive after the drag call has returned (ownDragRunning already lowered):
 			// the schedule's own drag is known by the dragged appointment.
-			if (this.lt != null && e.Data.GetData(typeof(ScheduleAppointment)) == this.lt && this.helper3 != null)
+			if (this.draggedAppointment != null && e.Data.GetData(typeof(ScheduleAppointment)) == this.draggedAppointment && this.shownDays != null)
 			{
 				Point point = this.PointToClient(new Point(e.X, e.Y));
 				DateTime start = DateTime.MinValue;
 				DateTime end = DateTime.MinValue;
 				ScheduleAppointmentOwner owner = null;
-				foreach (ScheduleDay day in this.helper3)
+				foreach (ScheduleDay day in this.shownDays)
 				{
 					if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
 					{
@@ -470,8 +470,8 @@ namespace Janus.Windows.Schedule
 					}
 					else if (day.Bounds.Contains(point))
 					{
-						start = day.Date.Add(this.lt.StartTime.TimeOfDay);
-						end = day.Date.Add(this.lt.EndTime.TimeOfDay);
+						start = day.Date.Add(this.draggedAppointment.StartTime.TimeOfDay);
+						end = day.Date.Add(this.draggedAppointment.EndTime.TimeOfDay);
 					}
 				}
 				if (start == DateTime.MinValue)
@@ -482,27 +482,27 @@ namespace Janus.Windows.Schedule
 				// The drag ends with the drop, so the changed appointment is written to its bound row.
 				if (this.dragType == DragType.Move)
 					start -= this.grabOffset;
-				bool ownerChanged = owner != null && !object.Equals(owner.Value, this.lt.Owner);
-				if (this.dragType == DragType.Move && (start != this.lt.StartTime || ownerChanged))
+				bool ownerChanged = owner != null && !object.Equals(owner.Value, this.draggedAppointment.Owner);
+				if (this.dragType == DragType.Move && (start != this.draggedAppointment.StartTime || ownerChanged))
 				{
-					this.gz = false;
-					TimeSpan duration = this.lt.Duration;
-					this.lt.StartTime = start;
-					this.lt.Duration = duration;
+					this.ownDragRunning = false;
+					TimeSpan duration = this.draggedAppointment.Duration;
+					this.draggedAppointment.StartTime = start;
+					this.draggedAppointment.Duration = duration;
 					if (ownerChanged)
-						this.lt.Owner = owner.Value;
+						this.draggedAppointment.Owner = owner.Value;
 				}
-				else if (this.dragType == DragType.ResizeLeft && start < this.lt.EndTime && start != this.lt.StartTime)
+				else if (this.dragType == DragType.ResizeLeft && start < this.draggedAppointment.EndTime && start != this.draggedAppointment.StartTime)
 				{
-					this.gz = false;
-					this.lt.StartTime = start;
+					this.ownDragRunning = false;
+					this.draggedAppointment.StartTime = start;
 				}
-				else if (this.dragType == DragType.ResizeRight && end > this.lt.StartTime && end != this.lt.EndTime)
+				else if (this.dragType == DragType.ResizeRight && end > this.draggedAppointment.StartTime && end != this.draggedAppointment.EndTime)
 				{
-					this.gz = false;
-					this.lt.EndTime = end;
+					this.ownDragRunning = false;
+					this.draggedAppointment.EndTime = end;
 				}
-				this.jy = true;
+				this.appointmentsChanged = true;
 				this.RedrawControls();
 			}
 			this.ClearDragImage();
@@ -514,9 +514,9 @@ namespace Janus.Windows.Schedule
 			{
 				this.dragImage = null;
 				this.Invalidate();
-				if (this.mj != null)
+				if (this.allDayArea != null)
 				{
-					this.mj.Invalidate();
+					this.allDayArea.Invalidate();
 				}
 			}
 		}
@@ -526,14 +526,14 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private AppointmentDrawer FindDrawer(ScheduleAppointment appointment)
 		{
-			foreach (AppointmentDrawer drawer in this.list6)
+			foreach (AppointmentDrawer drawer in this.drawers)
 			{
 				if (drawer.Appointment == appointment)
 				{
 					return drawer;
 				}
 			}
-			foreach (AppointmentDrawer drawer in this.list7)
+			foreach (AppointmentDrawer drawer in this.allDayDrawers)
 			{
 				if (drawer.Appointment == appointment)
 				{

@@ -30,10 +30,10 @@ namespace Janus.Windows.Schedule
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
 			// The appointments changed since the last layout: the view is laid out again first.
-			if (this.qe && this.helper3 != null)
+			if (this.qe && this.shownDays != null)
 				this.UpdateUI(g);
 			this.PaintBackground(g, this.ClientRectangle, this.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
-			if (this.helper3 == null)
+			if (this.shownDays == null)
 			{
 				return;
 			}
@@ -55,7 +55,7 @@ namespace Janus.Windows.Schedule
 					}
 				}
 			}
-			foreach (AppointmentDrawer drawer in this.list6)
+			foreach (AppointmentDrawer drawer in this.drawers)
 			{
 				if (drawer.Visible && !drawer.Bounds.IsEmpty && drawer.Bounds.IntersectsWith(e.ClipRectangle))
 				{
@@ -70,13 +70,13 @@ namespace Janus.Windows.Schedule
 			// Office 2007 marks a week or month cell that hides appointments with an arrow at its bottom right.
 			if (this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
 			{
-				foreach (ScheduleDay cell in this.helper3)
+				foreach (ScheduleDay cell in this.shownDays)
 				{
 					if (cell.DatesHeaderScrollDown != null)
 						this.GetOffice2007Colors().PaintExpandArrow(g, cell.DatesHeaderScrollDown.storeBounds, 1, cell.DatesHeaderScrollDown.getHot());
 				}
 			}
-			if (this.dragImage != null && (this.mj == null || !this.mj.Bounds.Contains(this.dragImage.ayg)))
+			if (this.dragImage != null && (this.allDayArea == null || !this.allDayArea.Bounds.Contains(this.dragImage.ayg)))
 			{
 				this.dragImage.b(g);
 			}
@@ -89,7 +89,7 @@ namespace Janus.Windows.Schedule
 		private void PaintDaySlots(Graphics g, Rectangle clip)
 		{
 			int slotsPerHour = (int)this.interval;
-			foreach (ScheduleDay day in this.helper3)
+			foreach (ScheduleDay day in this.shownDays)
 			{
 				foreach (AppointmentView slot in day.Slots)
 				{
@@ -111,14 +111,14 @@ namespace Janus.Windows.Schedule
 					g.DrawLine(pen, slot.rect.Left, slot.rect.Bottom - 1, slot.rect.Right - 1, slot.rect.Bottom - 1);
 				}
 			}
-			if (this.helper3.Count == 0)
+			if (this.shownDays.Count == 0)
 			{
 				return;
 			}
 			int rulerRight = this.ml - this.hg;
-			foreach (AppointmentView slot in this.helper3.GetDay(0).Slots)
+			foreach (AppointmentView slot in this.shownDays.GetDay(0).Slots)
 			{
-				if (slot.GetViewMinute() % slotsPerHour != 0 || slot.rect.Bottom <= this.jz)
+				if (slot.GetViewMinute() % slotsPerHour != 0 || slot.rect.Bottom <= this.allDayAreaHeight)
 				{
 					continue;
 				}
@@ -142,7 +142,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void PaintCells(Graphics g, Rectangle clip)
 		{
-			foreach (ScheduleDay cell in this.helper3)
+			foreach (ScheduleDay cell in this.shownDays)
 			{
 				if (!cell.Bounds.IntersectsWith(clip))
 				{
@@ -179,9 +179,9 @@ namespace Janus.Windows.Schedule
 			base.OnMouseDown(e);
 			this.md = null;
 			// A click on a cell's Office 2007 arrow does what the mark of hidden appointments (HiddenAppointmentsButton) does.
-			if (this.helper3 != null && this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
+			if (this.shownDays != null && this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
 			{
-				foreach (ScheduleDay cell in this.helper3)
+				foreach (ScheduleDay cell in this.shownDays)
 				{
 					if (cell.DatesHeaderScrollDown != null && cell.DatesHeaderScrollDown.storeBounds.Contains(e.Location))
 					{
@@ -200,7 +200,7 @@ namespace Janus.Windows.Schedule
 			{
 				// A click where no appointment lies drops the in-place edit that a click on an
 				// appointment left pending.
-				foreach (AppointmentDrawer pending in this.list6)
+				foreach (AppointmentDrawer pending in this.drawers)
 					pending.Stop();
 				if (this.textEditor != null)
 					this.EndEdit();
@@ -212,9 +212,9 @@ namespace Janus.Windows.Schedule
 
 		private AppointmentView SlotAt(Point point)
 		{
-			if (this.helper3 == null || (this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek))
+			if (this.shownDays == null || (this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek))
 				return null;
-			foreach (ScheduleDay day in this.helper3)
+			foreach (ScheduleDay day in this.shownDays)
 			{
 				foreach (AppointmentView slot in day.Slots)
 				{
@@ -263,8 +263,8 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnMouseMove(e);
 			AppointmentDrawer drawer = e.Button != MouseButtons.None ? this.md : this.DrawerAt(e.Location);
-			// While the schedule drags its own appointment (gz), no hover changes the drag type.
-			if (drawer != null && !this.gz)
+			// While the schedule drags its own appointment (ownDragRunning), no hover changes the drag type.
+			if (drawer != null && !this.ownDragRunning)
 			{
 				drawer.OnMouseMove(e);
 			}
@@ -294,14 +294,14 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private AppointmentDrawer DrawerAt(Point point)
 		{
-			foreach (AppointmentDrawer drawer in this.list7)
+			foreach (AppointmentDrawer drawer in this.allDayDrawers)
 			{
 				if (drawer.Visible && drawer.Bounds.Contains(point))
 				{
 					return drawer;
 				}
 			}
-			foreach (AppointmentDrawer drawer in this.list6)
+			foreach (AppointmentDrawer drawer in this.drawers)
 			{
 				if (drawer.Visible && drawer.Bounds.Contains(point))
 				{
@@ -318,7 +318,7 @@ namespace Janus.Windows.Schedule
 		protected internal override void OnVerticalScroll(ScrollEventType eventType)
 		{
 			base.OnVerticalScroll(eventType);
-			if (this.helper3 == null || this.helper3.Count == 0 || !this.Created)
+			if (this.shownDays == null || this.shownDays.Count == 0 || !this.Created)
 			{
 				return;
 			}
@@ -326,12 +326,12 @@ namespace Janus.Windows.Schedule
 			if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
 			{
 				int minute = value + this.GetPageScrollMinimumAmt();
-				AppointmentView slot = this.helper3.GetDay(0).Slots.GetRelative(minute);
-				if (slot == null || (this.mm != null && this.mm.GetViewMinute() == minute))
+				AppointmentView slot = this.shownDays.GetDay(0).Slots.GetRelative(minute);
+				if (slot == null || (this.topSlot != null && this.topSlot.GetViewMinute() == minute))
 				{
 					return;
 				}
-				this.mm = slot;
+				this.topSlot = slot;
 				this.mq = minute;
 			}
 			else
@@ -343,8 +343,8 @@ namespace Janus.Windows.Schedule
 				{
 					case ScrollEventType.SmallIncrement: weeks = 1; break;
 					case ScrollEventType.SmallDecrement: weeks = -1; break;
-					case ScrollEventType.LargeIncrement: weeks = this.mo; break;
-					case ScrollEventType.LargeDecrement: weeks = -this.mo; break;
+					case ScrollEventType.LargeIncrement: weeks = this.monthWeeks; break;
+					case ScrollEventType.LargeDecrement: weeks = -this.monthWeeks; break;
 					case ScrollEventType.ThumbPosition: weeks = value - this.hj; break;
 					default: return;
 				}

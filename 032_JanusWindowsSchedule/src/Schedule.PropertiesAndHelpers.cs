@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
 				{
 					this.ownerSetting = value;
 					// the appointments are read again into the owners' columns, or out of them
-					this.jy = true;
+					this.appointmentsChanged = true;
 					this.RedrawControls();
 				}
 			}
@@ -244,12 +244,12 @@ namespace Janus.Windows.Schedule
 		[Description("Determines whether the owner names are shown above the day columns in owner view.")]
 		public bool ShowOwnersHeader
 		{
-			get { return this.qx; }
+			get { return this.showOwnersHeader; }
 			set
 			{
-				if (this.qx != value)
+				if (this.showOwnersHeader != value)
 				{
-					this.qx = value;
+					this.showOwnersHeader = value;
 					this.RedrawControls();
 				}
 			}
@@ -263,12 +263,12 @@ namespace Janus.Windows.Schedule
 		[Description("Determines the number of weeks shown in month view.")]
 		public int Weeks
 		{
-			get { return this.mo; }
+			get { return this.monthWeeks; }
 			set
 			{
-				if (this.mo != value)
+				if (this.monthWeeks != value)
 				{
-					this.mo = value;
+					this.monthWeeks = value;
 					this.RedrawControls();
 				}
 			}
@@ -282,12 +282,12 @@ namespace Janus.Windows.Schedule
 		[Description("Determines whether Saturday and Sunday share one column in month view.")]
 		public bool CompressWeekEnds
 		{
-			get { return this.pu; }
+			get { return this.compressWeekEnds; }
 			set
 			{
-				if (this.pu != value)
+				if (this.compressWeekEnds != value)
 				{
-					this.pu = value;
+					this.compressWeekEnds = value;
 					this.RedrawControls();
 				}
 			}
@@ -608,7 +608,7 @@ namespace Janus.Windows.Schedule
 			while (first <= last)
 			{
 				int middle = (first + last) / 2;
-				ScheduleDay day = this.helper4.GetDay(middle);
+				ScheduleDay day = this.cachedDays.GetDay(middle);
 				if (day.Date == date)
 					return day;
 				if (day.Date < date)
@@ -722,7 +722,7 @@ namespace Janus.Windows.Schedule
 				else if (editType == EditType.Clear)
 					this.recurrenceAppointments.Clear();
 			}
-			this.jy = true;
+			this.appointmentsChanged = true;
 			this.RedrawControls();
 		}
 

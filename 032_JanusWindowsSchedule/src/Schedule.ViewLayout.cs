@@ -3,7 +3,7 @@
  * fills the text of the headers and labels drawn around them. UpdateUI dispatches to the day
  * drawer, the month layout or the week layout, creating a Graphics when none is passed and
  * disposing only the one it created. Both layouts walk the dates in jq, reuse a matching cell from
- * helper4 or create one, and collect the cells in helper3. Headers go into hm and week-range labels into hu;
+ * cachedDays or create one, and collect the cells in shownDays. Headers go into hm and week-range labels into hu;
  * these are rebuilt on every pass. Working-hour lookups combine the control's schema with an
  * owner's schema, or find hours already stored on a cell.
  */
@@ -35,7 +35,7 @@ namespace Janus.Windows.Schedule
       base.VertScrollBar.Value = 0;
       // With a single row, the control switches its View to week view and draws that layout
       // instead.
-      if (this.mo == 1)
+      if (this.monthWeeks == 1)
       {
         this.View = ScheduleView.WeekView;
         this.DrawWeekView(graphics);
@@ -46,19 +46,19 @@ namespace Janus.Windows.Schedule
       int num = 0;
       bool flag = false;
       // The left label column is shown when hx is True, or when it is Default under the Office
-      // 2007 style; its width, lj, shifts every cell to the right.
+      // 2007 style; its width, slotHeight, shifts every cell to the right.
       if (this.hx == TriState.True || (this.hx == TriState.Empty && this.VisualStyle == VisualStyle.Office2007))
       {
-        num = this.lj;
+        num = this.slotHeight;
         flag = true;
       }
-      int headerHeight = this.lj;
+      int headerHeight = this.slotHeight;
       int num3 = base.ClientRectangle.Height - headerHeight;
       int num4 = ClientRectangle.Left + num;
       int num5 = headerHeight + base.ClientRectangle.Top;
-      // When both ap() and qx hold, an extra band of lj+1 pixels is reserved above the cells and
+      // When both ap() and showOwnersHeader hold, an extra band of slotHeight+1 pixels is reserved above the cells and
       // removed from their height.
-      if (this.IsOwnerView() && this.qx)
+      if (this.IsOwnerView() && this.showOwnersHeader)
       {
         num5 += headerHeight + 1;
         num3 -= headerHeight + 1;
@@ -66,22 +66,22 @@ namespace Janus.Windows.Schedule
       base.VertScrollBar.c(104);
       this.SetVerticalScrollValues(0, 104, this.Weeks, this.hj);
       base.SetVerticalScrollBarVisible(true);
-      // When pu is set there are six columns, because Saturday and Sunday share one column, split
+      // When compressWeekEnds is set there are six columns, because Saturday and Sunday share one column, split
       // vertically.
       int num6 = 7;
-      if (this.pu)
+      if (this.compressWeekEnds)
       {
         num6--;
       }
       // Example: a width of 703 with no label column and 7 columns gives cells 100 wide; the
       // remainder 3 becomes num7 = 4, which is added to each row's last cell.
       int num7 = (base.ClientRectangle.Width - num) % num6;
-      int num8 = num3 % this.mo;
+      int num8 = num3 % this.monthWeeks;
       num7++;
       num8++;
-      int num9 = num3 / this.mo;
+      int num9 = num3 / this.monthWeeks;
       int num10 = (base.ClientRectangle.Width - num) / num6;
-      this.helper3.Clear();
+      this.shownDays.Clear();
       Rectangle empty = Rectangle.Empty;
       // In shared-weekend mode, Saturday takes the top half num11 and Sunday takes num11 plus the
       // odd pixel num12, so a row height of 81 splits into 40 and 41.
@@ -98,9 +98,9 @@ namespace Janus.Windows.Schedule
       this.ks = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
       int num15 = base.ClientRectangle.Top;
       this.hu = new StorageArea();
-      if (this.IsOwnerView() && this.qx)
+      if (this.IsOwnerView() && this.showOwnersHeader)
       {
-        num15 += this.lj;
+        num15 += this.slotHeight;
       }
       TextDrawingHelper graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
       foreach (DateTime val in this.dates)
@@ -129,7 +129,7 @@ namespace Janus.Windows.Schedule
           text = val.Day.ToString(Application.CurrentCulture);
         }
         int num16 = num9;
-        if (this.pu)
+        if (this.compressWeekEnds)
         {
           if (val.DayOfWeek == DayOfWeek.Saturday)
           {
@@ -144,14 +144,14 @@ namespace Janus.Windows.Schedule
         }
         // num13 counts rows from 1. The last row gets the extra height num8, except for Saturday,
         // whose Sunday cell below it absorbs that height instead.
-        if (num13 == this.mo && !flag2)
+        if (num13 == this.monthWeeks && !flag2)
         {
           num16 += num8;
         }
         empty = new Rectangle(num4, num5, num10, num16);
-        // The cell for this date is searched across the whole index range of helper4; when found, it is
+        // The cell for this date is searched across the whole index range of cachedDays; when found, it is
         // reused with new bounds and text instead of being created.
-        ScheduleDay cell = this.FindCachedDay(val, 0, this.helper4.Count - 1);
+        ScheduleDay cell = this.FindCachedDay(val, 0, this.cachedDays.Count - 1);
         if (cell == null)
         {
           cell = new ScheduleDay(val, empty, text);
@@ -163,7 +163,7 @@ namespace Janus.Windows.Schedule
         }
         if (this.VisualStyle == VisualStyle.Office2007)
         {
-          Rectangle rectangle = new Rectangle(num4, num5, num10, this.lj);
+          Rectangle rectangle = new Rectangle(num4, num5, num10, this.slotHeight);
           cell.Header = new StorageInfo(val, rectangle);
         }
         // Dates before MinDate or after MaxDate are flagged false through f, and dates inside that
@@ -200,10 +200,10 @@ namespace Janus.Windows.Schedule
               int num17 = 0;
               if (this.VisualStyle == VisualStyle.Office2007)
               {
-                num17 = this.lj;
+                num17 = this.slotHeight;
               }
               int num18 = num5 + num17;
-              if (this.pu)
+              if (this.compressWeekEnds)
               {
                 num18 -= num11;
               }
@@ -226,7 +226,7 @@ namespace Janus.Windows.Schedule
               int num19 = 0;
               if (this.VisualStyle == VisualStyle.Office2007)
               {
-                num19 = this.lj;
+                num19 = this.slotHeight;
               }
               Rectangle rectangle2 = base.ClientRectangle;
               Rectangle cellSize2 = new Rectangle(rectangle2.Left, num5 + num19, num, num16 - num19);
@@ -252,7 +252,7 @@ namespace Janus.Windows.Schedule
           // climb is always num11 and the next Monday starts at the row top.
           num4 += num10;
           width++;
-          if (this.pu)
+          if (this.compressWeekEnds)
           {
             if (flag2)
             {
@@ -263,7 +263,7 @@ namespace Janus.Windows.Schedule
             else if (flag3)
             {
               num5 -= num16 - num12;
-              if (num13 == this.mo)
+              if (num13 == this.monthWeeks)
               {
                 num5 += num8;
               }
@@ -289,7 +289,7 @@ namespace Janus.Windows.Schedule
           }
           if (flag4)
           {
-            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.Bounds.Left, num15, cell.Bounds.Width, this.lj), string.Empty);
+            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.Bounds.Left, num15, cell.Bounds.Width, this.slotHeight), string.Empty);
             if (headerColumn.storeBounds.Right > this.GetAvailableWidth())
             {
               headerColumn.storeBounds.Width -= 1;
@@ -308,7 +308,7 @@ namespace Janus.Windows.Schedule
         {
           cell.Owner = CurrentOwner;
         }
-        this.helper3.Add(cell);
+        this.shownDays.Add(cell);
       }
       // Once every cell is placed, the week labels are measured, the measurer and style are
       // released, and the day-name text is chosen last.
@@ -336,7 +336,7 @@ namespace Janus.Windows.Schedule
       foreach (StorageInfo item in this.hm)
       {
         string text;
-        if (this.pu && item.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
+        if (this.compressWeekEnds && item.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
         {
           text = currentInfo.GetDayName(item.getHeaderBackgroundColumn()) + " " + currentInfo.GetDayName(DayOfWeek.Sunday);
         }
@@ -361,7 +361,7 @@ namespace Janus.Windows.Schedule
       foreach (StorageInfo current in this.hm)
       {
         string text2;
-        if (this.pu && current.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
+        if (this.compressWeekEnds && current.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
         {
           text2 = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn()) + " " + currentInfo.GetAbbreviatedDayName(DayOfWeek.Sunday);
         }
@@ -427,7 +427,7 @@ namespace Janus.Windows.Schedule
     }
 
     /// <summary>
-    /// Adds one header for each cell in helper3, lj tall at the top of the cell, holding its long date
+    /// Adds one header for each cell in shownDays, slotHeight tall at the top of the cell, holding its long date
     /// and measured with the current view's font. If any long date does not fit, every header
     /// switches to the short date. A non-empty kk format overrides both choices.
     /// </summary>
@@ -440,12 +440,12 @@ namespace Janus.Windows.Schedule
       StorageInfo header;
       TextDrawingHelper graphicsUtilsMeasure;
       int textWidth;
-      foreach (ScheduleDay cell in this.helper3)
+      foreach (ScheduleDay cell in this.shownDays)
       {
         DateTime cellDate = cell.Date;
         text = cellDate.ToLongDateString();
         bounds = cell.Bounds;
-        bounds.Height = this.lj;
+        bounds.Height = this.slotHeight;
         if (bounds.Right > this.GetAvailableWidth())
         {
           bounds.Width -= 1;
@@ -537,14 +537,14 @@ namespace Janus.Windows.Schedule
       }
       this.K();
       this.z();
-      int columnHeaderHeight = this.lj;
+      int columnHeaderHeight = this.slotHeight;
       this.SetVerticalScrollValues(0, 104, 1, this.hj);
       base.SetVerticalScrollBarVisible(true);
       int num = this.ClientRectangle.Top;
       int num2;
-      // Row height is a third of the client height, less the header band when both ap() and qx
+      // Row height is a third of the client height, less the header band when both ap() and showOwnersHeader
       // hold.
-      if (!this.IsOwnerView() || !this.qx)
+      if (!this.IsOwnerView() || !this.showOwnersHeader)
       {
         num2 = this.ClientRectangle.Height / 3;
       }
@@ -560,7 +560,7 @@ namespace Janus.Windows.Schedule
       int num6 = (this.ClientRectangle.Height - (num - this.ClientRectangle.Top)) % 3;
       num5++;
       num6++;
-      this.helper3.Clear();
+      this.shownDays.Clear();
       Rectangle empty = Rectangle.Empty;
       int num7 = num2 / 2;
       int num8 = num2 % 2;
@@ -580,7 +580,7 @@ namespace Janus.Windows.Schedule
         if (current.DayOfWeek == DayOfWeek.Saturday)
         {
           empty = new Rectangle(num10, num3, num4, num7);
-          cell = this.FindCachedDay(current, 0, this.helper4.Count - 1);
+          cell = this.FindCachedDay(current, 0, this.cachedDays.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
@@ -594,7 +594,7 @@ namespace Janus.Windows.Schedule
         else if (current.DayOfWeek == DayOfWeek.Sunday)
         {
           empty = new Rectangle(num10, num3, num4, num7 + num8);
-          cell = this.FindCachedDay(current, 0, this.helper4.Count - 1);
+          cell = this.FindCachedDay(current, 0, this.cachedDays.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
@@ -608,7 +608,7 @@ namespace Janus.Windows.Schedule
         else
         {
           empty = new Rectangle(num10, num3, num4, num2);
-          cell = this.FindCachedDay(current, 0, this.helper4.Count - 1);
+          cell = this.FindCachedDay(current, 0, this.cachedDays.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
@@ -646,7 +646,7 @@ namespace Janus.Windows.Schedule
         {
           cell.Owner = CurrentOwner;
         }
-        this.helper3.Add(cell);
+        this.shownDays.Add(cell);
       }
       this.BuildDayHeaders(graphics);
       this.SetMonthAppPositions();

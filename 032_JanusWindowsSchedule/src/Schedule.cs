@@ -252,13 +252,13 @@ namespace Janus.Windows.Schedule
 		private System.Drawing.Point point2 = System.Drawing.Point.Empty;
 		private bool flag19;
 		private bool flag20 = true;
-		internal AllDayAreaControl mj;
+		internal AllDayAreaControl allDayArea;
 		internal TimeSpan span6;
 		internal int value14;
 		private StorageInfo renderer4;
-		internal ScheduleDayCollection helper3;
+		internal ScheduleDayCollection shownDays;
 		private int value15 = 5;
-		private ScheduleDayCollection helper4;
+		private ScheduleDayCollection cachedDays;
 		private int value16 = -1;
 		/// <summary>
 		/// ICalendarOwner.InvalidateHour sets this to true in every view, but only Day view acts on it
@@ -322,13 +322,13 @@ namespace Janus.Windows.Schedule
 		private ScheduleFormatConditionCollection formatConditions;
 		private IFilterCondition filterCondition;
 		private System.Drawing.Font font5;
-		internal DayAppointmentsCollection helper5 = new DayAppointmentsCollection();
+		internal DayAppointmentsCollection dayAppointments = new DayAppointmentsCollection();
 		internal DayAppointmentsCollection helper6 = new DayAppointmentsCollection();
 		private int value18;
-		internal ArrayList list6 = new ArrayList();
-		internal ArrayList list7 = new ArrayList();
+		internal ArrayList drawers = new ArrayList();
+		internal ArrayList allDayDrawers = new ArrayList();
 		private int value19;
-		private ArrayList list8 = new ArrayList();
+		private ArrayList hiddenAppointmentsButtons = new ArrayList();
 		private HiddenAppointmentMode hiddenAppointmentMode;
 		private int value20;
 		/// <summary>
@@ -407,10 +407,10 @@ namespace Janus.Windows.Schedule
 		private bool saveSettings;
 		private string settingsKey;
 		// Fields the partial files use by these names (the 033 files under other names, pointed here).
-		internal int lj;
+		internal int slotHeight;
 		internal int hg;
-		internal int jj;
-		internal int jz;
+		internal int slotMinutes;
+		internal int allDayAreaHeight;
 		internal int lk;
 		internal int mq = -1;
 		internal int ml;
@@ -424,15 +424,15 @@ namespace Janus.Windows.Schedule
 		internal ArrayList ke;
 		internal ArrayList gx;
 		internal int kc;
-		internal int ov;
+		internal int hiddenAppointmentsButtonCount;
 		// the appointments changed since the last layout read them (the first layout reads them too)
-		internal bool jy = true;
+		internal bool appointmentsChanged = true;
 		internal bool mz = true;
 		internal bool mt = true;
 		internal bool qe;
 		internal bool na = true;
 		internal bool nb;
-		internal bool gz;
+		internal bool ownDragRunning;
 		internal bool mw = true;
 		internal bool qw;
 		internal bool qj;
@@ -452,23 +452,23 @@ namespace Janus.Windows.Schedule
 		internal string kj;
 		internal string kk = string.Empty;
 		// the slot at the top of the visible part of the day views
-		internal AppointmentView mm;
+		internal AppointmentView topSlot;
 		// the find previous / find next appointment buttons
-		internal FindButton hz;
-		internal FindButton ia;
+		internal FindButton findPreviousButton;
+		internal FindButton findNextButton;
 		// the number of week rows in month view
-		internal int mo = 5;
+		internal int monthWeeks = 5;
 		// owner headers are shown above the day columns in owner view
-		internal bool qx;
+		internal bool showOwnersHeader;
 		// Saturday and Sunday share one column in month view
-		internal bool pu;
+		internal bool compressWeekEnds;
 		// all-day area: first visible row and the gap between rows
-		internal int hl;
-		internal int hn;
+		internal int allDayFirstVisibleRow;
+		internal int allDayRowGap;
 		// the time of the first visible slot
-		internal TimeSpan mk;
+		internal TimeSpan firstVisibleSlotTime;
 		// the owners shown as columns in owner view
-		internal ArrayList jk = new ArrayList();
+		internal ArrayList visibleOwners = new ArrayList();
 		internal bool ll;
 		internal bool qd;
 		internal bool ri;
@@ -488,7 +488,7 @@ namespace Janus.Windows.Schedule
 		internal Font ku;
 		internal TimeSpan lz = new TimeSpan(8, 0, 0);
 		internal IList nc;
-		internal ScheduleAppointment lt;
+		internal ScheduleAppointment draggedAppointment;
 		internal AppointmentDrawer md;
 		// AllowDragInNonWorkingTime and AllowDayResize
 		internal bool mu = true;

@@ -425,7 +425,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    pageNumber = schedule.helper3.Count;
+                    pageNumber = schedule.shownDays.Count;
                 }
 
                 totalCount = this.pageNumber + 1;
@@ -819,7 +819,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void GetCalendarObject(ScheduleDay arrayList, DateTime arraylistDate)
         {
-            ScheduleDay newArrayList = schedule.helper3.GetDay(arraylistDate);
+            ScheduleDay newArrayList = schedule.shownDays.GetDay(arraylistDate);
             if (newArrayList != null)
                 arrayList.FormatStyle = newArrayList.FormatStyle;
         }
@@ -858,7 +858,7 @@ namespace Janus.Windows.Schedule
             columnHeaderCollection = new StorageArea();
 
             int columnNumber = 1;
-            foreach (ScheduleDay arrayList in schedule.helper3)
+            foreach (ScheduleDay arrayList in schedule.shownDays)
             {
                 if (counter == 2)
                 {
@@ -1432,7 +1432,7 @@ namespace Janus.Windows.Schedule
             int temp = dayAreaLeft - 5;
             int colCount = 1;
 
-            AllDayAreaControl headers = schedule.mj;
+            AllDayAreaControl headers = schedule.allDayArea;
             foreach (StorageInfo ar in headers.dayHeaders)
             {
                 if (colCount == totalColumns)
@@ -1489,7 +1489,7 @@ namespace Janus.Windows.Schedule
         {
             int formatCalWidth = printArea.Right - dayAreaLeft + 5;
             int xCoord = dayAreaLeft - 5;
-            AllDayAreaControl headers = schedule.mj;
+            AllDayAreaControl headers = schedule.allDayArea;
 
             StorageInfo columnHeader = GetColumnHeader(headers, currentDate.Date);
             Rectangle headerRectangle = new Rectangle(xCoord, yCoordHeader, formatCalWidth, dayInterval);
@@ -2339,7 +2339,7 @@ namespace Janus.Windows.Schedule
                 if (schedule.ShowAllDayArea)
                 {
                     topOfAppointment += 5;
-                    if (schedule.list7.Count > 0)
+                    if (schedule.allDayDrawers.Count > 0)
                         topOfAppointment += dayInterval;
                 }
             }
@@ -2772,7 +2772,7 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                DayAppointments timeSpan = schedule.helper5[arrayList.Date, arrayList.Owner];
+                DayAppointments timeSpan = schedule.dayAppointments[arrayList.Date, arrayList.Owner];
                 if (timeSpan != null)
                     dayList = timeSpan.Appointments;
                 else
@@ -3008,7 +3008,7 @@ namespace Janus.Windows.Schedule
             bool isStart = false;
             bool isEnd = false;
 
-            foreach (ScheduleDay newArrayList in schedule.helper3)
+            foreach (ScheduleDay newArrayList in schedule.shownDays)
             {
                 if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && dayCell != null && newArrayList != dayCell)
                     continue;
@@ -3561,11 +3561,11 @@ namespace Janus.Windows.Schedule
                 commonCollection.Add(copyAppt);
                 System.Collections.ArrayList aptList;
                 if (schedule.IsOwnerView())
-                    aptList = schedule.helper5[o.Date, o.Owner].Appointments;
+                    aptList = schedule.dayAppointments[o.Date, o.Owner].Appointments;
                 else if (schedule.CurrentOwner == null)
-                    aptList = schedule.helper5[o.Date].Appointments;
+                    aptList = schedule.dayAppointments[o.Date].Appointments;
                 else
-                    aptList = schedule.helper5[o.Date, schedule.CurrentOwner].Appointments;
+                    aptList = schedule.dayAppointments[o.Date, schedule.CurrentOwner].Appointments;
 
                 foreach (ScheduleAppointment item in aptList)
                 {
@@ -3908,7 +3908,7 @@ namespace Janus.Windows.Schedule
         private int GetVerticalPositionOfAlldayArea()
         {
             int ySecondLine = printArea.Top + dayInterval + 5;
-            System.Collections.ArrayList apptContainerList = schedule.list7;
+            System.Collections.ArrayList apptContainerList = schedule.allDayDrawers;
             foreach (AppointmentDrawer apptContainer in apptContainerList)
             {
                 Rectangle tt = apptContainer.Bounds;
@@ -3966,7 +3966,7 @@ namespace Janus.Windows.Schedule
                 if (schedule.ShowAllDayArea)
                 {
                     topOfAppointment += 5;
-                    if (schedule.list7.Count > 0)
+                    if (schedule.allDayDrawers.Count > 0)
                         topOfAppointment += dayInterval;
                 }
             }
@@ -3979,7 +3979,7 @@ namespace Janus.Windows.Schedule
 
             int DayScheduleCells = schedule.Dates.Count;
             if (schedule.IsOwnerView())
-                DayScheduleCells *= schedule.jk.Count;
+                DayScheduleCells *= schedule.visibleOwners.Count;
             // Columns share the width left after the time navigator, with 5 pixels between
             // columns; the last column gets the rounding remainder.
             int currentWidth = (printArea.Right - dayAreaLeft - (DayScheduleCells - 1) * 5) / DayScheduleCells;
@@ -4015,7 +4015,7 @@ namespace Janus.Windows.Schedule
 
             dayViewRowCollection = new ScheduleDayCollection();
 
-            foreach (ScheduleDay arrayList in schedule.helper3)
+            foreach (ScheduleDay arrayList in schedule.shownDays)
             {
                 ScheduleDay array = new ScheduleDay(arrayList.Date, arrayList.Owner);
                 array.SetHourRanges(arrayList.HourRanges);
@@ -4023,7 +4023,7 @@ namespace Janus.Windows.Schedule
 
                 int tempCounter = arrayList.Index;
 
-                if (tempCounter == schedule.helper3.Count - 1)
+                if (tempCounter == schedule.shownDays.Count - 1)
                     timeItemWidth = timeItemWidth + additionalWidth;
 
                 topOfDayArea = topOfAppointment;
@@ -4290,21 +4290,21 @@ namespace Janus.Windows.Schedule
                         if (pageNumber < 0)
                         {
                             if (showDateHeader)
-                                PrintTextDayHeader(e.Graphics, schedule.helper3.GetDay(0).Date);
+                                PrintTextDayHeader(e.Graphics, schedule.shownDays.GetDay(0).Date);
                             PrepareDayView(e.Graphics);
                             pageNumber = 0;
                         }
                         else
                         {
                             if (showDateHeader)
-                                PrintTextDayHeader(e.Graphics, schedule.helper3.GetDay(pageNumber).Date);
+                                PrintTextDayHeader(e.Graphics, schedule.shownDays.GetDay(pageNumber).Date);
                             allDayRowsAdded = 0;
                         }
 
                         if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay)
                         {
                             ResetAppointments();
-                            ScheduleDay dayColumn = schedule.helper3.GetDay(pageNumber);
+                            ScheduleDay dayColumn = schedule.shownDays.GetDay(pageNumber);
                             LayoutDayViewColumn(e.Graphics, dayColumn);
                             // The layout rebuilds dayViewRowCollection for one column, so the cell
                             // is fetched again from the new collection at the same index.
@@ -4416,7 +4416,7 @@ namespace Janus.Windows.Schedule
                         currentPage = 1;
                     }
                 }
-                else if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && schedule.helper3.Count - 1 > pageNumber)
+                else if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && schedule.shownDays.Count - 1 > pageNumber)
                 {
                     pageNumber++;
                     e.HasMorePages = true;

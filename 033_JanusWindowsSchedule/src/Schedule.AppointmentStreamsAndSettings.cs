@@ -221,7 +221,7 @@ namespace Janus.Windows.Schedule
 			}
 			// Flags are set and the control repainted before AppointmentsLoaded fires.
 			qe = true;
-			jy = true;
+			appointmentsChanged = true;
 			Invalidate();
 			OnAppointmentsLoaded(System.EventArgs.Empty);
 			deserializeAsLayout = true;

@@ -171,9 +171,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(global::a.bcu("ᒿᓎᓛᓝᓒᓌᓊᓕᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.VerticalScrollBar);
             }
-            if (this.mo != 5)
+            if (this.monthWeeks != 5)
             {
-                writer.AddValue(global::a.bcu("ᓀᓎᓎᓔᓜ"), this.mo);
+                writer.AddValue(global::a.bcu("ᓀᓎᓎᓔᓜ"), this.monthWeeks);
             }
             if (this.ShouldSerializeWorkEndTime())
             {
@@ -277,7 +277,7 @@ namespace Janus.Windows.Schedule
                 }
                 if (this.currentLayout != value)
                 {
-                    this.jy = true;
+                    this.appointmentsChanged = true;
                     this._layoutChanged = true;
                     this.qe = true;
                     CancelEventArgs args = new CancelEventArgs(false);

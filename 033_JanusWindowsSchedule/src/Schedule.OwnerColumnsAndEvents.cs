@@ -17,11 +17,11 @@ namespace Janus.Windows.Schedule
         {
             _allowPaint = true;
             // The owners shown as columns: the visible ones, in order.
-            jk.Clear();
+            visibleOwners.Clear();
             foreach (ScheduleAppointmentOwner owner in owners)
             {
                 if (owner.Visible)
-                    jk.Add(owner);
+                    visibleOwners.Add(owner);
             }
             // Set the default owner appointment.
             if (owners.Count > 0)

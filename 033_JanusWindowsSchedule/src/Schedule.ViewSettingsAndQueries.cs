@@ -517,8 +517,8 @@ namespace Janus.Windows.Schedule
                 if (this.span5 != value)
                 {
                     this.span5 = value;
-                    if (this.dateRange.Start.TimeOfDay == this.span5 && this.dateRange.End.TimeOfDay == this.span5.Add(new TimeSpan(0, this.jj, 0)))
-                        this.SetSelection(this.dateRange.Start.Date.Add(this.span5), this.dateRange.Start.AddMinutes(this.jj));
+                    if (this.dateRange.Start.TimeOfDay == this.span5 && this.dateRange.End.TimeOfDay == this.span5.Add(new TimeSpan(0, this.slotMinutes, 0)))
+                        this.SetSelection(this.dateRange.Start.Date.Add(this.span5), this.dateRange.Start.AddMinutes(this.slotMinutes));
 
                     this.RedrawControls();
                 }
@@ -651,13 +651,13 @@ namespace Janus.Windows.Schedule
                     {
                         this.yheadheight = _appHeightConstant;
 
-                        if (this.MultiOwner && this.qx)
+                        if (this.MultiOwner && this.showOwnersHeader)
                             this.yheadheight += _appHeightConstant;
                     }
                     else
                     {
                         this.yheadheight = _appHeight * 2 + 2;
-                        if (this.MultiOwner && this.qx)
+                        if (this.MultiOwner && this.showOwnersHeader)
                             this.yheadheight += _appHeight;
                     }
                 }
@@ -684,11 +684,11 @@ namespace Janus.Windows.Schedule
             {
                 this.Date = date;
             }
-            if ((this.View == ScheduleView.DayView || this.View == ScheduleView.WorkWeek) && this.lj > 0 && this.jj > 0)
+            if ((this.View == ScheduleView.DayView || this.View == ScheduleView.WorkWeek) && this.slotHeight > 0 && this.slotMinutes > 0)
             {
-                int visibleSlots = Math.Max(1, (this.ClientRectangle.Height - this.jz) / this.lj);
-                TimeSpan lastVisible = this.mk.Add(new TimeSpan(0, visibleSlots * this.jj, 0));
-                if (date.TimeOfDay < this.mk || date.TimeOfDay >= lastVisible)
+                int visibleSlots = Math.Max(1, (this.ClientRectangle.Height - this.allDayAreaHeight) / this.slotHeight);
+                TimeSpan lastVisible = this.firstVisibleSlotTime.Add(new TimeSpan(0, visibleSlots * this.slotMinutes, 0));
+                if (date.TimeOfDay < this.firstVisibleSlotTime || date.TimeOfDay >= lastVisible)
                 {
                     this.FirstVisibleTime = date.TimeOfDay;
                 }

@@ -277,13 +277,13 @@ namespace Janus.Windows.Schedule
 			//interval
 			interval=Janus.Windows.Schedule.Interval.ThirtyMinutes;
 
-			jj=60/(int)interval;
+			slotMinutes=60/(int)interval;
 
 			#region instantiate properties
 			this.recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
-			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,true);
-			this.layoutAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
-			this.jn=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
+			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,true);
+			this.layoutAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
+			this.jn=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
 			this.formatConditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
             this.fields = new ScheduleFieldCollection(this);
 			this.storedFilters=new ScheduleStoredFilterCollection(this);
@@ -385,7 +385,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return jj;
+                return slotMinutes;
             }
         }
         /// <summary>
@@ -476,7 +476,7 @@ namespace Janus.Windows.Schedule
 		private void SetViewDates()
 		{
 			// Other days are shown: their appointments and hour ranges are fetched again.
-			this.jy = true;
+			this.appointmentsChanged = true;
 			this.hourLayoutChanged = true;
 			this.jp = this._displayDate;
 			this.dates.ClearDates();

@@ -80,7 +80,7 @@ namespace Janus.Windows.Schedule.Tests
 
 		private static Rectangle DrawnBounds(Schedule schedule, ScheduleAppointment appointment)
 		{
-			foreach (object drawer in (IList)Field(schedule, "list6"))
+			foreach (object drawer in (IList)Field(schedule, "drawers"))
 			{
 				Type type = drawer.GetType();
 				// drawers the last layout left unplaced keep empty bounds
@@ -167,7 +167,7 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Dictionary<DateTime, Rectangle> cells = new Dictionary<DateTime, Rectangle>();
-			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			foreach (object day in (IEnumerable)Field(schedule, "shownDays"))
 				cells[(DateTime)day.GetType().GetProperty("Date").GetValue(day, null)] = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
 			// Monday 11 to Sunday 17: three days a column, Saturday above Sunday in the last cell.
 			Assert.Equal(7, cells.Count);
@@ -226,7 +226,7 @@ namespace Janus.Windows.Schedule.Tests
 				s.Appointments.Add(nine);
 			});
 			Rectangle cell = Rectangle.Empty;
-			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			foreach (object day in (IEnumerable)Field(schedule, "shownDays"))
 			{
 				if ((DateTime)day.GetType().GetProperty("Date").GetValue(day, null) == Day)
 					cell = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
@@ -253,7 +253,7 @@ namespace Janus.Windows.Schedule.Tests
 				s.Date = Day.AddDays(1);
 			});
 			Rectangle arrow = Rectangle.Empty;
-			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			foreach (object day in (IEnumerable)Field(schedule, "shownDays"))
 			{
 				object stored = day.GetType().GetField("DatesHeaderScrollDown", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day);
 				if ((DateTime)day.GetType().GetProperty("Date").GetValue(day, null) == Day && stored != null)
@@ -423,7 +423,7 @@ namespace Janus.Windows.Schedule.Tests
 		// The bounds of the day view slot at an hour.
 		private static Rectangle SlotBounds(Schedule schedule, int hour)
 		{
-			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			foreach (object day in (IEnumerable)Field(schedule, "shownDays"))
 			{
 				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
 				{
@@ -543,7 +543,7 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			// The occurrence the day view shows.
 			ScheduleAppointment second = null;
-			foreach (object drawer in (IList)Field(schedule, "list6"))
+			foreach (object drawer in (IList)Field(schedule, "drawers"))
 				second = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
 			Assert.Equal(RecurrenceState.Occurrence, second.RecurrenceState);
 			EditInPlace(schedule, second, "Moved stand-up");
@@ -667,7 +667,7 @@ namespace Janus.Windows.Schedule.Tests
 			value.SetValue(bar, (int)value.GetValue(bar, null) + 2, null);
 			typeof(Schedule).GetMethod("OnVerticalScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { ScrollEventType.EndScroll });
 			Pump();
-			Assert.Equal(top - 2 * (int)Field(schedule, "lj"), DrawnBounds(schedule, nine).Top);
+			Assert.Equal(top - 2 * (int)Field(schedule, "slotHeight"), DrawnBounds(schedule, nine).Top);
 		}
 
 		[Fact]
@@ -924,7 +924,7 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Dictionary<object, Rectangle> columns = new Dictionary<object, Rectangle>();
-			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			foreach (object day in (IEnumerable)Field(schedule, "shownDays"))
 			{
 				ScheduleAppointmentOwner owner = (ScheduleAppointmentOwner)day.GetType().GetProperty("Owner").GetValue(day, null);
 				columns[owner.Value] = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
@@ -957,8 +957,8 @@ namespace Janus.Windows.Schedule.Tests
 			// Dropped two slots further down.
 			Rectangle bounds = DrawnBounds(schedule, review);
 			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, SlotBounds(schedule, 10).Top + 2));
-			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
-			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, review);
+			typeof(Schedule).GetField("ownDragRunning", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
+			typeof(Schedule).GetField("draggedAppointment", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, review);
 			DragEventArgs args = new DragEventArgs(new DataObject(review), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
 			Assert.Equal(Day.AddHours(10), table.Rows[0]["Start"]);
@@ -1027,7 +1027,7 @@ namespace Janus.Windows.Schedule.Tests
 		// The back colour the view gives the appointment with this text, before any selection colours.
 		private static Color DrawnBackColor(Schedule schedule, string text)
 		{
-			foreach (object drawer in (IList)Field(schedule, "list6"))
+			foreach (object drawer in (IList)Field(schedule, "drawers"))
 			{
 				Type type = drawer.GetType();
 				if (((ScheduleAppointment)type.GetProperty("Appointment").GetValue(drawer, null)).Text != text)
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.Schedule.Tests
 		private static string[] DrawnTexts(Schedule schedule)
 		{
 			List<string> texts = new List<string>();
-			foreach (object drawer in (IList)Field(schedule, "list6"))
+			foreach (object drawer in (IList)Field(schedule, "drawers"))
 			{
 				if (!((Rectangle)drawer.GetType().GetField("Bounds").GetValue(drawer)).IsEmpty)
 					texts.Add(((ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null)).Text);
@@ -1266,7 +1266,7 @@ namespace Janus.Windows.Schedule.Tests
 		// Whether the day view marks the slot that starts at this hour of the shown day as working time.
 		private static bool IsWorkingSlot(Schedule schedule, int hour, object owner = null)
 		{
-			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			foreach (object day in (IEnumerable)Field(schedule, "shownDays"))
 			{
 				if (owner != null && !owner.Equals(((ScheduleAppointmentOwner)day.GetType().GetProperty("Owner").GetValue(day, null)).Value))
 					continue;
@@ -1538,7 +1538,7 @@ namespace Janus.Windows.Schedule.Tests
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
 			List<DateTime> starts = new List<DateTime>();
-			foreach (object drawer in (IList)Field(schedule, "list6"))
+			foreach (object drawer in (IList)Field(schedule, "drawers"))
 			{
 				ScheduleAppointment appointment = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
 				if (appointment.Text == text && !((Rectangle)drawer.GetType().GetField("Bounds").GetValue(drawer)).IsEmpty)
