@@ -333,7 +333,7 @@ namespace Janus.Windows.Schedule
                         }
 
                         if (this.schedule.HeaderAppearance != Appearance.Regular ||
-                                this.schedule.ao())
+                                this.schedule.AreHeadersThemed())
                         {
                             if (dayHeader.storeBounds.Right < right && dayHeader.storeBounds.Right > left)
                             {
@@ -418,7 +418,7 @@ namespace Janus.Windows.Schedule
                             }
                         }
                         else if (((this.schedule.HeaderAppearance != Appearance.Regular ||
-                                this.schedule.ao())))
+                                this.schedule.AreHeadersThemed())))
                         {
                             if (ownerHeader.storeBounds.Right < this.displayBounds.Right && ownerHeader.storeBounds.Right > left)
                             {
@@ -539,7 +539,7 @@ namespace Janus.Windows.Schedule
             this.scrollBarStyle.Dispose();
             if (this.schedule != null)
             {
-                this.schedule.am();
+                this.schedule.ReleaseThemedRenderer();
             }
         }
 
@@ -590,7 +590,7 @@ namespace Janus.Windows.Schedule
             // The new scroll position is copied into the schedule before it re-lays out the
             // all-day appointments.
             schedule.allDayFirstVisibleRow = verticalScrollBar.j();
-            schedule.au();
+            schedule.RelayoutAllDayArea();
         }
 
 		/// <summary>
@@ -1073,7 +1073,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                this.schedule.a(g, navigatorBounds);
+                this.schedule.PaintTimeNavigator(g, navigatorBounds);
             }
 
             if (!this.schedule.IsThemedAreaUsed(ThemedArea.AllDayArea))
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                this.schedule.b(g, allDayBounds);
+                this.schedule.PaintAllDayAreaBackground(g, allDayBounds);
             }
             navigatorStyle.DisposeResources();
         }
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.Schedule
         {
             if (this.schedule != null)
             {
-                this.schedule.k(e.Graphics);
+                this.schedule.LayoutPendingView(e.Graphics);
             }
             else
             {
@@ -1230,11 +1230,11 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            if (this.schedule.aN() != null)
+            if (this.schedule.GetDragImage() != null)
             {
-                if (this.Bounds.Contains(this.schedule.aN().ayg))
+                if (this.Bounds.Contains(this.schedule.GetDragImage().ayg))
                 {
-                    this.schedule.aN().b(g);
+                    this.schedule.GetDragImage().b(g);
                 }
             }
         }
@@ -1381,7 +1381,7 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            this.schedule.a(g,
+            this.schedule.PaintHeaderCell(g,
                 header,
                 highlight,
                 r1, isDateHeader);
@@ -1615,7 +1615,7 @@ namespace Janus.Windows.Schedule
             {
                 isPrevious = true;
             }
-            this.schedule.a(g, rectangle, isPrevious, pushed, highlighted);
+            this.schedule.PaintPageButton(g, rectangle, isPrevious, pushed, highlighted);
         }
 
         /// <summary>

@@ -557,7 +557,7 @@ namespace Janus.Windows.Schedule
             // edits survive.
             if ((schedule.textEditor != null) && schedule.textEditor.appointment.Equals(appointment))
             {
-                schedule.D();
+                schedule.CancelTextEdit();
             }
         }
 
@@ -591,7 +591,7 @@ namespace Janus.Windows.Schedule
             {
                 schedule.drawers.Add(this);
             }
-            schedule.a(this, "");
+            schedule.ShowTextEditor(this, "");
             IsNewAppointment = false;
         }
 
@@ -2274,7 +2274,7 @@ namespace Janus.Windows.Schedule
         {
             // The pen is fetched on every draw so theme changes apply. The cached brushes and
             // style are released after each draw.
-            borderPen = schedule.aj();
+            borderPen = schedule.GetAppointmentOutlinePen();
             if (schedule.VisualStyle == VisualStyle.Office2007)
             {
                 DrawOffice2007(g, drawContent, bounds);
@@ -2465,7 +2465,7 @@ namespace Janus.Windows.Schedule
                     // ownDragRunning is true only while the schedule's drag call runs, which lets OnDragOver
                     // tell this drag from external ones.
                     schedule.ownDragRunning = true;
-                    schedule.a(appointment, Date.Add(visibleStart), mouseDownPoint);
+                    schedule.StartAppointmentDrag(appointment, Date.Add(visibleStart), mouseDownPoint);
                     schedule.ownDragRunning = false;
                     mouseDownPoint = Point.Empty;
                 }
@@ -2500,7 +2500,7 @@ namespace Janus.Windows.Schedule
                     {
                         // The schedule may veto the resize, in which case neither cursor nor drag
                         // type changes.
-                        if (schedule.a(appointment, AppointmentDragType.EndTimeChange))
+                        if (schedule.QueryAppointmentTimeDrag(appointment, AppointmentDragType.EndTimeChange))
                         {
                             schedule.SetCursor(Cursors.SizeNS);
                             dragType = DragType.ResizeRight;
@@ -2510,7 +2510,7 @@ namespace Janus.Windows.Schedule
                     {
                         if (e.Y <= Bounds.Top + grip && (allowDrag & AllowAppointmentDrag.Resize) != AllowAppointmentDrag.None)
                         {
-                            if (schedule.a(appointment, AppointmentDragType.StartTimeChange))
+                            if (schedule.QueryAppointmentTimeDrag(appointment, AppointmentDragType.StartTimeChange))
                             {
                                 schedule.SetCursor(Cursors.SizeNS);
                                 dragType = DragType.ResizeLeft;
@@ -2570,8 +2570,8 @@ namespace Janus.Windows.Schedule
             IsMouseDown = true;
             // Screen coordinates, matching the Cursor.Position checks in OnMouseMove.
             mouseDownPoint = Cursor.Position;
-            schedule.c(appointment);
-            schedule.b(this);
+            schedule.SelectOnMouseDown(appointment);
+            schedule.SaveOtherEdit(this);
             schedule.md = this;
         }
 
@@ -2901,7 +2901,7 @@ namespace Janus.Windows.Schedule
             }
             if (schedule != null && appointment != null)
             {
-                schedule.a(this, appointment.Text);
+                schedule.ShowTextEditor(this, appointment.Text);
             }
         }
     }

@@ -103,9 +103,9 @@ namespace Janus.Windows.Schedule
         {
             base.OnMouseUp(e);
             if (this.buttonType == FindButtonType.FindNext)
-                this.schedule.e(true);
+                this.schedule.FindNextAppointment(true);
             else
-                this.schedule.f(true);
+                this.schedule.FindPreviousAppointment(true);
         }
 
         #region Office2007FindButton specific

@@ -337,7 +337,7 @@ namespace Janus.Windows.Schedule
 						this.MasterAppointment.Move(dateTime.Add(this.StartTime), dateTime.Add(this.EndTime));
 					}
 					this.MasterAppointment.a(AppointmentChange.RecurrencePattern);
-					this.Schedule.a(this.MasterAppointment, true);
+					this.Schedule.RecurrencePatternChanged(this.MasterAppointment, true);
 				}
 			}
 		}
@@ -364,7 +364,7 @@ namespace Janus.Windows.Schedule
 					this.originalDate = value;
 					if (this.Schedule != null)
 					{
-						this.Schedule.g(this.MasterAppointment);
+						this.Schedule.RecurrenceOriginalDateChanged(this.MasterAppointment);
 					}
 				}
 			}

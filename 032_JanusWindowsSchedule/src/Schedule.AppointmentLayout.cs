@@ -1510,7 +1510,7 @@ namespace Janus.Windows.Schedule
 		/// Lays the all-day appointments out again after the all-day area scrolled to allDayFirstVisibleRow, and
 		/// repaints the area.
 		/// </summary>
-		internal void au()
+		internal void RelayoutAllDayArea()
 		{
 			using (Graphics g = this.CreateGraphics())
 			{

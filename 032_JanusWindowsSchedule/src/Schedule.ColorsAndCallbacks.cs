@@ -101,7 +101,7 @@ namespace Janus.Windows.Schedule
 		/// Takes a change of an appointment's recurrence pattern: the list of recurring appointments
 		/// follows whether it still has a pattern, and the views are laid out again when asked.
 		/// </summary>
-		internal void a(ScheduleAppointment appointment, bool redraw)
+		internal void RecurrencePatternChanged(ScheduleAppointment appointment, bool redraw)
 		{
 			this.recurrenceAppointments.RemoveIfNotRecurring(appointment);
 			if (appointment.RecurrencePattern != null && !this.recurrenceAppointments.Contains(appointment))
@@ -113,9 +113,9 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Lays the views out again after the original date of a recurring appointment changed.
 		/// </summary>
-		internal void g(ScheduleAppointment masterAppointment)
+		internal void RecurrenceOriginalDateChanged(ScheduleAppointment masterAppointment)
 		{
-			this.a(masterAppointment, true);
+			this.RecurrencePatternChanged(masterAppointment, true);
 		}
 
 		/// <summary>
@@ -220,7 +220,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// True when no appointment text is being edited in place.
 		/// </summary>
-		internal bool aq()
+		internal bool IsNotEditingText()
 		{
 			return this.textEditor == null;
 		}
@@ -230,7 +230,7 @@ namespace Janus.Windows.Schedule
 		/// EditingAppointment handler cancels; the editor starts with the given text, or with the
 		/// appointment's text when none is given.
 		/// </summary>
-		internal void a(AppointmentDrawer drawer, string text)
+		internal void ShowTextEditor(AppointmentDrawer drawer, string text)
 		{
 			if (this.textEditor != null)
 				this.EndEdit();
@@ -252,7 +252,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Closes the in-place text editor and drops the typed text.
 		/// </summary>
-		internal void D()
+		internal void CancelTextEdit()
 		{
 			if (this.textEditor != null)
 				this.CancelDialogBox(this.textEditor.appointment);
@@ -304,7 +304,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The pen that draws the outline of the appointments, in AppointmentOutLineColor.
 		/// </summary>
-		internal Pen aj()
+		internal Pen GetAppointmentOutlinePen()
 		{
 			if (this.outlinePen == null || this.outlinePen.Color != this.pf)
 			{
@@ -352,7 +352,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The pen of the grid lines: GridLineColor, or the dark control colour when it is empty.
 		/// </summary>
-		internal Pen ak()
+		internal Pen GetGridLinePen()
 		{
 			Color color = this.lm.IsEmpty ? SystemColors.ControlDark : this.lm;
 			if (this.gridLinePen == null || this.gridLinePen.Color != color)
@@ -367,7 +367,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The brush of the free part of the time bar beside the appointments, in the window colour.
 		/// </summary>
-		internal Brush an()
+		internal Brush GetTimeBarFreeBrush()
 		{
 			if (this.timeBarBrush == null || this.timeBarBrush.Color != this._WindowColor)
 			{
@@ -383,7 +383,7 @@ namespace Janus.Windows.Schedule
 		/// last enabled format condition that matches it, else its own border colour, else the
 		/// appointment outline colour.
 		/// </summary>
-		internal Brush n(ScheduleAppointment appointment)
+		internal Brush GetTimeBarBusyBrush(ScheduleAppointment appointment)
 		{
 			Color color = Color.Empty;
 			foreach (ScheduleFormatCondition condition in this.FormatConditions)
@@ -406,7 +406,7 @@ namespace Janus.Windows.Schedule
 		/// The style of a day view row: the working-hour styles for a row in working time, else the
 		/// hour styles; the alternating one of the pair for even or odd hours as HourEvenOdd says.
 		/// </summary>
-		internal ScheduleFormatStyle a(StorageInfo row, ScheduleFormatStyle hourStyle, ScheduleFormatStyle alternatingHourStyle,
+		internal ScheduleFormatStyle GetRowStyle(StorageInfo row, ScheduleFormatStyle hourStyle, ScheduleFormatStyle alternatingHourStyle,
 			ScheduleFormatStyle workingHourStyle, ScheduleFormatStyle alternatingWorkingHourStyle)
 		{
 			bool alternate = this.hourEvenOdd != HourEvenOdd.None
@@ -497,7 +497,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The clock timer ticked: the views repaint, so the current time is highlighted where it now is.
 		/// </summary>
-		private void g(object sender, System.EventArgs e)
+		private void OnClockTimerTick(object sender, System.EventArgs e)
 		{
 			this.Invalidate(true);
 		}
@@ -506,7 +506,7 @@ namespace Janus.Windows.Schedule
 		/// A drop-down list of the control closed: the control takes the focus back and repaints the area
 		/// under the list.
 		/// </summary>
-		private void i(bool cancel)
+		private void OnDropListClosed(bool cancel)
 		{
 			this.Focus();
 			this.Invalidate(true);
@@ -516,7 +516,7 @@ namespace Janus.Windows.Schedule
 		/// The "next appointment" button: the view moves to the first appointment that starts after the
 		/// shown dates and, when asked, selects it.
 		/// </summary>
-		internal void e(bool select)
+		internal void FindNextAppointment(bool select)
 		{
 			DateTime after = this.DateRange.End.Date.AddDays(1);
 			ScheduleAppointment found = null;
@@ -532,7 +532,7 @@ namespace Janus.Windows.Schedule
 		/// The "previous appointment" button: the view moves to the last appointment that ends before the
 		/// shown dates and, when asked, selects it.
 		/// </summary>
-		internal void f(bool select)
+		internal void FindPreviousAppointment(bool select)
 		{
 			DateTime before = this.DateRange.Start.Date;
 			ScheduleAppointment found = null;
@@ -558,7 +558,7 @@ namespace Janus.Windows.Schedule
 		/// The mouse went down on an appointment: it is selected. With Ctrl held, and when MultiSelect
 		/// allows it, it is added to the selected appointments.
 		/// </summary>
-		internal void c(ScheduleAppointment appointment)
+		internal void SelectOnMouseDown(ScheduleAppointment appointment)
 		{
 			if (this.SelectedAppointments.Contains(appointment))
 				return;
@@ -570,7 +570,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The mouse went down on an appointment: an in-place edit of another appointment is saved.
 		/// </summary>
-		internal void b(AppointmentDrawer drawer)
+		internal void SaveOtherEdit(AppointmentDrawer drawer)
 		{
 			if (this.textEditor != null && !this.textEditor.appointment.Equals(drawer.Appointment))
 				this.EndEdit();
@@ -580,7 +580,7 @@ namespace Janus.Windows.Schedule
 		/// Asks the AppointmentChanging handlers before the start or end time of an appointment is
 		/// dragged; false when one of them cancels.
 		/// </summary>
-		internal bool a(ScheduleAppointment appointment, AppointmentDragType dragType)
+		internal bool QueryAppointmentTimeDrag(ScheduleAppointment appointment, AppointmentDragType dragType)
 		{
 			AppointmentChange change = dragType == AppointmentDragType.StartTimeChange ? AppointmentChange.StartTime : AppointmentChange.EndTime;
 			AppointmentChangeCancelEventArgs e = new AppointmentChangeCancelEventArgs(appointment, change, null);
@@ -595,7 +595,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Starts dragging an appointment, grabbed at a time of day at a point of the screen.
 		/// </summary>
-		internal void a(ScheduleAppointment appointment, DateTime grabbedTime, Point screenPoint)
+		internal void StartAppointmentDrag(ScheduleAppointment appointment, DateTime grabbedTime, Point screenPoint)
 		{
 			AppointmentView grabbed = this.SlotAt(this.PointToClient(screenPoint));
 			this.grabOffset = grabbed != null ? grabbed.GetIntervalStartTime() - appointment.StartTime : TimeSpan.Zero;

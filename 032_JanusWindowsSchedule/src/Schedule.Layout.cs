@@ -154,7 +154,7 @@ namespace Janus.Windows.Schedule
 		/// Fills Dates with the days of the grid: Weeks weeks in month view, one in week view, from
 		/// the first day of the week that holds jp.
 		/// </summary>
-		private void L()
+		private void FillGridDates()
 		{
 			DayOfWeek firstDay = ScheduleUtility.ToDayOfWeek(this.FirstDayOfWeek);
 			// Saturday and Sunday share one cell in the week view, and in the month view with
@@ -173,7 +173,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Keeps the days of the previous layout in cachedDays, so the grid finds them by date.
 		/// </summary>
-		private void K()
+		private void CacheDays()
 		{
 			this.cachedDays = new ScheduleDayCollection();
 			if (this.shownDays != null)
@@ -192,7 +192,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Removes the day view's header control and its find buttons, which the grids do not use.
 		/// </summary>
-		private void z()
+		private void RemoveDayViewControls()
 		{
 			if (this.allDayArea != null)
 			{
@@ -209,7 +209,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Lays out a view whose layout is pending, before the header control paints.
 		/// </summary>
-		internal void k(Graphics g)
+		internal void LayoutPendingView(Graphics g)
 		{
 			if (this.qd)
 			{
@@ -220,7 +220,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Releases the themed renderer once the header control has painted.
 		/// </summary>
-		internal void am()
+		internal void ReleaseThemedRenderer()
 		{
 			this.themedRenderer = null;
 		}
@@ -228,7 +228,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// True when the headers are drawn by the system theme, which draws their separators too.
 		/// </summary>
-		internal bool ao()
+		internal bool AreHeadersThemed()
 		{
 			return this.IsThemedAreaUsed(ThemedArea.Headers) && VisualStyleRenderer.IsSupported;
 		}
@@ -256,7 +256,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Paints the time navigator strip in the theme (a header item), or in the control colour.
 		/// </summary>
-		internal void a(Graphics g, Rectangle bounds)
+		internal void PaintTimeNavigator(Graphics g, Rectangle bounds)
 		{
 			this.PaintThemedArea(g, bounds, VisualStyleElement.Header.Item.Normal, SystemColors.Control);
 		}
@@ -264,7 +264,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Paints the all-day area in the theme (a tab page body), or in the window colour.
 		/// </summary>
-		internal void b(Graphics g, Rectangle bounds)
+		internal void PaintAllDayAreaBackground(Graphics g, Rectangle bounds)
 		{
 			this.PaintThemedArea(g, bounds, VisualStyleElement.Tab.Body.Normal, SystemColors.Window);
 		}
@@ -288,7 +288,7 @@ namespace Janus.Windows.Schedule
 		/// theme's header item when themed, highlighted when hot or selected), its border and its
 		/// text, centred for dates and left-aligned for owners.
 		/// </summary>
-		internal void a(Graphics g, StorageInfo header, bool highlight, Rectangle bounds, bool isDateHeader)
+		internal void PaintHeaderCell(Graphics g, StorageInfo header, bool highlight, Rectangle bounds, bool isDateHeader)
 		{
 			if (bounds.Width <= 0 || bounds.Height <= 0)
 			{
@@ -340,7 +340,7 @@ namespace Janus.Windows.Schedule
 		/// Paints a page button of the header control in the theme (a scroll arrow), or as a
 		/// plain button with an arrow.
 		/// </summary>
-		internal void a(Graphics g, Rectangle bounds, bool isPrevious, bool pushed, bool highlighted)
+		internal void PaintPageButton(Graphics g, Rectangle bounds, bool isPrevious, bool pushed, bool highlighted)
 		{
 			VisualStyleElement element = isPrevious
 				? (pushed ? VisualStyleElement.ScrollBar.ArrowButton.LeftPressed : highlighted ? VisualStyleElement.ScrollBar.ArrowButton.LeftHot : VisualStyleElement.ScrollBar.ArrowButton.LeftNormal)
@@ -395,7 +395,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The outline of the appointment the schedule drags, while it is over the view.
 		/// </summary>
-		internal AppointmentDragImage aN()
+		internal AppointmentDragImage GetDragImage()
 		{
 			return this.dragImage;
 		}

@@ -51,7 +51,7 @@ namespace Janus.Windows.Schedule
 				{
 					if (header.storeBounds.IntersectsWith(e.ClipRectangle))
 					{
-						this.a(g, header, header.getHot(), header.storeBounds, true);
+						this.PaintHeaderCell(g, header, header.getHot(), header.storeBounds, true);
 					}
 				}
 			}
@@ -99,7 +99,7 @@ namespace Janus.Windows.Schedule
 					}
 					StorageInfo row = new StorageInfo(slot.rect, slot.GetIntervalStartTime());
 					row.c(slot.GetIsWorkingTime());
-					ScheduleFormatStyle style = this.a(row, this.HourBackgroundStyle, this.AlternatingHourBackgroundStyle,
+					ScheduleFormatStyle style = this.GetRowStyle(row, this.HourBackgroundStyle, this.AlternatingHourBackgroundStyle,
 						this.WorkingHourBackgroundStyle, this.AlternatingWorkingHourBackgroundStyle);
 					Brush brush = style.GetBackBrush(slot.rect);
 					if (brush != null)

@@ -716,7 +716,7 @@ namespace Janus.Windows.Schedule
 			if (collection == this.appointments)
 			{
 				if (editType == EditType.Add && appointment.RecurrencePattern != null)
-					this.a(appointment, false);
+					this.RecurrencePatternChanged(appointment, false);
 				else if (editType == EditType.Remove)
 					this.recurrenceAppointments.Remove(appointment);
 				else if (editType == EditType.Clear)
@@ -746,7 +746,7 @@ namespace Janus.Windows.Schedule
 			{
 				this.appointments.FastAppend(appointment);
 				if (appointment.RecurrencePattern != null)
-					this.a(appointment, false);
+					this.RecurrencePatternChanged(appointment, false);
 			}
 			this.OnAppointmentRead(new AppointmentEventArgs(appointment));
 		}

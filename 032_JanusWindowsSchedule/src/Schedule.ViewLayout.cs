@@ -26,7 +26,7 @@ namespace Janus.Windows.Schedule
     /// </summary>
     private void InternalDrawMonthView(Graphics graphics)
     {
-      this.L();
+      this.FillGridDates();
       if (base.IsHorizontalScrollBarVisible())
       {
         base.SetHorizontalScrollBarVisible(false);
@@ -41,8 +41,8 @@ namespace Janus.Windows.Schedule
         this.DrawWeekView(graphics);
         return;
       }
-      this.K();
-      this.z();
+      this.CacheDays();
+      this.RemoveDayViewControls();
       int num = 0;
       bool flag = false;
       // The left label column is shown when hx is True, or when it is Default under the Office
@@ -520,7 +520,7 @@ namespace Janus.Windows.Schedule
     /// </summary>
     private void DrawWeekView(Graphics graphics)
     {
-      this.L();
+      this.FillGridDates();
       bool flag = false;
       if (base.IsHorizontalScrollBarVisible())
       {
@@ -535,8 +535,8 @@ namespace Janus.Windows.Schedule
         graphics = this.CreateGraphics();
         flag = true;
       }
-      this.K();
-      this.z();
+      this.CacheDays();
+      this.RemoveDayViewControls();
       int columnHeaderHeight = this.slotHeight;
       this.SetVerticalScrollValues(0, 104, 1, this.hj);
       base.SetVerticalScrollBarVisible(true);

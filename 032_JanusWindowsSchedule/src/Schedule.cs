@@ -874,7 +874,7 @@ namespace Janus.Windows.Schedule
         void IDropListOwner.OnDropListHide(bool cancel)
         {
             // Passes the cancel flag on to i unchanged.
-            this.i(cancel);
+            this.OnDropListClosed(cancel);
         }
         #endregion IDropListOwner Members
 
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.Schedule
                 if (this.clockTimer == null)
                 {
                     this.clockTimer = new Timer();
-                    this.clockTimer.Tick += new EventHandler(this.g);
+                    this.clockTimer.Tick += new EventHandler(this.OnClockTimerTick);
                     this.clockTimer.Interval = 600000000;
                     this.clockTimer.Enabled = true;
                 }
@@ -1105,7 +1105,7 @@ namespace Janus.Windows.Schedule
                         // Removing the handler with a new delegate for the same method and target
                         // unhooks the original, because delegates compare equal by target and
                         // method.
-                        this.clockTimer.Tick -= new System.EventHandler(this.g);
+                        this.clockTimer.Tick -= new System.EventHandler(this.OnClockTimerTick);
                         this.clockTimer.Dispose();
                         this.clockTimer = null;
                     }

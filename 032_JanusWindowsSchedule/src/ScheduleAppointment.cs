@@ -349,7 +349,7 @@ namespace Janus.Windows.Schedule
 				if (schedule != null && this.owningCollection == schedule.Appointments)
 				{
 					if (value != null)
-						schedule.a(this, false);
+						schedule.RecurrencePatternChanged(this, false);
 					else
 						schedule.RecurrenceAppointments.Remove(this);
 				}

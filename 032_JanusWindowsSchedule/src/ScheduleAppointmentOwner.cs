@@ -424,7 +424,7 @@ namespace Janus.Windows.Schedule
                     // Hiding the current owner is refused while the Schedule's check reports an
                     // edit in progress; showing it, or hiding any other owner, is always allowed.
                     if (this.collection != null && this.collection.schedule.CurrentOwner != null && this.collection.schedule.CurrentOwner.Equals(this) &&
-                        !value && !this.Schedule.aq())
+                        !value && !this.Schedule.IsNotEditingText())
                         throw new System.InvalidOperationException("You cannot hide current AppointmentOwner during edition process.");
                     this.visible = value;
                     // Visibility changes pass true, where text, image and value changes pass

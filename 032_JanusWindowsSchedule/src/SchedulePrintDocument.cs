@@ -990,7 +990,7 @@ namespace Janus.Windows.Schedule
             if (!grayShading)
                 linePen = Pens.Black;
             else
-                linePen = schedule.ak();
+                linePen = schedule.GetGridLinePen();
 
             StringFormat textFormat = new StringFormat();
             textFormat.Alignment = StringAlignment.Far;
@@ -1055,7 +1055,7 @@ namespace Janus.Windows.Schedule
             if (!grayShading)
                 linePen = new Pen(Color.Black);
             else
-                linePen = schedule.ak();
+                linePen = schedule.GetGridLinePen();
 
             ScheduleFormatStyle dayStyle = null;
             schedule.PaintBackground(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
@@ -2719,7 +2719,7 @@ namespace Janus.Windows.Schedule
 
             g.Clip = RowRegion;
 
-            Brush alternateBrush = schedule.an();
+            Brush alternateBrush = schedule.GetTimeBarFreeBrush();
 
             if (arrayList != null)
             {
@@ -2758,7 +2758,7 @@ namespace Janus.Windows.Schedule
 
                         if (grayShading)
                         {
-                            appointmentBrush = schedule.n(item);
+                            appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                             if (appointmentBrush != null)
                                 g.FillRectangle(appointmentBrush, newRect2);
                         }
@@ -2799,7 +2799,7 @@ namespace Janus.Windows.Schedule
 
                         if (grayShading)
                         {
-                            appointmentBrush = schedule.n(item);
+                            appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                             if (appointmentBrush != null)
                                 g.FillRectangle(appointmentBrush, tempRect);
                         }
@@ -2852,7 +2852,7 @@ namespace Janus.Windows.Schedule
 
             g.Clip = RowRegion;
 
-            Brush alternateBrush = schedule.an();
+            Brush alternateBrush = schedule.GetTimeBarFreeBrush();
             Brush appointmentBrush;
 
             Rectangle newRect = new Rectangle(arrayList.Bounds.Left - 5, arrayList.Bounds.Top, 5, arrayList.Bounds.Height);
@@ -2890,7 +2890,7 @@ namespace Janus.Windows.Schedule
 
                     if (grayShading)
                     {
-                        appointmentBrush = schedule.n(item);
+                        appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                         if (appointmentBrush != null)
                             g.FillRectangle(appointmentBrush, newRect2);
                     }
@@ -2919,7 +2919,7 @@ namespace Janus.Windows.Schedule
                     RectangleF tempRect = new RectangleF((float)newRect.Left, last, (float)newRect.Width, initRowCounter);
                     if (grayShading)
                     {
-                        appointmentBrush = schedule.n(item);
+                        appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                         if (appointmentBrush != null)
                             g.FillRectangle(appointmentBrush, tempRect);
                     }
@@ -3929,7 +3929,7 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle style2,
             ScheduleFormatStyle style3, ScheduleDay i)
         {
-            ScheduleFormatStyle gStyle = schedule.a(h, style0, style1, style2, style3);
+            ScheduleFormatStyle gStyle = schedule.GetRowStyle(h, style0, style1, style2, style3);
             Brush gBrush = gStyle.GetBackBrush(h.storeBounds);
             if (gBrush != null)
                 g.FillRectangle(gBrush, h.storeBounds);
@@ -4061,7 +4061,7 @@ namespace Janus.Windows.Schedule
             if (!grayShading)
                 outLinePen = Pens.Black;
             else
-                outLinePen = schedule.ak();
+                outLinePen = schedule.GetGridLinePen();
 
             ScheduleFormatStyle rowStyle = new ScheduleFormatStyle(schedule.HourBackgroundStyle);
             ScheduleFormatStyle alternateRowStyle = rowStyle.Override(schedule.AlternatingHourBackgroundStyle);

@@ -399,7 +399,7 @@ namespace Janus.Windows.Schedule
                 this.SaveComponentSettings();
             }
             // An open in-place editor is closed without keeping its text.
-            this.D();
+            this.CancelTextEdit();
             base.Dispose(disposing);
         }
 		
