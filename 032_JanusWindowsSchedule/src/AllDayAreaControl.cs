@@ -229,7 +229,7 @@ namespace Janus.Windows.Schedule
             // Separator lines are only drawn strictly between left and right. When page buttons
             // are shown, each limit moves inward by rowHeight, the button width, so no line is
             // drawn through a button.
-            int left = this.schedule.ml - 5 - this.displayBounds.Left;
+            int left = this.schedule.dayColumnsLeft - 5 - this.displayBounds.Left;
             int right = this.displayBounds.Right;
             if (this.pageButtonsVisible)
             {
@@ -367,7 +367,7 @@ namespace Janus.Windows.Schedule
             {
                 int headerTop = this.displayBounds.Top + this.rowHeight;
                 int ownerHeaderBottom = headerTop + this.rowHeight;
-                left = this.schedule.ml - this.schedule.hg - this.displayBounds.Left;
+                left = this.schedule.dayColumnsLeft - this.schedule.columnGap - this.displayBounds.Left;
 
                 foreach (StorageInfo ownerHeader in this.ownerHeaders)
                 {
@@ -627,8 +627,8 @@ namespace Janus.Windows.Schedule
             this.headerHeight = this.rowHeight;
             int ownerHeaderTop = this.ClientRectangle.Top;
             // Left edge of the all-day area in this control's coordinates, which are the
-            // schedule's client coordinates shifted by hg.
-            int allDayLeft = (this.schedule.ml - this.schedule.ClientRectangle.Left) - this.schedule.hg;
+            // schedule's client coordinates shifted by columnGap.
+            int allDayLeft = (this.schedule.dayColumnsLeft - this.schedule.ClientRectangle.Left) - this.schedule.columnGap;
             int availableWidth = this.ClientRectangle.Width - scrollBarWidth;
             this.displayBounds = new Rectangle(this.ClientRectangle.Left,
                 this.ClientRectangle.Top, 
@@ -652,8 +652,8 @@ namespace Janus.Windows.Schedule
             this.dayHeaders = new StorageArea();
             int columnLeft = this.GetLeftDayPanelWidth();
             int columnHeight = this.displayBounds.Height - this.headerHeight;
-            int contentLeft = (this.schedule.ml -
-                this.schedule.hg) -
+            int contentLeft = (this.schedule.dayColumnsLeft -
+                this.schedule.columnGap) -
                 this.schedule.ClientRectangle.Left;
 
             // extraWidth is the spare width left after laying out columnCount fixed-width columns.
@@ -993,7 +993,7 @@ namespace Janus.Windows.Schedule
         {
             this.useLongDates = true;
             string text;
-            int contentLeft = (this.schedule.ml - this.schedule.hg) - this.schedule.ClientRectangle.Left;
+            int contentLeft = (this.schedule.dayColumnsLeft - this.schedule.columnGap) - this.schedule.ClientRectangle.Left;
             int availableWidth = 0;
             foreach (StorageInfo header in this.dayHeaders)
             {
@@ -1355,16 +1355,16 @@ namespace Janus.Windows.Schedule
             if (!header.Equals(this.previousButtonBounds) &&
                 !header.Equals(this.nextButtonBounds))
             {
-                int contentLeft = (this.schedule.ml - 
-                    this.schedule.hg) - 
+                int contentLeft = (this.schedule.dayColumnsLeft - 
+                    this.schedule.columnGap) - 
                     this.schedule.ClientRectangle.Left;
                 int offset;
                 // A header that starts left of the content area is shifted right so its text
                 // begins inside it, taking ga into account.
                 if ((r1.X < contentLeft) && (r1.Right > contentLeft))
                 {
-                    offset = (this.schedule.ml - 
-                        this.schedule.hg) - 
+                    offset = (this.schedule.dayColumnsLeft - 
+                        this.schedule.columnGap) - 
                         r1.X - this.schedule.ga;
 
                     r1.X += offset;

@@ -2572,7 +2572,7 @@ namespace Janus.Windows.Schedule
             mouseDownPoint = Cursor.Position;
             schedule.SelectOnMouseDown(appointment);
             schedule.SaveOtherEdit(this);
-            schedule.md = this;
+            schedule.pressedDrawer = this;
         }
 
         internal Rectangle DrawClocks(Graphics g, Rectangle bounds, bool centerVertically)

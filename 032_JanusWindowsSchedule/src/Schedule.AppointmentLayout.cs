@@ -438,11 +438,11 @@ namespace Janus.Windows.Schedule
 								}
 							}
 
-							// The width starts at the day's width plus hg and the left edge at the
-							// day's left minus hg. Office 2007 then trims 11 pixels and shifts the
+							// The width starts at the day's width plus columnGap and the left edge at the
+							// day's left minus columnGap. Office 2007 then trims 11 pixels and shifts the
 							// left edge by 1.
-							maxWidthX = inAss.Bounds.Width + hg;
-							sOffsetLeft = inAss.Bounds.Left - hg;
+							maxWidthX = inAss.Bounds.Width + columnGap;
+							sOffsetLeft = inAss.Bounds.Left - columnGap;
 
 							if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
 							{
@@ -464,10 +464,10 @@ namespace Janus.Windows.Schedule
 								currentWidth = 10;
 							}
 
-							// Example with day left 100, width 200 and hg 2: maxWidthX is 202 and
+							// Example with day left 100, width 200 and columnGap 2: maxWidthX is 202 and
 							// the left edge 98, so 2 arrays get 101 each. An appointment in array
 							// 1 spanning one array gets width 99 and left 199.
-							maxWidthX = currentWidth * (sFindCol - sApp.apz + 1) - hg;
+							maxWidthX = currentWidth * (sFindCol - sApp.apz + 1) - columnGap;
 							sOffsetLeft += currentWidth * sApp.apz;
 
 							Rectangle curRect = new Rectangle(sOffsetLeft, sApp.BoundsTop, maxWidthX, sApp.BoundsHeight);
@@ -484,13 +484,13 @@ namespace Janus.Windows.Schedule
 							}
 
 							// Clips the rectangle to the area below allDayAreaHeight, then caps the right edge
-							// at hg pixels inside the day.
+							// at columnGap pixels inside the day.
 							curRect = Rectangle.Intersect(clRect, curRect);
 
 							// adjust width to not get over the border of the hour column.
-							if (curRect.Right > (inAss.Bounds.Right - hg))
+							if (curRect.Right > (inAss.Bounds.Right - columnGap))
 							{
-								curRect.Width = (Math.Max(0, inAss.Bounds.Right - curRect.X - hg));
+								curRect.Width = (Math.Max(0, inAss.Bounds.Right - curRect.X - columnGap));
 							}
 
 							if (curRect.Height > 0 && curRect.Width > 0)
@@ -541,14 +541,14 @@ namespace Janus.Windows.Schedule
 					{
 						this.PaintScrollDownInAppointments(this.dates[0], 1,
 							new Rectangle(
-								this.ml - 24, this.allDayAreaHeight + 2, 20, 8), HiddenAppointmentMode.Manual);
+								this.dayColumnsLeft - 24, this.allDayAreaHeight + 2, 20, 8), HiddenAppointmentMode.Manual);
 					}
 
 					if (hasMoreDown)
 					{
 						this.PaintScrollDownInAppointments(this.dates[0], -1,
 							new Rectangle(
-								this.ml - 24, GetAvailableHeight() - 9, 20, 8),
+								this.dayColumnsLeft - 24, GetAvailableHeight() - 9, 20, 8),
 								HiddenAppointmentMode.Manual);
 					}
 				}
@@ -587,10 +587,10 @@ namespace Janus.Windows.Schedule
 				this.hiddenAppointmentsButtonCount = 0;
 				foreach (AppointmentDrawer visibleApp in this.drawers)
 				{
-					// Rectangles starting left of ml - 6 are dropped. The others get their inner
+					// Rectangles starting left of dayColumnsLeft - 6 are dropped. The others get their inner
 					// layout and are cut at the bottom of clRect, with EndVisible recording
 					// whether the end still shows.
-					if (visibleApp.Bounds.Left > this.ml - 6)
+					if (visibleApp.Bounds.Left > this.dayColumnsLeft - 6)
 					{
 						visibleApp.UpdateLayout();
 						if (visibleApp.Bounds.Bottom > clRect.Bottom)
@@ -745,13 +745,13 @@ namespace Janus.Windows.Schedule
 		/// <param name="fromDate">The first day the appointment is laid out from.</param>
 		private void AllDayLayoutByOwner(AppointmentDrawer aApp, DateTime fromDate)
 		{
-			// Example: the added and subtracted hg cancel, so the walk starts ms columns left of
-			// ml. Each day before the target, whatever its owner, moves pxAllCol one column to the
+			// Example: the added and subtracted columnGap cancel, so the walk starts firstVisibleColumn columns left of
+			// dayColumnsLeft. Each day before the target, whatever its owner, moves pxAllCol one column to the
 			// right.
 			int visibleColWidth = this.allDayArea.columnWidth;
 			int widthForOtherColumn = 0;
-			int hSkip = this.hg;
-			int pxAllCol = this.ml - this.hg - (this.ms*visibleColWidth);
+			int hSkip = this.columnGap;
+			int pxAllCol = this.dayColumnsLeft - this.columnGap - (this.firstVisibleColumn*visibleColWidth);
 			pxAllCol = pxAllCol + hSkip;
 			ScheduleAppointment aVal = aApp.Appointment;
 			DateTime tossIn = aVal.EndTime;
@@ -785,7 +785,7 @@ namespace Janus.Windows.Schedule
 					}
 
 					// Only the first matching day is laid out here, one column wide and narrowed
-					// by hg on both sides. With hg 0, the first day is inset 5 pixels and the last
+					// by columnGap on both sides. With columnGap 0, the first day is inset 5 pixels and the last
 					// day narrowed 5 more, or 1 pixel if the appointment continues.
 					if (fromDate <= dayDate && aVal.EndTime > dayDate)
 					{
@@ -796,7 +796,7 @@ namespace Janus.Windows.Schedule
 						}
 
 						widthForOtherColumn -= hSkip*2;
-						if (hg == 0)
+						if (columnGap == 0)
 						{
 							if (bDoSched)
 							{
@@ -879,8 +879,8 @@ namespace Janus.Windows.Schedule
 				aApp.ContinuesAfter = true;
 			}
 
-			// Segments ending left of ml are not marked for redraw.
-			if (aApp.Bounds.Right >= this.ml)
+			// Segments ending left of dayColumnsLeft are not marked for redraw.
+			if (aApp.Bounds.Right >= this.dayColumnsLeft)
 			{
 				aApp.NeedsRedraw = true;
 			}
@@ -902,9 +902,9 @@ namespace Janus.Windows.Schedule
 
 			int pix = this.allDayArea.columnWidth;
 			int otherColumn = 0;
-			int pwSkip = this.hg;
-			// The added and subtracted hg cancel, so the left edge starts at ml.
-			int cacheHsep = this.ml - this.hg;
+			int pwSkip = this.columnGap;
+			// The added and subtracted columnGap cancel, so the left edge starts at dayColumnsLeft.
+			int cacheHsep = this.dayColumnsLeft - this.columnGap;
 			cacheHsep += pwSkip;
 
 			ScheduleAppointment app = appTime.Appointment;
@@ -915,16 +915,16 @@ namespace Janus.Windows.Schedule
 			System.DateTime startDT = app.StartTime;
 			curY = startDT.Date;
 			actDay = this.shownDays.GetDay(0).Date;
-			// The walk starts at the first day, or at day ms when not all days are shown as
-			// columns and rg and ms are positive.
-			if (DayColumns < this.shownDays.Count && rg > 0 && this.ms > 0)
+			// The walk starts at the first day, or at day firstVisibleColumn when not all days are shown as
+			// columns and rg and firstVisibleColumn are positive.
+			if (DayColumns < this.shownDays.Count && rg > 0 && this.firstVisibleColumn > 0)
 			{
-				actDay = this.shownDays.GetDay(ms).Date;
+				actDay = this.shownDays.GetDay(firstVisibleColumn).Date;
 			}
 
-			// Example with columns of 100 and ml 60: for dates D1 to D4 and an appointment from D2
+			// Example with columns of 100 and dayColumnsLeft 60: for dates D1 to D4 and an appointment from D2
 			// 10:00 to D4 00:00, D1 shifts the left edge to 160. D2 and D3 add 200 to the width,
-			// D2 sets mid, and D3 sets end. The result is 200 - 2 × hg.
+			// D2 sets mid, and D3 sets end. The result is 200 - 2 × columnGap.
 			foreach (System.DateTime x in this.allDayArea.GetDates())
 			{
 				if (x >= actDay)
@@ -952,7 +952,7 @@ namespace Janus.Windows.Schedule
 			}
 
 			otherColumn -= pwSkip * 2;
-			if (hg == 0)
+			if (columnGap == 0)
 			{
 				if (mid)
 				{
@@ -1374,13 +1374,13 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kf;
+				return nextAppointmentText;
 			}
 			set
 			{
-				if (kf != value)
+				if (nextAppointmentText != value)
 				{
-					kf = value;
+					nextAppointmentText = value;
 					// Changing either find-button caption rebuilds the buttons rather than only
 					// repainting.
 					UpdateFindAppointmentButtons();
@@ -1397,13 +1397,13 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kg;
+				return previousAppointmentText;
 			}
 			set
 			{
-				if (kg != value)
+				if (previousAppointmentText != value)
 				{
-					kg = value;
+					previousAppointmentText = value;
 					UpdateFindAppointmentButtons();
 				}
 			}
@@ -1418,13 +1418,13 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kh;
+				return newAppointmentText;
 			}
 			set
 			{
-				if (kh != value)
+				if (newAppointmentText != value)
 				{
-					kh = value;
+					newAppointmentText = value;
 					Invalidate();
 				}
 			}
@@ -1439,13 +1439,13 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return ki;
+				return fromText;
 			}
 			set
 			{
-				if (ki != value)
+				if (fromText != value)
 				{
-					ki = value;
+					fromText = value;
 					Invalidate();
 				}
 			}
@@ -1460,13 +1460,13 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kj;
+				return toText;
 			}
 			set
 			{
-				if (kj != value)
+				if (toText != value)
 				{
-					kj = value;
+					toText = value;
 					Invalidate();
 				}
 			}
@@ -1482,13 +1482,13 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kk;
+				return customDateFormat;
 			}
 			set
 			{
-				if (kk != value)
+				if (customDateFormat != value)
 				{
-					kk = value;
+					customDateFormat = value;
 					// A new format rebuilds the date headers instead of just invalidating.
 					UpdateDateHeaders();
 				}
@@ -1646,14 +1646,14 @@ namespace Janus.Windows.Schedule
 			foreach (ScheduleAppointment scheduleAppointment in this.ke)
 			{
 				// Only appointments of 24 hours or more go in the strip. A rectangle whose left
-				// edge lies left of ml - allDayRowGap or past the right edge is dropped.
+				// edge lies left of dayColumnsLeft - allDayRowGap or past the right edge is dropped.
 				if (scheduleAppointment.DurationInHours >= 24)
 				{
 					allDayApp = GetAllDayLayout(scheduleAppointment);
 					if (allDayApp != null)
 					{
 						this.AllDayLayout(allDayApp);
-						if (allDayApp.Bounds.Left + 1 < this.ml - this.allDayRowGap || allDayApp.Bounds.Left + 1 > this.ClientRectangle.Right)
+						if (allDayApp.Bounds.Left + 1 < this.dayColumnsLeft - this.allDayRowGap || allDayApp.Bounds.Left + 1 > this.ClientRectangle.Right)
 						{
 							allDayApp.Bounds = Rectangle.Empty;
 						}
@@ -1812,12 +1812,12 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kp;
+				return acceptsTab;
 			}
 			set
 			{
 				// Stored without a repaint, since it only affects key handling.
-				kp = value;
+				acceptsTab = value;
 			}
 		}
 

@@ -14,12 +14,12 @@ namespace Janus.Windows.Schedule
 		[Description("The color of the line drawn around the appointments.")]
 		public Color AppointmentOutLineColor
 		{
-			get { return this.pf; }
+			get { return this.appointmentOutlineColor; }
 			set
 			{
-				if (this.pf != value)
+				if (this.appointmentOutlineColor != value)
 				{
-					this.pf = value;
+					this.appointmentOutlineColor = value;
 					this.Invalidate(true);
 				}
 			}
@@ -28,7 +28,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeAppointmentOutLineColor()
 		{
-			return this.pf != Color.Black;
+			return this.appointmentOutlineColor != Color.Black;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -44,12 +44,12 @@ namespace Janus.Windows.Schedule
 		[Description("The color of the grid lines.")]
 		public Color GridLineColor
 		{
-			get { return this.lm; }
+			get { return this.gridLineColor; }
 			set
 			{
-				if (this.lm != value)
+				if (this.gridLineColor != value)
 				{
-					this.lm = value;
+					this.gridLineColor = value;
 					this.Invalidate(true);
 				}
 			}
@@ -58,7 +58,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGridLineColor()
 		{
-			return !this.lm.IsEmpty;
+			return !this.gridLineColor.IsEmpty;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -74,12 +74,12 @@ namespace Janus.Windows.Schedule
 		[Description("The color of the light grid lines.")]
 		public Color GridLineColorLight
 		{
-			get { return this.ln; }
+			get { return this.gridLineColorLight; }
 			set
 			{
-				if (this.ln != value)
+				if (this.gridLineColorLight != value)
 				{
-					this.ln = value;
+					this.gridLineColorLight = value;
 					this.Invalidate(true);
 				}
 			}
@@ -88,7 +88,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGridLineColorLight()
 		{
-			return !this.ln.IsEmpty;
+			return !this.gridLineColorLight.IsEmpty;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -306,11 +306,11 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal Pen GetAppointmentOutlinePen()
 		{
-			if (this.outlinePen == null || this.outlinePen.Color != this.pf)
+			if (this.outlinePen == null || this.outlinePen.Color != this.appointmentOutlineColor)
 			{
 				if (this.outlinePen != null)
 					this.outlinePen.Dispose();
-				this.outlinePen = new Pen(this.pf);
+				this.outlinePen = new Pen(this.appointmentOutlineColor);
 			}
 			return this.outlinePen;
 		}
@@ -354,7 +354,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal Pen GetGridLinePen()
 		{
-			Color color = this.lm.IsEmpty ? SystemColors.ControlDark : this.lm;
+			Color color = this.gridLineColor.IsEmpty ? SystemColors.ControlDark : this.gridLineColor;
 			if (this.gridLinePen == null || this.gridLinePen.Color != color)
 			{
 				if (this.gridLinePen != null)
@@ -392,7 +392,7 @@ namespace Janus.Windows.Schedule
 					color = condition.BorderColor;
 			}
 			if (color.IsEmpty)
-				color = appointment.BorderColor.IsEmpty ? this.pf : appointment.BorderColor;
+				color = appointment.BorderColor.IsEmpty ? this.appointmentOutlineColor : appointment.BorderColor;
 			if (this.busyBrush == null || this.busyBrush.Color != color)
 			{
 				if (this.busyBrush != null)
@@ -437,12 +437,12 @@ namespace Janus.Windows.Schedule
 		[Description("The time of day shown at the top of the day and work-week views.")]
 		public System.TimeSpan FirstVisibleTime
 		{
-			get { return this.mq < 0 ? this.lz : this.firstVisibleSlotTime; }
+			get { return this.topSlotIndex < 0 ? this.requestedFirstVisibleTime : this.firstVisibleSlotTime; }
 			set
 			{
-				this.lz = value;
+				this.requestedFirstVisibleTime = value;
 				this.topSlot = null;
-				this.mq = -1;
+				this.topSlotIndex = -1;
 				this.RedrawControls();
 			}
 		}

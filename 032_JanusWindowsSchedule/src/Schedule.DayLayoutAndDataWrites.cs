@@ -45,8 +45,8 @@ namespace Janus.Windows.Schedule
 		[Description("Indicates whether the user can drag the appoinments over non working times")]
 		public bool AllowDragInNonWorkingTime
 		{
-			set{ this.mu = value; }
-			get{ return this.mu; }
+			set{ this.allowDragInNonWorkingTime = value; }
+			get{ return this.allowDragInNonWorkingTime; }
 		}
 
 		/// <summary>
@@ -85,14 +85,14 @@ namespace Janus.Windows.Schedule
 		[Category("Behavior")]
 		public bool AllowEdit
 		{
-			get{ return this.mw; }
+			get{ return this.allowEdit; }
 			set
 			{
 				// As with AllowAppointmentDrag, the appointments in drawers are updated, and those in
 				// allDayDrawers too when in work week view.
-				if(mw != value)
+				if(allowEdit != value)
 				{
-					mw = value;
+					allowEdit = value;
 					// go through the appointments to update them
 					foreach (AppointmentDrawer appointment in drawers)
 						appointment.AllowEdit = value;
@@ -112,8 +112,8 @@ namespace Janus.Windows.Schedule
 		[Description("Determines whether the user can resize day columns when in day or work week view.")]
 		public bool AllowDayResize
 		{
-			set{ my = value; }
-			get{ return my; }
+			set{ allowDayResize = value; }
+			get{ return allowDayResize; }
 		}
 		#endregion
 
@@ -133,7 +133,7 @@ namespace Janus.Windows.Schedule
 				wasCreated = true;
 			}
 			
-			hu = null;
+			weekRangeLabels = null;
 			int minuteva = (int)interval;
 			int hourva = minuteva * 24;	// number of intervals in a day
 			// Worked example: with minuteva 4, DayStartHour 8 and DayEndHour 18, hourva is 96 and
@@ -144,9 +144,9 @@ namespace Janus.Windows.Schedule
 			this.InitMaskBounds();
 
 			bool areDatesAdded = false;
-			hg = 5;
+			columnGap = 5;
 			if (this.VisualStyle == VisualStyle.Office2007)
-				hg = 0;
+				columnGap = 0;
 
 			// An empty date list is seeded with jp's date through Dates.
 			if (this.dates.Count == 0)
@@ -272,19 +272,19 @@ namespace Janus.Windows.Schedule
 			if(topSlot != null)
 			{
 				// topSlot's slot index carries the vertical position across rebuilds. If it falls
-				// before DayStartHour it is moved there: slotMinutes 30 and hour 8 give mq 16.
-				mq = topSlot.GetViewMinute();
-				TimeSpan maskTimeSpan = new System.TimeSpan(0, slotMinutes * mq, 0);
+				// before DayStartHour it is moved there: slotMinutes 30 and hour 8 give topSlotIndex 16.
+				topSlotIndex = topSlot.GetViewMinute();
+				TimeSpan maskTimeSpan = new System.TimeSpan(0, slotMinutes * topSlotIndex, 0);
 				if(maskTimeSpan.Hours < this.DayStartHour)
-					mq = this.DayStartHour * 60 / slotMinutes;
+					topSlotIndex = this.DayStartHour * 60 / slotMinutes;
 			}
-			else if(mq<0) 
-				mq = (int)lz.TotalMinutes / slotMinutes;
+			else if(topSlotIndex<0) 
+				topSlotIndex = (int)requestedFirstVisibleTime.TotalMinutes / slotMinutes;
 
 			// used for rowHourCalculation
 			int rowcount = shownDays.Count;
 
-			// Everything from here to ml works out the width of the time ruler.
+			// Everything from here to dayColumnsLeft works out the width of the time ruler.
 			SizeF addsize;
 			TextDrawingHelper format = new TextDrawingHelper(!UseCompatibleTextRendering);
 			int maxWidthLeft = 0;
@@ -304,44 +304,44 @@ namespace Janus.Windows.Schedule
 
 			if (this.interval == Interval.SixtyMinutes)
 			{
-				addsize = format.a(graphics, "22 AM", this.ku, 0);
+				addsize = format.a(graphics, "22 AM", this.timeRulerHourFont, 0);
 				textWidth = addsize.Width;
 				// The ruler width is the sample hour text plus the designator width.
 				maxWidth = (int)textWidth + maxWidthLeft;
 			}
 			else
 			{
-				textWidth = format.a(graphics, "22 AM", this.ku, 0).Width;
+				textWidth = format.a(graphics, "22 AM", this.timeRulerHourFont, 0).Width;
 				maxWidth = (int)textWidth + maxWidthLeft;
 			}
 
 			format.bdi();
 
 			// Buttons Start Where The TimeRuler Ends
-			this.ml = maxWidth + 5 + hg + ClientRectangle.Left;
+			this.dayColumnsLeft = maxWidth + 5 + columnGap + ClientRectangle.Left;
 
-			this.hm.Clear();
+			this.headerCells.Clear();
 
 			// Column Width Of Day Views
 			int columnWidth = 0;
 			// When rg is between 1 and rowcount-1, only rg columns share the width and the rest
-			// scroll sideways. Width 800, ml 60, hg 5 and rg 3 give (800-60-10)/3 = 243 pixels.
+			// scroll sideways. Width 800, dayColumnsLeft 60, columnGap 5 and rg 3 give (800-60-10)/3 = 243 pixels.
 			if (rg < rowcount && rg > 0)
-				columnWidth = (this.GetAvailableWidth() - ml - (rg - 1) * hg)/rg;
+				columnWidth = (this.GetAvailableWidth() - dayColumnsLeft - (rg - 1) * columnGap)/rg;
 			else
-				columnWidth =(this.GetAvailableWidth() - ml - (rowcount - 1) * hg)/rowcount;
+				columnWidth =(this.GetAvailableWidth() - dayColumnsLeft - (rowcount - 1) * columnGap)/rowcount;
 
 			// The header is created on the first layout and only re-sized later. Its shown width
-			// is moved left by ms column widths to follow horizontal scrolling.
+			// is moved left by firstVisibleColumn column widths to follow horizontal scrolling.
 			if (allDayArea==null)
 			{
-				this.allDayArea = new AllDayAreaControl(this, dates, slotHeight, ml-hg-ClientRectangle.Left
-					-ms*(columnWidth+hg), this.workWeek, this.FirstDayOfWeek);
-				this.allDayArea.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left
-					-ms*(columnWidth+hg));
+				this.allDayArea = new AllDayAreaControl(this, dates, slotHeight, dayColumnsLeft-columnGap-ClientRectangle.Left
+					-firstVisibleColumn*(columnWidth+columnGap), this.workWeek, this.FirstDayOfWeek);
+				this.allDayArea.SetLeftDayPanelWidth(dayColumnsLeft - columnGap - ClientRectangle.Left
+					-firstVisibleColumn*(columnWidth+columnGap));
 				this.allDayArea.showOwners = this.IsOwnerView();
 				this.allDayArea.Font = this.DayFont;
-				this.allDayArea.columnWidth = columnWidth+hg;
+				this.allDayArea.columnWidth = columnWidth+columnGap;
 				this.allDayArea.BringToFront();
 				this.allDayArea.Bounds= new Rectangle(ClientRectangle.Left,
 					ClientRectangle.Top,GetHeaderControlWidth(),this.allDayAreaHeight);
@@ -358,16 +358,16 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				// With ld the header height comes from the title. Otherwise it is lk, plus one
-				// more lk in owner view when showOwnersHeader is set.
+				// With ld the header height comes from the title. Otherwise it is headerRowHeight, plus one
+				// more headerRowHeight in owner view when showOwnersHeader is set.
 				if (ld)
 					this.allDayAreaHeight = CalculateAllDayAreaHeight()+2;
 				else
 				{
-					this.allDayAreaHeight = this.lk;
+					this.allDayAreaHeight = this.headerRowHeight;
 
 					if (this.IsOwnerView() && showOwnersHeader)
-						allDayAreaHeight += this.lk;
+						allDayAreaHeight += this.headerRowHeight;
 				}
 
 				this.SetScrollBounds(this.allDayArea,false);
@@ -377,12 +377,12 @@ namespace Janus.Windows.Schedule
 				// The header stays hidden while its bounds, width and dates change, and is shown
 				// again once the layout is done.
 				this.allDayArea.Visible = false;
-				this.allDayArea.SetLeftDayPanelWidth(ml
-					-hg-ClientRectangle.Left-ms*(columnWidth+hg));
+				this.allDayArea.SetLeftDayPanelWidth(dayColumnsLeft
+					-columnGap-ClientRectangle.Left-firstVisibleColumn*(columnWidth+columnGap));
 				this.allDayArea.showOwners = this.IsOwnerView();
 				this.allDayArea.Bounds= new Rectangle(ClientRectangle.Left,ClientRectangle.Top,
 					GetHeaderControlWidth(), this.allDayAreaHeight);
-				this.allDayArea.columnWidth = columnWidth+hg;
+				this.allDayArea.columnWidth = columnWidth+columnGap;
 				this.allDayArea.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
@@ -407,13 +407,13 @@ namespace Janus.Windows.Schedule
 			}
 			else
 			{
-				this.allDayAreaHeight = this.lk;
+				this.allDayAreaHeight = this.headerRowHeight;
 
 				if (this.IsOwnerView() && showOwnersHeader)
-					allDayAreaHeight += this.lk;
-				this.allDayArea.rowHeight = lk;
+					allDayAreaHeight += this.headerRowHeight;
+				this.allDayArea.rowHeight = headerRowHeight;
 			}
-			this.allDayArea.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
+			this.allDayArea.SetLeftDayPanelWidth(dayColumnsLeft - columnGap - ClientRectangle.Left - firstVisibleColumn*(columnWidth+columnGap));
 
 			// Set Up Bounds For Hours To Not Require A Resize	
 			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.allDayAreaHeight) / slotHeight );
@@ -452,36 +452,36 @@ namespace Janus.Windows.Schedule
 
 			// The first slot is pulled back so the view ends no later than the day's last slot or
 			// DayEndHour. It is then raised to DayStartHour if that went too far, and floored at
-			// zero. Example: hourva 48, 20 visible slots and mq 40 give mq 28.
-			int bottomDifference = mq + minuteDifference;
+			// zero. Example: hourva 48, 20 visible slots and topSlotIndex 40 give topSlotIndex 28.
+			int bottomDifference = topSlotIndex + minuteDifference;
 	
 			// not too few minutes on screen
 			if (bottomDifference>hourva)
-				mq -= bottomDifference - hourva;
+				topSlotIndex -= bottomDifference - hourva;
 
 			// cant move beyond our given ending point
-			if(mq + minuteDifference > this.DayEndHour * minuteva)
+			if(topSlotIndex + minuteDifference > this.DayEndHour * minuteva)
 			{
-				mq -= mq + minuteDifference - this.DayEndHour * minuteva;
-				if(mq < this.DayStartHour * minuteva)
-					mq = this.DayStartHour * minuteva;
+				topSlotIndex -= topSlotIndex + minuteDifference - this.DayEndHour * minuteva;
+				if(topSlotIndex < this.DayStartHour * minuteva)
+					topSlotIndex = this.DayStartHour * minuteva;
 			}
 
-			if(mq<0)
-				mq=0;
+			if(topSlotIndex<0)
+				topSlotIndex=0;
 			
 			// firstVisibleSlotTime is the time of day of the first shown slot, and topSlot is moved to the same index if
 			// it differs.
-			this.firstVisibleSlotTime = new System.TimeSpan(0,mq * slotMinutes, 0);
-			if (topSlot != null && topSlot.GetViewMinute() != mq)
-				topSlot.SetViewMinute(mq);
+			this.firstVisibleSlotTime = new System.TimeSpan(0,topSlotIndex * slotMinutes, 0);
+			if (topSlot != null && topSlot.GetViewMinute() != topSlotIndex)
+				topSlot.SetViewMinute(topSlotIndex);
 	
 			// With ld, when the rest of the day fits with room to spare, the header takes the
 			// spare pixels so the last slot ends at the bottom.
 			if(ld)
 			{
-				if( this.ClientRectangle.Height - (hourva-mq) * slotHeight - this.allDayAreaHeight>0)
-					this.allDayAreaHeight = this.ClientRectangle.Height - (hourva - mq) * slotHeight;
+				if( this.ClientRectangle.Height - (hourva-topSlotIndex) * slotHeight - this.allDayAreaHeight>0)
+					this.allDayAreaHeight = this.ClientRectangle.Height - (hourva - topSlotIndex) * slotHeight;
 			}
 
 			// A fixed header makes the scroll minimum equal its height.
@@ -490,7 +490,7 @@ namespace Janus.Windows.Schedule
 			else
 				this.BarWidth = this.allDayAreaHeight;
 
-			qd = false;
+			layoutPending = false;
 
 			// Page scroll drawing is turned off only when every working slot fits on screen.
 			if ((this.ClientRectangle.Height - this.allDayAreaHeight)/slotHeight >= intervalConst)
@@ -502,19 +502,19 @@ namespace Janus.Windows.Schedule
 			// If there are too many the day view columns must scroll.
 			
 			if (rg < rowcount && rg > 0)
-				columnWidth = (this.GetAvailableWidth() - ml - (rg - 1) * hg)/rg;
+				columnWidth = (this.GetAvailableWidth() - dayColumnsLeft - (rg - 1) * columnGap)/rg;
 			else
-				columnWidth = (this.GetAvailableWidth() - ml - (rowcount - 1) * hg)/rowcount;
+				columnWidth = (this.GetAvailableWidth() - dayColumnsLeft - (rowcount - 1) * columnGap)/rowcount;
 				
 			int buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
-			// ks spans the day column area below the header, from one gap left of ml to the
+			// ks spans the day column area below the header, from one gap left of dayColumnsLeft to the
 			// available width.
-			this.ks = new System.Drawing.Rectangle(ml-hg, this.allDayAreaHeight,
-				this.GetAvailableWidth()-(ml-hg),
+			this.ks = new System.Drawing.Rectangle(dayColumnsLeft-columnGap, this.allDayAreaHeight,
+				this.GetAvailableWidth()-(dayColumnsLeft-columnGap),
 				(int)(this.ClientRectangle.Height) - this.allDayAreaHeight);
 		
 			// make sure that the buttons left aligned with TimeRuler
-			int left = ml-ms*(hg+columnWidth);
+			int left = dayColumnsLeft-firstVisibleColumn*(columnGap+columnWidth);
 			int extraPix = 0;
 
 			foreach (ScheduleDay appView in shownDays)
@@ -537,12 +537,12 @@ namespace Janus.Windows.Schedule
 				appView.Bounds = new System.Drawing.Rectangle(left, this.allDayAreaHeight + ClientRectangle.Top
 					, columnWidth + extraPix, this.ClientRectangle.Height - this.allDayAreaHeight);
 				buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
-				// Slots before mq are built upward from the header line, above the visible area.
+				// Slots before topSlotIndex are built upward from the header line, above the visible area.
 				// They run backward from one slot before firstVisibleSlotTime, each keeping its own index and start
 				// time.
 				System.DateTime hourLabel = appView.Date.Add(firstVisibleSlotTime.Subtract(new System.TimeSpan(0,slotMinutes,0)));
 				
-				for (int i=mq-1;i>=0;i--)
+				for (int i=topSlotIndex-1;i>=0;i--)
 				{
 					buttonTop -= slotHeight;
 					System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, buttonTop,
@@ -566,9 +566,9 @@ namespace Janus.Windows.Schedule
 				buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
 				hourLabel = appView.Date.Add(firstVisibleSlotTime);
 
-				// Slots from mq to the end of the day are built downward from allDayAreaHeight, one row of
+				// Slots from topSlotIndex to the end of the day are built downward from allDayAreaHeight, one row of
 				// height slotHeight each, with the start time moving forward slotMinutes minutes per slot.
-				for(int i=mq;i<hourva;i++)
+				for(int i=topSlotIndex;i<hourva;i++)
 				{
 					System.Drawing.Rectangle r = new System.Drawing.Rectangle(
 						left, buttonTop, columnWidth + extraPix, slotHeight);
@@ -586,18 +586,18 @@ namespace Janus.Windows.Schedule
 
 				// The next column begins after this width, the gap, and any extra pixels given to
 				// this column.
-				left += (columnWidth + hg + extraPix);
+				left += (columnWidth + columnGap + extraPix);
 			}
 			
 			//NOTE: This must be called in the second run for appointmentViews to map correctly to their corresponding
 			// AppointmentView object in  the day views.
 			if (this.topSlot == null)
-				this.topSlot = shownDays.GetDay(0).Slots.GetRelative(mq);
+				this.topSlot = shownDays.GetDay(0).Slots.GetRelative(topSlotIndex);
 			else
 				this.topSlot = shownDays.GetDay(0).Slots.GetRelative(this.topSlot.GetViewMinute());
 		
 			//need to reset our up and down scroll
-			int offset = mq - GetPageScrollMinimumAmt();
+			int offset = topSlotIndex - GetPageScrollMinimumAmt();
 
 			this.VertScrollBar.Value = offset;
 			this.SetVerticalScrollValues(0, intervalConst - 1, minuteDifference, offset);
@@ -608,11 +608,11 @@ namespace Janus.Windows.Schedule
 			this.SetAppPositions();
 
 			// Making Sure Not To Query A Time After A Max
-			mq = this.topSlot.GetViewMinute();
+			topSlotIndex = this.topSlot.GetViewMinute();
 
 			// If the day's last slot ends above the bottom, the bar moves on by the whole slots of
 			// empty space. Example: 45 spare pixels with slotHeight 20 add 2.
-			if (mq + VertScrollBar.Maximum >= hourva)
+			if (topSlotIndex + VertScrollBar.Maximum >= hourva)
 			{
 				int scrollMaxAmount = this.GetAvailableHeight() - shownDays.GetDay(0).Slots.GetRelative(hourva-1).rect.Bottom;
 				int amount = scrollMaxAmount/this.slotHeight;
@@ -634,7 +634,7 @@ namespace Janus.Windows.Schedule
 				// exception just shows the arrows.
 				if (columnWidth <=1)
 				{
-					this.SetHorizontalScrollValues(0, rowcount-1,1, ms);
+					this.SetHorizontalScrollValues(0, rowcount-1,1, firstVisibleColumn);
 					if (rowcount>1)
 						this.SetHorizontalScrollBarVisible(true);
 					else 
@@ -642,8 +642,8 @@ namespace Janus.Windows.Schedule
 				}
 				else
 				{
-					this.SetHorizontalScrollValues(0, rowcount-1,(GetAvailableWidth() - ml)/ (columnWidth) , ms);
-					if ((GetAvailableWidth() - ml) / (columnWidth-1) >= rowcount)
+					this.SetHorizontalScrollValues(0, rowcount-1,(GetAvailableWidth() - dayColumnsLeft)/ (columnWidth) , firstVisibleColumn);
+					if ((GetAvailableWidth() - dayColumnsLeft) / (columnWidth-1) >= rowcount)
 						this.SetHorizontalScrollBarVisible(false);
 					else 
 						this.SetHorizontalScrollBarVisible(true);
@@ -757,7 +757,7 @@ namespace Janus.Windows.Schedule
 
 			// The previous button sits at the left edge of the columns and the next button is
 			// flush with the right edge. If the two overlap, both are removed.
-			Rectangle leftR = new Rectangle(ml-hg , startPoint , h,space);
+			Rectangle leftR = new Rectangle(dayColumnsLeft-columnGap , startPoint , h,space);
 			Rectangle rightR = new Rectangle(ClientRectangle.Right-h,startPoint,h,space);
 
 			// Window Too Small To Draw Time Ruler

@@ -30,11 +30,11 @@ namespace Janus.Windows.Schedule
 		{
 			this.slotMinutes = 60 / (int)this.interval;
 			this.slotHeight = Math.Max(18, this.DayFont.Height + 6);
-			this.lk = this.slotHeight;
+			this.headerRowHeight = this.slotHeight;
 			this.allDayRowGap = 2;
-			if (this.ku == null || this.ku.Size != this.DayFont.Size * 2)
+			if (this.timeRulerHourFont == null || this.timeRulerHourFont.Size != this.DayFont.Size * 2)
 			{
-				this.ku = new Font(this.DayFont.FontFamily, this.DayFont.Size * 2, this.DayFont.Style);
+				this.timeRulerHourFont = new Font(this.DayFont.FontFamily, this.DayFont.Size * 2, this.DayFont.Style);
 			}
 		}
 
@@ -43,7 +43,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void InitMaskBounds()
 		{
-			this.hm = new StorageArea();
+			this.headerCells = new StorageArea();
 			this.ks = Rectangle.Empty;
 		}
 
@@ -211,7 +211,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void LayoutPendingView(Graphics g)
 		{
-			if (this.qd)
+			if (this.layoutPending)
 			{
 				this.UpdateUI(g);
 			}

@@ -45,14 +45,14 @@ namespace Janus.Windows.Schedule
             // VisualStyleAreas is filled in place through DeserializeObject; the property keeps
             // its existing object.
             reader.DeserializeObject(global::a.bck("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), VisualStyleAreas);
-            this.pf = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Black);
+            this.appointmentOutlineColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Black);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.appointmentsFormatStyle);
             BackColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), typeof(Color), SystemColors.Window);
             this.iq = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
             this.lb = (Font)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓊᓢᒯᓘᓗᓝ"), typeof(Font), null);
             this.FlatBorderColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-            this.ln = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), typeof(Color), Color.Empty);
-            this.lm = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+            this.gridLineColorLight = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), typeof(Color), Color.Empty);
+            this.gridLineColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.headersFormatStyle);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.hourBackgroundStyle);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.monthDaysFormatStyle);

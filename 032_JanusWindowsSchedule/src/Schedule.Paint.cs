@@ -45,9 +45,9 @@ namespace Janus.Windows.Schedule
 			{
 				this.PaintCells(g, e.ClipRectangle);
 			}
-			if (this.hm != null)
+			if (this.headerCells != null)
 			{
-				foreach (StorageInfo header in this.hm)
+				foreach (StorageInfo header in this.headerCells)
 				{
 					if (header.storeBounds.IntersectsWith(e.ClipRectangle))
 					{
@@ -84,7 +84,7 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// Fills each slot of the day columns in its hour style (working or not, alternating as
-		/// HourEvenOdd says) with a line under it, and writes the hours in the time ruler left of ml.
+		/// HourEvenOdd says) with a line under it, and writes the hours in the time ruler left of dayColumnsLeft.
 		/// </summary>
 		private void PaintDaySlots(Graphics g, Rectangle clip)
 		{
@@ -115,7 +115,7 @@ namespace Janus.Windows.Schedule
 			{
 				return;
 			}
-			int rulerRight = this.ml - this.hg;
+			int rulerRight = this.dayColumnsLeft - this.columnGap;
 			foreach (AppointmentView slot in this.shownDays.GetDay(0).Slots)
 			{
 				if (slot.GetViewMinute() % slotsPerHour != 0 || slot.rect.Bottom <= this.allDayAreaHeight)
@@ -177,7 +177,7 @@ namespace Janus.Windows.Schedule
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			this.md = null;
+			this.pressedDrawer = null;
 			// A click on a cell's Office 2007 arrow does what the mark of hidden appointments (HiddenAppointmentsButton) does.
 			if (this.shownDays != null && this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
 			{
@@ -262,7 +262,7 @@ namespace Janus.Windows.Schedule
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			AppointmentDrawer drawer = e.Button != MouseButtons.None ? this.md : this.DrawerAt(e.Location);
+			AppointmentDrawer drawer = e.Button != MouseButtons.None ? this.pressedDrawer : this.DrawerAt(e.Location);
 			// While the schedule drags its own appointment (ownDragRunning), no hover changes the drag type.
 			if (drawer != null && !this.ownDragRunning)
 			{
@@ -273,18 +273,18 @@ namespace Janus.Windows.Schedule
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			if (this.md != null)
+			if (this.pressedDrawer != null)
 			{
-				this.md.OnMouseUp(e);
+				this.pressedDrawer.OnMouseUp(e);
 			}
 		}
 
 		protected override void OnDoubleClick(EventArgs e)
 		{
 			base.OnDoubleClick(e);
-			if (this.md != null)
+			if (this.pressedDrawer != null)
 			{
-				this.md.OnDoubleClick(e);
+				this.pressedDrawer.OnDoubleClick(e);
 			}
 		}
 
@@ -332,7 +332,7 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 				this.topSlot = slot;
-				this.mq = minute;
+				this.topSlotIndex = minute;
 			}
 			else
 			{

@@ -3,7 +3,7 @@
  * fills the text of the headers and labels drawn around them. UpdateUI dispatches to the day
  * drawer, the month layout or the week layout, creating a Graphics when none is passed and
  * disposing only the one it created. Both layouts walk the dates in jq, reuse a matching cell from
- * cachedDays or create one, and collect the cells in shownDays. Headers go into hm and week-range labels into hu;
+ * cachedDays or create one, and collect the cells in shownDays. Headers go into headerCells and week-range labels into weekRangeLabels;
  * these are rebuilt on every pass. Working-hour lookups combine the control's schema with an
  * owner's schema, or find hours already stored on a cell.
  */
@@ -94,10 +94,10 @@ namespace Janus.Windows.Schedule
       bool flag3 = false;
       int width = 1;
       int num14 = 0;
-      this.hm = new StorageArea();
+      this.headerCells = new StorageArea();
       this.ks = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
       int num15 = base.ClientRectangle.Top;
-      this.hu = new StorageArea();
+      this.weekRangeLabels = new StorageArea();
       if (this.IsOwnerView() && this.showOwnersHeader)
       {
         num15 += this.slotHeight;
@@ -211,7 +211,7 @@ namespace Janus.Windows.Schedule
               Rectangle cellSize = new Rectangle(rectangle2.Left, num18, num, num9 - num17);
               StorageInfo rectangle3 = new StorageInfo(cellSize, string.Empty);
               rectangle3.headerRange = new DateRange(val.AddDays(-6.0), val);
-              this.hu.addItem(rectangle3);
+              this.weekRangeLabels.addItem(rectangle3);
             }
             num5 += num16;
             rectangle2 = base.ClientRectangle;
@@ -232,7 +232,7 @@ namespace Janus.Windows.Schedule
               Rectangle cellSize2 = new Rectangle(rectangle2.Left, num5 + num19, num, num16 - num19);
               StorageInfo rectangle4 = new StorageInfo(cellSize2, string.Empty);
               rectangle4.headerRange = new DateRange(val.AddDays(-6.0), val);
-              this.hu.addItem(rectangle4);
+              this.weekRangeLabels.addItem(rectangle4);
             }
             num4 = base.ClientRectangle.Left + num;
             num5 += num16;
@@ -296,7 +296,7 @@ namespace Janus.Windows.Schedule
             }
             headerColumn.setHeaderBackgroundColumn(val3);
             headerColumn.setDate(cell.Date);
-            this.hm.addItem(headerColumn);
+            this.headerCells.addItem(headerColumn);
           }
           num14++;
         }
@@ -318,7 +318,7 @@ namespace Janus.Windows.Schedule
       graphicsUtilsMeasure.bdi();
       formatStyle.DisposeResources();
       this.SetMonthAppPositions();
-      this.qd = false;
+      this.layoutPending = false;
       DrawLabels(graphics);
     }
 
@@ -333,7 +333,7 @@ namespace Janus.Windows.Schedule
       DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
       bool flag = true;
       TextDrawingHelper graphicsUtilsMeasure;
-      foreach (StorageInfo item in this.hm)
+      foreach (StorageInfo item in this.headerCells)
       {
         string text;
         if (this.compressWeekEnds && item.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
@@ -358,7 +358,7 @@ namespace Janus.Windows.Schedule
       {
         return;
       }
-      foreach (StorageInfo current in this.hm)
+      foreach (StorageInfo current in this.headerCells)
       {
         string text2;
         if (this.compressWeekEnds && current.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
@@ -381,9 +381,9 @@ namespace Janus.Windows.Schedule
     /// </summary>
     private void LabelMeasure(Graphics graphics, TextDrawingHelper graphicsUtilsMeasure, Font style, bool forceDrawing = false)
     {
-      if (this.hu != null)
+      if (this.weekRangeLabels != null)
       {
-        foreach (StorageInfo current in this.hu)
+        foreach (StorageInfo current in this.weekRangeLabels)
         {
           DateTime start = current.headerRange.Start;
           DateTime end = current.headerRange.End;
@@ -429,7 +429,7 @@ namespace Janus.Windows.Schedule
     /// <summary>
     /// Adds one header for each cell in shownDays, slotHeight tall at the top of the cell, holding its long date
     /// and measured with the current view's font. If any long date does not fit, every header
-    /// switches to the short date. A non-empty kk format overrides both choices.
+    /// switches to the short date. A non-empty customDateFormat format overrides both choices.
     /// </summary>
     private void BuildDayHeaders(Graphics graphics)
     {
@@ -460,20 +460,20 @@ namespace Janus.Windows.Schedule
           fits = false;
         }
         header.setDate(cell.Date);
-        this.hm.addItem(header);
+        this.headerCells.addItem(header);
       }
-      if (this.kk != string.Empty)
+      if (this.customDateFormat != string.Empty)
       {
-        foreach (StorageInfo item in this.hm)
+        foreach (StorageInfo item in this.headerCells)
         {
           DateTime headerDate = item.getDate();
-          text = headerDate.Date.ToString(this.kk, Application.CurrentCulture);
+          text = headerDate.Date.ToString(this.customDateFormat, Application.CurrentCulture);
           item.setHeaderBackgroundText(text);
         }
       }
       else if (!fits)
       {
-        foreach (StorageInfo item in this.hm)
+        foreach (StorageInfo item in this.headerCells)
         {
           DateTime headerDate = item.getDate();
           text = headerDate.Date.ToShortDateString();
@@ -528,8 +528,8 @@ namespace Janus.Windows.Schedule
         return;
       }
       base.VertScrollBar.Value = 0;
-      // Week-range labels are not used in this view. LabelMeasure does nothing while hu is null.
-      this.hu = null;
+      // Week-range labels are not used in this view. LabelMeasure does nothing while weekRangeLabels is null.
+      this.weekRangeLabels = null;
       if (graphics == null)
       {
         graphics = this.CreateGraphics();
@@ -566,7 +566,7 @@ namespace Janus.Windows.Schedule
       int num8 = num2 % 2;
       int num9 = 1;
       int num10 = this.ClientRectangle.Left;
-      this.hm = new StorageArea();
+      this.headerCells = new StorageArea();
       this.ks = this.ClientRectangle;
       foreach (DateTime current in this.dates)
       {
@@ -655,7 +655,7 @@ namespace Janus.Windows.Schedule
         graphics.Dispose();
         graphics = null;
       }
-      this.qd = false;
+      this.layoutPending = false;
     }
 
     /// <summary>

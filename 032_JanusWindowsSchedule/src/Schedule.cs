@@ -408,13 +408,13 @@ namespace Janus.Windows.Schedule
 		private string settingsKey;
 		// Fields the partial files use by these names (the 033 files under other names, pointed here).
 		internal int slotHeight;
-		internal int hg;
+		internal int columnGap;
 		internal int slotMinutes;
 		internal int allDayAreaHeight;
-		internal int lk;
-		internal int mq = -1;
-		internal int ml;
-		internal int ms;
+		internal int headerRowHeight;
+		internal int topSlotIndex = -1;
+		internal int dayColumnsLeft;
+		internal int firstVisibleColumn;
 		internal int rg;
 		internal bool ld = true;
 		internal ArrayList jx;
@@ -433,24 +433,24 @@ namespace Janus.Windows.Schedule
 		internal bool na = true;
 		internal bool nb;
 		internal bool ownDragRunning;
-		internal bool mw = true;
+		internal bool allowEdit = true;
 		internal bool qw;
 		internal bool qj;
 		internal int ko;
 		internal TriState hx;
-		internal System.Drawing.Color pf = System.Drawing.Color.Black;
+		internal System.Drawing.Color appointmentOutlineColor = System.Drawing.Color.Black;
 		internal System.Drawing.Color iq;
-		internal System.Drawing.Color lm;
-		internal System.Drawing.Color ln;
+		internal System.Drawing.Color gridLineColor;
+		internal System.Drawing.Color gridLineColorLight;
 		internal System.Drawing.Font lb;
 		internal System.Drawing.Font kv;
 		internal System.Drawing.Font kz;
-		internal string kf;
-		internal string kg;
-		internal string kh;
-		internal string ki;
-		internal string kj;
-		internal string kk = string.Empty;
+		internal string nextAppointmentText;
+		internal string previousAppointmentText;
+		internal string newAppointmentText;
+		internal string fromText;
+		internal string toText;
+		internal string customDateFormat = string.Empty;
 		// the slot at the top of the visible part of the day views
 		internal AppointmentView topSlot;
 		// the find previous / find next appointment buttons
@@ -470,7 +470,7 @@ namespace Janus.Windows.Schedule
 		// the owners shown as columns in owner view
 		internal ArrayList visibleOwners = new ArrayList();
 		internal bool ll;
-		internal bool qd;
+		internal bool layoutPending;
 		internal bool ri;
 		internal bool nh;
 		internal bool jt;
@@ -478,21 +478,21 @@ namespace Janus.Windows.Schedule
 		internal bool ib;
 		internal bool gy;
 		internal bool re;
-		internal bool kp;
+		internal bool acceptsTab;
 		internal int ka;
 		internal int oy;
 		internal int hk;
 		internal int ga;
 		internal DateTime jp;
 		internal Rectangle ks;
-		internal Font ku;
-		internal TimeSpan lz = new TimeSpan(8, 0, 0);
+		internal Font timeRulerHourFont;
+		internal TimeSpan requestedFirstVisibleTime = new TimeSpan(8, 0, 0);
 		internal IList nc;
 		internal ScheduleAppointment draggedAppointment;
-		internal AppointmentDrawer md;
+		internal AppointmentDrawer pressedDrawer;
 		// AllowDragInNonWorkingTime and AllowDayResize
-		internal bool mu = true;
-		internal bool my = true;
+		internal bool allowDragInNonWorkingTime = true;
+		internal bool allowDayResize = true;
 		internal bool flagDisplayUnassignedAppointments;
 		internal bool fireDeleteProtect = true;
 		internal bool showingAppointment;
@@ -504,7 +504,7 @@ namespace Janus.Windows.Schedule
 		internal DateTime _displayDate = DateTime.Today;
 		internal int _appHeightConstant;
 		internal int yheadheight;
-		internal bool akf;
+		internal bool usingDataTable;
 		internal DateRange _lastRange;
 		internal Timer _toolTipTimer;
 		internal Timer _timer;
@@ -575,8 +575,8 @@ namespace Janus.Windows.Schedule
 		private static readonly object _layout = new object();
 		private static readonly object _layoutChanging = new object();
 		// the header cells and the week-range labels
-		internal StorageArea hm;
-		internal StorageArea hu;
+		internal StorageArea headerCells;
+		internal StorageArea weekRangeLabels;
 
 		#endregion
 

@@ -43,7 +43,7 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.ShouldSerializeAppointmentOutLineColor())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.pf);
+				writer.AddValue(global::a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.appointmentOutlineColor);
 			}
 			if (this.ShouldSerializeAppointmentsFormatStyle())
 			{
@@ -67,11 +67,11 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.ShouldSerializeGridLineColor())
 			{
-				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.lm);
+				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.gridLineColor);
 			}
 			if (this.ShouldSerializeGridLineColorLight())
 			{
-				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), this.ln);
+				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), this.gridLineColorLight);
 			}
 			if (this.ShouldSerializeHeadersFormatStyle())
 			{

@@ -25,7 +25,7 @@ namespace Janus.Windows.Schedule
             this.aix = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒪᓕᓕᓘᓠᒭᓛᓊᓐᒲᓗᒷᓘᓗᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎ"), typeof(bool), true);
             this.ahx = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(bool), true);
             this.allowAppointmentDrag = (AllowAppointmentDrag) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), typeof(AllowAppointmentDrag), Janus.Windows.Schedule.AllowAppointmentDrag.All);
-            this.mw = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
+            this.allowEdit = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
             this.alt = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒬᓘᓖᓙᓛᓎᓜᓜᓀᓎᓎᓔᒮᓗᓍᓜ"), typeof(bool), false);
             this.amh = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
             this.rg = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
@@ -102,9 +102,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(global::a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), this.allowAppointmentDrag);
             }
-            if (!this.mw)
+            if (!this.allowEdit)
             {
-                writer.AddValue(global::a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), this.mw);
+                writer.AddValue(global::a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), this.allowEdit);
             }
             if (this.aev != global::a.bcu(""))
             {

@@ -751,14 +751,14 @@ namespace Janus.Windows.Schedule {
         }
 
         internal bool UsingDataTable {
-            get { return this.akf; }
+            get { return this.usingDataTable; }
             set {
-                if (this.akf != value) {
-                    if (this.akf) {
+                if (this.usingDataTable != value) {
+                    if (this.usingDataTable) {
                         this.UninitTable( );
                     }
-                    this.akf = value;
-                    if (this.akf) {
+                    this.usingDataTable = value;
+                    if (this.usingDataTable) {
                         this.InitTable( );
                     }
                 }
@@ -784,7 +784,7 @@ namespace Janus.Windows.Schedule {
 
         internal string StartMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableStartMember;
                 }
                 return this.memberName1;
@@ -793,7 +793,7 @@ namespace Janus.Windows.Schedule {
 
         internal string EndMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableEndMember;
                 }
                 return this.memberName2;
@@ -802,7 +802,7 @@ namespace Janus.Windows.Schedule {
 
         internal string InternalTextMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableTextMember;
                 }
                 return this.memberName3;
@@ -811,7 +811,7 @@ namespace Janus.Windows.Schedule {
 
         internal string InternalDescriptionMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableDescriptionMember;
                 }
                 return this.memberName4;
@@ -820,7 +820,7 @@ namespace Janus.Windows.Schedule {
 
         internal string InternalOwnerMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableOwnerMember;
                 }
                 return this.memberName5;
@@ -829,7 +829,7 @@ namespace Janus.Windows.Schedule {
 
         internal string RecurrenceInfoMemberMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableRecurrenceInfoMember;
                 }
                 return this.memberName6;
@@ -838,7 +838,7 @@ namespace Janus.Windows.Schedule {
 
         internal string AppointmentSettingMember {
             get {
-                if (this.akf) {
+                if (this.usingDataTable) {
                     return this.datatableAppointSettingMember;
                 }
                 return this.memberName7;

@@ -177,7 +177,7 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(cells[Day.AddDays(5)].Left, cells[Day.AddDays(6)].Left);
 			Assert.Equal(cells[Day.AddDays(5)].Bottom, cells[Day.AddDays(6)].Top);
 			// Without a CustomDateFormat each day's header names its date as a long or a short date.
-			foreach (object header in (IEnumerable)Field(schedule, "hm"))
+			foreach (object header in (IEnumerable)Field(schedule, "headerCells"))
 			{
 				string text = (string)header.GetType().GetMethod("getHeaderBackgroundText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(header, null);
 				DateTime date = (DateTime)header.GetType().GetMethod("getDate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(header, null);
