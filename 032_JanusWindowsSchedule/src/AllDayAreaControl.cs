@@ -112,7 +112,7 @@ namespace Janus.Windows.Schedule
                                     }
                                     else
                                     {
-                                        verticalScrollBar.d(verticalScrollBar.i());
+                                        verticalScrollBar.SetValue(verticalScrollBar.GetMaximum());
                                     }
                                     return;
 								}
@@ -128,7 +128,7 @@ namespace Janus.Windows.Schedule
                                     }
                                     else
                                     {
-                                        verticalScrollBar.d(verticalScrollBar.h());
+                                        verticalScrollBar.SetValue(verticalScrollBar.GetMinimum());
                                     }
                                     return;
                                 }
@@ -251,7 +251,7 @@ namespace Janus.Windows.Schedule
             bool multiDaySelection = ((this.schedule.SelectedDays.End.Subtract(this.schedule.SelectedDays.Start)).TotalDays >= 1);
             for (int j = 0; j < this.dayHeaders.Count; j++)
             {
-                StorageInfo dayHeader = this.dayHeaders.a(j);
+                StorageInfo dayHeader = this.dayHeaders.getItem(j);
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, 
                     this.schedule, 
                     OwnerDrawnArea.DateHeader, 
@@ -589,7 +589,7 @@ namespace Janus.Windows.Schedule
         {
             // The new scroll position is copied into the schedule before it re-lays out the
             // all-day appointments.
-            schedule.allDayFirstVisibleRow = verticalScrollBar.j();
+            schedule.allDayFirstVisibleRow = verticalScrollBar.GetValue();
             schedule.RelayoutAllDayArea();
         }
 
@@ -603,17 +603,17 @@ namespace Janus.Windows.Schedule
 			{
 				this.verticalScrollBar = new ScheduleScrollBar(ScrollBarType.Vertical);
 				this.verticalScrollBar.Bounds = bounds;
-				this.verticalScrollBar.a(new EventHandler(this.OnVerticalScroll));
+				this.verticalScrollBar.AddValueChanged(new EventHandler(this.OnVerticalScroll));
 				Controls.Add(verticalScrollBar);
 			}
 			else
 			{
 				this.verticalScrollBar.Bounds = bounds;
 			}
-			this.verticalScrollBar.a(schedule.VisualStyle);
+			this.verticalScrollBar.SetVisualStyle(schedule.VisualStyle);
 			this.verticalScrollBar.BarStyle = schedule.ScrollBarStyle;
-			this.verticalScrollBar.a(schedule.Office2007ColorScheme);
-			this.verticalScrollBar.a(schedule.Office2007CustomColor);
+			this.verticalScrollBar.SetOffice2007ColorScheme(schedule.Office2007ColorScheme);
+			this.verticalScrollBar.SetOffice2007CustomColor(schedule.Office2007CustomColor);
 		}
 
         internal void LayoutHeaders(System.Drawing.Graphics g)
@@ -944,10 +944,10 @@ namespace Janus.Windows.Schedule
 
                 // Scrolls only when the row lies outside the visible window. The last visible row
                 // counts as outside, so it is brought to the top.
-                if (index >= this.verticalScrollBar.j() + this.verticalScrollBar.g() - 1 ||
-                    index < this.verticalScrollBar.j())
+                if (index >= this.verticalScrollBar.GetValue() + this.verticalScrollBar.GetLargeChange() - 1 ||
+                    index < this.verticalScrollBar.GetValue())
                 {
-                    this.verticalScrollBar.d(index);
+                    this.verticalScrollBar.SetValue(index);
                 }
             }
         }
@@ -959,18 +959,18 @@ namespace Janus.Windows.Schedule
             // swallowed, and the bar keeps its previous state.
             try
             {
-                this.verticalScrollBar.b(minimumValue);
-                this.verticalScrollBar.c(maximumValue);
+                this.verticalScrollBar.SetMinimum(minimumValue);
+                this.verticalScrollBar.SetMaximum(maximumValue);
                 // The window is clamped to at least 1.
                 if (window > 0)
                 {
-                    this.verticalScrollBar.a(window);
+                    this.verticalScrollBar.SetLargeChange(window);
                 }
                 else
                 {
-                    this.verticalScrollBar.a(1);
+                    this.verticalScrollBar.SetLargeChange(1);
                 }
-                this.verticalScrollBar.d(position);
+                this.verticalScrollBar.SetValue(position);
                 if (window > maximumValue)
                 {
                     this.verticalScrollBar.Enabled = false;
@@ -999,12 +999,12 @@ namespace Janus.Windows.Schedule
             {
                 text = header.getDate().Date.ToLongDateString();
                 TextDrawingHelper textMetrics = new TextDrawingHelper(!schedule.UseCompatibleTextRendering);
-                int textWidth = (int)textMetrics.a(g,
+                int textWidth = (int)textMetrics.MeasureString(g,
                     text,
                     this.Font,
                     0).Width;
 
-                textMetrics.bdi();
+                textMetrics.DisposeFormat();
                 availableWidth = header.storeBounds.Width;
                 if (header.storeBounds.X < contentLeft)
                 {
@@ -1232,9 +1232,9 @@ namespace Janus.Windows.Schedule
 
             if (this.schedule.GetDragImage() != null)
             {
-                if (this.Bounds.Contains(this.schedule.GetDragImage().ayg))
+                if (this.Bounds.Contains(this.schedule.GetDragImage().location))
                 {
-                    this.schedule.GetDragImage().b(g);
+                    this.schedule.GetDragImage().Draw(g);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace Janus.Windows.Schedule
 	internal class AppointmentDragImage
 	{
 		// the pointer, in the schedule's client coordinates
-		internal Point ayg;
+		internal Point location;
 		private string text;
 		private Size size;
 		private Font font;
@@ -18,7 +18,7 @@ namespace Janus.Windows.Schedule
 		internal AppointmentDragImage(string text, Point point, Size size, Font font)
 		{
 			this.text = text;
-			this.ayg = point;
+			this.location = point;
 			this.size = size;
 			this.font = font;
 		}
@@ -27,9 +27,9 @@ namespace Janus.Windows.Schedule
 		/// Draws the outline with its top-left corner at the pointer, in a half-tone frame over a
 		/// light fill, and the text inside it.
 		/// </summary>
-		internal void b(Graphics g)
+		internal void Draw(Graphics g)
 		{
-			Rectangle bounds = new Rectangle(this.ayg, this.size);
+			Rectangle bounds = new Rectangle(this.location, this.size);
 			using (Brush fill = new SolidBrush(Color.FromArgb(96, SystemColors.Window)))
 			{
 				g.FillRectangle(fill, bounds);

@@ -206,7 +206,7 @@ namespace Janus.Windows.Schedule
                     // returns is not flagged on an occurrence, so only occurrences still ahead of
                     // that point carry the bell.
                     if (appointment.RecurrenceState == RecurrenceState.Occurrence && appointment.RecurrencePattern != null &&
-                        appointment.RecurrencePattern.a() >= appointment.Reminder.GetReminderDateTime())
+                        appointment.RecurrencePattern.GetReminderTime() >= appointment.Reminder.GetReminderDateTime())
                     {
                         return null;
                     }
@@ -802,8 +802,8 @@ namespace Janus.Windows.Schedule
         {
             Region clipRegion = null;
             TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-            renderer.b(StringAlignment.Center);
-            renderer.a(false);
+            renderer.SetLineAlignment(StringAlignment.Center);
+            renderer.SetWrap(false);
             int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
             int image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
             int image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
@@ -908,7 +908,7 @@ namespace Janus.Windows.Schedule
                             textBounds.X = clockBounds.Right + 2;
                             textBounds.Width = right - textBounds.X;
                         }
-                        renderer.a(StringAlignment.Near);
+                        renderer.SetAlignment(StringAlignment.Near);
                     }
                 }
             }
@@ -917,15 +917,15 @@ namespace Janus.Windows.Schedule
                 textBounds = DrawTimeText(g, textBounds);
                 clockBounds = Bounds;
                 clockBounds.Width = textBounds.Left;
-                renderer.a(StringAlignment.Near);
+                renderer.SetAlignment(StringAlignment.Near);
             }
             Region clip = g.Clip;
-            renderer.a(StringAlignment.Near);
+            renderer.SetAlignment(StringAlignment.Near);
             // Appointments of one day or longer follow the all-day alignment setting; shorter ones
             // stay near-aligned.
             if (appointment.Duration.TotalDays >= 1.0)
             {
-                renderer.a(schedule.AllDayEventsAlignment);
+                renderer.SetAlignment(schedule.AllDayEventsAlignment);
             }
             if (HasImages(image1, image2, image3, image4))
             {
@@ -944,7 +944,7 @@ namespace Janus.Windows.Schedule
                     // at the right.
                     textBounds.Width = TextWidth;
                 }
-                renderer.a(StringAlignment.Near);
+                renderer.SetAlignment(StringAlignment.Near);
             }
             string text = "";
             if (Appointment.Prefix != "")
@@ -968,7 +968,7 @@ namespace Janus.Windows.Schedule
             else
             {
                 // Width 0 measures the text unwrapped, so the result is its single-line width.
-                int textWidth = renderer.a(g, text, FormatStyle.ResolveFont(TextFont), 0).ToSize().Width;
+                int textWidth = renderer.MeasureString(g, text, FormatStyle.ResolveFont(TextFont), 0).ToSize().Width;
                 if (textWidth > textBounds.Width)
                 {
                     textTruncated = true;
@@ -980,13 +980,13 @@ namespace Janus.Windows.Schedule
             }
             if (text.Length > 0 && textBounds.Width > 0)
             {
-                renderer.b(StringAlignment.Center);
-                renderer.a(StringTrimming.EllipsisCharacter);
-                renderer.a(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor));
+                renderer.SetLineAlignment(StringAlignment.Center);
+                renderer.SetTrimming(StringTrimming.EllipsisCharacter);
+                renderer.DrawString(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor));
             }
             // The renderer is released before the clip is restored. The clip is only replaced when
             // images were drawn.
-            renderer.bdi();
+            renderer.DisposeFormat();
             if (clipRegion != null)
             {
                 clipRegion.Dispose();
@@ -1049,7 +1049,7 @@ namespace Janus.Windows.Schedule
                     borderColor = appointment.BorderColor;
                 }
             }
-            schedule.GetOffice2007Colors().PaintTag(g, this, bounds, FormatStyle, borderColor, appointment.Selected, !appointment.aqm, appointment.Duration, schedule.MinuteInterval);
+            schedule.GetOffice2007Colors().PaintTag(g, this, bounds, FormatStyle, borderColor, appointment.Selected, !appointment.hideBackground, appointment.Duration, schedule.MinuteInterval);
             if (drawContent)
             {
                 // Content is inset 2 px so it stays inside the frame drawn just above.
@@ -1057,13 +1057,13 @@ namespace Janus.Windows.Schedule
                 if (IsNewAppointment)
                 {
                     TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-                    renderer.a(StringAlignment.Center);
-                    renderer.b(StringAlignment.Center);
-                    renderer.a(StringTrimming.EllipsisCharacter);
+                    renderer.SetAlignment(StringAlignment.Center);
+                    renderer.SetLineAlignment(StringAlignment.Center);
+                    renderer.SetTrimming(StringTrimming.EllipsisCharacter);
                     Brush brush = new SolidBrush(schedule.GetOffice2007Colors().v);
                     try
                     {
-                        renderer.a(g, schedule.NewAppointmentText, bounds, FormatStyle.ResolveFont(TextFont), brush);
+                        renderer.DrawString(g, schedule.NewAppointmentText, bounds, FormatStyle.ResolveFont(TextFont), brush);
                     }
                     finally
                     {
@@ -1096,8 +1096,8 @@ namespace Janus.Windows.Schedule
         {
             Region clipRegion = null;
             TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-            renderer.b(StringAlignment.Center);
-            renderer.a(false);
+            renderer.SetLineAlignment(StringAlignment.Center);
+            renderer.SetWrap(false);
             int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
             int image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
             int image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
@@ -1173,13 +1173,13 @@ namespace Janus.Windows.Schedule
                 textBounds = DrawOffice2007TimeText(g, textBounds);
                 clockBounds = Bounds;
                 clockBounds.Width = textBounds.Left;
-                renderer.a(StringAlignment.Near);
+                renderer.SetAlignment(StringAlignment.Near);
             }
             Region clip = g.Clip;
-            renderer.a(StringAlignment.Near);
+            renderer.SetAlignment(StringAlignment.Near);
             if (appointment.Duration.TotalDays >= 1.0)
             {
-                renderer.a(schedule.AllDayEventsAlignment);
+                renderer.SetAlignment(schedule.AllDayEventsAlignment);
             }
             if (HasImages(image1, image2, image3, image4))
             {
@@ -1194,7 +1194,7 @@ namespace Janus.Windows.Schedule
                 {
                     textBounds.Width = TextWidth;
                 }
-                renderer.a(StringAlignment.Near);
+                renderer.SetAlignment(StringAlignment.Near);
             }
             string text = "";
             if (Appointment.Prefix != "")
@@ -1215,7 +1215,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                int textWidth = renderer.a(g, text, FormatStyle.ResolveFont(TextFont), 0).ToSize().Width;
+                int textWidth = renderer.MeasureString(g, text, FormatStyle.ResolveFont(TextFont), 0).ToSize().Width;
                 if (textWidth > textBounds.Width)
                 {
                     textTruncated = true;
@@ -1227,10 +1227,10 @@ namespace Janus.Windows.Schedule
             }
             if (text.Length > 0 && textBounds.Width > 0)
             {
-                renderer.a(StringTrimming.EllipsisCharacter);
-                renderer.a(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor));
+                renderer.SetTrimming(StringTrimming.EllipsisCharacter);
+                renderer.DrawString(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor));
             }
-            renderer.bdi();
+            renderer.DisposeFormat();
             if (clipRegion != null)
             {
                 clipRegion.Dispose();
@@ -1519,7 +1519,7 @@ namespace Janus.Windows.Schedule
             // The visible limit is the first visible time plus the visible row count times the
             // minute interval.
             limit =
-                limit.Add(new TimeSpan(0, (int) ((ScrollableBase) schedule).VertScrollBar.g() * schedule.MinuteInterval, 0));
+                limit.Add(new TimeSpan(0, (int) ((ScrollableBase) schedule).VertScrollBar.GetLargeChange() * schedule.MinuteInterval, 0));
             return visibleEnd > limit;
         }
 
@@ -1534,9 +1534,9 @@ namespace Janus.Windows.Schedule
             }
 
             TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-            renderer.b(StringAlignment.Near);
-            renderer.a(StringAlignment.Near);
-            renderer.a(true);
+            renderer.SetLineAlignment(StringAlignment.Near);
+            renderer.SetAlignment(StringAlignment.Near);
+            renderer.SetWrap(true);
             string fullText = text;
             if (showTimeHint)
             {
@@ -1551,12 +1551,12 @@ namespace Janus.Windows.Schedule
                 fullText = fullText.Trim();
                 // If the time hint does not fit on one line, it gets a row of its own (RowHeight
                 // tall) and the text goes below it. Otherwise both share one line.
-                if (renderer.a(g, fullText, font, 0).Width > (float) bounds.Width)
+                if (renderer.MeasureString(g, fullText, font, 0).Width > (float) bounds.Width)
                 {
-                    renderer.a(true);
+                    renderer.SetWrap(true);
                     int height = bounds.Height;
                     bounds.Height = RowHeight;
-                    renderer.a(g, fullText, bounds, font, color);
+                    renderer.DrawString(g, fullText, bounds, font, color);
                     bounds.Y += RowHeight;
                     bounds.Height = height - RowHeight;
                     fullText = text;
@@ -1574,11 +1574,11 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                renderer.a(StringTrimming.EllipsisCharacter);
+                renderer.SetTrimming(StringTrimming.EllipsisCharacter);
             }
             // Keeps the full string actually drawn, including the time hint and description.
             displayedText = fullText;
-            renderer.a(g, fullText, bounds, font, color);
+            renderer.DrawString(g, fullText, bounds, font, color);
             if (appointment.Description != "")
             {
                 textTruncated = true;
@@ -1587,7 +1587,7 @@ namespace Janus.Windows.Schedule
             {
                 // The text is measured wrapped to one pixel more than the bounds width. It is
                 // truncated if the needed size exceeds the bounds in either direction.
-                Size textSize = renderer.a(g, fullText, font, bounds.Width + 1).ToSize();
+                Size textSize = renderer.MeasureString(g, fullText, font, bounds.Width + 1).ToSize();
                 if (textSize.Width > bounds.Width || textSize.Height > bounds.Height)
                 {
                     textTruncated = true;
@@ -1597,7 +1597,7 @@ namespace Janus.Windows.Schedule
                     textTruncated = false;
                 }
             }
-            renderer.bdi();
+            renderer.DisposeFormat();
         }
 
         /// <summary>
@@ -1786,8 +1786,8 @@ namespace Janus.Windows.Schedule
                     TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
                     // The caption width is measured only to centre images and text together in the
                     // centred case below.
-                    int textWidth = (int) renderer.a(g, item.Text, TextFont, 0).Width;
-                    renderer.bdi();
+                    int textWidth = (int) renderer.MeasureString(g, item.Text, TextFont, 0).Width;
+                    renderer.DisposeFormat();
                     if (height > imageHeight)
                     {
                         imageTop += (height - imageHeight) / 2;
@@ -2128,8 +2128,8 @@ namespace Janus.Windows.Schedule
             {
                 g.FillRectangle(brush2, contentInner);
             }
-            // The busy part is filled unless aqm is set.
-            DrawTimeBar(g, bounds, borderColor, !appointment.aqm, borderPen);
+            // The busy part is filled unless hideBackground is set.
+            DrawTimeBar(g, bounds, borderColor, !appointment.hideBackground, borderPen);
             if (drawContent)
             {
                 DrawImagesAndText(g, image1, image2, image3, image4, contentInner);
@@ -2305,7 +2305,7 @@ namespace Janus.Windows.Schedule
             }
             if (infoTip != null)
             {
-                infoTip.s();
+                infoTip.HideTip();
                 infoTip = null;
             }
         }
@@ -2348,8 +2348,8 @@ namespace Janus.Windows.Schedule
                         infoTip = new AppointmentInfoTip();
                         if (((ScrollableBase) schedule).GetActiveColorScheme() != null)
                         {
-                            infoTip.b(((ScrollableBase) schedule).GetActiveColorScheme().InfoColor);
-                            infoTip.a(((ScrollableBase) schedule).GetActiveColorScheme().InfoTextColor);
+                            infoTip.SetBackColor(((ScrollableBase) schedule).GetActiveColorScheme().InfoColor);
+                            infoTip.SetTextColor(((ScrollableBase) schedule).GetActiveColorScheme().InfoTextColor);
                         }
                         string text = "";
                         if (Appointment.Prefix != "")
@@ -2393,11 +2393,11 @@ namespace Janus.Windows.Schedule
                         // the tip's own size.
                         if (Bounds.Width > 120)
                         {
-                            infoTip.a(new Size(Bounds.Width, 0));
+                            infoTip.SetFixedSize(new Size(Bounds.Width, 0));
                         }
-                        infoTip.a(schedule.GetViewFont((ScheduleFormatStyle) null));
-                        infoTip.b(0);
-                        infoTip.a(tipText, location, schedule);
+                        infoTip.SetFont(schedule.GetViewFont((ScheduleFormatStyle) null));
+                        infoTip.SetHideDelay(0);
+                        infoTip.ShowTip(tipText, location, schedule);
                     }
                 }
                 else if (toolTip == null)
@@ -2601,8 +2601,8 @@ namespace Janus.Windows.Schedule
         internal Rectangle DrawTimeText(Graphics g, Rectangle bounds)
         {
             TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-            renderer.a(StringAlignment.Near);
-            renderer.b(StringAlignment.Center);
+            renderer.SetAlignment(StringAlignment.Near);
+            renderer.SetLineAlignment(StringAlignment.Center);
             string startText;
             string text;
             if (schedule.TimeFormat == TimeFormat.TwentyFourHours)
@@ -2617,20 +2617,20 @@ namespace Janus.Windows.Schedule
             }
             Font font = FormatStyle.ResolveFont(TextFont);
             int textWidth;
-            SizeF size = renderer.a(g, text, font, 0);
+            SizeF size = renderer.MeasureString(g, text, font, 0);
             textWidth = (int) size.Width;
             // The start and end times are shown if 50 px of the appointment width remain, then the
             // start alone, otherwise neither, and the bounds are not narrowed.
             if (Bounds.Width - textWidth >= 50)
             {
-                renderer.a(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
+                renderer.DrawString(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
             }
             else
             {
-                textWidth = (int) renderer.a(g, startText, font, 0).Width;
+                textWidth = (int) renderer.MeasureString(g, startText, font, 0).Width;
                 if (Bounds.Width - textWidth >= 50)
                 {
-                    renderer.a(g, startText, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
+                    renderer.DrawString(g, startText, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                 }
                 else
                 {
@@ -2639,7 +2639,7 @@ namespace Janus.Windows.Schedule
             }
             bounds.Width -= textWidth;
             bounds.X += textWidth;
-            renderer.bdi();
+            renderer.DisposeFormat();
             return bounds;
         }
 
@@ -2655,8 +2655,8 @@ namespace Janus.Windows.Schedule
         internal Rectangle DrawOffice2007TimeText(Graphics g, Rectangle bounds)
         {
             TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-            renderer.a(StringAlignment.Near);
-            renderer.b(StringAlignment.Center);
+            renderer.SetAlignment(StringAlignment.Near);
+            renderer.SetLineAlignment(StringAlignment.Center);
             string text = "";
             string text2 = "";
             int textWidth = 0;
@@ -2665,19 +2665,19 @@ namespace Janus.Windows.Schedule
                 text = FormatTime(appointment.StartTime);
                 text2 = text + global::a.bck("ᒖ") + FormatTime(appointment.EndTime);
                 Font font = FormatStyle.ResolveFont(TextFont);
-                SizeF size = renderer.a(g, text2, font, 0);
+                SizeF size = renderer.MeasureString(g, text2, font, 0);
                 textWidth = (int) size.Width;
                 if (Bounds.Width - textWidth >= 50)
                 {
-                    renderer.a(g, text2, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
+                    renderer.DrawString(g, text2, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                 }
                 else
                 {
-                    SizeF startSize = renderer.a(g, text, font, 0);
+                    SizeF startSize = renderer.MeasureString(g, text, font, 0);
                     textWidth = (int) startSize.Width;
                     if (Bounds.Width - textWidth >= 50)
                     {
-                        renderer.a(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
+                        renderer.DrawString(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                     }
                     else
                     {
@@ -2719,44 +2719,44 @@ namespace Janus.Windows.Schedule
                 int endWidth = 0;
                 if (text.Length > 0)
                 {
-                    SizeF startSize = renderer.a(g, text, font, 0);
+                    SizeF startSize = renderer.MeasureString(g, text, font, 0);
                     startWidth = (int) startSize.Width;
                 }
                 if (text2.Length > 0)
                 {
-                    endWidth = (int) renderer.a(g, text2, font, 0).Width;
+                    endWidth = (int) renderer.MeasureString(g, text2, font, 0).Width;
                 }
                 // Both labels are drawn only if 50 px remain between them; otherwise neither is
                 // drawn and the bounds stay whole.
                 if (Bounds.Width - startWidth - endWidth >= 50)
                 {
-                    renderer.a(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
-                    renderer.a(StringAlignment.Far);
-                    renderer.a(g, text2, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
-                    renderer.a(StringAlignment.Near);
+                    renderer.DrawString(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
+                    renderer.SetAlignment(StringAlignment.Far);
+                    renderer.DrawString(g, text2, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
+                    renderer.SetAlignment(StringAlignment.Near);
                     bounds.X += startWidth;
                     bounds.Width -= endWidth + startWidth;
                 }
             }
-            renderer.bdi();
+            renderer.DisposeFormat();
             return bounds;
         }
 
         private Rectangle GetEditBounds(Graphics g)
         {
             TextDrawingHelper renderer = new TextDrawingHelper(!useCompatibleTextRendering);
-            renderer.a(false);
+            renderer.SetWrap(false);
             Rectangle result = Rectangle.Empty;
             string startText = appointment.startTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
             string text = startText + global::a.bck("ᒉ") + appointment.endTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
-            SizeF size = renderer.a(g, text, TextFont, 0);
+            SizeF size = renderer.MeasureString(g, text, TextFont, 0);
             int textWidth = (int) size.Width;
 
             // Mirrors the start-and-end / start-only / none choice of DrawTimeText, so the editor
             // starts just after the time text that was drawn.
             if (Bounds.Width - textWidth < 50)
             {
-                textWidth = (int) renderer.a(g, startText, TextFont, 0).Width;
+                textWidth = (int) renderer.MeasureString(g, startText, TextFont, 0).Width;
             }
             if (Bounds.Width - textWidth < 50)
             {
@@ -2766,7 +2766,7 @@ namespace Janus.Windows.Schedule
             {
                 result = new Rectangle(Bounds.Left + textWidth + 2, Bounds.Top + 1, Bounds.Width - textWidth - 3, Bounds.Height - 2);
             }
-            renderer.bdi();
+            renderer.DisposeFormat();
             return result;
         }
 

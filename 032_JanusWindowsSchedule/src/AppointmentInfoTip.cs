@@ -31,30 +31,30 @@ namespace Janus.Windows.Schedule
 		}
 
 		// back colour
-		internal void b(Color backColor)
+		internal void SetBackColor(Color backColor)
 		{
 			this.BackColor = backColor;
 		}
 
 		// text colour
-		internal void a(Color textColor)
+		internal void SetTextColor(Color textColor)
 		{
 			this.textColor = textColor;
 		}
 
 		// a width above zero fixes the width and wraps the text in it
-		internal void a(Size size)
+		internal void SetFixedSize(Size size)
 		{
 			this.fixedSize = size;
 		}
 
-		internal void a(Font font)
+		internal void SetFont(Font font)
 		{
 			this.Font = font;
 		}
 
 		// milliseconds before the tip hides itself; zero keeps it until it is hidden
-		internal void b(int hideDelay)
+		internal void SetHideDelay(int hideDelay)
 		{
 			this.hideDelay = hideDelay;
 		}
@@ -62,7 +62,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Shows the text with its top-left corner at the given screen point.
 		/// </summary>
-		internal void a(string text, Point location, Control owner)
+		internal void ShowTip(string text, Point location, Control owner)
 		{
 			this.text = text;
 			Size size;
@@ -89,7 +89,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Hides the tip and frees it.
 		/// </summary>
-		internal void s()
+		internal void HideTip()
 		{
 			if (this.hideTimer != null)
 			{

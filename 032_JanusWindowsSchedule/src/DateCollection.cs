@@ -8,11 +8,11 @@ namespace Janus.Windows.Schedule
 {
 	public class DateCollection : CollectionBase, IJanusXmlLayoutsSupport
 	{
-		internal Schedule uk;
+		internal Schedule schedule;
 
 		internal DateCollection(Schedule schedule)
 		{
-			this.uk = schedule;
+			this.schedule = schedule;
 		}
 
 		public void Add(DateTime date)
@@ -50,7 +50,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Appends a date without the checks of Add (used for the dates of a printed page).
 		/// </summary>
-		internal void a(DateTime date)
+		internal void AppendDate(DateTime date)
 		{
 			InnerList.Add(date);
 		}

@@ -205,11 +205,11 @@ namespace Janus.Windows.Schedule
 				}
 
 				TextDrawingHelper workspace = new TextDrawingHelper(!schedule.UseCompatibleTextRendering);
-				workspace.a(StringAlignment.Center);
-				workspace.b(StringAlignment.Center);
-                workspace.a(StringTrimming.EllipsisCharacter);
+				workspace.SetAlignment(StringAlignment.Center);
+				workspace.SetLineAlignment(StringAlignment.Center);
+                workspace.SetTrimming(StringTrimming.EllipsisCharacter);
 
-                workspace.a(e.Graphics, day.ToShortDateString(), ClientRectangle, Font, this.ForeColor);
+                workspace.DrawString(e.Graphics, day.ToShortDateString(), ClientRectangle, Font, this.ForeColor);
 			}
             background.Dispose();
 		}

@@ -167,8 +167,8 @@ namespace Janus.Windows.Schedule
         protected override void OnPaint(PaintEventArgs e)
         {
             TextDrawingHelper originalString = new TextDrawingHelper(this.UseTextRenderer);
-            originalString.a(StringAlignment.Center);
-            originalString.b(StringAlignment.Center);
+            originalString.SetAlignment(StringAlignment.Center);
+            originalString.SetLineAlignment(StringAlignment.Center);
             Brush brush = new SolidBrush(this.BackColor);
             Rectangle clientRectangle = this.ClientRectangle;
             int y = clientRectangle.Top + 1;
@@ -184,12 +184,12 @@ namespace Janus.Windows.Schedule
                     {
                         e.Graphics.FillRectangle(brush2, rectangle1);
                     }
-                    originalString.a(e.Graphics, c.ToString(this.Format, Application.CurrentCulture), rectangle1, this.Font, this.formatStyle.GetForeColor(SystemColors.HighlightText));
+                    originalString.DrawString(e.Graphics, c.ToString(this.Format, Application.CurrentCulture), rectangle1, this.Font, this.formatStyle.GetForeColor(SystemColors.HighlightText));
                 }
                 else
                 {
                     e.Graphics.FillRectangle(brush, rectangle1);
-                    originalString.a(e.Graphics, c.ToString(this.Format, Application.CurrentCulture), rectangle1, this.Font, this.ForeColor);
+                    originalString.DrawString(e.Graphics, c.ToString(this.Format, Application.CurrentCulture), rectangle1, this.Font, this.ForeColor);
                 }
                 y += this.itemHeight;
                 c = c.AddMonths(1);

@@ -1121,11 +1121,11 @@ namespace Janus.Windows.Schedule
             rect = new Rectangle(centerPt.X - rect.Height / 2, centerPt.Y - rect.Width / 2 - 2, rect.Height, rect.Width);
 
             TextDrawingHelper sf = new TextDrawingHelper(false);
-            sf.a(StringAlignment.Center);
-            sf.b(StringAlignment.Center);
-            sf.b(true);
+            sf.SetAlignment(StringAlignment.Center);
+            sf.SetLineAlignment(StringAlignment.Center);
+            sf.SetVertical(true);
 
-            sf.a(g, text, rect, font, brush);
+            sf.DrawString(g, text, rect, font, brush);
 
             g.ResetTransform();
             transformMatrix.Dispose();

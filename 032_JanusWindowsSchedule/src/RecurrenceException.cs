@@ -89,7 +89,7 @@ namespace Janus.Windows.Schedule
                     {
                         this.appointment = new ScheduleAppointment();
                         reader.DeserializeObject(this.appointment);
-                        this.appointment.a(this);
+                        this.appointment.SetRecurrenceException(this);
                         this.appointment.recurrenceState = RecurrenceState.Exception;
                     }
                     else
@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule
                     this.deleted = value;
                     if (this.appointment != null)
                     {
-                        this.appointment.e();
+                        this.appointment.OnExceptionDeletedChanged();
                     }
                 }
             }

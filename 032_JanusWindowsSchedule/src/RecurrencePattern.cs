@@ -20,7 +20,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal bool deferExceptionLoading;
 		// set while a copy is being made, so the changes made to it do not drop its exceptions
-		internal bool ul;
+		internal bool isCopying;
 		private PropertyValue pendingExceptions;
 		private RecurrenceExceptionCollection exceptions;
 		internal ScheduleAppointment masterAppointment;
@@ -115,7 +115,7 @@ namespace Janus.Windows.Schedule
 			this.id = id;
 		}
 		/// <summary>
-		/// Copies pattern settings to a new pattern owned by e. The ul flag is set during the copy
+		/// Copies pattern settings to a new pattern owned by e. The isCopying flag is set during the copy
 		/// so that InvalidateOwner does not clear exceptions or move the master appointment.
 		/// </summary>
 		internal RecurrencePattern Clone(ScheduleAppointment e)
@@ -123,7 +123,7 @@ namespace Janus.Windows.Schedule
 			// The public constructor gives the copy a new ID, so the clone's PatternId differs
 			// from this pattern's.
 			RecurrencePattern recurrencePattern = new RecurrencePattern();
-			recurrencePattern.ul = true;
+			recurrencePattern.isCopying = true;
 			recurrencePattern.masterAppointment = e;
 			recurrencePattern.DailyRecurrenceMode = this.DailyRecurrenceMode;
 			recurrencePattern.DayOfMonth = base.DayOfMonth;
@@ -150,7 +150,7 @@ namespace Janus.Windows.Schedule
 					recurrencePattern.exceptions.Add(copiedException);
 				}
 			}
-			recurrencePattern.ul = false;
+			recurrencePattern.isCopying = false;
 			return recurrencePattern;
 		}
 		internal Guid PatternId
@@ -167,12 +167,12 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private DateTime reminderTime = DateTime.MinValue;
 
-		internal DateTime a()
+		internal DateTime GetReminderTime()
 		{
 			return this.reminderTime;
 		}
 
-		internal void a(DateTime value)
+		internal void SetReminderTime(DateTime value)
 		{
 			this.reminderTime = value;
 		}
@@ -325,7 +325,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal override void InvalidateOwner()
 		{
-			if (!this.ul)
+			if (!this.isCopying)
 			{
 				this.Exceptions.Clear();
 				if (this.Schedule != null && this.MasterAppointment != null)
@@ -336,7 +336,7 @@ namespace Janus.Windows.Schedule
 					{
 						this.MasterAppointment.Move(dateTime.Add(this.StartTime), dateTime.Add(this.EndTime));
 					}
-					this.MasterAppointment.a(AppointmentChange.RecurrencePattern);
+					this.MasterAppointment.OnChanged(AppointmentChange.RecurrencePattern);
 					this.Schedule.RecurrencePatternChanged(this.MasterAppointment, true);
 				}
 			}

@@ -88,7 +88,7 @@ namespace Janus.Windows.Schedule
 
 		void UpdateReminderState(bool reschedule, bool snoozeChanged)
 		{
-			appointment.a(reschedule, snoozeChanged);
+			appointment.OnReminderChanged(reschedule, snoozeChanged);
 		}
 
 		internal bool HasNonDefaultValues()
@@ -188,9 +188,9 @@ namespace Janus.Windows.Schedule
             // When the first alert time of a recurring appointment has already passed but is not
             // before the value the pattern reports, the pattern is moved to now and no reschedule
             // is requested.
-            if (appointment.RecurrencePattern != null && dateTime <= DateTime.Now && dateTime >= appointment.RecurrencePattern.a())
+            if (appointment.RecurrencePattern != null && dateTime <= DateTime.Now && dateTime >= appointment.RecurrencePattern.GetReminderTime())
             {
-                appointment.RecurrencePattern.a(DateTime.Now);
+                appointment.RecurrencePattern.SetReminderTime(DateTime.Now);
                 return false;
             }
 
@@ -214,7 +214,7 @@ namespace Janus.Windows.Schedule
 				{
 					// Handlers may cancel the change; the field stays unchanged when they do.
 					AppointmentChangeCancelEventArgs e = new AppointmentChangeCancelEventArgs(appointment, AppointmentChange.ReminderEnabled, value);
-					appointment.a(e);
+					appointment.OnChanging(e);
                     if (!e.Cancel)
 					{
 						this.enabled = value;
@@ -236,7 +236,7 @@ namespace Janus.Windows.Schedule
 						// falls back to start time minus ReminderInterval.
 						this.snoozed = false;
 
-						appointment.a(AppointmentChange.ReminderEnabled);
+						appointment.OnChanged(AppointmentChange.ReminderEnabled);
 					}
 				}
 			}
@@ -285,7 +285,7 @@ namespace Janus.Windows.Schedule
 				if (this.reminderInterval != value)
 				{
 					AppointmentChangeCancelEventArgs e = new AppointmentChangeCancelEventArgs(appointment, AppointmentChange.ReminderInterval, value);
-					appointment.a(e);
+					appointment.OnChanging(e);
 
 					if (!e.Cancel)
 					{
@@ -297,7 +297,7 @@ namespace Janus.Windows.Schedule
 
 						UpdateReminderState(true, false);
 
-						appointment.a(AppointmentChange.ReminderInterval);
+						appointment.OnChanged(AppointmentChange.ReminderInterval);
 					}
 				}
 			}

@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
 				}
 				// Index records which array (side-by-side column) took the appointment.
 				// SetAppPositions later uses it as the appointment's left column.
-				appTime.apz = this.jx.IndexOf(appsTempAss);
+				appTime.layoutColumn = this.jx.IndexOf(appsTempAss);
 				// The top moves up by topSlot.GetOffset() rows. Example with startAt 18, slotHeight 20, origin
 				// 50 and offset 16: 360 + 50 - 320 = 90.
 				appTime.BoundsTop = (startAt*this.slotHeight) + ikBigY - (this.topSlot.GetOffset()*this.slotHeight);
@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
 					appsTempAss.SetValue(appTime, j);
 				}
 
-				appTime.apz = this.jx.IndexOf(appsTempAss);
+				appTime.layoutColumn = this.jx.IndexOf(appsTempAss);
 
 				// Computed in floating point, so a start inside a slot lands between rows. Example
 				// with slotMinutes 30 and slotHeight 20: startAt 615 gives 20.5 × 20 = 410 before the origin and
@@ -420,13 +420,13 @@ namespace Janus.Windows.Schedule
 							ScheduleAppointment sApp = curAppG.Appointment;
 							int sOffsetLeft = 0;
 							int maxWidthX = 0;
-							int sFindCol = sApp.apz;
+							int sFindCol = sApp.layoutColumn;
 							int iKline;
 							// Widens the appointment across the next arrays where it would also
 							// fit, stopping at the first conflict. Example: with 3 arrays, an
 							// appointment in array 0 whose time is free in arrays 1 and 2 spans
 							// all three.
-							for (iKline = sApp.apz + 1; iKline < this.jx.Count; iKline++)
+							for (iKline = sApp.layoutColumn + 1; iKline < this.jx.Count; iKline++)
 							{
 								if (CanFitAppointment((ScheduleAppointment[])this.jx[iKline], sApp, inAss.Date))
 								{
@@ -467,8 +467,8 @@ namespace Janus.Windows.Schedule
 							// Example with day left 100, width 200 and columnGap 2: maxWidthX is 202 and
 							// the left edge 98, so 2 arrays get 101 each. An appointment in array
 							// 1 spanning one array gets width 99 and left 199.
-							maxWidthX = currentWidth * (sFindCol - sApp.apz + 1) - columnGap;
-							sOffsetLeft += currentWidth * sApp.apz;
+							maxWidthX = currentWidth * (sFindCol - sApp.layoutColumn + 1) - columnGap;
+							sOffsetLeft += currentWidth * sApp.layoutColumn;
 
 							Rectangle curRect = new Rectangle(sOffsetLeft, sApp.BoundsTop, maxWidthX, sApp.BoundsHeight);
 
@@ -497,13 +497,13 @@ namespace Janus.Windows.Schedule
 							{
 								curAppG.Bounds = curRect;
 
-								// When lw refers to this appointment, its inverted outline is
+								// When draggedItem refers to this appointment, its inverted outline is
 								// drawn at once with a new Graphics.
-								if (this.lw != null && this.lw.Object == curAppG.Appointment)
+								if (this.draggedItem != null && this.draggedItem.Object == curAppG.Appointment)
 								{
 									using (Graphics workingGraphics = this.CreateGraphics())
 									{
-										curAppG.DrawInvertForm(workingGraphics, this.lw);
+										curAppG.DrawInvertForm(workingGraphics, this.draggedItem);
 									}
 								}
 							}
@@ -761,7 +761,7 @@ namespace Janus.Windows.Schedule
 			AppointmentDrawer nextApp;
 			foreach (ScheduleDay ksdd in this.shownDays)
 			{
-				if (ksdd.Owner.a(aVal.Owner))
+				if (ksdd.Owner.IsOwnerValue(aVal.Owner))
 				{
 					dayDate = ksdd.Date;
 					// bDoSched marks the appointment's first day. eDoSched marks a day in which
@@ -857,11 +857,11 @@ namespace Janus.Windows.Schedule
 			this.kc = this.GetFreeTop(left, sY);
 			aApp.Bounds = new Rectangle(left, this.kc, width, this.slotHeight);
 
-			if (this.lw != null && this.lw.Object == aApp.Appointment)
+			if (this.draggedItem != null && this.draggedItem.Object == aApp.Appointment)
 			{
 				using (Graphics workingGraphics = this.CreateGraphics())
 				{
-					aApp.DrawInvertForm(workingGraphics, this.lw);
+					aApp.DrawInvertForm(workingGraphics, this.draggedItem);
 				}
 			}
 
@@ -981,11 +981,11 @@ namespace Janus.Windows.Schedule
 			this.kc = this.GetFreeTop(cacheHsep, sY);
 			appTime.Bounds = new Rectangle(cacheHsep, this.kc, otherColumn, this.slotHeight);
 			{
-				if (this.lw != null && this.lw.Object == appTime.Appointment)
+				if (this.draggedItem != null && this.draggedItem.Object == appTime.Appointment)
 				{
 					using (Graphics workingGraphics = this.CreateGraphics())
 					{
-						appTime.DrawInvertForm(workingGraphics, this.lw);
+						appTime.DrawInvertForm(workingGraphics, this.draggedItem);
 					}
 				}
 
@@ -1345,11 +1345,11 @@ namespace Janus.Windows.Schedule
 								twoByFour.ShowEnd = false;
 							}
 
-							if (this.lw != null && this.lw.Object == twoByFour.Appointment)
+							if (this.draggedItem != null && this.draggedItem.Object == twoByFour.Appointment)
 							{
 								using (Graphics workingGraphics = this.CreateGraphics())
 								{
-									twoByFour.DrawInvertForm(workingGraphics, this.lw);
+									twoByFour.DrawInvertForm(workingGraphics, this.draggedItem);
 								}
 							}
 						}

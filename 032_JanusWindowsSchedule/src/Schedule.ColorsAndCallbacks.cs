@@ -600,14 +600,14 @@ namespace Janus.Windows.Schedule
 			AppointmentView grabbed = this.SlotAt(this.PointToClient(screenPoint));
 			this.grabOffset = grabbed != null ? grabbed.GetIntervalStartTime() - appointment.StartTime : TimeSpan.Zero;
 			ScheduleUtility.SetAllowDrop(this, true);
-			this.lw = new NamedObject(appointment, appointment.Text);
+			this.draggedItem = new NamedObject(appointment, appointment.Text);
 			try
 			{
 				this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);
 			}
 			finally
 			{
-				this.lw = null;
+				this.draggedItem = null;
 				this.ClearDragImage();
 			}
 		}

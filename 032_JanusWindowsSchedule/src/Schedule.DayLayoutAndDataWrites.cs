@@ -296,7 +296,7 @@ namespace Janus.Windows.Schedule
 				s="AM";
 			float textWidth;
 
-			addsize = format.a(graphics, s, this.DayFont, 0);
+			addsize = format.MeasureString(graphics, s, this.DayFont, 0);
 			maxWidthLeft = (int)addsize.Width;
 
 			if (this.UseCompatibleTextRendering)
@@ -304,18 +304,18 @@ namespace Janus.Windows.Schedule
 
 			if (this.interval == Interval.SixtyMinutes)
 			{
-				addsize = format.a(graphics, "22 AM", this.timeRulerHourFont, 0);
+				addsize = format.MeasureString(graphics, "22 AM", this.timeRulerHourFont, 0);
 				textWidth = addsize.Width;
 				// The ruler width is the sample hour text plus the designator width.
 				maxWidth = (int)textWidth + maxWidthLeft;
 			}
 			else
 			{
-				textWidth = format.a(graphics, "22 AM", this.timeRulerHourFont, 0).Width;
+				textWidth = format.MeasureString(graphics, "22 AM", this.timeRulerHourFont, 0).Width;
 				maxWidth = (int)textWidth + maxWidthLeft;
 			}
 
-			format.bdi();
+			format.DisposeFormat();
 
 			// Buttons Start Where The TimeRuler Ends
 			this.dayColumnsLeft = maxWidth + 5 + columnGap + ClientRectangle.Left;
@@ -720,14 +720,14 @@ namespace Janus.Windows.Schedule
 				this.findNextButton = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
 
 			TextDrawingHelper format = new TextDrawingHelper(false);
-			format.a(StringAlignment.Center);
+			format.SetAlignment(StringAlignment.Center);
 
 			
 			// The measured text width becomes the button's height (space), so the longer label
 			// decides the length of both buttons.
-			int textHeightPrev = (int)format.a(graphics, PreviousAppointmentText, DayFont, 0).Width+1;
-			int textHeightNext = (int)format.a(graphics, NextAppointmentText, DayFont, 0).Width+1;
-			format.bdi();
+			int textHeightPrev = (int)format.MeasureString(graphics, PreviousAppointmentText, DayFont, 0).Width+1;
+			int textHeightNext = (int)format.MeasureString(graphics, NextAppointmentText, DayFont, 0).Width+1;
+			format.DisposeFormat();
 			int maxTextHeight =textHeightPrev;
 
 			if (textHeightNext>textHeightPrev)

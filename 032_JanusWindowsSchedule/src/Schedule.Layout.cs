@@ -15,9 +15,9 @@ namespace Janus.Windows.Schedule
 	public partial class Schedule
 	{
 		// the appointment dragged over the view; its drawer draws an inverted outline where it lands
-		internal NamedObject lw;
+		internal NamedObject draggedItem;
 		// the position of the vertical scroll bar in month and week view (0 to 104, the shown week in the middle)
-		internal int hj = 52;
+		internal int weekScrollPosition = 52;
 		// the themed renderer of the header control's areas while it paints
 		private VisualStyleRenderer themedRenderer;
 		private AppointmentDragImage dragImage;
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 			this.dates.ClearDates();
 			for (int i = 0; i < days; i++)
 			{
-				this.dates.a(first.AddDays(i));
+				this.dates.AppendDate(first.AddDays(i));
 			}
 		}
 
@@ -327,12 +327,12 @@ namespace Janus.Windows.Schedule
 			}
 			Color foreColor = style.ForeColor == Color.Empty ? this._ControlTextColor : style.ForeColor;
 			TextDrawingHelper text = new TextDrawingHelper(!this.UseCompatibleTextRendering);
-			text.a(isDateHeader ? StringAlignment.Center : StringAlignment.Near);
-			text.b(StringAlignment.Center);
-			text.a(StringTrimming.EllipsisCharacter);
+			text.SetAlignment(isDateHeader ? StringAlignment.Center : StringAlignment.Near);
+			text.SetLineAlignment(StringAlignment.Center);
+			text.SetTrimming(StringTrimming.EllipsisCharacter);
 			Rectangle textBounds = Rectangle.Inflate(bounds, -2, 0);
-			text.a(g, header.getHeaderBackgroundText(), textBounds, style.ResolveFont(this.DayFont), foreColor);
-			text.bdi();
+			text.DrawString(g, header.getHeaderBackgroundText(), textBounds, style.ResolveFont(this.DayFont), foreColor);
+			text.DisposeFormat();
 			style.DisposeResources();
 		}
 

@@ -76,9 +76,9 @@ namespace Janus.Windows.Schedule
 						this.GetOffice2007Colors().PaintExpandArrow(g, cell.DatesHeaderScrollDown.storeBounds, 1, cell.DatesHeaderScrollDown.getHot());
 				}
 			}
-			if (this.dragImage != null && (this.allDayArea == null || !this.allDayArea.Bounds.Contains(this.dragImage.ayg)))
+			if (this.dragImage != null && (this.allDayArea == null || !this.allDayArea.Bounds.Contains(this.dragImage.location)))
 			{
-				this.dragImage.b(g);
+				this.dragImage.Draw(g);
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace Janus.Windows.Schedule
 						continue;
 					}
 					StorageInfo row = new StorageInfo(slot.rect, slot.GetIntervalStartTime());
-					row.c(slot.GetIsWorkingTime());
+					row.setWorkingTime(slot.GetIsWorkingTime());
 					ScheduleFormatStyle style = this.GetRowStyle(row, this.HourBackgroundStyle, this.AlternatingHourBackgroundStyle,
 						this.WorkingHourBackgroundStyle, this.AlternatingWorkingHourBackgroundStyle);
 					Brush brush = style.GetBackBrush(slot.rect);
@@ -345,7 +345,7 @@ namespace Janus.Windows.Schedule
 					case ScrollEventType.SmallDecrement: weeks = -1; break;
 					case ScrollEventType.LargeIncrement: weeks = this.monthWeeks; break;
 					case ScrollEventType.LargeDecrement: weeks = -this.monthWeeks; break;
-					case ScrollEventType.ThumbPosition: weeks = value - this.hj; break;
+					case ScrollEventType.ThumbPosition: weeks = value - this.weekScrollPosition; break;
 					default: return;
 				}
 				if (weeks == 0)

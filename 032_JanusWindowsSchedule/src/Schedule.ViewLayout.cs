@@ -63,8 +63,8 @@ namespace Janus.Windows.Schedule
         num5 += headerHeight + 1;
         num3 -= headerHeight + 1;
       }
-      base.VertScrollBar.c(104);
-      this.SetVerticalScrollValues(0, 104, this.Weeks, this.hj);
+      base.VertScrollBar.SetMaximum(104);
+      this.SetVerticalScrollValues(0, 104, this.Weeks, this.weekScrollPosition);
       base.SetVerticalScrollBarVisible(true);
       // When compressWeekEnds is set there are six columns, because Saturday and Sunday share one column, split
       // vertically.
@@ -118,7 +118,7 @@ namespace Janus.Windows.Schedule
           {
             text = currentInfo.GetMonthName(val.Month) + " " + val.Day;
           }
-          int width2 = (int)graphicsUtilsMeasure.a(graphics, text, MonthFont, 0).Width;
+          int width2 = (int)graphicsUtilsMeasure.MeasureString(graphics, text, MonthFont, 0).Width;
           if (width2 >= num10)
           {
             text = currentInfo.GetAbbreviatedMonthName(val.Month) + " " + val.Day;
@@ -315,7 +315,7 @@ namespace Janus.Windows.Schedule
       ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.headersFormatStyle);
       Font font = formatStyle.ResolveFont(MonthFont);
       LabelMeasure(graphics, graphicsUtilsMeasure, font, false);
-      graphicsUtilsMeasure.bdi();
+      graphicsUtilsMeasure.DisposeFormat();
       formatStyle.DisposeResources();
       this.SetMonthAppPositions();
       this.layoutPending = false;
@@ -345,8 +345,8 @@ namespace Janus.Windows.Schedule
           text = currentInfo.GetDayName(item.getHeaderBackgroundColumn());
         }
         graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
-        int width = (int)graphicsUtilsMeasure.a(graphics, text, MonthFont, 0).Width;
-        graphicsUtilsMeasure.bdi();
+        int width = (int)graphicsUtilsMeasure.MeasureString(graphics, text, MonthFont, 0).Width;
+        graphicsUtilsMeasure.DisposeFormat();
         if (width >= item.storeBounds.Width)
         {
           flag = false;
@@ -400,7 +400,7 @@ namespace Janus.Windows.Schedule
               text2 = end.ToString("MMM dd");
             }
             string text3 = text + " - " + text2;
-            int num = (int)graphicsUtilsMeasure.a(graphics, text3, MonthFont, 0).Width + 1;
+            int num = (int)graphicsUtilsMeasure.MeasureString(graphics, text3, MonthFont, 0).Width + 1;
             if (num > current.storeBounds.Height)
             {
               LabelMeasure(graphics, graphicsUtilsMeasure, style, true);
@@ -453,8 +453,8 @@ namespace Janus.Windows.Schedule
         header = new StorageInfo(bounds, text);
         header.setDate(cell.Date);
         graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
-        textWidth = (int)graphicsUtilsMeasure.a(graphics, text, this.GetViewFont(formatStyle), 0).Width;
-        graphicsUtilsMeasure.bdi();
+        textWidth = (int)graphicsUtilsMeasure.MeasureString(graphics, text, this.GetViewFont(formatStyle), 0).Width;
+        graphicsUtilsMeasure.DisposeFormat();
         if (textWidth >= header.storeBounds.Width)
         {
           fits = false;
@@ -538,7 +538,7 @@ namespace Janus.Windows.Schedule
       this.CacheDays();
       this.RemoveDayViewControls();
       int columnHeaderHeight = this.slotHeight;
-      this.SetVerticalScrollValues(0, 104, 1, this.hj);
+      this.SetVerticalScrollValues(0, 104, 1, this.weekScrollPosition);
       base.SetVerticalScrollBarVisible(true);
       int num = this.ClientRectangle.Top;
       int num2;

@@ -91,7 +91,7 @@ namespace Janus.Windows.Schedule
 		// position in the public or private appointment list, and the column in the day layout
 		internal int privateIndex = -1;
 		internal int publicIndex = -1;
-		internal int apz;
+		internal int layoutColumn;
 
 		internal ScheduleAppointmentCollection owningCollection;
 		internal Schedule schedule;
@@ -106,7 +106,7 @@ namespace Janus.Windows.Schedule
 		internal bool boundToDataSource;
 		internal bool _triggerRemoveFromOccurrence;
 		// drawn without its background and busy bar when set
-		internal bool aqm;
+		internal bool hideBackground;
 
 		private int boundsTop;
 		private int boundsHeight;
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 				if (this.startTime != value && this.CanChange(AppointmentChange.StartTime, value))
 				{
 					this.startTime = value;
-					this.a(AppointmentChange.StartTime);
+					this.OnChanged(AppointmentChange.StartTime);
 				}
 			}
 		}
@@ -179,7 +179,7 @@ namespace Janus.Windows.Schedule
 				if (this.endTime != value && this.CanChange(AppointmentChange.EndTime, value))
 				{
 					this.endTime = value;
-					this.a(AppointmentChange.EndTime);
+					this.OnChanged(AppointmentChange.EndTime);
 				}
 			}
 		}
@@ -199,7 +199,7 @@ namespace Janus.Windows.Schedule
 				if (this.label != text && this.CanChange(AppointmentChange.Text, text))
 				{
 					this.label = text;
-					this.a(AppointmentChange.Text);
+					this.OnChanged(AppointmentChange.Text);
 				}
 			}
 		}
@@ -212,7 +212,7 @@ namespace Janus.Windows.Schedule
 				if (this.location != value && this.CanChange(AppointmentChange.Description, value))
 				{
 					this.location = value == null ? "" : value;
-					this.a(AppointmentChange.Description);
+					this.OnChanged(AppointmentChange.Description);
 				}
 			}
 		}
@@ -225,7 +225,7 @@ namespace Janus.Windows.Schedule
 				if (!object.Equals(this.category, value) && this.CanChange(AppointmentChange.Owner, value))
 				{
 					this.category = value;
-					this.a(AppointmentChange.Owner);
+					this.OnChanged(AppointmentChange.Owner);
 				}
 			}
 		}
@@ -353,7 +353,7 @@ namespace Janus.Windows.Schedule
 					else
 						schedule.RecurrenceAppointments.Remove(this);
 				}
-				this.a(AppointmentChange.RecurrencePattern);
+				this.OnChanged(AppointmentChange.RecurrencePattern);
 			}
 		}
 
@@ -525,7 +525,7 @@ namespace Janus.Windows.Schedule
 				return;
 			this.startTime = startTime;
 			this.endTime = endTime;
-			this.a(AppointmentChange.StartTimeEndTime);
+			this.OnChanged(AppointmentChange.StartTimeEndTime);
 		}
 
 		/// <summary>
@@ -567,7 +567,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// True while the appointment is not bound to a row, so its values come from itself.
 		/// </summary>
-		internal bool d()
+		internal bool IsUnbound()
 		{
 			return !this.boundToDataSource;
 		}
@@ -603,7 +603,7 @@ namespace Janus.Windows.Schedule
 			if (pattern == null || this.recurrenceException != null)
 				return;
 			RecurrenceException exception = new RecurrenceException(this, pattern, this.startTime.Date);
-			this.a(exception);
+			this.SetRecurrenceException(exception);
 			pattern.Exceptions.Add(exception);
 		}
 
@@ -615,13 +615,13 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Makes room for the values of the custom fields before they are copied in.
 		/// </summary>
-		internal void a(ScheduleFieldCollection fields)
+		internal void PrepareCustomValues(ScheduleFieldCollection fields)
 		{
 			if (this.customValues == null)
 				this.customValues = new Hashtable(fields.Count);
 		}
 
-		internal void a(RecurrenceException exception)
+		internal void SetRecurrenceException(RecurrenceException exception)
 		{
 			this.recurrenceException = exception;
 		}
@@ -629,7 +629,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// A deleted flag of the exception changed: the schedule repaints.
 		/// </summary>
-		internal void e()
+		internal void OnExceptionDeletedChanged()
 		{
 			Schedule schedule = this.Schedule;
 			if (schedule != null)
@@ -639,11 +639,11 @@ namespace Janus.Windows.Schedule
 		private bool CanChange(AppointmentChange change, object newValue)
 		{
 			AppointmentChangeCancelEventArgs e = new AppointmentChangeCancelEventArgs(this, change, newValue);
-			this.a(e);
+			this.OnChanging(e);
 			return !e.Cancel;
 		}
 
-		internal void a(AppointmentChangeCancelEventArgs e)
+		internal void OnChanging(AppointmentChangeCancelEventArgs e)
 		{
 			Schedule schedule = this.Schedule;
 			if (schedule != null)
@@ -659,7 +659,7 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
-		internal void a(AppointmentChange change)
+		internal void OnChanged(AppointmentChange change)
 		{
 			Schedule schedule = this.Schedule;
 			if (schedule != null && this.updateDataSource)
@@ -670,7 +670,7 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
-		internal void a(bool reschedule, bool snoozeChanged)
+		internal void OnReminderChanged(bool reschedule, bool snoozeChanged)
 		{
 			Schedule schedule = this.Schedule;
 			if (schedule != null && reschedule)

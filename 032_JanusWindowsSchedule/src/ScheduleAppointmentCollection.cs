@@ -760,7 +760,7 @@ namespace Janus.Windows.Schedule
 				if (!app.IsRecurring && app.EndTime >= period.Start && app.StartTime <= period.End)
 				{
 					sao = schedule.GetOwner(app.Owner);
-					if (sao != null && sao.a(owner))
+					if (sao != null && sao.IsOwnerValue(owner))
 					{
 						alist.Add(app);
 					}
@@ -780,7 +780,7 @@ namespace Janus.Windows.Schedule
 							app2.EndTime >= period.Start && app2.StartTime <= period.End)
 						{
 							sao = schedule.GetOwner(app2.Owner);
-							if (sao != null && sao.a(owner))
+							if (sao != null && sao.IsOwnerValue(owner))
 							{
 								hasRecur = true;
 								if (schedule != null && this.Schedule.AppointmentInRange(app2))

@@ -516,7 +516,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// True when the given value is this owner's value (the value an appointment's Owner holds).
         /// </summary>
-        internal bool a(object value)
+        internal bool IsOwnerValue(object value)
         {
             return object.Equals(this.value, value);
         }

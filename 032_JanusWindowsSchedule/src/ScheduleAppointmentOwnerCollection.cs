@@ -301,7 +301,7 @@ namespace Janus.Windows.Schedule
 			{
 				foreach (ScheduleAppointmentOwner scheduleAppointmentOwner in this.List)
 				{
-					if (scheduleAppointmentOwner.a(value))
+					if (scheduleAppointmentOwner.IsOwnerValue(value))
 					{
 						return scheduleAppointmentOwner;
 					}
@@ -317,7 +317,7 @@ namespace Janus.Windows.Schedule
 		{
 			foreach (ScheduleAppointmentOwner current in this.List)
 			{
-				if (current.a(o))
+				if (current.IsOwnerValue(o))
 				{
 					return current;
 				}

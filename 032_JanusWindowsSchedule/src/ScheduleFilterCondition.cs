@@ -509,7 +509,7 @@ namespace Janus.Windows.Schedule
 			if (Schedule == null || filterField == null)
 				return true;
 			object value;
-			if (!appointment.d())
+			if (!appointment.IsUnbound())
 			{
 				// An appointment for which d() is false and that has no data row fails the
 				// condition outright instead of comparing a missing value.

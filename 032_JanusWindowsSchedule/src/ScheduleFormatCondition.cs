@@ -794,7 +794,7 @@ namespace Janus.Windows.Schedule
 	        object objectOf;
 	        // Where the value comes from depends on appointment.d(). When that is false and the
 	        // appointment has no data row, it never matches, whatever the operator.
-	        if (appointment.d())
+	        if (appointment.IsUnbound())
 		        objectOf = appointment.GetValue(this.field);
 	        else if (dataRow == null)
 		        return false;

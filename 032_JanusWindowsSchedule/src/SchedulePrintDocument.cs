@@ -940,7 +940,7 @@ namespace Janus.Windows.Schedule
                     bounds.Width -= 1;
 
                 StorageInfo hrow = new StorageInfo(bounds, date);
-                hrow.b(dayCell.Column);
+                hrow.setColumn(dayCell.Column);
                 hrow.setDate(dayCell.Date);
 
                 int requiredwidth = (int)g.MeasureString(date, GetFormatFont(format), 0).Width;
@@ -1142,7 +1142,7 @@ namespace Janus.Windows.Schedule
 
             foreach (StorageInfo header in columnHeaderCollection)
             {
-                if (header.b() <= lastColumn && header.b() >= firstColumn)
+                if (header.getColumn() <= lastColumn && header.getColumn() >= firstColumn)
                 {
                     Rectangle bounds = header.storeBounds;
                     if (currentPage > 1)
@@ -2061,7 +2061,7 @@ namespace Janus.Windows.Schedule
 
             for (int i = 0; i < daysToFill; i++)
             {
-                tmpDscds.a(tmpTime);
+                tmpDscds.AppendDate(tmpTime);
 
                 tmpTime = tmpTime.AddDays(1);
             }
@@ -2241,7 +2241,7 @@ namespace Janus.Windows.Schedule
 
                         StorageInfo columnHead = new StorageInfo(new Rectangle(arrayList.Bounds.Left, yPos, arrayList.Bounds.Width, dayInterval), "");
                         columnHead.setHeaderBackgroundColumn(day);
-                        columnHead.b(arrayList.Column);
+                        columnHead.setColumn(arrayList.Column);
                         if (cellCount == 6)
                         {
                             columnHead.storeBounds.Width -= 1;
@@ -2398,8 +2398,8 @@ namespace Janus.Windows.Schedule
                     topOfDayArea += dayInterval;
 
                     timeSpanRow.setHeaderBackgroundColumn(array.Date.DayOfWeek);
-                    timeSpanRow.c(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
-                    timeSpanRow.c(i);
+                    timeSpanRow.setWorkingTime(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
+                    timeSpanRow.setRow(i);
                     array.Rows.addItem(timeSpanRow);
                     timeSpanRow.setDayColumn(array);
                     timeToDisplay = timeToDisplay.AddMinutes(minutesInterval);
@@ -2741,7 +2741,7 @@ namespace Janus.Windows.Schedule
                 {
                     // Appointments are taken in order and the loop stops at the first one of
                     // another owner or after this day.
-                    if (arrayList.Owner.a(item.Owner) == false) break;
+                    if (arrayList.Owner.IsOwnerValue(item.Owner) == false) break;
                     if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                     if (item.EndTime > timeToDisplay)
                     {
@@ -2780,7 +2780,7 @@ namespace Janus.Windows.Schedule
 
                 foreach (ScheduleAppointment item in dayList)
                 {
-                    if (arrayList.Owner.a(item.Owner) == false) break;
+                    if (arrayList.Owner.IsOwnerValue(item.Owner) == false) break;
                     if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                     if (item.EndTime > timeToDisplay)
                     {
@@ -3013,7 +3013,7 @@ namespace Janus.Windows.Schedule
                 if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && dayCell != null && newArrayList != dayCell)
                     continue;
 
-                if (newArrayList.Owner.a(appointment.Owner) == false)
+                if (newArrayList.Owner.IsOwnerValue(appointment.Owner) == false)
                 {
                     shiftX += columnWidth + 5;
                     continue;
@@ -3506,7 +3506,7 @@ namespace Janus.Windows.Schedule
                 for (int Itr = dChars; Itr < dChars + w; Itr++)
                     copyAppt.SetValue(item, Itr);
 
-                item.apz = commonCollection.IndexOf(copyAppt);
+                item.layoutColumn = commonCollection.IndexOf(copyAppt);
 
                 item.BoundsTop = dChars * dayInterval - h + y;
                 item.BoundsHeight = w * dayInterval;
@@ -3585,10 +3585,10 @@ namespace Janus.Windows.Schedule
                     int c = 0;
                     int x1 = 0;
 
-                    int tempIndex = appointment.apz;
+                    int tempIndex = appointment.layoutColumn;
                     // An appointment widens over following lanes while their rows are free; each
                     // lane gets an equal share of the column width.
-                    for (int i = appointment.apz + 1; i < commonCollection.Count; i++)
+                    for (int i = appointment.layoutColumn + 1; i < commonCollection.Count; i++)
                     {
                         if (!FindAvailableSpace((ScheduleAppointment[])(commonCollection[i]), appointment, o.Date))
                             break;
@@ -3600,8 +3600,8 @@ namespace Janus.Windows.Schedule
                     c = o.Bounds.Left - 5;
                     int p = x1 / commonCollection.Count;
 
-                    x1 = p * (tempIndex - appointment.apz + 1) - 5;
-                    c += p * appointment.apz;
+                    x1 = p * (tempIndex - appointment.layoutColumn + 1) - 5;
+                    c += p * appointment.layoutColumn;
 
                     Ap.Bounds = new Rectangle(c, appointment.BoundsTop, x1, appointment.BoundsHeight);
 
@@ -3862,7 +3862,7 @@ namespace Janus.Windows.Schedule
             {
                 if (appointment.DurationInHours < 24)
                     continue;
-                if (this.schedule.IsOwnerView() && arrayList != null && !arrayList.Owner.a(appointment.Owner))
+                if (this.schedule.IsOwnerView() && arrayList != null && !arrayList.Owner.IsOwnerValue(appointment.Owner))
                     continue;
                 if (arrayList != null)
                     if (!(appointment.StartTime.Date <= arrayList.Date) || !(appointment.EndTime > arrayList.Date))
@@ -4037,8 +4037,8 @@ namespace Janus.Windows.Schedule
                     dayRow.setDate(firstTime);
                     topOfDayArea += dayInterval;
 
-                    dayRow.c(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
-                    dayRow.c(i);
+                    dayRow.setWorkingTime(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
+                    dayRow.setRow(i);
                     array.Rows.addItem(dayRow);
                     dayRow.setDayColumn(array);
                     firstTime = firstTime.AddMinutes(minutesInterval);
@@ -4070,7 +4070,7 @@ namespace Janus.Windows.Schedule
 
             for (int x = 0; x < arrayList.Rows.Count; x++)
             {
-                StorageInfo hrow = arrayList.Rows.a(x);
+                StorageInfo hrow = arrayList.Rows.getItem(x);
                 Rectangle f = hrow.storeBounds;
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DayViewRow,
                     hrow.storeBounds, hrow);

@@ -128,17 +128,17 @@ namespace Janus.Windows.Schedule
 		}
 
 		// The names the all-day area calls the same members by.
-		internal int j() { return this.Value; }
-		internal void d(int value) { this.Value = value; }
-		internal int g() { return this.LargeChange; }
-		internal void a(int largeChange) { this.LargeChange = largeChange; }
-		internal void b(int minimum) { this.Minimum = minimum; }
-		internal void c(int maximum) { this.Maximum = maximum; }
-		internal int h() { return this.Minimum; }
-		internal int i() { return this.Maximum; }
-		internal void a(EventHandler valueChanged) { this.ValueChanged += valueChanged; }
-		internal void a(VisualStyle visualStyle) { this.VisualStyle = visualStyle; }
-		internal void a(Office2007ColorScheme scheme) { this.Office2007ColorScheme = scheme; }
-		internal void a(Color customColor) { this.Office2007CustomColor = customColor; }
+		internal int GetValue() { return this.Value; }
+		internal void SetValue(int value) { this.Value = value; }
+		internal int GetLargeChange() { return this.LargeChange; }
+		internal void SetLargeChange(int largeChange) { this.LargeChange = largeChange; }
+		internal void SetMinimum(int minimum) { this.Minimum = minimum; }
+		internal void SetMaximum(int maximum) { this.Maximum = maximum; }
+		internal int GetMinimum() { return this.Minimum; }
+		internal int GetMaximum() { return this.Maximum; }
+		internal void AddValueChanged(EventHandler valueChanged) { this.ValueChanged += valueChanged; }
+		internal void SetVisualStyle(VisualStyle visualStyle) { this.VisualStyle = visualStyle; }
+		internal void SetOffice2007ColorScheme(Office2007ColorScheme scheme) { this.Office2007ColorScheme = scheme; }
+		internal void SetOffice2007CustomColor(Color customColor) { this.Office2007CustomColor = customColor; }
 	}
 }

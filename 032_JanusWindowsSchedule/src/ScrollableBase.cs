@@ -110,10 +110,10 @@ namespace Janus.Windows.Schedule
             verticalScroll.TabStop = false;
             verticalScroll.a(new ScrollEventHandler(verticalScroll_Scroll));
             verticalScroll.a(new CancelEventHandler(verticalScroll_Scrolling));
-            verticalScroll.a(new EventHandler(verticalScroll_ValueChanged));
+            verticalScroll.AddValueChanged(new EventHandler(verticalScroll_ValueChanged));
             horizontalScroll.TabStop = false;
             horizontalScroll.a(new ScrollEventHandler(horizontalScroll_Scroll));
-            horizontalScroll.a(new EventHandler(horizontalScroll_ValueChanged));
+            horizontalScroll.AddValueChanged(new EventHandler(horizontalScroll_ValueChanged));
             horizontalPanel.TabStop = false;
             horizontalPanel.Resize += new EventHandler(panel1_Resize);
             horizontalPanel.BackColor = SystemColors.Control;
@@ -684,11 +684,11 @@ namespace Janus.Windows.Schedule
         {
             try
             {
-                horizontalScroll.b(minimum);
-                horizontalScroll.c(maximum);
+                horizontalScroll.SetMinimum(minimum);
+                horizontalScroll.SetMaximum(maximum);
                 if (largeChange > 0)
-                    horizontalScroll.a(largeChange);
-                horizontalScroll.d(value);
+                    horizontalScroll.SetLargeChange(largeChange);
+                horizontalScroll.SetValue(value);
             }
             catch { }
         }
@@ -704,13 +704,13 @@ namespace Janus.Windows.Schedule
         {
             try
             {
-                verticalScroll.b(minimum);
-                verticalScroll.c(maximum);
+                verticalScroll.SetMinimum(minimum);
+                verticalScroll.SetMaximum(maximum);
                 if (largeChange > 0)
-                    verticalScroll.a(largeChange);
+                    verticalScroll.SetLargeChange(largeChange);
                 else
-                    verticalScroll.a(1);
-                verticalScroll.d(value);
+                    verticalScroll.SetLargeChange(1);
+                verticalScroll.SetValue(value);
             }
             catch { }
         }
@@ -869,10 +869,10 @@ namespace Janus.Windows.Schedule
             if (delta < 0)
             {
                 if (IsVerticalScrollRequired())
-                    verticalScroll.d(verticalScroll.j() + verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
+                    verticalScroll.SetValue(verticalScroll.GetValue() + verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
             }
             else if (delta > 0 && IsVerticalScrollRequired())
-                verticalScroll.d(verticalScroll.j() - verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
+                verticalScroll.SetValue(verticalScroll.GetValue() - verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
         }
 
         [TypeConverter(typeof(FlagsEnumConverter)), Description("Specifies which parts of the Schedule will be draw using Windows XP visual styles."), Category("Appearance"), Editor(typeof(FlagsEnumEditor), typeof(System.Drawing.Design.UITypeEditor))]

@@ -63,12 +63,12 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The column of the cell.
 		/// </summary>
-		internal int b()
+		internal int getColumn()
 		{
 			return this.column;
 		}
 
-		internal void b(int column)
+		internal void setColumn(int column)
 		{
 			this.column = column;
 		}
@@ -76,13 +76,13 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The time row of the cell.
 		/// </summary>
-		internal void c(int row)
+		internal void setRow(int row)
 		{
 			this.row = row;
 		}
 
 		// whether a printed time row lies in working hours
-		internal void c(bool workingTime)
+		internal void setWorkingTime(bool workingTime)
 		{
 			this.workingTime = workingTime;
 		}
@@ -162,7 +162,7 @@ namespace Janus.Windows.Schedule
 	/// </summary>
 	internal class StorageArea : CollectionBase
 	{
-		internal StorageInfo a(int index)
+		internal StorageInfo getItem(int index)
 		{
 			return (StorageInfo)List[index];
 		}

@@ -20,7 +20,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Sets the horizontal alignment.
 		/// </summary>
-		internal void a(StringAlignment alignment)
+		internal void SetAlignment(StringAlignment alignment)
 		{
 			this.format.Alignment = alignment;
 		}
@@ -28,12 +28,12 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Sets the vertical alignment.
 		/// </summary>
-		internal void b(StringAlignment alignment)
+		internal void SetLineAlignment(StringAlignment alignment)
 		{
 			this.format.LineAlignment = alignment;
 		}
 
-		internal void a(StringTrimming trimming)
+		internal void SetTrimming(StringTrimming trimming)
 		{
 			this.format.Trimming = trimming;
 		}
@@ -41,7 +41,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Sets whether the text wraps onto more lines.
 		/// </summary>
-		internal void a(bool wrap)
+		internal void SetWrap(bool wrap)
 		{
 			if (wrap)
 				this.format.FormatFlags &= ~StringFormatFlags.NoWrap;
@@ -52,7 +52,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Sets whether the text runs from top to bottom (drawn through Graphics.DrawString).
 		/// </summary>
-		internal void b(bool vertical)
+		internal void SetVertical(bool vertical)
 		{
 			if (vertical)
 				this.format.FormatFlags |= StringFormatFlags.DirectionVertical;
@@ -63,7 +63,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Measures the text; a width of 0 measures it without a width limit.
 		/// </summary>
-		internal SizeF a(Graphics g, string text, Font font, int width)
+		internal SizeF MeasureString(Graphics g, string text, Font font, int width)
 		{
 			if (this.useTextRenderer)
 			{
@@ -75,7 +75,7 @@ namespace Janus.Windows.Schedule
 			return g.MeasureString(text, font, PointF.Empty, this.format);
 		}
 
-		internal void a(Graphics g, string text, Rectangle bounds, Font font, Color color)
+		internal void DrawString(Graphics g, string text, Rectangle bounds, Font font, Color color)
 		{
 			if (this.useTextRenderer)
 			{
@@ -88,7 +88,7 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
-		internal void a(Graphics g, string text, Rectangle bounds, Font font, Brush brush)
+		internal void DrawString(Graphics g, string text, Rectangle bounds, Font font, Brush brush)
 		{
 			if (this.useTextRenderer && brush is SolidBrush)
 			{
@@ -101,7 +101,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Releases the string format.
 		/// </summary>
-		internal void bdi()
+		internal void DisposeFormat()
 		{
 			this.format.Dispose();
 		}

@@ -236,7 +236,7 @@ namespace Janus.Windows.Schedule
 		private void CopyAppointment(ScheduleAppointment source, ScheduleAppointment target)
 		{
 			// target.a(Fields) runs before any value is copied.
-			target.a(Fields);
+			target.PrepareCustomValues(Fields);
 			foreach (ScheduleField field in Fields)
 			{
 				// Only fields that are custom, not reserved and marked IncludeInCopy are copied;

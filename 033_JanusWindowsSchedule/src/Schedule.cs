@@ -488,11 +488,11 @@ namespace Janus.Windows.Schedule
 				{
 					DateTime day = first.AddDays(i);
 					if ((ScheduleUtility.ToScheduleDayOfWeek(day.DayOfWeek) & this.workWeek) != 0)
-						this.dates.a(day);
+						this.dates.AppendDate(day);
 				}
 			}
 			if (this.dates.Count == 0)
-				this.dates.a(this._displayDate);
+				this.dates.AppendDate(this._displayDate);
 		}
 
         /// <summary>
