@@ -1291,12 +1291,12 @@ namespace Janus.Windows.Schedule
 			if (this.appointmentsChanged)
 			{
 				// The range ends the day after the last shown day, so appointments on that day are
-				// fetched. owner2 filters them when grouped or when CurrentOwner is set, and appointmentsChanged is
+				// fetched. currentOwner filters them when grouped or when CurrentOwner is set, and appointmentsChanged is
 				// cleared after the fetch.
 				nominaltotal = new DateRange(this.shownDays.GetDay(0).Date, this.shownDays.GetDay(this.shownDays.Count - 1).Date.AddDays(1));
 				if (IsOwnerView() || CurrentOwner != null)
 				{
-					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, owner2);
+					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, currentOwner);
 				}
 				else
 				{
@@ -1626,12 +1626,12 @@ namespace Janus.Windows.Schedule
 			DateRange nominaltotal;
 			if (this.appointmentsChanged)
 			{
-				// Unlike month view, this range ends at the last day. owner2 is applied only when not
+				// Unlike month view, this range ends at the last day. currentOwner is applied only when not
 				// grouped and CurrentOwner is set. appointmentsChanged is not cleared here.
 				nominaltotal = new DateRange(this.shownDays.GetDay(0).Date, this.shownDays.GetDay(this.shownDays.Count - 1).Date);
 				if (!IsOwnerView() && CurrentOwner != null)
 				{
-					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, owner2);
+					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, currentOwner);
 				}
 				else
 				{

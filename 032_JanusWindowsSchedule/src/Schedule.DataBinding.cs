@@ -44,7 +44,7 @@ namespace Janus.Windows.Schedule
             ScheduleAppointment a = this.GetAppointmentByRowIndex(itemIndex);
             // Nothing is refreshed when no appointment sits at this index or when nw is null, so
             // nw must be set before any other column is read.
-            if (a != null && this.memberDescriptor1 != null)
+            if (a != null && this.startTimeDescriptor != null)
             {
                 object id, end, label, place;
 
@@ -52,39 +52,39 @@ namespace Janus.Windows.Schedule
                 DateTime startTime = a.startTime, endTime = a.endTime;
                 string labelString = a.label, location = a.location;
 
-                id = this.memberDescriptor1.GetValue(this.currencyManager.List[itemIndex]);
+                id = this.startTimeDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                 // The cast requires a DateTime in this column; any other type throws
                 // InvalidCastException, and the same holds for the end time and the two string
                 // columns below.
                 if (id != null && id != DBNull.Value)
                     startTime = (DateTime)id;
 
-                if (this.memberDescriptor2 != null)
+                if (this.endTimeDescriptor != null)
                 {
-                    end = this.memberDescriptor2.GetValue(this.currencyManager.List[itemIndex]);
+                    end = this.endTimeDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                     if (end != null && end != DBNull.Value)
                         endTime = (DateTime)end;
                 }
 
-                if (this.memberDescriptor3 != null)
+                if (this.textDescriptor != null)
                 {
-                    label = this.memberDescriptor3.GetValue(this.currencyManager.List[itemIndex]);
+                    label = this.textDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                     if (label != null && label != DBNull.Value)
                         labelString = (string)label;
                 }
 
-                if (this.memberDescriptor4 != null)
+                if (this.descriptionDescriptor != null)
                 {
-                    place = this.memberDescriptor4.GetValue(this.currencyManager.List[itemIndex]);
+                    place = this.descriptionDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                     if (place != null && place != DBNull.Value)
                         location = (string)place;
                 }
 
                 // Category is taken from the row even when the row holds null, and DBNull becomes
                 // null, so clearing the column clears the category instead of keeping the old one.
-                if (this.memberDescriptor5 != null)
+                if (this.ownerDescriptor != null)
                 {
-                    category = this.memberDescriptor5.GetValue(this.currencyManager.List[itemIndex]);
+                    category = this.ownerDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                     if (category == DBNull.Value)
                         category = null;
                 }
@@ -92,9 +92,9 @@ namespace Janus.Windows.Schedule
                 // updateDataSource stays false while the recurrence and settings strings are
                 // applied, and is set back to true once both are done.
                 a.updateDataSource = false;
-                if (this.memberDescriptor6 != null)
+                if (this.recurrenceInfoDescriptor != null)
                 {
-                    object obj = this.memberDescriptor6.GetValue(this.currencyManager.List[itemIndex]);
+                    object obj = this.recurrenceInfoDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                     // Only a value whose runtime type is exactly string is used; an empty string
                     // or a value of another type leaves the current recurrence as it is.
                     if (obj != null && obj.GetType() == typeof(string))
@@ -113,9 +113,9 @@ namespace Janus.Windows.Schedule
                             }
                     }
                 }
-                if (this.memberDescriptor7 != null)
+                if (this.appointmentSettingsDescriptor != null)
                 {
-                    object obj = this.memberDescriptor7.GetValue(this.currencyManager.List[itemIndex]);
+                    object obj = this.appointmentSettingsDescriptor.GetValue(this.currencyManager.List[itemIndex]);
                     if (obj != null && obj.GetType() == typeof(string))
                     {
                         string s = (string)obj;

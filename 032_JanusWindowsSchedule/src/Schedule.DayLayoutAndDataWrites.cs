@@ -796,7 +796,7 @@ namespace Janus.Windows.Schedule
 			ScheduleAppointment appointment = null;
 			// Nothing is built unless nw is set. Null or DBNull values leave the start and end at
 			// DateTime.MinValue and the texts empty.
-			if (memberDescriptor1!=null)
+			if (startTimeDescriptor!=null)
 			{
 				object startTime;
 				object endTime = null;
@@ -808,36 +808,36 @@ namespace Janus.Windows.Schedule
 				
 				object row = currencyManager.List[positionChange];
 
-				startTime = memberDescriptor1.GetValue(row);
+				startTime = startTimeDescriptor.GetValue(row);
 				if (startTime!=null && startTime!=System.DBNull.Value)
 					startTimeTime = (DateTime)startTime;
 
-				if (this.memberDescriptor2!=null)
+				if (this.endTimeDescriptor!=null)
 				{
-					endTime = memberDescriptor2.GetValue(row);
+					endTime = endTimeDescriptor.GetValue(row);
 					if (endTime!=null && endTime!=System.DBNull.Value)
 						endTimeTime = (DateTime)endTime;
 				}
 
-				if (memberDescriptor3!=null)
+				if (textDescriptor!=null)
 				{
-					object buffer =memberDescriptor3.GetValue(row);
+					object buffer =textDescriptor.GetValue(row);
 
 					if (buffer!=null && buffer!=DBNull.Value)
 						text = buffer.ToString();
 				}
 
-				if (memberDescriptor4!=null)
+				if (descriptionDescriptor!=null)
 				{
-					object buffer = memberDescriptor4.GetValue(row);
+					object buffer = descriptionDescriptor.GetValue(row);
 
 					if (buffer!=null && buffer!=DBNull.Value)
 						description = buffer.ToString();
 
 				}
 
-				if (memberDescriptor5!=null)
-					owner =memberDescriptor5.GetValue(row);
+				if (ownerDescriptor!=null)
+					owner =ownerDescriptor.GetValue(row);
 				else 
 					owner = null;
 				// With no end time the appointment gets zero length at its start time.
@@ -853,9 +853,9 @@ namespace Janus.Windows.Schedule
 				// updateDataSource is false only while the recurrence string is applied. A string
 				// the setter rejects leaves RecurrencePattern null.
 				appointment.updateDataSource = false;
-				if (this.memberDescriptor6!=null)
+				if (this.recurrenceInfoDescriptor!=null)
 				{
-					object ob =  this.memberDescriptor6.GetValue(row);
+					object ob =  this.recurrenceInfoDescriptor.GetValue(row);
 					if (ob != null && ob.GetType() == typeof(string))
 					{
 						string recurrenceInfoStr = (string)ob;
@@ -876,9 +876,9 @@ namespace Janus.Windows.Schedule
 
 				// Only non-empty string values are applied as settings, and errors from the
 				// SettingsInfo setter are swallowed.
-				if (this.memberDescriptor7 != null)
+				if (this.appointmentSettingsDescriptor != null)
 				{
-					object ob = this.memberDescriptor7.GetValue(row);
+					object ob = this.appointmentSettingsDescriptor.GetValue(row);
 					if (ob != null && ob.GetType() == typeof(string))
 					{
 						string settingsInfoStr = (string)ob;
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.Schedule
 					else
 						isNewObject = true;
 
-					if (memberDescriptor1 != null)
+					if (startTimeDescriptor != null)
 					{
 						appointment.dbItem = row;
 						// An exception appointment with no row index takes the last index of the
@@ -1023,23 +1023,23 @@ namespace Janus.Windows.Schedule
 							appointment.dataRowIndex = currencyManager.List.Count - 1;
 
 						// Read-only accessors are skipped and a null owner is not written.
-						memberDescriptor1.SetValue(row, appointment.StartTime);
-						if (memberDescriptor2 != null)
-							memberDescriptor2.SetValue(row, appointment.EndTime);
-						if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
-							memberDescriptor3.SetValue(row, appointment.Text);
-						if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
-							memberDescriptor4.SetValue(row, appointment.Description);
-						if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
+						startTimeDescriptor.SetValue(row, appointment.StartTime);
+						if (endTimeDescriptor != null)
+							endTimeDescriptor.SetValue(row, appointment.EndTime);
+						if (textDescriptor != null && !textDescriptor.IsReadOnly)
+							textDescriptor.SetValue(row, appointment.Text);
+						if (descriptionDescriptor != null && !descriptionDescriptor.IsReadOnly)
+							descriptionDescriptor.SetValue(row, appointment.Description);
+						if (ownerDescriptor != null && !ownerDescriptor.IsReadOnly)
 						{
 							object owner = appointment.Owner;
 							if (owner != null)
-								memberDescriptor5.SetValue(row, owner);
+								ownerDescriptor.SetValue(row, owner);
 						}
-						if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
-							memberDescriptor6.SetValue(row, appointment.RecurrencePatternInfo);
-						if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
-							memberDescriptor7.SetValue(row, appointment.SettingsInfo);
+						if (recurrenceInfoDescriptor != null && !recurrenceInfoDescriptor.IsReadOnly)
+							recurrenceInfoDescriptor.SetValue(row, appointment.RecurrencePatternInfo);
+						if (appointmentSettingsDescriptor != null && !appointmentSettingsDescriptor.IsReadOnly)
+							appointmentSettingsDescriptor.SetValue(row, appointment.SettingsInfo);
 
 						// Custom values go to non-system fields with IncludeInCopy and are then
 						// cleared from the appointment.
@@ -1094,8 +1094,8 @@ namespace Janus.Windows.Schedule
 				// its own edit, so an edit in progress is not committed by this write.
 				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).BeginEdit();
-				if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
-					memberDescriptor6.SetValue(row, appointment.RecurrencePatternInfo);
+				if (recurrenceInfoDescriptor != null && !recurrenceInfoDescriptor.IsReadOnly)
+					recurrenceInfoDescriptor.SetValue(row, appointment.RecurrencePatternInfo);
 				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
@@ -1146,8 +1146,8 @@ namespace Janus.Windows.Schedule
 
 				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).BeginEdit();
-				if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
-					memberDescriptor7.SetValue(row, appointment.SettingsInfo);
+				if (appointmentSettingsDescriptor != null && !appointmentSettingsDescriptor.IsReadOnly)
+					appointmentSettingsDescriptor.SetValue(row, appointment.SettingsInfo);
 				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
@@ -1201,21 +1201,21 @@ namespace Janus.Windows.Schedule
 
 					// nb is true only while the start and end times are written.
 					nb = true;
-					if (memberDescriptor1 != null)
-						memberDescriptor1.SetValue(row, appointment.StartTime);
-					if (memberDescriptor2 != null)
-						memberDescriptor2.SetValue(row, appointment.EndTime);
+					if (startTimeDescriptor != null)
+						startTimeDescriptor.SetValue(row, appointment.StartTime);
+					if (endTimeDescriptor != null)
+						endTimeDescriptor.SetValue(row, appointment.EndTime);
 					nb = false;
 
-					if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
-						memberDescriptor3.SetValue(row, appointment.Text);
-					if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
-						memberDescriptor4.SetValue(row, appointment.Description);
-					if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
+					if (textDescriptor != null && !textDescriptor.IsReadOnly)
+						textDescriptor.SetValue(row, appointment.Text);
+					if (descriptionDescriptor != null && !descriptionDescriptor.IsReadOnly)
+						descriptionDescriptor.SetValue(row, appointment.Description);
+					if (ownerDescriptor != null && !ownerDescriptor.IsReadOnly)
 					{
 						object owner = appointment.Owner;
 						if (owner != null)
-							memberDescriptor5.SetValue(row, owner);
+							ownerDescriptor.SetValue(row, owner);
 					}
 
 					if (!appointment.IsInEdit() && row is IEditableObject)

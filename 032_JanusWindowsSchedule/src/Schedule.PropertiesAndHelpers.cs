@@ -21,12 +21,12 @@ namespace Janus.Windows.Schedule
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public ScheduleAppointmentOwner CurrentOwner
 		{
-			get { return this.owner2; }
+			get { return this.currentOwner; }
 			set
 			{
-				if (this.owner2 != value)
+				if (this.currentOwner != value)
 				{
-					this.owner2 = value;
+					this.currentOwner = value;
 					this.OnCurrentOwnerChanged(EventArgs.Empty);
 					this.RedrawControls();
 				}
@@ -301,12 +301,12 @@ namespace Janus.Windows.Schedule
 		[Description("Determines the number of rows the all-day area shows before it scrolls.")]
 		public int MaxAllDayRows
 		{
-			get { return this.value11; }
+			get { return this.maxAllDayRows; }
 			set
 			{
-				if (this.value11 != value)
+				if (this.maxAllDayRows != value)
 				{
-					this.value11 = value;
+					this.maxAllDayRows = value;
 					this.RedrawControls();
 				}
 			}

@@ -30,7 +30,7 @@ namespace Janus.Windows.Schedule
             this.amh = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
             this.rg = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
             this.ahf = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), typeof(bool), false);
-            this.dayOfWeek1 = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
+            this.firstDayOfWeek = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
             this.hiddenAppointmentMode = (HiddenAppointmentMode) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), typeof(HiddenAppointmentMode), Janus.Windows.Schedule.HiddenAppointmentMode.Automatic);
             this.hideSelection = (HideSelection) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), typeof(HideSelection), Janus.Windows.Schedule.HideSelection.HideSelection);
             this.hourEvenOdd = (HourEvenOdd) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), typeof(HourEvenOdd), Janus.Windows.Schedule.HourEvenOdd.None);
@@ -43,7 +43,7 @@ namespace Janus.Windows.Schedule
             this.VerticalScrollBar = (VerticalScrollBar) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒿᓎᓛᓝᓒᓌᓊᓕᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(VerticalScrollBar), Janus.Windows.Schedule.VerticalScrollBar.Automatic);
             this.Weeks = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᓀᓎᓎᓔᓜ"), typeof(int), 5);
             this.workEndTime = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(0x11, 0, 0));
-            this.span5 = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
+            this.workStartTime = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
             this.HighlightCurrentTime = (TriState) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), typeof(TriState), TriState.Empty);
             this.aeo = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒼᓑᓘᓠᒶᓒᓗᓞᓝᓎᓜᒲᓗᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛ"), typeof(bool), false);
             this.showAllDayAreaScrollBar = (TriState) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(TriState), TriState.Empty);
@@ -54,14 +54,14 @@ namespace Janus.Windows.Schedule
             {
                 this.nullableFlag = new bool?((bool) optionalValue);
             }
-            this.value11 = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), typeof(int), -1);
+            this.maxAllDayRows = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), typeof(int), -1);
             ScheduleDayOfWeek week = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
             this.workWeek = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), week);
             this.MultiOwner = (bool) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), typeof(bool), false);
             this.timeHintOnAppointments = (TimeHintOnAppointments) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), typeof(TimeHintOnAppointments), Janus.Windows.Schedule.TimeHintOnAppointments.Automatic);
             this.FirstVisibleTime = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
-            this.value10 = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), typeof(int), 0x18);
-            this.value9 = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), typeof(int), 0);
+            this.dayEndHour = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), typeof(int), 0x18);
+            this.dayStartHour = (int) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), typeof(int), 0);
             this.Date = (DateTime) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒭᓊᓝᓎ"), typeof(DateTime), DateTime.Today);
             this.agk = (string) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒷᓎᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), global::a.bcu("ᒬᓕᓒᓌᓔᒉᓝᓘᒉᓊᓍᓍᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
             this.agi = (string) JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒷᓎᓡᓝᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), global::a.bcu("ᒷᓎᓡᓝᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
@@ -127,9 +127,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(global::a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), this.ahf);
             }
-            if (this.dayOfWeek1 != ScheduleDayOfWeek.Sunday)
+            if (this.firstDayOfWeek != ScheduleDayOfWeek.Sunday)
             {
-                writer.AddValue(global::a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), this.dayOfWeek1);
+                writer.AddValue(global::a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), this.firstDayOfWeek);
             }
             if (this.hiddenAppointmentMode != Janus.Windows.Schedule.HiddenAppointmentMode.Off)
             {
@@ -181,7 +181,7 @@ namespace Janus.Windows.Schedule
             }
             if (this.ShouldSerializeWorkStartTime())
             {
-                writer.AddValue(global::a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), this.span5);
+                writer.AddValue(global::a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), this.workStartTime);
             }
             if (this.aeo)
             {
@@ -212,17 +212,17 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(global::a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), this.FirstVisibleTime);
             }
-            if (this.value9 != 0)
+            if (this.dayStartHour != 0)
             {
-                writer.AddValue(global::a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), this.value9);
+                writer.AddValue(global::a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), this.dayStartHour);
             }
-            if (this.value10 != 0x18)
+            if (this.dayEndHour != 0x18)
             {
-                writer.AddValue(global::a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), this.value10);
+                writer.AddValue(global::a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), this.dayEndHour);
             }
-            if (this.value11 != -1)
+            if (this.maxAllDayRows != -1)
             {
-                writer.AddValue(global::a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), this.value11);
+                writer.AddValue(global::a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), this.maxAllDayRows);
             }
             if (this.ownerDrawnArea != Janus.Windows.Schedule.OwnerDrawnArea.None)
             {

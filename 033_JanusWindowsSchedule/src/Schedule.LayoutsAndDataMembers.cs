@@ -308,24 +308,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the Owner property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string OwnerMember {
-            get { return memberInfo5.BindingMember; }
+            get { return ownerMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo5)) {
+                if (!currentBindingMemberInfo.Equals(this.ownerMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo5 = currentBindingMemberInfo;
-                        memberName5 = memberInfo5.BindingField;
+                        ownerMemberInfo = currentBindingMemberInfo;
+                        ownerField = ownerMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo5 = currentBindingMemberInfo;
-                        memberName5 = memberInfo5.BindingField;
+                        ownerMemberInfo = currentBindingMemberInfo;
+                        ownerField = ownerMemberInfo.BindingField;
                     }
                 }
             }
@@ -339,24 +339,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the RecurrencePattern property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string RecurrenceInfoMember {
-            get { return memberInfo6.BindingMember; }
+            get { return recurrenceInfoMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo6)) {
+                if (!currentBindingMemberInfo.Equals(this.recurrenceInfoMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo6 = currentBindingMemberInfo;
-                        memberName6 = memberInfo6.BindingField;
+                        recurrenceInfoMemberInfo = currentBindingMemberInfo;
+                        recurrenceInfoField = recurrenceInfoMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo6 = currentBindingMemberInfo;
-                        memberName6 = memberInfo6.BindingField;
+                        recurrenceInfoMemberInfo = currentBindingMemberInfo;
+                        recurrenceInfoField = recurrenceInfoMemberInfo.BindingField;
                     }
                 }
             }
@@ -370,24 +370,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies specifying the property of the data source to map to some layout properties of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string AppointmentSettingsMember {
-            get { return memberInfo7.BindingMember; }
+            get { return appointmentSettingsMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo7)) {
+                if (!currentBindingMemberInfo.Equals(this.appointmentSettingsMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo7 = currentBindingMemberInfo;
-                        memberName7 = memberInfo7.BindingField;
+                        appointmentSettingsMemberInfo = currentBindingMemberInfo;
+                        appointmentSettingsField = appointmentSettingsMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo7 = currentBindingMemberInfo;
-                        memberName7 = memberInfo7.BindingField;
+                        appointmentSettingsMemberInfo = currentBindingMemberInfo;
+                        appointmentSettingsField = appointmentSettingsMemberInfo.BindingField;
                     }
                 }
             }
@@ -401,24 +401,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter( typeof( Janus.Windows.Schedule.Design.DataSourceFieldsConverter ) ), Category("Data"), Description("Specifies the property of the data source to map to the StartTime property of the ScheduleAppointment objects."), EditorAttribute( typeof (Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof (UITypeEditor)), DefaultValue("")]
         public string StartTimeMember {
-            get { return memberInfo1.BindingMember; }
+            get { return startTimeMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo1)) {
+                if (!currentBindingMemberInfo.Equals(this.startTimeMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo1 = currentBindingMemberInfo;
-                        memberName1 = memberInfo1.BindingField;
+                        startTimeMemberInfo = currentBindingMemberInfo;
+                        startTimeField = startTimeMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo1 = currentBindingMemberInfo;
-                        memberName1 = memberInfo1.BindingField;
+                        startTimeMemberInfo = currentBindingMemberInfo;
+                        startTimeField = startTimeMemberInfo.BindingField;
                     }
                 }
             }
@@ -432,24 +432,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter( typeof( Janus.Windows.Schedule.Design.DataSourceFieldsConverter ) ), Category("Data"), Description("Specifies the property of the data source to map to the EndTime property of the ScheduleAppointment objects."), EditorAttribute( typeof (Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof (UITypeEditor)), DefaultValue("")]
         public string EndTimeMember {
-            get { return memberInfo2.BindingMember; }
+            get { return endTimeMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo2)) {
+                if (!currentBindingMemberInfo.Equals(this.endTimeMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo2 = currentBindingMemberInfo;
-                        memberName2 = memberInfo2.BindingField;
+                        endTimeMemberInfo = currentBindingMemberInfo;
+                        endTimeField = endTimeMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo2 = currentBindingMemberInfo;
-                        memberName2 = memberInfo2.BindingField;
+                        endTimeMemberInfo = currentBindingMemberInfo;
+                        endTimeField = endTimeMemberInfo.BindingField;
                     }
                 }
             }
@@ -656,24 +656,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the Text property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string TextMember {
-            get { return memberInfo3.BindingMember; }
+            get { return textMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo3)) {
+                if (!currentBindingMemberInfo.Equals(this.textMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo3 = currentBindingMemberInfo;
-                        memberName3 = memberInfo3.BindingField;
+                        textMemberInfo = currentBindingMemberInfo;
+                        textField = textMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo3 = currentBindingMemberInfo;
-                        memberName3 = memberInfo3.BindingField;
+                        textMemberInfo = currentBindingMemberInfo;
+                        textField = textMemberInfo.BindingField;
                     }
                 }
             }
@@ -687,24 +687,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the Description property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string DescriptionMember {
-            get { return memberInfo4.BindingMember; }
+            get { return descriptionMemberInfo.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.memberInfo4)) {
+                if (!currentBindingMemberInfo.Equals(this.descriptionMemberInfo)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        memberInfo4 = currentBindingMemberInfo;
-                        memberName4 = memberInfo4.BindingField;
+                        descriptionMemberInfo = currentBindingMemberInfo;
+                        descriptionField = descriptionMemberInfo.BindingField;
                         ReloadItems( );
                     } else {
-                        memberInfo4 = currentBindingMemberInfo;
-                        memberName4 = memberInfo4.BindingField;
+                        descriptionMemberInfo = currentBindingMemberInfo;
+                        descriptionField = descriptionMemberInfo.BindingField;
                     }
                 }
             }
@@ -712,21 +712,21 @@ namespace Janus.Windows.Schedule {
 
         private void CalculatePropertyDescriptors( ) {
             if (this.currencyManager != null) {
-                this.memberDescriptor1 = null;
-                this.memberDescriptor2 = null;
-                this.memberDescriptor3 = null;
-                this.memberDescriptor5 = null;
-                this.memberDescriptor4 = null;
-                this.memberDescriptor6 = null;
-                this.memberDescriptor7 = null;
+                this.startTimeDescriptor = null;
+                this.endTimeDescriptor = null;
+                this.textDescriptor = null;
+                this.ownerDescriptor = null;
+                this.descriptionDescriptor = null;
+                this.recurrenceInfoDescriptor = null;
+                this.appointmentSettingsDescriptor = null;
                 PropertyDescriptorCollection props = this.currencyManager.GetItemProperties( );
-                if (this.StartMember.Length > 0) { this.memberDescriptor1 = props.Find(this.StartMember, true);}
-                if (this.EndMember.Length > 0) { this.memberDescriptor2 = props.Find(this.EndMember, true);}
-                if (this.InternalTextMember.Length > 0) { this.memberDescriptor3 = props.Find(this.InternalTextMember, true);}
-                if (this.RecurrenceInfoMemberMember.Length > 0) { this.memberDescriptor6 = props.Find(this.RecurrenceInfoMemberMember, true);}
-                if (this.AppointmentSettingMember.Length > 0) { this.memberDescriptor7 = props.Find(this.AppointmentSettingMember, true);}
-                if (this.InternalDescriptionMember.Length > 0) { this.memberDescriptor4 = props.Find(this.InternalDescriptionMember, true);}
-                if (this.InternalOwnerMember.Length > 0) { this.memberDescriptor5 = props.Find(this.InternalOwnerMember, true);}
+                if (this.StartMember.Length > 0) { this.startTimeDescriptor = props.Find(this.StartMember, true);}
+                if (this.EndMember.Length > 0) { this.endTimeDescriptor = props.Find(this.EndMember, true);}
+                if (this.InternalTextMember.Length > 0) { this.textDescriptor = props.Find(this.InternalTextMember, true);}
+                if (this.RecurrenceInfoMemberMember.Length > 0) { this.recurrenceInfoDescriptor = props.Find(this.RecurrenceInfoMemberMember, true);}
+                if (this.AppointmentSettingMember.Length > 0) { this.appointmentSettingsDescriptor = props.Find(this.AppointmentSettingMember, true);}
+                if (this.InternalDescriptionMember.Length > 0) { this.descriptionDescriptor = props.Find(this.InternalDescriptionMember, true);}
+                if (this.InternalOwnerMember.Length > 0) { this.ownerDescriptor = props.Find(this.InternalOwnerMember, true);}
             }
         }
 
@@ -787,7 +787,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableStartMember;
                 }
-                return this.memberName1;
+                return this.startTimeField;
             }
         }
 
@@ -796,7 +796,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableEndMember;
                 }
-                return this.memberName2;
+                return this.endTimeField;
             }
         } 
 
@@ -805,7 +805,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableTextMember;
                 }
-                return this.memberName3;
+                return this.textField;
             }
         }
 
@@ -814,7 +814,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableDescriptionMember;
                 }
-                return this.memberName4;
+                return this.descriptionField;
             }
         }
 
@@ -823,7 +823,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableOwnerMember;
                 }
-                return this.memberName5;
+                return this.ownerField;
             }
         }
 
@@ -832,7 +832,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableRecurrenceInfoMember;
                 }
-                return this.memberName6;
+                return this.recurrenceInfoField;
             }
         }
 
@@ -841,7 +841,7 @@ namespace Janus.Windows.Schedule {
                 if (this.usingDataTable) {
                     return this.datatableAppointSettingMember;
                 }
-                return this.memberName7;
+                return this.appointmentSettingsField;
             }
         }
 

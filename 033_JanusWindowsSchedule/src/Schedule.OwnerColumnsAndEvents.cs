@@ -27,15 +27,15 @@ namespace Janus.Windows.Schedule
             if (owners.Count > 0)
             {
                 _listOwnerVisible = true;
-                if (CurrentOwner != null && owner2.collection != owners)
+                if (CurrentOwner != null && currentOwner.collection != owners)
                 {
-                    owner2 = null;
+                    currentOwner = null;
                 }
             }
             else
             {
                 _listOwnerVisible = false;
-                owner2 = null;
+                currentOwner = null;
             }
 
             if (MultiOwner && CurrentOwner == null && owners.Count > 0)

@@ -172,12 +172,12 @@ namespace Janus.Windows.Schedule
         DefaultValue(ScheduleDayOfWeek.Sunday)]
         public ScheduleDayOfWeek FirstDayOfWeek
         {
-            get { return this.dayOfWeek1; }
+            get { return this.firstDayOfWeek; }
             set
             {
-                if (this.dayOfWeek1 != value)
+                if (this.firstDayOfWeek != value)
                 {
-                    this.dayOfWeek1 = value;
+                    this.firstDayOfWeek = value;
                     this._workingFirstDay = value;
                     this.RedrawControls();
                 }
@@ -445,7 +445,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.value9;
+                return this.dayStartHour;
             }
             set
             {
@@ -457,9 +457,9 @@ namespace Janus.Windows.Schedule
                 {
                     throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Range"));
                 }
-                else if (this.value9 != value)
+                else if (this.dayStartHour != value)
                 {
-                    this.value9 = value;
+                    this.dayStartHour = value;
                     this.FirstVisibleTime = this.ConvertDayEndHour(this.FirstVisibleTime);
                     if (this.View == ScheduleView.DayView)
                         this.RedrawControls();
@@ -477,11 +477,11 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.value10;
+                return this.dayEndHour;
             }
             set
             {
-                if (value <= this.value9)
+                if (value <= this.dayStartHour)
                 {
                     throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Error"));
                 }
@@ -489,9 +489,9 @@ namespace Janus.Windows.Schedule
                 {
                     throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayEndHour.Range"));
                 }
-                else if (this.value10 != value)
+                else if (this.dayEndHour != value)
                 {
-                    this.value10 = value;
+                    this.dayEndHour = value;
                     this.FirstVisibleTime = this.ConvertDayEndHour(this.FirstVisibleTime);
                     if (this.View == ScheduleView.DayView)
                         this.RedrawControls();
@@ -509,16 +509,16 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.span5;
+                return this.workStartTime;
             }
 
             set
             {
-                if (this.span5 != value)
+                if (this.workStartTime != value)
                 {
-                    this.span5 = value;
-                    if (this.dateRange.Start.TimeOfDay == this.span5 && this.dateRange.End.TimeOfDay == this.span5.Add(new TimeSpan(0, this.slotMinutes, 0)))
-                        this.SetSelection(this.dateRange.Start.Date.Add(this.span5), this.dateRange.Start.AddMinutes(this.slotMinutes));
+                    this.workStartTime = value;
+                    if (this.dateRange.Start.TimeOfDay == this.workStartTime && this.dateRange.End.TimeOfDay == this.workStartTime.Add(new TimeSpan(0, this.slotMinutes, 0)))
+                        this.SetSelection(this.dateRange.Start.Date.Add(this.workStartTime), this.dateRange.Start.AddMinutes(this.slotMinutes));
 
                     this.RedrawControls();
                 }
@@ -528,7 +528,7 @@ namespace Janus.Windows.Schedule
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeWorkStartTime()
         {
-            return !this.span5.Equals(new TimeSpan(8, 0, 0));
+            return !this.workStartTime.Equals(new TimeSpan(8, 0, 0));
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -643,7 +643,7 @@ namespace Janus.Windows.Schedule
 
             if (this.View == ScheduleView.DayView)
             {
-                int hours = (int)this.interval * (this.value10 - this.value9);
+                int hours = (int)this.interval * (this.dayEndHour - this.dayStartHour);
 
                 if (this.yheadheight == 0)
                 {

@@ -301,7 +301,7 @@ namespace Janus.Windows.Schedule
 			
 
 
-			this.dayOfWeek1=ScheduleDayOfWeek.Sunday;
+			this.firstDayOfWeek=ScheduleDayOfWeek.Sunday;
 
 
 			
