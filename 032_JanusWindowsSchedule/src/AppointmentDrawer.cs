@@ -1519,7 +1519,7 @@ namespace Janus.Windows.Schedule
             // The visible limit is the first visible time plus the visible row count times the
             // minute interval.
             limit =
-                limit.Add(new TimeSpan(0, (int) ((ScrollableBase) schedule).VertScrollBar.GetLargeChange() * schedule.MinuteInterval, 0));
+                limit.Add(new TimeSpan(0, schedule.VertScrollBar.GetLargeChange() * schedule.MinuteInterval, 0));
             return visibleEnd > limit;
         }
 
@@ -2346,10 +2346,10 @@ namespace Janus.Windows.Schedule
                     if (infoTip == null)
                     {
                         infoTip = new AppointmentInfoTip();
-                        if (((ScrollableBase) schedule).GetActiveColorScheme() != null)
+                        if (schedule.GetActiveColorScheme() != null)
                         {
-                            infoTip.SetBackColor(((ScrollableBase) schedule).GetActiveColorScheme().InfoColor);
-                            infoTip.SetTextColor(((ScrollableBase) schedule).GetActiveColorScheme().InfoTextColor);
+                            infoTip.SetBackColor(schedule.GetActiveColorScheme().InfoColor);
+                            infoTip.SetTextColor(schedule.GetActiveColorScheme().InfoTextColor);
                         }
                         string text = "";
                         if (Appointment.Prefix != "")

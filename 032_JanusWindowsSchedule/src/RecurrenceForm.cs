@@ -1217,14 +1217,14 @@ namespace Janus.Windows.Schedule
 						// value may be a combined mask such as work days.
 						this.recurrencePattern.DayOfWeek = (ScheduleDayOfWeek) 
 							((NamedObject) this.cboDayOfWeek.SelectedItem).Object;
-						this.recurrencePattern.Interval =(int) int.Parse(this.txtDOP2.Text);
+						this.recurrencePattern.Interval =int.Parse(this.txtDOP2.Text);
 					}
 					else
 					{
 						// Set first type
 						this.recurrencePattern.RecurrenceType = RecurrenceType.Monthly;
-						this.recurrencePattern.DayOfMonth = (int) int.Parse(this.txtDayof.Text);
-						this.recurrencePattern.Interval = (int) int.Parse(this.txtDOP1.Text);
+						this.recurrencePattern.DayOfMonth = int.Parse(this.txtDayof.Text);
+						this.recurrencePattern.Interval = int.Parse(this.txtDOP1.Text);
 					}
 				}
 				else if (this.rbtRecYear.Checked)
@@ -1248,7 +1248,7 @@ namespace Janus.Windows.Schedule
 						this.recurrencePattern.RecurrenceType = RecurrenceType.Yearly;
 						this.recurrencePattern.MonthOfYear = (int) ((NamedObject) 
 							this.cboMonth.SelectedItem).Object;
-						this.recurrencePattern.DayOfMonth = (int) int.Parse(this.txtDayof2y.Text);
+						this.recurrencePattern.DayOfMonth = int.Parse(this.txtDayof2y.Text);
 					}
 				}
 			

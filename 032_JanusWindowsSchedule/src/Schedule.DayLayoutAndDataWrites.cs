@@ -159,7 +159,7 @@ namespace Janus.Windows.Schedule
 			// loop from skipping the element that slides into the freed index.
 			for(int i=0;i<this.dates.Count;i++)
 			{
-				DateTime day = (DateTime)this.dates[i];
+				DateTime day = this.dates[i];
 				if (day.Date < this.minDate.Date || day.Date > this.maxDate)
 				{
 					this.dates.RemoveAt(i);
@@ -178,14 +178,14 @@ namespace Janus.Windows.Schedule
 			// jp must be one of the shown dates; otherwise it moves to the first one.
 			if (!dates.Contains(jp))
 			{
-				this.jp = (DateTime)dates[0];
+				this.jp = dates[0];
 			}
 
 			// With jt set and a single date, the Date setter takes over and areDatesAdded is cleared, so
 			// this method does not raise DatesChanged.
 			if(jt && dates.Count==1)
 			{
-				this.Date = (DateTime)dates[0];
+				this.Date = dates[0];
 				areDatesAdded = false;
 			}
 

@@ -421,7 +421,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.appointments == null || this.dates == null || this.dates.Count == 0)
 				return false;
-			DateTime last = ((DateTime)this.dates[this.dates.Count - 1]).Date.AddDays(1);
+			DateTime last = this.dates[this.dates.Count - 1].Date.AddDays(1);
 			ScheduleAppointment found = null;
 			foreach (ScheduleAppointment appointment in this.appointments)
 			{
@@ -441,7 +441,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.appointments == null || this.dates == null || this.dates.Count == 0)
 				return false;
-			DateTime first = ((DateTime)this.dates[0]).Date;
+			DateTime first = this.dates[0].Date;
 			ScheduleAppointment found = null;
 			foreach (ScheduleAppointment appointment in this.appointments)
 			{

@@ -682,9 +682,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color monthBackColor = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                if (schedule.GetActiveColorScheme() != null)
                 {
-                    monthBackColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                    monthBackColor = schedule.GetActiveColorScheme().ControlColor;
                     monthBackColor = ControlPaint.Dark(monthBackColor, 0);
                 }
                 noUnselectedPen = new Pen(monthBackColor);
@@ -703,8 +703,8 @@ namespace Janus.Windows.Schedule
             }
 
             Brush grayTextBrush = null;
-            if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
-                grayTextBrush = new System.Drawing.SolidBrush(((ScrollableBase)schedule).GetActiveColorScheme().GrayTextColor);
+            if (schedule.GetActiveColorScheme() != null)
+                grayTextBrush = new System.Drawing.SolidBrush(schedule.GetActiveColorScheme().GrayTextColor);
             else
                 grayTextBrush = new System.Drawing.SolidBrush(SystemColors.GrayText);
 
@@ -928,7 +928,7 @@ namespace Janus.Windows.Schedule
             bool validity = true;
             string date;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.Schedule
         {
             Color backColor = Color.Empty;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             StringFormat header = new StringFormat();
             header.Alignment = StringAlignment.Center;
@@ -1213,7 +1213,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color decoratedColor = SystemColors.Control;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) decoratedColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                if (schedule.GetActiveColorScheme() != null) decoratedColor = schedule.GetActiveColorScheme().ControlColor;
                 Brush decoratedBrush = new SolidBrush(decoratedColor);
 
                 if (decoratedBrush != null)
@@ -1315,7 +1315,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color decoratedColor = SystemColors.Control;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) decoratedColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                if (schedule.GetActiveColorScheme() != null) decoratedColor = schedule.GetActiveColorScheme().ControlColor;
                 Brush decoratedBrush = new SolidBrush(decoratedColor);
 
                 if (decoratedBrush != null)
@@ -1357,7 +1357,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                format.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Rectangle bounds = formatCalender;
                 bounds.Width = dayAreaLeft - formatCalender.Left - 5;
                 bounds.Height = printArea.Height;
@@ -1375,7 +1375,7 @@ namespace Janus.Windows.Schedule
                     bounds2.Height -= dayInterval;
                 }
                 ScheduleFormatStyle alldayFormat = new ScheduleFormatStyle(PredefinedStyle.AllDay);
-                alldayFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                alldayFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 bkBrush = alldayFormat.GetBackBrush(bounds2);
                 if (bkBrush != null)
                     g.FillRectangle(bkBrush, bounds2);
@@ -1385,9 +1385,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color gray = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                if (schedule.GetActiveColorScheme() != null)
                 {
-                    gray = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                    gray = schedule.GetActiveColorScheme().ControlColor;
                     gray = ControlPaint.Dark(gray, 0);
                 }
 
@@ -1537,7 +1537,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color gray = SystemColors.Control;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) gray = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                if (schedule.GetActiveColorScheme() != null) gray = schedule.GetActiveColorScheme().ControlColor;
                 Brush bkBrsh = new SolidBrush(gray);
 
                 if (bkBrsh != null)
@@ -2506,7 +2506,7 @@ namespace Janus.Windows.Schedule
 
             Pen dayDecorator = null;
             ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-            calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            calendarFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
             CultureInfo cInfo = CultureInfo.CurrentCulture;
             string amDesignator = cInfo.DateTimeFormat.AMDesignator;
             if (amDesignator == "") amDesignator = "AM";
@@ -2575,9 +2575,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color tmpColor = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                if (schedule.GetActiveColorScheme() != null)
                 {
-                    tmpColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                    tmpColor = schedule.GetActiveColorScheme().ControlColor;
                     tmpColor = ControlPaint.Dark(tmpColor, 0);
                 }
                 Pen rowDecorator = new Pen(tmpColor);
@@ -2815,7 +2815,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
@@ -2933,7 +2933,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);

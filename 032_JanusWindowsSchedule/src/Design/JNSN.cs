@@ -161,11 +161,11 @@ namespace Janus.Windows.Schedule.Design
                         string name = this.currentTab.Name;
                         if (name == global::a.bck("ᓝᓊᓋᒵᓊᓢᓘᓞᓝᓜ"))
                         {
-                            this.CurrentEditor = (IScheduleEditorPage) new LayoutManagerTab();
+                            this.CurrentEditor = new LayoutManagerTab();
                         }
                         else if (name == global::a.bck("ᓝᓊᓋᒰᓎᓗᓎᓛᓊᓕ"))
                         {
-                            this.CurrentEditor = (IScheduleEditorPage) new PropertiesTab();
+                            this.CurrentEditor = new PropertiesTab();
                         }
                         else
                         {
