@@ -2292,7 +2292,7 @@ namespace Janus.Windows.Schedule
 
         public void OnMouseLeave(EventArgs e)
         {
-            schedule.SetCursor((Cursor) null);
+            schedule.SetCursor(null);
             HideToolTip();
         }
 
@@ -2395,7 +2395,7 @@ namespace Janus.Windows.Schedule
                         {
                             infoTip.SetFixedSize(new Size(Bounds.Width, 0));
                         }
-                        infoTip.SetFont(schedule.GetViewFont((ScheduleFormatStyle) null));
+                        infoTip.SetFont(schedule.GetViewFont(null));
                         infoTip.SetHideDelay(0);
                         infoTip.ShowTip(tipText, location, schedule);
                     }
@@ -2490,7 +2490,7 @@ namespace Janus.Windows.Schedule
                     allowEditOnClick = false;
                     if ((allowDrag & AllowAppointmentDrag.Move) != AllowAppointmentDrag.None)
                     {
-                        schedule.SetCursor((Cursor) null);
+                        schedule.SetCursor(null);
                         dragType = DragType.Move;
                     }
                 }
@@ -2518,7 +2518,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            schedule.SetCursor((Cursor) null);
+                            schedule.SetCursor(null);
                             dragType = DragType.Move;
                         }
                     }
@@ -2555,7 +2555,7 @@ namespace Janus.Windows.Schedule
                         else
                         {
                             dragType = DragType.Move;
-                            schedule.SetCursor((Cursor) null);
+                            schedule.SetCursor(null);
                         }
                     }
                 }

@@ -371,12 +371,12 @@ namespace Janus.Windows.Schedule
 				}
 				else
 				{
-					e.FormatStyle = (ScheduleFormatStyle)null;
+					e.FormatStyle = null;
 				}
 			}
 			else
 			{
-				e.FormatStyle = (ScheduleFormatStyle)null;
+				e.FormatStyle = null;
 			}
 		}
 		/// <summary>

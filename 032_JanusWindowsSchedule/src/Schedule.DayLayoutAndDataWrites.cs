@@ -948,7 +948,7 @@ namespace Janus.Windows.Schedule
 					// removal itself is done by dataRowIndex.
 					if (appointment.dbItem!=null)
 					{
-						row = appointment.dbItem as object;
+						row = appointment.dbItem;
 					}
 					else
 					{

@@ -3459,7 +3459,7 @@ namespace Janus.Windows.Schedule
                     sameDayAppointment.Owner = o.Owner;
                 }
                 else
-                    sameDayAppointment.Owner = (ScheduleAppointmentOwner)null;
+                    sameDayAppointment.Owner = null;
                 dayViewAppointmentArrayList.Add(sameDayAppointment);
             }
         }

@@ -299,7 +299,7 @@ namespace Janus.Windows.Schedule.EditControls
         // parent collection's owner.
         if (filterToDelete == this.filterEditor.SelectedItem)
         {
-          this.filterEditor.SelectedItem = (ScheduleFilterCondition)null;
+          this.filterEditor.SelectedItem = null;
         }
         else
         {
