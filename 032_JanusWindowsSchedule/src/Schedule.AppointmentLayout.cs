@@ -1,6 +1,6 @@
 /*
  * Lays out appointments in the day views, the all-day strip and the month view, and paints the
- * control's background. Each visible day is handled by SetAppPositions. It starts the list jx with
+ * control's background. Each visible day is handled by SetAppPositions. It starts the list slotColumns with
  * one empty slot array, and PlaceNextAppointment puts each appointment, in start-time order, into
  * the first array where CanFitAppointment finds its slots free, adding a new array when none has
  * room. A second pass then turns each appointment's array index into a rectangle. All-day items go
@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
 				}
 				// Index records which array (side-by-side column) took the appointment.
 				// SetAppPositions later uses it as the appointment's left column.
-				appTime.layoutColumn = this.jx.IndexOf(appsTempAss);
+				appTime.layoutColumn = this.slotColumns.IndexOf(appsTempAss);
 				// The top moves up by topSlot.GetOffset() rows. Example with startAt 18, slotHeight 20, origin
 				// 50 and offset 16: 360 + 50 - 320 = 90.
 				appTime.BoundsTop = (startAt*this.slotHeight) + ikBigY - (this.topSlot.GetOffset()*this.slotHeight);
@@ -107,19 +107,19 @@ namespace Janus.Windows.Schedule
 			else
 			{
 				//try next column
-				prefferedCol = this.jx.IndexOf(appsTempAss);
+				prefferedCol = this.slotColumns.IndexOf(appsTempAss);
 				// When the failed array is the last one, a new empty array of the same length is
 				// appended. The number of arrays therefore grows to the deepest overlap, and the
 				// recursion stops at the first array where the appointment fits.
-				if(prefferedCol == this.jx.Count - 1)
+				if(prefferedCol == this.slotColumns.Count - 1)
 				{
 					parrayNowIsMyArray = new ScheduleAppointment[appsTempAss.Length];
-					this.jx.Add(parrayNowIsMyArray);
+					this.slotColumns.Add(parrayNowIsMyArray);
 					this.PlaceNextAppointment(parrayNowIsMyArray, appTime, dateInstance, dayNows);
 				}
 				else
 				{
-					this.PlaceNextAppointment((ScheduleAppointment[]) this.jx[prefferedCol + 1], appTime, dateInstance, dayNows);
+					this.PlaceNextAppointment((ScheduleAppointment[]) this.slotColumns[prefferedCol + 1], appTime, dateInstance, dayNows);
 				}
 			}
 		}
@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
 					appsTempAss.SetValue(appTime, j);
 				}
 
-				appTime.layoutColumn = this.jx.IndexOf(appsTempAss);
+				appTime.layoutColumn = this.slotColumns.IndexOf(appsTempAss);
 
 				// Computed in floating point, so a start inside a slot lands between rows. Example
 				// with slotMinutes 30 and slotHeight 20: startAt 615 gives 20.5 × 20 = 410 before the origin and
@@ -203,16 +203,16 @@ namespace Janus.Windows.Schedule
 			else
 			{
 				//try next column
-				prefferedCol = this.jx.IndexOf(appsTempAss);
-				if (prefferedCol == this.jx.Count - 1)
+				prefferedCol = this.slotColumns.IndexOf(appsTempAss);
+				if (prefferedCol == this.slotColumns.Count - 1)
 				{
 					parrayNowIsMyArray = new ScheduleAppointment[appsTempAss.Length];
-					this.jx.Add(parrayNowIsMyArray);
+					this.slotColumns.Add(parrayNowIsMyArray);
 					PlaceNextAppointmentOffice2007(parrayNowIsMyArray, appTime, dateInstance, dayNows);
 				}
 				else
 				{
-					PlaceNextAppointmentOffice2007((ScheduleAppointment[])this.jx[prefferedCol + 1], appTime, dateInstance, dayNows);
+					PlaceNextAppointmentOffice2007((ScheduleAppointment[])this.slotColumns[prefferedCol + 1], appTime, dateInstance, dayNows);
 				}
 			}
 		}
@@ -377,9 +377,9 @@ namespace Janus.Windows.Schedule
 					inAss.ProceedExceededCellDown = false;
 					// The arrays are rebuilt for every day, so array indexes, and with them Index,
 					// only compare within one day.
-					this.jx = new ArrayList();
+					this.slotColumns = new ArrayList();
 					this.appointmentArray = new ScheduleAppointment[columns];
-					this.jx.Add(this.appointmentArray);
+					this.slotColumns.Add(this.appointmentArray);
 					ArrayList applicableApps;
 					// The appointments come from dayAppointments for this day. When grouped they are filtered
 					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
@@ -426,9 +426,9 @@ namespace Janus.Windows.Schedule
 							// fit, stopping at the first conflict. Example: with 3 arrays, an
 							// appointment in array 0 whose time is free in arrays 1 and 2 spans
 							// all three.
-							for (iKline = sApp.layoutColumn + 1; iKline < this.jx.Count; iKline++)
+							for (iKline = sApp.layoutColumn + 1; iKline < this.slotColumns.Count; iKline++)
 							{
-								if (CanFitAppointment((ScheduleAppointment[])this.jx[iKline], sApp, inAss.Date))
+								if (CanFitAppointment((ScheduleAppointment[])this.slotColumns[iKline], sApp, inAss.Date))
 								{
 									sFindCol = iKline;
 								}
@@ -453,7 +453,7 @@ namespace Janus.Windows.Schedule
 							// Each array gets an equal share of the width, with at least 10
 							// pixels. Example: 200 pixels over 25 arrays gives 8, which becomes
 							// 10, and the span is capped at array 20.
-							int currentWidth = maxWidthX / this.jx.Count;
+							int currentWidth = maxWidthX / this.slotColumns.Count;
 
 							if (currentWidth < 10)
 							{
@@ -529,7 +529,7 @@ namespace Janus.Windows.Schedule
 								}
 							}
 
-							inAss.ColumnCount = jx.Count;
+							inAss.ColumnCount = slotColumns.Count;
 						}
 					}
 				}
@@ -617,7 +617,7 @@ namespace Janus.Windows.Schedule
 				}
 
 				// The arrays are needed only during this call and are released here.
-				this.jx = null;
+				this.slotColumns = null;
 				if (this.allDayArea != null)
 				{
 					this.allDayArea.BringToFront();

@@ -26,7 +26,7 @@ namespace Janus.Windows.Schedule
 		{
 			this.CalculatePropertyDescriptors();
 			this.appointments.FastClear();
-			this.jn.FastClear();
+			this.rowAppointments.FastClear();
 			if (this.currencyManager != null)
 			{
 				for (int i = 0; i < this.currencyManager.List.Count; i++)
@@ -48,7 +48,7 @@ namespace Janus.Windows.Schedule
 			a.dataRowIndex = itemIndex;
 			a.DataRow = this.currencyManager.List[itemIndex];
 			a.SetBoundToDataSource(true);
-			this.jn.FastAppend(a);
+			this.rowAppointments.FastAppend(a);
 			this.appointments.FastAppend(a);
 			this.RefreshItem(itemIndex);
 		}

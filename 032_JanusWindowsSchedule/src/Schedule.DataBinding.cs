@@ -6,7 +6,7 @@
  * CreateDataSourceAsTable instead. List and item change events arrive through the two
  * CurrencyManager handlers, are marshalled to the UI thread with Invoke, and are routed to add,
  * refresh, remove, move or full reload of appointments. A refreshed appointment is re-checked
- * against the active filter, which decides whether it stays in jm.
+ * against the active filter, which decides whether it stays in appointments.
  */
 using System;
 using System.Collections;
@@ -137,9 +137,9 @@ namespace Janus.Windows.Schedule
                 // settings. Each is either the row's value or the old one.
                 a.SetValue(startTime, endTime, labelString, category, location);
 
-                // With a filter active, an appointment that fails it is taken out of jm and owned
-                // directly by this control, and one that passes is added back to jm with owner
-                // cleared. With no filter, membership in jm is left unchanged.
+                // With a filter active, an appointment that fails it is taken out of appointments and owned
+                // directly by this control, and one that passes is added back to appointments with owner
+                // cleared. With no filter, membership in appointments is left unchanged.
                 if (this.FilterConditionApplied != null)
                 {
                     // An appointment with no Schedule gets this control as owner before IsValid
@@ -174,7 +174,7 @@ namespace Janus.Windows.Schedule
         }
 
         /// <summary>
-        /// Removes the appointment at itemIndex from both jm and jn and then raises
+        /// Removes the appointment at itemIndex from both appointments and rowAppointments and then raises
         /// OnAppointmentRemoved; an index with no appointment does nothing.
         /// </summary>
         private void RemoveItem(int itemIndex)
@@ -189,7 +189,7 @@ namespace Janus.Windows.Schedule
 
                 this.appointmentsChanged = true;
                 this.appointments.FastRemove(a);
-                this.jn.FastRemove(a);
+                this.rowAppointments.FastRemove(a);
                 this.OnAppointmentRemoved(a);
                 this.qe = true;
                 this.Invalidate();
@@ -230,7 +230,7 @@ namespace Janus.Windows.Schedule
         }
 
         /// <summary>
-        /// An index of -1 means the whole list changed. Both jm and jn are cleared and ReloadItems
+        /// An index of -1 means the whole list changed. Both appointments and rowAppointments are cleared and ReloadItems
         /// rebuilds them, with ll true only during the reload.
         /// </summary>
         private void HandleListItemChanged(ItemChangedEventArgs e)
@@ -249,7 +249,7 @@ namespace Janus.Windows.Schedule
                     if ((this.ListManager.List != this.nc))
                     {
                         appointments.FastClear();
-                        jn.FastClear();
+                        rowAppointments.FastClear();
                         ll = true;
                         ReloadItems();
                         ll = false;
@@ -258,7 +258,7 @@ namespace Janus.Windows.Schedule
                 else
                 {
                     appointments.FastClear();
-                    jn.FastClear();
+                    rowAppointments.FastClear();
                     ll = true;
                     ReloadItems();
                     ll = false;
@@ -304,15 +304,15 @@ namespace Janus.Windows.Schedule
 
                 case ListChangedType.ItemMoved:
                     // A move with a negative OldIndex is handled as an addition at NewIndex.
-                    // Otherwise only jn is reordered, and jm keeps its order.
+                    // Otherwise only rowAppointments is reordered, and appointments keeps its order.
                     if (e.OldIndex < 0)
                         this.HandleItemAdded(e.NewIndex);
                     else
-                        this.jn.ChangeIndex(e.OldIndex, e.NewIndex);
+                        this.rowAppointments.ChangeIndex(e.OldIndex, e.NewIndex);
                     break;
 
-                // Unlike the -1 case in HandleListItemChanged, a Reset reloads without clearing jm
-                // and jn here first. ll is true only while ReloadItems runs.
+                // Unlike the -1 case in HandleListItemChanged, a Reset reloads without clearing appointments
+                // and rowAppointments here first. ll is true only while ReloadItems runs.
                 case ListChangedType.Reset:
                     ll = true;
                     this.ReloadItems();

@@ -7,7 +7,7 @@
  * controls. The data methods read and write row values through accessor fields (GetValue,
  * SetValue, IsReadOnly). They wrap writes in BeginEdit/EndEdit when the row is an IEditableObject,
  * and they lower a flag (mt, mz or na) while writing. An active FilterConditionApplied can then
- * move the appointment out of jm, or back into it.
+ * move the appointment out of appointments, or back into it.
  */
 using System;
 using System.Collections;
@@ -899,12 +899,12 @@ namespace Janus.Windows.Schedule
 			if (appointment!=null)
 			{
 				// dbItem and schedule are set only while the appointment is added, with addAction marking
-				// the add as a data source notification. Example: with 5 items in jn, position 2
+				// the add as a data source notification. Example: with 5 items in rowAppointments, position 2
 				// inserts at 2 and position 4 appends.
 				appointment.dbItem = currencyManager.List[positionChange];
 				appointment.schedule = this;
 				addAction = AddAction.DataSourceNotification;
-				if (positionChange < jn.Count - 1)
+				if (positionChange < rowAppointments.Count - 1)
 				{
 					appointmentsChanged = true;
 					appointments.Insert(positionChange, appointment);
@@ -997,7 +997,7 @@ namespace Janus.Windows.Schedule
 
 					if (row == null)
 					{
-						// If AddNew throws, the appointment is taken out of jm and jn before the
+						// If AddNew throws, the appointment is taken out of appointments and rowAppointments before the
 						// exception is rethrown.
 						try
 						{
@@ -1007,7 +1007,7 @@ namespace Janus.Windows.Schedule
 						catch (Exception ex)
 						{
 							appointments.FastRemove(appointment);
-							jn.FastRemove(appointment);
+							rowAppointments.FastRemove(appointment);
 							throw ex;
 						}
 					}
@@ -1099,7 +1099,7 @@ namespace Janus.Windows.Schedule
 				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
-				// If the appointment fails the filter and is in jm, it is removed and keeps
+				// If the appointment fails the filter and is in appointments, it is removed and keeps
 				// schedule set to this. Otherwise schedule is set to null.
 				if (FilterConditionApplied != null)
 				{
@@ -1151,7 +1151,7 @@ namespace Janus.Windows.Schedule
 				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
-				// A failed filter match removes the appointment from jm; a match does not add it
+				// A failed filter match removes the appointment from appointments; a match does not add it
 				// back.
 				if (FilterConditionApplied != null && !FilterConditionApplied.Evaluate(appointment) && appointments.Contains(appointment))
 				{
@@ -1222,7 +1222,7 @@ namespace Janus.Windows.Schedule
 						((IEditableObject)row).EndEdit();
 
 					// After the write the filter decides membership: a non-matching appointment
-					// leaves jm and a matching one absent from jm is added back.
+					// leaves appointments and a matching one absent from appointments is added back.
 					if (FilterConditionApplied != null)
 					{
 						bool matches = FilterConditionApplied.Evaluate(appointment);
@@ -1253,9 +1253,9 @@ namespace Janus.Windows.Schedule
 		/// <param name="rowIndex">The index of the row.</param>
 		private ScheduleAppointment GetAppointmentByRowIndex(int rowIndex)
 		{
-			// Linear search of jn that returns the first appointment with this row index, or null
+			// Linear search of rowAppointments that returns the first appointment with this row index, or null
 			// if none has it.
-			foreach (ScheduleAppointment appointment in jn)
+			foreach (ScheduleAppointment appointment in rowAppointments)
 			{
 				if (appointment.dataRowIndex == rowIndex)
 					return appointment;

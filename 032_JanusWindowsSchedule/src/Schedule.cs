@@ -417,9 +417,9 @@ namespace Janus.Windows.Schedule
 		internal int firstVisibleColumn;
 		internal int rg;
 		internal bool ld = true;
-		internal ArrayList jx;
+		internal ArrayList slotColumns;
 		internal ImageList pw;
-		internal ScheduleAppointmentCollection jn;
+		internal ScheduleAppointmentCollection rowAppointments;
 		internal ArrayList kd;
 		internal ArrayList ke;
 		internal ArrayList gx;
@@ -475,7 +475,7 @@ namespace Janus.Windows.Schedule
 		internal bool nh;
 		internal bool jt;
 		internal bool oc;
-		internal bool ib;
+		internal bool printing;
 		internal bool gy;
 		internal bool re;
 		internal bool acceptsTab;

@@ -4234,7 +4234,7 @@ namespace Janus.Windows.Schedule
 
         /// <summary>
         /// Prints one sheet per call; state in currentPage and pageNumber carries over between
-        /// calls and tells which page comes next. Any exception ends the job and clears schedule.ib
+        /// calls and tells which page comes next. Any exception ends the job and clears schedule.printing
         /// so the control is not left in print mode.
         /// </summary>
         protected override void OnPrintPage(PrintPageEventArgs e)
@@ -4243,7 +4243,7 @@ namespace Janus.Windows.Schedule
             try
             {
                 schedule.Update();
-                schedule.ib = true;
+                schedule.printing = true;
                 // Two-page layouts always compress weekends, because the seven columns must split
                 // into halves.
                 compressWeekEndsInUse = compressWeekEnds || layoutPages == Janus.Windows.Schedule.LayoutPages.TwoPages;
@@ -4424,12 +4424,12 @@ namespace Janus.Windows.Schedule
                 else
                     pageNumber = -1;
 
-                schedule.ib = false;
+                schedule.printing = false;
             }
             catch
             {
                 e.HasMorePages = false;
-                schedule.ib = false;
+                schedule.printing = false;
             }
         }
 

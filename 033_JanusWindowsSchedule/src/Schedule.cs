@@ -283,7 +283,7 @@ namespace Janus.Windows.Schedule
 			this.recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
 			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,true);
 			this.layoutAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
-			this.jn=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
+			this.rowAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
 			this.formatConditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
             this.fields = new ScheduleFieldCollection(this);
 			this.storedFilters=new ScheduleStoredFilterCollection(this);
