@@ -1060,7 +1060,7 @@ namespace Janus.Windows.Schedule
                     renderer.SetAlignment(StringAlignment.Center);
                     renderer.SetLineAlignment(StringAlignment.Center);
                     renderer.SetTrimming(StringTrimming.EllipsisCharacter);
-                    Brush brush = new SolidBrush(schedule.GetOffice2007Colors().v);
+                    Brush brush = new SolidBrush(schedule.GetOffice2007Colors().NewAppointmentTextColor);
                     try
                     {
                         renderer.DrawString(g, schedule.NewAppointmentText, bounds, FormatStyle.ResolveFont(TextFont), brush);

@@ -101,11 +101,11 @@ namespace Janus.Windows.Schedule
 			base.OnMouseUp(e);
 
 			if(!ShowingDescription)
-				a(schedule, day, this.mode, ClientRectangle.Contains(e.X, e.Y));
+				ShowHiddenAppointments(schedule, day, this.mode, ClientRectangle.Contains(e.X, e.Y));
 		}
 
 		// What a click on a mark of hidden appointments does (also on a week or month cell's Office 2007 arrow).
-		internal static void a(Schedule schedule, DateTime day, HiddenAppointmentMode mode, bool inside)
+		internal static void ShowHiddenAppointments(Schedule schedule, DateTime day, HiddenAppointmentMode mode, bool inside)
 		{
 			if (mode == HiddenAppointmentMode.Day)
 			{

@@ -869,7 +869,7 @@ namespace Janus.Windows.Schedule
         /// The colour of the text a new, still empty appointment shows: the greyed text colour the
         /// renderer uses for disabled captions.
         /// </summary>
-        internal Color v
+        internal Color NewAppointmentTextColor
         {
             get { return SystemColors.GrayText; }
         }

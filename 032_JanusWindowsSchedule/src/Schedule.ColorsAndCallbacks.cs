@@ -484,7 +484,7 @@ namespace Janus.Windows.Schedule
 		/// True when the layout the control has before the user's saved settings are applied is kept as
 		/// the default layout: once the control has left BeginInit/EndInit.
 		/// </summary>
-		private bool b()
+		private bool IsInitialized()
 		{
 			return !this.initializing;
 		}

@@ -185,7 +185,7 @@ namespace Janus.Windows.Schedule
 				{
 					if (cell.DatesHeaderScrollDown != null && cell.DatesHeaderScrollDown.storeBounds.Contains(e.Location))
 					{
-						HiddenAppointmentsButton.a(this, cell.Date, this.hiddenAppointmentMode, true);
+						HiddenAppointmentsButton.ShowHiddenAppointments(this, cell.Date, this.hiddenAppointmentMode, true);
 						return;
 					}
 				}

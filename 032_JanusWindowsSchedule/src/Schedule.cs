@@ -6,7 +6,7 @@
  * through a writer and reader in one of two shapes, chosen by the serializeAsLayout and
  * deserializeAsLayout flags: either every section, filtered by the current layout's persistence
  * flags, or only the fields, owners and appointments. Between BeginInit and EndInit the
- * initializing flag is set, and EndInit applies the layout returned by layouts.b() before raising
+ * initializing flag is set, and EndInit applies the layout returned by layouts.GetCurrentLayout() before raising
  * LayoutLoad. Property setters follow one pattern: ignore an unchanged value, store the new one,
  * then repaint or recompute the day view.
  */
@@ -1016,9 +1016,9 @@ namespace Janus.Windows.Schedule
             if (this.initializing)
             {
                 this.initializing = false;
-                // The layout returned by layouts.b() becomes current. It is applied only when it
-                // is non-null and not the same reference as appliedLayout; er is set before
-                // a(this) runs, and ApplyCurrentLayout runs afterwards.
+                // The layout returned by layouts.GetCurrentLayout() becomes current. It is applied only when it
+                // is non-null and not the same reference as appliedLayout; isCurrentLayout is set before
+                // OwnerSchedule is, and ApplyCurrentLayout runs afterwards.
                 this.currentLayout = this.layouts.GetCurrentLayout();
                 if (this.currentLayout != null && this.currentLayout != this.appliedLayout)
                 {

@@ -188,7 +188,7 @@ namespace Janus.Windows.Schedule
 				// The schedule comes first from the parent collection's owner, then from the
 				// container, and finally from the field itself.
 				if (parentCollection != null)
-					schedule = parentCollection.a().Schedule;
+					schedule = parentCollection.GetOwner().Schedule;
 				else if (container == null)
 					schedule = null;
 				else
@@ -704,7 +704,7 @@ namespace Janus.Windows.Schedule
 			if (conditions != null)
 			{
 				copy.conditions = (ScheduleFilterConditionCollection) ((ICloneable) conditions).Clone();
-				copy.conditions.a(copy);
+				copy.conditions.SetOwner(copy);
 			}
 			return copy;
 		}
@@ -723,7 +723,7 @@ namespace Janus.Windows.Schedule
 
 		public void AddCondition(LogicalOperator logicalOperator, ScheduleFilterCondition condition)
 		{
-			conditions.a(logicalOperator, condition);
+			conditions.Add(logicalOperator, condition);
 		}
 
 		public void RemoveCondition(ScheduleFilterCondition condition)
@@ -747,7 +747,7 @@ namespace Janus.Windows.Schedule
 			negation = false;
 			// Key and logicalOperator are kept; only the comparison, negation and children are
 			// reset.
-			conditions.b();
+			conditions.RemoveAll();
 		}
 
 		internal bool IsFromSchedule(Schedule schedule)

@@ -20,7 +20,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// The condition that holds this collection.
 		/// </summary>
-		internal ScheduleFilterCondition a()
+		internal ScheduleFilterCondition GetOwner()
 		{
 			return this.owner;
 		}
@@ -28,7 +28,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Gives the collection to another condition (a clone).
 		/// </summary>
-		internal void a(ScheduleFilterCondition owner)
+		internal void SetOwner(ScheduleFilterCondition owner)
 		{
 			this.owner = owner;
 		}
@@ -36,7 +36,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Adds a condition joined to the ones before it by the given operator.
 		/// </summary>
-		internal void a(LogicalOperator logicalOperator, ScheduleFilterCondition condition)
+		internal void Add(LogicalOperator logicalOperator, ScheduleFilterCondition condition)
 		{
 			if (condition.parentCollection != null)
 				throw new InvalidOperationException();
@@ -47,7 +47,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Removes every condition.
 		/// </summary>
-		internal void b()
+		internal void RemoveAll()
 		{
 			List.Clear();
 		}

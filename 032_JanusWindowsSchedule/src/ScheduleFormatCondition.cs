@@ -574,7 +574,7 @@ namespace Janus.Windows.Schedule
             {
                 // Null while the condition is not in a collection. Evaluate, CanApply, Deserialize
                 // and InvalidateSchedule all branch on this.
-                return this.owner != null ? this.owner.uk : null;
+                return this.owner != null ? this.owner.schedule : null;
             }
         }
 
@@ -879,7 +879,7 @@ namespace Janus.Windows.Schedule
             // Does nothing while the condition is not in a collection. Property changes made
             // before attaching do not repaint anything.
             if (this.owner != null)
-                this.owner.uk.Invalidate();
+                this.owner.schedule.Invalidate();
         }
 	}
 }

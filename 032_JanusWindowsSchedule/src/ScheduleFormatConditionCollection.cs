@@ -10,11 +10,11 @@ namespace Janus.Windows.Schedule
 	/// </summary>
 	public class ScheduleFormatConditionCollection : CollectionBase, IJanusXmlLayoutsSupport
 	{
-		internal Schedule uk;
+		internal Schedule schedule;
 
 		internal ScheduleFormatConditionCollection(Schedule schedule)
 		{
-			this.uk = schedule;
+			this.schedule = schedule;
 		}
 
 		public int IndexOf(ScheduleFormatCondition condition)
@@ -88,8 +88,8 @@ namespace Janus.Windows.Schedule
 
 		private void Invalidate()
 		{
-			if (this.uk != null)
-				this.uk.Invalidate();
+			if (this.schedule != null)
+				this.schedule.Invalidate();
 		}
 
 		#endregion

@@ -284,9 +284,9 @@ namespace Janus.Windows.Schedule
 			{
 				return;
 			}
-			// When b() is true, the current layout is first kept as the default before the stored
+			// When IsInitialized() is true, the current layout is first kept as the default before the stored
 			// user layout is applied.
-			if (b())
+			if (IsInitialized())
 			{
 				using (MemoryStream stream = new MemoryStream())
 				{

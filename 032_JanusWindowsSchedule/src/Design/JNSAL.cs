@@ -224,7 +224,7 @@ namespace Janus.Windows.Schedule.Design
 				ScheduleFormatCondition scheduleFormatCondition = (ScheduleFormatCondition)items[i];
 				// A condition that refers to a field no longer in the schedule stops the commit.
 				// The offending item is selected so the message points at it.
-				if(!scheduleFormatCondition.CanApply(((ScheduleFormatConditionCollection)editedCollection).uk))
+				if(!scheduleFormatCondition.CanApply(((ScheduleFormatConditionCollection)editedCollection).schedule))
 				{
 					itemsList.SelectedIndex = i;
 					System.Windows.Forms.MessageBox.Show("Se ha asignado a una o más condiciones de formato, un campo que ha sido eliminado de la programación.\r\n\r\nEsto no puede suceder.", "Editor de la condiciones de formato", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -245,7 +245,7 @@ namespace Janus.Windows.Schedule.Design
 				return false;
 			}
 			ScheduleFormatConditionCollection conditions = (ScheduleFormatConditionCollection)editedCollection;
-			((System.ComponentModel.ISupportInitialize)conditions.uk).BeginInit();
+			((System.ComponentModel.ISupportInitialize)conditions.schedule).BeginInit();
 			conditions.Clear();
 			ScheduleFormatCondition[] array = new ScheduleFormatCondition[items.Count];
 			items.CopyTo(array);
@@ -258,7 +258,7 @@ namespace Janus.Windows.Schedule.Design
 				scheduleFormatCondition.owner = null;
 			}
 			conditions.AddRange(array);
-			((System.ComponentModel.ISupportInitialize)conditions.uk).EndInit();
+			((System.ComponentModel.ISupportInitialize)conditions.schedule).EndInit();
 			return true;
 		}
 

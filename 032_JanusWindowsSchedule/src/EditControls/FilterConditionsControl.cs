@@ -303,7 +303,7 @@ namespace Janus.Windows.Schedule.EditControls
         }
         else
         {
-          filterToDelete.parentCollection.a().RemoveCondition(filterToDelete);
+          filterToDelete.parentCollection.GetOwner().RemoveCondition(filterToDelete);
           this.filterEditor.SelectedItem = this.filterEditor.SelectedItem;
         }
       }
