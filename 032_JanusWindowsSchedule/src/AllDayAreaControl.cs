@@ -862,10 +862,10 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                // The range runs from 0 to hk - 1. When the window is larger than that maximum,
+                // The range runs from 0 to allDayRowCount - 1. When the window is larger than that maximum,
                 // the bar is disabled.
                 this.InitializeVerticalScrollBar(0,
-                    this.schedule.hk - 1,
+                    this.schedule.allDayRowCount - 1,
                     visibleRows,
                     this.schedule.allDayFirstVisibleRow);
             }

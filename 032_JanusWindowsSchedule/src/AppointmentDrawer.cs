@@ -573,11 +573,11 @@ namespace Janus.Windows.Schedule
 
         internal void BeginEdit()
         {
-            // The flags are set before the schedule repaints (when qe is set), so the repaint sees
+            // The flags are set before the schedule repaints (when appointmentLayoutPending is set), so the repaint sees
             // the appointment as being edited.
             appointment.isEditing = true;
             IsEditing = true;
-            if (schedule.qe)
+            if (schedule.appointmentLayoutPending)
             {
                 schedule.Update();
             }

@@ -257,13 +257,13 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void SortAppTime()
 		{
-			// Outside DayView only kd is sorted. In DayView every Appointments list in dayAppointments is sorted by
+			// Outside DayView only viewAppointments is sorted. In DayView every Appointments list in dayAppointments is sorted by
 			// start time instead. Placement is first-fit, so this order decides which appointments
 			// take the leftmost arrays.
 			if (this.previousView != ScheduleView.DayView)
 			{
 				AppointmentComparer ompString = new AppointmentComparer();
-				this.kd.Sort(ompString);
+				this.viewAppointments.Sort(ompString);
 				return;
 			}
 
@@ -383,7 +383,7 @@ namespace Janus.Windows.Schedule
 					ArrayList applicableApps;
 					// The appointments come from dayAppointments for this day. When grouped they are filtered
 					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
-					// also stored in kd.
+					// also stored in viewAppointments.
 					if (IsOwnerView())
 					{
 						applicableApps = dayAppointments[inAss.Date, inAss.Owner].Appointments;
@@ -400,7 +400,7 @@ namespace Janus.Windows.Schedule
 						}
 					}
 
-					this.kd = applicableApps;
+					this.viewAppointments = applicableApps;
 					foreach (ScheduleAppointment scheduleAppointment in applicableApps)
 					{
 						// When ld is set, appointments of 24 hours or more are left to the all-day
@@ -623,7 +623,7 @@ namespace Janus.Windows.Schedule
 					this.allDayArea.BringToFront();
 				}
 
-				qe = false;
+				appointmentLayoutPending = false;
 
 				if (this.previousView == ScheduleView.DayView)
 				{
@@ -1296,11 +1296,11 @@ namespace Janus.Windows.Schedule
 				nominaltotal = new DateRange(this.shownDays.GetDay(0).Date, this.shownDays.GetDay(this.shownDays.Count - 1).Date.AddDays(1));
 				if (IsOwnerView() || CurrentOwner != null)
 				{
-					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, currentOwner);
+					this.viewAppointments = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, currentOwner);
 				}
 				else
 				{
-					this.kd = this.appointments.GetAppointmentsByDateRange(nominaltotal, true);
+					this.viewAppointments = this.appointments.GetAppointmentsByDateRange(nominaltotal, true);
 				}
 				this.appointmentsChanged = false;
 			}
@@ -1309,7 +1309,7 @@ namespace Janus.Windows.Schedule
 				SortAppTime();
 			}
 
-			foreach (ScheduleAppointment wsTe in this.kd)
+			foreach (ScheduleAppointment wsTe in this.viewAppointments)
 			{
 				foreach (ScheduleDay dtanow in this.shownDays)
 				{
@@ -1362,7 +1362,7 @@ namespace Janus.Windows.Schedule
 			this.ReAdjustAllDayApps();
 			this.SetScrollUpDownApps();
 			this.AdjustAppSizes(0);
-			qe = false;
+			appointmentLayoutPending = false;
 		}
 
 		/// <summary>
@@ -1537,7 +1537,7 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Counts in hk the rows the placed all-day appointments take, from the first row whatever
+		/// Counts in allDayRowCount the rows the placed all-day appointments take, from the first row whatever
 		/// the scroll position, and has the all-day area lay out its scroll bar again.
 		/// </summary>
 		private void RefreshAllDayScrollState()
@@ -1552,7 +1552,7 @@ namespace Janus.Windows.Schedule
 					rows = Math.Max(rows, (drawer.Bounds.Top - top) / pitch + 1);
 				}
 			}
-			this.hk = rows;
+			this.allDayRowCount = rows;
 			if (this.allDayArea != null)
 			{
 				this.allDayArea.layoutRequired = true;
@@ -1566,7 +1566,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private int CalculateAllDayAreaHeight()
 		{
-			int rows = this.hk;
+			int rows = this.allDayRowCount;
 			int maxRows = this.MaxAllDayRows;
 			if (this.AddNewMode != AddNewMode.None)
 			{
@@ -1607,17 +1607,17 @@ namespace Janus.Windows.Schedule
 				inAssNow.ResetOffScreenState();
 			}
 
-			// With ld off, ke is emptied and no all-day layout is done, which is why
+			// With ld off, allDayAppointments is emptied and no all-day layout is done, which is why
 			// SetAppPositions keeps long appointments in the day columns in that case.
 			if (!this.ld)
 			{
-				if (this.ke == null)
+				if (this.allDayAppointments == null)
 				{
-					this.ke = new ArrayList();
+					this.allDayAppointments = new ArrayList();
 				}
 				else
 				{
-					this.ke.Clear();
+					this.allDayAppointments.Clear();
 				}
 				return false;
 			}
@@ -1631,19 +1631,19 @@ namespace Janus.Windows.Schedule
 				nominaltotal = new DateRange(this.shownDays.GetDay(0).Date, this.shownDays.GetDay(this.shownDays.Count - 1).Date);
 				if (!IsOwnerView() && CurrentOwner != null)
 				{
-					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, currentOwner);
+					this.allDayAppointments = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, currentOwner);
 				}
 				else
 				{
-					this.ke = this.appointments.GetAppointmentsByDateRange(nominaltotal, false);
+					this.allDayAppointments = this.appointments.GetAppointmentsByDateRange(nominaltotal, false);
 				}
 			}
 			else
 			{
-				this.ke.Sort(new ScheduleAppointmentComparer());
+				this.allDayAppointments.Sort(new ScheduleAppointmentComparer());
 			}
 
-			foreach (ScheduleAppointment scheduleAppointment in this.ke)
+			foreach (ScheduleAppointment scheduleAppointment in this.allDayAppointments)
 			{
 				// Only appointments of 24 hours or more go in the strip. A rectangle whose left
 				// edge lies left of dayColumnsLeft - allDayRowGap or past the right edge is dropped.

@@ -35,7 +35,7 @@ namespace Janus.Windows.Schedule
 				}
 			}
 			this.appointmentsChanged = true;
-			this.qe = true;
+			this.appointmentLayoutPending = true;
 			this.Invalidate();
 		}
 

@@ -625,7 +625,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void BeginDataSourceUpdate()
 		{
-			this.mz = false;
+			this.refreshOnItemChanged = false;
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void EndDataSourceUpdate()
 		{
-			this.mz = true;
+			this.refreshOnItemChanged = true;
 		}
 
 		/// <summary>

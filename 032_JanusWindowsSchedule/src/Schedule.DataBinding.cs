@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule
                     }
                 }
                 this.appointmentsChanged = true;
-                this.qe = true;
+                this.appointmentLayoutPending = true;
                 Invalidate();
             }
         }
@@ -191,7 +191,7 @@ namespace Janus.Windows.Schedule
                 this.appointments.FastRemove(a);
                 this.rowAppointments.FastRemove(a);
                 this.OnAppointmentRemoved(a);
-                this.qe = true;
+                this.appointmentLayoutPending = true;
                 this.Invalidate();
             }
         }
@@ -231,13 +231,13 @@ namespace Janus.Windows.Schedule
 
         /// <summary>
         /// An index of -1 means the whole list changed. Both appointments and rowAppointments are cleared and ReloadItems
-        /// rebuilds them, with ll true only during the reload.
+        /// rebuilds them, with reloadingItems true only during the reload.
         /// </summary>
         private void HandleListItemChanged(ItemChangedEventArgs e)
         {
             if (e.Index != -1)
             {
-                if (!this.NeedToCreateCurrencyManger && this.mz)
+                if (!this.NeedToCreateCurrencyManger && this.refreshOnItemChanged)
                     RefreshItem(e.Index);
             }
             else
@@ -250,18 +250,18 @@ namespace Janus.Windows.Schedule
                     {
                         appointments.FastClear();
                         rowAppointments.FastClear();
-                        ll = true;
+                        reloadingItems = true;
                         ReloadItems();
-                        ll = false;
+                        reloadingItems = false;
                     }
                 }
                 else
                 {
                     appointments.FastClear();
                     rowAppointments.FastClear();
-                    ll = true;
+                    reloadingItems = true;
                     ReloadItems();
-                    ll = false;
+                    reloadingItems = false;
                 }
             }
         }
@@ -280,8 +280,8 @@ namespace Janus.Windows.Schedule
         }
 
         /// <summary>
-        /// Routes each kind of list change. ItemChanged refreshes only while mz is true, and
-        /// ItemDeleted removes only while mt is true. Other change types, such as property
+        /// Routes each kind of list change. ItemChanged refreshes only while refreshOnItemChanged is true, and
+        /// ItemDeleted removes only while removeOnItemDeleted is true. Other change types, such as property
         /// descriptor changes, are ignored.
         /// </summary>
         private void HandleListChanged(ListChangedEventArgs e)
@@ -293,12 +293,12 @@ namespace Janus.Windows.Schedule
                     break;
 
                 case ListChangedType.ItemChanged:
-                    if (this.mz)
+                    if (this.refreshOnItemChanged)
                         RefreshItem(e.NewIndex);
                     break;
 
                 case ListChangedType.ItemDeleted:
-                    if (this.mt)
+                    if (this.removeOnItemDeleted)
                         RemoveItem(e.NewIndex);
                     break;
 
@@ -312,21 +312,21 @@ namespace Janus.Windows.Schedule
                     break;
 
                 // Unlike the -1 case in HandleListItemChanged, a Reset reloads without clearing appointments
-                // and rowAppointments here first. ll is true only while ReloadItems runs.
+                // and rowAppointments here first. reloadingItems is true only while ReloadItems runs.
                 case ListChangedType.Reset:
-                    ll = true;
+                    reloadingItems = true;
                     this.ReloadItems();
-                    ll = false;
+                    reloadingItems = false;
                     break;
             }
         }
 
         /// <summary>
-        /// New rows become appointments only while na is true.
+        /// New rows become appointments only while addOnItemAdded is true.
         /// </summary>
         private void HandleItemAdded(int newIndex)
         {
-            if (this.na)
+            if (this.addOnItemAdded)
             {
                 // A DataRowView whose IsNew is still true belongs to a row that has not yet been
                 // committed to its table, so no appointment is created for it at this point.

@@ -6,7 +6,7 @@
  * out the appointments. CreateAuxButtons and DestroyAuxButtons place or remove the two FindButton
  * controls. The data methods read and write row values through accessor fields (GetValue,
  * SetValue, IsReadOnly). They wrap writes in BeginEdit/EndEdit when the row is an IEditableObject,
- * and they lower a flag (mt, mz or na) while writing. An active FilterConditionApplied can then
+ * and they lower a flag (removeOnItemDeleted, refreshOnItemChanged or addOnItemAdded) while writing. An active FilterConditionApplied can then
  * move the appointment out of appointments, or back into it.
  */
 using System;
@@ -148,10 +148,10 @@ namespace Janus.Windows.Schedule
 			if (this.VisualStyle == VisualStyle.Office2007)
 				columnGap = 0;
 
-			// An empty date list is seeded with jp's date through Dates.
+			// An empty date list is seeded with layoutDate's date through Dates.
 			if (this.dates.Count == 0)
 			{
-				this.Dates.Add(this.jp.Date);
+				this.Dates.Add(this.layoutDate.Date);
 				areDatesAdded = true;
 			}
 			
@@ -171,14 +171,14 @@ namespace Janus.Windows.Schedule
 			// The list is seeded again if pruning emptied it, so jq[0] below has an element.
 			if (this.dates.Count == 0)
 			{
-				this.Dates.Add(this.jp.Date);
+				this.Dates.Add(this.layoutDate.Date);
 				areDatesAdded = true;
 			}
 
-			// jp must be one of the shown dates; otherwise it moves to the first one.
-			if (!dates.Contains(jp))
+			// layoutDate must be one of the shown dates; otherwise it moves to the first one.
+			if (!dates.Contains(layoutDate))
 			{
-				this.jp = dates[0];
+				this.layoutDate = dates[0];
 			}
 
 			// With jt set and a single date, the Date setter takes over and areDatesAdded is cleared, so
@@ -507,9 +507,9 @@ namespace Janus.Windows.Schedule
 				columnWidth = (this.GetAvailableWidth() - dayColumnsLeft - (rowcount - 1) * columnGap)/rowcount;
 				
 			int buttonTop = this.allDayAreaHeight + ClientRectangle.Top;
-			// ks spans the day column area below the header, from one gap left of dayColumnsLeft to the
+			// cellArea spans the day column area below the header, from one gap left of dayColumnsLeft to the
 			// available width.
-			this.ks = new System.Drawing.Rectangle(dayColumnsLeft-columnGap, this.allDayAreaHeight,
+			this.cellArea = new System.Drawing.Rectangle(dayColumnsLeft-columnGap, this.allDayAreaHeight,
 				this.GetAvailableWidth()-(dayColumnsLeft-columnGap),
 				(int)(this.ClientRectangle.Height) - this.allDayAreaHeight);
 		
@@ -935,11 +935,11 @@ namespace Janus.Windows.Schedule
 		/// <param name="appointment">The appointment to remove.</param>
 		private void RemoveAppointmentFromDataSource(ScheduleAppointment appointment)
 		{
-			// Skipped when ownDragRunning is set or nothing is bound. mt is false during the removal and true
+			// Skipped when ownDragRunning is set or nothing is bound. removeOnItemDeleted is false during the removal and true
 			// afterwards, even if the removal throws, because errors are swallowed.
 			if (!ownDragRunning && currencyManager!=null)
 			{
-				mt = false;
+				removeOnItemDeleted = false;
 
 				try
 				{
@@ -963,10 +963,10 @@ namespace Janus.Windows.Schedule
 				}
 				catch
 				{
-					mt = true;
+					removeOnItemDeleted = true;
 				}
 				appointment.dataRowIndex = -1;
-				mt = true;
+				removeOnItemDeleted = true;
 			}
 		}
 
@@ -983,7 +983,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (GetDataList() != null && appointment.DataRow == null)
 				{
-					na = false;
+					addOnItemAdded = false;
 					object row = null;
 					bool isNewObject = false;
 					// Unless oc is set, GetNewObject handlers may supply the row. Such a row is
@@ -1057,7 +1057,7 @@ namespace Janus.Windows.Schedule
 					}
 
 					// A handler-supplied row is added with binding suspended, between
-					// BeginDataSourceUpdate and EndDataSourceUpdate. na, lowered at the start, is
+					// BeginDataSourceUpdate and EndDataSourceUpdate. addOnItemAdded, lowered at the start, is
 					// raised again only here.
 					if (isNewObject)
 					{
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.Schedule
 						list.Add(row);
 						currencyManager.ResumeBinding();
 						EndDataSourceUpdate();
-						na = true;
+						addOnItemAdded = true;
 					}
 				}
 			}
@@ -1081,9 +1081,9 @@ namespace Janus.Windows.Schedule
 		{
 			if (currencyManager != null)
 			{
-				// mz is false while writing. The row comes from dbItem, or else from the list at
+				// refreshOnItemChanged is false while writing. The row comes from dbItem, or else from the list at
 				// dataRowIndex.
-				mz = false;
+				refreshOnItemChanged = false;
 				object row;
 				if (appointment.dbItem != null)
 					row = appointment.dbItem;
@@ -1119,7 +1119,7 @@ namespace Janus.Windows.Schedule
 				if (!appointment.IsInEdit())
 					currencyManager.EndCurrentEdit();
 			}
-			mz = true;
+			refreshOnItemChanged = true;
 		}
 
 		/// <summary>
@@ -1128,11 +1128,11 @@ namespace Janus.Windows.Schedule
 		/// <param name="appointment">The appointment to update.</param>
 		internal void UpdateSettingsInfo(ScheduleAppointment appointment)
 		{
-			// With neither dbItem nor a row index there is no row, so mz is restored and nothing
+			// With neither dbItem nor a row index there is no row, so refreshOnItemChanged is restored and nothing
 			// is written.
 			if (currencyManager != null)
 			{
-				mz = false;
+				refreshOnItemChanged = false;
 				object row;
 				if (appointment.dbItem != null)
 					row = appointment.dbItem;
@@ -1140,7 +1140,7 @@ namespace Janus.Windows.Schedule
 					row = currencyManager.List[appointment.dataRowIndex];
 				else
 				{
-					mz = true;
+					refreshOnItemChanged = true;
 					return;
 				}
 
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.Schedule
 				if (!appointment.IsInEdit())
 					currencyManager.EndCurrentEdit();
 			}
-			mz = true;
+			refreshOnItemChanged = true;
 			// Settings of a recurrence exception also make the master's recurrence info be written
 			// again.
 			if (appointment.RecurrenceState == RecurrenceState.Exception && appointment.MasterAppointment != null)
@@ -1189,7 +1189,7 @@ namespace Janus.Windows.Schedule
 						return;
 					}
 
-					mz = false;
+					refreshOnItemChanged = false;
 					object row;
 					if (appointment.dbItem != null)
 						row = appointment.dbItem;
@@ -1243,7 +1243,7 @@ namespace Janus.Windows.Schedule
 					if (!appointment.IsInEdit())
 						currencyManager.EndCurrentEdit();
 				}
-				mz = true;
+				refreshOnItemChanged = true;
 			}
 		}
 

@@ -44,7 +44,7 @@ namespace Janus.Windows.Schedule
 		private void InitMaskBounds()
 		{
 			this.headerCells = new StorageArea();
-			this.ks = Rectangle.Empty;
+			this.cellArea = Rectangle.Empty;
 		}
 
 		/// <summary>
@@ -69,7 +69,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private bool AttemptSynchronization(Graphics g)
 		{
-			if (this.ke == null)
+			if (this.allDayAppointments == null)
 				this.appointmentsChanged = true;
 			return this.ld && this.AdjustAllDaySizes(g);
 		}
@@ -152,7 +152,7 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// Fills Dates with the days of the grid: Weeks weeks in month view, one in week view, from
-		/// the first day of the week that holds jp.
+		/// the first day of the week that holds layoutDate.
 		/// </summary>
 		private void FillGridDates()
 		{
@@ -161,7 +161,7 @@ namespace Janus.Windows.Schedule
 			// CompressWeekEnds, so there a week that would start on Sunday starts on Monday.
 			if (firstDay == DayOfWeek.Sunday && (this.previousView == ScheduleView.WeekView || this.compressWeekEnds))
 				firstDay = DayOfWeek.Monday;
-			DateTime first = this.jp.Date.AddDays(-(((int)this.jp.DayOfWeek - (int)firstDay + 7) % 7));
+			DateTime first = this.layoutDate.Date.AddDays(-(((int)this.layoutDate.DayOfWeek - (int)firstDay + 7) % 7));
 			int days = this.previousView == ScheduleView.MonthView ? Math.Max(1, this.monthWeeks) * 7 : 7;
 			this.dates.ClearDates();
 			for (int i = 0; i < days; i++)

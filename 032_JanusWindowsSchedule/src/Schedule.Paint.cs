@@ -30,7 +30,7 @@ namespace Janus.Windows.Schedule
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
 			// The appointments changed since the last layout: the view is laid out again first.
-			if (this.qe && this.shownDays != null)
+			if (this.appointmentLayoutPending && this.shownDays != null)
 				this.UpdateUI(g);
 			this.PaintBackground(g, this.ClientRectangle, this.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
 			if (this.shownDays == null)
@@ -352,7 +352,7 @@ namespace Janus.Windows.Schedule
 				{
 					return;
 				}
-				this.jp = this.jp.AddDays(7 * weeks);
+				this.layoutDate = this.layoutDate.AddDays(7 * weeks);
 			}
 			this.RedrawControls();
 			this.Invalidate();

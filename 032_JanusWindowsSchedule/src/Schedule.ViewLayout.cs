@@ -95,7 +95,7 @@ namespace Janus.Windows.Schedule
       int width = 1;
       int num14 = 0;
       this.headerCells = new StorageArea();
-      this.ks = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
+      this.cellArea = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
       int num15 = base.ClientRectangle.Top;
       this.weekRangeLabels = new StorageArea();
       if (this.IsOwnerView() && this.showOwnersHeader)
@@ -567,7 +567,7 @@ namespace Janus.Windows.Schedule
       int num9 = 1;
       int num10 = this.ClientRectangle.Left;
       this.headerCells = new StorageArea();
-      this.ks = this.ClientRectangle;
+      this.cellArea = this.ClientRectangle;
       foreach (DateTime current in this.dates)
       {
         if (num9 == 2)

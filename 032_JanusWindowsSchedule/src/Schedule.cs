@@ -420,17 +420,17 @@ namespace Janus.Windows.Schedule
 		internal ArrayList slotColumns;
 		internal ImageList pw;
 		internal ScheduleAppointmentCollection rowAppointments;
-		internal ArrayList kd;
-		internal ArrayList ke;
+		internal ArrayList viewAppointments;
+		internal ArrayList allDayAppointments;
 		internal ArrayList gx;
 		internal int kc;
 		internal int hiddenAppointmentsButtonCount;
 		// the appointments changed since the last layout read them (the first layout reads them too)
 		internal bool appointmentsChanged = true;
-		internal bool mz = true;
-		internal bool mt = true;
-		internal bool qe;
-		internal bool na = true;
+		internal bool refreshOnItemChanged = true;
+		internal bool removeOnItemDeleted = true;
+		internal bool appointmentLayoutPending;
+		internal bool addOnItemAdded = true;
 		internal bool nb;
 		internal bool ownDragRunning;
 		internal bool allowEdit = true;
@@ -469,7 +469,7 @@ namespace Janus.Windows.Schedule
 		internal TimeSpan firstVisibleSlotTime;
 		// the owners shown as columns in owner view
 		internal ArrayList visibleOwners = new ArrayList();
-		internal bool ll;
+		internal bool reloadingItems;
 		internal bool layoutPending;
 		internal bool ri;
 		internal bool nh;
@@ -481,10 +481,10 @@ namespace Janus.Windows.Schedule
 		internal bool acceptsTab;
 		internal int ka;
 		internal int oy;
-		internal int hk;
+		internal int allDayRowCount;
 		internal int ga;
-		internal DateTime jp;
-		internal Rectangle ks;
+		internal DateTime layoutDate;
+		internal Rectangle cellArea;
 		internal Font timeRulerHourFont;
 		internal TimeSpan requestedFirstVisibleTime = new TimeSpan(8, 0, 0);
 		internal IList nc;

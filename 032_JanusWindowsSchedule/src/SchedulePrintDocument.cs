@@ -2737,7 +2737,7 @@ namespace Janus.Windows.Schedule
                 DateTime recordDateTime = arrayList.Date;
                 DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
-                foreach (ScheduleAppointment item in schedule.ke)
+                foreach (ScheduleAppointment item in schedule.allDayAppointments)
                 {
                     // Appointments are taken in order and the loop stops at the first one of
                     // another owner or after this day.
@@ -2868,7 +2868,7 @@ namespace Janus.Windows.Schedule
             DateTime recordDateTime = arrayList.Date;
             DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
-            foreach (ScheduleAppointment item in schedule.ke)
+            foreach (ScheduleAppointment item in schedule.allDayAppointments)
             {
                 if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                 if (item.EndTime > timeToDisplay)
@@ -2902,7 +2902,7 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            foreach (ScheduleAppointment item in schedule.kd)
+            foreach (ScheduleAppointment item in schedule.viewAppointments)
             {
                 if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                 if (item.EndTime > timeToDisplay)
@@ -3858,7 +3858,7 @@ namespace Janus.Windows.Schedule
             }
             allDayAppointmentArrayList = new ArrayList();
 
-            foreach (ScheduleAppointment appointment in schedule.ke)
+            foreach (ScheduleAppointment appointment in schedule.allDayAppointments)
             {
                 if (appointment.DurationInHours < 24)
                     continue;
@@ -4469,7 +4469,7 @@ namespace Janus.Windows.Schedule
             int appYCoord;
             AppointmentDrawer appRow;
 
-            foreach (ScheduleAppointment record in schedule.kd)
+            foreach (ScheduleAppointment record in schedule.viewAppointments)
             {
                 foreach (ScheduleDay item in dayViewRowCollection)
                 {

@@ -220,7 +220,7 @@ namespace Janus.Windows.Schedule
 				root.DeserializeObject(this);
 			}
 			// Flags are set and the control repainted before AppointmentsLoaded fires.
-			qe = true;
+			appointmentLayoutPending = true;
 			appointmentsChanged = true;
 			Invalidate();
 			OnAppointmentsLoaded(System.EventArgs.Empty);

@@ -279,7 +279,7 @@ namespace Janus.Windows.Schedule
                 {
                     this.appointmentsChanged = true;
                     this._layoutChanged = true;
-                    this.qe = true;
+                    this.appointmentLayoutPending = true;
                     CancelEventArgs args = new CancelEventArgs(false);
                     this.OnCurrentLayoutChanging(args);
                     if (!args.Cancel)

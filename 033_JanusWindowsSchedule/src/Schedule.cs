@@ -478,7 +478,7 @@ namespace Janus.Windows.Schedule
 			// Other days are shown: their appointments and hour ranges are fetched again.
 			this.appointmentsChanged = true;
 			this.hourLayoutChanged = true;
-			this.jp = this._displayDate;
+			this.layoutDate = this._displayDate;
 			this.dates.ClearDates();
 			if (this.previousView == ScheduleView.WorkWeek)
 			{

@@ -790,7 +790,7 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.View = ScheduleView.DayView;
 			Pump();
 			// kd: the occurrences of the day laid out last
-			Assert.Equal(SlotBounds(schedule, 9).Height, DrawnBounds(schedule, (ScheduleAppointment)((IList)Field(schedule, "kd"))[0]).Height);
+			Assert.Equal(SlotBounds(schedule, 9).Height, DrawnBounds(schedule, (ScheduleAppointment)((IList)Field(schedule, "viewAppointments"))[0]).Height);
 		}
 
 		[Fact]
