@@ -10,7 +10,7 @@ namespace Janus.Windows.Schedule
     /// Borderless month picker that pops up over its owner and shows seven consecutive months.
     /// Holding the mouse above or below it keeps scrolling on a timer.
     /// </summary>
-    internal class JNSO : Control
+    internal class MonthPickerPopup : Control
     {
         protected Timer timer;
         protected int itemHeight;
@@ -28,7 +28,7 @@ namespace Janus.Windows.Schedule
         private string format;
         private Calendar.bh handler;
 
-        internal JNSO(bool useTextRenderer)
+        internal MonthPickerPopup(bool useTextRenderer)
         {
             TabStop = true;
             // The bounds are kept one month inside DateTime's range so that the AddMonths calls in
