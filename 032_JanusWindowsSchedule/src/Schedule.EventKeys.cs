@@ -33,11 +33,11 @@ namespace Janus.Windows.Schedule
         private static readonly object _drawAreaKey = new object();
         private static readonly object _droppingAppKey = new object();
         private static readonly object _editedAppointmentKey = new object();
-        private static readonly object _editingAppointmentKey = new object();
+        private static readonly object _appointmentChangingKey = new object();
         private static readonly object _filterAppliedKey = new object();
         private static readonly object _hiddenClickAppKey = new object();
-        private static readonly object _jndsOnPropertyPageCreatedKey = new object();
-        private static readonly object _jndsOnSchedulePaintKey = new object();
+        private static readonly object _minDateChangedKey = new object();
+        private static readonly object _maxDateChangedKey = new object();
         private static readonly object _layoutChangedKey = new object();
         private static readonly object _loadedLayoutKey = new object();
         private static readonly object _newObjectKey = new object();
@@ -52,7 +52,7 @@ namespace Janus.Windows.Schedule
         private static readonly object _selectedAppointmentsChangedKey = new object();
         private static readonly object _selectedDaysChangedKey = new object();
         private static readonly object _viewChangedKey = new object();
-        private static readonly object _appointmentDrag = new object();
+        private static readonly object _appointmentDragKey = new object();
         private static readonly object eventKey37 = new object();
         private static readonly object eventKey38 = new object();
         private static readonly object eventKey39 = new object();

@@ -570,10 +570,10 @@ namespace Janus.Windows.Schedule
 		internal string agm;
 		internal string agl;
 		// keys of the events kept in Events
-		private static readonly object _validatingAppText = new object();
-		private static readonly object _editingAppt = new object();
-		private static readonly object _layout = new object();
-		private static readonly object _layoutChanging = new object();
+		private static readonly object _validatingAppointmentTextKey = new object();
+		private static readonly object _editingAppointmentKey = new object();
+		private static readonly object _currentLayoutChangedKey = new object();
+		private static readonly object _currentLayoutChangingKey = new object();
 		// the header cells and the week-range labels
 		internal StorageArea headerCells;
 		internal StorageArea weekRangeLabels;

@@ -347,8 +347,8 @@ namespace Janus.Windows.Schedule
         [Description("Event fired when one of the ScheduleAppointment objects in the Appointments collection is changing in one its properties")]
         public event AppointmentChangeCancelEventHandler AppointmentChanging
         {
-            add { Events.AddHandler(_editingAppointmentKey, value); }
-            remove { Events.RemoveHandler(_editingAppointmentKey, value); }
+            add { Events.AddHandler(_appointmentChangingKey, value); }
+            remove { Events.RemoveHandler(_appointmentChangingKey, value); }
         }
 
         internal void RaiseAppointmentChanging(AppointmentChangeCancelEventArgs e)
@@ -372,7 +372,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e"></param>
         protected virtual void OnAppointmentChanging(AppointmentChangeCancelEventArgs e)
         {
-            AppointmentChangeCancelEventHandler d = Events[_editingAppointmentKey] as AppointmentChangeCancelEventHandler;
+            AppointmentChangeCancelEventHandler d = Events[_appointmentChangingKey] as AppointmentChangeCancelEventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -660,8 +660,8 @@ namespace Janus.Windows.Schedule
         [Description("Event fired when when the Text of the appointment is being changed by the user.")]
         public event ValidatingAppointmentTextEventHandler ValidatingAppointmentText
         {
-            add { Events.AddHandler(_validatingAppText, value); }
-            remove { Events.RemoveHandler(_validatingAppText, value); }
+            add { Events.AddHandler(_validatingAppointmentTextKey, value); }
+            remove { Events.RemoveHandler(_validatingAppointmentTextKey, value); }
         }
 
         /// <summary>
@@ -670,7 +670,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e">Information about the event.</param>
         protected virtual void OnValidatingAppointmentText(ValidatingAppointmentTextEventArgs e)
         {
-            ValidatingAppointmentTextEventHandler d = Events[_validatingAppText] as ValidatingAppointmentTextEventHandler;
+            ValidatingAppointmentTextEventHandler d = Events[_validatingAppointmentTextKey] as ValidatingAppointmentTextEventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -684,8 +684,8 @@ namespace Janus.Windows.Schedule
         [Description("Event raised when a ScheduleAppointment in the Schedule control is clicked in the edit area.")]
         public event AppointmentCancelEventHandler EditingAppointment
         {
-            add { Events.AddHandler(_editingAppt, value); }
-            remove { Events.RemoveHandler(_editingAppt, value); }
+            add { Events.AddHandler(_editingAppointmentKey, value); }
+            remove { Events.RemoveHandler(_editingAppointmentKey, value); }
         }
 
         internal bool OnEditingAppointment(ScheduleAppointment appointment, string text)
@@ -704,7 +704,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e">Information about the event.</param>
         protected virtual void OnEditingAppointment(AppointmentCancelEventArgs e)
         {
-            AppointmentCancelEventHandler d = Events[_editingAppt] as AppointmentCancelEventHandler;
+            AppointmentCancelEventHandler d = Events[_editingAppointmentKey] as AppointmentCancelEventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -767,8 +767,8 @@ namespace Janus.Windows.Schedule
         [Description("Event fired when an appointment is about to be dragged in the Schedule control.")]
         public event AppointmentDragEventHandler AppointmentDrag
         {
-            add { Events.AddHandler(_appointmentDrag, value); }
-            remove { Events.RemoveHandler(_appointmentDrag, value); }
+            add { Events.AddHandler(_appointmentDragKey, value); }
+            remove { Events.RemoveHandler(_appointmentDragKey, value); }
         }
 
         /// <summary>
@@ -777,7 +777,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e">Information about the event.</param>
         protected virtual void OnAppointmentDrag(AppointmentDragEventArgs e)
         {
-            AppointmentDragEventHandler d = Events[_appointmentDrag] as AppointmentDragEventHandler;
+            AppointmentDragEventHandler d = Events[_appointmentDragKey] as AppointmentDragEventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -959,8 +959,8 @@ namespace Janus.Windows.Schedule
         [Description("Event fired when the value of the MinDate property is changed")]
         public event EventHandler MinDateChanged
         {
-            add { Events.AddHandler(_jndsOnPropertyPageCreatedKey, value); }
-            remove { Events.RemoveHandler(_jndsOnPropertyPageCreatedKey, value); }
+            add { Events.AddHandler(_minDateChangedKey, value); }
+            remove { Events.RemoveHandler(_minDateChangedKey, value); }
         }
 
         /// <summary>
@@ -969,8 +969,8 @@ namespace Janus.Windows.Schedule
         [Description("Event fired when the value of the MaxDate property is changed")]
         public event EventHandler MaxDateChanged
         {
-            add { Events.AddHandler(_jndsOnSchedulePaintKey, value); }
-            remove { Events.RemoveHandler(_jndsOnSchedulePaintKey, value); }
+            add { Events.AddHandler(_maxDateChangedKey, value); }
+            remove { Events.RemoveHandler(_maxDateChangedKey, value); }
         }
 
         /// <summary>
@@ -979,7 +979,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e">Information about the event.</param>
         protected internal virtual void OnMaxDateChanged(EventArgs e)
         {
-            EventHandler d = Events[_jndsOnSchedulePaintKey] as EventHandler;
+            EventHandler d = Events[_maxDateChangedKey] as EventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -992,7 +992,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e">Information about the event.</param>
         protected internal virtual void OnMinDateChanged(EventArgs e)
         {
-            EventHandler d = Events[_jndsOnPropertyPageCreatedKey] as EventHandler;
+            EventHandler d = Events[_minDateChangedKey] as EventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -1150,8 +1150,8 @@ namespace Janus.Windows.Schedule
         [Description("Occurs after the CurrentLayout property has changed.")]
         public event EventHandler CurrentLayoutChanged
         {
-            add { Events.AddHandler(_layout, value); }
-            remove { Events.RemoveHandler(_layout, value); }
+            add { Events.AddHandler(_currentLayoutChangedKey, value); }
+            remove { Events.RemoveHandler(_currentLayoutChangedKey, value); }
         }
 
         /// <summary>
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e"></param>
         protected virtual void OnCurrentLayoutChanged(EventArgs e)
         {
-            EventHandler d = Events[_layout] as EventHandler;
+            EventHandler d = Events[_currentLayoutChangedKey] as EventHandler;
             if (d != null)
             {
                 d(this, e);
@@ -1196,8 +1196,8 @@ namespace Janus.Windows.Schedule
         [Description("Occurs before the CurrentLayout property changes")]
         public event CancelEventHandler CurrentLayoutChanging
         {
-            add { Events.AddHandler(_layoutChanging, value); }
-            remove { Events.RemoveHandler(_layoutChanging, value); }
+            add { Events.AddHandler(_currentLayoutChangingKey, value); }
+            remove { Events.RemoveHandler(_currentLayoutChangingKey, value); }
         }
 
         /// <summary>
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.Schedule
         /// <param name="e"></param>
         protected virtual void OnCurrentLayoutChanging(CancelEventArgs e)
         {
-            CancelEventHandler d = Events[_layoutChanging] as CancelEventHandler;
+            CancelEventHandler d = Events[_currentLayoutChangingKey] as CancelEventHandler;
             if (d != null)
             {
                 d(this, e);
