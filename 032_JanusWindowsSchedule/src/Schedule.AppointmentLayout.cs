@@ -854,8 +854,8 @@ namespace Janus.Windows.Schedule
 			}
 
 			sY -= this.allDayFirstVisibleRow * this.slotHeight;
-			this.kc = this.GetFreeTop(left, sY);
-			aApp.Bounds = new Rectangle(left, this.kc, width, this.slotHeight);
+			this.lastAllDayTop = this.GetFreeTop(left, sY);
+			aApp.Bounds = new Rectangle(left, this.lastAllDayTop, width, this.slotHeight);
 
 			if (this.draggedItem != null && this.draggedItem.Object == aApp.Appointment)
 			{
@@ -978,8 +978,8 @@ namespace Janus.Windows.Schedule
 
 			// Unlike PlaceAllDayLayout, the upward move uses the full row pitch of slotHeight + allDayRowGap.
 			sY -= this.allDayFirstVisibleRow * (this.slotHeight + this.allDayRowGap);
-			this.kc = this.GetFreeTop(cacheHsep, sY);
-			appTime.Bounds = new Rectangle(cacheHsep, this.kc, otherColumn, this.slotHeight);
+			this.lastAllDayTop = this.GetFreeTop(cacheHsep, sY);
+			appTime.Bounds = new Rectangle(cacheHsep, this.lastAllDayTop, otherColumn, this.slotHeight);
 			{
 				if (this.draggedItem != null && this.draggedItem.Object == appTime.Appointment)
 				{

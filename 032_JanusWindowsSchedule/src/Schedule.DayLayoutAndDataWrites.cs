@@ -191,12 +191,12 @@ namespace Janus.Windows.Schedule
 
 			if (areDatesAdded)
 			{
-				// ri is true only while OnDatesChanged runs. hourLayoutChanged makes the loops below request hour
+				// raisingDatesChanged is true only while OnDatesChanged runs. hourLayoutChanged makes the loops below request hour
 				// ranges again for every day.
-				ri = true;
+				raisingDatesChanged = true;
 				hourLayoutChanged = true;
 				OnDatesChanged(System.EventArgs.Empty);
-				ri = false;
+				raisingDatesChanged = false;
 				SetHourRanges();
 			}
 
@@ -419,21 +419,21 @@ namespace Janus.Windows.Schedule
 			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.allDayAreaHeight) / slotHeight );
 			int intNewResizeControlValue = (this.ClientRectangle.Height - this.allDayAreaHeight) / slotHeight;
 			newResizeControlValue = (newResizeControlValue - intNewResizeControlValue) * slotHeight;	// how many extra pixels exist
-			this.ka = (int)System.Math.Round(newResizeControlValue);
+			this.spareHeight = (int)System.Math.Round(newResizeControlValue);
 		
 			// if there's uncovered space, and not resizing then spread entries over uncovered space
-			if (this.ka > 0)
+			if (this.spareHeight > 0)
 			{
 				// With ld the leftover goes to the header. Otherwise it is divided over the slots,
 				// which is 19/21 = 0 extra pixels in the example above.
 				if (ld)
-					this.allDayAreaHeight += this.ka;
+					this.allDayAreaHeight += this.spareHeight;
 				else
 				{
 					int actualResizeControlValue = 
 						(this.ClientRectangle.Height - this.allDayAreaHeight) / slotHeight;
 					if (actualResizeControlValue>0)
-						this.slotHeight += this.ka/actualResizeControlValue;
+						this.slotHeight += this.spareHeight/actualResizeControlValue;
 				}
 			}
 		
@@ -1199,13 +1199,13 @@ namespace Janus.Windows.Schedule
 					if (!appointment.IsInEdit() && row is IEditableObject)
 						((IEditableObject)row).BeginEdit();
 
-					// nb is true only while the start and end times are written.
-					nb = true;
+					// writingTimes is true only while the start and end times are written.
+					writingTimes = true;
 					if (startTimeDescriptor != null)
 						startTimeDescriptor.SetValue(row, appointment.StartTime);
 					if (endTimeDescriptor != null)
 						endTimeDescriptor.SetValue(row, appointment.EndTime);
-					nb = false;
+					writingTimes = false;
 
 					if (textDescriptor != null && !textDescriptor.IsReadOnly)
 						textDescriptor.SetValue(row, appointment.Text);

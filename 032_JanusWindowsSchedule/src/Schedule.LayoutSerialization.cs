@@ -98,14 +98,14 @@ namespace Janus.Windows.Schedule
 
 
         /// <summary>
-        /// Restores a layout written by WriteLayout. nh is set to true here and cleared only after
+        /// Restores a layout written by WriteLayout. readingLayout is set to true here and cleared only after
         /// the working hours schema has been read at the end of this method. The member names and
         /// MultiOwner are read whatever the mode, because WriteLayout also writes them whatever the
         /// mode.
         /// </summary>
         internal void ReadLayout(Common.Layouts.JanusLayoutReader reader, PersistenceMode mode)
         {
-            nh = true;
+            readingLayout = true;
             PersistenceMode persistence = mode;
             // StartTimeMember, EndTimeMember, TextMember and OwnerMember are always assigned and
             // fall back to the default when absent. The next three members are assigned only when
@@ -253,7 +253,7 @@ namespace Janus.Windows.Schedule
                             propertyValue = reader[global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ")];
                             if (propertyValue != null)
                                 propertyValue.DeserializeObject(this.workingHoursSchema);
-                            nh = false;
+                            readingLayout = false;
                         }
                     }
                 }

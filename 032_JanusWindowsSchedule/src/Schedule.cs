@@ -423,7 +423,7 @@ namespace Janus.Windows.Schedule
 		internal ArrayList viewAppointments;
 		internal ArrayList allDayAppointments;
 		internal ArrayList gx;
-		internal int kc;
+		internal int lastAllDayTop;
 		internal int hiddenAppointmentsButtonCount;
 		// the appointments changed since the last layout read them (the first layout reads them too)
 		internal bool appointmentsChanged = true;
@@ -431,7 +431,7 @@ namespace Janus.Windows.Schedule
 		internal bool removeOnItemDeleted = true;
 		internal bool appointmentLayoutPending;
 		internal bool addOnItemAdded = true;
-		internal bool nb;
+		internal bool writingTimes;
 		internal bool ownDragRunning;
 		internal bool allowEdit = true;
 		internal bool qw;
@@ -471,15 +471,15 @@ namespace Janus.Windows.Schedule
 		internal ArrayList visibleOwners = new ArrayList();
 		internal bool reloadingItems;
 		internal bool layoutPending;
-		internal bool ri;
-		internal bool nh;
+		internal bool raisingDatesChanged;
+		internal bool readingLayout;
 		internal bool jt;
 		internal bool oc;
 		internal bool printing;
 		internal bool gy;
 		internal bool re;
 		internal bool acceptsTab;
-		internal int ka;
+		internal int spareHeight;
 		internal int oy;
 		internal int allDayRowCount;
 		internal int ga;
@@ -546,7 +546,7 @@ namespace Janus.Windows.Schedule
 		internal int _timeRowHeight;
 		internal bool ape;
 		internal ScheduleDayOfWeek _workingFirstDay;
-		internal IList ajf;
+		internal IList boundList;
 		internal bool aho;
 		internal int _weekScrollDistance;
 		internal bool _flagDateChanged;

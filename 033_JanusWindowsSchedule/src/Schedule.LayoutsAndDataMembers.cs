@@ -270,9 +270,9 @@ namespace Janus.Windows.Schedule {
                     UnattachManagerEvents( );
                     currencyManager = value;
                     if (currencyManager != null) {
-                        ajf = ListManager.List;
+                        boundList = ListManager.List;
                     } else {
-                        ajf = null;
+                        boundList = null;
                     }
 
                     ReloadItems( );
