@@ -31,9 +31,9 @@ namespace Janus.Windows.Schedule
 		internal StorageArea dayHeaders;
 		internal StorageArea ownerHeaders;
 		private bool useLongDates = true;
-		private JNSZ moreAppointmentsIndicator;
+		private HiddenAppointmentsButton moreAppointmentsIndicator;
 		private Rectangle allDayAreaBounds = Rectangle.Empty;
-		private JNSAO verticalScrollBar = null;
+		private ScheduleScrollBar verticalScrollBar = null;
 		private Rectangle displayBounds;
 		private int headerHeight;
 		private bool pageButtonsVisible;
@@ -112,7 +112,7 @@ namespace Janus.Windows.Schedule
                                     }
                                     else
                                     {
-                                        verticalScrollBar.d(verticalScrollBar.i());
+                                        verticalScrollBar.SetValue(verticalScrollBar.GetMaximum());
                                     }
                                     return;
 								}
@@ -128,7 +128,7 @@ namespace Janus.Windows.Schedule
                                     }
                                     else
                                     {
-                                        verticalScrollBar.d(verticalScrollBar.h());
+                                        verticalScrollBar.SetValue(verticalScrollBar.GetMinimum());
                                     }
                                     return;
                                 }
@@ -229,7 +229,7 @@ namespace Janus.Windows.Schedule
             // Separator lines are only drawn strictly between left and right. When page buttons
             // are shown, each limit moves inward by rowHeight, the button width, so no line is
             // drawn through a button.
-            int left = this.schedule.ml - 5 - this.displayBounds.Left;
+            int left = this.schedule.dayColumnsLeft - 5 - this.displayBounds.Left;
             int right = this.displayBounds.Right;
             if (this.pageButtonsVisible)
             {
@@ -251,7 +251,7 @@ namespace Janus.Windows.Schedule
             bool multiDaySelection = ((this.schedule.SelectedDays.End.Subtract(this.schedule.SelectedDays.Start)).TotalDays >= 1);
             for (int j = 0; j < this.dayHeaders.Count; j++)
             {
-                StorageInfo dayHeader = this.dayHeaders.a(j);
+                StorageInfo dayHeader = this.dayHeaders.getItem(j);
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, 
                     this.schedule, 
                     OwnerDrawnArea.DateHeader, 
@@ -333,7 +333,7 @@ namespace Janus.Windows.Schedule
                         }
 
                         if (this.schedule.HeaderAppearance != Appearance.Regular ||
-                                this.schedule.ao())
+                                this.schedule.AreHeadersThemed())
                         {
                             if (dayHeader.storeBounds.Right < right && dayHeader.storeBounds.Right > left)
                             {
@@ -367,7 +367,7 @@ namespace Janus.Windows.Schedule
             {
                 int headerTop = this.displayBounds.Top + this.rowHeight;
                 int ownerHeaderBottom = headerTop + this.rowHeight;
-                left = this.schedule.ml - this.schedule.hg - this.displayBounds.Left;
+                left = this.schedule.dayColumnsLeft - this.schedule.columnGap - this.displayBounds.Left;
 
                 foreach (StorageInfo ownerHeader in this.ownerHeaders)
                 {
@@ -418,7 +418,7 @@ namespace Janus.Windows.Schedule
                             }
                         }
                         else if (((this.schedule.HeaderAppearance != Appearance.Regular ||
-                                this.schedule.ao())))
+                                this.schedule.AreHeadersThemed())))
                         {
                             if (ownerHeader.storeBounds.Right < this.displayBounds.Right && ownerHeader.storeBounds.Right > left)
                             {
@@ -539,7 +539,7 @@ namespace Janus.Windows.Schedule
             this.scrollBarStyle.Dispose();
             if (this.schedule != null)
             {
-                this.schedule.am();
+                this.schedule.ReleaseThemedRenderer();
             }
         }
 
@@ -563,7 +563,7 @@ namespace Janus.Windows.Schedule
             if (this.showOwners)
             {
                 // Example: 3 owners and 2 dates give 6 columns, before the DayColumns cap.
-                this.columnCount = this.schedule.jk.Count * this.dates.Count;
+                this.columnCount = this.schedule.visibleOwners.Count * this.dates.Count;
             }
             else
             {
@@ -589,8 +589,8 @@ namespace Janus.Windows.Schedule
         {
             // The new scroll position is copied into the schedule before it re-lays out the
             // all-day appointments.
-            schedule.hl = verticalScrollBar.j();
-            schedule.au();
+            schedule.allDayFirstVisibleRow = verticalScrollBar.GetValue();
+            schedule.RelayoutAllDayArea();
         }
 
 		/// <summary>
@@ -601,19 +601,19 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.verticalScrollBar == null)
 			{
-				this.verticalScrollBar = new JNSAO(ScrollBarType.Vertical);
+				this.verticalScrollBar = new ScheduleScrollBar(ScrollBarType.Vertical);
 				this.verticalScrollBar.Bounds = bounds;
-				this.verticalScrollBar.a(new EventHandler(this.OnVerticalScroll));
+				this.verticalScrollBar.AddValueChanged(new EventHandler(this.OnVerticalScroll));
 				Controls.Add(verticalScrollBar);
 			}
 			else
 			{
 				this.verticalScrollBar.Bounds = bounds;
 			}
-			this.verticalScrollBar.a(schedule.VisualStyle);
+			this.verticalScrollBar.SetVisualStyle(schedule.VisualStyle);
 			this.verticalScrollBar.BarStyle = schedule.ScrollBarStyle;
-			this.verticalScrollBar.a(schedule.Office2007ColorScheme);
-			this.verticalScrollBar.a(schedule.Office2007CustomColor);
+			this.verticalScrollBar.SetOffice2007ColorScheme(schedule.Office2007ColorScheme);
+			this.verticalScrollBar.SetOffice2007CustomColor(schedule.Office2007CustomColor);
 		}
 
         internal void LayoutHeaders(System.Drawing.Graphics g)
@@ -627,8 +627,8 @@ namespace Janus.Windows.Schedule
             this.headerHeight = this.rowHeight;
             int ownerHeaderTop = this.ClientRectangle.Top;
             // Left edge of the all-day area in this control's coordinates, which are the
-            // schedule's client coordinates shifted by hg.
-            int allDayLeft = (this.schedule.ml - this.schedule.ClientRectangle.Left) - this.schedule.hg;
+            // schedule's client coordinates shifted by columnGap.
+            int allDayLeft = (this.schedule.dayColumnsLeft - this.schedule.ClientRectangle.Left) - this.schedule.columnGap;
             int availableWidth = this.ClientRectangle.Width - scrollBarWidth;
             this.displayBounds = new Rectangle(this.ClientRectangle.Left,
                 this.ClientRectangle.Top, 
@@ -652,8 +652,8 @@ namespace Janus.Windows.Schedule
             this.dayHeaders = new StorageArea();
             int columnLeft = this.GetLeftDayPanelWidth();
             int columnHeight = this.displayBounds.Height - this.headerHeight;
-            int contentLeft = (this.schedule.ml -
-                this.schedule.hg) -
+            int contentLeft = (this.schedule.dayColumnsLeft -
+                this.schedule.columnGap) -
                 this.schedule.ClientRectangle.Left;
 
             // extraWidth is the spare width left after laying out columnCount fixed-width columns.
@@ -665,7 +665,7 @@ namespace Janus.Windows.Schedule
             int currentWidth = this.columnWidth;
 
             this.columns.Clear();
-            int ownerCount = this.schedule.jk.Count;
+            int ownerCount = this.schedule.visibleOwners.Count;
             int dayExtraWidth = 0;
 
             if (this.showOwners)
@@ -782,7 +782,7 @@ namespace Janus.Windows.Schedule
             if (showOwners)
             {
                 ownerHeaders = new StorageArea();
-                ArrayList owners = schedule.jk;
+                ArrayList owners = schedule.visibleOwners;
                 // columnIndex counts owner columns across all dates, starting at 1. Only the final
                 // column, with index columnCount, may take the leftover width.
                 int columnIndex = 1;  
@@ -847,8 +847,8 @@ namespace Janus.Windows.Schedule
                 this.SetScrollBarBounds(scrollBarBounds);
 
                 // Visible rows are rows that fit below the headers, each rowHeight plus spacing
-                // hn. The count is capped at MaxAllDayRows, one more when there is no add-new row.
-                int visibleRows = (this.displayBounds.Height - this.headerHeight) / (this.rowHeight + this.schedule.hn);
+                // allDayRowGap. The count is capped at MaxAllDayRows, one more when there is no add-new row.
+                int visibleRows = (this.displayBounds.Height - this.headerHeight) / (this.rowHeight + this.schedule.allDayRowGap);
                 if (this.schedule.MaxAllDayRows > 0)
                 {
                     int maxRows = this.schedule.MaxAllDayRows;
@@ -862,12 +862,12 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                // The range runs from 0 to hk - 1. When the window is larger than that maximum,
+                // The range runs from 0 to allDayRowCount - 1. When the window is larger than that maximum,
                 // the bar is disabled.
                 this.InitializeVerticalScrollBar(0,
-                    this.schedule.hk - 1,
+                    this.schedule.allDayRowCount - 1,
                     visibleRows,
-                    this.schedule.hl);
+                    this.schedule.allDayFirstVisibleRow);
             }
             else
             {
@@ -901,7 +901,7 @@ namespace Janus.Windows.Schedule
 
             // Each column with hidden appointments gets 13x13 arrow boxes at its top-right and
             // bottom-right corners. OnMouseDown and OnPaint use these for hit testing and drawing.
-            foreach (ScheduleDay hiddenRange in this.schedule.helper3)
+            foreach (ScheduleDay hiddenRange in this.schedule.shownDays)
             {
                 ScheduleDay range = this.columns.GetDay(hiddenRange.Date, hiddenRange.Owner);
                 if (range != null)
@@ -930,10 +930,10 @@ namespace Janus.Windows.Schedule
             // Paging happens only when a row limit is set and a scroll bar exists. If the
             // appointment is not listed, index ends up equal to the list count.
             if (this.schedule.MaxAllDayRows > 0 && this.verticalScrollBar != null &&
-                this.schedule != null && this.schedule.list7 != null)
+                this.schedule != null && this.schedule.allDayDrawers != null)
             {
                 int index = 0;
-                foreach (AppointmentDrawer item in this.schedule.list7)
+                foreach (AppointmentDrawer item in this.schedule.allDayDrawers)
                 {
                     if ((object)item.Appointment == (object)appointment)
                     {
@@ -944,10 +944,10 @@ namespace Janus.Windows.Schedule
 
                 // Scrolls only when the row lies outside the visible window. The last visible row
                 // counts as outside, so it is brought to the top.
-                if (index >= this.verticalScrollBar.j() + this.verticalScrollBar.g() - 1 ||
-                    index < this.verticalScrollBar.j())
+                if (index >= this.verticalScrollBar.GetValue() + this.verticalScrollBar.GetLargeChange() - 1 ||
+                    index < this.verticalScrollBar.GetValue())
                 {
-                    this.verticalScrollBar.d(index);
+                    this.verticalScrollBar.SetValue(index);
                 }
             }
         }
@@ -959,18 +959,18 @@ namespace Janus.Windows.Schedule
             // swallowed, and the bar keeps its previous state.
             try
             {
-                this.verticalScrollBar.b(minimumValue);
-                this.verticalScrollBar.c(maximumValue);
+                this.verticalScrollBar.SetMinimum(minimumValue);
+                this.verticalScrollBar.SetMaximum(maximumValue);
                 // The window is clamped to at least 1.
                 if (window > 0)
                 {
-                    this.verticalScrollBar.a(window);
+                    this.verticalScrollBar.SetLargeChange(window);
                 }
                 else
                 {
-                    this.verticalScrollBar.a(1);
+                    this.verticalScrollBar.SetLargeChange(1);
                 }
-                this.verticalScrollBar.d(position);
+                this.verticalScrollBar.SetValue(position);
                 if (window > maximumValue)
                 {
                     this.verticalScrollBar.Enabled = false;
@@ -993,18 +993,18 @@ namespace Janus.Windows.Schedule
         {
             this.useLongDates = true;
             string text;
-            int contentLeft = (this.schedule.ml - this.schedule.hg) - this.schedule.ClientRectangle.Left;
+            int contentLeft = (this.schedule.dayColumnsLeft - this.schedule.columnGap) - this.schedule.ClientRectangle.Left;
             int availableWidth = 0;
             foreach (StorageInfo header in this.dayHeaders)
             {
                 text = header.getDate().Date.ToLongDateString();
-                JNSAB textMetrics = new JNSAB(!schedule.UseCompatibleTextRendering);
-                int textWidth = (int)textMetrics.a(g,
+                TextDrawingHelper textMetrics = new TextDrawingHelper(!schedule.UseCompatibleTextRendering);
+                int textWidth = (int)textMetrics.MeasureString(g,
                     text,
                     this.Font,
                     0).Width;
 
-                textMetrics.bdi();
+                textMetrics.DisposeFormat();
                 availableWidth = header.storeBounds.Width;
                 if (header.storeBounds.X < contentLeft)
                 {
@@ -1073,7 +1073,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                this.schedule.a(g, navigatorBounds);
+                this.schedule.PaintTimeNavigator(g, navigatorBounds);
             }
 
             if (!this.schedule.IsThemedAreaUsed(ThemedArea.AllDayArea))
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                this.schedule.b(g, allDayBounds);
+                this.schedule.PaintAllDayAreaBackground(g, allDayBounds);
             }
             navigatorStyle.DisposeResources();
         }
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.Schedule
         {
             if (this.schedule != null)
             {
-                this.schedule.k(e.Graphics);
+                this.schedule.LayoutPendingView(e.Graphics);
             }
             else
             {
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this.moreAppointmentsIndicator == null)
                 {
-                    this.moreAppointmentsIndicator = new JNSZ(this.schedule, this.dates[0], -1, HiddenAppointmentMode.Manual);
+                    this.moreAppointmentsIndicator = new HiddenAppointmentsButton(this.schedule, this.dates[0], -1, HiddenAppointmentMode.Manual);
                     this.Controls.Add(this.moreAppointmentsIndicator);
                 }
 
@@ -1190,7 +1190,7 @@ namespace Janus.Windows.Schedule
 
         private void OnPaintAppointments(Graphics g, System.Drawing.Rectangle clip)
         {
-            foreach (AppointmentDrawer app in this.schedule.list7)
+            foreach (AppointmentDrawer app in this.schedule.allDayDrawers)
             {
                 // Appointments that are not visible, or whose bounds fall below the control or up
                 // into the header rows, are treated as hidden. Their bounds are cleared so hit
@@ -1230,11 +1230,11 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            if (this.schedule.aN() != null)
+            if (this.schedule.GetDragImage() != null)
             {
-                if (this.Bounds.Contains(this.schedule.aN().ayg))
+                if (this.Bounds.Contains(this.schedule.GetDragImage().location))
                 {
-                    this.schedule.aN().b(g);
+                    this.schedule.GetDragImage().Draw(g);
                 }
             }
         }
@@ -1355,16 +1355,16 @@ namespace Janus.Windows.Schedule
             if (!header.Equals(this.previousButtonBounds) &&
                 !header.Equals(this.nextButtonBounds))
             {
-                int contentLeft = (this.schedule.ml - 
-                    this.schedule.hg) - 
+                int contentLeft = (this.schedule.dayColumnsLeft - 
+                    this.schedule.columnGap) - 
                     this.schedule.ClientRectangle.Left;
                 int offset;
                 // A header that starts left of the content area is shifted right so its text
                 // begins inside it, taking ga into account.
                 if ((r1.X < contentLeft) && (r1.Right > contentLeft))
                 {
-                    offset = (this.schedule.ml - 
-                        this.schedule.hg) - 
+                    offset = (this.schedule.dayColumnsLeft - 
+                        this.schedule.columnGap) - 
                         r1.X - this.schedule.ga;
 
                     r1.X += offset;
@@ -1381,7 +1381,7 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            this.schedule.a(g,
+            this.schedule.PaintHeaderCell(g,
                 header,
                 highlight,
                 r1, isDateHeader);
@@ -1615,7 +1615,7 @@ namespace Janus.Windows.Schedule
             {
                 isPrevious = true;
             }
-            this.schedule.a(g, rectangle, isPrevious, pushed, highlighted);
+            this.schedule.PaintPageButton(g, rectangle, isPrevious, pushed, highlighted);
         }
 
         /// <summary>

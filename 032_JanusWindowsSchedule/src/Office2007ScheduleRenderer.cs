@@ -869,7 +869,7 @@ namespace Janus.Windows.Schedule
         /// The colour of the text a new, still empty appointment shows: the greyed text colour the
         /// renderer uses for disabled captions.
         /// </summary>
-        internal Color v
+        internal Color NewAppointmentTextColor
         {
             get { return SystemColors.GrayText; }
         }
@@ -932,7 +932,7 @@ namespace Janus.Windows.Schedule
         /// inside the client area. A diagonal white highlight is added when r.b() is true. The
         /// arrow is drawn next and then, unless r.xf is set, the rotated label.
         /// </summary>
-        internal void PaintFindButton(Graphics g, JNSP r)
+        internal void PaintFindButton(Graphics g, Office2007FindButton r)
         {
 
             Pen borderPen = new Pen(findButton_Border);
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.Schedule
         /// centred across the width. FindPrevious places the bar on the left with the chevron
         /// pointing left; the other type mirrors it.
         /// </summary>
-        private void PaintFindButtonArrow(Graphics g, JNSP r)
+        private void PaintFindButtonArrow(Graphics g, Office2007FindButton r)
         {
             int startLeft = (r.Width - 9) / 2 + 1;
             int startTop = 11;
@@ -1120,12 +1120,12 @@ namespace Janus.Windows.Schedule
             // a 20x100 rect becomes 100x20, placed about the same point and raised 2 px.
             rect = new Rectangle(centerPt.X - rect.Height / 2, centerPt.Y - rect.Width / 2 - 2, rect.Height, rect.Width);
 
-            JNSAB sf = new JNSAB(false);
-            sf.a(StringAlignment.Center);
-            sf.b(StringAlignment.Center);
-            sf.b(true);
+            TextDrawingHelper sf = new TextDrawingHelper(false);
+            sf.SetAlignment(StringAlignment.Center);
+            sf.SetLineAlignment(StringAlignment.Center);
+            sf.SetVertical(true);
 
-            sf.a(g, text, rect, font, brush);
+            sf.DrawString(g, text, rect, font, brush);
 
             g.ResetTransform();
             transformMatrix.Dispose();

@@ -6,7 +6,7 @@
  * through a writer and reader in one of two shapes, chosen by the serializeAsLayout and
  * deserializeAsLayout flags: either every section, filtered by the current layout's persistence
  * flags, or only the fields, owners and appointments. Between BeginInit and EndInit the
- * initializing flag is set, and EndInit applies the layout returned by layouts.b() before raising
+ * initializing flag is set, and EndInit applies the layout returned by layouts.GetCurrentLayout() before raising
  * LayoutLoad. Property setters follow one pattern: ignore an unchanged value, store the new one,
  * then repaint or recompute the day view.
  */
@@ -39,7 +39,7 @@ namespace Janus.Windows.Schedule
 	[Designer(typeof(Janus.Windows.Schedule.Design.ScheduleDesigner))]
 	[ListBindable(true)]
 	[LicenseProvider(typeof(ScheduleLicenseProvider))]
-	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
 	{
 		#region Variables
 
@@ -81,8 +81,8 @@ namespace Janus.Windows.Schedule
 		private StorageInfo renderer3;
 		private TriState triState1;
 		private TriState triState2;
-		private JNSP partInfo1;
-		private JNSP partInfo2;
+		private Office2007FindButton partInfo1;
+		private Office2007FindButton partInfo2;
 		internal bool flag7;
 		/// <summary>
 		/// Starts true and is read and written through the text-box-owner UseDefaultMenu property,
@@ -149,7 +149,7 @@ namespace Janus.Windows.Schedule
 		// Misc Fields
 		private Timer timer2;
 		private Timer timer3;
-		private JNSZ helper1;
+		private HiddenAppointmentsButton helper1;
 		private int appointmentsOption;
 		internal ArrayList list2 = new ArrayList();
 		/// <summary>
@@ -214,18 +214,18 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private ScheduleDayOfWeek workWeek = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday |
 			ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
-		private ScheduleDayOfWeek dayOfWeek1 = ScheduleDayOfWeek.Sunday;
+		private ScheduleDayOfWeek firstDayOfWeek = ScheduleDayOfWeek.Sunday;
 		private ScheduleDayOfWeek dayOfWeek2;
 		private System.Drawing.Font font3;
 		private System.Nullable<bool> nullableFlag;
 		private System.Drawing.Font font4;
 		private bool flag12;
 		private bool flag13 = true;
-		private int value9;
-		private int value10 = 24;
+		private int dayStartHour;
+		private int dayEndHour = 24;
 		private TimeSpan span3;
 		private TimeSpan span4;
-		private int value11 = -1;
+		private int maxAllDayRows = -1;
 		internal int value12;
 		private int value13;
 		private bool flag14;
@@ -242,7 +242,7 @@ namespace Janus.Windows.Schedule
 		internal AppointmentTextEditor textEditor;
 		internal ScheduleAppointment appointment3;
 		private DateRange dateRange;
-		private TimeSpan span5 = new TimeSpan(8, 0, 0);
+		private TimeSpan workStartTime = new TimeSpan(8, 0, 0);
 		private System.Windows.Forms.Cursor cursor;
 		private System.DateTime date7 = DateTime.MinValue;
 		private ScheduleAppointment appointment4;
@@ -252,13 +252,13 @@ namespace Janus.Windows.Schedule
 		private System.Drawing.Point point2 = System.Drawing.Point.Empty;
 		private bool flag19;
 		private bool flag20 = true;
-		internal AllDayAreaControl mj;
+		internal AllDayAreaControl allDayArea;
 		internal TimeSpan span6;
 		internal int value14;
 		private StorageInfo renderer4;
-		internal ScheduleDayCollection helper3;
+		internal ScheduleDayCollection shownDays;
 		private int value15 = 5;
-		private ScheduleDayCollection helper4;
+		private ScheduleDayCollection cachedDays;
 		private int value16 = -1;
 		/// <summary>
 		/// ICalendarOwner.InvalidateHour sets this to true in every view, but only Day view acts on it
@@ -296,39 +296,39 @@ namespace Janus.Windows.Schedule
 		private ScheduleLayoutCollection layouts;
 		private bool serializeAsLayout = true;
 		private System.Windows.Forms.CurrencyManager currencyManager2;
-		private System.Windows.Forms.BindingMemberInfo memberInfo1;
-		private System.Windows.Forms.BindingMemberInfo memberInfo2;
-		private System.Windows.Forms.BindingMemberInfo memberInfo3;
-		private System.Windows.Forms.BindingMemberInfo memberInfo4;
-		private System.Windows.Forms.BindingMemberInfo memberInfo5;
-		private System.Windows.Forms.BindingMemberInfo memberInfo6;
-		private System.Windows.Forms.BindingMemberInfo memberInfo7;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor1;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor2;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor3;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor4;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor5;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor6;
-		private System.ComponentModel.PropertyDescriptor memberDescriptor7;
+		private System.Windows.Forms.BindingMemberInfo startTimeMemberInfo;
+		private System.Windows.Forms.BindingMemberInfo endTimeMemberInfo;
+		private System.Windows.Forms.BindingMemberInfo textMemberInfo;
+		private System.Windows.Forms.BindingMemberInfo descriptionMemberInfo;
+		private System.Windows.Forms.BindingMemberInfo ownerMemberInfo;
+		private System.Windows.Forms.BindingMemberInfo recurrenceInfoMemberInfo;
+		private System.Windows.Forms.BindingMemberInfo appointmentSettingsMemberInfo;
+		private System.ComponentModel.PropertyDescriptor startTimeDescriptor;
+		private System.ComponentModel.PropertyDescriptor endTimeDescriptor;
+		private System.ComponentModel.PropertyDescriptor textDescriptor;
+		private System.ComponentModel.PropertyDescriptor descriptionDescriptor;
+		private System.ComponentModel.PropertyDescriptor ownerDescriptor;
+		private System.ComponentModel.PropertyDescriptor recurrenceInfoDescriptor;
+		private System.ComponentModel.PropertyDescriptor appointmentSettingsDescriptor;
 		private bool flag29;
 		private DataTable dataTable;
-		private string memberName1 = "";
-		private string memberName2 = "";
-		private string memberName3 = "";
-		private string memberName4 = "";
-		private string memberName5 = "";
-		private string memberName6 = "";
-		private string memberName7 = "";
+		private string startTimeField = "";
+		private string endTimeField = "";
+		private string textField = "";
+		private string descriptionField = "";
+		private string ownerField = "";
+		private string recurrenceInfoField = "";
+		private string appointmentSettingsField = "";
 		private ScheduleFormatConditionCollection formatConditions;
 		private IFilterCondition filterCondition;
 		private System.Drawing.Font font5;
-		internal JNSAX helper5 = new JNSAX();
-		internal JNSAX helper6 = new JNSAX();
+		internal DayAppointmentsCollection dayAppointments = new DayAppointmentsCollection();
+		internal DayAppointmentsCollection helper6 = new DayAppointmentsCollection();
 		private int value18;
-		internal ArrayList list6 = new ArrayList();
-		internal ArrayList list7 = new ArrayList();
+		internal ArrayList drawers = new ArrayList();
+		internal ArrayList allDayDrawers = new ArrayList();
 		private int value19;
-		private ArrayList list8 = new ArrayList();
+		private ArrayList hiddenAppointmentsButtons = new ArrayList();
 		private HiddenAppointmentMode hiddenAppointmentMode;
 		private int value20;
 		/// <summary>
@@ -351,7 +351,7 @@ namespace Janus.Windows.Schedule
 		private System.Drawing.Brush brush2;
 		private bool flag30;
 		private StorageInfo renderer5;
-		private ScheduleAppointmentOwner owner2;
+		private ScheduleAppointmentOwner currentOwner;
 		private ClockStyle clockStyle = ClockStyle.Enhanced;
 		private Appearance appearance = Appearance.Light3D;
 		private bool flag31;
@@ -407,92 +407,92 @@ namespace Janus.Windows.Schedule
 		private bool saveSettings;
 		private string settingsKey;
 		// Fields the partial files use by these names (the 033 files under other names, pointed here).
-		internal int lj;
-		internal int hg;
-		internal int jj;
-		internal int jz;
-		internal int lk;
-		internal int mq = -1;
-		internal int ml;
-		internal int ms;
+		internal int slotHeight;
+		internal int columnGap;
+		internal int slotMinutes;
+		internal int allDayAreaHeight;
+		internal int headerRowHeight;
+		internal int topSlotIndex = -1;
+		internal int dayColumnsLeft;
+		internal int firstVisibleColumn;
 		internal int rg;
 		internal bool ld = true;
-		internal ArrayList jx;
+		internal ArrayList slotColumns;
 		internal ImageList pw;
-		internal ScheduleAppointmentCollection jn;
-		internal ArrayList kd;
-		internal ArrayList ke;
+		internal ScheduleAppointmentCollection rowAppointments;
+		internal ArrayList viewAppointments;
+		internal ArrayList allDayAppointments;
 		internal ArrayList gx;
-		internal int kc;
-		internal int ov;
+		internal int lastAllDayTop;
+		internal int hiddenAppointmentsButtonCount;
 		// the appointments changed since the last layout read them (the first layout reads them too)
-		internal bool jy = true;
-		internal bool mz = true;
-		internal bool mt = true;
-		internal bool qe;
-		internal bool na = true;
-		internal bool nb;
-		internal bool gz;
-		internal bool mw = true;
+		internal bool appointmentsChanged = true;
+		internal bool refreshOnItemChanged = true;
+		internal bool removeOnItemDeleted = true;
+		internal bool appointmentLayoutPending;
+		internal bool addOnItemAdded = true;
+		internal bool writingTimes;
+		internal bool ownDragRunning;
+		internal bool allowEdit = true;
 		internal bool qw;
 		internal bool qj;
 		internal int ko;
 		internal TriState hx;
-		internal System.Drawing.Color pf = System.Drawing.Color.Black;
+		internal System.Drawing.Color appointmentOutlineColor = System.Drawing.Color.Black;
 		internal System.Drawing.Color iq;
-		internal System.Drawing.Color lm;
-		internal System.Drawing.Color ln;
+		internal System.Drawing.Color gridLineColor;
+		internal System.Drawing.Color gridLineColorLight;
 		internal System.Drawing.Font lb;
 		internal System.Drawing.Font kv;
 		internal System.Drawing.Font kz;
-		internal string kf;
-		internal string kg;
-		internal string kh;
-		internal string ki;
-		internal string kj;
-		internal string kk = string.Empty;
+		internal string nextAppointmentText;
+		internal string previousAppointmentText;
+		internal string newAppointmentText;
+		internal string fromText;
+		internal string toText;
+		internal string customDateFormat = string.Empty;
 		// the slot at the top of the visible part of the day views
-		internal AppointmentView mm;
+		internal AppointmentView topSlot;
 		// the find previous / find next appointment buttons
-		internal FindButton hz;
-		internal FindButton ia;
+		internal FindButton findPreviousButton;
+		internal FindButton findNextButton;
 		// the number of week rows in month view
-		internal int mo = 5;
+		internal int monthWeeks = 5;
 		// owner headers are shown above the day columns in owner view
-		internal bool qx;
+		internal bool showOwnersHeader;
 		// Saturday and Sunday share one column in month view
-		internal bool pu;
+		internal bool compressWeekEnds;
 		// all-day area: first visible row and the gap between rows
-		internal int hl;
-		internal int hn;
+		internal int allDayFirstVisibleRow;
+		internal int allDayRowGap;
 		// the time of the first visible slot
-		internal TimeSpan mk;
+		internal TimeSpan firstVisibleSlotTime;
 		// the owners shown as columns in owner view
-		internal ArrayList jk = new ArrayList();
-		internal bool ll;
-		internal bool qd;
-		internal bool ri;
-		internal bool nh;
+		internal ArrayList visibleOwners = new ArrayList();
+		internal bool reloadingItems;
+		internal bool layoutPending;
+		internal bool raisingDatesChanged;
+		internal bool readingLayout;
 		internal bool jt;
 		internal bool oc;
-		internal bool ib;
+		internal bool printing;
 		internal bool gy;
 		internal bool re;
-		internal bool kp;
-		internal int ka;
+		internal bool acceptsTab;
+		internal int spareHeight;
 		internal int oy;
-		internal int hk;
+		internal int allDayRowCount;
 		internal int ga;
-		internal DateTime jp;
-		internal Rectangle ks;
-		internal Font ku;
-		internal TimeSpan lz = new TimeSpan(8, 0, 0);
+		internal DateTime layoutDate;
+		internal Rectangle cellArea;
+		internal Font timeRulerHourFont;
+		internal TimeSpan requestedFirstVisibleTime = new TimeSpan(8, 0, 0);
 		internal IList nc;
-		internal ScheduleAppointment lt;
-		internal AppointmentDrawer md;
+		internal ScheduleAppointment draggedAppointment;
+		internal AppointmentDrawer pressedDrawer;
 		// AllowDragInNonWorkingTime and AllowDayResize
-		internal bool mu = true;
-		internal bool my = true;
+		internal bool allowDragInNonWorkingTime = true;
+		internal bool allowDayResize = true;
 		internal bool flagDisplayUnassignedAppointments;
 		internal bool fireDeleteProtect = true;
 		internal bool showingAppointment;
@@ -504,7 +504,7 @@ namespace Janus.Windows.Schedule
 		internal DateTime _displayDate = DateTime.Today;
 		internal int _appHeightConstant;
 		internal int yheadheight;
-		internal bool akf;
+		internal bool usingDataTable;
 		internal DateRange _lastRange;
 		internal Timer _toolTipTimer;
 		internal Timer _timer;
@@ -546,13 +546,13 @@ namespace Janus.Windows.Schedule
 		internal int _timeRowHeight;
 		internal bool ape;
 		internal ScheduleDayOfWeek _workingFirstDay;
-		internal IList ajf;
+		internal IList boundList;
 		internal bool aho;
 		internal int _weekScrollDistance;
 		internal bool _flagDateChanged;
 		internal bool _isExecutingDatesChanged;
 		internal bool _isWorkWeek;
-		// settings that only 033's layout reader and writer (Schedule.8) read and write
+		// settings that only 033's layout reader and writer (Schedule.LayoutProperties) read and write
 		internal bool ags = true;
 		internal bool ajb = true;
 		internal bool aix = true;
@@ -570,13 +570,13 @@ namespace Janus.Windows.Schedule
 		internal string agm;
 		internal string agl;
 		// keys of the events kept in Events
-		private static readonly object _validatingAppText = new object();
-		private static readonly object _editingAppt = new object();
-		private static readonly object _layout = new object();
-		private static readonly object _layoutChanging = new object();
+		private static readonly object _validatingAppointmentTextKey = new object();
+		private static readonly object _editingAppointmentKey = new object();
+		private static readonly object _currentLayoutChangedKey = new object();
+		private static readonly object _currentLayoutChangingKey = new object();
 		// the header cells and the week-range labels
-		internal StorageArea hm;
-		internal StorageArea hu;
+		internal StorageArea headerCells;
+		internal StorageArea weekRangeLabels;
 
 		#endregion
 
@@ -870,13 +870,13 @@ namespace Janus.Windows.Schedule
         }
         #endregion
 
-        #region JNSG Members
-        void JNSG.OnDropListHide(bool cancel)
+        #region IDropListOwner Members
+        void IDropListOwner.OnDropListHide(bool cancel)
         {
             // Passes the cancel flag on to i unchanged.
-            this.i(cancel);
+            this.OnDropListClosed(cancel);
         }
-        #endregion JNSG Members
+        #endregion IDropListOwner Members
 
         #region ICalendarOwner Members
         Schedule ICalendarOwner.Schedule
@@ -921,8 +921,8 @@ namespace Janus.Windows.Schedule
         }
         #endregion ICalendarOwner Members
 
-        #region JNSH Members
-        Schedule JNSH.Schedule
+        #region IConditionContainer Members
+        Schedule IConditionContainer.Schedule
         {
             get
             {
@@ -983,7 +983,7 @@ namespace Janus.Windows.Schedule
                 }
             }
         }
-        #endregion JNSH Members
+        #endregion IConditionContainer Members
 
         #region IFormatStyleOwner Members
         Schedule IFormatStyleOwner.Schedule
@@ -1016,9 +1016,9 @@ namespace Janus.Windows.Schedule
             if (this.initializing)
             {
                 this.initializing = false;
-                // The layout returned by layouts.b() becomes current. It is applied only when it
-                // is non-null and not the same reference as appliedLayout; er is set before
-                // a(this) runs, and ApplyCurrentLayout runs afterwards.
+                // The layout returned by layouts.GetCurrentLayout() becomes current. It is applied only when it
+                // is non-null and not the same reference as appliedLayout; isCurrentLayout is set before
+                // OwnerSchedule is, and ApplyCurrentLayout runs afterwards.
                 this.currentLayout = this.layouts.GetCurrentLayout();
                 if (this.currentLayout != null && this.currentLayout != this.appliedLayout)
                 {
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.Schedule
                 if (this.clockTimer == null)
                 {
                     this.clockTimer = new Timer();
-                    this.clockTimer.Tick += new EventHandler(this.g);
+                    this.clockTimer.Tick += new EventHandler(this.OnClockTimerTick);
                     this.clockTimer.Interval = 600000000;
                     this.clockTimer.Enabled = true;
                 }
@@ -1105,7 +1105,7 @@ namespace Janus.Windows.Schedule
                         // Removing the handler with a new delegate for the same method and target
                         // unhooks the original, because delegates compare equal by target and
                         // method.
-                        this.clockTimer.Tick -= new System.EventHandler(this.g);
+                        this.clockTimer.Tick -= new System.EventHandler(this.OnClockTimerTick);
                         this.clockTimer.Dispose();
                         this.clockTimer = null;
                     }

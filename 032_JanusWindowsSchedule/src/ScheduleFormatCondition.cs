@@ -14,7 +14,7 @@ namespace Janus.Windows.Schedule
 	/// Defines a condition that, if reached on a <see cref="N.ScheduleAppointment"/>, will apply the associated <see cref="ScheduleFormatStyle"/>.
 	/// </summary>
     [TypeConverter(typeof(ScheduleFormatConditionConverter))]
-	public class ScheduleFormatCondition : IFormatStyleOwner, ICloneable,  JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+	public class ScheduleFormatCondition : IFormatStyleOwner, ICloneable,  IConditionContainer, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
 	{
         private ScheduleField field;
         private ConditionOperator conditionOperator;
@@ -194,7 +194,7 @@ namespace Janus.Windows.Schedule
                 return this.Schedule;
             }
         }
-        Janus.Windows.Schedule.Schedule JNSH.Schedule
+        Janus.Windows.Schedule.Schedule IConditionContainer.Schedule
         {
             get
             {
@@ -574,7 +574,7 @@ namespace Janus.Windows.Schedule
             {
                 // Null while the condition is not in a collection. Evaluate, CanApply, Deserialize
                 // and InvalidateSchedule all branch on this.
-                return this.owner != null ? this.owner.uk : null;
+                return this.owner != null ? this.owner.schedule : null;
             }
         }
 
@@ -794,7 +794,7 @@ namespace Janus.Windows.Schedule
 	        object objectOf;
 	        // Where the value comes from depends on appointment.d(). When that is false and the
 	        // appointment has no data row, it never matches, whatever the operator.
-	        if (appointment.d())
+	        if (appointment.IsUnbound())
 		        objectOf = appointment.GetValue(this.field);
 	        else if (dataRow == null)
 		        return false;
@@ -879,7 +879,7 @@ namespace Janus.Windows.Schedule
             // Does nothing while the condition is not in a collection. Property changes made
             // before attaching do not repaint anything.
             if (this.owner != null)
-                this.owner.uk.Invalidate();
+                this.owner.schedule.Invalidate();
         }
 	}
 }

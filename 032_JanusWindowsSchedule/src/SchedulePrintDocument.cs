@@ -425,7 +425,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    pageNumber = schedule.helper3.Count;
+                    pageNumber = schedule.shownDays.Count;
                 }
 
                 totalCount = this.pageNumber + 1;
@@ -682,9 +682,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color monthBackColor = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                if (schedule.GetActiveColorScheme() != null)
                 {
-                    monthBackColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                    monthBackColor = schedule.GetActiveColorScheme().ControlColor;
                     monthBackColor = ControlPaint.Dark(monthBackColor, 0);
                 }
                 noUnselectedPen = new Pen(monthBackColor);
@@ -694,7 +694,7 @@ namespace Janus.Windows.Schedule
 
             for (int i = 0; i < 7; i++)
             {
-                JNSS d = calendar.GetDayHeader(i);
+                MonthLayoutCell d = calendar.GetDayHeader(i);
                 day = d.Bounds;
                 day.Height -= 1;
                 g.DrawLine(noUnselectedPen, day.Left, day.Bottom, day.Right, day.Bottom);
@@ -703,8 +703,8 @@ namespace Janus.Windows.Schedule
             }
 
             Brush grayTextBrush = null;
-            if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
-                grayTextBrush = new System.Drawing.SolidBrush(((ScrollableBase)schedule).GetActiveColorScheme().GrayTextColor);
+            if (schedule.GetActiveColorScheme() != null)
+                grayTextBrush = new System.Drawing.SolidBrush(schedule.GetActiveColorScheme().GrayTextColor);
             else
                 grayTextBrush = new System.Drawing.SolidBrush(SystemColors.GrayText);
 
@@ -712,7 +712,7 @@ namespace Janus.Windows.Schedule
             {
                 for (int j = 0; j < 7; j++)
                 {
-                    JNSS d = calendar.GetDay(i, j);
+                    MonthLayoutCell d = calendar.GetDay(i, j);
                     Brush brsh;
                     if (d.Trailing)
                         brsh = grayTextBrush;
@@ -819,7 +819,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void GetCalendarObject(ScheduleDay arrayList, DateTime arraylistDate)
         {
-            ScheduleDay newArrayList = schedule.helper3.GetDay(arraylistDate);
+            ScheduleDay newArrayList = schedule.shownDays.GetDay(arraylistDate);
             if (newArrayList != null)
                 arrayList.FormatStyle = newArrayList.FormatStyle;
         }
@@ -858,7 +858,7 @@ namespace Janus.Windows.Schedule
             columnHeaderCollection = new StorageArea();
 
             int columnNumber = 1;
-            foreach (ScheduleDay arrayList in schedule.helper3)
+            foreach (ScheduleDay arrayList in schedule.shownDays)
             {
                 if (counter == 2)
                 {
@@ -928,7 +928,7 @@ namespace Janus.Windows.Schedule
             bool validity = true;
             string date;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
@@ -940,7 +940,7 @@ namespace Janus.Windows.Schedule
                     bounds.Width -= 1;
 
                 StorageInfo hrow = new StorageInfo(bounds, date);
-                hrow.b(dayCell.Column);
+                hrow.setColumn(dayCell.Column);
                 hrow.setDate(dayCell.Date);
 
                 int requiredwidth = (int)g.MeasureString(date, GetFormatFont(format), 0).Width;
@@ -990,7 +990,7 @@ namespace Janus.Windows.Schedule
             if (!grayShading)
                 linePen = Pens.Black;
             else
-                linePen = schedule.ak();
+                linePen = schedule.GetGridLinePen();
 
             StringFormat textFormat = new StringFormat();
             textFormat.Alignment = StringAlignment.Far;
@@ -1055,7 +1055,7 @@ namespace Janus.Windows.Schedule
             if (!grayShading)
                 linePen = new Pen(Color.Black);
             else
-                linePen = schedule.ak();
+                linePen = schedule.GetGridLinePen();
 
             ScheduleFormatStyle dayStyle = null;
             schedule.PaintBackground(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
@@ -1142,7 +1142,7 @@ namespace Janus.Windows.Schedule
 
             foreach (StorageInfo header in columnHeaderCollection)
             {
-                if (header.b() <= lastColumn && header.b() >= firstColumn)
+                if (header.getColumn() <= lastColumn && header.getColumn() >= firstColumn)
                 {
                     Rectangle bounds = header.storeBounds;
                     if (currentPage > 1)
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.Schedule
         {
             Color backColor = Color.Empty;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             StringFormat header = new StringFormat();
             header.Alignment = StringAlignment.Center;
@@ -1213,7 +1213,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color decoratedColor = SystemColors.Control;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) decoratedColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                if (schedule.GetActiveColorScheme() != null) decoratedColor = schedule.GetActiveColorScheme().ControlColor;
                 Brush decoratedBrush = new SolidBrush(decoratedColor);
 
                 if (decoratedBrush != null)
@@ -1315,7 +1315,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color decoratedColor = SystemColors.Control;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) decoratedColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                if (schedule.GetActiveColorScheme() != null) decoratedColor = schedule.GetActiveColorScheme().ControlColor;
                 Brush decoratedBrush = new SolidBrush(decoratedColor);
 
                 if (decoratedBrush != null)
@@ -1357,7 +1357,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                format.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Rectangle bounds = formatCalender;
                 bounds.Width = dayAreaLeft - formatCalender.Left - 5;
                 bounds.Height = printArea.Height;
@@ -1375,7 +1375,7 @@ namespace Janus.Windows.Schedule
                     bounds2.Height -= dayInterval;
                 }
                 ScheduleFormatStyle alldayFormat = new ScheduleFormatStyle(PredefinedStyle.AllDay);
-                alldayFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                alldayFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 bkBrush = alldayFormat.GetBackBrush(bounds2);
                 if (bkBrush != null)
                     g.FillRectangle(bkBrush, bounds2);
@@ -1385,9 +1385,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color gray = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                if (schedule.GetActiveColorScheme() != null)
                 {
-                    gray = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                    gray = schedule.GetActiveColorScheme().ControlColor;
                     gray = ControlPaint.Dark(gray, 0);
                 }
 
@@ -1432,7 +1432,7 @@ namespace Janus.Windows.Schedule
             int temp = dayAreaLeft - 5;
             int colCount = 1;
 
-            AllDayAreaControl headers = schedule.mj;
+            AllDayAreaControl headers = schedule.allDayArea;
             foreach (StorageInfo ar in headers.dayHeaders)
             {
                 if (colCount == totalColumns)
@@ -1489,7 +1489,7 @@ namespace Janus.Windows.Schedule
         {
             int formatCalWidth = printArea.Right - dayAreaLeft + 5;
             int xCoord = dayAreaLeft - 5;
-            AllDayAreaControl headers = schedule.mj;
+            AllDayAreaControl headers = schedule.allDayArea;
 
             StorageInfo columnHeader = GetColumnHeader(headers, currentDate.Date);
             Rectangle headerRectangle = new Rectangle(xCoord, yCoordHeader, formatCalWidth, dayInterval);
@@ -1537,7 +1537,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color gray = SystemColors.Control;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) gray = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                if (schedule.GetActiveColorScheme() != null) gray = schedule.GetActiveColorScheme().ControlColor;
                 Brush bkBrsh = new SolidBrush(gray);
 
                 if (bkBrsh != null)
@@ -2061,7 +2061,7 @@ namespace Janus.Windows.Schedule
 
             for (int i = 0; i < daysToFill; i++)
             {
-                tmpDscds.a(tmpTime);
+                tmpDscds.AppendDate(tmpTime);
 
                 tmpTime = tmpTime.AddDays(1);
             }
@@ -2241,7 +2241,7 @@ namespace Janus.Windows.Schedule
 
                         StorageInfo columnHead = new StorageInfo(new Rectangle(arrayList.Bounds.Left, yPos, arrayList.Bounds.Width, dayInterval), "");
                         columnHead.setHeaderBackgroundColumn(day);
-                        columnHead.b(arrayList.Column);
+                        columnHead.setColumn(arrayList.Column);
                         if (cellCount == 6)
                         {
                             columnHead.storeBounds.Width -= 1;
@@ -2339,7 +2339,7 @@ namespace Janus.Windows.Schedule
                 if (schedule.ShowAllDayArea)
                 {
                     topOfAppointment += 5;
-                    if (schedule.list7.Count > 0)
+                    if (schedule.allDayDrawers.Count > 0)
                         topOfAppointment += dayInterval;
                 }
             }
@@ -2398,8 +2398,8 @@ namespace Janus.Windows.Schedule
                     topOfDayArea += dayInterval;
 
                     timeSpanRow.setHeaderBackgroundColumn(array.Date.DayOfWeek);
-                    timeSpanRow.c(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
-                    timeSpanRow.c(i);
+                    timeSpanRow.setWorkingTime(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
+                    timeSpanRow.setRow(i);
                     array.Rows.addItem(timeSpanRow);
                     timeSpanRow.setDayColumn(array);
                     timeToDisplay = timeToDisplay.AddMinutes(minutesInterval);
@@ -2506,7 +2506,7 @@ namespace Janus.Windows.Schedule
 
             Pen dayDecorator = null;
             ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-            calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            calendarFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
             CultureInfo cInfo = CultureInfo.CurrentCulture;
             string amDesignator = cInfo.DateTimeFormat.AMDesignator;
             if (amDesignator == "") amDesignator = "AM";
@@ -2575,9 +2575,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color tmpColor = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                if (schedule.GetActiveColorScheme() != null)
                 {
-                    tmpColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
+                    tmpColor = schedule.GetActiveColorScheme().ControlColor;
                     tmpColor = ControlPaint.Dark(tmpColor, 0);
                 }
                 Pen rowDecorator = new Pen(tmpColor);
@@ -2719,7 +2719,7 @@ namespace Janus.Windows.Schedule
 
             g.Clip = RowRegion;
 
-            Brush alternateBrush = schedule.an();
+            Brush alternateBrush = schedule.GetTimeBarFreeBrush();
 
             if (arrayList != null)
             {
@@ -2737,11 +2737,11 @@ namespace Janus.Windows.Schedule
                 DateTime recordDateTime = arrayList.Date;
                 DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
-                foreach (ScheduleAppointment item in schedule.ke)
+                foreach (ScheduleAppointment item in schedule.allDayAppointments)
                 {
                     // Appointments are taken in order and the loop stops at the first one of
                     // another owner or after this day.
-                    if (arrayList.Owner.a(item.Owner) == false) break;
+                    if (arrayList.Owner.IsOwnerValue(item.Owner) == false) break;
                     if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                     if (item.EndTime > timeToDisplay)
                     {
@@ -2758,7 +2758,7 @@ namespace Janus.Windows.Schedule
 
                         if (grayShading)
                         {
-                            appointmentBrush = schedule.n(item);
+                            appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                             if (appointmentBrush != null)
                                 g.FillRectangle(appointmentBrush, newRect2);
                         }
@@ -2772,7 +2772,7 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                DayAppointments timeSpan = schedule.helper5[arrayList.Date, arrayList.Owner];
+                DayAppointments timeSpan = schedule.dayAppointments[arrayList.Date, arrayList.Owner];
                 if (timeSpan != null)
                     dayList = timeSpan.Appointments;
                 else
@@ -2780,7 +2780,7 @@ namespace Janus.Windows.Schedule
 
                 foreach (ScheduleAppointment item in dayList)
                 {
-                    if (arrayList.Owner.a(item.Owner) == false) break;
+                    if (arrayList.Owner.IsOwnerValue(item.Owner) == false) break;
                     if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                     if (item.EndTime > timeToDisplay)
                     {
@@ -2799,7 +2799,7 @@ namespace Janus.Windows.Schedule
 
                         if (grayShading)
                         {
-                            appointmentBrush = schedule.n(item);
+                            appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                             if (appointmentBrush != null)
                                 g.FillRectangle(appointmentBrush, tempRect);
                         }
@@ -2815,7 +2815,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
@@ -2852,7 +2852,7 @@ namespace Janus.Windows.Schedule
 
             g.Clip = RowRegion;
 
-            Brush alternateBrush = schedule.an();
+            Brush alternateBrush = schedule.GetTimeBarFreeBrush();
             Brush appointmentBrush;
 
             Rectangle newRect = new Rectangle(arrayList.Bounds.Left - 5, arrayList.Bounds.Top, 5, arrayList.Bounds.Height);
@@ -2868,7 +2868,7 @@ namespace Janus.Windows.Schedule
             DateTime recordDateTime = arrayList.Date;
             DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
-            foreach (ScheduleAppointment item in schedule.ke)
+            foreach (ScheduleAppointment item in schedule.allDayAppointments)
             {
                 if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                 if (item.EndTime > timeToDisplay)
@@ -2890,7 +2890,7 @@ namespace Janus.Windows.Schedule
 
                     if (grayShading)
                     {
-                        appointmentBrush = schedule.n(item);
+                        appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                         if (appointmentBrush != null)
                             g.FillRectangle(appointmentBrush, newRect2);
                     }
@@ -2902,7 +2902,7 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            foreach (ScheduleAppointment item in schedule.kd)
+            foreach (ScheduleAppointment item in schedule.viewAppointments)
             {
                 if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                 if (item.EndTime > timeToDisplay)
@@ -2919,7 +2919,7 @@ namespace Janus.Windows.Schedule
                     RectangleF tempRect = new RectangleF((float)newRect.Left, last, (float)newRect.Width, initRowCounter);
                     if (grayShading)
                     {
-                        appointmentBrush = schedule.n(item);
+                        appointmentBrush = schedule.GetTimeBarBusyBrush(item);
                         if (appointmentBrush != null)
                             g.FillRectangle(appointmentBrush, tempRect);
                     }
@@ -2933,7 +2933,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, schedule.GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
@@ -3008,12 +3008,12 @@ namespace Janus.Windows.Schedule
             bool isStart = false;
             bool isEnd = false;
 
-            foreach (ScheduleDay newArrayList in schedule.helper3)
+            foreach (ScheduleDay newArrayList in schedule.shownDays)
             {
                 if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && dayCell != null && newArrayList != dayCell)
                     continue;
 
-                if (newArrayList.Owner.a(appointment.Owner) == false)
+                if (newArrayList.Owner.IsOwnerValue(appointment.Owner) == false)
                 {
                     shiftX += columnWidth + 5;
                     continue;
@@ -3193,9 +3193,9 @@ namespace Janus.Windows.Schedule
                 Bitmap image = null;
 
                 if (isPM == true)
-                    image = ScheduleUtility.MakeTransparent(JNSM.Bitmap2);
+                    image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap2);
                 else
-                    image = ScheduleUtility.MakeTransparent(JNSM.Bitmap1);
+                    image = ScheduleUtility.MakeTransparent(ResourceFileAccessor.Bitmap1);
 
                 if (bounds.Right > clock.Right &&
                     bounds.Left <= clock.Left)
@@ -3459,7 +3459,7 @@ namespace Janus.Windows.Schedule
                     sameDayAppointment.Owner = o.Owner;
                 }
                 else
-                    sameDayAppointment.Owner = (ScheduleAppointmentOwner)null;
+                    sameDayAppointment.Owner = null;
                 dayViewAppointmentArrayList.Add(sameDayAppointment);
             }
         }
@@ -3506,7 +3506,7 @@ namespace Janus.Windows.Schedule
                 for (int Itr = dChars; Itr < dChars + w; Itr++)
                     copyAppt.SetValue(item, Itr);
 
-                item.apz = commonCollection.IndexOf(copyAppt);
+                item.layoutColumn = commonCollection.IndexOf(copyAppt);
 
                 item.BoundsTop = dChars * dayInterval - h + y;
                 item.BoundsHeight = w * dayInterval;
@@ -3561,11 +3561,11 @@ namespace Janus.Windows.Schedule
                 commonCollection.Add(copyAppt);
                 System.Collections.ArrayList aptList;
                 if (schedule.IsOwnerView())
-                    aptList = schedule.helper5[o.Date, o.Owner].Appointments;
+                    aptList = schedule.dayAppointments[o.Date, o.Owner].Appointments;
                 else if (schedule.CurrentOwner == null)
-                    aptList = schedule.helper5[o.Date].Appointments;
+                    aptList = schedule.dayAppointments[o.Date].Appointments;
                 else
-                    aptList = schedule.helper5[o.Date, schedule.CurrentOwner].Appointments;
+                    aptList = schedule.dayAppointments[o.Date, schedule.CurrentOwner].Appointments;
 
                 foreach (ScheduleAppointment item in aptList)
                 {
@@ -3585,10 +3585,10 @@ namespace Janus.Windows.Schedule
                     int c = 0;
                     int x1 = 0;
 
-                    int tempIndex = appointment.apz;
+                    int tempIndex = appointment.layoutColumn;
                     // An appointment widens over following lanes while their rows are free; each
                     // lane gets an equal share of the column width.
-                    for (int i = appointment.apz + 1; i < commonCollection.Count; i++)
+                    for (int i = appointment.layoutColumn + 1; i < commonCollection.Count; i++)
                     {
                         if (!FindAvailableSpace((ScheduleAppointment[])(commonCollection[i]), appointment, o.Date))
                             break;
@@ -3600,8 +3600,8 @@ namespace Janus.Windows.Schedule
                     c = o.Bounds.Left - 5;
                     int p = x1 / commonCollection.Count;
 
-                    x1 = p * (tempIndex - appointment.apz + 1) - 5;
-                    c += p * appointment.apz;
+                    x1 = p * (tempIndex - appointment.layoutColumn + 1) - 5;
+                    c += p * appointment.layoutColumn;
 
                     Ap.Bounds = new Rectangle(c, appointment.BoundsTop, x1, appointment.BoundsHeight);
 
@@ -3858,11 +3858,11 @@ namespace Janus.Windows.Schedule
             }
             allDayAppointmentArrayList = new ArrayList();
 
-            foreach (ScheduleAppointment appointment in schedule.ke)
+            foreach (ScheduleAppointment appointment in schedule.allDayAppointments)
             {
                 if (appointment.DurationInHours < 24)
                     continue;
-                if (this.schedule.IsOwnerView() && arrayList != null && !arrayList.Owner.a(appointment.Owner))
+                if (this.schedule.IsOwnerView() && arrayList != null && !arrayList.Owner.IsOwnerValue(appointment.Owner))
                     continue;
                 if (arrayList != null)
                     if (!(appointment.StartTime.Date <= arrayList.Date) || !(appointment.EndTime > arrayList.Date))
@@ -3908,7 +3908,7 @@ namespace Janus.Windows.Schedule
         private int GetVerticalPositionOfAlldayArea()
         {
             int ySecondLine = printArea.Top + dayInterval + 5;
-            System.Collections.ArrayList apptContainerList = schedule.list7;
+            System.Collections.ArrayList apptContainerList = schedule.allDayDrawers;
             foreach (AppointmentDrawer apptContainer in apptContainerList)
             {
                 Rectangle tt = apptContainer.Bounds;
@@ -3929,7 +3929,7 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle style2,
             ScheduleFormatStyle style3, ScheduleDay i)
         {
-            ScheduleFormatStyle gStyle = schedule.a(h, style0, style1, style2, style3);
+            ScheduleFormatStyle gStyle = schedule.GetRowStyle(h, style0, style1, style2, style3);
             Brush gBrush = gStyle.GetBackBrush(h.storeBounds);
             if (gBrush != null)
                 g.FillRectangle(gBrush, h.storeBounds);
@@ -3966,7 +3966,7 @@ namespace Janus.Windows.Schedule
                 if (schedule.ShowAllDayArea)
                 {
                     topOfAppointment += 5;
-                    if (schedule.list7.Count > 0)
+                    if (schedule.allDayDrawers.Count > 0)
                         topOfAppointment += dayInterval;
                 }
             }
@@ -3979,7 +3979,7 @@ namespace Janus.Windows.Schedule
 
             int DayScheduleCells = schedule.Dates.Count;
             if (schedule.IsOwnerView())
-                DayScheduleCells *= schedule.jk.Count;
+                DayScheduleCells *= schedule.visibleOwners.Count;
             // Columns share the width left after the time navigator, with 5 pixels between
             // columns; the last column gets the rounding remainder.
             int currentWidth = (printArea.Right - dayAreaLeft - (DayScheduleCells - 1) * 5) / DayScheduleCells;
@@ -4015,7 +4015,7 @@ namespace Janus.Windows.Schedule
 
             dayViewRowCollection = new ScheduleDayCollection();
 
-            foreach (ScheduleDay arrayList in schedule.helper3)
+            foreach (ScheduleDay arrayList in schedule.shownDays)
             {
                 ScheduleDay array = new ScheduleDay(arrayList.Date, arrayList.Owner);
                 array.SetHourRanges(arrayList.HourRanges);
@@ -4023,7 +4023,7 @@ namespace Janus.Windows.Schedule
 
                 int tempCounter = arrayList.Index;
 
-                if (tempCounter == schedule.helper3.Count - 1)
+                if (tempCounter == schedule.shownDays.Count - 1)
                     timeItemWidth = timeItemWidth + additionalWidth;
 
                 topOfDayArea = topOfAppointment;
@@ -4037,8 +4037,8 @@ namespace Janus.Windows.Schedule
                     dayRow.setDate(firstTime);
                     topOfDayArea += dayInterval;
 
-                    dayRow.c(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
-                    dayRow.c(i);
+                    dayRow.setWorkingTime(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
+                    dayRow.setRow(i);
                     array.Rows.addItem(dayRow);
                     dayRow.setDayColumn(array);
                     firstTime = firstTime.AddMinutes(minutesInterval);
@@ -4061,7 +4061,7 @@ namespace Janus.Windows.Schedule
             if (!grayShading)
                 outLinePen = Pens.Black;
             else
-                outLinePen = schedule.ak();
+                outLinePen = schedule.GetGridLinePen();
 
             ScheduleFormatStyle rowStyle = new ScheduleFormatStyle(schedule.HourBackgroundStyle);
             ScheduleFormatStyle alternateRowStyle = rowStyle.Override(schedule.AlternatingHourBackgroundStyle);
@@ -4070,7 +4070,7 @@ namespace Janus.Windows.Schedule
 
             for (int x = 0; x < arrayList.Rows.Count; x++)
             {
-                StorageInfo hrow = arrayList.Rows.a(x);
+                StorageInfo hrow = arrayList.Rows.getItem(x);
                 Rectangle f = hrow.storeBounds;
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DayViewRow,
                     hrow.storeBounds, hrow);
@@ -4234,7 +4234,7 @@ namespace Janus.Windows.Schedule
 
         /// <summary>
         /// Prints one sheet per call; state in currentPage and pageNumber carries over between
-        /// calls and tells which page comes next. Any exception ends the job and clears schedule.ib
+        /// calls and tells which page comes next. Any exception ends the job and clears schedule.printing
         /// so the control is not left in print mode.
         /// </summary>
         protected override void OnPrintPage(PrintPageEventArgs e)
@@ -4243,7 +4243,7 @@ namespace Janus.Windows.Schedule
             try
             {
                 schedule.Update();
-                schedule.ib = true;
+                schedule.printing = true;
                 // Two-page layouts always compress weekends, because the seven columns must split
                 // into halves.
                 compressWeekEndsInUse = compressWeekEnds || layoutPages == Janus.Windows.Schedule.LayoutPages.TwoPages;
@@ -4290,21 +4290,21 @@ namespace Janus.Windows.Schedule
                         if (pageNumber < 0)
                         {
                             if (showDateHeader)
-                                PrintTextDayHeader(e.Graphics, schedule.helper3.GetDay(0).Date);
+                                PrintTextDayHeader(e.Graphics, schedule.shownDays.GetDay(0).Date);
                             PrepareDayView(e.Graphics);
                             pageNumber = 0;
                         }
                         else
                         {
                             if (showDateHeader)
-                                PrintTextDayHeader(e.Graphics, schedule.helper3.GetDay(pageNumber).Date);
+                                PrintTextDayHeader(e.Graphics, schedule.shownDays.GetDay(pageNumber).Date);
                             allDayRowsAdded = 0;
                         }
 
                         if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay)
                         {
                             ResetAppointments();
-                            ScheduleDay dayColumn = schedule.helper3.GetDay(pageNumber);
+                            ScheduleDay dayColumn = schedule.shownDays.GetDay(pageNumber);
                             LayoutDayViewColumn(e.Graphics, dayColumn);
                             // The layout rebuilds dayViewRowCollection for one column, so the cell
                             // is fetched again from the new collection at the same index.
@@ -4416,7 +4416,7 @@ namespace Janus.Windows.Schedule
                         currentPage = 1;
                     }
                 }
-                else if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && schedule.helper3.Count - 1 > pageNumber)
+                else if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && schedule.shownDays.Count - 1 > pageNumber)
                 {
                     pageNumber++;
                     e.HasMorePages = true;
@@ -4424,12 +4424,12 @@ namespace Janus.Windows.Schedule
                 else
                     pageNumber = -1;
 
-                schedule.ib = false;
+                schedule.printing = false;
             }
             catch
             {
                 e.HasMorePages = false;
-                schedule.ib = false;
+                schedule.printing = false;
             }
         }
 
@@ -4469,7 +4469,7 @@ namespace Janus.Windows.Schedule
             int appYCoord;
             AppointmentDrawer appRow;
 
-            foreach (ScheduleAppointment record in schedule.kd)
+            foreach (ScheduleAppointment record in schedule.viewAppointments)
             {
                 foreach (ScheduleDay item in dayViewRowCollection)
                 {

@@ -16,9 +16,9 @@ namespace Janus.Windows.Schedule
     public class ScrollableBase : Control, ISupportVisualStyles, IVisualStyleManagerListener
     {
         #region Private Variables
-        private JNSAO horizontalScroll;
+        private ScheduleScrollBar horizontalScroll;
         internal Panel horizontalPanel;
-        private JNSAO verticalScroll;
+        private ScheduleScrollBar verticalScroll;
         private int verticalScrollOffset;
         private VisualStyle visualStyle = VisualStyle.Standard;
         private ScheduleVisualStyleAreas visualStyleAreas;
@@ -101,19 +101,19 @@ namespace Janus.Windows.Schedule
         private void InitScrollBars()
         {
             scrollBarStyle = new ScrollBarStyle(this);
-            verticalScroll = new JNSAO(ScrollBarType.Vertical);
+            verticalScroll = new ScheduleScrollBar(ScrollBarType.Vertical);
             verticalScroll.amg = scrollBarStyle;
-            horizontalScroll = new JNSAO(ScrollBarType.Horizontal);
+            horizontalScroll = new ScheduleScrollBar(ScrollBarType.Horizontal);
             horizontalScroll.amg = scrollBarStyle;
             horizontalPanel = new Panel();
             verticalScroll.Visible = false;
             verticalScroll.TabStop = false;
             verticalScroll.a(new ScrollEventHandler(verticalScroll_Scroll));
             verticalScroll.a(new CancelEventHandler(verticalScroll_Scrolling));
-            verticalScroll.a(new EventHandler(verticalScroll_ValueChanged));
+            verticalScroll.AddValueChanged(new EventHandler(verticalScroll_ValueChanged));
             horizontalScroll.TabStop = false;
             horizontalScroll.a(new ScrollEventHandler(horizontalScroll_Scroll));
-            horizontalScroll.a(new EventHandler(horizontalScroll_ValueChanged));
+            horizontalScroll.AddValueChanged(new EventHandler(horizontalScroll_ValueChanged));
             horizontalPanel.TabStop = false;
             horizontalPanel.Resize += new EventHandler(panel1_Resize);
             horizontalPanel.BackColor = SystemColors.Control;
@@ -463,12 +463,12 @@ namespace Janus.Windows.Schedule
 
         private void CalcBorder()
         {
-            // When the border is themed under the condition tested by JNSK.a, its width follows
+            // When the border is themed under the condition tested by ScrollBarThemeRenderer.a, its width follows
             // the border visual style: 1 pixel for the flat case and 2 otherwise. In all other
             // cases it follows the effective BorderStyle: 1 pixel for flat and light 3D styles, 2
             // for full 3D styles, and 0 for None.
             if ((ThemedAreas & ThemedArea.ControlBorder) != 0 &&
-                JNSK.a(IsOfficeVisualStyle()) && borderStyle != BorderStyle.None)
+                ScrollBarThemeRenderer.a(IsOfficeVisualStyle()) && borderStyle != BorderStyle.None)
             {
                 VisualStyle visualStyle = VisualStyleAreas.ControlBorderStyle;
                 if (visualStyle == VisualStyle.Default)
@@ -684,15 +684,15 @@ namespace Janus.Windows.Schedule
         {
             try
             {
-                horizontalScroll.b(minimum);
-                horizontalScroll.c(maximum);
+                horizontalScroll.SetMinimum(minimum);
+                horizontalScroll.SetMaximum(maximum);
                 if (largeChange > 0)
-                    horizontalScroll.a(largeChange);
-                horizontalScroll.d(value);
+                    horizontalScroll.SetLargeChange(largeChange);
+                horizontalScroll.SetValue(value);
             }
             catch { }
         }
-        internal JNSAO GetHorizontalScroll()
+        internal ScheduleScrollBar GetHorizontalScroll()
         {
             return horizontalScroll;
         }
@@ -704,17 +704,17 @@ namespace Janus.Windows.Schedule
         {
             try
             {
-                verticalScroll.b(minimum);
-                verticalScroll.c(maximum);
+                verticalScroll.SetMinimum(minimum);
+                verticalScroll.SetMaximum(maximum);
                 if (largeChange > 0)
-                    verticalScroll.a(largeChange);
+                    verticalScroll.SetLargeChange(largeChange);
                 else
-                    verticalScroll.a(1);
-                verticalScroll.d(value);
+                    verticalScroll.SetLargeChange(1);
+                verticalScroll.SetValue(value);
             }
             catch { }
         }
-        internal JNSAO GetVerticalScroll()
+        internal ScheduleScrollBar GetVerticalScroll()
         {
             return verticalScroll;
         }
@@ -869,10 +869,10 @@ namespace Janus.Windows.Schedule
             if (delta < 0)
             {
                 if (IsVerticalScrollRequired())
-                    verticalScroll.d(verticalScroll.j() + verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
+                    verticalScroll.SetValue(verticalScroll.GetValue() + verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
             }
             else if (delta > 0 && IsVerticalScrollRequired())
-                verticalScroll.d(verticalScroll.j() - verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
+                verticalScroll.SetValue(verticalScroll.GetValue() - verticalScroll.k() * SystemInformation.MouseWheelScrollLines);
         }
 
         [TypeConverter(typeof(FlagsEnumConverter)), Description("Specifies which parts of the Schedule will be draw using Windows XP visual styles."), Category("Appearance"), Editor(typeof(FlagsEnumEditor), typeof(System.Drawing.Design.UITypeEditor))]

@@ -13,7 +13,7 @@ using Janus.Windows.Schedule.Design;
 
 namespace Janus.Windows.Schedule
 {
-	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, IDropListOwner, IConditionContainer, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
 	{
 
 		/// <summary>
@@ -277,13 +277,13 @@ namespace Janus.Windows.Schedule
 			//interval
 			interval=Janus.Windows.Schedule.Interval.ThirtyMinutes;
 
-			jj=60/(int)interval;
+			slotMinutes=60/(int)interval;
 
 			#region instantiate properties
 			this.recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
-			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,true);
-			this.layoutAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
-			this.jn=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
+			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,true);
+			this.layoutAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
+			this.rowAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,slotMinutes,false);
 			this.formatConditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
             this.fields = new ScheduleFieldCollection(this);
 			this.storedFilters=new ScheduleStoredFilterCollection(this);
@@ -301,7 +301,7 @@ namespace Janus.Windows.Schedule
 			
 
 
-			this.dayOfWeek1=ScheduleDayOfWeek.Sunday;
+			this.firstDayOfWeek=ScheduleDayOfWeek.Sunday;
 
 
 			
@@ -385,7 +385,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return jj;
+                return slotMinutes;
             }
         }
         /// <summary>
@@ -399,7 +399,7 @@ namespace Janus.Windows.Schedule
                 this.SaveComponentSettings();
             }
             // An open in-place editor is closed without keeping its text.
-            this.D();
+            this.CancelTextEdit();
             base.Dispose(disposing);
         }
 		
@@ -476,9 +476,9 @@ namespace Janus.Windows.Schedule
 		private void SetViewDates()
 		{
 			// Other days are shown: their appointments and hour ranges are fetched again.
-			this.jy = true;
+			this.appointmentsChanged = true;
 			this.hourLayoutChanged = true;
-			this.jp = this._displayDate;
+			this.layoutDate = this._displayDate;
 			this.dates.ClearDates();
 			if (this.previousView == ScheduleView.WorkWeek)
 			{
@@ -488,11 +488,11 @@ namespace Janus.Windows.Schedule
 				{
 					DateTime day = first.AddDays(i);
 					if ((ScheduleUtility.ToScheduleDayOfWeek(day.DayOfWeek) & this.workWeek) != 0)
-						this.dates.a(day);
+						this.dates.AppendDate(day);
 				}
 			}
 			if (this.dates.Count == 0)
-				this.dates.a(this._displayDate);
+				this.dates.AppendDate(this._displayDate);
 		}
 
         /// <summary>

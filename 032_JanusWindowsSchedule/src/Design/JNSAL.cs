@@ -9,7 +9,7 @@ using System.Drawing.Design;
 namespace Janus.Windows.Schedule.Design
 {
 	[ToolboxItem(false)]
-	internal class JNSAL : System.Windows.Forms.UserControl, JNSR
+	internal class JNSAL : System.Windows.Forms.UserControl, IDesignerItemPage
 	{
 		private static readonly object SelectedObjectChangedEvent = new object();
 		private static readonly object RefreshTreeEvent = new object();
@@ -63,7 +63,7 @@ namespace Janus.Windows.Schedule.Design
 			WorkingDaysException
 		}
 
-		object JNSR.SelectedObject
+		object IDesignerItemPage.SelectedObject
 		{
 			get
 			{
@@ -140,7 +140,7 @@ namespace Janus.Windows.Schedule.Design
 			itemsList.Items.Clear();
 			for(int i = 0; i < items.Count; i++)
 			{
-				itemsList.Items.Add(new ON(items[i], this.GetItemName(i, items[i])));
+				itemsList.Items.Add(new NamedObject(items[i], this.GetItemName(i, items[i])));
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule.Design
 		/// <summary>
 		/// Collection types with no commit method (None) report success without writing anything.
 		/// </summary>
-		bool JNSR.CommitChanges()
+		bool IDesignerItemPage.CommitChanges()
 		{
 			switch(collectionType)
 			{
@@ -188,7 +188,7 @@ namespace Janus.Windows.Schedule.Design
 			return true;
 		}
 
-		Image JNSR.ItemImage
+		Image IDesignerItemPage.ItemImage
 		{
 			get
 			{
@@ -209,11 +209,11 @@ namespace Janus.Windows.Schedule.Design
 			}
 		}
 
-		void JNSR.SetSite(System.ComponentModel.ISite site)
+		void IDesignerItemPage.SetSite(System.ComponentModel.ISite site)
 		{
 		}
 
-		void JNSR.Unload()
+		void IDesignerItemPage.Unload()
 		{
 		}
 
@@ -224,7 +224,7 @@ namespace Janus.Windows.Schedule.Design
 				ScheduleFormatCondition scheduleFormatCondition = (ScheduleFormatCondition)items[i];
 				// A condition that refers to a field no longer in the schedule stops the commit.
 				// The offending item is selected so the message points at it.
-				if(!scheduleFormatCondition.CanApply(((ScheduleFormatConditionCollection)editedCollection).uk))
+				if(!scheduleFormatCondition.CanApply(((ScheduleFormatConditionCollection)editedCollection).schedule))
 				{
 					itemsList.SelectedIndex = i;
 					System.Windows.Forms.MessageBox.Show("Se ha asignado a una o más condiciones de formato, un campo que ha sido eliminado de la programación.\r\n\r\nEsto no puede suceder.", "Editor de la condiciones de formato", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -245,7 +245,7 @@ namespace Janus.Windows.Schedule.Design
 				return false;
 			}
 			ScheduleFormatConditionCollection conditions = (ScheduleFormatConditionCollection)editedCollection;
-			((System.ComponentModel.ISupportInitialize)conditions.uk).BeginInit();
+			((System.ComponentModel.ISupportInitialize)conditions.schedule).BeginInit();
 			conditions.Clear();
 			ScheduleFormatCondition[] array = new ScheduleFormatCondition[items.Count];
 			items.CopyTo(array);
@@ -258,7 +258,7 @@ namespace Janus.Windows.Schedule.Design
 				scheduleFormatCondition.owner = null;
 			}
 			conditions.AddRange(array);
-			((System.ComponentModel.ISupportInitialize)conditions.uk).EndInit();
+			((System.ComponentModel.ISupportInitialize)conditions.schedule).EndInit();
 			return true;
 		}
 
@@ -386,7 +386,7 @@ namespace Janus.Windows.Schedule.Design
     /// The toolbar options mask comes first. Clear, MoveUp, MoveDown and Remove are then narrowed
     /// by the current list state, while Add depends only on the mask.
     /// </summary>
-    bool JNSR.Support(ToolbarOptions option)
+    bool IDesignerItemPage.Support(ToolbarOptions option)
     {
       bool result = (option & this.toolbarOptions) != 0;
       if(result)
@@ -476,7 +476,7 @@ namespace Janus.Windows.Schedule.Design
 			if(itemsList.SelectedItem != null)
 			{
 				int index = itemsList.SelectedIndex;
-				items.Remove(((ON)itemsList.SelectedItem).Object);
+				items.Remove(((NamedObject)itemsList.SelectedItem).Object);
 				this.FillList();
 				if(index < itemsList.Items.Count)
 				{
@@ -510,7 +510,7 @@ namespace Janus.Windows.Schedule.Design
 			this.MoveDown(itemsList.SelectedIndex);
 		}
 
-		event EventHandler JNSR.SelectedObjectChanged
+		event EventHandler IDesignerItemPage.SelectedObjectChanged
 		{
 			add
 			{
@@ -522,7 +522,7 @@ namespace Janus.Windows.Schedule.Design
 			}
 		}
 
-		event EventHandler JNSR.RefreshTree
+		event EventHandler IDesignerItemPage.RefreshTree
 		{
 			add
 			{
@@ -792,7 +792,7 @@ namespace Janus.Windows.Schedule.Design
 			}
 			else
 			{
-				propertyGrid.SelectedObject = ((ON)itemsList.SelectedItem).Object;
+				propertyGrid.SelectedObject = ((NamedObject)itemsList.SelectedItem).Object;
 			}
 			this.OnSelectedObjectChanged(System.EventArgs.Empty);
 		}
@@ -871,7 +871,7 @@ namespace Janus.Windows.Schedule.Design
 				// centred without wrapping.
 				System.Drawing.Rectangle layoutRectangle = new System.Drawing.Rectangle(num, e.Bounds.Y, e.Bounds.Right - num, e.Bounds.Height);
 				System.Drawing.Brush brush = new System.Drawing.SolidBrush(e.ForeColor);
-				e.Graphics.DrawString(((ON)itemsList.Items[e.Index]).Name, itemsList.Font, brush, layoutRectangle, stringFormat);
+				e.Graphics.DrawString(((NamedObject)itemsList.Items[e.Index]).Name, itemsList.Font, brush, layoutRectangle, stringFormat);
 				brush.Dispose();
 				stringFormat.Dispose();
 			}
