@@ -12,8 +12,8 @@ using Janus.Windows.TimeLine.Recurrence;
 
 namespace Janus.Windows.TimeLine
 {
-	// TimeLine.3.cs's class header. Janus.Windows.TimeLine.cs puts the same attributes on TimeLine (the
-	// licence provider by its full name), and a second copy is CS0579, so TimeLine.3.cs keeps only the
+	// TimeLine.AppearanceAndCurrent.cs's class header. Janus.Windows.TimeLine.cs puts the same attributes on TimeLine (the
+	// licence provider by its full name), and a second copy is CS0579, so TimeLine.AppearanceAndCurrent.cs keeps only the
 	// Designer attribute.
 	[LicenseProvider(typeof(TimeLineLicenseProvider))]
 	[DefaultProperty("DataSource")]

@@ -1,8 +1,8 @@
-// Members of TimeLine.5.cs, left out of the build. They are written against
+// Members of TimeLine.EventsAndGroups.cs, left out of the build. They are written against
 // another build's model of the rows (RenderedItem, layoutRows, firstRow, itemsLayoutInfo) that no
 // part holds; the built control lays its rows out with M() and s() on layoutEngine, rows and ags,
-// and TimeLine.5.cs calls those instead. The project leaves this file out of the build.
-// TimeLine.5.cs's header told of UpdateLayout in these first-commit lines:
+// and TimeLine.EventsAndGroups.cs calls those instead. The project leaves this file out of the build.
+// TimeLine.EventsAndGroups.cs's header told of UpdateLayout in these first-commit lines:
 /*
  * while ignoreChangeEvents holds the item. UpdateLayout rebuilds the rendered rows from layoutRows
  * according to group expansion, clamps the first visible row, gives every row its bounds, lays out
