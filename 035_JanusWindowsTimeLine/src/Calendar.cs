@@ -16,7 +16,7 @@ using Janus.Windows.TimeLine.Internal;
 namespace Janus.Windows.TimeLine
 {
 	[ToolboxItem(false)]
-	public class Calendar : Control, JNSA, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
+	public class Calendar : Control, ITimeLineProvider, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
 	{
 		private const int WS_EX_TOOLWINDOW = 0x80;
 		private const int WM_CAPTURECHANGED = 0x215;
@@ -84,7 +84,7 @@ namespace Janus.Windows.TimeLine
 		private bool todayRect = true;
 		private DateTime maxDate = DateTime.MaxValue.Date.AddYears(-1);
 		private DateTime minDate = DateTime.MinValue.AddMonths(1);
-		private JNSC ownerControl;
+		private IDropListOwner ownerControl;
 		internal bool ignoreValidateClparentMouse = true;
 		private Rectangle headerClientArea;
 		private ButtonItem buttonToday;
@@ -290,7 +290,7 @@ namespace Janus.Windows.TimeLine
 			base.Dispose(disposing);
 		}
 
-		TimeLine JNSA.TimeLine
+		TimeLine ITimeLineProvider.TimeLine
 		{
 			get
 			{
@@ -3083,7 +3083,7 @@ namespace Janus.Windows.TimeLine
 		protected internal virtual void Drop(System.Drawing.Rectangle rect, object owner)
 		{
 			this.isDropped = true;
-			this.ownerControl = (JNSC)owner;
+			this.ownerControl = (IDropListOwner)owner;
 			this.PropertyChanged();
 			this.ComputeDroppedControlSize();
 			this.parentWndProc = JNSAO.AttachToDesktop(Handle, IntPtr.Zero);

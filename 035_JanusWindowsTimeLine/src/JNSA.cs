@@ -15,7 +15,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// Represents a conditional format.
 	/// </summary>
-	public class TimeLineFormatCondition : JanusConditionBase, JNSA, ICloneable, IJanusXmlLayoutsSupport, IConditionOwner
+	public class TimeLineFormatCondition : JanusConditionBase, ITimeLineProvider, ICloneable, IJanusXmlLayoutsSupport, IConditionOwner
 	{
         #region Private Members
 

@@ -29,7 +29,7 @@ namespace Janus.Windows.TimeLine
 	[DefaultProperty("DataSource")]
 	[LicenseProvider(typeof(Janus.Windows.TimeLine.TimeLineLicenseProvider))]
 	[ListBindable(true)]
-	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
 	{
 		private Timer timer;
 		private JNSK dataManager;
@@ -838,46 +838,46 @@ namespace Janus.Windows.TimeLine
 			}
 			return defaultContextMenu;
 		}
-		TimeLine JNSAS.TimeLine
+		TimeLine IHourRangeContainer.TimeLine
 		{
 			get
 			{
 				return this;
 			}
 		}
-		System.DateTime JNSAS.MinDate
+		System.DateTime IHourRangeContainer.MinDate
 		{
 			get
 			{
 				return minDate;
 			}
 		}
-		void JNSAS.InvalidateWorkingTime()
+		void IHourRangeContainer.InvalidateWorkingTime()
 		{
 			Invalidate();
 		}
-		DayOfWeek JNSAS.FirstDayOfWeek
+		DayOfWeek IHourRangeContainer.FirstDayOfWeek
 		{
 			get
 			{
 				return FirstDayOfWeek;
 			}
 		}
-		DayOfWeek JNSAS.WorkWeek
+		DayOfWeek IHourRangeContainer.WorkWeek
 		{
 			get
 			{
 				return workWeek;
 			}
 		}
-		TimeLine JNSA.TimeLine
+		TimeLine ITimeLineProvider.TimeLine
 		{
 			get
 			{
 				return this;
 			}
 		}
-		void JNSC.OnDropListHide(bool cancel)
+		void IDropListOwner.OnDropListHide(bool cancel)
 		{
 			OnDropDownCalendarHidden(cancel);
 		}

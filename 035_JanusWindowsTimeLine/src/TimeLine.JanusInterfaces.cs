@@ -27,12 +27,12 @@ namespace Janus.Windows.TimeLine
         bool Selected { get; set; }
     }
 
-    internal interface JNSA
+    internal interface ITimeLineProvider
     {
         TimeLine TimeLine { get;}
     }
 
-    internal interface JNSAS
+    internal interface IHourRangeContainer
     {
         TimeLine TimeLine { get;}
         void InvalidateWorkingTime();
@@ -43,12 +43,12 @@ namespace Janus.Windows.TimeLine
 
     internal delegate void JNSB(bool cancel);
 
-    internal interface JNSC
+    internal interface IDropListOwner
     {     
         void OnDropListHide(bool cancel);
     }
 
-    internal interface JNST
+    internal interface IFlatBorderControl
     {
         Pen FlatBorderPen { get;}
         void OnControlStyleChanged();        

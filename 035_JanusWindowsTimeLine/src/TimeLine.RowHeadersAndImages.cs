@@ -18,7 +18,7 @@ using Janus.Windows.TimeLine.Internal;
 
 namespace Janus.Windows.TimeLine
 {
-	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
 	{
 		#region Public Properties
 

@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, JNSA, JNSAS, JNSC, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+    public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
     {
         /// <summary>
         /// The first visible date: values outside minDate..adu are pulled back into that range, and the

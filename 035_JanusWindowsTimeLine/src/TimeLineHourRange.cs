@@ -13,7 +13,7 @@ namespace Janus.Windows.TimeLine
     ///     Represents a range of hours in the day.
     /// </summary>
     [System.ComponentModel.TypeConverter(typeof( HourRangeConverter))]
-    public class TimeLineHourRange :JNSA, IJanusXmlLayoutsSupport
+    public class TimeLineHourRange :ITimeLineProvider, IJanusXmlLayoutsSupport
     {
         #region Private Members
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.TimeLine
         private object _tag;
 
         internal int _index = -1;
-        internal JNSAS _container;
+        internal IHourRangeContainer _container;
 
         #endregion
 
@@ -522,9 +522,9 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        #region JNSA Members
+        #region ITimeLineProvider Members
 
-        TimeLine JNSA.TimeLine
+        TimeLine ITimeLineProvider.TimeLine
         {
             get
             {
@@ -549,7 +549,7 @@ namespace Janus.Windows.TimeLine
     public class TimeLineHourRangeCollection : System.Collections.CollectionBase
         , IJanusXmlLayoutsSupport
     {
-        private JNSAS _container;
+        private IHourRangeContainer _container;
 
         string IJanusXmlLayoutsSupport.Identifier
         {
@@ -620,7 +620,7 @@ namespace Janus.Windows.TimeLine
         {
         }
 
-        internal TimeLineHourRangeCollection(JNSAS container)
+        internal TimeLineHourRangeCollection(IHourRangeContainer container)
         {
             this._container = container;
         }

@@ -9,7 +9,7 @@ namespace Janus.Windows.TimeLine
 	/// Represents a work week exception.
 	/// </summary>
 	[TypeConverter(typeof(Janus.Windows.TimeLine.Design.ExceptionConverter))]
-	public class WorkingHourException :JNSAS, IJanusXmlLayoutsSupport 
+	public class WorkingHourException :IHourRangeContainer, IJanusXmlLayoutsSupport 
 	{
 		private DateRange dateRange;
 		private TimeLineHourRange range;
@@ -105,18 +105,18 @@ namespace Janus.Windows.TimeLine
 
 		#region ITimeLineDataMonitor Members
 
-		TimeLine JNSAS.TimeLine
+		TimeLine IHourRangeContainer.TimeLine
 		{
 			get { return TimeLine; }
 		}
 
-		void JNSAS.InvalidateWorkingTime()
+		void IHourRangeContainer.InvalidateWorkingTime()
 		{
             if (this.TimeLine != null)
                 this.TimeLine.Invalidate();
 		}
 
-		DateTime JNSAS.MinDate
+		DateTime IHourRangeContainer.MinDate
 		{
 			get 
 			{ 
@@ -126,7 +126,7 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 
-		DayOfWeek JNSAS.FirstDayOfWeek
+		DayOfWeek IHourRangeContainer.FirstDayOfWeek
 		{
 			get
 			{
@@ -136,7 +136,7 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 
-		DayOfWeek JNSAS.WorkWeek
+		DayOfWeek IHourRangeContainer.WorkWeek
 		{
 			get
 			{

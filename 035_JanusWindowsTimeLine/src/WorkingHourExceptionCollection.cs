@@ -123,7 +123,7 @@ namespace Janus.Windows.TimeLine
 		internal void InvalidateTimeLine()
 		{
 			if(this.timeLine != null)
-				((JNSAS)this.TimeLine).InvalidateWorkingTime();
+				((IHourRangeContainer)this.TimeLine).InvalidateWorkingTime();
 		}
 
         #region Serialization

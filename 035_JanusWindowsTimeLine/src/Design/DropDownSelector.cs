@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace Janus.Windows.TimeLine.Design
 {
     [ToolboxItem(false)]
-    internal class DropDownSelector : Control, JNST
+    internal class DropDownSelector : Control, IFlatBorderControl
     {
         private ScrollBarStyle scrollBarStyle;
 
@@ -51,7 +51,7 @@ namespace Janus.Windows.TimeLine.Design
             }
         }
 
-        Pen JNST.FlatBorderPen
+        Pen IFlatBorderControl.FlatBorderPen
         {
             get
             {
@@ -59,7 +59,7 @@ namespace Janus.Windows.TimeLine.Design
             }
         }
 
-        void JNST.OnControlStyleChanged()
+        void IFlatBorderControl.OnControlStyleChanged()
         {
             base.Invalidate();
         }
