@@ -38,7 +38,7 @@ namespace Janus.Windows.TimeLine
 		private TimelineCtrl selectionControl;
 		private Brush altBrush;
 		private Pen dayHeadersLine;
-		private JNSAL officeScheme;
+		private VisualStylePainter officeScheme;
 		private Font trailingFont;
 		private bool weekNumbers;
 		private int controlBoxItemHeight;
@@ -645,7 +645,7 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.IsFlat)
 						{
-							officeScheme = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+							officeScheme = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 							this.calendarUpDownControl.borderStyle = officeScheme.BorderColor;
 							this.officeScheme.aqn();
 							this.officeScheme=null;
@@ -742,7 +742,7 @@ namespace Janus.Windows.TimeLine
 			if (flatStyle && this.borderStyle != Janus.Windows.TimeLine.BorderStyle.None)
 			{
 				if(this.officeScheme==null)
-					this.officeScheme=new JNSAL(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
+					this.officeScheme=new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
 				if (this.UsesOfficeRendering)
 				{
 					borderPen = new Pen(officeScheme.BorderColor);
@@ -854,7 +854,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else if(officeScheme==null)
 					{
-						officeScheme = new JNSAL(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
+						officeScheme = new VisualStylePainter(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
 					}
 					for (column = 0; column < calWidth; column++)
 					{
@@ -921,7 +921,7 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 
-				JNSAB body;
+				TextPainter body;
 				Rectangle voRect;
 				Brush headerBrush;
 				ScrollBarStyle style;
@@ -932,7 +932,7 @@ namespace Janus.Windows.TimeLine
 						if (this.UsesOfficeRendering)
 						{
 							officeScheme.a(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
-							body = new JNSAB(!this.CompatTimeLine);
+							body = new TextPainter(!this.CompatTimeLine);
 							body.Alignment = StringAlignment.Center;
 							body.LineAlignment = StringAlignment.Center;
 							body.RightToLeft = this.RightToLeft;
@@ -959,7 +959,7 @@ namespace Janus.Windows.TimeLine
 						if (headerBrush!=null)
 							g.FillRectangle(headerBrush, voRect);
 
-						body = new JNSAB(!this.CompatTimeLine);
+						body = new TextPainter(!this.CompatTimeLine);
 						body.Alignment = StringAlignment.Center;
 						body.LineAlignment = StringAlignment.Center;
 						body.RightToLeft = this.RightToLeft;
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.TimeLine
 			Rectangle headerRect;
 			DateAppointment day;
 			System.DayOfWeek dayOfWeek = this.ConvertDayOfWeek(this.FirstDayOfWeek);
-			JNSAB dh = new JNSAB(!this.CompatTimeLine);
+			TextPainter dh = new TextPainter(!this.CompatTimeLine);
 			dh.LineAlignment = StringAlignment.Center;
 			dh.ClearType = true;
 			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetStyle(this.daysStyle, null);
@@ -1793,7 +1793,7 @@ namespace Janus.Windows.TimeLine
 
 		private void DrawHeaderText(Graphics g, TimelineCtrl ctrl, Rectangle rect, TimeLineFormatStyle style)
 		{
-			JNSAB drawer = new JNSAB(!this.CompatTimeLine);
+			TextPainter drawer = new TextPainter(!this.CompatTimeLine);
 			drawer.Alignment = StringAlignment.Center;
 			drawer.LineAlignment = StringAlignment.Center;
 			drawer.RightToLeft = this.RightToLeft;
@@ -1865,7 +1865,7 @@ namespace Janus.Windows.TimeLine
 			Graphics graphics;
 			Size controlsSize;
 			SizeF result;
-			JNSAB jNSFDraw = new JNSAB(!this.CompatTimeLine);
+			TextPainter jNSFDraw = new TextPainter(!this.CompatTimeLine);
 			jNSFDraw.ClearType = true;
 			if (this.HeaderFont == null || textCtrlFont == null) 
 				return;
@@ -3086,7 +3086,7 @@ namespace Janus.Windows.TimeLine
 			this.ownerControl = (IDropListOwner)owner;
 			this.PropertyChanged();
 			this.ComputeDroppedControlSize();
-			this.parentWndProc = JNSAO.AttachToDesktop(Handle, IntPtr.Zero);
+			this.parentWndProc = DesktopParent.AttachToDesktop(Handle, IntPtr.Zero);
 
 			Point location = new Point(rect.X - 1, rect.Top);
 
@@ -3152,7 +3152,7 @@ namespace Janus.Windows.TimeLine
 		{
 			isDropped = false;
 			Hide();
-			JNSAO.DetachFromDesktop(Handle, parentWndProc);
+			DesktopParent.DetachFromDesktop(Handle, parentWndProc);
 			TimeLineHelper.SetCapture(this, false);
 			parentWndProc = IntPtr.Zero;
 		}
@@ -3356,7 +3356,7 @@ namespace Janus.Windows.TimeLine
 			int top = ctrlSize.Height + borderSize.Height / 2;
 			if (showTodayButton || showNoneButton)
 			{
-				JNSAB measurer = new JNSAB(!this.CompatTimeLine);
+				TextPainter measurer = new TextPainter(!this.CompatTimeLine);
 				measurer.Alignment = StringAlignment.Center;
 				int fontHeight;
 				Graphics g = CreateGraphics();

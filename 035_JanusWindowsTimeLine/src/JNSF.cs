@@ -111,7 +111,7 @@ namespace Janus.Windows.TimeLine
 		internal virtual void UnDrop(bool cancel)
 		{
 			// Release our hold on the desktop window
-			JNSAO.DetachFromDesktop(this.Handle, this.previousWindow);
+			DesktopParent.DetachFromDesktop(this.Handle, this.previousWindow);
 			dragTimer.Enabled = false;
 
 			// Ensure that our capture is released
@@ -150,7 +150,7 @@ namespace Janus.Windows.TimeLine
 
 			// Lock the desktop window as our active window 
 			// so that our control will work correctly
-			previousWindow = JNSAO.AttachToDesktop(this.Handle,
+			previousWindow = DesktopParent.AttachToDesktop(this.Handle,
 													  IntPtr.Zero);
 
 			// Move the form to the correct position
@@ -165,8 +165,8 @@ namespace Janus.Windows.TimeLine
 		}
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-            JNSAB range
-                = new JNSAB(!this.cancel);
+            TextPainter range
+                = new TextPainter(!this.cancel);
 
             range.Alignment = StringAlignment.Center;
             range.LineAlignment = StringAlignment.Center;

@@ -147,10 +147,10 @@ namespace Janus.Windows.TimeLine
 		private bool showWorkingHours;
 		private int dragStartX;
 		private int dragStartY;
-		internal JNSAL painter;
+		internal VisualStylePainter painter;
 		internal bool rowsInvalid;
 		private stv.LayoutRow dropTargetRow;
-		private JNSAN overlay;
+		private DragImageWindow overlay;
 		private System.Windows.Forms.ToolTip toolTip;
 		private TimeLineItem toolTipItem;
 		private TimeFormat timeFormat;

@@ -147,7 +147,7 @@ namespace Janus.Windows.TimeLine
 		/// separator only when it is non-null. After the loop a border is drawn along that row's
 		/// bottom.
 		/// </summary>
-		private void DrawRows(Graphics g, Rectangle clipRectangle, JNSAB textRenderer)
+		private void DrawRows(Graphics g, Rectangle clipRectangle, TextPainter textRenderer)
 		{
 			// With no rows nothing is painted, including the closing border line.
 			if (this.rows == null || this.rows.Count == 0)
@@ -415,7 +415,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Centers an 8x8 box in bounds and lifts it one pixel. For example, bounds 16x16 at the
-		/// origin give X 4 and Y 3. With useGlyph the drawing goes to JNSZ. Otherwise a collapsed
+		/// origin give X 4 and Y 3. With useGlyph the drawing goes to ExpandGlyphs. Otherwise a collapsed
 		/// row gets a gray outlined triangle pointing right, and an expanded row gets a filled dark
 		/// triangle with a black outline in the lower right corner.
 		/// </summary>
@@ -429,10 +429,10 @@ namespace Janus.Windows.TimeLine
 			{
 				if (expanded)
 				{
-					JNSZ.DrawExpandedGlyph(g, arrowBounds);
+					ExpandGlyphs.DrawExpandedGlyph(g, arrowBounds);
 					return;
 				}
-				JNSZ.DrawCollapsedGlyph(g, arrowBounds);
+				ExpandGlyphs.DrawCollapsedGlyph(g, arrowBounds);
 				return;
 			}
 			GraphicsPath path = new GraphicsPath();
@@ -614,11 +614,11 @@ namespace Janus.Windows.TimeLine
 				Image glyph = null;
 				if (expanded)
 				{
-					glyph = TimeLineHelper.MakeTransparent(JNSAC.Image1);
+					glyph = TimeLineHelper.MakeTransparent(GlyphResources.Image1);
 				}
 				else
 				{
-					glyph = TimeLineHelper.MakeTransparent(JNSAC.Image2);
+					glyph = TimeLineHelper.MakeTransparent(GlyphResources.Image2);
 				}
 				if (glyph != null)
 				{
@@ -656,7 +656,7 @@ namespace Janus.Windows.TimeLine
 		/// RowHeight 20 and index 0 place it 3 pixels in and 3 pixels down. A 16-pixel strip is
 		/// reserved before the text.
 		/// </summary>
-		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, JNSAB textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
+		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, TextPainter textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
 		{
 			if (groupRow == null || row == null)
 			{

@@ -1137,7 +1137,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.painter == null)
                 {
-                    this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
                 return this.painter.a(this.GetStyle(ThemedArea.Border));
             }
@@ -1146,14 +1146,14 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Theming is on when base.n() is true, or when some themed area is set and JNSAM.a
+            // Theming is on when base.n() is true, or when some themed area is set and ThemeHelper.a
             // accepts base.m(). painter is created here because the drawing calls below read it.
-            if (base.n() || ((this.ThemedAreas != ThemedArea.None) && JNSAM.a(base.m())))
+            if (base.n() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.a(base.m())))
             {
                 this.c(true);
                 if (this.painter == null)
                 {
-                    this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
             }
             else
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.TimeLine
             {
                 this.a(e.Graphics);
             }
-            Janus.Windows.TimeLine.JNSAB format = new Janus.Windows.TimeLine.JNSAB(!this.UseCompatibleTextRendering);
+            Janus.Windows.TimeLine.TextPainter format = new Janus.Windows.TimeLine.TextPainter(!this.UseCompatibleTextRendering);
             format.Alignment = StringAlignment.Near;
             format.LineAlignment = StringAlignment.Center;
             format.Trimming = StringTrimming.EllipsisCharacter;
@@ -1244,7 +1244,7 @@ namespace Janus.Windows.TimeLine
                     {
                         if (this.painter == null)
                         {
-                            this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                            this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                         }
                         using (Pen pen = new Pen(this.painter.um))
                         {

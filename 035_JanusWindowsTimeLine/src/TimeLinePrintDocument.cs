@@ -749,7 +749,7 @@ namespace Janus.Windows.TimeLine
 			int rowCount = 0;
 			RangeRowCollection list = new RangeRowCollection();
 			float interval = visibleIntervalWidth;
-			JNSAB format = new JNSAB(false);
+			TextPainter format = new TextPainter(false);
 			format.Alignment = StringAlignment.Center;
 			TimeLineItem item;
 			object val;
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.TimeLine
 				format.Trimming = StringTrimming.EllipsisCharacter;
 				if (timeLine.n() && timeLine.painter == null)
 				{
-					timeLine.painter = new JNSAL(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
+					timeLine.painter = new VisualStylePainter(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
 				}
 
 				if (grayShading)
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.a(e.Graphics, currentPageBounds, (JNSAL)null, BorderStyle.Flat);
+					timeLine.a(e.Graphics, currentPageBounds, (VisualStylePainter)null, BorderStyle.Flat);
 				}
 				this.DrawHeaderAndFooter(e.Graphics, e.MarginBounds, format );
 
@@ -1702,11 +1702,11 @@ namespace Janus.Windows.TimeLine
 				Image image = null;
 				if (expanded == true)
 				{
-					image = JNSAC.Image1;
+					image = GlyphResources.Image1;
 				}
 				else
 				{
-					image = JNSAC.Image2;
+					image = GlyphResources.Image2;
 				}
 				if (image != null)
 				{
@@ -1731,7 +1731,7 @@ namespace Janus.Windows.TimeLine
 			, bool drawOutSide
 			)
 		{
-			JNSAB format = new JNSAB(false);
+			TextPainter format = new TextPainter(false);
 			format.Alignment = StringAlignment.Center;
 			format.LineAlignment = StringAlignment.Near;
 			
@@ -1802,7 +1802,7 @@ namespace Janus.Windows.TimeLine
 				formatStyle.ForeColor = Color.Black;
 			}
 
-			JNSAB format = new JNSAB(false);
+			TextPainter format = new TextPainter(false);
 			format.Alignment = StringAlignment.Far;
 			format.LineAlignment = StringAlignment.Near;
 			this.TimeLine.a(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);

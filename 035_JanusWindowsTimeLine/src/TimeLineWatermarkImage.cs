@@ -353,9 +353,9 @@ namespace Janus.Windows.TimeLine
                     Color washColor = _washColor;
                     if (_washMode == WashMode.System)
                     {
-                        if (_tmLine.n() || ((_tmLine.ThemedAreas != 0) && JNSAM.a(_tmLine.m())))
+                        if (_tmLine.n() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.a(_tmLine.m())))
                         {
-                            JNSAL renderer = new JNSAL(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
+                            VisualStylePainter renderer = new VisualStylePainter(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
                             washColor = renderer.g;
                             renderer.aqn();
                             renderer = null;

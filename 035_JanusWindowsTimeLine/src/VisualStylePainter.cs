@@ -8,7 +8,7 @@ namespace Janus.Windows.TimeLine
     using System.Windows.Forms.VisualStyles;
     using System.Windows.Forms;
 
-	internal class JNSAL
+	internal class VisualStylePainter
 	{
         private OfficeColorScheme colorScheme;
         private Color customColor;
@@ -58,7 +58,7 @@ namespace Janus.Windows.TimeLine
         private Pen darkShadowPen;
         private Pen lightShadowPen;
 
-        public JNSAL(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
+        public VisualStylePainter(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
             if (officeColorScheme == OfficeColorScheme.Default)
             {

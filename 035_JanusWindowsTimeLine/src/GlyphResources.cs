@@ -2,12 +2,12 @@ using System.Resources;
 
 namespace Janus.Windows.TimeLine
 {
-    internal class JNSAC
+    internal class GlyphResources
     {
         private static global::System.Resources.ResourceManager resourceManager;
         private static global::System.Globalization.CultureInfo resourceCulture;
 
-        internal JNSAC()
+        internal GlyphResources()
         {
         }
 

@@ -6,7 +6,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// Tells whether the areas are drawn with the operating system's themes.
 	/// </summary>
-	internal static class JNSAM
+	internal static class ThemeHelper
 	{
 		internal static bool a(VisualStyle style)
 		{

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.TimeLine
 {
-    internal class JNSAB
+    internal class TextPainter
     {
         internal bool useTextRenderer;
 
@@ -20,7 +20,7 @@ namespace Janus.Windows.TimeLine
         private StringFormat stringFormat;
         private TextFormatFlags textFormatFlags;
 
-        internal JNSAB(bool useTextRenderer)
+        internal TextPainter(bool useTextRenderer)
         {
             this.useTextRenderer = useTextRenderer;
             this.flagsDirty = true;

@@ -1,7 +1,7 @@
 using System.Drawing;
 
 namespace Janus.Windows.TimeLine.Internal {
-	static class JNSZ {
+	static class ExpandGlyphs {
 		static Bitmap collapsedGlyph;
 		static Bitmap expandedGlyph;
 
@@ -85,7 +85,7 @@ namespace Janus.Windows.TimeLine.Internal {
 			Rectangle r = new Rectangle(0, 0, 16, 16);
 			Graphics g = Graphics.FromImage(b);
 			g.FillRectangle(Brushes.Transparent, r);
-			JNSZ.PaintCollapsedGlyph(g, r);
+			ExpandGlyphs.PaintCollapsedGlyph(g, r);
 			g.Dispose();
 			return b;
 		}

@@ -7,9 +7,9 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// The translucent window that follows the pointer while items are dragged; r() removes it.
 	/// </summary>
-	internal class JNSAN : Form
+	internal class DragImageWindow : Form
 	{
-		internal JNSAN(Image image)
+		internal DragImageWindow(Image image)
 		{
 			this.FormBorderStyle = FormBorderStyle.None;
 			this.ShowInTaskbar = false;

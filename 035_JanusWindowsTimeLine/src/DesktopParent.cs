@@ -6,7 +6,7 @@ namespace Janus.Windows.TimeLine
 	/// Parents a drop-down window to the desktop while it is shown, so that it can extend past its
 	/// owner form, and gives it back its previous parent when it closes.
 	/// </summary>
-	internal class JNSAO
+	internal class DesktopParent
 	{
 		/// <summary>
 		/// Makes the desktop the parent of the window and returns the parent it had before.
