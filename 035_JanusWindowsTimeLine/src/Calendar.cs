@@ -24,7 +24,7 @@ namespace Janus.Windows.TimeLine
 
 		private IContainer components;
 		internal Timer scrolTimer;
-		internal JNSF calendarUpDownControl;
+		internal MonthListDropDown calendarUpDownControl;
 		private TimelineCtrl[,] calCtrl = new TimelineCtrl[0, 0];
 		private IntPtr parentWndProc = IntPtr.Zero;
 		private bool firstVisible = true;
@@ -339,7 +339,7 @@ namespace Janus.Windows.TimeLine
 			dayHeadersStyle = new TimeLineFormatStyle(this, PredefinedStyle.None);
 
 			this.UseThemes = true;
-			this.calendarUpDownControl = new JNSF(!this.CompatTimeLine);
+			this.calendarUpDownControl = new MonthListDropDown(!this.CompatTimeLine);
 			this.calendarUpDownControl.calendarOwner = this;
 			this.calendarUpDownControl.Visible = false;
 			this.calendarUpDownControl.Location = new Point(7, 34);

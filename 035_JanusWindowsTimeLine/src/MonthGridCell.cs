@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace Janus.Windows.TimeLine
 {
-	class JNSE
+	class MonthGridCell
 	{
         private DateTime dateTime;
         private bool fillCell;
@@ -15,7 +15,7 @@ namespace Janus.Windows.TimeLine
         private bool isBound = true;
         private bool hasDragItem;
 
-        internal JNSE()
+        internal MonthGridCell()
         {
         }
 

@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Janus.Windows.TimeLine
 {
-	class JNSF : Control
+	class MonthListDropDown : Control
 	{
 		#region Fields
 		protected Timer dragTimer;
@@ -29,7 +29,7 @@ namespace Janus.Windows.TimeLine
 		#endregion
 
 		#region Constructor
-		internal JNSF(bool useCompatibleTextRendering)
+		internal MonthListDropDown(bool useCompatibleTextRendering)
 		{
 			this.cancel = useCompatibleTextRendering; 
 			this.Init();

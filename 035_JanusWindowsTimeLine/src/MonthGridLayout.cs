@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Janus.Windows.TimeLine
 {
-	class JNSD
+	class MonthGridLayout
 	{
 		#region Fields
 
@@ -25,22 +25,22 @@ namespace Janus.Windows.TimeLine
 		private Rectangle rectHeaderCol;
 		private Rectangle rectHeaderRow;
 		private Size sizeCell;
-		private JNSE[] dayHeaders;
-		private JNSE[,] dateCells;
+		private MonthGridCell[] dayHeaders;
+		private MonthGridCell[,] dateCells;
 		private Size sizeControl;
 		private DateRange dateRange;
 		#endregion
 
 		#region Constructor
-		internal JNSD()
+		internal MonthGridLayout()
 		{
-			dayHeaders = new JNSE[7];
-			dateCells = new JNSE[6, 7];
+			dayHeaders = new MonthGridCell[7];
+			dateCells = new MonthGridCell[6, 7];
 			for (int i = 0; i < 7; i++)
 			{
-				this.dayHeaders[i] = new JNSE();
+				this.dayHeaders[i] = new MonthGridCell();
 				for (int j = 0; j < 6; j++)
-					this.dateCells[j, i] = new JNSE();
+					this.dateCells[j, i] = new MonthGridCell();
 			}
 		}
 		#endregion
@@ -109,11 +109,11 @@ namespace Janus.Windows.TimeLine
 			get { return this.rectHeader; }
 			set { this.rectHeader = value; }
 		}
-		internal JNSE DayHeader(int dayOfSys)
+		internal MonthGridCell DayHeader(int dayOfSys)
 		{
 			return (dayHeaders[dayOfSys]);
 		}
-		internal JNSE DateCell(int row, int col)
+		internal MonthGridCell DateCell(int row, int col)
 		{
 			return (dateCells[row, col]);
 		}
@@ -235,9 +235,9 @@ namespace Janus.Windows.TimeLine
 			{
 				for (int j = 0; j < 7; ++j)
 				{
-					// Get our current nth JNSE and store the
-					// date in the JNSE instance
-					JNSE e = this.dateCells[i, j];
+					// Get our current nth MonthGridCell and store the
+					// date in the MonthGridCell instance
+					MonthGridCell e = this.dateCells[i, j];
 					e.Date = dateTimeFirstCell;
 					if (dateTimeFirstCell < this.dateTimeMonth ||
 						dateTimeFirstCell > this.dateTimeMonthEnd)
@@ -245,7 +245,7 @@ namespace Janus.Windows.TimeLine
 					else
 						e.Bound = true;
 
-					// Set our holders for this JNSE
+					// Set our holders for this MonthGridCell
 					e.IsPaintText = true;
 					e.HasDragItem = false;
 					e.Selected = false;
@@ -275,7 +275,7 @@ namespace Janus.Windows.TimeLine
 						}
 					}
 
-					// If this JNSE shows its text, set the text
+					// If this MonthGridCell shows its text, set the text
 					// and store the first and last date of our month
 					if (e.IsPaintText)
 					{
@@ -311,7 +311,7 @@ namespace Janus.Windows.TimeLine
 				return this.rectHeaderRow;
 			}
 		}
-		internal JNSE CellParent(DateTime date)
+		internal MonthGridCell CellParent(DateTime date)
 		{
 			if (date >= this.dateRange.Start &&
 				date <= this.dateRange.End)
@@ -348,12 +348,12 @@ namespace Janus.Windows.TimeLine
 			}
 			return null;
 		}
-		internal JNSE CellParent(int x, int y,
+		internal MonthGridCell CellParent(int x, int y,
 												   bool findNextAvail)
 		{
-			// Check to see if this JNSE is even within our bounds
-			JNSE jnse1 = dateCells[0, 0];
-			JNSE jnse2 = dateCells[5, 6];
+			// Check to see if this MonthGridCell is even within our bounds
+			MonthGridCell jnse1 = dateCells[0, 0];
+			MonthGridCell jnse2 = dateCells[5, 6];
 			if (y < jnse1.Bounds.Top || y >= jnse2.Bounds.Bottom)
 				return null;
 			if (x < jnse1.Bounds.Left || x >= jnse2.Bounds.Right)
@@ -367,7 +367,7 @@ namespace Janus.Windows.TimeLine
 			int row = y / sizeCell.Height;
 			int col = x / sizeCell.Width;
 
-			// Get our JNSE
+			// Get our MonthGridCell
 			jnse1 = dateCells[row, col];
 
 			// If this is an empty date or we just want to know
