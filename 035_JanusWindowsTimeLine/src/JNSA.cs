@@ -199,7 +199,7 @@ namespace Janus.Windows.TimeLine
         /// <param name="value1">Represents the first object value to compare</param>
         /// <param name="value2">Represents the second object value to compare</param>
         public TimeLineFormatCondition(TimeLineField field, ConditionOperator conditionOperator, object value1, object value2) : 
-            base(field, Data.PRIREREL.ConvertToConditionOperator(conditionOperator), value1,value2)
+            base(field, Data.DataEnumConverter.ConvertToConditionOperator(conditionOperator), value1,value2)
 		{
 			// Forcing to update the index when init.
 			this._index = -1;
@@ -387,10 +387,10 @@ namespace Janus.Windows.TimeLine
         [DefaultValue(ConditionOperator.Equal)]
         public ConditionOperator ConditionOperator
 		{
-            get { return Data.PRIREREL.ConvertToConditionOperator(this.BaseConditionOperator); }
+            get { return Data.DataEnumConverter.ConvertToConditionOperator(this.BaseConditionOperator); }
 			set
 			{
-				this.BaseConditionOperator = Data.PRIREREL.ConvertToConditionOperator(value);
+				this.BaseConditionOperator = Data.DataEnumConverter.ConvertToConditionOperator(value);
 				this.PerformUpdate();
 			}
         }

@@ -32,7 +32,7 @@ namespace Janus.Windows.TimeLine
 	public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
 	{
 		private Timer timer;
-		private JNSK dataManager;
+		private TimeLineDataSourceManager dataManager;
 		private Timer autoScrollTimer;
 		private IContainer components;
 		private Janus.Windows.TimeLine.Calendar dropDownCalendar;

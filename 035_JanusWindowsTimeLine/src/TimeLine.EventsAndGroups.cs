@@ -308,7 +308,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void OnRowRemoved(JanusRow row)
 		{
-			TimeLineItem item = Janus.Windows.TimeLine.Data.JNSK.a(row);
+			TimeLineItem item = Janus.Windows.TimeLine.Data.TimeLineDataSourceManager.a(row);
 			if (item != null)
 			{
 				// Contains is checked first, so Remove runs only for an item that is actually

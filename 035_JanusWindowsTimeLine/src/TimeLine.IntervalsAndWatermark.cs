@@ -912,14 +912,14 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Gives the row's JNSH tag a TimeLineItem once; a holder that already has one is left
+        /// Gives the row's ItemRowTag tag a TimeLineItem once; a holder that already has one is left
         /// alone. While ignoreChangeEvents holds the item being written, that instance is rebound to this row rather than a new
         /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
         /// is called.
         /// </summary>
         internal void d(JanusRow row)
         {
-            JNSH holder = (JNSH) row.Tag;
+            ItemRowTag holder = (ItemRowTag) row.Tag;
             if (holder.item == null)
             {
                 if (this.ignoreChangeEvents != null)

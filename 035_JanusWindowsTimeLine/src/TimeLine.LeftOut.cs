@@ -26,9 +26,9 @@ namespace Janus.Windows.TimeLine
 
 namespace Janus.Windows.TimeLine.Data
 {
-	class PRIREREL
+	class DataEnumConverter
 	{
-		// Data/PRIREREL.cs's conversion as the first commit has it. Janus.Data.FormatMode (012) has no
+		// Data/DataEnumConverter.cs's conversion as the first commit has it. Janus.Data.FormatMode (012) has no
 		// UseHeaderFormatStyle (CS0117), so the built copy goes without that case label.
 		internal static FormatMode ConvertToFormatMode(Janus.Data.FormatMode formatMode)
 		{

@@ -537,7 +537,7 @@ namespace Janus.Windows.TimeLine
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataSourceManager.a(row2);
                 if ((item == null) || !(fromDate >= item.StartTime))
                 {
                     continue;
@@ -553,7 +553,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataSourceManager.a(dataRow);
                 // The found item is used only if it starts strictly between MinDate and MaxDate;
                 // otherwise the search falls back to the group returned by f().
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
@@ -606,7 +606,7 @@ namespace Janus.Windows.TimeLine
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataSourceManager.a(row2);
                 if (item == null)
                 {
                     continue;
@@ -625,7 +625,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataSourceManager.a(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
@@ -673,7 +673,7 @@ namespace Janus.Windows.TimeLine
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataSourceManager.a(row2);
                 if (item == null)
                 {
                     continue;
@@ -687,7 +687,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataSourceManager.a(dataRow);
                 // currentItem is set before the range check, so it keeps this item even when the check
                 // fails and a fallback below runs. This overload checks EndTime, not StartTime,
                 // against MaxDate.
@@ -707,7 +707,7 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = JNSK.a(row2);
+                item = TimeLineDataSourceManager.a(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
@@ -748,7 +748,7 @@ namespace Janus.Windows.TimeLine
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataSourceManager.a(row2);
                 if (item == null)
                 {
                     continue;
@@ -767,7 +767,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataSourceManager.a(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
@@ -789,7 +789,7 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = JNSK.a(row2);
+                item = TimeLineDataSourceManager.a(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
@@ -855,7 +855,7 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (JanusRow row in rows)
                 {
-                    TimeLineItem item = JNSK.a(row);
+                    TimeLineItem item = TimeLineDataSourceManager.a(row);
                     if (item == itemToFind)
                     {
                         return row;
@@ -956,7 +956,7 @@ namespace Janus.Windows.TimeLine
 
         private void b(JanusRow dataRow)
         {
-            TimeLineItem item = JNSK.a(dataRow);
+            TimeLineItem item = TimeLineDataSourceManager.a(dataRow);
             // Rows whose item is missing or whose ake is not visible are ignored.
             if ((item != null) && item.dataRow.Visible)
             {

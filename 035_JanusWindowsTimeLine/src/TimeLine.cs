@@ -118,7 +118,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         /// </summary>
         private void InitializeMembers()
         {
-            dataManager = new Janus.Windows.TimeLine.Data.JNSK(this);
+            dataManager = new Janus.Windows.TimeLine.Data.TimeLineDataSourceManager(this);
             dataManager.RootTable = new Janus.Windows.TimeLine.Data.TimeLineTable(this);
             // This timer's interval is the system double-click time, and its Tick is handled by e.
             this.timer = new System.Windows.Forms.Timer();

@@ -153,10 +153,10 @@ namespace Janus.Windows.TimeLine
 		]
 		public GroupInterval DefaultGroupInterval
 		{
-			get { return Data.PRIREREL.ConvertToGroupInterval(BaseGroupInterval); }
+			get { return Data.DataEnumConverter.ConvertToGroupInterval(BaseGroupInterval); }
 			set
 			{
-				BaseGroupInterval = Data.PRIREREL.ConvertToGroupInterval(value);
+				BaseGroupInterval = Data.DataEnumConverter.ConvertToGroupInterval(value);
 			}
 		}
 
@@ -175,10 +175,10 @@ namespace Janus.Windows.TimeLine
 		]
 		public FormatMode DefaultGroupFormatMode
 		{
-			get { return Data.PRIREREL.ConvertToFormatMode(BaseGroupFormatMode); }
+			get { return Data.DataEnumConverter.ConvertToFormatMode(BaseGroupFormatMode); }
 			set
 			{
-				BaseGroupFormatMode = Data.PRIREREL.ConvertToFormatMode(value);
+				BaseGroupFormatMode = Data.DataEnumConverter.ConvertToFormatMode(value);
 			}
 		}
 
@@ -302,10 +302,10 @@ namespace Janus.Windows.TimeLine
 		]
 		public FieldCompareTarget CompareTarget
 		{
-			get { return Data.PRIREREL.ConvertToFieldCompareTarget(BaseCompareTarget); }
+			get { return Data.DataEnumConverter.ConvertToFieldCompareTarget(BaseCompareTarget); }
 			set
 			{
-				BaseCompareTarget = Data.PRIREREL.ConvertToCompareTarget(value);
+				BaseCompareTarget = Data.DataEnumConverter.ConvertToCompareTarget(value);
 			}
 		}
 

@@ -219,7 +219,7 @@ namespace Janus.Windows.TimeLine
 
 		private string key = "";
 		public TimeLineFilterCondition(TimeLineField field, ConditionOperator conditionOperator, object value1, object value2)
-			: base(field, Data.PRIREREL.ConvertToConditionOperator(conditionOperator), value1, value2)
+			: base(field, Data.DataEnumConverter.ConvertToConditionOperator(conditionOperator), value1, value2)
 		{
 		}
 		#endregion
@@ -318,8 +318,8 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(ConditionOperator.Equal)]
 		public ConditionOperator ConditionOperator
 		{
-			get { return Data.PRIREREL.ConvertToConditionOperator(base.BaseConditionOperator); }
-			set { base.BaseConditionOperator = Data.PRIREREL.ConvertToConditionOperator(value); }
+			get { return Data.DataEnumConverter.ConvertToConditionOperator(base.BaseConditionOperator); }
+			set { base.BaseConditionOperator = Data.DataEnumConverter.ConvertToConditionOperator(value); }
 		}
 
 		/// <summary>
@@ -329,8 +329,8 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(LogicalOperator.None)]
 		public LogicalOperator LogicalOperator
 		{
-			get { return Data.PRIREREL.ConvertToLogicalOperator(base.BaseLogicalOperator); }
-			set { base.BaseLogicalOperator = Data.PRIREREL.ConvertToLogicalOperator(value); }
+			get { return Data.DataEnumConverter.ConvertToLogicalOperator(base.BaseLogicalOperator); }
+			set { base.BaseLogicalOperator = Data.DataEnumConverter.ConvertToLogicalOperator(value); }
 		}
 
 		/// <summary>
@@ -641,7 +641,7 @@ namespace Janus.Windows.TimeLine
 
 		public void AddCondition(LogicalOperator logicalOperator, TimeLineFilterCondition condition)
 		{
-			base.BaseAddCondition(Data.PRIREREL.ConvertToLogicalOperator(logicalOperator), (JanusConditionBase)condition);
+			base.BaseAddCondition(Data.DataEnumConverter.ConvertToLogicalOperator(logicalOperator), (JanusConditionBase)condition);
 		}
 
 		public void RemoveCondition(TimeLineFilterCondition condition)

@@ -116,7 +116,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         /// <param name="field">The <see cref="TimeLineField"/> to group.</param>
         /// <param name="sortOrder">The <see cref="SortOrder"/>.</param>
-        public TimeLineGroup(TimeLineField field, SortOrder sortOrder) : base(field, Data.PRIREREL.ConvertToSortOrder(sortOrder))
+        public TimeLineGroup(TimeLineField field, SortOrder sortOrder) : base(field, Data.DataEnumConverter.ConvertToSortOrder(sortOrder))
         {
         }
         #endregion
@@ -199,8 +199,8 @@ namespace Janus.Windows.TimeLine
         [Description("Indicates the order in which groups will be sorted.")]
         public SortOrder SortOrder
         {
-            get { return Data.PRIREREL.ConvertToSortOrder(BaseSortOrder); }
-            set { BaseSortOrder = Data.PRIREREL.ConvertToSortOrder(value); }
+            get { return Data.DataEnumConverter.ConvertToSortOrder(BaseSortOrder); }
+            set { BaseSortOrder = Data.DataEnumConverter.ConvertToSortOrder(value); }
         }
         
         /// <summary>
@@ -267,8 +267,8 @@ namespace Janus.Windows.TimeLine
         [Description("Determines how values will be formatted in group header rows.")]
         public FormatMode GroupFormatMode
         {
-            get { return Data.PRIREREL.ConvertToFormatMode(BaseGroupFormatMode); }
-            set { BaseGroupFormatMode = Data.PRIREREL.ConvertToFormatMode(value); }
+            get { return Data.DataEnumConverter.ConvertToFormatMode(BaseGroupFormatMode); }
+            set { BaseGroupFormatMode = Data.DataEnumConverter.ConvertToFormatMode(value); }
         }
 
         /// <summary>
@@ -278,8 +278,8 @@ namespace Janus.Windows.TimeLine
         [DefaultValue(GroupInterval.Default)]
         public GroupInterval GroupInterval
         {
-            get { return Data.PRIREREL.ConvertToGroupInterval(BaseGroupInterval); }
-            set { BaseGroupInterval = Data.PRIREREL.ConvertToGroupInterval(value); }
+            get { return Data.DataEnumConverter.ConvertToGroupInterval(BaseGroupInterval); }
+            set { BaseGroupInterval = Data.DataEnumConverter.ConvertToGroupInterval(value); }
         }
         /// <exclude/>
         [EditorBrowsable(EditorBrowsableState.Never)]

@@ -159,8 +159,8 @@ namespace Janus.Windows.TimeLine
         [DefaultValue(AggregateFunction.None)]
         public AggregateFunction AggregateFunction
         {
-            get { return Data.PRIREREL.ConvertToAggregateFunction(BaseAggregateFunction); }
-            set { BaseAggregateFunction = Data.PRIREREL.ConvertToAggregateFunction(value); }
+            get { return Data.DataEnumConverter.ConvertToAggregateFunction(BaseAggregateFunction); }
+            set { BaseAggregateFunction = Data.DataEnumConverter.ConvertToAggregateFunction(value); }
         }
 
 

@@ -125,7 +125,7 @@ namespace Janus.Windows.TimeLine
             TimeLineFilterCondition filterCondition)
         {
             return this.groupRow.GetTotal(field,
-                PRIREREL.ConvertToAggregateFunction(aggregateFunction),
+                DataEnumConverter.ConvertToAggregateFunction(aggregateFunction),
                 filterCondition);
         }
 
@@ -180,7 +180,7 @@ namespace Janus.Windows.TimeLine
             JanusRow[] rows = this.groupRow.GetDataRows(this.groupRow.Table);
             foreach (JanusRow row in rows)
             {
-                TimeLineItem item = JNSK.a(row);
+                TimeLineItem item = TimeLineDataSourceManager.a(row);
                 if (item != null)
                     list.Add(item);
             }
@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
             TimeLine timeLine = this.TimeLine;
             if (this.groupRow.Rows.Group != null && timeLine != null)
             {
-                JNSK rowMap = timeLine.DataProvider;
+                TimeLineDataSourceManager rowMap = timeLine.DataProvider;
                 TimeLineGroupRow[] trows = new TimeLineGroupRow[this.groupRow.Rows.Count];
                 for (int i = 0; i < this.groupRow.Rows.Count; i++)
                 {
@@ -217,7 +217,7 @@ namespace Janus.Windows.TimeLine
             TimeLine timeLine = this.TimeLine;
             if (timeLine != null)
             {
-                JNSK rowMap = timeLine.DataProvider;
+                TimeLineDataSourceManager rowMap = timeLine.DataProvider;
                 object[] children = new object[this.groupRow.Rows.Count];
                 for (int i = 0; i < this.groupRow.Rows.Count; i++)
                 {
@@ -226,7 +226,7 @@ namespace Janus.Windows.TimeLine
                     if (r != null)
                         children[i] = rowMap.GetTimeLineGroupRow(r);
                     else
-                        children[i] = JNSK.a(this.groupRow.Rows[i]);
+                        children[i] = TimeLineDataSourceManager.a(this.groupRow.Rows[i]);
                 }
                 return children;
             }

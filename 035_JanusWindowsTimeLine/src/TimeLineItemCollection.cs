@@ -64,7 +64,7 @@ namespace Janus.Windows.TimeLine
 			int i = 0;
 			foreach (JanusRow row in itemRows)
 			{
-                TimeLineItem item = JNSK.a(row);
+                TimeLineItem item = TimeLineDataSourceManager.a(row);
                 info.AddValue("TimeLineItem" + i, item);
 				i++;
 			}
@@ -125,8 +125,8 @@ namespace Janus.Windows.TimeLine
 			for (int i = 0; i < manager.Count; i++)
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
-				JNSK.a(dRow);
-				JNSH jdrh = (JNSH) dRow.DataHolder.Tag;
+				TimeLineDataSourceManager.a(dRow);
+				ItemRowTag jdrh = (ItemRowTag) dRow.DataHolder.Tag;
 				if (jdrh.item == item) 
 				{
 					return i;
@@ -268,7 +268,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return JNSK.a(owner.DataProvider.NonGroupedRowManager[index]);
+                return TimeLineDataSourceManager.a(owner.DataProvider.NonGroupedRowManager[index]);
             }
         }
         /// <summary>
@@ -326,8 +326,8 @@ namespace Janus.Windows.TimeLine
         {
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
-                JNSK.a(dRow);
-                JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
+                TimeLineDataSourceManager.a(dRow);
+                ItemRowTag jdrh = (ItemRowTag)dRow.DataHolder.Tag;
                 if (jdrh.item == item)
                     return true;
             }
@@ -376,8 +376,8 @@ namespace Janus.Windows.TimeLine
                 return ar.GetEnumerator();
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
-                JNSK.a(dRow);
-                JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
+                TimeLineDataSourceManager.a(dRow);
+                ItemRowTag jdrh = (ItemRowTag)dRow.DataHolder.Tag;
                 ar.Add(jdrh.item);
             }
             return ar.GetEnumerator();

@@ -497,9 +497,9 @@ namespace Janus.Windows.TimeLine
 								JanusDataRow dataRow = row as JanusDataRow;
 								if(dataRow != null && dataRow.Visible && dataRow.DataHolder != null)
 								{
-									if (dataRow.DataHolder.Tag is JNSH)
+									if (dataRow.DataHolder.Tag is ItemRowTag)
 									{
-										TimeLineItem item = JNSK.a(row) ?? new TimeLineItem(row);
+										TimeLineItem item = TimeLineDataSourceManager.a(row) ?? new TimeLineItem(row);
 										item = item.InternalClone();
 										item.StartPage = visibleElements.Count;
 										visibleItems2.Add(item);
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (row.Visible)
 					{
-						TimeLineItem item = JNSK.a(row) ?? new TimeLineItem(row);
+						TimeLineItem item = TimeLineDataSourceManager.a(row) ?? new TimeLineItem(row);
 						item = item.InternalClone();
 						item.StartPage = 0;
 						visibleItems2.Add(item);
@@ -771,7 +771,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (row.Visible)
 				{					
-					item = JNSK.a(row) ?? new TimeLineItem(row);
+					item = TimeLineDataSourceManager.a(row) ?? new TimeLineItem(row);
 					item.SetLineNumber(rowIndex);
 					val = item.StartTime;
 					endTime = item.EndTime;

@@ -60,8 +60,8 @@ namespace Janus.Windows.TimeLine.Data
 				return base.CompareDataRows(drx, dry);
 			}
 			
-			TimeLineItem itemx = JNSK.a(drx);
-			TimeLineItem itemy = JNSK.a(dry);
+			TimeLineItem itemx = TimeLineDataSourceManager.a(drx);
+			TimeLineItem itemy = TimeLineDataSourceManager.a(dry);
 
 			if (itemx == null || itemy == null)
 				return base.CompareDataRows(drx, dry);

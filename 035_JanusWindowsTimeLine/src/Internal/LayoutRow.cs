@@ -76,7 +76,7 @@ namespace Janus.Windows.TimeLine.Internal
         JanusGroupRow janusGroupRow = this.node as JanusGroupRow;
         if (janusGroupRow != null)
         {
-          JNSK jnsk = ((JanusRow) janusGroupRow).DataSourceManager as JNSK;
+          TimeLineDataSourceManager jnsk = ((JanusRow) janusGroupRow).DataSourceManager as TimeLineDataSourceManager;
           if (jnsk != null)
           {
             TimeLineGroupRow timeLineGroupRow = jnsk.GetTimeLineGroupRow(janusGroupRow);

@@ -1,10 +1,10 @@
 namespace Janus.Windows.TimeLine.Data
 {
-    class JNSI
+    class GroupRowTag
     {
         internal TimeLineGroupRow row;
 
-        internal JNSI()
+        internal GroupRowTag()
         {
         }
     }

@@ -8,7 +8,7 @@ namespace Janus.Windows.TimeLine.Data
 	/// <summary>
 	/// Provides methods to convert between TimeLine and Data levels
 	/// </summary>
-	class PRIREREL
+	class DataEnumConverter
 	{
 		/// <summary>
 		/// Gets a Data.SortOrder value from a value from a TimeLine.SortOrder.

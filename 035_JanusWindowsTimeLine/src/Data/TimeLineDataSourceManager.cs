@@ -4,14 +4,14 @@ namespace Janus.Windows.TimeLine.Data
 {
 	/// <summary>
 	/// The data-source manager of a TimeLine: it builds the control's table and rows from the bound
-	/// list, and ties each data row to its TimeLineItem (a JNSH tag) and each group row to its
-	/// TimeLineGroupRow (a JNSI tag).
+	/// list, and ties each data row to its TimeLineItem (an ItemRowTag) and each group row to its
+	/// TimeLineGroupRow (a GroupRowTag).
 	/// </summary>
-	internal class JNSK : DataSourceManager
+	internal class TimeLineDataSourceManager : DataSourceManager
 	{
 		private TimeLine timeLine;
 
-		internal JNSK(TimeLine timeLine)
+		internal TimeLineDataSourceManager(TimeLine timeLine)
 		{
 			this.timeLine = timeLine;
 			// The items collection and the layout pass walk the rows without groups too.
@@ -68,15 +68,15 @@ namespace Janus.Windows.TimeLine.Data
 			JanusDataRow dataRow = row as JanusDataRow;
 			if (dataRow != null && dataRow.DataHolder != null)
 				row = dataRow.DataHolder;
-			JNSH holder = row.Tag as JNSH;
+			ItemRowTag holder = row.Tag as ItemRowTag;
 			if (holder == null)
 			{
-				holder = new JNSH();
+				holder = new ItemRowTag();
 				row.Tag = holder;
 			}
 			if (holder.item == null)
 			{
-				JNSK manager = row.DataSourceManager as JNSK;
+				TimeLineDataSourceManager manager = row.DataSourceManager as TimeLineDataSourceManager;
 				if (manager != null)
 					manager.timeLine.d(row);
 			}
@@ -88,10 +88,10 @@ namespace Janus.Windows.TimeLine.Data
 		/// </summary>
 		internal TimeLineGroupRow GetTimeLineGroupRow(JanusGroupRow groupRow)
 		{
-			JNSI holder = groupRow.Tag as JNSI;
+			GroupRowTag holder = groupRow.Tag as GroupRowTag;
 			if (holder == null)
 			{
-				holder = new JNSI();
+				holder = new GroupRowTag();
 				groupRow.Tag = holder;
 			}
 			if (holder.row == null)

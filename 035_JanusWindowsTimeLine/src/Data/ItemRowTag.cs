@@ -1,10 +1,10 @@
 namespace Janus.Windows.TimeLine.Data
 {
-    class JNSH
+    class ItemRowTag
     {
         internal TimeLineItem item;
 
-        internal JNSH()
+        internal ItemRowTag()
         {
         }
     }
