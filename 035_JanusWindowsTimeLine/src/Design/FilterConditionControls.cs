@@ -2,7 +2,7 @@
  * The controls of the filter condition editors. GroupBoxBase shows a condition and its inner
  * conditions as a tree and raises SelectedFilterChanged when another one is chosen; the editor
  * around it adds, removes and clears conditions. GroupBoxHeader shows the selected condition as
- * text. JNSX edits one condition's settings in a property grid.
+ * text. ConditionControl edits one condition's settings in a property grid.
  */
 using System;
 using System.Drawing;
@@ -167,13 +167,13 @@ namespace Janus.Windows.TimeLine.Design
 	/// <summary>
 	/// Edits one filter condition's settings in a property grid.
 	/// </summary>
-	internal class JNSX : Panel
+	internal class ConditionControl : Panel
 	{
 		private readonly PropertyGrid grid = new PropertyGrid();
 		private TimeLineFilterCondition filter;
 		private object source;
 
-		internal JNSX()
+		internal ConditionControl()
 		{
 			grid.Dock = DockStyle.Fill;
 			grid.ToolbarVisible = false;

@@ -7,7 +7,7 @@ namespace Janus.Windows.TimeLine.Design
 {
     internal class FilterConditionEditorForm : Form
     {
-        private JNSX conditionControl1;
+        private ConditionControl conditionControl1;
         private Button buttonOK;
         private Button buttonCancel;
         private Container components = null;
@@ -63,7 +63,7 @@ namespace Janus.Windows.TimeLine.Design
 
         private void InitializeComponent()
         {
-            this.conditionControl1 = new JNSX();
+            this.conditionControl1 = new ConditionControl();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();

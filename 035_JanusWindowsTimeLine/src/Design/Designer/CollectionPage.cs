@@ -8,7 +8,7 @@ using System.Collections;
 namespace Janus.Windows.TimeLine.Design.Designer
 {
 	[ToolboxItem(false)]
-	public class CollectionPage : UserControl , JNSN
+	public class CollectionPage : UserControl , IObjectDesignerPage
 	{
 		private System.ComponentModel.IContainer components;
 		System.Collections.ICollection collection;
@@ -50,7 +50,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			base.Dispose( disposing );
 		}
 
-		object JNSN.SelectedObject
+		object IObjectDesignerPage.SelectedObject
 		{
 			get { return this.collection; }
 			set 
@@ -121,7 +121,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 				return "[" + index + "] : " + item.GetType().Name + (" ");
 		}
 		
-		bool JNSN.CommitChanges()
+		bool IObjectDesignerPage.CommitChanges()
 		{
 			switch(collectionType)
 			{
@@ -151,7 +151,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 		
-		System.Drawing.Image JNSN.ItemImage
+		System.Drawing.Image IObjectDesignerPage.ItemImage
 		{
 			get {
 				return itemImage;
@@ -440,11 +440,11 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			return true;
 		}
 
-		void JNSN.SetSite(System.ComponentModel.ISite site){}
+		void IObjectDesignerPage.SetSite(System.ComponentModel.ISite site){}
 		
-		void JNSN.Unload(){}
+		void IObjectDesignerPage.Unload(){}
 		
-		bool JNSN.Support(ToolbarOptions option)
+		bool IObjectDesignerPage.Support(ToolbarOptions option)
 		{
 			bool b = (option & supportedToolbarOptions) != 0;
 			
@@ -564,13 +564,13 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			MoveSelectedItemDown(lstItems.SelectedIndex);
 		}
 		
-		event EventHandler JNSN.SelectedObjectChanged 
+		event EventHandler IObjectDesignerPage.SelectedObjectChanged 
 		{
 			add { Events.AddHandler(selectedObjectChangedKey, value);}
 			remove { Events.RemoveHandler(selectedObjectChangedKey, value); }
 		}
 		
-		event EventHandler JNSN.RefreshTree
+		event EventHandler IObjectDesignerPage.RefreshTree
 		{
 			add { Events.AddHandler(refreshTreeEvent, value);}
 			remove { Events.RemoveHandler(refreshTreeEvent, value); }	

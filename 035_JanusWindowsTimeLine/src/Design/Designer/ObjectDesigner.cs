@@ -10,7 +10,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 	/// Summary description for ObjectDesigner.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class ObjectDesigner : System.Windows.Forms.UserControl , JNSN
+	public class ObjectDesigner : System.Windows.Forms.UserControl , IObjectDesignerPage
 	{
 		private static object EventSelectedObjectChanged = new object();
 		private static object EventRefreshTree = new object();
@@ -105,9 +105,9 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		}
 		#endregion
 
-		#region JNSN Members
+		#region IObjectDesignerPage Members
 
-		object JNSN.SelectedObject
+		object IObjectDesignerPage.SelectedObject
 		{
 			get
 			{
@@ -143,20 +143,20 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		bool JNSN.CommitChanges()
+		bool IObjectDesignerPage.CommitChanges()
 		{
 			return true;
 		}
 
-		void JNSN.SetSite(System.ComponentModel.ISite site)
+		void IObjectDesignerPage.SetSite(System.ComponentModel.ISite site)
 		{
 		}
   
-		void JNSN.Unload()
+		void IObjectDesignerPage.Unload()
 		{
 		}
 
-		System.Drawing.Image JNSN.ItemImage
+		System.Drawing.Image IObjectDesignerPage.ItemImage
 		{
 			get 
 			{
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		bool JNSN.Support(ToolbarOptions option)
+		bool IObjectDesignerPage.Support(ToolbarOptions option)
 		{
 			return (toolbarOptions & option) != 0;
 		}
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		event EventHandler JNSN.SelectedObjectChanged
+		event EventHandler IObjectDesignerPage.SelectedObjectChanged
 		{
 			add 
 			{
@@ -223,7 +223,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		event EventHandler JNSN.RefreshTree
+		event EventHandler IObjectDesignerPage.RefreshTree
 		{
 			add 
 			{
