@@ -56,11 +56,11 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeLowerScaleTierFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
+				writer.AddValue(global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), lowerScaleTierFormatStyle);
 			}
 			if (ShouldSerializeUpperScaleTiersFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
+				writer.AddValue(global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), upperScaleTiersFormatStyle);
 			}
 			// These three styles are tested through their own ShouldSerialize method rather than a
 			// control-level one, but they are stored and reloaded the same way as the other format
@@ -123,19 +123,19 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adi);
 			}
-			if (ade != -1)
+			if (defaultItemsImageIndex != -1)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), ade);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), defaultItemsImageIndex);
 			}
 			// The key string is written only when it has characters, so an empty key leaves the
 			// entry out of the layout entirely.
-			if (adc.Length > 0)
+			if (defaultItemsImageKey.Length > 0)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), adc);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), defaultItemsImageKey);
 			}
-			if (agp != 20)
+			if (groupIndent != 20)
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), agp);
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), groupIndent);
 			}
 			if (expandBoxStyle != default(ExpandBoxStyle))
 			{
@@ -252,8 +252,8 @@ namespace Janus.Windows.TimeLine
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
-			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
-			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
+			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), lowerScaleTierFormatStyle);
+			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), upperScaleTiersFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), selectedFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), inactiveFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
@@ -269,9 +269,9 @@ namespace Janus.Windows.TimeLine
 			adh = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
 			adk = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
 			adi = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
-			ade = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
-			adc = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
-			agp = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
+			defaultItemsImageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			defaultItemsImageKey = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
+			groupIndent = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
 			collapseImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), typeof(Image), null);
 			expandImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), typeof(Image), null);
 			expandBoxStyle = (ExpandBoxStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), typeof(ExpandBoxStyle), ExpandBoxStyle.UseDefault);

@@ -61,10 +61,10 @@ namespace Janus.Windows.TimeLine
 			// vertical lines are drawn there.
 			int i = group.Index;
 
-			// The 12x12 glyph is centred in a 14-pixel cell. For example, with agp 30, caption
+			// The 12x12 glyph is centred in a 14-pixel cell. For example, with groupIndent 30, caption
 			// height 20, Index 1 and rect.Left 40: X = 40 + (30 - 14) / 2 + 1 = 49 and Y =
 			// rect.Top + 3.
-			Rectangle glyphRta = new Rectangle(rect.Left + (this.agp - 14) / 2 + i, rect.Top + (this.GetCaptionHeight() - 14) / 2, 12, 12);
+			Rectangle glyphRta = new Rectangle(rect.Left + (this.groupIndent - 14) / 2 + i, rect.Top + (this.GetCaptionHeight() - 14) / 2, 12, 12);
 
 			// The glyph bounds are stored on the hit area so later hit testing can find the expand
 			// box.
@@ -102,9 +102,9 @@ namespace Janus.Windows.TimeLine
 					groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(this.selectedFormatStyle);
 			}
 
-			// The caption area starts 5 pixels past agp from the row's left edge and is one
+			// The caption area starts 5 pixels past groupIndent from the row's left edge and is one
 			// caption height tall. An icon later moves its X further right.
-			Rectangle rectRta1 = new Rectangle(rect.Left + this.agp + 5, rect.Top, rect.Width - (rect.Left) + 1, this.GetCaptionHeight());
+			Rectangle rectRta1 = new Rectangle(rect.Left + this.groupIndent + 5, rect.Top, rect.Width - (rect.Left) + 1, this.GetCaptionHeight());
 
 			// This copy keeps the caption area's original X, so the icon is drawn there even after
 			// rectRta1 is moved.
@@ -183,12 +183,12 @@ namespace Janus.Windows.TimeLine
 				}
 
 				// Vertical lines are drawn for j from Index - 1 down to 1, each at client left + j
-				// * agp. For example, Index 3 draws lines at agp * 2 and agp * 1; Index 1 draws
+				// * groupIndent. For example, Index 3 draws lines at groupIndent * 2 and groupIndent * 1; Index 1 draws
 				// none.
 				for(int j = i - 1; j > 0; j--)
 				{
                     Rectangle rta2 = this.ClientRectangle;
-                    int x = rta2.Left + (j * this.agp);
+                    int x = rta2.Left + (j * this.groupIndent);
 
 					graphics.DrawLine(hoverPen, x, rect.Top, x, rect.Bottom - 1);
 				}
@@ -559,7 +559,7 @@ namespace Janus.Windows.TimeLine
 				
 				string formatedDate = string.Empty;
 
-				// The prefix is aee, the week number and "w ". The week number comes from the
+				// The prefix is weekText, the week number and "w ". The week number comes from the
 				// current calendar, using WeekRule and FirstDayOfWeek, for the interval's start
 				// date.
 				if(includeYear)
@@ -567,7 +567,7 @@ namespace Janus.Windows.TimeLine
 				    DateTimeFormatInfo dateFormatter = DateTimeFormatInfo.CurrentInfo;
 				    System.DayOfWeek firstDay = TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
 				    int weekOfYear = dateFormatter.Calendar.GetWeekOfYear(zoneStartDate, this.WeekRule, firstDay);
-				    formatedDate = string.Concat(this.aee, " ", weekOfYear ,"w ");
+				    formatedDate = string.Concat(this.weekText, " ", weekOfYear ,"w ");
 				}
 
 				// If culture formatting throws, the raw format string is appended instead, so
@@ -1019,9 +1019,9 @@ namespace Janus.Windows.TimeLine
 
 			bool usesVisualStylesThemedtoLookLikeOfficeTiers = this.AreaUsesOfficeThemeColorBlending(ThemedArea.UpperTierScale);
 
-			// The tier's base style is agk with the default font and colours, with the scale's own
+			// The tier's base style is upperScaleTiersFormatStyle with the default font and colours, with the scale's own
 			// style merged over it.
-			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(agk, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
+			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(upperScaleTiersFormatStyle, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
 
 			defaultColors = defaultColors.ApplyStyle(scale.FormatStyle);
 			
@@ -1171,9 +1171,9 @@ namespace Janus.Windows.TimeLine
 			// DrawRemainingRange or DrawRowBorder create it on first use.
 			bool tempTheme = this.AreaUsesOfficeThemeColorBlending(ThemedArea.LowerTierScale);
 
-			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(agj, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
+			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(lowerScaleTierFormatStyle, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
 
-			// The base is agj with the default font and colours, with the bottom tier's style
+			// The base is lowerScaleTierFormatStyle with the default font and colours, with the bottom tier's style
 			// merged over it.
 			defaultColors = defaultColors.ApplyStyle(BottomTier.FormatStyle);
 

@@ -2,7 +2,7 @@
  * Connects a data source to the timeline and holds the control's display defaults. Each *Member
  * setter stores a BindingMemberInfo for its role and caches the field part of that member. The
  * Get*MemberField properties return those cached names to callers, or return the fixed column
- * names of the internal "Items" table that CreateDataTable builds when acn is set. Filter, stored
+ * names of the internal "Items" table that CreateDataTable builds when unboundMode is set. Filter, stored
  * filter and field collections are all read through dataManager.RootTable. SynchHeight must run before
  * RecalculateLayout whenever the font, the image list or the duration bar size changes, because
  * row heights feed the layout. MinDate and MaxDate keep minDate no later than maxDate and pass each change
@@ -44,7 +44,7 @@ namespace Janus.Windows.TimeLine
             if (itemsTable != null)
                 ReleaseDataTable();
 
-            // These fixed column names are the ones the Get*MemberField properties return when acn
+            // These fixed column names are the ones the Get*MemberField properties return when unboundMode
             // is true, so renaming a column here means renaming it there as well.
             itemsTable = new System.Data.DataTable("Items");
             itemsTable.Columns.Add("StartTime", typeof(DateTime));
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the "EstimatedStartTime" column name while acn is true; otherwise returns acq,
+        /// Returns the "EstimatedStartTime" column name while unboundMode is true; otherwise returns acq,
         /// which the EstimatedStartTimeMember setter fills. The four properties below follow the
         /// same rule for their own roles.
         /// </summary>
@@ -175,7 +175,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "EstimatedStartTime";
 
                 return acq;
@@ -189,7 +189,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "EstimatedEndTime";
 
                 return acs;
@@ -203,7 +203,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "StartTime";
 
                 return acp;
@@ -217,7 +217,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "EndTime";
 
                 return acr;
@@ -231,7 +231,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "Text";
 
                 return act;
@@ -679,18 +679,18 @@ namespace Janus.Windows.TimeLine
         TypeConverter(typeof(Design.ImageKeyConverter))]
         public string DefaultItemsImageKey
         {
-            get { return adc; }
+            get { return defaultItemsImageKey; }
             set
             {
                 if (value == null)
                     value = "";
 
-                if (adc != value)
+                if (defaultItemsImageKey != value)
                 {
-                    adc = value;
+                    defaultItemsImageKey = value;
                     // The key and the index exclude each other. Setting the key to "Bar" resets
                     // the index to -1, so the key is what picks the image.
-                    ade = -1;
+                    defaultItemsImageIndex = -1;
 
                     Invalidate();
                 }
@@ -706,16 +706,16 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return ade;
+                return defaultItemsImageIndex;
             }
             set
             {
-                if (ade != value)
+                if (defaultItemsImageIndex != value)
                 {
-                    ade = value;
+                    defaultItemsImageIndex = value;
                     // Setting the index, for example to 3, clears the key, so the index alone
                     // picks the image.
-                    adc = "";
+                    defaultItemsImageKey = "";
 
                     Invalidate();
                 }
@@ -1045,15 +1045,15 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Derives rowHeight and ado from the font, the image list and the duration bar flags. For
-        /// example, a font height of 13.3 gives rowHeight = 13 + 4 = 17 and ado = 21. A 16 px image
-        /// raises rowHeight to 18, and ado stays 21. With bar height 7 and both flags set, rowHeight becomes 18
+        /// Derives rowHeight and itemTimeLineRowHeight from the font, the image list and the duration bar flags. For
+        /// example, a font height of 13.3 gives rowHeight = 13 + 4 = 17 and itemTimeLineRowHeight = 21. A 16 px image
+        /// raises rowHeight to 18, and itemTimeLineRowHeight stays 21. With bar height 7 and both flags set, rowHeight becomes 18
         /// + 8 + 8 = 34.
         /// </summary>
         private void SynchHeight()
         {
             rowHeight = ((int)Font.GetHeight()) + 4;
-            ado = rowHeight + 4;
+            itemTimeLineRowHeight = rowHeight + 4;
 
             // An image needs its height plus 2. Each height is only ever raised by this step,
             // never lowered.
@@ -1063,11 +1063,11 @@ namespace Janus.Windows.TimeLine
                 if (hh > rowHeight)
                     rowHeight = hh;
 
-                if (hh > ado)
-                    ado = hh;
+                if (hh > itemTimeLineRowHeight)
+                    itemTimeLineRowHeight = hh;
             }
 
-            // Each flag adds one bar plus a 1 px gap, and only to rowHeight; ado is left as it is.
+            // Each flag adds one bar plus a 1 px gap, and only to rowHeight; itemTimeLineRowHeight is left as it is.
             if (adx)
                 rowHeight += this.ItemsDurationBarHeight + 1;
             if (ady)
@@ -1078,21 +1078,21 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                // An explicit RowHeight (adq > 0) overrides the computed ado.
-                if (adq > 0)
-                    return adq;
+                // An explicit RowHeight (explicitRowHeight > 0) overrides the computed itemTimeLineRowHeight.
+                if (explicitRowHeight > 0)
+                    return explicitRowHeight;
                 else
-                    return ado;
+                    return itemTimeLineRowHeight;
             }
         }
 
         internal void SetItemTimeLineRowHeight(int value)
         {
-            // Writes ado only. It has no effect while adq > 0, and the next SynchHeight overwrites
+            // Writes itemTimeLineRowHeight only. It has no effect while explicitRowHeight > 0, and the next SynchHeight overwrites
             // it.
-            if (ado != value)
+            if (itemTimeLineRowHeight != value)
             {
-                ado = value;
+                itemTimeLineRowHeight = value;
             }
         }
 
@@ -1103,19 +1103,19 @@ namespace Janus.Windows.TimeLine
             {
                 // For example, RowHeight 30 returns 30 whatever the font is, while -1 returns the
                 // computed rowHeight.
-                if (adq > 0)
-                    return adq;
+                if (explicitRowHeight > 0)
+                    return explicitRowHeight;
                 else
                     return rowHeight;
             }
             set
             {
-                if (adq != value)
+                if (explicitRowHeight != value)
                 {
                     // Any value of 0 or less returns to the computed height. -1 is the value
                     // ResetRowHeight uses and the one ShouldSerializeRowHeight treats as unset.
                     // SynchRowTop runs after the value is stored.
-                    adq = value;
+                    explicitRowHeight = value;
                     SynchRowTop();
                 }
             }
@@ -1124,7 +1124,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeRowHeight()
         {
-            return adq != -1;
+            return explicitRowHeight != -1;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

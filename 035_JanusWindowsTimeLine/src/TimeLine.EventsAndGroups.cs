@@ -668,8 +668,8 @@ namespace Janus.Windows.TimeLine
 			selectedFormatStyle.Reset();
 			groupRowFormatStyle.Reset();
 			headerFormatStyle.Reset();
-			agj.Reset();
-			agk.Reset();
+			lowerScaleTierFormatStyle.Reset();
+			upperScaleTiersFormatStyle.Reset();
 			inactiveFormatStyle.Reset();
 			agl.Reset();
 			agm.Reset();

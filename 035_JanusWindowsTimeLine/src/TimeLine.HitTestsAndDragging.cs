@@ -2,7 +2,7 @@
  * A timeline control that lays out grouped rows, answers hit tests, steps the current item by
  * start time, shows item tooltips and runs item drags. Hit tests scan the row list rows for row
  * rectangles and the list visibleItems, from its end, for item rectangles. A drag starts in
- * _PerformMoveItem, which clones the selected items into afb, hides the originals and blocks in
+ * _PerformMoveItem, which clones the selected items into draggedItems, hides the originals and blocks in
  * DoDragDrop. While it runs, OnQueryContinueDrag snaps the time under the pointer and reshapes the
  * clone dragItem. A drop inside the client area sets afg, so _ProcessDrop writes the clone values back
  * to each OldItem, changing group fields where the target row allows it.
@@ -241,10 +241,10 @@ namespace Janus.Windows.TimeLine
 								if (grp.GroupRow.bounds.Contains(x, y))
 									return TimeLineArea.ExpandBox;
 
-								// The row header band starts after agp pixels per nesting level.
-								// For example, with agp 16, Level 2 and a client left of 0, x must
+								// The row header band starts after groupIndent pixels per nesting level.
+								// For example, with groupIndent 16, Level 2 and a client left of 0, x must
 								// be strictly between 32 and 32 + RowHeaderWidth.
-								int offset = ClientRectangle.Left + agp * grp.Indent;
+								int offset = ClientRectangle.Left + groupIndent * grp.Indent;
 
 								if (x > offset && x < offset + this.RowHeaderWidth)
 								{
@@ -681,10 +681,10 @@ namespace Janus.Windows.TimeLine
 							toolTip = null;
 						}
 
-						if (aeu != null)
+						if (textTooltipWindow != null)
 						{
-							aeu.Close();
-							aeu = null;
+							textTooltipWindow.Close();
+							textTooltipWindow = null;
 						}
 					}
 
@@ -802,22 +802,22 @@ namespace Janus.Windows.TimeLine
 				{
 					// A new tooltip is built only when none exists; the ToolTipItem setter clears
 					// the old one before calling here.
-					if (aeu == null)
+					if (textTooltipWindow == null)
 					{
-						if (aeu == null)
+						if (textTooltipWindow == null)
 						{
-							this.aeu = new TimeLineToolTip(this.UseCompatibleTextRendering);
+							this.textTooltipWindow = new TimeLineToolTip(this.UseCompatibleTextRendering);
 						}
 
 						if (this.CurrentTheme != null)
 						{
-							aeu.BackColor = this.CurrentTheme.InfoColor;
-							aeu.ForeColor = this.CurrentTheme.InfoTextColor;
+							textTooltipWindow.BackColor = this.CurrentTheme.InfoColor;
+							textTooltipWindow.ForeColor = this.CurrentTheme.InfoTextColor;
 						}
 
-						aeu.Delay = this.toolTipDelay;
-						aeu.Font = this.TooltipFont;
-						aeu._Show(text, this);
+						textTooltipWindow.Delay = this.toolTipDelay;
+						textTooltipWindow.Font = this.TooltipFont;
+						textTooltipWindow._Show(text, this);
 					}
 				}
 				else
@@ -954,11 +954,11 @@ namespace Janus.Windows.TimeLine
 			ar();
 
 			dragItem = this.currentItem;
-			afb = new ArrayList();
+			draggedItems = new ArrayList();
 			ItemDragEventArgs e;
 
 			// Each selected timeline item raises ItemDrag. A cancelled item stays in place, and an
-			// accepted one is replaced on screen by a hidden-original clone kept in afb.
+			// accepted one is replaced on screen by a hidden-original clone kept in draggedItems.
 			foreach (ITimeLineObject tItem in this.SelectedItems)
 			{
 				// only TimeLine items are moved
@@ -971,7 +971,7 @@ namespace Janus.Windows.TimeLine
 				if (!e.Cancel)
 				{
 					TimeLineItem newTimeLineItem = tItem.Item.InternalClone();
-					afb.Add(newTimeLineItem);
+					draggedItems.Add(newTimeLineItem);
 
 					if (tItem.Item == this.currentItem)
 						dragItem = newTimeLineItem;
@@ -987,14 +987,14 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			if (afb.Count == 0)
+			if (draggedItems.Count == 0)
 			{
 				// Nothing was accepted, so no drag runs.
 				return;
 			}
 
 			if (dragItem == null)
-				dragItem = (TimeLineItem)afb[0];
+				dragItem = (TimeLineItem)draggedItems[0];
 
 			// dragOffset is the pointer's offset from the lead item's left edge, divided by scaleHeight. For
 			// example, mouseDownLocation.X 130, ItemRect.X 100 and scaleHeight 2 give 15.
@@ -1022,14 +1022,14 @@ namespace Janus.Windows.TimeLine
 			}
 
 			// Originals are shown again whether or not the drop was processed.
-			foreach (TimeLineItem item in afb)
+			foreach (TimeLineItem item in draggedItems)
 			{
 				item.OriginalItem.IsVisible = true;
 			}
 
 			aff = false;
 			TimeLineHelper.SetAllowDrop(this, allowDrop);
-			afb = null;
+			draggedItems = null;
 			mouseDownLocation = Point.Empty;
 			this.Invalidate();
 			this.Update();
@@ -1197,7 +1197,7 @@ namespace Janus.Windows.TimeLine
 
 		private void _UndoDrag()
 		{
-			foreach (TimeLineItem item in afb)
+			foreach (TimeLineItem item in draggedItems)
 			{
 				// SetOldValues restores each clone, and the visible list is rebuilt so hit tests
 				// see the restored rectangles.
@@ -1224,7 +1224,7 @@ namespace Janus.Windows.TimeLine
 						groupRowAt = null;
 
 					this.CalculateDragItemBounds();
-					foreach (TimeLineItem item in afb)
+					foreach (TimeLineItem item in draggedItems)
 					{
 						if (aaf)
 						{

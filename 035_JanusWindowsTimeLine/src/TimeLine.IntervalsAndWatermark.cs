@@ -58,9 +58,9 @@ namespace Janus.Windows.TimeLine
             // The first date is aligned by the same call that starts the background loop, which
             // keeps the text and the shaded columns on the same intervals.
             DateTime date = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);
-            // Week numbers are added only when the aed flag is set and the bottom tier counts in
+            // Week numbers are added only when the showWeekNumbers flag is set and the bottom tier counts in
             // weeks.
-            bool showWeekNumber = this.aed && (this.BottomTier.Interval == TimeLineInterval.Week);
+            bool showWeekNumber = this.showWeekNumbers && (this.BottomTier.Interval == TimeLineInterval.Week);
             while ((double) x < ((double) bounds.Right))
             {
                 string dayName;
@@ -99,9 +99,9 @@ namespace Janus.Windows.TimeLine
                     System.DayOfWeek firstDay = TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
                     DateTime weekStart = TimeLineHelper.GetLastDayOfWeek(date, firstDay);
                     int weekNumber = formatInfo.Calendar.GetWeekOfYear(weekStart, this.WeekRule, firstDay);
-                    // The label becomes aee, a space, the week number, the fixed literal, and then
+                    // The label becomes weekText, a space, the week number, the fixed literal, and then
                     // the original text.
-                    object[] parts = new object[] { this.aee, " ", weekNumber, ". tj. ", text };
+                    object[] parts = new object[] { this.weekText, " ", weekNumber, ". tj. ", text };
                     text = string.Concat(parts);
                 }
                 // Each interval gets a fresh copy of formatStyle, so merging a highlight into it
@@ -814,8 +814,8 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the x position just right of the group columns: left + agp * (Groups.Count - 1)
-        /// + 1, plus RowHeaderWidth when the last group is shown as a row header. With left 0, agp
+        /// Returns the x position just right of the group columns: left + groupIndent * (Groups.Count - 1)
+        /// + 1, plus RowHeaderWidth when the last group is shown as a row header. With left 0, groupIndent
         /// 20, 3 groups and width 100 the result is 141. With no groups, left is returned
         /// unchanged.
         /// </summary>
@@ -825,7 +825,7 @@ namespace Janus.Windows.TimeLine
             {
                 return left;
             }
-            int result = (left + (this.agp * (this.Groups.Count - 1))) + 1;
+            int result = (left + (this.groupIndent * (this.Groups.Count - 1))) + 1;
             if (this.ShowLastGroupAsRowHeader)
             {
                 result += this.RowHeaderWidth;
@@ -835,7 +835,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// With editItem set, calls ar(), and if editing is allowed and not vetoed, adds a JNSAD editor
-        /// for editItem. When vetoed, it only repaints. With only afl set, it toggles afl.a(), repaints
+        /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.a(), repaints
         /// that area and counts calls in ahr.
         /// </summary>
         private void e(object sender, EventArgs args)
@@ -878,10 +878,10 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            else if (this.afl != null)
+            else if (this.hotTrackItem != null)
             {
-                this.afl.IsHotTracking = !this.afl.IsHotTracking;
-                this.Invalidate(TimeLineHelper.ToRectangle(this.afl.itemBounds));
+                this.hotTrackItem.IsHotTracking = !this.hotTrackItem.IsHotTracking;
+                this.Invalidate(TimeLineHelper.ToRectangle(this.hotTrackItem.itemBounds));
                 this.ahr++;
                 // Once ahr goes past 4, ar() ends the toggling.
                 if (this.ahr > 4)

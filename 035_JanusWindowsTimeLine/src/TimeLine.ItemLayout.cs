@@ -277,12 +277,12 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(false), Description("Indicates whether week numbers should be displayed in the upper header."), Category("Timescale")]
 		public bool ShowWeekNumbers
 		{
-			get { return aed; }
+			get { return showWeekNumbers; }
 			set
 			{
-				if (aed != value)
+				if (showWeekNumbers != value)
 				{
-					aed = value;
+					showWeekNumbers = value;
 					// Refreshes the headers only when the value actually changes.
 					RefreshHeaders();
 				}
@@ -296,15 +296,15 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue("Week"), Localizable(true), Description("The text used before the week number in the upper header when the ShowWeekNumbers property is set to true."), Category("Timescale")]
 		public string WeekText
 		{
-			get { return aee; }
+			get { return weekText; }
 			set
 			{
-				if (aee != value)
+				if (weekText != value)
 				{
 					// The headers are refreshed only when week numbers are shown, because the text
 					// is not used otherwise.
-					aee = value;
-					if (aed)
+					weekText = value;
+					if (showWeekNumbers)
 					{
 						RefreshHeaders();
 					}
@@ -1268,7 +1268,7 @@ namespace Janus.Windows.TimeLine
 					break;
 			}
 
-			// The thumb tracks moves relative to its last position (ok): when the start value lies
+			// The thumb tracks moves relative to its last position (lastHorizontalScrollValue): when the start value lies
 			// past an end of the range, it is put in the middle, so the bar can move both ways
 			// while dates remain on both sides.
 			if (HorizontalScrollingBar.Value >= HorizontalScrollingBar.Max && firstDate.AddSeconds(unitSeconds) < MaxDate
@@ -1277,7 +1277,7 @@ namespace Janus.Windows.TimeLine
 				HorizontalScrollingBar.Value = (HorizontalScrollingBar.Min + HorizontalScrollingBar.Max) / 2;
 				dataCellMaxSize = HorizontalScrollingBar.Value;
 			}
-			this.ok = HorizontalScrollingBar.Value;
+			this.lastHorizontalScrollValue = HorizontalScrollingBar.Value;
 
 			switch (BottomTier.Interval)
 			{

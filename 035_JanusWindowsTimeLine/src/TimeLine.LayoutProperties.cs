@@ -68,8 +68,8 @@ namespace Janus.Windows.TimeLine
             // Both layout-name keys fall back to the literal Current, the same string the save
             // method compares against before writing.
             ahl = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
-            aee = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
-            aed = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
+            weekText = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
+            showWeekNumbers = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
             itemLayoutMode = (ItemLayoutMode)JanusLayoutReader.GetPropertyValue(reader, "ItemLayoutMode", typeof(ItemLayoutMode), ItemLayoutMode.NewRowOnOverlap);
             // The numeric defaults read here and below (7, 5000, 120, -1, 20) are the exact
             // literals the save method compares against.
@@ -114,10 +114,10 @@ namespace Janus.Windows.TimeLine
             aaz = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
             abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
             groupHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
-            abc = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
+            autoStretchCalendarToGroupNameWidth = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
             multiSelect = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
             ownerDrawnArea = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
-            adq = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
+            explicitRowHeight = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
             aef = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
             timeFormat = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
             aat = true;
@@ -196,15 +196,15 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("LayoutName", ahl);
             }
-            if (aee != "Current")
+            if (weekText != "Current")
             {
-                writer.AddValue("DefaultLayout", aee);
+                writer.AddValue("DefaultLayout", weekText);
             }
             // Booleans defaulting to false are written only when true, and those defaulting to
             // true only when false.
-            if (aed)
+            if (showWeekNumbers)
             {
-                writer.AddValue("AutoSaveDefaultLayout", aed);
+                writer.AddValue("AutoSaveDefaultLayout", showWeekNumbers);
             }
             if (!aaf)
             {
@@ -266,9 +266,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("GroupNameWidth", groupHeaderWidth);
             }
-            if (abc)
+            if (autoStretchCalendarToGroupNameWidth)
             {
-                writer.AddValue("AutoStretchCalendarToGroupNameWidth", abc);
+                writer.AddValue("AutoStretchCalendarToGroupNameWidth", autoStretchCalendarToGroupNameWidth);
             }
             if (!multiSelect)
             {
@@ -300,9 +300,9 @@ namespace Janus.Windows.TimeLine
             }
             // Default -1 matches the load fallback for WorkingHourOpacity, and 20 below does the
             // same for ItemDurationBarOpacity.
-            if (adq != -1)
+            if (explicitRowHeight != -1)
             {
-                writer.AddValue("WorkingHourOpacity", adq);
+                writer.AddValue("WorkingHourOpacity", explicitRowHeight);
             }
             if (aef != 20)
             {

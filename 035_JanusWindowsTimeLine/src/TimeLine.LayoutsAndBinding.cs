@@ -603,9 +603,9 @@ namespace Janus.Windows.TimeLine
 			
 			// Week numbers appear only on a weekly bottom tier, and then the sample text gets the
 			// same prefix so the width covers it.
-			if (this.aed && this.BottomTier.Interval == TimeLineInterval.Week)
+			if (this.showWeekNumbers && this.BottomTier.Interval == TimeLineInterval.Week)
 			{
-				testCase2 = this.aee.ToString() + " - " + testCase2;
+				testCase2 = this.weekText.ToString() + " - " + testCase2;
 			}
 
 			Size tsize1 = TextRenderer.MeasureText(testCase2, this.BottomTier.Font, System.Drawing.Size.Empty);
@@ -767,8 +767,8 @@ namespace Janus.Windows.TimeLine
 				renderer = Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 
-			this.agj.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
-			this.agk.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.lowerScaleTierFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.upperScaleTiersFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.groupRowFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.itemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.headerFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);

@@ -25,7 +25,7 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : ScrollableBase, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
 	{
         /// <summary>
-        /// Applies a drag step to every item in afb, using dragItem as the reference item and dragOffset as the
+        /// Applies a drag step to every item in draggedItems, using dragItem as the reference item and dragOffset as the
         /// offset, in bottom-tier units, between the grab point and dragItem's start. It raises
         /// DraggingItem before changing anything. When the pointer is over a record row and
         /// CanChangeGroup allows it, it also moves the items to that row's group.
@@ -35,9 +35,9 @@ namespace Janus.Windows.TimeLine
             try
             {
                 TimeLineGroupRow gr = GetGroupRowAt(p);
-                // Both dragItem and afb must be set; otherwise the call does nothing and raises no
+                // Both dragItem and draggedItems must be set; otherwise the call does nothing and raises no
                 // event.
-                if (dragItem == null || afb == null) return;
+                if (dragItem == null || draggedItems == null) return;
                 // Moving value back by dragOffset units gives the proposed start. For example, on a Month
                 // tier with Count 1 and dragOffset 0.5, ConvertTo takes off zero whole months and then
                 // subtracts half the days of value's month.
@@ -74,7 +74,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // Every item gets the same shift, so the spacing between the dragged items is
                 // kept.
-                foreach (TimeLineItem item in afb)
+                foreach (TimeLineItem item in draggedItems)
                 {
                     item.AbsoluteMinimum += change - dragOffset;
                     item.AbsoluteMaximum += change - dragOffset;
@@ -198,8 +198,8 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// X coordinate where the item area begins after the group header columns. Each group but
-        /// the last takes agp pixels; the last takes groupHeaderWidth when abc is set, else agp. For example,
-        /// Left 0, three groups, agp 16 and abc false give 48. With no groups it is the client
+        /// the last takes groupIndent pixels; the last takes groupHeaderWidth when autoStretchCalendarToGroupNameWidth is set, else groupIndent. For example,
+        /// Left 0, three groups, groupIndent 16 and autoStretchCalendarToGroupNameWidth false give 48. With no groups it is the client
         /// left.
         /// </summary>
         internal int ItemsLeft
@@ -209,11 +209,11 @@ namespace Janus.Windows.TimeLine
                 int x = ClientRectangle.Left;
                 if (Groups.Count > 0)
                 {
-                    x += (Groups.Count - 1) * this.agp;
-                    if (abc)
+                    x += (Groups.Count - 1) * this.groupIndent;
+                    if (autoStretchCalendarToGroupNameWidth)
                         x += groupHeaderWidth;
                     else
-                        x += agp;
+                        x += groupIndent;
                 }
                 return x;
             }
@@ -453,26 +453,26 @@ namespace Janus.Windows.TimeLine
             SetGroupRowHotTracking(null);
         }
         /// <summary>
-        /// Hot-tracked item, stored in afl. The setter only acts when the value changes, resets
+        /// Hot-tracked item, stored in hotTrackItem. The setter only acts when the value changes, resets
         /// ahr, and starts timer with an interval of 300 for a new non-null item.
         /// </summary>
         private TimeLineItem HotTrackItem
         {
             get
             {
-                return this.afl;
+                return this.hotTrackItem;
             }
             set
             {
-                if (this.afl != value)
+                if (this.hotTrackItem != value)
                 {
                     this.ahr = 0;
-                    if (afl != null)
-                        afl.IsHotTracking = true;
-                    afl = value;
-                    if (afl != null)
+                    if (hotTrackItem != null)
+                        hotTrackItem.IsHotTracking = true;
+                    hotTrackItem = value;
+                    if (hotTrackItem != null)
                     {
-                        afl.IsHotTracking = false;
+                        hotTrackItem.IsHotTracking = false;
                         timer.Interval = 300;
                         timer.Start();
                     }
@@ -651,11 +651,11 @@ namespace Janus.Windows.TimeLine
                 SelectedRange = new DateRange(DateTime.MinValue, DateTime.MinValue);
                 this.selectionAnchor = DateTime.MinValue;
                 this.selectingRange = false;
-                if (Groups.Count > 0 && ags != null)
+                if (Groups.Count > 0 && firstVisibleRow != null)
                 {
-                    Janus.Windows.TimeLine.Internal.LayoutRow ht = ags;
-                    // When the current row ags is not a group row, it is kept in focusedRow and the next
-                    // group row is looked for. With none found, the current row is set from ags's
+                    Janus.Windows.TimeLine.Internal.LayoutRow ht = firstVisibleRow;
+                    // When the current row firstVisibleRow is not a group row, it is kept in focusedRow and the next
+                    // group row is looked for. With none found, the current row is set from firstVisibleRow's
                     // index.
                     if (ht.RowType != RowType.Group)
                     {
@@ -664,7 +664,7 @@ namespace Janus.Windows.TimeLine
 
                         if (ht == null)
                         {
-                            SetCurrentRow(null, firstDate, ags.RowIndex, -1);
+                            SetCurrentRow(null, firstDate, firstVisibleRow.RowIndex, -1);
                             return;
                         }
                         else
@@ -678,9 +678,9 @@ namespace Janus.Windows.TimeLine
                     focusedRow = ht;
                     SetSelection(ht);
                 }
-                else if (ags != null)
+                else if (firstVisibleRow != null)
                 {
-                    SetCurrentRow(null, firstDate, ags.RowIndex, -1);
+                    SetCurrentRow(null, firstDate, firstVisibleRow.RowIndex, -1);
                 }
             }
             else if (nextZone == FocusZone.BottomTierScale)
@@ -962,8 +962,8 @@ namespace Janus.Windows.TimeLine
         /// <returns>The <see cref="TimeLineItem"/> found or a null reference if not found.</returns>
         public TimeLineItem GetItem(object dataRow)
         {
-            // acn being set makes this call invalid, and it throws instead of searching.
-            if (acn)
+            // unboundMode being set makes this call invalid, and it throws instead of searching.
+            if (unboundMode)
                 throw new InvalidOperationException();
 
             if (dataRow == null)
@@ -1244,9 +1244,9 @@ namespace Janus.Windows.TimeLine
                             {
                                 // A record row toggles its parent only when AllowExpandRowHeader
                                 // is set and the click is inside the row header band. For example,
-                                // agp 16 and two parent groups put the band between x 32 and 32 +
+                                // groupIndent 16 and two parent groups put the band between x 32 and 32 +
                                 // RowHeaderWidth, both ends excluded.
-                                int x = ClientRectangle.Left + this.agp * gr.Indent;
+                                int x = ClientRectangle.Left + this.groupIndent * gr.Indent;
                                 if (p.X > x && p.X < x + RowHeaderWidth)
                                 {
                                     parentGroup.GroupRow.Expanded = !parentGroup.GroupRow.Expanded;

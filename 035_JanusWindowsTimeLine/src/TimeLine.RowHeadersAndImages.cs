@@ -141,7 +141,7 @@ namespace Janus.Windows.TimeLine
 		#region Painting
 
 		/// <summary>
-		/// Rows at or past index ags.b() are painted in full. An earlier row gets only its header,
+		/// Rows at or past index firstVisibleRow.b() are painted in full. An earlier row gets only its header,
 		/// and only when that header reaches past that index. previousRow holds the last fully
 		/// painted row. It is passed to the event args and to DrawRowHeader, which draw a top
 		/// separator only when it is non-null. After the loop a border is drawn along that row's
@@ -181,7 +181,7 @@ namespace Janus.Windows.TimeLine
 				{
 					break;
 				}
-				if (row.RowIndex >= this.ags.RowIndex)
+				if (row.RowIndex >= this.firstVisibleRow.RowIndex)
 				{
 					if (row.RowType == RowType.Group)
 					{
@@ -205,11 +205,11 @@ namespace Janus.Windows.TimeLine
 							{
 								Rectangle ownerDrawBounds = row.TextBounds;
 								// For an indented row the owner-draw rectangle grows leftwards
-								// over the indent. For example, level 2 with agp 19 widens it by
+								// over the indent. For example, level 2 with groupIndent 19 widens it by
 								// 38 and moves X left by 38.
 								if (row.Indent > 0)
 								{
-									int indent = row.Indent * this.agp;
+									int indent = row.Indent * this.groupIndent;
 									ownerDrawBounds.Width += indent;
 									ownerDrawBounds.X -= indent;
 								}
@@ -235,8 +235,8 @@ namespace Janus.Windows.TimeLine
 				{
 					// Integer division turns the header height into a row count. For example, b()
 					// 3, height 60 and RowHeight 21 give 3 + 60/20 = 6. That is greater than an
-					// ags.b() of 5, so the header spanning into view is drawn.
-					if (row.RowIndex + row.TextBounds.Height / (this.RowHeight - 1) > this.ags.RowIndex && row.GroupRow != null)
+					// firstVisibleRow.b() of 5, so the header spanning into view is drawn.
+					if (row.RowIndex + row.TextBounds.Height / (this.RowHeight - 1) > this.firstVisibleRow.RowIndex && row.GroupRow != null)
 					{
 						Rectangle partialHeaderBounds = row.TextBounds;
 						if (!partialHeaderBounds.IsEmpty)
@@ -277,7 +277,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// level is both the indent depth and a 1-based index into Groups, so it must not exceed
 		/// the number of groups. The fill uses the style of group level-1, vertical lines mark each
-		/// agp-wide step, and a final line closes the indent edge.
+		/// groupIndent-wide step, and a final line closes the indent edge.
 		/// </summary>
 		internal void DrawRowIndent(Graphics g, Rectangle bounds, LayoutRow row, int top, int level, bool themed, TimeLineFormatStyle style, bool blackLines)
 		{
@@ -302,10 +302,10 @@ namespace Janus.Windows.TimeLine
 				pen = new Pen(ControlPaint.Dark(style.BackColor, 0f));
 			}
 			int bottom = top + this.RowHeight;
-			// For example, level 2 with agp 20 gives 40 pixels, or 39 when abc is true, so the
+			// For example, level 2 with groupIndent 20 gives 40 pixels, or 39 when autoStretchCalendarToGroupNameWidth is true, so the
 			// edge line lands one pixel further left.
-			int indentWidth = level * this.agp;
-			if (this.abc)
+			int indentWidth = level * this.groupIndent;
+			if (this.autoStretchCalendarToGroupNameWidth)
 			{
 				indentWidth--;
 			}
@@ -359,11 +359,11 @@ namespace Janus.Windows.TimeLine
 						g.FillRectangle(this.painter.a(themedBounds, visualStyle), indentBounds);
 					}
 				}
-				// Draws an inner line at each agp step. For example, level 3 with agp 20 draws
+				// Draws an inner line at each groupIndent step. For example, level 3 with groupIndent 20 draws
 				// lines at Left+40 and Left+20. The edge at indentWidth is drawn separately below.
 				for (int i = level - 1; i > 0; i--)
 				{
-					int x = bounds.Left + i * this.agp;
+					int x = bounds.Left + i * this.groupIndent;
 					g.DrawLine(pen, x, top, x, bottom - 1);
 				}
 			}
@@ -652,7 +652,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Returns early when the row, the group row or its group is null. The expand box is 12x12
-		/// at Left + (agp-14)/2 + group.Index and is centered vertically. For example, agp 20,
+		/// at Left + (groupIndent-14)/2 + group.Index and is centered vertically. For example, groupIndent 20,
 		/// RowHeight 20 and index 0 place it 3 pixels in and 3 pixels down. A 16-pixel strip is
 		/// reserved before the text.
 		/// </summary>
@@ -677,7 +677,7 @@ namespace Janus.Windows.TimeLine
 			int expandWidth = 0;
 			if (this.AllowExpandRowHeader)
 			{
-				expandBounds = new Rectangle(headerBounds.Left + (this.agp - 14) / 2 + group.Index, headerTop + (this.RowHeight - 14) / 2, 12, 12);
+				expandBounds = new Rectangle(headerBounds.Left + (this.groupIndent - 14) / 2 + group.Index, headerTop + (this.RowHeight - 14) / 2, 12, 12);
 				expandWidth = 16;
 			}
 			// The box, which is empty when expanding is not allowed, is stored on the row and on
@@ -815,7 +815,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Lookup order: the item's own Image, then the list entry at imageIndex, then B().aqw,
-		/// then the control-wide key adc, then the index ade. Any exception gives null. An
+		/// then the control-wide key defaultItemsImageKey, then the index defaultItemsImageIndex. Any exception gives null. An
 		/// out-of-range imageIndex makes the list indexer throw, so the result is null and the
 		/// later fallbacks are not tried.
 		/// </summary>
@@ -843,13 +843,13 @@ namespace Janus.Windows.TimeLine
 				}
 				if (imageList != null)
 				{
-					if (this.adc.Length > 0 && imageList.Images.ContainsKey(this.adc))
+					if (this.defaultItemsImageKey.Length > 0 && imageList.Images.ContainsKey(this.defaultItemsImageKey))
 					{
-						return imageList.Images[this.adc];
+						return imageList.Images[this.defaultItemsImageKey];
 					}
-					if (this.ade >= 0 && this.ade < imageList.Images.Count)
+					if (this.defaultItemsImageIndex >= 0 && this.defaultItemsImageIndex < imageList.Images.Count)
 					{
-						return imageList.Images[this.ade];
+						return imageList.Images[this.defaultItemsImageIndex];
 					}
 				}
 				return null;
@@ -891,7 +891,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (imageList != null)
 				{
-					if (this.adc.Length > 0 || this.ade != -1)
+					if (this.defaultItemsImageKey.Length > 0 || this.defaultItemsImageIndex != -1)
 					{
 						return imageList.ImageSize.Width;
 					}

@@ -1,7 +1,7 @@
 /*
  * Row list and shared helpers of the timeline control. s() turns the row tree that M() builds in
  * layoutEngine into rows, the list of rows that expanded groups show, numbers them and stacks them
- * below the timescale from the first visible row (ags) down; rows before it get bounds above the
+ * below the timescale from the first visible row (firstVisibleRow) down; rows before it get bounds above the
  * client area. The group and hot-tracking helpers, the inherited colours used by the item styles
  * and the small refresh steps that the property setters call sit here too.
  */
@@ -34,7 +34,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Rebuilds rows from layoutEngine. A row is listed when every group above it is expanded;
 		/// with ShowLastGroupAsRowHeader the rows of the last group level are not listed as group
-		/// rows, their record rows carry the header. Bounds follow from the first visible row ags:
+		/// rows, their record rows carry the header. Bounds follow from the first visible row firstVisibleRow:
 		/// group rows are groupHeaderHeight tall, record rows RowHeight, and neighbours share one
 		/// pixel.
 		/// </summary>
@@ -66,10 +66,10 @@ namespace Janus.Windows.TimeLine
 			}
 			rows = list;
 			int first = 0;
-			if (ags != null && rows.Contains(ags))
-				first = ags.RowIndex;
+			if (firstVisibleRow != null && rows.Contains(firstVisibleRow))
+				first = firstVisibleRow.RowIndex;
 			else
-				ags = rows.Count > 0 ? (LayoutRow)rows[0] : null;
+				firstVisibleRow = rows.Count > 0 ? (LayoutRow)rows[0] : null;
 			int top = base.GetHeaderHeight() + base.ClientRectangle.Top + 1;
 			for (int i = first; i < rows.Count; i++)
 			{
@@ -129,10 +129,10 @@ namespace Janus.Windows.TimeLine
 		{
 			int left = base.ClientRectangle.Left;
 			row.Bounds = new Rectangle(left, top, base.ClientRectangle.Right - left, height);
-			int indent = agp * row.Indent;
+			int indent = groupIndent * row.Indent;
 			if (row.RowType == RowType.Group)
 			{
-				row.ExpandGlyphBounds = new Rectangle(left + indent + (agp - 12) / 2, top + (height - 12) / 2, 12, 12);
+				row.ExpandGlyphBounds = new Rectangle(left + indent + (groupIndent - 12) / 2, top + (height - 12) / 2, 12, 12);
 				row.TextBounds = new Rectangle(left + indent, top, Math.Max(0, base.ClientRectangle.Right - left - indent), height);
 			}
 			else if (ShowLastGroupAsRowHeader && Groups.Count > 0)
@@ -338,7 +338,7 @@ namespace Janus.Windows.TimeLine
 			ClearSelection();
 			focusedRow = null;
 			currentItem = null;
-			ags = null;
+			firstVisibleRow = null;
 		}
 
 		private void UIDirty()
@@ -669,7 +669,7 @@ namespace Janus.Windows.TimeLine
 		private void j()
 		{
 			aat = true;
-			agp = 20;
+			groupIndent = 20;
 			dataCellMaxSize = -1;
 			showLabel = true;
 			adx = true;
@@ -678,8 +678,8 @@ namespace Janus.Windows.TimeLine
 			aaf = true;
 			adn = 7;
 			ahl = "Year";
-			adc = "";
-			ade = -1;
+			defaultItemsImageKey = "";
+			defaultItemsImageIndex = -1;
 			ahm = 100;
 			gridLineStyle = GridLineStyle.SmallDots;
 			allowExpandLastGroup = true;
@@ -687,7 +687,7 @@ namespace Janus.Windows.TimeLine
 			maximumLabelLength = 255;
 			rowIndent = 20;
 			indentWidth = 20;
-			adq = -1;
+			explicitRowHeight = -1;
 			aef = 20;
 			ahq = true;
 			toolTipDelay = 500;
@@ -697,13 +697,13 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Unbound mode keeps the items in an own table (acn set); a data source switches it off.
+		/// Unbound mode keeps the items in an own table (unboundMode set); a data source switches it off.
 		/// </summary>
 		private void b(bool unbound)
 		{
-			if (acn == unbound && (!unbound || itemsTable != null))
+			if (unboundMode == unbound && (!unbound || itemsTable != null))
 				return;
-			acn = unbound;
+			unboundMode = unbound;
 			if (unbound)
 			{
 				CreateDataTable();
@@ -721,7 +721,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private bool t()
 		{
-			return acn;
+			return unboundMode;
 		}
 
 		/// <summary>
@@ -729,7 +729,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void u()
 		{
-			if (acn)
+			if (unboundMode)
 			{
 				CreateDataTable();
 				if (dataManager != null)
@@ -742,7 +742,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void a(EventArgs e)
 		{
-			if (acn)
+			if (unboundMode)
 				u();
 			V();
 		}
@@ -888,7 +888,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void CalculateDragItemBounds()
 		{
-			additionalItems = afb;
+			additionalItems = draggedItems;
 			CalculateItemBounds();
 		}
 
@@ -935,7 +935,7 @@ namespace Janus.Windows.TimeLine
 		// Shared tooltip of the items; only one is shown at a time.
 		internal TimeLineToolTip TextTooltipWindow
 		{
-			get { return aeu; }
+			get { return textTooltipWindow; }
 		}
 	}
 

@@ -2,7 +2,7 @@
  * Keeps the control's visible date window in step with wheel and scroll-bar input, moves between
  * items inside groups, checks the timescale tiers and paints everything. Every date move ends by
  * setting FirstDate after two clamps: first to MinDate, then so that the current span (LastDate
- * minus FirstDate) ends no later than MaxDate. The ok field holds the last synced base.HorizontalScrollingBar.Value
+ * minus FirstDate) ends no later than MaxDate. The lastHorizontalScrollValue field holds the last synced base.HorizontalScrollingBar.Value
  * value, and the ThumbTrack path turns the difference between the two into a date offset. Pending
  * work is flagged in timescaleInvalid, rowsInvalid and layoutPending, and OnPaint and EnsureVisible clear these flags in that
  * order by calling InitUI, then M, then RefreshScrollBars. Suspending timescale validation takes a snapshot through N;
@@ -346,10 +346,10 @@ namespace Janus.Windows.TimeLine
                         time = this.MaxDate.Subtract(this.LastDate.Subtract(this.FirstDate));
                     }
                     this.FirstDate = time;
-                    // After FirstDate changes, base.HorizontalScrollingBar.t() is called and ok is resynced to
+                    // After FirstDate changes, base.HorizontalScrollingBar.t() is called and lastHorizontalScrollValue is resynced to
                     // base.HorizontalScrollingBar.Value, so a later ThumbTrack event does not count this move again.
                     base.HorizontalScrollingBar.t();
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
             }
         }
@@ -376,10 +376,10 @@ namespace Janus.Windows.TimeLine
         {
             if (base.HorizontalScrollingBar.Visible)
             {
-                // ok is shifted by the same step count because the ThumbTrack branch of
-                // OnHorizontalScroll measures movement as base.HorizontalScrollingBar.Value minus ok.
+                // lastHorizontalScrollValue is shifted by the same step count because the ThumbTrack branch of
+                // OnHorizontalScroll measures movement as base.HorizontalScrollingBar.Value minus lastHorizontalScrollValue.
                 base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value + steps;
-                this.ok -= steps;
+                this.lastHorizontalScrollValue -= steps;
                 this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
             }
         }
@@ -389,7 +389,7 @@ namespace Janus.Windows.TimeLine
             if (base.HorizontalScrollingBar.Visible)
             {
                 base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value - steps;
-                this.ok += steps;
+                this.lastHorizontalScrollValue += steps;
                 this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
             }
         }
@@ -418,8 +418,8 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnScrollBarScroll(int scrollCode)
         {
-            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with ok. Every other code
-            // calls base.VerticalScrollingBar.f with the index from ags.b(), or 0 when ags is null, and raises
+            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with lastHorizontalScrollValue. Every other code
+            // calls base.VerticalScrollingBar.f with the index from firstVisibleRow.b(), or 0 when firstVisibleRow is null, and raises
             // VerticalScrollPositionChanged.
             if (!this.ValidateCellEditing())
             {
@@ -428,13 +428,13 @@ namespace Janus.Windows.TimeLine
                     case 7:
                     case 8:
                     case 12:
-                        base.HorizontalScrollingBar.f(this.ok);
+                        base.HorizontalScrollingBar.f(this.lastHorizontalScrollValue);
                         return;
                 }
                 int num = 0;
-                if (this.ags != null)
+                if (this.firstVisibleRow != null)
                 {
-                    num = this.ags.RowIndex;
+                    num = this.firstVisibleRow.RowIndex;
                 }
                 base.VerticalScrollingBar.f(num);
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
@@ -466,9 +466,9 @@ namespace Janus.Windows.TimeLine
                             base.HorizontalScrollingBar.s();
                         }
                     }
-                    // ok is resynced after each adjustment so that ThumbTrack deltas start from
+                    // lastHorizontalScrollValue is resynced after each adjustment so that ThumbTrack deltas start from
                     // the applied position.
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                     if (this.oj)
                     {
                         // The mirror check for the upper end allows a one-minute margin before
@@ -489,21 +489,21 @@ namespace Janus.Windows.TimeLine
                             base.HorizontalScrollingBar.s();
                         }
                     }
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
                 return;
             }
-            if (this.ags != null)
+            if (this.firstVisibleRow != null)
             {
-                // For codes 6 and below, ags becomes the entry of rows at the position Value, or null
-                // when the position is past the end. This runs only while ags is non-null.
+                // For codes 6 and below, firstVisibleRow becomes the entry of rows at the position Value, or null
+                // when the position is past the end. This runs only while firstVisibleRow is non-null.
                 if (base.VerticalScrollingBar.Value < this.rows.Count)
                 {
-                    this.ags = (LayoutRow) this.rows[base.VerticalScrollingBar.Value];
+                    this.firstVisibleRow = (LayoutRow) this.rows[base.VerticalScrollingBar.Value];
                 }
                 else
                 {
-                    this.ags = null;
+                    this.firstVisibleRow = null;
                 }
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
                 this.s();
@@ -883,7 +883,7 @@ namespace Janus.Windows.TimeLine
                 this.InitUI();
             }
             // The target is moved back by the pixel width in front of the item area: the columns
-            // of all groups but the last (agp each), plus groupHeaderWidth when abc is set, plus
+            // of all groups but the last (groupIndent each), plus groupHeaderWidth when autoStretchCalendarToGroupNameWidth is set, plus
             // ClientRectangle.Left. That width is converted into bottom-tier units by dividing by
             // scaleHeight, so date ends up just inside the item area.
             DateTime agy = date;
@@ -892,8 +892,8 @@ namespace Janus.Windows.TimeLine
                 double groupsRowsCount = 0.0;
                 if (this.Groups.Count > 0)
                 {
-                    groupsRowsCount = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight);
-                    if (this.abc)
+                    groupsRowsCount = ((float) (this.groupIndent*(this.Groups.Count - 1)))/((float) this.scaleHeight);
+                    if (this.autoStretchCalendarToGroupNameWidth)
                     {
                         groupsRowsCount += ((float) this.groupHeaderWidth)/((float) this.scaleHeight);
                     }
@@ -912,8 +912,8 @@ namespace Janus.Windows.TimeLine
                 double num1 = 0.0;
                 if (this.Groups.Count > 0)
                 {
-                    num1 = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight);
-                    if (this.abc)
+                    num1 = ((float) (this.groupIndent*(this.Groups.Count - 1)))/((float) this.scaleHeight);
+                    if (this.autoStretchCalendarToGroupNameWidth)
                     {
                         num1 += ((float) this.groupHeaderWidth)/((float) this.scaleHeight);
                     }
@@ -932,10 +932,10 @@ namespace Janus.Windows.TimeLine
                 {
                     // For finer tiers, each part is turned into seconds through unitSeconds and rounded
                     // down. The group and row-header parts each get one more second, while the
-                    // Left part does not. For example, agp 100, two groups, scaleHeight 40 and unitSeconds 3600
+                    // Left part does not. For example, groupIndent 100, two groups, scaleHeight 40 and unitSeconds 3600
                     // give 100/40 × 3600 + 1 = 9001 seconds.
-                    num1 = ((int) ((((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
-                    if (this.abc)
+                    num1 = ((int) ((((float) (this.groupIndent*(this.Groups.Count - 1)))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
+                    if (this.autoStretchCalendarToGroupNameWidth)
                     {
                         num1 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                     }
@@ -982,13 +982,13 @@ namespace Janus.Windows.TimeLine
                 }
                 else
                 {
-                    // The offset in front of the item uses item.GroupLevel columns of width agp, plus the
-                    // row-header width groupHeaderWidth when abc is set. Each part is converted to seconds
+                    // The offset in front of the item uses item.GroupLevel columns of width groupIndent, plus the
+                    // row-header width groupHeaderWidth when autoStretchCalendarToGroupNameWidth is set. Each part is converted to seconds
                     // through scaleHeight and unitSeconds, plus one second.
                     if (item.GroupLevel > 0)
                     {
-                        num2 = ((int) ((((float) (this.agp*item.GroupLevel))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
-                        if (this.abc)
+                        num2 = ((int) ((((float) (this.groupIndent*item.GroupLevel))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
+                        if (this.autoStretchCalendarToGroupNameWidth)
                         {
                             num2 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                         }
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.TimeLine
                     break;
 
                 case ScrollEventType.ThumbTrack:
-                    num = base.HorizontalScrollingBar.Value - this.ok;
+                    num = base.HorizontalScrollingBar.Value - this.lastHorizontalScrollValue;
                     num2 = 8;
                     break;
             }
@@ -1073,7 +1073,7 @@ namespace Janus.Windows.TimeLine
                 {
                     float num3 = num * (((float) num2) / ((float) this.scaleHeight));
                     num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.firstDate.Year);
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                     fromDate = this.firstDate.AddDays((double)(num3*this.BottomTier.Count));
                 }
             }
@@ -1088,7 +1088,7 @@ namespace Janus.Windows.TimeLine
                 {
                     float num3 = num * (((float) num2) / ((float) this.scaleHeight));
                     num3 *= DateTime.DaysInMonth(this.firstDate.Year, this.firstDate.Month);
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                     fromDate = this.firstDate.AddDays((double)(num3 * this.BottomTier.Count));
                 }
             }
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.TimeLine
                 fromDate = this.firstDate.AddSeconds((double) ((int) Math.Ceiling((double) num3)));
                 if (fromDate != this.FirstDate)
                 {
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
             }
             if (fromDate < this.MinDate)
@@ -1216,7 +1216,7 @@ namespace Janus.Windows.TimeLine
             e.Graphics.Clip = region2;
             if (this.TimescaleTiers == TimescaleTiers.ThreeTiers)
             {
-                bool aed = this.aed;
+                bool aed = this.showWeekNumbers;
                 // The top tier draws with aed turned off when the middle tier is Month, Week or
                 // Day; the middle tier draws with it off when the bottom tier is Week.
                 if (aed && ((this.MiddleTier.Interval == TimeLineInterval.Month) || ((this.MiddleTier.Interval == TimeLineInterval.Week) || (this.MiddleTier.Interval == TimeLineInterval.Day))))
@@ -1227,7 +1227,7 @@ namespace Janus.Windows.TimeLine
             }
             if (this.TimescaleTiers != TimescaleTiers.OneTier)
             {
-                bool flag2 = this.aed;
+                bool flag2 = this.showWeekNumbers;
                 if (flag2 && (this.BottomTier.Interval == TimeLineInterval.Week))
                 {
                     flag2 = false;
@@ -1264,10 +1264,10 @@ namespace Janus.Windows.TimeLine
             if (this.Groups.Count > 0)
             {
                 // Items are clipped to the right of the group columns: all groups but the last
-                // take agp each, plus one pixel, plus RowHeaderWidth when the last group is shown
-                // as a row header. For example, three groups with agp 100 and Left 0 start at x
+                // take groupIndent each, plus one pixel, plus RowHeaderWidth when the last group is shown
+                // as a row header. For example, three groups with groupIndent 100 and Left 0 start at x
                 // 201, or 281 with an 80-pixel row header.
-                x = (((this.Groups.Count - 1) * this.agp) + clientRectangle.Left) + 1;
+                x = (((this.Groups.Count - 1) * this.groupIndent) + clientRectangle.Left) + 1;
                 if (this.ShowLastGroupAsRowHeader && (this.Groups.Count > 0))
                 {
                     x += this.RowHeaderWidth;

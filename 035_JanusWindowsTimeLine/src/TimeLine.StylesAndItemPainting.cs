@@ -360,7 +360,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agj;
+				return lowerScaleTierFormatStyle;
 			}
 		}
 
@@ -372,37 +372,37 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agk;
+				return upperScaleTiersFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeLowerScaleTierFormatStyle()
 		{
-			return agj.ShouldSerialize();
+			return lowerScaleTierFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetLowerScaleTierFormatStyle()
 		{
-			if (agj.ShouldSerialize())
+			if (lowerScaleTierFormatStyle.ShouldSerialize())
 			{
-				agj.Reset();
+				lowerScaleTierFormatStyle.Reset();
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeUpperScaleTiersFormatStyle()
 		{
-			return agk.ShouldSerialize();
+			return upperScaleTiersFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetUpperScaleTiersFormatStyle()
 		{
-			if (agk.ShouldSerialize())
+			if (upperScaleTiersFormatStyle.ShouldSerialize())
 			{
-				agk.Reset();
+				upperScaleTiersFormatStyle.Reset();
 			}
 		}
 
@@ -510,11 +510,11 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agp;
+				return groupIndent;
 			}
 			set
 			{
-				if (agp != value)
+				if (groupIndent != value)
 				{
 					// Values below 14 throw ArgumentOutOfRangeException: 13 is rejected and 14 is
 					// accepted. Because the test runs only on a change, setting the current value
@@ -523,7 +523,7 @@ namespace Janus.Windows.TimeLine
 					{
 						throw new ArgumentOutOfRangeException();
 					}
-					agp = value;
+					groupIndent = value;
 					Invalidate();
 				}
 			}
@@ -593,7 +593,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Paints the items that meet the clip rectangle in two passes: first the items of visibleItems that
-        /// report immediate bounds, then every item of afb. Items from the second pass are drawn
+        /// report immediate bounds, then every item of draggedItems. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
         void SetFormatCondition(Graphics graphics, TextPainter item, Rectangle rectangle)
@@ -723,11 +723,11 @@ namespace Janus.Windows.TimeLine
                 }
                 }
             }
-            // This second pass is skipped when afb is null or empty. Its steps match the first
+            // This second pass is skipped when draggedItems is null or empty. Its steps match the first
             // pass, except that items are not tested for immediate bounds.
-            if(afb != null && afb.Count >0)
+            if(draggedItems != null && draggedItems.Count >0)
             {
-                foreach (TimeLineItem timeLinItem in afb)
+                foreach (TimeLineItem timeLinItem in draggedItems)
                 {
                         Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.itemBounds));
                         if (!bounds.IsEmpty)

@@ -138,8 +138,8 @@ System.ComponentModel.Description("Represents the first visible date in the cont
               ("ᒽᓊᓑᓘᓖᓊ"), 8F), TimeLineInterval.Day);
             bottomTier.HasFocus = true;
             this.workingHourSchema = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
-            this.aed = false;
-            this.aee = global::a.apr("ᓀᓎᓎᓔ");
+            this.showWeekNumbers = false;
+            this.weekText = global::a.apr("ᓀᓎᓎᓔ");
             this.j();
             // The start date is today at midnight, set through the field rather than the property.
             firstDate = System.DateTime.Today;
@@ -161,10 +161,10 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.selectedFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.inactiveFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.SelectedInactive);
             this.inactiveFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agj = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.LowerScale);
-            this.agj.identifier = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agk = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.UpperScale);
-            this.agk.identifier = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.lowerScaleTierFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.LowerScale);
+            this.lowerScaleTierFormatStyle.identifier = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.upperScaleTiersFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.UpperScale);
+            this.upperScaleTiersFormatStyle.identifier = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.agd = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
             this.agd.identifier = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.workingTimeFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
