@@ -32,7 +32,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeBlendColor())
 			{
-				writer.AddValue(global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), adl);
+				writer.AddValue(global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), blendColor);
 			}
 			if (ShouldSerializeGridLineColor())
 			{
@@ -44,7 +44,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeItemsBarFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsBarFormatStyle);
 			}
 			if (ShouldSerializeItemsFormatStyle())
 			{
@@ -52,7 +52,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeItemsEstimatedBarFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsEstimatedBarFormatStyle);
 			}
 			if (ShouldSerializeLowerScaleTierFormatStyle())
 			{
@@ -69,9 +69,9 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
 			}
-			if (agd.ShouldSerialize())
+			if (backgroundFormatStyle.ShouldSerialize())
 			{
-				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), backgroundFormatStyle);
 			}
 			if (headerFormatStyle.ShouldSerialize())
 			{
@@ -111,17 +111,17 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), backgroundAlphaMode);
 			}
-			if (adh != default(AlphaMode))
+			if (defaultBackColorAlphaMode != default(AlphaMode))
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adh);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), defaultBackColorAlphaMode);
 			}
 			if (adk != 0f)
 			{
 				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), adk);
 			}
-			if (adi != default(AlphaMode))
+			if (defaultForeColorAlphaMode != default(AlphaMode))
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adi);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), defaultForeColorAlphaMode);
 			}
 			if (defaultItemsImageIndex != -1)
 			{
@@ -179,11 +179,11 @@ namespace Janus.Windows.TimeLine
 			// The estimated-duration bar falls back to false, so only true is stored.
 			if (!ShowItemsDurationBar)
 			{
-				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), adx);
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), showItemsDurationBar);
 			}
 			if (ShowItemsEstimatedDurationBar)
 			{
-				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), ady);
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), showItemsEstimatedDurationBar);
 			}
 			// showLabel follows the same pattern: it is written only when false and read back with a
 			// fallback of true.
@@ -249,15 +249,15 @@ namespace Janus.Windows.TimeLine
 		private void LoadAppearanceProperties(JanusLayoutReader reader)
 		{
 			LoadFormatStyle(reader, global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupRowFormatStyle);
-			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsBarFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemFormatStyle);
-			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsEstimatedBarFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), lowerScaleTierFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), upperScaleTiersFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), selectedFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), inactiveFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
-			LoadFormatStyle(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
+			LoadFormatStyle(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), backgroundFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), headerFormatStyle);
 			// Images fall back to null, so loading a layout without a background image clears any
 			// image currently shown.
@@ -266,9 +266,9 @@ namespace Janus.Windows.TimeLine
 			BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(BorderStyle), BorderStyle.SunkenLight3D);
 			alphaLevel = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
 			backgroundAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
-			adh = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+			defaultBackColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
 			adk = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
-			adi = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+			defaultForeColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
 			defaultItemsImageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
 			defaultItemsImageKey = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
 			groupIndent = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
@@ -281,10 +281,10 @@ namespace Janus.Windows.TimeLine
 			gridLines = (GridLines)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.None);
 			aeb = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒶᓊᓡᓒᓖᓞᓖᒵᓊᓋᓎᓕᓀᓒᓍᓝᓑ"), typeof(int), -1);
 			BackColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), typeof(Color), SystemColors.Window);
-			adl = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			blendColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			gridLineColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-			adx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
-			ady = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
+			showItemsDurationBar = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
+			showItemsEstimatedDurationBar = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
 			FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			showLabel = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), typeof(bool), true);
 			ThemedAreas = (ThemedArea)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), typeof(ThemedArea), ThemedArea.All);
@@ -313,13 +313,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return aak;
+				return highlightCurrentTime;
 			}
 			set
 			{
-				if (aak != value)
+				if (highlightCurrentTime != value)
 				{
-					aak = value;
+					highlightCurrentTime = value;
 					UpdateUpdateTimer();
 					Invalidate();
 				}

@@ -646,9 +646,9 @@ namespace Janus.Windows.TimeLine
 				zoneStartDate = beginDate;
 				zoneEndDate = beginDate;
 
-				// Markers need both showZones and aah, and are skipped when an owner-draw handler
+				// Markers need both showZones and dropDownNavigator, and are skipped when an owner-draw handler
 				// handled the interval.
-				if(showZones && this.aah)
+				if(showZones && this.dropDownNavigator)
 				{
 					if (!(null != e && e.Handled))
 					{
@@ -943,14 +943,14 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahl;
+                return this.yearText;
             }
 
             set
             {
-                if (this.ahl != value)
+                if (this.yearText != value)
                 {
-                    this.ahl = value;
+                    this.yearText = value;
                     this.Invalidate();
                 }
             }

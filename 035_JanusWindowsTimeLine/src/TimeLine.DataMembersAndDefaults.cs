@@ -792,7 +792,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adh;
+                return defaultBackColorAlphaMode;
             }
             set
             {
@@ -801,9 +801,9 @@ namespace Janus.Windows.TimeLine
                 if (!Enum.IsDefined(typeof(AlphaMode), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
-                if (value != adh)
+                if (value != defaultBackColorAlphaMode)
                 {
-                    adh = value;
+                    defaultBackColorAlphaMode = value;
                     Invalidate();
                 }
             }
@@ -817,7 +817,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adi;
+                return defaultForeColorAlphaMode;
             }
             set
             {
@@ -826,9 +826,9 @@ namespace Janus.Windows.TimeLine
                 if (!Enum.IsDefined(typeof(AlphaMode), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
-                if (value != adi)
+                if (value != defaultForeColorAlphaMode)
                 {
-                    adi = value;
+                    defaultForeColorAlphaMode = value;
                     Invalidate();
                 }
             }
@@ -868,10 +868,10 @@ namespace Janus.Windows.TimeLine
             {
                 // For example, a back mode of Empty with DefaultAlphaMode Transparent yields
                 // Transparent, while a back mode of Opaque yields Opaque whatever the default is.
-                if (adh == AlphaMode.Empty)
+                if (defaultBackColorAlphaMode == AlphaMode.Empty)
                     return backgroundAlphaMode;
 
-                return adh;
+                return defaultBackColorAlphaMode;
             }
         }
 
@@ -882,10 +882,10 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (adi == AlphaMode.Empty)
+                if (defaultForeColorAlphaMode == AlphaMode.Empty)
                     return backgroundAlphaMode;
 
-                return adi;
+                return defaultForeColorAlphaMode;
             }
         }
 
@@ -944,19 +944,19 @@ namespace Janus.Windows.TimeLine
                 // An Empty stored color means the getter follows VisualStyleManager's WindowColor
                 // when a manager is set, and SystemColors.Window otherwise. The fallback is read
                 // on every call, so it tracks changes to those sources.
-                if (adl.IsEmpty)
+                if (blendColor.IsEmpty)
                 {
                     if (this.VisualStyleManager != null && this.ColorSchemeText != null)
                         return this.ColorSchemeText.WindowColor;
                     return SystemColors.Window;
                 }
-                return adl;
+                return blendColor;
             }
             set
             {
-                if (!adl.Equals(value))
+                if (!blendColor.Equals(value))
                 {
-                    adl = value;
+                    blendColor = value;
                     Invalidate(true);
                 }
             }
@@ -973,7 +973,7 @@ namespace Janus.Windows.TimeLine
         {
             // The color is serialized only when set explicitly; ResetBlendColor returns it to
             // Empty and so to the fallback.
-            return !adl.IsEmpty;
+            return !blendColor.IsEmpty;
         }
 
         /// <summary>
@@ -1027,15 +1027,15 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adn;
+                return itemsDurationBarHeight;
             }
             set
             {
-                if (adn != value)
+                if (itemsDurationBarHeight != value)
                 {
-                    adn = value;
+                    itemsDurationBarHeight = value;
 
-                    // The bar height adds to rowHeight when adx or ady is set, so the heights are
+                    // The bar height adds to rowHeight when showItemsDurationBar or showItemsEstimatedDurationBar is set, so the heights are
                     // recomputed before the layout.
                     SynchHeight();
 
@@ -1068,9 +1068,9 @@ namespace Janus.Windows.TimeLine
             }
 
             // Each flag adds one bar plus a 1 px gap, and only to rowHeight; itemTimeLineRowHeight is left as it is.
-            if (adx)
+            if (showItemsDurationBar)
                 rowHeight += this.ItemsDurationBarHeight + 1;
-            if (ady)
+            if (showItemsEstimatedDurationBar)
                 rowHeight += this.ItemsDurationBarHeight + 1;
         }
 

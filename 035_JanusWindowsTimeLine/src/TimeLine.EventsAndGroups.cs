@@ -671,8 +671,8 @@ namespace Janus.Windows.TimeLine
 			lowerScaleTierFormatStyle.Reset();
 			upperScaleTiersFormatStyle.Reset();
 			inactiveFormatStyle.Reset();
-			agl.Reset();
-			agm.Reset();
+			itemsBarFormatStyle.Reset();
+			itemsEstimatedBarFormatStyle.Reset();
 			BackgroundImage = null;
 			backgroundImageDrawMode = Janus.Windows.TimeLine.BackgroundImageDrawMode.Stretch;
 			// BorderStyle, BackColor, FlatBorderColor, ThemedAreas, MouseWheelBehavior and

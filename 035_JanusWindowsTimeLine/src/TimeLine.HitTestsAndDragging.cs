@@ -4,7 +4,7 @@
  * rectangles and the list visibleItems, from its end, for item rectangles. A drag starts in
  * _PerformMoveItem, which clones the selected items into draggedItems, hides the originals and blocks in
  * DoDragDrop. While it runs, OnQueryContinueDrag snaps the time under the pointer and reshapes the
- * clone dragItem. A drop inside the client area sets afg, so _ProcessDrop writes the clone values back
+ * clone dragItem. A drop inside the client area sets dropInClientArea, so _ProcessDrop writes the clone values back
  * to each OldItem, changing group fields where the target row allows it.
  */
 namespace Janus.Windows.TimeLine
@@ -635,28 +635,28 @@ namespace Janus.Windows.TimeLine
 
 		private LayoutRow CurrentGroupRow
 		{
-			get { return aet; }
+			get { return currentGroupRow; }
 			set
 			{
 				// Assigning the same row does nothing. Otherwise the hot flag moves from the old
 				// row to the new one, and header invalidation is done only when group rows are
 				// themed.
-				if (aet != value)
+				if (currentGroupRow != value)
 				{
-					if (aet != null)
+					if (currentGroupRow != null)
 					{
-						aet.Highlighted = false;
+						currentGroupRow.Highlighted = false;
 						if (NeedsFlatStyling(ThemedArea.GroupRows))
-							Invalidate(aet.TextBounds);
+							Invalidate(currentGroupRow.TextBounds);
 					}
 
-					aet = value;
+					currentGroupRow = value;
 
-					if (aet != null)
+					if (currentGroupRow != null)
 					{
-						aet.Highlighted = true;
+						currentGroupRow.Highlighted = true;
 						if (NeedsFlatStyling(ThemedArea.GroupRows))
-							Invalidate(aet.TextBounds);
+							Invalidate(currentGroupRow.TextBounds);
 					}
 				}
 			}
@@ -1002,10 +1002,10 @@ namespace Janus.Windows.TimeLine
 				(this.mouseDownLocation.X - (int)dragItem.itemBounds.X) / scaleHeight;
 
 			bool allowDrop = this.AllowDrop;
-			// AllowDrop is forced on for the drag and restored afterwards. aff marks an internal
+			// AllowDrop is forced on for the drag and restored afterwards. internalDrag marks an internal
 			// drag for the drag event handlers.
 			TimeLineHelper.SetAllowDrop(this, true);
-			aff = true;
+			internalDrag = true;
 			// DoDragDrop blocks until the drop or cancel. Move drags allow all effects, while the
 			// resize kinds allow only Move.
 			if (dragType == ItemDragType.Move)
@@ -1013,12 +1013,12 @@ namespace Janus.Windows.TimeLine
 			else
 				DoDragDrop(dragItem, DragDropEffects.Move);
 
-			// afg is set by OnQueryContinueDrag only for drops inside the client area, so a drop
+			// dropInClientArea is set by OnQueryContinueDrag only for drops inside the client area, so a drop
 			// elsewhere writes nothing back.
-			if (afg)
+			if (dropInClientArea)
 			{
 				this._ProcessDrop(this.PointToClient(System.Windows.Forms.Cursor.Position));
-				afg = false;
+				dropInClientArea = false;
 			}
 
 			// Originals are shown again whether or not the drop was processed.
@@ -1027,7 +1027,7 @@ namespace Janus.Windows.TimeLine
 				item.OriginalItem.IsVisible = true;
 			}
 
-			aff = false;
+			internalDrag = false;
 			TimeLineHelper.SetAllowDrop(this, allowDrop);
 			draggedItems = null;
 			mouseDownLocation = Point.Empty;
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.TimeLine
 
 		protected override void OnDragOver(DragEventArgs e)
 		{
-			if (aff)
+			if (internalDrag)
 			{
 				// During the control's own drag the Move effect is forced, so the drop is
 				// accepted (a resize drag allows Move alone).
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.TimeLine
 
 			// Leaving the control during the control's own drag resets every clone to its old
 			// values.
-			if (aff)
+			if (internalDrag)
 			{
 				this._UndoDrag();
 				this.Invalidate();
@@ -1095,9 +1095,9 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					// When aaf is set, the time is snapped down to the start of a bottom-tier
+					// When forceDropOnIntervals is set, the time is snapped down to the start of a bottom-tier
 					// bucket.
-					if (aaf)
+					if (forceDropOnIntervals)
 						newRefTime = _CalcGroupDate(newRefTime,
 							this.BottomTier.Interval, this.BottomTier.Count);
 
@@ -1119,7 +1119,7 @@ namespace Janus.Windows.TimeLine
 							break;
 
 						case ItemDragType.EndTimeChange:
-							if (aaf)
+							if (forceDropOnIntervals)
 							{
 								// End-type drags add the seconds returned by
 								// _GroupIntervalInSeconds to the snapped time.
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.TimeLine
 							break;
 
 						case ItemDragType.EstimatedEndTimeChange:
-							if (aaf)
+							if (forceDropOnIntervals)
 							{
 								newRefTime = newRefTime.AddSeconds(
 									GroupIntervalInSeconds(newRefTime));
@@ -1180,15 +1180,15 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			// Only drops with the cursor inside the client area set afg for _ProcessDrop.
+			// Only drops with the cursor inside the client area set dropInClientArea for _ProcessDrop.
 			if (e.Action == DragAction.Drop)
 			{
-				aff = false;
+				internalDrag = false;
 
 				if (ClientRectangle.Contains(PointToClient(
 					System.Windows.Forms.Cursor.Position)))
 				{
-					afg = true;
+					dropInClientArea = true;
 				}
 			}
 
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.TimeLine
 					this.CalculateDragItemBounds();
 					foreach (TimeLineItem item in draggedItems)
 					{
-						if (aaf)
+						if (forceDropOnIntervals)
 						{
 							// With snapping, the bar's left edge plus one pixel is converted to a
 							// time and then snapped down to its bottom-tier bucket.

@@ -433,8 +433,8 @@ namespace Janus.Windows.TimeLine
                         break;
                     }
                 case OwnerDrawnArea.ControlBackground:
-                    style = new TimeLineFormatStyle(this.agd);
-                    // An empty BackColor in agd is filled with al(), so the control background
+                    style = new TimeLineFormatStyle(this.backgroundFormatStyle);
+                    // An empty BackColor in backgroundFormatStyle is filled with al(), so the control background
                     // always has a colour.
                     if (style.BackColor.IsEmpty)
                     {
@@ -487,8 +487,8 @@ namespace Janus.Windows.TimeLine
                         // Three separate style chains are built for the item body, its bar and its
                         // estimated bar, each starting from its own base style.
                         TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.itemFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
-                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.agl, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
-                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.agm, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.itemsBarFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.itemsEstimatedBarFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         TimeLineFormatStyle appliedItemStyle = itemStyle;
                         TimeLineFormatStyle appliedBarStyle = barStyle;
                         TimeLineFormatStyle appliedEstimatedBarStyle = estimatedBarStyle;
@@ -575,8 +575,8 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Paints the control background only where bounds overlaps clipBounds. It fills agd's
-        /// colour (or al() when agd has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
+        /// Paints the control background only where bounds overlaps clipBounds. It fills backgroundFormatStyle's
+        /// colour (or al() when backgroundFormatStyle has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
         /// watermark. Nothing is drawn when the overlap is empty.
         /// </summary>
         internal void a(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
@@ -584,7 +584,7 @@ namespace Janus.Windows.TimeLine
             Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
             if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
             {
-                TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.agd);
+                TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.backgroundFormatStyle);
                 if (backgroundStyle.BackColor.IsEmpty)
                 {
                     backgroundStyle.BackColor = this.al();

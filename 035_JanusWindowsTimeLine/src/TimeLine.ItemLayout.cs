@@ -137,15 +137,15 @@ namespace Janus.Windows.TimeLine
 			// redraw.
 			get
 			{
-				return adx;
+				return showItemsDurationBar;
 			}
 			set
 			{
-				if (adx != value)
+				if (showItemsDurationBar != value)
 				{
 					// Besides marking the UI dirty and redrawing, this setter calls ResizeControl;
 					// the estimated-bar setter below does not.
-					adx = value;
+					showItemsDurationBar = value;
 					UIDirty();
 					ResizeControl();
 					Invalidate();
@@ -166,14 +166,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return ady;
+				return showItemsEstimatedDurationBar;
 			}
 			set
 			{
-				if (ady != value)
+				if (showItemsEstimatedDurationBar != value)
 				{
 					// Marks the UI dirty and redraws, without resizing the control.
-					ady = value;
+					showItemsEstimatedDurationBar = value;
 					UIDirty();
 					Invalidate();
 				}

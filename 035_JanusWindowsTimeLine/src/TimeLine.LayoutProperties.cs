@@ -36,7 +36,7 @@ namespace Janus.Windows.TimeLine
             ahq = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
             allowEdit = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
             allowItemDrag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
-            aah = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
+            dropDownNavigator = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
             firstDayOfWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "FirstDayOfWeek", typeof(DayOfWeek), DayOfWeek.Sunday);
             hideSelection = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), HideSelection.HighlightInactive);
             imageSource = (ImageSource)JanusLayoutReader.GetPropertyValue(reader, "ImageSource", typeof(ImageSource), ImageSource.ExternalImageList);
@@ -54,7 +54,7 @@ namespace Janus.Windows.TimeLine
             maxDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
             dropDownCalendar.ResetMaxDate();
             dropDownCalendar.MaxDate = maxDate;
-            aaf = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
+            forceDropOnIntervals = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
             MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);
             VerticalScrollBar = (VerticalScrollBar)JanusLayoutReader.GetPropertyValue(reader, "VerticalScrollBarVisibility", typeof(VerticalScrollBar), VerticalScrollBar.Automatic);
             calendarWeekRule = (CalendarWeekRule)JanusLayoutReader.GetPropertyValue(reader, "WeekRange", typeof(CalendarWeekRule), CalendarWeekRule.FirstDay);
@@ -67,14 +67,14 @@ namespace Janus.Windows.TimeLine
             }
             // Both layout-name keys fall back to the literal Current, the same string the save
             // method compares against before writing.
-            ahl = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
+            yearText = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
             weekText = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
             showWeekNumbers = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
             itemLayoutMode = (ItemLayoutMode)JanusLayoutReader.GetPropertyValue(reader, "ItemLayoutMode", typeof(ItemLayoutMode), ItemLayoutMode.NewRowOnOverlap);
             // The numeric defaults read here and below (7, 5000, 120, -1, 20) are the exact
             // literals the save method compares against.
-            adn = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemsDurationBarHeight", typeof(int), 7);
-            aak = (bool)JanusLayoutReader.GetPropertyValue(reader, "ItemsAutoSize", typeof(bool), false);
+            itemsDurationBarHeight = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemsDurationBarHeight", typeof(int), 7);
+            highlightCurrentTime = (bool)JanusLayoutReader.GetPropertyValue(reader, "ItemsAutoSize", typeof(bool), false);
             itemToolTip = (ItemToolTip)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTip", typeof(ItemToolTip), ItemToolTip.UseToolTipText);
             toolTipDelay = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTipDuration", typeof(int), 5000);
             itemSizeMode = (ItemSizeMode)JanusLayoutReader.GetPropertyValue(reader, "ItemSizeMode", typeof(ItemSizeMode), ItemSizeMode.TextBased);
@@ -144,7 +144,7 @@ namespace Janus.Windows.TimeLine
             }
             if (!DropDownNavigator)
             {
-                writer.AddValue("DropDownNavigator", aah);
+                writer.AddValue("DropDownNavigator", dropDownNavigator);
             }
             if (!AllowEdit)
             {
@@ -192,9 +192,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("WeekRange", calendarWeekRule);
             }
-            if (ahl != "Current")
+            if (yearText != "Current")
             {
-                writer.AddValue("LayoutName", ahl);
+                writer.AddValue("LayoutName", yearText);
             }
             if (weekText != "Current")
             {
@@ -206,9 +206,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("AutoSaveDefaultLayout", showWeekNumbers);
             }
-            if (!aaf)
+            if (!forceDropOnIntervals)
             {
-                writer.AddValue("ShowScrollButtonForVerticalBar", aaf);
+                writer.AddValue("ShowScrollButtonForVerticalBar", forceDropOnIntervals);
             }
             if (timescaleTiers != TimescaleTiers.TwoTiers)
             {
@@ -232,9 +232,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ItemToolTipDuration", toolTipDelay);
             }
-            if (aak)
+            if (highlightCurrentTime)
             {
-                writer.AddValue("ItemsAutoSize", aak);
+                writer.AddValue("ItemsAutoSize", highlightCurrentTime);
             }
             if (ItemToolTip != ItemToolTip.UseToolTipText)
             {
@@ -274,13 +274,13 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("AllowSaveWeeklyData", multiSelect);
             }
-            // The conditions test the fields itemLayoutMode and adn, while the written values come from the
+            // The conditions test the fields itemLayoutMode and itemsDurationBarHeight, while the written values come from the
             // ItemLayoutMode and ItemsDurationBarHeight properties.
             if (itemLayoutMode != ItemLayoutMode.NewRowOnOverlap)
             {
                 writer.AddValue("ItemLayoutMode", ItemLayoutMode);
             }
-            if (adn != 7)
+            if (itemsDurationBarHeight != 7)
             {
                 writer.AddValue("ItemsDurationBarHeight", ItemsDurationBarHeight);
             }

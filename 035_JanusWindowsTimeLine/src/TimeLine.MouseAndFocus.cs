@@ -96,8 +96,8 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Decides whether the pointer at p is in an auto-scroll band and rate-limits the
         /// scrolling. Bands are 20 pixels wide at the right edge and at the left item edge. The top
-        /// and bottom bands apply only while dragType is Move. afi holds the direction, true for
-        /// forward, and afh is true for vertical scrolling.
+        /// and bottom bands apply only while dragType is Move. scrollForward holds the direction, true for
+        /// forward, and scrollVertically is true for vertical scrolling.
         /// </summary>
         private void UpdateTimes(Point p)
         {
@@ -111,30 +111,30 @@ namespace Janus.Windows.TimeLine
                 // Right
                 if (p.X >= this.ClientRectangle.Right - 20)
                 {
-                    this.afi = true;
+                    this.scrollForward = true;
                     flag = true;
-                    this.afh = false;
+                    this.scrollVertically = false;
                 }
                     // Left
                 else if (p.X <= this.ItemsLeft || (this.ItemsLeft == ClientRectangle.Left && p.X <= this.ItemsLeft + 20))
                 {
-                    this.afi = false;
+                    this.scrollForward = false;
                     flag = true;
-                    this.afh = false;
+                    this.scrollVertically = false;
                 }
                     // Bottom
                 else if ((p.Y + 20 >= this.ClientRectangle.Bottom) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
-                    this.afi = true;
+                    this.scrollForward = true;
                     flag = true;
-                    this.afh = true;
+                    this.scrollVertically = true;
                 }
                     // Top
                 else if ((p.Y <= this.TimeScalesHeight + this.ClientRectangle.Top + 1) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
-                    this.afi = false;
+                    this.scrollForward = false;
                     flag = true;
-                    this.afh = true;
+                    this.scrollVertically = true;
                 }
             }
             // afj marks that the pointer is inside a band and lastClickTicks holds the tick count when
@@ -168,15 +168,15 @@ namespace Janus.Windows.TimeLine
             }
         }
         /// <summary>
-        /// Scrolls one step in the direction UpdateTimes stored in afh and afi. Only the horizontal
+        /// Scrolls one step in the direction UpdateTimes stored in scrollVertically and scrollForward. Only the horizontal
         /// steps call OnHorizontalScroll, which passes the change on as a small increment or
         /// decrement.
         /// </summary>
         private void UpdateScroll()
         {
-            if (this.afh)
+            if (this.scrollVertically)
             {
-                if (this.afi)
+                if (this.scrollForward)
                 {
                     base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value + 1;
                 }
@@ -185,7 +185,7 @@ namespace Janus.Windows.TimeLine
                     base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value - 1;
                 }
             }
-            else if (this.afi)
+            else if (this.scrollForward)
             {
                 base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value + 1;
                 this.OnHorizontalScroll(ScrollEventType.SmallIncrement);
@@ -221,7 +221,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Chooses the drag type for the pressed item currentItem from the press point mouseDownLocation, stores it in
         /// dragType and returns true when a drag is allowed. The duration bar is tried first, only when
-        /// adx is set and Resize is allowed, then the estimated bar when ady is set. Failing both,
+        /// showItemsDurationBar is set and Resize is allowed, then the estimated bar when showItemsEstimatedDurationBar is set. Failing both,
         /// any Move or GroupChange permission gives a Move drag.
         /// </summary>
         private bool CheckCursor(int x)
@@ -246,7 +246,7 @@ namespace Janus.Windows.TimeLine
                 isDummyEdu = true;
             }
 
-            if (adx && (allowItemDrag & AllowItemDrag.Resize) != 0 && recDuration.Contains(mouseDownLocation))
+            if (showItemsDurationBar && (allowItemDrag & AllowItemDrag.Resize) != 0 && recDuration.Contains(mouseDownLocation))
             {
                 // On a widened bar the direction of travel picks the edge: a pointer now right of
                 // the press point drags the end, otherwise the start.
@@ -284,7 +284,7 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            else if (this.ady && (allowItemDrag & AllowItemDrag.EstimatedDurationChange) != 0 && recEstimated.Contains(mouseDownLocation))
+            else if (this.showItemsEstimatedDurationBar && (allowItemDrag & AllowItemDrag.EstimatedDurationChange) != 0 && recEstimated.Contains(mouseDownLocation))
             {
                 // Same rules as the duration bar, applied to the estimated start and end.
                 if (isDummyEdu)
@@ -480,33 +480,33 @@ namespace Janus.Windows.TimeLine
             }
         }
         /// <summary>
-        /// Creates or removes zj, a Timer that repaints the control on each tick, depending on aak.
-        /// It is created once and reused while aak stays set.
+        /// Creates or removes updateTimer, a Timer that repaints the control on each tick, depending on highlightCurrentTime.
+        /// It is created once and reused while highlightCurrentTime stays set.
         /// </summary>
         private void UpdateUpdateTimer()
         {
-            if (this.aak)
+            if (this.highlightCurrentTime)
             {
-                if (this.zj == null)
+                if (this.updateTimer == null)
                 {
-                    this.zj = new Timer();
-                    this.zj.Tick += OnUpdateTimer;
-                    this.zj.Interval = 600000000;
-                    this.zj.Enabled = true;
+                    this.updateTimer = new Timer();
+                    this.updateTimer.Tick += OnUpdateTimer;
+                    this.updateTimer.Interval = 600000000;
+                    this.updateTimer.Enabled = true;
                 }
             }
             else
             {
-                if (this.zj != null)
+                if (this.updateTimer != null)
                 {
                     // Teardown unhooks the handler before disposing, and any exception during it
                     // is ignored.
                     try
                     {
-                        this.zj.Enabled = false;
-                        this.zj.Tick -= OnUpdateTimer;
-                        this.zj.Dispose();
-                        this.zj = null;
+                        this.updateTimer.Enabled = false;
+                        this.updateTimer.Tick -= OnUpdateTimer;
+                        this.updateTimer.Dispose();
+                        this.updateTimer = null;
                     }
                     catch
                     {
@@ -739,9 +739,9 @@ namespace Janus.Windows.TimeLine
                     this.SetSelection(dt);
                 }
                 else
-                    if (this.aah && this.IsDateRegionHit(e.X, e.Y))
+                    if (this.dropDownNavigator && this.IsDateRegionHit(e.X, e.Y))
                     {
-                        // Clicks elsewhere in the header open the calendar only when aah is set.
+                        // Clicks elsewhere in the header open the calendar only when dropDownNavigator is set.
                         this.ShowDropDownCalendar(true);
                     }
                     else
@@ -1351,12 +1351,12 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         public override Cursor Cursor
         {
-            // Cursor shape for the pointer. During a drag with aff set it is a resize cursor
+            // Cursor shape for the pointer. During a drag with internalDrag set it is a resize cursor
             // unless dragType is Move. Otherwise it reflects what a press at the current point would
             // allow.
             get
             {
-                if (aff && dragType != ItemDragType.Move)
+                if (internalDrag && dragType != ItemDragType.Move)
                     return Cursors.SizeWE;
 
                 if (allowItemDrag != AllowItemDrag.None)

@@ -672,12 +672,12 @@ namespace Janus.Windows.TimeLine
 			groupIndent = 20;
 			dataCellMaxSize = -1;
 			showLabel = true;
-			adx = true;
+			showItemsDurationBar = true;
 			multiSelect = true;
-			aah = true;
-			aaf = true;
-			adn = 7;
-			ahl = "Year";
+			dropDownNavigator = true;
+			forceDropOnIntervals = true;
+			itemsDurationBarHeight = 7;
+			yearText = "Year";
 			defaultItemsImageKey = "";
 			defaultItemsImageIndex = -1;
 			ahm = 100;

@@ -257,7 +257,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agd;
+				return backgroundFormatStyle;
 			}
 		}
 
@@ -415,22 +415,22 @@ namespace Janus.Windows.TimeLine
 			{
 				// SetFormatCondition reads this style through the property, while it reads the
 				// item and estimated-bar styles from their fields directly.
-				return agl;
+				return itemsBarFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeItemsBarFormatStyle()
 		{
-			return agl.ShouldSerialize();
+			return itemsBarFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetItemsBarFormatStyle()
 		{
-			if (agl.ShouldSerialize())
+			if (itemsBarFormatStyle.ShouldSerialize())
 			{
-				agl.Reset();
+				itemsBarFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -444,22 +444,22 @@ namespace Janus.Windows.TimeLine
 			{
 				// This is the base style for the estimated-duration bar that DrawItemBar fills for
 				// each item.
-				return agm;
+				return itemsEstimatedBarFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeItemsEstimatedBarFormatStyle()
 		{
-			return agm.ShouldSerialize();
+			return itemsEstimatedBarFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetItemsEstimatedBarFormatStyle()
 		{
-			if (agm.ShouldSerialize())
+			if (itemsEstimatedBarFormatStyle.ShouldSerialize())
 			{
-				agm.Reset();
+				itemsEstimatedBarFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -607,7 +607,7 @@ namespace Janus.Windows.TimeLine
             // and its result replaces the local variable.
             TimeLineFormatStyle itemFormatStyleCopy = new TimeLineFormatStyle(itemFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
             TimeLineFormatStyle barFormatStyleCopy = new TimeLineFormatStyle(ItemsBarFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
-            TimeLineFormatStyle estimatedFormatStyleCopy = new TimeLineFormatStyle(agm, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
+            TimeLineFormatStyle estimatedFormatStyleCopy = new TimeLineFormatStyle(itemsEstimatedBarFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
      
             // DrawItem uses this x-coordinate as the leftmost point where images and text may
             // start, so an item scrolled partly off the left still shows its label.
@@ -916,9 +916,9 @@ namespace Janus.Windows.TimeLine
 
             // Draw the duration bar, using the specified format
             // (either barFormatStyle, or a conditional one)
-            if (item.PixelWidth > 0d && this.adx) DrawItemBar( graphics, item.itemDurationBounds, barFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.PixelWidth > 0d && this.showItemsDurationBar) DrawItemBar( graphics, item.itemDurationBounds, barFormatStyle, clipRectangle, bounds, applyClip );
             // Draw the estimated duration bar
-            if (item.EstimatedPixelWidth > 0d && this.ady) DrawItemBar( graphics, item.itemEstimatedBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.EstimatedPixelWidth > 0d && this.showItemsEstimatedDurationBar) DrawItemBar( graphics, item.itemEstimatedBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
 
 
             // The item border depends on ItemsLineStyle. Solid uses the bar style's back color.

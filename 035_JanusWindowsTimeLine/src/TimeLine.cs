@@ -153,10 +153,10 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.headerFormatStyle.identifier = global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.itemFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Item);
             this.itemFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agl = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.ItemBar);
-            this.agl.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agm = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.EstimatedItemBar);
-            this.agm.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.itemsBarFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.ItemBar);
+            this.itemsBarFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.itemsEstimatedBarFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.EstimatedItemBar);
+            this.itemsEstimatedBarFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.selectedFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Selected);
             this.selectedFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.inactiveFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.SelectedInactive);
@@ -165,8 +165,8 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.lowerScaleTierFormatStyle.identifier = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.upperScaleTiersFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.UpperScale);
             this.upperScaleTiersFormatStyle.identifier = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agd = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
-            this.agd.identifier = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.backgroundFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
+            this.backgroundFormatStyle.identifier = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.workingTimeFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
             this.workingTimeFormatStyle.identifier = global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
         }
@@ -203,12 +203,12 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Spe
         {
             get
             {
-                return this.aaf;
+                return this.forceDropOnIntervals;
             }
             
             set
             {
-                aaf = value;
+                forceDropOnIntervals = value;
             }
         }
         
@@ -240,12 +240,12 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Ind
         {
             get
             {
-                return aah;
+                return dropDownNavigator;
             }
             
             set
             {
-                aah = value;
+                dropDownNavigator = value;
             }
         }
         
