@@ -115,9 +115,9 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), defaultBackColorAlphaMode);
 			}
-			if (adk != 0f)
+			if (defaultBlend != 0f)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), adk);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), defaultBlend);
 			}
 			if (defaultForeColorAlphaMode != default(AlphaMode))
 			{
@@ -267,7 +267,7 @@ namespace Janus.Windows.TimeLine
 			alphaLevel = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
 			backgroundAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
 			defaultBackColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
-			adk = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
+			defaultBlend = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
 			defaultForeColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
 			defaultItemsImageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
 			defaultItemsImageKey = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
@@ -422,7 +422,7 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Records currentLayout in aam, then obtains a layout from currentLayout through arn(). With no layout or an
+		/// Records currentLayout in lastLoadedLayout, then obtains a layout from currentLayout through arn(). With no layout or an
 		/// empty layout string, it passes a new empty reader to a and calls a with a null data
 		/// source and an empty binding member. Otherwise it deserializes the stored data into this
 		/// control and binds to the attached layout's DataSource and DataMember.
@@ -431,7 +431,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void LoadCurrentLayout()
 		{
-			aam = currentLayout;
+			lastLoadedLayout = currentLayout;
 			TimeLineLayout layout = null;
 			if (currentLayout != null)
 			{

@@ -1385,7 +1385,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return ahm;
+                return intervalSize;
             }
 
             set
@@ -1393,13 +1393,13 @@ namespace Janus.Windows.TimeLine
                 // The range check runs only when the value changes. An out-of-range value throws
                 // before it is stored. A valid change refreshes the content, the bottom tier, the
                 // top tier and then the scroll bars, in that order.
-                if (ahm != value)
+                if (intervalSize != value)
                 {
                     if (value < 25 || value > 1000)
                     {
                         throw new ArgumentOutOfRangeException("IntervalSize is out of range.  Valid values are from 25 percent up to 1000 percent");
                     }
-                    ahm = value;
+                    intervalSize = value;
                     RefreshContent();
                     RefreshBottomTierSettings();
                     RefreshTopTierSettings();

@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the "EstimatedStartTime" column name while unboundMode is true; otherwise returns acq,
+        /// Returns the "EstimatedStartTime" column name while unboundMode is true; otherwise returns estimatedStartTimeField,
         /// which the EstimatedStartTimeMember setter fills. The four properties below follow the
         /// same rule for their own roles.
         /// </summary>
@@ -178,12 +178,12 @@ namespace Janus.Windows.TimeLine
                 if (unboundMode)
                     return "EstimatedStartTime";
 
-                return acq;
+                return estimatedStartTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to acs, which the EstimatedEndTimeMember setter fills.
+        /// Falls back to estimatedEndTimeField, which the EstimatedEndTimeMember setter fills.
         /// </summary>
         internal string GetEndDateMemberField
         {
@@ -192,12 +192,12 @@ namespace Janus.Windows.TimeLine
                 if (unboundMode)
                     return "EstimatedEndTime";
 
-                return acs;
+                return estimatedEndTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to acp, which the StartTimeMember setter fills.
+        /// Falls back to startTimeField, which the StartTimeMember setter fills.
         /// </summary>
         internal string GetStartTimeMemberField
         {
@@ -206,12 +206,12 @@ namespace Janus.Windows.TimeLine
                 if (unboundMode)
                     return "StartTime";
 
-                return acp;
+                return startTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to acr, which the EndTimeMember setter fills.
+        /// Falls back to endTimeField, which the EndTimeMember setter fills.
         /// </summary>
         internal string GetEndTimeMemberField
         {
@@ -220,12 +220,12 @@ namespace Janus.Windows.TimeLine
                 if (unboundMode)
                     return "EndTime";
 
-                return acr;
+                return endTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to act, which the TextMember setter fills.
+        /// Falls back to textField, which the TextMember setter fills.
         /// </summary>
         internal string GetTitleMemberField
         {
@@ -234,7 +234,7 @@ namespace Janus.Windows.TimeLine
                 if (unboundMode)
                     return "Text";
 
-                return act;
+                return textField;
             }
         }
 
@@ -248,7 +248,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acu.BindingMember;
+                return estimatedStartTimeBinding.BindingMember;
             }
             set
             {
@@ -264,7 +264,7 @@ namespace Janus.Windows.TimeLine
 
                 // An unchanged member returns early, so setting the same name again triggers no
                 // refresh.
-                if (bindingMemberInfo.Equals(acu))
+                if (bindingMemberInfo.Equals(estimatedStartTimeBinding))
                     return;
 
                 // Outside a data retrieval, the setter may also fill DataMember and then refreshes
@@ -277,19 +277,19 @@ namespace Janus.Windows.TimeLine
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acu = bindingMemberInfo;
+                    estimatedStartTimeBinding = bindingMemberInfo;
 
-                    // acq keeps only the field part of the member, which is the name
+                    // estimatedStartTimeField keeps only the field part of the member, which is the name
                     // GetStartDateMemberField hands out.
-                    acq = acu.BindingField;
+                    estimatedStartTimeField = estimatedStartTimeBinding.BindingField;
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acu = bindingMemberInfo;
+                    estimatedStartTimeBinding = bindingMemberInfo;
 
-                    acq = acu.BindingField;
+                    estimatedStartTimeField = estimatedStartTimeBinding.BindingField;
                 }
             }
         }
@@ -304,7 +304,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acv.BindingMember;
+                return estimatedEndTimeBinding.BindingMember;
             }
             set
             {
@@ -313,27 +313,27 @@ namespace Janus.Windows.TimeLine
 
                 BindingMemberInfo bindingMemberInfo = new BindingMemberInfo(value);
 
-                if (bindingMemberInfo.Equals(acv))
+                if (bindingMemberInfo.Equals(estimatedEndTimeBinding))
                     return;
 
-                // Follows the same steps as EstimatedStartTimeMember; the cached field goes to acs
+                // Follows the same steps as EstimatedStartTimeMember; the cached field goes to estimatedEndTimeField
                 // for GetEndDateMemberField.
                 if (!isBinding)
                 {
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acv = bindingMemberInfo;
+                    estimatedEndTimeBinding = bindingMemberInfo;
 
-                    acs = acv.BindingField;
+                    estimatedEndTimeField = estimatedEndTimeBinding.BindingField;
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acv = bindingMemberInfo;
+                    estimatedEndTimeBinding = bindingMemberInfo;
 
-                    acs = acv.BindingField;
+                    estimatedEndTimeField = estimatedEndTimeBinding.BindingField;
                 }
             }
         }
@@ -367,7 +367,7 @@ namespace Janus.Windows.TimeLine
 
                     startTimeBinding = bindingMemberInfo;
 
-                    acp = startTimeBinding.BindingField;
+                    startTimeField = startTimeBinding.BindingField;
 
                     // Unlike the estimated members, a start time change also calls
                     // dataManager.Refresh(true) before the bound items are refreshed; this is skipped when
@@ -381,7 +381,7 @@ namespace Janus.Windows.TimeLine
                 {
                     startTimeBinding = bindingMemberInfo;
 
-                    acp = startTimeBinding.BindingField;
+                    startTimeField = startTimeBinding.BindingField;
                 }
             }
         }
@@ -415,7 +415,7 @@ namespace Janus.Windows.TimeLine
 
                     endTimeBinding = bindingMemberInfo;
 
-                    acr = endTimeBinding.BindingField;
+                    endTimeField = endTimeBinding.BindingField;
 
                     // As with StartTimeMember, dataManager is refreshed before the bound items whenever dataManager
                     // is not null.
@@ -428,7 +428,7 @@ namespace Janus.Windows.TimeLine
                 {
                     endTimeBinding = bindingMemberInfo;
 
-                    acr = endTimeBinding.BindingField;
+                    endTimeField = endTimeBinding.BindingField;
                 }
             }
         }
@@ -455,7 +455,7 @@ namespace Janus.Windows.TimeLine
                 if (bindingMemberInfo.Equals(textBinding))
                     return;
 
-                // Follows the same steps as the other members; act is the name GetTitleMemberField
+                // Follows the same steps as the other members; textField is the name GetTitleMemberField
                 // returns.
                 if (!isBinding)
                 {
@@ -464,7 +464,7 @@ namespace Janus.Windows.TimeLine
 
                     textBinding = bindingMemberInfo;
 
-                    act = textBinding.BindingField;
+                    textField = textBinding.BindingField;
 
                     RefreshBoundItems();
                 }
@@ -472,7 +472,7 @@ namespace Janus.Windows.TimeLine
                 {
                     textBinding = bindingMemberInfo;
 
-                    act = textBinding.BindingField;
+                    textField = textBinding.BindingField;
                 }
             }
         }
@@ -727,7 +727,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         internal TimeLineField ItemsImageField
         {
-            get { return adf; }
+            get { return itemsImageField; }
         }
 
         /// <summary>
@@ -737,11 +737,11 @@ namespace Janus.Windows.TimeLine
         {
             // Only one field can be the items image field. The previous field's ItemsImage flag is
             // cleared here, but the new field's flag is not set here.
-            if (adf != value)
+            if (itemsImageField != value)
             {
-                if (adf != null)
-                    adf.ItemsImage = false;
-                adf = value;
+                if (itemsImageField != null)
+                    itemsImageField.ItemsImage = false;
+                itemsImageField = value;
                 Invalidate();
             }
         }
@@ -916,18 +916,18 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adk;
+                return defaultBlend;
             }
             set
             {
-                if (adk != value)
+                if (defaultBlend != value)
                 {
                     // The 0 to 1 range is checked only when the value changes. Invalidate(true)
                     // also repaints child controls.
                     if (value < 0.0f || value > 1.0f)
                         throw new ArgumentOutOfRangeException("DefaultBlend", "Valid values are from 0 to 1.0f");
 
-                    adk = value;
+                    defaultBlend = value;
                     Invalidate(true);
                 }
             }
@@ -986,11 +986,11 @@ namespace Janus.Windows.TimeLine
             {
                 // A null stored font means the tooltip follows the control's Font. Setting the
                 // property does not invalidate the control.
-                return adm == null ? this.Font : adm;
+                return tooltipFont == null ? this.Font : tooltipFont;
             }
             set
             {
-                adm = value;
+                tooltipFont = value;
             }
         }
 
@@ -998,7 +998,7 @@ namespace Janus.Windows.TimeLine
         public bool ShouldSerializeTooltipFont()
         {
             // The font is serialized only when one has been assigned.
-            return (adm != null);
+            return (tooltipFont != null);
         }
 
         protected override void OnFontChanged(EventArgs e)

@@ -805,11 +805,11 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahq;
+                return this.acceptsTab;
             }
             set
             {
-                this.ahq = value;
+                this.acceptsTab = value;
             }
         }
 

@@ -33,7 +33,7 @@ namespace Janus.Windows.TimeLine
             // line, so it stays false for the whole load and also stays false if a read throws
             // partway through.
             aat = false;
-            ahq = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
+            acceptsTab = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
             allowEdit = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
             allowItemDrag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
             dropDownNavigator = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
@@ -58,12 +58,12 @@ namespace Janus.Windows.TimeLine
             MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);
             VerticalScrollBar = (VerticalScrollBar)JanusLayoutReader.GetPropertyValue(reader, "VerticalScrollBarVisibility", typeof(VerticalScrollBar), VerticalScrollBar.Automatic);
             calendarWeekRule = (CalendarWeekRule)JanusLayoutReader.GetPropertyValue(reader, "WeekRange", typeof(CalendarWeekRule), CalendarWeekRule.FirstDay);
-            // Read with a null default, so an absent key leaves acm untouched instead of forcing a
-            // value; the save side mirrors this by writing acm whenever it has a value.
+            // Read with a null default, so an absent key leaves showHorizontalGridLines untouched instead of forcing a
+            // value; the save side mirrors this by writing showHorizontalGridLines whenever it has a value.
             object propertyValue = JanusLayoutReader.GetPropertyValue(reader, "ShowHorizontalGridLines", typeof(bool), null);
             if (propertyValue != null)
             {
-                acm = (bool)propertyValue;
+                showHorizontalGridLines = (bool)propertyValue;
             }
             // Both layout-name keys fall back to the literal Current, the same string the save
             // method compares against before writing.
@@ -111,14 +111,14 @@ namespace Janus.Windows.TimeLine
             // load default and the save comparison agree.
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
             this.workWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
-            aaz = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
+            showNonWorkingHours = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
             abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
             groupHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
             autoStretchCalendarToGroupNameWidth = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
             multiSelect = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
             ownerDrawnArea = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
             explicitRowHeight = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
-            aef = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
+            itemDurationBarOpacity = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
             timeFormat = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
             aat = true;
         }
@@ -133,10 +133,10 @@ namespace Janus.Windows.TimeLine
         private void SaveLayoutProperties(JanusLayoutWriter writer)
         {
             // Several conditions test a public property while the written value comes from its
-            // backing field, as with AcceptsTab and ahq here.
+            // backing field, as with AcceptsTab and acceptsTab here.
             if (!AcceptsTab)
             {
-                writer.AddValue("AcceptsTab", ahq);
+                writer.AddValue("AcceptsTab", acceptsTab);
             }
             if (AllowItemDrag != AllowItemDrag.All)
             {
@@ -254,9 +254,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("WeekDays", this.workWeek);
             }
-            if (!aaz)
+            if (!showNonWorkingHours)
             {
-                writer.AddValue("ShowNonWorkingHours", aaz);
+                writer.AddValue("ShowNonWorkingHours", showNonWorkingHours);
             }
             if (abb != GroupMode.Default)
             {
@@ -292,11 +292,11 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ItemSizeMode", itemSizeMode);
             }
-            // acm is nullable. Any set value is written, whether true or false, and null writes
+            // showHorizontalGridLines is nullable. Any set value is written, whether true or false, and null writes
             // nothing, so the next load leaves the field as it already is.
-            if (acm.HasValue)
+            if (showHorizontalGridLines.HasValue)
             {
-                writer.AddValue("ShowHorizontalGridLines", acm);
+                writer.AddValue("ShowHorizontalGridLines", showHorizontalGridLines);
             }
             // Default -1 matches the load fallback for WorkingHourOpacity, and 20 below does the
             // same for ItemDurationBarOpacity.
@@ -304,9 +304,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("WorkingHourOpacity", explicitRowHeight);
             }
-            if (aef != 20)
+            if (itemDurationBarOpacity != 20)
             {
-                writer.AddValue("ItemDurationBarOpacity", aef);
+                writer.AddValue("ItemDurationBarOpacity", itemDurationBarOpacity);
             }
             if (timeFormat != TimeFormat.TwelveHours)
             {

@@ -137,14 +137,14 @@ namespace Janus.Windows.TimeLine
                     this.scrollVertically = true;
                 }
             }
-            // afj marks that the pointer is inside a band and lastClickTicks holds the tick count when
+            // inScrollBand marks that the pointer is inside a band and lastClickTicks holds the tick count when
             // scrolling last happened. The first call in a band only starts the clock, so no
             // scroll happens at once.
             if (flag)
             {
-                if (!this.afj)
+                if (!this.inScrollBand)
                 {
-                    this.afj = true;
+                    this.inScrollBand = true;
                     this.lastClickTicks = DateTime.Now.Ticks;
                 }
                 else
@@ -162,9 +162,9 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                // Leaving every band resets afj, so re-entering a band waits another 50 ms before
+                // Leaving every band resets inScrollBand, so re-entering a band waits another 50 ms before
                 // scrolling.
-                this.afj = false;
+                this.inScrollBand = false;
             }
         }
         /// <summary>

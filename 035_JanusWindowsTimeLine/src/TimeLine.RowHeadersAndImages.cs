@@ -381,17 +381,17 @@ namespace Janus.Windows.TimeLine
 			// colors.
 			if (useBitmaps)
 			{
-				if (this.agv == null)
+				if (this.expandChevronImage == null)
 				{
-					this.agv = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, true);
+					this.expandChevronImage = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, true);
 				}
-				return this.agv;
+				return this.expandChevronImage;
 			}
-			if (this.agw == null)
+			if (this.expandPlusMinusImage == null)
 			{
-				this.agw = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, true);
+				this.expandPlusMinusImage = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, true);
 			}
-			return this.agw;
+			return this.expandPlusMinusImage;
 		}
 
 		internal Image GetCollapseImage(Color startColor, Color endColor, Color borderColor, bool useBitmaps)
@@ -400,17 +400,17 @@ namespace Janus.Windows.TimeLine
 			// used only when the image is first created.
 			if (useBitmaps)
 			{
-				if (this.agx == null)
+				if (this.collapseChevronImage == null)
 				{
-					this.agx = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, false);
+					this.collapseChevronImage = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, false);
 				}
-				return this.agx;
+				return this.collapseChevronImage;
 			}
-			if (this.agy == null)
+			if (this.collapsePlusMinusImage == null)
 			{
-				this.agy = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, false);
+				this.collapsePlusMinusImage = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, false);
 			}
-			return this.agy;
+			return this.collapsePlusMinusImage;
 		}
 
 		/// <summary>
@@ -971,7 +971,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Runs its steps only after a BeginInit, so an EndInit without one does nothing. The currentLayout
-		/// object is applied to the control only when it is non-null and differs from aam. Format
+		/// object is applied to the control only when it is non-null and differs from lastLoadedLayout. Format
 		/// conditions are prepared before V runs and before OnLayoutLoad is raised.
 		/// </summary>
 		void ISupportInitialize.EndInit()
@@ -980,7 +980,7 @@ namespace Janus.Windows.TimeLine
 			{
 				this.isInitializing = false;
 				this.currentLayout = this.layouts.FindLayout();
-				if (this.currentLayout != null && this.currentLayout != this.aam)
+				if (this.currentLayout != null && this.currentLayout != this.lastLoadedLayout)
 				{
 					this.currentLayout.isCurrent = true;
 					this.currentLayout.ParentTimeLine = this;

@@ -680,7 +680,7 @@ namespace Janus.Windows.TimeLine
 			yearText = "Year";
 			defaultItemsImageKey = "";
 			defaultItemsImageIndex = -1;
-			ahm = 100;
+			intervalSize = 100;
 			gridLineStyle = GridLineStyle.SmallDots;
 			allowExpandLastGroup = true;
 			minItemWidth = 20;
@@ -688,8 +688,8 @@ namespace Janus.Windows.TimeLine
 			rowIndent = 20;
 			indentWidth = 20;
 			explicitRowHeight = -1;
-			aef = 20;
-			ahq = true;
+			itemDurationBarOpacity = 20;
+			acceptsTab = true;
 			toolTipDelay = 500;
 			rowHeaderWidth = 120;
 			calcDirty = true;

@@ -1307,27 +1307,27 @@ namespace Janus.Windows.TimeLine
                 this.painter.aqn();
                 this.painter = null;
             }
-            // agv, agx, agw and agy are disposed and set to null so the next paint creates them
+            // expandChevronImage, collapseChevronImage, expandPlusMinusImage and collapsePlusMinusImage are disposed and set to null so the next paint creates them
             // again.
-            if (this.agv != null)
+            if (this.expandChevronImage != null)
             {
-                this.agv.Dispose();
-                this.agv = null;
+                this.expandChevronImage.Dispose();
+                this.expandChevronImage = null;
             }
-            if (this.agx != null)
+            if (this.collapseChevronImage != null)
             {
-                this.agx.Dispose();
-                this.agx = null;
+                this.collapseChevronImage.Dispose();
+                this.collapseChevronImage = null;
             }
-            if (this.agw != null)
+            if (this.expandPlusMinusImage != null)
             {
-                this.agw.Dispose();
-                this.agw = null;
+                this.expandPlusMinusImage.Dispose();
+                this.expandPlusMinusImage = null;
             }
-            if (this.agy != null)
+            if (this.collapsePlusMinusImage != null)
             {
-                this.agy.Dispose();
-                this.agy = null;
+                this.collapsePlusMinusImage.Dispose();
+                this.collapsePlusMinusImage = null;
             }
             this.ScrollBarStyle.Dispose();
         }
