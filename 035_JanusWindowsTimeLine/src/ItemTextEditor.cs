@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
     
     protected override void OnPaint(PaintEventArgs e)
     {
-      Pen pen = this.timeLine.S();
+      Pen pen = this.timeLine.GetBorderPen();
       if (this.DrawLeftBorder)
         e.Graphics.DrawLine(pen, this.ClientRectangle.Left, this.ClientRectangle.Top, this.ClientRectangle.Left, this.ClientRectangle.Bottom);
       if (this.DrawRightBorder)

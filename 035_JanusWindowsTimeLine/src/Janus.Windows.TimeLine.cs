@@ -632,7 +632,7 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 		/// <summary>
-		/// Both paths end with V(). In the items path, groups, filters, totals, stored filters and
+		/// Both paths end with ApplyLoadedLayout(). In the items path, groups, filters, totals, stored filters and
 		/// format conditions are emptied before the fields are read, so none set up for the
 		/// previous fields remain.
 		/// </summary>
@@ -653,12 +653,12 @@ namespace Janus.Windows.TimeLine
 					FormatConditions.Clear();
 					info.DeserializeObject("ᒯᓒᓎᓕᓍᓜ", Fields);
 				}
-				v();
+				ClearCurrentRows();
 				SetDataConnection(null, new BindingMemberInfo(""), false);
 				PropertyValue itemsValue = info["ᒲᓝᓎᓖᓜ"];
 				itemsValue.DeserializeObject(items);
 			}
-			V();
+			ApplyLoadedLayout();
 		}
         /// <summary>
         /// Gets the TimeLine version.
@@ -928,7 +928,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// When only an item has focus, its row is found from the item's location first; with
 		/// neither set, the key is ignored. Enter toggles a group row, minus only collapses it and
-		/// plus only expands it, depending on focusedRow.Expanded. Each of these calls s() and then
+		/// plus only expands it, depending on focusedRow.Expanded. Each of these calls BuildRowList() and then
 		/// repaints.
 		/// </summary>
 		private void NavigateRows(Keys keyData)
@@ -948,7 +948,7 @@ namespace Janus.Windows.TimeLine
 				if (focusedRow.RowType == RowType.Group)
 				{
 					focusedRow.GroupRow.Expanded = !focusedRow.GroupRow.Expanded;
-					s();
+					BuildRowList();
 					Invalidate();
 					return;
 				}
@@ -957,7 +957,7 @@ namespace Janus.Windows.TimeLine
 				if (focusedRow.RowType == RowType.Group && focusedRow.Expanded)
 				{
 					focusedRow.GroupRow.Expanded = false;
-					s();
+					BuildRowList();
 					Invalidate();
 					return;
 				}
@@ -966,7 +966,7 @@ namespace Janus.Windows.TimeLine
 				if (focusedRow.RowType == RowType.Group && !focusedRow.Expanded)
 				{
 					focusedRow.GroupRow.Expanded = true;
-					s();
+					BuildRowList();
 					Invalidate();
 					return;
 				}
@@ -977,7 +977,7 @@ namespace Janus.Windows.TimeLine
 					if (focusedRow.Expanded)
 					{
 						focusedRow.GroupRow.Expanded = false;
-						s();
+						BuildRowList();
 						Invalidate();
 						return;
 					}
@@ -1033,7 +1033,7 @@ namespace Janus.Windows.TimeLine
 					if (!focusedRow.Expanded)
 					{
 						focusedRow.GroupRow.Expanded = true;
-						s();
+						BuildRowList();
 						Invalidate();
 						return;
 					}
@@ -1140,7 +1140,7 @@ namespace Janus.Windows.TimeLine
 			base.OnKeyDown(e);
 			if (!e.Handled)
 			{
-				if (aq() == FocusZone.Items && (focusedRow != null || currentItem != null))
+				if (GetFocusZone() == FocusZone.Items && (focusedRow != null || currentItem != null))
 				{
 					NavigateRows(e.KeyData);
 					return;
@@ -1219,11 +1219,11 @@ namespace Janus.Windows.TimeLine
 			if (keyData == Keys.F2 || keyData == System.Windows.Forms.Keys.Return)
 			{
 				// In-place editing starts only when exactly one selected entry is a TimeLineItem,
-				// AllowEdit is set and m(editItem) agrees. ar() runs before those checks.
+				// AllowEdit is set and m(editItem) agrees. StopHotTracking() runs before those checks.
 				if (selectedItems.Count == 1 && selectedItems[0].ItemType == ItemType.TimeLineItem)
 				{
 					editItem = selectedItems[0].Item;
-					ar();
+					StopHotTracking();
 					if (AllowEdit && m(editItem))
 					{
 						editor = new ItemTextEditor(this, editItem, useDefaultMenu);
@@ -1253,9 +1253,9 @@ namespace Janus.Windows.TimeLine
 			}
 			else if (keyData == Keys.Tab && tabKeyNavigation)
 			{
-				// Consuming Tab here keeps focus inside the control, and ah() handles the move
+				// Consuming Tab here keeps focus inside the control, and FocusNextZone() handles the move
 				// instead.
-				ah();
+				FocusNextZone();
 				return true;
 			}
 			System.TimeSpan timeSpan = System.TimeSpan.Zero;
@@ -1396,7 +1396,7 @@ namespace Janus.Windows.TimeLine
 						}
 						if (rowsInvalid)
 						{
-							M();
+							BuildLayoutRows();
 						}
 						if (layoutPending)
 						{

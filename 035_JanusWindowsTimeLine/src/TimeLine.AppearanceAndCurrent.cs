@@ -344,7 +344,7 @@ namespace Janus.Windows.TimeLine
 				}
 				// Focus moves to the Items zone and focusedRow is cleared before the new item is stored,
 				// so focusedRow never keeps a value from the previous item.
-				b(FocusZone.Items);
+				SetFocusZone(FocusZone.Items);
 				focusedRow = null;
 				currentItem = value;
 				// For a non-null item, the control scrolls to it and calls k(value). Only then is
@@ -409,14 +409,14 @@ namespace Janus.Windows.TimeLine
 					{
 						currentLayout.ParentTimeLine = this;
 					}
-					// While isInitializing is set, the new layout is only attached: LoadCurrentLayout and U()
+					// While isInitializing is set, the new layout is only attached: LoadCurrentLayout and InvalidateTimescaleAndRows()
 					// are skipped, and no changed event is raised.
 					if (isInitializing)
 					{
 						return;
 					}
 					LoadCurrentLayout();
-					U();
+					InvalidateTimescaleAndRows();
 				}
 			}
 		}
@@ -445,13 +445,13 @@ namespace Janus.Windows.TimeLine
 			else
 			{
 				JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
-				// The lookup can return null when the layout holds no entry under either key. V()
+				// The lookup can return null when the layout holds no entry under either key. ApplyLoadedLayout()
 				// still runs first, and the data binding below is still applied.
 				PropertyValue layoutData = reader[global::a.apr("ᒽᓒᓖᓎᒵᓒᓗᓎᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
 				// GetLayout, which Update uses, stores the state under "Layout", as LoadLayout reads it.
 				if (layoutData == null)
 					layoutData = reader["Layout"];
-				V();
+				ApplyLoadedLayout();
 				if (layoutData != null)
 				{
 					layoutData.DeserializeObject(this);

@@ -1,6 +1,6 @@
 // Members of TimeLine.EventsAndGroups.cs, left out of the build. They are written against
 // another build's model of the rows (RenderedItem, layoutRows, firstRow, itemsLayoutInfo) that no
-// part holds; the built control lays its rows out with M() and s() on layoutEngine, rows and firstVisibleRow,
+// part holds; the built control lays its rows out with BuildLayoutRows() and BuildRowList() on layoutEngine, rows and firstVisibleRow,
 // and TimeLine.EventsAndGroups.cs calls those instead. The project leaves this file out of the build.
 // TimeLine.EventsAndGroups.cs's header told of UpdateLayout in these first-commit lines:
 /*

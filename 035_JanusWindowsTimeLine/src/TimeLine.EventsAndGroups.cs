@@ -4,7 +4,7 @@
  * raiser. The internal wrappers skip raising while isInitializing is set, and they turn cancelable
  * arguments into a bool that callers act on. Edited items are written back into their bound rows
  * while ignoreChangeEvents holds the item. Expand, collapse, prefix and text-rendering changes
- * all end in M(), which lays the rows out again, or UpdateView, and Reset restores every default
+ * all end in BuildLayoutRows(), which lays the rows out again, or UpdateView, and Reset restores every default
  * at once.
  */
 using System;
@@ -740,14 +740,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get { return itemsPrefix; }
 			// Assigning the current value does nothing. A different value re-measures the rows
-			// through M().
+			// through BuildLayoutRows().
 			set
 			{
 				if (itemsPrefix != value)
 				{
 					itemsPrefix = value;
 
-					M();
+					BuildLayoutRows();
 				}
 			}
 		}
@@ -765,7 +765,7 @@ namespace Janus.Windows.TimeLine
 				if (itemsSuffix != value)
 				{
 					itemsSuffix = value;
-					M();
+					BuildLayoutRows();
 				}
 			}
 		}
@@ -791,7 +791,7 @@ namespace Janus.Windows.TimeLine
             // Every group row of the data is expanded, then the rows are laid out once and
             // repainted.
             dataManager.ExpandGroups();
-            M();
+            BuildLayoutRows();
         }
 		/// <summary>
 		/// Collapses all the groups in the TimeLine control
@@ -799,7 +799,7 @@ namespace Janus.Windows.TimeLine
         public void CollapseGroups()
         {
             dataManager.CollapseGroups();
-            M();
+            BuildLayoutRows();
         }
 
 		/// <summary>
@@ -809,7 +809,7 @@ namespace Janus.Windows.TimeLine
 		public void CollapseGroup(TimeLineGroup group)
 		{
 			// While a layout is pending, only a repaint is requested and the pending pass applies
-			// the collapse. ExpandGroup needs no such check, because M() lays the rows out
+			// the collapse. ExpandGroup needs no such check, because BuildLayoutRows() lays the rows out
 			// itself.
 			dataManager.CollapseGroup(group);
 
@@ -818,7 +818,7 @@ namespace Janus.Windows.TimeLine
                 Invalidate();
                 return;
             }
-            M();
+            BuildLayoutRows();
 			Invalidate();
 		}
 		/// <summary>
@@ -829,7 +829,7 @@ namespace Janus.Windows.TimeLine
 		{
 			dataManager.ExpandGroup(group);
 
-            M();
+            BuildLayoutRows();
 
 			Invalidate();
 		}

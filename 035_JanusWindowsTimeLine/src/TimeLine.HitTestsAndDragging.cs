@@ -36,7 +36,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		protected override void OnClientResize()
 		{
-			s();
+			BuildRowList();
 
 			if (rows != null)
 			{
@@ -281,7 +281,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (item != null)
 				this.CurrentItem = item;
 		}
@@ -303,7 +303,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (item != null)
 				this.CurrentItem = item;
 		}
@@ -349,7 +349,7 @@ namespace Janus.Windows.TimeLine
 				}
             }
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 
 			if (resultItem != null)
 				this.CurrentItem = resultItem;
@@ -399,7 +399,7 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 			}
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			// The search helpers leave their result in currentItem, which is scrolled into view and
 			// selected here instead of being assigned through CurrentItem.
 			if (currentItem != null)
@@ -445,7 +445,7 @@ namespace Janus.Windows.TimeLine
 					resultItem = item1;
 				}
 			}
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (resultItem != null)
 				this.CurrentItem = resultItem;
 		}
@@ -489,7 +489,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (currentItem != null)
 			{
 				this.EnsureVisible(this.currentItem);
@@ -948,10 +948,10 @@ namespace Janus.Windows.TimeLine
 
 		private void _PerformMoveItem()
 		{
-			s();
+			BuildRowList();
 			// A press on the only selected item started its edit and its timer: the drag ends both before the editor opens.
 			EditedItem = null;
-			ar();
+			StopHotTracking();
 
 			dragItem = this.currentItem;
 			draggedItems = new ArrayList();

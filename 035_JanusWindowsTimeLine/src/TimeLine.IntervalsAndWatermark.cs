@@ -434,11 +434,11 @@ namespace Janus.Windows.TimeLine
                     }
                 case OwnerDrawnArea.ControlBackground:
                     style = new TimeLineFormatStyle(this.backgroundFormatStyle);
-                    // An empty BackColor in backgroundFormatStyle is filled with al(), so the control background
+                    // An empty BackColor in backgroundFormatStyle is filled with GetControlBackColor(), so the control background
                     // always has a colour.
                     if (style.BackColor.IsEmpty)
                     {
-                        style.BackColor = this.al();
+                        style.BackColor = this.GetControlBackColor();
                     }
                     break;
 
@@ -576,7 +576,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Paints the control background only where bounds overlaps clipBounds. It fills backgroundFormatStyle's
-        /// colour (or al() when backgroundFormatStyle has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
+        /// colour (or GetControlBackColor() when backgroundFormatStyle has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
         /// watermark. Nothing is drawn when the overlap is empty.
         /// </summary>
         internal void a(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
@@ -587,7 +587,7 @@ namespace Janus.Windows.TimeLine
                 TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.backgroundFormatStyle);
                 if (backgroundStyle.BackColor.IsEmpty)
                 {
-                    backgroundStyle.BackColor = this.al();
+                    backgroundStyle.BackColor = this.GetControlBackColor();
                 }
                 Brush brush = backgroundStyle.GetBackBrush(visibleBounds);
                 if (brush != null)
@@ -749,7 +749,7 @@ namespace Janus.Windows.TimeLine
             this.OnItemEdited(args);
         }
 
-        private FocusZone aq()
+        private FocusZone GetFocusZone()
         {
             return this.focusZone;
         }
@@ -759,7 +759,7 @@ namespace Janus.Windows.TimeLine
         /// and focusedRow cleared for Items, a(false) on a tier), then focusZone is set, then a(true) is called
         /// on the new tier. Entering Items needs no extra step.
         /// </summary>
-        private void b(FocusZone focusZone)
+        private void SetFocusZone(FocusZone focusZone)
         {
             if (this.focusZone != focusZone)
             {
@@ -834,7 +834,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// With editItem set, calls ar(), and if editing is allowed and not vetoed, adds a JNSAD editor
+        /// With editItem set, calls StopHotTracking(), and if editing is allowed and not vetoed, adds a JNSAD editor
         /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.a(), repaints
         /// that area and counts calls in ahr.
         /// </summary>
@@ -842,7 +842,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.editItem != null)
             {
-                this.ar();
+                this.StopHotTracking();
                 if (this.AllowEdit)
                 {
                     if (this.m(this.editItem))
@@ -883,10 +883,10 @@ namespace Janus.Windows.TimeLine
                 this.hotTrackItem.IsHotTracking = !this.hotTrackItem.IsHotTracking;
                 this.Invalidate(TimeLineHelper.ToRectangle(this.hotTrackItem.itemBounds));
                 this.ahr++;
-                // Once ahr goes past 4, ar() ends the toggling.
+                // Once ahr goes past 4, StopHotTracking() ends the toggling.
                 if (this.ahr > 4)
                 {
-                    this.ar();
+                    this.StopHotTracking();
                 }
             }
         }
@@ -895,7 +895,7 @@ namespace Janus.Windows.TimeLine
         /// timer is stopped and its Interval reset to the system double-click time only when timer exists
         /// and is enabled. The blinking item is cleared in every case.
         /// </summary>
-        private void ar()
+        private void StopHotTracking()
         {
             if ((this.timer != null) && this.timer.Enabled)
             {
@@ -905,7 +905,7 @@ namespace Janus.Windows.TimeLine
             this.HotTrackItem = null;
         }
 
-        internal TimeLineTable @as()
+        internal TimeLineTable GetTimeLineTable()
         {
             // The cast throws InvalidCastException if dataManager's root table is not a TimeLineTable.
             return (TimeLineTable) this.dataManager.RootTable;
@@ -945,7 +945,7 @@ namespace Janus.Windows.TimeLine
 
         IJanusTable ISupportFilterEditor.RootTable
         {
-            get { return this.@as(); }
+            get { return this.GetTimeLineTable(); }
         }
 
         /// <summary>

@@ -102,9 +102,9 @@ namespace Janus.Windows.TimeLine
             {
                 tierValue3.DeserializeObject(topTier);
             }
-            // P runs only after all three tiers have been rebuilt and before the work-time
+            // InvalidateTimescale runs only after all three tiers have been rebuilt and before the work-time
             // settings are read.
-            P();
+            InvalidateTimescale();
             workStartTime = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkStartTime", typeof(TimeSpan), new TimeSpan(8, 0, 0));
             workEndTime = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkEndTime", typeof(TimeSpan), new TimeSpan(17, 0, 0));
             // Combined with bitwise OR; the save method builds the identical expression, so the

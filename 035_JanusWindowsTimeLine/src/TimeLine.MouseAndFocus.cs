@@ -630,7 +630,7 @@ namespace Janus.Windows.TimeLine
         private void UpdateFocus()
         {
             FocusZone nextZone = GetNextZone(focusZone);
-            b(nextZone);
+            SetFocusZone(nextZone);
             // The middle and top branches stop any range drag and clear selectedItems before selecting the
             // unit.
             if (nextZone == FocusZone.MiddleTierScale)
@@ -732,7 +732,7 @@ namespace Janus.Windows.TimeLine
                 // makes the pressed unit the new anchor unless Shift is held.
                 if (r.Contains(e.X, e.Y))
                 {
-                    this.b(FocusZone.BottomTierScale);
+                    this.SetFocusZone(FocusZone.BottomTierScale);
                     this.selectedItems.Clear();
                     this.selectingRange = true;
                     DateTime dt = _CalcGroupDate(GetDateTimeAt(e.X), BottomTier.Interval, BottomTier.Count);
@@ -763,7 +763,7 @@ namespace Janus.Windows.TimeLine
                         Janus.Windows.TimeLine.Internal.LayoutRow gr = _RowAtPoint(e.X, e.Y);
                         if (item != null)
                         {
-                            this.b(FocusZone.Items);
+                            this.SetFocusZone(FocusZone.Items);
                             focusedRow = gr;
                             this.currentItem = item;
                             SetSelection(item);
@@ -776,7 +776,7 @@ namespace Janus.Windows.TimeLine
                         {
                             if (gr != null)
                             {
-                                this.b(FocusZone.Items);
+                                this.SetFocusZone(FocusZone.Items);
                                 CurrentItem = null;
                                 currentItem = null;
                                 focusedRow = gr;
@@ -996,7 +996,7 @@ namespace Janus.Windows.TimeLine
                 {
                     this.selectedRange = value;
                     this.OnSelectedRangeChanged(EventArgs.Empty);
-                    this.b(FocusZone.BottomTierScale);
+                    this.SetFocusZone(FocusZone.BottomTierScale);
                     this.Invalidate(BottomTier.Bounds);
                 }
             }

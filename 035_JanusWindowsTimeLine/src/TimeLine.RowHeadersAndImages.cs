@@ -50,12 +50,12 @@ namespace Janus.Windows.TimeLine
 			}
 			set
 			{
-				// The equality guard means assigning the current value again does not run SynchHeight and V.
+				// The equality guard means assigning the current value again does not run SynchHeight and ApplyLoadedLayout.
 				if (this.imageSource != value)
 				{
 					this.imageSource = value;
 					this.SynchHeight();
-					this.V();
+					this.ApplyLoadedLayout();
 				}
 			}
 		}
@@ -104,7 +104,7 @@ namespace Janus.Windows.TimeLine
 				{
 					this.externalImageList = value;
 					this.SynchHeight();
-					this.V();
+					this.ApplyLoadedLayout();
 				}
 			}
 		}
@@ -131,7 +131,7 @@ namespace Janus.Windows.TimeLine
 						this.imageSource = ImageSource.ExternalImageList;
 					}
 					this.SynchHeight();
-					this.V();
+					this.ApplyLoadedLayout();
 				}
 			}
 		}
@@ -814,7 +814,7 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Lookup order: the item's own Image, then the list entry at imageIndex, then B().aqw,
+		/// Lookup order: the item's own Image, then the list entry at imageIndex, then GetItemImageSource().aqw,
 		/// then the control-wide key defaultItemsImageKey, then the index defaultItemsImageIndex. Any exception gives null. An
 		/// out-of-range imageIndex makes the list indexer throw, so the result is null and the
 		/// later fallbacks are not tried.
@@ -833,9 +833,9 @@ namespace Janus.Windows.TimeLine
 				{
 					return imageList.Images[imageIndex];
 				}
-				if (this.B() != null)
+				if (this.GetItemImageSource() != null)
 				{
-					Image image = this.B().aqw(item);
+					Image image = this.GetItemImageSource().aqw(item);
 					if (image != null)
 					{
 						return image;
@@ -862,7 +862,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Follows the same order as GetItemImage but reports a width. A list source reports
-		/// ImageSize.Width rather than the width of a particular image. From B().a, zero means no
+		/// ImageSize.Width rather than the width of a particular image. From GetItemImageSource().a, zero means no
 		/// image, and the method returns zero when nothing applies or something throws.
 		/// </summary>
 		private int GetItemImageWidth(TimeLineItem item)
@@ -881,9 +881,9 @@ namespace Janus.Windows.TimeLine
 						return imageList.ImageSize.Width;
 					}
 				}
-				if (this.B() != null)
+				if (this.GetItemImageSource() != null)
 				{
-					int width = this.B().a(item);
+					int width = this.GetItemImageSource().a(item);
 					if (width != 0)
 					{
 						return width;
@@ -972,7 +972,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Runs its steps only after a BeginInit, so an EndInit without one does nothing. The currentLayout
 		/// object is applied to the control only when it is non-null and differs from lastLoadedLayout. Format
-		/// conditions are prepared before V runs and before OnLayoutLoad is raised.
+		/// conditions are prepared before ApplyLoadedLayout runs and before OnLayoutLoad is raised.
 		/// </summary>
 		void ISupportInitialize.EndInit()
 		{
@@ -987,7 +987,7 @@ namespace Janus.Windows.TimeLine
 					this.LoadCurrentLayout();
 				}
 				this.PrepareFormatConditions();
-				this.V();
+				this.ApplyLoadedLayout();
 				this.OnLayoutLoad(EventArgs.Empty);
 				this.a(this.timescaleTiers);
 			}

@@ -1,5 +1,5 @@
 /*
- * Row list and shared helpers of the timeline control. s() turns the row tree that M() builds in
+ * Row list and shared helpers of the timeline control. BuildRowList() turns the row tree that BuildLayoutRows() builds in
  * layoutEngine into rows, the list of rows that expanded groups show, numbers them and stacks them
  * below the timescale from the first visible row (firstVisibleRow) down; rows before it get bounds above the
  * client area. The group and hot-tracking helpers, the inherited colours used by the item styles
@@ -38,7 +38,7 @@ namespace Janus.Windows.TimeLine
 		/// group rows are groupHeaderHeight tall, record rows RowHeight, and neighbours share one
 		/// pixel.
 		/// </summary>
-		internal void s()
+		internal void BuildRowList()
 		{
 			ArrayList list = new ArrayList();
 			if (layoutEngine != null)
@@ -167,18 +167,18 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void UpdateGroupRows()
 		{
-			s();
+			BuildRowList();
 			Invalidate();
 		}
 
 		private void UpdateGroup()
 		{
-			M();
+			BuildLayoutRows();
 		}
 
 		private void UpdateFilterRow()
 		{
-			M();
+			BuildLayoutRows();
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (item == null)
 				return;
-			M();
+			BuildLayoutRows();
 			Invalidate();
 		}
 
@@ -304,13 +304,13 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void OnTimescaleChanged()
 		{
-			P();
+			InvalidateTimescale();
 		}
 
 		/// <summary>
 		/// Marks the timescale, the rows and the layout as out of date and repaints.
 		/// </summary>
-		internal void U()
+		internal void InvalidateTimescaleAndRows()
 		{
 			timescaleInvalid = true;
 			rowsInvalid = true;
@@ -321,19 +321,19 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Applies a newly loaded layout: the rows are rebuilt and the control repainted.
 		/// </summary>
-		internal void V()
+		internal void ApplyLoadedLayout()
 		{
 			if (isInitializing)
 				return;
 			timescaleInvalid = true;
 			rowsInvalid = true;
-			M();
+			BuildLayoutRows();
 		}
 
 		/// <summary>
 		/// Before a layout's fields are applied the bound data is released.
 		/// </summary>
-		private void v()
+		private void ClearCurrentRows()
 		{
 			ClearSelection();
 			focusedRow = null;
@@ -375,7 +375,7 @@ namespace Janus.Windows.TimeLine
 		private void RefreshBoundItems()
 		{
 			if (dataManager != null && dataManager.RootTable != null)
-				M();
+				BuildLayoutRows();
 		}
 
 		private void RefreshContent()
@@ -414,7 +414,7 @@ namespace Janus.Windows.TimeLine
 		{
 			ClearTimeLineItem();
 			rowsInvalid = true;
-			M();
+			BuildLayoutRows();
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The control's background colour: BackColor, or the window colour when it is empty.
 		/// </summary>
-		internal Color al()
+		internal Color GetControlBackColor()
 		{
 			if (!this.BackColor.IsEmpty)
 				return this.BackColor;
@@ -642,7 +642,7 @@ namespace Janus.Windows.TimeLine
 		private void PerformPendingLayout()
 		{
 			layoutUpdating = false;
-			M();
+			BuildLayoutRows();
 		}
 
 		private void ResetMeasurements()
@@ -666,7 +666,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Defaults of the layout state that the constructor does not set through a property.
 		/// </summary>
-		private void j()
+		private void InitializeLayoutDefaults()
 		{
 			aat = true;
 			groupIndent = 20;
@@ -719,7 +719,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// True while the items are kept in the control's own table.
 		/// </summary>
-		private bool t()
+		private bool IsUnbound()
 		{
 			return unboundMode;
 		}
@@ -727,7 +727,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The fields were cleared: the own table starts again with its fixed columns.
 		/// </summary>
-		private void u()
+		private void RecreateUnboundTable()
 		{
 			if (unboundMode)
 			{
@@ -743,18 +743,18 @@ namespace Janus.Windows.TimeLine
 		private void a(EventArgs e)
 		{
 			if (unboundMode)
-				u();
-			V();
+				RecreateUnboundTable();
+			ApplyLoadedLayout();
 		}
 
 		/// <summary>
 		/// Tab moves the keyboard focus to the next zone: the tiers from top to bottom, then the
 		/// items, then back to the first tier shown.
 		/// </summary>
-		private void ah()
+		private void FocusNextZone()
 		{
 			FocusZone next;
-			switch (aq())
+			switch (GetFocusZone())
 			{
 				case FocusZone.TopTierScale:
 					next = this.TimescaleTiers == TimescaleTiers.OneTier ? FocusZone.BottomTierScale : FocusZone.MiddleTierScale;
@@ -774,7 +774,7 @@ namespace Janus.Windows.TimeLine
 						next = FocusZone.BottomTierScale;
 					break;
 			}
-			b(next);
+			SetFocusZone(next);
 			Invalidate();
 		}
 
@@ -834,7 +834,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The item images read from the ImageMember column, or null without one.
 		/// </summary>
-		internal ItemImageSource B()
+		internal ItemImageSource GetItemImageSource()
 		{
 			if (string.IsNullOrEmpty(imageMember))
 				return null;

@@ -5,8 +5,8 @@
  * minus FirstDate) ends no later than MaxDate. The lastHorizontalScrollValue field holds the last synced base.HorizontalScrollingBar.Value
  * value, and the ThumbTrack path turns the difference between the two into a date offset. Pending
  * work is flagged in timescaleInvalid, rowsInvalid and layoutPending, and OnPaint and EnsureVisible clear these flags in that
- * order by calling InitUI, then M, then RefreshScrollBars. Suspending timescale validation takes a snapshot through N;
- * resuming restores it through O and throws if the tiers fail the check.
+ * order by calling InitUI, then BuildLayoutRows, then RefreshScrollBars. Suspending timescale validation takes a snapshot through SaveTimescaleDisplay;
+ * resuming restores it through RestoreTimescaleDisplay and throws if the tiers fail the check.
  */
 using System;
 using System.ComponentModel;
@@ -44,7 +44,7 @@ namespace Janus.Windows.TimeLine
             return null;
         }
 
-        internal void M()
+        internal void BuildLayoutRows()
         {
             // The rebuild is skipped when aat is unset or isInitializing is set, but layoutPending is still raised
             // below, so a repaint is always requested.
@@ -66,9 +66,9 @@ namespace Janus.Windows.TimeLine
                 // M again for the same pending change.
                 this.rowsInvalid = false;
                 this.GetRowWithLanesHeights(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
-                this.s();
+                this.BuildRowList();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
-                // the rebuild and s() are done.
+                // the rebuild and BuildRowList() are done.
                 graphics.Dispose();
                 graphics = null;
             }
@@ -80,9 +80,9 @@ namespace Janus.Windows.TimeLine
 
         internal void a(TimeLineField field, EditType editType)
         {
-            // Field edits are applied to itemsTable only when t() is true and itemsTable exists; otherwise they
+            // Field edits are applied to itemsTable only when IsUnbound() is true and itemsTable exists; otherwise they
             // are ignored.
-            if (this.t() && (this.itemsTable != null))
+            if (this.IsUnbound() && (this.itemsTable != null))
             {
                 switch (editType)
                 {
@@ -109,7 +109,7 @@ namespace Janus.Windows.TimeLine
                         return;
 
                     case EditType.Clear:
-                        this.u();
+                        this.RecreateUnboundTable();
                         break;
 
                     default:
@@ -124,8 +124,8 @@ namespace Janus.Windows.TimeLine
             // properties can be changed one at a time without failing the interval check in
             // between.
             this.timescaleValidationEnabled = false;
-            // N takes the snapshot that O restores if the tiers turn out to be invalid on resume.
-            this.N();
+            // SaveTimescaleDisplay takes the snapshot that RestoreTimescaleDisplay restores if the tiers turn out to be invalid on resume.
+            this.SaveTimescaleDisplay();
         }
 
         public void ResumeTimescaleValidation()
@@ -137,15 +137,15 @@ namespace Janus.Windows.TimeLine
             {
                 // The snapshot is restored before throwing, so the control keeps its last valid
                 // tier setup.
-                this.O();
+                this.RestoreTimescaleDisplay();
                 throw new ArgumentException(global::a.apr("ᒪᓗᒉᓞᓙᓙᓎᓛᒉᓝᓒᓎᓛᒉᓑᓊᓜᒉᓕᓎᓜᓜᒉᓝᓒᓖᓎᒉᓙᓎᓛᒉᓝᓒᓌᓔᒉᓝᓑᓊᓗᒉᓘᓗᓎᒉᓘᓏᒉᓝᓑᓎᒉᓝᓒᓎᓛᓜᒉᓋᓎᓕᓘᓠᒉᓒᓝᒗ"));
             }
-            // Reached only when the tiers pass the check; P flags timescaleInvalid so the next paint or
+            // Reached only when the tiers pass the check; InvalidateTimescale flags timescaleInvalid so the next paint or
             // EnsureVisible calls J.
-            this.P();
+            this.InvalidateTimescale();
         }
 
-        private void N()
+        private void SaveTimescaleDisplay()
         {
             // Saves timescaleTiers into appliedTimescaleTiers and calls ResetDisplay on the three timescale objects topTier, middleTier and bottomTier; O
             // undoes both steps with ApplyDisplay.
@@ -155,9 +155,9 @@ namespace Janus.Windows.TimeLine
             this.bottomTier.ResetDisplay();
         }
 
-        private void O()
+        private void RestoreTimescaleDisplay()
         {
-            // Puts timescaleTiers back from the snapshot that N took and calls asa on the same three
+            // Puts timescaleTiers back from the snapshot that SaveTimescaleDisplay took and calls asa on the same three
             // timescale objects.
             this.timescaleTiers = this.appliedTimescaleTiers;
             this.topTier.ApplyDisplay();
@@ -165,12 +165,12 @@ namespace Janus.Windows.TimeLine
             this.bottomTier.ApplyDisplay();
         }
 
-        internal void P()
+        internal void InvalidateTimescale()
         {
             // timescaleInvalid stays set until a paint or EnsureVisible sees it; those callers first resume
             // validation if it is off, then call InitUI.
             this.timescaleInvalid = true;
-            this.U();
+            this.InvalidateTimescaleAndRows();
         }
 
         internal bool a(TimescaleTiers tiers)
@@ -273,7 +273,7 @@ namespace Janus.Windows.TimeLine
             return (num <= num2);
         }
 
-        internal void Q()
+        internal void RequestLayout()
         {
             // Requests a rebuild through RefreshScrollBars on the next paint without doing the work now.
             this.layoutPending = true;
@@ -506,7 +506,7 @@ namespace Janus.Windows.TimeLine
                     this.firstVisibleRow = null;
                 }
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
-                this.s();
+                this.BuildRowList();
                 base.Invalidate();
             }
         }
@@ -533,7 +533,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
@@ -602,7 +602,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
@@ -667,7 +667,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             // Forward search: takes the first item in row order that starts at or after fromDate.
             // On an exact tie it requires a different b() and a d() at or after itemRow.
             for (int i = 0; i < rows.Length; i++)
@@ -744,7 +744,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
@@ -819,7 +819,7 @@ namespace Janus.Windows.TimeLine
             this.ValidateCellEditing();
             if (item != null)
             {
-                // Pending work is cleared in the same order as OnPaint (J, then M, then L), so row
+                // Pending work is cleared in the same order as OnPaint (J, then BuildLayoutRows, then L), so row
                 // layout is current before the row search.
                 if (this.timescaleInvalid)
                 {
@@ -831,7 +831,7 @@ namespace Janus.Windows.TimeLine
                 }
                 if (this.rowsInvalid)
                 {
-                    this.M();
+                    this.BuildLayoutRows();
                 }
                 if (this.layoutPending)
                 {
@@ -1129,7 +1129,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        internal Pen S()
+        internal Pen GetBorderPen()
         {
             // Uses the themed pen from painter when the border is themed, creating painter if needed.
             // Otherwise it returns a new Pen on each call, which the caller then owns.
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.TimeLine
             }
             if (this.rowsInvalid)
             {
-                this.M();
+                this.BuildLayoutRows();
             }
             if (this.layoutPending)
             {
@@ -1285,7 +1285,7 @@ namespace Janus.Windows.TimeLine
             this.a(e.Graphics, base.a(), this.painter, base.l());
             // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
-            this.T();
+            this.ReleasePaintingResources();
             // base.OnPaint runs after all custom drawing, so Paint handlers draw on top of the
             // control.
             base.OnPaint(e);
@@ -1298,7 +1298,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void T()
+        private void ReleasePaintingResources()
         {
             if (this.painter != null)
             {

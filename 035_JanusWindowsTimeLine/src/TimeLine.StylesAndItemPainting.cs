@@ -345,9 +345,9 @@ namespace Janus.Windows.TimeLine
 					}
 					timescaleTiers = value;
 					// Unlike the appearance setters, this setter rebuilds the layout through
-					// RecalculateLayout instead of only repainting, and P lays the tiers out again.
+					// RecalculateLayout instead of only repainting, and InvalidateTimescale lays the tiers out again.
 					RecalculateLayout();
-					P();
+					InvalidateTimescale();
 				}
 			}
 		}

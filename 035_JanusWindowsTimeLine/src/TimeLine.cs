@@ -77,9 +77,9 @@ System.ComponentModel.Description("Represents the first visible date in the cont
                     
                     firstDate = value;
                     // The event is raised after firstDate is updated, so handlers already see the new
-                    // FirstDate. Q() runs after the handlers.
+                    // FirstDate. RequestLayout() runs after the handlers.
                     this.OnFirstDateChanged(System.EventArgs.Empty);
-                    Q();
+                    RequestLayout();
                 
                 }
             }
@@ -140,7 +140,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.workingHourSchema = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
             this.showWeekNumbers = false;
             this.weekText = global::a.apr("ᓀᓎᓎᓔ");
-            this.j();
+            this.InitializeLayoutDefaults();
             // The start date is today at midnight, set through the field rather than the property.
             firstDate = System.DateTime.Today;
             this.SynchHeight();
@@ -297,7 +297,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         
         /// <summary>
         /// Forces a full reload by binding to nothing and then rebinding the same source and
-        /// member. Both calls pass true, unlike the DataSource setter. Refetch does not call Q()
+        /// member. Both calls pass true, unlike the DataSource setter. Refetch does not call RequestLayout()
         /// afterwards.
         /// </summary>
         public void Refetch()
@@ -309,13 +309,13 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         }
         
         /// <summary>
-        /// Binds the source and member in one call and then runs Q(). Unlike the DataSource setter,
+        /// Binds the source and member in one call and then runs RequestLayout(). Unlike the DataSource setter,
         /// this path does not assign dataSource or subscribe to Disposed.
         /// </summary>
         public void SetDataBinding(object dataSource, string dataMember)
         {
             this.SetDataConnection(dataSource, new System.Windows.Forms.BindingMemberInfo(dataMember), true);
-            Q();
+            RequestLayout();
         }
         
         /// <summary>

@@ -366,7 +366,7 @@ namespace Janus.Windows.TimeLine
 		{
 			try
 			{
-				base.BaseValidate(timeLine.@as());
+				base.BaseValidate(timeLine.GetTimeLineTable());
 				return true;
 			}
 			catch

@@ -1091,8 +1091,8 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.M();
-					timeLine.U();
+					timeLine.BuildLayoutRows();
+					timeLine.InvalidateTimescaleAndRows();
 				}
 			}
 			if(PrinterSettings.PrintRange == PrintRange.SomePages)
