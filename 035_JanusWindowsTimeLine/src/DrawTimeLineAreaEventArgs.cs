@@ -142,7 +142,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		public void PaintBackground()
 		{
-			timeline.a(this, itemDraw);
+			timeline.DrawAreaDefault(this, itemDraw);
 		}
 
 		/// <summary>
@@ -153,7 +153,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (backBrush == null)
-					backBrush = timeline.c(this);
+					backBrush = timeline.GetAreaBackBrush(this);
 				return backBrush;
 			}
 		}
@@ -166,7 +166,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (foreBrush == null)
-					foreBrush = timeline.b(this);
+					foreBrush = timeline.GetAreaForeBrush(this);
 				return foreBrush;
 			}
 		}
@@ -179,7 +179,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (formatStyle == null)
-					formatStyle = timeline.d(this);
+					formatStyle = timeline.GetAreaFormatStyle(this);
 				return formatStyle;
 			}
 		}

@@ -986,7 +986,7 @@ namespace Janus.Windows.TimeLine
 					row = GetPreviousGroupRow();
 					if (row != null)
 					{
-						b(row);
+						FocusRow(row);
 						focusedRow = row;
 						currentItem = null;
 						if (row.RowIndex < base.VerticalScrollingBar.Value)
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.TimeLine
 				row = GetPreviousGroupRow();
 				if (row != null)
 				{
-					b(row);
+					FocusRow(row);
 					focusedRow = row;
 					currentItem = null;
 					if (row.RowIndex < base.VerticalScrollingBar.Value)
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.TimeLine
 					row = GetNextGroupRow();
 					if (row != null)
 					{
-						b(row);
+						FocusRow(row);
 						focusedRow = row;
 						currentItem = null;
 						// Bottom-edge check: with Value at 10, LargeChange at 5 and the row at index 15, 16
@@ -1081,7 +1081,7 @@ namespace Janus.Windows.TimeLine
 				row = GetNextGroupRow();
 				if (row != null)
 				{
-					b(row);
+					FocusRow(row);
 					focusedRow = row;
 					currentItem = null;
 					if (row.RowIndex + 1 > base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange)
@@ -1219,12 +1219,12 @@ namespace Janus.Windows.TimeLine
 			if (keyData == Keys.F2 || keyData == System.Windows.Forms.Keys.Return)
 			{
 				// In-place editing starts only when exactly one selected entry is a TimeLineItem,
-				// AllowEdit is set and m(editItem) agrees. StopHotTracking() runs before those checks.
+				// AllowEdit is set and RaiseEditingItem(editItem) agrees. StopHotTracking() runs before those checks.
 				if (selectedItems.Count == 1 && selectedItems[0].ItemType == ItemType.TimeLineItem)
 				{
 					editItem = selectedItems[0].Item;
 					StopHotTracking();
-					if (AllowEdit && m(editItem))
+					if (AllowEdit && RaiseEditingItem(editItem))
 					{
 						editor = new ItemTextEditor(this, editItem, useDefaultMenu);
 						Controls.Add(editor);
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.TimeLine
 						// width 130, and sh is cleared to mark the cut on that side; si marks a
 						// cut on the right.
 						System.Drawing.Rectangle rectangle = TimeLineHelper.ToRectangle(editItem.itemBounds);
-						int num = f(ClientRectangle.Left);
+						int num = GetGroupColumnsRight(ClientRectangle.Left);
 						if (rectangle.X < num)
 						{
 							int value = num - rectangle.X;
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.TimeLine
 					timer.Enabled = false;
 					// The Tick handler is unhooked before disposal, and any exception from
 					// stopping or disposing the timer is swallowed so disposal continues.
-					timer.Tick -= this.e;
+					timer.Tick -= this.OnTimerTick;
 					timer.Dispose();
 					timer = null;
 				}

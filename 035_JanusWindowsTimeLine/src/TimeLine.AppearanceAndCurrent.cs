@@ -347,12 +347,12 @@ namespace Janus.Windows.TimeLine
 				SetFocusZone(FocusZone.Items);
 				focusedRow = null;
 				currentItem = value;
-				// For a non-null item, the control scrolls to it and calls k(value). Only then is
+				// For a non-null item, the control scrolls to it and calls SelectItemAlone(value). Only then is
 				// focusedRow computed from the item's location, with X and Y truncated to int.
 				if (value != null)
 				{
 					EnsureVisible(value);
-					k(value);
+					SelectItemAlone(value);
 				}
 				if (value != null)
 				{

@@ -165,7 +165,7 @@ namespace Janus.Windows.TimeLine
 
 					if(stylesStyle.BackgroundImage != null)
 					{
-                        this.a(graphics, area1, stylesStyle.BackgroundImage, stylesStyle.BackgroundImageDrawMode, area);
+                        this.DrawBackgroundImage(graphics, area1, stylesStyle.BackgroundImage, stylesStyle.BackgroundImageDrawMode, area);
 					}
 
 					// This style exists only for the strip fill, so it is disposed here.
@@ -213,7 +213,7 @@ namespace Janus.Windows.TimeLine
 
 				if(groupTLFormatStyle.BackgroundImage != null)
 				{
-                    this.a(graphics, rect, groupTLFormatStyle.BackgroundImage, groupTLFormatStyle.BackgroundImageDrawMode, clipRectangle);
+                    this.DrawBackgroundImage(graphics, rect, groupTLFormatStyle.BackgroundImage, groupTLFormatStyle.BackgroundImageDrawMode, clipRectangle);
 				}
 			}
 
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.TimeLine
 
 				if (defaultColors.BackgroundImage != null)
 				{
-                    this.a(g, Rectangle.Ceiling(rta1), defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
+                    this.DrawBackgroundImage(g, Rectangle.Ceiling(rta1), defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
 				}
 
 			}
@@ -1114,7 +1114,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if(selectedTire.BackgroundImage != null)
 					{
-	                    this.a(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
+	                    this.DrawBackgroundImage(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
 					}
 
 					selectedTire.DisposeStyleCachedData();
@@ -1205,7 +1205,7 @@ namespace Janus.Windows.TimeLine
 
 			if (defaultColors.BackgroundImage != null)
 			{
-                this.a(g, rta1, defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
+                this.DrawBackgroundImage(g, rta1, defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
 			}
 
             RectangleF item = RectangleF.Empty;
@@ -1240,7 +1240,7 @@ namespace Janus.Windows.TimeLine
                     {
                         if (selectedTire.BackgroundImage != null)
                         {
-                            this.a(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
+                            this.DrawBackgroundImage(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
                         }
                         selectedTire.DisposeStyleCachedData();
                     }
@@ -1253,7 +1253,7 @@ namespace Janus.Windows.TimeLine
 			noWordWrapStringDrawer.LineAlignment = StringAlignment.Far;
 
 			noWordWrapStringDrawer.Alignment = StringAlignment.Near;
-            this.a(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
+            this.DrawLowerScaleIntervals(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
 
 
 			noWordWrapStringDrawer.ResetFormat();

@@ -308,7 +308,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void OnRowRemoved(JanusRow row)
 		{
-			TimeLineItem item = Janus.Windows.TimeLine.Data.TimeLineDataSourceManager.a(row);
+			TimeLineItem item = Janus.Windows.TimeLine.Data.TimeLineDataSourceManager.GetTimeLineItem(row);
 			if (item != null)
 			{
 				// Contains is checked first, so Remove runs only for an item that is actually
@@ -722,7 +722,7 @@ namespace Janus.Windows.TimeLine
 			dataManager.RootTable = new TimeLineTable(this);
 			// Raised with a null field and EditType.Clear, so code listening for field changes
 			// sees the field list as cleared.
-			this.a((TimeLineField)null, EditType.Clear);
+			this.ApplyFieldEdit((TimeLineField)null, EditType.Clear);
 			// Measurements are dropped before Reset is raised and the control repaints, so the
 			// next paint measures again with the default styles.
 			ResetMeasurements();

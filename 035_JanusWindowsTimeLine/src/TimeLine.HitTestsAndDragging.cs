@@ -588,7 +588,7 @@ namespace Janus.Windows.TimeLine
 				return null;
 
 			// check if in area
-			if (x < this.f(ClientRectangle.Left))
+			if (x < this.GetGroupColumnsRight(ClientRectangle.Left))
 				return null;
 
 			Rectangle rMiddle = MiddleTier.Bounds;

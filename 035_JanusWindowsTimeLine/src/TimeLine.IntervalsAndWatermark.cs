@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
         /// Each interval gets its own DrawTimeLineAreaEventArgs, so owner-draw code can replace the
         /// label text. Tick marks and the closing bottom border are drawn in every case.
         /// </summary>
-        internal void a(Graphics graphics, TextPainter textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
+        internal void DrawLowerScaleIntervals(Graphics graphics, TextPainter textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
         {
             DateTimeFormatInfo formatInfo = DateTimeFormatInfo.CurrentInfo;
             // The label box is inset 2 pixels from the top and ends 8 above the bottom. For
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine
         /// FirstDate and LastDate. The position is the client left plus (offset - begPos) * scaleHeight. For
         /// example, offset 10, begPos 4 and scaleHeight 20 put the bar 120 pixels from the left edge.
         /// </summary>
-        private void a(Graphics graphics)
+        private void DrawCurrentTimeMarker(Graphics graphics)
         {
             DateTime now = DateTime.Now;
             if ((this.FirstDate < now) && (this.LastDate > now))
@@ -193,7 +193,7 @@ namespace Janus.Windows.TimeLine
         /// working-time and background styles for every interval, so changes it makes do not carry
         /// over to the next one.
         /// </summary>
-        internal void a(Graphics graphics, Rectangle bounds, DateTime startDate, int intervalWidth, int left)
+        internal void FillIntervalColumns(Graphics graphics, Rectangle bounds, DateTime startDate, int intervalWidth, int left)
         {
             DateTime intervalStart = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);
             DateTime intervalEnd = intervalStart;
@@ -231,7 +231,7 @@ namespace Janus.Windows.TimeLine
                 DateRange range = new DateRange(intervalStart, intervalEnd);
                 TimeLineFormatStyle workingStyle = new TimeLineFormatStyle(this.WorkingTimeFormatStyle);
                 TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.BackgroundFormatStyle);
-                TimeLineFormatStyle intervalStyle = this.a(range, backgroundStyle, workingStyle);
+                TimeLineFormatStyle intervalStyle = this.GetIntervalStyle(range, backgroundStyle, workingStyle);
                 Rectangle intervalBounds = new Rectangle(x, base.GetHeaderHeight() + bounds.Top, intervalWidth, bottom - base.GetHeaderHeight());
                 Brush brush = intervalStyle.GetBackBrush(intervalBounds);
                 if (brush != null)
@@ -243,7 +243,7 @@ namespace Janus.Windows.TimeLine
                 // rectangle used both as the target and as the clip.
                 if (intervalStyle.BackgroundImage != null)
                 {
-                    this.a(graphics, Rectangle.Ceiling((RectangleF) intervalBounds), intervalStyle.BackgroundImage, intervalStyle.BackgroundImageDrawMode, intervalBounds);
+                    this.DrawBackgroundImage(graphics, Rectangle.Ceiling((RectangleF) intervalBounds), intervalStyle.BackgroundImage, intervalStyle.BackgroundImageDrawMode, intervalBounds);
                 }
                 x += intervalWidth;
                 // Each end becomes the next start, so the intervals chain together with no gap or
@@ -280,7 +280,7 @@ namespace Janus.Windows.TimeLine
             double remainingSeconds = duration.TotalSeconds;
             while (remainingSeconds > 0.0)
             {
-                if (!this.a(hourRanges, current, step))
+                if (!this.IsWorkingSlice(hourRanges, current, step))
                 {
                     return false;
                 }
@@ -295,7 +295,7 @@ namespace Janus.Windows.TimeLine
         /// schema range for which TimeLineHelper.IsInHourRange returns true decides the answer, so the order of
         /// hourRanges matters.
         /// </summary>
-        internal bool a(TimeLineHourRangeCollection hourRanges, DateTime start, TimeSpan length)
+        internal bool IsWorkingSlice(TimeLineHourRangeCollection hourRanges, DateTime start, TimeSpan length)
         {
             DateRange range = new DateRange(start, start.Add(length));
             if (hourRanges != null)
@@ -325,7 +325,7 @@ namespace Janus.Windows.TimeLine
         /// cast to int truncates, so 1.5 days counts as 1. A shorter span must fit between workStartTime and
         /// workEndTime.
         /// </summary>
-        internal bool a(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
+        internal bool IsWorkingSlice(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
         {
             if (hourRange != null)
             {
@@ -359,12 +359,12 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the brush from the resolved style for EffectiveForeColor, or null when d gives no style for
+        /// Returns the brush from the resolved style for EffectiveForeColor, or null when GetAreaFormatStyle gives no style for
         /// the area.
         /// </summary>
-        internal Brush b(DrawTimeLineAreaEventArgs args)
+        internal Brush GetAreaForeBrush(DrawTimeLineAreaEventArgs args)
         {
-            TimeLineFormatStyle style = this.d(args);
+            TimeLineFormatStyle style = this.GetAreaFormatStyle(args);
             if (style != null)
             {
                 return style.GetForeBrush(this.EffectiveForeColor);
@@ -376,9 +376,9 @@ namespace Janus.Windows.TimeLine
         /// Returns a brush sized to args.Bounds from the resolved style, or null when no style
         /// applies.
         /// </summary>
-        internal Brush c(DrawTimeLineAreaEventArgs args)
+        internal Brush GetAreaBackBrush(DrawTimeLineAreaEventArgs args)
         {
-            TimeLineFormatStyle style = this.d(args);
+            TimeLineFormatStyle style = this.GetAreaFormatStyle(args);
             if (style != null)
             {
                 return style.GetBackBrush(args.Bounds);
@@ -391,7 +391,7 @@ namespace Janus.Windows.TimeLine
         /// and merging more specific styles over it, with later merges winning. Areas not handled
         /// here return null.
         /// </summary>
-        internal TimeLineFormatStyle d(DrawTimeLineAreaEventArgs args)
+        internal TimeLineFormatStyle GetAreaFormatStyle(DrawTimeLineAreaEventArgs args)
         {
             TimeLineFormatStyle style = null;
             switch (args.OwnerDrawnArea)
@@ -473,7 +473,7 @@ namespace Janus.Windows.TimeLine
         /// Performs the default drawing for an owner-drawn area. owner must be a LayoutRow for group
         /// rows and row headers, otherwise nothing is drawn.
         /// </summary>
-        internal void a(DrawTimeLineAreaEventArgs args, object owner)
+        internal void DrawAreaDefault(DrawTimeLineAreaEventArgs args, object owner)
         {
             switch (args.OwnerDrawnArea)
             {
@@ -536,7 +536,7 @@ namespace Janus.Windows.TimeLine
                     }
                 case OwnerDrawnArea.ControlBackground:
                     // The area bounds serve as both the target and the clip.
-                    this.a(args.Graphics, args.Bounds, this.BackgroundImage, args.Bounds);
+                    this.DrawControlBackground(args.Graphics, args.Bounds, this.BackgroundImage, args.Bounds);
                     return;
 
                 case OwnerDrawnArea.GroupRow:
@@ -579,7 +579,7 @@ namespace Janus.Windows.TimeLine
         /// colour (or GetControlBackColor() when backgroundFormatStyle has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
         /// watermark. Nothing is drawn when the overlap is empty.
         /// </summary>
-        internal void a(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
+        internal void DrawControlBackground(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
         {
             Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
             if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
@@ -597,7 +597,7 @@ namespace Janus.Windows.TimeLine
                 backgroundStyle.DisposeStyleCachedData();
                 if (this.BackgroundImage != null)
                 {
-                    this.a(graphics, bounds, this.BackgroundImage, this.backgroundImageDrawMode, clipBounds);
+                    this.DrawBackgroundImage(graphics, bounds, this.BackgroundImage, this.backgroundImageDrawMode, clipBounds);
                 }
                 if (this.WatermarkImage != null)
                 {
@@ -613,7 +613,7 @@ namespace Janus.Windows.TimeLine
         /// also Empty the image is stretched. clipBounds only decides whether anything is drawn;
         /// the drawing itself covers all of bounds.
         /// </summary>
-        internal void a(Graphics graphics, Rectangle bounds, Image image, BackgroundImageDrawMode drawMode, Rectangle clipBounds)
+        internal void DrawBackgroundImage(Graphics graphics, Rectangle bounds, Image image, BackgroundImageDrawMode drawMode, Rectangle clipBounds)
         {
             Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
             if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
@@ -666,7 +666,7 @@ namespace Janus.Windows.TimeLine
         /// Tiles the image from the top-left of bounds in whole-image steps without clipping, so
         /// the last row and column can overhang bounds.
         /// </summary>
-        private void a(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        private void TileImage(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
         {
             for (int y = bounds.Y; y < bounds.Bottom; y += image.Height)
             {
@@ -681,7 +681,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Centres the image in bounds at its natural size, without narrowing the clip.
         /// </summary>
-        private void b(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        private void CenterImage(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
         {
             int x = bounds.X + ((bounds.Width - image.Width) / 2);
             int y = bounds.Y + ((bounds.Height - image.Height) / 2);
@@ -692,7 +692,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Stretches the whole image over bounds.
         /// </summary>
-        private void c(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        private void StretchImage(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
         {
             graphics.DrawImage(image, bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
         }
@@ -730,10 +730,10 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns false when Cancel is set on the args after OnEditingItem. e() checks this before
+        /// Returns false when Cancel is set on the args after OnEditingItem. OnTimerTick() checks this before
         /// creating an in-place editor.
         /// </summary>
-        internal bool m(TimeLineItem item)
+        internal bool RaiseEditingItem(TimeLineItem item)
         {
             ItemCancelEventArgs args = new ItemCancelEventArgs(item);
             this.OnEditingItem(args);
@@ -743,7 +743,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Called with the item once its edit is done.
         /// </summary>
-        internal void n(TimeLineItem item)
+        internal void RaiseItemEdited(TimeLineItem item)
         {
             ItemEventArgs args = new ItemEventArgs(item);
             this.OnItemEdited(args);
@@ -819,7 +819,7 @@ namespace Janus.Windows.TimeLine
         /// 20, 3 groups and width 100 the result is 141. With no groups, left is returned
         /// unchanged.
         /// </summary>
-        internal int f(int left)
+        internal int GetGroupColumnsRight(int left)
         {
             if (this.Groups.Count <= 0)
             {
@@ -838,21 +838,21 @@ namespace Janus.Windows.TimeLine
         /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.a(), repaints
         /// that area and counts calls in ahr.
         /// </summary>
-        private void e(object sender, EventArgs args)
+        private void OnTimerTick(object sender, EventArgs args)
         {
             if (this.editItem != null)
             {
                 this.StopHotTracking();
                 if (this.AllowEdit)
                 {
-                    if (this.m(this.editItem))
+                    if (this.RaiseEditingItem(this.editItem))
                     {
                         this.editor = new ItemTextEditor(this, this.editItem, this.useDefaultMenu);
                         base.Controls.Add(this.editor);
                         // The editor starts at editItem's bounds and is clipped to the space between
                         // the group columns and the client's right edge.
                         Rectangle editorBounds = TimeLineHelper.ToRectangle(this.editItem.itemBounds);
-                        int minLeft = this.f(this.ClientRectangle.Left);
+                        int minLeft = this.GetGroupColumnsRight(this.ClientRectangle.Left);
                         // Overflow on the left is cut from the width and the left edge moved to
                         // minLeft, and sh is set false. For example, X 120 and width 200 with
                         // minLeft 141 become X 141 and width 179.
@@ -917,7 +917,7 @@ namespace Janus.Windows.TimeLine
         /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
         /// is called.
         /// </summary>
-        internal void d(JanusRow row)
+        internal void EnsureRowItem(JanusRow row)
         {
             ItemRowTag holder = (ItemRowTag) row.Tag;
             if (holder.item == null)

@@ -407,7 +407,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Each visible record is turned into a new item, and the item is tagged with
 					// the group nesting level passed in as itemNumber.
-					item = TimeLineDataSourceManager.a(r) ?? new TimeLineItem(r);
+					item = TimeLineDataSourceManager.GetTimeLineItem(r) ?? new TimeLineItem(r);
 
 					item.SetLineNumber(itemNumber);
 

@@ -336,7 +336,7 @@ namespace Janus.Windows.TimeLine
 						// indent and later drawing is not clipped.
 						Region oldClip = g.Clip;
 						g.Clip = region;
-						this.a(g, brushBounds, groupStyle.BackgroundImage, groupStyle.BackgroundImageDrawMode, indentBounds);
+						this.DrawBackgroundImage(g, brushBounds, groupStyle.BackgroundImage, groupStyle.BackgroundImageDrawMode, indentBounds);
 						g.Clip = oldClip;
 						oldClip.Dispose();
 						region.Dispose();
@@ -814,7 +814,7 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Lookup order: the item's own Image, then the list entry at imageIndex, then GetItemImageSource().aqw,
+		/// Lookup order: the item's own Image, then the list entry at imageIndex, then GetItemImageSource().GetImage,
 		/// then the control-wide key defaultItemsImageKey, then the index defaultItemsImageIndex. Any exception gives null. An
 		/// out-of-range imageIndex makes the list indexer throw, so the result is null and the
 		/// later fallbacks are not tried.
@@ -835,7 +835,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (this.GetItemImageSource() != null)
 				{
-					Image image = this.GetItemImageSource().aqw(item);
+					Image image = this.GetItemImageSource().GetImage(item);
 					if (image != null)
 					{
 						return image;
@@ -862,7 +862,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Follows the same order as GetItemImage but reports a width. A list source reports
-		/// ImageSize.Width rather than the width of a particular image. From GetItemImageSource().a, zero means no
+		/// ImageSize.Width rather than the width of a particular image. From GetItemImageSource().GetImageWidth, zero means no
 		/// image, and the method returns zero when nothing applies or something throws.
 		/// </summary>
 		private int GetItemImageWidth(TimeLineItem item)
@@ -883,7 +883,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (this.GetItemImageSource() != null)
 				{
-					int width = this.GetItemImageSource().a(item);
+					int width = this.GetItemImageSource().GetImageWidth(item);
 					if (width != 0)
 					{
 						return width;
@@ -989,7 +989,7 @@ namespace Janus.Windows.TimeLine
 				this.PrepareFormatConditions();
 				this.ApplyLoadedLayout();
 				this.OnLayoutLoad(EventArgs.Empty);
-				this.a(this.timescaleTiers);
+				this.IsValidTimescaleTiers(this.timescaleTiers);
 			}
 		}
 

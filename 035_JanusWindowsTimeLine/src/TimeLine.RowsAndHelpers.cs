@@ -145,7 +145,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Gives the row the focus and scrolls it into view.
 		/// </summary>
-		private void b(LayoutRow row)
+		private void FocusRow(LayoutRow row)
 		{
 			if (row == null)
 				return;
@@ -285,7 +285,7 @@ namespace Janus.Windows.TimeLine
 
 		// Selects the item alone as SetSelection does; an item that already is the only one selected stays so,
 		// without starting an edit.
-		private void k(TimeLineItem item)
+		private void SelectItemAlone(TimeLineItem item)
 		{
 			if (selectedItems.Count != 1 || selectedItems[0] != item)
 				SetSelection(item);
@@ -635,7 +635,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private bool IsNonWorkingItem(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
 		{
-			return !a(hourRange, start, length);
+			return !IsWorkingSlice(hourRange, start, length);
 		}
 
 		// Marks a pending layout; the next paint lays the rows out.
@@ -699,7 +699,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Unbound mode keeps the items in an own table (unboundMode set); a data source switches it off.
 		/// </summary>
-		private void b(bool unbound)
+		private void SetUnboundMode(bool unbound)
 		{
 			if (unboundMode == unbound && (!unbound || itemsTable != null))
 				return;
@@ -740,7 +740,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Raised when a layout brought its own fields: the rows are built again.
 		/// </summary>
-		private void a(EventArgs e)
+		private void RebuildAfterLayoutFields(EventArgs e)
 		{
 			if (unboundMode)
 				RecreateUnboundTable();
@@ -816,7 +816,7 @@ namespace Janus.Windows.TimeLine
 		/// The style of an interval column: the working-time style inside working hours, the
 		/// background style outside.
 		/// </summary>
-		internal TimeLineFormatStyle a(DateRange range, TimeLineFormatStyle backgroundStyle, TimeLineFormatStyle workingStyle)
+		internal TimeLineFormatStyle GetIntervalStyle(DateRange range, TimeLineFormatStyle backgroundStyle, TimeLineFormatStyle workingStyle)
 		{
 			if (this.showWorkingHours && this.IsWorkingTime(range.Start, range.End))
 				return workingStyle;
@@ -826,7 +826,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Draws the control border on top of everything else.
 		/// </summary>
-		internal void a(Graphics graphics, Rectangle bounds, VisualStylePainter borderPainter, BorderStyle borderStyle)
+		internal void DrawControlBorder(Graphics graphics, Rectangle bounds, VisualStylePainter borderPainter, BorderStyle borderStyle)
 		{
 			base.PaintBorder(graphics, bounds, base.ColorSchemeText, borderStyle);
 		}
@@ -951,7 +951,7 @@ namespace Janus.Windows.TimeLine
 			this.member = member;
 		}
 
-		internal Image aqw(TimeLineItem item)
+		internal Image GetImage(TimeLineItem item)
 		{
 			object value;
 			try
@@ -980,9 +980,9 @@ namespace Janus.Windows.TimeLine
 			return null;
 		}
 
-		internal int a(TimeLineItem item)
+		internal int GetImageWidth(TimeLineItem item)
 		{
-			Image image = aqw(item);
+			Image image = GetImage(item);
 			return image == null ? 0 : image.Width;
 		}
 	}

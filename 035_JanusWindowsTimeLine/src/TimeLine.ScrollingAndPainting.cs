@@ -29,7 +29,7 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
     {
         // Methods
-        private TimeLineHourRange a(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
+        private TimeLineHourRange FindHourRange(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
         {
             // Returns the first range in collection order that TimeLineHelper.IsInHourRange matches for dateRange and
             // the range's DayOfWeek, so an earlier entry wins when several ranges match.
@@ -78,7 +78,7 @@ namespace Janus.Windows.TimeLine
             this.Invalidate();
         }
 
-        internal void a(TimeLineField field, EditType editType)
+        internal void ApplyFieldEdit(TimeLineField field, EditType editType)
         {
             // Field edits are applied to itemsTable only when IsUnbound() is true and itemsTable exists; otherwise they
             // are ignored.
@@ -120,7 +120,7 @@ namespace Janus.Windows.TimeLine
 
         public void SuspendTimescaleValidation()
         {
-            // Clearing timescaleValidationEnabled makes a(TimescaleTiers) return true for every tier combination, so tier
+            // Clearing timescaleValidationEnabled makes IsValidTimescaleTiers(TimescaleTiers) return true for every tier combination, so tier
             // properties can be changed one at a time without failing the interval check in
             // between.
             this.timescaleValidationEnabled = false;
@@ -130,10 +130,10 @@ namespace Janus.Windows.TimeLine
 
         public void ResumeTimescaleValidation()
         {
-            // Validation is turned back on before the check; otherwise a(timescaleTiers) would pass
+            // Validation is turned back on before the check; otherwise IsValidTimescaleTiers(timescaleTiers) would pass
             // automatically.
             this.timescaleValidationEnabled = true;
-            if (!this.a(this.timescaleTiers))
+            if (!this.IsValidTimescaleTiers(this.timescaleTiers))
             {
                 // The snapshot is restored before throwing, so the control keeps its last valid
                 // tier setup.
@@ -173,7 +173,7 @@ namespace Janus.Windows.TimeLine
             this.InvalidateTimescaleAndRows();
         }
 
-        internal bool a(TimescaleTiers tiers)
+        internal bool IsValidTimescaleTiers(TimescaleTiers tiers)
         {
             // The check uses the control's own TimescaleTiers and tier properties. It passes at
             // once when validation is suspended, when isInitializing is set, or when only one tier is shown.
@@ -181,9 +181,9 @@ namespace Janus.Windows.TimeLine
             {
                 // In two-tier mode only BottomTier against MiddleTier is compared; three-tier mode
                 // also requires MiddleTier to be no longer than TopTier.
-                if (this.a(this.BottomTier, this.MiddleTier))
+                if (this.IsValidTierPair(this.BottomTier, this.MiddleTier))
                 {
-                    if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && !this.a(this.MiddleTier, this.TopTier))
+                    if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && !this.IsValidTierPair(this.MiddleTier, this.TopTier))
                     {
                         return false;
                     }
@@ -196,7 +196,7 @@ namespace Janus.Windows.TimeLine
             return true;
         }
 
-        internal bool a(Timescale lowerTier, Timescale upperTier)
+        internal bool IsValidTierPair(Timescale lowerTier, Timescale upperTier)
         {
             // Both tiers are turned into a length in seconds (interval unit times Count) and
             // compared. An interval outside the seven cases below leaves its length at 0.
@@ -283,10 +283,10 @@ namespace Janus.Windows.TimeLine
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            this.b(e.Delta);
+            this.ScrollByWheel(e.Delta);
         }
 
-        private void b(int delta)
+        private void ScrollByWheel(int delta)
         {
             // Wheel scrolling is ignored until the handle exists, and also while editItem is set or calendarDropped
             // is set.
@@ -537,7 +537,7 @@ namespace Janus.Windows.TimeLine
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.a(row2);
+                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
                 if ((item == null) || !(fromDate >= item.StartTime))
                 {
                     continue;
@@ -553,16 +553,16 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.a(dataRow);
+                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
                 // The found item is used only if it starts strictly between MinDate and MaxDate;
                 // otherwise the search falls back to the group returned by f().
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
-                    // SetSelection selects the item and b(dataRow) scrolls it into view. Update then forces
+                    // SetSelection selects the item and ScrollRowIntoView(dataRow) scrolls it into view. Update then forces
                     // the pending paint, so the layout that alh reads is current.
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     // currentItem is assigned again after the calls above, so the location lookup reads
                     // this item's alh whatever those calls left in currentItem.
@@ -574,15 +574,15 @@ namespace Janus.Windows.TimeLine
                 }
             }
             // Fallback when no earlier item qualifies: the previous group row is focused instead, currentItem
-            // is cleared, and b(JanusRow) is asked to show that group's row. b(JanusRow) does
+            // is cleared, and ScrollRowIntoView(JanusRow) is asked to show that group's row. ScrollRowIntoView(JanusRow) does
             // nothing for a row without a visible item.
             LayoutRow jnsag = this.GetPreviousGroupRow();
             if (jnsag != null)
             {
                 this.focusedRow = jnsag;
                 this.currentItem = null;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
@@ -606,7 +606,7 @@ namespace Janus.Windows.TimeLine
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.a(row2);
+                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -625,12 +625,12 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.a(dataRow);
+                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
@@ -642,8 +642,8 @@ namespace Janus.Windows.TimeLine
             {
                 this.currentItem = null;
                 this.focusedRow = jnsag;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
@@ -673,7 +673,7 @@ namespace Janus.Windows.TimeLine
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.a(row2);
+                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -687,7 +687,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.a(dataRow);
+                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
                 // currentItem is set before the range check, so it keeps this item even when the check
                 // fails and a fallback below runs. This overload checks EndTime, not StartTime,
                 // against MaxDate.
@@ -695,7 +695,7 @@ namespace Janus.Windows.TimeLine
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.EndTime < this.MaxDate))
                 {
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
@@ -707,12 +707,12 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = TimeLineDataSourceManager.a(row2);
+                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(row2);
+                    this.ScrollRowIntoView(row2);
                     base.Update();
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
@@ -724,8 +724,8 @@ namespace Janus.Windows.TimeLine
             if (this.focusedRow != null)
             {
                 this.currentItem = null;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
@@ -748,7 +748,7 @@ namespace Janus.Windows.TimeLine
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.a(row2);
+                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -767,12 +767,12 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.a(dataRow);
+                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
                     // The null guard protects the alh read, in case currentItem was cleared by k, b or the
@@ -789,12 +789,12 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = TimeLineDataSourceManager.a(row2);
+                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(row2);
+                    this.ScrollRowIntoView(row2);
                     base.Update();
                     this.currentItem = item;
                     if (this.currentItem != null)
@@ -808,8 +808,8 @@ namespace Janus.Windows.TimeLine
             if (this.focusedRow != null)
             {
                 this.currentItem = null;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
@@ -839,15 +839,15 @@ namespace Janus.Windows.TimeLine
                 }
                 // Only when the item is found in the row tree is it scrolled into view; an item
                 // not bound to any row is ignored.
-                JanusRow dataRow = this.a(((JanusRow) this.dataManager.RootRow).Rows, item);
+                JanusRow dataRow = this.FindRow(((JanusRow) this.dataManager.RootRow).Rows, item);
                 if (dataRow != null)
                 {
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                 }
             }
         }
 
-        private JanusRow a(JanusRowCollection rows, TimeLineItem itemToFind)
+        private JanusRow FindRow(JanusRowCollection rows, TimeLineItem itemToFind)
         {
             // Depth-first search in row order that checks each row before its children and returns
             // the first row whose item is == itemToFind; a null collection returns null.
@@ -855,12 +855,12 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (JanusRow row in rows)
                 {
-                    TimeLineItem item = TimeLineDataSourceManager.a(row);
+                    TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row);
                     if (item == itemToFind)
                     {
                         return row;
                     }
-                    JanusRow row2 = this.a(row.Rows, itemToFind);
+                    JanusRow row2 = this.FindRow(row.Rows, itemToFind);
                     if (row2 != null)
                     {
                         return row2;
@@ -954,9 +954,9 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void b(JanusRow dataRow)
+        private void ScrollRowIntoView(JanusRow dataRow)
         {
-            TimeLineItem item = TimeLineDataSourceManager.a(dataRow);
+            TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
             // Rows whose item is missing or whose ake is not visible are ignored.
             if ((item != null) && item.dataRow.Visible)
             {
@@ -1184,17 +1184,17 @@ namespace Janus.Windows.TimeLine
             this.RaiseDrawTimeLineArea(args);
             if (!args.Handled)
             {
-                this.a(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
+                this.DrawControlBackground(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
             }
             // The call with FirstDate, scaleHeight and adr is skipped for yearly, monthly and weekly
             // bottom tiers.
             if (!((this.BottomTier.Interval == TimeLineInterval.Year) || ((this.BottomTier.Interval == TimeLineInterval.Month) || (this.BottomTier.Interval == TimeLineInterval.Week))))
             {
-                this.a(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.adr);
+                this.FillIntervalColumns(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.adr);
             }
             if (this.HighlightCurrentTime)
             {
-                this.a(e.Graphics);
+                this.DrawCurrentTimeMarker(e.Graphics);
             }
             Janus.Windows.TimeLine.TextPainter format = new Janus.Windows.TimeLine.TextPainter(!this.UseCompatibleTextRendering);
             format.Alignment = StringAlignment.Near;
@@ -1282,7 +1282,7 @@ namespace Janus.Windows.TimeLine
             region2 = null;
             e.Graphics.Clip = clip;
             format.aqa();
-            this.a(e.Graphics, base.a(), this.painter, base.l());
+            this.DrawControlBorder(e.Graphics, base.a(), this.painter, base.l());
             // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
             this.ReleasePaintingResources();

@@ -339,7 +339,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// The units are checked for the new tier count before it is stored, so an
 					// invalid combination throws and the previous count stays in effect.
-					if (!this.a(value))
+					if (!this.IsValidTimescaleTiers(value))
 					{
 						throw new ArgumentException();
 					}
@@ -611,7 +611,7 @@ namespace Janus.Windows.TimeLine
      
             // DrawItem uses this x-coordinate as the leftmost point where images and text may
             // start, so an item scrolled partly off the left still shows its label.
-            int left = f(base.ClientRectangle.Left);
+            int left = GetGroupColumnsRight(base.ClientRectangle.Left);
 
 
 
@@ -852,7 +852,7 @@ namespace Janus.Windows.TimeLine
 
             if (formatStyle.BackgroundImage != null)
             {
-                a(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                DrawBackgroundImage(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
         }
 
@@ -911,7 +911,7 @@ namespace Janus.Windows.TimeLine
             // rectangle.
             if (formatStyle.BackgroundImage != null)
             {
-                a(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                DrawBackgroundImage(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
 
             // Draw the duration bar, using the specified format

@@ -123,7 +123,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             // This timer's interval is the system double-click time, and its Tick is handled by e.
             this.timer = new System.Windows.Forms.Timer();
             timer.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
-            timer.Tick += new System.EventHandler(e);
+            timer.Tick += new System.EventHandler(OnTimerTick);
             this.items = new Janus.Windows.TimeLine.TimeLineItemCollection(this);
             this.selectedItems = new Janus.Windows.TimeLine.TimeLineSelectedItemCollection(this);
             this.formatConditions = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
@@ -144,7 +144,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             // The start date is today at midnight, set through the field rather than the property.
             firstDate = System.DateTime.Today;
             this.SynchHeight();
-            b(true);
+            SetUnboundMode(true);
             // Each predefined style is created against this control and given its own aip key. The
             // two styles built with PredefinedStyle.None differ only by that key.
             this.groupRowFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.GroupRow);
@@ -250,7 +250,7 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Ind
         }
         
         /// <summary>
-        /// The setter calls b() first with whether the new source is null, and then moves the
+        /// The setter calls SetUnboundMode() first with whether the new source is null, and then moves the
         /// Disposed subscription from the old component to the new one.
         /// </summary>
         [
@@ -264,7 +264,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
             
             set
             {
-                this.b(value == null);
+                this.SetUnboundMode(value == null);
                 // The old source is unhooked only when it is a component and is being replaced.
                 // Assigning the same object again keeps its single subscription.
                 if (this.dataSource is System.ComponentModel.IComponent && dataSource != value)
@@ -461,12 +461,12 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                     pv.DeserializeObject(this.dropDownCalendar);
             }
             
-            // layoutLoading is cleared before a(EventArgs.Empty), so that call runs after the read is
+            // layoutLoading is cleared before RebuildAfterLayoutFields(EventArgs.Empty), so that call runs after the read is
             // complete. It runs only when fields were restored.
             layoutLoading = false;
             
             if (restFields)
-                this.a(System.EventArgs.Empty);
+                this.RebuildAfterLayoutFields(System.EventArgs.Empty);
         }
         
         /// <summary>

@@ -39,7 +39,7 @@ namespace Janus.Windows.TimeLine
 			{
 				serializedField.DeserializeObject(this[columnIndex]);
 
-				this.TimeLine.a(this[columnIndex], EditType.Add);
+				this.TimeLine.ApplyFieldEdit(this[columnIndex], EditType.Add);
 				columnIndex++;
 				serializedField = info["Field" + columnIndex];
 			}
@@ -220,7 +220,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (this.IsAddRange && this.TimeLine != null)
 			{
-				this.TimeLine.a(field, editType);
+				this.TimeLine.ApplyFieldEdit(field, editType);
 			}
 		}
 

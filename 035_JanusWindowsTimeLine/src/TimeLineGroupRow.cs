@@ -180,7 +180,7 @@ namespace Janus.Windows.TimeLine
             JanusRow[] rows = this.groupRow.GetDataRows(this.groupRow.Table);
             foreach (JanusRow row in rows)
             {
-                TimeLineItem item = TimeLineDataSourceManager.a(row);
+                TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row);
                 if (item != null)
                     list.Add(item);
             }
@@ -226,7 +226,7 @@ namespace Janus.Windows.TimeLine
                     if (r != null)
                         children[i] = rowMap.GetTimeLineGroupRow(r);
                     else
-                        children[i] = TimeLineDataSourceManager.a(this.groupRow.Rows[i]);
+                        children[i] = TimeLineDataSourceManager.GetTimeLineItem(this.groupRow.Rows[i]);
                 }
                 return children;
             }

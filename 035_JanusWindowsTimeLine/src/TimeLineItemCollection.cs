@@ -64,7 +64,7 @@ namespace Janus.Windows.TimeLine
 			int i = 0;
 			foreach (JanusRow row in itemRows)
 			{
-                TimeLineItem item = TimeLineDataSourceManager.a(row);
+                TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row);
                 info.AddValue("TimeLineItem" + i, item);
 				i++;
 			}
@@ -125,7 +125,7 @@ namespace Janus.Windows.TimeLine
 			for (int i = 0; i < manager.Count; i++)
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
-				TimeLineDataSourceManager.a(dRow);
+				TimeLineDataSourceManager.GetTimeLineItem(dRow);
 				ItemRowTag jdrh = (ItemRowTag) dRow.DataHolder.Tag;
 				if (jdrh.item == item) 
 				{
@@ -268,7 +268,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return TimeLineDataSourceManager.a(owner.DataProvider.NonGroupedRowManager[index]);
+                return TimeLineDataSourceManager.GetTimeLineItem(owner.DataProvider.NonGroupedRowManager[index]);
             }
         }
         /// <summary>
@@ -326,7 +326,7 @@ namespace Janus.Windows.TimeLine
         {
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
-                TimeLineDataSourceManager.a(dRow);
+                TimeLineDataSourceManager.GetTimeLineItem(dRow);
                 ItemRowTag jdrh = (ItemRowTag)dRow.DataHolder.Tag;
                 if (jdrh.item == item)
                     return true;
@@ -376,7 +376,7 @@ namespace Janus.Windows.TimeLine
                 return ar.GetEnumerator();
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
-                TimeLineDataSourceManager.a(dRow);
+                TimeLineDataSourceManager.GetTimeLineItem(dRow);
                 ItemRowTag jdrh = (ItemRowTag)dRow.DataHolder.Tag;
                 ar.Add(jdrh.item);
             }

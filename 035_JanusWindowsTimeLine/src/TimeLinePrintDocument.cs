@@ -499,7 +499,7 @@ namespace Janus.Windows.TimeLine
 								{
 									if (dataRow.DataHolder.Tag is ItemRowTag)
 									{
-										TimeLineItem item = TimeLineDataSourceManager.a(row) ?? new TimeLineItem(row);
+										TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row) ?? new TimeLineItem(row);
 										item = item.InternalClone();
 										item.StartPage = visibleElements.Count;
 										visibleItems2.Add(item);
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (row.Visible)
 					{
-						TimeLineItem item = TimeLineDataSourceManager.a(row) ?? new TimeLineItem(row);
+						TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row) ?? new TimeLineItem(row);
 						item = item.InternalClone();
 						item.StartPage = 0;
 						visibleItems2.Add(item);
@@ -771,7 +771,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (row.Visible)
 				{					
-					item = TimeLineDataSourceManager.a(row) ?? new TimeLineItem(row);
+					item = TimeLineDataSourceManager.GetTimeLineItem(row) ?? new TimeLineItem(row);
 					item.SetLineNumber(rowIndex);
 					val = item.StartTime;
 					endTime = item.EndTime;
@@ -1030,13 +1030,13 @@ namespace Janus.Windows.TimeLine
 					DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(e.Graphics, this.TimeLine, OwnerDrawnArea.ControlBackground, bounds,null,null,DateTime.MinValue);
 					timeLine.OnDrawTimeLineArea(ev1);
 					if(!ev1.Handled)
-						timeLine.a(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
+						timeLine.DrawControlBackground(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
 				
 					if (this.TimeLine.BottomTier.Interval != TimeLineInterval.Year && 
 						this.TimeLine.BottomTier.Interval != TimeLineInterval.Month &&
 						this.TimeLine.BottomTier.Interval != TimeLineInterval.Week)
 					{
-						timeLine.a(e.Graphics, bounds, itemBlockStart, visibleIntervalWidth, (int)xOrigin);
+						timeLine.FillIntervalColumns(e.Graphics, bounds, itemBlockStart, visibleIntervalWidth, (int)xOrigin);
 					}
 				}
 
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.TimeLine
 				region.Dispose();
 				region = null;
 
-				int xposBorder = timeLine.f(bounds.Left);
+				int xposBorder = timeLine.GetGroupColumnsRight(bounds.Left);
 				region = new Region(new Rectangle(xposBorder, timeLine.GetHeaderHeight() + currentPageBounds.Top + 1, bounds.Right - xposBorder, currentPageBounds.Height - timeLine.GetHeaderHeight()));
 				e.Graphics.Clip = region;
 				this.DrawItems(e.Graphics, format, bounds);
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.a(e.Graphics, currentPageBounds, (VisualStylePainter)null, BorderStyle.Flat);
+					timeLine.DrawControlBorder(e.Graphics, currentPageBounds, (VisualStylePainter)null, BorderStyle.Flat);
 				}
 				this.DrawHeaderAndFooter(e.Graphics, e.MarginBounds, format );
 
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.TimeLine
 			TimeLineFormatStyle itemcopy = new TimeLineFormatStyle(timeLine.ItemsFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
 			TimeLineFormatStyle itembarcopy = new TimeLineFormatStyle(timeLine.ItemsBarFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
 			TimeLineFormatStyle itemestcopy= new TimeLineFormatStyle(timeLine.ItemsEstimatedBarFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
-			int xposBorder = this.timeLine.f(bounds.Left);
+			int xposBorder = this.timeLine.GetGroupColumnsRight(bounds.Left);
 
 			TimeLineFormatStyle monochromeStyle = new TimeLineFormatStyle();
 			monochromeStyle.ForeColor = Color.Black;
@@ -1805,7 +1805,7 @@ namespace Janus.Windows.TimeLine
 			TextPainter format = new TextPainter(false);
 			format.Alignment = StringAlignment.Far;
 			format.LineAlignment = StringAlignment.Near;
-			this.TimeLine.a(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
+			this.TimeLine.DrawLowerScaleIntervals(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
 			formatStyle.Reset();
 			format.aqa();
 		}

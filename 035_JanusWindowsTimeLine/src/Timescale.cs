@@ -239,7 +239,7 @@ namespace Janus.Windows.TimeLine
 		private bool CheckContraints()
 		{
 			if (timeLine == null) return true;
-			return timeLine.a(timeLine.TimescaleTiers);
+			return timeLine.IsValidTimescaleTiers(timeLine.TimescaleTiers);
 		}
 
         #endregion

@@ -43,7 +43,7 @@ namespace Janus.Windows.TimeLine.Data
 		// A row read from the list gets its item.
 		protected override void OnDataRowRead(DataHolderRow row)
 		{
-			a(row);
+			GetTimeLineItem(row);
 		}
 
 		// The fields read from the list are TimeLine fields.
@@ -60,7 +60,7 @@ namespace Janus.Windows.TimeLine.Data
 		/// <summary>
 		/// Returns the item of a data row, having the row's TimeLine create it on first use.
 		/// </summary>
-		internal static TimeLineItem a(JanusRow row)
+		internal static TimeLineItem GetTimeLineItem(JanusRow row)
 		{
 			if (row == null)
 				return null;
@@ -78,7 +78,7 @@ namespace Janus.Windows.TimeLine.Data
 			{
 				TimeLineDataSourceManager manager = row.DataSourceManager as TimeLineDataSourceManager;
 				if (manager != null)
-					manager.timeLine.d(row);
+					manager.timeLine.EnsureRowItem(row);
 			}
 			return holder.item;
 		}
