@@ -647,7 +647,7 @@ namespace Janus.Windows.TimeLine
 						{
 							officeScheme = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 							this.calendarUpDownControl.borderStyle = officeScheme.BorderColor;
-							this.officeScheme.aqn();
+							this.officeScheme.Release();
 							this.officeScheme=null;
 						}
 						else if (this.WindowsThemedVisualStyle==null)
@@ -936,7 +936,7 @@ namespace Janus.Windows.TimeLine
 							body.Alignment = StringAlignment.Center;
 							body.LineAlignment = StringAlignment.Center;
 							body.RightToLeft = this.RightToLeft;
-							body.a(g, this.TodayText, buttonToday.Bounds, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
+							body.DrawString(g, this.TodayText, buttonToday.Bounds, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
 						}
 						else
 						{
@@ -963,7 +963,7 @@ namespace Janus.Windows.TimeLine
 						body.Alignment = StringAlignment.Center;
 						body.LineAlignment = StringAlignment.Center;
 						body.RightToLeft = this.RightToLeft;
-						body.a(g, this.TodayText, voRect, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
+						body.DrawString(g, this.TodayText, voRect, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
 
 						if (buttonToday.Hot || buttonToday.Pressed)
 						{
@@ -1028,7 +1028,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (officeScheme != null)
 			{
-				officeScheme.aqn();
+				officeScheme.Release();
 				officeScheme = null;
 			}
 
@@ -1212,7 +1212,7 @@ namespace Janus.Windows.TimeLine
 					graphics.FillRectangle(dayHeaderBrush, headerRect);
 				}
 				headerRect.X += 2;
-				dh.a(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
+				dh.DrawString(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
 			}
 			//Days
 			dh.Alignment = StringAlignment.Far;
@@ -1267,7 +1267,7 @@ namespace Janus.Windows.TimeLine
 							headerRect.Width -= 2;
 						if (foreBrush != null)
 						{
-							dh.a(graphics, day.Text, headerRect, ctrlFont, foreBrush);
+							dh.DrawString(graphics, day.Text, headerRect, ctrlFont, foreBrush);
 						}
 						if (!this.CompatTimeLine)
 							headerRect.Width += 2;
@@ -1304,7 +1304,7 @@ namespace Janus.Windows.TimeLine
 						dayRect.X = headerNumberArea.X;
 						if (!this.CompatTimeLine)
 							dayRect.Width -= 2;
-						dh.a(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
+						dh.DrawString(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
 						Rectangle headerBottomRect = day.Rectangle;
 						printOffset = headerBottomRect.Bottom - 3;
 					}
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.TimeLine
 			trailingDaysStyle.DisposeStyleCachedData();
 			dayHeadersLine.Dispose();
 			dayHeadersLine = null;
-			dh.aqa();
+			dh.Release();
 		}
 
 		[ Description("Indicates whether the Calendar control displays week numbers (1-52) to the left of each row of days.") ]
@@ -1797,8 +1797,8 @@ namespace Janus.Windows.TimeLine
 			drawer.Alignment = StringAlignment.Center;
 			drawer.LineAlignment = StringAlignment.Center;
 			drawer.RightToLeft = this.RightToLeft;
-			drawer.a(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
-			drawer.aqa();
+			drawer.DrawString(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
+			drawer.Release();
 		}
 
 		protected override void OnFontChanged(EventArgs e)
@@ -1871,16 +1871,16 @@ namespace Janus.Windows.TimeLine
 				return;
 			templateCtrl = new TimelineCtrl();
 			graphics = this.CreateGraphics();
-			result = jNSFDraw.a(graphics, "0", HeaderFont, 0);
+			result = jNSFDraw.MeasureString(graphics, "0", HeaderFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemHeight = controlsSize.Height + 6;
-			result = jNSFDraw.a(graphics, "0", textCtrlFont, 0);
+			result = jNSFDraw.MeasureString(graphics, "0", textCtrlFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemWidth = controlsSize.Width + 2;
 			controlBoxHeight = controlsSize.Height + 3;
 			for (int i = 0; i < 7; i++)
 			{
-				result = jNSFDraw.a(graphics, daysOfWeekArray[i], base.Font, 0);
+				result = jNSFDraw.MeasureString(graphics, daysOfWeekArray[i], base.Font, 0);
 				controlsSize = new Size((int)result.Width, (int)result.Height);
 				if (controlsSize.Width + 2 > controlBoxItemWidth)
 				{
@@ -1896,7 +1896,7 @@ namespace Janus.Windows.TimeLine
 			graphics = null;
 
 			ComputeDroppedControlSize();
-			jNSFDraw.aqa();
+			jNSFDraw.Release();
 			Invalidate();
 		}
 
@@ -3369,14 +3369,14 @@ namespace Janus.Windows.TimeLine
 				int left;
 				if (showTodayButton)
 				{
-					SizeF textSize = measurer.a(g, todayText, HeaderFont, 0);
+					SizeF textSize = measurer.MeasureString(g, todayText, HeaderFont, 0);
 					todayWidth = (int)textSize.Width + 8;
 					if (todayWidth < minButtonWidth)
 						todayWidth = minButtonWidth;
 				}
 				if (showNoneButton)
 				{
-					noneWidth = (int)measurer.a(g, noneText, HeaderFont, 0).Width + 8;
+					noneWidth = (int)measurer.MeasureString(g, noneText, HeaderFont, 0).Width + 8;
 					if (noneWidth < minButtonWidth)
 						noneWidth = minButtonWidth;
 				}

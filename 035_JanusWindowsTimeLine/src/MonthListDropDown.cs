@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
 					if (hotBrush != null)
 						e.Graphics.FillRectangle(hotBrush, rectHeader);
 
-					range.a(e.Graphics,
+					range.DrawString(e.Graphics,
 								last.ToString("MMMM yyyy", Application.CurrentCulture),
 								rectHeader,
 								this.Font,
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine
 					e.Graphics.FillRectangle(emptyBrush, rectHeader);
 
 					// Draw the label text
-					range.a(e.Graphics,
+					range.DrawString(e.Graphics,
 						last.ToString("MMMM yyyy", Application.CurrentCulture),
 						rectHeader,
 						this.Font,
@@ -220,7 +220,7 @@ namespace Janus.Windows.TimeLine
             }
 
             // Free the brushes
-            range.aqa();
+            range.Release();
             emptyBrush.Dispose(); emptyBrush = null;
 
 			// Draw our border

@@ -254,7 +254,7 @@ namespace Janus.Windows.TimeLine
         }
 
         // Releases the StringFormat once the painter is no longer used.
-        internal void aqa()
+        internal void Release()
         {
             this.ResetFormat();
         }
@@ -272,7 +272,7 @@ namespace Janus.Windows.TimeLine
         // With ClearType the GDI+ text is drawn with ClearType smoothing.
         internal bool ClearType;
 
-        internal void a(Graphics g, string s, Rectangle bounds, Font font,
+        internal void DrawString(Graphics g, string s, Rectangle bounds, Font font,
             Brush b)
         {
             if (ClearType && !useTextRenderer)
@@ -284,7 +284,7 @@ namespace Janus.Windows.TimeLine
                 g.DrawString(s, font, b, bounds, this.StringFormat);
         }
 
-        internal void a(Graphics g, string s, Rectangle bounds,
+        internal void DrawString(Graphics g, string s, Rectangle bounds,
             Font font, Color c)
         {
             if (!c.IsEmpty)
@@ -300,7 +300,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        internal SizeF a(Graphics g, string s, Font font,
+        internal SizeF MeasureString(Graphics g, string s, Font font,
             int width)
         {
             if (useTextRenderer)

@@ -179,7 +179,7 @@ namespace Janus.Windows.TimeLine
 
                     // The fill is skipped for an empty area.
                     if (area2.Width > 0 && area2.Height > 0)
-                        graphics.FillRectangle(this.painter.a(area2, style), area);
+                        graphics.FillRectangle(this.painter.GetBackgroundBrush(area2, style), area);
 				}
 
 				// Vertical lines are drawn for j from Index - 1 down to 1, each at client left + j
@@ -200,7 +200,7 @@ namespace Janus.Windows.TimeLine
 			{
                 // The theme fill is skipped for a row with zero or negative size.
                 if (rect.Width > 0 && rect.Height > 0)
-                    graphics.FillRectangle(this.painter.a(rect, style), rect);
+                    graphics.FillRectangle(this.painter.GetBackgroundBrush(rect, style), rect);
 			}
 			else
 			{
@@ -271,7 +271,7 @@ namespace Janus.Windows.TimeLine
                 // An empty caption is not drawn.
                 if (displayText.Length > 0)
                 {
-                    stringDrawer.a(graphics, displayText,
+                    stringDrawer.DrawString(graphics, displayText,
 
                             rectRta1,
 
@@ -586,7 +586,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				// The measured width plus one pixel is the space this caption needs.
-				float spot1 = stringDrawer.a(graphics, formatedDate,
+				float spot1 = stringDrawer.MeasureString(graphics, formatedDate,
 
                     scale.Font,
 
@@ -638,7 +638,7 @@ namespace Janus.Windows.TimeLine
 
                     OnDrawTimeLineArea(e);
                     if (!e.Handled)
-                        stringDrawer.a(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
+                        stringDrawer.DrawString(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
                 }
 
 				// The next interval starts where this one ended, both in pixels and in dates.

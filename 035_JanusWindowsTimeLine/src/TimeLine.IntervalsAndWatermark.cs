@@ -133,7 +133,7 @@ namespace Janus.Windows.TimeLine
                 // the tick mark below is still drawn.
                 if (!drawArgs.Handled)
                 {
-                    textPainter.a(graphics, text, TimeLineHelper.ToRectangle(intervalBounds), font, brush);
+                    textPainter.DrawString(graphics, text, TimeLineHelper.ToRectangle(intervalBounds), font, brush);
                 }
                 graphics.DrawLine(pen, (float) x, lineTop + 2f, (float) x, lineTop + 8f);
                 // Months and years vary in length, so they step by Count calendar units. AddMonths

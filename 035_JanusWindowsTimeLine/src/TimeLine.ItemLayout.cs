@@ -683,7 +683,7 @@ namespace Janus.Windows.TimeLine
 
 			// The text is measured with the font of the fully merged style, plus two pixels of
 			// padding.
-			width += measure.a(g, text, fsMerged.GetFont(Font), 0).Width + 2;
+			width += measure.MeasureString(g, text, fsMerged.GetFont(Font), 0).Width + 2;
 			fsMerged.DisposeStyleCachedData();
 			itemStyle.DisposeStyleCachedData();
 

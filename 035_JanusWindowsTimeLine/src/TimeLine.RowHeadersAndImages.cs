@@ -356,7 +356,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else if (themedBounds.Width > 0 && themedBounds.Height > 0)
 					{
-						g.FillRectangle(this.painter.a(themedBounds, visualStyle), indentBounds);
+						g.FillRectangle(this.painter.GetBackgroundBrush(themedBounds, visualStyle), indentBounds);
 					}
 				}
 				// Draws an inner line at each groupIndent step. For example, level 3 with groupIndent 20 draws
@@ -784,7 +784,7 @@ namespace Janus.Windows.TimeLine
 				caption = caption.Replace(global::a.apr("ᑶᑳ"), global::a.apr("ᒉ"));
 				if (caption.Length > 0)
 				{
-					textRenderer.a(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.EffectiveForeColor));
+					textRenderer.DrawString(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.EffectiveForeColor));
 				}
 			}
 			if (this.AllowExpandRowHeader)

@@ -1281,7 +1281,7 @@ namespace Janus.Windows.TimeLine
             region2.Dispose();
             region2 = null;
             e.Graphics.Clip = clip;
-            format.aqa();
+            format.Release();
             this.DrawControlBorder(e.Graphics, base.a(), this.painter, base.l());
             // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
@@ -1302,9 +1302,9 @@ namespace Janus.Windows.TimeLine
         {
             if (this.painter != null)
             {
-                // painter is released through aqn and set to null so the null checks elsewhere create
+                // painter is released through Release and set to null so the null checks elsewhere create
                 // a fresh one with the current VisualStyle and color scheme.
-                this.painter.aqn();
+                this.painter.Release();
                 this.painter = null;
             }
             // expandChevronImage, collapseChevronImage, expandPlusMinusImage and collapsePlusMinusImage are disposed and set to null so the next paint creates them

@@ -1018,7 +1018,7 @@ namespace Janus.Windows.TimeLine
 
                     // Width is checked again because the left trim can reduce it to zero or below.
                     if ( r.Width > 0 )
-                        formatStringAlignmentCenter.a( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
+                        formatStringAlignmentCenter.DrawString( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
                 }
             }
         }

@@ -518,7 +518,7 @@ namespace Janus.Windows.TimeLine
             return true;
         }
 
-        internal Brush a(Rectangle bounds, VisualStyle style)
+        internal Brush GetBackgroundBrush(Rectangle bounds, VisualStyle style)
         {
             if (this.backgroundBrush != null)
             {
@@ -566,10 +566,10 @@ namespace Janus.Windows.TimeLine
         {
             if (bounds.Width <= 0 || bounds.Height <= 0)
                 return;
-            g.FillRectangle(this.a(bounds, visualStyle), bounds);
+            g.FillRectangle(this.GetBackgroundBrush(bounds, visualStyle), bounds);
         }
 
-        public void aqn()
+        public void Release()
         {
             if (this.backgroundBrush != null)
             {
@@ -604,7 +604,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public Brush a(Rectangle bounds, float angle)
+        public Brush GetGradientBrush(Rectangle bounds, float angle)
         {
             if ((bounds.Width <= 0) || (bounds.Height <= 0))
             {
@@ -613,7 +613,7 @@ namespace Janus.Windows.TimeLine
             return new LinearGradientBrush(bounds, this.f, this.uo, angle);
         }
 
-        public Brush a(Rectangle bounds)
+        public Brush GetGradientBrush(Rectangle bounds)
         {
             return new LinearGradientBrush(bounds, this.uo, this.f, 90f);
         }
@@ -1139,11 +1139,11 @@ namespace Janus.Windows.TimeLine
                 Brush brush2;
                 if (froce)
                 {
-                    brush2 = this.a(bounds);
+                    brush2 = this.GetGradientBrush(bounds);
                 }
                 else
                 {
-                    brush2 = this.a(bounds, 90f);
+                    brush2 = this.GetGradientBrush(bounds, 90f);
                 }
 
                 g.FillRectangle(brush2, bounds);
