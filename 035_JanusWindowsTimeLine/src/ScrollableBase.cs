@@ -478,7 +478,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Applies a changed visual style to the scroll bars and lays the control out again.
 		/// </summary>
-		internal void k()
+		internal void ApplyVisualStyleChange()
 		{
 			this.UpdateScrollBarStyle();
 			this.AdjustLayout();
@@ -488,7 +488,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// True when the control draws itself in the Office or VS2010 styles.
 		/// </summary>
-		internal bool n()
+		internal bool UsesOfficeStyle()
 		{
 			VisualStyle style = this.VisualStyle;
 			return style == VisualStyle.Office2007 || style == VisualStyle.Office2010 || style == VisualStyle.VS2010;
@@ -496,13 +496,13 @@ namespace Janus.Windows.TimeLine
 
 		internal bool IsFreeStyling()
 		{
-			return this.n();
+			return this.UsesOfficeStyle();
 		}
 
 		/// <summary>
 		/// The visual style the themed areas are drawn with.
 		/// </summary>
-		internal VisualStyle m()
+		internal VisualStyle GetThemedVisualStyle()
 		{
 			return this.VisualStyle;
 		}
@@ -510,7 +510,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The rectangle the border is drawn on: the whole control.
 		/// </summary>
-		internal Rectangle a()
+		internal Rectangle GetBorderBounds()
 		{
 			return new Rectangle(0, 0, this.Width, this.Height);
 		}
@@ -518,7 +518,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The border style in force.
 		/// </summary>
-		internal Janus.Windows.TimeLine.BorderStyle l()
+		internal Janus.Windows.TimeLine.BorderStyle GetBorderStyle()
 		{
 			return this.EffectiveBorderStyle;
 		}

@@ -33,9 +33,9 @@ namespace Janus.Windows.TimeLine
 		private int repeatDelta;
 
 		/// <summary>
-		/// The value as callers set it directly; s() then applies it without raising events.
+		/// The value as callers set it directly; ApplyValue() then applies it without raising events.
 		/// </summary>
-		internal int yo;
+		internal int currentValue;
 
 		internal event ScrollEventHandler Scroll;
 		internal event EventHandler ValueChanged;
@@ -85,8 +85,8 @@ namespace Janus.Windows.TimeLine
 				this.min = value;
 				if (this.max < value)
 					this.max = value;
-				if (this.yo < value)
-					this.yo = value;
+				if (this.currentValue < value)
+					this.currentValue = value;
 				this.LayoutParts();
 			}
 		}
@@ -99,8 +99,8 @@ namespace Janus.Windows.TimeLine
 				this.max = value;
 				if (this.min > value)
 					this.min = value;
-				if (this.yo > value)
-					this.yo = value;
+				if (this.currentValue > value)
+					this.currentValue = value;
 				this.LayoutParts();
 			}
 		}
@@ -123,13 +123,13 @@ namespace Janus.Windows.TimeLine
 
 		internal int Value
 		{
-			get { return this.yo; }
+			get { return this.currentValue; }
 			set
 			{
 				value = this.Clamp(value);
-				if (this.yo != value)
+				if (this.currentValue != value)
 				{
-					this.yo = value;
+					this.currentValue = value;
 					this.LayoutParts();
 					if (this.ValueChanged != null)
 						this.ValueChanged(this, EventArgs.Empty);
@@ -138,33 +138,33 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Applies yo as set by the caller: it is kept in range and the thumb is moved, with no
+		/// Applies currentValue as set by the caller: it is kept in range and the thumb is moved, with no
 		/// event raised.
 		/// </summary>
-		internal void s()
+		internal void ApplyValue()
 		{
-			this.yo = this.Clamp(this.yo);
+			this.currentValue = this.Clamp(this.currentValue);
 			this.LayoutParts();
 		}
 
 		/// <summary>
 		/// Sets the value with no event raised.
 		/// </summary>
-		internal void f(int value)
+		internal void SetValueSilently(int value)
 		{
-			this.yo = value;
-			this.s();
+			this.currentValue = value;
+			this.ApplyValue();
 		}
 
 		/// <summary>
 		/// Restarts a thumb drag in progress from the current value and pointer, so that the moves
 		/// made so far are not reported again.
 		/// </summary>
-		internal void t()
+		internal void RestartThumbDrag()
 		{
 			if (this.thumbDragging)
 			{
-				this.dragStartValue = this.yo;
+				this.dragStartValue = this.currentValue;
 				this.dragStartPoint = this.lastMousePoint;
 			}
 		}
@@ -219,7 +219,7 @@ namespace Janus.Windows.TimeLine
 				int thumb = Math.Max(8, (int)((long)track * Math.Max(1, this.largeChange) / range));
 				if (thumb > track)
 					thumb = track;
-				int offset = (int)((long)(track - thumb) * (this.yo - this.min) / (this.max - this.min));
+				int offset = (int)((long)(track - thumb) * (this.currentValue - this.min) / (this.max - this.min));
 				if (this.Vertical)
 					this.thumbBounds = new Rectangle(r.Left, r.Top + buttonSize + offset, r.Width, thumb);
 				else
@@ -280,28 +280,28 @@ namespace Janus.Windows.TimeLine
 		{
 			if (this.alwaysDoFindNext)
 			{
-				if (delta > 0 && this.yo >= this.max)
+				if (delta > 0 && this.currentValue >= this.max)
 				{
 					if (this.ScrollFindNext != null)
 						this.ScrollFindNext(this, EventArgs.Empty);
 					return;
 				}
-				if (delta < 0 && this.yo <= this.min)
+				if (delta < 0 && this.currentValue <= this.min)
 				{
 					if (this.ScrollFindPrevious != null)
 						this.ScrollFindPrevious(this, EventArgs.Empty);
 					return;
 				}
 			}
-			int oldValue = this.yo;
-			this.Value = this.yo + delta;
+			int oldValue = this.currentValue;
+			this.Value = this.currentValue + delta;
 			this.RaiseScroll(type, oldValue);
 		}
 
 		private void RaiseScroll(ScrollEventType type, int oldValue)
 		{
 			if (this.Scroll != null)
-				this.Scroll(this, new ScrollEventArgs(type, oldValue, this.yo, this.Vertical ? ScrollOrientation.VerticalScroll : ScrollOrientation.HorizontalScroll));
+				this.Scroll(this, new ScrollEventArgs(type, oldValue, this.currentValue, this.Vertical ? ScrollOrientation.VerticalScroll : ScrollOrientation.HorizontalScroll));
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
@@ -325,7 +325,7 @@ namespace Janus.Windows.TimeLine
 			else if (this.thumbBounds.Contains(e.Location))
 			{
 				this.thumbDragging = true;
-				this.dragStartValue = this.yo;
+				this.dragStartValue = this.currentValue;
 				this.dragStartPoint = e.Location;
 				this.Capture = true;
 				this.Invalidate();
@@ -389,9 +389,9 @@ namespace Janus.Windows.TimeLine
 				if (track - thumb <= 0)
 					return;
 				int moved = this.Vertical ? e.Y - this.dragStartPoint.Y : e.X - this.dragStartPoint.X;
-				int oldValue = this.yo;
+				int oldValue = this.currentValue;
 				this.Value = this.dragStartValue + (int)((long)moved * (this.max - this.min) / (track - thumb));
-				if (this.yo != oldValue)
+				if (this.currentValue != oldValue)
 					this.RaiseScroll(ScrollEventType.ThumbTrack, oldValue);
 				return;
 			}
@@ -417,10 +417,10 @@ namespace Janus.Windows.TimeLine
 			if (this.thumbDragging)
 			{
 				this.thumbDragging = false;
-				this.RaiseScroll(ScrollEventType.ThumbPosition, this.yo);
+				this.RaiseScroll(ScrollEventType.ThumbPosition, this.currentValue);
 				this.Invalidate();
 			}
-			this.RaiseScroll(ScrollEventType.EndScroll, this.yo);
+			this.RaiseScroll(ScrollEventType.EndScroll, this.currentValue);
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)

@@ -244,7 +244,7 @@ namespace Janus.Windows.TimeLine
 		/// Restores every value written by SaveLayoutProperties, passing the matching default as
 		/// fallback. Most values are assigned to fields directly. BackgroundImage, BorderStyle,
 		/// BackColor, FlatBorderColor, ThemedAreas, Font, VisualStyle and the Office settings go
-		/// through their property setters. k() is called last, after every value has been assigned.
+		/// through their property setters. ApplyVisualStyleChange() is called last, after every value has been assigned.
 		/// </summary>
 		private void LoadAppearanceProperties(JanusLayoutReader reader)
 		{
@@ -300,7 +300,7 @@ namespace Janus.Windows.TimeLine
 			OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), typeof(OfficeColorScheme), OfficeColorScheme.Default);
 			OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓞᓜᓝᓘᓖᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			OfficeScrollBarStyle = (OfficeScrollBarStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
-			k();
+			ApplyVisualStyleChange();
 		}
 
 		/// <summary>

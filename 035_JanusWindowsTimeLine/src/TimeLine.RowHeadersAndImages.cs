@@ -347,7 +347,7 @@ namespace Janus.Windows.TimeLine
 				{
 					Rectangle themedBounds = indentBounds;
 					themedBounds.Width = bounds.Width;
-					if (base.n())
+					if (base.UsesOfficeStyle())
 					{
 						using (Brush brush = new SolidBrush(this.painter.q))
 						{

@@ -346,9 +346,9 @@ namespace Janus.Windows.TimeLine
                         time = this.MaxDate.Subtract(this.LastDate.Subtract(this.FirstDate));
                     }
                     this.FirstDate = time;
-                    // After FirstDate changes, base.HorizontalScrollingBar.t() is called and lastHorizontalScrollValue is resynced to
+                    // After FirstDate changes, base.HorizontalScrollingBar.RestartThumbDrag() is called and lastHorizontalScrollValue is resynced to
                     // base.HorizontalScrollingBar.Value, so a later ThumbTrack event does not count this move again.
-                    base.HorizontalScrollingBar.t();
+                    base.HorizontalScrollingBar.RestartThumbDrag();
                     this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
             }
@@ -418,8 +418,8 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnScrollBarScroll(int scrollCode)
         {
-            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with lastHorizontalScrollValue. Every other code
-            // calls base.VerticalScrollingBar.f with the index from firstVisibleRow.b(), or 0 when firstVisibleRow is null, and raises
+            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.SetValueSilently with lastHorizontalScrollValue. Every other code
+            // calls base.VerticalScrollingBar.SetValueSilently with the index from firstVisibleRow.b(), or 0 when firstVisibleRow is null, and raises
             // VerticalScrollPositionChanged.
             if (!this.ValidateCellEditing())
             {
@@ -428,7 +428,7 @@ namespace Janus.Windows.TimeLine
                     case 7:
                     case 8:
                     case 12:
-                        base.HorizontalScrollingBar.f(this.lastHorizontalScrollValue);
+                        base.HorizontalScrollingBar.SetValueSilently(this.lastHorizontalScrollValue);
                         return;
                 }
                 int num = 0;
@@ -436,7 +436,7 @@ namespace Janus.Windows.TimeLine
                 {
                     num = this.firstVisibleRow.RowIndex;
                 }
-                base.VerticalScrollingBar.f(num);
+                base.VerticalScrollingBar.SetValueSilently(num);
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
                 return;
             }
@@ -445,25 +445,25 @@ namespace Janus.Windows.TimeLine
             {
                 if (scrollCode == 7)
                 {
-                    // Code 7 with oj set: at MinDate, yo is set to Min. Otherwise, if Value sits at
-                    // Min, yo is set to Min plus LargeChange, capped at Max. Either way s() then applies
-                    // yo, so the thumb rests at its lower end only while the window truly starts
+                    // Code 7 with oj set: at MinDate, currentValue is set to Min. Otherwise, if Value sits at
+                    // Min, currentValue is set to Min plus LargeChange, capped at Max. Either way ApplyValue() then applies
+                    // currentValue, so the thumb rests at its lower end only while the window truly starts
                     // at MinDate.
                     if (this.oj)
                     {
                         if (this.FirstDate == this.MinDate)
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min;
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Min;
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                         else if (base.HorizontalScrollingBar.Value == base.HorizontalScrollingBar.Min)
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min + base.HorizontalScrollingBar.LargeChange;
-                            if (base.HorizontalScrollingBar.yo > base.HorizontalScrollingBar.Max)
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Min + base.HorizontalScrollingBar.LargeChange;
+                            if (base.HorizontalScrollingBar.currentValue > base.HorizontalScrollingBar.Max)
                             {
-                                base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
+                                base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Max;
                             }
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                     }
                     // lastHorizontalScrollValue is resynced after each adjustment so that ThumbTrack deltas start from
@@ -476,17 +476,17 @@ namespace Janus.Windows.TimeLine
                         // not below Min.
                         if (this.LastDate >= this.MaxDate.AddMinutes(-1.0))
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Max;
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                         else if (base.HorizontalScrollingBar.Value == base.HorizontalScrollingBar.Max)
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max - base.HorizontalScrollingBar.LargeChange;
-                            if (base.HorizontalScrollingBar.yo < base.HorizontalScrollingBar.Min)
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Max - base.HorizontalScrollingBar.LargeChange;
+                            if (base.HorizontalScrollingBar.currentValue < base.HorizontalScrollingBar.Min)
                             {
-                                base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min;
+                                base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Min;
                             }
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                     }
                     this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
@@ -1119,13 +1119,13 @@ namespace Janus.Windows.TimeLine
 
         internal void c(bool value)
         {
-            // c acts only when the value changes. It invalidates and calls base.k(); called from
+            // c acts only when the value changes. It invalidates and calls base.ApplyVisualStyleChange(); called from
             // OnPaint, a change therefore queues one more paint.
             if (this.aeo != value)
             {
                 this.aeo = value;
                 this.Invalidate();
-                base.k();
+                base.ApplyVisualStyleChange();
             }
         }
 
@@ -1146,9 +1146,9 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Theming is on when base.n() is true, or when some themed area is set and ThemeHelper.a
-            // accepts base.m(). painter is created here because the drawing calls below read it.
-            if (base.n() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.a(base.m())))
+            // Theming is on when base.UsesOfficeStyle() is true, or when some themed area is set and ThemeHelper.a
+            // accepts base.GetThemedVisualStyle(). painter is created here because the drawing calls below read it.
+            if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.a(base.GetThemedVisualStyle())))
             {
                 this.c(true);
                 if (this.painter == null)
@@ -1282,7 +1282,7 @@ namespace Janus.Windows.TimeLine
             region2 = null;
             e.Graphics.Clip = clip;
             format.Release();
-            this.DrawControlBorder(e.Graphics, base.a(), this.painter, base.l());
+            this.DrawControlBorder(e.Graphics, base.GetBorderBounds(), this.painter, base.GetBorderStyle());
             // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
             this.ReleasePaintingResources();

@@ -1020,7 +1020,7 @@ namespace Janus.Windows.TimeLine
 				format.FormatFlags |= StringFormatFlags.FitBlackBox;
 				format.LineAlignment = StringAlignment.Center;
 				format.Trimming = StringTrimming.EllipsisCharacter;
-				if (timeLine.n() && timeLine.painter == null)
+				if (timeLine.UsesOfficeStyle() && timeLine.painter == null)
 				{
 					timeLine.painter = new VisualStylePainter(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
 				}
