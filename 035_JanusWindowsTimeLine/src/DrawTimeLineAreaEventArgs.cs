@@ -88,12 +88,12 @@ namespace Janus.Windows.TimeLine
 		/// The row drawn just before this one; the default group row and row header drawing read it
 		/// back to join their borders.
 		/// </summary>
-		internal void a(Janus.Windows.TimeLine.Internal.LayoutRow previousRow)
+		internal void SetPreviousRow(Janus.Windows.TimeLine.Internal.LayoutRow previousRow)
 		{
 			this.previousRow = previousRow;
 		}
 
-		internal Janus.Windows.TimeLine.Internal.LayoutRow a()
+		internal Janus.Windows.TimeLine.Internal.LayoutRow GetPreviousRow()
 		{
 			return previousRow;
 		}

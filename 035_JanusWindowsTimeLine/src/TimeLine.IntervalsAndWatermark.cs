@@ -552,7 +552,7 @@ namespace Janus.Windows.TimeLine
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
                         TimeLineGroupRow groupRow = this.GetGroupRow(group.Node);
-                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (TextPainter) null, args.a(), themed, visualStyle, groupStyle, args.Bounds, false);
+                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (TextPainter) null, args.GetPreviousRow(), themed, visualStyle, groupStyle, args.Bounds, false);
                         return;
                     }
                 case OwnerDrawnArea.RowHeader:
@@ -566,7 +566,7 @@ namespace Janus.Windows.TimeLine
                             // The row header is drawn in two calls, the first placed just below
                             // the header at base.GetHeaderHeight() + ClientRectangle.Top + 1, the second using
                             // the group's top and indent.
-                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.a(), (TextPainter) null, themed, visualStyle, headerStyle, args.Bounds, false);
+                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.GetPreviousRow(), (TextPainter) null, themed, visualStyle, headerStyle, args.Bounds, false);
                             this.DrawRowIndent(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
                         }
                         break;

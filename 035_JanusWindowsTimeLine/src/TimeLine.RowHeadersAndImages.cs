@@ -187,7 +187,7 @@ namespace Janus.Windows.TimeLine
 					{
 						Rectangle groupBounds = row.Bounds;
 						DrawTimeLineAreaEventArgs groupArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.GroupRow, groupBounds, row, null, DateTime.MinValue);
-						groupArgs.a(previousRow);
+						groupArgs.SetPreviousRow(previousRow);
 						this.RaiseDrawTimeLineArea(groupArgs);
 						if (!groupArgs.Handled)
 						{
@@ -214,7 +214,7 @@ namespace Janus.Windows.TimeLine
 									ownerDrawBounds.X -= indent;
 								}
 								DrawTimeLineAreaEventArgs headerArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, ownerDrawBounds, row, null, DateTime.MinValue);
-								headerArgs.a(previousRow);
+								headerArgs.SetPreviousRow(previousRow);
 								this.RaiseDrawTimeLineArea(headerArgs);
 								handled = headerArgs.Handled;
 								if (!handled)
@@ -242,7 +242,7 @@ namespace Janus.Windows.TimeLine
 						if (!partialHeaderBounds.IsEmpty)
 						{
 							DrawTimeLineAreaEventArgs partialArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, row.TextBounds, row, null, DateTime.MinValue);
-							partialArgs.a(previousRow);
+							partialArgs.SetPreviousRow(previousRow);
 							this.RaiseDrawTimeLineArea(partialArgs);
 							if (!partialArgs.Handled)
 							{

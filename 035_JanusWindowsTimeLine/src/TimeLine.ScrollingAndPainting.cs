@@ -1146,9 +1146,9 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Theming is on when base.UsesOfficeStyle() is true, or when some themed area is set and ThemeHelper.a
+            // Theming is on when base.UsesOfficeStyle() is true, or when some themed area is set and ThemeHelper.UsesSystemTheme
             // accepts base.GetThemedVisualStyle(). painter is created here because the drawing calls below read it.
-            if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.a(base.GetThemedVisualStyle())))
+            if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.UsesSystemTheme(base.GetThemedVisualStyle())))
             {
                 this.c(true);
                 if (this.painter == null)

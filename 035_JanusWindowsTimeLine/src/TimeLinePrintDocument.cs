@@ -1411,7 +1411,7 @@ namespace Janus.Windows.TimeLine
 							group1 = (TimeLineGroup)element.Node.Group;
 
 							DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.GroupRow, element.Bounds, element,null,DateTime.MinValue);
-							ev1.a(previousElement);
+							ev1.SetPreviousRow(previousElement);
 							this.TimeLine.OnDrawTimeLineArea(ev1);
 							if(!ev1.Handled)
 							{
@@ -1426,7 +1426,7 @@ namespace Janus.Windows.TimeLine
 								if (!rowBounds.IsEmpty)
 								{
 									DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
-									ev1.a(previousElement);
+									ev1.SetPreviousRow(previousElement);
 									this.TimeLine.OnDrawTimeLineArea(ev1);
 									if(!ev1.Handled)
 									{
@@ -1446,7 +1446,7 @@ namespace Janus.Windows.TimeLine
 							if(!rowBounds.IsEmpty)
 							{
 								DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
-								ev1.a(previousElement);
+								ev1.SetPreviousRow(previousElement);
 								this.TimeLine.OnDrawTimeLineArea(ev1);
 								if(!ev1.Handled)
 								{

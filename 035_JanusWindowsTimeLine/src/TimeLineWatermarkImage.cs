@@ -353,7 +353,7 @@ namespace Janus.Windows.TimeLine
                     Color washColor = _washColor;
                     if (_washMode == WashMode.System)
                     {
-                        if (_tmLine.UsesOfficeStyle() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.a(_tmLine.GetThemedVisualStyle())))
+                        if (_tmLine.UsesOfficeStyle() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.UsesSystemTheme(_tmLine.GetThemedVisualStyle())))
                         {
                             VisualStylePainter renderer = new VisualStylePainter(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
                             washColor = renderer.g;
