@@ -751,7 +751,7 @@ namespace Janus.Windows.TimeLine
 					borderPen=null;
 					return;
 				}
-				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.a(), rectC);
+				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.GetBorderPen(), rectC);
 				TimeLineHelper.DrawBorder(graphics, SystemPens.ControlLightLight, rectC);
 				return;
 			}
@@ -931,7 +931,7 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.UsesOfficeRendering)
 						{
-							officeScheme.a(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
+							officeScheme.DrawOffice2010Button(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
 							body = new TextPainter(!this.CompatTimeLine);
 							body.Alignment = StringAlignment.Center;
 							body.LineAlignment = StringAlignment.Center;
@@ -1408,7 +1408,7 @@ namespace Janus.Windows.TimeLine
 					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonLeft);
 					if (b != null)
 					{
-						officeScheme.a(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.DrawTintedImage(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
@@ -1417,7 +1417,7 @@ namespace Janus.Windows.TimeLine
 					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonRight);
 					if (b != null)
 					{
-						officeScheme.a(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.DrawTintedImage(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Janus.Windows.TimeLine
 {
 	/// <summary>
-	/// The translucent window that follows the pointer while items are dragged; r() removes it.
+	/// The translucent window that follows the pointer while items are dragged; Remove() removes it.
 	/// </summary>
 	internal class DragImageWindow : Form
 	{
@@ -28,7 +28,7 @@ namespace Janus.Windows.TimeLine
 			get { return true; }
 		}
 
-		internal void r()
+		internal void Remove()
 		{
 			if (!this.IsDisposed)
 			{

@@ -1363,7 +1363,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (overlay != null)
 			{
-				overlay.r();
+				overlay.Remove();
 				overlay = null;
 			}
 			// Only the components container depends on disposing; the tooltip, timer and overlay

@@ -120,7 +120,7 @@ namespace Janus.Windows.TimeLine
                 if (this.painter == null)
 					this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
-                hoverPen = this.painter.a(style);
+                hoverPen = this.painter.CreateLinePen(style);
 			}
 			else
 			{
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.TimeLine
 			{
 				VisualStyle convertedTheme = this.GetStyle(ThemedArea.UpperTierScale);
 
-				borderPen = this.painter.a(convertedTheme);
+				borderPen = this.painter.CreateLinePen(convertedTheme);
 			}
 			else
 			{

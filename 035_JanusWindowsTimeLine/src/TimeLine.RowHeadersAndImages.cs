@@ -259,7 +259,7 @@ namespace Janus.Windows.TimeLine
 				if (groupRowsThemed)
 				{
 					VisualStyle visualStyle = this.GetStyle(ThemedArea.GroupRows);
-					Pen themedPen = this.painter.a(visualStyle);
+					Pen themedPen = this.painter.CreateLinePen(visualStyle);
 					g.DrawLine(themedPen, this.ClientRectangle.Left, previousRow.Bounds.Bottom - 1, this.ClientRectangle.Width, previousRow.Bounds.Bottom - 1);
 					themedPen.Dispose();
 				}
@@ -287,7 +287,7 @@ namespace Janus.Windows.TimeLine
 			// darkened back color.
 			if (themed)
 			{
-				pen = this.painter.a(visualStyle);
+				pen = this.painter.CreateLinePen(visualStyle);
 			}
 			else if (blackLines)
 			{
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					this.painter.a(g, bounds, hot, false, visualStyle);
+					this.painter.DrawHeaderBackground(g, bounds, hot, false, visualStyle);
 				}
 			}
 			if (!TimeLineHelper.IsOfficeVisualStyle(visualStyle))
@@ -716,7 +716,7 @@ namespace Janus.Windows.TimeLine
 			Pen pen = null;
 			if (themed)
 			{
-				pen = this.painter.a(visualStyle);
+				pen = this.painter.CreateLinePen(visualStyle);
 			}
 			else if (!headerStyle.BackColorGradient.IsEmpty)
 			{
@@ -728,7 +728,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (themed && !row.Selected)
 			{
-				this.painter.a(g, headerBounds, false, false, visualStyle);
+				this.painter.DrawHeaderBackground(g, headerBounds, false, false, visualStyle);
 				// Themed styles other than Office2010 and VS2010 get light top and left edge lines
 				// drawn one pixel inside. The bounds are then restored for the separator and
 				// content that follow.

@@ -1139,7 +1139,7 @@ namespace Janus.Windows.TimeLine
                 {
                     this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
-                return this.painter.a(this.GetStyle(ThemedArea.Border));
+                return this.painter.CreateLinePen(this.GetStyle(ThemedArea.Border));
             }
             return new Pen(SystemColors.ControlDarkDark);
         }

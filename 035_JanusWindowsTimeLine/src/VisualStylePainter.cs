@@ -619,7 +619,7 @@ namespace Janus.Windows.TimeLine
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen a()
+        public Pen GetBorderPen()
         {
             if (this.borderPen == null)
             {
@@ -629,7 +629,7 @@ namespace Janus.Windows.TimeLine
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen b()
+        public Pen GetShadowPen()
         {
             if (this.shadowPen == null)
             {
@@ -638,7 +638,7 @@ namespace Janus.Windows.TimeLine
             return this.shadowPen;
         }
 
-        public Pen a(VisualStyle visualStyle)
+        public Pen CreateLinePen(VisualStyle visualStyle)
         {
             if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
             {
@@ -648,7 +648,7 @@ namespace Janus.Windows.TimeLine
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen c()
+        public Pen GetLightPen()
         {
             if (this.lightPen == null)
             {
@@ -658,7 +658,7 @@ namespace Janus.Windows.TimeLine
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen d()
+        public Pen GetDarkShadowPen()
         {
             if (this.darkShadowPen == null)
             {
@@ -668,7 +668,7 @@ namespace Janus.Windows.TimeLine
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen e()
+        public Pen GetLightShadowPen()
         {
             if (this.lightShadowPen == null)
             {
@@ -677,7 +677,7 @@ namespace Janus.Windows.TimeLine
             return this.lightShadowPen;
         }
 
-        public void a(Graphics g, Image image, Rectangle rect, Color imageColor, int offset1, int offset2)
+        public void DrawTintedImage(Graphics g, Image image, Rectangle rect, Color imageColor, int offset1, int offset2)
         {
             ImageAttributes imageAttr = new ImageAttributes();
             ColorMap map = new ColorMap();
@@ -694,23 +694,23 @@ namespace Janus.Windows.TimeLine
             g.DrawImage(image, srcRect, 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel, imageAttr);
         }
 
-        public void a(Graphics g, Rectangle rect, VisualStyle visualStyle, bool fill, bool mouseOver, bool isTopItem)
+        public void DrawButton(Graphics g, Rectangle rect, VisualStyle visualStyle, bool fill, bool mouseOver, bool isTopItem)
         {
             if (isTopItem)
             {
                 if (visualStyle == VisualStyle.Office2003)
                 {
-                    this.c(g, rect, fill, mouseOver, isTopItem);
+                    this.DrawOffice2003Button(g, rect, fill, mouseOver, isTopItem);
                     return;
                 }
                 if (visualStyle == VisualStyle.Office2010)
                 {
-                    this.a(g, rect, fill, mouseOver, isTopItem);
+                    this.DrawOffice2010Button(g, rect, fill, mouseOver, isTopItem);
                     return;
                 }
                 if (visualStyle == VisualStyle.VS2010)
                 {
-                    this.b(g, rect, fill, mouseOver, isTopItem);
+                    this.DrawVS2010Button(g, rect, fill, mouseOver, isTopItem);
                     return;
                 }
                 if ((rect.Width > 0) && (rect.Height > 0))
@@ -770,7 +770,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public void a(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
+        public void DrawOffice2010Button(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
         {
             if ((rect.Width > 0) && (rect.Height > 0))
             {
@@ -802,7 +802,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public void b(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
+        public void DrawVS2010Button(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
         {
             if ((rect.Width > 0) && (rect.Height > 0))
             {
@@ -875,7 +875,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public void c(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
+        public void DrawOffice2003Button(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
         {
             Drawing2D.LinearGradientBrush brush = null;
             if (!isTopItem)
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        internal Rectangle a(Graphics g, Rectangle bounds, bool includeGrayishTop, bool froce, VisualStyle vsStyle)
+        internal Rectangle DrawHeaderBackground(Graphics g, Rectangle bounds, bool includeGrayishTop, bool froce, VisualStyle vsStyle)
         {
             if (TimeLineHelper.IsOfficeVisualStyle(vsStyle))
             {
@@ -1151,8 +1151,8 @@ namespace Janus.Windows.TimeLine
                 brush2 = null;
                 if (froce)
                 {
-                    g.DrawLine(this.b(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.b(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Inflate(-2, -2);
                 }
                 else if (includeGrayishTop)
@@ -1161,8 +1161,8 @@ namespace Janus.Windows.TimeLine
                     Pen pen2 = new Pen(brush2);
                     g.DrawLine(pen2, bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
                     g.DrawLine(pen2, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
-                    g.DrawLine(this.b(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.b(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Inflate(-1, -1);
                     g.DrawLine(pen2, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
                     g.DrawLine(pen2, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
@@ -1179,17 +1179,17 @@ namespace Janus.Windows.TimeLine
                 }
                 else
                 {
-                    g.DrawLine(this.c(), bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
-                    g.DrawLine(this.c(), bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
-                    g.DrawLine(this.b(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.b(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetLightPen(), bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
+                    g.DrawLine(this.GetLightPen(), bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
+                    g.DrawLine(this.GetShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Inflate(-1, -1);
-                    g.DrawLine(this.d(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.d(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetDarkShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetDarkShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Width--;
                     bounds.Height--;
-                    g.DrawLine(this.e(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.e(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetLightShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetLightShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Width--;
                     bounds.Height--;
                 }
