@@ -1865,22 +1865,22 @@ namespace Janus.Windows.TimeLine
 			Graphics graphics;
 			Size controlsSize;
 			SizeF result;
-			TextPainter jNSFDraw = new TextPainter(!this.CompatTimeLine);
-			jNSFDraw.ClearType = true;
+			TextPainter textPainter = new TextPainter(!this.CompatTimeLine);
+			textPainter.ClearType = true;
 			if (this.HeaderFont == null || textCtrlFont == null) 
 				return;
 			templateCtrl = new TimelineCtrl();
 			graphics = this.CreateGraphics();
-			result = jNSFDraw.MeasureString(graphics, "0", HeaderFont, 0);
+			result = textPainter.MeasureString(graphics, "0", HeaderFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemHeight = controlsSize.Height + 6;
-			result = jNSFDraw.MeasureString(graphics, "0", textCtrlFont, 0);
+			result = textPainter.MeasureString(graphics, "0", textCtrlFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemWidth = controlsSize.Width + 2;
 			controlBoxHeight = controlsSize.Height + 3;
 			for (int i = 0; i < 7; i++)
 			{
-				result = jNSFDraw.MeasureString(graphics, daysOfWeekArray[i], base.Font, 0);
+				result = textPainter.MeasureString(graphics, daysOfWeekArray[i], base.Font, 0);
 				controlsSize = new Size((int)result.Width, (int)result.Height);
 				if (controlsSize.Width + 2 > controlBoxItemWidth)
 				{
@@ -1896,7 +1896,7 @@ namespace Janus.Windows.TimeLine
 			graphics = null;
 
 			ComputeDroppedControlSize();
-			jNSFDraw.Release();
+			textPainter.Release();
 			Invalidate();
 		}
 

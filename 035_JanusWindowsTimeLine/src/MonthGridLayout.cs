@@ -352,27 +352,27 @@ namespace Janus.Windows.TimeLine
 												   bool findNextAvail)
 		{
 			// Check to see if this MonthGridCell is even within our bounds
-			MonthGridCell jnse1 = dateCells[0, 0];
-			MonthGridCell jnse2 = dateCells[5, 6];
-			if (y < jnse1.Bounds.Top || y >= jnse2.Bounds.Bottom)
+			MonthGridCell firstCell = dateCells[0, 0];
+			MonthGridCell lastCell = dateCells[5, 6];
+			if (y < firstCell.Bounds.Top || y >= lastCell.Bounds.Bottom)
 				return null;
-			if (x < jnse1.Bounds.Left || x >= jnse2.Bounds.Right)
+			if (x < firstCell.Bounds.Left || x >= lastCell.Bounds.Right)
 				return null;
 
 			// Change our variables to reflect control value
-			x -= jnse1.Bounds.Left;
-			y -= jnse1.Bounds.Top;
+			x -= firstCell.Bounds.Left;
+			y -= firstCell.Bounds.Top;
 
 			// Calculate our row and column location
 			int row = y / sizeCell.Height;
 			int col = x / sizeCell.Width;
 
 			// Get our MonthGridCell
-			jnse1 = dateCells[row, col];
+			firstCell = dateCells[row, col];
 
 			// If this is an empty date or we just want to know
 			// some non empty parent, do so
-			if (jnse1.IsPaintText || !findNextAvail) return jnse1;
+			if (firstCell.IsPaintText || !findNextAvail) return firstCell;
 
 			int i = col;
 
@@ -381,9 +381,9 @@ namespace Janus.Windows.TimeLine
 			{
 				// While we didn't get a painted value, move col right
 				// to get the next nth cell
-				while (!jnse1.IsPaintText)
+				while (!firstCell.IsPaintText)
 				{
-					jnse1 = dateCells[row, i];
+					firstCell = dateCells[row, i];
 					++i;
 				}
 			}
@@ -393,12 +393,12 @@ namespace Janus.Windows.TimeLine
 				do
 				{
 					if (i < 0) { --row; i = 6; }
-					jnse1 = dateCells[row, i];
+					firstCell = dateCells[row, i];
 					--i;
 				}
-				while (!jnse1.IsPaintText);
+				while (!firstCell.IsPaintText);
 			}
-			return jnse1;
+			return firstCell;
 		}
 		#endregion
 	}

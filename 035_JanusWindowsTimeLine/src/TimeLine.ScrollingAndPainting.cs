@@ -57,7 +57,7 @@ namespace Janus.Windows.TimeLine
                     this.layoutEngine = new LayoutRowCollection();
                 }
                 this.layoutEngine.Clear();
-                LayoutRow jnsag = new LayoutRow(RowType.SourceRow, (JanusRow)this.dataManager.RootRow, null);
+                LayoutRow rootRow = new LayoutRow(RowType.SourceRow, (JanusRow)this.dataManager.RootRow, null);
                 Graphics graphics = base.CreateGraphics();
                 // The starting y is one pixel below base.GetHeaderHeight() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
@@ -65,7 +65,7 @@ namespace Janus.Windows.TimeLine
                 // rowsInvalid is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
                 this.rowsInvalid = false;
-                this.GetRowWithLanesHeights(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
+                this.GetRowWithLanesHeights(graphics, ((JanusRow)this.dataManager.RootRow).Rows, rootRow, num);
                 this.BuildRowList();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
                 // the rebuild and BuildRowList() are done.
@@ -576,10 +576,10 @@ namespace Janus.Windows.TimeLine
             // Fallback when no earlier item qualifies: the previous group row is focused instead, currentItem
             // is cleared, and ScrollRowIntoView(JanusRow) is asked to show that group's row. ScrollRowIntoView(JanusRow) does
             // nothing for a row without a visible item.
-            LayoutRow jnsag = this.GetPreviousGroupRow();
-            if (jnsag != null)
+            LayoutRow previousGroupRow = this.GetPreviousGroupRow();
+            if (previousGroupRow != null)
             {
-                this.focusedRow = jnsag;
+                this.focusedRow = previousGroupRow;
                 this.currentItem = null;
                 this.FocusRow(this.focusedRow);
                 this.ScrollRowIntoView(this.focusedRow.Node);
@@ -637,11 +637,11 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            LayoutRow jnsag = this.GetPreviousGroupRow();
-            if (jnsag != null)
+            LayoutRow previousGroupRow = this.GetPreviousGroupRow();
+            if (previousGroupRow != null)
             {
                 this.currentItem = null;
-                this.focusedRow = jnsag;
+                this.focusedRow = previousGroupRow;
                 this.FocusRow(this.focusedRow);
                 this.ScrollRowIntoView(this.focusedRow.Node);
             }

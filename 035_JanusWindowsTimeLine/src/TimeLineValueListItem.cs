@@ -226,10 +226,10 @@ namespace Janus.Windows.TimeLine
 		}
         internal void InvalidateParent()
         {
-            TimeLine jnsl = this.TimeLine;
-            if (jnsl != null)
+            TimeLine timeLine = this.TimeLine;
+            if (timeLine != null)
             {
-                jnsl.Invalidate();
+                timeLine.Invalidate();
             }
         }
     }

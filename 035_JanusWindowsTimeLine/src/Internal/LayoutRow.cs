@@ -76,10 +76,10 @@ namespace Janus.Windows.TimeLine.Internal
         JanusGroupRow janusGroupRow = this.node as JanusGroupRow;
         if (janusGroupRow != null)
         {
-          TimeLineDataSourceManager jnsk = ((JanusRow) janusGroupRow).DataSourceManager as TimeLineDataSourceManager;
-          if (jnsk != null)
+          TimeLineDataSourceManager dataManager = ((JanusRow) janusGroupRow).DataSourceManager as TimeLineDataSourceManager;
+          if (dataManager != null)
           {
-            TimeLineGroupRow timeLineGroupRow = jnsk.GetTimeLineGroupRow(janusGroupRow);
+            TimeLineGroupRow timeLineGroupRow = dataManager.GetTimeLineGroupRow(janusGroupRow);
             return timeLineGroupRow.Selected;
           }
         }
