@@ -170,9 +170,9 @@ namespace Janus.Windows.TimeLine
             this.boldDatesWithItems = (bool) JanusLayoutReader.GetPropertyValue(info, "BoldDatesWithItems", typeof(bool), true);
             this.borderStyle = (BorderStyle) JanusLayoutReader.GetPropertyValue(info, "BorderStyle", typeof(BorderStyle), Janus.Windows.TimeLine.BorderStyle.Flat);
             this.dayOfWeekAbbreviation = (DayOfWeekAbbreviation) JanusLayoutReader.GetPropertyValue(info, "DayOfWeekAbbreviation", typeof(DayOfWeekAbbreviation), Janus.Windows.TimeLine.DayOfWeekAbbreviation.UseFirstLetter);
-            this.defaultBlend = (float) JanusLayoutReader.GetPropertyValue(info, "DefaultBlend", typeof(float), (float)0f);
+            this.defaultBlend = (float) JanusLayoutReader.GetPropertyValue(info, "DefaultBlend", typeof(float), 0f);
             this.Font = (Font) JanusLayoutReader.GetPropertyValue(info, "Font", typeof(Font), this.Font);
-            this.scrollChange = (int) JanusLayoutReader.GetPropertyValue(info, "ScrollChange", typeof(int), (int)1);
+            this.scrollChange = (int) JanusLayoutReader.GetPropertyValue(info, "ScrollChange", typeof(int), 1);
             this.todayRect = (bool) JanusLayoutReader.GetPropertyValue(info, "TodayRect", typeof(bool), true);
             this.weekNumbers = (bool) JanusLayoutReader.GetPropertyValue(info, "WeekNumbers", typeof(bool), false);
         }
@@ -217,11 +217,11 @@ namespace Janus.Windows.TimeLine
                 info.AddValue("BorderStyle", this.borderStyle);
             if(this.DayOfWeekAbbreviation != Janus.Windows.TimeLine.DayOfWeekAbbreviation.UseFirstLetter)
                 info.AddValue("DayOfWeekAbbreviation", this.DayOfWeekAbbreviation);
-            if(this.defaultBlend != (float)0f)
+            if(this.defaultBlend != 0f)
                 info.AddValue("DefaultBlend", this.defaultBlend);
             if(this.Font != Control.DefaultFont)
                 info.AddValue("Font", this.Font);
-            if(this.ScrollChange != (int)1)
+            if(this.ScrollChange != 1)
                 info.AddValue("ScrollChange", this.ScrollChange);
             if(!this.TodayRect)
                 info.AddValue("TodayRect", this.TodayRect);

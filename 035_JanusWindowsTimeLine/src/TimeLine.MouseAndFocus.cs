@@ -153,7 +153,7 @@ namespace Janus.Windows.TimeLine
                     // view then scrolls at most once every 50 ms while the pointer stays in a
                     // band.
                     long num = DateTime.Now.Ticks - this.lastClickTicks;
-                    if ((num / 10000L) >= (long)50)
+                    if ((num / 10000L) >= 50)
                     {
                         this.UpdateScroll();
                         this.lastClickTicks = DateTime.Now.Ticks;

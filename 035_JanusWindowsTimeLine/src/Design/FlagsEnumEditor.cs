@@ -33,7 +33,7 @@ namespace Janus.Windows.TimeLine.Design
                 for (int i = 0; i < values.Length; i++)
                 {
                     checkListBox.Items.Add(values.GetValue(i));
-                    if ((int)values.GetValue(i) != (int)0)
+                    if ((int)values.GetValue(i) != 0)
                     {
                         if (((int)obj & (int)values.GetValue(i)) == (int)values.GetValue(i))
                         {
@@ -42,7 +42,7 @@ namespace Janus.Windows.TimeLine.Design
                     }
                     else
                     {
-                        if ((int)obj == (int)0)
+                        if ((int)obj == 0)
                         {
                             checkListBox.SetItemChecked(i, true);
                         }
