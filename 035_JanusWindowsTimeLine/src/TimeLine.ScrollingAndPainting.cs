@@ -57,7 +57,7 @@ namespace Janus.Windows.TimeLine
                     this.layoutEngine = new LayoutRowCollection();
                 }
                 this.layoutEngine.Clear();
-                LayoutRow rootRow = new LayoutRow(RowType.SourceRow, (JanusRow)this.dataManager.RootRow, null);
+                LayoutRow rootRow = new LayoutRow(RowType.SourceRow, this.dataManager.RootRow, null);
                 Graphics graphics = base.CreateGraphics();
                 // The starting y is one pixel below base.GetHeaderHeight() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
@@ -65,7 +65,7 @@ namespace Janus.Windows.TimeLine
                 // rowsInvalid is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
                 this.rowsInvalid = false;
-                this.GetRowWithLanesHeights(graphics, ((JanusRow)this.dataManager.RootRow).Rows, rootRow, num);
+                this.GetRowWithLanesHeights(graphics, this.dataManager.RootRow.Rows, rootRow, num);
                 this.BuildRowList();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
                 // the rebuild and BuildRowList() are done.
@@ -839,7 +839,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // Only when the item is found in the row tree is it scrolled into view; an item
                 // not bound to any row is ignored.
-                JanusRow dataRow = this.FindRow(((JanusRow) this.dataManager.RootRow).Rows, item);
+                JanusRow dataRow = this.FindRow(this.dataManager.RootRow.Rows, item);
                 if (dataRow != null)
                 {
                     this.ScrollRowIntoView(dataRow);
