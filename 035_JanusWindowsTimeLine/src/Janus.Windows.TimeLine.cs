@@ -16,7 +16,7 @@ using System.Configuration;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using stv=Janus.Windows.TimeLine.Internal;
+using TimeLineInternal=Janus.Windows.TimeLine.Internal;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.TimeLine.Data;
@@ -86,7 +86,7 @@ namespace Janus.Windows.TimeLine
 		private GroupMode appliedGroupMode;
 		private bool groupsChanged;
 		private TimeLineItem currentItem;
-		private stv.LayoutRow hotRow;
+		private TimeLineInternal.LayoutRow hotRow;
 		private string filterText;
 		private string keyMember;
 		private ItemToolTip itemToolTip;
@@ -122,7 +122,7 @@ namespace Janus.Windows.TimeLine
 		private int itemsLineWidth;
 		private int fixedItemHeight;
 		private float dpiScale;
-		private stv.LayoutRowCollection layoutEngine;
+		private TimeLineInternal.LayoutRowCollection layoutEngine;
 		private System.DateTime minDate;
 		private System.DateTime maxDate;
 		private ArrayList groups;
@@ -149,7 +149,7 @@ namespace Janus.Windows.TimeLine
 		private int dragStartY;
 		internal VisualStylePainter painter;
 		internal bool rowsInvalid;
-		private stv.LayoutRow dropTargetRow;
+		private TimeLineInternal.LayoutRow dropTargetRow;
 		private DragImageWindow overlay;
 		private System.Windows.Forms.ToolTip toolTip;
 		private TimeLineItem toolTipItem;
@@ -171,7 +171,7 @@ namespace Janus.Windows.TimeLine
 		private TimeLineItem editItem;
 		private ItemTextEditor editor;
 		private System.Drawing.Point mouseDownLocation;
-		private stv.LayoutRow focusedRow;
+		private TimeLineInternal.LayoutRow focusedRow;
 		private TimeLineItem focusedItem;
 		private bool itemsChanged;
 		private DateRange selectedRange;
@@ -204,7 +204,7 @@ namespace Janus.Windows.TimeLine
 		private int rowHeight;
 		private Appearance appearance;
 		private ItemsLineStyle itemsLineStyle;
-		private stv.LayoutRow lastRow;
+		private TimeLineInternal.LayoutRow lastRow;
 		private Rectangle itemsArea;
 		private TimeLineFormatConditionCollection formatConditions;
 		private Image itemsBackgroundImage;
@@ -238,7 +238,7 @@ namespace Janus.Windows.TimeLine
 		private ArrayList draggedItems;
 		private TimeLineToolTip textTooltipWindow;
 		private int explicitRowHeight;
-		private stv.LayoutRow currentGroupRow;
+		private TimeLineInternal.LayoutRow currentGroupRow;
 		private int groupIndent;
 		private AlphaMode defaultBackColorAlphaMode;
 		private AlphaMode defaultForeColorAlphaMode;
@@ -252,7 +252,7 @@ namespace Janus.Windows.TimeLine
 		private System.Drawing.Color blendColor;
 		private int defaultItemsImageIndex;
 		private string defaultItemsImageKey;
-		private stv.LayoutRow firstVisibleRow;
+		private TimeLineInternal.LayoutRow firstVisibleRow;
 		private bool internalDrag;
 		private bool dropInClientArea;
 		private bool unboundMode;
@@ -941,7 +941,7 @@ namespace Janus.Windows.TimeLine
 			{
 				return;
 			}
-			stv.LayoutRow row = null;
+			TimeLineInternal.LayoutRow row = null;
 			switch (keyData)
 			{
 			case Keys.Return:
@@ -1096,14 +1096,14 @@ namespace Janus.Windows.TimeLine
 		/// Scans rows forward from the index after focusedRow.b() and returns the first group row.
 		/// It returns null at the end of the list or when nothing is focused.
 		/// </summary>
-		private stv.LayoutRow GetNextGroupRow()
+		private TimeLineInternal.LayoutRow GetNextGroupRow()
 		{
-			stv.LayoutRow row = null;
+			TimeLineInternal.LayoutRow row = null;
 			if (focusedRow != null)
 			{
 				for (int i = focusedRow.RowIndex + 1; i < rows.Count; i++)
 				{
-					row = (stv.LayoutRow)rows[i];
+					row = (TimeLineInternal.LayoutRow)rows[i];
 					if (row.RowType == RowType.Group)
 					{
 						return row;
@@ -1115,14 +1115,14 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Mirror of GetNextGroupRow, scanning backward toward index 0.
 		/// </summary>
-		private stv.LayoutRow GetPreviousGroupRow()
+		private TimeLineInternal.LayoutRow GetPreviousGroupRow()
 		{
-			stv.LayoutRow row = null;
+			TimeLineInternal.LayoutRow row = null;
 			if (focusedRow != null)
 			{
 				for (int num = focusedRow.RowIndex - 1; num >= 0; num--)
 				{
-					row = (stv.LayoutRow)rows[num];
+					row = (TimeLineInternal.LayoutRow)rows[num];
 					if (row.RowType == RowType.Group)
 					{
 						return row;
