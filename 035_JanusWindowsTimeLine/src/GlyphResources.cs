@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
             set { resourceCulture = value; }
         }
 
-        static internal System.Drawing.Bitmap Image1
+        static internal System.Drawing.Bitmap ExpandedGlyph
         {
             get
             {
@@ -40,7 +40,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        static internal System.Drawing.Bitmap Image2
+        static internal System.Drawing.Bitmap CollapsedGlyph
         {
             get
             {

@@ -614,11 +614,11 @@ namespace Janus.Windows.TimeLine
 				Image glyph = null;
 				if (expanded)
 				{
-					glyph = TimeLineHelper.MakeTransparent(GlyphResources.Image1);
+					glyph = TimeLineHelper.MakeTransparent(GlyphResources.ExpandedGlyph);
 				}
 				else
 				{
-					glyph = TimeLineHelper.MakeTransparent(GlyphResources.Image2);
+					glyph = TimeLineHelper.MakeTransparent(GlyphResources.CollapsedGlyph);
 				}
 				if (glyph != null)
 				{

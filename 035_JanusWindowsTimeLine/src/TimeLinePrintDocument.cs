@@ -1702,11 +1702,11 @@ namespace Janus.Windows.TimeLine
 				Image image = null;
 				if (expanded == true)
 				{
-					image = GlyphResources.Image1;
+					image = GlyphResources.ExpandedGlyph;
 				}
 				else
 				{
-					image = GlyphResources.Image2;
+					image = GlyphResources.CollapsedGlyph;
 				}
 				if (image != null)
 				{
