@@ -1000,17 +1000,17 @@ namespace Janus.Windows.TimeLine
 				{
 					if (currentItem != null)
 					{
-						a(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
+						MoveToPreviousItem(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
-						a(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
+						MoveToPreviousItem(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
 				else if (currentItem != null)
 				{
 					row = GetPreviousGroupRow();
-					a(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
+					MoveToPreviousItem(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Up:
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.TimeLine
 					// otherwise focus moves on to the next group row.
 					if (focusedRow.Node.Rows.Group == null)
 					{
-						b(focusedRow, firstDate, -1, -1);
+						MoveToNextItem(focusedRow, firstDate, -1, -1);
 						return;
 					}
 					row = GetNextGroupRow();
@@ -1064,17 +1064,17 @@ namespace Janus.Windows.TimeLine
 				{
 					if (currentItem != null)
 					{
-						b(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
+						MoveToNextItem(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
-						b(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
+						MoveToNextItem(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
 				else if (currentItem != null)
 				{
 					row = GetPreviousGroupRow();
-					b(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
+					MoveToNextItem(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Down:

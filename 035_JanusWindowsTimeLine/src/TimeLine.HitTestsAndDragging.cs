@@ -378,7 +378,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// Without groups, the search runs on the record row the item was placed on.
 				LayoutRow row = item.layoutRow;
-				this.a(row, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToPreviousItem(row, item.StartTime, item.Index, item.GetSubRowIndex());
 			}
 			else
 			{
@@ -390,12 +390,12 @@ namespace Janus.Windows.TimeLine
 					if (grow.RowType == RowType.Group)
 					{
 						if (item.layoutRow != null && item.layoutRow.ParentRow == grow)
-							this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+							this.MoveToPreviousItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					}
 					else if (grow.GroupRow != null)
 					{
 						if (grow == item.layoutRow)
-							this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
+							this.MoveToPreviousItem(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
 					}
 				}
 			}
@@ -470,7 +470,7 @@ namespace Janus.Windows.TimeLine
 			if (Groups.Count == 0)
 			{
 				// Same row choice as the MovePrevious overload, but the search runs forward.
-				this.b(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToNextItem(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 			}
 			else
 			{
@@ -479,12 +479,12 @@ namespace Janus.Windows.TimeLine
 					if (grow.RowType == RowType.Group)
 					{
 						if (item.layoutRow != null && item.layoutRow.ParentRow == grow)
-							this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+							this.MoveToNextItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					}
 					else if (grow.GroupRow != null)
 					{
 						if (grow == item.layoutRow)
-							this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
+							this.MoveToNextItem(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
 					}
 				}
 			}
@@ -505,7 +505,7 @@ namespace Janus.Windows.TimeLine
 			if (Groups.Count == 0)
 			{
 				// The result is read back from currentItem, which the forward search leaves behind.
-				this.b(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToNextItem(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 				return this.currentItem;
 			}
 
@@ -518,7 +518,7 @@ namespace Janus.Windows.TimeLine
 				// whatever its Index. The method returns null when no row has that level.
 				if (item.layoutRow != null && (item.layoutRow.ParentRow == grow || item.layoutRow == grow))
 				{
-					this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+					this.MoveToNextItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 
 					return this.currentItem;
 				}
@@ -534,7 +534,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				this.a(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToPreviousItem(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 				return this.currentItem;
 			}
 
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
 				// method returns null when none exists.
 				if (item.layoutRow != null && (item.layoutRow.ParentRow == grow || item.layoutRow == grow))
 				{
-					this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+					this.MoveToPreviousItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					return this.currentItem;
 				}
 			}

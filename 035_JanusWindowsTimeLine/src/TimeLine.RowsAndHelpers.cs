@@ -660,7 +660,7 @@ namespace Janus.Windows.TimeLine
 		// Moves the item focus to the row of the date, as the keyboard handlers do.
 		private void SetCurrentRow(LayoutRow row, DateTime date, int itemIndex, int itemRow)
 		{
-			a(row, date, itemIndex, itemRow);
+			MoveToPreviousItem(row, date, itemIndex, itemRow);
 		}
 
 		/// <summary>

@@ -515,7 +515,7 @@ namespace Janus.Windows.TimeLine
         {
         }
 
-        private void a(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        private void MoveToPreviousItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -586,7 +586,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void a(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        private void MoveToPreviousItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -647,7 +647,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void b(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        private void MoveToNextItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -729,7 +729,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void b(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        private void MoveToNextItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
         {
             JanusRow[] rows;
             JanusRow row2;
