@@ -266,7 +266,7 @@ namespace Janus.Windows.TimeLine
 		private bool acceptsTab;
 		private bool aat;
 		private bool zo;
-		private bool aeo;
+		private bool themingOn;
 		private bool? showHorizontalGridLines;
 		private int itemTimeLineRowHeight;
 		private int itemsDurationBarHeight;

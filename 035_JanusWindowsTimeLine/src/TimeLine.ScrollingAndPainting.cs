@@ -1112,18 +1112,18 @@ namespace Janus.Windows.TimeLine
             this.FirstDate = fromDate;
         }
 
-        internal bool R()
+        internal bool IsThemingOn()
         {
-            return this.aeo;
+            return this.themingOn;
         }
 
-        internal void c(bool value)
+        internal void SetThemingOn(bool value)
         {
-            // c acts only when the value changes. It invalidates and calls base.ApplyVisualStyleChange(); called from
+            // SetThemingOn acts only when the value changes. It invalidates and calls base.ApplyVisualStyleChange(); called from
             // OnPaint, a change therefore queues one more paint.
-            if (this.aeo != value)
+            if (this.themingOn != value)
             {
-                this.aeo = value;
+                this.themingOn = value;
                 this.Invalidate();
                 base.ApplyVisualStyleChange();
             }
@@ -1150,7 +1150,7 @@ namespace Janus.Windows.TimeLine
             // accepts base.GetThemedVisualStyle(). painter is created here because the drawing calls below read it.
             if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.UsesSystemTheme(base.GetThemedVisualStyle())))
             {
-                this.c(true);
+                this.SetThemingOn(true);
                 if (this.painter == null)
                 {
                     this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
@@ -1158,9 +1158,9 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                this.c(false);
+                this.SetThemingOn(false);
             }
-            // Pending tier changes (J), rebuilds (M) and layout (L) are applied first, in this
+            // Pending tier changes (J), rebuilds (BuildLayoutRows) and layout (L) are applied first, in this
             // order, because each step reads what the one before produced.
             if (this.timescaleInvalid)
             {

@@ -530,14 +530,14 @@ namespace Janus.Windows.TimeLine
 		}
 
         /// <summary>
-        /// Returns true in either of two cases: the base class reports free styling, or aeo is set
+        /// Returns true in either of two cases: the base class reports free styling, or themingOn is set
         /// and the requested area's bit is present in the ThemedAreas flags. For example, if
-        /// ThemedAreas includes GridLines and aeo is true, a GridLines query returns true.
+        /// ThemedAreas includes GridLines and themingOn is true, a GridLines query returns true.
         /// </summary>
         internal bool NeedsFlatStyling(ThemedArea area)
         {
             if ( base.IsFreeStyling() ) return true;
-            if (aeo && (ThemedAreas & area) != 0) return true;
+            if (themingOn && (ThemedAreas & area) != 0) return true;
             return false;
         }
 
