@@ -273,7 +273,7 @@ namespace Janus.Windows.TimeLine
 		private int itemDurationBarOpacity;
 		private int aeb;
 		private int intervalSize;
-		private double adr;
+		private double firstCellX;
 		private BindingMemberInfo estimatedStartTimeBinding;
 		private BindingMemberInfo estimatedEndTimeBinding;
 		private string startTimeField;
@@ -335,7 +335,7 @@ namespace Janus.Windows.TimeLine
 		private bool oj;
 		private bool pk;
 		private bool ahn;
-		private int ahr;
+		private int hotTrackBlinkCount;
 		private int zp;
 		private int aeq;
 		private TimeLineItem abw;

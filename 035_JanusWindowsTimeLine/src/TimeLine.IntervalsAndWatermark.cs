@@ -836,7 +836,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// With editItem set, calls StopHotTracking(), and if editing is allowed and not vetoed, adds a JNSAD editor
         /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.a(), repaints
-        /// that area and counts calls in ahr.
+        /// that area and counts calls in hotTrackBlinkCount.
         /// </summary>
         private void OnTimerTick(object sender, EventArgs args)
         {
@@ -882,9 +882,9 @@ namespace Janus.Windows.TimeLine
             {
                 this.hotTrackItem.IsHotTracking = !this.hotTrackItem.IsHotTracking;
                 this.Invalidate(TimeLineHelper.ToRectangle(this.hotTrackItem.itemBounds));
-                this.ahr++;
-                // Once ahr goes past 4, StopHotTracking() ends the toggling.
-                if (this.ahr > 4)
+                this.hotTrackBlinkCount++;
+                // Once hotTrackBlinkCount goes past 4, StopHotTracking() ends the toggling.
+                if (this.hotTrackBlinkCount > 4)
                 {
                     this.StopHotTracking();
                 }

@@ -1308,8 +1308,8 @@ namespace Janus.Windows.TimeLine
 			else
 				AllowHorizontalScroll = true;
 
-			// adr keeps the x of the first visible cell, where the bottom tier starts drawing.
-			adr = startVisiblePixelX;
+			// firstCellX keeps the x of the first visible cell, where the bottom tier starts drawing.
+			firstCellX = startVisiblePixelX;
 			// endPos is set before item bounds are computed so the visible range is current.
 			endPos = DateToPixel(minDate, lastDate);
 

@@ -454,7 +454,7 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// Hot-tracked item, stored in hotTrackItem. The setter only acts when the value changes, resets
-        /// ahr, and starts timer with an interval of 300 for a new non-null item.
+        /// hotTrackBlinkCount, and starts timer with an interval of 300 for a new non-null item.
         /// </summary>
         private TimeLineItem HotTrackItem
         {
@@ -466,7 +466,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.hotTrackItem != value)
                 {
-                    this.ahr = 0;
+                    this.hotTrackBlinkCount = 0;
                     if (hotTrackItem != null)
                         hotTrackItem.IsHotTracking = true;
                     hotTrackItem = value;

@@ -1186,11 +1186,11 @@ namespace Janus.Windows.TimeLine
             {
                 this.DrawControlBackground(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
             }
-            // The call with FirstDate, scaleHeight and adr is skipped for yearly, monthly and weekly
+            // The call with FirstDate, scaleHeight and firstCellX is skipped for yearly, monthly and weekly
             // bottom tiers.
             if (!((this.BottomTier.Interval == TimeLineInterval.Year) || ((this.BottomTier.Interval == TimeLineInterval.Month) || (this.BottomTier.Interval == TimeLineInterval.Week))))
             {
-                this.FillIntervalColumns(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.adr);
+                this.FillIntervalColumns(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.firstCellX);
             }
             if (this.HighlightCurrentTime)
             {
@@ -1257,7 +1257,7 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            this.DrawEveryTime(e.Graphics, this.firstDate, this.BottomTier.Bounds, (float)this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.HasFocus);
+            this.DrawEveryTime(e.Graphics, this.firstDate, this.BottomTier.Bounds, (float)this.firstCellX, this.scaleHeight, e.ClipRectangle, this.BottomTier.HasFocus);
             region2.Dispose();
             region2 = null;
             int x = clientRectangle.Left;

@@ -1050,10 +1050,10 @@ namespace Janus.Windows.TimeLine
             // Vertical GridLines
             if ((this.GridLines == Janus.Windows.TimeLine.GridLines.Vertical) || (this.GridLines == Janus.Windows.TimeLine.GridLines.Both))
             {
-                // Vertical lines start at adr and step by scaleHeight until they pass the clip's right
+                // Vertical lines start at firstCellX and step by scaleHeight until they pass the clip's right
                 // edge, so the loop ends only if scaleHeight is positive. Lines run from just below the
                 // header to zp.
-                int x = (int)adr;
+                int x = (int)firstCellX;
                 int top = clipRectangle.Top + base.GetHeaderHeight() + 1;
                 int bottom = this.zp;
 
