@@ -101,7 +101,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         private void UpdateTimes(Point p)
         {
-            bool flag = false;
+            bool inBand = false;
             // The test rectangle keeps the client origin but takes the full Bounds size.
             Rectangle r = this.ClientRectangle;
             r.Width = this.Bounds.Width;
@@ -112,35 +112,35 @@ namespace Janus.Windows.TimeLine
                 if (p.X >= this.ClientRectangle.Right - 20)
                 {
                     this.scrollForward = true;
-                    flag = true;
+                    inBand = true;
                     this.scrollVertically = false;
                 }
                     // Left
                 else if (p.X <= this.ItemsLeft || (this.ItemsLeft == ClientRectangle.Left && p.X <= this.ItemsLeft + 20))
                 {
                     this.scrollForward = false;
-                    flag = true;
+                    inBand = true;
                     this.scrollVertically = false;
                 }
                     // Bottom
                 else if ((p.Y + 20 >= this.ClientRectangle.Bottom) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
                     this.scrollForward = true;
-                    flag = true;
+                    inBand = true;
                     this.scrollVertically = true;
                 }
                     // Top
                 else if ((p.Y <= this.TimeScalesHeight + this.ClientRectangle.Top + 1) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
                     this.scrollForward = false;
-                    flag = true;
+                    inBand = true;
                     this.scrollVertically = true;
                 }
             }
             // inScrollBand marks that the pointer is inside a band and lastClickTicks holds the tick count when
             // scrolling last happened. The first call in a band only starts the clock, so no
             // scroll happens at once.
-            if (flag)
+            if (inBand)
             {
                 if (!this.inScrollBand)
                 {
@@ -152,8 +152,8 @@ namespace Janus.Windows.TimeLine
                     // Ticks are 100-nanosecond units, so dividing by 10000 gives milliseconds. The
                     // view then scrolls at most once every 50 ms while the pointer stays in a
                     // band.
-                    long num = DateTime.Now.Ticks - this.lastClickTicks;
-                    if ((num / 10000L) >= 50)
+                    long elapsedTicks = DateTime.Now.Ticks - this.lastClickTicks;
+                    if ((elapsedTicks / 10000L) >= 50)
                     {
                         this.UpdateScroll();
                         this.lastClickTicks = DateTime.Now.Ticks;

@@ -961,17 +961,17 @@ namespace Janus.Windows.TimeLine
             if ((item != null) && item.dataRow.Visible)
             {
                 dataRow.EnsureVisible();
-                // num is item.c() plus item.d(). If Value plus LargeChange is less than num + 1, Value is
-                // moved so that num is the last position shown; if Value is past num, Value becomes
-                // num. For example, l 10, h 5 and num 20 give e(16).
-                int num = item.GetRowIndex() + item.GetSubRowIndex();
-                if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (num + 1))
+                // rowPosition is item.c() plus item.d(). If Value plus LargeChange is less than rowPosition + 1, Value is
+                // moved so that rowPosition is the last position shown; if Value is past rowPosition, Value becomes
+                // rowPosition. For example, l 10, h 5 and rowPosition 20 give e(16).
+                int rowPosition = item.GetRowIndex() + item.GetSubRowIndex();
+                if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (rowPosition + 1))
                 {
-                    base.VerticalScrollingBar.Value = ((num + 1) - base.VerticalScrollingBar.LargeChange);
+                    base.VerticalScrollingBar.Value = ((rowPosition + 1) - base.VerticalScrollingBar.LargeChange);
                 }
-                else if (base.VerticalScrollingBar.Value > num)
+                else if (base.VerticalScrollingBar.Value > rowPosition)
                 {
-                    base.VerticalScrollingBar.Value = num;
+                    base.VerticalScrollingBar.Value = rowPosition;
                 }
                 int num2 = 0;
                 // For yearly and monthly tiers the date offset is left to EnsureVisible(DateTime),
