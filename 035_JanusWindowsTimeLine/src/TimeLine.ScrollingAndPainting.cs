@@ -141,7 +141,7 @@ namespace Janus.Windows.TimeLine
                 throw new ArgumentException(global::a.apr("ᒪᓗᒉᓞᓙᓙᓎᓛᒉᓝᓒᓎᓛᒉᓑᓊᓜᒉᓕᓎᓜᓜᒉᓝᓒᓖᓎᒉᓙᓎᓛᒉᓝᓒᓌᓔᒉᓝᓑᓊᓗᒉᓘᓗᓎᒉᓘᓏᒉᓝᓑᓎᒉᓝᓒᓎᓛᓜᒉᓋᓎᓕᓘᓠᒉᓒᓝᒗ"));
             }
             // Reached only when the tiers pass the check; InvalidateTimescale flags timescaleInvalid so the next paint or
-            // EnsureVisible calls J.
+            // EnsureVisible calls InitUI.
             this.InvalidateTimescale();
         }
 
@@ -819,7 +819,7 @@ namespace Janus.Windows.TimeLine
             this.ValidateCellEditing();
             if (item != null)
             {
-                // Pending work is cleared in the same order as OnPaint (J, then BuildLayoutRows, then L), so row
+                // Pending work is cleared in the same order as OnPaint (InitUI, then BuildLayoutRows, then RefreshScrollBars), so row
                 // layout is current before the row search.
                 if (this.timescaleInvalid)
                 {
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.TimeLine
             {
                 this.SetThemingOn(false);
             }
-            // Pending tier changes (J), rebuilds (BuildLayoutRows) and layout (L) are applied first, in this
+            // Pending tier changes (InitUI), rebuilds (BuildLayoutRows) and layout (RefreshScrollBars) are applied first, in this
             // order, because each step reads what the one before produced.
             if (this.timescaleInvalid)
             {
