@@ -882,7 +882,7 @@ namespace Janus.Windows.TimeLine
 			OnDropDownCalendarHidden(cancel);
 		}
 		/// <summary>
-		/// Handlers are stored in the control's Events list under the static key zy and raised by
+		/// Handlers are stored in the control's Events list under the static key EventDropDown and raised by
 		/// OnCalendarDropDown.
 		/// </summary>
 		[System.ComponentModel.Description("Event fired when the drop-down Calendar is shown.")]
@@ -890,16 +890,16 @@ namespace Janus.Windows.TimeLine
 		{
 			add
 			{
-				base.Events.AddHandler(TimeLine.zy, value);
+				base.Events.AddHandler(TimeLine.EventDropDown, value);
 			}
 			remove
 			{
-				base.Events.RemoveHandler(TimeLine.zy, value);
+				base.Events.RemoveHandler(TimeLine.EventDropDown, value);
 			}
 		}
 		protected virtual void OnCalendarDropDown(System.EventArgs e)
 		{
-			EventHandler eventHandler = (Events[zy] as EventHandler);
+			EventHandler eventHandler = (Events[EventDropDown] as EventHandler);
 			if (eventHandler != null)
 			{
 				eventHandler(this, e);
@@ -910,16 +910,16 @@ namespace Janus.Windows.TimeLine
 		{
 			add
 			{
-				base.Events.AddHandler(TimeLine.zz, value);
+				base.Events.AddHandler(TimeLine.EventCalendarCloseUp, value);
 			}
 			remove
 			{
-				base.Events.RemoveHandler(TimeLine.zz, value);
+				base.Events.RemoveHandler(TimeLine.EventCalendarCloseUp, value);
 			}
 		}
 		protected virtual void OnCalendarCloseUp(System.EventArgs e)
 		{
-			EventHandler eventHandler = (Events[zz] as EventHandler);
+			EventHandler eventHandler = (Events[EventCalendarCloseUp] as EventHandler);
 			if (eventHandler != null)
 			{
 				eventHandler(this, e);

@@ -34,10 +34,10 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when when the Text of the item is being changed by the user.")]
         public event ValidatingItemTextEventHandler ValidatingItemText
         {
-            // Handlers are combined in the Events list under the abk key, so
+            // Handlers are combined in the Events list under the EventValidatingItemText key, so
             // no delegate field is needed. Adding the same handler twice means it is called twice.
-            add { Events.AddHandler(abk, value); }
-            remove { Events.RemoveHandler(abk, value); }
+            add { Events.AddHandler(EventValidatingItemText, value); }
+            remove { Events.RemoveHandler(EventValidatingItemText, value); }
         }
         /// <summary>
         /// Reads the combined delegate for the key. A null delegate means no handler is attached
@@ -47,7 +47,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnValidatingItemText(ValidatingItemTextEventArgs e)
         {
             ValidatingItemTextEventHandler val =
-              (ValidatingItemTextEventHandler)Events[abk];
+              (ValidatingItemTextEventHandler)Events[EventValidatingItemText];
             if (val != null)
             {
                 val(this, e);
@@ -59,8 +59,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem was dropped")]
         public event ItemEventHandler ItemDropped
         {
-            add { Events.AddHandler(abl, value); }
-            remove { Events.RemoveHandler(abl, value); }
+            add { Events.AddHandler(EventItemDropped, value); }
+            remove { Events.RemoveHandler(EventItemDropped, value); }
         }
         /// <summary>
         /// All handlers receive the same ItemEventArgs, one after another, in the order they were
@@ -68,7 +68,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         protected virtual void OnItemDropped(ItemEventArgs e)
         {
-            ItemEventHandler h = (ItemEventHandler)Events[abl];
+            ItemEventHandler h = (ItemEventHandler)Events[EventItemDropped];
             if (h != null)
             {
                 h(this, e);
@@ -80,8 +80,8 @@ namespace Janus.Windows.TimeLine
 		[Description("Event fired when the item is about to be dropped.")]
         public event DroppingItemEventHandler DroppingItem
         {
-            add { Events.AddHandler(abm, value); }
-            remove { Events.RemoveHandler(abm, value); }
+            add { Events.AddHandler(EventDroppingItem, value); }
+            remove { Events.RemoveHandler(EventDroppingItem, value); }
         }
         /// <summary>
         /// Handlers may change the shared args, and the code that raised the event reads the result
@@ -90,7 +90,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnDroppingItem(DroppingItemEventArgs e)
         {
             DroppingItemEventHandler val =
-                (DroppingItemEventHandler)Events[abm];
+                (DroppingItemEventHandler)Events[EventDroppingItem];
             if (val != null)
             {
                 val(this, e);
@@ -102,13 +102,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when an item is about to be dragged in the TimeLine control.")]
         public event ItemDragEventHandler ItemDrag
         {
-            add { Events.AddHandler(abn, value); }
-            remove { Events.RemoveHandler(abn, value); }
+            add { Events.AddHandler(EventItemDrag, value); }
+            remove { Events.RemoveHandler(EventItemDrag, value); }
         }
         protected virtual void OnItemDrag(ItemDragEventArgs e)
         {
             ItemDragEventHandler val =
-                (ItemDragEventHandler)Events[abn];
+                (ItemDragEventHandler)Events[EventItemDrag];
             if (val != null)
             {
                 val(this, e);
@@ -120,16 +120,16 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when an item is been dragged in the TimeLine control.")]
         public event DraggingItemEventHandler DraggingItem
         {
-            // DraggingItem adds, removes and raises its handlers under the abo key. The
+            // DraggingItem adds, removes and raises its handlers under the EventDraggingItem key. The
             // accessors and OnDraggingItem must keep using that same key, or attached handlers are
             // never called.
-            add { Events.AddHandler(abo, value); }
-            remove { Events.RemoveHandler(abo, value); }
+            add { Events.AddHandler(EventDraggingItem, value); }
+            remove { Events.RemoveHandler(EventDraggingItem, value); }
         }
         protected virtual void OnDraggingItem(DraggingItemEventArgs e)
         {
             DraggingItemEventHandler val =
-                (DraggingItemEventHandler)Events[abo];
+                (DraggingItemEventHandler)Events[EventDraggingItem];
             if (val != null)
             {
                 val(this, e);
@@ -141,13 +141,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when the TimeLine control is about to add a new item")]
         public event GetNewObjectEventHandler GetNewObject
         {
-            add { Events.AddHandler(abp, value); }
-            remove { Events.RemoveHandler(abp, value); }
+            add { Events.AddHandler(EventGetNewObject, value); }
+            remove { Events.RemoveHandler(EventGetNewObject, value); }
         }
         protected virtual void OnGetNewObject(GetNewObjectEventArgs e)
         {
             GetNewObjectEventHandler val =
-                (GetNewObjectEventHandler)Events[abp];
+                (GetNewObjectEventHandler)Events[EventGetNewObject];
             if (val != null)
             {
                 val(this, e);
@@ -159,8 +159,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem is about to be added to the Items collection")]
         public event ItemCancelEventHandler AddingItem
         {
-            add { Events.AddHandler(abq, value); }
-            remove { Events.RemoveHandler(abq, value); }
+            add { Events.AddHandler(EventAddingItem, value); }
+            remove { Events.RemoveHandler(EventAddingItem, value); }
         }
 		
 		/// <summary>
@@ -180,7 +180,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnAddingItem(ItemCancelEventArgs e)
         {
             ItemCancelEventHandler val =
-                (ItemCancelEventHandler)Events[abq];
+                (ItemCancelEventHandler)Events[EventAddingItem];
             if (val != null)
             {
                 val(this, e);
@@ -192,8 +192,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when one of the TimeLineItem objects in the Items collection is changing in one its properties")]
         public event ItemChangeCancelEventHandler ItemChanging
         {
-            add { Events.AddHandler(abr, value); }
-            remove { Events.RemoveHandler(abr, value); }
+            add { Events.AddHandler(EventItemChanging, value); }
+            remove { Events.RemoveHandler(EventItemChanging, value); }
         }
 		/// <summary>
 		/// The caller owns the args and reads e.Cancel after this call. During initialization
@@ -210,7 +210,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void OnReset(System.EventArgs e)
 		{
-			EventHandler h = (EventHandler)Events[abt];
+			EventHandler h = (EventHandler)Events[EventReset];
 			if (h != null)
 				h(this, e);
 		}
@@ -218,7 +218,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnItemChanging(ItemChangeCancelEventArgs e)
         {
             ItemChangeCancelEventHandler val =
-                (ItemChangeCancelEventHandler)Events[abr];
+                (ItemChangeCancelEventHandler)Events[EventItemChanging];
             if (val != null)
             {
                 val(this, e);
@@ -230,8 +230,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when one of the TimeLineItem objects in the Items collection has changed in one its properties")]
         public event ItemChangeEventHandler ItemChanged
         {
-            add { Events.AddHandler(abu, value); }
-            remove { Events.RemoveHandler(abu, value); }
+            add { Events.AddHandler(EventItemChanged, value); }
+            remove { Events.RemoveHandler(EventItemChanged, value); }
         }
 		/// <summary>
 		/// Builds the args from the item and the kind of change, and is suppressed entirely during
@@ -246,7 +246,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnItemChanged(ItemChangeEventArgs e)
         {
             ItemChangeEventHandler val =
-                (ItemChangeEventHandler)Events[abu];
+                (ItemChangeEventHandler)Events[EventItemChanged];
             if (val != null)
             {
                 val(this, e);
@@ -258,13 +258,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem was added to the Items collection")]
         public event ItemEventHandler ItemAdded
         {
-            add { Events.AddHandler(abv, value); }
-            remove { Events.RemoveHandler(abv, value); }
+            add { Events.AddHandler(EventItemAdded, value); }
+            remove { Events.RemoveHandler(EventItemAdded, value); }
         }
         protected virtual void OnItemAdded(ItemEventArgs e)
         {
             ItemEventHandler val =
-                (ItemEventHandler)Events[abv];
+                (ItemEventHandler)Events[EventItemAdded];
             if (val != null)
             {
                 val(this, e);
@@ -276,8 +276,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem was removed from the Items collection")]
         public event ItemEventHandler ItemRemoved
         {
-            add { Events.AddHandler(abx, value); }
-            remove { Events.RemoveHandler(abx, value); }
+            add { Events.AddHandler(EventItemRemoved, value); }
+            remove { Events.RemoveHandler(EventItemRemoved, value); }
         }
 		/// <summary>
 		/// Suppressed during initialization, like the other internal item wrappers.
@@ -403,7 +403,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnItemRemoved(ItemEventArgs e)
         {
             ItemEventHandler val =
-                (ItemEventHandler)Events[abx];
+                (ItemEventHandler)Events[EventItemRemoved];
             if (val != null)
             {
                 val(this, e);
@@ -415,8 +415,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem is about to be removed from the Items collection.")]
         public event ItemCancelEventHandler RemovingItem
         {
-            add { Events.AddHandler(aby, value); }
-            remove { Events.RemoveHandler(aby, value); }
+            add { Events.AddHandler(EventRemovingItem, value); }
+            remove { Events.RemoveHandler(EventRemovingItem, value); }
         }
 		/// <summary>
 		/// Same pattern as OnAddingItem: it returns true during initialization, and otherwise
@@ -434,7 +434,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnRemovingItem(ItemCancelEventArgs e)
         {
             ItemCancelEventHandler val =
-                (ItemCancelEventHandler)Events[aby];
+                (ItemCancelEventHandler)Events[EventRemovingItem];
             if (val != null)
             {
                 val(this, e);
@@ -446,13 +446,13 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs after a layout is loaded.")]
         public event EventHandler LayoutLoad
         {
-            add { Events.AddHandler(abz, value); }
-            remove { Events.RemoveHandler(abz, value); }
+            add { Events.AddHandler(EventLayoutLoad, value); }
+            remove { Events.RemoveHandler(EventLayoutLoad, value); }
         }
         protected virtual void OnLayoutLoad(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[abz];
+                (EventHandler)Events[EventLayoutLoad];
             if (val != null)
             {
                 val(this, e);
@@ -464,14 +464,14 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs after the CurrentLayout property has changed.")]
         public event EventHandler CurrentLayoutChanged
         {
-            add { Events.AddHandler(aca, value); }
-            remove { Events.RemoveHandler(aca, value); }
+            add { Events.AddHandler(EventCurrentLayoutChanged, value); }
+            remove { Events.RemoveHandler(EventCurrentLayoutChanged, value); }
         }
 
         protected virtual void OnCurrentLayoutChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[aca];
+                (EventHandler)Events[EventCurrentLayoutChanged];
             if (val != null)
             {
                 val(this, e);
@@ -483,13 +483,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when SelectedRange property of the TimeLine changes.")]
         public event EventHandler SelectedRangeChanged
         {
-            add { Events.AddHandler(acb, value); }
-            remove { Events.RemoveHandler(acb, value); }
+            add { Events.AddHandler(EventSelectedRangeChanged, value); }
+            remove { Events.RemoveHandler(EventSelectedRangeChanged, value); }
         }
         protected virtual void OnSelectedRangeChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[acb];
+                (EventHandler)Events[EventSelectedRangeChanged];
             if (val != null)
             {
                 val(this, e);
@@ -501,13 +501,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when LastDate property of the TimeLine changes.")]
         public event EventHandler LastDateChanged
         {
-            add { Events.AddHandler(acc, value); }
-            remove { Events.RemoveHandler(acc, value); }
+            add { Events.AddHandler(EventLastDateChanged, value); }
+            remove { Events.RemoveHandler(EventLastDateChanged, value); }
         }
         protected virtual void OnLastDateChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[acc];
+                (EventHandler)Events[EventLastDateChanged];
             if (val != null)
             {
                 val(this, e);
@@ -519,13 +519,13 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs when the user scrolls the Timeline control.")]
         public event EventHandler VerticalScrollPositionChanged
         {
-            add { Events.AddHandler(acd, value); }
-            remove { Events.RemoveHandler(acd, value); }
+            add { Events.AddHandler(EventVerticalScrollPositionChanged, value); }
+            remove { Events.RemoveHandler(EventVerticalScrollPositionChanged, value); }
         }
         protected virtual void OnVerticalScrollPositionChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[acd];
+                (EventHandler)Events[EventVerticalScrollPositionChanged];
             if (val != null)
             {
                 val(this, e);
@@ -537,13 +537,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when FirstDate property of the TimeLine changes.")]
         public event EventHandler FirstDateChanged
         {
-            add { Events.AddHandler(ace, value); }
-            remove { Events.RemoveHandler(ace, value); }
+            add { Events.AddHandler(EventFirstDateChanged, value); }
+            remove { Events.RemoveHandler(EventFirstDateChanged, value); }
         }
         protected virtual void OnFirstDateChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[ace];
+                (EventHandler)Events[EventFirstDateChanged];
             if (val != null)
             {
                 val(this, e);
@@ -555,8 +555,8 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs before the CurrentLayout property changes")]
         public event CancelEventHandler CurrentLayoutChanging
         {
-            add { Events.AddHandler(acf, value); }
-            remove { Events.RemoveHandler(acf, value); }
+            add { Events.AddHandler(EventCurrentLayoutChanging, value); }
+            remove { Events.RemoveHandler(EventCurrentLayoutChanging, value); }
         }
         /// <summary>
         /// The caller checks e.Cancel after this returns, to decide whether CurrentLayout goes on
@@ -565,7 +565,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnCurrentLayoutChanging(CancelEventArgs e)
         {
             CancelEventHandler val =
-                (CancelEventHandler)Events[acf];
+                (CancelEventHandler)Events[EventCurrentLayoutChanging];
             if (val != null)
             {
                 val(this, e);
@@ -577,13 +577,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when the edit operation of a TimeLineItem in the TimeLine is ended")]
         public event ItemEventHandler ItemEdited
         {
-            add { Events.AddHandler(acg, value); }
-            remove { Events.RemoveHandler(acg, value); }
+            add { Events.AddHandler(EventItemEdited, value); }
+            remove { Events.RemoveHandler(EventItemEdited, value); }
         }
         protected virtual void OnItemEdited(ItemEventArgs e)
         {
             ItemEventHandler val =
-                (ItemEventHandler)Events[acg];
+                (ItemEventHandler)Events[EventItemEdited];
             if (val != null)
             {
                 val(this, e);

@@ -949,52 +949,52 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Handlers are stored in the Events list under the key abs.
+        /// Handlers are stored in the Events list under the key EventRootTableChanged.
         /// </summary>
         event EventHandler ISupportFilterEditor.RootTableChanged
         {
-            add { this.Events.AddHandler(abs, value); }
-            remove { this.Events.RemoveHandler(abs, value); }
+            add { this.Events.AddHandler(EventRootTableChanged, value); }
+            remove { this.Events.RemoveHandler(EventRootTableChanged, value); }
         }
 
         #endregion
 
         /// <summary>
         /// Each new object() has a distinct identity that can serve as an EventHandlerList key by
-        /// reference, as abs does for RootTableChanged.
+        /// reference, as EventRootTableChanged does for RootTableChanged.
         /// </summary>
         private static readonly object zr = new object();
-        private static readonly object zy = new object();
-        private static readonly object zz = new object();
-        private static readonly object abd = new object();
-        private static readonly object abe = new object();
-        private static readonly object abf = new object();
-        private static readonly object abg = new object();
-        private static readonly object abh = new object();
-        private static readonly object abi = new object();
-        private static readonly object abj = new object();
-        private static readonly object abk = new object();
-        private static readonly object abl = new object();
-        private static readonly object abm = new object();
-        private static readonly object abn = new object();
-        private static readonly object abo = new object();
-        private static readonly object abp = new object();
-        private static readonly object abq = new object();
-        private static readonly object abr = new object();
-        private static readonly object abs = new object();
-        private static readonly object abt = new object();
-        private static readonly object abu = new object();
-        private static readonly object abv = new object();
-        private static readonly object abx = new object();
-        private static readonly object aby = new object();
-        private static readonly object abz = new object();
-        private static readonly object aca = new object();
-        private static readonly object acb = new object();
-        private static readonly object acc = new object();
-        private static readonly object acd = new object();
-        private static readonly object ace = new object();
-        private static readonly object acf = new object();
-        private static readonly object acg = new object();
+        private static readonly object EventDropDown = new object();
+        private static readonly object EventCalendarCloseUp = new object();
+        private static readonly object EventDrawTimeLineArea = new object();
+        private static readonly object EventSelectedItemsChanged = new object();
+        private static readonly object EventEditingItem = new object();
+        private static readonly object EventFormattingGroupRow = new object();
+        private static readonly object EventFilterApplied = new object();
+        private static readonly object EventItemRead = new object();
+        private static readonly object EventApplyingFilter = new object();
+        private static readonly object EventValidatingItemText = new object();
+        private static readonly object EventItemDropped = new object();
+        private static readonly object EventDroppingItem = new object();
+        private static readonly object EventItemDrag = new object();
+        private static readonly object EventDraggingItem = new object();
+        private static readonly object EventGetNewObject = new object();
+        private static readonly object EventAddingItem = new object();
+        private static readonly object EventItemChanging = new object();
+        private static readonly object EventRootTableChanged = new object();
+        private static readonly object EventReset = new object();
+        private static readonly object EventItemChanged = new object();
+        private static readonly object EventItemAdded = new object();
+        private static readonly object EventItemRemoved = new object();
+        private static readonly object EventRemovingItem = new object();
+        private static readonly object EventLayoutLoad = new object();
+        private static readonly object EventCurrentLayoutChanged = new object();
+        private static readonly object EventSelectedRangeChanged = new object();
+        private static readonly object EventLastDateChanged = new object();
+        private static readonly object EventVerticalScrollPositionChanged = new object();
+        private static readonly object EventFirstDateChanged = new object();
+        private static readonly object EventCurrentLayoutChanging = new object();
+        private static readonly object EventItemEdited = new object();
         private static readonly object EventItemsLoaded = new object();
     }
 }

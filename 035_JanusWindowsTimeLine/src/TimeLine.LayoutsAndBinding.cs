@@ -1166,11 +1166,11 @@ namespace Janus.Windows.TimeLine
 			{
 				// Handlers are kept in the control's Events list under a static key, so unused
 				// events add no storage per instance.
-				this.Events.AddHandler(abd,value);
+				this.Events.AddHandler(EventDrawTimeLineArea,value);
 			}
 			remove
 			{
-				this.Events.RemoveHandler(abd,value);
+				this.Events.RemoveHandler(EventDrawTimeLineArea,value);
 			}
 		}
 
@@ -1181,7 +1181,7 @@ namespace Janus.Windows.TimeLine
 		protected internal virtual void OnDrawTimeLineArea(DrawTimeLineAreaEventArgs e)
 		{
 			// The same key reads back every handler added above, combined into one delegate.
-			DrawTimeLineEventHandler handler = (DrawTimeLineEventHandler) this.Events[abd];
+			DrawTimeLineEventHandler handler = (DrawTimeLineEventHandler) this.Events[EventDrawTimeLineArea];
 
 			if (handler != null)
 			{
@@ -1212,11 +1212,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Handlers share the Events list, keyed by this event's own key.
-				this.Events.AddHandler(abe,value);
+				this.Events.AddHandler(EventSelectedItemsChanged,value);
 			}
 			remove
 			{
-				this.Events.RemoveHandler(abe,value);
+				this.Events.RemoveHandler(EventSelectedItemsChanged,value);
 			}
 		}
 
@@ -1227,7 +1227,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnSelectedItemsChanged(EventArgs e)
 		{
 			// Reads back the combined handler stored under this event's key.
-			EventHandler handler = (EventHandler) this.Events[abe];
+			EventHandler handler = (EventHandler) this.Events[EventSelectedItemsChanged];
 
 			if (handler != null)
 			{
@@ -1256,11 +1256,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Stored in the Events list like the other events of this control.
-				Events.AddHandler(abf,value);
+				Events.AddHandler(EventEditingItem,value);
 			}
 			remove
 			{
-				Events.RemoveHandler(abf,value);
+				Events.RemoveHandler(EventEditingItem,value);
 			}
 		}
 
@@ -1272,7 +1272,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// The same args object goes to every handler, so a cancel set by one handler is seen
 			// by the handlers that run after it.
-			ItemCancelEventHandler handler = (ItemCancelEventHandler) Events[abf];
+			ItemCancelEventHandler handler = (ItemCancelEventHandler) Events[EventEditingItem];
 
 			if (handler != null)
 			{
@@ -1289,8 +1289,8 @@ namespace Janus.Windows.TimeLine
 		public event FormattingGroupRowEventHandler FormattingGroupRow
 		{
 			// Handlers receive the row before it is displayed and can change how it looks.
-			add{Events.AddHandler(abg, value);}
-			remove{Events.RemoveHandler(abg , value);}
+			add{Events.AddHandler(EventFormattingGroupRow, value);}
+			remove{Events.RemoveHandler(EventFormattingGroupRow , value);}
 		}
 
 		/// <summary>
@@ -1300,7 +1300,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnFormattingGroupRow(FormattingGroupRowEventArgs e)
 		{
 			// Invoked once for each group row as it is loaded.
-			FormattingGroupRowEventHandler handler=(FormattingGroupRowEventHandler)Events[abg];
+			FormattingGroupRowEventHandler handler=(FormattingGroupRowEventHandler)Events[EventFormattingGroupRow];
 			if (handler!=null) 
 				handler(this, e);
 		}
@@ -1315,11 +1315,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Raised after filtering, so handlers see the filtered state.
-				Events.AddHandler(abh, value);
+				Events.AddHandler(EventFilterApplied, value);
 			}
 			remove
 			{
-				Events.RemoveHandler(abh, value);
+				Events.RemoveHandler(EventFilterApplied, value);
 			}
 		}
 
@@ -1330,7 +1330,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnFilterApplied(EventArgs e)
 		{
 			// Nothing happens when no handler is attached.
-			EventHandler handler = (EventHandler)Events[abh];
+			EventHandler handler = (EventHandler)Events[EventFilterApplied];
 
 			if (handler != null) handler(this, e);
 		}
@@ -1346,11 +1346,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Raised once for each data-source row that becomes an item.
-				Events.AddHandler(abi, value);
+				Events.AddHandler(EventItemRead, value);
 			}
 			remove
 			{
-				Events.RemoveHandler(abi, value);
+				Events.RemoveHandler(EventItemRead, value);
 			}
 		}
 
@@ -1361,7 +1361,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnItemRead(ItemEventArgs e)
 		{
 			// Every handler gets the same ItemEventArgs instance.
-			ItemEventHandler handler = (ItemEventHandler)Events[abi];
+			ItemEventHandler handler = (ItemEventHandler)Events[EventItemRead];
 
 			if (handler != null) handler(this, e);
 		}
@@ -1378,13 +1378,13 @@ namespace Janus.Windows.TimeLine
 			{
 				// Handlers receive CancelEventArgs and may set Cancel on them before the filter
 				// runs.
-				Events.AddHandler(abj, value);
+				Events.AddHandler(EventApplyingFilter, value);
 			}
 			
 			remove
 			{
 				// Removes the handler from the same key used by add.
-				Events.RemoveHandler(abj, value);
+				Events.RemoveHandler(EventApplyingFilter, value);
 			}
 		}
 
@@ -1395,7 +1395,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnApplyingFilter(CancelEventArgs e)
 		{
 			// Ping the delegate of this event.
-			CancelEventHandler handler =	(CancelEventHandler) Events[abj];
+			CancelEventHandler handler =	(CancelEventHandler) Events[EventApplyingFilter];
 
 			// Raise the event.
 			if (handler != null) handler(this, e);
