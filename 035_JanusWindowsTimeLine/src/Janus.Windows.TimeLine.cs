@@ -264,7 +264,7 @@ namespace Janus.Windows.TimeLine
 		private bool showWeekNumbers;
 		private bool showNonWorkingHours;
 		private bool acceptsTab;
-		private bool aat;
+		private bool rowBuildEnabled;
 		private bool zo;
 		private bool themingOn;
 		private bool? showHorizontalGridLines;

@@ -29,10 +29,10 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         private void LoadLayoutProperties(JanusLayoutReader reader)
         {
-            // aat is cleared before any setting is read and set back to true only on the last
+            // rowBuildEnabled is cleared before any setting is read and set back to true only on the last
             // line, so it stays false for the whole load and also stays false if a read throws
             // partway through.
-            aat = false;
+            rowBuildEnabled = false;
             acceptsTab = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
             allowEdit = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
             allowItemDrag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
@@ -120,7 +120,7 @@ namespace Janus.Windows.TimeLine
             explicitRowHeight = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
             itemDurationBarOpacity = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
             timeFormat = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
-            aat = true;
+            rowBuildEnabled = true;
         }
 
         /// <summary>

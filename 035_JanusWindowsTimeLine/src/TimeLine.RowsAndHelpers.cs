@@ -668,7 +668,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void InitializeLayoutDefaults()
 		{
-			aat = true;
+			rowBuildEnabled = true;
 			groupIndent = 20;
 			dataCellMaxSize = -1;
 			showLabel = true;

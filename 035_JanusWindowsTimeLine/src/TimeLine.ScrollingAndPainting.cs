@@ -46,9 +46,9 @@ namespace Janus.Windows.TimeLine
 
         internal void BuildLayoutRows()
         {
-            // The rebuild is skipped when aat is unset or isInitializing is set, but layoutPending is still raised
+            // The rebuild is skipped when rowBuildEnabled is unset or isInitializing is set, but layoutPending is still raised
             // below, so a repaint is always requested.
-            if (this.aat && !this.isInitializing)
+            if (this.rowBuildEnabled && !this.isInitializing)
             {
                 if (this.layoutEngine == null)
                 {
