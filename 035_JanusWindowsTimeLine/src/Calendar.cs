@@ -1633,7 +1633,7 @@ namespace Janus.Windows.TimeLine
 		internal void SyncTimelineCompatibility()
 		{
 			if(this.calendarUpDownControl != null)
-				this.calendarUpDownControl.cancel = this.CompatTimeLine;
+				this.calendarUpDownControl.useCompatibleTextRendering = this.CompatTimeLine;
 		}
 
 		/// <summary>

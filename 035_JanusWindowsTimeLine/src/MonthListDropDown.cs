@@ -11,7 +11,7 @@ namespace Janus.Windows.TimeLine
 		private IntPtr previousWindow;
 		internal Calendar calendarOwner;
 
-		public bool cancel;
+		public bool useCompatibleTextRendering;
 
 		public DateTime max = DateTime.MaxValue.AddMonths(-1);
         public DateTime min = DateTime.MinValue.AddMonths( 1);
@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
 		#region Constructor
 		internal MonthListDropDown(bool useCompatibleTextRendering)
 		{
-			this.cancel = useCompatibleTextRendering; 
+			this.useCompatibleTextRendering = useCompatibleTextRendering; 
 			this.Init();
 			SetStyle(ControlStyles.Opaque, true);
 			SetStyle(ControlStyles.UserPaint, true);
@@ -166,7 +166,7 @@ namespace Janus.Windows.TimeLine
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
             TextPainter range
-                = new TextPainter(!this.cancel);
+                = new TextPainter(!this.useCompatibleTextRendering);
 
             range.Alignment = StringAlignment.Center;
             range.LineAlignment = StringAlignment.Center;
