@@ -646,18 +646,18 @@ namespace Janus.Windows.TimeLine
 						if (this.IsFlat)
 						{
 							officeScheme = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
-							this.calendarUpDownControl.borderStyle = officeScheme.BorderColor;
+							this.calendarUpDownControl.borderColor = officeScheme.BorderColor;
 							this.officeScheme.Release();
 							this.officeScheme=null;
 						}
 						else if (this.WindowsThemedVisualStyle==null)
-							this.calendarUpDownControl.borderStyle= SystemColors.ControlDark;
+							this.calendarUpDownControl.borderColor= SystemColors.ControlDark;
 						else
-							this.calendarUpDownControl.borderStyle= WindowsThemedVisualStyle.ControlDarkColor;
+							this.calendarUpDownControl.borderColor= WindowsThemedVisualStyle.ControlDarkColor;
 					}
 					else
 					{
-						this.calendarUpDownControl.borderStyle = this.selectedStyle.BackColor;
+						this.calendarUpDownControl.borderColor = this.selectedStyle.BackColor;
 					}
 					this.calendarUpDownControl.Drop(loc, rect.Size, (DateTime)this.calendarUpDownControl.Selection);
 					return;

@@ -20,7 +20,7 @@ namespace Janus.Windows.TimeLine
 		protected int headerSize;
 
 		internal bool isDrop;
-		internal Color borderStyle;
+		internal Color borderColor;
 		internal TimeLineFormatStyle formatStyle;
 
 		private object oSelectedDate;
@@ -165,11 +165,11 @@ namespace Janus.Windows.TimeLine
 		}
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-            TextPainter range
+            TextPainter painter
                 = new TextPainter(!this.useCompatibleTextRendering);
 
-            range.Alignment = StringAlignment.Center;
-            range.LineAlignment = StringAlignment.Center;
+            painter.Alignment = StringAlignment.Center;
+            painter.LineAlignment = StringAlignment.Center;
 
             // Initialize our brush & bounds
             Brush emptyBrush = new SolidBrush(this.BackColor);
@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
 					if (hotBrush != null)
 						e.Graphics.FillRectangle(hotBrush, rectHeader);
 
-					range.DrawString(e.Graphics,
+					painter.DrawString(e.Graphics,
 								last.ToString("MMMM yyyy", Application.CurrentCulture),
 								rectHeader,
 								this.Font,
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine
 					e.Graphics.FillRectangle(emptyBrush, rectHeader);
 
 					// Draw the label text
-					range.DrawString(e.Graphics,
+					painter.DrawString(e.Graphics,
 						last.ToString("MMMM yyyy", Application.CurrentCulture),
 						rectHeader,
 						this.Font,
@@ -220,11 +220,11 @@ namespace Janus.Windows.TimeLine
             }
 
             // Free the brushes
-            range.Release();
+            painter.Release();
             emptyBrush.Dispose(); emptyBrush = null;
 
 			// Draw our border
-			Pen pen = new Pen(this.borderStyle);
+			Pen pen = new Pen(this.borderColor);
 			TimeLineHelper.DrawBorder(e.Graphics, pen, this.ClientRectangle);
 			pen.Dispose(); pen = null;
 
