@@ -1172,9 +1172,9 @@ namespace Janus.Windows.TimeLine
 			Rectangle headerRect;
 			DateAppointment day;
 			System.DayOfWeek dayOfWeek = this.ConvertDayOfWeek(this.FirstDayOfWeek);
-			TextPainter dh = new TextPainter(!this.CompatTimeLine);
-			dh.LineAlignment = StringAlignment.Center;
-			dh.ClearType = true;
+			TextPainter textPainter = new TextPainter(!this.CompatTimeLine);
+			textPainter.LineAlignment = StringAlignment.Center;
+			textPainter.ClearType = true;
 			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetStyle(this.daysStyle, null);
 			TimeLineFormatStyle finalSelectedStyle	= finalDaysStyle.ApplyStyle(this.selectedStyle);
 			TimeLineFormatStyle trailingDaysStyle	= finalDaysStyle.ApplyStyle(this.trailingStyle);
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.TimeLine
 			Font lightFont		= dayHeaders.GetFont(base.Font);
 			int printOffset		= 0;
 			int branchOffset	= 0;
-			dh.Alignment = StringAlignment.Center;
+			textPainter.Alignment = StringAlignment.Center;
 
 			//Header
 			Brush dayHeaderBrush;
@@ -1212,10 +1212,10 @@ namespace Janus.Windows.TimeLine
 					graphics.FillRectangle(dayHeaderBrush, headerRect);
 				}
 				headerRect.X += 2;
-				dh.DrawString(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
+				textPainter.DrawString(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
 			}
 			//Days
-			dh.Alignment = StringAlignment.Far;
+			textPainter.Alignment = StringAlignment.Far;
 
 			Font ctrlFont;
 			bool current = false;
@@ -1267,7 +1267,7 @@ namespace Janus.Windows.TimeLine
 							headerRect.Width -= 2;
 						if (foreBrush != null)
 						{
-							dh.DrawString(graphics, day.Text, headerRect, ctrlFont, foreBrush);
+							textPainter.DrawString(graphics, day.Text, headerRect, ctrlFont, foreBrush);
 						}
 						if (!this.CompatTimeLine)
 							headerRect.Width += 2;
@@ -1304,7 +1304,7 @@ namespace Janus.Windows.TimeLine
 						dayRect.X = headerNumberArea.X;
 						if (!this.CompatTimeLine)
 							dayRect.Width -= 2;
-						dh.DrawString(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
+						textPainter.DrawString(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
 						Rectangle headerBottomRect = day.Rectangle;
 						printOffset = headerBottomRect.Bottom - 3;
 					}
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.TimeLine
 			trailingDaysStyle.DisposeStyleCachedData();
 			dayHeadersLine.Dispose();
 			dayHeadersLine = null;
-			dh.Release();
+			textPainter.Release();
 		}
 
 		[ Description("Indicates whether the Calendar control displays week numbers (1-52) to the left of each row of days.") ]

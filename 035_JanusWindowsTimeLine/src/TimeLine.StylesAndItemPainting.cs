@@ -596,11 +596,11 @@ namespace Janus.Windows.TimeLine
         /// report immediate bounds, then every item of draggedItems. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
-        void SetFormatCondition(Graphics graphics, TextPainter item, Rectangle rectangle)
+        void SetFormatCondition(Graphics graphics, TextPainter textPainter, Rectangle rectangle)
         {
             // The painter is switched to Far alignment for all items and set to Center on return,
             // whatever its alignment was on entry.
-            item.Alignment = StringAlignment.Far;
+            textPainter.Alignment = StringAlignment.Far;
 
             // The three base styles are built once per call, and unset font and colors are taken
             // from the control's inherited values. Per-item styles are then produced with AddWith,
@@ -713,7 +713,7 @@ namespace Janus.Windows.TimeLine
                         // The background and bars are painted before the text, so text always
                         // appears on top. ClientRectangle serves as the horizontal crop bounds.
                         DrawItemsBackground(graphics, timeLinItem, ClientRectangle, formatStyleCopy, barFormatStyleCopy1, estimatedFormatStyleCopy1, rectangle, true);
-                        DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, item);
+                        DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, textPainter);
                     }
                     // The styles composed for this item are released at the end of each iteration,
                     // whether or not an owner-draw handler painted the item.
@@ -810,7 +810,7 @@ namespace Janus.Windows.TimeLine
                             if (!e.Handled)
                             {
                                 DrawItemsBackground(graphics, timeLinItem, ClientRectangle, formatStyleCopy, barFormatStyleCopy1, estimatedFormatStyleCopy1, rectangle, true);
-                                DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, item);
+                                DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, textPainter);
                             }
                             formatStyleCopy.DisposeStyleCachedData();
                             barFormatStyleCopy1.DisposeStyleCachedData();
@@ -819,7 +819,7 @@ namespace Janus.Windows.TimeLine
                 }
             }
             // The painter is left at Center alignment for callers that use it after this method.
-            item.Alignment = StringAlignment.Center;
+            textPainter.Alignment = StringAlignment.Center;
         }
 
         /// <summary>
