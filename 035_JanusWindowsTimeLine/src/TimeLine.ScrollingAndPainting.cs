@@ -1277,7 +1277,7 @@ namespace Janus.Windows.TimeLine
             // edges of the client area.
             region2 = new Region(new Rectangle(x, (base.GetHeaderHeight() + clientRectangle.Top) + 1, (base.ClientRectangle.Width - x) + clientRectangle.Left, base.ClientRectangle.Height - base.GetHeaderHeight()));
             e.Graphics.Clip = region2;
-            this.SetFormatCondition(e.Graphics, format, e.ClipRectangle);
+            this.DrawItems(e.Graphics, format, e.ClipRectangle);
             region2.Dispose();
             region2 = null;
             e.Graphics.Clip = clip;

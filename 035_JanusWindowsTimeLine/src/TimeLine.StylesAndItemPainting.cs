@@ -2,7 +2,7 @@
  * Part of the TimeLine control: the appearance, working-time, timescale and grouping properties,
  * plus the painting of items and grid lines. Property setters check their input, store it in a
  * backing field and repaint only when the value actually changes; ShouldSerialize/Reset pairs tell
- * the designer what to persist and how to restore defaults. SetFormatCondition paints each item
+ * the designer what to persist and how to restore defaults. DrawItems paints each item
  * that meets the clip rectangle. For each one it layers format styles in a fixed order: the
  * control's base styles, then the matching format conditions, then the item's own styles. It then
  * raises OnDrawTimeLineArea for owner drawing and, unless a handler marks the event handled, calls
@@ -243,7 +243,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				// Every item's text and background style in SetFormatCondition starts from this
+				// Every item's text and background style in DrawItems starts from this
 				// style, with unset values filled from the control's inherited font and colors.
 				return itemFormatStyle;
 			}
@@ -413,7 +413,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				// SetFormatCondition reads this style through the property, while it reads the
+				// DrawItems reads this style through the property, while it reads the
 				// item and estimated-bar styles from their fields directly.
 				return itemsBarFormatStyle;
 			}
@@ -596,7 +596,7 @@ namespace Janus.Windows.TimeLine
         /// report immediate bounds, then every item of draggedItems. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
-        void SetFormatCondition(Graphics graphics, TextPainter textPainter, Rectangle rectangle)
+        void DrawItems(Graphics graphics, TextPainter textPainter, Rectangle rectangle)
         {
             // The painter is switched to Far alignment for all items and set to Center on return,
             // whatever its alignment was on entry.
