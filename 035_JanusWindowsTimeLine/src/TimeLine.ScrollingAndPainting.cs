@@ -1236,7 +1236,7 @@ namespace Janus.Windows.TimeLine
                 // draws differently when it is the upper tier.
                 this.DrawRemainingRange(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.Bounds, e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
                 // In three-tier mode a separator is drawn along the top edge of the middle tier.
-                // VS2010 uses painter's um color in a pen disposed here; other styles except
+                // VS2010 uses painter's borderColor in a pen disposed here; other styles except
                 // Office2010 use the system ControlLightLight pen.
                 if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && (this.VisualStyle != VisualStyle.Office2010))
                 {
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.TimeLine
                         {
                             this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                         }
-                        using (Pen pen = new Pen(this.painter.um))
+                        using (Pen pen = new Pen(this.painter.borderColor))
                         {
                             e.Graphics.DrawLine(pen, this.MiddleTier.Bounds.Left, this.MiddleTier.Bounds.Top, this.MiddleTier.Bounds.Right, this.MiddleTier.Bounds.Top);
                         }

@@ -356,7 +356,7 @@ namespace Janus.Windows.TimeLine
                         if (_tmLine.UsesOfficeStyle() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.UsesSystemTheme(_tmLine.GetThemedVisualStyle())))
                         {
                             VisualStylePainter renderer = new VisualStylePainter(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
-                            washColor = renderer.g;
+                            washColor = renderer.darkBackColor;
                             renderer.Release();
                             renderer = null;
                         }

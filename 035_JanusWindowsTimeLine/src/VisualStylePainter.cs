@@ -15,13 +15,13 @@ namespace Janus.Windows.TimeLine
         private VisualStyleRenderer renderer;
 
         private LinearGradientBrush backgroundBrush;
-        internal Color um;
-        internal Color un;
-        internal Color uo;
+        internal Color borderColor;
+        internal Color lightBorderColor;
+        internal Color notSoLightBorderColor;
         internal Color up;
-        internal Color f;
-        internal Color g;
-        internal Color h;
+        internal Color lightBackColor;
+        internal Color darkBackColor;
+        internal Color selectedBackColor;
         internal Color i;
         internal Color j;
         internal Color k;
@@ -89,11 +89,11 @@ namespace Janus.Windows.TimeLine
             {
                 IntPtr appWorkspace = NativeMethods.OpenThemeData(IntPtr.Zero, "MsctlsProgress32");
                 int oleColor = NativeMethods.GetThemeSysColor(appWorkspace, 15);
-                this.uo = ColorTranslator.FromOle(oleColor);
+                this.notSoLightBorderColor = ColorTranslator.FromOle(oleColor);
                 NativeMethods.GetThemeColor(appWorkspace, 1, 1, 3823, ref oleColor);
-                this.h = ColorTranslator.FromOle(oleColor);
-                this.f = SystemColors.ControlLightLight;
-                this.g = SystemColors.ControlDark;
+                this.selectedBackColor = ColorTranslator.FromOle(oleColor);
+                this.lightBackColor = SystemColors.ControlLightLight;
+                this.darkBackColor = SystemColors.ControlDark;
                 NativeMethods.GetThemeColor(appWorkspace, 1, 1, 3822, ref oleColor);
                 this.up = ColorTranslator.FromOle(oleColor);
                 NativeMethods.CloseThemeData(ref appWorkspace);
@@ -101,13 +101,13 @@ namespace Janus.Windows.TimeLine
                 VisualStyleElement ve = VisualStyleElement.ExplorerBar.HeaderBackground.Normal;
                 if (this.SetRendererElement(ve))
                 {
-                    this.un = this.renderer.GetColor(ColorProperty.GradientColor1);
+                    this.lightBorderColor = this.renderer.GetColor(ColorProperty.GradientColor1);
                 }
 
                 ve = VisualStyleElement.ComboBox.DropDownButton.Normal;
                 if (this.SetRendererElement(ve))
                 {
-                    this.um = this.renderer.GetColor(ColorProperty.BorderColor);
+                    this.borderColor = this.renderer.GetColor(ColorProperty.BorderColor);
                 }
 
                 switch (VisualStyleInformation.ColorScheme)
@@ -216,16 +216,16 @@ namespace Janus.Windows.TimeLine
             this.i = Color.FromArgb(70, 90, 0x7d);
             this.j = Color.FromArgb(0xf9, 0xe1, 0x89);
             this.m = Color.FromArgb(0x85, 0x91, 0xa2);
-            this.um = this.m;
+            this.borderColor = this.m;
             this.z = TimeLineHelper.BlendColor(Color.FromArgb(0xbc, 0xc7, 0xd8), Color.White, 0x4b);
             this.B = TimeLineHelper.BlendColor(Color.FromArgb(70, 90, 0x7d), Color.White, 50);
-            this.D = this.um;
+            this.D = this.borderColor;
             this.k = Color.FromArgb(0xce, 0xd4, 0xe9);
             this.p = Color.FromArgb(0xf1, 0xf3, 0xf8);
             this.q = this.p;
             this.l = Color.FromArgb(0xc2, 200, 0xd0);
-            this.f = SystemColors.ControlLightLight;
-            this.g = this.l;
+            this.lightBackColor = SystemColors.ControlLightLight;
+            this.darkBackColor = this.l;
             this.n = Color.FromArgb(0xbd, 0xc7, 0xd7);
             this.o = this.n;
             this.x = Color.FromArgb(0xe5, 0xc3, 0x65);
@@ -306,8 +306,8 @@ namespace Janus.Windows.TimeLine
                     break;
             }
             this.l = this.m;
-            this.f = SystemColors.ControlLightLight;
-            this.g = this.l;
+            this.lightBackColor = SystemColors.ControlLightLight;
+            this.darkBackColor = this.l;
         }
 
         private void SetOffice2010CustomColors(Color value)
@@ -355,8 +355,8 @@ namespace Janus.Windows.TimeLine
 
         private void InitializeOffice2007Colors()
         {
-            this.f = SystemColors.ControlLightLight;
-            this.g = SystemColors.ControlDark;
+            this.lightBackColor = SystemColors.ControlLightLight;
+            this.darkBackColor = SystemColors.ControlDark;
             this.j = Color.FromArgb(0xfb, 200, 0x4f);
             this.x = Color.FromArgb(0xff, 0xbd, 0x69);
             this.y = Color.FromArgb(0xfb, 140, 60);
@@ -542,22 +542,22 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                this.backgroundBrush = new LinearGradientBrush(bounds, TimeLineHelper.MixColors(this.f, this.uo, 0.75f), TimeLineHelper.MixColors(this.uo, this.up, 0.95f), 0f);
+                this.backgroundBrush = new LinearGradientBrush(bounds, TimeLineHelper.MixColors(this.lightBackColor, this.notSoLightBorderColor, 0.75f), TimeLineHelper.MixColors(this.notSoLightBorderColor, this.up, 0.95f), 0f);
             }
 
             return this.backgroundBrush;
         }
 
         // Names the painting code of the timescale uses for the painter's colours.
-        internal Color LightBackColor { get { return this.f; } }
-        internal Color DarkBackColor { get { return this.g; } }
-        internal Color BorderColor { get { return this.um; } }
-        internal Color LightBorderColor { get { return this.un; } }
-        internal Color NotSoLightBorderColor { get { return this.uo; } }
-        internal Color HeaderColor { get { return this.un; } }
-        internal Color DarkLineColor { get { return this.g; } }
-        internal Color SelectedBackColor { get { return this.h; } }
-        internal Color ArrowColor { get { return this.um; } }
+        internal Color LightBackColor { get { return this.lightBackColor; } }
+        internal Color DarkBackColor { get { return this.darkBackColor; } }
+        internal Color BorderColor { get { return this.borderColor; } }
+        internal Color LightBorderColor { get { return this.lightBorderColor; } }
+        internal Color NotSoLightBorderColor { get { return this.notSoLightBorderColor; } }
+        internal Color HeaderColor { get { return this.lightBorderColor; } }
+        internal Color DarkLineColor { get { return this.darkBackColor; } }
+        internal Color SelectedBackColor { get { return this.selectedBackColor; } }
+        internal Color ArrowColor { get { return this.borderColor; } }
 
         /// <summary>
         /// Fills a caption with the painter's background for the visual style.
@@ -608,14 +608,14 @@ namespace Janus.Windows.TimeLine
         {
             if ((bounds.Width <= 0) || (bounds.Height <= 0))
             {
-                return new SolidBrush(this.uo);
+                return new SolidBrush(this.notSoLightBorderColor);
             }
-            return new LinearGradientBrush(bounds, this.f, this.uo, angle);
+            return new LinearGradientBrush(bounds, this.lightBackColor, this.notSoLightBorderColor, angle);
         }
 
         public Brush GetGradientBrush(Rectangle bounds)
         {
-            return new LinearGradientBrush(bounds, this.uo, this.f, 90f);
+            return new LinearGradientBrush(bounds, this.notSoLightBorderColor, this.lightBackColor, 90f);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -623,7 +623,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.borderPen == null)
             {
-                this.borderPen = new Pen(this.um);
+                this.borderPen = new Pen(this.borderColor);
             }
             return this.borderPen;
         }
@@ -633,7 +633,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.shadowPen == null)
             {
-                this.shadowPen = new Pen(TimeLineHelper.MixColors(this.uo, this.up, 0.75f));
+                this.shadowPen = new Pen(TimeLineHelper.MixColors(this.notSoLightBorderColor, this.up, 0.75f));
             }
             return this.shadowPen;
         }
@@ -644,7 +644,7 @@ namespace Janus.Windows.TimeLine
             {
                 return new Pen(this.l);
             }
-            return new Pen(TimeLineHelper.MixColors(this.uo, this.up, 0.75f));
+            return new Pen(TimeLineHelper.MixColors(this.notSoLightBorderColor, this.up, 0.75f));
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -652,7 +652,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.lightPen == null)
             {
-                this.lightPen = new Pen(this.f);
+                this.lightPen = new Pen(this.lightBackColor);
             }
             return this.lightPen;
         }
@@ -662,7 +662,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.darkShadowPen == null)
             {
-                this.darkShadowPen = new Pen(TimeLineHelper.MixColors(this.g, this.uo, 0.35f));
+                this.darkShadowPen = new Pen(TimeLineHelper.MixColors(this.darkBackColor, this.notSoLightBorderColor, 0.35f));
             }
             return this.darkShadowPen;
         }
@@ -672,7 +672,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.lightShadowPen == null)
             {
-                this.lightShadowPen = new Pen(TimeLineHelper.MixColors(this.g, this.uo, 0.1f));
+                this.lightShadowPen = new Pen(TimeLineHelper.MixColors(this.darkBackColor, this.notSoLightBorderColor, 0.1f));
             }
             return this.lightShadowPen;
         }
@@ -868,7 +868,7 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                using (Pen pen2 = new Pen(this.um))
+                using (Pen pen2 = new Pen(this.borderColor))
                 {
                     TimeLineHelper.DrawBorder(g, pen2, rect);
                 }
@@ -916,7 +916,7 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                pen = new Pen(this.um);
+                pen = new Pen(this.borderColor);
             }
 
             TimeLineHelper.DrawBorder(g, pen, rect);
@@ -1157,7 +1157,7 @@ namespace Janus.Windows.TimeLine
                 }
                 else if (includeGrayishTop)
                 {
-                    brush2 = new LinearGradientBrush(new Rectangle(bounds.X, bounds.Y - 1, bounds.Width, bounds.Height + 1), TimeLineHelper.MixColors(this.f, this.h, 0.5f), TimeLineHelper.MixColors(Color.Red, this.h, 0.35f), 90f);
+                    brush2 = new LinearGradientBrush(new Rectangle(bounds.X, bounds.Y - 1, bounds.Width, bounds.Height + 1), TimeLineHelper.MixColors(this.lightBackColor, this.selectedBackColor, 0.5f), TimeLineHelper.MixColors(Color.Red, this.selectedBackColor, 0.35f), 90f);
                     Pen pen2 = new Pen(brush2);
                     g.DrawLine(pen2, bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
                     g.DrawLine(pen2, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
