@@ -647,7 +647,7 @@ namespace Janus.Windows.TimeLine
 						{
 							officeScheme = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 							this.calendarUpDownControl.borderColor = officeScheme.BorderColor;
-							this.officeScheme.Release();
+							this.officeScheme.Cleanup();
 							this.officeScheme=null;
 						}
 						else if (this.WindowsThemedVisualStyle==null)
@@ -751,7 +751,7 @@ namespace Janus.Windows.TimeLine
 					borderPen=null;
 					return;
 				}
-				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.GetBorderPen(), rectC);
+				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.GetPen(), rectC);
 				TimeLineHelper.DrawBorder(graphics, SystemPens.ControlLightLight, rectC);
 				return;
 			}
@@ -1028,7 +1028,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (officeScheme != null)
 			{
-				officeScheme.Release();
+				officeScheme.Cleanup();
 				officeScheme = null;
 			}
 
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.TimeLine
 			trailingDaysStyle.DisposeStyleCachedData();
 			dayHeadersLine.Dispose();
 			dayHeadersLine = null;
-			textPainter.Release();
+			textPainter.Dispose();
 		}
 
 		[ Description("Indicates whether the Calendar control displays week numbers (1-52) to the left of each row of days.") ]
@@ -1408,7 +1408,7 @@ namespace Janus.Windows.TimeLine
 					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonLeft);
 					if (b != null)
 					{
-						officeScheme.DrawTintedImage(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.DrawBitmap(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
@@ -1417,7 +1417,7 @@ namespace Janus.Windows.TimeLine
 					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonRight);
 					if (b != null)
 					{
-						officeScheme.DrawTintedImage(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.DrawBitmap(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
@@ -1798,7 +1798,7 @@ namespace Janus.Windows.TimeLine
 			drawer.LineAlignment = StringAlignment.Center;
 			drawer.RightToLeft = this.RightToLeft;
 			drawer.DrawString(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
-			drawer.Release();
+			drawer.Dispose();
 		}
 
 		protected override void OnFontChanged(EventArgs e)
@@ -1896,7 +1896,7 @@ namespace Janus.Windows.TimeLine
 			graphics = null;
 
 			ComputeDroppedControlSize();
-			textPainter.Release();
+			textPainter.Dispose();
 			Invalidate();
 		}
 

@@ -220,7 +220,7 @@ namespace Janus.Windows.TimeLine
             }
 
             // Free the brushes
-            painter.Release();
+            painter.Dispose();
             emptyBrush.Dispose(); emptyBrush = null;
 
 			// Draw our border

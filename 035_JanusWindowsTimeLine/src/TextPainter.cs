@@ -254,7 +254,7 @@ namespace Janus.Windows.TimeLine
         }
 
         // Releases the StringFormat once the painter is no longer used.
-        internal void Release()
+        internal void Dispose()
         {
             this.ResetFormat();
         }

@@ -120,7 +120,7 @@ namespace Janus.Windows.TimeLine
                 if (this.painter == null)
 					this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
-                hoverPen = this.painter.CreateLinePen(style);
+                hoverPen = this.painter.GetPen(style);
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace Janus.Windows.TimeLine
 
                     // The fill is skipped for an empty area.
                     if (area2.Width > 0 && area2.Height > 0)
-                        graphics.FillRectangle(this.painter.GetBackgroundBrush(area2, style), area);
+                        graphics.FillRectangle(this.painter.GetBrush(area2, style), area);
 				}
 
 				// Vertical lines are drawn for j from Index - 1 down to 1, each at client left + j
@@ -200,7 +200,7 @@ namespace Janus.Windows.TimeLine
 			{
                 // The theme fill is skipped for a row with zero or negative size.
                 if (rect.Width > 0 && rect.Height > 0)
-                    graphics.FillRectangle(this.painter.GetBackgroundBrush(rect, style), rect);
+                    graphics.FillRectangle(this.painter.GetBrush(rect, style), rect);
 			}
 			else
 			{
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.TimeLine
 			{
 				VisualStyle convertedTheme = this.GetStyle(ThemedArea.UpperTierScale);
 
-				borderPen = this.painter.CreateLinePen(convertedTheme);
+				borderPen = this.painter.GetPen(convertedTheme);
 			}
 			else
 			{

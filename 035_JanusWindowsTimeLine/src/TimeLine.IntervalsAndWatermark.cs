@@ -46,7 +46,7 @@ namespace Janus.Windows.TimeLine
             VisualStyle visualStyle = this.GetStyle(ThemedArea.LowerTierScale);
             if (themed)
             {
-                pen = this.painter.CreateLinePen(visualStyle);
+                pen = this.painter.GetPen(visualStyle);
             }
             else
             {

@@ -259,7 +259,7 @@ namespace Janus.Windows.TimeLine
 				if (groupRowsThemed)
 				{
 					VisualStyle visualStyle = this.GetStyle(ThemedArea.GroupRows);
-					Pen themedPen = this.painter.CreateLinePen(visualStyle);
+					Pen themedPen = this.painter.GetPen(visualStyle);
 					g.DrawLine(themedPen, this.ClientRectangle.Left, previousRow.Bounds.Bottom - 1, this.ClientRectangle.Width, previousRow.Bounds.Bottom - 1);
 					themedPen.Dispose();
 				}
@@ -287,7 +287,7 @@ namespace Janus.Windows.TimeLine
 			// darkened back color.
 			if (themed)
 			{
-				pen = this.painter.CreateLinePen(visualStyle);
+				pen = this.painter.GetPen(visualStyle);
 			}
 			else if (blackLines)
 			{
@@ -356,7 +356,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else if (themedBounds.Width > 0 && themedBounds.Height > 0)
 					{
-						g.FillRectangle(this.painter.GetBackgroundBrush(themedBounds, visualStyle), indentBounds);
+						g.FillRectangle(this.painter.GetBrush(themedBounds, visualStyle), indentBounds);
 					}
 				}
 				// Draws an inner line at each groupIndent step. For example, level 3 with groupIndent 20 draws
@@ -716,7 +716,7 @@ namespace Janus.Windows.TimeLine
 			Pen pen = null;
 			if (themed)
 			{
-				pen = this.painter.CreateLinePen(visualStyle);
+				pen = this.painter.GetPen(visualStyle);
 			}
 			else if (!headerStyle.BackColorGradient.IsEmpty)
 			{

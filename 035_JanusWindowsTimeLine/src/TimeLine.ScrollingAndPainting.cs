@@ -1139,7 +1139,7 @@ namespace Janus.Windows.TimeLine
                 {
                     this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
-                return this.painter.CreateLinePen(this.GetStyle(ThemedArea.Border));
+                return this.painter.GetPen(this.GetStyle(ThemedArea.Border));
             }
             return new Pen(SystemColors.ControlDarkDark);
         }
@@ -1281,7 +1281,7 @@ namespace Janus.Windows.TimeLine
             region2.Dispose();
             region2 = null;
             e.Graphics.Clip = clip;
-            format.Release();
+            format.Dispose();
             this.DrawControlBorder(e.Graphics, base.GetBorderBounds(), this.painter, base.GetBorderStyle());
             // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
@@ -1302,9 +1302,9 @@ namespace Janus.Windows.TimeLine
         {
             if (this.painter != null)
             {
-                // painter is released through Release and set to null so the null checks elsewhere create
+                // painter is released through Cleanup and set to null so the null checks elsewhere create
                 // a fresh one with the current VisualStyle and color scheme.
-                this.painter.Release();
+                this.painter.Cleanup();
                 this.painter = null;
             }
             // expandChevronImage, collapseChevronImage, expandPlusMinusImage and collapsePlusMinusImage are disposed and set to null so the next paint creates them

@@ -1040,7 +1040,7 @@ namespace Janus.Windows.TimeLine
             if (useThemedPen)
             {
                 pen.Dispose();
-                pen = painter.CreateLinePen(style);
+                pen = painter.GetPen(style);
             }
 
             // The dot style is applied to whichever pen was chosen, themed or plain.

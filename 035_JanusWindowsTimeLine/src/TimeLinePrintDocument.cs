@@ -1775,7 +1775,7 @@ namespace Janus.Windows.TimeLine
 			//Draw the bottom line.			
 			g.DrawLine(gold,bounds.Left,bounds.Bottom,bounds.Right-1,bounds.Bottom);
 			gold.Dispose();			
-			format.Release();
+			format.Dispose();
 			formatStyle.Reset();
 		}
 
@@ -1807,7 +1807,7 @@ namespace Janus.Windows.TimeLine
 			format.LineAlignment = StringAlignment.Near;
 			this.TimeLine.DrawLowerScaleIntervals(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
 			formatStyle.Reset();
-			format.Release();
+			format.Dispose();
 		}
 
 

@@ -357,7 +357,7 @@ namespace Janus.Windows.TimeLine
                         {
                             VisualStylePainter renderer = new VisualStylePainter(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
                             washColor = renderer.darkBackColor;
-                            renderer.Release();
+                            renderer.Cleanup();
                             renderer = null;
                         }
                         else if (null != _tmLine.ColorSchemeText)

@@ -518,7 +518,7 @@ namespace Janus.Windows.TimeLine
             return true;
         }
 
-        internal Brush GetBackgroundBrush(Rectangle bounds, VisualStyle style)
+        internal Brush GetBrush(Rectangle bounds, VisualStyle style)
         {
             if (this.backgroundBrush != null)
             {
@@ -566,10 +566,10 @@ namespace Janus.Windows.TimeLine
         {
             if (bounds.Width <= 0 || bounds.Height <= 0)
                 return;
-            g.FillRectangle(this.GetBackgroundBrush(bounds, visualStyle), bounds);
+            g.FillRectangle(this.GetBrush(bounds, visualStyle), bounds);
         }
 
-        public void Release()
+        public void Cleanup()
         {
             if (this.backgroundBrush != null)
             {
@@ -619,7 +619,7 @@ namespace Janus.Windows.TimeLine
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen GetBorderPen()
+        public Pen GetPen()
         {
             if (this.borderPen == null)
             {
@@ -638,7 +638,7 @@ namespace Janus.Windows.TimeLine
             return this.shadowPen;
         }
 
-        public Pen CreateLinePen(VisualStyle visualStyle)
+        public Pen GetPen(VisualStyle visualStyle)
         {
             if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
             {
@@ -677,7 +677,7 @@ namespace Janus.Windows.TimeLine
             return this.lightShadowPen;
         }
 
-        public void DrawTintedImage(Graphics g, Image image, Rectangle rect, Color imageColor, int offset1, int offset2)
+        public void DrawBitmap(Graphics g, Image image, Rectangle rect, Color imageColor, int offset1, int offset2)
         {
             ImageAttributes imageAttr = new ImageAttributes();
             ColorMap map = new ColorMap();
