@@ -16,7 +16,7 @@ using Janus.Windows.TimeLine.Internal;
 namespace Janus.Windows.TimeLine
 {
 	[ToolboxItem(false)]
-	public class Calendar : Control, ITimeLineProvider, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
+	public class Calendar : Control, IFormatStyleOwner, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
 	{
 		private const int WS_EX_TOOLWINDOW = 0x80;
 		private const int WM_CAPTURECHANGED = 0x215;
@@ -24,7 +24,7 @@ namespace Janus.Windows.TimeLine
 
 		private IContainer components;
 		internal Timer scrolTimer;
-		internal MonthListDropDown calendarUpDownControl;
+		internal CalendarUpDownBox calendarUpDownControl;
 		private TimelineCtrl[,] calCtrl = new TimelineCtrl[0, 0];
 		private IntPtr parentWndProc = IntPtr.Zero;
 		private bool firstVisible = true;
@@ -38,7 +38,7 @@ namespace Janus.Windows.TimeLine
 		private TimelineCtrl selectionControl;
 		private Brush altBrush;
 		private Pen dayHeadersLine;
-		private VisualStylePainter officeScheme;
+		private OfficeScheme officeScheme;
 		private Font trailingFont;
 		private bool weekNumbers;
 		private int controlBoxItemHeight;
@@ -84,7 +84,7 @@ namespace Janus.Windows.TimeLine
 		private bool todayRect = true;
 		private DateTime maxDate = DateTime.MaxValue.Date.AddYears(-1);
 		private DateTime minDate = DateTime.MinValue.AddMonths(1);
-		private IDropListOwner ownerControl;
+		private DropDownOwner ownerControl;
 		internal bool ignoreValidateClparentMouse = true;
 		private Rectangle headerClientArea;
 		private ButtonItem buttonToday;
@@ -290,7 +290,7 @@ namespace Janus.Windows.TimeLine
 			base.Dispose(disposing);
 		}
 
-		TimeLine ITimeLineProvider.TimeLine
+		TimeLine IFormatStyleOwner.TimeLine
 		{
 			get
 			{
@@ -339,7 +339,7 @@ namespace Janus.Windows.TimeLine
 			dayHeadersStyle = new TimeLineFormatStyle(this, PredefinedStyle.None);
 
 			this.UseThemes = true;
-			this.calendarUpDownControl = new MonthListDropDown(!this.CompatTimeLine);
+			this.calendarUpDownControl = new CalendarUpDownBox(!this.CompatTimeLine);
 			this.calendarUpDownControl.calendarOwner = this;
 			this.calendarUpDownControl.Visible = false;
 			this.calendarUpDownControl.Location = new Point(7, 34);
@@ -645,7 +645,7 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.IsFlat)
 						{
-							officeScheme = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+							officeScheme = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 							this.calendarUpDownControl.borderColor = officeScheme.BorderColor;
 							this.officeScheme.Cleanup();
 							this.officeScheme=null;
@@ -742,7 +742,7 @@ namespace Janus.Windows.TimeLine
 			if (flatStyle && this.borderStyle != Janus.Windows.TimeLine.BorderStyle.None)
 			{
 				if(this.officeScheme==null)
-					this.officeScheme=new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
+					this.officeScheme=new OfficeScheme(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
 				if (this.UsesOfficeRendering)
 				{
 					borderPen = new Pen(officeScheme.BorderColor);
@@ -854,7 +854,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else if(officeScheme==null)
 					{
-						officeScheme = new VisualStylePainter(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
+						officeScheme = new OfficeScheme(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
 					}
 					for (column = 0; column < calWidth; column++)
 					{
@@ -921,7 +921,7 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 
-				TextPainter body;
+				TextDrawer body;
 				Rectangle voRect;
 				Brush headerBrush;
 				ScrollBarStyle style;
@@ -932,7 +932,7 @@ namespace Janus.Windows.TimeLine
 						if (this.UsesOfficeRendering)
 						{
 							officeScheme.DrawOffice2010Button(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
-							body = new TextPainter(!this.CompatTimeLine);
+							body = new TextDrawer(!this.CompatTimeLine);
 							body.Alignment = StringAlignment.Center;
 							body.LineAlignment = StringAlignment.Center;
 							body.RightToLeft = this.RightToLeft;
@@ -959,7 +959,7 @@ namespace Janus.Windows.TimeLine
 						if (headerBrush!=null)
 							g.FillRectangle(headerBrush, voRect);
 
-						body = new TextPainter(!this.CompatTimeLine);
+						body = new TextDrawer(!this.CompatTimeLine);
 						body.Alignment = StringAlignment.Center;
 						body.LineAlignment = StringAlignment.Center;
 						body.RightToLeft = this.RightToLeft;
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.TimeLine
 			Rectangle headerRect;
 			DateAppointment day;
 			System.DayOfWeek dayOfWeek = this.ConvertDayOfWeek(this.FirstDayOfWeek);
-			TextPainter textPainter = new TextPainter(!this.CompatTimeLine);
+			TextDrawer textPainter = new TextDrawer(!this.CompatTimeLine);
 			textPainter.LineAlignment = StringAlignment.Center;
 			textPainter.ClearType = true;
 			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetStyle(this.daysStyle, null);
@@ -1793,7 +1793,7 @@ namespace Janus.Windows.TimeLine
 
 		private void DrawHeaderText(Graphics g, TimelineCtrl ctrl, Rectangle rect, TimeLineFormatStyle style)
 		{
-			TextPainter drawer = new TextPainter(!this.CompatTimeLine);
+			TextDrawer drawer = new TextDrawer(!this.CompatTimeLine);
 			drawer.Alignment = StringAlignment.Center;
 			drawer.LineAlignment = StringAlignment.Center;
 			drawer.RightToLeft = this.RightToLeft;
@@ -1865,7 +1865,7 @@ namespace Janus.Windows.TimeLine
 			Graphics graphics;
 			Size controlsSize;
 			SizeF result;
-			TextPainter textPainter = new TextPainter(!this.CompatTimeLine);
+			TextDrawer textPainter = new TextDrawer(!this.CompatTimeLine);
 			textPainter.ClearType = true;
 			if (this.HeaderFont == null || textCtrlFont == null) 
 				return;
@@ -3083,7 +3083,7 @@ namespace Janus.Windows.TimeLine
 		protected internal virtual void Drop(System.Drawing.Rectangle rect, object owner)
 		{
 			this.isDropped = true;
-			this.ownerControl = (IDropListOwner)owner;
+			this.ownerControl = (DropDownOwner)owner;
 			this.PropertyChanged();
 			this.ComputeDroppedControlSize();
 			this.parentWndProc = DesktopParent.AttachToDesktop(Handle, IntPtr.Zero);
@@ -3356,7 +3356,7 @@ namespace Janus.Windows.TimeLine
 			int top = ctrlSize.Height + borderSize.Height / 2;
 			if (showTodayButton || showNoneButton)
 			{
-				TextPainter measurer = new TextPainter(!this.CompatTimeLine);
+				TextDrawer measurer = new TextDrawer(!this.CompatTimeLine);
 				measurer.Alignment = StringAlignment.Center;
 				int fontHeight;
 				Graphics g = CreateGraphics();

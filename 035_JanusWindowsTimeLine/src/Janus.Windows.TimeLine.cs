@@ -29,10 +29,10 @@ namespace Janus.Windows.TimeLine
 	[DefaultProperty("DataSource")]
 	[LicenseProvider(typeof(Janus.Windows.TimeLine.TimeLineLicenseProvider))]
 	[ListBindable(true)]
-	public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
 	{
 		private Timer timer;
-		private TimeLineDataSourceManager dataManager;
+		private TimeLineDataProvider dataManager;
 		private Timer autoScrollTimer;
 		private IContainer components;
 		private Janus.Windows.TimeLine.Calendar dropDownCalendar;
@@ -147,7 +147,7 @@ namespace Janus.Windows.TimeLine
 		private bool showWorkingHours;
 		private int dragStartX;
 		private int dragStartY;
-		internal VisualStylePainter painter;
+		internal OfficeScheme painter;
 		internal bool rowsInvalid;
 		private TimeLineInternal.LayoutRow dropTargetRow;
 		private DragImageWindow overlay;
@@ -870,14 +870,14 @@ namespace Janus.Windows.TimeLine
 				return workWeek;
 			}
 		}
-		TimeLine ITimeLineProvider.TimeLine
+		TimeLine IFormatStyleOwner.TimeLine
 		{
 			get
 			{
 				return this;
 			}
 		}
-		void IDropListOwner.OnDropListHide(bool cancel)
+		void DropDownOwner.OnDropListHide(bool cancel)
 		{
 			OnDropDownCalendarHidden(cancel);
 		}

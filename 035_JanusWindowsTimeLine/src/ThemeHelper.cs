@@ -8,7 +8,7 @@ namespace Janus.Windows.TimeLine
 	/// </summary>
 	internal static class ThemeHelper
 	{
-		internal static bool UsesSystemTheme(VisualStyle style)
+		internal static bool CanUseThemes(VisualStyle style)
 		{
 			if (style != VisualStyle.Standard && style != VisualStyle.Default)
 				return false;

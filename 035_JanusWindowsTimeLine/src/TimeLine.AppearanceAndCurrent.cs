@@ -16,7 +16,7 @@ using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.TimeLine
 {
 	[Designer("Janus.Windows.TimeLine.Design.TimeLineDesigner, Janus.Windows.TimeLine.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
 	{
 		/// <summary>
 		/// Writes only values that differ from their defaults, which keeps layouts small. Each test

@@ -3,7 +3,7 @@
  * properties that control them. DrawRemainingRange fills a tier's background and selection
  * highlight, then hands each interval to DrawDateRange, which turns seconds into pixels and places
  * one caption per interval. DrawEveryTime does the same for the bottom tier through an overload
- * that takes a prepared TextPainter. UpdateSelectedRange turns the selected dates into a pixel
+ * that takes a prepared TextDrawer. UpdateSelectedRange turns the selected dates into a pixel
  * rectangle, and both tiers use it. Format styles are layered with Merge, starting from a base
  * style and adding group, row and selection styles, and each resulting style is disposed after
  * drawing. Most property setters store the new value and call Invalidate only when it changed.
@@ -36,14 +36,14 @@ namespace Janus.Windows.TimeLine
 		/// <param name="rect">The bounding rectangle of the group row.</param>
 		/// <param name="hoverArea">The <see cref="LayoutRow"/> of the row being drawn.</param>
 		/// <param name="groupRow">The <see cref="TimeLineGroupRow"/> to draw.</param>
-		/// <param name="stringDrawer">The <see cref="TextPainter"/> that does the actual drawing.</param>
+		/// <param name="stringDrawer">The <see cref="TextDrawer"/> that does the actual drawing.</param>
 		/// <param name="hover">When set, a top border is drawn.</param>
 		/// <param name="useTheme"><lang cref="bool"/> indicating whether the themed colors are used.</param>
 		/// <param name="style">The <see cref="VisualStyle"/> to apply when creating the background image.</param>
 		/// <param name="lookup">The base <see cref="TimeLineFormatStyle"/>.</param>
 		/// <param name="clipRectangle">The clipping rectangle.</param>
 		/// <param name="drawText">Indictes whether text should be drawn</param>
-        private void DrawRowBorder(Graphics graphics, Rectangle rect, LayoutRow hoverArea, TimeLineGroupRow groupRow, TextPainter stringDrawer,
+        private void DrawRowBorder(Graphics graphics, Rectangle rect, LayoutRow hoverArea, TimeLineGroupRow groupRow, TextDrawer stringDrawer,
 																	LayoutRow hover, bool useTheme, VisualStyle style, TimeLineFormatStyle lookup, 
 																	Rectangle clipRectangle, bool drawText)
 		{									
@@ -112,13 +112,13 @@ namespace Janus.Windows.TimeLine
 
             Pen hoverPen = null;
 
-			// In the themed path the VisualStylePainter painter is created on first use, cached in painter, and reused by
+			// In the themed path the OfficeScheme painter is created on first use, cached in painter, and reused by
 			// the other drawing methods. In the plain path the pen is a darkened gradient colour,
 			// or the back colour when no gradient is set.
 			if (useTheme)
 			{
                 if (this.painter == null)
-					this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+					this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
                 hoverPen = this.painter.GetPen(style);
 			}
@@ -477,7 +477,7 @@ namespace Janus.Windows.TimeLine
 		/// Draws the range of dates in the given tier.
 		/// </summary>
 		internal void DrawDateRange(Graphics graphics, Timescale scale, DateTime aderStartDate, Rectangle drawingArea, 
-										TextPainter stringDrawer, TimeLineFormatStyle captionStyle, bool includeYear, bool showZones,
+										TextDrawer stringDrawer, TimeLineFormatStyle captionStyle, bool includeYear, bool showZones,
 										float pixelsPerSecond, bool topTier)
 		{
             RectangleF item;
@@ -1011,7 +1011,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// Captions are drawn on one line, centred vertically and left-aligned. This drawer is
 			// disposed at the end of the method.
-			TextPainter noWordWrapStringDrawer = new TextPainter(!UseCompatibleTextRendering);
+			TextDrawer noWordWrapStringDrawer = new TextDrawer(!UseCompatibleTextRendering);
 
 			noWordWrapStringDrawer.WordWrap = false;
 			noWordWrapStringDrawer.LineAlignment = StringAlignment.Center;
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				if(null == painter)
-					painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+					painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
 				// Flat styles get a light-to-dark gradient; other styles get a gradient blended
 				// from the theme's border colours.
@@ -1248,7 +1248,7 @@ namespace Janus.Windows.TimeLine
             }
 
 			// Bottom-tier captions are aligned to the bottom edge and the left side.
-			TextPainter noWordWrapStringDrawer = new TextPainter(!UseCompatibleTextRendering);
+			TextDrawer noWordWrapStringDrawer = new TextDrawer(!UseCompatibleTextRendering);
 
 			noWordWrapStringDrawer.LineAlignment = StringAlignment.Far;
 

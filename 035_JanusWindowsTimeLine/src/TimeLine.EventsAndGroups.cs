@@ -308,7 +308,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void OnRowRemoved(JanusRow row)
 		{
-			TimeLineItem item = Janus.Windows.TimeLine.Data.TimeLineDataSourceManager.GetTimeLineItem(row);
+			TimeLineItem item = Janus.Windows.TimeLine.Data.TimeLineDataProvider.GetTimeLineItem(row);
 			if (item != null)
 			{
 				// Contains is checked first, so Remove runs only for an item that is actually

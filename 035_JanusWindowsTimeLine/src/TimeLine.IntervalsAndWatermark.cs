@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
         /// Each interval gets its own DrawTimeLineAreaEventArgs, so owner-draw code can replace the
         /// label text. Tick marks and the closing bottom border are drawn in every case.
         /// </summary>
-        internal void DrawLowerScaleIntervals(Graphics graphics, TextPainter textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
+        internal void DrawLowerScaleIntervals(Graphics graphics, TextDrawer textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
         {
             DateTimeFormatInfo formatInfo = DateTimeFormatInfo.CurrentInfo;
             // The label box is inset 2 pixels from the top and ends 8 above the bottom. For
@@ -552,7 +552,7 @@ namespace Janus.Windows.TimeLine
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
                         TimeLineGroupRow groupRow = this.GetGroupRow(group.Node);
-                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (TextPainter) null, args.GetPreviousRow(), themed, visualStyle, groupStyle, args.Bounds, false);
+                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (TextDrawer) null, args.GetPreviousRow(), themed, visualStyle, groupStyle, args.Bounds, false);
                         return;
                     }
                 case OwnerDrawnArea.RowHeader:
@@ -566,7 +566,7 @@ namespace Janus.Windows.TimeLine
                             // The row header is drawn in two calls, the first placed just below
                             // the header at base.GetHeaderHeight() + ClientRectangle.Top + 1, the second using
                             // the group's top and indent.
-                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.GetPreviousRow(), (TextPainter) null, themed, visualStyle, headerStyle, args.Bounds, false);
+                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.GetPreviousRow(), (TextDrawer) null, themed, visualStyle, headerStyle, args.Bounds, false);
                             this.DrawRowIndent(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
                         }
                         break;
@@ -912,14 +912,14 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Gives the row's ItemRowTag tag a TimeLineItem once; a holder that already has one is left
+        /// Gives the row's ItemTag a TimeLineItem once; a holder that already has one is left
         /// alone. While ignoreChangeEvents holds the item being written, that instance is rebound to this row rather than a new
         /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
         /// is called.
         /// </summary>
         internal void EnsureRowItem(JanusRow row)
         {
-            ItemRowTag holder = (ItemRowTag) row.Tag;
+            ItemTag holder = (ItemTag) row.Tag;
             if (holder.item == null)
             {
                 if (this.ignoreChangeEvents != null)

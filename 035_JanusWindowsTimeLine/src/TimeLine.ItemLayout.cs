@@ -385,7 +385,7 @@ namespace Janus.Windows.TimeLine
 			// scaleHeight is the number of pixels per cell; dividing a measured pixel width by
 			// it turns the label width into cells.
 			float zoomFactor = scaleHeight;
-			TextPainter measure = new TextPainter(!UseCompatibleTextRendering);
+			TextDrawer measure = new TextDrawer(!UseCompatibleTextRendering);
 			measure.Alignment = StringAlignment.Center;
 			measure.LineAlignment = StringAlignment.Near;
 
@@ -407,7 +407,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Each visible record is turned into a new item, and the item is tagged with
 					// the group nesting level passed in as itemNumber.
-					item = TimeLineDataSourceManager.GetTimeLineItem(r) ?? new TimeLineItem(r);
+					item = TimeLineDataProvider.GetTimeLineItem(r) ?? new TimeLineItem(r);
 
 					item.SetLineNumber(itemNumber);
 
@@ -625,7 +625,7 @@ namespace Janus.Windows.TimeLine
 		/// <param name="measure">The measurer used for the text.</param>
 		/// <param name="style">The base format style of the item.</param>
 		/// <returns>The computed width.</returns>
-		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, TextPainter measure, TimeLineFormatStyle style)
+		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, TextDrawer measure, TimeLineFormatStyle style)
 		{
 			// In duration-based mode, text and images are ignored and every item gets
 			// minItemWidth pixels.

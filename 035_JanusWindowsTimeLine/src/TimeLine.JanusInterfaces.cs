@@ -27,7 +27,7 @@ namespace Janus.Windows.TimeLine
         bool Selected { get; set; }
     }
 
-    internal interface ITimeLineProvider
+    internal interface IFormatStyleOwner
     {
         TimeLine TimeLine { get;}
     }
@@ -43,7 +43,7 @@ namespace Janus.Windows.TimeLine
 
     internal delegate void JNSB(bool cancel);
 
-    internal interface IDropListOwner
+    internal interface DropDownOwner
     {     
         void OnDropListHide(bool cancel);
     }

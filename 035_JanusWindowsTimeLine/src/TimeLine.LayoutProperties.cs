@@ -21,7 +21,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
     {
         /// <summary>
         /// Most settings go straight into backing fields; MouseWheelBehavior, VerticalScrollBar and

@@ -971,7 +971,7 @@ namespace Janus.Windows.TimeLine
 					this.currencyManager.ItemChanged +=new ItemChangedEventHandler(this.currencyManager_ItemChanged);
 					// The new manager is wrapped as the root list the internal time line reads its
 					// items from.
-					this.dataManager.BindableRootList = new CurrencyManagerList(this.currencyManager);
+					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
 				}
 
 				// These steps also run when the new manager is null, leaving an empty, repainted
@@ -992,10 +992,10 @@ namespace Janus.Windows.TimeLine
 		{
 			if (e.Index == -1)
 			{
-				CurrencyManagerList ccm2 = this.dataManager.BindableRootList as CurrencyManagerList;
+				TimeLineCurrencyManager ccm2 = this.dataManager.BindableRootList as TimeLineCurrencyManager;
 				if (ccm2 != null && ccm2.List != this.currencyManager.List)
 				{
-					this.dataManager.BindableRootList = new CurrencyManagerList(this.currencyManager);
+					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
 				}
 			}
 		}

@@ -972,7 +972,7 @@ namespace Janus.Windows.TimeLine
             // Looks the row up through the data provider dataManager. A row not found there yields null.
             JanusDataRow dr = this.dataManager.FindDataRow(dataRow) as Janus.Data.JanusDataRow;
             if (dr != null)
-                return Janus.Windows.TimeLine.Data.TimeLineDataSourceManager.GetTimeLineItem(dr);
+                return Janus.Windows.TimeLine.Data.TimeLineDataProvider.GetTimeLineItem(dr);
 
             return null;
         }
@@ -1207,7 +1207,7 @@ namespace Janus.Windows.TimeLine
             }
             Invalidate();
         }
-        internal Janus.Windows.TimeLine.Data.TimeLineDataSourceManager DataProvider
+        internal Janus.Windows.TimeLine.Data.TimeLineDataProvider DataProvider
         {
             get
             {

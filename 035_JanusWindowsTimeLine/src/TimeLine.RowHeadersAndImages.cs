@@ -18,7 +18,7 @@ using Janus.Windows.TimeLine.Internal;
 
 namespace Janus.Windows.TimeLine
 {
-	public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
 	{
 		#region Public Properties
 
@@ -147,7 +147,7 @@ namespace Janus.Windows.TimeLine
 		/// separator only when it is non-null. After the loop a border is drawn along that row's
 		/// bottom.
 		/// </summary>
-		private void DrawRows(Graphics g, Rectangle clipRectangle, TextPainter textRenderer)
+		private void DrawRows(Graphics g, Rectangle clipRectangle, TextDrawer textRenderer)
 		{
 			// With no rows nothing is painted, including the closing border line.
 			if (this.rows == null || this.rows.Count == 0)
@@ -656,7 +656,7 @@ namespace Janus.Windows.TimeLine
 		/// RowHeight 20 and index 0 place it 3 pixels in and 3 pixels down. A 16-pixel strip is
 		/// reserved before the text.
 		/// </summary>
-		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, TextPainter textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
+		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, TextDrawer textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
 		{
 			if (groupRow == null || row == null)
 			{

@@ -826,7 +826,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Draws the control border on top of everything else.
 		/// </summary>
-		internal void DrawControlBorder(Graphics graphics, Rectangle bounds, VisualStylePainter borderPainter, BorderStyle borderStyle)
+		internal void DrawControlBorder(Graphics graphics, Rectangle bounds, OfficeScheme borderPainter, BorderStyle borderStyle)
 		{
 			base.PaintBorder(graphics, bounds, base.ColorSchemeText, borderStyle);
 		}

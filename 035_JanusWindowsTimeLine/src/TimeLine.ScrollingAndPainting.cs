@@ -26,7 +26,7 @@ using Janus.Windows.TimeLine.Internal;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
     {
         // Methods
         private TimeLineHourRange FindHourRange(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
@@ -537,7 +537,7 @@ namespace Janus.Windows.TimeLine
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if ((item == null) || !(fromDate >= item.StartTime))
                 {
                     continue;
@@ -553,7 +553,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 // The found item is used only if it starts strictly between MinDate and MaxDate;
                 // otherwise the search falls back to the group returned by f().
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
@@ -606,7 +606,7 @@ namespace Janus.Windows.TimeLine
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -625,7 +625,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
@@ -673,7 +673,7 @@ namespace Janus.Windows.TimeLine
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -687,7 +687,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 // currentItem is set before the range check, so it keeps this item even when the check
                 // fails and a fallback below runs. This overload checks EndTime, not StartTime,
                 // against MaxDate.
@@ -707,7 +707,7 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
@@ -748,7 +748,7 @@ namespace Janus.Windows.TimeLine
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -767,7 +767,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
@@ -789,7 +789,7 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = TimeLineDataSourceManager.GetTimeLineItem(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
@@ -855,7 +855,7 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (JanusRow row in rows)
                 {
-                    TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row);
+                    TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row);
                     if (item == itemToFind)
                     {
                         return row;
@@ -956,7 +956,7 @@ namespace Janus.Windows.TimeLine
 
         private void ScrollRowIntoView(JanusRow dataRow)
         {
-            TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(dataRow);
+            TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(dataRow);
             // Rows whose item is missing or whose ake is not visible are ignored.
             if ((item != null) && item.dataRow.Visible)
             {
@@ -1137,7 +1137,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.painter == null)
                 {
-                    this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
                 return this.painter.GetPen(this.GetStyle(ThemedArea.Border));
             }
@@ -1146,14 +1146,14 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Theming is on when base.UsesOfficeStyle() is true, or when some themed area is set and ThemeHelper.UsesSystemTheme
+            // Theming is on when base.UsesOfficeStyle() is true, or when some themed area is set and ThemeHelper.CanUseThemes
             // accepts base.GetThemedVisualStyle(). painter is created here because the drawing calls below read it.
-            if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.UsesSystemTheme(base.GetThemedVisualStyle())))
+            if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.CanUseThemes(base.GetThemedVisualStyle())))
             {
                 this.SetThemingOn(true);
                 if (this.painter == null)
                 {
-                    this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
             }
             else
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.TimeLine
             {
                 this.DrawCurrentTimeMarker(e.Graphics);
             }
-            Janus.Windows.TimeLine.TextPainter format = new Janus.Windows.TimeLine.TextPainter(!this.UseCompatibleTextRendering);
+            Janus.Windows.TimeLine.TextDrawer format = new Janus.Windows.TimeLine.TextDrawer(!this.UseCompatibleTextRendering);
             format.Alignment = StringAlignment.Near;
             format.LineAlignment = StringAlignment.Center;
             format.Trimming = StringTrimming.EllipsisCharacter;
@@ -1244,7 +1244,7 @@ namespace Janus.Windows.TimeLine
                     {
                         if (this.painter == null)
                         {
-                            this.painter = new VisualStylePainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                            this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                         }
                         using (Pen pen = new Pen(this.painter.borderColor))
                         {

@@ -596,7 +596,7 @@ namespace Janus.Windows.TimeLine
         /// report immediate bounds, then every item of draggedItems. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
-        void DrawItems(Graphics graphics, TextPainter textPainter, Rectangle rectangle)
+        void DrawItems(Graphics graphics, TextDrawer textPainter, Rectangle rectangle)
         {
             // The painter is switched to Far alignment for all items and set to Center on return,
             // whatever its alignment was on entry.
@@ -952,7 +952,7 @@ namespace Janus.Windows.TimeLine
         /// The selected styles are layered exactly as in DrawItemsBackground, so the text color
         /// matches the highlighted background.
         /// </summary>
-        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, TextPainter formatStringAlignmentCenter)
+        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, TextDrawer formatStringAlignmentCenter)
         {
             if (item.Selected)
             {

@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, ITimeLineProvider, IHourRangeContainer, IDropListOwner, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+    public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
     {
         /// <summary>
         /// The first visible date: values outside minDate..adu are pulled back into that range, and the
@@ -118,7 +118,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         /// </summary>
         private void InitializeMembers()
         {
-            dataManager = new Janus.Windows.TimeLine.Data.TimeLineDataSourceManager(this);
+            dataManager = new Janus.Windows.TimeLine.Data.TimeLineDataProvider(this);
             dataManager.RootTable = new Janus.Windows.TimeLine.Data.TimeLineTable(this);
             // This timer's interval is the system double-click time, and its Tick is handled by e.
             this.timer = new System.Windows.Forms.Timer();

@@ -15,7 +15,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// Represents a conditional format.
 	/// </summary>
-	public class TimeLineFormatCondition : JanusConditionBase, ITimeLineProvider, ICloneable, IJanusXmlLayoutsSupport, IConditionOwner
+	public class TimeLineFormatCondition : JanusConditionBase, IFormatStyleOwner, ICloneable, IJanusXmlLayoutsSupport, IConditionOwner
 	{
         #region Private Members
 

@@ -136,7 +136,7 @@ namespace Janus.Windows.TimeLine
 			Reset();
 		}
 
-		internal TimeLineFormatStyle(ITimeLineProvider owner, PredefinedStyle predefinedStyle)
+		internal TimeLineFormatStyle(IFormatStyleOwner owner, PredefinedStyle predefinedStyle)
 		{
 			this.owner = owner;
 			this.predefinedStyle = predefinedStyle;
@@ -233,7 +233,7 @@ namespace Janus.Windows.TimeLine
 		}
 
 		internal string identifier = "";
-		internal ITimeLineProvider owner;
+		internal IFormatStyleOwner owner;
 		private float sizeRatio = 1f;
 		private bool shouldFireStyleChanged = true;
 		private float blend = -1f;

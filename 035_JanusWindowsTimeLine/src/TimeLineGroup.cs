@@ -14,7 +14,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
     /// Represents a grouping that will be applied to a <see cref="TimeLine"/>.
 	/// </summary>
-    public class TimeLineGroup : JanusGroupBase, ITimeLineProvider, IJanusXmlLayoutsSupport
+    public class TimeLineGroup : JanusGroupBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
         private string _key = "";
         private TimeLineFormatStyle _formatStyle;

@@ -180,7 +180,7 @@ namespace Janus.Windows.TimeLine
             JanusRow[] rows = this.groupRow.GetDataRows(this.groupRow.Table);
             foreach (JanusRow row in rows)
             {
-                TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row);
+                TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row);
                 if (item != null)
                     list.Add(item);
             }
@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
             TimeLine timeLine = this.TimeLine;
             if (this.groupRow.Rows.Group != null && timeLine != null)
             {
-                TimeLineDataSourceManager rowMap = timeLine.DataProvider;
+                TimeLineDataProvider rowMap = timeLine.DataProvider;
                 TimeLineGroupRow[] trows = new TimeLineGroupRow[this.groupRow.Rows.Count];
                 for (int i = 0; i < this.groupRow.Rows.Count; i++)
                 {
@@ -217,7 +217,7 @@ namespace Janus.Windows.TimeLine
             TimeLine timeLine = this.TimeLine;
             if (timeLine != null)
             {
-                TimeLineDataSourceManager rowMap = timeLine.DataProvider;
+                TimeLineDataProvider rowMap = timeLine.DataProvider;
                 object[] children = new object[this.groupRow.Rows.Count];
                 for (int i = 0; i < this.groupRow.Rows.Count; i++)
                 {
@@ -226,7 +226,7 @@ namespace Janus.Windows.TimeLine
                     if (r != null)
                         children[i] = rowMap.GetTimeLineGroupRow(r);
                     else
-                        children[i] = TimeLineDataSourceManager.GetTimeLineItem(this.groupRow.Rows[i]);
+                        children[i] = TimeLineDataProvider.GetTimeLineItem(this.groupRow.Rows[i]);
                 }
                 return children;
             }

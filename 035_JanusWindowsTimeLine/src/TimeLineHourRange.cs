@@ -13,7 +13,7 @@ namespace Janus.Windows.TimeLine
     ///     Represents a range of hours in the day.
     /// </summary>
     [System.ComponentModel.TypeConverter(typeof( HourRangeConverter))]
-    public class TimeLineHourRange :ITimeLineProvider, IJanusXmlLayoutsSupport
+    public class TimeLineHourRange :IFormatStyleOwner, IJanusXmlLayoutsSupport
     {
         #region Private Members
 
@@ -522,9 +522,9 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        #region ITimeLineProvider Members
+        #region IFormatStyleOwner Members
 
-        TimeLine ITimeLineProvider.TimeLine
+        TimeLine IFormatStyleOwner.TimeLine
         {
             get
             {

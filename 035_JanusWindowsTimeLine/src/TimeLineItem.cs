@@ -13,7 +13,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// TimeLineItem class. This class defines a time line item.
 	/// </summary>
-    public class TimeLineItem : ITimeLineProvider, ITimeLineObject, IJanusXmlLayoutsSupport
+    public class TimeLineItem : IFormatStyleOwner, ITimeLineObject, IJanusXmlLayoutsSupport
     {
         internal JanusRow dataRow;
         bool allDayEvent;

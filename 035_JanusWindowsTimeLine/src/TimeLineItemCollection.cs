@@ -64,7 +64,7 @@ namespace Janus.Windows.TimeLine
 			int i = 0;
 			foreach (JanusRow row in itemRows)
 			{
-                TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row);
+                TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row);
                 info.AddValue("TimeLineItem" + i, item);
 				i++;
 			}
@@ -125,8 +125,8 @@ namespace Janus.Windows.TimeLine
 			for (int i = 0; i < manager.Count; i++)
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
-				TimeLineDataSourceManager.GetTimeLineItem(dRow);
-				ItemRowTag jdrh = (ItemRowTag) dRow.DataHolder.Tag;
+				TimeLineDataProvider.GetTimeLineItem(dRow);
+				ItemTag jdrh = (ItemTag) dRow.DataHolder.Tag;
 				if (jdrh.item == item) 
 				{
 					return i;
@@ -268,7 +268,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return TimeLineDataSourceManager.GetTimeLineItem(owner.DataProvider.NonGroupedRowManager[index]);
+                return TimeLineDataProvider.GetTimeLineItem(owner.DataProvider.NonGroupedRowManager[index]);
             }
         }
         /// <summary>
@@ -326,8 +326,8 @@ namespace Janus.Windows.TimeLine
         {
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
-                TimeLineDataSourceManager.GetTimeLineItem(dRow);
-                ItemRowTag jdrh = (ItemRowTag)dRow.DataHolder.Tag;
+                TimeLineDataProvider.GetTimeLineItem(dRow);
+                ItemTag jdrh = (ItemTag)dRow.DataHolder.Tag;
                 if (jdrh.item == item)
                     return true;
             }
@@ -376,8 +376,8 @@ namespace Janus.Windows.TimeLine
                 return ar.GetEnumerator();
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
-                TimeLineDataSourceManager.GetTimeLineItem(dRow);
-                ItemRowTag jdrh = (ItemRowTag)dRow.DataHolder.Tag;
+                TimeLineDataProvider.GetTimeLineItem(dRow);
+                ItemTag jdrh = (ItemTag)dRow.DataHolder.Tag;
                 ar.Add(jdrh.item);
             }
             return ar.GetEnumerator();

@@ -497,9 +497,9 @@ namespace Janus.Windows.TimeLine
 								JanusDataRow dataRow = row as JanusDataRow;
 								if(dataRow != null && dataRow.Visible && dataRow.DataHolder != null)
 								{
-									if (dataRow.DataHolder.Tag is ItemRowTag)
+									if (dataRow.DataHolder.Tag is ItemTag)
 									{
-										TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row) ?? new TimeLineItem(row);
+										TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row) ?? new TimeLineItem(row);
 										item = item.InternalClone();
 										item.StartPage = visibleElements.Count;
 										visibleItems2.Add(item);
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (row.Visible)
 					{
-						TimeLineItem item = TimeLineDataSourceManager.GetTimeLineItem(row) ?? new TimeLineItem(row);
+						TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row) ?? new TimeLineItem(row);
 						item = item.InternalClone();
 						item.StartPage = 0;
 						visibleItems2.Add(item);
@@ -749,7 +749,7 @@ namespace Janus.Windows.TimeLine
 			int rowCount = 0;
 			RangeRowCollection list = new RangeRowCollection();
 			float interval = visibleIntervalWidth;
-			TextPainter format = new TextPainter(false);
+			TextDrawer format = new TextDrawer(false);
 			format.Alignment = StringAlignment.Center;
 			TimeLineItem item;
 			object val;
@@ -771,7 +771,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (row.Visible)
 				{					
-					item = TimeLineDataSourceManager.GetTimeLineItem(row) ?? new TimeLineItem(row);
+					item = TimeLineDataProvider.GetTimeLineItem(row) ?? new TimeLineItem(row);
 					item.SetLineNumber(rowIndex);
 					val = item.StartTime;
 					endTime = item.EndTime;
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.TimeLine
 				format.Trimming = StringTrimming.EllipsisCharacter;
 				if (timeLine.UsesOfficeStyle() && timeLine.painter == null)
 				{
-					timeLine.painter = new VisualStylePainter(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
+					timeLine.painter = new OfficeScheme(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
 				}
 
 				if (grayShading)
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.DrawControlBorder(e.Graphics, currentPageBounds, (VisualStylePainter)null, BorderStyle.Flat);
+					timeLine.DrawControlBorder(e.Graphics, currentPageBounds, (OfficeScheme)null, BorderStyle.Flat);
 				}
 				this.DrawHeaderAndFooter(e.Graphics, e.MarginBounds, format );
 
@@ -1731,7 +1731,7 @@ namespace Janus.Windows.TimeLine
 			, bool drawOutSide
 			)
 		{
-			TextPainter format = new TextPainter(false);
+			TextDrawer format = new TextDrawer(false);
 			format.Alignment = StringAlignment.Center;
 			format.LineAlignment = StringAlignment.Near;
 			
@@ -1802,7 +1802,7 @@ namespace Janus.Windows.TimeLine
 				formatStyle.ForeColor = Color.Black;
 			}
 
-			TextPainter format = new TextPainter(false);
+			TextDrawer format = new TextDrawer(false);
 			format.Alignment = StringAlignment.Far;
 			format.LineAlignment = StringAlignment.Near;
 			this.TimeLine.DrawLowerScaleIntervals(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);

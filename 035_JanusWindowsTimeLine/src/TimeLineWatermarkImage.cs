@@ -353,9 +353,9 @@ namespace Janus.Windows.TimeLine
                     Color washColor = _washColor;
                     if (_washMode == WashMode.System)
                     {
-                        if (_tmLine.UsesOfficeStyle() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.UsesSystemTheme(_tmLine.GetThemedVisualStyle())))
+                        if (_tmLine.UsesOfficeStyle() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.CanUseThemes(_tmLine.GetThemedVisualStyle())))
                         {
-                            VisualStylePainter renderer = new VisualStylePainter(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
+                            OfficeScheme renderer = new OfficeScheme(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
                             washColor = renderer.darkBackColor;
                             renderer.Cleanup();
                             renderer = null;

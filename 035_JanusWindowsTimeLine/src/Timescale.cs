@@ -101,7 +101,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{ 
                 if (formatStyle == null)
-					formatStyle = new TimeLineFormatStyle((ITimeLineProvider)timeLine, PredefinedStyle.None);
+					formatStyle = new TimeLineFormatStyle((IFormatStyleOwner)timeLine, PredefinedStyle.None);
 				return formatStyle;
 			}
 		}

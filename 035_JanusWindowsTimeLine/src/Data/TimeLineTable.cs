@@ -60,8 +60,8 @@ namespace Janus.Windows.TimeLine.Data
 				return base.CompareDataRows(drx, dry);
 			}
 			
-			TimeLineItem itemx = TimeLineDataSourceManager.GetTimeLineItem(drx);
-			TimeLineItem itemy = TimeLineDataSourceManager.GetTimeLineItem(dry);
+			TimeLineItem itemx = TimeLineDataProvider.GetTimeLineItem(drx);
+			TimeLineItem itemy = TimeLineDataProvider.GetTimeLineItem(dry);
 
 			if (itemx == null || itemy == null)
 				return base.CompareDataRows(drx, dry);

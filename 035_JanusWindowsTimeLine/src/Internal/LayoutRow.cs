@@ -76,7 +76,7 @@ namespace Janus.Windows.TimeLine.Internal
         JanusGroupRow janusGroupRow = this.node as JanusGroupRow;
         if (janusGroupRow != null)
         {
-          TimeLineDataSourceManager dataManager = ((JanusRow) janusGroupRow).DataSourceManager as TimeLineDataSourceManager;
+          TimeLineDataProvider dataManager = ((JanusRow) janusGroupRow).DataSourceManager as TimeLineDataProvider;
           if (dataManager != null)
           {
             TimeLineGroupRow timeLineGroupRow = dataManager.GetTimeLineGroupRow(janusGroupRow);

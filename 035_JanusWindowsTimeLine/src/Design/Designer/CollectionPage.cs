@@ -8,7 +8,7 @@ using System.Collections;
 namespace Janus.Windows.TimeLine.Design.Designer
 {
 	[ToolboxItem(false)]
-	public class CollectionPage : UserControl , IObjectDesignerPage
+	public class CollectionPage : UserControl , IObjectDesigner
 	{
 		private System.ComponentModel.IContainer components;
 		System.Collections.ICollection collection;
@@ -50,7 +50,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			base.Dispose( disposing );
 		}
 
-		object IObjectDesignerPage.SelectedObject
+		object IObjectDesigner.SelectedObject
 		{
 			get { return this.collection; }
 			set 
@@ -121,7 +121,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 				return "[" + index + "] : " + item.GetType().Name + (" ");
 		}
 		
-		bool IObjectDesignerPage.CommitChanges()
+		bool IObjectDesigner.CommitChanges()
 		{
 			switch(collectionType)
 			{
@@ -151,7 +151,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 		
-		System.Drawing.Image IObjectDesignerPage.ItemImage
+		System.Drawing.Image IObjectDesigner.ItemImage
 		{
 			get {
 				return itemImage;
@@ -440,11 +440,11 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			return true;
 		}
 
-		void IObjectDesignerPage.SetSite(System.ComponentModel.ISite site){}
+		void IObjectDesigner.SetSite(System.ComponentModel.ISite site){}
 		
-		void IObjectDesignerPage.Unload(){}
+		void IObjectDesigner.Unload(){}
 		
-		bool IObjectDesignerPage.Support(ToolbarOptions option)
+		bool IObjectDesigner.Support(ToolbarOptions option)
 		{
 			bool b = (option & supportedToolbarOptions) != 0;
 			
@@ -564,13 +564,13 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			MoveSelectedItemDown(lstItems.SelectedIndex);
 		}
 		
-		event EventHandler IObjectDesignerPage.SelectedObjectChanged 
+		event EventHandler IObjectDesigner.SelectedObjectChanged 
 		{
 			add { Events.AddHandler(selectedObjectChangedKey, value);}
 			remove { Events.RemoveHandler(selectedObjectChangedKey, value); }
 		}
 		
-		event EventHandler IObjectDesignerPage.RefreshTree
+		event EventHandler IObjectDesigner.RefreshTree
 		{
 			add { Events.AddHandler(refreshTreeEvent, value);}
 			remove { Events.RemoveHandler(refreshTreeEvent, value); }	

@@ -10,7 +10,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 	/// Summary description for ObjectDesigner.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class ObjectDesigner : System.Windows.Forms.UserControl , IObjectDesignerPage
+	public class ObjectDesigner : System.Windows.Forms.UserControl , IObjectDesigner
 	{
 		private static object EventSelectedObjectChanged = new object();
 		private static object EventRefreshTree = new object();
@@ -105,9 +105,9 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		}
 		#endregion
 
-		#region IObjectDesignerPage Members
+		#region IObjectDesigner Members
 
-		object IObjectDesignerPage.SelectedObject
+		object IObjectDesigner.SelectedObject
 		{
 			get
 			{
@@ -143,20 +143,20 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		bool IObjectDesignerPage.CommitChanges()
+		bool IObjectDesigner.CommitChanges()
 		{
 			return true;
 		}
 
-		void IObjectDesignerPage.SetSite(System.ComponentModel.ISite site)
+		void IObjectDesigner.SetSite(System.ComponentModel.ISite site)
 		{
 		}
   
-		void IObjectDesignerPage.Unload()
+		void IObjectDesigner.Unload()
 		{
 		}
 
-		System.Drawing.Image IObjectDesignerPage.ItemImage
+		System.Drawing.Image IObjectDesigner.ItemImage
 		{
 			get 
 			{
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		bool IObjectDesignerPage.Support(ToolbarOptions option)
+		bool IObjectDesigner.Support(ToolbarOptions option)
 		{
 			return (toolbarOptions & option) != 0;
 		}
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		event EventHandler IObjectDesignerPage.SelectedObjectChanged
+		event EventHandler IObjectDesigner.SelectedObjectChanged
 		{
 			add 
 			{
@@ -223,7 +223,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		event EventHandler IObjectDesignerPage.RefreshTree
+		event EventHandler IObjectDesigner.RefreshTree
 		{
 			add 
 			{

@@ -25,7 +25,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		private System.Windows.Forms.ImageList ilTimeLine;
 		private TimeLine timeline = null;
 		private TabPage selectedTab = null;
-		private IDesignerTabPage currentPageControl = null;
+		private IPropertyPage currentPageControl = null;
 
 		internal TimeLineDesignerDialog()
 		{
@@ -221,7 +221,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		/// <summary>
 		/// current tab control
 		/// </summary>
-		private IDesignerTabPage currentTabControl
+		private IPropertyPage currentTabControl
 		{
 			get
 			{
@@ -255,7 +255,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			selectedTabPage = (TabPage)this.tabPages.SelectedTab;
 		}
 
-		private void iOnTabChanged( IDesignerTabPage ctrl)
+		private void iOnTabChanged( IPropertyPage ctrl)
 		{ 
 			currentTabControl = ctrl;
 		}

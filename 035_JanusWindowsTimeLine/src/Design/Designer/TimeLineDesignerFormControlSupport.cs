@@ -6,7 +6,7 @@ using System.Drawing.Design;
 
 namespace Janus.Windows.TimeLine.Design.Designer
 {
-    internal interface IObjectDesignerPage
+    internal interface IObjectDesigner
     {
         object SelectedObject { get; set;}
         bool CommitChanges();
@@ -18,7 +18,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
         void Unload();
     }
 
-    internal interface IDesignerTabPage
+    internal interface IPropertyPage
     {
         TimeLine TimeLine { get; set;}
         bool CommitChanges();

@@ -15,7 +15,7 @@ namespace Janus.Windows.TimeLine.Design.Dialogs
 	/// <summary>
 	/// A designer page that edits the TimeLine's properties of some categories in a property grid.
 	/// </summary>
-	internal class PropertiesPage : UserControl, IDesignerTabPage
+	internal class PropertiesPage : UserControl, IPropertyPage
 	{
 		private readonly PropertyGrid grid = new PropertyGrid();
 		private TimeLine timeLine;

@@ -9,7 +9,7 @@ namespace Janus.Windows.TimeLine.Data
 	/// Represents a wrapper for a <see cref="System.Windows.Forms.CurrencyManager"/>.
 	/// Used internally.
 	/// </summary>
-	class CurrencyManagerList : BindableList
+	class TimeLineCurrencyManager : BindableList
 	{
 		/// <summary>
 		/// The CurrencyManager.
@@ -17,10 +17,10 @@ namespace Janus.Windows.TimeLine.Data
 		private CurrencyManager currencyManager;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="CurrencyManagerList"/> class.
+		/// Initializes a new instance of the <see cref="TimeLineCurrencyManager"/> class.
 		/// </summary>
 		/// <param name="currencyManager">The currency manager.</param>
-		internal CurrencyManagerList(CurrencyManager currencyManager) : base(currencyManager.List)
+		internal TimeLineCurrencyManager(CurrencyManager currencyManager) : base(currencyManager.List)
 		{
 			this.currencyManager = currencyManager;
 		}

@@ -8,7 +8,7 @@ namespace Janus.Windows.TimeLine
     using System.Windows.Forms.VisualStyles;
     using System.Windows.Forms;
 
-	internal class VisualStylePainter
+	internal class OfficeScheme
 	{
         private OfficeColorScheme colorScheme;
         private Color customColor;
@@ -58,7 +58,7 @@ namespace Janus.Windows.TimeLine
         private Pen darkShadowPen;
         private Pen lightShadowPen;
 
-        public VisualStylePainter(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
+        public OfficeScheme(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
             if (officeColorScheme == OfficeColorScheme.Default)
             {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.TimeLine
 {
-    internal class TextPainter
+    internal class TextDrawer
     {
         internal bool useTextRenderer;
 
@@ -20,7 +20,7 @@ namespace Janus.Windows.TimeLine
         private StringFormat stringFormat;
         private TextFormatFlags textFormatFlags;
 
-        internal TextPainter(bool useTextRenderer)
+        internal TextDrawer(bool useTextRenderer)
         {
             this.useTextRenderer = useTextRenderer;
             this.flagsDirty = true;

@@ -4,14 +4,14 @@ namespace Janus.Windows.TimeLine.Data
 {
 	/// <summary>
 	/// The data-source manager of a TimeLine: it builds the control's table and rows from the bound
-	/// list, and ties each data row to its TimeLineItem (an ItemRowTag) and each group row to its
+	/// list, and ties each data row to its TimeLineItem (an ItemTag) and each group row to its
 	/// TimeLineGroupRow (a GroupRowTag).
 	/// </summary>
-	internal class TimeLineDataSourceManager : DataSourceManager
+	internal class TimeLineDataProvider : DataSourceManager
 	{
 		private TimeLine timeLine;
 
-		internal TimeLineDataSourceManager(TimeLine timeLine)
+		internal TimeLineDataProvider(TimeLine timeLine)
 		{
 			this.timeLine = timeLine;
 			// The items collection and the layout pass walk the rows without groups too.
@@ -68,15 +68,15 @@ namespace Janus.Windows.TimeLine.Data
 			JanusDataRow dataRow = row as JanusDataRow;
 			if (dataRow != null && dataRow.DataHolder != null)
 				row = dataRow.DataHolder;
-			ItemRowTag holder = row.Tag as ItemRowTag;
+			ItemTag holder = row.Tag as ItemTag;
 			if (holder == null)
 			{
-				holder = new ItemRowTag();
+				holder = new ItemTag();
 				row.Tag = holder;
 			}
 			if (holder.item == null)
 			{
-				TimeLineDataSourceManager manager = row.DataSourceManager as TimeLineDataSourceManager;
+				TimeLineDataProvider manager = row.DataSourceManager as TimeLineDataProvider;
 				if (manager != null)
 					manager.timeLine.EnsureRowItem(row);
 			}

@@ -1,10 +1,10 @@
 namespace Janus.Windows.TimeLine.Data
 {
-    class ItemRowTag
+    class ItemTag
     {
         internal TimeLineItem item;
 
-        internal ItemRowTag()
+        internal ItemTag()
         {
         }
     }

@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Janus.Windows.TimeLine
 {
-	class MonthListDropDown : Control
+	class CalendarUpDownBox : Control
 	{
 		#region Fields
 		protected Timer dragTimer;
@@ -29,7 +29,7 @@ namespace Janus.Windows.TimeLine
 		#endregion
 
 		#region Constructor
-		internal MonthListDropDown(bool useCompatibleTextRendering)
+		internal CalendarUpDownBox(bool useCompatibleTextRendering)
 		{
 			this.useCompatibleTextRendering = useCompatibleTextRendering; 
 			this.Init();
@@ -165,8 +165,8 @@ namespace Janus.Windows.TimeLine
 		}
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-            TextPainter painter
-                = new TextPainter(!this.useCompatibleTextRendering);
+            TextDrawer painter
+                = new TextDrawer(!this.useCompatibleTextRendering);
 
             painter.Alignment = StringAlignment.Center;
             painter.LineAlignment = StringAlignment.Center;
