@@ -542,8 +542,8 @@ namespace Janus.Windows.TimeLine
                 {
                     continue;
                 }
-                // An item that starts exactly at fromDate is taken only if its b() differs from
-                // itemIndex and its d() is no greater than itemRow. This keeps the search from
+                // An item that starts exactly at fromDate is taken only if its Index differs from
+                // itemIndex and its GetSubRowIndex() is no greater than itemRow. This keeps the search from
                 // landing on the item it started from.
                 if (!(fromDate == item.StartTime) || ((item.Index != itemIndex) && (item.GetSubRowIndex() <= itemRow)))
                 {
@@ -669,7 +669,7 @@ namespace Janus.Windows.TimeLine
             }
             rows = row.GetDataRows(this.GetTimeLineTable());
             // Forward search: takes the first item in row order that starts at or after fromDate.
-            // On an exact tie it requires a different b() and a d() at or after itemRow.
+            // On an exact tie it requires a different Index and a GetSubRowIndex() at or after itemRow.
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
@@ -961,7 +961,7 @@ namespace Janus.Windows.TimeLine
             if ((item != null) && item.dataRow.Visible)
             {
                 dataRow.EnsureVisible();
-                // rowPosition is item.c() plus item.d(). If Value plus LargeChange is less than rowPosition + 1, Value is
+                // rowPosition is item.GetRowIndex() plus item.GetSubRowIndex(). If Value plus LargeChange is less than rowPosition + 1, Value is
                 // moved so that rowPosition is the last position shown; if Value is past rowPosition, Value becomes
                 // rowPosition. For example, l 10, h 5 and rowPosition 20 give e(16).
                 int rowPosition = item.GetRowIndex() + item.GetSubRowIndex();
