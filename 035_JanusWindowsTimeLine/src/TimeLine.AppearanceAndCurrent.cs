@@ -422,8 +422,8 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Records currentLayout in lastLoadedLayout, then obtains a layout from currentLayout through arn(). With no layout or an
-		/// empty layout string, it passes a new empty reader to a and calls a with a null data
+		/// Records currentLayout in lastLoadedLayout, then obtains a layout from currentLayout through GetMergedLayout(). With no layout or an
+		/// empty layout string, it passes a new empty reader to ReadLayout and calls SetDataConnection with a null data
 		/// source and an empty binding member. Otherwise it deserializes the stored data into this
 		/// control and binds to the attached layout's DataSource and DataMember.
 		/// OnCurrentLayoutChanged is raised on both paths; OnLayoutLoad is raised only on the

@@ -214,7 +214,7 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("TimescaleTiers", timescaleTiers);
             }
-            // Each tier decides through arx whether it is stored; a skipped tier is rebuilt from
+            // Each tier decides through ShouldSerialize whether it is stored; a skipped tier is rebuilt from
             // its Tahoma 8 default on the next load.
             if (bottomTier.ShouldSerialize())
             {

@@ -565,10 +565,10 @@ namespace Janus.Windows.TimeLine
                     this.ScrollRowIntoView(dataRow);
                     base.Update();
                     // currentItem is assigned again after the calls above, so the location lookup reads
-                    // this item's alh whatever those calls left in currentItem.
+                    // this item's itemBounds whatever those calls left in currentItem.
                     this.currentItem = item;
                     // The group for the focused item is found from the item's own position through
-                    // a(x, y).
+                    // _RowAtPoint(x, y).
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }

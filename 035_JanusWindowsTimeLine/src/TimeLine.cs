@@ -38,7 +38,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             set
             {
                 // Clamping happens first, so the span check below always works on a value inside
-                // minDate..adu.
+                // minDate..maxDate.
                 if (value < minDate)
                     value = minDate;
                 if (value > maxDate)
