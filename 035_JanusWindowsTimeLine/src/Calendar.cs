@@ -16,7 +16,7 @@ using Janus.Windows.TimeLine.Internal;
 namespace Janus.Windows.TimeLine
 {
 	[ToolboxItem(false)]
-	public class Calendar : Control, JNSA, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
+	public class Calendar : Control, IFormatStyleOwner, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
 	{
 		private const int WS_EX_TOOLWINDOW = 0x80;
 		private const int WM_CAPTURECHANGED = 0x215;
@@ -24,7 +24,7 @@ namespace Janus.Windows.TimeLine
 
 		private IContainer components;
 		internal Timer scrolTimer;
-		internal JNSF calendarUpDownControl;
+		internal CalendarUpDownBox calendarUpDownControl;
 		private TimelineCtrl[,] calCtrl = new TimelineCtrl[0, 0];
 		private IntPtr parentWndProc = IntPtr.Zero;
 		private bool firstVisible = true;
@@ -38,7 +38,7 @@ namespace Janus.Windows.TimeLine
 		private TimelineCtrl selectionControl;
 		private Brush altBrush;
 		private Pen dayHeadersLine;
-		private JNSAL officeScheme;
+		private OfficeScheme officeScheme;
 		private Font trailingFont;
 		private bool weekNumbers;
 		private int controlBoxItemHeight;
@@ -84,7 +84,7 @@ namespace Janus.Windows.TimeLine
 		private bool todayRect = true;
 		private DateTime maxDate = DateTime.MaxValue.Date.AddYears(-1);
 		private DateTime minDate = DateTime.MinValue.AddMonths(1);
-		private JNSC ownerControl;
+		private DropDownOwner ownerControl;
 		internal bool ignoreValidateClparentMouse = true;
 		private Rectangle headerClientArea;
 		private ButtonItem buttonToday;
@@ -170,9 +170,9 @@ namespace Janus.Windows.TimeLine
             this.boldDatesWithItems = (bool) JanusLayoutReader.GetPropertyValue(info, "BoldDatesWithItems", typeof(bool), true);
             this.borderStyle = (BorderStyle) JanusLayoutReader.GetPropertyValue(info, "BorderStyle", typeof(BorderStyle), Janus.Windows.TimeLine.BorderStyle.Flat);
             this.dayOfWeekAbbreviation = (DayOfWeekAbbreviation) JanusLayoutReader.GetPropertyValue(info, "DayOfWeekAbbreviation", typeof(DayOfWeekAbbreviation), Janus.Windows.TimeLine.DayOfWeekAbbreviation.UseFirstLetter);
-            this.defaultBlend = (float) JanusLayoutReader.GetPropertyValue(info, "DefaultBlend", typeof(float), (float)0f);
+            this.defaultBlend = (float) JanusLayoutReader.GetPropertyValue(info, "DefaultBlend", typeof(float), 0f);
             this.Font = (Font) JanusLayoutReader.GetPropertyValue(info, "Font", typeof(Font), this.Font);
-            this.scrollChange = (int) JanusLayoutReader.GetPropertyValue(info, "ScrollChange", typeof(int), (int)1);
+            this.scrollChange = (int) JanusLayoutReader.GetPropertyValue(info, "ScrollChange", typeof(int), 1);
             this.todayRect = (bool) JanusLayoutReader.GetPropertyValue(info, "TodayRect", typeof(bool), true);
             this.weekNumbers = (bool) JanusLayoutReader.GetPropertyValue(info, "WeekNumbers", typeof(bool), false);
         }
@@ -217,11 +217,11 @@ namespace Janus.Windows.TimeLine
                 info.AddValue("BorderStyle", this.borderStyle);
             if(this.DayOfWeekAbbreviation != Janus.Windows.TimeLine.DayOfWeekAbbreviation.UseFirstLetter)
                 info.AddValue("DayOfWeekAbbreviation", this.DayOfWeekAbbreviation);
-            if(this.defaultBlend != (float)0f)
+            if(this.defaultBlend != 0f)
                 info.AddValue("DefaultBlend", this.defaultBlend);
             if(this.Font != Control.DefaultFont)
                 info.AddValue("Font", this.Font);
-            if(this.ScrollChange != (int)1)
+            if(this.ScrollChange != 1)
                 info.AddValue("ScrollChange", this.ScrollChange);
             if(!this.TodayRect)
                 info.AddValue("TodayRect", this.TodayRect);
@@ -290,7 +290,7 @@ namespace Janus.Windows.TimeLine
 			base.Dispose(disposing);
 		}
 
-		TimeLine JNSA.TimeLine
+		TimeLine IFormatStyleOwner.TimeLine
 		{
 			get
 			{
@@ -339,7 +339,7 @@ namespace Janus.Windows.TimeLine
 			dayHeadersStyle = new TimeLineFormatStyle(this, PredefinedStyle.None);
 
 			this.UseThemes = true;
-			this.calendarUpDownControl = new JNSF(!this.CompatTimeLine);
+			this.calendarUpDownControl = new CalendarUpDownBox(!this.CompatTimeLine);
 			this.calendarUpDownControl.calendarOwner = this;
 			this.calendarUpDownControl.Visible = false;
 			this.calendarUpDownControl.Location = new Point(7, 34);
@@ -645,19 +645,19 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.IsFlat)
 						{
-							officeScheme = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
-							this.calendarUpDownControl.borderStyle = officeScheme.BorderColor;
-							this.officeScheme.aqn();
+							officeScheme = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+							this.calendarUpDownControl.borderColor = officeScheme.BorderColor;
+							this.officeScheme.Cleanup();
 							this.officeScheme=null;
 						}
 						else if (this.WindowsThemedVisualStyle==null)
-							this.calendarUpDownControl.borderStyle= SystemColors.ControlDark;
+							this.calendarUpDownControl.borderColor= SystemColors.ControlDark;
 						else
-							this.calendarUpDownControl.borderStyle= WindowsThemedVisualStyle.ControlDarkColor;
+							this.calendarUpDownControl.borderColor= WindowsThemedVisualStyle.ControlDarkColor;
 					}
 					else
 					{
-						this.calendarUpDownControl.borderStyle = this.selectedStyle.BackColor;
+						this.calendarUpDownControl.borderColor = this.selectedStyle.BackColor;
 					}
 					this.calendarUpDownControl.Drop(loc, rect.Size, (DateTime)this.calendarUpDownControl.Selection);
 					return;
@@ -742,7 +742,7 @@ namespace Janus.Windows.TimeLine
 			if (flatStyle && this.borderStyle != Janus.Windows.TimeLine.BorderStyle.None)
 			{
 				if(this.officeScheme==null)
-					this.officeScheme=new JNSAL(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
+					this.officeScheme=new OfficeScheme(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
 				if (this.UsesOfficeRendering)
 				{
 					borderPen = new Pen(officeScheme.BorderColor);
@@ -751,7 +751,7 @@ namespace Janus.Windows.TimeLine
 					borderPen=null;
 					return;
 				}
-				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.a(), rectC);
+				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.GetPen(), rectC);
 				TimeLineHelper.DrawBorder(graphics, SystemPens.ControlLightLight, rectC);
 				return;
 			}
@@ -854,7 +854,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else if(officeScheme==null)
 					{
-						officeScheme = new JNSAL(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
+						officeScheme = new OfficeScheme(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
 					}
 					for (column = 0; column < calWidth; column++)
 					{
@@ -921,7 +921,7 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 
-				JNSAB body;
+				TextDrawer body;
 				Rectangle voRect;
 				Brush headerBrush;
 				ScrollBarStyle style;
@@ -931,12 +931,12 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.UsesOfficeRendering)
 						{
-							officeScheme.a(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
-							body = new JNSAB(!this.CompatTimeLine);
+							officeScheme.DrawOffice2010Button(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
+							body = new TextDrawer(!this.CompatTimeLine);
 							body.Alignment = StringAlignment.Center;
 							body.LineAlignment = StringAlignment.Center;
 							body.RightToLeft = this.RightToLeft;
-							body.a(g, this.TodayText, buttonToday.Bounds, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
+							body.DrawString(g, this.TodayText, buttonToday.Bounds, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
 						}
 						else
 						{
@@ -959,11 +959,11 @@ namespace Janus.Windows.TimeLine
 						if (headerBrush!=null)
 							g.FillRectangle(headerBrush, voRect);
 
-						body = new JNSAB(!this.CompatTimeLine);
+						body = new TextDrawer(!this.CompatTimeLine);
 						body.Alignment = StringAlignment.Center;
 						body.LineAlignment = StringAlignment.Center;
 						body.RightToLeft = this.RightToLeft;
-						body.a(g, this.TodayText, voRect, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
+						body.DrawString(g, this.TodayText, voRect, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
 
 						if (buttonToday.Hot || buttonToday.Pressed)
 						{
@@ -1028,7 +1028,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (officeScheme != null)
 			{
-				officeScheme.aqn();
+				officeScheme.Cleanup();
 				officeScheme = null;
 			}
 
@@ -1172,9 +1172,9 @@ namespace Janus.Windows.TimeLine
 			Rectangle headerRect;
 			DateAppointment day;
 			System.DayOfWeek dayOfWeek = this.ConvertDayOfWeek(this.FirstDayOfWeek);
-			JNSAB dh = new JNSAB(!this.CompatTimeLine);
-			dh.LineAlignment = StringAlignment.Center;
-			dh.ClearType = true;
+			TextDrawer textPainter = new TextDrawer(!this.CompatTimeLine);
+			textPainter.LineAlignment = StringAlignment.Center;
+			textPainter.ClearType = true;
 			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetStyle(this.daysStyle, null);
 			TimeLineFormatStyle finalSelectedStyle	= finalDaysStyle.ApplyStyle(this.selectedStyle);
 			TimeLineFormatStyle trailingDaysStyle	= finalDaysStyle.ApplyStyle(this.trailingStyle);
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.TimeLine
 			Font lightFont		= dayHeaders.GetFont(base.Font);
 			int printOffset		= 0;
 			int branchOffset	= 0;
-			dh.Alignment = StringAlignment.Center;
+			textPainter.Alignment = StringAlignment.Center;
 
 			//Header
 			Brush dayHeaderBrush;
@@ -1212,10 +1212,10 @@ namespace Janus.Windows.TimeLine
 					graphics.FillRectangle(dayHeaderBrush, headerRect);
 				}
 				headerRect.X += 2;
-				dh.a(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
+				textPainter.DrawString(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
 			}
 			//Days
-			dh.Alignment = StringAlignment.Far;
+			textPainter.Alignment = StringAlignment.Far;
 
 			Font ctrlFont;
 			bool current = false;
@@ -1267,7 +1267,7 @@ namespace Janus.Windows.TimeLine
 							headerRect.Width -= 2;
 						if (foreBrush != null)
 						{
-							dh.a(graphics, day.Text, headerRect, ctrlFont, foreBrush);
+							textPainter.DrawString(graphics, day.Text, headerRect, ctrlFont, foreBrush);
 						}
 						if (!this.CompatTimeLine)
 							headerRect.Width += 2;
@@ -1304,7 +1304,7 @@ namespace Janus.Windows.TimeLine
 						dayRect.X = headerNumberArea.X;
 						if (!this.CompatTimeLine)
 							dayRect.Width -= 2;
-						dh.a(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
+						textPainter.DrawString(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
 						Rectangle headerBottomRect = day.Rectangle;
 						printOffset = headerBottomRect.Bottom - 3;
 					}
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.TimeLine
 			trailingDaysStyle.DisposeStyleCachedData();
 			dayHeadersLine.Dispose();
 			dayHeadersLine = null;
-			dh.aqa();
+			textPainter.Dispose();
 		}
 
 		[ Description("Indicates whether the Calendar control displays week numbers (1-52) to the left of each row of days.") ]
@@ -1408,7 +1408,7 @@ namespace Janus.Windows.TimeLine
 					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonLeft);
 					if (b != null)
 					{
-						officeScheme.a(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.DrawBitmap(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
@@ -1417,7 +1417,7 @@ namespace Janus.Windows.TimeLine
 					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonRight);
 					if (b != null)
 					{
-						officeScheme.a(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.DrawBitmap(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
@@ -1633,7 +1633,7 @@ namespace Janus.Windows.TimeLine
 		internal void SyncTimelineCompatibility()
 		{
 			if(this.calendarUpDownControl != null)
-				this.calendarUpDownControl.cancel = this.CompatTimeLine;
+				this.calendarUpDownControl.useCompatibleTextRendering = this.CompatTimeLine;
 		}
 
 		/// <summary>
@@ -1793,12 +1793,12 @@ namespace Janus.Windows.TimeLine
 
 		private void DrawHeaderText(Graphics g, TimelineCtrl ctrl, Rectangle rect, TimeLineFormatStyle style)
 		{
-			JNSAB drawer = new JNSAB(!this.CompatTimeLine);
+			TextDrawer drawer = new TextDrawer(!this.CompatTimeLine);
 			drawer.Alignment = StringAlignment.Center;
 			drawer.LineAlignment = StringAlignment.Center;
 			drawer.RightToLeft = this.RightToLeft;
-			drawer.a(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
-			drawer.aqa();
+			drawer.DrawString(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
+			drawer.Dispose();
 		}
 
 		protected override void OnFontChanged(EventArgs e)
@@ -1865,22 +1865,22 @@ namespace Janus.Windows.TimeLine
 			Graphics graphics;
 			Size controlsSize;
 			SizeF result;
-			JNSAB jNSFDraw = new JNSAB(!this.CompatTimeLine);
-			jNSFDraw.ClearType = true;
+			TextDrawer textPainter = new TextDrawer(!this.CompatTimeLine);
+			textPainter.ClearType = true;
 			if (this.HeaderFont == null || textCtrlFont == null) 
 				return;
 			templateCtrl = new TimelineCtrl();
 			graphics = this.CreateGraphics();
-			result = jNSFDraw.a(graphics, "0", HeaderFont, 0);
+			result = textPainter.MeasureString(graphics, "0", HeaderFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemHeight = controlsSize.Height + 6;
-			result = jNSFDraw.a(graphics, "0", textCtrlFont, 0);
+			result = textPainter.MeasureString(graphics, "0", textCtrlFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemWidth = controlsSize.Width + 2;
 			controlBoxHeight = controlsSize.Height + 3;
 			for (int i = 0; i < 7; i++)
 			{
-				result = jNSFDraw.a(graphics, daysOfWeekArray[i], base.Font, 0);
+				result = textPainter.MeasureString(graphics, daysOfWeekArray[i], base.Font, 0);
 				controlsSize = new Size((int)result.Width, (int)result.Height);
 				if (controlsSize.Width + 2 > controlBoxItemWidth)
 				{
@@ -1896,7 +1896,7 @@ namespace Janus.Windows.TimeLine
 			graphics = null;
 
 			ComputeDroppedControlSize();
-			jNSFDraw.aqa();
+			textPainter.Dispose();
 			Invalidate();
 		}
 
@@ -3083,10 +3083,10 @@ namespace Janus.Windows.TimeLine
 		protected internal virtual void Drop(System.Drawing.Rectangle rect, object owner)
 		{
 			this.isDropped = true;
-			this.ownerControl = (JNSC)owner;
+			this.ownerControl = (DropDownOwner)owner;
 			this.PropertyChanged();
 			this.ComputeDroppedControlSize();
-			this.parentWndProc = JNSAO.AttachToDesktop(Handle, IntPtr.Zero);
+			this.parentWndProc = DesktopParent.AttachToDesktop(Handle, IntPtr.Zero);
 
 			Point location = new Point(rect.X - 1, rect.Top);
 
@@ -3152,7 +3152,7 @@ namespace Janus.Windows.TimeLine
 		{
 			isDropped = false;
 			Hide();
-			JNSAO.DetachFromDesktop(Handle, parentWndProc);
+			DesktopParent.DetachFromDesktop(Handle, parentWndProc);
 			TimeLineHelper.SetCapture(this, false);
 			parentWndProc = IntPtr.Zero;
 		}
@@ -3356,7 +3356,7 @@ namespace Janus.Windows.TimeLine
 			int top = ctrlSize.Height + borderSize.Height / 2;
 			if (showTodayButton || showNoneButton)
 			{
-				JNSAB measurer = new JNSAB(!this.CompatTimeLine);
+				TextDrawer measurer = new TextDrawer(!this.CompatTimeLine);
 				measurer.Alignment = StringAlignment.Center;
 				int fontHeight;
 				Graphics g = CreateGraphics();
@@ -3369,14 +3369,14 @@ namespace Janus.Windows.TimeLine
 				int left;
 				if (showTodayButton)
 				{
-					SizeF textSize = measurer.a(g, todayText, HeaderFont, 0);
+					SizeF textSize = measurer.MeasureString(g, todayText, HeaderFont, 0);
 					todayWidth = (int)textSize.Width + 8;
 					if (todayWidth < minButtonWidth)
 						todayWidth = minButtonWidth;
 				}
 				if (showNoneButton)
 				{
-					noneWidth = (int)measurer.a(g, noneText, HeaderFont, 0).Width + 8;
+					noneWidth = (int)measurer.MeasureString(g, noneText, HeaderFont, 0).Width + 8;
 					if (noneWidth < minButtonWidth)
 						noneWidth = minButtonWidth;
 				}

@@ -88,12 +88,12 @@ namespace Janus.Windows.TimeLine
 		/// The row drawn just before this one; the default group row and row header drawing read it
 		/// back to join their borders.
 		/// </summary>
-		internal void a(Janus.Windows.TimeLine.Internal.LayoutRow previousRow)
+		internal void SetPreviousRow(Janus.Windows.TimeLine.Internal.LayoutRow previousRow)
 		{
 			this.previousRow = previousRow;
 		}
 
-		internal Janus.Windows.TimeLine.Internal.LayoutRow a()
+		internal Janus.Windows.TimeLine.Internal.LayoutRow GetPreviousRow()
 		{
 			return previousRow;
 		}
@@ -142,7 +142,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		public void PaintBackground()
 		{
-			timeline.a(this, itemDraw);
+			timeline.DrawAreaDefault(this, itemDraw);
 		}
 
 		/// <summary>
@@ -153,7 +153,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (backBrush == null)
-					backBrush = timeline.c(this);
+					backBrush = timeline.GetAreaBackBrush(this);
 				return backBrush;
 			}
 		}
@@ -166,7 +166,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (foreBrush == null)
-					foreBrush = timeline.b(this);
+					foreBrush = timeline.GetAreaForeBrush(this);
 				return foreBrush;
 			}
 		}
@@ -179,7 +179,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (formatStyle == null)
-					formatStyle = timeline.d(this);
+					formatStyle = timeline.GetAreaFormatStyle(this);
 				return formatStyle;
 			}
 		}

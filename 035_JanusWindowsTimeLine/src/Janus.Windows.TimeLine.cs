@@ -16,7 +16,7 @@ using System.Configuration;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using stv=Janus.Windows.TimeLine.Internal;
+using TimeLineInternal=Janus.Windows.TimeLine.Internal;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.TimeLine.Data;
@@ -29,10 +29,10 @@ namespace Janus.Windows.TimeLine
 	[DefaultProperty("DataSource")]
 	[LicenseProvider(typeof(Janus.Windows.TimeLine.TimeLineLicenseProvider))]
 	[ListBindable(true)]
-	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, IJanusXmlLayoutsSupport, ISupportInitialize, ITextBoxOwner, Janus.Data.ISupportFilterEditor, IPersistComponentSettings
 	{
 		private Timer timer;
-		private JNSK dataManager;
+		private TimeLineDataProvider dataManager;
 		private Timer autoScrollTimer;
 		private IContainer components;
 		private Janus.Windows.TimeLine.Calendar dropDownCalendar;
@@ -86,7 +86,7 @@ namespace Janus.Windows.TimeLine
 		private GroupMode appliedGroupMode;
 		private bool groupsChanged;
 		private TimeLineItem currentItem;
-		private stv.LayoutRow hotRow;
+		private TimeLineInternal.LayoutRow hotRow;
 		private string filterText;
 		private string keyMember;
 		private ItemToolTip itemToolTip;
@@ -122,7 +122,7 @@ namespace Janus.Windows.TimeLine
 		private int itemsLineWidth;
 		private int fixedItemHeight;
 		private float dpiScale;
-		private stv.LayoutRowCollection layoutEngine;
+		private TimeLineInternal.LayoutRowCollection layoutEngine;
 		private System.DateTime minDate;
 		private System.DateTime maxDate;
 		private ArrayList groups;
@@ -147,10 +147,10 @@ namespace Janus.Windows.TimeLine
 		private bool showWorkingHours;
 		private int dragStartX;
 		private int dragStartY;
-		internal JNSAL painter;
+		internal OfficeScheme painter;
 		internal bool rowsInvalid;
-		private stv.LayoutRow dropTargetRow;
-		private JNSAN overlay;
+		private TimeLineInternal.LayoutRow dropTargetRow;
+		private DragImageWindow overlay;
 		private System.Windows.Forms.ToolTip toolTip;
 		private TimeLineItem toolTipItem;
 		private TimeFormat timeFormat;
@@ -171,7 +171,7 @@ namespace Janus.Windows.TimeLine
 		private TimeLineItem editItem;
 		private ItemTextEditor editor;
 		private System.Drawing.Point mouseDownLocation;
-		private stv.LayoutRow focusedRow;
+		private TimeLineInternal.LayoutRow focusedRow;
 		private TimeLineItem focusedItem;
 		private bool itemsChanged;
 		private DateRange selectedRange;
@@ -204,7 +204,7 @@ namespace Janus.Windows.TimeLine
 		private int rowHeight;
 		private Appearance appearance;
 		private ItemsLineStyle itemsLineStyle;
-		private stv.LayoutRow lastRow;
+		private TimeLineInternal.LayoutRow lastRow;
 		private Rectangle itemsArea;
 		private TimeLineFormatConditionCollection formatConditions;
 		private Image itemsBackgroundImage;
@@ -235,61 +235,61 @@ namespace Janus.Windows.TimeLine
 		private double endPos;
 		private ArrayList visibleItems;
 		private bool isInitializing;
-		private ArrayList afb;
-		private TimeLineToolTip aeu;
-		private int adq;
-		private stv.LayoutRow aet;
-		private int agp;
-		private AlphaMode adh;
-		private AlphaMode adi;
-		private float adk;
-		private bool aaf;
-		private TimeLineFormatStyle agd;
-		private TimeLineFormatStyle agj;
-		private TimeLineFormatStyle agk;
-		private TimeLineFormatStyle agl;
-		private TimeLineFormatStyle agm;
-		private System.Drawing.Color adl;
-		private int ade;
-		private string adc;
-		private stv.LayoutRow ags;
-		private bool aff;
-		private bool afg;
-		private bool acn;
-		private bool aak;
-		private bool adx;
-		private bool ady;
-		private bool abc;
-		private bool aah;
-		private bool aed;
-		private bool aaz;
-		private bool ahq;
-		private bool aat;
+		private ArrayList draggedItems;
+		private TimeLineToolTip textTooltipWindow;
+		private int explicitRowHeight;
+		private TimeLineInternal.LayoutRow currentGroupRow;
+		private int groupIndent;
+		private AlphaMode defaultBackColorAlphaMode;
+		private AlphaMode defaultForeColorAlphaMode;
+		private float defaultBlend;
+		private bool forceDropOnIntervals;
+		private TimeLineFormatStyle backgroundFormatStyle;
+		private TimeLineFormatStyle lowerScaleTierFormatStyle;
+		private TimeLineFormatStyle upperScaleTiersFormatStyle;
+		private TimeLineFormatStyle itemsBarFormatStyle;
+		private TimeLineFormatStyle itemsEstimatedBarFormatStyle;
+		private System.Drawing.Color blendColor;
+		private int defaultItemsImageIndex;
+		private string defaultItemsImageKey;
+		private TimeLineInternal.LayoutRow firstVisibleRow;
+		private bool internalDrag;
+		private bool dropInClientArea;
+		private bool unboundMode;
+		private bool highlightCurrentTime;
+		private bool showItemsDurationBar;
+		private bool showItemsEstimatedDurationBar;
+		private bool autoStretchCalendarToGroupNameWidth;
+		private bool dropDownNavigator;
+		private bool showWeekNumbers;
+		private bool showNonWorkingHours;
+		private bool acceptsTab;
+		private bool rowBuildEnabled;
 		private bool zo;
-		private bool aeo;
-		private bool? acm;
-		private int ado;
-		private int adn;
-		private int aef;
+		private bool themingOn;
+		private bool? showHorizontalGridLines;
+		private int itemTimeLineRowHeight;
+		private int itemsDurationBarHeight;
+		private int itemDurationBarOpacity;
 		private int aeb;
-		private int ahm;
-		private double adr;
-		private BindingMemberInfo acu;
-		private BindingMemberInfo acv;
-		private string acp;
-		private string acq;
-		private string acr;
-		private string acs;
-		private string act;
+		private int intervalSize;
+		private double firstCellX;
+		private BindingMemberInfo estimatedStartTimeBinding;
+		private BindingMemberInfo estimatedEndTimeBinding;
+		private string startTimeField;
+		private string estimatedStartTimeField;
+		private string endTimeField;
+		private string estimatedEndTimeField;
+		private string textField;
 		private string acj;
 		private string aci;
-		private string aee;
-		private string ahl;
-		private TimeLineItem afl;
-		private TimeLineField adf;
-		private Font adm;
+		private string weekText;
+		private string yearText;
+		private TimeLineItem hotTrackItem;
+		private TimeLineField itemsImageField;
+		private Font tooltipFont;
 		private GroupMode abb;
-		private TimeLineLayout aam;
+		private TimeLineLayout lastLoadedLayout;
 		private int dataCellMaxSize;
 		private ArrayList _renderedItems;
 		private float startVisiblePixelX;
@@ -327,22 +327,22 @@ namespace Janus.Windows.TimeLine
 		private bool showTooltips;
 		private string headerDateFormat;
 		private string imageIndexMember;
-		private Timer zj;
-		private int ok;
-		private bool afh;
-		private bool afi;
-		private bool afj;
+		private Timer updateTimer;
+		private int lastHorizontalScrollValue;
+		private bool scrollVertically;
+		private bool scrollForward;
+		private bool inScrollBand;
 		private bool oj;
 		private bool pk;
 		private bool ahn;
-		private int ahr;
+		private int hotTrackBlinkCount;
 		private int zp;
 		private int aeq;
 		private TimeLineItem abw;
-		private Image agv;
-		private Image agw;
-		private Image agx;
-		private Image agy;
+		private Image expandChevronImage;
+		private Image expandPlusMinusImage;
+		private Image collapseChevronImage;
+		private Image collapsePlusMinusImage;
 		private bool? useCompatibleTextRendering;
 		private bool showLastGroupAsRowHeader;
 		private int rowHeaderWidth;
@@ -632,7 +632,7 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 		/// <summary>
-		/// Both paths end with V(). In the items path, groups, filters, totals, stored filters and
+		/// Both paths end with ApplyLoadedLayout(). In the items path, groups, filters, totals, stored filters and
 		/// format conditions are emptied before the fields are read, so none set up for the
 		/// previous fields remain.
 		/// </summary>
@@ -653,12 +653,12 @@ namespace Janus.Windows.TimeLine
 					FormatConditions.Clear();
 					info.DeserializeObject("ᒯᓒᓎᓕᓍᓜ", Fields);
 				}
-				v();
+				ClearCurrentRows();
 				SetDataConnection(null, new BindingMemberInfo(""), false);
 				PropertyValue itemsValue = info["ᒲᓝᓎᓖᓜ"];
 				itemsValue.DeserializeObject(items);
 			}
-			V();
+			ApplyLoadedLayout();
 		}
         /// <summary>
         /// Gets the TimeLine version.
@@ -838,51 +838,51 @@ namespace Janus.Windows.TimeLine
 			}
 			return defaultContextMenu;
 		}
-		TimeLine JNSAS.TimeLine
+		TimeLine IHourRangeContainer.TimeLine
 		{
 			get
 			{
 				return this;
 			}
 		}
-		System.DateTime JNSAS.MinDate
+		System.DateTime IHourRangeContainer.MinDate
 		{
 			get
 			{
 				return minDate;
 			}
 		}
-		void JNSAS.InvalidateWorkingTime()
+		void IHourRangeContainer.InvalidateWorkingTime()
 		{
 			Invalidate();
 		}
-		DayOfWeek JNSAS.FirstDayOfWeek
+		DayOfWeek IHourRangeContainer.FirstDayOfWeek
 		{
 			get
 			{
 				return FirstDayOfWeek;
 			}
 		}
-		DayOfWeek JNSAS.WorkWeek
+		DayOfWeek IHourRangeContainer.WorkWeek
 		{
 			get
 			{
 				return workWeek;
 			}
 		}
-		TimeLine JNSA.TimeLine
+		TimeLine IFormatStyleOwner.TimeLine
 		{
 			get
 			{
 				return this;
 			}
 		}
-		void JNSC.OnDropListHide(bool cancel)
+		void DropDownOwner.OnDropListHide(bool cancel)
 		{
 			OnDropDownCalendarHidden(cancel);
 		}
 		/// <summary>
-		/// Handlers are stored in the control's Events list under the static key zy and raised by
+		/// Handlers are stored in the control's Events list under the static key EventDropDown and raised by
 		/// OnCalendarDropDown.
 		/// </summary>
 		[System.ComponentModel.Description("Event fired when the drop-down Calendar is shown.")]
@@ -890,16 +890,16 @@ namespace Janus.Windows.TimeLine
 		{
 			add
 			{
-				base.Events.AddHandler(TimeLine.zy, value);
+				base.Events.AddHandler(TimeLine.EventDropDown, value);
 			}
 			remove
 			{
-				base.Events.RemoveHandler(TimeLine.zy, value);
+				base.Events.RemoveHandler(TimeLine.EventDropDown, value);
 			}
 		}
 		protected virtual void OnCalendarDropDown(System.EventArgs e)
 		{
-			EventHandler eventHandler = (Events[zy] as EventHandler);
+			EventHandler eventHandler = (Events[EventDropDown] as EventHandler);
 			if (eventHandler != null)
 			{
 				eventHandler(this, e);
@@ -910,16 +910,16 @@ namespace Janus.Windows.TimeLine
 		{
 			add
 			{
-				base.Events.AddHandler(TimeLine.zz, value);
+				base.Events.AddHandler(TimeLine.EventCalendarCloseUp, value);
 			}
 			remove
 			{
-				base.Events.RemoveHandler(TimeLine.zz, value);
+				base.Events.RemoveHandler(TimeLine.EventCalendarCloseUp, value);
 			}
 		}
 		protected virtual void OnCalendarCloseUp(System.EventArgs e)
 		{
-			EventHandler eventHandler = (Events[zz] as EventHandler);
+			EventHandler eventHandler = (Events[EventCalendarCloseUp] as EventHandler);
 			if (eventHandler != null)
 			{
 				eventHandler(this, e);
@@ -928,7 +928,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// When only an item has focus, its row is found from the item's location first; with
 		/// neither set, the key is ignored. Enter toggles a group row, minus only collapses it and
-		/// plus only expands it, depending on focusedRow.Expanded. Each of these calls s() and then
+		/// plus only expands it, depending on focusedRow.Expanded. Each of these calls BuildRowList() and then
 		/// repaints.
 		/// </summary>
 		private void NavigateRows(Keys keyData)
@@ -941,14 +941,14 @@ namespace Janus.Windows.TimeLine
 			{
 				return;
 			}
-			stv.LayoutRow row = null;
+			TimeLineInternal.LayoutRow row = null;
 			switch (keyData)
 			{
 			case Keys.Return:
 				if (focusedRow.RowType == RowType.Group)
 				{
 					focusedRow.GroupRow.Expanded = !focusedRow.GroupRow.Expanded;
-					s();
+					BuildRowList();
 					Invalidate();
 					return;
 				}
@@ -957,7 +957,7 @@ namespace Janus.Windows.TimeLine
 				if (focusedRow.RowType == RowType.Group && focusedRow.Expanded)
 				{
 					focusedRow.GroupRow.Expanded = false;
-					s();
+					BuildRowList();
 					Invalidate();
 					return;
 				}
@@ -966,7 +966,7 @@ namespace Janus.Windows.TimeLine
 				if (focusedRow.RowType == RowType.Group && !focusedRow.Expanded)
 				{
 					focusedRow.GroupRow.Expanded = true;
-					s();
+					BuildRowList();
 					Invalidate();
 					return;
 				}
@@ -977,7 +977,7 @@ namespace Janus.Windows.TimeLine
 					if (focusedRow.Expanded)
 					{
 						focusedRow.GroupRow.Expanded = false;
-						s();
+						BuildRowList();
 						Invalidate();
 						return;
 					}
@@ -986,7 +986,7 @@ namespace Janus.Windows.TimeLine
 					row = GetPreviousGroupRow();
 					if (row != null)
 					{
-						b(row);
+						FocusRow(row);
 						focusedRow = row;
 						currentItem = null;
 						if (row.RowIndex < base.VerticalScrollingBar.Value)
@@ -1000,24 +1000,24 @@ namespace Janus.Windows.TimeLine
 				{
 					if (currentItem != null)
 					{
-						a(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
+						MoveToPreviousItem(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
-						a(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
+						MoveToPreviousItem(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
 				else if (currentItem != null)
 				{
 					row = GetPreviousGroupRow();
-					a(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
+					MoveToPreviousItem(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Up:
 				row = GetPreviousGroupRow();
 				if (row != null)
 				{
-					b(row);
+					FocusRow(row);
 					focusedRow = row;
 					currentItem = null;
 					if (row.RowIndex < base.VerticalScrollingBar.Value)
@@ -1033,7 +1033,7 @@ namespace Janus.Windows.TimeLine
 					if (!focusedRow.Expanded)
 					{
 						focusedRow.GroupRow.Expanded = true;
-						s();
+						BuildRowList();
 						Invalidate();
 						return;
 					}
@@ -1041,13 +1041,13 @@ namespace Janus.Windows.TimeLine
 					// otherwise focus moves on to the next group row.
 					if (focusedRow.Node.Rows.Group == null)
 					{
-						b(focusedRow, firstDate, -1, -1);
+						MoveToNextItem(focusedRow, firstDate, -1, -1);
 						return;
 					}
 					row = GetNextGroupRow();
 					if (row != null)
 					{
-						b(row);
+						FocusRow(row);
 						focusedRow = row;
 						currentItem = null;
 						// Bottom-edge check: with Value at 10, LargeChange at 5 and the row at index 15, 16
@@ -1064,24 +1064,24 @@ namespace Janus.Windows.TimeLine
 				{
 					if (currentItem != null)
 					{
-						b(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
+						MoveToNextItem(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
-						b(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
+						MoveToNextItem(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
 				else if (currentItem != null)
 				{
 					row = GetPreviousGroupRow();
-					b(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
+					MoveToNextItem(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Down:
 				row = GetNextGroupRow();
 				if (row != null)
 				{
-					b(row);
+					FocusRow(row);
 					focusedRow = row;
 					currentItem = null;
 					if (row.RowIndex + 1 > base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange)
@@ -1096,14 +1096,14 @@ namespace Janus.Windows.TimeLine
 		/// Scans rows forward from the index after focusedRow.b() and returns the first group row.
 		/// It returns null at the end of the list or when nothing is focused.
 		/// </summary>
-		private stv.LayoutRow GetNextGroupRow()
+		private TimeLineInternal.LayoutRow GetNextGroupRow()
 		{
-			stv.LayoutRow row = null;
+			TimeLineInternal.LayoutRow row = null;
 			if (focusedRow != null)
 			{
 				for (int i = focusedRow.RowIndex + 1; i < rows.Count; i++)
 				{
-					row = (stv.LayoutRow)rows[i];
+					row = (TimeLineInternal.LayoutRow)rows[i];
 					if (row.RowType == RowType.Group)
 					{
 						return row;
@@ -1115,14 +1115,14 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Mirror of GetNextGroupRow, scanning backward toward index 0.
 		/// </summary>
-		private stv.LayoutRow GetPreviousGroupRow()
+		private TimeLineInternal.LayoutRow GetPreviousGroupRow()
 		{
-			stv.LayoutRow row = null;
+			TimeLineInternal.LayoutRow row = null;
 			if (focusedRow != null)
 			{
 				for (int num = focusedRow.RowIndex - 1; num >= 0; num--)
 				{
-					row = (stv.LayoutRow)rows[num];
+					row = (TimeLineInternal.LayoutRow)rows[num];
 					if (row.RowType == RowType.Group)
 					{
 						return row;
@@ -1140,7 +1140,7 @@ namespace Janus.Windows.TimeLine
 			base.OnKeyDown(e);
 			if (!e.Handled)
 			{
-				if (aq() == FocusZone.Items && (focusedRow != null || currentItem != null))
+				if (GetFocusZone() == FocusZone.Items && (focusedRow != null || currentItem != null))
 				{
 					NavigateRows(e.KeyData);
 					return;
@@ -1219,12 +1219,12 @@ namespace Janus.Windows.TimeLine
 			if (keyData == Keys.F2 || keyData == System.Windows.Forms.Keys.Return)
 			{
 				// In-place editing starts only when exactly one selected entry is a TimeLineItem,
-				// AllowEdit is set and m(editItem) agrees. ar() runs before those checks.
+				// AllowEdit is set and RaiseEditingItem(editItem) agrees. StopHotTracking() runs before those checks.
 				if (selectedItems.Count == 1 && selectedItems[0].ItemType == ItemType.TimeLineItem)
 				{
 					editItem = selectedItems[0].Item;
-					ar();
-					if (AllowEdit && m(editItem))
+					StopHotTracking();
+					if (AllowEdit && RaiseEditingItem(editItem))
 					{
 						editor = new ItemTextEditor(this, editItem, useDefaultMenu);
 						Controls.Add(editor);
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.TimeLine
 						// width 130, and sh is cleared to mark the cut on that side; si marks a
 						// cut on the right.
 						System.Drawing.Rectangle rectangle = TimeLineHelper.ToRectangle(editItem.itemBounds);
-						int num = f(ClientRectangle.Left);
+						int num = GetGroupColumnsRight(ClientRectangle.Left);
 						if (rectangle.X < num)
 						{
 							int value = num - rectangle.X;
@@ -1253,9 +1253,9 @@ namespace Janus.Windows.TimeLine
 			}
 			else if (keyData == Keys.Tab && tabKeyNavigation)
 			{
-				// Consuming Tab here keeps focus inside the control, and ah() handles the move
+				// Consuming Tab here keeps focus inside the control, and FocusNextZone() handles the move
 				// instead.
-				ah();
+				FocusNextZone();
 				return true;
 			}
 			System.TimeSpan timeSpan = System.TimeSpan.Zero;
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.TimeLine
 					timer.Enabled = false;
 					// The Tick handler is unhooked before disposal, and any exception from
 					// stopping or disposing the timer is swallowed so disposal continues.
-					timer.Tick -= this.e;
+					timer.Tick -= this.OnTimerTick;
 					timer.Dispose();
 					timer = null;
 				}
@@ -1363,7 +1363,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (overlay != null)
 			{
-				overlay.r();
+				overlay.Remove();
 				overlay = null;
 			}
 			// Only the components container depends on disposing; the tooltip, timer and overlay
@@ -1396,7 +1396,7 @@ namespace Janus.Windows.TimeLine
 						}
 						if (rowsInvalid)
 						{
-							M();
+							BuildLayoutRows();
 						}
 						if (layoutPending)
 						{

@@ -12,8 +12,8 @@ using Janus.Windows.TimeLine.Recurrence;
 
 namespace Janus.Windows.TimeLine
 {
-	// TimeLine.3.cs's class header. Janus.Windows.TimeLine.cs puts the same attributes on TimeLine (the
-	// licence provider by its full name), and a second copy is CS0579, so TimeLine.3.cs keeps only the
+	// TimeLine.AppearanceAndCurrent.cs's class header. Janus.Windows.TimeLine.cs puts the same attributes on TimeLine (the
+	// licence provider by its full name), and a second copy is CS0579, so TimeLine.AppearanceAndCurrent.cs keeps only the
 	// Designer attribute.
 	[LicenseProvider(typeof(TimeLineLicenseProvider))]
 	[DefaultProperty("DataSource")]
@@ -26,9 +26,9 @@ namespace Janus.Windows.TimeLine
 
 namespace Janus.Windows.TimeLine.Data
 {
-	class PRIREREL
+	class DataEnumConverter
 	{
-		// Data/PRIREREL.cs's conversion as the first commit has it. Janus.Data.FormatMode (012) has no
+		// Data/DataEnumConverter.cs's conversion as the first commit has it. Janus.Data.FormatMode (012) has no
 		// UseHeaderFormatStyle (CS0117), so the built copy goes without that case label.
 		internal static FormatMode ConvertToFormatMode(Janus.Data.FormatMode formatMode)
 		{

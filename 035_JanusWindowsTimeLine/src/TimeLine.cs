@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, JNSA, JNSAS, JNSC, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+    public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
     {
         /// <summary>
         /// The first visible date: values outside minDate..adu are pulled back into that range, and the
@@ -38,7 +38,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             set
             {
                 // Clamping happens first, so the span check below always works on a value inside
-                // minDate..adu.
+                // minDate..maxDate.
                 if (value < minDate)
                     value = minDate;
                 if (value > maxDate)
@@ -77,9 +77,9 @@ System.ComponentModel.Description("Represents the first visible date in the cont
                     
                     firstDate = value;
                     // The event is raised after firstDate is updated, so handlers already see the new
-                    // FirstDate. Q() runs after the handlers.
+                    // FirstDate. RequestLayout() runs after the handlers.
                     this.OnFirstDateChanged(System.EventArgs.Empty);
-                    Q();
+                    RequestLayout();
                 
                 }
             }
@@ -118,12 +118,12 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         /// </summary>
         private void InitializeMembers()
         {
-            dataManager = new Janus.Windows.TimeLine.Data.JNSK(this);
+            dataManager = new Janus.Windows.TimeLine.Data.TimeLineDataProvider(this);
             dataManager.RootTable = new Janus.Windows.TimeLine.Data.TimeLineTable(this);
             // This timer's interval is the system double-click time, and its Tick is handled by e.
             this.timer = new System.Windows.Forms.Timer();
             timer.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
-            timer.Tick += new System.EventHandler(e);
+            timer.Tick += new System.EventHandler(OnTimerTick);
             this.items = new Janus.Windows.TimeLine.TimeLineItemCollection(this);
             this.selectedItems = new Janus.Windows.TimeLine.TimeLineSelectedItemCollection(this);
             this.formatConditions = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
@@ -138,13 +138,13 @@ System.ComponentModel.Description("Represents the first visible date in the cont
               ("ᒽᓊᓑᓘᓖᓊ"), 8F), TimeLineInterval.Day);
             bottomTier.HasFocus = true;
             this.workingHourSchema = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
-            this.aed = false;
-            this.aee = global::a.apr("ᓀᓎᓎᓔ");
-            this.j();
+            this.showWeekNumbers = false;
+            this.weekText = global::a.apr("ᓀᓎᓎᓔ");
+            this.InitializeLayoutDefaults();
             // The start date is today at midnight, set through the field rather than the property.
             firstDate = System.DateTime.Today;
             this.SynchHeight();
-            b(true);
+            SetUnboundMode(true);
             // Each predefined style is created against this control and given its own aip key. The
             // two styles built with PredefinedStyle.None differ only by that key.
             this.groupRowFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.GroupRow);
@@ -153,20 +153,20 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.headerFormatStyle.identifier = global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.itemFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Item);
             this.itemFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agl = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.ItemBar);
-            this.agl.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agm = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.EstimatedItemBar);
-            this.agm.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.itemsBarFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.ItemBar);
+            this.itemsBarFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.itemsEstimatedBarFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.EstimatedItemBar);
+            this.itemsEstimatedBarFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.selectedFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Selected);
             this.selectedFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.inactiveFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.SelectedInactive);
             this.inactiveFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agj = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.LowerScale);
-            this.agj.identifier = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agk = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.UpperScale);
-            this.agk.identifier = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agd = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
-            this.agd.identifier = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.lowerScaleTierFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.LowerScale);
+            this.lowerScaleTierFormatStyle.identifier = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.upperScaleTiersFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.UpperScale);
+            this.upperScaleTiersFormatStyle.identifier = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.backgroundFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
+            this.backgroundFormatStyle.identifier = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.workingTimeFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
             this.workingTimeFormatStyle.identifier = global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
         }
@@ -203,12 +203,12 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Spe
         {
             get
             {
-                return this.aaf;
+                return this.forceDropOnIntervals;
             }
             
             set
             {
-                aaf = value;
+                forceDropOnIntervals = value;
             }
         }
         
@@ -240,17 +240,17 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Ind
         {
             get
             {
-                return aah;
+                return dropDownNavigator;
             }
             
             set
             {
-                aah = value;
+                dropDownNavigator = value;
             }
         }
         
         /// <summary>
-        /// The setter calls b() first with whether the new source is null, and then moves the
+        /// The setter calls SetUnboundMode() first with whether the new source is null, and then moves the
         /// Disposed subscription from the old component to the new one.
         /// </summary>
         [
@@ -264,7 +264,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
             
             set
             {
-                this.b(value == null);
+                this.SetUnboundMode(value == null);
                 // The old source is unhooked only when it is a component and is being replaced.
                 // Assigning the same object again keeps its single subscription.
                 if (this.dataSource is System.ComponentModel.IComponent && dataSource != value)
@@ -297,7 +297,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         
         /// <summary>
         /// Forces a full reload by binding to nothing and then rebinding the same source and
-        /// member. Both calls pass true, unlike the DataSource setter. Refetch does not call Q()
+        /// member. Both calls pass true, unlike the DataSource setter. Refetch does not call RequestLayout()
         /// afterwards.
         /// </summary>
         public void Refetch()
@@ -309,13 +309,13 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         }
         
         /// <summary>
-        /// Binds the source and member in one call and then runs Q(). Unlike the DataSource setter,
+        /// Binds the source and member in one call and then runs RequestLayout(). Unlike the DataSource setter,
         /// this path does not assign dataSource or subscribe to Disposed.
         /// </summary>
         public void SetDataBinding(object dataSource, string dataMember)
         {
             this.SetDataConnection(dataSource, new System.Windows.Forms.BindingMemberInfo(dataMember), true);
-            Q();
+            RequestLayout();
         }
         
         /// <summary>
@@ -461,12 +461,12 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                     pv.DeserializeObject(this.dropDownCalendar);
             }
             
-            // layoutLoading is cleared before a(EventArgs.Empty), so that call runs after the read is
+            // layoutLoading is cleared before RebuildAfterLayoutFields(EventArgs.Empty), so that call runs after the read is
             // complete. It runs only when fields were restored.
             layoutLoading = false;
             
             if (restFields)
-                this.a(System.EventArgs.Empty);
+                this.RebuildAfterLayoutFields(System.EventArgs.Empty);
         }
         
         /// <summary>

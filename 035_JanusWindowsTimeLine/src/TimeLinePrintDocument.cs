@@ -497,9 +497,9 @@ namespace Janus.Windows.TimeLine
 								JanusDataRow dataRow = row as JanusDataRow;
 								if(dataRow != null && dataRow.Visible && dataRow.DataHolder != null)
 								{
-									if (dataRow.DataHolder.Tag is JNSH)
+									if (dataRow.DataHolder.Tag is ItemTag)
 									{
-										TimeLineItem item = JNSK.a(row) ?? new TimeLineItem(row);
+										TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row) ?? new TimeLineItem(row);
 										item = item.InternalClone();
 										item.StartPage = visibleElements.Count;
 										visibleItems2.Add(item);
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (row.Visible)
 					{
-						TimeLineItem item = JNSK.a(row) ?? new TimeLineItem(row);
+						TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row) ?? new TimeLineItem(row);
 						item = item.InternalClone();
 						item.StartPage = 0;
 						visibleItems2.Add(item);
@@ -749,7 +749,7 @@ namespace Janus.Windows.TimeLine
 			int rowCount = 0;
 			RangeRowCollection list = new RangeRowCollection();
 			float interval = visibleIntervalWidth;
-			JNSAB format = new JNSAB(false);
+			TextDrawer format = new TextDrawer(false);
 			format.Alignment = StringAlignment.Center;
 			TimeLineItem item;
 			object val;
@@ -771,7 +771,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (row.Visible)
 				{					
-					item = JNSK.a(row) ?? new TimeLineItem(row);
+					item = TimeLineDataProvider.GetTimeLineItem(row) ?? new TimeLineItem(row);
 					item.SetLineNumber(rowIndex);
 					val = item.StartTime;
 					endTime = item.EndTime;
@@ -1020,9 +1020,9 @@ namespace Janus.Windows.TimeLine
 				format.FormatFlags |= StringFormatFlags.FitBlackBox;
 				format.LineAlignment = StringAlignment.Center;
 				format.Trimming = StringTrimming.EllipsisCharacter;
-				if (timeLine.n() && timeLine.painter == null)
+				if (timeLine.UsesOfficeStyle() && timeLine.painter == null)
 				{
-					timeLine.painter = new JNSAL(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
+					timeLine.painter = new OfficeScheme(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
 				}
 
 				if (grayShading)
@@ -1030,13 +1030,13 @@ namespace Janus.Windows.TimeLine
 					DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(e.Graphics, this.TimeLine, OwnerDrawnArea.ControlBackground, bounds,null,null,DateTime.MinValue);
 					timeLine.OnDrawTimeLineArea(ev1);
 					if(!ev1.Handled)
-						timeLine.a(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
+						timeLine.DrawControlBackground(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
 				
 					if (this.TimeLine.BottomTier.Interval != TimeLineInterval.Year && 
 						this.TimeLine.BottomTier.Interval != TimeLineInterval.Month &&
 						this.TimeLine.BottomTier.Interval != TimeLineInterval.Week)
 					{
-						timeLine.a(e.Graphics, bounds, itemBlockStart, visibleIntervalWidth, (int)xOrigin);
+						timeLine.FillIntervalColumns(e.Graphics, bounds, itemBlockStart, visibleIntervalWidth, (int)xOrigin);
 					}
 				}
 
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.TimeLine
 				region.Dispose();
 				region = null;
 
-				int xposBorder = timeLine.f(bounds.Left);
+				int xposBorder = timeLine.GetGroupColumnsRight(bounds.Left);
 				region = new Region(new Rectangle(xposBorder, timeLine.GetHeaderHeight() + currentPageBounds.Top + 1, bounds.Right - xposBorder, currentPageBounds.Height - timeLine.GetHeaderHeight()));
 				e.Graphics.Clip = region;
 				this.DrawItems(e.Graphics, format, bounds);
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.a(e.Graphics, currentPageBounds, (JNSAL)null, BorderStyle.Flat);
+					timeLine.DrawControlBorder(e.Graphics, currentPageBounds, (OfficeScheme)null, BorderStyle.Flat);
 				}
 				this.DrawHeaderAndFooter(e.Graphics, e.MarginBounds, format );
 
@@ -1091,8 +1091,8 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.M();
-					timeLine.U();
+					timeLine.BuildLayoutRows();
+					timeLine.InvalidateTimescaleAndRows();
 				}
 			}
 			if(PrinterSettings.PrintRange == PrintRange.SomePages)
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.TimeLine
 			TimeLineFormatStyle itemcopy = new TimeLineFormatStyle(timeLine.ItemsFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
 			TimeLineFormatStyle itembarcopy = new TimeLineFormatStyle(timeLine.ItemsBarFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
 			TimeLineFormatStyle itemestcopy= new TimeLineFormatStyle(timeLine.ItemsEstimatedBarFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
-			int xposBorder = this.timeLine.f(bounds.Left);
+			int xposBorder = this.timeLine.GetGroupColumnsRight(bounds.Left);
 
 			TimeLineFormatStyle monochromeStyle = new TimeLineFormatStyle();
 			monochromeStyle.ForeColor = Color.Black;
@@ -1411,7 +1411,7 @@ namespace Janus.Windows.TimeLine
 							group1 = (TimeLineGroup)element.Node.Group;
 
 							DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.GroupRow, element.Bounds, element,null,DateTime.MinValue);
-							ev1.a(previousElement);
+							ev1.SetPreviousRow(previousElement);
 							this.TimeLine.OnDrawTimeLineArea(ev1);
 							if(!ev1.Handled)
 							{
@@ -1426,7 +1426,7 @@ namespace Janus.Windows.TimeLine
 								if (!rowBounds.IsEmpty)
 								{
 									DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
-									ev1.a(previousElement);
+									ev1.SetPreviousRow(previousElement);
 									this.TimeLine.OnDrawTimeLineArea(ev1);
 									if(!ev1.Handled)
 									{
@@ -1446,7 +1446,7 @@ namespace Janus.Windows.TimeLine
 							if(!rowBounds.IsEmpty)
 							{
 								DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
-								ev1.a(previousElement);
+								ev1.SetPreviousRow(previousElement);
 								this.TimeLine.OnDrawTimeLineArea(ev1);
 								if(!ev1.Handled)
 								{
@@ -1702,11 +1702,11 @@ namespace Janus.Windows.TimeLine
 				Image image = null;
 				if (expanded == true)
 				{
-					image = JNSAC.Image1;
+					image = GlyphResources.ExpandedGlyph;
 				}
 				else
 				{
-					image = JNSAC.Image2;
+					image = GlyphResources.CollapsedGlyph;
 				}
 				if (image != null)
 				{
@@ -1731,7 +1731,7 @@ namespace Janus.Windows.TimeLine
 			, bool drawOutSide
 			)
 		{
-			JNSAB format = new JNSAB(false);
+			TextDrawer format = new TextDrawer(false);
 			format.Alignment = StringAlignment.Center;
 			format.LineAlignment = StringAlignment.Near;
 			
@@ -1775,7 +1775,7 @@ namespace Janus.Windows.TimeLine
 			//Draw the bottom line.			
 			g.DrawLine(gold,bounds.Left,bounds.Bottom,bounds.Right-1,bounds.Bottom);
 			gold.Dispose();			
-			format.aqa();
+			format.Dispose();
 			formatStyle.Reset();
 		}
 
@@ -1802,12 +1802,12 @@ namespace Janus.Windows.TimeLine
 				formatStyle.ForeColor = Color.Black;
 			}
 
-			JNSAB format = new JNSAB(false);
+			TextDrawer format = new TextDrawer(false);
 			format.Alignment = StringAlignment.Far;
 			format.LineAlignment = StringAlignment.Near;
-			this.TimeLine.a(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
+			this.TimeLine.DrawLowerScaleIntervals(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
 			formatStyle.Reset();
-			format.aqa();
+			format.Dispose();
 		}
 
 

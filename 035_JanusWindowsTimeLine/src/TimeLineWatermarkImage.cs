@@ -353,11 +353,11 @@ namespace Janus.Windows.TimeLine
                     Color washColor = _washColor;
                     if (_washMode == WashMode.System)
                     {
-                        if (_tmLine.n() || ((_tmLine.ThemedAreas != 0) && JNSAM.a(_tmLine.m())))
+                        if (_tmLine.UsesOfficeStyle() || ((_tmLine.ThemedAreas != 0) && ThemeHelper.CanUseThemes(_tmLine.GetThemedVisualStyle())))
                         {
-                            JNSAL renderer = new JNSAL(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
-                            washColor = renderer.g;
-                            renderer.aqn();
+                            OfficeScheme renderer = new OfficeScheme(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
+                            washColor = renderer.darkBackColor;
+                            renderer.Cleanup();
                             renderer = null;
                         }
                         else if (null != _tmLine.ColorSchemeText)

@@ -101,7 +101,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{ 
                 if (formatStyle == null)
-					formatStyle = new TimeLineFormatStyle((JNSA)timeLine, PredefinedStyle.None);
+					formatStyle = new TimeLineFormatStyle((IFormatStyleOwner)timeLine, PredefinedStyle.None);
 				return formatStyle;
 			}
 		}
@@ -239,7 +239,7 @@ namespace Janus.Windows.TimeLine
 		private bool CheckContraints()
 		{
 			if (timeLine == null) return true;
-			return timeLine.a(timeLine.TimescaleTiers);
+			return timeLine.IsValidTimescaleTiers(timeLine.TimescaleTiers);
 		}
 
         #endregion

@@ -76,10 +76,10 @@ namespace Janus.Windows.TimeLine.Internal
         JanusGroupRow janusGroupRow = this.node as JanusGroupRow;
         if (janusGroupRow != null)
         {
-          JNSK jnsk = ((JanusRow) janusGroupRow).DataSourceManager as JNSK;
-          if (jnsk != null)
+          TimeLineDataProvider dataManager = ((JanusRow) janusGroupRow).DataSourceManager as TimeLineDataProvider;
+          if (dataManager != null)
           {
-            TimeLineGroupRow timeLineGroupRow = jnsk.GetTimeLineGroupRow(janusGroupRow);
+            TimeLineGroupRow timeLineGroupRow = dataManager.GetTimeLineGroupRow(janusGroupRow);
             return timeLineGroupRow.Selected;
           }
         }

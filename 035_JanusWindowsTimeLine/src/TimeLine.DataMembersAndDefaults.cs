@@ -2,7 +2,7 @@
  * Connects a data source to the timeline and holds the control's display defaults. Each *Member
  * setter stores a BindingMemberInfo for its role and caches the field part of that member. The
  * Get*MemberField properties return those cached names to callers, or return the fixed column
- * names of the internal "Items" table that CreateDataTable builds when acn is set. Filter, stored
+ * names of the internal "Items" table that CreateDataTable builds when unboundMode is set. Filter, stored
  * filter and field collections are all read through dataManager.RootTable. SynchHeight must run before
  * RecalculateLayout whenever the font, the image list or the duration bar size changes, because
  * row heights feed the layout. MinDate and MaxDate keep minDate no later than maxDate and pass each change
@@ -44,7 +44,7 @@ namespace Janus.Windows.TimeLine
             if (itemsTable != null)
                 ReleaseDataTable();
 
-            // These fixed column names are the ones the Get*MemberField properties return when acn
+            // These fixed column names are the ones the Get*MemberField properties return when unboundMode
             // is true, so renaming a column here means renaming it there as well.
             itemsTable = new System.Data.DataTable("Items");
             itemsTable.Columns.Add("StartTime", typeof(DateTime));
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the "EstimatedStartTime" column name while acn is true; otherwise returns acq,
+        /// Returns the "EstimatedStartTime" column name while unboundMode is true; otherwise returns estimatedStartTimeField,
         /// which the EstimatedStartTimeMember setter fills. The four properties below follow the
         /// same rule for their own roles.
         /// </summary>
@@ -175,66 +175,66 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "EstimatedStartTime";
 
-                return acq;
+                return estimatedStartTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to acs, which the EstimatedEndTimeMember setter fills.
+        /// Falls back to estimatedEndTimeField, which the EstimatedEndTimeMember setter fills.
         /// </summary>
         internal string GetEndDateMemberField
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "EstimatedEndTime";
 
-                return acs;
+                return estimatedEndTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to acp, which the StartTimeMember setter fills.
+        /// Falls back to startTimeField, which the StartTimeMember setter fills.
         /// </summary>
         internal string GetStartTimeMemberField
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "StartTime";
 
-                return acp;
+                return startTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to acr, which the EndTimeMember setter fills.
+        /// Falls back to endTimeField, which the EndTimeMember setter fills.
         /// </summary>
         internal string GetEndTimeMemberField
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "EndTime";
 
-                return acr;
+                return endTimeField;
             }
         }
 
         /// <summary>
-        /// Falls back to act, which the TextMember setter fills.
+        /// Falls back to textField, which the TextMember setter fills.
         /// </summary>
         internal string GetTitleMemberField
         {
             get
             {
-                if (acn)
+                if (unboundMode)
                     return "Text";
 
-                return act;
+                return textField;
             }
         }
 
@@ -248,7 +248,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acu.BindingMember;
+                return estimatedStartTimeBinding.BindingMember;
             }
             set
             {
@@ -264,7 +264,7 @@ namespace Janus.Windows.TimeLine
 
                 // An unchanged member returns early, so setting the same name again triggers no
                 // refresh.
-                if (bindingMemberInfo.Equals(acu))
+                if (bindingMemberInfo.Equals(estimatedStartTimeBinding))
                     return;
 
                 // Outside a data retrieval, the setter may also fill DataMember and then refreshes
@@ -277,19 +277,19 @@ namespace Janus.Windows.TimeLine
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acu = bindingMemberInfo;
+                    estimatedStartTimeBinding = bindingMemberInfo;
 
-                    // acq keeps only the field part of the member, which is the name
+                    // estimatedStartTimeField keeps only the field part of the member, which is the name
                     // GetStartDateMemberField hands out.
-                    acq = acu.BindingField;
+                    estimatedStartTimeField = estimatedStartTimeBinding.BindingField;
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acu = bindingMemberInfo;
+                    estimatedStartTimeBinding = bindingMemberInfo;
 
-                    acq = acu.BindingField;
+                    estimatedStartTimeField = estimatedStartTimeBinding.BindingField;
                 }
             }
         }
@@ -304,7 +304,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acv.BindingMember;
+                return estimatedEndTimeBinding.BindingMember;
             }
             set
             {
@@ -313,27 +313,27 @@ namespace Janus.Windows.TimeLine
 
                 BindingMemberInfo bindingMemberInfo = new BindingMemberInfo(value);
 
-                if (bindingMemberInfo.Equals(acv))
+                if (bindingMemberInfo.Equals(estimatedEndTimeBinding))
                     return;
 
-                // Follows the same steps as EstimatedStartTimeMember; the cached field goes to acs
+                // Follows the same steps as EstimatedStartTimeMember; the cached field goes to estimatedEndTimeField
                 // for GetEndDateMemberField.
                 if (!isBinding)
                 {
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acv = bindingMemberInfo;
+                    estimatedEndTimeBinding = bindingMemberInfo;
 
-                    acs = acv.BindingField;
+                    estimatedEndTimeField = estimatedEndTimeBinding.BindingField;
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acv = bindingMemberInfo;
+                    estimatedEndTimeBinding = bindingMemberInfo;
 
-                    acs = acv.BindingField;
+                    estimatedEndTimeField = estimatedEndTimeBinding.BindingField;
                 }
             }
         }
@@ -367,7 +367,7 @@ namespace Janus.Windows.TimeLine
 
                     startTimeBinding = bindingMemberInfo;
 
-                    acp = startTimeBinding.BindingField;
+                    startTimeField = startTimeBinding.BindingField;
 
                     // Unlike the estimated members, a start time change also calls
                     // dataManager.Refresh(true) before the bound items are refreshed; this is skipped when
@@ -381,7 +381,7 @@ namespace Janus.Windows.TimeLine
                 {
                     startTimeBinding = bindingMemberInfo;
 
-                    acp = startTimeBinding.BindingField;
+                    startTimeField = startTimeBinding.BindingField;
                 }
             }
         }
@@ -415,7 +415,7 @@ namespace Janus.Windows.TimeLine
 
                     endTimeBinding = bindingMemberInfo;
 
-                    acr = endTimeBinding.BindingField;
+                    endTimeField = endTimeBinding.BindingField;
 
                     // As with StartTimeMember, dataManager is refreshed before the bound items whenever dataManager
                     // is not null.
@@ -428,7 +428,7 @@ namespace Janus.Windows.TimeLine
                 {
                     endTimeBinding = bindingMemberInfo;
 
-                    acr = endTimeBinding.BindingField;
+                    endTimeField = endTimeBinding.BindingField;
                 }
             }
         }
@@ -455,7 +455,7 @@ namespace Janus.Windows.TimeLine
                 if (bindingMemberInfo.Equals(textBinding))
                     return;
 
-                // Follows the same steps as the other members; act is the name GetTitleMemberField
+                // Follows the same steps as the other members; textField is the name GetTitleMemberField
                 // returns.
                 if (!isBinding)
                 {
@@ -464,7 +464,7 @@ namespace Janus.Windows.TimeLine
 
                     textBinding = bindingMemberInfo;
 
-                    act = textBinding.BindingField;
+                    textField = textBinding.BindingField;
 
                     RefreshBoundItems();
                 }
@@ -472,7 +472,7 @@ namespace Janus.Windows.TimeLine
                 {
                     textBinding = bindingMemberInfo;
 
-                    act = textBinding.BindingField;
+                    textField = textBinding.BindingField;
                 }
             }
         }
@@ -679,18 +679,18 @@ namespace Janus.Windows.TimeLine
         TypeConverter(typeof(Design.ImageKeyConverter))]
         public string DefaultItemsImageKey
         {
-            get { return adc; }
+            get { return defaultItemsImageKey; }
             set
             {
                 if (value == null)
                     value = "";
 
-                if (adc != value)
+                if (defaultItemsImageKey != value)
                 {
-                    adc = value;
+                    defaultItemsImageKey = value;
                     // The key and the index exclude each other. Setting the key to "Bar" resets
                     // the index to -1, so the key is what picks the image.
-                    ade = -1;
+                    defaultItemsImageIndex = -1;
 
                     Invalidate();
                 }
@@ -706,16 +706,16 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return ade;
+                return defaultItemsImageIndex;
             }
             set
             {
-                if (ade != value)
+                if (defaultItemsImageIndex != value)
                 {
-                    ade = value;
+                    defaultItemsImageIndex = value;
                     // Setting the index, for example to 3, clears the key, so the index alone
                     // picks the image.
-                    adc = "";
+                    defaultItemsImageKey = "";
 
                     Invalidate();
                 }
@@ -727,7 +727,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         internal TimeLineField ItemsImageField
         {
-            get { return adf; }
+            get { return itemsImageField; }
         }
 
         /// <summary>
@@ -737,11 +737,11 @@ namespace Janus.Windows.TimeLine
         {
             // Only one field can be the items image field. The previous field's ItemsImage flag is
             // cleared here, but the new field's flag is not set here.
-            if (adf != value)
+            if (itemsImageField != value)
             {
-                if (adf != null)
-                    adf.ItemsImage = false;
-                adf = value;
+                if (itemsImageField != null)
+                    itemsImageField.ItemsImage = false;
+                itemsImageField = value;
                 Invalidate();
             }
         }
@@ -792,7 +792,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adh;
+                return defaultBackColorAlphaMode;
             }
             set
             {
@@ -801,9 +801,9 @@ namespace Janus.Windows.TimeLine
                 if (!Enum.IsDefined(typeof(AlphaMode), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
-                if (value != adh)
+                if (value != defaultBackColorAlphaMode)
                 {
-                    adh = value;
+                    defaultBackColorAlphaMode = value;
                     Invalidate();
                 }
             }
@@ -817,7 +817,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adi;
+                return defaultForeColorAlphaMode;
             }
             set
             {
@@ -826,9 +826,9 @@ namespace Janus.Windows.TimeLine
                 if (!Enum.IsDefined(typeof(AlphaMode), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
-                if (value != adi)
+                if (value != defaultForeColorAlphaMode)
                 {
-                    adi = value;
+                    defaultForeColorAlphaMode = value;
                     Invalidate();
                 }
             }
@@ -868,10 +868,10 @@ namespace Janus.Windows.TimeLine
             {
                 // For example, a back mode of Empty with DefaultAlphaMode Transparent yields
                 // Transparent, while a back mode of Opaque yields Opaque whatever the default is.
-                if (adh == AlphaMode.Empty)
+                if (defaultBackColorAlphaMode == AlphaMode.Empty)
                     return backgroundAlphaMode;
 
-                return adh;
+                return defaultBackColorAlphaMode;
             }
         }
 
@@ -882,10 +882,10 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (adi == AlphaMode.Empty)
+                if (defaultForeColorAlphaMode == AlphaMode.Empty)
                     return backgroundAlphaMode;
 
-                return adi;
+                return defaultForeColorAlphaMode;
             }
         }
 
@@ -916,18 +916,18 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adk;
+                return defaultBlend;
             }
             set
             {
-                if (adk != value)
+                if (defaultBlend != value)
                 {
                     // The 0 to 1 range is checked only when the value changes. Invalidate(true)
                     // also repaints child controls.
                     if (value < 0.0f || value > 1.0f)
                         throw new ArgumentOutOfRangeException("DefaultBlend", "Valid values are from 0 to 1.0f");
 
-                    adk = value;
+                    defaultBlend = value;
                     Invalidate(true);
                 }
             }
@@ -944,19 +944,19 @@ namespace Janus.Windows.TimeLine
                 // An Empty stored color means the getter follows VisualStyleManager's WindowColor
                 // when a manager is set, and SystemColors.Window otherwise. The fallback is read
                 // on every call, so it tracks changes to those sources.
-                if (adl.IsEmpty)
+                if (blendColor.IsEmpty)
                 {
                     if (this.VisualStyleManager != null && this.ColorSchemeText != null)
                         return this.ColorSchemeText.WindowColor;
                     return SystemColors.Window;
                 }
-                return adl;
+                return blendColor;
             }
             set
             {
-                if (!adl.Equals(value))
+                if (!blendColor.Equals(value))
                 {
-                    adl = value;
+                    blendColor = value;
                     Invalidate(true);
                 }
             }
@@ -973,7 +973,7 @@ namespace Janus.Windows.TimeLine
         {
             // The color is serialized only when set explicitly; ResetBlendColor returns it to
             // Empty and so to the fallback.
-            return !adl.IsEmpty;
+            return !blendColor.IsEmpty;
         }
 
         /// <summary>
@@ -986,11 +986,11 @@ namespace Janus.Windows.TimeLine
             {
                 // A null stored font means the tooltip follows the control's Font. Setting the
                 // property does not invalidate the control.
-                return adm == null ? this.Font : adm;
+                return tooltipFont == null ? this.Font : tooltipFont;
             }
             set
             {
-                adm = value;
+                tooltipFont = value;
             }
         }
 
@@ -998,7 +998,7 @@ namespace Janus.Windows.TimeLine
         public bool ShouldSerializeTooltipFont()
         {
             // The font is serialized only when one has been assigned.
-            return (adm != null);
+            return (tooltipFont != null);
         }
 
         protected override void OnFontChanged(EventArgs e)
@@ -1027,15 +1027,15 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adn;
+                return itemsDurationBarHeight;
             }
             set
             {
-                if (adn != value)
+                if (itemsDurationBarHeight != value)
                 {
-                    adn = value;
+                    itemsDurationBarHeight = value;
 
-                    // The bar height adds to rowHeight when adx or ady is set, so the heights are
+                    // The bar height adds to rowHeight when showItemsDurationBar or showItemsEstimatedDurationBar is set, so the heights are
                     // recomputed before the layout.
                     SynchHeight();
 
@@ -1045,15 +1045,15 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Derives rowHeight and ado from the font, the image list and the duration bar flags. For
-        /// example, a font height of 13.3 gives rowHeight = 13 + 4 = 17 and ado = 21. A 16 px image
-        /// raises rowHeight to 18, and ado stays 21. With bar height 7 and both flags set, rowHeight becomes 18
+        /// Derives rowHeight and itemTimeLineRowHeight from the font, the image list and the duration bar flags. For
+        /// example, a font height of 13.3 gives rowHeight = 13 + 4 = 17 and itemTimeLineRowHeight = 21. A 16 px image
+        /// raises rowHeight to 18, and itemTimeLineRowHeight stays 21. With bar height 7 and both flags set, rowHeight becomes 18
         /// + 8 + 8 = 34.
         /// </summary>
         private void SynchHeight()
         {
             rowHeight = ((int)Font.GetHeight()) + 4;
-            ado = rowHeight + 4;
+            itemTimeLineRowHeight = rowHeight + 4;
 
             // An image needs its height plus 2. Each height is only ever raised by this step,
             // never lowered.
@@ -1063,14 +1063,14 @@ namespace Janus.Windows.TimeLine
                 if (hh > rowHeight)
                     rowHeight = hh;
 
-                if (hh > ado)
-                    ado = hh;
+                if (hh > itemTimeLineRowHeight)
+                    itemTimeLineRowHeight = hh;
             }
 
-            // Each flag adds one bar plus a 1 px gap, and only to rowHeight; ado is left as it is.
-            if (adx)
+            // Each flag adds one bar plus a 1 px gap, and only to rowHeight; itemTimeLineRowHeight is left as it is.
+            if (showItemsDurationBar)
                 rowHeight += this.ItemsDurationBarHeight + 1;
-            if (ady)
+            if (showItemsEstimatedDurationBar)
                 rowHeight += this.ItemsDurationBarHeight + 1;
         }
 
@@ -1078,21 +1078,21 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                // An explicit RowHeight (adq > 0) overrides the computed ado.
-                if (adq > 0)
-                    return adq;
+                // An explicit RowHeight (explicitRowHeight > 0) overrides the computed itemTimeLineRowHeight.
+                if (explicitRowHeight > 0)
+                    return explicitRowHeight;
                 else
-                    return ado;
+                    return itemTimeLineRowHeight;
             }
         }
 
         internal void SetItemTimeLineRowHeight(int value)
         {
-            // Writes ado only. It has no effect while adq > 0, and the next SynchHeight overwrites
+            // Writes itemTimeLineRowHeight only. It has no effect while explicitRowHeight > 0, and the next SynchHeight overwrites
             // it.
-            if (ado != value)
+            if (itemTimeLineRowHeight != value)
             {
-                ado = value;
+                itemTimeLineRowHeight = value;
             }
         }
 
@@ -1103,19 +1103,19 @@ namespace Janus.Windows.TimeLine
             {
                 // For example, RowHeight 30 returns 30 whatever the font is, while -1 returns the
                 // computed rowHeight.
-                if (adq > 0)
-                    return adq;
+                if (explicitRowHeight > 0)
+                    return explicitRowHeight;
                 else
                     return rowHeight;
             }
             set
             {
-                if (adq != value)
+                if (explicitRowHeight != value)
                 {
                     // Any value of 0 or less returns to the computed height. -1 is the value
                     // ResetRowHeight uses and the one ShouldSerializeRowHeight treats as unset.
                     // SynchRowTop runs after the value is stored.
-                    adq = value;
+                    explicitRowHeight = value;
                     SynchRowTop();
                 }
             }
@@ -1124,7 +1124,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeRowHeight()
         {
-            return adq != -1;
+            return explicitRowHeight != -1;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

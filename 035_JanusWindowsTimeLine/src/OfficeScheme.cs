@@ -8,20 +8,20 @@ namespace Janus.Windows.TimeLine
     using System.Windows.Forms.VisualStyles;
     using System.Windows.Forms;
 
-	internal class JNSAL
+	internal class OfficeScheme
 	{
         private OfficeColorScheme colorScheme;
         private Color customColor;
         private VisualStyleRenderer renderer;
 
         private LinearGradientBrush backgroundBrush;
-        internal Color um;
-        internal Color un;
-        internal Color uo;
+        internal Color borderColor;
+        internal Color lightBorderColor;
+        internal Color notSoLightBorderColor;
         internal Color up;
-        internal Color f;
-        internal Color g;
-        internal Color h;
+        internal Color lightBackColor;
+        internal Color darkBackColor;
+        internal Color selectedBackColor;
         internal Color i;
         internal Color j;
         internal Color k;
@@ -58,7 +58,7 @@ namespace Janus.Windows.TimeLine
         private Pen darkShadowPen;
         private Pen lightShadowPen;
 
-        public JNSAL(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
+        public OfficeScheme(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
             if (officeColorScheme == OfficeColorScheme.Default)
             {
@@ -89,11 +89,11 @@ namespace Janus.Windows.TimeLine
             {
                 IntPtr appWorkspace = NativeMethods.OpenThemeData(IntPtr.Zero, "MsctlsProgress32");
                 int oleColor = NativeMethods.GetThemeSysColor(appWorkspace, 15);
-                this.uo = ColorTranslator.FromOle(oleColor);
+                this.notSoLightBorderColor = ColorTranslator.FromOle(oleColor);
                 NativeMethods.GetThemeColor(appWorkspace, 1, 1, 3823, ref oleColor);
-                this.h = ColorTranslator.FromOle(oleColor);
-                this.f = SystemColors.ControlLightLight;
-                this.g = SystemColors.ControlDark;
+                this.selectedBackColor = ColorTranslator.FromOle(oleColor);
+                this.lightBackColor = SystemColors.ControlLightLight;
+                this.darkBackColor = SystemColors.ControlDark;
                 NativeMethods.GetThemeColor(appWorkspace, 1, 1, 3822, ref oleColor);
                 this.up = ColorTranslator.FromOle(oleColor);
                 NativeMethods.CloseThemeData(ref appWorkspace);
@@ -101,13 +101,13 @@ namespace Janus.Windows.TimeLine
                 VisualStyleElement ve = VisualStyleElement.ExplorerBar.HeaderBackground.Normal;
                 if (this.SetRendererElement(ve))
                 {
-                    this.un = this.renderer.GetColor(ColorProperty.GradientColor1);
+                    this.lightBorderColor = this.renderer.GetColor(ColorProperty.GradientColor1);
                 }
 
                 ve = VisualStyleElement.ComboBox.DropDownButton.Normal;
                 if (this.SetRendererElement(ve))
                 {
-                    this.um = this.renderer.GetColor(ColorProperty.BorderColor);
+                    this.borderColor = this.renderer.GetColor(ColorProperty.BorderColor);
                 }
 
                 switch (VisualStyleInformation.ColorScheme)
@@ -216,16 +216,16 @@ namespace Janus.Windows.TimeLine
             this.i = Color.FromArgb(70, 90, 0x7d);
             this.j = Color.FromArgb(0xf9, 0xe1, 0x89);
             this.m = Color.FromArgb(0x85, 0x91, 0xa2);
-            this.um = this.m;
+            this.borderColor = this.m;
             this.z = TimeLineHelper.BlendColor(Color.FromArgb(0xbc, 0xc7, 0xd8), Color.White, 0x4b);
             this.B = TimeLineHelper.BlendColor(Color.FromArgb(70, 90, 0x7d), Color.White, 50);
-            this.D = this.um;
+            this.D = this.borderColor;
             this.k = Color.FromArgb(0xce, 0xd4, 0xe9);
             this.p = Color.FromArgb(0xf1, 0xf3, 0xf8);
             this.q = this.p;
             this.l = Color.FromArgb(0xc2, 200, 0xd0);
-            this.f = SystemColors.ControlLightLight;
-            this.g = this.l;
+            this.lightBackColor = SystemColors.ControlLightLight;
+            this.darkBackColor = this.l;
             this.n = Color.FromArgb(0xbd, 0xc7, 0xd7);
             this.o = this.n;
             this.x = Color.FromArgb(0xe5, 0xc3, 0x65);
@@ -306,8 +306,8 @@ namespace Janus.Windows.TimeLine
                     break;
             }
             this.l = this.m;
-            this.f = SystemColors.ControlLightLight;
-            this.g = this.l;
+            this.lightBackColor = SystemColors.ControlLightLight;
+            this.darkBackColor = this.l;
         }
 
         private void SetOffice2010CustomColors(Color value)
@@ -355,8 +355,8 @@ namespace Janus.Windows.TimeLine
 
         private void InitializeOffice2007Colors()
         {
-            this.f = SystemColors.ControlLightLight;
-            this.g = SystemColors.ControlDark;
+            this.lightBackColor = SystemColors.ControlLightLight;
+            this.darkBackColor = SystemColors.ControlDark;
             this.j = Color.FromArgb(0xfb, 200, 0x4f);
             this.x = Color.FromArgb(0xff, 0xbd, 0x69);
             this.y = Color.FromArgb(0xfb, 140, 60);
@@ -518,7 +518,7 @@ namespace Janus.Windows.TimeLine
             return true;
         }
 
-        internal Brush a(Rectangle bounds, VisualStyle style)
+        internal Brush GetBrush(Rectangle bounds, VisualStyle style)
         {
             if (this.backgroundBrush != null)
             {
@@ -542,22 +542,22 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                this.backgroundBrush = new LinearGradientBrush(bounds, TimeLineHelper.MixColors(this.f, this.uo, 0.75f), TimeLineHelper.MixColors(this.uo, this.up, 0.95f), 0f);
+                this.backgroundBrush = new LinearGradientBrush(bounds, TimeLineHelper.MixColors(this.lightBackColor, this.notSoLightBorderColor, 0.75f), TimeLineHelper.MixColors(this.notSoLightBorderColor, this.up, 0.95f), 0f);
             }
 
             return this.backgroundBrush;
         }
 
         // Names the painting code of the timescale uses for the painter's colours.
-        internal Color LightBackColor { get { return this.f; } }
-        internal Color DarkBackColor { get { return this.g; } }
-        internal Color BorderColor { get { return this.um; } }
-        internal Color LightBorderColor { get { return this.un; } }
-        internal Color NotSoLightBorderColor { get { return this.uo; } }
-        internal Color HeaderColor { get { return this.un; } }
-        internal Color DarkLineColor { get { return this.g; } }
-        internal Color SelectedBackColor { get { return this.h; } }
-        internal Color ArrowColor { get { return this.um; } }
+        internal Color LightBackColor { get { return this.lightBackColor; } }
+        internal Color DarkBackColor { get { return this.darkBackColor; } }
+        internal Color BorderColor { get { return this.borderColor; } }
+        internal Color LightBorderColor { get { return this.lightBorderColor; } }
+        internal Color NotSoLightBorderColor { get { return this.notSoLightBorderColor; } }
+        internal Color HeaderColor { get { return this.lightBorderColor; } }
+        internal Color DarkLineColor { get { return this.darkBackColor; } }
+        internal Color SelectedBackColor { get { return this.selectedBackColor; } }
+        internal Color ArrowColor { get { return this.borderColor; } }
 
         /// <summary>
         /// Fills a caption with the painter's background for the visual style.
@@ -566,10 +566,10 @@ namespace Janus.Windows.TimeLine
         {
             if (bounds.Width <= 0 || bounds.Height <= 0)
                 return;
-            g.FillRectangle(this.a(bounds, visualStyle), bounds);
+            g.FillRectangle(this.GetBrush(bounds, visualStyle), bounds);
         }
 
-        public void aqn()
+        public void Cleanup()
         {
             if (this.backgroundBrush != null)
             {
@@ -604,80 +604,80 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public Brush a(Rectangle bounds, float angle)
+        public Brush GetGradientBrush(Rectangle bounds, float angle)
         {
             if ((bounds.Width <= 0) || (bounds.Height <= 0))
             {
-                return new SolidBrush(this.uo);
+                return new SolidBrush(this.notSoLightBorderColor);
             }
-            return new LinearGradientBrush(bounds, this.f, this.uo, angle);
+            return new LinearGradientBrush(bounds, this.lightBackColor, this.notSoLightBorderColor, angle);
         }
 
-        public Brush a(Rectangle bounds)
+        public Brush GetGradientBrush(Rectangle bounds)
         {
-            return new LinearGradientBrush(bounds, this.uo, this.f, 90f);
+            return new LinearGradientBrush(bounds, this.notSoLightBorderColor, this.lightBackColor, 90f);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen a()
+        public Pen GetPen()
         {
             if (this.borderPen == null)
             {
-                this.borderPen = new Pen(this.um);
+                this.borderPen = new Pen(this.borderColor);
             }
             return this.borderPen;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen b()
+        public Pen GetShadowPen()
         {
             if (this.shadowPen == null)
             {
-                this.shadowPen = new Pen(TimeLineHelper.MixColors(this.uo, this.up, 0.75f));
+                this.shadowPen = new Pen(TimeLineHelper.MixColors(this.notSoLightBorderColor, this.up, 0.75f));
             }
             return this.shadowPen;
         }
 
-        public Pen a(VisualStyle visualStyle)
+        public Pen GetPen(VisualStyle visualStyle)
         {
             if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
             {
                 return new Pen(this.l);
             }
-            return new Pen(TimeLineHelper.MixColors(this.uo, this.up, 0.75f));
+            return new Pen(TimeLineHelper.MixColors(this.notSoLightBorderColor, this.up, 0.75f));
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen c()
+        public Pen GetLightPen()
         {
             if (this.lightPen == null)
             {
-                this.lightPen = new Pen(this.f);
+                this.lightPen = new Pen(this.lightBackColor);
             }
             return this.lightPen;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen d()
+        public Pen GetDarkShadowPen()
         {
             if (this.darkShadowPen == null)
             {
-                this.darkShadowPen = new Pen(TimeLineHelper.MixColors(this.g, this.uo, 0.35f));
+                this.darkShadowPen = new Pen(TimeLineHelper.MixColors(this.darkBackColor, this.notSoLightBorderColor, 0.35f));
             }
             return this.darkShadowPen;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Pen e()
+        public Pen GetLightShadowPen()
         {
             if (this.lightShadowPen == null)
             {
-                this.lightShadowPen = new Pen(TimeLineHelper.MixColors(this.g, this.uo, 0.1f));
+                this.lightShadowPen = new Pen(TimeLineHelper.MixColors(this.darkBackColor, this.notSoLightBorderColor, 0.1f));
             }
             return this.lightShadowPen;
         }
 
-        public void a(Graphics g, Image image, Rectangle rect, Color imageColor, int offset1, int offset2)
+        public void DrawBitmap(Graphics g, Image image, Rectangle rect, Color imageColor, int offset1, int offset2)
         {
             ImageAttributes imageAttr = new ImageAttributes();
             ColorMap map = new ColorMap();
@@ -694,23 +694,23 @@ namespace Janus.Windows.TimeLine
             g.DrawImage(image, srcRect, 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel, imageAttr);
         }
 
-        public void a(Graphics g, Rectangle rect, VisualStyle visualStyle, bool fill, bool mouseOver, bool isTopItem)
+        public void DrawButton(Graphics g, Rectangle rect, VisualStyle visualStyle, bool fill, bool mouseOver, bool isTopItem)
         {
             if (isTopItem)
             {
                 if (visualStyle == VisualStyle.Office2003)
                 {
-                    this.c(g, rect, fill, mouseOver, isTopItem);
+                    this.DrawOffice2003Button(g, rect, fill, mouseOver, isTopItem);
                     return;
                 }
                 if (visualStyle == VisualStyle.Office2010)
                 {
-                    this.a(g, rect, fill, mouseOver, isTopItem);
+                    this.DrawOffice2010Button(g, rect, fill, mouseOver, isTopItem);
                     return;
                 }
                 if (visualStyle == VisualStyle.VS2010)
                 {
-                    this.b(g, rect, fill, mouseOver, isTopItem);
+                    this.DrawVS2010Button(g, rect, fill, mouseOver, isTopItem);
                     return;
                 }
                 if ((rect.Width > 0) && (rect.Height > 0))
@@ -770,7 +770,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public void a(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
+        public void DrawOffice2010Button(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
         {
             if ((rect.Width > 0) && (rect.Height > 0))
             {
@@ -802,7 +802,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        public void b(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
+        public void DrawVS2010Button(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
         {
             if ((rect.Width > 0) && (rect.Height > 0))
             {
@@ -868,14 +868,14 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                using (Pen pen2 = new Pen(this.um))
+                using (Pen pen2 = new Pen(this.borderColor))
                 {
                     TimeLineHelper.DrawBorder(g, pen2, rect);
                 }
             }
         }
 
-        public void c(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
+        public void DrawOffice2003Button(Graphics g, Rectangle rect, bool pushed, bool mouseOver, bool isTopItem)
         {
             Drawing2D.LinearGradientBrush brush = null;
             if (!isTopItem)
@@ -916,7 +916,7 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                pen = new Pen(this.um);
+                pen = new Pen(this.borderColor);
             }
 
             TimeLineHelper.DrawBorder(g, pen, rect);
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        internal Rectangle a(Graphics g, Rectangle bounds, bool includeGrayishTop, bool froce, VisualStyle vsStyle)
+        internal Rectangle DrawHeaderBackground(Graphics g, Rectangle bounds, bool includeGrayishTop, bool froce, VisualStyle vsStyle)
         {
             if (TimeLineHelper.IsOfficeVisualStyle(vsStyle))
             {
@@ -1139,11 +1139,11 @@ namespace Janus.Windows.TimeLine
                 Brush brush2;
                 if (froce)
                 {
-                    brush2 = this.a(bounds);
+                    brush2 = this.GetGradientBrush(bounds);
                 }
                 else
                 {
-                    brush2 = this.a(bounds, 90f);
+                    brush2 = this.GetGradientBrush(bounds, 90f);
                 }
 
                 g.FillRectangle(brush2, bounds);
@@ -1151,18 +1151,18 @@ namespace Janus.Windows.TimeLine
                 brush2 = null;
                 if (froce)
                 {
-                    g.DrawLine(this.b(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.b(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Inflate(-2, -2);
                 }
                 else if (includeGrayishTop)
                 {
-                    brush2 = new LinearGradientBrush(new Rectangle(bounds.X, bounds.Y - 1, bounds.Width, bounds.Height + 1), TimeLineHelper.MixColors(this.f, this.h, 0.5f), TimeLineHelper.MixColors(Color.Red, this.h, 0.35f), 90f);
+                    brush2 = new LinearGradientBrush(new Rectangle(bounds.X, bounds.Y - 1, bounds.Width, bounds.Height + 1), TimeLineHelper.MixColors(this.lightBackColor, this.selectedBackColor, 0.5f), TimeLineHelper.MixColors(Color.Red, this.selectedBackColor, 0.35f), 90f);
                     Pen pen2 = new Pen(brush2);
                     g.DrawLine(pen2, bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
                     g.DrawLine(pen2, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
-                    g.DrawLine(this.b(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.b(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Inflate(-1, -1);
                     g.DrawLine(pen2, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
                     g.DrawLine(pen2, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
@@ -1179,17 +1179,17 @@ namespace Janus.Windows.TimeLine
                 }
                 else
                 {
-                    g.DrawLine(this.c(), bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
-                    g.DrawLine(this.c(), bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
-                    g.DrawLine(this.b(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.b(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetLightPen(), bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
+                    g.DrawLine(this.GetLightPen(), bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
+                    g.DrawLine(this.GetShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Inflate(-1, -1);
-                    g.DrawLine(this.d(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.d(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetDarkShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetDarkShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Width--;
                     bounds.Height--;
-                    g.DrawLine(this.e(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-                    g.DrawLine(this.e(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetLightShadowPen(), bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                    g.DrawLine(this.GetLightShadowPen(), bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
                     bounds.Width--;
                     bounds.Height--;
                 }

@@ -2,11 +2,11 @@
  * Keeps the control's visible date window in step with wheel and scroll-bar input, moves between
  * items inside groups, checks the timescale tiers and paints everything. Every date move ends by
  * setting FirstDate after two clamps: first to MinDate, then so that the current span (LastDate
- * minus FirstDate) ends no later than MaxDate. The ok field holds the last synced base.HorizontalScrollingBar.Value
+ * minus FirstDate) ends no later than MaxDate. The lastHorizontalScrollValue field holds the last synced base.HorizontalScrollingBar.Value
  * value, and the ThumbTrack path turns the difference between the two into a date offset. Pending
  * work is flagged in timescaleInvalid, rowsInvalid and layoutPending, and OnPaint and EnsureVisible clear these flags in that
- * order by calling InitUI, then M, then RefreshScrollBars. Suspending timescale validation takes a snapshot through N;
- * resuming restores it through O and throws if the tiers fail the check.
+ * order by calling InitUI, then BuildLayoutRows, then RefreshScrollBars. Suspending timescale validation takes a snapshot through SaveTimescaleDisplay;
+ * resuming restores it through RestoreTimescaleDisplay and throws if the tiers fail the check.
  */
 using System;
 using System.ComponentModel;
@@ -26,10 +26,10 @@ using Janus.Windows.TimeLine.Internal;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
     {
         // Methods
-        private TimeLineHourRange a(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
+        private TimeLineHourRange FindHourRange(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
         {
             // Returns the first range in collection order that TimeLineHelper.IsInHourRange matches for dateRange and
             // the range's DayOfWeek, so an earlier entry wins when several ranges match.
@@ -44,11 +44,11 @@ namespace Janus.Windows.TimeLine
             return null;
         }
 
-        internal void M()
+        internal void BuildLayoutRows()
         {
-            // The rebuild is skipped when aat is unset or isInitializing is set, but layoutPending is still raised
+            // The rebuild is skipped when rowBuildEnabled is unset or isInitializing is set, but layoutPending is still raised
             // below, so a repaint is always requested.
-            if (this.aat && !this.isInitializing)
+            if (this.rowBuildEnabled && !this.isInitializing)
             {
                 if (this.layoutEngine == null)
                 {
@@ -57,7 +57,7 @@ namespace Janus.Windows.TimeLine
                     this.layoutEngine = new LayoutRowCollection();
                 }
                 this.layoutEngine.Clear();
-                LayoutRow jnsag = new LayoutRow(RowType.SourceRow, (JanusRow)this.dataManager.RootRow, null);
+                LayoutRow rootRow = new LayoutRow(RowType.SourceRow, this.dataManager.RootRow, null);
                 Graphics graphics = base.CreateGraphics();
                 // The starting y is one pixel below base.GetHeaderHeight() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
@@ -65,10 +65,10 @@ namespace Janus.Windows.TimeLine
                 // rowsInvalid is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
                 this.rowsInvalid = false;
-                this.GetRowWithLanesHeights(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
-                this.s();
+                this.GetRowWithLanesHeights(graphics, this.dataManager.RootRow.Rows, rootRow, num);
+                this.BuildRowList();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
-                // the rebuild and s() are done.
+                // the rebuild and BuildRowList() are done.
                 graphics.Dispose();
                 graphics = null;
             }
@@ -78,11 +78,11 @@ namespace Janus.Windows.TimeLine
             this.Invalidate();
         }
 
-        internal void a(TimeLineField field, EditType editType)
+        internal void ApplyFieldEdit(TimeLineField field, EditType editType)
         {
-            // Field edits are applied to itemsTable only when t() is true and itemsTable exists; otherwise they
+            // Field edits are applied to itemsTable only when IsUnbound() is true and itemsTable exists; otherwise they
             // are ignored.
-            if (this.t() && (this.itemsTable != null))
+            if (this.IsUnbound() && (this.itemsTable != null))
             {
                 switch (editType)
                 {
@@ -109,7 +109,7 @@ namespace Janus.Windows.TimeLine
                         return;
 
                     case EditType.Clear:
-                        this.u();
+                        this.RecreateUnboundTable();
                         break;
 
                     default:
@@ -120,32 +120,32 @@ namespace Janus.Windows.TimeLine
 
         public void SuspendTimescaleValidation()
         {
-            // Clearing timescaleValidationEnabled makes a(TimescaleTiers) return true for every tier combination, so tier
+            // Clearing timescaleValidationEnabled makes IsValidTimescaleTiers(TimescaleTiers) return true for every tier combination, so tier
             // properties can be changed one at a time without failing the interval check in
             // between.
             this.timescaleValidationEnabled = false;
-            // N takes the snapshot that O restores if the tiers turn out to be invalid on resume.
-            this.N();
+            // SaveTimescaleDisplay takes the snapshot that RestoreTimescaleDisplay restores if the tiers turn out to be invalid on resume.
+            this.SaveTimescaleDisplay();
         }
 
         public void ResumeTimescaleValidation()
         {
-            // Validation is turned back on before the check; otherwise a(timescaleTiers) would pass
+            // Validation is turned back on before the check; otherwise IsValidTimescaleTiers(timescaleTiers) would pass
             // automatically.
             this.timescaleValidationEnabled = true;
-            if (!this.a(this.timescaleTiers))
+            if (!this.IsValidTimescaleTiers(this.timescaleTiers))
             {
                 // The snapshot is restored before throwing, so the control keeps its last valid
                 // tier setup.
-                this.O();
+                this.RestoreTimescaleDisplay();
                 throw new ArgumentException(global::a.apr("ᒪᓗᒉᓞᓙᓙᓎᓛᒉᓝᓒᓎᓛᒉᓑᓊᓜᒉᓕᓎᓜᓜᒉᓝᓒᓖᓎᒉᓙᓎᓛᒉᓝᓒᓌᓔᒉᓝᓑᓊᓗᒉᓘᓗᓎᒉᓘᓏᒉᓝᓑᓎᒉᓝᓒᓎᓛᓜᒉᓋᓎᓕᓘᓠᒉᓒᓝᒗ"));
             }
-            // Reached only when the tiers pass the check; P flags timescaleInvalid so the next paint or
-            // EnsureVisible calls J.
-            this.P();
+            // Reached only when the tiers pass the check; InvalidateTimescale flags timescaleInvalid so the next paint or
+            // EnsureVisible calls InitUI.
+            this.InvalidateTimescale();
         }
 
-        private void N()
+        private void SaveTimescaleDisplay()
         {
             // Saves timescaleTiers into appliedTimescaleTiers and calls ResetDisplay on the three timescale objects topTier, middleTier and bottomTier; O
             // undoes both steps with ApplyDisplay.
@@ -155,9 +155,9 @@ namespace Janus.Windows.TimeLine
             this.bottomTier.ResetDisplay();
         }
 
-        private void O()
+        private void RestoreTimescaleDisplay()
         {
-            // Puts timescaleTiers back from the snapshot that N took and calls asa on the same three
+            // Puts timescaleTiers back from the snapshot that SaveTimescaleDisplay took and calls asa on the same three
             // timescale objects.
             this.timescaleTiers = this.appliedTimescaleTiers;
             this.topTier.ApplyDisplay();
@@ -165,15 +165,15 @@ namespace Janus.Windows.TimeLine
             this.bottomTier.ApplyDisplay();
         }
 
-        internal void P()
+        internal void InvalidateTimescale()
         {
             // timescaleInvalid stays set until a paint or EnsureVisible sees it; those callers first resume
             // validation if it is off, then call InitUI.
             this.timescaleInvalid = true;
-            this.U();
+            this.InvalidateTimescaleAndRows();
         }
 
-        internal bool a(TimescaleTiers tiers)
+        internal bool IsValidTimescaleTiers(TimescaleTiers tiers)
         {
             // The check uses the control's own TimescaleTiers and tier properties. It passes at
             // once when validation is suspended, when isInitializing is set, or when only one tier is shown.
@@ -181,9 +181,9 @@ namespace Janus.Windows.TimeLine
             {
                 // In two-tier mode only BottomTier against MiddleTier is compared; three-tier mode
                 // also requires MiddleTier to be no longer than TopTier.
-                if (this.a(this.BottomTier, this.MiddleTier))
+                if (this.IsValidTierPair(this.BottomTier, this.MiddleTier))
                 {
-                    if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && !this.a(this.MiddleTier, this.TopTier))
+                    if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && !this.IsValidTierPair(this.MiddleTier, this.TopTier))
                     {
                         return false;
                     }
@@ -196,7 +196,7 @@ namespace Janus.Windows.TimeLine
             return true;
         }
 
-        internal bool a(Timescale lowerTier, Timescale upperTier)
+        internal bool IsValidTierPair(Timescale lowerTier, Timescale upperTier)
         {
             // Both tiers are turned into a length in seconds (interval unit times Count) and
             // compared. An interval outside the seven cases below leaves its length at 0.
@@ -273,7 +273,7 @@ namespace Janus.Windows.TimeLine
             return (num <= num2);
         }
 
-        internal void Q()
+        internal void RequestLayout()
         {
             // Requests a rebuild through RefreshScrollBars on the next paint without doing the work now.
             this.layoutPending = true;
@@ -283,10 +283,10 @@ namespace Janus.Windows.TimeLine
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            this.b(e.Delta);
+            this.ScrollByWheel(e.Delta);
         }
 
-        private void b(int delta)
+        private void ScrollByWheel(int delta)
         {
             // Wheel scrolling is ignored until the handle exists, and also while editItem is set or calendarDropped
             // is set.
@@ -346,10 +346,10 @@ namespace Janus.Windows.TimeLine
                         time = this.MaxDate.Subtract(this.LastDate.Subtract(this.FirstDate));
                     }
                     this.FirstDate = time;
-                    // After FirstDate changes, base.HorizontalScrollingBar.t() is called and ok is resynced to
+                    // After FirstDate changes, base.HorizontalScrollingBar.RestartThumbDrag() is called and lastHorizontalScrollValue is resynced to
                     // base.HorizontalScrollingBar.Value, so a later ThumbTrack event does not count this move again.
-                    base.HorizontalScrollingBar.t();
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    base.HorizontalScrollingBar.RestartThumbDrag();
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
             }
         }
@@ -376,10 +376,10 @@ namespace Janus.Windows.TimeLine
         {
             if (base.HorizontalScrollingBar.Visible)
             {
-                // ok is shifted by the same step count because the ThumbTrack branch of
-                // OnHorizontalScroll measures movement as base.HorizontalScrollingBar.Value minus ok.
+                // lastHorizontalScrollValue is shifted by the same step count because the ThumbTrack branch of
+                // OnHorizontalScroll measures movement as base.HorizontalScrollingBar.Value minus lastHorizontalScrollValue.
                 base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value + steps;
-                this.ok -= steps;
+                this.lastHorizontalScrollValue -= steps;
                 this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
             }
         }
@@ -389,7 +389,7 @@ namespace Janus.Windows.TimeLine
             if (base.HorizontalScrollingBar.Visible)
             {
                 base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value - steps;
-                this.ok += steps;
+                this.lastHorizontalScrollValue += steps;
                 this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
             }
         }
@@ -418,8 +418,8 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnScrollBarScroll(int scrollCode)
         {
-            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with ok. Every other code
-            // calls base.VerticalScrollingBar.f with the index from ags.b(), or 0 when ags is null, and raises
+            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.SetValueSilently with lastHorizontalScrollValue. Every other code
+            // calls base.VerticalScrollingBar.SetValueSilently with the index from firstVisibleRow.b(), or 0 when firstVisibleRow is null, and raises
             // VerticalScrollPositionChanged.
             if (!this.ValidateCellEditing())
             {
@@ -428,15 +428,15 @@ namespace Janus.Windows.TimeLine
                     case 7:
                     case 8:
                     case 12:
-                        base.HorizontalScrollingBar.f(this.ok);
+                        base.HorizontalScrollingBar.SetValueSilently(this.lastHorizontalScrollValue);
                         return;
                 }
                 int num = 0;
-                if (this.ags != null)
+                if (this.firstVisibleRow != null)
                 {
-                    num = this.ags.RowIndex;
+                    num = this.firstVisibleRow.RowIndex;
                 }
-                base.VerticalScrollingBar.f(num);
+                base.VerticalScrollingBar.SetValueSilently(num);
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
                 return;
             }
@@ -445,30 +445,30 @@ namespace Janus.Windows.TimeLine
             {
                 if (scrollCode == 7)
                 {
-                    // Code 7 with oj set: at MinDate, yo is set to Min. Otherwise, if Value sits at
-                    // Min, yo is set to Min plus LargeChange, capped at Max. Either way s() then applies
-                    // yo, so the thumb rests at its lower end only while the window truly starts
+                    // Code 7 with oj set: at MinDate, currentValue is set to Min. Otherwise, if Value sits at
+                    // Min, currentValue is set to Min plus LargeChange, capped at Max. Either way ApplyValue() then applies
+                    // currentValue, so the thumb rests at its lower end only while the window truly starts
                     // at MinDate.
                     if (this.oj)
                     {
                         if (this.FirstDate == this.MinDate)
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min;
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Min;
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                         else if (base.HorizontalScrollingBar.Value == base.HorizontalScrollingBar.Min)
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min + base.HorizontalScrollingBar.LargeChange;
-                            if (base.HorizontalScrollingBar.yo > base.HorizontalScrollingBar.Max)
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Min + base.HorizontalScrollingBar.LargeChange;
+                            if (base.HorizontalScrollingBar.currentValue > base.HorizontalScrollingBar.Max)
                             {
-                                base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
+                                base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Max;
                             }
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                     }
-                    // ok is resynced after each adjustment so that ThumbTrack deltas start from
+                    // lastHorizontalScrollValue is resynced after each adjustment so that ThumbTrack deltas start from
                     // the applied position.
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                     if (this.oj)
                     {
                         // The mirror check for the upper end allows a one-minute margin before
@@ -476,37 +476,37 @@ namespace Janus.Windows.TimeLine
                         // not below Min.
                         if (this.LastDate >= this.MaxDate.AddMinutes(-1.0))
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Max;
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                         else if (base.HorizontalScrollingBar.Value == base.HorizontalScrollingBar.Max)
                         {
-                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max - base.HorizontalScrollingBar.LargeChange;
-                            if (base.HorizontalScrollingBar.yo < base.HorizontalScrollingBar.Min)
+                            base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Max - base.HorizontalScrollingBar.LargeChange;
+                            if (base.HorizontalScrollingBar.currentValue < base.HorizontalScrollingBar.Min)
                             {
-                                base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min;
+                                base.HorizontalScrollingBar.currentValue = base.HorizontalScrollingBar.Min;
                             }
-                            base.HorizontalScrollingBar.s();
+                            base.HorizontalScrollingBar.ApplyValue();
                         }
                     }
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
                 return;
             }
-            if (this.ags != null)
+            if (this.firstVisibleRow != null)
             {
-                // For codes 6 and below, ags becomes the entry of rows at the position Value, or null
-                // when the position is past the end. This runs only while ags is non-null.
+                // For codes 6 and below, firstVisibleRow becomes the entry of rows at the position Value, or null
+                // when the position is past the end. This runs only while firstVisibleRow is non-null.
                 if (base.VerticalScrollingBar.Value < this.rows.Count)
                 {
-                    this.ags = (LayoutRow) this.rows[base.VerticalScrollingBar.Value];
+                    this.firstVisibleRow = (LayoutRow) this.rows[base.VerticalScrollingBar.Value];
                 }
                 else
                 {
-                    this.ags = null;
+                    this.firstVisibleRow = null;
                 }
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
-                this.s();
+                this.BuildRowList();
                 base.Invalidate();
             }
         }
@@ -515,7 +515,7 @@ namespace Janus.Windows.TimeLine
         {
         }
 
-        private void a(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        private void MoveToPreviousItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -533,17 +533,17 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if ((item == null) || !(fromDate >= item.StartTime))
                 {
                     continue;
                 }
-                // An item that starts exactly at fromDate is taken only if its b() differs from
-                // itemIndex and its d() is no greater than itemRow. This keeps the search from
+                // An item that starts exactly at fromDate is taken only if its Index differs from
+                // itemIndex and its GetSubRowIndex() is no greater than itemRow. This keeps the search from
                 // landing on the item it started from.
                 if (!(fromDate == item.StartTime) || ((item.Index != itemIndex) && (item.GetSubRowIndex() <= itemRow)))
                 {
@@ -553,40 +553,40 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 // The found item is used only if it starts strictly between MinDate and MaxDate;
                 // otherwise the search falls back to the group returned by f().
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
-                    // SetSelection selects the item and b(dataRow) scrolls it into view. Update then forces
+                    // SetSelection selects the item and ScrollRowIntoView(dataRow) scrolls it into view. Update then forces
                     // the pending paint, so the layout that alh reads is current.
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     // currentItem is assigned again after the calls above, so the location lookup reads
-                    // this item's alh whatever those calls left in currentItem.
+                    // this item's itemBounds whatever those calls left in currentItem.
                     this.currentItem = item;
                     // The group for the focused item is found from the item's own position through
-                    // a(x, y).
+                    // _RowAtPoint(x, y).
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
             // Fallback when no earlier item qualifies: the previous group row is focused instead, currentItem
-            // is cleared, and b(JanusRow) is asked to show that group's row. b(JanusRow) does
+            // is cleared, and ScrollRowIntoView(JanusRow) is asked to show that group's row. ScrollRowIntoView(JanusRow) does
             // nothing for a row without a visible item.
-            LayoutRow jnsag = this.GetPreviousGroupRow();
-            if (jnsag != null)
+            LayoutRow previousGroupRow = this.GetPreviousGroupRow();
+            if (previousGroupRow != null)
             {
-                this.focusedRow = jnsag;
+                this.focusedRow = previousGroupRow;
                 this.currentItem = null;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
-        private void a(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        private void MoveToPreviousItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -602,11 +602,11 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -625,29 +625,29 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
-            LayoutRow jnsag = this.GetPreviousGroupRow();
-            if (jnsag != null)
+            LayoutRow previousGroupRow = this.GetPreviousGroupRow();
+            if (previousGroupRow != null)
             {
                 this.currentItem = null;
-                this.focusedRow = jnsag;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.focusedRow = previousGroupRow;
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
-        private void b(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        private void MoveToNextItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -667,13 +667,13 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             // Forward search: takes the first item in row order that starts at or after fromDate.
-            // On an exact tie it requires a different b() and a d() at or after itemRow.
+            // On an exact tie it requires a different Index and a GetSubRowIndex() at or after itemRow.
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -687,7 +687,7 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 // currentItem is set before the range check, so it keeps this item even when the check
                 // fails and a fallback below runs. This overload checks EndTime, not StartTime,
                 // against MaxDate.
@@ -695,7 +695,7 @@ namespace Janus.Windows.TimeLine
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.EndTime < this.MaxDate))
                 {
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
@@ -707,12 +707,12 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = JNSK.a(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(row2);
+                    this.ScrollRowIntoView(row2);
                     base.Update();
                     this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
@@ -724,12 +724,12 @@ namespace Janus.Windows.TimeLine
             if (this.focusedRow != null)
             {
                 this.currentItem = null;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
-        private void b(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        private void MoveToNextItem(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -744,11 +744,11 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.@as());
+            rows = row.GetDataRows(this.GetTimeLineTable());
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
-                item = JNSK.a(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if (item == null)
                 {
                     continue;
@@ -767,12 +767,12 @@ namespace Janus.Windows.TimeLine
             }
             if (dataRow != null)
             {
-                item = JNSK.a(dataRow);
+                item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
                     // The null guard protects the alh read, in case currentItem was cleared by k, b or the
@@ -789,12 +789,12 @@ namespace Janus.Windows.TimeLine
             for (int j = 0; j < rows.Length; j++)
             {
                 row2 = rows[j];
-                item = JNSK.a(row2);
+                item = TimeLineDataProvider.GetTimeLineItem(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
                     this.SetSelection(this.currentItem);
-                    this.b(row2);
+                    this.ScrollRowIntoView(row2);
                     base.Update();
                     this.currentItem = item;
                     if (this.currentItem != null)
@@ -808,8 +808,8 @@ namespace Janus.Windows.TimeLine
             if (this.focusedRow != null)
             {
                 this.currentItem = null;
-                this.b(this.focusedRow);
-                this.b(this.focusedRow.Node);
+                this.FocusRow(this.focusedRow);
+                this.ScrollRowIntoView(this.focusedRow.Node);
             }
         }
 
@@ -819,7 +819,7 @@ namespace Janus.Windows.TimeLine
             this.ValidateCellEditing();
             if (item != null)
             {
-                // Pending work is cleared in the same order as OnPaint (J, then M, then L), so row
+                // Pending work is cleared in the same order as OnPaint (InitUI, then BuildLayoutRows, then RefreshScrollBars), so row
                 // layout is current before the row search.
                 if (this.timescaleInvalid)
                 {
@@ -831,7 +831,7 @@ namespace Janus.Windows.TimeLine
                 }
                 if (this.rowsInvalid)
                 {
-                    this.M();
+                    this.BuildLayoutRows();
                 }
                 if (this.layoutPending)
                 {
@@ -839,15 +839,15 @@ namespace Janus.Windows.TimeLine
                 }
                 // Only when the item is found in the row tree is it scrolled into view; an item
                 // not bound to any row is ignored.
-                JanusRow dataRow = this.a(((JanusRow) this.dataManager.RootRow).Rows, item);
+                JanusRow dataRow = this.FindRow(this.dataManager.RootRow.Rows, item);
                 if (dataRow != null)
                 {
-                    this.b(dataRow);
+                    this.ScrollRowIntoView(dataRow);
                 }
             }
         }
 
-        private JanusRow a(JanusRowCollection rows, TimeLineItem itemToFind)
+        private JanusRow FindRow(JanusRowCollection rows, TimeLineItem itemToFind)
         {
             // Depth-first search in row order that checks each row before its children and returns
             // the first row whose item is == itemToFind; a null collection returns null.
@@ -855,12 +855,12 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (JanusRow row in rows)
                 {
-                    TimeLineItem item = JNSK.a(row);
+                    TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(row);
                     if (item == itemToFind)
                     {
                         return row;
                     }
-                    JanusRow row2 = this.a(row.Rows, itemToFind);
+                    JanusRow row2 = this.FindRow(row.Rows, itemToFind);
                     if (row2 != null)
                     {
                         return row2;
@@ -883,7 +883,7 @@ namespace Janus.Windows.TimeLine
                 this.InitUI();
             }
             // The target is moved back by the pixel width in front of the item area: the columns
-            // of all groups but the last (agp each), plus groupHeaderWidth when abc is set, plus
+            // of all groups but the last (groupIndent each), plus groupHeaderWidth when autoStretchCalendarToGroupNameWidth is set, plus
             // ClientRectangle.Left. That width is converted into bottom-tier units by dividing by
             // scaleHeight, so date ends up just inside the item area.
             DateTime agy = date;
@@ -892,8 +892,8 @@ namespace Janus.Windows.TimeLine
                 double groupsRowsCount = 0.0;
                 if (this.Groups.Count > 0)
                 {
-                    groupsRowsCount = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight);
-                    if (this.abc)
+                    groupsRowsCount = ((float) (this.groupIndent*(this.Groups.Count - 1)))/((float) this.scaleHeight);
+                    if (this.autoStretchCalendarToGroupNameWidth)
                     {
                         groupsRowsCount += ((float) this.groupHeaderWidth)/((float) this.scaleHeight);
                     }
@@ -912,8 +912,8 @@ namespace Janus.Windows.TimeLine
                 double num1 = 0.0;
                 if (this.Groups.Count > 0)
                 {
-                    num1 = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight);
-                    if (this.abc)
+                    num1 = ((float) (this.groupIndent*(this.Groups.Count - 1)))/((float) this.scaleHeight);
+                    if (this.autoStretchCalendarToGroupNameWidth)
                     {
                         num1 += ((float) this.groupHeaderWidth)/((float) this.scaleHeight);
                     }
@@ -932,10 +932,10 @@ namespace Janus.Windows.TimeLine
                 {
                     // For finer tiers, each part is turned into seconds through unitSeconds and rounded
                     // down. The group and row-header parts each get one more second, while the
-                    // Left part does not. For example, agp 100, two groups, scaleHeight 40 and unitSeconds 3600
+                    // Left part does not. For example, groupIndent 100, two groups, scaleHeight 40 and unitSeconds 3600
                     // give 100/40 × 3600 + 1 = 9001 seconds.
-                    num1 = ((int) ((((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
-                    if (this.abc)
+                    num1 = ((int) ((((float) (this.groupIndent*(this.Groups.Count - 1)))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
+                    if (this.autoStretchCalendarToGroupNameWidth)
                     {
                         num1 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                     }
@@ -954,24 +954,24 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void b(JanusRow dataRow)
+        private void ScrollRowIntoView(JanusRow dataRow)
         {
-            TimeLineItem item = JNSK.a(dataRow);
+            TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(dataRow);
             // Rows whose item is missing or whose ake is not visible are ignored.
             if ((item != null) && item.dataRow.Visible)
             {
                 dataRow.EnsureVisible();
-                // num is item.c() plus item.d(). If Value plus LargeChange is less than num + 1, Value is
-                // moved so that num is the last position shown; if Value is past num, Value becomes
-                // num. For example, l 10, h 5 and num 20 give e(16).
-                int num = item.GetRowIndex() + item.GetSubRowIndex();
-                if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (num + 1))
+                // rowPosition is item.GetRowIndex() plus item.GetSubRowIndex(). If Value plus LargeChange is less than rowPosition + 1, Value is
+                // moved so that rowPosition is the last position shown; if Value is past rowPosition, Value becomes
+                // rowPosition. For example, l 10, h 5 and rowPosition 20 give e(16).
+                int rowPosition = item.GetRowIndex() + item.GetSubRowIndex();
+                if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (rowPosition + 1))
                 {
-                    base.VerticalScrollingBar.Value = ((num + 1) - base.VerticalScrollingBar.LargeChange);
+                    base.VerticalScrollingBar.Value = ((rowPosition + 1) - base.VerticalScrollingBar.LargeChange);
                 }
-                else if (base.VerticalScrollingBar.Value > num)
+                else if (base.VerticalScrollingBar.Value > rowPosition)
                 {
-                    base.VerticalScrollingBar.Value = num;
+                    base.VerticalScrollingBar.Value = rowPosition;
                 }
                 int num2 = 0;
                 // For yearly and monthly tiers the date offset is left to EnsureVisible(DateTime),
@@ -982,13 +982,13 @@ namespace Janus.Windows.TimeLine
                 }
                 else
                 {
-                    // The offset in front of the item uses item.GroupLevel columns of width agp, plus the
-                    // row-header width groupHeaderWidth when abc is set. Each part is converted to seconds
+                    // The offset in front of the item uses item.GroupLevel columns of width groupIndent, plus the
+                    // row-header width groupHeaderWidth when autoStretchCalendarToGroupNameWidth is set. Each part is converted to seconds
                     // through scaleHeight and unitSeconds, plus one second.
                     if (item.GroupLevel > 0)
                     {
-                        num2 = ((int) ((((float) (this.agp*item.GroupLevel))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
-                        if (this.abc)
+                        num2 = ((int) ((((float) (this.groupIndent*item.GroupLevel))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
+                        if (this.autoStretchCalendarToGroupNameWidth)
                         {
                             num2 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                         }
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.TimeLine
                     break;
 
                 case ScrollEventType.ThumbTrack:
-                    num = base.HorizontalScrollingBar.Value - this.ok;
+                    num = base.HorizontalScrollingBar.Value - this.lastHorizontalScrollValue;
                     num2 = 8;
                     break;
             }
@@ -1073,7 +1073,7 @@ namespace Janus.Windows.TimeLine
                 {
                     float num3 = num * (((float) num2) / ((float) this.scaleHeight));
                     num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.firstDate.Year);
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                     fromDate = this.firstDate.AddDays((double)(num3*this.BottomTier.Count));
                 }
             }
@@ -1088,7 +1088,7 @@ namespace Janus.Windows.TimeLine
                 {
                     float num3 = num * (((float) num2) / ((float) this.scaleHeight));
                     num3 *= DateTime.DaysInMonth(this.firstDate.Year, this.firstDate.Month);
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                     fromDate = this.firstDate.AddDays((double)(num3 * this.BottomTier.Count));
                 }
             }
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.TimeLine
                 fromDate = this.firstDate.AddSeconds((double) ((int) Math.Ceiling((double) num3)));
                 if (fromDate != this.FirstDate)
                 {
-                    this.ok = base.HorizontalScrollingBar.Value;
+                    this.lastHorizontalScrollValue = base.HorizontalScrollingBar.Value;
                 }
             }
             if (fromDate < this.MinDate)
@@ -1112,24 +1112,24 @@ namespace Janus.Windows.TimeLine
             this.FirstDate = fromDate;
         }
 
-        internal bool R()
+        internal bool IsThemingOn()
         {
-            return this.aeo;
+            return this.themingOn;
         }
 
-        internal void c(bool value)
+        internal void SetThemingOn(bool value)
         {
-            // c acts only when the value changes. It invalidates and calls base.k(); called from
+            // SetThemingOn acts only when the value changes. It invalidates and calls base.ApplyVisualStyleChange(); called from
             // OnPaint, a change therefore queues one more paint.
-            if (this.aeo != value)
+            if (this.themingOn != value)
             {
-                this.aeo = value;
+                this.themingOn = value;
                 this.Invalidate();
-                base.k();
+                base.ApplyVisualStyleChange();
             }
         }
 
-        internal Pen S()
+        internal Pen GetBorderPen()
         {
             // Uses the themed pen from painter when the border is themed, creating painter if needed.
             // Otherwise it returns a new Pen on each call, which the caller then owns.
@@ -1137,30 +1137,30 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.painter == null)
                 {
-                    this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
-                return this.painter.a(this.GetStyle(ThemedArea.Border));
+                return this.painter.GetPen(this.GetStyle(ThemedArea.Border));
             }
             return new Pen(SystemColors.ControlDarkDark);
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // Theming is on when base.n() is true, or when some themed area is set and JNSAM.a
-            // accepts base.m(). painter is created here because the drawing calls below read it.
-            if (base.n() || ((this.ThemedAreas != ThemedArea.None) && JNSAM.a(base.m())))
+            // Theming is on when base.UsesOfficeStyle() is true, or when some themed area is set and ThemeHelper.CanUseThemes
+            // accepts base.GetThemedVisualStyle(). painter is created here because the drawing calls below read it.
+            if (base.UsesOfficeStyle() || ((this.ThemedAreas != ThemedArea.None) && ThemeHelper.CanUseThemes(base.GetThemedVisualStyle())))
             {
-                this.c(true);
+                this.SetThemingOn(true);
                 if (this.painter == null)
                 {
-                    this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
             }
             else
             {
-                this.c(false);
+                this.SetThemingOn(false);
             }
-            // Pending tier changes (J), rebuilds (M) and layout (L) are applied first, in this
+            // Pending tier changes (InitUI), rebuilds (BuildLayoutRows) and layout (RefreshScrollBars) are applied first, in this
             // order, because each step reads what the one before produced.
             if (this.timescaleInvalid)
             {
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.TimeLine
             }
             if (this.rowsInvalid)
             {
-                this.M();
+                this.BuildLayoutRows();
             }
             if (this.layoutPending)
             {
@@ -1184,19 +1184,19 @@ namespace Janus.Windows.TimeLine
             this.RaiseDrawTimeLineArea(args);
             if (!args.Handled)
             {
-                this.a(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
+                this.DrawControlBackground(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
             }
-            // The call with FirstDate, scaleHeight and adr is skipped for yearly, monthly and weekly
+            // The call with FirstDate, scaleHeight and firstCellX is skipped for yearly, monthly and weekly
             // bottom tiers.
             if (!((this.BottomTier.Interval == TimeLineInterval.Year) || ((this.BottomTier.Interval == TimeLineInterval.Month) || (this.BottomTier.Interval == TimeLineInterval.Week))))
             {
-                this.a(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.adr);
+                this.FillIntervalColumns(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.firstCellX);
             }
             if (this.HighlightCurrentTime)
             {
-                this.a(e.Graphics);
+                this.DrawCurrentTimeMarker(e.Graphics);
             }
-            Janus.Windows.TimeLine.JNSAB format = new Janus.Windows.TimeLine.JNSAB(!this.UseCompatibleTextRendering);
+            Janus.Windows.TimeLine.TextDrawer format = new Janus.Windows.TimeLine.TextDrawer(!this.UseCompatibleTextRendering);
             format.Alignment = StringAlignment.Near;
             format.LineAlignment = StringAlignment.Center;
             format.Trimming = StringTrimming.EllipsisCharacter;
@@ -1216,7 +1216,7 @@ namespace Janus.Windows.TimeLine
             e.Graphics.Clip = region2;
             if (this.TimescaleTiers == TimescaleTiers.ThreeTiers)
             {
-                bool aed = this.aed;
+                bool aed = this.showWeekNumbers;
                 // The top tier draws with aed turned off when the middle tier is Month, Week or
                 // Day; the middle tier draws with it off when the bottom tier is Week.
                 if (aed && ((this.MiddleTier.Interval == TimeLineInterval.Month) || ((this.MiddleTier.Interval == TimeLineInterval.Week) || (this.MiddleTier.Interval == TimeLineInterval.Day))))
@@ -1227,7 +1227,7 @@ namespace Janus.Windows.TimeLine
             }
             if (this.TimescaleTiers != TimescaleTiers.OneTier)
             {
-                bool flag2 = this.aed;
+                bool flag2 = this.showWeekNumbers;
                 if (flag2 && (this.BottomTier.Interval == TimeLineInterval.Week))
                 {
                     flag2 = false;
@@ -1236,7 +1236,7 @@ namespace Janus.Windows.TimeLine
                 // draws differently when it is the upper tier.
                 this.DrawRemainingRange(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.Bounds, e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
                 // In three-tier mode a separator is drawn along the top edge of the middle tier.
-                // VS2010 uses painter's um color in a pen disposed here; other styles except
+                // VS2010 uses painter's borderColor in a pen disposed here; other styles except
                 // Office2010 use the system ControlLightLight pen.
                 if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && (this.VisualStyle != VisualStyle.Office2010))
                 {
@@ -1244,9 +1244,9 @@ namespace Janus.Windows.TimeLine
                     {
                         if (this.painter == null)
                         {
-                            this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                            this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                         }
-                        using (Pen pen = new Pen(this.painter.um))
+                        using (Pen pen = new Pen(this.painter.borderColor))
                         {
                             e.Graphics.DrawLine(pen, this.MiddleTier.Bounds.Left, this.MiddleTier.Bounds.Top, this.MiddleTier.Bounds.Right, this.MiddleTier.Bounds.Top);
                         }
@@ -1257,17 +1257,17 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            this.DrawEveryTime(e.Graphics, this.firstDate, this.BottomTier.Bounds, (float)this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.HasFocus);
+            this.DrawEveryTime(e.Graphics, this.firstDate, this.BottomTier.Bounds, (float)this.firstCellX, this.scaleHeight, e.ClipRectangle, this.BottomTier.HasFocus);
             region2.Dispose();
             region2 = null;
             int x = clientRectangle.Left;
             if (this.Groups.Count > 0)
             {
                 // Items are clipped to the right of the group columns: all groups but the last
-                // take agp each, plus one pixel, plus RowHeaderWidth when the last group is shown
-                // as a row header. For example, three groups with agp 100 and Left 0 start at x
+                // take groupIndent each, plus one pixel, plus RowHeaderWidth when the last group is shown
+                // as a row header. For example, three groups with groupIndent 100 and Left 0 start at x
                 // 201, or 281 with an 80-pixel row header.
-                x = (((this.Groups.Count - 1) * this.agp) + clientRectangle.Left) + 1;
+                x = (((this.Groups.Count - 1) * this.groupIndent) + clientRectangle.Left) + 1;
                 if (this.ShowLastGroupAsRowHeader && (this.Groups.Count > 0))
                 {
                     x += this.RowHeaderWidth;
@@ -1277,15 +1277,15 @@ namespace Janus.Windows.TimeLine
             // edges of the client area.
             region2 = new Region(new Rectangle(x, (base.GetHeaderHeight() + clientRectangle.Top) + 1, (base.ClientRectangle.Width - x) + clientRectangle.Left, base.ClientRectangle.Height - base.GetHeaderHeight()));
             e.Graphics.Clip = region2;
-            this.SetFormatCondition(e.Graphics, format, e.ClipRectangle);
+            this.DrawItems(e.Graphics, format, e.ClipRectangle);
             region2.Dispose();
             region2 = null;
             e.Graphics.Clip = clip;
-            format.aqa();
-            this.a(e.Graphics, base.a(), this.painter, base.l());
+            format.Dispose();
+            this.DrawControlBorder(e.Graphics, base.GetBorderBounds(), this.painter, base.GetBorderStyle());
             // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
-            this.T();
+            this.ReleasePaintingResources();
             // base.OnPaint runs after all custom drawing, so Paint handlers draw on top of the
             // control.
             base.OnPaint(e);
@@ -1298,36 +1298,36 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void T()
+        private void ReleasePaintingResources()
         {
             if (this.painter != null)
             {
-                // painter is released through aqn and set to null so the null checks elsewhere create
+                // painter is released through Cleanup and set to null so the null checks elsewhere create
                 // a fresh one with the current VisualStyle and color scheme.
-                this.painter.aqn();
+                this.painter.Cleanup();
                 this.painter = null;
             }
-            // agv, agx, agw and agy are disposed and set to null so the next paint creates them
+            // expandChevronImage, collapseChevronImage, expandPlusMinusImage and collapsePlusMinusImage are disposed and set to null so the next paint creates them
             // again.
-            if (this.agv != null)
+            if (this.expandChevronImage != null)
             {
-                this.agv.Dispose();
-                this.agv = null;
+                this.expandChevronImage.Dispose();
+                this.expandChevronImage = null;
             }
-            if (this.agx != null)
+            if (this.collapseChevronImage != null)
             {
-                this.agx.Dispose();
-                this.agx = null;
+                this.collapseChevronImage.Dispose();
+                this.collapseChevronImage = null;
             }
-            if (this.agw != null)
+            if (this.expandPlusMinusImage != null)
             {
-                this.agw.Dispose();
-                this.agw = null;
+                this.expandPlusMinusImage.Dispose();
+                this.expandPlusMinusImage = null;
             }
-            if (this.agy != null)
+            if (this.collapsePlusMinusImage != null)
             {
-                this.agy.Dispose();
-                this.agy = null;
+                this.collapsePlusMinusImage.Dispose();
+                this.collapsePlusMinusImage = null;
             }
             this.ScrollBarStyle.Dispose();
         }

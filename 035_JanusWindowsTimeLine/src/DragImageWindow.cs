@@ -5,11 +5,11 @@ using System.Windows.Forms;
 namespace Janus.Windows.TimeLine
 {
 	/// <summary>
-	/// The translucent window that follows the pointer while items are dragged; r() removes it.
+	/// The translucent window that follows the pointer while items are dragged; Remove() removes it.
 	/// </summary>
-	internal class JNSAN : Form
+	internal class DragImageWindow : Form
 	{
-		internal JNSAN(Image image)
+		internal DragImageWindow(Image image)
 		{
 			this.FormBorderStyle = FormBorderStyle.None;
 			this.ShowInTaskbar = false;
@@ -28,7 +28,7 @@ namespace Janus.Windows.TimeLine
 			get { return true; }
 		}
 
-		internal void r()
+		internal void Remove()
 		{
 			if (!this.IsDisposed)
 			{

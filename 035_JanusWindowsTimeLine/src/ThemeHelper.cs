@@ -6,9 +6,9 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// Tells whether the areas are drawn with the operating system's themes.
 	/// </summary>
-	internal static class JNSAM
+	internal static class ThemeHelper
 	{
-		internal static bool a(VisualStyle style)
+		internal static bool CanUseThemes(VisualStyle style)
 		{
 			if (style != VisualStyle.Standard && style != VisualStyle.Default)
 				return false;

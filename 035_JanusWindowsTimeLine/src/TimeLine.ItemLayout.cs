@@ -137,15 +137,15 @@ namespace Janus.Windows.TimeLine
 			// redraw.
 			get
 			{
-				return adx;
+				return showItemsDurationBar;
 			}
 			set
 			{
-				if (adx != value)
+				if (showItemsDurationBar != value)
 				{
 					// Besides marking the UI dirty and redrawing, this setter calls ResizeControl;
 					// the estimated-bar setter below does not.
-					adx = value;
+					showItemsDurationBar = value;
 					UIDirty();
 					ResizeControl();
 					Invalidate();
@@ -166,14 +166,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return ady;
+				return showItemsEstimatedDurationBar;
 			}
 			set
 			{
-				if (ady != value)
+				if (showItemsEstimatedDurationBar != value)
 				{
 					// Marks the UI dirty and redraws, without resizing the control.
-					ady = value;
+					showItemsEstimatedDurationBar = value;
 					UIDirty();
 					Invalidate();
 				}
@@ -277,12 +277,12 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(false), Description("Indicates whether week numbers should be displayed in the upper header."), Category("Timescale")]
 		public bool ShowWeekNumbers
 		{
-			get { return aed; }
+			get { return showWeekNumbers; }
 			set
 			{
-				if (aed != value)
+				if (showWeekNumbers != value)
 				{
-					aed = value;
+					showWeekNumbers = value;
 					// Refreshes the headers only when the value actually changes.
 					RefreshHeaders();
 				}
@@ -296,15 +296,15 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue("Week"), Localizable(true), Description("The text used before the week number in the upper header when the ShowWeekNumbers property is set to true."), Category("Timescale")]
 		public string WeekText
 		{
-			get { return aee; }
+			get { return weekText; }
 			set
 			{
-				if (aee != value)
+				if (weekText != value)
 				{
 					// The headers are refreshed only when week numbers are shown, because the text
 					// is not used otherwise.
-					aee = value;
-					if (aed)
+					weekText = value;
+					if (showWeekNumbers)
 					{
 						RefreshHeaders();
 					}
@@ -385,7 +385,7 @@ namespace Janus.Windows.TimeLine
 			// scaleHeight is the number of pixels per cell; dividing a measured pixel width by
 			// it turns the label width into cells.
 			float zoomFactor = scaleHeight;
-			JNSAB measure = new JNSAB(!UseCompatibleTextRendering);
+			TextDrawer measure = new TextDrawer(!UseCompatibleTextRendering);
 			measure.Alignment = StringAlignment.Center;
 			measure.LineAlignment = StringAlignment.Near;
 
@@ -407,7 +407,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Each visible record is turned into a new item, and the item is tagged with
 					// the group nesting level passed in as itemNumber.
-					item = JNSK.a(r) ?? new TimeLineItem(r);
+					item = TimeLineDataProvider.GetTimeLineItem(r) ?? new TimeLineItem(r);
 
 					item.SetLineNumber(itemNumber);
 
@@ -625,7 +625,7 @@ namespace Janus.Windows.TimeLine
 		/// <param name="measure">The measurer used for the text.</param>
 		/// <param name="style">The base format style of the item.</param>
 		/// <returns>The computed width.</returns>
-		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, JNSAB measure, TimeLineFormatStyle style)
+		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, TextDrawer measure, TimeLineFormatStyle style)
 		{
 			// In duration-based mode, text and images are ignored and every item gets
 			// minItemWidth pixels.
@@ -683,7 +683,7 @@ namespace Janus.Windows.TimeLine
 
 			// The text is measured with the font of the fully merged style, plus two pixels of
 			// padding.
-			width += measure.a(g, text, fsMerged.GetFont(Font), 0).Width + 2;
+			width += measure.MeasureString(g, text, fsMerged.GetFont(Font), 0).Width + 2;
 			fsMerged.DisposeStyleCachedData();
 			itemStyle.DisposeStyleCachedData();
 
@@ -1268,7 +1268,7 @@ namespace Janus.Windows.TimeLine
 					break;
 			}
 
-			// The thumb tracks moves relative to its last position (ok): when the start value lies
+			// The thumb tracks moves relative to its last position (lastHorizontalScrollValue): when the start value lies
 			// past an end of the range, it is put in the middle, so the bar can move both ways
 			// while dates remain on both sides.
 			if (HorizontalScrollingBar.Value >= HorizontalScrollingBar.Max && firstDate.AddSeconds(unitSeconds) < MaxDate
@@ -1277,7 +1277,7 @@ namespace Janus.Windows.TimeLine
 				HorizontalScrollingBar.Value = (HorizontalScrollingBar.Min + HorizontalScrollingBar.Max) / 2;
 				dataCellMaxSize = HorizontalScrollingBar.Value;
 			}
-			this.ok = HorizontalScrollingBar.Value;
+			this.lastHorizontalScrollValue = HorizontalScrollingBar.Value;
 
 			switch (BottomTier.Interval)
 			{
@@ -1308,8 +1308,8 @@ namespace Janus.Windows.TimeLine
 			else
 				AllowHorizontalScroll = true;
 
-			// adr keeps the x of the first visible cell, where the bottom tier starts drawing.
-			adr = startVisiblePixelX;
+			// firstCellX keeps the x of the first visible cell, where the bottom tier starts drawing.
+			firstCellX = startVisiblePixelX;
 			// endPos is set before item bounds are computed so the visible range is current.
 			endPos = DateToPixel(minDate, lastDate);
 

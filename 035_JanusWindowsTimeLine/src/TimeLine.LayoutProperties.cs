@@ -21,7 +21,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine
 {
-    public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
     {
         /// <summary>
         /// Most settings go straight into backing fields; MouseWheelBehavior, VerticalScrollBar and
@@ -29,14 +29,14 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         private void LoadLayoutProperties(JanusLayoutReader reader)
         {
-            // aat is cleared before any setting is read and set back to true only on the last
+            // rowBuildEnabled is cleared before any setting is read and set back to true only on the last
             // line, so it stays false for the whole load and also stays false if a read throws
             // partway through.
-            aat = false;
-            ahq = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
+            rowBuildEnabled = false;
+            acceptsTab = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
             allowEdit = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
             allowItemDrag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
-            aah = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
+            dropDownNavigator = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
             firstDayOfWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "FirstDayOfWeek", typeof(DayOfWeek), DayOfWeek.Sunday);
             hideSelection = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), HideSelection.HighlightInactive);
             imageSource = (ImageSource)JanusLayoutReader.GetPropertyValue(reader, "ImageSource", typeof(ImageSource), ImageSource.ExternalImageList);
@@ -54,27 +54,27 @@ namespace Janus.Windows.TimeLine
             maxDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
             dropDownCalendar.ResetMaxDate();
             dropDownCalendar.MaxDate = maxDate;
-            aaf = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
+            forceDropOnIntervals = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
             MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);
             VerticalScrollBar = (VerticalScrollBar)JanusLayoutReader.GetPropertyValue(reader, "VerticalScrollBarVisibility", typeof(VerticalScrollBar), VerticalScrollBar.Automatic);
             calendarWeekRule = (CalendarWeekRule)JanusLayoutReader.GetPropertyValue(reader, "WeekRange", typeof(CalendarWeekRule), CalendarWeekRule.FirstDay);
-            // Read with a null default, so an absent key leaves acm untouched instead of forcing a
-            // value; the save side mirrors this by writing acm whenever it has a value.
+            // Read with a null default, so an absent key leaves showHorizontalGridLines untouched instead of forcing a
+            // value; the save side mirrors this by writing showHorizontalGridLines whenever it has a value.
             object propertyValue = JanusLayoutReader.GetPropertyValue(reader, "ShowHorizontalGridLines", typeof(bool), null);
             if (propertyValue != null)
             {
-                acm = (bool)propertyValue;
+                showHorizontalGridLines = (bool)propertyValue;
             }
             // Both layout-name keys fall back to the literal Current, the same string the save
             // method compares against before writing.
-            ahl = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
-            aee = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
-            aed = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
+            yearText = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
+            weekText = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
+            showWeekNumbers = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
             itemLayoutMode = (ItemLayoutMode)JanusLayoutReader.GetPropertyValue(reader, "ItemLayoutMode", typeof(ItemLayoutMode), ItemLayoutMode.NewRowOnOverlap);
             // The numeric defaults read here and below (7, 5000, 120, -1, 20) are the exact
             // literals the save method compares against.
-            adn = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemsDurationBarHeight", typeof(int), 7);
-            aak = (bool)JanusLayoutReader.GetPropertyValue(reader, "ItemsAutoSize", typeof(bool), false);
+            itemsDurationBarHeight = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemsDurationBarHeight", typeof(int), 7);
+            highlightCurrentTime = (bool)JanusLayoutReader.GetPropertyValue(reader, "ItemsAutoSize", typeof(bool), false);
             itemToolTip = (ItemToolTip)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTip", typeof(ItemToolTip), ItemToolTip.UseToolTipText);
             toolTipDelay = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTipDuration", typeof(int), 5000);
             itemSizeMode = (ItemSizeMode)JanusLayoutReader.GetPropertyValue(reader, "ItemSizeMode", typeof(ItemSizeMode), ItemSizeMode.TextBased);
@@ -102,25 +102,25 @@ namespace Janus.Windows.TimeLine
             {
                 tierValue3.DeserializeObject(topTier);
             }
-            // P runs only after all three tiers have been rebuilt and before the work-time
+            // InvalidateTimescale runs only after all three tiers have been rebuilt and before the work-time
             // settings are read.
-            P();
+            InvalidateTimescale();
             workStartTime = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkStartTime", typeof(TimeSpan), new TimeSpan(8, 0, 0));
             workEndTime = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkEndTime", typeof(TimeSpan), new TimeSpan(17, 0, 0));
             // Combined with bitwise OR; the save method builds the identical expression, so the
             // load default and the save comparison agree.
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
             this.workWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
-            aaz = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
+            showNonWorkingHours = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
             abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
             groupHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
-            abc = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
+            autoStretchCalendarToGroupNameWidth = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
             multiSelect = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
             ownerDrawnArea = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
-            adq = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
-            aef = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
+            explicitRowHeight = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
+            itemDurationBarOpacity = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
             timeFormat = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
-            aat = true;
+            rowBuildEnabled = true;
         }
 
         /// <summary>
@@ -133,10 +133,10 @@ namespace Janus.Windows.TimeLine
         private void SaveLayoutProperties(JanusLayoutWriter writer)
         {
             // Several conditions test a public property while the written value comes from its
-            // backing field, as with AcceptsTab and ahq here.
+            // backing field, as with AcceptsTab and acceptsTab here.
             if (!AcceptsTab)
             {
-                writer.AddValue("AcceptsTab", ahq);
+                writer.AddValue("AcceptsTab", acceptsTab);
             }
             if (AllowItemDrag != AllowItemDrag.All)
             {
@@ -144,7 +144,7 @@ namespace Janus.Windows.TimeLine
             }
             if (!DropDownNavigator)
             {
-                writer.AddValue("DropDownNavigator", aah);
+                writer.AddValue("DropDownNavigator", dropDownNavigator);
             }
             if (!AllowEdit)
             {
@@ -192,29 +192,29 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("WeekRange", calendarWeekRule);
             }
-            if (ahl != "Current")
+            if (yearText != "Current")
             {
-                writer.AddValue("LayoutName", ahl);
+                writer.AddValue("LayoutName", yearText);
             }
-            if (aee != "Current")
+            if (weekText != "Current")
             {
-                writer.AddValue("DefaultLayout", aee);
+                writer.AddValue("DefaultLayout", weekText);
             }
             // Booleans defaulting to false are written only when true, and those defaulting to
             // true only when false.
-            if (aed)
+            if (showWeekNumbers)
             {
-                writer.AddValue("AutoSaveDefaultLayout", aed);
+                writer.AddValue("AutoSaveDefaultLayout", showWeekNumbers);
             }
-            if (!aaf)
+            if (!forceDropOnIntervals)
             {
-                writer.AddValue("ShowScrollButtonForVerticalBar", aaf);
+                writer.AddValue("ShowScrollButtonForVerticalBar", forceDropOnIntervals);
             }
             if (timescaleTiers != TimescaleTiers.TwoTiers)
             {
                 writer.AddValue("TimescaleTiers", timescaleTiers);
             }
-            // Each tier decides through arx whether it is stored; a skipped tier is rebuilt from
+            // Each tier decides through ShouldSerialize whether it is stored; a skipped tier is rebuilt from
             // its Tahoma 8 default on the next load.
             if (bottomTier.ShouldSerialize())
             {
@@ -232,9 +232,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ItemToolTipDuration", toolTipDelay);
             }
-            if (aak)
+            if (highlightCurrentTime)
             {
-                writer.AddValue("ItemsAutoSize", aak);
+                writer.AddValue("ItemsAutoSize", highlightCurrentTime);
             }
             if (ItemToolTip != ItemToolTip.UseToolTipText)
             {
@@ -254,9 +254,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("WeekDays", this.workWeek);
             }
-            if (!aaz)
+            if (!showNonWorkingHours)
             {
-                writer.AddValue("ShowNonWorkingHours", aaz);
+                writer.AddValue("ShowNonWorkingHours", showNonWorkingHours);
             }
             if (abb != GroupMode.Default)
             {
@@ -266,21 +266,21 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("GroupNameWidth", groupHeaderWidth);
             }
-            if (abc)
+            if (autoStretchCalendarToGroupNameWidth)
             {
-                writer.AddValue("AutoStretchCalendarToGroupNameWidth", abc);
+                writer.AddValue("AutoStretchCalendarToGroupNameWidth", autoStretchCalendarToGroupNameWidth);
             }
             if (!multiSelect)
             {
                 writer.AddValue("AllowSaveWeeklyData", multiSelect);
             }
-            // The conditions test the fields itemLayoutMode and adn, while the written values come from the
+            // The conditions test the fields itemLayoutMode and itemsDurationBarHeight, while the written values come from the
             // ItemLayoutMode and ItemsDurationBarHeight properties.
             if (itemLayoutMode != ItemLayoutMode.NewRowOnOverlap)
             {
                 writer.AddValue("ItemLayoutMode", ItemLayoutMode);
             }
-            if (adn != 7)
+            if (itemsDurationBarHeight != 7)
             {
                 writer.AddValue("ItemsDurationBarHeight", ItemsDurationBarHeight);
             }
@@ -292,21 +292,21 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ItemSizeMode", itemSizeMode);
             }
-            // acm is nullable. Any set value is written, whether true or false, and null writes
+            // showHorizontalGridLines is nullable. Any set value is written, whether true or false, and null writes
             // nothing, so the next load leaves the field as it already is.
-            if (acm.HasValue)
+            if (showHorizontalGridLines.HasValue)
             {
-                writer.AddValue("ShowHorizontalGridLines", acm);
+                writer.AddValue("ShowHorizontalGridLines", showHorizontalGridLines);
             }
             // Default -1 matches the load fallback for WorkingHourOpacity, and 20 below does the
             // same for ItemDurationBarOpacity.
-            if (adq != -1)
+            if (explicitRowHeight != -1)
             {
-                writer.AddValue("WorkingHourOpacity", adq);
+                writer.AddValue("WorkingHourOpacity", explicitRowHeight);
             }
-            if (aef != 20)
+            if (itemDurationBarOpacity != 20)
             {
-                writer.AddValue("ItemDurationBarOpacity", aef);
+                writer.AddValue("ItemDurationBarOpacity", itemDurationBarOpacity);
             }
             if (timeFormat != TimeFormat.TwelveHours)
             {

@@ -2,9 +2,9 @@
  * A timeline control that lays out grouped rows, answers hit tests, steps the current item by
  * start time, shows item tooltips and runs item drags. Hit tests scan the row list rows for row
  * rectangles and the list visibleItems, from its end, for item rectangles. A drag starts in
- * _PerformMoveItem, which clones the selected items into afb, hides the originals and blocks in
+ * _PerformMoveItem, which clones the selected items into draggedItems, hides the originals and blocks in
  * DoDragDrop. While it runs, OnQueryContinueDrag snaps the time under the pointer and reshapes the
- * clone dragItem. A drop inside the client area sets afg, so _ProcessDrop writes the clone values back
+ * clone dragItem. A drop inside the client area sets dropInClientArea, so _ProcessDrop writes the clone values back
  * to each OldItem, changing group fields where the target row allows it.
  */
 namespace Janus.Windows.TimeLine
@@ -36,7 +36,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		protected override void OnClientResize()
 		{
-			s();
+			BuildRowList();
 
 			if (rows != null)
 			{
@@ -241,10 +241,10 @@ namespace Janus.Windows.TimeLine
 								if (grp.GroupRow.bounds.Contains(x, y))
 									return TimeLineArea.ExpandBox;
 
-								// The row header band starts after agp pixels per nesting level.
-								// For example, with agp 16, Level 2 and a client left of 0, x must
+								// The row header band starts after groupIndent pixels per nesting level.
+								// For example, with groupIndent 16, Level 2 and a client left of 0, x must
 								// be strictly between 32 and 32 + RowHeaderWidth.
-								int offset = ClientRectangle.Left + agp * grp.Indent;
+								int offset = ClientRectangle.Left + groupIndent * grp.Indent;
 
 								if (x > offset && x < offset + this.RowHeaderWidth)
 								{
@@ -281,7 +281,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (item != null)
 				this.CurrentItem = item;
 		}
@@ -303,7 +303,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (item != null)
 				this.CurrentItem = item;
 		}
@@ -349,7 +349,7 @@ namespace Janus.Windows.TimeLine
 				}
             }
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 
 			if (resultItem != null)
 				this.CurrentItem = resultItem;
@@ -378,7 +378,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// Without groups, the search runs on the record row the item was placed on.
 				LayoutRow row = item.layoutRow;
-				this.a(row, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToPreviousItem(row, item.StartTime, item.Index, item.GetSubRowIndex());
 			}
 			else
 			{
@@ -390,16 +390,16 @@ namespace Janus.Windows.TimeLine
 					if (grow.RowType == RowType.Group)
 					{
 						if (item.layoutRow != null && item.layoutRow.ParentRow == grow)
-							this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+							this.MoveToPreviousItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					}
 					else if (grow.GroupRow != null)
 					{
 						if (grow == item.layoutRow)
-							this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
+							this.MoveToPreviousItem(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
 					}
 				}
 			}
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			// The search helpers leave their result in currentItem, which is scrolled into view and
 			// selected here instead of being assigned through CurrentItem.
 			if (currentItem != null)
@@ -445,7 +445,7 @@ namespace Janus.Windows.TimeLine
 					resultItem = item1;
 				}
 			}
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (resultItem != null)
 				this.CurrentItem = resultItem;
 		}
@@ -470,7 +470,7 @@ namespace Janus.Windows.TimeLine
 			if (Groups.Count == 0)
 			{
 				// Same row choice as the MovePrevious overload, but the search runs forward.
-				this.b(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToNextItem(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 			}
 			else
 			{
@@ -479,17 +479,17 @@ namespace Janus.Windows.TimeLine
 					if (grow.RowType == RowType.Group)
 					{
 						if (item.layoutRow != null && item.layoutRow.ParentRow == grow)
-							this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+							this.MoveToNextItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					}
 					else if (grow.GroupRow != null)
 					{
 						if (grow == item.layoutRow)
-							this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
+							this.MoveToNextItem(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
 					}
 				}
 			}
 
-			this.b(FocusZone.Items);
+			this.SetFocusZone(FocusZone.Items);
 			if (currentItem != null)
 			{
 				this.EnsureVisible(this.currentItem);
@@ -505,7 +505,7 @@ namespace Janus.Windows.TimeLine
 			if (Groups.Count == 0)
 			{
 				// The result is read back from currentItem, which the forward search leaves behind.
-				this.b(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToNextItem(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 				return this.currentItem;
 			}
 
@@ -518,7 +518,7 @@ namespace Janus.Windows.TimeLine
 				// whatever its Index. The method returns null when no row has that level.
 				if (item.layoutRow != null && (item.layoutRow.ParentRow == grow || item.layoutRow == grow))
 				{
-					this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+					this.MoveToNextItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 
 					return this.currentItem;
 				}
@@ -534,7 +534,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				this.a(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
+				this.MoveToPreviousItem(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 				return this.currentItem;
 			}
 
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
 				// method returns null when none exists.
 				if (item.layoutRow != null && (item.layoutRow.ParentRow == grow || item.layoutRow == grow))
 				{
-					this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex());
+					this.MoveToPreviousItem(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					return this.currentItem;
 				}
 			}
@@ -588,7 +588,7 @@ namespace Janus.Windows.TimeLine
 				return null;
 
 			// check if in area
-			if (x < this.f(ClientRectangle.Left))
+			if (x < this.GetGroupColumnsRight(ClientRectangle.Left))
 				return null;
 
 			Rectangle rMiddle = MiddleTier.Bounds;
@@ -635,28 +635,28 @@ namespace Janus.Windows.TimeLine
 
 		private LayoutRow CurrentGroupRow
 		{
-			get { return aet; }
+			get { return currentGroupRow; }
 			set
 			{
 				// Assigning the same row does nothing. Otherwise the hot flag moves from the old
 				// row to the new one, and header invalidation is done only when group rows are
 				// themed.
-				if (aet != value)
+				if (currentGroupRow != value)
 				{
-					if (aet != null)
+					if (currentGroupRow != null)
 					{
-						aet.Highlighted = false;
+						currentGroupRow.Highlighted = false;
 						if (NeedsFlatStyling(ThemedArea.GroupRows))
-							Invalidate(aet.TextBounds);
+							Invalidate(currentGroupRow.TextBounds);
 					}
 
-					aet = value;
+					currentGroupRow = value;
 
-					if (aet != null)
+					if (currentGroupRow != null)
 					{
-						aet.Highlighted = true;
+						currentGroupRow.Highlighted = true;
 						if (NeedsFlatStyling(ThemedArea.GroupRows))
-							Invalidate(aet.TextBounds);
+							Invalidate(currentGroupRow.TextBounds);
 					}
 				}
 			}
@@ -681,10 +681,10 @@ namespace Janus.Windows.TimeLine
 							toolTip = null;
 						}
 
-						if (aeu != null)
+						if (textTooltipWindow != null)
 						{
-							aeu.Close();
-							aeu = null;
+							textTooltipWindow.Close();
+							textTooltipWindow = null;
 						}
 					}
 
@@ -802,22 +802,22 @@ namespace Janus.Windows.TimeLine
 				{
 					// A new tooltip is built only when none exists; the ToolTipItem setter clears
 					// the old one before calling here.
-					if (aeu == null)
+					if (textTooltipWindow == null)
 					{
-						if (aeu == null)
+						if (textTooltipWindow == null)
 						{
-							this.aeu = new TimeLineToolTip(this.UseCompatibleTextRendering);
+							this.textTooltipWindow = new TimeLineToolTip(this.UseCompatibleTextRendering);
 						}
 
 						if (this.CurrentTheme != null)
 						{
-							aeu.BackColor = this.CurrentTheme.InfoColor;
-							aeu.ForeColor = this.CurrentTheme.InfoTextColor;
+							textTooltipWindow.BackColor = this.CurrentTheme.InfoColor;
+							textTooltipWindow.ForeColor = this.CurrentTheme.InfoTextColor;
 						}
 
-						aeu.Delay = this.toolTipDelay;
-						aeu.Font = this.TooltipFont;
-						aeu._Show(text, this);
+						textTooltipWindow.Delay = this.toolTipDelay;
+						textTooltipWindow.Font = this.TooltipFont;
+						textTooltipWindow._Show(text, this);
 					}
 				}
 				else
@@ -948,17 +948,17 @@ namespace Janus.Windows.TimeLine
 
 		private void _PerformMoveItem()
 		{
-			s();
+			BuildRowList();
 			// A press on the only selected item started its edit and its timer: the drag ends both before the editor opens.
 			EditedItem = null;
-			ar();
+			StopHotTracking();
 
 			dragItem = this.currentItem;
-			afb = new ArrayList();
+			draggedItems = new ArrayList();
 			ItemDragEventArgs e;
 
 			// Each selected timeline item raises ItemDrag. A cancelled item stays in place, and an
-			// accepted one is replaced on screen by a hidden-original clone kept in afb.
+			// accepted one is replaced on screen by a hidden-original clone kept in draggedItems.
 			foreach (ITimeLineObject tItem in this.SelectedItems)
 			{
 				// only TimeLine items are moved
@@ -971,7 +971,7 @@ namespace Janus.Windows.TimeLine
 				if (!e.Cancel)
 				{
 					TimeLineItem newTimeLineItem = tItem.Item.InternalClone();
-					afb.Add(newTimeLineItem);
+					draggedItems.Add(newTimeLineItem);
 
 					if (tItem.Item == this.currentItem)
 						dragItem = newTimeLineItem;
@@ -987,14 +987,14 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			if (afb.Count == 0)
+			if (draggedItems.Count == 0)
 			{
 				// Nothing was accepted, so no drag runs.
 				return;
 			}
 
 			if (dragItem == null)
-				dragItem = (TimeLineItem)afb[0];
+				dragItem = (TimeLineItem)draggedItems[0];
 
 			// dragOffset is the pointer's offset from the lead item's left edge, divided by scaleHeight. For
 			// example, mouseDownLocation.X 130, ItemRect.X 100 and scaleHeight 2 give 15.
@@ -1002,10 +1002,10 @@ namespace Janus.Windows.TimeLine
 				(this.mouseDownLocation.X - (int)dragItem.itemBounds.X) / scaleHeight;
 
 			bool allowDrop = this.AllowDrop;
-			// AllowDrop is forced on for the drag and restored afterwards. aff marks an internal
+			// AllowDrop is forced on for the drag and restored afterwards. internalDrag marks an internal
 			// drag for the drag event handlers.
 			TimeLineHelper.SetAllowDrop(this, true);
-			aff = true;
+			internalDrag = true;
 			// DoDragDrop blocks until the drop or cancel. Move drags allow all effects, while the
 			// resize kinds allow only Move.
 			if (dragType == ItemDragType.Move)
@@ -1013,23 +1013,23 @@ namespace Janus.Windows.TimeLine
 			else
 				DoDragDrop(dragItem, DragDropEffects.Move);
 
-			// afg is set by OnQueryContinueDrag only for drops inside the client area, so a drop
+			// dropInClientArea is set by OnQueryContinueDrag only for drops inside the client area, so a drop
 			// elsewhere writes nothing back.
-			if (afg)
+			if (dropInClientArea)
 			{
 				this._ProcessDrop(this.PointToClient(System.Windows.Forms.Cursor.Position));
-				afg = false;
+				dropInClientArea = false;
 			}
 
 			// Originals are shown again whether or not the drop was processed.
-			foreach (TimeLineItem item in afb)
+			foreach (TimeLineItem item in draggedItems)
 			{
 				item.OriginalItem.IsVisible = true;
 			}
 
-			aff = false;
+			internalDrag = false;
 			TimeLineHelper.SetAllowDrop(this, allowDrop);
-			afb = null;
+			draggedItems = null;
 			mouseDownLocation = Point.Empty;
 			this.Invalidate();
 			this.Update();
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.TimeLine
 
 		protected override void OnDragOver(DragEventArgs e)
 		{
-			if (aff)
+			if (internalDrag)
 			{
 				// During the control's own drag the Move effect is forced, so the drop is
 				// accepted (a resize drag allows Move alone).
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.TimeLine
 
 			// Leaving the control during the control's own drag resets every clone to its old
 			// values.
-			if (aff)
+			if (internalDrag)
 			{
 				this._UndoDrag();
 				this.Invalidate();
@@ -1095,9 +1095,9 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					// When aaf is set, the time is snapped down to the start of a bottom-tier
+					// When forceDropOnIntervals is set, the time is snapped down to the start of a bottom-tier
 					// bucket.
-					if (aaf)
+					if (forceDropOnIntervals)
 						newRefTime = _CalcGroupDate(newRefTime,
 							this.BottomTier.Interval, this.BottomTier.Count);
 
@@ -1119,7 +1119,7 @@ namespace Janus.Windows.TimeLine
 							break;
 
 						case ItemDragType.EndTimeChange:
-							if (aaf)
+							if (forceDropOnIntervals)
 							{
 								// End-type drags add the seconds returned by
 								// _GroupIntervalInSeconds to the snapped time.
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.TimeLine
 							break;
 
 						case ItemDragType.EstimatedEndTimeChange:
-							if (aaf)
+							if (forceDropOnIntervals)
 							{
 								newRefTime = newRefTime.AddSeconds(
 									GroupIntervalInSeconds(newRefTime));
@@ -1180,15 +1180,15 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			// Only drops with the cursor inside the client area set afg for _ProcessDrop.
+			// Only drops with the cursor inside the client area set dropInClientArea for _ProcessDrop.
 			if (e.Action == DragAction.Drop)
 			{
-				aff = false;
+				internalDrag = false;
 
 				if (ClientRectangle.Contains(PointToClient(
 					System.Windows.Forms.Cursor.Position)))
 				{
-					afg = true;
+					dropInClientArea = true;
 				}
 			}
 
@@ -1197,7 +1197,7 @@ namespace Janus.Windows.TimeLine
 
 		private void _UndoDrag()
 		{
-			foreach (TimeLineItem item in afb)
+			foreach (TimeLineItem item in draggedItems)
 			{
 				// SetOldValues restores each clone, and the visible list is rebuilt so hit tests
 				// see the restored rectangles.
@@ -1224,9 +1224,9 @@ namespace Janus.Windows.TimeLine
 						groupRowAt = null;
 
 					this.CalculateDragItemBounds();
-					foreach (TimeLineItem item in afb)
+					foreach (TimeLineItem item in draggedItems)
 					{
-						if (aaf)
+						if (forceDropOnIntervals)
 						{
 							// With snapping, the bar's left edge plus one pixel is converted to a
 							// time and then snapped down to its bottom-tier bucket.

@@ -2,7 +2,7 @@
  * Part of the TimeLine control: the appearance, working-time, timescale and grouping properties,
  * plus the painting of items and grid lines. Property setters check their input, store it in a
  * backing field and repaint only when the value actually changes; ShouldSerialize/Reset pairs tell
- * the designer what to persist and how to restore defaults. SetFormatCondition paints each item
+ * the designer what to persist and how to restore defaults. DrawItems paints each item
  * that meets the clip rectangle. For each one it layers format styles in a fixed order: the
  * control's base styles, then the matching format conditions, then the item's own styles. It then
  * raises OnDrawTimeLineArea for owner drawing and, unless a handler marks the event handled, calls
@@ -243,7 +243,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				// Every item's text and background style in SetFormatCondition starts from this
+				// Every item's text and background style in DrawItems starts from this
 				// style, with unset values filled from the control's inherited font and colors.
 				return itemFormatStyle;
 			}
@@ -257,7 +257,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agd;
+				return backgroundFormatStyle;
 			}
 		}
 
@@ -339,15 +339,15 @@ namespace Janus.Windows.TimeLine
 				{
 					// The units are checked for the new tier count before it is stored, so an
 					// invalid combination throws and the previous count stays in effect.
-					if (!this.a(value))
+					if (!this.IsValidTimescaleTiers(value))
 					{
 						throw new ArgumentException();
 					}
 					timescaleTiers = value;
 					// Unlike the appearance setters, this setter rebuilds the layout through
-					// RecalculateLayout instead of only repainting, and P lays the tiers out again.
+					// RecalculateLayout instead of only repainting, and InvalidateTimescale lays the tiers out again.
 					RecalculateLayout();
-					P();
+					InvalidateTimescale();
 				}
 			}
 		}
@@ -360,7 +360,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agj;
+				return lowerScaleTierFormatStyle;
 			}
 		}
 
@@ -372,37 +372,37 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agk;
+				return upperScaleTiersFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeLowerScaleTierFormatStyle()
 		{
-			return agj.ShouldSerialize();
+			return lowerScaleTierFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetLowerScaleTierFormatStyle()
 		{
-			if (agj.ShouldSerialize())
+			if (lowerScaleTierFormatStyle.ShouldSerialize())
 			{
-				agj.Reset();
+				lowerScaleTierFormatStyle.Reset();
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeUpperScaleTiersFormatStyle()
 		{
-			return agk.ShouldSerialize();
+			return upperScaleTiersFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetUpperScaleTiersFormatStyle()
 		{
-			if (agk.ShouldSerialize())
+			if (upperScaleTiersFormatStyle.ShouldSerialize())
 			{
-				agk.Reset();
+				upperScaleTiersFormatStyle.Reset();
 			}
 		}
 
@@ -413,24 +413,24 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				// SetFormatCondition reads this style through the property, while it reads the
+				// DrawItems reads this style through the property, while it reads the
 				// item and estimated-bar styles from their fields directly.
-				return agl;
+				return itemsBarFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeItemsBarFormatStyle()
 		{
-			return agl.ShouldSerialize();
+			return itemsBarFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetItemsBarFormatStyle()
 		{
-			if (agl.ShouldSerialize())
+			if (itemsBarFormatStyle.ShouldSerialize())
 			{
-				agl.Reset();
+				itemsBarFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -444,22 +444,22 @@ namespace Janus.Windows.TimeLine
 			{
 				// This is the base style for the estimated-duration bar that DrawItemBar fills for
 				// each item.
-				return agm;
+				return itemsEstimatedBarFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeItemsEstimatedBarFormatStyle()
 		{
-			return agm.ShouldSerialize();
+			return itemsEstimatedBarFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetItemsEstimatedBarFormatStyle()
 		{
-			if (agm.ShouldSerialize())
+			if (itemsEstimatedBarFormatStyle.ShouldSerialize())
 			{
-				agm.Reset();
+				itemsEstimatedBarFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -510,11 +510,11 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agp;
+				return groupIndent;
 			}
 			set
 			{
-				if (agp != value)
+				if (groupIndent != value)
 				{
 					// Values below 14 throw ArgumentOutOfRangeException: 13 is rejected and 14 is
 					// accepted. Because the test runs only on a change, setting the current value
@@ -523,21 +523,21 @@ namespace Janus.Windows.TimeLine
 					{
 						throw new ArgumentOutOfRangeException();
 					}
-					agp = value;
+					groupIndent = value;
 					Invalidate();
 				}
 			}
 		}
 
         /// <summary>
-        /// Returns true in either of two cases: the base class reports free styling, or aeo is set
+        /// Returns true in either of two cases: the base class reports free styling, or themingOn is set
         /// and the requested area's bit is present in the ThemedAreas flags. For example, if
-        /// ThemedAreas includes GridLines and aeo is true, a GridLines query returns true.
+        /// ThemedAreas includes GridLines and themingOn is true, a GridLines query returns true.
         /// </summary>
         internal bool NeedsFlatStyling(ThemedArea area)
         {
             if ( base.IsFreeStyling() ) return true;
-            if (aeo && (ThemedAreas & area) != 0) return true;
+            if (themingOn && (ThemedAreas & area) != 0) return true;
             return false;
         }
 
@@ -593,25 +593,25 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Paints the items that meet the clip rectangle in two passes: first the items of visibleItems that
-        /// report immediate bounds, then every item of afb. Items from the second pass are drawn
+        /// report immediate bounds, then every item of draggedItems. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
-        void SetFormatCondition(Graphics graphics, JNSAB item, Rectangle rectangle)
+        void DrawItems(Graphics graphics, TextDrawer textPainter, Rectangle rectangle)
         {
             // The painter is switched to Far alignment for all items and set to Center on return,
             // whatever its alignment was on entry.
-            item.Alignment = StringAlignment.Far;
+            textPainter.Alignment = StringAlignment.Far;
 
             // The three base styles are built once per call, and unset font and colors are taken
             // from the control's inherited values. Per-item styles are then produced with AddWith,
             // and its result replaces the local variable.
             TimeLineFormatStyle itemFormatStyleCopy = new TimeLineFormatStyle(itemFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
             TimeLineFormatStyle barFormatStyleCopy = new TimeLineFormatStyle(ItemsBarFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
-            TimeLineFormatStyle estimatedFormatStyleCopy = new TimeLineFormatStyle(agm, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
+            TimeLineFormatStyle estimatedFormatStyleCopy = new TimeLineFormatStyle(itemsEstimatedBarFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
      
             // DrawItem uses this x-coordinate as the leftmost point where images and text may
             // start, so an item scrolled partly off the left still shows its label.
-            int left = f(base.ClientRectangle.Left);
+            int left = GetGroupColumnsRight(base.ClientRectangle.Left);
 
 
 
@@ -713,7 +713,7 @@ namespace Janus.Windows.TimeLine
                         // The background and bars are painted before the text, so text always
                         // appears on top. ClientRectangle serves as the horizontal crop bounds.
                         DrawItemsBackground(graphics, timeLinItem, ClientRectangle, formatStyleCopy, barFormatStyleCopy1, estimatedFormatStyleCopy1, rectangle, true);
-                        DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, item);
+                        DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, textPainter);
                     }
                     // The styles composed for this item are released at the end of each iteration,
                     // whether or not an owner-draw handler painted the item.
@@ -723,11 +723,11 @@ namespace Janus.Windows.TimeLine
                 }
                 }
             }
-            // This second pass is skipped when afb is null or empty. Its steps match the first
+            // This second pass is skipped when draggedItems is null or empty. Its steps match the first
             // pass, except that items are not tested for immediate bounds.
-            if(afb != null && afb.Count >0)
+            if(draggedItems != null && draggedItems.Count >0)
             {
-                foreach (TimeLineItem timeLinItem in afb)
+                foreach (TimeLineItem timeLinItem in draggedItems)
                 {
                         Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.itemBounds));
                         if (!bounds.IsEmpty)
@@ -810,7 +810,7 @@ namespace Janus.Windows.TimeLine
                             if (!e.Handled)
                             {
                                 DrawItemsBackground(graphics, timeLinItem, ClientRectangle, formatStyleCopy, barFormatStyleCopy1, estimatedFormatStyleCopy1, rectangle, true);
-                                DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, item);
+                                DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, textPainter);
                             }
                             formatStyleCopy.DisposeStyleCachedData();
                             barFormatStyleCopy1.DisposeStyleCachedData();
@@ -819,7 +819,7 @@ namespace Janus.Windows.TimeLine
                 }
             }
             // The painter is left at Center alignment for callers that use it after this method.
-            item.Alignment = StringAlignment.Center;
+            textPainter.Alignment = StringAlignment.Center;
         }
 
         /// <summary>
@@ -852,7 +852,7 @@ namespace Janus.Windows.TimeLine
 
             if (formatStyle.BackgroundImage != null)
             {
-                a(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                DrawBackgroundImage(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
         }
 
@@ -911,14 +911,14 @@ namespace Janus.Windows.TimeLine
             // rectangle.
             if (formatStyle.BackgroundImage != null)
             {
-                a(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                DrawBackgroundImage(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
 
             // Draw the duration bar, using the specified format
             // (either barFormatStyle, or a conditional one)
-            if (item.PixelWidth > 0d && this.adx) DrawItemBar( graphics, item.itemDurationBounds, barFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.PixelWidth > 0d && this.showItemsDurationBar) DrawItemBar( graphics, item.itemDurationBounds, barFormatStyle, clipRectangle, bounds, applyClip );
             // Draw the estimated duration bar
-            if (item.EstimatedPixelWidth > 0d && this.ady) DrawItemBar( graphics, item.itemEstimatedBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.EstimatedPixelWidth > 0d && this.showItemsEstimatedDurationBar) DrawItemBar( graphics, item.itemEstimatedBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
 
 
             // The item border depends on ItemsLineStyle. Solid uses the bar style's back color.
@@ -952,7 +952,7 @@ namespace Janus.Windows.TimeLine
         /// The selected styles are layered exactly as in DrawItemsBackground, so the text color
         /// matches the highlighted background.
         /// </summary>
-        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, JNSAB formatStringAlignmentCenter)
+        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, TextDrawer formatStringAlignmentCenter)
         {
             if (item.Selected)
             {
@@ -1018,7 +1018,7 @@ namespace Janus.Windows.TimeLine
 
                     // Width is checked again because the left trim can reduce it to zero or below.
                     if ( r.Width > 0 )
-                        formatStringAlignmentCenter.a( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
+                        formatStringAlignmentCenter.DrawString( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
                 }
             }
         }
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.TimeLine
             if (useThemedPen)
             {
                 pen.Dispose();
-                pen = painter.a(style);
+                pen = painter.GetPen(style);
             }
 
             // The dot style is applied to whichever pen was chosen, themed or plain.
@@ -1050,10 +1050,10 @@ namespace Janus.Windows.TimeLine
             // Vertical GridLines
             if ((this.GridLines == Janus.Windows.TimeLine.GridLines.Vertical) || (this.GridLines == Janus.Windows.TimeLine.GridLines.Both))
             {
-                // Vertical lines start at adr and step by scaleHeight until they pass the clip's right
+                // Vertical lines start at firstCellX and step by scaleHeight until they pass the clip's right
                 // edge, so the loop ends only if scaleHeight is positive. Lines run from just below the
                 // header to zp.
-                int x = (int)adr;
+                int x = (int)firstCellX;
                 int top = clipRectangle.Top + base.GetHeaderHeight() + 1;
                 int bottom = this.zp;
 

@@ -4,14 +4,14 @@ namespace Janus.Windows.TimeLine.Data
 {
 	/// <summary>
 	/// The data-source manager of a TimeLine: it builds the control's table and rows from the bound
-	/// list, and ties each data row to its TimeLineItem (a JNSH tag) and each group row to its
-	/// TimeLineGroupRow (a JNSI tag).
+	/// list, and ties each data row to its TimeLineItem (an ItemTag) and each group row to its
+	/// TimeLineGroupRow (a GroupRowTag).
 	/// </summary>
-	internal class JNSK : DataSourceManager
+	internal class TimeLineDataProvider : DataSourceManager
 	{
 		private TimeLine timeLine;
 
-		internal JNSK(TimeLine timeLine)
+		internal TimeLineDataProvider(TimeLine timeLine)
 		{
 			this.timeLine = timeLine;
 			// The items collection and the layout pass walk the rows without groups too.
@@ -43,7 +43,7 @@ namespace Janus.Windows.TimeLine.Data
 		// A row read from the list gets its item.
 		protected override void OnDataRowRead(DataHolderRow row)
 		{
-			a(row);
+			GetTimeLineItem(row);
 		}
 
 		// The fields read from the list are TimeLine fields.
@@ -60,7 +60,7 @@ namespace Janus.Windows.TimeLine.Data
 		/// <summary>
 		/// Returns the item of a data row, having the row's TimeLine create it on first use.
 		/// </summary>
-		internal static TimeLineItem a(JanusRow row)
+		internal static TimeLineItem GetTimeLineItem(JanusRow row)
 		{
 			if (row == null)
 				return null;
@@ -68,17 +68,17 @@ namespace Janus.Windows.TimeLine.Data
 			JanusDataRow dataRow = row as JanusDataRow;
 			if (dataRow != null && dataRow.DataHolder != null)
 				row = dataRow.DataHolder;
-			JNSH holder = row.Tag as JNSH;
+			ItemTag holder = row.Tag as ItemTag;
 			if (holder == null)
 			{
-				holder = new JNSH();
+				holder = new ItemTag();
 				row.Tag = holder;
 			}
 			if (holder.item == null)
 			{
-				JNSK manager = row.DataSourceManager as JNSK;
+				TimeLineDataProvider manager = row.DataSourceManager as TimeLineDataProvider;
 				if (manager != null)
-					manager.timeLine.d(row);
+					manager.timeLine.EnsureRowItem(row);
 			}
 			return holder.item;
 		}
@@ -88,10 +88,10 @@ namespace Janus.Windows.TimeLine.Data
 		/// </summary>
 		internal TimeLineGroupRow GetTimeLineGroupRow(JanusGroupRow groupRow)
 		{
-			JNSI holder = groupRow.Tag as JNSI;
+			GroupRowTag holder = groupRow.Tag as GroupRowTag;
 			if (holder == null)
 			{
-				holder = new JNSI();
+				holder = new GroupRowTag();
 				groupRow.Tag = holder;
 			}
 			if (holder.row == null)

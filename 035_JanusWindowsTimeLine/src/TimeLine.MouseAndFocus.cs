@@ -25,7 +25,7 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : ScrollableBase, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
 	{
         /// <summary>
-        /// Applies a drag step to every item in afb, using dragItem as the reference item and dragOffset as the
+        /// Applies a drag step to every item in draggedItems, using dragItem as the reference item and dragOffset as the
         /// offset, in bottom-tier units, between the grab point and dragItem's start. It raises
         /// DraggingItem before changing anything. When the pointer is over a record row and
         /// CanChangeGroup allows it, it also moves the items to that row's group.
@@ -35,9 +35,9 @@ namespace Janus.Windows.TimeLine
             try
             {
                 TimeLineGroupRow gr = GetGroupRowAt(p);
-                // Both dragItem and afb must be set; otherwise the call does nothing and raises no
+                // Both dragItem and draggedItems must be set; otherwise the call does nothing and raises no
                 // event.
-                if (dragItem == null || afb == null) return;
+                if (dragItem == null || draggedItems == null) return;
                 // Moving value back by dragOffset units gives the proposed start. For example, on a Month
                 // tier with Count 1 and dragOffset 0.5, ConvertTo takes off zero whole months and then
                 // subtracts half the days of value's month.
@@ -74,7 +74,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // Every item gets the same shift, so the spacing between the dragged items is
                 // kept.
-                foreach (TimeLineItem item in afb)
+                foreach (TimeLineItem item in draggedItems)
                 {
                     item.AbsoluteMinimum += change - dragOffset;
                     item.AbsoluteMaximum += change - dragOffset;
@@ -96,12 +96,12 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Decides whether the pointer at p is in an auto-scroll band and rate-limits the
         /// scrolling. Bands are 20 pixels wide at the right edge and at the left item edge. The top
-        /// and bottom bands apply only while dragType is Move. afi holds the direction, true for
-        /// forward, and afh is true for vertical scrolling.
+        /// and bottom bands apply only while dragType is Move. scrollForward holds the direction, true for
+        /// forward, and scrollVertically is true for vertical scrolling.
         /// </summary>
         private void UpdateTimes(Point p)
         {
-            bool flag = false;
+            bool inBand = false;
             // The test rectangle keeps the client origin but takes the full Bounds size.
             Rectangle r = this.ClientRectangle;
             r.Width = this.Bounds.Width;
@@ -111,40 +111,40 @@ namespace Janus.Windows.TimeLine
                 // Right
                 if (p.X >= this.ClientRectangle.Right - 20)
                 {
-                    this.afi = true;
-                    flag = true;
-                    this.afh = false;
+                    this.scrollForward = true;
+                    inBand = true;
+                    this.scrollVertically = false;
                 }
                     // Left
                 else if (p.X <= this.ItemsLeft || (this.ItemsLeft == ClientRectangle.Left && p.X <= this.ItemsLeft + 20))
                 {
-                    this.afi = false;
-                    flag = true;
-                    this.afh = false;
+                    this.scrollForward = false;
+                    inBand = true;
+                    this.scrollVertically = false;
                 }
                     // Bottom
                 else if ((p.Y + 20 >= this.ClientRectangle.Bottom) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
-                    this.afi = true;
-                    flag = true;
-                    this.afh = true;
+                    this.scrollForward = true;
+                    inBand = true;
+                    this.scrollVertically = true;
                 }
                     // Top
                 else if ((p.Y <= this.TimeScalesHeight + this.ClientRectangle.Top + 1) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
-                    this.afi = false;
-                    flag = true;
-                    this.afh = true;
+                    this.scrollForward = false;
+                    inBand = true;
+                    this.scrollVertically = true;
                 }
             }
-            // afj marks that the pointer is inside a band and lastClickTicks holds the tick count when
+            // inScrollBand marks that the pointer is inside a band and lastClickTicks holds the tick count when
             // scrolling last happened. The first call in a band only starts the clock, so no
             // scroll happens at once.
-            if (flag)
+            if (inBand)
             {
-                if (!this.afj)
+                if (!this.inScrollBand)
                 {
-                    this.afj = true;
+                    this.inScrollBand = true;
                     this.lastClickTicks = DateTime.Now.Ticks;
                 }
                 else
@@ -152,8 +152,8 @@ namespace Janus.Windows.TimeLine
                     // Ticks are 100-nanosecond units, so dividing by 10000 gives milliseconds. The
                     // view then scrolls at most once every 50 ms while the pointer stays in a
                     // band.
-                    long num = DateTime.Now.Ticks - this.lastClickTicks;
-                    if ((num / 10000L) >= (long)50)
+                    long elapsedTicks = DateTime.Now.Ticks - this.lastClickTicks;
+                    if ((elapsedTicks / 10000L) >= 50)
                     {
                         this.UpdateScroll();
                         this.lastClickTicks = DateTime.Now.Ticks;
@@ -162,21 +162,21 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                // Leaving every band resets afj, so re-entering a band waits another 50 ms before
+                // Leaving every band resets inScrollBand, so re-entering a band waits another 50 ms before
                 // scrolling.
-                this.afj = false;
+                this.inScrollBand = false;
             }
         }
         /// <summary>
-        /// Scrolls one step in the direction UpdateTimes stored in afh and afi. Only the horizontal
+        /// Scrolls one step in the direction UpdateTimes stored in scrollVertically and scrollForward. Only the horizontal
         /// steps call OnHorizontalScroll, which passes the change on as a small increment or
         /// decrement.
         /// </summary>
         private void UpdateScroll()
         {
-            if (this.afh)
+            if (this.scrollVertically)
             {
-                if (this.afi)
+                if (this.scrollForward)
                 {
                     base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value + 1;
                 }
@@ -185,7 +185,7 @@ namespace Janus.Windows.TimeLine
                     base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value - 1;
                 }
             }
-            else if (this.afi)
+            else if (this.scrollForward)
             {
                 base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value + 1;
                 this.OnHorizontalScroll(ScrollEventType.SmallIncrement);
@@ -198,8 +198,8 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// X coordinate where the item area begins after the group header columns. Each group but
-        /// the last takes agp pixels; the last takes groupHeaderWidth when abc is set, else agp. For example,
-        /// Left 0, three groups, agp 16 and abc false give 48. With no groups it is the client
+        /// the last takes groupIndent pixels; the last takes groupHeaderWidth when autoStretchCalendarToGroupNameWidth is set, else groupIndent. For example,
+        /// Left 0, three groups, groupIndent 16 and autoStretchCalendarToGroupNameWidth false give 48. With no groups it is the client
         /// left.
         /// </summary>
         internal int ItemsLeft
@@ -209,11 +209,11 @@ namespace Janus.Windows.TimeLine
                 int x = ClientRectangle.Left;
                 if (Groups.Count > 0)
                 {
-                    x += (Groups.Count - 1) * this.agp;
-                    if (abc)
+                    x += (Groups.Count - 1) * this.groupIndent;
+                    if (autoStretchCalendarToGroupNameWidth)
                         x += groupHeaderWidth;
                     else
-                        x += agp;
+                        x += groupIndent;
                 }
                 return x;
             }
@@ -221,7 +221,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Chooses the drag type for the pressed item currentItem from the press point mouseDownLocation, stores it in
         /// dragType and returns true when a drag is allowed. The duration bar is tried first, only when
-        /// adx is set and Resize is allowed, then the estimated bar when ady is set. Failing both,
+        /// showItemsDurationBar is set and Resize is allowed, then the estimated bar when showItemsEstimatedDurationBar is set. Failing both,
         /// any Move or GroupChange permission gives a Move drag.
         /// </summary>
         private bool CheckCursor(int x)
@@ -246,7 +246,7 @@ namespace Janus.Windows.TimeLine
                 isDummyEdu = true;
             }
 
-            if (adx && (allowItemDrag & AllowItemDrag.Resize) != 0 && recDuration.Contains(mouseDownLocation))
+            if (showItemsDurationBar && (allowItemDrag & AllowItemDrag.Resize) != 0 && recDuration.Contains(mouseDownLocation))
             {
                 // On a widened bar the direction of travel picks the edge: a pointer now right of
                 // the press point drags the end, otherwise the start.
@@ -284,7 +284,7 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            else if (this.ady && (allowItemDrag & AllowItemDrag.EstimatedDurationChange) != 0 && recEstimated.Contains(mouseDownLocation))
+            else if (this.showItemsEstimatedDurationBar && (allowItemDrag & AllowItemDrag.EstimatedDurationChange) != 0 && recEstimated.Contains(mouseDownLocation))
             {
                 // Same rules as the duration bar, applied to the estimated start and end.
                 if (isDummyEdu)
@@ -453,26 +453,26 @@ namespace Janus.Windows.TimeLine
             SetGroupRowHotTracking(null);
         }
         /// <summary>
-        /// Hot-tracked item, stored in afl. The setter only acts when the value changes, resets
-        /// ahr, and starts timer with an interval of 300 for a new non-null item.
+        /// Hot-tracked item, stored in hotTrackItem. The setter only acts when the value changes, resets
+        /// hotTrackBlinkCount, and starts timer with an interval of 300 for a new non-null item.
         /// </summary>
         private TimeLineItem HotTrackItem
         {
             get
             {
-                return this.afl;
+                return this.hotTrackItem;
             }
             set
             {
-                if (this.afl != value)
+                if (this.hotTrackItem != value)
                 {
-                    this.ahr = 0;
-                    if (afl != null)
-                        afl.IsHotTracking = true;
-                    afl = value;
-                    if (afl != null)
+                    this.hotTrackBlinkCount = 0;
+                    if (hotTrackItem != null)
+                        hotTrackItem.IsHotTracking = true;
+                    hotTrackItem = value;
+                    if (hotTrackItem != null)
                     {
-                        afl.IsHotTracking = false;
+                        hotTrackItem.IsHotTracking = false;
                         timer.Interval = 300;
                         timer.Start();
                     }
@@ -480,33 +480,33 @@ namespace Janus.Windows.TimeLine
             }
         }
         /// <summary>
-        /// Creates or removes zj, a Timer that repaints the control on each tick, depending on aak.
-        /// It is created once and reused while aak stays set.
+        /// Creates or removes updateTimer, a Timer that repaints the control on each tick, depending on highlightCurrentTime.
+        /// It is created once and reused while highlightCurrentTime stays set.
         /// </summary>
         private void UpdateUpdateTimer()
         {
-            if (this.aak)
+            if (this.highlightCurrentTime)
             {
-                if (this.zj == null)
+                if (this.updateTimer == null)
                 {
-                    this.zj = new Timer();
-                    this.zj.Tick += OnUpdateTimer;
-                    this.zj.Interval = 600000000;
-                    this.zj.Enabled = true;
+                    this.updateTimer = new Timer();
+                    this.updateTimer.Tick += OnUpdateTimer;
+                    this.updateTimer.Interval = 600000000;
+                    this.updateTimer.Enabled = true;
                 }
             }
             else
             {
-                if (this.zj != null)
+                if (this.updateTimer != null)
                 {
                     // Teardown unhooks the handler before disposing, and any exception during it
                     // is ignored.
                     try
                     {
-                        this.zj.Enabled = false;
-                        this.zj.Tick -= OnUpdateTimer;
-                        this.zj.Dispose();
-                        this.zj = null;
+                        this.updateTimer.Enabled = false;
+                        this.updateTimer.Tick -= OnUpdateTimer;
+                        this.updateTimer.Dispose();
+                        this.updateTimer = null;
                     }
                     catch
                     {
@@ -630,7 +630,7 @@ namespace Janus.Windows.TimeLine
         private void UpdateFocus()
         {
             FocusZone nextZone = GetNextZone(focusZone);
-            b(nextZone);
+            SetFocusZone(nextZone);
             // The middle and top branches stop any range drag and clear selectedItems before selecting the
             // unit.
             if (nextZone == FocusZone.MiddleTierScale)
@@ -651,11 +651,11 @@ namespace Janus.Windows.TimeLine
                 SelectedRange = new DateRange(DateTime.MinValue, DateTime.MinValue);
                 this.selectionAnchor = DateTime.MinValue;
                 this.selectingRange = false;
-                if (Groups.Count > 0 && ags != null)
+                if (Groups.Count > 0 && firstVisibleRow != null)
                 {
-                    Janus.Windows.TimeLine.Internal.LayoutRow ht = ags;
-                    // When the current row ags is not a group row, it is kept in focusedRow and the next
-                    // group row is looked for. With none found, the current row is set from ags's
+                    Janus.Windows.TimeLine.Internal.LayoutRow ht = firstVisibleRow;
+                    // When the current row firstVisibleRow is not a group row, it is kept in focusedRow and the next
+                    // group row is looked for. With none found, the current row is set from firstVisibleRow's
                     // index.
                     if (ht.RowType != RowType.Group)
                     {
@@ -664,7 +664,7 @@ namespace Janus.Windows.TimeLine
 
                         if (ht == null)
                         {
-                            SetCurrentRow(null, firstDate, ags.RowIndex, -1);
+                            SetCurrentRow(null, firstDate, firstVisibleRow.RowIndex, -1);
                             return;
                         }
                         else
@@ -678,9 +678,9 @@ namespace Janus.Windows.TimeLine
                     focusedRow = ht;
                     SetSelection(ht);
                 }
-                else if (ags != null)
+                else if (firstVisibleRow != null)
                 {
-                    SetCurrentRow(null, firstDate, ags.RowIndex, -1);
+                    SetCurrentRow(null, firstDate, firstVisibleRow.RowIndex, -1);
                 }
             }
             else if (nextZone == FocusZone.BottomTierScale)
@@ -732,16 +732,16 @@ namespace Janus.Windows.TimeLine
                 // makes the pressed unit the new anchor unless Shift is held.
                 if (r.Contains(e.X, e.Y))
                 {
-                    this.b(FocusZone.BottomTierScale);
+                    this.SetFocusZone(FocusZone.BottomTierScale);
                     this.selectedItems.Clear();
                     this.selectingRange = true;
                     DateTime dt = _CalcGroupDate(GetDateTimeAt(e.X), BottomTier.Interval, BottomTier.Count);
                     this.SetSelection(dt);
                 }
                 else
-                    if (this.aah && this.IsDateRegionHit(e.X, e.Y))
+                    if (this.dropDownNavigator && this.IsDateRegionHit(e.X, e.Y))
                     {
-                        // Clicks elsewhere in the header open the calendar only when aah is set.
+                        // Clicks elsewhere in the header open the calendar only when dropDownNavigator is set.
                         this.ShowDropDownCalendar(true);
                     }
                     else
@@ -763,7 +763,7 @@ namespace Janus.Windows.TimeLine
                         Janus.Windows.TimeLine.Internal.LayoutRow gr = _RowAtPoint(e.X, e.Y);
                         if (item != null)
                         {
-                            this.b(FocusZone.Items);
+                            this.SetFocusZone(FocusZone.Items);
                             focusedRow = gr;
                             this.currentItem = item;
                             SetSelection(item);
@@ -776,7 +776,7 @@ namespace Janus.Windows.TimeLine
                         {
                             if (gr != null)
                             {
-                                this.b(FocusZone.Items);
+                                this.SetFocusZone(FocusZone.Items);
                                 CurrentItem = null;
                                 currentItem = null;
                                 focusedRow = gr;
@@ -962,8 +962,8 @@ namespace Janus.Windows.TimeLine
         /// <returns>The <see cref="TimeLineItem"/> found or a null reference if not found.</returns>
         public TimeLineItem GetItem(object dataRow)
         {
-            // acn being set makes this call invalid, and it throws instead of searching.
-            if (acn)
+            // unboundMode being set makes this call invalid, and it throws instead of searching.
+            if (unboundMode)
                 throw new InvalidOperationException();
 
             if (dataRow == null)
@@ -972,7 +972,7 @@ namespace Janus.Windows.TimeLine
             // Looks the row up through the data provider dataManager. A row not found there yields null.
             JanusDataRow dr = this.dataManager.FindDataRow(dataRow) as Janus.Data.JanusDataRow;
             if (dr != null)
-                return Janus.Windows.TimeLine.Data.JNSK.a(dr);
+                return Janus.Windows.TimeLine.Data.TimeLineDataProvider.GetTimeLineItem(dr);
 
             return null;
         }
@@ -996,7 +996,7 @@ namespace Janus.Windows.TimeLine
                 {
                     this.selectedRange = value;
                     this.OnSelectedRangeChanged(EventArgs.Empty);
-                    this.b(FocusZone.BottomTierScale);
+                    this.SetFocusZone(FocusZone.BottomTierScale);
                     this.Invalidate(BottomTier.Bounds);
                 }
             }
@@ -1207,7 +1207,7 @@ namespace Janus.Windows.TimeLine
             }
             Invalidate();
         }
-        internal Janus.Windows.TimeLine.Data.JNSK DataProvider
+        internal Janus.Windows.TimeLine.Data.TimeLineDataProvider DataProvider
         {
             get
             {
@@ -1244,9 +1244,9 @@ namespace Janus.Windows.TimeLine
                             {
                                 // A record row toggles its parent only when AllowExpandRowHeader
                                 // is set and the click is inside the row header band. For example,
-                                // agp 16 and two parent groups put the band between x 32 and 32 +
+                                // groupIndent 16 and two parent groups put the band between x 32 and 32 +
                                 // RowHeaderWidth, both ends excluded.
-                                int x = ClientRectangle.Left + this.agp * gr.Indent;
+                                int x = ClientRectangle.Left + this.groupIndent * gr.Indent;
                                 if (p.X > x && p.X < x + RowHeaderWidth)
                                 {
                                     parentGroup.GroupRow.Expanded = !parentGroup.GroupRow.Expanded;
@@ -1351,12 +1351,12 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         public override Cursor Cursor
         {
-            // Cursor shape for the pointer. During a drag with aff set it is a resize cursor
+            // Cursor shape for the pointer. During a drag with internalDrag set it is a resize cursor
             // unless dragType is Move. Otherwise it reflects what a press at the current point would
             // allow.
             get
             {
-                if (aff && dragType != ItemDragType.Move)
+                if (internalDrag && dragType != ItemDragType.Move)
                     return Cursors.SizeWE;
 
                 if (allowItemDrag != AllowItemDrag.None)

@@ -1,10 +1,10 @@
 namespace Janus.Windows.TimeLine.Data
 {
-    class JNSH
+    class ItemTag
     {
         internal TimeLineItem item;
 
-        internal JNSH()
+        internal ItemTag()
         {
         }
     }

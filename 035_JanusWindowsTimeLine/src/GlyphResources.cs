@@ -2,12 +2,12 @@ using System.Resources;
 
 namespace Janus.Windows.TimeLine
 {
-    internal class JNSAC
+    internal class GlyphResources
     {
         private static global::System.Resources.ResourceManager resourceManager;
         private static global::System.Globalization.CultureInfo resourceCulture;
 
-        internal JNSAC()
+        internal GlyphResources()
         {
         }
 
@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
             set { resourceCulture = value; }
         }
 
-        static internal System.Drawing.Bitmap Image1
+        static internal System.Drawing.Bitmap ExpandedGlyph
         {
             get
             {
@@ -40,7 +40,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        static internal System.Drawing.Bitmap Image2
+        static internal System.Drawing.Bitmap CollapsedGlyph
         {
             get
             {

@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
         /// Each interval gets its own DrawTimeLineAreaEventArgs, so owner-draw code can replace the
         /// label text. Tick marks and the closing bottom border are drawn in every case.
         /// </summary>
-        internal void a(Graphics graphics, JNSAB textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
+        internal void DrawLowerScaleIntervals(Graphics graphics, TextDrawer textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
         {
             DateTimeFormatInfo formatInfo = DateTimeFormatInfo.CurrentInfo;
             // The label box is inset 2 pixels from the top and ends 8 above the bottom. For
@@ -46,7 +46,7 @@ namespace Janus.Windows.TimeLine
             VisualStyle visualStyle = this.GetStyle(ThemedArea.LowerTierScale);
             if (themed)
             {
-                pen = this.painter.a(visualStyle);
+                pen = this.painter.GetPen(visualStyle);
             }
             else
             {
@@ -58,9 +58,9 @@ namespace Janus.Windows.TimeLine
             // The first date is aligned by the same call that starts the background loop, which
             // keeps the text and the shaded columns on the same intervals.
             DateTime date = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);
-            // Week numbers are added only when the aed flag is set and the bottom tier counts in
+            // Week numbers are added only when the showWeekNumbers flag is set and the bottom tier counts in
             // weeks.
-            bool showWeekNumber = this.aed && (this.BottomTier.Interval == TimeLineInterval.Week);
+            bool showWeekNumber = this.showWeekNumbers && (this.BottomTier.Interval == TimeLineInterval.Week);
             while ((double) x < ((double) bounds.Right))
             {
                 string dayName;
@@ -99,9 +99,9 @@ namespace Janus.Windows.TimeLine
                     System.DayOfWeek firstDay = TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
                     DateTime weekStart = TimeLineHelper.GetLastDayOfWeek(date, firstDay);
                     int weekNumber = formatInfo.Calendar.GetWeekOfYear(weekStart, this.WeekRule, firstDay);
-                    // The label becomes aee, a space, the week number, the fixed literal, and then
+                    // The label becomes weekText, a space, the week number, the fixed literal, and then
                     // the original text.
-                    object[] parts = new object[] { this.aee, " ", weekNumber, ". tj. ", text };
+                    object[] parts = new object[] { this.weekText, " ", weekNumber, ". tj. ", text };
                     text = string.Concat(parts);
                 }
                 // Each interval gets a fresh copy of formatStyle, so merging a highlight into it
@@ -133,7 +133,7 @@ namespace Janus.Windows.TimeLine
                 // the tick mark below is still drawn.
                 if (!drawArgs.Handled)
                 {
-                    textPainter.a(graphics, text, TimeLineHelper.ToRectangle(intervalBounds), font, brush);
+                    textPainter.DrawString(graphics, text, TimeLineHelper.ToRectangle(intervalBounds), font, brush);
                 }
                 graphics.DrawLine(pen, (float) x, lineTop + 2f, (float) x, lineTop + 8f);
                 // Months and years vary in length, so they step by Count calendar units. AddMonths
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine
         /// FirstDate and LastDate. The position is the client left plus (offset - begPos) * scaleHeight. For
         /// example, offset 10, begPos 4 and scaleHeight 20 put the bar 120 pixels from the left edge.
         /// </summary>
-        private void a(Graphics graphics)
+        private void DrawCurrentTimeMarker(Graphics graphics)
         {
             DateTime now = DateTime.Now;
             if ((this.FirstDate < now) && (this.LastDate > now))
@@ -193,7 +193,7 @@ namespace Janus.Windows.TimeLine
         /// working-time and background styles for every interval, so changes it makes do not carry
         /// over to the next one.
         /// </summary>
-        internal void a(Graphics graphics, Rectangle bounds, DateTime startDate, int intervalWidth, int left)
+        internal void FillIntervalColumns(Graphics graphics, Rectangle bounds, DateTime startDate, int intervalWidth, int left)
         {
             DateTime intervalStart = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);
             DateTime intervalEnd = intervalStart;
@@ -231,7 +231,7 @@ namespace Janus.Windows.TimeLine
                 DateRange range = new DateRange(intervalStart, intervalEnd);
                 TimeLineFormatStyle workingStyle = new TimeLineFormatStyle(this.WorkingTimeFormatStyle);
                 TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.BackgroundFormatStyle);
-                TimeLineFormatStyle intervalStyle = this.a(range, backgroundStyle, workingStyle);
+                TimeLineFormatStyle intervalStyle = this.GetIntervalStyle(range, backgroundStyle, workingStyle);
                 Rectangle intervalBounds = new Rectangle(x, base.GetHeaderHeight() + bounds.Top, intervalWidth, bottom - base.GetHeaderHeight());
                 Brush brush = intervalStyle.GetBackBrush(intervalBounds);
                 if (brush != null)
@@ -243,7 +243,7 @@ namespace Janus.Windows.TimeLine
                 // rectangle used both as the target and as the clip.
                 if (intervalStyle.BackgroundImage != null)
                 {
-                    this.a(graphics, Rectangle.Ceiling((RectangleF) intervalBounds), intervalStyle.BackgroundImage, intervalStyle.BackgroundImageDrawMode, intervalBounds);
+                    this.DrawBackgroundImage(graphics, Rectangle.Ceiling((RectangleF) intervalBounds), intervalStyle.BackgroundImage, intervalStyle.BackgroundImageDrawMode, intervalBounds);
                 }
                 x += intervalWidth;
                 // Each end becomes the next start, so the intervals chain together with no gap or
@@ -280,7 +280,7 @@ namespace Janus.Windows.TimeLine
             double remainingSeconds = duration.TotalSeconds;
             while (remainingSeconds > 0.0)
             {
-                if (!this.a(hourRanges, current, step))
+                if (!this.IsWorkingSlice(hourRanges, current, step))
                 {
                     return false;
                 }
@@ -295,7 +295,7 @@ namespace Janus.Windows.TimeLine
         /// schema range for which TimeLineHelper.IsInHourRange returns true decides the answer, so the order of
         /// hourRanges matters.
         /// </summary>
-        internal bool a(TimeLineHourRangeCollection hourRanges, DateTime start, TimeSpan length)
+        internal bool IsWorkingSlice(TimeLineHourRangeCollection hourRanges, DateTime start, TimeSpan length)
         {
             DateRange range = new DateRange(start, start.Add(length));
             if (hourRanges != null)
@@ -325,7 +325,7 @@ namespace Janus.Windows.TimeLine
         /// cast to int truncates, so 1.5 days counts as 1. A shorter span must fit between workStartTime and
         /// workEndTime.
         /// </summary>
-        internal bool a(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
+        internal bool IsWorkingSlice(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
         {
             if (hourRange != null)
             {
@@ -359,12 +359,12 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the brush from the resolved style for EffectiveForeColor, or null when d gives no style for
+        /// Returns the brush from the resolved style for EffectiveForeColor, or null when GetAreaFormatStyle gives no style for
         /// the area.
         /// </summary>
-        internal Brush b(DrawTimeLineAreaEventArgs args)
+        internal Brush GetAreaForeBrush(DrawTimeLineAreaEventArgs args)
         {
-            TimeLineFormatStyle style = this.d(args);
+            TimeLineFormatStyle style = this.GetAreaFormatStyle(args);
             if (style != null)
             {
                 return style.GetForeBrush(this.EffectiveForeColor);
@@ -376,9 +376,9 @@ namespace Janus.Windows.TimeLine
         /// Returns a brush sized to args.Bounds from the resolved style, or null when no style
         /// applies.
         /// </summary>
-        internal Brush c(DrawTimeLineAreaEventArgs args)
+        internal Brush GetAreaBackBrush(DrawTimeLineAreaEventArgs args)
         {
-            TimeLineFormatStyle style = this.d(args);
+            TimeLineFormatStyle style = this.GetAreaFormatStyle(args);
             if (style != null)
             {
                 return style.GetBackBrush(args.Bounds);
@@ -391,7 +391,7 @@ namespace Janus.Windows.TimeLine
         /// and merging more specific styles over it, with later merges winning. Areas not handled
         /// here return null.
         /// </summary>
-        internal TimeLineFormatStyle d(DrawTimeLineAreaEventArgs args)
+        internal TimeLineFormatStyle GetAreaFormatStyle(DrawTimeLineAreaEventArgs args)
         {
             TimeLineFormatStyle style = null;
             switch (args.OwnerDrawnArea)
@@ -433,12 +433,12 @@ namespace Janus.Windows.TimeLine
                         break;
                     }
                 case OwnerDrawnArea.ControlBackground:
-                    style = new TimeLineFormatStyle(this.agd);
-                    // An empty BackColor in agd is filled with al(), so the control background
+                    style = new TimeLineFormatStyle(this.backgroundFormatStyle);
+                    // An empty BackColor in backgroundFormatStyle is filled with GetControlBackColor(), so the control background
                     // always has a colour.
                     if (style.BackColor.IsEmpty)
                     {
-                        style.BackColor = this.al();
+                        style.BackColor = this.GetControlBackColor();
                     }
                     break;
 
@@ -473,7 +473,7 @@ namespace Janus.Windows.TimeLine
         /// Performs the default drawing for an owner-drawn area. owner must be a LayoutRow for group
         /// rows and row headers, otherwise nothing is drawn.
         /// </summary>
-        internal void a(DrawTimeLineAreaEventArgs args, object owner)
+        internal void DrawAreaDefault(DrawTimeLineAreaEventArgs args, object owner)
         {
             switch (args.OwnerDrawnArea)
             {
@@ -487,8 +487,8 @@ namespace Janus.Windows.TimeLine
                         // Three separate style chains are built for the item body, its bar and its
                         // estimated bar, each starting from its own base style.
                         TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.itemFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
-                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.agl, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
-                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.agm, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.itemsBarFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.itemsEstimatedBarFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         TimeLineFormatStyle appliedItemStyle = itemStyle;
                         TimeLineFormatStyle appliedBarStyle = barStyle;
                         TimeLineFormatStyle appliedEstimatedBarStyle = estimatedBarStyle;
@@ -536,7 +536,7 @@ namespace Janus.Windows.TimeLine
                     }
                 case OwnerDrawnArea.ControlBackground:
                     // The area bounds serve as both the target and the clip.
-                    this.a(args.Graphics, args.Bounds, this.BackgroundImage, args.Bounds);
+                    this.DrawControlBackground(args.Graphics, args.Bounds, this.BackgroundImage, args.Bounds);
                     return;
 
                 case OwnerDrawnArea.GroupRow:
@@ -552,7 +552,7 @@ namespace Janus.Windows.TimeLine
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
                         TimeLineGroupRow groupRow = this.GetGroupRow(group.Node);
-                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (JNSAB) null, args.a(), themed, visualStyle, groupStyle, args.Bounds, false);
+                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (TextDrawer) null, args.GetPreviousRow(), themed, visualStyle, groupStyle, args.Bounds, false);
                         return;
                     }
                 case OwnerDrawnArea.RowHeader:
@@ -566,7 +566,7 @@ namespace Janus.Windows.TimeLine
                             // The row header is drawn in two calls, the first placed just below
                             // the header at base.GetHeaderHeight() + ClientRectangle.Top + 1, the second using
                             // the group's top and indent.
-                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
+                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.GetPreviousRow(), (TextDrawer) null, themed, visualStyle, headerStyle, args.Bounds, false);
                             this.DrawRowIndent(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
                         }
                         break;
@@ -575,19 +575,19 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Paints the control background only where bounds overlaps clipBounds. It fills agd's
-        /// colour (or al() when agd has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
+        /// Paints the control background only where bounds overlaps clipBounds. It fills backgroundFormatStyle's
+        /// colour (or GetControlBackColor() when backgroundFormatStyle has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
         /// watermark. Nothing is drawn when the overlap is empty.
         /// </summary>
-        internal void a(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
+        internal void DrawControlBackground(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
         {
             Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
             if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
             {
-                TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.agd);
+                TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.backgroundFormatStyle);
                 if (backgroundStyle.BackColor.IsEmpty)
                 {
-                    backgroundStyle.BackColor = this.al();
+                    backgroundStyle.BackColor = this.GetControlBackColor();
                 }
                 Brush brush = backgroundStyle.GetBackBrush(visibleBounds);
                 if (brush != null)
@@ -597,7 +597,7 @@ namespace Janus.Windows.TimeLine
                 backgroundStyle.DisposeStyleCachedData();
                 if (this.BackgroundImage != null)
                 {
-                    this.a(graphics, bounds, this.BackgroundImage, this.backgroundImageDrawMode, clipBounds);
+                    this.DrawBackgroundImage(graphics, bounds, this.BackgroundImage, this.backgroundImageDrawMode, clipBounds);
                 }
                 if (this.WatermarkImage != null)
                 {
@@ -613,7 +613,7 @@ namespace Janus.Windows.TimeLine
         /// also Empty the image is stretched. clipBounds only decides whether anything is drawn;
         /// the drawing itself covers all of bounds.
         /// </summary>
-        internal void a(Graphics graphics, Rectangle bounds, Image image, BackgroundImageDrawMode drawMode, Rectangle clipBounds)
+        internal void DrawBackgroundImage(Graphics graphics, Rectangle bounds, Image image, BackgroundImageDrawMode drawMode, Rectangle clipBounds)
         {
             Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
             if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
@@ -666,7 +666,7 @@ namespace Janus.Windows.TimeLine
         /// Tiles the image from the top-left of bounds in whole-image steps without clipping, so
         /// the last row and column can overhang bounds.
         /// </summary>
-        private void a(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        private void TileImage(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
         {
             for (int y = bounds.Y; y < bounds.Bottom; y += image.Height)
             {
@@ -681,7 +681,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Centres the image in bounds at its natural size, without narrowing the clip.
         /// </summary>
-        private void b(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        private void CenterImage(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
         {
             int x = bounds.X + ((bounds.Width - image.Width) / 2);
             int y = bounds.Y + ((bounds.Height - image.Height) / 2);
@@ -692,7 +692,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Stretches the whole image over bounds.
         /// </summary>
-        private void c(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        private void StretchImage(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
         {
             graphics.DrawImage(image, bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
         }
@@ -730,10 +730,10 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns false when Cancel is set on the args after OnEditingItem. e() checks this before
+        /// Returns false when Cancel is set on the args after OnEditingItem. OnTimerTick() checks this before
         /// creating an in-place editor.
         /// </summary>
-        internal bool m(TimeLineItem item)
+        internal bool RaiseEditingItem(TimeLineItem item)
         {
             ItemCancelEventArgs args = new ItemCancelEventArgs(item);
             this.OnEditingItem(args);
@@ -743,13 +743,13 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Called with the item once its edit is done.
         /// </summary>
-        internal void n(TimeLineItem item)
+        internal void RaiseItemEdited(TimeLineItem item)
         {
             ItemEventArgs args = new ItemEventArgs(item);
             this.OnItemEdited(args);
         }
 
-        private FocusZone aq()
+        private FocusZone GetFocusZone()
         {
             return this.focusZone;
         }
@@ -759,7 +759,7 @@ namespace Janus.Windows.TimeLine
         /// and focusedRow cleared for Items, a(false) on a tier), then focusZone is set, then a(true) is called
         /// on the new tier. Entering Items needs no extra step.
         /// </summary>
-        private void b(FocusZone focusZone)
+        private void SetFocusZone(FocusZone focusZone)
         {
             if (this.focusZone != focusZone)
             {
@@ -805,27 +805,27 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahq;
+                return this.acceptsTab;
             }
             set
             {
-                this.ahq = value;
+                this.acceptsTab = value;
             }
         }
 
         /// <summary>
-        /// Returns the x position just right of the group columns: left + agp * (Groups.Count - 1)
-        /// + 1, plus RowHeaderWidth when the last group is shown as a row header. With left 0, agp
+        /// Returns the x position just right of the group columns: left + groupIndent * (Groups.Count - 1)
+        /// + 1, plus RowHeaderWidth when the last group is shown as a row header. With left 0, groupIndent
         /// 20, 3 groups and width 100 the result is 141. With no groups, left is returned
         /// unchanged.
         /// </summary>
-        internal int f(int left)
+        internal int GetGroupColumnsRight(int left)
         {
             if (this.Groups.Count <= 0)
             {
                 return left;
             }
-            int result = (left + (this.agp * (this.Groups.Count - 1))) + 1;
+            int result = (left + (this.groupIndent * (this.Groups.Count - 1))) + 1;
             if (this.ShowLastGroupAsRowHeader)
             {
                 result += this.RowHeaderWidth;
@@ -834,25 +834,25 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// With editItem set, calls ar(), and if editing is allowed and not vetoed, adds a JNSAD editor
-        /// for editItem. When vetoed, it only repaints. With only afl set, it toggles afl.a(), repaints
-        /// that area and counts calls in ahr.
+        /// With editItem set, calls StopHotTracking(), and if editing is allowed and not vetoed, adds a JNSAD editor
+        /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.a(), repaints
+        /// that area and counts calls in hotTrackBlinkCount.
         /// </summary>
-        private void e(object sender, EventArgs args)
+        private void OnTimerTick(object sender, EventArgs args)
         {
             if (this.editItem != null)
             {
-                this.ar();
+                this.StopHotTracking();
                 if (this.AllowEdit)
                 {
-                    if (this.m(this.editItem))
+                    if (this.RaiseEditingItem(this.editItem))
                     {
                         this.editor = new ItemTextEditor(this, this.editItem, this.useDefaultMenu);
                         base.Controls.Add(this.editor);
                         // The editor starts at editItem's bounds and is clipped to the space between
                         // the group columns and the client's right edge.
                         Rectangle editorBounds = TimeLineHelper.ToRectangle(this.editItem.itemBounds);
-                        int minLeft = this.f(this.ClientRectangle.Left);
+                        int minLeft = this.GetGroupColumnsRight(this.ClientRectangle.Left);
                         // Overflow on the left is cut from the width and the left edge moved to
                         // minLeft, and sh is set false. For example, X 120 and width 200 with
                         // minLeft 141 become X 141 and width 179.
@@ -878,15 +878,15 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            else if (this.afl != null)
+            else if (this.hotTrackItem != null)
             {
-                this.afl.IsHotTracking = !this.afl.IsHotTracking;
-                this.Invalidate(TimeLineHelper.ToRectangle(this.afl.itemBounds));
-                this.ahr++;
-                // Once ahr goes past 4, ar() ends the toggling.
-                if (this.ahr > 4)
+                this.hotTrackItem.IsHotTracking = !this.hotTrackItem.IsHotTracking;
+                this.Invalidate(TimeLineHelper.ToRectangle(this.hotTrackItem.itemBounds));
+                this.hotTrackBlinkCount++;
+                // Once hotTrackBlinkCount goes past 4, StopHotTracking() ends the toggling.
+                if (this.hotTrackBlinkCount > 4)
                 {
-                    this.ar();
+                    this.StopHotTracking();
                 }
             }
         }
@@ -895,7 +895,7 @@ namespace Janus.Windows.TimeLine
         /// timer is stopped and its Interval reset to the system double-click time only when timer exists
         /// and is enabled. The blinking item is cleared in every case.
         /// </summary>
-        private void ar()
+        private void StopHotTracking()
         {
             if ((this.timer != null) && this.timer.Enabled)
             {
@@ -905,21 +905,21 @@ namespace Janus.Windows.TimeLine
             this.HotTrackItem = null;
         }
 
-        internal TimeLineTable @as()
+        internal TimeLineTable GetTimeLineTable()
         {
             // The cast throws InvalidCastException if dataManager's root table is not a TimeLineTable.
             return (TimeLineTable) this.dataManager.RootTable;
         }
 
         /// <summary>
-        /// Gives the row's JNSH tag a TimeLineItem once; a holder that already has one is left
+        /// Gives the row's ItemTag a TimeLineItem once; a holder that already has one is left
         /// alone. While ignoreChangeEvents holds the item being written, that instance is rebound to this row rather than a new
         /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
         /// is called.
         /// </summary>
-        internal void d(JanusRow row)
+        internal void EnsureRowItem(JanusRow row)
         {
-            JNSH holder = (JNSH) row.Tag;
+            ItemTag holder = (ItemTag) row.Tag;
             if (holder.item == null)
             {
                 if (this.ignoreChangeEvents != null)
@@ -945,56 +945,56 @@ namespace Janus.Windows.TimeLine
 
         IJanusTable ISupportFilterEditor.RootTable
         {
-            get { return this.@as(); }
+            get { return this.GetTimeLineTable(); }
         }
 
         /// <summary>
-        /// Handlers are stored in the Events list under the key abs.
+        /// Handlers are stored in the Events list under the key EventRootTableChanged.
         /// </summary>
         event EventHandler ISupportFilterEditor.RootTableChanged
         {
-            add { this.Events.AddHandler(abs, value); }
-            remove { this.Events.RemoveHandler(abs, value); }
+            add { this.Events.AddHandler(EventRootTableChanged, value); }
+            remove { this.Events.RemoveHandler(EventRootTableChanged, value); }
         }
 
         #endregion
 
         /// <summary>
         /// Each new object() has a distinct identity that can serve as an EventHandlerList key by
-        /// reference, as abs does for RootTableChanged.
+        /// reference, as EventRootTableChanged does for RootTableChanged.
         /// </summary>
         private static readonly object zr = new object();
-        private static readonly object zy = new object();
-        private static readonly object zz = new object();
-        private static readonly object abd = new object();
-        private static readonly object abe = new object();
-        private static readonly object abf = new object();
-        private static readonly object abg = new object();
-        private static readonly object abh = new object();
-        private static readonly object abi = new object();
-        private static readonly object abj = new object();
-        private static readonly object abk = new object();
-        private static readonly object abl = new object();
-        private static readonly object abm = new object();
-        private static readonly object abn = new object();
-        private static readonly object abo = new object();
-        private static readonly object abp = new object();
-        private static readonly object abq = new object();
-        private static readonly object abr = new object();
-        private static readonly object abs = new object();
-        private static readonly object abt = new object();
-        private static readonly object abu = new object();
-        private static readonly object abv = new object();
-        private static readonly object abx = new object();
-        private static readonly object aby = new object();
-        private static readonly object abz = new object();
-        private static readonly object aca = new object();
-        private static readonly object acb = new object();
-        private static readonly object acc = new object();
-        private static readonly object acd = new object();
-        private static readonly object ace = new object();
-        private static readonly object acf = new object();
-        private static readonly object acg = new object();
+        private static readonly object EventDropDown = new object();
+        private static readonly object EventCalendarCloseUp = new object();
+        private static readonly object EventDrawTimeLineArea = new object();
+        private static readonly object EventSelectedItemsChanged = new object();
+        private static readonly object EventEditingItem = new object();
+        private static readonly object EventFormattingGroupRow = new object();
+        private static readonly object EventFilterApplied = new object();
+        private static readonly object EventItemRead = new object();
+        private static readonly object EventApplyingFilter = new object();
+        private static readonly object EventValidatingItemText = new object();
+        private static readonly object EventItemDropped = new object();
+        private static readonly object EventDroppingItem = new object();
+        private static readonly object EventItemDrag = new object();
+        private static readonly object EventDraggingItem = new object();
+        private static readonly object EventGetNewObject = new object();
+        private static readonly object EventAddingItem = new object();
+        private static readonly object EventItemChanging = new object();
+        private static readonly object EventRootTableChanged = new object();
+        private static readonly object EventReset = new object();
+        private static readonly object EventItemChanged = new object();
+        private static readonly object EventItemAdded = new object();
+        private static readonly object EventItemRemoved = new object();
+        private static readonly object EventRemovingItem = new object();
+        private static readonly object EventLayoutLoad = new object();
+        private static readonly object EventCurrentLayoutChanged = new object();
+        private static readonly object EventSelectedRangeChanged = new object();
+        private static readonly object EventLastDateChanged = new object();
+        private static readonly object EventVerticalScrollPositionChanged = new object();
+        private static readonly object EventFirstDateChanged = new object();
+        private static readonly object EventCurrentLayoutChanging = new object();
+        private static readonly object EventItemEdited = new object();
         private static readonly object EventItemsLoaded = new object();
     }
 }

@@ -3,7 +3,7 @@
  * properties that control them. DrawRemainingRange fills a tier's background and selection
  * highlight, then hands each interval to DrawDateRange, which turns seconds into pixels and places
  * one caption per interval. DrawEveryTime does the same for the bottom tier through an overload
- * that takes a prepared JNSAB. UpdateSelectedRange turns the selected dates into a pixel
+ * that takes a prepared TextDrawer. UpdateSelectedRange turns the selected dates into a pixel
  * rectangle, and both tiers use it. Format styles are layered with Merge, starting from a base
  * style and adding group, row and selection styles, and each resulting style is disposed after
  * drawing. Most property setters store the new value and call Invalidate only when it changed.
@@ -36,14 +36,14 @@ namespace Janus.Windows.TimeLine
 		/// <param name="rect">The bounding rectangle of the group row.</param>
 		/// <param name="hoverArea">The <see cref="LayoutRow"/> of the row being drawn.</param>
 		/// <param name="groupRow">The <see cref="TimeLineGroupRow"/> to draw.</param>
-		/// <param name="stringDrawer">The <see cref="JNSAB"/> that does the actual drawing.</param>
+		/// <param name="stringDrawer">The <see cref="TextDrawer"/> that does the actual drawing.</param>
 		/// <param name="hover">When set, a top border is drawn.</param>
 		/// <param name="useTheme"><lang cref="bool"/> indicating whether the themed colors are used.</param>
 		/// <param name="style">The <see cref="VisualStyle"/> to apply when creating the background image.</param>
 		/// <param name="lookup">The base <see cref="TimeLineFormatStyle"/>.</param>
 		/// <param name="clipRectangle">The clipping rectangle.</param>
 		/// <param name="drawText">Indictes whether text should be drawn</param>
-        private void DrawRowBorder(Graphics graphics, Rectangle rect, LayoutRow hoverArea, TimeLineGroupRow groupRow, JNSAB stringDrawer,
+        private void DrawRowBorder(Graphics graphics, Rectangle rect, LayoutRow hoverArea, TimeLineGroupRow groupRow, TextDrawer stringDrawer,
 																	LayoutRow hover, bool useTheme, VisualStyle style, TimeLineFormatStyle lookup, 
 																	Rectangle clipRectangle, bool drawText)
 		{									
@@ -61,10 +61,10 @@ namespace Janus.Windows.TimeLine
 			// vertical lines are drawn there.
 			int i = group.Index;
 
-			// The 12x12 glyph is centred in a 14-pixel cell. For example, with agp 30, caption
+			// The 12x12 glyph is centred in a 14-pixel cell. For example, with groupIndent 30, caption
 			// height 20, Index 1 and rect.Left 40: X = 40 + (30 - 14) / 2 + 1 = 49 and Y =
 			// rect.Top + 3.
-			Rectangle glyphRta = new Rectangle(rect.Left + (this.agp - 14) / 2 + i, rect.Top + (this.GetCaptionHeight() - 14) / 2, 12, 12);
+			Rectangle glyphRta = new Rectangle(rect.Left + (this.groupIndent - 14) / 2 + i, rect.Top + (this.GetCaptionHeight() - 14) / 2, 12, 12);
 
 			// The glyph bounds are stored on the hit area so later hit testing can find the expand
 			// box.
@@ -102,9 +102,9 @@ namespace Janus.Windows.TimeLine
 					groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(this.selectedFormatStyle);
 			}
 
-			// The caption area starts 5 pixels past agp from the row's left edge and is one
+			// The caption area starts 5 pixels past groupIndent from the row's left edge and is one
 			// caption height tall. An icon later moves its X further right.
-			Rectangle rectRta1 = new Rectangle(rect.Left + this.agp + 5, rect.Top, rect.Width - (rect.Left) + 1, this.GetCaptionHeight());
+			Rectangle rectRta1 = new Rectangle(rect.Left + this.groupIndent + 5, rect.Top, rect.Width - (rect.Left) + 1, this.GetCaptionHeight());
 
 			// This copy keeps the caption area's original X, so the icon is drawn there even after
 			// rectRta1 is moved.
@@ -112,15 +112,15 @@ namespace Janus.Windows.TimeLine
 
             Pen hoverPen = null;
 
-			// In the themed path the JNSAL painter is created on first use, cached in painter, and reused by
+			// In the themed path the OfficeScheme painter is created on first use, cached in painter, and reused by
 			// the other drawing methods. In the plain path the pen is a darkened gradient colour,
 			// or the back colour when no gradient is set.
 			if (useTheme)
 			{
                 if (this.painter == null)
-					this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+					this.painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
-                hoverPen = this.painter.a(style);
+                hoverPen = this.painter.GetPen(style);
 			}
 			else
 			{
@@ -165,7 +165,7 @@ namespace Janus.Windows.TimeLine
 
 					if(stylesStyle.BackgroundImage != null)
 					{
-                        this.a(graphics, area1, stylesStyle.BackgroundImage, stylesStyle.BackgroundImageDrawMode, area);
+                        this.DrawBackgroundImage(graphics, area1, stylesStyle.BackgroundImage, stylesStyle.BackgroundImageDrawMode, area);
 					}
 
 					// This style exists only for the strip fill, so it is disposed here.
@@ -179,16 +179,16 @@ namespace Janus.Windows.TimeLine
 
                     // The fill is skipped for an empty area.
                     if (area2.Width > 0 && area2.Height > 0)
-                        graphics.FillRectangle(this.painter.a(area2, style), area);
+                        graphics.FillRectangle(this.painter.GetBrush(area2, style), area);
 				}
 
 				// Vertical lines are drawn for j from Index - 1 down to 1, each at client left + j
-				// * agp. For example, Index 3 draws lines at agp * 2 and agp * 1; Index 1 draws
+				// * groupIndent. For example, Index 3 draws lines at groupIndent * 2 and groupIndent * 1; Index 1 draws
 				// none.
 				for(int j = i - 1; j > 0; j--)
 				{
                     Rectangle rta2 = this.ClientRectangle;
-                    int x = rta2.Left + (j * this.agp);
+                    int x = rta2.Left + (j * this.groupIndent);
 
 					graphics.DrawLine(hoverPen, x, rect.Top, x, rect.Bottom - 1);
 				}
@@ -200,7 +200,7 @@ namespace Janus.Windows.TimeLine
 			{
                 // The theme fill is skipped for a row with zero or negative size.
                 if (rect.Width > 0 && rect.Height > 0)
-                    graphics.FillRectangle(this.painter.a(rect, style), rect);
+                    graphics.FillRectangle(this.painter.GetBrush(rect, style), rect);
 			}
 			else
 			{
@@ -213,7 +213,7 @@ namespace Janus.Windows.TimeLine
 
 				if(groupTLFormatStyle.BackgroundImage != null)
 				{
-                    this.a(graphics, rect, groupTLFormatStyle.BackgroundImage, groupTLFormatStyle.BackgroundImageDrawMode, clipRectangle);
+                    this.DrawBackgroundImage(graphics, rect, groupTLFormatStyle.BackgroundImage, groupTLFormatStyle.BackgroundImageDrawMode, clipRectangle);
 				}
 			}
 
@@ -271,7 +271,7 @@ namespace Janus.Windows.TimeLine
                 // An empty caption is not drawn.
                 if (displayText.Length > 0)
                 {
-                    stringDrawer.a(graphics, displayText,
+                    stringDrawer.DrawString(graphics, displayText,
 
                             rectRta1,
 
@@ -477,7 +477,7 @@ namespace Janus.Windows.TimeLine
 		/// Draws the range of dates in the given tier.
 		/// </summary>
 		internal void DrawDateRange(Graphics graphics, Timescale scale, DateTime aderStartDate, Rectangle drawingArea, 
-										JNSAB stringDrawer, TimeLineFormatStyle captionStyle, bool includeYear, bool showZones,
+										TextDrawer stringDrawer, TimeLineFormatStyle captionStyle, bool includeYear, bool showZones,
 										float pixelsPerSecond, bool topTier)
 		{
             RectangleF item;
@@ -559,7 +559,7 @@ namespace Janus.Windows.TimeLine
 				
 				string formatedDate = string.Empty;
 
-				// The prefix is aee, the week number and "w ". The week number comes from the
+				// The prefix is weekText, the week number and "w ". The week number comes from the
 				// current calendar, using WeekRule and FirstDayOfWeek, for the interval's start
 				// date.
 				if(includeYear)
@@ -567,7 +567,7 @@ namespace Janus.Windows.TimeLine
 				    DateTimeFormatInfo dateFormatter = DateTimeFormatInfo.CurrentInfo;
 				    System.DayOfWeek firstDay = TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
 				    int weekOfYear = dateFormatter.Calendar.GetWeekOfYear(zoneStartDate, this.WeekRule, firstDay);
-				    formatedDate = string.Concat(this.aee, " ", weekOfYear ,"w ");
+				    formatedDate = string.Concat(this.weekText, " ", weekOfYear ,"w ");
 				}
 
 				// If culture formatting throws, the raw format string is appended instead, so
@@ -586,7 +586,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				// The measured width plus one pixel is the space this caption needs.
-				float spot1 = stringDrawer.a(graphics, formatedDate,
+				float spot1 = stringDrawer.MeasureString(graphics, formatedDate,
 
                     scale.Font,
 
@@ -638,7 +638,7 @@ namespace Janus.Windows.TimeLine
 
                     OnDrawTimeLineArea(e);
                     if (!e.Handled)
-                        stringDrawer.a(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
+                        stringDrawer.DrawString(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
                 }
 
 				// The next interval starts where this one ended, both in pixels and in dates.
@@ -646,9 +646,9 @@ namespace Janus.Windows.TimeLine
 				zoneStartDate = beginDate;
 				zoneEndDate = beginDate;
 
-				// Markers need both showZones and aah, and are skipped when an owner-draw handler
+				// Markers need both showZones and dropDownNavigator, and are skipped when an owner-draw handler
 				// handled the interval.
-				if(showZones && this.aah)
+				if(showZones && this.dropDownNavigator)
 				{
 					if (!(null != e && e.Handled))
 					{
@@ -943,14 +943,14 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahl;
+                return this.yearText;
             }
 
             set
             {
-                if (this.ahl != value)
+                if (this.yearText != value)
                 {
-                    this.ahl = value;
+                    this.yearText = value;
                     this.Invalidate();
                 }
             }
@@ -1011,7 +1011,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// Captions are drawn on one line, centred vertically and left-aligned. This drawer is
 			// disposed at the end of the method.
-			JNSAB noWordWrapStringDrawer = new JNSAB(!UseCompatibleTextRendering);
+			TextDrawer noWordWrapStringDrawer = new TextDrawer(!UseCompatibleTextRendering);
 
 			noWordWrapStringDrawer.WordWrap = false;
 			noWordWrapStringDrawer.LineAlignment = StringAlignment.Center;
@@ -1019,9 +1019,9 @@ namespace Janus.Windows.TimeLine
 
 			bool usesVisualStylesThemedtoLookLikeOfficeTiers = this.AreaUsesOfficeThemeColorBlending(ThemedArea.UpperTierScale);
 
-			// The tier's base style is agk with the default font and colours, with the scale's own
+			// The tier's base style is upperScaleTiersFormatStyle with the default font and colours, with the scale's own
 			// style merged over it.
-			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(agk, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
+			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(upperScaleTiersFormatStyle, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
 
 			defaultColors = defaultColors.ApplyStyle(scale.FormatStyle);
 			
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				if(null == painter)
-					painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+					painter = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
 				// Flat styles get a light-to-dark gradient; other styles get a gradient blended
 				// from the theme's border colours.
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.TimeLine
 
 				if (defaultColors.BackgroundImage != null)
 				{
-                    this.a(g, Rectangle.Ceiling(rta1), defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
+                    this.DrawBackgroundImage(g, Rectangle.Ceiling(rta1), defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
 				}
 
 			}
@@ -1114,7 +1114,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if(selectedTire.BackgroundImage != null)
 					{
-	                    this.a(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
+	                    this.DrawBackgroundImage(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
 					}
 
 					selectedTire.DisposeStyleCachedData();
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.TimeLine
 			{
 				VisualStyle convertedTheme = this.GetStyle(ThemedArea.UpperTierScale);
 
-				borderPen = this.painter.a(convertedTheme);
+				borderPen = this.painter.GetPen(convertedTheme);
 			}
 			else
 			{
@@ -1171,9 +1171,9 @@ namespace Janus.Windows.TimeLine
 			// DrawRemainingRange or DrawRowBorder create it on first use.
 			bool tempTheme = this.AreaUsesOfficeThemeColorBlending(ThemedArea.LowerTierScale);
 
-			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(agj, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
+			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(lowerScaleTierFormatStyle, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
 
-			// The base is agj with the default font and colours, with the bottom tier's style
+			// The base is lowerScaleTierFormatStyle with the default font and colours, with the bottom tier's style
 			// merged over it.
 			defaultColors = defaultColors.ApplyStyle(BottomTier.FormatStyle);
 
@@ -1205,7 +1205,7 @@ namespace Janus.Windows.TimeLine
 
 			if (defaultColors.BackgroundImage != null)
 			{
-                this.a(g, rta1, defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
+                this.DrawBackgroundImage(g, rta1, defaultColors.BackgroundImage, defaultColors.BackgroundImageDrawMode, cliprta);
 			}
 
             RectangleF item = RectangleF.Empty;
@@ -1240,7 +1240,7 @@ namespace Janus.Windows.TimeLine
                     {
                         if (selectedTire.BackgroundImage != null)
                         {
-                            this.a(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
+                            this.DrawBackgroundImage(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
                         }
                         selectedTire.DisposeStyleCachedData();
                     }
@@ -1248,12 +1248,12 @@ namespace Janus.Windows.TimeLine
             }
 
 			// Bottom-tier captions are aligned to the bottom edge and the left side.
-			JNSAB noWordWrapStringDrawer = new JNSAB(!UseCompatibleTextRendering);
+			TextDrawer noWordWrapStringDrawer = new TextDrawer(!UseCompatibleTextRendering);
 
 			noWordWrapStringDrawer.LineAlignment = StringAlignment.Far;
 
 			noWordWrapStringDrawer.Alignment = StringAlignment.Near;
-            this.a(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
+            this.DrawLowerScaleIntervals(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
 
 
 			noWordWrapStringDrawer.ResetFormat();
@@ -1385,7 +1385,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return ahm;
+                return intervalSize;
             }
 
             set
@@ -1393,13 +1393,13 @@ namespace Janus.Windows.TimeLine
                 // The range check runs only when the value changes. An out-of-range value throws
                 // before it is stored. A valid change refreshes the content, the bottom tier, the
                 // top tier and then the scroll bars, in that order.
-                if (ahm != value)
+                if (intervalSize != value)
                 {
                     if (value < 25 || value > 1000)
                     {
                         throw new ArgumentOutOfRangeException("IntervalSize is out of range.  Valid values are from 25 percent up to 1000 percent");
                     }
-                    ahm = value;
+                    intervalSize = value;
                     RefreshContent();
                     RefreshBottomTierSettings();
                     RefreshTopTierSettings();

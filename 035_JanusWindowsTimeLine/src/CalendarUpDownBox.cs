@@ -4,14 +4,14 @@ using System.Drawing;
 
 namespace Janus.Windows.TimeLine
 {
-	class JNSF : Control
+	class CalendarUpDownBox : Control
 	{
 		#region Fields
 		protected Timer dragTimer;
 		private IntPtr previousWindow;
 		internal Calendar calendarOwner;
 
-		public bool cancel;
+		public bool useCompatibleTextRendering;
 
 		public DateTime max = DateTime.MaxValue.AddMonths(-1);
         public DateTime min = DateTime.MinValue.AddMonths( 1);
@@ -20,7 +20,7 @@ namespace Janus.Windows.TimeLine
 		protected int headerSize;
 
 		internal bool isDrop;
-		internal Color borderStyle;
+		internal Color borderColor;
 		internal TimeLineFormatStyle formatStyle;
 
 		private object oSelectedDate;
@@ -29,9 +29,9 @@ namespace Janus.Windows.TimeLine
 		#endregion
 
 		#region Constructor
-		internal JNSF(bool useCompatibleTextRendering)
+		internal CalendarUpDownBox(bool useCompatibleTextRendering)
 		{
-			this.cancel = useCompatibleTextRendering; 
+			this.useCompatibleTextRendering = useCompatibleTextRendering; 
 			this.Init();
 			SetStyle(ControlStyles.Opaque, true);
 			SetStyle(ControlStyles.UserPaint, true);
@@ -111,7 +111,7 @@ namespace Janus.Windows.TimeLine
 		internal virtual void UnDrop(bool cancel)
 		{
 			// Release our hold on the desktop window
-			JNSAO.DetachFromDesktop(this.Handle, this.previousWindow);
+			DesktopParent.DetachFromDesktop(this.Handle, this.previousWindow);
 			dragTimer.Enabled = false;
 
 			// Ensure that our capture is released
@@ -150,7 +150,7 @@ namespace Janus.Windows.TimeLine
 
 			// Lock the desktop window as our active window 
 			// so that our control will work correctly
-			previousWindow = JNSAO.AttachToDesktop(this.Handle,
+			previousWindow = DesktopParent.AttachToDesktop(this.Handle,
 													  IntPtr.Zero);
 
 			// Move the form to the correct position
@@ -165,11 +165,11 @@ namespace Janus.Windows.TimeLine
 		}
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-            JNSAB range
-                = new JNSAB(!this.cancel);
+            TextDrawer painter
+                = new TextDrawer(!this.useCompatibleTextRendering);
 
-            range.Alignment = StringAlignment.Center;
-            range.LineAlignment = StringAlignment.Center;
+            painter.Alignment = StringAlignment.Center;
+            painter.LineAlignment = StringAlignment.Center;
 
             // Initialize our brush & bounds
             Brush emptyBrush = new SolidBrush(this.BackColor);
@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
 					if (hotBrush != null)
 						e.Graphics.FillRectangle(hotBrush, rectHeader);
 
-					range.a(e.Graphics,
+					painter.DrawString(e.Graphics,
 								last.ToString("MMMM yyyy", Application.CurrentCulture),
 								rectHeader,
 								this.Font,
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine
 					e.Graphics.FillRectangle(emptyBrush, rectHeader);
 
 					// Draw the label text
-					range.a(e.Graphics,
+					painter.DrawString(e.Graphics,
 						last.ToString("MMMM yyyy", Application.CurrentCulture),
 						rectHeader,
 						this.Font,
@@ -220,11 +220,11 @@ namespace Janus.Windows.TimeLine
             }
 
             // Free the brushes
-            range.aqa();
+            painter.Dispose();
             emptyBrush.Dispose(); emptyBrush = null;
 
 			// Draw our border
-			Pen pen = new Pen(this.borderStyle);
+			Pen pen = new Pen(this.borderColor);
 			TimeLineHelper.DrawBorder(e.Graphics, pen, this.ClientRectangle);
 			pen.Dispose(); pen = null;
 

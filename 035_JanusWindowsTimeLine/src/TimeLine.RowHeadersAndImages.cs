@@ -18,7 +18,7 @@ using Janus.Windows.TimeLine.Internal;
 
 namespace Janus.Windows.TimeLine
 {
-	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
 	{
 		#region Public Properties
 
@@ -50,12 +50,12 @@ namespace Janus.Windows.TimeLine
 			}
 			set
 			{
-				// The equality guard means assigning the current value again does not run SynchHeight and V.
+				// The equality guard means assigning the current value again does not run SynchHeight and ApplyLoadedLayout.
 				if (this.imageSource != value)
 				{
 					this.imageSource = value;
 					this.SynchHeight();
-					this.V();
+					this.ApplyLoadedLayout();
 				}
 			}
 		}
@@ -104,7 +104,7 @@ namespace Janus.Windows.TimeLine
 				{
 					this.externalImageList = value;
 					this.SynchHeight();
-					this.V();
+					this.ApplyLoadedLayout();
 				}
 			}
 		}
@@ -131,7 +131,7 @@ namespace Janus.Windows.TimeLine
 						this.imageSource = ImageSource.ExternalImageList;
 					}
 					this.SynchHeight();
-					this.V();
+					this.ApplyLoadedLayout();
 				}
 			}
 		}
@@ -141,13 +141,13 @@ namespace Janus.Windows.TimeLine
 		#region Painting
 
 		/// <summary>
-		/// Rows at or past index ags.b() are painted in full. An earlier row gets only its header,
+		/// Rows at or past index firstVisibleRow.b() are painted in full. An earlier row gets only its header,
 		/// and only when that header reaches past that index. previousRow holds the last fully
 		/// painted row. It is passed to the event args and to DrawRowHeader, which draw a top
 		/// separator only when it is non-null. After the loop a border is drawn along that row's
 		/// bottom.
 		/// </summary>
-		private void DrawRows(Graphics g, Rectangle clipRectangle, JNSAB textRenderer)
+		private void DrawRows(Graphics g, Rectangle clipRectangle, TextDrawer textRenderer)
 		{
 			// With no rows nothing is painted, including the closing border line.
 			if (this.rows == null || this.rows.Count == 0)
@@ -181,13 +181,13 @@ namespace Janus.Windows.TimeLine
 				{
 					break;
 				}
-				if (row.RowIndex >= this.ags.RowIndex)
+				if (row.RowIndex >= this.firstVisibleRow.RowIndex)
 				{
 					if (row.RowType == RowType.Group)
 					{
 						Rectangle groupBounds = row.Bounds;
 						DrawTimeLineAreaEventArgs groupArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.GroupRow, groupBounds, row, null, DateTime.MinValue);
-						groupArgs.a(previousRow);
+						groupArgs.SetPreviousRow(previousRow);
 						this.RaiseDrawTimeLineArea(groupArgs);
 						if (!groupArgs.Handled)
 						{
@@ -205,16 +205,16 @@ namespace Janus.Windows.TimeLine
 							{
 								Rectangle ownerDrawBounds = row.TextBounds;
 								// For an indented row the owner-draw rectangle grows leftwards
-								// over the indent. For example, level 2 with agp 19 widens it by
+								// over the indent. For example, level 2 with groupIndent 19 widens it by
 								// 38 and moves X left by 38.
 								if (row.Indent > 0)
 								{
-									int indent = row.Indent * this.agp;
+									int indent = row.Indent * this.groupIndent;
 									ownerDrawBounds.Width += indent;
 									ownerDrawBounds.X -= indent;
 								}
 								DrawTimeLineAreaEventArgs headerArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, ownerDrawBounds, row, null, DateTime.MinValue);
-								headerArgs.a(previousRow);
+								headerArgs.SetPreviousRow(previousRow);
 								this.RaiseDrawTimeLineArea(headerArgs);
 								handled = headerArgs.Handled;
 								if (!handled)
@@ -235,14 +235,14 @@ namespace Janus.Windows.TimeLine
 				{
 					// Integer division turns the header height into a row count. For example, b()
 					// 3, height 60 and RowHeight 21 give 3 + 60/20 = 6. That is greater than an
-					// ags.b() of 5, so the header spanning into view is drawn.
-					if (row.RowIndex + row.TextBounds.Height / (this.RowHeight - 1) > this.ags.RowIndex && row.GroupRow != null)
+					// firstVisibleRow.b() of 5, so the header spanning into view is drawn.
+					if (row.RowIndex + row.TextBounds.Height / (this.RowHeight - 1) > this.firstVisibleRow.RowIndex && row.GroupRow != null)
 					{
 						Rectangle partialHeaderBounds = row.TextBounds;
 						if (!partialHeaderBounds.IsEmpty)
 						{
 							DrawTimeLineAreaEventArgs partialArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, row.TextBounds, row, null, DateTime.MinValue);
-							partialArgs.a(previousRow);
+							partialArgs.SetPreviousRow(previousRow);
 							this.RaiseDrawTimeLineArea(partialArgs);
 							if (!partialArgs.Handled)
 							{
@@ -259,7 +259,7 @@ namespace Janus.Windows.TimeLine
 				if (groupRowsThemed)
 				{
 					VisualStyle visualStyle = this.GetStyle(ThemedArea.GroupRows);
-					Pen themedPen = this.painter.a(visualStyle);
+					Pen themedPen = this.painter.GetPen(visualStyle);
 					g.DrawLine(themedPen, this.ClientRectangle.Left, previousRow.Bounds.Bottom - 1, this.ClientRectangle.Width, previousRow.Bounds.Bottom - 1);
 					themedPen.Dispose();
 				}
@@ -277,7 +277,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// level is both the indent depth and a 1-based index into Groups, so it must not exceed
 		/// the number of groups. The fill uses the style of group level-1, vertical lines mark each
-		/// agp-wide step, and a final line closes the indent edge.
+		/// groupIndent-wide step, and a final line closes the indent edge.
 		/// </summary>
 		internal void DrawRowIndent(Graphics g, Rectangle bounds, LayoutRow row, int top, int level, bool themed, TimeLineFormatStyle style, bool blackLines)
 		{
@@ -287,7 +287,7 @@ namespace Janus.Windows.TimeLine
 			// darkened back color.
 			if (themed)
 			{
-				pen = this.painter.a(visualStyle);
+				pen = this.painter.GetPen(visualStyle);
 			}
 			else if (blackLines)
 			{
@@ -302,10 +302,10 @@ namespace Janus.Windows.TimeLine
 				pen = new Pen(ControlPaint.Dark(style.BackColor, 0f));
 			}
 			int bottom = top + this.RowHeight;
-			// For example, level 2 with agp 20 gives 40 pixels, or 39 when abc is true, so the
+			// For example, level 2 with groupIndent 20 gives 40 pixels, or 39 when autoStretchCalendarToGroupNameWidth is true, so the
 			// edge line lands one pixel further left.
-			int indentWidth = level * this.agp;
-			if (this.abc)
+			int indentWidth = level * this.groupIndent;
+			if (this.autoStretchCalendarToGroupNameWidth)
 			{
 				indentWidth--;
 			}
@@ -336,7 +336,7 @@ namespace Janus.Windows.TimeLine
 						// indent and later drawing is not clipped.
 						Region oldClip = g.Clip;
 						g.Clip = region;
-						this.a(g, brushBounds, groupStyle.BackgroundImage, groupStyle.BackgroundImageDrawMode, indentBounds);
+						this.DrawBackgroundImage(g, brushBounds, groupStyle.BackgroundImage, groupStyle.BackgroundImageDrawMode, indentBounds);
 						g.Clip = oldClip;
 						oldClip.Dispose();
 						region.Dispose();
@@ -347,7 +347,7 @@ namespace Janus.Windows.TimeLine
 				{
 					Rectangle themedBounds = indentBounds;
 					themedBounds.Width = bounds.Width;
-					if (base.n())
+					if (base.UsesOfficeStyle())
 					{
 						using (Brush brush = new SolidBrush(this.painter.q))
 						{
@@ -356,14 +356,14 @@ namespace Janus.Windows.TimeLine
 					}
 					else if (themedBounds.Width > 0 && themedBounds.Height > 0)
 					{
-						g.FillRectangle(this.painter.a(themedBounds, visualStyle), indentBounds);
+						g.FillRectangle(this.painter.GetBrush(themedBounds, visualStyle), indentBounds);
 					}
 				}
-				// Draws an inner line at each agp step. For example, level 3 with agp 20 draws
+				// Draws an inner line at each groupIndent step. For example, level 3 with groupIndent 20 draws
 				// lines at Left+40 and Left+20. The edge at indentWidth is drawn separately below.
 				for (int i = level - 1; i > 0; i--)
 				{
-					int x = bounds.Left + i * this.agp;
+					int x = bounds.Left + i * this.groupIndent;
 					g.DrawLine(pen, x, top, x, bottom - 1);
 				}
 			}
@@ -381,17 +381,17 @@ namespace Janus.Windows.TimeLine
 			// colors.
 			if (useBitmaps)
 			{
-				if (this.agv == null)
+				if (this.expandChevronImage == null)
 				{
-					this.agv = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, true);
+					this.expandChevronImage = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, true);
 				}
-				return this.agv;
+				return this.expandChevronImage;
 			}
-			if (this.agw == null)
+			if (this.expandPlusMinusImage == null)
 			{
-				this.agw = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, true);
+				this.expandPlusMinusImage = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, true);
 			}
-			return this.agw;
+			return this.expandPlusMinusImage;
 		}
 
 		internal Image GetCollapseImage(Color startColor, Color endColor, Color borderColor, bool useBitmaps)
@@ -400,22 +400,22 @@ namespace Janus.Windows.TimeLine
 			// used only when the image is first created.
 			if (useBitmaps)
 			{
-				if (this.agx == null)
+				if (this.collapseChevronImage == null)
 				{
-					this.agx = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, false);
+					this.collapseChevronImage = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, false);
 				}
-				return this.agx;
+				return this.collapseChevronImage;
 			}
-			if (this.agy == null)
+			if (this.collapsePlusMinusImage == null)
 			{
-				this.agy = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, false);
+				this.collapsePlusMinusImage = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, false);
 			}
-			return this.agy;
+			return this.collapsePlusMinusImage;
 		}
 
 		/// <summary>
 		/// Centers an 8x8 box in bounds and lifts it one pixel. For example, bounds 16x16 at the
-		/// origin give X 4 and Y 3. With useGlyph the drawing goes to JNSZ. Otherwise a collapsed
+		/// origin give X 4 and Y 3. With useGlyph the drawing goes to ExpandGlyphs. Otherwise a collapsed
 		/// row gets a gray outlined triangle pointing right, and an expanded row gets a filled dark
 		/// triangle with a black outline in the lower right corner.
 		/// </summary>
@@ -429,10 +429,10 @@ namespace Janus.Windows.TimeLine
 			{
 				if (expanded)
 				{
-					JNSZ.DrawExpandedGlyph(g, arrowBounds);
+					ExpandGlyphs.DrawExpandedGlyph(g, arrowBounds);
 					return;
 				}
-				JNSZ.DrawCollapsedGlyph(g, arrowBounds);
+				ExpandGlyphs.DrawCollapsedGlyph(g, arrowBounds);
 				return;
 			}
 			GraphicsPath path = new GraphicsPath();
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					this.painter.a(g, bounds, hot, false, visualStyle);
+					this.painter.DrawHeaderBackground(g, bounds, hot, false, visualStyle);
 				}
 			}
 			if (!TimeLineHelper.IsOfficeVisualStyle(visualStyle))
@@ -614,11 +614,11 @@ namespace Janus.Windows.TimeLine
 				Image glyph = null;
 				if (expanded)
 				{
-					glyph = TimeLineHelper.MakeTransparent(JNSAC.Image1);
+					glyph = TimeLineHelper.MakeTransparent(GlyphResources.ExpandedGlyph);
 				}
 				else
 				{
-					glyph = TimeLineHelper.MakeTransparent(JNSAC.Image2);
+					glyph = TimeLineHelper.MakeTransparent(GlyphResources.CollapsedGlyph);
 				}
 				if (glyph != null)
 				{
@@ -652,11 +652,11 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Returns early when the row, the group row or its group is null. The expand box is 12x12
-		/// at Left + (agp-14)/2 + group.Index and is centered vertically. For example, agp 20,
+		/// at Left + (groupIndent-14)/2 + group.Index and is centered vertically. For example, groupIndent 20,
 		/// RowHeight 20 and index 0 place it 3 pixels in and 3 pixels down. A 16-pixel strip is
 		/// reserved before the text.
 		/// </summary>
-		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, JNSAB textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
+		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, TextDrawer textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
 		{
 			if (groupRow == null || row == null)
 			{
@@ -677,7 +677,7 @@ namespace Janus.Windows.TimeLine
 			int expandWidth = 0;
 			if (this.AllowExpandRowHeader)
 			{
-				expandBounds = new Rectangle(headerBounds.Left + (this.agp - 14) / 2 + group.Index, headerTop + (this.RowHeight - 14) / 2, 12, 12);
+				expandBounds = new Rectangle(headerBounds.Left + (this.groupIndent - 14) / 2 + group.Index, headerTop + (this.RowHeight - 14) / 2, 12, 12);
 				expandWidth = 16;
 			}
 			// The box, which is empty when expanding is not allowed, is stored on the row and on
@@ -716,7 +716,7 @@ namespace Janus.Windows.TimeLine
 			Pen pen = null;
 			if (themed)
 			{
-				pen = this.painter.a(visualStyle);
+				pen = this.painter.GetPen(visualStyle);
 			}
 			else if (!headerStyle.BackColorGradient.IsEmpty)
 			{
@@ -728,7 +728,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (themed && !row.Selected)
 			{
-				this.painter.a(g, headerBounds, false, false, visualStyle);
+				this.painter.DrawHeaderBackground(g, headerBounds, false, false, visualStyle);
 				// Themed styles other than Office2010 and VS2010 get light top and left edge lines
 				// drawn one pixel inside. The bounds are then restored for the separator and
 				// content that follow.
@@ -784,7 +784,7 @@ namespace Janus.Windows.TimeLine
 				caption = caption.Replace(global::a.apr("ᑶᑳ"), global::a.apr("ᒉ"));
 				if (caption.Length > 0)
 				{
-					textRenderer.a(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.EffectiveForeColor));
+					textRenderer.DrawString(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.EffectiveForeColor));
 				}
 			}
 			if (this.AllowExpandRowHeader)
@@ -814,8 +814,8 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Lookup order: the item's own Image, then the list entry at imageIndex, then B().aqw,
-		/// then the control-wide key adc, then the index ade. Any exception gives null. An
+		/// Lookup order: the item's own Image, then the list entry at imageIndex, then GetItemImageSource().GetImage,
+		/// then the control-wide key defaultItemsImageKey, then the index defaultItemsImageIndex. Any exception gives null. An
 		/// out-of-range imageIndex makes the list indexer throw, so the result is null and the
 		/// later fallbacks are not tried.
 		/// </summary>
@@ -833,9 +833,9 @@ namespace Janus.Windows.TimeLine
 				{
 					return imageList.Images[imageIndex];
 				}
-				if (this.B() != null)
+				if (this.GetItemImageSource() != null)
 				{
-					Image image = this.B().aqw(item);
+					Image image = this.GetItemImageSource().GetImage(item);
 					if (image != null)
 					{
 						return image;
@@ -843,13 +843,13 @@ namespace Janus.Windows.TimeLine
 				}
 				if (imageList != null)
 				{
-					if (this.adc.Length > 0 && imageList.Images.ContainsKey(this.adc))
+					if (this.defaultItemsImageKey.Length > 0 && imageList.Images.ContainsKey(this.defaultItemsImageKey))
 					{
-						return imageList.Images[this.adc];
+						return imageList.Images[this.defaultItemsImageKey];
 					}
-					if (this.ade >= 0 && this.ade < imageList.Images.Count)
+					if (this.defaultItemsImageIndex >= 0 && this.defaultItemsImageIndex < imageList.Images.Count)
 					{
-						return imageList.Images[this.ade];
+						return imageList.Images[this.defaultItemsImageIndex];
 					}
 				}
 				return null;
@@ -862,7 +862,7 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Follows the same order as GetItemImage but reports a width. A list source reports
-		/// ImageSize.Width rather than the width of a particular image. From B().a, zero means no
+		/// ImageSize.Width rather than the width of a particular image. From GetItemImageSource().GetImageWidth, zero means no
 		/// image, and the method returns zero when nothing applies or something throws.
 		/// </summary>
 		private int GetItemImageWidth(TimeLineItem item)
@@ -881,9 +881,9 @@ namespace Janus.Windows.TimeLine
 						return imageList.ImageSize.Width;
 					}
 				}
-				if (this.B() != null)
+				if (this.GetItemImageSource() != null)
 				{
-					int width = this.B().a(item);
+					int width = this.GetItemImageSource().GetImageWidth(item);
 					if (width != 0)
 					{
 						return width;
@@ -891,7 +891,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (imageList != null)
 				{
-					if (this.adc.Length > 0 || this.ade != -1)
+					if (this.defaultItemsImageKey.Length > 0 || this.defaultItemsImageIndex != -1)
 					{
 						return imageList.ImageSize.Width;
 					}
@@ -971,8 +971,8 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Runs its steps only after a BeginInit, so an EndInit without one does nothing. The currentLayout
-		/// object is applied to the control only when it is non-null and differs from aam. Format
-		/// conditions are prepared before V runs and before OnLayoutLoad is raised.
+		/// object is applied to the control only when it is non-null and differs from lastLoadedLayout. Format
+		/// conditions are prepared before ApplyLoadedLayout runs and before OnLayoutLoad is raised.
 		/// </summary>
 		void ISupportInitialize.EndInit()
 		{
@@ -980,16 +980,16 @@ namespace Janus.Windows.TimeLine
 			{
 				this.isInitializing = false;
 				this.currentLayout = this.layouts.FindLayout();
-				if (this.currentLayout != null && this.currentLayout != this.aam)
+				if (this.currentLayout != null && this.currentLayout != this.lastLoadedLayout)
 				{
 					this.currentLayout.isCurrent = true;
 					this.currentLayout.ParentTimeLine = this;
 					this.LoadCurrentLayout();
 				}
 				this.PrepareFormatConditions();
-				this.V();
+				this.ApplyLoadedLayout();
 				this.OnLayoutLoad(EventArgs.Empty);
-				this.a(this.timescaleTiers);
+				this.IsValidTimescaleTiers(this.timescaleTiers);
 			}
 		}
 

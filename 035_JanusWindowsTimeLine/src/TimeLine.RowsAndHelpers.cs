@@ -1,7 +1,7 @@
 /*
- * Row list and shared helpers of the timeline control. s() turns the row tree that M() builds in
+ * Row list and shared helpers of the timeline control. BuildRowList() turns the row tree that BuildLayoutRows() builds in
  * layoutEngine into rows, the list of rows that expanded groups show, numbers them and stacks them
- * below the timescale from the first visible row (ags) down; rows before it get bounds above the
+ * below the timescale from the first visible row (firstVisibleRow) down; rows before it get bounds above the
  * client area. The group and hot-tracking helpers, the inherited colours used by the item styles
  * and the small refresh steps that the property setters call sit here too.
  */
@@ -34,11 +34,11 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Rebuilds rows from layoutEngine. A row is listed when every group above it is expanded;
 		/// with ShowLastGroupAsRowHeader the rows of the last group level are not listed as group
-		/// rows, their record rows carry the header. Bounds follow from the first visible row ags:
+		/// rows, their record rows carry the header. Bounds follow from the first visible row firstVisibleRow:
 		/// group rows are groupHeaderHeight tall, record rows RowHeight, and neighbours share one
 		/// pixel.
 		/// </summary>
-		internal void s()
+		internal void BuildRowList()
 		{
 			ArrayList list = new ArrayList();
 			if (layoutEngine != null)
@@ -66,10 +66,10 @@ namespace Janus.Windows.TimeLine
 			}
 			rows = list;
 			int first = 0;
-			if (ags != null && rows.Contains(ags))
-				first = ags.RowIndex;
+			if (firstVisibleRow != null && rows.Contains(firstVisibleRow))
+				first = firstVisibleRow.RowIndex;
 			else
-				ags = rows.Count > 0 ? (LayoutRow)rows[0] : null;
+				firstVisibleRow = rows.Count > 0 ? (LayoutRow)rows[0] : null;
 			int top = base.GetHeaderHeight() + base.ClientRectangle.Top + 1;
 			for (int i = first; i < rows.Count; i++)
 			{
@@ -129,10 +129,10 @@ namespace Janus.Windows.TimeLine
 		{
 			int left = base.ClientRectangle.Left;
 			row.Bounds = new Rectangle(left, top, base.ClientRectangle.Right - left, height);
-			int indent = agp * row.Indent;
+			int indent = groupIndent * row.Indent;
 			if (row.RowType == RowType.Group)
 			{
-				row.ExpandGlyphBounds = new Rectangle(left + indent + (agp - 12) / 2, top + (height - 12) / 2, 12, 12);
+				row.ExpandGlyphBounds = new Rectangle(left + indent + (groupIndent - 12) / 2, top + (height - 12) / 2, 12, 12);
 				row.TextBounds = new Rectangle(left + indent, top, Math.Max(0, base.ClientRectangle.Right - left - indent), height);
 			}
 			else if (ShowLastGroupAsRowHeader && Groups.Count > 0)
@@ -145,7 +145,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Gives the row the focus and scrolls it into view.
 		/// </summary>
-		private void b(LayoutRow row)
+		private void FocusRow(LayoutRow row)
 		{
 			if (row == null)
 				return;
@@ -167,18 +167,18 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void UpdateGroupRows()
 		{
-			s();
+			BuildRowList();
 			Invalidate();
 		}
 
 		private void UpdateGroup()
 		{
-			M();
+			BuildLayoutRows();
 		}
 
 		private void UpdateFilterRow()
 		{
-			M();
+			BuildLayoutRows();
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (item == null)
 				return;
-			M();
+			BuildLayoutRows();
 			Invalidate();
 		}
 
@@ -285,7 +285,7 @@ namespace Janus.Windows.TimeLine
 
 		// Selects the item alone as SetSelection does; an item that already is the only one selected stays so,
 		// without starting an edit.
-		private void k(TimeLineItem item)
+		private void SelectItemAlone(TimeLineItem item)
 		{
 			if (selectedItems.Count != 1 || selectedItems[0] != item)
 				SetSelection(item);
@@ -304,13 +304,13 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void OnTimescaleChanged()
 		{
-			P();
+			InvalidateTimescale();
 		}
 
 		/// <summary>
 		/// Marks the timescale, the rows and the layout as out of date and repaints.
 		/// </summary>
-		internal void U()
+		internal void InvalidateTimescaleAndRows()
 		{
 			timescaleInvalid = true;
 			rowsInvalid = true;
@@ -321,24 +321,24 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Applies a newly loaded layout: the rows are rebuilt and the control repainted.
 		/// </summary>
-		internal void V()
+		internal void ApplyLoadedLayout()
 		{
 			if (isInitializing)
 				return;
 			timescaleInvalid = true;
 			rowsInvalid = true;
-			M();
+			BuildLayoutRows();
 		}
 
 		/// <summary>
 		/// Before a layout's fields are applied the bound data is released.
 		/// </summary>
-		private void v()
+		private void ClearCurrentRows()
 		{
 			ClearSelection();
 			focusedRow = null;
 			currentItem = null;
-			ags = null;
+			firstVisibleRow = null;
 		}
 
 		private void UIDirty()
@@ -375,7 +375,7 @@ namespace Janus.Windows.TimeLine
 		private void RefreshBoundItems()
 		{
 			if (dataManager != null && dataManager.RootTable != null)
-				M();
+				BuildLayoutRows();
 		}
 
 		private void RefreshContent()
@@ -414,7 +414,7 @@ namespace Janus.Windows.TimeLine
 		{
 			ClearTimeLineItem();
 			rowsInvalid = true;
-			M();
+			BuildLayoutRows();
 		}
 
 		/// <summary>
@@ -490,7 +490,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The control's background colour: BackColor, or the window colour when it is empty.
 		/// </summary>
-		internal Color al()
+		internal Color GetControlBackColor()
 		{
 			if (!this.BackColor.IsEmpty)
 				return this.BackColor;
@@ -635,14 +635,14 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private bool IsNonWorkingItem(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
 		{
-			return !a(hourRange, start, length);
+			return !IsWorkingSlice(hourRange, start, length);
 		}
 
 		// Marks a pending layout; the next paint lays the rows out.
 		private void PerformPendingLayout()
 		{
 			layoutUpdating = false;
-			M();
+			BuildLayoutRows();
 		}
 
 		private void ResetMeasurements()
@@ -660,36 +660,36 @@ namespace Janus.Windows.TimeLine
 		// Moves the item focus to the row of the date, as the keyboard handlers do.
 		private void SetCurrentRow(LayoutRow row, DateTime date, int itemIndex, int itemRow)
 		{
-			a(row, date, itemIndex, itemRow);
+			MoveToPreviousItem(row, date, itemIndex, itemRow);
 		}
 
 		/// <summary>
 		/// Defaults of the layout state that the constructor does not set through a property.
 		/// </summary>
-		private void j()
+		private void InitializeLayoutDefaults()
 		{
-			aat = true;
-			agp = 20;
+			rowBuildEnabled = true;
+			groupIndent = 20;
 			dataCellMaxSize = -1;
 			showLabel = true;
-			adx = true;
+			showItemsDurationBar = true;
 			multiSelect = true;
-			aah = true;
-			aaf = true;
-			adn = 7;
-			ahl = "Year";
-			adc = "";
-			ade = -1;
-			ahm = 100;
+			dropDownNavigator = true;
+			forceDropOnIntervals = true;
+			itemsDurationBarHeight = 7;
+			yearText = "Year";
+			defaultItemsImageKey = "";
+			defaultItemsImageIndex = -1;
+			intervalSize = 100;
 			gridLineStyle = GridLineStyle.SmallDots;
 			allowExpandLastGroup = true;
 			minItemWidth = 20;
 			maximumLabelLength = 255;
 			rowIndent = 20;
 			indentWidth = 20;
-			adq = -1;
-			aef = 20;
-			ahq = true;
+			explicitRowHeight = -1;
+			itemDurationBarOpacity = 20;
+			acceptsTab = true;
 			toolTipDelay = 500;
 			rowHeaderWidth = 120;
 			calcDirty = true;
@@ -697,13 +697,13 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Unbound mode keeps the items in an own table (acn set); a data source switches it off.
+		/// Unbound mode keeps the items in an own table (unboundMode set); a data source switches it off.
 		/// </summary>
-		private void b(bool unbound)
+		private void SetUnboundMode(bool unbound)
 		{
-			if (acn == unbound && (!unbound || itemsTable != null))
+			if (unboundMode == unbound && (!unbound || itemsTable != null))
 				return;
-			acn = unbound;
+			unboundMode = unbound;
 			if (unbound)
 			{
 				CreateDataTable();
@@ -719,17 +719,17 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// True while the items are kept in the control's own table.
 		/// </summary>
-		private bool t()
+		private bool IsUnbound()
 		{
-			return acn;
+			return unboundMode;
 		}
 
 		/// <summary>
 		/// The fields were cleared: the own table starts again with its fixed columns.
 		/// </summary>
-		private void u()
+		private void RecreateUnboundTable()
 		{
-			if (acn)
+			if (unboundMode)
 			{
 				CreateDataTable();
 				if (dataManager != null)
@@ -740,21 +740,21 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Raised when a layout brought its own fields: the rows are built again.
 		/// </summary>
-		private void a(EventArgs e)
+		private void RebuildAfterLayoutFields(EventArgs e)
 		{
-			if (acn)
-				u();
-			V();
+			if (unboundMode)
+				RecreateUnboundTable();
+			ApplyLoadedLayout();
 		}
 
 		/// <summary>
 		/// Tab moves the keyboard focus to the next zone: the tiers from top to bottom, then the
 		/// items, then back to the first tier shown.
 		/// </summary>
-		private void ah()
+		private void FocusNextZone()
 		{
 			FocusZone next;
-			switch (aq())
+			switch (GetFocusZone())
 			{
 				case FocusZone.TopTierScale:
 					next = this.TimescaleTiers == TimescaleTiers.OneTier ? FocusZone.BottomTierScale : FocusZone.MiddleTierScale;
@@ -774,7 +774,7 @@ namespace Janus.Windows.TimeLine
 						next = FocusZone.BottomTierScale;
 					break;
 			}
-			b(next);
+			SetFocusZone(next);
 			Invalidate();
 		}
 
@@ -816,7 +816,7 @@ namespace Janus.Windows.TimeLine
 		/// The style of an interval column: the working-time style inside working hours, the
 		/// background style outside.
 		/// </summary>
-		internal TimeLineFormatStyle a(DateRange range, TimeLineFormatStyle backgroundStyle, TimeLineFormatStyle workingStyle)
+		internal TimeLineFormatStyle GetIntervalStyle(DateRange range, TimeLineFormatStyle backgroundStyle, TimeLineFormatStyle workingStyle)
 		{
 			if (this.showWorkingHours && this.IsWorkingTime(range.Start, range.End))
 				return workingStyle;
@@ -826,7 +826,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Draws the control border on top of everything else.
 		/// </summary>
-		internal void a(Graphics graphics, Rectangle bounds, JNSAL borderPainter, BorderStyle borderStyle)
+		internal void DrawControlBorder(Graphics graphics, Rectangle bounds, OfficeScheme borderPainter, BorderStyle borderStyle)
 		{
 			base.PaintBorder(graphics, bounds, base.ColorSchemeText, borderStyle);
 		}
@@ -834,7 +834,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// The item images read from the ImageMember column, or null without one.
 		/// </summary>
-		internal ItemImageSource B()
+		internal ItemImageSource GetItemImageSource()
 		{
 			if (string.IsNullOrEmpty(imageMember))
 				return null;
@@ -888,7 +888,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void CalculateDragItemBounds()
 		{
-			additionalItems = afb;
+			additionalItems = draggedItems;
 			CalculateItemBounds();
 		}
 
@@ -935,7 +935,7 @@ namespace Janus.Windows.TimeLine
 		// Shared tooltip of the items; only one is shown at a time.
 		internal TimeLineToolTip TextTooltipWindow
 		{
-			get { return aeu; }
+			get { return textTooltipWindow; }
 		}
 	}
 
@@ -951,7 +951,7 @@ namespace Janus.Windows.TimeLine
 			this.member = member;
 		}
 
-		internal Image aqw(TimeLineItem item)
+		internal Image GetImage(TimeLineItem item)
 		{
 			object value;
 			try
@@ -980,9 +980,9 @@ namespace Janus.Windows.TimeLine
 			return null;
 		}
 
-		internal int a(TimeLineItem item)
+		internal int GetImageWidth(TimeLineItem item)
 		{
-			Image image = aqw(item);
+			Image image = GetImage(item);
 			return image == null ? 0 : image.Width;
 		}
 	}

@@ -16,7 +16,7 @@ using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.TimeLine
 {
 	[Designer("Janus.Windows.TimeLine.Design.TimeLineDesigner, Janus.Windows.TimeLine.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+	public partial class TimeLine : ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
 	{
 		/// <summary>
 		/// Writes only values that differ from their defaults, which keeps layouts small. Each test
@@ -32,7 +32,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeBlendColor())
 			{
-				writer.AddValue(global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), adl);
+				writer.AddValue(global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), blendColor);
 			}
 			if (ShouldSerializeGridLineColor())
 			{
@@ -44,7 +44,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeItemsBarFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsBarFormatStyle);
 			}
 			if (ShouldSerializeItemsFormatStyle())
 			{
@@ -52,15 +52,15 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeItemsEstimatedBarFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsEstimatedBarFormatStyle);
 			}
 			if (ShouldSerializeLowerScaleTierFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
+				writer.AddValue(global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), lowerScaleTierFormatStyle);
 			}
 			if (ShouldSerializeUpperScaleTiersFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
+				writer.AddValue(global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), upperScaleTiersFormatStyle);
 			}
 			// These three styles are tested through their own ShouldSerialize method rather than a
 			// control-level one, but they are stored and reloaded the same way as the other format
@@ -69,9 +69,9 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
 			}
-			if (agd.ShouldSerialize())
+			if (backgroundFormatStyle.ShouldSerialize())
 			{
-				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), backgroundFormatStyle);
 			}
 			if (headerFormatStyle.ShouldSerialize())
 			{
@@ -111,31 +111,31 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), backgroundAlphaMode);
 			}
-			if (adh != default(AlphaMode))
+			if (defaultBackColorAlphaMode != default(AlphaMode))
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adh);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), defaultBackColorAlphaMode);
 			}
-			if (adk != 0f)
+			if (defaultBlend != 0f)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), adk);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), defaultBlend);
 			}
-			if (adi != default(AlphaMode))
+			if (defaultForeColorAlphaMode != default(AlphaMode))
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adi);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), defaultForeColorAlphaMode);
 			}
-			if (ade != -1)
+			if (defaultItemsImageIndex != -1)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), ade);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), defaultItemsImageIndex);
 			}
 			// The key string is written only when it has characters, so an empty key leaves the
 			// entry out of the layout entirely.
-			if (adc.Length > 0)
+			if (defaultItemsImageKey.Length > 0)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), adc);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), defaultItemsImageKey);
 			}
-			if (agp != 20)
+			if (groupIndent != 20)
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), agp);
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), groupIndent);
 			}
 			if (expandBoxStyle != default(ExpandBoxStyle))
 			{
@@ -179,11 +179,11 @@ namespace Janus.Windows.TimeLine
 			// The estimated-duration bar falls back to false, so only true is stored.
 			if (!ShowItemsDurationBar)
 			{
-				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), adx);
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), showItemsDurationBar);
 			}
 			if (ShowItemsEstimatedDurationBar)
 			{
-				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), ady);
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), showItemsEstimatedDurationBar);
 			}
 			// showLabel follows the same pattern: it is written only when false and read back with a
 			// fallback of true.
@@ -244,20 +244,20 @@ namespace Janus.Windows.TimeLine
 		/// Restores every value written by SaveLayoutProperties, passing the matching default as
 		/// fallback. Most values are assigned to fields directly. BackgroundImage, BorderStyle,
 		/// BackColor, FlatBorderColor, ThemedAreas, Font, VisualStyle and the Office settings go
-		/// through their property setters. k() is called last, after every value has been assigned.
+		/// through their property setters. ApplyVisualStyleChange() is called last, after every value has been assigned.
 		/// </summary>
 		private void LoadAppearanceProperties(JanusLayoutReader reader)
 		{
 			LoadFormatStyle(reader, global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupRowFormatStyle);
-			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsBarFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemFormatStyle);
-			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
-			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
-			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemsEstimatedBarFormatStyle);
+			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), lowerScaleTierFormatStyle);
+			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), upperScaleTiersFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), selectedFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), inactiveFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
-			LoadFormatStyle(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
+			LoadFormatStyle(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), backgroundFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), headerFormatStyle);
 			// Images fall back to null, so loading a layout without a background image clears any
 			// image currently shown.
@@ -266,12 +266,12 @@ namespace Janus.Windows.TimeLine
 			BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(BorderStyle), BorderStyle.SunkenLight3D);
 			alphaLevel = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
 			backgroundAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
-			adh = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
-			adk = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
-			adi = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
-			ade = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
-			adc = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
-			agp = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
+			defaultBackColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+			defaultBlend = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
+			defaultForeColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+			defaultItemsImageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			defaultItemsImageKey = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
+			groupIndent = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
 			collapseImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), typeof(Image), null);
 			expandImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), typeof(Image), null);
 			expandBoxStyle = (ExpandBoxStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), typeof(ExpandBoxStyle), ExpandBoxStyle.UseDefault);
@@ -281,10 +281,10 @@ namespace Janus.Windows.TimeLine
 			gridLines = (GridLines)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.None);
 			aeb = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒶᓊᓡᓒᓖᓞᓖᒵᓊᓋᓎᓕᓀᓒᓍᓝᓑ"), typeof(int), -1);
 			BackColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), typeof(Color), SystemColors.Window);
-			adl = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			blendColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			gridLineColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-			adx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
-			ady = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
+			showItemsDurationBar = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
+			showItemsEstimatedDurationBar = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
 			FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			showLabel = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), typeof(bool), true);
 			ThemedAreas = (ThemedArea)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), typeof(ThemedArea), ThemedArea.All);
@@ -300,7 +300,7 @@ namespace Janus.Windows.TimeLine
 			OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), typeof(OfficeColorScheme), OfficeColorScheme.Default);
 			OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓞᓜᓝᓘᓖᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			OfficeScrollBarStyle = (OfficeScrollBarStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
-			k();
+			ApplyVisualStyleChange();
 		}
 
 		/// <summary>
@@ -313,13 +313,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return aak;
+				return highlightCurrentTime;
 			}
 			set
 			{
-				if (aak != value)
+				if (highlightCurrentTime != value)
 				{
-					aak = value;
+					highlightCurrentTime = value;
 					UpdateUpdateTimer();
 					Invalidate();
 				}
@@ -344,15 +344,15 @@ namespace Janus.Windows.TimeLine
 				}
 				// Focus moves to the Items zone and focusedRow is cleared before the new item is stored,
 				// so focusedRow never keeps a value from the previous item.
-				b(FocusZone.Items);
+				SetFocusZone(FocusZone.Items);
 				focusedRow = null;
 				currentItem = value;
-				// For a non-null item, the control scrolls to it and calls k(value). Only then is
+				// For a non-null item, the control scrolls to it and calls SelectItemAlone(value). Only then is
 				// focusedRow computed from the item's location, with X and Y truncated to int.
 				if (value != null)
 				{
 					EnsureVisible(value);
-					k(value);
+					SelectItemAlone(value);
 				}
 				if (value != null)
 				{
@@ -409,21 +409,21 @@ namespace Janus.Windows.TimeLine
 					{
 						currentLayout.ParentTimeLine = this;
 					}
-					// While isInitializing is set, the new layout is only attached: LoadCurrentLayout and U()
+					// While isInitializing is set, the new layout is only attached: LoadCurrentLayout and InvalidateTimescaleAndRows()
 					// are skipped, and no changed event is raised.
 					if (isInitializing)
 					{
 						return;
 					}
 					LoadCurrentLayout();
-					U();
+					InvalidateTimescaleAndRows();
 				}
 			}
 		}
 
 		/// <summary>
-		/// Records currentLayout in aam, then obtains a layout from currentLayout through arn(). With no layout or an
-		/// empty layout string, it passes a new empty reader to a and calls a with a null data
+		/// Records currentLayout in lastLoadedLayout, then obtains a layout from currentLayout through GetMergedLayout(). With no layout or an
+		/// empty layout string, it passes a new empty reader to ReadLayout and calls SetDataConnection with a null data
 		/// source and an empty binding member. Otherwise it deserializes the stored data into this
 		/// control and binds to the attached layout's DataSource and DataMember.
 		/// OnCurrentLayoutChanged is raised on both paths; OnLayoutLoad is raised only on the
@@ -431,7 +431,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void LoadCurrentLayout()
 		{
-			aam = currentLayout;
+			lastLoadedLayout = currentLayout;
 			TimeLineLayout layout = null;
 			if (currentLayout != null)
 			{
@@ -445,13 +445,13 @@ namespace Janus.Windows.TimeLine
 			else
 			{
 				JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
-				// The lookup can return null when the layout holds no entry under either key. V()
+				// The lookup can return null when the layout holds no entry under either key. ApplyLoadedLayout()
 				// still runs first, and the data binding below is still applied.
 				PropertyValue layoutData = reader[global::a.apr("ᒽᓒᓖᓎᒵᓒᓗᓎᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
 				// GetLayout, which Update uses, stores the state under "Layout", as LoadLayout reads it.
 				if (layoutData == null)
 					layoutData = reader["Layout"];
-				V();
+				ApplyLoadedLayout();
 				if (layoutData != null)
 				{
 					layoutData.DeserializeObject(this);
