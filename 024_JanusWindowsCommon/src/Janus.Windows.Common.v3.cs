@@ -708,7 +708,7 @@ namespace Janus.Windows.Common.Design
             var manager = Component as VisualStyleManager;
             if (manager != null)
             {
-                var form = new JNSC();
+                var form = new VisualStyleManagerEditorForm();
                 if (form.a(manager, (IDesignerHost) GetService(typeof (IDesignerHost))) == DialogResult.OK)
                 {
                     RaiseComponentChanged(null, null, null);

@@ -23,10 +23,10 @@ namespace Janus.Windows.Common.Design
 			this.footerLabel = new System.Windows.Forms.Label();
 			this.footerTextBox = new System.Windows.Forms.TextBox();
 			this.previewButton = new System.Windows.Forms.Button();
-			this.headerImageEditor = new Janus.Windows.Common.Design.JNSE();
-			this.footerImageEditor = new Janus.Windows.Common.Design.JNSE();
+			this.headerImageEditor = new Janus.Windows.Common.Design.SuperTipImageEditor();
+			this.footerImageEditor = new Janus.Windows.Common.Design.SuperTipImageEditor();
 			this.descriptionTextBox = new System.Windows.Forms.TextBox();
-			this.imageEditor = new Janus.Windows.Common.Design.JNSE();
+			this.imageEditor = new Janus.Windows.Common.Design.SuperTipImageEditor();
 			this.imageColumnLabel = new System.Windows.Forms.Label();
 			this.headerLabel = new System.Windows.Forms.Label();
 			this.SuspendLayout();

@@ -22,10 +22,10 @@ namespace Janus.Windows.Common.Design
 		private Label footerLabel;
 		private TextBox footerTextBox;
 		private Button previewButton;
-		private JNSE headerImageEditor;
-		private JNSE footerImageEditor;
+		private SuperTipImageEditor headerImageEditor;
+		private SuperTipImageEditor footerImageEditor;
 		private TextBox descriptionTextBox;
-		private JNSE imageEditor;
+		private SuperTipImageEditor imageEditor;
 		private Label imageColumnLabel;
 		private Label headerLabel;
 
@@ -46,9 +46,9 @@ namespace Janus.Windows.Common.Design
 			headerTextBox.Text = editedSettings.HeaderText;
 			descriptionTextBox.Text = editedSettings.Text;
 			footerTextBox.Text = editedSettings.FooterText;
-			headerImageEditor.a(editedSettings, tip, a.lw("ᒱᓎᓊᓍᓎᓛᒲᓖᓊᓐᓎ"), a.lw("ᒱᓎᓊᓍᓎᓛᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), a.lw("ᒱᓎᓊᓍᓎᓛᒲᓖᓊᓐᓎᒴᓎᓢ"), typeContext, provider);
-			imageEditor.a(editedSettings, tip, a.lw("ᒲᓖᓊᓐᓎ"), a.lw("ᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), a.lw("ᒲᓖᓊᓐᓎᒴᓎᓢ"), typeContext, provider);
-			footerImageEditor.a(editedSettings, tip, a.lw("ᒯᓘᓘᓝᓎᓛᒲᓖᓊᓐᓎ"), a.lw("ᒯᓘᓘᓝᓎᓛᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), a.lw("ᒯᓘᓘᓝᓎᓛᒲᓖᓊᓐᓎᒴᓎᓢ"), typeContext, provider);
+			headerImageEditor.Initialize(editedSettings, tip, a.lw("ᒱᓎᓊᓍᓎᓛᒲᓖᓊᓐᓎ"), a.lw("ᒱᓎᓊᓍᓎᓛᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), a.lw("ᒱᓎᓊᓍᓎᓛᒲᓖᓊᓐᓎᒴᓎᓢ"), typeContext, provider);
+			imageEditor.Initialize(editedSettings, tip, a.lw("ᒲᓖᓊᓐᓎ"), a.lw("ᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), a.lw("ᒲᓖᓊᓐᓎᒴᓎᓢ"), typeContext, provider);
+			footerImageEditor.Initialize(editedSettings, tip, a.lw("ᒯᓘᓘᓝᓎᓛᒲᓖᓊᓐᓎ"), a.lw("ᒯᓘᓘᓝᓎᓛᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), a.lw("ᒯᓘᓘᓝᓎᓛᒲᓖᓊᓐᓎᒴᓎᓢ"), typeContext, provider);
 			DialogResult result = this.ShowDialog();
 			if (result == DialogResult.OK)
 			{

@@ -10,7 +10,7 @@ namespace Janus.Windows.Common
 	/// Native methods
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]
-    internal class JNSA
+    internal class NativeMethods
     {
 
 		#region RECT

@@ -8,7 +8,7 @@ using System.ComponentModel.Design;
 namespace Janus.Windows.Common.Design
 {
     [ToolboxItem(false), ]
-    internal class JNSG : UserControl
+    internal class ColorSchemesPage : UserControl
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ToolStrip toolStrip;
@@ -33,7 +33,7 @@ namespace Janus.Windows.Common.Design
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(JNSG));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ColorSchemesPage));
             this.toolStrip = new ToolStrip();
             this.btnAdd = new ToolStripButton();
             this.btnRemove = new ToolStripButton();
@@ -121,17 +121,17 @@ namespace Janus.Windows.Common.Design
             this.PerformLayout();
         }
 
-        internal JNSG()
+        internal ColorSchemesPage()
         {
             this.InitializeComponent();
         }
 
-        internal VisualStyleManager b()
+        internal VisualStyleManager GetManager()
         {
             return this.manager;
         }
 
-        internal void a(VisualStyleManager styleManager)
+        internal void SetManager(VisualStyleManager styleManager)
         {
             this.manager = styleManager;
             this.RefreshView();
@@ -185,8 +185,8 @@ namespace Janus.Windows.Common.Design
 
         private JanusColorScheme ShowNewSchemeDialog()
         {
-            JNSH dialog = new JNSH();
-            JanusColorScheme scheme = dialog.a(this.manager);
+            ColorSchemeNameDialog dialog = new ColorSchemeNameDialog();
+            JanusColorScheme scheme = dialog.AskNewScheme(this.manager);
             dialog.Dispose();
             return scheme;
         }

@@ -7,13 +7,13 @@ namespace Janus.Windows.Common.Design
     /// <summary>
     /// Dialog that picks an image of an image list, by key or by index, for the image editor of the SuperTip editor.
     /// </summary>
-    internal class JNSD : Form
+    internal class ImagePickerDialog : Form
     {
         private ListView lstImages;
         private Button btnOk;
         private Button btnCancel;
 
-        internal JNSD()
+        internal ImagePickerDialog()
         {
             this.lstImages = new ListView();
             this.btnOk = new Button();
@@ -73,7 +73,7 @@ namespace Janus.Windows.Common.Design
         /// <summary>
         /// Shows the images and returns the key of the chosen one, or null when the dialog is cancelled.
         /// </summary>
-        internal string a(IWin32Window owner, ImageList imageList, string imageKey)
+        internal string PickImageKey(IWin32Window owner, ImageList imageList, string imageKey)
         {
             int current = imageList != null && imageKey != null ? imageList.Images.IndexOfKey(imageKey) : -1;
             int index = this.ShowList(owner, imageList, current);
@@ -85,7 +85,7 @@ namespace Janus.Windows.Common.Design
         /// <summary>
         /// Shows the images and returns the index of the chosen one, or null when the dialog is cancelled.
         /// </summary>
-        internal object a(IWin32Window owner, ImageList imageList, int imageIndex)
+        internal object PickImageIndex(IWin32Window owner, ImageList imageList, int imageIndex)
         {
             int index = this.ShowList(owner, imageList, imageIndex);
             if (index == -2)

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Common.Design
 {	
-	internal class JNSC : System.Windows.Forms.Form
+	internal class VisualStyleManagerEditorForm : System.Windows.Forms.Form
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Panel panel1;
@@ -18,8 +18,8 @@ namespace Janus.Windows.Common.Design
 		private VisualStyleManager visualStyleManager1;
 		private System.ComponentModel.Design.IDesignerHost designerHost;
 
-		private JNSG layoutControlHolder;
-		private JNSF layoutHolder;
+		private ColorSchemesPage layoutControlHolder;
+		private ManagedControlsPage layoutHolder;
 
 		protected override void Dispose( bool disposing )
 		{
@@ -36,7 +36,7 @@ namespace Janus.Windows.Common.Design
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(JNSC));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(VisualStyleManagerEditorForm));
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.btnOkay = new System.Windows.Forms.Button();
 			this.tabControl1 = new System.Windows.Forms.TabControl();
@@ -121,7 +121,7 @@ namespace Janus.Windows.Common.Design
 			this.imageList1.Images.SetKeyName(0, "Layouts32X32.bmp");
 			this.imageList1.Images.SetKeyName(1, "LayoutControl32X32.bmp");
 			// 
-			// JNSC
+			// VisualStyleManagerEditorForm
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -129,7 +129,7 @@ namespace Janus.Windows.Common.Design
 			this.ControlBox = false;
 			this.Controls.Add(this.tabControl1);
 			this.Controls.Add(this.panel1);
-			this.Name = "JNSC";
+			this.Name = "VisualStyleManagerEditorForm";
 			this.Text = "JanusStudio Code Snippet Generator";
 			this.panel1.ResumeLayout(false);
 			this.tabControl1.ResumeLayout(false);
@@ -139,7 +139,7 @@ namespace Janus.Windows.Common.Design
 
 		}
 		
-		internal JNSC()
+		internal VisualStyleManagerEditorForm()
 		{
 			InitializeComponent();
 		}
@@ -157,8 +157,8 @@ namespace Janus.Windows.Common.Design
 
 		private void PopulateLayoutControl()
 		{
-			layoutControlHolder = new JNSG();
-			layoutControlHolder.a(visualStyleManager1);
+			layoutControlHolder = new ColorSchemesPage();
+			layoutControlHolder.SetManager(visualStyleManager1);
 			layoutControlHolder.Dock = DockStyle.Fill;
 			layoutControlHolder.Parent = tabPage1;
 		}
@@ -168,7 +168,7 @@ namespace Janus.Windows.Common.Design
 			try
 			{
 				lblWarning.Visible = false;
-				layoutHolder = new JNSF(visualStyleManager1, designerHost);
+				layoutHolder = new ManagedControlsPage(visualStyleManager1, designerHost);
 				layoutHolder.Dock = DockStyle.Fill;
 				layoutHolder.Parent = tabPage2;	
 			}

@@ -7,14 +7,14 @@ using System.ComponentModel.Design;
 
 namespace Janus.Windows.Common.Design
 {
-    internal class JNSE : UserControl, ITypeDescriptorContext
+    internal class SuperTipImageEditor : UserControl, ITypeDescriptorContext
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button btnMenu;
 
         // Variables
         private Color borderColor = SystemColors.ControlDark;
-        internal object dg;
+        internal object component;
         private ITypeDescriptorContext context;
         private IServiceProvider serviceProvider;
 
@@ -49,43 +49,43 @@ namespace Janus.Windows.Common.Design
             this.ResumeLayout(false);
         }
 
-        internal JNSE()
+        internal SuperTipImageEditor()
         {
             this.InitializeComponent();
         }
 
-        internal int dj;
+        internal int imageMode;
         private JanusSuperTip superTip;
-        internal PropertyDescriptor dl;
-        internal PropertyDescriptor dm;
-        internal PropertyDescriptor dn;
+        internal PropertyDescriptor imageProperty;
+        internal PropertyDescriptor imageIndexProperty;
+        internal PropertyDescriptor imageKeyProperty;
 
-        internal void a(object component, JanusSuperTip tip, string imagePropertyName, string imageIndexPropertyName, string imageKeyPropertyName, ITypeDescriptorContext typeContext, IServiceProvider provider)
+        internal void Initialize(object component, JanusSuperTip tip, string imagePropertyName, string imageIndexPropertyName, string imageKeyPropertyName, ITypeDescriptorContext typeContext, IServiceProvider provider)
         {
             this.superTip = tip;
-            this.dg = component;
+            this.component = component;
             this.context = typeContext;
             this.serviceProvider = provider;
-            this.dj = 0;
+            this.imageMode = 0;
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(component);
-            this.dl = properties.Find(imagePropertyName, true);
-            this.dm = properties.Find(imageIndexPropertyName, true);
-            this.dn = properties.Find(imageKeyPropertyName, true);
+            this.imageProperty = properties.Find(imagePropertyName, true);
+            this.imageIndexProperty = properties.Find(imageIndexPropertyName, true);
+            this.imageKeyProperty = properties.Find(imageKeyPropertyName, true);
             this.UpdateImageMode();
         }
 
         private void UpdateImageMode()
         {
-            if (this.dl.ShouldSerializeValue(this.dg))
-                this.dj = 0;
-            else if (this.dn.ShouldSerializeValue(this.dg))
+            if (this.imageProperty.ShouldSerializeValue(this.component))
+                this.imageMode = 0;
+            else if (this.imageKeyProperty.ShouldSerializeValue(this.component))
             {
-                this.dj = 1;
+                this.imageMode = 1;
             }
             else
             {
-                if (this.dm.ShouldSerializeValue(this.dg))
-                    this.dj = 2;
+                if (this.imageIndexProperty.ShouldSerializeValue(this.component))
+                    this.imageMode = 2;
             }
             base.Invalidate();
         }
@@ -112,7 +112,7 @@ namespace Janus.Windows.Common.Design
 
             // Set Label
             string label;
-            switch (this.dj)
+            switch (this.imageMode)
             {
                 case 1:
                     label = "ImageKey";
@@ -154,16 +154,16 @@ namespace Janus.Windows.Common.Design
             }
             else
             {
-                switch (this.dj)
+                switch (this.imageMode)
                 {
                     case 0:
                         text = image.GetType().Name;
                         break;
                     case 1:
-                        text = (string)this.dn.GetValue(this.dg);
+                        text = (string)this.imageKeyProperty.GetValue(this.component);
                         break;
                     case 2:
-                        int index = (int)this.dm.GetValue(this.dg);
+                        int index = (int)this.imageIndexProperty.GetValue(this.component);
 
                         text = "Imagen " + Convert.ToString(index);
                         break;
@@ -190,21 +190,21 @@ namespace Janus.Windows.Common.Design
             get
             {
                 Image image = null;
-                if (this.dg != null)
+                if (this.component != null)
                 {
-                    switch (this.dj)
+                    switch (this.imageMode)
                     {
                         case 0:
-                            if (this.dl != null)
+                            if (this.imageProperty != null)
                             {
-                                image = (Image)this.dl.GetValue(this.dg);
+                                image = (Image)this.imageProperty.GetValue(this.component);
                             }
                             break;
 
                         case 1:
-                            if (this.dn != null)
+                            if (this.imageKeyProperty != null)
                             {
-                                string text = (string)this.dn.GetValue(this.dg);
+                                string text = (string)this.imageKeyProperty.GetValue(this.component);
                                 if ((text.Length > 0) && (this.superTip != null) && (this.superTip.ImageList != null) && this.superTip.ImageList.Images.ContainsKey(text))
                                 {
                                     image = this.superTip.ImageList.Images[text];
@@ -213,9 +213,9 @@ namespace Janus.Windows.Common.Design
                             break;
 
                         case 2:
-                            if (this.dm != null)
+                            if (this.imageIndexProperty != null)
                             {
-                                int imageIndex = (int)this.dm.GetValue(this.dg);
+                                int imageIndex = (int)this.imageIndexProperty.GetValue(this.component);
                                 if (((imageIndex != -1) && (this.superTip != null)) && (((this.superTip.ImageList != null) && (imageIndex >= 0)) && (imageIndex < this.superTip.ImageList.Images.Count)))
                                 {
                                     image = this.superTip.ImageList.Images[imageIndex];
@@ -228,51 +228,51 @@ namespace Janus.Windows.Common.Design
             }
         }
 
-        internal void d()
+        internal void ClearImage()
         {
-            if (this.dg != null)
+            if (this.component != null)
             {
-                this.dl.SetValue(this.dg, null);
-                this.dm.SetValue(this.dg, -1);
-                this.dn.SetValue(this.dg, "");
+                this.imageProperty.SetValue(this.component, null);
+                this.imageIndexProperty.SetValue(this.component, -1);
+                this.imageKeyProperty.SetValue(this.component, "");
             }
         }
 
-        internal void e()
+        internal void EditImage()
         {
-            if ((this.dg != null) && (this.dl != null))
+            if ((this.component != null) && (this.imageProperty != null))
             {
-                UITypeEditor editor = this.dl.GetEditor(typeof(UITypeEditor)) as UITypeEditor;
+                UITypeEditor editor = this.imageProperty.GetEditor(typeof(UITypeEditor)) as UITypeEditor;
                 if (editor != null)
                 {
-                    this.dl.SetValue(this.dg, editor.EditValue(this, this.serviceProvider, this.dl.GetValue(this.dg)));
+                    this.imageProperty.SetValue(this.component, editor.EditValue(this, this.serviceProvider, this.imageProperty.GetValue(this.component)));
                 }
             }
         }
 
-        internal void f()
+        internal void PickImageKey()
         {
-            if (this.dg != null)
+            if (this.component != null)
             {
-                JNSD dialog = new JNSD();
-                string keyOfImage = dialog.a(base.FindForm(), this.superTip.ImageList, (string)this.dn.GetValue(this.dg));
+                ImagePickerDialog dialog = new ImagePickerDialog();
+                string keyOfImage = dialog.PickImageKey(base.FindForm(), this.superTip.ImageList, (string)this.imageKeyProperty.GetValue(this.component));
                 if (keyOfImage != null)
                 {
-                    this.dn.SetValue(this.dg, keyOfImage);
+                    this.imageKeyProperty.SetValue(this.component, keyOfImage);
                 }
                 dialog.Dispose();
             }
         }
 
-        internal void g()
+        internal void PickImageIndex()
         {
-            if (this.dg != null)
+            if (this.component != null)
             {
-                JNSD dialog = new JNSD();
-                object indexOfImage = dialog.a(base.FindForm(), this.superTip.ImageList, (int)this.dm.GetValue(this.dg));
+                ImagePickerDialog dialog = new ImagePickerDialog();
+                object indexOfImage = dialog.PickImageIndex(base.FindForm(), this.superTip.ImageList, (int)this.imageIndexProperty.GetValue(this.component));
                 if (indexOfImage != null)
                 {
-                    this.dm.SetValue(this.dg, indexOfImage);
+                    this.imageIndexProperty.SetValue(this.component, indexOfImage);
                 }
                 dialog.Dispose();
             }
@@ -280,8 +280,8 @@ namespace Janus.Windows.Common.Design
 
         private void btnMenu_Click(object sender, EventArgs e)
         {
-            JNSI dialog = new JNSI();
-            if (dialog.a(this) == DialogResult.OK)
+            ImageSourceDialog dialog = new ImageSourceDialog();
+            if (dialog.ShowChoices(this) == DialogResult.OK)
             {
                 this.UpdateImageMode();
             }
@@ -316,7 +316,7 @@ namespace Janus.Windows.Common.Design
         {
             get
             {
-                return this.dl;
+                return this.imageProperty;
             }
         }
 

@@ -8,16 +8,16 @@ namespace Janus.Windows.Common.Design
     /// Dialog of the image editor of the SuperTip editor: sets the image from a file, an image key or an image
     /// index of the SuperTip's image list, or clears it.
     /// </summary>
-    internal class JNSI : Form
+    internal class ImageSourceDialog : Form
     {
-        private JNSE editor;
+        private SuperTipImageEditor editor;
         private Button btnImage;
         private Button btnKey;
         private Button btnIndex;
         private Button btnClear;
         private Button btnCancel;
 
-        internal JNSI()
+        internal ImageSourceDialog()
         {
             this.btnImage = this.CreateButton("Image...", 8, new EventHandler(this.btnImage_Click));
             this.btnKey = this.CreateButton("Image Key...", 38, new EventHandler(this.btnKey_Click));
@@ -50,7 +50,7 @@ namespace Janus.Windows.Common.Design
         /// <summary>
         /// Shows the choices for the editor; OK when its image was changed.
         /// </summary>
-        internal DialogResult a(JNSE imageEditor)
+        internal DialogResult ShowChoices(SuperTipImageEditor imageEditor)
         {
             this.editor = imageEditor;
             return this.ShowDialog(imageEditor.FindForm());
@@ -58,25 +58,25 @@ namespace Janus.Windows.Common.Design
 
         private void btnImage_Click(object sender, EventArgs e)
         {
-            this.editor.e();
+            this.editor.EditImage();
             this.DialogResult = DialogResult.OK;
         }
 
         private void btnKey_Click(object sender, EventArgs e)
         {
-            this.editor.f();
+            this.editor.PickImageKey();
             this.DialogResult = DialogResult.OK;
         }
 
         private void btnIndex_Click(object sender, EventArgs e)
         {
-            this.editor.g();
+            this.editor.PickImageIndex();
             this.DialogResult = DialogResult.OK;
         }
 
         private void btnClear_Click(object sender, EventArgs e)
         {
-            this.editor.d();
+            this.editor.ClearImage();
             this.DialogResult = DialogResult.OK;
         }
     }

@@ -7,14 +7,14 @@ namespace Janus.Windows.Common.Design
     /// <summary>
     /// Dialog that names a new color scheme for the color scheme list of a VisualStyleManager.
     /// </summary>
-    internal class JNSH : Form
+    internal class ColorSchemeNameDialog : Form
     {
         private Label lblName;
         private TextBox txtName;
         private Button btnOk;
         private Button btnCancel;
 
-        internal JNSH()
+        internal ColorSchemeNameDialog()
         {
             this.lblName = new Label();
             this.txtName = new TextBox();
@@ -52,7 +52,7 @@ namespace Janus.Windows.Common.Design
         /// Asks for the name of a new scheme (a free one is proposed) and returns the scheme, or null when the
         /// dialog is cancelled or the name is empty or already used.
         /// </summary>
-        internal JanusColorScheme a(VisualStyleManager manager)
+        internal JanusColorScheme AskNewScheme(VisualStyleManager manager)
         {
             this.txtName.Text = CommonHelperFunctions.GetSchemeFreeName(manager.ColorSchemes);
             if (this.ShowDialog() != DialogResult.OK)

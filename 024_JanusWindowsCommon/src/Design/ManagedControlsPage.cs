@@ -8,7 +8,7 @@ using System.ComponentModel.Design;
 namespace Janus.Windows.Common.Design
 {
     [ToolboxItem(false), ]
-    internal class JNSF : UserControl
+    internal class ManagedControlsPage : UserControl
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.LinkLabel lnkCheckAll;
@@ -81,7 +81,7 @@ namespace Janus.Windows.Common.Design
             this.PerformLayout();
         }
 
-        internal JNSF(VisualStyleManager manager, IDesignerHost designerHost)
+        internal ManagedControlsPage(VisualStyleManager manager, IDesignerHost designerHost)
         {
             this.InitializeComponent();
             this.manager = manager;
