@@ -1,4 +1,4 @@
-// The fields that ButtonBar.2.cs to ButtonBar.9.cs use under their own names. A name that means a
+// The fields that the other ButtonBar.*.cs pieces use under their own names. A name that means a
 // field ButtonBar.cs declares is a reference to that field; the others are declared here, one meaning each.
 using System;
 using System.ComponentModel;

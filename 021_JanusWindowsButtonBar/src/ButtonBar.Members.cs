@@ -1,7 +1,7 @@
 // The members that ButtonBar's slices, its collections, the container control and the designers call
 // under names the slices do not hold. Most are the same member under another name and pass straight
 // to it; the rest (the container, hot-item and layout-invalidation helpers, and the fields that
-// ButtonBar.2.cs reads and writes) do what their callers ask of them.
+// ButtonBar.SetupLayoutsAndPresets.cs reads and writes) do what their callers ask of them.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -12,7 +12,7 @@ namespace Janus.Windows.ButtonBar
 {
 	public partial class ButtonBar
 	{
-		#region Fields that ButtonBar.2.cs reads and writes
+		#region Fields that ButtonBar.SetupLayoutsAndPresets.cs reads and writes
 
 		private ImageList imageList;
 		internal bool onPaint;

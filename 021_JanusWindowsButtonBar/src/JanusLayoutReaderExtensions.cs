@@ -1,4 +1,4 @@
-// ButtonBar.2.cs reads layout values as reader.GetPropertyValue(name, type, default); the reader
+// ButtonBar.SetupLayoutsAndPresets.cs reads layout values as reader.GetPropertyValue(name, type, default); the reader
 // writes that method as the static JanusLayoutReader.GetPropertyValue(reader, name, type, default).
 using System;
 using Janus.Windows.Common.Layouts;
