@@ -15,9 +15,9 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.ButtonBar
 {
-    public partial class ButtonBar : Control, JNSE, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class ButtonBar : Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
     {
-        ButtonBar JNSE.ButtonBar
+        ButtonBar IFormatStyleOwner.ButtonBar
         {
             get
             {
@@ -31,7 +31,7 @@ namespace Janus.Windows.ButtonBar
         {
             Rectangle buttonBounds;
             Rectangle innerRect = Rectangle.Empty;
-            JNSQ textFormat = new JNSQ(!UseCompatibleTextRendering);
+            ButtonBarTextFormat textFormat = new ButtonBarTextFormat(!UseCompatibleTextRendering);
             textFormat.c(ed);
             if (fi == ButtonBarOrientation.Horizontal && r.Right > dd.Right)
             {
@@ -127,7 +127,7 @@ namespace Janus.Windows.ButtonBar
                 {
                     fm = new Janus.Windows.ButtonBar.Internal.JNSG(c(ThemedArea.Items), Office2007ColorScheme, Office2007CustomColor);
                 }
-                if (JNSF.a(currentStyle))
+                if (HelperFunctions.a(currentStyle))
                 {
                     if (focus || selected)
                     {
@@ -151,18 +151,18 @@ namespace Janus.Windows.ButtonBar
             if (enabled && focus != false && fn)
             {
                 innerRect.Offset(1, 1);
-                JNSF.a(g, item.Icon, icon, innerRect);
+                HelperFunctions.a(g, item.Icon, icon, innerRect);
             }
             else if (cf)
             {
                 int animationFrame = b(item);
                 if (animationFrame == -1)
                     animationFrame = c(item);
-                JNSF.a(g, item.Icon, icon, animationFrame, cy, enabled, innerRect, f.BackColor);
+                HelperFunctions.a(g, item.Icon, icon, animationFrame, cy, enabled, innerRect, f.BackColor);
             }
             else
             {
-                JNSF.a(g, item.Icon, icon, -1, null, enabled, innerRect, f.BackColor);
+                HelperFunctions.a(g, item.Icon, icon, -1, null, enabled, innerRect, f.BackColor);
             }
             if (item.TextAlignment == Alignment.Near)
                 textFormat.a(StringAlignment.Near);
@@ -184,7 +184,7 @@ namespace Janus.Windows.ButtonBar
                     buttonBounds.Offset(1, 1);
 
                     bool forceOpaque = false;
-                    if (gk == ItemAppearance.Flat || JNSF.a(currentStyle))
+                    if (gk == ItemAppearance.Flat || HelperFunctions.a(currentStyle))
                     {
                         forceOpaque = true;
                     }

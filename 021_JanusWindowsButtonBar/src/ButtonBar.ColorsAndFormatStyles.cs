@@ -25,7 +25,7 @@ namespace Janus.Windows.ButtonBar
 	/// Represents a control that presents a series of options as a series of buttons.
 	/// </summary>
 	public partial class ButtonBar:
-        Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
+        Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
 	{
         /// <summary>
         /// These are keys compared only by reference, so their contents never matter and each must
@@ -45,12 +45,12 @@ namespace Janus.Windows.ButtonBar
         private static readonly Object EventSelectedGroupChanged = new Object();
         private static readonly Object EventVisualStyleChanged = new Object();
 
-		#region JNSA Members
+		#region IFormatStyleOwner Members
 
 		/// <summary>
-		/// Explicit implementation of JNSA that hands back this same control instance.
+		/// Explicit implementation of IFormatStyleOwner that hands back this same control instance.
 		/// </summary>
-		Janus.Windows.ButtonBar.ButtonBar JNSA.ButtonBar
+		Janus.Windows.ButtonBar.ButtonBar IFormatStyleOwner.ButtonBar
 		{
 			get { return this; }
 		}
@@ -305,7 +305,7 @@ namespace Janus.Windows.ButtonBar
 					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				// Office styles paint no background for an idle item, so it shows whatever lies
 				// beneath. Other themes always paint and pass the enabled flag through.
-				if (JNSF.IsOfficePaintStyle(visualStyle))
+				if (HelperFunctions.IsOfficePaintStyle(visualStyle))
 				{
 					if (hot || selected)
 						this.dz.DrawOfficeBackground(g, visualStyle, itemBounds, hot, selected);
@@ -324,13 +324,13 @@ namespace Janus.Windows.ButtonBar
 			// image index comes from GetImageIndex, falling back to GetImageKeyIndex when that
 			// returns -1.
 			if (hot && enabled && this.ea)
-				JNSF.DrawIconShadow(g, item.Icon, image, imageBounds);
+				HelperFunctions.DrawIconShadow(g, item.Icon, image, imageBounds);
 			else
 			{
 				int imageIndex = GetImageIndex(item);
 				if (imageIndex == -1)
 					imageIndex = GetImageKeyIndex(item);
-				JNSF.DrawIcon(g, item.Icon, image, imageIndex, this.bl, enabled, imageBounds, style.BackColor);
+				HelperFunctions.DrawIcon(g, item.Icon, image, imageIndex, this.bl, enabled, imageBounds, style.BackColor);
 			}
 
 			if (drawText)
@@ -342,7 +342,7 @@ namespace Janus.Windows.ButtonBar
 		/// and drawn through DrawDisabledText, flat only when dq is GroupAppearance.Flat. Enabled
 		/// groups use the style's fore color, with EffectiveForeColor passed in as its fallback.
 		/// </summary>
-		private void DrawGroupText(Graphics g, ButtonBarGroup group, Rectangle bounds, JNSR renderer, ButtonBarFormatStyle style)
+		private void DrawGroupText(Graphics g, ButtonBarGroup group, Rectangle bounds, ButtonBarTextFormat renderer, ButtonBarFormatStyle style)
 		{
 			renderer.LineAlignment = StringAlignment.Center;
 			Font font = style.GetFont(this.Font);
@@ -367,10 +367,10 @@ namespace Janus.Windows.ButtonBar
 		private void DrawItemText(Graphics g, ButtonBarItem item, ButtonBarFormatStyle style, VisualStyle visualStyle)
 		{
 			bool flat = false;
-			if (this.ex == ItemAppearance.Flat || JNSF.IsOfficePaintStyle(visualStyle))
+			if (this.ex == ItemAppearance.Flat || HelperFunctions.IsOfficePaintStyle(visualStyle))
 				flat = true;
 			Rectangle textBounds = item.GetTextBounds();
-			JNSR renderer = new JNSR(!this.UseCompatibleTextRendering);
+			ButtonBarTextFormat renderer = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
 			renderer.RightToLeft = this.RightToLeft;
 			Font font = style.GetFont(this.Font);
 			renderer.Alignment = StringAlignment.Center;
@@ -394,7 +394,7 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		private void DrawItemInRectangle(Graphics g, ButtonBarItem item, Rectangle bounds, ButtonBarFormatStyle style, bool drawText)
 		{
-			JNSR renderer = new JNSR(!this.UseCompatibleTextRendering);
+			ButtonBarTextFormat renderer = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
 			renderer.RightToLeft = this.RightToLeft;
 			// In horizontal orientation the rectangle is cut so it ends at bo.Right; for example
 			// X=180, Width=60 and bo.Right=200 gives Width=20.
@@ -491,7 +491,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (this.dz == null)
 					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
-				if (JNSF.IsOfficePaintStyle(visualStyle))
+				if (HelperFunctions.IsOfficePaintStyle(visualStyle))
 				{
 					if (hot || selected)
 						this.dz.DrawOfficeBackground(g, visualStyle, bounds, hot, selected);
@@ -515,17 +515,17 @@ namespace Janus.Windows.ButtonBar
 			if (enabled && hot && this.ea)
 			{
 				imageBounds.Offset(1, 1);
-				JNSF.DrawIconShadow(g, item.Icon, image, imageBounds);
+				HelperFunctions.DrawIconShadow(g, item.Icon, image, imageBounds);
 			}
 			else if (this.ap)
 			{
 				int imageIndex = GetImageIndex(item);
 				if (imageIndex == -1)
 					imageIndex = GetImageKeyIndex(item);
-				JNSF.DrawIcon(g, item.Icon, image, imageIndex, this.bj, enabled, imageBounds, style.BackColor);
+				HelperFunctions.DrawIcon(g, item.Icon, image, imageIndex, this.bj, enabled, imageBounds, style.BackColor);
 			}
 			else
-				JNSF.DrawIcon(g, item.Icon, image, -1, null, enabled, imageBounds, style.BackColor);
+				HelperFunctions.DrawIcon(g, item.Icon, image, -1, null, enabled, imageBounds, style.BackColor);
 
 			// Near and Far map directly to string alignments, and any other value centers the
 			// text.
@@ -548,7 +548,7 @@ namespace Janus.Windows.ButtonBar
 				{
 					textBounds.Offset(1, 1);
 					bool flat = false;
-					if (this.ex == ItemAppearance.Flat || JNSF.IsOfficePaintStyle(visualStyle))
+					if (this.ex == ItemAppearance.Flat || HelperFunctions.IsOfficePaintStyle(visualStyle))
 						flat = true;
 					DrawDisabledText(g, style, item.Text, font, renderer, textBounds, flat, style.ForeColorAlphaMode);
 				}

@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.ButtonBar
 {
 	[Designer("Janus.Windows.ButtonBar.Design.ButtonBarDesigner, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
+	public partial class ButtonBar : Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
 	{
 		/// <summary>
 		/// Gets or sets a value indicating whether the header of the groups are visible.
@@ -95,7 +95,7 @@ namespace Janus.Windows.ButtonBar
 					
 				if (group.View == ButtonBarView.SmallIcons)
 				{
-					JNSR format = new JNSR(!UseCompatibleTextRendering);
+					ButtonBarTextFormat format = new ButtonBarTextFormat(!UseCompatibleTextRendering);
 					format.ShowCaret = co;
 					for (int j = df.Index; j < group.Items.Count; j++)
 					{
@@ -181,7 +181,7 @@ namespace Janus.Windows.ButtonBar
 					else
 						top += 2;
 
-					JNSR format = new JNSR(!UseCompatibleTextRendering);
+					ButtonBarTextFormat format = new ButtonBarTextFormat(!UseCompatibleTextRendering);
 					format.Alignment = StringAlignment.Center;
 					format.WrapText = true;
 					format.ShowCaret = co;
@@ -630,7 +630,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (bk == ScrollLocation.VS2005)
 				{
-					if  (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || JNSF.IsOfficePaintStyle(visualStyle))
+					if  (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || HelperFunctions.IsOfficePaintStyle(visualStyle))
 					{
 						// ak always gets Bottom. The Top test is nested under the None-border
 						// test, so Top needs both a borderless control and ak at bn's top. Right
@@ -688,7 +688,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (bk == ScrollLocation.VS2005)
 				{
-					if (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || JNSF.IsOfficePaintStyle(visualStyle))
+					if (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || HelperFunctions.IsOfficePaintStyle(visualStyle))
 					{
 						// Horizontal case: ak always gets Right and Bottom, Top unless the border
 						// is Flat, and Left only when the control is borderless and ak starts at

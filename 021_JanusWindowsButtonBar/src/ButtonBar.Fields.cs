@@ -116,7 +116,7 @@ namespace Janus.Windows.ButtonBar
 		private int cd = -1;
 		private bool cf;
 		private bool cg;
-		private JNSQ ci;
+		private ToolTipWindow ci;
 		private bool cj;
 		private bool ck;
 		private bool cl;
@@ -132,11 +132,11 @@ namespace Janus.Windows.ButtonBar
 		private bool dc;
 		private ButtonBarItem df;
 		private ButtonBarItem dg;
-		private JNSO dh;
+		private ItemTextPopup dh;
 		private bool dn;
 		private bool ds;
 		private bool du;
-		private JNSC dy = new JNSC();
+		private SkinShadows dy = new SkinShadows();
 		private ButtonBarPainter dz;
 		private bool ea;
 		private static readonly object eb = new object();

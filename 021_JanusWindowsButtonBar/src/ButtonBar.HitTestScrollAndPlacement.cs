@@ -805,7 +805,7 @@ namespace Janus.Windows.ButtonBar
             ButtonBarStateStyles bbgs = this.ItemsStateStyles.Merge(bbg.ItemsStateStyles);
             ButtonBarFormatStyle formatStyle = bbgs.FormatStyle;
             ButtonBarFormatStyle formatStyleTemp = null;
-            JNSR stringFormat = new JNSR(!this.UseCompatibleTextRendering);
+            ButtonBarTextFormat stringFormat = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
             stringFormat.SetAlignment(StringAlignment.Center);
             stringFormat.SetLineAlignment(StringAlignment.Center);
             stringFormat.SetHotkeyPrefix(co);
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.ButtonBar
 
             if (df == null)
                 return;
-            JNSR stringFormat = new JNSR(!this.UseCompatibleTextRendering);
+            ButtonBarTextFormat stringFormat = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
             stringFormat.SetAlignment(StringAlignment.Center);
             stringFormat.SetWordWrap(true);
             stringFormat.SetHotkeyPrefix(co);

@@ -430,7 +430,7 @@ namespace Janus.Windows.ButtonBar
 			this.DrawElement(g, area, item);
 		}
 
-		private void DrawText(Graphics g, ButtonBarGroup group, Rectangle bounds, JNSR renderer, ButtonBarFormatStyle style)
+		private void DrawText(Graphics g, ButtonBarGroup group, Rectangle bounds, ButtonBarTextFormat renderer, ButtonBarFormatStyle style)
 		{
 			this.DrawGroupText(g, group, bounds, renderer, style);
 		}
@@ -597,7 +597,7 @@ namespace Janus.Windows.ButtonBar
 			this.DrawItemInRectangle(g, item, bounds, style, drawText);
 		}
 
-		private void DrawDisabledText(Graphics g, ButtonBarFormatStyle style, string text, Font font, JNSR renderer, Rectangle bounds, bool flat, AlphaMode alphaMode)
+		private void DrawDisabledText(Graphics g, ButtonBarFormatStyle style, string text, Font font, ButtonBarTextFormat renderer, Rectangle bounds, bool flat, AlphaMode alphaMode)
 		{
 			this.DrawText(g, style, text, font, renderer, bounds, flat, alphaMode);
 		}

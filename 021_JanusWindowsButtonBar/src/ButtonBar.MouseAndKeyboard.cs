@@ -27,7 +27,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.ButtonBar
 {
-    public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class ButtonBar : Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Called repeatedly during DoDragDrop. Once the drag stops (dropped or cancelled) while an
@@ -96,7 +96,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Shows text as a tooltip, but only while ShowToolTips (cm) is on and the owning form is
-        /// missing or holds the focus. Depending on JNSF.HasUmanagedCodePermission(), it either reuses the JNSQ instance in
+        /// missing or holds the focus. Depending on HelperFunctions.HasUmanagedCodePermission(), it either reuses the ToolTipWindow instance in
         /// ci, re-applying colors and font each time, or replaces the standard ToolTip in ch with a
         /// new one.
         /// </summary>
@@ -119,18 +119,18 @@ namespace Janus.Windows.ButtonBar
                 }
                 if (form == null || form.ContainsFocus)
                 {
-                    if (JNSF.HasUmanagedCodePermission())
+                    if (HelperFunctions.HasUmanagedCodePermission())
                     {
                         if (this.ci == null)
                         {
                             // ci is created lazily on the first tooltip and is released only by
                             // y().
-                            this.ci = new JNSQ(this.Font, this.UseCompatibleTextRendering);
+                            this.ci = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
                         }
                         if (this.K() != null)
                         {
                             // The tooltip colors follow the info colors from K() when it returns a
-                            // value; otherwise the JNSQ keeps whatever colors it already had.
+                            // value; otherwise the ToolTipWindow keeps whatever colors it already had.
                             this.ci.b(this.K().InfoColor);
                             this.ci.a(this.K().InfoTextColor);
                         }
@@ -333,25 +333,25 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (this.de != null)
                     {
-                        // The AllowDrop value is saved, JNSF.SetAllowDrop is called with true, and the saved
+                        // The AllowDrop value is saved, HelperFunctions.SetAllowDrop is called with true, and the saved
                         // value is passed back to it afterwards. DoDragDrop blocks until the drag
                         // ends, so x() and the reset of ct and cf run only after the drop or
                         // cancel.
                         bool allowDrop = base.AllowDrop;
-                        JNSF.SetAllowDrop(this, true);
+                        HelperFunctions.SetAllowDrop(this, true);
                         base.DoDragDrop(this.de, DragDropEffects.All);
                         this.x();
-                        JNSF.SetAllowDrop(this, allowDrop);
+                        HelperFunctions.SetAllowDrop(this, allowDrop);
                         this.ct = Point.Empty;
                         this.cf = false;
                     }
                     else if (this.dj != null && this.cs)
                     {
                         bool allowDrop2 = base.AllowDrop;
-                        JNSF.SetAllowDrop(this, true);
+                        HelperFunctions.SetAllowDrop(this, true);
                         base.DoDragDrop(this.dj, DragDropEffects.All);
                         this.x();
-                        JNSF.SetAllowDrop(this, allowDrop2);
+                        HelperFunctions.SetAllowDrop(this, allowDrop2);
                         this.ct = Point.Empty;
                         this.cf = false;
                     }
@@ -488,7 +488,7 @@ namespace Janus.Windows.ButtonBar
             this.am.SelectionStart = item.Text.Length;
             this.am.ScrollToCaret();
             base.Controls.Add(this.am);
-            JNSF.ControlFocus(this.am);
+            HelperFunctions.ControlFocus(this.am);
         }
 
         /// <summary>
@@ -514,7 +514,7 @@ namespace Janus.Windows.ButtonBar
             this.am.SelectionStart = group.Text.Length;
             this.am.ScrollToCaret();
             base.Controls.Add(this.am);
-            JNSF.ControlFocus(this.am);
+            HelperFunctions.ControlFocus(this.am);
         }
 
         /// <summary>
@@ -646,7 +646,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            JNSF.ControlFocus(this);
+            HelperFunctions.ControlFocus(this);
             this.z();
             this.ct = Control.MousePosition;
             if (e.Button == MouseButtons.Left)

@@ -26,7 +26,7 @@ namespace Janus.Windows.ButtonBar
     /// <summary>
     /// Represents a Control capable of having different views (well-known menu styles) through its Groups and Items.
     /// </summary>
-    public partial class ButtonBar : System.Windows.Forms.Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class ButtonBar : System.Windows.Forms.Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
     {
         #region Public properties
 
@@ -113,7 +113,7 @@ namespace Janus.Windows.ButtonBar
                 {
                     // The popup surface has the full text width and the item's height, and the
                     // item is drawn into it through its Graphics.
-                    dh = new Janus.Windows.ButtonBar.Internal.JNSO(dg, dg.fullWidth, dg.Bounds.Height);
+                    dh = new Janus.Windows.ButtonBar.Internal.ItemTextPopup(dg, dg.fullWidth, dg.Bounds.Height);
                     Graphics g = dh.GetGraphics();
                     g.TextRenderingHint = TextRenderingHint.AntiAlias;
                     // ey and the transform both shift drawing by minus the item's location. The
@@ -269,7 +269,7 @@ namespace Janus.Windows.ButtonBar
         {
             if (dm == null)
             {
-                dm = new JNSK(this);
+                dm = new ButtonBarAccessibleObject(this);
             }
             return dm;
         }
@@ -476,7 +476,7 @@ namespace Janus.Windows.ButtonBar
             {
                 if (BorderStyle == BorderStyle.None)
                     return BorderStyle;
-                if (JNSF.IsOfficePaintStyle(GetOfficeCompareVisualStyle(ThemedArea.Border)))
+                if (HelperFunctions.IsOfficePaintStyle(GetOfficeCompareVisualStyle(ThemedArea.Border)))
                     return BorderStyle.Flat;
                 return BorderStyle;
             }
@@ -629,7 +629,7 @@ namespace Janus.Windows.ButtonBar
 
             // Themed background drawing needs at least one themed area and support for it under
             // the current style's rendering mode.
-            if (ThemedAreas != ThemedArea.None && ButtonBarPainter.IsVisualStyleSupported(JNSF.IsOfficePaintStyle(VisualStyle)))
+            if (ThemedAreas != ThemedArea.None && ButtonBarPainter.IsVisualStyleSupported(HelperFunctions.IsOfficePaintStyle(VisualStyle)))
                 ThemedBackground = true;
             else ThemedBackground = false;
 
@@ -683,7 +683,7 @@ namespace Janus.Windows.ButtonBar
         /// other mode draws a raised, two-tone copy.
         /// </summary>
         internal void DrawText(Graphics g,
-            ButtonBarFormatStyle fs, string text, Font font, JNSR format, Rectangle r,
+            ButtonBarFormatStyle fs, string text, Font font, ButtonBarTextFormat format, Rectangle r,
             bool flat, AlphaMode alphaMode)
         {
             if (flat)
@@ -705,8 +705,8 @@ namespace Janus.Windows.ButtonBar
                 Color backColor = fs.BackColor;
                 if (backColor.IsEmpty)
                     backColor = GetBackgroundColor ();
-                Brush highlightBrush = JNSF.GetSolidBrush(ControlPaint.LightLight(backColor), fi, alphaMode);
-                Brush darkBrush = JNSF.GetSolidBrush(ControlPaint.Dark(backColor, 0), fi, this.AlphaMode);
+                Brush highlightBrush = HelperFunctions.GetSolidBrush(ControlPaint.LightLight(backColor), fi, alphaMode);
+                Brush darkBrush = HelperFunctions.GetSolidBrush(ControlPaint.Dark(backColor, 0), fi, this.AlphaMode);
                 if (!flat && highlightBrush != null && darkBrush != null)
                 {
                     // The light copy is drawn at r and the dark copy one pixel up and left. For r
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.ButtonBar
             if (group.state == ItemState.Focus)
             {
                 pressed = true;
-                if (dq == GroupAppearance.Light3D && !JNSF.IsOfficePaintStyle(visualStyleCompare))
+                if (dq == GroupAppearance.Light3D && !HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
                     groupAppareance = GroupAppearance.Standard;
             }
             else if (group.state == ItemState.Selected
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.ButtonBar
                 // A selected header gets an outer frame under non-Office rendering or under
                 // Office2007 and Office2010. Under other Office rendering it is drawn pressed
                 // instead.
-                if (!JNSF.IsOfficePaintStyle(visualStyleCompare))
+                if (!HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
                     outerFrame = true;
                 else if(ShouldApplyAero(visualStyleCompare))
                     outerFrame = true;
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.ButtonBar
             // compute individual edges; all others draw all four borders.
             if (!pressed && groupAppareance == GroupAppearance.PopUp
                 || groupAppareance == GroupAppearance.Flat ||
-                JNSF.IsOfficePaintStyle(visualStyleCompare))
+                HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
             {
                 if (dv == ButtonBarOrientation.Vertical)
                 {
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.ButtonBar
                     // either the border is Flat or Office rendering is used.
                     if ((r.Right != bn.Right ||
                          (BorderStyleCore != BorderStyle.Flat &&
-                          !JNSF.IsOfficePaintStyle(visualStyleCompare))))
+                          !HelperFunctions.IsOfficePaintStyle(visualStyleCompare))))
                         borderFlags |= BorderFlags.Right;
                 }
                 else
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.ButtonBar
                 // always asks dy for the Flat appearance, whatever GroupAppearance is set to.
                 if (!ShouldApplyVisualStyle(ThemedArea.Groups))
                 {
-                    if (JNSF.IsOfficePaintStyle(visualStyleCompare))
+                    if (HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
                         dy.DrawGroupBackground(g, r, pressed, outerFrame, GroupAppearance.Flat, borderFlags, format);
                     else dy.DrawGroupBackground(g, r, pressed, outerFrame, groupAppareance, borderFlags, format);
                 }
@@ -1179,13 +1179,13 @@ namespace Janus.Windows.ButtonBar
                     int icolor = GetExcludedIndexColor(group);
                     if (icolor == -1) // to draw Blend colors.
                         icolor = GetExcludedIndexColorFromBrush(group);
-                    JNSF.DrawIcon(g, group.Icon, icon, icolor, bj, enabled, imageRect, format.BackColor);
+                    HelperFunctions.DrawIcon(g, group.Icon, icon, icolor, bj, enabled, imageRect, format.BackColor);
                 }
             }
 
             #endregion
 
-            JNSR sf = new JNSR(!UseCompatibleTextRendering);
+            ButtonBarTextFormat sf = new ButtonBarTextFormat(!UseCompatibleTextRendering);
 
             #region --Alignment--
 

@@ -23,7 +23,7 @@ namespace Janus.Windows.ButtonBar
     /// <summary>
     /// Represents a Janus Windows ButtonBar.
     /// </summary>
-    public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class ButtonBar : Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Overwrites the control's settings from a layout reader. Every key read with
@@ -226,10 +226,10 @@ namespace Janus.Windows.ButtonBar
             // skipped, which shifts the indices of those after it, and both panes below share this
             // list.
             this.imageList.Images.Clear();
-            Image firstImage = JNSF.GetImageResource(ScrollImageNames.First());
-            Image fourthImage = JNSF.GetImageResource(ScrollImageNames.Fourth());
-            Image secondImage = JNSF.GetImageResource(ScrollImageNames.Second());
-            Image thirdImage = JNSF.GetImageResource(ScrollImageNames.Third());
+            Image firstImage = HelperFunctions.GetImageResource(ScrollImageNames.First());
+            Image fourthImage = HelperFunctions.GetImageResource(ScrollImageNames.Fourth());
+            Image secondImage = HelperFunctions.GetImageResource(ScrollImageNames.Second());
+            Image thirdImage = HelperFunctions.GetImageResource(ScrollImageNames.Third());
             if (firstImage != null)
             {
                 this.imageList.Images.Add(firstImage);

@@ -32,7 +32,7 @@ namespace Janus.Windows.ButtonBar
     [DefaultEvent("ItemClick")]
     [LicenseProvider(typeof(ButtonBarLicenseProvider))]
     [DefaultProperty("Groups")]
-    public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class ButtonBar : Control, IFormatStyleOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Marker for an unset alpha value; the alpha field starts at this value.

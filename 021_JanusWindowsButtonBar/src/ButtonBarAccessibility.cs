@@ -1,4 +1,4 @@
-// The accessible objects of the ButtonBar (JNSK), of a group (JNSL) and of an item, which the
+// The accessible objects of the ButtonBar (ButtonBarAccessibleObject), of a group (ButtonBarGroupAccessibleObject) and of an item, which the
 // control, ButtonBarGroup and ButtonBarItem create on request: names, roles, states and screen
 // bounds come from the elements, and the default action selects a group or clicks an item.
 using System.Drawing;
@@ -6,11 +6,11 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal class JNSK : Control.ControlAccessibleObject
+	internal class ButtonBarAccessibleObject : Control.ControlAccessibleObject
 	{
 		private ButtonBar buttonBar;
 
-		internal JNSK(ButtonBar buttonBar) : base(buttonBar)
+		internal ButtonBarAccessibleObject(ButtonBar buttonBar) : base(buttonBar)
 		{
 			this.buttonBar = buttonBar;
 		}
@@ -28,11 +28,11 @@ namespace Janus.Windows.ButtonBar
 		}
 	}
 
-	internal class JNSL : AccessibleObject
+	internal class ButtonBarGroupAccessibleObject : AccessibleObject
 	{
 		private ButtonBarGroup group;
 
-		internal JNSL(ButtonBarGroup group)
+		internal ButtonBarGroupAccessibleObject(ButtonBarGroup group)
 		{
 			this.group = group;
 		}

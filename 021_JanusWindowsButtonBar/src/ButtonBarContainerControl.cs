@@ -126,7 +126,7 @@ namespace Janus.Windows.ButtonBar
                 
             }
             if (this.ContainsFocus)
-                JNSF.ControlFocus(this.buttonBar);
+                HelperFunctions.ControlFocus(this.buttonBar);
             if (disposing)
             {
                 if (this.components != null)

@@ -151,7 +151,7 @@ namespace Janus.Windows.ButtonBar
         /// Constant that refers to an Alpha value that does not specify any opacity.
         /// </summary>
         public const int AlphaEmpty = -1;
-		internal JNSA owner;
+		internal IFormatStyleOwner owner;
         PredefinedStyle predefinedStyle = PredefinedStyle.None;
         bool notifyChanges = true;
         int alpha = ButtonBarFormatStyle.AlphaEmpty;
@@ -180,14 +180,14 @@ namespace Janus.Windows.ButtonBar
         BackgroundGradientMode defaultBackgroundGradientMode = BackgroundGradientMode.Empty;
         float defaultBlend = -1f;
 
-        internal ButtonBarFormatStyle(JNSA owner, PredefinedStyle predefinedStyle)
+        internal ButtonBarFormatStyle(IFormatStyleOwner owner, PredefinedStyle predefinedStyle)
         {
 		this.owner=owner;
             this.predefinedStyle = predefinedStyle;
             this.Reset();
         }
 
-        internal ButtonBarFormatStyle(JNSA owner):this(owner,PredefinedStyle.None)
+        internal ButtonBarFormatStyle(IFormatStyleOwner owner):this(owner,PredefinedStyle.None)
         {
         }
 
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.ButtonBar
 
             if (this.foreColorBrush == null)
             {
-                this.foreColorBrush = JNSF.GetSolidBrush(defaultForeColor, this.alpha, this.foreColorAlphaMode);
+                this.foreColorBrush = HelperFunctions.GetSolidBrush(defaultForeColor, this.alpha, this.foreColorAlphaMode);
             }
             return this.foreColorBrush;
         }
@@ -1283,14 +1283,14 @@ namespace Janus.Windows.ButtonBar
                         case ButtonBarStyle.CommonDialog:
                         case ButtonBarStyle.Office2003:
                         case ButtonBarStyle.VS2005:
-                            Color lightColor = JNSF.BlendColor(controlColor, highlightColor, 0.1f);
-                            Color darkColor = JNSF.BlendColor(lightColor, windowColor, 0.33f);
+                            Color lightColor = HelperFunctions.BlendColor(controlColor, highlightColor, 0.1f);
+                            Color darkColor = HelperFunctions.BlendColor(lightColor, windowColor, 0.33f);
                             float avgValue = (darkColor.R + darkColor.G + darkColor.B) / 3f / 0xff;
                             if (avgValue >= 0.85f)
                             {
                                 float leftOver = avgValue - 0.45f;
-                                Color temp = JNSF.BlendColor(lightColor, Color.Black, 1 - leftOver);
-                                this.defaultBackColor = JNSF.BlendColor(temp, windowColor, 0.33f);
+                                Color temp = HelperFunctions.BlendColor(lightColor, Color.Black, 1 - leftOver);
+                                this.defaultBackColor = HelperFunctions.BlendColor(temp, windowColor, 0.33f);
                             }
                             else
                             {
@@ -1310,11 +1310,11 @@ namespace Janus.Windows.ButtonBar
                         case ButtonBarStyle.CommonDialog:
                         case ButtonBarStyle.Office2003:
                         case ButtonBarStyle.VS2005:
-                            this.defaultBackColor = JNSF.BlendColor(JNSF.BlendColor(controlColor, highlightColor, 0.8f), windowColor, 0.53f);
+                            this.defaultBackColor = HelperFunctions.BlendColor(HelperFunctions.BlendColor(controlColor, highlightColor, 0.8f), windowColor, 0.53f);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                         case ButtonBarStyle.VisualStudio:
-                            this.defaultBackColor = JNSF.BlendColor(controlColor, windowColor, 0.53f);
+                            this.defaultBackColor = HelperFunctions.BlendColor(controlColor, windowColor, 0.53f);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                     }
@@ -1331,7 +1331,7 @@ namespace Janus.Windows.ButtonBar
                         case ButtonBarStyle.CommonDialog:
                         case ButtonBarStyle.Office2003:
                         case ButtonBarStyle.VS2005:
-                            this.defaultBackColor = JNSF.BlendColor(highlightColor, windowColor, 0.5f);
+                            this.defaultBackColor = HelperFunctions.BlendColor(highlightColor, windowColor, 0.5f);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                         case ButtonBarStyle.VisualStudio:

@@ -10,7 +10,7 @@ using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.ButtonBar
 {
 	[TypeConverter(typeof(ButtonBarGroupConverter)), DefaultProperty("Text"), DesignerSerializer("Janus.Windows.ButtonBar.Design.ButtonBarGroupSerializer, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf", "System.ComponentModel.Design.Serialization.CodeDomSerializer, System.Design, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
-	public partial class ButtonBarGroup : JNSA, IJanusXmlLayoutsSupport
+	public partial class ButtonBarGroup : IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
 		internal ButtonBarGroupCollection collection;
 		private Cursor cursor;
@@ -362,7 +362,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (this.accessibilityObject == null)
 				{
-					this.accessibilityObject = new JNSL(this);
+					this.accessibilityObject = new ButtonBarGroupAccessibleObject(this);
 				}
 				return this.accessibilityObject;
 			}

@@ -17,7 +17,7 @@ namespace Janus.Windows.ButtonBar
 	[ComponentModel.DefaultProperty("Text"), ComponentModel.TypeConverter(typeof(ButtonBarItemConverter))]
     [System.ComponentModel.Design.Serialization.DesignerSerializer("Janus.Windows.ButtonBar.Design.ButtonBarItemSerializer, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf",
     "System.ComponentModel.Design.Serialization.CodeDomSerializer, System.Design, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
-	public partial class ButtonBarItem : JNSA, IJanusXmlLayoutsSupport
+	public partial class ButtonBarItem : IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
         #region JanusXmlLayout support
         string IJanusXmlLayoutsSupport.Identifier {

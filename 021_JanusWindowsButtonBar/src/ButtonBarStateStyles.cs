@@ -10,14 +10,14 @@ namespace Janus.Windows.ButtonBar
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class ButtonBarStateStyles : IJanusXmlLayoutsSupport
 	{
-		private JNSA owner;
+		private IFormatStyleOwner owner;
 		private ButtonBarFormatStyle formatStyle;
 		private ButtonBarFormatStyle hotFormatStyle;
 		private ButtonBarFormatStyle selectedFormatStyle;
 		private ButtonBarFormatStyle pressedFormatStyle;
 		private ButtonBarFormatStyle disabledFormatStyle;
 
-		internal ButtonBarStateStyles(JNSA owner, ButtonBarFormatStyle formatStyle, ButtonBarFormatStyle hotFormatStyle, ButtonBarFormatStyle selectedFormatStyle)
+		internal ButtonBarStateStyles(IFormatStyleOwner owner, ButtonBarFormatStyle formatStyle, ButtonBarFormatStyle hotFormatStyle, ButtonBarFormatStyle selectedFormatStyle)
 		{
 			this.owner = owner;
 			this.formatStyle = formatStyle ?? new ButtonBarFormatStyle(owner);
@@ -37,7 +37,7 @@ namespace Janus.Windows.ButtonBar
 			this.disabledFormatStyle = new ButtonBarFormatStyle(baseStyles.disabledFormatStyle);
 		}
 
-		private ButtonBarStateStyles(JNSA owner, ButtonBarFormatStyle formatStyle, ButtonBarFormatStyle hotFormatStyle, ButtonBarFormatStyle selectedFormatStyle, ButtonBarFormatStyle pressedFormatStyle, ButtonBarFormatStyle disabledFormatStyle)
+		private ButtonBarStateStyles(IFormatStyleOwner owner, ButtonBarFormatStyle formatStyle, ButtonBarFormatStyle hotFormatStyle, ButtonBarFormatStyle selectedFormatStyle, ButtonBarFormatStyle pressedFormatStyle, ButtonBarFormatStyle disabledFormatStyle)
 		{
 			this.owner = owner;
 			this.formatStyle = formatStyle;

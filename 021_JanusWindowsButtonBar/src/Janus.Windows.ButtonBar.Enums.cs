@@ -245,7 +245,7 @@ namespace Janus.Windows.ButtonBar
 	/// <summary>
 	/// The owner of a group, an item or a format style: the ButtonBar it belongs to.
 	/// </summary>
-	public interface JNSA
+	public interface IFormatStyleOwner
 	{
 		ButtonBar ButtonBar { get; }
 	}

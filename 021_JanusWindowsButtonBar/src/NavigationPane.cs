@@ -18,7 +18,7 @@ namespace Janus.Windows.ButtonBar
 		private ScrollLocation scrollLocation;
 		private bool scrollable;
 		private bool pressed;
-		internal JNSC tp = new JNSC();
+		internal SkinShadows tp = new SkinShadows();
 
 		/// <summary>
 		/// direction is -1 for the pane that scrolls back (up or left) and 1 for the one that

@@ -33,12 +33,12 @@ namespace Janus.Windows.ButtonBar
 
 		internal static Rectangle PaintBorder(Graphics g, Pen pen, Rectangle bounds)
 		{
-			return JNSF.DrawBorders(g, pen, bounds);
+			return HelperFunctions.DrawBorders(g, pen, bounds);
 		}
 
 		internal static Rectangle PaintBorder(Graphics g, ButtonBarPainter painter, Rectangle bounds)
 		{
-			return JNSF.DrawBorders(g, painter.GetButtonNormalBorderPen_Dark(), bounds);
+			return HelperFunctions.DrawBorders(g, painter.GetButtonNormalBorderPen_Dark(), bounds);
 		}
 	}
 }

@@ -96,7 +96,7 @@ namespace Janus.Windows.ButtonBar.Design
 			{
 				items.Add(li);
 			}
-			item.Key = JNSF.GetUniqueKey(typeof(ButtonBarItem), "Button", 1, items);
+			item.Key = HelperFunctions.GetUniqueKey(typeof(ButtonBarItem), "Button", 1, items);
 
 			parent.SelectedGroup.Items.Add(item);
 
@@ -113,7 +113,7 @@ namespace Janus.Windows.ButtonBar.Design
 			{
 				values.Add(li);
 			}
-			group.Key = JNSF.GetUniqueKey(typeof(ButtonBarGroup), "Group", 1, values);
+			group.Key = HelperFunctions.GetUniqueKey(typeof(ButtonBarGroup), "Group", 1, values);
 
 			parent.Groups.Add(group);
 

@@ -479,7 +479,7 @@ namespace Janus.Windows.ButtonBar.Design {
 					foreach (TreeNode node in this.groupsNode.Nodes) {
 						tmpKeys.Add(node.Tag);
 					}
-					tmpGroup.Key = JNSF.GetUniqueKey(typeof(ButtonBarGroup), "Group", 1, tmpKeys);
+					tmpGroup.Key = HelperFunctions.GetUniqueKey(typeof(ButtonBarGroup), "Group", 1, tmpKeys);
 					tmpNode = new TreeNode("["+this.groupsNode.Nodes.Count+"] "+tmpGroup.Key, 13, 13);
 					tmpNode.Tag = tmpGroup;
 					tmpGroup.gs = (ButtonBarGroupCollection)this.groupsNode.Tag;
@@ -650,7 +650,7 @@ namespace Janus.Windows.ButtonBar.Design {
 					tmpKeys.Add(node.Tag);
 				}
 				tmpItem.im = (ButtonBarItemCollection)tmpParent.Tag;
-				tmpItem.Key = JNSF.GetUniqueKey(typeof(ButtonBarItem), "Item", 1, tmpKeys);
+				tmpItem.Key = HelperFunctions.GetUniqueKey(typeof(ButtonBarItem), "Item", 1, tmpKeys);
 				tmpNode = new TreeNode("["+tmpParent.Nodes.Count+"] "+tmpItem.Key, 15, 15);
 				tmpNode.Tag = tmpItem;
 				tmpParent.Nodes.Add(tmpNode);

@@ -153,7 +153,7 @@ namespace Janus.Windows.ButtonBar.Design
 			Rectangle r1 = new Rectangle((r.Left + 1), (r.Top + 1), 18, r.Height - 2);
 			
 			// Draw Border.
-			r1 = JNSF.DrawBorders(e, SystemPens.WindowFrame, r1);
+			r1 = HelperFunctions.DrawBorders(e, SystemPens.WindowFrame, r1);
 			
 			// Clear the background around the rectangle.
 			e.FillRectangle(SystemBrushes.Window, r1);

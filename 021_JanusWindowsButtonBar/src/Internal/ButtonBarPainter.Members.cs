@@ -24,7 +24,7 @@ namespace Janus.Windows.ButtonBar.Internal
 		}
 
 		internal void DrawGroup(Graphics g, Rectangle bounds, Rectangle imageRectangle, Rectangle textRectangle, Font font, string text,
-			bool isMouseOver, bool isPressed, Image image, Icon icon, bool enabled, JNSR textPainter, Brush textBrush, float angle,
+			bool isMouseOver, bool isPressed, Image image, Icon icon, bool enabled, ButtonBarTextFormat textPainter, Brush textBrush, float angle,
 			bool showText, VisualStyle visualStyle, BorderFlags borderAllSides)
 		{
 			this.DrawButton(g, bounds, imageRectangle, textRectangle, font, text, isMouseOver, isPressed, image, icon, enabled,

@@ -370,17 +370,17 @@ namespace Janus.Windows.ButtonBar.Internal
 				_hotBorderColor2 = Color.FromArgb(248, 212, 39);
 				_hotInnerBorderColor = Color.FromArgb(198, Color.White);
 				_hotColor1 = Color.FromArgb(255, 226, 119);
-				_normalColor1 = JNSF.Blend(color, Color.White, 68);
-				_normalColor3 = JNSF.Blend(color, Color.White, 62);
-				_borderColor = JNSF.Blend(color, Color.White, 23);
-				_backgroundColor1 = JNSF.Blend(color, Color.White, 55);
-				_disabledTextColor = JNSF.Blend(color, Color.White, 49);
+				_normalColor1 = HelperFunctions.Blend(color, Color.White, 68);
+				_normalColor3 = HelperFunctions.Blend(color, Color.White, 62);
+				_borderColor = HelperFunctions.Blend(color, Color.White, 23);
+				_backgroundColor1 = HelperFunctions.Blend(color, Color.White, 55);
+				_disabledTextColor = HelperFunctions.Blend(color, Color.White, 49);
 			}
 			else
 			{
 				if (brightness >= 0.85f)
 				{
-					color = JNSF.Blend(color, Color.Black, 25);
+					color = HelperFunctions.Blend(color, Color.Black, 25);
 				}
 
 				_hotBorderColor = Color.FromArgb(238, 201, 88);
@@ -388,13 +388,13 @@ namespace Janus.Windows.ButtonBar.Internal
 				_hotInnerBorderColor = Color.FromArgb(168, Color.White);
 				_hotColor1 = Color.FromArgb(249, 225, 137);
 
-				Color darkColor = JNSF.Blend(color, Color.Black, 15);
+				Color darkColor = HelperFunctions.Blend(color, Color.Black, 15);
 
-				_normalColor1 = JNSF.Blend(color, Color.White, 75);
-				_normalColor3 = JNSF.Blend(color, Color.White, 62);
-				_borderColor = JNSF.Blend(darkColor, Color.White, 12);
-				_backgroundColor1 = JNSF.Blend(color, Color.White, 60);
-				_disabledTextColor = JNSF.Blend(color, Color.FromArgb(144, 144, 144), 75);
+				_normalColor1 = HelperFunctions.Blend(color, Color.White, 75);
+				_normalColor3 = HelperFunctions.Blend(color, Color.White, 62);
+				_borderColor = HelperFunctions.Blend(darkColor, Color.White, 12);
+				_backgroundColor1 = HelperFunctions.Blend(color, Color.White, 60);
+				_disabledTextColor = HelperFunctions.Blend(color, Color.FromArgb(144, 144, 144), 75);
 			}
 
 			_backgroundColor2 = _backgroundColor1;
@@ -489,26 +489,26 @@ namespace Janus.Windows.ButtonBar.Internal
 
 		private void InitializeOffice2007DarkColors(Color color)
 		{
-			Color lightColor = JNSF.Blend(color, Color.White, 40);
+			Color lightColor = HelperFunctions.Blend(color, Color.White, 40);
 
-			_borderColor = JNSF.Blend(color, Color.White, 25);
-			_normalColor1 = JNSF.Blend(lightColor, Color.White, 80);
-			_normalColor2 = JNSF.Blend(lightColor, Color.White, 60);
-			_normalColor3 = JNSF.Blend(lightColor, Color.White, 35);
-			_normalColor4 = JNSF.Blend(lightColor, Color.White, 45);
-			_backgroundColor1 = JNSF.Blend(lightColor, Color.White, 80);
+			_borderColor = HelperFunctions.Blend(color, Color.White, 25);
+			_normalColor1 = HelperFunctions.Blend(lightColor, Color.White, 80);
+			_normalColor2 = HelperFunctions.Blend(lightColor, Color.White, 60);
+			_normalColor3 = HelperFunctions.Blend(lightColor, Color.White, 35);
+			_normalColor4 = HelperFunctions.Blend(lightColor, Color.White, 45);
+			_backgroundColor1 = HelperFunctions.Blend(lightColor, Color.White, 80);
 		}
 
 		private void InitializeOffice2007MediumColors(Color color)
 		{
-			Color lightColor = JNSF.Blend(color, Color.White, 25);
+			Color lightColor = HelperFunctions.Blend(color, Color.White, 25);
 
 			_borderColor = color;
-			_normalColor1 = JNSF.Blend(lightColor, Color.White, 80);
-			_normalColor2 = JNSF.Blend(lightColor, Color.White, 60);
-			_normalColor3 = JNSF.Blend(lightColor, Color.White, 35);
-			_normalColor4 = JNSF.Blend(lightColor, Color.White, 45);
-			_backgroundColor1 = JNSF.Blend(lightColor, Color.White, 80);
+			_normalColor1 = HelperFunctions.Blend(lightColor, Color.White, 80);
+			_normalColor2 = HelperFunctions.Blend(lightColor, Color.White, 60);
+			_normalColor3 = HelperFunctions.Blend(lightColor, Color.White, 35);
+			_normalColor4 = HelperFunctions.Blend(lightColor, Color.White, 45);
+			_backgroundColor1 = HelperFunctions.Blend(lightColor, Color.White, 80);
 		}
 
 		private void InitializeOffice2007LightColors(Color color)
@@ -516,19 +516,19 @@ namespace Janus.Windows.ButtonBar.Internal
 			Color darkColor;
 			if (color.GetBrightness() > 0.95)
 			{
-				darkColor = JNSF.Blend(color, Color.Black, 30);
+				darkColor = HelperFunctions.Blend(color, Color.Black, 30);
 			}
 			else
 			{
-				darkColor = JNSF.Blend(color, Color.Black, 10);
+				darkColor = HelperFunctions.Blend(color, Color.Black, 10);
 			}
 
-			_borderColor = JNSF.Blend(darkColor, Color.Black, 10);
-			_normalColor1 = JNSF.Blend(color, Color.White, 80);
-			_normalColor2 = JNSF.Blend(color, Color.White, 60);
-			_normalColor3 = JNSF.Blend(color, Color.White, 35);
-			_normalColor4 = JNSF.Blend(color, Color.White, 45);
-			_backgroundColor1 = JNSF.Blend(color, Color.White, 80);
+			_borderColor = HelperFunctions.Blend(darkColor, Color.Black, 10);
+			_normalColor1 = HelperFunctions.Blend(color, Color.White, 80);
+			_normalColor2 = HelperFunctions.Blend(color, Color.White, 60);
+			_normalColor3 = HelperFunctions.Blend(color, Color.White, 35);
+			_normalColor4 = HelperFunctions.Blend(color, Color.White, 45);
+			_backgroundColor1 = HelperFunctions.Blend(color, Color.White, 80);
 		}
 
 		public void DisposePens()
@@ -606,15 +606,15 @@ namespace Janus.Windows.ButtonBar.Internal
 			if (r.Width == 0 || r.Height == 0)
 				return null;
 
-			if (JNSF.IsFlatStyle(visualStyle))
+			if (HelperFunctions.IsFlatStyle(visualStyle))
 			{
 				brush = new LinearGradientBrush(r, this._backgroundColor1, this._backgroundColor2, angle);
 			}
 			else
 			{
 				brush = new LinearGradientBrush(r,
-					JNSF.BlendColor(this._controlLightLightColor, this._controlColor, 0.75f),
-					JNSF.BlendColor(this._controlColor, this._borderHintColor, 0.95f), angle);
+					HelperFunctions.BlendColor(this._controlLightLightColor, this._controlColor, 0.75f),
+					HelperFunctions.BlendColor(this._controlColor, this._borderHintColor, 0.95f), angle);
 			}
 
 			return brush;
@@ -651,7 +651,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			if (_normalBorderPen_Shadow == null)
 			{
 				_normalBorderPen_Shadow = new System.Drawing.Pen(
-					JNSF.BlendColor(this._controlColor, this._borderHintColor, 0.75f));
+					HelperFunctions.BlendColor(this._controlColor, this._borderHintColor, 0.75f));
 			}
 
 			return _normalBorderPen_Shadow;
@@ -672,7 +672,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			if (_normalBorderPen_ControlDark == null)
 			{
 				_normalBorderPen_ControlDark = new System.Drawing.Pen(
-					JNSF.BlendColor(this._controlDarkColor, this._controlColor, 0.35f));
+					HelperFunctions.BlendColor(this._controlDarkColor, this._controlColor, 0.35f));
 			}
 
 			return _normalBorderPen_ControlDark;
@@ -683,7 +683,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			if (_normalBorderPen_ControlDarkDark == null)
 			{
 				_normalBorderPen_ControlDarkDark = new System.Drawing.Pen(
-					JNSF.BlendColor(this._controlDarkColor, this._controlColor, 0.10f));
+					HelperFunctions.BlendColor(this._controlDarkColor, this._controlColor, 0.10f));
 			}
 
 			return _normalBorderPen_ControlDarkDark;
@@ -873,7 +873,7 @@ namespace Janus.Windows.ButtonBar.Internal
 					brush = null;
 
 					System.Drawing.Pen pen = new System.Drawing.Pen(this._hotBorderColor);
-					JNSF.DrawBorders(graphicsDevice, pen, r);
+					HelperFunctions.DrawBorders(graphicsDevice, pen, r);
 
 					pen.Dispose();
 					pen = null;
@@ -953,7 +953,7 @@ namespace Janus.Windows.ButtonBar.Internal
 				{
 					using (Pen pen = new Pen(borderColor))
 					{
-						JNSF.DrawBorders(graphicsDevice, pen, r);
+						HelperFunctions.DrawBorders(graphicsDevice, pen, r);
 					}
 				}
 			}
@@ -1036,7 +1036,7 @@ namespace Janus.Windows.ButtonBar.Internal
 
 			using (Pen pen = new Pen(borderColor))
 			{
-				JNSF.DrawBorders(graphicsDevice, pen, r);
+				HelperFunctions.DrawBorders(graphicsDevice, pen, r);
 			}
 		}
 
@@ -1084,7 +1084,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			System.Drawing.Image image,
 			System.Drawing.Icon icon,
 			bool enabled,
-			JNSR textPainter,
+			ButtonBarTextFormat textPainter,
 			System.Drawing.Brush textBrush,
 			float angle,
 			bool showText,
@@ -1211,7 +1211,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			backBrush = null;
 
 			// Borders
-			if (!JNSF.IsFlatStyle(visualStyle))
+			if (!HelperFunctions.IsFlatStyle(visualStyle))
 			{
 				if (isPressed)
 				{
@@ -1226,8 +1226,8 @@ namespace Janus.Windows.ButtonBar.Internal
 				{
 					using (System.Drawing.Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(
 							new System.Drawing.Rectangle(r.X, r.Y - 1, r.Width, r.Height + 1),
-							JNSF.BlendColor(this._controlLightLightColor, this._accentHintColor, 0.5f),
-							JNSF.BlendColor(System.Drawing.Color.Red, this._accentHintColor, 0.35f), 90f))
+							HelperFunctions.BlendColor(this._controlLightLightColor, this._accentHintColor, 0.5f),
+							HelperFunctions.BlendColor(System.Drawing.Color.Red, this._accentHintColor, 0.35f), 90f))
 					{
 						using (Pen pen = new Pen(brush))
 						{
@@ -1280,7 +1280,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			{
 				System.Drawing.Pen borderPen = new System.Drawing.Pen(this._borderColor);
 
-				r = JNSF.DrawBorders(gd,
+				r = HelperFunctions.DrawBorders(gd,
 									borderPen,
 									r,
 									borderAllSides);
@@ -1383,7 +1383,7 @@ namespace Janus.Windows.ButtonBar.Internal
 
 			using (Pen borderPen = new Pen(this._borderColor))
 			{
-				r = JNSF.DrawBorders(
+				r = HelperFunctions.DrawBorders(
 					graphicsDevice,
 					borderPen,
 					r,
@@ -1461,7 +1461,7 @@ namespace Janus.Windows.ButtonBar.Internal
 
 			using (System.Drawing.Pen borderPen = new System.Drawing.Pen(borderColor))
 			{
-				r = JNSF.DrawBorders(graphicsDevice, borderPen, r, borderAllSides);
+				r = HelperFunctions.DrawBorders(graphicsDevice, borderPen, r, borderAllSides);
 			}
 		}
 
@@ -1506,7 +1506,7 @@ namespace Janus.Windows.ButtonBar.Internal
 				}
 				else
 				{
-					r = JNSF.DrawBorders(graphicsDevice, borderPen, r, borderAllSides);
+					r = HelperFunctions.DrawBorders(graphicsDevice, borderPen, r, borderAllSides);
 				}
 			}
 		}

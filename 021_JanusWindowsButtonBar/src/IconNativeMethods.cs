@@ -1,10 +1,10 @@
-// The Win32 declarations that JNSF's icon conversion calls (user32 GetIconInfo, gdi32 DeleteObject).
+// The Win32 declarations that HelperFunctions' icon conversion calls (user32 GetIconInfo, gdi32 DeleteObject).
 using System;
 using System.Runtime.InteropServices;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal static class JNSI
+	internal static class IconNativeMethods
 	{
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct ICONINFO

@@ -1,9 +1,9 @@
-// The names under which ButtonBar's slices reach its text format (JNSR), passing to its own members.
+// The names under which ButtonBar's slices reach its text format (ButtonBarTextFormat), passing to its own members.
 using System.Drawing;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal partial class JNSR
+	internal partial class ButtonBarTextFormat
 	{
 		internal StringTrimming Trimming
 		{

@@ -3,9 +3,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal partial class JNSR
+	internal partial class ButtonBarTextFormat
 	{
-		internal JNSR(bool useTextRenderer)
+		internal ButtonBarTextFormat(bool useTextRenderer)
 		{
 			this.useTextRenderer = useTextRenderer;
 			flagsDirty = true;

@@ -14,9 +14,9 @@ namespace Janus.Windows.ButtonBar
 	/// <summary>
 	/// Drawing, color and general helper functions.
 	/// </summary>
-	class JNSF
+	class HelperFunctions
 	{
-		private JNSF()
+		private HelperFunctions()
 		{
 		}
 
@@ -163,12 +163,12 @@ namespace Janus.Windows.ButtonBar
 			perm.Assert();
 			try
 			{
-				JNSI.ICONINFO iconInfo = new JNSI.ICONINFO();
-				JNSI.GetIconInfo(ico.Handle, out iconInfo);
+				IconNativeMethods.ICONINFO iconInfo = new IconNativeMethods.ICONINFO();
+				IconNativeMethods.GetIconInfo(ico.Handle, out iconInfo);
 
 				Bitmap bmp = Image.FromHbitmap(iconInfo.hbmColor);
-				JNSI.DeleteObject(iconInfo.hbmColor);
-				JNSI.DeleteObject(iconInfo.hbmMask);
+				IconNativeMethods.DeleteObject(iconInfo.hbmColor);
+				IconNativeMethods.DeleteObject(iconInfo.hbmMask);
 
 				if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
 				{
@@ -238,7 +238,7 @@ namespace Janus.Windows.ButtonBar
 			}
 			else
 			{
-				Bitmap bmp = JNSF.IconToAlphaBitmap(ico);
+				Bitmap bmp = HelperFunctions.IconToAlphaBitmap(ico);
 				if (bmp.Size != bounds.Size)
 				{
 					Bitmap sizedBmp = new Bitmap(bmp, bounds.Size);
@@ -260,7 +260,7 @@ namespace Janus.Windows.ButtonBar
 		{
 			if (icon != null)
 			{
-				JNSF.DrawIconEx(g, icon, bounds, enabled, mask);
+				HelperFunctions.DrawIconEx(g, icon, bounds, enabled, mask);
 			}
 			else if (image != null)
 			{

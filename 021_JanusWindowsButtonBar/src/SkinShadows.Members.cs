@@ -5,7 +5,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal partial class JNSC
+	internal partial class SkinShadows
 	{
 		/// <summary>
 		/// The face colour as set, empty when unset.
@@ -48,7 +48,7 @@ namespace Janus.Windows.ButtonBar
 			this.Dispose();
 		}
 
-		internal Rectangle DrawBorder(Graphics graphics, JNSC shadows, Rectangle rect, newBorderStyle borderStyle)
+		internal Rectangle DrawBorder(Graphics graphics, SkinShadows shadows, Rectangle rect, newBorderStyle borderStyle)
 		{
 			return this.DrawBorders(graphics, shadows, rect, borderStyle);
 		}

@@ -8,9 +8,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal partial class JNSQ : NativeWindow, IMessageFilter
+	internal partial class ToolTipWindow : NativeWindow, IMessageFilter
 	{
-		internal JNSQ(Font font, bool useCompatibleTextRendering)
+		internal ToolTipWindow(Font font, bool useCompatibleTextRendering)
 		{
 			this.font = font;
 			compatibleTextRendering = useCompatibleTextRendering;
@@ -166,14 +166,14 @@ namespace Janus.Windows.ButtonBar
 
 		private void PaintTip(Graphics g, Rectangle bounds)
 		{
-			JNSR jnsr = new JNSR(!compatibleTextRendering);
+			ButtonBarTextFormat jnsr = new ButtonBarTextFormat(!compatibleTextRendering);
 			if (layered)
 			{
 				bounds.Width -= 4;
 				bounds.Height -= 4;
 			}
 			Brush brush = new SolidBrush(Backcolor);
-			bounds = JNSF.DrawBorders(g, SystemPens.ControlDarkDark, bounds);
+			bounds = HelperFunctions.DrawBorders(g, SystemPens.ControlDarkDark, bounds);
 			jnsr.Alignment = StringAlignment.Near;
 			jnsr.LineAlignment = StringAlignment.Center;
 			jnsr.Multiline = multiline;
@@ -220,15 +220,15 @@ namespace Janus.Windows.ButtonBar
 
 		private Size MeasureTip()
 		{
-			JNSR jnsr = new JNSR(!compatibleTextRendering);
+			ButtonBarTextFormat jnsr = new ButtonBarTextFormat(!compatibleTextRendering);
 			jnsr.Multiline = true;
-			IntPtr dc = JNSS.c(IntPtr.Zero);
-			Graphics graphics = JNSF.Graphics_FromHdc(dc);
+			IntPtr dc = ToolTipNativeMethods.c(IntPtr.Zero);
+			Graphics graphics = HelperFunctions.Graphics_FromHdc(dc);
 			tipSize = jnsr.MeasureText(graphics, text, Font, 10000).ToSize();
 			tipSize.Height++;
 			tipSize.Width++;
 			graphics.Dispose();
-			JNSS.a(IntPtr.Zero, dc);
+			ToolTipNativeMethods.a(IntPtr.Zero, dc);
 			tipSize.Width += 6;
 			tipSize.Height += 8;
 			jnsr.ResetFormat();
@@ -294,7 +294,7 @@ namespace Janus.Windows.ButtonBar
 				createParams.ExStyle += 524288;
 			}
 			CreateHandle(createParams);
-			JNSS.a(Handle, 4);
+			ToolTipNativeMethods.a(Handle, 4);
 			if (layered && fadeIn && fadeTimer != null)
 			{
 				fadeTimer.Start();
@@ -354,7 +354,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				CreateTipWindow();
 			}
-			JNSS.d(JNSS.a(IntPtr.Zero, 32512U));
+			ToolTipNativeMethods.d(ToolTipNativeMethods.a(IntPtr.Zero, 32512U));
 			shown = true;
 		}
 
@@ -381,7 +381,7 @@ namespace Janus.Windows.ButtonBar
 				return;
 			}
 			location = screenLocation;
-			JNSS.a(Handle, IntPtr.Zero, screenLocation.X, screenLocation.Y, 0, 0, 529);
+			ToolTipNativeMethods.a(Handle, IntPtr.Zero, screenLocation.X, screenLocation.Y, 0, 0, 529);
 			if (layered)
 			{
 				UpdateLayered(location);
@@ -412,7 +412,7 @@ namespace Janus.Windows.ButtonBar
 			}
 			if (shown)
 			{
-				JNSS.a(Handle, 0);
+				ToolTipNativeMethods.a(Handle, 0);
 				DestroyHandle();
 			}
 			if (removeFilterTimer != null)
@@ -452,7 +452,7 @@ namespace Janus.Windows.ButtonBar
 			Application.RemoveMessageFilter(this);
 			if (shown)
 			{
-				JNSS.a(Handle, 0);
+				ToolTipNativeMethods.a(Handle, 0);
 				DestroyHandle();
 				if (removeFilterTimer != null)
 				{
@@ -536,7 +536,7 @@ namespace Janus.Windows.ButtonBar
 				OnPaintMessage(m);
 				return;
 			case 32:
-				JNSS.d(JNSS.a(IntPtr.Zero, 32512U));
+				ToolTipNativeMethods.d(ToolTipNativeMethods.a(IntPtr.Zero, 32512U));
 				return;
 			case 33:
 				m.Result = (IntPtr)3;
@@ -568,41 +568,41 @@ namespace Janus.Windows.ButtonBar
 			}
 			Rectangle bounds = new Rectangle(0, 0, tipSize.Width, tipSize.Height);
 			PaintTip(graphics, bounds);
-			IntPtr dc = JNSS.c(IntPtr.Zero);
-			IntPtr hdc = JNSS.e(dc);
+			IntPtr dc = ToolTipNativeMethods.c(IntPtr.Zero);
+			IntPtr hdc = ToolTipNativeMethods.e(dc);
 			IntPtr hgdiobj = bitmap.GetHbitmap(Color.FromArgb(0));
-			IntPtr hgdiobj2 = JNSS.b(hdc, hgdiobj);
-			JNSS.ac ac;
+			IntPtr hgdiobj2 = ToolTipNativeMethods.b(hdc, hgdiobj);
+			ToolTipNativeMethods.ac ac;
 			ac.a = screenPos.X;
 			ac.b = screenPos.Y;
-			JNSS.ac ac2;
+			ToolTipNativeMethods.ac ac2;
 			ac2.a = 0;
 			ac2.b = 0;
-			JNSS.ad ad;
+			ToolTipNativeMethods.ad ad;
 			ad.a = tipSize.Width;
 			ad.b = tipSize.Height;
-			JNSS.ag ag = default(JNSS.ag);
+			ToolTipNativeMethods.ag ag = default(ToolTipNativeMethods.ag);
 			ag.a = 0;
 			ag.c = (byte)opacity;
 			ag.b = 0;
 			ag.d = 1;
-			JNSS.a(Handle, dc, ref ac, ref ad, hdc, ref ac2, 0, ref ag, 2);
-			JNSS.b(hdc, hgdiobj2);
-			JNSS.a(IntPtr.Zero, dc);
-			JNSS.b(hgdiobj);
-			JNSS.vq(hdc);
+			ToolTipNativeMethods.a(Handle, dc, ref ac, ref ad, hdc, ref ac2, 0, ref ag, 2);
+			ToolTipNativeMethods.b(hdc, hgdiobj2);
+			ToolTipNativeMethods.a(IntPtr.Zero, dc);
+			ToolTipNativeMethods.b(hgdiobj);
+			ToolTipNativeMethods.vq(hdc);
 			graphics.Dispose();
 			bitmap.Dispose();
 		}
 
 		protected void OnPaintMessage(Message m)
 		{
-			JNSS.af af = default(JNSS.af);
-			IntPtr hdc = JNSS.a(m.HWnd, ref af);
-			JNSS.ae ae = default(JNSS.ae);
-			JNSS.a(m.HWnd, ref ae);
+			ToolTipNativeMethods.af af = default(ToolTipNativeMethods.af);
+			IntPtr hdc = ToolTipNativeMethods.a(m.HWnd, ref af);
+			ToolTipNativeMethods.ae ae = default(ToolTipNativeMethods.ae);
+			ToolTipNativeMethods.a(m.HWnd, ref ae);
 			Rectangle bounds = new Rectangle(0, 0, ae.c - ae.a, ae.d - ae.b);
-			Graphics graphics = JNSF.Graphics_FromHdc(hdc);
+			Graphics graphics = HelperFunctions.Graphics_FromHdc(hdc);
 			Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height);
 			Graphics graphics2 = Graphics.FromImage(bitmap);
 			if (!compatibleTextRendering)
@@ -614,7 +614,7 @@ namespace Janus.Windows.ButtonBar
 			graphics2.Dispose();
 			bitmap.Dispose();
 			graphics.Dispose();
-			JNSS.vs(m.HWnd, ref af);
+			ToolTipNativeMethods.vs(m.HWnd, ref af);
 		}
 
 		private void InitializeTimers()

@@ -5,12 +5,12 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar.Internal
 {
-	internal class JNSO : Form
+	internal class ItemTextPopup : Form
 	{
 		private ButtonBarItem item;
 		private Bitmap picture;
 
-		internal JNSO(ButtonBarItem item, int width, int height)
+		internal ItemTextPopup(ButtonBarItem item, int width, int height)
 		{
 			this.item = item;
 			this.picture = new Bitmap(width, height);

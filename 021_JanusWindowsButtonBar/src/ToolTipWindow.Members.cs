@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal partial class JNSQ
+	internal partial class ToolTipWindow
 	{
 		internal void a(Color foreColor)
 		{

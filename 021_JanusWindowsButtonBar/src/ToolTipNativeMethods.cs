@@ -1,11 +1,11 @@
-// The Win32 declarations (user32, gdi32) that the layered tooltip window JNSQ calls, under the names
-// JNSQ uses for them.
+// The Win32 declarations (user32, gdi32) that the layered tooltip window ToolTipWindow calls, under the names
+// ToolTipWindow uses for them.
 using System;
 using System.Runtime.InteropServices;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal static class JNSS
+	internal static class ToolTipNativeMethods
 	{
 		/// <summary>POINT.</summary>
 		[StructLayout(LayoutKind.Sequential)]

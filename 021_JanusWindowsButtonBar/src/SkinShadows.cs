@@ -5,7 +5,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal partial class JNSC
+	internal partial class SkinShadows
 	{
 		private Janus.Windows.Common.JanusColorScheme janusColorScheme1;
 		// Control DarkColor
@@ -41,7 +41,7 @@ namespace Janus.Windows.ButtonBar
 		// Tree Light Light based pen
 		Pen treeLightLightPen;
 
-		internal JNSC()
+		internal SkinShadows()
 		{
 		}
 
@@ -381,7 +381,7 @@ namespace Janus.Windows.ButtonBar
 			ResetPens();
 		}
 
-		public Rectangle DrawBorders(Graphics graphics, JNSC shadows, Rectangle rect, newBorderStyle borderStyle)
+		public Rectangle DrawBorders(Graphics graphics, SkinShadows shadows, Rectangle rect, newBorderStyle borderStyle)
 		{
 			if(shadows == null){
 				return rect;
@@ -391,10 +391,10 @@ namespace Janus.Windows.ButtonBar
 
 			if(borderStyle == newBorderStyle.Flat){
 				if(TreeLightLightColor != Color.Empty) {
-					return JNSF.DrawBorders(graphics, TreeLightPen, rect, BorderFlags.All);
+					return HelperFunctions.DrawBorders(graphics, TreeLightPen, rect, BorderFlags.All);
 				}
 				else{
-					return JNSF.DrawBorders(graphics, shadows.Tree3DDarkDarkPen, rect, BorderFlags.All);
+					return HelperFunctions.DrawBorders(graphics, shadows.Tree3DDarkDarkPen, rect, BorderFlags.All);
 				}
 			}
 
@@ -489,7 +489,7 @@ namespace Janus.Windows.ButtonBar
 			if(flagsIn){
 				if(groupAppearance == GroupAppearance.Flat)
 				{
-					rect = JNSF.DrawBorders(oGraphics, TreeLightPen, rect, BorderFlags.All);
+					rect = HelperFunctions.DrawBorders(oGraphics, TreeLightPen, rect, BorderFlags.All);
 				}
 				else
 				{
@@ -500,7 +500,7 @@ namespace Janus.Windows.ButtonBar
 				if(flagsFocus){
 					if(groupAppearance == GroupAppearance.Flat)
 					{
-						rect = JNSF.DrawBorders(oGraphics, TreeLightPen, rect, BorderFlags.All);
+						rect = HelperFunctions.DrawBorders(oGraphics, TreeLightPen, rect, BorderFlags.All);
 					}
 					else
 					{
@@ -576,14 +576,14 @@ namespace Janus.Windows.ButtonBar
 						rect = DrawBorders(Graf, this, rect, newBorderStyle.SunkenLight3D);
 						break;
 					case GroupAppearance.Standard:
-						rect = JNSF.DrawBorders(Graf, Tree3DDarkPen, rect, borderFlagShow);
+						rect = HelperFunctions.DrawBorders(Graf, Tree3DDarkPen, rect, borderFlagShow);
 						break;
 					case GroupAppearance.Flat:
 						if(TreeLightLightColor != Color.Empty){
-							rect = JNSF.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
+							rect = HelperFunctions.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
 						}
 						else{
-							rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+							rect = HelperFunctions.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 						}
 						break;
 					case GroupAppearance.PopUp:
@@ -605,18 +605,18 @@ namespace Janus.Windows.ButtonBar
 						 if(flagsGroup)
 						 {
 							 if(TreeLightLightColor != Color.Empty){
-								 rect = JNSF.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
+								 rect = HelperFunctions.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
 							 }
 							 else{
-								 rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+								 rect = HelperFunctions.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 							 }
 						 }
 						 else{
 							 if(TreeLightLightColor != Color.Empty){
-								 rect = JNSF.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
+								 rect = HelperFunctions.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
 							 }
 							 else{
-								 rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+								 rect = HelperFunctions.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 							 }
 						 }
 						 break;
@@ -626,7 +626,7 @@ namespace Janus.Windows.ButtonBar
 							 rect = DrawBorders(Graf, this, rect, newBorderStyle.RaisedLight3D);
 						 }
 						 else{
-							 rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+							 rect = HelperFunctions.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 						 }
 						 break;
 				 }
