@@ -1,4 +1,4 @@
-// The fields that ButtonBar.2.cs to ButtonBar.9.cs use under their own names. A name that means a
+// The fields that the other ButtonBar.*.cs pieces use under their own names. A name that means a
 // field ButtonBar.cs declares is a reference to that field; the others are declared here, one meaning each.
 using System;
 using System.ComponentModel;
@@ -116,7 +116,7 @@ namespace Janus.Windows.ButtonBar
 		private int cd = -1;
 		private bool cf;
 		private bool cg;
-		private JNSQ ci;
+		private ToolTipWindow ci;
 		private bool cj;
 		private bool ck;
 		private bool cl;
@@ -132,11 +132,11 @@ namespace Janus.Windows.ButtonBar
 		private bool dc;
 		private ButtonBarItem df;
 		private ButtonBarItem dg;
-		private JNSO dh;
+		private ItemTextPopup dh;
 		private bool dn;
 		private bool ds;
 		private bool du;
-		private JNSC dy = new JNSC();
+		private SkinShadows dy = new SkinShadows();
 		private ButtonBarPainter dz;
 		private bool ea;
 		private static readonly object eb = new object();
