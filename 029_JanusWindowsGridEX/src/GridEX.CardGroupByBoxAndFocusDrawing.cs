@@ -364,13 +364,13 @@ namespace Janus.Windows.GridEX
             {
                 wb = true;
                 base.OnGotFocus(EventArgs.Empty);
-                ax();
+                InvalidateSelectedRows();
             }
         }
         /// <summary>
         /// Acts only when focus has left the control and all its children; losing focus to a child
         /// does nothing. It cancels the header drag and the column resize when wx and wr are set, clears wb, runs the
-        /// base lost-focus logic, calls ax() and finally clears the hot item.
+        /// base lost-focus logic, calls InvalidateSelectedRows() and finally clears the hot item.
         /// </summary>
         private void BrowseStateBackward()
         {
@@ -386,7 +386,7 @@ namespace Janus.Windows.GridEX
 
                 base.OnLostFocus(EventArgs.Empty);
 
-                ax();
+                InvalidateSelectedRows();
 
                 this.SetHotItem(null);
             }
@@ -441,18 +441,18 @@ namespace Janus.Windows.GridEX
             }
 
             base.OnEnter(e);
-            ax();
+            InvalidateSelectedRows();
         }
         protected override void OnLeave(EventArgs e)
         {
-            // While yc is set, leaving is ignored entirely: both the base Leave handling and ax()
+            // While yc is set, leaving is ignored entirely: both the base Leave handling and InvalidateSelectedRows()
             // are skipped.
             if (yc)
                 return;
 
             base.OnLeave(e);
 
-            ax();
+            InvalidateSelectedRows();
         }
         /// <summary>
         /// Empty when xd is false or vw is below 1. Otherwise it is the full-width top band of the
@@ -867,13 +867,13 @@ namespace Janus.Windows.GridEX
                     if (hotItemValue != null)
                     {
                         hotItemValue.Pressed = false;
-                        this.e(hotItemValue);
+                        this.InvalidateItem(hotItemValue);
                     }
                     hotItemValue = value;
                     if (hotItemValue != null)
                     {
                         hotItemValue.Pressed = true;
-                        this.e(hotItemValue);
+                        this.InvalidateItem(hotItemValue);
 
                         switch (hotItemValue.ItemType)
                         {
@@ -949,7 +949,7 @@ namespace Janus.Windows.GridEX
                 if (pressedLayoutItem.IsHotTrackable(controlStyle.Stylers))
                 {
                     pressedLayoutItem.Pressed = true;
-                    this.e(pressedLayoutItem);
+                    this.InvalidateItem(pressedLayoutItem);
                     Update();
                 }
                 else
@@ -998,7 +998,7 @@ namespace Janus.Windows.GridEX
                    selectedItems.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
             {
-                cellRect = this.AdjustCalcRectangle(layout.GetBounds(), bw() == 0);
+                cellRect = this.AdjustCalcRectangle(layout.GetBounds(), GetFrozenColumnCount() == 0);
                 if (cellRect.Width > 0 && cellRect.Height > 0)
                 {
                     // Clamped horizontally to the client area: X -5 with width 100 becomes X 0
@@ -1151,11 +1151,11 @@ namespace Janus.Windows.GridEX
                 switch (scrollCode)
                 {
                     case 2:
-                        d(base.HorizontalScrollBar.Value);
+                        ScrollHorizontallyTo(base.HorizontalScrollBar.Value);
                         break;
 
                     case 3:
-                        d(base.HorizontalScrollBar.Value);
+                        ScrollHorizontallyTo(base.HorizontalScrollBar.Value);
                         this.Update();
                         break;
 
@@ -1211,8 +1211,8 @@ namespace Janus.Windows.GridEX
             if (this.RootTable != null)
             {
                 GridEXFormatStyle headerFormatStyle = GetHeaderFormatStyle(RootTable);
-                LayoutRowInfo layout = RootTable.Layout(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
-                int workOffsetValue = b(layout);
+                LayoutRowInfo layout = RootTable.Layout(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, GetFrozenColumnCount(), true);
+                int workOffsetValue = GetFrozenWidth(layout);
                 foreach (LayoutItem item in layout.items)
                 {
                     if (item.ItemType == LayoutItemType.ColumnHeader || item.ItemType == LayoutItemType.EmptyHeader)

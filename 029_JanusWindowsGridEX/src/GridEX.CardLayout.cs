@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow gRow = this.GetGridEXRow(current);
 
-				this.a(gRow, false);
+				this.PrepareRow(gRow, false);
 				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
@@ -213,7 +213,7 @@ namespace Janus.Windows.GridEX
 
 			// n(FirstRow) is called whenever FirstRow differs from Row, before firstRowIndex is read.
 			if (FirstRow != Row)
-				n(FirstRow);
+				SetRowAndSelect(FirstRow);
 
 			int line = firstRowIndex;
 
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow gRow = this.GetGridEXRow(current);
 
-				this.a(gRow, false);
+				this.PrepareRow(gRow, false);
 				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
             if (RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
-                return b(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
+                return CreateColumnSetCard(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
             return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth, null);
 		}
 
@@ -402,7 +402,7 @@ namespace Janus.Windows.GridEX
 		/// The card of a table that uses column sets: the fields of its visible sets, set by set in their order of
 		/// position, each set's columns row by row.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.CardLayoutInfo b(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
+		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateColumnSetCard(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
 			ArrayList sets = new ArrayList(RootTable.ColumnSets);
 			sets.Sort(new GridEXColumnSetCollection.PositionComparer());
@@ -471,7 +471,7 @@ namespace Janus.Windows.GridEX
                     item.CaptionImage = row.Cells[RootTable.Columns.CardCaptionColumn.Index].GetImage(GetImageList());
 
                 if (this.showErrors && HasRowError(row))
-                    item.CaptionImage = this.bv();
+                    item.CaptionImage = this.GetErrorImage();
 
                 renderer.itemsValue.Add(item);
 

@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal void aM()
         {
-            n();
+            Relayout();
             if (agc != null)
                 agc.NotifyClients(AccessibleEvents.Reorder);
         }

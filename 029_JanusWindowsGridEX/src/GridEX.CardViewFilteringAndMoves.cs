@@ -1,9 +1,9 @@
 /*
  * Part of the GridEX grid control. It commits or cancels the edit of the row held in currentGridEXRow, and turns
  * filter-row cells into one AND-joined filter on the root table. It also stores card-view and
- * appearance settings that relayout through n() or repaint, moves between root-table records for
+ * appearance settings that relayout through Relayout() or repaint, moves between root-table records for
  * the record navigator, and keeps a single field chooser window. Most paths share the row in currentGridEXRow,
- * the filter row in filterRow and the data source object dataSourceManager. They end with n(), and moves end with az(),
+ * the filter row in filterRow and the data source object dataSourceManager. They end with Relayout(), and moves end with SelectCurrentRowOnly(),
  * so the display follows every change. Edits are committed through aL before a new record is
  * started, because MoveToNewRecord calls UpdateData first.
  */
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
                         // called and the edit stays open, so the caller sees false and the row is not ended.
                         if (!canUpdateRow(tmp))
                         {
-                            f(currentGridEXRow);
+                            InvalidateRow(currentGridEXRow);
                             return false;
                         }
                         // A row that was entered but not changed counts as a commit that
@@ -115,10 +115,10 @@ namespace Janus.Windows.GridEX
                         if (newRow == null)
                             newRow = currentGridEXRow;
                         currentGridEXRow = newRow;
-                        // az() is called only when the row is not already selected, so a committed
+                        // SelectCurrentRowOnly() is called only when the row is not already selected, so a committed
                         // row ends up selected.
                         if (currentGridEXRow != null && !currentGridEXRow.Selected)
-                            az();
+                            SelectCurrentRowOnly();
                         // afl holds the committed row only while the Added or Updated event runs;
                         // the finally block clears it even if a handler throws.
                         afl = newRow;
@@ -200,7 +200,7 @@ namespace Janus.Windows.GridEX
                     yo = value;
                     if (View == View.CardView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
                     cardCaptionPrefix = value;
                     if (viewMode == View.CardView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX
                     cardSpacingValue = value;
                     if (viewMode != View.TableView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                     cardInnerSpacing = value;
                     if (viewMode != View.TableView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -334,7 +334,7 @@ namespace Janus.Windows.GridEX
                     cardViewGridlines = value;
                     if (viewMode != View.TableView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX
                     showEmptyFields = value;
                     if (viewMode == View.CardView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -403,7 +403,7 @@ namespace Janus.Windows.GridEX
                     allowCardSizing = value;
                     if (viewMode == View.CardView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -433,7 +433,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (viewMode != View.TableView)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -460,7 +460,7 @@ namespace Janus.Windows.GridEX
                     cardHeaders = value;
                     if (viewMode != View.SingleCard)
                     {
-                        n();
+                        Relayout();
                     }
                 }
             }
@@ -470,7 +470,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void CollapseCards()
         {
-            // Rows are collapsed only outside TableView and when a row manager exists, but n()
+            // Rows are collapsed only outside TableView and when a row manager exists, but Relayout()
             // runs in every case. Each row is changed through JanusRowHelper.a(row).b(false).
             if (viewMode != View.TableView && aR() != null)
             {
@@ -480,7 +480,7 @@ namespace Janus.Windows.GridEX
                     JanusRowHelper.a(row).b(false);
                 }
             }
-            n();
+            Relayout();
         }
         /// <summary>
         /// Expands all cards in a card view.
@@ -498,7 +498,7 @@ namespace Janus.Windows.GridEX
                     JanusRowHelper.a(row).b(true);
                 }
             }
-            n();
+            Relayout();
         }
         #endregion
         #region Highlighted Row Behavior
@@ -514,7 +514,7 @@ namespace Janus.Windows.GridEX
             set
             {
                 // Undefined enum values are rejected. When the control does not contain focus,
-                // ax() is called so the new setting shows at once. While focused, the setting only
+                // InvalidateSelectedRows() is called so the new setting shows at once. While focused, the setting only
                 // takes effect once focus leaves.
                 if (!Enum.IsDefined(typeof(HideSelection), value))
                     throw new InvalidEnumArgumentException();
@@ -523,7 +523,7 @@ namespace Janus.Windows.GridEX
                     hideSelection = value;
                     if (!this.ContainsFocus)
                     {
-                        ax();
+                        InvalidateSelectedRows();
                     }
                 }
 
@@ -570,7 +570,7 @@ namespace Janus.Windows.GridEX
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            n();
+            Relayout();
         }
 
         #region Alternating Format
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
                 if (value != alternatingColors)
                 {
                     alternatingColors = value;
-                    n();
+                    Relayout();
                 }
             }
         }
@@ -656,9 +656,9 @@ namespace Janus.Windows.GridEX
                         currentGridEXRow = null;
                         // If t(oldRow) fails, the grid calls n(-3) and stops, so currentGridEXRow stays null and
                         // the selection is not rebuilt.
-                        if (!t(oldRow))
+                        if (!IsValidRowPosition(oldRow))
                         {
-                            n(-3);
+                            SetRowAndSelect(-3);
                             return;
                         }
                         currentGridEXRow = GetRow(oldRow);
@@ -673,7 +673,7 @@ namespace Janus.Windows.GridEX
                             selectedItems.Add(new GridEXSelectedItem(this, currentGridEXRow.a()));
                             selectedItems.Sort();
                         }
-                        n();
+                        Relayout();
                         return;
                     }
                 }
@@ -694,7 +694,7 @@ namespace Janus.Windows.GridEX
                                 // one, and moves there; with none, it falls back to n(0).
                                 if (data.RowManagerPosition != -1)
                                 {
-                                    n(data.RowManagerPosition);
+                                    SetRowAndSelect(data.RowManagerPosition);
                                     return;
                                 }
                                 else
@@ -702,14 +702,14 @@ namespace Janus.Windows.GridEX
                                     while ((data = data.ParentRow) != null && data.RowManagerPosition == -1) ;
                                     if (data != null && data.RowManagerPosition != -1)
                                     {
-                                        n(data.RowManagerPosition);
+                                        SetRowAndSelect(data.RowManagerPosition);
                                         return;
                                     }
                                 }
                             }
                         }
                     }
-                    n(0);
+                    SetRowAndSelect(0);
                 }
             }
         }
@@ -746,7 +746,7 @@ namespace Janus.Windows.GridEX
                     forceChanged = true;
             }
             rowMap.b();
-            n();
+            Relayout();
             if (currentGridEXRow != null)
                 if (currentGridEXRow.RowType != RowType.FilterRow)
                     l(forceChanged);
@@ -775,7 +775,7 @@ namespace Janus.Windows.GridEX
                         dataCell.SetValue(ht[dataCell.Column], false);
                 }
             }
-            n();
+            Relayout();
         }
         /// <summary>
         /// Handlers are added and removed without a lock. The delegate is read, combined or
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.GridEX
                     {
                         RemoveFilters();
                     }
-                    n();
+                    Relayout();
                 }
             }
         }
@@ -1163,7 +1163,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// A row from this grid is looked up again by its DataRow, so an outdated row object is
         /// replaced before it is scrolled into view, made current through w and selected through
-        /// az. A row from another grid throws InvalidOperationException. A row with no GridEX is
+        /// SelectCurrentRowOnly. A row from another grid throws InvalidOperationException. A row with no GridEX is
         /// ignored. A null row sets Row to -3.
         /// </summary>
         public void MoveTo(GridEXRow row)
@@ -1179,8 +1179,8 @@ namespace Janus.Windows.GridEX
                             row = GetRow(row.a().DataRow);
                         }
                         row.a().EnsureVisible();
-                        w(row.Position);
-                        az();
+                        SetCurrentRow(row.Position);
+                        SelectCurrentRowOnly();
                     }
                 }
                 else
@@ -1332,8 +1332,8 @@ namespace Janus.Windows.GridEX
                         }
                         // The row is selected only when c(parentPos, currentGridEXColumn) reports that the new
                         // record was entered.
-                        if (this.c(parentPos, currentGridEXColumn))
-                            az();
+                        if (this.SetCurrentCell(parentPos, currentGridEXColumn))
+                            SelectCurrentRowOnly();
                     }
                 }
             }
@@ -1460,7 +1460,7 @@ namespace Janus.Windows.GridEX
                 {
                     t.needsLayout = true;
                 }
-                n();
+                Relayout();
             }
         }
         

@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX
 
 			// The item for the current row currentGridEXRow and column currentGridEXColumn is tested with g(item). When it is
 			// rejected, the else branch tries filter-row editing through b(currentGridEXRow, currentGridEXColumn) instead.
-			Janus.Windows.GridEX.Internal.LayoutItem item = this.a(currentGridEXRow, currentGridEXColumn);
+			Janus.Windows.GridEX.Internal.LayoutItem item = this.GetCellItem(currentGridEXRow, currentGridEXColumn);
 			if (g(item))
 			{
 				// Records in cellChangedBeforeEdit whether the cell already had changes before editing began, read
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX
 				// The item is looked up again after EditingCell, because handlers may have changed
 				// the current row or column. If it is no longer accepted by g, the guard is
 				// cleared and nothing is edited.
-				item = this.a(currentGridEXRow, currentGridEXColumn);
+				item = this.GetCellItem(currentGridEXRow, currentGridEXColumn);
 				if (!g(item))
 				{
 					xu = false;
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
 					if (item.ChildItems != null)
 					{
 						UpdateButtonsVisibility(item);
-						this.e(item);
+						this.InvalidateItem(item);
 					}
 
 					// With SameAsEditType the filter cell follows the column's EditType, so a
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 			// was taken.
 			if (editContainer != null)
 			{
-				f(currentGridEXRow);
+				InvalidateRow(currentGridEXRow);
 				OnEditModeChanged(EventArgs.Empty);
 			}
 			xu = false;
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
 			{
 				ensureEdit();
 				currentGridEXRow.BeginEdit();
-				f(currentGridEXRow);
+				InvalidateRow(currentGridEXRow);
 			}
 		}
 
@@ -759,7 +759,7 @@ namespace Janus.Windows.GridEX
 							OnFirstChange(new RowActionEventArgs(currentGridEXRow));
 						}
 
-						f(currentGridEXRow);
+						InvalidateRow(currentGridEXRow);
 					}
 
 					currentGridEXRow.Cells[currentGridEXColumn].DataChanged = true;
@@ -931,11 +931,11 @@ namespace Janus.Windows.GridEX
 				xx = false;
 				if (tempPosition < RowCount)
 				{
-					this.n(tempPosition);
+					this.SetRowAndSelect(tempPosition);
 				}
 				else
 				{
-					this.n(tempPosition - 1);
+					this.SetRowAndSelect(tempPosition - 1);
 				}
 			}
 			xy = true;
@@ -1011,11 +1011,11 @@ namespace Janus.Windows.GridEX
 					xx = false;
 					if (tempPosition < RowCount)
 					{
-						this.n(tempPosition);
+						this.SetRowAndSelect(tempPosition);
 					}
 					else
 					{
-						this.n(tempPosition - 1);
+						this.SetRowAndSelect(tempPosition - 1);
 					}
 				}
 
@@ -1150,7 +1150,7 @@ namespace Janus.Windows.GridEX
 		private bool IsSelectableCellAt(int position, int column)
 		{
 			// Rows are resolved as follows. Positions below -2, or -1 when IsNewRowOnTop() is false, give no
-			// row. Position ay() maps to the total row dataSourceManager.TotalRow, and positions past RowCount-1 give
+			// row. Position GetTotalRowPosition() maps to the total row dataSourceManager.TotalRow, and positions past RowCount-1 give
 			// none. Others come from dataSourceManager.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.GridEX
 			{
 				row = null;
 			}
-			else if (position == ay())
+			else if (position == GetTotalRowPosition())
 			{
 				row = this.GetGridEXRow(dataSourceManager.TotalRow);
 			}
@@ -1177,7 +1177,7 @@ namespace Janus.Windows.GridEX
 				column >= 0 && column < row.Table.Columns.Count)
 			{ // Row exists, Column is in the collection
 
-				Janus.Windows.GridEX.GridEXColumn currentColumn = d(row);
+				Janus.Windows.GridEX.GridEXColumn currentColumn = GetLastSelectableColumn(row);
 				if (currentColumn != null)
 				{
 

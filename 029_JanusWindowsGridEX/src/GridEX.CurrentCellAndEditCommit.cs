@@ -55,14 +55,14 @@ namespace Janus.Windows.GridEX
                     if (!IsSelectableCell(row, col))
                     {
                         if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
-                            return this.l(rowIndex, col.Position);
+                            return this.SetCurrentCell(rowIndex, col.Position);
                         else
-                            return this.l(rowIndex, col.navigationIndex);
+                            return this.SetCurrentCell(rowIndex, col.navigationIndex);
                     }
                 }
                 else
                 {
-                    col = GridEX.e(row);
+                    col = GridEX.GetFirstSelectableColumn(row);
                 }
 
                 // Outside Table view the column is kept only when the flag read through JanusRowHelper for
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                 // An index that t rejects is clamped to the last row, so rowIndex 12 with RowCount
                 // 10 becomes 9. The value -3 is left as it is and later leads to b being given a
                 // null row.
-                if (!this.t(rowIndex) && rowIndex != -3)
+                if (!this.IsValidRowPosition(rowIndex) && rowIndex != -3)
                     rowIndex = RowCount - 1;
 
                 if (rowIndex != -3)
@@ -148,18 +148,18 @@ namespace Janus.Windows.GridEX
                     }
                     // f runs on currentGridEXRow both before and after ChangeCurrentRow, so it reaches the row held before
                     // and the one held after it.
-                    this.f(currentGridEXRow);
+                    this.InvalidateRow(currentGridEXRow);
                     this.ChangeCurrentRow(row, true);
-                    this.f(currentGridEXRow);
+                    this.InvalidateRow(currentGridEXRow);
                 }
                 else
                 {
-                    this.f(currentGridEXRow);
+                    this.InvalidateRow(currentGridEXRow);
                     this.ChangeCurrentRow((GridEXRow)null, true);
                 }
             }
             else if (currentGridEXColumn != col)
-                this.f(currentGridEXRow);
+                this.InvalidateRow(currentGridEXRow);
 
             // tryEndEdit runs again after the row switch, and its result is not checked.
             tryEndEdit();
@@ -701,7 +701,7 @@ namespace Janus.Windows.GridEX
 									}
 									editContainer = ec;
 									aev = null;
-									this.f(currentGridEXRow);
+									this.InvalidateRow(currentGridEXRow);
 									return false;
 								}
 							}
@@ -888,7 +888,7 @@ namespace Janus.Windows.GridEX
 							if (UpdateData() && currentGridEXRow != null && currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
 							{
 								int r = Row + 1;
-								if (this.t(r))
+								if (this.IsValidRowPosition(r))
 								{
 									Row = r;
 								}
@@ -1038,17 +1038,17 @@ namespace Janus.Windows.GridEX
                                 currentGridEXRow.DataChanged = false;
                                 currentGridEXRow.CancelEdit();
                                 currentGridEXRow = null;
-                                this.n(row);
+                                this.SetRowAndSelect(row);
                                 Col = col;
-                                this.n();
+                                this.Relayout();
                                 yk = false;
                                 afh = false;
                             }
                             else
                             {
-                                this.f(currentGridEXRow);
+                                this.InvalidateRow(currentGridEXRow);
                             }
-                            this.f(currentGridEXRow);
+                            this.InvalidateRow(currentGridEXRow);
                         }
 						OnCellEditCanceled(new Janus.Windows.GridEX.ColumnActionEventArgs(currentGridEXColumn));
 						if (cancelRow)
@@ -1069,8 +1069,8 @@ namespace Janus.Windows.GridEX
 							currentGridEXRow.DataChanged = false;
 							currentGridEXRow.CancelEdit();
 							currentGridEXRow = null;
-							this.n(rowPosition);
-							this.n();
+							this.SetRowAndSelect(rowPosition);
+							this.Relayout();
 							yk = false;
 						}
 						else if (currentGridEXRow.DataRow != null)
@@ -1080,8 +1080,8 @@ namespace Janus.Windows.GridEX
 							currentGridEXRow.DataChanged = false;
 							currentGridEXRow.CancelEdit();
 							currentGridEXRow = null;
-							this.n(rowPosition);
-							this.n();
+							this.SetRowAndSelect(rowPosition);
+							this.Relayout();
 							yk = false;
 						}
 						DataChanged = false;
@@ -1139,14 +1139,14 @@ namespace Janus.Windows.GridEX
 				}
 				else
 				{
-					cellStyle = this.a(currentGridEXRow, currentGridEXColumn);
+					cellStyle = this.GetCellItem(currentGridEXRow, currentGridEXColumn);
 				}
 				if (cellStyle != null)
 				{
 					if (refreshList && cellStyle.ChildItems != null)
 					{
 						this.UpdateButtonsVisibility(cellStyle);
-						this.e(cellStyle);
+						this.InvalidateItem(cellStyle);
 					}
 					// The editor takes the cell's content rectangle: its grid lines, margins, row selector, expand
 					// box and shown buttons are left out, so a click on them reaches the grid.
@@ -1159,10 +1159,10 @@ namespace Janus.Windows.GridEX
 		            // overlap. With a client width of 500 and th of 40, X becomes 39 and the width
 		            // 460. In right-to-left layout X returns to ClientRectangle.Left, which is 0
 		            // in Windows Forms, so the width stays 460.
-		            if (bw() != 0 && cellStyle.Scrollable)
+		            if (GetFrozenColumnCount() != 0 && cellStyle.Scrollable)
 					{
 						int th = 0;
-						th = this.b((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
+						th = this.GetFrozenWidth((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
 						if (th != 0)
 						{
 							clientRectangle = new Rectangle(clientRectangle.Left + th - 1, clientRectangle.Top, clientRectangle.Width - th, clientRectangle.Height);

@@ -904,7 +904,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-               n(0);
+               SetRowAndSelect(0);
 
                if (Row == -3)
                {
@@ -912,7 +912,7 @@ namespace Janus.Windows.GridEX
                   {
                      MoveToNewRecord();
                   }
-                  else if (t(-2))
+                  else if (IsValidRowPosition(-2))
                   {
                      Row = -2;
                   }
@@ -1214,7 +1214,7 @@ namespace Janus.Windows.GridEX
          set
          {
             if (View == View.TableView)
-               d(value);
+               ScrollHorizontallyTo(value);
             else FirstRow = value;
          }
       }
@@ -1313,7 +1313,7 @@ namespace Janus.Windows.GridEX
                // is set to whatever Row actually became.
                if (viewMode == View.SingleCard)
                {
-                  n(firstRowIndex);
+                  SetRowAndSelect(firstRowIndex);
                   firstRowIndex = Row;
                }
             }

@@ -329,8 +329,8 @@ namespace Janus.Windows.GridEX
 					// The row is scrolled into view before the move, then the current-row display
 					// is updated for the new position.
 					currentRow.a().EnsureVisible();
-					n(currentRow.Position);
-					n();
+					SetRowAndSelect(currentRow.Position);
+					Relayout();
 				}
 			}
 		}

@@ -650,7 +650,7 @@ namespace Janus.Windows.GridEX
 				// Each row is converted with g and passed to this.a with false before gridRow.a
 				// appends its text, using the same two delimiters as the rest of the output.
 				GridEXRow gridRow = this.GetGridEXRow(row);
-				this.a(gridRow, false);
+				this.PrepareRow(gridRow, false);
 				gridRow.a(builder, columnDelimeter, rowDelimeter);
 			}
 			return builder.ToString();

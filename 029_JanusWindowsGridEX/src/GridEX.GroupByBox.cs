@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX
 		/// by a connector. With allTables the child tables that have groups follow, each on a line of its own led by
 		/// a header of the table. Returns the height of the box.
 		/// </summary>
-		private int a(LayoutRowInfoCollection layoutRows, Graphics graphics, GridEXTable table, bool allTables, int top)
+		private int LayoutGroupByBox(LayoutRowInfoCollection layoutRows, Graphics graphics, GridEXTable table, bool allTables, int top)
 		{
 			LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.GroupByBox, table);
 			row.Location = new Point(this.ClientRectangle.Left, top);

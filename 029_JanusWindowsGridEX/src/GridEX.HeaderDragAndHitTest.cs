@@ -72,10 +72,10 @@ namespace Janus.Windows.GridEX
                         }
                         else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
                         {
-                            // A dragged column whose Position is below this.bw() is accepted only
+                            // A dragged column whose Position is below this.GetFrozenColumnCount() is accepted only
                             // while it is hidden. Any other column is accepted only on a header
                             // row of its own table.
-                            if (headerDrag.ajq.Column.Position < this.bw())
+                            if (headerDrag.ajq.Column.Position < this.GetFrozenColumnCount())
                                 headerDrag.a(!headerDrag.ajq.Column.Visible);
                             else
                                 headerDrag.a(row.Table == headerDrag.ajq.Column.Table);
@@ -91,13 +91,13 @@ namespace Janus.Windows.GridEX
                         if (!headerDrag.a())
                             break;
 
-                        // frozenX marks where back-scrolling starts. With this.bw() at zero it
+                        // frozenX marks where back-scrolling starts. With this.GetFrozenColumnCount() at zero it
                         // stays 0, so in left-to-right layout the grid scrolls back only when pt.X
                         // is below 8, the first 8 pixels of the client area.
                         frozenX = 0;
-                        if (this.bw() != 0)
+                        if (this.GetFrozenColumnCount() != 0)
                         {
-                            frozenX = row.GetRightEdge(this.bw()) - 8;
+                            frozenX = row.GetRightEdge(this.GetFrozenColumnCount()) - 8;
                         }
 
                         bool scrollBack = false;
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                                 // place.
                                 headerDrag.EraseArrows();
                                 headerDrag.EraseHeader();
-                                this.d(this.vg - 80);
+                                this.ScrollHorizontallyTo(this.vg - 80);
                                 this.Update();
                                 headerDrag.Move();
                             }
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         newPos = tableWidth - this.ClientRectangle.Width;
                                     }
-                                    this.d(newPos);
+                                    this.ScrollHorizontallyTo(newPos);
                                     this.Update();
                                     headerDrag.Move();
                                 }
@@ -200,10 +200,10 @@ namespace Janus.Windows.GridEX
                                             if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 headerDrag.ajo = column.Column.Position + 1;
-                                                // A target index below this.bw() is refused, so a
+                                                // A target index below this.GetFrozenColumnCount() is refused, so a
                                                 // column cannot be dropped in front of that
                                                 // boundary.
-                                                if (headerDrag.ajo < this.bw())
+                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
                                                 {
                                                     headerDrag.ajo = -1;
                                                     headerDrag.a(false);
@@ -224,21 +224,21 @@ namespace Janus.Windows.GridEX
                                             if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 headerDrag.ajo = column.Column.Position;
-                                                if (headerDrag.ajo < this.bw())
+                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
                                                 {
                                                     headerDrag.ajo = -1;
                                                     headerDrag.a(false);
                                                 }
-                                                else if (this.bw() != 0)
+                                                else if (this.GetFrozenColumnCount() != 0)
                                                 {
-                                                    // When this.bw() is nonzero, the x position from
-                                                    // row.a(this.bw()) is mapped through this.a(rect,
+                                                    // When this.GetFrozenColumnCount() is nonzero, the x position from
+                                                    // row.a(this.GetFrozenColumnCount()) is mapped through this.a(rect,
                                                     // false). The drop is refused if that boundary lies
                                                     // right of the marker, which keeps left-edge drops
                                                     // from landing inside the frozenX region.
                                                     Rectangle frozenRect = Rectangle.Empty;
 
-                                                    frozenRect.X = row.GetRightEdge(this.bw());
+                                                    frozenRect.X = row.GetRightEdge(this.GetFrozenColumnCount());
                                                     frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
@@ -259,7 +259,7 @@ namespace Janus.Windows.GridEX
                                         // In right-to-left layout the halves swap. When the
                                         // pointer is nearer the header's left edge, the marker
                                         // goes on that edge and the target is after the column.
-                                        // The same UseColumns and this.bw() checks as the
+                                        // The same UseColumns and this.GetFrozenColumnCount() checks as the
                                         // left-to-right branches apply.
                                         if (marker.Right - pt.X > pt.X - marker.X)
                                         {
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX
                                             if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 headerDrag.ajo = column.Column.Position + 1;
-                                                if (headerDrag.ajo < this.bw())
+                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
                                                 {
                                                     headerDrag.ajo = -1;
                                                     headerDrag.a(false);
@@ -285,12 +285,12 @@ namespace Janus.Windows.GridEX
                                             if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 headerDrag.ajo = column.Column.Position;
-                                                if (headerDrag.ajo < this.bw())
+                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
                                                 {
                                                     headerDrag.ajo = -1;
                                                     headerDrag.a(false);
                                                 }
-                                                else if (this.bw() != 0)
+                                                else if (this.GetFrozenColumnCount() != 0)
                                                 {
                                                     // This repeats the boundary check from the
                                                     // left-to-right branch. The marker is now on the
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
                                                     // refuses the drop.
                                                     Rectangle frozenRect = Rectangle.Empty;
 
-                                                    frozenRect.X = row.GetRightEdge(this.bw());
+                                                    frozenRect.X = row.GetRightEdge(this.GetFrozenColumnCount());
                                                     frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
                             {
                                 // Column set headers are compared only with other column set
                                 // headers, and their targets use the set's Position. These targets
-                                // get no layout-mode or this.bw() checks.
+                                // get no layout-mode or this.GetFrozenColumnCount() checks.
                                 if (column.ItemType == LayoutItemType.ColumnSetHeader &&
                                     marker.Contains(pt))
                                 {

@@ -73,9 +73,9 @@ namespace Janus.Windows.GridEX
 		/// <param name="refilteringTable">The refiltering table.</param>
 		internal void Refilter(GridEXTable refilteringTable)
 		{
-			// Calls rebind(false) and then n().
+			// Calls rebind(false) and then Relayout().
 			rebind(false);
-			n();
+			Relayout();
 		}
 
 		private GridEXRow GetDisplayRow(int rowPosition)

@@ -5,7 +5,7 @@
  * extends a row selection, tracks a column or card resize and moves or starts a header drag. Only
  * when no button is down does it hit-test and
  * call SetHotItem, which also picks the tooltip item. Layout properties store their backing field
- * and call n(); the rest of the file expands rows and cards, selects the image list, and maps
+ * and call Relayout(); the rest of the file expands rows and cards, selects the image list, and maps
  * positions, data records and totals to GridEXRow objects through dataSourceManager and g.
  */
 using System;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 				this.toolTipItem = jnsr;
 				// The tooltip is hidden for a null item, and for the current cell when EditMode is
 				// Never.
-				if (this.toolTipItem == null || (this.toolTipItem == this.a(this.currentGridEXRow, this.currentGridEXColumn) && this.EditMode == EditMode.Never))
+				if (this.toolTipItem == null || (this.toolTipItem == this.GetCellItem(this.currentGridEXRow, this.currentGridEXColumn) && this.EditMode == EditMode.Never))
 				{
 					HideToolTip();
 					return;
@@ -432,7 +432,7 @@ namespace Janus.Windows.GridEX
 					if (this.hotItem != null)
 					{
 						this.hotItem.Hot = false;
-						this.e(hotItem);
+						this.InvalidateItem(hotItem);
 					}
 					if (jnsc != null)
 					{
@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
 						{
 							hotItem = jnsc;
 							hotItem.Hot = true;
-							this.e(hotItem);
+							this.InvalidateItem(hotItem);
 						}
 						else
 						{
@@ -570,7 +570,7 @@ namespace Janus.Windows.GridEX
 							if (this.editContainer != null)
 								this.editContainer.ResumeUpDownRepeater();
 						}
-						this.e(hotItemValue);                        
+						this.InvalidateItem(hotItemValue);                        
 					}
                     return;
 				}
@@ -582,7 +582,7 @@ namespace Janus.Windows.GridEX
 						if (this.editContainer != null)
 							this.editContainer.SuspendUpDownRepeater();
 					}
-					this.e(hotItemValue);
+					this.InvalidateItem(hotItemValue);
 				}
 			}
 		}
@@ -765,7 +765,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Flips Expanded only for rows of an expandable table or rows that are JanusDataRow, then
-		/// calls n(). No changes are accepted and no expand events are raised here.
+		/// calls Relayout(). No changes are accepted and no expand events are raised here.
 		/// </summary>
 		internal void ToggleRowExpand(JanusRow row)
 		{
@@ -773,14 +773,14 @@ namespace Janus.Windows.GridEX
 			if (gridEXTable.IsExpandable() || row is JanusDataRow)
 			{
 				row.Expanded = !row.Expanded;
-				this.n();
+				this.Relayout();
 			}
 		}
 
 		/// <summary>
 		/// Does nothing unless ExpandableCards is on. UpdateData must succeed first, then
 		/// CollapsingRow or ExpandingRow (k or j) can veto the change. Only after that does the
-		/// state flip, n() run, and RowExpanded or RowCollapsed fire to match the new state.
+		/// state flip, Relayout() run, and RowExpanded or RowCollapsed fire to match the new state.
 		/// </summary>
 		internal void ToggleCardExpand(JanusRow row)
 		{
@@ -793,17 +793,17 @@ namespace Janus.Windows.GridEX
 				JNSBW jwsrd = JanusRowHelper.a(row);
 				if (jwsrd.b())
 				{
-					if (!k(row))
+					if (!CanCollapseRow(row))
 					{
 						return;
 					}
 				}
-				else if (!j(row))
+				else if (!CanExpandRow(row))
 				{
 					return;
 				}
 				jwsrd.b(!jwsrd.b());
-				n();
+				Relayout();
 				GridEXRow gridExRow = GetGridEXRow(row);
 				if (jwsrd.b())
 				{
@@ -844,12 +844,12 @@ namespace Janus.Windows.GridEX
 			}
 			set
 			{
-				// Like most layout setters here, this one stores the value and calls n() only when
+				// Like most layout setters here, this one stores the value and calls Relayout() only when
 				// the value actually changes.
 				if (value != groupByBoxVisible)
 				{
 					groupByBoxVisible = value;
-					this.n();
+					this.Relayout();
 				}
 			}
 		}
@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
 				if (value != indent)
 				{
 					indent = value;
-					this.n();
+					this.Relayout();
 				}
 			}
 		}
@@ -901,7 +901,7 @@ namespace Janus.Windows.GridEX
 				if (value != groupIndent)
 				{
 					groupIndent = value;
-					this.n();
+					this.Relayout();
 				}
 			}
 		}
@@ -920,7 +920,7 @@ namespace Janus.Windows.GridEX
 			}
 			set
 			{
-				// Only the field is updated; n() is not called for a selection mode change.
+				// Only the field is updated; Relayout() is not called for a selection mode change.
 				if (value != selectionMode)
 				{
 					selectionMode = value;                    
@@ -942,9 +942,9 @@ namespace Janus.Windows.GridEX
 			}
 			set
 			{
-				// Always calls n(), even when the value is unchanged.
+				// Always calls Relayout(), even when the value is unchanged.
 				cellSelectionMode = value;
-				n();
+				Relayout();
 			}
 		}
 
@@ -965,7 +965,7 @@ namespace Janus.Windows.GridEX
 				if (value != treeLines)
 				{
 					treeLines = value;
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -986,7 +986,7 @@ namespace Janus.Windows.GridEX
 				if (value != treeLineColor)
 				{
 					treeLineColor = value;
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -1082,7 +1082,7 @@ namespace Janus.Windows.GridEX
 				if (value != imageList)
 				{
 					imageList = value;                    
-                    n();
+                    Relayout();
 				}
 			}
 		}
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.GridEX
 				if (value != imageList)
 				{
 					imageList = value;
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -1225,7 +1225,7 @@ namespace Janus.Windows.GridEX
 				    ChangeCurrentRow(GetRow(pos), true);
 				}
 			}
-			n();
+			Relayout();
 		}
 
 
@@ -1356,7 +1356,7 @@ namespace Janus.Windows.GridEX
 		internal void RefreshRowTotal(GridEXRow row)
 		{
             // The grid row is looked up in rowMap by row.a(). Only when it is this same row
-            // object is layoutDirty set, the marked rows dropped from rowMap and n() called; otherwise nothing
+            // object is layoutDirty set, the marked rows dropped from rowMap and Relayout() called; otherwise nothing
             // happens.
             GridEXRow row2 = rowMap.a(row.a());
 
@@ -1364,7 +1364,7 @@ namespace Janus.Windows.GridEX
 			{
 				row.layoutDirty = true;
 				rowMap.c();
-				n();
+				Relayout();
 			}			
 		}
     }

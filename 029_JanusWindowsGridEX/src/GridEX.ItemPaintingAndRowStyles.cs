@@ -4,8 +4,8 @@
  * the clipping a overload. That overload refreshes cell-button flags through
  * UpdateButtonsVisibility and IsButtonVisible, picks a clip, raises OnDrawGridArea, and paints the
  * item. It then measures truncated text for tooltips and passes the children on in reverse order.
- * bz and bA are a pair that must run in that order: bz saves the kind of current row into aff,
- * afe, afd and afg, and bA reads them back to restore the row. Row and cell styles come from
+ * SaveCurrentRowKind and RestoreCurrentRowKind are a pair that must run in that order: SaveCurrentRowKind saves the kind of current row into aff,
+ * afe, afd and afg, and RestoreCurrentRowKind reads them back to restore the row. Row and cell styles come from
  * GetRowStyle and are flattened by ApplyFont.
  */
 using System;
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX
 
 				// Row headers, separators and group indents replace the caller's style with one
 				// derived from the item; connectors keep the style they were given.
-				bool highlighted = j(item);
+				bool highlighted = IsItemOfSelectedRow(item);
 				bool active = aey;
 				switch (item.ItemType)
 				{
@@ -545,7 +545,7 @@ namespace Janus.Windows.GridEX
 			set
 			{
 				// Undefined enum values throw InvalidEnumArgumentException. A real change calls
-				// OnVisualStyleAreaChanged and then n().
+				// OnVisualStyleAreaChanged and then Relayout().
 				if (!Enum.IsDefined(typeof(GroupRowVisualStyle), value))
 				{
 					throw new InvalidEnumArgumentException();
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
 				{
 					groupRowVisualStyle = value;
 					OnVisualStyleAreaChanged();
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -660,12 +660,12 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Saves the current row's kind for bA and must run before it. aff records whether Row was
+		/// Saves the current row's kind for RestoreCurrentRowKind and must run before it. aff records whether Row was
 		/// -3. afd is 0 by default, -1 for a new-record row and -2 for a filter row. afe keeps
 		/// currentGridEXRow.a() for other non-record kinds, and afg records whether the row's cell bounds were
-		/// non-empty. A Record row saves nothing beyond afg, so bA later falls back to lastCurrentDataRow.
+		/// non-empty. A Record row saves nothing beyond afg, so RestoreCurrentRowKind later falls back to lastCurrentDataRow.
 		/// </summary>
-		internal void bz()
+		internal void SaveCurrentRowKind()
 		{
 			aff = (Row == -3);
 			afe = null;
@@ -701,7 +701,7 @@ namespace Janus.Windows.GridEX
 		/// the selection. Then the first visible row of lastCurrentDataRow. Last come the saved new-record or other
 		/// kind.
 		/// </summary>
-		internal void bA()
+		internal void RestoreCurrentRowKind()
 		{
 			rowMap.b();
 
@@ -764,13 +764,13 @@ namespace Janus.Windows.GridEX
 						suspendEnsureVisible = !afg;
 						moveCurrentCell(currentRow.Position, currentGridEXColumn, false);
 						suspendEnsureVisible = false;
-						// Every selection mode allows selection: az() runs only if the row was
+						// Every selection mode allows selection: SelectCurrentRowOnly() runs only if the row was
 						// selected before, and the other rows that are still visible are re-added by
 						// RowManagerPosition.
 						{
 							if (wasSelected == true)
 							{
-								az();
+								SelectCurrentRowOnly();
 							}
 							xx = true;
 							foreach (Janus.Data.JanusRow selectedRow in selectedRows)
@@ -810,7 +810,7 @@ namespace Janus.Windows.GridEX
 				if (afd == -1)
 				{
 					// A TopRow new row uses position -1. Otherwise the position comes from dataSourceManager.NewRow,
-					// and if none is found the method returns without calling n() or
+					// and if none is found the method returns without calling Relayout() or
 					// EnsureVisible(). autoEdit is switched off around w(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
@@ -832,9 +832,9 @@ namespace Janus.Windows.GridEX
 						}
 						bool oldValue = autoEdit;
 						autoEdit = false;
-						if (w(position))
+						if (SetCurrentRow(position))
 						{
-							az();
+							SelectCurrentRowOnly();
 						}
 						autoEdit = oldValue;
 					}
@@ -842,10 +842,10 @@ namespace Janus.Windows.GridEX
 				else
 				{
 					// Any other saved kind is passed to n, for example -2 for a filter row.
-					n(afd);
+					SetRowAndSelect(afd);
 				}
 
-				n();
+				Relayout();
 				EnsureVisible();
 			}
 		}
@@ -928,7 +928,7 @@ namespace Janus.Windows.GridEX
 			set
 			{
 				// Undefined values throw. A change refreshes aR() only while dataSourceManager exists, then calls
-				// n().
+				// Relayout().
 				if (!Enum.IsDefined(typeof(TotalRowPosition), value))
 				{
 					throw new InvalidEnumArgumentException();
@@ -941,7 +941,7 @@ namespace Janus.Windows.GridEX
 					{
 						aR().Refresh();
 					}
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -965,7 +965,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				// Default is stored as RowHeaderText, so the getter never returns Default. Setting
-				// Default while RowHeaderText is already stored changes nothing and skips n().
+				// Default while RowHeaderText is already stored changes nothing and skips Relayout().
 				if (value == Janus.Windows.GridEX.RowHeaderContent.Default)
 				{
 					value = Janus.Windows.GridEX.RowHeaderContent.RowHeaderText;
@@ -974,7 +974,7 @@ namespace Janus.Windows.GridEX
 				if (rowHeaderContent != value)
 				{
 					rowHeaderContent = value;
-					n();
+					Relayout();
 				}
 			}
 		}

@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
                 OnLoadingRow(new RowLoadEventArgs(grRow));
             if (insert)
             {
-                this.a(grRow, false);
+                this.PrepareRow(grRow, false);
             }
             return grRow;
         }
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX
                     if (!(dr is Janus.Data.JanusNewDataRow))
                         OnLoadingRow(new RowLoadEventArgs(grRow));
 
-                    this.a(grRow, false);
+                    this.PrepareRow(grRow, false);
                 }
             }
             return grRow;
@@ -222,7 +222,7 @@ namespace Janus.Windows.GridEX
                     // and on an expanded header it moves Row down by one. On a collapsed record
                     // for which JanusRowHelper.e(currentGridEXRow.a()) holds, the row expands when d(currentGridEXRow) gives no column
                     // or currentGridEXColumn already equals it; otherwise the next cell is used. With no current
-                    // row, az() runs only if l(0, 0) returns true. Card views always take the next
+                    // row, SelectCurrentRowOnly() runs only if l(0, 0) returns true. Card views always take the next
                     // cell.
                     case Keys.Right:
                         if (viewMode == View.TableView)
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (!currentGridEXRow.Expanded)
                                     {
-                                        d(0);
+                                        ScrollHorizontallyTo(0);
                                         this.ToggleRowExpand(currentGridEXRow.a());
                                     }
                                     else
@@ -242,7 +242,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.a()) && !currentGridEXRow.Expanded)
                                     {
-                                        GridEXColumn col = d(currentGridEXRow);
+                                        GridEXColumn col = GetLastSelectableColumn(currentGridEXRow);
                                         if (col == null || currentGridEXColumn == col)
                                             currentGridEXRow.Expanded = true;
                                         else
@@ -252,8 +252,8 @@ namespace Janus.Windows.GridEX
                                         gotoNextCell();
                                 }
                             else
-                                if (l(0, 0))
-                                    az();
+                                if (SetCurrentCell(0, 0))
+                                    SelectCurrentRowOnly();
                         }
                         else
                             gotoNextCell();
@@ -271,18 +271,18 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (currentGridEXRow.Expanded)
                                     {
-                                        d(0);
+                                        ScrollHorizontallyTo(0);
                                         this.ToggleRowExpand(currentGridEXRow.a());
                                     }
                                     else
-                                        if (t(Row - 1))
+                                        if (IsValidRowPosition(Row - 1))
                                             Row--;
                                 }
                                 else
                                 {
                                     if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.a()) && currentGridEXRow.Expanded)
                                     {
-                                        GridEXColumn col = GridEX.e(currentGridEXRow);
+                                        GridEXColumn col = GridEX.GetFirstSelectableColumn(currentGridEXRow);
                                         if (CurrentColumn == null || col == null || currentGridEXColumn == col)
                                             currentGridEXRow.Expanded = false;
                                         else
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
                     case Keys.Home:
                         // Home calls d(0) and then sets Col to 0. The Col setter moves forward
                         // past any columns that IsSelectableCell(currentGridEXRow, column) rejects.
-                        d(0);
+                        ScrollHorizontallyTo(0);
                         Col = 0;
                         break;
                     case Keys.End:
@@ -331,7 +331,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (SelectionMode == SelectionMode.MultipleSelection)
                             {
-                                if (!w(RowIndexByPageDown()))
+                                if (!SetCurrentRow(RowIndexByPageDown()))
                                     break;
                                 SelectRange(Row, wf, false);
                                 Update();
@@ -339,7 +339,7 @@ namespace Janus.Windows.GridEX
                             else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
                             {
                                 Janus.Data.JanusRow otherRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
-                                if (otherRow == null || !w(otherRow.RowManagerPosition))
+                                if (otherRow == null || !SetCurrentRow(otherRow.RowManagerPosition))
                                     break;
                                 SelectRange(Row, wf, true);
                                 Update();
@@ -349,22 +349,22 @@ namespace Janus.Windows.GridEX
                         {
                             if (this.SelectionMode == SelectionMode.MultipleSelection)
                             {
-                                if (w(RowIndexByPageDown()))
+                                if (SetCurrentRow(RowIndexByPageDown()))
                                     Update();
                             }
                             else if (selectionMode == SelectionMode.MultipleSelectionSameTable)
                             {
                                 Janus.Data.JanusRow nextRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
-                                if (nextRow != null && w(nextRow.RowManagerPosition))
+                                if (nextRow != null && SetCurrentRow(nextRow.RowManagerPosition))
                                     Update();
                             }
                         }
                         else
                         {
                             suspendEnsureVisible = true;
-                            if (w(RowIndexByPageDown()))
+                            if (SetCurrentRow(RowIndexByPageDown()))
                             {
-                                az();
+                                SelectCurrentRowOnly();
                                 suspendEnsureVisible = false;
                                 EnsureVisible();
                                 Update();
@@ -382,7 +382,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (SelectionMode == SelectionMode.MultipleSelection)
                             {
-                                if (!w(RowIndexByPageUp()))
+                                if (!SetCurrentRow(RowIndexByPageUp()))
                                     break;
                                 SelectRange(Row, wf, false);
                                 Update();
@@ -392,7 +392,7 @@ namespace Janus.Windows.GridEX
                                 Janus.Data.JanusRow otherRow = PreviousRowOfTable(RowIndexByPageUp() + 1, CurrentTable);
                                 if (otherRow == null)
                                     otherRow = NextRowOfTable(0, CurrentTable);
-                                if (otherRow == null || !w(otherRow.RowManagerPosition))
+                                if (otherRow == null || !SetCurrentRow(otherRow.RowManagerPosition))
                                     break;
                                 SelectRange(Row, wf, true);
                                 Update();
@@ -402,7 +402,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (this.SelectionMode == SelectionMode.MultipleSelection)
                             {
-                                if (w(RowIndexByPageUp()))
+                                if (SetCurrentRow(RowIndexByPageUp()))
                                     Update();
                             }
                             else if (selectionMode == SelectionMode.MultipleSelectionSameTable)
@@ -412,16 +412,16 @@ namespace Janus.Windows.GridEX
                                 {
                                     previousRow = NextRowOfTable(0, CurrentTable);
                                 }
-                                if (previousRow != null && w(previousRow.RowManagerPosition))
+                                if (previousRow != null && SetCurrentRow(previousRow.RowManagerPosition))
                                     Update();
                             }
                         }
                         else
                         {
                             suspendEnsureVisible = true;
-                            if (w(RowIndexByPageUp()))
+                            if (SetCurrentRow(RowIndexByPageUp()))
                             {
-                                az();
+                                SelectCurrentRowOnly();
                                 suspendEnsureVisible = false;
                                 EnsureVisible();
                                 Update();
@@ -449,7 +449,7 @@ namespace Janus.Windows.GridEX
                         // visible column, in Columns order, that has ActAsSelector or
                         // ShowRowSelector set. The loop stops at that first match, so the state
                         // flips only once. Only the ActAsSelector case raises CellValueChanged.
-                        az();
+                        SelectCurrentRowOnly();
                         if (currentGridEXColumn == null && currentGridEXRow != null && currentGridEXRow.Table != null)
                             if (currentGridEXRow.RowType == RowType.Record || currentGridEXRow.RowType == RowType.NewRecord)
                                 foreach (GridEXColumn col in currentGridEXRow.Table.Columns)
@@ -616,7 +616,7 @@ namespace Janus.Windows.GridEX
                     // a(e.KeyChar) returns false, a printable character calls a(false, KeyChar,
                     // false). If editContainer is then set, the same character is sent to editContainer.a and any
                     // exception it throws is discarded.
-                    if (!this.a(e.KeyChar))
+                    if (!this.IncrementalSearch(e.KeyChar))
                         if (!Char.IsControl(e.KeyChar))
                         {
                             this.StartCellEdit(false, e.KeyChar, false);
@@ -687,7 +687,7 @@ namespace Janus.Windows.GridEX
                     if (nextCol != null)
                     {
                         CurrentColumn = nextCol;
-                        az();
+                        SelectCurrentRowOnly();
                         Update();
                         return;
                     }
@@ -702,8 +702,8 @@ namespace Janus.Windows.GridEX
                         {
                             if ((Row < RowCount - 1))
                             {
-                                this.c(Row + 1, nextCol);
-                                az();
+                                this.SetCurrentCell(Row + 1, nextCol);
+                                SelectCurrentRowOnly();
                                 Update();
                             }
                             break;
@@ -723,8 +723,8 @@ namespace Janus.Windows.GridEX
                 // null). With a current column it takes the next cell.
                 if (currentGridEXRow == null)
                 {
-                    l(0, 0);
-                    az();
+                    SetCurrentCell(0, 0);
+                    SelectCurrentRowOnly();
                     Update();
                 }
                 else
@@ -733,11 +733,11 @@ namespace Janus.Windows.GridEX
                     {
                         bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(currentGridEXRow.a()).b();
                         if (expandable)
-                            l(Row, 0);
+                            SetCurrentCell(Row, 0);
                         else
                         {
-                            this.c(Row + 1, (GridEXColumn)null);
-                            az();
+                            this.SetCurrentCell(Row + 1, (GridEXColumn)null);
+                            SelectCurrentRowOnly();
                         }
                     }
                     else
@@ -784,7 +784,7 @@ namespace Janus.Windows.GridEX
                     if (nextCol != null)
                     {
                         CurrentColumn = nextCol;
-                        az();
+                        SelectCurrentRowOnly();
                         Update();
                         return;
                     }
@@ -798,15 +798,15 @@ namespace Janus.Windows.GridEX
                             {
                                 if (IsNewRowOnTop())
                                 {
-                                    this.c(-1, nextCol);
-                                    az();
+                                    this.SetCurrentCell(-1, nextCol);
+                                    SelectCurrentRowOnly();
                                     Update();
                                 }
                             }
                             else if (Row > 0)
                             {
-                                this.c(Row - 1, nextCol);
-                                az();
+                                this.SetCurrentCell(Row - 1, nextCol);
+                                SelectCurrentRowOnly();
                                 Update();
                             }
                             break;
@@ -823,8 +823,8 @@ namespace Janus.Windows.GridEX
             {
                 if (currentGridEXRow == null)
                 {
-                    l(0, 0);
-                    az();
+                    SetCurrentCell(0, 0);
+                    SelectCurrentRowOnly();
                     Update();
                 }
                 else
@@ -845,33 +845,33 @@ namespace Janus.Windows.GridEX
         {
             if (currentGridEXRow == null)
             {
-                l(0, 0);
-                az();
+                SetCurrentCell(0, 0);
+                SelectCurrentRowOnly();
             }
             else if (currentGridEXRow.RowType == RowType.GroupHeader)
             {
-                d(0);
-                l(Row + 1, 0);
-                az();
+                ScrollHorizontallyTo(0);
+                SetCurrentCell(Row + 1, 0);
+                SelectCurrentRowOnly();
             }
             else
             {
-                GridEXColumn nextLastColumn = d(currentGridEXRow);
+                GridEXColumn nextLastColumn = GetLastSelectableColumn(currentGridEXRow);
                 if (currentGridEXColumn != nextLastColumn)
                 {
-                    this.l(Row, Col + 1);
-                    az();
+                    this.SetCurrentCell(Row, Col + 1);
+                    SelectCurrentRowOnly();
                 }
                 else
                 {
                     if (viewMode != View.SingleCard)
                         if (Row != RowCount - 1)
                         {
-                            if (this.l(Row + 1, 0))
+                            if (this.SetCurrentCell(Row + 1, 0))
                             {
-                                az();
+                                SelectCurrentRowOnly();
                                 if (viewMode == View.TableView)
-                                    d(0);
+                                    ScrollHorizontallyTo(0);
                                 else
                                     JNSSetVScrolling(0);
                             }
@@ -880,7 +880,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (UpdateData())
                             {
-                                az();
+                                SelectCurrentRowOnly();
                                 Col = 0;
                             }
                         }
@@ -895,26 +895,26 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void LastColumn(int position)
         {
-            if (!t(position))
+            if (!IsValidRowPosition(position))
                 return;
             GridEXRow rw = this.GetRow(position);
             if (rw.RowType == RowType.GroupHeader)
             {
-                w(position);
-                az();
+                SetCurrentRow(position);
+                SelectCurrentRowOnly();
             }
             else
             {
-                GridEXColumn nextLastCol = d(rw);
-                this.c(position, nextLastCol);
-                az();
+                GridEXColumn nextLastCol = GetLastSelectableColumn(rw);
+                this.SetCurrentCell(position, nextLastCol);
+                SelectCurrentRowOnly();
             }
         }
 
         /// <summary>
         /// Never moves in SingleCard view. With no current row it goes to position 0. Otherwise it
         /// advances only while Row is below RowCount - 1. From -2 the next position is -1 when
-        /// t(-1) accepts it, and 0 otherwise. suspendEnsureVisible blocks scrolling during w and az, and
+        /// t(-1) accepts it, and 0 otherwise. suspendEnsureVisible blocks scrolling during w and SelectCurrentRowOnly, and
         /// EnsureVisible then runs once for the final row.
         /// </summary>
         private void CheckNextRow(bool activate)
@@ -923,9 +923,9 @@ namespace Janus.Windows.GridEX
                 return;
             if (currentGridEXRow == null)
             {
-                w(0);
+                SetCurrentRow(0);
                 if (activate)
-                    az();
+                    SelectCurrentRowOnly();
             }
             else
             {
@@ -934,15 +934,15 @@ namespace Janus.Windows.GridEX
                     suspendEnsureVisible = true;
                     if (Row == -2)
                     {
-                        if (t(-1))
-                            w(-1);
+                        if (IsValidRowPosition(-1))
+                            SetCurrentRow(-1);
                         else
-                            w(0);
+                            SetCurrentRow(0);
                     }
                     else
-                        w(Row + 1);
+                        SetCurrentRow(Row + 1);
                     if (activate)
-                        az();
+                        SelectCurrentRowOnly();
                     suspendEnsureVisible = false;
                     this.EnsureVisible();
                 }
@@ -961,13 +961,13 @@ namespace Janus.Windows.GridEX
                 return;
             if (currentGridEXRow == null)
             {
-                if (t(-1))
+                if (IsValidRowPosition(-1))
                 {
                     this.Row = -1;
                     return;
                 }
                 else
-                    if (t(0))
+                    if (IsValidRowPosition(0))
                 {
                     this.Row = 0;
                 }
@@ -980,16 +980,16 @@ namespace Janus.Windows.GridEX
                     {
                         if (IsNewRowOnTop())
                         {
-                            w(-1);
+                            SetCurrentRow(-1);
                             if (activate)
-                                az();
+                                SelectCurrentRowOnly();
                         }
                         else
                             if (filterModeValue != FilterMode.None)
                             {
-                                w(-2);
+                                SetCurrentRow(-2);
                                 if (activate)
-                                    az();
+                                    SelectCurrentRowOnly();
                             }
                     }
                 }
@@ -997,9 +997,9 @@ namespace Janus.Windows.GridEX
                     if (Row > 0)
                     {
                         suspendEnsureVisible = true;
-                        w(Row - 1);
+                        SetCurrentRow(Row - 1);
                         if (activate)
-                            az();
+                            SelectCurrentRowOnly();
                         suspendEnsureVisible = false;
                         this.EnsureVisible();
                     }
@@ -1007,9 +1007,9 @@ namespace Janus.Windows.GridEX
                         if (Row == -1)
                             if (filterModeValue != FilterMode.None)
                             {
-                                w(-2);
+                                SetCurrentRow(-2);
                                 if (activate)
-                                    az();
+                                    SelectCurrentRowOnly();
                             }
             }
         }
@@ -1086,7 +1086,7 @@ namespace Janus.Windows.GridEX
                 LastColumn(Row - 1);
                 return;
             }
-            GridEXColumn firstColumn = e(currentGridEXRow);
+            GridEXColumn firstColumn = GetFirstSelectableColumn(currentGridEXRow);
             GridEXColumn previousColumn = null;
             if (currentGridEXColumn != null && currentGridEXColumn != firstColumn)
             {
@@ -1126,26 +1126,26 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// A position that t rejects is replaced by -3, the value Row reports when there is no
-        /// current row. az is skipped when the row reached is already selected.
+        /// current row. SelectCurrentRowOnly is skipped when the row reached is already selected.
         /// </summary>
         private void MoveToRowKeepingSelection(int position)
         {
-            if (!t(position) && position != -3)
+            if (!IsValidRowPosition(position) && position != -3)
                 position = -3;
-            w(position);
+            SetCurrentRow(position);
             if (currentGridEXRow == null || !currentGridEXRow.Selected)
-                az();
+                SelectCurrentRowOnly();
         }
 
         /// <summary>
-        /// Same substitution of -3 as above, but az always runs.
+        /// Same substitution of -3 as above, but SelectCurrentRowOnly always runs.
         /// </summary>
         private void MoveToRowAndSelect(int position)
         {
-            if (!t(position) && position != -3)
+            if (!IsValidRowPosition(position) && position != -3)
                 position = -3;
-            w(position);
-            az();
+            SetCurrentRow(position);
+            SelectCurrentRowOnly();
         }
 
         [Browsable(false)]
@@ -1161,15 +1161,15 @@ namespace Janus.Windows.GridEX
                 return -3;
             }
             // Throws for any value that t rejects, except -3, which can always be assigned. suspendEnsureVisible is
-            // held around w and az so EnsureVisible returns early there, and the final
+            // held around w and SelectCurrentRowOnly so EnsureVisible returns early there, and the final
             // EnsureVisible scrolls once.
             set
             {
-                if (!t(value) && value != -3)
+                if (!IsValidRowPosition(value) && value != -3)
                     throw new ArgumentOutOfRangeException();
                 suspendEnsureVisible = true;
-                w(value);
-                az();
+                SetCurrentRow(value);
+                SelectCurrentRowOnly();
                 suspendEnsureVisible = false;
                 this.EnsureVisible();
             }
@@ -1179,14 +1179,14 @@ namespace Janus.Windows.GridEX
         /// Makes the row at position current (-3 for none). The edit of the row being left is
         /// committed first; false when it cannot be committed or no row stands at the position.
         /// </summary>
-        private bool w(int position)
+        private bool SetCurrentRow(int position)
         {
             if (currentGridEXRow != null && currentGridEXRow.Position == position)
                 return true;
             if (!UpdateData())
                 return false;
             // A position no row stands at (t) makes nothing current.
-            if (position != -3 && !t(position))
+            if (position != -3 && !IsValidRowPosition(position))
                 return false;
             GridEXRow row = position == -3 ? null : GetRow(position);
             if (row == null && position != -3)
@@ -1272,7 +1272,7 @@ namespace Janus.Windows.GridEX
                 // Values at or past the position of d(currentGridEXRow) select that column. A rejected position
                 // retries the next one through recursion. For example, Col = 2 with positions 2
                 // and 3 rejected and d(currentGridEXRow) at position 5 tries 4 next.
-                GridEXColumn nextLastColumn = d(currentGridEXRow);
+                GridEXColumn nextLastColumn = GetLastSelectableColumn(currentGridEXRow);
                 if (nextLastColumn != null)
                     if (value < nextLastColumn.Position)
                     {
@@ -1332,7 +1332,7 @@ namespace Janus.Windows.GridEX
                         if (currentGridEXRow.RowType != RowType.GroupHeader)
                             EnsureVisible();
 
-                    f(currentGridEXRow);
+                    InvalidateRow(currentGridEXRow);
 
                     if (autoEdit && this.ContainsFocus)
                         this.StartCellEdit(false, '\0', false);
@@ -1380,12 +1380,12 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Returns the largest Right edge among the rectangles b produces for items that i accepts,
-        /// skipping group header rows. It returns 0 when bw() is 0 or no item qualifies.
+        /// skipping group header rows. It returns 0 when GetFrozenColumnCount() is 0 or no item qualifies.
         /// </summary>
         private int GetMaxGroupTopPosition(LayoutRowInfo rowLayout)
         {
             int top = 0;
-            if (bw() != 0)
+            if (GetFrozenColumnCount() != 0)
                 foreach (LayoutItem rowCell in rowLayout.items)
                 {
                     if (i(rowCell) && rowCell.ItemType != LayoutItemType.GroupHeaderRow)
@@ -1414,7 +1414,7 @@ namespace Janus.Windows.GridEX
             while (!vj)
                 t();
 
-            if (row != -1 && row != -2 && !q(row))
+            if (row != -1 && row != -2 && !IsPositionShown(row))
             {
                 if (row <= firstRowIndex)
                     FirstRow = row;
@@ -1431,8 +1431,8 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle style = GetHeaderFormatStyle(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
-                LayoutRowInfo rowLayout = column.Table.Layout(g, null, null, style, bw(), true);
-                int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + BorderWidth;
+                LayoutRowInfo rowLayout = column.Table.Layout(g, null, null, style, GetFrozenColumnCount(), true);
+                int offset = rowLayout.GetRightEdge(GetFrozenColumnCount()) - ClientRectangle.Left + BorderWidth;
 
                 g.Dispose();
                 g = null;
@@ -1459,11 +1459,11 @@ namespace Janus.Windows.GridEX
                             if (r.Left <= offset)
                             {
                                 if (column.Position == 0)
-                                    d(0);
+                                    ScrollHorizontallyTo(0);
                                 else
                                 {
                                     r = item.GetBounds();
-                                    d(r.Left - offset);
+                                    ScrollHorizontallyTo(r.Left - offset);
                                 }
                             }
                             else if (r.Right > ClientRectangle.Right - ClientRectangle.Left)
@@ -1474,7 +1474,7 @@ namespace Janus.Windows.GridEX
                                     newW = 0;
                                 if (r.Left - newW < offset)
                                     newW = r.Left - offset;
-                                d(newW);
+                                ScrollHorizontallyTo(newW);
                             }
                             break;
                         }
@@ -1497,7 +1497,7 @@ namespace Janus.Windows.GridEX
             while (!vj)
                 t();
 
-            if (!r(row))
+            if (!IsCardShown(row))
             {
                 if (row < firstRowIndex)
                     FirstRow = row;
@@ -1509,7 +1509,7 @@ namespace Janus.Windows.GridEX
             {
                 // When the column is the one e(currentGridEXRow) returns and u() is not 0, f(0) is called before
                 // the card cell is searched.
-                if (column == e(currentGridEXRow) && JNSVdisplacement != 0)
+                if (column == GetFirstSelectableColumn(currentGridEXRow) && JNSVdisplacement != 0)
                     JNSSetVScrolling(0);
 
                 if (column.Table.GridEX != this)

@@ -105,7 +105,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							JanusRow nextRow = a(Row, CurrentTable);
-							if (nextRow != null && w(nextRow.RowManagerPosition))
+							if (nextRow != null && SetCurrentRow(nextRow.RowManagerPosition))
 							{
 								a(Row, wf, true);
 								Update();
@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							JanusRow previousRow = b(Row, CurrentTable);
-							if (previousRow != null && w(previousRow.RowManagerPosition))
+							if (previousRow != null && SetCurrentRow(previousRow.RowManagerPosition))
 							{
 								a(Row, wf, true);
 								Update();
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX
 					if (!args.Handled)
 					{
 						JanusRow nextRow = a(Row, CurrentTable);
-						if (nextRow != null && w(nextRow.RowManagerPosition))
+						if (nextRow != null && SetCurrentRow(nextRow.RowManagerPosition))
 							Update();
 					}
 					return true;
@@ -226,7 +226,7 @@ namespace Janus.Windows.GridEX
 					if (!args.Handled)
 					{
 						JanusRow previousRow = b(Row, CurrentTable);
-						if (previousRow != null && w(previousRow.RowManagerPosition))
+						if (previousRow != null && SetCurrentRow(previousRow.RowManagerPosition))
 							Update();
 					}
 					return true;
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 							// column unchanged, for example still 3 after starting in column 3,
 							// Col is reset to 0 so entry starts again at the first column. If
 							// UpdateData fails the grid stays where it is.
-							if (CurrentColumn != null && CurrentColumn == d(currentGridEXRow))
+							if (CurrentColumn != null && CurrentColumn == GetLastSelectableColumn(currentGridEXRow))
 							{
 								int column = Col;
 								if (UpdateData())
@@ -607,7 +607,7 @@ namespace Janus.Windows.GridEX
                 if (value != RowCheckStateBehavior)
                 {
                     aS().CheckedBehavior = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
-                    n();
+                    Relayout();
                 }
             }
             get => Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aS().CheckedBehavior);
@@ -662,7 +662,7 @@ namespace Janus.Windows.GridEX
 				if (afn != value)
 				{
 					afn = value;
-					n();
+					Relayout();
 				}
 			}
 		    get => afn;
@@ -672,7 +672,7 @@ namespace Janus.Windows.GridEX
 	    {
 	        base.OnUseCompatibleTextRenderingChanged();
 	        // n also runs after a change of the text-rendering mode.
-	        n();
+	        Relayout();
 	    }
 
 		/// <summary>
@@ -938,7 +938,7 @@ namespace Janus.Windows.GridEX
 				{
 					filterRowButtonStyle = value;
 					if (FilterMode != FilterMode.None)
-						n();
+						Relayout();
 				}
 			}
 		}

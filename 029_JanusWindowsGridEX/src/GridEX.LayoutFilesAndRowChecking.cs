@@ -4,7 +4,7 @@
  * are written and read under a "GridEX" key, so a stream from SaveLayoutFile can be read back by
  * LoadLayoutFile or through the LayoutStream setter. Typed characters build a search prefix that a
  * timer clears after five seconds of inactivity. ErrorImageIndex and ErrorImageKey exclude each
- * other, and bv picks the image from whichever one is in force. Most property setters call n()
+ * other, and GetErrorImage picks the image from whichever one is in force. Most property setters call Relayout()
  * only when the value really changes.
  */
 using System;
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
                     this.CurrentLayout = null;
                     this.OnLayoutLoad(EventArgs.Empty);
                 }
-                this.n();
+                this.Relayout();
             }
         }
         /// <summary>
@@ -122,12 +122,12 @@ namespace Janus.Windows.GridEX
             writer.FillStream(stream);
         }
         /// <summary>
-        /// Lets format styles owned by this grid trigger the same refresh, n(), that property
+        /// Lets format styles owned by this grid trigger the same refresh, Relayout(), that property
         /// setters use.
         /// </summary>
         void Janus.Windows.GridEX.Internal.IFormatStyleOwner.InvalidateFormatStyleLayout()
         {
-            this.n();
+            this.Relayout();
         }
         Janus.Windows.GridEX.GridEX Janus.Windows.GridEX.Internal.IFormatStyleOwner.GridEX
         {
@@ -195,7 +195,7 @@ namespace Janus.Windows.GridEX
                     this.editContainer.a(row.IsChecked);
                 }
             }
-            this.a(row, true);
+            this.PrepareRow(row, true);
             this.Invalidate();
         }
         /// <summary>
@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX
                 this.dataSourceManager.CheckedBehavior = CheckedBehavior.CheckChildRows;
                 this.dataSourceManager.RootRow.IsChecked = true;
                 this.dataSourceManager.CheckedBehavior = behavior;
-                this.n();
+                this.Relayout();
             }
         }
         /// <summary>
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
                 this.dataSourceManager.CheckedBehavior = CheckedBehavior.CheckChildRows;
                 this.dataSourceManager.RootRow.IsChecked = false;
                 this.dataSourceManager.CheckedBehavior = behavior;
-                this.n();
+                this.Relayout();
             }
         }
         /// <summary>
@@ -273,7 +273,7 @@ namespace Janus.Windows.GridEX
         /// no event; any other row raises ExpandingRow and is refused only when a handler sets
         /// Cancel.
         /// </summary>
-        internal bool j(Janus.Data.JanusRow row)
+        internal bool CanExpandRow(Janus.Data.JanusRow row)
         {
             if (row is JanusRootRow)
             {
@@ -288,7 +288,7 @@ namespace Janus.Windows.GridEX
         /// Collapse counterpart of the method above: the root row always passes, and other rows
         /// raise CollapsingRow and honour Cancel.
         /// </summary>
-        internal bool k(Janus.Data.JanusRow row)
+        internal bool CanCollapseRow(Janus.Data.JanusRow row)
         {
             if (row is JanusRootRow)
             {
@@ -300,24 +300,24 @@ namespace Janus.Windows.GridEX
             return !args.Cancel;
         }
         /// <summary>
-        /// Raises RowExpanded for any row other than the root and then calls n(). The refresh runs
+        /// Raises RowExpanded for any row other than the root and then calls Relayout(). The refresh runs
         /// only for non-root rows.
         /// </summary>
-        internal void l(Janus.Data.JanusRow row)
+        internal void NotifyRowExpanded(Janus.Data.JanusRow row)
         {
             if (!(row is JanusRootRow))
             {
                 GridEXRow gridRow = this.GetGridEXRow(row);
                 RowActionEventArgs args = new RowActionEventArgs(gridRow);
                 this.OnRowExpanded(args);
-                this.n();
+                this.Relayout();
             }
         }
         /// <summary>
         /// Raises RowCollapsed for any row other than the root. Unlike the expand notification, it
-        /// calls no n() afterwards.
+        /// calls no Relayout() afterwards.
         /// </summary>
-        internal void m(Janus.Data.JanusRow row)
+        internal void NotifyRowCollapsed(Janus.Data.JanusRow row)
         {
             if (!(row is JanusRootRow))
             {
@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// None, the default, turns type-ahead searching off: bu then returns null, and a(char)
+        /// None, the default, turns type-ahead searching off: GetSearchColumn then returns null, and a(char)
         /// does nothing and returns false.
         /// </summary>
         [Description("Specifies how the control will search records when the user types the control"), DefaultValue(IncrementalSearchMode.None)]        public IncrementalSearchMode IncrementalSearchMode
@@ -398,7 +398,7 @@ namespace Janus.Windows.GridEX
             { 
                 return this.searchColumn;
             }
-            // Null is accepted and makes bu fall back to the first sort key. Any other column must
+            // Null is accepted and makes GetSearchColumn fall back to the first sort key. Any other column must
             // belong to RootTable, or ArgumentException is thrown.
             set
             {
@@ -414,7 +414,7 @@ namespace Janus.Windows.GridEX
         /// the first sort key's column, otherwise null. It also returns null when RootTable is null
         /// or the mode is None.
         /// </summary>
-        private GridEXColumn bu()
+        private GridEXColumn GetSearchColumn()
         {
             if (this.RootTable != null && this.IncrementalSearchMode != IncrementalSearchMode.None)
             {
@@ -436,9 +436,9 @@ namespace Janus.Windows.GridEX
         /// Handles one typed character for the incremental search. It returns false only when there
         /// is no search column or no rows, and true even when nothing matches.
         /// </summary>
-        private bool a(char c)
+        private bool IncrementalSearch(char c)
         {
-            GridEXColumn column = this.bu();
+            GridEXColumn column = this.GetSearchColumn();
             if (column == null || this.RowCount == 0)
             {
                 return false;
@@ -623,11 +623,11 @@ namespace Janus.Windows.GridEX
             }
             set
             {
-                // n() runs only on a real change.
+                // Relayout() runs only on a real change.
                 if (value != this.showErrors)
                 {
                     this.showErrors = value;
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -636,7 +636,7 @@ namespace Janus.Windows.GridEX
         /// the bitmap from GridImageResources.Image09 with magenta made transparent, and any other index goes to
         /// i(errorImageIndex).
         /// </summary>
-        internal Image bv()
+        internal Image GetErrorImage()
         {
             if (this.errorImageKey.Length > 0)
             {
@@ -657,7 +657,7 @@ namespace Janus.Windows.GridEX
                 return this.errorImageIndex;
             }
             // Values below -2 throw. Any value other than -1 clears ErrorImageKey, so
-            // ErrorImageKey "err" followed by ErrorImageIndex 3 makes bv use index 3.
+            // ErrorImageKey "err" followed by ErrorImageIndex 3 makes GetErrorImage use index 3.
             set
             {
                 if (value < -2)
@@ -671,7 +671,7 @@ namespace Janus.Windows.GridEX
                     {
                         this.errorImageKey = "";
                     }
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -682,7 +682,7 @@ namespace Janus.Windows.GridEX
                 return this.errorImageKey;
             }
             // Null is stored as an empty string. A non-empty key sets the index to -1, which ties
-            // the pair back to the image key in bv.
+            // the pair back to the image key in GetErrorImage.
             set
             {
                 if (value == null)
@@ -696,7 +696,7 @@ namespace Janus.Windows.GridEX
                     {
                         this.errorImageIndex = -1;
                     }
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -799,7 +799,7 @@ namespace Janus.Windows.GridEX
                 return this.frozenColumns;
             }
             // -1 is the lowest accepted value; anything lower throws ArgumentOutOfRangeException.
-            // n() runs only when the value changes.
+            // Relayout() runs only when the value changes.
             set
             {
                 if (value < -1)
@@ -809,7 +809,7 @@ namespace Janus.Windows.GridEX
                 if (value != this.frozenColumns)
                 {
                     this.frozenColumns = value;
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -817,7 +817,7 @@ namespace Janus.Windows.GridEX
         /// Frozen column count actually in effect. It is 0 when vf is nonzero, or when xm is set
         /// and xv holds more than one entry, and FrozenColumns otherwise.
         /// </summary>
-        private int bw()
+        private int GetFrozenColumnCount()
         {
             if (this.viewMode != 0)
             {
@@ -844,9 +844,9 @@ namespace Janus.Windows.GridEX
         /// Width of the frozen area for a row: the largest Right among its items that are not baq.
         /// For example, items ending at 80 and 140 give 140.
         /// </summary>
-        private int b(LayoutRowInfo row)
+        private int GetFrozenWidth(LayoutRowInfo row)
         {
-            if (this.viewMode == 0 && this.bw() != 0)
+            if (this.viewMode == 0 && this.GetFrozenColumnCount() != 0)
             {
                 // Rows whose table does not lay out plain columns (UseColumns) get 0. So do all rows when vf is
                 // nonzero or no columns are frozen.
@@ -909,7 +909,7 @@ namespace Janus.Windows.GridEX
         /// Picks a cursor for the current mouse position, or returns null so the Cursor getter
         /// falls back to the base cursor.
         /// </summary>
-        internal Cursor bx()
+        internal Cursor GetCursorAtMouse()
         {
             Cursor cursor = null;
             System.Drawing.Point p = this.PointToClient(Cursor.Position);
@@ -939,7 +939,7 @@ namespace Janus.Windows.GridEX
             {
                 // Otherwise a hit on i, anything other than -1, gives SizeWE. Failing that, an
                 // item with a non-empty Text or a non-null GetImage(GetImageList()) gives the hand cursor.
-                int column = this.i(p.X, p.Y);
+                int column = this.GetCardColumnSeparatorAt(p.X, p.Y);
                 if (column != -1)
                 {
                     cursor = Cursors.SizeWE;
@@ -965,7 +965,7 @@ namespace Janus.Windows.GridEX
                 // Until vj is true the base cursor is returned and no hit testing runs.
                 if (!this.vj)
                     return base.Cursor;
-                Cursor cursor = this.bx();
+                Cursor cursor = this.GetCursorAtMouse();
                 if (cursor == null)
                 {
                     return base.Cursor;
@@ -994,7 +994,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Calls cjn on every stored format-style field, then runs n() once after all of them.
+        /// Calls cjn on every stored format-style field, then runs Relayout() once after all of them.
         /// </summary>
         protected override void OnVisualStyleAreaChanged()
         {
@@ -1018,14 +1018,14 @@ namespace Janus.Windows.GridEX
             this.selectedInactiveFormatStyle.ClearCache();
             this.totalRowFormatStyle.ClearCache();
             this.focusCellFormatStyle.ClearCache();
-            this.n();
+            this.Relayout();
         }
         /// <summary>
         /// Background colour for a predefined style, read from the controlStyle colour table under the
         /// matching GridColors entry. Styles without an entry, such as NewRowFormatStyle, give
         /// Color.Empty.
         /// </summary>
-        internal Color a(PredefinedStyle i)
+        internal Color GetPredefinedBackColor(PredefinedStyle i)
         {
             switch (i)
             {
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.GridEX
         /// Gradient colour for a style. Only the styles listed have one; all others give
         /// Color.Empty.
         /// </summary>
-        internal Color b(PredefinedStyle i)
+        internal Color GetPredefinedGradientColor(PredefinedStyle i)
         {
             switch (i)
             {
@@ -1091,7 +1091,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Text colour for a style, read from the same controlStyle chains as the background colours.
         /// </summary>
-        internal Color c(PredefinedStyle i)
+        internal Color GetPredefinedForeColor(PredefinedStyle i)
         {
             switch (i)
             {
@@ -1154,7 +1154,7 @@ namespace Janus.Windows.GridEX
         /// Reports whether a layout item belongs to a selected row. Items with no bat or no row are
         /// never selected.
         /// </summary>
-        private static bool j(LayoutItem item)
+        private static bool IsItemOfSelectedRow(LayoutItem item)
         {
             switch (item.ItemType)
             {

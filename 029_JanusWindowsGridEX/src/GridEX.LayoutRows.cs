@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
         /// so later code sees an empty band. The height is returned so the caller can move its top
         /// coordinate down by that amount.
         /// </summary>
-        private int b(Internal.LayoutRowInfoCollection layoutRows, Graphics graphics)
+        private int MeasureGroupByBox(Internal.LayoutRowInfoCollection layoutRows, Graphics graphics)
         {
             int height = 0;
             int top = ClientRectangle.Top;
@@ -53,7 +53,7 @@ namespace Janus.Windows.GridEX
             }
             // layoutRows and the current top go to the five-argument overload, which supplies the
             // height; in the layout pass the list given here is topLayoutRows.
-            height = a(layoutRows, graphics, RootTable, xm, top);
+            height = LayoutGroupByBox(layoutRows, graphics, RootTable, xm, top);
             vw = height;
             return height;
         }
@@ -152,9 +152,9 @@ namespace Janus.Windows.GridEX
                 // client width, and the pass ends.
                 base.ShowVerticalScrollBar(false);
                 base.ShowHorizontalScrollBar(false);
-                this.d(0);
+                this.ScrollHorizontallyTo(0);
                 vi = clientBounds.Width;
-                b(topLayoutRows, graphics);
+                MeasureGroupByBox(topLayoutRows, graphics);
                 return;
             }
 
@@ -164,15 +164,15 @@ namespace Janus.Windows.GridEX
                 if (vi > clientBounds.Width)
                 {
                     // The frozen width starts with xf for each group, then adds the widths of the
-                    // visible columns, or visible column sets in set layout, in the first bw()
+                    // visible columns, or visible column sets in set layout, in the first GetFrozenColumnCount()
                     // positions. Hidden ones add nothing.
                     int frozenWidth = 0;
-                    if (this.bw() > 0)
+                    if (this.GetFrozenColumnCount() > 0)
                     {
                         frozenWidth += this.xf * RootTable.Groups.Count;
                         if (RootTable.CellLayoutMode == CellLayoutMode.UseColumns)
                         {
-                            for (int position = 0; position < this.bw(); position++)
+                            for (int position = 0; position < this.GetFrozenColumnCount(); position++)
                             {
                                 GridEXColumn column = RootTable.Columns.GetColumnInPosition(position);
                                 if (column.Visible)
@@ -183,9 +183,9 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            for (int setPosition = 0; setPosition < this.bw(); setPosition++)
+                            for (int setPosition = 0; setPosition < this.GetFrozenColumnCount(); setPosition++)
                             {
-                                // The bound check stops bw() from reading past the number of
+                                // The bound check stops GetFrozenColumnCount() from reading past the number of
                                 // column sets.
                                 if (setPosition < RootTable.ColumnSets.Count)
                                 {
@@ -217,7 +217,7 @@ namespace Janus.Windows.GridEX
                 {
                     // When the table fits, the offset is reset to 0. The pass stops early if
                     // base.IsHorizontalScrollBarVisible was true before base.b(false).
-                    this.d(0);
+                    this.ScrollHorizontallyTo(0);
                     if (base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
@@ -230,14 +230,14 @@ namespace Janus.Windows.GridEX
                 }
 
                 // The group-by band comes first, and every fixed row below is placed under it.
-                top += b(topLayoutRows, graphics);
+                top += MeasureGroupByBox(topLayoutRows, graphics);
 
                 // The root column header row is placed under the band and ends the fixed area so
                 // far. When xd is set, it gets the followsSpacer flag, which the data loop otherwise gives
                 // only to rows that follow a spacer.
                 if (RootTable.ShouldDisplayHeaderColumns) {
                     GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, null, null, formatStyle, this.bw(), false);
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, null, null, formatStyle, this.GetFrozenColumnCount(), false);
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
@@ -254,7 +254,7 @@ namespace Janus.Windows.GridEX
                 // from GetFilterRow() instead of from a grid row.
                 if (filterModeValue != FilterMode.None) {
                     GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, formatStyle, bw());
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, formatStyle, GetFrozenColumnCount());
                     layoutRow.gridEXRow = this.GetFilterRow();
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -283,9 +283,9 @@ namespace Janus.Windows.GridEX
                     // layoutDirty is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.layoutDirty = false;
-                    this.a(row, false);
+                    this.PrepareRow(row, false);
                     GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, row, null, formatStyle, bw() );
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -304,9 +304,9 @@ namespace Janus.Windows.GridEX
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.layoutDirty = false;
-                        this.a(row, false);
+                        this.PrepareRow(row, false);
                         GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
-                        Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
+                        Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
@@ -389,7 +389,7 @@ namespace Janus.Windows.GridEX
                                     if( layoutRow == null )
                                     {
                                         GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(table) ;
-                                        layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
+                                        layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, GetFrozenColumnCount(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
                                         layoutRow.followsSpacer = !JanusRowHelper.c(currentRow) && previousRow!=null ;
@@ -416,7 +416,7 @@ namespace Janus.Windows.GridEX
                         // Every row is formatted and has layoutDirty cleared before its layout row is
                         // chosen, including rows that previousLayoutRows supplies.
                         GridEXRow row = this.GetGridEXRow(currentRow);
-                        this.a(row, false);
+                        this.PrepareRow(row, false);
                         row.layoutDirty = false;
 
                         // Each row type tries previousLayoutRows first with its own LayoutRowType and builds a new
@@ -432,7 +432,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = this.GetGroupRowFormatStyle(table);
-                                    Internal.LayoutRowInfo headerRow = table.GetGroupHeaderLayoutRow(graphics, row, previousRow, formatStyle, bw() );
+                                    Internal.LayoutRowInfo headerRow = table.GetGroupHeaderLayoutRow(graphics, row, previousRow, formatStyle, GetFrozenColumnCount() );
                                     formatStyle.Dispose();
                                     layoutRow = headerRow;
                                 }
@@ -451,14 +451,14 @@ namespace Janus.Windows.GridEX
                                     if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
                                         formatStyle = this.GetNewRowFormatStyle(table);
-                                        Internal.LayoutRowInfo newRow = table.Layout(graphics, row, previousRow, formatStyle, bw() );
+                                        Internal.LayoutRowInfo newRow = table.Layout(graphics, row, previousRow, formatStyle, GetFrozenColumnCount() );
                                         layoutRow = newRow;
                                     }
                                     else
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                         formatStyle = this.GetRowFormatStyle(table, rowPosition);
-                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
+                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
                                     }
@@ -474,7 +474,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = GetGroupTotalRowFormatStyle(table);
-                                    Internal.LayoutRowInfo footerRow = table.GetGroupTotalHeaderLayoutRow(graphics, row, previousRow, formatStyle, bw() );
+                                    Internal.LayoutRowInfo footerRow = table.GetGroupTotalHeaderLayoutRow(graphics, row, previousRow, formatStyle, GetFrozenColumnCount() );
                                     formatStyle.Dispose();
                                     layoutRow = footerRow;
                                 }
@@ -493,11 +493,11 @@ namespace Janus.Windows.GridEX
                                     // for data rows.
                                     if (table._IsRoot())
                                     {
-                                        totalRow = table.d(graphics, row, null, formatStyle, bw() );
+                                        totalRow = table.d(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                                     }
                                     else
                                     {
-                                        totalRow = table.d(graphics, row, previousRow, formatStyle, bw());
+                                        totalRow = table.d(graphics, row, previousRow, formatStyle, GetFrozenColumnCount());
                                     }
                                     formatStyle.Dispose();
                                     layoutRow = totalRow;
@@ -515,7 +515,7 @@ namespace Janus.Windows.GridEX
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                     GridEXFormatStyle formatStyle = GetRowFormatStyle(table, rowPosition);
-                                    Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
+                                    Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
                                     formatStyle.Dispose();
                                     layoutRow = dataRow;
                                 }
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                         {
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
-                            Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
+                            Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = dataSourceManager.EmptyRow;
@@ -603,7 +603,7 @@ namespace Janus.Windows.GridEX
         /// whose a() is null or has no parent are skipped. When showErrors is set, data and new-record
         /// rows first read their row error (HasRowError) and each cell's error (UpdateCellError).
         /// </summary>
-        internal void a(GridEXRow row, bool force)
+        internal void PrepareRow(GridEXRow row, bool force)
         {
             if (row != null && row.a() != null && row.a().ParentRow != null)
             {
@@ -692,7 +692,7 @@ namespace Janus.Windows.GridEX
         /// Points every selected item that holds oldRow at newRow instead. The match is by
         /// reference, and other items are left alone.
         /// </summary>
-        internal void a( JanusRow oldRow, JanusRow newRow )
+        internal void ReplaceSelectedRow( JanusRow oldRow, JanusRow newRow )
         {
             foreach (GridEXSelectedItem item in SelectedItems )
             {
@@ -730,7 +730,7 @@ namespace Janus.Windows.GridEX
             if (invalidated)
             {
                 rowMap.c();
-                n();
+                Relayout();
             }
             bool currentRowReset = false ;
             if (row != null)
@@ -766,14 +766,14 @@ namespace Janus.Windows.GridEX
                             {
                                 xx = true;
                                 xy = false;
-                                n(row.RowManagerPosition);
+                                SetRowAndSelect(row.RowManagerPosition);
                                 xy = true;
                                 xx = false;
                             }
                         }
                         else
                         {
-                            n(row.RowManagerPosition - 1);
+                            SetRowAndSelect(row.RowManagerPosition - 1);
                         }
                     }
                 }
@@ -788,7 +788,7 @@ namespace Janus.Windows.GridEX
             catch
             {
             }
-            n();
+            Relayout();
         }
 
         /// <summary>
@@ -820,13 +820,13 @@ namespace Janus.Windows.GridEX
             if (invalidated)
             {
                 rowMap.c();
-                n();
+                Relayout();
             }
             if (currentGridEXRow != null && currentGridEXRow.a() == row && !xr)
             {
                 this.c(row);
             }
-            n();
+            Relayout();
         }
 
         /// <summary>
@@ -837,7 +837,7 @@ namespace Janus.Windows.GridEX
         {
             if (currentGridEXRow != null && currentGridEXRow.a() == row && currentGridEXRow.DataChanged)
             {
-                this.a(currentGridEXRow, true);
+                this.PrepareRow(currentGridEXRow, true);
                 return;
             }
             GridEXRow gridRow = rowMap.a( row );
@@ -857,7 +857,7 @@ namespace Janus.Windows.GridEX
             if (invalidated)
             {
                 rowMap.c();
-                n();
+                Relayout();
             }
             if (isCurrent)
             {
@@ -873,7 +873,7 @@ namespace Janus.Windows.GridEX
                 {
                     cell.bvi = false;
                 }
-                a(currentGridEXRow, true);
+                PrepareRow(currentGridEXRow, true);
             }
         }
 
@@ -882,7 +882,7 @@ namespace Janus.Windows.GridEX
         /// Hierarchical printing uses dataSourceManager.b only in the default view of a hierarchical grid. Other
         /// views never include collapsed rows.
         /// </summary>
-        internal ArrayList a(GridEXPrintDocument document)
+        internal ArrayList GetPrintRows(GridEXPrintDocument document)
         {
             this.aR();
             ArrayList rows;

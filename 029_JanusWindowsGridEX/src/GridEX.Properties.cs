@@ -102,7 +102,7 @@ namespace Janus.Windows.GridEX
 					}
 					if (this.a(item, true))
 					{
-						az();
+						SelectCurrentRowOnly();
 						// Editing is started only when the item's bau equals currentGridEXColumn and the left
 						// button was used; card headers and items where c() is true pass false for
 						// beginEdit.
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX
 					else if (this.a(item, true))
 					{
 						wf = Row;
-						az();
+						SelectCurrentRowOnly();
 						if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 							this.StartCellEdit(true, '\0', delayEditionOnClick && !item.Disabled);
 					}
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX
 						else
 						{
 							wf = Row;
-							az();
+							SelectCurrentRowOnly();
 							if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 								this.StartCellEdit(true, '\0', delayEditionOnClick && !item.Disabled);
 						}
@@ -276,7 +276,7 @@ namespace Janus.Windows.GridEX
 			if (allowDrag)
 			{
 				wv = 1;
-				this.a(e.X, e.Y);
+				this.SetDragStartPoint(e.X, e.Y);
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace Janus.Windows.GridEX
 					row = this.GetGridEXRow((JanusRow)dataSourceManager.NewRow);
 				else
 					row = GetRow(0);
-				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
+				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, GetFrozenColumnCount());
 				// azz is read before ReleaseItems() and cjq() release the layout and the style.
 				int height = rowLayout.Height;
 				rowLayout.ReleaseItems();
@@ -714,7 +714,7 @@ namespace Janus.Windows.GridEX
 
 		// The card column whose right separator line (yx, laid out while cards can be sized) lies under the point: the
 		// line after the first column gives 0; -1 when the point is on no line.
-		private int i(int x, int y)
+		private int GetCardColumnSeparatorAt(int x, int y)
 		{
 			if (yx == null)
 				return -1;
@@ -839,13 +839,13 @@ namespace Janus.Windows.GridEX
 					if (!columnArgs.Cancel)
 					{
 						// With columnAutoResize set and plain columns, the width goes through table.ResizeColumn and akz is
-						// set before n(); otherwise Width is assigned directly.
+						// set before Relayout(); otherwise Width is assigned directly.
 						if (columnAutoResize && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
 							GridEXTable table = wq.Column.Table;
 							table.ResizeColumn(wq.Column, columnArgs.ProposedWidth);
 							table.needsLayout = true;
-							this.n();
+							this.Relayout();
 						}
 						else
 						{

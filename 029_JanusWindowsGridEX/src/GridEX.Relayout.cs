@@ -5,7 +5,7 @@ namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
 	{
-		internal void n()
+		internal void Relayout()
 		{
 			this.t();
 			this.RepaintControl();
@@ -18,10 +18,10 @@ namespace Janus.Windows.GridEX
 
 		// Makes the row at a position current (-3 for none) and selects it; the row is left as it is when its edit
 		// cannot be committed.
-		internal void n(int position)
+		internal void SetRowAndSelect(int position)
 		{
-			this.w(position);
-			this.az();
+			this.SetCurrentRow(position);
+			this.SelectCurrentRowOnly();
 		}
 
 		// Makes the row at a position current without committing the edit of the row left (it was removed), and
@@ -35,12 +35,12 @@ namespace Janus.Windows.GridEX
 					return;
 				this.ChangeCurrentRow(row, this.currentGridEXRow == null || position >= this.currentGridEXRow.Position);
 			}
-			this.az();
+			this.SelectCurrentRowOnly();
 		}
 
 		// Scrolls the table view to a horizontal position, kept within the scroll bar's range: the rows are laid out
 		// at the new position and the shown pixels moved, or the grid repainted.
-		internal void d(int position)
+		internal void ScrollHorizontallyTo(int position)
 		{
 			int maximum = base.HorizontalScrollBar.GetMaximumValue();
 			if (position > maximum)
@@ -59,9 +59,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Makes the cell at a row position and column current; false when the row cannot be made current.
-		internal bool c(int position, GridEXColumn column)
+		internal bool SetCurrentCell(int position, GridEXColumn column)
 		{
-			if (!this.w(position))
+			if (!this.SetCurrentRow(position))
 				return false;
 			if (column != null)
 				this.CurrentColumn = column;
@@ -69,9 +69,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Makes the cell at a row position and column index current; false when the row cannot be made current.
-		internal bool l(int position, int column)
+		internal bool SetCurrentCell(int position, int column)
 		{
-			if (!this.w(position))
+			if (!this.SetCurrentRow(position))
 				return false;
 			this.Col = column;
 			return true;

@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX
                 // Splits the row at the x returned by b(row), the frozen width. For example, with bounds from 0 to
                 // 800 and b(row) of 120, the frozen part is 0..120 and the scrollable part
                 // 120..800; both then pass through a(rect, false) and are intersected with o().
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX
                 {
                     finalRowStyle = rowFormatStyle;
                 }
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -383,14 +383,14 @@ namespace Janus.Windows.GridEX
                 return;
             }
             string error = dataRow.GetColumnError(cell.Column.DataMember);
-            // On error, the text goes to cell.a, cell.Image is set from bv(), and cell.b receives
+            // On error, the text goes to cell.a, cell.Image is set from GetErrorImage(), and cell.b receives
             // whether that image is non-null. With no error the text is cleared; the image is
             // removed only when cell.b() reports true, so when it is false cell.Image is left as
             // it is.
             if (error.Length > 0)
             {
                 cell.a(error);
-                cell.Image = bv();
+                cell.Image = GetErrorImage();
                 cell.b(cell.Image != null);
             }
             else
@@ -429,7 +429,7 @@ namespace Janus.Windows.GridEX
             if (error != null && error.Length > 0)
             {
                 cell.a(error);
-                cell.Image = bv();
+                cell.Image = GetErrorImage();
                 cell.b(cell.Image != null);
             }
             else
@@ -536,7 +536,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle linkStyle = rowStyle;
                 // Items for which i(item) is true are clipped to the part left of b(row), others
                 // to the part right of it, while NewRowSeparator items use o() alone.
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
                 // For a new row, a(graphics, row) is called only after its cells are painted.
                 if (row.rowType == LayoutRowType.NewRow)
                 {
-                    a(graphics, row);
+                    DrawNewRowInfoText(graphics, row);
                 }
             }
             // The preview starts from a(row.Table, row.a()) and adds previewRowFormatStyle. It then adds the
@@ -853,7 +853,7 @@ namespace Janus.Windows.GridEX
                 }
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle finalStyle = null;
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -916,7 +916,7 @@ namespace Janus.Windows.GridEX
                         DrawRow(graphics, item, finalStyle, bounds);
                     }
                 }
-                b(graphics, row);
+                DrawFilterRowInfoText(graphics, row);
             }
         }
         /// <summary>
@@ -981,7 +981,7 @@ namespace Janus.Windows.GridEX
                 {
                     selectedStyle = null;
                 }
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle headerStyle = GetHeaderFormatStyle(row.Table);
                 GridEXFormatStyle itemStyle = null;
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);

@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Writes the table's NewRowInfoText over the cells of a new row that is not the current row.
 		/// </summary>
-		private void a(Graphics graphics, LayoutRowInfo row)
+		private void DrawNewRowInfoText(Graphics graphics, LayoutRowInfo row)
 		{
 			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, currentGridEXRow))
 				return;
@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX
 		/// Writes the grid's filter row info text over the cells of a filter row that is not the current row and
 		/// holds no filter value.
 		/// </summary>
-		private void b(Graphics graphics, LayoutRowInfo row)
+		private void DrawFilterRowInfoText(Graphics graphics, LayoutRowInfo row)
 		{
 			if (row.gridEXRow == null || IsSameRow(row.gridEXRow, currentGridEXRow))
 				return;

@@ -50,8 +50,8 @@ namespace Janus.Windows.GridEX
 			if (this.RootTable != null)
 			{
 				GridEXFormatStyle style1 = GetHeaderFormatStyle(this.RootTable);
-				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.Layout(g, (JanusRow)null, (JanusRow)null, style1, bw(), true);
-				int offset = b(rl);
+				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.Layout(g, (JanusRow)null, (JanusRow)null, style1, GetFrozenColumnCount(), true);
+				int offset = GetFrozenWidth(rl);
 				Rectangle bounds;
 
 				// Only column and empty headers whose baq flag is set take part. next records any
@@ -152,7 +152,7 @@ namespace Janus.Windows.GridEX
 
 		private bool TryFastHorizontalScroll(int oldPosition, int newPosition)
 		{
-			if (!CanUseFastScroll() || bw() != 0 || base.IsRightToLeft())
+			if (!CanUseFastScroll() || GetFrozenColumnCount() != 0 || base.IsRightToLeft())
 				return false;
 
 			Rectangle area = this.ClientRectangle;
@@ -226,7 +226,7 @@ namespace Janus.Windows.GridEX
 			// to shift.
 			if (newFirstRow > oldFirstRow)
 			{
-				if (!q(newFirstRow))
+				if (!IsPositionShown(newFirstRow))
 					return false;
 
 				// Pending invalid areas are painted first, so the pixels about to be moved are
@@ -322,7 +322,7 @@ namespace Janus.Windows.GridEX
 				// Scrolling up: the old first row is measured instead, because it moves down by
 				// shift. The region from oldTop to vt moves down, which uncovers oldTop to oldTop
 				// + shift, and the band above oldTop is painted separately.
-				if (!q(oldFirstRow))
+				if (!IsPositionShown(oldFirstRow))
 					return false;
 
 				PaintInvalidatedArea();
@@ -724,7 +724,7 @@ namespace Janus.Windows.GridEX
 					if (this.CanChangeRowCheckState((GridEXRow)null, CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 					{
 						rootRow.IsChecked = !rootRow.IsChecked;
-						this.n();
+						this.Relayout();
 						OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(null, CheckStateChangeType.ColumnHeaderChange, oldState, newState));
 						return;
 					}
@@ -741,7 +741,7 @@ namespace Janus.Windows.GridEX
 				if (this.CanChangeRowCheckState(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 				{
 					tableRow.IsChecked = !tableRow.IsChecked;
-					this.n();
+					this.Relayout();
 					OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState));
 				}
 			}
@@ -877,7 +877,7 @@ namespace Janus.Windows.GridEX
 							if (this.CanChangeRowCheckState(row, changeType, oldState, newState))
 							{
 								row.IsChecked = !row.IsChecked;
-								this.n();
+								this.Relayout();
 								OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(row, changeType, oldState, newState));
 							}
 						}
@@ -984,7 +984,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (y > this.ClientRectangle.Bottom)
 			{
-				if (!q(this.RowCount - 1))
+				if (!IsPositionShown(this.RowCount - 1))
 					this.FirstRow = firstRowIndex + 1;
 				position = RowPositionFromPoint(x, this.ClientRectangle.Bottom - 1);
 				if (position == -1)
@@ -1015,7 +1015,7 @@ namespace Janus.Windows.GridEX
 				wm = position;
 				this.a(dragSelectionStartRow, wm, selectionMode == SelectionMode.MultipleSelectionSameTable);
 				if (GetRow(position).Selected)
-					w(position);
+					SetCurrentRow(position);
 				this.Update();
 				if (outside)
 					StartSelectionScrollTimer();
@@ -1157,7 +1157,7 @@ namespace Janus.Windows.GridEX
 								{
 									GridEXRow row = GetRow(groupPosition);
 									row.Expanded = !row.Expanded;
-									this.n();
+									this.Relayout();
 									EnsureVisible(groupPosition);
 								}
 							}
@@ -1184,7 +1184,7 @@ namespace Janus.Windows.GridEX
 		{
 			// A result other than -1 from i(x, y), stored in wh.a, runs BeginCardResize() and reports the press
 			// as handled. A -1 leaves the press to the general handling.
-			wh.a = this.i(e.X, e.Y);
+			wh.a = this.GetCardColumnSeparatorAt(e.X, e.Y);
 			if (wh.a != -1)
 			{
 				BeginCardResize();

@@ -82,7 +82,7 @@ namespace Janus.Windows.GridEX
 		// A table's filter condition changed: the grid lays its rows out again.
 		internal void FilterApply(GridEXTable table)
 		{
-			this.n();
+			this.Relayout();
 		}
 
 		// Drops the drawing state made from colours and settings (the style's drawing styles and painters, the tables'
@@ -120,14 +120,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Makes the selection the rows from one position to another, either way round; with sameTable only the rows of
-		// the current table. Like az, it raises one SelectionChanged when xy is set.
+		// the current table. Like SelectCurrentRowOnly, it raises one SelectionChanged when xy is set.
 		private void a(int fromPosition, int toPosition, bool sameTable)
 		{
 			xx = true;
 			this.ClearSelectedRows();
 			for (int position = System.Math.Min(fromPosition, toPosition); position <= System.Math.Max(fromPosition, toPosition); position++)
 			{
-				if (!sameTable || (this.t(position) && this.GetRow(position).Table == this.CurrentTable))
+				if (!sameTable || (this.IsValidRowPosition(position) && this.GetRow(position).Table == this.CurrentTable))
 					this.u(position);
 			}
 			if (xy)
@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX
 		// a check box column counts as selecting its cell.
 		private bool a(int position, GridEXColumn column, bool touchingCheckBox)
 		{
-			if (!this.t(position))
+			if (!this.IsValidRowPosition(position))
 				return false;
 			GridEXRow row = this.GetRow(position);
 			if (row == null)
@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Keeps the point a header was pressed at (vz), where its drag image is grabbed.
-		private void a(int x, int y)
+		private void SetDragStartPoint(int x, int y)
 		{
 			this.vz = new System.Drawing.Point(x, y);
 		}
@@ -213,8 +213,8 @@ namespace Janus.Windows.GridEX
 			{
 				System.Drawing.Graphics g = this.CreateGraphics();
 				GridEXFormatStyle style = this.GetHeaderFormatStyle(this.RootTable);
-				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.Layout(g, (Janus.Data.JanusRow)null, (Janus.Data.JanusRow)null, style, this.bw(), true);
-				int offset = this.b(rl);
+				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.Layout(g, (Janus.Data.JanusRow)null, (Janus.Data.JanusRow)null, style, this.GetFrozenColumnCount(), true);
+				int offset = this.GetFrozenWidth(rl);
 				foreach (Janus.Windows.GridEX.Internal.LayoutItem co in rl.items)
 				{
 					if ((co.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader || co.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.EmptyHeader) && co.Scrollable)

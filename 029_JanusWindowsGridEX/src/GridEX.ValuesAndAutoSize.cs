@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX
                 {
                     this.centerSingleCard = value;
                     if (this.viewMode == View.SingleCard)
-                        this.n();
+                        this.Relayout();
                 }
             }
         }
@@ -431,7 +431,7 @@ namespace Janus.Windows.GridEX
             // Reformats CurrentRow when there is one, then rebuilds the display with its filter row
             // (m), forcing the current row to be fetched again only when DataChanged is false.
             if (CurrentRow != null)
-                this.a(CurrentRow, true);
+                this.PrepareRow(CurrentRow, true);
             this.m(!DataChanged);
         }
 
@@ -500,14 +500,14 @@ namespace Janus.Windows.GridEX
             set
             {
                 // Values outside InheritableBoolean are rejected with InvalidEnumArgumentException
-                // before any comparison; only a real change triggers the relayout n().
+                // before any comparison; only a real change triggers the relayout Relayout().
                 if (!Enum.IsDefined(typeof(InheritableBoolean), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
                 if (this.tableHeaders != value)
                 {
                     this.tableHeaders = value;
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -545,7 +545,7 @@ namespace Janus.Windows.GridEX
                 if (ownerDrawnAreas != value)
                 {
                     ownerDrawnAreas = value;
-                    n();
+                    Relayout();
                 }
             }
         }
@@ -872,7 +872,7 @@ namespace Janus.Windows.GridEX
             }
             // When columnAutoResize is set, AllowSize is switched off while the table's ResizeColumn gives the
             // column its width and the following columns the difference, and then restored; the
-            // table is marked as needing layout before the relayout n() runs.
+            // table is marked as needing layout before the relayout Relayout() runs.
             if (columnAutoResize)
             {
                 bool allowSize = column.AllowSize;
@@ -880,7 +880,7 @@ namespace Janus.Windows.GridEX
                 column.Table.ResizeColumn(column, maxWidth);
                 column.AllowSize = allowSize;
                 column.Table.needsLayout = true;
-                n();
+                Relayout();
             }
             else
                 column.Width = maxWidth;

@@ -353,7 +353,7 @@ namespace Janus.Windows.GridEX
                 this.InternalLoadLayoutFromStreamInternal(reader);
             if ((mode & PersistenceMode.OtherProperties) != 0)
                 this.DeserializeCodeGridEXProperties(reader);
-            this.n();
+            this.Relayout();
         }
 
         string IJanusXmlLayoutsSupport.Identifier

@@ -96,19 +96,19 @@ namespace Janus.Windows.GridEX
 		internal Color GetBackColor()
 		{
 			GridEX grid = this.GetDefaultsGrid(this.BackColor);
-			return grid == null ? this.BackColor : grid.a(this.predefinedStyle);
+			return grid == null ? this.BackColor : grid.GetPredefinedBackColor(this.predefinedStyle);
 		}
 
 		internal Color GetBackColorGradient()
 		{
 			GridEX grid = this.GetDefaultsGrid(this.BackColorGradient);
-			return grid == null ? this.BackColorGradient : grid.b(this.predefinedStyle);
+			return grid == null ? this.BackColorGradient : grid.GetPredefinedGradientColor(this.predefinedStyle);
 		}
 
 		internal Color GetForeColor()
 		{
 			GridEX grid = this.GetDefaultsGrid(this.ForeColor);
-			return grid == null ? this.ForeColor : grid.c(this.predefinedStyle);
+			return grid == null ? this.ForeColor : grid.GetPredefinedForeColor(this.predefinedStyle);
 		}
 
 		private GridEX GetDefaultsGrid(Color own)
@@ -202,11 +202,11 @@ namespace Janus.Windows.GridEX
 			}
 			GridEX grid = (GridEX)source.owner;
 			if (this.BackColor.IsEmpty)
-				this.BackColor = grid.a(source.predefinedStyle);
+				this.BackColor = grid.GetPredefinedBackColor(source.predefinedStyle);
 			if (this.BackColorGradient.IsEmpty)
-				this.BackColorGradient = grid.b(source.predefinedStyle);
+				this.BackColorGradient = grid.GetPredefinedGradientColor(source.predefinedStyle);
 			if (this.ForeColor.IsEmpty)
-				this.ForeColor = grid.c(source.predefinedStyle);
+				this.ForeColor = grid.GetPredefinedForeColor(source.predefinedStyle);
 		}
 
 		// A copy of the style for printing on the document: while the document translates system colours, the

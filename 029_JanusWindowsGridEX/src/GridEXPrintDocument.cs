@@ -222,7 +222,7 @@ namespace Janus.Windows.GridEX
 			this.controlStyle = new ControlStyle(this);
 			this.gridEX.printDocument = this;
 			this.gridEX.RootTable.ResetPrintLayout();
-			this.rows = this.gridEX.a(this);
+			this.rows = this.gridEX.GetPrintRows(this);
 			this.nextRow = 0;
 			this.columnPage = 0;
 			this.pageNumber = 0;

@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Clearing the selection unselects its rows: each row's selected flag is cleared and the row repainted, so a
-		// row left by a new selection (az, SelectRange) no longer shows selected.
+		// row left by a new selection (SelectCurrentRowOnly, SelectRange) no longer shows selected.
 		protected override void OnClear()
 		{
 			foreach (GridEXSelectedItem item in this.InnerList)
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX
 					continue;
 				Janus.Windows.GridEX.Data.JanusRowHelper.a(item.row).a(false);
 				if (this.gridEX != null)
-					this.gridEX.h(item.row);
+					this.gridEX.InvalidateRow(item.row);
 			}
 			base.OnClear();
 		}

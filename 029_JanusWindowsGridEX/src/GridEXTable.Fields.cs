@@ -111,7 +111,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.GridEX != null)
 			{
-				this.GridEX.n();
+				this.GridEX.Relayout();
 			}
 		}
 

@@ -1019,7 +1019,7 @@ namespace Janus.Windows.GridEX
             GridEX src = GridEX;
             if (src != null)
             {
-                src.aw();
+                src.ClearSelectedItems();
             }
         }
 

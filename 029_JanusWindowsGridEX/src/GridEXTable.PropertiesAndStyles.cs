@@ -586,7 +586,7 @@ namespace Janus.Windows.GridEX
 				{
 					useGroupRowSelector = value;
 					if (GridEX != null)
-						GridEX.n();
+						GridEX.Relayout();
 				}
 			}
 		}
@@ -616,7 +616,7 @@ namespace Janus.Windows.GridEX
 		private void RelayoutGrid()
 		{
 			if (this.GridEX != null && this.GridEX.IsHandleCreated)
-				this.GridEX.n();
+				this.GridEX.Relayout();
 		}
 
 		/// <summary>

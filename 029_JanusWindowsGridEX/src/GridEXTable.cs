@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX
 			GridEX grid = GridEX;
 			if (grid != null)
 			{
-				grid.n();
+				grid.Relayout();
 				grid.W();
 			}
 		}

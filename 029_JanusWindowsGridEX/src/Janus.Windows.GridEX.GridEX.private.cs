@@ -3,7 +3,7 @@
  * selected-items collection and each row's selected flag in step, and repaints the rows or cells
  * affected. o() and p() measure with a temporary Graphics: table view walks rows upward from a
  * target row in b(), and card view stacks cards backward in columns in a(). Selection changes flag
- * the row, invalidate its band through h(), and raise SelectionChanged unless xx is set; az() sets
+ * the row, invalidate its band through h(), and raise SelectionChanged unless xx is set; SelectCurrentRowOnly() sets
  * xx so a full rebuild raises at most one event. Cell lookups search the row layouts in bodyLayoutRows, topLayoutRows and
  * bottomLayoutRows, or the cards in cardLayouts. f() merges a cell's format style in layers, and g() decides whether a
  * cell can be edited.
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
         /// column) accepts, so it picks the last accepted column in display order. It returns null
         /// when no position qualifies.
         /// </summary>
-        internal GridEXColumn d(GridEXRow rowHeader)
+        internal GridEXColumn GetLastSelectableColumn(GridEXRow rowHeader)
         {
             int num;
             GridEXTable currentTable = CurrentTable;
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX
         /// column in display order. It returns null when there is no header row or the row has no
         /// table.
         /// </summary>
-        internal static GridEXColumn e(GridEXRow rowHeader)
+        internal static GridEXColumn GetFirstSelectableColumn(GridEXRow rowHeader)
         {
             if(rowHeader == null || rowHeader.Table == null)
                 return null;
@@ -217,7 +217,7 @@ namespace Janus.Windows.GridEX
 			while (dataRow != null)
 			{
 				GridEXRow row = this.GetGridEXRow(dataRow);
-                this.a(row, false);
+                this.PrepareRow(row, false);
                 row.layoutDirty = false;
 
 				GridEXFormatStyle tableStyle = GetCardColumnHeaderFormatStyle(row.Table);
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 					if (heights[position] == -1)
 					{
 						GridEXRow row = GetGridEXRow(dataRow);
-                        this.a(row, false);
+                        this.PrepareRow(row, false);
                         row.layoutDirty = false;
 						// Each row type gets its own style and layout method. Group headers, group
 						// footers and top new records use table-level styles. Other new records
@@ -351,7 +351,7 @@ namespace Janus.Windows.GridEX
 						{
 							case RowType.GroupHeader:
 								style = this.GetGroupRowFormatStyle(table);
-								rowLayout = table.GetGroupHeaderLayoutRow(g, row, previousRow, style, this.bw());
+								rowLayout = table.GetGroupHeaderLayoutRow(g, row, previousRow, style, this.GetFrozenColumnCount());
 								style.Dispose();
 								break;
 							case RowType.NewRecord:
@@ -359,21 +359,21 @@ namespace Janus.Windows.GridEX
 								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
 									style = this.GetNewRowFormatStyle(table);
-									rowLayout = table.Layout(g, row, previousRow, style, this.bw());
+									rowLayout = table.Layout(g, row, previousRow, style, this.GetFrozenColumnCount());
 								}
 								else
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.GetRowFormatStyle(table, childPosition);
 
-									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
+									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
 								}
 								style.Dispose();
 								break;
 							}
 							case RowType.GroupFooter:
 								style = GetGroupTotalRowFormatStyle(table);
-								rowLayout = table.GetGroupTotalHeaderLayoutRow(g, row, previousRow, style, this.bw());
+								rowLayout = table.GetGroupTotalHeaderLayoutRow(g, row, previousRow, style, this.GetFrozenColumnCount());
 								style.Dispose();
 								break;
 							case RowType.TotalRow:
@@ -382,11 +382,11 @@ namespace Janus.Windows.GridEX
 								// previous row.
 								if (table.IsSelfReferencingTableInternal)
 								{
-									rowLayout = table.d(g, row, null, style, this.bw());
+									rowLayout = table.d(g, row, null, style, this.GetFrozenColumnCount());
 								}
 								else
 								{
-									rowLayout = table.d(g, row, previousRow, style, this.bw());
+									rowLayout = table.d(g, row, previousRow, style, this.GetFrozenColumnCount());
 								}
 								style.Dispose();
 								break;
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.GetRowFormatStyle(table, childPosition);
-									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
+									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
 									style.Dispose();
 									break;
 								}
@@ -445,7 +445,7 @@ namespace Janus.Windows.GridEX
 		/// Returns true when position lies in [firstRowIndex, firstRowIndex + bodyLayoutRows.CountVisible); for example, firstRowIndex 10 and c() 5
 		/// accept 10 through 14. It returns true outright when bodyLayoutRows is null.
 		/// </summary>
-		private bool q(int position)
+		private bool IsPositionShown(int position)
 		{
 			if (bodyLayoutRows == null)
 			{
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
 		/// Same range test against the card count cardLayouts.b(). Unlike q(), it returns false when cardLayouts is
 		/// null.
 		/// </summary>
-		private bool r(int position)
+		private bool IsCardShown(int position)
 		{
 			while (!vj)
 			{
@@ -481,7 +481,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Does nothing while ul is set. When a filter mode is active, it drops filterRow and removes the
-		/// root table's filter. When rowMap is null, it returns before m(true) and n() run.
+		/// root table's filter. When rowMap is null, it returns before m(true) and Relayout() run.
 		/// </summary>
 		internal void l(GridEXTable table)
 		{
@@ -501,18 +501,18 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 			m(true);
-			this.n();
+			this.Relayout();
 		}
 
 		internal void m(GridEXTable table)
 		{
 			this.tryEndEdit();
-			this.n();
+			this.Relayout();
 		}
 
 		/// <summary>
 		/// After refreshing dataSourceManager, it shows fx's add-new button as the root table allows new records, only when both RootTable and fx
-		/// exist, then calls n().
+		/// exist, then calls Relayout().
 		/// </summary>
 		internal void au()
 		{
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX
             {
                 this.fx.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
             }
-			this.n();
+			this.Relayout();
 		}
 
 		/// <summary>
@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Tables is replaced, not modified: it holds RootTable and its child tables (or nothing) afterward.
 			xv = n(RootTable);
-			this.n();
+			this.Relayout();
 		}
 
 		/// <summary>
@@ -571,7 +571,7 @@ namespace Janus.Windows.GridEX
 			{
 				throw new System.InvalidOperationException();
 			}
-			if (!t(position))
+			if (!IsValidRowPosition(position))
 			{
 				throw new System.ArgumentNullException();
 			}
@@ -594,10 +594,10 @@ namespace Janus.Windows.GridEX
 				item = new GridEXSelectedItem(this, row);
 				// The row is flagged and repainted before the item joins selectedItems.
 				Janus.Windows.GridEX.Data.JanusRowHelper.a(row).a(true);
-				this.h(row);
+				this.InvalidateRow(row);
 				selectedItems.Add(item);
 			}
-			// xx suppresses the event, which lets az() make several changes under one
+			// xx suppresses the event, which lets SelectCurrentRowOnly() make several changes under one
 			// notification.
 			if (!xx)
 			{
@@ -699,7 +699,7 @@ namespace Janus.Windows.GridEX
 		internal void a(GridEXSelectedItem item)
 		{
 			Janus.Windows.GridEX.Data.JanusRowHelper.a(item.row).a(false);
-			this.h(item.row);
+			this.InvalidateRow(item.row);
 			if (!xx)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
@@ -710,7 +710,7 @@ namespace Janus.Windows.GridEX
 		/// Returns early on an empty selection, so no event is raised. Each row is unflagged and
 		/// repainted before selectedItems.Clear() runs.
 		/// </summary>
-		internal void aw()
+		internal void ClearSelectedItems()
 		{
 			if (selectedItems.Count == 0)
 			{
@@ -719,7 +719,7 @@ namespace Janus.Windows.GridEX
 			foreach (GridEXSelectedItem selectedItem in selectedItems)
 			{
 				Janus.Windows.GridEX.Data.JanusRowHelper.a(selectedItem.row).a(false);
-				this.h(selectedItem.row);
+				this.InvalidateRow(selectedItem.row);
 			}
 			selectedItems.Clear();
 			if (!xx)
@@ -747,7 +747,7 @@ namespace Janus.Windows.GridEX
 		/// become Y 39 and height 22. With no match nothing is invalidated. Other views repaint the
 		/// whole control.
 		/// </summary>
-		internal void h(Janus.Data.JanusRow row)
+		internal void InvalidateRow(Janus.Data.JanusRow row)
 		{
 			if (row == null)
 			{
@@ -805,7 +805,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Repaints just one layout item's rectangle, with one pixel of margin on every side.
 		/// </summary>
-		private void e(Internal.LayoutItem item)
+		private void InvalidateItem(Internal.LayoutItem item)
 		{
 			if (item == null)
 			{
@@ -820,7 +820,7 @@ namespace Janus.Windows.GridEX
 		/// Same search and repaint as h(), but layouts are matched to the GridEXRow through
 		/// IsSameRow(item.gridEXRow, gridExRow).
 		/// </summary>
-		internal void f(GridEXRow gridExRow)
+		internal void InvalidateRow(GridEXRow gridExRow)
 		{
 			if (gridExRow == null)
 			{
@@ -879,7 +879,7 @@ namespace Janus.Windows.GridEX
 		/// Does nothing until vj is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
 		/// without the margin h() adds, and bottomLayoutRows is not searched.
 		/// </summary>
-		private void ax()
+		private void InvalidateSelectedRows()
 		{
 			if (!this.vj)
 			{
@@ -916,11 +916,11 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// -3 is always rejected. -2 is accepted only when a filter mode is active, and -1 only in
-		/// table view when RootTable.i() holds and new rows sit at the top. The value from ay() is
+		/// table view when RootTable.i() holds and new rows sit at the top. The value from GetTotalRowPosition() is
 		/// accepted, so with RowCount 10 and a total row, 10 passes but 11 fails. Other positions
 		/// must lie in 0 to Count - 1.
 		/// </summary>
-		private bool t(int position)
+		private bool IsValidRowPosition(int position)
 		{
 			if (position == -3)
 			{
@@ -940,7 +940,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				int num = this.ay();
+				int num = this.GetTotalRowPosition();
 				if (num != -1 && position == num)
 				{
 					return true;
@@ -959,7 +959,7 @@ namespace Janus.Windows.GridEX
 		/// grid's is True. Otherwise it returns -3, which t() has already rejected before
 		/// comparing.
 		/// </summary>
-		private int ay()
+		private int GetTotalRowPosition()
 		{
 			if (RootTable != null)
 			{
@@ -980,7 +980,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void u(int position)
 		{
-			if (!this.t(position))
+			if (!this.IsValidRowPosition(position))
 			{
 				return;
 			}
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
 		/// rebuilding, xx is set so per-item events stay quiet, and one SelectionChanged is raised
 		/// only when xy is set.
 		/// </summary>
-		private void az()
+		private void SelectCurrentRowOnly()
 		{
 			if (Row == -3 && selectedItems.Count == 0)
 			{
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.GridEX
 		/// through a(). Card view matches the card whose awg is the row and looks for a CardCell
 		/// item. It returns null when no item is found.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.LayoutItem a(GridEXRow row, GridEXColumn column)
+		private Janus.Windows.GridEX.Internal.LayoutItem GetCellItem(GridEXRow row, GridEXColumn column)
 		{
 			if (row == null || column == null)
 			{

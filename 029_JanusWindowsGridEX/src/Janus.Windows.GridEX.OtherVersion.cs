@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// A null table resets every row in rowMap; otherwise only rows whose Table is that very table.
-        /// Each matching row gets e() and has formatConditionsApplied cleared, and n() runs once after the loop even
+        /// Each matching row gets e() and has formatConditionsApplied cleared, and Relayout() runs once after the loop even
         /// when no row matched.
         /// </summary>
         internal void ResetRowLayouts(GridEXTable table)
@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
                     row.formatConditionsApplied = false;
                 }
             }
-            this.n();
+            this.Relayout();
         }
     }
 }

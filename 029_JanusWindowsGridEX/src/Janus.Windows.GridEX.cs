@@ -2,7 +2,7 @@
  * Holds part of the GridEX control: the settings for headers, grouping, editing, grid lines,
  * blending, focus and keys, plus queries about where a cell lies and whether it shows. Most
  * InheritableBoolean and enum setters reject undefined values, often turn Default into a concrete
- * value, store the result in a private field, and then call n() or Invalidate() so the change is
+ * value, store the result in a private field, and then call Relayout() or Invalidate() so the change is
  * drawn. Internal helpers such as ShowsRowHeaders turn each stored setting into a plain bool for
  * the rest of the control. Some settings, such as AllowAddNew, GroupTotals, GroupMode and
  * NewRowPosition, are not stored here at all but forwarded to dataSourceManager through JNSEB.a conversions. The
@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Setting Default stores False, so after any set hideColumnsWhenGrouped holds only True or False; n() runs on
+        /// Setting Default stores False, so after any set hideColumnsWhenGrouped holds only True or False; Relayout() runs on
         /// every accepted set, even when the value is unchanged.
         /// </summary>
         [Description("Indicates whether columns are hidden when grouping by them.")]
@@ -71,7 +71,7 @@ namespace Janus.Windows.GridEX
                         value = InheritableBoolean.False;
                     }
                     this.hideColumnsWhenGrouped = value;
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX
             return false;
         }
         /// <summary>
-        /// Same rules as HideColumnsWhenGrouped, but no n() or Invalidate() call follows the store,
+        /// Same rules as HideColumnsWhenGrouped, but no Relayout() or Invalidate() call follows the store,
         /// so nothing is redrawn.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Unlike most settings here, Default is stored as given and ShowsRowHeaders later treats
         /// it as false. An unchanged value does nothing; on a change each table in xv gets akz set,
-        /// but only when columnAutoResize is true and xv exists, and n() then runs.
+        /// but only when columnAutoResize is true and xv exists, and Relayout() then runs.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
         [Description("Determines whether row headers are shown.")]
@@ -186,7 +186,7 @@ namespace Janus.Windows.GridEX
                                 table.needsLayout = true;
                             }
                         }
-                        this.n();
+                        this.Relayout();
                     }
                 }
             }
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
             return true;
         }
         /// <summary>
-        /// Default becomes True; n() runs only when the stored value actually changes.
+        /// Default becomes True; Relayout() runs only when the stored value actually changes.
         /// </summary>
         [Category("Table View")]
         [DefaultValue(InheritableBoolean.True)]
@@ -342,7 +342,7 @@ namespace Janus.Windows.GridEX
                     if (this.columnHeaders != value)
                     {
                         this.columnHeaders = value;
-                        this.n();
+                        this.Relayout();
                     }
                 }
             }
@@ -360,7 +360,7 @@ namespace Janus.Windows.GridEX
             return true;
         }
         /// <summary>
-        /// Same pattern as ColumnHeaders: Default is stored as True and n() follows only a real
+        /// Same pattern as ColumnHeaders: Default is stored as True and Relayout() follows only a real
         /// change.
         /// </summary>
         [Description("Indicates whether column set headers are visible or hiddden.")]
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX
                     if (this.columnSetHeaders != value)
                     {
                         this.columnSetHeaders = value;
-                        this.n();
+                        this.Relayout();
                     }
                 }
             }
@@ -502,7 +502,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Default is stored unchanged here and resolved later by GetEffectiveGridLines; a real
-        /// change calls n().
+        /// change calls Relayout().
         /// </summary>
         [DefaultValue(Janus.Windows.GridEX.GridLines.Both)]
         [Category("Appearance")]
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX
                     if (this.gridLinesValue != value)
                     {
                         this.gridLinesValue = value;
-                        this.n();
+                        this.Relayout();
                     }
                 }
             }
@@ -544,7 +544,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Default becomes SmallDots; a change only calls Invalidate(), not n().
+        /// Default becomes SmallDots; a change only calls Invalidate(), not Relayout().
         /// </summary>
         [Description("Determines how grid lines are drawn.")]
         [DefaultValue(Janus.Windows.GridEX.GridLineStyle.SmallDots)]
@@ -623,7 +623,7 @@ namespace Janus.Windows.GridEX
             return this.NewRowPosition;
         }
         /// <summary>
-        /// Default becomes True; n() runs only on a real change.
+        /// Default becomes True; Relayout() runs only on a real change.
         /// </summary>
         [Category("Table View")]
         [DefaultValue(InheritableBoolean.True)]
@@ -649,7 +649,7 @@ namespace Janus.Windows.GridEX
                     if (this.repeatHeadersValue != value)
                     {
                         this.repeatHeadersValue = value;
-                        this.n();
+                        this.Relayout();
                     }
                 }
             }
@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
         /// Copies rowMap into an array and loops over the copy, so the loop does not rely on rowMap staying
         /// unchanged while the row calls run. Group footers and total rows get clf() and group
         /// headers get layoutDirty set. For example, a list holding only record rows changes nothing in the
-        /// loop, and n() is skipped.
+        /// loop, and Relayout() is skipped.
         /// </summary>
         internal void RefreshSummaryRows()
         {
@@ -720,7 +720,7 @@ namespace Janus.Windows.GridEX
             this.rowMap.c();
             if (updatedLayout)
             {
-                this.n();
+                this.Relayout();
             }
         }
         /// <summary>
@@ -764,7 +764,7 @@ namespace Janus.Windows.GridEX
                         bool oldState = this.autoEdit;
                         this.autoEdit = false;
                         // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.a()
-                        // and calls n() with the row position read before the cancel; yk is true
+                        // and calls Relayout() with the row position read before the cancel; yk is true
                         // only while this runs.
                         if (this.currentGridEXRow.RowType == RowType.NewRecord)
                         {
@@ -772,14 +772,14 @@ namespace Janus.Windows.GridEX
                             this.yk = true;
                             this.currentGridEXRow.DataChanged = false;
                             this.currentGridEXRow.a().CancelEdit();
-                            this.n(oldRow);
+                            this.SetRowAndSelect(oldRow);
                             this.yk = false;
                         }
                         this.autoEdit = oldState;
                     }
                     // Both paths end by passing currentGridEXRow to f() and calling RefreshSummaryRows, so
                     // footer, total and group header rows are updated after the flag changes.
-                    this.f(this.currentGridEXRow);
+                    this.InvalidateRow(this.currentGridEXRow);
                     this.RefreshSummaryRows();
                 }
             }
@@ -921,7 +921,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Re-reads the RecordNavigator entry from builtInTextList when builtInTextList exists, and calls n() in either
+        /// Re-reads the RecordNavigator entry from builtInTextList when builtInTextList exists, and calls Relayout() in either
         /// case.
         /// </summary>
         internal void UpdateRecordNavigatorText()
@@ -930,7 +930,7 @@ namespace Janus.Windows.GridEX
             {
                 this.SetRecordNavigatorText(this.builtInTextList[GridEXBuiltInText.RecordNavigator]);
             }
-            this.n();
+            this.Relayout();
         }
         /// <summary>
         /// The mode is derived, not stored: EditOn whenever editContainer or aev is non-null, otherwise
@@ -990,7 +990,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// n() runs only when the value actually changes.
+        /// Relayout() runs only when the value actually changes.
         /// </summary>
         [Description("Indicates whether the control displays empty rows below the last row.")]
         [DefaultValue(false)]
@@ -1006,7 +1006,7 @@ namespace Janus.Windows.GridEX
                 if (this.emptyRows != value)
                 {
                     this.emptyRows = value;
-                    this.n();
+                    this.Relayout();
                 }
             }
         }
@@ -1028,7 +1028,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Default is stored as given, and GroupsExpandable treats it as true; n() runs only on a
+        /// Default is stored as given, and GroupsExpandable treats it as true; Relayout() runs only on a
         /// change.
         /// </summary>
         [Category("Table View")]
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.GridEX
                     if (this.expandableGroups != value)
                     {
                         this.expandableGroups = value;
-                        this.n();
+                        this.Relayout();
                     }
                 }
             }
@@ -1360,7 +1360,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    layoutItem = this.a(tableRow, column);
+                    layoutItem = this.GetCellItem(tableRow, column);
                 }
             }
 
@@ -1437,7 +1437,7 @@ namespace Janus.Windows.GridEX
             }
 
             // Unlike IsCellVisible, filter rows also go through a(...) here.
-            LayoutItem layoutItem = this.a(tableRow, column);
+            LayoutItem layoutItem = this.GetCellItem(tableRow, column);
 
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.GridEX
             {
                 return false;
             }
-            if (rowPosition != -1 && !this.q(rowPosition))
+            if (rowPosition != -1 && !this.IsPositionShown(rowPosition))
             {
                 return false;
             }
@@ -1483,7 +1483,7 @@ namespace Janus.Windows.GridEX
             // The Graphics object is needed only to build the layout and is disposed right after
             // that call, before the loop reads the items.
             Graphics g = this.CreateGraphics();
-            LayoutRowInfo areaManager = column.Table.Layout(g, (JanusRow)null, (JanusRow)null, DefaultStyleArg, this.bw(), true);
+            LayoutRowInfo areaManager = column.Table.Layout(g, (JanusRow)null, (JanusRow)null, DefaultStyleArg, this.GetFrozenColumnCount(), true);
             g.Dispose();
             g = null;
             // The first layout item whose bau is this column decides: if its rectangle is

@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.ErrorText.Length > 0)
 				{
-					Image image = gridEXControl.bv();
+					Image image = gridEXControl.GetErrorImage();
 					if (image != null)
 					{
 						Rectangle rect2 = rect;

@@ -165,35 +165,35 @@ namespace Janus.Windows.GridEX.Data
         // then lays its rows out again and repaints.
         protected override bool OnExpandingRow(JanusRow row)
         {
-            return this.grid.j(row);
+            return this.grid.CanExpandRow(row);
         }
 
         protected override bool OnCollapsingRow(JanusRow row)
         {
-            return this.grid.k(row);
+            return this.grid.CanCollapseRow(row);
         }
 
         protected override void OnRowExpanded(JanusRow row)
         {
-            this.grid.l(row);
+            this.grid.NotifyRowExpanded(row);
         }
 
         protected override void OnRowCollapsed(JanusRow row)
         {
-            this.grid.m(row);
-            this.grid.n();
+            this.grid.NotifyRowCollapsed(row);
+            this.grid.Relayout();
         }
 
         // The manager's rows were made again (a total row, group footers or the new row shown or hidden, rows
         // expanded or hidden): the grid lays its rows out again and repaints.
         protected override void OnRowManagerChange()
         {
-            this.grid.n();
+            this.grid.Relayout();
         }
 
         protected override void OnNonGroupRowManagerChange()
         {
-            this.grid.n();
+            this.grid.Relayout();
         }
 
         protected override JanusTableBase CreateJanusTable()
