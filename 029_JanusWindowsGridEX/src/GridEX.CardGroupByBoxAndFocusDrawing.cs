@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX
             // The chain runs from the header style to the row's RowStyle and then to the row's own
             // style, giving formatStyle2, which every card cell starts from.
             GridEXFormatStyle combinedFormatStyle = headerFormatStyle.Merge(rowElement.GridEXRow.RowStyle);
-            GridEXFormatStyle formatStyle2 = combinedFormatStyle.a(rowElement.GridEXRow.a());
+            GridEXFormatStyle formatStyle2 = combinedFormatStyle.a(rowElement.GridEXRow.GetJanusRow());
             Rectangle rect = AdjustCalcRectangle(rowElement.cly(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
-                            GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.a());
+                            GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.GetJanusRow());
                             DrawRow(g, item, captionStyle, ClientRectangle);
                             break;
                         }
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.GridEX
                 // respectively.
                 if (cellSelectionMode == CellSelectionMode.SingleCell)
                 {
-                    LayoutItem layoutColumn = layout.b(currentGridEXColumn);
+                    LayoutItem layoutColumn = layout.GetCellItem(currentGridEXColumn);
                     if (layoutColumn != null)
                     {
                         cellRect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);

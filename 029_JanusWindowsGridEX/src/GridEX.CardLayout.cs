@@ -81,7 +81,7 @@ namespace Janus.Windows.GridEX
 				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
-				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.GetJanusRow());
 
 				Internal.CardLayoutInfo drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
 
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
 				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
-				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.GetJanusRow());
 
 				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - cardSpacingValue * 2 - spacing);
                 
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
 
 			// Fields are laid out whenever expandableCards is off or the card is measured for design or print.
 			// Otherwise they are laid out only when JanusRowHelper reports b() for the row.
-			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !expandableCards))
+			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b() || !expandableCards))
 			{
 				dist += cardInnerSpacing;
 
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
 
 				GridEXFormatStyle nc = cc.Merge(row.RowStyle);
 
-				GridEXFormatStyle nc2 = nc.a(row.a());
+				GridEXFormatStyle nc2 = nc.a(row.GetJanusRow());
 				Font font = nc2.GetFont(this.Font);
 				int lineHeight = Internal.JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX
 			// the total height does not count the pixel added to the last field for its line.
 			if (this.cardViewGridlines == CardViewGridlines.Both || this.cardViewGridlines == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
 			{
-				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !expandableCards)
+				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b() || !expandableCards)
 				{
 					dist -= 1;
 				}

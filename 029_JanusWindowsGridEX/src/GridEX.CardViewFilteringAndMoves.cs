@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX
                 {
                     // Only rows whose a() result is a JanusDataRow or JanusNewDataRow are
                     // committed; any other result skips straight to the final return true.
-                    if (currentGridEXRow.a() is Janus.Data.JanusDataRow || currentGridEXRow.a() is Janus.Data.JanusNewDataRow)
+                    if (currentGridEXRow.GetJanusRow() is Janus.Data.JanusDataRow || currentGridEXRow.GetJanusRow() is Janus.Data.JanusNewDataRow)
                     {
                         // ensureEdit() may replace currentGridEXRow, so the row is saved in tmp and put back before it
                         // is validated and written.
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                                     if (tempCell.Column.BoundMode != ColumnBoundMode.UnboundFetch)
                                     {
                                         if (tempCell.Column.DefaultValue != null && !tempCell.DataChanged)
-                                            tempCell.Column.a(currentGridEXRow.a(), tempCell.Column.DefaultValue);
+                                            tempCell.Column.SetRowValue(currentGridEXRow.GetJanusRow(), tempCell.Column.DefaultValue);
                                     }
                                 }
                             }
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    // When currentGridEXRow.a() is false the pending edit is cancelled instead, with yk set for
+                    // When currentGridEXRow.GetJanusRow() is false the pending edit is cancelled instead, with yk set for
                     // the duration of CancelEdit.
                     yk = true;
                     currentGridEXRow.CancelEdit();
@@ -634,9 +634,9 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal void l(bool forceChanged)
         {
-            if (currentGridEXRow != null && currentGridEXRow.a() != null && aR() != null && !aR().IsIndexSuspend)
+            if (currentGridEXRow != null && currentGridEXRow.GetJanusRow() != null && aR() != null && !aR().IsIndexSuspend)
             {
-                if (currentGridEXRow.a().DataSourceManager == dataSourceManager)
+                if (currentGridEXRow.GetJanusRow().DataSourceManager == dataSourceManager)
                 {
                     if (forceChanged)
                     {
@@ -669,8 +669,8 @@ namespace Janus.Windows.GridEX
                         selectedItems.Clear();
                         if (keepSelected)
                         {
-                            JanusRowHelper.a(currentGridEXRow.a()).a(true);
-                            selectedItems.Add(new GridEXSelectedItem(this, currentGridEXRow.a()));
+                            JanusRowHelper.a(currentGridEXRow.GetJanusRow()).a(true);
+                            selectedItems.Add(new GridEXSelectedItem(this, currentGridEXRow.GetJanusRow()));
                             selectedItems.Sort();
                         }
                         Relayout();
@@ -742,7 +742,7 @@ namespace Janus.Windows.GridEX
         {
             if (currentGridEXRow != null)
             {
-                if (currentGridEXRow.a() == null || currentGridEXRow.a().DataSourceManager != dataSourceManager)
+                if (currentGridEXRow.GetJanusRow() == null || currentGridEXRow.GetJanusRow().DataSourceManager != dataSourceManager)
                     forceChanged = true;
             }
             rowMap.b();
@@ -1112,13 +1112,13 @@ namespace Janus.Windows.GridEX
                 {
                     if (currentGridEXRow.Table == RootTable)
                     {
-                        fx.Item = currentGridEXRow.a().RecordPosition;
+                        fx.Item = currentGridEXRow.GetJanusRow().RecordPosition;
                         fx.ShowPositionButton = currentGridEXRow.RowType == RowType.NewRecord;
                     }
                     else
                     {
                         fx.ShowPositionButton = false;
-                        fx.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.a())).RecordPosition;
+                        fx.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
                     }
                 }
                 else
@@ -1172,13 +1172,13 @@ namespace Janus.Windows.GridEX
             {
                 if (row.GridEX == this)
                 {
-                    if (row.a() != null)
+                    if (row.GetJanusRow() != null)
                     {
-                        if (row.a().DataRow != null)
+                        if (row.GetJanusRow().DataRow != null)
                         {
-                            row = GetRow(row.a().DataRow);
+                            row = GetRow(row.GetJanusRow().DataRow);
                         }
-                        row.a().EnsureVisible();
+                        row.GetJanusRow().EnsureVisible();
                         SetCurrentRow(row.Position);
                         SelectCurrentRowOnly();
                     }
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.GridEX
             {
                 if (Row >= 0 && currentGridEXRow != null)
                 {
-                    JanusRow row = currentGridEXRow.a();
+                    JanusRow row = currentGridEXRow.GetJanusRow();
                     while (row != null)
                     {
                         row = row.PreviousRowLoaded;
@@ -1249,7 +1249,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (currentGridEXRow != null)
                     {
-                        JanusRow row = currentGridEXRow.a();
+                        JanusRow row = currentGridEXRow.GetJanusRow();
                         while (row != null)
                         {
                             row = row.NextRowLoaded;

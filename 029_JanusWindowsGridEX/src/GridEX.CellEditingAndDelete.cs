@@ -60,10 +60,10 @@ namespace Janus.Windows.GridEX
 
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
-				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.a() instead.
+				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.GetJanusRow() instead.
 				object value = item.Value;
 				if (currentGridEXColumn.MultipleValues && currentGridEXColumn.IsGrouped && !currentGridEXRow.Cells[currentGridEXColumn].DataChanged)
-					value = currentGridEXColumn.b(currentGridEXRow.a());
+					value = currentGridEXColumn.GetGroupedValue(currentGridEXRow.GetJanusRow());
 
 				bool editsText = item.Column.CompareTarget == ColumnCompareTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
@@ -745,7 +745,7 @@ namespace Janus.Windows.GridEX
 						if (currentGridEXRow.RowType == RowType.NewRecord &&
 							currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
 						{
-							((Janus.Data.JanusNewDataRow)currentGridEXRow.a()).AddExtraNewRow();
+							((Janus.Data.JanusNewDataRow)currentGridEXRow.GetJanusRow()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is
 							// drawn before updateEditControl(true) runs.
 							this.Invalidate();
@@ -987,7 +987,7 @@ namespace Janus.Windows.GridEX
 						currencyManager.PositionChanged -= new System.EventHandler(CurrencyManager_PositionChanged);
 					}
 					gridExRow.DataChanged = false;
-					gridExRow.a().Delete();
+					gridExRow.GetJanusRow().Delete();
 					flag1 = true;
 				}
 				catch (System.Exception exception1)
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool IsItemSelectable(Janus.Windows.GridEX.Internal.LayoutItem LI_3, bool touchingCheckBox)
 		{
-			if (LI_3 != null && LI_3.LayoutRow.GridEXRow != null && LI_3.LayoutRow.GridEXRow.a() != null)
+			if (LI_3 != null && LI_3.LayoutRow.GridEXRow != null && LI_3.LayoutRow.GridEXRow.GetJanusRow() != null)
 			{
 
 				if (LI_3.LayoutRow.GridEXRow.RowType == RowType.FilterRow)

@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
                 // the row's data, held in group, is true.
                 if (col != null && viewMode != View.TableView)
                 {
-                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b();
+                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b();
 
                     if (!group)
                         col = null;
@@ -133,16 +133,16 @@ namespace Janus.Windows.GridEX
                     // moved, lost its data manager or is hidden. It is fetched again, and
                     // invalidate is turned off so a() later gets false. Total and new data rows
                     // are always fetched again but keep invalidate.
-                    if (row == null || row.a() == null || row.Position != rowIndex || row.a().DataSourceManager == null || !row.IsVisible)
+                    if (row == null || row.GetJanusRow() == null || row.Position != rowIndex || row.GetJanusRow().DataSourceManager == null || !row.IsVisible)
                     {
                         invalidate = false;
                         row = this.GetRow(rowIndex);
                     }
-                    else if ((row.a() is JanusTotalRow))
+                    else if ((row.GetJanusRow() is JanusTotalRow))
                     {
                         row = this.GetRow(rowIndex);
                     }
-                    else if ((row.a() is JanusNewDataRow))
+                    else if ((row.GetJanusRow() is JanusNewDataRow))
                     {
                         row = this.GetRow(rowIndex);
                     }
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
                 // assignment is made only when the row's data has a ParentCollection.
                 if (currencyManager != null && pendingState)
                 {
-                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.a());
+                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.GetJanusRow());
                     int position = -1;
 
                     if (r != null)
@@ -195,7 +195,7 @@ namespace Janus.Windows.GridEX
                     {
                         yk = true;
 
-                        if (row.a().ParentCollection != null)
+                        if (row.GetJanusRow().ParentCollection != null)
                         {
                             try
                             {
@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX
 				editContainer = null;
 				// The value is processed only when currentGridEXRow, its a() and currentGridEXColumn are all set; otherwise the
 				// control is just closed below.
-				if (currentGridEXRow != null && currentGridEXRow.a() != null && currentGridEXColumn != null)
+				if (currentGridEXRow != null && currentGridEXRow.GetJanusRow() != null && currentGridEXColumn != null)
 				{
 					ec.DroppedDown = false;
 					GridEXColumn column = currentGridEXColumn;
@@ -459,7 +459,7 @@ namespace Janus.Windows.GridEX
 										if (str != null)
 										{
 											if (str.Length == 0 && this.currentGridEXRow.RowType != RowType.FilterRow)
-												convertedValue = ec.Column.b(currentGridEXRow.DataRow);
+												convertedValue = ec.Column.GetEmptyValue(currentGridEXRow.DataRow);
 											else
 											{
                                                 if (t == typeof(DateTime))
@@ -490,7 +490,7 @@ namespace Janus.Windows.GridEX
 										}
 									}
 									else if (value == null && this.currentGridEXRow.RowType != RowType.FilterRow)
-										convertedValue = ec.Column.b(currentGridEXRow.DataRow);
+										convertedValue = ec.Column.GetEmptyValue(currentGridEXRow.DataRow);
 									else
 										convertedValue = value;
 								}
@@ -507,7 +507,7 @@ namespace Janus.Windows.GridEX
 							// A null result on a normal row is replaced by the default that
 							// CurrentColumn.b gives for the data row.
 							if (convertedValue == null && this.currentGridEXRow.RowType != RowType.FilterRow)
-								convertedValue = CurrentColumn.b(currentGridEXRow.DataRow);
+								convertedValue = CurrentColumn.GetEmptyValue(currentGridEXRow.DataRow);
 
 							// Raise the event;
 							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(currentGridEXRow, ec.Column, convertedValue, value);
@@ -532,7 +532,7 @@ namespace Janus.Windows.GridEX
 							// UpdatingCell, on filter rows as well.
 							string svalue = value as string;
 							if (svalue != null && svalue.Length == 0)
-								value = column.b(currentGridEXRow.DataRow);
+								value = column.GetEmptyValue(currentGridEXRow.DataRow);
 
 							// UpdatingCell is raised only for normal rows, with yl holding the
 							// arguments while it runs. A handler that sets Value to something
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 												currentGridEXRow.Cells[column].Value = ecuce.Value;
 
 												currentGridEXRow.Cells[column.Index].SetValue(currentGridEXRow.Cells[column].Value, true);
-												currentGridEXRow.d();
+												currentGridEXRow.UpdateDataChanged();
 												currentGridEXRow.Cells[column.Index].bvi = false;
 											}
 											else
@@ -849,7 +849,7 @@ namespace Janus.Windows.GridEX
                         // restored and the control repaints at once.
                         if (viewMode == View.TableView)
                         {
-                            if (nextRow != null && nextRow.a() != null && nextRow.a().DataSourceManager != null)
+                            if (nextRow != null && nextRow.GetJanusRow() != null && nextRow.GetJanusRow().DataSourceManager != null)
                             {
                                 MoveTo(nextRow);
                             }
@@ -922,7 +922,7 @@ namespace Janus.Windows.GridEX
                                     row = GetRow(o);
                                     if (row != null)
                                     {
-                                        JanusRow jrow = row.a();
+                                        JanusRow jrow = row.GetJanusRow();
 
                                         // When the JanusRowHelper flag is false it is set true, the grid is
                                         // repainted at once, and then the flag is restored and the
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
 
 					// A group header row is expanded or collapsed instead of committing.
 					case RowType.GroupHeader:
-						this.ToggleRowExpand(currentGridEXRow.a());
+						this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
 						break;
 				}
 		}
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.GridEX
                             if (currentGridEXRow != null && currentGridEXColumn != null)
                                 currentGridEXRow.Cells[currentGridEXColumn].DataChanged = cellChangedBeforeEdit;
 
-                            currentGridEXRow.d();
+                            currentGridEXRow.UpdateDataChanged();
 
                             // When currentGridEXRow.DataChanged is false, the row is reset with yk and afh set, so
                             // moveCurrentCell raises no cell events. currentGridEXRow is cleared and n(row)
@@ -1364,7 +1364,7 @@ namespace Janus.Windows.GridEX
 
 			            foreach (GridEXCell cell in currentGridEXRow.Cells)
 			            {
-                            cell.c();
+                            cell.WriteToNewDataRow();
 			            }
 			            break;
 			        }

@@ -328,7 +328,7 @@ namespace Janus.Windows.GridEX
 						return;
 					// The row is scrolled into view before the move, then the current-row display
 					// is updated for the new position.
-					currentRow.a().EnsureVisible();
+					currentRow.GetJanusRow().EnsureVisible();
 					SetRowAndSelect(currentRow.Position);
 					Relayout();
 				}

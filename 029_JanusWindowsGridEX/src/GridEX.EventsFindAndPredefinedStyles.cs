@@ -651,7 +651,7 @@ namespace Janus.Windows.GridEX
 				// appends its text, using the same two delimiters as the rest of the output.
 				GridEXRow gridRow = this.GetGridEXRow(row);
 				this.PrepareRow(gridRow, false);
-				gridRow.a(builder, columnDelimeter, rowDelimeter);
+				gridRow.AppendClipText(builder, columnDelimeter, rowDelimeter);
 			}
 			return builder.ToString();
 		}

@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
 	{
-		// The current row (RowType, CancelEdit, Table; a() gives its Janus.Data row).
+		// The current row (RowType, CancelEdit, Table; GetJanusRow() gives its Janus.Data row).
 		private GridEXRow currentGridEXRow;
 
 		// The grid rows made for data rows, looked up by their data row.

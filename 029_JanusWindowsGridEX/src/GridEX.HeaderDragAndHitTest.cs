@@ -371,7 +371,7 @@ namespace Janus.Windows.GridEX
                         if (headerDrag.ajo == -1)
                         {
                             if (headerDrag.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumns &&
-                                headerDrag.ajp.Table.Columns.a() == null)
+                                headerDrag.ajp.Table.Columns.GetFirstVisibleColumn() == null)
                             {
                                 headerDrag.ajo = 0;
                                 marker = headerDrag.ajp.GetBounds();

@@ -1355,10 +1355,10 @@ namespace Janus.Windows.GridEX
 		}
 		internal void RefreshRowTotal(GridEXRow row)
 		{
-            // The grid row is looked up in rowMap by row.a(). Only when it is this same row
+            // The grid row is looked up in rowMap by row.GetJanusRow(). Only when it is this same row
             // object is layoutDirty set, the marked rows dropped from rowMap and Relayout() called; otherwise nothing
             // happens.
-            GridEXRow row2 = rowMap.a(row.a());
+            GridEXRow row2 = rowMap.a(row.GetJanusRow());
 
 			if (row2 == row)
 			{

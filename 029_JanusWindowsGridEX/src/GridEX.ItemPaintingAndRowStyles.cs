@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX
 				case CellButtonDisplayMode.CurrentRow:
 					// Compares the a() results rather than the row objects, so two GridEXRow
 					// instances whose a() match count as the same row.
-					return currentGridEXRow != null && item.LayoutRow.GridEXRow.a() == currentGridEXRow.a();
+					return currentGridEXRow != null && item.LayoutRow.GridEXRow.GetJanusRow() == currentGridEXRow.GetJanusRow();
 				case CellButtonDisplayMode.Always:
 					// Always still hides buttons on new-record and filter rows unless that row is
 					// currentGridEXRow. It also hides them on any row whose a() is a JNSO.
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
 						return item.LayoutRow.GridEXRow == currentGridEXRow;
 					else if (item.LayoutRow.GridEXRow.RowType == RowType.FilterRow)
 						return item.LayoutRow.GridEXRow == currentGridEXRow;
-					else if (item.LayoutRow.GridEXRow.a() is JNSO)
+					else if (item.LayoutRow.GridEXRow.GetJanusRow() is JNSO)
 						return false;
 					else
 						return true;
@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX
 					// When editContainer is set and ya is null, the button shows in the cell matching currentGridEXRow and
 					// currentGridEXColumn. Otherwise it shows there only when currentGridEXColumn has EditType NoEdit.
 					if (editContainer != null && ya == null)
-						return currentGridEXRow != null && item.LayoutRow.GridEXRow.a() == currentGridEXRow.a() && item.Column == currentGridEXColumn;
+						return currentGridEXRow != null && item.LayoutRow.GridEXRow.GetJanusRow() == currentGridEXRow.GetJanusRow() && item.Column == currentGridEXColumn;
 					else
 						return currentGridEXColumn != null && currentGridEXColumn.EditType == EditType.NoEdit && (item.LayoutRow.GridEXRow == currentGridEXRow && item.Column == currentGridEXColumn);
 				// Any other mode, CurrentCell included, shows the button only where the row is currentGridEXRow
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 
 			if (groupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)
 			{
-				baseStyle = this.GetRowFormatStyle(row.Table, row.a());
+				baseStyle = this.GetRowFormatStyle(row.Table, row.GetJanusRow());
 			}
 			else
 			{
@@ -452,7 +452,7 @@ namespace Janus.Windows.GridEX
 			if (row != null)
 			{
 				rowStyle = baseStyle.Merge(row.RowStyle);
-				formattedStyle = rowStyle.a(row.a());
+				formattedStyle = rowStyle.a(row.GetJanusRow());
 			}
 			else
 			{
@@ -662,7 +662,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Saves the current row's kind for RestoreCurrentRowKind and must run before it. aff records whether Row was
 		/// -3. afd is 0 by default, -1 for a new-record row and -2 for a filter row. afe keeps
-		/// currentGridEXRow.a() for other non-record kinds, and afg records whether the row's cell bounds were
+		/// currentGridEXRow.GetJanusRow() for other non-record kinds, and afg records whether the row's cell bounds were
 		/// non-empty. A Record row saves nothing beyond afg, so RestoreCurrentRowKind later falls back to lastCurrentDataRow.
 		/// </summary>
 		internal void SaveCurrentRowKind()
@@ -690,7 +690,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (currentGridEXRow != null)
 				{
-					afe = currentGridEXRow.a();
+					afe = currentGridEXRow.GetJanusRow();
 				}
 			}
 		}
@@ -721,9 +721,9 @@ namespace Janus.Windows.GridEX
 
 						if (row != null)
 						{
-							row.a().EnsureVisible();
+							row.GetJanusRow().EnsureVisible();
 						}
-						if (row.a().IsRowVisible())
+						if (row.GetJanusRow().IsRowVisible())
 						{
 							MoveTo(row);
 						}
@@ -739,7 +739,7 @@ namespace Janus.Windows.GridEX
 					GridEXRow currentRow = GetRow(lastCurrentDataRow);
 					bool wasSelected = false;
 
-					if (currentRow != null && currentRow.a().IsRowVisible())
+					if (currentRow != null && currentRow.GetJanusRow().IsRowVisible())
 					{
 						wasSelected = currentRow.Selected;
 						// Other selected rows are collected before selectedItems.Clear() so they can be
@@ -748,7 +748,7 @@ namespace Janus.Windows.GridEX
 						List<Janus.Data.JanusRow> selectedRows = new List<Janus.Data.JanusRow>();
 						foreach (GridEXSelectedItem item in SelectedItems)
 						{
-							if (item.row != currentRow.a() && item.row.RowManagerPosition >= 0 && item.row.DataSourceManager == aS())
+							if (item.row != currentRow.GetJanusRow() && item.row.RowManagerPosition >= 0 && item.row.DataSourceManager == aS())
 							{
 								selectedRows.Add(item.row);
 							}
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case RowType.Record:
-					style = this.GetRowFormatStyle(row.Table, row.a());
+					style = this.GetRowFormatStyle(row.Table, row.GetJanusRow());
 					break;
 				case RowType.NewRecord:
 					if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
@@ -1011,7 +1011,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						style = this.GetRowFormatStyle(row.Table, row.a());
+						style = this.GetRowFormatStyle(row.Table, row.GetJanusRow());
 						style = style.Merge(newRowFormatStyle);
 						if (row.Table != null && row.Table.NewRowFormatStyle != null)
 						{
@@ -1034,7 +1034,7 @@ namespace Janus.Windows.GridEX
 					break;
 			}
 			style = style.Merge(row.RowStyle);
-			style = style.a(row.a());
+			style = style.a(row.GetJanusRow());
 			return style;
 		}
 

@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
         internal GridEXRow GetGridEXRow(Janus.Data.JanusRow dr)
         {
             int row;
-            if (currentGridEXRow != null && dr == currentGridEXRow.a())
+            if (currentGridEXRow != null && dr == currentGridEXRow.GetJanusRow())
             {
                 // When vv is set, the current row is cleared and then set again at the same
                 // position through ChangeCurrentRow. vv is reset so this happens only once, and
@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX
             {
                 if (dr is Janus.Windows.GridEX.Data.FilterRowDataRow)
                     grRow = this.GetFilterRow();
-                else if (currentGridEXRow != null && dr == currentGridEXRow.a())
+                else if (currentGridEXRow != null && dr == currentGridEXRow.GetJanusRow())
                     grRow = currentGridEXRow;
                 else
                 {
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
                         break;
                     // In table view, Right on a collapsed group header calls d(0) and ToggleRowExpand,
                     // and on an expanded header it moves Row down by one. On a collapsed record
-                    // for which JanusRowHelper.e(currentGridEXRow.a()) holds, the row expands when d(currentGridEXRow) gives no column
+                    // for which JanusRowHelper.e(currentGridEXRow.GetJanusRow()) holds, the row expands when d(currentGridEXRow) gives no column
                     // or currentGridEXColumn already equals it; otherwise the next cell is used. With no current
                     // row, SelectCurrentRowOnly() runs only if l(0, 0) returns true. Card views always take the next
                     // cell.
@@ -233,14 +233,14 @@ namespace Janus.Windows.GridEX
                                     if (!currentGridEXRow.Expanded)
                                     {
                                         ScrollHorizontallyTo(0);
-                                        this.ToggleRowExpand(currentGridEXRow.a());
+                                        this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
                                     }
                                     else
                                         Row += 1;
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.a()) && !currentGridEXRow.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
                                     {
                                         GridEXColumn col = GetLastSelectableColumn(currentGridEXRow);
                                         if (col == null || currentGridEXColumn == col)
@@ -272,7 +272,7 @@ namespace Janus.Windows.GridEX
                                     if (currentGridEXRow.Expanded)
                                     {
                                         ScrollHorizontallyTo(0);
-                                        this.ToggleRowExpand(currentGridEXRow.a());
+                                        this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
                                     }
                                     else
                                         if (IsValidRowPosition(Row - 1))
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.a()) && currentGridEXRow.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
                                     {
                                         GridEXColumn col = GridEX.GetFirstSelectableColumn(currentGridEXRow);
                                         if (CurrentColumn == null || col == null || currentGridEXColumn == col)
@@ -586,7 +586,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Characters are handled only while yg is clear, editContainer is null and the base handlers left
         /// Handled false. On a group header whose table's p() holds, '+' expands and '-' collapses.
-        /// In card views with no current column, either sign calls f(currentGridEXRow.a()).
+        /// In card views with no current column, either sign calls f(currentGridEXRow.GetJanusRow()).
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
@@ -609,7 +609,7 @@ namespace Janus.Windows.GridEX
                         else if (viewMode != View.TableView)
                             if (currentGridEXColumn == null)
                                 if (e.KeyChar == '+' || e.KeyChar == '-')
-                                    ToggleCardExpand(currentGridEXRow.a());
+                                    ToggleCardExpand(currentGridEXRow.GetJanusRow());
                     }
 
                     // The sign keys are not consumed above, so they fall through to this test. If
@@ -719,7 +719,7 @@ namespace Janus.Windows.GridEX
             else
             {
                 // In card views with no current row, Down calls l(0, 0). With no current column it
-                // calls l(Row, 0) when JanusRowHelper.a(currentGridEXRow.a()).b() holds, and otherwise calls c(Row + 1,
+                // calls l(Row, 0) when JanusRowHelper.a(currentGridEXRow.GetJanusRow()).b() holds, and otherwise calls c(Row + 1,
                 // null). With a current column it takes the next cell.
                 if (currentGridEXRow == null)
                 {
@@ -731,7 +731,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (currentGridEXColumn == null)
                     {
-                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(currentGridEXRow.a()).b();
+                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(currentGridEXRow.GetJanusRow()).b();
                         if (expandable)
                             SetCurrentCell(Row, 0);
                         else
@@ -1210,7 +1210,7 @@ namespace Janus.Windows.GridEX
                     currentGridEXRow.CancelEdit();
 
                 if (row != null && row.RowType == RowType.NewRecord)
-                    row.d();
+                    row.UpdateDataChanged();
 
                 if (row != null && row.RowType == RowType.Record)
                     lastCurrentDataRow = row.DataRow;

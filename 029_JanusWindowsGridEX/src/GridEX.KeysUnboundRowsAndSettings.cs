@@ -41,20 +41,20 @@ namespace Janus.Windows.GridEX
 			if ((keyData & Keys.Shift) != 0)
 			{
 				// Shift+Left acts only while the current row is expanded and Shift+Right only
-				// while it is not, and both need JanusRowHelper.cny to accept currentGridEXRow.a(). Both keys are
+				// while it is not, and both need JanusRowHelper.cny to accept currentGridEXRow.GetJanusRow(). Both keys are
 				// consumed even when nothing is done.
 				if (keyData == (Keys.Left | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.a()) && currentGridEXRow.Expanded)
-						this.ToggleRowExpand(currentGridEXRow.a());
+					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
+						this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
 					return true;
 				}
 				if (keyData == (Keys.Right | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.a()) && !currentGridEXRow.Expanded)
-						this.ToggleRowExpand(currentGridEXRow.a());
+					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
+						this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
 					return true;
 				}
 				if (keyData == (Keys.Tab | Keys.Shift) && tabKeyBehavior == TabKeyBehavior.ColumnNavigation)
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
 			JanusTableRow tableRow = null;
 			// The chosen table must appear among the rows of parent.a(), which keeps the new row
 			// inside the parent's own hierarchy. The search stops at the first match.
-			foreach (JanusTableRow parentChildRow in parent.a().Rows)
+			foreach (JanusTableRow parentChildRow in parent.GetJanusRow().Rows)
 			{
                 if (parentChildRow.Table == table)
                 {
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (tableRow == null)
 				throw new System.ComponentModel.InvalidEnumArgumentException("The child table does not belong to the current hierarchy.");
-			JanusDataRow row = dataSourceManager.AddItem((JanusDataRow)parent.a(), table);
+			JanusDataRow row = dataSourceManager.AddItem((JanusDataRow)parent.GetJanusRow(), table);
 			return GetGridEXRow(row);
 		}
 		#endregion

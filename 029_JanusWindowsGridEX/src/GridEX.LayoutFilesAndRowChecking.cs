@@ -179,9 +179,9 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal void j(GridEXRow row)
         {
-            // The state is pushed to editContainer only when row.a() and currentGridEXRow.a() are the same object by
+            // The state is pushed to editContainer only when row.GetJanusRow() and currentGridEXRow.GetJanusRow() are the same object by
             // reference, currentGridEXColumn acts as a selector and editContainer exists.
-            if (this.currentGridEXRow != null && (object)row.a() == (object)this.currentGridEXRow.a() && this.currentGridEXColumn != null && this.currentGridEXColumn.ActAsSelector && this.editContainer != null)
+            if (this.currentGridEXRow != null && (object)row.GetJanusRow() == (object)this.currentGridEXRow.GetJanusRow() && this.currentGridEXColumn != null && this.currentGridEXColumn.ActAsSelector && this.editContainer != null)
             {
                 // With CheckStateDependsOnChild the tri-state CheckState is passed on, so a partly
                 // checked parent keeps its indeterminate look; otherwise only the boolean

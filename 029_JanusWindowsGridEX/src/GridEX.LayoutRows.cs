@@ -605,7 +605,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal void PrepareRow(GridEXRow row, bool force)
         {
-            if (row != null && row.a() != null && row.a().ParentRow != null)
+            if (row != null && row.GetJanusRow() != null && row.GetJanusRow().ParentRow != null)
             {
                 if (!row.formatConditionsApplied || force)
                 {
@@ -633,13 +633,13 @@ namespace Janus.Windows.GridEX
                             // always the preview style.
                             foreach (GridEXFormatCondition condition in row.Table.FormatConditions)
                             {
-                                if (condition.Enabled && condition.a(row.a()))
+                                if (condition.Enabled && condition.a(row.GetJanusRow()))
                                 {
                                     if (condition.TargetColumn == null)
-                                        row.a( condition.FormatStyle, condition.AllowMerge );
+                                        row.AddConditionStyle( condition.FormatStyle, condition.AllowMerge );
                                     else
                                         row.Cells[ condition.TargetColumn.Index ].a( condition.FormatStyle, condition.AllowMerge );
-                                    row.b(condition.PreviewRowFormatStyle, condition.AllowMerge);
+                                    row.AddConditionPreviewStyle(condition.PreviewRowFormatStyle, condition.AllowMerge);
                                 }
                             }
                         }
@@ -653,25 +653,25 @@ namespace Janus.Windows.GridEX
                         if (row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)
                         {
                             int matchCount = 0;
-                            foreach (JanusRow dataRow in row.a().GetDataRows(row.Table))
+                            foreach (JanusRow dataRow in row.GetJanusRow().GetDataRows(row.Table))
                             {
                                 if (row.Table.GroupCondition.a(dataRow))
                                     matchCount++;
                             }
                             row.ConditionRowCount = matchCount;
                             if (matchCount > 0)
-                                row.a(row.Table.GroupCondition.FormatStyle, false);
+                                row.AddConditionStyle(row.Table.GroupCondition.FormatStyle, false);
                         }
                         else if (row.Table.UseGroupCondition)
                         {
                             int groupCount = 0;
-                            foreach (JanusRow dataRow in row.a().GetDataRows(row.Table))
+                            foreach (JanusRow dataRow in row.GetJanusRow().GetDataRows(row.Table))
                             {
                                 if (row.Table.GroupCondition.a(dataRow))
                                     groupCount++;
                             }
                             if (groupCount > 0)
-                                row.a( row.Table.GroupCondition.FormatStyle, false );
+                                row.AddConditionStyle( row.Table.GroupCondition.FormatStyle, false );
                         }
                         else
                         {
@@ -716,7 +716,7 @@ namespace Janus.Windows.GridEX
             bool invalidated = false;
             foreach (GridEXRow visibleRow in rowMap)
             {
-                if( visibleRow.a( ) != null && visibleRow.a( ).IsDescendentOf( row ) )
+                if( visibleRow.GetJanusRow( ) != null && visibleRow.GetJanusRow( ).IsDescendentOf( row ) )
                 {
                     invalidated = true ;
                     visibleRow.layoutDirty = true ;
@@ -737,9 +737,9 @@ namespace Janus.Windows.GridEX
             {
                 JanusRowHelper.a( row ).a() ;
             }
-            if( currentGridEXRow != null && currentGridEXRow.a() != null )
+            if( currentGridEXRow != null && currentGridEXRow.GetJanusRow() != null )
             {
-                if( currentGridEXRow.a() == row || currentGridEXRow.RowType != RowType.FilterRow && currentGridEXRow.a().DataSourceManager == null )
+                if( currentGridEXRow.GetJanusRow() == row || currentGridEXRow.RowType != RowType.FilterRow && currentGridEXRow.GetJanusRow().DataSourceManager == null )
                 {
                     this.tryEndEdit( false );
                     currentRowReset = true;
@@ -810,7 +810,7 @@ namespace Janus.Windows.GridEX
                     invalidated = true ;
                     visibleRow.layoutDirty = true ;
                 }
-                if (row != null && row.IsDescendentOf(visibleRow.a()))
+                if (row != null && row.IsDescendentOf(visibleRow.GetJanusRow()))
                 {
                     invalidated = true ;
                     visibleRow.layoutDirty =!visibleRow.isFormatting ;
@@ -822,7 +822,7 @@ namespace Janus.Windows.GridEX
                 rowMap.c();
                 Relayout();
             }
-            if (currentGridEXRow != null && currentGridEXRow.a() == row && !xr)
+            if (currentGridEXRow != null && currentGridEXRow.GetJanusRow() == row && !xr)
             {
                 this.c(row);
             }
@@ -830,12 +830,12 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Refreshes the one grid row for row. When the current row wraps it and currentGridEXRow.a() is true,
+        /// Refreshes the one grid row for row. When the current row wraps it and currentGridEXRow.GetJanusRow() is true,
         /// only Format runs. Otherwise the grid row, or the current row if it matches, gets layoutDirty.
         /// </summary>
         internal void c(JanusRow row)
         {
-            if (currentGridEXRow != null && currentGridEXRow.a() == row && currentGridEXRow.DataChanged)
+            if (currentGridEXRow != null && currentGridEXRow.GetJanusRow() == row && currentGridEXRow.DataChanged)
             {
                 this.PrepareRow(currentGridEXRow, true);
                 return;
@@ -843,7 +843,7 @@ namespace Janus.Windows.GridEX
             GridEXRow gridRow = rowMap.a( row );
             bool invalidated = false;
             bool isCurrent = false;
-            if( currentGridEXRow != null && currentGridEXRow.a() == row )
+            if( currentGridEXRow != null && currentGridEXRow.GetJanusRow() == row )
                 gridRow = currentGridEXRow ;
             if (gridRow != null)
             {

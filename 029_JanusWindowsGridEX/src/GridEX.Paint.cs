@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
 						this.DrawDataRow(g, row, area);
 						break;
 				}
-				if (this.currentGridEXRow != null && row.dataRow != null && row.dataRow == this.currentGridEXRow.a())
+				if (this.currentGridEXRow != null && row.dataRow != null && row.dataRow == this.currentGridEXRow.GetJanusRow())
 					this.DrawFocusCell(g, row);
 			}
 		}

@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
                 }
             }
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
-            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
+            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.GetJanusRow());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Same update for an IDataErrorInfo source. The indexer is only read for a bound column
-        /// with a non-empty DataMember, MultipleValues off and a non-null Column.a().
+        /// with a non-empty DataMember, MultipleValues off and a non-null Column.GetFieldDescriptor().
         /// </summary>
         private void UpdateCellError(IDataErrorInfo errorInfo, GridEXCell cell)
         {
@@ -418,7 +418,7 @@ namespace Janus.Windows.GridEX
             // also treated as no error, so both paths clear the cell's error text.
             try
             {
-                if (cell.Column.BoundMode == ColumnBoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
+                if (cell.Column.BoundMode == ColumnBoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.GetFieldDescriptor() != null)
                 {
                     error = errorInfo[cell.Column.DataMember];
                 }
@@ -461,7 +461,7 @@ namespace Janus.Windows.GridEX
             {
                 return false;
             }
-            if (first.a() == second.a())
+            if (first.GetJanusRow() == second.GetJanusRow())
             {
                 return true;
             }
@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
                 GridEXFormatStyle rowStyle = baseStyle.Merge(row.gridEXRow.RowStyle);
-                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
+                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.GetJanusRow());
                 GridEXFormatStyle columnCellStyle = null;
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle cellFormatStyle = null;
@@ -724,7 +724,7 @@ namespace Janus.Windows.GridEX
                     customPreviewStyle = previewStyle.Merge(previewItem.Table.PreviewRowFormatStyle);
                     previewStyle = customPreviewStyle;
                 }
-                GridEXFormatStyle previewCellStyle = previewStyle.Merge(row.gridEXRow.b());
+                GridEXFormatStyle previewCellStyle = previewStyle.Merge(row.gridEXRow.ApplyPreviewRowFormatStyle());
                 GridEXFormatStyle previewFinalStyle;
                 if (row.GridEXRow.Selected)
                 {

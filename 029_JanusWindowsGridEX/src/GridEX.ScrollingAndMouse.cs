@@ -241,19 +241,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, row.GetJanusRow(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, row.GetJanusRow(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.NewRow, row.GetJanusRow(), false);
 						break;
 					case RowType.Record:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.DataRow, row.GetJanusRow(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.TotalRow, row.GetJanusRow(), false);
 						break;
 				}
 
@@ -332,19 +332,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupTotalRow, row.GetJanusRow(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.GroupHeaderRow, row.GetJanusRow(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.NewRow, row.GetJanusRow(), false);
 						break;
 					case RowType.Record:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.DataRow, row.GetJanusRow(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = bodyLayoutRows.Find(Internal.LayoutRowType.TotalRow, row.GetJanusRow(), false);
 						break;
 				}
 
@@ -1127,7 +1127,7 @@ namespace Janus.Windows.GridEX
 							if (expandPosition != -1)
 							{
 								JanusRow row = aR()[expandPosition];
-								if (currentGridEXRow != null && currentGridEXRow.a() == row)
+								if (currentGridEXRow != null && currentGridEXRow.GetJanusRow() == row)
 								{
 									row.Expanded = !row.Expanded;
 								}

@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow row = this.GetRow(next);
 				if (row != null && row.Table == table)
-					return row.a();
+					return row.GetJanusRow();
 			}
 			return null;
 		}
@@ -192,7 +192,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow row = this.GetRow(previous);
 				if (row != null && row.Table == table)
-					return row.a();
+					return row.GetJanusRow();
 			}
 			return null;
 		}

@@ -389,7 +389,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The cast requires a NewRecord row's Janus row to be a
                             // JanusNewDataRow.
-                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.currentGridEXRow.a();
+                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.currentGridEXRow.GetJanusRow();
                             janusNewDataRow.AddExtraNewRow();
                         }
                         if (this.currentGridEXRow.RowType != RowType.FilterRow)
@@ -719,9 +719,9 @@ namespace Janus.Windows.GridEX
 						a(graph);
 					foreach (LayoutRowInfo item in bodyLayoutRows)
 					{
-						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.a() != null)
+						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.GetJanusRow() != null)
 						{
-							listForAdjust.Add(item.GridEXRow.a());
+							listForAdjust.Add(item.GridEXRow.GetJanusRow());
 						}
 					}
 					break;
@@ -978,7 +978,7 @@ namespace Janus.Windows.GridEX
 				if (column.Table.SelfReferencingExpandColumn == column)
 				{
 					//Get the level of the row
-					int level = JanusRowHelper.coa(row.a()) + 1;
+					int level = JanusRowHelper.coa(row.GetJanusRow()) + 1;
 					level = level*column.Table.GetGroupIndentWidth();
 					maxWidth += (level) - 4;
 				}
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.GridEX
 
                 if (expandPosition != -1)
                 {
-                    ToggleRowExpand(GetRow(expandPosition).a());
+                    ToggleRowExpand(GetRow(expandPosition).GetJanusRow());
                     return;
                 }
                 else if (currentGridEXRow != null)
@@ -1142,10 +1142,10 @@ namespace Janus.Windows.GridEX
                     // row, not on the row under the point.
                     GridArea hitTestArea = HitTest(point.X, point.Y);
                     if (hitTestArea == GridArea.GroupRow)
-                        ToggleRowExpand(currentGridEXRow.a());
+                        ToggleRowExpand(currentGridEXRow.GetJanusRow());
                     else if (hitTestArea == GridArea.CardCaption && expandableCards)
                     {
-                        ToggleCardExpand(currentGridEXRow.a());
+                        ToggleCardExpand(currentGridEXRow.GetJanusRow());
                     }
                 }
             }

@@ -85,7 +85,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				Janus.Data.JanusRow dataRow = this.row.a();
+				Janus.Data.JanusRow dataRow = this.row.GetJanusRow();
 				// A total row or group footer shows the column's total over the rows of its parent (all rows, or the group).
 				if (dataRow is Janus.Data.JanusTotalRow)
 					return dataRow.ParentRow.GetTotal(this.column, this.column.AggregateFunction);
@@ -93,7 +93,7 @@ namespace Janus.Windows.GridEX
 			}
 			set
 			{
-				Janus.Data.JanusRow dataRow = this.row.a();
+				Janus.Data.JanusRow dataRow = this.row.GetJanusRow();
 				if (dataRow != null)
 				{
 					this.KeepNewRowValue(value);
@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Once a new row's data row is made, a cell changed before writes its value into it.
-		internal void c()
+		internal void WriteToNewDataRow()
 		{
 			if (this.DataChanged)
 			{
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
 
 		internal void SetValue(object value, bool dataChanged)
 		{
-			Janus.Data.JanusRow dataRow = this.row.a();
+			Janus.Data.JanusRow dataRow = this.row.GetJanusRow();
 			if (dataRow != null)
 			{
 				this.KeepNewRowValue(value);

@@ -42,13 +42,13 @@ namespace Janus.Windows.GridEX
 		internal int navigationIndex = -1;
 
 		// The property descriptor of the field the column is bound to; null when the column has no field.
-		internal System.ComponentModel.PropertyDescriptor a()
+		internal System.ComponentModel.PropertyDescriptor GetFieldDescriptor()
 		{
 			return this.BasePropertyDescriptor;
 		}
 
 		// Writes a value of the column into a data row.
-		internal void a(JanusRow row, object value)
+		internal void SetRowValue(JanusRow row, object value)
 		{
 			if (row != null)
 				row.SetValue(this, value);
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX
 
 		// The column's value in a row shown under a group of the column: the value of the nearest group row of the
 		// column above it (a column of multiple values groups a row under each of its values); else the row's value.
-		internal object b(JanusRow row)
+		internal object GetGroupedValue(JanusRow row)
 		{
 			for (JanusRow parent = row == null ? null : row.ParentRow; parent != null; parent = parent.ParentRow)
 			{
@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
 
 		// The value an emptied cell of the column takes in a row: the column's DefaultValue, else DBNull for a row of
 		// a data table and null for any other source.
-		internal object b(object dataRow)
+		internal object GetEmptyValue(object dataRow)
 		{
 			if (this.DefaultValue != null)
 				return this.DefaultValue;
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (this.type != null)
 					return this.type;
-				System.ComponentModel.PropertyDescriptor descriptor = this.a();
+				System.ComponentModel.PropertyDescriptor descriptor = this.GetFieldDescriptor();
 				return descriptor == null ? null : descriptor.PropertyType;
 			}
 			set { this.type = value; }
@@ -472,14 +472,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The filter row button of the column's cell: the grid's setting.
-		internal FilterRowButtonStyle cnm()
+		internal FilterRowButtonStyle GetFilterRowButtonStyle()
 		{
 			GridEX grid = this.Table != null ? this.Table.GridEX : null;
 			return grid != null ? grid.FilterRowButtonStyle : FilterRowButtonStyle.ClearButton;
 		}
 
 		// The format of a header's text: the column's format with the given alignment when one is set.
-		internal Janus.Windows.GridEX.Internal.TextFormat a(GridEXFormatStyle style, TextAlignment alignment, bool useTextRenderer)
+		internal Janus.Windows.GridEX.Internal.TextFormat GetHeaderFormat(GridEXFormatStyle style, TextAlignment alignment, bool useTextRenderer)
 		{
 			Janus.Windows.GridEX.Internal.TextFormat format = this.GetStringFormat(style, useTextRenderer);
 			if (alignment != TextAlignment.Empty)

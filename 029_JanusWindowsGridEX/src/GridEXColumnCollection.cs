@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The first visible column in position order; null when no column shows.
-		internal GridEXColumn a()
+		internal GridEXColumn GetFirstVisibleColumn()
 		{
 			GridEXColumn first = null;
 			foreach (GridEXColumn column in this)

@@ -118,7 +118,7 @@ namespace Janus.Windows.GridEX
 
 		// Once the table's ColumnSetRowCount changed: a column placed below the last row moves to the last row, and a
 		// span past it is cut at it.
-		internal void e()
+		internal void FitToRowCount()
 		{
 			int rowCount = this.Table == null ? int.MaxValue : this.Table.ColumnSetRowCount;
 			foreach (GridEXColumn column in this.columns)
@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The format of the set's header text.
-		internal Janus.Windows.GridEX.Internal.TextFormat a(GridEXFormatStyle style, bool useTextRenderer)
+		internal Janus.Windows.GridEX.Internal.TextFormat GetHeaderFormat(GridEXFormatStyle style, bool useTextRenderer)
 		{
 			return Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(style, useTextRenderer);
 		}

@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX
 		// Numbers the columns of the sets in the order the current cell moves through them (navigationIndex): row by row across
 		// all the sets in their order of position, or set after set, as the grid's ColumnSetNavigation says; a column
 		// spanning several places is numbered once, and columns outside the sets get -1.
-		internal void d()
+		internal void NumberNavigation()
 		{
 			if (this.table == null)
 				return;
@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX
 
 		// Puts the sets in their order of position and numbers their positions 0, 1, 2... without gaps, as the
 		// table lays them out when it starts to use column sets.
-		internal void b()
+		internal void NumberPositions()
 		{
 			ArrayList sets = new ArrayList(this.InnerList);
 			sets.Sort(new PositionComparer());

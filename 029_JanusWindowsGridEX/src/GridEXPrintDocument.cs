@@ -356,7 +356,7 @@ namespace Janus.Windows.GridEX
 		{
 			JanusRow dataRow = item as JanusRow;
 			if (dataRow == null && item is GridEXRow)
-				dataRow = ((GridEXRow)item).a();
+				dataRow = ((GridEXRow)item).GetJanusRow();
 			return dataRow;
 		}
 

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The Janus.Data row under this row.
-		internal JanusRow a()
+		internal JanusRow GetJanusRow()
 		{
 			return this.dataRow;
 		}
@@ -91,18 +91,18 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatStyle conditionStyle;
 		private GridEXFormatStyle conditionPreviewStyle;
 
-		internal void a(GridEXFormatStyle style, bool allowMerge)
+		internal void AddConditionStyle(GridEXFormatStyle style, bool allowMerge)
 		{
 			this.conditionStyle = GridEXFormatStyle.Combine(this.conditionStyle, style, allowMerge);
 		}
 
-		internal void b(GridEXFormatStyle previewStyle, bool allowMerge)
+		internal void AddConditionPreviewStyle(GridEXFormatStyle previewStyle, bool allowMerge)
 		{
 			this.conditionPreviewStyle = GridEXFormatStyle.Combine(this.conditionPreviewStyle, previewStyle, allowMerge);
 		}
 
 		// The preview row's style from the format conditions; null when none applies.
-		internal GridEXFormatStyle b()
+		internal GridEXFormatStyle ApplyPreviewRowFormatStyle()
 		{
 			return this.conditionPreviewStyle;
 		}
@@ -171,7 +171,7 @@ namespace Janus.Windows.GridEX
 
 		// Appends the row's text as the clipboard holds it: the text of its visible cells in column order, separated
 		// by the delimiter (the line break separates rows and stays with the caller).
-		internal void a(System.Text.StringBuilder builder, char delimiter, char linebreak)
+		internal void AppendClipText(System.Text.StringBuilder builder, char delimiter, char linebreak)
 		{
 			GridEXColumn[] columns = new GridEXColumn[this.Table.Columns.Count];
 			foreach (GridEXColumn column in this.Table.Columns)
@@ -190,7 +190,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Makes the row's changed flag say whether any of its cells holds a change.
-		internal void d()
+		internal void UpdateDataChanged()
 		{
 			bool changed = false;
 			foreach (GridEXCell cell in this.Cells)
@@ -344,7 +344,7 @@ namespace Janus.Windows.GridEX
 	
 
 		// Drops the styles the format conditions gave the row and its cells, so that they are applied again.
-		internal void e()
+		internal void ResetConditionStyles()
 		{
 			this.conditionStyle = null;
 			this.conditionPreviewStyle = null;
@@ -358,9 +358,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		// A group footer's or the total row's totals changed: the row is laid out and formatted again.
-		internal void clf()
+		internal void InvalidateTotals()
 		{
-			this.e();
+			this.ResetConditionStyles();
 			this.formatConditionsApplied = false;
 			this.layoutDirty = true;
 		}

@@ -32,11 +32,11 @@ namespace Janus.Windows.GridEX
 
 		internal void b(GridEXRow d)
 		{
-			if (this.rowTable.Contains(d.a()))
+			if (this.rowTable.Contains(d.GetJanusRow()))
 			{
-				this.rowTable.Remove(d.a());
+				this.rowTable.Remove(d.GetJanusRow());
 			}
-			this.rowTable.Add(d.a(), d);
+			this.rowTable.Add(d.GetJanusRow(), d);
 		}
 
 		internal GridEXRow a(JanusRow d)
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
 		{
 			foreach (GridEXRow row in this.rowTable.Values)
 			{
-				row.e();
+				row.ResetConditionStyles();
 			}
 			this.rowTable.Clear();
 		}
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
 				GridEXRow row = (GridEXRow) this.rowTable[obj2];
 				if (row.layoutDirty)
 				{
-					row.e();
+					row.ResetConditionStyles();
 					list.Add(obj2);
 				}
 			}

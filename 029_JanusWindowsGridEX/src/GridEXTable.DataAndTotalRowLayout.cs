@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
             else
                 rItem.Height = this.rowHeight;
             rItem.Height += 4;
-            rowHeaderWidth = this.AddIndentItems(rItem, row.a(), false, true);
+            rowHeaderWidth = this.AddIndentItems(rItem, row.GetJanusRow(), false, true);
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
                     cellLayout.Scrollable = false;
@@ -168,13 +168,13 @@ namespace Janus.Windows.GridEX
             LayoutItemType type = LayoutItemType.Cell;
             LayoutRowInfo rItem = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
-            if (row.a() != null && row.a() is JNSO)
+            if (row.GetJanusRow() != null && row.GetJanusRow() is JNSO)
                 rItem.rowType = LayoutRowType.EmptyRow;
 
             if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStlye = formatStyle.Merge(row.RowStyle);
-                GridEXFormatStyle groupStyle = rowStlye.a(row.a());
+                GridEXFormatStyle groupStyle = rowStlye.a(row.GetJanusRow());
 
                 Font groupFont = groupStyle.GetFont(font);
                 int groupRowHeight = JNSCK.RoundToInt(groupFont.GetHeight(graphics)) + 3;
@@ -311,7 +311,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                this.AddIndentItems(rItem, row.a());
+                this.AddIndentItems(rItem, row.GetJanusRow());
             }
 
             if (leftCellIndex != 0)
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 
                     emptyStyle = formatStyle.Merge(row.RowStyle);
 
-                    groupStyle = emptyStyle.a(row.a());
+                    groupStyle = emptyStyle.a(row.GetJanusRow());
                     cellFormatStyle = groupStyle.Merge(GridEX.PreviewRowFormatStyle);
                     if (previewRowFormatStyleValue != null)
                     {

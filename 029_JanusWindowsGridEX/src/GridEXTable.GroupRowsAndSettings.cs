@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                     row.Height = this.rowHeight;
                 }
 
-                AddIndentItems(row, group.a().ParentRow, false, true);
+                AddIndentItems(row, group.GetJanusRow().ParentRow, false, true);
 
                 if ((freezeLevel != 0))
                 {
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupLevel = group.a().ParentRow.Group.Index;
+                int groupLevel = group.GetJanusRow().ParentRow.Group.Index;
                 int invisibleCount = this.Groups.Count - (groupLevel + 1);
 
                 if (!ShowGroupIndent(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
@@ -426,7 +426,7 @@ namespace Janus.Windows.GridEX
                 row.Height = (int) ((float) row.Height * 1.618f) + 1;
             }
 			
-            AddIndentItems(row, group.a());
+            AddIndentItems(row, group.GetJanusRow());
 
             foreach (LayoutItem c in row.Items)
             {

@@ -279,7 +279,7 @@ namespace Janus.Windows.GridEX
 			{
 				// El ancho del cuerpo de la tabla.
 				total.DetailAreaHeight += 4; 
-				extraright = this.AddIndentItems(total, gridRow.a(), false, true);
+				extraright = this.AddIndentItems(total, gridRow.GetJanusRow(), false, true);
 				start = total.Left;
 				total.DetailAreaHeight -= 4;
 				total.Top += 4;
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				total.DetailAreaHeight += 4;
-				extraright = this.AddIndentItems(total, gridRow.a(), false, true);
+				extraright = this.AddIndentItems(total, gridRow.GetJanusRow(), false, true);
 				start = total.Left;
 				total.DetailAreaHeight -= 4;
 				total.Top += 4;
@@ -533,7 +533,7 @@ namespace Janus.Windows.GridEX
 
 			// Borde de la izquierda de la tabla.
 			int bottomWidth = 0;
-			this.AddIndentItems(total, gridRow.a(), false, printDocument.PrintHierarchical);
+			this.AddIndentItems(total, gridRow.GetJanusRow(), false, printDocument.PrintHierarchical);
 			foreach (LayoutItem item in total.items)
 				item.RowIndex = 0;
 
@@ -715,7 +715,7 @@ namespace Janus.Windows.GridEX
 					rowLevelFormatStyle.Dispose();
 
 				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
-				this.AddIndentItems(total, gridRow.a(), false, printDocument.PrintHierarchical);
+				this.AddIndentItems(total, gridRow.GetJanusRow(), false, printDocument.PrintHierarchical);
 				foreach (LayoutItem item in total.items)
 					item.RowIndex = 0;
 

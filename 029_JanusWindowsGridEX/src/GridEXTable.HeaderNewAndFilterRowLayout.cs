@@ -501,7 +501,7 @@ namespace Janus.Windows.GridEX
                 if (NewRowPosition == NewRowPosition.TopRow)
                     row.Height += 4;
 
-                tableheaderWidth = AddIndentItems(row, member.a(), false, true);
+                tableheaderWidth = AddIndentItems(row, member.GetJanusRow(), false, true);
                 if (startColumn != 0)
                 {
                     foreach (LayoutItem li in row.Items)

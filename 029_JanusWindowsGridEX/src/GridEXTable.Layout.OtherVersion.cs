@@ -81,7 +81,7 @@ namespace Janus.Windows.GridEX {
       }
 
       row.DetailAreaHeight += 4;
-      width = AddIndentItems(row, tr.a(), false, true);
+      width = AddIndentItems(row, tr.GetJanusRow(), false, true);
 
       save = row.Left;
       row.DetailAreaHeight -= 4;

@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX {
         if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
           row.DetailAreaHeight += 4;
         }
-        width = AddIndentItems(row, gr.a(), false, true);
+        width = AddIndentItems(row, gr.GetJanusRow(), false, true);
         save6 = row.Left;
         if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
           row.DetailAreaHeight -= 4;

@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX
 			var noFieldItems = new ArrayList();
 			foreach (GridEXSortKey sortKey in SortKeys)
 			{
-				if (sortKey.Column == null || sortKey.Column.a() == null)
+				if (sortKey.Column == null || sortKey.Column.GetFieldDescriptor() == null)
 					noFieldItems.Add(sortKey);
 			}
 			foreach (GridEXSortKey sortKey in noFieldItems) SortKeys.Remove(sortKey);
@@ -30,16 +30,16 @@ namespace Janus.Windows.GridEX
 			foreach (GridEXGroup group in Groups)
 			{
 				if (group.CustomGroup == null)
-					if (group.Column == null || group.Column.a() == null)
+					if (group.Column == null || group.Column.GetFieldDescriptor() == null)
 						noFieldItems.Add(group);
 			}
 			foreach (GridEXGroup group in noFieldItems) Groups.Remove(group);
 			noFieldItems.Clear();
 			foreach (GridEXFormatCondition formatCondition in formatConditions)
 			{
-				if (formatCondition.TargetColumn != null && formatCondition.TargetColumn.a() == null)
+				if (formatCondition.TargetColumn != null && formatCondition.TargetColumn.GetFieldDescriptor() == null)
 					formatCondition.TargetColumn = null;
-				if (formatCondition.Column == null || formatCondition.Column.a() == null)
+				if (formatCondition.Column == null || formatCondition.Column.GetFieldDescriptor() == null)
 					if (formatCondition.FilterCondition == null || !formatCondition.a(this))
 						noFieldItems.Add(formatCondition);
 			}

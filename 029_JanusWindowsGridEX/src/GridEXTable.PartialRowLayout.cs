@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 
             #region Row Headers
             {
-                AddIndentItems(objCX, ctRow.a().ParentRow, false, true);
+                AddIndentItems(objCX, ctRow.GetJanusRow().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
                     foreach (LayoutItem cxRekt in objCX.Items)
@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupIndex = ctRow.a().ParentRow.Group.Index;
+                int groupIndex = ctRow.GetJanusRow().ParentRow.Group.Index;
                 int indentLevels = Groups.Count - (groupIndex + 1);
                 if (!ShowGroupIndent(Groups[Groups.Count - 1]) && indentLevels > 0)
                 {
@@ -313,7 +313,7 @@ namespace Janus.Windows.GridEX
 
             LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
-            if (ctRow != null && ctRow.a() != null && ctRow.a() is JNSO)
+            if (ctRow != null && ctRow.GetJanusRow() != null && ctRow.GetJanusRow() is JNSO)
             {
                 objCX.rowType = LayoutRowType.EmptyRow;
             }
@@ -322,7 +322,7 @@ namespace Janus.Windows.GridEX
             if (this.rowHeight == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
-                s4 = s3.a(ctRow.a());
+                s4 = s3.a(ctRow.GetJanusRow());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.RoundToInt(font.GetHeight(g)) + 2;
@@ -493,7 +493,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    AddIndentItems(objCX, ctRow.a());
+                    AddIndentItems(objCX, ctRow.GetJanusRow());
                     if (columnsHOffset != 0)
                     {
                         foreach (LayoutItem cxRekt in objCX.Items)
@@ -636,7 +636,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.a(ctRow.a());
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.a(ctRow.GetJanusRow());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.previewRowFormatStyleValue != null)

@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
             if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rs = formatStyle.Merge(row.RowStyle);
-                GridEXFormatStyle rsn = rs.a(row.a());
+                GridEXFormatStyle rsn = rs.a(row.GetJanusRow());
                 Font maxHsf = rsn.GetFont(docFont);
 
                 int p = JNSCK.RoundToInt(maxHsf.GetHeight(grx)) + 2;
@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX
                 layi.Height = colSets * this.rowHeight;
             }
 
-            this.AddIndentItems(layi, row.a(), true, printDocument.PrintHierarchical);
+            this.AddIndentItems(layi, row.GetJanusRow(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
                     if (previewRowText.Length > 0)
                     {
                         GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
-                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
+                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.GetJanusRow());
                         GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (previewRowFormatStyleValue != null)
                         {
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
                 layi.Height = colSets * this.rowHeight;
             }
 
-            this.AddIndentItems(layi, row.a(), true, printDocument.PrintHierarchical);
+            this.AddIndentItems(layi, row.GetJanusRow(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
@@ -585,7 +585,7 @@ namespace Janus.Windows.GridEX
                     if (previewRowText.Length > 0)
                     {
                         GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
-                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
+                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.GetJanusRow());
                         GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (previewRowFormatStyleValue != null)
                         {

@@ -680,8 +680,8 @@ namespace Janus.Windows.GridEX
 					cellLayoutMode = value;
 					if (cellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
-						columnSetsValue.d();
-						ColumnSets.b();
+						columnSetsValue.NumberNavigation();
+						ColumnSets.NumberPositions();
 					}
 					needsLayout = true;
 					RefreshGrid();
@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
 				{
 					columnSetRowCount = value;
 					foreach (GridEXColumnSet columnSet in columnSetsValue)
-						columnSet.e();
+						columnSet.FitToRowCount();
 					if (cellLayoutMode == CellLayoutMode.UseColumnSets)
 						RefreshGrid();
 				}

@@ -224,7 +224,7 @@ namespace Janus.Windows.GridEX
 
 				// Each style is passed to cjq() once the card item has been measured, as every
 				// style obtained in this file is.
-				GridEXFormatStyle rootStyle = GetRowFormatStyle(RootTable, row.a());
+				GridEXFormatStyle rootStyle = GetRowFormatStyle(RootTable, row.GetJanusRow());
 				Internal.CardLayoutInfo cardItem = CreateRowDrawing(g, false, row, cardStyle, tableStyle, rootStyle);
 				rootStyle.Dispose();
 				tableStyle.Dispose();
@@ -760,7 +760,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.bodyLayoutRows)
 					{
-						if (item.gridEXRow != null && item.gridEXRow.a() == row)
+						if (item.gridEXRow != null && item.gridEXRow.GetJanusRow() == row)
 						{
 							rowLayout = item;
 							break;
@@ -771,7 +771,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.topLayoutRows)
 					{
-						if (item.gridEXRow != null && item.gridEXRow.a() == row)
+						if (item.gridEXRow != null && item.gridEXRow.GetJanusRow() == row)
 						{
 							rowLayout = item;
 							break;
@@ -782,7 +782,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.bottomLayoutRows)
 					{
-						if (item.gridEXRow != null && item.gridEXRow.a() == row)
+						if (item.gridEXRow != null && item.gridEXRow.GetJanusRow() == row)
 						{
 							rowLayout = item;
 							break;
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((currentGridEXRow != null) && (currentGridEXRow.a() == selectedItems[0].row)))
+			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((currentGridEXRow != null) && (currentGridEXRow.GetJanusRow() == selectedItems[0].row)))
 			{
 				return;
 			}
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo rowLayout in this.topLayoutRows)
 					{
-						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
+						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.GetJanusRow() == row.GetJanusRow())
 						{
 							foreach (Internal.LayoutItem item in rowLayout.items)
 							{
@@ -1080,7 +1080,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo rowLayout in this.bodyLayoutRows)
 					{
-						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
+						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.GetJanusRow() == row.GetJanusRow())
 						{
 							foreach (Internal.LayoutItem item in rowLayout.items)
 							{
@@ -1159,11 +1159,11 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                bn = this.GetRowFormatStyle(item.Table, row.a());
+                bn = this.GetRowFormatStyle(item.Table, row.GetJanusRow());
             }
 			
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);
-			GridEXFormatStyle bn3 = bn2.a(row.a());
+			GridEXFormatStyle bn3 = bn2.a(row.GetJanusRow());
 			GridEXFormatStyle bn4 = bn3.Merge(item.Column.CellStyle);
 			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].GetCellStyle());
 			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);

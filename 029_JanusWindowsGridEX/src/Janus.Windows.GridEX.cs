@@ -427,7 +427,7 @@ namespace Janus.Windows.GridEX
                         this.columnSetNavigation = value;
                         foreach (GridEXTable xtable in this.xv)
                         {
-                            xtable.ColumnSets.d();
+                            xtable.ColumnSets.NumberNavigation();
                         }
                     }
                 }
@@ -707,7 +707,7 @@ namespace Janus.Windows.GridEX
             {
                 if (row.RowType == RowType.GroupFooter || row.RowType == RowType.TotalRow)
                 {
-                    row.clf();
+                    row.InvalidateTotals();
                     updatedLayout = true;
                 }
                 if (row.RowType == RowType.GroupHeader)
@@ -763,7 +763,7 @@ namespace Janus.Windows.GridEX
                         // whatever the row type.
                         bool oldState = this.autoEdit;
                         this.autoEdit = false;
-                        // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.a()
+                        // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.GetJanusRow()
                         // and calls Relayout() with the row position read before the cancel; yk is true
                         // only while this runs.
                         if (this.currentGridEXRow.RowType == RowType.NewRecord)
@@ -771,7 +771,7 @@ namespace Janus.Windows.GridEX
                             int oldRow = this.Row;
                             this.yk = true;
                             this.currentGridEXRow.DataChanged = false;
-                            this.currentGridEXRow.a().CancelEdit();
+                            this.currentGridEXRow.GetJanusRow().CancelEdit();
                             this.SetRowAndSelect(oldRow);
                             this.yk = false;
                         }

@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX.Internal
 					return;
 
 				bool isCurrentRow = (gridEXControl.Row == item.LayoutRow.GridEXRow.Position);
-				if (item.LayoutRow.GridEXRow.a() is ToolTipMouseDownFilter)
+				if (item.LayoutRow.GridEXRow.GetJanusRow() is ToolTipMouseDownFilter)
 					isCurrentRow = false;
 				bool isFilterRow = (item.LayoutRow.GridEXRow.RowType == RowType.FilterRow);
 				bool isNewRecord = (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord);

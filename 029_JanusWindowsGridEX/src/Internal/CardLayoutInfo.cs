@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX.Internal
 		// The data row of the card's row.
 		internal JanusRow b()
 		{
-			return this.gridEXRowValue == null ? null : this.gridEXRowValue.a();
+			return this.gridEXRowValue == null ? null : this.gridEXRowValue.GetJanusRow();
 		}
 
 		internal int c()

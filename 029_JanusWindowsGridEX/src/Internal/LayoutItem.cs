@@ -243,10 +243,10 @@ internal class LayoutItem
                 {
                     if (this.Column == this.Column.Table.SelfReferencingExpandColumn)
                     {
-                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.coa(this.LayoutRow.GridEXRow.a()) + 1;
+                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.coa(this.LayoutRow.GridEXRow.GetJanusRow()) + 1;
                         indent *= this.Column.Table.GetGroupIndentWidth();
                         this.LeftMargin += indent;
-                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.b(this.LayoutRow.GridEXRow.a());
+                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.b(this.LayoutRow.GridEXRow.GetJanusRow());
                     }
                     if (this.Column.ShowRowSelector)
                     {
@@ -256,7 +256,7 @@ internal class LayoutItem
                             GridEXRow row = this.LayoutRow.GridEXRow;
                             if (row != null)
                             {
-                                isNewRow = row.a() is Janus.Windows.GridEX.Data.JNSO;
+                                isNewRow = row.GetJanusRow() is Janus.Windows.GridEX.Data.JNSO;
                             }
                         }
                         if (!isNewRow)
@@ -327,7 +327,7 @@ internal class LayoutItem
                             editType = EditType.CheckBox;
                             break;
                     }
-                    switch (this.Column.cnm())
+                    switch (this.Column.GetFilterRowButtonStyle())
                     {
                         case FilterRowButtonStyle.None:
                             hasButton = false;
@@ -406,7 +406,7 @@ internal class LayoutItem
                         LayoutItem button = this.CreateButton(ref buttonBounds, painter, buttonStyle, image, text, font, graphics, rightToLeft);
                         if (this.ItemType == LayoutItemType.FilterRowCell)
                         {
-                            if (this.Column.cnm() == FilterRowButtonStyle.ClearButton)
+                            if (this.Column.GetFilterRowButtonStyle() == FilterRowButtonStyle.ClearButton)
                             {
                                 button.ItemType = LayoutItemType.FilterClearButton;
                             }
@@ -724,7 +724,7 @@ internal class LayoutItem
                     return this.Column.GetStringFormat(formatStyle, rightToLeft);
 
                 case LayoutItemType.CardHeader:
-                    stringFormat = this.Column.a(formatStyle, this.Column.HeaderAlignment, rightToLeft);
+                    stringFormat = this.Column.GetHeaderFormat(formatStyle, this.Column.HeaderAlignment, rightToLeft);
                     if (!this.Column.WordWrap && (this.Column.ColumnType != ColumnType.BoundImage))
                     {
                         return stringFormat;
@@ -740,7 +740,7 @@ internal class LayoutItem
                     {
                         break;
                     }
-                    return this.ColumnSet.a(formatStyle, rightToLeft);
+                    return this.ColumnSet.GetHeaderFormat(formatStyle, rightToLeft);
 
                 case LayoutItemType.GroupByBoxTableHeader:
                     stringFormat = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
@@ -895,7 +895,7 @@ internal class LayoutItem
                             }
                             return false;
                         }
-                        if (this.LayoutRow.GridEXRow != null && this.LayoutRow.GridEXRow.a() != null)
+                        if (this.LayoutRow.GridEXRow != null && this.LayoutRow.GridEXRow.GetJanusRow() != null)
                         {
                             return this.LayoutRow.GridEXRow.CheckState;
                         }

@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX.Internal
         }
 
         // The item showing the column's cell in this row (a cell, card cell or filter cell); null when the row shows none.
-        internal LayoutItem b(GridEXColumn column)
+        internal LayoutItem GetCellItem(GridEXColumn column)
         {
             foreach (LayoutItem item in items)
             {
