@@ -77,11 +77,11 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow gRow = this.GetGridEXRow(current);
 
-				this.a(gRow, false);
+				this.PrepareRow(gRow, false);
 				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
-				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.GetJanusRow());
 
 				Internal.CardLayoutInfo drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
 
@@ -213,7 +213,7 @@ namespace Janus.Windows.GridEX
 
 			// n(FirstRow) is called whenever FirstRow differs from Row, before firstRowIndex is read.
 			if (FirstRow != Row)
-				n(FirstRow);
+				SetRowAndSelect(FirstRow);
 
 			int line = firstRowIndex;
 
@@ -227,11 +227,11 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXRow gRow = this.GetGridEXRow(current);
 
-				this.a(gRow, false);
+				this.PrepareRow(gRow, false);
 				gRow.layoutDirty = false;
 
 				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
-				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.GetJanusRow());
 
 				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - cardSpacingValue * 2 - spacing);
                 
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
             if (RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
-                return b(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
+                return CreateColumnSetCard(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
             return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth, null);
 		}
 
@@ -402,7 +402,7 @@ namespace Janus.Windows.GridEX
 		/// The card of a table that uses column sets: the fields of its visible sets, set by set in their order of
 		/// position, each set's columns row by row.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.CardLayoutInfo b(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
+		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateColumnSetCard(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
 			ArrayList sets = new ArrayList(RootTable.ColumnSets);
 			sets.Sort(new GridEXColumnSetCollection.PositionComparer());
@@ -471,7 +471,7 @@ namespace Janus.Windows.GridEX
                     item.CaptionImage = row.Cells[RootTable.Columns.CardCaptionColumn.Index].GetImage(GetImageList());
 
                 if (this.showErrors && HasRowError(row))
-                    item.CaptionImage = this.bv();
+                    item.CaptionImage = this.GetErrorImage();
 
                 renderer.itemsValue.Add(item);
 
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
 
 			// Fields are laid out whenever expandableCards is off or the card is measured for design or print.
 			// Otherwise they are laid out only when JanusRowHelper reports b() for the row.
-			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !expandableCards))
+			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b() || !expandableCards))
 			{
 				dist += cardInnerSpacing;
 
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
 
 				GridEXFormatStyle nc = cc.Merge(row.RowStyle);
 
-				GridEXFormatStyle nc2 = nc.a(row.a());
+				GridEXFormatStyle nc2 = nc.a(row.GetJanusRow());
 				Font font = nc2.GetFont(this.Font);
 				int lineHeight = Internal.JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX
 			// the total height does not count the pixel added to the last field for its line.
 			if (this.cardViewGridlines == CardViewGridlines.Both || this.cardViewGridlines == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
 			{
-				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b() || !expandableCards)
+				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b() || !expandableCards)
 				{
 					dist -= 1;
 				}

@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX
 
 			// The item for the current row currentGridEXRow and column currentGridEXColumn is tested with g(item). When it is
 			// rejected, the else branch tries filter-row editing through b(currentGridEXRow, currentGridEXColumn) instead.
-			Janus.Windows.GridEX.Internal.LayoutItem item = this.a(currentGridEXRow, currentGridEXColumn);
+			Janus.Windows.GridEX.Internal.LayoutItem item = this.GetCellItem(currentGridEXRow, currentGridEXColumn);
 			if (g(item))
 			{
 				// Records in cellChangedBeforeEdit whether the cell already had changes before editing began, read
@@ -60,10 +60,10 @@ namespace Janus.Windows.GridEX
 
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
-				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.a() instead.
+				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.GetJanusRow() instead.
 				object value = item.Value;
 				if (currentGridEXColumn.MultipleValues && currentGridEXColumn.IsGrouped && !currentGridEXRow.Cells[currentGridEXColumn].DataChanged)
-					value = currentGridEXColumn.b(currentGridEXRow.a());
+					value = currentGridEXColumn.GetGroupedValue(currentGridEXRow.GetJanusRow());
 
 				bool editsText = item.Column.CompareTarget == ColumnCompareTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX
 				// The item is looked up again after EditingCell, because handlers may have changed
 				// the current row or column. If it is no longer accepted by g, the guard is
 				// cleared and nothing is edited.
-				item = this.a(currentGridEXRow, currentGridEXColumn);
+				item = this.GetCellItem(currentGridEXRow, currentGridEXColumn);
 				if (!g(item))
 				{
 					xu = false;
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
 					if (item.ChildItems != null)
 					{
 						UpdateButtonsVisibility(item);
-						this.e(item);
+						this.InvalidateItem(item);
 					}
 
 					// With SameAsEditType the filter cell follows the column's EditType, so a
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 			// was taken.
 			if (editContainer != null)
 			{
-				f(currentGridEXRow);
+				InvalidateRow(currentGridEXRow);
 				OnEditModeChanged(EventArgs.Empty);
 			}
 			xu = false;
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
 			{
 				ensureEdit();
 				currentGridEXRow.BeginEdit();
-				f(currentGridEXRow);
+				InvalidateRow(currentGridEXRow);
 			}
 		}
 
@@ -745,7 +745,7 @@ namespace Janus.Windows.GridEX
 						if (currentGridEXRow.RowType == RowType.NewRecord &&
 							currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
 						{
-							((Janus.Data.JanusNewDataRow)currentGridEXRow.a()).AddExtraNewRow();
+							((Janus.Data.JanusNewDataRow)currentGridEXRow.GetJanusRow()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is
 							// drawn before updateEditControl(true) runs.
 							this.Invalidate();
@@ -759,7 +759,7 @@ namespace Janus.Windows.GridEX
 							OnFirstChange(new RowActionEventArgs(currentGridEXRow));
 						}
 
-						f(currentGridEXRow);
+						InvalidateRow(currentGridEXRow);
 					}
 
 					currentGridEXRow.Cells[currentGridEXColumn].DataChanged = true;
@@ -931,11 +931,11 @@ namespace Janus.Windows.GridEX
 				xx = false;
 				if (tempPosition < RowCount)
 				{
-					this.n(tempPosition);
+					this.SetRowAndSelect(tempPosition);
 				}
 				else
 				{
-					this.n(tempPosition - 1);
+					this.SetRowAndSelect(tempPosition - 1);
 				}
 			}
 			xy = true;
@@ -987,7 +987,7 @@ namespace Janus.Windows.GridEX
 						currencyManager.PositionChanged -= new System.EventHandler(CurrencyManager_PositionChanged);
 					}
 					gridExRow.DataChanged = false;
-					gridExRow.a().Delete();
+					gridExRow.GetJanusRow().Delete();
 					flag1 = true;
 				}
 				catch (System.Exception exception1)
@@ -1011,11 +1011,11 @@ namespace Janus.Windows.GridEX
 					xx = false;
 					if (tempPosition < RowCount)
 					{
-						this.n(tempPosition);
+						this.SetRowAndSelect(tempPosition);
 					}
 					else
 					{
-						this.n(tempPosition - 1);
+						this.SetRowAndSelect(tempPosition - 1);
 					}
 				}
 
@@ -1150,7 +1150,7 @@ namespace Janus.Windows.GridEX
 		private bool IsSelectableCellAt(int position, int column)
 		{
 			// Rows are resolved as follows. Positions below -2, or -1 when IsNewRowOnTop() is false, give no
-			// row. Position ay() maps to the total row dataSourceManager.TotalRow, and positions past RowCount-1 give
+			// row. Position GetTotalRowPosition() maps to the total row dataSourceManager.TotalRow, and positions past RowCount-1 give
 			// none. Others come from dataSourceManager.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.GridEX
 			{
 				row = null;
 			}
-			else if (position == ay())
+			else if (position == GetTotalRowPosition())
 			{
 				row = this.GetGridEXRow(dataSourceManager.TotalRow);
 			}
@@ -1177,7 +1177,7 @@ namespace Janus.Windows.GridEX
 				column >= 0 && column < row.Table.Columns.Count)
 			{ // Row exists, Column is in the collection
 
-				Janus.Windows.GridEX.GridEXColumn currentColumn = d(row);
+				Janus.Windows.GridEX.GridEXColumn currentColumn = GetLastSelectableColumn(row);
 				if (currentColumn != null)
 				{
 
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool IsItemSelectable(Janus.Windows.GridEX.Internal.LayoutItem LI_3, bool touchingCheckBox)
 		{
-			if (LI_3 != null && LI_3.LayoutRow.GridEXRow != null && LI_3.LayoutRow.GridEXRow.a() != null)
+			if (LI_3 != null && LI_3.LayoutRow.GridEXRow != null && LI_3.LayoutRow.GridEXRow.GetJanusRow() != null)
 			{
 
 				if (LI_3.LayoutRow.GridEXRow.RowType == RowType.FilterRow)

@@ -55,21 +55,21 @@ namespace Janus.Windows.GridEX
                     if (!IsSelectableCell(row, col))
                     {
                         if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
-                            return this.l(rowIndex, col.Position);
+                            return this.SetCurrentCell(rowIndex, col.Position);
                         else
-                            return this.l(rowIndex, col.navigationIndex);
+                            return this.SetCurrentCell(rowIndex, col.navigationIndex);
                     }
                 }
                 else
                 {
-                    col = GridEX.e(row);
+                    col = GridEX.GetFirstSelectableColumn(row);
                 }
 
                 // Outside Table view the column is kept only when the flag read through JanusRowHelper for
                 // the row's data, held in group, is true.
                 if (col != null && viewMode != View.TableView)
                 {
-                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.a()).b();
+                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b();
 
                     if (!group)
                         col = null;
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                 // An index that t rejects is clamped to the last row, so rowIndex 12 with RowCount
                 // 10 becomes 9. The value -3 is left as it is and later leads to b being given a
                 // null row.
-                if (!this.t(rowIndex) && rowIndex != -3)
+                if (!this.IsValidRowPosition(rowIndex) && rowIndex != -3)
                     rowIndex = RowCount - 1;
 
                 if (rowIndex != -3)
@@ -133,33 +133,33 @@ namespace Janus.Windows.GridEX
                     // moved, lost its data manager or is hidden. It is fetched again, and
                     // invalidate is turned off so a() later gets false. Total and new data rows
                     // are always fetched again but keep invalidate.
-                    if (row == null || row.a() == null || row.Position != rowIndex || row.a().DataSourceManager == null || !row.IsVisible)
+                    if (row == null || row.GetJanusRow() == null || row.Position != rowIndex || row.GetJanusRow().DataSourceManager == null || !row.IsVisible)
                     {
                         invalidate = false;
                         row = this.GetRow(rowIndex);
                     }
-                    else if ((row.a() is JanusTotalRow))
+                    else if ((row.GetJanusRow() is JanusTotalRow))
                     {
                         row = this.GetRow(rowIndex);
                     }
-                    else if ((row.a() is JanusNewDataRow))
+                    else if ((row.GetJanusRow() is JanusNewDataRow))
                     {
                         row = this.GetRow(rowIndex);
                     }
                     // f runs on currentGridEXRow both before and after ChangeCurrentRow, so it reaches the row held before
                     // and the one held after it.
-                    this.f(currentGridEXRow);
+                    this.InvalidateRow(currentGridEXRow);
                     this.ChangeCurrentRow(row, true);
-                    this.f(currentGridEXRow);
+                    this.InvalidateRow(currentGridEXRow);
                 }
                 else
                 {
-                    this.f(currentGridEXRow);
+                    this.InvalidateRow(currentGridEXRow);
                     this.ChangeCurrentRow((GridEXRow)null, true);
                 }
             }
             else if (currentGridEXColumn != col)
-                this.f(currentGridEXRow);
+                this.InvalidateRow(currentGridEXRow);
 
             // tryEndEdit runs again after the row switch, and its result is not checked.
             tryEndEdit();
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
                 // assignment is made only when the row's data has a ParentCollection.
                 if (currencyManager != null && pendingState)
                 {
-                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.a());
+                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.GetJanusRow());
                     int position = -1;
 
                     if (r != null)
@@ -195,7 +195,7 @@ namespace Janus.Windows.GridEX
                     {
                         yk = true;
 
-                        if (row.a().ParentCollection != null)
+                        if (row.GetJanusRow().ParentCollection != null)
                         {
                             try
                             {
@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX
 				editContainer = null;
 				// The value is processed only when currentGridEXRow, its a() and currentGridEXColumn are all set; otherwise the
 				// control is just closed below.
-				if (currentGridEXRow != null && currentGridEXRow.a() != null && currentGridEXColumn != null)
+				if (currentGridEXRow != null && currentGridEXRow.GetJanusRow() != null && currentGridEXColumn != null)
 				{
 					ec.DroppedDown = false;
 					GridEXColumn column = currentGridEXColumn;
@@ -459,7 +459,7 @@ namespace Janus.Windows.GridEX
 										if (str != null)
 										{
 											if (str.Length == 0 && this.currentGridEXRow.RowType != RowType.FilterRow)
-												convertedValue = ec.Column.b(currentGridEXRow.DataRow);
+												convertedValue = ec.Column.GetEmptyValue(currentGridEXRow.DataRow);
 											else
 											{
                                                 if (t == typeof(DateTime))
@@ -490,7 +490,7 @@ namespace Janus.Windows.GridEX
 										}
 									}
 									else if (value == null && this.currentGridEXRow.RowType != RowType.FilterRow)
-										convertedValue = ec.Column.b(currentGridEXRow.DataRow);
+										convertedValue = ec.Column.GetEmptyValue(currentGridEXRow.DataRow);
 									else
 										convertedValue = value;
 								}
@@ -507,7 +507,7 @@ namespace Janus.Windows.GridEX
 							// A null result on a normal row is replaced by the default that
 							// CurrentColumn.b gives for the data row.
 							if (convertedValue == null && this.currentGridEXRow.RowType != RowType.FilterRow)
-								convertedValue = CurrentColumn.b(currentGridEXRow.DataRow);
+								convertedValue = CurrentColumn.GetEmptyValue(currentGridEXRow.DataRow);
 
 							// Raise the event;
 							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(currentGridEXRow, ec.Column, convertedValue, value);
@@ -532,7 +532,7 @@ namespace Janus.Windows.GridEX
 							// UpdatingCell, on filter rows as well.
 							string svalue = value as string;
 							if (svalue != null && svalue.Length == 0)
-								value = column.b(currentGridEXRow.DataRow);
+								value = column.GetEmptyValue(currentGridEXRow.DataRow);
 
 							// UpdatingCell is raised only for normal rows, with yl holding the
 							// arguments while it runs. A handler that sets Value to something
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 												currentGridEXRow.Cells[column].Value = ecuce.Value;
 
 												currentGridEXRow.Cells[column.Index].SetValue(currentGridEXRow.Cells[column].Value, true);
-												currentGridEXRow.d();
+												currentGridEXRow.UpdateDataChanged();
 												currentGridEXRow.Cells[column.Index].bvi = false;
 											}
 											else
@@ -701,7 +701,7 @@ namespace Janus.Windows.GridEX
 									}
 									editContainer = ec;
 									aev = null;
-									this.f(currentGridEXRow);
+									this.InvalidateRow(currentGridEXRow);
 									return false;
 								}
 							}
@@ -849,7 +849,7 @@ namespace Janus.Windows.GridEX
                         // restored and the control repaints at once.
                         if (viewMode == View.TableView)
                         {
-                            if (nextRow != null && nextRow.a() != null && nextRow.a().DataSourceManager != null)
+                            if (nextRow != null && nextRow.GetJanusRow() != null && nextRow.GetJanusRow().DataSourceManager != null)
                             {
                                 MoveTo(nextRow);
                             }
@@ -888,7 +888,7 @@ namespace Janus.Windows.GridEX
 							if (UpdateData() && currentGridEXRow != null && currentGridEXRow.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
 							{
 								int r = Row + 1;
-								if (this.t(r))
+								if (this.IsValidRowPosition(r))
 								{
 									Row = r;
 								}
@@ -922,7 +922,7 @@ namespace Janus.Windows.GridEX
                                     row = GetRow(o);
                                     if (row != null)
                                     {
-                                        JanusRow jrow = row.a();
+                                        JanusRow jrow = row.GetJanusRow();
 
                                         // When the JanusRowHelper flag is false it is set true, the grid is
                                         // repainted at once, and then the flag is restored and the
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
 
 					// A group header row is expanded or collapsed instead of committing.
 					case RowType.GroupHeader:
-						this.ToggleRowExpand(currentGridEXRow.a());
+						this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
 						break;
 				}
 		}
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.GridEX
                             if (currentGridEXRow != null && currentGridEXColumn != null)
                                 currentGridEXRow.Cells[currentGridEXColumn].DataChanged = cellChangedBeforeEdit;
 
-                            currentGridEXRow.d();
+                            currentGridEXRow.UpdateDataChanged();
 
                             // When currentGridEXRow.DataChanged is false, the row is reset with yk and afh set, so
                             // moveCurrentCell raises no cell events. currentGridEXRow is cleared and n(row)
@@ -1038,17 +1038,17 @@ namespace Janus.Windows.GridEX
                                 currentGridEXRow.DataChanged = false;
                                 currentGridEXRow.CancelEdit();
                                 currentGridEXRow = null;
-                                this.n(row);
+                                this.SetRowAndSelect(row);
                                 Col = col;
-                                this.n();
+                                this.Relayout();
                                 yk = false;
                                 afh = false;
                             }
                             else
                             {
-                                this.f(currentGridEXRow);
+                                this.InvalidateRow(currentGridEXRow);
                             }
-                            this.f(currentGridEXRow);
+                            this.InvalidateRow(currentGridEXRow);
                         }
 						OnCellEditCanceled(new Janus.Windows.GridEX.ColumnActionEventArgs(currentGridEXColumn));
 						if (cancelRow)
@@ -1069,8 +1069,8 @@ namespace Janus.Windows.GridEX
 							currentGridEXRow.DataChanged = false;
 							currentGridEXRow.CancelEdit();
 							currentGridEXRow = null;
-							this.n(rowPosition);
-							this.n();
+							this.SetRowAndSelect(rowPosition);
+							this.Relayout();
 							yk = false;
 						}
 						else if (currentGridEXRow.DataRow != null)
@@ -1080,8 +1080,8 @@ namespace Janus.Windows.GridEX
 							currentGridEXRow.DataChanged = false;
 							currentGridEXRow.CancelEdit();
 							currentGridEXRow = null;
-							this.n(rowPosition);
-							this.n();
+							this.SetRowAndSelect(rowPosition);
+							this.Relayout();
 							yk = false;
 						}
 						DataChanged = false;
@@ -1139,14 +1139,14 @@ namespace Janus.Windows.GridEX
 				}
 				else
 				{
-					cellStyle = this.a(currentGridEXRow, currentGridEXColumn);
+					cellStyle = this.GetCellItem(currentGridEXRow, currentGridEXColumn);
 				}
 				if (cellStyle != null)
 				{
 					if (refreshList && cellStyle.ChildItems != null)
 					{
 						this.UpdateButtonsVisibility(cellStyle);
-						this.e(cellStyle);
+						this.InvalidateItem(cellStyle);
 					}
 					// The editor takes the cell's content rectangle: its grid lines, margins, row selector, expand
 					// box and shown buttons are left out, so a click on them reaches the grid.
@@ -1159,10 +1159,10 @@ namespace Janus.Windows.GridEX
 		            // overlap. With a client width of 500 and th of 40, X becomes 39 and the width
 		            // 460. In right-to-left layout X returns to ClientRectangle.Left, which is 0
 		            // in Windows Forms, so the width stays 460.
-		            if (bw() != 0 && cellStyle.Scrollable)
+		            if (GetFrozenColumnCount() != 0 && cellStyle.Scrollable)
 					{
 						int th = 0;
-						th = this.b((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
+						th = this.GetFrozenWidth((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
 						if (th != 0)
 						{
 							clientRectangle = new Rectangle(clientRectangle.Left + th - 1, clientRectangle.Top, clientRectangle.Width - th, clientRectangle.Height);
@@ -1364,7 +1364,7 @@ namespace Janus.Windows.GridEX
 
 			            foreach (GridEXCell cell in currentGridEXRow.Cells)
 			            {
-                            cell.c();
+                            cell.WriteToNewDataRow();
 			            }
 			            break;
 			        }

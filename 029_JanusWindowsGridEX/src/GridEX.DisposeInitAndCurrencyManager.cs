@@ -328,9 +328,9 @@ namespace Janus.Windows.GridEX
 						return;
 					// The row is scrolled into view before the move, then the current-row display
 					// is updated for the new position.
-					currentRow.a().EnsureVisible();
-					n(currentRow.Position);
-					n();
+					currentRow.GetJanusRow().EnsureVisible();
+					SetRowAndSelect(currentRow.Position);
+					Relayout();
 				}
 			}
 		}

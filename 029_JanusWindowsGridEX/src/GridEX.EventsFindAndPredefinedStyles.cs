@@ -650,8 +650,8 @@ namespace Janus.Windows.GridEX
 				// Each row is converted with g and passed to this.a with false before gridRow.a
 				// appends its text, using the same two delimiters as the rest of the output.
 				GridEXRow gridRow = this.GetGridEXRow(row);
-				this.a(gridRow, false);
-				gridRow.a(builder, columnDelimeter, rowDelimeter);
+				this.PrepareRow(gridRow, false);
+				gridRow.AppendClipText(builder, columnDelimeter, rowDelimeter);
 			}
 			return builder.ToString();
 		}

@@ -4,8 +4,8 @@
  * the clipping a overload. That overload refreshes cell-button flags through
  * UpdateButtonsVisibility and IsButtonVisible, picks a clip, raises OnDrawGridArea, and paints the
  * item. It then measures truncated text for tooltips and passes the children on in reverse order.
- * bz and bA are a pair that must run in that order: bz saves the kind of current row into aff,
- * afe, afd and afg, and bA reads them back to restore the row. Row and cell styles come from
+ * SaveCurrentRowKind and RestoreCurrentRowKind are a pair that must run in that order: SaveCurrentRowKind saves the kind of current row into aff,
+ * afe, afd and afg, and RestoreCurrentRowKind reads them back to restore the row. Row and cell styles come from
  * GetRowStyle and are flattened by ApplyFont.
  */
 using System;
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX
 				case CellButtonDisplayMode.CurrentRow:
 					// Compares the a() results rather than the row objects, so two GridEXRow
 					// instances whose a() match count as the same row.
-					return currentGridEXRow != null && item.LayoutRow.GridEXRow.a() == currentGridEXRow.a();
+					return currentGridEXRow != null && item.LayoutRow.GridEXRow.GetJanusRow() == currentGridEXRow.GetJanusRow();
 				case CellButtonDisplayMode.Always:
 					// Always still hides buttons on new-record and filter rows unless that row is
 					// currentGridEXRow. It also hides them on any row whose a() is a JNSO.
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
 						return item.LayoutRow.GridEXRow == currentGridEXRow;
 					else if (item.LayoutRow.GridEXRow.RowType == RowType.FilterRow)
 						return item.LayoutRow.GridEXRow == currentGridEXRow;
-					else if (item.LayoutRow.GridEXRow.a() is JNSO)
+					else if (item.LayoutRow.GridEXRow.GetJanusRow() is JNSO)
 						return false;
 					else
 						return true;
@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX
 					// When editContainer is set and ya is null, the button shows in the cell matching currentGridEXRow and
 					// currentGridEXColumn. Otherwise it shows there only when currentGridEXColumn has EditType NoEdit.
 					if (editContainer != null && ya == null)
-						return currentGridEXRow != null && item.LayoutRow.GridEXRow.a() == currentGridEXRow.a() && item.Column == currentGridEXColumn;
+						return currentGridEXRow != null && item.LayoutRow.GridEXRow.GetJanusRow() == currentGridEXRow.GetJanusRow() && item.Column == currentGridEXColumn;
 					else
 						return currentGridEXColumn != null && currentGridEXColumn.EditType == EditType.NoEdit && (item.LayoutRow.GridEXRow == currentGridEXRow && item.Column == currentGridEXColumn);
 				// Any other mode, CurrentCell included, shows the button only where the row is currentGridEXRow
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX
 
 				// Row headers, separators and group indents replace the caller's style with one
 				// derived from the item; connectors keep the style they were given.
-				bool highlighted = j(item);
+				bool highlighted = IsItemOfSelectedRow(item);
 				bool active = aey;
 				switch (item.ItemType)
 				{
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 
 			if (groupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)
 			{
-				baseStyle = this.GetRowFormatStyle(row.Table, row.a());
+				baseStyle = this.GetRowFormatStyle(row.Table, row.GetJanusRow());
 			}
 			else
 			{
@@ -452,7 +452,7 @@ namespace Janus.Windows.GridEX
 			if (row != null)
 			{
 				rowStyle = baseStyle.Merge(row.RowStyle);
-				formattedStyle = rowStyle.a(row.a());
+				formattedStyle = rowStyle.a(row.GetJanusRow());
 			}
 			else
 			{
@@ -545,7 +545,7 @@ namespace Janus.Windows.GridEX
 			set
 			{
 				// Undefined enum values throw InvalidEnumArgumentException. A real change calls
-				// OnVisualStyleAreaChanged and then n().
+				// OnVisualStyleAreaChanged and then Relayout().
 				if (!Enum.IsDefined(typeof(GroupRowVisualStyle), value))
 				{
 					throw new InvalidEnumArgumentException();
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
 				{
 					groupRowVisualStyle = value;
 					OnVisualStyleAreaChanged();
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -660,12 +660,12 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Saves the current row's kind for bA and must run before it. aff records whether Row was
+		/// Saves the current row's kind for RestoreCurrentRowKind and must run before it. aff records whether Row was
 		/// -3. afd is 0 by default, -1 for a new-record row and -2 for a filter row. afe keeps
-		/// currentGridEXRow.a() for other non-record kinds, and afg records whether the row's cell bounds were
-		/// non-empty. A Record row saves nothing beyond afg, so bA later falls back to lastCurrentDataRow.
+		/// currentGridEXRow.GetJanusRow() for other non-record kinds, and afg records whether the row's cell bounds were
+		/// non-empty. A Record row saves nothing beyond afg, so RestoreCurrentRowKind later falls back to lastCurrentDataRow.
 		/// </summary>
-		internal void bz()
+		internal void SaveCurrentRowKind()
 		{
 			aff = (Row == -3);
 			afe = null;
@@ -690,7 +690,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (currentGridEXRow != null)
 				{
-					afe = currentGridEXRow.a();
+					afe = currentGridEXRow.GetJanusRow();
 				}
 			}
 		}
@@ -701,7 +701,7 @@ namespace Janus.Windows.GridEX
 		/// the selection. Then the first visible row of lastCurrentDataRow. Last come the saved new-record or other
 		/// kind.
 		/// </summary>
-		internal void bA()
+		internal void RestoreCurrentRowKind()
 		{
 			rowMap.b();
 
@@ -721,9 +721,9 @@ namespace Janus.Windows.GridEX
 
 						if (row != null)
 						{
-							row.a().EnsureVisible();
+							row.GetJanusRow().EnsureVisible();
 						}
-						if (row.a().IsRowVisible())
+						if (row.GetJanusRow().IsRowVisible())
 						{
 							MoveTo(row);
 						}
@@ -739,7 +739,7 @@ namespace Janus.Windows.GridEX
 					GridEXRow currentRow = GetRow(lastCurrentDataRow);
 					bool wasSelected = false;
 
-					if (currentRow != null && currentRow.a().IsRowVisible())
+					if (currentRow != null && currentRow.GetJanusRow().IsRowVisible())
 					{
 						wasSelected = currentRow.Selected;
 						// Other selected rows are collected before selectedItems.Clear() so they can be
@@ -748,7 +748,7 @@ namespace Janus.Windows.GridEX
 						List<Janus.Data.JanusRow> selectedRows = new List<Janus.Data.JanusRow>();
 						foreach (GridEXSelectedItem item in SelectedItems)
 						{
-							if (item.row != currentRow.a() && item.row.RowManagerPosition >= 0 && item.row.DataSourceManager == aS())
+							if (item.row != currentRow.GetJanusRow() && item.row.RowManagerPosition >= 0 && item.row.DataSourceManager == aS())
 							{
 								selectedRows.Add(item.row);
 							}
@@ -764,13 +764,13 @@ namespace Janus.Windows.GridEX
 						suspendEnsureVisible = !afg;
 						moveCurrentCell(currentRow.Position, currentGridEXColumn, false);
 						suspendEnsureVisible = false;
-						// Every selection mode allows selection: az() runs only if the row was
+						// Every selection mode allows selection: SelectCurrentRowOnly() runs only if the row was
 						// selected before, and the other rows that are still visible are re-added by
 						// RowManagerPosition.
 						{
 							if (wasSelected == true)
 							{
-								az();
+								SelectCurrentRowOnly();
 							}
 							xx = true;
 							foreach (Janus.Data.JanusRow selectedRow in selectedRows)
@@ -810,7 +810,7 @@ namespace Janus.Windows.GridEX
 				if (afd == -1)
 				{
 					// A TopRow new row uses position -1. Otherwise the position comes from dataSourceManager.NewRow,
-					// and if none is found the method returns without calling n() or
+					// and if none is found the method returns without calling Relayout() or
 					// EnsureVisible(). autoEdit is switched off around w(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
@@ -832,9 +832,9 @@ namespace Janus.Windows.GridEX
 						}
 						bool oldValue = autoEdit;
 						autoEdit = false;
-						if (w(position))
+						if (SetCurrentRow(position))
 						{
-							az();
+							SelectCurrentRowOnly();
 						}
 						autoEdit = oldValue;
 					}
@@ -842,10 +842,10 @@ namespace Janus.Windows.GridEX
 				else
 				{
 					// Any other saved kind is passed to n, for example -2 for a filter row.
-					n(afd);
+					SetRowAndSelect(afd);
 				}
 
-				n();
+				Relayout();
 				EnsureVisible();
 			}
 		}
@@ -928,7 +928,7 @@ namespace Janus.Windows.GridEX
 			set
 			{
 				// Undefined values throw. A change refreshes aR() only while dataSourceManager exists, then calls
-				// n().
+				// Relayout().
 				if (!Enum.IsDefined(typeof(TotalRowPosition), value))
 				{
 					throw new InvalidEnumArgumentException();
@@ -941,7 +941,7 @@ namespace Janus.Windows.GridEX
 					{
 						aR().Refresh();
 					}
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -965,7 +965,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				// Default is stored as RowHeaderText, so the getter never returns Default. Setting
-				// Default while RowHeaderText is already stored changes nothing and skips n().
+				// Default while RowHeaderText is already stored changes nothing and skips Relayout().
 				if (value == Janus.Windows.GridEX.RowHeaderContent.Default)
 				{
 					value = Janus.Windows.GridEX.RowHeaderContent.RowHeaderText;
@@ -974,7 +974,7 @@ namespace Janus.Windows.GridEX
 				if (rowHeaderContent != value)
 				{
 					rowHeaderContent = value;
-					n();
+					Relayout();
 				}
 			}
 		}
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case RowType.Record:
-					style = this.GetRowFormatStyle(row.Table, row.a());
+					style = this.GetRowFormatStyle(row.Table, row.GetJanusRow());
 					break;
 				case RowType.NewRecord:
 					if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
@@ -1011,7 +1011,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						style = this.GetRowFormatStyle(row.Table, row.a());
+						style = this.GetRowFormatStyle(row.Table, row.GetJanusRow());
 						style = style.Merge(newRowFormatStyle);
 						if (row.Table != null && row.Table.NewRowFormatStyle != null)
 						{
@@ -1034,7 +1034,7 @@ namespace Janus.Windows.GridEX
 					break;
 			}
 			style = style.Merge(row.RowStyle);
-			style = style.a(row.a());
+			style = style.a(row.GetJanusRow());
 			return style;
 		}
 

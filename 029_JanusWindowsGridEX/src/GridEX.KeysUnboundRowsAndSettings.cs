@@ -41,20 +41,20 @@ namespace Janus.Windows.GridEX
 			if ((keyData & Keys.Shift) != 0)
 			{
 				// Shift+Left acts only while the current row is expanded and Shift+Right only
-				// while it is not, and both need JanusRowHelper.cny to accept currentGridEXRow.a(). Both keys are
+				// while it is not, and both need JanusRowHelper.cny to accept currentGridEXRow.GetJanusRow(). Both keys are
 				// consumed even when nothing is done.
 				if (keyData == (Keys.Left | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.a()) && currentGridEXRow.Expanded)
-						this.ToggleRowExpand(currentGridEXRow.a());
+					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
+						this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
 					return true;
 				}
 				if (keyData == (Keys.Right | Keys.Shift))
 				{
 					base.OnKeyDown(args);
-					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.a()) && !currentGridEXRow.Expanded)
-						this.ToggleRowExpand(currentGridEXRow.a());
+					if (!args.Handled && currentGridEXRow != null && JanusRowHelper.cny(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
+						this.ToggleRowExpand(currentGridEXRow.GetJanusRow());
 					return true;
 				}
 				if (keyData == (Keys.Tab | Keys.Shift) && tabKeyBehavior == TabKeyBehavior.ColumnNavigation)
@@ -105,7 +105,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							JanusRow nextRow = a(Row, CurrentTable);
-							if (nextRow != null && w(nextRow.RowManagerPosition))
+							if (nextRow != null && SetCurrentRow(nextRow.RowManagerPosition))
 							{
 								a(Row, wf, true);
 								Update();
@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							JanusRow previousRow = b(Row, CurrentTable);
-							if (previousRow != null && w(previousRow.RowManagerPosition))
+							if (previousRow != null && SetCurrentRow(previousRow.RowManagerPosition))
 							{
 								a(Row, wf, true);
 								Update();
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX
 					if (!args.Handled)
 					{
 						JanusRow nextRow = a(Row, CurrentTable);
-						if (nextRow != null && w(nextRow.RowManagerPosition))
+						if (nextRow != null && SetCurrentRow(nextRow.RowManagerPosition))
 							Update();
 					}
 					return true;
@@ -226,7 +226,7 @@ namespace Janus.Windows.GridEX
 					if (!args.Handled)
 					{
 						JanusRow previousRow = b(Row, CurrentTable);
-						if (previousRow != null && w(previousRow.RowManagerPosition))
+						if (previousRow != null && SetCurrentRow(previousRow.RowManagerPosition))
 							Update();
 					}
 					return true;
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 							// column unchanged, for example still 3 after starting in column 3,
 							// Col is reset to 0 so entry starts again at the first column. If
 							// UpdateData fails the grid stays where it is.
-							if (CurrentColumn != null && CurrentColumn == d(currentGridEXRow))
+							if (CurrentColumn != null && CurrentColumn == GetLastSelectableColumn(currentGridEXRow))
 							{
 								int column = Col;
 								if (UpdateData())
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
 			JanusTableRow tableRow = null;
 			// The chosen table must appear among the rows of parent.a(), which keeps the new row
 			// inside the parent's own hierarchy. The search stops at the first match.
-			foreach (JanusTableRow parentChildRow in parent.a().Rows)
+			foreach (JanusTableRow parentChildRow in parent.GetJanusRow().Rows)
 			{
                 if (parentChildRow.Table == table)
                 {
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (tableRow == null)
 				throw new System.ComponentModel.InvalidEnumArgumentException("The child table does not belong to the current hierarchy.");
-			JanusDataRow row = dataSourceManager.AddItem((JanusDataRow)parent.a(), table);
+			JanusDataRow row = dataSourceManager.AddItem((JanusDataRow)parent.GetJanusRow(), table);
 			return GetGridEXRow(row);
 		}
 		#endregion
@@ -607,7 +607,7 @@ namespace Janus.Windows.GridEX
                 if (value != RowCheckStateBehavior)
                 {
                     aS().CheckedBehavior = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
-                    n();
+                    Relayout();
                 }
             }
             get => Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aS().CheckedBehavior);
@@ -662,7 +662,7 @@ namespace Janus.Windows.GridEX
 				if (afn != value)
 				{
 					afn = value;
-					n();
+					Relayout();
 				}
 			}
 		    get => afn;
@@ -672,7 +672,7 @@ namespace Janus.Windows.GridEX
 	    {
 	        base.OnUseCompatibleTextRenderingChanged();
 	        // n also runs after a change of the text-rendering mode.
-	        n();
+	        Relayout();
 	    }
 
 		/// <summary>
@@ -938,7 +938,7 @@ namespace Janus.Windows.GridEX
 				{
 					filterRowButtonStyle = value;
 					if (FilterMode != FilterMode.None)
-						n();
+						Relayout();
 				}
 			}
 		}

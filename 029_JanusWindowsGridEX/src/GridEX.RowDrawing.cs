@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX
                 // Splits the row at the x returned by b(row), the frozen width. For example, with bounds from 0 to
                 // 800 and b(row) of 120, the frozen part is 0..120 and the scrollable part
                 // 120..800; both then pass through a(rect, false) and are intersected with o().
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
                 }
             }
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
-            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
+            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.GetJanusRow());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX
                 {
                     finalRowStyle = rowFormatStyle;
                 }
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -383,14 +383,14 @@ namespace Janus.Windows.GridEX
                 return;
             }
             string error = dataRow.GetColumnError(cell.Column.DataMember);
-            // On error, the text goes to cell.a, cell.Image is set from bv(), and cell.b receives
+            // On error, the text goes to cell.a, cell.Image is set from GetErrorImage(), and cell.b receives
             // whether that image is non-null. With no error the text is cleared; the image is
             // removed only when cell.b() reports true, so when it is false cell.Image is left as
             // it is.
             if (error.Length > 0)
             {
                 cell.a(error);
-                cell.Image = bv();
+                cell.Image = GetErrorImage();
                 cell.b(cell.Image != null);
             }
             else
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Same update for an IDataErrorInfo source. The indexer is only read for a bound column
-        /// with a non-empty DataMember, MultipleValues off and a non-null Column.a().
+        /// with a non-empty DataMember, MultipleValues off and a non-null Column.GetFieldDescriptor().
         /// </summary>
         private void UpdateCellError(IDataErrorInfo errorInfo, GridEXCell cell)
         {
@@ -418,7 +418,7 @@ namespace Janus.Windows.GridEX
             // also treated as no error, so both paths clear the cell's error text.
             try
             {
-                if (cell.Column.BoundMode == ColumnBoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
+                if (cell.Column.BoundMode == ColumnBoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.GetFieldDescriptor() != null)
                 {
                     error = errorInfo[cell.Column.DataMember];
                 }
@@ -429,7 +429,7 @@ namespace Janus.Windows.GridEX
             if (error != null && error.Length > 0)
             {
                 cell.a(error);
-                cell.Image = bv();
+                cell.Image = GetErrorImage();
                 cell.b(cell.Image != null);
             }
             else
@@ -461,7 +461,7 @@ namespace Janus.Windows.GridEX
             {
                 return false;
             }
-            if (first.a() == second.a())
+            if (first.GetJanusRow() == second.GetJanusRow())
             {
                 return true;
             }
@@ -529,14 +529,14 @@ namespace Janus.Windows.GridEX
                     }
                 }
                 GridEXFormatStyle rowStyle = baseStyle.Merge(row.gridEXRow.RowStyle);
-                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
+                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.GetJanusRow());
                 GridEXFormatStyle columnCellStyle = null;
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle cellFormatStyle = null;
                 GridEXFormatStyle linkStyle = rowStyle;
                 // Items for which i(item) is true are clipped to the part left of b(row), others
                 // to the part right of it, while NewRowSeparator items use o() alone.
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
                 // For a new row, a(graphics, row) is called only after its cells are painted.
                 if (row.rowType == LayoutRowType.NewRow)
                 {
-                    a(graphics, row);
+                    DrawNewRowInfoText(graphics, row);
                 }
             }
             // The preview starts from a(row.Table, row.a()) and adds previewRowFormatStyle. It then adds the
@@ -724,7 +724,7 @@ namespace Janus.Windows.GridEX
                     customPreviewStyle = previewStyle.Merge(previewItem.Table.PreviewRowFormatStyle);
                     previewStyle = customPreviewStyle;
                 }
-                GridEXFormatStyle previewCellStyle = previewStyle.Merge(row.gridEXRow.b());
+                GridEXFormatStyle previewCellStyle = previewStyle.Merge(row.gridEXRow.ApplyPreviewRowFormatStyle());
                 GridEXFormatStyle previewFinalStyle;
                 if (row.GridEXRow.Selected)
                 {
@@ -853,7 +853,7 @@ namespace Janus.Windows.GridEX
                 }
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle finalStyle = null;
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -916,7 +916,7 @@ namespace Janus.Windows.GridEX
                         DrawRow(graphics, item, finalStyle, bounds);
                     }
                 }
-                b(graphics, row);
+                DrawFilterRowInfoText(graphics, row);
             }
         }
         /// <summary>
@@ -981,7 +981,7 @@ namespace Janus.Windows.GridEX
                 {
                     selectedStyle = null;
                 }
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle headerStyle = GetHeaderFormatStyle(row.Table);
                 GridEXFormatStyle itemStyle = null;
-                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(GetFrozenWidth(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
