@@ -18,9 +18,9 @@ namespace Janus.Windows.UI.Internal
 			visualStyle = owner.RealStyle;
 			useThemes = owner.CanUseThemes;
 			animation = owner.RealAnimation;
-			bzs = visualStyle == VisualStyle.Standard;
+			isStandardStyle = visualStyle == VisualStyle.Standard;
 			Font = owner.Font;
-			bzf = visualStyle == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
+			borderSize = visualStyle == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
 			bzw = new Rectangle(screenPoint, parentItem != null && ownerSize.IsEmpty ? parentItem.Bounds.Size : ownerSize);
 
 			// The window is made hidden, so that showing it below maps it: a window made with the popup styles
@@ -62,13 +62,13 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Lays the visible commands out one under the other and sets the menu's size (bye): a
 		/// shared image column (bza), the text and, right-aligned, the shortcut. Infrequent commands
-		/// stay out until the owner shows them, and an expand button (byq) stands in for them.
+		/// stay out until the owner shows them, and an expand button (expandButton) stands in for them.
 		/// </summary>
 		private void a(Graphics graphics, StringFormat format)
 		{
 			byd = false;
 			items = new ControlItemCollection(this);
-			byq = null;
+			expandButton = null;
 
 			// A menu dropped from a colour-picker or control-popup command holds that command's control alone,
 			// at the control's own size (a colour picker lays its cells out first).
@@ -80,8 +80,8 @@ namespace Janus.Windows.UI.Internal
 					((Janus.Windows.EditControls.UIColorPicker) control).UpdateLayout();
 				if (!Controls.Contains(control))
 					Controls.Add(control);
-				control.Location = new Point(bzf.Width, bzf.Height);
-				bye = new Size(control.Width + bzf.Width * 2, control.Height + bzf.Height * 2);
+				control.Location = new Point(borderSize.Width, borderSize.Height);
+				bye = new Size(control.Width + borderSize.Width * 2, control.Height + borderSize.Height * 2);
 				bzd = new Rectangle(Point.Empty, bye);
 				return;
 			}
@@ -122,8 +122,8 @@ namespace Janus.Windows.UI.Internal
 
 			int arrowWidth = 17;
 			int width2 = textWidth + shortcutWidth + arrowWidth;
-			int left = bzf.Width;
-			int y = bzf.Height;
+			int left = borderSize.Width;
+			int y = borderSize.Height;
 
 			for (int i = 0; i < items.Count; i++)
 			{
@@ -137,13 +137,13 @@ namespace Janus.Windows.UI.Internal
 
 			if (hiddenInfrequent)
 			{
-				byq = new ControlItem(this);
-				byq.Bounds = new Rectangle(left, y, width2, 16);
+				expandButton = new ControlItem(this);
+				expandButton.Bounds = new Rectangle(left, y, width2, 16);
 				y += 16;
 			}
 
-			bza = new Rectangle(left, bzf.Height, imageColumnWidth, y - bzf.Height);
-			bye = new Size(width2 + bzf.Width * 2, y + bzf.Height);
+			bza = new Rectangle(left, borderSize.Height, imageColumnWidth, y - borderSize.Height);
+			bye = new Size(width2 + borderSize.Width * 2, y + borderSize.Height);
 			bzd = new Rectangle(Point.Empty, bye);
 			style.ctw();
 		}

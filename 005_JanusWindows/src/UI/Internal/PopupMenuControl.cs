@@ -52,9 +52,9 @@ namespace Janus.Windows.UI.Internal
 		
 		private ControlItem byp;
 		
-		private ControlItem byq;
+		private ControlItem expandButton;
 		
-		private ControlItem byr;
+		private ControlItem dragHandle;
 		
 		private int bys = 0;
 		
@@ -82,7 +82,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private JNSCV bze;
 		
-		private System.Drawing.Size bzf;
+		private System.Drawing.Size borderSize;
 		
 		private int bzg;
 		
@@ -108,7 +108,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private System.Drawing.Point bzr = System.Drawing.Point.Empty;
 		
-		private bool bzs;
+		private bool isStandardStyle;
 		
 		private bool bzt = false;
 		
@@ -154,13 +154,13 @@ namespace Janus.Windows.UI.Internal
 		
 		private IPopupMenuOwner owner;
 		
-		private PopupMenuControl cap;
+		private PopupMenuControl childMenu;
 		
 		private bool caq = false;
 		
 		private bool car;
 		
-		private JNSCX cas = null;
+		private JNSCX themePainter = null;
 		
 		private bool useThemes;
 		
@@ -170,7 +170,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private CommandItem caw;
 		
-		private CommandItem cax;
+		private CommandItem hotItem;
 		
 		private JNSCY cay = null;
 		
@@ -600,7 +600,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (command.S())
 			{
-				if (useThemes && bzs)
+				if (useThemes && isStandardStyle)
 				{
 					return new Size(0, 8);
 				}
@@ -637,7 +637,7 @@ namespace Janus.Windows.UI.Internal
 			
 			int height = (int) Font.GetHeight(graphics);
 			
-			if (!useThemes || !bzs)
+			if (!useThemes || !isStandardStyle)
 			{
 				if (visualStyle == VisualStyle.Standard)
 				{
@@ -732,9 +732,9 @@ namespace Janus.Windows.UI.Internal
 				height++;
 			}
 			
-			// Minimum row heights: 20 for the themed-classic look, otherwise 24, or 20 when bzs is
+			// Minimum row heights: 20 for the themed-classic look, otherwise 24, or 20 when isStandardStyle is
 			// set.
-			if (useThemes && bzs)
+			if (useThemes && isStandardStyle)
 			{
 				height -= 2;
 				if (height < 20)
@@ -744,7 +744,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			else if (height < 24)
 			{
-				if (!bzs)
+				if (!isStandardStyle)
 				{
 					height = 24;
 				}
@@ -760,7 +760,7 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Computes byu, the height available for the item list: the larger gap above or below the
 		/// owner rectangle for a drop-down (minus bzz when opening upward), or the whole work area
-		/// for a side submenu, minus the border size in bzf.
+		/// for a side submenu, minus the border size in borderSize.
 		/// </summary>
 		private void c()
 		{
@@ -780,12 +780,12 @@ namespace Janus.Windows.UI.Internal
 				{
 					byu = workingArea.Bottom - byw.Bottom;
 				}
-				byu -= bzf.Height;
+				byu -= borderSize.Height;
 			}
 			else
 			{
 				byu = workingArea.Height;
-				byu -= bzf.Height;
+				byu -= borderSize.Height;
 			}
 		}
 		
@@ -884,7 +884,7 @@ namespace Janus.Windows.UI.Internal
 						location.X = workingArea.Right - size.Width;
 					}
 				}
-				byu -= bzf.Height;
+				byu -= borderSize.Height;
 			}
 			else
 			{
@@ -897,7 +897,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					// The 3-pixel overlap makes a submenu touch its parent's border in the
 					// themed-classic and bar-hosting looks.
-					if (useThemes && bzs)
+					if (useThemes && isStandardStyle)
 					{
 						byw.X -= 3;
 					}
@@ -913,7 +913,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (useThemes && bzs)
+					if (useThemes && isStandardStyle)
 					{
 						byw.X += 3;
 					}
@@ -944,7 +944,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					location.Y = workingArea.Top;
 				}
-				byu -= bzf.Height;
+				byu -= borderSize.Height;
 			}
 			
 			return location;
@@ -1068,12 +1068,12 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool e()
 		{
-			if (bzp && cax != null && cax.Command.IsParent && ((ControlItem) cax).b())
+			if (bzp && hotItem != null && hotItem.Command.IsParent && ((ControlItem) hotItem).b())
 			{
 				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
 				
-				this.a(cax, true);
+				this.a(hotItem, true);
 				return true;
 			}
 			
@@ -1089,9 +1089,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			int startIndex = -1;
 			
-			if (cax != null)
+			if (hotItem != null)
 			{
-				startIndex = cax.bog - 1;
+				startIndex = hotItem.bog - 1;
 			}
 			
 			if (items.Count == 0)
@@ -1155,9 +1155,9 @@ namespace Janus.Windows.UI.Internal
 		{
 			int startIndex = 0;
 			
-			if (cax != null)
+			if (hotItem != null)
 			{
-				startIndex = cax.bog + 1;
+				startIndex = hotItem.bog + 1;
 			}
 			
 			bool hasExpandButton = false;
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.UI.Internal
 				count--;
 			}
 			
-			if (byq != null)
+			if (expandButton != null)
 			{
 				count++;
 				hasExpandButton = true;
@@ -1191,7 +1191,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (hasExpandButton)
 					{
-						cax = null;
+						hotItem = null;
 						byc = true;
 						if (owner != null)
 						{
@@ -1234,12 +1234,12 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool h()
 		{
-			if (bzp && cax != null && cax.Command.IsParent && ((ControlItem) cax).b())
+			if (bzp && hotItem != null && hotItem.Command.IsParent && ((ControlItem) hotItem).b())
 			{
 				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
 				
-				this.a(cax, true);
+				this.a(hotItem, true);
 				return true;
 			}
 			
@@ -1263,9 +1263,9 @@ namespace Janus.Windows.UI.Internal
 					g();
 					return true;
 				}
-				else if (F() != null && cax.Command.IsParent && ((ControlItem)cax).b())
+				else if (F() != null && hotItem.Command.IsParent && ((ControlItem)hotItem).b())
 				{
-					this.a(cax, true);
+					this.a(hotItem, true);
 					return true;
 				}
 				
@@ -1545,9 +1545,9 @@ namespace Janus.Windows.UI.Internal
 									// A release near the drag handle, inflated by 10 pixels, is
 									// swallowed so the tear-off gesture does not also close the
 									// menu.
-									if (byr != null)
+									if (dragHandle != null)
 									{
-										System.Drawing.Rectangle dragHandleBounds = byr.Bounds;
+										System.Drawing.Rectangle dragHandleBounds = dragHandle.Bounds;
 										dragHandleBounds.Inflate(10, 10);
 										dragHandleBounds.Location = PointToScreen(dragHandleBounds.Location);
 										if (dragHandleBounds.Contains(cursorPosition))
@@ -1783,7 +1783,7 @@ namespace Janus.Windows.UI.Internal
 											// moving.
 											if (Control.ModifierKeys == Keys.Control)
 											{
-												if (byq == null)
+												if (expandButton == null)
 												{
 													break;
 												}
@@ -2122,7 +2122,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				targetIndex = targetItem.bog;
 			}
-			else if (byr != null && byr.Bounds.Contains(clientPoint.X, clientPoint.Y))
+			else if (dragHandle != null && dragHandle.Bounds.Contains(clientPoint.X, clientPoint.Y))
 			{
 				targetIndex = 0;
 				insertAfter = false;
@@ -2306,7 +2306,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				targetIndex = targetItem.bog;
 			}
-			else if (this.byr != null && this.byr.Bounds.Contains(clientPoint.X, clientPoint.Y))
+			else if (this.dragHandle != null && this.dragHandle.Bounds.Contains(clientPoint.X, clientPoint.Y))
 			{
 				targetIndex = 0;
 				insertAfter = false;
@@ -2390,7 +2390,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (ChildMenu != null)
 			{
-				cap.b((UICommand) null);
+				childMenu.b((UICommand) null);
 			}
 			
 			Point clientPoint = PointToClient(screenPoint);
@@ -2447,7 +2447,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			else if (caj != null)
 			{
-				if (this.cap != null)
+				if (this.childMenu != null)
 				{
 					ChildMenu = null;
 				}
@@ -2473,7 +2473,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				System.Drawing.Point clientPoint = base.PointToClient(System.Windows.Forms.Cursor.Position);
 				
-				if (byr != null && byr.Bounds.Contains(clientPoint))
+				if (dragHandle != null && dragHandle.Bounds.Contains(clientPoint))
 				{
 					return System.Windows.Forms.Cursors.SizeAll;
 				}
@@ -2798,21 +2798,21 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				return cap;
+				return childMenu;
 			}
 			set
 			{
-				if (cap != value)
+				if (childMenu != value)
 				{
 					A();
 					cai = -1;
 					
-					if (cap != null)
+					if (childMenu != null)
 					{
-						cap.Dispose();
+						childMenu.Dispose();
 					}
 					
-					cap = value;
+					childMenu = value;
 					bzo = false;
 					Invalidate();
 				}
@@ -2872,9 +2872,9 @@ namespace Janus.Windows.UI.Internal
 		
 		private ControlItem b(int x, int y)
 		{
-			if (byq != null && byq.Bounds.Contains(x, y))
+			if (expandButton != null && expandButton.Bounds.Contains(x, y))
 			{
-				return byq;
+				return expandButton;
 			}
 			else if (byo != null && byo.Bounds.Contains(x, y))
 			{
@@ -2884,9 +2884,9 @@ namespace Janus.Windows.UI.Internal
 			{
 				return byp;
 			}
-			else if (byr != null && byr.Bounds.Contains(x, y))
+			else if (dragHandle != null && dragHandle.Bounds.Contains(x, y))
 			{
-				return byr;
+				return dragHandle;
 			}
 			return null;
 		}
@@ -2997,7 +2997,7 @@ namespace Janus.Windows.UI.Internal
 				commandBar.DockStyle = BarsDockStyle.Floating;
 			}
 			
-			System.Drawing.Rectangle dragHandleBounds = byr.Bounds;
+			System.Drawing.Rectangle dragHandleBounds = dragHandle.Bounds;
 			dragHandleBounds.Inflate(10, 10);
 			dragHandleBounds.Location = PointToScreen(dragHandleBounds.Location);
 			
@@ -3147,7 +3147,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal bool c(int x, int y)
 		{
-			System.Drawing.Rectangle dragHandleBounds = byr.Bounds;
+			System.Drawing.Rectangle dragHandleBounds = dragHandle.Bounds;
 			dragHandleBounds.Inflate(10, 10);
 			if (!dragHandleBounds.Contains(x, y))
 			{
@@ -3181,7 +3181,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(Graphics graphics, CommandItem item)
 		{
-			if (!useThemes || !bzs)
+			if (!useThemes || !isStandardStyle)
 			{
 				if (visualStyle == VisualStyle.Standard)
 				{
@@ -3194,7 +3194,7 @@ namespace Janus.Windows.UI.Internal
 					
 					if (useThemes)
 					{
-						pen = new System.Drawing.Pen(cas.ButtonSeparatorColor);
+						pen = new System.Drawing.Pen(themePainter.ButtonSeparatorColor);
 					}
 					else
 					{
@@ -3231,7 +3231,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (this.RealStyle == VisualStyle.OfficeXP)
 			{
-				if (cap != null)
+				if (childMenu != null)
 				{
 					backStyle = new UIFormatStyle(popupSettings.ImageAreaFormatStyle);
 				}
@@ -3246,23 +3246,23 @@ namespace Janus.Windows.UI.Internal
 			}
 			else if (RealStyle == VisualStyle.Office2003)
 			{
-				if (cas != null)
+				if (themePainter != null)
 				{
-					borderColor = cas.SelectOutlineColor;
-					if (cap != null)
+					borderColor = themePainter.SelectOutlineColor;
+					if (childMenu != null)
 					{
-						Color openColor = DrawingHelper.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.8f);
+						Color openColor = DrawingHelper.a(themePainter.LightSelectedGradientLight, themePainter.LightSelectedGradientDark, 0.8f);
 						backBrush = new System.Drawing.SolidBrush(openColor);
 					}
 					else
 					{
 						bool highlighted = (object) item == (object) caw || item.c();
-						backBrush = cas.GetMenuBrush(((ControlItem)item).b(), highlighted, highlighted);
+						backBrush = themePainter.GetMenuBrush(((ControlItem)item).b(), highlighted, highlighted);
 					}
 				}
 				else
 				{
-					if (cap != null)
+					if (childMenu != null)
 					{
 						backStyle = new UIFormatStyle(popupSettings.ImageAreaFormatStyle);
 						backStyle.BackColor = backStyle.b();
@@ -3285,7 +3285,7 @@ namespace Janus.Windows.UI.Internal
 				
 				bounds.Inflate(2, 2);
 				
-				if (item.c() || cap != null)
+				if (item.c() || childMenu != null)
 				{
 					Color backColor = baseStyle.BackColor;
 					DrawingHelper.a(graphics, backColor, ControlPaint.Dark(backColor, 0f), bounds, BorderStyle.SunkenLight3D);
@@ -3400,10 +3400,10 @@ namespace Janus.Windows.UI.Internal
 				System.Drawing.Pen borderPen = null;
 				
 				bool disposeBrush = false;
-				if (cas != null)
+				if (themePainter != null)
 				{
-					borderPen = cas.GetSelectedOutlinePen;
-					backBrush = cas.GetMenuBrush(((ControlItem)item).b(), false, (object) item == (object) caw || item.c());
+					borderPen = themePainter.GetSelectedOutlinePen;
+					backBrush = themePainter.GetMenuBrush(((ControlItem)item).b(), false, (object) item == (object) caw || item.c());
 					if (backBrush != null)
 					{
 						graphics.FillRectangle(backBrush, bounds);
@@ -3427,7 +3427,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				
-				if (borderPen != null && cas == null)
+				if (borderPen != null && themePainter == null)
 				{
 					borderPen.Dispose();
 					borderPen = null;
@@ -3442,7 +3442,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 			}
-			else if (cas == null)
+			else if (themePainter == null)
 			{
 				System.Drawing.Rectangle textBounds = item.boj;
 				textBounds.Width += item.Bounds.Right - item.boj.Right;
@@ -3462,7 +3462,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (imageAreaPainted)
 				{
-					Brush infrequentBrush = cas.GetLightPressedBrush(item.boi);
+					Brush infrequentBrush = themePainter.GetLightPressedBrush(item.boi);
 					
 					if (infrequentBrush != null)
 					{
@@ -3484,9 +3484,9 @@ namespace Janus.Windows.UI.Internal
 			
 			if (!bzp && bza.Height > 0 && bza.Width > 0 && visualStyle != VisualStyle.Standard)
 			{
-				if (cas != null)
+				if (themePainter != null)
 				{
-					brush = cas.GetLightSelectedBrush(bza);
+					brush = themePainter.GetLightSelectedBrush(bza);
 					if (brush != null)
 					{
 						graphics.FillRectangle(brush, bza);
@@ -3584,20 +3584,20 @@ namespace Janus.Windows.UI.Internal
 				}
 			}
 			
-			if (byr != null)
+			if (dragHandle != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byr.Bounds).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, dragHandle.Bounds).IsEmpty)
 				{
-					if (cas != null)
+					if (themePainter != null)
 					{
-						cas.DrawPressedButtonBorder(graphics, byr);
+						themePainter.DrawPressedButtonBorder(graphics, dragHandle);
 					}
 					else if (visualStyle == VisualStyle.Standard)
 					{
-						System.Drawing.Rectangle handleBounds = byr.Bounds;
+						System.Drawing.Rectangle handleBounds = dragHandle.Bounds;
 						handleBounds.Inflate(-1, -1);
 						
-						if (byr.c() || byr.d())
+						if (dragHandle.c() || dragHandle.d())
 						{
 							graphics.FillRectangle(SystemBrushes.ActiveCaption, handleBounds);
 						}
@@ -3610,7 +3610,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						UIFormatStyle handleStyle;
 						
-						if (visualStyle == VisualStyle.Office2003 && !byr.c() && !byr.d())
+						if (visualStyle == VisualStyle.Office2003 && !dragHandle.c() && !dragHandle.d())
 						{
 							handleStyle = new UIFormatStyle(popupSettings.ImageAreaFormatStyle);
 							if (!handleStyle.BackColorGradient.IsEmpty)
@@ -3621,26 +3621,26 @@ namespace Janus.Windows.UI.Internal
 						}
 						else
 						{
-							handleStyle = a(byr, popupSettings.ImageAreaFormatStyle);
+							handleStyle = a(dragHandle, popupSettings.ImageAreaFormatStyle);
 						}
 						
-						a(graphics, byr, handleStyle, false);
+						a(graphics, dragHandle, handleStyle, false);
 						
 						handleStyle.ctw();
 					}
 				}
 			}
 			
-			if (byq != null)
+			if (expandButton != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.Bounds).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, expandButton.Bounds).IsEmpty)
 				{
-					if (cas != null)
+					if (themePainter != null)
 					{
-						System.Drawing.Rectangle expandBounds = byq.Bounds;
+						System.Drawing.Rectangle expandBounds = expandButton.Bounds;
 						expandBounds.Inflate(-1, -1);
 						
-						Brush expandBrush = cas.GetMenuBrush(true, byq.d(), byq.c());
+						Brush expandBrush = themePainter.GetMenuBrush(true, expandButton.d(), expandButton.c());
 						if (expandBrush != null)
 						{
 							graphics.FillRectangle(expandBrush, expandBounds);
@@ -3648,9 +3648,9 @@ namespace Janus.Windows.UI.Internal
 							expandBrush = null;
 						}
 						
-						if (byq.d() || byq.c())
+						if (expandButton.d() || expandButton.c())
 						{
-							DrawingHelper.a(graphics, cas.GetSelectedOutlinePen, expandBounds);
+							DrawingHelper.a(graphics, themePainter.GetSelectedOutlinePen, expandBounds);
 						}
 						
 						Image expandImage = DrawingHelper.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
@@ -3661,13 +3661,13 @@ namespace Janus.Windows.UI.Internal
 					}
 					else
 					{
-						UIFormatStyle expandStyle = a(byq, baseStyle);
+						UIFormatStyle expandStyle = a(expandButton, baseStyle);
 						if (visualStyle == VisualStyle.Standard)
 						{
 							expandStyle = expandStyle.a(popupSettings.InfrequentItemsFormatStyle);
 						}
 						
-						this.a(graphics, byq, expandStyle, imageAreaPainted);
+						this.a(graphics, expandButton, expandStyle, imageAreaPainted);
 						expandStyle.ctw();
 					}
 				}
@@ -3736,17 +3736,17 @@ namespace Janus.Windows.UI.Internal
 				}
 			}
 			
-			if (byq != null)
+			if (expandButton != null)
 			{
-				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.Bounds).IsEmpty)
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, expandButton.Bounds).IsEmpty)
 				{
-					if (byq.c())
+					if (expandButton.c())
 					{
-						a(graphics, byq, highlightStyle, false);
+						a(graphics, expandButton, highlightStyle, false);
 					}
 					else
 					{
-						a(graphics, byq, baseStyle, false);
+						a(graphics, expandButton, baseStyle, false);
 					}
 				}
 			}
@@ -3767,15 +3767,15 @@ namespace Janus.Windows.UI.Internal
 				}
 			}
 			
-			if (byr != null)
+			if (dragHandle != null)
 			{
-				System.Drawing.Rectangle handleBounds = byr.Bounds;
-				handleBounds.Inflate((40 - byr.Bounds.Width) / 2, -1);
+				System.Drawing.Rectangle handleBounds = dragHandle.Bounds;
+				handleBounds.Inflate((40 - dragHandle.Bounds.Width) / 2, -1);
 				handleBounds.Height -= 1;
 				
-				if (byr.c() || byr.d())
+				if (dragHandle.c() || dragHandle.d())
 				{
-					graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, byr.Bounds);
+					graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, dragHandle.Bounds);
 				}
 				
 				JNSCX.a(graphics, handleBounds, false);
@@ -3785,8 +3785,8 @@ namespace Janus.Windows.UI.Internal
 		
 		private void b(Graphics graphics, System.Drawing.Rectangle bounds)
 		{
-			bounds.X = bzd.Left + bzf.Width;
-			bounds.Width = bzd.Width - bzf.Width * 2;
+			bounds.X = bzd.Left + borderSize.Width;
+			bounds.Width = bzd.Width - borderSize.Width * 2;
 			
 			System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black, 2);
 			DrawingHelper.a(graphics, pen, bounds);
@@ -3801,9 +3801,9 @@ namespace Janus.Windows.UI.Internal
 			
 			if (items.Count == 0)
 			{
-				if (byr != null)
+				if (dragHandle != null)
 				{
-					y += byr.Bounds.Height;
+					y += dragHandle.Bounds.Height;
 				}
 			}
 			else if (cai >= items.Count)
@@ -3881,7 +3881,7 @@ namespace Janus.Windows.UI.Internal
 				UICommand hotCommand = null;
 				if (F() != null && F().Command != null)
 				{
-					hotCommand = cax.Command;
+					hotCommand = hotItem.Command;
 				}
 				
 				a(e.Graphics, format);
@@ -3895,7 +3895,7 @@ namespace Janus.Windows.UI.Internal
 			UIFormatStyle style = null;
 			if (useThemes)
 			{
-				if (bzs)
+				if (isStandardStyle)
 				{
 					style = new UIFormatStyle();
 					style.BackColor = System.Drawing.SystemColors.Menu;
@@ -3903,9 +3903,9 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (cas == null)
+					if (themePainter == null)
 					{
-						cas = new JNSCX(global::b.a("ᒶᓎᓗᓞ"), true);
+						themePainter = new JNSCX(global::b.a("ᒶᓎᓗᓞ"), true);
 					}
 					style = new UIFormatStyle(popupSettings.StateStyles.FormatStyle);
 				}
@@ -3915,13 +3915,13 @@ namespace Janus.Windows.UI.Internal
 				style = new UIFormatStyle(popupSettings.StateStyles.FormatStyle);
 			}
 			
-			if (cas == null)
+			if (themePainter == null)
 			{
 				DrawingHelper.a(e.Graphics, style, e.ClipRectangle, bzd);
 			}
 			else
 			{
-				cas.a(e.Graphics, bzd);
+				themePainter.a(e.Graphics, bzd);
 			}
 			
 			if (!bzb.IsEmpty)
@@ -3931,7 +3931,7 @@ namespace Janus.Windows.UI.Internal
 				sidebarStyle.ctw();
 			}
 			
-			if (!useThemes || !bzs)
+			if (!useThemes || !isStandardStyle)
 			{
 				a(e.Graphics, style, format, e.ClipRectangle);
 				a(e.Graphics, style);
@@ -3947,7 +3947,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				foreach (CommandItem item in cal)
 				{
-					item.bon.a(e.Graphics, cas, item, item.bon.O(), format, e.ClipRectangle);
+					item.bon.a(e.Graphics, themePainter, item, item.bon.O(), format, e.ClipRectangle);
 				}
 			}
 			
@@ -3957,10 +3957,10 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			// The theme renderer is rebuilt on every paint and released at the end.
-			if (cas != null)
+			if (themePainter != null)
 			{
-				cas.ReleaseTheme();
-				cas = null;
+				themePainter.ReleaseTheme();
+				themePainter = null;
 			}
 			
 			style.ctw();
@@ -3985,10 +3985,10 @@ namespace Janus.Windows.UI.Internal
 			{
 				System.Drawing.Pen pen = null;
 				
-				if (cas != null && RealStyle == VisualStyle.Office2003)
+				if (themePainter != null && RealStyle == VisualStyle.Office2003)
 				{
-					backColor = cas.u;
-					pen = cas.GetSelectedOutlinePen;
+					backColor = themePainter.u;
+					pen = themePainter.GetSelectedOutlinePen;
 					disposePen = false;
 				}
 				else
@@ -4010,7 +4010,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (RealStyle != VisualStyle.Office2003 || !bzp)
 					{
-						if (cas != null)
+						if (themePainter != null)
 						{
 							pen = new System.Drawing.Pen(backColor);
 						}
@@ -4120,17 +4120,17 @@ namespace Janus.Windows.UI.Internal
 			UIFormatStyle checkStyle = null;
 			if (visualStyle != VisualStyle.Standard)
 			{
-				if (cas != null)
+				if (themePainter != null)
 				{
-					cas.DrawDisabledButtonBorder(graphics, bounds, item);
+					themePainter.DrawDisabledButtonBorder(graphics, bounds, item);
 				}
 				else
 				{
-					if (!useThemes || !bzs)
+					if (!useThemes || !isStandardStyle)
 					{
 						checkStyle = a(item, style, true, item.c(), item.Command.IsInfrequent, true, false);
 					}
-					DrawingHelper.a(graphics, bounds, checkStyle, useThemes && bzs, item.c(), ((ControlItem)item).b());
+					DrawingHelper.a(graphics, bounds, checkStyle, useThemes && isStandardStyle, item.c(), ((ControlItem)item).b());
 				}
 			}
 			else
@@ -4343,7 +4343,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						
 						System.Drawing.Rectangle arrowBounds;
-						if (!useThemes || !bzs)
+						if (!useThemes || !isStandardStyle)
 						{
 							arrowBounds = new System.Drawing.Rectangle(item.Bounds.Right - 19, item.Bounds.Y, 17, item.Bounds.Height);
 						}
@@ -4377,7 +4377,7 @@ namespace Janus.Windows.UI.Internal
 					else
 					{
 						System.Drawing.Rectangle arrowBounds;
-						if (!useThemes || !bzs)
+						if (!useThemes || !isStandardStyle)
 						{
 							arrowBounds = new System.Drawing.Rectangle(item.Bounds.Right - 19, item.Bounds.Y, 17, item.Bounds.Height);
 						}
@@ -4441,7 +4441,7 @@ namespace Janus.Windows.UI.Internal
 					imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
 					imageBounds.Size = imageSize;
 					
-					if (!useThemes || !bzs)
+					if (!useThemes || !isStandardStyle)
 					{
 						a(graphics, item, imageBounds, style, SystemColors.Control);
 					}
@@ -4588,13 +4588,13 @@ namespace Janus.Windows.UI.Internal
 			System.Drawing.Drawing2D.SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
 			
 			Color surroundColor;
-			if (cas == null)
+			if (themePainter == null)
 			{
 				surroundColor = DrawingHelper.a(popupSettings.ImageAreaFormatStyle.GetRenderingBackColor(), popupSettings.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
 			}
 			else
 			{
-				surroundColor = DrawingHelper.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.5f);
+				surroundColor = DrawingHelper.a(themePainter.LightSelectedGradientLight, themePainter.LightSelectedGradientDark, 0.5f);
 			}
 			
 			gradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(path);
@@ -4644,7 +4644,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				byi = new System.Windows.Forms.Timer();
 				
-				if (cal != null && cal.csi((ControlItem)cax))
+				if (cal != null && cal.csi((ControlItem)hotItem))
 				{
 					byi.Interval = 600;
 				}
@@ -4871,7 +4871,7 @@ namespace Janus.Windows.UI.Internal
 		
 		internal CommandItem F()
 		{
-			return cax;
+			return hotItem;
 		}
 		
 		// The command bar finds the item under a point of the menu under this name.
@@ -4892,7 +4892,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal void b(CommandItem item)
 		{
-			if (cax != item)
+			if (hotItem != item)
 			{
 				if (bzm)
 				{
@@ -4907,38 +4907,38 @@ namespace Janus.Windows.UI.Internal
 					d(bzn);
 				}
 				
-				if (cax != null)
+				if (hotItem != null)
 				{
 					H();
 					
-					if (cax.Command.Control != null && cax.Command.Control.ContainsFocus)
+					if (hotItem.Command.Control != null && hotItem.Command.Control.ContainsFocus)
 					{
 						return;
 					}
 					
-					cax.c(false);
+					hotItem.c(false);
 					
 					if (item != null)
 					{
 						B();
 					}
-					cax.Command.OnMouseLeave();
+					hotItem.Command.OnMouseLeave();
 				}
 				
-				cax = item;
+				hotItem = item;
 				
-				if (cax != null)
+				if (hotItem != null)
 				{
 					// Disabled commands still raise their hover event but do not become hot.
-					if (cax.Command != null && !cax.Command.IsEnabled)
+					if (hotItem.Command != null && !hotItem.Command.IsEnabled)
 					{
-						cax.Command.OnHover();
+						hotItem.Command.OnHover();
 						return;
 					}
 					
-					if (cax.Command.ToolTipText.Length > 0)
+					if (hotItem.Command.ToolTipText.Length > 0)
 					{
-						a(cax.Command.ToolTipText);
+						a(hotItem.Command.ToolTipText);
 					}
 					
 					if (ChildMenu != null && item != null)
@@ -4947,7 +4947,7 @@ namespace Janus.Windows.UI.Internal
 						{
 							// Moving to another item while a different submenu is open starts the
 							// 400 ms close timer; returning to its item cancels it.
-							if (cap.parentItem != null && cap.parentItem.Command != item.Command)
+							if (childMenu.parentItem != null && childMenu.parentItem.Command != item.Command)
 							{
 								c(400);
 							}
@@ -4962,11 +4962,11 @@ namespace Janus.Windows.UI.Internal
 						}
 					}
 					
-					if (cax != E())
+					if (hotItem != E())
 					{
-						if (ChildMenu != null && cap.parentItem == cax)
+						if (ChildMenu != null && childMenu.parentItem == hotItem)
 						{
-							a(cax);
+							a(hotItem);
 						}
 						else
 						{
@@ -4974,17 +4974,17 @@ namespace Janus.Windows.UI.Internal
 						}
 					}
 					
-					if (cax.Command != null)
+					if (hotItem.Command != null)
 					{
-						cax.Command.OnHover();
+						hotItem.Command.OnHover();
 					}
 					
-					cax.c(true);
-					cax.a(AccessibleRole.MenuItem);
+					hotItem.c(true);
+					hotItem.a(AccessibleRole.MenuItem);
 					
 					try
 					{
-						AccessibilityNotifyClients(AccessibleEvents.Focus, cax.bog);
+						AccessibilityNotifyClients(AccessibleEvents.Focus, hotItem.bog);
 					}
 					catch
 					{
@@ -5083,7 +5083,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						int delay = 100;
 						
-						if (cba == byq)
+						if (cba == expandButton)
 						{
 							I();
 							delay = 750;
@@ -5193,9 +5193,9 @@ namespace Janus.Windows.UI.Internal
 					{
 						M();
 					}
-					else if (byq !=  null)
+					else if (expandButton !=  null)
 					{
-						byq.c(true);
+						expandButton.c(true);
 					}
 					bzo = false;
 				}
@@ -5205,10 +5205,10 @@ namespace Janus.Windows.UI.Internal
 		private void f(object sender, System.EventArgs e)
 		{
 			this.A();
-			if (cap != null)
+			if (childMenu != null)
 			{
-				System.Drawing.Point clientPoint = cap.PointToClient(System.Windows.Forms.Cursor.Position);
-				if (!cap.ClientRectangle.Contains(clientPoint))
+				System.Drawing.Point clientPoint = childMenu.PointToClient(System.Windows.Forms.Cursor.Position);
+				if (!childMenu.ClientRectangle.Contains(clientPoint))
 				{
 					ChildMenu = null;
 				}
@@ -5218,9 +5218,9 @@ namespace Janus.Windows.UI.Internal
 		private void g(object sender, System.EventArgs e)
 		{
 			B();
-			if (cax != null && cax.Command.IsParent)
+			if (hotItem != null && hotItem.Command.IsParent)
 			{
-				a(cax, false);
+				a(hotItem, false);
 				return;
 			}
 			ChildMenu = null;
@@ -5360,10 +5360,10 @@ namespace Janus.Windows.UI.Internal
 				}
 				else
 				{
-					if (cax !=  null && cax.Command.Control != null && cax.Command.Control.ContainsFocus)
+					if (hotItem !=  null && hotItem.Command.Control != null && hotItem.Command.Control.ContainsFocus)
 					{
-						bzi = cax.Command;
-						cax = null;
+						bzi = hotItem.Command;
+						hotItem = null;
 					}
 					
 					if (owner != null)
