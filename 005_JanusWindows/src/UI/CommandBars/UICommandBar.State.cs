@@ -147,9 +147,9 @@ namespace Janus.Windows.UI.CommandBars
 
 		// The element the pointer holds down, the selected element and the element the tooltip
 		// shows; the open popup menu and the focused element under the names the input code uses.
-		private CommandItem aae;
-		private CommandItem aaf;
-		private CommandItem aaj;
+		private CommandItem capturedElement;
+		private CommandItem selectedElement;
+		private CommandItem toolTipElement;
 		// The timer that ends the menu mode a pressed menu title starts.
 		private Timer yj;
 		internal PopupMenuControl GetActiveMenu() { return this.PopupMenu; }
@@ -158,7 +158,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal CommandItem GetSelectedElement() { return this.FocusedElement; }
 		internal void SetActiveElement(CommandItem element) { this.SetFocusedElement(element); }
 		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (W, set by e).
-		internal CommandItem S() { return this.aae; }
+		internal CommandItem S() { return this.capturedElement; }
 		internal CommandItem W() { return this.hotItem; }
 		internal void d(CommandItem item) { this.SetToolTip(item); }
 
@@ -303,16 +303,16 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommand _cmdCustomize;
 		private Guid zv;
 		internal Color abp;
-		private Point yh;
-		private Point aaw;
+		private Point savedCursorPosition;
+		private Point origin;
 		private Point abz;
 		private Point aao;
 		private Point aar;
 		private Point abl;
 		private BarsDockStyle aaq;
 		private Janus.Windows.UI.Internal.LayoutItemCollection _layoutItems;
-		internal int aav;
-		private int acc;
+		internal int storedRowIndex;
+		private int dropIndex;
 		private int aax;
 		internal int abb;
 		private int aba;
@@ -426,7 +426,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void ResetHotElements()
 		{
 			this.e((CommandItem)null);
-			this.aaj = null;
+			this.toolTipElement = null;
 		}
 		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
 		private void SetKeyboardMode(CommandItem element, PopupMenuControl menu)
@@ -451,7 +451,7 @@ namespace Janus.Windows.UI.CommandBars
 				this.GetRow().AdjustBar(this);
 		}
 		internal void RedrawActually(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
-		internal int savedRow { get { return this.aav; } }
+		internal int savedRow { get { return this.storedRowIndex; } }
 		internal void RearrangeBar(int rowIndex) { this.SetRowIndex(rowIndex); }
 		// The customize dialog drops the bar's hot command and drag feedback when the drag goes elsewhere, and
 		// reads the caption of the bar's floating window.
@@ -493,7 +493,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void a(Graphics g, Rectangle r, UIFormatStyle format)
 		{
 			PopupMenuControl menu = this.GetActiveMenu();
-			if (menu == null || (this.aaf == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
+			if (menu == null || (this.selectedElement == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
 				return;
 			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
 			int right = r.Right - 1;

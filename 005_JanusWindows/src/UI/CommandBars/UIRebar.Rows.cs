@@ -22,13 +22,13 @@ namespace Janus.Windows.UI.CommandBars
 		internal void a(UICommandBar commandBar) { this.InsertCommandBar(commandBar, this.rows.Count); }
 
 		// Puts the bar in the row its RowIndex names.
-		internal void b(UICommandBar commandBar) { this.AttachCommandBar(commandBar, commandBar.aav); }
+		internal void b(UICommandBar commandBar) { this.AttachCommandBar(commandBar, commandBar.storedRowIndex); }
 
 		private void PlaceBar(UICommandBar commandBar)
 		{
 			if (commandBar.GetRow() == null)
 			{
-				this.AttachCommandBar(commandBar, commandBar.hasRowIndex ? commandBar.aav : this.rows.Count);
+				this.AttachCommandBar(commandBar, commandBar.hasRowIndex ? commandBar.storedRowIndex : this.rows.Count);
 			}
 		}
 

@@ -1753,7 +1753,7 @@ namespace Janus.Windows.UI.CommandBars
                         Point location = commandBar.Location;
                         foreach (UICommandBar other in this.CommandBars)
                         {
-                            if (other != commandBar && other.Location.X == location.X && other.RowIndex == commandBar.aav)
+                            if (other != commandBar && other.Location.X == location.X && other.RowIndex == commandBar.storedRowIndex)
                             {
                                 if (other.yd)
                                 {
@@ -1772,7 +1772,7 @@ namespace Janus.Windows.UI.CommandBars
                         Point location = commandBar.Location;
                         foreach (UICommandBar other in this.CommandBars)
                         {
-                            if (other != commandBar && other.Location.Y == location.Y && other.RowIndex == commandBar.aav)
+                            if (other != commandBar && other.Location.Y == location.Y && other.RowIndex == commandBar.storedRowIndex)
                             {
                                 if (other.yd)
                                 {

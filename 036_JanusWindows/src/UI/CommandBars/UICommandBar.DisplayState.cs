@@ -953,13 +953,13 @@ namespace Janus.Windows.UI.CommandBars
 
         internal bool HasMovedSignificantly()
         {
-            // Returns false only when yh is set and exactly equals the current mouse position. Any
-            // one-pixel difference, or an empty yh, counts as moved; for example yh (100, 40) with
+            // Returns false only when savedCursorPosition is set and exactly equals the current mouse position. Any
+            // one-pixel difference, or an empty savedCursorPosition, counts as moved; for example savedCursorPosition (100, 40) with
             // the mouse at (101, 40) gives true.
-            if (!yh.IsEmpty)
+            if (!savedCursorPosition.IsEmpty)
             {
                 Point mouse = Control.MousePosition;
-                if (yh.X == mouse.X && yh.Y == mouse.Y)
+                if (savedCursorPosition.X == mouse.X && savedCursorPosition.Y == mouse.Y)
                 {
                     return false;
                 }
@@ -1026,26 +1026,26 @@ namespace Janus.Windows.UI.CommandBars
         #region Nav Keys
         internal IUIElement CapturedElement
         {
-            get { return aae; }
+            get { return capturedElement; }
             set
             {
                 // The previous element has MouseDown cleared and d and c called with false before
                 // the new element gets MouseDown true, so at most one element here is marked as
                 // pressed.
-                if (aae != value)
+                if (capturedElement != value)
                 {
-                    if (aae != null)
+                    if (capturedElement != null)
                     {
-                        aae.MouseDown = false;
-                        aae.d(false);
-                        aae.c(false);
+                        capturedElement.MouseDown = false;
+                        capturedElement.d(false);
+                        capturedElement.c(false);
                     }
 
-                    aae = value;
+                    capturedElement = value;
 
-                    if (aae != null)
+                    if (capturedElement != null)
                     {
-                        aae.MouseDown = true;
+                        capturedElement.MouseDown = true;
                     }
                 }
             }
@@ -1053,17 +1053,17 @@ namespace Janus.Windows.UI.CommandBars
 
         internal IUIElement SelectedElement
         {
-            get { return aaf; }
+            get { return selectedElement; }
             set
             {
                 // Leaving an element also destroys aad's handle when one exists. The control is
                 // invalidated on every change, including a change to null.
-                if (aaf != value)
+                if (selectedElement != value)
                 {
-                    if (aaf != null)
+                    if (selectedElement != null)
                     {
-                        aaf.d(false);
-                        aaf.e = false;
+                        selectedElement.d(false);
+                        selectedElement.e = false;
                         if (aad != null)
                         {
                             aad.DestroyHandle();
@@ -1071,12 +1071,12 @@ namespace Janus.Windows.UI.CommandBars
                         }
                     }
 
-                    aaf = value;
+                    selectedElement = value;
 
-                    if (aaf != null)
+                    if (selectedElement != null)
                     {
-                        aaf.d(false);
-                        aaf.c(false);
+                        selectedElement.d(false);
+                        selectedElement.c(false);
                     }
 
                     Invalidate();
@@ -1092,7 +1092,7 @@ namespace Janus.Windows.UI.CommandBars
             // The Popup handler is detached from aag before q() is called, and both tooltip
             // references are nulled so the next call creates fresh ones.
             aai = "";
-            aaj = null;
+            toolTipElement = null;
             if (aag != null)
             {
                 aag.b(new EventHandler(ToolTip1_Popup));
@@ -1166,12 +1166,12 @@ namespace Janus.Windows.UI.CommandBars
             // Rebuilds the text from the current element's command. When CommandManager asks for
             // it, the formatted shortcut is appended in brackets after a space. Only an existing
             // tooltip is updated; none is created here.
-            if (aaj != null && aaj.Command != null)
+            if (toolTipElement != null && toolTipElement.Command != null)
             {
-                aai = aaj.Command.ToolTipText;
+                aai = toolTipElement.Command.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
-                    aaj.Command.Shortcut != Shortcut.None)
-                    aai += " (" + JanusShortcutHandler.GetShortcutString(aaj.Command.Shortcut) + ")";
+                    toolTipElement.Command.Shortcut != Shortcut.None)
+                    aai += " (" + JanusShortcutHandler.GetShortcutString(toolTipElement.Command.Shortcut) + ")";
 
                 if (aag != null)
                 {
@@ -1190,15 +1190,15 @@ namespace Janus.Windows.UI.CommandBars
             // was shown. The child id is ye.Count when the element is abq, otherwise the element's
             // own cdg. Any exception from the notification is swallowed, so it cannot interrupt
             // the tooltip.
-            if (aaj != null)
+            if (toolTipElement != null)
             {
-                aaj.a(AccessibleRole.ToolTip);
+                toolTipElement.a(AccessibleRole.ToolTip);
                 try
                 {
-                    if (aaj == abq)
+                    if (toolTipElement == abq)
                         AccessibilityNotifyClients(AccessibleEvents.Show, ye.Count);
                     else
-                        AccessibilityNotifyClients(AccessibleEvents.Show, aaj.cdg);
+                        AccessibilityNotifyClients(AccessibleEvents.Show, toolTipElement.cdg);
                 }
                 catch
                 {
@@ -1216,7 +1216,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 ClearToolTip();
             }
-            else if (InheritedShowToolTips && !element.Equals(aaj))
+            else if (InheritedShowToolTips && !element.Equals(toolTipElement))
             {
                 // delay stays -1 for a first tooltip, which keeps the ToolTip's own delays. When a
                 // tip was already showing it is cleared first, and the new ToolTip gets 0 for
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 // Unlike SetToolTip(string), this path always uses a standard ToolTip and never
                 // stores the text in aai.
-                aaj = element;
+                toolTipElement = element;
                 string text = command.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
                     command.Shortcut != Shortcut.None)

@@ -4,7 +4,7 @@
  * object. Each event keeps its handlers in the control's Events list under a private static key,
  * and each protected virtual On method looks the handler up and invokes it. Dragging goes through
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
- * acc through h(int), and b removes the command from its old collection and inserts it into
+ * dropIndex through h(int), and b removes the command from its old collection and inserts it into
  * Commands. The selected command is held in acd and set through h(UICommand), which may open a
  * PopupMenuControl for a parent command. When P().a(screen) yields a PopupMenuControl, the JNSAI members hand the call
  * to it before the bar itself reacts.
@@ -365,11 +365,11 @@ namespace Janus.Windows.UI.CommandBars
             // use it.
             CommandItem item = this.a(e.X, e.Y);
             this.d(item);
-            // Outside menu bars, moving onto a cell other than aaf while P() is non-null calls aP;
-            // staying on aaf, or having no P(), calls aQ.
+            // Outside menu bars, moving onto a cell other than selectedElement while P() is non-null calls aP;
+            // staying on selectedElement, or having no P(), calls aQ.
             if (item != null && this.yo != CommandBarType.Menu)
             {
-                if (item != this.aaf && this.P() != null) // new command fly and arrow is down
+                if (item != this.selectedElement && this.P() != null) // new command fly and arrow is down
                     this.aP();
                 else
                     this.aQ();
@@ -525,22 +525,22 @@ namespace Janus.Windows.UI.CommandBars
 
         internal int aR()
         {
-            return this.acc;
+            return this.dropIndex;
         }
         /// <summary>
-        /// Moves the drop index acc. b(g) is called once while acc still holds the old value and
+        /// Moves the drop index dropIndex. b(g) is called once while dropIndex still holds the old value and
         /// once after the new value is stored, and a negative index is never passed to b. For
-        /// example, h(3) with acc at 1 calls b for 1 and then for 3, while h(3) again does nothing.
+        /// example, h(3) with dropIndex at 1 calls b for 1 and then for 3, while h(3) again does nothing.
         /// </summary>
         internal void h(int value)
         {
-            if (this.acc != value)
+            if (this.dropIndex != value)
             {
                 Graphics g = this.CreateGraphics();
-                if (this.acc >= 0)
+                if (this.dropIndex >= 0)
                     this.b(g);
-                this.acc = value;
-                if (this.acc >= 0)
+                this.dropIndex = value;
+                if (this.dropIndex >= 0)
                     this.b(g);
                 g.Dispose();
                 g = null;
@@ -726,15 +726,15 @@ namespace Janus.Windows.UI.CommandBars
                 CommandItem cell = this.a(pt.X, pt.Y);
                 bool inverted = false;
                 int index = this.a(cell, pt, ref inverted, false);
-                // When the side flips, b is called for the old acc and acc is cleared directly, so
+                // When the side flips, b is called for the old dropIndex and dropIndex is cleared directly, so
                 // the following h(index) passes only the new index to b.
                 if (this.acb != inverted)
                 {
-                    if (this.acc >= 0)
+                    if (this.dropIndex >= 0)
                     {
                         Graphics g = this.CreateGraphics();
                         this.b(g);
-                        this.acc = -1;
+                        this.dropIndex = -1;
                         g.Dispose();
                         g = null;
                     }

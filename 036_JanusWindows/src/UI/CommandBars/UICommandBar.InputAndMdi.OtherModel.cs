@@ -95,9 +95,9 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (GetActiveMenu() != null)
 			{
-				// The border is skipped only when aaf equals abq, the bar is focused and the bar
+				// The border is skipped only when selectedElement equals abq, the bar is focused and the bar
 				// type is not Menu, all at the same time.
-				if(aaf != abq || !IsFocusedBar() || CommandBarType == CommandBarType.Menu)
+				if(selectedElement != abq || !IsFocusedBar() || CommandBarType == CommandBarType.Menu)
 				{
 					bool releasePen = true;
 					Color color = format.BackColor;
@@ -207,7 +207,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (GetActiveMenu() == null)
 			{
-                yh = Cursor.Position;
+                savedCursorPosition = Cursor.Position;
 
 				if (IsVertical())
 					SelectPreviousElement();
@@ -248,7 +248,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (element.Enabled && element.Command.CanActivate())
 				{
-                    yh = Cursor.Position;
+                    savedCursorPosition = Cursor.Position;
 
                     SetActiveElement(element);
                     return true;

@@ -7,7 +7,7 @@
  * ShowElementPopup, and a new popup opens only after CloseActiveMenus returns true. HostForm
  * subscribes to child activation on the host form, which drives UpdateMdiFormData and the
  * MdiMaximized flag, and changing that flag invalidates the menu. The keyboard selection methods
- * store Cursor.Position in yh and set yf and yi around their calls.
+ * store Cursor.Position in savedCursorPosition and set yf and yi around their calls.
  */
 using System;
 using System.ComponentModel;
@@ -181,7 +181,7 @@ namespace Janus.Windows.UI.CommandBars
             SetKeyboardMode(null, null);
 
 			CommandManager.SetActiveCommandBar(this);
-            yh = Cursor.Position;
+            savedCursorPosition = Cursor.Position;
 			int startPosition = 0;
 			if (aak != null)
 				startPosition = aak.RelativeIndex + 1;
@@ -270,7 +270,7 @@ namespace Janus.Windows.UI.CommandBars
 
 			if (ye.Contains(element))
 			{
-                yh = Cursor.Position;
+                savedCursorPosition = Cursor.Position;
 				aak = element;
 				aak.Selected = true;
 			}
@@ -296,7 +296,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal void SelectPreviousElement()
 		{
             SetKeyboardMode(null, null);
-			yh = Cursor.Position;
+			savedCursorPosition = Cursor.Position;
 			CommandManager.SetActiveCommandBar(this);
 
 			int startPosition = 0;
@@ -381,7 +381,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (GetActiveMenu() == null)
 			{
-                yh = Cursor.Position;
+                savedCursorPosition = Cursor.Position;
 
 				if (!IsVertical())
 				{
@@ -402,7 +402,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (GetActiveMenu() == null)
 			{
-                yh = Cursor.Position;
+                savedCursorPosition = Cursor.Position;
 
 				if (IsVertical())
 				{
@@ -423,7 +423,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (GetActiveMenu() == null)
 			{
-                yh = Cursor.Position;
+                savedCursorPosition = Cursor.Position;
 
 				if (IsVertical())
 					SelectNextElement();
@@ -475,7 +475,7 @@ namespace Janus.Windows.UI.CommandBars
                                     {
                                         yf = true;
 										this.ShowInternalPopup(GetSelectedElement(), true);
-                                        yh = Cursor.Position;
+                                        savedCursorPosition = Cursor.Position;
 										return true;
 									}
 								}
@@ -992,16 +992,16 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-			// aaj is saved and restored so that ResetHotElements does not clear it.
-			UIElement lastActiveElement = aaj;
+			// toolTipElement is saved and restored so that ResetHotElements does not clear it.
+			UIElement lastActiveElement = toolTipElement;
             ResetHotElements();
-            aaj = lastActiveElement;
+            toolTipElement = lastActiveElement;
 
-			// When the bar cannot interact, yh is reset and nothing else happens. Design mode also
+			// When the bar cannot interact, savedCursorPosition is reset and nothing else happens. Design mode also
 			// stops here.
 			if (!CanInteract()) 
 			{
-                yh = Point.Empty;
+                savedCursorPosition = Point.Empty;
 				return;
 			}
 

@@ -166,11 +166,11 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>
 		/// Paints the end button of the bar and its two glyphs. The start glyph is skipped when abi
 		/// is true, and the glyph images differ between the office2007Renderer.bie, plain office2007Renderer, w() and default
-		/// paths. The button counts as pressed only when it is aaf, and as hot when c() is true.
+		/// paths. The button counts as pressed only when it is selectedElement, and as hot when c() is true.
 		/// </summary>
 		private void a(Graphics g, ImagesState stateStyles, CommandItem command, Rectangle bounds)
 		{
-			bool pressed = command == aaf;
+			bool pressed = command == selectedElement;
 			bool hot = command.c();
 			Image endGlyph = null;
 			Image startGlyph = null;
@@ -499,9 +499,9 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
-		/// Draws the drag insertion marker at the slot given by acc in ye. When acb is set, the
-		/// marker goes after the command at acc rather than before it. When ye is empty, the marker
-		/// goes just past grip, or at 0 with no length when grip is null. An acc past the end is
+		/// Draws the drag insertion marker at the slot given by dropIndex in ye. When acb is set, the
+		/// marker goes after the command at dropIndex rather than before it. When ye is empty, the marker
+		/// goes just past grip, or at 0 with no length when grip is null. An dropIndex past the end is
 		/// clamped to the last command.
 		/// </summary>
 		internal void b(Graphics g)
@@ -528,22 +528,22 @@ namespace Janus.Windows.UI.CommandBars
 					}
 				}
 			}
-			else if (acc >= ye.Count)
+			else if (dropIndex >= ye.Count)
 			{
 				command = (CommandItem)ye.a(ye.Count - 1);
 			}
 			else
 			{
-				command = (CommandItem)ye.a(acc);
+				command = (CommandItem)ye.a(dropIndex);
 			}
 			if (acb && command != null)
 			{
 				// When the next command is not a separator (ag()), the marker goes on that
 				// command's leading edge. Otherwise it goes on the current command's trailing
 				// edge.
-				if (acc < ye.Count - 1)
+				if (dropIndex < ye.Count - 1)
 				{
-					CommandItem nextCommand = (CommandItem)ye.a(acc + 1);
+					CommandItem nextCommand = (CommandItem)ye.a(dropIndex + 1);
 					if (!nextCommand.Command.ag())
 					{
 						if (I())
@@ -809,9 +809,9 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		internal void a(Graphics g, Office2007Renderer painter, CommandItem command, ImagesState stateStyles, TextFormat format, Rectangle paintBounds)
 		{
-			// A command is pushed when d() or IsChecked is true, or when it is aaf.
+			// A command is pushed when d() or IsChecked is true, or when it is selectedElement.
 			bool pushed = command.d() || command.Command.IsChecked;
-			if (!pushed && aaf == command)
+			if (!pushed && selectedElement == command)
 			{
 				pushed = true;
 			}
@@ -856,7 +856,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 				else if (((ControlItem)command).b() && (command.c() || pushed))
 				{
-					if (command == aaf)
+					if (command == selectedElement)
 					{
 						painter.b(g, command.Bounds);
 					}
@@ -882,9 +882,9 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			else
 			{
-				// In the w() look, aaf with no back colour gets a vertical gradient of Control and
+				// In the w() look, selectedElement with no back colour gets a vertical gradient of Control and
 				// Window blends at 0.3 and 0.15. Fixed colours are used when z() is null.
-				if (w() && command == aaf)
+				if (w() && command == selectedElement)
 				{
 					if (style.BackColor.IsEmpty)
 					{

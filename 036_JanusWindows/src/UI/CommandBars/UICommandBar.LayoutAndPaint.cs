@@ -6,7 +6,7 @@
  * and the rest go into abm. It then grows the bar's thickness, places the caption abq and resizes
  * the control, sometimes re-entering DrawMask. OnPaint runs DrawMask first whenever yd is set, so
  * rectangles are current. It then paints the background through office2007Renderer or DrawFormat, then the
- * commands in ye, the grip, the caption and aaf, and finally releases its per-paint objects.
+ * commands in ye, the grip, the caption and selectedElement, and finally releases its per-paint objects.
  */
 using System;
 using System.Drawing;
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Bars without yn paint only the base control. Otherwise the paint order is: optional
-        /// relayout, background, formButtons, the commands in ye, grip, caption, aaf, then a(g) when aT()
+        /// relayout, background, formButtons, the commands in ye, grip, caption, selectedElement, then a(g) when aT()
         /// is present, and finally base.OnPaint.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
             }
 
-            this.acc = -1;
+            this.dropIndex = -1;
             this.acb=false;
 
             TextFormat clip = GetClipper();
@@ -1378,21 +1378,21 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             {
-                if (this.aaf != null)
+                if (this.selectedElement != null)
                 {
-                    // aaf is drawn only when t() is false or w() holds, and never in the Standard
+                    // selectedElement is drawn only when t() is false or w() holds, and never in the Standard
                     // style. Its format comes from the paint states merged with its command's own
                     // ac() states.
                     if (!t() || w())
                     {
-                        Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.aaf.Bounds);
+                        Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.selectedElement.Bounds);
                         if (inter.Width > 0 && inter.Height > 0)
                         {
                             if (D() != Janus.Windows.UI.VisualStyle.Standard)
                             {
-                                UIStateStyles states = drawStates.a(this.aaf.Command.ac());
+                                UIStateStyles states = drawStates.a(this.selectedElement.Command.ac());
                                 UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);
-                                this.a(e.Graphics, this.aaf.Bounds, oldStyle);
+                                this.a(e.Graphics, this.selectedElement.Bounds, oldStyle);
                                 oldStyle.czo();
                             }
                         }

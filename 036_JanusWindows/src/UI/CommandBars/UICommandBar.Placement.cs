@@ -5,7 +5,7 @@
  * resolved state styles and runs a measuring pass on a temporary Graphics; CalculateCommandBounds
  * and CalculateCommandBounds2 measure each command, and CalculateButtonBounds or
  * CalculateButtonBounds2 turn image and text sizes into rectangles. Several members share state:
- * aav holds the stored row index, aaw holds the origin, and the Prev properties written by
+ * storedRowIndex holds the stored row index, origin holds the origin, and the Prev properties written by
  * DelFromRebar are read back by RemoveFromRebar. Command style, format style and popup settings
  * are each resolved by layering the command, the bar and the manager.
  */
@@ -197,7 +197,7 @@ namespace Janus.Windows.UI.CommandBars
                     rowIndex = M().n().Count;
                 if (rowIndex < 0)
                     rowIndex = 0;
-                aav = rowIndex;
+                storedRowIndex = rowIndex;
                 // If the target row exists and cyx reports that it does not hold this bar,
                 // M().a(L(), rowIndex) handles the move and the method stops without re-applying
                 // the origin.
@@ -249,14 +249,14 @@ namespace Janus.Windows.UI.CommandBars
         public int RowIndex
         {
             // When L() returns a row, the getter gives that row's index in M().n(); otherwise it
-            // gives the stored aav. After a move the two can differ until the bar is placed in a
+            // gives the stored storedRowIndex. After a move the two can differ until the bar is placed in a
             // row.
             get
             {
                 if (L() != null)
                     return M().n().IndexOf(L());
                 else
-                    return aav;
+                    return storedRowIndex;
             }
             set
             {
@@ -274,7 +274,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (dockedRow != null && dockedRow.cyx(this))
                         dockedRow.a().Remove(this);
 
-                    aav = value;
+                    storedRowIndex = value;
                     // While yl is true, only the index is stored and no row is changed. The else
                     // branch at the end also stores the value in that state when it is unchanged.
                     if (yl)
@@ -282,57 +282,57 @@ namespace Janus.Windows.UI.CommandBars
 
                     if (M() != null)
                     {
-                        if (aav > M().n().Count)
-                            aav = M().n().Count;
+                        if (storedRowIndex > M().n().Count)
+                            storedRowIndex = M().n().Count;
 
                         // removeFirst starts out true only when the bar is alone in its current
                         // row, so leaving that row empties it.
                         bool removeFirst = L() != null && !(L().a().Count > 1);
                         if (removeFirst)
                         {
-                            if (M().n().Count > aav)
+                            if (M().n().Count > storedRowIndex)
                             {
 
-                                RebarRow row = (RebarRow)M().n()[aav];
+                                RebarRow row = (RebarRow)M().n()[storedRowIndex];
                                 if (!row.cyx(this))
                                 {
                                     // A lone bar moving to a higher row that does not already hold
-                                    // it is handed to M().a(L(), aav), and the setter returns.
+                                    // it is handed to M().a(L(), storedRowIndex), and the setter returns.
                                     // Moving to a lower or equal index clears removeFirst, so the
                                     // bar is appended through M().a(this) below.
-                                    if (aav > RowIndex)
+                                    if (storedRowIndex > RowIndex)
                                     {
-                                        M().a(L(), aav);
+                                        M().a(L(), storedRowIndex);
                                         return;
                                     }
                                     else
                                         removeFirst = false;
                                 }
                             }
-                            // For a lone bar, L().a().Count is at most 1, so any aav above zero
+                            // For a lone bar, L().a().Count is at most 1, so any storedRowIndex above zero
                             // that reaches this point is lowered by one. For example, 2 becomes 1.
-                            if (aav > 0 && L() != null && L().a().Count <= aav)
-                                aav--;
+                            if (storedRowIndex > 0 && L() != null && L().a().Count <= storedRowIndex)
+                                storedRowIndex--;
                         }
                         if (L() != null)
                             L().a().Remove(this);
                         // The bar goes into a new row through M().a(this) when removeFirst is
-                        // false or when no rows remain. Otherwise it is added to row aav, or also
-                        // to a new row if aav is past the end.
+                        // false or when no rows remain. Otherwise it is added to row storedRowIndex, or also
+                        // to a new row if storedRowIndex is past the end.
                         if (!removeFirst || M().n().Count == 0)
                         {
                             M().a(this);
                         }
                         else
                         {
-                            // After the decrement aav can still equal the row count, and that case
+                            // After the decrement storedRowIndex can still equal the row count, and that case
                             // also goes through M().a(this).
-                            if (aav >= M().n().Count)
+                            if (storedRowIndex >= M().n().Count)
                             {
                                 M().a(this);
                                 return;
                             }
-                            RebarRow newRow = (RebarRow)zr.n()[aav];
+                            RebarRow newRow = (RebarRow)zr.n()[storedRowIndex];
                             try
                             {
                                 newRow.a().Add(this);
@@ -368,14 +368,14 @@ namespace Janus.Windows.UI.CommandBars
 
                 }
                 else if (yl)
-                    aav = value;
+                    storedRowIndex = value;
             }
         }
         #endregion
 
         #region UI Layout Positions
         /// <summary>
-        /// Stores a new origin. Before doing so, it moves other bars that have the same aav and
+        /// Stores a new origin. Before doing so, it moves other bars that have the same storedRowIndex and
         /// exactly the same origin coordinate by one pixel, so no two bars in the row share an
         /// origin.
         /// </summary>
@@ -383,7 +383,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Nothing changes when the value is unchanged, when CommandManager.IsCustomizing is true, or
             // when zr.j() is true.
-            if (value == aaw || (CommandManager != null && CommandManager.IsCustomizing))
+            if (value == origin || (CommandManager != null && CommandManager.IsCustomizing))
                 return;
             if (zr != null && zr.j())
                 return;
@@ -395,12 +395,12 @@ namespace Janus.Windows.UI.CommandBars
                 // to 0 and another bar sits at 0, the other bar becomes 1.
                 if (I())
                 {
-                    if (value.X < aaw.X)
+                    if (value.X < origin.X)
                     {
                         foreach (UICommandBar bar in L().a())
                         {
-                            if (bar != this && bar.aav == this.aav && bar.Origin.X == value.X)
-                                bar.aaw = new Point(bar.Origin.X + 1, bar.Origin.Y);
+                            if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.X == value.X)
+                                bar.origin = new Point(bar.Origin.X + 1, bar.Origin.Y);
                         }
                     }
                     else
@@ -410,7 +410,7 @@ namespace Janus.Windows.UI.CommandBars
                         // 29.
                         foreach (UICommandBar bar in L().a())
                         {
-                            if (bar != this && bar.aav == this.aav && bar.Origin.X == value.X)
+                            if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.X == value.X)
                             {
                                 // A colliding bar at X 0 cannot shift left, so this bar is instead
                                 // moved to that bar's right edge through Location. The method
@@ -421,7 +421,7 @@ namespace Janus.Windows.UI.CommandBars
                                     return;
                                 }
                                 else
-                                    bar.aaw = new Point(bar.Origin.X - 1, bar.Origin.Y);
+                                    bar.origin = new Point(bar.Origin.X - 1, bar.Origin.Y);
                             }
                         }
                     }
@@ -429,19 +429,19 @@ namespace Janus.Windows.UI.CommandBars
                 else
                 {
                     // The vertical case works the same way on Y.
-                    if (value.Y < aaw.Y)
+                    if (value.Y < origin.Y)
                     {
                         foreach (UICommandBar bar in L().a())
                         {
-                            if (bar != this && bar.aav == this.aav && bar.Origin.Y == value.Y)
-                                bar.aaw = new Point(bar.Origin.X, bar.Origin.Y + 1);
+                            if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.Y == value.Y)
+                                bar.origin = new Point(bar.Origin.X, bar.Origin.Y + 1);
                         }
                     }
                     else
                     {
                         foreach (UICommandBar bar in L().a())
                         {
-                            if (bar != this && bar.aav == this.aav && bar.Origin.Y == value.Y)
+                            if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.Y == value.Y)
                             {
                                 // A colliding bar at Y 0 makes this bar move to value.Y + 1
                                 // through Location, and the method returns without storing value.
@@ -451,7 +451,7 @@ namespace Janus.Windows.UI.CommandBars
                                     return;
                                 }
                                 else
-                                    bar.aaw = new Point(bar.Origin.X, bar.Origin.Y - 1);
+                                    bar.origin = new Point(bar.Origin.X, bar.Origin.Y - 1);
                             }
                         }
                     }
@@ -460,22 +460,22 @@ namespace Janus.Windows.UI.CommandBars
             }
 			
             // This line is reached only when no collision caused an early return, and it is the
-            // only place aaw is written for this bar.
-            this.aaw = value;
+            // only place origin is written for this bar.
+            this.origin = value;
         }
         /// <summary>
         /// The setter passes through SetOrigin only on a change. Code inside this class that writes
-        /// aaw directly skips the collision handling.
+        /// origin directly skips the collision handling.
         /// </summary>
         internal Point Origin
         {
             get
             {
-                return aaw;
+                return origin;
             }
             set
             {
-                if (aaw != value)
+                if (origin != value)
                     SetOrigin(value);
             }
         }
@@ -488,9 +488,9 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 if (isHorizontal)
-                    return aaw.X != Location.X;
+                    return origin.X != Location.X;
                 else
-                    return aaw.Y != Location.Y;
+                    return origin.Y != Location.Y;
             }
         }
 
