@@ -7,7 +7,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
-using JNSCG = Janus.Windows.UI.CommandBars.CommandBarDragController;
 using JNSBX = Janus.Windows.UI.Dock.JNSBX;
 
 namespace Janus.Windows.UI.CommandBars
@@ -15,17 +14,17 @@ namespace Janus.Windows.UI.CommandBars
   internal class FloatingForm : Form, IControlItemHost
   {
     private System.ComponentModel.Container components = null;
-    internal Janus.Windows.UI.Internal.ControlItem ns = null;
+    internal Janus.Windows.UI.Internal.ControlItem captionItem = null;
     private Janus.Windows.UI.Internal.CommandItem dropDownButton = null;
     private Janus.Windows.UI.Internal.ControlItem closeButton = null;
     private Janus.Windows.UI.Internal.MenuShadowWindow dropDownShadow = null;
-    internal bool nw = false;
+    internal bool disposed = false;
     string tagText = "";
     private UICommandBar commandBar;
     private Form ownerForm;
-    internal ResizeMode oa = ResizeMode.None;
-    internal Point oc = Point.Empty;
-    internal JNSCG ob = null;
+    internal ResizeMode resizeMode = ResizeMode.None;
+    internal Point dragStart = Point.Empty;
+    internal CommandBarDragController dragController = null;
     private bool dropDownShowing;
     private Janus.Windows.UI.Internal.ControlItem hotItem = null;
     private Janus.Windows.UI.Internal.ControlItem pressedItem = null;
@@ -86,9 +85,9 @@ namespace Janus.Windows.UI.CommandBars
     }
     protected override void Dispose(bool disposing)
     {
-      // nw marks the window as disposed, so a second Dispose call returns at once and detaches
+      // disposed marks the window as disposed, so a second Dispose call returns at once and detaches
       // nothing twice.
-      if (this.nw) return;
+      if (this.disposed) return;
       if (this.ownerForm != null)
       {
         this.ownerForm.Activated -= new EventHandler(this.OnOwnerActivated);
@@ -98,7 +97,7 @@ namespace Janus.Windows.UI.CommandBars
         this.b().ContainerControl.VisibleChanged -= new EventHandler(this.OnContainerVisibleChanged);
       // The flag is set before the bar is removed, because removing it can lead back into this
       // object.
-      this.nw = true;
+      this.disposed = true;
       if (this.commandBar != null)
       {
         // Failures while detaching the bar or unregistering from the manager are ignored so base
@@ -285,11 +284,11 @@ namespace Janus.Windows.UI.CommandBars
         this.d().SetClose(true);
       // Mouse-up always ends any press and drag state; the drag helper is finished and dropped.
       this.b((Janus.Windows.UI.Internal.ControlItem)null);
-      this.oc = Point.Empty;
-      if (this.ob != null)
+      this.dragStart = Point.Empty;
+      if (this.dragController != null)
       {
-        this.ob.a();
-        this.ob = null;
+        this.dragController.a();
+        this.dragController = null;
       }
     }
     private bool IsCustomizing()
@@ -299,9 +298,9 @@ namespace Janus.Windows.UI.CommandBars
     protected override void OnDoubleClick(EventArgs e)
     {
       base.OnDoubleClick(e);
-      if (this.ns == null) return;
+      if (this.captionItem == null) return;
       Point point = this.PointToClient(Cursor.Position);
-      if (!this.ns.Bounds.Contains(point)) return;
+      if (!this.captionItem.Bounds.Contains(point)) return;
       Janus.Windows.UI.Internal.ControlItem
         item = this.HitTest(point.X, point.Y);
       if (item == null)
@@ -338,32 +337,32 @@ namespace Janus.Windows.UI.CommandBars
           this.d().CommandManager.a((ICommandDropTarget)null);
           // The caption sets a move; an edge test after it overrides that, so a 3-pixel band on
           // any edge wins over the caption.
-          if (ns.Bounds.Contains(e.X, e.Y))
+          if (captionItem.Bounds.Contains(e.X, e.Y))
           {
-            this.oc = Cursor.Position;
-            this.oa = ResizeMode.Floating;
+            this.dragStart = Cursor.Position;
+            this.resizeMode = ResizeMode.Floating;
           }
           // Horizontal edges are checked before vertical ones, so a corner resizes only left or
           // right.
           if (e.X <= this.ClientRectangle.X + 3)
           {
-            this.oc = Cursor.Position;
-            this.oa = ResizeMode.Left;
+            this.dragStart = Cursor.Position;
+            this.resizeMode = ResizeMode.Left;
           }
           else if (e.X >= this.ClientRectangle.Right - 3)
           {
-            this.oc = Cursor.Position;
-            this.oa = ResizeMode.Right;
+            this.dragStart = Cursor.Position;
+            this.resizeMode = ResizeMode.Right;
           }
           else if (e.Y <= this.ClientRectangle.Top + 3)
           {
-            this.oc = Cursor.Position;
-            this.oa = ResizeMode.Top;
+            this.dragStart = Cursor.Position;
+            this.resizeMode = ResizeMode.Top;
           }
           else if (e.Y >= this.ClientRectangle.Bottom - 3)
           {
-            this.oc = Cursor.Position;
-            this.oa = ResizeMode.Bottom;
+            this.dragStart = Cursor.Position;
+            this.resizeMode = ResizeMode.Bottom;
           }
         }
       }
@@ -427,15 +426,15 @@ namespace Janus.Windows.UI.CommandBars
     protected override void OnMouseMove(MouseEventArgs e)
     {
       base.OnMouseMove(e);
-      if (!this.oc.IsEmpty)
+      if (!this.dragStart.IsEmpty)
       {
-        if (this.ob == null)
+        if (this.dragController == null)
         {
           // The drag helper is created lazily on the first move after mouse-down, with the start
           // point in screen and client coordinates.
-          this.ob = new JNSCG(this.commandBar, oa, this.oc, this.PointToClient(this.oc));
+          this.dragController = new CommandBarDragController(this.commandBar, resizeMode, this.dragStart, this.PointToClient(this.dragStart));
         }
-        this.ob.b(Cursor.Position);
+        this.dragController.b(Cursor.Position);
       }
       else
       {
@@ -492,7 +491,7 @@ namespace Janus.Windows.UI.CommandBars
     }
     private void PaintThemed(Graphics graphics)
     {
-      Rectangle captionBounds = this.ns.Bounds;
+      Rectangle captionBounds = this.captionItem.Bounds;
       // Inflating by 3 reaches into the border, and trimming 3 from the height keeps the caption
       // bottom in place.
       captionBounds.Inflate(3, 3);
@@ -527,15 +526,15 @@ namespace Janus.Windows.UI.CommandBars
         textPainter = new TextFormat(!this.d().k());
       textPainter.a(false);
       textPainter.b(StringAlignment.Center);
-      Rectangle textBounds = this.ns.azn;
+      Rectangle textBounds = this.captionItem.azn;
       if (this.dropDownButton != null)
         textBounds.Width = this.dropDownButton.Bounds.Left;
       else if (this.closeButton != null)
         textBounds.Width = this.closeButton.Bounds.Left;
       textPainter.a(graphics, this.d().Text, textBounds, this.d().Font, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
       Rectangle bodyBounds = this.ClientRectangle;
-      bodyBounds.Y += this.ns.Bounds.Height;
-      bodyBounds.Height -= this.ns.Bounds.Height;
+      bodyBounds.Y += this.captionItem.Bounds.Height;
+      bodyBounds.Height -= this.captionItem.Bounds.Height;
       bodyBounds.Inflate(-3, -3);
       painter.a(graphics, bodyBounds, bodyBounds, true, DockStyle.Top, VisualStyle.Standard);
       painter.b();
@@ -549,10 +548,10 @@ namespace Janus.Windows.UI.CommandBars
       textPainter.a(StringAlignment.Near);
       textPainter.b(StringAlignment.Center);
       Brush brush = new SolidBrush(backColor);
-      graphics.FillRectangle(brush, this.ns.Bounds);
+      graphics.FillRectangle(brush, this.captionItem.Bounds);
       brush.Dispose();
       brush = null;
-      textPainter.a(graphics, this.d().Text, this.ns.azn, format.dha(this.d().Font), format.dhb());
+      textPainter.a(graphics, this.d().Text, this.captionItem.azn, format.dha(this.d().Font), format.dhb());
       textPainter.dcw();
     }
     private void PaintCloseButton(Graphics graphics, UIStateStyles styles)
@@ -792,12 +791,12 @@ namespace Janus.Windows.UI.CommandBars
         this.commandBar.Location = new Point(left, top + captionHeight);
         this.Size = new Size(this.commandBar.Width + border.Width, this.commandBar.Height + captionHeight + border.Height);
       }
-      this.ns = new Janus.Windows.UI.Internal.ControlItem();
-      this.ns.Bounds = new Rectangle(left, top, this.Width - border.Width, captionHeight);
-      this.ns.azn = this.ns.Bounds;
+      this.captionItem = new Janus.Windows.UI.Internal.ControlItem();
+      this.captionItem.Bounds = new Rectangle(left, top, this.Width - border.Width, captionHeight);
+      this.captionItem.azn = this.captionItem.Bounds;
       // Buttons are placed from the caption's right end leftward; right tracks where the text must
       // stop.
-      int right = this.ns.Bounds.Right - captionHeight;
+      int right = this.captionItem.Bounds.Right - captionHeight;
       if (this.d().p())
       {
         this.closeButton = new Janus.Windows.UI.Internal.ControlItem(this);
@@ -831,8 +830,8 @@ namespace Janus.Windows.UI.CommandBars
         if (this.commandBar.D() == VisualStyle.Standard && !this.commandBar.t())
         {
           this.dropDownButton.Bounds = new Rectangle(left + 2, top + 2, captionHeight - 4, captionHeight - 4);
-          this.ns.azn.X += captionHeight;
-          this.ns.azn.Width -= captionHeight;
+          this.captionItem.azn.X += captionHeight;
+          this.captionItem.azn.Width -= captionHeight;
         }
         else
         {
@@ -845,7 +844,7 @@ namespace Janus.Windows.UI.CommandBars
         this.dropDownButton = null;
       }
       // The text width is trimmed to end at the leftmost right-side button.
-      this.ns.azn.Width = right + captionHeight - this.ns.azn.X;
+      this.captionItem.azn.Width = right + captionHeight - this.captionItem.azn.X;
       if (ownsGraphics)
       {
         graphics.Dispose();
@@ -1027,7 +1026,7 @@ namespace Janus.Windows.UI.CommandBars
     // The caption of the window, which the customize dialog shows the move cursor over.
     internal Rectangle captionRect
     {
-      get { return this.ns != null ? this.ns.Bounds : Rectangle.Empty; }
+      get { return this.captionItem != null ? this.captionItem.Bounds : Rectangle.Empty; }
     }
     #region IControlItemHost Members
     Control IControlItemHost.ParentControl

@@ -3003,16 +3003,16 @@ namespace Janus.Windows.UI.Internal
 			
 			Visible = false;
 			
-			commandBar.Floater.oa = ResizeMode.Floating;
+			commandBar.Floater.resizeMode = ResizeMode.Floating;
 			DrawingHelper.a((Control)commandBar.Floater, true);
-			commandBar.Floater.oc = cursorPosition;
+			commandBar.Floater.dragStart = cursorPosition;
 			
-			commandBar.Floater.ob = new CommandBarDragController(commandBar, ResizeMode.Floating, cursorPosition, bzr);
+			commandBar.Floater.dragController = new CommandBarDragController(commandBar, ResizeMode.Floating, cursorPosition, bzr);
 			// The grab point's X is scaled to the bar width; e.g. grabbing at 50 of a 200-pixel
 			// menu over a 120-pixel bar gives 30.
-			commandBar.Floater.ob.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
-			commandBar.Floater.ob.st = dragHandleBounds;
-			commandBar.Floater.ob.ss = this;
+			commandBar.Floater.dragController.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
+			commandBar.Floater.dragController.st = dragHandleBounds;
+			commandBar.Floater.dragController.ss = this;
 		}
 		
 		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
