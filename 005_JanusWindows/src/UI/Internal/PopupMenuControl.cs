@@ -3010,9 +3010,9 @@ namespace Janus.Windows.UI.Internal
 			commandBar.Floater.dragController = new CommandBarDragController(commandBar, ResizeMode.Floating, cursorPosition, bzr);
 			// The grab point's X is scaled to the bar width; e.g. grabbing at 50 of a 200-pixel
 			// menu over a 120-pixel bar gives 30.
-			commandBar.Floater.dragController.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
-			commandBar.Floater.dragController.st = dragHandleBounds;
-			commandBar.Floater.dragController.ss = this;
+			commandBar.Floater.dragController.grip.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
+			commandBar.Floater.dragController.dragHandleBounds = dragHandleBounds;
+			commandBar.Floater.dragController.tornOffMenu = this;
 		}
 		
 		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)

@@ -17,10 +17,10 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandManager commandManager;
 		private UICommandBar bar;
 		// The point of the bar the pointer holds; a menu torn off into the bar sets it, with the area of the menu's
-		// drag handle (st), inside which the bar stays put, and the menu itself (ss).
-		internal Point su;
-		internal Rectangle st = Rectangle.Empty;
-		internal Janus.Windows.UI.Internal.PopupMenuControl ss;
+		// drag handle (dragHandleBounds), inside which the bar stays put, and the menu itself (tornOffMenu).
+		internal Point grip;
+		internal Rectangle dragHandleBounds = Rectangle.Empty;
+		internal Janus.Windows.UI.Internal.PopupMenuControl tornOffMenu;
 		private ResizeMode mode = ResizeMode.Floating;
 		private Point start;
 		private Rectangle startBounds;
@@ -29,7 +29,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			this.commandManager = commandManager;
 			this.bar = bar;
-			this.su = grip;
+			this.grip = grip;
 			bar.Capture = true;
 		}
 
@@ -43,7 +43,7 @@ namespace Janus.Windows.UI.CommandBars
 			this.bar = bar;
 			this.mode = mode;
 			this.start = start;
-			this.su = grip;
+			this.grip = grip;
 			if (bar.Floater != null)
 				this.startBounds = bar.Floater.Bounds;
 		}
@@ -58,13 +58,13 @@ namespace Janus.Windows.UI.CommandBars
 				this.Resize(screen);
 				return;
 			}
-			if (this.st.Contains(screen))
+			if (this.dragHandleBounds.Contains(screen))
 				return;
-			this.st = Rectangle.Empty;
+			this.dragHandleBounds = Rectangle.Empty;
 			BarsDockStyle side = this.SideAt(screen);
 			if (side == BarsDockStyle.Floating)
 			{
-				Point location = new Point(screen.X - this.su.X, screen.Y - this.su.Y);
+				Point location = new Point(screen.X - this.grip.X, screen.Y - this.grip.Y);
 				this.bar.FloatingLocation = location;
 				if (this.bar.DockStyle != BarsDockStyle.Floating)
 					this.bar.DockStyle = BarsDockStyle.Floating;
@@ -85,9 +85,9 @@ namespace Janus.Windows.UI.CommandBars
 			if (row != this.bar.RowIndex)
 				this.bar.RowIndex = row;
 			if (rebar.jk)
-				this.bar.Location = new Point(point.X - this.su.X, this.bar.Location.Y);
+				this.bar.Location = new Point(point.X - this.grip.X, this.bar.Location.Y);
 			else
-				this.bar.Location = new Point(this.bar.Location.X, point.Y - this.su.Y);
+				this.bar.Location = new Point(this.bar.Location.X, point.Y - this.grip.Y);
 		}
 
 		// The customize dialog follows and ends the drag under these names.
