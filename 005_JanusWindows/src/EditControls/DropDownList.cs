@@ -40,7 +40,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         private bool droppedDown = true;
         private bool ownerDrawText = false;
-        internal DropDownAnimation ct = DropDownAnimation.System;
+        internal DropDownAnimation animation = DropDownAnimation.System;
 
         private UIComboBoxItemCollection items = null;
         private IntPtr savedWindowValue = IntPtr.Zero;
@@ -49,7 +49,7 @@ namespace Janus.Windows.EditControls
 
         internal bool cw = true;
 
-        protected IJanusDropHostControl cu;
+        protected IJanusDropHostControl owner;
 
         int firstItemIndex = 0; // first visible item index
 
@@ -755,7 +755,7 @@ namespace Janus.Windows.EditControls
         {
             Cursor = Cursors.Arrow;
 
-            cu = owner;
+            this.owner = owner;
             Width = bounds.Width;
             d(bounds.Width);
             // The returned value is restored in c, so every open must pair with a close.
@@ -839,11 +839,11 @@ namespace Janus.Windows.EditControls
                     }
                 }
             }
-            if (cu != null)
+            if (owner != null)
             {
                 // cu is cleared so a second close cannot notify the owner twice.
-                cu.OnDropListHide(cancel);
-                cu = null;
+                owner.OnDropListHide(cancel);
+                owner = null;
             }
         }
 
