@@ -505,8 +505,8 @@ namespace Janus.Windows.Ribbon
 
             }
             {
-                JNSCE comparer = new JNSCE(this);
-                // After all items are placed the list is sorted with JNSCE and renumbered, so the
+                CommandMergeOrderComparer comparer = new CommandMergeOrderComparer(this);
+                // After all items are placed the list is sorted with CommandMergeOrderComparer and renumbered, so the
                 // final order comes from that comparer, not from append order.
                 InnerList.Sort(comparer);
                 UpdateIndices();
@@ -561,8 +561,8 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            JNSCH comparer = new JNSCH(this);
-            // The restored list is sorted with JNSCH and renumbered.
+            CommandPositionComparer comparer = new CommandPositionComparer(this);
+            // The restored list is sorted with CommandPositionComparer and renumbered.
             InnerList.Sort(comparer);
             UpdateIndices();
         }

@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            JNSCG comparer = new JNSCG();
+            ContextualTabMergeOrderComparer comparer = new ContextualTabMergeOrderComparer();
             base.InnerList.Sort(comparer);
             this.ReIndex();
         }
@@ -444,7 +444,7 @@ namespace Janus.Windows.Ribbon
                 }
                 i++;
             }
-            JNSCJ comparer = new JNSCJ();
+            ContextualTabPositionComparer comparer = new ContextualTabPositionComparer();
             base.InnerList.Sort(comparer);
             this.ReIndex();
         }

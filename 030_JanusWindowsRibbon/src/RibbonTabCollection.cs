@@ -385,7 +385,7 @@ namespace Janus.Windows.Ribbon
 					break;
 				}
 			}
-			JNSCF comparer = new JNSCF();
+			RibbonTabMergeOrderComparer comparer = new RibbonTabMergeOrderComparer();
 			InnerList.Sort(comparer);
 			UpdateIndexes();
 		}
@@ -438,7 +438,7 @@ namespace Janus.Windows.Ribbon
 				}
 				index++;
 			}
-			JNSCI comparer = new JNSCI();
+			RibbonTabPositionComparer comparer = new RibbonTabPositionComparer();
 			InnerList.Sort(comparer);
 			UpdateIndexes();
 		}

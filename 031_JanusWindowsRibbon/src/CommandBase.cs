@@ -392,7 +392,7 @@ namespace Janus.Windows.Ribbon
         internal Ribbon loadLayoutTo;
         internal CommandBase holderCommand;
 
-        // The place the command had before an MDI merge, which the unmerge's sort (JNSCH) restores;
+        // The place the command had before an MDI merge, which the unmerge's sort (CommandPositionComparer) restores;
         // -1 while none is recorded.
         private int mergedIndex = -1;
 
@@ -406,7 +406,7 @@ namespace Janus.Windows.Ribbon
             return this.mergedIndex;
         }
 
-        // The command came into the collection from a merged ribbon (the merge's sort, JNSCE, puts
+        // The command came into the collection from a merged ribbon (the merge's sort, CommandMergeOrderComparer, puts
         // it after the own commands of the same merge order).
         internal bool i()
         {

@@ -648,7 +648,7 @@ namespace Janus.Windows.Ribbon
             }
 
             #region Sortează comenzile.
-            JNSCE comparer = new JNSCE(this);
+            CommandMergeOrderComparer comparer = new CommandMergeOrderComparer(this);
             InnerList.Sort(comparer);
             UpdateCommandIndices();
             #endregion
@@ -731,7 +731,7 @@ namespace Janus.Windows.Ribbon
             }
 
             #region Sortează comenzile.
-            JNSCH comparer = new JNSCH(this);
+            CommandPositionComparer comparer = new CommandPositionComparer(this);
             InnerList.Sort(comparer);
             UpdateCommandIndices();
             #endregion

@@ -2,9 +2,9 @@ using System.Collections;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCI : IComparer
+	internal class RibbonTabPositionComparer : IComparer
 	{
-		internal JNSCI()
+		internal RibbonTabPositionComparer()
 		{
 		}
 

@@ -2,9 +2,9 @@ using System.Collections;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCG : IComparer
+	internal class RibbonTabMergeOrderComparer : IComparer
 	{
-		internal JNSCG()
+		internal RibbonTabMergeOrderComparer()
 		{
 		}
 
@@ -14,18 +14,18 @@ namespace Janus.Windows.Ribbon
 			{
 				return 0;
 			}
-			RibbonContextualTab left = (RibbonContextualTab)x;
-			RibbonContextualTab right = (RibbonContextualTab)y;
+			RibbonTab left = (RibbonTab)x;
+			RibbonTab right = (RibbonTab)y;
 			int num = left.MergeOrder;
 			num = num.CompareTo(right.MergeOrder);
 			if (num == 0)
 			{
-				bool leftIsContextual = left.e();
-				bool rightIsContextual = right.e();
+				bool leftIsContextual = left.c();
+				bool rightIsContextual = right.c();
 				num = leftIsContextual.CompareTo(rightIsContextual);
 				if (num == 0)
 				{
-					num = left.c().CompareTo(right.c());
+					num = left.Index.CompareTo(right.Index);
 				}
 			}
 			return num;

@@ -2,11 +2,11 @@ using System.Collections;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCH : IComparer
+	internal class CommandPositionComparer : IComparer
 	{
 		private IList commands;
 
-		internal JNSCH(IList commands)
+		internal CommandPositionComparer(IList commands)
 		{
 			this.commands = commands;
 		}

@@ -2,9 +2,9 @@ using System.Collections;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCF : IComparer
+	internal class ContextualTabMergeOrderComparer : IComparer
 	{
-		internal JNSCF()
+		internal ContextualTabMergeOrderComparer()
 		{
 		}
 
@@ -14,18 +14,18 @@ namespace Janus.Windows.Ribbon
 			{
 				return 0;
 			}
-			RibbonTab left = (RibbonTab)x;
-			RibbonTab right = (RibbonTab)y;
+			RibbonContextualTab left = (RibbonContextualTab)x;
+			RibbonContextualTab right = (RibbonContextualTab)y;
 			int num = left.MergeOrder;
 			num = num.CompareTo(right.MergeOrder);
 			if (num == 0)
 			{
-				bool leftIsContextual = left.c();
-				bool rightIsContextual = right.c();
+				bool leftIsContextual = left.e();
+				bool rightIsContextual = right.e();
 				num = leftIsContextual.CompareTo(rightIsContextual);
 				if (num == 0)
 				{
-					num = left.Index.CompareTo(right.Index);
+					num = left.c().CompareTo(right.c());
 				}
 			}
 			return num;

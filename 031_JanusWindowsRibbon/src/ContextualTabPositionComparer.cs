@@ -2,9 +2,9 @@ using System.Collections;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCJ : IComparer
+	internal class ContextualTabPositionComparer : IComparer
 	{
-		internal JNSCJ()
+		internal ContextualTabPositionComparer()
 		{
 		}
 

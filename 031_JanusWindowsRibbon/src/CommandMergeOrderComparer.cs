@@ -2,11 +2,11 @@ using System.Collections;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCE : IComparer
+	internal class CommandMergeOrderComparer : IComparer
 	{
 		private IList commands;
 
-		internal JNSCE(IList commands)
+		internal CommandMergeOrderComparer(IList commands)
 		{
 			this.commands = commands;
 		}
