@@ -636,21 +636,21 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_ControlRemoved(object sender, ControlEventArgs e)
         {
-            // Every MdiClient removed from the form is passed to JNSCC.Detach, with no design-mode or
+            // Every MdiClient removed from the form is passed to MdiClientMenuFilter.Detach, with no design-mode or
             // handle check.
             if (e.Control is MdiClient)
             {
-                JNSCC.Detach((MdiClient)e.Control);
+                MdiClientMenuFilter.Detach((MdiClient)e.Control);
             }
         }
 
         private void ParentForm_ControlAdded(object sender, ControlEventArgs e)
         {
-            // An added MdiClient is passed to JNSCC.Attach only at run time, after the form handle
+            // An added MdiClient is passed to MdiClientMenuFilter.Attach only at run time, after the form handle
             // exists and while u() is true.
             if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
             {
-                JNSCC.Attach((MdiClient)e.Control);
+                MdiClientMenuFilter.Attach((MdiClient)e.Control);
             }
         }
 

@@ -5,7 +5,7 @@ using System;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCC : NativeWindow
+	internal class MdiClientMenuFilter : NativeWindow
 	{
 		private static ArrayList instances;
 
@@ -14,29 +14,29 @@ namespace Janus.Windows.Ribbon
 
 		internal static void Attach(MdiClient client)
 		{
-			if (JNSCC.instances == null)
+			if (MdiClientMenuFilter.instances == null)
 			{
-				JNSCC.instances = new ArrayList();
+				MdiClientMenuFilter.instances = new ArrayList();
 			}
-			foreach (JNSCC f in JNSCC.instances)
+			foreach (MdiClientMenuFilter f in MdiClientMenuFilter.instances)
 			{
 				if (f.mdiClient == client)
 				{
 					return;
 				}
 			}
-			JNSCC window = new JNSCC(client, true, false);
-			JNSCC.instances.Add(window);
+			MdiClientMenuFilter window = new MdiClientMenuFilter(client, true, false);
+			MdiClientMenuFilter.instances.Add(window);
 		}
 
 		internal static void Detach(MdiClient client)
 		{
-			if (JNSCC.instances == null || client == null)
+			if (MdiClientMenuFilter.instances == null || client == null)
 			{
 				return;
 			}
-			JNSCC f = null;
-			foreach (JNSCC g in JNSCC.instances)
+			MdiClientMenuFilter f = null;
+			foreach (MdiClientMenuFilter g in MdiClientMenuFilter.instances)
 			{
 				if (g.mdiClient == client)
 				{
@@ -47,11 +47,11 @@ namespace Janus.Windows.Ribbon
 			if (f != null)
 			{
 				f.Dispose();
-				JNSCC.instances.Remove(f);
+				MdiClientMenuFilter.instances.Remove(f);
 			}
 		}
 
-		private JNSCC(MdiClient ctl, bool menu, bool tabs)
+		private MdiClientMenuFilter(MdiClient ctl, bool menu, bool tabs)
 		{
 			this.mdiClient = ctl;
 			if (ctl.Visible)
