@@ -115,7 +115,7 @@ namespace Janus.Windows.Ribbon
 
             defaultTexts = new string[enumSize];
 
-            // One default per RibbonBuiltInText value: the caption buttons' tool tips (JNSCD) and the
+            // One default per RibbonBuiltInText value: the caption buttons' tool tips (MdiChildControlBox) and the
             // entries of the quick access menus (Ribbon.ShowQuickCustomizeMenu and the customize
             // button's menu).
             defaultTexts[(int)RibbonBuiltInText.Minimize] = "Minimize";

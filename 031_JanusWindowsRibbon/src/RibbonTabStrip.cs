@@ -47,7 +47,7 @@ namespace Janus.Windows.Ribbon
 
         private ButtonArea pressedItem;
 
-        internal JNSCD controlBox;
+        internal MdiChildControlBox controlBox;
 
         private ButtonArea minimizeButton;
 
@@ -649,7 +649,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox == null)
                 {
-                    this.controlBox = new JNSCD(this.ribbon);
+                    this.controlBox = new MdiChildControlBox(this.ribbon);
                 }
                 int controlBoxWidth = buttonSize * 3;
                 System.Drawing.Rectangle controlBoxBounds = new System.Drawing.Rectangle(bounds.Right - controlBoxWidth - 1, bounds.Y + (bounds.Height - buttonSize) / 2, controlBoxWidth, buttonSize);

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCD
+	internal class MdiChildControlBox
 	{
 		private Janus.Windows.Ribbon.ButtonArea maximizeButton;
 		private Janus.Windows.Ribbon.ButtonArea minimizeButton;
@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 		private Ribbon ribbon;
 		private Rectangle bounds;
 
-		public JNSCD(Ribbon ribbon)
+		public MdiChildControlBox(Ribbon ribbon)
 		{
 			this.ribbon = ribbon;
 			this.maximizeButton = new ButtonArea(ribbon);
