@@ -1,7 +1,7 @@
 /*
  * The user32, gdi32 and uxtheme functions and structures the ribbon's drawing and window hooks
  * call: device contexts and bitmaps for glowing caption text, icon bitmaps, system metrics of the
- * form frame, the window procedure that JNSCN puts in place, and the messages, redraws, window
+ * form frame, the window procedure that WindowProcedureHook puts in place, and the messages, redraws, window
  * positions and properties of the form the ribbon draws the frame of.
  */
 using System;

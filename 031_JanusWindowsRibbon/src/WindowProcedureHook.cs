@@ -2,7 +2,7 @@ using System.Security.Permissions;
 using System;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCN
+    internal class WindowProcedureHook
     {
         #region Fields
 
@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Construye un nuevo objeto de host de la ventana nativa original.
         /// </summary>
-        internal JNSCN()
+        internal WindowProcedureHook()
         {
             this.hWnd = IntPtr.Zero;
 
