@@ -2476,7 +2476,7 @@ namespace Janus.Windows.Ribbon
             dragMouseDownLocation = Point.Empty;
             this.AllowDrop = true;
             ChildMenu = null;
-            JNSCQ dd1 = new JNSCQ(DesignSelectedItem);
+            DesignerDragData dd1 = new DesignerDragData(DesignSelectedItem);
             this.DoDragDrop(dd1, DragDropEffects.All);
 
             this.AllowDrop = false;
@@ -3039,7 +3039,7 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnDragOver(DragEventArgs drgevent)
         {
-            if (drgevent.Data.GetDataPresent(typeof(JNSCQ)))
+            if (drgevent.Data.GetDataPresent(typeof(DesignerDragData)))
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
                 LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
@@ -3069,9 +3069,9 @@ namespace Janus.Windows.Ribbon
         protected override void OnDragDrop(DragEventArgs e)
         {
             FocusItem = null;
-            if (e.Data.GetDataPresent(typeof(JNSCQ)))
+            if (e.Data.GetDataPresent(typeof(DesignerDragData)))
             {
-                JNSCQ dd = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
+                DesignerDragData dd = (DesignerDragData)e.Data.GetData(typeof(DesignerDragData));
                 Point p = this.PointToClient(new Point(e.X, e.Y));
                 LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
                 if (wi != null && wi != dd.LayoutItem)

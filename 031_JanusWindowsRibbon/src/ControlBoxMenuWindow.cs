@@ -460,9 +460,9 @@ namespace Janus.Windows.Ribbon
 		protected override void OnDragDrop(System.Windows.Forms.DragEventArgs e)
 		{
 			FocusItem = null;
-			if (e.Data.GetDataPresent(typeof(JNSCQ)))
+			if (e.Data.GetDataPresent(typeof(DesignerDragData)))
 			{
-				JNSCQ jNSCQ = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
+				DesignerDragData jNSCQ = (DesignerDragData)e.Data.GetData(typeof(DesignerDragData));
 				System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
 				LayoutItem jNSW = FindItemFromPoint(point.X, point.Y);
 				if (jNSW != null && jNSW != jNSCQ.LayoutItem)

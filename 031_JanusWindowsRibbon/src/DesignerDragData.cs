@@ -1,7 +1,7 @@
 using Janus.Windows.UI.CommandBars;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCQ
+    internal class DesignerDragData
     {
         private LayoutItem layoutItem;
 
@@ -9,17 +9,17 @@ namespace Janus.Windows.Ribbon
 
         private RibbonTab tab;
 
-        public JNSCQ(LayoutItem item)
+        public DesignerDragData(LayoutItem item)
         {
             this.layoutItem = item;
         }
 
-        public JNSCQ(CommandBase command)
+        public DesignerDragData(CommandBase command)
         {
             this.command = command;
         }
 
-        public JNSCQ(RibbonTab tab)
+        public DesignerDragData(RibbonTab tab)
         {
             this.tab = tab;
         }
