@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
         internal MenuShadowWindow shadow;
         internal bool designInMenu;
         private JNSBN newItemButton;
-        internal JNSCR editItem;
+        internal CommandEditItem editItem;
         private LayoutItem designSelectedItem;
         internal CommandBase editingCommand;
         private CommandBase newCommand;
@@ -690,7 +690,7 @@ namespace Janus.Windows.Ribbon
                         style = defaultSizeStyle;
                 }
 
-                editItem = new JNSCR(command, this, style);
+                editItem = new CommandEditItem(command, this, style);
                 return editItem;
             }
 

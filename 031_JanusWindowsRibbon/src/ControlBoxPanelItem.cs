@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
 				{
 					style = CommandSizeStyle.Large;
 				}
-				menuOwner.editItem = new JNSCR(command, menuOwner, style);
+				menuOwner.editItem = new CommandEditItem(command, menuOwner, style);
 				return menuOwner.editItem;
 			}
 
@@ -207,11 +207,11 @@ namespace Janus.Windows.Ribbon
 
 		protected int GetLayoutItemHeight(LayoutItem item, int defaultSmallItemHeight)
 		{
-			if (item is JNSCR)
+			if (item is CommandEditItem)
 			{
-				// JNSCR keeps its row height in imageWidth: the small row height, or a large image
+				// CommandEditItem keeps its row height in imageWidth: the small row height, or a large image
 				// plus 12 for a large command.
-				return (item as JNSCR).imageWidth;
+				return (item as CommandEditItem).imageWidth;
 			}
 			switch (item.CommandType)
 			{

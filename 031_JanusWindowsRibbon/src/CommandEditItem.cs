@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCR : LayoutItem
+    internal class CommandEditItem : LayoutItem
     {
         #region Fields
 
@@ -29,9 +29,9 @@ namespace Janus.Windows.Ribbon
         /// Construye un nuevo objeto de elemento de comando.
         /// </summary>
         /// <param name="command">Comando referenciado por el <see cref="LayoutItem"/>.</param>
-        /// <param name="owner">Propietario del <see cref="JNSCR"/>.</param>
+        /// <param name="owner">Propietario del <see cref="CommandEditItem"/>.</param>
         /// <param name="sizeStyle">Estilo del tamaño.</param>
-        public JNSCR(CommandBase command, ICommandHost owner, CommandSizeStyle sizeStyle)
+        public CommandEditItem(CommandBase command, ICommandHost owner, CommandSizeStyle sizeStyle)
             : base(command, owner, null)
         {
             this.SizeStyle = sizeStyle;
@@ -170,7 +170,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Dibuja el <see cref="JNSCR"/>.
+        /// Dibuja el <see cref="CommandEditItem"/>.
         /// </summary>
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
             Font font, Color foreColor, Rectangle clipRect)
