@@ -734,7 +734,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Gallery:
                     return ((MenuGalleryItem)wi).ViewportSize.Height;
                 case CommandType.Separator:
-                    if (wi is JNSCU)
+                    if (wi is MenuGroupSeparatorItem)
                         return 2;
                     else
                         return ((MenuSeparatorItem)wi).GetHeight(this.Font);
@@ -939,7 +939,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.lw != CommandType.Gallery)
                 {
-                    JNSCU separator = new JNSCU(this);
+                    MenuGroupSeparatorItem separator = new MenuGroupSeparatorItem(this);
                     separator.m_Order = itemsList.Count;
                     itemsList.Add(separator);
                     wiContainer.a(separator);

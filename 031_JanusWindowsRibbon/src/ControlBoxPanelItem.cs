@@ -226,7 +226,7 @@ namespace Janus.Windows.Ribbon
 					return galleryItem.ViewportSize.Height;
 
 				case CommandType.Separator:
-					if (item is JNSCU)
+					if (item is MenuGroupSeparatorItem)
 					{
 						return 2;
 					}

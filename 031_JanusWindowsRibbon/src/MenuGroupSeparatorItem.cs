@@ -5,15 +5,15 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSCU : LayoutItem
+    internal class MenuGroupSeparatorItem : LayoutItem
     {
         #region Constructors
 
         /// <summary>
-        /// Constructs a new instance of <see cref="JNSCU"/>.
+        /// Constructs a new instance of <see cref="MenuGroupSeparatorItem"/>.
         /// </summary>
         /// <param name="parentControl"></param>
-        public JNSCU(Control parentControl)
+        public MenuGroupSeparatorItem(Control parentControl)
             : base(parentControl)
         {
         }
