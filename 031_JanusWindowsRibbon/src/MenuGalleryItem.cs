@@ -629,7 +629,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.Ribbon != null && this.Ribbon.IsInDesignMode)
             {
-                this.items.Add(new JNSAR(this.Ribbon, this.gallery));
+                this.items.Add(new NewGalleryItemDesignerItem(this.Ribbon, this.gallery));
             }
             this.BuildRows();
             this.separatorHeight = font.Height + 6;

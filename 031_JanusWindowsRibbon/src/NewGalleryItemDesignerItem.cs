@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSAR : GalleryItemLayoutItem
+    internal class NewGalleryItemDesignerItem : GalleryItemLayoutItem
     {
         /// <summary>
         /// The owner gallery.
@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Constructors ·
 
-        internal JNSAR(Ribbon ribbon, Gallery gallery)
+        internal NewGalleryItemDesignerItem(Ribbon ribbon, Gallery gallery)
             : base(null, null, null, false)
         {
             this.Ribbon = ribbon;
