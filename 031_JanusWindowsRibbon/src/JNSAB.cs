@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.Ribbon.IsInDesignMode)
             {
-                JNSAP jnsap = new JNSAP(this.Ribbon, this);
+                BackstageNewCommandDesignerItem jnsap = new BackstageNewCommandDesignerItem(this.Ribbon, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
                 val = Math.Max(jnsap.Width, val);
                 this.CommandLayoutItems.Add(jnsap);
@@ -247,7 +247,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        // The designer's add item (JNSAP) drops new commands into the panel: the kinds it lays out.
+        // The designer's add item (BackstageNewCommandDesignerItem) drops new commands into the panel: the kinds it lays out.
         bool ICommandLayout.CanAddCommand(CommandType commandType)
         {
             return commandType == Janus.Windows.Ribbon.CommandType.SmallButton

@@ -4,14 +4,14 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAP : LayoutItem
+	internal class BackstageNewCommandDesignerItem : LayoutItem
 	{
 		private RibbonContextMenu contextMenu;
 		private ICommandLayout owner;
 		private Rectangle arrowBounds;
 		private Rectangle dropDownBounds;
 		private int arrowWidth = 12;
-		internal JNSAP(Ribbon ribbon, ICommandLayout owner)
+		internal BackstageNewCommandDesignerItem(Ribbon ribbon, ICommandLayout owner)
 			: base((Control)ribbon)
 		{
 			Ribbon = ribbon;
