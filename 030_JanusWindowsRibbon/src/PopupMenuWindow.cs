@@ -112,7 +112,7 @@ namespace Janus.Windows.Ribbon
         public RibbonColors parentMenuColorScheme;
         internal MenuShadowWindow shadow;
         internal bool designInMenu;
-        private JNSBN newItemButton;
+        private NewCommandDesignerItem newItemButton;
         internal CommandEditItem editItem;
         private LayoutItem designSelectedItem;
         internal CommandBase editingCommand;
@@ -2865,7 +2865,7 @@ namespace Janus.Windows.Ribbon
 
             if (designInMenu)
             {
-                if (wi is JNSBN) wi.OnMouseMove(e);
+                if (wi is NewCommandDesignerItem) wi.OnMouseMove(e);
                 DesignHotItem = wi;
                 if (wi is MenuGalleryItem)
                 {
@@ -2941,7 +2941,7 @@ namespace Janus.Windows.Ribbon
                 LayoutItem wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
-                    if (wi is JNSBN)
+                    if (wi is NewCommandDesignerItem)
                     {
                         wi.OnMouseDown(e);
                         return;
@@ -3043,7 +3043,7 @@ namespace Janus.Windows.Ribbon
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
                 LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
-                if (!(wi is JNSBN))
+                if (!(wi is NewCommandDesignerItem))
                 {
                     if (Control.ModifierKeys == Keys.Control)
                         drgevent.Effect = DragDropEffects.Copy;
@@ -3216,7 +3216,7 @@ namespace Janus.Windows.Ribbon
 
         protected void DrawSelectedItem(Graphics g)
         {
-            if (DesignHotItem != null && !(DesignHotItem is JNSBN) && DesignHotItem.Command != editingCommand)
+            if (DesignHotItem != null && !(DesignHotItem is NewCommandDesignerItem) && DesignHotItem.Command != editingCommand)
             {
                 DrawTickedLine(g, DesignHotItem.ml, DashStyle.Dot);
             }
@@ -3422,12 +3422,12 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.designHotItem != null)
                     {
-                        if (this.designHotItem is JNSBN)
+                        if (this.designHotItem is NewCommandDesignerItem)
                             this.designHotItem.Hot = false;
                         else if (this.designHotItem.CommandType == CommandType.Gallery)
                             ((MenuGalleryItem)this.designHotItem).HoverItem = null;
                     }
-                    if (value is JNSBN)
+                    if (value is NewCommandDesignerItem)
                         value.Hot = true;
 
                     this.designHotItem = value;
@@ -3437,13 +3437,13 @@ namespace Janus.Windows.Ribbon
         }
 
         #region Design time code
-        public JNSBN NewItemButton
+        public NewCommandDesignerItem NewItemButton
         {
             get
             {
                 if (newItemButton == null)
                 {
-                    newItemButton = new JNSBN(this, this, true);
+                    newItemButton = new NewCommandDesignerItem(this, this, true);
                 }
                 return newItemButton;
             }
@@ -3713,7 +3713,7 @@ namespace Janus.Windows.Ribbon
 
         private void DoDesignMouseUp(LayoutItem wi, MouseEventArgs e)
         {
-            if (wi is JNSBN)
+            if (wi is NewCommandDesignerItem)
             {
                 wi.OnMouseUp(e);
                 return;

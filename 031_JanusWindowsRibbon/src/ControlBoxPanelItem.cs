@@ -21,7 +21,7 @@ namespace Janus.Windows.Ribbon
 		private ControlBoxPanelType panelType;
 		private LayoutItem focusedItem;
 		private LayoutItem pressedItem;
-		private JNSBN containerLayoutItem;
+		private NewCommandDesignerItem containerLayoutItem;
 
 		#endregion
 
@@ -110,13 +110,13 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// The designer's new-command item at the end of the panel while the menu is designed.
-		public JNSBN ContainerLayoutItem
+		public NewCommandDesignerItem ContainerLayoutItem
 		{
 			get
 			{
 				if (containerLayoutItem == null)
 				{
-					containerLayoutItem = new JNSBN(this.Owner, this, false);
+					containerLayoutItem = new NewCommandDesignerItem(this.Owner, this, false);
 				}
 				return containerLayoutItem;
 			}

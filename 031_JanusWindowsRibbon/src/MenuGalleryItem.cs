@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon
 
         private LayoutItem hoverItem;
 
-        private JNSBN contextMenu;
+        private NewCommandDesignerItem contextMenu;
 
         private JNSDO scrollBar;
 
@@ -367,13 +367,13 @@ namespace Janus.Windows.Ribbon
 
         #region | Context menu |
 
-        public JNSBN ContextMenu
+        public NewCommandDesignerItem ContextMenu
         {
             get
             {
                 if (this.contextMenu == null)
                 {
-                    this.contextMenu = new JNSBN(this.Owner, this, true);
+                    this.contextMenu = new NewCommandDesignerItem(this.Owner, this, true);
                 }
                 return this.contextMenu;
             }

@@ -183,7 +183,7 @@ namespace Janus.Windows.Ribbon
             LayoutItem item = this.FindItemFromPoint(e.X, e.Y);
             if (this.PressedScrollBar != null)
             {
-                if (item is JNSBN)
+                if (item is NewCommandDesignerItem)
                 {
                     item.OnMouseMove(e);
                 }

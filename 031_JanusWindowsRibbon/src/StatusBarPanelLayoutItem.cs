@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 
             if (DesignerMouseIn)
             {
-                LayoutItem addCommandLayoutItem = new JNSBN(statusBar_, this, false);
+                LayoutItem addCommandLayoutItem = new NewCommandDesignerItem(statusBar_, this, false);
                 layoutItems_.Add(addCommandLayoutItem);
             }
 

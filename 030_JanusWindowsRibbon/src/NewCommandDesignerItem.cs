@@ -8,9 +8,9 @@ using System.Drawing.Imaging;
 using Janus.Windows.Ribbon.Design;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBN : LayoutItem
+    internal class NewCommandDesignerItem : LayoutItem
     {
-        public JNSBN(ICommandHost itemOwner, ICommandLayout owner, bool drawImageArea)
+        public NewCommandDesignerItem(ICommandHost itemOwner, ICommandLayout owner, bool drawImageArea)
             : base(null, itemOwner, null)
         {
             _owner = owner;
