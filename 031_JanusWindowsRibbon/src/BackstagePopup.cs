@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 		private BackstageMenu backstageMenu;
 		private Ribbon ribbon;
 		private nint ownerHandle = IntPtr.Zero;
-		internal JNSAB itemsPanel;
+		internal BackstageItemsPanel itemsPanel;
 		private ICommandHost parentHost;
 		private BackstageTab selectedTab;
 		private LayoutItem selectedItem;
@@ -24,7 +24,7 @@ namespace Janus.Windows.Ribbon
 			this.ribbon = ribbon;
 			parentHost = ribbon;
 			backstageMenu = backStageMenu;
-			itemsPanel = new JNSAB(backStageMenu, this);
+			itemsPanel = new BackstageItemsPanel(backStageMenu, this);
 			tabPagePanel = new System.Windows.Forms.Panel();
 			Controls.Add(tabPagePanel);
 			SetStyle(System.Windows.Forms.ControlStyles.UserPaint, value: true);

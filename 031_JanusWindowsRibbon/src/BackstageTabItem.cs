@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
         public BackstageTabItem(BackstageTab backStageTab, ICommandHost owner, LayoutItem layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
         {
             this.backstageTab = backStageTab;
-            // A tab item's host is the backstage view (JNSAB hands it its own host, the BackstagePopup).
+            // A tab item's host is the backstage view (BackstageItemsPanel hands it its own host, the BackstagePopup).
             BackstagePopup backstageOwner = owner as BackstagePopup;
             if (backstageOwner != null)
             {

@@ -9,12 +9,12 @@ namespace Janus.Windows.Ribbon
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    internal class JNSAB : ContainerItem, ICommandLayout
+    internal class BackstageItemsPanel : ContainerItem, ICommandLayout
     {
         private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
         internal bool nm;
 
-        public JNSAB(BackstageMenu backStageMenu, ICommandHost owner) : base(null, owner, null)
+        public BackstageItemsPanel(BackstageMenu backStageMenu, ICommandHost owner) : base(null, owner, null)
         {
             this.backstageMenu = backStageMenu;
             this.Ribbon = backStageMenu.Ribbon;
