@@ -598,11 +598,11 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-        internal override Janus.Windows.Ribbon.Design.JNSE GetDropInfo(Point point, CommandBase command)
+        internal override Janus.Windows.Ribbon.Design.DesignerDropInfo GetDropInfo(Point point, CommandBase command)
 		{
 			if (CommandLayoutItems.Count == 0)
 			{
-				Janus.Windows.Ribbon.Design.JNSE d = new Janus.Windows.Ribbon.Design.JNSE();
+				Janus.Windows.Ribbon.Design.DesignerDropInfo d = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
 				d.Index = 0;
 				d.Bounds = ml;
 

@@ -77,11 +77,11 @@ namespace Janus.Windows.Ribbon
             }
             return height;
         }
-		internal override JNSE GetDropInfo(Point pt, CommandBase command)
+		internal override DesignerDropInfo GetDropInfo(Point pt, CommandBase command)
         {
             if (CommandLayoutItems.Count == 0)
             {
-                JNSE tgl = new JNSE();
+                DesignerDropInfo tgl = new DesignerDropInfo();
                 tgl.Bounds = ml;
                 tgl.Index = 0;
                 return tgl;
@@ -98,7 +98,7 @@ namespace Janus.Windows.Ribbon
                         return null;
                     if (pt.Y < colRect.Y)
                     {
-                        JNSE tgl = new JNSE();
+                        DesignerDropInfo tgl = new DesignerDropInfo();
                         LayoutItem firstItem = col.items[0];
                         tgl.Bounds = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(firstItem);
@@ -107,7 +107,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         LayoutItem lastItem = col.items[col.items.Count - 1];
-                        JNSE tgl = new JNSE();
+                        DesignerDropInfo tgl = new DesignerDropInfo();
                         tgl.Bounds = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
                             return null;
                     if (pt.X < colRect.X)
                     {
-                        JNSE tgl = new JNSE();
+                        DesignerDropInfo tgl = new DesignerDropInfo();
                         LayoutItem firstItem = col.items[0];
                         tgl.Bounds = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(firstItem);
@@ -132,7 +132,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         LayoutItem lastItem = col.GetItems()[col.items.Count - 1];
-                        JNSE tgl = new JNSE();
+                        DesignerDropInfo tgl = new DesignerDropInfo();
                         tgl.Bounds = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(lastItem);

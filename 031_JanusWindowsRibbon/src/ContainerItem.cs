@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
 
 		// Where a command dragged over the container in the designer would drop; null where the
 		// container takes none (groups, button groups and command boxes answer).
-		internal virtual Design.JNSE GetDropInfo(System.Drawing.Point pt, CommandBase command)
+		internal virtual Design.DesignerDropInfo GetDropInfo(System.Drawing.Point pt, CommandBase command)
 		{
 			return null;
 		}

@@ -1706,14 +1706,14 @@ namespace Janus.Windows.Ribbon
 
         #region Design Mode support
 
-        internal override Janus.Windows.Ribbon.Design.JNSE GetDropInfo(Point pt, CommandBase command)
+        internal override Janus.Windows.Ribbon.Design.DesignerDropInfo GetDropInfo(Point pt, CommandBase command)
         {
             if (vertical)
                 return null;
 
             if (CommandLayoutItems.Count == 0)
             {
-                Janus.Windows.Ribbon.Design.JNSE di2 = new Janus.Windows.Ribbon.Design.JNSE();
+                Janus.Windows.Ribbon.Design.DesignerDropInfo di2 = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
                 di2.Bounds = ml;
                 di2.Index = 0;
                 return di2;
@@ -1737,7 +1737,7 @@ namespace Janus.Windows.Ribbon
 
                         if (pt.Y < r.Y)
                         {
-                            Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
+                            Janus.Windows.Ribbon.Design.DesignerDropInfo di = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
                             LayoutItem firstcommand = subGroup.items[0];
                             di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
                             di.Index = CommandLayoutItems.IndexOf(firstcommand);
@@ -1746,7 +1746,7 @@ namespace Janus.Windows.Ribbon
                         else
                         {
                             LayoutItem lastCommand = subGroup.items[subGroup.items.Count - 1];
-                            Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
+                            Janus.Windows.Ribbon.Design.DesignerDropInfo di = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
                             di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
                             di.Index = CommandLayoutItems.IndexOf(lastCommand);
 

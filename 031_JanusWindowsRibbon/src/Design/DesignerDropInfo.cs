@@ -7,7 +7,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon.Design
 {
-    internal class JNSE
+    internal class DesignerDropInfo
     {
         public Rectangle Bounds;
         public int Index;
