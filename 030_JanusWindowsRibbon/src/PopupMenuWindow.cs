@@ -2244,9 +2244,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (wi.HasChildren)
                 {
-                    if (wi is JNSBB)
+                    if (wi is MenuButtonItemBase)
                     {
-                        JNSBB win = wi as JNSBB;
+                        MenuButtonItemBase win = wi as MenuButtonItemBase;
                         if (win != null && win.CliLeftPart)
                         {
                             CloseMenu(CommandCloseReason.CommandClicked);
@@ -3728,7 +3728,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
             }
-            else if (wi is JNSBB && isPrimarySelection)
+            else if (wi is MenuButtonItemBase && isPrimarySelection)
             {
                 BeginItemEdit(wi);
             }

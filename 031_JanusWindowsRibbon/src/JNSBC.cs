@@ -8,7 +8,7 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBC : JNSBB
+	internal class JNSBC : MenuButtonItemBase
 	{
 		public JNSBC(ButtonCommand command, ICommandHost owner)
 			: base(command, owner)

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBB : LayoutItem, IDropDownCommand
+    internal class MenuButtonItemBase : LayoutItem, IDropDownCommand
     {
         internal bool CliLeftPart;
         bool Left;
@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
         internal Rectangle DropDownBounds;
         protected bool DontUsePaintHelper;
 
-        public JNSBB(ButtonCommand command, ICommandHost owner)
+        public MenuButtonItemBase(ButtonCommand command, ICommandHost owner)
             : base(command, owner, null)
         {
             DontUsePaintHelper = true;
