@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
 {
     using System.Drawing;
 
-    internal class LargeMenuItem : JNSBC
+    internal class LargeMenuItem : MenuButtonItem
     {
         // Fields
         public int staticHeight;

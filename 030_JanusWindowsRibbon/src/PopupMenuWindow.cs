@@ -709,7 +709,7 @@ namespace Janus.Windows.Ribbon
                     if (styleSmall == CommandSizeStyle.Large)
                         return new LargeMenuItem(command as ButtonCommand, this);
                     else
-                        return new JNSBC(command as ButtonCommand, this);
+                        return new MenuButtonItem(command as ButtonCommand, this);
             }
         }
 

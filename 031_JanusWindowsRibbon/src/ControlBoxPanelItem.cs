@@ -200,7 +200,7 @@ namespace Janus.Windows.Ribbon
 					}
 					else
 					{
-						return new JNSBC(command as ButtonCommand, this.Owner);
+						return new MenuButtonItem(command as ButtonCommand, this.Owner);
 					}
 			}
 		}

@@ -8,9 +8,9 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBC : MenuButtonItemBase
+	internal class MenuButtonItem : MenuButtonItemBase
 	{
-		public JNSBC(ButtonCommand command, ICommandHost owner)
+		public MenuButtonItem(ButtonCommand command, ICommandHost owner)
 			: base(command, owner)
 		{
 		}
