@@ -660,7 +660,7 @@ namespace Janus.Windows.Ribbon
             if (element != null)
             {
                 Rectangle rectangle = element.ml;
-                if (element is JNSBG)
+                if (element is StatusBarPanelItem)
                     rectangle.Inflate(0, -3);
                 return rectangle;
             }
@@ -723,14 +723,14 @@ namespace Janus.Windows.Ribbon
             bool foundSpring = false;
             foreach (LayoutItem element in this.leftBarManager.layoutItems_)
             {
-                if (element is JNSBG &&
+                if (element is StatusBarPanelItem &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
             
             foreach (LayoutItem element in this.rightBarManager.layoutItems_)
             {
-                if (element is JNSBG &&
+                if (element is StatusBarPanelItem &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
@@ -743,7 +743,7 @@ namespace Janus.Windows.Ribbon
                 {
                     foreach (LayoutItem element in this.leftBarManager.layoutItems_)
                     {
-                        if (element is JNSBG && 
+                        if (element is StatusBarPanelItem && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                         {
                            
@@ -755,7 +755,7 @@ namespace Janus.Windows.Ribbon
                     }
                     foreach (LayoutItem element in this.rightBarManager.layoutItems_)
                     {
-                        if (element is JNSBG && 
+                        if (element is StatusBarPanelItem && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                         {
                             element.Width++;

@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Label:
                     return new LabelItem(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:
-                    return new JNSBG(command as StatusBarPanel, statusBar_, null);
+                    return new StatusBarPanelItem(command as StatusBarPanel, statusBar_, null);
                 default:
                     return null;
             }
@@ -153,7 +153,7 @@ namespace Janus.Windows.Ribbon
 
                 panelWidth += layoutItem.Width;
 
-                if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
+                if (layoutItem is StatusBarPanelItem && i < layoutItems_.Count - 1)
                 {
                     panelWidth += separatorWidth;
                 }
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
 
                 count += layoutItem.Width;
 
-                if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
+                if (layoutItem is StatusBarPanelItem && i < layoutItems_.Count - 1)
                 {
                     count += separatorWidth;
                 }
@@ -240,7 +240,7 @@ namespace Janus.Windows.Ribbon
 
                     x += layoutItem.ml.Width;
 
-                    if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
+                    if (layoutItem is StatusBarPanelItem && i < layoutItems_.Count - 1)
                     {
                         x += separatorWidth;
                     }
@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
 
-                    if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
+                    if (layoutItem is StatusBarPanelItem && i < layoutItems_.Count - 1)
                     {
                         DrawPanelSeparator(g, layoutItem.ml.Right, colorScheme);
                     }

@@ -5,9 +5,9 @@ using System.Drawing;
 namespace Janus.Windows.Ribbon
 {
 	/// <summary>
-	/// Summary description for JNSBG.
+	/// Summary description for StatusBarPanelItem.
 	/// </summary>
-	internal class JNSBG : ButtonItem
+	internal class StatusBarPanelItem : ButtonItem
 	{
 		#region Private Members
 		
@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBG(ButtonCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
+		public StatusBarPanelItem(ButtonCommand command, ICommandHost owner, LayoutItem layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			textCenterAligned = command.Style != CommandStyle.Image;
