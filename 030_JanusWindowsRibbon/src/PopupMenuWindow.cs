@@ -112,8 +112,8 @@ namespace Janus.Windows.Ribbon
         public RibbonColors parentMenuColorScheme;
         internal MenuShadowWindow shadow;
         internal bool designInMenu;
-        private JNSBN newItemButton;
-        internal JNSCR editItem;
+        private NewCommandDesignerItem newItemButton;
+        internal CommandEditItem editItem;
         private LayoutItem designSelectedItem;
         internal CommandBase editingCommand;
         private CommandBase newCommand;
@@ -690,7 +690,7 @@ namespace Janus.Windows.Ribbon
                         style = defaultSizeStyle;
                 }
 
-                editItem = new JNSCR(command, this, style);
+                editItem = new CommandEditItem(command, this, style);
                 return editItem;
             }
 
@@ -709,7 +709,7 @@ namespace Janus.Windows.Ribbon
                     if (styleSmall == CommandSizeStyle.Large)
                         return new LargeMenuItem(command as ButtonCommand, this);
                     else
-                        return new JNSBC(command as ButtonCommand, this);
+                        return new MenuButtonItem(command as ButtonCommand, this);
             }
         }
 
@@ -734,7 +734,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Gallery:
                     return ((MenuGalleryItem)wi).ViewportSize.Height;
                 case CommandType.Separator:
-                    if (wi is JNSCU)
+                    if (wi is MenuGroupSeparatorItem)
                         return 2;
                     else
                         return ((MenuSeparatorItem)wi).GetHeight(this.Font);
@@ -939,7 +939,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.lw != CommandType.Gallery)
                 {
-                    JNSCU separator = new JNSCU(this);
+                    MenuGroupSeparatorItem separator = new MenuGroupSeparatorItem(this);
                     separator.m_Order = itemsList.Count;
                     itemsList.Add(separator);
                     wiContainer.a(separator);
@@ -2244,9 +2244,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (wi.HasChildren)
                 {
-                    if (wi is JNSBB)
+                    if (wi is MenuButtonItemBase)
                     {
-                        JNSBB win = wi as JNSBB;
+                        MenuButtonItemBase win = wi as MenuButtonItemBase;
                         if (win != null && win.CliLeftPart)
                         {
                             CloseMenu(CommandCloseReason.CommandClicked);
@@ -2476,7 +2476,7 @@ namespace Janus.Windows.Ribbon
             dragMouseDownLocation = Point.Empty;
             this.AllowDrop = true;
             ChildMenu = null;
-            JNSCQ dd1 = new JNSCQ(DesignSelectedItem);
+            DesignerDragData dd1 = new DesignerDragData(DesignSelectedItem);
             this.DoDragDrop(dd1, DragDropEffects.All);
 
             this.AllowDrop = false;
@@ -2865,7 +2865,7 @@ namespace Janus.Windows.Ribbon
 
             if (designInMenu)
             {
-                if (wi is JNSBN) wi.OnMouseMove(e);
+                if (wi is NewCommandDesignerItem) wi.OnMouseMove(e);
                 DesignHotItem = wi;
                 if (wi is MenuGalleryItem)
                 {
@@ -2941,7 +2941,7 @@ namespace Janus.Windows.Ribbon
                 LayoutItem wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
-                    if (wi is JNSBN)
+                    if (wi is NewCommandDesignerItem)
                     {
                         wi.OnMouseDown(e);
                         return;
@@ -3039,11 +3039,11 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnDragOver(DragEventArgs drgevent)
         {
-            if (drgevent.Data.GetDataPresent(typeof(JNSCQ)))
+            if (drgevent.Data.GetDataPresent(typeof(DesignerDragData)))
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
                 LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
-                if (!(wi is JNSBN))
+                if (!(wi is NewCommandDesignerItem))
                 {
                     if (Control.ModifierKeys == Keys.Control)
                         drgevent.Effect = DragDropEffects.Copy;
@@ -3069,9 +3069,9 @@ namespace Janus.Windows.Ribbon
         protected override void OnDragDrop(DragEventArgs e)
         {
             FocusItem = null;
-            if (e.Data.GetDataPresent(typeof(JNSCQ)))
+            if (e.Data.GetDataPresent(typeof(DesignerDragData)))
             {
-                JNSCQ dd = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
+                DesignerDragData dd = (DesignerDragData)e.Data.GetData(typeof(DesignerDragData));
                 Point p = this.PointToClient(new Point(e.X, e.Y));
                 LayoutItem wi = this.FindItemFromPoint(p.X, p.Y);
                 if (wi != null && wi != dd.LayoutItem)
@@ -3216,7 +3216,7 @@ namespace Janus.Windows.Ribbon
 
         protected void DrawSelectedItem(Graphics g)
         {
-            if (DesignHotItem != null && !(DesignHotItem is JNSBN) && DesignHotItem.Command != editingCommand)
+            if (DesignHotItem != null && !(DesignHotItem is NewCommandDesignerItem) && DesignHotItem.Command != editingCommand)
             {
                 DrawTickedLine(g, DesignHotItem.ml, DashStyle.Dot);
             }
@@ -3422,12 +3422,12 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.designHotItem != null)
                     {
-                        if (this.designHotItem is JNSBN)
+                        if (this.designHotItem is NewCommandDesignerItem)
                             this.designHotItem.Hot = false;
                         else if (this.designHotItem.CommandType == CommandType.Gallery)
                             ((MenuGalleryItem)this.designHotItem).HoverItem = null;
                     }
-                    if (value is JNSBN)
+                    if (value is NewCommandDesignerItem)
                         value.Hot = true;
 
                     this.designHotItem = value;
@@ -3437,13 +3437,13 @@ namespace Janus.Windows.Ribbon
         }
 
         #region Design time code
-        public JNSBN NewItemButton
+        public NewCommandDesignerItem NewItemButton
         {
             get
             {
                 if (newItemButton == null)
                 {
-                    newItemButton = new JNSBN(this, this, true);
+                    newItemButton = new NewCommandDesignerItem(this, this, true);
                 }
                 return newItemButton;
             }
@@ -3713,7 +3713,7 @@ namespace Janus.Windows.Ribbon
 
         private void DoDesignMouseUp(LayoutItem wi, MouseEventArgs e)
         {
-            if (wi is JNSBN)
+            if (wi is NewCommandDesignerItem)
             {
                 wi.OnMouseUp(e);
                 return;
@@ -3728,7 +3728,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
             }
-            else if (wi is JNSBB && isPrimarySelection)
+            else if (wi is MenuButtonItemBase && isPrimarySelection)
             {
                 BeginItemEdit(wi);
             }

@@ -21,7 +21,7 @@ namespace Janus.Windows.Ribbon
 		private ControlBoxPanelType panelType;
 		private LayoutItem focusedItem;
 		private LayoutItem pressedItem;
-		private JNSBN containerLayoutItem;
+		private NewCommandDesignerItem containerLayoutItem;
 
 		#endregion
 
@@ -110,13 +110,13 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// The designer's new-command item at the end of the panel while the menu is designed.
-		public JNSBN ContainerLayoutItem
+		public NewCommandDesignerItem ContainerLayoutItem
 		{
 			get
 			{
 				if (containerLayoutItem == null)
 				{
-					containerLayoutItem = new JNSBN(this.Owner, this, false);
+					containerLayoutItem = new NewCommandDesignerItem(this.Owner, this, false);
 				}
 				return containerLayoutItem;
 			}
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
 				{
 					style = CommandSizeStyle.Large;
 				}
-				menuOwner.editItem = new JNSCR(command, menuOwner, style);
+				menuOwner.editItem = new CommandEditItem(command, menuOwner, style);
 				return menuOwner.editItem;
 			}
 
@@ -200,18 +200,18 @@ namespace Janus.Windows.Ribbon
 					}
 					else
 					{
-						return new JNSBC(command as ButtonCommand, this.Owner);
+						return new MenuButtonItem(command as ButtonCommand, this.Owner);
 					}
 			}
 		}
 
 		protected int GetLayoutItemHeight(LayoutItem item, int defaultSmallItemHeight)
 		{
-			if (item is JNSCR)
+			if (item is CommandEditItem)
 			{
-				// JNSCR keeps its row height in imageWidth: the small row height, or a large image
+				// CommandEditItem keeps its row height in imageWidth: the small row height, or a large image
 				// plus 12 for a large command.
-				return (item as JNSCR).imageWidth;
+				return (item as CommandEditItem).imageWidth;
 			}
 			switch (item.CommandType)
 			{
@@ -226,7 +226,7 @@ namespace Janus.Windows.Ribbon
 					return galleryItem.ViewportSize.Height;
 
 				case CommandType.Separator:
-					if (item is JNSCU)
+					if (item is MenuGroupSeparatorItem)
 					{
 						return 2;
 					}
