@@ -470,7 +470,7 @@ namespace Janus.Web.GridEX
                             }
                             else
                             {
-                                writer.AddAttribute(HtmlTextWriterAttribute.Src, Owner.t());
+                                writer.AddAttribute(HtmlTextWriterAttribute.Src, Owner.GetCalendarDropDownButtonImage());
                             }
                             writer.RenderBeginTag(HtmlTextWriterTag.Img);
                             writer.RenderEndTag();

@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX
 									}
 								}
 							}
-							h(row);
+							CommitUpdatedRow(row);
 							row.EndEdit();
 							editRow = null;
 							updated = true;
@@ -406,7 +406,7 @@ namespace Janus.Web.GridEX
 			if (PagingMode == PagingMode.AllRows)
 			{
 				int rowsInPage = 0;
-				PageNavigatorSettings.InternalSetPageData("RowsCount", d());
+				PageNavigatorSettings.InternalSetPageData("RowsCount", GetPagedRowCount());
 				if (RepeatBrokenHierarchy && rows != null)
 				{
 					int firstIndex = 0, current = -1, counter = 0;
@@ -497,7 +497,7 @@ namespace Janus.Web.GridEX
 				else
 				{
 					int rowIndex = 0, pageStart = 0, pageEnd = 0;
-					pageCount = (int)Math.Ceiling(Convert.ToDouble(d()) / Convert.ToDouble(i()));
+					pageCount = (int)Math.Ceiling(Convert.ToDouble(GetPagedRowCount()) / Convert.ToDouble(i()));
 					for (int page = 0; page < pageCount; page++)
 					{
 						firstRecord = null;
@@ -505,9 +505,9 @@ namespace Janus.Web.GridEX
 						pageStart = page * i();
 						if (page + 1 == pageCount)
 						{
-							if (d() < (page + 1) * i())
+							if (GetPagedRowCount() < (page + 1) * i())
 							{
-								rowsInPage = d() - pageStart;
+								rowsInPage = GetPagedRowCount() - pageStart;
 							}
 						}
 

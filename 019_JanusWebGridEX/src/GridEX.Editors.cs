@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal int GetTopIndex(int pageIndex)
 		{
-			bool current = pageIndex == this.b() - 1;
+			bool current = pageIndex == this.GetCurrentPage() - 1;
 			if (current && this.RetrievedTopIndex >= 0)
 				return this.RetrievedTopIndex;
 			int top;

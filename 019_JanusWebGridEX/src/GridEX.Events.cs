@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX {
                 }
                 if (addedNodes != null) {
                     foreach (XmlNode addedNode in addedNodes) {
-                        this.d(addedNode);
+                        this.AddPostedRecord(addedNode);
                     }
                 }
                 if (removedRows != null) {

@@ -249,7 +249,7 @@ namespace Janus.Web.GridEX
 					for (int j = 0; j < rd.Count; j++)
 					{
 						JanusDataRow r1 = (JanusDataRow) rd[j];
-						GridEXRow dr = b(r1);
+						GridEXRow dr = GetGridRow(r1);
 
 						RowActionCancelEventArgs e1 = new RowActionCancelEventArgs(dr);
 						OnDeletingRecord(e1);

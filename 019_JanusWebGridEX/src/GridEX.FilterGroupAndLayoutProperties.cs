@@ -110,7 +110,7 @@ namespace Janus.Web.GridEX
         {
           JanusRow row = this.DataSourceManager.FilterRow;
           if (row != null)
-            return this.b(row);
+            return this.GetGridRow(row);
           else
             return null;
         }

@@ -213,7 +213,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the grid may show its rows in pages.
 		/// </summary>
-		internal bool y()
+		internal bool IsPagingAllowed()
 		{
 			return this.AllowPaging != AllowPaging.Never;
 		}
@@ -221,7 +221,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The grid row that shows a bound row: made on first request and kept in the map by bound row.
 		/// </summary>
-		internal GridEXRow b(Janus.Data.JanusRow row)
+		internal GridEXRow GetGridRow(Janus.Data.JanusRow row)
 		{
 			if (row == null)
 			{
@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX
 			get
 			{
 				Janus.Data.JanusRow row = this.DataSourceManager.JanusNewDataRow;
-				return row != null ? this.b(row) : null;
+				return row != null ? this.GetGridRow(row) : null;
 			}
 		}
 
@@ -324,7 +324,7 @@ namespace Janus.Web.GridEX
 		/// AddingRecord or UpdatingRecord let it through, bbb), and hands the row to the grid's data source control
 		/// as posted edits do (InsertIntoDataSource, UpdateDataSource).
 		/// </summary>
-		private void h(GridEXRow row)
+		private void CommitUpdatedRow(GridEXRow row)
 		{
 			if (row.RowType == RowType.NewRecord)
 			{
@@ -343,7 +343,7 @@ namespace Janus.Web.GridEX
 		/// cell values it carries in the table its Table attribute names (AddRecord), as UpdateRecord does for an
 		/// edited row.
 		/// </summary>
-		private void d(System.Xml.XmlNode r)
+		private void AddPostedRecord(System.Xml.XmlNode r)
 		{
 			System.Xml.XmlAttribute table = r.Attributes["Table"];
 			if (table == null || table.Value.Length == 0)
@@ -426,12 +426,12 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The current page (1 for the first).
 		/// </summary>
-		internal int b()
+		internal int GetCurrentPage()
 		{
 			return this.NavigatorPageIndex;
 		}
 
-		internal void b(int page)
+		internal void SetCurrentPage(int page)
 		{
 			this.NavigatorPageIndex = page;
 		}
@@ -439,7 +439,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The number of rows that the pages share.
 		/// </summary>
-		internal int d()
+		internal int GetPagedRowCount()
 		{
 			return this.azl().Length;
 		}
@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Stores the number of pages that the page ranges make.
 		/// </summary>
-		internal void i(int pageCount)
+		internal void SetPageCount(int pageCount)
 		{
 			this.PageNavigatorSettings.InternalSetPageData("PageCount", pageCount);
 		}
@@ -479,12 +479,12 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The position of the first row in the current page.
 		/// </summary>
-		internal int j()
+		internal int GetPageFirstRow()
 		{
 			return this.pageFirstRow;
 		}
 
-		internal void f(int position)
+		internal void SetPageFirstRow(int position)
 		{
 			this.pageFirstRow = position;
 		}
@@ -492,12 +492,12 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The position of the last row in the current page.
 		/// </summary>
-		internal int f()
+		internal int GetPageLastRow()
 		{
 			return this.pageLastRow;
 		}
 
-		internal void c(int position)
+		internal void SetPageLastRow(int position)
 		{
 			this.pageLastRow = position;
 		}
@@ -732,7 +732,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The image of the calendar popup's drop-down button: the grid's DropDownButtonImage, else the built-in one.
 		/// </summary>
-		internal string t()
+		internal string GetCalendarDropDownButtonImage()
 		{
 			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.bbf(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
 		}

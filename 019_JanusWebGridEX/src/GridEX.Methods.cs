@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX {
             if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
                 throw new InvalidOperationException("You can call AddItem(index) within an unbound context only when BoundMode is Unbound.");
             }
-            return this.b((Janus.Data.JanusRow)this.DataSourceManager.AddItem(index));
+            return this.GetGridRow((Janus.Data.JanusRow)this.DataSourceManager.AddItem(index));
         }
         /// <summary>
         /// Creates a new row (record) at the specified position for the GridEX control.
@@ -75,7 +75,7 @@ namespace Janus.Web.GridEX {
 
             Janus.Data.JanusDataRow dataRow = this.DataSourceManager.AddItem((Janus.Data.JanusDataRow)(object)parent.a(), table);
 
-            return this.b(dataRow);
+            return this.GetGridRow(dataRow);
         }
         #endregion
 
@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX {
                 if(_currentRow is Janus.Data.JanusDataRow) {
                     Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
                     if(dataRow.DataRowKeys != null && Janus.Web.GridEX.Internal.JNSBQ.a(dataRow.DataRowKeys[0], value, null, true) == 0) {
-                        return this.b(_currentRow);
+                        return this.GetGridRow(_currentRow);
                     }
                 }
             }
@@ -206,7 +206,7 @@ namespace Janus.Web.GridEX {
                         }
                     }
                     if(match) {
-                        return this.b(_currentRow);
+                        return this.GetGridRow(_currentRow);
                     }
                 }
             }
@@ -246,7 +246,7 @@ namespace Janus.Web.GridEX {
         private void b(bool check) {
             if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
                 Janus.Data.JanusRow[] rows = null;
-                if(this.y()) {
+                if(this.IsPagingAllowed()) {
                     rows = this.azp();
                 } else {
                     rows = this.azl();
@@ -340,7 +340,7 @@ namespace Janus.Web.GridEX {
             ArrayList checkedRows = this.DataSourceManager.GetCheckedRows();
             GridEXRow[] checkedExRows = new GridEXRow[checkedRows.Count];
             for(int i = 0; i < checkedRows.Count; i++) {
-                checkedExRows[i] = this.b((Janus.Data.JanusRow)checkedRows[i]);
+                checkedExRows[i] = this.GetGridRow((Janus.Data.JanusRow)checkedRows[i]);
             }
             return checkedExRows;
         }
@@ -355,7 +355,7 @@ namespace Janus.Web.GridEX {
             ArrayList uncheckedRows = this.DataSourceManager.GetUncheckedRows();
             GridEXRow[] uncheckedExRows = new GridEXRow[uncheckedRows.Count];
             for(int i = 0; i < uncheckedRows.Count; i++) {
-                uncheckedExRows[i] = this.b((Janus.Data.JanusRow)uncheckedRows[i]);
+                uncheckedExRows[i] = this.GetGridRow((Janus.Data.JanusRow)uncheckedRows[i]);
             }
             return uncheckedExRows;
         }
@@ -465,7 +465,7 @@ namespace Janus.Web.GridEX {
         public GridEXRow GetRow(int rowPosition) {
             Janus.Data.JanusRow dataRow = this.baq(rowPosition);
             if(dataRow != null) {
-                return this.b(dataRow);
+                return this.GetGridRow(dataRow);
             }
             return null;
         }
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX {
             if(exRow == null) {
                 return null;
             }
-            return this.b(exRow);
+            return this.GetGridRow(exRow);
         }
         /// <summary>
         /// Gets an array containing all the GridEXRow in the GridEX control.
@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX {
                 for(int i = 0; i < row.Count; i++) {
                     Janus.Data.JanusRow tableRow = row[i];
                     if(includeHidden || (!includeHidden && tableRow.Visible)) {
-                        res[j] = this.b(tableRow);
+                        res[j] = this.GetGridRow(tableRow);
                         j++;
                     }
                 }
@@ -552,7 +552,7 @@ namespace Janus.Web.GridEX {
         public GridEXRow GetTotalRow() {
             Janus.Data.JanusRow exRow = azk();
             if(exRow != null) {
-                return this.b(exRow);
+                return this.GetGridRow(exRow);
             }
             return null;
         }
@@ -709,7 +709,7 @@ namespace Janus.Web.GridEX {
                 ArrayList res = new ArrayList();
                 this.aghSource = visibleRows;
                 for(int i = 0; i < visibleRows.Length; i++) {
-                    res.Add(this.b(visibleRows[i]));
+                    res.Add(this.GetGridRow(visibleRows[i]));
                 }
                 this.agh = (GridEXRow[])res.ToArray(typeof(GridEXRow));
             }
@@ -826,7 +826,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <param name="newPageIndex">The target index at which to jump to; or -1 to jump to the last page.</param>
         public void GoToPage(int newPageIndex) {
-            bool bs = RequestPageChange(this.b(), newPageIndex);
+            bool bs = RequestPageChange(this.GetCurrentPage(), newPageIndex);
             if(bs) {
                 bab();
                 agj = null;

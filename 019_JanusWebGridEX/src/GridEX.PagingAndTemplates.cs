@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX
 				return agp;
 			// The pages are divided again when the shown rows were worked out again since (a group or sort added
 			// by a postback regroups the rows after the grid bound).
-			if (this.y() && this.AllowPaging != AllowPaging.Custom && this.pagesSource != this.azl())
+			if (this.IsPagingAllowed() && this.AllowPaging != AllowPaging.Custom && this.pagesSource != this.azl())
 				this.c(false);
 
 			if (AllowPaging ==  AllowPaging.Custom)
@@ -61,20 +61,20 @@ namespace Janus.Web.GridEX
 				agp = new GridEXRow[rows.Length];
 				for (int i = 0; i < rows.Length; i++)
 				{
-					agp[i] = b(rows[i]);
+					agp[i] = GetGridRow(rows[i]);
 				}
 				return agp;
 			}
 			else
 			{
-				int from = j();
-				int to = f();
+				int from = GetPageFirstRow();
+				int to = GetPageLastRow();
 				if (to < from) from = to;				
-				ArrayList list = a(b(), from, to);
+				ArrayList list = a(GetCurrentPage(), from, to);
 				agp = new GridEXRow[list.Count];
 				for (int i = 0; i < list.Count; i++)
 				{
-					agp[i] = b(list[i] as Janus.Data.JanusRow);
+					agp[i] = GetGridRow(list[i] as Janus.Data.JanusRow);
 				}
 				return agp;
 			}
@@ -89,10 +89,10 @@ namespace Janus.Web.GridEX
 			if (agq != null)
 				return agq;
 
-			int from = j();
-			int to = f();
+			int from = GetPageFirstRow();
+			int to = GetPageLastRow();
 			if (to < from) from = to;
-			ArrayList attaux = a(b(), from, to);
+			ArrayList attaux = a(GetCurrentPage(), from, to);
 			agq = new Janus.Data.JanusRow[attaux.Count];
 			attaux.CopyTo(agq, 0);
 			return agq;
@@ -101,7 +101,7 @@ namespace Janus.Web.GridEX
 
 		internal ArrayList bas(int page)
 		{
-			if (!y()) return null;
+			if (!IsPagingAllowed()) return null;
 			if (agr != null)
 				return agr;
 						
@@ -113,7 +113,7 @@ namespace Janus.Web.GridEX
 			for (int i= 0 ; i < g() && i < page; i++)
 			{
 				int index = i + 1;
-				if (index == b())
+				if (index == GetCurrentPage())
 					agr.Add(azp());
 				else
 				{
@@ -140,7 +140,7 @@ namespace Janus.Web.GridEX
 
 		private GridEXRow azr()
 		{
-			return GetRow(j());
+			return GetRow(GetPageFirstRow());
 		}
 
 		private GridEXRow bbd(GridEXRow row)
@@ -230,13 +230,13 @@ namespace Janus.Web.GridEX
 			if (AllowPaging == Janus.Web.GridEX.AllowPaging.Custom)
 			{
 				Janus.Data.JanusRow[] rows = azl();
-				f(0);
-				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.RowPositionTag).rowPosition);				
+				SetPageFirstRow(0);
+				SetPageLastRow(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.RowPositionTag).rowPosition);				
 			}
 			else
 			{
-				f(bba(records));
-				c(bbh(records));
+				SetPageFirstRow(bba(records));
+				SetPageLastRow(bbh(records));
 			}
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
@@ -347,8 +347,8 @@ namespace Janus.Web.GridEX
 		private void h(int currentPage)
 		{
 			int from = (currentPage - 1) * h() + 1;
-			f(bba(from));
-			c(bbh(from));
+			SetPageFirstRow(bba(from));
+			SetPageLastRow(bbh(from));
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
 			bab();
@@ -359,17 +359,17 @@ namespace Janus.Web.GridEX
 			int res = 0;			
 			if (RepeatBrokenHierarchy == false)
 			{
-				if (row > b())
+				if (row > GetCurrentPage())
 				{
-					res = f() + 1 + (row - 1 - b()) * i();
+					res = GetPageLastRow() + 1 + (row - 1 - GetCurrentPage()) * i();
 				}
-				else if  (row < b())
+				else if  (row < GetCurrentPage())
 				{
-					res = j() - (b() - row)*i();
+					res = GetPageFirstRow() - (GetCurrentPage() - row)*i();
 				}
 				else
 				{
-					res = j();
+					res = GetPageFirstRow();
 				}
 			}
 			else 
@@ -392,12 +392,12 @@ namespace Janus.Web.GridEX
 
 		private int bad()
 		{
-			return a(j(), b());
+			return a(GetPageFirstRow(), GetCurrentPage());
 		}		
 
 		private int bbh(int from)
 		{
-			return a(j(), from);
+			return a(GetPageFirstRow(), from);
 		}
 		private int a(int sp, int localFrom)
 		{
@@ -427,7 +427,7 @@ namespace Janus.Web.GridEX
 
 		internal void c(bool reload)
 		{				  
-			if (y() == false)
+			if (IsPagingAllowed() == false)
 				 { PageNavigatorSettings.ClearPageData(); return; }
 
 			if (this.AllowPaging == AllowPaging.Custom)
@@ -436,34 +436,34 @@ namespace Janus.Web.GridEX
 				return;
 			}
 			this.pagesSource = azl();
-			i(BuildPageRanges(this.pagesSource));
+			SetPageCount(BuildPageRanges(this.pagesSource));
 			if (g() > 0)
 			{
 				if (adv == true || reload == false)
 				{
-					if (b() <= g())
+					if (GetCurrentPage() <= g())
 					{
-						f(bba(b()));
+						SetPageFirstRow(bba(GetCurrentPage()));
 					}
 					else
 					{
-						b(1);
-						f(0);
+						SetCurrentPage(1);
+						SetPageFirstRow(0);
 					}											
 				}
 				else if (reload == true)
 				{
-					b(1);
-					f(0);						
-					PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)b() / (double)h()));
+					SetCurrentPage(1);
+					SetPageFirstRow(0);						
+					PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)GetCurrentPage() / (double)h()));
 				}
-				c(a(j(), b()));					
+				SetPageLastRow(a(GetPageFirstRow(), GetCurrentPage()));					
 			}
 			else
 			{
 				PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
-				this.f(0);
-				c(a(j(), b()));
+				this.SetPageFirstRow(0);
+				SetPageLastRow(a(GetPageFirstRow(), GetCurrentPage()));
 			}
 		}
 		internal void bab()
@@ -511,7 +511,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					return (int) Math.Ceiling(Convert.ToDouble(row.Position)/Convert.ToDouble(i()));
+					return (int)Math.Ceiling(Convert.ToDouble(row.Position)/ Convert.ToDouble(i()));
 				}
 			}
 			else

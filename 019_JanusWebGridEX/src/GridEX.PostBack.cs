@@ -453,7 +453,7 @@ namespace Janus.Web.GridEX {
                     throw new Exception("Los datos enviados desde el cliente estan corruptos:\rNo tiene el atributo IsGrouped o su valor es null o vacío.");
                 }
                 if (xmlAttr.Value == "1") {
-                    this.d(doc.DocumentElement);
+                    this.AddPostedRecord(doc.DocumentElement);
                 } else if (xmlAttr.Value == global::a.asl("ᒛ")) {
                     this.UpdateRecord(doc.DocumentElement);
                 } else if (xmlAttr.Value == global::a.asl("ᒜ")) {

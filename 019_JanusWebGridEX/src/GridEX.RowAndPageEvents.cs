@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void OnDataRowRead(DataHolderRow dataRow)
         {
-            OnLoadingRow(new RowLoadEventArgs(b(dataRow)));
+            OnLoadingRow(new RowLoadEventArgs(GetGridRow(dataRow)));
         }
 
         internal void ProcessGroups(string trx)
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX
         {
             if (r is JanusRootRow)
                 return true;
-            GridEXRow gr = b(r);
+            GridEXRow gr = GetGridRow(r);
 
             RowActionCancelEventArgs e = new RowActionCancelEventArgs(gr);
             OnExpandingRow(e);
@@ -775,7 +775,7 @@ namespace Janus.Web.GridEX
             if (!akd)
                 return null;
             IList childDataSource = null;
-            GridEXRow row = b(parentRow);
+            GridEXRow row = GetGridRow(parentRow);
 
             RetrieveActionCancelEventArgs r = new RetrieveActionCancelEventArgs(row, childTable);
             OnRetrievingChildSource(r);
@@ -816,7 +816,7 @@ namespace Janus.Web.GridEX
         {
             if (r is JanusRootRow)
                 return true;
-            GridEXRow gr = b(r);
+            GridEXRow gr = GetGridRow(r);
 
             RowActionCancelEventArgs e = new RowActionCancelEventArgs(gr);
             OnCollapsingRow(e);
@@ -828,7 +828,7 @@ namespace Janus.Web.GridEX
         {
             if (!(r is JanusRootRow))
             {
-                GridEXRow gr = b(r);
+                GridEXRow gr = GetGridRow(r);
                 RowActionEventArgs e = new RowActionEventArgs(gr);
                 OnRowCollapsed(e);
             }
@@ -863,7 +863,7 @@ namespace Janus.Web.GridEX
         {
             if (!(r is JanusRootRow))
             {
-                GridEXRow gr = b(r);
+                GridEXRow gr = GetGridRow(r);
                 RowActionEventArgs e = new RowActionEventArgs(gr);
                 OnRowExpanded(e);
             }

@@ -1276,7 +1276,7 @@ return null;
 			get
 			{
 				int rowHeight = this.RowFormatStyle.Height.IsEmpty ? 18 : GridEXHelper.toPixels(this.RowFormatStyle.Height);
-				return this.d() * rowHeight;
+				return this.GetPagedRowCount() * rowHeight;
 			}
 		}
 

@@ -1082,7 +1082,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void RenderNavigator(HtmlTextWriter writer, bool top)
         {
-            if (!this._gridEX.y() || (top ? !this.HasTopNavigator() : !this.HasBottomNavigator()))
+            if (!this._gridEX.IsPagingAllowed() || (top ? !this.HasTopNavigator() : !this.HasBottomNavigator()))
                 return;
             if (this._gridEX.AllowPaging == AllowPaging.Automatic && this.PageCount <= 1)
                 return;

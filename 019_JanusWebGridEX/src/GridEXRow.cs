@@ -508,7 +508,7 @@ namespace Janus.Web.GridEX
 					}
 					if (r == null)
 						return null;
-					return this.GridEX.b(r);
+					return this.GridEX.GetGridRow(r);
 				}
 
 				return null;
@@ -971,10 +971,10 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Only evaluated when GridEX.y() is true and the row is expanded. It compares all
+				// Only evaluated when GridEX.IsPagingAllowed() is true and the row is expanded. It compares all
 				// child records of this row's table with the records reachable from this row among
 				// the current page rows. Example: 10 child records with 4 on the page gives true.
-				if (!this.GridEX.y())
+				if (!this.GridEX.IsPagingAllowed())
 				{
 					return false;
 				}
@@ -999,10 +999,10 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// For expanded rows under GridEX.y() this is the complement of
+				// For expanded rows under GridEX.IsPagingAllowed() this is the complement of
 				// HasMoreChildRecords. In the two early-exit cases it answers true where that
 				// property answers false.
-				if (!this.GridEX.y())
+				if (!this.GridEX.IsPagingAllowed())
 				{
 					return true;
 				}
@@ -1809,7 +1809,7 @@ namespace Janus.Web.GridEX
 			int index = 0;
 			foreach (JanusRow row in childRows)
 			{
-				rows[index] = this.GridEX.b(row);
+				rows[index] = this.GridEX.GetGridRow(row);
 				index++;
 			}
 			return rows;
@@ -1868,7 +1868,7 @@ namespace Janus.Web.GridEX
 				GridEXRow[] grows = new GridEXRow[rows.Length];
 				for (int i = 0; i < rows.Length; i++)
 				{
-					grows[i] = this.GridEX.b(rows[i]);
+					grows[i] = this.GridEX.GetGridRow(rows[i]);
 				}
 				return grows;
 			}
@@ -1954,7 +1954,7 @@ namespace Janus.Web.GridEX
 			GridEXRow[] rs = new GridEXRow[size];
 			for (int i = 0; i < size; i++)
 			{
-				rs[i] = this.GridEX.b((JanusRow)childrecords[i]);
+				rs[i] = this.GridEX.GetGridRow((JanusRow)childrecords[i]);
 			}
 
 			return rs;
@@ -2419,12 +2419,12 @@ namespace Janus.Web.GridEX
 			{
 				if (row.Table == table && row is JanusGroupRow)
 				{
-					childrows.AddRange(this.GridEX.b(row).GetChildRecords(table));
+					childrows.AddRange(this.GridEX.GetGridRow(row).GetChildRecords(table));
 				}
 				else
 					if (row.Table == table && row is JanusDataRow)
 				{
-					childrows.Add(this.GridEX.b(row));
+					childrows.Add(this.GridEX.GetGridRow(row));
 				}
 			}
 
@@ -2676,15 +2676,15 @@ namespace Janus.Web.GridEX
 			// without it; the result is that count plus one. Example: this row in the two previous
 			// entries, with 5 and 4 records under it and none repeated, gives 10.
 			bool next = false;
-			ArrayList oldrows = this.GridEX.bas(this.GridEX.b());
+			ArrayList oldrows = this.GridEX.bas(this.GridEX.GetCurrentPage());
 			int index = 0;
-			int i = this.GridEX.b() - 1;
+			int i = this.GridEX.GetCurrentPage() - 1;
 			int matchedrows = 0;
 			JanusRow[] rowsthisparent = null;
 
 			// Used to count the number of rows that have the same second parent
 			// to make the row count offset accurate
-			if (this.GridEX.y() && this.GridEX.RepeatBrokenHierarchy)
+			if (this.GridEX.IsPagingAllowed() && this.GridEX.RepeatBrokenHierarchy)
 			{
 				// Starts with this row's records in entry i, so the first earlier entry can be
 				// compared with it; each step then moves the comparison one entry back.
@@ -2701,10 +2701,10 @@ namespace Janus.Web.GridEX
 					if ((Array.IndexOf(rows, this.logicalRow) >= 0))
 					{
 						JanusRow[] rows1 = GridEXRow.GetRecordsInRows(this.logicalRow, rows);
-						// With GridEX.y() and RepeatBrokenHierarchy, a record found both in an
+						// With GridEX.IsPagingAllowed() and RepeatBrokenHierarchy, a record found both in an
 						// entry and in the entry after it is counted in each, and matchedrows
 						// removes the extra count at the end.
-						if (this.GridEX.y() && this.GridEX.RepeatBrokenHierarchy)
+						if (this.GridEX.IsPagingAllowed() && this.GridEX.RepeatBrokenHierarchy)
 						{
 							foreach (JanusRow row in rows1)
 							{
@@ -2728,7 +2728,7 @@ namespace Janus.Web.GridEX
 			}
 			while (i - 1 >= 0 && !next);
 
-			if (this.GridEX.y() && this.GridEX.RepeatBrokenHierarchy)
+			if (this.GridEX.IsPagingAllowed() && this.GridEX.RepeatBrokenHierarchy)
 			{
 				index = index - matchedrows;
 			}
@@ -2738,8 +2738,8 @@ namespace Janus.Web.GridEX
 
 		internal int GetLastRowPosition()
 		{
-			this.GridEX.bas(this.GridEX.b());
-			this.GridEX.b();
+			this.GridEX.bas(this.GridEX.GetCurrentPage());
+			this.GridEX.GetCurrentPage();
 
 			int index = this.GetPageOffset();
 
@@ -3985,10 +3985,10 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Only computed when GridEX.y() is true. It takes the last group header among this
+				// Only computed when GridEX.IsPagingAllowed() is true. It takes the last group header among this
 				// row's direct children in the page rows.
 				if (this.lastGroupHeader == null &&
-					this.GridEX.y())
+					this.GridEX.IsPagingAllowed())
 				{
 					// Hierarchical mode
 					GridEXRow[] rows = this.GetChildRowsOfType(this.GridEX.GetRowsInPage(), RowType.GroupHeader);
@@ -4005,8 +4005,8 @@ namespace Janus.Web.GridEX
 
 		internal GridEXRow GetLastChildRow(GridEXTable table)
 		{
-			// Requires GridEX.y(); otherwise throws InvalidOperationException.
-			if (!this.GridEX.y())
+			// Requires GridEX.IsPagingAllowed(); otherwise throws InvalidOperationException.
+			if (!this.GridEX.IsPagingAllowed())
 			{
 				throw new InvalidOperationException();
 			}

@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX
 				this.row.ParentRow.RowControl.g(writer, separator);
 				if (this.row.ParentRow.RowType == RowType.Record)
 				{
-					this.vh = this.GridEX.y() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
+					this.vh = this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 					this.vg = false;
 					this.c(writer, separator);
 					this.vg = true;
@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			if (this.GridEX.TreeLines && !this.vh)
 			{
-				bool last = this.vg && this.row.aqk && this.row.ParentRow != null && this.GridEX.y() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
+				bool last = this.vg && this.row.aqk && this.row.ParentRow != null && this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.MarginLeft, Unit.Pixel(indent / 2).ToString());
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(last ? 50 : 100).ToString());

@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool t()
 		{
-			GridEXRow[] rows = this.GridEX.y() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
 			foreach (GridEXRow row in rows)
 			{
 				if (row.Table == this)
@@ -345,7 +345,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool u()
 		{
-			GridEXRow[] rows = this.GridEX.y() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
 			bool any = false;
 			foreach (GridEXRow row in rows)
 			{

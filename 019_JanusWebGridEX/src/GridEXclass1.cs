@@ -133,7 +133,7 @@ namespace Janus.Web.GridEX
 					{
 						if (r.Tag != null && Data.RowPositionTag.GetRowPosition(r) == value)
 						{
-							c(b(r));
+							c(GetGridRow(r));
 							currentRowNotFound = false;
 							break;
 						}
@@ -731,7 +731,7 @@ namespace Janus.Web.GridEX
 			GridEXRow[] gridEXRows = new GridEXRow[list.Count];
 			for (int i = 0; i < list.Count; i++)
 			{
-				gridEXRows[i] = b(list[i] as JanusRow);
+				gridEXRows[i] = GetGridRow(list[i] as JanusRow);
 			}
 
 			return gridEXRows;
@@ -764,7 +764,7 @@ namespace Janus.Web.GridEX
 
 			JanusDataRow jrow = DataSourceManager.AddItem();
 
-			GridEXRow outRow = b(jrow);
+			GridEXRow outRow = GetGridRow(jrow);
 			if (rowValues != null)
 			{
 				outRow.BeginEdit();
@@ -782,7 +782,7 @@ namespace Janus.Web.GridEX
 			if (BoundMode == BoundMode.Bound)
 				throw new InvalidOperationException("AddItem method can be called only when BindingMode property is set to Source");
 
-			return b(DataSourceManager.AddItem());
+			return GetGridRow(DataSourceManager.AddItem());
 		}
 
 		#endregion

@@ -62,7 +62,7 @@ namespace Janus.Web.GridEX
             JanusRow row = this[index];
             if (row != null)
             {
-                return this._GridEX.b(row);
+                return this._GridEX.GetGridRow(row);
             }
             else
             {
@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 
             if (__Hashtable.ContainsValue(row))
             {
-                return this._GridEX.b(row);
+                return this._GridEX.GetGridRow(row);
             }
             else
             {

@@ -247,7 +247,7 @@ namespace Janus.Web.GridEX.Export
 					{
 						if (row.Table.GroupTotals == GroupTotals.Always)
 						{
-							totalRow = exporter.GridEX.b(((Janus.Data.JanusGroupRow) (row.LogicalRow)).TotalRow);
+							totalRow = exporter.GridEX.GetGridRow(((Janus.Data.JanusGroupRow) (row.LogicalRow)).TotalRow);
                             StoreRow(model, exporter, totalRow);
                             return;
 	                    }
