@@ -291,7 +291,7 @@ namespace Janus.Windows.Schedule
 				{
 					MonthLayoutCell day = days[week, dayIndex];
 					day.Date = date;
-					// Days outside MinDate..MaxDate are marked through b(false) before styling,
+					// Days outside MinDate..MaxDate are marked through Enabled = false before styling,
 					// and ApplyWorkingHoursStyle reads that flag.
 					if (date < minDate || date > maxDate)
 					{

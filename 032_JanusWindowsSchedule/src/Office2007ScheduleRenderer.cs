@@ -929,8 +929,8 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Fills a button with two rounded corners: on the right for FindPrevious and on the left
         /// otherwise. Width and height are reduced by one so the border drawn on the path stays
-        /// inside the client area. A diagonal white highlight is added when r.b() is true. The
-        /// arrow is drawn next and then, unless r.xf is set, the rotated label.
+        /// inside the client area. A diagonal white highlight is added when r.Hovered is true. The
+        /// arrow is drawn next and then, unless r.isCompact is set, the rotated label.
         /// </summary>
         internal void PaintFindButton(Graphics g, Office2007FindButton r)
         {

@@ -56,7 +56,7 @@ namespace Janus.Windows.Schedule
       int num3 = base.ClientRectangle.Height - headerHeight;
       int num4 = ClientRectangle.Left + num;
       int num5 = headerHeight + base.ClientRectangle.Top;
-      // When both ap() and showOwnersHeader hold, an extra band of slotHeight+1 pixels is reserved above the cells and
+      // When both IsOwnerView() and showOwnersHeader hold, an extra band of slotHeight+1 pixels is reserved above the cells and
       // removed from their height.
       if (this.IsOwnerView() && this.showOwnersHeader)
       {
@@ -542,7 +542,7 @@ namespace Janus.Windows.Schedule
       base.SetVerticalScrollBarVisible(true);
       int num = this.ClientRectangle.Top;
       int num2;
-      // Row height is a third of the client height, less the header band when both ap() and showOwnersHeader
+      // Row height is a third of the client height, less the header band when both IsOwnerView() and showOwnersHeader
       // hold.
       if (!this.IsOwnerView() || !this.showOwnersHeader)
       {

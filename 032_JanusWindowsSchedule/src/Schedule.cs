@@ -739,12 +739,12 @@ namespace Janus.Windows.Schedule
         internal void SerializeLayout(JanusLayoutWriter JanusLayoutWriter)
         {
             // With a current layout, each section is written only when its bit is clear in the
-            // flags returned by currentLayout.a(). For example, if that returns Fields combined
+            // flags returned by currentLayout.PersistenceMode. For example, if that returns Fields combined
             // with StoredFilters, WriteFields and WriteStoredFilters are skipped while the others
             // still run.
             if (this.currentLayout != null)
             {
-                // Update runs before the first call to a(), so every flag test below sees the
+                // Update runs before PersistenceMode is first read, so every flag test below sees the
                 // layout as it stands after Update.
                 this.currentLayout.Update();
                 if ((this.currentLayout.PersistenceMode & PersistenceMode.Fields) == 0)

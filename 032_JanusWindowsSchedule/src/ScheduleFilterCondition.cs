@@ -511,7 +511,7 @@ namespace Janus.Windows.Schedule
 			object value;
 			if (!appointment.IsUnbound())
 			{
-				// An appointment for which d() is false and that has no data row fails the
+				// An appointment for which IsUnbound() is false and that has no data row fails the
 				// condition outright instead of comparing a missing value.
 				if (dataRow == null)
 					return false;

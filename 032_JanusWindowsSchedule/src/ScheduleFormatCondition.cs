@@ -498,7 +498,7 @@ namespace Janus.Windows.Schedule
         {
             // The style is skipped when it was never created. This checks the field rather than
             // the property so the check itself does not create a style. It is also skipped when
-            // the style still belongs to this condition and b() returns true.
+            // the style still belongs to this condition and IsDefault() returns true.
             if (formatStyle == null)
                 return false;
             else
@@ -792,7 +792,7 @@ namespace Janus.Windows.Schedule
 	        if (this.field == null)
 		        return false;
 	        object objectOf;
-	        // Where the value comes from depends on appointment.d(). When that is false and the
+	        // Where the value comes from depends on appointment.IsUnbound(). When that is false and the
 	        // appointment has no data row, it never matches, whatever the operator.
 	        if (appointment.IsUnbound())
 		        objectOf = appointment.GetValue(this.field);

@@ -377,7 +377,7 @@ namespace Janus.Windows.Schedule
                 info.AddValue(global::a.bck("ᒴᓎᓢ"), (object)this.key);
             if (this.dayOfWeek != ScheduleDayOfWeek.Monday)
                 info.AddValue(global::a.bck("ᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), (object)this.dayOfWeek);
-            // A style whose check b() is true is not written; Deserialize then leaves that style
+            // A style whose check IsDefault() is true is not written; Deserialize then leaves that style
             // null.
             if (this.formatStyle != null && !this.formatStyle.IsDefault())
                 info.AddValue(global::a.bck("ᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.formatStyle);
@@ -692,7 +692,7 @@ namespace Janus.Windows.Schedule
             if (this.formatStyle == null)
                 return false;
             // A style linked to another range is always serialized; one linked to this range is
-            // serialized only when b() is false.
+            // serialized only when IsDefault() is false.
             if (this.formatStyle.owner == this)
                 return !this.formatStyle.IsDefault();
             return true;

@@ -235,7 +235,7 @@ namespace Janus.Windows.Schedule
 		
 		private void CopyAppointment(ScheduleAppointment source, ScheduleAppointment target)
 		{
-			// target.a(Fields) runs before any value is copied.
+			// target.PrepareCustomValues(Fields) runs before any value is copied.
 			target.PrepareCustomValues(Fields);
 			foreach (ScheduleField field in Fields)
 			{

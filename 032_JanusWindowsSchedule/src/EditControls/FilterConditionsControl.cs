@@ -201,7 +201,7 @@ namespace Janus.Windows.Schedule.EditControls
       this.filterPreview.Condition = this.FilterCondition;
       if (this.FilterCondition != null)
       {
-        // Clear is enabled for composite conditions, or when a() reports false for a simple one.
+        // Clear is enabled for composite conditions, or when IsEmptyCondition() reports false for a simple one.
         this.clearButton.Enabled = !this.FilterCondition.IsEmptyCondition() || this.FilterCondition.IsComposite;
       }
       else
