@@ -45,9 +45,9 @@ namespace Janus.Windows.Schedule
       this.RemoveDayViewControls();
       int num = 0;
       bool flag = false;
-      // The left label column is shown when hx is True, or when it is Default under the Office
+      // The left label column is shown when showLabelColumn is True, or when it is Default under the Office
       // 2007 style; its width, slotHeight, shifts every cell to the right.
-      if (this.hx == TriState.True || (this.hx == TriState.Empty && this.VisualStyle == VisualStyle.Office2007))
+      if (this.showLabelColumn == TriState.True || (this.showLabelColumn == TriState.Empty && this.VisualStyle == VisualStyle.Office2007))
       {
         num = this.slotHeight;
         flag = true;

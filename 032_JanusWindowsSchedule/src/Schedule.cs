@@ -437,7 +437,7 @@ namespace Janus.Windows.Schedule
 		internal bool qw;
 		internal bool qj;
 		internal int ko;
-		internal TriState hx;
+		internal TriState showLabelColumn;
 		internal System.Drawing.Color appointmentOutlineColor = System.Drawing.Color.Black;
 		internal System.Drawing.Color iq;
 		internal System.Drawing.Color gridLineColor;

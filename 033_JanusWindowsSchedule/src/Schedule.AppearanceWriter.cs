@@ -174,9 +174,9 @@ namespace Janus.Windows.Schedule
 			{
 				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), this.ld);
 			}
-			if (this.hx != default(TriState))
+			if (this.showLabelColumn != default(TriState))
 			{
-				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᓀᓎᓎᓔᒱᓎᓊᓍᓎᓛᓜ"), this.hx);
+				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᓀᓎᓎᓔᒱᓎᓊᓍᓎᓛᓜ"), this.showLabelColumn);
 			}
 			if (!this.qj)
 			{
