@@ -43,64 +43,64 @@ namespace Janus.Windows.Schedule
       }
       this.CacheDays();
       this.RemoveDayViewControls();
-      int num = 0;
-      bool flag = false;
+      int labelColumnWidth = 0;
+      bool hasLabelColumn = false;
       // The left label column is shown when showLabelColumn is True, or when it is Default under the Office
       // 2007 style; its width, slotHeight, shifts every cell to the right.
       if (this.showLabelColumn == TriState.True || (this.showLabelColumn == TriState.Empty && this.VisualStyle == VisualStyle.Office2007))
       {
-        num = this.slotHeight;
-        flag = true;
+        labelColumnWidth = this.slotHeight;
+        hasLabelColumn = true;
       }
       int headerHeight = this.slotHeight;
-      int num3 = base.ClientRectangle.Height - headerHeight;
-      int num4 = ClientRectangle.Left + num;
-      int num5 = headerHeight + base.ClientRectangle.Top;
+      int cellsHeight = base.ClientRectangle.Height - headerHeight;
+      int cellLeft = ClientRectangle.Left + labelColumnWidth;
+      int cellTop = headerHeight + base.ClientRectangle.Top;
       // When both IsOwnerView() and showOwnersHeader hold, an extra band of slotHeight+1 pixels is reserved above the cells and
       // removed from their height.
       if (this.IsOwnerView() && this.showOwnersHeader)
       {
-        num5 += headerHeight + 1;
-        num3 -= headerHeight + 1;
+        cellTop += headerHeight + 1;
+        cellsHeight -= headerHeight + 1;
       }
       base.VertScrollBar.SetMaximum(104);
       this.SetVerticalScrollValues(0, 104, this.Weeks, this.weekScrollPosition);
       base.SetVerticalScrollBarVisible(true);
       // When compressWeekEnds is set there are six columns, because Saturday and Sunday share one column, split
       // vertically.
-      int num6 = 7;
+      int columnCount = 7;
       if (this.compressWeekEnds)
       {
-        num6--;
+        columnCount--;
       }
       // Example: a width of 703 with no label column and 7 columns gives cells 100 wide; the
-      // remainder 3 becomes num7 = 4, which is added to each row's last cell.
-      int num7 = (base.ClientRectangle.Width - num) % num6;
-      int num8 = num3 % this.monthWeeks;
-      num7++;
-      num8++;
-      int num9 = num3 / this.monthWeeks;
-      int num10 = (base.ClientRectangle.Width - num) / num6;
+      // remainder 3 becomes extraWidth = 4, which is added to each row's last cell.
+      int extraWidth = (base.ClientRectangle.Width - labelColumnWidth) % columnCount;
+      int extraHeight = cellsHeight % this.monthWeeks;
+      extraWidth++;
+      extraHeight++;
+      int cellHeight = cellsHeight / this.monthWeeks;
+      int cellWidth = (base.ClientRectangle.Width - labelColumnWidth) / columnCount;
       this.shownDays.Clear();
-      Rectangle empty = Rectangle.Empty;
-      // In shared-weekend mode, Saturday takes the top half num11 and Sunday takes num11 plus the
-      // odd pixel num12, so a row height of 81 splits into 40 and 41.
-      int num11 = num9 / 2;
-      int num12 = num9 % 2;
-      int num13 = 1;
+      Rectangle cellBounds = Rectangle.Empty;
+      // In shared-weekend mode, Saturday takes the top half saturdayHeight and Sunday takes saturdayHeight plus the
+      // odd pixel oddPixel, so a row height of 81 splits into 40 and 41.
+      int saturdayHeight = cellHeight / 2;
+      int oddPixel = cellHeight % 2;
+      int rowNumber = 1;
       string text = string.Empty;
       DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
-      bool flag2 = false;
-      bool flag3 = false;
-      int width = 1;
-      int num14 = 0;
+      bool isSharedSaturday = false;
+      bool isSharedSunday = false;
+      int columnNumber = 1;
+      int headerCount = 0;
       this.headerCells = new StorageArea();
-      this.cellArea = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
-      int num15 = base.ClientRectangle.Top;
+      this.cellArea = new Rectangle(ClientRectangle.Left + labelColumnWidth, cellTop, ClientRectangle.Width - labelColumnWidth, cellsHeight);
+      int headerTop = base.ClientRectangle.Top;
       this.weekRangeLabels = new StorageArea();
       if (this.IsOwnerView() && this.showOwnersHeader)
       {
-        num15 += this.slotHeight;
+        headerTop += this.slotHeight;
       }
       TextDrawingHelper graphicsUtilsMeasure = new TextDrawingHelper(!UseCompatibleTextRendering);
       foreach (DateTime val in this.dates)
@@ -119,7 +119,7 @@ namespace Janus.Windows.Schedule
             text = currentInfo.GetMonthName(val.Month) + " " + val.Day;
           }
           int width2 = (int)graphicsUtilsMeasure.MeasureString(graphics, text, MonthFont, 0).Width;
-          if (width2 >= num10)
+          if (width2 >= cellWidth)
           {
             text = currentInfo.GetAbbreviatedMonthName(val.Month) + " " + val.Day;
           }
@@ -128,45 +128,45 @@ namespace Janus.Windows.Schedule
         {
           text = val.Day.ToString(Application.CurrentCulture);
         }
-        int num16 = num9;
+        int currentCellHeight = cellHeight;
         if (this.compressWeekEnds)
         {
           if (val.DayOfWeek == DayOfWeek.Saturday)
           {
-            num16 = num11;
-            flag2 = true;
+            currentCellHeight = saturdayHeight;
+            isSharedSaturday = true;
           }
           else if (val.DayOfWeek == DayOfWeek.Sunday)
           {
-            num16 = num11 + num12;
-            flag3 = true;
+            currentCellHeight = saturdayHeight + oddPixel;
+            isSharedSunday = true;
           }
         }
-        // num13 counts rows from 1. The last row gets the extra height num8, except for Saturday,
+        // rowNumber counts rows from 1. The last row gets the extra height extraHeight, except for Saturday,
         // whose Sunday cell below it absorbs that height instead.
-        if (num13 == this.monthWeeks && !flag2)
+        if (rowNumber == this.monthWeeks && !isSharedSaturday)
         {
-          num16 += num8;
+          currentCellHeight += extraHeight;
         }
-        empty = new Rectangle(num4, num5, num10, num16);
+        cellBounds = new Rectangle(cellLeft, cellTop, cellWidth, currentCellHeight);
         // The cell for this date is searched across the whole index range of cachedDays; when found, it is
         // reused with new bounds and text instead of being created.
         ScheduleDay cell = this.FindCachedDay(val, 0, this.cachedDays.Count - 1);
         if (cell == null)
         {
-          cell = new ScheduleDay(val, empty, text);
+          cell = new ScheduleDay(val, cellBounds, text);
         }
         else
         {
-          cell.Bounds = empty;
+          cell.Bounds = cellBounds;
           cell.Text = text;
         }
         if (this.VisualStyle == VisualStyle.Office2007)
         {
-          Rectangle rectangle = new Rectangle(num4, num5, num10, this.slotHeight);
+          Rectangle rectangle = new Rectangle(cellLeft, cellTop, cellWidth, this.slotHeight);
           cell.Header = new StorageInfo(val, rectangle);
         }
-        // Dates before MinDate or after MaxDate are flagged false through f, and dates inside that
+        // Dates before MinDate or after MaxDate are flagged false through InRange, and dates inside that
         // range are flagged true.
         if (val < this.minDate || val > this.maxDate)
         {
@@ -176,96 +176,96 @@ namespace Janus.Windows.Schedule
         {
           cell.InRange = true;
         }
-        // Despite its name, width holds the cell's 1-based column within its row and is reset to 1
+        // columnNumber holds the cell's 1-based column within its row and is reset to 1
         // on every wrap.
-        cell.Column = width;
+        cell.Column = columnNumber;
         // There are three row-end cases here. A shared Sunday ends the row. Any other day ends it
         // unless it is Saturday. A Saturday in the last column only moves down so that Sunday
         // lands below it.
-        if (empty.Right + num10 > this.GetAvailableWidth())
+        if (cellBounds.Right + cellWidth > this.GetAvailableWidth())
         {
-          cell.Bounds.Width += num7;
+          cell.Bounds.Width += extraWidth;
           if (cell.Header != null)
           {
-            cell.Header.storeBounds.Width += num7;
+            cell.Header.storeBounds.Width += extraWidth;
           }
-          if (flag3)
+          if (isSharedSunday)
           {
             Rectangle rectangle2;
             // The week label spans from below the Office 2007 per-cell header to the row bottom.
-            // In shared mode num5 points at the Sunday half, so num11 is subtracted to reach the
+            // In shared mode cellTop points at the Sunday half, so saturdayHeight is subtracted to reach the
             // row top. The label's range runs from six days before this date up to this date.
-            if (flag)
+            if (hasLabelColumn)
             {
-              int num17 = 0;
+              int labelTopOffset = 0;
               if (this.VisualStyle == VisualStyle.Office2007)
               {
-                num17 = this.slotHeight;
+                labelTopOffset = this.slotHeight;
               }
-              int num18 = num5 + num17;
+              int labelTop = cellTop + labelTopOffset;
               if (this.compressWeekEnds)
               {
-                num18 -= num11;
+                labelTop -= saturdayHeight;
               }
               rectangle2 = base.ClientRectangle;
-              Rectangle cellSize = new Rectangle(rectangle2.Left, num18, num, num9 - num17);
+              Rectangle cellSize = new Rectangle(rectangle2.Left, labelTop, labelColumnWidth, cellHeight - labelTopOffset);
               StorageInfo rectangle3 = new StorageInfo(cellSize, string.Empty);
               rectangle3.headerRange = new DateRange(val.AddDays(-6.0), val);
               this.weekRangeLabels.addItem(rectangle3);
             }
-            num5 += num16;
+            cellTop += currentCellHeight;
             rectangle2 = base.ClientRectangle;
-            num4 = rectangle2.Left + num;
-            num13++;
-            width = 1;
+            cellLeft = rectangle2.Left + labelColumnWidth;
+            rowNumber++;
+            columnNumber = 1;
           }
-          else if (!flag2)
+          else if (!isSharedSaturday)
           {
-            if (flag)
+            if (hasLabelColumn)
             {
-              int num19 = 0;
+              int labelTopOffset = 0;
               if (this.VisualStyle == VisualStyle.Office2007)
               {
-                num19 = this.slotHeight;
+                labelTopOffset = this.slotHeight;
               }
               Rectangle rectangle2 = base.ClientRectangle;
-              Rectangle cellSize2 = new Rectangle(rectangle2.Left, num5 + num19, num, num16 - num19);
+              Rectangle cellSize2 = new Rectangle(rectangle2.Left, cellTop + labelTopOffset, labelColumnWidth, currentCellHeight - labelTopOffset);
               StorageInfo rectangle4 = new StorageInfo(cellSize2, string.Empty);
               rectangle4.headerRange = new DateRange(val.AddDays(-6.0), val);
               this.weekRangeLabels.addItem(rectangle4);
             }
-            num4 = base.ClientRectangle.Left + num;
-            num5 += num16;
-            num13++;
-            width = 1;
+            cellLeft = base.ClientRectangle.Left + labelColumnWidth;
+            cellTop += currentCellHeight;
+            rowNumber++;
+            columnNumber = 1;
           }
           else
           {
-            num5 += num16;
+            cellTop += currentCellHeight;
           }
         }
         else
         {
           // Outside the last column, the position moves one column right. A shared Saturday
           // instead drops down by its own height and undoes the column move. A shared Sunday
-          // climbs by its height less num12, with num8 added back in the last row, so the net
-          // climb is always num11 and the next Monday starts at the row top.
-          num4 += num10;
-          width++;
+          // climbs by its height less oddPixel, with extraHeight added back in the last row, so the net
+          // climb is always saturdayHeight and the next Monday starts at the row top.
+          cellLeft += cellWidth;
+          columnNumber++;
           if (this.compressWeekEnds)
           {
-            if (flag2)
+            if (isSharedSaturday)
             {
-              num5 += num16;
-              num4 -= num10;
-              width--;
+              cellTop += currentCellHeight;
+              cellLeft -= cellWidth;
+              columnNumber--;
             }
-            else if (flag3)
+            else if (isSharedSunday)
             {
-              num5 -= num16 - num12;
-              if (num13 == this.monthWeeks)
+              cellTop -= currentCellHeight - oddPixel;
+              if (rowNumber == this.monthWeeks)
               {
-                num5 += num8;
+                cellTop += extraHeight;
               }
             }
           }
@@ -273,37 +273,37 @@ namespace Janus.Windows.Schedule
         // Only the first seven dates produce day-name headers. A shared Sunday adds none, because
         // the Saturday header covers the merged column. A header that passes h() is trimmed by one
         // pixel.
-        if (num14 < 7)
+        if (headerCount < 7)
         {
-          bool flag4 = false;
-          DayOfWeek val3 = DayOfWeek.Monday;
-          if (flag2)
+          bool addsHeader = false;
+          DayOfWeek headerDay = DayOfWeek.Monday;
+          if (isSharedSaturday)
           {
-            flag4 = true;
-            val3 = val.DayOfWeek;
+            addsHeader = true;
+            headerDay = val.DayOfWeek;
           }
-          else if (!flag3)
+          else if (!isSharedSunday)
           {
-            flag4 = true;
-            val3 = val.DayOfWeek;
+            addsHeader = true;
+            headerDay = val.DayOfWeek;
           }
-          if (flag4)
+          if (addsHeader)
           {
-            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.Bounds.Left, num15, cell.Bounds.Width, this.slotHeight), string.Empty);
+            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.Bounds.Left, headerTop, cell.Bounds.Width, this.slotHeight), string.Empty);
             if (headerColumn.storeBounds.Right > this.GetAvailableWidth())
             {
               headerColumn.storeBounds.Width -= 1;
             }
-            headerColumn.setHeaderBackgroundColumn(val3);
+            headerColumn.setHeaderBackgroundColumn(headerDay);
             headerColumn.setDate(cell.Date);
             this.headerCells.addItem(headerColumn);
           }
-          num14++;
+          headerCount++;
         }
         // The weekend flags describe only the current date, so they are cleared before the next
         // one.
-        flag2 = false;
-        flag3 = false;
+        isSharedSaturday = false;
+        isSharedSunday = false;
         if (this.IsOwnerView())
         {
           cell.Owner = CurrentOwner;
