@@ -515,13 +515,13 @@ namespace Janus.Windows.Schedule
     /// <summary>
     /// Arranges the dates in two columns of three rows, with Saturday and Sunday splitting one row.
     /// A column fills top-down, and the next date starts a new column when a cell's bottom plus its
-    /// height passes i(). When the second column begins, num4 widens by the leftover width plus
+    /// height passes GetAvailableHeight(). When the second column begins, cellWidth widens by the leftover width plus
     /// one; for example, a width of 501 gives columns of 250 and 252.
     /// </summary>
     private void DrawWeekView(Graphics graphics)
     {
       this.FillGridDates();
-      bool flag = false;
+      bool ownsGraphics = false;
       if (base.IsHorizontalScrollBarVisible())
       {
         base.SetHorizontalScrollBarVisible(false);
@@ -533,106 +533,106 @@ namespace Janus.Windows.Schedule
       if (graphics == null)
       {
         graphics = this.CreateGraphics();
-        flag = true;
+        ownsGraphics = true;
       }
       this.CacheDays();
       this.RemoveDayViewControls();
       int columnHeaderHeight = this.slotHeight;
       this.SetVerticalScrollValues(0, 104, 1, this.weekScrollPosition);
       base.SetVerticalScrollBarVisible(true);
-      int num = this.ClientRectangle.Top;
-      int num2;
+      int cellsTop = this.ClientRectangle.Top;
+      int cellHeight;
       // Row height is a third of the client height, less the header band when both IsOwnerView() and showOwnersHeader
       // hold.
       if (!this.IsOwnerView() || !this.showOwnersHeader)
       {
-        num2 = this.ClientRectangle.Height / 3;
+        cellHeight = this.ClientRectangle.Height / 3;
       }
       else
       {
-        num2 = (this.ClientRectangle.Height - columnHeaderHeight) / 3;
-        num += columnHeaderHeight;
+        cellHeight = (this.ClientRectangle.Height - columnHeaderHeight) / 3;
+        cellsTop += columnHeaderHeight;
       }
-      int num3 = num;
-      int num4 = this.ClientRectangle.Width / 2;
-      int num5 = this.ClientRectangle.Width % 2;
+      int cellTop = cellsTop;
+      int cellWidth = this.ClientRectangle.Width / 2;
+      int extraWidth = this.ClientRectangle.Width % 2;
       // The leftover height, plus one, is added to the last cell in each column.
-      int num6 = (this.ClientRectangle.Height - (num - this.ClientRectangle.Top)) % 3;
-      num5++;
-      num6++;
+      int extraHeight = (this.ClientRectangle.Height - (cellsTop - this.ClientRectangle.Top)) % 3;
+      extraWidth++;
+      extraHeight++;
       this.shownDays.Clear();
-      Rectangle empty = Rectangle.Empty;
-      int num7 = num2 / 2;
-      int num8 = num2 % 2;
-      int num9 = 1;
-      int num10 = this.ClientRectangle.Left;
+      Rectangle cellBounds = Rectangle.Empty;
+      int saturdayHeight = cellHeight / 2;
+      int oddPixel = cellHeight % 2;
+      int columnNumber = 1;
+      int cellLeft = this.ClientRectangle.Left;
       this.headerCells = new StorageArea();
       this.cellArea = this.ClientRectangle;
       foreach (DateTime current in this.dates)
       {
-        if (num9 == 2)
+        if (columnNumber == 2)
         {
-          num4 += num5;
-          num9 = 0;
+          cellWidth += extraWidth;
+          columnNumber = 0;
         }
-        int num11 = num2;
+        int currentCellHeight = cellHeight;
         ScheduleDay cell;
         if (current.DayOfWeek == DayOfWeek.Saturday)
         {
-          empty = new Rectangle(num10, num3, num4, num7);
+          cellBounds = new Rectangle(cellLeft, cellTop, cellWidth, saturdayHeight);
           cell = this.FindCachedDay(current, 0, this.cachedDays.Count - 1);
           if (cell == null)
           {
-            cell = new ScheduleDay(current, empty);
+            cell = new ScheduleDay(current, cellBounds);
           }
           else
           {
-            cell.Bounds = empty;
+            cell.Bounds = cellBounds;
           }
-          num11 = num7;
+          currentCellHeight = saturdayHeight;
         }
         else if (current.DayOfWeek == DayOfWeek.Sunday)
         {
-          empty = new Rectangle(num10, num3, num4, num7 + num8);
+          cellBounds = new Rectangle(cellLeft, cellTop, cellWidth, saturdayHeight + oddPixel);
           cell = this.FindCachedDay(current, 0, this.cachedDays.Count - 1);
           if (cell == null)
           {
-            cell = new ScheduleDay(current, empty);
+            cell = new ScheduleDay(current, cellBounds);
           }
           else
           {
-            cell.Bounds = empty;
+            cell.Bounds = cellBounds;
           }
-          num11 = num7 + num8;
+          currentCellHeight = saturdayHeight + oddPixel;
         }
         else
         {
-          empty = new Rectangle(num10, num3, num4, num2);
+          cellBounds = new Rectangle(cellLeft, cellTop, cellWidth, cellHeight);
           cell = this.FindCachedDay(current, 0, this.cachedDays.Count - 1);
           if (cell == null)
           {
-            cell = new ScheduleDay(current, empty);
+            cell = new ScheduleDay(current, cellBounds);
           }
           else
           {
-            cell.Bounds = empty;
+            cell.Bounds = cellBounds;
           }
         }
         // For a day that ends its column, the cell is lengthened. Any day other than Saturday then
         // moves the position to the top of the next column.
-        if (empty.Bottom + num11 > this.GetAvailableHeight())
+        if (cellBounds.Bottom + currentCellHeight > this.GetAvailableHeight())
         {
-          cell.Bounds.Height += num6;
+          cell.Bounds.Height += extraHeight;
           if (current.DayOfWeek != DayOfWeek.Saturday)
           {
-            num10 += num4;
-            num3 = num;
-            num9++;
+            cellLeft += cellWidth;
+            cellTop = cellsTop;
+            columnNumber++;
           }
         }
         else
         {
-          num3 += num11;
+          cellTop += currentCellHeight;
         }
         if (current < this.minDate || current > this.maxDate)
         {
@@ -650,7 +650,7 @@ namespace Janus.Windows.Schedule
       }
       this.BuildDayHeaders(graphics);
       this.SetMonthAppPositions();
-      if (flag)
+      if (ownsGraphics)
       {
         graphics.Dispose();
         graphics = null;
