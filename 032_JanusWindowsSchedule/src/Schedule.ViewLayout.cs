@@ -331,7 +331,7 @@ namespace Janus.Windows.Schedule
     private void DrawLabels(Graphics graphics)
     {
       DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
-      bool flag = true;
+      bool fullNamesFit = true;
       TextDrawingHelper graphicsUtilsMeasure;
       foreach (StorageInfo item in this.headerCells)
       {
@@ -349,27 +349,27 @@ namespace Janus.Windows.Schedule
         graphicsUtilsMeasure.DisposeFormat();
         if (width >= item.storeBounds.Width)
         {
-          flag = false;
+          fullNamesFit = false;
           break;
         }
         item.setHeaderBackgroundText(text);
       }
-      if (flag)
+      if (fullNamesFit)
       {
         return;
       }
       foreach (StorageInfo current in this.headerCells)
       {
-        string text2;
+        string shortText;
         if (this.compressWeekEnds && current.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
         {
-          text2 = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn()) + " " + currentInfo.GetAbbreviatedDayName(DayOfWeek.Sunday);
+          shortText = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn()) + " " + currentInfo.GetAbbreviatedDayName(DayOfWeek.Sunday);
         }
         else
         {
-          text2 = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn());
+          shortText = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn());
         }
-        current.setHeaderBackgroundText(text2);
+        current.setHeaderBackgroundText(shortText);
       }
     }
 
@@ -389,38 +389,38 @@ namespace Janus.Windows.Schedule
           DateTime end = current.headerRange.End;
           if (!forceDrawing)
           {
-            string text = start.ToString("MMM dd");
-            string text2 = string.Empty;
+            string startText = start.ToString("MMM dd");
+            string endText = string.Empty;
             if (end.Month == start.Month)
             {
-              text2 = end.ToString("dd");
+              endText = end.ToString("dd");
             }
             else
             {
-              text2 = end.ToString("MMM dd");
+              endText = end.ToString("MMM dd");
             }
-            string text3 = text + " - " + text2;
-            int num = (int)graphicsUtilsMeasure.MeasureString(graphics, text3, MonthFont, 0).Width + 1;
-            if (num > current.storeBounds.Height)
+            string label = startText + " - " + endText;
+            int labelWidth = (int)graphicsUtilsMeasure.MeasureString(graphics, label, MonthFont, 0).Width + 1;
+            if (labelWidth > current.storeBounds.Height)
             {
               LabelMeasure(graphics, graphicsUtilsMeasure, style, true);
               return;
             }
-            current.setHeaderBackgroundText(text3);
+            current.setHeaderBackgroundText(label);
           }
           else
           {
-            string str = start.ToString("MMM dd");
-            string text4 = string.Empty;
+            string startText = start.ToString("MMM dd");
+            string endText = string.Empty;
             if (end.Month == start.Month)
             {
-              text4 = end.ToString("dd");
+              endText = end.ToString("dd");
             }
             else
             {
-              text4 = end.ToString("MMM dd");
+              endText = end.ToString("MMM dd");
             }
-            current.setHeaderBackgroundText(str + " - " + text4);
+            current.setHeaderBackgroundText(startText + " - " + endText);
           }
         }
       }
