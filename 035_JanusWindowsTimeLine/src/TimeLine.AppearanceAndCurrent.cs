@@ -397,8 +397,8 @@ namespace Janus.Windows.TimeLine
 					{
 						return;
 					}
-					// The old layout is detached by passing null to its a method and clearing its
-					// als flag before the new layout is attached.
+					// The old layout is detached by setting its ParentTimeLine to null and clearing its
+					// isCurrent flag before the new layout is attached.
 					if (currentLayout != null)
 					{
 						currentLayout.ParentTimeLine = null;

@@ -105,7 +105,7 @@ namespace Janus.Windows.TimeLine
                     text = string.Concat(parts);
                 }
                 // Each interval gets a fresh copy of formatStyle, so merging a highlight into it
-                // never changes the caller's style. ard is called on the copy before the next
+                // never changes the caller's style. DisposeStyleCachedData is called on the copy before the next
                 // pass.
                 TimeLineFormatStyle intervalStyle = new TimeLineFormatStyle(formatStyle);
                 // Only intervals that lie wholly inside a non-empty selectedBounds are
@@ -528,7 +528,7 @@ namespace Janus.Windows.TimeLine
                             appliedEstimatedBarStyle = appliedEstimatedBarStyle.ApplyStyle(item.ItemEstimatedBarFormatStyle);
                         }
                         this.DrawItemsBackground(args.Graphics, item, this.ClientRectangle, appliedItemStyle, appliedBarStyle, appliedEstimatedBarStyle, args.Bounds, !this.ahn);
-                        // ard is called on all three applied styles after drawing.
+                        // DisposeStyleCachedData is called on all three applied styles after drawing.
                         appliedItemStyle.DisposeStyleCachedData();
                         appliedEstimatedBarStyle.DisposeStyleCachedData();
                         appliedBarStyle.DisposeStyleCachedData();
@@ -834,8 +834,8 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// With editItem set, calls StopHotTracking(), and if editing is allowed and not vetoed, adds a JNSAD editor
-        /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.a(), repaints
+        /// With editItem set, calls StopHotTracking(), and if editing is allowed and not vetoed, adds an ItemTextEditor
+        /// for editItem. When vetoed, it only repaints. With only hotTrackItem set, it toggles hotTrackItem.IsHotTracking, repaints
         /// that area and counts calls in hotTrackBlinkCount.
         /// </summary>
         private void OnTimerTick(object sender, EventArgs args)
@@ -914,7 +914,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Gives the row's ItemTag a TimeLineItem once; a holder that already has one is left
         /// alone. While ignoreChangeEvents holds the item being written, that instance is rebound to this row rather than a new
-        /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
+        /// item being made. Otherwise a new item is created with its itemCollection taken from items, and OnItemRead
         /// is called.
         /// </summary>
         internal void EnsureRowItem(JanusRow row)

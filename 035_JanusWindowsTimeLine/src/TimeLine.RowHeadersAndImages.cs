@@ -756,7 +756,7 @@ namespace Janus.Windows.TimeLine
 			{
 				g.DrawLine(pen, headerBounds.Left, headerBounds.Top, headerBounds.Right - 1, headerBounds.Top);
 			}
-			// A negative width skips the image, caption and expand box, and ard is still called on
+			// A negative width skips the image, caption and expand box, and DisposeStyleCachedData is still called on
 			// the style first.
 			if (headerBounds.Width < 0)
 			{

@@ -157,7 +157,7 @@ namespace Janus.Windows.TimeLine
 
         private void RestoreTimescaleDisplay()
         {
-            // Puts timescaleTiers back from the snapshot that SaveTimescaleDisplay took and calls asa on the same three
+            // Puts timescaleTiers back from the snapshot that SaveTimescaleDisplay took and calls ApplyDisplay on the same three
             // timescale objects.
             this.timescaleTiers = this.appliedTimescaleTiers;
             this.topTier.ApplyDisplay();
@@ -560,7 +560,7 @@ namespace Janus.Windows.TimeLine
                 {
                     this.currentItem = item;
                     // SetSelection selects the item and ScrollRowIntoView(dataRow) scrolls it into view. Update then forces
-                    // the pending paint, so the layout that alh reads is current.
+                    // the pending paint, so the layout that itemBounds reads is current.
                     this.SetSelection(this.currentItem);
                     this.ScrollRowIntoView(dataRow);
                     base.Update();
@@ -775,7 +775,7 @@ namespace Janus.Windows.TimeLine
                     this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
-                    // The null guard protects the alh read, in case currentItem was cleared by k, b or the
+                    // The null guard protects the itemBounds read, in case currentItem was cleared by k, b or the
                     // forced paint.
                     if (this.currentItem != null)
                     {
@@ -957,7 +957,7 @@ namespace Janus.Windows.TimeLine
         private void ScrollRowIntoView(JanusRow dataRow)
         {
             TimeLineItem item = TimeLineDataProvider.GetTimeLineItem(dataRow);
-            // Rows whose item is missing or whose ake is not visible are ignored.
+            // Rows whose item is missing or whose dataRow is not visible are ignored.
             if ((item != null) && item.dataRow.Visible)
             {
                 dataRow.EnsureVisible();

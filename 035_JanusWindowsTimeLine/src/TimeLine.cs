@@ -23,7 +23,7 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
     {
         /// <summary>
-        /// The first visible date: values outside minDate..adu are pulled back into that range, and the
+        /// The first visible date: values outside minDate..maxDate are pulled back into that range, and the
         /// visible span is kept from passing MaxDate.
         /// </summary>
         [
@@ -145,7 +145,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             firstDate = System.DateTime.Today;
             this.SynchHeight();
             SetUnboundMode(true);
-            // Each predefined style is created against this control and given its own aip key. The
+            // Each predefined style is created against this control and given its own identifier key. The
             // two styles built with PredefinedStyle.None differ only by that key.
             this.groupRowFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.GroupRow);
             this.groupRowFormatStyle.identifier = global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
