@@ -775,7 +775,7 @@ namespace Janus.Windows.TimeLine
                     this.ScrollRowIntoView(dataRow);
                     base.Update();
                     this.currentItem = item;
-                    // The null guard protects the itemBounds read, in case currentItem was cleared by k, b or the
+                    // The null guard protects the itemBounds read, in case currentItem was cleared by SetSelection, ScrollRowIntoView or the
                     // forced paint.
                     if (this.currentItem != null)
                     {
