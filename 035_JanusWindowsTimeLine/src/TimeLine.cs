@@ -3,7 +3,7 @@
  * range, binds it to a data source and saves or restores its layout. InitializeMembers builds the
  * collections, three timescales, the working-hours schema and the predefined format styles that
  * the other members rely on. Binding goes through DataSource, Refetch and SetDataBinding, all of
- * which pass the source and member to the same a(…) overload. ReadLayout and WriteLayout walk the
+ * which pass the source and member to the same SetDataConnection overload. ReadLayout and WriteLayout walk the
  * same PersistenceMode flags, and each flag gates one named section of the layout. While a layout
  * is being read, the firstDate-style state is rebuilt section by section and the layoutLoading field stays set
  * until the read completes.
