@@ -756,7 +756,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Switching to the same zone does nothing. Otherwise the old zone is cleaned up first (currentItem
-        /// and focusedRow cleared for Items, a(false) on a tier), then focusZone is set, then a(true) is called
+        /// and focusedRow cleared for Items, HasFocus cleared on a tier), then focusZone is set, then HasFocus is set
         /// on the new tier. Entering Items needs no extra step.
         /// </summary>
         private void SetFocusZone(FocusZone focusZone)

@@ -129,7 +129,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.formatConditions = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
             this.layouts = new Janus.Windows.TimeLine.TimeLineLayoutCollection(this);
             // Three timescales are built: a 16-point Month scale and 8-point Week and Day scales.
-            // Only the Day scale, bottomTier, then gets a(true).
+            // Only the Day scale, bottomTier, then gets HasFocus set.
             this.topTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
               ("ᒽᓊᓑᓘᓖᓊ"), 16F), TimeLineInterval.Month);
             this.middleTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
