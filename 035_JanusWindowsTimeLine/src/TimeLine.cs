@@ -3,7 +3,7 @@
  * range, binds it to a data source and saves or restores its layout. InitializeMembers builds the
  * collections, three timescales, the working-hours schema and the predefined format styles that
  * the other members rely on. Binding goes through DataSource, Refetch and SetDataBinding, all of
- * which pass the source and member to the same a(…) overload. ReadLayout and WriteLayout walk the
+ * which pass the source and member to the same SetDataConnection overload. ReadLayout and WriteLayout walk the
  * same PersistenceMode flags, and each flag gates one named section of the layout. While a layout
  * is being read, the firstDate-style state is rebuilt section by section and the layoutLoading field stays set
  * until the read completes.
@@ -23,7 +23,7 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, IFormatStyleOwner, IHourRangeContainer, DropDownOwner, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
     {
         /// <summary>
-        /// The first visible date: values outside minDate..adu are pulled back into that range, and the
+        /// The first visible date: values outside minDate..maxDate are pulled back into that range, and the
         /// visible span is kept from passing MaxDate.
         /// </summary>
         [
@@ -129,7 +129,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.formatConditions = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
             this.layouts = new Janus.Windows.TimeLine.TimeLineLayoutCollection(this);
             // Three timescales are built: a 16-point Month scale and 8-point Week and Day scales.
-            // Only the Day scale, bottomTier, then gets a(true).
+            // Only the Day scale, bottomTier, then gets HasFocus set.
             this.topTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
               ("ᒽᓊᓑᓘᓖᓊ"), 16F), TimeLineInterval.Month);
             this.middleTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
@@ -145,7 +145,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             firstDate = System.DateTime.Today;
             this.SynchHeight();
             SetUnboundMode(true);
-            // Each predefined style is created against this control and given its own aip key. The
+            // Each predefined style is created against this control and given its own identifier key. The
             // two styles built with PredefinedStyle.None differ only by that key.
             this.groupRowFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.GroupRow);
             this.groupRowFormatStyle.identifier = global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
