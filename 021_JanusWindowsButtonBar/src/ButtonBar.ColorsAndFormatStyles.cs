@@ -103,14 +103,14 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		/// <summary>
-		/// OfficeCustomColor is written by the designer only while et is not empty;
+		/// OfficeCustomColor is written by the designer only while officeCustomColor is not empty;
 		/// ResetOfficeCustomColor restores the empty state by assigning Color.Empty through the
 		/// property.
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeOfficeCustomColor()
 		{
-			return !this.et.IsEmpty;
+			return !this.officeCustomColor.IsEmpty;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -128,20 +128,20 @@ namespace Janus.Windows.ButtonBar
 		[Category("Appearance")]
 		public VisualStyleManager VisualStyleManager
 		{
-			get { return this.eu; }
+			get { return this.visualStyleManager; }
 			// Unhooks ColorSchemeChanged from the old manager before hooking the new one, so a
 			// replaced manager no longer triggers refreshes here and the handler is never attached
 			// twice. Assigning the same manager again does nothing, while null and non-null
 			// changes both end in UpdateVisibleColorScheme.
 			set
 			{
-				if (this.eu != value)
+				if (this.visualStyleManager != value)
 				{
-					if (this.eu != null)
-						this.eu.ColorSchemeChanged -= new ColorSchemeChangedEventHandler(this.VisualStyleManager_ColorSchemeChanged);
-					this.eu = value;
-					if (this.eu != null)
-						this.eu.ColorSchemeChanged += new ColorSchemeChangedEventHandler(this.VisualStyleManager_ColorSchemeChanged);
+					if (this.visualStyleManager != null)
+						this.visualStyleManager.ColorSchemeChanged -= new ColorSchemeChangedEventHandler(this.VisualStyleManager_ColorSchemeChanged);
+					this.visualStyleManager = value;
+					if (this.visualStyleManager != null)
+						this.visualStyleManager.ColorSchemeChanged += new ColorSchemeChangedEventHandler(this.VisualStyleManager_ColorSchemeChanged);
 					UpdateVisibleColorScheme();
 				}
 			}
@@ -154,14 +154,14 @@ namespace Janus.Windows.ButtonBar
 		[TypeConverter(typeof(Janus.Windows.ButtonBar.Design.ColorSchemeConverter))]
 		public string ColorScheme
 		{
-			get { return this.ev; }
+			get { return this.colorScheme; }
 			// Names are compared as strings, so setting the same name again skips the refresh; the
 			// name is only resolved later, in GetColorScheme.
 			set
 			{
-				if (this.ev != value)
+				if (this.colorScheme != value)
 				{
-					this.ev = value;
+					this.colorScheme = value;
 					UpdateVisibleColorScheme();
 				}
 			}
@@ -173,8 +173,8 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal JanusColorScheme VisibleColorScheme
 		{
-			get { return this.ew; }
-			set { this.ew = value; }
+			get { return this.janusColorScheme; }
+			set { this.janusColorScheme = value; }
 		}
 
 		/// <summary>
@@ -198,8 +198,8 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal JanusColorScheme GetColorScheme()
 		{
-			if (this.eu != null)
-				return this.eu.ColorSchemes[this.ev];
+			if (this.visualStyleManager != null)
+				return this.visualStyleManager.ColorSchemes[this.colorScheme];
 			return null;
 		}
 
@@ -221,13 +221,13 @@ namespace Janus.Windows.ButtonBar
 		[Description("Indicates the appearance of the ButtonBarItem objects in the ButtonBar control.")]
 		public ItemAppearance ItemAppearance
 		{
-			get { return this.ex; }
+			get { return this.itemAppearance; }
 			// Only repaints; an appearance change triggers no layout refresh.
 			set
 			{
-				if (this.ex != value)
+				if (this.itemAppearance != value)
 				{
-					this.ex = value;
+					this.itemAppearance = value;
 					Invalidate();
 				}
 			}
@@ -237,7 +237,7 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>
 		/// Draws one item at its own bounds: background, then image, then text when drawText is
-		/// set. An item counts as enabled only if it, the control and dp are all enabled, and a
+		/// set. An item counts as enabled only if it, the control and selectedGroup are all enabled, and a
 		/// disabled item is never drawn hot or selected whatever its State. SelectedFocus sets both
 		/// flags, so such an item gets both the hot and the selected painting.
 		/// </summary>
@@ -246,7 +246,7 @@ namespace Janus.Windows.ButtonBar
 			bool selected = false;
 			bool hot = false;
 			bool themed = UseThemes(ThemedArea.Items);
-			bool enabled = item.Enabled && this.Enabled && this.dp.Enabled;
+			bool enabled = item.Enabled && this.Enabled && this.selectedGroup.Enabled;
 			VisualStyle visualStyle = GetVisualStyle(ThemedArea.Items);
 			GroupAppearance appearance = GroupAppearance.Flat;
 			Rectangle itemBounds = item.GetItemBounds();
@@ -254,7 +254,7 @@ namespace Janus.Windows.ButtonBar
 			// With SelectionArea.FullItem the image uses the item's own image bounds. Otherwise
 			// the image area is the item bounds shrunk 2 pixels on each side, so 40x40 at (0,0)
 			// becomes 36x36 at (2,2).
-			if (this.ep == SelectionArea.FullItem)
+			if (this.selectionArea == SelectionArea.FullItem)
 				imageBounds = item.GetImageBounds();
 			else
 				imageBounds.Inflate(-2, -2);
@@ -270,7 +270,7 @@ namespace Janus.Windows.ButtonBar
 			}
 			// The PopUp background is used only while the item is hot or selected and
 			// ItemAppearance is PopUp; every other case paints flat.
-			if ((hot || selected) && this.ex == ItemAppearance.PopUp)
+			if ((hot || selected) && this.itemAppearance == ItemAppearance.PopUp)
 				appearance = GroupAppearance.PopUp;
 
 			// The back color falls back in three steps: first the style's color with a Highlight
@@ -316,7 +316,7 @@ namespace Janus.Windows.ButtonBar
 
 			// Selected items shift their image one pixel right and down, either in PopUp
 			// appearance or when themed.
-			if (selected && (this.ex == ItemAppearance.PopUp || themed))
+			if (selected && (this.itemAppearance == ItemAppearance.PopUp || themed))
 				imageBounds.Offset(1, 1);
 
 			Image image = GetItemImage(item);
@@ -330,7 +330,7 @@ namespace Janus.Windows.ButtonBar
 				int imageIndex = GetImageIndex(item);
 				if (imageIndex == -1)
 					imageIndex = GetImageKeyIndex(item);
-				HelperFunctions.DrawIcon(g, item.Icon, image, imageIndex, this.bl, enabled, imageBounds, style.BackColor);
+				HelperFunctions.DrawIcon(g, item.Icon, image, imageIndex, this.largeImageList, enabled, imageBounds, style.BackColor);
 			}
 
 			if (drawText)
@@ -339,7 +339,7 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>
 		/// Centers the text vertically. A disabled group's text is shifted one pixel right and down
-		/// and drawn through DrawDisabledText, flat only when dq is GroupAppearance.Flat. Enabled
+		/// and drawn through DrawDisabledText, flat only when groupAppearance is GroupAppearance.Flat. Enabled
 		/// groups use the style's fore color, with EffectiveForeColor passed in as its fallback.
 		/// </summary>
 		private void DrawGroupText(Graphics g, ButtonBarGroup group, Rectangle bounds, ButtonBarTextFormat renderer, ButtonBarFormatStyle style)
@@ -350,7 +350,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				bounds.Offset(1, 1);
 				bool flat = false;
-				if (this.dq == GroupAppearance.Flat)
+				if (this.groupAppearance == GroupAppearance.Flat)
 					flat = true;
 				DrawDisabledText(g, style, group.Text, font, renderer, bounds, flat, style.ForeColorAlphaMode);
 				return;
@@ -367,7 +367,7 @@ namespace Janus.Windows.ButtonBar
 		private void DrawItemText(Graphics g, ButtonBarItem item, ButtonBarFormatStyle style, VisualStyle visualStyle)
 		{
 			bool flat = false;
-			if (this.ex == ItemAppearance.Flat || HelperFunctions.IsOfficePaintStyle(visualStyle))
+			if (this.itemAppearance == ItemAppearance.Flat || HelperFunctions.IsOfficePaintStyle(visualStyle))
 				flat = true;
 			Rectangle textBounds = item.GetTextBounds();
 			ButtonBarTextFormat renderer = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
@@ -376,7 +376,7 @@ namespace Janus.Windows.ButtonBar
 			renderer.Alignment = StringAlignment.Center;
 			renderer.Trimming = StringTrimming.EllipsisCharacter;
 			renderer.LineLimit = true;
-			if (!item.Enabled || !this.Enabled || !this.dp.Enabled)
+			if (!item.Enabled || !this.Enabled || !this.selectedGroup.Enabled)
 			{
 				textBounds.Offset(1, 1);
 				DrawDisabledText(g, style, item.Text, font, renderer, textBounds, flat, style.ForeColorAlphaMode);
@@ -396,10 +396,10 @@ namespace Janus.Windows.ButtonBar
 		{
 			ButtonBarTextFormat renderer = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
 			renderer.RightToLeft = this.RightToLeft;
-			// In horizontal orientation the rectangle is cut so it ends at bo.Right; for example
-			// X=180, Width=60 and bo.Right=200 gives Width=20.
-			if (this.dv == ButtonBarOrientation.Horizontal && bounds.Right > this.bo.Right)
-				bounds.Width = this.bo.Right - bounds.X;
+			// In horizontal orientation the rectangle is cut so it ends at scrollArea.Right; for example
+			// X=180, Width=60 and scrollArea.Right=200 gives Width=20.
+			if (this.orientation == ButtonBarOrientation.Horizontal && bounds.Right > this.scrollArea.Right)
+				bounds.Width = this.scrollArea.Right - bounds.X;
 
 			Rectangle textBounds = bounds;
 			Rectangle imageBounds = bounds;
@@ -412,7 +412,7 @@ namespace Janus.Windows.ButtonBar
 			bool hot = false;
 			bool selected = false;
 			bool themed = UseThemes(ThemedArea.Items);
-			bool enabled = item.Enabled && this.Enabled && this.dp.Enabled;
+			bool enabled = item.Enabled && this.Enabled && this.selectedGroup.Enabled;
 			Size imageSize = GetImageSize(item);
 			VisualStyle visualStyle = GetVisualStyle(ThemedArea.Items);
 
@@ -449,7 +449,7 @@ namespace Janus.Windows.ButtonBar
 			// With SelectionArea.Image the painted background covers only the image, grown 2
 			// pixels on each side plus 2 more at the bottom. A 16x16 image at (15, top+2) becomes
 			// 20x22 at (13, top).
-			if (this.ep == SelectionArea.Image)
+			if (this.selectionArea == SelectionArea.Image)
 			{
 				bounds = imageBounds;
 				bounds.Inflate(2, 2);
@@ -465,7 +465,7 @@ namespace Janus.Windows.ButtonBar
 				hot = true;
 				selected = true;
 			}
-			if ((hot || selected) && this.ex == ItemAppearance.PopUp)
+			if ((hot || selected) && this.itemAppearance == ItemAppearance.PopUp)
 				appearance = GroupAppearance.PopUp;
 
 			if (!themed)
@@ -505,12 +505,12 @@ namespace Janus.Windows.ButtonBar
 			if (selected && (this.ItemAppearance == ItemAppearance.PopUp || themed))
 			{
 				imageBounds.Offset(1, 1);
-				if (this.ep == SelectionArea.FullItem)
+				if (this.selectionArea == SelectionArea.FullItem)
 					textBounds.Offset(1, 1);
 			}
 
 			// The raised image gets its own extra one-pixel shift, so a selected hot item can move
-			// two pixels. When ap is set, the image list bj is used with the index lookup;
+			// two pixels. When ap is set, the image list smallImageList is used with the index lookup;
 			// otherwise only the item's image or icon is drawn, with index -1 and no list.
 			if (enabled && hot && this.ea)
 			{
@@ -522,7 +522,7 @@ namespace Janus.Windows.ButtonBar
 				int imageIndex = GetImageIndex(item);
 				if (imageIndex == -1)
 					imageIndex = GetImageKeyIndex(item);
-				HelperFunctions.DrawIcon(g, item.Icon, image, imageIndex, this.bj, enabled, imageBounds, style.BackColor);
+				HelperFunctions.DrawIcon(g, item.Icon, image, imageIndex, this.smallImageList, enabled, imageBounds, style.BackColor);
 			}
 			else
 				HelperFunctions.DrawIcon(g, item.Icon, image, -1, null, enabled, imageBounds, style.BackColor);
@@ -548,7 +548,7 @@ namespace Janus.Windows.ButtonBar
 				{
 					textBounds.Offset(1, 1);
 					bool flat = false;
-					if (this.ex == ItemAppearance.Flat || HelperFunctions.IsOfficePaintStyle(visualStyle))
+					if (this.itemAppearance == ItemAppearance.Flat || HelperFunctions.IsOfficePaintStyle(visualStyle))
 						flat = true;
 					DrawDisabledText(g, style, item.Text, font, renderer, textBounds, flat, style.ForeColorAlphaMode);
 				}
@@ -661,19 +661,19 @@ namespace Janus.Windows.ButtonBar
 			// back the fallback.
 			get
 			{
-				if (this.ez.IsEmpty)
+				if (this.blendColor.IsEmpty)
 				{
 					if (this.VisibleColorScheme != null)
 						return this.VisibleColorScheme.WindowColor;
 					return SystemColors.Window;
 				}
-				return this.ez;
+				return this.blendColor;
 			}
 			set
 			{
-				if (!this.ez.Equals(value))
+				if (!this.blendColor.Equals(value))
 				{
-					this.ez = value;
+					this.blendColor = value;
 					Invalidate();
 				}
 			}
@@ -691,7 +691,7 @@ namespace Janus.Windows.ButtonBar
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeBlendColor()
 		{
-			return !this.ez.IsEmpty;
+			return !this.blendColor.IsEmpty;
 		}
 
 		#endregion
@@ -721,7 +721,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("Represents the object that holds the format styles used to draw the groups' header in their different states.")]
 		public ButtonBarStateStyles GroupsStateStyles
 		{
-			get { return this.fa; }
+			get { return this.groupsStateStyles; }
 		}
 
 		#endregion
@@ -740,7 +740,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("The ButtonBarFormatStyle object used to draw the groups' header in the ButtonBar control.")]
 		public ButtonBarFormatStyle GroupsFormatStyle
 		{
-			get { return this.fb; }
+			get { return this.groupFormatStyle; }
 		}
         /// <summary>
 		/// Determines whether a ButtonBarFormatStyle object should be serialized at runtime.
@@ -750,7 +750,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGroupsFormatStyle()
 		{
-			return this.fb.ShouldSerialize();
+			return this.groupFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -763,9 +763,9 @@ namespace Janus.Windows.ButtonBar
 			// The reset runs only when the style has something to serialize, and it then refreshes
 			// layout. The background, item and hover resets below only repaint or call
 			// InvalidateItemsFormatStyle.
-			if (this.fb.ShouldSerialize())
+			if (this.groupFormatStyle.ShouldSerialize())
 			{
-				this.fb.Reset();
+				this.groupFormatStyle.Reset();
 				RefreshLayout(false);
 			}
 		}
@@ -782,7 +782,7 @@ namespace Janus.Windows.ButtonBar
 		[Category("Appearance")]
 		public ButtonBarFormatStyle GroupsBackgroundFormatStyle
 		{
-			get { return this.fc; }
+			get { return this.groupsBackgroundFormatStyle; }
 		}
         /// <summary>
 		/// Determines whether a ButtonBarFormatStyle object should be serialized at runtime.
@@ -792,7 +792,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGroupsBackgroundFormatStyle()
 		{
-			return this.fc.ShouldSerialize();
+			return this.groupsBackgroundFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -803,9 +803,9 @@ namespace Janus.Windows.ButtonBar
 		public void ResetGroupsBackgroundFormatStyle()
 		{
 			// Resetting the background needs only a repaint of this control.
-			if (this.fc.ShouldSerialize())
+			if (this.groupsBackgroundFormatStyle.ShouldSerialize())
 			{
-				this.fc.Reset();
+				this.groupsBackgroundFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -834,7 +834,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("Represents the object that holds the format styles used to draw the items in their different states.")]
 		public ButtonBarStateStyles ItemsStateStyles
 		{
-			get { return this.fd; }
+			get { return this.itemsStateStyles; }
 		}
 
 		#endregion
@@ -854,7 +854,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("The ButtonBarFormatStyle object used to draw the items in the ButtonBar control.")]
 		public  ButtonBarFormatStyle ItemsFormatStyle
 		{
-			get { return this.fe; }
+			get { return this.itemFormatStyle; }
 		}
         /// <summary>
 		/// Determines whether a ButtonBarFormatStyle object should be serialized at runtime.
@@ -864,7 +864,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeItemsFormatStyle()
 		{
-			return this.fe.ShouldSerialize();
+			return this.itemFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -876,9 +876,9 @@ namespace Janus.Windows.ButtonBar
 		{
 			// Item style resets go through InvalidateItemsFormatStyle rather than a plain repaint,
 			// and ResetHoverItemFormatStyle does the same.
-			if (this.fe.ShouldSerialize())
+			if (this.itemFormatStyle.ShouldSerialize())
 			{
-				this.fe.Reset();
+				this.itemFormatStyle.Reset();
 				InvalidateItemsFormatStyle();
 			}
 		}
@@ -898,7 +898,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("The ButtonBarFormatStyle object used to draw the selected item in the ButtonBar.")]		
 		public  ButtonBarFormatStyle SelectedItemFormatStyle
 		{
-			get { return this.ff; }
+			get { return this.selectedFormatStyle; }
 		}
         /// <summary>
 		/// Determines whether a ButtonBarFormatStyle object should be serialized at runtime.
@@ -908,7 +908,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSelectedItemFormatStyle()
 		{
-			return this.ff.ShouldSerialize();
+			return this.selectedFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -918,9 +918,9 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetSelectedItemFormatStyle()
 		{
-			if (this.ff.ShouldSerialize())
+			if (this.selectedFormatStyle.ShouldSerialize())
 			{
-				this.ff.Reset();
+				this.selectedFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -940,7 +940,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("The ButtonBarFormatStyle object used to draw the items in the ButtonBar control when the mouse is over them.")]		
 		public  ButtonBarFormatStyle HoverItemFormatStyle
 		{
-			get { return this.fg; }
+			get { return this.hotFormatStyle; }
 		}
         /// <summary>
 		/// Determines whether a ButtonBarFormatStyle object should be serialized at runtime.
@@ -950,7 +950,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeHoverItemFormatStyle()
 		{
-			return this.fg.ShouldSerialize();
+			return this.hotFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -960,9 +960,9 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetHoverItemFormatStyle()
 		{
-			if (this.fg.ShouldSerialize())
+			if (this.hotFormatStyle.ShouldSerialize())
 			{
-				this.fg.Reset();
+				this.hotFormatStyle.Reset();
 				InvalidateItemsFormatStyle();
 			}
 		}
@@ -982,7 +982,7 @@ namespace Janus.Windows.ButtonBar
 		[Description("The ButtonBarFormatStyle object used to draw the groups' header in the ButtonBar control when the mouse is over them.")]
 		public  ButtonBarFormatStyle HoverGroupFormatStyle
 		{
-			get { return this.fh; }
+			get { return this.groupsHotFormatStyle; }
 		}
         /// <summary>
 		/// Determines whether a ButtonBarFormatStyle object should be serialized at runtime.
@@ -992,7 +992,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeHoverGroupFormatStyle()
 		{
-			return this.fh.ShouldSerialize();
+			return this.groupsHotFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -1003,9 +1003,9 @@ namespace Janus.Windows.ButtonBar
 		public void ResetHoverGroupFormatStyle()
 		{
 			// The hover group reset also repaints child controls, through Invalidate(true).
-			if (this.fh.ShouldSerialize())
+			if (this.groupsHotFormatStyle.ShouldSerialize())
 			{
-				this.fh.Reset();
+				this.groupsHotFormatStyle.Reset();
 				Invalidate(true);
 			}
 		}
@@ -1021,7 +1021,7 @@ namespace Janus.Windows.ButtonBar
 		internal ButtonBarFormatStyle GetGroupStyle()
 		{
 			ButtonBarFormatStyle ret = new ButtonBarFormatStyle();
-			ret.ApplyAlpha(this.fi, this.EffectiveBackColorAlpha, this.EffectiveForeColorAlpha);
+			ret.ApplyAlpha(this.alpha, this.EffectiveBackColorAlpha, this.EffectiveForeColorAlpha);
 				
 			ret.BackColor = this.EffectiveBackColor;
 			ret.ForeColor = this.EffectiveForeColor; 
@@ -1067,14 +1067,14 @@ namespace Janus.Windows.ButtonBar
 		[Description("Specifies the level of alpha (transparency) used to draw the objects in the ButtonBar control.")]
 		public int Alpha
 		{
-			get { return this.fi; }
+			get { return this.alpha; }
 			set
 			{
 				if (value < -1 || value > 255)
 					throw new ArgumentOutOfRangeException();
-				if (value != this.fi)
+				if (value != this.alpha)
 				{
-					this.fi = value;
+					this.alpha = value;
 					Invalidate();
 				}
 			}
@@ -1088,16 +1088,16 @@ namespace Janus.Windows.ButtonBar
 		[Description("Specifies the level of alpha to use in the ButtonBar control.")]
 		public AlphaMode AlphaMode
 		{
-			get { return this.fj; }
+			get { return this.alphaMode; }
 			set
 			{
 				if (! Enum.IsDefined(typeof(AlphaMode), value))
 					throw new InvalidEnumArgumentException();
 				if (value == AlphaMode.Empty)
 					throw new ArgumentException();
-				if (this.fj != value)
+				if (this.alphaMode != value)
 				{
-					this.fj = value;
+					this.alphaMode = value;
 					Invalidate();
 				}
 			}
@@ -1149,14 +1149,14 @@ namespace Janus.Windows.ButtonBar
 		{
 			get
 			{
-				return fk == AlphaMode.Empty ? fj : fk;
+				return fk == AlphaMode.Empty ? alphaMode : fk;
 			}
 		}
 		private AlphaMode EffectiveForeColorAlpha
 		{
 			get
 			{
-				return ForeColorAlphaMode == AlphaMode.Empty ? fj : ForeColorAlphaMode;
+				return ForeColorAlphaMode == AlphaMode.Empty ? alphaMode : ForeColorAlphaMode;
 			}
 		}
 

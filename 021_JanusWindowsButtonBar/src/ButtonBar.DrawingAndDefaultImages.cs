@@ -30,14 +30,14 @@ namespace Janus.Windows.ButtonBar
 		[Category("Appearance")]
 		public bool HeaderGroupVisible
 		{
-			get { return this.bp; }
+			get { return this.showGroupHeaders; }
 			set
 			{
 				// Only a real change triggers RecalcLayout(true), so assigning the current value
 				// costs no relayout.
-				if (this.bp != value)
+				if (this.showGroupHeaders != value)
 				{
-					this.bp = value;
+					this.showGroupHeaders = value;
 					RecalcLayout(true);
 				}
 			}
@@ -71,13 +71,13 @@ namespace Janus.Windows.ButtonBar
 				}
 				
 				// If df is null or hidden, FindTopVisibleItem supplies a new anchor and layout
-				// starts at bo.Top. Otherwise df keeps its current top, so the scroll position
+				// starts at scrollArea.Top. Otherwise df keeps its current top, so the scroll position
 				// survives a relayout.
-				int top = bo.Top;
+				int top = scrollArea.Top;
 				if (df == null || !df.Visible)
 				{
-					df = FindTopVisibleItem(dp);
-					top = bo.Top;
+					df = FindTopVisibleItem(selectedGroup);
+					top = scrollArea.Top;
 				}
 				else
 				{
@@ -114,10 +114,10 @@ namespace Janus.Windows.ButtonBar
 								x += (int)(format.MeasureString(g, item.Text, itemFont, 0).Width + 3);
 							}
 							item.ItemWidth = x;
-							// Each row spans bo's full width at the height GetItemBestHeight
+							// Each row spans scrollArea's full width at the height GetItemBestHeight
 							// reports, and rows stack downward from the anchor's top.
 							int height = GetItemBestHeight(g, item, itemStyle);
-							item.SetBounds(new Rectangle(bo.Left, top, bo.Width, height));
+							item.SetBounds(new Rectangle(scrollArea.Left, top, scrollArea.Width, height));
 							top += height;
 							// Each GetFont call is paired with a ReleaseFont before the next item
 							// is handled.
@@ -147,7 +147,7 @@ namespace Janus.Windows.ButtonBar
 								// top is decreased before SetBounds, so each item's bottom edge
 								// meets the top of the item placed just below it.
 								top -= height;
-								item.SetBounds(new Rectangle(bo.Left, top, bo.Width, height));
+								item.SetBounds(new Rectangle(scrollArea.Left, top, scrollArea.Width, height));
 								
 								itemStyle.ReleaseFont();
 								itemStyle = null;
@@ -160,12 +160,12 @@ namespace Janus.Windows.ButtonBar
 				{
 					int width;
 					int height;
-					// Uses bl's ImageSize when bl is set, else 32x32. These values only seed the
+					// Uses largeImageList's ImageSize when largeImageList is set, else 32x32. These values only seed the
 					// first x, because each item replaces them with GetImageSize.
-					if (bl != null)
+					if (largeImageList != null)
 					{
-						width = bl.ImageSize.Width;
-						height = bl.ImageSize.Height;
+						width = largeImageList.ImageSize.Width;
+						height = largeImageList.ImageSize.Height;
 					}
 					else
 					{
@@ -174,9 +174,9 @@ namespace Janus.Windows.ButtonBar
 					}
 					int x = (bn.Width - width) / 2;
 
-					// A run starting exactly at bo.Top gets a 10-pixel top margin; an anchor kept
+					// A run starting exactly at scrollArea.Top gets a 10-pixel top margin; an anchor kept
 					// from an earlier pass gets only 2.
-					if (top == bo.Top)
+					if (top == scrollArea.Top)
 						top += 10;
 					else
 						top += 2;
@@ -207,12 +207,12 @@ namespace Janus.Windows.ButtonBar
 
 							Font f = itemStyle.GetFont(Font);
 							// The text box starts 5 pixels under the image bounds. It is measured
-							// with wrapping at bo's width, centred within bo, then grown by 3 on
+							// with wrapping at scrollArea's width, centred within scrollArea, then grown by 3 on
 							// every side.
-							Rectangle rt = new Rectangle(0, item.Bounds.Bottom + 5, bo.Width, (int)f.GetHeight(g));
+							Rectangle rt = new Rectangle(0, item.Bounds.Bottom + 5, scrollArea.Width, (int)f.GetHeight(g));
 
 							rt.Size = format.MeasureString(g, item.Text, f, rt.Width).ToSize();
-							rt.X = bo.Left + (bo.Width - rt.Width) / 2;
+							rt.X = scrollArea.Left + (scrollArea.Width - rt.Width) / 2;
 							rt.Inflate(3, 3);
 							item.SetTextBounds(rt);
 							// The next item starts 10 pixels below this item's text.
@@ -240,9 +240,9 @@ namespace Janus.Windows.ButtonBar
 								item.SetBounds(rec);
 
 								Font f = itemStyle.GetFont(Font);
-								Rectangle rt = new Rectangle(0, item.Bounds.Bottom + 5, bo.Width, (int)f.GetHeight(g));
+								Rectangle rt = new Rectangle(0, item.Bounds.Bottom + 5, scrollArea.Width, (int)f.GetHeight(g));
 								rt.Size = format.MeasureString(g, item.Text, f, rt.Width).ToSize();
-								rt.X = bo.Left + (bo.Width - rt.Width) / 2;
+								rt.X = scrollArea.Left + (scrollArea.Width - rt.Width) / 2;
 								rt.Inflate(3, 3);
 								item.SetTextBounds(rt);
 
@@ -265,7 +265,7 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Stacks the headers that follow the selected group against bn's right edge, right to
 		/// left, at GetGroupBestWidth widths. It walks from the last group back and stops at the
-		/// selected one, then narrows bo to end where the leftmost stacked header begins. For
+		/// selected one, then narrows scrollArea to end where the leftmost stacked header begins. For
 		/// example, with bn.Right = 300, trailing headers 50 and 40 wide in group order land at x =
 		/// 210 and 260.
 		/// </summary>
@@ -275,9 +275,9 @@ namespace Janus.Windows.ButtonBar
 			int right = bn.Right;
 			int height = bn.Height;
 
-			for (int i = da.Count - 1; i >= 0; i--)
+			for (int i = groups.Count - 1; i >= 0; i--)
 			{
-				ButtonBarGroup group = da[i];
+				ButtonBarGroup group = groups[i];
 				if (group.Selected)
 					break;
 
@@ -288,8 +288,8 @@ namespace Janus.Windows.ButtonBar
 					Rectangle rec = new Rectangle(right, top, width, height);
 					group.SetBounds(rec);
 					// A container group gets its container control on demand, tied to this bar and
-					// group only once, and kept hidden. Only dp's container is shown later, inside
-					// bo.
+					// group only once, and kept hidden. Only selectedGroup's container is shown later, inside
+					// scrollArea.
 					if (group.Container)
 					{
 						bq = true;
@@ -316,9 +316,9 @@ namespace Janus.Windows.ButtonBar
 				}
 			}
 			
-			// bo's width stops at the first stacked header, so items and the container never
+			// scrollArea's width stops at the first stacked header, so items and the container never
 			// overlap it.
-			bo.Width = right - bo.Left;
+			scrollArea.Width = right - scrollArea.Left;
 		}
 
 
@@ -326,24 +326,24 @@ namespace Janus.Windows.ButtonBar
 		/// Vertical counterpart of DrawBitmap, used by DrawHorizontalBitmap. It stacks the headers
 		/// after the selected group upward from bn.Bottom, each bn-wide and GetGroupBestWidth tall.
 		/// For example, bn.Bottom = 400 and two trailing 30-pixel headers put them at y = 340 and
-		/// 370; bo.Height then ends at 340.
+		/// 370; scrollArea.Height then ends at 340.
 		/// </summary>
 		private void DrawHorizontal(Graphics g)
 		{
 			int top = bn.Bottom;
 			int height = 0;
-			for (int i = da.Count - 1; i >= 0; i--)
+			for (int i = groups.Count - 1; i >= 0; i--)
 			{
-				ButtonBarGroup group = da[i];
+				ButtonBarGroup group = groups[i];
 				if (group.Selected)
 					break;
 
 				if (group.Visible)
 				{
-					height = GetGroupBestWidth(g, da[i]);
+					height = GetGroupBestWidth(g, groups[i]);
 					top -= height;
 					Rectangle rec = new Rectangle(bn.Left, top, bn.Width, height);
-					da[i].SetBounds(rec);
+					groups[i].SetBounds(rec);
 					if (group.Container)
 					{
 						bq = true;
@@ -363,17 +363,17 @@ namespace Janus.Windows.ButtonBar
 				{
 					if (group.ContainerControl != null)
 						group.ContainerControl.Visible = false;
-					da[i].SetBounds(Rectangle.Empty);
+					groups[i].SetBounds(Rectangle.Empty);
 				}
 			}
-			bo.Height = top - bo.Top;
+			scrollArea.Height = top - scrollArea.Top;
 		}
 
 		/// <summary>
-		/// Horizontal-orientation layout. When headers are shown and dp is set, headers run left to
-		/// right across bn. At the selected group, unless it is the last group, bo starts at that
-		/// header's right edge and DrawBitmap packs the rest on the right. Otherwise bo takes all
-		/// of bn, every group loses its bounds, and the scroll buttons go at bo's ends.
+		/// Horizontal-orientation layout. When headers are shown and selectedGroup is set, headers run left to
+		/// right across bn. At the selected group, unless it is the last group, scrollArea starts at that
+		/// header's right edge and DrawBitmap packs the rest on the right. Otherwise scrollArea takes all
+		/// of bn, every group loses its bounds, and the scroll buttons go at scrollArea's ends.
 		/// </summary>
 		private void DrawElements(Graphics g)
 		{
@@ -383,9 +383,9 @@ namespace Janus.Windows.ButtonBar
 			int scrollWd = SystemInformation.HorizontalScrollBarArrowWidth;
 			int scrollUpHt = SystemInformation.HorizontalScrollBarHeight;
 
-			if (bp && dp != null)
+			if (showGroupHeaders && selectedGroup != null)
 			{
-				foreach (ButtonBarGroup group in da)
+				foreach (ButtonBarGroup group in groups)
 				{
 					if (group.Visible)
 					{
@@ -407,13 +407,13 @@ namespace Janus.Windows.ButtonBar
 							container.Visible = false;
 						}
 
-						// When the selected group is the last group, nothing trails it, so bo is
+						// When the selected group is the last group, nothing trails it, so scrollArea is
 						// set further down instead.
-						if (group.Selected && group.Index != da.Count - 1)
+						if (group.Selected && group.Index != groups.Count - 1)
 						{
-							bo.X = group.Bounds.Right;
-							bo.Height = bn.Height;
-							bo.Y = currentTop;
+							scrollArea.X = group.Bounds.Right;
+							scrollArea.Height = bn.Height;
+							scrollArea.Y = currentTop;
 
 							DrawBitmap(g);
 							break;
@@ -432,11 +432,11 @@ namespace Janus.Windows.ButtonBar
 			}
 			else
 			{
-				// Rectangle is a struct, so this copies bn; later changes to bo leave bn
+				// Rectangle is a struct, so this copies bn; later changes to scrollArea leave bn
 				// unchanged.
-				bo = bn;
+				scrollArea = bn;
 
-                foreach (ButtonBarGroup group in da)
+                foreach (ButtonBarGroup group in groups)
 				{
 					group.SetBounds(Rectangle.Empty);
 					if (group.Container)
@@ -463,65 +463,65 @@ namespace Janus.Windows.ButtonBar
 						}
 					}
 				}
-				// VS2005 puts the buttons flush at bo's top-left and top-right corners. Other
+				// VS2005 puts the buttons flush at scrollArea's top-left and top-right corners. Other
 				// locations inset them 5 pixels from the sides and 6 from the top. Either way they
 				// take the system scroll-arrow size.
-				if (bk == ScrollLocation.VS2005)
+				if (scrollLocation == ScrollLocation.VS2005)
 				{
-					ak.Location = new Point(bo.Left, currentTop);
-					ak.Size = new Size(scrollWd, scrollUpHt);
+					scrollUpPane.Location = new Point(scrollArea.Left, currentTop);
+					scrollUpPane.Size = new Size(scrollWd, scrollUpHt);
 
-					an.Location = new Point(bo.Right - scrollWd, currentTop);
-					an.Size = new Size(scrollWd, scrollUpHt);
+					scrollDownPane.Location = new Point(scrollArea.Right - scrollWd, currentTop);
+					scrollDownPane.Size = new Size(scrollWd, scrollUpHt);
 				}
 				else
 				{
-					ak.Location = new Point(bo.Left + 5, bo.Top + 6);
-					ak.Size = new Size(scrollWd, scrollUpHt);
+					scrollUpPane.Location = new Point(scrollArea.Left + 5, scrollArea.Top + 6);
+					scrollUpPane.Size = new Size(scrollWd, scrollUpHt);
 
-                    an.Location = new Point(bo.Right - (scrollWd + 5), bo.Top + 6);
-					an.Size = new Size(scrollWd, scrollUpHt);
+                    scrollDownPane.Location = new Point(scrollArea.Right - (scrollWd + 5), scrollArea.Top + 6);
+					scrollDownPane.Size = new Size(scrollWd, scrollUpHt);
 				}
-				if (dp != null && dp.IsContainer && dp.ContainerControl != null)
+				if (selectedGroup != null && selectedGroup.IsContainer && selectedGroup.ContainerControl != null)
 				{
-					dp.ContainerControl.Bounds = bo;
-					dp.ContainerControl.Visible = true;
+					selectedGroup.ContainerControl.Bounds = scrollArea;
+					selectedGroup.ContainerControl.Visible = true;
 				}
 				SetScrollButtonAppearance();
 				
 				return;
 			}
-			// VS2005 carves a square button from the top of dp's header: the header moves down and
-			// shrinks by its own width, and ak fills the freed square. For example, a 24-wide,
-			// 100-tall header at y = 0 becomes y = 24, height 76, with ak 24x24 at bn.Top.
-			if (bk == ScrollLocation.VS2005)
+			// VS2005 carves a square button from the top of selectedGroup's header: the header moves down and
+			// shrinks by its own width, and scrollUpPane fills the freed square. For example, a 24-wide,
+			// 100-tall header at y = 0 becomes y = 24, height 76, with scrollUpPane 24x24 at bn.Top.
+			if (scrollLocation == ScrollLocation.VS2005)
 			{
-				Rectangle topGroupRec = dp.Bounds;
-				Rectangle recBounds = dp.Bounds;
+				Rectangle topGroupRec = selectedGroup.Bounds;
+				Rectangle recBounds = selectedGroup.Bounds;
 				int btnSize = recBounds.Width;
 				topGroupRec.Height -= btnSize;
 				topGroupRec.Y += btnSize;
-				dp.SetBounds(topGroupRec);
+				selectedGroup.SetBounds(topGroupRec);
 
-				ak.Location = new Point(dp.Bounds.Left, bn.Top);
-				ak.Size = new Size(btnSize, btnSize);
+				scrollUpPane.Location = new Point(selectedGroup.Bounds.Left, bn.Top);
+				scrollUpPane.Size = new Size(btnSize, btnSize);
 
 
 				ButtonBarGroup nextGroup = GetVisibleGroupAfter();
-				// GetVisibleGroupAfter returns dp itself when no visible group follows. In that
-				// case en is set and bo spans from dp's right edge to bn.Right minus one button,
-				// with an just past bo. Otherwise an is carved from the next visible header the
-				// same way ak was.
-				if (dp == nextGroup)
+				// GetVisibleGroupAfter returns selectedGroup itself when no visible group follows. In that
+				// case en is set and scrollArea spans from selectedGroup's right edge to bn.Right minus one button,
+				// with scrollDownPane just past scrollArea. Otherwise scrollDownPane is carved from the next visible header the
+				// same way scrollUpPane was.
+				if (selectedGroup == nextGroup)
 				{
 					en = true;
-					bo.X = dp.Bounds.Right;
-					bo.Width = bn.Right - bo.X - btnSize;
-					bo.Y = currentTop;
-					bo.Height = bn.Height;
+					scrollArea.X = selectedGroup.Bounds.Right;
+					scrollArea.Width = bn.Right - scrollArea.X - btnSize;
+					scrollArea.Y = currentTop;
+					scrollArea.Height = bn.Height;
 
-					an.Location = new Point(bo.Right, ak.Top);
-					an.Size = new Size(btnSize, btnSize);
+					scrollDownPane.Location = new Point(scrollArea.Right, scrollUpPane.Top);
+					scrollDownPane.Size = new Size(btnSize, btnSize);
 				}
 
 				else
@@ -534,169 +534,169 @@ namespace Janus.Windows.ButtonBar
 
 					nextGroup.SetBounds(nextGroupRec);
 
-					an.Location = new Point(nextGroup.Bounds.Left, bn.Top);
-					an.Size = new Size(btnSz, btnSz);
+					scrollDownPane.Location = new Point(nextGroup.Bounds.Left, bn.Top);
+					scrollDownPane.Size = new Size(btnSz, btnSz);
 				}
 			}
 			else
 			{
-				// In the other scroll location, bo is recomputed here only when dp is the last
+				// In the other scroll location, scrollArea is recomputed here only when selectedGroup is the last
 				// group; otherwise DrawBitmap has already sized it.
-				if (dp.Index == da.Count - 1)
+				if (selectedGroup.Index == groups.Count - 1)
 				{
-					bo.X = dp.Bounds.Right;
-					bo.Width = bn.Right - bo.X;
-					bo.Y = bn.Top;
-					bo.Height = bn.Height;
+					scrollArea.X = selectedGroup.Bounds.Right;
+					scrollArea.Width = bn.Right - scrollArea.X;
+					scrollArea.Y = bn.Top;
+					scrollArea.Height = bn.Height;
 				}
 
-				ak.Location = new Point(bo.Left + 5, bo.Top + 6);
-				ak.Size = new Size(scrollWd, scrollUpHt);
+				scrollUpPane.Location = new Point(scrollArea.Left + 5, scrollArea.Top + 6);
+				scrollUpPane.Size = new Size(scrollWd, scrollUpHt);
 
-                an.Location = new Point(bo.Right - (scrollWd + 5), bo.Top + 6);
-				an.Size = new Size(scrollWd, scrollUpHt);
+                scrollDownPane.Location = new Point(scrollArea.Right - (scrollWd + 5), scrollArea.Top + 6);
+				scrollDownPane.Size = new Size(scrollWd, scrollUpHt);
 			}
-			// dp's container, if any, is fitted to bo and is the only container left visible.
-			if (dp != null && dp.IsContainer && dp.ContainerControl != null)
+			// selectedGroup's container, if any, is fitted to scrollArea and is the only container left visible.
+			if (selectedGroup != null && selectedGroup.IsContainer && selectedGroup.ContainerControl != null)
 			{
-				dp.ContainerControl.Bounds = bo;
-				dp.ContainerControl.Visible = true;
+				selectedGroup.ContainerControl.Bounds = scrollArea;
+				selectedGroup.ContainerControl.Visible = true;
 			}
 			SetScrollButtonAppearance();
 		}
 
 		/// <summary>
-		/// Handles a group scroll button. With up false on dp's button, selection moves to the next
-		/// visible group, or to the previous one when dp is last. With up true and dp null, the
+		/// Handles a group scroll button. With up false on selectedGroup's button, selection moves to the next
+		/// visible group, or to the previous one when selectedGroup is last. With up true and selectedGroup null, the
 		/// given group is selected. A full relayout always follows.
 		/// </summary>
 		internal void SetFromScrollButton(ButtonBarGroup currentGroup, bool up)
 		{
-			if (!up && currentGroup == dp)
+			if (!up && currentGroup == selectedGroup)
 			{
 				ButtonBarGroup group = GetVisibleGroupAfter();
-				if (dp == group)
+				if (selectedGroup == group)
 					group = GetVisibleGroupBefore() ;
 				SelectedGroup = group;
 			}
 
-			else if (up && dp == null)
+			else if (up && selectedGroup == null)
 				SelectedGroup = currentGroup;
 
 			RecalcLayout(true);
 		}
 
 		/// <summary>
-		/// Scans forward from dp.Index for the first visible group and falls back to dp. Callers
-		/// compare the result with dp to tell whether dp is the last visible group. With dp null
+		/// Scans forward from selectedGroup.Index for the first visible group and falls back to selectedGroup. Callers
+		/// compare the result with selectedGroup to tell whether selectedGroup is the last visible group. With selectedGroup null
 		/// it returns null.
 		/// </summary>
 		private ButtonBarGroup GetVisibleGroupAfter()
 		{
-			if (dp == null)
+			if (selectedGroup == null)
 				return null;
-			for (int i = dp.Index + 1; i < da.Count; i++)
+			for (int i = selectedGroup.Index + 1; i < groups.Count; i++)
 			{
-				if (da[i].Visible)
-					return da[i];
+				if (groups[i].Visible)
+					return groups[i];
 			}
-			if (dp != null)
-				return dp;
+			if (selectedGroup != null)
+				return selectedGroup;
 			return null;
 		}
 
 		/// <summary>
-		/// Mirror scan backward, returning dp when no visible group precedes it.
+		/// Mirror scan backward, returning selectedGroup when no visible group precedes it.
 		/// </summary>
 		private ButtonBarGroup GetVisibleGroupBefore()
 		{
-			for (int i = dp.Index - 1; i >= 0; i--)
+			for (int i = selectedGroup.Index - 1; i >= 0; i--)
 			{
-				if (da[i].Visible)
-					return da[i];
+				if (groups[i].Visible)
+					return groups[i];
 			}
-			return dp;
+			return selectedGroup;
 		}
 
 		/// <summary>
-		/// Chooses which edges of ak and an draw flat borders. Partial borders apply only to the
+		/// Chooses which edges of scrollUpPane and scrollDownPane draw flat borders. Partial borders apply only to the
 		/// VS2005 location with flat or pop-up group appearance or a menu theme; every other case
 		/// draws all four edges.
 		/// </summary>
 		private void SetScrollButtonAppearance()
 		{
 			VisualStyle visualStyle = GetAppliedVisualStyle(ThemedArea.ScrollButton);
-			if (dv == ButtonBarOrientation.Vertical)
+			if (orientation == ButtonBarOrientation.Vertical)
 			{
-				if (bk == ScrollLocation.VS2005)
+				if (scrollLocation == ScrollLocation.VS2005)
 				{
-					if  (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || HelperFunctions.IsOfficePaintStyle(visualStyle))
+					if  (groupAppearance == GroupAppearance.Flat || groupAppearance == GroupAppearance.PopUp || HelperFunctions.IsOfficePaintStyle(visualStyle))
 					{
-						// ak always gets Bottom. The Top test is nested under the None-border
-						// test, so Top needs both a borderless control and ak at bn's top. Right
+						// scrollUpPane always gets Bottom. The Top test is nested under the None-border
+						// test, so Top needs both a borderless control and scrollUpPane at bn's top. Right
 						// is added unless the border is Flat. Left is added when headers are
 						// hidden or there are no groups.
 						BorderFlags flags = BorderFlags.Bottom;
 						if (GetBorderStyle() == BorderStyle.None)
-						if (ak.Bounds.Top == bn.Top)
+						if (scrollUpPane.Bounds.Top == bn.Top)
 							flags |= BorderFlags.Top;
 
 						if (GetBorderStyle() != BorderStyle.Flat)
 							flags |= BorderFlags.Right;
 						
-						if (!bp || da.Count == 0)													
+						if (!showGroupHeaders || groups.Count == 0)													
 							flags |= BorderFlags.Left;
 						
-						ak.FlatBorders = flags;
+						scrollUpPane.FlatBorders = flags;
 						
 						// an always gets Top, and Right unless the border is Flat. Bottom is added
 						// unless an reaches bn's bottom with a Flat border. Left is added when
-						// headers are hidden, there are no groups, or dp is the last visible
+						// headers are hidden, there are no groups, or selectedGroup is the last visible
 						// group.
 						flags = BorderFlags.Top; 
 						if (GetBorderStyle() != BorderStyle.Flat)
 							flags |= BorderFlags.Right;
 						
-						if (an.Bounds.Bottom != bn.Bottom)
+						if (scrollDownPane.Bounds.Bottom != bn.Bottom)
 							flags |= BorderFlags.Bottom;
 						else if (GetBorderStyle() != BorderStyle.Flat)
 							flags |= BorderFlags.Bottom;
-						if (!bp || da.Count == 0)													
+						if (!showGroupHeaders || groups.Count == 0)													
 							flags |= BorderFlags.Left;
 						else 
 						{
 							// determine if topvisiblegroup is the last visible group
 							ButtonBarGroup lastGroup = GetVisibleGroupAfter();
-							if (dp == lastGroup )
+							if (selectedGroup == lastGroup )
 								flags |= BorderFlags.Left;
 						}
-						an.FlatBorders = flags;
+						scrollDownPane.FlatBorders = flags;
 					}
 					else
 					{
-						an.FlatBorders = BorderFlags.All;
-						ak.FlatBorders = BorderFlags.All;
+						scrollDownPane.FlatBorders = BorderFlags.All;
+						scrollUpPane.FlatBorders = BorderFlags.All;
 					}
 				}
 				else
 				{
-					an.FlatBorders = BorderFlags.All;
-					ak.FlatBorders = BorderFlags.All;
+					scrollDownPane.FlatBorders = BorderFlags.All;
+					scrollUpPane.FlatBorders = BorderFlags.All;
 				}
 			}
 			else
 			{
-				if (bk == ScrollLocation.VS2005)
+				if (scrollLocation == ScrollLocation.VS2005)
 				{
-					if (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || HelperFunctions.IsOfficePaintStyle(visualStyle))
+					if (groupAppearance == GroupAppearance.Flat || groupAppearance == GroupAppearance.PopUp || HelperFunctions.IsOfficePaintStyle(visualStyle))
 					{
-						// Horizontal case: ak always gets Right and Bottom, Top unless the border
-						// is Flat, and Left only when the control is borderless and ak starts at
+						// Horizontal case: scrollUpPane always gets Right and Bottom, Top unless the border
+						// is Flat, and Left only when the control is borderless and scrollUpPane starts at
 						// bn's left.
 						BorderFlags flags = BorderFlags.Right;
 
 						if (GetBorderStyle() == BorderStyle.None)
-						if (ak.Bounds.Left == bn.Left)
+						if (scrollUpPane.Bounds.Left == bn.Left)
 							flags |= BorderFlags.Left;
 						
 						if (GetBorderStyle() != BorderStyle.Flat)
@@ -704,7 +704,7 @@ namespace Janus.Windows.ButtonBar
 						
 						flags |= BorderFlags.Bottom;
 
-						ak.FlatBorders = flags;
+						scrollUpPane.FlatBorders = flags;
 
 						// an always gets Left and Bottom, Top unless the border is Flat, and Right
 						// unless an reaches bn's right with a Flat border.
@@ -712,25 +712,25 @@ namespace Janus.Windows.ButtonBar
 						if (GetBorderStyle() != BorderStyle.Flat)
 							flags |= BorderFlags.Top;
 
-						if (an.Bounds.Right != bn.Right)
+						if (scrollDownPane.Bounds.Right != bn.Right)
 							flags |= BorderFlags.Right;
 						else if (GetBorderStyle() != BorderStyle.Flat)
 							flags |= BorderFlags.Right;
 						
 						flags |= BorderFlags.Bottom;
 
-						an.FlatBorders = flags;
+						scrollDownPane.FlatBorders = flags;
 					}
 					else
 					{
-						an.FlatBorders = BorderFlags.All;
-						ak.FlatBorders = BorderFlags.All;
+						scrollDownPane.FlatBorders = BorderFlags.All;
+						scrollUpPane.FlatBorders = BorderFlags.All;
 					}
 				}
 				else
 				{
-					an.FlatBorders = BorderFlags.All;
-					ak.FlatBorders = BorderFlags.All;
+					scrollDownPane.FlatBorders = BorderFlags.All;
+					scrollUpPane.FlatBorders = BorderFlags.All;
 				}
 			}
 		}
@@ -746,7 +746,7 @@ namespace Janus.Windows.ButtonBar
 				int height;
 				Rectangle rec;
 				// en and bq start false on every pass. Below, en becomes true only in the VS2005
-				// branch when dp is the last visible group, and bq becomes true when any container
+				// branch when selectedGroup is the last visible group, and bq becomes true when any container
 				// group is seen.
 				en = false;
 				int currentTop = bn.Top;
@@ -761,9 +761,9 @@ namespace Janus.Windows.ButtonBar
 				int btnSize = SystemInformation.VerticalScrollBarArrowHeight;
 				int width = SystemInformation.VerticalScrollBarWidth;
 				
-				if (bp && dp != null)
+				if (showGroupHeaders && selectedGroup != null)
 				{
-					foreach (ButtonBarGroup group in da)
+					foreach (ButtonBarGroup group in groups)
 					{
 						if (group.Visible)
 						{
@@ -788,14 +788,14 @@ namespace Janus.Windows.ButtonBar
 								container.Visible = false;
 							}
 
-							// At the selected group, unless it is last, bo starts below its header
+							// At the selected group, unless it is last, scrollArea starts below its header
 							// at full bn width, and DrawHorizontal stacks the remaining headers at
-							// the bottom and sets bo.Height.
-							if (group.Selected && group.Index != da.Count - 1)
+							// the bottom and sets scrollArea.Height.
+							if (group.Selected && group.Index != groups.Count - 1)
 							{
-								bo.X = bn.Left;
-								bo.Width = bn.Width;
-								bo.Y = group.Bounds.Bottom;
+								scrollArea.X = bn.Left;
+								scrollArea.Width = bn.Width;
+								scrollArea.Y = group.Bounds.Bottom;
 
 								DrawHorizontal(g);
 								currentTop += height;
@@ -814,10 +814,10 @@ namespace Janus.Windows.ButtonBar
 				}
 				else
 				{
-					// Without headers or dp, bo takes all of bn and both buttons sit at its right
-					// edge, ak at the top and an at the bottom.
-					bo = bn;
-					foreach (ButtonBarGroup group in da)
+					// Without headers or selectedGroup, scrollArea takes all of bn and both buttons sit at its right
+					// edge, scrollUpPane at the top and scrollDownPane at the bottom.
+					scrollArea = bn;
+					foreach (ButtonBarGroup group in groups)
 					{
 						group.SetBounds(Rectangle.Empty);
 						if (group.Container)
@@ -844,59 +844,59 @@ namespace Janus.Windows.ButtonBar
 							}
 						}
 					}
-					if (bk == ScrollLocation.VS2005)
+					if (scrollLocation == ScrollLocation.VS2005)
 					{
-						ak.Location = new Point(bo.Right - width, bo.Top);
-						ak.Size = new Size(width, btnSize);
+						scrollUpPane.Location = new Point(scrollArea.Right - width, scrollArea.Top);
+						scrollUpPane.Size = new Size(width, btnSize);
 
-						an.Location = new Point(bo.Right - width, bo.Bottom - btnSize);
-						an.Size = new Size(width, btnSize);
+						scrollDownPane.Location = new Point(scrollArea.Right - width, scrollArea.Bottom - btnSize);
+						scrollDownPane.Size = new Size(width, btnSize);
 					}
 					else
 					{
-						ak.Location = new Point(bo.Right - (width + 5), bo.Top + 6);
-						ak.Size = new Size(width, btnSize);
+						scrollUpPane.Location = new Point(scrollArea.Right - (width + 5), scrollArea.Top + 6);
+						scrollUpPane.Size = new Size(width, btnSize);
 
-						an.Location = new Point(bo.Right - (width + 5), bo.Bottom - (btnSize + 5));
-						an.Size = new Size(width, btnSize);
+						scrollDownPane.Location = new Point(scrollArea.Right - (width + 5), scrollArea.Bottom - (btnSize + 5));
+						scrollDownPane.Size = new Size(width, btnSize);
 					}
 					SetScrollButtonAppearance();
 					
-					if (dp != null && dp.IsContainer && dp.ContainerControl != null)
+					if (selectedGroup != null && selectedGroup.IsContainer && selectedGroup.ContainerControl != null)
 					{
-						dp.ContainerControl.Bounds = bo;
-						dp.ContainerControl.Visible = true;
+						selectedGroup.ContainerControl.Bounds = scrollArea;
+						selectedGroup.ContainerControl.Visible = true;
 					}
 					return;
 				}
-				// VS2005 carves a square button from the right end of dp's header: the width
-				// shrinks by the height, and ak fills the gap. For example, a 200x24 header
-				// becomes 176x24, with ak 24x24 just right of it.
-				if (bk == ScrollLocation.VS2005)
+				// VS2005 carves a square button from the right end of selectedGroup's header: the width
+				// shrinks by the height, and scrollUpPane fills the gap. For example, a 200x24 header
+				// becomes 176x24, with scrollUpPane 24x24 just right of it.
+				if (scrollLocation == ScrollLocation.VS2005)
 				{
-					rec = dp.Bounds;
+					rec = selectedGroup.Bounds;
 					height = rec.Height;
 					rec.Width -= height;
-					dp.SetBounds(rec);
+					selectedGroup.SetBounds(rec);
 
-					ak.Location = new Point(dp.Bounds.Right, dp.Bounds.Top);
-					ak.Size = new Size(height, height);
+					scrollUpPane.Location = new Point(selectedGroup.Bounds.Right, selectedGroup.Bounds.Top);
+					scrollUpPane.Size = new Size(height, height);
 
 					ButtonBarGroup group = GetVisibleGroupAfter();
-					// When dp is the last visible group, bo runs from dp's header to bn's bottom
-					// minus one button height, and an sits directly under bo, aligned with ak.
-					// Otherwise an is carved from the next visible header's right end at y =
-					// bo.Bottom.
-					if (dp == group)
+					// When selectedGroup is the last visible group, scrollArea runs from selectedGroup's header to bn's bottom
+					// minus one button height, and scrollDownPane sits directly under scrollArea, aligned with scrollUpPane.
+					// Otherwise scrollDownPane is carved from the next visible header's right end at y =
+					// scrollArea.Bottom.
+					if (selectedGroup == group)
 					{
 						en = true;
-						bo.X = bn.Left;
-						bo.Width = bn.Width;
-						bo.Y = dp.Bounds.Bottom;
-						bo.Height = bn.Bottom - bo.Top - height;
+						scrollArea.X = bn.Left;
+						scrollArea.Width = bn.Width;
+						scrollArea.Y = selectedGroup.Bounds.Bottom;
+						scrollArea.Height = bn.Bottom - scrollArea.Top - height;
 
-						an.Location = new Point(ak.Left, bo.Bottom);
-						an.Size = new Size(height, height);
+						scrollDownPane.Location = new Point(scrollUpPane.Left, scrollArea.Bottom);
+						scrollDownPane.Size = new Size(height, height);
 					}
 					else
 					{
@@ -905,34 +905,34 @@ namespace Janus.Windows.ButtonBar
 						rec.Width -= height;
 						group.SetBounds(rec);
 
-						an.Location = new Point(group.Bounds.Right, bo.Bottom);
-						an.Size = new Size(height, height);
+						scrollDownPane.Location = new Point(group.Bounds.Right, scrollArea.Bottom);
+						scrollDownPane.Size = new Size(height, height);
 					}
 				}
 				else
 				{
 
-					// In the other location, when dp is the last visible group, bo fills from
+					// In the other location, when selectedGroup is the last visible group, scrollArea fills from
 					// currentTop to bn's bottom. The buttons are inset 5 pixels from the right, 6
-					// from bo's top and 5 above its bottom.
-					if (dp == GetVisibleGroupAfter())
+					// from scrollArea's top and 5 above its bottom.
+					if (selectedGroup == GetVisibleGroupAfter())
 					{
-						bo.X = bn.Left;
-						bo.Width = bn.Width;
-						bo.Y = currentTop;
-						bo.Height = bn.Bottom - bo.Top;
+						scrollArea.X = bn.Left;
+						scrollArea.Width = bn.Width;
+						scrollArea.Y = currentTop;
+						scrollArea.Height = bn.Bottom - scrollArea.Top;
 					}
 
-					ak.Location = new Point(bo.Right - (width + 5), bo.Top + 6);
-					ak.Size = new Size(width, btnSize);
+					scrollUpPane.Location = new Point(scrollArea.Right - (width + 5), scrollArea.Top + 6);
+					scrollUpPane.Size = new Size(width, btnSize);
 
-					an.Location = new Point(bo.Right - (width + 5), bo.Bottom - (btnSize + 5));
-					an.Size = new Size(width, btnSize);
+					scrollDownPane.Location = new Point(scrollArea.Right - (width + 5), scrollArea.Bottom - (btnSize + 5));
+					scrollDownPane.Size = new Size(width, btnSize);
 				}
-				if (dp != null && dp.IsContainer && dp.ContainerControl != null)
+				if (selectedGroup != null && selectedGroup.IsContainer && selectedGroup.ContainerControl != null)
 				{
-					dp.ContainerControl.Bounds = bo;
-					dp.ContainerControl.Visible = true;
+					selectedGroup.ContainerControl.Bounds = scrollArea;
+					selectedGroup.ContainerControl.Visible = true;
 				}
 				SetScrollButtonAppearance();
 			}
@@ -945,22 +945,22 @@ namespace Janus.Windows.ButtonBar
 		#region Finders
 
 		/// <summary>
-		/// Hit-tests dp's items only inside bo and returns the first match in collection order.
+		/// Hit-tests selectedGroup's items only inside scrollArea and returns the first match in collection order.
 		/// Image bounds are tried first; in large-icon view the text bounds, grown 2 pixels
 		/// vertically, also count.
 		/// </summary>
 		private ButtonBarItem FindElement(int x, int y)
 		{
-			if (dp == null)
+			if (selectedGroup == null)
 				return null;
-			if (bo.Contains(x, y))
+			if (scrollArea.Contains(x, y))
 			{
-				foreach (ButtonBarItem item in dp.Items)
+				foreach (ButtonBarItem item in selectedGroup.Items)
 				{
 					if (item.Bounds.Contains(x, y))
 						return item;
 
-					if (dp.View == ButtonBarView.LargeIcons)
+					if (selectedGroup.View == ButtonBarView.LargeIcons)
 					{
 						Rectangle rec = item.TextBounds;
 						rec.Inflate(0, 2);
@@ -978,7 +978,7 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		private ButtonBarGroup FindGroup(int x, int y)
 		{
-			foreach (ButtonBarGroup group in da)
+			foreach (ButtonBarGroup group in groups)
 			{
 				if (group.Bounds.Contains(x, y))
 					return group;
@@ -999,20 +999,20 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		/// <summary>
-		/// Finishes a drop on the bar. When de is set, de is moved within its group or into dp;
-		/// when dj is set, dj is moved to the hovered group's position. The drop goes straight to
-		/// the base handler when cj is set, when dp is a container while de is set, or in
+		/// Finishes a drop on the bar. When itemHit is set, itemHit is moved within its group or into selectedGroup;
+		/// when dragGroup is set, dragGroup is moved to the hovered group's position. The drop goes straight to
+		/// the base handler when cj is set, when selectedGroup is a container while itemHit is set, or in
 		/// AutomaticNoMove mode.
 		/// </summary>
 		protected override void OnDragDrop(DragEventArgs e)
 		{
-			if (cj || (dp.Container && de != null))
+			if (cj || (selectedGroup.Container && itemHit != null))
 			{
 				base.OnDragDrop(e);
 				return;
 			}
 
-			if (this.dl == DragMode.AutomaticNoMove)
+			if (this.dragMode == DragMode.AutomaticNoMove)
 			{
 				base.OnDragDrop(e);
 				return;
@@ -1029,12 +1029,12 @@ namespace Janus.Windows.ButtonBar
 			if (this.DragStyle == DragStyle.InvertedRect)
 				xMove = false;
 
-			if (dv == ButtonBarOrientation.Horizontal)
+			if (orientation == ButtonBarOrientation.Horizontal)
 			{
-				if (dp.View == ButtonBarView.SmallIcons && df != null)
+				if (selectedGroup.View == ButtonBarView.SmallIcons && df != null)
 				{
 					xMove = false;
-					if (de != null && de.Index < df.Index)
+					if (itemHit != null && itemHit.Index < df.Index)
 						df = GetItemAt(df.Index);
 				}
 			}
@@ -1044,15 +1044,15 @@ namespace Janus.Windows.ButtonBar
 			int hoveredItemIndex, topItemIndex, draggedItemIndex;
 			ButtonBarGroup hoveredContainer, oldContainer, currentGroup;
 
-			if (de != null)
+			if (itemHit != null)
 			{
 				OnItemMove(null, null);
-				oldItemPosition = GetVisibleTopItem(dp);
+				oldItemPosition = GetVisibleTopItem(selectedGroup);
 
-				if (bo.Contains(P))
+				if (scrollArea.Contains(P))
 				{
 					itemDroppedOn = FindElement(P.X, P.Y);
-					if (itemDroppedOn == de)
+					if (itemDroppedOn == itemHit)
 					{
 						base.OnDragDrop(e);
 						return;
@@ -1060,71 +1060,71 @@ namespace Janus.Windows.ButtonBar
 
 					if (itemDroppedOn != null)
 					{
-						draggedItemIndex = de.Index;
+						draggedItemIndex = itemHit.Index;
 						topItemIndex = df.Index;
 						hoveredItemIndex = itemDroppedOn.Index;
-						hoveredContainer = de.Group;
-						// Removing de first shifts later items down by one, so a drop on a later
-						// item in the same group uses one less index. For example, de at 2 dropped
+						hoveredContainer = itemHit.Group;
+						// Removing itemHit first shifts later items down by one, so a drop on a later
+						// item in the same group uses one less index. For example, itemHit at 2 dropped
 						// on item 5 is inserted at 4, just before that item's new position.
 						if (hoveredItemIndex > draggedItemIndex)
 						{
 							if (xMove && itemDroppedOn.Group == hoveredContainer)
 								hoveredItemIndex--;
 						}
-						hoveredContainer.Items.Remove(de);
-						if (hoveredContainer == dp)
+						hoveredContainer.Items.Remove(itemHit);
+						if (hoveredContainer == selectedGroup)
 						{
-							// For a drop on the topmost visible item, cg decides whether de goes
+							// For a drop on the topmost visible item, cg decides whether itemHit goes
 							// before or after it.
 							if (itemDroppedOn == oldItemPosition && xMove != false)
 							{
 								if (!cg)
-									dp.Items.Insert(hoveredItemIndex, de);
+									selectedGroup.Items.Insert(hoveredItemIndex, itemHit);
 								else
-									dp.Items.Insert(hoveredItemIndex + 1, de);
+									selectedGroup.Items.Insert(hoveredItemIndex + 1, itemHit);
 							}
 							else
-								dp.Items.Insert(hoveredItemIndex, de);
+								selectedGroup.Items.Insert(hoveredItemIndex, itemHit);
 
-							// Keeps the anchor df consistent. If the target was the anchor, de
-							// becomes the anchor at the target's old position. If de was the
-							// anchor, the item now at the old anchor index takes over at de's old
+							// Keeps the anchor df consistent. If the target was the anchor, itemHit
+							// becomes the anchor at the target's old position. If itemHit was the
+							// anchor, the item now at the old anchor index takes over at itemHit's old
 							// position.
 							if (itemDroppedOn == df)
 							{
-								df = de;
-								if (dv == ButtonBarOrientation.Vertical)
+								df = itemHit;
+								if (orientation == ButtonBarOrientation.Vertical)
 									df.SetY(itemDroppedOn.Bounds.Top);
 								else
 									df.SetX(itemDroppedOn.Bounds.Left);
 							}
-							else if (de == df)
+							else if (itemHit == df)
 							{
-								df = dp.Items[topItemIndex];
-								if (dv == ButtonBarOrientation.Vertical)
-									df.SetY(de.Bounds.Top);
+								df = selectedGroup.Items[topItemIndex];
+								if (orientation == ButtonBarOrientation.Vertical)
+									df.SetY(itemHit.Bounds.Top);
 								else
-									df.SetX(de.Bounds.Left);
+									df.SetX(itemHit.Bounds.Left);
 							}
 						}
 						else
 						{
-							// When de came from another group, it goes in at the target's index,
+							// When itemHit came from another group, it goes in at the target's index,
 							// or just after it when the target is at the top visible position and
 							// cg is set; cg is then cleared.
 							if (itemDroppedOn.Index == oldItemPosition.Index && cg)
 							{
-								dp.Items.Insert(hoveredItemIndex + 1, de);
+								selectedGroup.Items.Insert(hoveredItemIndex + 1, itemHit);
 								cg = false;
 							}
 							else
-								dp.Items.Insert(hoveredItemIndex, de);
+								selectedGroup.Items.Insert(hoveredItemIndex, itemHit);
 
 							if (itemDroppedOn == df)
 							{
-								df = dp.Items[topItemIndex];
-								if (dv == ButtonBarOrientation.Vertical)
+								df = selectedGroup.Items[topItemIndex];
+								if (orientation == ButtonBarOrientation.Vertical)
 									df.SetY(itemDroppedOn.Bounds.Top);
 								else
 									df.SetX(itemDroppedOn.Bounds.Left);
@@ -1133,35 +1133,35 @@ namespace Janus.Windows.ButtonBar
 					}
 					else
 					{
-						// A drop on empty space in bo appends de to dp. Clearing df makes the next
+						// A drop on empty space in scrollArea appends itemHit to selectedGroup. Clearing df makes the next
 						// layout choose a new anchor.
 						df = null;
-						oldContainer = de.Group;
-						oldContainer.Items.Remove(de);
-						dp.Items.Add(de);
+						oldContainer = itemHit.Group;
+						oldContainer.Items.Remove(itemHit);
+						selectedGroup.Items.Add(itemHit);
 					}
 					if (cd != -1)
 						LayoutGroup(null, null);
 				}
 			}
-			else if (dj != null)
+			else if (dragGroup != null)
 			{
 				currentGroup = FindGroup(P.X, P.Y);
 				if (currentGroup != null)
 				{
 					bool selected = false;
-					// Notifications are turned off while dj is removed and reinserted, and its
-					// selection is restored afterwards. For example, dj at 4 dropped on group 1
-					// lands before that group, and dj at 0 dropped on group 3 lands after it.
+					// Notifications are turned off while dragGroup is removed and reinserted, and its
+					// selection is restored afterwards. For example, dragGroup at 4 dropped on group 1
+					// lands before that group, and dragGroup at 0 dropped on group 3 lands after it.
 					int hoveredIndex = currentGroup.Index;
-					if (dj.Selected)
+					if (dragGroup.Selected)
 						selected = true;
-					da.RaiseSelectedIndexChanged = false;
-					da.Remove(dj);
-					da.Insert(hoveredIndex, dj);
-					da.RaiseSelectedIndexChanged = true;
+					groups.RaiseSelectedIndexChanged = false;
+					groups.Remove(dragGroup);
+					groups.Insert(hoveredIndex, dragGroup);
+					groups.RaiseSelectedIndexChanged = true;
 					if (selected)
-						dj.Selected = true;
+						dragGroup.Selected = true;
 
 					// df is cleared so the next layout picks an anchor in the new group order.
 					df = null;

@@ -336,17 +336,17 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Paints every visible group header that overlaps the clip, giving DrawButtonBarArea
-        /// subscribers the first chance to draw each one. Returns without drawing anything while bp
+        /// subscribers the first chance to draw each one. Returns without drawing anything while showGroupHeaders
         /// is false.
         /// </summary>
         private void DrawGroupsHeaders(Graphics g, Rectangle clipRectangle)
         {
-            if (!bp)
+            if (!showGroupHeaders)
                 return;
             bool handled = false;
             // Looked up once before the loop rather than once per group.
             bool hasDrawGroupHeaderHandler = HasOwnerDrawnArea(OwnerDrawnArea.GroupHeader);
-            foreach (ButtonBarGroup group in da)
+            foreach (ButtonBarGroup group in groups)
             {
                 if (!group.Visible)
                     continue;
@@ -425,7 +425,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Paints the selected group's background and then its items, with the graphics clip
-        /// narrowed to bo throughout. The caller's clip is restored at the end.
+        /// narrowed to scrollArea throughout. The caller's clip is restored at the end.
         /// </summary>
         private void DrawCurrentGroupItems(Graphics g, Rectangle clipRectangle, ButtonBarStateStyles groupStateStyles, ButtonBarFormatStyle groupFormatStyle)
         {
@@ -437,7 +437,7 @@ namespace Janus.Windows.ButtonBar
             Region originalClip = g.Clip;
             // This region is owned here: it is disposed each time it is replaced and once more at
             // the end.
-            Region itemsRegion = new Region(bo);
+            Region itemsRegion = new Region(scrollArea);
             g.Clip = itemsRegion;
 
             bool hasDrawGroupBackgroundHandler = HasOwnerDrawnArea(OwnerDrawnArea.GroupBackground);
@@ -445,25 +445,25 @@ namespace Janus.Windows.ButtonBar
             bool handled = false;
             // Draw groups background.
 
-            ButtonBarFormatStyle itemsFormatStyle = groupFormatStyle.Clone(fc);
-            // The background style stacks the passed group style, fc, and the selected group's own
+            ButtonBarFormatStyle itemsFormatStyle = groupFormatStyle.Clone(groupsBackgroundFormatStyle);
+            // The background style stacks the passed group style, groupsBackgroundFormatStyle, and the selected group's own
             // BackgroundFormatStyle, in that order.
             itemsFormatStyle = itemsFormatStyle.Clone(SelectedGroup.BackgroundFormatStyle);
-            // When en is set, the background area keeps bo's starting edge but extends to bn's far
-            // edge along the orientation. The clip is then narrowed back to bo before the items
+            // When en is set, the background area keeps scrollArea's starting edge but extends to bn's far
+            // edge along the orientation. The clip is then narrowed back to scrollArea before the items
             // are drawn.
             if (en)
             {
-                Rectangle itemsBackgroundBounds = bo;
-                if (dv == ButtonBarOrientation.Horizontal)
+                Rectangle itemsBackgroundBounds = scrollArea;
+                if (orientation == ButtonBarOrientation.Horizontal)
                 {
-                    // Example: with bo.Left = 5 and bn.Right = 200 the width becomes 195, so the
+                    // Example: with scrollArea.Left = 5 and bn.Right = 200 the width becomes 195, so the
                     // background reaches bn's right edge.
-                    itemsBackgroundBounds.Width = bn.Right - bo.Left;
+                    itemsBackgroundBounds.Width = bn.Right - scrollArea.Left;
                 }
                 else
                 {
-                    itemsBackgroundBounds.Height = bn.Bottom - bo.Top;
+                    itemsBackgroundBounds.Height = bn.Bottom - scrollArea.Top;
                 }
                 // The previous region is disposed before it is replaced, so each Region is
                 // released exactly once.
@@ -480,10 +480,10 @@ namespace Janus.Windows.ButtonBar
                 }
                 if (!handled)
                     DrawGroupBackground(g, itemsBackgroundBounds, itemsFormatStyle.GetBackgroundDrawingStyle(itemsBackgroundBounds), clipRectangle);
-                // Narrowing the clip back to bo keeps the items inside bo even though the
+                // Narrowing the clip back to scrollArea keeps the items inside scrollArea even though the
                 // background extended further.
                 itemsRegion.Dispose();
-                itemsRegion = new Region(bo);
+                itemsRegion = new Region(scrollArea);
                 g.Clip = itemsRegion;
             }
             else
@@ -491,24 +491,24 @@ namespace Janus.Windows.ButtonBar
                 if (hasDrawGroupBackgroundHandler)
                 {
                     DrawButtonBarAreaEventArgs e = new DrawButtonBarAreaEventArgs(g, this, ButtonBarArea.GroupBackground,
-                                                                                  bo, null);
+                                                                                  scrollArea, null);
                     OnDrawButtonBarArea(e);
                     handled = e.Handled;
                 }
                 if (!handled)
-                    DrawGroupBackground(g, bo, itemsFormatStyle.GetBackgroundDrawingStyle(bo), clipRectangle);
+                    DrawGroupBackground(g, scrollArea, itemsFormatStyle.GetBackgroundDrawingStyle(scrollArea), clipRectangle);
             }
 
             // Draw items
             handled = false;
-            // Items are tested against the part of the invalidated area that lies inside bo.
-            Rectangle clipBounds = Rectangle.Intersect(clipRectangle, bo);
+            // Items are tested against the part of the invalidated area that lies inside scrollArea.
+            Rectangle clipBounds = Rectangle.Intersect(clipRectangle, scrollArea);
 
             // The two branches differ in the rectangle used to skip items and in the DrawItem
             // overload they call.
-            if (dp.View == ButtonBarView.LargeIcons)
+            if (selectedGroup.View == ButtonBarView.LargeIcons)
             {
-                foreach (ButtonBarItem item in dp.Items)
+                foreach (ButtonBarItem item in selectedGroup.Items)
                 {
                     if (!item.Visible)
                     {
@@ -538,7 +538,7 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                foreach (ButtonBarItem item in dp.Items)
+                foreach (ButtonBarItem item in selectedGroup.Items)
                 {
                     if (!item.Visible)
                     {
@@ -607,12 +607,12 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Searches dp's items after position index, so an index of -1 starts at the first item.
-        /// index is a position in dp.Items, not a count of visible items.
+        /// Searches selectedGroup's items after position index, so an index of -1 starts at the first item.
+        /// index is a position in selectedGroup.Items, not a count of visible items.
         /// </summary>
         private ButtonBarItem GetNextVisibleItem(int index)
         {
-            ButtonBarGroup group = dp;
+            ButtonBarGroup group = selectedGroup;
             if (group == null)
                 return null;
             for (int i = index + 1; i < group.Items.Count; i++)
@@ -625,12 +625,12 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Searches backwards from index - 1, so an index equal to dp.Items.Count starts at the
+        /// Searches backwards from index - 1, so an index equal to selectedGroup.Items.Count starts at the
         /// last item. Returns null when nothing earlier is visible.
         /// </summary>
         private ButtonBarItem GetPreviousVisibleItem(int index)
         {
-            ButtonBarGroup group = dp;
+            ButtonBarGroup group = selectedGroup;
             if (group == null)
                 return null;
             for (int i = index - 1; i >= 0; i--)
@@ -643,116 +643,116 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Shows or hides ak and an from where df and dp's first and last visible items sit
-        /// relative to bo. It uses vertical edges when dv is Vertical and horizontal edges
+        /// Shows or hides scrollUpPane and scrollDownPane from where df and selectedGroup's first and last visible items sit
+        /// relative to scrollArea. It uses vertical edges when orientation is Vertical and horizontal edges
         /// otherwise. It reads item Bounds as they stand, so those rectangles must already reflect
         /// the current layout.
         /// </summary>
         private void UpdateScrollButtons()
         {
-            ButtonBarItem firstItem = GetFirstVisibleItemFromGroup(dp);
-            ButtonBarItem lastItem = GetLastVisibleItemFromGroup(dp);
-            if (dv == ButtonBarOrientation.Vertical)
+            ButtonBarItem firstItem = GetFirstVisibleItemFromGroup(selectedGroup);
+            ButtonBarItem lastItem = GetLastVisibleItemFromGroup(selectedGroup);
+            if (orientation == ButtonBarOrientation.Vertical)
             {
                 // With no height available both are hidden and the remaining checks are skipped.
-                if (bo.Height <= 0)
+                if (scrollArea.Height <= 0)
                 {
-                    ak.SetScrollButtonVisibility(false);
-                    an.SetScrollButtonVisibility(false);
+                    scrollUpPane.SetScrollButtonVisibility(false);
+                    scrollDownPane.SetScrollButtonVisibility(false);
                     return;
                 }
                 
-                // ak shows when df is an item other than the first visible one, or when df is the
-                // first visible item but starts above bo. Example: df at index 0 with Bounds.Top =
-                // -12 and bo.Top = 0 shows ak.
+                // scrollUpPane shows when df is an item other than the first visible one, or when df is the
+                // first visible item but starts above scrollArea. Example: df at index 0 with Bounds.Top =
+                // -12 and scrollArea.Top = 0 shows scrollUpPane.
                 if (df != null && firstItem != null &&
                    (df.Index != firstItem.Index ||
-                   df.Bounds.Top < bo.Top))
-                    ak.SetScrollButtonVisibility(true);
+                   df.Bounds.Top < scrollArea.Top))
+                    scrollUpPane.SetScrollButtonVisibility(true);
                 else
-                    ak.SetScrollButtonVisibility(false);
+                    scrollUpPane.SetScrollButtonVisibility(false);
 
-                if (dp != null && lastItem != null)
+                if (selectedGroup != null && lastItem != null)
                 {
-                    if (dp.View == ButtonBarView.LargeIcons)
+                    if (selectedGroup.View == ButtonBarView.LargeIcons)
                     {
-                        // In large-icon view, a null df hides an and ends the method.
+                        // In large-icon view, a null df hides scrollDownPane and ends the method.
                         if (df == null)
                         {
-                            an.SetScrollButtonVisibility(false);
+                            scrollDownPane.SetScrollButtonVisibility(false);
                             return;
                         }
                         // Large icons test the bottom of the last item's TextRectangle rather than
-                        // its Bounds. an stays hidden once df already is the last visible item.
+                        // its Bounds. scrollDownPane stays hidden once df already is the last visible item.
                         Rectangle textBounds = lastItem.TextRectangle;
-                        if (textBounds.Bottom > bo.Bottom && df.Index != lastItem.Index)
-                            an.SetScrollButtonVisibility(true);
+                        if (textBounds.Bottom > scrollArea.Bottom && df.Index != lastItem.Index)
+                            scrollDownPane.SetScrollButtonVisibility(true);
                         else
-                            an.SetScrollButtonVisibility(false);
+                            scrollDownPane.SetScrollButtonVisibility(false);
                     }
                     else
                     {
-                        // Other views show an whenever the last visible item's Bounds extends past
-                        // bo's bottom, without consulting df.
+                        // Other views show scrollDownPane whenever the last visible item's Bounds extends past
+                        // scrollArea's bottom, without consulting df.
                         Rectangle lastItemBounds = lastItem.Bounds;
-                        if (lastItemBounds.Bottom > bo.Bottom)
-                            an.SetScrollButtonVisibility(true);
+                        if (lastItemBounds.Bottom > scrollArea.Bottom)
+                            scrollDownPane.SetScrollButtonVisibility(true);
                         else
-                            an.SetScrollButtonVisibility(false);
+                            scrollDownPane.SetScrollButtonVisibility(false);
                     }
                 }
                 else
-                    an.SetScrollButtonVisibility(false);
+                    scrollDownPane.SetScrollButtonVisibility(false);
             }
             else
             {
                 // With no width available both are hidden and the remaining checks are skipped.
-                if (bo.Width <= 0)
+                if (scrollArea.Width <= 0)
                 {
-                    ak.SetScrollButtonVisibility(false);
-                    an.SetScrollButtonVisibility(false);
+                    scrollUpPane.SetScrollButtonVisibility(false);
+                    scrollDownPane.SetScrollButtonVisibility(false);
                     return;
                 }
                 // Same rule as the vertical case, comparing Left edges instead of Top edges.
                 if (df != null && firstItem != null &&
                    (df.Index != firstItem.Index ||
-                   df.Bounds.Left < bo.Left))
-                    ak.SetScrollButtonVisibility(true);
+                   df.Bounds.Left < scrollArea.Left))
+                    scrollUpPane.SetScrollButtonVisibility(true);
                 else
-                    ak.SetScrollButtonVisibility(false);
+                    scrollUpPane.SetScrollButtonVisibility(false);
 
-                if (dp != null && dp.Items.Count > 0)
+                if (selectedGroup != null && selectedGroup.Items.Count > 0)
                 {
-                    ButtonBarItem item = GetLastVisibleItemFromGroup(dp);
+                    ButtonBarItem item = GetLastVisibleItemFromGroup(selectedGroup);
                     if (item != null)
                     {
                         Rectangle lastItemBounds = item.Bounds;
-                        // Hides an when the last visible item's right edge plus 10 still fits
-                        // within bo, or when df already is that item. Example: Right = 195 and
-                        // bo.Right = 200 give 205 > 200, so the checks continue; Right = 190 gives
-                        // 200 <= 200, which hides an.
-                        if (lastItemBounds.Right + 10 <= bo.Right || df == item)
+                        // Hides scrollDownPane when the last visible item's right edge plus 10 still fits
+                        // within scrollArea, or when df already is that item. Example: Right = 195 and
+                        // scrollArea.Right = 200 give 205 > 200, so the checks continue; Right = 190 gives
+                        // 200 <= 200, which hides scrollDownPane.
+                        if (lastItemBounds.Right + 10 <= scrollArea.Right || df == item)
                         {
-                            an.SetScrollButtonVisibility(false);
+                            scrollDownPane.SetScrollButtonVisibility(false);
                             return;
                         }
                         if (df == null)
                         {
-                            an.SetScrollButtonVisibility(false);
+                            scrollDownPane.SetScrollButtonVisibility(false);
                             return;
                         }
                         Rectangle ownerBounds = item.Bounds;
-                        // an shows only when the last visible item does not share df's left edge.
+                        // scrollDownPane shows only when the last visible item does not share df's left edge.
                         if (ownerBounds.Left != df.Bounds.Left)
-                            an.SetScrollButtonVisibility(true);
+                            scrollDownPane.SetScrollButtonVisibility(true);
                         else
-                            an.SetScrollButtonVisibility(false);
+                            scrollDownPane.SetScrollButtonVisibility(false);
                     }
                     else
-                        an.SetScrollButtonVisibility(false);
+                        scrollDownPane.SetScrollButtonVisibility(false);
                 }
                 else
-                    an.SetScrollButtonVisibility(false);
+                    scrollDownPane.SetScrollButtonVisibility(false);
             }
         }
 
@@ -800,13 +800,13 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Re-resolves fc and the normal, hot, selected, pressed and disabled styles for both
+        /// Re-resolves groupsBackgroundFormatStyle and the normal, hot, selected, pressed and disabled styles for both
         /// groups and items. The setters for VisualStyle, OfficeColorScheme and OfficeCustomColor
         /// call it so that stored renderers match the current settings.
         /// </summary>
         private void RefreshStyles()
         {
-            RefreshBackgroundStyle(fc);
+            RefreshBackgroundStyle(groupsBackgroundFormatStyle);
             RefreshBackgroundStyle(GroupsStateStyles.FormatStyle);
             RefreshBackgroundStyle(GroupsStateStyles.HotFormatStyle);
             RefreshBackgroundStyle(GroupsStateStyles.SelectedFormatStyle);
@@ -895,7 +895,7 @@ namespace Janus.Windows.ButtonBar
 
                 // The brush angle is 90 for a horizontal bar and 0 otherwise.
                 float angle = 0;
-                if (dv == ButtonBarOrientation.Horizontal)
+                if (orientation == ButtonBarOrientation.Horizontal)
                     angle = 90;
                 // The brush is sized to the whole ClientRectangle but only clipRectangle is
                 // filled, so a partial repaint lines up with a full repaint.
@@ -966,17 +966,17 @@ namespace Janus.Windows.ButtonBar
                 }
                 if (!db)
                 {
-                    PaintSelectedGroupGraphicResources(g, dp);
+                    PaintSelectedGroupGraphicResources(g, selectedGroup);
                     db = true;
                 }
 
                 // Items are drawn only for a selected group that is not a Container. They are
                 // drawn before the headers, so the headers paint over them.
-                if (dp != null && !dp.Container)
+                if (selectedGroup != null && !selectedGroup.Container)
                 {
-                    // Item state styles layer fd with the selected group's ItemsStateStyles.
-                    ButtonBarStateStyles styles = new ButtonBarStateStyles(fd);
-                    styles = styles.Clone(dp.ItemsStateStyles);
+                    // Item state styles layer itemsStateStyles with the selected group's ItemsStateStyles.
+                    ButtonBarStateStyles styles = new ButtonBarStateStyles(itemsStateStyles);
+                    styles = styles.Clone(selectedGroup.ItemsStateStyles);
                     DrawCurrentGroupItems(g, clipRectangle, styles, defaultFormatStyle);
                 }
 
@@ -1018,16 +1018,16 @@ namespace Janus.Windows.ButtonBar
         [Category("Appearance"), Description("Specifies how the background image of the ButtonBar is drawn."), DefaultValue(ImageDrawMode.Stretched)]
         public ImageDrawMode BackgroundImageDrawMode
         {
-            get { return eo; }
-            // Undefined enum values throw; an actual change repaints only the bo area.
+            get { return backgroundImageDrawMode; }
+            // Undefined enum values throw; an actual change repaints only the scrollArea area.
             set
             {
                 if (!Enum.IsDefined(typeof(ImageDrawMode), value))
                     throw new InvalidEnumArgumentException();
-                if (value != eo)
+                if (value != backgroundImageDrawMode)
                 {
-                    eo = value;
-                    Invalidate(bo);
+                    backgroundImageDrawMode = value;
+                    Invalidate(scrollArea);
                 }
             }
         }
@@ -1035,14 +1035,14 @@ namespace Janus.Windows.ButtonBar
         [DefaultValue(SelectionArea.Image), Description("Specifies which part of the ButtonBarItem objects will be selected when the mouse pointer moves over them."), Category("Appearance")]
         public SelectionArea SelectionArea
         {
-            get { return ep; }
+            get { return selectionArea; }
             set
             {
                 // Changing which part of an item reacts to the pointer updates the hot item
                 // immediately.
-                if (ep != value)
+                if (selectionArea != value)
                 {
-                    ep = value;
+                    selectionArea = value;
                     UpdateHotItem();
                 }
             }
@@ -1080,19 +1080,19 @@ namespace Janus.Windows.ButtonBar
         [Category("Appearance"), Description("Returns the ButtonBarAreasStyle object used to specify the Style for the areas in the ButtonBar control."), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public ButtonBarVisualStyleAreas VisualStyleAreas
         {
-            get { return eq; }
+            get { return visualStyleAreas; }
         }
 
         [Description("Specifies the the appearance for the ButtonBar control."), Category("Appearance")]
         public VisualStyle VisualStyle
         {
-            // When ew is set, its style takes precedence over the stored er, and any value not
+            // When janusColorScheme is set, its style takes precedence over the stored visualStyle, and any value not
             // listed here reads back as Standard.
             get
             {
-                if (ew != null)
+                if (janusColorScheme != null)
                 {
-                    switch (ew.VisualStyle)
+                    switch (janusColorScheme.VisualStyle)
                     {
                         case Janus.Windows.Common.VisualStyle.Office2003:
                             return VisualStyle.Office2003;
@@ -1108,7 +1108,7 @@ namespace Janus.Windows.ButtonBar
                             return VisualStyle.Standard;
                     }
                 }
-                return er;
+                return visualStyle;
             }
             set
             {
@@ -1119,12 +1119,12 @@ namespace Janus.Windows.ButtonBar
                 if (value == VisualStyle.Default)
                     value = VisualStyle.Standard;
 
-                // On a real change, fc and the group and item format styles listed here are reset
+                // On a real change, groupsBackgroundFormatStyle and the group and item format styles listed here are reset
                 // to Default and re-resolved for the new style. A layout update follows.
-                if (er != value)
+                if (visualStyle != value)
                 {
-                    er = value;
-                    fc.SetStyle(ButtonBarStyle.Default);
+                    visualStyle = value;
+                    groupsBackgroundFormatStyle.SetStyle(ButtonBarStyle.Default);
                     GroupsStateStyles.FormatStyle.SetStyle(ButtonBarStyle.Default);
                     ItemsStateStyles.FormatStyle.SetStyle(ButtonBarStyle.Default);
                     ItemsStateStyles.HotFormatStyle.SetStyle(ButtonBarStyle.Default);
@@ -1139,9 +1139,9 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeVisualStyle()
         {
-            // Compares the stored er rather than the getter, so a style that comes from ew is
+            // Compares the stored visualStyle rather than the getter, so a style that comes from janusColorScheme is
             // never serialized.
-            return er != VisualStyle.Standard;
+            return visualStyle != VisualStyle.Standard;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1157,20 +1157,20 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                // When ew is set, its colour scheme, mapped to this enum, takes precedence over
-                // es.
-                if (ew != null)
-                    return StyleHelper.MapOfficeColorScheme(ew.OfficeColorScheme);
-                return es;
+                // When janusColorScheme is set, its colour scheme, mapped to this enum, takes precedence over
+                // officeColorScheme.
+                if (janusColorScheme != null)
+                    return StyleHelper.MapOfficeColorScheme(janusColorScheme.OfficeColorScheme);
+                return officeColorScheme;
             }
             set
             {
                 if (!Enum.IsDefined(typeof(OfficeColorScheme), value))
                     throw new InvalidEnumArgumentException();
                 // A change re-resolves renderers and invalidates child controls as well.
-                if (value != es)
+                if (value != officeColorScheme)
                 {
-                    es = value;
+                    officeColorScheme = value;
                     RefreshStyles();
                     Invalidate(true);
                 }
@@ -1186,16 +1186,16 @@ namespace Janus.Windows.ButtonBar
             get
             {
                 // When appearance options exist they supply the colour. The setter still stores
-                // et, which is read only when there are no options.
+                // officeCustomColor, which is read only when there are no options.
                 if (GetAppearanceOptions() != null)
                     return GetAppearanceOptions().OfficeCustomColor;
-                return et;
+                return officeCustomColor;
             }
             set
             {
-                if (et != value)
+                if (officeCustomColor != value)
                 {
-                    et = value;
+                    officeCustomColor = value;
                     RefreshStyles();
                     Invalidate(true);
                 }

@@ -23,7 +23,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Applies one preset. ScrollLocation and KeepSelection are set through their properties,
         /// so a changed value also runs their setters. For ScrollLocation that means resetting an
-        /// and ak and calling ReCalcItems; for KeepSelection it means a repaint. ep, ea and ex are
+        /// and scrollUpPane and calling ReCalcItems; for KeepSelection it means a repaint. selectionArea, ea and itemAppearance are
         /// assigned directly, with no side effect. The same style preset then goes to the three
         /// item state styles and the two group state styles.
         /// </summary>
@@ -32,10 +32,10 @@ namespace Janus.Windows.ButtonBar
             ScrollLocation = ScrollLocation.ItemsLevel;
             KeepSelection = true;
 
-            ep = SelectionArea.FullItem;
+            selectionArea = SelectionArea.FullItem;
             ea = true;
 
-            ex = ItemAppearance.Flat;
+            itemAppearance = ItemAppearance.Flat;
 
             ItemsStateStyles.SelectedFormatStyle.SetStyle(ButtonBarStyle.VS2005);
             ItemsStateStyles.HotFormatStyle.SetStyle(ButtonBarStyle.VS2005);
@@ -53,10 +53,10 @@ namespace Janus.Windows.ButtonBar
             ScrollLocation = ScrollLocation.ItemsLevel;
             KeepSelection = true;
 
-            ep = SelectionArea.FullItem;
+            selectionArea = SelectionArea.FullItem;
             ea = true;
 
-            ex = ItemAppearance.Flat;
+            itemAppearance = ItemAppearance.Flat;
 
             ItemsStateStyles.SelectedFormatStyle.SetStyle(ButtonBarStyle.VS2010);
             ItemsStateStyles.HotFormatStyle.SetStyle(ButtonBarStyle.VS2010);
@@ -74,8 +74,8 @@ namespace Janus.Windows.ButtonBar
             this.HeaderGroupVisible = false;
             ScrollLocation = ScrollLocation.ItemsLevel;
             KeepSelection = true;
-            ep = SelectionArea.FullItem;
-            ex = ItemAppearance.Flat;
+            selectionArea = SelectionArea.FullItem;
+            itemAppearance = ItemAppearance.Flat;
             ItemsStateStyles.SelectedFormatStyle.SetStyle(ButtonBarStyle.CommonDialog);
             ItemsStateStyles.HotFormatStyle.SetStyle(ButtonBarStyle.CommonDialog);
             ItemsStateStyles.PressedFormatStyle.SetStyle(ButtonBarStyle.CommonDialog);
@@ -93,15 +93,15 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return bg;
+                return dragStyle;
             }
             set
             {
                 // The value is stored only when it changes. No repaint or relayout follows, so the
                 // new style only affects code that reads DragStyle afterwards.
-                if (bg != value)
+                if (dragStyle != value)
                 {
-                    bg = value;
+                    dragStyle = value;
                 }
             }
         }
@@ -151,11 +151,11 @@ namespace Janus.Windows.ButtonBar
         public HitTest HitTest(Point point)
         {
             ButtonBarItem item = null;
-            // A point above bo.Top or below bo.Bottom is tested only against groups, and a point
+            // A point above scrollArea.Top or below scrollArea.Bottom is tested only against groups, and a point
             // inside that band only against items. So a group is never reported inside the band
-            // and an item never outside it. Example: with bo spanning Y 30 to 200, Y = 10 can only
+            // and an item never outside it. Example: with scrollArea spanning Y 30 to 200, Y = 10 can only
             // give ButtonBarGroup or None, and Y = 100 can only give ButtonBarItem or None.
-            if (point.Y < bo.Top || point.Y > bo.Bottom)
+            if (point.Y < scrollArea.Top || point.Y > scrollArea.Bottom)
             {
                 if (GetGroupFromPoint(point.X, point.Y) != null)
                     return Janus.Windows.ButtonBar.HitTest.ButtonBarGroup;
@@ -273,20 +273,20 @@ namespace Janus.Windows.ButtonBar
             }
             set
             {
-                // Only a real change updates dk and repaints; assigning the current value again
+                // Only a real change updates selectedItem and repaints; assigning the current value again
                 // does nothing.
                 if (bh != value)
                 {
                     bh = value;
-                    // When dk is not null, its itemState becomes Normal when the option is turned
+                    // When selectedItem is not null, its itemState becomes Normal when the option is turned
                     // off and Selected when it is turned on. Invalidate then repaints with that
                     // state.
-                    if (dk != null)
+                    if (selectedItem != null)
                     {
                         if (!value)
-                            dk.itemState = ItemState.Normal;
+                            selectedItem.itemState = ItemState.Normal;
                         else
-                            dk.itemState = ItemState.Selected;
+                            selectedItem.itemState = ItemState.Selected;
                     }
                     Invalidate();
                 }
@@ -327,19 +327,19 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Moves every item of dp by the size of the item before df so that earlier item comes into
-        /// view, then updates the visibility of an and ak. Returns false without moving anything
+        /// Moves every item of selectedGroup by the size of the item before df so that earlier item comes into
+        /// view, then updates the visibility of scrollDownPane and scrollUpPane. Returns false without moving anything
         /// when df is null or no item comes before it; otherwise returns true.
         /// </summary>
         internal bool ScrollDown()
         {
             bool isHorizontal = false;
-            if (dv == ButtonBarOrientation.Horizontal)
+            if (orientation == ButtonBarOrientation.Horizontal)
                 isHorizontal = true;
 
             // The last visible item is captured before the shift. Its bounds, read again after the
-            // shift, decide whether an has to be shown.
-            ButtonBarItem item = GetLastVisibleItem(dp);
+            // shift, decide whether scrollDownPane has to be shown.
+            ButtonBarItem item = GetLastVisibleItem(selectedGroup);
             if (df == null)
                 return false;
 
@@ -350,15 +350,15 @@ namespace Janus.Windows.ButtonBar
 
             int y, x, newY, newX;
             bool fullItem;
-            if (dp.View == ButtonBarView.SmallIcons)
+            if (selectedGroup.View == ButtonBarView.SmallIcons)
             {
                 // In small-icon view one step is the previous item's height in vertical
                 // orientation, or its width in horizontal. Example: a previous item 22 pixels high
-                // moves every item of dp down by 22.
+                // moves every item of selectedGroup down by 22.
                 y = firstItem.itemBounds.Height;
                 x = firstItem.itemBounds.Width;
                 // Set the new location of all items in the group.
-                foreach (ButtonBarItem itemTemp in dp.Items)
+                foreach (ButtonBarItem itemTemp in selectedGroup.Items)
                 {
                     // Only itemY or itemX changes here. Image and caption positions are not
                     // touched in this branch.
@@ -367,27 +367,27 @@ namespace Janus.Windows.ButtonBar
                     else
                         itemTemp.itemX += x;
                 }
-                // Only bo's rectangle is invalidated, because only item positions changed.
-                Invalidate(bo);
+                // Only scrollArea's rectangle is invalidated, because only item positions changed.
+                Invalidate(scrollArea);
                 Reset();
-                // With no last visible item, an is hidden. Otherwise an is only ever switched on
-                // here, when the last item still reaches past bo's bottom (vertical) or right edge
+                // With no last visible item, scrollDownPane is hidden. Otherwise scrollDownPane is only ever switched on
+                // here, when the last item still reaches past scrollArea's bottom (vertical) or right edge
                 // (horizontal). It is never switched off in this branch.
                 if (item == null)
                 {
-                    an.IsVisible = false;
+                    scrollDownPane.IsVisible = false;
                 }
                 else
                 {
                     if (!isHorizontal)
                     {
-                        if (item.itemBounds.Bottom > bo.Bottom && !an.IsVisible)
-                            an.IsVisible = true;
+                        if (item.itemBounds.Bottom > scrollArea.Bottom && !scrollDownPane.IsVisible)
+                            scrollDownPane.IsVisible = true;
                     }
                     else
                     {
-                        if (item.itemBounds.Right > bo.Right && !an.IsVisible)
-                            an.IsVisible = true;
+                        if (item.itemBounds.Right > scrollArea.Right && !scrollDownPane.IsVisible)
+                            scrollDownPane.IsVisible = true;
                     }
                 }
             }
@@ -407,7 +407,7 @@ namespace Janus.Windows.ButtonBar
                     newX -= 25;
                 }
 
-                foreach (ButtonBarItem itemTemp in dp.Items)
+                foreach (ButtonBarItem itemTemp in selectedGroup.Items)
                 {
                     if (!isHorizontal)
                     {
@@ -440,39 +440,39 @@ namespace Janus.Windows.ButtonBar
                     }
                 }
 
-                Invalidate(bo);
+                Invalidate(scrollArea);
                 // Show the scroll button if needed.
                 if (!isHorizontal)
                 {
-                    // an is switched on when the caption of the last visible item still reaches
-                    // past bo's bottom or right edge.
-                    if (item.imageTextBounds.Bottom > bo.Bottom && !an.IsVisible)
-                        an.IsVisible = true;
+                    // scrollDownPane is switched on when the caption of the last visible item still reaches
+                    // past scrollArea's bottom or right edge.
+                    if (item.imageTextBounds.Bottom > scrollArea.Bottom && !scrollDownPane.IsVisible)
+                        scrollDownPane.IsVisible = true;
                 }
                 else
                 {
-                    if (item.imageTextBounds.Right > bo.Right && !an.IsVisible)
-                        an.IsVisible = true;
+                    if (item.imageTextBounds.Right > scrollArea.Right && !scrollDownPane.IsVisible)
+                        scrollDownPane.IsVisible = true;
                 }
             }
             // df moves to the item just revealed. The exception is horizontal small-icon view,
-            // where df becomes whatever item covers the point one pixel inside bo's top-left
+            // where df becomes whatever item covers the point one pixel inside scrollArea's top-left
             // corner; that lookup can return null.
-            if (dp.View == ButtonBarView.LargeIcons || !isHorizontal)
+            if (selectedGroup.View == ButtonBarView.LargeIcons || !isHorizontal)
                 df = firstItem;
             else
-                df = this.GetItemFromPoint(bo.Left + 1, bo.Top + 1);
+                df = this.GetItemFromPoint(scrollArea.Left + 1, scrollArea.Top + 1);
 
-            // ak is hidden once df is item 0. A null df leaves ak as it was.
+            // scrollUpPane is hidden once df is item 0. A null df leaves scrollUpPane as it was.
             if (df != null && df.Index == 0)
             {
-                this.ak.IsVisible = false;
+                this.scrollUpPane.IsVisible = false;
             }
             return true;
         }
 
         /// <summary>
-        /// Does the reverse of ScrollDown: every item of dp moves back by df's own size, and df
+        /// Does the reverse of ScrollDown: every item of selectedGroup moves back by df's own size, and df
         /// advances toward the next item. It returns nothing. The whole body sits inside a
         /// catch-all, so any exception ends the call quietly and keeps whatever positions had
         /// already changed.
@@ -482,12 +482,12 @@ namespace Janus.Windows.ButtonBar
             try
             {
                 bool isHorizontal = false;
-                if (dv == ButtonBarOrientation.Horizontal)
+                if (orientation == ButtonBarOrientation.Horizontal)
                     isHorizontal = true;
 
                 // The last visible item is read before the shift, so its bounds after the shift
-                // decide whether an is hidden.
-                ButtonBarItem item = GetLastVisibleItem(dp);
+                // decide whether scrollDownPane is hidden.
+                ButtonBarItem item = GetLastVisibleItem(selectedGroup);
                 if (df == null)
                     return;
 
@@ -496,45 +496,45 @@ namespace Janus.Windows.ButtonBar
                 ButtonBarItem firstItem = GetItemAfter(df.itemIndex);
                 int newY, newX;
                 bool fullItem = false;
-                if (dp.View == ButtonBarView.SmallIcons)
+                if (selectedGroup.View == ButtonBarView.SmallIcons)
                 {
                     // The step is df's height (vertical) or width (horizontal), read before df
                     // changes. Example: df 22 pixels high moves every item up by 22.
-                    foreach (ButtonBarItem itemTemp in dp.Items)
+                    foreach (ButtonBarItem itemTemp in selectedGroup.Items)
                     {
                         if (!isHorizontal)
                             itemTemp.itemY -= df.itemBounds.Height;
                         else
                             itemTemp.itemX -= df.itemBounds.Width;
                     }
-                    Invalidate(bo);
+                    Invalidate(scrollArea);
                     Reset();
                     // df advances only while it still comes before the last visible item. In
-                    // horizontal orientation it becomes the item one pixel inside bo's top-left
+                    // horizontal orientation it becomes the item one pixel inside scrollArea's top-left
                     // corner instead.
                     if (item != null && df.Index < item.itemIndex)
                     {
                         if (!isHorizontal)
                             df = firstItem;
                         else
-                            df = this.GetItemFromPoint(bo.Left + 1, bo.Top + 1);
+                            df = this.GetItemFromPoint(scrollArea.Left + 1, scrollArea.Top + 1);
                     }
 
-                    // ak is shown as soon as df is past item 0.
-                    if (df != null && df.Index > 0 && !ak.IsVisible)
-                        ak.IsVisible = true;
+                    // scrollUpPane is shown as soon as df is past item 0.
+                    if (df != null && df.Index > 0 && !scrollUpPane.IsVisible)
+                        scrollUpPane.IsVisible = true;
 
                     if (!isHorizontal)
                     {
-                        // an is hidden when there is no last visible item, or when that item's
-                        // bottom or right edge now lies inside bo.
-                        if (item == null || item.itemBounds.Bottom < bo.Bottom)
-                            an.IsVisible = false;
+                        // scrollDownPane is hidden when there is no last visible item, or when that item's
+                        // bottom or right edge now lies inside scrollArea.
+                        if (item == null || item.itemBounds.Bottom < scrollArea.Bottom)
+                            scrollDownPane.IsVisible = false;
                     }
                     else
                     {
-                        if (item == null || item.itemBounds.Right < bo.Right)
-                            an.IsVisible = false;
+                        if (item == null || item.itemBounds.Right < scrollArea.Right)
+                            scrollDownPane.IsVisible = false;
                     }
                 }
                 else
@@ -553,7 +553,7 @@ namespace Janus.Windows.ButtonBar
                         newX = newX - 25;
                     }
 
-                    foreach (ButtonBarItem itemTemp in dp.Items)
+                    foreach (ButtonBarItem itemTemp in selectedGroup.Items)
                     {
                         if (!isHorizontal)
                         {
@@ -580,23 +580,23 @@ namespace Janus.Windows.ButtonBar
                             }
                         }
                     }
-                    Invalidate(bo);
+                    Invalidate(scrollArea);
                     // df advances only when a following item exists and has a larger index.
                     if (firstItem != null && df.Index < firstItem.itemIndex)
                         df = firstItem;
 
-                    if (df != null && df.Index > 0 && !ak.IsVisible)
-                        ak.IsVisible = true;
+                    if (df != null && df.Index > 0 && !scrollUpPane.IsVisible)
+                        scrollUpPane.IsVisible = true;
 
                     if (!isHorizontal)
                     {
-                        if (item.imageTextBounds.Bottom < bo.Bottom)
-                            an.IsVisible = false;
+                        if (item.imageTextBounds.Bottom < scrollArea.Bottom)
+                            scrollDownPane.IsVisible = false;
                     }
                     else
                     {
-                        if (item.imageTextBounds.Right < bo.Right)
-                            an.IsVisible = false;
+                        if (item.imageTextBounds.Right < scrollArea.Right)
+                            scrollDownPane.IsVisible = false;
                     }
                 }
             }
@@ -635,15 +635,15 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return bj;
+                return smallImageList;
             }
             set
             {
                 // Assigning the same ImageList is ignored. Any different value, null included,
                 // stores it and recalculates with ReCalcItems(false).
-                if (bj != value)
+                if (smallImageList != value)
                 {
-                    bj = value;
+                    smallImageList = value;
                     this.ReCalcItems(false);
                 }
             }
@@ -658,21 +658,21 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return bk;
+                return scrollLocation;
             }
             set
             {
-                // On a real change, an and ak are both made visible, given empty bounds and handed
+                // On a real change, scrollDownPane and scrollUpPane are both made visible, given empty bounds and handed
                 // the new location before ReCalcItems(true) runs.
-                if (bk != value)
+                if (scrollLocation != value)
                 {
-                    bk = value;
-                    an.IsVisible = true;
-                    an.Bounds = Rectangle.Empty;
-                    an.ScrollLocation = value;
-                    ak.IsVisible = true;
-                    ak.Bounds = Rectangle.Empty;
-                    ak.ScrollLocation = value;
+                    scrollLocation = value;
+                    scrollDownPane.IsVisible = true;
+                    scrollDownPane.Bounds = Rectangle.Empty;
+                    scrollDownPane.ScrollLocation = value;
+                    scrollUpPane.IsVisible = true;
+                    scrollUpPane.Bounds = Rectangle.Empty;
+                    scrollUpPane.ScrollLocation = value;
                     ReCalcItems(true);
                 }
             }
@@ -687,69 +687,69 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return bl;
+                return largeImageList;
             }
             set
             {
                 // Same rule as SmallImageList: only a different ImageList, null included, triggers
                 // ReCalcItems(false).
-                if (bl != value)
+                if (largeImageList != value)
                 {
-                    bl = value;
+                    largeImageList = value;
                     this.ReCalcItems(false);
                 }
             }
         }
 
         /// <summary>
-        /// The group icon size is taken from the first of these that applies: dw if it is not
-        /// empty, then the group's Icon, then its Image, then bj's ImageSize, then 16x16. Example:
-        /// with dw empty, no Icon and a 24x24 Image, the result is 24x24 even when bj holds 16x16
+        /// The group icon size is taken from the first of these that applies: smallImageSize if it is not
+        /// empty, then the group's Icon, then its Image, then smallImageList's ImageSize, then 16x16. Example:
+        /// with smallImageSize empty, no Icon and a 24x24 Image, the result is 24x24 even when smallImageList holds 16x16
         /// images.
         /// </summary>
         private System.Drawing.Size GetGroupIconSize(ButtonBarGroup bbg)
         {
-            if (this.dw != Size.Empty)
-                return dw;
+            if (this.smallImageSize != Size.Empty)
+                return smallImageSize;
             if (bbg.Icon != null)
                 return bbg.Icon.Size;
             if (bbg.Image != null)
                 return bbg.Image.Size;
-            if (bj != null)
-                return bj.ImageSize;
+            if (smallImageList != null)
+                return smallImageList.ImageSize;
             return new Size(16, 16);
 
         }
 
         /// <summary>
-        /// Follows the same chain per item, chosen by the group's View. Large icons use dx, then
-        /// Icon, Image, bl's ImageSize, then 32x32. Small icons use dw, then Icon, Image, bj's
-        /// ImageSize, then 16x16. A non-empty dw or dx overrides even an item's own Icon.
+        /// Follows the same chain per item, chosen by the group's View. Large icons use largeImageSize, then
+        /// Icon, Image, largeImageList's ImageSize, then 32x32. Small icons use smallImageSize, then Icon, Image, smallImageList's
+        /// ImageSize, then 16x16. A non-empty smallImageSize or largeImageSize overrides even an item's own Icon.
         /// </summary>
         private System.Drawing.Size GetItemIconSize(ButtonBarItem item)
         {
             if (item.Group.View == ButtonBarView.LargeIcons)
             {
-                if (this.dx != Size.Empty)
-                    return dx;
+                if (this.largeImageSize != Size.Empty)
+                    return largeImageSize;
                 if (item.Icon != null)
                     return item.Icon.Size;
                 if (item.Image != null)
                     return item.Image.Size;
-                if (bl != null)
-                    return bl.ImageSize;
+                if (largeImageList != null)
+                    return largeImageList.ImageSize;
                 return new Size(32, 32);
             }
             else
             {
-                if (this.dw != Size.Empty)
-                    return dw;
+                if (this.smallImageSize != Size.Empty)
+                    return smallImageSize;
                 if (item.Icon != null)
                     return item.Icon.Size;
                 if (item.Image != null)
                     return item.Image.Size;
-                if (bj != null)
-                    return bj.ImageSize;
+                if (smallImageList != null)
+                    return smallImageList.ImageSize;
                 return new Size(16, 16);
             }
         }
@@ -763,10 +763,10 @@ namespace Janus.Windows.ButtonBar
             int totalHeight;
 
             ButtonBarFormatStyle formatStyle = GetGroupFormatStyle(bbg);
-            // When the group's state has the Focus flag, fh is merged in, so the height is
+            // When the group's state has the Focus flag, groupsHotFormatStyle is merged in, so the height is
             // measured with the merged font.
             if ((bbg.groupState & ItemState.Focus) != 0)
-                formatStyle = formatStyle.Merge(fh);
+                formatStyle = formatStyle.Merge(groupsHotFormatStyle);
 
             Font font = formatStyle.GetFont(this.Font);
             totalHeight = (int)font.GetHeight(g);
@@ -796,7 +796,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Lays out the visible items of bbg around df. A forward pass runs from df to the end and
         /// a backward pass from just before df down to item 0, so earlier items can end up left of
-        /// or above bo. Hidden items are skipped and keep their old bounds.
+        /// or above scrollArea. Hidden items are skipped and keep their old bounds.
         /// </summary>
         private void PlaceItemsIconsXY(System.Drawing.Graphics g, ButtonBarGroup bbg)
         {
@@ -812,16 +812,16 @@ namespace Janus.Windows.ButtonBar
             int totalWidth, totalHeight, height;
             // In this method itemWidth carries the running top Y and totalWidth the running left
             // X. totalHeight carries the current item's width and height its height.
-            int itemWidth = this.bo.Top;
+            int itemWidth = this.scrollArea.Top;
             Font font = null;
 
-            // When df is null or hidden, the layout restarts from the first visible item of dp at
-            // bo.Left. Otherwise it keeps df's current left edge, which preserves any scroll
+            // When df is null or hidden, the layout restarts from the first visible item of selectedGroup at
+            // scrollArea.Left. Otherwise it keeps df's current left edge, which preserves any scroll
             // offset.
             if (df == null || !df.Visible)
             {
-                df = this.GetFirstVisibleItem(dp);
-                totalWidth = this.bo.Left;
+                df = this.GetFirstVisibleItem(selectedGroup);
+                totalWidth = this.scrollArea.Left;
             }
             else
             {
@@ -844,11 +844,11 @@ namespace Janus.Windows.ButtonBar
 
                 int textTemp = (int)formatStyle.GetFont(Font).GetHeight(g);
                 // All large icons share one top Y, chosen to centre a 32-pixel icon plus two
-                // caption lines within bo's height. Example: bo height 100 and a 13-pixel font
+                // caption lines within scrollArea's height. Example: scrollArea height 100 and a 13-pixel font
                 // give (100 - (32 + 3 + 26)) / 2 = 19. The forward row then always starts at
-                // bo.Left + 12.
-                itemWidth = (bo.Height - (height + 3 + textTemp * 2)) / 2;
-                totalWidth = this.bo.Left + 12;
+                // scrollArea.Left + 12.
+                itemWidth = (scrollArea.Height - (height + 3 + textTemp * 2)) / 2;
+                totalWidth = this.scrollArea.Left + 12;
 
                 #region Forward Items
                 for (int i = df.itemIndex; i < bbg.Items.Count; i++)
@@ -866,11 +866,11 @@ namespace Janus.Windows.ButtonBar
                         Rectangle roundRect = new Rectangle(totalWidth, itemWidth, totalHeight, height);
                         // Inflating by 2 turns a 32x32 icon at X 12 into 36x36 at X 10. Its
                         // caption box starts 10 pixels further left, is 20 wider (56) and
-                        // initially runs to bo.Bottom. It then shrinks to the wrapped text height
+                        // initially runs to scrollArea.Bottom. It then shrinks to the wrapped text height
                         // plus 6. The next item starts at 12 + 36 + 25 = 73.
                         roundRect.Inflate(2, 2);
                         bbi.itemBounds = roundRect;
-                        Rectangle imageTextBounds = new Rectangle(roundRect.Left - 10, bbi.itemBounds.Bottom, bbi.itemBounds.Width + 20, bo.Bottom - bbi.itemBounds.Bottom);
+                        Rectangle imageTextBounds = new Rectangle(roundRect.Left - 10, bbi.itemBounds.Bottom, bbi.itemBounds.Width + 20, scrollArea.Bottom - bbi.itemBounds.Bottom);
                         SizeF imageTextSize = stringFormat.MeasureString(g, bbi.Text, font, imageTextBounds.Width);
                         imageTextBounds.Height = (int)imageTextSize.Height + 6;
                         bbi.imageTextBounds = imageTextBounds;
@@ -904,7 +904,7 @@ namespace Janus.Windows.ButtonBar
                             Rectangle roundRect = new Rectangle(totalWidth + 10, itemWidth, totalHeight, height);
                             roundRect.Inflate(0, 2);
                             bbi.itemBounds = roundRect;
-                            Rectangle imageTextBounds = new Rectangle(totalWidth, bbi.itemBounds.Bottom, bbi.itemBounds.Width + 20, bo.Bottom - bbi.itemBounds.Bottom);
+                            Rectangle imageTextBounds = new Rectangle(totalWidth, bbi.itemBounds.Bottom, bbi.itemBounds.Width + 20, scrollArea.Bottom - bbi.itemBounds.Bottom);
                             bbi.imageTextBounds = imageTextBounds;
                             totalWidth = roundRect.Left - 15;
                         }
@@ -914,7 +914,7 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                // Small icons flow downward in columns from bo.Top. An item's width is its icon
+                // Small icons flow downward in columns from scrollArea.Top. An item's width is its icon
                 // width plus 9, plus the text width plus 3 when the text is not empty. Example: a
                 // 16-pixel icon with text 40 wide gives 68.
                 int totalColumnWidth = 0;
@@ -936,14 +936,14 @@ namespace Janus.Windows.ButtonBar
 
                         bbi.textIndent = 0;
                         height = this.GetLargestItemHeightInGroup(g, bbi, formatStyleTemp);
-                        // An item that would pass bo.Bottom starts a new column at bo.Top, shifted
-                        // right by the widest width of the column just finished. Example: with bo
+                        // An item that would pass scrollArea.Bottom starts a new column at scrollArea.Top, shifted
+                        // right by the widest width of the column just finished. Example: with scrollArea
                         // from 0 to 100 and rows 22 high, items sit at Y 0, 22, 44 and 66, and the
                         // fifth starts the next column.
-                        if (height + itemWidth > this.bo.Bottom)
+                        if (height + itemWidth > this.scrollArea.Bottom)
                         {
                             totalWidth = totalWidth + totalColumnWidth;
-                            itemWidth = this.bo.Top;
+                            itemWidth = this.scrollArea.Top;
 
                             // Every item of the finished column gets that column's widest width as
                             // imageTextWidth, so the column shares one width. The new column's
@@ -980,15 +980,15 @@ namespace Janus.Windows.ButtonBar
                 #endregion
 
                 #region Backword Items
-                // The backward pass builds columns upward from bo.Bottom at bo.Left. When a column
+                // The backward pass builds columns upward from scrollArea.Bottom at scrollArea.Left. When a column
                 // fills, its items are shifted left by its widest width and up so the top one sits
-                // at bo.Top. Example: with bo from 0 to 100 and rows 22 high, items land at 78,
+                // at scrollArea.Top. Example: with scrollArea from 0 to 100 and rows 22 high, items land at 78,
                 // 56, 34 and 12, and then shift up by 12 to 66, 44, 22 and 0.
                 if (df.itemIndex > 0)
                 {
                     totalColumnWidth = 0;
-                    itemWidth = bo.Bottom;
-                    totalWidth = bo.Left;
+                    itemWidth = scrollArea.Bottom;
+                    totalWidth = scrollArea.Left;
                     for (int i = df.itemIndex - 1; i >= 0; i--)
                     {
                         ButtonBarItem bbi = bbg.Items[i];
@@ -1014,10 +1014,10 @@ namespace Janus.Windows.ButtonBar
                             bbi.itemBounds = new Rectangle(totalWidth, itemWidth, totalHeight, height);
                             itemsPerColumn.Add(bbi);
 
-                            if ((itemWidth - height) < this.bo.Top)
+                            if ((itemWidth - height) < this.scrollArea.Top)
                             {
                                 totalWidth = totalWidth - totalColumnWidth;
-                                int itemsY = itemWidth - this.bo.Top;
+                                int itemsY = itemWidth - this.scrollArea.Top;
 
                                 foreach (ButtonBarItem item in itemsPerColumn)
                                 {
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.ButtonBar
                                     item.itemX = item.itemX - totalColumnWidth;
                                     item.itemY = item.itemY - System.Math.Abs(itemsY);
                                 }
-                                itemWidth = bo.Bottom;
+                                itemWidth = scrollArea.Bottom;
                                 totalColumnWidth = 0;
                                 itemsPerColumn.Clear();
                             }
@@ -1035,7 +1035,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 // The final partial column is shifted the same way. When no backward pass ran, the
                 // list is empty (it was cleared above), so this loop does nothing.
-                int newColWidth = itemWidth - this.bo.Top;
+                int newColWidth = itemWidth - this.scrollArea.Top;
                 foreach (ButtonBarItem item in itemsPerColumn)
                 {
                     item.imageTextWidth = totalColumnWidth;
@@ -1055,29 +1055,29 @@ namespace Janus.Windows.ButtonBar
         /// Lays out items with the caption under the icon. Vertical orientation stacks full-width
         /// items; horizontal places full-height items side by side. Both go forward from df and
         /// then backward before it. Unlike PlaceItemsIconsXY, this method also writes imageBounds
-        /// and always starts at bo.Left.
+        /// and always starts at scrollArea.Left.
         /// </summary>
         private void PlaceItemsTextsXY(System.Drawing.Graphics g, ButtonBarGroup bbg)
         {
             ButtonBarStateStyles bbgs = this.ItemsStateStyles.Merge(bbg.ItemsStateStyles);
             ButtonBarFormatStyle formatStyle;
-            int itemWidth = this.bo.Top;
-            int maxHeight, maxWidth, totalHeight, totalWidth = this.bo.Left, viewableHeight;
+            int itemWidth = this.scrollArea.Top;
+            int maxHeight, maxWidth, totalHeight, totalWidth = this.scrollArea.Left, viewableHeight;
 
             if (df == null || !df.Visible)
             {
-                df = this.GetFirstVisibleItem(dp);
+                df = this.GetFirstVisibleItem(selectedGroup);
             }
 
             Size roundSize;
             int width, height;
-            // width and height start from bl's image size or 32. In horizontal orientation this
+            // width and height start from largeImageList's image size or 32. In horizontal orientation this
             // height, not the per-item sizes, is used to centre the row.
-            if (bl != null)
+            if (largeImageList != null)
             {
-                roundSize = bl.ImageSize;
+                roundSize = largeImageList.ImageSize;
                 width = roundSize.Width;
-                height = bl.ImageSize.Height;
+                height = largeImageList.ImageSize.Height;
             }
             else
             {
@@ -1091,14 +1091,14 @@ namespace Janus.Windows.ButtonBar
             stringFormat.SetAlignment(StringAlignment.Center);
             stringFormat.SetWordWrap(true);
             stringFormat.SetHotkeyPrefix(co);
-            if (dv == ButtonBarOrientation.Vertical)
+            if (orientation == ButtonBarOrientation.Vertical)
             {
-                // Each item spans bo.Width, with the icon centred horizontally 5 pixels below the
+                // Each item spans scrollArea.Width, with the icon centred horizontally 5 pixels below the
                 // item's top. The caption starts 2 pixels below the icon, wraps to that width, and
                 // is widened by 1 and centred. The item ends 5 pixels below the caption. Example:
                 // top 0, a 32-pixel icon and a 26-pixel caption give a caption from 39 to 65 and
                 // an item 70 high.
-                maxHeight = this.bo.Width;
+                maxHeight = this.scrollArea.Width;
                 #region Forward Items
                 for (int i = df.itemIndex; i < bbg.Items.Count; i++)
                 {
@@ -1184,8 +1184,8 @@ namespace Janus.Windows.ButtonBar
                 // Every item spans the viewable height and is its icon width plus 24 wide, which
                 // leaves 12 pixels on each side. textHeight is the truncated font height times
                 // two. Example: viewable 100, icon 32 and a 13-pixel font give a shared icon top
-                // of (100 - 32 - 26) / 2 = 21 below bo.Top, with captions 4 pixels below the icon.
-                viewableHeight = this.bo.Bottom - this.bo.Top;
+                // of (100 - 32 - 26) / 2 = 21 below scrollArea.Top, with captions 4 pixels below the icon.
+                viewableHeight = this.scrollArea.Bottom - this.scrollArea.Top;
                 formatStyle = bbgs.FormatStyle;
                 int textHeight = (int)formatStyle.GetFont(Font).GetHeight(g) * 2;
                 formatStyle.Dispose();

@@ -65,7 +65,7 @@ namespace Janus.Windows.ButtonBar
 		#region Private methods
 
 		/// <summary>
-		/// Index-based lookup for a header, always in bj. Order: the disabled index when the header
+		/// Index-based lookup for a header, always in smallImageList. Order: the disabled index when the header
 		/// or control is disabled, the focus index when focused, then the header's own ImageIndex,
 		/// the default key bs, then the default index br. Each index must lie in 0..Count-1; for
 		/// example, with 4 images an ImageIndex of 4 is skipped and the defaults are tried. A
@@ -76,31 +76,31 @@ namespace Janus.Windows.ButtonBar
 			if (group.Image == null && group.Icon == null)
 				try
 				{
-					if (bj != null)
+					if (smallImageList != null)
 					{
 						if ((!group.Enabled || !this.Enabled))
 						{
-							if (group.DisabledImageIndex >= 0 && group.DisabledImageIndex < bj.Images.Count)
+							if (group.DisabledImageIndex >= 0 && group.DisabledImageIndex < smallImageList.Images.Count)
 								return group.DisabledImageIndex;
 						}
 						else
 						{
 							if (group.state == ItemState.Focus || group.state == ItemState.SelectedFocus)
 							{
-								if (group.FocusImageIndex >= 0 && group.FocusImageIndex < bj.Images.Count)
+								if (group.FocusImageIndex >= 0 && group.FocusImageIndex < smallImageList.Images.Count)
 									return group.FocusImageIndex;
 							}
 						}
 
-						if (group.ImageIndex >= 0 && group.ImageIndex < bj.Images.Count)
+						if (group.ImageIndex >= 0 && group.ImageIndex < smallImageList.Images.Count)
 							return group.ImageIndex;
 
 						// The default key is checked before the default index, so a key wins when
 						// both are set.
-						if (bs.Length > 0 && bj.Images.ContainsKey(bs))
-							return bj.Images.IndexOfKey(bs);
+						if (bs.Length > 0 && smallImageList.Images.ContainsKey(bs))
+							return smallImageList.Images.IndexOfKey(bs);
 
-						if (br >= 0 && br < bj.Images.Count)
+						if (br >= 0 && br < smallImageList.Images.Count)
 							return br;
 					}
 				}
@@ -111,8 +111,8 @@ namespace Janus.Windows.ButtonBar
 			return -1;
 		}
 		/// <summary>
-		/// Key-based lookup for an item, using bl in large icons view and bj otherwise. When the
-		/// item, the control or the group dp is disabled, only the disabled key is tried; when
+		/// Key-based lookup for an item, using largeImageList in large icons view and smallImageList otherwise. When the
+		/// item, the control or the group selectedGroup is disabled, only the disabled key is tried; when
 		/// focused, only the focus key; both then fall through to the normal key. No default key is
 		/// used here, so -1 sends GetItemImage on to the index path, which holds the defaults.
 		/// </summary>
@@ -121,46 +121,46 @@ namespace Janus.Windows.ButtonBar
 			if (item.Image == null && item.Icon == null)
 				try
 				{
-					if ((!item.Enabled || !this.Enabled ||!this.dp.Enabled))
+					if ((!item.Enabled || !this.Enabled ||!this.selectedGroup.Enabled))
 					{
-						if (this.dp.View == ButtonBarView.LargeIcons && bl != null
-							&& item.LargeImageDisabledKey.Length > 0 && bl.Images.ContainsKey(item.LargeImageDisabledKey))
-							return bl.Images.IndexOfKey(item.LargeImageDisabledKey);
+						if (this.selectedGroup.View == ButtonBarView.LargeIcons && largeImageList != null
+							&& item.LargeImageDisabledKey.Length > 0 && largeImageList.Images.ContainsKey(item.LargeImageDisabledKey))
+							return largeImageList.Images.IndexOfKey(item.LargeImageDisabledKey);
 
-						if (this.dp.View == ButtonBarView.SmallIcons && bj != null
-							&& item.SmallImageDisabledKey.Length > 0 && bj.Images.ContainsKey(item.SmallImageDisabledKey))
-							return bj.Images.IndexOfKey(item.SmallImageDisabledKey);
+						if (this.selectedGroup.View == ButtonBarView.SmallIcons && smallImageList != null
+							&& item.SmallImageDisabledKey.Length > 0 && smallImageList.Images.ContainsKey(item.SmallImageDisabledKey))
+							return smallImageList.Images.IndexOfKey(item.SmallImageDisabledKey);
 					}
 					else
 					{
 						if (item.state == ItemState.Focus || item.state == ItemState.SelectedFocus)
 						{
-							if (this.dp.View == ButtonBarView.LargeIcons)
+							if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 							{
-								if (bl != null
-									&& item.LargeImageFocusKey.Length > 0 && bl.Images.ContainsKey(item.LargeImageFocusKey))
-									return bl.Images.IndexOfKey(item.LargeImageFocusKey);
+								if (largeImageList != null
+									&& item.LargeImageFocusKey.Length > 0 && largeImageList.Images.ContainsKey(item.LargeImageFocusKey))
+									return largeImageList.Images.IndexOfKey(item.LargeImageFocusKey);
 							}
 							else
 							{
-								if (bj != null
-									&& item.SmallImageFocusKey.Length > 0 && bj.Images.ContainsKey(item.SmallImageFocusKey))
-									return bj.Images.IndexOfKey(item.SmallImageFocusKey);
+								if (smallImageList != null
+									&& item.SmallImageFocusKey.Length > 0 && smallImageList.Images.ContainsKey(item.SmallImageFocusKey))
+									return smallImageList.Images.IndexOfKey(item.SmallImageFocusKey);
 							}
 						}
 					}
 
-					if (this.dp.View == ButtonBarView.LargeIcons)
+					if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 					{
-						if (bl != null
-							&& item.LargeImageKey.Length > 0 && bl.Images.ContainsKey(item.LargeImageKey))
-							return bl.Images.IndexOfKey(item.LargeImageKey);
+						if (largeImageList != null
+							&& item.LargeImageKey.Length > 0 && largeImageList.Images.ContainsKey(item.LargeImageKey))
+							return largeImageList.Images.IndexOfKey(item.LargeImageKey);
 					}
 					else
 					{
-						if (bj != null
-							&& item.SmallImageKey.Length > 0 && bj.Images.ContainsKey(item.SmallImageKey))
-							return bj.Images.IndexOfKey(item.SmallImageKey);
+						if (smallImageList != null
+							&& item.SmallImageKey.Length > 0 && smallImageList.Images.ContainsKey(item.SmallImageKey))
+							return smallImageList.Images.IndexOfKey(item.SmallImageKey);
 					}
 				}
 				catch
@@ -171,7 +171,7 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		/// <summary>
-		/// Key-based lookup for a header, always in bj: the disabled key when the header or control
+		/// Key-based lookup for a header, always in smallImageList: the disabled key when the header or control
 		/// is disabled, the focus key when focused, then ImageKey. There are no defaults on this
 		/// path, so -1 lets GetItemImage fall back to GetImageIndex_Small.
 		/// </summary>
@@ -180,25 +180,25 @@ namespace Janus.Windows.ButtonBar
 			if (group.Image == null && group.Icon == null)
 				try
 				{
-					if (bj != null)
+					if (smallImageList != null)
 					{
 						if ((!group.Enabled || !this.Enabled))
 						{
-							if (group.DisabledImageKey.Length > 0 && bj.Images.ContainsKey(group.DisabledImageKey))
-								return bj.Images.IndexOfKey(group.DisabledImageKey);
+							if (group.DisabledImageKey.Length > 0 && smallImageList.Images.ContainsKey(group.DisabledImageKey))
+								return smallImageList.Images.IndexOfKey(group.DisabledImageKey);
 						}
 
 						else
 						{
 							if (group.state == ItemState.Focus || group.state == ItemState.SelectedFocus)
 							{
-								if (group.FocusImageKey.Length > 0  && bj.Images.ContainsKey(group.FocusImageKey))
-									return bj.Images.IndexOfKey(group.FocusImageKey);
+								if (group.FocusImageKey.Length > 0  && smallImageList.Images.ContainsKey(group.FocusImageKey))
+									return smallImageList.Images.IndexOfKey(group.FocusImageKey);
 							}
 						}
 
-						if (group.ImageKey.Length > 0 && bj.Images.ContainsKey(group.ImageKey))
-							return bj.Images.IndexOfKey(group.ImageKey);
+						if (group.ImageKey.Length > 0 && smallImageList.Images.ContainsKey(group.ImageKey))
+							return smallImageList.Images.IndexOfKey(group.ImageKey);
 					}
 				}
 				catch
@@ -210,7 +210,7 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Index-based counterpart for items, and the only place the control-wide item defaults
 		/// apply. After the state-specific index and the item's own index, large view tries bw and
-		/// then bv in bl, and small view tries bu and then bt in bj. For example, in large view
+		/// then bv in largeImageList, and small view tries bu and then bt in smallImageList. For example, in large view
 		/// with LargeImageIndex -1 and bw naming an image at position 3, the result is 3.
 		/// </summary>
 		private int GetImageIndex_Small(ButtonBarItem item)
@@ -218,60 +218,60 @@ namespace Janus.Windows.ButtonBar
 			if (item.Image == null && item.Icon == null)
 				try
 				{
-					if ((!item.Enabled || !this.Enabled || !this.dp.Enabled))
+					if ((!item.Enabled || !this.Enabled || !this.selectedGroup.Enabled))
 					{
-						if (this.dp.View == ButtonBarView.LargeIcons && bl != null
-							&& item.LargeImageDisabledIndex >= 0 && item.LargeImageDisabledIndex < bl.Images.Count)
+						if (this.selectedGroup.View == ButtonBarView.LargeIcons && largeImageList != null
+							&& item.LargeImageDisabledIndex >= 0 && item.LargeImageDisabledIndex < largeImageList.Images.Count)
 							return item.LargeImageDisabledIndex;
 
-						if (this.dp.View == ButtonBarView.SmallIcons && bj != null
-							&& item.SmallImageDisabledIndex >= 0 && item.SmallImageDisabledIndex < bj.Images.Count)
+						if (this.selectedGroup.View == ButtonBarView.SmallIcons && smallImageList != null
+							&& item.SmallImageDisabledIndex >= 0 && item.SmallImageDisabledIndex < smallImageList.Images.Count)
 							return item.SmallImageDisabledIndex;
 					}
 					else
 					{
 						if (item.state == ItemState.Focus || item.state == ItemState.SelectedFocus)
 						{
-							if (this.dp.View == ButtonBarView.LargeIcons)
+							if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 							{
-								if (bl != null && item.LargeImageFocusIndex >= 0 && item.LargeImageFocusIndex < bl.Images.Count)
+								if (largeImageList != null && item.LargeImageFocusIndex >= 0 && item.LargeImageFocusIndex < largeImageList.Images.Count)
 									return item.LargeImageFocusIndex;
 							}
 							else
 							{
-								if (bj != null && item.SmallImageFocusIndex >= 0 && item.SmallImageFocusIndex < bj.Images.Count)
+								if (smallImageList != null && item.SmallImageFocusIndex >= 0 && item.SmallImageFocusIndex < smallImageList.Images.Count)
 									return item.SmallImageFocusIndex;
 							}
 						}
 					}
 
-					if (this.dp.View == ButtonBarView.LargeIcons)
+					if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 					{
-						if (bl != null)
+						if (largeImageList != null)
 						{
-							if (item.LargeImageIndex >= 0 && item.LargeImageIndex < bl.Images.Count)
+							if (item.LargeImageIndex >= 0 && item.LargeImageIndex < largeImageList.Images.Count)
 								return item.LargeImageIndex;
 
 							// The default key takes priority over the default index; the
 							// DefaultItemLargeImageKey setter also clears bv to -1.
-							if (bw.Length > 0 && bl.Images.ContainsKey(bw))
-								return bl.Images.IndexOfKey(bw);
+							if (bw.Length > 0 && largeImageList.Images.ContainsKey(bw))
+								return largeImageList.Images.IndexOfKey(bw);
 
-							if (bv >= 0 && bv < bl.Images.Count)
+							if (bv >= 0 && bv < largeImageList.Images.Count)
 								return bv;
 						}
 					}
 					else
 					{
-						if (bj != null)
+						if (smallImageList != null)
 						{
-							if (item.SmallImageIndex >= 0 && item.SmallImageIndex < bj.Images.Count)
+							if (item.SmallImageIndex >= 0 && item.SmallImageIndex < smallImageList.Images.Count)
 								return item.SmallImageIndex;
 
-							if (bu.Length > 0 && bj.Images.ContainsKey(bu))
-								return bj.Images.IndexOfKey(bu);
+							if (bu.Length > 0 && smallImageList.Images.ContainsKey(bu))
+								return smallImageList.Images.IndexOfKey(bu);
 
-							if (bt >= 0 && bt < bj.Images.Count)
+							if (bt >= 0 && bt < smallImageList.Images.Count)
 								return bt;
 						}
 					}
@@ -284,7 +284,7 @@ namespace Janus.Windows.ButtonBar
 		}
 		/// <summary>
 		/// An explicit Image always wins. Otherwise the key lookup runs, then the index lookup,
-		/// both against bj, and the result is range-checked again before indexing. A header with
+		/// both against smallImageList, and the result is range-checked again before indexing. A header with
 		/// only an Icon gets null here, because both lookups return -1 when Icon is set.
 		/// </summary>
 		private Image GetItemImage(ButtonBarGroup group)
@@ -294,14 +294,14 @@ namespace Janus.Windows.ButtonBar
 
 			try
 			{
-				if (bj != null)
+				if (smallImageList != null)
 				{
 					int index = GetImageIndex_String(group);
 					if (index == -1)
 						index = GetImageIndex_Small(group);
-					if (index >= 0 && index < bj.Images.Count)
+					if (index >= 0 && index < smallImageList.Images.Count)
 					{
-						return bj.Images[index];
+						return smallImageList.Images[index];
 					}
 				}
 			}
@@ -322,10 +322,10 @@ namespace Janus.Windows.ButtonBar
 				// The list must be chosen by the same view test the lookups use, because a
 				// returned index only has meaning in that list.
 				ImageList imgSmall = null;
-				if (this.dp.View == ButtonBarView.LargeIcons)
-					imgSmall = bl;
+				if (this.selectedGroup.View == ButtonBarView.LargeIcons)
+					imgSmall = largeImageList;
 				else
-					imgSmall = bj;
+					imgSmall = smallImageList;
 
 				if (imgSmall != null)
 				{
@@ -360,15 +360,15 @@ namespace Janus.Windows.ButtonBar
 		{
 			get
 			{
-				return this.bx;
+				return this.dropLineColor;
 			}
 			set
 			{
-				// No repaint happens here; the brush is built from bx each time a line is drawn,
+				// No repaint happens here; the brush is built from dropLineColor each time a line is drawn,
 				// so the new color shows on the next drag.
-				if (this.bx != value)
+				if (this.dropLineColor != value)
 				{
-					this.bx = value;
+					this.dropLineColor = value;
 				}
 			}
 		}
@@ -390,7 +390,7 @@ namespace Janus.Windows.ButtonBar
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeDropLineColor()
 		{
-			return !bx.Equals(System.Drawing.Color.Red);
+			return !dropLineColor.Equals(System.Drawing.Color.Red);
 		}
 
 
@@ -410,18 +410,18 @@ namespace Janus.Windows.ButtonBar
 			int previousIndicatorLeft = ca;
 			/// if we are none of a horizontal orientation and using large icons, orient using a different style
 			bool largeIconsHorizontal = false;
-			if (this.dv == ButtonBarOrientation.Horizontal && this.dp.View == ButtonBarView.LargeIcons)
+			if (this.orientation == ButtonBarOrientation.Horizontal && this.selectedGroup.View == ButtonBarView.LargeIcons)
 				largeIconsHorizontal = true;
 
 			// The item whose index equals df.similarItemIndex, approached from before, puts the
-			// line at bo.Top + 8 or bo.Left + 8; the drawing methods treat that exact value as the
+			// line at scrollArea.Top + 8 or scrollArea.Left + 8; the drawing methods treat that exact value as the
 			// start of the area and draw corner arrows there.
 			if ((currentMousePosition == this.df.similarItemIndex) && (this.cg == false))
 			{
 				if (largeIconsHorizontal == false) /// Vertical = Default
-					dropIndicatorBottomPositionY = this.bo.Top + 8;
+					dropIndicatorBottomPositionY = this.scrollArea.Top + 8;
 				else
-					dropIndicatorBottomPositionY = this.bo.Left + 8;
+					dropIndicatorBottomPositionY = this.scrollArea.Left + 8;
 			}
 			else if (currentMousePosition != -1)
 			{
@@ -431,16 +431,16 @@ namespace Janus.Windows.ButtonBar
 					if (!cg)
 					{
 						/// Dimensions.Left and Dimensions.Right set the points where the two points of the drop line arrow is drawn.
-						Rectangle dimensions = this.dp.Items[currentMousePosition].GetDropLineRectangle();
+						Rectangle dimensions = this.selectedGroup.Items[currentMousePosition].GetDropLineRectangle();
 						dropIndicatorBottomPositionY = dimensions.Top;
-						if (this.dp.View == ButtonBarView.SmallIcons)
+						if (this.selectedGroup.View == ButtonBarView.SmallIcons)
 						{
 							// In small icons the line ends follow the item's drop rectangle, inset
 							// by 3 pixels; DrawInsertIndicator_SmallIcons uses ca and cb as the
 							// line ends in horizontal orientation.
 							this.ca = dimensions.Left + 3; /// Sets the far left of the drop line arrow.
 							this.cb = dimensions.Right - 3; /// Sets the far right of the drop line arrow.
-							if (dv == ButtonBarOrientation.Horizontal)
+							if (orientation == ButtonBarOrientation.Horizontal)
 							{
 								// In horizontal small icons the line sits 3 pixels above the drop
 								// rectangle's bottom instead of at its top.
@@ -450,14 +450,14 @@ namespace Janus.Windows.ButtonBar
 					}
 					else
 					{
-						if (this.dp.View == ButtonBarView.LargeIcons)
+						if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 						{
-							Rectangle dimensions = this.dp.Items[currentMousePosition].GetRectangle_Large();
+							Rectangle dimensions = this.selectedGroup.Items[currentMousePosition].GetRectangle_Large();
 							dropIndicatorBottomPositionY = dimensions.Bottom;
 						}
 						else
 						{
-							Rectangle dimensions = this.dp.Items[currentMousePosition].GetDropLineRectangle();
+							Rectangle dimensions = this.selectedGroup.Items[currentMousePosition].GetDropLineRectangle();
 							dropIndicatorBottomPositionY = dimensions.Bottom;
 							this.ca = dimensions.Left + 3; /// Sets the far left of the drop line arrow.
 							this.cb = dimensions.Right - 3; /// Sets the far right of the drop line arrow.
@@ -470,27 +470,27 @@ namespace Janus.Windows.ButtonBar
 					// item when placing before it, at its right edge when placing after it.
 					if (!cg)
 					{
-						if (this.dp.View == ButtonBarView.LargeIcons)
+						if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 						{
-							Rectangle dimensions = this.dp.Items[currentMousePosition].GetRectangle_Large();
+							Rectangle dimensions = this.selectedGroup.Items[currentMousePosition].GetRectangle_Large();
 							dropIndicatorBottomPositionY = dimensions.Left - 3;
 						}
 						else
 						{
-							Rectangle dimensions = this.dp.Items[currentMousePosition].GetDropLineRectangle();
+							Rectangle dimensions = this.selectedGroup.Items[currentMousePosition].GetDropLineRectangle();
 							dropIndicatorBottomPositionY = dimensions.Left - 3;
 						}
 					}
 					else
 					{
-						if (this.dp.View == ButtonBarView.LargeIcons)
+						if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 						{
-							Rectangle dimensions = this.dp.Items[currentMousePosition].GetRectangle_Large();
+							Rectangle dimensions = this.selectedGroup.Items[currentMousePosition].GetRectangle_Large();
 							dropIndicatorBottomPositionY = dimensions.Right;
 						}
 						else
 						{
-							dropIndicatorBottomPositionY = this.dp.Items[currentMousePosition].GetDropLineRectangle().Right;
+							dropIndicatorBottomPositionY = this.selectedGroup.Items[currentMousePosition].GetDropLineRectangle().Right;
 						}
 					}
 				}
@@ -500,17 +500,17 @@ namespace Janus.Windows.ButtonBar
 				if (!largeIconsHorizontal)
 				{
 					// Erase the old line by repainting a 20-pixel band starting 8 before bz,
-					// clamped so it does not begin before the area. For example, with bo.Top 40
+					// clamped so it does not begin before the area. For example, with scrollArea.Top 40
 					// and bz 45, bz becomes 48 and rows 40 to 60 are repainted.
-					if (this.bz - 8 < this.bo.Top)
-						this.bz = this.bo.Top + 8;
-					Invalidate(new Rectangle(this.bo.Left, this.bz - 8, this.bo.Width, 20));
+					if (this.bz - 8 < this.scrollArea.Top)
+						this.bz = this.scrollArea.Top + 8;
+					Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 20));
 				}
 				else
 				{
-					if (this.bz - 8 < this.bo.Left)
-						this.bz = this.bo.Left + 8;
-					Invalidate(new Rectangle(this.bz - 8, this.bo.Top, 20, this.bo.Height));
+					if (this.bz - 8 < this.scrollArea.Left)
+						this.bz = this.scrollArea.Left + 8;
+					Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 20, this.scrollArea.Height));
 				}
 				this.bz = -1;
 				return;
@@ -522,15 +522,15 @@ namespace Janus.Windows.ButtonBar
 				{
 					if (!largeIconsHorizontal)
 					{
-						if (this.bz - 8 < this.bo.Top)
-							this.bz = this.bo.Top + 8;
-						Invalidate(new Rectangle(this.bo.Left, this.bz - 8, this.bo.Width, 20));
+						if (this.bz - 8 < this.scrollArea.Top)
+							this.bz = this.scrollArea.Top + 8;
+						Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 20));
 					}
 					else
 					{
-						if (this.bz - 8 < this.bo.Left)
-							this.bz = this.bo.Left + 8;
-						Invalidate(new Rectangle(this.bz - 8, this.bo.Top, 20, this.bo.Height));
+						if (this.bz - 8 < this.scrollArea.Left)
+							this.bz = this.scrollArea.Left + 8;
+						Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 20, this.scrollArea.Height));
 					}
 					this.bz = -1;
 					return;
@@ -567,7 +567,7 @@ namespace Janus.Windows.ButtonBar
 
 			if (this.cd != -1)
 			{
-				Rectangle rectangle = this.da[this.cd].Bounds;
+				Rectangle rectangle = this.groups[this.cd].Bounds;
 				// FillReversibleRectangle inverts screen pixels, so drawing the same rectangle
 				// twice restores it; the translucent themed fill can only be removed by
 				// repainting.
@@ -610,14 +610,14 @@ namespace Janus.Windows.ButtonBar
 
 			if (cc != -1)
 			{
-				itemBounds = this.dp.Items[cc].GetDropLineRectangle();
+				itemBounds = this.selectedGroup.Items[cc].GetDropLineRectangle();
 				if (!this.IsAreaThemed(ThemedArea.Items))
 				{
-					// Clipped to bo's right edge on both the draw and erase calls so the two
+					// Clipped to scrollArea's right edge on both the draw and erase calls so the two
 					// inverted fills cover exactly the same pixels; for example, left 10, width
-					// 200 and bo.Right 180 give width 170.
-					if (itemBounds.Right > bo.Right)
-						itemBounds.Width = bo.Right - itemBounds.Left;
+					// 200 and scrollArea.Right 180 give width 170.
+					if (itemBounds.Right > scrollArea.Right)
+						itemBounds.Width = scrollArea.Right - itemBounds.Left;
 					UpdateDropTarget(graphics, itemBounds);
 				}
 				else
@@ -635,8 +635,8 @@ namespace Janus.Windows.ButtonBar
 			}
 			cc = insertPoint.similarItemIndex;
 			itemBounds = insertPoint.GetDropLineRectangle();
-			if (itemBounds.Right > bo.Right)
-				itemBounds.Width = bo.Right - itemBounds.Left;
+			if (itemBounds.Right > scrollArea.Right)
+				itemBounds.Width = scrollArea.Right - itemBounds.Left;
 			UpdateDropTarget(graphics, itemBounds);
 		}
 		#endregion /Position Indicator
@@ -647,7 +647,7 @@ namespace Janus.Windows.ButtonBar
 		/// Draws a vertical drop line between two filled triangles near the top and bottom of bn,
 		/// at X = positionY; horizontal large-icons layouts use it. With removeIndicator set, it
 		/// repaints a 15-pixel strip around bz instead. At the start of the area the triangles
-		/// point right from bo.Left + 5. After the last item (cg set and positionY at that item's
+		/// point right from scrollArea.Left + 5. After the last item (cg set and positionY at that item's
 		/// right edge) they point left. Elsewhere they are centred arrows 10 pixels wide.
 		/// </summary>
 		private void DrawInsertIndicator(Graphics graphics, int positionY, bool removeIndicator)
@@ -663,10 +663,10 @@ namespace Janus.Windows.ButtonBar
 				disposeGraphics = true;
 			}
 
-			// The caller's clip is restored at the end, so drawing is confined to bo without
+			// The caller's clip is restored at the end, so drawing is confined to scrollArea without
 			// changing the passed graphics.
 			Region preserveRegion = graphics.Clip;
-			Region controlRegion = new Region(bo);
+			Region controlRegion = new Region(scrollArea);
 
 			graphics.Clip = controlRegion;
 
@@ -674,22 +674,22 @@ namespace Janus.Windows.ButtonBar
 
 			if (removeIndicator == true)
 			{
-				if (this.bz - 8 < this.bo.Left)
-					this.bz = this.bo.Left + 8;
-				Invalidate(new Rectangle(this.bz - 8, this.bo.Top, 15, this.bo.Height));
+				if (this.bz - 8 < this.scrollArea.Left)
+					this.bz = this.scrollArea.Left + 8;
+				Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 15, this.scrollArea.Height));
 				this.bz = -1;
 				return;
 			}
 
-			arrowBrush = new SolidBrush(bx);
+			arrowBrush = new SolidBrush(dropLineColor);
 			bz = positionY;
 
 			int buttonRightPos = 0;
 			// The last item's right edge is needed to recognise the after-last position.
-			ButtonBarItem lastItem = LastParentBarItem(this.dp);
+			ButtonBarItem lastItem = LastParentBarItem(this.selectedGroup);
 			if (lastItem != null)
 			{
-				if (this.dp.View == ButtonBarView.LargeIcons)
+				if (this.selectedGroup.View == ButtonBarView.LargeIcons)
 				{
 					Rectangle lastRect = lastItem.GetRectangle_Large();
 					buttonRightPos = lastRect.Right;
@@ -698,9 +698,9 @@ namespace Janus.Windows.ButtonBar
 					buttonRightPos = lastItem.GetDropLineRectangle().Right;
 			}
 
-			if (df == null || positionY == bo.Left + 8)
+			if (df == null || positionY == scrollArea.Left + 8)
 			{
-				positionY = bo.Left + 5;
+				positionY = scrollArea.Left + 5;
 
 				bottomPosition = bn.Top + 5;
 				arrowHead[0] = new Point(positionY + 8, bottomPosition);
@@ -776,8 +776,8 @@ namespace Janus.Windows.ButtonBar
 		{
 			/// Small or Large icons is a different calculation
 			/// if small icons is off, just use the standard indicator draw method.
-			ButtonBarItem lastItem = LastParentBarItem(this.dp);
-			if ((dv == ButtonBarOrientation.Horizontal) && ((dp.View == ButtonBarView.LargeIcons) || (lastItem == null)))
+			ButtonBarItem lastItem = LastParentBarItem(this.selectedGroup);
+			if ((orientation == ButtonBarOrientation.Horizontal) && ((selectedGroup.View == ButtonBarView.LargeIcons) || (lastItem == null)))
 			{
 				this.DrawInsertIndicator(graphics, positionX, removeIndicator);
 			}
@@ -800,7 +800,7 @@ namespace Janus.Windows.ButtonBar
 				}
 
 				Region preserveRegion = graphics.Clip;
-				Region controlRegion = new Region(bo);
+				Region controlRegion = new Region(scrollArea);
 
 				graphics.Clip = controlRegion;
 
@@ -808,21 +808,21 @@ namespace Janus.Windows.ButtonBar
 
 				if (removeIndicator == true)
 				{
-					if (this.bz - 8 < this.bo.Top)
-						this.bz = this.bo.Top + 8;
-					Invalidate(new Rectangle(this.bo.Left, this.bz - 8, this.bo.Width, 15));
+					if (this.bz - 8 < this.scrollArea.Top)
+						this.bz = this.scrollArea.Top + 8;
+					Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 15));
 					this.bz = -1;
 					return;
 				}
 
-				arrowBrush = new SolidBrush(bx);
+				arrowBrush = new SolidBrush(dropLineColor);
 				bz = positionX;
 
 				currentGroupHeight = 0;
 
 				if (lastItem != null)
 				{
-					if (dp.View == ButtonBarView.LargeIcons)
+					if (selectedGroup.View == ButtonBarView.LargeIcons)
 					{
 						Rectangle lastRect = lastItem.GetRectangle_Large();
 						currentGroupHeight = lastRect.Bottom;
@@ -842,11 +842,11 @@ namespace Janus.Windows.ButtonBar
 
 				verticalOrientation = true;
 				horizontalOrientation = false;
-				if (dv == ButtonBarOrientation.Horizontal)
+				if (orientation == ButtonBarOrientation.Horizontal)
 				{
 					positionXOffset = this.ca;
 					boundsWidth = this.cb;
-					if (dp.View == ButtonBarView.LargeIcons)
+					if (selectedGroup.View == ButtonBarView.LargeIcons)
 						verticalOrientation = false;
 					horizontalOrientation = true;
 				}
@@ -856,17 +856,17 @@ namespace Janus.Windows.ButtonBar
 					boundsWidth = this.bn.Right - 5;
 				}
 
-				// Start-of-area shape: corner arrows opening downward at bo.Top + 5, or at bo.Top
+				// Start-of-area shape: corner arrows opening downward at scrollArea.Top + 5, or at scrollArea.Top
 				// + 1 in horizontal orientation. It is also used whenever df is null.
-				if (df == null || (positionX == bo.Top + 8 && verticalOrientation))
+				if (df == null || (positionX == scrollArea.Top + 8 && verticalOrientation))
 				{
 					if (!horizontalOrientation)
 					{
-						positionX = bo.Top + 5;
+						positionX = scrollArea.Top + 5;
 					}
 					else
 					{
-						positionX = bo.Top + 1;
+						positionX = scrollArea.Top + 1;
 					}
 
 					arrowHead[0] = new Point(positionXOffset, positionX + 8);
@@ -935,24 +935,24 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal Brush GetBrush(Rectangle rh)
 		{
-			if (this.ce == null)
+			if (this.dropLineBrush == null)
 			{
-				this.ce = new SolidBrush(Color.FromArgb(100, SystemColors.Highlight));
+				this.dropLineBrush = new SolidBrush(Color.FromArgb(100, SystemColors.Highlight));
 			}
-			return this.ce;
+			return this.dropLineBrush;
 		}
 
 		/// <summary>
 		/// Clears all drag state: disposes the cached brush, forgets the drop position and the
-		/// highlighted header, clears de and dj, and restores dk to Normal unless bh is set. The
+		/// highlighted header, clears itemHit and dragGroup, and restores selectedItem to Normal unless bh is set. The
 		/// whole control is then repainted so no mark is left behind.
 		/// </summary>
 		private void ResetDrag()
 		{
-			if (this.ce != null)
+			if (this.dropLineBrush != null)
 			{
-				this.ce.Dispose();
-				this.ce = null;
+				this.dropLineBrush.Dispose();
+				this.dropLineBrush = null;
 			}
 
 			cg = false;
@@ -960,11 +960,11 @@ namespace Janus.Windows.ButtonBar
 			bz = -1;
 			cf = true;
 
-			dj = null;
-			de = null;
+			dragGroup = null;
+			itemHit = null;
 
-			if (dk != null && !bh)
-				dk.state = ItemState.Normal;
+			if (selectedItem != null && !bh)
+				selectedItem.state = ItemState.Normal;
 
 			Invalidate();
 		}
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.ButtonBar
 			base.OnDragLeave(e);
 
 			// MouseDragOver draws nothing under the same condition, so there is nothing to erase.
-			if ((dl == DragMode.AutomaticNoMove) || (cj))
+			if ((dragMode == DragMode.AutomaticNoMove) || (cj))
 			{
 				return;
 			}
@@ -1025,17 +1025,17 @@ namespace Janus.Windows.ButtonBar
 			if (this.bz != -1)
 			{
 				/// Small or Large icons is a different calculation
-				if ((dv == ButtonBarOrientation.Horizontal) && ((this.dp.View == ButtonBarView.LargeIcons) || (LastParentBarItem(this.dp) == null)))
+				if ((orientation == ButtonBarOrientation.Horizontal) && ((this.selectedGroup.View == ButtonBarView.LargeIcons) || (LastParentBarItem(this.selectedGroup) == null)))
 				{
-					if (this.bz - 8 < this.bo.Left)
-						this.bz = this.bo.Left + 8;
-					Invalidate(new Rectangle(this.bz - 8, this.bo.Top, 15, this.bo.Height));
+					if (this.bz - 8 < this.scrollArea.Left)
+						this.bz = this.scrollArea.Left + 8;
+					Invalidate(new Rectangle(this.bz - 8, this.scrollArea.Top, 15, this.scrollArea.Height));
 				}
 				else
 				{
-					if (this.bz - 8 < this.bo.Top)
-						this.bz = this.bo.Top + 8;
-					Invalidate(new Rectangle(this.bo.Left, this.bz - 8, this.bo.Width, 15));
+					if (this.bz - 8 < this.scrollArea.Top)
+						this.bz = this.scrollArea.Top + 8;
+					Invalidate(new Rectangle(this.scrollArea.Left, this.bz - 8, this.scrollArea.Width, 15));
 				}
 
 				bz = -1;
@@ -1052,9 +1052,9 @@ namespace Janus.Windows.ButtonBar
 
 			// Stops the drag timer and clears its flags, so a pending scroll or header action set
 			// up in MouseDragOver does not run after the pointer left.
-			if (aj.Enabled)
+			if (hoverTimer.Enabled)
 			{
-				aj.Stop();
+				hoverTimer.Stop();
 				bc = false;
 				bd = false;
 				bf = false;
@@ -1063,26 +1063,26 @@ namespace Janus.Windows.ButtonBar
 			}
 		}
 		/// <summary>
-		/// Returns 2 when the pointer is within 10 pixels of the far end of bo and an is visible, 1
-		/// within 10 pixels of the near end with ak visible, else -1; the axis follows the
-		/// orientation. For example, vertical with bo.Bottom 300 and Y 292 gives 302 &gt;= 300, so
+		/// Returns 2 when the pointer is within 10 pixels of the far end of scrollArea and scrollDownPane is visible, 1
+		/// within 10 pixels of the near end with scrollUpPane visible, else -1; the axis follows the
+		/// orientation. For example, vertical with scrollArea.Bottom 300 and Y 292 gives 302 &gt;= 300, so
 		/// the result is 2.
 		/// </summary>
 		private int GetScrollButton(int cursorX, int cursorY)
 		{
 			/// check to see if we are wanting to scroll!
-			if (this.dv == ButtonBarOrientation.Vertical)
+			if (this.orientation == ButtonBarOrientation.Vertical)
 			{
-				if (cursorY + 10 >= this.bo.Bottom && this.an.Visible)
+				if (cursorY + 10 >= this.scrollArea.Bottom && this.scrollDownPane.Visible)
 					return 2;
-				if (cursorY - 10 <= this.bo.Top && this.ak.Visible)
+				if (cursorY - 10 <= this.scrollArea.Top && this.scrollUpPane.Visible)
 					return 1;
 			}
 			else
 			{
-				if (cursorX + 10 >= this.bo.Right && this.an.Visible)
+				if (cursorX + 10 >= this.scrollArea.Right && this.scrollDownPane.Visible)
 					return 2;
-				else if (cursorX - 10 <= this.bo.Left && this.ak.Visible)
+				else if (cursorX - 10 <= this.scrollArea.Left && this.scrollUpPane.Visible)
 					return 1;
 			}
 			return -1;
@@ -1097,16 +1097,16 @@ namespace Janus.Windows.ButtonBar
 			base.OnDragOver(e);
 		}
 		/// <summary>
-		/// Takes client coordinates during a drag. Outside bo it clears the item mark and
-		/// highlights the header under the pointer; when an item de is dragged in Automatic mode it
-		/// also starts a 400 ms timer aimed at that header. Inside bo, with de set and dp not a
+		/// Takes client coordinates during a drag. Outside scrollArea it clears the item mark and
+		/// highlights the header under the pointer; when an item itemHit is dragged in Automatic mode it
+		/// also starts a 400 ms timer aimed at that header. Inside scrollArea, with itemHit set and selectedGroup not a
 		/// container, it scrolls near the edges on a 100 ms timer, then finds the target item and
 		/// marks it with an inverted rectangle or a drop line. Otherwise it only clears the header
 		/// highlight.
 		/// </summary>
 		private void MouseDragOver(int x, int y)
 		{
-			if ((dl == DragMode.AutomaticNoMove) || (cj))
+			if ((dragMode == DragMode.AutomaticNoMove) || (cj))
 			{
 				return;
 			}
@@ -1114,12 +1114,12 @@ namespace Janus.Windows.ButtonBar
 			Point mousePosition = new Point(x, y); /// Current coordinates of the cursor during the drag drop process;
 			Graphics graphics;
 
-			if (!this.bo.Contains(mousePosition))
+			if (!this.scrollArea.Contains(mousePosition))
 			{
 				// Leaving the item area cancels edge scrolling started by an earlier call.
-				if (bc == true && aj.Enabled)
+				if (bc == true && hoverTimer.Enabled)
 				{
-					this.aj.Stop();
+					this.hoverTimer.Stop();
 					bc = false;
 					bd = false;
 					bf = false;
@@ -1131,31 +1131,31 @@ namespace Janus.Windows.ButtonBar
 				graphics = this.CreateGraphics();
 
 				this.ItemInsertIndicator(graphics, null);
-				if ((de != null) && (this.dl == DragMode.Automatic))
+				if ((itemHit != null) && (this.dragMode == DragMode.Automatic))
 				{
-					// Headers other than dp are highlighted and the timer is armed with bi
+					// Headers other than selectedGroup are highlighted and the timer is armed with bi
 					// pointing at them; the highlight is redrawn only when the index changes,
 					// because redrawing an inverted fill would erase it.
-					if (tempButtonBarGroup != this.dp && tempButtonBarGroup != null)
+					if (tempButtonBarGroup != this.selectedGroup && tempButtonBarGroup != null)
 					{
 						if (this.cd != tempButtonBarGroup.similarGroupIndex)
 						{
 							GroupInsertIndicator(graphics, tempButtonBarGroup);
 						}
-						this.aj.Interval = 400;
+						this.hoverTimer.Interval = 400;
 						bi = tempButtonBarGroup;
 						bd = true;
-						this.aj.Start();
+						this.hoverTimer.Start();
 					}
 				}
-				else if ((dj != null) && (dj != tempButtonBarGroup) && (tempButtonBarGroup != null))
+				else if ((dragGroup != null) && (dragGroup != tempButtonBarGroup) && (tempButtonBarGroup != null))
 				{
 					if (tempButtonBarGroup.similarGroupIndex != this.cd)
 					{
 						GroupInsertIndicator(graphics, tempButtonBarGroup);
 					}
 				}
-				else if ((dj == tempButtonBarGroup) && (this.cd != -1))
+				else if ((dragGroup == tempButtonBarGroup) && (this.cd != -1))
 				{
 					GroupInsertIndicator(graphics, null);
 				}
@@ -1163,15 +1163,15 @@ namespace Janus.Windows.ButtonBar
 				graphics.Dispose();
 				return;
 			}
-			else if ((de != null) && (!this.dp.Container))
+			else if ((itemHit != null) && (!this.selectedGroup.Container))
 			{
 
 				// A header timer started outside the area must not fire once the pointer is back
 				// over the items.
-				if ((this.aj.Enabled && (this.bd)))
+				if ((this.hoverTimer.Enabled && (this.bd)))
 				{
 					this.ItemInsertIndicator(null, null);
-					this.aj.Stop();
+					this.hoverTimer.Stop();
 					bc = false;
 					bd = false;
 					bf = false;
@@ -1185,46 +1185,46 @@ namespace Janus.Windows.ButtonBar
 				int tempScrollButton = GetScrollButton(mousePosition.X, mousePosition.Y);
 				if (tempScrollButton == 2)
 				{
-					if (!this.aj.Enabled)
+					if (!this.hoverTimer.Enabled)
 					{
 						ItemInsertIndicator(null, null);
-						this.aj.Interval = 100;
+						this.hoverTimer.Interval = 100;
 						bf = true;
 						bc = true;
-						this.aj.Start();
+						this.hoverTimer.Start();
 					}
 				}
 				else if (tempScrollButton == 1)
 				{
-					if (!this.aj.Enabled)
+					if (!this.hoverTimer.Enabled)
 					{
 						ItemInsertIndicator(null, null);
-						this.aj.Interval = 100;
+						this.hoverTimer.Interval = 100;
 						be = true;
 						bc = true;
-						this.aj.Start();
+						this.hoverTimer.Start();
 					}
 				}
-				else if (this.aj.Enabled)
+				else if (this.hoverTimer.Enabled)
 				{
 					bc = false;
 					bd = false;
 					bf = false;
 					be = false;
-					this.aj.Stop();
+					this.hoverTimer.Stop();
 				}
 
 				// With no item under the pointer, the last item becomes the target only when the
 				// pointer is past its bottom (vertical) or its right edge (horizontal), which
 				// allows a drop at the end; short of that there is no target.
 				ButtonBarItem tempButtonBarItem = this.GetItemIncludeNoSpacesOverride(mousePosition.X, mousePosition.Y);
-				ButtonBarItem lastItem = LastParentBarItem(this.dp);
+				ButtonBarItem lastItem = LastParentBarItem(this.selectedGroup);
 				if (tempButtonBarItem == null && lastItem != null)
 				{
 					/// set the last item as the temp button bar item
 					tempButtonBarItem = lastItem;
 
-					if (this.dv == ButtonBarOrientation.Vertical)
+					if (this.orientation == ButtonBarOrientation.Vertical)
 					{
 						if (mousePosition.Y < tempButtonBarItem.GetRectangle_Large().Bottom)
 							tempButtonBarItem = null;
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.ButtonBar
 					{
 						Rectangle itemRect = tempButtonBarItem.GetRectangle_Large();
 						int pos = itemRect.Right;
-						if (this.dp.View == ButtonBarView.SmallIcons)
+						if (this.selectedGroup.View == ButtonBarView.SmallIcons)
 						{
 							Rectangle r2 = tempButtonBarItem.GetDropLineRectangle();
 							pos = r2.Right;
@@ -1243,42 +1243,42 @@ namespace Janus.Windows.ButtonBar
 					}
 				}
 				graphics = this.CreateGraphics();
-				// The header of dp stays highlighted while the pointer is over its items, redrawn
+				// The header of selectedGroup stays highlighted while the pointer is over its items, redrawn
 				// only when cd differs.
-				if (this.cd != this.dp.similarGroupIndex)
+				if (this.cd != this.selectedGroup.similarGroupIndex)
 				{
-					GroupInsertIndicator(graphics, this.dp);
+					GroupInsertIndicator(graphics, this.selectedGroup);
 				}
 
-				if ((tempButtonBarItem != null) && (tempButtonBarItem != this.de))
+				if ((tempButtonBarItem != null) && (tempButtonBarItem != this.itemHit))
 				{
 					Rectangle itemRectangle = tempButtonBarItem.GetRectangle_Large();
 					int bottomPositionY = itemRectangle.Bottom;
 
 					// Small icons, or full-item selection, measure with the drop-line rectangle
 					// rather than the large rectangle.
-					if (this.dp.View == ButtonBarView.SmallIcons || this.ep == Janus.Windows.ButtonBar.SelectionArea.FullItem)
+					if (this.selectedGroup.View == ButtonBarView.SmallIcons || this.selectionArea == Janus.Windows.ButtonBar.SelectionArea.FullItem)
 					{
 						Rectangle tempRect = tempButtonBarItem.GetDropLineRectangle();
 						bottomPositionY = tempRect.Bottom;
 					}
-					if (this.bg == DragStyle.InvertedRect)
+					if (this.dragStyle == DragStyle.InvertedRect)
 					{
 						if (tempButtonBarItem.similarItemIndex != this.cc)
 							ItemInsertIndicator(graphics, tempButtonBarItem);
 					}
 					else
 					{
-						// Items whose bottom lies beyond bo's bottom, partly scrolled out of view,
+						// Items whose bottom lies beyond scrollArea's bottom, partly scrolled out of view,
 						// get no line.
-						if (bottomPositionY <= this.bo.Bottom)
+						if (bottomPositionY <= this.scrollArea.Bottom)
 						{
 							int index = tempButtonBarItem.similarItemIndex;
 							// Dropping just before the item that follows the dragged one in the
 							// same group would keep the order, so no line is drawn there unless
 							// that item is the last one, where the after-last position still
 							// applies.
-							if (!(index == this.de.similarItemIndex + 1 && this.dp == this.de.items.Owner))
+							if (!(index == this.itemHit.similarItemIndex + 1 && this.selectedGroup == this.itemHit.items.Owner))
 							{
 								// On the last item, the pointer's half decides: the first half
 								// places the line before it, the second half after it (cg). For
@@ -1286,7 +1286,7 @@ namespace Janus.Windows.ButtonBar
 								// so Y 115 goes before and Y 125 after.
 								if (tempButtonBarItem == lastItem)
 								{
-									if (dv == ButtonBarOrientation.Vertical)
+									if (orientation == ButtonBarOrientation.Vertical)
 									{
 										int halfHeight;
 										halfHeight = (bottomPositionY - tempButtonBarItem.GetDropLineRectangle().Top) / 2;
@@ -1366,15 +1366,15 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		/// <summary>
-		/// Returns true once the pointer leaves a box twice the system drag size, centred on ct, so
-		/// small jitter after a press does not start a drag. For example, with DragSize 4x4 and ct
+		/// Returns true once the pointer leaves a box twice the system drag size, centred on mouseDownLocation, so
+		/// small jitter after a press does not start a drag. For example, with DragSize 4x4 and mouseDownLocation
 		/// (50,50) the box covers 46 to 53 on each axis, so moving to (54,50) returns true.
 		/// </summary>
 		private bool CheckStartDrag(int cursorX, int cursorY)
 		{
 			Size dragSize = SystemInformation.DragSize;
 			/// Create a rectangle using the DragSize, with the mousedown position as the center.
-			Rectangle dragRect = new Rectangle(this.ct.X - dragSize.Width, this.ct.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2);
+			Rectangle dragRect = new Rectangle(this.mouseDownLocation.X - dragSize.Width, this.mouseDownLocation.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2);
 			if (!dragRect.Contains(cursorX, cursorY))
 			{
 				return true;

@@ -48,11 +48,11 @@ namespace Janus.Windows.ButtonBar
 		private bool scrollingForward;
 		internal Rectangle theme => scrollArea;
 		private ref VisualStyleManager colorSchemeSource => ref visualStyleManager;
-		internal NavigationPane scrollUpButton => this.ak;
-		internal NavigationPane scrollDownButton => this.an;
-		internal NavigationPane previousButton => this.ak;
-		internal NavigationPane nextButton => this.an;
-		internal ButtonBarGroup ItemsPanel => this.dp;
+		internal NavigationPane scrollUpButton => this.scrollUpPane;
+		internal NavigationPane scrollDownButton => this.scrollDownPane;
+		internal NavigationPane previousButton => this.scrollUpPane;
+		internal NavigationPane nextButton => this.scrollDownPane;
+		internal ButtonBarGroup ItemsPanel => this.selectedGroup;
 
 		#endregion
 
@@ -282,7 +282,7 @@ namespace Janus.Windows.ButtonBar
 			foreach (ButtonBarGroup group in this.groups)
 			{
 				if (group.ContainerControl != null)
-					group.ContainerControl.Visible = group.Container && group == this.dp && this.Visible;
+					group.ContainerControl.Visible = group.Container && group == this.selectedGroup && this.Visible;
 			}
 		}
 
@@ -380,9 +380,9 @@ namespace Janus.Windows.ButtonBar
 
 		private ButtonBarItem GetItemAt(int index)
 		{
-			if (this.dp == null || index < 0 || index >= this.dp.Items.Count)
+			if (this.selectedGroup == null || index < 0 || index >= this.selectedGroup.Items.Count)
 				return null;
-			return this.dp.Items[index];
+			return this.selectedGroup.Items[index];
 		}
 
 		/// <summary>
@@ -459,10 +459,10 @@ namespace Janus.Windows.ButtonBar
 
 		private void RestoreCursor()
 		{
-			if (this.cr != null)
+			if (this.dragCursor != null)
 			{
-				this.Cursor = this.cr;
-				this.cr = null;
+				this.Cursor = this.dragCursor;
+				this.dragCursor = null;
 			}
 		}
 

@@ -31,20 +31,20 @@ namespace Janus.Windows.ButtonBar
     {
         /// <summary>
         /// Called repeatedly during DoDragDrop. Once the drag stops (dropped or cancelled) while an
-        /// item drag is active, the item's pressed look is dropped and aq is cleared. On every
+        /// item drag is active, the item's pressed look is dropped and pressedItem is cleared. On every
         /// other call the drag may be cancelled.
         /// </summary>
         protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
         {
-            if (e.Action != DragAction.Continue && this.de != null)
+            if (e.Action != DragAction.Continue && this.itemHit != null)
             {
-                // The item keeps its state only when the dragged item is also dk and bh is set;
+                // The item keeps its state only when the dragged item is also selectedItem and bh is set;
                 // otherwise it goes back to Normal.
-                if (this.de != this.dk || !this.bh)
+                if (this.itemHit != this.selectedItem || !this.bh)
                 {
-                    this.de.jp = ItemState.Normal;
+                    this.itemHit.jp = ItemState.Normal;
                 }
-                this.aq = null;
+                this.pressedItem = null;
             }
             else
             {
@@ -95,14 +95,14 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Shows text as a tooltip, but only while ShowToolTips (cm) is on and the owning form is
+        /// Shows text as a tooltip, but only while ShowToolTips (showToolTips) is on and the owning form is
         /// missing or holds the focus. Depending on HelperFunctions.HasUmanagedCodePermission(), it either reuses the ToolTipWindow instance in
-        /// ci, re-applying colors and font each time, or replaces the standard ToolTip in ch with a
+        /// ci, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
         /// new one.
         /// </summary>
         private void a(string text)
         {
-            if (this.cm)
+            if (this.showToolTips)
             {
                 Form form = null;
                 // FindForm runs under an asserted UIPermission, and the assertion is reverted in
@@ -142,13 +142,13 @@ namespace Janus.Windows.ButtonBar
                     {
                         // A ToolTip holds on to its text per control, so the old instance is
                         // disposed before a new one is created for the new text.
-                        if (this.ch != null)
+                        if (this.toolTip != null)
                         {
-                            this.ch.Dispose();
-                            this.ch = null;
+                            this.toolTip.Dispose();
+                            this.toolTip = null;
                         }
-                        this.ch = new ToolTip();
-                        this.ch.SetToolTip(this, text);
+                        this.toolTip = new ToolTip();
+                        this.toolTip.SetToolTip(this, text);
                     }
                 }
             }
@@ -166,18 +166,18 @@ namespace Janus.Windows.ButtonBar
                 this.ci.r();
                 this.ci = null;
             }
-            if (this.ch != null)
+            if (this.toolTip != null)
             {
-                this.ch.Dispose();
-                this.ch = null;
+                this.toolTip.Dispose();
+                this.toolTip = null;
             }
             this.cp = -1;
             this.cq = -1;
         }
 
         /// <summary>
-        /// When the control is disabled, the current an.d() and ak.d() values are stored in cl and
-        /// ck, and both an and ak are given false. When it is enabled again, each is given its
+        /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in cl and
+        /// ck, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
         /// current d() value. I() runs in both cases.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
@@ -185,15 +185,15 @@ namespace Janus.Windows.ButtonBar
             base.OnEnabledChanged(e);
             if (base.Enabled)
             {
-                this.an.a(this.an.d());
-                this.ak.a(this.ak.d());
+                this.scrollDownPane.a(this.scrollDownPane.d());
+                this.scrollUpPane.a(this.scrollUpPane.d());
             }
             else
             {
-                this.cl = this.an.d();
-                this.ck = this.ak.d();
-                this.an.a(false);
-                this.ak.a(false);
+                this.cl = this.scrollDownPane.d();
+                this.ck = this.scrollUpPane.d();
+                this.scrollDownPane.a(false);
+                this.scrollUpPane.a(false);
             }
             this.I();
         }
@@ -209,16 +209,16 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return this.cm;
+                return this.showToolTips;
             }
             set
             {
-                this.cm = value;
+                this.showToolTips = value;
             }
         }
 
         /// <summary>
-        /// cn is a nullable override. While it is null, the getter returns
+        /// customGroupHeaderTransparency is a nullable override. While it is null, the getter returns
         /// VisualStyleManager.DefaultUseCompatibleTextRendering, so the control follows the global
         /// setting until a value is set explicitly.
         /// </summary>
@@ -227,9 +227,9 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                if (this.cn != null)
+                if (this.customGroupHeaderTransparency != null)
                 {
-                    return this.cn.Value;
+                    return this.customGroupHeaderTransparency.Value;
                 }
                 return VisualStyleManager.DefaultUseCompatibleTextRendering;
             }
@@ -237,9 +237,9 @@ namespace Janus.Windows.ButtonBar
             {
                 // With lifted nullable comparison, null != value is true, so the first explicit
                 // set always stores the value and repaints, even when it equals the default.
-                if (this.cn != value)
+                if (this.customGroupHeaderTransparency != value)
                 {
-                    this.cn = new bool?(value);
+                    this.customGroupHeaderTransparency = new bool?(value);
                     this.a(false);
                 }
             }
@@ -269,16 +269,16 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Clearing cn puts the property back on the global default. Together with
+        /// Clearing customGroupHeaderTransparency puts the property back on the global default. Together with
         /// ShouldSerializeUseCompatibleTextRendering, this follows the designer
         /// Reset/ShouldSerialize naming pattern.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ResetUseCompatibleTextRendering()
         {
-            if (this.cn != null)
+            if (this.customGroupHeaderTransparency != null)
             {
-                this.cn = null;
+                this.customGroupHeaderTransparency = null;
                 this.a(false);
             }
         }
@@ -286,85 +286,85 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeUseCompatibleTextRendering()
         {
-            return this.cn != null;
+            return this.customGroupHeaderTransparency != null;
         }
 
         /// <summary>
         /// Swaps the control cursor while preserving the original. The first non-null cursor stores
-        /// the existing Cursor in cr, and later cursors never overwrite cr. A null argument
-        /// restores cr and clears it. Example: Default, then Hand, then IBeam, then null brings
+        /// the existing Cursor in dragCursor, and later cursors never overwrite dragCursor. A null argument
+        /// restores dragCursor and clears it. Example: Default, then Hand, then IBeam, then null brings
         /// back Default, not Hand.
         /// </summary>
         private void a(Cursor cursor)
         {
             if (cursor == null)
             {
-                if (this.cr != null)
+                if (this.dragCursor != null)
                 {
-                    base.Cursor = this.cr;
-                    this.cr = null;
+                    base.Cursor = this.dragCursor;
+                    this.dragCursor = null;
                 }
             }
             else if (cursor != this.Cursor)
             {
-                if (this.cr == null)
+                if (this.dragCursor == null)
                 {
-                    this.cr = this.Cursor;
+                    this.dragCursor = this.Cursor;
                 }
                 base.Cursor = cursor;
             }
         }
 
         /// <summary>
-        /// Has three branches. The first runs while the left button is held after a press (ct not
+        /// Has three branches. The first runs while the left button is held after a press (mouseDownLocation not
         /// empty) and DragMode is not None; it may start a drag. The second handles hover over
-        /// items inside bo. The third handles hover over group headers outside bo.
+        /// items inside scrollArea. The third handles hover over group headers outside scrollArea.
         /// </summary>
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (e.Button == MouseButtons.Left && this.ct != Point.Empty && this.dl != DragMode.None)
+            if (e.Button == MouseButtons.Left && this.mouseDownLocation != Point.Empty && this.dragMode != DragMode.None)
             {
                 Point position = Control.MousePosition;
                 // The drag starts only when e approves the current screen position. The item
-                // recorded in de takes precedence. A group drag needs both a pressed group in dj
+                // recorded in itemHit takes precedence. A group drag needs both a pressed group in dragGroup
                 // and AllowDragGroups.
                 if (this.e(position.X, position.Y))
                 {
-                    if (this.de != null)
+                    if (this.itemHit != null)
                     {
                         // The AllowDrop value is saved, HelperFunctions.SetAllowDrop is called with true, and the saved
                         // value is passed back to it afterwards. DoDragDrop blocks until the drag
-                        // ends, so x() and the reset of ct and cf run only after the drop or
+                        // ends, so x() and the reset of mouseDownLocation and cf run only after the drop or
                         // cancel.
                         bool allowDrop = base.AllowDrop;
                         HelperFunctions.SetAllowDrop(this, true);
-                        base.DoDragDrop(this.de, DragDropEffects.All);
+                        base.DoDragDrop(this.itemHit, DragDropEffects.All);
                         this.x();
                         HelperFunctions.SetAllowDrop(this, allowDrop);
-                        this.ct = Point.Empty;
+                        this.mouseDownLocation = Point.Empty;
                         this.cf = false;
                     }
-                    else if (this.dj != null && this.cs)
+                    else if (this.dragGroup != null && this.cs)
                     {
                         bool allowDrop2 = base.AllowDrop;
                         HelperFunctions.SetAllowDrop(this, true);
-                        base.DoDragDrop(this.dj, DragDropEffects.All);
+                        base.DoDragDrop(this.dragGroup, DragDropEffects.All);
                         this.x();
                         HelperFunctions.SetAllowDrop(this, allowDrop2);
-                        this.ct = Point.Empty;
+                        this.mouseDownLocation = Point.Empty;
                         this.cf = false;
                     }
                 }
             }
-            else if (this.bo.Contains(e.X, e.Y))
+            else if (this.scrollArea.Contains(e.X, e.Y))
             {
                 ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
                 this.g((ButtonBarGroup)null);
-                // While the left button is held, only the pressed item (de) gets hover feedback;
+                // While the left button is held, only the pressed item (itemHit) gets hover feedback;
                 // other items under the pointer are treated as empty space. Disabled items, and
-                // items when the dp group is disabled, get none.
-                if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.de) && buttonBarItem.Enabled && this.dp.Enabled)
+                // items when the selectedGroup group is disabled, get none.
+                if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.itemHit) && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                 {
                     this.a(buttonBarItem.Cursor);
                     // Item and group tips are tracked in separate fields, cp for iq and cq for gw,
@@ -397,9 +397,9 @@ namespace Janus.Windows.ButtonBar
             {
                 ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
                 // Follows the same rules as the item branch. While the left button is held, only
-                // the group pressed on mouse down (dj) is highlighted, so dragging off a header
+                // the group pressed on mouse down (dragGroup) is highlighted, so dragging off a header
                 // drops its Selected state through g.
-                if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dj) && buttonBarGroup.Enabled)
+                if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dragGroup) && buttonBarGroup.Enabled)
                 {
                     this.a(buttonBarGroup.Cursor);
                     if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.gw)
@@ -423,7 +423,7 @@ namespace Janus.Windows.ButtonBar
                     this.y();
                     this.g((ButtonBarGroup)null);
                 }
-                // Outside bo no item can be hovered, so any item highlight left over from the
+                // Outside scrollArea no item can be hovered, so any item highlight left over from the
                 // content area is cleared.
                 this.f((ButtonBarItem)null);
             }
@@ -449,14 +449,14 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Opens the shared editor am over an item. Any edit already open is committed first, and a
+        /// Opens the shared editor renameTextBox over an item. Any edit already open is committed first, and a
         /// null item only commits. The editor gets the item's text with the caret at the end.
         /// </summary>
         public void RenameItem(ButtonBarItem item)
         {
             // Update flushes pending paints before the rectangles are read.
             this.Update();
-            if (base.Controls.Contains(this.am))
+            if (base.Controls.Contains(this.renameTextBox))
             {
                 this.z();
             }
@@ -464,31 +464,31 @@ namespace Janus.Windows.ButtonBar
             {
                 return;
             }
-            this.am.Tag = item;
-            this.am.Text = item.Text;
+            this.renameTextBox.Tag = item;
+            this.renameTextBox.Text = item.Text;
             Rectangle bounds = item.b();
             // In SmallText view the editor uses the rectangle from item.c(). When SelectionArea is
             // FullItem, the item rectangle is made 6 pixels taller.
-            if (this.dp.View == ButtonBarView.SmallIcons)
+            if (this.selectedGroup.View == ButtonBarView.SmallIcons)
             {
                 bounds = item.c();
             }
-            else if (this.ep == SelectionArea.FullItem)
+            else if (this.selectionArea == SelectionArea.FullItem)
             {
                 bounds.Height += 6;
             }
-            else if (this.dv == ButtonBarOrientation.Horizontal)
+            else if (this.orientation == ButtonBarOrientation.Horizontal)
             {
                 this.CreateGraphics().Dispose();
             }
             // Shrinks by 2 on every side. For example, 100x20 at (10,40) becomes 96x16 at (12,42),
             // keeping the editor inside the item's frame.
             bounds.Inflate(-2, -2);
-            this.am.Bounds = bounds;
-            this.am.SelectionStart = item.Text.Length;
-            this.am.ScrollToCaret();
-            base.Controls.Add(this.am);
-            HelperFunctions.ControlFocus(this.am);
+            this.renameTextBox.Bounds = bounds;
+            this.renameTextBox.SelectionStart = item.Text.Length;
+            this.renameTextBox.ScrollToCaret();
+            base.Controls.Add(this.renameTextBox);
+            HelperFunctions.ControlFocus(this.renameTextBox);
         }
 
         /// <summary>
@@ -498,7 +498,7 @@ namespace Janus.Windows.ButtonBar
         public void RenameGroup(ButtonBarGroup group)
         {
             this.Update();
-            if (base.Controls.Contains(this.am))
+            if (base.Controls.Contains(this.renameTextBox))
             {
                 this.z();
             }
@@ -506,15 +506,15 @@ namespace Janus.Windows.ButtonBar
             {
                 return;
             }
-            this.am.Tag = group;
-            this.am.Text = group.Text;
+            this.renameTextBox.Tag = group;
+            this.renameTextBox.Text = group.Text;
             Rectangle bounds = group.Bounds;
             bounds.Inflate(-2, -2);
-            this.am.Bounds = bounds;
-            this.am.SelectionStart = group.Text.Length;
-            this.am.ScrollToCaret();
-            base.Controls.Add(this.am);
-            HelperFunctions.ControlFocus(this.am);
+            this.renameTextBox.Bounds = bounds;
+            this.renameTextBox.SelectionStart = group.Text.Length;
+            this.renameTextBox.ScrollToCaret();
+            base.Controls.Add(this.renameTextBox);
+            HelperFunctions.ControlFocus(this.renameTextBox);
         }
 
         /// <summary>
@@ -535,39 +535,39 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private bool z()
         {
-            if (this.am.Tag != null)
+            if (this.renameTextBox.Tag != null)
             {
-                if (this.am.Tag is ButtonBarItem)
+                if (this.renameTextBox.Tag is ButtonBarItem)
                 {
-                    ButtonBarItem buttonBarItem = (ButtonBarItem)this.am.Tag;
-                    if (this.am.Text != buttonBarItem.Text)
+                    ButtonBarItem buttonBarItem = (ButtonBarItem)this.renameTextBox.Tag;
+                    if (this.renameTextBox.Text != buttonBarItem.Text)
                     {
-                        buttonBarItem.Text = this.am.Text;
+                        buttonBarItem.Text = this.renameTextBox.Text;
                         this.OnItemRenamed(new ItemEventArgs(buttonBarItem));
                     }
-                    if (base.Controls.Contains(this.am))
+                    if (base.Controls.Contains(this.renameTextBox))
                     {
-                        base.Controls.Remove(this.am);
+                        base.Controls.Remove(this.renameTextBox);
                         return true;
                     }
                 }
-                else if (this.am.Tag is ButtonBarGroup)
+                else if (this.renameTextBox.Tag is ButtonBarGroup)
                 {
-                    ButtonBarGroup buttonBarGroup = (ButtonBarGroup)this.am.Tag;
-                    if (this.am.Text != buttonBarGroup.Text)
+                    ButtonBarGroup buttonBarGroup = (ButtonBarGroup)this.renameTextBox.Tag;
+                    if (this.renameTextBox.Text != buttonBarGroup.Text)
                     {
-                        buttonBarGroup.Text = this.am.Text;
+                        buttonBarGroup.Text = this.renameTextBox.Text;
                         this.OnGroupRenamed(new GroupEventArgs(buttonBarGroup));
                     }
-                    if (base.Controls.Contains(this.am))
+                    if (base.Controls.Contains(this.renameTextBox))
                     {
-                        base.Controls.Remove(this.am);
+                        base.Controls.Remove(this.renameTextBox);
                         return true;
                     }
                 }
                 // This line is reached only when the editor was not among the child controls, or
                 // Tag held neither an item nor a group.
-                this.am.Tag = null;
+                this.renameTextBox.Tag = null;
             }
             return false;
         }
@@ -588,10 +588,10 @@ namespace Janus.Windows.ButtonBar
             {
                 // Escape clears Tag before removing the editor, so a later z() (for example from
                 // OnLeave or the next mouse down) finds no target and discards the typed text.
-                this.am.Tag = null;
-                if (base.Controls.Contains(this.am))
+                this.renameTextBox.Tag = null;
+                if (base.Controls.Contains(this.renameTextBox))
                 {
-                    base.Controls.Remove(this.am);
+                    base.Controls.Remove(this.renameTextBox);
                     return true;
                 }
             }
@@ -600,8 +600,8 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Scrolls by one step per wheel event whatever the size of delta. A negative delta calls
-        /// t() when an is visible and an.d() is true; a positive delta calls s() under the same
-        /// test on ak. Nothing happens before the handle exists or while the client area is empty.
+        /// t() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls s() under the same
+        /// test on scrollUpPane. Nothing happens before the handle exists or while the client area is empty.
         /// </summary>
         private void a(int delta)
         {
@@ -612,13 +612,13 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (delta < 0)
                     {
-                        if (this.an != null && this.an.Visible && this.an.d())
+                        if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.d())
                         {
                             this.t();
                             return;
                         }
                     }
-                    else if (delta > 0 && this.ak != null && this.ak.Visible && this.ak.d())
+                    else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.d())
                     {
                         this.s();
                     }
@@ -639,30 +639,30 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Any open rename is committed first. ct gets the screen position, which OnMouseMove needs
+        /// Any open rename is committed first. mouseDownLocation gets the screen position, which OnMouseMove needs
         /// to be non-empty before starting a drag and OnMouseUp resets. A left press records the
-        /// pressed item (aq and de) or the pressed group (di and dj).
+        /// pressed item (pressedItem and itemHit) or the pressed group (hotGroup and dragGroup).
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
             HelperFunctions.ControlFocus(this);
             this.z();
-            this.ct = Control.MousePosition;
+            this.mouseDownLocation = Control.MousePosition;
             if (e.Button == MouseButtons.Left)
             {
-                if (this.bo.Contains(e.X, e.Y))
+                if (this.scrollArea.Contains(e.X, e.Y))
                 {
                     ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
-                    if (buttonBarItem != null && buttonBarItem.Enabled && this.dp.Enabled)
+                    if (buttonBarItem != null && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                     {
                         // The hover is cleared before the state change and set again after it, so
                         // the old hover rectangle and the newly pressed item both get repainted.
                         this.f((ButtonBarItem)null);
                         buttonBarItem.jp = ItemState.SelectedFocus;
-                        this.aq = buttonBarItem;
+                        this.pressedItem = buttonBarItem;
                         this.f(buttonBarItem);
-                        this.de = buttonBarItem;
+                        this.itemHit = buttonBarItem;
                         return;
                     }
                 }
@@ -672,24 +672,24 @@ namespace Janus.Windows.ButtonBar
                     if (buttonBarGroup != null && buttonBarGroup.Enabled)
                     {
                         buttonBarGroup.hh = ItemState.Selected;
-                        this.di = buttonBarGroup;
+                        this.hotGroup = buttonBarGroup;
                         base.Invalidate(buttonBarGroup.Bounds);
-                        // de is set to null so that a later drag from this press drags the group,
+                        // itemHit is set to null so that a later drag from this press drags the group,
                         // not an item left over from an earlier press.
-                        this.de = null;
-                        this.dj = buttonBarGroup;
+                        this.itemHit = null;
+                        this.dragGroup = buttonBarGroup;
                     }
                 }
             }
         }
 
         /// <summary>
-        /// Flag test. With cu = Header | Item, asking for Item gives a nonzero AND and returns
+        /// Flag test. With ownerDrawnArea = Header | Item, asking for Item gives a nonzero AND and returns
         /// true; asking for an area not set gives None and returns false.
         /// </summary>
         internal bool a(OwnerDrawnArea area)
         {
-            return (this.cu & area) != OwnerDrawnArea.None;
+            return (this.ownerDrawnArea & area) != OwnerDrawnArea.None;
         }
 
         /// <summary>
@@ -705,11 +705,11 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return this.cu;
+                return this.ownerDrawnArea;
             }
             set
             {
-                this.cu = value;
+                this.ownerDrawnArea = value;
             }
         }
 
@@ -719,25 +719,25 @@ namespace Janus.Windows.ButtonBar
         [Category("Appearance")]
         public ThemedArea ThemedAreas
         {
-            // Whenever a visual style manager is attached (ew), it overrides the stored value,
-            // giving All or None from its UseThemes. cv is returned only when no manager is set.
+            // Whenever a visual style manager is attached (janusColorScheme), it overrides the stored value,
+            // giving All or None from its UseThemes. themedAreas is returned only when no manager is set.
             get
             {
-                if (this.ew != null)
+                if (this.janusColorScheme != null)
                 {
-                    if (this.ew.UseThemes)
+                    if (this.janusColorScheme.UseThemes)
                     {
                         return ThemedArea.All;
                     }
                     return ThemedArea.None;
                 }
-                return this.cv;
+                return this.themedAreas;
             }
             set
             {
-                if (this.cv != value)
+                if (this.themedAreas != value)
                 {
-                    this.cv = value;
+                    this.themedAreas = value;
                     this.a(false);
                 }
             }
@@ -748,7 +748,7 @@ namespace Janus.Windows.ButtonBar
         {
             // The default is All, which is why only other values are serialized and
             // ResetThemedAreas assigns All.
-            return this.cv != ThemedArea.All;
+            return this.themedAreas != ThemedArea.All;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -772,13 +772,13 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Turns a press and release into a click. A group click fires only when the header under
         /// the pointer is still Selected, meaning it was pressed and the pointer never left it. An
-        /// item click fires only when the release lands on the same item that was pressed (aq).
+        /// item click fires only when the release lands on the same item that was pressed (pressedItem).
         /// </summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            this.ct = Point.Empty;
-            if (!this.bo.Contains(e.X, e.Y))
+            this.mouseDownLocation = Point.Empty;
+            if (!this.scrollArea.Contains(e.X, e.Y))
             {
                 ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
                 if (buttonBarGroup != null && buttonBarGroup.hh == ItemState.Selected)
@@ -790,13 +790,13 @@ namespace Janus.Windows.ButtonBar
                     // The header's Normal look is painted synchronously before the click handler's
                     // group switch, which may run a blocking animation.
                     base.Update();
-                    if (buttonBarGroup != this.dp)
+                    if (buttonBarGroup != this.selectedGroup)
                     {
                         this.f((ButtonBarItem)null);
-                        // The animated switch in e runs only when bq is false, bo has a positive
-                        // size and aw is UnfoldEffect.None. Otherwise SelectedGroup is assigned
+                        // The animated switch in e runs only when bq is false, scrollArea has a positive
+                        // size and inAndOutEffect is UnfoldEffect.None. Otherwise SelectedGroup is assigned
                         // directly.
-                        if (!this.bq && this.bo.Height > 0 && this.bo.Width > 0 && this.aw == UnfoldEffect.None)
+                        if (!this.bq && this.scrollArea.Height > 0 && this.scrollArea.Width > 0 && this.inAndOutEffect == UnfoldEffect.None)
                         {
                             this.e(buttonBarGroup);
                         }
@@ -812,7 +812,7 @@ namespace Janus.Windows.ButtonBar
                 ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
                 if (buttonBarItem != null)
                 {
-                    if (buttonBarItem == this.aq)
+                    if (buttonBarItem == this.pressedItem)
                     {
                         if (this.dh != null)
                         {
@@ -823,34 +823,34 @@ namespace Janus.Windows.ButtonBar
                         // The selection is changed before InvokeOnClick, so click handlers already
                         // see the clicked item as SelectedItem.
                         this.SelectedItem = buttonBarItem;
-                        this.aq = null;
+                        this.pressedItem = null;
                         buttonBarItem.InvokeOnClick();
                         base.Invalidate();
                     }
-                    else if (this.aq != null)
+                    else if (this.pressedItem != null)
                     {
                         // Released on a different item, or on empty space, cancels the press: the
                         // pressed item goes back to Normal and is handed to g, and no click is
                         // raised.
-                        this.aq.jp = ItemState.Normal;
-                        this.g(this.aq);
-                        this.aq = null;
+                        this.pressedItem.jp = ItemState.Normal;
+                        this.g(this.pressedItem);
+                        this.pressedItem = null;
                     }
                 }
-                else if (this.aq != null)
+                else if (this.pressedItem != null)
                 {
-                    this.aq.jp = ItemState.Normal;
-                    this.g(this.aq);
-                    this.aq = null;
+                    this.pressedItem.jp = ItemState.Normal;
+                    this.g(this.pressedItem);
+                    this.pressedItem = null;
                 }
             }
             // The drag sources are cleared on every release, so the next mouse move cannot start a
             // drag without a new press.
-            this.dj = null;
-            this.de = null;
-            if (this.dk != null && this.dk.jp != ItemState.Normal && !this.bh)
+            this.dragGroup = null;
+            this.itemHit = null;
+            if (this.selectedItem != null && this.selectedItem.jp != ItemState.Normal && !this.bh)
             {
-                this.f(this.dk);
+                this.f(this.selectedItem);
                 this.f((ButtonBarItem)null);
             }
         }
@@ -881,13 +881,13 @@ namespace Janus.Windows.ButtonBar
                 return;
             }
             this.cz = true;
-            if (this.aj != null)
+            if (this.hoverTimer != null)
             {
-                this.aj.Stop();
+                this.hoverTimer.Stop();
             }
-            // SelectedGroup is assigned at once, but dp is put back to the old group below, so the
+            // SelectedGroup is assigned at once, but selectedGroup is put back to the old group below, so the
             // captured bounds and the first bitmap still reflect the layout before the switch.
-            ButtonBarGroup previousGroup = this.dp;
+            ButtonBarGroup previousGroup = this.selectedGroup;
             this.SelectedGroup = group;
             this.dc = true;
             this.db = true;
@@ -905,61 +905,61 @@ namespace Janus.Windows.ButtonBar
                 }
                 return;
             }
-            // an and ak are hidden during the animation and shown again only at the end of the
+            // scrollDownPane and scrollUpPane are hidden during the animation and shown again only at the end of the
             // method.
-            this.an.Visible = false;
-            this.ak.Visible = false;
+            this.scrollDownPane.Visible = false;
+            this.scrollUpPane.Visible = false;
             bool horizontal = false;
-            if (this.dv == ButtonBarOrientation.Horizontal)
+            if (this.orientation == ButtonBarOrientation.Horizontal)
             {
                 horizontal = true;
             }
-            this.dp = previousGroup;
+            this.selectedGroup = previousGroup;
             int extent = 0;
             Graphics graphics = base.CreateGraphics();
             BufferedGraphicsContext context = BufferedGraphicsManager.Current;
             // With ScrollLocation.LeftTop, the current header and the one after it are stretched
-            // across the full extent of bo (width when vertical, height and top when horizontal)
+            // across the full extent of scrollArea (width when vertical, height and top when horizontal)
             // before capture.
-            if (this.bk == ScrollLocation.LeftTop)
+            if (this.scrollLocation == ScrollLocation.LeftTop)
             {
-                Rectangle currentBounds = this.dp.Bounds;
+                Rectangle currentBounds = this.selectedGroup.Bounds;
                 Rectangle nextBounds = Rectangle.Empty;
-                if (this.dp.gw < this.da.Count - 1)
+                if (this.selectedGroup.gw < this.groups.Count - 1)
                 {
-                    nextBounds = this.da[this.dp.gw + 1].Bounds;
+                    nextBounds = this.groups[this.selectedGroup.gw + 1].Bounds;
                 }
                 if (!horizontal)
                 {
-                    currentBounds.Width = this.bo.Width;
-                    nextBounds.Width = this.bo.Width;
+                    currentBounds.Width = this.scrollArea.Width;
+                    nextBounds.Width = this.scrollArea.Width;
                     this.cy = new Rectangle(0, 0, this.bn.Width + this.bn.Left, group.Bounds.Bottom);
-                    clipBounds = new Rectangle(0, this.bo.Top, this.bn.Width + this.bn.Left, group.Bounds.Bottom - this.dp.Bounds.Bottom);
+                    clipBounds = new Rectangle(0, this.scrollArea.Top, this.bn.Width + this.bn.Left, group.Bounds.Bottom - this.selectedGroup.Bounds.Bottom);
                 }
                 else
                 {
-                    currentBounds.Height = this.bo.Height;
-                    nextBounds.Height = this.bo.Height;
-                    currentBounds.Y = this.bo.Top;
-                    nextBounds.Y = this.bo.Top;
+                    currentBounds.Height = this.scrollArea.Height;
+                    nextBounds.Height = this.scrollArea.Height;
+                    currentBounds.Y = this.scrollArea.Top;
+                    nextBounds.Y = this.scrollArea.Top;
                     this.cy = new Rectangle(0, 0, group.Bounds.Right, this.bn.Height + this.bn.Top);
-                    clipBounds = new Rectangle(this.bo.Left + 1, 0, group.Bounds.Right - this.dp.Bounds.Right, this.bn.Height + this.bn.Top);
+                    clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
                 }
-                this.dp.a(currentBounds);
-                if (this.dp.gw < this.da.Count - 1)
+                this.selectedGroup.a(currentBounds);
+                if (this.selectedGroup.gw < this.groups.Count - 1)
                 {
-                    this.da[this.dp.gw + 1].a(nextBounds);
+                    this.groups[this.selectedGroup.gw + 1].a(nextBounds);
                 }
             }
             else if (!horizontal)
             {
                 this.cy = new Rectangle(0, 0, this.bn.Width + this.bn.Left, group.Bounds.Bottom);
-                clipBounds = new Rectangle(0, this.bo.Top, this.bn.Width + this.bn.Left, group.Bounds.Bottom - this.dp.Bounds.Bottom);
+                clipBounds = new Rectangle(0, this.scrollArea.Top, this.bn.Width + this.bn.Left, group.Bounds.Bottom - this.selectedGroup.Bounds.Bottom);
             }
             else
             {
                 this.cy = new Rectangle(0, 0, group.Bounds.Right, this.bn.Height + this.bn.Top);
-                clipBounds = new Rectangle(this.bo.Left + 1, 0, group.Bounds.Right - this.dp.Bounds.Right, this.bn.Height + this.bn.Top);
+                clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
             }
             BufferedGraphics bufferedGraphics;
             // Selecting an earlier group (lower gw) makes the content slide down (or right).
@@ -969,21 +969,21 @@ namespace Janus.Windows.ButtonBar
             {
                 if (!horizontal)
                 {
-                    this.cy = new Rectangle(0, 0, base.ClientRectangle.Width, this.bo.Bottom - group.Bounds.Bottom);
-                    clipBounds = new Rectangle(this.bn.Left, group.Bounds.Bottom, this.bn.Width + this.bn.Left, this.bo.Bottom - group.Bounds.Bottom);
+                    this.cy = new Rectangle(0, 0, base.ClientRectangle.Width, this.scrollArea.Bottom - group.Bounds.Bottom);
+                    clipBounds = new Rectangle(this.bn.Left, group.Bounds.Bottom, this.bn.Width + this.bn.Left, this.scrollArea.Bottom - group.Bounds.Bottom);
                 }
                 else
                 {
-                    this.cy = new Rectangle(group.Bounds.Right, this.bn.Top, this.bo.Right - group.Bounds.Right, this.bn.Height + this.bn.Top);
-                    clipBounds = new Rectangle(group.Bounds.Right, this.bn.Top, this.bo.Right - group.Bounds.Right, this.bn.Height + this.bn.Top);
+                    this.cy = new Rectangle(group.Bounds.Right, this.bn.Top, this.scrollArea.Right - group.Bounds.Right, this.bn.Height + this.bn.Top);
+                    clipBounds = new Rectangle(group.Bounds.Right, this.bn.Top, this.scrollArea.Right - group.Bounds.Right, this.bn.Height + this.bn.Top);
                 }
                 // A target region with no area cannot be animated, so the method returns without
                 // painting. A normal paint shows the new selection.
                 if (this.cy.Width <= 0 || this.cy.Height <= 0)
                 {
-                    this.dp = group;
-                    this.an.Visible = true;
-                    this.ak.Visible = true;
+                    this.selectedGroup = group;
+                    this.scrollDownPane.Visible = true;
+                    this.scrollUpPane.Visible = true;
                     graphics.Dispose();
                     this.cz = false;
                     this.a(true);
@@ -996,18 +996,18 @@ namespace Janus.Windows.ButtonBar
                 imageGraphics = bufferedGraphics.Graphics;
                 if (!horizontal)
                 {
-                    extent = this.bo.Height;
+                    extent = this.scrollArea.Height;
                 }
                 else
                 {
-                    extent = this.bo.Width;
+                    extent = this.scrollArea.Width;
                 }
-                // Captures the old state into cw. r() and dp = group then switch the layout, and
+                // Captures the old state into cw. r() and selectedGroup = group then switch the layout, and
                 // the new state is drawn into cx.
                 this.a(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 this.r();
-                this.dp = group;
+                this.selectedGroup = group;
                 this.d(imageGraphics);
                 try
                 {
@@ -1020,8 +1020,8 @@ namespace Janus.Windows.ButtonBar
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
                     this.cw.Dispose();
-                    this.an.Visible = true;
-                    this.ak.Visible = true;
+                    this.scrollDownPane.Visible = true;
+                    this.scrollUpPane.Visible = true;
                     this.cz = false;
                     return;
                 }
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.ButtonBar
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
-                this.bm = new SolidBrush(this.P());
+                this.backBrush = new SolidBrush(this.P());
                 bitmapGraphics = Graphics.FromImage(this.cx);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.ButtonBar
                     Rectangle revealed = new Rectangle(this.cy.Left, group.Bounds.Bottom, this.cy.Width, 0);
                     // Busy-wait loop that draws a frame only once the 15 ms timer elapses. For
                     // example, with cy.Y starting at 60 and extent 300, frames are drawn at 60,
-                    // 70, 90, 120, 160, 210 and 270. Y then reaches 340, is clamped to bo.Bottom
+                    // 70, 90, 120, 160, 210 and 270. Y then reaches 340, is clamped to scrollArea.Bottom
                     // minus the header height, and the eighth frame ends the loop.
                     while (animating)
                     {
@@ -1056,7 +1056,7 @@ namespace Janus.Windows.ButtonBar
                             ticks = DateTime.Now.Ticks;
                             if (this.cy.Y > extent)
                             {
-                                this.cy.Y = this.bo.Bottom - group.Bounds.Height;
+                                this.cy.Y = this.scrollArea.Bottom - group.Bounds.Height;
                                 animating = false;
                             }
                             // cw is drawn shifted down by cy, while the strip of cx above it,
@@ -1081,7 +1081,7 @@ namespace Janus.Windows.ButtonBar
                             ticks = DateTime.Now.Ticks;
                             if (this.cy.X > extent)
                             {
-                                this.cy.X = this.bo.Right - group.Bounds.Width;
+                                this.cy.X = this.scrollArea.Right - group.Bounds.Width;
                                 animating = false;
                             }
                             graphics.DrawImage(this.cw, this.cy, revealed.Left, this.cy.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
@@ -1099,18 +1099,18 @@ namespace Janus.Windows.ButtonBar
                 // (or comes in from the right), clipped to clipBounds.
                 if (this.cy.Width <= 0 || this.cy.Height <= 0)
                 {
-                    this.dp = group;
-                    this.an.Visible = true;
-                    this.ak.Visible = true;
+                    this.selectedGroup = group;
+                    this.scrollDownPane.Visible = true;
+                    this.scrollUpPane.Visible = true;
                     graphics.Dispose();
                     this.cz = false;
                     this.a(true);
                     return;
                 }
-                int bottom = this.bo.Bottom;
-                int right = this.bo.Right;
-                int sourceBottom = this.dp.Bounds.Bottom;
-                int sourceRight = this.dp.Bounds.Right;
+                int bottom = this.scrollArea.Bottom;
+                int right = this.scrollArea.Right;
+                int sourceBottom = this.selectedGroup.Bounds.Bottom;
+                int sourceRight = this.selectedGroup.Bounds.Right;
                 this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 Graphics bitmapGraphics = Graphics.FromImage(this.cw);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.ButtonBar
                 this.a(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 this.r();
-                this.dp = group;
+                this.selectedGroup = group;
                 this.d(imageGraphics);
                 try
                 {
@@ -1131,8 +1131,8 @@ namespace Janus.Windows.ButtonBar
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
                     this.cw.Dispose();
-                    this.an.Visible = true;
-                    this.ak.Visible = true;
+                    this.scrollDownPane.Visible = true;
+                    this.scrollUpPane.Visible = true;
                     this.cz = false;
                     return;
                 }
@@ -1151,7 +1151,7 @@ namespace Janus.Windows.ButtonBar
                 this.cy.X = 0;
                 this.cy.Y = 0;
                 // When en is set, the slide starts from the bottom (or right) edge of bn instead
-                // of bo.
+                // of scrollArea.
                 if (this.en)
                 {
                     bottom = this.bn.Bottom;
@@ -1161,18 +1161,18 @@ namespace Janus.Windows.ButtonBar
                 if (!horizontal)
                 {
                     Rectangle target = new Rectangle(this.cy.Left, bottom, this.cy.Width, this.cy.Height);
-                    // With bottom 400 and bo.Top 100, frames are drawn at Y 400, 390, 370, 340,
-                    // 300, 250, 190 and 120. Y then drops to 40, which is above bo.Top, so it is
+                    // With bottom 400 and scrollArea.Top 100, frames are drawn at Y 400, 390, 370, 340,
+                    // 300, 250, 190 and 120. Y then drops to 40, which is above scrollArea.Top, so it is
                     // clamped to 100 and a ninth frame draws the content in its final position.
                     while (animating)
                     {
                         if (this.a(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
-                            if (target.Y < this.bo.Top)
+                            if (target.Y < this.scrollArea.Top)
                             {
                                 animating = false;
-                                target.Y = this.bo.Top;
+                                target.Y = this.scrollArea.Top;
                             }
                             graphics.DrawImage(this.cw, this.cy);
                             graphics.DrawImage(this.cx, target, target.Left, sourceBottom, target.Width, target.Height, GraphicsUnit.Pixel);
@@ -1190,10 +1190,10 @@ namespace Janus.Windows.ButtonBar
                         if (this.a(ticks))
                         {
                             ticks = DateTime.Now.Ticks;
-                            if (target.X < this.bo.Left)
+                            if (target.X < this.scrollArea.Left)
                             {
                                 animating = false;
-                                target.X = this.bo.Left;
+                                target.X = this.scrollArea.Left;
                             }
                             graphics.DrawImage(this.cw, this.cy);
                             graphics.DrawImage(this.cx, target, sourceRight, target.Top, target.Width, target.Height, GraphicsUnit.Pixel);
@@ -1207,8 +1207,8 @@ namespace Janus.Windows.ButtonBar
             // Cleanup runs only after a completed animation. The scroll buttons come back and the
             // bitmaps, screen Graphics and buffer are released. Invalidate plus Update then
             // repaints synchronously from the real layout, replacing the last blended frame.
-            this.an.Visible = true;
-            this.ak.Visible = true;
+            this.scrollDownPane.Visible = true;
+            this.scrollUpPane.Visible = true;
             this.r();
             this.cw.Dispose();
             this.cx.Dispose();
@@ -1220,7 +1220,7 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Returns the live collection in da, not a copy, so callers that change it change the
+        /// Returns the live collection in groups, not a copy, so callers that change it change the
         /// control's groups.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -1229,7 +1229,7 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                return this.da;
+                return this.groups;
             }
         }
 
@@ -1239,7 +1239,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         internal void a(ButtonBarGroupCollection groups)
         {
-            this.da = groups;
+            this.groups = groups;
             this.a(true);
         }
 
@@ -1319,40 +1319,40 @@ namespace Janus.Windows.ButtonBar
         public Color FlatBorderColor
         {
             // An empty stored color means unset. It resolves to the style manager's
-            // ControlDarkColor when ew is attached, and to SystemColors.ControlDark otherwise.
+            // ControlDarkColor when janusColorScheme is attached, and to SystemColors.ControlDark otherwise.
             get
             {
-                if (this.dd.IsEmpty)
+                if (this.flatBorderColor.IsEmpty)
                 {
-                    if (this.ew != null)
+                    if (this.janusColorScheme != null)
                     {
-                        return this.ew.ControlDarkColor;
+                        return this.janusColorScheme.ControlDarkColor;
                     }
                     return SystemColors.ControlDark;
                 }
                 else
                 {
-                    return this.dd;
+                    return this.flatBorderColor;
                 }
             }
             set
             {
-                if (this.dd != value)
+                if (this.flatBorderColor != value)
                 {
-                    this.dd = value;
+                    this.flatBorderColor = value;
                     // dy receives the raw value, which may be Empty, while the scroll buttons
                     // receive the resolved FlatBorderColor, so resetting to Empty still gives them
                     // a real color.
                     this.dy.g(value);
-                    if (this.an != null)
+                    if (this.scrollDownPane != null)
                     {
-                        this.an.tp.g(this.FlatBorderColor);
-                        this.an.Invalidate();
+                        this.scrollDownPane.tp.g(this.FlatBorderColor);
+                        this.scrollDownPane.Invalidate();
                     }
-                    if (this.ak != null)
+                    if (this.scrollUpPane != null)
                     {
-                        this.ak.tp.g(this.FlatBorderColor);
-                        this.ak.Invalidate();
+                        this.scrollUpPane.tp.g(this.FlatBorderColor);
+                        this.scrollUpPane.Invalidate();
                     }
                     base.Invalidate(base.ClientRectangle);
                 }
@@ -1362,7 +1362,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeFlatBorderColor()
         {
-            return !this.dd.IsEmpty;
+            return !this.flatBorderColor.IsEmpty;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1376,27 +1376,27 @@ namespace Janus.Windows.ButtonBar
         [SpecialName]
         private ButtonBarGroup C()
         {
-            return this.di;
+            return this.hotGroup;
         }
 
         [SpecialName]
         private void g(ButtonBarGroup value)
         {
-            if (this.di != value)
+            if (this.hotGroup != value)
             {
-                if (this.di != null)
+                if (this.hotGroup != null)
                 {
-                    this.di.hh = ItemState.Normal;
-                    base.Invalidate(this.di.Bounds);
+                    this.hotGroup.hh = ItemState.Normal;
+                    base.Invalidate(this.hotGroup.Bounds);
                 }
-                this.di = value;
-                if (this.di != null)
+                this.hotGroup = value;
+                if (this.hotGroup != null)
                 {
-                    if (this.di.hh != ItemState.Selected)
+                    if (this.hotGroup.hh != ItemState.Selected)
                     {
-                        this.di.hh = ItemState.Focus;
+                        this.hotGroup.hh = ItemState.Focus;
                     }
-                    base.Invalidate(this.di.Bounds);
+                    base.Invalidate(this.hotGroup.Bounds);
                 }
             }
         }

@@ -66,15 +66,15 @@ namespace Janus.Windows.ButtonBar
             }
 
             dg = item;
-            // When there is no new item, or the item equals am.Tag, the method stops here and
+            // When there is no new item, or the item equals renameTextBox.Tag, the method stops here and
             // leaves that item's state unchanged.
-            if (dg == null || dg == am.Tag)
+            if (dg == null || dg == renameTextBox.Tag)
                 return;
 
-            // This reads as (dg == dk && bh) || dg.state == SelectedFocus. The selected item, or
+            // This reads as (dg == selectedItem && bh) || dg.state == SelectedFocus. The selected item, or
             // one already marked SelectedFocus, gets SelectedFocus while bh is true and Selected
             // otherwise. Any other item simply gets Focus.
-            if (dg == dk && bh || dg.state == ItemState.SelectedFocus)
+            if (dg == selectedItem && bh || dg.state == ItemState.SelectedFocus)
             {
                 if (bh)
                     dg.state = ItemState.SelectedFocus;
@@ -84,7 +84,7 @@ namespace Janus.Windows.ButtonBar
 
             // Only the small-icons view can show the full-text popup; in any other view the item
             // is just repainted in place.
-            if (dp.View != ButtonBarView.SmallIcons)
+            if (selectedGroup.View != ButtonBarView.SmallIcons)
             {
                 InvalidateItem(dg);
                 return;
@@ -129,7 +129,7 @@ namespace Janus.Windows.ButtonBar
                     // so the popup matches what is drawn in place.
                     ButtonBarStateStyles stateStyles = ItemsStateStyles.Merge(dg.Group.ItemsStateStyles);
                     ButtonBarFormatStyle fs = GetItemFormatStyle(dg, stateStyles);
-                    ButtonBarFormatStyle groupsStyle = GetBackgroundFormatStyle().Merge(fc);
+                    ButtonBarFormatStyle groupsStyle = GetBackgroundFormatStyle().Merge(groupsBackgroundFormatStyle);
                     fs = groupsStyle.Merge(fs);
                     // When no level sets a back color, the control background color is used so the
                     // popup is never left unfilled.
@@ -138,7 +138,7 @@ namespace Janus.Windows.ButtonBar
 
                     // The background strip keeps the group area's X, Y and height but takes the
                     // popup's full width, so it covers the text that runs past the item box.
-                    Rectangle background = new Rectangle(bo.X, bo.Y, itemRect.Width, bo.Height);
+                    Rectangle background = new Rectangle(scrollArea.X, scrollArea.Y, itemRect.Width, scrollArea.Height);
                     DrawButtonBarBackground(g, background, fs.GetBrush(background), itemRect);
                     // ap is cleared only while the item is drawn into the popup and is set again
                     // right after.
@@ -178,7 +178,7 @@ namespace Janus.Windows.ButtonBar
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public ButtonBarItem SelectedItem
         {
-            get { return dk; }
+            get { return selectedItem; }
             // Assigning a different item first raises OnSelectingItem. If the change is cancelled,
             // the requested item is reset to Normal and unselected and nothing else changes.
             // Otherwise the old item is cleared, the new one is marked and OnItemSelected is
@@ -186,7 +186,7 @@ namespace Janus.Windows.ButtonBar
             set
             {
                 // Assigning the current item again raises no events and does not repaint.
-                if (dk != value)
+                if (selectedItem != value)
                 {
                     ItemCancelEventArgs e = new ItemCancelEventArgs(value);
                     OnSelectingItem(e);
@@ -201,41 +201,41 @@ namespace Janus.Windows.ButtonBar
                         return;
                     }
 
-                    if (dk != null)
+                    if (selectedItem != null)
                     {
-                        dk.state = ItemState.Normal;
-                        dk.SetIsSelected(false);
+                        selectedItem.state = ItemState.Normal;
+                        selectedItem.SetIsSelected(false);
                         // The old item's area is inflated by 4 pixels on each side so that its
                         // highlight edges are erased too. Update paints that area at once, before
                         // the new selection is drawn.
-                        Invalidate(Rectangle.Inflate(dk.Bounds, 4, 4));
+                        Invalidate(Rectangle.Inflate(selectedItem.Bounds, 4, 4));
                         Update();
                     }
 
-                    dk = value;
-                    if (dk != null)
+                    selectedItem = value;
+                    if (selectedItem != null)
                     {
-                        dk.SetIsSelected(true);
+                        selectedItem.SetIsSelected(true);
                     }
-                    // OnItemSelected is raised after dk changes, even when the new value is null.
+                    // OnItemSelected is raised after selectedItem changes, even when the new value is null.
                     EventArgs evea = new EventArgs();
                     OnItemSelected(evea);
-                    if (dk != null)
+                    if (selectedItem != null)
                     {
                         // When the item belongs to another group, that group is selected first,
                         // which raises its own cancellable events. Update then paints the new
                         // group before the item is scrolled.
-                        if (dk.parentGroup.Group != dp)
+                        if (selectedItem.parentGroup.Group != selectedGroup)
                         {
-                            SelectedGroup = dk.parentGroup.Group;
+                            SelectedGroup = selectedItem.parentGroup.Group;
                             Update();
                         }
                         if (bh)
                         {
-                            dk.state = ItemState.Selected;
+                            selectedItem.state = ItemState.Selected;
                         }
 
-                        EnsureVisible(dk);
+                        EnsureVisible(selectedItem);
                     }
 
                     Invalidate();
@@ -254,8 +254,8 @@ namespace Janus.Windows.ButtonBar
         [DefaultValue(DragMode.Automatic)]
         public DragMode DragMode
         {
-            get { return dl; }
-            set { dl = value; }
+            get { return dragMode; }
+            set { dragMode = value; }
         }
         #endregion
         #endregion
@@ -267,11 +267,11 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         protected override AccessibleObject CreateAccessibilityInstance()
         {
-            if (dm == null)
+            if (accessibilityObject == null)
             {
-                dm = new ButtonBarAccessibleObject(this);
+                accessibilityObject = new ButtonBarAccessibleObject(this);
             }
-            return dm;
+            return accessibilityObject;
         }
         #endregion
 
@@ -308,29 +308,29 @@ namespace Janus.Windows.ButtonBar
             }
             // Scrolling works only inside the selected group, so the item's group is selected and
             // painted first.
-            if (dp != item.Group)
+            if (selectedGroup != item.Group)
             {
                 SelectedGroup = item.Group;
                 Update();
             }
             // Items are re-measured when db is false, because the scroll loops below compare the
-            // item's current Bounds with bo.
+            // item's current Bounds with scrollArea.
             if (!db)
             {
                 g = CreateGraphics();
                 MeasureItems(g, SelectedGroup);
                 g.Dispose();
             }
-            if (dv == ButtonBarOrientation.Horizontal)
+            if (orientation == ButtonBarOrientation.Horizontal)
             {
                 // ensure visible horizontally
-                while (item.Bounds.Right > bo.Right && item.Bounds.Left > bo.Left)
+                while (item.Bounds.Right > scrollArea.Right && item.Bounds.Left > scrollArea.Left)
                 {
                     ScrollNext();
                 }
-                // ScrollPrev is repeated until the item's near edge is inside bo, and the loop
+                // ScrollPrev is repeated until the item's near edge is inside scrollArea, and the loop
                 // stops as soon as ScrollPrev returns false.
-                while (item.Bounds.Left < bo.Left)
+                while (item.Bounds.Left < scrollArea.Left)
                 {
                     if (!ScrollPrev())
                     {
@@ -341,11 +341,11 @@ namespace Janus.Windows.ButtonBar
             else
             {
                 // ensure visible vertically
-                while (item.Bottom > bo.Bottom && item.Bounds.Top > bo.Top)
+                while (item.Bottom > scrollArea.Bottom && item.Bounds.Top > scrollArea.Top)
                 {
                     ScrollNext();
                 }
-                while (item.Bounds.Top < bo.Top)
+                while (item.Bounds.Top < scrollArea.Top)
                 {
                     if (!ScrollPrev())
                     {
@@ -373,16 +373,16 @@ namespace Janus.Windows.ButtonBar
         [Description("The ButtonBarGroup object currently selected.")]
         public ButtonBarGroup SelectedGroup
         {
-            get { return dp; }
+            get { return selectedGroup; }
             // Changing the group raises OnSelectingGroup first; dn records whether the last change
             // went through (true) or was cancelled (false).
             set
             {
-                if (value != dp)
+                if (value != selectedGroup)
                 {
-                    // Null is accepted only when there are no groups in da; with groups present, a
+                    // Null is accepted only when there are no groups in groups; with groups present, a
                     // null value throws ArgumentNullException before any event is raised.
-                    if (value == null && da.Count > 0)
+                    if (value == null && groups.Count > 0)
                         throw new ArgumentNullException();
 
                     GroupCancelEventArgs e = new GroupCancelEventArgs(value);
@@ -394,22 +394,22 @@ namespace Janus.Windows.ButtonBar
                     }
                     dn = true;
 
-                    if (dp != null)
-                        dp.SetIsSelected(false);
-                    dp = value;
+                    if (selectedGroup != null)
+                        selectedGroup.SetIsSelected(false);
+                    selectedGroup = value;
 
                     EventArgs e2 = new EventArgs();
                     // df is reset and focus is cleared, so state left over from the old group does
                     // not carry into the new one.
                     df = null;
-                    if (dp != null)
-                        dp.SetIsSelected(true);
+                    if (selectedGroup != null)
+                        selectedGroup.SetIsSelected(true);
                     SetFocusedItem(null);
                     OnGroupSelected(e2);
                     // If the group just selected is hidden, SetGroupVisibility is called for it
                     // with false before the full layout runs.
-                    if (dp != null && !dp.Visible)
-                        SetGroupVisibility(dp, false);
+                    if (selectedGroup != null && !selectedGroup.Visible)
+                        SetGroupVisibility(selectedGroup, false);
 
                     DoLayout(true);
                 }
@@ -423,18 +423,18 @@ namespace Janus.Windows.ButtonBar
         [DefaultValue(GroupAppearance.Light3D)]
         public GroupAppearance GroupAppearance
         {
-            get { return dq; }
-            // The new appearance is passed on to an and ak when they exist, and the layout is
+            get { return groupAppearance; }
+            // The new appearance is passed on to scrollDownPane and scrollUpPane when they exist, and the layout is
             // redone only when the value actually changes.
             set
             {
-                if (dq != value)
+                if (groupAppearance != value)
                 {
-                    dq = value;
-                    if (an != null)
-                        an.SetGroupAppearance(value);
-                    if (ak != null)
-                        ak.SetGroupAppearance(value);
+                    groupAppearance = value;
+                    if (scrollDownPane != null)
+                        scrollDownPane.SetGroupAppearance(value);
+                    if (scrollUpPane != null)
+                        scrollUpPane.SetGroupAppearance(value);
                     DoLayout(false);
                 }
             }
@@ -448,18 +448,18 @@ namespace Janus.Windows.ButtonBar
         [Description("The ButtonBar's border style.")]
         public BorderStyle BorderStyle
         {
-            get { return dr; }
-            // As with GroupAppearance, the value is passed on to an and ak when present, then a
+            get { return borderStyle; }
+            // As with GroupAppearance, the value is passed on to scrollDownPane and scrollUpPane when present, then a
             // layout is run.
             set
             {
-                if (dr != value)
+                if (borderStyle != value)
                 {
-                    dr = value;
-                    if (an != null)
-                        an.SetBorderStyle(value);
-                    if (ak != null)
-                        ak.SetBorderStyle(value);
+                    borderStyle = value;
+                    if (scrollDownPane != null)
+                        scrollDownPane.SetBorderStyle(value);
+                    if (scrollUpPane != null)
+                        scrollUpPane.SetBorderStyle(value);
                     DoLayout(false);
                 }
             }
@@ -491,8 +491,8 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private Image GetGroupsBackgroundImage()
         {
-            if (dp != null && dp.BackgroundImage != null)
-                return dp.BackgroundImage;
+            if (selectedGroup != null && selectedGroup.BackgroundImage != null)
+                return selectedGroup.BackgroundImage;
             else if (BackgroundImage != null)
             {
                 return BackgroundImage;
@@ -502,13 +502,13 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// The group's draw mode is used only when the group supplies its own image; otherwise the
-        /// control-level mode in eo applies.
+        /// control-level mode in backgroundImageDrawMode applies.
         /// </summary>
         private ImageDrawMode GetGroupsBackgroundImageDrawMode()
         {
-            if (dp != null && SelectedGroup.BackgroundImage != null)
-                return dp.BackGroundImageDrawMode;
-            else return eo;
+            if (selectedGroup != null && SelectedGroup.BackgroundImage != null)
+                return selectedGroup.BackGroundImageDrawMode;
+            else return backgroundImageDrawMode;
         }
 
         #endregion
@@ -568,16 +568,16 @@ namespace Janus.Windows.ButtonBar
         [DefaultValue(0.0f)]
         public float DefaultBlend
         {
-            get { return dt; }
+            get { return blendFactor; }
             // The value must lie in the closed range 0 to 1; 0.5 is accepted and 1.5 throws. Only
             // a change triggers a repaint.
             set
             {
                 if (value < 0f || value > 1f)
                     throw new ArgumentOutOfRangeException();
-                if (value != dt)
+                if (value != blendFactor)
                 {
-                    dt = value;
+                    blendFactor = value;
                     Invalidate();
                 }
             }
@@ -591,16 +591,16 @@ namespace Janus.Windows.ButtonBar
         [Category("Behavior")]
         public ButtonBarOrientation Orientation
         {
-            get { return dv; }
-            // A new orientation is passed on to an and ak and forces a full layout, because every
+            get { return orientation; }
+            // A new orientation is passed on to scrollDownPane and scrollUpPane and forces a full layout, because every
             // header and item rectangle depends on the axis.
             set
             {
-                if (dv != value)
+                if (orientation != value)
                 {
-                    dv = value;
-                    an.SetOrientation(dv);
-                    ak.SetOrientation(dv);
+                    orientation = value;
+                    scrollDownPane.SetOrientation(orientation);
+                    scrollUpPane.SetOrientation(orientation);
                     DoLayout(true);
                 }
             }
@@ -705,8 +705,8 @@ namespace Janus.Windows.ButtonBar
                 Color backColor = fs.BackColor;
                 if (backColor.IsEmpty)
                     backColor = GetBackgroundColor ();
-                Brush highlightBrush = HelperFunctions.GetSolidBrush(ControlPaint.LightLight(backColor), fi, alphaMode);
-                Brush darkBrush = HelperFunctions.GetSolidBrush(ControlPaint.Dark(backColor, 0), fi, this.AlphaMode);
+                Brush highlightBrush = HelperFunctions.GetSolidBrush(ControlPaint.LightLight(backColor), alpha, alphaMode);
+                Brush darkBrush = HelperFunctions.GetSolidBrush(ControlPaint.Dark(backColor, 0), alpha, this.AlphaMode);
                 if (!flat && highlightBrush != null && darkBrush != null)
                 {
                     // The light copy is drawn at r and the dark copy one pixel up and left. For r
@@ -730,13 +730,13 @@ namespace Janus.Windows.ButtonBar
         [Localizable(true)]
         public Size SmallImageSize
         {
-            get { return dw; }
+            get { return smallImageSize; }
             // A change triggers a relayout because item and header sizes depend on the image size.
             set
             {
-                if (!dw.Equals(value))
+                if (!smallImageSize.Equals(value))
                 {
-                    dw = value;
+                    smallImageSize = value;
                     DoLayout(false);
                 }
             }
@@ -748,7 +748,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeSmallImageSize()
         {
-            return !dw.Equals(Size.Empty);
+            return !smallImageSize.Equals(Size.Empty);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -765,12 +765,12 @@ namespace Janus.Windows.ButtonBar
         [Localizable(true)]
         public Size LargeImageSize
         {
-            get { return dx; }
+            get { return largeImageSize; }
             set
             {
-                if (!dx.Equals(value))
+                if (!largeImageSize.Equals(value))
                 {
-                    dx = value;
+                    largeImageSize = value;
                     DoLayout(false);
                 }
             }
@@ -782,7 +782,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeLargeImageSize()
         {
-            return !dx.Equals(Size.Empty);
+            return !largeImageSize.Equals(Size.Empty);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -806,8 +806,8 @@ namespace Janus.Windows.ButtonBar
         #region StyleInformation
         /// <summary>
         /// Picks the merged format style for an area. Group headers get their header style. Items
-        /// get fd merged with their group's item state styles, then resolved for the item's state.
-        /// Any other area gets fc merged with the group's background style when item is a group,
+        /// get itemsStateStyles merged with their group's item state styles, then resolved for the item's state.
+        /// Any other area gets groupsBackgroundFormatStyle merged with the group's background style when item is a group,
         /// and otherwise the plain background style.
         /// </summary>
         private ButtonBarFormatStyle GetButtonBarStyleInformation(ButtonBarArea buttonBarArea, object item)
@@ -824,7 +824,7 @@ namespace Janus.Windows.ButtonBar
             {
                 ButtonBarItem bbItem = (ButtonBarItem)item;
                 ButtonBarGroup bbGroup = bbItem.Group;
-                ButtonBarStateStyles bbsts = fd.Merge(bbGroup.ItemsStateStyles);
+                ButtonBarStateStyles bbsts = itemsStateStyles.Merge(bbGroup.ItemsStateStyles);
 
                 return GetItemFormatStyle(bbItem, bbsts);
             }
@@ -833,7 +833,7 @@ namespace Janus.Windows.ButtonBar
                 ButtonBarGroup group = item as ButtonBarGroup;
                 // Pintamos el background del grupo actual.
                 if (group != null)
-                    return fc.Merge(group.BackgroundFormatStyle);
+                    return groupsBackgroundFormatStyle.Merge(group.BackgroundFormatStyle);
             }
 
             return GetBackgroundFormatStyle();
@@ -841,17 +841,17 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Each brush is sized to the bounds of the area it fills. The background and group
-        /// background use bo, headers use the group's Bounds and items use the item's Bounds, so
+        /// background use scrollArea, headers use the group's Bounds and items use the item's Bounds, so
         /// gradients start and end at that element's edges.
         /// </summary>
         internal Brush GetButtonBarBrush(ButtonBarArea buttonBarArea, object item)
         {
             if (buttonBarArea == ButtonBarArea.Background)
             {
-                // The background brush merges the groups background style fc over the control
+                // The background brush merges the groups background style groupsBackgroundFormatStyle over the control
                 // background style, the same merge the popup uses.
-                ButtonBarFormatStyle fsGroup = GetBackgroundFormatStyle().Merge(fc);
-                return fsGroup.GetBrush(bo);
+                ButtonBarFormatStyle fsGroup = GetBackgroundFormatStyle().Merge(groupsBackgroundFormatStyle);
+                return fsGroup.GetBrush(scrollArea);
             }
 
             if (buttonBarArea == ButtonBarArea.GroupHeader)
@@ -872,7 +872,7 @@ namespace Janus.Windows.ButtonBar
             else
             {
                 ButtonBarFormatStyle fs = GetButtonBarStyleInformation(buttonBarArea, item);
-                return fs.GetBoundsBrush(bo);
+                return fs.GetBoundsBrush(scrollArea);
             }
             return null;
         }
@@ -931,33 +931,33 @@ namespace Janus.Windows.ButtonBar
             ButtonBarFormatStyle fs = GetButtonBarStyleInformation(buttonBarArea, item);
             if (buttonBarArea == ButtonBarArea.GroupBackground)
             {
-                // The group background is clipped to bo, and the caller's clip region is put back
+                // The group background is clipped to scrollArea, and the caller's clip region is put back
                 // afterwards.
                 System.Drawing.Region oldClipRegion = g.Clip;
-                System.Drawing.Region roundedClipRegion = new Region(bo);
+                System.Drawing.Region roundedClipRegion = new Region(scrollArea);
                 g.Clip = roundedClipRegion;
                 // When en is set, the painted area is stretched along the orientation to the far
-                // edge of bn. For example, with bo from Top 30 to height 200 and bn.Bottom 300,
+                // edge of bn. For example, with scrollArea from Top 30 to height 200 and bn.Bottom 300,
                 // the vertical height becomes 270.
                 if (en)
                 {
-                    System.Drawing.Rectangle clientRectangle2 = bo;
-                    if (dv == ButtonBarOrientation.Horizontal)
+                    System.Drawing.Rectangle clientRectangle2 = scrollArea;
+                    if (orientation == ButtonBarOrientation.Horizontal)
                     {
-                        clientRectangle2.Width = bn.Right - bo.Left;
+                        clientRectangle2.Width = bn.Right - scrollArea.Left;
                     }
                     else
                     {
-                        clientRectangle2.Height = bn.Bottom - bo.Top;
+                        clientRectangle2.Height = bn.Bottom - scrollArea.Top;
                     }
                     roundedClipRegion.Dispose();
                     roundedClipRegion = new Region(clientRectangle2);
                     g.Clip = roundedClipRegion;
-                    DrawButtonBarBackground(g, clientRectangle2, fs.GetBrush(clientRectangle2), bo);
+                    DrawButtonBarBackground(g, clientRectangle2, fs.GetBrush(clientRectangle2), scrollArea);
                 }
                 else
                 {
-                    DrawButtonBarBackground(g, bo, fs.GetBrush(bo), bo);
+                    DrawButtonBarBackground(g, scrollArea, fs.GetBrush(scrollArea), scrollArea);
                 }
                 g.Clip = oldClipRegion;
                 if (roundedClipRegion != null)
@@ -998,7 +998,7 @@ namespace Janus.Windows.ButtonBar
             rect.X += 2;
             rect.Width -= 2;
             bool horizontal = false;
-            if (dv == ButtonBarOrientation.Horizontal)
+            if (orientation == ButtonBarOrientation.Horizontal)
                 horizontal = true;
 
             bool pressed = false;
@@ -1006,7 +1006,7 @@ namespace Janus.Windows.ButtonBar
 
             float angle = 90.0f;
 
-            GroupAppearance groupAppareance = dq;
+            GroupAppearance groupAppareance = groupAppearance;
             Rectangle imageRect = Rectangle.Empty;
 
             // A hovered or focused header is drawn pressed; with non-Office rendering its Light3D
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.ButtonBar
             if (group.state == ItemState.Focus)
             {
                 pressed = true;
-                if (dq == GroupAppearance.Light3D && !HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
+                if (groupAppearance == GroupAppearance.Light3D && !HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
                     groupAppareance = GroupAppearance.Standard;
             }
             else if (group.state == ItemState.Selected
@@ -1043,17 +1043,17 @@ namespace Janus.Windows.ButtonBar
                 || groupAppareance == GroupAppearance.Flat ||
                 HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
             {
-                if (dv == ButtonBarOrientation.Vertical)
+                if (orientation == ButtonBarOrientation.Vertical)
                 {
                     // In vertical orientation, the top and left edges are drawn where the control
                     // itself has no border. A top edge is also drawn when the header starts
-                    // exactly at bo.Bottom.
+                    // exactly at scrollArea.Bottom.
                     if (group.GroupIndex == 0 &&
                         BorderStyleCore == BorderStyle.None)
                         borderFlags |= BorderFlags.Top;
                     if (BorderStyleCore == BorderStyle.None)
                         borderFlags |= BorderFlags.Left;
-                    if (r.Top == bo.Bottom)
+                    if (r.Top == scrollArea.Bottom)
                         borderFlags |= BorderFlags.Top;
                     // This reduces to: draw the bottom edge unless the header touches bn's bottom
                     // while the border is Flat, which stops two edges from doubling against the
@@ -1078,7 +1078,7 @@ namespace Janus.Windows.ButtonBar
                         borderFlags |= BorderFlags.Left;
                     if (BorderStyleCore == BorderStyle.None)
                         borderFlags |= BorderFlags.Bottom;
-                    if (r.Left == bo.Right)
+                    if (r.Left == scrollArea.Right)
                         borderFlags |= BorderFlags.Left;
                     if ((BorderStyleCore != BorderStyle.Flat && r.Right == bn.Right) ||
                         r.Right != bn.Right)
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.ButtonBar
                     int icolor = GetExcludedIndexColor(group);
                     if (icolor == -1) // to draw Blend colors.
                         icolor = GetExcludedIndexColorFromBrush(group);
-                    HelperFunctions.DrawIcon(g, group.Icon, icon, icolor, bj, enabled, imageRect, format.BackColor);
+                    HelperFunctions.DrawIcon(g, group.Icon, icon, icolor, smallImageList, enabled, imageRect, format.BackColor);
                 }
             }
 
@@ -1252,7 +1252,7 @@ namespace Janus.Windows.ButtonBar
                 {
                     rect.Offset(1, 1);
                     bool isFlat = false;
-                    if (dq == GroupAppearance.Flat)
+                    if (groupAppearance == GroupAppearance.Flat)
                         isFlat = true;
                     DrawText(g, format, group.Text, f, sf, rect, isFlat, format.ForeColorAlphaMode);
                 }
@@ -1267,10 +1267,10 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private void InvalidateItem(ButtonBarItem item)
         {
-            if (dp != null)
+            if (selectedGroup != null)
             {
                 Invalidate(item.Bounds);
-                if (dp.View == ButtonBarView.LargeIcons)
+                if (selectedGroup.View == ButtonBarView.LargeIcons)
                     Invalidate(item.LabelBounds);
                 Update();
             }
@@ -1337,7 +1337,7 @@ namespace Janus.Windows.ButtonBar
                 DrawButtonBarBackground(g, background, null, entireWindowRelativeToControl);
             }
             else {
-                if (dp != null)
+                if (selectedGroup != null)
                 {
                     ButtonBarFormatStyle owner = GetBackgroundFormatStyle();
                     ButtonBarFormatStyle fsAppearanceGroups = owner.Merge(GroupsBackgroundFormatStyle);
@@ -1365,7 +1365,7 @@ namespace Janus.Windows.ButtonBar
                 VisualStyle visualStyleCompare = GetOfficeCompareVisualStyle(ThemedArea.Background);
                 float angle = 0.0f;
                 // Vertical bars use a 0 degree gradient and horizontal bars use 90 degrees.
-                if (dv == ButtonBarOrientation.Horizontal)
+                if (orientation == ButtonBarOrientation.Horizontal)
                     angle = 90.0f;
                 Brush visualStyleBackBrush = dz.GetBrush(bn, visualStyleCompare, angle);
                 if (visualStyleBackBrush != null)

@@ -1,4 +1,4 @@
-// The scroll button panes of the ButtonBar (fields ak and an): a child control that paints a button
+// The scroll button panes of the ButtonBar (fields scrollUpPane and scrollDownPane): a child control that paints a button
 // face with an arrow (the scroll image list it is handed is not drawn) and raises Click. IsVisible
 // tells whether the items can be scrolled its way; the pane shows only then.
 using System;

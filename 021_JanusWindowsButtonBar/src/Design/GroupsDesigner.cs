@@ -553,8 +553,8 @@ namespace Janus.Windows.ButtonBar.Design {
 				}
 			}
 			int selectedGroupIndex = 0;
-			if (this.buttonBar.dp != null) {
-				selectedGroupIndex = this.buttonBar.dp.gw;
+			if (this.buttonBar.selectedGroup != null) {
+				selectedGroupIndex = this.buttonBar.selectedGroup.gw;
 			}
 			this.buttonBar.Groups.refreshCollection();
 			this.buttonBar.Groups.AddRange(newGroups);
