@@ -76,7 +76,7 @@ namespace Janus.Windows.ExplorerBar
 		private OwnerDrawnArea my { get { return this.hotArea; } set { this.hotArea = value; } }
 		private int nn { get { return this.alpha; } }
 
-		// Names the layout reader in ExplorerBar.2.cs gives the same fields: each is read under the key
+		// Names the layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs gives the same fields: each is read under the key
 		// WriteLayout writes that field under.
 		private ImageDrawMode backgroundImageDrawMode { get { return this.watermarkDrawMode; } set { this.watermarkDrawMode = value; } }
 		private float defaultBlend { get { return this.transparentBackgroundBlend; } set { this.transparentBackgroundBlend = value; } }
@@ -161,7 +161,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The state styles of items (kl), group headers (km) and special group headers (kn), and the
 		/// background style (kd): the fields of ExplorerBar.cs that WriteLayout writes under the keys the
-		/// layout reader in ExplorerBar.2.cs reads them from. The other short names are their states.
+		/// layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs reads them from. The other short names are their states.
 		/// </summary>
 		internal ExplorerBarStateStyles kl { get { return this.itemStateStyles; } }
 		internal ExplorerBarStateStyles km { get { return this.itemCustomGroupStateStyles; } }
