@@ -122,7 +122,7 @@ namespace Janus.Windows.ExplorerBar
         protected override void OnSystemColorsChanged(EventArgs e)
         {
             // The base event is raised first, then jt, jv, ju and jw each receive i() in turn.
-            // RefreshVisualStyle runs last and replaces jw with a new JNSP, so jw's update here
+            // RefreshVisualStyle runs last and replaces jw with a new VisualStyleColors, so jw's update here
             // applies to the object that is about to be replaced.
             base.OnSystemColorsChanged(e);
             jt.a(this.i());
@@ -148,7 +148,7 @@ namespace Janus.Windows.ExplorerBar
                 jr.a(Office2007ColorScheme);
                 jr.a(Office2007CustomColor);
             }
-            jw = new JNSP(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+            jw = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
             a(kd);
             a(km.FormatStyle);
             a(km.DisabledFormatStyle);
@@ -352,7 +352,7 @@ namespace Janus.Windows.ExplorerBar
                             DrawGroupHeader(graphics, @group, @group.c(), headerStyle, true);
                         }
                         // Only the control-wide VS2005 style draws a line one pixel below the
-                        // header. Themed headers take a colour from JNSE.a on mn.m and mn.n with
+                        // header. Themed headers take a colour from HelperFunctions.a on mn.m and mn.n with
                         // 0.83. Otherwise the header style's brush for c() is used, and no line is
                         // drawn when that brush is null.
                         if (VisualStyle == VisualStyle.VS2005)
@@ -362,7 +362,7 @@ namespace Janus.Windows.ExplorerBar
                             Brush lineBrush;
                             if (themedHeader)
                             {
-                                linePen = new Pen(JNSE.a(mn.m, mn.n, 0.83f));
+                                linePen = new Pen(HelperFunctions.a(mn.m, mn.n, 0.83f));
                             }
                             else
                             {
@@ -471,7 +471,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 Pen borderPen = new Pen(borderColor);
                 // Without a visible caption, meaning ShowGroupCaption is false or the header
-                // height is 0, the whole rectangle is outlined through JNSE.a.
+                // height is 0, the whole rectangle is outlined through HelperFunctions.a.
                 if (!group.ShowGroupCaption || group.HeaderHeight == 0)
                 {
                     // Container groups move up one pixel and grow by one, so the bottom edge stays
@@ -482,7 +482,7 @@ namespace Janus.Windows.ExplorerBar
                         bounds.Y -= 1;
                         bounds.Height += 1;
                     }
-                    JNSE.a(graphics, borderPen, bounds);
+                    HelperFunctions.a(graphics, borderPen, bounds);
                 }
                 else
                 {
@@ -669,7 +669,7 @@ namespace Janus.Windows.ExplorerBar
                 // Office 2007 hands the button to h(). Office 2003 uses mn when themed, and
                 // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
                 // fill and frame. Other styles use mn when themed and return without a glyph, or
-                // otherwise use JNSE.a. Every path except that themed return then adds the tinted
+                // otherwise use HelperFunctions.a. Every path except that themed return then adds the tinted
                 // close glyph.
                 switch (currentStyle)
                 {
@@ -702,7 +702,7 @@ namespace Janus.Windows.ExplorerBar
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    JNSE.a(graphics, framePen, group.a());
+                                    HelperFunctions.a(graphics, framePen, group.a());
                                 }
                                 finally
                                 {
@@ -732,7 +732,7 @@ namespace Janus.Windows.ExplorerBar
                             Pen vsFramePen = new Pen(vsFrameColor);
                             try
                             {
-                                JNSE.a(graphics, vsFramePen, group.a());
+                                HelperFunctions.a(graphics, vsFramePen, group.a());
                             }
                             finally
                             {
@@ -753,11 +753,11 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            JNSE.a(graphics, group.a(), hot, style, group.CloseButtonDown);
+                            HelperFunctions.a(graphics, group.a(), hot, style, group.CloseButtonDown);
                             break;
                         }
                 }
-                Image glyph = JNSE.a(JNSA.c());
+                Image glyph = HelperFunctions.a(HeaderButtonImages.c());
                 Rectangle bounds = group.a();
                 if (glyph != null)
                 {
@@ -815,8 +815,8 @@ namespace Janus.Windows.ExplorerBar
                 windowColor = SystemColors.Window;
                 highlightColor = SystemColors.Highlight;
             }
-            Color blended = JNSE.a(controlColor, highlightColor, 0.1f);
-            Color result = JNSE.a(blended, windowColor, 0.33f);
+            Color blended = HelperFunctions.a(controlColor, highlightColor, 0.1f);
+            Color result = HelperFunctions.a(blended, windowColor, 0.33f);
             // Brightness averages R, G and B and scales the result to 0..1; white gives 1.0 and a
             // mid grey of 128 gives about 0.50.
             float brightness = (result.R + result.G + result.B) / 3f / 255f;
@@ -826,7 +826,7 @@ namespace Janus.Windows.ExplorerBar
             if (brightness >= 0.85f)
             {
                 float darkness = brightness - 0.45f;
-                return JNSE.a(JNSE.a(blended, Color.Black, 1f - darkness), windowColor, 0.33f);
+                return HelperFunctions.a(HelperFunctions.a(blended, Color.Black, 1f - darkness), windowColor, 0.33f);
             }
             return result;
         }
@@ -914,7 +914,7 @@ namespace Janus.Windows.ExplorerBar
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    JNSE.a(graphics, framePen, group.b());
+                                    HelperFunctions.a(graphics, framePen, group.b());
                                 }
                                 finally
                                 {
@@ -953,7 +953,7 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            JNSE.a(graphics, group.b(), hot, style, false);
+                            HelperFunctions.a(graphics, group.b(), hot, style, false);
                             break;
                         }
                 }
@@ -967,11 +967,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (this.VisualStyle != VisualStyle.VS2005)
                         {
-                            glyph = JNSE.a(JNSA.b());
+                            glyph = HelperFunctions.a(HeaderButtonImages.b());
                         }
                         else
                         {
-                            glyph = JNSE.a(JNSA.e());
+                            glyph = HelperFunctions.a(HeaderButtonImages.e());
                         }
                     }
                     catch
@@ -985,11 +985,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (this.VisualStyle != VisualStyle.VS2005)
                         {
-                            glyph = JNSE.a(JNSA.a());
+                            glyph = HelperFunctions.a(HeaderButtonImages.a());
                         }
                         else
                         {
-                            glyph = JNSE.a(JNSA.d());
+                            glyph = HelperFunctions.a(HeaderButtonImages.d());
                         }
                     }
                     catch
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.ExplorerBar
                     corners = HeaderRoundCorners.None;
                 }
             }
-            GraphicsPath path = JNSE.a(bounds, corners, radius);
+            GraphicsPath path = HelperFunctions.a(bounds, corners, radius);
             // A null brush leaves the path unfilled, and the Office 2003 outline below is skipped
             // as well.
             if (brush != null)

@@ -153,11 +153,11 @@ namespace Janus.Windows.ExplorerBar
 
                 if (nf != null)
                 {
-                    // Container items and an already focused control skip the JNSE.a(this) call,
+                    // Container items and an already focused control skip the HelperFunctions.a(this) call,
                     // which is the same call OnMouseDown makes when kx is set.
                     if (!ActiveItem.Container && !this.Focused)
                     {
-                        JNSE.a(this);
+                        HelperFunctions.a(this);
                     }
 
                     // Setting an item clears the explicit group, so ActiveGroup falls back to the
@@ -409,7 +409,7 @@ namespace Janus.Windows.ExplorerBar
 
                         using (System.Drawing.Pen highlightPen = new Pen(highlightColor))
                         {
-                            JNSE.a(graphics, highlightPen, bounds);
+                            HelperFunctions.a(graphics, highlightPen, bounds);
                         }
                     }
                 }
@@ -445,7 +445,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 // An icon wins over an image, but only for ordinary items. Other item types fall
                 // through to the image branch.
-                JNSE.a(graphics, item.Icon, imageBounds, enabled, formatStyle.BackColor);
+                HelperFunctions.a(graphics, item.Icon, imageBounds, enabled, formatStyle.BackColor);
             }
             else
             {
@@ -603,7 +603,7 @@ namespace Janus.Windows.ExplorerBar
                                 // so it stays clear of the neighbouring rows.
                                 focusBounds.Inflate(-1, -1);
                                 focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
-                                JNSE.a(graphics, focusPen, focusBounds);
+                                HelperFunctions.a(graphics, focusPen, focusBounds);
                                 focusPen.Dispose();
                                 focusPen = null;
                             }
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.ExplorerBar
                 // FlatBorderColor and the configured style.
                 ExplorerBarFormatStyle backgroundStyle = w();
                 backgroundStyle = backgroundStyle.a(kd);
-                lf = JNSE.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
+                lf = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
                 return;
             }
 
@@ -1159,20 +1159,20 @@ namespace Janus.Windows.ExplorerBar
             {
                 using (System.Drawing.Pen borderPen = new System.Drawing.Pen(mn.g))
                 {
-                    lf = JNSE.a(graphics, borderPen, this.ClientRectangle);
+                    lf = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else if (borderStyle == VS.VS2005)
             {
                 using (System.Drawing.Pen borderPen = new System.Drawing.Pen(mn.n))
                 {
-                    lf = JNSE.a(graphics, borderPen, this.ClientRectangle);
+                    lf = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else
             {
-                lf = JNSE.a(graphics, mn.ComboBorderBrush, this.ClientRectangle);
-                lf = JNSE.a(graphics, System.Drawing.SystemPens.ControlLightLight, lf);
+                lf = HelperFunctions.a(graphics, mn.ComboBorderBrush, this.ClientRectangle);
+                lf = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, lf);
             }
         }
 
@@ -1371,7 +1371,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (kx)
             {
-                JNSE.a(this);
+                HelperFunctions.a(this);
             }
 
             // Headers are tested before items, so a point on a header never presses an item.

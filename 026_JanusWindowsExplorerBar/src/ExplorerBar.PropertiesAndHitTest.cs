@@ -41,7 +41,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The colour set of the current visual style and Office 2007 scheme.
 		/// </summary>
-		internal JNSP jw;
+		internal VisualStyleColors jw;
 
 		/// <summary>
 		/// mh blocks reentry into the layout pass; ln, mo and me are the flags the pass clears and sets.
@@ -233,9 +233,9 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The colour sets of the areas, each updated from the colour scheme when the system colours change.
 		/// </summary>
-		private JNSP jt;
-		private JNSP ju;
-		private JNSP jv;
+		private VisualStyleColors jt;
+		private VisualStyleColors ju;
+		private VisualStyleColors jv;
 
 		private Color office2007CustomColor = Color.Empty;
 		private string colorScheme;
@@ -431,7 +431,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				return;
 			}
-			JNSA.Load(new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16));
+			HeaderButtonImages.Load(new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16));
 			IMAGES_LOADED = true;
 		}
 

@@ -21,11 +21,7 @@ using System.Security.Permissions;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using JNSD = Janus.Windows.ExplorerBar.JNSD;
-using JNSF = Janus.Windows.ExplorerBar.JNSF;
-using JNSP = Janus.Windows.ExplorerBar.JNSP;
-using JNSC = Janus.Windows.ExplorerBar.ItemsContainerControl;
 using JNSQ = Janus.Windows.ExplorerBar.JNSQ;
-using JNSB = Janus.Windows.Common.VisualStyleManager;
 
 namespace Janus.Windows.ExplorerBar
 {
@@ -48,13 +44,13 @@ namespace Janus.Windows.ExplorerBar
         #region Private members
 
         private IContainer components;
-        internal JNSF islandsStyle;
+        internal IControlStyleOwner islandsStyle;
         private ExplorerBarLicenseProvider.ExplorerBarLicense licenseProvider;
-        private JNSP settingsPersister;
-        private JNSP controlPersister;
-        private JNSP layoutPersister;
-        private JNSP optionsPersister;
-        private JNSC islandsContainer;
+        private VisualStyleColors settingsPersister;
+        private VisualStyleColors controlPersister;
+        private VisualStyleColors layoutPersister;
+        private VisualStyleColors optionsPersister;
+        private ItemsContainerControl islandsContainer;
         private int optionsGroup;
 
         private ExplorerBarLayoutCollection layouts;
@@ -86,7 +82,7 @@ namespace Janus.Windows.ExplorerBar
         private bool drawingChanged;
         private Office2007ColorScheme office2007ColorScheme;
         private Color alphaBlendColor;
-        private JNSB visualStyleManager;
+        private VisualStyleManager visualStyleManager;
         private VisualStyleManager rebarVisualStyleManager;
         private string currentTheme;
         private JanusColorScheme colorSchemeAuto;

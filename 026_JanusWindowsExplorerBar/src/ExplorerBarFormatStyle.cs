@@ -1383,7 +1383,7 @@ namespace Janus.Windows.ExplorerBar
         }
         #endregion
 
-        internal void SetThemeColors(JNSP vsColors)
+        internal void SetThemeColors(VisualStyleColors vsColors)
         {
             this.defaultBackColor = Color.Empty;
             this.defaultBackColorGradient = Color.Empty;

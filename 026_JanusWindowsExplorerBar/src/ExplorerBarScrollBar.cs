@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Janus.Windows.Common;
 namespace Janus.Windows.ExplorerBar
 {
-	internal class ExplorerBarScrollBar : Control, JNSF
+	internal class ExplorerBarScrollBar : Control, IControlStyleOwner
 	{
 		private Timer repeatTimer;
 		private Timer hoverTimer;
@@ -710,7 +710,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			ScrollAreaInfo region2;
 			bool disabled = !this.Enabled;
-			Janus.Windows.Common.Office2007ScrollBarRenderer o2007ScrollBarRenderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer( JNSE.a( this.ColorScheme ),this.TabGroupColor );
+			Janus.Windows.Common.Office2007ScrollBarRenderer o2007ScrollBarRenderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer( HelperFunctions.a( this.ColorScheme ),this.TabGroupColor );
 			o2007ScrollBarRenderer.DrawScrollBackground( g,this.ClientRectangle, this.scrollBarType == ScrollBarType.Vertical );
 			if ( this.scrollBarType == ScrollBarType.Vertical )
 			{
@@ -782,7 +782,7 @@ namespace Janus.Windows.ExplorerBar
 			ScrollAreaInfo region2;
 			bool disabled = !this.Enabled;
 
-			Janus.Windows.ExplorerBar.Internal.JNSL jnsl = new Janus.Windows.ExplorerBar.Internal.JNSL();
+			Janus.Windows.ExplorerBar.Internal.Office2007ScrollBarPainter jnsl = new Janus.Windows.ExplorerBar.Internal.Office2007ScrollBarPainter();
 			if ( this.ScrollBarType == ScrollBarType.Vertical )
 			{
 				region2 = this.areas[0];

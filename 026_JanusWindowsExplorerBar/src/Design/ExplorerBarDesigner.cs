@@ -64,7 +64,7 @@ namespace Janus.Windows.ExplorerBar.Design
         }
         private void ShowIdentity(object sender, EventArgs e)
         {
-            new JNSK().a((ExplorerBar)Control);
+            new AboutBoxDialog().Show((ExplorerBar)Control);
         }
 
         public override bool CanParent(Control control)

@@ -24,12 +24,12 @@ namespace Janus.Windows.ExplorerBar.Design
 			listBox.ItemHeight = (int) listBox.Font.GetHeight() + 4;
 			int num = -1;
 			this.imageList = explorerBar.ImageList;
-			listBox.Items.Add(new ON(-1, "(none)"));
+			listBox.Items.Add(new ObjectName(-1, "(none)"));
 			if (this.imageList != null)
 			{
 				for (int i = 0; i < this.imageList.Images.Count; i++)
 				{
-					listBox.Items.Add(new ON(i, "(Image Index " + i + ")"));
+					listBox.Items.Add(new ObjectName(i, "(Image Index " + i + ")"));
 					if (i == imageIndex)
 					{
 						num = listBox.Items.Count - 1;
@@ -75,7 +75,7 @@ namespace Janus.Windows.ExplorerBar.Design
 					listBox.MouseUp += new MouseEventHandler(this.ListBox_MouseUp);
 					this.FillListBox(explorerBar, (int) value, listBox);
 					this.editorService.DropDownControl(listBox);
-					value = ((ON) listBox.SelectedItem).Object;
+					value = ((ObjectName) listBox.SelectedItem).Object;
 					listBox.Dispose();
 				}
 			}
@@ -174,7 +174,7 @@ namespace Janus.Windows.ExplorerBar.Design
 		{
 			Rectangle rect;
 			rect = new Rectangle(r.Left + 1, r.Top + 1, 18, (r.Height - 2));
-			rect = JNSE.a(g, SystemPens.WindowFrame, rect);
+			rect = HelperFunctions.a(g, SystemPens.WindowFrame, rect);
 			g.FillRectangle(SystemBrushes.Window, rect);
 			string text = "";
 			if (imageIndex == -1)
@@ -214,8 +214,8 @@ namespace Janus.Windows.ExplorerBar.Design
 			e.DrawBackground();
 			if (e.Index != -1)
 			{
-				ON ON = (ON) ((ListBox) sender).Items[e.Index];
-				int imageIndex = (int) ON.Object;
+				ObjectName objectName = (ObjectName) ((ListBox) sender).Items[e.Index];
+				int imageIndex = (int) objectName.Object;
 				this.DrawImageItem(e.Graphics, e.Bounds, imageIndex, e.ForeColor, this.imageList);
 			}
 		}

@@ -23,13 +23,13 @@ namespace Janus.Windows.ExplorerBar.Design
 			
 			int num = -1;
 			this.imageList = explorerBar.ImageList;
-			listBox.Items.Add(new ON("", "(none)"));
+			listBox.Items.Add(new ObjectName("", "(none)"));
 			if (this.imageList != null)
 			{
 				for (int i = 0; i < this.imageList.Images.Count; i++)
 				{
 					string key = this.imageList.Images.Keys[i];
-					listBox.Items.Add(new ON(key, key));
+					listBox.Items.Add(new ObjectName(key, key));
 					if (key == imageKey)
 					{
 						num = listBox.Items.Count - 1;
@@ -74,7 +74,7 @@ namespace Janus.Windows.ExplorerBar.Design
 					listBox.MouseUp += new MouseEventHandler(this.ListBox_MouseUp);
 					this.FillListBox(explorerBar, (string) value, listBox);
 					this.editorService.DropDownControl(listBox);
-					value = ((ON) listBox.SelectedItem).Object;
+					value = ((ObjectName) listBox.SelectedItem).Object;
 					listBox.Dispose();
 				}
 			}
@@ -169,7 +169,7 @@ namespace Janus.Windows.ExplorerBar.Design
 		{
 			Rectangle rect;
 			rect = new Rectangle(r.Left + 1, r.Top + 1, 18, (r.Height - 2));
-			rect = JNSE.a(g, SystemPens.WindowFrame, rect);
+			rect = HelperFunctions.a(g, SystemPens.WindowFrame, rect);
 			g.FillRectangle(SystemBrushes.Window, rect);
 			
 			string text = "";
@@ -209,8 +209,8 @@ namespace Janus.Windows.ExplorerBar.Design
 			e.DrawBackground();
 			if (e.Index != -1)
 			{
-				ON ON = (ON) ((ListBox) sender).Items[e.Index];
-				string imageKey = (string) ON.Object;
+				ObjectName objectName = (ObjectName) ((ListBox) sender).Items[e.Index];
+				string imageKey = (string) objectName.Object;
 				this.DrawImageItem(e.Graphics, e.Bounds, imageKey, e.ForeColor, this.imageList);
 			}
 		}

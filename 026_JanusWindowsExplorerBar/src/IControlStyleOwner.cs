@@ -1,7 +1,7 @@
 // The owner a ControlStyle repaints when the style changes; the scroll bar is one.
 namespace Janus.Windows.ExplorerBar
 {
-	internal interface JNSF
+	internal interface IControlStyleOwner
 	{
 		void Invalidate();
 	}

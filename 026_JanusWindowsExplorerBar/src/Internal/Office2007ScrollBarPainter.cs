@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ExplorerBar.Internal
 {
-	internal class JNSL
+	internal class Office2007ScrollBarPainter
 	{
 		private static ButtonState State(bool hot, bool pressed, bool disabled)
 		{

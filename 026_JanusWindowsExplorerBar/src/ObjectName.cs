@@ -3,13 +3,13 @@ namespace Janus.Windows.ExplorerBar
     using System;
     using Janus.Windows.Common;
 
-    public class ON
+    public class ObjectName
     {
 
         private object target;
         private string name = "";
 
-        internal ON(object obj, string name)
+        internal ObjectName(object obj, string name)
         {
             target = obj;
             this.name = name;

@@ -15,7 +15,7 @@ namespace Janus.Windows.ExplorerBar
     
    
 	
-	internal class JNSE
+	internal class HelperFunctions
 	{
         internal static Color a(Color firstColor, Color secondColor, int alpha)
         {
@@ -373,7 +373,7 @@ namespace Janus.Windows.ExplorerBar
             if (borderStyle == BorderStyle.Flat)
             {
                 p = new Pen(defaultColor);
-                rect = JNSE.a(g, p, rect);
+                rect = HelperFunctions.a(g, p, rect);
                 p.Dispose();
                 p = null;
                 return rect;
@@ -457,7 +457,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (borderStyle == BorderStyle.Flat)
             {
-                rect = JNSE.a(g, controlStyle.WindowFramePen, rect);
+                rect = HelperFunctions.a(g, controlStyle.WindowFramePen, rect);
                 return rect;
             }		
             switch (borderStyle)
@@ -600,11 +600,11 @@ namespace Janus.Windows.ExplorerBar
             {                
                 if (mouseOver)
                 {
-                    rectangle = JNSE.a(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.SunkenLight3D);
+                    rectangle = HelperFunctions.a(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.SunkenLight3D);
                 }
                 else
                 {                    
-                    rectangle = JNSE.a(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.RaisedLight3D);
+                    rectangle = HelperFunctions.a(g, formatStyle.BackColor, formatStyle.BackColor, rectangle, BorderStyle.RaisedLight3D);
                 }
             }
             

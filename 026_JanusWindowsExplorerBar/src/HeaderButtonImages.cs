@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Janus.Windows.ExplorerBar
 {
-	internal static class JNSA
+	internal static class HeaderButtonImages
 	{
 		private static Bitmap expandGlyph;
 		private static Bitmap collapseGlyph;
