@@ -226,8 +226,8 @@ namespace Janus.Windows.CalendarCombo
 		private DateTime minDate = DateTime.MinValue;
 		private DateTime maxDate = DateTime.MinValue;
 		private Rectangle bounds;
-		private Janusc[] headerCells;
-		private Janusc[,] dayCells;
+		private MonthViewCell[] headerCells;
+		private MonthViewCell[,] dayCells;
 		private Size size;
 		private DateRange displayRange;
 		private Rectangle headerBounds;
@@ -322,12 +322,12 @@ namespace Janus.Windows.CalendarCombo
 			this.bounds = value;
 		}
 
-		internal Janusc GetHeaderCell (int column) 
+		internal MonthViewCell GetHeaderCell (int column) 
 		{
 			return this.headerCells[column];
 		}
 
-		internal Janusc GetDayCell (int row, int column) 
+		internal MonthViewCell GetDayCell (int row, int column) 
 		{
 			return this.dayCells[row, column];
 		}
@@ -357,7 +357,7 @@ namespace Janus.Windows.CalendarCombo
 			return this.gridBounds; 
 		}
 
-		internal Janusc GetCell(DateTime date)
+		internal MonthViewCell GetCell(DateTime date)
 		{
 			if(date >= this.displayRange.Start && date <= this.displayRange.End)
 			{
@@ -386,50 +386,50 @@ namespace Janus.Windows.CalendarCombo
 			this.firstDate = firstOfMonth.AddDays(-offset);
 			this.displayRange = new DateRange(this.firstDate, this.firstDate.AddDays(41));
 			this.headerBounds = new Rectangle(location.X, location.Y, cellSize.Width * 7, headerHeight);
-			this.headerCells = new Janusc[7];
+			this.headerCells = new MonthViewCell[7];
 			for(int column = 0; column < 7; column++)
 			{
 				Rectangle cellBounds = new Rectangle(location.X + column * cellSize.Width, this.headerBounds.Bottom, cellSize.Width, cellSize.Height);
-				this.headerCells[column] = new Janusc(cellBounds, this.firstDate.AddDays(column), true);
+				this.headerCells[column] = new MonthViewCell(cellBounds, this.firstDate.AddDays(column), true);
 			}
 			this.gridBounds = new Rectangle(location.X, this.headerBounds.Bottom + cellSize.Height, cellSize.Width * 7, cellSize.Height * 6);
-			this.dayCells = new Janusc[6, 7];
+			this.dayCells = new MonthViewCell[6, 7];
 			for(int row = 0; row < 6; row++)
 			{
 				for(int column = 0; column < 7; column++)
 				{
 					DateTime date = this.firstDate.AddDays(row * 7 + column);
 					Rectangle cellBounds = new Rectangle(this.gridBounds.X + column * cellSize.Width, this.gridBounds.Y + row * cellSize.Height, cellSize.Width, cellSize.Height);
-					this.dayCells[row, column] = new Janusc(cellBounds, date, date.Month == this.month);
+					this.dayCells[row, column] = new MonthViewCell(cellBounds, date, date.Month == this.month);
 				}
 			}
 			this.size = new Size(cellSize.Width * 7, headerHeight + cellSize.Height * 7);
 			this.bounds = new Rectangle(location, this.size);
 		}
 
-		internal Janusc HitTest(int x, int y, bool snapToMonth)
+		internal MonthViewCell HitTest(int x, int y, bool snapToMonth)
 		{
-			Janusc firstCell = this.dayCells[0, 0];
-			Janusc lastCell = this.dayCells[5, 6];
-			if(y < firstCell.g().Top || y >= lastCell.g().Bottom)
+			MonthViewCell firstCell = this.dayCells[0, 0];
+			MonthViewCell lastCell = this.dayCells[5, 6];
+			if(y < firstCell.GetBounds().Top || y >= lastCell.GetBounds().Bottom)
 			{
 				return null;
 			}
-			if(x < firstCell.g().Left || x >= lastCell.g().Right)
+			if(x < firstCell.GetBounds().Left || x >= lastCell.GetBounds().Right)
 			{
 				return null;
 			}
-			x -= firstCell.g().Left;
-			y -= firstCell.g().Top;
+			x -= firstCell.GetBounds().Left;
+			y -= firstCell.GetBounds().Top;
 			int row = y / this.cellSize.Height;
 			int column = x / this.cellSize.Width;
-			Janusc cell = this.dayCells[row, column];
-			if((!cell.d()) && snapToMonth)
+			MonthViewCell cell = this.dayCells[row, column];
+			if((!cell.IsInMonth()) && snapToMonth)
 			{
 				int current = column;
 				if(row == 0)
 				{
-					while( !cell.d())
+					while( !cell.IsInMonth())
 					{
 						cell = this.dayCells[row, current];
 						current++;
@@ -437,7 +437,7 @@ namespace Janus.Windows.CalendarCombo
 				}
 				else
 				{
-					while( !cell.d())
+					while( !cell.IsInMonth())
 					{
 						cell = this.dayCells[row, current];
 						current--;

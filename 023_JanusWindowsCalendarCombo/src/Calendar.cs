@@ -507,7 +507,7 @@ namespace Janus.Windows.CalendarCombo
 			}
 			foreach (MonthView view in months)
 			{
-				Janusc cell = view.HitTest(e.X, e.Y, false);
+				MonthViewCell cell = view.HitTest(e.X, e.Y, false);
 				if (cell != null)
 				{
 					DateTime date = cell.GetDate();
@@ -546,8 +546,8 @@ namespace Janus.Windows.CalendarCombo
 					}
 					for (int column = 0; column < 7; column++)
 					{
-						Janusc cell = view.GetHeaderCell(column);
-						drawer.DrawText(graphics, dayNames[(int)cell.GetDate().DayOfWeek], cell.g(), Font, foreColor);
+						MonthViewCell cell = view.GetHeaderCell(column);
+						drawer.DrawText(graphics, dayNames[(int)cell.GetDate().DayOfWeek], cell.GetBounds(), Font, foreColor);
 					}
 					Rectangle grid = view.GetGridBounds();
 					graphics.DrawLine(linePen, grid.Left + 2, grid.Top - 1, grid.Right - 3, grid.Top - 1);
@@ -555,17 +555,17 @@ namespace Janus.Windows.CalendarCombo
 					{
 						for (int column = 0; column < 7; column++)
 						{
-							Janusc cell = view.GetDayCell(row, column);
+							MonthViewCell cell = view.GetDayCell(row, column);
 							DateTime date = cell.GetDate();
-							Color color = cell.d() && date >= minDateLimit.Date && date <= maxDateLimit ? foreColor : trailingForeColor;
-							if (cell.d() && !nullDateSelected && date == value.Date)
+							Color color = cell.IsInMonth() && date >= minDateLimit.Date && date <= maxDateLimit ? foreColor : trailingForeColor;
+							if (cell.IsInMonth() && !nullDateSelected && date == value.Date)
 							{
-								graphics.FillRectangle(selectionBrush, cell.g());
+								graphics.FillRectangle(selectionBrush, cell.GetBounds());
 								color = selectionForeColor;
 							}
-							if (cell.d() && date == DateTime.Today)
-								ControlHelper.DrawRectangle(graphics, Pens.Red, cell.g());
-							drawer.DrawText(graphics, date.Day.ToString(CultureInfo.CurrentCulture), cell.g(), Font, color);
+							if (cell.IsInMonth() && date == DateTime.Today)
+								ControlHelper.DrawRectangle(graphics, Pens.Red, cell.GetBounds());
+							drawer.DrawText(graphics, date.Day.ToString(CultureInfo.CurrentCulture), cell.GetBounds(), Font, color);
 						}
 					}
 				}
