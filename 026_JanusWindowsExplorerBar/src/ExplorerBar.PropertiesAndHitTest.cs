@@ -41,7 +41,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The colour set of the current visual style and Office 2007 scheme.
 		/// </summary>
-		internal JNSP jw;
+		internal VisualStyleColors jw;
 
 		/// <summary>
 		/// mh blocks reentry into the layout pass; ln, mo and me are the flags the pass clears and sets.
@@ -76,7 +76,7 @@ namespace Janus.Windows.ExplorerBar
 		private OwnerDrawnArea my { get { return this.hotArea; } set { this.hotArea = value; } }
 		private int nn { get { return this.alpha; } }
 
-		// Names the layout reader in ExplorerBar.2.cs gives the same fields: each is read under the key
+		// Names the layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs gives the same fields: each is read under the key
 		// WriteLayout writes that field under.
 		private ImageDrawMode backgroundImageDrawMode { get { return this.watermarkDrawMode; } set { this.watermarkDrawMode = value; } }
 		private float defaultBlend { get { return this.transparentBackgroundBlend; } set { this.transparentBackgroundBlend = value; } }
@@ -161,7 +161,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The state styles of items (kl), group headers (km) and special group headers (kn), and the
 		/// background style (kd): the fields of ExplorerBar.cs that WriteLayout writes under the keys the
-		/// layout reader in ExplorerBar.2.cs reads them from. The other short names are their states.
+		/// layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs reads them from. The other short names are their states.
 		/// </summary>
 		internal ExplorerBarStateStyles kl { get { return this.itemStateStyles; } }
 		internal ExplorerBarStateStyles km { get { return this.itemCustomGroupStateStyles; } }
@@ -233,9 +233,9 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The colour sets of the areas, each updated from the colour scheme when the system colours change.
 		/// </summary>
-		private JNSP jt;
-		private JNSP ju;
-		private JNSP jv;
+		private VisualStyleColors jt;
+		private VisualStyleColors ju;
+		private VisualStyleColors jv;
 
 		private Color office2007CustomColor = Color.Empty;
 		private string colorScheme;
@@ -431,7 +431,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				return;
 			}
-			JNSA.Load(new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16));
+			HeaderButtonImages.Load(new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16));
 			IMAGES_LOADED = true;
 		}
 
