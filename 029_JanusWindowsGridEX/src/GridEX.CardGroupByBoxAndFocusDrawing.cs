@@ -53,13 +53,13 @@ namespace Janus.Windows.GridEX
 
             // headerFormatStyle starts the card-body chain and is also used for item types that
             // have no case of their own. hotHeaderFormatStyle is the base for card headers.
-            GridEXFormatStyle headerFormatStyle = this.GetRowFormatStyle(RootTable, rowElement.b());
+            GridEXFormatStyle headerFormatStyle = this.GetRowFormatStyle(RootTable, rowElement.GetDataRow());
             GridEXFormatStyle hotHeaderFormatStyle = GetCardColumnHeaderFormatStyle(rowElement.GridEXRow.Table);
             // The chain runs from the header style to the row's RowStyle and then to the row's own
             // style, giving formatStyle2, which every card cell starts from.
             GridEXFormatStyle combinedFormatStyle = headerFormatStyle.Merge(rowElement.GridEXRow.RowStyle);
-            GridEXFormatStyle formatStyle2 = combinedFormatStyle.a(rowElement.GridEXRow.GetJanusRow());
-            Rectangle rect = AdjustCalcRectangle(rowElement.cly(), true);
+            GridEXFormatStyle formatStyle2 = combinedFormatStyle.WithConditionStyle(rowElement.GridEXRow.GetJanusRow());
+            Rectangle rect = AdjustCalcRectangle(rowElement.GetBounds(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
             Brush backBrush = formatStyle2.GetBackBrush(rect);
@@ -71,7 +71,7 @@ namespace Janus.Windows.GridEX
                     g.FillRectangle(backBrush, rect2);
             }
 
-            rect = AdjustCalcRectangle(rowElement.cly(), true);
+            rect = AdjustCalcRectangle(rowElement.GetBounds(), true);
             rect.Inflate(1, 1);
 
             // Each item's rectangle is intersected with o(). Headers and cells with an empty
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
-                            GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.GetJanusRow());
+                            GridEXFormatStyle captionStyle = rowFormatStyle.WithConditionStyle(rowElement.GridEXRow.GetJanusRow());
                             DrawRow(g, item, captionStyle, ClientRectangle);
                             break;
                         }
@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
                 if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null)
                 {
                     Pen gridPen = new Pen(controlStyle.Stylers.Cards.GetOffice2007Renderer().BorderColor);
-                    Rectangle frameRect = AdjustCalcRectangle(rowElement.cly(), true);
+                    Rectangle frameRect = AdjustCalcRectangle(rowElement.GetBounds(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
@@ -217,7 +217,7 @@ namespace Janus.Windows.GridEX
                     // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
                     // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
                     // drawn, and a zero-height rectangle draws nothing.
-                    Rectangle frameRect = AdjustCalcRectangle(rowElement.cly(), true);
+                    Rectangle frameRect = AdjustCalcRectangle(rowElement.GetBounds(), true);
 
                     if (frameRect.Height > 0)
                     {
@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     Pen gridPen = new Pen(rowFormatStyle.BackColor);
-                    Rectangle frameRect = AdjustCalcRectangle(rowElement.cly(), true);
+                    Rectangle frameRect = AdjustCalcRectangle(rowElement.GetBounds(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
@@ -259,7 +259,7 @@ namespace Janus.Windows.GridEX
                 Region originalClip = g.Clip;
                 g.Clip = clipRegion;
 
-                Rectangle rect2 = AdjustCalcRectangle(rowElement.cly(), true);
+                Rectangle rect2 = AdjustCalcRectangle(rowElement.GetBounds(), true);
                 rect2.Inflate(1, 1);
                 DrawRectangle(g, rect2);
                 g.Clip = originalClip;

@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX
 					current = null;
 			}
 
-			cardLayouts.a(width);
+			cardLayouts.SetFullyShownCount(width);
 
 			rowMap.c();
 
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 			maxCardHeight = 0;
 			foreach (Internal.CardLayoutInfo de in cardLayouts)
 			{
-				Rectangle r = de.cly();
+				Rectangle r = de.GetBounds();
 				Rectangle rc = ClientRectangle;
 				int right = rc.Right;
 				if (!base.IsVerticalScrollBarVisible)
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			// cardLayouts.a always receives 1 here, because at most one card is built.
-			cardLayouts.a(1);
+			cardLayouts.SetFullyShownCount(1);
 
 			rowMap.c();
 
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
 
 				GridEXFormatStyle nc = cc.Merge(row.RowStyle);
 
-				GridEXFormatStyle nc2 = nc.a(row.GetJanusRow());
+				GridEXFormatStyle nc2 = nc.WithConditionStyle(row.GetJanusRow());
 				Font font = nc2.GetFont(this.Font);
 				int lineHeight = Internal.JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 

@@ -1349,7 +1349,7 @@ namespace Janus.Windows.GridEX
             if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
-            fieldChooser.a(this, RootTable,true);
+            fieldChooser.ShowFor(this, RootTable,true);
             return fieldChooser;
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner)
@@ -1358,7 +1358,7 @@ namespace Janus.Windows.GridEX
                 throw new InvalidOperationException();
             aO();
             fieldChooser.Owner = owner;
-            fieldChooser.a(this, RootTable,true);
+            fieldChooser.ShowFor(this, RootTable,true);
             return fieldChooser;
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner, string caption)
@@ -1368,7 +1368,7 @@ namespace Janus.Windows.GridEX
             aO();
             fieldChooser.Owner = owner;
             fieldChooser.Text = caption;
-            fieldChooser.a(this, RootTable,true);
+            fieldChooser.ShowFor(this, RootTable,true);
             return fieldChooser;
         }
         /// <summary>
@@ -1386,7 +1386,7 @@ namespace Janus.Windows.GridEX
             aO();
             fieldChooser.Owner = owner;
             fieldChooser.Text = caption;
-            fieldChooser.a(this, table, showTableList);
+            fieldChooser.ShowFor(this, table, showTableList);
             return fieldChooser;
         }
         /// <summary>

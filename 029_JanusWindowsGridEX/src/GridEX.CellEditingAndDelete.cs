@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX
 				return;
 
 			HotItem = null;
-			OnDropDownHide(new DropDownHideEventArgs(editContainer.Column, e.a()));
+			OnDropDownHide(new DropDownHideEventArgs(editContainer.Column, e.IsValueSelected()));
 			if (currentGridEXRow.RowType != RowType.FilterRow)
 				return;
 
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX
 					ApplyFilterRowKeepingSelection();
 					break;
 				case Janus.Windows.GridEX.FilterRowUpdateMode.Default:
-					if (e.a())
+					if (e.IsValueSelected())
 					{
 						tryEndEdit();
 						this.n(false);
@@ -400,21 +400,21 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXValueListItemCollection conditions = CreateFilterConditionList(item.Column);
 				filterConditionList = new Janus.Windows.GridEX.EditControls.ValueListDropDown();
-				filterConditionList.a(conditions);
+				filterConditionList.SetItems(conditions);
 				filterConditionList.visibleItems = conditions.Count;
 
 				// A 16x16 ImageList is handed to the list; each condition item carries its own
 				// image.
 				ImageList images = new ImageList();
 				images.ImageSize = new Size(16, 16);
-				filterConditionList.a(images);
-				filterConditionList.a(conditions[(object)item.Column.FilterRowComparison]);
+				filterConditionList.SetImageList(images);
+				filterConditionList.SelectItem(conditions[(object)item.Column.FilterRowComparison]);
 
 				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 				bounds.Location = this.PointToScreen(bounds.Location);
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes filterConditionList.
-				filterConditionList.a(bounds, (IDropListOwner)this);
+				filterConditionList.ShowDropDown(bounds, (IDropListOwner)this);
 				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)filterConditionList, true);
 			}
 		}
@@ -595,11 +595,11 @@ namespace Janus.Windows.GridEX
 		{
 			if (filterConditionList != null)
 			{
-				filterConditionList.c(cancel);
+				filterConditionList.CloseDropDown(cancel);
 
 				if (!cancel)
 				{
-					Janus.Windows.GridEX.GridEXValueListItem value = filterConditionList.k();
+					Janus.Windows.GridEX.GridEXValueListItem value = filterConditionList.GetSelectedItem();
 					if (value.Value == System.DBNull.Value)
 					{
 						this.ClearFilterCell(currentGridEXColumn, filterRow);

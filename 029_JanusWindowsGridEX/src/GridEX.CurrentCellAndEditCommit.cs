@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX
 					// DataChanged. CancelUpdate starts as the opposite of update.
 					if (ec.EditType == EditType.Custom)
 					{
-						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(currentGridEXRow, ec.Column, ec.EditControl, ec.n());
+						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(currentGridEXRow, ec.Column, ec.EditControl, ec.GetEditValue());
 						ecuce.CancelUpdate = !update;
 						OnEndCustomEdit(ecuce);
 
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
 						dataChanged = ecuce.DataChanged;
 						value = ecuce.Value;
 					}
-					else if (ec.l())
+					else if (ec.GetValueChanged())
 					{
 						if (update)
 						{
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
 												}
 												else
 												{
-													ec.v();
+													ec.AcceptTypedText();
                                                 }
 											}
 										}
@@ -412,7 +412,7 @@ namespace Janus.Windows.GridEX
 									}
 									else
 									{
-										ec.v();
+										ec.AcceptTypedText();
 									}
 								}
 							}
@@ -538,7 +538,7 @@ namespace Janus.Windows.GridEX
 							// arguments while it runs. A handler that sets Value to something
 							// different drops the earlier failure: for example, a parse error on
 							// "groupByBoxFormatStyle" followed by a Value of 0 writes 0.
-							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.n(), value);
+							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.GetEditValue(), value);
 							if (this.currentGridEXRow.RowType != RowType.FilterRow)
 							{
 								yl = ecuce;

@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
             // A drop over the visible field chooser (fieldChooser), where a dropped column is hidden, is
             // accepted straight away and skips all grid-side handling; the chooser is tested with
             // the screen position, not the client point.
-            if (fieldChooser != null && fieldChooser.c())
+            if (fieldChooser != null && fieldChooser.IsMouseOver())
             {
                 headerDrag.a(true);
                 return;
@@ -808,7 +808,7 @@ namespace Janus.Windows.GridEX
             CardLayoutInfo card = this.GetCardAt(new Point(x, y));
             if (card != null)
             {
-                return card.a();
+                return card.GetRowPosition();
             }
             return -3;
         }

@@ -148,10 +148,10 @@ namespace Janus.Windows.GridEX
 				LayoutItem jnsc2;
 				foreach (CardLayoutInfo jcnc in cardLayouts)
 				{
-					// Card bounds from cly() are converted with RectangleToParentClient before the
+					// Card bounds from GetBounds() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
 					// a(cnc(), baq).
-					if (AdjustCalcRectangle(jcnc.cly(), false).Contains(clientX, clientY))
+					if (AdjustCalcRectangle(jcnc.GetBounds(), false).Contains(clientX, clientY))
 					{
 						// Card items are scanned from last to first, so where item rectangles
 						// overlap, the one later in avy wins.
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
 
 		
 		/// <summary>
-		/// Tests cly() against the point directly, without the RectangleToParentClient conversion
+		/// Tests GetBounds() against the point directly, without the RectangleToParentClient conversion
 		/// used in GetItemAt, and returns the first card that contains it.
 		/// </summary>
 		private CardLayoutInfo GetCardAt(Point point)
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (CardLayoutInfo jcnc in cardLayouts)
 				{
-					if (jcnc.cly().Contains(point))
+					if (jcnc.GetBounds().Contains(point))
 						return jcnc;
 				}
 			}
@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX
                         Rectangle rect = AdjustCalcRectangle(node.GetBounds(), node.Scrollable);
                         if (rect.Contains(clientX, clientY))
                         {
-                            return record.a();
+                            return record.GetRowPosition();
                         }
                     }
                 }

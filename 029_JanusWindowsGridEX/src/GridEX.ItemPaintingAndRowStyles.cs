@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
 		/// Paints one item, then hands its children on, and always returns true. An item whose Visible
 		/// is false is skipped together with its children. A clip is applied when aez is set, when
 		/// the item is owner drawn, or when the inflated item sticks out of clipBounds. It is also applied
-		/// when style.cjr() is true, when the item is a group header, or when the renderer is isolated
+		/// when style.HasBackgroundImage() is true, when the item is a group header, or when the renderer is isolated
 		/// (PainterIsolated, as the check box painters are). Otherwise drawing runs unclipped.
 		/// </summary>
 		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
 
 			if (!useClip)
 			{
-				if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+				if (style.HasBackgroundImage() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 				{
 					useClip = true;
 				}
@@ -247,11 +247,11 @@ namespace Janus.Windows.GridEX
 				Region clipRegion = null, oldClip = null;
 				if (useClip)
 				{
-					// The clip is the visible part of the inflated item; for cjr() styles and
+					// The clip is the visible part of the inflated item; for HasBackgroundImage() styles and
 					// group headers it is further limited to o(). An empty result returns before
 					// graphics.Clip is touched, and the children are not painted either.
 					Rectangle clipRect = Rectangle.Intersect(clipBounds, this.InflateForGridlines(item, bounds));
-					if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+					if (style.HasBackgroundImage() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 					{
 						clipRect = Rectangle.Intersect(clipRect, this.ClientRectangle);
 					}
@@ -452,7 +452,7 @@ namespace Janus.Windows.GridEX
 			if (row != null)
 			{
 				rowStyle = baseStyle.Merge(row.RowStyle);
-				formattedStyle = rowStyle.a(row.GetJanusRow());
+				formattedStyle = rowStyle.WithConditionStyle(row.GetJanusRow());
 			}
 			else
 			{
@@ -583,19 +583,19 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return BuiltInTexts.b();
+				return BuiltInTexts.GetData();
 			}
 			set
 			{
-				BuiltInTexts.a(value);
+				BuiltInTexts.SetData(value);
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeBuiltInTextsData()
 		{
-			// Never serialized while a current layout holds them; otherwise the decision follows BuiltInTexts.cpk().
-			return currentLayout == null && BuiltInTexts.cpk();
+			// Never serialized while a current layout holds them; otherwise the decision follows BuiltInTexts.HasChangedTexts().
+			return currentLayout == null && BuiltInTexts.HasChangedTexts();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -1034,7 +1034,7 @@ namespace Janus.Windows.GridEX
 					break;
 			}
 			style = style.Merge(row.RowStyle);
-			style = style.a(row.GetJanusRow());
+			style = style.WithConditionStyle(row.GetJanusRow());
 			return style;
 		}
 
@@ -1099,7 +1099,7 @@ namespace Janus.Windows.GridEX
 			// The font is resolved with cjo(Font), using the control's Font, before it is spread
 			// into the style; a(true) then makes the result a plain style that can be set elsewhere.
 			ApplyFont(fs, fs.GetFont(Font));
-			fs.a(true);
+			fs.MakeStandalone(true);
 			return fs;
 		}
 
@@ -1126,7 +1126,7 @@ namespace Janus.Windows.GridEX
 				fs = fs.Merge(cell.GetCellStyle());
 			}
 			ApplyFont(fs, fs.GetFont(Font));
-			fs.a(true);
+			fs.MakeStandalone(true);
 			return fs;
 		}
 

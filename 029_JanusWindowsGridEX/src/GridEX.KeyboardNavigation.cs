@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.ShowsExpandBox(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
                                     {
                                         GridEXColumn col = GetLastSelectableColumn(currentGridEXRow);
                                         if (col == null || currentGridEXColumn == col)
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.ShowsExpandBox(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
                                     {
                                         GridEXColumn col = GridEX.GetFirstSelectableColumn(currentGridEXRow);
                                         if (CurrentColumn == null || col == null || currentGridEXColumn == col)
@@ -1520,12 +1520,12 @@ namespace Janus.Windows.GridEX
                 // using the cell's layout rectangle, a top above u() passes bounds.Top - 4 to f;
                 // for example, a top of 100 passes 96. A bottom past the client bottom passes the
                 // overflow plus 4; for example, 510 against 480 passes 34.
-                for (int i = cardLayouts.a(), k = 0; k < i; k++)
+                for (int i = cardLayouts.GetCount(), k = 0; k < i; k++)
                 {
-                    if (k < cardLayouts.a())
+                    if (k < cardLayouts.GetCount())
                     {
                         Janus.Windows.GridEX.Internal.CardLayoutInfo card = cardLayouts[k];
-                        if (card.a() == row)
+                        if (card.GetRowPosition() == row)
                         {
                             foreach (LayoutItem cell in card.itemsValue)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)

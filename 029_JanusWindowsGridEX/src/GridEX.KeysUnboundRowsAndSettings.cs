@@ -637,11 +637,11 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Passes straight to dataSourceManager.cjj. It is called only when KeepRowSettings is turned off.
+		/// Passes straight to dataSourceManager.ReleaseKeptRows. It is called only when KeepRowSettings is turned off.
 		/// </summary>
 		private void bD()
 		{
-			dataSourceManager.cjj();
+			dataSourceManager.ReleaseKeptRows();
 		}
 
 		// Drops the grid rows (with their row and cell settings) kept in rowMap, but for the current row.

@@ -81,9 +81,9 @@ namespace Janus.Windows.GridEX
                 {
                     pv.DeserializeObject(this.Layouts);
                 }
-                // Layouts.cjl() yields the layout stored as current or null, and that choice picks one of
+                // Layouts.GetStoredCurrentLayout() yields the layout stored as current or null, and that choice picks one of
                 // the two branches below.
-                GridEXLayout layout = this.Layouts.cjl();
+                GridEXLayout layout = this.Layouts.GetStoredCurrentLayout();
                 if (layout != null)
                 {
                     // Assigns the data source and member onto the layout before it becomes
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
                 // IsChecked is passed.
                 if (this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild)
                 {
-                    this.editContainer.a(row.CheckState);
+                    this.editContainer.ShowRowCheckState(row.CheckState);
                 }
                 else
                 {
@@ -242,12 +242,12 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Converts the data rows from dataSourceManager.cjh() into grid rows through g, in the list's order. An
+        /// Converts the data rows from dataSourceManager.GetCheckedRows() into grid rows through g, in the list's order. An
         /// empty list gives an empty array, never null.
         /// </summary>
         public GridEXRow[] GetCheckedRows()
         {
-            ArrayList list = this.dataSourceManager.cjh();
+            ArrayList list = this.dataSourceManager.GetCheckedRows();
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
@@ -256,11 +256,11 @@ namespace Janus.Windows.GridEX
             return rs;
         }
         /// <summary>
-        /// Same conversion as GetCheckedRows, applied to the list from dataSourceManager.b().
+        /// Same conversion as GetCheckedRows, applied to the list from dataSourceManager.GetUncheckedRows().
         /// </summary>
         public GridEXRow[] GetUncheckedRows()
         {
-            ArrayList list = this.dataSourceManager.b();
+            ArrayList list = this.dataSourceManager.GetUncheckedRows();
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
@@ -718,7 +718,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (card.gridEXRowValue.Position == rowPosition)
                     {
-                        return AdjustCalcRectangle(card.cly(), true);
+                        return AdjustCalcRectangle(card.GetBounds(), true);
                     }
                 }
             }

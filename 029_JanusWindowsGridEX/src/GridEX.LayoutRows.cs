@@ -633,7 +633,7 @@ namespace Janus.Windows.GridEX
                             // always the preview style.
                             foreach (GridEXFormatCondition condition in row.Table.FormatConditions)
                             {
-                                if (condition.Enabled && condition.a(row.GetJanusRow()))
+                                if (condition.Enabled && condition.IsMetBy(row.GetJanusRow()))
                                 {
                                     if (condition.TargetColumn == null)
                                         row.AddConditionStyle( condition.FormatStyle, condition.AllowMerge );
@@ -655,7 +655,7 @@ namespace Janus.Windows.GridEX
                             int matchCount = 0;
                             foreach (JanusRow dataRow in row.GetJanusRow().GetDataRows(row.Table))
                             {
-                                if (row.Table.GroupCondition.a(dataRow))
+                                if (row.Table.GroupCondition.IsMetBy(dataRow))
                                     matchCount++;
                             }
                             row.ConditionRowCount = matchCount;
@@ -667,7 +667,7 @@ namespace Janus.Windows.GridEX
                             int groupCount = 0;
                             foreach (JanusRow dataRow in row.GetJanusRow().GetDataRows(row.Table))
                             {
-                                if (row.Table.GroupCondition.a(dataRow))
+                                if (row.Table.GroupCondition.IsMetBy(dataRow))
                                     groupCount++;
                             }
                             if (groupCount > 0)
@@ -879,7 +879,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Collects the rows to print. A Selection print range limits them to selected rows.
-        /// Hierarchical printing uses dataSourceManager.b only in the default view of a hierarchical grid. Other
+        /// Hierarchical printing uses dataSourceManager.GetAllPrintRows only in the default view of a hierarchical grid. Other
         /// views never include collapsed rows.
         /// </summary>
         internal ArrayList GetPrintRows(GridEXPrintDocument document)
@@ -892,11 +892,11 @@ namespace Janus.Windows.GridEX
                 selectionOnly = true ;
             }
             if( document.PrintHierarchical && viewMode == View.TableView && Hierarchical )
-                rows = dataSourceManager.b( document.PrintCollapsedRows , selectionOnly );
+                rows = dataSourceManager.GetAllPrintRows( document.PrintCollapsedRows , selectionOnly );
             else if( viewMode == View.TableView )
-                rows = dataSourceManager.a( document.PrintCollapsedRows , selectionOnly );
+                rows = dataSourceManager.GetRootPrintRows( document.PrintCollapsedRows , selectionOnly );
             else
-                rows = dataSourceManager.a( false , selectionOnly );
+                rows = dataSourceManager.GetRootPrintRows( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
             if (viewMode == View.TableView && totalRowPosition == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)

@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (CardLayoutInfo card in this.cardLayouts)
 					{
-						if (card.GridEXRow == null || !card.cly().IntersectsWith(area))
+						if (card.GridEXRow == null || !card.GetBounds().IntersectsWith(area))
 							continue;
 						// A card is drawn from its caption's style (the caption, its expand box and its frame), the
 						// card's fields from the rows' style.
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX
 				oldClip.Dispose();
 			}
 			// The border BorderStyle asks for, around the whole control.
-			base.a(g);
+			base.DrawBorder(g);
 		}
 
 		private void DrawLayoutRows(Graphics g, LayoutRowInfoCollection rows, Rectangle area)

@@ -453,7 +453,7 @@ namespace Janus.Windows.GridEX
 					// Dropping on the visible fieldChooser hides the dragged column (only when it shows in the field chooser
 					// and the table lays out plain columns) or the column set, and skips all other drop
 					// handling.
-					if (fieldChooser != null && fieldChooser.Visible && fieldChooser.c())
+					if (fieldChooser != null && fieldChooser.Visible && fieldChooser.IsMouseOver())
 					{
 						if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{

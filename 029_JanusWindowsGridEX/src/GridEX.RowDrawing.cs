@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
                 }
             }
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
-            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.GetJanusRow());
+            GridEXFormatStyle rowFormatStyle = rowStyle.WithConditionStyle(row.gridEXRow.GetJanusRow());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
                 GridEXFormatStyle rowStyle = baseStyle.Merge(row.gridEXRow.RowStyle);
-                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.GetJanusRow());
+                GridEXFormatStyle rowFormatStyle = rowStyle.WithConditionStyle(row.gridEXRow.GetJanusRow());
                 GridEXFormatStyle columnCellStyle = null;
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle cellFormatStyle = null;
@@ -803,10 +803,10 @@ namespace Janus.Windows.GridEX
                 // Cards are tested on the horizontal axis instead. With includePartialRows, a card
                 // counts once its left edge lies before ClientRectangle.Right; without it, only
                 // when its right edge fits.
-                for (int cardIndex = cardLayouts.a() - 1; cardIndex >= 0; cardIndex--)
+                for (int cardIndex = cardLayouts.GetCount() - 1; cardIndex >= 0; cardIndex--)
                 {
                     CardLayoutInfo card = cardLayouts[cardIndex];
-                    Rectangle cardBounds = AdjustCalcRectangle(card.cly(), true);
+                    Rectangle cardBounds = AdjustCalcRectangle(card.GetBounds(), true);
                     if (includePartialRows)
                     {
                         if (cardBounds.Left >= ClientRectangle.Right)

@@ -180,9 +180,9 @@ namespace Janus.Windows.GridEX
                 writer.AddValue(global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), this.delayEditionOnClick);
             if (this.cellSelectionMode != default(CellSelectionMode))
                 writer.AddValue("CellSelectionMode", this.cellSelectionMode);
-            // Unlike the other checks, this one calls cpk() on builtInTextList to decide whether to write. The
+            // Unlike the other checks, this one calls HasChangedTexts() on builtInTextList to decide whether to write. The
             // object builtInTextList itself is then passed to the writer, not the result of that call.
-            if (this.builtInTextList.cpk())
+            if (this.builtInTextList.HasChangedTexts())
                 writer.AddValue(global::a.ciu("ᒫᓞᓒᓕᓝᒲᓗᒽᓎᓡᓝᓜ"), this.builtInTextList);
             if (this.AllowChildTableGroups)
                 writer.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), this.AllowChildTableGroups);

@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Gets whether a text is set in place of its default.
 		/// </summary>
-		internal bool cpk()
+		internal bool HasChangedTexts()
 		{
 			foreach (string text in this.texts)
 			{
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX
 		/// Gets the texts set in place of their defaults as one string: a line "Name=text" for each, with
 		/// backslashes, line breaks and equal signs in the text escaped.
 		/// </summary>
-		internal string b()
+		internal string GetData()
 		{
 			StringBuilder data = new StringBuilder();
 			for (int i = 0; i < this.texts.Length; i++)
@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Sets the texts from a string made by b(); the texts it does not name go back to their defaults.
 		/// </summary>
-		internal void a(string data)
+		internal void SetData(string data)
 		{
 			for (int i = 0; i < this.texts.Length; i++)
 			{

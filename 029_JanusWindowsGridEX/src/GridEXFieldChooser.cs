@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Shows the chooser for a table of the grid; a null table shows the root table.
-		internal void a(GridEX grid, GridEXTable table, bool showTableList)
+		internal void ShowFor(GridEX grid, GridEXTable table, bool showTableList)
 		{
 			this.gridEX = grid;
 			this.fieldList.Grid = grid;
@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Whether the mouse is over the chooser, so that a column dropped there is hidden.
-		internal bool c()
+		internal bool IsMouseOver()
 		{
 			return this.Visible && this.Bounds.Contains(Control.MousePosition);
 		}

@@ -86,13 +86,13 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Whether a data row meets the condition.
-		internal bool a(JanusRow row)
+		internal bool IsMetBy(JanusRow row)
 		{
 			return this.filterCondition != null && this.filterCondition.Evaluate(row);
 		}
 
 		// Whether the filter condition's columns all belong to a table.
-		internal bool a(GridEXTable table)
+		internal bool BelongsToTable(GridEXTable table)
 		{
 			if (this.filterCondition == null)
 			{

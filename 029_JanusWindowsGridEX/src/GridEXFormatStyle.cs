@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// This style with the format conditions' style of the grid row over the given data row laid on top.
-		internal GridEXFormatStyle a(Janus.Data.JanusRow row)
+		internal GridEXFormatStyle WithConditionStyle(Janus.Data.JanusRow row)
 		{
 			Janus.Windows.GridEX.Data.GridEXDataSourceManager manager = row == null ? null : row.DataSourceManager as Janus.Windows.GridEX.Data.GridEXDataSourceManager;
 			GridEXRow gridRow = manager == null ? null : manager.Grid.GetGridEXRow(row, false);
@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 
 		// Makes the style a plain one that no grid or table holds (no predefined style, no owner), so that it can be
 		// set to a table's, column's or cell's style.
-		internal void a(bool standalone)
+		internal void MakeStandalone(bool standalone)
 		{
 			if (standalone)
 			{
@@ -151,7 +151,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Whether the style draws a background image, which a drawn item keeps within the rows' area.
-		internal bool cjr()
+		internal bool HasBackgroundImage()
 		{
 			return this.BackgroundImage != null;
 		}

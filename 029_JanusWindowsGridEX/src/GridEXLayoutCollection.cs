@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		// Reads the layouts back in order; cjl() then gives the one stored as current.
+		// Reads the layouts back in order; GetStoredCurrentLayout() then gives the one stored as current.
 		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
 		{
 			this.Clear();
@@ -146,7 +146,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The layout that a layout file stored as the grid's current one; null when none was.
-		internal GridEXLayout cjl()
+		internal GridEXLayout GetStoredCurrentLayout()
 		{
 			foreach (GridEXLayout layout in this.InnerList)
 			{

@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Whether any setting differs from its default: the table then stores the settings in its layout.
-		internal bool civ()
+		internal bool HasChanges()
 		{
 			return this.BaseParentMember.Length > 0 || this.BaseChildMember.Length > 0 || this.BaseChildListMember.Length > 0
 				|| this.BaseParentRootValue != null || this.BaseTreatOrphanRowsAsRoot || this.ExpandColumn != null || this.AutoSizeColumnOnExpand

@@ -174,7 +174,7 @@ namespace Janus.Windows.GridEX
             if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStlye = formatStyle.Merge(row.RowStyle);
-                GridEXFormatStyle groupStyle = rowStlye.a(row.GetJanusRow());
+                GridEXFormatStyle groupStyle = rowStlye.WithConditionStyle(row.GetJanusRow());
 
                 Font groupFont = groupStyle.GetFont(font);
                 int groupRowHeight = JNSCK.RoundToInt(groupFont.GetHeight(graphics)) + 3;
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 
                     emptyStyle = formatStyle.Merge(row.RowStyle);
 
-                    groupStyle = emptyStyle.a(row.GetJanusRow());
+                    groupStyle = emptyStyle.WithConditionStyle(row.GetJanusRow());
                     cellFormatStyle = groupStyle.Merge(GridEX.PreviewRowFormatStyle);
                     if (previewRowFormatStyleValue != null)
                     {

@@ -529,13 +529,13 @@ namespace Janus.Windows.GridEX
 				}
 				if (printDocument.FitColumns == FitColumnsMode.SizingNone)
 				{
-					this.printLayout.a(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
+					this.printLayout.LayoutPages(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
 					return;
 				}
-				this.printLayout.a(indentWidth, printDocument.ExpandFarColumn);
+				this.printLayout.LayoutOnePage(indentWidth, printDocument.ExpandFarColumn);
 				if (printDocument.FitColumns == FitColumnsMode.SizingColumns)
 				{
-					this.printLayout.Levels[0].cje(bounds.Width);
+					this.printLayout.Levels[0].FitToWidth(bounds.Width);
 				}
 			}
 		}
@@ -709,11 +709,11 @@ namespace Janus.Windows.GridEX
 					GridEXColumnSet previousColumnSet = null;
 					for (int m = 0; m < page.Count; m++)
 					{
-						GridEXColumnSet columnSet = page.a(m);
+						GridEXColumnSet columnSet = page.GetColumnSet(m);
 						if (columnSet != previousColumnSet)
 						{
 							previousColumnSet = columnSet;
-							int columnSetWidth = page.a(columnSet) + pendingIndent;
+							int columnSetWidth = page.GetColumnSetWidth(columnSet) + pendingIndent;
 							Rectangle columnSetBounds = new Rectangle(layout.Left, layout.Top, columnSetWidth, layout.Height);
 							LayoutItem columnSetItem = new LayoutItem(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
 							columnSetItem.bao = pageIndex;

@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX
                             if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.TotalRow)
                             // Do NOT display the expand box since the row is a TotalRow.
                             {
-                                if (JanusRowHelper.e(row))
+                                if (JanusRowHelper.ShowsExpandBox(row))
                                 {
                                     if (!addSubRowHeaders)
                                         continue;

@@ -322,7 +322,7 @@ namespace Janus.Windows.GridEX
             if (this.rowHeight == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
-                s4 = s3.a(ctRow.GetJanusRow());
+                s4 = s3.WithConditionStyle(ctRow.GetJanusRow());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.RoundToInt(font.GetHeight(g)) + 2;
@@ -636,7 +636,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.a(ctRow.GetJanusRow());
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.WithConditionStyle(ctRow.GetJanusRow());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.previewRowFormatStyleValue != null)

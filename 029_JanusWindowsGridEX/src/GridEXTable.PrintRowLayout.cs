@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
             if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rs = formatStyle.Merge(row.RowStyle);
-                GridEXFormatStyle rsn = rs.a(row.GetJanusRow());
+                GridEXFormatStyle rsn = rs.WithConditionStyle(row.GetJanusRow());
                 Font maxHsf = rsn.GetFont(docFont);
 
                 int p = JNSCK.RoundToInt(maxHsf.GetHeight(grx)) + 2;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
                     if (previewRowText.Length > 0)
                     {
                         GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
-                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.GetJanusRow());
+                        GridEXFormatStyle rowSecStyle = rowStyles.WithConditionStyle(row.GetJanusRow());
                         GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (previewRowFormatStyleValue != null)
                         {
@@ -585,7 +585,7 @@ namespace Janus.Windows.GridEX
                     if (previewRowText.Length > 0)
                     {
                         GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
-                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.GetJanusRow());
+                        GridEXFormatStyle rowSecStyle = rowStyles.WithConditionStyle(row.GetJanusRow());
                         GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (previewRowFormatStyleValue != null)
                         {

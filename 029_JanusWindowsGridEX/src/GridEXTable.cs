@@ -365,7 +365,7 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			if (SelfReferencingSettings.civ())
+			if (SelfReferencingSettings.HasChanges())
 				info.AddValue(global::a.ciu("ᒼᓎᓕᓏᒻᓎᓏᓎᓛᓎᓗᓌᓒᓗᓐᒼᓎᓝᓝᓒᓗᓐᓜ"), SelfReferencingSettings);
 			if (tagValue is string) info.AddValue(global::a.ciu("ᒽᓊᓐ"), tagValue);
 		}

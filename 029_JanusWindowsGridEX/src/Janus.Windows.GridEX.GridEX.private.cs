@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (Internal.CardLayoutInfo item in this.cardLayouts)
 				{
-					if (item.a() == rowIndex)
+					if (item.GetRowPosition() == rowIndex)
 					{
 						card = item;
 						break;
@@ -186,7 +186,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (item.cardColumn == 1 && item.awf.Y == cardSpacingValue)
 					{
-						return item.a();
+						return item.GetRowPosition();
 					}
 				}
 			}
@@ -472,7 +472,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			if (cardLayouts != null && position >= firstRowIndex && position < firstRowIndex + cardLayouts.b())
+			if (cardLayouts != null && position >= firstRowIndex && position < firstRowIndex + cardLayouts.GetFullyShownCount())
 			{
 				return true;
 			}
@@ -1163,7 +1163,7 @@ namespace Janus.Windows.GridEX
             }
 			
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);
-			GridEXFormatStyle bn3 = bn2.a(row.GetJanusRow());
+			GridEXFormatStyle bn3 = bn2.WithConditionStyle(row.GetJanusRow());
 			GridEXFormatStyle bn4 = bn3.Merge(item.Column.CellStyle);
 			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].GetCellStyle());
 			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);

@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Draws the border that BorderStyle asks for around the control.
-		internal void a(Graphics g)
+		internal void DrawBorder(Graphics g)
 		{
 			if (this.borderStyle != BorderStyle.None)
 				Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(g, this.GetBorderControlStyle(), new Rectangle(Point.Empty, this.Size), this.borderStyle);

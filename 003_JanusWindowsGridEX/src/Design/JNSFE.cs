@@ -51,11 +51,11 @@ namespace Janus.Windows.GridEX.Design
 		{
 			get
 			{
-				return this.jsonCtlFilterEditor.a();
+				return this.jsonCtlFilterEditor.GetCondition();
 			}
 			set
 			{
-				this.jsonCtlFilterEditor.a(value);
+				this.jsonCtlFilterEditor.SetCondition(value);
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace Janus.Windows.GridEX.Design
 			set
 			{
 				this._table = value;
-				this.jsonCtlFilterEditor.a(this._table);
+				this.jsonCtlFilterEditor.SetTable(this._table);
 			}
 		}
 
@@ -88,13 +88,13 @@ namespace Janus.Windows.GridEX.Design
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.jsonCtlFilterEditor.DockPadding.All = 1;
-			this.jsonCtlFilterEditor.a((GridEXFilterCondition)null);
+			this.jsonCtlFilterEditor.SetCondition((GridEXFilterCondition)null);
 			this.jsonCtlFilterEditor.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.jsonCtlFilterEditor.Location = new System.Drawing.Point(0, 2);
 			this.jsonCtlFilterEditor.Name = "jnsctlFilterEditor";
 			this.jsonCtlFilterEditor.Size = new System.Drawing.Size(559, 293);
 			this.jsonCtlFilterEditor.TabIndex = 0;
-			this.jsonCtlFilterEditor.a((GridEXTable)null);
+			this.jsonCtlFilterEditor.SetTable((GridEXTable)null);
 			// _btnOK
 			this._btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this._btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;

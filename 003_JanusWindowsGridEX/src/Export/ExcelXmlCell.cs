@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.Export
 		{
 			if (this.isText)
 			{
-				this.style.a((string)null);
+				this.style.SetNumberFormat((string)null);
 				return;
 			}
 			if (this.formatString != null)
@@ -134,28 +134,28 @@ namespace Janus.Windows.GridEX.Export
 				{
 					if (this.formatString.Length == 0)
 					{
-						this.style.a("dd-MMM-yyyy hh:mm:ss");
+						this.style.SetNumberFormat("dd-MMM-yyyy hh:mm:ss");
 						return;
 					}
-					this.style.a("yyyy-MM-dd hh:mm:ss");
+					this.style.SetNumberFormat("yyyy-MM-dd hh:mm:ss");
 					return;
 				}
 				if (this.formatString.StartsWith("N") || this.formatString.StartsWith("C"))
 				{
-					this.style.a("Currency");
+					this.style.SetNumberFormat("Currency");
 					return;
 				}
 				if (this.formatString.StartsWith("P") || (this.formatString.StartsWith("0") && this.formatString.Contains("%")))
 				{
-					this.style.a("Percent");
+					this.style.SetNumberFormat("Percent");
 					return;
 				}
 				if (!string.IsNullOrEmpty(this.formatString))
 				{
-					this.style.a("Numberic");
+					this.style.SetNumberFormat("Numberic");
 					return;
 				}
-				this.style.a("");
+				this.style.SetNumberFormat("");
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace Janus.Windows.GridEX.Export
 						{
 							xtw.WriteString("0");
 						}
-						this.style.a((string)null);
+						this.style.SetNumberFormat((string)null);
 						break;
 					case TypeCode.DateTime:
 						DateTime d = (DateTime)o;

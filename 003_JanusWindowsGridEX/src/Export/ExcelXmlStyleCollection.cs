@@ -13,14 +13,14 @@ namespace Janus.Windows.GridEX.Export
         }
         public string a(ExcelXmlStyle oleObject)
         {
-            if (oleObject.clo())
+            if (oleObject.IsEmpty())
             {
                 return null;
             }
             string result;
             foreach (ExcelXmlStyle current in objects)
             {
-                if (current.a(oleObject))
+                if (current.SetsSameAs(oleObject))
                 {
                     result = current.b();
                     return result;

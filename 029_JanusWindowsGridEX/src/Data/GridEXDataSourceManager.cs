@@ -77,13 +77,13 @@ namespace Janus.Windows.GridEX.Data
             }
         }
 
-        // The root table's records that are checked (cjh) and those that are not (b).
-        internal ArrayList cjh()
+        // The root table's records that are checked (GetCheckedRows) and those that are not (GetUncheckedRows).
+        internal ArrayList GetCheckedRows()
         {
             return this.GetRowsOfCheckState(true);
         }
 
-        internal ArrayList b()
+        internal ArrayList GetUncheckedRows()
         {
             return this.GetRowsOfCheckState(false);
         }
@@ -103,20 +103,20 @@ namespace Janus.Windows.GridEX.Data
         }
 
         // Once the grid no longer keeps row settings, it drops the grid rows it keeps but for the current one.
-        internal void cjj()
+        internal void ReleaseKeptRows()
         {
             this.grid.ReleaseKeptRows();
         }
 
-        // The rows to print in the order they are shown: the root table's rows (a), or those of every table of a
-        // hierarchical grid (b). includeCollapsed adds the rows under collapsed groups and parents; selectionOnly
+        // The rows to print in the order they are shown: the root table's rows (GetRootPrintRows), or those of every table of a
+        // hierarchical grid (GetAllPrintRows). includeCollapsed adds the rows under collapsed groups and parents; selectionOnly
         // keeps the selected rows alone.
-        internal ArrayList a(bool includeCollapsed, bool selectionOnly)
+        internal ArrayList GetRootPrintRows(bool includeCollapsed, bool selectionOnly)
         {
             return this.GetPrintRows(includeCollapsed, selectionOnly, false);
         }
 
-        internal ArrayList b(bool includeCollapsed, bool selectionOnly)
+        internal ArrayList GetAllPrintRows(bool includeCollapsed, bool selectionOnly)
         {
             return this.GetPrintRows(includeCollapsed, selectionOnly, true);
         }

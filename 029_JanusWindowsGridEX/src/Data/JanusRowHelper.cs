@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX.Data
 
 		// Whether a row shows an expand box: it has children, or (its child rows loaded, as once it was expanded) one
 		// of its child tables' rows holds a visible row; HasChildren does not look into a leaf child table's rows.
-		internal static bool e( Janus.Data.JanusRow r )
+		internal static bool ShowsExpandBox( Janus.Data.JanusRow r )
 		{
 			if (r.HasChildren())
 				return true;

@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Sets whether only the members that are lists are offered.
 		/// </summary>
-		internal void a(bool listsOnly)
+		internal void SetListsOnly(bool listsOnly)
 		{
 			this.listsOnly = listsOnly;
 		}
@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Sets the designer's container the data source belongs to.
 		/// </summary>
-		internal void a(IContainer container)
+		internal void SetContainer(IContainer container)
 		{
 			this.container = container;
 		}
@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Sets the data source whose members the tree shows.
 		/// </summary>
-		internal void a(object dataSource)
+		internal void SetDataSource(object dataSource)
 		{
 			this.dataSource = dataSource;
 			this.FillTree();
@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Sets the current member, selected in the tree.
 		/// </summary>
-		internal void c(string dataMember)
+		internal void SetDataMember(string dataMember)
 		{
 			this.selectedMember = dataMember ?? "";
 			TreeNode node = this.FindNode(this.Nodes, this.selectedMember);
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Adds the handler called when a member is picked.
 		/// </summary>
-		internal void a(EventHandler closedHandler)
+		internal void AddClosedHandler(EventHandler closedHandler)
 		{
 			this.closed = (EventHandler)Delegate.Combine(this.closed, closedHandler);
 		}
@@ -73,7 +73,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Gets the picked member.
 		/// </summary>
-		internal string k()
+		internal string GetDataMember()
 		{
 			return this.selectedMember;
 		}

@@ -35,20 +35,20 @@ namespace Janus.Windows.GridEX.Design
                 {
                     DataMemberTreeView dropDown = new DataMemberTreeView();
                     dropDown.Width = 200;
-                    dropDown.a(true);
-                    dropDown.a(context.Container);
+                    dropDown.SetListsOnly(true);
+                    dropDown.SetContainer(context.Container);
                     if (context.Instance is Janus.Windows.GridEX.EditControls.CheckedComboBox)
                     {
                         Janus.Windows.GridEX.EditControls.CheckedComboBox comboBox = (Janus.Windows.GridEX.EditControls.CheckedComboBox) context.Instance;
                         if (string.Compare(context.PropertyDescriptor.Name, global::a.ciu("ᒭᓛᓘᓙᒭᓘᓠᓗᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"), true) == 0)
                         {
-                            dropDown.a(comboBox.DropDownDataSource);
-                            dropDown.c(comboBox.DropDownDataMember);
+                            dropDown.SetDataSource(comboBox.DropDownDataSource);
+                            dropDown.SetDataMember(comboBox.DropDownDataMember);
                         }
                         else if (string.Compare(context.PropertyDescriptor.Name, global::a.ciu("ᒿᓊᓕᓞᓎᓜᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"), true) == 0)
                         {
-                            dropDown.a(comboBox.ValuesDataSource);
-                            dropDown.c(comboBox.ValuesDataMember);
+                            dropDown.SetDataSource(comboBox.ValuesDataSource);
+                            dropDown.SetDataMember(comboBox.ValuesDataMember);
                         }
                         else
                         {
@@ -59,9 +59,9 @@ namespace Janus.Windows.GridEX.Design
                     {
                         return value;
                     }
-                    dropDown.a(new EventHandler(this.OnDropDownClosed));
+                    dropDown.AddClosedHandler(new EventHandler(this.OnDropDownClosed));
                     this.editorService.DropDownControl((Control) dropDown);
-                    value = dropDown.k();
+                    value = dropDown.GetDataMember();
                 }
             }
             return value;

@@ -134,20 +134,20 @@ namespace Janus.Windows.GridEX.Design
 		}
 
 		/// <summary>The condition the panel edits (null when there is none).</summary>
-		internal GridEXFilterCondition a()
+		internal GridEXFilterCondition GetCondition()
 		{
 			return this.condition;
 		}
 
 		/// <summary>Shows a condition.</summary>
-		internal void a(GridEXFilterCondition filterCondition)
+		internal void SetCondition(GridEXFilterCondition filterCondition)
 		{
 			this.condition = filterCondition;
 			this.RefreshList(filterCondition);
 		}
 
 		/// <summary>Sets the table whose columns the conditions may read.</summary>
-		internal void a(GridEXTable gridTable)
+		internal void SetTable(GridEXTable gridTable)
 		{
 			this.table = gridTable;
 			this.loading = true;

@@ -49,7 +49,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Gets the value being edited.
 		/// </summary>
-		internal object n()
+		internal object GetEditValue()
 		{
 			return this.Value;
 		}
@@ -57,7 +57,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Gets whether the editor's value changed.
 		/// </summary>
-		internal bool l()
+		internal bool GetValueChanged()
 		{
 			return this.editControl != null && this.editControl.ValueChanged;
 		}
@@ -79,7 +79,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Takes the typed text as the value (a text not in the list that the grid accepted).
 		/// </summary>
-		internal void v()
+		internal void AcceptTypedText()
 		{
 			this.ReevaluateValue();
 		}
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Shows a row's check state in the check box editor of the row selector.
 		/// </summary>
-		internal void a(RowCheckState checkState)
+		internal void ShowRowCheckState(RowCheckState checkState)
 		{
 			this.Value = checkState;
 		}

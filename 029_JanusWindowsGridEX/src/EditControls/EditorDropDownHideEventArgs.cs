@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Gets whether the drop-down closed with a value selected (not cancelled).
 		/// </summary>
-		internal bool a()
+		internal bool IsValueSelected()
 		{
 			return this.valueSelected;
 		}

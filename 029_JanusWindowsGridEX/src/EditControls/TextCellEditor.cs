@@ -26,14 +26,14 @@ namespace Janus.Windows.GridEX.EditControls {
 			}
 			set {
 				if (this.GetComboEditor() != null) 
-					this.GetComboEditor().a(value);
+					this.GetComboEditor().SetValueList(value);
 			}
 		}
 
 		protected override Control CreateEditControl() {
 			TextEditControl editControl = new TextEditControl();
 			if (this.Column != null)
-				editControl.a(this.Column.ValueList);
+				editControl.SetValueList(this.Column.ValueList);
 			((EditControlBase) editControl).a(this.ControlStyle);
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
@@ -83,7 +83,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			else
 				((EditControlBase) editControl).a(style.TextAlignment);
 			((EditControlBase) editControl).a(column.GetStringFormat(style,!grid.UseCompatibleTextRendering));
-			editControl.b(column.AutoComplete);
+			editControl.SetAutoComplete(column.AutoComplete);
 			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
 			((EditControlBase) editControl).a(style.ImageVerticalAlignment);
 			editControl.selectedItemFormatStyle = grid.SelectedFormatStyle;
@@ -96,11 +96,11 @@ namespace Janus.Windows.GridEX.EditControls {
             if (isFilterCell && (this.editType == EditType.TextBox)) hasValueList = false;
 			if (hasValueList) {
 				if (column.ValueList != null)
-					editControl.a(column.ValueList);
+					editControl.SetValueList(column.ValueList);
 				else if (column.ValueList != null)
-					editControl.a(column.ValueList);
+					editControl.SetValueList(column.ValueList);
 			} else
-				editControl.a((GridEXValueListItemCollection) null);
+				editControl.SetValueList((GridEXValueListItemCollection) null);
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
                 editControl.f(true);
 			else
@@ -115,12 +115,12 @@ namespace Janus.Windows.GridEX.EditControls {
 			editControl.BackColor = CellEditorContainer.GetBackColor(grid, style);
 			editControl.ForeColor = CellEditorContainer.GetForeColor(grid, style);
 			editControl.Font = CellEditorContainer.GetFont(grid, style);
-			editControl.a(grid.Font);
+			editControl.SetListFont(grid.Font);
 			((EditControlBase) editControl).a(column.MaxLength);
 			((EditControlBase) editControl).b((grid.ThemedAreas & ThemedArea.EditControls) != 0);
 			((EditControlBase) editControl).a(column.CharacterCasing);
 			((EditControlBase) editControl).a(this.Column.Type);
-			editControl.b(value);
+			editControl.SetInitialValue(value);
 		}
 
 
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		public override bool NotInList {
 			get {
-				return this.GetComboEditor().k();
+				return this.GetComboEditor().IsTextNotInList();
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		public override void ReevaluateValue() {
-			this.GetComboEditor().d();
+			this.GetComboEditor().UpdateValueFromText();
 		}
 
 

@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// </summary>
 		// The editor keeps its text box with or without a list (EditControlBase's DropDownButtonVisible is whether the
 		// text area shows: off, a text cell's editor had no text box to type in).
-		internal void a(GridEXValueListItemCollection valueList)
+		internal void SetValueList(GridEXValueListItemCollection valueList)
 		{
 			this.valueList = valueList;
 		}
@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Sets whether typed text is completed from the value list.
 		/// </summary>
-		internal new void b(bool autoComplete)
+		internal new void SetAutoComplete(bool autoComplete)
 		{
 			this.autoComplete = autoComplete;
 		}
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Sets the font of the drop-down list.
 		/// </summary>
-		internal void a(Font font)
+		internal void SetListFont(Font font)
 		{
 			this.List.Font = font;
 		}
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Sets the value an edit starts with, raising no change.
 		/// </summary>
-		internal void b(object value)
+		internal void SetInitialValue(object value)
 		{
 			this.settingValue = true;
 			try
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Takes the value from the text again.
 		/// </summary>
-		internal void d()
+		internal void UpdateValueFromText()
 		{
 			this.ValueFromText(false);
 		}
@@ -192,7 +192,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Gets whether the typed text is no item of a value list that replaces values.
 		/// </summary>
-		internal bool k()
+		internal bool IsTextNotInList()
 		{
 			return this.ReplacesValues && this.Text.Length > 0 && this.valueList[this.Text] == null;
 		}
@@ -250,12 +250,12 @@ namespace Janus.Windows.GridEX.EditControls
 				return;
 			base.DropListControl(setCapture);
 			ValueListDropDown dropList = this.List;
-			dropList.a(this.valueList);
-			dropList.a(this.ImageList);
-			dropList.a(this.valueList[this.currentValue]);
+			dropList.SetItems(this.valueList);
+			dropList.SetImageList(this.ImageList);
+			dropList.SelectItem(this.valueList[this.currentValue]);
 			Rectangle bounds = this.E();
 			bounds.Location = this.PointToScreen(bounds.Location);
-			dropList.a(bounds, this);
+			dropList.ShowDropDown(bounds, this);
 			JNSCK.SetCapture(dropList, setCapture);
 		}
 
@@ -263,8 +263,8 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			if (this.list != null)
 			{
-				GridEXValueListItem item = this.list.k();
-				this.list.c(cancel);
+				GridEXValueListItem item = this.list.GetSelectedItem();
+				this.list.CloseDropDown(cancel);
 				if (!cancel && item != null)
 				{
 					this.Value = item.Value;

@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Sets the items the list shows.
 		/// </summary>
-		internal void a(GridEXValueListItemCollection items)
+		internal void SetItems(GridEXValueListItemCollection items)
 		{
 			this.items = items;
 			this.topIndex = 0;
@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Sets the image list the items' image indexes point into.
 		/// </summary>
-		internal void a(ImageList imageList)
+		internal void SetImageList(ImageList imageList)
 		{
 			this.imageList = imageList;
 		}
@@ -53,7 +53,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Selects an item.
 		/// </summary>
-		internal void a(GridEXValueListItem item)
+		internal void SelectItem(GridEXValueListItem item)
 		{
 			this.selectedItem = item;
 			this.EnsureVisible(this.IndexOf(item));
@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Gets the selected item.
 		/// </summary>
-		internal GridEXValueListItem k()
+		internal GridEXValueListItem GetSelectedItem()
 		{
 			return this.selectedItem;
 		}
@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Opens the list as a popup under the given screen bounds, as wide as they are.
 		/// </summary>
-		internal void a(Rectangle screenBounds, IDropListOwner owner)
+		internal void ShowDropDown(Rectangle screenBounds, IDropListOwner owner)
 		{
 			this.owner = owner;
 			this.Size = new Size(Math.Max(screenBounds.Width, 40), this.VisibleItems * this.ItemHeight + 2);
@@ -147,7 +147,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Closes the list at its owner's request.
 		/// </summary>
-		internal void c(bool cancel)
+		internal void CloseDropDown(bool cancel)
 		{
 			this.ReleasePopup();
 		}
@@ -237,7 +237,7 @@ namespace Janus.Windows.GridEX.EditControls
 				return;
 			int index = this.IndexOf(this.selectedItem);
 			index = index < 0 ? (offset > 0 ? 0 : this.Count - 1) : Math.Max(0, Math.Min(this.Count - 1, index + offset));
-			this.a(this.items[index]);
+			this.SelectItem(this.items[index]);
 		}
 
 		/// <summary>

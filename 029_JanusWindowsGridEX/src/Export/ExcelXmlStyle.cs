@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX.Export
 		/// <summary>
 		/// Sets the number format (null or empty for none).
 		/// </summary>
-		internal void a(string numberFormat)
+		internal void SetNumberFormat(string numberFormat)
 		{
 			this.numberFormat = numberFormat;
 		}
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX.Export
 		/// <summary>
 		/// Gets whether the style sets nothing, so the cell needs no style.
 		/// </summary>
-		internal bool clo()
+		internal bool IsEmpty()
 		{
 			return !this.HasFont && this.backColor.IsEmpty && string.IsNullOrEmpty(this.horizontalAlignment) && string.IsNullOrEmpty(this.numberFormat);
 		}
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX.Export
 		/// <summary>
 		/// Gets whether another style sets the same.
 		/// </summary>
-		internal bool a(ExcelXmlStyle other)
+		internal bool SetsSameAs(ExcelXmlStyle other)
 		{
 			return other != null && this.foreColor.ToArgb() == other.foreColor.ToArgb() && this.foreColor.IsEmpty == other.foreColor.IsEmpty
 				&& this.backColor.ToArgb() == other.backColor.ToArgb() && this.backColor.IsEmpty == other.backColor.IsEmpty

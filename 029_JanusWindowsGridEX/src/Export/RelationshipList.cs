@@ -13,11 +13,11 @@ namespace Janus.Windows.GridEX.Export
 
 		public string GetRelationshipId(ExcelXmlStyle relationship)
 		{
-			if (relationship.clo())
+			if (relationship.IsEmpty())
 				return null;
 			foreach (ExcelXmlStyle existing in relationships)
 			{
-				if (existing.a(relationship))
+				if (existing.SetsSameAs(relationship))
 					return existing.b();
 			}
 			if (relationship.b() == null)

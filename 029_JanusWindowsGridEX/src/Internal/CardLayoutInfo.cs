@@ -64,13 +64,13 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// The position of the card's row.
-		internal int a()
+		internal int GetRowPosition()
 		{
 			return this.gridEXRowValue == null ? -1 : this.gridEXRowValue.Position;
 		}
 
 		// The data row of the card's row.
-		internal JanusRow b()
+		internal JanusRow GetDataRow()
 		{
 			return this.gridEXRowValue == null ? null : this.gridEXRowValue.GetJanusRow();
 		}
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// The bounds of the card.
-		internal Rectangle cly()
+		internal Rectangle GetBounds()
 		{
 			return new Rectangle(this.awf, this.cardSize);
 		}

@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// The number of cards.
-		internal int a()
+		internal int GetCount()
 		{
 			return this.cards.Count;
 		}
@@ -25,13 +25,13 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// Sets the number of cards fully shown.
-		internal void a(int count)
+		internal void SetFullyShownCount(int count)
 		{
 			this.visibleCount = count;
 		}
 
 		// The number of cards fully shown.
-		internal int b()
+		internal int GetFullyShownCount()
 		{
 			return this.visibleCount;
 		}

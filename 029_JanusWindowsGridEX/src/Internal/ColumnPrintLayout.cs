@@ -54,13 +54,13 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// The column set of a page column (null when the table does not use column sets).
-		internal GridEXColumnSet a(int column)
+		internal GridEXColumnSet GetColumnSet(int column)
 		{
 			return this.columnSets[column];
 		}
 
 		// The width of a column set on the page.
-		internal int a(GridEXColumnSet columnSet)
+		internal int GetColumnSetWidth(GridEXColumnSet columnSet)
 		{
 			int width = 0;
 			for (int i = 0; i < this.widths.Length; i++)
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		// Fits the page's columns to a width: the far column takes what is left over when it expands, otherwise every
 		// column is scaled.
-		internal void cje(int width)
+		internal void FitToWidth(int width)
 		{
 			int available = width - this.indent;
 			int total = this.GetMinReferenceAreaAllocation(0, this.widths.Length - 1);
@@ -108,7 +108,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// Lays the table's columns on one page.
-		internal void a(int indent, bool expandFarColumn)
+		internal void LayoutOnePage(int indent, bool expandFarColumn)
 		{
 			ArrayList groups = this.GetColumnGroups();
 			this.levels = new ColumnPrintLayout[] { this.CreatePage(groups, 0, groups.Count, indent, expandFarColumn) };
@@ -117,7 +117,7 @@ namespace Janus.Windows.GridEX.Internal
 		// Lays the table's columns on as many pages of the given width as they need: a column set stays on one page,
 		// the first page starts after the indent, and the far column of each page expands to the page's width when
 		// asked to.
-		internal void a(int indent, int pageWidth, bool expandFarColumn)
+		internal void LayoutPages(int indent, int pageWidth, bool expandFarColumn)
 		{
 			ArrayList groups = this.GetColumnGroups();
 			ArrayList pages = new ArrayList();
@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				ColumnPrintLayout page = this.CreatePage(groups, start, end, pageIndent, expandFarColumn);
 				if (expandFarColumn)
-					page.cje(pageWidth);
+					page.FitToWidth(pageWidth);
 				pages.Add(page);
 				start = end;
 			}

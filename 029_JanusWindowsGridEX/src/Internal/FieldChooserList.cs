@@ -424,7 +424,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 formatStyle.Dispose();
 
-                base.a(e.Graphics);
+                base.DrawBorder(e.Graphics);
             }
         }
         /// <summary>

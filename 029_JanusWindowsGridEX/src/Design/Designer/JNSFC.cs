@@ -367,7 +367,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXFormatCondition cond = (GridEXFormatCondition) this.itemsCollection[i];
-				if (!cond.a(((GridEXFormatConditionCollection)this.collection).Table))
+				if (!cond.BelongsToTable(((GridEXFormatConditionCollection)this.collection).Table))
 				{
 					this.listBox.SelectedIndex = i;
 					MessageBox.Show(Strings.FormatConditionIsInvalid, Strings.Columns, MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -78,7 +78,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					this.OnDateSelected(new CalendarDateEventArgs((DateTime)this.calendar.l()));
 				}
 			}
-			this.calendar.f(cancel);
+			this.calendar.CloseDropDown(cancel);
 			MaskEdit maskEdit = this.ec as MaskEdit;
 			if (maskEdit != null)
 			{
@@ -113,8 +113,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					this.calendar.c(DateTime.Today);
 				}
 			}
-			this.calendar.a(this.selectedItemFormatStyle);
-			this.calendar.a(rectangle, this);
+			this.calendar.SetSelectedFormatStyle(this.selectedItemFormatStyle);
+			this.calendar.ShowDropDown(rectangle, this);
 			JNSCK.SetCapture(this.calendar, setCapture);
 			MaskEdit maskEdit = this.ec as MaskEdit;
 			if (maskEdit != null)

@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			this.monthPopup.TabIndex = 0;
 			this.monthPopup.Size = new System.Drawing.Size(0, 0);
 			scrollTimer.Interval = 150;
-			scrollTimer.Tick += new EventHandler(a);
+			scrollTimer.Tick += new EventHandler(ScrollTimer_Tick);
 			this.BackColor = System.Drawing.SystemColors.Window;
 			this.Text = "MonthCalendarControl";
 		}
@@ -190,11 +190,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// exception from AddMonths past the DateTime range is swallowed, so scrolling just stops
 		/// at that limit.
 		/// </summary>
-		protected void a(object sender, System.EventArgs e)
+		protected void ScrollTimer_Tick(object sender, System.EventArgs e)
 		{
 			try
 			{
-				this.a(this.firstMonth.AddMonths(this.scrollMonths));
+				this.SetFirstMonth(this.firstMonth.AddMonths(this.scrollMonths));
 			}
 			catch
 			{
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					// the focus call instead.
 					CalendarDayCell day = this.DayAt(e.X, e.Y);
 					if (day != null)
-						f(false);
+						CloseDropDown(false);
 					else
 						StartRefocusTimer();
 				}
@@ -284,7 +284,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void SelectToday()
 		{
 			this.c(DateTime.Now.Date);
-			this.f(false);
+			this.CloseDropDown(false);
 		}
 		/// <summary>
 		/// Commits with noDate set, so l returns null to the owner.
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void SelectNone()
 		{
 			this.noDate = true;
-			this.f(false);
+			this.CloseDropDown(false);
 		}
 		/// <summary>
 		/// Checked in priority order: a pressed Today, a pressed None, range dragging, and hover
@@ -356,7 +356,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					// A click outside the control while it is dropped closes it as cancelled.
 					JNSCK.SetCapture(this, false);
-					this.f(true);
+					this.CloseDropDown(true);
 					return;
 				}
 
@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 							this.scrollMonths = step;
 						try
 						{
-							this.a (this.firstMonth.AddMonths(scrollMonths));
+							this.SetFirstMonth (this.firstMonth.AddMonths(scrollMonths));
 						}
 						catch{}
 					
@@ -674,13 +674,13 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			else
 			{
 				// Gets the Color For The Selected Items
-				brush1 = new SolidBrush(o().BackColor);
+				brush1 = new SolidBrush(GetSelectedFormatStyle().BackColor);
 
 				// Gets the Color For The Selected Items' Fore Colors
-				if (o().ForeColor.IsEmpty)
+				if (GetSelectedFormatStyle().ForeColor.IsEmpty)
 					brush4 = new SolidBrush(this.controlStyle.WindowTextColor);
 				else
-					brush4 = new SolidBrush(o().ForeColor);
+					brush4 = new SolidBrush(GetSelectedFormatStyle().ForeColor);
 			}
 
 			Brush brush3;
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// changed, reassigns every block's month and repaints.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName()]
-		public void a (System.DateTime date)
+		public void SetFirstMonth (System.DateTime date)
 		{
 			// load days of months
 			this.firstMonth = new System.DateTime(date.Year, date.Month, 1);
@@ -1202,7 +1202,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 
 			if (month != null)
-				this.a (((System.DateTime) month).AddMonths(-1 * popupMonthIndex));
+				this.SetFirstMonth (((System.DateTime) month).AddMonths(-1 * popupMonthIndex));
 
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
 		}
@@ -1284,7 +1284,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// if Sel Date < Current Displayed Dates
 			if (selectedDate < firstMonth)
 			{
-				this.a(new DateTime(selectedDate.Year, selectedDate.Month, 1)) ;
+				this.SetFirstMonth(new DateTime(selectedDate.Year, selectedDate.Month, 1)) ;
 				return ;
 			}
 
@@ -1299,7 +1299,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			if (selectedDate > max)
 			{
 				max = new DateTime(selectedDate.Year, selectedDate.Month, 1);
-				this.a(max);
+				this.SetFirstMonth(max);
 				return ;
 			}
 			InvalidateDate(selectedDate);
@@ -1480,14 +1480,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					break;
 				case Keys.Enter:
 					this.noDate = false;
-					this.f(false);
+					this.CloseDropDown(false);
 					break;
 				case Keys.F4:
 				case Keys.Alt | Keys.Up:
-					this.f(false);
+					this.CloseDropDown(false);
 					break;
 				case Keys.Escape:
-					this.f(true);
+					this.CloseDropDown(true);
 					break;
 				case Keys.Tab:
 					return false;
@@ -1532,7 +1532,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Creates the default selected style on first use, including after a null was assigned.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName()]
-		internal GridEXFormatStyle o()
+		internal GridEXFormatStyle GetSelectedFormatStyle()
 		{
 			if (this.selectedFormatStyle == null)
 				this.selectedFormatStyle = new GridEXFormatStyle(null, PredefinedStyle.SelectedFormatStyle);
@@ -1543,7 +1543,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// and Highlight.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName()]
-		internal void a (GridEXFormatStyle style)
+		internal void SetSelectedFormatStyle (GridEXFormatStyle style)
 		{
 			this.selectedFormatStyle = style;
 			if (this.selectedFormatStyle != null)
@@ -1562,7 +1562,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			if (msg.Msg == 0x1f)
 			{
 				// WM_CANCELMODE
-				f(true);
+				CloseDropDown(true);
 
 				base.WndProc(ref msg);
 			}
@@ -1603,7 +1603,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// low, it flips above when there is more room above, clamped at the top, or else its
 		/// height shrinks to fit below.
 		/// </summary>
-		internal void a(Rectangle bounds, IDropListOwner owner)
+		internal void ShowDropDown(Rectangle bounds, IDropListOwner owner)
 		{
 			this.isDroppedDown = true;
 			this.dropOwner = owner;
@@ -1675,7 +1675,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Does nothing unless dropped. It hides first, then tells the owner once whether the
 		/// choice was cancelled.
 		/// </summary>
-		internal void f(bool cancel)
+		internal void CloseDropDown(bool cancel)
 		{
 			if (!this.isDroppedDown)
 				return;
