@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
 				// taller than the client still takes the top slot instead of being pushed on to
 				// the next column without end.
 				if (pLocation.Y == cardSpacingValue)
-					drawing.awf = pLocation;
+					drawing.location = pLocation;
 				else
 				{
 					// Example with cardSpacingValue 10, spacing 0, card height 100 and client bottom 350: cards
@@ -106,7 +106,7 @@ namespace Janus.Windows.GridEX
 						tNoFirst = tNoFirst + 1;
 						pLocation.Y = cardSpacingValue;
 					}
-					drawing.awf = pLocation;
+					drawing.location = pLocation;
 				}
 
 				// width counts the cards taken as fully visible and is later used as the
@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX
                 formatStyle.Dispose();
 
                 if (pLocation.Y == cardSpacingValue)
-					last.awf = pLocation;
+					last.location = pLocation;
 				else
 				{
 					if (pLocation.Y + last.c() > clientRectangle.Bottom)
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
 						p = p + 1;
 						pLocation.Y = cardSpacingValue;
 					}
-					last.awf = pLocation;
+					last.location = pLocation;
 				}
 
 				if (pLocation.X == CardSpacing || pLocation.X + last.d() < clientRectangle.Right)
@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX
 					// When the card fits with room to spare and centerSingleCard is set, it is centred
 					// vertically. Example: client height 400 and card height 100 give Y = 150.
 					if (maxCardHeight + this.CardSpacing * 2 < ClientRectangle.Height && centerSingleCard)
-						last.awf = new Point(cardSpacingValue, (ClientRectangle.Height - last.c()) / 2);
+						last.location = new Point(cardSpacingValue, (ClientRectangle.Height - last.c()) / 2);
 				}
 				vq = 0;
 				base.ShowVerticalScrollBar(false);

@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 		// The data source manager (RootRow, RowManager, CheckedBehavior).
 		private Janus.Windows.GridEX.Data.GridEXDataSourceManager dataSourceManager;
 
-		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
+		// The drag-and-drop state of a header item (targetPosition, draggedItem, targetRow).
 		private HeaderDragImage headerDrag;
 
 		// The edit control container of the cell being edited.
@@ -73,9 +73,9 @@ namespace Janus.Windows.GridEX
 		private LayoutItem hotItemValue;
 		private SelectionMode selectionMode;
 		private GridEXOwnerDrawnArea ownerDrawnAreas;
-		private Timer aeq;
+		private Timer searchTimer;
 		private CellEditorContainer aev;
-		private string aep;
+		private string searchText;
 		private int maxCardHeight;
 		private bool expandableCards = true;
 		private LayoutRowInfoCollection bottomLayoutRows;

@@ -1,9 +1,9 @@
 /*
  * Gives the grid live feedback while a header is dragged, and maps points to grid elements. aa
- * runs on each drag step. It takes the layout row under the pointer and stores it in headerDrag.ajp. It
- * then compares that row with the dragged item in headerDrag.ajq and calls headerDrag.a with whether the drop is
+ * runs on each drag step. It takes the layout row under the pointer and stores it in headerDrag.targetRow. It
+ * then compares that row with the dragged item in headerDrag.draggedItem and calls headerDrag.a with whether the drop is
  * allowed. On header rows it scrolls sideways in 80-pixel steps near the edges. It also works out
- * a target position in headerDrag.ajo, where -1 means none, and a zero-width marker rectangle that is
+ * a target position in headerDrag.targetPosition, where -1 means none, and a zero-width marker rectangle that is
  * drawn in screen coordinates with headerDrag.DrawArrows. The public FromPoint and HitTest methods turn
  * the cursor position into client coordinates and look up the layout item under the point with
  * this.e.
@@ -33,7 +33,7 @@ namespace Janus.Windows.GridEX
         // items are released when it is laid out again), so the two are matched by kind, column, set and group.
         private bool IsDraggedHeader(LayoutItem item)
         {
-            LayoutItem dragged = headerDrag == null ? null : headerDrag.ajq;
+            LayoutItem dragged = headerDrag == null ? null : headerDrag.draggedItem;
             return dragged != null && item != null && item.ItemType == dragged.ItemType && item.Column == dragged.Column
                 && item.ColumnSet == dragged.ColumnSet && item.Group == dragged.Group;
         }
@@ -53,10 +53,10 @@ namespace Janus.Windows.GridEX
                 headerDrag.a(true);
                 return;
             }
-            // Later code reads the row through both row and headerDrag.ajp, so the two must stay the same
+            // Later code reads the row through both row and headerDrag.targetRow, so the two must stay the same
             // object for the rest of the call.
             LayoutRowInfo row = this.GetRowAt(pt);
-            headerDrag.ajp = row;
+            headerDrag.targetRow = row;
             if (row != null)
             {
                 int frozenX;
@@ -66,24 +66,24 @@ namespace Janus.Windows.GridEX
                         // A group-by box header can be dropped back onto the header row only when
                         // it carries a column (bau not null) and that column's table is the table
                         // of this row.
-                        if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                        if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            headerDrag.a(headerDrag.ajq.Column != null && row.Table == headerDrag.ajq.Column.Table);
+                            headerDrag.a(headerDrag.draggedItem.Column != null && row.Table == headerDrag.draggedItem.Column.Table);
                         }
-                        else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+                        else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
                         {
                             // A dragged column whose Position is below this.GetFrozenColumnCount() is accepted only
                             // while it is hidden. Any other column is accepted only on a header
                             // row of its own table.
-                            if (headerDrag.ajq.Column.Position < this.GetFrozenColumnCount())
-                                headerDrag.a(!headerDrag.ajq.Column.Visible);
+                            if (headerDrag.draggedItem.Column.Position < this.GetFrozenColumnCount())
+                                headerDrag.a(!headerDrag.draggedItem.Column.Visible);
                             else
-                                headerDrag.a(row.Table == headerDrag.ajq.Column.Table);
+                                headerDrag.a(row.Table == headerDrag.draggedItem.Column.Table);
                         }
                         else {
                             // Any remaining item type (a column set header) must belong to the
                             // row's table.
-                            headerDrag.a(row.Table == headerDrag.ajq.ColumnSet.Table);
+                            headerDrag.a(row.Table == headerDrag.draggedItem.ColumnSet.Table);
                         }
                         
                         // Once the drop is rejected, no scrolling and no marker work happens, and
@@ -168,14 +168,14 @@ namespace Janus.Windows.GridEX
 
                         // The target is reset before the scan, so it stays -1 if no header under
                         // the pointer fits the dragged item's kind.
-                        headerDrag.ajo = -1;
+                        headerDrag.targetPosition = -1;
                         foreach (LayoutItem column in row.items)
                         {
                             // Each cell's client rectangle is computed before the type test, so
                             // after the loop marker holds the last cell visited even when nothing
                             // matched.
                             marker = this.AdjustCalcRectangle(column.GetBounds(), column.Scrollable);
-                            if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader || headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                            if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader || headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
                             {
                                 if (column.ItemType == LayoutItemType.ColumnHeader &&
                                     marker.Contains(pt))
@@ -197,21 +197,21 @@ namespace Janus.Windows.GridEX
                                             // Reordering by target index is done only in
                                             // UseColumns layout. In any other cell layout mode,
                                             // dropping onto a column header is refused.
-                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                headerDrag.ajo = column.Column.Position + 1;
+                                                headerDrag.targetPosition = column.Column.Position + 1;
                                                 // A target index below this.GetFrozenColumnCount() is refused, so a
                                                 // column cannot be dropped in front of that
                                                 // boundary.
-                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
+                                                if (headerDrag.targetPosition < this.GetFrozenColumnCount())
                                                 {
-                                                    headerDrag.ajo = -1;
+                                                    headerDrag.targetPosition = -1;
                                                     headerDrag.a(false);
                                                 }
                                             }
                                             else
                                             {
-                                                headerDrag.ajo = -1;
+                                                headerDrag.targetPosition = -1;
                                                 headerDrag.a(false);
                                             }
                                         }
@@ -221,12 +221,12 @@ namespace Janus.Windows.GridEX
                                             // edge and the target is the column's own bcs, meaning
                                             // before it.
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                headerDrag.ajo = column.Column.Position;
-                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
+                                                headerDrag.targetPosition = column.Column.Position;
+                                                if (headerDrag.targetPosition < this.GetFrozenColumnCount())
                                                 {
-                                                    headerDrag.ajo = -1;
+                                                    headerDrag.targetPosition = -1;
                                                     headerDrag.a(false);
                                                 }
                                                 else if (this.GetFrozenColumnCount() != 0)
@@ -242,14 +242,14 @@ namespace Janus.Windows.GridEX
                                                     frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
-                                                        headerDrag.ajo = -1;
+                                                        headerDrag.targetPosition = -1;
                                                         headerDrag.a(false);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                headerDrag.ajo = -1;
+                                                headerDrag.targetPosition = -1;
                                                 headerDrag.a(false);
                                             }
                                         }
@@ -264,30 +264,30 @@ namespace Janus.Windows.GridEX
                                         if (marker.Right - pt.X > pt.X - marker.X)
                                         {
                                             marker = new Rectangle(marker.X, marker.Top, 0, marker.Height);
-                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                headerDrag.ajo = column.Column.Position + 1;
-                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
+                                                headerDrag.targetPosition = column.Column.Position + 1;
+                                                if (headerDrag.targetPosition < this.GetFrozenColumnCount())
                                                 {
-                                                    headerDrag.ajo = -1;
+                                                    headerDrag.targetPosition = -1;
                                                     headerDrag.a(false);
                                                 }
                                             }
                                             else
                                             {
-                                                headerDrag.ajo = -1;
+                                                headerDrag.targetPosition = -1;
                                                 headerDrag.a(false);
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                headerDrag.ajo = column.Column.Position;
-                                                if (headerDrag.ajo < this.GetFrozenColumnCount())
+                                                headerDrag.targetPosition = column.Column.Position;
+                                                if (headerDrag.targetPosition < this.GetFrozenColumnCount())
                                                 {
-                                                    headerDrag.ajo = -1;
+                                                    headerDrag.targetPosition = -1;
                                                     headerDrag.a(false);
                                                 }
                                                 else if (this.GetFrozenColumnCount() != 0)
@@ -302,14 +302,14 @@ namespace Janus.Windows.GridEX
                                                     frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
-                                                        headerDrag.ajo = -1;
+                                                        headerDrag.targetPosition = -1;
                                                         headerDrag.a(false);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                headerDrag.ajo = -1;
+                                                headerDrag.targetPosition = -1;
                                                 headerDrag.a(false);
                                             }
                                         }
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX
                                     break;
                                 }
                             }
-                            else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+                            else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader)
                             {
                                 // Column set headers are compared only with other column set
                                 // headers, and their targets use the set's Position. These targets
@@ -332,12 +332,12 @@ namespace Janus.Windows.GridEX
                                             if (pt.X - marker.X > marker.Right - pt.X)
                                             {
                                                 marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                                headerDrag.ajo = column.ColumnSet.Position + 1;
+                                                headerDrag.targetPosition = column.ColumnSet.Position + 1;
                                             }
                                             else
                                             {
                                                 marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                                headerDrag.ajo = column.ColumnSet.Position;
+                                                headerDrag.targetPosition = column.ColumnSet.Position;
                                             }
                                         }
                                         else
@@ -349,17 +349,17 @@ namespace Janus.Windows.GridEX
                                             if (marker.Right - pt.X > pt.X - marker.X)
                                             {
                                                 marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                                headerDrag.ajo = column.ColumnSet.Position + 1;
+                                                headerDrag.targetPosition = column.ColumnSet.Position + 1;
                                             }
                                             else
                                             {
                                                 marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                                headerDrag.ajo = column.ColumnSet.Position;
+                                                headerDrag.targetPosition = column.ColumnSet.Position;
                                             }
                                         }
                                     }
                                     else
-                                        headerDrag.ajo = -1;
+                                        headerDrag.targetPosition = -1;
                                     break;
                                 }
                             }
@@ -368,38 +368,38 @@ namespace Janus.Windows.GridEX
                         // layout. That covers UseColumns when Columns.a() returns null, and
                         // UseColumnSets with no visible set. The marker comes from cmz() and takes
                         // the dragged header's height.
-                        if (headerDrag.ajo == -1)
+                        if (headerDrag.targetPosition == -1)
                         {
-                            if (headerDrag.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumns &&
-                                headerDrag.ajp.Table.Columns.GetFirstVisibleColumn() == null)
+                            if (headerDrag.targetRow.Table.CellLayoutMode == CellLayoutMode.UseColumns &&
+                                headerDrag.targetRow.Table.Columns.GetFirstVisibleColumn() == null)
                             {
-                                headerDrag.ajo = 0;
-                                marker = headerDrag.ajp.GetBounds();
-                                marker.Height = headerDrag.ajq.Bounds.Height;
+                                headerDrag.targetPosition = 0;
+                                marker = headerDrag.targetRow.GetBounds();
+                                marker.Height = headerDrag.draggedItem.Bounds.Height;
                             }
-                            else if (headerDrag.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+                            else if (headerDrag.targetRow.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
                             {
                                 int visibleSets = 0;
-                                foreach (GridEXColumnSet cs in headerDrag.ajp.Table.ColumnSets)
+                                foreach (GridEXColumnSet cs in headerDrag.targetRow.Table.ColumnSets)
                                 {
                                     if (cs.Visible)
                                         visibleSets++;
                                 }
                                 if (visibleSets == 0)
                                 {
-                                    headerDrag.ajo = 0;
-                                    marker = headerDrag.ajp.GetBounds();
-                                    marker.Height = headerDrag.ajq.Bounds.Height;
+                                    headerDrag.targetPosition = 0;
+                                    marker = headerDrag.targetRow.GetBounds();
+                                    marker.Height = headerDrag.draggedItem.Bounds.Height;
                                 }
                             }
                         }
-                        if (headerDrag.ajo != -1)
+                        if (headerDrag.targetPosition != -1)
                         {
                             // A marker on either vertical edge of the dragged header itself, at
                             // the same top, means the drop would not move it, so the arrows are
                             // erased. Only a marker on another header, or at another height, is
                             // drawn.
-                            Rectangle col = this.AdjustCalcRectangle(headerDrag.ajq.GetBounds(), headerDrag.ajq.Scrollable);
+                            Rectangle col = this.AdjustCalcRectangle(headerDrag.draggedItem.GetBounds(), headerDrag.draggedItem.Scrollable);
                             if ((marker.X != col.X && marker.X != col.Right) || marker.Y != col.Y)
                             {
                                 // The marker's x is clamped into the client area before turning it
@@ -421,25 +421,25 @@ namespace Janus.Windows.GridEX
                     case LayoutRowType.GroupByBox:
                         // Only column headers and group-by box headers may be dropped into the
                         // group-by box. Acceptance starts from the AllowGroup of the table given
-                        // by headerDrag.ajq.a(). A column header also needs the column's own AllowGroup.
-                        if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader || headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                        // by headerDrag.draggedItem.a(). A column header also needs the column's own AllowGroup.
+                        if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader || headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            headerDrag.a(headerDrag.ajq.Table.AllowGroup);
-                            if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader &&
-                                !headerDrag.ajq.Column.AllowGroup)
+                            headerDrag.a(headerDrag.draggedItem.Table.AllowGroup);
+                            if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader &&
+                                !headerDrag.draggedItem.Column.AllowGroup)
                                 headerDrag.a(false);
                             // When the dragged item's table is the root table, or its parent table
                             // does not group by the item's column (CanGroupBy), the box row must belong
                             // to that same table. Otherwise it must belong to the parent table, or to
                             // RootTable when there is none.
-                            if (headerDrag.ajq.Table._IsRoot() || headerDrag.ajq.Table.ParentTable == null || headerDrag.ajq.Column == null || !headerDrag.ajq.Table.ParentTable.CanGroupBy(headerDrag.ajq.Column))
+                            if (headerDrag.draggedItem.Table._IsRoot() || headerDrag.draggedItem.Table.ParentTable == null || headerDrag.draggedItem.Column == null || !headerDrag.draggedItem.Table.ParentTable.CanGroupBy(headerDrag.draggedItem.Column))
                             {
-                                if (row.Table != headerDrag.ajq.Table)
+                                if (row.Table != headerDrag.draggedItem.Table)
                                     headerDrag.a(false);
                             }
                             else
                             {
-                                GridEXTable parentTable = headerDrag.ajq.Table.ParentTable;
+                                GridEXTable parentTable = headerDrag.draggedItem.Table.ParentTable;
                                 if (parentTable == null)
                                     parentTable = this.RootTable;
                                 if (parentTable != row.Table)
@@ -448,19 +448,19 @@ namespace Janus.Windows.GridEX
                         }
                         else
                             headerDrag.a(false);
-                        if (row != null && row.Table != null && headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+                        if (row != null && row.Table != null && headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
                         {
                             // When the row's table cannot group by the column, acceptance is
                             // worked out again, which can overturn the result above. The table
-                            // from headerDrag.ajq.Table.ParentTable must be null or the row's table; a null falls
+                            // from headerDrag.draggedItem.Table.ParentTable must be null or the row's table; a null falls
                             // back to row.azx. That table must not allow child-table groups,
                             // through an explicit False or a Default that inherits a false
                             // grid-level AllowChildTableGroups. The column must come from another
                             // table. Then both AllowGroup flags decide; in every other case the
                             // drop is refused.
-                            if (!row.Table.CanGroupBy(headerDrag.ajq.Column))
+                            if (!row.Table.CanGroupBy(headerDrag.draggedItem.Column))
                             {
-                                GridEXTable groupTable = headerDrag.ajq.Table.ParentTable;
+                                GridEXTable groupTable = headerDrag.draggedItem.Table.ParentTable;
 
                                 if (groupTable == null || groupTable == row.Table)
                                 {
@@ -470,9 +470,9 @@ namespace Janus.Windows.GridEX
                                         (groupTable.AllowChildTableGroups == InheritableBoolean.Default &&
                                         !this.AllowChildTableGroups))
                                     {
-                                        if (groupTable != headerDrag.ajq.Column.Table)
-                                            headerDrag.a(headerDrag.ajq.Table.AllowGroup &&
-                                                headerDrag.ajq.Column.AllowGroup);
+                                        if (groupTable != headerDrag.draggedItem.Column.Table)
+                                            headerDrag.a(headerDrag.draggedItem.Table.AllowGroup &&
+                                                headerDrag.draggedItem.Column.AllowGroup);
                                         else
                                             headerDrag.a(false);
                                     }
@@ -487,7 +487,7 @@ namespace Janus.Windows.GridEX
                         {
                             marker = Rectangle.Empty;
 
-                            headerDrag.ajo = -1;
+                            headerDrag.targetPosition = -1;
                             foreach (LayoutItem column in row.items)
                             {
                                 // In left-to-right layout the first group header whose right edge
@@ -503,13 +503,13 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
-                                                headerDrag.ajo = column.Group.Index;
+                                                headerDrag.targetPosition = column.Group.Index;
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            headerDrag.ajo = column.Group.Index + 1;
+                                            headerDrag.targetPosition = column.Group.Index + 1;
                                         }
                                         break;
                                     }
@@ -528,13 +528,13 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
-                                                headerDrag.ajo = column.Group.Index + 1;
+                                                headerDrag.targetPosition = column.Group.Index + 1;
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            headerDrag.ajo = column.Group.Index;
+                                            headerDrag.targetPosition = column.Group.Index;
                                         }
                                         break;
                                     }
@@ -544,29 +544,29 @@ namespace Janus.Windows.GridEX
                             // groups present the target is the last group's Index + 1. With none
                             // the target is 0 and the marker is taken from the GroupByBoxInfo
                             // item.
-                            if (headerDrag.ajo == -1)
+                            if (headerDrag.targetPosition == -1)
                             {
-                                headerDrag.ajo = headerDrag.ajp.Table.Groups.Count;
+                                headerDrag.targetPosition = headerDrag.targetRow.Table.Groups.Count;
 
                                 GridEXGroup lastGroup = null;
                                 LayoutItemType itemType = LayoutItemType.GroupByBoxInfo;
 
-                                if (headerDrag.ajp.Table.Groups.Count > 0)
+                                if (headerDrag.targetRow.Table.Groups.Count > 0)
                                 {
-                                    lastGroup = headerDrag.ajp.Table.Groups[headerDrag.ajp.Table.Groups.Count - 1];
+                                    lastGroup = headerDrag.targetRow.Table.Groups[headerDrag.targetRow.Table.Groups.Count - 1];
                                     itemType = LayoutItemType.GroupByBoxHeader;
-                                    headerDrag.ajo = lastGroup.Index + 1;
+                                    headerDrag.targetPosition = lastGroup.Index + 1;
                                 }
                                 else
                                 {
-                                    headerDrag.ajo = 0;
+                                    headerDrag.targetPosition = 0;
                                 }
 
 
                                 // The loop keeps the last matching cell. That is the last group's
                                 // header, or the info item when lastGroup is null because only the
                                 // info item has a null group, and its edge becomes the marker.
-                                foreach (LayoutItem cell in headerDrag.ajp.Items)
+                                foreach (LayoutItem cell in headerDrag.targetRow.Items)
                                 {
                                     if (cell.ItemType == itemType && cell.Group == lastGroup)
                                     {
@@ -586,11 +586,11 @@ namespace Janus.Windows.GridEX
                                     }
                                 }
                             }
-                            if (headerDrag.ajo != -1)
+                            if (headerDrag.targetPosition != -1)
                             {
                                 // A column header being dropped into the box always shows arrows
                                 // at the computed place.
-                                if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+                                if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
                                 {
                                     if (marker.X < 0)
                                         marker.X = 0;
@@ -599,16 +599,16 @@ namespace Janus.Windows.GridEX
                                     marker.Location = this.PointToScreen(marker.Location);
                                     headerDrag.DrawArrows(marker);
                                 }
-                                else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+                                else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
                                 {
                                     // A group header moved within its own table shows arrows only
                                     // when the target changes its order. For a group at Index 2,
                                     // targets 2 and 3 would leave it in place and are skipped. An
                                     // Index of -1 bypasses the second check.
-                                    if (headerDrag.ajq.Table == headerDrag.ajp.Table && headerDrag.ajq.Group.Index != headerDrag.ajo &&
-                                        (headerDrag.ajq.Group.Index + 1 != headerDrag.ajo || headerDrag.ajq.Group.Index == -1))
+                                    if (headerDrag.draggedItem.Table == headerDrag.targetRow.Table && headerDrag.draggedItem.Group.Index != headerDrag.targetPosition &&
+                                        (headerDrag.draggedItem.Group.Index + 1 != headerDrag.targetPosition || headerDrag.draggedItem.Group.Index == -1))
                                     {
-                                        Rectangle headerRect = this.AdjustCalcRectangle(headerDrag.ajq.GetBounds(), headerDrag.ajq.Scrollable);
+                                        Rectangle headerRect = this.AdjustCalcRectangle(headerDrag.draggedItem.GetBounds(), headerDrag.draggedItem.Scrollable);
                                         if (marker.X != headerRect.X && marker.X != headerRect.Right)
                                         {
                                             if (marker.X < 0)
@@ -626,7 +626,7 @@ namespace Janus.Windows.GridEX
                                         // A group header dragged in from another table's box
                                         // always shows arrows, because any target there is a real
                                         // move.
-                                        if (headerDrag.ajq.Table != headerDrag.ajp.Table)
+                                        if (headerDrag.draggedItem.Table != headerDrag.targetRow.Table)
                                         {
                                             if (marker.X < 0)
                                                 marker.X = 0;

@@ -448,7 +448,7 @@ namespace Janus.Windows.GridEX
             // each time.
             if (this.IncrementalSearchMode == IncrementalSearchMode.FirstCharacter)
             {
-                this.aep = string.Concat(c);
+                this.searchText = string.Concat(c);
                 int pos = this.Row;
                 if (pos < 0)
                 {
@@ -456,28 +456,28 @@ namespace Janus.Windows.GridEX
                 }
                 // If nothing matches from the current position, it searches again with a start of
                 // -1, the same value any negative current row is clamped to.
-                if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, pos, 1))
+                if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, pos, 1))
                 {
-                    this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1);
+                    this.Find(column, ConditionOperator.BeginsWith, this.searchText, -1, 1);
                 }
             }
             else
             {
                 // Stops a running timer so the five-second window restarts from this keystroke, or
                 // creates the timer on the first keystroke.
-                if (this.aeq != null)
+                if (this.searchTimer != null)
                 {
-                    this.aeq.Stop();
+                    this.searchTimer.Stop();
                 }
-                if (this.aeq == null)
+                if (this.searchTimer == null)
                 {
-                    this.aeq = new Timer();
-                    this.aeq.Interval = 5000;
-                    this.aeq.Tick += new EventHandler(SearchTimer_Tick);
+                    this.searchTimer = new Timer();
+                    this.searchTimer.Interval = 5000;
+                    this.searchTimer.Tick += new EventHandler(SearchTimer_Tick);
                 }
                 // Other modes add the character to the prefix: typing "b" then "o" searches "b"
                 // and then "bo".
-                this.aep = this.aep + c;
+                this.searchText = this.searchText + c;
                 bool sortedBySearchColumn = false;
                 // Looks for the case where there are no groups and the first sort key is the
                 // search column.
@@ -493,9 +493,9 @@ namespace Janus.Windows.GridEX
                 // miss clears the prefix so the next keystroke starts a fresh word.
                 if (sortedBySearchColumn)
                 {
-                    if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1))
+                    if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, -1, 1))
                     {
-                        this.aep = "";
+                        this.searchText = "";
                     }
                 }
                 else
@@ -507,26 +507,26 @@ namespace Janus.Windows.GridEX
                     {
                         pos = -1;
                     }
-                    if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, pos, 1))
+                    if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, pos, 1))
                     {
-                        if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1))
+                        if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, -1, 1))
                         {
-                            this.aep = "";
+                            this.searchText = "";
                         }
                     }
                 }
-                if (this.aeq != null)
+                if (this.searchTimer != null)
                 {
                     // An empty prefix disposes the timer and sets it to null, so the next
                     // keystroke creates a new one. A non-empty prefix restarts the countdown.
-                    if (this.aep.Length == 0)
+                    if (this.searchText.Length == 0)
                     {
-                        this.aeq.Dispose();
-                        this.aeq = null;
+                        this.searchTimer.Dispose();
+                        this.searchTimer = null;
                     }
                     else
                     {
-                        this.aeq.Start();
+                        this.searchTimer.Start();
                     }
                 }
             }
@@ -538,10 +538,10 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void SearchTimer_Tick(object sender, EventArgs e)
         {
-            this.aep = "";
-            this.aeq.Stop();
-            this.aeq.Dispose();
-            this.aeq = null;
+            this.searchText = "";
+            this.searchTimer.Stop();
+            this.searchTimer.Dispose();
+            this.searchTimer = null;
         }
         /// <summary>
         /// Same as the three-argument overload with no filter condition.

@@ -316,9 +316,9 @@ namespace Janus.Windows.GridEX
 			headerDrag.a(true);
 			graphics = headerDrag.GetGraphics();
 			Point mouseDownPoint = vz;
-			// aju keeps the press point relative to the header. Example: press at (150, 30) on a
+			// grabOffset keeps the press point relative to the header. Example: press at (150, 30) on a
 			// header at (100, 20) gives (50, 10).
-			headerDrag.aju = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
+			headerDrag.grabOffset = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
 			// Moving the bounds to the origin makes the item paint at the top-left of the drag
 			// image rather than at its grid position.
 			bounds.Offset(-bounds.X, -bounds.Y);
@@ -368,7 +368,7 @@ namespace Janus.Windows.GridEX
 			this.Update();
 			headerDrag.a(true);
 			graphics = headerDrag.GetGraphics();
-			headerDrag.aju = new Point(offsetX, offsetY);
+			headerDrag.grabOffset = new Point(offsetX, offsetY);
 			bounds.Offset(-bounds.X, -bounds.Y);
 			p();
 			item.Pressed = false;
@@ -455,17 +455,17 @@ namespace Janus.Windows.GridEX
 					// handling.
 					if (fieldChooser != null && fieldChooser.Visible && fieldChooser.IsMouseOver())
 					{
-						if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+						if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (headerDrag.ajq.Column.ShowInFieldChooser && headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+							if (headerDrag.draggedItem.Column.ShowInFieldChooser && headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 							{
-								headerDrag.ajq.Column.Visible = false;
+								headerDrag.draggedItem.Column.Visible = false;
 								droppedOnFieldChooser = true;
 							}
 						}
-						else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+						else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader)
 						{
-							headerDrag.ajq.ColumnSet.Visible = false;
+							headerDrag.draggedItem.ColumnSet.Visible = false;
 							droppedOnFieldChooser = true;
 						}
 					}
@@ -473,29 +473,29 @@ namespace Janus.Windows.GridEX
 					{
 						if (headerDrag.a())
 						{
-							if (headerDrag.ajp != null && headerDrag.ajo != -1)
+							if (headerDrag.targetRow != null && headerDrag.targetPosition != -1)
 							{
-								// Drop on a column header row with a valid position ajo.
-								if (headerDrag.ajp.rowType == LayoutRowType.ColumnHeader)
+								// Drop on a column header row with a valid position targetPosition.
+								if (headerDrag.targetRow.rowType == LayoutRowType.ColumnHeader)
 								{
-									if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+									if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group header dropped here first removes its group,
-										// then moves its column to ajo when the table uses
+										// then moves its column to targetPosition when the table uses
 										// plain columns; each step raises its own cancellable event.
-										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Table, GroupChangeAction.Remove, -1);
+										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Table, GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
 										{
 											removeArgs.Table.Groups.Remove(removeArgs.Group);
 											OnGroupsChanged(new GroupsChangedEventArgs(removeArgs.Table));
 										}
-										if (headerDrag.ajq.Group != null && headerDrag.ajq.Group.Column != null)
+										if (headerDrag.draggedItem.Group != null && headerDrag.draggedItem.Group.Column != null)
 										{
-											GridEXColumn groupColumn = headerDrag.ajq.Group.Column;
-											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && headerDrag.ajo != groupColumn.Position)
+											GridEXColumn groupColumn = headerDrag.draggedItem.Group.Column;
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && headerDrag.targetPosition != groupColumn.Position)
 											{
-												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, headerDrag.ajo);
+												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, headerDrag.targetPosition);
 												OnMovingColumn(moveArgs);
 												if (!moveArgs.Cancel)
 												{
@@ -513,56 +513,56 @@ namespace Janus.Windows.GridEX
 											}
 										}
 									}
-									else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+									else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader)
 									{
 										// Same index adjustment for column sets, but with no
 										// event: a drop at or before the current Position is used
 										// directly, later ones minus 1.
-										if (headerDrag.ajo <= headerDrag.ajq.ColumnSet.Position)
-											headerDrag.ajq.ColumnSet.Position = headerDrag.ajo;
+										if (headerDrag.targetPosition <= headerDrag.draggedItem.ColumnSet.Position)
+											headerDrag.draggedItem.ColumnSet.Position = headerDrag.targetPosition;
 										else
-											headerDrag.ajq.ColumnSet.Position = headerDrag.ajo - 1;
-										headerDrag.ajq.ColumnSet.Visible = true;
+											headerDrag.draggedItem.ColumnSet.Position = headerDrag.targetPosition - 1;
+										headerDrag.draggedItem.ColumnSet.Visible = true;
 									}
-									else if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (headerDrag.ajo != headerDrag.ajq.Column.Position || !headerDrag.ajq.Column.Visible))
+									else if (headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (headerDrag.targetPosition != headerDrag.draggedItem.Column.Position || !headerDrag.draggedItem.Column.Visible))
 									{
-										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(headerDrag.ajq.Column, headerDrag.ajo);
+										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(headerDrag.draggedItem.Column, headerDrag.targetPosition);
 										OnMovingColumn(columnMoveArgs);
 										if (!columnMoveArgs.Cancel)
 										{
-											if (columnMoveArgs.ProposedPosition < headerDrag.ajq.Column.Position)
-												headerDrag.ajq.Column.Position = columnMoveArgs.ProposedPosition;
-											else if (columnMoveArgs.ProposedPosition > headerDrag.ajq.Column.Position)
-												headerDrag.ajq.Column.Position = columnMoveArgs.ProposedPosition - 1;
-											headerDrag.ajq.Column.Visible = true;
-											OnColumnMoved(new ColumnActionEventArgs(headerDrag.ajq.Column));
+											if (columnMoveArgs.ProposedPosition < headerDrag.draggedItem.Column.Position)
+												headerDrag.draggedItem.Column.Position = columnMoveArgs.ProposedPosition;
+											else if (columnMoveArgs.ProposedPosition > headerDrag.draggedItem.Column.Position)
+												headerDrag.draggedItem.Column.Position = columnMoveArgs.ProposedPosition - 1;
+											headerDrag.draggedItem.Column.Visible = true;
+											OnColumnMoved(new ColumnActionEventArgs(headerDrag.draggedItem.Column));
 										}
 									}
 								}
-								else if (headerDrag.ajp.rowType == LayoutRowType.GroupByBox)
+								else if (headerDrag.targetRow.rowType == LayoutRowType.GroupByBox)
 								{
 									// A column with a CustomGroup turns the dragged item into a
 									// group-by-box header for that group and clears bau, so the
 									// group-by-box header branch below handles it.
-									if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader && headerDrag.ajq.Column.CustomGroup != null)
+									if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader && headerDrag.draggedItem.Column.CustomGroup != null)
 									{
-										headerDrag.ajq.ItemType = LayoutItemType.GroupByBoxHeader;
-										headerDrag.ajq.Group = new GridEXGroup(headerDrag.ajq.Column.CustomGroup);
-										headerDrag.ajq.Column = null;
+										headerDrag.draggedItem.ItemType = LayoutItemType.GroupByBoxHeader;
+										headerDrag.draggedItem.Group = new GridEXGroup(headerDrag.draggedItem.Column.CustomGroup);
+										headerDrag.draggedItem.Column = null;
 									}
-									if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+									if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
 									{
-										GridEXGroup newGroup = new GridEXGroup(headerDrag.ajq.Column);
+										GridEXGroup newGroup = new GridEXGroup(headerDrag.draggedItem.Column);
 										// A new group keeps the column's sort order unless that is
 										// None; it goes to the target row's table, or to the
 										// column's own table when that one cannot group by the
 										// column.
-										if (headerDrag.ajq.Column.SortOrder != SortOrder.Unsorted)
-											newGroup.SortOrder = headerDrag.ajq.Column.SortOrder;
-										GridEXTable targetTable = headerDrag.ajp.Table;
-										if (!targetTable.CanGroupBy(headerDrag.ajq.Column))
-											targetTable = headerDrag.ajq.Column.Table;
-										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, headerDrag.ajo);
+										if (headerDrag.draggedItem.Column.SortOrder != SortOrder.Unsorted)
+											newGroup.SortOrder = headerDrag.draggedItem.Column.SortOrder;
+										GridEXTable targetTable = headerDrag.targetRow.Table;
+										if (!targetTable.CanGroupBy(headerDrag.draggedItem.Column))
+											targetTable = headerDrag.draggedItem.Column.Table;
+										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, headerDrag.targetPosition);
 										OnGroupsChanging(addArgs);
 										if (!addArgs.Cancel)
 										{
@@ -570,28 +570,28 @@ namespace Janus.Windows.GridEX
 											OnGroupsChanged(new GroupsChangedEventArgs(targetTable));
 										}
 									}
-									else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+									else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group with no table but a CustomGroup is inserted into
 										// azx; a group already in azx is moved there with
 										// Groups.a.
-										if (headerDrag.ajq.Group.Table == null && headerDrag.ajq.Group.CustomGroup != null)
+										if (headerDrag.draggedItem.Group.Table == null && headerDrag.draggedItem.Group.CustomGroup != null)
 										{
-											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajp.Table, GroupChangeAction.Add, headerDrag.ajo);
+											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.targetRow.Table, GroupChangeAction.Add, headerDrag.targetPosition);
 											OnGroupsChanging(customAddArgs);
 											if (!customAddArgs.Cancel)
 											{
-												headerDrag.ajp.Table.Groups.Insert(customAddArgs.ProposedPosition, headerDrag.ajq.Group);
+												headerDrag.targetRow.Table.Groups.Insert(customAddArgs.ProposedPosition, headerDrag.draggedItem.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(customAddArgs.Table));
 											}
 										}
-										else if (headerDrag.ajq.Group.Table == headerDrag.ajp.Table)
+										else if (headerDrag.draggedItem.Group.Table == headerDrag.targetRow.Table)
 										{
-											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajp.Table, GroupChangeAction.Move, headerDrag.ajo);
+											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.targetRow.Table, GroupChangeAction.Move, headerDrag.targetPosition);
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												headerDrag.ajp.Table.Groups.Move(moveGroupArgs.ProposedPosition, headerDrag.ajq.Group);
+												headerDrag.targetRow.Table.Groups.Move(moveGroupArgs.ProposedPosition, headerDrag.draggedItem.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -601,56 +601,56 @@ namespace Janus.Windows.GridEX
 											// and a new group for bau with the same sort order is
 											// added to azx. The two events are separate, so one
 											// can be cancelled while the other applies.
-											GridEXGroup movedGroup = new GridEXGroup(headerDrag.ajq.Column, headerDrag.ajq.Group.SortOrder);
-											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
+											GridEXGroup movedGroup = new GridEXGroup(headerDrag.draggedItem.Column, headerDrag.draggedItem.Group.SortOrder);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Group.Table, GroupChangeAction.Remove, -1);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												headerDrag.ajq.Group.Table.Groups.Remove(headerDrag.ajq.Group);
+												headerDrag.draggedItem.Group.Table.Groups.Remove(headerDrag.draggedItem.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
-											changeArgs = new GroupsChangingEventArgs(movedGroup, headerDrag.ajp.Table, GroupChangeAction.Add, headerDrag.ajo);
+											changeArgs = new GroupsChangingEventArgs(movedGroup, headerDrag.targetRow.Table, GroupChangeAction.Add, headerDrag.targetPosition);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												headerDrag.ajp.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
+												headerDrag.targetRow.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 										}
 									}
 								}
 							}
-							else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+							else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
 							{
 								// A valid drop with no target position ungroups a group header and
 								// shows its column, hides a column header released outside the
 								// column header area, or hides a column set in UseColumnSets mode.
-								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
+								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Group.Table, GroupChangeAction.Remove, -1);
 								OnGroupsChanging(ungroupArgs);
 								if (!ungroupArgs.Cancel)
 								{
-									if (headerDrag.ajq.Column != null)
-										headerDrag.ajq.Column.Visible = true;
-									if (headerDrag.ajq.Group != null && headerDrag.ajq.Group.Table != null)
+									if (headerDrag.draggedItem.Column != null)
+										headerDrag.draggedItem.Column.Visible = true;
+									if (headerDrag.draggedItem.Group != null && headerDrag.draggedItem.Group.Table != null)
 									{
-										headerDrag.ajq.Group.Table.Groups.Remove(headerDrag.ajq.Group);
+										headerDrag.draggedItem.Group.Table.Groups.Remove(headerDrag.draggedItem.Group);
 										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
 									}
 								}
 							}
-							else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+							else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (headerDrag.ajq.Column.ShowInFieldChooser && headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
-									headerDrag.ajq.Column.Visible = false;
+								if (headerDrag.draggedItem.Column.ShowInFieldChooser && headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+									headerDrag.draggedItem.Column.Visible = false;
 							}
-							else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader && headerDrag.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+							else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader && headerDrag.draggedItem.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
 							{
-								headerDrag.ajq.ColumnSet.Visible = false;
+								headerDrag.draggedItem.ColumnSet.Visible = false;
 							}
 						}
-						else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader && headerDrag.ajq.Group.Table != null)
+						else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader && headerDrag.draggedItem.Group.Table != null)
 						{
-							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
+							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Group.Table, GroupChangeAction.Remove, -1);
 							OnGroupsChanging(removeGroupArgs);
 							if (!removeGroupArgs.Cancel)
 							{
@@ -660,9 +660,9 @@ namespace Janus.Windows.GridEX
 								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
 							}
 						}
-						else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader && headerDrag.ajq.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader && headerDrag.draggedItem.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 						{
-							headerDrag.ajq.Column.Visible = false;
+							headerDrag.draggedItem.Column.Visible = false;
 						}
 					}
 				}

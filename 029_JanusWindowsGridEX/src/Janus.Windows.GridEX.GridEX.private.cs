@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
 				}
 				foreach (Internal.CardLayoutInfo item in cardLayouts)
 				{
-					if (item.cardColumn == 1 && item.awf.Y == cardSpacingValue)
+					if (item.cardColumn == 1 && item.location.Y == cardSpacingValue)
 					{
 						return item.GetRowPosition();
 					}
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
 				// taller than the client area.
 				if (point.Y == cardSpacingValue)
 				{
-					cardItem.awf = point;
+					cardItem.location = point;
 				}
 				else
 				{
@@ -250,7 +250,7 @@ namespace Janus.Windows.GridEX
 						columnIndex++;
 						point.Y = cardSpacingValue;
 					}
-					cardItem.awf = point;
+					cardItem.location = point;
 				}
 				// The card keeps its column index, which the early-return check above reads on
 				// later calls. i decreases, so layout proceeds toward row 0.

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		// The column of cards the card stands in, and its location.
 		internal int cardColumn;
-		internal Point awf;
+		internal Point location;
 
 		internal CardLayoutInfo(LayoutRowType rowType, GridEXTable table)
 		{
@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX.Internal
 		// An item rectangle in the card, moved to the card's location.
 		public Rectangle GetItemRect(Rectangle rect)
 		{
-			rect.Offset(this.awf);
+			rect.Offset(this.location);
 			return rect;
 		}
 
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX.Internal
 		// The bounds of the card.
 		internal Rectangle GetBounds()
 		{
-			return new Rectangle(this.awf, this.cardSize);
+			return new Rectangle(this.location, this.cardSize);
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX.Internal
                 return false;
             }
             this.ov.a(card);
-            card.awf = new Point(this.left, this.startTop);
+            card.location = new Point(this.left, this.startTop);
             this.startTop += card.c() + this.cardSpace;
             return true;
         }

@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 height = 0x2710;
             }
-            base.ajq = item;
+            base.draggedItem = item;
             this.bounds = new Rectangle(0, 0, width, height);
             this.headerImage = new Bitmap(width, height, graphics);
             IntPtr screenDC = UnsafeNativeMethods.GetDC(IntPtr.Zero);
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX.Internal
                 position = Cursor.Position;
                 int y = position.Y;
                 screenDC = UnsafeNativeMethods.GetDC(IntPtr.Zero);
-                Point point = new Point(x - base.aju.X, y - base.aju.Y);
+                Point point = new Point(x - base.grabOffset.X, y - base.grabOffset.Y);
                 backgroundDC = UnsafeNativeMethods.CreateCompatibleDC(screenDC);
                 oldBitmap = UnsafeNativeMethods.SelectObject(backgroundDC, this.backgroundBitmap);
                 int offsetX;

@@ -13,16 +13,16 @@ namespace Janus.Windows.GridEX.Internal
 
 		#region Members
 
-		internal LayoutRowInfo ajp = null;
-		internal int ajo = -1;
-		internal LayoutItem ajq = null;
+		internal LayoutRowInfo targetRow = null;
+		internal int targetPosition = -1;
+		internal LayoutItem draggedItem = null;
 
 		private Rectangle bounds = Rectangle.Empty;
 		private Bitmap drawBitmap = null;
 		private Bitmap backBitmap = null;
 		private Point location = Point.Empty;
 		private Bitmap savedBitmap = null;
-		internal Point aju = new Point(0, 0);
+		internal Point grabOffset = new Point(0, 0);
 		private bool canDrop;
 
 		#endregion
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		private void Initialize(Graphics graphics, LayoutItem item, int width, int height)
 		{
-			this.ajq = item;
+			this.draggedItem = item;
 			this.bounds = new Rectangle(0, 0, width, height);
 			this.backBitmap = new Bitmap(width, height, PixelFormat.Format48bppRgb);
 			this.drawBitmap = new Bitmap(width, height, PixelFormat.Format48bppRgb);
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX.Internal
 			Point cursorPosition = Cursor.Position;
 			x = cursorPosition.X;
 			y = Cursor.Position.Y;
-			newLocation = new Point(x - this.aju.X, y - this.aju.Y);
+			newLocation = new Point(x - this.grabOffset.X, y - this.grabOffset.Y);
 			this.location = newLocation;
 		}
 
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX.Internal
 				else
 				{
 					this.EraseArrows();
-					this.ajo = -1;
+					this.targetPosition = -1;
 					Cursor.Current = Cursors.No;
 				}
 			}
