@@ -455,21 +455,21 @@ namespace Janus.Windows.GridEX
             InvalidateSelectedRows();
         }
         /// <summary>
-        /// Empty when xd is false or vw is below 1. Otherwise it is the full-width top band of the
-        /// client area, vw pixels tall; a 400x300 client with vw 28 gives (0,0,400,28).
+        /// Empty when xd is false or groupByBoxHeight is below 1. Otherwise it is the full-width top band of the
+        /// client area, groupByBoxHeight pixels tall; a 400x300 client with groupByBoxHeight 28 gives (0,0,400,28).
         /// </summary>
         private Rectangle ClientRectangleGroupByBox
         {
             get
             {
                 // Only table view lays out (and paints) the group-by box; the card views keep the height a table
-                // layout left in vw.
-                if (!xd || vw < 1 || viewMode != View.TableView)
+                // layout left in groupByBoxHeight.
+                if (!xd || groupByBoxHeight < 1 || viewMode != View.TableView)
                     return Rectangle.Empty;
                 else
                 {
                     Rectangle rect = this.ClientRectangle;
-                    rect.Height = vw;
+                    rect.Height = groupByBoxHeight;
                     return rect;
                 }
             }
@@ -1199,9 +1199,9 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Builds the root table's header layout with a temporary Graphics and returns the left
-        /// edge of the leftmost visible column or empty header to the right of vg, in vg's
-        /// coordinates. With vg 100, offset 10 and headers at X 50, 130 and 200, it returns 120.
-        /// Returns vg + 20 when there is no root table or no such header.
+        /// edge of the leftmost visible column or empty header to the right of horizontalScrollOffset, in horizontalScrollOffset's
+        /// coordinates. With horizontalScrollOffset 100, offset 10 and headers at X 50, 130 and 200, it returns 120.
+        /// Returns horizontalScrollOffset + 20 when there is no root table or no such header.
         /// </summary>
         private int GetNextVisibleColumnPosition()
         {
@@ -1220,10 +1220,10 @@ namespace Janus.Windows.GridEX
                         if (item.Scrollable)
                         {
                             Rectangle rect = item.GetBounds();
-                            // Item X values include the offset from b(layout), so vg is shifted by
+                            // Item X values include the offset from b(layout), so horizontalScrollOffset is shifted by
                             // that offset before comparing, and the offset is removed from the
                             // result.
-                            if (rect.X > vg + workOffsetValue)
+                            if (rect.X > horizontalScrollOffset + workOffsetValue)
                             {
                                 // Keeps the leftmost candidate: a later header replaces it only
                                 // when it lies strictly to its left.
@@ -1240,7 +1240,7 @@ namespace Janus.Windows.GridEX
             g.Dispose();
 
             if (nextVisibleColumnPosition == -1)
-                return vg + 20;
+                return horizontalScrollOffset + 20;
             else
                 return nextVisibleColumnPosition;
         }

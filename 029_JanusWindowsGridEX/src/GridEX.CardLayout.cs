@@ -28,13 +28,13 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.IGridEXHost, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Must run before maxCardHeight is read. It sets vj and refills cardLayouts from the row at firstRowIndex onward,
+		/// Must run before maxCardHeight is read. It sets layoutCurrent and refills cardLayouts from the row at firstRowIndex onward,
 		/// stopping once a new column would start past the client's right edge, so only cards that
 		/// begin on screen are built.
 		/// </summary>
 		private void PerformCalcCardsSize(Graphics g)
 		{
-			vj = true;
+			layoutCurrent = true;
 
             if (cardLayouts == null)
                 cardLayouts = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
@@ -185,7 +185,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void PerformCalcRowSize(Graphics g)
 		{
-			vj = true;
+			layoutCurrent = true;
 
 			if (RootTable == null)
 				return;
@@ -318,9 +318,9 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void JNSSetVScrolling(int offset)
 		{
-			// vj is set by both layout passes; while it is false, t() is called first, before maxCardHeight is
+			// layoutCurrent is set by both layout passes; while it is false, t() is called first, before maxCardHeight is
 			// used as the limit.
-			if (!vj)
+			if (!layoutCurrent)
 				t();
 
 			int maxOffset = maxCardHeight + cardSpacingValue * 2;
@@ -344,7 +344,7 @@ namespace Janus.Windows.GridEX
 		}
 
         /// <summary>
-        /// Rebuilds yx with one slot per whole card step that fits in the client width. It fills
+        /// Rebuilds cardSeparatorLines with one slot per whole card step that fits in the client width. It fills
         /// the slots with 2-pixel-wide rectangles only when allowCardSizing is set.
         /// </summary>
         private void JNSAdjustVirtualVerticalScroll(int width)
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX
             int count;
             Rectangle clientRect = ClientRectangle;
             count = clientRect.Width / width;
-            yx = new Rectangle[count];
+            cardSeparatorLines = new Rectangle[count];
             if (allowCardSizing && count > 0)
             {
                 int line = 0;
@@ -365,7 +365,7 @@ namespace Janus.Windows.GridEX
                     pos += width + CardSpacing;
                     if (pos >= ClientRectangle.Right)
                         break;
-                    yx[line] = new Rectangle(pos, CardSpacing, 2, ClientRectangle.Height - CardSpacing);
+                    cardSeparatorLines[line] = new Rectangle(pos, CardSpacing, 2, ClientRectangle.Height - CardSpacing);
                     line = line + 1;
                 }
             }

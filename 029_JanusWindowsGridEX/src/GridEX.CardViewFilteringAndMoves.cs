@@ -1100,29 +1100,29 @@ namespace Janus.Windows.GridEX
             FocusGridOrEditor();
         }
         /// <summary>
-        /// Syncs fx with currentGridEXRow, only when fx is set. A root-table row passes its RecordPosition and
+        /// Syncs recordNavigatorControl with currentGridEXRow, only when recordNavigatorControl is set. A root-table row passes its RecordPosition and
         /// whether it is the new record (the navigator then shows the position button). A child-table
         /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.coc and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
-            if (fx != null)
+            if (recordNavigatorControl != null)
             {
                 if (currentGridEXRow != null && currentGridEXRow.Table != null)
                 {
                     if (currentGridEXRow.Table == RootTable)
                     {
-                        fx.Item = currentGridEXRow.GetJanusRow().RecordPosition;
-                        fx.ShowPositionButton = currentGridEXRow.RowType == RowType.NewRecord;
+                        recordNavigatorControl.Item = currentGridEXRow.GetJanusRow().RecordPosition;
+                        recordNavigatorControl.ShowPositionButton = currentGridEXRow.RowType == RowType.NewRecord;
                     }
                     else
                     {
-                        fx.ShowPositionButton = false;
-                        fx.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
+                        recordNavigatorControl.ShowPositionButton = false;
+                        recordNavigatorControl.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
                     }
                 }
                 else
-                    fx.Item = -1;
+                    recordNavigatorControl.Item = -1;
             }
         }
         /// <summary>

@@ -36,8 +36,8 @@ namespace Janus.Windows.GridEX
 			xu = true;
 			EnsureVisible();
 			// Exceptions from t() are swallowed so they cannot stop the edit from starting; t()
-			// runs only while vj is false.
-			if (!vj)
+			// runs only while layoutCurrent is false.
+			if (!layoutCurrent)
 			{
 				try
 				{

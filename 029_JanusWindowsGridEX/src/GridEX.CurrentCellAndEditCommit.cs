@@ -1122,13 +1122,13 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing while ya is set or vj is false. The style comes from b for the filter row
+		/// Does nothing while ya is set or layoutCurrent is false. The style comes from b for the filter row
 		/// and from a for other rows; with refreshList and child items (buttons), their visibility is
 		/// refreshed (UpdateButtonsVisibility) and the item repainted first.
 		/// </summary>
 		private void updateEditControl(bool refreshList)
 		{
-			if (ya != null || !vj)
+			if (ya != null || !layoutCurrent)
 				return;
 			if (editContainer != null && currentGridEXRow != null && currentGridEXColumn != null)
 			{

@@ -57,14 +57,14 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private int ScrollPosition
       {
-         get { return vg; }
+         get { return horizontalScrollOffset; }
          set
          {
             if (value < 0)
             {
                value = 0;
             }
-            if (value != vg)
+            if (value != horizontalScrollOffset)
             {
                if (!needPaintCache)
                {
@@ -83,12 +83,12 @@ namespace Janus.Windows.GridEX
                   PaintGridEX();
                }
 
-               int oldPos = vg;
-               vg = value;
-               // The view painter may adjust the requested offset, so vg takes the
+               int oldPos = horizontalScrollOffset;
+               horizontalScrollOffset = value;
+               // The view painter may adjust the requested offset, so horizontalScrollOffset takes the
                // painter's actual offset.
-               ViewPainter.Scroll(vg);
-               vg = ViewPainter.HorizontalScrollOffset;
+               ViewPainter.Scroll(horizontalScrollOffset);
+               horizontalScrollOffset = ViewPainter.HorizontalScrollOffset;
                if (!isDesiredSize
                    && ViewPainter.HorizontalScrollOffset !=
                    oldPos)

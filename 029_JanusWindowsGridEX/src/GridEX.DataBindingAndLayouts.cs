@@ -271,9 +271,9 @@ namespace Janus.Windows.GridEX
                }
             }
 
-            if (fx != null)
+            if (recordNavigatorControl != null)
             {
-               fx.ItemCount = RecordCount;
+               recordNavigatorControl.ItemCount = RecordCount;
             }
 
             OnRowCountChanged(EventArgs.Empty);
@@ -475,7 +475,7 @@ namespace Janus.Windows.GridEX
          UpdateRecords();
          // The grid's table list (the root table and its child tables, av()) is rebuilt with the layout.
          av();
-         vg = 0;
+         horizontalScrollOffset = 0;
          vq = 0;
          if (fieldChooser != null)
          {
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.GridEX
                }
 
                viewMode = value;
-               vg = 0;
+               horizontalScrollOffset = 0;
                vq = 0;
 
                // The root table's layout, with its auto-size widths, is built again for the new view, and
@@ -1208,7 +1208,7 @@ namespace Janus.Windows.GridEX
             // In table view this is the pixel offset. In the other views it is the first row
             // index.
             if (View == View.TableView)
-               return vg;
+               return horizontalScrollOffset;
             else return FirstRow;
          }
          set
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.GridEX
 
       /// <summary>
       /// Converts layout coordinates to client coordinates. Left to right, table view shifts left
-      /// by vg, and other views shift to the client's left edge and up by vq, but
+      /// by horizontalScrollOffset, and other views shift to the client's left edge and up by vq, but
       /// only when moveScroll is true.
       /// </summary>
       private Rectangle AdjustCalcRectangle(Rectangle parm1, bool moveScroll)
@@ -1337,7 +1337,7 @@ namespace Janus.Windows.GridEX
             {
                if (moveScroll)
                {
-                  parm1.Offset(-vg, 0);
+                  parm1.Offset(-horizontalScrollOffset, 0);
                }
             }
             else
@@ -1355,7 +1355,7 @@ namespace Janus.Windows.GridEX
             parm1.X = parm1.X - ClientRectangle.Left;
             if (moveScroll)
             {
-               parm1.Offset(-vg, 0);
+               parm1.Offset(-horizontalScrollOffset, 0);
             }
          }
          else if (moveScroll)
@@ -1378,7 +1378,7 @@ namespace Janus.Windows.GridEX
          {
             if (moveScroll)
             {
-               parm1.Offset(-vg, 0);
+               parm1.Offset(-horizontalScrollOffset, 0);
             }
          }
          else

@@ -68,8 +68,8 @@ namespace Janus.Windows.GridEX
 				// the record status. This happens before DataSource is cleared.
 				this.BoundCurrencyManager = null; // unregister event handlers for currency manager
 				DataSource = null;
-				if (fx != null)
-					fx.Dispose();
+				if (recordNavigatorControl != null)
+					recordNavigatorControl.Dispose();
 				// Removes the child controls from the grid after their owners have released them.
 				this.Controls.Clear();
 			}
@@ -262,10 +262,10 @@ namespace Janus.Windows.GridEX
 					}
 
 					this.UpdateRecords();
-					if (fx != null)
+					if (recordNavigatorControl != null)
 					{
 						// The record navigator can be used only while a manager is attached.
-						fx.Enabled = this.currencyManager != null;
+						recordNavigatorControl.Enabled = this.currencyManager != null;
 					}
 
 					// forceFetching is set only in the Bound branch, so OnCurrencyManagerBound

@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX
 		private int cardSpacingValue = 12;
 		private int cardInnerSpacing;
 		private bool suspendEnsureVisible;
-		private bool vj;
+		private bool layoutCurrent;
 		private bool yk;
 		private int wf;
 		private LayoutRowInfoCollection topLayoutRows;
@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX
 		private int zd = 4;
 		private GridEXFormatStyle aau;
 		private bool showErrors = true;
-		private int vg;
+		private int horizontalScrollOffset;
 		private GridEXFormatStyle linkFormatStyle;
 		private GridEXTableCollection xv;
 		private int dragSelectionStartRow = -1; // the row where a drag selection in the row-select area began; -1 for none
@@ -168,7 +168,7 @@ namespace Janus.Windows.GridEX
 		private InheritableBoolean hideColumnsWhenGrouped = InheritableBoolean.False;
 		private bool afm;
 		private Janus.Windows.Common.JanusApplicationSettings afq;
-		private Rectangle[] yx;
+		private Rectangle[] cardSeparatorLines;
 		private PRIREREL wa;
 		private GridLineStyle gridLineStyleValue;
 		private bool allowCardSizing = true;
@@ -189,7 +189,7 @@ namespace Janus.Windows.GridEX
 		private IncrementalSearchMode incrementalSearchMode;
 		private string cellToolTipText = "";
 		private GridEXColumn searchColumn;
-		private int vw;
+		private int groupByBoxHeight;
 		private int vi;
 		private bool centerSingleCard;
 		private bool xm;
@@ -221,14 +221,14 @@ namespace Janus.Windows.GridEX
 		private bool aff;
 		private bool afg;
 		private bool saveSettings;
-		private Rectangle afv;
+		private Rectangle invalidatedArea;
 		private ImageSource imageSource = ImageSource.ExternalImageList;
 		private int vp;
 		private bool xc;
 		private bool aez;
 		private bool uo;
 		private int wv;
-		private Point vz;
+		private Point headerPressPoint;
 		private int us;
 			// The item whose tooltip shows, and the item under the mouse that is drawn hot.
 		private LayoutItem toolTipItem;

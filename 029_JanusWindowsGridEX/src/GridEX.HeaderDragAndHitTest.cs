@@ -113,10 +113,10 @@ namespace Janus.Windows.GridEX
                         }
                         if (scrollBack)
                         {
-                            // Back-scrolling needs the pointer inside the client area and the scroll value vg
-                            // above zero. Each step moves the scroll value vg back by 80, so 200
+                            // Back-scrolling needs the pointer inside the client area and the scroll value horizontalScrollOffset
+                            // above zero. Each step moves the scroll value horizontalScrollOffset back by 80, so 200
                             // becomes 120.
-                            if (pt.X > 0 && this.vg > 0)
+                            if (pt.X > 0 && this.horizontalScrollOffset > 0)
                             {
                                 // The arrows and the drag header image are erased before scrolling
                                 // and Update repaints at once, so neither is left behind on the
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                                 // place.
                                 headerDrag.EraseArrows();
                                 headerDrag.EraseHeader();
-                                this.ScrollHorizontallyTo(this.vg - 80);
+                                this.ScrollHorizontallyTo(this.horizontalScrollOffset - 80);
                                 this.Update();
                                 headerDrag.Move();
                             }
@@ -144,15 +144,15 @@ namespace Janus.Windows.GridEX
                             {
                                 int tableWidth = row.Table.GetTableWidth();
                                 // Scrolls only while part of the table lies past the visible
-                                // width. Example: tableWidth 1000, client width 700, vg 250 gives
+                                // width. Example: tableWidth 1000, client width 700, horizontalScrollOffset 250 gives
                                 // 750 > 700, so newPos is 330. Since 1000 - 330 = 670 is less than
                                 // 700, newPos is clamped to 300, which lines the table end up with
                                 // the client edge.
-                                if (tableWidth - this.vg > this.ClientRectangle.Width)
+                                if (tableWidth - this.horizontalScrollOffset > this.ClientRectangle.Width)
                                 {
                                     headerDrag.EraseArrows();
                                     headerDrag.EraseHeader();
-                                    int newPos = this.vg + 80;
+                                    int newPos = this.horizontalScrollOffset + 80;
                                     if (tableWidth - newPos < this.ClientRectangle.Width)
                                     {
                                         newPos = tableWidth - this.ClientRectangle.Width;
@@ -835,9 +835,9 @@ namespace Janus.Windows.GridEX
             if (!this.ClientRectangle.Contains(x, y))
                 return GridArea.None;
 
-            // this.t() is called again and again until vj becomes true, so the lookup below runs
-            // only once vj is set.
-            while (!vj)
+            // this.t() is called again and again until layoutCurrent becomes true, so the lookup below runs
+            // only once layoutCurrent is set.
+            while (!layoutCurrent)
             {
                 this.t();
             }

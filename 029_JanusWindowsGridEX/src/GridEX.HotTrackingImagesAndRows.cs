@@ -516,11 +516,11 @@ namespace Janus.Windows.GridEX
 				return true;
 			}
 
-			// Moving out of the drag area around the press point vz (twice the system drag size, as wp)
+			// Moving out of the drag area around the press point headerPressPoint (twice the system drag size, as wp)
 			// starts the header drag. The drag image is made only when the pressed header may be
 			// dragged (wv 1), and wv is reset in every case.
 			Size dragSize = SystemInformation.DragSize;
-			if (pressedLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
+			if (pressedLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(headerPressPoint.X - dragSize.Width, headerPressPoint.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
 			{
 				int tmpRet = wv;
 				wv = 0;
@@ -599,7 +599,7 @@ namespace Janus.Windows.GridEX
                 case LayoutItemType.Connector:
                     return true;
                 case LayoutItemType.Cell:
-                    if (!jnsc.Table.ShouldDisplayRowHeaders && 7 - (clientX + vg) > 0 && jnsc.LayoutRow.GridEXRow != null)
+                    if (!jnsc.Table.ShouldDisplayRowHeaders && 7 - (clientX + horizontalScrollOffset) > 0 && jnsc.LayoutRow.GridEXRow != null)
                         return true;
                     return false;
                 default:

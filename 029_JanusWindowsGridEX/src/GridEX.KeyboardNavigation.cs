@@ -1400,7 +1400,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Does nothing after disposal, or for a row outside -1 to RowCount - 1 unless it is -2
-        /// with filterModeValue not FilterMode.None. It calls t() repeatedly until vj is true. Rows other than
+        /// with filterModeValue not FilterMode.None. It calls t() repeatedly until layoutCurrent is true. Rows other than
         /// -1 and -2 that q rejects become FirstRow when at or above firstRowIndex, and otherwise go to
         /// o(row).
         /// </summary>
@@ -1411,7 +1411,7 @@ namespace Janus.Windows.GridEX
 
             if (!(row >= -1 && row < RowCount || row == -2 && filterModeValue != FilterMode.None))
                 return;
-            while (!vj)
+            while (!layoutCurrent)
                 t();
 
             if (row != -1 && row != -2 && !IsPositionShown(row))
@@ -1486,7 +1486,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Negative rows are ignored, so -1 and -2 are never scrolled to in card views. After the
-        /// same wait on vj as the table routine, a row that r rejects becomes FirstRow when it is
+        /// same wait on layoutCurrent as the table routine, a row that r rejects becomes FirstRow when it is
         /// before firstRowIndex, and otherwise goes to p(row).
         /// </summary>
         private void EnsureCardVisible(int row, GridEXColumn column)
@@ -1494,7 +1494,7 @@ namespace Janus.Windows.GridEX
             if (row < 0 || row >= RowCount)
                 return;
 
-            while (!vj)
+            while (!layoutCurrent)
                 t();
 
             if (!IsCardShown(row))

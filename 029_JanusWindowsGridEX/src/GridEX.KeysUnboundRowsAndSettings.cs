@@ -5,7 +5,7 @@
  * KeyDown event first and does its built-in work only when no handler set Handled, so user
  * handlers can cancel it. The row-adding methods refuse Bound mode and wrap each new data row with
  * g before returning it. Layout settings go through an in-memory layout file to a settings object
- * that bE creates on first use and keeps per SettingsKey. Repaint areas build up in afv, which bF,
+ * that bE creates on first use and keeps per SettingsKey. Repaint areas build up in invalidatedArea, which bF,
  * bH and OnInvalidated share.
  */
 using Janus.Data;
@@ -835,14 +835,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// afv is the repaint area built up since it was last reset; b stores into it, and
+		/// invalidatedArea is the repaint area built up since it was last reset; b stores into it, and
 		/// Rectangle.Empty resets it.
 		/// </summary>
-		private Rectangle bG() => afv;
+		private Rectangle bG() => invalidatedArea;
 
 	    private void b(Rectangle invalidRect)
 	    {
-	        afv = invalidRect;
+	        invalidatedArea = invalidRect;
 	    }
 
 	    private void bH()

@@ -702,11 +702,11 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Returns the bounds of the card showing the given row position. It first calls t()
-        /// repeatedly until vj is true.
+        /// repeatedly until layoutCurrent is true.
         /// </summary>
         public Rectangle GetCardBounds(int rowPosition)
         {
-            while (!this.vj)
+            while (!this.layoutCurrent)
             {
                 this.t();
             }
@@ -962,8 +962,8 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                // Until vj is true the base cursor is returned and no hit testing runs.
-                if (!this.vj)
+                // Until layoutCurrent is true the base cursor is returned and no hit testing runs.
+                if (!this.layoutCurrent)
                     return base.Cursor;
                 Cursor cursor = this.GetCursorAtMouse();
                 if (cursor == null)

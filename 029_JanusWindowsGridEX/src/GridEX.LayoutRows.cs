@@ -37,8 +37,8 @@ namespace Janus.Windows.GridEX
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
-        /// Measures the group-by band at the top of the client area and stores its height in vw.
-        /// When the box is hidden or there is no root table, vw becomes 0 and nothing is measured,
+        /// Measures the group-by band at the top of the client area and stores its height in groupByBoxHeight.
+        /// When the box is hidden or there is no root table, groupByBoxHeight becomes 0 and nothing is measured,
         /// so later code sees an empty band. The height is returned so the caller can move its top
         /// coordinate down by that amount.
         /// </summary>
@@ -48,13 +48,13 @@ namespace Janus.Windows.GridEX
             int top = ClientRectangle.Top;
             if (!GroupByBoxVisible || null == RootTable)
             {
-                vw = 0;
+                groupByBoxHeight = 0;
                 return height;
             }
             // layoutRows and the current top go to the five-argument overload, which supplies the
             // height; in the layout pass the list given here is topLayoutRows.
             height = LayoutGroupByBox(layoutRows, graphics, RootTable, xm, top);
-            vw = height;
+            groupByBoxHeight = height;
             return height;
         }
 
@@ -82,19 +82,19 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Lays the rows out until the layout is current (vj), as a press does, so that items painted outside the
+        /// Lays the rows out until the layout is current (layoutCurrent), as a press does, so that items painted outside the
         /// paint pass (a dragged header's image, the field chooser's list) find the layout their painting reads.
         /// </summary>
         internal void p()
         {
-            while (!vj)
+            while (!layoutCurrent)
                 t();
         }
 
         /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index firstRowIndex and stop
         /// once top reaches vt. With measureAll true, firstRowIndex is set to 0 and the bottom edge no longer
-        /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
+        /// stops the loop, so every remaining row is laid out. layoutCurrent starts true and ends false when
         /// the pass stops early after a change in horizontal scrollbar state.
         /// </summary>
         private void a(Graphics graphics, bool measureAll)
@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX
             // header, filter or top new-record row is placed.
             vs = 0;
             GridEXTable previousTable = RootTable;
-            vj = true;
+            layoutCurrent = true;
             int top = ClientRectangle.Top;
             Rectangle clientBounds = ClientRectangle;
             // vt is the lower limit for data rows. It starts at the client bottom and shrinks by
@@ -160,7 +160,7 @@ namespace Janus.Windows.GridEX
 
                 // A table wider than the client area scrolls only the part to the right of the
                 // frozen width. For example, vi = 1200, client width 800 and frozenWidth 150 give
-                // visibleWidth 650, and base.a receives 0, 1049, 650 and vg.
+                // visibleWidth 650, and base.a receives 0, 1049, 650 and horizontalScrollOffset.
                 if (vi > clientBounds.Width)
                 {
                     // The frozen width starts with xf for each group, then adds the widths of the
@@ -199,16 +199,16 @@ namespace Janus.Windows.GridEX
                         }
                     }
                     int visibleWidth = clientBounds.Width - frozenWidth;
-                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, vg);
-                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), vj is cleared and the pass
+                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, horizontalScrollOffset);
+                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), layoutCurrent is cleared and the pass
                     // returns right after changing the scrollbar state, leaving the rows unbuilt.
                     if (!base.IsHorizontalScrollBarVisible)
                     {
-                        vj = false;
+                        layoutCurrent = false;
                     }
                     base.ShowHorizontalScrollBar(true);
                     base.HorizontalScrollBar.SmallChange = 8;
-                    if (!vj)
+                    if (!layoutCurrent)
                     {
                         return;
                     }
@@ -220,10 +220,10 @@ namespace Janus.Windows.GridEX
                     this.ScrollHorizontallyTo(0);
                     if (base.IsHorizontalScrollBarVisible)
                     {
-                        vj = false;
+                        layoutCurrent = false;
                     }
                     base.ShowHorizontalScrollBar(false);
-                    if (!vj)
+                    if (!layoutCurrent)
                     {
                         return;
                     }

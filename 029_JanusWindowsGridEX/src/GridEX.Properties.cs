@@ -315,7 +315,7 @@ namespace Janus.Windows.GridEX
 			this.Update();
 			headerDrag.a(true);
 			graphics = headerDrag.GetGraphics();
-			Point mouseDownPoint = vz;
+			Point mouseDownPoint = headerPressPoint;
 			// grabOffset keeps the press point relative to the header. Example: press at (150, 30) on a
 			// header at (100, 20) gives (50, 10).
 			headerDrag.grabOffset = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
@@ -712,17 +712,17 @@ namespace Janus.Windows.GridEX
 			wh.d = -1;
 		}
 
-		// The card column whose right separator line (yx, laid out while cards can be sized) lies under the point: the
+		// The card column whose right separator line (cardSeparatorLines, laid out while cards can be sized) lies under the point: the
 		// line after the first column gives 0; -1 when the point is on no line.
 		private int GetCardColumnSeparatorAt(int x, int y)
 		{
-			if (yx == null)
+			if (cardSeparatorLines == null)
 				return -1;
-			for (int line = 0; line < yx.Length; line++)
+			for (int line = 0; line < cardSeparatorLines.Length; line++)
 			{
-				if (yx[line].IsEmpty)
+				if (cardSeparatorLines[line].IsEmpty)
 					continue;
-				if (this.AdjustCalcRectangle(yx[line], false).Contains(x, y))
+				if (this.AdjustCalcRectangle(cardSeparatorLines[line], false).Contains(x, y))
 					return line;
 			}
 			return -1;
@@ -739,11 +739,11 @@ namespace Janus.Windows.GridEX
 				x = wh.c;
 			if (x == wh.d)
 				return;
-			// The lines in yx are passed to JNSCK.a at the old width before the separator lines are
+			// The lines in cardSeparatorLines are passed to JNSCK.a at the old width before the separator lines are
 			// laid out again for the new width, and again afterwards.
 			if (wh.d != -1)
 			{
-				foreach (Rectangle line in yx)
+				foreach (Rectangle line in cardSeparatorLines)
 				{
 					Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
 				cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
 			this.JNSAdjustVirtualVerticalScroll(cardWidth);
 			wh.d = x;
-			foreach (Rectangle line in yx)
+			foreach (Rectangle line in cardSeparatorLines)
 			{
 				Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 				Point lineTop = this.PointToScreen(lineBounds.Location);
@@ -881,7 +881,7 @@ namespace Janus.Windows.GridEX
 				x = wh.c;
 			if (wh.d != -1)
 			{
-				foreach (Rectangle line in yx)
+				foreach (Rectangle line in cardSeparatorLines)
 				{
 					Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);

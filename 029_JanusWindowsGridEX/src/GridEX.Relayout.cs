@@ -47,10 +47,10 @@ namespace Janus.Windows.GridEX
 				position = maximum;
 			if (position < 0)
 				position = 0;
-			if (position == this.vg)
+			if (position == this.horizontalScrollOffset)
 				return;
-			int oldPosition = this.vg;
-			this.vg = position;
+			int oldPosition = this.horizontalScrollOffset;
+			this.horizontalScrollOffset = position;
 			base.HorizontalScrollBar.Value = position;
 			this.t();
 			if (!this.TryFastHorizontalScroll(oldPosition, position))

@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
 		private int GetPreviousColumnScrollPosition()
 		{
 			// A value of -1 means no usable column edge was found, and at the end it becomes a
-			// fixed 20-pixel step back from vg.
+			// fixed 20-pixel step back from horizontalScrollOffset.
 			int position = -1;
 			// This Graphics is used only to build the header layout row and is disposed before the
 			// result is returned.
@@ -55,8 +55,8 @@ namespace Janus.Windows.GridEX
 				Rectangle bounds;
 
 				// Only column and empty headers whose baq flag is set take part. next records any
-				// header whose right edge passes vg, and previous keeps the header starting
-				// furthest right among those that begin before vg + offset.
+				// header whose right edge passes horizontalScrollOffset, and previous keeps the header starting
+				// furthest right among those that begin before horizontalScrollOffset + offset.
 				foreach (Janus.Windows.GridEX.Internal.LayoutItem co in rl.items)
 				{
 					if (co.ItemType == Internal.LayoutItemType.ColumnHeader ||
@@ -65,12 +65,12 @@ namespace Janus.Windows.GridEX
 						if (co.Scrollable)
 						{
 							bounds = co.GetBounds();
-							if (bounds.Right > vg)
+							if (bounds.Right > horizontalScrollOffset)
 								next = co;
 
-							// Example: with vg = 300, offset = 0 and headers starting at 0, 120
+							// Example: with horizontalScrollOffset = 300, offset = 0 and headers starting at 0, 120
 							// and 250, the header at 250 wins and 250 is returned.
-							if (bounds.X < vg + offset)
+							if (bounds.X < horizontalScrollOffset + offset)
 							{
 								if (previous != null && previous.GetBounds().X >= bounds.X)
 									continue;
@@ -83,7 +83,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				// If no header starts before the position, the result is 0. If no header reaches
-				// past vg, the result falls back to vg - 20.
+				// past horizontalScrollOffset, the result falls back to horizontalScrollOffset - 20.
 				if (previous == null)
 					position = 0;
 				else if (next == null)
@@ -93,7 +93,7 @@ namespace Janus.Windows.GridEX
 			g.Dispose();
 
 			if (position == -1)
-				return vg - 20;
+				return horizontalScrollOffset - 20;
 			return position;
 		}
 
@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
 
 				previousLayoutRows = bodyLayoutRows.Clone();
 				this.TopIndex = newFirstRow;
-				vj = false;
+				layoutCurrent = false;
 				ValidateWindow();
 				this.a(aft.Graphics);
 				if (previousLayoutRows != null)
@@ -355,7 +355,7 @@ namespace Janus.Windows.GridEX
 
 				previousLayoutRows = bodyLayoutRows.Clone();
 				this.TopIndex = newFirstRow;
-				vj = false;
+				layoutCurrent = false;
 				t();
 				if (previousLayoutRows != null)
 				{
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			while (!vj)
+			while (!layoutCurrent)
 				t();
 
 			wk = e.Button;

@@ -197,14 +197,14 @@ namespace Janus.Windows.GridEX
 			return null;
 		}
 
-		// Keeps the point a header was pressed at (vz), where its drag image is grabbed.
+		// Keeps the point a header was pressed at (headerPressPoint), where its drag image is grabbed.
 		private void SetDragStartPoint(int x, int y)
 		{
-			this.vz = new System.Drawing.Point(x, y);
+			this.headerPressPoint = new System.Drawing.Point(x, y);
 		}
 
 		// The horizontal scroll position of the next column, the counterpart of GetPreviousColumnScrollPosition: the
-		// start of the first scrollable column header that begins past vg, less the frozen part; 20 pixels on from vg
+		// start of the first scrollable column header that begins past horizontalScrollOffset, less the frozen part; 20 pixels on from horizontalScrollOffset
 		// when no header follows.
 		private int GetNextColumnScrollPosition()
 		{
@@ -220,13 +220,13 @@ namespace Janus.Windows.GridEX
 					if ((co.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader || co.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.EmptyHeader) && co.Scrollable)
 					{
 						int x = co.GetBounds().X - offset;
-						if (x > this.vg && (position == -1 || x < position))
+						if (x > this.horizontalScrollOffset && (position == -1 || x < position))
 							position = x;
 					}
 				}
 				g.Dispose();
 			}
-			return position == -1 ? this.vg + 20 : position;
+			return position == -1 ? this.horizontalScrollOffset + 20 : position;
 		}
 	}
 }

@@ -712,10 +712,10 @@ namespace Janus.Windows.GridEX
 					break;
 				case ColumnAutoSizeMode.DiaplayedCells:
 				case ColumnAutoSizeMode.DisplayedCellsAndHeader:
-					// The displayed-cell modes call the layout pass a(graph) repeatedly until vj is set,
+					// The displayed-cell modes call the layout pass a(graph) repeatedly until layoutCurrent is set,
 					// then take the Janus row of every item in bodyLayoutRows that belongs to the column's
 					// table and has a GridEXRow.
-					while (!vj)
+					while (!layoutCurrent)
 						a(graph);
 					foreach (LayoutRowInfo item in bodyLayoutRows)
 					{

@@ -156,8 +156,8 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private int a(Graphics g, int rowIndex)
         {
-			// Keeps calling t() until vj is true before cardLayouts and firstRowIndex are read.
-			while (!vj)
+			// Keeps calling t() until layoutCurrent is true before cardLayouts and firstRowIndex are read.
+			while (!layoutCurrent)
 			{
 				this.t();
 			}
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
 			{
 				return true;
 			}
-			while (!vj)
+			while (!layoutCurrent)
 			{
 				this.t();
 			}
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool IsCardShown(int position)
 		{
-			while (!vj)
+			while (!layoutCurrent)
 			{
 				this.t();
 			}
@@ -511,15 +511,15 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// After refreshing dataSourceManager, it shows fx's add-new button as the root table allows new records, only when both RootTable and fx
+		/// After refreshing dataSourceManager, it shows recordNavigatorControl's add-new button as the root table allows new records, only when both RootTable and recordNavigatorControl
 		/// exist, then calls Relayout().
 		/// </summary>
 		internal void au()
 		{
 			dataSourceManager.Refresh(false);
-            if (RootTable != null && fx != null)
+            if (RootTable != null && recordNavigatorControl != null)
             {
-                this.fx.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
+                this.recordNavigatorControl.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
             }
 			this.Relayout();
 		}
@@ -876,12 +876,12 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing until vj is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
+		/// Does nothing until layoutCurrent is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
 		/// without the margin h() adds, and bottomLayoutRows is not searched.
 		/// </summary>
 		private void InvalidateSelectedRows()
 		{
-			if (!this.vj)
+			if (!this.layoutCurrent)
 			{
 				return;
 			}

@@ -6,7 +6,7 @@
  * drawn. Internal helpers such as ShowsRowHeaders turn each stored setting into a plain bool for
  * the rest of the control. Some settings, such as AllowAddNew, GroupTotals, GroupMode and
  * NewRowPosition, are not stored here at all but forwarded to dataSourceManager through JNSEB.a conversions. The
- * cell queries first call t() until vj is set, then find the row's layout item and map its
+ * cell queries first call t() until layoutCurrent is set, then find the row's layout item and map its
  * rectangle with a(...) before comparing it with ClientRectangle.
  */
 namespace Janus.Windows.GridEX
@@ -888,21 +888,21 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Parts "Record" and "of" give "Record|of". With no fx the result is an empty string, not
+        /// Parts "Record" and "of" give "Record|of". With no recordNavigatorControl the result is an empty string, not
         /// "|".
         /// </summary>
         private string GetRecordNavigatorText()
         {
-            if (this.fx != null)
+            if (this.recordNavigatorControl != null)
             {
-                return this.fx.FirstText + '|' + this.fx.OfText;
+                return this.recordNavigatorControl.FirstText + '|' + this.recordNavigatorControl.OfText;
             }
             return string.Empty;
         }
         /// <summary>
         /// Splits at the first '|': "Record|of" stores "Record" and "of", and "A|B|C" stores "A"
         /// and "B|C". A value without '|' gets one appended, so "Record" yields "Record" and an
-        /// empty second part, and null becomes "|", giving two empty parts. When fx is null the
+        /// empty second part, and null becomes "|", giving two empty parts. When recordNavigatorControl is null the
         /// parsing still runs but nothing is stored.
         /// </summary>
         private void SetRecordNavigatorText(string value)
@@ -914,10 +914,10 @@ namespace Janus.Windows.GridEX
             int index = value.IndexOf('|');
             string labelText = value.Substring(0, index);
             string labelOf = value.Substring(index + 1);
-            if (this.fx != null)
+            if (this.recordNavigatorControl != null)
             {
-                this.fx.FirstText = labelText;
-                this.fx.OfText = labelOf;
+                this.recordNavigatorControl.FirstText = labelText;
+                this.recordNavigatorControl.OfText = labelOf;
             }
         }
         /// <summary>
@@ -1341,9 +1341,9 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public bool IsCellVisible(int rowPosition, GridEXColumn column)
         {
-            // Calls t() repeatedly until vj becomes true, so the layout exists before any lookup;
+            // Calls t() repeatedly until layoutCurrent becomes true, so the layout exists before any lookup;
             // GetCellBounds starts the same way.
-            while (!this.vj)
+            while (!this.layoutCurrent)
             {
                 this.t();
             }
@@ -1405,7 +1405,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public Rectangle GetCellBounds(int rowPosition, GridEXColumn column)
         {
-            while (!this.vj)
+            while (!this.layoutCurrent)
             {
                 this.t();
             }

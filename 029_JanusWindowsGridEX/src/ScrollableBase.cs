@@ -160,16 +160,16 @@ namespace Janus.Windows.GridEX
 			int verticalWidth = vertical ? barWidth : 0;
 			// The record navigator shares the horizontal scroll bar's row, at its start, and shows the row
 			// even when no horizontal scroll bar does.
-			bool navigator = this.recordNavigator && this.fx != null;
+			bool navigator = this.recordNavigator && this.recordNavigatorControl != null;
 			int navigatorWidth = 0;
 			if (navigator)
 			{
-				this.fx.OnRightToLeftChanged();
-				navigatorWidth = Math.Min(this.fx.Width, Math.Max(0, rect.Width - verticalWidth));
+				this.recordNavigatorControl.OnRightToLeftChanged();
+				navigatorWidth = Math.Min(this.recordNavigatorControl.Width, Math.Max(0, rect.Width - verticalWidth));
 			}
 			int horizontalHeight = horizontal ? barWidth : 0;
 			if (navigator)
-				horizontalHeight = Math.Max(horizontalHeight, this.fx.Height);
+				horizontalHeight = Math.Max(horizontalHeight, this.recordNavigatorControl.Height);
 			if (vertical)
 			{
 				int x = this.IsRightToLeft() ? rect.Left : rect.Right - verticalWidth;
@@ -180,13 +180,13 @@ namespace Janus.Windows.GridEX
 				int x = this.IsRightToLeft() ? rect.Left + verticalWidth : rect.Left + navigatorWidth;
 				this.horizontalScrollBar.Bounds = new Rectangle(x, rect.Bottom - horizontalHeight, Math.Max(0, rect.Width - verticalWidth - navigatorWidth), horizontalHeight);
 			}
-			if (navigator && this.fx.IsHandleCreated)
+			if (navigator && this.recordNavigatorControl.IsHandleCreated)
 			{
 				int x = this.IsRightToLeft() ? rect.Right - navigatorWidth : rect.Left;
-				this.fx.Location = new Point(x, rect.Bottom - horizontalHeight);
+				this.recordNavigatorControl.Location = new Point(x, rect.Bottom - horizontalHeight);
 			}
-			if (this.fx != null)
-				this.fx.Visible = navigator;
+			if (this.recordNavigatorControl != null)
+				this.recordNavigatorControl.Visible = navigator;
 			this.verticalScrollBar.Visible = vertical;
 			this.horizontalScrollBar.Visible = horizontal;
 			this.verticalScrollBarShown = vertical;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 
 		// The record navigator the derived control hands in (SetRecordNavigator), shown while RecordNavigator is
 		// set; its buttons and position box hand their actions on to the control.
-		internal RecordNavigator fx;
+		internal RecordNavigator recordNavigatorControl;
 		private bool recordNavigator;
 
 		[Category("Behavior"), DefaultValue(false), Description("Indicates whether the record navigator should be shown.")]
@@ -278,7 +278,7 @@ namespace Janus.Windows.GridEX
 
 		internal void SetRecordNavigator(RecordNavigator navigator)
 		{
-			this.fx = navigator;
+			this.recordNavigatorControl = navigator;
 			navigator.TabStop = false;
 			navigator.Visible = false;
 			navigator.Click += new NavigatorButtonEventHandler(this.OnNavigatorClick);
@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
 
 		private void OnNavigatorMoveToRow(object sender, EventArgs e)
 		{
-			this.OnNavigatorMoveToRow(this.fx.Item);
+			this.OnNavigatorMoveToRow(this.recordNavigatorControl.Item);
 		}
 
 		// The navigator sizes itself once it has a handle and whenever its texts, count or buttons change; it is placed
