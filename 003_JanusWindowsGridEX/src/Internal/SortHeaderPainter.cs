@@ -125,11 +125,11 @@ namespace Janus.Windows.GridEX.Internal
 			Image image = null;
             if (direction == SortOrder.Ascending)
             {
-                image = JNSCK.FillImageBackground(SortHeaderPainter.GetSortGlyph(JNSBX._156_1310_A_SortAscending(), true), Color.Magenta);
+                image = JNSCK.FillImageBackground(SortHeaderPainter.GetSortGlyph(GridImageBitmaps._156_1310_A_SortAscending(), true), Color.Magenta);
             }
 			else if (direction == SortOrder.Descending)
 			{
-                image = JNSCK.FillImageBackground(SortHeaderPainter.GetSortGlyph(JNSBX._156_1310_A_SortDescending(), false), Color.Magenta);
+                image = JNSCK.FillImageBackground(SortHeaderPainter.GetSortGlyph(GridImageBitmaps._156_1310_A_SortDescending(), false), Color.Magenta);
 			}
 			if (image != null)
 			{

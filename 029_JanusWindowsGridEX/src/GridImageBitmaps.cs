@@ -1,10 +1,10 @@
 namespace Janus.Windows.GridEX
 {
-    internal class JNSBX
+    internal class GridImageBitmaps
     {
         private static System.Resources.ResourceManager resourceMan;
         private static System.Globalization.CultureInfo resourceCulture;
-        internal JNSBX()
+        internal GridImageBitmaps()
         {
         }
         internal static System.Resources.ResourceManager ResourceManager
