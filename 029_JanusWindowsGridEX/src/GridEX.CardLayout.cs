@@ -384,11 +384,11 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Uses yo as the card width.
+		/// Uses cardWidthValue as the card width.
 		/// </summary>
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
 		{
-			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, yo);
+			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidthValue);
 		}
 
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)

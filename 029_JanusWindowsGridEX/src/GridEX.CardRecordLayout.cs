@@ -1,7 +1,7 @@
 /*
  * Lays out one grid record as a card, made of LayoutItem rectangles held in a LayoutRowInfo.
- * GetRowLayout first builds the caption strip when yz is set: the caption, an optional expand box
- * when yy is set, and an optional selector square. When the card is open, or yy is off, it then
+ * GetRowLayout first builds the caption strip when cardHeaders is set: the caption, an optional expand box
+ * when expandableCards is set, and an optional selector square. When the card is open, or expandableCards is off, it then
  * walks each visible column set three times. The first pass finds caption widths, the second finds
  * row heights, and the third places header and cell rectangles left to right and top to bottom.
  * Every record it lays out writes CardRealWidth and CardRealHeight onto the shared GridEXColumn
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Returns positioned items for one record, with SizeRowTotal as the card's total size.
         /// Field items are produced only when expanded is true, the root table has an inner group,
-        /// or yy is false. Otherwise the result holds just the caption strip. rowWidth is raised by
+        /// or expandableCards is false. Otherwise the result holds just the caption strip. rowWidth is raised by
         /// one while fields are laid out, so the returned width equals the width passed in; without
         /// fields it is one less.
         /// </summary>
@@ -66,8 +66,8 @@ namespace Janus.Windows.GridEX
             layoutRow.GridEXRow = row;
 
             int captionHeight = 0;
-            // When yz is false, captionHeight stays 0 and the fields start yr pixels from the top.
-            if ( this.yz )
+            // When cardHeaders is false, captionHeight stays 0 and the fields start cardInnerSpacing pixels from the top.
+            if ( this.cardHeaders )
             {
                 // The caption is measured only when it has text and a caption configuration
                 // exists. The available width is four pixels less than the row, the line count is
@@ -94,16 +94,16 @@ namespace Janus.Windows.GridEX
                 if( this.RootTable.Columns.CardCaptionTextColumn != null )
                 {
                     // Text from the caption column's cell replaces the caption text. It is
-                    // replaced again below when aes is set and this row holds the current cell.
+                    // replaced again below when showErrors is set and this row holds the current cell.
                     item.CardCaptionText = row.Cells[this.RootTable.Columns.CardCaptionTextColumn.Index].Text;
                 }
-                if ( this.aes && this.HasCurrentCell( row))
+                if ( this.showErrors && this.HasCurrentCell( row))
                 {
                     item.CardCaptionText = this.CurrentCellCaptionText;
                 }
                 layoutRow.items.Add( item );
 
-                if ( yy )
+                if ( expandableCards )
                 {
                     // The expand box is a square with the caption's height, set 2 pixels in from
                     // the right edge. For example, rowWidth 200 and captionHeight 21 give X = 177.
@@ -143,15 +143,15 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            // Fields begin below the caption plus a yr gap. FieldsOnly adds one more pixel.
-            int topOffset = captionHeight + this.yr;
+            // Fields begin below the caption plus a cardInnerSpacing gap. FieldsOnly adds one more pixel.
+            int topOffset = captionHeight + this.cardInnerSpacing;
             if(this.CardViewGridlines == CardViewGridlines.FieldsOnly)
             {
                 topOffset++;
             }
-            int leftOffset = this.yr;
+            int leftOffset = this.cardInnerSpacing;
 
-            if ( expanded || this.RootTable.Groups.HasInnerGroup || !yy)
+            if ( expanded || this.RootTable.Groups.HasInnerGroup || !expandableCards)
             {
                 rowWidth++;
                 // Iterate through each column and show the columns.
@@ -396,8 +396,8 @@ namespace Janus.Windows.GridEX
                     // Once row heights are calculated, re-iterate through columns to set heights.
                     for ( int setRowCounter = 0; setRowCounter < this.RootTable.ColumnSetRowCount; setRowCounter++ )
                     {
-                        // Placement restarts at the left edge, yr pixels in, for every set row.
-                        leftOffset = this.yr;
+                        // Placement restarts at the left edge, cardInnerSpacing pixels in, for every set row.
+                        leftOffset = this.cardInnerSpacing;
                         for ( int setColumnCounter = 0; setColumnCounter < columnSet.ColumnCount; setColumnCounter++ )
                         {
                             GridEXColumn column = columnSet[ setRowCounter, setColumnCounter ];
@@ -410,14 +410,14 @@ namespace Janus.Windows.GridEX
                                     // Calculate the total height.
                                     int height = 0;
                                     // A spanning column's height is the sum of its spanned rows
-                                    // plus the yr gaps between them. For example, rows of 20 and
-                                    // 25 with yr 1 give 46. This total only ever raises
+                                    // plus the cardInnerSpacing gaps between them. For example, rows of 20 and
+                                    // 25 with cardInnerSpacing 1 give 46. This total only ever raises
                                     // CardRealHeight.
                                     for ( int tempRow = setRowCounter; tempRow < setRowCounter + column.RowSpan; tempRow++ )
                                     {
                                         height += cardMergedColumnSetRowHeight[ tempRow ];
                                     }
-                                    height += (this.yr * (column.RowSpan - 1));
+                                    height += (this.cardInnerSpacing * (column.RowSpan - 1));
                                     if ( height > column.CardRealHeight )
                                         column.CardRealHeight = height;
                                 }
@@ -431,28 +431,28 @@ namespace Janus.Windows.GridEX
                                     
                                     // In FieldsOnly mode headers get no borders while cells get
                                     // all four. In other modes Right or Bottom lines are always
-                                    // set, and Left or Top lines only when yr is above zero.
+                                    // set, and Left or Top lines only when cardInnerSpacing is above zero.
                                     switch(this.CardViewGridlines)
                                     {
                                         case CardViewGridlines.FieldsOnly:
                                             break;
                                         case CardViewGridlines.Both:
                                             item.Borders = BorderFlags.Right | BorderFlags.Bottom;
-                                            if(this.yr > 0)
+                                            if(this.cardInnerSpacing > 0)
                                             {
                                                 item.Borders |= BorderFlags.Left | BorderFlags.Top;
                                             }
                                             break;
                                         case CardViewGridlines.Vertical:
                                             item.Borders = BorderFlags.Right;
-                                            if(this.yr > 0)
+                                            if(this.cardInnerSpacing > 0)
                                             {
                                                 item.Borders |= BorderFlags.Left;
                                             }
                                             break;
                                         case CardViewGridlines.Horizontal:
                                             item.Borders = BorderFlags.Bottom;
-                                            if(this.yr > 0)
+                                            if(this.cardInnerSpacing > 0)
                                             {
                                                 item.Borders |= BorderFlags.Top;
                                             }
@@ -477,7 +477,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow.items.Add( item );
 
                                         // Move forward by this block width.
-                                        leftOffset += item.Bounds.Width + this.yr;
+                                        leftOffset += item.Bounds.Width + this.cardInnerSpacing;
                                     }
                                 }
 
@@ -493,21 +493,21 @@ namespace Janus.Windows.GridEX
                                             break;
                                         case CardViewGridlines.Both:
                                             item.Borders = BorderFlags.Right | BorderFlags.Bottom;
-                                            if(this.yr > 0)
+                                            if(this.cardInnerSpacing > 0)
                                             {
                                                 item.Borders |= BorderFlags.Left | BorderFlags.Top;
                                             }
                                             break;
                                         case CardViewGridlines.Vertical:
                                             item.Borders = BorderFlags.Right;
-                                            if(this.yr > 0)
+                                            if(this.cardInnerSpacing > 0)
                                             {
                                                 item.Borders |= BorderFlags.Left;
                                             }
                                             break;
                                         case CardViewGridlines.Horizontal:
                                             item.Borders = BorderFlags.Bottom;
-                                            if(this.yr > 0)
+                                            if(this.cardInnerSpacing > 0)
                                             {
                                                 item.Borders |= BorderFlags.Top;
                                             }
@@ -515,18 +515,18 @@ namespace Janus.Windows.GridEX
                                     }
 
                                     // The cell width is the column's share minus the caption width
-                                    // and two yr gaps, less one more gap for the set's last
-                                    // column. For example, 101 − 40 − 4 − 2 = 55 when yr is 2.
+                                    // and two cardInnerSpacing gaps, less one more gap for the set's last
+                                    // column. For example, 101 − 40 − 4 − 2 = 55 when cardInnerSpacing is 2.
                                     int columnSetColumnWidth = column.CardRealWidth;
                                     if (column.CardViewCaptionVisible)
                                     {
-                                        columnSetColumnWidth -= captionRowSize[ setColumnCounter ] + this.yr * 2 ;
+                                        columnSetColumnWidth -= captionRowSize[ setColumnCounter ] + this.cardInnerSpacing * 2 ;
                                         if ( column.ColumnIndex + column.ColumnSpan == columnSet.ColumnCount )
-                                            columnSetColumnWidth -= this.yr;
+                                            columnSetColumnWidth -= this.cardInnerSpacing;
                                     }
                                     else
                                     {
-                                        columnSetColumnWidth -= this.yr * 2 ;
+                                        columnSetColumnWidth -= this.cardInnerSpacing * 2 ;
                                     }
 
                                     // A cell that would reach rowWidth is cut to end one pixel
@@ -543,7 +543,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow.items.Add( item );
 
                                         // Move forward by this block width.
-                                        leftOffset += item.Bounds.Width + this.yr;
+                                        leftOffset += item.Bounds.Width + this.cardInnerSpacing;
                                     }
                                 }
                             }
@@ -552,8 +552,8 @@ namespace Janus.Windows.GridEX
                                 leftOffset += rowWidth / columnSet.ColumnCount;
                             }
                         }
-                        // The next set row starts below this row's height plus a yr gap.
-                        topOffset += cardMergedColumnSetRowHeight[ setRowCounter ] + this.yr;
+                        // The next set row starts below this row's height plus a cardInnerSpacing gap.
+                        topOffset += cardMergedColumnSetRowHeight[ setRowCounter ] + this.cardInnerSpacing;
                     }
                 }
             }

@@ -189,15 +189,15 @@ namespace Janus.Windows.GridEX
             // 12 gives 500 - 24 = 476.
             get
             {
-                return viewMode == View.SingleCard ? ClientRectangle.Width - CardSpacing * 2 : yo;
+                return viewMode == View.SingleCard ? ClientRectangle.Width - CardSpacing * 2 : cardWidthValue;
             }
             set
             {
-                // The new width is always stored in yo, but layout is redone only in CardView; in
+                // The new width is always stored in cardWidthValue, but layout is redone only in CardView; in
                 // SingleCard the getter computes the width instead.
-                if (value != yo)
+                if (value != cardWidthValue)
                 {
-                    yo = value;
+                    cardWidthValue = value;
                     if (View == View.CardView)
                     {
                         Relayout();
@@ -610,7 +610,7 @@ namespace Janus.Windows.GridEX
             // shows only at the next layout pass.
             get
             {
-                return zd;
+                return tableSpacing;
             }
             set
             {
@@ -618,7 +618,7 @@ namespace Janus.Windows.GridEX
                     throw new ArgumentOutOfRangeException();
                 if (value != TableSpacing)
                 {
-                    zd = value;
+                    tableSpacing = value;
                 }
             }
         }

@@ -3,7 +3,7 @@
  * keeps the edit control placed over its cell. moveCurrentCell raises CurrentCellChanging, ends
  * any open edit through tryEndEdit, commits the row through UpdateData when the row changes, moves
  * currencyManager.Position to the matching data row and then raises CurrentCellChanged. tryEndEdit moves the
- * edit control out of editContainer into aev while it converts the value and raises ParseEditValue and
+ * edit control out of editContainer into endingEditContainer while it converts the value and raises ParseEditValue and
  * UpdatingCell; every refusal puts the control back into editContainer and returns false, and success
  * detaches its events and hides it. endEdit and cancelEdit choose their steps from the RowType of
  * currentGridEXRow, and ensureEdit calls BeginEdit on currentGridEXRow with the currencyManager handlers detached. The flags yk and afh are
@@ -252,14 +252,14 @@ namespace Janus.Windows.GridEX
 		/// Returns true when there is no edit to end, or when the edit ended. Returns false when
 		/// the value was refused, with the control left in editContainer. With update false, a changed value
 		/// is thrown away. Nothing happens while yf is set. During processing editContainer is null and the
-		/// control sits in aev, so handlers raised here see no open edit.
+		/// control sits in endingEditContainer, so handlers raised here see no open edit.
 		/// </summary>
 		private bool tryEndEdit(bool update)
 		{
 			CellEditorContainer ec = editContainer;
 			if (ec != null && yf == null)
 			{
-				aev = ec;
+				endingEditContainer = ec;
 				editContainer = null;
 				// The value is processed only when currentGridEXRow, its a() and currentGridEXColumn are all set; otherwise the
 				// control is just closed below.
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
                         if (ecuce.CancelUpdate && update) 
                         {
                             this.editContainer = ec;
-                            this.aev = null;
+                            this.endingEditContainer = null;
                             Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
                             return false;
                         }
@@ -378,7 +378,7 @@ namespace Janus.Windows.GridEX
 												if (args.Cancel)
 												{
 													editContainer = ec;
-													aev = null;
+													endingEditContainer = null;
 													Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 													return false;
 												}
@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX
 									if (d.Cancel)
 									{
 										editContainer = ec;
-										aev = null;
+										endingEditContainer = null;
 										editContainer.Select();
 										return false;
 									}
@@ -604,12 +604,12 @@ namespace Janus.Windows.GridEX
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
 												this.HandleAnError(ex, false);
 												editContainer = ec;
-												aev = null;
+												endingEditContainer = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
 												this.HandleAnError(ex, true);
 												editContainer = ec;
-												aev = null;
+												endingEditContainer = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
 												this.HandleAnError(ex, true);
@@ -663,7 +663,7 @@ namespace Janus.Windows.GridEX
 											{
 											}
 											editContainer = ec;
-											aev = null;
+											endingEditContainer = null;
 											Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 											return false;
 										}
@@ -700,7 +700,7 @@ namespace Janus.Windows.GridEX
 									{
 									}
 									editContainer = ec;
-									aev = null;
+									endingEditContainer = null;
 									this.InvalidateRow(currentGridEXRow);
 									return false;
 								}
@@ -732,7 +732,7 @@ namespace Janus.Windows.GridEX
 						ec.Hide();
 					}
 					ec = null;
-					aev = null;
+					endingEditContainer = null;
 				    if (editContainer == null) OnEditModeChanged(EventArgs.Empty);
 				}
 			}

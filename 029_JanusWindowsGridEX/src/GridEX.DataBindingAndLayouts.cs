@@ -980,7 +980,7 @@ namespace Janus.Windows.GridEX
          base.OnResize(e);
          // Only marks an existing cache for recreation. The next OnPaint rebuilds it, and the
          // first paint creates one anyway.
-         if (aft != null)
+         if (paintBuffer != null)
          {
             resizeFlag = true;
          }
@@ -1004,9 +1004,9 @@ namespace Janus.Windows.GridEX
          // Repaints the invalid area into the buffer when the buffer is not current or does not
          // exist yet. The buffer is recreated when missing or after a resize. With no root table,
          // both scrollbars are turned off.
-         if (!afu || aft == null)
+         if (!afu || paintBuffer == null)
          {
-            if (aft == null || resizeFlag)
+            if (paintBuffer == null || resizeFlag)
             {
                bF();
                resizeFlag = false;
@@ -1020,9 +1020,9 @@ namespace Janus.Windows.GridEX
 
             PaintGridEX();
          }
-         if (afu && aft != null)
+         if (afu && paintBuffer != null)
          {
-            aft.Render(e.Graphics);
+            paintBuffer.Render(e.Graphics);
          }
          // The expandable cell editor is placed again after each paint, but only while the current
          // cell is visible.

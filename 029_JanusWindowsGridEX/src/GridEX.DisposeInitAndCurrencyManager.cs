@@ -114,10 +114,10 @@ namespace Janus.Windows.GridEX
 				groupByBoxInfoFormatStyle.Owner = null;
 				groupByBoxInfoFormatStyle = null;
 			}
-			if (abe != null)
+			if (cardFieldValueFormatStyle != null)
 			{
-				abe.Owner = null;
-				abe = null;
+				cardFieldValueFormatStyle.Owner = null;
+				cardFieldValueFormatStyle = null;
 			}
 			if (groupTotalRowFormatStyle != null)
 			{
@@ -134,10 +134,10 @@ namespace Janus.Windows.GridEX
 				previewRowFormatStyle.Owner = null;
 				previewRowFormatStyle = null;
 			}
-			if (abn != null)
+			if (rowSubtotalBarLineFormatStyle != null)
 			{
-				abn.Owner = null;
-				abn = null;
+				rowSubtotalBarLineFormatStyle.Owner = null;
+				rowSubtotalBarLineFormatStyle = null;
 			}
 			if (cardCaptionFormatStyle != null)
 			{
@@ -164,10 +164,10 @@ namespace Janus.Windows.GridEX
 				linkFormatStyle.Owner = null;
 				linkFormatStyle = null;
 			}
-			if (aau != null)
+			if (normalFormatStyle != null)
 			{
-				aau.Owner = null;
-				aau = null;
+				normalFormatStyle.Owner = null;
+				normalFormatStyle = null;
 			}
 			if (tableHeaderFormatStyle != null)
 			{

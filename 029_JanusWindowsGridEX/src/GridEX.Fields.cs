@@ -62,10 +62,10 @@ namespace Janus.Windows.GridEX
 		private bool yk;
 		private int wf;
 		private LayoutRowInfoCollection topLayoutRows;
-		private LayoutItem wq;
+		private LayoutItem resizingHeader;
 		private bool autoEdit;
 		private bool xx;
-		private BufferedGraphics aft;
+		private BufferedGraphics paintBuffer;
 		private int vt;
 		private int firstRowIndex;
 		private int vs;
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX
 		private SelectionMode selectionMode;
 		private GridEXOwnerDrawnArea ownerDrawnAreas;
 		private Timer searchTimer;
-		private CellEditorContainer aev;
+		private CellEditorContainer endingEditContainer;
 		private string searchText;
 		private int maxCardHeight;
 		private bool expandableCards = true;
@@ -83,16 +83,16 @@ namespace Janus.Windows.GridEX
 		private LayoutItem wo;
 		private UpdateMode updateMode;
 		private GridEXFormatStyle selectedFormatStyleValue;
-		private Timer wj;
+		private Timer selectionScrollTimer;
 		private int afd;
 		private bool cardBorders = true;
 		private bool columnAutoResize;
 		private GroupRowVisualStyle groupRowVisualStyle;
-		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.IGridEXListener> afi;
+		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.IGridEXListener> listenerList;
 		private bool xy;
 		private FilterRowUpdateMode filterRowUpdateMode;
-		private int zd = 4;
-		private GridEXFormatStyle aau;
+		private int tableSpacing = 4;
+		private GridEXFormatStyle normalFormatStyle;
 		private bool showErrors = true;
 		private int horizontalScrollOffset;
 		private GridEXFormatStyle linkFormatStyle;
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
 		private int vq;
 		private Color gridLineColorValue = System.Drawing.SystemColors.ControlDark;
 		private GridEXFormatStyle focusCellFormatStyle;
-		private int yo = 250;
+		private int cardWidthValue = 250;
 		private FocusStyle focusStyle;
 		private bool wx;
 		private GridLines gridLinesValue = GridLines.Both;
@@ -128,12 +128,12 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatStyle alternatingRowFormatStyle;
 		private GridEXFormatStyle groupByBoxFormatStyle;
 		private GridEXFormatStyle groupByBoxInfoFormatStyle;
-		private GridEXFormatStyle abe;
+		private GridEXFormatStyle cardFieldValueFormatStyle;
 		private GridEXFormatStyle groupTotalRowFormatStyle;
 		private GridEXFormatStyle totalRowFormatStyle;
 		private GridEXFormatStyle cardCaptionFormatStyle;
 		private GridEXFormatStyle cardColumnHeaderFormatStyle;
-		private GridEXFormatStyle abn;
+		private GridEXFormatStyle rowSubtotalBarLineFormatStyle;
 		private GridEXFormatStyle tableHeaderFormatStyle;
 		private int defaultAlphaLevel;
 		private InheritableBoolean allowDelete = InheritableBoolean.False;
@@ -206,12 +206,12 @@ namespace Janus.Windows.GridEX
 		private string afs;
 		private bool wc;
 		private FocusCellDisplayMode focusCellDisplayMode;
-		private Color xj = System.Drawing.SystemColors.ControlDark;
+		private Color groupByBoxStyleColor = System.Drawing.SystemColors.ControlDark;
 		private bool wy;
 		private bool vx;
 		private bool zg;
 		private bool aey;
-		private ContentAlignment aga;
+		private ContentAlignment imageAlignment;
 		private MouseButtons wk;
 		private bool yh;
 		private GridEXRow afl;
@@ -262,7 +262,7 @@ namespace Janus.Windows.GridEX
 		// The row whose data row is the currency manager's current one.
 		private GridEXRow activeRow;
 
-		private ResizeState wh = new ResizeState();
+		private ResizeState resizeState = new ResizeState();
 
 		// How selected rows look while the grid has no focus, and how the background image is drawn.
 		private HideSelection hideSelection = HideSelection.HideSelection;

@@ -861,28 +861,28 @@ namespace Janus.Windows.GridEX
 
 		void IGridEXHost.AddListener(Janus.Windows.GridEX.Internal.IGridEXListener listener)
 		{
-			// null is rejected and afi is created on first use. Duplicates are allowed, since
+			// null is rejected and listenerList is created on first use. Duplicates are allowed, since
 			// List.Add does not check for them.
 			if (listener == null)
 			{
 				throw new ArgumentNullException();
 			}
 
-			if (afi == null)
+			if (listenerList == null)
 			{
-				afi = new List<Janus.Windows.GridEX.Internal.IGridEXListener>();
+				listenerList = new List<Janus.Windows.GridEX.Internal.IGridEXListener>();
 			}
 
-			afi.Add(listener);
+			listenerList.Add(listener);
 		}
 
 		void IGridEXHost.RemoveListener(Janus.Windows.GridEX.Internal.IGridEXListener listener)
 		{
-			if (afi != null)
+			if (listenerList != null)
 			{
 				// List.Remove takes out only the first match, so a listener added twice needs two
 				// removals; removing before any add does nothing.
-				afi.Remove(listener);
+				listenerList.Remove(listener);
 			}
 		}
 

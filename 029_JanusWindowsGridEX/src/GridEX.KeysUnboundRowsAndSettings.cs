@@ -817,10 +817,10 @@ namespace Janus.Windows.GridEX
 			DoubleBuffered = false;
 			if (!IsHandleCreated)
 				return;
-			if (aft != null)
+			if (paintBuffer != null)
 			{
-				aft.Dispose();
-				aft = null;
+				paintBuffer.Dispose();
+				paintBuffer = null;
 			}
 			Rectangle client = Bounds;
 			if (client.Width <= 0 || client.Height <= 0)
@@ -828,7 +828,7 @@ namespace Janus.Windows.GridEX
 			BufferedGraphicsManager.Current.MaximumBuffer = new Size(Bounds.Width + 1, Bounds.Height + 1);
 			client.Location = new Point(0, 0);
 			Graphics graphics = CreateGraphics();
-			aft = BufferedGraphicsManager.Current.Allocate(graphics, client);
+			paintBuffer = BufferedGraphicsManager.Current.Allocate(graphics, client);
 			graphics.Dispose();
 			afu = false;
 			b(new Rectangle(0, 0, Width, Height));

@@ -725,16 +725,16 @@ namespace Janus.Windows.GridEX
             return Rectangle.Empty;
         }
         /// <summary>
-        /// Selects all text in the current editor. When aev exists, its t() editor is used, and
+        /// Selects all text in the current editor. When endingEditContainer exists, its t() editor is used, and
         /// nothing happens if t() is null.
         /// </summary>
         public void SelectCurrentCellText()
         {
-            if (this.aev != null)
+            if (this.endingEditContainer != null)
             {
-                if (this.aev.EditTextBox != null)
+                if (this.endingEditContainer.EditTextBox != null)
                 {
-                    this.aev.EditTextBox.SelectAll();
+                    this.endingEditContainer.EditTextBox.SelectAll();
                 }
             }
             else
@@ -1000,15 +1000,15 @@ namespace Janus.Windows.GridEX
         {
             base.OnVisualStyleAreaChanged();
             this.tableHeaderFormatStyle.ClearCache();
-            this.aau.ClearCache();
+            this.normalFormatStyle.ClearCache();
             this.linkFormatStyle.ClearCache();
             this.alternatingRowFormatStyle.ClearCache();
             this.cardCaptionFormatStyle.ClearCache();
             this.cardColumnHeaderFormatStyle.ClearCache();
-            this.abn.ClearCache();
+            this.rowSubtotalBarLineFormatStyle.ClearCache();
             this.groupByBoxFormatStyle.ClearCache();
             this.groupByBoxInfoFormatStyle.ClearCache();
-            this.abe.ClearCache();
+            this.cardFieldValueFormatStyle.ClearCache();
             this.groupTotalRowFormatStyle.ClearCache();
             this.headerFormatStyleValue.ClearCache();
             this.rowHeaderFormatStyle.ClearCache();

@@ -336,11 +336,11 @@ namespace Janus.Windows.GridEX
                     {
                         Internal.LayoutRowInfo layoutRow;
                         table = (GridEXTable)currentRow.Table;
-                        // A change of table between rows can add a spacer of height zd, followed
+                        // A change of table between rows can add a spacer of height tableSpacing, followed
                         // by that table's column header.
                         if (previousTable != table )
                         {
-                            if (zd > 0)
+                            if (tableSpacing > 0)
                             {
                                 // When layout starts partway down the list, the row just above the
                                 // first visible one stands in as the previous row. This lets a
@@ -359,7 +359,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.Space, currentRow, true );
                                     if( layoutRow == null )
                                     {
-                                        layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
+                                        layoutRow = RootTable.a(graphics, currentRow, previousRow, tableSpacing, false );
                                         layoutRow.dataRow = currentRow;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);

@@ -1,10 +1,10 @@
 /*
  * Handles mouse work on the grid's headers and rows. A left press over a resize area stores the
- * header in wq and a clamp limit in wh.b; a press on a draggable header goes to BeginHeaderDrag
+ * header in resizingHeader and a clamp limit in resizeState.b; a press on a draggable header goes to BeginHeaderDrag
  * instead. A header drag runs BeginHeaderDrag, then StartHeaderDragImage (or BeginDragItem from
  * elsewhere), then EndHeaderDrag, all sharing the drag image in headerDrag, the dragged item in pressedLayoutItem and the
  * flags wx and wy. Column and card resizes pair a Track method with an End method over the shared
- * wh fields, calling JNSCK.a at the previous position in wh.d before the new one. SelectLayoutItem
+ * resizeState fields, calling JNSCK.a at the previous position in resizeState.d before the new one. SelectLayoutItem
  * applies the selection mode to a clicked item, and two methods measure header and row height from
  * the root table.
  */
@@ -32,29 +32,29 @@ namespace Janus.Windows.GridEX
 			if (item != null && e.Button == MouseButtons.Left)
 			{
 				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-				wq = item;
-				// wh.d at -1 means no resize line has been placed yet, so the first
+				resizingHeader = item;
+				// resizeState.d at -1 means no resize line has been placed yet, so the first
 				// TrackColumnResize call skips clearing an old one.
-				wh.d = -1;
+				resizeState.d = -1;
 				wr = true;
 				if (item.ItemType == LayoutItemType.ColumnHeader)
 				{
-					// wh.b sits 8 pixels inside the header's far edge. Example left-to-right:
-					// bounds.Right 300 and Width 120 give wh.b = 188; the cursor is clamped to at
+					// resizeState.b sits 8 pixels inside the header's far edge. Example left-to-right:
+					// bounds.Right 300 and Width 120 give resizeState.b = 188; the cursor is clamped to at
 					// least 188, so EndColumnResize yields 120 + (188 - 300 + 1) = 9 as the
 					// smallest width.
 					if (RightToLeft == RightToLeft.No)
-						wh.b = bounds.Right - item.Column.Width + 8;
+						resizeState.b = bounds.Right - item.Column.Width + 8;
 					else
-						wh.b = bounds.Left + item.Column.Width - 8;
+						resizeState.b = bounds.Left + item.Column.Width - 8;
 				}
 				else if (RightToLeft == RightToLeft.No)
 				{
-					wh.b = bounds.Right - item.ColumnSet.Width + 8;
+					resizeState.b = bounds.Right - item.ColumnSet.Width + 8;
 				}
 				else
 				{
-					wh.b = bounds.Left + item.ColumnSet.Width - 8;
+					resizeState.b = bounds.Left + item.ColumnSet.Width - 8;
 				}
 				return true;
 			}
@@ -682,17 +682,17 @@ namespace Janus.Windows.GridEX
 
 		internal void RefreshAttachedControls()
 		{
-			// Nothing is refreshed while ul is set or afi is null.
-			if (!ul && afi != null)
+			// Nothing is refreshed while ul is set or listenerList is null.
+			if (!ul && listenerList != null)
 			{
-				foreach (IGridEXListener attachedControl in afi)
+				foreach (IGridEXListener attachedControl in listenerList)
 					attachedControl.Refresh();
 			}
 		}
 
 		private void BeginCardResize()
 		{
-			// The left-to-right lower bound scales with wh.a + 1. Example: CardSpacing 10 and wh.a
+			// The left-to-right lower bound scales with resizeState.a + 1. Example: CardSpacing 10 and resizeState.a
 			// 1 give (24 + 10) * 2 + 5 = 73. In right-to-left the client left edge is the lower
 			// bound and that value, passed through a(limit, false), gives the upper one. An open cell
 			// editor is ended first.
@@ -700,16 +700,16 @@ namespace Janus.Windows.GridEX
 			wg = true;
 			if (RightToLeft == RightToLeft.No)
 			{
-				wh.b = (24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2;
-				wh.c = ClientRectangle.Right;
+				resizeState.b = (24 + CardSpacing) * (resizeState.a + 1) + CardSpacing / 2;
+				resizeState.c = ClientRectangle.Right;
 			}
 			else
 			{
-				wh.b = ClientRectangle.Left;
-				Rectangle limit = new Rectangle((24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2, 0, 0, 0);
-				wh.c = this.AdjustCalcRectangle(limit, false).Right;
+				resizeState.b = ClientRectangle.Left;
+				Rectangle limit = new Rectangle((24 + CardSpacing) * (resizeState.a + 1) + CardSpacing / 2, 0, 0, 0);
+				resizeState.c = this.AdjustCalcRectangle(limit, false).Right;
 			}
-			wh.d = -1;
+			resizeState.d = -1;
 		}
 
 		// The card column whose right separator line (cardSeparatorLines, laid out while cards can be sized) lies under the point: the
@@ -730,18 +730,18 @@ namespace Janus.Windows.GridEX
 
 		private void TrackCardResize()
 		{
-			// The cursor is clamped between wh.b and wh.c; an unchanged position does no work.
+			// The cursor is clamped between resizeState.b and resizeState.c; an unchanged position does no work.
 			Point position = this.PointToClient(Cursor.Position);
 			int x = position.X;
-			if (x < wh.b)
-				x = wh.b;
-			if (x > wh.c)
-				x = wh.c;
-			if (x == wh.d)
+			if (x < resizeState.b)
+				x = resizeState.b;
+			if (x > resizeState.c)
+				x = resizeState.c;
+			if (x == resizeState.d)
 				return;
 			// The lines in cardSeparatorLines are passed to JNSCK.a at the old width before the separator lines are
 			// laid out again for the new width, and again afterwards.
-			if (wh.d != -1)
+			if (resizeState.d != -1)
 			{
 				foreach (Rectangle line in cardSeparatorLines)
 				{
@@ -752,15 +752,15 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			int cardWidth;
-			// The width is split over wh.a + 1 cards. Example: x 400, cardSpacingValue 10, wh.a 1, CardSpacing
+			// The width is split over resizeState.a + 1 cards. Example: x 400, cardSpacingValue 10, resizeState.a 1, CardSpacing
 			// 10 give (400 - 5) / 2 - 10 = 187 with integer division; right-to-left measures x
 			// from the right edge.
 			if (RightToLeft == RightToLeft.Yes)
-				cardWidth = (ClientRectangle.Right - x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+				cardWidth = (ClientRectangle.Right - x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 			else
-				cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+				cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 			this.JNSAdjustVirtualVerticalScroll(cardWidth);
-			wh.d = x;
+			resizeState.d = x;
 			foreach (Rectangle line in cardSeparatorLines)
 			{
 				Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
@@ -774,32 +774,32 @@ namespace Janus.Windows.GridEX
 		{
 			Point position = this.PointToClient(Cursor.Position);
 			int x = position.X;
-			// Only one side is clamped: left-to-right keeps x at or above wh.b, right-to-left at
+			// Only one side is clamped: left-to-right keeps x at or above resizeState.b, right-to-left at
 			// or below it.
 			if (RightToLeft == RightToLeft.No)
 			{
-				if (x < wh.b)
-					x = wh.b;
+				if (x < resizeState.b)
+					x = resizeState.b;
 			}
-			else if (x > wh.b)
+			else if (x > resizeState.b)
 			{
-				x = wh.b;
+				x = resizeState.b;
 			}
-			if (x == wh.d)
+			if (x == resizeState.d)
 				return;
-			Rectangle headerBounds = this.AdjustCalcRectangle(wq.GetBounds(), wq.Scrollable);
+			Rectangle headerBounds = this.AdjustCalcRectangle(resizingHeader.GetBounds(), resizingHeader.Scrollable);
 			Point lineTop, lineBottom;
-			if (wh.d != -1)
+			if (resizeState.d != -1)
 			{
-				// The line at the old wh.d is passed again before wh.d moves, running from the
+				// The line at the old resizeState.d is passed again before resizeState.d moves, running from the
 				// header top to the client bottom.
-				lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
-				lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+				lineTop = this.PointToScreen(new Point(resizeState.d, headerBounds.Top));
+				lineBottom = this.PointToScreen(new Point(resizeState.d, ClientRectangle.Bottom));
 				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
-			wh.d = x;
-			lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
-			lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+			resizeState.d = x;
+			lineTop = this.PointToScreen(new Point(resizeState.d, headerBounds.Top));
+			lineBottom = this.PointToScreen(new Point(resizeState.d, ClientRectangle.Bottom));
 			JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 		}
 
@@ -811,59 +811,59 @@ namespace Janus.Windows.GridEX
 			int x = position.X;
 			if (RightToLeft == RightToLeft.No)
 			{
-				if (x < wh.b)
-					x = wh.b;
+				if (x < resizeState.b)
+					x = resizeState.b;
 			}
-			else if (x > wh.b)
+			else if (x > resizeState.b)
 			{
-				x = wh.b;
+				x = resizeState.b;
 			}
-			Rectangle headerBounds = this.AdjustCalcRectangle(wq.GetBounds(), wq.Scrollable);
-			if (wh.d != -1)
+			Rectangle headerBounds = this.AdjustCalcRectangle(resizingHeader.GetBounds(), resizingHeader.Scrollable);
+			if (resizeState.d != -1)
 			{
-				Point lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
-				Point lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+				Point lineTop = this.PointToScreen(new Point(resizeState.d, headerBounds.Top));
+				Point lineBottom = this.PointToScreen(new Point(resizeState.d, ClientRectangle.Bottom));
 				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
 			if (!cancel)
 			{
-				if (wq.ItemType == LayoutItemType.ColumnHeader)
+				if (resizingHeader.ItemType == LayoutItemType.ColumnHeader)
 				{
 					int columnWidth;
 					if (RightToLeft == RightToLeft.No)
-						columnWidth = wq.Column.Width + (x - headerBounds.Right + 1);
+						columnWidth = resizingHeader.Column.Width + (x - headerBounds.Right + 1);
 					else
-						columnWidth = wq.Column.Width + (headerBounds.Left - x + 1);
-					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(wq.Column, columnWidth, false);
+						columnWidth = resizingHeader.Column.Width + (headerBounds.Left - x + 1);
+					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(resizingHeader.Column, columnWidth, false);
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
 						// With columnAutoResize set and plain columns, the width goes through table.ResizeColumn and akz is
 						// set before Relayout(); otherwise Width is assigned directly.
-						if (columnAutoResize && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+						if (columnAutoResize && resizingHeader.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
-							GridEXTable table = wq.Column.Table;
-							table.ResizeColumn(wq.Column, columnArgs.ProposedWidth);
+							GridEXTable table = resizingHeader.Column.Table;
+							table.ResizeColumn(resizingHeader.Column, columnArgs.ProposedWidth);
 							table.needsLayout = true;
 							this.Relayout();
 						}
 						else
 						{
-							wq.Column.Width = columnArgs.ProposedWidth;
+							resizingHeader.Column.Width = columnArgs.ProposedWidth;
 						}
 					}
 				}
-				else if (wq.ItemType == LayoutItemType.ColumnSetHeader)
+				else if (resizingHeader.ItemType == LayoutItemType.ColumnSetHeader)
 				{
 					int columnSetWidth;
 					if (RightToLeft == RightToLeft.No)
-						columnSetWidth = wq.ColumnSet.Width + (x - headerBounds.Right + 1);
+						columnSetWidth = resizingHeader.ColumnSet.Width + (x - headerBounds.Right + 1);
 					else
-						columnSetWidth = wq.ColumnSet.Width + (headerBounds.Left - x + 1);
-					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(wq.ColumnSet, columnSetWidth, false);
+						columnSetWidth = resizingHeader.ColumnSet.Width + (headerBounds.Left - x + 1);
+					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(resizingHeader.ColumnSet, columnSetWidth, false);
 					OnSizingColumnSet(columnSetArgs);
 					if (!columnSetArgs.Cancel)
-						wq.ColumnSet.Width = columnSetArgs.ProposedWidth;
+						resizingHeader.ColumnSet.Width = columnSetArgs.ProposedWidth;
 				}
 				// updateEditControl(true) runs after any non-cancelled resize, even if the Sizing event itself was
 				// cancelled.
@@ -875,11 +875,11 @@ namespace Janus.Windows.GridEX
 		{
 			Point position = this.PointToClient(Cursor.Position);
 			int x = position.X;
-			if (x < wh.b)
-				x = wh.b;
-			if (x > wh.c)
-				x = wh.c;
-			if (wh.d != -1)
+			if (x < resizeState.b)
+				x = resizeState.b;
+			if (x > resizeState.c)
+				x = resizeState.c;
+			if (resizeState.d != -1)
 			{
 				foreach (Rectangle line in cardSeparatorLines)
 				{
@@ -894,14 +894,14 @@ namespace Janus.Windows.GridEX
 				int cardWidth;
 				if (RightToLeft == RightToLeft.No)
 				{
-					cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+					cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 				}
 				else
 				{
 					// Right-to-left mirrors x to its distance from the right edge, so the formula
 					// matches TrackCardResize.
 					x = ClientRectangle.Right - x;
-					cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+					cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 				}
 				SizingCardsEventArgs cardsArgs = new SizingCardsEventArgs(cardWidth, false);
 				OnSizingCards(cardsArgs);
@@ -910,12 +910,12 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				// On cancel, the separator lines are laid out again for yo, replacing the width
+				// On cancel, the separator lines are laid out again for cardWidthValue, replacing the width
 				// applied live while tracking.
-				this.JNSAdjustVirtualVerticalScroll(yo);
+				this.JNSAdjustVirtualVerticalScroll(cardWidthValue);
 			}
-			// wh.a is reset to -1 and wg cleared, so no card resize stays active after this call.
-			wh.a = -1;
+			// resizeState.a is reset to -1 and wg cleared, so no card resize stays active after this call.
+			resizeState.a = -1;
 			wg = false;
 			Cursor = Cursors.Default;
 		}

@@ -1,7 +1,7 @@
 /*
  * Handles scrolling, header clicks, check-box toggles and mouse input for the grid. Horizontal
  * small scroll steps are moved to column header edges. Row and column moves first try
- * TryFastVerticalScroll or TryFastHorizontalScroll, which shift the pixels already in the aft
+ * TryFastVerticalScroll or TryFastHorizontalScroll, which shift the pixels already in the paintBuffer
  * buffer through ScrollBuffer and paint only the uncovered strip through PaintInvalidatedArea;
  * they return false whenever a shift cannot be done. HandleMouseDown records the click count, the
  * pressed item, the selection anchor and a drag rectangle in fields. OnMouseUp reads those fields
@@ -121,12 +121,12 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool CanUseFastScroll()
 		{
-			// The shift is refused while va is set, when aft is null, when there is a background
+			// The shift is refused while va is set, when paintBuffer is null, when there is a background
 			// image or an owner-drawn background, when an empty grid has info text to show, or
 			// when bodyLayoutRows holds a group header or group total row.
 			if (va)
 				return false;
-			if (aft == null)
+			if (paintBuffer == null)
 				return false;
 			if (watermarkImage.Image != null)
 				return false;
@@ -186,18 +186,18 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Nothing happens when bG() is empty or aft is null. va is true only during the e(...)
+		/// Nothing happens when bG() is empty or paintBuffer is null. va is true only during the e(...)
 		/// call, and CanUseFastScroll refuses while va is set, so no shift can start during this
 		/// paint.
 		/// </summary>
 		private void PaintInvalidatedArea()
 		{
-			if (bG().IsEmpty || aft == null)
+			if (bG().IsEmpty || paintBuffer == null)
 				return;
 
 			this.a(bG());
 			va = true;
-			this.e(aft.Graphics);
+			this.e(paintBuffer.Graphics);
 			va = false;
 			b(Rectangle.Empty);
 		}
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
 				// Pending invalid areas are painted first, so the pixels about to be moved are
 				// current.
 				PaintInvalidatedArea();
-				if (aft == null)
+				if (paintBuffer == null)
 					return false;
 
 				GridEXRow row = GetRow(newFirstRow);
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX
 				this.TopIndex = newFirstRow;
 				layoutCurrent = false;
 				ValidateWindow();
-				this.a(aft.Graphics);
+				this.a(paintBuffer.Graphics);
 				if (previousLayoutRows != null)
 				{
 					previousLayoutRows.Clear();
@@ -432,9 +432,9 @@ namespace Janus.Windows.GridEX
 				scrollRect.bottom = area.Bottom;
 				UnsafeNativeMethods.RECT_1 clipRect = scrollRect;
 
-				// The device context comes from the aft buffer's Graphics. It is released right
+				// The device context comes from the paintBuffer buffer's Graphics. It is released right
 				// after the call, because the Graphics cannot be drawn with while its HDC is held.
-				Graphics g = aft.Graphics;
+				Graphics g = paintBuffer.Graphics;
 				IntPtr hdc = g.GetHdc();
 				UnsafeNativeMethods.ScrollDC(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
 				g.ReleaseHdc(hdc);
@@ -499,14 +499,14 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void ToggleRenderingOriginY()
 		{
-			if (aft != null)
+			if (paintBuffer != null)
 			{
-				Point origin = aft.Graphics.RenderingOrigin;
+				Point origin = paintBuffer.Graphics.RenderingOrigin;
 				if (origin.Y == 0)
 					origin.Y = 1;
 				else
 					origin.Y = 0;
-				aft.Graphics.RenderingOrigin = origin;
+				paintBuffer.Graphics.RenderingOrigin = origin;
 			}
 		}
 
@@ -515,14 +515,14 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void ToggleRenderingOriginX()
 		{
-			if (aft != null)
+			if (paintBuffer != null)
 			{
-				Point origin = aft.Graphics.RenderingOrigin;
+				Point origin = paintBuffer.Graphics.RenderingOrigin;
 				if (origin.X == 0)
 					origin.X = 1;
 				else
 					origin.X = 0;
-				aft.Graphics.RenderingOrigin = origin;
+				paintBuffer.Graphics.RenderingOrigin = origin;
 			}
 		}
 
@@ -933,22 +933,22 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void StartSelectionScrollTimer()
 		{
-			if (wj == null)
+			if (selectionScrollTimer == null)
 			{
-				wj = new Timer();
-				wj.Interval = 150;
-				wj.Tick += new EventHandler(this.SelectionScrollTimerTick);
-				wj.Start();
+				selectionScrollTimer = new Timer();
+				selectionScrollTimer.Interval = 150;
+				selectionScrollTimer.Tick += new EventHandler(this.SelectionScrollTimerTick);
+				selectionScrollTimer.Start();
 			}
 		}
 
 		private void StopSelectionScrollTimer()
 		{
-			if (wj != null)
+			if (selectionScrollTimer != null)
 			{
-				wj.Stop();
-				wj.Dispose();
-				wj = null;
+				selectionScrollTimer.Stop();
+				selectionScrollTimer.Dispose();
+				selectionScrollTimer = null;
 			}
 		}
 
@@ -960,8 +960,8 @@ namespace Janus.Windows.GridEX
 			p = this.PointToClient(p);
 			ExtendMouseSelection(p.X, p.Y);
 			// The selection step may stop and dispose the timer, so it restarts at 50 ms only
-			// while wj still exists.
-			if (wj != null)
+			// while selectionScrollTimer still exists.
+			if (selectionScrollTimer != null)
 			{
 				timer.Interval = 50;
 				timer.Start();
@@ -1182,10 +1182,10 @@ namespace Janus.Windows.GridEX
 
 		private bool HandleSpecialMouseDown(MouseEventArgs e)
 		{
-			// A result other than -1 from i(x, y), stored in wh.a, runs BeginCardResize() and reports the press
+			// A result other than -1 from i(x, y), stored in resizeState.a, runs BeginCardResize() and reports the press
 			// as handled. A -1 leaves the press to the general handling.
-			wh.a = this.GetCardColumnSeparatorAt(e.X, e.Y);
-			if (wh.a != -1)
+			resizeState.a = this.GetCardColumnSeparatorAt(e.X, e.Y);
+			if (resizeState.a != -1)
 			{
 				BeginCardResize();
 				return true;

@@ -85,8 +85,8 @@ namespace Janus.Windows.GridEX
                 writer.AddValue(global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), this.cardViewGridlines);
             // With a default of 250, a card width of 300 is written as CardWidth with value 300,
             // while 250 leaves no entry at all.
-            if (this.yo != 250)
-                writer.AddValue("CardWidth", this.yo);
+            if (this.cardWidthValue != 250)
+                writer.AddValue("CardWidth", this.cardWidthValue);
             if (this.cellToolTip != CellToolTip.UseCellToolTipText)
                 writer.AddValue(global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), this.cellToolTip);
             if (this.cellToolTipText != global::a.ciu(""))
@@ -148,8 +148,8 @@ namespace Janus.Windows.GridEX
                 writer.AddValue("SelectionMode", this.selectionMode);
             if (!this.showEmptyFields)
                 writer.AddValue(global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), this.showEmptyFields);
-            if (this.zd != 4)
-                writer.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), this.zd);
+            if (this.tableSpacing != 4)
+                writer.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), this.tableSpacing);
             if (this.TotalRow != InheritableBoolean.False)
                 writer.AddValue("TotalRow", this.TotalRow);
             if (!this.xi)
@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX
             this.cardSpacingValue = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 12);
             this.cardInnerSpacing = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒲᓗᓗᓎᓛᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 0);
             this.cardViewGridlines = (CardViewGridlines)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), typeof(CardViewGridlines), default(CardViewGridlines));
-            this.yo = (int)JanusLayoutReader.GetPropertyValue(reader, "CardWidth", typeof(int), 250);
+            this.cardWidthValue = (int)JanusLayoutReader.GetPropertyValue(reader, "CardWidth", typeof(int), 250);
             this.cellToolTip = (CellToolTip)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.UseCellToolTipText);
             this.cellToolTipText = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), global::a.ciu(""));
             this.columnAutoResize = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒻᓎᓜᓒᓣᓎ"), typeof(bool), false);
@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX
             this.rowHeaders = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
             this.selectionMode = (SelectionMode)JanusLayoutReader.GetPropertyValue(reader, "SelectionMode", typeof(SelectionMode), default(SelectionMode));
             this.showEmptyFields = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), typeof(bool), true);
-            this.zd = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 4);
+            this.tableSpacing = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 4);
             this.TotalRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "TotalRow", typeof(InheritableBoolean), InheritableBoolean.False);
             this.xi = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓛᓎᓎᒵᓒᓗᓎᓜ"), typeof(bool), true);
             this.viewMode = (View)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒿᓒᓎᓠ"), typeof(View), default(View));

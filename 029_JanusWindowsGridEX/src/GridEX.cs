@@ -28,16 +28,16 @@ namespace Janus.Windows.GridEX
         {
             // TopCenter is also the load default, so leaving it out of the layout still restores
             // TopCenter.
-            if (aga != ContentAlignment.TopCenter)
-                detailsWriter.AddValue("ImageAlignment", this.aga);
+            if (imageAlignment != ContentAlignment.TopCenter)
+                detailsWriter.AddValue("ImageAlignment", this.imageAlignment);
 
             // Each format style is written only when its b() returns false. The load side resets
             // every style before reading it, so a style that was skipped comes back in its reset
             // state.
             if (!this.tableHeaderFormatStyle.IsEmpty())
                 detailsWriter.AddValue("SelectedFormatStyle", this.tableHeaderFormatStyle);
-            if (!this.aau.IsEmpty())
-                detailsWriter.AddValue("NormalStyle", this.aau);
+            if (!this.normalFormatStyle.IsEmpty())
+                detailsWriter.AddValue("NormalStyle", this.normalFormatStyle);
             if (!this.linkFormatStyle.IsEmpty())
                 detailsWriter.AddValue("HeaderFormatStyle", this.linkFormatStyle);
             if (!this.alternatingRowFormatStyle.IsEmpty())
@@ -46,14 +46,14 @@ namespace Janus.Windows.GridEX
                 detailsWriter.AddValue("RowSubtotalBarFormatStyle", this.cardCaptionFormatStyle);
             if (!this.cardColumnHeaderFormatStyle.IsEmpty())
                 detailsWriter.AddValue("RowSubtotalLineFormatStyle", this.cardColumnHeaderFormatStyle);
-            if (!this.abn.IsEmpty())
-                detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.abn);
+            if (!this.rowSubtotalBarLineFormatStyle.IsEmpty())
+                detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.rowSubtotalBarLineFormatStyle);
             if (!this.groupByBoxFormatStyle.IsEmpty())
                 detailsWriter.AddValue("CardCaptionFormatStyle", this.groupByBoxFormatStyle);
             if (!this.groupByBoxInfoFormatStyle.IsEmpty())
                 detailsWriter.AddValue("CardFieldCaptionFormatStyle", this.groupByBoxInfoFormatStyle);
-            if (!this.abe.IsEmpty())
-                detailsWriter.AddValue("CardFieldValueFormatStyle", this.abe);
+            if (!this.cardFieldValueFormatStyle.IsEmpty())
+                detailsWriter.AddValue("CardFieldValueFormatStyle", this.cardFieldValueFormatStyle);
             if (!this.groupTotalRowFormatStyle.IsEmpty())
                 detailsWriter.AddValue("HeaderFieldsFormatStyle", this.groupTotalRowFormatStyle);
             if (!this.headerFormatStyleValue.IsEmpty())
@@ -108,8 +108,8 @@ namespace Janus.Windows.GridEX
                 detailsWriter.AddValue("HeaderStyleColor", this.gridLineColorValue);
             if (this.GridLineStyle != GridLineStyle.SmallDots)
                 detailsWriter.AddValue("GridLineStyle", this.gridLineStyleValue);
-            if (this.xj != SystemColors.ControlDark)
-                detailsWriter.AddValue("GroupByBoxStyleColor", this.xj);
+            if (this.groupByBoxStyleColor != SystemColors.ControlDark)
+                detailsWriter.AddValue("GroupByBoxStyleColor", this.groupByBoxStyleColor);
 
             // Two background keys exist: "BackColor" holds blendColor and "Background" holds the
             // BackColor property, and each is loaded back into the member it came from.
@@ -172,15 +172,15 @@ namespace Janus.Windows.GridEX
             #region Layout Properties.
 
             DeserializeFiledFormatStyle(detailsReader, "SelectedFormatStyle", this.tableHeaderFormatStyle);
-            DeserializeFiledFormatStyle(detailsReader, "NormalStyle", this.aau);
+            DeserializeFiledFormatStyle(detailsReader, "NormalStyle", this.normalFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "HeaderFormatStyle", this.linkFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "PreviewRowFormatStyle", this.alternatingRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarFormatStyle", this.cardCaptionFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "RowSubtotalLineFormatStyle", this.cardColumnHeaderFormatStyle);
-            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarLineFormatStyle", this.abn);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarLineFormatStyle", this.rowSubtotalBarLineFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "CardCaptionFormatStyle", this.groupByBoxFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "CardFieldCaptionFormatStyle", this.groupByBoxInfoFormatStyle);
-            DeserializeFiledFormatStyle(detailsReader, "CardFieldValueFormatStyle", this.abe);
+            DeserializeFiledFormatStyle(detailsReader, "CardFieldValueFormatStyle", this.cardFieldValueFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "HeaderFieldsFormatStyle", this.groupTotalRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "AlternatingColorFormatStyle", this.headerFormatStyleValue);
             DeserializeFiledFormatStyle(detailsReader, "TotalRowFormatStyle", this.rowHeaderFormatStyle);
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX
             DeserializeFiledFormatStyle(detailsReader, "GroupCaptionFormatStyle", this.totalRowFormatStyle);
             DeserializeFiledFormatStyle(detailsReader, "GroupTotalsFormatStyle", this.focusCellFormatStyle);
 
-            this.aga = (ContentAlignment)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageAlignment", typeof(ContentAlignment), ContentAlignment.TopCenter);
+            this.imageAlignment = (ContentAlignment)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageAlignment", typeof(ContentAlignment), ContentAlignment.TopCenter);
             this.groupRowVisualStyle = (GroupRowVisualStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupRowVisualStyle", typeof(GroupRowVisualStyle), GroupRowVisualStyle.Standard);
 
             // Runs before ImageAlpha is deserialized into ve, keeping that order.
@@ -214,7 +214,7 @@ namespace Janus.Windows.GridEX
 
             this.gridLineColorValue = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "HeaderStyleColor", typeof(Color), SystemColors.ControlDark);
             this.gridLineStyleValue = (GridLineStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GridLineStyle", typeof(GridLineStyle), GridLineStyle.SmallDots);
-            this.xj = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupByBoxStyleColor", typeof(Color), SystemColors.ControlDark);
+            this.groupByBoxStyleColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupByBoxStyleColor", typeof(Color), SystemColors.ControlDark);
             this.blendColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "BackColor", typeof(Color), SystemColors.Window);
 
             this.BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "BorderStyle", typeof(BorderStyle), BorderStyle.SunkenLight3D);

@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                     // spacing is subtracted before testing the bottom edge.
                     if (point.Y - extraSpacing + cardItem.c() > clientRectangle.Bottom)
 					{
-						point.X += yo + cardSpacingValue + extraSpacing;
+						point.X += cardWidthValue + cardSpacingValue + extraSpacing;
 						// A new column that would cross the right edge ends the layout. Row i does
 						// not fit, so the first row shown is i + 1.
 						if (point.X + cardItem.d() > clientRectangle.Right)
@@ -313,16 +313,16 @@ namespace Janus.Windows.GridEX
 				{
 					GridEXTable table = (GridEXTable)dataRow.Table;
 					int rowHeight = 0;
-					// A change of table adds zd spacing when positive. It also adds the height
+					// A change of table adds tableSpacing spacing when positive. It also adds the height
 					// from table.a(g, style, false), plus table.a(g) when q() holds, if l() or
 					// JanusRowHelper.c() is true or the row is the first of the pass. These heights are not
 					// cached in heights.
 					if (currentTable != table)
 					{
-						if (zd > 0)
+						if (tableSpacing > 0)
 						{
-							totalHeight += zd;
-							top += zd;
+							totalHeight += tableSpacing;
+							top += tableSpacing;
 						}
 						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JanusRowHelper.c(dataRow) || previousRow == null)
 						{
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies aau when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
+		/// FormatStyle. After that it applies normalFormatStyle when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn7;
 			if (HasRowError(item.LayoutRow.GridEXRow))
 			{
-				bn7 = bn6.Merge(this.aau);
+				bn7 = bn6.Merge(this.normalFormatStyle);
 			}
 			else
 			{

@@ -933,7 +933,7 @@ namespace Janus.Windows.GridEX
             this.Relayout();
         }
         /// <summary>
-        /// The mode is derived, not stored: EditOn whenever editContainer or aev is non-null, otherwise
+        /// The mode is derived, not stored: EditOn whenever editContainer or endingEditContainer is non-null, otherwise
         /// EditOff.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -942,7 +942,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                if (this.editContainer != null || this.aev != null)
+                if (this.editContainer != null || this.endingEditContainer != null)
                 {
                     return EditMode.EditOn;
                 }
