@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                         row.layoutDirty = false;
                         this.PrepareRow(row, false);
                         GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
-                        Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, GetFrozenColumnCount() );
+                        Internal.LayoutRowInfo layoutRow = RootTable.BuildTotalRowLayout(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
@@ -359,7 +359,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.Space, currentRow, true );
                                     if( layoutRow == null )
                                     {
-                                        layoutRow = RootTable.a(graphics, currentRow, previousRow, tableSpacing, false );
+                                        layoutRow = RootTable.BuildSpaceRowLayout(graphics, currentRow, previousRow, tableSpacing, false );
                                         layoutRow.dataRow = currentRow;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -458,7 +458,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                         formatStyle = this.GetRowFormatStyle(table, rowPosition);
-                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
+                                        Internal.LayoutRowInfo newRow = table.BuildDataRowLayout(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
                                     }
@@ -493,11 +493,11 @@ namespace Janus.Windows.GridEX
                                     // for data rows.
                                     if (table._IsRoot())
                                     {
-                                        totalRow = table.d(graphics, row, null, formatStyle, GetFrozenColumnCount() );
+                                        totalRow = table.BuildTotalRowLayout(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                                     }
                                     else
                                     {
-                                        totalRow = table.d(graphics, row, previousRow, formatStyle, GetFrozenColumnCount());
+                                        totalRow = table.BuildTotalRowLayout(graphics, row, previousRow, formatStyle, GetFrozenColumnCount());
                                     }
                                     formatStyle.Dispose();
                                     layoutRow = totalRow;
@@ -515,7 +515,7 @@ namespace Janus.Windows.GridEX
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                     GridEXFormatStyle formatStyle = GetRowFormatStyle(table, rowPosition);
-                                    Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
+                                    Internal.LayoutRowInfo dataRow = table.BuildDataRowLayout(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
                                     formatStyle.Dispose();
                                     layoutRow = dataRow;
                                 }
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                         {
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
-                            Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount() );
+                            Internal.LayoutRowInfo emptyRow = RootTable.BuildDataRowLayout(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = dataSourceManager.EmptyRow;

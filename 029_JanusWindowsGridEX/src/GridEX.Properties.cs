@@ -419,7 +419,7 @@ namespace Janus.Windows.GridEX
 					row = this.GetGridEXRow((JanusRow)dataSourceManager.NewRow);
 				else
 					row = GetRow(0);
-				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, GetFrozenColumnCount());
+				LayoutRowInfo rowLayout = RootTable.BuildDataRowLayout(graphics, row, (JanusRow)null, style, ClientRectangle.Width, GetFrozenColumnCount());
 				// azz is read before ReleaseItems() and cjq() release the layout and the style.
 				int height = rowLayout.Height;
 				rowLayout.ReleaseItems();

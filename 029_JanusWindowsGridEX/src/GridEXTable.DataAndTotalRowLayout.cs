@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX
 	public partial class GridEXTable : JanusTableBase, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
         #region Layout Algorithm
-        internal Internal.LayoutRowInfo d(Graphics graphics, GridEXRow row, JanusRow parent,
+        internal Internal.LayoutRowInfo BuildTotalRowLayout(Graphics graphics, GridEXRow row, JanusRow parent,
                GridEXFormatStyle formatStyle, int leftCellIndex)
         {
             if (cellLayoutMode == CellLayoutMode.UseColumnSets)
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX
             return rItem;
         }
 
-        internal Internal.LayoutRowInfo a(Graphics graphics, GridEXRow row, JanusRow parent, GridEXFormatStyle formatStyle,
+        internal Internal.LayoutRowInfo BuildDataRowLayout(Graphics graphics, GridEXRow row, JanusRow parent, GridEXFormatStyle formatStyle,
                                   int specifiedWidth, int leftCellIndex)
         {
             if (cellLayoutMode == CellLayoutMode.UseColumnSets)
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
             return rItem;
         }
 
-        internal LayoutRowInfo a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
+        internal LayoutRowInfo BuildSpaceRowLayout(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
         {
             LayoutRowInfo separator = new LayoutRowInfo(LayoutRowType.Space, this);
             separator.table = this;

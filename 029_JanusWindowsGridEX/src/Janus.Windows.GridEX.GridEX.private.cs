@@ -366,7 +366,7 @@ namespace Janus.Windows.GridEX
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.GetRowFormatStyle(table, childPosition);
 
-									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
+									rowLayout = table.BuildDataRowLayout(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
 								}
 								style.Dispose();
 								break;
@@ -382,11 +382,11 @@ namespace Janus.Windows.GridEX
 								// previous row.
 								if (table.IsSelfReferencingTableInternal)
 								{
-									rowLayout = table.d(g, row, null, style, this.GetFrozenColumnCount());
+									rowLayout = table.BuildTotalRowLayout(g, row, null, style, this.GetFrozenColumnCount());
 								}
 								else
 								{
-									rowLayout = table.d(g, row, previousRow, style, this.GetFrozenColumnCount());
+									rowLayout = table.BuildTotalRowLayout(g, row, previousRow, style, this.GetFrozenColumnCount());
 								}
 								style.Dispose();
 								break;
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.GetRowFormatStyle(table, childPosition);
-									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
+									rowLayout = table.BuildDataRowLayout(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
 									style.Dispose();
 									break;
 								}
