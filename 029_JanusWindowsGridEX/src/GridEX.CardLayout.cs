@@ -28,13 +28,13 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.IGridEXHost, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Must run before maxCardHeight is read. It sets vj and refills cardLayouts from the row at firstRowIndex onward,
+		/// Must run before maxCardHeight is read. It sets layoutCurrent and refills cardLayouts from the row at firstRowIndex onward,
 		/// stopping once a new column would start past the client's right edge, so only cards that
 		/// begin on screen are built.
 		/// </summary>
 		private void PerformCalcCardsSize(Graphics g)
 		{
-			vj = true;
+			layoutCurrent = true;
 
             if (cardLayouts == null)
                 cardLayouts = new Janus.Windows.GridEX.Internal.CardLayoutInfoCollection();
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
 				// taller than the client still takes the top slot instead of being pushed on to
 				// the next column without end.
 				if (pLocation.Y == cardSpacingValue)
-					drawing.awf = pLocation;
+					drawing.location = pLocation;
 				else
 				{
 					// Example with cardSpacingValue 10, spacing 0, card height 100 and client bottom 350: cards
@@ -106,7 +106,7 @@ namespace Janus.Windows.GridEX
 						tNoFirst = tNoFirst + 1;
 						pLocation.Y = cardSpacingValue;
 					}
-					drawing.awf = pLocation;
+					drawing.location = pLocation;
 				}
 
 				// width counts the cards taken as fully visible and is later used as the
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX
 					current = null;
 			}
 
-			cardLayouts.a(width);
+			cardLayouts.SetFullyShownCount(width);
 
 			rowMap.c();
 
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 			maxCardHeight = 0;
 			foreach (Internal.CardLayoutInfo de in cardLayouts)
 			{
-				Rectangle r = de.cly();
+				Rectangle r = de.GetBounds();
 				Rectangle rc = ClientRectangle;
 				int right = rc.Right;
 				if (!base.IsVerticalScrollBarVisible)
@@ -185,7 +185,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void PerformCalcRowSize(Graphics g)
 		{
-			vj = true;
+			layoutCurrent = true;
 
 			if (RootTable == null)
 				return;
@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX
                 formatStyle.Dispose();
 
                 if (pLocation.Y == cardSpacingValue)
-					last.awf = pLocation;
+					last.location = pLocation;
 				else
 				{
 					if (pLocation.Y + last.c() > clientRectangle.Bottom)
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
 						p = p + 1;
 						pLocation.Y = cardSpacingValue;
 					}
-					last.awf = pLocation;
+					last.location = pLocation;
 				}
 
 				if (pLocation.X == CardSpacing || pLocation.X + last.d() < clientRectangle.Right)
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			// cardLayouts.a always receives 1 here, because at most one card is built.
-			cardLayouts.a(1);
+			cardLayouts.SetFullyShownCount(1);
 
 			rowMap.c();
 
@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX
 					// When the card fits with room to spare and centerSingleCard is set, it is centred
 					// vertically. Example: client height 400 and card height 100 give Y = 150.
 					if (maxCardHeight + this.CardSpacing * 2 < ClientRectangle.Height && centerSingleCard)
-						last.awf = new Point(cardSpacingValue, (ClientRectangle.Height - last.c()) / 2);
+						last.location = new Point(cardSpacingValue, (ClientRectangle.Height - last.c()) / 2);
 				}
 				vq = 0;
 				base.ShowVerticalScrollBar(false);
@@ -318,9 +318,9 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void JNSSetVScrolling(int offset)
 		{
-			// vj is set by both layout passes; while it is false, t() is called first, before maxCardHeight is
+			// layoutCurrent is set by both layout passes; while it is false, t() is called first, before maxCardHeight is
 			// used as the limit.
-			if (!vj)
+			if (!layoutCurrent)
 				t();
 
 			int maxOffset = maxCardHeight + cardSpacingValue * 2;
@@ -344,7 +344,7 @@ namespace Janus.Windows.GridEX
 		}
 
         /// <summary>
-        /// Rebuilds yx with one slot per whole card step that fits in the client width. It fills
+        /// Rebuilds cardSeparatorLines with one slot per whole card step that fits in the client width. It fills
         /// the slots with 2-pixel-wide rectangles only when allowCardSizing is set.
         /// </summary>
         private void JNSAdjustVirtualVerticalScroll(int width)
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX
             int count;
             Rectangle clientRect = ClientRectangle;
             count = clientRect.Width / width;
-            yx = new Rectangle[count];
+            cardSeparatorLines = new Rectangle[count];
             if (allowCardSizing && count > 0)
             {
                 int line = 0;
@@ -365,7 +365,7 @@ namespace Janus.Windows.GridEX
                     pos += width + CardSpacing;
                     if (pos >= ClientRectangle.Right)
                         break;
-                    yx[line] = new Rectangle(pos, CardSpacing, 2, ClientRectangle.Height - CardSpacing);
+                    cardSeparatorLines[line] = new Rectangle(pos, CardSpacing, 2, ClientRectangle.Height - CardSpacing);
                     line = line + 1;
                 }
             }
@@ -384,11 +384,11 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Uses yo as the card width.
+		/// Uses cardWidthValue as the card width.
 		/// </summary>
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
 		{
-			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, yo);
+			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidthValue);
 		}
 
 		private Janus.Windows.GridEX.Internal.CardLayoutInfo CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
 
 				GridEXFormatStyle nc = cc.Merge(row.RowStyle);
 
-				GridEXFormatStyle nc2 = nc.a(row.GetJanusRow());
+				GridEXFormatStyle nc2 = nc.WithConditionStyle(row.GetJanusRow());
 				Font font = nc2.GetFont(this.Font);
 				int lineHeight = Internal.JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 

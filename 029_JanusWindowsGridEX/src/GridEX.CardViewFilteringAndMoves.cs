@@ -189,15 +189,15 @@ namespace Janus.Windows.GridEX
             // 12 gives 500 - 24 = 476.
             get
             {
-                return viewMode == View.SingleCard ? ClientRectangle.Width - CardSpacing * 2 : yo;
+                return viewMode == View.SingleCard ? ClientRectangle.Width - CardSpacing * 2 : cardWidthValue;
             }
             set
             {
-                // The new width is always stored in yo, but layout is redone only in CardView; in
+                // The new width is always stored in cardWidthValue, but layout is redone only in CardView; in
                 // SingleCard the getter computes the width instead.
-                if (value != yo)
+                if (value != cardWidthValue)
                 {
-                    yo = value;
+                    cardWidthValue = value;
                     if (View == View.CardView)
                     {
                         Relayout();
@@ -610,7 +610,7 @@ namespace Janus.Windows.GridEX
             // shows only at the next layout pass.
             get
             {
-                return zd;
+                return tableSpacing;
             }
             set
             {
@@ -618,7 +618,7 @@ namespace Janus.Windows.GridEX
                     throw new ArgumentOutOfRangeException();
                 if (value != TableSpacing)
                 {
-                    zd = value;
+                    tableSpacing = value;
                 }
             }
         }
@@ -1100,29 +1100,29 @@ namespace Janus.Windows.GridEX
             FocusGridOrEditor();
         }
         /// <summary>
-        /// Syncs fx with currentGridEXRow, only when fx is set. A root-table row passes its RecordPosition and
+        /// Syncs recordNavigatorControl with currentGridEXRow, only when recordNavigatorControl is set. A root-table row passes its RecordPosition and
         /// whether it is the new record (the navigator then shows the position button). A child-table
         /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.coc and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
-            if (fx != null)
+            if (recordNavigatorControl != null)
             {
                 if (currentGridEXRow != null && currentGridEXRow.Table != null)
                 {
                     if (currentGridEXRow.Table == RootTable)
                     {
-                        fx.Item = currentGridEXRow.GetJanusRow().RecordPosition;
-                        fx.ShowPositionButton = currentGridEXRow.RowType == RowType.NewRecord;
+                        recordNavigatorControl.Item = currentGridEXRow.GetJanusRow().RecordPosition;
+                        recordNavigatorControl.ShowPositionButton = currentGridEXRow.RowType == RowType.NewRecord;
                     }
                     else
                     {
-                        fx.ShowPositionButton = false;
-                        fx.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
+                        recordNavigatorControl.ShowPositionButton = false;
+                        recordNavigatorControl.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
                     }
                 }
                 else
-                    fx.Item = -1;
+                    recordNavigatorControl.Item = -1;
             }
         }
         /// <summary>
@@ -1349,7 +1349,7 @@ namespace Janus.Windows.GridEX
             if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
-            fieldChooser.a(this, RootTable,true);
+            fieldChooser.ShowFor(this, RootTable,true);
             return fieldChooser;
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner)
@@ -1358,7 +1358,7 @@ namespace Janus.Windows.GridEX
                 throw new InvalidOperationException();
             aO();
             fieldChooser.Owner = owner;
-            fieldChooser.a(this, RootTable,true);
+            fieldChooser.ShowFor(this, RootTable,true);
             return fieldChooser;
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner, string caption)
@@ -1368,7 +1368,7 @@ namespace Janus.Windows.GridEX
             aO();
             fieldChooser.Owner = owner;
             fieldChooser.Text = caption;
-            fieldChooser.a(this, RootTable,true);
+            fieldChooser.ShowFor(this, RootTable,true);
             return fieldChooser;
         }
         /// <summary>
@@ -1386,7 +1386,7 @@ namespace Janus.Windows.GridEX
             aO();
             fieldChooser.Owner = owner;
             fieldChooser.Text = caption;
-            fieldChooser.a(this, table, showTableList);
+            fieldChooser.ShowFor(this, table, showTableList);
             return fieldChooser;
         }
         /// <summary>

@@ -3,7 +3,7 @@
  * keeps the edit control placed over its cell. moveCurrentCell raises CurrentCellChanging, ends
  * any open edit through tryEndEdit, commits the row through UpdateData when the row changes, moves
  * currencyManager.Position to the matching data row and then raises CurrentCellChanged. tryEndEdit moves the
- * edit control out of editContainer into aev while it converts the value and raises ParseEditValue and
+ * edit control out of editContainer into endingEditContainer while it converts the value and raises ParseEditValue and
  * UpdatingCell; every refusal puts the control back into editContainer and returns false, and success
  * detaches its events and hides it. endEdit and cancelEdit choose their steps from the RowType of
  * currentGridEXRow, and ensureEdit calls BeginEdit on currentGridEXRow with the currencyManager handlers detached. The flags yk and afh are
@@ -252,14 +252,14 @@ namespace Janus.Windows.GridEX
 		/// Returns true when there is no edit to end, or when the edit ended. Returns false when
 		/// the value was refused, with the control left in editContainer. With update false, a changed value
 		/// is thrown away. Nothing happens while yf is set. During processing editContainer is null and the
-		/// control sits in aev, so handlers raised here see no open edit.
+		/// control sits in endingEditContainer, so handlers raised here see no open edit.
 		/// </summary>
 		private bool tryEndEdit(bool update)
 		{
 			CellEditorContainer ec = editContainer;
 			if (ec != null && yf == null)
 			{
-				aev = ec;
+				endingEditContainer = ec;
 				editContainer = null;
 				// The value is processed only when currentGridEXRow, its a() and currentGridEXColumn are all set; otherwise the
 				// control is just closed below.
@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX
 					// DataChanged. CancelUpdate starts as the opposite of update.
 					if (ec.EditType == EditType.Custom)
 					{
-						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(currentGridEXRow, ec.Column, ec.EditControl, ec.n());
+						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(currentGridEXRow, ec.Column, ec.EditControl, ec.GetEditValue());
 						ecuce.CancelUpdate = !update;
 						OnEndCustomEdit(ecuce);
 
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
                         if (ecuce.CancelUpdate && update) 
                         {
                             this.editContainer = ec;
-                            this.aev = null;
+                            this.endingEditContainer = null;
                             Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
                             return false;
                         }
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
 						dataChanged = ecuce.DataChanged;
 						value = ecuce.Value;
 					}
-					else if (ec.l())
+					else if (ec.GetValueChanged())
 					{
 						if (update)
 						{
@@ -378,13 +378,13 @@ namespace Janus.Windows.GridEX
 												if (args.Cancel)
 												{
 													editContainer = ec;
-													aev = null;
+													endingEditContainer = null;
 													Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 													return false;
 												}
 												else
 												{
-													ec.v();
+													ec.AcceptTypedText();
                                                 }
 											}
 										}
@@ -406,13 +406,13 @@ namespace Janus.Windows.GridEX
 									if (d.Cancel)
 									{
 										editContainer = ec;
-										aev = null;
+										endingEditContainer = null;
 										editContainer.Select();
 										return false;
 									}
 									else
 									{
-										ec.v();
+										ec.AcceptTypedText();
 									}
 								}
 							}
@@ -538,7 +538,7 @@ namespace Janus.Windows.GridEX
 							// arguments while it runs. A handler that sets Value to something
 							// different drops the earlier failure: for example, a parse error on
 							// "groupByBoxFormatStyle" followed by a Value of 0 writes 0.
-							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.n(), value);
+							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.GetEditValue(), value);
 							if (this.currentGridEXRow.RowType != RowType.FilterRow)
 							{
 								yl = ecuce;
@@ -604,12 +604,12 @@ namespace Janus.Windows.GridEX
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
 												this.HandleAnError(ex, false);
 												editContainer = ec;
-												aev = null;
+												endingEditContainer = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
 												this.HandleAnError(ex, true);
 												editContainer = ec;
-												aev = null;
+												endingEditContainer = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
 												this.HandleAnError(ex, true);
@@ -663,7 +663,7 @@ namespace Janus.Windows.GridEX
 											{
 											}
 											editContainer = ec;
-											aev = null;
+											endingEditContainer = null;
 											Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.editContainer);
 											return false;
 										}
@@ -700,7 +700,7 @@ namespace Janus.Windows.GridEX
 									{
 									}
 									editContainer = ec;
-									aev = null;
+									endingEditContainer = null;
 									this.InvalidateRow(currentGridEXRow);
 									return false;
 								}
@@ -732,7 +732,7 @@ namespace Janus.Windows.GridEX
 						ec.Hide();
 					}
 					ec = null;
-					aev = null;
+					endingEditContainer = null;
 				    if (editContainer == null) OnEditModeChanged(EventArgs.Empty);
 				}
 			}
@@ -1122,13 +1122,13 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing while ya is set or vj is false. The style comes from b for the filter row
+		/// Does nothing while ya is set or layoutCurrent is false. The style comes from b for the filter row
 		/// and from a for other rows; with refreshList and child items (buttons), their visibility is
 		/// refreshed (UpdateButtonsVisibility) and the item repainted first.
 		/// </summary>
 		private void updateEditControl(bool refreshList)
 		{
-			if (ya != null || !vj)
+			if (ya != null || !layoutCurrent)
 				return;
 			if (editContainer != null && currentGridEXRow != null && currentGridEXColumn != null)
 			{

@@ -68,8 +68,8 @@ namespace Janus.Windows.GridEX
 				// the record status. This happens before DataSource is cleared.
 				this.BoundCurrencyManager = null; // unregister event handlers for currency manager
 				DataSource = null;
-				if (fx != null)
-					fx.Dispose();
+				if (recordNavigatorControl != null)
+					recordNavigatorControl.Dispose();
 				// Removes the child controls from the grid after their owners have released them.
 				this.Controls.Clear();
 			}
@@ -114,10 +114,10 @@ namespace Janus.Windows.GridEX
 				groupByBoxInfoFormatStyle.Owner = null;
 				groupByBoxInfoFormatStyle = null;
 			}
-			if (abe != null)
+			if (cardFieldValueFormatStyle != null)
 			{
-				abe.Owner = null;
-				abe = null;
+				cardFieldValueFormatStyle.Owner = null;
+				cardFieldValueFormatStyle = null;
 			}
 			if (groupTotalRowFormatStyle != null)
 			{
@@ -134,10 +134,10 @@ namespace Janus.Windows.GridEX
 				previewRowFormatStyle.Owner = null;
 				previewRowFormatStyle = null;
 			}
-			if (abn != null)
+			if (rowSubtotalBarLineFormatStyle != null)
 			{
-				abn.Owner = null;
-				abn = null;
+				rowSubtotalBarLineFormatStyle.Owner = null;
+				rowSubtotalBarLineFormatStyle = null;
 			}
 			if (cardCaptionFormatStyle != null)
 			{
@@ -164,10 +164,10 @@ namespace Janus.Windows.GridEX
 				linkFormatStyle.Owner = null;
 				linkFormatStyle = null;
 			}
-			if (aau != null)
+			if (normalFormatStyle != null)
 			{
-				aau.Owner = null;
-				aau = null;
+				normalFormatStyle.Owner = null;
+				normalFormatStyle = null;
 			}
 			if (tableHeaderFormatStyle != null)
 			{
@@ -262,10 +262,10 @@ namespace Janus.Windows.GridEX
 					}
 
 					this.UpdateRecords();
-					if (fx != null)
+					if (recordNavigatorControl != null)
 					{
 						// The record navigator can be used only while a manager is attached.
-						fx.Enabled = this.currencyManager != null;
+						recordNavigatorControl.Enabled = this.currencyManager != null;
 					}
 
 					// forceFetching is set only in the Bound branch, so OnCurrencyManagerBound

@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 		// The data source manager (RootRow, RowManager, CheckedBehavior).
 		private Janus.Windows.GridEX.Data.GridEXDataSourceManager dataSourceManager;
 
-		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
+		// The drag-and-drop state of a header item (targetPosition, draggedItem, targetRow).
 		private HeaderDragImage headerDrag;
 
 		// The edit control container of the cell being edited.
@@ -58,14 +58,14 @@ namespace Janus.Windows.GridEX
 		private int cardSpacingValue = 12;
 		private int cardInnerSpacing;
 		private bool suspendEnsureVisible;
-		private bool vj;
+		private bool layoutCurrent;
 		private bool yk;
 		private int wf;
 		private LayoutRowInfoCollection topLayoutRows;
-		private LayoutItem wq;
+		private LayoutItem resizingHeader;
 		private bool autoEdit;
 		private bool xx;
-		private BufferedGraphics aft;
+		private BufferedGraphics paintBuffer;
 		private int vt;
 		private int firstRowIndex;
 		private int vs;
@@ -73,9 +73,9 @@ namespace Janus.Windows.GridEX
 		private LayoutItem hotItemValue;
 		private SelectionMode selectionMode;
 		private GridEXOwnerDrawnArea ownerDrawnAreas;
-		private Timer aeq;
-		private CellEditorContainer aev;
-		private string aep;
+		private Timer searchTimer;
+		private CellEditorContainer endingEditContainer;
+		private string searchText;
 		private int maxCardHeight;
 		private bool expandableCards = true;
 		private LayoutRowInfoCollection bottomLayoutRows;
@@ -83,18 +83,18 @@ namespace Janus.Windows.GridEX
 		private LayoutItem wo;
 		private UpdateMode updateMode;
 		private GridEXFormatStyle selectedFormatStyleValue;
-		private Timer wj;
+		private Timer selectionScrollTimer;
 		private int afd;
 		private bool cardBorders = true;
 		private bool columnAutoResize;
 		private GroupRowVisualStyle groupRowVisualStyle;
-		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.IGridEXListener> afi;
+		private System.Collections.Generic.List<Janus.Windows.GridEX.Internal.IGridEXListener> listenerList;
 		private bool xy;
 		private FilterRowUpdateMode filterRowUpdateMode;
-		private int zd = 4;
-		private GridEXFormatStyle aau;
+		private int tableSpacing = 4;
+		private GridEXFormatStyle normalFormatStyle;
 		private bool showErrors = true;
-		private int vg;
+		private int horizontalScrollOffset;
 		private GridEXFormatStyle linkFormatStyle;
 		private GridEXTableCollection xv;
 		private int dragSelectionStartRow = -1; // the row where a drag selection in the row-select area began; -1 for none
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
 		private int vq;
 		private Color gridLineColorValue = System.Drawing.SystemColors.ControlDark;
 		private GridEXFormatStyle focusCellFormatStyle;
-		private int yo = 250;
+		private int cardWidthValue = 250;
 		private FocusStyle focusStyle;
 		private bool wx;
 		private GridLines gridLinesValue = GridLines.Both;
@@ -128,12 +128,12 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatStyle alternatingRowFormatStyle;
 		private GridEXFormatStyle groupByBoxFormatStyle;
 		private GridEXFormatStyle groupByBoxInfoFormatStyle;
-		private GridEXFormatStyle abe;
+		private GridEXFormatStyle cardFieldValueFormatStyle;
 		private GridEXFormatStyle groupTotalRowFormatStyle;
 		private GridEXFormatStyle totalRowFormatStyle;
 		private GridEXFormatStyle cardCaptionFormatStyle;
 		private GridEXFormatStyle cardColumnHeaderFormatStyle;
-		private GridEXFormatStyle abn;
+		private GridEXFormatStyle rowSubtotalBarLineFormatStyle;
 		private GridEXFormatStyle tableHeaderFormatStyle;
 		private int defaultAlphaLevel;
 		private InheritableBoolean allowDelete = InheritableBoolean.False;
@@ -168,7 +168,7 @@ namespace Janus.Windows.GridEX
 		private InheritableBoolean hideColumnsWhenGrouped = InheritableBoolean.False;
 		private bool afm;
 		private Janus.Windows.Common.JanusApplicationSettings afq;
-		private Rectangle[] yx;
+		private Rectangle[] cardSeparatorLines;
 		private PRIREREL wa;
 		private GridLineStyle gridLineStyleValue;
 		private bool allowCardSizing = true;
@@ -189,7 +189,7 @@ namespace Janus.Windows.GridEX
 		private IncrementalSearchMode incrementalSearchMode;
 		private string cellToolTipText = "";
 		private GridEXColumn searchColumn;
-		private int vw;
+		private int groupByBoxHeight;
 		private int vi;
 		private bool centerSingleCard;
 		private bool xm;
@@ -206,12 +206,12 @@ namespace Janus.Windows.GridEX
 		private string afs;
 		private bool wc;
 		private FocusCellDisplayMode focusCellDisplayMode;
-		private Color xj = System.Drawing.SystemColors.ControlDark;
+		private Color groupByBoxStyleColor = System.Drawing.SystemColors.ControlDark;
 		private bool wy;
 		private bool vx;
 		private bool zg;
 		private bool aey;
-		private ContentAlignment aga;
+		private ContentAlignment imageAlignment;
 		private MouseButtons wk;
 		private bool yh;
 		private GridEXRow afl;
@@ -221,14 +221,14 @@ namespace Janus.Windows.GridEX
 		private bool aff;
 		private bool afg;
 		private bool saveSettings;
-		private Rectangle afv;
+		private Rectangle invalidatedArea;
 		private ImageSource imageSource = ImageSource.ExternalImageList;
 		private int vp;
 		private bool xc;
 		private bool aez;
 		private bool uo;
 		private int wv;
-		private Point vz;
+		private Point headerPressPoint;
 		private int us;
 			// The item whose tooltip shows, and the item under the mouse that is drawn hot.
 		private LayoutItem toolTipItem;
@@ -262,7 +262,7 @@ namespace Janus.Windows.GridEX
 		// The row whose data row is the currency manager's current one.
 		private GridEXRow activeRow;
 
-		private ResizeState wh = new ResizeState();
+		private ResizeState resizeState = new ResizeState();
 
 		// How selected rows look while the grid has no focus, and how the background image is drawn.
 		private HideSelection hideSelection = HideSelection.HideSelection;

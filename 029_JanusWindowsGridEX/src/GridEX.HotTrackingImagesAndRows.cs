@@ -148,10 +148,10 @@ namespace Janus.Windows.GridEX
 				LayoutItem jnsc2;
 				foreach (CardLayoutInfo jcnc in cardLayouts)
 				{
-					// Card bounds from cly() are converted with RectangleToParentClient before the
+					// Card bounds from GetBounds() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
 					// a(cnc(), baq).
-					if (AdjustCalcRectangle(jcnc.cly(), false).Contains(clientX, clientY))
+					if (AdjustCalcRectangle(jcnc.GetBounds(), false).Contains(clientX, clientY))
 					{
 						// Card items are scanned from last to first, so where item rectangles
 						// overlap, the one later in avy wins.
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX
 
 		
 		/// <summary>
-		/// Tests cly() against the point directly, without the RectangleToParentClient conversion
+		/// Tests GetBounds() against the point directly, without the RectangleToParentClient conversion
 		/// used in GetItemAt, and returns the first card that contains it.
 		/// </summary>
 		private CardLayoutInfo GetCardAt(Point point)
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (CardLayoutInfo jcnc in cardLayouts)
 				{
-					if (jcnc.cly().Contains(point))
+					if (jcnc.GetBounds().Contains(point))
 						return jcnc;
 				}
 			}
@@ -516,11 +516,11 @@ namespace Janus.Windows.GridEX
 				return true;
 			}
 
-			// Moving out of the drag area around the press point vz (twice the system drag size, as wp)
+			// Moving out of the drag area around the press point headerPressPoint (twice the system drag size, as wp)
 			// starts the header drag. The drag image is made only when the pressed header may be
 			// dragged (wv 1), and wv is reset in every case.
 			Size dragSize = SystemInformation.DragSize;
-			if (pressedLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
+			if (pressedLayoutItem != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(headerPressPoint.X - dragSize.Width, headerPressPoint.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
 			{
 				int tmpRet = wv;
 				wv = 0;
@@ -599,7 +599,7 @@ namespace Janus.Windows.GridEX
                 case LayoutItemType.Connector:
                     return true;
                 case LayoutItemType.Cell:
-                    if (!jnsc.Table.ShouldDisplayRowHeaders && 7 - (clientX + vg) > 0 && jnsc.LayoutRow.GridEXRow != null)
+                    if (!jnsc.Table.ShouldDisplayRowHeaders && 7 - (clientX + horizontalScrollOffset) > 0 && jnsc.LayoutRow.GridEXRow != null)
                         return true;
                     return false;
                 default:
@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX
                         Rectangle rect = AdjustCalcRectangle(node.GetBounds(), node.Scrollable);
                         if (rect.Contains(clientX, clientY))
                         {
-                            return record.a();
+                            return record.GetRowPosition();
                         }
                     }
                 }

@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.ShowsExpandBox(currentGridEXRow.GetJanusRow()) && !currentGridEXRow.Expanded)
                                     {
                                         GridEXColumn col = GetLastSelectableColumn(currentGridEXRow);
                                         if (col == null || currentGridEXColumn == col)
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.e(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
+                                    if (Janus.Windows.GridEX.Data.JanusRowHelper.ShowsExpandBox(currentGridEXRow.GetJanusRow()) && currentGridEXRow.Expanded)
                                     {
                                         GridEXColumn col = GridEX.GetFirstSelectableColumn(currentGridEXRow);
                                         if (CurrentColumn == null || col == null || currentGridEXColumn == col)
@@ -1400,7 +1400,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Does nothing after disposal, or for a row outside -1 to RowCount - 1 unless it is -2
-        /// with filterModeValue not FilterMode.None. It calls t() repeatedly until vj is true. Rows other than
+        /// with filterModeValue not FilterMode.None. It calls t() repeatedly until layoutCurrent is true. Rows other than
         /// -1 and -2 that q rejects become FirstRow when at or above firstRowIndex, and otherwise go to
         /// o(row).
         /// </summary>
@@ -1411,7 +1411,7 @@ namespace Janus.Windows.GridEX
 
             if (!(row >= -1 && row < RowCount || row == -2 && filterModeValue != FilterMode.None))
                 return;
-            while (!vj)
+            while (!layoutCurrent)
                 t();
 
             if (row != -1 && row != -2 && !IsPositionShown(row))
@@ -1486,7 +1486,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Negative rows are ignored, so -1 and -2 are never scrolled to in card views. After the
-        /// same wait on vj as the table routine, a row that r rejects becomes FirstRow when it is
+        /// same wait on layoutCurrent as the table routine, a row that r rejects becomes FirstRow when it is
         /// before firstRowIndex, and otherwise goes to p(row).
         /// </summary>
         private void EnsureCardVisible(int row, GridEXColumn column)
@@ -1494,7 +1494,7 @@ namespace Janus.Windows.GridEX
             if (row < 0 || row >= RowCount)
                 return;
 
-            while (!vj)
+            while (!layoutCurrent)
                 t();
 
             if (!IsCardShown(row))
@@ -1520,12 +1520,12 @@ namespace Janus.Windows.GridEX
                 // using the cell's layout rectangle, a top above u() passes bounds.Top - 4 to f;
                 // for example, a top of 100 passes 96. A bottom past the client bottom passes the
                 // overflow plus 4; for example, 510 against 480 passes 34.
-                for (int i = cardLayouts.a(), k = 0; k < i; k++)
+                for (int i = cardLayouts.GetCount(), k = 0; k < i; k++)
                 {
-                    if (k < cardLayouts.a())
+                    if (k < cardLayouts.GetCount())
                     {
                         Janus.Windows.GridEX.Internal.CardLayoutInfo card = cardLayouts[k];
-                        if (card.a() == row)
+                        if (card.GetRowPosition() == row)
                         {
                             foreach (LayoutItem cell in card.itemsValue)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)

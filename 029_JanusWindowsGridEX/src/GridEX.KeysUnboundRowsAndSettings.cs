@@ -5,7 +5,7 @@
  * KeyDown event first and does its built-in work only when no handler set Handled, so user
  * handlers can cancel it. The row-adding methods refuse Bound mode and wrap each new data row with
  * g before returning it. Layout settings go through an in-memory layout file to a settings object
- * that bE creates on first use and keeps per SettingsKey. Repaint areas build up in afv, which bF,
+ * that bE creates on first use and keeps per SettingsKey. Repaint areas build up in invalidatedArea, which bF,
  * bH and OnInvalidated share.
  */
 using Janus.Data;
@@ -637,11 +637,11 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Passes straight to dataSourceManager.cjj. It is called only when KeepRowSettings is turned off.
+		/// Passes straight to dataSourceManager.ReleaseKeptRows. It is called only when KeepRowSettings is turned off.
 		/// </summary>
 		private void bD()
 		{
-			dataSourceManager.cjj();
+			dataSourceManager.ReleaseKeptRows();
 		}
 
 		// Drops the grid rows (with their row and cell settings) kept in rowMap, but for the current row.
@@ -817,10 +817,10 @@ namespace Janus.Windows.GridEX
 			DoubleBuffered = false;
 			if (!IsHandleCreated)
 				return;
-			if (aft != null)
+			if (paintBuffer != null)
 			{
-				aft.Dispose();
-				aft = null;
+				paintBuffer.Dispose();
+				paintBuffer = null;
 			}
 			Rectangle client = Bounds;
 			if (client.Width <= 0 || client.Height <= 0)
@@ -828,21 +828,21 @@ namespace Janus.Windows.GridEX
 			BufferedGraphicsManager.Current.MaximumBuffer = new Size(Bounds.Width + 1, Bounds.Height + 1);
 			client.Location = new Point(0, 0);
 			Graphics graphics = CreateGraphics();
-			aft = BufferedGraphicsManager.Current.Allocate(graphics, client);
+			paintBuffer = BufferedGraphicsManager.Current.Allocate(graphics, client);
 			graphics.Dispose();
 			afu = false;
 			b(new Rectangle(0, 0, Width, Height));
 		}
 
 		/// <summary>
-		/// afv is the repaint area built up since it was last reset; b stores into it, and
+		/// invalidatedArea is the repaint area built up since it was last reset; b stores into it, and
 		/// Rectangle.Empty resets it.
 		/// </summary>
-		private Rectangle bG() => afv;
+		private Rectangle bG() => invalidatedArea;
 
 	    private void b(Rectangle invalidRect)
 	    {
-	        afv = invalidRect;
+	        invalidatedArea = invalidRect;
 	    }
 
 	    private void bH()

@@ -81,9 +81,9 @@ namespace Janus.Windows.GridEX
                 {
                     pv.DeserializeObject(this.Layouts);
                 }
-                // Layouts.cjl() yields the layout stored as current or null, and that choice picks one of
+                // Layouts.GetStoredCurrentLayout() yields the layout stored as current or null, and that choice picks one of
                 // the two branches below.
-                GridEXLayout layout = this.Layouts.cjl();
+                GridEXLayout layout = this.Layouts.GetStoredCurrentLayout();
                 if (layout != null)
                 {
                     // Assigns the data source and member onto the layout before it becomes
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
                 // IsChecked is passed.
                 if (this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild)
                 {
-                    this.editContainer.a(row.CheckState);
+                    this.editContainer.ShowRowCheckState(row.CheckState);
                 }
                 else
                 {
@@ -242,12 +242,12 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Converts the data rows from dataSourceManager.cjh() into grid rows through g, in the list's order. An
+        /// Converts the data rows from dataSourceManager.GetCheckedRows() into grid rows through g, in the list's order. An
         /// empty list gives an empty array, never null.
         /// </summary>
         public GridEXRow[] GetCheckedRows()
         {
-            ArrayList list = this.dataSourceManager.cjh();
+            ArrayList list = this.dataSourceManager.GetCheckedRows();
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
@@ -256,11 +256,11 @@ namespace Janus.Windows.GridEX
             return rs;
         }
         /// <summary>
-        /// Same conversion as GetCheckedRows, applied to the list from dataSourceManager.b().
+        /// Same conversion as GetCheckedRows, applied to the list from dataSourceManager.GetUncheckedRows().
         /// </summary>
         public GridEXRow[] GetUncheckedRows()
         {
-            ArrayList list = this.dataSourceManager.b();
+            ArrayList list = this.dataSourceManager.GetUncheckedRows();
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
@@ -448,7 +448,7 @@ namespace Janus.Windows.GridEX
             // each time.
             if (this.IncrementalSearchMode == IncrementalSearchMode.FirstCharacter)
             {
-                this.aep = string.Concat(c);
+                this.searchText = string.Concat(c);
                 int pos = this.Row;
                 if (pos < 0)
                 {
@@ -456,28 +456,28 @@ namespace Janus.Windows.GridEX
                 }
                 // If nothing matches from the current position, it searches again with a start of
                 // -1, the same value any negative current row is clamped to.
-                if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, pos, 1))
+                if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, pos, 1))
                 {
-                    this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1);
+                    this.Find(column, ConditionOperator.BeginsWith, this.searchText, -1, 1);
                 }
             }
             else
             {
                 // Stops a running timer so the five-second window restarts from this keystroke, or
                 // creates the timer on the first keystroke.
-                if (this.aeq != null)
+                if (this.searchTimer != null)
                 {
-                    this.aeq.Stop();
+                    this.searchTimer.Stop();
                 }
-                if (this.aeq == null)
+                if (this.searchTimer == null)
                 {
-                    this.aeq = new Timer();
-                    this.aeq.Interval = 5000;
-                    this.aeq.Tick += new EventHandler(SearchTimer_Tick);
+                    this.searchTimer = new Timer();
+                    this.searchTimer.Interval = 5000;
+                    this.searchTimer.Tick += new EventHandler(SearchTimer_Tick);
                 }
                 // Other modes add the character to the prefix: typing "b" then "o" searches "b"
                 // and then "bo".
-                this.aep = this.aep + c;
+                this.searchText = this.searchText + c;
                 bool sortedBySearchColumn = false;
                 // Looks for the case where there are no groups and the first sort key is the
                 // search column.
@@ -493,9 +493,9 @@ namespace Janus.Windows.GridEX
                 // miss clears the prefix so the next keystroke starts a fresh word.
                 if (sortedBySearchColumn)
                 {
-                    if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1))
+                    if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, -1, 1))
                     {
-                        this.aep = "";
+                        this.searchText = "";
                     }
                 }
                 else
@@ -507,26 +507,26 @@ namespace Janus.Windows.GridEX
                     {
                         pos = -1;
                     }
-                    if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, pos, 1))
+                    if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, pos, 1))
                     {
-                        if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1))
+                        if (!this.Find(column, ConditionOperator.BeginsWith, this.searchText, -1, 1))
                         {
-                            this.aep = "";
+                            this.searchText = "";
                         }
                     }
                 }
-                if (this.aeq != null)
+                if (this.searchTimer != null)
                 {
                     // An empty prefix disposes the timer and sets it to null, so the next
                     // keystroke creates a new one. A non-empty prefix restarts the countdown.
-                    if (this.aep.Length == 0)
+                    if (this.searchText.Length == 0)
                     {
-                        this.aeq.Dispose();
-                        this.aeq = null;
+                        this.searchTimer.Dispose();
+                        this.searchTimer = null;
                     }
                     else
                     {
-                        this.aeq.Start();
+                        this.searchTimer.Start();
                     }
                 }
             }
@@ -538,10 +538,10 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void SearchTimer_Tick(object sender, EventArgs e)
         {
-            this.aep = "";
-            this.aeq.Stop();
-            this.aeq.Dispose();
-            this.aeq = null;
+            this.searchText = "";
+            this.searchTimer.Stop();
+            this.searchTimer.Dispose();
+            this.searchTimer = null;
         }
         /// <summary>
         /// Same as the three-argument overload with no filter condition.
@@ -702,11 +702,11 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Returns the bounds of the card showing the given row position. It first calls t()
-        /// repeatedly until vj is true.
+        /// repeatedly until layoutCurrent is true.
         /// </summary>
         public Rectangle GetCardBounds(int rowPosition)
         {
-            while (!this.vj)
+            while (!this.layoutCurrent)
             {
                 this.t();
             }
@@ -718,23 +718,23 @@ namespace Janus.Windows.GridEX
                 {
                     if (card.gridEXRowValue.Position == rowPosition)
                     {
-                        return AdjustCalcRectangle(card.cly(), true);
+                        return AdjustCalcRectangle(card.GetBounds(), true);
                     }
                 }
             }
             return Rectangle.Empty;
         }
         /// <summary>
-        /// Selects all text in the current editor. When aev exists, its t() editor is used, and
+        /// Selects all text in the current editor. When endingEditContainer exists, its t() editor is used, and
         /// nothing happens if t() is null.
         /// </summary>
         public void SelectCurrentCellText()
         {
-            if (this.aev != null)
+            if (this.endingEditContainer != null)
             {
-                if (this.aev.EditTextBox != null)
+                if (this.endingEditContainer.EditTextBox != null)
                 {
-                    this.aev.EditTextBox.SelectAll();
+                    this.endingEditContainer.EditTextBox.SelectAll();
                 }
             }
             else
@@ -962,8 +962,8 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                // Until vj is true the base cursor is returned and no hit testing runs.
-                if (!this.vj)
+                // Until layoutCurrent is true the base cursor is returned and no hit testing runs.
+                if (!this.layoutCurrent)
                     return base.Cursor;
                 Cursor cursor = this.GetCursorAtMouse();
                 if (cursor == null)
@@ -1000,15 +1000,15 @@ namespace Janus.Windows.GridEX
         {
             base.OnVisualStyleAreaChanged();
             this.tableHeaderFormatStyle.ClearCache();
-            this.aau.ClearCache();
+            this.normalFormatStyle.ClearCache();
             this.linkFormatStyle.ClearCache();
             this.alternatingRowFormatStyle.ClearCache();
             this.cardCaptionFormatStyle.ClearCache();
             this.cardColumnHeaderFormatStyle.ClearCache();
-            this.abn.ClearCache();
+            this.rowSubtotalBarLineFormatStyle.ClearCache();
             this.groupByBoxFormatStyle.ClearCache();
             this.groupByBoxInfoFormatStyle.ClearCache();
-            this.abe.ClearCache();
+            this.cardFieldValueFormatStyle.ClearCache();
             this.groupTotalRowFormatStyle.ClearCache();
             this.headerFormatStyleValue.ClearCache();
             this.rowHeaderFormatStyle.ClearCache();

@@ -37,8 +37,8 @@ namespace Janus.Windows.GridEX
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
-        /// Measures the group-by band at the top of the client area and stores its height in vw.
-        /// When the box is hidden or there is no root table, vw becomes 0 and nothing is measured,
+        /// Measures the group-by band at the top of the client area and stores its height in groupByBoxHeight.
+        /// When the box is hidden or there is no root table, groupByBoxHeight becomes 0 and nothing is measured,
         /// so later code sees an empty band. The height is returned so the caller can move its top
         /// coordinate down by that amount.
         /// </summary>
@@ -48,13 +48,13 @@ namespace Janus.Windows.GridEX
             int top = ClientRectangle.Top;
             if (!GroupByBoxVisible || null == RootTable)
             {
-                vw = 0;
+                groupByBoxHeight = 0;
                 return height;
             }
             // layoutRows and the current top go to the five-argument overload, which supplies the
             // height; in the layout pass the list given here is topLayoutRows.
             height = LayoutGroupByBox(layoutRows, graphics, RootTable, xm, top);
-            vw = height;
+            groupByBoxHeight = height;
             return height;
         }
 
@@ -82,19 +82,19 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Lays the rows out until the layout is current (vj), as a press does, so that items painted outside the
+        /// Lays the rows out until the layout is current (layoutCurrent), as a press does, so that items painted outside the
         /// paint pass (a dragged header's image, the field chooser's list) find the layout their painting reads.
         /// </summary>
         internal void p()
         {
-            while (!vj)
+            while (!layoutCurrent)
                 t();
         }
 
         /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index firstRowIndex and stop
         /// once top reaches vt. With measureAll true, firstRowIndex is set to 0 and the bottom edge no longer
-        /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
+        /// stops the loop, so every remaining row is laid out. layoutCurrent starts true and ends false when
         /// the pass stops early after a change in horizontal scrollbar state.
         /// </summary>
         private void a(Graphics graphics, bool measureAll)
@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX
             // header, filter or top new-record row is placed.
             vs = 0;
             GridEXTable previousTable = RootTable;
-            vj = true;
+            layoutCurrent = true;
             int top = ClientRectangle.Top;
             Rectangle clientBounds = ClientRectangle;
             // vt is the lower limit for data rows. It starts at the client bottom and shrinks by
@@ -160,7 +160,7 @@ namespace Janus.Windows.GridEX
 
                 // A table wider than the client area scrolls only the part to the right of the
                 // frozen width. For example, vi = 1200, client width 800 and frozenWidth 150 give
-                // visibleWidth 650, and base.a receives 0, 1049, 650 and vg.
+                // visibleWidth 650, and base.a receives 0, 1049, 650 and horizontalScrollOffset.
                 if (vi > clientBounds.Width)
                 {
                     // The frozen width starts with xf for each group, then adds the widths of the
@@ -199,16 +199,16 @@ namespace Janus.Windows.GridEX
                         }
                     }
                     int visibleWidth = clientBounds.Width - frozenWidth;
-                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, vg);
-                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), vj is cleared and the pass
+                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, horizontalScrollOffset);
+                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), layoutCurrent is cleared and the pass
                     // returns right after changing the scrollbar state, leaving the rows unbuilt.
                     if (!base.IsHorizontalScrollBarVisible)
                     {
-                        vj = false;
+                        layoutCurrent = false;
                     }
                     base.ShowHorizontalScrollBar(true);
                     base.HorizontalScrollBar.SmallChange = 8;
-                    if (!vj)
+                    if (!layoutCurrent)
                     {
                         return;
                     }
@@ -220,10 +220,10 @@ namespace Janus.Windows.GridEX
                     this.ScrollHorizontallyTo(0);
                     if (base.IsHorizontalScrollBarVisible)
                     {
-                        vj = false;
+                        layoutCurrent = false;
                     }
                     base.ShowHorizontalScrollBar(false);
-                    if (!vj)
+                    if (!layoutCurrent)
                     {
                         return;
                     }
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                         row.layoutDirty = false;
                         this.PrepareRow(row, false);
                         GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
-                        Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, GetFrozenColumnCount() );
+                        Internal.LayoutRowInfo layoutRow = RootTable.BuildTotalRowLayout(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
@@ -336,11 +336,11 @@ namespace Janus.Windows.GridEX
                     {
                         Internal.LayoutRowInfo layoutRow;
                         table = (GridEXTable)currentRow.Table;
-                        // A change of table between rows can add a spacer of height zd, followed
+                        // A change of table between rows can add a spacer of height tableSpacing, followed
                         // by that table's column header.
                         if (previousTable != table )
                         {
-                            if (zd > 0)
+                            if (tableSpacing > 0)
                             {
                                 // When layout starts partway down the list, the row just above the
                                 // first visible one stands in as the previous row. This lets a
@@ -359,7 +359,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = previousLayoutRows.Find(Internal.LayoutRowType.Space, currentRow, true );
                                     if( layoutRow == null )
                                     {
-                                        layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
+                                        layoutRow = RootTable.BuildSpaceRowLayout(graphics, currentRow, previousRow, tableSpacing, false );
                                         layoutRow.dataRow = currentRow;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -458,7 +458,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                         formatStyle = this.GetRowFormatStyle(table, rowPosition);
-                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
+                                        Internal.LayoutRowInfo newRow = table.BuildDataRowLayout(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
                                     }
@@ -493,11 +493,11 @@ namespace Janus.Windows.GridEX
                                     // for data rows.
                                     if (table._IsRoot())
                                     {
-                                        totalRow = table.d(graphics, row, null, formatStyle, GetFrozenColumnCount() );
+                                        totalRow = table.BuildTotalRowLayout(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                                     }
                                     else
                                     {
-                                        totalRow = table.d(graphics, row, previousRow, formatStyle, GetFrozenColumnCount());
+                                        totalRow = table.BuildTotalRowLayout(graphics, row, previousRow, formatStyle, GetFrozenColumnCount());
                                     }
                                     formatStyle.Dispose();
                                     layoutRow = totalRow;
@@ -515,7 +515,7 @@ namespace Janus.Windows.GridEX
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                     GridEXFormatStyle formatStyle = GetRowFormatStyle(table, rowPosition);
-                                    Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
+                                    Internal.LayoutRowInfo dataRow = table.BuildDataRowLayout(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount());
                                     formatStyle.Dispose();
                                     layoutRow = dataRow;
                                 }
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                         {
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
-                            Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount() );
+                            Internal.LayoutRowInfo emptyRow = RootTable.BuildDataRowLayout(graphics, row, previousRow, formatStyle, ClientRectangle.Width, GetFrozenColumnCount() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = dataSourceManager.EmptyRow;
@@ -633,7 +633,7 @@ namespace Janus.Windows.GridEX
                             // always the preview style.
                             foreach (GridEXFormatCondition condition in row.Table.FormatConditions)
                             {
-                                if (condition.Enabled && condition.a(row.GetJanusRow()))
+                                if (condition.Enabled && condition.IsMetBy(row.GetJanusRow()))
                                 {
                                     if (condition.TargetColumn == null)
                                         row.AddConditionStyle( condition.FormatStyle, condition.AllowMerge );
@@ -655,7 +655,7 @@ namespace Janus.Windows.GridEX
                             int matchCount = 0;
                             foreach (JanusRow dataRow in row.GetJanusRow().GetDataRows(row.Table))
                             {
-                                if (row.Table.GroupCondition.a(dataRow))
+                                if (row.Table.GroupCondition.IsMetBy(dataRow))
                                     matchCount++;
                             }
                             row.ConditionRowCount = matchCount;
@@ -667,7 +667,7 @@ namespace Janus.Windows.GridEX
                             int groupCount = 0;
                             foreach (JanusRow dataRow in row.GetJanusRow().GetDataRows(row.Table))
                             {
-                                if (row.Table.GroupCondition.a(dataRow))
+                                if (row.Table.GroupCondition.IsMetBy(dataRow))
                                     groupCount++;
                             }
                             if (groupCount > 0)
@@ -879,7 +879,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Collects the rows to print. A Selection print range limits them to selected rows.
-        /// Hierarchical printing uses dataSourceManager.b only in the default view of a hierarchical grid. Other
+        /// Hierarchical printing uses dataSourceManager.GetAllPrintRows only in the default view of a hierarchical grid. Other
         /// views never include collapsed rows.
         /// </summary>
         internal ArrayList GetPrintRows(GridEXPrintDocument document)
@@ -892,11 +892,11 @@ namespace Janus.Windows.GridEX
                 selectionOnly = true ;
             }
             if( document.PrintHierarchical && viewMode == View.TableView && Hierarchical )
-                rows = dataSourceManager.b( document.PrintCollapsedRows , selectionOnly );
+                rows = dataSourceManager.GetAllPrintRows( document.PrintCollapsedRows , selectionOnly );
             else if( viewMode == View.TableView )
-                rows = dataSourceManager.a( document.PrintCollapsedRows , selectionOnly );
+                rows = dataSourceManager.GetRootPrintRows( document.PrintCollapsedRows , selectionOnly );
             else
-                rows = dataSourceManager.a( false , selectionOnly );
+                rows = dataSourceManager.GetRootPrintRows( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
             if (viewMode == View.TableView && totalRowPosition == TotalRowPosition.BottomFixed && dataSourceManager.TotalRow != null)

@@ -1,10 +1,10 @@
 /*
  * Handles mouse work on the grid's headers and rows. A left press over a resize area stores the
- * header in wq and a clamp limit in wh.b; a press on a draggable header goes to BeginHeaderDrag
+ * header in resizingHeader and a clamp limit in resizeState.b; a press on a draggable header goes to BeginHeaderDrag
  * instead. A header drag runs BeginHeaderDrag, then StartHeaderDragImage (or BeginDragItem from
  * elsewhere), then EndHeaderDrag, all sharing the drag image in headerDrag, the dragged item in pressedLayoutItem and the
  * flags wx and wy. Column and card resizes pair a Track method with an End method over the shared
- * wh fields, calling JNSCK.a at the previous position in wh.d before the new one. SelectLayoutItem
+ * resizeState fields, calling JNSCK.a at the previous position in resizeState.d before the new one. SelectLayoutItem
  * applies the selection mode to a clicked item, and two methods measure header and row height from
  * the root table.
  */
@@ -32,29 +32,29 @@ namespace Janus.Windows.GridEX
 			if (item != null && e.Button == MouseButtons.Left)
 			{
 				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-				wq = item;
-				// wh.d at -1 means no resize line has been placed yet, so the first
+				resizingHeader = item;
+				// resizeState.d at -1 means no resize line has been placed yet, so the first
 				// TrackColumnResize call skips clearing an old one.
-				wh.d = -1;
+				resizeState.d = -1;
 				wr = true;
 				if (item.ItemType == LayoutItemType.ColumnHeader)
 				{
-					// wh.b sits 8 pixels inside the header's far edge. Example left-to-right:
-					// bounds.Right 300 and Width 120 give wh.b = 188; the cursor is clamped to at
+					// resizeState.b sits 8 pixels inside the header's far edge. Example left-to-right:
+					// bounds.Right 300 and Width 120 give resizeState.b = 188; the cursor is clamped to at
 					// least 188, so EndColumnResize yields 120 + (188 - 300 + 1) = 9 as the
 					// smallest width.
 					if (RightToLeft == RightToLeft.No)
-						wh.b = bounds.Right - item.Column.Width + 8;
+						resizeState.b = bounds.Right - item.Column.Width + 8;
 					else
-						wh.b = bounds.Left + item.Column.Width - 8;
+						resizeState.b = bounds.Left + item.Column.Width - 8;
 				}
 				else if (RightToLeft == RightToLeft.No)
 				{
-					wh.b = bounds.Right - item.ColumnSet.Width + 8;
+					resizeState.b = bounds.Right - item.ColumnSet.Width + 8;
 				}
 				else
 				{
-					wh.b = bounds.Left + item.ColumnSet.Width - 8;
+					resizeState.b = bounds.Left + item.ColumnSet.Width - 8;
 				}
 				return true;
 			}
@@ -315,10 +315,10 @@ namespace Janus.Windows.GridEX
 			this.Update();
 			headerDrag.a(true);
 			graphics = headerDrag.GetGraphics();
-			Point mouseDownPoint = vz;
-			// aju keeps the press point relative to the header. Example: press at (150, 30) on a
+			Point mouseDownPoint = headerPressPoint;
+			// grabOffset keeps the press point relative to the header. Example: press at (150, 30) on a
 			// header at (100, 20) gives (50, 10).
-			headerDrag.aju = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
+			headerDrag.grabOffset = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
 			// Moving the bounds to the origin makes the item paint at the top-left of the drag
 			// image rather than at its grid position.
 			bounds.Offset(-bounds.X, -bounds.Y);
@@ -368,7 +368,7 @@ namespace Janus.Windows.GridEX
 			this.Update();
 			headerDrag.a(true);
 			graphics = headerDrag.GetGraphics();
-			headerDrag.aju = new Point(offsetX, offsetY);
+			headerDrag.grabOffset = new Point(offsetX, offsetY);
 			bounds.Offset(-bounds.X, -bounds.Y);
 			p();
 			item.Pressed = false;
@@ -419,7 +419,7 @@ namespace Janus.Windows.GridEX
 					row = this.GetGridEXRow((JanusRow)dataSourceManager.NewRow);
 				else
 					row = GetRow(0);
-				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, GetFrozenColumnCount());
+				LayoutRowInfo rowLayout = RootTable.BuildDataRowLayout(graphics, row, (JanusRow)null, style, ClientRectangle.Width, GetFrozenColumnCount());
 				// azz is read before ReleaseItems() and cjq() release the layout and the style.
 				int height = rowLayout.Height;
 				rowLayout.ReleaseItems();
@@ -453,19 +453,19 @@ namespace Janus.Windows.GridEX
 					// Dropping on the visible fieldChooser hides the dragged column (only when it shows in the field chooser
 					// and the table lays out plain columns) or the column set, and skips all other drop
 					// handling.
-					if (fieldChooser != null && fieldChooser.Visible && fieldChooser.c())
+					if (fieldChooser != null && fieldChooser.Visible && fieldChooser.IsMouseOver())
 					{
-						if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+						if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (headerDrag.ajq.Column.ShowInFieldChooser && headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+							if (headerDrag.draggedItem.Column.ShowInFieldChooser && headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 							{
-								headerDrag.ajq.Column.Visible = false;
+								headerDrag.draggedItem.Column.Visible = false;
 								droppedOnFieldChooser = true;
 							}
 						}
-						else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+						else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader)
 						{
-							headerDrag.ajq.ColumnSet.Visible = false;
+							headerDrag.draggedItem.ColumnSet.Visible = false;
 							droppedOnFieldChooser = true;
 						}
 					}
@@ -473,29 +473,29 @@ namespace Janus.Windows.GridEX
 					{
 						if (headerDrag.a())
 						{
-							if (headerDrag.ajp != null && headerDrag.ajo != -1)
+							if (headerDrag.targetRow != null && headerDrag.targetPosition != -1)
 							{
-								// Drop on a column header row with a valid position ajo.
-								if (headerDrag.ajp.rowType == LayoutRowType.ColumnHeader)
+								// Drop on a column header row with a valid position targetPosition.
+								if (headerDrag.targetRow.rowType == LayoutRowType.ColumnHeader)
 								{
-									if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+									if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group header dropped here first removes its group,
-										// then moves its column to ajo when the table uses
+										// then moves its column to targetPosition when the table uses
 										// plain columns; each step raises its own cancellable event.
-										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Table, GroupChangeAction.Remove, -1);
+										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Table, GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
 										{
 											removeArgs.Table.Groups.Remove(removeArgs.Group);
 											OnGroupsChanged(new GroupsChangedEventArgs(removeArgs.Table));
 										}
-										if (headerDrag.ajq.Group != null && headerDrag.ajq.Group.Column != null)
+										if (headerDrag.draggedItem.Group != null && headerDrag.draggedItem.Group.Column != null)
 										{
-											GridEXColumn groupColumn = headerDrag.ajq.Group.Column;
-											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && headerDrag.ajo != groupColumn.Position)
+											GridEXColumn groupColumn = headerDrag.draggedItem.Group.Column;
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && headerDrag.targetPosition != groupColumn.Position)
 											{
-												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, headerDrag.ajo);
+												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, headerDrag.targetPosition);
 												OnMovingColumn(moveArgs);
 												if (!moveArgs.Cancel)
 												{
@@ -513,56 +513,56 @@ namespace Janus.Windows.GridEX
 											}
 										}
 									}
-									else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader)
+									else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader)
 									{
 										// Same index adjustment for column sets, but with no
 										// event: a drop at or before the current Position is used
 										// directly, later ones minus 1.
-										if (headerDrag.ajo <= headerDrag.ajq.ColumnSet.Position)
-											headerDrag.ajq.ColumnSet.Position = headerDrag.ajo;
+										if (headerDrag.targetPosition <= headerDrag.draggedItem.ColumnSet.Position)
+											headerDrag.draggedItem.ColumnSet.Position = headerDrag.targetPosition;
 										else
-											headerDrag.ajq.ColumnSet.Position = headerDrag.ajo - 1;
-										headerDrag.ajq.ColumnSet.Visible = true;
+											headerDrag.draggedItem.ColumnSet.Position = headerDrag.targetPosition - 1;
+										headerDrag.draggedItem.ColumnSet.Visible = true;
 									}
-									else if (headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (headerDrag.ajo != headerDrag.ajq.Column.Position || !headerDrag.ajq.Column.Visible))
+									else if (headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (headerDrag.targetPosition != headerDrag.draggedItem.Column.Position || !headerDrag.draggedItem.Column.Visible))
 									{
-										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(headerDrag.ajq.Column, headerDrag.ajo);
+										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(headerDrag.draggedItem.Column, headerDrag.targetPosition);
 										OnMovingColumn(columnMoveArgs);
 										if (!columnMoveArgs.Cancel)
 										{
-											if (columnMoveArgs.ProposedPosition < headerDrag.ajq.Column.Position)
-												headerDrag.ajq.Column.Position = columnMoveArgs.ProposedPosition;
-											else if (columnMoveArgs.ProposedPosition > headerDrag.ajq.Column.Position)
-												headerDrag.ajq.Column.Position = columnMoveArgs.ProposedPosition - 1;
-											headerDrag.ajq.Column.Visible = true;
-											OnColumnMoved(new ColumnActionEventArgs(headerDrag.ajq.Column));
+											if (columnMoveArgs.ProposedPosition < headerDrag.draggedItem.Column.Position)
+												headerDrag.draggedItem.Column.Position = columnMoveArgs.ProposedPosition;
+											else if (columnMoveArgs.ProposedPosition > headerDrag.draggedItem.Column.Position)
+												headerDrag.draggedItem.Column.Position = columnMoveArgs.ProposedPosition - 1;
+											headerDrag.draggedItem.Column.Visible = true;
+											OnColumnMoved(new ColumnActionEventArgs(headerDrag.draggedItem.Column));
 										}
 									}
 								}
-								else if (headerDrag.ajp.rowType == LayoutRowType.GroupByBox)
+								else if (headerDrag.targetRow.rowType == LayoutRowType.GroupByBox)
 								{
 									// A column with a CustomGroup turns the dragged item into a
 									// group-by-box header for that group and clears bau, so the
 									// group-by-box header branch below handles it.
-									if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader && headerDrag.ajq.Column.CustomGroup != null)
+									if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader && headerDrag.draggedItem.Column.CustomGroup != null)
 									{
-										headerDrag.ajq.ItemType = LayoutItemType.GroupByBoxHeader;
-										headerDrag.ajq.Group = new GridEXGroup(headerDrag.ajq.Column.CustomGroup);
-										headerDrag.ajq.Column = null;
+										headerDrag.draggedItem.ItemType = LayoutItemType.GroupByBoxHeader;
+										headerDrag.draggedItem.Group = new GridEXGroup(headerDrag.draggedItem.Column.CustomGroup);
+										headerDrag.draggedItem.Column = null;
 									}
-									if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+									if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
 									{
-										GridEXGroup newGroup = new GridEXGroup(headerDrag.ajq.Column);
+										GridEXGroup newGroup = new GridEXGroup(headerDrag.draggedItem.Column);
 										// A new group keeps the column's sort order unless that is
 										// None; it goes to the target row's table, or to the
 										// column's own table when that one cannot group by the
 										// column.
-										if (headerDrag.ajq.Column.SortOrder != SortOrder.Unsorted)
-											newGroup.SortOrder = headerDrag.ajq.Column.SortOrder;
-										GridEXTable targetTable = headerDrag.ajp.Table;
-										if (!targetTable.CanGroupBy(headerDrag.ajq.Column))
-											targetTable = headerDrag.ajq.Column.Table;
-										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, headerDrag.ajo);
+										if (headerDrag.draggedItem.Column.SortOrder != SortOrder.Unsorted)
+											newGroup.SortOrder = headerDrag.draggedItem.Column.SortOrder;
+										GridEXTable targetTable = headerDrag.targetRow.Table;
+										if (!targetTable.CanGroupBy(headerDrag.draggedItem.Column))
+											targetTable = headerDrag.draggedItem.Column.Table;
+										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, headerDrag.targetPosition);
 										OnGroupsChanging(addArgs);
 										if (!addArgs.Cancel)
 										{
@@ -570,28 +570,28 @@ namespace Janus.Windows.GridEX
 											OnGroupsChanged(new GroupsChangedEventArgs(targetTable));
 										}
 									}
-									else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+									else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group with no table but a CustomGroup is inserted into
 										// azx; a group already in azx is moved there with
 										// Groups.a.
-										if (headerDrag.ajq.Group.Table == null && headerDrag.ajq.Group.CustomGroup != null)
+										if (headerDrag.draggedItem.Group.Table == null && headerDrag.draggedItem.Group.CustomGroup != null)
 										{
-											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajp.Table, GroupChangeAction.Add, headerDrag.ajo);
+											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.targetRow.Table, GroupChangeAction.Add, headerDrag.targetPosition);
 											OnGroupsChanging(customAddArgs);
 											if (!customAddArgs.Cancel)
 											{
-												headerDrag.ajp.Table.Groups.Insert(customAddArgs.ProposedPosition, headerDrag.ajq.Group);
+												headerDrag.targetRow.Table.Groups.Insert(customAddArgs.ProposedPosition, headerDrag.draggedItem.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(customAddArgs.Table));
 											}
 										}
-										else if (headerDrag.ajq.Group.Table == headerDrag.ajp.Table)
+										else if (headerDrag.draggedItem.Group.Table == headerDrag.targetRow.Table)
 										{
-											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajp.Table, GroupChangeAction.Move, headerDrag.ajo);
+											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.targetRow.Table, GroupChangeAction.Move, headerDrag.targetPosition);
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												headerDrag.ajp.Table.Groups.Move(moveGroupArgs.ProposedPosition, headerDrag.ajq.Group);
+												headerDrag.targetRow.Table.Groups.Move(moveGroupArgs.ProposedPosition, headerDrag.draggedItem.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -601,56 +601,56 @@ namespace Janus.Windows.GridEX
 											// and a new group for bau with the same sort order is
 											// added to azx. The two events are separate, so one
 											// can be cancelled while the other applies.
-											GridEXGroup movedGroup = new GridEXGroup(headerDrag.ajq.Column, headerDrag.ajq.Group.SortOrder);
-											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
+											GridEXGroup movedGroup = new GridEXGroup(headerDrag.draggedItem.Column, headerDrag.draggedItem.Group.SortOrder);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Group.Table, GroupChangeAction.Remove, -1);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												headerDrag.ajq.Group.Table.Groups.Remove(headerDrag.ajq.Group);
+												headerDrag.draggedItem.Group.Table.Groups.Remove(headerDrag.draggedItem.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
-											changeArgs = new GroupsChangingEventArgs(movedGroup, headerDrag.ajp.Table, GroupChangeAction.Add, headerDrag.ajo);
+											changeArgs = new GroupsChangingEventArgs(movedGroup, headerDrag.targetRow.Table, GroupChangeAction.Add, headerDrag.targetPosition);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												headerDrag.ajp.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
+												headerDrag.targetRow.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 										}
 									}
 								}
 							}
-							else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
+							else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader)
 							{
 								// A valid drop with no target position ungroups a group header and
 								// shows its column, hides a column header released outside the
 								// column header area, or hides a column set in UseColumnSets mode.
-								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
+								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Group.Table, GroupChangeAction.Remove, -1);
 								OnGroupsChanging(ungroupArgs);
 								if (!ungroupArgs.Cancel)
 								{
-									if (headerDrag.ajq.Column != null)
-										headerDrag.ajq.Column.Visible = true;
-									if (headerDrag.ajq.Group != null && headerDrag.ajq.Group.Table != null)
+									if (headerDrag.draggedItem.Column != null)
+										headerDrag.draggedItem.Column.Visible = true;
+									if (headerDrag.draggedItem.Group != null && headerDrag.draggedItem.Group.Table != null)
 									{
-										headerDrag.ajq.Group.Table.Groups.Remove(headerDrag.ajq.Group);
+										headerDrag.draggedItem.Group.Table.Groups.Remove(headerDrag.draggedItem.Group);
 										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
 									}
 								}
 							}
-							else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader)
+							else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (headerDrag.ajq.Column.ShowInFieldChooser && headerDrag.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
-									headerDrag.ajq.Column.Visible = false;
+								if (headerDrag.draggedItem.Column.ShowInFieldChooser && headerDrag.draggedItem.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+									headerDrag.draggedItem.Column.Visible = false;
 							}
-							else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnSetHeader && headerDrag.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+							else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnSetHeader && headerDrag.draggedItem.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
 							{
-								headerDrag.ajq.ColumnSet.Visible = false;
+								headerDrag.draggedItem.ColumnSet.Visible = false;
 							}
 						}
-						else if (headerDrag.ajq.ItemType == LayoutItemType.GroupByBoxHeader && headerDrag.ajq.Group.Table != null)
+						else if (headerDrag.draggedItem.ItemType == LayoutItemType.GroupByBoxHeader && headerDrag.draggedItem.Group.Table != null)
 						{
-							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(headerDrag.ajq.Group, headerDrag.ajq.Group.Table, GroupChangeAction.Remove, -1);
+							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(headerDrag.draggedItem.Group, headerDrag.draggedItem.Group.Table, GroupChangeAction.Remove, -1);
 							OnGroupsChanging(removeGroupArgs);
 							if (!removeGroupArgs.Cancel)
 							{
@@ -660,9 +660,9 @@ namespace Janus.Windows.GridEX
 								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
 							}
 						}
-						else if (headerDrag.ajq.ItemType == LayoutItemType.ColumnHeader && headerDrag.ajq.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						else if (headerDrag.draggedItem.ItemType == LayoutItemType.ColumnHeader && headerDrag.draggedItem.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 						{
-							headerDrag.ajq.Column.Visible = false;
+							headerDrag.draggedItem.Column.Visible = false;
 						}
 					}
 				}
@@ -682,17 +682,17 @@ namespace Janus.Windows.GridEX
 
 		internal void RefreshAttachedControls()
 		{
-			// Nothing is refreshed while ul is set or afi is null.
-			if (!ul && afi != null)
+			// Nothing is refreshed while ul is set or listenerList is null.
+			if (!ul && listenerList != null)
 			{
-				foreach (IGridEXListener attachedControl in afi)
+				foreach (IGridEXListener attachedControl in listenerList)
 					attachedControl.Refresh();
 			}
 		}
 
 		private void BeginCardResize()
 		{
-			// The left-to-right lower bound scales with wh.a + 1. Example: CardSpacing 10 and wh.a
+			// The left-to-right lower bound scales with resizeState.a + 1. Example: CardSpacing 10 and resizeState.a
 			// 1 give (24 + 10) * 2 + 5 = 73. In right-to-left the client left edge is the lower
 			// bound and that value, passed through a(limit, false), gives the upper one. An open cell
 			// editor is ended first.
@@ -700,29 +700,29 @@ namespace Janus.Windows.GridEX
 			wg = true;
 			if (RightToLeft == RightToLeft.No)
 			{
-				wh.b = (24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2;
-				wh.c = ClientRectangle.Right;
+				resizeState.b = (24 + CardSpacing) * (resizeState.a + 1) + CardSpacing / 2;
+				resizeState.c = ClientRectangle.Right;
 			}
 			else
 			{
-				wh.b = ClientRectangle.Left;
-				Rectangle limit = new Rectangle((24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2, 0, 0, 0);
-				wh.c = this.AdjustCalcRectangle(limit, false).Right;
+				resizeState.b = ClientRectangle.Left;
+				Rectangle limit = new Rectangle((24 + CardSpacing) * (resizeState.a + 1) + CardSpacing / 2, 0, 0, 0);
+				resizeState.c = this.AdjustCalcRectangle(limit, false).Right;
 			}
-			wh.d = -1;
+			resizeState.d = -1;
 		}
 
-		// The card column whose right separator line (yx, laid out while cards can be sized) lies under the point: the
+		// The card column whose right separator line (cardSeparatorLines, laid out while cards can be sized) lies under the point: the
 		// line after the first column gives 0; -1 when the point is on no line.
 		private int GetCardColumnSeparatorAt(int x, int y)
 		{
-			if (yx == null)
+			if (cardSeparatorLines == null)
 				return -1;
-			for (int line = 0; line < yx.Length; line++)
+			for (int line = 0; line < cardSeparatorLines.Length; line++)
 			{
-				if (yx[line].IsEmpty)
+				if (cardSeparatorLines[line].IsEmpty)
 					continue;
-				if (this.AdjustCalcRectangle(yx[line], false).Contains(x, y))
+				if (this.AdjustCalcRectangle(cardSeparatorLines[line], false).Contains(x, y))
 					return line;
 			}
 			return -1;
@@ -730,20 +730,20 @@ namespace Janus.Windows.GridEX
 
 		private void TrackCardResize()
 		{
-			// The cursor is clamped between wh.b and wh.c; an unchanged position does no work.
+			// The cursor is clamped between resizeState.b and resizeState.c; an unchanged position does no work.
 			Point position = this.PointToClient(Cursor.Position);
 			int x = position.X;
-			if (x < wh.b)
-				x = wh.b;
-			if (x > wh.c)
-				x = wh.c;
-			if (x == wh.d)
+			if (x < resizeState.b)
+				x = resizeState.b;
+			if (x > resizeState.c)
+				x = resizeState.c;
+			if (x == resizeState.d)
 				return;
-			// The lines in yx are passed to JNSCK.a at the old width before the separator lines are
+			// The lines in cardSeparatorLines are passed to JNSCK.a at the old width before the separator lines are
 			// laid out again for the new width, and again afterwards.
-			if (wh.d != -1)
+			if (resizeState.d != -1)
 			{
-				foreach (Rectangle line in yx)
+				foreach (Rectangle line in cardSeparatorLines)
 				{
 					Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
@@ -752,16 +752,16 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			int cardWidth;
-			// The width is split over wh.a + 1 cards. Example: x 400, cardSpacingValue 10, wh.a 1, CardSpacing
+			// The width is split over resizeState.a + 1 cards. Example: x 400, cardSpacingValue 10, resizeState.a 1, CardSpacing
 			// 10 give (400 - 5) / 2 - 10 = 187 with integer division; right-to-left measures x
 			// from the right edge.
 			if (RightToLeft == RightToLeft.Yes)
-				cardWidth = (ClientRectangle.Right - x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+				cardWidth = (ClientRectangle.Right - x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 			else
-				cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+				cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 			this.JNSAdjustVirtualVerticalScroll(cardWidth);
-			wh.d = x;
-			foreach (Rectangle line in yx)
+			resizeState.d = x;
+			foreach (Rectangle line in cardSeparatorLines)
 			{
 				Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 				Point lineTop = this.PointToScreen(lineBounds.Location);
@@ -774,32 +774,32 @@ namespace Janus.Windows.GridEX
 		{
 			Point position = this.PointToClient(Cursor.Position);
 			int x = position.X;
-			// Only one side is clamped: left-to-right keeps x at or above wh.b, right-to-left at
+			// Only one side is clamped: left-to-right keeps x at or above resizeState.b, right-to-left at
 			// or below it.
 			if (RightToLeft == RightToLeft.No)
 			{
-				if (x < wh.b)
-					x = wh.b;
+				if (x < resizeState.b)
+					x = resizeState.b;
 			}
-			else if (x > wh.b)
+			else if (x > resizeState.b)
 			{
-				x = wh.b;
+				x = resizeState.b;
 			}
-			if (x == wh.d)
+			if (x == resizeState.d)
 				return;
-			Rectangle headerBounds = this.AdjustCalcRectangle(wq.GetBounds(), wq.Scrollable);
+			Rectangle headerBounds = this.AdjustCalcRectangle(resizingHeader.GetBounds(), resizingHeader.Scrollable);
 			Point lineTop, lineBottom;
-			if (wh.d != -1)
+			if (resizeState.d != -1)
 			{
-				// The line at the old wh.d is passed again before wh.d moves, running from the
+				// The line at the old resizeState.d is passed again before resizeState.d moves, running from the
 				// header top to the client bottom.
-				lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
-				lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+				lineTop = this.PointToScreen(new Point(resizeState.d, headerBounds.Top));
+				lineBottom = this.PointToScreen(new Point(resizeState.d, ClientRectangle.Bottom));
 				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
-			wh.d = x;
-			lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
-			lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+			resizeState.d = x;
+			lineTop = this.PointToScreen(new Point(resizeState.d, headerBounds.Top));
+			lineBottom = this.PointToScreen(new Point(resizeState.d, ClientRectangle.Bottom));
 			JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 		}
 
@@ -811,59 +811,59 @@ namespace Janus.Windows.GridEX
 			int x = position.X;
 			if (RightToLeft == RightToLeft.No)
 			{
-				if (x < wh.b)
-					x = wh.b;
+				if (x < resizeState.b)
+					x = resizeState.b;
 			}
-			else if (x > wh.b)
+			else if (x > resizeState.b)
 			{
-				x = wh.b;
+				x = resizeState.b;
 			}
-			Rectangle headerBounds = this.AdjustCalcRectangle(wq.GetBounds(), wq.Scrollable);
-			if (wh.d != -1)
+			Rectangle headerBounds = this.AdjustCalcRectangle(resizingHeader.GetBounds(), resizingHeader.Scrollable);
+			if (resizeState.d != -1)
 			{
-				Point lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
-				Point lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+				Point lineTop = this.PointToScreen(new Point(resizeState.d, headerBounds.Top));
+				Point lineBottom = this.PointToScreen(new Point(resizeState.d, ClientRectangle.Bottom));
 				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
 			if (!cancel)
 			{
-				if (wq.ItemType == LayoutItemType.ColumnHeader)
+				if (resizingHeader.ItemType == LayoutItemType.ColumnHeader)
 				{
 					int columnWidth;
 					if (RightToLeft == RightToLeft.No)
-						columnWidth = wq.Column.Width + (x - headerBounds.Right + 1);
+						columnWidth = resizingHeader.Column.Width + (x - headerBounds.Right + 1);
 					else
-						columnWidth = wq.Column.Width + (headerBounds.Left - x + 1);
-					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(wq.Column, columnWidth, false);
+						columnWidth = resizingHeader.Column.Width + (headerBounds.Left - x + 1);
+					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(resizingHeader.Column, columnWidth, false);
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
 						// With columnAutoResize set and plain columns, the width goes through table.ResizeColumn and akz is
 						// set before Relayout(); otherwise Width is assigned directly.
-						if (columnAutoResize && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+						if (columnAutoResize && resizingHeader.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
-							GridEXTable table = wq.Column.Table;
-							table.ResizeColumn(wq.Column, columnArgs.ProposedWidth);
+							GridEXTable table = resizingHeader.Column.Table;
+							table.ResizeColumn(resizingHeader.Column, columnArgs.ProposedWidth);
 							table.needsLayout = true;
 							this.Relayout();
 						}
 						else
 						{
-							wq.Column.Width = columnArgs.ProposedWidth;
+							resizingHeader.Column.Width = columnArgs.ProposedWidth;
 						}
 					}
 				}
-				else if (wq.ItemType == LayoutItemType.ColumnSetHeader)
+				else if (resizingHeader.ItemType == LayoutItemType.ColumnSetHeader)
 				{
 					int columnSetWidth;
 					if (RightToLeft == RightToLeft.No)
-						columnSetWidth = wq.ColumnSet.Width + (x - headerBounds.Right + 1);
+						columnSetWidth = resizingHeader.ColumnSet.Width + (x - headerBounds.Right + 1);
 					else
-						columnSetWidth = wq.ColumnSet.Width + (headerBounds.Left - x + 1);
-					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(wq.ColumnSet, columnSetWidth, false);
+						columnSetWidth = resizingHeader.ColumnSet.Width + (headerBounds.Left - x + 1);
+					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(resizingHeader.ColumnSet, columnSetWidth, false);
 					OnSizingColumnSet(columnSetArgs);
 					if (!columnSetArgs.Cancel)
-						wq.ColumnSet.Width = columnSetArgs.ProposedWidth;
+						resizingHeader.ColumnSet.Width = columnSetArgs.ProposedWidth;
 				}
 				// updateEditControl(true) runs after any non-cancelled resize, even if the Sizing event itself was
 				// cancelled.
@@ -875,13 +875,13 @@ namespace Janus.Windows.GridEX
 		{
 			Point position = this.PointToClient(Cursor.Position);
 			int x = position.X;
-			if (x < wh.b)
-				x = wh.b;
-			if (x > wh.c)
-				x = wh.c;
-			if (wh.d != -1)
+			if (x < resizeState.b)
+				x = resizeState.b;
+			if (x > resizeState.c)
+				x = resizeState.c;
+			if (resizeState.d != -1)
 			{
-				foreach (Rectangle line in yx)
+				foreach (Rectangle line in cardSeparatorLines)
 				{
 					Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
@@ -894,14 +894,14 @@ namespace Janus.Windows.GridEX
 				int cardWidth;
 				if (RightToLeft == RightToLeft.No)
 				{
-					cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+					cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 				}
 				else
 				{
 					// Right-to-left mirrors x to its distance from the right edge, so the formula
 					// matches TrackCardResize.
 					x = ClientRectangle.Right - x;
-					cardWidth = (x - cardSpacingValue / 2) / (wh.a + 1) - CardSpacing;
+					cardWidth = (x - cardSpacingValue / 2) / (resizeState.a + 1) - CardSpacing;
 				}
 				SizingCardsEventArgs cardsArgs = new SizingCardsEventArgs(cardWidth, false);
 				OnSizingCards(cardsArgs);
@@ -910,12 +910,12 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				// On cancel, the separator lines are laid out again for yo, replacing the width
+				// On cancel, the separator lines are laid out again for cardWidthValue, replacing the width
 				// applied live while tracking.
-				this.JNSAdjustVirtualVerticalScroll(yo);
+				this.JNSAdjustVirtualVerticalScroll(cardWidthValue);
 			}
-			// wh.a is reset to -1 and wg cleared, so no card resize stays active after this call.
-			wh.a = -1;
+			// resizeState.a is reset to -1 and wg cleared, so no card resize stays active after this call.
+			resizeState.a = -1;
 			wg = false;
 			Cursor = Cursors.Default;
 		}

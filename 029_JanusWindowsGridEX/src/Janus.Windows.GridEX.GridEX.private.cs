@@ -156,8 +156,8 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private int a(Graphics g, int rowIndex)
         {
-			// Keeps calling t() until vj is true before cardLayouts and firstRowIndex are read.
-			while (!vj)
+			// Keeps calling t() until layoutCurrent is true before cardLayouts and firstRowIndex are read.
+			while (!layoutCurrent)
 			{
 				this.t();
 			}
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (Internal.CardLayoutInfo item in this.cardLayouts)
 				{
-					if (item.a() == rowIndex)
+					if (item.GetRowPosition() == rowIndex)
 					{
 						card = item;
 						break;
@@ -184,9 +184,9 @@ namespace Janus.Windows.GridEX
 				}
 				foreach (Internal.CardLayoutInfo item in cardLayouts)
 				{
-					if (item.cardColumn == 1 && item.awf.Y == cardSpacingValue)
+					if (item.cardColumn == 1 && item.location.Y == cardSpacingValue)
 					{
-						return item.a();
+						return item.GetRowPosition();
 					}
 				}
 			}
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
 				// taller than the client area.
 				if (point.Y == cardSpacingValue)
 				{
-					cardItem.awf = point;
+					cardItem.location = point;
 				}
 				else
 				{
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                     // spacing is subtracted before testing the bottom edge.
                     if (point.Y - extraSpacing + cardItem.c() > clientRectangle.Bottom)
 					{
-						point.X += yo + cardSpacingValue + extraSpacing;
+						point.X += cardWidthValue + cardSpacingValue + extraSpacing;
 						// A new column that would cross the right edge ends the layout. Row i does
 						// not fit, so the first row shown is i + 1.
 						if (point.X + cardItem.d() > clientRectangle.Right)
@@ -250,7 +250,7 @@ namespace Janus.Windows.GridEX
 						columnIndex++;
 						point.Y = cardSpacingValue;
 					}
-					cardItem.awf = point;
+					cardItem.location = point;
 				}
 				// The card keeps its column index, which the early-return check above reads on
 				// later calls. i decreases, so layout proceeds toward row 0.
@@ -313,16 +313,16 @@ namespace Janus.Windows.GridEX
 				{
 					GridEXTable table = (GridEXTable)dataRow.Table;
 					int rowHeight = 0;
-					// A change of table adds zd spacing when positive. It also adds the height
+					// A change of table adds tableSpacing spacing when positive. It also adds the height
 					// from table.a(g, style, false), plus table.a(g) when q() holds, if l() or
 					// JanusRowHelper.c() is true or the row is the first of the pass. These heights are not
 					// cached in heights.
 					if (currentTable != table)
 					{
-						if (zd > 0)
+						if (tableSpacing > 0)
 						{
-							totalHeight += zd;
-							top += zd;
+							totalHeight += tableSpacing;
+							top += tableSpacing;
 						}
 						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JanusRowHelper.c(dataRow) || previousRow == null)
 						{
@@ -366,7 +366,7 @@ namespace Janus.Windows.GridEX
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.GetRowFormatStyle(table, childPosition);
 
-									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
+									rowLayout = table.BuildDataRowLayout(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
 								}
 								style.Dispose();
 								break;
@@ -382,11 +382,11 @@ namespace Janus.Windows.GridEX
 								// previous row.
 								if (table.IsSelfReferencingTableInternal)
 								{
-									rowLayout = table.d(g, row, null, style, this.GetFrozenColumnCount());
+									rowLayout = table.BuildTotalRowLayout(g, row, null, style, this.GetFrozenColumnCount());
 								}
 								else
 								{
-									rowLayout = table.d(g, row, previousRow, style, this.GetFrozenColumnCount());
+									rowLayout = table.BuildTotalRowLayout(g, row, previousRow, style, this.GetFrozenColumnCount());
 								}
 								style.Dispose();
 								break;
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.GetRowFormatStyle(table, childPosition);
-									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
+									rowLayout = table.BuildDataRowLayout(g, row, previousRow, style, this.ClientRectangle.Width, this.GetFrozenColumnCount());
 									style.Dispose();
 									break;
 								}
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
 			{
 				return true;
 			}
-			while (!vj)
+			while (!layoutCurrent)
 			{
 				this.t();
 			}
@@ -468,11 +468,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool IsCardShown(int position)
 		{
-			while (!vj)
+			while (!layoutCurrent)
 			{
 				this.t();
 			}
-			if (cardLayouts != null && position >= firstRowIndex && position < firstRowIndex + cardLayouts.b())
+			if (cardLayouts != null && position >= firstRowIndex && position < firstRowIndex + cardLayouts.GetFullyShownCount())
 			{
 				return true;
 			}
@@ -511,15 +511,15 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// After refreshing dataSourceManager, it shows fx's add-new button as the root table allows new records, only when both RootTable and fx
+		/// After refreshing dataSourceManager, it shows recordNavigatorControl's add-new button as the root table allows new records, only when both RootTable and recordNavigatorControl
 		/// exist, then calls Relayout().
 		/// </summary>
 		internal void au()
 		{
 			dataSourceManager.Refresh(false);
-            if (RootTable != null && fx != null)
+            if (RootTable != null && recordNavigatorControl != null)
             {
-                this.fx.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
+                this.recordNavigatorControl.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
             }
 			this.Relayout();
 		}
@@ -876,12 +876,12 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing until vj is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
+		/// Does nothing until layoutCurrent is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
 		/// without the margin h() adds, and bottomLayoutRows is not searched.
 		/// </summary>
 		private void InvalidateSelectedRows()
 		{
-			if (!this.vj)
+			if (!this.layoutCurrent)
 			{
 				return;
 			}
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies aau when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
+		/// FormatStyle. After that it applies normalFormatStyle when HasRowError(row) holds, and focusCellFormatStyle or selectedFormatStyleValue when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1163,14 +1163,14 @@ namespace Janus.Windows.GridEX
             }
 			
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);
-			GridEXFormatStyle bn3 = bn2.a(row.GetJanusRow());
+			GridEXFormatStyle bn3 = bn2.WithConditionStyle(row.GetJanusRow());
 			GridEXFormatStyle bn4 = bn3.Merge(item.Column.CellStyle);
 			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].GetCellStyle());
 			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);
 			GridEXFormatStyle bn7;
 			if (HasRowError(item.LayoutRow.GridEXRow))
 			{
-				bn7 = bn6.Merge(this.aau);
+				bn7 = bn6.Merge(this.normalFormatStyle);
 			}
 			else
 			{

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		// The column of cards the card stands in, and its location.
 		internal int cardColumn;
-		internal Point awf;
+		internal Point location;
 
 		internal CardLayoutInfo(LayoutRowType rowType, GridEXTable table)
 		{
@@ -59,18 +59,18 @@ namespace Janus.Windows.GridEX.Internal
 		// An item rectangle in the card, moved to the card's location.
 		public Rectangle GetItemRect(Rectangle rect)
 		{
-			rect.Offset(this.awf);
+			rect.Offset(this.location);
 			return rect;
 		}
 
 		// The position of the card's row.
-		internal int a()
+		internal int GetRowPosition()
 		{
 			return this.gridEXRowValue == null ? -1 : this.gridEXRowValue.Position;
 		}
 
 		// The data row of the card's row.
-		internal JanusRow b()
+		internal JanusRow GetDataRow()
 		{
 			return this.gridEXRowValue == null ? null : this.gridEXRowValue.GetJanusRow();
 		}
@@ -86,9 +86,9 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 		// The bounds of the card.
-		internal Rectangle cly()
+		internal Rectangle GetBounds()
 		{
-			return new Rectangle(this.awf, this.cardSize);
+			return new Rectangle(this.location, this.cardSize);
 		}
 	}
 }
