@@ -402,14 +402,14 @@ namespace Janus.Windows.EditControls
             int drawMode = index;
             switch (drawMode)
             {
-                case 0:
+                case ArrowDecrement:
 
                     if (this.orientation == ScrollBarType.Vertical)
                         this.Appearance.DrawVerticalScrollArrow(g, sb.Rectangle, -1, sb.IsPressed, sb.IsHot, Enabled);
                     else
                         this.Appearance.DrawHorizontalScrollArrow(g, sb.Rectangle, -1, sb.IsPressed, sb.IsHot, Enabled);
                     break;
-                case 4:
+                case ArrowIncrement:
                     if (this.orientation == ScrollBarType.Vertical)
                         this.Appearance.DrawVerticalScrollArrow(g, sb.Rectangle, 1, sb.IsPressed, sb.IsHot, Enabled);
                     else
@@ -439,26 +439,26 @@ namespace Janus.Windows.EditControls
             int newValue = this.value;
             switch (index)
             {
-                case 0:
+                case ArrowDecrement:
                     newValue = this.ClampValue(this.value - this.smallChange);
                     this.OnScroll(new ScrollEventArgs(ScrollEventType.SmallDecrement, newValue));
                     break;
-                case 4:
+                case ArrowIncrement:
                     newValue = this.ClampValue(this.value + this.smallChange);
                     this.OnScroll(new ScrollEventArgs(ScrollEventType.SmallIncrement, newValue));
                     break;
-                case 1:
+                case PageDecrement:
                     newValue = this.ClampValue(this.value - this.largeChange);
                     this.OnScroll(new ScrollEventArgs(ScrollEventType.LargeDecrement, newValue));
                     break;
-                case 3:
+                case PageIncrement:
                     newValue = this.ClampValue(this.value + this.largeChange);
                     this.OnScroll(new ScrollEventArgs(ScrollEventType.LargeIncrement, newValue));
                     break;
-                case 2:
+                case Thumb:
                     this.OnScroll(new ScrollEventArgs(ScrollEventType.ThumbTrack, this.value));
                     break;
-                case 5:
+                case EndScroll:
                     this.OnScroll(new ScrollEventArgs(ScrollEventType.EndScroll, this.value));
                     break;
             }
@@ -538,7 +538,7 @@ namespace Janus.Windows.EditControls
                 {
                     if (this.value != this.dragStartValue)
                     {
-                        PerformScroll(5);
+                        PerformScroll(EndScroll);
                         OnValueChanged(new EventArgs());
                     }
                 }
