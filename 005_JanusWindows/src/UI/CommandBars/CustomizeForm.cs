@@ -516,7 +516,7 @@ namespace Janus.Windows.UI.CommandBars
 			// Message 0x001C has a WParam of zero when the application is being deactivated. Any
 			// description popup is closed in either case; on deactivation every bar's drop overlay
 			// is cleared as well, so no insertion mark is left behind.
-			if(m.Msg == 0x001C)
+			if(m.Msg == WM.ACTIVATEAPP)
 			{
 				if(pop!=null)
 					KillPopUpForm();
