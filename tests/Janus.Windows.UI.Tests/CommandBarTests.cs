@@ -300,7 +300,7 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
-		// Job 11: the colour scheme a visual style manager holds, named by the command manager and by an edit
+		// The colour scheme a visual style manager holds, named by the command manager and by an edit
 		// control, gives the bars, the rebar and the control its colours.
 		[Fact]
 		public void AColourSchemeOfTheVisualStyleManagerPaintsTheBarsAndAButton()
@@ -329,7 +329,7 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(face[0].R > face[0].B && face[1].B > face[1].R);
 		}
 
-		// Job 11: the bars follow a change of the colour scheme the command manager names. Under Office 2007 the rebar
+		// The bars follow a change of the colour scheme the command manager names. Under Office 2007 the rebar
 		// takes the band colour of the Office scheme (light blue under Blue, dark grey under Black, where the menu text
 		// turns white) and the toolbar a light strip behind its dark text; then the scheme's style (Standard).
 		[Fact]
@@ -363,7 +363,7 @@ namespace Janus.Windows.UI.Tests
 			Assert.NotEqual(black, OnScreen(form.TopRebar));
 		}
 
-		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
+		// The customise dialog opened from the command manager hides a bar whose check box is cleared on
 		// its Bars page, and its Rename button opens the name form, which renames the bar. The name form and the
 		// keyboard form, each closed, are disposed (left to the finalizer, one ended the process under Mono).
 		[Fact]
@@ -493,7 +493,7 @@ namespace Janus.Windows.UI.Tests
 			return bar.Commands.Cast<UICommand>().Select(c => c.Key).ToArray();
 		}
 
-		// Job 8: while the customise dialog is open, a command pressed on a bar is selected and dragged to another
+		// While the customise dialog is open, a command pressed on a bar is selected and dragged to another
 		// place on the bar, and is not clicked.
 		[Fact]
 		public void InCustomiseModeACommandDraggedOnABarMovesThere()

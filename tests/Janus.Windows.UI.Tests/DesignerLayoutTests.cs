@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Janus.Windows.UI.Tests
 {
-	// Job 3 as designer-generated form code builds it: the panels are added, then their docked and floating areas
+	// Docking as designer-generated form code builds it: the panels are added, then their docked and floating areas
 	// are given between BeginPanelInfo and EndPanelInfo.
 	public class DesignerLayoutTests
 	{

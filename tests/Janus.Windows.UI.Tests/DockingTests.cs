@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Janus.Windows.UI.Tests
 {
-	// Job 3: a UIPanelManager with panels and a tabbed group docked to the window's sides; a panel closed and
+	// A UIPanelManager with panels and a tabbed group docked to the window's sides; a panel closed and
 	// shown, auto-hidden and restored, floated and docked back.
 	public class DockingTests : IDisposable
 	{
@@ -435,7 +435,7 @@ namespace Janus.Windows.UI.Tests
 			Assert.Same(clipboard, pane.SelectedPanel);
 		}
 
-		// Job 11: the colour scheme of the manager's visual style manager gives the panels their colours in
+		// The colour scheme of the manager's visual style manager gives the panels their colours in
 		// place of the system ones: the caption and the tab strip of a group take the scheme's control colour.
 		[Fact]
 		public void AColourSchemeOfTheVisualStyleManagerPaintsThePanels()
@@ -453,7 +453,7 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(redStrip.R > redStrip.G + 60 && strip.R < strip.G + 30);
 		}
 
-		// Job 11: the panels take the style and the Office colours of the colour scheme the manager names, and
+		// The panels take the style and the Office colours of the colour scheme the manager names, and
 		// follow its changes: under Blue and Black the caption runs between the Office 2007 panel colours of the
 		// scheme (light blue; dark grey with white text), then the Standard style.
 		[Fact]

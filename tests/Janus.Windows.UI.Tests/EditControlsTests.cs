@@ -7,7 +7,7 @@ using static Janus.Windows.UI.Tests.UserInput;
 
 namespace Janus.Windows.UI.Tests
 {
-	// Job 7: the edit controls on a window take the user's clicks and keys and raise their events.
+	// The edit controls on a window take the user's clicks and keys and raise their events.
 	public class EditControlsTests : IDisposable
 	{
 		private Form form;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Janus.Windows.UI.Tests
 {
-	// Job 4: the panel manager's tabbed MDI shows a tab per MDI child and activates the child whose tab is
+	// The panel manager's tabbed MDI shows a tab per MDI child and activates the child whose tab is
 	// clicked.
 	public class MdiTabsTests
 	{

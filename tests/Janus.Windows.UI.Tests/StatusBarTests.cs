@@ -6,7 +6,7 @@ using static Janus.Windows.UI.Tests.UserInput;
 
 namespace Janus.Windows.UI.Tests
 {
-	// Job 6: a UIStatusBar with a text panel that springs, a progress panel and a panel holding a control.
+	// A UIStatusBar with a text panel that springs, a progress panel and a panel holding a control.
 	public class StatusBarTests
 	{
 		[Fact]

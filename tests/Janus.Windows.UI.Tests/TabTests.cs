@@ -10,7 +10,7 @@ using static Janus.Windows.Tests.PropertyGridEditor;
 
 namespace Janus.Windows.UI.Tests
 {
-	// Job 5: a UITab with three pages; a page selected by a click on its tab, a selection its handler
+	// A UITab with three pages; a page selected by a click on its tab, a selection its handler
 	// cancels, and the selected page closed from the strip's close button, with their events.
 	public class TabTests
 	{
