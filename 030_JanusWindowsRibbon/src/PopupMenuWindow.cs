@@ -99,8 +99,8 @@ namespace Janus.Windows.Ribbon
         private Point resizeMouseDownLocation;
         private DropDownResizeMode dropDownResizeMode;
         private Size oldSize;
-        private JNSDO pressedScrollBar;
-        private JNSDO verticalScrollBar;
+        private StyledScrollBar pressedScrollBar;
+        private StyledScrollBar verticalScrollBar;
         private LayoutItem selectedItem;
         internal int currentVerticalScrollPos;
         protected bool ownsVerticalScroll;
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSDO PressedScrollBar
+        internal StyledScrollBar PressedScrollBar
         {
             get { return pressedScrollBar; }
             set { pressedScrollBar = value; }
@@ -888,7 +888,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (verticalScrollBar == null)
                 {
-                    verticalScrollBar = new JNSDO(ScrollBarType.Vertical);
+                    verticalScrollBar = new StyledScrollBar(ScrollBarType.Vertical);
                     verticalScrollBar.a(new ScrollEventHandler(OnVerticalScroll));
                     verticalScrollBar.MouseDown += new MouseEventHandler(OnScrollBarMouseDown);
                     verticalScrollBar.MouseUp += new MouseEventHandler(OnScrollBarMouseUp);

@@ -680,7 +680,7 @@ namespace Janus.Windows.Ribbon
             ScrollArea area;
             bool disabled = !this.Enabled;
 
-            JNSDO.Renderer renderer = new JNSDO.Renderer(this);
+            StyledScrollBar.Renderer renderer = new StyledScrollBar.Renderer(this);
             renderer.DrawScrollBackground(g, this.ClientRectangle, this.barType == ScrollBarType.Vertical);
             if (this.barType == ScrollBarType.Vertical)
             {

@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
 
         private NewCommandDesignerItem contextMenu;
 
-        private JNSDO scrollBar;
+        private StyledScrollBar scrollBar;
 
         private LayoutItem selectedItem;
 
@@ -848,7 +848,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.scrollBar == null)
                 {
-                    this.scrollBar = new JNSDO(ScrollBarType.Vertical);
+                    this.scrollBar = new StyledScrollBar(ScrollBarType.Vertical);
                     this.scrollBar.a(new ScrollEventHandler(this.ScrollBar_Scroll));
                     this.scrollBar.MouseDown += new MouseEventHandler(this.ScrollBar_MouseDown);
                     this.scrollBar.MouseUp += new MouseEventHandler(this.ScrollBar_MouseUp);

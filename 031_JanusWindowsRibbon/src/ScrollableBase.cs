@@ -9,11 +9,11 @@ namespace Janus.Windows.Ribbon
     [EditorBrowsable(EditorBrowsableState.Advanced), ToolboxItem(false)]
     public class ScrollableBase : ContainerControl
     {
-        private JNSDO hScrollBar;
+        private StyledScrollBar hScrollBar;
 
         internal Panel scrollBarPanel;
 
-        private JNSDO vScrollBar;
+        private StyledScrollBar vScrollBar;
 
         private Point formScrollPosition;
 
@@ -91,8 +91,8 @@ namespace Janus.Windows.Ribbon
 
         private void InitializeScrollBars()
         {
-            this.vScrollBar = new JNSDO(ScrollBarType.Vertical);
-            this.hScrollBar = new JNSDO(ScrollBarType.Horizontal);
+            this.vScrollBar = new StyledScrollBar(ScrollBarType.Vertical);
+            this.hScrollBar = new StyledScrollBar(ScrollBarType.Horizontal);
             this.scrollBarPanel = new Panel();
             this.vScrollBar.Visible = false;
             this.vScrollBar.TabStop = false;
@@ -654,7 +654,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSDO HorizontalScrollBar
+        internal StyledScrollBar HorizontalScrollBar
         {
             get
             {
@@ -683,7 +683,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSDO VerticalScrollBar
+        internal StyledScrollBar VerticalScrollBar
         {
             get
             {

@@ -10,12 +10,12 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDO : RibbonScrollBar
+    internal class StyledScrollBar : RibbonScrollBar
     {
         private VisualStyle visualStyle;
         private OfficeScrollBarStyle scrollBarStyle;
 
-        internal JNSDO(ScrollBarType type) : base(type)
+        internal StyledScrollBar(ScrollBarType type) : base(type)
         {
         }
 
@@ -122,7 +122,7 @@ namespace Janus.Windows.Ribbon
             internal Renderer(RibbonScrollBar bar)
             {
                 Common.OfficeColorScheme scheme = RibbonUtilities.ConvertOfficeColorScheme(RibbonUtilities.ConvertOfficeColorScheme(bar.ColorScheme));
-                JNSDO styled = bar as JNSDO;
+                StyledScrollBar styled = bar as StyledScrollBar;
                 if (styled != null && styled.visualStyle == VisualStyle.Office2010)
                 {
                     this.office2010 = Office2010ScrollBarRenderer.CreateRenderer(scheme, bar.BaseColor, styled.scrollBarStyle == OfficeScrollBarStyle.Dark);
