@@ -702,7 +702,7 @@ namespace Janus.Windows.Ribbon.Design
                 }
                 else
                 {
-                    this.SetEditor(new JNSZ());
+                    this.SetEditor(new PropertiesEditorPage());
                 }
                 this.ShowEditor();
             }

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon.Design
 {
-    internal class JNSZ : UserControl, ICommandEditorPage
+    internal class PropertiesEditorPage : UserControl, ICommandEditorPage
     {
         private readonly PropertyGrid propertyGrid;
         private readonly Label header;
@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon.Design
         public event EventHandler RefreshTree;
         public event EventHandler DataChanged;
 
-        public JNSZ()
+        public PropertiesEditorPage()
         {
             this.propertyGrid = new PropertyGrid();
             this.header = new Label();
