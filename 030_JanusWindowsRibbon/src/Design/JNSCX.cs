@@ -392,7 +392,7 @@ namespace Janus.Windows.Ribbon.Design
 
 		void btnAddRootLayout_Click(object sender, EventArgs e)
 		{
-			JNSAM dlg = new JNSAM();
+			LayoutNameDialog dlg = new LayoutNameDialog();
 			dlg.FileName = "";
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{

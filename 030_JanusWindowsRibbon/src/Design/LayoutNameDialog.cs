@@ -5,14 +5,14 @@ using System.Drawing;
 
 namespace Janus.Windows.Ribbon.Design
 {
-    internal class JNSAM : Form
+    internal class LayoutNameDialog : Form
     {
         private TextBox uiTextBox1;
         private Label uiLabel1;
         private Button uiButton2;
         private Button uiButton3;
 
-        public JNSAM()
+        public LayoutNameDialog()
         {
             InitializeComponent();
         }
