@@ -45,7 +45,7 @@ namespace Janus.Windows.Ribbon
             this.bounds = bounds;
             cp.ExStyle += 0x80000;
             this.CreateHandle(cp);
-            Win32NativeMethods.brm(this.Handle, 4);
+            Win32NativeMethods.ShowWindow(this.Handle, 4);
             this.PaintLayeredWindow();
         }
 

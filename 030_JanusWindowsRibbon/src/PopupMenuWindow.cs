@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            Win32NativeMethods.brm(Handle, SW_SHOWNOACTIVATE);
+            Win32NativeMethods.ShowWindow(Handle, SW_SHOWNOACTIVATE);
             if (Control.MouseButtons != MouseButtons.None)
             {
                 ignoreNextMouseUp = true;
@@ -575,7 +575,7 @@ namespace Janus.Windows.Ribbon
 
             if (takeFocusOnShow)
             {
-                Win32NativeMethods.f(Handle);
+                Win32NativeMethods.SetFocus(Handle);
                 takeFocusOnShow = false;
             }
             if (shadow == null && !designInMenu && RibbonUtilities.SupportsLayeredWindows())
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
 
             if (!designInMenu)
             {
-                Win32NativeMethods.b();
+                Win32NativeMethods.ReleaseCapture();
 
                 // pop-up...
                 DoPopMenu();
@@ -1495,7 +1495,7 @@ namespace Janus.Windows.Ribbon
                 if (focusItem.mo && focusItem.HasChildren)
                 {
                     Win32NativeMethods.n msg2 = default(Win32NativeMethods.n);
-                    Win32NativeMethods.a(ref msg2, IntPtr.Zero, 0u, 0u);
+                    Win32NativeMethods.GetMessage(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
                     return true;
@@ -1749,9 +1749,9 @@ namespace Janus.Windows.Ribbon
 
             while (!exitPreFilterMessageLoop)
             {
-                if (Win32NativeMethods.a())
+                if (Win32NativeMethods.WaitMessage())
                 {
-                    while (!exitPreFilterMessageLoop && Win32NativeMethods.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
+                    while (!exitPreFilterMessageLoop && Win32NativeMethods.PeekMessage(ref msg, IntPtr.Zero, 0u, 0u, 0u))
                     {
                         eatMessage = false;
 
@@ -1771,7 +1771,7 @@ namespace Janus.Windows.Ribbon
                                     {
                                         if (wheelCatcher != IntPtr.Zero)
                                         {
-                                            Win32NativeMethods.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+                                            Win32NativeMethods.SendMessage(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
                                         }
                                         eatMessage = true;
                                     }
@@ -1878,7 +1878,7 @@ namespace Janus.Windows.Ribbon
                                                 FocusItem.mo)
                                             {
                                                 Win32NativeMethods.n msgPlaceholder = default(Win32NativeMethods.n);
-                                                Win32NativeMethods.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
+                                                Win32NativeMethods.GetMessage(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
                                                 post_quit = true;
@@ -1974,11 +1974,11 @@ namespace Janus.Windows.Ribbon
                         {
                             // remove the message from the queue
                             Win32NativeMethods.n removed = default(Win32NativeMethods.n);
-                            Win32NativeMethods.a(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
+                            Win32NativeMethods.GetMessage(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
                         }
                         else if (!post_quit)
                         {
-                            if (Win32NativeMethods.a(ref msg, IntPtr.Zero, 0u, 0u) != 0)
+                            if (Win32NativeMethods.GetMessage(ref msg, IntPtr.Zero, 0u, 0u) != 0)
                             {
                                 if (msg.message == WM_KEYDOWN || msg.message == WM_CHAR)
                                 {
@@ -1989,10 +1989,10 @@ namespace Janus.Windows.Ribbon
                                     }
                                 }
 
-                                Win32NativeMethods.a(ref msg);
+                                Win32NativeMethods.TranslateMessage(ref msg);
                                 try
                                 {
-                                    Win32NativeMethods.b(ref msg);
+                                    Win32NativeMethods.DispatchMessage(ref msg);
                                 }
                                 catch (SEHException) { }
                             }
@@ -2091,7 +2091,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (cch.Control == childControl)
                             return cch;
-                        if (Win32NativeMethods.bmu(cch.Control.Handle, childControl.Handle))
+                        if (Win32NativeMethods.IsChild(cch.Control.Handle, childControl.Handle))
                             return cch;
 
                         Control ctrl = RibbonUtilities.GetParent(childControl);
@@ -2281,7 +2281,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (c.Handle == handle)
                     return true;
-                if (Win32NativeMethods.bmu(c.Handle, handle))
+                if (Win32NativeMethods.IsChild(c.Handle, handle))
                     return true;
                 Control ctrl2 = Control.FromHandle(handle);
                 if (ctrl2 != null)

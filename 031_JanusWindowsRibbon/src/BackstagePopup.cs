@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
 				if (SelectedTab != null && SelectedTab.TabPage != null)
 				{
 					forwardMouseWheel = false;
-					Win32NativeMethods.a(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
+					Win32NativeMethods.SendMessage(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
 					forwardMouseWheel = true;
 				}
 			}
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
 				graphics.Dispose();
 				Show();
 				RibbonUtilities.SetFocus(this);
-				Win32NativeMethods.brm(Handle, 4);
+				Win32NativeMethods.ShowWindow(Handle, 4);
 				if (ribbon.IsInDesignMode)
 				{
 					tabPagePanel.Show();

@@ -709,7 +709,7 @@ namespace Janus.Windows.Ribbon
 				if (FocusItem.mo && FocusItem.HasChildren)
 				{
 					Win32NativeMethods.n nmsg = default(Win32NativeMethods.n);
-					Win32NativeMethods.a(ref nmsg, System.IntPtr.Zero, 0u, 0u);
+					Win32NativeMethods.GetMessage(ref nmsg, System.IntPtr.Zero, 0u, 0u);
 					ShowChildMenu(FocusItem, true);
 					return true;
 				}

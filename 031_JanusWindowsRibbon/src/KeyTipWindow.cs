@@ -607,7 +607,7 @@ namespace Janus.Windows.Ribbon
 				createParams.ExStyle += 524288;
 			}
 			this.CreateHandle(createParams);
-			Win32NativeMethods.brm(this.Handle, 4);
+			Win32NativeMethods.ShowWindow(this.Handle, 4);
 			this.OnShown(EventArgs.Empty);
 			if (this.paintOnCreate) 
 			{
@@ -672,7 +672,7 @@ namespace Janus.Windows.Ribbon
 			this.Opacity = 255;
 			this.paintOnCreate = false;
 			this.bounds.Location = location;
-			Win32NativeMethods.a(this.Handle, System.IntPtr.Zero, location.X, location.Y, 0, 0, 529u);
+			Win32NativeMethods.SetWindowPos(this.Handle, System.IntPtr.Zero, location.X, location.Y, 0, 0, 529u);
 			if (this.hasShadow)
 			{
 				this.UpdateLayered();
@@ -705,7 +705,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.visible) 
 			{
-				Win32NativeMethods.brm(this.Handle, 0);
+				Win32NativeMethods.ShowWindow(this.Handle, 0);
 				this.DestroyHandle();
 				this.removeFilterTimer = new System.Windows.Forms.Timer();
 				this.removeFilterTimer.Tick += new System.EventHandler(this.OnRemoveFilterTimerTick);
@@ -754,7 +754,7 @@ namespace Janus.Windows.Ribbon
 			this.autoPopArmed = false;
 			if (this.visible) 
 			{
-				Win32NativeMethods.brm(this.Handle, 0);
+				Win32NativeMethods.ShowWindow(this.Handle, 0);
 				this.DestroyHandle();
 				SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 				securityPermission.Assert();

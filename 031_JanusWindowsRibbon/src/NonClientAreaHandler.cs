@@ -622,7 +622,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    Win32NativeMethods.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 1025);
+                    Win32NativeMethods.RedrawWindow(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 1025);
                 }
                 catch
                 {
@@ -636,7 +636,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    Win32NativeMethods.a(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
+                    Win32NativeMethods.RedrawWindow(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
                     bool flag = (this.ribbon != null) && this.ribbon.IsInDesignMode;
                     if (!flag)
                     {
@@ -644,7 +644,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (!flag)
                     {
-                        Win32NativeMethods.a(this.form.Handle, IntPtr.Zero, 0, 0, 0, 0, (uint)(0x1 | 0x2 | 0x10 | 0x20));
+                        Win32NativeMethods.SetWindowPos(this.form.Handle, IntPtr.Zero, 0, 0, 0, 0, (uint)(0x1 | 0x2 | 0x10 | 0x20));
                     }
                 }
                 catch
@@ -659,7 +659,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    Win32NativeMethods.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 0x441);
+                    Win32NativeMethods.RedrawWindow(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 0x441);
                 }
                 catch
                 {
@@ -693,7 +693,7 @@ namespace Janus.Windows.Ribbon
                                   a = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Win32NativeMethods.fe)),
                                   bao = this.form.Handle
 							  };
-			    this.compositionApplied = Win32NativeMethods.a(ref this.compositionData);
+			    this.compositionApplied = Win32NativeMethods.TrackMouseEvent(ref this.compositionData);
 			}
 		}
 
@@ -894,7 +894,7 @@ namespace Janus.Windows.Ribbon
                     CodeAccessPermission.RevertAssert();
                 }
                 Win32NativeMethods.i windowRect = new Win32NativeMethods.i();
-				Win32NativeMethods.a(this.Handle, ref windowRect);
+				Win32NativeMethods.GetWindowRect(this.Handle, ref windowRect);
 				Rectangle bounds = Rectangle.FromLTRB(windowRect.a, windowRect.b, windowRect.c, windowRect.d);
 				bounds.X = 0;
 				bounds.Y = 0;
@@ -987,7 +987,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.Handle != IntPtr.Zero)
 			{
-				IntPtr hDC = Win32NativeMethods.d(this.Handle);
+				IntPtr hDC = Win32NativeMethods.GetWindowDC(this.Handle);
 				try
 				{
 					this.CreateBuffers(hDC);

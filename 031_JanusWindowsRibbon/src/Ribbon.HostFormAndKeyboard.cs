@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 bool enabled = false;
-                Win32NativeMethods.a(ref enabled);
+                Win32NativeMethods.DwmIsCompositionEnabled(ref enabled);
                 bgr = enabled && !DesignMode;
             }
             else
@@ -483,7 +483,7 @@ namespace Janus.Windows.Ribbon
         {
             if (bex != null)
             {
-                Win32NativeMethods.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                Win32NativeMethods.RemoveProp(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
             }
         }
 
@@ -506,7 +506,7 @@ namespace Janus.Windows.Ribbon
                     bex.AssignHandle(GetHookForm().Handle);
                     return;
                 }
-                Win32NativeMethods.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                Win32NativeMethods.RemoveProp(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 bex.Dispose();
             }
             this.a(!IsInDesignMode, true);

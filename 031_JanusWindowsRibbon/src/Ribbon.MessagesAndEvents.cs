@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
                 {
                     // An MDI child's parent form gets a SetWindowPos call with zero position and
                     // size and the flags shown.
-                    Win32NativeMethods.a(ParentForm.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                    Win32NativeMethods.SetWindowPos(ParentForm.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
                 }
                 else
                 {
@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
             if (bex != null)
             {
                 if (ch != null && ch.IsHandleCreated)
-                    Win32NativeMethods.a(ParentForm.Handle, 0x031A, IntPtr.Zero, IntPtr.Zero);
+                    Win32NativeMethods.SendMessage(ParentForm.Handle, 0x031A, IntPtr.Zero, IntPtr.Zero);
                 bex.Dispose();
                 bex = null;
             }
@@ -169,7 +169,7 @@ namespace Janus.Windows.Ribbon
                         // On OS major version 6 or later, ch gets a SetWindowPos call with the
                         // flags shown and its layout is resumed. ch and all its children are then
                         // invalidated on every version.
-                        Win32NativeMethods.a(ch.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                        Win32NativeMethods.SetWindowPos(ch.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
                         ch.ResumeLayout();
                     }
 

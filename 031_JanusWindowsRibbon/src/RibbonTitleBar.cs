@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
         {
             this.showingSystemMenu = true;
             this.menuPoint = point;
-            Win32NativeMethods.a(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
+            Win32NativeMethods.SendMessage(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
             this.showingSystemMenu = false;
             this.menuPoint = Point.Empty;
 

@@ -169,23 +169,23 @@ namespace Janus.Windows.Ribbon
 
 		// SendMessage
 		[DllImport("user32.dll", EntryPoint = "SendMessage")]
-		public static extern IntPtr a(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+		public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
 		// RedrawWindow
 		[DllImport("user32.dll", EntryPoint = "RedrawWindow")]
-		public static extern bool a(IntPtr hWnd, IntPtr updateRect, IntPtr updateRegion, uint flags);
+		public static extern bool RedrawWindow(IntPtr hWnd, IntPtr updateRect, IntPtr updateRegion, uint flags);
 
 		// SetWindowPos
 		[DllImport("user32.dll", EntryPoint = "SetWindowPos")]
-		public static extern bool a(IntPtr hWnd, IntPtr insertAfter, int x, int y, int width, int height, uint flags);
+		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr insertAfter, int x, int y, int width, int height, uint flags);
 
 		// GetWindowRect
 		[DllImport("user32.dll", EntryPoint = "GetWindowRect")]
-		public static extern bool a(IntPtr hWnd, ref i rect);
+		public static extern bool GetWindowRect(IntPtr hWnd, ref i rect);
 
 		// GetMessage
 		[DllImport("user32.dll", EntryPoint = "GetMessage")]
-		public static extern int a(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax);
+		public static extern int GetMessage(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax);
 
 		// TRACKMOUSEEVENT: size (a), flags (b), tracked window (bao), hover time (c)
 		[StructLayout(LayoutKind.Sequential)]
@@ -199,15 +199,15 @@ namespace Janus.Windows.Ribbon
 
 		// TrackMouseEvent
 		[DllImport("user32.dll", EntryPoint = "TrackMouseEvent")]
-		public static extern bool a(ref fe eventTrack);
+		public static extern bool TrackMouseEvent(ref fe eventTrack);
 
 		// DwmIsCompositionEnabled
 		[DllImport("dwmapi.dll", EntryPoint = "DwmIsCompositionEnabled")]
-		public static extern int a(ref bool enabled);
+		public static extern int DwmIsCompositionEnabled(ref bool enabled);
 
 		// RemoveProp
 		[DllImport("user32.dll", EntryPoint = "RemoveProp", CharSet = CharSet.Auto)]
-		public static extern IntPtr b(IntPtr hWnd, string name);
+		public static extern IntPtr RemoveProp(IntPtr hWnd, string name);
 
 		// DestroyWindow
 		[DllImport("user32.dll", EntryPoint = "DestroyWindow")]
@@ -215,7 +215,7 @@ namespace Janus.Windows.Ribbon
 
 		// GetWindowDC
 		[DllImport("user32.dll", EntryPoint = "GetWindowDC")]
-		public static extern IntPtr d(IntPtr hWnd);
+		public static extern IntPtr GetWindowDC(IntPtr hWnd);
 
 		// ReleaseDC
 		[DllImport("user32.dll", EntryPoint = "ReleaseDC")]
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
 
 		// ShowWindow
 		[DllImport("user32.dll", EntryPoint = "ShowWindow")]
-		public static extern bool brm(IntPtr hWnd, int command);
+		public static extern bool ShowWindow(IntPtr hWnd, int command);
 
 		[DllImport("user32.dll")]
 		public static extern IntPtr GetDC(IntPtr hWnd);
@@ -283,24 +283,24 @@ namespace Janus.Windows.Ribbon
 		public static extern int DrawThemeTextEx(IntPtr hTheme, IntPtr hdc, int partId, int stateId, IntPtr text, int length, int flags, ref RECT rect, ref DTTOPTS options);
 
 		[DllImport("user32.dll", EntryPoint = "WaitMessage")]
-		public static extern bool a();
+		public static extern bool WaitMessage();
 
 		[DllImport("user32.dll", EntryPoint = "PeekMessage")]
-		public static extern bool a(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax, uint remove);
+		public static extern bool PeekMessage(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax, uint remove);
 
 		[DllImport("user32.dll", EntryPoint = "TranslateMessage")]
-		public static extern bool a(ref n msg);
+		public static extern bool TranslateMessage(ref n msg);
 
 		[DllImport("user32.dll", EntryPoint = "DispatchMessage")]
-		public static extern IntPtr b(ref n msg);
+		public static extern IntPtr DispatchMessage(ref n msg);
 
 		[DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
-		public static extern bool b();
+		public static extern bool ReleaseCapture();
 
 		[DllImport("user32.dll", EntryPoint = "SetFocus")]
-		public static extern IntPtr f(IntPtr hWnd);
+		public static extern IntPtr SetFocus(IntPtr hWnd);
 
 		[DllImport("user32.dll", EntryPoint = "IsChild")]
-		public static extern bool bmu(IntPtr parent, IntPtr hWnd);
+		public static extern bool IsChild(IntPtr parent, IntPtr hWnd);
 	}
 }
