@@ -1483,7 +1483,7 @@ namespace Janus.Windows.Ribbon
                 CloseMenu(CommandCloseReason.Keyboard);
         }
 
-        public virtual bool HandleKeyRight(Win32NativeMethods.n msg)
+        public virtual bool HandleKeyRight(Win32NativeMethods.MSG msg)
         {
             if (focusItem != null && childMenu == null)
             {
@@ -1494,7 +1494,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (focusItem.mo && focusItem.HasChildren)
                 {
-                    Win32NativeMethods.n msg2 = default(Win32NativeMethods.n);
+                    Win32NativeMethods.MSG msg2 = default(Win32NativeMethods.MSG);
                     Win32NativeMethods.GetMessage(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
@@ -1542,7 +1542,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseDown(Win32NativeMethods.n msg)
+        protected virtual void OnWMMouseDown(Win32NativeMethods.MSG msg)
         {
             // user clicked somewhere
             Win32NativeMethods.POINT cp = default(Win32NativeMethods.POINT);
@@ -1603,7 +1603,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseUp(Win32NativeMethods.n msg)
+        protected virtual void OnWMMouseUp(Win32NativeMethods.MSG msg)
         {
             Win32NativeMethods.POINT cp = default(Win32NativeMethods.POINT);
             Point p1 = Cursor.Position;
@@ -1741,7 +1741,7 @@ namespace Janus.Windows.Ribbon
 
         private void DoPopMenu()
         {
-            Win32NativeMethods.n msg = default(Win32NativeMethods.n);
+            Win32NativeMethods.MSG msg = default(Win32NativeMethods.MSG);
             bool post_quit = false;
             Point p1;
             Win32NativeMethods.POINT lCurPos = default(Win32NativeMethods.POINT);
@@ -1877,7 +1877,7 @@ namespace Janus.Windows.Ribbon
                                             if (FocusItem != null &&
                                                 FocusItem.mo)
                                             {
-                                                Win32NativeMethods.n msgPlaceholder = default(Win32NativeMethods.n);
+                                                Win32NativeMethods.MSG msgPlaceholder = default(Win32NativeMethods.MSG);
                                                 Win32NativeMethods.GetMessage(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
@@ -1973,7 +1973,7 @@ namespace Janus.Windows.Ribbon
                         if (eatMessage)
                         {
                             // remove the message from the queue
-                            Win32NativeMethods.n removed = default(Win32NativeMethods.n);
+                            Win32NativeMethods.MSG removed = default(Win32NativeMethods.MSG);
                             Win32NativeMethods.GetMessage(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
                         }
                         else if (!post_quit)

@@ -702,13 +702,13 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		public override bool HandleKeyRight(Win32NativeMethods.n msg)
+		public override bool HandleKeyRight(Win32NativeMethods.MSG msg)
 		{
 			if (FocusItem != null && ChildMenu == null)
 			{
 				if (FocusItem.mo && FocusItem.HasChildren)
 				{
-					Win32NativeMethods.n nmsg = default(Win32NativeMethods.n);
+					Win32NativeMethods.MSG nmsg = default(Win32NativeMethods.MSG);
 					Win32NativeMethods.GetMessage(ref nmsg, System.IntPtr.Zero, 0u, 0u);
 					ShowChildMenu(FocusItem, true);
 					return true;

@@ -90,13 +90,13 @@ namespace Janus.Windows.Ribbon
 		// Presses and releases on the ribbon's tabs are left to the ribbon: a press on the selected
 		// tab closes the popup (so that a double click there restores the ribbon), a press on
 		// another tab shows that tab's groups here.
-		protected override void OnWMMouseDown(Win32NativeMethods.n msg)
+		protected override void OnWMMouseDown(Win32NativeMethods.MSG msg)
 		{
 			if (!this.OverTab())
 				base.OnWMMouseDown(msg);
 		}
 
-		protected override void OnWMMouseUp(Win32NativeMethods.n msg)
+		protected override void OnWMMouseUp(Win32NativeMethods.MSG msg)
 		{
 			if (!this.OverTab())
 				base.OnWMMouseUp(msg);

@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 		protected Ribbon ribbon ;
 		protected OfficeFormAdorner adorner ;
 		protected int captionHeight ;
-		private Win32NativeMethods.fe compositionData ;
+		private Win32NativeMethods.TRACKMOUSEEVENT compositionData ;
 		private bool compositionApplied ;
 		private bool active ;
 		private ButtonArea hotButton ;
@@ -687,11 +687,11 @@ namespace Janus.Windows.Ribbon
 		{
 			if (!this.compositionApplied)
 			{
-				this.compositionData = new Win32NativeMethods.fe
+				this.compositionData = new Win32NativeMethods.TRACKMOUSEEVENT
 							  {
-								  b = 0x13,
-                                  a = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Win32NativeMethods.fe)),
-                                  bao = this.form.Handle
+								  dwFlags = 0x13,
+                                  cbSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Win32NativeMethods.TRACKMOUSEEVENT)),
+                                  hwndTrack = this.form.Handle
 							  };
 			    this.compositionApplied = Win32NativeMethods.TrackMouseEvent(ref this.compositionData);
 			}

@@ -438,7 +438,7 @@ namespace Janus.Windows.Ribbon
             this.SelectPrevious();
         }
 
-        public override bool HandleKeyRight(Win32NativeMethods.n msg)
+        public override bool HandleKeyRight(Win32NativeMethods.MSG msg)
         {
             this.SelectNext();
             return false;

@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// A message taken from the thread's queue.
-		internal struct n
+		internal struct MSG
 		{
 			public IntPtr hwnd;
 			public int message;
@@ -185,21 +185,21 @@ namespace Janus.Windows.Ribbon
 
 		// GetMessage
 		[DllImport("user32.dll", EntryPoint = "GetMessage")]
-		public static extern int GetMessage(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax);
+		public static extern int GetMessage(ref MSG msg, IntPtr hWnd, uint filterMin, uint filterMax);
 
-		// TRACKMOUSEEVENT: size (a), flags (b), tracked window (bao), hover time (c)
+		// TRACKMOUSEEVENT: size, flags, tracked window, hover time
 		[StructLayout(LayoutKind.Sequential)]
-		internal struct fe
+		internal struct TRACKMOUSEEVENT
 		{
-			public int a;
-			public int b;
-			public IntPtr bao;
-			public int c;
+			public int cbSize;
+			public int dwFlags;
+			public IntPtr hwndTrack;
+			public int dwHoverTime;
 		}
 
 		// TrackMouseEvent
 		[DllImport("user32.dll", EntryPoint = "TrackMouseEvent")]
-		public static extern bool TrackMouseEvent(ref fe eventTrack);
+		public static extern bool TrackMouseEvent(ref TRACKMOUSEEVENT eventTrack);
 
 		// DwmIsCompositionEnabled
 		[DllImport("dwmapi.dll", EntryPoint = "DwmIsCompositionEnabled")]
@@ -286,13 +286,13 @@ namespace Janus.Windows.Ribbon
 		public static extern bool WaitMessage();
 
 		[DllImport("user32.dll", EntryPoint = "PeekMessage")]
-		public static extern bool PeekMessage(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax, uint remove);
+		public static extern bool PeekMessage(ref MSG msg, IntPtr hWnd, uint filterMin, uint filterMax, uint remove);
 
 		[DllImport("user32.dll", EntryPoint = "TranslateMessage")]
-		public static extern bool TranslateMessage(ref n msg);
+		public static extern bool TranslateMessage(ref MSG msg);
 
 		[DllImport("user32.dll", EntryPoint = "DispatchMessage")]
-		public static extern IntPtr DispatchMessage(ref n msg);
+		public static extern IntPtr DispatchMessage(ref MSG msg);
 
 		[DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
 		public static extern bool ReleaseCapture();
