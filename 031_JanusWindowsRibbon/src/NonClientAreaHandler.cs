@@ -893,9 +893,9 @@ namespace Janus.Windows.Ribbon
                 {
                     CodeAccessPermission.RevertAssert();
                 }
-                Win32NativeMethods.i windowRect = new Win32NativeMethods.i();
+                Win32NativeMethods.WindowRect windowRect = new Win32NativeMethods.WindowRect();
 				Win32NativeMethods.GetWindowRect(this.Handle, ref windowRect);
-				Rectangle bounds = Rectangle.FromLTRB(windowRect.a, windowRect.b, windowRect.c, windowRect.d);
+				Rectangle bounds = Rectangle.FromLTRB(windowRect.Left, windowRect.Top, windowRect.Right, windowRect.Bottom);
 				bounds.X = 0;
 				bounds.Y = 0;
 				if ((bounds.Width == 0) || (bounds.Height == 0))

@@ -34,12 +34,12 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// A window's rectangle in screen coordinates: left, top, right, bottom.
-		internal struct i
+		internal struct WindowRect
 		{
-			public int a;
-			public int b;
-			public int c;
-			public int d;
+			public int Left;
+			public int Top;
+			public int Right;
+			public int Bottom;
 		}
 
 		// A message taken from the thread's queue.
@@ -181,7 +181,7 @@ namespace Janus.Windows.Ribbon
 
 		// GetWindowRect
 		[DllImport("user32.dll", EntryPoint = "GetWindowRect")]
-		public static extern bool GetWindowRect(IntPtr hWnd, ref i rect);
+		public static extern bool GetWindowRect(IntPtr hWnd, ref WindowRect rect);
 
 		// GetMessage
 		[DllImport("user32.dll", EntryPoint = "GetMessage")]
