@@ -1,9 +1,9 @@
 /*
  * ButtonItem (030's JNSBL) is the ribbon layout item for a button command, in large style with the image above the
  * text or small style with the image beside it. Callers first run CalculateFullItemWidth, which
- * sets mv from RibbonUtilities.ButtonCommandImageAvailable and mw from whether text is shown, and stores the
- * width in Width and the item width. ComputeLayout then fills c with the image rectangle, mm with
- * the text rectangle and ml with the item bounds. Paint and GetKeyTipLocation read these results, so they depend on the two earlier
+ * sets drawsImage from RibbonUtilities.ButtonCommandImageAvailable and drawsText from whether text is shown, and stores the
+ * width in Width and the item width. ComputeLayout then fills imageArea with the image rectangle, textAreaBounds with
+ * the text rectangle and areaBounds with the item bounds. Paint and GetKeyTipLocation read these results, so they depend on the two earlier
  * calls having run. ArrowWidth, UseBitmap and SmallItemSize are virtual and return fixed or base
  * values here.
  */
@@ -115,25 +115,25 @@ namespace Janus.Windows.Ribbon {
             int y = 0;
             if (this.SizeStyle == CommandSizeStyle.Large) {
                 int w = (int) textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-                x = base.ml.X + (base.ml.Width - w) / 2;
-                y = base.ml.Bottom - 6;
+                x = base.areaBounds.X + (base.areaBounds.Width - w) / 2;
+                y = base.areaBounds.Bottom - 6;
             } else {
                 int keyTipPosition = base.rowIndex;
                 if (base.rowIndex >= 3) {
                     keyTipPosition = base.rowIndex % 3;
                 }
-                x = base.ml.X + 11;
+                x = base.areaBounds.X + 11;
                 switch (keyTipPosition) {
                     case 0:
-                        y = base.ml.Y - 8;
+                        y = base.areaBounds.Y - 8;
                         break;
                     case 1:
                         // Vertically centers one text line. For example, me.Y 10, Height 22 and
                         // font.Height 13 give y = 10 + (22 - 14) / 2 = 14.
-                        y = base.ml.Y + ((base.ml.Height - (font.Height + 1)) / 2);
+                        y = base.areaBounds.Y + ((base.areaBounds.Height - (font.Height + 1)) / 2);
                         break;
                     default:
-                        y = base.ml.Bottom - 6;
+                        y = base.areaBounds.Bottom - 6;
                         break;
                 }
             }
@@ -141,12 +141,12 @@ namespace Janus.Windows.Ribbon {
         }
 
         /// <summary>
-        /// Must run before ComputeLayout and Paint, because it sets mk, ml and the width those
+        /// Must run before ComputeLayout and Paint, because it sets mk, areaBounds and the width those
         /// methods rely on.
         /// </summary>
         public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font) {
             if (base.Owner != null && this.Button != null) {
-                base.mv = RibbonUtilities.ButtonCommandImageAvailable(this.Button, this.SizeStyle, base.Owner.GetImageList(base.Command), base.Owner.GetLargeImageList(base.Command));
+                base.drawsImage = RibbonUtilities.ButtonCommandImageAvailable(this.Button, this.SizeStyle, base.Owner.GetImageList(base.Command), base.Owner.GetLargeImageList(base.Command));
                 if (this.SizeStyle == CommandSizeStyle.Large) {
                     int textWidth = 0;
                     if (this.ShowText && (this.Button.Style != CommandStyle.Image) && (this.Text.Length > 0)) {
@@ -172,10 +172,10 @@ namespace Janus.Windows.Ribbon {
                             textWidth = (int) sizeWithoutWrapping.Width;
                             textWidth++;
                         }
-                        base.mw = true;
+                        base.drawsText = true;
                     }
                     else {
-                        base.mw = false;
+                        base.drawsText = false;
                     }
                     // The large item width is the larger of image width + 10 and text width. For
                     // example, a 32 px image gives 42, and text measuring 50 widens it to 50.
@@ -192,10 +192,10 @@ namespace Janus.Windows.Ribbon {
                     int textSize = 0;
                     if (this.ShowText && (this.Text.Length > 0)) {
                         textSize = (int) textRenderer.MeasureText(g, this.Text, this.Button.ForegroundStyle, font, 0, 0).Width;
-                        base.mw = true;
+                        base.drawsText = true;
                         // 4 px of padding is added only when there is neither an image nor an
                         // arrow; an arrow instead trims 2 px.
-                        if (!base.mv && (this.ArrowWidth == 0)) {
+                        if (!base.drawsImage && (this.ArrowWidth == 0)) {
                             textSize += 4;
                         }
                         else if (this.ArrowWidth > 0) {
@@ -203,10 +203,10 @@ namespace Janus.Windows.Ribbon {
                         }
                     }
                     else {
-                        base.mw = false;
+                        base.drawsText = false;
                     }
                     int imageSize = 0;
-                    if (base.mv) {
+                    if (base.drawsImage) {
                         imageSize = this.SmallItemSize.Width + 6;
                     }
                     // Width is image slot + text + arrow, with a floor of one image slot. For
@@ -217,7 +217,7 @@ namespace Janus.Windows.Ribbon {
                         base.Width = this.SmallItemSize.Width + 6;
                     }
                 }
-                // mm is kept equal to the computed width.
+                // textAreaBounds is kept equal to the computed width.
                 base.AssignItemWidth(base.Width);
             }
         }
@@ -227,44 +227,44 @@ namespace Janus.Windows.Ribbon {
                 if (this.SizeStyle == CommandSizeStyle.Large) {
                     // The large image is centered horizontally, 4 px below the top, so the text,
                     // which starts at top + image height + 4, begins at the image's bottom edge.
-                    if (base.mv) {
+                    if (base.drawsImage) {
                         int x = left + ((width - base.Owner.LargeImageSize.Width) / 2);
-                        base.c = new Rectangle(x, top + 4, base.Owner.LargeImageSize.Width, base.Owner.LargeImageSize.Height);
+                        base.imageArea = new Rectangle(x, top + 4, base.Owner.LargeImageSize.Width, base.Owner.LargeImageSize.Height);
                     }
                     else {
-                        base.c = Rectangle.Empty;
+                        base.imageArea = Rectangle.Empty;
                     }
-                    if (base.mw) {
+                    if (base.drawsText) {
                         int textTop = (top + base.Owner.LargeImageSize.Height) + 4;
-                        base.mm = new Rectangle(left, textTop, width, (itemHeight + top) - textTop);
-                        if (base.mm.Bottom > (top + itemHeight)) {
-                            base.mm = new Rectangle(left, top + base.Owner.LargeImageSize.Height, width, itemHeight - base.Owner.LargeImageSize.Height);
+                        base.textAreaBounds = new Rectangle(left, textTop, width, (itemHeight + top) - textTop);
+                        if (base.textAreaBounds.Bottom > (top + itemHeight)) {
+                            base.textAreaBounds = new Rectangle(left, top + base.Owner.LargeImageSize.Height, width, itemHeight - base.Owner.LargeImageSize.Height);
                         }
                     }
                     else {
-                        base.mm = Rectangle.Empty;
+                        base.textAreaBounds = Rectangle.Empty;
                     }
                 }
-                else if (base.mv) {
+                else if (base.drawsImage) {
                     Size smallImageSize = this.SmallItemSize;
                     int imageWidth = smallImageSize.Width;
                     int imageHeight = this.SmallItemSize.Height;
-                    if (!base.mw) {
+                    if (!base.drawsText) {
                         // The small image is vertically centered and inset 3 px without text or 2
                         // px with text.
-                        base.c = new Rectangle(left + 3, top + ((itemHeight - imageHeight) / 2), imageWidth, imageHeight);
+                        base.imageArea = new Rectangle(left + 3, top + ((itemHeight - imageHeight) / 2), imageWidth, imageHeight);
                     }
                     else {
-                        base.c = new Rectangle(left + 2, top + ((itemHeight - imageHeight) / 2), imageWidth, imageHeight);
+                        base.imageArea = new Rectangle(left + 2, top + ((itemHeight - imageHeight) / 2), imageWidth, imageHeight);
                     }
                     // Text starts 4 px after the image and leaves room for the arrow. For example,
                     // left 0, width 62 and a 16 px image give text at x 20 with width 42.
-                    base.mm = new Rectangle((left + imageWidth) + 4, top, (width - imageWidth) - 4 - this.ArrowWidth, itemHeight);
+                    base.textAreaBounds = new Rectangle((left + imageWidth) + 4, top, (width - imageWidth) - 4 - this.ArrowWidth, itemHeight);
                 }
                 else {
-                    base.mm = new Rectangle(left + 2, top, width - 4, itemHeight);
+                    base.textAreaBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
                 }
-                base.ml = new Rectangle(left, top, width, itemHeight);
+                base.areaBounds = new Rectangle(left, top, width, itemHeight);
             }
         }
 
@@ -287,11 +287,11 @@ namespace Janus.Windows.Ribbon {
             // pushed; an idle button shows only its text and image.
             if (base.Command.IsEnabled || base.Active) {
                 if (hot || check || pushed) {
-                    base.DrawButtonBackground(g, base.ml, colorScheme, this.SizeStyle, hot, check, pushed);
+                    base.DrawButtonBackground(g, base.areaBounds, colorScheme, this.SizeStyle, hot, check, pushed);
                 }
             }
-            if (base.mw) {
-                Rectangle textRect = base.mm;
+            if (base.drawsText) {
+                Rectangle textRect = base.textAreaBounds;
                 // Large text uses different alignment from small text and is moved 2 px down;
                 // a(false) afterwards restores the state used for measuring.
                 if (this.SizeStyle == CommandSizeStyle.Large) {
@@ -307,10 +307,10 @@ namespace Janus.Windows.Ribbon {
                 textRenderer.DrawText(g, this.Text, textRect, this.Button.ForegroundStyle, font, foreColor, colorScheme.ei, base.Command.IsEnabled);
                 textRenderer.WordWrap = false;
             }
-            // The image is drawn last, after the background and text, into the rectangle c chosen
+            // The image is drawn last, after the background and text, into the rectangle imageArea chosen
             // by ComputeLayout.
-            if (base.mv) {
-                RibbonUtilities.CommandButtonDrawImage(g, this.Button, base.Owner.GetLargeImageList(base.Command), base.Owner.GetImageList(base.Command), base.c, this.SizeStyle, this.UseBitmap, colorScheme);
+            if (base.drawsImage) {
+                RibbonUtilities.CommandButtonDrawImage(g, this.Button, base.Owner.GetLargeImageList(base.Command), base.Owner.GetImageList(base.Command), base.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
             }
         }
     }

@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
         {
             System.Drawing.Graphics graphics = this.ribbon.CreateGraphics();
             RibbonTextRenderer textRenderer = new RibbonTextRenderer(!Owner.UseCompatibleTextRendering);
-            this.ComputeLayout(graphics, textRenderer, this.ml.Left, this.ml.Top, this.ml.Width, this.ml.Height);
+            this.ComputeLayout(graphics, textRenderer, this.areaBounds.Left, this.areaBounds.Top, this.areaBounds.Width, this.areaBounds.Height);
             graphics.Dispose();
         }
 
@@ -455,7 +455,7 @@ namespace Janus.Windows.Ribbon
                 y++;
                 remainder--;
             }
-            this.scrollUpButton.ml = bounds;
+            this.scrollUpButton.areaBounds = bounds;
             y += buttonHeight;
             bounds = new Rectangle(x, y, 15, buttonHeight);
             if (remainder > 0)
@@ -464,10 +464,10 @@ namespace Janus.Windows.Ribbon
                 y++;
                 remainder--;
             }
-            this.scrollDownButton.ml = bounds;
+            this.scrollDownButton.areaBounds = bounds;
             y += buttonHeight;
             bounds = new Rectangle(x, y, 15, buttonHeight);
-            this.expandButton.ml = bounds;
+            this.expandButton.areaBounds = bounds;
         }
 
         public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, RibbonTextRenderer textRenderer, System.Drawing.Font font)
@@ -516,7 +516,7 @@ namespace Janus.Windows.Ribbon
         {
             if (width == 0)
             {
-                base.ml = Rectangle.Empty;
+                base.areaBounds = Rectangle.Empty;
                 this.LayoutScrollButtons();
             }
             else
@@ -535,9 +535,9 @@ namespace Janus.Windows.Ribbon
                     {
                         this.columns = width / this.itemWidth;
                     }
-                    base.ml = new Rectangle(left, top, width, itemHeight);
+                    base.areaBounds = new Rectangle(left, top, width, itemHeight);
                     this.galleryBounds = new Rectangle(left, top + 3, width, itemHeight - 6);
-                    this.itemsBounds = new Rectangle(left + 2, top + 5, width - 4 - 15, base.ml.Height - 10);
+                    this.itemsBounds = new Rectangle(left + 2, top + 5, width - 4 - 15, base.areaBounds.Height - 10);
                     int x = this.itemsBounds.X;
                     int y = this.itemsBounds.Y;
                     y -= this.scrollPosition * this.itemHeight;
@@ -567,8 +567,8 @@ namespace Janus.Windows.Ribbon
                     {
                         this.EnsureVisible(this.gallery.SelectedItem);
                     }
-                    this.scrollUpButton.mo = (this.scrollPosition != 0);
-                    this.scrollDownButton.mo = this.scrollPosition < this.maxScrollPosition;
+                    this.scrollUpButton.clickable = (this.scrollPosition != 0);
+                    this.scrollDownButton.clickable = this.scrollPosition < this.maxScrollPosition;
                 }
                 else
                 {
@@ -583,7 +583,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in this.items)
                 {
-                    if (item.ml.Contains(x, y))
+                    if (item.areaBounds.Contains(x, y))
                     {
                         return item;
                     }
@@ -654,7 +654,7 @@ namespace Janus.Windows.Ribbon
                 g.Clip = clipRegion;
                 foreach (LayoutItem item in this.items)
                 {
-                    Rectangle visibleBounds = Rectangle.Intersect(this.itemsBounds, item.ml);
+                    Rectangle visibleBounds = Rectangle.Intersect(this.itemsBounds, item.areaBounds);
                     if ((visibleBounds.Width > 0) && (visibleBounds.Height > 0))
                     {
                         item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
@@ -750,15 +750,15 @@ namespace Janus.Windows.Ribbon
 
         internal GalleryScrollButton GetScrollButtonAt(int x, int y)
         {
-            if (this.scrollUpButton != null && this.scrollUpButton.ml.Contains(x, y))
+            if (this.scrollUpButton != null && this.scrollUpButton.areaBounds.Contains(x, y))
             {
                 return this.scrollUpButton;
             }
-            if (this.scrollDownButton != null && this.scrollDownButton.ml.Contains(x, y))
+            if (this.scrollDownButton != null && this.scrollDownButton.areaBounds.Contains(x, y))
             {
                 return this.scrollDownButton;
             }
-            if (this.expandButton != null && this.expandButton.ml.Contains(x, y))
+            if (this.expandButton != null && this.expandButton.areaBounds.Contains(x, y))
             {
                 return this.expandButton;
             }
@@ -767,7 +767,7 @@ namespace Janus.Windows.Ribbon
 
         public void PressScrollButton(GalleryScrollButton button)
         {
-            if (button.mo)
+            if (button.clickable)
             {
                 button.Pushed = true;
                 switch (button.ButtonType)
@@ -849,13 +849,13 @@ namespace Janus.Windows.Ribbon
                     System.Drawing.Point location;
                     if (control != null)
                     {
-                        location = control.PointToScreen(base.ml.Location);
+                        location = control.PointToScreen(base.areaBounds.Location);
                     }
                     else
                     {
-                        location = Owner.PointToScreen(base.ml.Location);
+                        location = Owner.PointToScreen(base.areaBounds.Location);
                     }
-                    dropDown.ownerSize = base.ml.Size;
+                    dropDown.ownerSize = base.areaBounds.Size;
                     dropDown.PopupWidth = (this.itemsBounds.Width / this.itemWidth);
                     dropDown.selectFirstAvailable = selectFirstItem;
                     dropDown.ShowMenuInternal(location);
@@ -916,7 +916,7 @@ namespace Janus.Windows.Ribbon
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (this.ml.Contains(x, y))
+            if (this.areaBounds.Contains(x, y))
             {
                 LayoutItem item = this.GetItemAt(x, y);
                 if (item != null)
@@ -985,8 +985,8 @@ namespace Janus.Windows.Ribbon
         {
             if (this.expandButton != null)
             {
-                int x = this.expandButton.ml.X + 8;
-                int y = this.expandButton.ml.Bottom - 3;
+                int x = this.expandButton.areaBounds.X + 8;
+                int y = this.expandButton.areaBounds.Bottom - 3;
                 return new Point(x, y);
             }
             return base.GetKeyTipLocation(g, textRenderer, font, keyTip);

@@ -34,7 +34,7 @@ namespace Janus.Windows.Ribbon
                 {
                     num = 0x12;
                 }
-                this.mv = RibbonUtilities.ButtonCommandImageAvailable(this.ButtonCommand, CommandSizeStyle.Large, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.drawsImage = RibbonUtilities.ButtonCommandImageAvailable(this.ButtonCommand, CommandSizeStyle.Large, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
                 int height = this.Owner.LargeImageSize.Width + 12;
                 string text1 = this.ButtonCommand.Text;
                 if (this.ShowShortcut)
@@ -75,8 +75,8 @@ namespace Janus.Windows.Ribbon
             int num = largeImageSize.Width + 12;
             // The image is inset 4 pixels and centred vertically; a 32-pixel image in a 48-pixel
             // row starts 8 pixels below top.
-            this.c = new Rectangle(left + 4, top + ((itemHeight - largeImageSize.Height) / 2), largeImageSize.Width, largeImageSize.Height);
-            this.ml = new Rectangle(left, top, width, itemHeight);
+            this.imageArea = new Rectangle(left + 4, top + ((itemHeight - largeImageSize.Height) / 2), largeImageSize.Width, largeImageSize.Height);
+            this.areaBounds = new Rectangle(left, top, width, itemHeight);
             int num2 = 0x12;
             if (this.HasChildren)
             {
@@ -86,18 +86,18 @@ namespace Janus.Windows.Ribbon
             {
                 // With a description, the caption takes the top third of the row and the
                 // description the rest; both stop num2 pixels short of the right edge.
-                this.mm = new Rectangle(left + num, top, (width - num) - num2, itemHeight / 3);
-                this.descriptionBounds = new Rectangle(left + num, this.mm.Bottom, (width - num) - num2, itemHeight - this.mm.Height);
+                this.textAreaBounds = new Rectangle(left + num, top, (width - num) - num2, itemHeight / 3);
+                this.descriptionBounds = new Rectangle(left + num, this.textAreaBounds.Bottom, (width - num) - num2, itemHeight - this.textAreaBounds.Height);
             }
             else
             {
-                this.mm = new Rectangle(left + num, top, (width - num) - num2, itemHeight);
+                this.textAreaBounds = new Rectangle(left + num, top, (width - num) - num2, itemHeight);
             }
             if ((this.DDCommand != null) && (this.DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton))
             {
                 // The split area covers the right column plus one pixel to its left, over the full
                 // row height.
-                this.DropDownBounds = new Rectangle((this.ml.Right - num2) - 1, top, num2 + 1, itemHeight);
+                this.DropDownBounds = new Rectangle((this.areaBounds.Right - num2) - 1, top, num2 + 1, itemHeight);
             }
         }
 
@@ -105,7 +105,7 @@ namespace Janus.Windows.Ribbon
         {
             // The key tip sits at a fixed offset of 22 pixels from the row's left and bottom
             // edges.
-            return new Point(this.ml.X + 22, this.ml.Bottom - 22);
+            return new Point(this.areaBounds.X + 22, this.areaBounds.Bottom - 22);
         }
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
@@ -115,11 +115,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ButtonCommand.IsEnabled)
                 {
-                    this.DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, true, false, false);
+                    this.DrawButtonBackground(g, this.areaBounds, colorScheme, CommandSizeStyle.Small, true, false, false);
                 }
                 else
                 {
-                    DrawingHelper.f(g, this.ml, colorScheme, true);
+                    DrawingHelper.f(g, this.areaBounds, colorScheme, true);
                 }
             }
             if (this.HasChildren)
@@ -127,20 +127,20 @@ namespace Janus.Windows.Ribbon
                 Pen pen = new Pen(foreColor);
                 // The arrow fills the rightmost 18 pixels, matching the column reserved in the
                 // layout.
-                Rectangle rectangle = new Rectangle(this.ml.Right - 19, this.ml.Y, 18, this.ml.Height);
+                Rectangle rectangle = new Rectangle(this.areaBounds.Right - 19, this.areaBounds.Y, 18, this.areaBounds.Height);
                 RibbonUtilities.DrawHorzArrow(g, 0x11, rectangle, 1, pen);
                 pen.Dispose();
             }
             textRenderer.WordWrap = true;
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Alignment = StringAlignment.Near;
-            textRenderer.DrawText(g, this.ButtonCommand.Text, this.mm, this.ButtonCommand.ForegroundStyle, font, foreColor, colorScheme.en, this.ButtonCommand.IsEnabled);
+            textRenderer.DrawText(g, this.ButtonCommand.Text, this.textAreaBounds, this.ButtonCommand.ForegroundStyle, font, foreColor, colorScheme.en, this.ButtonCommand.IsEnabled);
             if (this.ShowShortcut)
             {
                 // The shortcut is drawn into the caption rectangle with Far alignment, then Near
                 // is set again for later text.
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(this.ButtonCommand.Shortcut), this.mm, this.ButtonCommand.ForegroundStyle, font, foreColor, colorScheme.en, this.ButtonCommand.IsEnabled);
+                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(this.ButtonCommand.Shortcut), this.textAreaBounds, this.ButtonCommand.ForegroundStyle, font, foreColor, colorScheme.en, this.ButtonCommand.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (this.ButtonCommand.Description.Length > 0)
@@ -152,15 +152,15 @@ namespace Janus.Windows.Ribbon
             }
             if (this.ButtonCommand.Checked)
             {
-                Rectangle checkButtonLocation = this.c;
+                Rectangle checkButtonLocation = this.imageArea;
                 // Inflating the image bounds by 2 on each side puts the check frame just around
                 // the image.
                 checkButtonLocation.Inflate(2, 2);
-                this.DrawCheckBoxText(g, checkButtonLocation, colorScheme, this.mv, foreColor);
+                this.DrawCheckBoxText(g, checkButtonLocation, colorScheme, this.drawsImage, foreColor);
             }
             // The image is drawn last so it stays on top of the check frame.
-            if (this.mv)
-                RibbonUtilities.CommandButtonDrawImage(g, this.ButtonCommand, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Large, false, colorScheme);
+            if (this.drawsImage)
+                RibbonUtilities.CommandButtonDrawImage(g, this.ButtonCommand, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.imageArea, CommandSizeStyle.Large, false, colorScheme);
         }
 
         // Properties

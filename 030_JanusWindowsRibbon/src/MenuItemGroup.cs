@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
             int num = 0;
             foreach (LayoutItem item in ahy)
             {
-                num += item.ml.Height;
+                num += item.areaBounds.Height;
             }
             return num;
         }

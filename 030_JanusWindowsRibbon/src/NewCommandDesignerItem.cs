@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
             if (this.Owner != null)
             {
                 int k = this.Owner.SmallImageSize.Width + 8;
-                this.mw = false;
+                this.drawsText = false;
                 int j = 100;
                 this.Width = k + j + 20;
             }
@@ -182,12 +182,12 @@ namespace Janus.Windows.Ribbon
             if (this.Owner != null)
             {
                 int k = this.Owner.SmallImageSize.Width + 8;
-                this.c = new Rectangle(left, top, k, itemHeight);
+                this.imageArea = new Rectangle(left, top, k, itemHeight);
                 int j = left + k + 10;
-                this.mm = Rectangle.Empty;
+                this.textAreaBounds = Rectangle.Empty;
                 _inputRectangle = new Rectangle(j, top + 2, 100, itemHeight - 4);
                 _arrowRectangle = new Rectangle(_inputRectangle.Right - 13, _inputRectangle.Y + 2, 11, _inputRectangle.Height - 4);
-                this.ml = new Rectangle(left, top, width, itemHeight);
+                this.areaBounds = new Rectangle(left, top, width, itemHeight);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
             {
                 using (Brush bi = new SolidBrush(colorScheme.ImageAreaBackground))
                 {
-                    g.FillRectangle(bi, this.c);
+                    g.FillRectangle(bi, this.imageArea);
                 }
             }
             Pen pen = null;
@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon
             if ((_drawImageArea))
             {
                 Pen pen2 = new Pen(colorScheme.MenuSeparator);
-                g.DrawLine(pen2, this.c.Right, this.c.Y, this.c.Right, this.c.Bottom);
+                g.DrawLine(pen2, this.imageArea.Right, this.imageArea.Y, this.imageArea.Right, this.imageArea.Bottom);
                 pen2.Dispose();
             }
             if ((this.Hot))

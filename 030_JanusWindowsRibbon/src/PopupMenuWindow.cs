@@ -554,7 +554,7 @@ namespace Janus.Windows.Ribbon
             if (parentItem is MdiListCommand)
                 SetMdiListBinding();
             if (ownerItem != null)
-                parentRect = new Rectangle(position, ownerItem.ml.Size);
+                parentRect = new Rectangle(position, ownerItem.areaBounds.Size);
             else
                 parentRect = new Rectangle(position, ownerSize);
             subMenuBounds = parentRect;
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (itm.Command == command)
                     {
-                        return itm.ml;
+                        return itm.areaBounds;
                     }
                 }
 
@@ -665,7 +665,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem itm in flat)
                 {
-                    if (itm.ml.Contains(x, y))
+                    if (itm.areaBounds.Contains(x, y))
                     {
                         if (itm is ControlBoxPanelItem)
                         {
@@ -842,7 +842,7 @@ namespace Janus.Windows.Ribbon
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
                 //ensure tabbing in ContainerControl are tabbable
-                if (itm is MenuContainerControlItem && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
+                if (itm is MenuContainerControlItem && (itm.areaBounds.Top < cliprect.Top || itm.areaBounds.Bottom > cliprect.Bottom))
                 {
                     ((MenuContainerControlItem)itm).RemoveControl();
                 }
@@ -854,7 +854,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem wi in flat)
                 {
-                    if (wi.mo && wi.CommandType != CommandType.Separator)
+                    if (wi.clickable && wi.CommandType != CommandType.Separator)
                     {
                         if (wi.CommandType != CommandType.Gallery || ((MenuGalleryItem)wi).SelectFirstItem())
                         {
@@ -1382,17 +1382,17 @@ namespace Janus.Windows.Ribbon
 
                 FocusItem = wi;
 
-                if (wi.ml.Bottom > cliprect.Bottom)
+                if (wi.areaBounds.Bottom > cliprect.Bottom)
                 {
-                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
+                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.areaBounds.Bottom - cliprect.Bottom);
                     return;
                 }
-                if (wi.ml.Top >= cliprect.Top)
+                if (wi.areaBounds.Top >= cliprect.Top)
                 {
                     // item is fully visible
                     break;
                 }
-                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.ml.Top);
+                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.areaBounds.Top);
                 return;
             }
         }
@@ -1431,11 +1431,11 @@ namespace Janus.Windows.Ribbon
                     {
                         FocusItem = wi;
 
-                        if (wi.ml.Bottom <= cliprect.Bottom)
+                        if (wi.areaBounds.Bottom <= cliprect.Bottom)
                         {
                             break;
                         }
-                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
+                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.areaBounds.Bottom - cliprect.Bottom);
                         return;
                     }
                 }
@@ -1492,7 +1492,7 @@ namespace Janus.Windows.Ribbon
                     ((MenuGalleryItem)focusItem).SelectRight();
                     return false;
                 }
-                if (focusItem.mo && focusItem.HasChildren)
+                if (focusItem.clickable && focusItem.HasChildren)
                 {
                     Win32NativeMethods.MSG msg2 = default(Win32NativeMethods.MSG);
                     Win32NativeMethods.GetMessage(ref msg2, IntPtr.Zero, 0u, 0u);
@@ -1592,7 +1592,7 @@ namespace Janus.Windows.Ribbon
                     wi = FindItemFromPoint(p.X, p.Y);
                     if (wi != null)
                     {
-                        if (!wi.mo || wi.CommandType == CommandType.Separator)
+                        if (!wi.clickable || wi.CommandType == CommandType.Separator)
                         {
                             wi = null;
                         }
@@ -1875,7 +1875,7 @@ namespace Janus.Windows.Ribbon
                                             break;
                                         case VK_RETURN:
                                             if (FocusItem != null &&
-                                                FocusItem.mo)
+                                                FocusItem.clickable)
                                             {
                                                 Win32NativeMethods.MSG msgPlaceholder = default(Win32NativeMethods.MSG);
                                                 Win32NativeMethods.GetMessage(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
@@ -2143,7 +2143,7 @@ namespace Janus.Windows.Ribbon
                 string text = "";
                 if (ShowShortcutInToolTips && b.Shortcut != Shortcut.None)
                     text += "<br/><i>" + RibbonUtilities.ShortcutToText(b.Shortcut) + "</ i>";
-                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.ml.Bottom + 10);
+                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.areaBounds.Bottom + 10);
                 p1 = PointToScreen(p1);
                 SuperTipSettings sp1 = b.SuperTipSettings.Clone();
                 sp1.HeaderText += text;
@@ -2405,7 +2405,7 @@ namespace Janus.Windows.Ribbon
                         }
 
                         m1.selectFirstAvailable = selectItem;
-                        m1.ShowMenuInternal(PointToScreen(wi.ml.Location));
+                        m1.ShowMenuInternal(PointToScreen(wi.areaBounds.Location));
                     }
                 }
             }
@@ -2793,7 +2793,7 @@ namespace Janus.Windows.Ribbon
                     if (container.lw == CommandType.SmallButton)
                     {
                         Rectangle collectionRect = new Rectangle(cliprect.X,
-                          container.ahy[0].ml.Top,
+                          container.ahy[0].areaBounds.Top,
                           parentMenu.SmallImageSize.Width + 8,
                           container.blz());
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
@@ -2801,7 +2801,7 @@ namespace Janus.Windows.Ribbon
 
                     foreach (LayoutItem win in container.ahy)
                     {
-                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.ml);
+                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.areaBounds);
                         if (rect1.Width > 0 && rect1.Height > 0)
                         {
                             win.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme,
@@ -3218,11 +3218,11 @@ namespace Janus.Windows.Ribbon
         {
             if (DesignHotItem != null && !(DesignHotItem is NewCommandDesignerItem) && DesignHotItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignHotItem.ml, DashStyle.Dot);
+                DrawTickedLine(g, DesignHotItem.areaBounds, DashStyle.Dot);
             }
             if (DesignSelectedItem != null && DesignSelectedItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignSelectedItem.ml, DashStyle.Solid);
+                DrawTickedLine(g, DesignSelectedItem.areaBounds, DashStyle.Solid);
             }
 
             if (parentMenu.Site != null)
@@ -3238,7 +3238,7 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wii.Command == v4)
                                 {
-                                    DrawTickedLine(g, wii.ml, DashStyle.Dot);
+                                    DrawTickedLine(g, wii.areaBounds, DashStyle.Dot);
                                     break;
                                 }
                             }

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
             // The given width is kept as is, not clamped to the fixed width.
-            ml = new Rectangle(left, top, width, itemHeight);
+            areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         /// <exclude/>
@@ -46,14 +46,14 @@ namespace Janus.Windows.Ribbon
         {
             // Centres the two-pixel pair, e.g. X=10, Width=8 gives x=13, so the lines fall at 13
             // and 14.
-            int x = ml.X + (ml.Width - 2) / 2;
+            int x = areaBounds.X + (areaBounds.Width - 2) / 2;
             // With Y=0 and height 24, lines run from 6 down to 17 (Bottom 24 minus 7).
-            int top = ml.Y + 6;
+            int top = areaBounds.Y + 6;
 
             // Paints the highlight.
             using (Pen penHighlight = new Pen(Color.FromArgb(200, Color.White)))
             {
-                g.DrawLine(penHighlight, x, top, x, ml.Bottom - 7);
+                g.DrawLine(penHighlight, x, top, x, areaBounds.Bottom - 7);
                 // Shifts one pixel so the shadow sits directly right of the highlight.
                 x++;
             }
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
             // Paints the shadow.
             using (Pen penShadow = new Pen(colorScheme.SeparatorShadow))
             {
-                g.DrawLine(penShadow, x, top, x, ml.Bottom - 7);
+                g.DrawLine(penShadow, x, top, x, areaBounds.Bottom - 7);
             }
         }
     }

@@ -112,7 +112,7 @@ namespace Janus.Windows.Ribbon
                     num2 += num3 + 2;
                 }
             }
-            this.ml = new Rectangle(left, top, this.Width, barHeight);
+            this.areaBounds = new Rectangle(left, top, this.Width, barHeight);
         }
 
         public override void OnMouseDown(MouseEventArgs e)
@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
-            this.PaintBackground(g, colorScheme, this.ml);
+            this.PaintBackground(g, colorScheme, this.areaBounds);
             foreColor = Color.Black;
             if ((this.Ribbon != null) && this.Ribbon.y())
             {
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
             }
             foreach (LayoutItem jnsw in this.CommandLayoutItems)
             {
-                Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.ml);
+                Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.areaBounds);
                 if ((rectangle.Width > 0) && (rectangle.Height > 0))
                 {
                     jnsw.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (jnsw.Component == component)
                                 {
-                                    this.DrawSelectionFrame(g, jnsw.ml, DashStyle.Dot);
+                                    this.DrawSelectionFrame(g, jnsw.areaBounds, DashStyle.Dot);
                                     break;
                                 }
                             }
@@ -322,7 +322,7 @@ namespace Janus.Windows.Ribbon
                 Brush brush = new LinearGradientBrush(rect, color, color2, LinearGradientMode.Vertical);
                 try
                 {
-                    g.FillRectangle(brush, this.ml);
+                    g.FillRectangle(brush, this.areaBounds);
                 }
                 finally
                 {

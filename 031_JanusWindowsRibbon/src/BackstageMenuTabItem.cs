@@ -38,9 +38,9 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRender, Font font)
 		{
-			mv = RibbonUtilities.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			drawsImage = RibbonUtilities.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
 			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
-			if (mv)
+			if (drawsImage)
 			{
 				Width += ((LayoutItem)this).Owner.SmallImageSize.Width + 4;
 			}
@@ -51,32 +51,32 @@ namespace Janus.Windows.Ribbon
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int num = 0;
-			if (mv)
+			if (drawsImage)
 			{
-				((ButtonArea)this).c = new Rectangle(left, top + (itemHeight - ((LayoutItem)this).Owner.SmallImageSize.Height) / 2, ((LayoutItem)this).Owner.SmallImageSize.Width, ((LayoutItem)this).Owner.SmallImageSize.Height);
+				((ButtonArea)this).imageArea = new Rectangle(left, top + (itemHeight - ((LayoutItem)this).Owner.SmallImageSize.Height) / 2, ((LayoutItem)this).Owner.SmallImageSize.Width, ((LayoutItem)this).Owner.SmallImageSize.Height);
 				num += ((LayoutItem)this).Owner.SmallImageSize.Width + 4;
 			}
 			else
 			{
-				((ButtonArea)this).c = Rectangle.Empty;
+				((ButtonArea)this).imageArea = Rectangle.Empty;
 			}
 			int num2 = width + spacingWidth + 8;
 			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((LayoutItem)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{
-				mm = new Rectangle(left + num, top, num2, itemHeight);
+				textAreaBounds = new Rectangle(left + num, top, num2, itemHeight);
 			}
 			else
 			{
-				mm = new Rectangle(left + num, top, num3, itemHeight);
+				textAreaBounds = new Rectangle(left + num, top, num3, itemHeight);
 			}
-			ml = new Rectangle(left, top, width, itemHeight);
+			areaBounds = new Rectangle(left, top, width, itemHeight);
 			ComputeImageAndTextBounds();
 		}
 		private void PaintNormalTab(Graphics g, RibbonColors h)
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
-			Rectangle tabBounds = ml;
+			Rectangle tabBounds = areaBounds;
 			tabBounds.Height += 1;
 			if (Ribbon.q())
 			{
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
 		private void PaintSelectedTab(Graphics g, RibbonColors h)
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
-			Rectangle tabBounds = ml;
+			Rectangle tabBounds = areaBounds;
 			tabBounds.Height += 2;
 			Rectangle rectangle = tabBounds;
 			rectangle.Inflate(-1, -1);
@@ -317,19 +317,19 @@ namespace Janus.Windows.Ribbon
 			{
 				PaintNormalTab(g, colorScheme);
 			}
-			if (mv)
+			if (drawsImage)
 			{
-				RibbonUtilities.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, true, false, colorScheme);
+				RibbonUtilities.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).imageArea, true, false, colorScheme);
 			}
 			if (((RibbonTabItem)this).RendersOnGlass)
 			{
 				RibbonTextRenderer jNSDL = new RibbonTextRenderer(false);
-				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				jNSDL.DrawText(g, backstageMenu.Text, textAreaBounds, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 				jNSDL.ResetFormat();
 			}
 			else
 			{
-				textRenderer.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				textRenderer.DrawText(g, backstageMenu.Text, textAreaBounds, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 			}
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)

@@ -34,27 +34,27 @@ namespace Janus.Windows.Ribbon
 			textRenderer.WordWrap = false;
 			arrowWidth = 12;
 			int num = (int)textRenderer.MeasureText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
-			mw = true;
+			drawsText = true;
 			Width = num + arrowWidth;
 		}
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
-			mm = new Rectangle(left + 2, top, width - 4, itemHeight);
-			ml = new Rectangle(left, top, width, itemHeight);
-			arrowBounds = new Rectangle(ml.Right - arrowWidth - 1, ml.Top, arrowWidth, ml.Height);
-			dropDownBounds = new Rectangle(ml.Right - arrowWidth - 1, mm.Y, arrowWidth + 1, mm.Height);
+			textAreaBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
+			areaBounds = new Rectangle(left, top, width, itemHeight);
+			arrowBounds = new Rectangle(areaBounds.Right - arrowWidth - 1, areaBounds.Top, arrowWidth, areaBounds.Height);
+			dropDownBounds = new Rectangle(areaBounds.Right - arrowWidth - 1, textAreaBounds.Y, arrowWidth + 1, textAreaBounds.Height);
 		}
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
 			if (base.Pushed)
 			{
-				DrawingHelper.c(g, ml, colorScheme, true);
+				DrawingHelper.c(g, areaBounds, colorScheme, true);
 			}
 			else
 			{
-				DrawingHelper.e(g, ml, colorScheme, true);
+				DrawingHelper.e(g, areaBounds, colorScheme, true);
 			}
-			Rectangle c = mm;
+			Rectangle c = textAreaBounds;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			textRenderer.Alignment = StringAlignment.Center;
 			using (Brush brush = new SolidBrush(foreColor))
@@ -78,10 +78,10 @@ namespace Janus.Windows.Ribbon
 		{
 			if (e.Button == MouseButtons.Left)
 			{
-				Point location = owner.PointToScreen(new Point(ml.Left, ml.Bottom));
+				Point location = owner.PointToScreen(new Point(areaBounds.Left, areaBounds.Bottom));
 				base.Pushed = true;
 				Ribbon.bgz = true;
-				a().akq = ml.Height;
+				a().akq = areaBounds.Height;
 				a().Show(location);
 				Ribbon.bgz = false;
 				base.Pushed = false;

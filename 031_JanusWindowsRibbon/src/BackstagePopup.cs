@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
 				ribbon.GetHookForm().Activate();
 			}
 			RibbonUtilities.SetFocus(this);
-			if (itemsPanel.ml.Contains(o.X, o.Y))
+			if (itemsPanel.areaBounds.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseDown(o);
 				return true;
@@ -464,7 +464,7 @@ namespace Janus.Windows.Ribbon
 
 		internal bool HandleMouseMove(System.Windows.Forms.MouseEventArgs o)
 		{
-			if (itemsPanel.ml.Contains(o.X, o.Y))
+			if (itemsPanel.areaBounds.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseMove(o);
 				return true;
@@ -495,7 +495,7 @@ namespace Janus.Windows.Ribbon
 
 		internal bool HandleMouseUp(System.Windows.Forms.MouseEventArgs o)
 		{
-			if (itemsPanel.ml.Contains(o.X, o.Y))
+			if (itemsPanel.areaBounds.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseUp(o);
 				return true;
@@ -537,7 +537,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (ClientRectangle.Contains(o))
 			{
-				if (itemsPanel.ml.Contains(o))
+				if (itemsPanel.areaBounds.Contains(o))
 				{
 					return 2;
 				}

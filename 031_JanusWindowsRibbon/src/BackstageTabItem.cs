@@ -41,24 +41,24 @@ namespace Janus.Windows.Ribbon
             }
             if (base.Owner != null)
             {
-                this.mv = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
+                this.drawsImage = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
                 textRenderer.ShowHotkeyPrefix = false;
                 int num = 0;
                 if (this.TabText.Length > 0)
                 {
                     num = (int)textRenderer.MeasureText(g, this.TabText, this.backstageTab.ForegroundStyle, font, 0, 0).Width;
-                    this.mw = true;
-                    if (!this.mv)
+                    this.drawsText = true;
+                    if (!this.drawsImage)
                     {
                         num += 4;
                     }
                 }
                 else
                 {
-                    this.mw = false;
+                    this.drawsText = false;
                 }
                 int num2 = 0;
-                if (this.mv)
+                if (this.drawsImage)
                 {
                     System.Drawing.Size size = this.TabImageSize;
                     num2 = size.Width + 6;
@@ -77,25 +77,25 @@ namespace Janus.Windows.Ribbon
         {
             if (base.Owner != null)
             {
-                this.ml = new System.Drawing.Rectangle(left, top, width, itemHeight);
+                this.areaBounds = new System.Drawing.Rectangle(left, top, width, itemHeight);
                 left += 6;
                 width -= 12;
-                if (this.mv)
+                if (this.drawsImage)
                 {
                     int width2 = this.TabImageSize.Width;
                     int height = this.TabImageSize.Height;
-                    if (!this.mw)
+                    if (!this.drawsText)
                     {
-                        this.c = new System.Drawing.Rectangle(left + 15, top + (itemHeight - height) / 2, width2, height);
+                        this.imageArea = new System.Drawing.Rectangle(left + 15, top + (itemHeight - height) / 2, width2, height);
                     }
                     else
                     {
-                        this.c = new System.Drawing.Rectangle(left + 14, top + (itemHeight - height) / 2, width2, height);
+                        this.imageArea = new System.Drawing.Rectangle(left + 14, top + (itemHeight - height) / 2, width2, height);
                     }
-                    this.mm = new System.Drawing.Rectangle(left + width2 + 16, top, width - width2 - 4, itemHeight);
+                    this.textAreaBounds = new System.Drawing.Rectangle(left + width2 + 16, top, width - width2 - 4, itemHeight);
                     return;
                 }
-                this.mm = new System.Drawing.Rectangle(left + 14, top, width - 4, itemHeight);
+                this.textAreaBounds = new System.Drawing.Rectangle(left + 14, top, width - 4, itemHeight);
             }
         }
 
@@ -312,19 +312,19 @@ namespace Janus.Windows.Ribbon
                     bool flag2 = base.Pushed;
                     if (base.Selected || ((this.backstageTab.IsEnabled || base.Active) && (flag || flag2)))
                     {
-                        this.DrawButtonBackground(g, this.ml, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
+                        this.DrawButtonBackground(g, this.areaBounds, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
                     }
-                    if (this.mw)
+                    if (this.drawsText)
                     {
-                        System.Drawing.Rectangle rectangle = this.mm;
+                        System.Drawing.Rectangle rectangle = this.textAreaBounds;
                         textRenderer.Alignment = System.Drawing.StringAlignment.Center;
                         textRenderer.LineAlignment = System.Drawing.StringAlignment.Near;
                         textRenderer.DrawText(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, this.backstageTab.IsEnabled);
                         textRenderer.ShowHotkeyPrefix = false;
                     }
-                    if (this.mv)
+                    if (this.drawsImage)
                     {
-                        Janus.Windows.Ribbon.RibbonUtilities.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.IsCompositionEnabled, colorScheme);
+                        Janus.Windows.Ribbon.RibbonUtilities.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.imageArea, this.backstageTab.IsEnabled, base.Owner.Ribbon.IsCompositionEnabled, colorScheme);
                     }
                 }
             }
@@ -357,8 +357,8 @@ namespace Janus.Windows.Ribbon
                 keyTip = global::a.bpk("ᓀ");
             }
             System.Drawing.SizeF sizeF = textRenderer.MeasureText(g, keyTip, font, 0, 0);
-            int x = this.mm.X - (int)sizeF.Width + 4;
-            int y = this.mm.Y + this.mm.Height / 2 - (int)sizeF.Height - 4;
+            int x = this.textAreaBounds.X - (int)sizeF.Width + 4;
+            int y = this.textAreaBounds.Y + this.textAreaBounds.Height / 2 - (int)sizeF.Height - 4;
             return new System.Drawing.Point(x, y);
         }
 

@@ -1,7 +1,7 @@
 /*
  * A button area that a ribbon control paints and hit-tests itself (caption buttons, scroll
- * buttons, the help button), and the base of every layout item. ml is the area in the parent
- * control's client coordinates, c the image area inside it, mn whether it is shown and mo whether
+ * buttons, the help button), and the base of every layout item. areaBounds is the area in the parent
+ * control's client coordinates, imageArea the image area inside it, isShown whether it is shown and clickable whether
  * it takes clicks. Hot and Pushed are the mouse states the parent sets while it tracks the mouse;
  * a change repaints the area.
  */
@@ -12,10 +12,10 @@ namespace Janus.Windows.Ribbon
 {
 	internal class ButtonArea
 	{
-		internal Rectangle ml;
-		internal Rectangle c;
-		internal bool mn = true;
-		internal bool mo = true;
+		internal Rectangle areaBounds;
+		internal Rectangle imageArea;
+		internal bool isShown = true;
+		internal bool clickable = true;
 		private bool hot;
 		private bool pushed;
 		private string accessibleName;
@@ -61,15 +61,15 @@ namespace Janus.Windows.Ribbon
 		public virtual void Invalidate()
 		{
 			Control control = this.ParentControl;
-			if (control != null && control.IsHandleCreated && !this.ml.IsEmpty)
-				control.Invalidate(this.ml);
+			if (control != null && control.IsHandleCreated && !this.areaBounds.IsEmpty)
+				control.Invalidate(this.areaBounds);
 		}
 
 		// Draws the hot or pressed background of the area; the parent draws the glyph over it.
 		public virtual void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
-			if (this.mn && !this.ml.IsEmpty && (this.Hot || this.Pushed))
-				this.DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, this.Hot, false, this.Pushed);
+			if (this.isShown && !this.areaBounds.IsEmpty && (this.Hot || this.Pushed))
+				this.DrawButtonBackground(g, this.areaBounds, colorScheme, CommandSizeStyle.Small, this.Hot, false, this.Pushed);
 		}
 
 		internal virtual void DrawButtonBackground(Graphics g, Rectangle rect, RibbonColors colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
@@ -99,9 +99,9 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				AccessibleStates state = AccessibleStates.None;
-				if (!this.mo)
+				if (!this.clickable)
 					state |= AccessibleStates.Unavailable;
-				if (!this.mn)
+				if (!this.isShown)
 					state |= AccessibleStates.Invisible;
 				if (this.Hot)
 					state |= AccessibleStates.HotTracked;
@@ -116,13 +116,13 @@ namespace Janus.Windows.Ribbon
 			get { return "Press"; }
 		}
 
-		// Clicks the area as the mouse does: the parent sees a press and a release inside ml.
+		// Clicks the area as the mouse does: the parent sees a press and a release inside areaBounds.
 		public virtual void DoDefaultAction()
 		{
 			Control control = this.ParentControl;
-			if (control == null || !this.mo || !this.mn)
+			if (control == null || !this.clickable || !this.isShown)
 				return;
-			Point point = new Point(this.ml.X + this.ml.Width / 2, this.ml.Y + this.ml.Height / 2);
+			Point point = new Point(this.areaBounds.X + this.areaBounds.Width / 2, this.areaBounds.Y + this.areaBounds.Height / 2);
 			IMouseEventTarget target = control as IMouseEventTarget;
 			if (target != null)
 			{
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
 				get
 				{
 					Control control = this.item.ParentControl;
-					return (control != null && control.IsHandleCreated) ? control.RectangleToScreen(this.item.ml) : Rectangle.Empty;
+					return (control != null && control.IsHandleCreated) ? control.RectangleToScreen(this.item.areaBounds) : Rectangle.Empty;
 				}
 			}
 

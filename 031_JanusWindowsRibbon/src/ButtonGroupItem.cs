@@ -130,13 +130,13 @@ namespace Janus.Windows.Ribbon
 
        	public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int height)
 		{
-			ml = new Rectangle(left, top, width, height);
+			areaBounds = new Rectangle(left, top, width, height);
 
-			int currentLeft = ml.Left;
+			int currentLeft = areaBounds.Left;
 
 			currentLeft += 3;
 
-			int currentTop = ml.Top;
+			int currentTop = areaBounds.Top;
             
 			int mw;
 			foreach (LayoutItem layoutItem in CommandLayoutItems)
@@ -356,11 +356,11 @@ namespace Janus.Windows.Ribbon
 
 	    CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
 		{
-			if (ml.Contains(x, y))
+			if (areaBounds.Contains(x, y))
 			{
 				foreach (LayoutItem layoutItem in CommandLayoutItems)
 				{
-					if (layoutItem.ml.Contains(x, y))
+					if (layoutItem.areaBounds.Contains(x, y))
 					{
 						if (layoutItem is ILayoutNavigator)
 						{
@@ -428,7 +428,7 @@ namespace Janus.Windows.Ribbon
 			for (int i = 0; i < CommandLayoutItems.Count; i++)
 			{
 				LayoutItem item = CommandLayoutItems[i];
-				Rectangle intersect = Rectangle.Intersect(clip, item.ml);
+				Rectangle intersect = Rectangle.Intersect(clip, item.areaBounds);
 				if (intersect.Width > 0 && intersect.Height > 0)
 				{
 					item.Paint(g, textRenderer, scheme, font, foreColor, clip);
@@ -437,7 +437,7 @@ namespace Janus.Windows.Ribbon
 
 			if(DrawBorder)
 			{
-                Rectangle orig = ml;
+                Rectangle orig = areaBounds;
 				Rectangle border = orig;
 				border.Y -= 1;
 				border.Height += 1;
@@ -481,7 +481,7 @@ namespace Janus.Windows.Ribbon
 				{
 					LayoutItem layoutItem = CommandLayoutItems[i];
 
-					Rectangle intersect = Rectangle.Intersect(clipRectangle, layoutItem.ml);
+					Rectangle intersect = Rectangle.Intersect(clipRectangle, layoutItem.areaBounds);
 					if (intersect.Width > 0 && intersect.Height > 0)
 					{
 						layoutItem.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
@@ -489,7 +489,7 @@ namespace Janus.Windows.Ribbon
 
 					if (i + 1 < CommandLayoutItems.Count)
 					{
-						DrawCommandSeparator(g, layoutItem.ml.Right, colorScheme.ButtonGroupBorder);
+						DrawCommandSeparator(g, layoutItem.areaBounds.Right, colorScheme.ButtonGroupBorder);
 					}
 				}
 			}
@@ -497,21 +497,21 @@ namespace Janus.Windows.Ribbon
 
 		private void DrawCommandSeparator(Graphics g, int left, Color c)
 		{
-			int top = ml.Top + 1;
+			int top = areaBounds.Top + 1;
 
 			Pen pen = new Pen(Color.FromArgb(30, c));
-			g.DrawLine(pen, left, top, left, ml.Bottom - 2);
+			g.DrawLine(pen, left, top, left, areaBounds.Bottom - 2);
 			left++;
 			pen.Dispose();
 
 			pen = new Pen(Color.FromArgb(50, Color.White));
-			g.DrawLine(pen, left, top, left, ml.Bottom - 2);
+			g.DrawLine(pen, left, top, left, areaBounds.Bottom - 2);
 			pen.Dispose();
 		}
 
 		private Rectangle DrawOutlineOffice(Graphics g, RibbonColors scheme)
 		{
-			Rectangle region = ml;
+			Rectangle region = areaBounds;
 			Rectangle region2 = region;
 			region2.Inflate(-1, -1);
 
@@ -604,7 +604,7 @@ namespace Janus.Windows.Ribbon
 			{
 				Janus.Windows.Ribbon.Design.DesignerDropInfo d = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
 				d.Index = 0;
-				d.Bounds = ml;
+				d.Bounds = areaBounds;
 
 				return d;
 			}

@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
             if (CommandLayoutItems.Count == 0)
             {
                 DesignerDropInfo tgl = new DesignerDropInfo();
-                tgl.Bounds = ml;
+                tgl.Bounds = areaBounds;
                 tgl.Index = 0;
                 return tgl;
             }
@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
                     {
                         DesignerDropInfo tgl = new DesignerDropInfo();
                         LayoutItem firstItem = col.items[0];
-                        tgl.Bounds = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
+                        tgl.Bounds = new Rectangle(colRect.X, firstItem.areaBounds.Y, colRect.Width, firstItem.areaBounds.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
                     {
                         LayoutItem lastItem = col.items[col.items.Count - 1];
                         DesignerDropInfo tgl = new DesignerDropInfo();
-                        tgl.Bounds = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
+                        tgl.Bounds = new Rectangle(colRect.X, lastItem.areaBounds.Y + lastItem.areaBounds.Height, colRect.Width, lastItem.areaBounds.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
                             tgl.Index++;
@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
                     {
                         DesignerDropInfo tgl = new DesignerDropInfo();
                         LayoutItem firstItem = col.items[0];
-                        tgl.Bounds = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
+                        tgl.Bounds = new Rectangle(firstItem.areaBounds.X, colRect.Y, firstItem.areaBounds.Width, colRect.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
@@ -133,8 +133,8 @@ namespace Janus.Windows.Ribbon
                     {
                         LayoutItem lastItem = col.GetItems()[col.items.Count - 1];
                         DesignerDropInfo tgl = new DesignerDropInfo();
-                        tgl.Bounds = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
-                            lastItem.ml.Width, colRect.Height);
+                        tgl.Bounds = new Rectangle(lastItem.areaBounds.X + lastItem.areaBounds.Width - 10, colRect.Y,
+                            lastItem.areaBounds.Width, colRect.Height);
                         tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
                             tgl.Index++;
@@ -245,9 +245,9 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int height)
         {
-            ml = new Rectangle(left, top, width, height);
-            int x = ml.Left;
-            int y = ml.Top;
+            areaBounds = new Rectangle(left, top, width, height);
+            int x = areaBounds.Left;
+            int y = areaBounds.Top;
             int maxWidth = 0;
 
             int realHeight = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
@@ -258,17 +258,17 @@ namespace Janus.Windows.Ribbon
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
                     int itemMinHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
-                    if (y + itemMinHeight > ml.Top + realHeight + 2)
+                    if (y + itemMinHeight > areaBounds.Top + realHeight + 2)
                     {
-                        y = ml.Top;
+                        y = areaBounds.Top;
                         x += maxWidth;
                         maxWidth = 0;
                     }
                     item.ComputeFrom = ComputeFrom;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemMinHeight);
                     y += itemMinHeight + space;
-                    if (item.ml.Width > maxWidth)
-                        maxWidth = item.ml.Width;
+                    if (item.areaBounds.Width > maxWidth)
+                        maxWidth = item.areaBounds.Width;
                 }
             }
             else
@@ -278,7 +278,7 @@ namespace Janus.Windows.Ribbon
                     int itemHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     item.ComputeFrom = ComputeFrom;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
-                    x += item.ml.Width + space;
+                    x += item.areaBounds.Width + space;
                 }
             }
             if (Command.CenterItems && Command.BoxStyle == BoxStyle.Vertical)
@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon
 
         private void CenterColumns()
         {
-            int total = this.ml.Height;
+            int total = this.areaBounds.Height;
             foreach (GroupItemColumn column in mColumns)
             {
                 column.ComputeLayout(total, Command.ItemsSpace);
@@ -611,11 +611,11 @@ namespace Janus.Windows.Ribbon
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (ml.Contains(x, y))
+            if (areaBounds.Contains(x, y))
             {
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
-                    if (item.ml.Contains(x, y))
+                    if (item.areaBounds.Contains(x, y))
                     {
                         if (item is ILayoutNavigator)
                             return ((ILayoutNavigator)item).GetCommandAt(x, y);
@@ -669,12 +669,12 @@ namespace Janus.Windows.Ribbon
             {
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = DashStyle.Dot;
-                RibbonUtilities.DrawRectangleCorner(g, pen, ml);                
+                RibbonUtilities.DrawRectangleCorner(g, pen, areaBounds);                
                 pen.Dispose();
             }
             foreach (LayoutItem item in CommandLayoutItems)
             {
-                Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ml);
+                Rectangle intersect = Rectangle.Intersect(clipRectangle, item.areaBounds);
                 if (intersect.Width > 0 && intersect.Height > 0)
                     item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
             }

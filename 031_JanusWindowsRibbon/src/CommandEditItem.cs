@@ -105,8 +105,8 @@ namespace Janus.Windows.Ribbon
         {
             if (this.TextBox != null)
             {
-                this.mv = false;
-                this.mw = false;
+                this.drawsImage = false;
+                this.drawsText = false;
                 int textBoxWidth = 100;
 
                 int iImageAndMargin;
@@ -137,15 +137,15 @@ namespace Janus.Windows.Ribbon
                 // calcula uns margen considenado una imagen
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.c = new Rectangle(left, top, iImageAndMargin, itemHeight);
+                this.imageArea = new Rectangle(left, top, iImageAndMargin, itemHeight);
 
                 int right = left + iImageAndMargin + 10;
-                this.mm = Rectangle.Empty;
+                this.textAreaBounds = Rectangle.Empty;
 
                 this.boundsTextBox = new Rectangle(right, top + (itemHeight - this.TextBox.Height) / 2,
                     100, this.TextBox.Height );
 
-                this.ml = new Rectangle(left, top, width, itemHeight);
+                this.areaBounds = new Rectangle(left, top, width, itemHeight);
 
                 this.AdjustTextBox();
             }
@@ -178,13 +178,13 @@ namespace Janus.Windows.Ribbon
                 // Dibuja el rectángulo de imagen.            
                 using (System.Drawing.Brush brush = new SolidBrush(colorScheme.q ))
                 {
-                    g.FillRectangle(brush, this.c);
+                    g.FillRectangle(brush, this.imageArea);
                 }
             
                 // Dibuja el borde de imagen.
                 Pen pen = new Pen(colorScheme.r);
 
-                g.DrawLine(pen, this.c.Right, this.c.Y, this.c.Right, this.c.Bottom);
+                g.DrawLine(pen, this.imageArea.Right, this.imageArea.Y, this.imageArea.Right, this.imageArea.Bottom);
                 pen.Dispose();
         }
         #endregion

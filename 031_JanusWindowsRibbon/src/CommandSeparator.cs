@@ -47,14 +47,14 @@ namespace Janus.Windows.Ribbon
         {
             // The width passed in is used as given, not the Width computed earlier, so the divider
             // is centred in whatever slot the parent assigns.
-            ml = new Rectangle(left, top, width, itemHeight);
+            areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                var r = ml;
+                var r = areaBounds;
                 // Shrinks the area by 3 pixels on each side and 5 on top and bottom. A 9x40
                 // rectangle at the origin becomes x 3, y 5, height 30, so lines are drawn at x 3
                 // to 5 and y 5 to 34.
@@ -64,12 +64,12 @@ namespace Janus.Windows.Ribbon
                 blend.Factors = new float[] { 0, 1, 0 };
                 // The gradient spans the full rectangle rather than r. Factors 0, 1, 0 make the
                 // light colour peak at mid-height and fade to dark at both ends.
-                LinearGradientBrush brush = new LinearGradientBrush(ml, colorScheme.SeparatorDark, colorScheme.SeparatorLight, LinearGradientMode.Vertical);
+                LinearGradientBrush brush = new LinearGradientBrush(areaBounds, colorScheme.SeparatorDark, colorScheme.SeparatorLight, LinearGradientMode.Vertical);
                 brush.Blend = blend;
                 Pen p = new Pen(brush);
                 g.DrawLine(p, r.X + 1, r.Y, r.X + 1, r.Bottom - 1);
 
-                LinearGradientBrush br = new LinearGradientBrush(ml, colorScheme.SeparatorShadowDark, colorScheme.SeparatorShadowLight, LinearGradientMode.Vertical);
+                LinearGradientBrush br = new LinearGradientBrush(areaBounds, colorScheme.SeparatorShadowDark, colorScheme.SeparatorShadowLight, LinearGradientMode.Vertical);
                 blend = new Blend(3);
                 blend.Positions = new float[] { 0, 0.5f, 1 };
                 // The shadow stays near its dark colour through the top half and reaches the light
@@ -88,17 +88,17 @@ namespace Janus.Windows.Ribbon
             {
                 // With X 0 and Width 8, x is 3. The white line goes at x 3 and the dark line at x
                 // 4.
-                var x = ml.X + (ml.Width - 2) / 2;
-                var y = ml.Y + 6;
+                var x = areaBounds.X + (areaBounds.Width - 2) / 2;
+                var y = areaBounds.Y + 6;
                 using (var p = new Pen(Color.FromArgb(200, Color.White)))
                 {
-                    g.DrawLine(p, x, y, x, ml.Bottom - 7);
+                    g.DrawLine(p, x, y, x, areaBounds.Bottom - 7);
                     // Moves one column right, so the dark line sits beside the translucent white
                     // one.
                     x++;
                 }
                 using (var p = new Pen(colorScheme.SeparatorDark))
-                    g.DrawLine(p, x, y, x, ml.Bottom - 7);
+                    g.DrawLine(p, x, y, x, areaBounds.Bottom - 7);
             }
         }
     }

@@ -96,22 +96,22 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
 
-                this.mv = RibbonUtilities.ButtonCommandImageAvailable(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.drawsImage = RibbonUtilities.ButtonCommandImageAvailable(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
                 textRenderer.WordWrap = false;
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
                 {
                     this.textWidth = (int)textRenderer.MeasureText(g, this.Command.Text, this.Command.ForegroundStyle, font, 0, 0).Width + 1;
-                    this.mw = true;
+                    this.drawsText = true;
                 }
                 else
                 {
-                    this.mw = false;
+                    this.drawsText = false;
                 }
 
                 // su a la imagen
                 int imageWidth = 0;
-                if (this.mv)
+                if (this.drawsImage)
                 {
                     imageWidth = this.Owner.SmallImageSize.Width + 4;
                 }
@@ -120,9 +120,9 @@ namespace Janus.Windows.Ribbon
                 if (this.Command != null || this.Owner.IsInDesignMode)
                 {
                     textBoxWidth = this.Command.ControlWidth;
-                    if (this.mv && this.mw)
+                    if (this.drawsImage && this.drawsText)
                         textBoxWidth += 2;// for next column
-                    else if (this.mw)
+                    else if (this.drawsText)
                         textBoxWidth += 4;//number of pixels for no image and text
                 }
                 this.Width = imageWidth + this.textWidth + textBoxWidth;
@@ -137,20 +137,20 @@ namespace Janus.Windows.Ribbon
             {
                 int right = left;
                 int iWidth;
-                if (this.mv)
+                if (this.drawsImage)
                 {
                     Size sz = this.Owner.SmallImageSize;
                     iWidth = sz.Width;
                     
                     // si se muestra
-                    this.c = new Rectangle(left + 2, top + 2, iWidth, this.Owner.SmallImageSize.Height);
+                    this.imageArea = new Rectangle(left + 2, top + 2, iWidth, this.Owner.SmallImageSize.Height);
 
-                    this.mm = new Rectangle(left + iWidth + 4, top, this.textWidth, itemHeight);
+                    this.textAreaBounds = new Rectangle(left + iWidth + 4, top, this.textWidth, itemHeight);
                     right += iWidth + 4 + this.textWidth;
                 }
-                else if (this.mw)
+                else if (this.drawsText)
                 {
-                    this.mm = new Rectangle(left + 2, top, this.textWidth, itemHeight);
+                    this.textAreaBounds = new Rectangle(left + 2, top, this.textWidth, itemHeight);
                     right += this.textWidth + 4;
                 }
 
@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
                     this.AdjustControl(this.Control);
                     this.Control.Visible = this.Command.Visible;
                 }
-                this.ml = new Rectangle(left, top, width, itemHeight);
+                this.areaBounds = new Rectangle(left, top, width, itemHeight);
             }
         }
 
@@ -193,18 +193,18 @@ namespace Janus.Windows.Ribbon
 
         public override void MoveY(int y)
         {
-            int offsetY = this.ml.Y - y;
+            int offsetY = this.areaBounds.Y - y;
 
-            this.ml.Y = y;
+            this.areaBounds.Y = y;
 
-            if (!this.mm.IsEmpty)
+            if (!this.textAreaBounds.IsEmpty)
             {
-                this.mm.Y -= offsetY;
+                this.textAreaBounds.Y -= offsetY;
             }
 
-            if (!this.c.IsEmpty)
+            if (!this.imageArea.IsEmpty)
             {
-                this.c.Y -= offsetY;
+                this.imageArea.Y -= offsetY;
             }
 
             if (this.Control != null)
@@ -223,17 +223,17 @@ namespace Janus.Windows.Ribbon
         {
             this.Control.BringToFront();
 
-            if (this.mw)
+            if (this.drawsText)
             {
                 textRenderer.LineAlignment = StringAlignment.Center;
                 textRenderer.Alignment = StringAlignment.Near;
-                textRenderer.DrawText(g, this.Command.Text, this.mm, this.Command.ForegroundStyle, font, 
+                textRenderer.DrawText(g, this.Command.Text, this.textAreaBounds, this.Command.ForegroundStyle, font, 
                     foreColor, colorScheme.en, this.Command.IsEnabled);
             }
 
-            if (this.mv)
+            if (this.drawsImage)
             {
-                RibbonUtilities.CommandButtonDrawImage(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.Command.SizeStyle, false, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.imageArea, this.Command.SizeStyle, false, colorScheme);
             }
         }
 
@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
         {
             int x = 0;
             int y = 0;
-            Rectangle r = this.c;
+            Rectangle r = this.imageArea;
             if (r.IsEmpty)
             {
                 if (this.Control != null)
@@ -254,7 +254,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    r = this.ml;
+                    r = this.areaBounds;
                 }
             }
 

@@ -90,7 +90,7 @@ namespace Janus.Windows.Ribbon
 		{
 			foreach (LayoutItem item in this.CommandLayoutItems)
 			{
-				if (item.ml.Contains(x, y))
+				if (item.areaBounds.Contains(x, y))
 					return item;
 			}
 			return null;

@@ -81,9 +81,9 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
                 setbold = true;
             }
-            this.mv = RibbonUtilities.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.drawsImage = RibbonUtilities.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
             this.Width = (int)textRender.MeasureText(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
-            if (this.mv)
+            if (this.drawsImage)
             {
                 this.Width += Owner.SmallImageSize.Width + 4;
             }
@@ -98,22 +98,22 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.ml = new Rectangle(left, top, width, itemHeight);
+            this.areaBounds = new Rectangle(left, top, width, itemHeight);
 
             int iconWidth = 0;
-            this.mv = RibbonUtilities.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+            this.drawsImage = RibbonUtilities.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
 
-            if (this.mv)
+            if (this.drawsImage)
             {
-                this.c = new Rectangle(left + 4, top + (itemHeight - 5 - Owner.SmallImageSize.Height) / 2 + 5, Owner.SmallImageSize.Width, Owner.SmallImageSize.Height);
+                this.imageArea = new Rectangle(left + 4, top + (itemHeight - 5 - Owner.SmallImageSize.Height) / 2 + 5, Owner.SmallImageSize.Width, Owner.SmallImageSize.Height);
                 iconWidth += Owner.SmallImageSize.Width + 4;
             }
             else
             {
-                this.c = Rectangle.Empty;
+                this.imageArea = Rectangle.Empty;
             }
 
-            this.textBounds = new Rectangle(left + iconWidth, top + 5, this.ml.Width - iconWidth, itemHeight - 5);
+            this.textBounds = new Rectangle(left + iconWidth, top + 5, this.areaBounds.Width - iconWidth, itemHeight - 5);
         }
 
         /// <summary>
@@ -130,9 +130,9 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
             }
             textRenderer.Alignment = StringAlignment.Center;
-            if (this.mv && !this.Ribbon.Minimized)
+            if (this.drawsImage && !this.Ribbon.Minimized)
             {
-                RibbonUtilities.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
+                RibbonUtilities.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.imageArea,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.Ribbon;
                 if (this.ContextualTab.e())
@@ -143,16 +143,16 @@ namespace Janus.Windows.Ribbon
                 {
                     RibbonUtilities.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
                     if (this.VisualStyle == VisualStyle.Office2007)
-                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.aB);
+                        PaintContextual(g, this.areaBounds, this.ContextualTab.BackColor, colorScheme.aB);
                     else
-                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
+                        PaintContextual(g, this.areaBounds, this.ContextualTab.BackColor, colorScheme);
                 }
                 else
                 {
                     if (this.VisualStyle == VisualStyle.Office2007)
-                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.dH);
+                        PaintContextual(g, this.areaBounds, this.ContextualTab.BackColor, colorScheme.dH);
                     else
-                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
+                        PaintContextual(g, this.areaBounds, this.ContextualTab.BackColor, colorScheme);
                     if (this.Ribbon.IsCompositionEnabled)
                     {
                         RibbonTextRenderer traslucent_holoPen_VistaGlass_Softkey_Mask = new RibbonTextRenderer(false);
@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
                         textRenderer.DrawText(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
                     }
                 }
-                if (this.mv && this.Ribbon.Minimized)
+                if (this.drawsImage && this.Ribbon.Minimized)
                 {
                     //la ribbon está minimizada o la ficha contextual no se muestra
                     // (minimized: the icon is drawn over the band, not under it)
@@ -174,7 +174,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    RibbonUtilities.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
+                    RibbonUtilities.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.imageArea,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
                     if (im != this.ContextualTab.Image)
                         im.Dispose();
 

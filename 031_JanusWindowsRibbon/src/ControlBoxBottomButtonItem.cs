@@ -18,21 +18,21 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
         {
 
-            mv = RibbonUtilities.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
+            drawsImage = RibbonUtilities.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
 
             textRenderer.WordWrap = false;
             int textWidth = 0;
             if (buttonCommand.Text.Length > 0)
             {
                 textWidth = (int)textRenderer.MeasureText(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font, 0, 0).Width + 1;
-                mw = true;
-                if (!mv)
+                drawsText = true;
+                if (!drawsImage)
                     textWidth += 4;
             }
             else
-                mw = false;
+                drawsText = false;
             int imageWidth = 0;
-            if (mv)
+            if (drawsImage)
                 imageWidth = smallImageSize.Width + 6;
             Width = imageWidth + textWidth;
             if (Width < smallImageSize.Width + 6)
@@ -40,18 +40,18 @@ namespace Janus.Windows.Ribbon
         }
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            if (mv)
+            if (drawsImage)
             {
                 int imageWidth = smallImageSize.Width;
                 int imageHeight = smallImageSize.Height;
-                c = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
-                mm = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
+                imageArea = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
+                textAreaBounds = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
             }
             else
             {
-                mm = new Rectangle(left + 2, top, width - 4, itemHeight);
+                textAreaBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
             }
-            ml = new Rectangle(left, top, width, itemHeight);
+            areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
@@ -64,29 +64,29 @@ namespace Janus.Windows.Ribbon
             {
                 if (isHot || isChecked || isPushed) 
                 {
-                    DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, isHot, isChecked, isPushed);
+                    DrawButtonBackground(g, areaBounds, colorScheme, CommandSizeStyle.Small, isHot, isChecked, isPushed);
                 }
                 else
                     DrawRectangle(g, colorScheme);
             }
             else
                 DrawRectangle(g, colorScheme);
-            if (mw)
+            if (drawsText)
             {
-                Rectangle rectangle = mm;
+                Rectangle rectangle = textAreaBounds;
                 textRenderer.LineAlignment = StringAlignment.Center;
                 textRenderer.Alignment = StringAlignment.Near;
                 textRenderer.DrawText(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, font, foreColor,colorScheme.en,buttonCommand.IsEnabled);
                 textRenderer.WordWrap = false;
             }
-            if (mv)
+            if (drawsImage)
             {
-                RibbonUtilities.CommandButtonDrawImage(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+                RibbonUtilities.CommandButtonDrawImage(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), imageArea, CommandSizeStyle.Small, false, colorScheme);
             }
         }
         private void DrawRectangle(Graphics g, RibbonColors colorScheme)
         {
-            Rectangle rectangle = ml;
+            Rectangle rectangle = areaBounds;
             rectangle.Inflate(-1, -1);
 
             if (VisualStyle == VisualStyle.Office2010)
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
             {
                 SmoothingMode previousSmoothingMode = g.SmoothingMode;
                 {
-                    Rectangle rectangle1 = ml;
+                    Rectangle rectangle1 = areaBounds;
                     using (Pen pen = new Pen(colorScheme.ct))
                     {
                         //Then draw the edges

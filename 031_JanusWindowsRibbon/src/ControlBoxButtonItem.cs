@@ -61,30 +61,30 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					RibbonUtilities.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.r(), areaBounds, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
 			bool flag = base.Hot || my || base.Active;
 			if (base.Pushed || this.a())
 			{
-				DrawingHelper.b(g, ml, colorScheme);
+				DrawingHelper.b(g, areaBounds, colorScheme);
 			}
 			else if (flag)
 			{
 				if (na != byte.MaxValue)
 				{
-					DrawingHelper.a(g, ml, colorScheme);
+					DrawingHelper.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.a(g, ml, Ribbon.bgo.na, colorScheme);
+				DrawingHelper.a(g, areaBounds, Ribbon.bgo.na, colorScheme);
 			}
 			else
 			{
-				DrawingHelper.a(g, ml, colorScheme);
+				DrawingHelper.a(g, areaBounds, colorScheme);
 			}
 			if (Ribbon.GetHookForm() != null)
 			{
-				Rectangle b = ml;
+				Rectangle b = areaBounds;
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;

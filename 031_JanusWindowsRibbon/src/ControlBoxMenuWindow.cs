@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (LayoutItem  item in allItems)
 				{
-					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((MenuGalleryItem)item).SelectFirstItem()))
+					if (item.clickable && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((MenuGalleryItem)item).SelectFirstItem()))
 					{
 						FocusItem = item;
 						break;
@@ -324,20 +324,20 @@ namespace Janus.Windows.Ribbon
 						{
 							if (rightPanel != null)
 							{
-								jNSAI.minimumMenuSize = new System.Drawing.Size(rightPanel.ml.Width - 4, cliprect.Height);
-								jNSAI.globalLocation = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
+								jNSAI.minimumMenuSize = new System.Drawing.Size(rightPanel.areaBounds.Width - 4, cliprect.Height);
+								jNSAI.globalLocation = PointToScreen(new System.Drawing.Point(leftPanel.areaBounds.Right, leftPanel.areaBounds.Top));
 							}
 							else if (menu.RightPanelWidth > 0)
 							{
 								jNSAI.minimumMenuSize = new System.Drawing.Size(menu.RightPanelWidth - 4, cliprect.Height);
-								jNSAI.globalLocation = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
+								jNSAI.globalLocation = PointToScreen(new System.Drawing.Point(leftPanel.areaBounds.Right, leftPanel.areaBounds.Top));
 							}
 							jNSAI.defaultSizeStyle = CommandSizeStyle.Large;
 						}
 						jNSAI.positionBelow = false;
 						jNSAI.positionFlipped = false;
 						jNSAI.selectFirstAvailable = selectItem;
-						jNSAI.ShowMenuInternal(PointToScreen(item.ml.Location));
+						jNSAI.ShowMenuInternal(PointToScreen(item.areaBounds.Location));
 					}
 				}
 			}
@@ -545,7 +545,7 @@ namespace Janus.Windows.Ribbon
 				{
 					if (item != bottomPanel)
 					{
-						System.Drawing.Rectangle rectangle2 = System.Drawing.Rectangle.Intersect(e.ClipRectangle, item.ml);
+						System.Drawing.Rectangle rectangle2 = System.Drawing.Rectangle.Intersect(e.ClipRectangle, item.areaBounds);
 						if ((rectangle2.Width > 0) && (rectangle2.Height > 0))
 						{
 							item.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme, Font, parentForeColor, e.ClipRectangle);
@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
 				if (VisualStyle == VisualStyle.Office2010)
 				{
 					System.Drawing.Color x = parentMenuColorScheme.X;
-					System.Drawing.Rectangle rect = new System.Drawing.Rectangle(leftPanel.ml.Right, leftPanel.ml.Top, 1, leftPanel.ml.Height);
+					System.Drawing.Rectangle rect = new System.Drawing.Rectangle(leftPanel.areaBounds.Right, leftPanel.areaBounds.Top, 1, leftPanel.areaBounds.Height);
 					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, parentMenuColorScheme.W, x, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 					System.Drawing.Drawing2D.Blend blend = new System.Drawing.Drawing2D.Blend(4);
 					blend.Positions = new[] { 0f, 0.33f, 0.85f, 1f };
@@ -589,7 +589,7 @@ namespace Janus.Windows.Ribbon
 				{
 					using (System.Drawing.Pen pen3 = new System.Drawing.Pen(parentMenuColorScheme.r))
 					{
-						e.Graphics.DrawLine(pen3, leftPanel.ml.Right, leftPanel.ml.Top, leftPanel.ml.Right, leftPanel.ml.Bottom - 1);
+						e.Graphics.DrawLine(pen3, leftPanel.areaBounds.Right, leftPanel.areaBounds.Top, leftPanel.areaBounds.Right, leftPanel.areaBounds.Bottom - 1);
 					}
 				}
 			}
@@ -643,8 +643,8 @@ namespace Janus.Windows.Ribbon
 				{
 					if (leftPanel != null)
 					{
-						int x = leftPanel.ml.X + 4;
-						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						int x = leftPanel.areaBounds.X + 4;
+						int num = FocusItem.areaBounds.Top + FocusItem.areaBounds.Height / 2;
 						LayoutItem jNSW = leftPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
@@ -661,8 +661,8 @@ namespace Janus.Windows.Ribbon
 				{
 					if (rightPanel != null)
 					{
-						int x2 = rightPanel.ml.X + 4;
-						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						int x2 = rightPanel.areaBounds.X + 4;
+						int num2 = FocusItem.areaBounds.Top + FocusItem.areaBounds.Height / 2;
 						LayoutItem jNSW2 = rightPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
@@ -680,7 +680,7 @@ namespace Janus.Windows.Ribbon
 					int num3 = bottomPanel.items.IndexOf(FocusItem);
 					for (int i = num3 - 1; i >= 0; i--)
 					{
-						if (bottomPanel.items[i].mn)
+						if (bottomPanel.items[i].isShown)
 						{
 							FocusItem = bottomPanel.items[i];
 							return;
@@ -688,7 +688,7 @@ namespace Janus.Windows.Ribbon
 					}
 					for (int j = bottomPanel.items.Count - 1; j >= 0; j--)
 					{
-						if (bottomPanel.items[j].mn)
+						if (bottomPanel.items[j].isShown)
 						{
 							FocusItem = bottomPanel.items[j];
 							return;
@@ -706,7 +706,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (FocusItem != null && ChildMenu == null)
 			{
-				if (FocusItem.mo && FocusItem.HasChildren)
+				if (FocusItem.clickable && FocusItem.HasChildren)
 				{
 					Win32NativeMethods.MSG nmsg = default(Win32NativeMethods.MSG);
 					Win32NativeMethods.GetMessage(ref nmsg, System.IntPtr.Zero, 0u, 0u);
@@ -717,8 +717,8 @@ namespace Janus.Windows.Ribbon
 				{
 					if (rightPanel != null)
 					{
-						int x = rightPanel.ml.X + 4;
-						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						int x = rightPanel.areaBounds.X + 4;
+						int num = FocusItem.areaBounds.Top + FocusItem.areaBounds.Height / 2;
 						LayoutItem jNSW = rightPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
@@ -735,8 +735,8 @@ namespace Janus.Windows.Ribbon
 				{
 					if (leftPanel != null)
 					{
-						int x2 = leftPanel.ml.X + 4;
-						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						int x2 = leftPanel.areaBounds.X + 4;
+						int num2 = FocusItem.areaBounds.Top + FocusItem.areaBounds.Height / 2;
 						LayoutItem jNSW2 = leftPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
@@ -754,7 +754,7 @@ namespace Janus.Windows.Ribbon
 					int num3 = bottomPanel.items.IndexOf(FocusItem);
 					for (int i = num3 + 1; i < bottomPanel.items.Count; i++)
 					{
-						if (bottomPanel.items[i].mn)
+						if (bottomPanel.items[i].isShown)
 						{
 							FocusItem = bottomPanel.items[i];
 							return false;
@@ -762,7 +762,7 @@ namespace Janus.Windows.Ribbon
 					}
 					for (int j = 0; j < bottomPanel.items.Count; j++)
 					{
-						if (bottomPanel.items[j].mn)
+						if (bottomPanel.items[j].isShown)
 						{
 							FocusItem = bottomPanel.items[j];
 							return false;
@@ -813,16 +813,16 @@ namespace Janus.Windows.Ribbon
 				{
 					break;
 				}
-				if (jNSW.ml.Bottom > cliprect.Bottom)
+				if (jNSW.areaBounds.Bottom > cliprect.Bottom)
 				{
-					VerticalScrollPosition = VerticalScrollPosition + (jNSW.ml.Bottom - cliprect.Bottom);
+					VerticalScrollPosition = VerticalScrollPosition + (jNSW.areaBounds.Bottom - cliprect.Bottom);
 					return;
 				}
-				if (jNSW.ml.Top >= cliprect.Top)
+				if (jNSW.areaBounds.Top >= cliprect.Top)
 				{
 					break;
 				}
-				VerticalScrollPosition = VerticalScrollPosition - (cliprect.Top - jNSW.ml.Top);
+				VerticalScrollPosition = VerticalScrollPosition - (cliprect.Top - jNSW.areaBounds.Top);
 				return;
 			}
 		}
@@ -860,11 +860,11 @@ namespace Janus.Windows.Ribbon
 					if (jNSW2.CommandType != CommandType.Gallery || ((MenuGalleryItem)jNSW2).SelectFirstItem())
 					{
 						FocusItem = jNSW2;
-						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= cliprect.Bottom)
+						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.areaBounds.Bottom <= cliprect.Bottom)
 						{
 							break;
 						}
-						VerticalScrollPosition = VerticalScrollPosition + (jNSW2.ml.Bottom - cliprect.Bottom);
+						VerticalScrollPosition = VerticalScrollPosition + (jNSW2.areaBounds.Bottom - cliprect.Bottom);
 						return;
 					}
 					continue;

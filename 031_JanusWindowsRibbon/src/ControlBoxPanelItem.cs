@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (LayoutItem item in items)
 				{
-					if (item.ml.Contains(x, y))
+					if (item.areaBounds.Contains(x, y))
 					{
 						return item;
 					}
@@ -354,7 +354,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int panelHeight)
 		{
-			this.ml = new Rectangle(left, top, width, panelHeight);
+			this.areaBounds = new Rectangle(left, top, width, panelHeight);
 
 			int cy = top;
 
@@ -367,7 +367,7 @@ namespace Janus.Windows.Ribbon
 					item.ComputeLayout(g, textRenderer, left, cy, width, panelItemHeight);
 					if (item is MenuContainerControlItem)
 					{
-						if (item.ml.Top < this.ml.Top || item.ml.Bottom > this.ml.Bottom)
+						if (item.areaBounds.Top < this.areaBounds.Top || item.areaBounds.Bottom > this.areaBounds.Bottom)
 						{
 							// A container item outside the panel takes its control off the menu.
 							(item as MenuContainerControlItem).RemoveControl();
@@ -378,7 +378,7 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				int cx = this.ml.Right + 2;
+				int cx = this.areaBounds.Right + 2;
 				for (int i = 0; i < items.Count; i++)
 				{
 					LayoutItem item = items[i];
@@ -399,13 +399,13 @@ namespace Janus.Windows.Ribbon
 				Color backgroundColor = colorScheme.cellBackColor;
 				using (Brush backBrush = new SolidBrush(backgroundColor))
 				{
-					g.FillRectangle(backBrush, this.ml);
+					g.FillRectangle(backBrush, this.areaBounds);
 				}
 			}
 
 			foreach (LayoutItem item in items)
 			{
-				Rectangle rc = Rectangle.Intersect(clipRectangle,item.ml);
+				Rectangle rc = Rectangle.Intersect(clipRectangle,item.areaBounds);
 				if (rc.Width > 0 && rc.Height > 0)
 				{
 					item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);

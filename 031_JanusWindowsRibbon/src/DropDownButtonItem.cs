@@ -111,15 +111,15 @@ namespace Janus.Windows.Ribbon
 
 		public override void MoveY(int y)
 		{
-			int dy = this.ml.Y - y;
-			this.ml.Y = y;
-			if (!this.mm.IsEmpty)
+			int dy = this.areaBounds.Y - y;
+			this.areaBounds.Y = y;
+			if (!this.textAreaBounds.IsEmpty)
 			{
-				this.mm.Y -= dy;
+				this.textAreaBounds.Y -= dy;
 			}
-			if (!((ButtonArea)this).c.IsEmpty)
+			if (!((ButtonArea)this).imageArea.IsEmpty)
 			{
-				((ButtonArea)this).c.Y -= dy;
+				((ButtonArea)this).imageArea.Y -= dy;
 			}
 			if (!this.arrowGlyphBounds.IsEmpty)
 			{
@@ -146,15 +146,15 @@ namespace Janus.Windows.Ribbon
 			base.ComputeLayout(g, textRenderer, left, top, width, itemHeight);
 			if (this.CommandType == Janus.Windows.Ribbon.CommandType.SmallButton)
 			{
-				this.arrowGlyphBounds = new Rectangle(this.ml.Right - this.arrowWidth, this.ml.Top, this.arrowWidth, this.ml.Height);
-				this.arrowBounds = new Rectangle(this.ml.Right - this.ArrowWidth - 1, this.mm.Y, this.ArrowWidth + 1, this.mm.Height);
+				this.arrowGlyphBounds = new Rectangle(this.areaBounds.Right - this.arrowWidth, this.areaBounds.Top, this.arrowWidth, this.areaBounds.Height);
+				this.arrowBounds = new Rectangle(this.areaBounds.Right - this.ArrowWidth - 1, this.textAreaBounds.Y, this.ArrowWidth + 1, this.textAreaBounds.Height);
 			}
 			else
 			{
 				Font font = this.Command().ForegroundStyle.GetFont(((LayoutItem)this).Owner.Font);
-				this.arrowGlyphBounds = RibbonUtilities.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.forceParseNewLines);
+				this.arrowGlyphBounds = RibbonUtilities.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.textAreaBounds, font, this.arrowWidth, base.forceParseNewLines);
 				this.Command().ForegroundStyle.ResetFont();
-				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
+				this.arrowBounds = new Rectangle(this.textAreaBounds.X, this.textAreaBounds.Y, this.textAreaBounds.Width, this.areaBounds.Bottom - this.textAreaBounds.Y);
 				this.arrowBounds.Inflate(0, -1);
 			}
 		}
@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
 			Rectangle rect = this.arrowGlyphBounds;
 			if (((LayoutItem)this).VisualStyle == VisualStyle.Office2010)
 			{
-				DrawingHelper.a(g, rect, 1, this.mo, colorScheme.ca);
+				DrawingHelper.a(g, rect, 1, this.clickable, colorScheme.ca);
 				return;
 			}
 			rect.Offset(0, 1);
@@ -256,11 +256,11 @@ namespace Janus.Windows.Ribbon
 				this.canDropDown = false;
 				if (owner != null)
 				{
-					pop.ShowMenuInternal(owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
+					pop.ShowMenuInternal(owner.PointToScreen(new Point(this.areaBounds.X, this.areaBounds.Y)));
 				}
 				else
 				{
-					pop.ShowMenuInternal(((LayoutItem)this).Owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
+					pop.ShowMenuInternal(((LayoutItem)this).Owner.PointToScreen(new Point(this.areaBounds.X, this.areaBounds.Y)));
 				}
 				this.canDropDown = true;
 				this.DroppedDown = false;
@@ -295,36 +295,36 @@ namespace Janus.Windows.Ribbon
 			Rectangle arrowRectangle = this.arrowBounds;
 			arrowRectangle.Inflate(-2, 0);
 			arrowRectangle.Height -= 2;
-			Rectangle rect = this.ml;
+			Rectangle rect = this.areaBounds;
 			rect.Inflate(-2, 0);
 			rect.Y += 1;
 			rect.Height -= this.arrowBounds.Height;
 			if (this.DroppedDown || this.GetArrowPressed())
 			{
-				Region clip = new Region(new Rectangle(this.ml.X, this.ml.Y, this.ml.Width, arrowRectangle.Y - this.ml.Y));
+				Region clip = new Region(new Rectangle(this.areaBounds.X, this.areaBounds.Y, this.areaBounds.Width, arrowRectangle.Y - this.areaBounds.Y));
 				Region oldClip = g.Clip;
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, true, selected && !this.DroppedDown, false);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, true, selected && !this.DroppedDown, false);
 				g.Clip = oldClip;
 				clip.Dispose();
-				clip = new Region(new Rectangle(this.ml.X, arrowRectangle.Y, this.ml.Width, arrowRectangle.Height + 2));
+				clip = new Region(new Rectangle(this.areaBounds.X, arrowRectangle.Y, this.areaBounds.Width, arrowRectangle.Height + 2));
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed);
 				g.Clip = oldClip;
 				clip.Dispose();
 				oldClip.Dispose();
 			}
 			else if (hot)
 			{
-				Region clip = new Region(new Rectangle(this.ml.X, this.ml.Y, this.ml.Width, arrowRectangle.Y - this.ml.Y));
+				Region clip = new Region(new Rectangle(this.areaBounds.X, this.areaBounds.Y, this.areaBounds.Width, arrowRectangle.Y - this.areaBounds.Y));
 				Region oldClip = g.Clip;
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed && !this.GetArrowHovering());
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed && !this.GetArrowHovering());
 				g.Clip = oldClip;
 				clip.Dispose();
-				clip = new Region(new Rectangle(this.ml.X, arrowRectangle.Y, this.ml.Width, arrowRectangle.Height + 2));
+				clip = new Region(new Rectangle(this.areaBounds.X, arrowRectangle.Y, this.areaBounds.Width, arrowRectangle.Height + 2));
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, true, false, false);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, true, false, false);
 				g.Clip = oldClip;
 				clip.Dispose();
 				oldClip.Dispose();
@@ -338,7 +338,7 @@ namespace Janus.Windows.Ribbon
 						return;
 					}
 				}
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed);
 			}
 			using (Brush brush1 = new SolidBrush(Color.FromArgb(160, Color.White)))
 			{
@@ -412,7 +412,7 @@ namespace Janus.Windows.Ribbon
 
 		private void DrawOffice2010SplitButton(Graphics g, RibbonColors colorScheme, bool hot, bool selected, bool pushed)
 		{
-			Rectangle wholeRect = this.ml;
+			Rectangle wholeRect = this.areaBounds;
 			if (this.SizeStyle == CommandSizeStyle.Large)
 			{
 				wholeRect.Height -= this.arrowBounds.Height;
@@ -423,12 +423,12 @@ namespace Janus.Windows.Ribbon
 			}
 			if (pushed || selected)
 			{
-				DrawingHelper.a(g, this.ml, wholeRect, this.arrowBounds, colorScheme
+				DrawingHelper.a(g, this.areaBounds, wholeRect, this.arrowBounds, colorScheme
 					, this.GetArrowPressed() ? true : selected, this.SizeStyle == CommandSizeStyle.Large);
 			}
 			else if (hot)
 			{
-				DrawingHelper.b(g, this.ml, wholeRect, this.arrowBounds, colorScheme
+				DrawingHelper.b(g, this.areaBounds, wholeRect, this.arrowBounds, colorScheme
 					, this.GetArrowHovering(), this.SizeStyle == CommandSizeStyle.Large);
 			}
 		}
@@ -436,33 +436,33 @@ namespace Janus.Windows.Ribbon
 		private void DrawSplitDropDownSmallButton(Graphics g, RibbonColors colorScheme, bool hot, bool selected, bool pushed)
 		{
 			Rectangle arrowRectangle = this.arrowBounds;
-			Rectangle rect = this.ml;
+			Rectangle rect = this.areaBounds;
 			rect.Inflate(0, -2);
 			rect.Width -= this.arrowBounds.Width;
 			if (this.DroppedDown || this.GetArrowPressed())
 			{
-				Region clip = new Region(new Rectangle(this.ml.X, this.ml.Y, this.ml.Width - this.arrowBounds.Width, this.ml.Height));
+				Region clip = new Region(new Rectangle(this.areaBounds.X, this.areaBounds.Y, this.areaBounds.Width - this.arrowBounds.Width, this.areaBounds.Height));
 				Region oldClip = g.Clip;
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, true, selected && !this.DroppedDown, false);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, true, selected && !this.DroppedDown, false);
 				clip.Dispose();
-				clip = new Region(new Rectangle(arrowRectangle.X, this.ml.Y, arrowRectangle.Width, this.ml.Height));
+				clip = new Region(new Rectangle(arrowRectangle.X, this.areaBounds.Y, arrowRectangle.Width, this.areaBounds.Height));
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed);
 				g.Clip = oldClip;
 				clip.Dispose();
 				oldClip.Dispose();
 			}
 			else if (hot)
 			{
-				Region clip = new Region(new Rectangle(this.ml.X, this.ml.Y, this.ml.Width - this.arrowBounds.Width, this.ml.Height));
+				Region clip = new Region(new Rectangle(this.areaBounds.X, this.areaBounds.Y, this.areaBounds.Width - this.arrowBounds.Width, this.areaBounds.Height));
 				Region oldClip = g.Clip;
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed && !this.GetArrowHovering());
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed && !this.GetArrowHovering());
 				clip.Dispose();
-				clip = new Region(new Rectangle(arrowRectangle.X, this.ml.Y, arrowRectangle.Width, this.ml.Height));
+				clip = new Region(new Rectangle(arrowRectangle.X, this.areaBounds.Y, arrowRectangle.Width, this.areaBounds.Height));
 				g.Clip = clip;
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, true, false, false);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, true, false, false);
 				g.Clip = oldClip;
 				clip.Dispose();
 				oldClip.Dispose();
@@ -476,7 +476,7 @@ namespace Janus.Windows.Ribbon
 						return;
 					}
 				}
-				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
+				base.DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed);
 			}
 			using (Brush brush1 = new SolidBrush(Color.FromArgb(150, Color.White)))
 			{

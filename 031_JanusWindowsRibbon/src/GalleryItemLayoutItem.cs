@@ -32,27 +32,27 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.ml = new Rectangle(left, top, width, itemHeight);
+            this.areaBounds = new Rectangle(left, top, width, itemHeight);
 
             // Checking if we have images.
             if (_galleryItem.Style != CommandStyle.Text)
-                this.mv = RibbonUtilities.PreviewAvailable(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
+                this.drawsImage = RibbonUtilities.PreviewAvailable(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
             else
-                this.mv = false;
+                this.drawsImage = false;
 
             // Checking if we have text or not.
-            this.mw = _galleryItem.Style != CommandStyle.Image && _galleryItem.Text.Length > 0;
+            this.drawsText = _galleryItem.Style != CommandStyle.Image && _galleryItem.Text.Length > 0;
 
             if (this._galleryItemsOwner != null)
             {
                 // Showing the description region.
                 this._showDescription = HasValidDescriptionRegion && _galleryItem.Description.Length > 0;
                 if (this._showDescription)
-                    this._showDescription = !this.mv || this._galleryItemsOwner.ItemsTextImageRelation != System.Windows.Forms.TextImageRelation.TextAboveImage
+                    this._showDescription = !this.drawsImage || this._galleryItemsOwner.ItemsTextImageRelation != System.Windows.Forms.TextImageRelation.TextAboveImage
                         && this._galleryItemsOwner.ItemsTextImageRelation != System.Windows.Forms.TextImageRelation.ImageAboveText;
 
                 Size imageSize = System.Drawing.Size.Empty;
-                if (this.mv)
+                if (this.drawsImage)
                 {
                     if (!this._galleryItemsOwner.ImageSize.IsEmpty)
                         this.ImageSize = this._galleryItemsOwner.ImageSize;
@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
                     imageSize = new Size(ImageSize.Width + 4, ImageSize.Height + 4);
                 }
 
-                if (this.mw)
+                if (this.drawsText)
                 {
                     Font font = base.Owner.Font;
                     int textWidth = (int)textRenderer.MeasureText(g, _galleryItem.Text, _galleryItem.ForegroundStyle, font, width, 0).Width + 1;
@@ -81,43 +81,43 @@ namespace Janus.Windows.Ribbon
                     }
 
                     // Computing main text region.
-                    Rectangle textRectangle = this.ml;
+                    Rectangle textRectangle = this.areaBounds;
                     textRectangle.Inflate(-3, -3);
-                    this.mm = textRectangle;
+                    this.textAreaBounds = textRectangle;
 
-                    if (this.mv)
+                    if (this.drawsImage)
                     {
-                        int left2 = this.GetImageLeft(g, imageSize, ref this.mm, textWidth);
-                        int top2 = this.GetImageTop(g, imageSize, ref this.mm, font);
+                        int left2 = this.GetImageLeft(g, imageSize, ref this.textAreaBounds, textWidth);
+                        int top2 = this.GetImageTop(g, imageSize, ref this.textAreaBounds, font);
 
-                        base.c = new Rectangle(left2, top2 + 2, this.ImageSize.Width, this.ImageSize.Height);
+                        base.imageArea = new Rectangle(left2, top2 + 2, this.ImageSize.Width, this.ImageSize.Height);
                     }
                     else
-                        base.c = Rectangle.Empty;
+                        base.imageArea = Rectangle.Empty;
 
                     if (this._showDescription)
                     {
-                        this._descriptionRectangle = this.mm;
+                        this._descriptionRectangle = this.textAreaBounds;
                         this._descriptionRectangle.Inflate(-2, 0);
 
-                        this.mm.Height = font.Height + 1;
+                        this.textAreaBounds.Height = font.Height + 1;
                         this._descriptionRectangle.Y += font.Height + 3;
                         this._descriptionRectangle.Height -= font.Height + 3;
                     }
                 }
                 else // no text at all.
                 {
-                    this.mm = Rectangle.Empty;
+                    this.textAreaBounds = Rectangle.Empty;
 
-                    if (this.mv)
+                    if (this.drawsImage)
                     {
-                        base.c = new Rectangle(this.ml.X + (this.ml.Width - this.ImageSize.Width) / 2,
-                            this.ml.Y + (this.ml.Height - this.ImageSize.Height) / 2,
+                        base.imageArea = new Rectangle(this.areaBounds.X + (this.areaBounds.Width - this.ImageSize.Width) / 2,
+                            this.areaBounds.Y + (this.areaBounds.Height - this.ImageSize.Height) / 2,
                             this.ImageSize.Width, this.ImageSize.Height);
                     }
                     else // no image at all.
                     {
-                        base.c = Rectangle.Empty;
+                        base.imageArea = Rectangle.Empty;
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace Janus.Windows.Ribbon
             bool isHot = this.Hot || this.Active;
             bool isSelected = this.Selected || this._galleryItem.Checked;
             if (_galleryItem.IsEnabled && (isHot || isSelected))
-                this.DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, isHot, isSelected, this.Pushed);
+                this.DrawButtonBackground(g, this.areaBounds, colorScheme, CommandSizeStyle.Small, isHot, isSelected, this.Pushed);
 
             Color itemBackColor = this._galleryItem.BackColor;
             if (itemBackColor.IsEmpty)
@@ -336,14 +336,14 @@ namespace Janus.Windows.Ribbon
             {
                 using (Brush backgroundBrush = new SolidBrush(itemBackColor))
                 {
-                    Rectangle fillRect = Rectangle.Inflate(this.ml, -4, -4);
+                    Rectangle fillRect = Rectangle.Inflate(this.areaBounds, -4, -4);
                     g.FillRectangle(backgroundBrush, fillRect);
                 }
             }
 
             // Drawing the text.
             textRenderer.WordWrap = false;
-            textRenderer.DrawText(g, this._galleryItem.Text, this.mm, this._galleryItem.ForegroundStyle, font, foreColor, colorScheme.en, this._galleryItem.IsEnabled);
+            textRenderer.DrawText(g, this._galleryItem.Text, this.textAreaBounds, this._galleryItem.ForegroundStyle, font, foreColor, colorScheme.en, this._galleryItem.IsEnabled);
             
             // Drawing the description.
             if (this._showDescription)
@@ -356,8 +356,8 @@ namespace Janus.Windows.Ribbon
             }
 
             // Drawing the icon.
-            if (this.mv)
-                RibbonUtilities.DrawButtonImage(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
+            if (this.drawsImage)
+                RibbonUtilities.DrawButtonImage(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.imageArea, _galleryItem.IsEnabled, false, colorScheme);
         }
 
         #endregion

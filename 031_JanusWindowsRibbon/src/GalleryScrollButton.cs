@@ -86,7 +86,7 @@ namespace Janus.Windows.Ribbon {
         /// </summary>
         private void Repaint() {
             if (ribbon != null)
-                ribbon.Invalidate(ml);
+                ribbon.Invalidate(areaBounds);
         }
 
         /// <summary>
@@ -112,14 +112,14 @@ namespace Janus.Windows.Ribbon {
         /// <param name="colors">Ribbon scheme to use</param>
         private void PaintOffice2010(Graphics graphics, RibbonColors colors) {
 
-            if (Hot && mo) {
+            if (Hot && clickable) {
                 if (Pushed) {
 
-                    Rectangle bounds = this.ml;
+                    Rectangle bounds = this.areaBounds;
 
                     //We need to draw the initial rectangle so that we don't have to worry about
                     //the transparency of the brush we'll use to fill the hot pushed rectangle
-                    Rectangle innerBounds = this.ml;
+                    Rectangle innerBounds = this.areaBounds;
                     innerBounds.Inflate(-1, -1);
                     Brush fillBrush = new SolidBrush(colors.aZ);
                     graphics.FillRectangle(fillBrush, innerBounds);
@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon {
                 } else {
                     //The extra pixels help us draw a separation line, scroll buttons have a separation line only
                     //when hot.
-                    Rectangle gradientBounds = Rectangle.Inflate(this.ml, -1, -1);
+                    Rectangle gradientBounds = Rectangle.Inflate(this.areaBounds, -1, -1);
                     gradientBounds.Y -= 1;
                     gradientBounds.Height += 1;
                     //Just in case...
@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon {
                         return;
                     }
 
-                    Rectangle bounds = this.ml;
+                    Rectangle bounds = this.areaBounds;
 
 
                     bounds.Inflate(-1, -1);
@@ -169,21 +169,21 @@ namespace Janus.Windows.Ribbon {
                     fillBrush.Dispose();
                     DrawingHelper.e(graphics, bounds, colors.aS);
 
-                    Rectangle borderBounds = Rectangle.Inflate(this.ml, -1, -1);
+                    Rectangle borderBounds = Rectangle.Inflate(this.areaBounds, -1, -1);
                     using (Pen borderPen = new Pen(colors.aQ))
                         DrawingHelper.a(graphics, borderBounds, borderPen, this.ButtonBorderFlags);
 
                     LinearGradientBrush gradientBrush = new LinearGradientBrush(gradientBounds,
                         colors.aJ, colors.aK, LinearGradientMode.Vertical);
                     using (Pen gradientPen = new Pen(gradientBrush))
-                        DrawingHelper.a(graphics, this.ml, gradientPen, this.ButtonBorderFlags);
+                        DrawingHelper.a(graphics, this.areaBounds, gradientPen, this.ButtonBorderFlags);
                     gradientBrush.Dispose();
 
                 }
 
-            } else if (mo) {
+            } else if (clickable) {
                 Pen borderPen = new Pen(colors.ax);
-                Rectangle bounds = this.ml;
+                Rectangle bounds = this.areaBounds;
                 Rectangle gradientBounds = bounds;
                 gradientBounds.Y -= 1;
                 gradientBounds.Height += 1;
@@ -191,26 +191,26 @@ namespace Janus.Windows.Ribbon {
                     colors.cb, colors.cd, LinearGradientMode.Vertical))
                     graphics.FillRectangle(backgroundBrush, bounds);
                 if (this.buttonType == GalleryScrollButton.ScrollButtonType.ScrollDown) {
-                    graphics.DrawLine(borderPen, this.ml.X, this.ml.Y, this.ml.X, this.ml.Bottom - 1);
-                    graphics.DrawLine(borderPen, this.ml.Right - 1, this.ml.Y, this.ml.Right - 1, this.ml.Bottom - 1);
+                    graphics.DrawLine(borderPen, this.areaBounds.X, this.areaBounds.Y, this.areaBounds.X, this.areaBounds.Bottom - 1);
+                    graphics.DrawLine(borderPen, this.areaBounds.Right - 1, this.areaBounds.Y, this.areaBounds.Right - 1, this.areaBounds.Bottom - 1);
                 } else {
-                    DrawingHelper.a(graphics, this.ml, borderPen, this.ButtonBorderFlags);
+                    DrawingHelper.a(graphics, this.areaBounds, borderPen, this.ButtonBorderFlags);
                 }
                 borderPen.Dispose();
             } else {
                 Pen borderPen = new Pen(colors.ay);
                 if (this.buttonType == GalleryScrollButton.ScrollButtonType.ScrollDown) {
-                    graphics.DrawLine(borderPen, this.ml.X, this.ml.Y, this.ml.X, this.ml.Bottom - 1);
-                    graphics.DrawLine(borderPen, this.ml.Right - 1, this.ml.Y, this.ml.Right - 1, this.ml.Bottom - 1);
+                    graphics.DrawLine(borderPen, this.areaBounds.X, this.areaBounds.Y, this.areaBounds.X, this.areaBounds.Bottom - 1);
+                    graphics.DrawLine(borderPen, this.areaBounds.Right - 1, this.areaBounds.Y, this.areaBounds.Right - 1, this.areaBounds.Bottom - 1);
                 } else {
-                    DrawingHelper.a(graphics, this.ml, borderPen, this.ButtonBorderFlags);
+                    DrawingHelper.a(graphics, this.areaBounds, borderPen, this.ButtonBorderFlags);
                 }
                 borderPen.Dispose();
             }
 
 
 
-            Rectangle arrowBounds = this.ml;
+            Rectangle arrowBounds = this.areaBounds;
             arrowBounds.Inflate(-1, -1);
 
             Color arrowColor = colors.aq;
@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon {
                     int xlocation = arrowBounds.X + (arrowBounds.Width - width) / 2;
 
                     Pen arrowPen = null;
-                    if (mo) {
+                    if (clickable) {
                         Rectangle gradientBounds = new Rectangle((xlocation - width / 2), (ylocation - height / 2), width * 2, height * 2);
                         Color startColor = Color.FromArgb(80, Color.Black);
                         Color endColor = Color.FromArgb(245, Color.Black);
@@ -250,13 +250,13 @@ namespace Janus.Windows.Ribbon {
 
                     arrowBounds.Offset(0, 2);
 
-                    DrawingHelper.a(graphics, arrowBounds, 1, mo, arrowColor);
+                    DrawingHelper.a(graphics, arrowBounds, 1, clickable, arrowColor);
                     break;
                 case GalleryScrollButton.ScrollButtonType.ScrollDown:
-                    DrawingHelper.a(graphics, arrowBounds, 1, mo, arrowColor);
+                    DrawingHelper.a(graphics, arrowBounds, 1, clickable, arrowColor);
                     break;
                 case GalleryScrollButton.ScrollButtonType.ScrollUp:
-                    DrawingHelper.a(graphics, arrowBounds, -1, mo, arrowColor);
+                    DrawingHelper.a(graphics, arrowBounds, -1, clickable, arrowColor);
                     break;
 
             }
@@ -270,18 +270,18 @@ namespace Janus.Windows.Ribbon {
         private void PaintDefault(Graphics graphics, RibbonColors colors) {
 
             #region Hot and pushed
-            if (this.Hot && mo) {
+            if (this.Hot && clickable) {
                 if (Pushed) {
-                    DrawingHelper.a(graphics, this.ml, colors, true);
+                    DrawingHelper.a(graphics, this.areaBounds, colors, true);
                 } else {
-                    DrawingHelper.e(graphics, this.ml, colors, true);
+                    DrawingHelper.e(graphics, this.areaBounds, colors, true);
                 }
-            } else if (mo) {
+            } else if (clickable) {
                 Pen borderPen = new Pen(colors.ax);
-                RibbonUtilities.DrawRectangleCorner(graphics, borderPen, this.ml);
+                RibbonUtilities.DrawRectangleCorner(graphics, borderPen, this.areaBounds);
                 borderPen.Dispose();
 
-                Rectangle bounds = this.ml;
+                Rectangle bounds = this.areaBounds;
                 bounds.Inflate(-1, -1);
 
                 Brush highlightBrush = new LinearGradientBrush(bounds,
@@ -316,10 +316,10 @@ namespace Janus.Windows.Ribbon {
                 bottomBrush.Dispose();
             } else {
                 Pen borderPen = new Pen(colors.W);
-                RibbonUtilities.DrawRectangleCorner(graphics, borderPen, this.ml);
+                RibbonUtilities.DrawRectangleCorner(graphics, borderPen, this.areaBounds);
                 borderPen.Dispose();
 
-                Rectangle bounds = this.ml;
+                Rectangle bounds = this.areaBounds;
                 bounds.Inflate(-1, -1);
 
                 Brush highlightBrush = new LinearGradientBrush(bounds,
@@ -358,14 +358,14 @@ namespace Janus.Windows.Ribbon {
             #region Draw the arrows
             Pen shadowPen = new Pen(Color.FromArgb(130, Color.White));
             Pen arrowPen;
-            if (mo) {
+            if (clickable) {
                 arrowPen = new Pen(colors.bZ);
             } else {
                 arrowPen = new Pen(colors.ca);
             }
 
 
-            Rectangle arrowBounds = this.ml;
+            Rectangle arrowBounds = this.areaBounds;
             arrowBounds.Inflate(-1, -1);
 
             Rectangle shadowBounds = arrowBounds;

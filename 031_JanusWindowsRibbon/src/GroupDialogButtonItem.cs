@@ -46,7 +46,7 @@ namespace Janus.Windows.Ribbon
         public override void Invalidate()
         {
             if (Owner != null && Owner.ParentControl != null)
-                Owner.ParentControl.Invalidate(ml);
+                Owner.ParentControl.Invalidate(areaBounds);
         }
 
         /// <summary>
@@ -59,16 +59,16 @@ namespace Janus.Windows.Ribbon
             if (Hot || Active)
             {
                 if (Pushed)
-                    DrawingHelper.a(g, this.ml, colorScheme, true);
+                    DrawingHelper.a(g, this.areaBounds, colorScheme, true);
                 else
-                    DrawingHelper.e(g, this.ml, colorScheme, true);
+                    DrawingHelper.e(g, this.areaBounds, colorScheme, true);
             }
 
             Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.b());
             if (image != null)
             {
-                Rectangle imageBounds = new Rectangle(ml.X + (ml.Width - image.Size.Width) / 2 + 1,
-                                                   ml.Y + (ml.Height - image.Size.Height) / 2,
+                Rectangle imageBounds = new Rectangle(areaBounds.X + (areaBounds.Width - image.Size.Width) / 2 + 1,
+                                                   areaBounds.Y + (areaBounds.Height - image.Size.Height) / 2,
                                                    image.Size.Width, image.Size.Height);
                 RibbonUtilities.DrawInternalImage(g, image, imageBounds, colorScheme.em);
             }
@@ -86,8 +86,8 @@ namespace Janus.Windows.Ribbon
             if (keyTip.Length == 1)
                 keyTip = "Z";
             int width = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-            int x = ml.X + (ml.Width - width) / 2;
-            int y = ml.Bottom + 2;
+            int x = areaBounds.X + (areaBounds.Width - width) / 2;
+            int y = areaBounds.Bottom + 2;
 
             return new Point(x, y);
         }

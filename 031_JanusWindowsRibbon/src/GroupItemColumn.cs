@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
 			{
 				// For large buttons the stored flag can be overridden. The last Count/3*3 items
 				// are checked from the end (for 7 items, indexes 6 down to 1). Any small one among
-				// them with both mv and mw set makes this read false, so another resize step is
+				// them with both drawsImage and drawsText set makes this read false, so another resize step is
 				// still offered.
 				if (commandsType == CommandType.LargeButton && visibilityIsUndefined && items.Count > 1)
 				{
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 					{
 						ButtonItem button = (ButtonItem)items[items.Count - offset];
 
-						if (button.SizeStyle == CommandSizeStyle.Small && button.mv && button.mw)
+						if (button.SizeStyle == CommandSizeStyle.Small && button.drawsImage && button.drawsText)
 						{
 							return false;
 						}
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		/// <summary>
-		/// Unions the ml rectangles of all items by tracking their extreme edges; an empty group
+		/// Unions the areaBounds rectangles of all items by tracking their extreme edges; an empty group
 		/// gives Rectangle.Empty.
 		/// </summary>
 		public Rectangle GetBounds()
@@ -86,16 +86,16 @@ namespace Janus.Windows.Ribbon
 			{
 				LayoutItem item = items[0];
 
-				int left = item.ml.Left;
-				int top = item.ml.Top;
-				int right = item.ml.Right;
-				int bottom = item.ml.Bottom;
+				int left = item.areaBounds.Left;
+				int top = item.areaBounds.Top;
+				int right = item.areaBounds.Right;
+				int bottom = item.areaBounds.Bottom;
 
 				for (int i = 1; i < items.Count; i++)
 				{
 					item = items[i];
 
-					Rectangle ml = item.ml;
+					Rectangle ml = item.areaBounds;
 
 					if (ml.Top < top)
 					{
@@ -158,7 +158,7 @@ namespace Janus.Windows.Ribbon
 
 				case CommandType.SmallButton:
 					// Small buttons can lose their text only when no item is a container control
-					// and every item has both mv and mw set.
+					// and every item has both drawsImage and drawsText set.
 					foreach (LayoutItem item in items)
 					{
 						if (item.CommandType == CommandType.ContainerControl)
@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
 							return false;
 						}
 
-						if (!item.mv || !item.mw)
+						if (!item.drawsImage || !item.drawsText)
 						{
 							return false;
 						}
@@ -377,7 +377,7 @@ namespace Janus.Windows.Ribbon
 				// Otherwise a candidate with a lower nc than current replaces the target, and
 				// among the others the lowest nc wins. Example with current at nc 1: A (nc 2) is
 				// kept, then B (nc 0) replaces it, then a later C (nc 1) ends the scan.
-				if (candidate.ml.X > current.ml.X)
+				if (candidate.areaBounds.X > current.areaBounds.X)
 				{
 					if (current.rowIndex == candidate.rowIndex)
 					{
@@ -444,7 +444,7 @@ namespace Janus.Windows.Ribbon
 
 				// Scanning leftwards, an item with the same nc ends the scan. Any other item to
 				// the left replaces the target, so the last one met (lowest index) wins.
-				if (candidate.ml.X < current.ml.X)
+				if (candidate.areaBounds.X < current.areaBounds.X)
 				{
 					if (current.rowIndex == candidate.rowIndex)
 					{
@@ -554,12 +554,12 @@ namespace Janus.Windows.Ribbon
 			{
 				LayoutItem item = items[i];
 
-				if (usedHeight + item.ml.Height > maxHeight)
+				if (usedHeight + item.areaBounds.Height > maxHeight)
 				{
-					usedHeight = item.ml.Height;
+					usedHeight = item.areaBounds.Height;
 					continue;
 				}
-				usedHeight += item.ml.Height;
+				usedHeight += item.areaBounds.Height;
 			}
 
 			// Example: 4 items of height 22, maxHeight 66 and MaxItemRows 3 give usedHeight 22 and
@@ -579,7 +579,7 @@ namespace Janus.Windows.Ribbon
 			{
 				LayoutItem item = items[j];
 
-				item.MoveY(item.ml.Y + spacing * (j - lastRowStart + 1));
+				item.MoveY(item.areaBounds.Y + spacing * (j - lastRowStart + 1));
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
             // (The group element reads the visual style from its host, this popup.)
             _tabContent.CalculateFullItemWidth(g, textRenderer, Font);
             flat.Add(_tabContent);
-            width += _tabContent.ml.Width;
+            width += _tabContent.areaBounds.Width;
 
             // The group's height as the ribbon's body (UpdateHeight): rows of small items, the caption
             // base (font height, at least 14) with the body padding, then the group padding.

@@ -32,11 +32,11 @@ namespace Janus.Windows.Ribbon
 
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
-			// Text is drawn only when mw is set, inside mm; the Large style swaps the two
+			// Text is drawn only when drawsText is set, inside textAreaBounds; the Large style swaps the two
 			// alignments used for other sizes and moves the text down 2 pixels.
-			if (mw)
+			if (drawsText)
 			{
-				Rectangle item = mm;
+				Rectangle item = textAreaBounds;
 				if (base.SizeStyle == CommandSizeStyle.Large)
 				{
 					textRenderer.WordWrap = true;
@@ -54,11 +54,11 @@ namespace Janus.Windows.Ribbon
 				// staying on the renderer for later draws.
 				textRenderer.WordWrap = false;
 			}
-			// The image goes in the bounds held in c, taken from the large or small image list by
+			// The image goes in the bounds held in imageArea, taken from the large or small image list by
 			// size style.
-			if (mv)
+			if (drawsImage)
 			{
-				RibbonUtilities.CommandButtonDrawImage(g, (ButtonCommand)((LayoutItem)this).Command, ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
+				RibbonUtilities.CommandButtonDrawImage(g, (ButtonCommand)((LayoutItem)this).Command, ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((ButtonArea)this).imageArea, base.SizeStyle, base.UseBitmap, colorScheme);
 			}
 
 		}

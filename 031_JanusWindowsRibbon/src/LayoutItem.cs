@@ -12,10 +12,10 @@ namespace Janus.Windows.Ribbon
 {
 	internal class LayoutItem : ButtonArea
 	{
-		// mm is the text area inside ml; mv and mw say whether the item draws an image and a text.
-		internal Rectangle mm;
-		internal bool mv;
-		internal bool mw;
+		// textAreaBounds is the text area inside areaBounds; drawsImage and drawsText say whether the item draws an image and a text.
+		internal Rectangle textAreaBounds;
+		internal bool drawsImage;
+		internal bool drawsText;
 		// The column and the row a container's layout puts the item in.
 		internal int groupIndex;
 		internal int rowIndex;
@@ -154,7 +154,7 @@ namespace Janus.Windows.Ribbon
 
 		public virtual bool Focusable
 		{
-			get { return this.mn && this.mo; }
+			get { return this.isShown && this.clickable; }
 		}
 
 		public virtual bool HasChildren
@@ -171,32 +171,32 @@ namespace Janus.Windows.Ribbon
 
 		public virtual void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
-			this.ml = new Rectangle(left, top, width, itemHeight);
+			this.areaBounds = new Rectangle(left, top, width, itemHeight);
 		}
 
 		// Moves the item to another row top, keeping its inner areas where they were in it.
 		public virtual void MoveY(int y)
 		{
-			int offset = y - this.ml.Y;
-			this.ml.Y = y;
-			if (!this.c.IsEmpty)
-				this.c.Y += offset;
+			int offset = y - this.areaBounds.Y;
+			this.areaBounds.Y = y;
+			if (!this.imageArea.IsEmpty)
+				this.imageArea.Y += offset;
 		}
 
 		// A key tip sits centred under the item.
 		public virtual Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
 		{
-			return new Point(this.ml.X + this.ml.Width / 2, this.ml.Bottom);
+			return new Point(this.areaBounds.X + this.areaBounds.Width / 2, this.areaBounds.Bottom);
 		}
 
 		public virtual void OnMouseMove(MouseEventArgs e)
 		{
-			this.Hot = this.mo && this.ml.Contains(e.X, e.Y);
+			this.Hot = this.clickable && this.areaBounds.Contains(e.X, e.Y);
 		}
 
 		public virtual void OnMouseDown(MouseEventArgs e)
 		{
-			if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) && this.mo)
+			if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) && this.clickable)
 			{
 				this.Pushed = e.Button == MouseButtons.Left;
 				if (this.owner != null)
@@ -213,7 +213,7 @@ namespace Janus.Windows.Ribbon
 			this.Pushed = false;
 			if (pressedHere)
 				this.owner.MouseDownItem = null;
-			if (wasPushed && this.ml.Contains(e.X, e.Y) && this.Command != null)
+			if (wasPushed && this.areaBounds.Contains(e.X, e.Y) && this.Command != null)
 				this.Command.InvokeOnClick();
 			else if (e.Button == MouseButtons.Right && pressedHere && this.Command != null && this.Command.CommandType != CommandType.Separator)
 				this.owner.ShowQuickCustomizeMenu(this.Command);
@@ -221,7 +221,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void DoDefaultAction()
 		{
-			if (this.Command != null && this.mo)
+			if (this.Command != null && this.clickable)
 				this.Command.InvokeOnClick();
 			else
 				base.DoDefaultAction();

@@ -79,7 +79,7 @@ namespace Janus.Windows.Ribbon
 			if (this.maximizeButton.Pushed)
 			{
 				this.maximizeButton.Pushed = false;
-				if (this.maximizeButton.ml.Contains(e.X, e.Y))
+				if (this.maximizeButton.areaBounds.Contains(e.X, e.Y))
 				{
 					this.ribbon.aG();
 					return true;
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 			if (this.minimizeButton.Pushed)
 			{
 				this.minimizeButton.Pushed = false;
-				if (this.minimizeButton.ml.Contains(e.X, e.Y))
+				if (this.minimizeButton.areaBounds.Contains(e.X, e.Y))
 				{
 					this.ribbon.aH();
 					return true;
@@ -97,7 +97,7 @@ namespace Janus.Windows.Ribbon
 			if (this.closeButton.Pushed)
 			{
 				this.closeButton.Pushed = false;
-				if (this.closeButton.ml.Contains(e.X, e.Y))
+				if (this.closeButton.areaBounds.Contains(e.X, e.Y))
 				{
 					this.ribbon.aF();
 					return true;
@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
 			if (this.bounds.Contains(e.X, e.Y) && e.Button == MouseButtons.Left)
 			{
 				ButtonArea rbButton = this.HitTest(e.X, e.Y);
-				if (rbButton != null && rbButton.mo)
+				if (rbButton != null && rbButton.clickable)
 				{
 					rbButton.Pushed = true;
 					this.ribbon.Invalidate(this.bounds);
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
 			if (this.bounds.Contains(location.X, location.Y))
 			{
 				Janus.Windows.Ribbon.ButtonArea btn = this.HitTest(location.X, location.Y);
-				if (btn != null && !btn.mo)
+				if (btn != null && !btn.clickable)
 				{
 					btn = null;
 				}
@@ -163,19 +163,19 @@ namespace Janus.Windows.Ribbon
 
 		public Janus.Windows.Ribbon.ButtonArea HitTest(int x, int y)
 		{
-			Rectangle r = this.maximizeButton.ml;
+			Rectangle r = this.maximizeButton.areaBounds;
 			r.Inflate(1, 1);
 			if (r.Contains(x, y))
 			{
 				return this.maximizeButton;
 			}
-			r = this.closeButton.ml;
+			r = this.closeButton.areaBounds;
 			r.Inflate(1, 1);
 			if (r.Contains(x, y))
 			{
 				return this.closeButton;
 			}
-			r = this.minimizeButton.ml;
+			r = this.minimizeButton.areaBounds;
 			r.Inflate(1, 1);
 			if (r.Contains(x, y))
 			{
@@ -195,37 +195,37 @@ namespace Janus.Windows.Ribbon
 				x = minXToStartAt;
 			}
 			this.bounds = new Rectangle(x, y, location.Width, location.Height);
-			this.minimizeButton.ml = new Rectangle(x, y, buttonWidth, buttonWidth);
+			this.minimizeButton.areaBounds = new Rectangle(x, y, buttonWidth, buttonWidth);
 			x += buttonWidth;
-			this.maximizeButton.ml = new Rectangle(x, y, buttonWidth, buttonWidth);
+			this.maximizeButton.areaBounds = new Rectangle(x, y, buttonWidth, buttonWidth);
 			x += buttonWidth;
-			this.closeButton.ml = new Rectangle(x, y, buttonWidth, buttonWidth);
+			this.closeButton.areaBounds = new Rectangle(x, y, buttonWidth, buttonWidth);
 			if (this.ribbon.aD() != null)
 			{
 				if (!this.ribbon.aD().ControlBox)
 				{
-					this.closeButton.mo = false;
-					this.maximizeButton.mo = false;
-					this.minimizeButton.mo = false;
+					this.closeButton.clickable = false;
+					this.maximizeButton.clickable = false;
+					this.minimizeButton.clickable = false;
 				}
 				else
 				{
-					this.closeButton.mo = true;
+					this.closeButton.clickable = true;
 					if (!this.ribbon.aD().MinimizeBox)
 					{
-						this.minimizeButton.mo = false;
+						this.minimizeButton.clickable = false;
 					}
 					else
 					{
-						this.minimizeButton.mo = true;
+						this.minimizeButton.clickable = true;
 					}
 					if (!this.ribbon.aD().MaximizeBox)
 					{
-						this.maximizeButton.mo = false;
+						this.maximizeButton.clickable = false;
 					}
 					else
 					{
-						this.maximizeButton.mo = true;
+						this.maximizeButton.clickable = true;
 					}
 				}
 			}
@@ -235,26 +235,26 @@ namespace Janus.Windows.Ribbon
 		{
 			// Minimize.
 			PaintButtonBackground(g, this.minimizeButton);
-			DrawingHelper.b(g, this.minimizeButton.ml, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+			DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 			// Maximize\restore.
 			PaintButtonBackground(g, this.maximizeButton);
-			DrawingHelper.b(g, this.maximizeButton.ml, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+			DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			// Close.
 			PaintButtonBackground(g, this.closeButton);
-			DrawingHelper.f(g, this.closeButton.ml, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
+			DrawingHelper.f(g, this.closeButton.areaBounds, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal void PaintButtonGlyphs(Graphics g)
 		{
 			// Minimize.
 			PaintButtonBackground(g, this.minimizeButton);
-			DrawingHelper.a(g, Rectangle.Inflate(this.minimizeButton.ml, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.mo);
+			DrawingHelper.a(g, Rectangle.Inflate(this.minimizeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.clickable);
 			// Maximize\restore.
 			PaintButtonBackground(g, this.maximizeButton);
-			DrawingHelper.a(g, Rectangle.Inflate(this.maximizeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
+			DrawingHelper.a(g, Rectangle.Inflate(this.maximizeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false);
 			// Close.
 			PaintButtonBackground(g, this.closeButton);
-			DrawingHelper.e(g, Rectangle.Inflate(this.closeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
+			DrawingHelper.e(g, Rectangle.Inflate(this.closeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false);
 		}
 
 		private void PaintButtonBackground(Graphics g, ButtonArea btn)
@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
 			{
 				if (btn.Pushed)
 				{
-					DrawingHelper.a(g, btn.ml, this.ribbon.bes, true);
+					DrawingHelper.a(g, btn.areaBounds, this.ribbon.bes, true);
 				}
 				else
 				{
-					DrawingHelper.e(g, btn.ml, this.ribbon.bes, true);
+					DrawingHelper.e(g, btn.areaBounds, this.ribbon.bes, true);
 				}
 			}
 		}

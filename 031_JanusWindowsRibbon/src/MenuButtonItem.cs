@@ -1,8 +1,8 @@
 /*
  * Measures and lays out a menu button with an 18-pixel drop-down arrow area.
- * CalculateFullItemWidth decides whether a small image is shown (mv) and stores the total width in
- * mu. ComputeLayout reuses mv, so it must run after measuring; it places the image, the text
- * rectangle mm and the full bounds ml. Both do nothing when a() returns null.
+ * CalculateFullItemWidth decides whether a small image is shown (drawsImage) and stores the total width in
+ * mu. ComputeLayout reuses drawsImage, so it must run after measuring; it places the image, the text
+ * rectangle textAreaBounds and the full bounds areaBounds. Both do nothing when a() returns null.
  */
 using System.Drawing;
 
@@ -20,9 +20,9 @@ namespace Janus.Windows.Ribbon
 			if (((LayoutItem)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = RibbonUtilities.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command));
+				drawsImage = RibbonUtilities.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((LayoutItem)this).Owner.GetImageList(((LayoutItem)this).Command), ((LayoutItem)this).Owner.GetLargeImageList(((LayoutItem)this).Command));
 				int imageWidth = 0;
-				if (mv)
+				if (drawsImage)
 				{
 					imageWidth = ((LayoutItem)this).Owner.SmallImageSize.Width + 8;
 				}
@@ -41,19 +41,19 @@ namespace Janus.Windows.Ribbon
 			{
 				Size size = ((LayoutItem)this).Owner.SmallImageSize;
 				int imageWidth = 0;
-				if (mv)
+				if (drawsImage)
 				{
 					imageWidth = size.Width + 8;
-					((ButtonArea)this).c = new Rectangle(left + 4, top + 4, size.Width, size.Height);
+					((ButtonArea)this).imageArea = new Rectangle(left + 4, top + 4, size.Width, size.Height);
 				}
 				else
 				{
-					((ButtonArea)this).c = Rectangle.Empty;
+					((ButtonArea)this).imageArea = Rectangle.Empty;
 				}
 				// Text starts 7 pixels past the image column and leaves the arrow plus 2 pixels;
 				// left 0, width 97, image 24 gives x 31, width 53.
-				mm = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropDownButtonWidth - 2, itemHeight);
-				ml = new Rectangle(left, top, width, itemHeight);
+				textAreaBounds = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropDownButtonWidth - 2, itemHeight);
+				areaBounds = new Rectangle(left, top, width, itemHeight);
 			}
 		}
 	}

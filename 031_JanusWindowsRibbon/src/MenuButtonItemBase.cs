@@ -149,8 +149,8 @@ namespace Janus.Windows.Ribbon
         public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {
             return new Point(
-                ml.X + 12,
-                ml.Bottom - 12
+                areaBounds.X + 12,
+                areaBounds.Bottom - 12
                 );
         }
         /// <summary>
@@ -168,11 +168,11 @@ namespace Janus.Windows.Ribbon
             {
                 Size imageSize = Owner.SmallImageSize;
                 int imageWidth = imageSize.Width + 8;
-                c = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
-                mm = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
-                ml = new Rectangle(left, top, width, itemHeight);
+                imageArea = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
+                textAreaBounds = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
+                areaBounds = new Rectangle(left, top, width, itemHeight);
                 if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
-                    DropDownBounds = new Rectangle(ml.Right - dropWidth - 1, top, dropWidth + 1, itemHeight);
+                    DropDownBounds = new Rectangle(areaBounds.Right - dropWidth - 1, top, dropWidth + 1, itemHeight);
             }
         }
         /// <summary>
@@ -185,7 +185,7 @@ namespace Janus.Windows.Ribbon
             if (Owner != null)
             {
                 int dropWidth = 18;
-                mv = RibbonUtilities.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
+                drawsImage = RibbonUtilities.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList,
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
                 int imageWidth = Owner.SmallImageSize.Width + 8;
@@ -237,9 +237,9 @@ namespace Janus.Windows.Ribbon
                 bool enabled = Command.IsEnabled;
 
                 if (enabled)
-                    DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, true, false, false);
+                    DrawButtonBackground(g, areaBounds, colorScheme, CommandSizeStyle.Small, true, false, false);
                 else
-                    DrawingHelper.f(g, this.ml, colorScheme, true);
+                    DrawingHelper.f(g, this.areaBounds, colorScheme, true);
                   
             }
 
@@ -248,34 +248,34 @@ namespace Janus.Windows.Ribbon
                 Pen arrowPen = new Pen(foreColor);
 
                 Rectangle arrowRect = new Rectangle(
-                    ml.Right - 19, 
-                    ml.Y, 
+                    areaBounds.Right - 19, 
+                    areaBounds.Y, 
                     18, 
-                    ml.Height);
+                    areaBounds.Height);
                 RibbonUtilities.DrawHorzArrow(g, 17, arrowRect, 1, arrowPen);
                 arrowPen.Dispose();
             }
 
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Alignment = StringAlignment.Near;
-            textRenderer.DrawText(g, ButtonCommand.Text, mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
+            textRenderer.DrawText(g, ButtonCommand.Text, textAreaBounds, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
             if (ShowShortcut)
             {
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(ButtonCommand.Shortcut), mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
+                textRenderer.DrawText(g, RibbonUtilities.ShortcutToText(ButtonCommand.Shortcut), textAreaBounds, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (ButtonCommand != null)
             {
                 if (ButtonCommand.Checked)
                 {
-                    Rectangle infIma = c;
+                    Rectangle infIma = imageArea;
                     infIma.Inflate(2, 2);
-                    DrawCheckBoxText(g, infIma, colorScheme, mv, foreColor);
+                    DrawCheckBoxText(g, infIma, colorScheme, drawsImage, foreColor);
                 }
             }
-            if (mv)
-                RibbonUtilities.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+            if (drawsImage)
+                RibbonUtilities.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), imageArea, CommandSizeStyle.Small, false, colorScheme);
         }
         
         
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
             if (!smallImageSize)
             {
                 Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.a());
-                Rectangle bounds = this.c;
+                Rectangle bounds = this.imageArea;
                 if (image != null)
                 {
                     
@@ -321,19 +321,19 @@ namespace Janus.Windows.Ribbon
         internal void DrawButtonBackground(Graphics g, RibbonColors c, bool hot, bool selected, bool pushed)
         {
             Rectangle ddBounds = DropDownBounds;
-            Rectangle clientBounds = this.ml;
+            Rectangle clientBounds = this.areaBounds;
             clientBounds.Inflate(0, -2);
             clientBounds.Width -= DropDownBounds.Width;
             if (ButtonLeftMouseEnter || Mid)
             {
-                Region left = new Region(new Rectangle(ml.X, ml.Y, ml.Width - DropDownBounds.Width, ml.Height));
+                Region left = new Region(new Rectangle(areaBounds.X, areaBounds.Y, areaBounds.Width - DropDownBounds.Width, areaBounds.Height));
                 Region oldClip = g.Clip;
                 g.Clip = left;
-                base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, true, selected && !ButtonLeftMouseEnter, false);
+                base.DrawButtonBackground(g, areaBounds, c, CommandSizeStyle.Small, true, selected && !ButtonLeftMouseEnter, false);
                 left.Dispose();
-                left = new Region(new Rectangle(ddBounds.X, ml.Y, ddBounds.Width, ml.Height));
+                left = new Region(new Rectangle(ddBounds.X, areaBounds.Y, ddBounds.Width, areaBounds.Height));
                 g.Clip = left;
-                base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed);
+                base.DrawButtonBackground(g, areaBounds, c, CommandSizeStyle.Small, hot, selected, pushed);
                 g.Clip = oldClip;
                 left.Dispose();
                 oldClip.Dispose();
@@ -341,14 +341,14 @@ namespace Janus.Windows.Ribbon
             else
                 if (hot)
                 {
-                    Region left = new Region(new Rectangle(ml.X, ml.Y, ml.Width - DropDownBounds.Width, ml.Height));
+                    Region left = new Region(new Rectangle(areaBounds.X, areaBounds.Y, areaBounds.Width - DropDownBounds.Width, areaBounds.Height));
                     Region oldClip = g.Clip;
                     g.Clip = left;
-                    base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed && !ButtonRightMouseEnter);
+                    base.DrawButtonBackground(g, areaBounds, c, CommandSizeStyle.Small, hot, selected, pushed && !ButtonRightMouseEnter);
                     left.Dispose();
-                    left = new Region(new Rectangle(ddBounds.X, ml.Y, ddBounds.Width, ml.Height));
+                    left = new Region(new Rectangle(ddBounds.X, areaBounds.Y, ddBounds.Width, areaBounds.Height));
                     g.Clip = left;
-                    base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, true, false, false);
+                    base.DrawButtonBackground(g, areaBounds, c, CommandSizeStyle.Small, true, false, false);
                     g.Clip = oldClip;
                     left.Dispose();
                     oldClip.Dispose();
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!hot && !selected && pushed)
                         return;
-                    base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed);
+                    base.DrawButtonBackground(g, areaBounds, c, CommandSizeStyle.Small, hot, selected, pushed);
                 }
             using (SolidBrush brush = new SolidBrush(Color.FromArgb(150, Color.White)))
             {

@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
         public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)
         {            
                 // compute the location
-                return new Point(this.ml.X + 12, this.ml.Bottom - 12);
+                return new Point(this.areaBounds.X + 12, this.areaBounds.Bottom - 12);
         }
 
         /// <summary>
@@ -77,25 +77,25 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin;
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.mv = RibbonUtilities.ButtonCommandImageAvailable(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.drawsImage = RibbonUtilities.ButtonCommandImageAvailable(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
 
                 textRenderer.WordWrap = false;
                 this.textWidth = 0;
                 if (this.ShowImage && base.Command.Text.Length > 0)
                 {
                     this.textWidth = (int)textRenderer.MeasureText(g, base.Command.Text, base.Command.ForegroundStyle, font, 0, 0).Width + 1 * 2;
-                    this.mw = true;
+                    this.drawsText = true;
                 }
                 else
                 {
-                    this.mw = false;
+                    this.drawsText = false;
                 }
 
                 int textBoxWidth = 0;
                 if (base.Command != null)
                 {
                     textBoxWidth = base.Command.ControlWidth;
-                    if (this.mw)
+                    if (this.drawsText)
                     {
                         textBoxWidth += (3) * 2;
                     }
@@ -114,11 +114,11 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin = sz.Width + 8;
 
                 // si se muestra
-                this.c = new Rectangle(left + 4, top + 4, sz.Width, sz.Height);
+                this.imageArea = new Rectangle(left + 4, top + 4, sz.Width, sz.Height);
 
-                if (this.mw)
+                if (this.drawsText)
                 {
-                    this.mm = new Rectangle(left + iImageAndMargin + 7, top,
+                    this.textAreaBounds = new Rectangle(left + iImageAndMargin + 7, top,
                         this.textWidth, itemHeight);
                 }
 
@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
                     this.AdjustControl(this.Control);
                 }
 
-                this.ml = new Rectangle(left, top, width, itemHeight);
+                this.areaBounds = new Rectangle(left, top, width, itemHeight);
             }
         }
 
@@ -167,28 +167,28 @@ namespace Janus.Windows.Ribbon
                 // Draws the image rectangle.            
                 using (System.Drawing.Brush brush = new SolidBrush(colorScheme.q))
                 {
-                    g.FillRectangle(brush, this.c);
+                    g.FillRectangle(brush, this.imageArea);
                 }
             }
                 Pen pen = new Pen(colorScheme.r);
                 if(this.Command.IsEnabled && this.Hot)
-                    DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
+                    DrawButtonBackground(g, this.areaBounds, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
                         textRenderer.LineAlignment = StringAlignment.Center;
                         textRenderer.Alignment = StringAlignment.Near;
-                        textRenderer.DrawText(g, base.Command.Text, this.mm, base.Command.ForegroundStyle, font, 
+                        textRenderer.DrawText(g, base.Command.Text, this.textAreaBounds, base.Command.ForegroundStyle, font, 
                             foreColor, colorScheme.en, this.Command.IsEnabled);
 
                 if (this.Command != null && this.Command.Checked)
                 {
-                    Rectangle checkRect = this.c;
+                    Rectangle checkRect = this.imageArea;
                     checkRect.Inflate(2, 2);
 
-                    DrawCheck(g, checkRect, colorScheme, mv, foreColor);
+                    DrawCheck(g, checkRect, colorScheme, drawsImage, foreColor);
                 }
-                        if (this.mv)
+                        if (this.drawsImage)
                         {
                             // si se muestra
-                            RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Small ,false, colorScheme);
+                            RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.imageArea, CommandSizeStyle.Small ,false, colorScheme);
 
                         }
 
@@ -232,7 +232,7 @@ namespace Janus.Windows.Ribbon
             {
                 Image check = RibbonUtilities.ObtainBitmap(RibbonGlyphs.a());
 
-                Rectangle checkBounds = this.c;
+                Rectangle checkBounds = this.imageArea;
 
                 if (check != null)
                 {

@@ -80,8 +80,8 @@ namespace Janus.Windows.Ribbon
                 this.minColumns = gallery.MinColumns;
             }
             this.maxColumns = gallery.MaxGalleryColumns;
-            this.mo = true;
-            this.mn = true;
+            this.clickable = true;
+            this.isShown = true;
             this.displayDescription = displayDescription;
         }
 
@@ -437,7 +437,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.menuOwner != null)
             {
-                this.menuOwner.Invalidate(this.ml);
+                this.menuOwner.Invalidate(this.areaBounds);
             }
         }
         #endregion
@@ -450,7 +450,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in this.items)
                 {
-                    if (item.ml.Contains(x, y))
+                    if (item.areaBounds.Contains(x, y))
                     {
                         return item;
                     }
@@ -597,13 +597,13 @@ namespace Janus.Windows.Ribbon
                 this.scrollPosition = 0;
             }
             Font font = this.Owner.Font;
-            this.ml = new Rectangle(left, top, width, height);
+            this.areaBounds = new Rectangle(left, top, width, height);
             this.boxSize = new Size(width, height);
             this.LayoutItems(g, textRenderer, font, left, top);
             this.CalculateViewportSize();
             if (this.scrollable)
             {
-                this.UpdateScrollBar(this.ml, 0, this.contentHeight - 1, this.ml.Height, this.scrollPosition, this.itemHeight);
+                this.UpdateScrollBar(this.areaBounds, 0, this.contentHeight - 1, this.areaBounds.Height, this.scrollPosition, this.itemHeight);
             }
         }
         #endregion
@@ -815,7 +815,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.CommandType == CommandType.Separator)
                     {
-                        width = this.ml.Width;
+                        width = this.areaBounds.Width;
                         if (this.scrollable)
                         {
                             width -= SystemInformation.VerticalScrollBarWidth;
@@ -834,9 +834,9 @@ namespace Janus.Windows.Ribbon
                 x = left;
                 this.contentHeight += height;
             }
-            if (y < this.ml.Bottom)
+            if (y < this.areaBounds.Bottom)
             {
-                this.scrollPosition -= this.ml.Bottom - y;
+                this.scrollPosition -= this.areaBounds.Bottom - y;
             }
         }
         #endregion
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.Ribbon
                 for (int index = this.items.Count - 1; index >= 0; index--)
                 {
                     LayoutItem item = this.items[index];
-                    if (item.CommandType != CommandType.Separator && item.mo)
+                    if (item.CommandType != CommandType.Separator && item.clickable)
                     {
                         this.HoverItem = item;
                         return true;
@@ -1080,7 +1080,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in this.items)
                 {
-                    if (item.CommandType != CommandType.Separator && item.mo)
+                    if (item.CommandType != CommandType.Separator && item.clickable)
                     {
                         this.HoverItem = item;
                         return true;
@@ -1176,7 +1176,7 @@ namespace Janus.Windows.Ribbon
                     break;
             }
             Region region = g.Clip;
-            Region region2 = new Region(this.ml);
+            Region region2 = new Region(this.areaBounds);
             g.Clip = region2;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
             foreach (LayoutItem item in this.items)
@@ -1191,7 +1191,7 @@ namespace Janus.Windows.Ribbon
             {
                 using (Pen pen = new Pen(colorScheme.r))
                 {
-                    g.DrawLine(pen, this.ml.X, this.ml.Bottom - 1, this.ml.Right - 1, this.ml.Bottom - 1);
+                    g.DrawLine(pen, this.areaBounds.X, this.areaBounds.Bottom - 1, this.areaBounds.Right - 1, this.areaBounds.Bottom - 1);
                 }
             }
             region2.Dispose();
@@ -1203,7 +1203,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.SelectedItem != null)
             {
-                this.DrawSelectionFrame(g, this.SelectedItem.ml, DashStyle.Dot);
+                this.DrawSelectionFrame(g, this.SelectedItem.areaBounds, DashStyle.Dot);
             }
             if (this.SelectedCommand != null)
             {
@@ -1214,7 +1214,7 @@ namespace Janus.Windows.Ribbon
                         LayoutItem item = enumerator.Current;
                         if (item.Command == this.SelectedCommand)
                         {
-                            this.DrawSelectionFrame(g, item.ml, DashStyle.Solid);
+                            this.DrawSelectionFrame(g, item.areaBounds, DashStyle.Solid);
                             break;
                         }
                     }
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.Ribbon
                         {
                             if (item.Command == component)
                             {
-                                this.DrawSelectionFrame(g, item.ml, DashStyle.Dot);
+                                this.DrawSelectionFrame(g, item.areaBounds, DashStyle.Dot);
                                 break;
                             }
                         }

@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.ml = new Rectangle(left, top, width, itemHeight);
+            this.areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme,
@@ -58,8 +58,8 @@ namespace Janus.Windows.Ribbon
         {
             using (Pen pen = new Pen(colorScheme.r))
             {
-                g.DrawLine(pen, this.ml.X, this.ml.Top,
-                    this.ml.Right - 1, this.ml.Top);
+                g.DrawLine(pen, this.areaBounds.X, this.areaBounds.Top,
+                    this.areaBounds.Right - 1, this.areaBounds.Top);
             }
         }
         #endregion

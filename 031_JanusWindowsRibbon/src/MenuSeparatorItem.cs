@@ -86,10 +86,10 @@ namespace Janus.Windows.Ribbon
 
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
-			ml = new Rectangle(left, top, width, itemHeight);
+			areaBounds = new Rectangle(left, top, width, itemHeight);
 
-			// mm, which Paint uses as the text area, starts 10 pixels in from the left.
-			mm = new Rectangle(left + 10, top, width - 10, itemHeight);
+			// textAreaBounds, which Paint uses as the text area, starts 10 pixels in from the left.
+			textAreaBounds = new Rectangle(left + 10, top, width - 10, itemHeight);
 		}
 
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
@@ -97,7 +97,7 @@ namespace Janus.Windows.Ribbon
 			Pen pen = new Pen(colorScheme.r);
 			if (text.Length > 0)
 			{
-				Rectangle ml = this.ml;
+				Rectangle ml = this.areaBounds;
 				if (!simpleStyle)
 				{
 					using (Brush brush = new SolidBrush(colorScheme.s))
@@ -115,7 +115,7 @@ namespace Janus.Windows.Ribbon
 
 					textRenderer.Alignment = StringAlignment.Near;
 
-					textRenderer.DrawText(g, text, mm, foregroundStyle, font, foreColor, colorScheme.en, enableGlowColor: true);
+					textRenderer.DrawText(g, text, textAreaBounds, foregroundStyle, font, foreColor, colorScheme.en, enableGlowColor: true);
 
 					textRenderer.Alignment = previousAlignment;
 
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
 					// Only a heading in row 0 gets a line along its bottom edge.
 					if (rowIndex == 0)
 					{
-						g.DrawLine(pen, this.ml.Left, this.ml.Bottom - 1, this.ml.Right - 1, this.ml.Bottom - 1);
+						g.DrawLine(pen, this.areaBounds.Left, this.areaBounds.Bottom - 1, this.areaBounds.Right - 1, this.areaBounds.Bottom - 1);
 					}
 				}
 				
@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
 				{
 					pen.DashStyle = DashStyle.Dash;
 				}
-				int left = this.ml.Left;
+				int left = this.areaBounds.Left;
 				// Outside simpleStyle, the line starts SmallImageSize.Width + 16 pixels right of
 				// the item's left edge.
 				if (!simpleStyle)
@@ -142,11 +142,11 @@ namespace Janus.Windows.Ribbon
 					left += Owner.SmallImageSize.Width + 16;
 				}
 
-				g.DrawLine(pen, left, this.ml.Top, this.ml.Right - 1, this.ml.Top);
+				g.DrawLine(pen, left, this.areaBounds.Top, this.areaBounds.Right - 1, this.areaBounds.Top);
 				// simpleStyle pairs the line with a white line one pixel below it.
 				if (simpleStyle)
 				{
-					g.DrawLine(Pens.White, left, this.ml.Top + 1, this.ml.Right - 1, this.ml.Top + 1);
+					g.DrawLine(Pens.White, left, this.areaBounds.Top + 1, this.areaBounds.Right - 1, this.areaBounds.Top + 1);
 				}
 			}
 			pen.Dispose();

@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.ml = new Rectangle(left, top, width, itemHeight);
+            this.areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         #endregion
@@ -38,11 +38,11 @@ namespace Janus.Windows.Ribbon
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
-            DrawingHelper.e(g, this.ml, colorScheme, true);
+            DrawingHelper.e(g, this.areaBounds, colorScheme, true);
 
             using (Brush foreBrush = new SolidBrush(foreColor))
             {
-                textRenderer.DrawText(g, "__more_options__", this.ml, font, foreBrush);
+                textRenderer.DrawText(g, "__more_options__", this.areaBounds, font, foreBrush);
             }
         }
 

@@ -23,17 +23,17 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            ml = new Rectangle(left, top, width, itemHeight);
+            areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
-            DrawingHelper.e(g, ml, colorScheme, true);
+            DrawingHelper.e(g, areaBounds, colorScheme, true);
             textRenderer.Alignment = StringAlignment.Center;
             textRenderer.LineAlignment = StringAlignment.Center;
             using (Brush brush = new SolidBrush(foreColor))
             {
-                textRenderer.DrawText(g, "New Tab", ml, font, brush);
+                textRenderer.DrawText(g, "New Tab", areaBounds, font, brush);
             }
         }
 

@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
             ButtonArea[] buttons = { this.frame.minimizeButton, this.frame.maximizeButton, this.frame.closeButton, this.frame.helpButton };
             foreach (ButtonArea button in buttons)
             {
-                if (button != null && button.mn)
+                if (button != null && button.isShown)
                 {
                     children.Add(button.AccessibilityObject);
                 }

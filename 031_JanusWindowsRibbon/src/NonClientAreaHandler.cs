@@ -717,19 +717,19 @@ namespace Janus.Windows.Ribbon
 
 		internal void DrawCaptionButtons(Graphics g)
 		{
-			if ((this.closeButton != null) && this.closeButton.mn)
+			if ((this.closeButton != null) && this.closeButton.isShown)
 			{
 				this.DrawCloseButton(g);
 			}
-			if ((this.maximizeButton != null) && this.maximizeButton.mn)
+			if ((this.maximizeButton != null) && this.maximizeButton.isShown)
 			{
 				this.DrawMaximizeButton(g);
 			}
-			if ((this.minimizeButton != null) && this.minimizeButton.mn)
+			if ((this.minimizeButton != null) && this.minimizeButton.isShown)
 			{
 				this.DrawMinimizeButton(g);
 			}
-			if ((this.helpButton != null) && this.helpButton.mn)
+			if ((this.helpButton != null) && this.helpButton.isShown)
 			{
 				this.DrawHelpButton(g);
 			}
@@ -737,93 +737,93 @@ namespace Janus.Windows.Ribbon
 
 		private void DrawHelpButton(Graphics g)
 		{
-			if ((this.helpButton.ml.Width <= 0) || (this.helpButton.ml.Height <= 0))
+			if ((this.helpButton.areaBounds.Width <= 0) || (this.helpButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				DrawingHelper.c(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-				DrawingHelper.c(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+				DrawingHelper.c(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+				DrawingHelper.c(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 				return;
 			}
-			DrawingHelper.b(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-			DrawingHelper.d(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+			DrawingHelper.b(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+			DrawingHelper.d(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 		}
 
 		private void DrawMaximizeButton(Graphics g)
 		{
-			if ((this.maximizeButton.ml.Width <= 0) || (this.maximizeButton.ml.Height <= 0))
+			if ((this.maximizeButton.areaBounds.Width <= 0) || (this.maximizeButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+                DrawingHelper.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Maximized)
 				{
-					DrawingHelper.b(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+					DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 				}
 				else
 				{
-                    DrawingHelper.d(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
+                    DrawingHelper.d(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
 				}
 				return;
 			}
-            DrawingHelper.b(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+            DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Maximized)
 			{
-				DrawingHelper.a(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+				DrawingHelper.a(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			}
 			else
 			{
-                DrawingHelper.c(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
+                DrawingHelper.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
 			}
 		}
 
 		private void DrawMinimizeButton(Graphics g)
 		{
-			if ((this.minimizeButton.ml.Width <= 0) || (this.minimizeButton.ml.Height <= 0))
+			if ((this.minimizeButton.areaBounds.Width <= 0) || (this.minimizeButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+                DrawingHelper.c(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Minimized)
 				{
-					DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+					DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 				}
 				else
 				{
-                    DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+                    DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 				}
 				return;
 			}
-			DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+			DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Minimized)
 			{
-				DrawingHelper.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+				DrawingHelper.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 			}
 			else
 			{
-                DrawingHelper.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+                DrawingHelper.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 			}
 		}
 
 		private void DrawCloseButton(Graphics g)
 		{
-            if ((this.closeButton.ml.Width <= 0) || (this.closeButton.ml.Height <= 0))
+            if ((this.closeButton.areaBounds.Width <= 0) || (this.closeButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.closeButton.ml, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
-                DrawingHelper.f(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+                DrawingHelper.c(g, this.closeButton.areaBounds, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
+                DrawingHelper.f(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
                 return;
 			}
-            DrawingHelper.e(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+            DrawingHelper.e(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal virtual void DrawHeader(Graphics g)

@@ -73,9 +73,9 @@ namespace Janus.Windows.Ribbon
 				keyTip = (global::a.bpk("ᓀ"));
 			}
 			int keyTipWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
-			int keyTipY = this.ml.Bottom - 10;
-			if (this.mn)
+			int keyTipX = this.areaBounds.X + (this.areaBounds.Width - keyTipWidth) / 2;
+			int keyTipY = this.areaBounds.Bottom - 10;
+			if (this.isShown)
 			{
 				return this.qaBarOwner.PointToScreen(this, new Point(keyTipX, keyTipY));
 			}

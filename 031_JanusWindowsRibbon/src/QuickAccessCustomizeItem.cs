@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
-            this.ml = new Rectangle(left, top, width, itemHeight); ;
+            this.areaBounds = new Rectangle(left, top, width, itemHeight); ;
 		}
 
 		#region Painting
@@ -78,31 +78,31 @@ namespace Janus.Windows.Ribbon
 
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
-			if (this.mo)
+			if (this.clickable)
 			{
 				if (Hot || Active)
 				{
 					if (Selected || Pushed)
 					{
-                        DrawingHelper.c(g, this.ml, colorScheme, true);
+                        DrawingHelper.c(g, this.areaBounds, colorScheme, true);
 					}
 					else
 					{
-                        DrawingHelper.e(g, this.ml, colorScheme, true);
+                        DrawingHelper.e(g, this.areaBounds, colorScheme, true);
 						}
 				}
 				else if (Selected)
 				{
-					DrawingHelper.d(g, this.ml, colorScheme, true);
+					DrawingHelper.d(g, this.areaBounds, colorScheme, true);
 				}
 			}
 
-            Color penColorBlack = mo ? Color.FromArgb(80, Color.White) : Color.FromArgb(80, colorScheme.ca);
-            Color penColorWhite = mo ? colorScheme.bZ : colorScheme.ca;
+            Color penColorBlack = clickable ? Color.FromArgb(80, Color.White) : Color.FromArgb(80, colorScheme.ca);
+            Color penColorWhite = clickable ? colorScheme.bZ : colorScheme.ca;
 
             Pen penWhite = new Pen(penColorBlack);
             Pen penBlack = new Pen(penColorWhite);            
-            Rectangle itemRect = this.ml;
+            Rectangle itemRect = this.areaBounds;
             itemRect.Offset(0, 1);
             itemRect.Inflate(-1, -1);
             Rectangle penRectWhite = itemRect;
@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			if (this.mo)
+			if (this.clickable)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
 				if (!Active)
 				{
 					this.Active = true;
-                    Ribbon.a(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Bottom)), this.ml.Size);
+                    Ribbon.a(this.qaBarOwner.PointToScreen(this, new Point(this.areaBounds.X, this.areaBounds.Bottom)), this.areaBounds.Size);
 					this.Hot = false;
 					this.Active = false;
 				}

@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
 				pop.selectFirstAvailable = selectFirstItem;
 				this.DroppedDown = true;
 				this.canDropDown = false;
-				pop.ShowMenuInternal(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Y)));
+				pop.ShowMenuInternal(this.qaBarOwner.PointToScreen(this, new Point(this.areaBounds.X, this.areaBounds.Y)));
 				this.canDropDown = true;
 				this.DroppedDown = false;
 			}
@@ -105,8 +105,8 @@ namespace Janus.Windows.Ribbon
 				keyTip = (global::a.bpk("ᓀ"));
 			}
 			int keyTipWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
-			int keyTipY = this.ml.Bottom - 10;
+			int keyTipX = this.areaBounds.X + (this.areaBounds.Width - keyTipWidth) / 2;
+			int keyTipY = this.areaBounds.Bottom - 10;
 			return this.qaBarOwner.PointToScreen(this, new Point(keyTipX, keyTipY));
 		}
 	}

@@ -170,7 +170,7 @@ namespace Janus.Windows.Ribbon
 		public override void CalculateFullItemWidth(Graphics g, RibbonTextRenderer textRenderer, Font font)
 		{
 			// The group's image as the group element (RibbonGroupItem) finds it: the host's image list for the group.
-			mv = RibbonUtilities.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
+			drawsImage = RibbonUtilities.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
 			Width = this.DefaultSmallImageSize.Width + 6;
 			base.AssignItemWidth(Width);
 		}
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="itemHeight">Height of the item.</param>
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
-			if (mv)
+			if (drawsImage)
 			{
 				int w, h;
 
@@ -194,10 +194,10 @@ namespace Janus.Windows.Ribbon
 				w = size.Width;
 				h = this.DefaultSmallImageSize.Height;
 
-				c = new Rectangle(left + 2, top + ((itemHeight - h) / 2), w, h);
+				imageArea = new Rectangle(left + 2, top + ((itemHeight - h) / 2), w, h);
 			}
 
-			this.ml = new Rectangle(left, top, width, itemHeight);
+			this.areaBounds = new Rectangle(left, top, width, itemHeight);
 		}
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace Janus.Windows.Ribbon
 				{
 					if (active || selected || pushed)
 					{
-						DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, active, selected, pushed);
+						DrawButtonBackground(g, this.areaBounds, colorScheme, CommandSizeStyle.Small, active, selected, pushed);
 					}
 				}
 				SmoothingMode smoothingMode = g.SmoothingMode;
@@ -239,9 +239,9 @@ namespace Janus.Windows.Ribbon
 				g.SmoothingMode = smoothingMode;
 			}
 
-			if (this.mv)
+			if (this.drawsImage)
 			{
-				RibbonUtilities.DrawButtonImage(g, group.Icon, group.Image, group.ImageIndex, group.ImageKey, Owner.GetImageList(group), this.c, group.IsEnabled, false, colorScheme);
+				RibbonUtilities.DrawButtonImage(g, group.Icon, group.Image, group.ImageIndex, group.ImageKey, Owner.GetImageList(group), this.imageArea, group.IsEnabled, false, colorScheme);
 			}
 		}
 
@@ -253,11 +253,11 @@ namespace Janus.Windows.Ribbon
         /// <param name="colorScheme">The color scheme.</param>
 		private void DrawArrow(Graphics g, RibbonColors colorScheme)
 		{
-			Brush borderBrush = new LinearGradientBrush(ml, colorScheme.m_ToolbarButtonArrowColor, colorScheme.m_ToolbarButtonArrowColor2, LinearGradientMode.Vertical);
+			Brush borderBrush = new LinearGradientBrush(areaBounds, colorScheme.m_ToolbarButtonArrowColor, colorScheme.m_ToolbarButtonArrowColor2, LinearGradientMode.Vertical);
 
 			Pen borderPen = new Pen(borderBrush);
 
-			Rectangle bounds = this.ml;
+			Rectangle bounds = this.areaBounds;
 
 			// Draw round cornre.
 			GraphicsPath path = new GraphicsPath();
@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
 
 				this.ShowingPopup = true;
 
-				popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
+				popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(areaBounds.X, areaBounds.Top)));
 
 				this.ShowingPopup = false;
 			}
@@ -342,8 +342,8 @@ namespace Janus.Windows.Ribbon
 			}
 			int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 
-			int xCenter = ml.X + ((ml.Width - textWidth) / 2);
-			int ybase = ml.Bottom - 10;
+			int xCenter = areaBounds.X + ((areaBounds.Width - textWidth) / 2);
+			int ybase = areaBounds.Bottom - 10;
 
 			return qaBarOwner.PointToScreen(this, new Point(xCenter, ybase));
 		}

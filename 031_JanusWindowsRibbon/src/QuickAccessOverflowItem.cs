@@ -57,7 +57,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.ml = new Rectangle(left, top, width, itemHeight);
+            this.areaBounds = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
@@ -66,23 +66,23 @@ namespace Janus.Windows.Ribbon
             {
                 if (Selected || Pushed)
                 {
-                    DrawingHelper.c(g, this.ml, colorScheme, true);
+                    DrawingHelper.c(g, this.areaBounds, colorScheme, true);
                 }
                 else
                 {
-                    DrawingHelper.e(g, this.ml, colorScheme, true);
+                    DrawingHelper.e(g, this.areaBounds, colorScheme, true);
                 }
             }
             else if (Selected)
             {
-                DrawingHelper.d(g, this.ml, colorScheme, true);
+                DrawingHelper.d(g, this.areaBounds, colorScheme, true);
             }
             // Hot, pushed and selected backgrounds as the quick access menu button (QuickAccessCustomizeItem) draws them.
             // The glyph: two right-pointing arrows 4 pixels apart, each over a lighter shadow copy
             // (the overflow chevron of the items Shrink hid).
             Color focusColorLight = Color.FromArgb(130, Color.White);
-            Rectangle rcDots = ml;
-            Rectangle rcDotsShadow = ml;
+            Rectangle rcDots = areaBounds;
+            Rectangle rcDotsShadow = areaBounds;
             // The quick access bar holds small buttons only (QuickAccessGroupItem: small image + 6; this one 13 wide).
             rcDots.Inflate(-1, -1);
             rcDotsShadow.Inflate(-1, -1);
@@ -121,7 +121,7 @@ namespace Janus.Windows.Ribbon
             QuickAccessOverflowWindow popup = new QuickAccessOverflowWindow(this.Ribbon, this.Owner, items, this);
             this.Active = true;
 
-            popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
+            popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(areaBounds.X, areaBounds.Top)));
 
             this.Active = false;
         }
@@ -135,9 +135,9 @@ namespace Janus.Windows.Ribbon
 
             int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 
-            int xCenter = ml.X + ((ml.Width - textWidth) / 2);
+            int xCenter = areaBounds.X + ((areaBounds.Width - textWidth) / 2);
 
-            int ybase = ml.Bottom - 10;
+            int ybase = areaBounds.Bottom - 10;
 
             return qaBarOwner.PointToScreen(this, new Point(xCenter, ybase));
         }

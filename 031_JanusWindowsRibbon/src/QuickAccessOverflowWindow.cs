@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
             {
                 layoutItem.Owner = this;
             }
-            this.iconHeight = item.ml.Height;
+            this.iconHeight = item.areaBounds.Height;
         }
 
         #endregion
@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
             foreach (LayoutItem item in this.flat)
             {
                 item.ComputeLayout(g, null, locX, locY, item.Width, this.iconHeight);
-                locX += item.ml.Width;
+                locX += item.areaBounds.Width;
             }
 
             if (this.FocusItem == null && this.selectFirstAvailable && this.flat.Count > 0)

@@ -193,13 +193,13 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public bool AnyPopupOpen()
         {
-            if (this.customizeItem != null && this.customizeItem.mn)
+            if (this.customizeItem != null && this.customizeItem.isShown)
             {
                 return true;
             }
             foreach (LayoutItem item in this.items)
             {
-                if (item.mn)
+                if (item.isShown)
                 {
                     return true;
                 }
@@ -215,9 +215,9 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public virtual void Shrink(Graphics g)
         {
-            if (this.customizeItem != null && this.customizeItem.mn)
+            if (this.customizeItem != null && this.customizeItem.isShown)
             {
-                this.customizeItem.mn = false;
+                this.customizeItem.isShown = false;
             }
 
             if (this.popupItem == null)
@@ -228,9 +228,9 @@ namespace Janus.Windows.Ribbon
             for (int i = this.items.Count - 1; i >= 0; i--)
             {
                 LayoutItem item = this.items[i];
-                if (item.mn)
+                if (item.isShown)
                 {
-                    item.mn = false;
+                    item.isShown = false;
                     break;
                 }
             }
@@ -240,7 +240,7 @@ namespace Janus.Windows.Ribbon
             RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             foreach (LayoutItem item in this.items)
             {
-                if (item.mn)
+                if (item.isShown)
                 {
                     this.fullWidth += item.Width;
                 }
@@ -318,8 +318,8 @@ namespace Janus.Windows.Ribbon
                 foreach (LayoutItem item in this.items)
                 {
                     item.ComputeLayout(g, null, x, y, item.Width, clientHeight);
-                    item.mn = true;
-                    x += item.ml.Width;
+                    item.isShown = true;
+                    x += item.areaBounds.Width;
                 }
 
                 x += 2; //border
@@ -327,7 +327,7 @@ namespace Janus.Windows.Ribbon
                 if (this.customizeItem != null)
                 {
                     this.customizeItem.ComputeLayout(g, null, x, y, this.customizeItem.Width, clientHeight);
-                    this.customizeItem.mn = true;
+                    this.customizeItem.isShown = true;
                 }
                 return;
             }
@@ -343,7 +343,7 @@ namespace Janus.Windows.Ribbon
             ArrayList list = new ArrayList();
             foreach (LayoutItem item in this.items)
             {
-                if (!item.mn)
+                if (!item.isShown)
                 {
                     list.Add(item);
                 }
@@ -360,12 +360,12 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal virtual LayoutItem GetItemAt(Point pt)
         {
-            if (this.customizeItem != null && this.customizeItem.mn && this.customizeItem.ml.Contains(pt))
+            if (this.customizeItem != null && this.customizeItem.isShown && this.customizeItem.areaBounds.Contains(pt))
             {
                 return this.customizeItem;
             }
 
-            if (this.popupItem != null && this.popupItem.ml.Contains(pt))
+            if (this.popupItem != null && this.popupItem.areaBounds.Contains(pt))
             {
                 return this.popupItem;
             }
@@ -374,7 +374,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in this.items)
                 {
-                    if (item.mn && item.ml.Contains(pt))
+                    if (item.isShown && item.areaBounds.Contains(pt))
                     {
                         return item;
                     }
@@ -421,11 +421,11 @@ namespace Janus.Windows.Ribbon
             RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             foreach (LayoutItem item in this.items)
             {
-                if (!item.mn)
+                if (!item.isShown)
                 {
                     continue;
                 }
-                Rectangle productArea = Rectangle.Intersect(clipRectangle, item.ml);
+                Rectangle productArea = Rectangle.Intersect(clipRectangle, item.areaBounds);
 
                 if (productArea.Width <= 0 || productArea.Height <= 0)
                 {
@@ -434,7 +434,7 @@ namespace Janus.Windows.Ribbon
                 item.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
 
-            if (this.customizeItem != null && this.customizeItem.mn)
+            if (this.customizeItem != null && this.customizeItem.isShown)
             {
                 this.customizeItem.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
@@ -692,7 +692,7 @@ namespace Janus.Windows.Ribbon
         {
             for (int i = this.items.Count - 1; i >= 0; i--)
             {
-                if (this.items[i].mn)
+                if (this.items[i].isShown)
                 {
                     return i;
                 }
@@ -739,7 +739,7 @@ namespace Janus.Windows.Ribbon
                 if (this.customizeItem != null || this.popupItem != null)
                 {
                     // Work out what is visible and return that item.
-                    if (this.customizeItem != null && this.customizeItem.mn)
+                    if (this.customizeItem != null && this.customizeItem.isShown)
                     {
                         next = this.customizeItem;
                     }
@@ -810,7 +810,7 @@ namespace Janus.Windows.Ribbon
             else if (this.items.Count == index && (this.customizeItem != null || this.popupItem != null))
             {
                 // Work out what is visible and return that item.
-                if (this.customizeItem != null && this.customizeItem.mn)
+                if (this.customizeItem != null && this.customizeItem.isShown)
                 {
                     next = this.customizeItem;
                 }
@@ -863,7 +863,7 @@ namespace Janus.Windows.Ribbon
                 // Since index is < 0 => no more items to select.
                 next = this.ribbon.bgo;
             }
-            else if (this.customizeItem != null && this.customizeItem.mn)
+            else if (this.customizeItem != null && this.customizeItem.isShown)
             {
                 next = this.customizeItem;
             }
@@ -888,7 +888,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
-                int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
+                int location = selectedItem.areaBounds.X + selectedItem.areaBounds.Width / 2;
 
                 RibbonTabItem ribbonPage = ribbon.bek.GetItemAt(location, this.ribbon.bek.Bounds.Top + 6);
                 if (ribbonPage != null)
@@ -911,7 +911,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.Minimized)
                 {
-                    int x = selectedItem.ml.X + selectedItem.ml.Width / 2;
+                    int x = selectedItem.areaBounds.X + selectedItem.areaBounds.Width / 2;
                     RibbonTabItem ribbonItem = this.ribbon.bek.GetItemAt(x, this.ribbon.bek.Bounds.Top + 6);
                     if (ribbonItem != null)
                     {
@@ -934,7 +934,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectLastItem()
         {
-            if (this.customizeItem != null && this.customizeItem.mn)
+            if (this.customizeItem != null && this.customizeItem.isShown)
             {
                 this.ribbon.a(this.customizeItem);
                 return true;
@@ -978,7 +978,7 @@ namespace Janus.Windows.Ribbon
 
             foreach (LayoutItem item in this.items)
             {
-                if (item.mn)
+                if (item.isShown)
                 {
                     string currentKeyTip;
                     if (!isEnded)
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem layout in this.items)
                 {
-                    if (layout.mn && layout.ml.Contains(x, y))
+                    if (layout.isShown && layout.areaBounds.Contains(x, y))
                     {
                         return layout.Command;
                     }

@@ -43,13 +43,13 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem item in this.toolbar.items)
                 {
-                    if (item.mn)
+                    if (item.isShown)
                     {
                         children.Add(item.AccessibilityObject);
                     }
                 }
             }
-            if (this.toolbar.customizeItem != null && this.toolbar.customizeItem.mn)
+            if (this.toolbar.customizeItem != null && this.toolbar.customizeItem.isShown)
             {
                 children.Add(this.toolbar.customizeItem.AccessibilityObject);
             }

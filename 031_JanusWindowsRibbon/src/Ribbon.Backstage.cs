@@ -52,7 +52,7 @@ namespace Janus.Windows.Ribbon
 
             BackstagePopup view = new BackstagePopup(this, BackstageMenu);
             // The item's bounds are in the ribbon's client coordinates; the view starts below them.
-            Rectangle itemBounds = item != null ? item.ml : Rectangle.Empty;
+            Rectangle itemBounds = item != null ? item.areaBounds : Rectangle.Empty;
             if (view.TryShow(itemBounds))
             {
                 // Its window style leaves WS_VISIBLE out (CreateParams): the window is shown again so

@@ -415,7 +415,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (group.Command == command)
                 {
-                    return group.ml;
+                    return group.areaBounds;
                 }
                 if (group.CommandLayoutItems != null)
                 {
@@ -423,7 +423,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (element.Command == command)
                         {
-                            return element.ml;
+                            return element.areaBounds;
                         }
                     }
                 }
@@ -432,9 +432,9 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem element in bem.items)
                 {
-                    if (element.Command == command && element.mn)
+                    if (element.Command == command && element.isShown)
                     {
-                        return element.ml;
+                        return element.areaBounds;
                     }
                 }
             }

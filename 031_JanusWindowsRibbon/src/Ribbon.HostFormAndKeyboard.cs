@@ -941,7 +941,7 @@ namespace Janus.Windows.Ribbon
             if (group == null)
                 return Rectangle.Empty;
             LayoutItem item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
-            return item != null ? item.ml : group.ml;
+            return item != null ? item.areaBounds : group.areaBounds;
         }
 
         // A command's look changed: the ribbon repaints the group that shows it, or the whole
@@ -950,7 +950,7 @@ namespace Janus.Windows.Ribbon
         {
             RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
             if (group != null)
-                Invalidate(group.ml);
+                Invalidate(group.areaBounds);
             else
                 Invalidate();
         }
@@ -1243,7 +1243,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Up follows the same bem-then-backstage order. From a RibbonTabItem element, focus goes to bem only
         /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
-        /// ml.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
+        /// areaBounds.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
         /// move, focus returns to the element bek gives for SelectedTab.
         /// </summary>
         private void MoveFocusUp()
@@ -1265,7 +1265,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
                 {
-                    bem.ProcessMouseMove(l().ml.X + l().ml.Width / 2);
+                    bem.ProcessMouseMove(l().areaBounds.X + l().areaBounds.Width / 2);
                 }
             }
             else
@@ -1992,27 +1992,27 @@ namespace Janus.Windows.Ribbon
                 bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
                 // Most tips sit 2 pixels below element.ComputeFrom. Groups and PopupMenuWindow and BackstagePopup commands use
-                // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
+                // the bottom of areaBounds instead. Elements owned by bem sit 5 pixels below areaBounds and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
-                Point location = new Point(element.ml.X, element.ComputeFrom + 2);
+                Point location = new Point(element.areaBounds.X, element.ComputeFrom + 2);
                 if (element.Command is RibbonGroup)
                 {
-                    location = new Point(element.ml.X, element.ml.Bottom + 2);
+                    location = new Point(element.areaBounds.X, element.areaBounds.Bottom + 2);
                 }
                 if (bem != null && bem.Contains(element))
                 {
-                    location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
+                    location = bem.PointToScreen(element, new Point(element.areaBounds.X, element.areaBounds.Bottom + 5));
                 }
                 else if (element.Owner != null)
                 {
                     if (element.Owner is PopupMenuWindow)
                     {
-                        location = new Point(element.ml.X, element.ml.Bottom + 2);
+                        location = new Point(element.areaBounds.X, element.areaBounds.Bottom + 2);
                     }
                     else if (element.Owner is BackstagePopup)
                     {
-                        location = new Point(element.ml.X, element.ml.Bottom + 2);
+                        location = new Point(element.areaBounds.X, element.areaBounds.Bottom + 2);
                     }
                     location = element.Owner.PointToScreen(location);
                 }

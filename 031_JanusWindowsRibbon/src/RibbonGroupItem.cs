@@ -272,11 +272,11 @@ namespace Janus.Windows.Ribbon
                             subY += i + itemWidth;
                     }
 
-                    item.ComputeFrom = ml.Bottom;
+                    item.ComputeFrom = areaBounds.Bottom;
                 }
 
                 if (dialogBox != null)
-                    dialogBox.ComputeFrom = ml.Bottom;
+                    dialogBox.ComputeFrom = areaBounds.Bottom;
 
                 if (subWidth > 0)
                     maxX += subWidth;
@@ -382,8 +382,8 @@ namespace Janus.Windows.Ribbon
             if (keyTip.Length == 1)
                 keyTip = ".";
             int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-            int x = ml.X + (ml.Width - textWidth) / 2;
-            int y = ml.Bottom - 1;
+            int x = areaBounds.X + (areaBounds.Width - textWidth) / 2;
+            int y = areaBounds.Bottom - 1;
             return new Point(x, y);
         }
 
@@ -629,16 +629,16 @@ namespace Janus.Windows.Ribbon
                 if (Group.DialogButtonVisible)
                 {
                     dialogBox = new GroupDialogButtonItem(Owner, this);
-                    dialogBox.ml = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
+                    dialogBox.areaBounds = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
                     textWidth -= 18;
 
                     if (Owner.VisualStyle == VisualStyle.Office2010)
-                        dialogBox.ml.Offset(-1, 3);
+                        dialogBox.areaBounds.Offset(-1, 3);
                 }
                 else
                     dialogBox = null;
 
-                mm = new Rectangle(left, top + itemHeight - Ribbon._barBaseHeight - 1,
+                textAreaBounds = new Rectangle(left, top + itemHeight - Ribbon._barBaseHeight - 1,
                     textWidth, Ribbon._barBaseHeight + 1);
             }
             else
@@ -654,10 +654,10 @@ namespace Janus.Windows.Ribbon
                 else
                     titleTop += 4;
 
-                mm = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
+                textAreaBounds = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
 
                 Font font = Group.ForegroundStyle.GetFont(Owner.Font);
-                titleTextBounds = RibbonUtilities.CalculateBaseLineRectangle(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
+                titleTextBounds = RibbonUtilities.CalculateBaseLineRectangle(g, textRenderer, Group.Text, textAreaBounds, font, titleWidth, isSingleRow);
                 if (Owner.VisualStyle == VisualStyle.Office2010)
                     titleTextBounds.Y -= 3;
 
@@ -667,7 +667,7 @@ namespace Janus.Windows.Ribbon
                 titleRectangle = Rectangle.Empty;
             }
 
-            ml = new Rectangle(left, top, width, itemHeight);
+            areaBounds = new Rectangle(left, top, width, itemHeight);
 
             if (!vertical)
             {
@@ -682,8 +682,8 @@ namespace Janus.Windows.Ribbon
         private void LayoutGroup(Graphics g, RibbonTextRenderer textRenderer, int width)
         {
 
-            int x = ml.Left + Ribbon.GroupPadding.Left;
-            int y = ml.Top + Ribbon.GroupPadding.Top;
+            int x = areaBounds.Left + Ribbon.GroupPadding.Left;
+            int y = areaBounds.Top + Ribbon.GroupPadding.Top;
             int itemWidth = Group.ItemsSpace;
 
             int maxWidth = 0;
@@ -693,14 +693,14 @@ namespace Janus.Windows.Ribbon
             {
                 int realHeight = GetAdjustedHeight(item, Owner.SmallItemHeight * Owner.MaxItemRows);
 
-                if ((y + realHeight) > ml.Top + subHeight + 2)
+                if ((y + realHeight) > areaBounds.Top + subHeight + 2)
                 {
-                    y = ml.Top + Ribbon.GroupPadding.Top;
+                    y = areaBounds.Top + Ribbon.GroupPadding.Top;
                     x += maxWidth + itemWidth;
                     maxWidth = 0;
                 }
 
-                item.ComputeFrom = ml.Bottom;
+                item.ComputeFrom = areaBounds.Bottom;
                 item.ComputeLayout(g, textRenderer, x, y, item.Width, realHeight);
 
                 if (realHeight < Owner.SmallItemHeight)
@@ -708,13 +708,13 @@ namespace Janus.Windows.Ribbon
 
                 y += realHeight + itemWidth;
 
-                if (item.ml.Width > maxWidth)
-                    maxWidth = item.ml.Width;
+                if (item.areaBounds.Width > maxWidth)
+                    maxWidth = item.areaBounds.Width;
 
             }
 
             if (dialogBox != null)
-                dialogBox.ComputeFrom = ml.Bottom;
+                dialogBox.ComputeFrom = areaBounds.Bottom;
         }
 
 
@@ -766,17 +766,17 @@ namespace Janus.Windows.Ribbon
         {
             if (vertical)
             {
-                int optimalWidth = ml.Width;
+                int optimalWidth = areaBounds.Width;
                 int pos = 0;
 
                 if (!this.pictureRectangle.IsEmpty)
                 {
                     pos = (optimalWidth - this.subImageRectangle.Width) / 2;
-                    pos += ml.X;
+                    pos += areaBounds.X;
                     this.subImageRectangle.X = pos;
 
                     pos = (optimalWidth - this.pictureRectangle.Width) / 2;
-                    pos += ml.X;
+                    pos += areaBounds.X;
                     this.pictureRectangle.X = pos;
                 }
             }
@@ -804,7 +804,7 @@ namespace Janus.Windows.Ribbon
 
             GroupPopupWindow tabPopup = new GroupPopupWindow(Ribbon, Group.Commands, this, Group);
             tabPopup.Disposed += new EventHandler(OnPopupDisposed);
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
 
             if (Owner.VisualStyle == VisualStyle.Office2010)
                 r.Y += 2;
@@ -837,7 +837,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.LineAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, textAreaBounds, Group.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -898,7 +898,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, textAreaBounds, Group.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -910,7 +910,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003SubTabNormal(Graphics graphics, RibbonColors colorScheme)
         {
-            Rectangle rectangle = ml;
+            Rectangle rectangle = areaBounds;
             rectangle.Inflate(-2, -2);
 
             int h = rectangle.Height - titleRectangle.Height + 1;
@@ -931,7 +931,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003SubTab(Graphics graphics, RibbonColors colorScheme)
         {
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
             r.Height += 1;
             r.Width -= 3;
 
@@ -963,7 +963,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003HotTrackedRectangle(Graphics graphics, RibbonColors colorScheme)
         {
-            Rectangle bgBounds = ml;
+            Rectangle bgBounds = areaBounds;
             bgBounds.Inflate(-1, -2);
             int bgMaxHeight = bgBounds.Height - titleRectangle.Height + 1;
 
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003PressedGroup(Graphics graphics, RibbonColors colorScheme)
         {
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
             r.Width -= 3;
             r.Inflate(0, 2);
 
@@ -1057,11 +1057,11 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
             r.Height += 1;
             LinearGradientBrush brush = new LinearGradientBrush(r, borderColor1, borderColor2, LinearGradientMode.Vertical);
             Pen pen1 = new Pen(brush);
-            Rectangle r1 = ml;
+            Rectangle r1 = areaBounds;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1115,24 +1115,24 @@ namespace Janus.Windows.Ribbon
             SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
 
             GraphicsPath path = new GraphicsPath();
-            path.AddArc(ml.X, ml.Y, 6, 6, -180, 90);
-            path.AddLine(ml.X + 2, ml.Y, ml.Right - 3, ml.Y);
+            path.AddArc(areaBounds.X, areaBounds.Y, 6, 6, -180, 90);
+            path.AddLine(areaBounds.X + 2, areaBounds.Y, areaBounds.Right - 3, areaBounds.Y);
 
-            path.AddArc(ml.Right - 7, ml.Y, 6, 6, -90, 90);
-            path.AddLine(ml.Right - 1, ml.Y + 2, ml.Right - 1, ml.Bottom - 3);
+            path.AddArc(areaBounds.Right - 7, areaBounds.Y, 6, 6, -90, 90);
+            path.AddLine(areaBounds.Right - 1, areaBounds.Y + 2, areaBounds.Right - 1, areaBounds.Bottom - 3);
 
-            path.AddArc(ml.Right - 7, ml.Bottom - 7, 6, 6, 0, 90);
-            path.AddLine(ml.Right - 3, ml.Bottom - 1, ml.X + 2, ml.Bottom - 1);
+            path.AddArc(areaBounds.Right - 7, areaBounds.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(areaBounds.Right - 3, areaBounds.Bottom - 1, areaBounds.X + 2, areaBounds.Bottom - 1);
 
-            path.AddArc(ml.X, ml.Bottom - 7, 6, 6, 90, 90);
-            path.AddLine(ml.X, ml.Bottom - 3, ml.X, ml.Y + 2);
+            path.AddArc(areaBounds.X, areaBounds.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(areaBounds.X, areaBounds.Bottom - 3, areaBounds.X, areaBounds.Y + 2);
 
             graphics.SmoothingMode = SmoothingMode.None;
 
-            Rectangle topRectangle = ml;
+            Rectangle topRectangle = areaBounds;
             topRectangle.Inflate(-1, -1);
 
-            int topHeight = (int)Math.Round(ml.Height * 0.2f) - 1;
+            int topHeight = (int)Math.Round(areaBounds.Height * 0.2f) - 1;
 
             topRectangle = new Rectangle(topRectangle.X, topRectangle.Y, topRectangle.Width, topHeight + 1);
 
@@ -1147,7 +1147,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
 
             Rectangle bottomRectangle = Rectangle.FromLTRB(topRectangle.X, topRectangle.Y + topHeight, topRectangle.Right,
-                ml.Bottom - 2
+                areaBounds.Bottom - 2
                 );
 
             inflatedRectangle = bottomRectangle;
@@ -1158,7 +1158,7 @@ namespace Janus.Windows.Ribbon
             graphics.FillRectangle(brush, bottomRectangle);
             brush.Dispose();
 
-            inflatedRectangle = this.ml;
+            inflatedRectangle = this.areaBounds;
             inflatedRectangle.Inflate(-1, 0);
             inflatedRectangle.Height = 4;
 
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.Ribbon
 
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-            inflatedRectangle = new Rectangle(this.ml.X, this.ml.Top - 1, this.ml.Width, this.ml.Height + 2);
+            inflatedRectangle = new Rectangle(this.areaBounds.X, this.areaBounds.Top - 1, this.areaBounds.Width, this.areaBounds.Height + 2);
             LinearGradientBrush normalOutlineBrush = new LinearGradientBrush(inflatedRectangle,
                 colorScheme.DarkTabGroupOuterStrokeTopEnd, colorScheme.DarkTabGroupOuterStrokeBottom, LinearGradientMode.Vertical);
 
@@ -1196,10 +1196,10 @@ namespace Janus.Windows.Ribbon
 
             using (Pen pen1 = new Pen(normalOutlineBrush))
             {
-                graphics.DrawLine(pen1, ml.X + 1, ml.Y + 2, ml.X + 1, ml.Bottom - 3);
+                graphics.DrawLine(pen1, areaBounds.X + 1, areaBounds.Y + 2, areaBounds.X + 1, areaBounds.Bottom - 3);
             }
 
-            Rectangle rOutline = new Rectangle(ml.X + 1, ml.Bottom - 2, ml.Width - 2, 2);
+            Rectangle rOutline = new Rectangle(areaBounds.X + 1, areaBounds.Bottom - 2, areaBounds.Width - 2, 2);
             graphics.FillRectangle(normalOutlineBrush, rOutline);
             normalOutlineBrush.Dispose();
             graphics.SmoothingMode = oldSmoothingMode;
@@ -1221,7 +1221,7 @@ namespace Janus.Windows.Ribbon
             Color groupBackColor1 = colorScheme.DarkTabGroupBackColor1;
             Color groupBackColor2 = colorScheme.DarkTabGroupBackColor2;
 
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
             r.Height += 1;
             LinearGradientBrush brush = new LinearGradientBrush(r, groupBackColor1, groupBackColor2, LinearGradientMode.Vertical);
             LinearGradientBrush innerBrush = new LinearGradientBrush(r,
@@ -1229,7 +1229,7 @@ namespace Janus.Windows.Ribbon
                 LinearGradientMode.Vertical);
 
             Pen pen1 = new Pen(brush);
-            Rectangle r1 = ml;
+            Rectangle r1 = areaBounds;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.Ribbon
 
             Padding margin = Ribbon != null ? Ribbon.GroupPadding : Padding.Empty;
 
-            Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
+            Rectangle r = new Rectangle(areaBounds.X, areaBounds.Y - margin.Top, areaBounds.Width, areaBounds.Height + margin.Top + margin.Bottom - 1);
 
             Rectangle r2 = r;
             Color topBottomColorWhite = colorScheme.DarkTabGroupTopColor2;
@@ -1338,7 +1338,7 @@ namespace Janus.Windows.Ribbon
 
             Padding margin = Ribbon != null ? Ribbon.GroupPadding : Padding.Empty;
 
-            Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
+            Rectangle r = new Rectangle(areaBounds.X, areaBounds.Y - margin.Top, areaBounds.Width, areaBounds.Height + margin.Top + margin.Bottom - 1);
 
             Rectangle r2 = r;
             Color endColor = colorScheme.DarkTabGroupTopColor2;
@@ -1385,7 +1385,7 @@ namespace Janus.Windows.Ribbon
             Color topColor1 = colorScheme.DarkTabGroupTopColor1;
             Color topColor2 = colorScheme.DarkTabGroupTopColor2;
 
-            Rectangle rect1 = ml;
+            Rectangle rect1 = areaBounds;
             rect1.Height += 1;
 
             Brush brush = new LinearGradientBrush(rect1,
@@ -1396,7 +1396,7 @@ namespace Janus.Windows.Ribbon
 
             Pen topPen = new Pen(brush1);
             Pen bottomPen = new Pen(brush);
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1544,14 +1544,14 @@ namespace Janus.Windows.Ribbon
 
                 foreColor = Ribbon.ForeColorDark;
 
-                textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle,
+                textRenderer.DrawText(graphics, this.Text, textAreaBounds, Group.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
                 Rectangle textShadowRectangle = titleTextBounds;
                 textShadowRectangle.Offset(0, 1);
 
-                DrawingHelper.a(graphics, textShadowRectangle, 1, mo, colorScheme.RibbonInactiveGroupTextColor);
+                DrawingHelper.a(graphics, textShadowRectangle, 1, clickable, colorScheme.RibbonInactiveGroupTextColor);
 
                 if (!this.subImageRectangle.IsEmpty)
                 {
@@ -1573,7 +1573,7 @@ namespace Janus.Windows.Ribbon
 
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
-                    Rectangle r1 = Rectangle.Intersect(r, item.ml);
+                    Rectangle r1 = Rectangle.Intersect(r, item.areaBounds);
                     if (r1.Width > 0 && r1.Height > 0)
                         item.Paint(graphics, textRenderer, colorScheme, font, Ribbon.ForeColorDark, r);
                 }
@@ -1601,7 +1601,7 @@ namespace Janus.Windows.Ribbon
                 textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
-                textRenderer.DrawText(g, this.Text, mm, Group.ForegroundStyle,
+                textRenderer.DrawText(g, this.Text, textAreaBounds, Group.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1631,7 +1631,7 @@ namespace Janus.Windows.Ribbon
 
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
-                    Rectangle r1 = Rectangle.Intersect(clipRectangle, item.ml);
+                    Rectangle r1 = Rectangle.Intersect(clipRectangle, item.areaBounds);
                     if (r1.Width > 0 && r1.Height > 0)
                         item.Paint(g, textRenderer, colorScheme, font, Ribbon.ForeColorDark, clipRectangle);
                 }
@@ -1665,7 +1665,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (dialogBox != null && e.Button == MouseButtons.Left)
                 {
-                    bool pushed = dialogBox.ml.Contains(e.X, e.Y);
+                    bool pushed = dialogBox.areaBounds.Contains(e.X, e.Y);
                     if (pushed != dialogBox.Pushed)
                         dialogBox.Pushed = pushed;
                 }
@@ -1679,7 +1679,7 @@ namespace Janus.Windows.Ribbon
         {
             if (dialogBox != null && Group.Enabled)
             {
-                dialogBox.Hot = dialogBox.ml.Contains(e.X, e.Y);
+                dialogBox.Hot = dialogBox.areaBounds.Contains(e.X, e.Y);
             }
 
             base.OnMouseMove(e);
@@ -1692,7 +1692,7 @@ namespace Janus.Windows.Ribbon
                 dialogBox.Pushed = false;
                 dialogBox.Hot = false;
 
-                if (dialogBox.ml.Contains(e.X, e.Y))
+                if (dialogBox.areaBounds.Contains(e.X, e.Y))
                 {
                     Ribbon.CloseDropDown(CommandCloseReason.CommandClicked);
                     Group.PerformDialogButtonClick();
@@ -1714,12 +1714,12 @@ namespace Janus.Windows.Ribbon
             if (CommandLayoutItems.Count == 0)
             {
                 Janus.Windows.Ribbon.Design.DesignerDropInfo di2 = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
-                di2.Bounds = ml;
+                di2.Bounds = areaBounds;
                 di2.Index = 0;
                 return di2;
             }
 
-            Rectangle clip = ml;
+            Rectangle clip = areaBounds;
             clip.Inflate(-2, -2);
             clip.Height -= titleRectangle.Height;
 
@@ -1739,7 +1739,7 @@ namespace Janus.Windows.Ribbon
                         {
                             Janus.Windows.Ribbon.Design.DesignerDropInfo di = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
                             LayoutItem firstcommand = subGroup.items[0];
-                            di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
+                            di.Bounds = new Rectangle(r.X, firstcommand.areaBounds.Y, r.Width, firstcommand.areaBounds.Height);
                             di.Index = CommandLayoutItems.IndexOf(firstcommand);
                             return di;
                         }
@@ -1747,7 +1747,7 @@ namespace Janus.Windows.Ribbon
                         {
                             LayoutItem lastCommand = subGroup.items[subGroup.items.Count - 1];
                             Janus.Windows.Ribbon.Design.DesignerDropInfo di = new Janus.Windows.Ribbon.Design.DesignerDropInfo();
-                            di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
+                            di.Bounds = new Rectangle(r.X, lastCommand.areaBounds.Y + lastCommand.areaBounds.Height, r.Width, lastCommand.areaBounds.Height);
                             di.Index = CommandLayoutItems.IndexOf(lastCommand);
 
                             if (!subGroup.Contains(command))
@@ -1825,7 +1825,7 @@ namespace Janus.Windows.Ribbon
 
             if (Owner != null && Owner.ParentControl != null)
             {
-                Rectangle r = ml;
+                Rectangle r = areaBounds;
                 r.Inflate(2, 2);
                 Owner.ParentControl.Invalidate(r);
                 Owner.ParentControl.Update();
@@ -1969,7 +1969,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return Ribbon.bem != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon
-                        && Ribbon.bem.ProcessMouseMove(this.ml.X + this.ml.Width / 2);
+                        && Ribbon.bem.ProcessMouseMove(this.areaBounds.X + this.areaBounds.Width / 2);
                 }
 
                 // An element inside a container of the group (a button group, a command box) moves
@@ -2018,7 +2018,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else if (Ribbon.bem != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
-                        nextCommandHovered = Ribbon.bem.ProcessMouseMove(this.ml.X + this.ml.Width / 2);
+                        nextCommandHovered = Ribbon.bem.ProcessMouseMove(this.areaBounds.X + this.areaBounds.Width / 2);
                 }
 
                 return nextCommandHovered;
@@ -2087,11 +2087,11 @@ namespace Janus.Windows.Ribbon
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (ml.Contains(x, y))
+            if (areaBounds.Contains(x, y))
             {
                 foreach (LayoutItem item in CommandLayoutItems)
                 {
-                    if (item.ml.Contains(x, y))
+                    if (item.areaBounds.Contains(x, y))
                     {
                         if (item is ILayoutNavigator)
                         {

@@ -350,7 +350,7 @@ namespace Janus.Windows.Ribbon
         {
             LayoutItem element = GetRenderObject(command);
             if (element != null)
-                return element.ml;
+                return element.areaBounds;
             return Rectangle.Empty;
         }
 
@@ -659,7 +659,7 @@ namespace Janus.Windows.Ribbon
             LayoutItem element = GetRenderObject(command);
             if (element != null)
             {
-                Rectangle rectangle = element.ml;
+                Rectangle rectangle = element.areaBounds;
                 if (element is StatusBarPanelItem)
                     rectangle.Inflate(0, -3);
                 return rectangle;
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
                 HideToolTip();
                 this.lastSuperTipCommand = command;
                 string hintText = "";
-                Point superTipLocation = new Point(renderObject.ml.X, renderObject.ml.Bottom);
+                Point superTipLocation = new Point(renderObject.areaBounds.X, renderObject.areaBounds.Bottom);
                 if (renderObject.Owner != null)
                     superTipLocation = renderObject.Owner.PointToScreen(superTipLocation);
                 else

@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon
             RibbonTextRenderer textRenderer = new RibbonTextRenderer(!this.ribbon.UseCompatibleTextRendering);
             foreach (RibbonGroupItem item in this.items)
             {
-                if (item.ml.IntersectsWith(clipRectangle))
+                if (item.areaBounds.IntersectsWith(clipRectangle))
                 {
                     item.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, this.ribbon.ForeColorDark, clipRectangle);
                 }
@@ -150,7 +150,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (RibbonGroupItem item in this.items)
             {
-                if (item.ml.Contains(x, y))
+                if (item.areaBounds.Contains(x, y))
                 {
                     return item;
                 }

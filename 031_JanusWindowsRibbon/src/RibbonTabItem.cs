@@ -150,17 +150,17 @@ namespace Janus.Windows.Ribbon
             }
 
             int width = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-            int x = ml.X + (ml.Width - width) / 2;
-            int y = ml.Y + (ml.Height - font.Height) / 2 + font.Height;
+            int x = areaBounds.X + (areaBounds.Width - width) / 2;
+            int y = areaBounds.Y + (areaBounds.Height - font.Height) / 2 + font.Height;
 
             return new Point(x, y);
         }
         public override void CalculateFullItemWidth(Graphics g,
             RibbonTextRenderer textRender, Font font)
         {
-            mv = RibbonUtilities.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
+            drawsImage = RibbonUtilities.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
             Width = ((int)textRender.MeasureText(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
-            if (mv)
+            if (drawsImage)
             {
                 Width += Owner.SmallImageSize.Width + 4;
             }
@@ -201,13 +201,13 @@ namespace Janus.Windows.Ribbon
         // Moves the tab header, with its image and text, to x (the tab row scrolling its tabs).
         internal void b(int x)
         {
-            int dx = x - ml.X;
-            ml.Offset(dx, 0);
-            if (!c.IsEmpty)
+            int dx = x - areaBounds.X;
+            areaBounds.Offset(dx, 0);
+            if (!imageArea.IsEmpty)
             {
-                c.Offset(dx, 0);
+                imageArea.Offset(dx, 0);
             }
-            mm.Offset(dx, 0);
+            textAreaBounds.Offset(dx, 0);
         }
 
         public override void ComputeLayout(Graphics g,
@@ -216,9 +216,9 @@ namespace Janus.Windows.Ribbon
         {
             int tabTextOffset = 0;
 
-            if (mv)
+            if (drawsImage)
             {
-                c = new Rectangle(
+                imageArea = new Rectangle(
                            left,
                            top + (itemHeight - Owner.SmallImageSize.Height) / 2,
                            Owner.SmallImageSize.Width,
@@ -228,7 +228,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                c = Rectangle.Empty;
+                imageArea = Rectangle.Empty;
             }
 
             int extraWidth = width + spacingWidth + 8;//For left and right padding
@@ -237,14 +237,14 @@ namespace Janus.Windows.Ribbon
 
             if (desiredWidth > extraWidth)
             {
-                mm = new Rectangle(left + tabTextOffset, top, extraWidth, itemHeight);
+                textAreaBounds = new Rectangle(left + tabTextOffset, top, extraWidth, itemHeight);
             }
             else
             {
-                mm = new Rectangle(left + tabTextOffset, top, desiredWidth, itemHeight);
+                textAreaBounds = new Rectangle(left + tabTextOffset, top, desiredWidth, itemHeight);
             }
 
-            int localWidth = mm.Right + 8 + spacingWidth - left;
+            int localWidth = textAreaBounds.Right + 8 + spacingWidth - left;
 
             //Snap to width, if the width is greater than the desired width
             if (width > 0 && localWidth > width + spacingWidth)
@@ -257,31 +257,31 @@ namespace Janus.Windows.Ribbon
                 localWidth = minimumWidth;
             }
 
-            ml = new Rectangle(left, top, localWidth, itemHeight);
+            areaBounds = new Rectangle(left, top, localWidth, itemHeight);
 
             ComputeImageAndTextBounds();
         }
         internal void ComputeImageAndTextBounds()
         {
-            int tabWidth = ml.Width;
-            int textWidth = mm.Width;
+            int tabWidth = areaBounds.Width;
+            int textWidth = textAreaBounds.Width;
 
-            if (mv)
+            if (drawsImage)
             {
-                int tabIconX = (tabWidth - c.Width - textWidth) / 2 + 2;
+                int tabIconX = (tabWidth - imageArea.Width - textWidth) / 2 + 2;
                 if (tabIconX < 2)
                 {
                     tabIconX = 2;
                 }
 
-                tabIconX = tabIconX + ml.X;
+                tabIconX = tabIconX + areaBounds.X;
 
-                c.X = tabIconX;
-                mm.X = c.Right + 2;
+                imageArea.X = tabIconX;
+                textAreaBounds.X = imageArea.Right + 2;
 
-                if ((textWidth + c.Width + 4) > tabWidth)
+                if ((textWidth + imageArea.Width + 4) > tabWidth)
                 {
-                    mm.Width = tabWidth - c.Width - 4;
+                    textAreaBounds.Width = tabWidth - imageArea.Width - 4;
                 }
             }
             else
@@ -292,13 +292,13 @@ namespace Janus.Windows.Ribbon
                     tabTextX = 2;
                 }
 
-                tabTextX = tabTextX + ml.X;
+                tabTextX = tabTextX + areaBounds.X;
 
-                mm.X = tabTextX;
+                textAreaBounds.X = tabTextX;
 
                 if (textWidth > tabWidth - 4)
                 {
-                    mm.Width = tabWidth - 4;
+                    textAreaBounds.Width = tabWidth - 4;
                 }
             }
         }
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
                     {
                         cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
                     }
-                    DrawTabBack2007(g, ml, cntxBackColor, colorScheme.D);
+                    DrawTabBack2007(g, areaBounds, cntxBackColor, colorScheme.D);
                 }
                 else if (VisualStyle == VisualStyle.Office2007)
                 {
@@ -344,11 +344,11 @@ namespace Janus.Windows.Ribbon
                     {
                         if (tab.Ribbon.y())
                         {
-                            DrawHotTabBack(g, ml, colorScheme.E, colorScheme.B, colorScheme.C);
+                            DrawHotTabBack(g, areaBounds, colorScheme.E, colorScheme.B, colorScheme.C);
                         }
                         else
                         {
-                            DrawHotTabBackOffice2007(g, ml, colorScheme.E, colorScheme.B, colorScheme.C);
+                            DrawHotTabBackOffice2007(g, areaBounds, colorScheme.E, colorScheme.B, colorScheme.C);
                         }
                     }
                     else
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
                         {
                             foreColor = Color.White;
                         }
-                        DrawHotTabBack2010(g, ml, colorScheme);
+                        DrawHotTabBack2010(g, areaBounds, colorScheme);
                     }
                 }
                 else
@@ -370,11 +370,11 @@ namespace Janus.Windows.Ribbon
 
                     if (tab.Ribbon.y())
                     {
-                        DrawHotTabBack(g, ml, cntxBackColor, colorScheme.B, colorScheme.D);
+                        DrawHotTabBack(g, areaBounds, cntxBackColor, colorScheme.B, colorScheme.D);
                     }
                     else
                     {
-                        DrawHotTabBackOffice2007(g, ml, cntxBackColor, colorScheme.B, colorScheme.D);
+                        DrawHotTabBackOffice2007(g, areaBounds, cntxBackColor, colorScheme.B, colorScheme.D);
                     }
                 }
             }
@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (VisualStyle == VisualStyle.Office2007)
                 {
-                    DrawTabBack2007(g, ml, colorScheme.E, colorScheme.D);
+                    DrawTabBack2007(g, areaBounds, colorScheme.E, colorScheme.D);
                 }
                 else
                 {
@@ -391,10 +391,10 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            if (mv)
+            if (drawsImage)
             {
                 RibbonUtilities.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
-                    tab.ImageKey, Owner.GetImageList(this.Command), c,
+                    tab.ImageKey, Owner.GetImageList(this.Command), imageArea,
                     tab.CommandEnabled, false, colorScheme);
             }
 
@@ -408,20 +408,20 @@ namespace Janus.Windows.Ribbon
                     SmoothingMode mode = g.SmoothingMode;
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.CommandEnabled);
+                    renderer.DrawText(g, tab.Text, textAreaBounds, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.CommandEnabled);
                     renderer.ResetFormat();
                     g.SmoothingMode = mode;
                     g.TextRenderingHint = hint;
                 }
                 else
                 {
-                    RibbonUtilities.DrawTextPath(g, tab.Text, mm, f, foreColor, colorScheme.en,
+                    RibbonUtilities.DrawTextPath(g, tab.Text, textAreaBounds, f, foreColor, colorScheme.en,
                     tab.CommandEnabled, tab.ForegroundStyle);
                 }
             }
             else
             {
-                textRenderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
+                textRenderer.DrawText(g, tab.Text, textAreaBounds, tab.ForegroundStyle, font, foreColor, colorScheme.en,
                     tab.CommandEnabled);
             }
         }
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-            Rectangle r = ml;
+            Rectangle r = areaBounds;
             r.Height += 1;
             Rectangle innerR = r;
             innerR.Inflate(-1, -1);
@@ -524,7 +524,7 @@ namespace Janus.Windows.Ribbon
 
             if (Hot)
             {
-                r = ml;
+                r = areaBounds;
                 Color glowColor = colorScheme.cL;
 
                 Brush glowBrush = new LinearGradientBrush(r, Color.FromArgb(64, glowColor),
@@ -546,30 +546,30 @@ namespace Janus.Windows.Ribbon
                 g.FillRectangle(glowBrush, r.Right - 2, r.Y + 2, 1, r.Height - 2);
                 glowBrush.Dispose();
 
-                DrawGradientLine(g, ml.Right, ml.Y + 3, ml.Bottom - 2,
+                DrawGradientLine(g, areaBounds.Right, areaBounds.Y + 3, areaBounds.Bottom - 2,
                     Color.FromArgb(120, borderColor2007Light), Color.FromArgb(150, borderColor2007Light));
-                DrawGradientLine(g, ml.Right + 1, ml.Y + 5, ml.Bottom - 1,
+                DrawGradientLine(g, areaBounds.Right + 1, areaBounds.Y + 5, areaBounds.Bottom - 1,
                     Color.FromArgb(50, borderColor2007Light), Color.FromArgb(100, borderColor2007Light));
-                DrawGradientLine(g, ml.X, ml.Y + 3, ml.Bottom - 2,
+                DrawGradientLine(g, areaBounds.X, areaBounds.Y + 3, areaBounds.Bottom - 2,
                     Color.FromArgb(50, borderColor2007Light), Color.FromArgb(100, borderColor2007Light));
-                DrawGradientLine(g, ml.X - 1, ml.Y + 5, ml.Bottom - 1,
+                DrawGradientLine(g, areaBounds.X - 1, areaBounds.Y + 5, areaBounds.Bottom - 1,
                     Color.FromArgb(50, borderColor2007Light), Color.FromArgb(100, borderColor2007Light));
 
-                r = new Rectangle(ml.Right, ml.Y + 4, 2, ml.Height - 5);
+                r = new Rectangle(areaBounds.Right, areaBounds.Y + 4, 2, areaBounds.Height - 5);
                 LinearGradientBrush sideBrush = new LinearGradientBrush(r, Color.FromArgb(60, glowColor),
                     Color.FromArgb(140, glowColor), LinearGradientMode.Vertical);
                 sideBrush.SetSigmaBellShape(0.5f);
                 g.FillRectangle(sideBrush, r);
-                r = new Rectangle(ml.X - 1, r.Y, r.Width, r.Height);
+                r = new Rectangle(areaBounds.X - 1, r.Y, r.Width, r.Height);
                 g.FillRectangle(sideBrush, r);
                 sideBrush.Dispose();
             }
             else
             {
                 g.SmoothingMode = SmoothingMode.None;
-                DrawGradientLine(g, ml.Right, ml.Y + 3, ml.Bottom - 2,
+                DrawGradientLine(g, areaBounds.Right, areaBounds.Y + 3, areaBounds.Bottom - 2,
                     Color.FromArgb(80, borderColor2007Light), Color.FromArgb(110, borderColor2007Light));
-                DrawGradientLine(g, ml.Right + 1, ml.Y + 5, ml.Bottom - 1,
+                DrawGradientLine(g, areaBounds.Right + 1, areaBounds.Y + 5, areaBounds.Bottom - 1,
                     Color.FromArgb(30, borderColor2007Light), Color.FromArgb(80, borderColor2007Light));
             }
 
@@ -581,7 +581,7 @@ namespace Janus.Windows.Ribbon
         private void DrawActiveTabBack(Graphics graphics, RibbonColors colorScheme)
         {
             SmoothingMode oldMode = graphics.SmoothingMode;
-            Rectangle rect = ml;
+            Rectangle rect = areaBounds;
             rect.Height += 1;
             Rectangle rect2 = rect;
             rect2.Inflate(-1, 0);
@@ -686,7 +686,7 @@ namespace Janus.Windows.Ribbon
         private void DrawSelectedTabBack(Graphics g, RibbonColors colorScheme)
         {
             SmoothingMode oldMode = g.SmoothingMode;
-            Rectangle rect = ml;
+            Rectangle rect = areaBounds;
             rect.Height += 1;
             Rectangle rect2 = rect;
             rect2.Inflate(-1, -1);

@@ -69,10 +69,10 @@ namespace Janus.Windows.Ribbon
             this.scrollLeftButton = new LayoutItem(ribbon);
             this.minimizeButton = new ButtonArea(ribbon);
             this.helpButton = new LayoutItem(ribbon);
-            this.minimizeButton.mn = false;
-            this.helpButton.mn = false;
-            this.scrollLeftButton.mn = false;
-            this.scrollRightButton.mn = false;
+            this.minimizeButton.isShown = false;
+            this.helpButton.isShown = false;
+            this.scrollLeftButton.isShown = false;
+            this.scrollRightButton.isShown = false;
             this.itemsDirty = true;
             this.items = new List<RibbonTabItem>();
         }
@@ -238,7 +238,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.scrollLeftHot = value;
                     this.scrollLeftButton.Hot = value;
-                    this.ribbon.Invalidate(this.scrollLeftButton.ml);
+                    this.ribbon.Invalidate(this.scrollLeftButton.areaBounds);
                     if (value)
                     {
                         if (this.ScrollLeftPushed && (this.scrollTimer == null || !this.scrollTimer.Enabled))
@@ -266,7 +266,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.scrollRightHot = value;
                     this.scrollRightButton.Hot = value;
-                    this.ribbon.Invalidate(this.scrollRightButton.ml);
+                    this.ribbon.Invalidate(this.scrollRightButton.areaBounds);
                     if (value)
                     {
                         if (this.ScrollRightPushed && (this.scrollTimer == null || !this.scrollTimer.Enabled))
@@ -318,7 +318,7 @@ namespace Janus.Windows.Ribbon
                 if (this.helpButton.Hot != value)
                 {
                     this.helpButton.Hot = value;
-                    this.InvalidateButton(this.helpButton.ml);
+                    this.InvalidateButton(this.helpButton.areaBounds);
                 }
             }
         }
@@ -334,7 +334,7 @@ namespace Janus.Windows.Ribbon
                 if (this.helpButton.Pushed != value)
                 {
                     this.helpButton.Pushed = value;
-                    this.InvalidateButton(this.helpButton.ml);
+                    this.InvalidateButton(this.helpButton.areaBounds);
                 }
             }
         }
@@ -350,7 +350,7 @@ namespace Janus.Windows.Ribbon
                 if (this.minimizeButton.Hot != value)
                 {
                     this.minimizeButton.Hot = value;
-                    this.InvalidateButton(this.minimizeButton.ml);
+                    this.InvalidateButton(this.minimizeButton.areaBounds);
                 }
             }
         }
@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon
                 if (this.minimizeButton.Pushed != value)
                 {
                     this.minimizeButton.Pushed = value;
-                    this.InvalidateButton(this.minimizeButton.ml);
+                    this.InvalidateButton(this.minimizeButton.areaBounds);
                 }
             }
         }
@@ -456,7 +456,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (RibbonTabItem item in this.Items)
                 {
-                    if (item.mo)
+                    if (item.clickable)
                     {
                         this.ribbon.SelectedTab = item.Tab;
                         this.ribbon.a((LayoutItem)item);
@@ -472,7 +472,7 @@ namespace Janus.Windows.Ribbon
                 for (int index = this.Items.Count - 1; index >= 0; index--)
                 {
                     RibbonTabItem item = this.Items[index];
-                    if (item.mo)
+                    if (item.clickable)
                     {
                         this.ribbon.SelectedTab = item.Tab;
                         this.ribbon.a((LayoutItem)item);
@@ -546,13 +546,13 @@ namespace Janus.Windows.Ribbon
                         continue;
                     }
 
-                    if (left == -1 || item.ml.Left < left)
+                    if (left == -1 || item.areaBounds.Left < left)
                     {
-                        left = item.ml.Left;
+                        left = item.areaBounds.Left;
                     }
-                    if (item.ml.Right > right)
+                    if (item.areaBounds.Right > right)
                     {
-                        right = item.ml.Right;
+                        right = item.areaBounds.Right;
                     }
                 }
             }
@@ -569,21 +569,21 @@ namespace Janus.Windows.Ribbon
 
         internal System.Drawing.Rectangle GetVisibleBounds(RibbonTabItem item)
         {
-            System.Drawing.Rectangle result = item.ml;
-            if (this.scrollLeftButton.mn && result.X < this.scrollLeftButton.ml.Right)
+            System.Drawing.Rectangle result = item.areaBounds;
+            if (this.scrollLeftButton.isShown && result.X < this.scrollLeftButton.areaBounds.Right)
             {
-                int width = result.Width - (this.scrollLeftButton.ml.Right - result.X);
-                result.X = this.scrollLeftButton.ml.Right;
+                int width = result.Width - (this.scrollLeftButton.areaBounds.Right - result.X);
+                result.X = this.scrollLeftButton.areaBounds.Right;
                 result.Width = width;
             }
-            if (this.scrollRightButton.mn && result.Right > this.scrollRightButton.ml.X)
+            if (this.scrollRightButton.isShown && result.Right > this.scrollRightButton.areaBounds.X)
             {
-                int width2 = result.Width - (result.Right - this.scrollRightButton.ml.X);
+                int width2 = result.Width - (result.Right - this.scrollRightButton.areaBounds.X);
                 result.Width = width2;
             }
-            if (result.Right > this.minimizeButton.ml.X && !this.minimizeButton.ml.IsEmpty)
+            if (result.Right > this.minimizeButton.areaBounds.X && !this.minimizeButton.areaBounds.IsEmpty)
             {
-                int width3 = result.Width - (result.Right - this.minimizeButton.ml.X);
+                int width3 = result.Width - (result.Right - this.minimizeButton.areaBounds.X);
                 result.Width = width3;
             }
             return result;
@@ -665,15 +665,15 @@ namespace Janus.Windows.Ribbon
             if (this.ribbon.HelpButton.Visible)
             {
                 helpBounds = new System.Drawing.Rectangle(right - buttonSize - 1, bounds.Y + (bounds.Height - buttonSize) / 2, buttonSize, buttonSize);
-                this.helpButton.mn = true;
-                this.helpButton.ml = helpBounds;
-                this.helpButton.mo = this.ribbon.HelpButton.Enabled;
+                this.helpButton.isShown = true;
+                this.helpButton.areaBounds = helpBounds;
+                this.helpButton.clickable = this.ribbon.HelpButton.Enabled;
                 tabsWidth -= buttonSize;
                 right -= buttonSize;
             }
             else
             {
-                this.helpButton.mn = false;
+                this.helpButton.isShown = false;
             }
             System.Drawing.Rectangle minimizeBounds;
             if (this.CurrentVisualStyle == VisualStyle.Office2010)
@@ -681,19 +681,19 @@ namespace Janus.Windows.Ribbon
                 if (this.ribbon.AllowMinimize)
                 {
                     minimizeBounds = new System.Drawing.Rectangle(right - buttonSize - 1, bounds.Y + (bounds.Height - buttonSize) / 2, buttonSize, buttonSize);
-                    this.minimizeButton.mn = true;
-                    this.minimizeButton.ml = minimizeBounds;
-                    this.minimizeButton.mo = !this.ribbon.q();
+                    this.minimizeButton.isShown = true;
+                    this.minimizeButton.areaBounds = minimizeBounds;
+                    this.minimizeButton.clickable = !this.ribbon.q();
                     tabsWidth -= buttonSize;
                 }
                 else
                 {
-                    this.minimizeButton.mn = false;
+                    this.minimizeButton.isShown = false;
                 }
             }
             else
             {
-                this.minimizeButton.mn = false;
+                this.minimizeButton.isShown = false;
             }
             this.tabsBounds = new System.Drawing.Rectangle(bounds.X, bounds.Y, tabsWidth, bounds.Height);
             if (this.items.Count == 0)
@@ -710,7 +710,7 @@ namespace Janus.Windows.Ribbon
                 while (enumerator.MoveNext())
                 {
                     RibbonTabItem item = enumerator.Current;
-                    if (item.mn)
+                    if (item.isShown)
                     {
                         item.CalculateFullItemWidth(graphics, format, this.ribbon.Font);
                         totalWidth += item.Width;
@@ -836,7 +836,7 @@ namespace Janus.Windows.Ribbon
                 else
                 {
                     item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((LayoutItem)item).ItemWidth - 5, this.tabsBounds.Height - 2);
-                    x += item.ml.Width + 5;
+                    x += item.areaBounds.Width + 5;
                 }
             }
             this.tabsRight = x - 5;
@@ -846,8 +846,8 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             this.tabsClip = System.Drawing.Rectangle.Empty;
-            this.scrollLeftButton.mn = false;
-            this.scrollRightButton.mn = false;
+            this.scrollLeftButton.isShown = false;
+            this.scrollRightButton.isShown = false;
             this.ScrollRightHot = false;
             this.ScrollLeftHot = false;
             this.MinimizeButtonHot = false;
@@ -871,7 +871,7 @@ namespace Janus.Windows.Ribbon
                 if (!(item is BackstageMenuTabItem))
                 {
                     item.b(x);
-                    x += item.ml.Width + 5;
+                    x += item.areaBounds.Width + 5;
                 }
             }
             if (this.tabsBounds.Right < this.tabsRight)
@@ -880,8 +880,8 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             this.tabsClip = System.Drawing.Rectangle.Empty;
-            this.scrollLeftButton.mn = false;
-            this.scrollRightButton.mn = false;
+            this.scrollLeftButton.isShown = false;
+            this.scrollRightButton.isShown = false;
             this.ScrollRightHot = false;
             this.ScrollLeftHot = false;
             this.MinimizeButtonHot = false;
@@ -895,29 +895,29 @@ namespace Janus.Windows.Ribbon
             int width = this.tabsBounds.Width;
             if (this.ScrollOffset < 0)
             {
-                this.scrollLeftButton.mn = true;
-                this.scrollLeftButton.ml = new System.Drawing.Rectangle(area.X + 1, area.Y + 1, 13, area.Height - 2);
-                left = this.scrollLeftButton.ml.Right;
+                this.scrollLeftButton.isShown = true;
+                this.scrollLeftButton.areaBounds = new System.Drawing.Rectangle(area.X + 1, area.Y + 1, 13, area.Height - 2);
+                left = this.scrollLeftButton.areaBounds.Right;
             }
             else
             {
-                this.scrollLeftButton.mn = false;
+                this.scrollLeftButton.isShown = false;
                 this.ScrollLeftHot = false;
                 if (this.scrollLeftPushed)
                 {
                     this.StopScrollTimer();
                 }
             }
-            if (this.items.Count > 0 && this.items[this.items.Count - 1].ml.Right > area.Right)
+            if (this.items.Count > 0 && this.items[this.items.Count - 1].areaBounds.Right > area.Right)
             {
-                this.scrollRightButton.mn = true;
+                this.scrollRightButton.isShown = true;
                 int buttonX = area.Right - 1 - 13;
-                this.scrollRightButton.ml = new System.Drawing.Rectangle(buttonX, area.Y + 1, 13, area.Height - 2);
-                width = this.scrollRightButton.ml.Left - left;
+                this.scrollRightButton.areaBounds = new System.Drawing.Rectangle(buttonX, area.Y + 1, 13, area.Height - 2);
+                width = this.scrollRightButton.areaBounds.Left - left;
             }
             else
             {
-                this.scrollRightButton.mn = false;
+                this.scrollRightButton.isShown = false;
                 this.ScrollRightHot = false;
                 if (this.scrollRightPushed)
                 {
@@ -933,7 +933,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (RibbonTabItem item in this.items)
                 {
-                    if (item.ml.Contains(x, y))
+                    if (item.areaBounds.Contains(x, y))
                     {
                         return item;
                     }
@@ -985,15 +985,15 @@ namespace Janus.Windows.Ribbon
             {
                 this.ribbon.bgo.Paint(graphics, format, this.ribbon.bes, this.ribbon.Font, this.ribbon.ForeColorDark, System.Drawing.Rectangle.Empty);
             }
-            if (this.minimizeButton.mn)
+            if (this.minimizeButton.isShown)
             {
                 this.PaintMinimizeButton(graphics, this.ribbon.bes);
             }
-            if (this.helpButton.mn)
+            if (this.helpButton.isShown)
             {
                 this.PaintHelpButton(graphics, this.ribbon.bes);
             }
-            if (this.scrollLeftButton.mn)
+            if (this.scrollLeftButton.isShown)
             {
                 if (this.ribbon.VisualStyle == VisualStyle.Office2010)
                 {
@@ -1004,7 +1004,7 @@ namespace Janus.Windows.Ribbon
                     this.PaintScrollLeftButton(graphics, this.ribbon.bes, this.scrollLeftButton);
                 }
             }
-            if (this.scrollRightButton.mn)
+            if (this.scrollRightButton.isShown)
             {
                 if (this.ribbon.VisualStyle == VisualStyle.Office2010)
                 {
@@ -1045,7 +1045,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.ribbon.VisualStyle == VisualStyle.Office2010)
                     {
-                        System.Drawing.Rectangle separatorBounds = new System.Drawing.Rectangle(item.ml.Right, item.ml.Top, 3, item.ml.Height);
+                        System.Drawing.Rectangle separatorBounds = new System.Drawing.Rectangle(item.areaBounds.Right, item.areaBounds.Top, 3, item.areaBounds.Height);
                         LinearGradientBrush highlightBrush = new LinearGradientBrush(separatorBounds, Color.FromArgb(0xF, Color.White), Color.FromArgb(0x56, Color.White), LinearGradientMode.Vertical);
                         Blend blend = new Blend(3);
                         var positions = new float[3];
@@ -1060,8 +1060,8 @@ namespace Janus.Windows.Ribbon
                         Pen highlightPen = new Pen(highlightBrush);
                         separatorBrush = new LinearGradientBrush(separatorBounds, Color.FromArgb(0xB2, this.ribbon.bes.dh), this.ribbon.bes.dh, LinearGradientMode.Vertical);
                         separatorPen = new Pen(separatorBrush);
-                        graphics.DrawLine(separatorPen, item.ml.Right + 1, item.ml.Top, item.ml.Right + 1, item.ml.Bottom - 1);
-                        graphics.DrawLine(highlightPen, item.ml.Right + 2, item.ml.Top, item.ml.Right + 2, item.ml.Bottom - 1);
+                        graphics.DrawLine(separatorPen, item.areaBounds.Right + 1, item.areaBounds.Top, item.areaBounds.Right + 1, item.areaBounds.Bottom - 1);
+                        graphics.DrawLine(highlightPen, item.areaBounds.Right + 2, item.areaBounds.Top, item.areaBounds.Right + 2, item.areaBounds.Bottom - 1);
                         highlightBrush.Dispose();
                         highlightPen.Dispose();
                         separatorPen.Dispose();
@@ -1073,13 +1073,13 @@ namespace Janus.Windows.Ribbon
                     {
                         if (separatorPen == null)
                         {
-                            separatorBrush = new LinearGradientBrush(new Point(item.ml.Right + 3, item.ml.Top - 2), new Point(item.ml.Right + 3, item.ml.Top + 5), Color.FromArgb(0x50, this.ribbon.bes.dh), this.ribbon.bes.dh);
+                            separatorBrush = new LinearGradientBrush(new Point(item.areaBounds.Right + 3, item.areaBounds.Top - 2), new Point(item.areaBounds.Right + 3, item.areaBounds.Top + 5), Color.FromArgb(0x50, this.ribbon.bes.dh), this.ribbon.bes.dh);
                             separatorPen = new Pen(separatorBrush);
                         }
-                        graphics.DrawLine(separatorPen, item.ml.Right + 3, this.Bounds.Top, item.ml.Right + 3, this.Bounds.Top + 5);
+                        graphics.DrawLine(separatorPen, item.areaBounds.Right + 3, this.Bounds.Top, item.areaBounds.Right + 3, this.Bounds.Top + 5);
                         using (Pen linePen = new Pen(this.ribbon.bes.dh))
                         {
-                            graphics.DrawLine(linePen, item.ml.Right + 3, item.ml.Top + 4, item.ml.Right + 3, item.ml.Bottom - 1);
+                            graphics.DrawLine(linePen, item.areaBounds.Right + 3, item.areaBounds.Top + 4, item.areaBounds.Right + 3, item.areaBounds.Bottom - 1);
                         }
                     }
                 }
@@ -1114,16 +1114,16 @@ namespace Janus.Windows.Ribbon
         {
             foreach (ContextualTabGroupItem group in this.ribbon.bfz.contextualTabs)
             {
-                var groupArea = new System.Drawing.Rectangle(group.ml.X, this.Bounds.Y, group.ml.Width, this.Bounds.Height + 2);
+                var groupArea = new System.Drawing.Rectangle(group.areaBounds.X, this.Bounds.Y, group.areaBounds.Width, this.Bounds.Height + 2);
                 if (groupArea.Width <= 0 || groupArea.Height <= 0)
                 {
                     continue;
                 }
-                if (!group.mn)
+                if (!group.isShown)
                 {
                     continue;
                 }
-                System.Drawing.Rectangle groupBounds = group.ml;
+                System.Drawing.Rectangle groupBounds = group.areaBounds;
                 if (this.CurrentVisualStyle == VisualStyle.Office2007)
                 {
                     System.Drawing.Brush brush = new LinearGradientBrush(groupArea, Color.FromArgb(0x7F, this.ribbon.bes.dH), Color.Transparent, LinearGradientMode.Vertical);
@@ -1219,15 +1219,15 @@ namespace Janus.Windows.Ribbon
 
         private void PaintHelpButton(Graphics graphics, RibbonColors colors)
         {
-            if (this.helpButton.mo)
+            if (this.helpButton.clickable)
             {
                 if (this.HelpButtonPushed && this.HelpButtonHot)
                 {
-                    DrawingHelper.a(graphics, this.helpButton.ml, colors, true);
+                    DrawingHelper.a(graphics, this.helpButton.areaBounds, colors, true);
                 }
                 else if (this.HelpButtonHot)
                 {
-                    DrawingHelper.e(graphics, this.helpButton.ml, colors, true);
+                    DrawingHelper.e(graphics, this.helpButton.areaBounds, colors, true);
                 }
             }
             System.Drawing.Image image = this.ribbon.HelpButton.Image;
@@ -1238,7 +1238,7 @@ namespace Janus.Windows.Ribbon
                 int height = 16;
                 CompositingQuality compositingQuality = graphics.CompositingQuality;
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
-                System.Drawing.Rectangle dstRect = new System.Drawing.Rectangle(this.helpButton.ml.X + (this.helpButton.ml.Width - width) / 2, this.helpButton.ml.Y + (this.helpButton.ml.Height - height) / 2, width, height);
+                System.Drawing.Rectangle dstRect = new System.Drawing.Rectangle(this.helpButton.areaBounds.X + (this.helpButton.areaBounds.Width - width) / 2, this.helpButton.areaBounds.Y + (this.helpButton.areaBounds.Height - height) / 2, width, height);
                 RibbonUtilities.CommandButtonDrawImage(graphics, this.ribbon.HelpButton, this.ribbon.LargeImageList, this.ribbon.ImageList, dstRect, CommandSizeStyle.Small, this.IsGlassMode, colors);
                 graphics.CompositingQuality = compositingQuality;
             }
@@ -1246,19 +1246,19 @@ namespace Janus.Windows.Ribbon
 
         private void PaintMinimizeButton(Graphics graphics, RibbonColors colors)
         {
-            if (this.minimizeButton.mo)
+            if (this.minimizeButton.clickable)
             {
                 if (this.MinimizeButtonPushed && this.MinimizeButtonHot)
                 {
-                    DrawingHelper.a(graphics, this.minimizeButton.ml, colors, true);
+                    DrawingHelper.a(graphics, this.minimizeButton.areaBounds, colors, true);
                 }
                 else if (this.MinimizeButtonHot)
                 {
-                    DrawingHelper.e(graphics, this.minimizeButton.ml, colors, true);
+                    DrawingHelper.e(graphics, this.minimizeButton.areaBounds, colors, true);
                 }
                 System.Drawing.Image image;
-                int width = this.minimizeButton.ml.Width - 11;
-                int height = this.minimizeButton.ml.Height - 11;
+                int width = this.minimizeButton.areaBounds.Width - 11;
+                int height = this.minimizeButton.areaBounds.Height - 11;
                 if (this.ribbon.Minimized)
                 {
                     if (this.ribbon.ChildMenu != null)
@@ -1276,7 +1276,7 @@ namespace Janus.Windows.Ribbon
                 {
                     image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.d());
                 }
-                System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.ml.X + (this.minimizeButton.ml.Width - width) / 2, this.minimizeButton.ml.Y + (this.minimizeButton.ml.Height - height) / 2, width, height);
+                System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.areaBounds.X + (this.minimizeButton.areaBounds.Width - width) / 2, this.minimizeButton.areaBounds.Y + (this.minimizeButton.areaBounds.Height - height) / 2, width, height);
                 if (image != null)
                 {
                     graphics.DrawImage(image, destRect);
@@ -1287,7 +1287,7 @@ namespace Janus.Windows.Ribbon
         private void PaintScrollButtonOffice2010(Graphics graphics, RibbonColors colors, ButtonArea button, bool left)
         {
             BorderFlags flag = BorderFlags.All;
-            System.Drawing.Rectangle rectangle = button.ml;
+            System.Drawing.Rectangle rectangle = button.areaBounds;
             rectangle.Width--;
             if (left)
             {
@@ -1302,7 +1302,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (button.Pushed)
                 {
-                    System.Drawing.Rectangle rect = button.ml;
+                    System.Drawing.Rectangle rect = button.areaBounds;
                     rect.Inflate(-1, -1);
                     System.Drawing.Brush brush = new SolidBrush(colors.aZ);
                     graphics.FillRectangle(brush, rect);
@@ -1341,7 +1341,7 @@ namespace Janus.Windows.Ribbon
                     {
                         return;
                     }
-                    System.Drawing.Rectangle rect2 = button.ml;
+                    System.Drawing.Rectangle rect2 = button.areaBounds;
                     rect2.Inflate(-1, -1);
                     System.Drawing.Brush brush2 = new SolidBrush(colors.aM);
                     graphics.FillRectangle(brush2, rect2);
@@ -1384,15 +1384,15 @@ namespace Janus.Windows.Ribbon
             r2.Inflate(-1, -1);
             if (!left)
             {
-                DrawingHelper.b(graphics, r2, 1, button.mo, colors.aq);
+                DrawingHelper.b(graphics, r2, 1, button.clickable, colors.aq);
                 return;
             }
-            DrawingHelper.b(graphics, r2, -1, button.mo, colors.aq);
+            DrawingHelper.b(graphics, r2, -1, button.clickable, colors.aq);
         }
 
         private void PaintScrollRightButton(Graphics graphics, RibbonColors colors, ButtonArea button)
         {
-            System.Drawing.Rectangle bounds = button.ml;
+            System.Drawing.Rectangle bounds = button.areaBounds;
             if (bounds.Height <= 0 || bounds.Width <= 0)
             {
                 return;
@@ -1478,7 +1478,7 @@ namespace Janus.Windows.Ribbon
             pen = new Pen(brush6);
             graphics.DrawLine(pen, bounds.Right, bounds.Y + 4, bounds.Right, bounds.Bottom - 3);
             graphics.SmoothingMode = smoothingMode;
-            System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(button.ml.X + (button.ml.Width - 3) / 2, button.ml.Y + (button.ml.Height - 5) / 2, 3, 5);
+            System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(button.areaBounds.X + (button.areaBounds.Width - 3) / 2, button.areaBounds.Y + (button.areaBounds.Height - 5) / 2, 3, 5);
             Color startColor = colors.dB;
             Color endColor = colors.dC;
             rect3.X--;
@@ -1499,7 +1499,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintScrollLeftButton(Graphics graphics, RibbonColors colors, ButtonArea button)
         {
-            System.Drawing.Rectangle bounds = button.ml;
+            System.Drawing.Rectangle bounds = button.areaBounds;
             if (bounds.Height <= 0 || bounds.Width <= 0)
             {
                 return;
@@ -1588,7 +1588,7 @@ namespace Janus.Windows.Ribbon
             pen = new Pen(brush6);
             graphics.DrawLine(pen, bounds.X - 1, bounds.Y + 4, bounds.X - 1, bounds.Bottom - 4);
             graphics.SmoothingMode = smoothingMode;
-            System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(button.ml.X + (button.ml.Width - 3) / 2, button.ml.Y + (button.ml.Height - 5) / 2, 3, 5);
+            System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(button.areaBounds.X + (button.areaBounds.Width - 3) / 2, button.areaBounds.Y + (button.areaBounds.Height - 5) / 2, 3, 5);
             Color startColor = colors.dB;
             Color endColor = colors.dC;
             rect3.X--;
@@ -1609,19 +1609,19 @@ namespace Janus.Windows.Ribbon
 
         public HitTest GetHitTest(int x, int y)
         {
-            if (this.scrollRightButton.mn && this.scrollRightButton.ml.Contains(x, y))
+            if (this.scrollRightButton.isShown && this.scrollRightButton.areaBounds.Contains(x, y))
             {
                 return HitTest.TabScrollButton;
             }
-            if (this.scrollLeftButton.mn && this.scrollLeftButton.ml.Contains(x, y))
+            if (this.scrollLeftButton.isShown && this.scrollLeftButton.areaBounds.Contains(x, y))
             {
                 return HitTest.TabScrollButton;
             }
-            if (this.helpButton.mn && this.helpButton.ml.Contains(x, y))
+            if (this.helpButton.isShown && this.helpButton.areaBounds.Contains(x, y))
             {
                 return HitTest.HelpButton;
             }
-            if (this.minimizeButton.mn && this.minimizeButton.ml.Contains(x, y))
+            if (this.minimizeButton.isShown && this.minimizeButton.areaBounds.Contains(x, y))
             {
                 return HitTest.MinimizeRibbonButton;
             }
@@ -1678,26 +1678,26 @@ namespace Janus.Windows.Ribbon
                     this.mouseCaptured = true;
                     return true;
                 }
-                if (this.scrollRightButton.mn && this.scrollRightButton.ml.Contains(e.X, e.Y))
+                if (this.scrollRightButton.isShown && this.scrollRightButton.areaBounds.Contains(e.X, e.Y))
                 {
                     this.ScrollRightPushed = true;
                     this.mouseCaptured = true;
                     return true;
                 }
-                if (this.scrollLeftButton.mn && this.scrollLeftButton.ml.Contains(e.X, e.Y))
+                if (this.scrollLeftButton.isShown && this.scrollLeftButton.areaBounds.Contains(e.X, e.Y))
                 {
                     this.ScrollLeftPushed = true;
                     this.mouseCaptured = true;
                     return true;
                 }
-                if (this.helpButton.mn && this.helpButton.mo && this.helpButton.ml.Contains(e.X, e.Y))
+                if (this.helpButton.isShown && this.helpButton.clickable && this.helpButton.areaBounds.Contains(e.X, e.Y))
                 {
                     this.HelpButtonPushed = true;
                     this.mouseCaptured = true;
                     this.pressedItem = this.helpButton;
                     return true;
                 }
-                if (this.minimizeButton.mn && this.minimizeButton.ml.Contains(e.X, e.Y))
+                if (this.minimizeButton.isShown && this.minimizeButton.areaBounds.Contains(e.X, e.Y))
                 {
                     this.MinimizeButtonPushed = true;
                     this.mouseCaptured = true;
@@ -1795,11 +1795,11 @@ namespace Janus.Windows.Ribbon
                 {
                     this.controlBox.ProcessMouseUp(e);
                 }
-                if (this.minimizeButton == this.pressedItem && this.minimizeButton.ml.Contains(e.X, e.Y))
+                if (this.minimizeButton == this.pressedItem && this.minimizeButton.areaBounds.Contains(e.X, e.Y))
                 {
                     this.ribbon.Minimized = !this.ribbon.Minimized;
                 }
-                if (this.helpButton == this.pressedItem && this.helpButton.ml.Contains(e.X, e.Y))
+                if (this.helpButton == this.pressedItem && this.helpButton.areaBounds.Contains(e.X, e.Y))
                 {
                     this.ribbon.HelpButton.InvokeOnClick();
                 }
@@ -1832,9 +1832,9 @@ namespace Janus.Windows.Ribbon
                     this.ScrollLeftHot = false;
                     return true;
                 }
-                if (this.scrollRightButton.mn)
+                if (this.scrollRightButton.isShown)
                 {
-                    System.Drawing.Rectangle hitArea = this.scrollRightButton.ml;
+                    System.Drawing.Rectangle hitArea = this.scrollRightButton.areaBounds;
                     hitArea.Inflate(1, 1);
                     if (hitArea.Contains(location.X, location.Y))
                     {
@@ -1846,9 +1846,9 @@ namespace Janus.Windows.Ribbon
                     }
                     this.ScrollRightHot = false;
                 }
-                if (this.scrollLeftButton.mn)
+                if (this.scrollLeftButton.isShown)
                 {
-                    System.Drawing.Rectangle hitArea2 = this.scrollLeftButton.ml;
+                    System.Drawing.Rectangle hitArea2 = this.scrollLeftButton.areaBounds;
                     hitArea2.Inflate(1, 1);
                     if (hitArea2.Contains(location.X, location.Y))
                     {
@@ -1860,11 +1860,11 @@ namespace Janus.Windows.Ribbon
                     }
                     this.ScrollLeftHot = false;
                 }
-                if (this.helpButton.mn)
+                if (this.helpButton.isShown)
                 {
-                    System.Drawing.Rectangle hitArea3 = this.helpButton.ml;
+                    System.Drawing.Rectangle hitArea3 = this.helpButton.areaBounds;
                     hitArea3.Inflate(1, 1);
-                    if (this.helpButton.mo && hitArea3.Contains(location.X, location.Y))
+                    if (this.helpButton.clickable && hitArea3.Contains(location.X, location.Y))
                     {
                         this.HotItem = null;
                         this.MinimizeButtonHot = false;
@@ -1873,9 +1873,9 @@ namespace Janus.Windows.Ribbon
                     }
                     this.HelpButtonHot = false;
                 }
-                if (this.minimizeButton.mn)
+                if (this.minimizeButton.isShown)
                 {
-                    System.Drawing.Rectangle hitArea4 = this.minimizeButton.ml;
+                    System.Drawing.Rectangle hitArea4 = this.minimizeButton.areaBounds;
                     hitArea4.Inflate(1, 1);
                     if (hitArea4.Contains(location.X, location.Y))
                     {

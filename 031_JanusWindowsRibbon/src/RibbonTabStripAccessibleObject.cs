@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (RibbonTabItem item in this.tabRow.Items)
                 {
-                    if (item.mn)
+                    if (item.isShown)
                     {
                         children.Add(item.AccessibilityObject);
                     }

@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.controlBoxButton.ml;
+                return this.controlBoxButton.areaBounds;
             }
         }
         public int TopBorderHeight
@@ -373,7 +373,7 @@ namespace Janus.Windows.Ribbon
         }
         public bool HandleMouseMove(Point point)
         {
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 if (this.quickAccessToolbar != null)
                 {
@@ -413,7 +413,7 @@ namespace Janus.Windows.Ribbon
             {
                 return this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
             }
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 return true;
             }
@@ -421,7 +421,7 @@ namespace Janus.Windows.Ribbon
         }
         public bool HandleDoubleClick(Point point)
         {
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 if (!this.ribbon.IsInDesignMode && this.ribbon.ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.CloseForm && this.ribbon.GetHookForm() != null)
                 {
@@ -443,7 +443,7 @@ namespace Janus.Windows.Ribbon
             {
                 return this.ribbon != null && this.ribbon.o() == ControlBoxMode.ControlBoxButton;
             }
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 this.PushedButton = (ButtonArea)this.controlBoxButton;
                 this.ribbon.ax();
@@ -460,7 +460,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator.MoveNext())
                     {
                         ContextualTabGroupItem current = enumerator.Current;
-                        if (current.ml.Contains(point))
+                        if (current.areaBounds.Contains(point))
                         {
                             return true;
                         }
@@ -476,7 +476,7 @@ namespace Janus.Windows.Ribbon
             {
                 return false;
             }
-            if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 this.ribbon.ShowQuickCustomizeMenu(null);
                 return true;
@@ -495,7 +495,7 @@ namespace Janus.Windows.Ribbon
                         while (enumerator.MoveNext())
                         {
                             ContextualTabGroupItem current = enumerator.Current;
-                            if (current.ml.Contains(point))
+                            if (current.areaBounds.Contains(point))
                             {
                                 foreach (RibbonTab tab in current.ContextualTab.Tabs)
                                 {
@@ -517,7 +517,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                 }
-                if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+                if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
                 {
                     return true;
                 }
@@ -615,11 +615,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.x())
                 {
-                    this.controlBoxButton.ml = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 else
                 {
-                    this.controlBoxButton.ml = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 this.iconBounds = Rectangle.Empty;
             }
@@ -666,19 +666,19 @@ namespace Janus.Windows.Ribbon
             }
             if (MinimizeButton != null)
             {
-                availableWidth -= MinimizeButton.ml.Width;
+                availableWidth -= MinimizeButton.areaBounds.Width;
             }
             if (MaximizeButton != null)
             {
-                availableWidth -= MaximizeButton.ml.Width;
+                availableWidth -= MaximizeButton.areaBounds.Width;
             }
             if (CloseButton != null)
             {
-                availableWidth -= CloseButton.ml.Width;
+                availableWidth -= CloseButton.areaBounds.Width;
             }
             if (HelpButton != null)
             {
-                availableWidth -= HelpButton.ml.Width;
+                availableWidth -= HelpButton.areaBounds.Width;
             }
             int quickAccessLeft = left;
             if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
@@ -743,7 +743,7 @@ namespace Janus.Windows.Ribbon
                     Rectangle tabBounds = this.ribbon.a(g, current.ContextualTab);
                     if (tabBounds.IsEmpty)
                     {
-                        current.mn = false;
+                        current.isShown = false;
                     }
                     else
                     {
@@ -801,12 +801,12 @@ namespace Janus.Windows.Ribbon
                         }
                         if (tabBounds.Width <= 0)
                         {
-                            current.ml = Rectangle.Empty;
-                            current.mn = false;
+                            current.areaBounds = Rectangle.Empty;
+                            current.isShown = false;
                         }
                         else
                         {
-                            current.mn = true;
+                            current.isShown = true;
                             if (tabsLeft == -1 || tabBounds.X < tabsLeft)
                             {
                                 tabsLeft = tabBounds.X;
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator.MoveNext())
                     {
                         ContextualTabGroupItem current = enumerator.Current;
-                        if (current.mn)
+                        if (current.isShown)
                         {
                             current.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, Color.White, Rectangle.Empty);
                         }
@@ -1236,28 +1236,28 @@ namespace Janus.Windows.Ribbon
         {
             if (button == null || button == this.CloseButton)
             {
-                if (this.CloseButton != null && this.CloseButton.mn)
+                if (this.CloseButton != null && this.CloseButton.isShown)
                 {
                     PaintCloseButton(g);
                 }
             }
             if (button == null || button == MaximizeButton)
             {
-                if (MaximizeButton != null && MaximizeButton.mn)
+                if (MaximizeButton != null && MaximizeButton.isShown)
                 {
                     PaintMaximizeButton(g);
                 }
             }
             if (button == null || button == MinimizeButton)
             {
-                if (MinimizeButton != null && MinimizeButton.mn)
+                if (MinimizeButton != null && MinimizeButton.isShown)
                 {
                     PaintMinimizeButton(g);
                 }
             }
             if (button == null || button == HelpButton)
             {
-                if (HelpButton != null && HelpButton.mn)
+                if (HelpButton != null && HelpButton.isShown)
                 {
                     PaintHelpButton(g);
                 }
@@ -1265,11 +1265,11 @@ namespace Janus.Windows.Ribbon
         }
         private void PaintHelpButton(Graphics g)
         {
-            if (HelpButton.ml.Width <= 0 || HelpButton.ml.Height <= 0)
+            if (HelpButton.areaBounds.Width <= 0 || HelpButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = HelpButton.ml;
+            Rectangle buttonBounds = HelpButton.areaBounds;
             if (!ribbon.aB())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
@@ -1285,11 +1285,11 @@ namespace Janus.Windows.Ribbon
         }
         private void PaintMaximizeButton(Graphics g)
         {
-            if (MaximizeButton.ml.Width <= 0 || MaximizeButton.ml.Height <= 0)
+            if (MaximizeButton.areaBounds.Width <= 0 || MaximizeButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = MaximizeButton.ml;
+            Rectangle buttonBounds = MaximizeButton.areaBounds;
             if (!ribbon.aB())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
@@ -1302,7 +1302,7 @@ namespace Janus.Windows.Ribbon
                     DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
                 }
-                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
@@ -1311,15 +1311,15 @@ namespace Janus.Windows.Ribbon
                 DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;
             }
-            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
         }
         private void PaintMinimizeButton(Graphics g)
         {
-            if (MinimizeButton.ml.Width <= 0 || MinimizeButton.ml.Height <= 0)
+            if (MinimizeButton.areaBounds.Width <= 0 || MinimizeButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = MinimizeButton.ml;
+            Rectangle buttonBounds = MinimizeButton.areaBounds;
             if (!ribbon.aB())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
@@ -1327,19 +1327,19 @@ namespace Janus.Windows.Ribbon
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
         }
         private void PaintCloseButton(Graphics g)
         {
-            if (this.CloseButton.ml.Width <= 0 || this.CloseButton.ml.Height <= 0)
+            if (this.CloseButton.areaBounds.Width <= 0 || this.CloseButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = this.CloseButton.ml;
+            Rectangle buttonBounds = this.CloseButton.areaBounds;
             if (!ribbon.aB())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);

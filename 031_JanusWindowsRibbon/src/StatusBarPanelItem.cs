@@ -99,10 +99,10 @@ namespace Janus.Windows.Ribbon
 
 		public override void ComputeLayout(Graphics g, RibbonTextRenderer textRenderer, int left, int top, int width, int itemHeight)
 		{
-			this.ml = new Rectangle(left, top, width, itemHeight);
+			this.areaBounds = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
 			{
-				if (mv)
+				if (drawsImage)
 				{
 					textRenderer.Alignment = StringAlignment.Near;
 
@@ -126,15 +126,15 @@ namespace Janus.Windows.Ribbon
 					itemImageHeight = this.SmallItemSize.Height;
 					imgBounds = SmallItemSize;
 
-					Rectangle textBounds = this.ml;
+					Rectangle textBounds = this.areaBounds;
 
 					int aNewx = RibbonUtilities.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
-					c = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
-					mm = textBounds;
+					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
+					textAreaBounds = textBounds;
 				}
 				else
 				{
-					this.mm = new Rectangle(left + 2, top, width - 4, itemHeight);
+					this.textAreaBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
 				}
 			}
 
@@ -179,23 +179,23 @@ namespace Janus.Windows.Ribbon
 			{
 				if (hot || selected || pushed)
 				{
-					DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
+					DrawButtonBackground(g, this.areaBounds, colorScheme, this.SizeStyle, hot, selected, pushed);
 				}
 			}
 
 			// Draw Text.
 			if (this.UseTopText)
 			{
-				Rectangle txtBounds = this.mm;
+				Rectangle txtBounds = this.textAreaBounds;
 				textRenderer.Alignment = StringAlignment.Center;
 				textRenderer.ShowHotkeyPrefix = false;
 				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
 			}
 
 			// Draw image.
-			if (mv)
+			if (drawsImage)
 			{
-				RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
+				RibbonUtilities.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
 			}
 
 			textRenderer.Alignment = align;

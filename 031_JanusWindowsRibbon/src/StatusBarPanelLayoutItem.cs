@@ -229,16 +229,16 @@ namespace Janus.Windows.Ribbon
 
                 if (x + layoutItem.Width > bounds.Right || x < 0)
                 {
-                    layoutItem.mn = false;
+                    layoutItem.isShown = false;
                     x += layoutItem.Width;
                 }
                 else
                 {
-                    layoutItem.mn = true;
+                    layoutItem.isShown = true;
 
                     layoutItem.ComputeLayout(g, textRenderer, x, bounds.Top + separatorOffset, layoutItem.Width, bounds.Height - separatorOffset - 1);
 
-                    x += layoutItem.ml.Width;
+                    x += layoutItem.areaBounds.Width;
 
                     if (layoutItem is StatusBarPanelItem && i < layoutItems_.Count - 1)
                     {
@@ -271,7 +271,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem layoutItem in layoutItems_)
                 {
-                    if (layoutItem.mn && layoutItem.ml.Contains(x, y))
+                    if (layoutItem.isShown && layoutItem.areaBounds.Contains(x, y))
                     {
                         return layoutItem;
                     }
@@ -375,9 +375,9 @@ namespace Janus.Windows.Ribbon
             {
                 LayoutItem layoutItem = layoutItems_[i];
 
-                if (layoutItem.mn)
+                if (layoutItem.isShown)
                 {
-                    Rectangle layoutItemClipBounds = Rectangle.Intersect(clipBounds, layoutItem.ml);
+                    Rectangle layoutItemClipBounds = Rectangle.Intersect(clipBounds, layoutItem.areaBounds);
 
                     if (layoutItemClipBounds.Width > 0 && layoutItemClipBounds.Height > 0)
                     {
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
 
                     if (layoutItem is StatusBarPanelItem && i < layoutItems_.Count - 1)
                     {
-                        DrawPanelSeparator(g, layoutItem.ml.Right, colorScheme);
+                        DrawPanelSeparator(g, layoutItem.areaBounds.Right, colorScheme);
                     }
                 }
             }

@@ -28,21 +28,21 @@ namespace Janus.Windows.Ribbon
             }
         }
         // The bar's items, customize button, overflow button and bounds are QuickAccessToolbar's items,
-        // customizeItem, popupItem and bounds; an item is shown while its mn is set and ml holds
+        // customizeItem, popupItem and bounds; an item is shown while its isShown is set and areaBounds holds
         // its bounds, as in QuickAccessToolbar.
         public override void Shrink(Graphics g)
         {
-            if (customizeItem != null && customizeItem.mn)
-                customizeItem.mn = false;
+            if (customizeItem != null && customizeItem.isShown)
+                customizeItem.isShown = false;
             if (popupItem == null)
                 popupItem = new QuickAccessOverflowItem(Ribbon, this);
 
             for (int i = items.Count - 1; i >= 0; i--)
             {
                 LayoutItem item = items[i];
-                if(item.mn)
+                if(item.isShown)
                 {
-                    item.mn = false;
+                    item.isShown = false;
                     break;
                 }
             }
@@ -53,9 +53,9 @@ namespace Janus.Windows.Ribbon
 
             foreach (LayoutItem item in items)
             {
-                if (item.mn)
+                if (item.isShown)
                 {
-                    headerWidth += item.ml.Width;
+                    headerWidth += item.areaBounds.Width;
 
                 }
             }
@@ -63,14 +63,14 @@ namespace Janus.Windows.Ribbon
                                  bounds.Height);
             if(headerWidth > 0)
                 headerWidth += 14;
-            if (customizeItem != null && customizeItem.mn)
-                headerWidth += customizeItem.ml.Width;
+            if (customizeItem != null && customizeItem.isShown)
+                headerWidth += customizeItem.areaBounds.Width;
 
             if (popupItem != null)
             {
                 popupItem.CalculateFullItemWidth(g, null, null);
                 popupItem.ComputeLayout(g,null, bounds.X + headerWidth, bounds.Y, popupItem.Width, bounds.Height);
-                headerWidth += popupItem.ml.Width;
+                headerWidth += popupItem.areaBounds.Width;
             }
             bounds.Width = headerWidth;
         }
@@ -131,8 +131,8 @@ namespace Janus.Windows.Ribbon
                 foreach (var item in items)
                 {
                     item.ComputeLayout(g, null, x, y, item.Width, headerHeight);
-                    item.mn = true;
-                    x += item.ml.Width;
+                    item.isShown = true;
+                    x += item.areaBounds.Width;
                 }
                 if (Ribbon.o() == ControlBoxMode.ControlBoxButton)
                     x += 14;
@@ -141,7 +141,7 @@ namespace Janus.Windows.Ribbon
                 if (customizeItem != null)
                 {
                     customizeItem.ComputeLayout(g, null, x, y, customizeItem.Width, headerHeight);
-                    customizeItem.mn =  true;
+                    customizeItem.isShown =  true;
                 }
             }
             else
@@ -153,15 +153,15 @@ namespace Janus.Windows.Ribbon
 
         internal override LayoutItem GetItemAt(Point pt)
         {
-            if (customizeItem != null && customizeItem.mn && customizeItem.ml.Contains(pt))
+            if (customizeItem != null && customizeItem.isShown && customizeItem.areaBounds.Contains(pt))
                 return customizeItem;
-            if (popupItem != null && popupItem.ml.Contains(pt))
+            if (popupItem != null && popupItem.areaBounds.Contains(pt))
                 return popupItem;
             if (items != null)
             {
                 foreach (var item in items)
                 {
-                    if (item.mn && item.ml.Contains(pt))
+                    if (item.isShown && item.areaBounds.Contains(pt))
                         return item;
                 }
             }
@@ -224,16 +224,16 @@ namespace Janus.Windows.Ribbon
 
             foreach (var item in items)
             {
-                if (item.mn)
+                if (item.isShown)
                 {
                     item.Paint(g, textRenderer, colorScheme, Ribbon.Font, Ribbon.ForeColorDark,  clipRectangle);
-                    x += item.ml.Width;
+                    x += item.areaBounds.Width;
                 }
             }
             if (VisualStyle == VisualStyle.Office2010)
                 PaintSeparator(g, colorScheme, x + 2);
 
-            if (customizeItem != null && customizeItem.mn)
+            if (customizeItem != null && customizeItem.isShown)
             {
                 customizeItem.Paint(g, null, colorScheme,null, Color.Empty, clipRectangle);
             }
