@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
 
             Font = parentMenu.Font;
             if (Ribbon != null)
-                superTip = Ribbon.bff;
+                superTip = Ribbon.superTip;
             if (superTip == null)
             {
                 superTip = new JanusSuperTip();

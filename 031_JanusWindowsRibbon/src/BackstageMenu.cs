@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
         [Browsable(false)]
         public CommandCollection Commands
         {
-            get { return ribbon != null ? ribbon.beb : commands; }
+            get { return ribbon != null ? ribbon.backstageCommands : commands; }
         }
         /// <summary>
         /// The backstage tab selected

@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
 				{
 					DrawingHelper.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.a(g, areaBounds, Ribbon.bgo.na, colorScheme);
+				DrawingHelper.a(g, areaBounds, Ribbon.controlBoxButton.na, colorScheme);
 			}
 			else
 			{
@@ -97,9 +97,9 @@ namespace Janus.Windows.Ribbon
 			{
 				Ribbon.Invalidate(Ribbon.bga);
 				Ribbon.Update();
-				if (Ribbon.bfz != null)
+				if (Ribbon.titleBar != null)
 				{
-					Ribbon.bfz.Invalidate(true);
+					Ribbon.titleBar.Invalidate(true);
 				}
 			}
 		}
@@ -107,27 +107,27 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Ribbon.ShowToolTips && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
-				Ribbon.bff.InitialDelay = 900;
+				Ribbon.superTip.InitialDelay = 900;
 				if (Ribbon.SuperTipDelay <= 0)
 				{
-					Ribbon.bff.ShowAlways = true;
+					Ribbon.superTip.ShowAlways = true;
 				}
 				else
 				{
-					Ribbon.bff.ShowAlways = false;
-					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
+					Ribbon.superTip.ShowAlways = false;
+					Ribbon.superTip.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
-				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
-				Ribbon.bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
-				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
-				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
+				Ribbon.superTip.BodyWidth = Ribbon.SuperTipWidth;
+				Ribbon.superTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.superTip.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
+				Ribbon.superTip.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}
 		internal void b()
 		{
 			if (Ribbon != null && !Ribbon.Disposing && !Ribbon.IsDisposed && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
-				Ribbon.bff.HideActiveToolTip();
+				Ribbon.superTip.HideActiveToolTip();
 			}
 		}
 		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)

@@ -601,24 +601,24 @@ namespace Janus.Windows.Ribbon
 
 		void DrawApplicationButton(System.Drawing.Graphics g)
 		{
-			if (Ribbon.bgo != null)
+			if (Ribbon.controlBoxButton != null)
 			{
 				System.Drawing.Rectangle bga = Ribbon.bga;
 				if (Ribbon.p())
 				{
 					bga.Y -= Ribbon.bgq;
 				}
-				if (Ribbon.bgo.Pushed || Ribbon.bgo.a())
+				if (Ribbon.controlBoxButton.Pushed || Ribbon.controlBoxButton.a())
 				{
 					DrawingHelper.b(g, bga, parentMenuColorScheme);
 				}
-				else if ((Ribbon.bgo.Hot || Ribbon.bgo.Active) || Ribbon.bgo.my)
+				else if ((Ribbon.controlBoxButton.Hot || Ribbon.controlBoxButton.Active) || Ribbon.controlBoxButton.my)
 				{
-					if (Ribbon.bgo.na != 255)
+					if (Ribbon.controlBoxButton.na != 255)
 					{
 						DrawingHelper.a(g, bga, parentMenuColorScheme);
 					}
-					DrawingHelper.a(g, bga, Ribbon.bgo.na, parentMenuColorScheme);
+					DrawingHelper.a(g, bga, Ribbon.controlBoxButton.na, parentMenuColorScheme);
 				}
 				else
 				{

@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 			this.form.LocationChanged += new EventHandler(this.OnFormLocationChanged);
             if (this.ribbon != null)
             {
-                this.renderer = this.ribbon.bfz;
+                this.renderer = this.ribbon.titleBar;
             }
             this.SetBorderWidth(RibbonUtilities.SystemFrameBorderSize.Width);
             if (this.GetBorderWidth() < 4)
@@ -556,9 +556,9 @@ namespace Janus.Windows.Ribbon
 		protected RibbonTitleBar
 			GetRenderer()
 		{
-			if (((this.ribbon != null) && (this.ribbon.bfz.FormHandle != IntPtr.Zero)))
+			if (((this.ribbon != null) && (this.ribbon.titleBar.FormHandle != IntPtr.Zero)))
 			{
-				return this.ribbon.bfz;
+				return this.ribbon.titleBar;
 			}
 			return null;
 		}

@@ -372,7 +372,7 @@ namespace Janus.Windows.Ribbon
             bool isEnded = false;
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
-            foreach (LayoutItem item in this.Ribbon.bem.items)
+            foreach (LayoutItem item in this.Ribbon.quickAccessBar.items)
             {
                 if (this.flat.Contains(item))
                 {

@@ -758,7 +758,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.ribbon != null)
             {
-                RibbonTabItem activeTab = this.ribbon.bek.FindItem(this.ribbon.SelectedTab);
+                RibbonTabItem activeTab = this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab);
                 if (activeTab != null)
                 {
                     this.ribbon.a(activeTab);
@@ -819,9 +819,9 @@ namespace Janus.Windows.Ribbon
                     next = popupItem;
                 }
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.controlBoxButton != null)
             {
-                next = this.ribbon.bgo;
+                next = this.ribbon.controlBoxButton;
             }
             else if (this.items.Count > 0)
             {
@@ -858,10 +858,10 @@ namespace Janus.Windows.Ribbon
             {
                 next = (LayoutItem)this.items[index];
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.controlBoxButton != null)
             {
                 // Since index is < 0 => no more items to select.
-                next = this.ribbon.bgo;
+                next = this.ribbon.controlBoxButton;
             }
             else if (this.customizeItem != null && this.customizeItem.isShown)
             {
@@ -890,7 +890,7 @@ namespace Janus.Windows.Ribbon
             {
                 int location = selectedItem.areaBounds.X + selectedItem.areaBounds.Width / 2;
 
-                RibbonTabItem ribbonPage = ribbon.bek.GetItemAt(location, this.ribbon.bek.Bounds.Top + 6);
+                RibbonTabItem ribbonPage = ribbon.tabStrip.GetItemAt(location, this.ribbon.tabStrip.Bounds.Top + 6);
                 if (ribbonPage != null)
                 {
                     this.ribbon.SelectedTab = ribbonPage.Tab;
@@ -899,7 +899,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    ribbon.a(this.ribbon.bek.FindItem(this.ribbon.SelectedTab));
+                    ribbon.a(this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab));
                 }
             }
             return false;
@@ -912,7 +912,7 @@ namespace Janus.Windows.Ribbon
                 if (this.ribbon.Minimized)
                 {
                     int x = selectedItem.areaBounds.X + selectedItem.areaBounds.Width / 2;
-                    RibbonTabItem ribbonItem = this.ribbon.bek.GetItemAt(x, this.ribbon.bek.Bounds.Top + 6);
+                    RibbonTabItem ribbonItem = this.ribbon.tabStrip.GetItemAt(x, this.ribbon.tabStrip.Bounds.Top + 6);
                     if (ribbonItem != null)
                     {
                         this.ribbon.SelectedTab = ribbonItem.Tab;
@@ -921,12 +921,12 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        this.ribbon.a(this.ribbon.bek.FindItem(this.ribbon.SelectedTab));
+                        this.ribbon.a(this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab));
                     }
                 }
-                else if (this.ribbon.bel != null)
+                else if (this.ribbon.tabContent != null)
                 {
-                    this.ribbon.bel.c();
+                    this.ribbon.tabContent.c();
                 }
             }
             return false;

@@ -66,11 +66,11 @@ namespace Janus.Windows.Ribbon
         // (bes), the title bar, the quick access toolbar and the heights are built again.
         internal void UpdateVisualStyle()
         {
-            bfz.ResetFont();
-            bfz.InvalidateLayout();
-            if (bem != null)
+            titleBar.ResetFont();
+            titleBar.InvalidateLayout();
+            if (quickAccessBar != null)
             {
-                bem.Refresh();
+                quickAccessBar.Refresh();
             }
             UpdateHeight();
             InvalidateRibbonLayout();
@@ -126,7 +126,7 @@ namespace Janus.Windows.Ribbon
         // handler extends the glass into the title bar strip.
         internal bool p()
         {
-            return IsCompositionEnabled && bex != null;
+            return IsCompositionEnabled && nonClientAreaHandler != null;
         }
 
         // The form is maximized: its frame lies outside the screen, so the title bar's content
@@ -140,9 +140,9 @@ namespace Janus.Windows.Ribbon
         // The form's caption is painted active.
         internal bool v()
         {
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
-                return bex.IsActive();
+                return nonClientAreaHandler.IsActive();
             }
             Form form = GetHookForm();
             return form == null || form == Form.ActiveForm || form.ContainsFocus;
@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
                     return false;
                 }
             }
-            foreach (RibbonContextualTab contextualTab in bec)
+            foreach (RibbonContextualTab contextualTab in activeContextualTabs)
             {
                 foreach (RibbonTab tab in contextualTab.Tabs)
                 {
@@ -243,12 +243,12 @@ namespace Janus.Windows.Ribbon
         // else in the ribbon's client area; update paints at once.
         internal void g(bool update)
         {
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
-                bex.Refresh(update);
+                nonClientAreaHandler.Refresh(update);
                 return;
             }
-            Invalidate(bfz.Bounds);
+            Invalidate(titleBar.Bounds);
             if (update)
             {
                 Update();
@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
         // was recreated or the system colours changed); update paints at once. hookFrame tells
         // whether a frame handler may hook the form (false in the designer), but this model
         // leaves the frame to the system: no frame handler here handles the form's non-client
-        // messages (NonClientAreaHandler has no WndProc of its own), so bex stays unset, the title bar strip is
+        // messages (NonClientAreaHandler has no WndProc of its own), so nonClientAreaHandler stays unset, the title bar strip is
         // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
         // means computing the heights that depend on it and laying out.
         internal void a(bool hookFrame, bool update)
@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
 
         // The first tab starts right of the round application button when the title bar strip
         // holds it (4 px from the left, aw() wide), else at the ribbon's left edge. The tab row is
-        // laid out before the title bar strip makes the button (bgo) and places it (bga), so the
+        // laid out before the title bar strip makes the button (controlBoxButton) and places it (bga), so the
         // offset follows the mode, not those two.
         internal int FirstTabOffset
         {
@@ -385,33 +385,33 @@ namespace Janus.Windows.Ribbon
         // The bounds of a contextual tab's tabs in the tab row, laid out first when stale.
         internal Rectangle a(Graphics g, RibbonContextualTab contextualTab)
         {
-            if (bek.Bounds.IsEmpty)
+            if (tabStrip.Bounds.IsEmpty)
             {
                 a(g, false);
             }
-            return bek.GetContextualTabBounds(contextualTab);
+            return tabStrip.GetContextualTabBounds(contextualTab);
         }
 
         // The bounds of a tab's header in the tab row as far as it is visible between the scroll
         // buttons; empty while the tab has no header there.
         internal Rectangle GetTabBounds(RibbonTab tab)
         {
-            if (bek.Bounds.IsEmpty)
+            if (tabStrip.Bounds.IsEmpty)
             {
                 using (Graphics g = CreateGraphics())
                 {
                     a(g, false);
                 }
             }
-            RibbonTabItem item = bek.FindItem(tab);
-            return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
+            RibbonTabItem item = tabStrip.FindItem(tab);
+            return item != null ? tabStrip.GetVisibleBounds(item) : Rectangle.Empty;
         }
 
         // The bounds of a command's element on the ribbon: in the selected tab's groups or in the
         // quick access toolbar; empty while the command shows nowhere.
         internal Rectangle GetBounds(CommandBase command)
         {
-            foreach (RibbonGroupItem group in bel.Items)
+            foreach (RibbonGroupItem group in tabContent.Items)
             {
                 if (group.Command == command)
                 {
@@ -428,9 +428,9 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            if (bem != null && bem.items != null)
+            if (quickAccessBar != null && quickAccessBar.items != null)
             {
-                foreach (LayoutItem element in bem.items)
+                foreach (LayoutItem element in quickAccessBar.items)
                 {
                     if (element.Command == command && element.isShown)
                     {
@@ -447,8 +447,8 @@ namespace Janus.Windows.Ribbon
         {
             if (relayOut)
             {
-                bek.InvalidateLayout();
-                bfz.InvalidateContextualTabs();
+                tabStrip.InvalidateLayout();
+                titleBar.InvalidateContextualTabs();
                 InvalidateRibbonLayout();
             }
             else
@@ -485,12 +485,12 @@ namespace Janus.Windows.Ribbon
         // quick access toolbar builds its items (and their images) again.
         internal void ActiveLayoutChanged(bool reloadImages)
         {
-            if (reloadImages && bem != null)
+            if (reloadImages && quickAccessBar != null)
             {
-                bem.Refresh();
+                quickAccessBar.Refresh();
             }
-            bek.InvalidateLayout();
-            bfz.InvalidateContextualTabs();
+            tabStrip.InvalidateLayout();
+            titleBar.InvalidateContextualTabs();
             InvalidateRibbonLayout();
         }
 
@@ -529,12 +529,12 @@ namespace Janus.Windows.Ribbon
         internal void a(Graphics g, bool layoutContent)
         {
             Rectangle client = ClientRectangle;
-            bfz.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !aB() ? _titleBarHeight : 0);
-            if (_invalidateRibbonTabLayout || bek.Bounds.IsEmpty)
+            titleBar.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !aB() ? _titleBarHeight : 0);
+            if (_invalidateRibbonTabLayout || tabStrip.Bounds.IsEmpty)
             {
                 _invalidateRibbonTabLayout = false;
                 Rectangle tabRow = q() ? Rectangle.Empty : new Rectangle(client.X, client.Y + _titleBarHeight, client.Width, _ribbonTabsTop);
-                bek.ComputeLayout(g, tabRow, 0);
+                tabStrip.ComputeLayout(g, tabRow, 0);
             }
             if (layoutContent || _invalidateRibbon)
             {
@@ -542,15 +542,15 @@ namespace Janus.Windows.Ribbon
                 _bodyBounds.Width = client.Width - BodyMargin.Left - BodyMargin.Right;
                 if (!Minimized && SelectedTab != null && _bodyBounds.Width > 0 && _bodyBounds.Height > 0)
                 {
-                    bel.ComputeLayout(g, ContentBounds());
+                    tabContent.ComputeLayout(g, ContentBounds());
                 }
                 else
                 {
-                    bel.Bounds = Rectangle.Empty;
+                    tabContent.Bounds = Rectangle.Empty;
                 }
-                if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
+                if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !aB())
                 {
-                    bem.ComputeLayout(g, client.X, client.Bottom - 26);
+                    quickAccessBar.ComputeLayout(g, client.X, client.Bottom - 26);
                 }
                 System.EventHandler handler = Events[EventLayoutComplete] as System.EventHandler;
                 if (handler != null)
@@ -599,16 +599,16 @@ namespace Janus.Windows.Ribbon
                 {
                     g.DrawRectangle(pen, body.X, body.Y, body.Width - 1, body.Height - 1);
                 }
-                bel.Paint(g, clipRectangle);
+                tabContent.Paint(g, clipRectangle);
             }
-            if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
+            if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !aB())
             {
-                bem.OnPaint(g, colors, clipRectangle);
+                quickAccessBar.OnPaint(g, colors, clipRectangle);
             }
-            bek.Paint(g, clipRectangle);
-            if (!bfz.Bounds.IsEmpty)
+            tabStrip.Paint(g, clipRectangle);
+            if (!titleBar.Bounds.IsEmpty)
             {
-                bfz.Paint(g, v(), true);
+                titleBar.Paint(g, v(), true);
             }
         }
 
@@ -626,14 +626,14 @@ namespace Janus.Windows.Ribbon
             _isPainting = true;
             try
             {
-                if (bhp == null)
+                if (bufferedGraphics == null)
                 {
                     SetBufferedGraphics();
                 }
-                if (bhp != null)
+                if (bufferedGraphics != null)
                 {
                     UpdateBufferedGraphics(ClientRectangle);
-                    bhp.Render(e.Graphics);
+                    bufferedGraphics.Render(e.Graphics);
                 }
                 else
                 {

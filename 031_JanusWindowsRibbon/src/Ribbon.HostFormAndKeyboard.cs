@@ -1,7 +1,7 @@
 /*
  * Connects a Ribbon control to its host form and to keyboard and mouse input. InitializeMembers
  * sets every field to its starting value: it creates the command and tab collections, the
- * JanusSuperTip held in bff and helper objects such as bek and bel, then calls UpdateHeight() and registers
+ * JanusSuperTip held in superTip and helper objects such as tabStrip and tabContent, then calls UpdateHeight() and registers
  * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
  * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
  * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
@@ -57,19 +57,19 @@ namespace Janus.Windows.Ribbon
         internal bool _isPainting;
         internal int _ribbonTabsTop;
         internal int _titleBarHeight;
-        internal CommandCollection bdw;
-        internal CommandCollection bdx;
-        internal ControlBoxMenu bdy;
-        internal RibbonTabCollection bdz;
-        internal RibbonContextualTabCollection bea;
-        internal CommandCollection beb;
-        internal List<RibbonContextualTab> bec;
+        internal CommandCollection quickAccessCommands;
+        internal CommandCollection controlBoxCommands;
+        internal ControlBoxMenu controlBoxMenu;
+        internal RibbonTabCollection tabCollection;
+        internal RibbonContextualTabCollection contextualTabs;
+        internal CommandCollection backstageCommands;
+        internal List<RibbonContextualTab> activeContextualTabs;
         internal Size bed;
-        internal RibbonTabStrip bek;
-        internal RibbonTabContent bel;
+        internal RibbonTabStrip tabStrip;
+        internal RibbonTabContent tabContent;
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
-        internal NonClientAreaHandler bex;
+        internal NonClientAreaHandler nonClientAreaHandler;
         // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
         // the second one on that element, so a double click minimizes the ribbon.
         internal RibbonTabItem bhg;
@@ -78,11 +78,11 @@ namespace Janus.Windows.Ribbon
         // merged into this one.
         internal Ribbon fakeParentRibbon;
         internal Ribbon bfu;
-        internal RibbonTitleBar bfz;
-        internal RibbonTab ber;
-        internal JanusSuperTip bff;
+        internal RibbonTitleBar titleBar;
+        internal RibbonTab selectedTab;
+        internal JanusSuperTip superTip;
         internal bool bfn;
-        internal BuiltInTextList bgf;
+        internal BuiltInTextList builtInTexts;
         internal bool bgr;
         internal bool bhb;
         // Set while the designer's add-command menu is open.
@@ -93,10 +93,10 @@ namespace Janus.Windows.Ribbon
         internal bool bhn;
         internal bool bho;
         internal bool bhq;
-        internal BufferedGraphics bhp;
+        internal BufferedGraphics bufferedGraphics;
         internal int bhr;
-        internal BackstageMenu bhy;
-        internal ButtonCommand bia;
+        internal BackstageMenu backstageMenu;
+        internal ButtonCommand helpButton;
         internal bool bii;
         internal bool bjr;
         internal bool bjv;
@@ -126,22 +126,22 @@ namespace Janus.Windows.Ribbon
         internal Font bhl;
         internal int bhs;
         internal bool bht;
-        internal ControlBoxDoubleClickAction bhu;
-        internal ControlBoxMode bhz;
+        internal ControlBoxDoubleClickAction controlBoxDoubleClickAction;
+        internal ControlBoxMode controlBoxMode;
         internal bool bib;
         internal bool bij;
         internal int bim;
 
         private VisualStyle _visualStyle = VisualStyle.Office2007;
-        internal OfficeScrollBarStyle bin = OfficeScrollBarStyle.Dark;
-        internal OfficeColorScheme bgw = OfficeColorScheme.Default;
-        internal Color bgx = Color.Empty;
+        internal OfficeScrollBarStyle officeScrollBarStyle = OfficeScrollBarStyle.Dark;
+        internal OfficeColorScheme officeColorScheme = OfficeColorScheme.Default;
+        internal Color officeCustomColor = Color.Empty;
         private bool _minimized;
         private int _captionIndent;
         private int _tabRowHeight;
         private object _stateTag;
 
-        internal RibbonLayoutCollection bgi;
+        internal RibbonLayoutCollection layoutCollection;
         private RibbonLayout currentLayout;
         internal bool bif;
         private string settingsKey = "";
@@ -164,8 +164,8 @@ namespace Janus.Windows.Ribbon
         internal bool bhv;
         internal IList<KeyTipItem> bfi;
         internal Form bgc;
-        internal ControlBoxButtonItem bgo;
-        internal QuickAccessToolbar bem;
+        internal ControlBoxButtonItem controlBoxButton;
+        internal QuickAccessToolbar quickAccessBar;
         internal Rectangle bga;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
@@ -244,7 +244,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         [Description("Represents the JanusSuperTip component to show the supertip settings of the commands")]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        public Janus.Windows.Common.JanusSuperTip SuperTipComponent { get { return bff; } }
+        public Janus.Windows.Common.JanusSuperTip SuperTipComponent { get { return superTip; } }
         #endregion
 
         #region Initialization
@@ -261,14 +261,14 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Every other method here relies on the fields set in this method. ShowSuperTip reads bff
-        /// and bhr, the MoveFocus* methods read bek, bel and bfm, and ProcessShortcut walks the
-        /// collections built here. bia is handed to this ribbon before the tab collections exist,
+        /// Every other method here relies on the fields set in this method. ShowSuperTip reads superTip
+        /// and bhr, the MoveFocus* methods read tabStrip, tabContent and bfm, and ProcessShortcut walks the
+        /// collections built here. helpButton is handed to this ribbon before the tab collections exist,
         /// and its image, visibility and hs flag are set only after aI() has run.
         /// </summary>
         private void InitializeMembers()
         {
-            // The Win32NativeMethods.a query runs only when the OS major version is 6 or higher. On older
+            // The Win32NativeMethods.DwmIsCompositionEnabled query runs only when the OS major version is 6 or higher. On older
             // systems bgr is forced to false. In design mode bgr is false whatever the query
             // reports.
             if (Environment.OSVersion.Version.Major >= 6)
@@ -282,49 +282,49 @@ namespace Janus.Windows.Ribbon
                 bgr = false;
             }
             bib = true;
-            bff = new JanusSuperTip();
+            superTip = new JanusSuperTip();
             // Only the delay before a tip appears is fixed here; how long it stays is set per tip
             // in ShowSuperTip from bhr.
-            bff.InitialDelay = 900;
-            bff.Font = Font;
-            bff.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
+            superTip.InitialDelay = 900;
+            superTip.Font = Font;
+            superTip.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
             bhk = global::a.bpk("");
             bhj = global::a.bpk("");
             bhd = Size.Empty;
             bhc = true;
-            bgf = new BuiltInTextList(this);
-            // ShowSuperTip passes bhr to bff as AutoPopDelay. A value of zero or less makes it
+            builtInTexts = new BuiltInTextList(this);
+            // ShowSuperTip passes bhr to superTip as AutoPopDelay. A value of zero or less makes it
             // switch to ShowAlways instead.
             bhr = 9000;
-            bdw = new CommandCollection(this, true);
-            bdx = new CommandCollection(this, true);
+            quickAccessCommands = new CommandCollection(this, true);
+            controlBoxCommands = new CommandCollection(this, true);
             quickAccessCustomizeList = new CommandCollection(this, true);
-            bdy = new ControlBoxMenu(this);
-            bhy = new BackstageMenu(this);
-            // bdw and bdx are built with this ribbon and true. beb is built with bhy as its owner
+            controlBoxMenu = new ControlBoxMenu(this);
+            backstageMenu = new BackstageMenu(this);
+            // quickAccessCommands and controlBoxCommands are built with this ribbon and true. backstageCommands is built with backstageMenu as its owner
             // argument and false as the flag.
-            beb = new CommandCollection(bhy, false);
-            bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
-            bia.SetParentCommand((ICommandContainer)this);
-            bdz = new RibbonTabCollection(this);
-            bea = new RibbonContextualTabCollection(this);
-            bgi = new RibbonLayoutCollection(this);
-            bgw = OfficeColorScheme.Default;
-            bgx = Color.Empty;
+            backstageCommands = new CommandCollection(backstageMenu, false);
+            helpButton = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
+            helpButton.SetParentCommand((ICommandContainer)this);
+            tabCollection = new RibbonTabCollection(this);
+            contextualTabs = new RibbonContextualTabCollection(this);
+            layoutCollection = new RibbonLayoutCollection(this);
+            officeColorScheme = OfficeColorScheme.Default;
+            officeCustomColor = Color.Empty;
             aI();
-            bia.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.g());
-            bia.Visible = false;
-            bia.AllowAddToQuickAccessBar = false;
+            helpButton.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.g());
+            helpButton.Visible = false;
+            helpButton.AllowAddToQuickAccessBar = false;
             bef = 3;
             bed = new Size(16, 16);
             bee = new Size(32, 32);
             bgu = new Size(4, 4);
             ben = true;
             beo = true;
-            bek = new RibbonTabStrip(this);
-            bel = new RibbonTabContent(this, this);
-            bfz = new RibbonTitleBar(this);
-            bec = new List<RibbonContextualTab>();
+            tabStrip = new RibbonTabStrip(this);
+            tabContent = new RibbonTabContent(this, this);
+            titleBar = new RibbonTitleBar(this);
+            activeContextualTabs = new List<RibbonContextualTab>();
             bhi = true;
             bgq = 0;
             beq = 34;
@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon
             bgs = true;
             bgt = true;
             bht = true;
-            bhu = ControlBoxDoubleClickAction.CloseForm;
+            controlBoxDoubleClickAction = ControlBoxDoubleClickAction.CloseForm;
             // UpdateHeight() and the VisualStyleManager registration come last, after every field has its
             // starting value.
             UpdateHeight();
@@ -350,12 +350,12 @@ namespace Janus.Windows.Ribbon
         [DefaultValue(ControlBoxMode.Default)]
         public ControlBoxMode ControlBoxMode
         {
-            get { return bhz; }
+            get { return controlBoxMode; }
             set
             {
-                if (bhz != value)
+                if (controlBoxMode != value)
                 {
-                    bhz = value;
+                    controlBoxMode = value;
                     InvalidateRibbonLayout();
                 }
             }
@@ -367,8 +367,8 @@ namespace Janus.Windows.Ribbon
         {
             if (!showControlBoxButton)
                 return ControlBoxMode.None;
-            if (bhz != ControlBoxMode.Default)
-                return bhz;
+            if (controlBoxMode != ControlBoxMode.Default)
+                return controlBoxMode;
             return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
         }
 
@@ -388,8 +388,8 @@ namespace Janus.Windows.Ribbon
                 if (showControlBoxButton != value)
                 {
                     showControlBoxButton = value;
-                    bek.InvalidateLayout();
-                    bfz.InvalidateLayout();
+                    tabStrip.InvalidateLayout();
+                    titleBar.InvalidateLayout();
                     InvalidateRibbonLayout();
                 }
             }
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
         public BackstageMenu BackstageMenu
         {
-            get { return bhy; }
+            get { return backstageMenu; }
         }
 
         #region Parent form events
@@ -476,38 +476,38 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Acts only when bex exists. It passes the form's new handle, read through GetHookForm(), to
-        /// Win32NativeMethods.b.
+        /// Acts only when nonClientAreaHandler exists. It passes the form's new handle, read through GetHookForm(), to
+        /// Win32NativeMethods.RemoveProp.
         /// </summary>
         private void ParentForm_HandleCreated(object sender, EventArgs e)
         {
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
                 Win32NativeMethods.RemoveProp(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
             }
         }
 
         /// <summary>
-        /// After the host form recreates its handle, key tip mode ends first (a(false)). bex is then either moved to
+        /// After the host form recreates its handle, key tip mode ends first (a(false)). nonClientAreaHandler is then either moved to
         /// the new handle, which ends the method in design mode, or the new handle goes to
-        /// Win32NativeMethods.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
-        /// disposal and when bex is null.
+        /// Win32NativeMethods.RemoveProp and nonClientAreaHandler is disposed. The closing a(!IsInDesignMode, true) runs both after that
+        /// disposal and when nonClientAreaHandler is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
         {
             this.a(false);
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
                 if (IsInDesignMode)
                 {
-                    // The old handle is released before the new one is assigned, so bex is never
+                    // The old handle is released before the new one is assigned, so nonClientAreaHandler is never
                     // left bound to the destroyed window.
-                    bex.ReleaseHandle();
-                    bex.AssignHandle(GetHookForm().Handle);
+                    nonClientAreaHandler.ReleaseHandle();
+                    nonClientAreaHandler.AssignHandle(GetHookForm().Handle);
                     return;
                 }
                 Win32NativeMethods.RemoveProp(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
-                bex.Dispose();
+                nonClientAreaHandler.Dispose();
             }
             this.a(!IsInDesignMode, true);
         }
@@ -524,12 +524,12 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_Deactivate(object sender, EventArgs e)
         {
-            // au() runs on every deactivation, and bex.a(false) runs whenever bex exists. As on
+            // au() runs on every deactivation, and nonClientAreaHandler.a(false) runs whenever nonClientAreaHandler exists. As on
             // LostFocus, a(false) is skipped while d() is non-null.
             au();
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
-                bex.SetActive(false);
+                nonClientAreaHandler.SetActive(false);
             }
             if (ChildMenu == null)
             {
@@ -756,7 +756,7 @@ namespace Janus.Windows.Ribbon
         [Description("Represents the help button shown at the right of the tab row.")]
         public ButtonCommand HelpButton
         {
-            get { return bia; }
+            get { return helpButton; }
         }
 
         /// <summary>
@@ -778,7 +778,7 @@ namespace Janus.Windows.Ribbon
         [Description("The texts the Ribbon shows on its built-in buttons and menus.")]
         public BuiltInTextList BuiltInTexts
         {
-            get { return bgf; }
+            get { return builtInTexts; }
         }
 
         private Font titleBarFont;
@@ -795,7 +795,7 @@ namespace Janus.Windows.Ribbon
             set
             {
                 titleBarFont = value;
-                bfz.ResetFont();
+                titleBar.ResetFont();
                 Invalidate();
             }
         }
@@ -827,8 +827,8 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies what a double click on the application button does.")]
         public ControlBoxDoubleClickAction ControlBoxDoubleClickAction
         {
-            get { return bhu; }
-            set { bhu = value; }
+            get { return controlBoxDoubleClickAction; }
+            set { controlBoxDoubleClickAction = value; }
         }
 
         private bool minimizeOnDoubleClick = true;
@@ -937,7 +937,7 @@ namespace Janus.Windows.Ribbon
         // coordinates, or Rectangle.Empty when no group shows it.
         internal Rectangle GetCommandBounds(CommandBase command)
         {
-            RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
+            RibbonGroupItem group = tabContent != null ? tabContent.FindItem(command) : null;
             if (group == null)
                 return Rectangle.Empty;
             LayoutItem item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
@@ -948,7 +948,7 @@ namespace Janus.Windows.Ribbon
         // ribbon when no group of the selected tab does.
         internal void UpdateCommand(CommandBase command)
         {
-            RibbonGroupItem group = bel != null ? bel.FindItem(command) : null;
+            RibbonGroupItem group = tabContent != null ? tabContent.FindItem(command) : null;
             if (group != null)
                 Invalidate(group.areaBounds);
             else
@@ -975,8 +975,8 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Moves bfr 10 pixels per tick toward the available width, which is the client width minus
-        /// g().Left and g().Right. Once bfr plus bel.a() crosses that width, bfr snaps to it and
-        /// av() runs. Example: 600 available, bel.a() of 0 and bfr at 625. The ticks give 615, then
+        /// g().Left and g().Right. Once bfr plus tabContent.a() crosses that width, bfr snaps to it and
+        /// av() runs. Example: 600 available, tabContent.a() of 0 and bfr at 625. The ticks give 615, then
         /// 605, then 595, which is snapped to 600 before av() is called.
         /// </summary>
         private void AnimationTimer_Tick(object sender, EventArgs e)
@@ -984,7 +984,7 @@ namespace Janus.Windows.Ribbon
             if (bfr > ClientRectangle.Width - g().Left - g().Right)
             {
                 bfr -= 10;
-                if (bfr + bel.a() < ClientRectangle.Width - g().Left - g().Right)
+                if (bfr + tabContent.a() < ClientRectangle.Width - g().Left - g().Right)
                 {
                     bfr = ClientRectangle.Width - g().Left - g().Right;
                     ((Timer)sender).Stop();
@@ -993,7 +993,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 bfr += 10;
-                if (bfr + bel.a() > ClientRectangle.Width - g().Left - g().Right)
+                if (bfr + tabContent.a() > ClientRectangle.Width - g().Left - g().Right)
                 {
                     bfr = ClientRectangle.Width - g().Left - g().Right;
                     ((Timer)sender).Stop();
@@ -1052,7 +1052,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
+        /// Shows or hides a contextual tab after its Active changed: an active one joins activeContextualTabs, the
         /// contextual tabs the tab row and the title bar show; an inactive one leaves it, and when
         /// it held SelectedTab another visible tab is selected.
         /// </summary>
@@ -1060,24 +1060,24 @@ namespace Janus.Windows.Ribbon
         {
             if (contextualTab.Active)
             {
-                if (!bec.Contains(contextualTab))
+                if (!activeContextualTabs.Contains(contextualTab))
                 {
-                    bec.Add(contextualTab);
+                    activeContextualTabs.Add(contextualTab);
                 }
             }
-            else if (bec.Remove(contextualTab) && ber != null && contextualTab.Tabs.Contains(ber))
+            else if (activeContextualTabs.Remove(contextualTab) && selectedTab != null && contextualTab.Tabs.Contains(selectedTab))
             {
                 SelectFirstVisibleTab();
             }
-            bek.InvalidateLayout();
-            bfz.InvalidateContextualTabs();
+            tabStrip.InvalidateLayout();
+            titleBar.InvalidateContextualTabs();
             InvalidateRibbonLayout();
         }
 
         /// <summary>
         /// Acts only on a created control with a non-empty client area, and a delta of zero does
-        /// nothing. A negative delta (wheel turned toward the user) calls bek.SelectNextTab(false), the same
-        /// call MoveFocusNext makes. A positive delta calls bek.SelectPreviousTab(false) unless the tab at index 0
+        /// nothing. A negative delta (wheel turned toward the user) calls tabStrip.SelectNextTab(false), the same
+        /// call MoveFocusNext makes. A positive delta calls tabStrip.SelectPreviousTab(false) unless the tab at index 0
         /// is already selected.
         /// </summary>
         private void ScrollTabs(int delta)
@@ -1086,7 +1086,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (delta < 0)
                 {
-                    bek.SelectNextTab(false);
+                    tabStrip.SelectNextTab(false);
                     return;
                 }
                 if (delta > 0)
@@ -1095,7 +1095,7 @@ namespace Janus.Windows.Ribbon
                     {
                         return;
                     }
-                    bek.SelectPreviousTab(false);
+                    tabStrip.SelectPreviousTab(false);
                 }
             }
         }
@@ -1107,36 +1107,36 @@ namespace Janus.Windows.Ribbon
         [DefaultValue(null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
         public RibbonTab SelectedTab
         {
-            get { return ber; }
+            get { return selectedTab; }
             set
             {
-                if (ber == value)
+                if (selectedTab == value)
                     return;
-                TabCancelEventArgs cancelArgs = new TabCancelEventArgs(ber, value);
+                TabCancelEventArgs cancelArgs = new TabCancelEventArgs(selectedTab, value);
                 OnChangingSelectedTab(cancelArgs);
-                if (cancelArgs.Cancel && ber != null && value != null)
+                if (cancelArgs.Cancel && selectedTab != null && value != null)
                     return;
-                if (ber != null)
-                    ber.SetSelected(false);
-                ber = value;
-                if (ber != null)
+                if (selectedTab != null)
+                    selectedTab.SetSelected(false);
+                selectedTab = value;
+                if (selectedTab != null)
                 {
-                    ber.SetSelected(true);
-                    RibbonContextualTab contextualTab = ber.ParentCommandContainer as RibbonContextualTab;
+                    selectedTab.SetSelected(true);
+                    RibbonContextualTab contextualTab = selectedTab.ParentCommandContainer as RibbonContextualTab;
                     if (contextualTab != null && !contextualTab.Active)
                         contextualTab.Active = true;
                 }
-                if (bek != null)
-                    bek.InvalidateLayout();
+                if (tabStrip != null)
+                    tabStrip.InvalidateLayout();
                 InvalidateRibbonLayout();
-                OnSelectedTabChanged(new TabEventArgs(ber));
+                OnSelectedTabChanged(new TabEventArgs(selectedTab));
             }
         }
 
         /// <summary>
-        /// Searches from the SelectedTab index (when ber is set) to the end, then wraps around from
+        /// Searches from the SelectedTab index (when selectedTab is set) to the end, then wraps around from
         /// 0. Example: five tabs, index 2 selected but hidden, tabs 3 and 4 hidden, so tab 0 is
-        /// chosen. Contextual tabs in bec are searched only when Tabs is empty. SelectedTab becomes
+        /// chosen. Contextual tabs in activeContextualTabs are searched only when Tabs is empty. SelectedTab becomes
         /// null when nothing visible is found.
         /// </summary>
         private void SelectFirstVisibleTab()
@@ -1144,13 +1144,13 @@ namespace Janus.Windows.Ribbon
             if (Tabs.Count > 0)
             {
                 int startIndex = 0;
-                if (ber != null)
+                if (selectedTab != null)
                 {
                     startIndex = SelectedTab.Index;
                 }
-                for (int i = startIndex; i < bdz.Count; i++)
+                for (int i = startIndex; i < tabCollection.Count; i++)
                 {
-                    RibbonTab tab = bdz[i];
+                    RibbonTab tab = tabCollection[i];
                     if (tab.Visible)
                     {
                         SelectedTab = tab;
@@ -1159,9 +1159,9 @@ namespace Janus.Windows.Ribbon
                 }
                 // Reached only when no tab from startIndex onward is visible. It rescans from 0,
                 // including tabs the first loop already checked.
-                for (int i = 0; i < bdz.Count; i++)
+                for (int i = 0; i < tabCollection.Count; i++)
                 {
-                    RibbonTab tab = bdz[i];
+                    RibbonTab tab = tabCollection[i];
                     if (tab.Visible)
                     {
                         SelectedTab = tab;
@@ -1170,9 +1170,9 @@ namespace Janus.Windows.Ribbon
                 }
                 return;
             }
-            if (bec != null && bec.Count > 0)
+            if (activeContextualTabs != null && activeContextualTabs.Count > 0)
             {
-                foreach (RibbonContextualTab contextualTab in bec)
+                foreach (RibbonContextualTab contextualTab in activeContextualTabs)
                 {
                     foreach (RibbonTab tab in contextualTab.Tabs)
                     {
@@ -1219,17 +1219,17 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Each MoveFocus* method starts the same way: ar(), then bfp and bfm are cleared. This
         /// drops a partly typed key tip sequence, and a later KeyTipsBack with bfp null ends in
-        /// a(false). Down is then given to bem when it owns the focused element l(), otherwise to
-        /// the open backstage, otherwise to bel.c.
+        /// a(false). Down is then given to quickAccessBar when it owns the focused element l(), otherwise to
+        /// the open backstage, otherwise to tabContent.c.
         /// </summary>
         private void MoveFocusDown()
         {
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bem != null && bem.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
-                ((ILayoutNavigator)bem).MoveDown(l());
+                ((ILayoutNavigator)quickAccessBar).MoveDown(l());
                 return;
             }
             if (backstageControl != null)
@@ -1237,23 +1237,23 @@ namespace Janus.Windows.Ribbon
                 backstageControl.SelectNextItem();
                 return;
             }
-            bel.c(l());
+            tabContent.c(l());
         }
 
         /// <summary>
-        /// Up follows the same bem-then-backstage order. From a RibbonTabItem element, focus goes to bem only
+        /// Up follows the same quickAccessBar-then-backstage order. From a RibbonTabItem element, focus goes to quickAccessBar only
         /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
-        /// areaBounds.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
-        /// move, focus returns to the element bek gives for SelectedTab.
+        /// areaBounds.X 100 and Width 40 that is 120. From any other element tabContent.bsf is tried. If it cannot
+        /// move, focus returns to the element tabStrip gives for SelectedTab.
         /// </summary>
         private void MoveFocusUp()
         {
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bem != null && bem.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
-                ((ILayoutNavigator)bem).MoveUp(l());
+                ((ILayoutNavigator)quickAccessBar).MoveUp(l());
                 return;
             }
             if (backstageControl != null)
@@ -1263,110 +1263,110 @@ namespace Janus.Windows.Ribbon
             }
             if (l() is RibbonTabItem)
             {
-                if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
+                if (bgk == QuickAccessPosition.AboveRibbon && quickAccessBar != null)
                 {
-                    bem.ProcessMouseMove(l().areaBounds.X + l().areaBounds.Width / 2);
+                    quickAccessBar.ProcessMouseMove(l().areaBounds.X + l().areaBounds.Width / 2);
                 }
             }
             else
             {
-                bool moved = bel.bsf(l());
+                bool moved = tabContent.bsf(l());
                 if (!moved)
                 {
-                    this.a((LayoutItem)bek.FindItem(SelectedTab));
+                    this.a((LayoutItem)tabStrip.FindItem(SelectedTab));
                 }
             }
         }
 
         /// <summary>
-        /// bgo sits at the ends of the bek row. Left from bgo calls bek.SelectLastTab(). Left from the first
-        /// bek element, when that element is the one for ber and bgo exists, moves to bgo. Any
-        /// other Left on a RibbonTabItem element, or with nothing focused, calls bek.SelectPreviousTab(true) and then
-        /// focuses the element for ber. Elements owned by bem go to its MoveLeft, and all others go
-        /// to bel.bsb.
+        /// controlBoxButton sits at the ends of the tabStrip row. Left from controlBoxButton calls tabStrip.SelectLastTab(). Left from the first
+        /// tabStrip element, when that element is the one for selectedTab and controlBoxButton exists, moves to controlBoxButton. Any
+        /// other Left on a RibbonTabItem element, or with nothing focused, calls tabStrip.SelectPreviousTab(true) and then
+        /// focuses the element for selectedTab. Elements owned by quickAccessBar go to its MoveLeft, and all others go
+        /// to tabContent.bsb.
         /// </summary>
         private void MoveFocusLeft()
         {
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bgo != null && l() == bgo)
+            if (controlBoxButton != null && l() == controlBoxButton)
             {
-                bek.SelectLastTab();
+                tabStrip.SelectLastTab();
                 return;
             }
-            if (bem != null && bem.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
-                ((ILayoutNavigator)bem).MoveLeft(l());
+                ((ILayoutNavigator)quickAccessBar).MoveLeft(l());
                 return;
             }
             if (l() == null || l() is RibbonTabItem)
             {
-                if (bek.Items.IndexOf((RibbonTabItem)l()) == 0 && ((RibbonTabItem)l()).Tab == ber && bgo != null)
+                if (tabStrip.Items.IndexOf((RibbonTabItem)l()) == 0 && ((RibbonTabItem)l()).Tab == selectedTab && controlBoxButton != null)
                 {
-                    this.a((LayoutItem)bgo);
+                    this.a((LayoutItem)controlBoxButton);
                     return;
                 }
-                bek.SelectPreviousTab(true);
-                this.a((LayoutItem)bek.FindItem(ber));
+                tabStrip.SelectPreviousTab(true);
+                this.a((LayoutItem)tabStrip.FindItem(selectedTab));
                 return;
             }
-            bel.bsb(l());
+            tabContent.bsb(l());
         }
 
         /// <summary>
-        /// Mirrors MoveFocusLeft. The last bek element for ber leads to bgo, and bgo itself calls
-        /// bek.SelectFirstTab(). Otherwise bek.SelectNextTab(true) runs before the element for ber is focused. Unlike the
-        /// left case, a null l() skips the bgo test.
+        /// Mirrors MoveFocusLeft. The last tabStrip element for selectedTab leads to controlBoxButton, and controlBoxButton itself calls
+        /// tabStrip.SelectFirstTab(). Otherwise tabStrip.SelectNextTab(true) runs before the element for selectedTab is focused. Unlike the
+        /// left case, a null l() skips the controlBoxButton test.
         /// </summary>
         private void MoveFocusRight()
         {
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bgo != null && l() == bgo)
+            if (controlBoxButton != null && l() == controlBoxButton)
             {
-                bek.SelectFirstTab();
+                tabStrip.SelectFirstTab();
                 return;
             }
-            if (bem != null && bem.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
-                ((ILayoutNavigator)bem).MoveRight(l());
+                ((ILayoutNavigator)quickAccessBar).MoveRight(l());
                 return;
             }
             if (l() == null || l() is RibbonTabItem)
             {
-                if (l() != null && bek.Items.IndexOf((RibbonTabItem)l()) == bek.Items.Count - 1 && ((RibbonTabItem)l()).Tab == ber && bgo != null)
+                if (l() != null && tabStrip.Items.IndexOf((RibbonTabItem)l()) == tabStrip.Items.Count - 1 && ((RibbonTabItem)l()).Tab == selectedTab && controlBoxButton != null)
                 {
-                    this.a((LayoutItem)bgo);
+                    this.a((LayoutItem)controlBoxButton);
                     return;
                 }
-                bek.SelectNextTab(true);
-                this.a((LayoutItem)bek.FindItem(ber));
+                tabStrip.SelectNextTab(true);
+                this.a((LayoutItem)tabStrip.FindItem(selectedTab));
                 return;
             }
-            bel.bse(l());
+            tabContent.bse(l());
         }
 
         /// <summary>
-        /// Tab order as coded. From bgo, focus goes to bem through MoveNext(null), or to the
-        /// element for SelectedTab when there is no bem. From a RibbonTabItem element, bel.brw() is tried,
-        /// and bek.SelectNextTab(false) runs when it returns false. From any other element, bel.b is tried;
-        /// when it cannot move, focus goes to bgo, or to bem when bgo is null.
+        /// Tab order as coded. From controlBoxButton, focus goes to quickAccessBar through MoveNext(null), or to the
+        /// element for SelectedTab when there is no quickAccessBar. From a RibbonTabItem element, tabContent.brw() is tried,
+        /// and tabStrip.SelectNextTab(false) runs when it returns false. From any other element, tabContent.b is tried;
+        /// when it cannot move, focus goes to controlBoxButton, or to quickAccessBar when controlBoxButton is null.
         /// </summary>
         private void MoveFocusNext()
         {
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bgo != null && l() == bgo)
+            if (controlBoxButton != null && l() == controlBoxButton)
             {
-                if (bem != null)
+                if (quickAccessBar != null)
                 {
-                    ((ILayoutNavigator)bem).MoveNext(null);
+                    ((ILayoutNavigator)quickAccessBar).MoveNext(null);
                     return;
                 }
-                RibbonTabItem tabElement = bek.FindItem(SelectedTab);
+                RibbonTabItem tabElement = tabStrip.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
                     this.a((LayoutItem)tabElement);
@@ -1374,31 +1374,31 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                if (bem != null && bem.Contains(l()))
+                if (quickAccessBar != null && quickAccessBar.Contains(l()))
                 {
-                    ((ILayoutNavigator)bem).MoveNext(l());
+                    ((ILayoutNavigator)quickAccessBar).MoveNext(l());
                     return;
                 }
                 if (l() is RibbonTabItem)
                 {
-                    if (!bel.brw())
+                    if (!tabContent.brw())
                     {
-                        bek.SelectNextTab(false);
+                        tabStrip.SelectNextTab(false);
                     }
                 }
-                else if (bel != null)
+                else if (tabContent != null)
                 {
-                    bool moved = bel.b(l());
+                    bool moved = tabContent.b(l());
                     if (!moved)
                     {
-                        if (bgo != null)
+                        if (controlBoxButton != null)
                         {
-                            this.a((LayoutItem)bgo);
+                            this.a((LayoutItem)controlBoxButton);
                             return;
                         }
-                        if (bem != null)
+                        if (quickAccessBar != null)
                         {
-                            ((ILayoutNavigator)bem).MoveNext(null);
+                            ((ILayoutNavigator)quickAccessBar).MoveNext(null);
                         }
                     }
                 }
@@ -1406,8 +1406,8 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Reverses MoveFocusNext. bgo goes back through bel.c(). A RibbonTabItem element goes to bem
-        /// through MovePrevious(null), or to bgo when there is no bem. An element under bel that
+        /// Reverses MoveFocusNext. controlBoxButton goes back through tabContent.c(). A RibbonTabItem element goes to quickAccessBar
+        /// through MovePrevious(null), or to controlBoxButton when there is no quickAccessBar. An element under tabContent that
         /// cannot move back goes to the element for SelectedTab.
         /// </summary>
         private void MoveFocusPrevious()
@@ -1415,34 +1415,34 @@ namespace Janus.Windows.Ribbon
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bgo != null && l() == bgo)
+            if (controlBoxButton != null && l() == controlBoxButton)
             {
-                bel.c();
+                tabContent.c();
                 return;
             }
-            if (bem != null && bem.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
-                ((ILayoutNavigator)bem).MovePrevious(l());
+                ((ILayoutNavigator)quickAccessBar).MovePrevious(l());
                 return;
             }
             if (l() is RibbonTabItem)
             {
-                if (bem != null)
+                if (quickAccessBar != null)
                 {
-                    ((ILayoutNavigator)bem).MovePrevious(null);
+                    ((ILayoutNavigator)quickAccessBar).MovePrevious(null);
                     return;
                 }
-                if (bgo != null)
+                if (controlBoxButton != null)
                 {
-                    this.a((LayoutItem)bgo);
+                    this.a((LayoutItem)controlBoxButton);
                 }
             }
-            else if (bel != null)
+            else if (tabContent != null)
             {
-                bool moved = bel.bsc(l());
+                bool moved = tabContent.bsc(l());
                 if (!moved)
                 {
-                    RibbonTabItem tabElement = bek.FindItem(SelectedTab);
+                    RibbonTabItem tabElement = tabStrip.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
                         this.a((LayoutItem)tabElement);
@@ -1904,7 +1904,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            ControlBoxMenuWindow menu = new ControlBoxMenuWindow(bdy);
+            ControlBoxMenuWindow menu = new ControlBoxMenuWindow(controlBoxMenu);
             menu.selectFirstAvailable = m();
             OnControlBoxOpened(EventArgs.Empty);
             menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
@@ -1981,28 +1981,28 @@ namespace Janus.Windows.Ribbon
                 // tip up through ShowAlways.
                 if (bhr <= 0)
                 {
-                    bff.ShowAlways = true;
+                    superTip.ShowAlways = true;
                 }
                 else
                 {
-                    bff.ShowAlways = false;
-                    bff.AutoPopDelay = bhr;
+                    superTip.ShowAlways = false;
+                    superTip.AutoPopDelay = bhr;
                 }
-                bff.BodyWidth = SuperTipWidth;
-                bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
-                bff.OfficeCustomColor = EffectiveOfficeCustomColor;
+                superTip.BodyWidth = SuperTipWidth;
+                superTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
+                superTip.OfficeCustomColor = EffectiveOfficeCustomColor;
                 // Most tips sit 2 pixels below element.ComputeFrom. Groups and PopupMenuWindow and BackstagePopup commands use
-                // the bottom of areaBounds instead. Elements owned by bem sit 5 pixels below areaBounds and use
-                // bem.PointToScreen. Other points are converted to screen coordinates through
+                // the bottom of areaBounds instead. Elements owned by quickAccessBar sit 5 pixels below areaBounds and use
+                // quickAccessBar.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
                 Point location = new Point(element.areaBounds.X, element.ComputeFrom + 2);
                 if (element.Command is RibbonGroup)
                 {
                     location = new Point(element.areaBounds.X, element.areaBounds.Bottom + 2);
                 }
-                if (bem != null && bem.Contains(element))
+                if (quickAccessBar != null && quickAccessBar.Contains(element))
                 {
-                    location = bem.PointToScreen(element, new Point(element.areaBounds.X, element.areaBounds.Bottom + 5));
+                    location = quickAccessBar.PointToScreen(element, new Point(element.areaBounds.X, element.areaBounds.Bottom + 5));
                 }
                 else if (element.Owner != null)
                 {
@@ -2020,15 +2020,15 @@ namespace Janus.Windows.Ribbon
                 {
                     location = PointToScreen(location);
                 }
-                bff.Show(tipSettings, this, location, bhr);
+                superTip.Show(tipSettings, this, location, bhr);
             }
         }
 
         internal void HideSuperTip()
         {
-            if (bff != null)
+            if (superTip != null)
             {
-                bff.HideActiveToolTip();
+                superTip.HideActiveToolTip();
             }
             // Clearing bfc makes the next ShowSuperTip treat any command as new, even the one just
             // hidden.
@@ -2041,13 +2041,13 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Searches in a fixed order and stops at the first match: regular tabs, contextual tabs
         /// from s(), then the control box left, right and bottom commands. These first five are
-        /// searched only when bek exists. QuickAccessCommands and QuickAccessCustomizeList come
+        /// searched only when tabStrip exists. QuickAccessCommands and QuickAccessCustomizeList come
         /// next. Ctrl+F1 toggles Minimized only when no command claimed it, so a command bound to
         /// Ctrl+F1 wins.
         /// </summary>
         private bool ProcessShortcut(Shortcut shortcut, Control control, Message msg)
         {
-            if (bek != null)
+            if (tabStrip != null)
             {
                 foreach (RibbonTab tab in Tabs)
                 {
@@ -2056,7 +2056,7 @@ namespace Janus.Windows.Ribbon
                         return true;
                     }
                 }
-                foreach (RibbonContextualTab contextualTab in bec)
+                foreach (RibbonContextualTab contextualTab in activeContextualTabs)
                 {
                     if (contextualTab.HandleShortCut(shortcut, control, msg))
                     {
@@ -2191,8 +2191,8 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
                 // A drop-down is resolved through its owner from l(). An owning drop-down calls
-                // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and bgo exists;
-                // otherwise ber, when set, takes the ribbon's place. bfp then becomes that owner
+                // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and controlBoxButton exists;
+                // otherwise selectedTab, when set, takes the ribbon's place. bfp then becomes that owner
                 // and the method recurses on it. A null owner does nothing.
                 if (bfp is DropDownCommand)
                 {
@@ -2206,14 +2206,14 @@ namespace Janus.Windows.Ribbon
                         }
                         if (owner == this)
                         {
-                            if (ChildMenu != null && ChildMenu is ControlBoxMenuWindow && bgo != null)
+                            if (ChildMenu != null && ChildMenu is ControlBoxMenuWindow && controlBoxButton != null)
                             {
                                 ap();
                                 return;
                             }
-                            if (ber != null)
+                            if (selectedTab != null)
                             {
-                                owner = ber;
+                                owner = selectedTab;
                             }
                         }
                         bfp = owner;

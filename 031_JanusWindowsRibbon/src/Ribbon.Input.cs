@@ -1,7 +1,7 @@
 /*
  * The ribbon's mouse input. A press, release, move or double click is offered in turn to the
- * title bar (bfz), the quick access toolbar when it sits below the ribbon (bem), the tab row (bek)
- * and the tab content (bel); the first part that takes it ends the chain. The public mouse events
+ * title bar (titleBar), the quick access toolbar when it sits below the ribbon (quickAccessBar), the tab row (tabStrip)
+ * and the tab content (tabContent); the first part that takes it ends the chain. The public mouse events
  * are raised only for what the title bar leaves.
  */
 using System;
@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
     {
         private bool QuickAccessBelow
         {
-            get { return bem != null && QuickAccessPosition == QuickAccessPosition.BelowRibbon; }
+            get { return quickAccessBar != null && QuickAccessPosition == QuickAccessPosition.BelowRibbon; }
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -22,74 +22,74 @@ namespace Janus.Windows.Ribbon
             // A click ends keyboard navigation: the keyboard focus item is cleared first.
             this.a((LayoutItem)null);
             Point point = new Point(e.X, e.Y);
-            bool taken = e.Button == MouseButtons.Right ? bfz.HandleRightButtonDown(point) : bfz.HandleMouseDown(point);
+            bool taken = e.Button == MouseButtons.Right ? titleBar.HandleRightButtonDown(point) : titleBar.HandleMouseDown(point);
             if (taken)
             {
                 return;
             }
             base.OnMouseDown(e);
-            if (QuickAccessBelow && bem.FormMouseDown(point, e.Button))
+            if (QuickAccessBelow && quickAccessBar.FormMouseDown(point, e.Button))
             {
                 return;
             }
-            if (bek.OnMouseDown(e))
+            if (tabStrip.OnMouseDown(e))
             {
                 return;
             }
-            bel.OnMouseDown(e);
+            tabContent.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
             Point point = new Point(e.X, e.Y);
-            if (bfz.HandleMouseUp(point, e.Button))
+            if (titleBar.HandleMouseUp(point, e.Button))
             {
                 return;
             }
-            if (QuickAccessBelow && bem.FormMouseUp(point, e.Button))
+            if (QuickAccessBelow && quickAccessBar.FormMouseUp(point, e.Button))
             {
                 return;
             }
-            if (bek.OnMouseUp(e))
+            if (tabStrip.OnMouseUp(e))
             {
                 return;
             }
-            bel.OnMouseUp(e);
+            tabContent.OnMouseUp(e);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
             Point point = new Point(e.X, e.Y);
-            if (bfz.HandleMouseMove(point))
+            if (titleBar.HandleMouseMove(point))
             {
-                bek.OnMouseLeave();
-                bel.OnMouseLeave();
+                tabStrip.OnMouseLeave();
+                tabContent.OnMouseLeave();
                 return;
             }
             base.OnMouseMove(e);
-            if (QuickAccessBelow && bem.FormMouseMove(point))
+            if (QuickAccessBelow && quickAccessBar.FormMouseMove(point))
             {
                 return;
             }
-            if (bek.OnMouseMove(point))
+            if (tabStrip.OnMouseMove(point))
             {
-                bel.OnMouseLeave();
+                tabContent.OnMouseLeave();
                 return;
             }
-            bel.OnMouseMove(e);
+            tabContent.OnMouseMove(e);
         }
 
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            bfz.ClearButtonStates();
-            if (bem != null)
+            titleBar.ClearButtonStates();
+            if (quickAccessBar != null)
             {
-                bem.SetItemUnderMouse(null);
+                quickAccessBar.SetItemUnderMouse(null);
             }
-            bek.OnMouseLeave();
-            bel.OnMouseLeave();
+            tabStrip.OnMouseLeave();
+            tabContent.OnMouseLeave();
         }
 
         protected override void OnDoubleClick(EventArgs e)
@@ -97,11 +97,11 @@ namespace Janus.Windows.Ribbon
             base.OnDoubleClick(e);
             // EventArgs carries no position, so the cursor position is read.
             Point point = PointToClient(Cursor.Position);
-            if (bfz.HandleDoubleClick(point))
+            if (titleBar.HandleDoubleClick(point))
             {
                 return;
             }
-            bek.OnDoubleClick(point);
+            tabStrip.OnDoubleClick(point);
         }
     }
 }

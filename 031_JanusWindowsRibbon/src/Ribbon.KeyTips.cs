@@ -118,15 +118,15 @@ namespace Janus.Windows.Ribbon
             using (Graphics g = CreateGraphics())
             {
                 RibbonTextRenderer textRenderer = new RibbonTextRenderer(!UseCompatibleTextRendering);
-                if (bgo != null && bdy != null && bdy.KeyTip.Length > 0)
+                if (controlBoxButton != null && controlBoxMenu != null && controlBoxMenu.KeyTip.Length > 0)
                 {
-                    AddKeyTip(g, textRenderer, keyTips, bdy.KeyTip, bdy, bgo, true);
+                    AddKeyTip(g, textRenderer, keyTips, controlBoxMenu.KeyTip, controlBoxMenu, controlBoxButton, true);
                 }
-                if (bem != null)
+                if (quickAccessBar != null)
                 {
-                    ((ILayoutNavigator)bem).AddKeyTips(g, textRenderer, Font, keyTips, true);
+                    ((ILayoutNavigator)quickAccessBar).AddKeyTips(g, textRenderer, Font, keyTips, true);
                 }
-                foreach (RibbonTabItem item in bek.Items)
+                foreach (RibbonTabItem item in tabStrip.Items)
                 {
                     RibbonTab tab = item.Tab;
                     if (tab != null && tab.Visible && tab.KeyTip.Length > 0)
@@ -145,11 +145,11 @@ namespace Janus.Windows.Ribbon
             bfm = "";
             bfp = tab;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
-            if (bel != null)
+            if (tabContent != null)
             {
                 using (Graphics g = CreateGraphics())
                 {
-                    bel.AddKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering), Font, keyTips, true);
+                    tabContent.AddKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering), Font, keyTips, true);
                 }
             }
             bfi = keyTips;

@@ -3,7 +3,7 @@
  * tears the control down on disposal. Deserialize reads single settings first, then fills the
  * contextual tab, tab, control box and quick access collections through helper methods that empty
  * a collection when its key is missing. It then reselects a tab, lays out and redraws. Painting
- * shares the bhp buffer and the bhq flag: SetBufferedGraphics allocates the buffer,
+ * shares the bufferedGraphics buffer and the bhq flag: SetBufferedGraphics allocates the buffer,
  * UpdateBufferedGraphics paints into it at most once, and OnInvalidated marks it stale. Dispose
  * saves settings, unhooks handlers, and detaches and disposes every owned command, tab and menu
  * before the base class runs.
@@ -68,11 +68,11 @@ namespace Janus.Windows.Ribbon
             // key is absent; for example, a layout without ImageSize yields 16x16 for bed.
             bfs = ((bool)JanusLayoutReader.GetPropertyValue(reader, "Office2007Style", typeof(bool), true));
             PropertyValue pv = reader["GroupsDisplayModeOptions"];
-            // When GroupsDisplayModeOptions is absent, bgf keeps whatever values it already had;
+            // When GroupsDisplayModeOptions is absent, builtInTexts keeps whatever values it already had;
             // it is not reset.
             if (pv != null)
             {
-                pv.DeserializeObject(bgf);
+                pv.DeserializeObject(builtInTexts);
             }
 
             bhr = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
@@ -106,10 +106,10 @@ namespace Janus.Windows.Ribbon
             Color customColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007CustomColor", typeof(Color), Color.Empty);
             OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, "OfficeColorScheme", typeof(OfficeColorScheme), RibbonUtilities.ConvertOfficeColorScheme(color));
             OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "OfficeCustomColor", typeof(Color), customColor);
-            bin = (OfficeScrollBarStyle) JanusLayoutReader.GetPropertyValue(reader, "OfficeScrollBarStyle", typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
+            officeScrollBarStyle = (OfficeScrollBarStyle) JanusLayoutReader.GetPropertyValue(reader, "OfficeScrollBarStyle", typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
             bgs = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoHideApplicationMenu", typeof(bool), true);
             ShowControlBoxButton = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowControlBoxButton", typeof(bool), true);
-            bhz = (ControlBoxMode)JanusLayoutReader.GetPropertyValue(reader, "ControlBoxMode", typeof(ControlBoxMode), ControlBoxMode.Default);
+            controlBoxMode = (ControlBoxMode)JanusLayoutReader.GetPropertyValue(reader, "ControlBoxMode", typeof(ControlBoxMode), ControlBoxMode.Default);
             bhl = (Font)JanusLayoutReader.GetPropertyValue(reader, "OverlayFont", typeof(Font), null);
             bhs = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayTextColorIndex", typeof(int), -1);
             bim = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayMargin", typeof(int), 48);
@@ -133,28 +133,28 @@ namespace Janus.Windows.Ribbon
 
             pv = reader["ControlBoxOptions"];
             if (pv != null)
-                pv.DeserializeObject(bdy);
+                pv.DeserializeObject(controlBoxMenu);
             pv = reader["ApplicationMenu"];
             if (pv != null)
-                pv.DeserializeObject(bhy);
+                pv.DeserializeObject(backstageMenu);
             pv = reader["OptionCommand"];
             if (pv != null)
-                pv.DeserializeObject(bia);
+                pv.DeserializeObject(helpButton);
 
             DeserializeQuickAccessCommands(reader);
             DeserializeControlBoxCommands(reader);
             
-            // The selection held in ber is cleared before SelectFirstVisibleTab runs, so the selection
+            // The selection held in selectedTab is cleared before SelectFirstVisibleTab runs, so the selection
             // is settled against the freshly read collections.
-            if (ber != null)
-                ber.SetSelected(false);
-            ber = null;
+            if (selectedTab != null)
+                selectedTab.SetSelected(false);
+            selectedTab = null;
             
             int selTabIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "SelectedTabIndex", typeof(int), -1);
             if (selTabIndex >= 0 && selTabIndex < Tabs.Count)
             {
-                ber = Tabs[selTabIndex];
-                ber.SetSelected(true);
+                selectedTab = Tabs[selTabIndex];
+                selectedTab.SetSelected(true);
             }
 
             // Selection, relayout and redraw run once, only after every property and collection
@@ -165,59 +165,59 @@ namespace Janus.Windows.Ribbon
 		}
 
 		/// <summary>
-		/// With a Tabs entry, the stored tabs are read into the existing bdz collection; without
+		/// With a Tabs entry, the stored tabs are read into the existing tabCollection collection; without
 		/// one, every current tab is disposed, so the layout leaves no tabs.
 		/// </summary>
 		private void DeserializeTabs(JanusLayoutReader reader)
         {
             PropertyValue pv = reader["Tabs"];
             if (pv != null)
-                pv.DeserializeObject(bdz);
+                pv.DeserializeObject(tabCollection);
             else
             {
-	            // The i++ and i-- cancel out, so each pass disposes bdz[0]; the loop ends only
+	            // The i++ and i-- cancel out, so each pass disposes tabCollection[0]; the loop ends only
 	            // when Count reaches zero.
-	            for (int i = 0; i < bdz.Count; i++, i--)
+	            for (int i = 0; i < tabCollection.Count; i++, i--)
 	            { 
-					bdz[i].Dispose();
+					tabCollection[i].Dispose();
 	            }
             }
                 
         }
 
         /// <summary>
-        /// Unlike the tab helpers, a missing key here clears bdx without disposing its commands.
+        /// Unlike the tab helpers, a missing key here clears controlBoxCommands without disposing its commands.
         /// </summary>
         private void DeserializeControlBoxCommands(JanusLayoutReader reader)
         {
             PropertyValue pv = reader["ControlBoxCommands"];
             if (pv != null)
-                pv.DeserializeObject(bdx);
+                pv.DeserializeObject(controlBoxCommands);
             else
-                bdx.Clear();
+                controlBoxCommands.Clear();
         }
 
         private void DeserializeQuickAccessCommands(JanusLayoutReader reader)
         {
             PropertyValue pv = reader["QuickAccessCommands"];
             if (pv != null)
-                pv.DeserializeObject(bdw);
+                pv.DeserializeObject(quickAccessCommands);
             else
-                bdw.Clear();
+                quickAccessCommands.Clear();
         }
 
         private void DeserializeContextualTabs(JanusLayoutReader reader)
         {
             PropertyValue pv = reader["ContextualTabs"];
             if (pv != null)
-                pv.DeserializeObject(bea);
+                pv.DeserializeObject(contextualTabs);
             else
             {
-	            // Same pattern as for tabs: the index stays at 0 and the loop ends only when bea
+	            // Same pattern as for tabs: the index stays at 0 and the loop ends only when contextualTabs
 	            // becomes empty.
-	            for (int i = 0; i < bea.Count; i++, i--)
+	            for (int i = 0; i < contextualTabs.Count; i++, i--)
 	            { 
-					bea[i].Dispose();
+					contextualTabs[i].Dispose();
 	            }
             }
         }
@@ -232,8 +232,8 @@ namespace Janus.Windows.Ribbon
         {
             if (!bfs)
                 writer.AddValue("Office2007Style", bfs);
-            if (bgf != null)
-                writer.AddValue("GroupsDisplayModeOptions", bgf);
+            if (builtInTexts != null)
+                writer.AddValue("GroupsDisplayModeOptions", builtInTexts);
             if (bhr != 9000)
                 writer.AddValue("AlwaysShowGroupCaptions", bhr);
             if (bee != new Size(32, 32))
@@ -272,18 +272,18 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("IsRightToLeft", bgm);
             if (bhd != Size.Empty)
                 writer.AddValue("MinimumSize", bhd);
-            if (bgw != OfficeColorScheme.Default)
-                writer.AddValue("OfficeColorScheme", bgw);
-            if (!bgx.IsEmpty)
-                writer.AddValue("OfficeCustomColor", bgx);
-            if (bin != OfficeScrollBarStyle.Dark)
-                writer.AddValue("OfficeScrollBarStyle", bin);
+            if (officeColorScheme != OfficeColorScheme.Default)
+                writer.AddValue("OfficeColorScheme", officeColorScheme);
+            if (!officeCustomColor.IsEmpty)
+                writer.AddValue("OfficeCustomColor", officeCustomColor);
+            if (officeScrollBarStyle != OfficeScrollBarStyle.Dark)
+                writer.AddValue("OfficeScrollBarStyle", officeScrollBarStyle);
             if (!bgs)
                 writer.AddValue("AutoHideApplicationMenu", bgs);
             if (!ShowControlBoxButton)
                 writer.AddValue("ShowControlBoxButton", false);
-            if (bhz != ControlBoxMode.Default)
-                writer.AddValue("ControlBoxMode", bhz);
+            if (controlBoxMode != ControlBoxMode.Default)
+                writer.AddValue("ControlBoxMode", controlBoxMode);
             if (bhl != null)
                 writer.AddValue("OverlayFont", bhl);
             if (bhs != -1)
@@ -295,19 +295,19 @@ namespace Janus.Windows.Ribbon
             if (beg.HasValue)
                 writer.AddValue("BufferedInvalidation", beg.Value);
 
-            if (bea.Count > 0)
-                writer.AddValue("ContextualTabs", bea);
-            if (bdz.Count > 0)
-                writer.AddValue("Tabs", bdz);
-            writer.AddValue("ControlBoxOptions", bdy);
-            writer.AddValue("ApplicationMenu", bhy);
-            writer.AddValue("OptionCommand", bia);
-            if (bdw.Count > 0)
-                writer.AddValue("QuickAccessCommands", bdw);
-            if (bdx.Count > 0)
-                writer.AddValue("ControlBoxCommands", bdx);
-            if (ber != null)
-                writer.AddValue("SelectedTabIndex", ber.Index);
+            if (contextualTabs.Count > 0)
+                writer.AddValue("ContextualTabs", contextualTabs);
+            if (tabCollection.Count > 0)
+                writer.AddValue("Tabs", tabCollection);
+            writer.AddValue("ControlBoxOptions", controlBoxMenu);
+            writer.AddValue("ApplicationMenu", backstageMenu);
+            writer.AddValue("OptionCommand", helpButton);
+            if (quickAccessCommands.Count > 0)
+                writer.AddValue("QuickAccessCommands", quickAccessCommands);
+            if (controlBoxCommands.Count > 0)
+                writer.AddValue("ControlBoxCommands", controlBoxCommands);
+            if (selectedTab != null)
+                writer.AddValue("SelectedTabIndex", selectedTab.Index);
         }
 
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
@@ -500,7 +500,7 @@ namespace Janus.Windows.Ribbon
             RibbonLayout layout = currentLayout;
             if (layout == null)
             {
-                foreach (RibbonLayout item in bgi)
+                foreach (RibbonLayout item in layoutCollection)
                 {
                     if (item.isCurrent)
                     {
@@ -525,8 +525,8 @@ namespace Janus.Windows.Ribbon
         private void UpdateBufferedGraphics(Rectangle rect)
         {
             if (bhq) return;
-            if (bhp == null) return;
-            PaintVisualStyle(bhp.Graphics, rect);
+            if (bufferedGraphics == null) return;
+            PaintVisualStyle(bufferedGraphics.Graphics, rect);
             bhq = true;
         }
         
@@ -548,7 +548,7 @@ namespace Janus.Windows.Ribbon
         protected override void OnFontChanged(System.EventArgs e)
         {
             base.OnFontChanged(e);
-            bfz.ResetFont();
+            titleBar.ResetFont();
             UpdateHeight();
             InvalidateRibbonLayout();
         }
@@ -568,8 +568,8 @@ namespace Janus.Windows.Ribbon
         }
     
         /// <summary>
-        /// The control's own DoubleBuffered is turned off because drawing goes through bhp. With no
-        /// handle or an empty size, bhp stays null and buffered painting is skipped.
+        /// The control's own DoubleBuffered is turned off because drawing goes through bufferedGraphics. With no
+        /// handle or an empty size, bufferedGraphics stays null and buffered painting is skipped.
         /// </summary>
         private void SetBufferedGraphics()
         {
@@ -581,10 +581,10 @@ namespace Janus.Windows.Ribbon
             
             // The old buffer is disposed first, so resizing never keeps a buffer of the previous
             // size.
-            if (bhp != null)
+            if (bufferedGraphics != null)
             {
-                bhp.Dispose();
-                bhp = null;
+                bufferedGraphics.Dispose();
+                bufferedGraphics = null;
             }
             Rectangle r = this.Bounds;
             if (r.Width <= 0 || r.Height <= 0) return;
@@ -596,7 +596,7 @@ namespace Janus.Windows.Ribbon
             // the control's client area.
             r.Location = new Point(0, 0);
             Graphics graphics = CreateGraphics();
-            bhp = BufferedGraphicsManager.Current.Allocate(graphics, r);
+            bufferedGraphics = BufferedGraphicsManager.Current.Allocate(graphics, r);
             graphics.Dispose();
             // A new buffer starts blank, so it is marked stale to force the first paint.
             bhq = false;
@@ -645,13 +645,13 @@ namespace Janus.Windows.Ribbon
                 bju.Dispose();
             }
             
-            if(bff != null)
+            if(superTip != null)
             {
                 // Handlers are removed before each object is disposed, so a late event cannot call
                 // back into this ribbon.
-                bff.ToolTipPopUp -= new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
-                ((Component)bff).Dispose();
-                bff = null;
+                superTip.ToolTipPopUp -= new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
+                ((Component)superTip).Dispose();
+                superTip = null;
             }
 
             // No control box animation or caption timer runs in this model (the title bar strip
@@ -675,11 +675,11 @@ namespace Janus.Windows.Ribbon
                 QuickAccessCommands[i].Dispose();
             }
             
-            for (int i = 0; i < bdx.Count; i++)
+            for (int i = 0; i < controlBoxCommands.Count; i++)
             {
-                bdx[i].SetParentCommand(null);
-                bdx[i].CommandsOwner = null;
-                bdx[i].Dispose();
+                controlBoxCommands[i].SetParentCommand(null);
+                controlBoxCommands[i].CommandsOwner = null;
+                controlBoxCommands[i].Dispose();
             }
             
             // Tabs and contextual tabs are likewise unlinked from the ribbon (host or owner set to
@@ -696,14 +696,14 @@ namespace Janus.Windows.Ribbon
                 ContextualTabs[i].Dispose();
             }
             
-            if(bhy != null)
+            if(backstageMenu != null)
             {
-                bhy.Dispose();
+                backstageMenu.Dispose();
             }
 
-            if(bia != null)
+            if(helpButton != null)
             {
-                bia.Dispose();
+                helpButton.Dispose();
             }
 
             if (ParentForm != null)
@@ -711,9 +711,9 @@ namespace Janus.Windows.Ribbon
                 this.SetParentForm(null);
             }
 
-            if (bel != null)
+            if (tabContent != null)
             {
-                bel = null;
+                tabContent = null;
             }
 
             // Any exception from SetOwnerRibbon is swallowed so the rest of disposal, including

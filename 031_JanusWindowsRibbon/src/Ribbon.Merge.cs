@@ -61,16 +61,16 @@ namespace Janus.Windows.Ribbon
             {
                 mergedRibbon.UpdateHeight();
             }
-            if (ber == null || !ber.Visible || (ber.Ribbon != this && !Tabs.Contains(ber)))
+            if (selectedTab == null || !selectedTab.Visible || (selectedTab.Ribbon != this && !Tabs.Contains(selectedTab)))
             {
                 SelectFirstVisibleTab();
             }
-            if (bem != null)
+            if (quickAccessBar != null)
             {
-                bem.Refresh();
+                quickAccessBar.Refresh();
             }
-            bek.InvalidateLayout();
-            bfz.InvalidateContextualTabs();
+            tabStrip.InvalidateLayout();
+            titleBar.InvalidateContextualTabs();
             UpdateHeight();
             InvalidateRibbonLayout();
             if (unmerged != null && RibbonUnmerged != null)
@@ -91,14 +91,14 @@ namespace Janus.Windows.Ribbon
         internal void BindTab(RibbonContextualTab contextualTab, bool layout)
         {
             contextualTab.AddEventControlHandler();
-            if (contextualTab.Active && !bec.Contains(contextualTab))
+            if (contextualTab.Active && !activeContextualTabs.Contains(contextualTab))
             {
-                bec.Add(contextualTab);
+                activeContextualTabs.Add(contextualTab);
             }
             if (layout)
             {
-                bek.InvalidateLayout();
-                bfz.InvalidateContextualTabs();
+                tabStrip.InvalidateLayout();
+                titleBar.InvalidateContextualTabs();
                 InvalidateRibbonLayout();
             }
         }
@@ -110,14 +110,14 @@ namespace Janus.Windows.Ribbon
         internal void UnbindTab(RibbonContextualTab contextualTab, bool layout)
         {
             contextualTab.RemoveEventControlHandler();
-            if (bec.Remove(contextualTab) && ber != null && contextualTab.Tabs.Contains(ber))
+            if (activeContextualTabs.Remove(contextualTab) && selectedTab != null && contextualTab.Tabs.Contains(selectedTab))
             {
                 SelectFirstVisibleTab();
             }
             if (layout)
             {
-                bek.InvalidateLayout();
-                bfz.InvalidateContextualTabs();
+                tabStrip.InvalidateLayout();
+                titleBar.InvalidateContextualTabs();
                 InvalidateRibbonLayout();
             }
         }

@@ -1,7 +1,7 @@
 /*
  * The ribbon's accessibility object, its window procedure (the title bar strip is transparent to
- * the hit test while the frame handler bex paints the form's frame) and its visibility and system
- * colour handlers, which lay the title bar (bfz) and the ribbon out again and rebuild the frame
+ * the hit test while the frame handler nonClientAreaHandler paints the form's frame) and its visibility and system
+ * colour handlers, which lay the title bar (titleBar) and the ribbon out again and rebuild the frame
  * handler and the quick access toolbar. The remaining members store event handlers in the
  * control's Events list and raise them on request.
  */
@@ -49,8 +49,8 @@ namespace Janus.Windows.Ribbon
             const int WM_NCHITTEST = 0x84;
 
             // The hit test is handled here only for a non-MDI ribbon whose caption bar is shown
-            // and whose frame handler (bex) paints the form's frame.
-            if (m.Msg == WM_NCHITTEST && bex != null && !IsMDIChild && ShowCaptionBar)
+            // and whose frame handler (nonClientAreaHandler) paints the form's frame.
+            if (m.Msg == WM_NCHITTEST && nonClientAreaHandler != null && !IsMDIChild && ShowCaptionBar)
             {
                 // LParam holds the screen point packed into one integer, and Point(int) takes X
                 // from the low 16 bits and Y from the high 16 bits.
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
                     // Points inside the title bar strip on a bordered window are answered with -1
                     // (transparent), so the form's frame handler takes them; base processing is
                     // skipped. All other points go to the base control.
-                    if (bfz.Bounds.Contains(point))
+                    if (titleBar.Bounds.Contains(point))
                     {
                         m.Result = new System.IntPtr(-1);
                         return;
@@ -84,9 +84,9 @@ namespace Janus.Windows.Ribbon
                 bhc = Visible;
             // The title bar lays out again, and so re-checks whether its application button
             // exists, each time visibility changes.
-            bfz.InvalidateLayout();
+            titleBar.InvalidateLayout();
 
-            if (bex != null && ParentForm != null && !this.DesignMode)
+            if (nonClientAreaHandler != null && ParentForm != null && !this.DesignMode)
             {
                 if (IsMDIChild)
                 {
@@ -112,15 +112,15 @@ namespace Janus.Windows.Ribbon
         {
             base.OnSystemColorsChanged(e);
 
-            // The frame handler (bex) is disposed and cleared, so it cannot outlive the old
+            // The frame handler (nonClientAreaHandler) is disposed and cleared, so it cannot outlive the old
             // colors. The form is told of the theme change first (WM_THEMECHANGED), and only when
             // ch has a created handle.
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
                 if (ch != null && ch.IsHandleCreated)
                     Win32NativeMethods.SendMessage(ParentForm.Handle, 0x031A, IntPtr.Zero, IntPtr.Zero);
-                bex.Dispose();
-                bex = null;
+                nonClientAreaHandler.Dispose();
+                nonClientAreaHandler = null;
             }
 
             // The ribbon is refreshed twice: once here after the frame handler is dropped, and
@@ -145,15 +145,15 @@ namespace Janus.Windows.Ribbon
                 this.a(true, false);
             }
 
-            bfz.InvalidateLayout();
+            titleBar.InvalidateLayout();
 
             InvalidateRibbonLayout();
 
             // The quick access toolbar is rebuilt after the final refresh, so it picks up the new
             // colors.
-            if (bem != null)
+            if (quickAccessBar != null)
             {
-                bem.Refresh();
+                quickAccessBar.Refresh();
             }
 
             try

@@ -4,8 +4,8 @@
  * ribbon itself, and the control's mouse, size, font, parent and location events handled with
  * that model's strip, tab and group objects, its body and header layout (_DrawTo_*) and its paint
  * from a back buffer.
- * The built ribbon does these through its tab row (bek), its tab content (bel), its title bar
- * (bfz), its quick access toolbar (bem) and its menus; the file is left out of the build.
+ * The built ribbon does these through its tab row (tabStrip), its tab content (tabContent), its title bar
+ * (titleBar), its quick access toolbar (quickAccessBar) and its menus; the file is left out of the build.
  */
 using System;
 using System.Collections;
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
                     // Headers were invalidated just above, so the false argument avoids
                     // invalidating them again.
                     _InvalidateLayout(false);
-                    if (contextualTab.Tabs.Contains(ber))
+                    if (contextualTab.Tabs.Contains(selectedTab))
                     {
                         SelectFirstVisibleTab();
                     }
@@ -349,7 +349,7 @@ namespace Janus.Windows.Ribbon
                     this._captionArea.InvalidateTabsHeader();
                 // Selection is computed only when nothing is selected, so showing a contextual tab
                 // does not take the selection from the current tab.
-                if (this.ber == null)
+                if (this.selectedTab == null)
                 {
                     SelectFirstVisibleTab();
                 }
@@ -448,7 +448,7 @@ namespace Janus.Windows.Ribbon
                 this._ribbonTabHeaders.InvalidateHeaders();
                 _captionArea.InvalidateTabsHeader();
                 _InvalidateLayout(false);
-                if (contextualTab.Tabs.Contains(ber))
+                if (contextualTab.Tabs.Contains(selectedTab))
                 {
                     SelectFirstVisibleTab();
                 }
@@ -555,7 +555,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void _RequestLayout(CommandBase cmd, string e)
         {
-            if (bdw.Contains(cmd))
+            if (quickAccessCommands.Contains(cmd))
             {
                 if (_captionArea != null)
                 {
@@ -1110,7 +1110,7 @@ namespace Janus.Windows.Ribbon
                     {
                         Minimized = false;
                         // After restoring, the popup the minimized ribbon showed its tab in is closed.
-                        bek.CloseMinimizedPopup();
+                        tabStrip.CloseMinimizedPopup();
                     }
                 }
             }

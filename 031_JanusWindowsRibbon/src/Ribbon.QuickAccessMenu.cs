@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
             bgp.VisualStyle = VisualStyle;
 
             LabelCommand caption = new LabelCommand();
-            caption.Text = bgf[RibbonBuiltInText.CustomizeQA];
+            caption.Text = builtInTexts[RibbonBuiltInText.CustomizeQA];
             bgp.Commands.Add(caption);
 
             foreach (CommandBase command in quickAccessCustomizeList)
@@ -41,7 +41,7 @@ namespace Janus.Windows.Ribbon
                 ButtonCommand button = command as ButtonCommand;
                 ButtonCommand item = new ButtonCommand(command.Key, button != null ? button.Text : command.Key);
                 item.Tag = command;
-                item.Checked = bdw.Contains(command);
+                item.Checked = quickAccessCommands.Contains(command);
                 bgp.Commands.Add(item);
             }
 
@@ -64,10 +64,10 @@ namespace Janus.Windows.Ribbon
             CommandBase command = e.Command.Tag as CommandBase;
             if (command == null)
                 return;
-            if (bdw.Contains(command))
-                bdw.Remove(command);
+            if (quickAccessCommands.Contains(command))
+                quickAccessCommands.Remove(command);
             else
-                bdw.Add(command);
+                quickAccessCommands.Add(command);
         }
     }
 }

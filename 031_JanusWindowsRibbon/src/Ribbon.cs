@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeOfficeCustomColor()
         {
-            return bgx != Color.Empty;
+            return officeCustomColor != Color.Empty;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -88,12 +88,12 @@ namespace Janus.Windows.Ribbon
                     _visualStyle = value;
                     // The toolbar is created on demand, for example by UpdateHeight when it sits
                     // below the ribbon, so it can still be null here.
-                    if (bem != null)
+                    if (quickAccessBar != null)
                     {
-                        bem.Refresh();
+                        quickAccessBar.Refresh();
                     }
                     // The title bar strip holds the round button in one style and the icon in the other.
-                    bfz.InvalidateLayout();
+                    titleBar.InvalidateLayout();
                     UpdateHeight();
                     InvalidateRibbonLayout();
                     ResetPushedState();
@@ -111,13 +111,13 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return bin;
+                return officeScrollBarStyle;
             }
             set
             {
-                if (bin != value)
+                if (officeScrollBarStyle != value)
                 {
-                    bin = value;
+                    officeScrollBarStyle = value;
                 }
             }
         }
@@ -130,11 +130,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (bgw == OfficeColorScheme.Default)
+                if (officeColorScheme == OfficeColorScheme.Default)
                 {
                     return RibbonUtilities.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
-                return bgw;
+                return officeColorScheme;
             }
         }
 
@@ -145,11 +145,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (bgx.IsEmpty)
+                if (officeCustomColor.IsEmpty)
                 {
                     return VisualStyleManager.DefaultOfficeCustomColor;
                 }
-                return bgx;
+                return officeCustomColor;
             }
         }
 
@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RibbonTabCollection Tabs
         {
-            get { return bdz; }
+            get { return tabCollection; }
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace Janus.Windows.Ribbon
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RibbonContextualTabCollection ContextualTabs
         {
-            get { return bea; }
+            get { return contextualTabs; }
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
         public CommandCollection QuickAccessCommands
         {
-            get { return bdw; }
+            get { return quickAccessCommands; }
         }
 
         private CommandCollection quickAccessCustomizeList;
@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RibbonLayoutCollection Layouts
         {
-            get { return bgi; }
+            get { return layoutCollection; }
         }
 
         /// <summary>
@@ -260,12 +260,12 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007 or Office2010.")]
         public OfficeColorScheme OfficeColorScheme
         {
-            get { return bgw; }
+            get { return officeColorScheme; }
             set
             {
-                if (bgw != value)
+                if (officeColorScheme != value)
                 {
-                    bgw = value;
+                    officeColorScheme = value;
                     Invalidate();
                 }
             }
@@ -277,12 +277,12 @@ namespace Janus.Windows.Ribbon
         [Description("Base color used to paint the control when the OfficeColorScheme is set to Custom.")]
         public Color OfficeCustomColor
         {
-            get { return bgx; }
+            get { return officeCustomColor; }
             set
             {
-                if (bgx != value)
+                if (officeCustomColor != value)
                 {
-                    bgx = value;
+                    officeCustomColor = value;
                     Invalidate();
                 }
             }
@@ -413,7 +413,7 @@ namespace Janus.Windows.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
         public ControlBoxMenu ControlBoxMenu
         {
-            get { return bdy; }
+            get { return controlBoxMenu; }
         }
 
         /// <summary>
@@ -510,9 +510,9 @@ namespace Janus.Windows.Ribbon
         public RibbonTab GetTabAt(int x, int y)
         {
             // Delegates to the tab row. The result is null when no tab element covers the point.
-            if (bek != null)
+            if (tabStrip != null)
             {
-                RibbonTabItem item = bek.GetItemAt(x, y);
+                RibbonTabItem item = tabStrip.GetItemAt(x, y);
                 if (item != null)
                 {
                     return item.Tab;
@@ -572,12 +572,12 @@ namespace Janus.Windows.Ribbon
         {
             // The current tab's body is searched first; the quick access toolbar is consulted only
             // when the body has no command at the point.
-            if (bel != null)
+            if (tabContent != null)
             {
-                CommandBase cmd = bel.GetCommandAt(x, y);
-                if (cmd == null && bem != null)
+                CommandBase cmd = tabContent.GetCommandAt(x, y);
+                if (cmd == null && quickAccessBar != null)
                 {
-                    return ((ILayoutNavigator)bem).GetCommandAt(x, y);
+                    return ((ILayoutNavigator)quickAccessBar).GetCommandAt(x, y);
                 }
                 return cmd;
             }
@@ -789,7 +789,7 @@ namespace Janus.Windows.Ribbon
                     _titleBarHeight = titleBarHeight;
 
                     // The frame handler draws the frame's top border inside the strip.
-                    if (bex != null && HandlesTitleBar)
+                    if (nonClientAreaHandler != null && HandlesTitleBar)
                     {
                         _titleBarHeight += 4;
                     }
@@ -842,7 +842,7 @@ namespace Janus.Windows.Ribbon
                 {
                     _titleBarHeight = 0;
                 }
-                else if (hookForm == null || bex == null)
+                else if (hookForm == null || nonClientAreaHandler == null)
                 {
                     if (q())
                     {
@@ -871,7 +871,7 @@ namespace Janus.Windows.Ribbon
                     // A body is reserved only when a tab is selected and either regular tabs exist
                     // or the selected tab comes from a contextual tab; otherwise the body has zero
                     // size.
-                    if (ber != null && (bdz.Count > 0 || ber.ParentCommandContainer is RibbonContextualTab))
+                    if (selectedTab != null && (tabCollection.Count > 0 || selectedTab.ParentCommandContainer is RibbonContextualTab))
                     {
                         height = _ribbonTabsTop + tabBodyHeight + this.BodyMargin.Bottom;
                         _bodyBounds = new Rectangle(this.BodyMargin.Left,
@@ -909,7 +909,7 @@ namespace Janus.Windows.Ribbon
                     if (IsClassicFrame())
                         captionBounds.Width = CaptionIndent;
 
-                    bfz.Bounds = captionBounds;
+                    titleBar.Bounds = captionBounds;
                 }
 
                 // A quick access toolbar below the ribbon adds a fixed 26 px and is created here
@@ -918,9 +918,9 @@ namespace Janus.Windows.Ribbon
                 {
                     int quickAccessHeight = 26;
                     height += quickAccessHeight;
-                    if (bem == null || bem is TitleBarQuickAccessToolbar)
+                    if (quickAccessBar == null || quickAccessBar is TitleBarQuickAccessToolbar)
                     {
-                        bem = new QuickAccessToolbar(this);
+                        quickAccessBar = new QuickAccessToolbar(this);
                     }
                 }
 
@@ -934,7 +934,7 @@ namespace Janus.Windows.Ribbon
         // The frame handler paints a frame of its own, not the desktop's glass.
         internal bool IsClassicFrame()
         {
-            return bex != null && !IsCompositionEnabled;
+            return nonClientAreaHandler != null && !IsCompositionEnabled;
         }
 
         internal void InvalidateTabLayout()
@@ -951,13 +951,13 @@ namespace Janus.Windows.Ribbon
         {
             _invalidateRibbonTabLayout = true;
             _invalidateRibbon = true;
-            if (bek != null)
+            if (tabStrip != null)
             {
-                bek.InvalidateLayout();
+                tabStrip.InvalidateLayout();
             }
-            if (bel != null)
+            if (tabContent != null)
             {
-                bel.InvalidateLayout();
+                tabContent.InvalidateLayout();
             }
             Invalidate(true);
         }
@@ -967,9 +967,9 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void RefreshShadow(bool value)
         {
-            if (bex != null && !_isMerging)
+            if (nonClientAreaHandler != null && !_isMerging)
             {
-                bex.Refresh(value);
+                nonClientAreaHandler.Refresh(value);
             }
         }
 
@@ -978,7 +978,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void OnCommandAdded(CommandBase command, CommandCollection collection)
         {
-            if (bdw == collection)
+            if (quickAccessCommands == collection)
             {
                 CommandEventArgs args = new CommandEventArgs(command);
                 OnQuickAccessCommandAdded(args);
@@ -990,7 +990,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void OnCommandRemoved(CommandBase command, CommandCollection collection)
         {
-            if (bdw == collection)
+            if (quickAccessCommands == collection)
             {
                 CommandEventArgs args = new CommandEventArgs(command);
                 OnQuickAccessCommandRemoved(args);
@@ -1028,21 +1028,21 @@ namespace Janus.Windows.Ribbon
                     using (Graphics g = CreateGraphics())
                     {
                         SelectedTab = tab;
-                        bel.ComputeLayout(g, bel.Bounds);
+                        tabContent.ComputeLayout(g, tabContent.Bounds);
                     }
                     break;
                 }
 
                 if (parent is RibbonGroup)
                 {
-                    if (bel != null)
+                    if (tabContent != null)
                     {
                         // The group is looked up directly, and if that fails by searching for the
                         // command, before its collapsed state is checked.
-                        RibbonGroupItem groupLayout = bel.FindItem(parent as RibbonGroup);
+                        RibbonGroupItem groupLayout = tabContent.FindItem(parent as RibbonGroup);
                         if (groupLayout == null)
                         {
-                            groupLayout = bel.FindItem(command);
+                            groupLayout = tabContent.FindItem(command);
                         }
                         if (groupLayout != null && groupLayout.vertical)
                         {
@@ -1120,7 +1120,7 @@ namespace Janus.Windows.Ribbon
                         ChildMenu.DropCommand(command);
                         return;
                     }
-                    if (bgo != null)
+                    if (controlBoxButton != null)
                     {
                         if (bfo == null)
                         {
@@ -1133,9 +1133,9 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            if (bel != null)
+            if (tabContent != null)
             {
-                foreach (RibbonGroupItem groupLayout in bel.Items)
+                foreach (RibbonGroupItem groupLayout in tabContent.Items)
                 {
                     foreach (LayoutItem item in groupLayout.CommandLayoutItems)
                     {
@@ -1163,11 +1163,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         protected override void OnLeave(EventArgs e)
         {
-            if (bec.Count > 0)
+            if (activeContextualTabs.Count > 0)
             {
-                for (int i = 0; i < bec.Count; i++)
+                for (int i = 0; i < activeContextualTabs.Count; i++)
                 {
-                    RibbonContextualTab contextualTab = bec[i];
+                    RibbonContextualTab contextualTab = activeContextualTabs[i];
                     if (contextualTab.Controls.Contains(GetHookForm()))
                     {
                         contextualTab.Active = true;
@@ -1213,10 +1213,10 @@ namespace Janus.Windows.Ribbon
 
         void ICommandContainer.RemoveCore(CommandBase command)
         {
-            if (bdw.Contains(command))
-                bdw.RemoveInternal(command);
-            if (bdx.Contains(command))
-                bdx.RemoveInternal(command);
+            if (quickAccessCommands.Contains(command))
+                quickAccessCommands.RemoveInternal(command);
+            if (controlBoxCommands.Contains(command))
+                controlBoxCommands.RemoveInternal(command);
         }
 
         void ICommandContainer.CommandAdded(CommandBase command)
@@ -1302,10 +1302,10 @@ namespace Janus.Windows.Ribbon
 
         void ICommandContainer.CommandDisposed(CommandEventArgs e)
         {
-            if (bdw.Contains(e.Command))
-                bdw.Remove(e.Command);
-            if (bdx.Contains(e.Command))
-                bdx.Remove(e.Command);
+            if (quickAccessCommands.Contains(e.Command))
+                quickAccessCommands.Remove(e.Command);
+            if (controlBoxCommands.Contains(e.Command))
+                controlBoxCommands.Remove(e.Command);
         }
 
         bool ICommandContainer.CanBeParentTo(CommandType commandType)
@@ -1322,7 +1322,7 @@ namespace Janus.Windows.Ribbon
 
         CommandCollection ICommandContainer.Commands
         {
-            get { return bdw; }
+            get { return quickAccessCommands; }
         }
 
         // An option button checked in the quick access toolbar unchecks the other option buttons
@@ -1330,9 +1330,9 @@ namespace Janus.Windows.Ribbon
         void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
         {
             ButtonCommand checkedButton = e.Command as ButtonCommand;
-            if (checkedButton == null || !checkedButton.Checked || !checkedButton.ActAsOptionButton || !bdw.Contains(e.Command))
+            if (checkedButton == null || !checkedButton.Checked || !checkedButton.ActAsOptionButton || !quickAccessCommands.Contains(e.Command))
                 return;
-            foreach (CommandBase cmd in bdw)
+            foreach (CommandBase cmd in quickAccessCommands)
             {
                 if (cmd != e.Command && cmd is ButtonCommand && ((ButtonCommand)cmd).ActAsOptionButton)
                     ((ButtonCommand)cmd).Checked = false;
@@ -1526,7 +1526,7 @@ namespace Janus.Windows.Ribbon
 
         CommandCollection ICommandHost.Commands
         {
-            get { return bdw; }
+            get { return quickAccessCommands; }
         }
 
         Form ICommandHost.ParentForm
@@ -1558,7 +1558,7 @@ namespace Janus.Windows.Ribbon
             bgp.VisualStyle = VisualStyle;
             if (command != null)
             {
-                if (bdw.Contains(command))
+                if (quickAccessCommands.Contains(command))
                     AddCustomizeMenuItem(CustomizeCommandButton.RemoveFromQuickAccessBar, RibbonBuiltInText.RemoveFromQA);
                 else
                     AddCustomizeMenuItem(CustomizeCommandButton.AddToQuickAccessBar, RibbonBuiltInText.AddToQA);
@@ -1575,7 +1575,7 @@ namespace Janus.Windows.Ribbon
 
         private ButtonCommand AddCustomizeMenuItem(CustomizeCommandButton button, RibbonBuiltInText text)
         {
-            ButtonCommand item = new ButtonCommand(button.ToString(), bgf[text]);
+            ButtonCommand item = new ButtonCommand(button.ToString(), builtInTexts[text]);
             item.Tag = button;
             bgp.Commands.Add(item);
             return item;
@@ -1596,12 +1596,12 @@ namespace Janus.Windows.Ribbon
             switch (button)
             {
                 case CustomizeCommandButton.AddToQuickAccessBar:
-                    if (customizedCommand != null && !bdw.Contains(customizedCommand))
-                        bdw.Add(customizedCommand);
+                    if (customizedCommand != null && !quickAccessCommands.Contains(customizedCommand))
+                        quickAccessCommands.Add(customizedCommand);
                     break;
                 case CustomizeCommandButton.RemoveFromQuickAccessBar:
-                    if (customizedCommand != null && bdw.Contains(customizedCommand))
-                        bdw.Remove(customizedCommand);
+                    if (customizedCommand != null && quickAccessCommands.Contains(customizedCommand))
+                        quickAccessCommands.Remove(customizedCommand);
                     break;
                 case CustomizeCommandButton.QuickAccessBarPosition:
                     QuickAccessPosition = bgk == QuickAccessPosition.AboveRibbon ? QuickAccessPosition.BelowRibbon : QuickAccessPosition.AboveRibbon;
@@ -1624,8 +1624,8 @@ namespace Janus.Windows.Ribbon
         // A tab added to a ribbon with no selection becomes the selection when it is visible.
         void ITabContainer.TabAdded(RibbonTab tab)
         {
-            bek.InvalidateLayout();
-            if (ber == null)
+            tabStrip.InvalidateLayout();
+            if (selectedTab == null)
                 SelectFirstVisibleTab();
             InvalidateRibbonLayout();
         }
@@ -1633,11 +1633,11 @@ namespace Janus.Windows.Ribbon
         // Removing the selected tab moves the selection to the first visible tab left.
         void ITabContainer.TabRemoved(RibbonTab tab)
         {
-            bek.InvalidateLayout();
-            if (tab == ber)
+            tabStrip.InvalidateLayout();
+            if (tab == selectedTab)
             {
-                ber.SetSelected(false);
-                ber = null;
+                selectedTab.SetSelected(false);
+                selectedTab = null;
                 SelectFirstVisibleTab();
             }
             InvalidateRibbonLayout();
@@ -1645,13 +1645,13 @@ namespace Janus.Windows.Ribbon
 
         void ITabContainer.TabDisposed(RibbonTab tab)
         {
-            if (bdz.Contains(tab))
-                bdz.Remove(tab);
+            if (tabCollection.Contains(tab))
+                tabCollection.Remove(tab);
         }
 
         void ITabContainer.RemoveCore(RibbonTab tab)
         {
-            bdz.RemoveCore(tab);
+            tabCollection.RemoveCore(tab);
         }
 
         bool ITabContainer.IsEnabled

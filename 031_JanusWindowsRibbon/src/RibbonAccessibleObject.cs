@@ -19,17 +19,17 @@ namespace Janus.Windows.Ribbon
         private List<AccessibleObject> Children()
         {
             List<AccessibleObject> children = new List<AccessibleObject>();
-            if (this.ribbon.bem != null && this.ribbon.bem.items != null)
+            if (this.ribbon.quickAccessBar != null && this.ribbon.quickAccessBar.items != null)
             {
-                children.Add(this.ribbon.bem.AccessibilityObject);
+                children.Add(this.ribbon.quickAccessBar.AccessibilityObject);
             }
-            if (this.ribbon.bek != null)
+            if (this.ribbon.tabStrip != null)
             {
-                children.Add(this.ribbon.bek.AccessibilityObject);
+                children.Add(this.ribbon.tabStrip.AccessibilityObject);
             }
-            if (this.ribbon.bel != null && !this.ribbon.Minimized)
+            if (this.ribbon.tabContent != null && !this.ribbon.Minimized)
             {
-                foreach (RibbonGroupItem group in this.ribbon.bel.Items)
+                foreach (RibbonGroupItem group in this.ribbon.tabContent.Items)
                 {
                     children.Add(group.AccessibilityObject);
                 }

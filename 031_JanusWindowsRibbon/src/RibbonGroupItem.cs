@@ -791,7 +791,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Ribbon != null)
             {
-                RibbonTabContent popupCoordinator = Ribbon.bel;
+                RibbonTabContent popupCoordinator = Ribbon.tabContent;
                 popupCoordinator.ClosePopup(this);
             }
         }
@@ -1967,9 +1967,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (selectedItem == this.dialogBox)
                 {
-                    return Ribbon.bem != null
+                    return Ribbon.quickAccessBar != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon
-                        && Ribbon.bem.ProcessMouseMove(this.areaBounds.X + this.areaBounds.Width / 2);
+                        && Ribbon.quickAccessBar.ProcessMouseMove(this.areaBounds.X + this.areaBounds.Width / 2);
                 }
 
                 // An element inside a container of the group (a button group, a command box) moves
@@ -2016,9 +2016,9 @@ namespace Janus.Windows.Ribbon
                         Owner.ActiveInputItem = dialogBox;
                         return true;
                     }
-                    else if (Ribbon.bem != null
+                    else if (Ribbon.quickAccessBar != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
-                        nextCommandHovered = Ribbon.bem.ProcessMouseMove(this.areaBounds.X + this.areaBounds.Width / 2);
+                        nextCommandHovered = Ribbon.quickAccessBar.ProcessMouseMove(this.areaBounds.X + this.areaBounds.Width / 2);
                 }
 
                 return nextCommandHovered;

@@ -609,7 +609,7 @@ namespace Janus.Windows.Ribbon
                     this.items.Add(new RibbonTabItem(ribbonTab, this.ribbon));
                 }
             }
-            using (var contextualEnumerator = this.ribbon.bec.GetEnumerator())
+            using (var contextualEnumerator = this.ribbon.activeContextualTabs.GetEnumerator())
             {
                 while (contextualEnumerator.MoveNext())
                 {
@@ -946,7 +946,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.FormHandle != System.IntPtr.Zero && this.ribbon.IsCompositionEnabled;
+                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.titleBar.FormHandle != System.IntPtr.Zero && this.ribbon.IsCompositionEnabled;
             }
         }
 
@@ -981,9 +981,9 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            else if (this.ribbon.bgo != null)
+            else if (this.ribbon.controlBoxButton != null)
             {
-                this.ribbon.bgo.Paint(graphics, format, this.ribbon.bes, this.ribbon.Font, this.ribbon.ForeColorDark, System.Drawing.Rectangle.Empty);
+                this.ribbon.controlBoxButton.Paint(graphics, format, this.ribbon.bes, this.ribbon.Font, this.ribbon.ForeColorDark, System.Drawing.Rectangle.Empty);
             }
             if (this.minimizeButton.isShown)
             {
@@ -1024,7 +1024,7 @@ namespace Janus.Windows.Ribbon
             }
             Pen separatorPen = null;
             System.Drawing.Brush separatorBrush = null;
-            if (this.ribbon.bfz != null && this.ribbon.bfz.contextualTabs != null && this.ribbon.bfz.contextualTabs.Count > 0)
+            if (this.ribbon.titleBar != null && this.ribbon.titleBar.contextualTabs != null && this.ribbon.titleBar.contextualTabs.Count > 0)
             {
                 this.PaintContextualTabGroups(graphics);
             }
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintContextualTabGroups(Graphics graphics)
         {
-            foreach (ContextualTabGroupItem group in this.ribbon.bfz.contextualTabs)
+            foreach (ContextualTabGroupItem group in this.ribbon.titleBar.contextualTabs)
             {
                 var groupArea = new System.Drawing.Rectangle(group.areaBounds.X, this.Bounds.Y, group.areaBounds.Width, this.Bounds.Height + 2);
                 if (groupArea.Width <= 0 || groupArea.Height <= 0)
@@ -1129,7 +1129,7 @@ namespace Janus.Windows.Ribbon
                     System.Drawing.Brush brush = new LinearGradientBrush(groupArea, Color.FromArgb(0x7F, this.ribbon.bes.dH), Color.Transparent, LinearGradientMode.Vertical);
                     if (this.IsGlassMode)
                     {
-                        groupBounds.Offset(-this.ribbon.bfz.FrameSize.Width, 0);
+                        groupBounds.Offset(-this.ribbon.titleBar.FrameSize.Width, 0);
                     }
                     Pen pen = new Pen(brush);
                     if (group.ags)
@@ -1760,7 +1760,7 @@ namespace Janus.Windows.Ribbon
                                 }
                                 else
                                 {
-                                    this.ribbon.bel.brv();
+                                    this.ribbon.tabContent.brv();
                                 }
                             }
                             else

@@ -42,9 +42,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.closeButton;
+                    return this.ribbon.nonClientAreaHandler.closeButton;
                 }
                 return null;
             }
@@ -53,9 +53,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.minimizeButton;
+                    return this.ribbon.nonClientAreaHandler.minimizeButton;
                 }
                 return null;
             }
@@ -64,9 +64,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.helpButton;
+                    return this.ribbon.nonClientAreaHandler.helpButton;
                 }
                 return null;
             }
@@ -75,9 +75,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.maximizeButton;
+                    return this.ribbon.nonClientAreaHandler.maximizeButton;
                 }
                 return null;
             }
@@ -332,7 +332,7 @@ namespace Janus.Windows.Ribbon
             this.contextualTabs = new List<ContextualTabGroupItem>();
             if (this.ribbon.Visible && !this.ribbon.aB())
             {
-                foreach (RibbonContextualTab current in this.ribbon.bec)
+                foreach (RibbonContextualTab current in this.ribbon.activeContextualTabs)
                 {
                     this.contextualTabs.Add(new ContextualTabGroupItem(current, this.ribbon));
                 }
@@ -504,7 +504,7 @@ namespace Janus.Windows.Ribbon
                                         this.ribbon.SelectedTab = tab;
                                         if (this.ribbon.Minimized)
                                         {
-                                            this.ribbon.bek.ShowMinimizedPopup();
+                                            this.ribbon.tabStrip.ShowMinimizedPopup();
                                         }
                                         if (this.ribbon.IsInDesignMode)
                                         {
@@ -557,21 +557,21 @@ namespace Janus.Windows.Ribbon
             }
             if (this.ribbon.Visible && this.ribbon.o() == ControlBoxMode.ControlBoxButton && !this.ribbon.aB())
             {
-                if (this.ribbon.bgo == null)
+                if (this.ribbon.controlBoxButton == null)
                 {
-                    this.ribbon.bgo = new ControlBoxButtonItem(this.ribbon);
+                    this.ribbon.controlBoxButton = new ControlBoxButtonItem(this.ribbon);
                 }
             }
             else
             {
-                this.ribbon.bgo = null;
+                this.ribbon.controlBoxButton = null;
             }
-            this.controlBoxButton = this.ribbon.bgo;
+            this.controlBoxButton = this.ribbon.controlBoxButton;
             this.layoutDirty = false;
             int topOffset = 0;
-            // Above the strip only where the frame handler (bex) paints the caption in the form's frame;
+            // Above the strip only where the frame handler (nonClientAreaHandler) paints the caption in the form's frame;
             // a caption strip in the ribbon's client area holds the button.
-            if (!this.ribbon.p() && this.ribbon.bex != null)
+            if (!this.ribbon.p() && this.ribbon.nonClientAreaHandler != null)
             {
                 this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
             }
@@ -686,7 +686,7 @@ namespace Janus.Windows.Ribbon
                 if (this.quickAccessToolbar == null)
                 {
                     this.quickAccessToolbar = new TitleBarQuickAccessToolbar(this.ribbon, this);
-                    this.ribbon.bem = this.quickAccessToolbar;
+                    this.ribbon.quickAccessBar = this.quickAccessToolbar;
                 }
                 if (this.frameSize.Height > 0)
                 {

@@ -364,9 +364,9 @@ namespace Janus.Windows.Ribbon
         {
             if (item.Owner is PopupMenuWindow)
                 return item.Owner.PointToScreen(clientPt);
-            // The title bar strip lies in the ribbon's client area unless the frame handler (bex)
+            // The title bar strip lies in the ribbon's client area unless the frame handler (nonClientAreaHandler)
             // paints it in the form's frame, above and left of the client area.
-            if (Ribbon.bex != null)
+            if (Ribbon.nonClientAreaHandler != null)
             {
                 //Account for the padding that the caption group has
                 clientPt.Y = clientPt.Y - _headerLayoutHandler.Bounds.Height;
