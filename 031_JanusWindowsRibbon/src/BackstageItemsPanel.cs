@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon
         {
             this.PaintBackground(g, colorScheme, this.areaBounds);
             foreColor = Color.Black;
-            if ((this.Ribbon != null) && this.Ribbon.y())
+            if ((this.Ribbon != null) && this.Ribbon.IsDarkScheme())
             {
                 foreColor = Color.White;
             }

@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			Rectangle tabBounds = areaBounds;
 			tabBounds.Height += 1;
-			if (Ribbon.q())
+			if (Ribbon.HasNoVisibleTabs())
 			{
 				tabBounds.Height += 1;
 			}
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
-			if (Selected || Ribbon.q())
+			if (Selected || Ribbon.HasNoVisibleTabs())
 			{
 				PaintSelectedTab(g, colorScheme);
 			}

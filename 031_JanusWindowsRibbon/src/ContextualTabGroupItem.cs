@@ -139,9 +139,9 @@ namespace Janus.Windows.Ribbon
                 {
                     ActTab = this.ContextualTab.GetTopMostParentRibbon();
                 }
-                if (ActTab != null && ActTab.IsCompositionEnabled && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
+                if (ActTab != null && ActTab.IsCompositionEnabled && ActTab.IsOnForm() && this.VisualStyle == VisualStyle.Office2007)
                 {
-                    RibbonUtilities.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
+                    RibbonUtilities.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.IsFormMaximized());
                     if (this.VisualStyle == VisualStyle.Office2007)
                         PaintContextual(g, this.areaBounds, this.ContextualTab.BackColor, colorScheme.aB);
                     else

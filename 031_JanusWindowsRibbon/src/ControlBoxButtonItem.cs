@@ -57,7 +57,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
-			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
+			if (Ribbon.GetEffectiveControlBoxMode() != ControlBoxMode.ControlBoxButton)
 			{
 				if (Ribbon.GetHookForm() != null)
 				{

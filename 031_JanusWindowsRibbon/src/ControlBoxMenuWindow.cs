@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
 				currentVerticalScrollPos = 0;
 			}
 			num = num - currentVerticalScrollPos;
-			if ((Ribbon != null && Ribbon.o() == ControlBoxMode.BackstageMenu) || Ribbon.o() == ControlBoxMode.ControlBoxTab)
+			if ((Ribbon != null && Ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.BackstageMenu) || Ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxTab)
 			{
 				backstageItem = new BackstageMenuTabItem(Ribbon.BackstageMenu);
 				backstageItem.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
@@ -604,7 +604,7 @@ namespace Janus.Windows.Ribbon
 			if (Ribbon.controlBoxButton != null)
 			{
 				System.Drawing.Rectangle bga = Ribbon.bga;
-				if (Ribbon.p())
+				if (Ribbon.IsFrameOnGlass())
 				{
 					bga.Y -= Ribbon.bgq;
 				}

@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 				this.maximizeButton.Pushed = false;
 				if (this.maximizeButton.areaBounds.Contains(e.X, e.Y))
 				{
-					this.ribbon.aG();
+					this.ribbon.RestoreMdiChild();
 					return true;
 				}
 			}
@@ -90,7 +90,7 @@ namespace Janus.Windows.Ribbon
 				this.minimizeButton.Pushed = false;
 				if (this.minimizeButton.areaBounds.Contains(e.X, e.Y))
 				{
-					this.ribbon.aH();
+					this.ribbon.MinimizeMdiChild();
 					return true;
 				}
 			}
@@ -99,7 +99,7 @@ namespace Janus.Windows.Ribbon
 				this.closeButton.Pushed = false;
 				if (this.closeButton.areaBounds.Contains(e.X, e.Y))
 				{
-					this.ribbon.aF();
+					this.ribbon.CloseMdiChild();
 					return true;
 				}
 			}
@@ -200,9 +200,9 @@ namespace Janus.Windows.Ribbon
 			this.maximizeButton.areaBounds = new Rectangle(x, y, buttonWidth, buttonWidth);
 			x += buttonWidth;
 			this.closeButton.areaBounds = new Rectangle(x, y, buttonWidth, buttonWidth);
-			if (this.ribbon.aD() != null)
+			if (this.ribbon.GetMaximizedMdiChild() != null)
 			{
-				if (!this.ribbon.aD().ControlBox)
+				if (!this.ribbon.GetMaximizedMdiChild().ControlBox)
 				{
 					this.closeButton.clickable = false;
 					this.maximizeButton.clickable = false;
@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
 				else
 				{
 					this.closeButton.clickable = true;
-					if (!this.ribbon.aD().MinimizeBox)
+					if (!this.ribbon.GetMaximizedMdiChild().MinimizeBox)
 					{
 						this.minimizeButton.clickable = false;
 					}
@@ -219,7 +219,7 @@ namespace Janus.Windows.Ribbon
 					{
 						this.minimizeButton.clickable = true;
 					}
-					if (!this.ribbon.aD().MaximizeBox)
+					if (!this.ribbon.GetMaximizedMdiChild().MaximizeBox)
 					{
 						this.maximizeButton.clickable = false;
 					}

@@ -1,8 +1,8 @@
 /*
  * The ribbon's frame state and its paint pass. The short getters answer what the title bar, the tab
- * row and the tabs ask about the form the ribbon sits on: whether it sits on one (u), whether the
- * frame is on glass (p), maximized (x) or active (v), whether this ribbon is merged into another
- * one (aB), whether the scheme is dark (y), the icon and the application button's size, the
+ * row and the tabs ask about the form the ribbon sits on: whether it sits on one (IsOnForm), whether the
+ * frame is on glass (IsFrameOnGlass), maximized (IsFormMaximized) or active (IsCaptionActive), whether this ribbon is merged into another
+ * one (IsMerged), whether the scheme is dark (IsDarkScheme), the icon and the application button's size, the
  * maximized MDI child whose window buttons the tab row shows. The layout pass a(Graphics, bool)
  * places the title bar strip, the tab row and the tab content in the heights UpdateHeight computes
  * (with the body margins and paddings here); PaintVisualStyle paints them into the buffer that
@@ -117,28 +117,28 @@ namespace Janus.Windows.Ribbon
         }
 
         // The ribbon sits on a form, whose caption, frame and MDI children it follows.
-        internal bool u()
+        internal bool IsOnForm()
         {
             return GetHookForm() != null;
         }
 
         // The form's frame is on glass: the desktop composes the window and the ribbon's frame
         // handler extends the glass into the title bar strip.
-        internal bool p()
+        internal bool IsFrameOnGlass()
         {
             return IsCompositionEnabled && nonClientAreaHandler != null;
         }
 
         // The form is maximized: its frame lies outside the screen, so the title bar's content
         // moves down by the frame's visible part.
-        internal bool x()
+        internal bool IsFormMaximized()
         {
             Form form = GetHookForm();
             return form != null && form.WindowState == FormWindowState.Maximized;
         }
 
         // The form's caption is painted active.
-        internal bool v()
+        internal bool IsCaptionActive()
         {
             if (nonClientAreaHandler != null)
             {
@@ -150,14 +150,14 @@ namespace Janus.Windows.Ribbon
 
         // This ribbon is merged into the ribbon of its MDI parent, which shows its tabs and
         // commands; it paints no application button or quick access toolbar of its own.
-        internal bool aB()
+        internal bool IsMerged()
         {
             return fakeParentRibbon != null;
         }
 
         // No tab of the ribbon or of its active contextual tabs is shown, so the ribbon has no tab
         // row and nothing is selected in it.
-        internal bool q()
+        internal bool HasNoVisibleTabs()
         {
             foreach (RibbonTab tab in Tabs)
             {
@@ -181,7 +181,7 @@ namespace Janus.Windows.Ribbon
 
         // The colour scheme is a dark one (Black, or a dark custom colour): tab texts and
         // highlights on it are drawn light.
-        internal bool y()
+        internal bool IsDarkScheme()
         {
             OfficeColorScheme scheme = EffectiveOfficeColorScheme;
             if (scheme == OfficeColorScheme.Black)
@@ -219,7 +219,7 @@ namespace Janus.Windows.Ribbon
         // title bar in its place.
         internal Size aw()
         {
-            if (o() == ControlBoxMode.ControlBoxButton)
+            if (GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton)
             {
                 return new Size(36, 36);
             }
@@ -291,7 +291,7 @@ namespace Janus.Windows.Ribbon
 
         // The active MDI child of the ribbon's form while it is maximized: its window buttons
         // stand at the right of the tab row.
-        internal Form aD()
+        internal Form GetMaximizedMdiChild()
         {
             Form form = GetHookForm();
             if (form == null || !form.IsMdiContainer)
@@ -302,33 +302,33 @@ namespace Janus.Windows.Ribbon
             return child != null && child.WindowState == FormWindowState.Maximized ? child : null;
         }
 
-        internal bool aC()
+        internal bool HasMaximizedMdiChild()
         {
-            return aD() != null;
+            return GetMaximizedMdiChild() != null;
         }
 
         // The tab row's buttons for the maximized MDI child: close, restore and minimize it.
-        internal void aF()
+        internal void CloseMdiChild()
         {
-            Form child = aD();
+            Form child = GetMaximizedMdiChild();
             if (child != null)
             {
                 child.Close();
             }
         }
 
-        internal void aG()
+        internal void RestoreMdiChild()
         {
-            Form child = aD();
+            Form child = GetMaximizedMdiChild();
             if (child != null)
             {
                 child.WindowState = FormWindowState.Normal;
             }
         }
 
-        internal void aH()
+        internal void MinimizeMdiChild()
         {
-            Form child = aD();
+            Form child = GetMaximizedMdiChild();
             if (child != null)
             {
                 child.WindowState = FormWindowState.Minimized;
@@ -337,21 +337,21 @@ namespace Janus.Windows.Ribbon
 
         // The size of the square buttons in the tab row (help, minimize, the MDI child's window
         // buttons): a little less than the row, at least 16 px.
-        internal int I()
+        internal int GetTabRowButtonSize()
         {
             return System.Math.Max(16, _tabRowHeight - 4);
         }
 
         // The margins of the tab content inside the ribbon: one pixel at each side and seven
         // below the groups, where the content's bottom border and shadow are drawn.
-        internal Padding g()
+        internal Padding GetContentMargins()
         {
             return new Padding(1, 0, 1, 7);
         }
 
         internal Padding BodyMargin
         {
-            get { return g(); }
+            get { return GetContentMargins(); }
         }
 
         // The space between the tab row and the groups.
@@ -374,7 +374,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (o() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !aB())
+                if (GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !IsMerged())
                 {
                     return 4 + aw().Width + 2;
                 }
@@ -529,11 +529,11 @@ namespace Janus.Windows.Ribbon
         internal void a(Graphics g, bool layoutContent)
         {
             Rectangle client = ClientRectangle;
-            titleBar.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !aB() ? _titleBarHeight : 0);
+            titleBar.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !IsMerged() ? _titleBarHeight : 0);
             if (_invalidateRibbonTabLayout || tabStrip.Bounds.IsEmpty)
             {
                 _invalidateRibbonTabLayout = false;
-                Rectangle tabRow = q() ? Rectangle.Empty : new Rectangle(client.X, client.Y + _titleBarHeight, client.Width, _ribbonTabsTop);
+                Rectangle tabRow = HasNoVisibleTabs() ? Rectangle.Empty : new Rectangle(client.X, client.Y + _titleBarHeight, client.Width, _ribbonTabsTop);
                 tabStrip.ComputeLayout(g, tabRow, 0);
             }
             if (layoutContent || _invalidateRibbon)
@@ -548,7 +548,7 @@ namespace Janus.Windows.Ribbon
                 {
                     tabContent.Bounds = Rectangle.Empty;
                 }
-                if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !aB())
+                if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
                 {
                     quickAccessBar.ComputeLayout(g, client.X, client.Bottom - 26);
                 }
@@ -601,14 +601,14 @@ namespace Janus.Windows.Ribbon
                 }
                 tabContent.Paint(g, clipRectangle);
             }
-            if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !aB())
+            if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
             {
                 quickAccessBar.OnPaint(g, colors, clipRectangle);
             }
             tabStrip.Paint(g, clipRectangle);
             if (!titleBar.Bounds.IsEmpty)
             {
-                titleBar.Paint(g, v(), true);
+                titleBar.Paint(g, IsCaptionActive(), true);
             }
         }
 

@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
 
         // The mode in effect: none while ShowControlBoxButton is off; Default is the round button in
         // the Office 2007 style and the tab in the Office 2010 style.
-        internal ControlBoxMode o()
+        internal ControlBoxMode GetEffectiveControlBoxMode()
         {
             if (!showControlBoxButton)
                 return ControlBoxMode.None;
@@ -571,8 +571,8 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_MdiChildActivate(object sender, EventArgs e)
         {
-            // Does nothing unless u() is true.
-            if (!u())
+            // Does nothing unless IsOnForm() is true.
+            if (!IsOnForm())
             {
                 return;
             }
@@ -647,8 +647,8 @@ namespace Janus.Windows.Ribbon
         private void ParentForm_ControlAdded(object sender, ControlEventArgs e)
         {
             // An added MdiClient is passed to MdiClientMenuFilter.Attach only at run time, after the form handle
-            // exists and while u() is true.
-            if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
+            // exists and while IsOnForm() is true.
+            if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && IsOnForm())
             {
                 MdiClientMenuFilter.Attach((MdiClient)e.Control);
             }
@@ -702,9 +702,9 @@ namespace Janus.Windows.Ribbon
                 }
                 // Restores bhc rather than true, so the result follows whatever bhc holds.
                 Visible = bhc;
-                // For an MDI child form, UpdateHeight() runs again when aB() is true and the ribbon already
+                // For an MDI child form, UpdateHeight() runs again when IsMerged() is true and the ribbon already
                 // has a height.
-                if (GetHookForm().IsMdiChild && aB() && Height > 0)
+                if (GetHookForm().IsMdiChild && IsMerged() && Height > 0)
                 {
                     UpdateHeight();
                 }
@@ -975,27 +975,27 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Moves bfr 10 pixels per tick toward the available width, which is the client width minus
-        /// g().Left and g().Right. Once bfr plus tabContent.a() crosses that width, bfr snaps to it and
+        /// GetContentMargins().Left and GetContentMargins().Right. Once bfr plus tabContent.a() crosses that width, bfr snaps to it and
         /// av() runs. Example: 600 available, tabContent.a() of 0 and bfr at 625. The ticks give 615, then
         /// 605, then 595, which is snapped to 600 before av() is called.
         /// </summary>
         private void AnimationTimer_Tick(object sender, EventArgs e)
         {
-            if (bfr > ClientRectangle.Width - g().Left - g().Right)
+            if (bfr > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
             {
                 bfr -= 10;
-                if (bfr + tabContent.a() < ClientRectangle.Width - g().Left - g().Right)
+                if (bfr + tabContent.a() < ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
                 {
-                    bfr = ClientRectangle.Width - g().Left - g().Right;
+                    bfr = ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right;
                     ((Timer)sender).Stop();
                 }
             }
             else
             {
                 bfr += 10;
-                if (bfr + tabContent.a() > ClientRectangle.Width - g().Left - g().Right)
+                if (bfr + tabContent.a() > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
                 {
-                    bfr = ClientRectangle.Width - g().Left - g().Right;
+                    bfr = ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right;
                     ((Timer)sender).Stop();
                 }
             }
@@ -1513,10 +1513,10 @@ namespace Janus.Windows.Ribbon
                     this.a(false);
                     break;
                 case 522: // WM_MOUSEWHEEL
-                    // The wheel scrolls tabs only when the ribbon is not Minimized and q() is
+                    // The wheel scrolls tabs only when the ribbon is not Minimized and HasNoVisibleTabs() is
                     // false. The cursor must also be over the ribbon, and focus must not be on one
                     // of its child controls.
-                    if (!Minimized && !q() && ClientRectangle.Contains(PointToClient(Cursor.Position)) && (!ContainsFocus || Focused))
+                    if (!Minimized && !HasNoVisibleTabs() && ClientRectangle.Contains(PointToClient(Cursor.Position)) && (!ContainsFocus || Focused))
                     {
                         int delta = 0;
                         try

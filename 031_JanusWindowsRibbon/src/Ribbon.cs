@@ -744,7 +744,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void UpdateHeight()
         {
-            UpdateHeight(v());
+            UpdateHeight(IsCaptionActive());
         }
 
         /// <summary>
@@ -764,7 +764,7 @@ namespace Janus.Windows.Ribbon
             try
             {
                 // A ribbon merged into its MDI parent's ribbon shows nothing of its own.
-                if (aB())
+                if (IsMerged())
                 {
                     Height = 0;
                     return;
@@ -831,7 +831,7 @@ namespace Janus.Windows.Ribbon
                 }
 
                 // A ribbon without shown tabs has no tab row.
-                if (q())
+                if (HasNoVisibleTabs())
                 {
                     _ribbonTabsTop = 0;
                 }
@@ -844,7 +844,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (hookForm == null || nonClientAreaHandler == null)
                 {
-                    if (q())
+                    if (HasNoVisibleTabs())
                     {
                         _titleBarHeight = 0;
                     }

@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return (Ribbon != null && VisualStyle == VisualStyle.Office2010 && Ribbon.p() && Ribbon.IsCompositionEnabled);
+                return (Ribbon != null && VisualStyle == VisualStyle.Office2010 && Ribbon.IsFrameOnGlass() && Ribbon.IsCompositionEnabled);
             }
         }
         #endregion
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (tab != null && tab.Ribbon != null)
                 {
-                    if (tab.Ribbon.q())
+                    if (tab.Ribbon.HasNoVisibleTabs())
                     {
                         return false;
                     }
@@ -342,7 +342,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (VisualStyle == VisualStyle.Office2007)
                     {
-                        if (tab.Ribbon.y())
+                        if (tab.Ribbon.IsDarkScheme())
                         {
                             DrawHotTabBack(g, areaBounds, colorScheme.E, colorScheme.B, colorScheme.C);
                         }
@@ -353,7 +353,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        if (RendersOnGlass && Owner.Ribbon != null && Owner.Ribbon.y())
+                        if (RendersOnGlass && Owner.Ribbon != null && Owner.Ribbon.IsDarkScheme())
                         {
                             foreColor = Color.White;
                         }
@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
                         cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
                     }
 
-                    if (tab.Ribbon.y())
+                    if (tab.Ribbon.IsDarkScheme())
                     {
                         DrawHotTabBack(g, areaBounds, cntxBackColor, colorScheme.B, colorScheme.D);
                     }
@@ -855,7 +855,7 @@ namespace Janus.Windows.Ribbon
             {
                 Color topColor;
                 Color bottomColor;
-                if (Ribbon.y())
+                if (Ribbon.IsDarkScheme())
                 {
                     highlightColor = Color.FromArgb(140, Color.White);
                     topColor = Color.FromArgb(75, Color.White);

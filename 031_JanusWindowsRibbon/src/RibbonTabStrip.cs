@@ -597,7 +597,7 @@ namespace Janus.Windows.Ribbon
                 this.ribbon.Controls.Clear();
             }
             this.items = new List<RibbonTabItem>();
-            if (this.ribbon.o() == ControlBoxMode.BackstageMenu || this.ribbon.o() == ControlBoxMode.ControlBoxTab)
+            if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.BackstageMenu || this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxTab)
             {
                 this.backstageItem = new BackstageMenuTabItem(this.ribbon.BackstageMenu);
                 this.items.Add(this.backstageItem);
@@ -643,9 +643,9 @@ namespace Janus.Windows.Ribbon
             }
             this.Bounds = bounds;
             int tabsWidth = bounds.Width - this.tabAreaPadding;
-            int buttonSize = this.ribbon.I();
+            int buttonSize = this.ribbon.GetTabRowButtonSize();
             int right = bounds.Right;
-            if (this.ribbon.aC())
+            if (this.ribbon.HasMaximizedMdiChild())
             {
                 if (this.controlBox == null)
                 {
@@ -683,7 +683,7 @@ namespace Janus.Windows.Ribbon
                     minimizeBounds = new System.Drawing.Rectangle(right - buttonSize - 1, bounds.Y + (bounds.Height - buttonSize) / 2, buttonSize, buttonSize);
                     this.minimizeButton.isShown = true;
                     this.minimizeButton.areaBounds = minimizeBounds;
-                    this.minimizeButton.clickable = !this.ribbon.q();
+                    this.minimizeButton.clickable = !this.ribbon.HasNoVisibleTabs();
                     tabsWidth -= buttonSize;
                 }
                 else
@@ -973,7 +973,7 @@ namespace Janus.Windows.Ribbon
                 {
                     graphics.FillRectangle(brush, this.Bounds);
                 }
-                if (this.ribbon.Dock == DockStyle.Top && this.ribbon.u() && this.ribbon.HandlesTitleBar && !this.ribbon.p())
+                if (this.ribbon.Dock == DockStyle.Top && this.ribbon.IsOnForm() && this.ribbon.HandlesTitleBar && !this.ribbon.IsFrameOnGlass())
                 {
                     using (Pen pen = new Pen(this.ribbon.bes.aA))
                     {
@@ -1714,13 +1714,13 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item is BackstageMenuTabItem)
                     {
-                        if (this.ribbon.o() == ControlBoxMode.BackstageMenu)
+                        if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.BackstageMenu)
                         {
                             this.ribbon.a(item as BackstageMenuTabItem);
                             this.mouseCaptured = false;
                             this.pressedItem = null;
                         }
-                        else if (this.ribbon.o() == ControlBoxMode.ControlBoxTab)
+                        else if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxTab)
                         {
                             this.ribbon.ax();
                             this.mouseCaptured = false;

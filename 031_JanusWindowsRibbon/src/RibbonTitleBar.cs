@@ -330,7 +330,7 @@ namespace Janus.Windows.Ribbon
         public void CreateContextualTabs()
         {
             this.contextualTabs = new List<ContextualTabGroupItem>();
-            if (this.ribbon.Visible && !this.ribbon.aB())
+            if (this.ribbon.Visible && !this.ribbon.IsMerged())
             {
                 foreach (RibbonContextualTab current in this.ribbon.activeContextualTabs)
                 {
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.iconBounds.Contains(point))
             {
-                return this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
+                return this.ribbon != null && this.ribbon.GetEffectiveControlBoxMode() != ControlBoxMode.ControlBoxButton;
             }
             if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
@@ -431,7 +431,7 @@ namespace Janus.Windows.Ribbon
             }
             Rectangle iconArea = this.iconBounds;
             iconArea.Inflate(1, 1);
-            return iconArea.Contains(point) && this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
+            return iconArea.Contains(point) && this.ribbon != null && this.ribbon.GetEffectiveControlBoxMode() != ControlBoxMode.ControlBoxButton;
         }
         public bool HandleMouseDown(Point point)
         {
@@ -441,7 +441,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.iconBounds.Contains(point))
             {
-                return this.ribbon != null && this.ribbon.o() == ControlBoxMode.ControlBoxButton;
+                return this.ribbon != null && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton;
             }
             if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
@@ -555,7 +555,7 @@ namespace Janus.Windows.Ribbon
             {
                 CreateContextualTabs();
             }
-            if (this.ribbon.Visible && this.ribbon.o() == ControlBoxMode.ControlBoxButton && !this.ribbon.aB())
+            if (this.ribbon.Visible && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && !this.ribbon.IsMerged())
             {
                 if (this.ribbon.controlBoxButton == null)
                 {
@@ -571,13 +571,13 @@ namespace Janus.Windows.Ribbon
             int topOffset = 0;
             // Above the strip only where the frame handler (nonClientAreaHandler) paints the caption in the form's frame;
             // a caption strip in the ribbon's client area holds the button.
-            if (!this.ribbon.p() && this.ribbon.nonClientAreaHandler != null)
+            if (!this.ribbon.IsFrameOnGlass() && this.ribbon.nonClientAreaHandler != null)
             {
                 this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
             }
             else
             {
-                if (this.ribbon.x())
+                if (this.ribbon.IsFormMaximized())
                 {
                     topOffset += 4;
                 }
@@ -591,7 +591,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
-                if (this.ribbon.x())
+                if (this.ribbon.IsFormMaximized())
                 {
                     topOffset -= 2;
                 }
@@ -606,14 +606,14 @@ namespace Janus.Windows.Ribbon
             }
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
-            int leftOffset = (this.ribbon.o() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
+            int leftOffset = (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
             if (this.ribbon.IsCompositionEnabled)
             {
                 leftOffset += this.frameSize.Width;
             }
             if (this.controlBoxButton != null)
             {
-                if (this.ribbon.x())
+                if (this.ribbon.IsFormMaximized())
                 {
                     this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
                 int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.aw().Height) / 2 + 2;
                 if (this.ribbon.IsCompositionEnabled)
                 {
-                    if (this.ribbon.x())
+                    if (this.ribbon.IsFormMaximized())
                     {
                         iconTop += 4;
                     }
@@ -639,13 +639,13 @@ namespace Janus.Windows.Ribbon
                 }
                 Version windows8Version = new Version(6, 2, 9200, 0);
                 bool onWindows8 = false;
-                if (Environment.OSVersion.Platform == System.PlatformID.Win32NT && (Environment.OSVersion.Version >= windows8Version && this.ribbon != null && (this.ribbon.Dock == System.Windows.Forms.DockStyle.Top && this.ribbon.u()) && this.ribbon.HandlesTitleBar && this.ribbon.p()))
+                if (Environment.OSVersion.Platform == System.PlatformID.Win32NT && (Environment.OSVersion.Version >= windows8Version && this.ribbon != null && (this.ribbon.Dock == System.Windows.Forms.DockStyle.Top && this.ribbon.IsOnForm()) && this.ribbon.HandlesTitleBar && this.ribbon.IsFrameOnGlass()))
                 {
                     leftOffset += 6;
                     onWindows8 = true;
                 }
                 this.iconBounds = new Rectangle(this.layoutBounds.X + leftOffset, iconTop, this.ribbon.aw().Width, this.ribbon.aw().Height);
-                if (this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.QuickAccessCommands.Count == 0)
+                if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && this.ribbon.QuickAccessCommands.Count == 0)
                 {
                     iconWidth = this.layoutBounds.Height - 8;
                 }
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
             }
             int availableWidth = this.layoutBounds.Width - iconWidth - 12;
             int left = this.layoutBounds.X + iconWidth;
-            if (this.ribbon.o() == ControlBoxMode.ControlBoxButton)
+            if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton)
             {
                 left += leftOffset + 6;
             }
@@ -681,7 +681,7 @@ namespace Janus.Windows.Ribbon
                 availableWidth -= HelpButton.areaBounds.Width;
             }
             int quickAccessLeft = left;
-            if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
+            if (this.ribbon.Visible && !this.ribbon.IsMerged() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
                 if (this.quickAccessToolbar == null)
                 {
@@ -790,7 +790,7 @@ namespace Janus.Windows.Ribbon
                         {
                             current.ags = true;
                         }
-                        if (this.ribbon.IsCompositionEnabled && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
                         {
                             tabBounds.Offset(this.frameSize.Width, 0);
                         }
@@ -877,7 +877,7 @@ namespace Janus.Windows.Ribbon
                     this.applicationNameBounds = new Rectangle(this.documentNameBounds.Right, textArea.Y, applicationWidth, textArea.Height);
                     return;
                 }
-                if (this.ribbon.Visible && !this.ribbon.aB())
+                if (this.ribbon.Visible && !this.ribbon.IsMerged())
                 {
                     this.documentNameBounds = new Rectangle(textArea.X + (textArea.Width - documentWidth - applicationWidth) / 2, textArea.Y, documentWidth, textArea.Height);
                 }
@@ -997,7 +997,7 @@ namespace Janus.Windows.Ribbon
         private void PaintBackground(Graphics g, Rectangle area, bool fill)
         {
             Rectangle rectangle = area;
-            if (ribbon.v())
+            if (ribbon.IsCaptionActive())
             {
                 if (fill)
                 {
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.Ribbon
             if (this.ribbon != null)
             {
                 bool compatibleText = true;
-                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm() && this.ribbon.IsFormMaximized())
                 {
                     compatibleText = false;
                 }
@@ -1081,7 +1081,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
                 bool compatibleText = true;
-                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm() && this.ribbon.IsFormMaximized())
                 {
                     compatibleText = false;
                 }
@@ -1091,7 +1091,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.ComputeLayout(g, textRenderer);
                 }
-                if (this.ribbon.Visible && !this.ribbon.aB())
+                if (this.ribbon.Visible && !this.ribbon.IsMerged())
                 {
                     if (this.controlBoxButton != null)
                     {
@@ -1114,14 +1114,14 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.formHandle != IntPtr.Zero)
                 {
-                    if (this.CurrentVisualStyle == VisualStyle.Office2010 || !this.ribbon.Visible || this.ribbon.aB())
+                    if (this.CurrentVisualStyle == VisualStyle.Office2010 || !this.ribbon.Visible || this.ribbon.IsMerged())
                     {
                         if (!this.iconBounds.IsEmpty)
                         {
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
+                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm());
                             }
                         }
                     }
@@ -1134,14 +1134,14 @@ namespace Janus.Windows.Ribbon
                             documentColor = this.ribbon.bes.dJ;
                             applicationColor = this.ribbon.bes.dL;
                         }
-                        if (this.ribbon.IsCompositionEnabled && this.ribbon.u())
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm())
                         {
                             if (this.DocumentText.Length > 0 && this.ApplicationText.Length > 0)
                             {
                                 Rectangle textBounds = this.documentNameBounds;
                                 textBounds.Width += this.applicationNameBounds.Width;
                                 string text = this.DocumentText + this.ApplicationText;
-                                RibbonUtilities.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                                RibbonUtilities.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.IsFormMaximized());
                             }
                             else
                             {
@@ -1149,12 +1149,12 @@ namespace Janus.Windows.Ribbon
                                 {
                                     Rectangle documentBounds = this.documentNameBounds;
                                     string documentText = this.DocumentText;
-                                    RibbonUtilities.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.IsFormMaximized());
                                 }
                                 if (this.ApplicationText.Length > 0)
                                 {
                                     Rectangle applicationBounds = this.applicationNameBounds;
-                                    RibbonUtilities.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.IsFormMaximized());
                                 }
                             }
                         }
@@ -1270,18 +1270,18 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             Rectangle buttonBounds = HelpButton.areaBounds;
-            if (!ribbon.aB())
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
         }
         private void PaintMaximizeButton(Graphics g)
         {
@@ -1290,7 +1290,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             Rectangle buttonBounds = MaximizeButton.areaBounds;
-            if (!ribbon.aB())
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
@@ -1299,19 +1299,19 @@ namespace Janus.Windows.Ribbon
                 DrawingHelper.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
                 if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
-                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
                 }
-                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
+                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
             if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
-                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;
             }
-            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
+            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
         }
         private void PaintMinimizeButton(Graphics g)
         {
@@ -1320,18 +1320,18 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             Rectangle buttonBounds = MinimizeButton.areaBounds;
-            if (!ribbon.aB())
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
+                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
+            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
         }
         private void PaintCloseButton(Graphics g)
         {
@@ -1340,17 +1340,17 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             Rectangle buttonBounds = this.CloseButton.areaBounds;
-            if (!ribbon.aB())
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
-                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
                 return;
             }
-            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
         }
     }
 }

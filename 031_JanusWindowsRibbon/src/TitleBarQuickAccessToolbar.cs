@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
                     item.isShown = true;
                     x += item.areaBounds.Width;
                 }
-                if (Ribbon.o() == ControlBoxMode.ControlBoxButton)
+                if (Ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton)
                     x += 14;
                 else
                     x += extraWidth;
@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintTabHeaderBackground(Graphics g, RibbonColors  colorScheme)
         {
-            bool active = Ribbon.v();
+            bool active = Ribbon.IsCaptionActive();
             if (_tabsBackRect.Width > 0 && _tabsBackRect.Height > 0)
             {
                 SmoothingMode mode = g.SmoothingMode;
