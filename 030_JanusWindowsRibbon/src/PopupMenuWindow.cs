@@ -99,8 +99,8 @@ namespace Janus.Windows.Ribbon
         private Point resizeMouseDownLocation;
         private DropDownResizeMode dropDownResizeMode;
         private Size oldSize;
-        private JNSDO pressedScrollBar;
-        private JNSDO verticalScrollBar;
+        private StyledScrollBar pressedScrollBar;
+        private StyledScrollBar verticalScrollBar;
         private LayoutItem selectedItem;
         internal int currentVerticalScrollPos;
         protected bool ownsVerticalScroll;
@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
 
             Font = parentMenu.Font;
             if (Ribbon != null)
-                superTip = Ribbon.bff;
+                superTip = Ribbon.superTip;
             if (superTip == null)
             {
                 superTip = new JanusSuperTip();
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSDO PressedScrollBar
+        internal StyledScrollBar PressedScrollBar
         {
             get { return pressedScrollBar; }
             set { pressedScrollBar = value; }
@@ -554,7 +554,7 @@ namespace Janus.Windows.Ribbon
             if (parentItem is MdiListCommand)
                 SetMdiListBinding();
             if (ownerItem != null)
-                parentRect = new Rectangle(position, ownerItem.ml.Size);
+                parentRect = new Rectangle(position, ownerItem.areaBounds.Size);
             else
                 parentRect = new Rectangle(position, ownerSize);
             subMenuBounds = parentRect;
@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            Win32NativeMethods.brm(Handle, SW_SHOWNOACTIVATE);
+            Win32NativeMethods.ShowWindow(Handle, SW_SHOWNOACTIVATE);
             if (Control.MouseButtons != MouseButtons.None)
             {
                 ignoreNextMouseUp = true;
@@ -575,7 +575,7 @@ namespace Janus.Windows.Ribbon
 
             if (takeFocusOnShow)
             {
-                Win32NativeMethods.f(Handle);
+                Win32NativeMethods.SetFocus(Handle);
                 takeFocusOnShow = false;
             }
             if (shadow == null && !designInMenu && RibbonUtilities.SupportsLayeredWindows())
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
 
             if (!designInMenu)
             {
-                Win32NativeMethods.b();
+                Win32NativeMethods.ReleaseCapture();
 
                 // pop-up...
                 DoPopMenu();
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (itm.Command == command)
                     {
-                        return itm.ml;
+                        return itm.areaBounds;
                     }
                 }
 
@@ -665,7 +665,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem itm in flat)
                 {
-                    if (itm.ml.Contains(x, y))
+                    if (itm.areaBounds.Contains(x, y))
                     {
                         if (itm is ControlBoxPanelItem)
                         {
@@ -842,7 +842,7 @@ namespace Janus.Windows.Ribbon
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
                 //ensure tabbing in ContainerControl are tabbable
-                if (itm is MenuContainerControlItem && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
+                if (itm is MenuContainerControlItem && (itm.areaBounds.Top < cliprect.Top || itm.areaBounds.Bottom > cliprect.Bottom))
                 {
                     ((MenuContainerControlItem)itm).RemoveControl();
                 }
@@ -854,7 +854,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (LayoutItem wi in flat)
                 {
-                    if (wi.mo && wi.CommandType != CommandType.Separator)
+                    if (wi.clickable && wi.CommandType != CommandType.Separator)
                     {
                         if (wi.CommandType != CommandType.Gallery || ((MenuGalleryItem)wi).SelectFirstItem())
                         {
@@ -888,7 +888,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (verticalScrollBar == null)
                 {
-                    verticalScrollBar = new JNSDO(ScrollBarType.Vertical);
+                    verticalScrollBar = new StyledScrollBar(ScrollBarType.Vertical);
                     verticalScrollBar.a(new ScrollEventHandler(OnVerticalScroll));
                     verticalScrollBar.MouseDown += new MouseEventHandler(OnScrollBarMouseDown);
                     verticalScrollBar.MouseUp += new MouseEventHandler(OnScrollBarMouseUp);
@@ -1382,17 +1382,17 @@ namespace Janus.Windows.Ribbon
 
                 FocusItem = wi;
 
-                if (wi.ml.Bottom > cliprect.Bottom)
+                if (wi.areaBounds.Bottom > cliprect.Bottom)
                 {
-                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
+                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.areaBounds.Bottom - cliprect.Bottom);
                     return;
                 }
-                if (wi.ml.Top >= cliprect.Top)
+                if (wi.areaBounds.Top >= cliprect.Top)
                 {
                     // item is fully visible
                     break;
                 }
-                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.ml.Top);
+                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.areaBounds.Top);
                 return;
             }
         }
@@ -1431,11 +1431,11 @@ namespace Janus.Windows.Ribbon
                     {
                         FocusItem = wi;
 
-                        if (wi.ml.Bottom <= cliprect.Bottom)
+                        if (wi.areaBounds.Bottom <= cliprect.Bottom)
                         {
                             break;
                         }
-                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
+                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.areaBounds.Bottom - cliprect.Bottom);
                         return;
                     }
                 }
@@ -1483,7 +1483,7 @@ namespace Janus.Windows.Ribbon
                 CloseMenu(CommandCloseReason.Keyboard);
         }
 
-        public virtual bool HandleKeyRight(Win32NativeMethods.n msg)
+        public virtual bool HandleKeyRight(Win32NativeMethods.MSG msg)
         {
             if (focusItem != null && childMenu == null)
             {
@@ -1492,10 +1492,10 @@ namespace Janus.Windows.Ribbon
                     ((MenuGalleryItem)focusItem).SelectRight();
                     return false;
                 }
-                if (focusItem.mo && focusItem.HasChildren)
+                if (focusItem.clickable && focusItem.HasChildren)
                 {
-                    Win32NativeMethods.n msg2 = default(Win32NativeMethods.n);
-                    Win32NativeMethods.a(ref msg2, IntPtr.Zero, 0u, 0u);
+                    Win32NativeMethods.MSG msg2 = default(Win32NativeMethods.MSG);
+                    Win32NativeMethods.GetMessage(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
                     return true;
@@ -1542,7 +1542,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseDown(Win32NativeMethods.n msg)
+        protected virtual void OnWMMouseDown(Win32NativeMethods.MSG msg)
         {
             // user clicked somewhere
             Win32NativeMethods.POINT cp = default(Win32NativeMethods.POINT);
@@ -1592,7 +1592,7 @@ namespace Janus.Windows.Ribbon
                     wi = FindItemFromPoint(p.X, p.Y);
                     if (wi != null)
                     {
-                        if (!wi.mo || wi.CommandType == CommandType.Separator)
+                        if (!wi.clickable || wi.CommandType == CommandType.Separator)
                         {
                             wi = null;
                         }
@@ -1603,7 +1603,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseUp(Win32NativeMethods.n msg)
+        protected virtual void OnWMMouseUp(Win32NativeMethods.MSG msg)
         {
             Win32NativeMethods.POINT cp = default(Win32NativeMethods.POINT);
             Point p1 = Cursor.Position;
@@ -1741,7 +1741,7 @@ namespace Janus.Windows.Ribbon
 
         private void DoPopMenu()
         {
-            Win32NativeMethods.n msg = default(Win32NativeMethods.n);
+            Win32NativeMethods.MSG msg = default(Win32NativeMethods.MSG);
             bool post_quit = false;
             Point p1;
             Win32NativeMethods.POINT lCurPos = default(Win32NativeMethods.POINT);
@@ -1749,9 +1749,9 @@ namespace Janus.Windows.Ribbon
 
             while (!exitPreFilterMessageLoop)
             {
-                if (Win32NativeMethods.a())
+                if (Win32NativeMethods.WaitMessage())
                 {
-                    while (!exitPreFilterMessageLoop && Win32NativeMethods.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
+                    while (!exitPreFilterMessageLoop && Win32NativeMethods.PeekMessage(ref msg, IntPtr.Zero, 0u, 0u, 0u))
                     {
                         eatMessage = false;
 
@@ -1771,7 +1771,7 @@ namespace Janus.Windows.Ribbon
                                     {
                                         if (wheelCatcher != IntPtr.Zero)
                                         {
-                                            Win32NativeMethods.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+                                            Win32NativeMethods.SendMessage(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
                                         }
                                         eatMessage = true;
                                     }
@@ -1875,10 +1875,10 @@ namespace Janus.Windows.Ribbon
                                             break;
                                         case VK_RETURN:
                                             if (FocusItem != null &&
-                                                FocusItem.mo)
+                                                FocusItem.clickable)
                                             {
-                                                Win32NativeMethods.n msgPlaceholder = default(Win32NativeMethods.n);
-                                                Win32NativeMethods.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
+                                                Win32NativeMethods.MSG msgPlaceholder = default(Win32NativeMethods.MSG);
+                                                Win32NativeMethods.GetMessage(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
                                                 post_quit = true;
@@ -1973,12 +1973,12 @@ namespace Janus.Windows.Ribbon
                         if (eatMessage)
                         {
                             // remove the message from the queue
-                            Win32NativeMethods.n removed = default(Win32NativeMethods.n);
-                            Win32NativeMethods.a(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
+                            Win32NativeMethods.MSG removed = default(Win32NativeMethods.MSG);
+                            Win32NativeMethods.GetMessage(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
                         }
                         else if (!post_quit)
                         {
-                            if (Win32NativeMethods.a(ref msg, IntPtr.Zero, 0u, 0u) != 0)
+                            if (Win32NativeMethods.GetMessage(ref msg, IntPtr.Zero, 0u, 0u) != 0)
                             {
                                 if (msg.message == WM_KEYDOWN || msg.message == WM_CHAR)
                                 {
@@ -1989,10 +1989,10 @@ namespace Janus.Windows.Ribbon
                                     }
                                 }
 
-                                Win32NativeMethods.a(ref msg);
+                                Win32NativeMethods.TranslateMessage(ref msg);
                                 try
                                 {
-                                    Win32NativeMethods.b(ref msg);
+                                    Win32NativeMethods.DispatchMessage(ref msg);
                                 }
                                 catch (SEHException) { }
                             }
@@ -2091,7 +2091,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (cch.Control == childControl)
                             return cch;
-                        if (Win32NativeMethods.bmu(cch.Control.Handle, childControl.Handle))
+                        if (Win32NativeMethods.IsChild(cch.Control.Handle, childControl.Handle))
                             return cch;
 
                         Control ctrl = RibbonUtilities.GetParent(childControl);
@@ -2143,7 +2143,7 @@ namespace Janus.Windows.Ribbon
                 string text = "";
                 if (ShowShortcutInToolTips && b.Shortcut != Shortcut.None)
                     text += "<br/><i>" + RibbonUtilities.ShortcutToText(b.Shortcut) + "</ i>";
-                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.ml.Bottom + 10);
+                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.areaBounds.Bottom + 10);
                 p1 = PointToScreen(p1);
                 SuperTipSettings sp1 = b.SuperTipSettings.Clone();
                 sp1.HeaderText += text;
@@ -2281,7 +2281,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (c.Handle == handle)
                     return true;
-                if (Win32NativeMethods.bmu(c.Handle, handle))
+                if (Win32NativeMethods.IsChild(c.Handle, handle))
                     return true;
                 Control ctrl2 = Control.FromHandle(handle);
                 if (ctrl2 != null)
@@ -2405,7 +2405,7 @@ namespace Janus.Windows.Ribbon
                         }
 
                         m1.selectFirstAvailable = selectItem;
-                        m1.ShowMenuInternal(PointToScreen(wi.ml.Location));
+                        m1.ShowMenuInternal(PointToScreen(wi.areaBounds.Location));
                     }
                 }
             }
@@ -2793,7 +2793,7 @@ namespace Janus.Windows.Ribbon
                     if (container.lw == CommandType.SmallButton)
                     {
                         Rectangle collectionRect = new Rectangle(cliprect.X,
-                          container.ahy[0].ml.Top,
+                          container.ahy[0].areaBounds.Top,
                           parentMenu.SmallImageSize.Width + 8,
                           container.blz());
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
@@ -2801,7 +2801,7 @@ namespace Janus.Windows.Ribbon
 
                     foreach (LayoutItem win in container.ahy)
                     {
-                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.ml);
+                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.areaBounds);
                         if (rect1.Width > 0 && rect1.Height > 0)
                         {
                             win.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme,
@@ -3218,11 +3218,11 @@ namespace Janus.Windows.Ribbon
         {
             if (DesignHotItem != null && !(DesignHotItem is NewCommandDesignerItem) && DesignHotItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignHotItem.ml, DashStyle.Dot);
+                DrawTickedLine(g, DesignHotItem.areaBounds, DashStyle.Dot);
             }
             if (DesignSelectedItem != null && DesignSelectedItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignSelectedItem.ml, DashStyle.Solid);
+                DrawTickedLine(g, DesignSelectedItem.areaBounds, DashStyle.Solid);
             }
 
             if (parentMenu.Site != null)
@@ -3238,7 +3238,7 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wii.Command == v4)
                                 {
-                                    DrawTickedLine(g, wii.ml, DashStyle.Dot);
+                                    DrawTickedLine(g, wii.areaBounds, DashStyle.Dot);
                                     break;
                                 }
                             }

@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
 				if (SelectedTab != null && SelectedTab.TabPage != null)
 				{
 					forwardMouseWheel = false;
-					Win32NativeMethods.a(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
+					Win32NativeMethods.SendMessage(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
 					forwardMouseWheel = true;
 				}
 			}
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
 				graphics.Dispose();
 				Show();
 				RibbonUtilities.SetFocus(this);
-				Win32NativeMethods.brm(Handle, 4);
+				Win32NativeMethods.ShowWindow(Handle, 4);
 				if (ribbon.IsInDesignMode)
 				{
 					tabPagePanel.Show();
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
 				ribbon.GetHookForm().Activate();
 			}
 			RibbonUtilities.SetFocus(this);
-			if (itemsPanel.ml.Contains(o.X, o.Y))
+			if (itemsPanel.areaBounds.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseDown(o);
 				return true;
@@ -464,7 +464,7 @@ namespace Janus.Windows.Ribbon
 
 		internal bool HandleMouseMove(System.Windows.Forms.MouseEventArgs o)
 		{
-			if (itemsPanel.ml.Contains(o.X, o.Y))
+			if (itemsPanel.areaBounds.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseMove(o);
 				return true;
@@ -495,7 +495,7 @@ namespace Janus.Windows.Ribbon
 
 		internal bool HandleMouseUp(System.Windows.Forms.MouseEventArgs o)
 		{
-			if (itemsPanel.ml.Contains(o.X, o.Y))
+			if (itemsPanel.areaBounds.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseUp(o);
 				return true;
@@ -537,7 +537,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (ClientRectangle.Contains(o))
 			{
-				if (itemsPanel.ml.Contains(o))
+				if (itemsPanel.areaBounds.Contains(o))
 				{
 					return 2;
 				}

@@ -57,34 +57,34 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
-			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
+			if (Ribbon.GetEffectiveControlBoxMode() != ControlBoxMode.ControlBoxButton)
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					RibbonUtilities.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.r(), areaBounds, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
 			bool flag = base.Hot || my || base.Active;
 			if (base.Pushed || this.a())
 			{
-				DrawingHelper.b(g, ml, colorScheme);
+				DrawingHelper.b(g, areaBounds, colorScheme);
 			}
 			else if (flag)
 			{
 				if (na != byte.MaxValue)
 				{
-					DrawingHelper.a(g, ml, colorScheme);
+					DrawingHelper.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.a(g, ml, Ribbon.bgo.na, colorScheme);
+				DrawingHelper.a(g, areaBounds, Ribbon.controlBoxButton.na, colorScheme);
 			}
 			else
 			{
-				DrawingHelper.a(g, ml, colorScheme);
+				DrawingHelper.a(g, areaBounds, colorScheme);
 			}
 			if (Ribbon.GetHookForm() != null)
 			{
-				Rectangle b = ml;
+				Rectangle b = areaBounds;
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
@@ -97,9 +97,9 @@ namespace Janus.Windows.Ribbon
 			{
 				Ribbon.Invalidate(Ribbon.bga);
 				Ribbon.Update();
-				if (Ribbon.bfz != null)
+				if (Ribbon.titleBar != null)
 				{
-					Ribbon.bfz.Invalidate(true);
+					Ribbon.titleBar.Invalidate(true);
 				}
 			}
 		}
@@ -107,27 +107,27 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Ribbon.ShowToolTips && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
-				Ribbon.bff.InitialDelay = 900;
+				Ribbon.superTip.InitialDelay = 900;
 				if (Ribbon.SuperTipDelay <= 0)
 				{
-					Ribbon.bff.ShowAlways = true;
+					Ribbon.superTip.ShowAlways = true;
 				}
 				else
 				{
-					Ribbon.bff.ShowAlways = false;
-					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
+					Ribbon.superTip.ShowAlways = false;
+					Ribbon.superTip.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
-				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
-				Ribbon.bff.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
-				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
-				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
+				Ribbon.superTip.BodyWidth = Ribbon.SuperTipWidth;
+				Ribbon.superTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.superTip.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
+				Ribbon.superTip.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}
 		internal void b()
 		{
 			if (Ribbon != null && !Ribbon.Disposing && !Ribbon.IsDisposed && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
-				Ribbon.bff.HideActiveToolTip();
+				Ribbon.superTip.HideActiveToolTip();
 			}
 		}
 		public override Point GetKeyTipLocation(Graphics g, RibbonTextRenderer textRenderer, Font font, string keyTip)

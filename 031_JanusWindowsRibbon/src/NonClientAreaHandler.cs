@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 		protected Ribbon ribbon ;
 		protected OfficeFormAdorner adorner ;
 		protected int captionHeight ;
-		private Win32NativeMethods.fe compositionData ;
+		private Win32NativeMethods.TRACKMOUSEEVENT compositionData ;
 		private bool compositionApplied ;
 		private bool active ;
 		private ButtonArea hotButton ;
@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 			this.form.LocationChanged += new EventHandler(this.OnFormLocationChanged);
             if (this.ribbon != null)
             {
-                this.renderer = this.ribbon.bfz;
+                this.renderer = this.ribbon.titleBar;
             }
             this.SetBorderWidth(RibbonUtilities.SystemFrameBorderSize.Width);
             if (this.GetBorderWidth() < 4)
@@ -556,9 +556,9 @@ namespace Janus.Windows.Ribbon
 		protected RibbonTitleBar
 			GetRenderer()
 		{
-			if (((this.ribbon != null) && (this.ribbon.bfz.FormHandle != IntPtr.Zero)))
+			if (((this.ribbon != null) && (this.ribbon.titleBar.FormHandle != IntPtr.Zero)))
 			{
-				return this.ribbon.bfz;
+				return this.ribbon.titleBar;
 			}
 			return null;
 		}
@@ -622,7 +622,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    Win32NativeMethods.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 1025);
+                    Win32NativeMethods.RedrawWindow(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 1025);
                 }
                 catch
                 {
@@ -636,7 +636,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    Win32NativeMethods.a(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
+                    Win32NativeMethods.RedrawWindow(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
                     bool flag = (this.ribbon != null) && this.ribbon.IsInDesignMode;
                     if (!flag)
                     {
@@ -644,7 +644,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (!flag)
                     {
-                        Win32NativeMethods.a(this.form.Handle, IntPtr.Zero, 0, 0, 0, 0, (uint)(0x1 | 0x2 | 0x10 | 0x20));
+                        Win32NativeMethods.SetWindowPos(this.form.Handle, IntPtr.Zero, 0, 0, 0, 0, (uint)(0x1 | 0x2 | 0x10 | 0x20));
                     }
                 }
                 catch
@@ -659,7 +659,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    Win32NativeMethods.a(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 0x441);
+                    Win32NativeMethods.RedrawWindow(this.form.Handle, System.IntPtr.Zero, System.IntPtr.Zero, 0x441);
                 }
                 catch
                 {
@@ -687,13 +687,13 @@ namespace Janus.Windows.Ribbon
 		{
 			if (!this.compositionApplied)
 			{
-				this.compositionData = new Win32NativeMethods.fe
+				this.compositionData = new Win32NativeMethods.TRACKMOUSEEVENT
 							  {
-								  b = 0x13,
-                                  a = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Win32NativeMethods.fe)),
-                                  bao = this.form.Handle
+								  dwFlags = 0x13,
+                                  cbSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Win32NativeMethods.TRACKMOUSEEVENT)),
+                                  hwndTrack = this.form.Handle
 							  };
-			    this.compositionApplied = Win32NativeMethods.a(ref this.compositionData);
+			    this.compositionApplied = Win32NativeMethods.TrackMouseEvent(ref this.compositionData);
 			}
 		}
 
@@ -717,19 +717,19 @@ namespace Janus.Windows.Ribbon
 
 		internal void DrawCaptionButtons(Graphics g)
 		{
-			if ((this.closeButton != null) && this.closeButton.mn)
+			if ((this.closeButton != null) && this.closeButton.isShown)
 			{
 				this.DrawCloseButton(g);
 			}
-			if ((this.maximizeButton != null) && this.maximizeButton.mn)
+			if ((this.maximizeButton != null) && this.maximizeButton.isShown)
 			{
 				this.DrawMaximizeButton(g);
 			}
-			if ((this.minimizeButton != null) && this.minimizeButton.mn)
+			if ((this.minimizeButton != null) && this.minimizeButton.isShown)
 			{
 				this.DrawMinimizeButton(g);
 			}
-			if ((this.helpButton != null) && this.helpButton.mn)
+			if ((this.helpButton != null) && this.helpButton.isShown)
 			{
 				this.DrawHelpButton(g);
 			}
@@ -737,93 +737,93 @@ namespace Janus.Windows.Ribbon
 
 		private void DrawHelpButton(Graphics g)
 		{
-			if ((this.helpButton.ml.Width <= 0) || (this.helpButton.ml.Height <= 0))
+			if ((this.helpButton.areaBounds.Width <= 0) || (this.helpButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				DrawingHelper.c(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-				DrawingHelper.c(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+				DrawingHelper.c(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+				DrawingHelper.c(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 				return;
 			}
-			DrawingHelper.b(g, this.helpButton.ml, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-			DrawingHelper.d(g, this.helpButton.ml, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+			DrawingHelper.b(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+			DrawingHelper.d(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 		}
 
 		private void DrawMaximizeButton(Graphics g)
 		{
-			if ((this.maximizeButton.ml.Width <= 0) || (this.maximizeButton.ml.Height <= 0))
+			if ((this.maximizeButton.areaBounds.Width <= 0) || (this.maximizeButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+                DrawingHelper.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Maximized)
 				{
-					DrawingHelper.b(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+					DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 				}
 				else
 				{
-                    DrawingHelper.d(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
+                    DrawingHelper.d(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
 				}
 				return;
 			}
-            DrawingHelper.b(g, this.maximizeButton.ml, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+            DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Maximized)
 			{
-				DrawingHelper.a(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+				DrawingHelper.a(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			}
 			else
 			{
-                DrawingHelper.c(g, this.maximizeButton.ml, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.mo);
+                DrawingHelper.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
 			}
 		}
 
 		private void DrawMinimizeButton(Graphics g)
 		{
-			if ((this.minimizeButton.ml.Width <= 0) || (this.minimizeButton.ml.Height <= 0))
+			if ((this.minimizeButton.areaBounds.Width <= 0) || (this.minimizeButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+                DrawingHelper.c(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Minimized)
 				{
-					DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+					DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 				}
 				else
 				{
-                    DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+                    DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 				}
 				return;
 			}
-			DrawingHelper.b(g, this.minimizeButton.ml, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+			DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Minimized)
 			{
-				DrawingHelper.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+				DrawingHelper.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 			}
 			else
 			{
-                DrawingHelper.a(g, this.minimizeButton.ml, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+                DrawingHelper.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 			}
 		}
 
 		private void DrawCloseButton(Graphics g)
 		{
-            if ((this.closeButton.ml.Width <= 0) || (this.closeButton.ml.Height <= 0))
+            if ((this.closeButton.areaBounds.Width <= 0) || (this.closeButton.areaBounds.Height <= 0))
 			{
 				return;
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.closeButton.ml, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
-                DrawingHelper.f(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+                DrawingHelper.c(g, this.closeButton.areaBounds, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
+                DrawingHelper.f(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
                 return;
 			}
-            DrawingHelper.e(g, this.closeButton.ml, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+            DrawingHelper.e(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal virtual void DrawHeader(Graphics g)
@@ -893,9 +893,9 @@ namespace Janus.Windows.Ribbon
                 {
                     CodeAccessPermission.RevertAssert();
                 }
-                Win32NativeMethods.i windowRect = new Win32NativeMethods.i();
-				Win32NativeMethods.a(this.Handle, ref windowRect);
-				Rectangle bounds = Rectangle.FromLTRB(windowRect.a, windowRect.b, windowRect.c, windowRect.d);
+                Win32NativeMethods.WindowRect windowRect = new Win32NativeMethods.WindowRect();
+				Win32NativeMethods.GetWindowRect(this.Handle, ref windowRect);
+				Rectangle bounds = Rectangle.FromLTRB(windowRect.Left, windowRect.Top, windowRect.Right, windowRect.Bottom);
 				bounds.X = 0;
 				bounds.Y = 0;
 				if ((bounds.Width == 0) || (bounds.Height == 0))
@@ -987,7 +987,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.Handle != IntPtr.Zero)
 			{
-				IntPtr hDC = Win32NativeMethods.d(this.Handle);
+				IntPtr hDC = Win32NativeMethods.GetWindowDC(this.Handle);
 				try
 				{
 					this.CreateBuffers(hDC);

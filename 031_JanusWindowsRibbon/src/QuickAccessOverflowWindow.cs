@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
             {
                 layoutItem.Owner = this;
             }
-            this.iconHeight = item.ml.Height;
+            this.iconHeight = item.areaBounds.Height;
         }
 
         #endregion
@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
             foreach (LayoutItem item in this.flat)
             {
                 item.ComputeLayout(g, null, locX, locY, item.Width, this.iconHeight);
-                locX += item.ml.Width;
+                locX += item.areaBounds.Width;
             }
 
             if (this.FocusItem == null && this.selectFirstAvailable && this.flat.Count > 0)
@@ -372,7 +372,7 @@ namespace Janus.Windows.Ribbon
             bool isEnded = false;
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
-            foreach (LayoutItem item in this.Ribbon.bem.items)
+            foreach (LayoutItem item in this.Ribbon.quickAccessBar.items)
             {
                 if (this.flat.Contains(item))
                 {
@@ -438,7 +438,7 @@ namespace Janus.Windows.Ribbon
             this.SelectPrevious();
         }
 
-        public override bool HandleKeyRight(Win32NativeMethods.n msg)
+        public override bool HandleKeyRight(Win32NativeMethods.MSG msg)
         {
             this.SelectNext();
             return false;

@@ -1,8 +1,8 @@
 /*
  * The ribbon's frame state and its paint pass. The short getters answer what the title bar, the tab
- * row and the tabs ask about the form the ribbon sits on: whether it sits on one (u), whether the
- * frame is on glass (p), maximized (x) or active (v), whether this ribbon is merged into another
- * one (aB), whether the scheme is dark (y), the icon and the application button's size, the
+ * row and the tabs ask about the form the ribbon sits on: whether it sits on one (IsOnForm), whether the
+ * frame is on glass (IsFrameOnGlass), maximized (IsFormMaximized) or active (IsCaptionActive), whether this ribbon is merged into another
+ * one (IsMerged), whether the scheme is dark (IsDarkScheme), the icon and the application button's size, the
  * maximized MDI child whose window buttons the tab row shows. The layout pass a(Graphics, bool)
  * places the title bar strip, the tab row and the tab content in the heights UpdateHeight computes
  * (with the body margins and paddings here); PaintVisualStyle paints them into the buffer that
@@ -66,11 +66,11 @@ namespace Janus.Windows.Ribbon
         // (bes), the title bar, the quick access toolbar and the heights are built again.
         internal void UpdateVisualStyle()
         {
-            bfz.ResetFont();
-            bfz.InvalidateLayout();
-            if (bem != null)
+            titleBar.ResetFont();
+            titleBar.InvalidateLayout();
+            if (quickAccessBar != null)
             {
-                bem.Refresh();
+                quickAccessBar.Refresh();
             }
             UpdateHeight();
             InvalidateRibbonLayout();
@@ -117,32 +117,32 @@ namespace Janus.Windows.Ribbon
         }
 
         // The ribbon sits on a form, whose caption, frame and MDI children it follows.
-        internal bool u()
+        internal bool IsOnForm()
         {
             return GetHookForm() != null;
         }
 
         // The form's frame is on glass: the desktop composes the window and the ribbon's frame
         // handler extends the glass into the title bar strip.
-        internal bool p()
+        internal bool IsFrameOnGlass()
         {
-            return IsCompositionEnabled && bex != null;
+            return IsCompositionEnabled && nonClientAreaHandler != null;
         }
 
         // The form is maximized: its frame lies outside the screen, so the title bar's content
         // moves down by the frame's visible part.
-        internal bool x()
+        internal bool IsFormMaximized()
         {
             Form form = GetHookForm();
             return form != null && form.WindowState == FormWindowState.Maximized;
         }
 
         // The form's caption is painted active.
-        internal bool v()
+        internal bool IsCaptionActive()
         {
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
-                return bex.IsActive();
+                return nonClientAreaHandler.IsActive();
             }
             Form form = GetHookForm();
             return form == null || form == Form.ActiveForm || form.ContainsFocus;
@@ -150,14 +150,14 @@ namespace Janus.Windows.Ribbon
 
         // This ribbon is merged into the ribbon of its MDI parent, which shows its tabs and
         // commands; it paints no application button or quick access toolbar of its own.
-        internal bool aB()
+        internal bool IsMerged()
         {
             return fakeParentRibbon != null;
         }
 
         // No tab of the ribbon or of its active contextual tabs is shown, so the ribbon has no tab
         // row and nothing is selected in it.
-        internal bool q()
+        internal bool HasNoVisibleTabs()
         {
             foreach (RibbonTab tab in Tabs)
             {
@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
                     return false;
                 }
             }
-            foreach (RibbonContextualTab contextualTab in bec)
+            foreach (RibbonContextualTab contextualTab in activeContextualTabs)
             {
                 foreach (RibbonTab tab in contextualTab.Tabs)
                 {
@@ -181,7 +181,7 @@ namespace Janus.Windows.Ribbon
 
         // The colour scheme is a dark one (Black, or a dark custom colour): tab texts and
         // highlights on it are drawn light.
-        internal bool y()
+        internal bool IsDarkScheme()
         {
             OfficeColorScheme scheme = EffectiveOfficeColorScheme;
             if (scheme == OfficeColorScheme.Black)
@@ -219,7 +219,7 @@ namespace Janus.Windows.Ribbon
         // title bar in its place.
         internal Size aw()
         {
-            if (o() == ControlBoxMode.ControlBoxButton)
+            if (GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton)
             {
                 return new Size(36, 36);
             }
@@ -243,12 +243,12 @@ namespace Janus.Windows.Ribbon
         // else in the ribbon's client area; update paints at once.
         internal void g(bool update)
         {
-            if (bex != null)
+            if (nonClientAreaHandler != null)
             {
-                bex.Refresh(update);
+                nonClientAreaHandler.Refresh(update);
                 return;
             }
-            Invalidate(bfz.Bounds);
+            Invalidate(titleBar.Bounds);
             if (update)
             {
                 Update();
@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
         // was recreated or the system colours changed); update paints at once. hookFrame tells
         // whether a frame handler may hook the form (false in the designer), but this model
         // leaves the frame to the system: no frame handler here handles the form's non-client
-        // messages (NonClientAreaHandler has no WndProc of its own), so bex stays unset, the title bar strip is
+        // messages (NonClientAreaHandler has no WndProc of its own), so nonClientAreaHandler stays unset, the title bar strip is
         // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
         // means computing the heights that depend on it and laying out.
         internal void a(bool hookFrame, bool update)
@@ -291,7 +291,7 @@ namespace Janus.Windows.Ribbon
 
         // The active MDI child of the ribbon's form while it is maximized: its window buttons
         // stand at the right of the tab row.
-        internal Form aD()
+        internal Form GetMaximizedMdiChild()
         {
             Form form = GetHookForm();
             if (form == null || !form.IsMdiContainer)
@@ -302,33 +302,33 @@ namespace Janus.Windows.Ribbon
             return child != null && child.WindowState == FormWindowState.Maximized ? child : null;
         }
 
-        internal bool aC()
+        internal bool HasMaximizedMdiChild()
         {
-            return aD() != null;
+            return GetMaximizedMdiChild() != null;
         }
 
         // The tab row's buttons for the maximized MDI child: close, restore and minimize it.
-        internal void aF()
+        internal void CloseMdiChild()
         {
-            Form child = aD();
+            Form child = GetMaximizedMdiChild();
             if (child != null)
             {
                 child.Close();
             }
         }
 
-        internal void aG()
+        internal void RestoreMdiChild()
         {
-            Form child = aD();
+            Form child = GetMaximizedMdiChild();
             if (child != null)
             {
                 child.WindowState = FormWindowState.Normal;
             }
         }
 
-        internal void aH()
+        internal void MinimizeMdiChild()
         {
-            Form child = aD();
+            Form child = GetMaximizedMdiChild();
             if (child != null)
             {
                 child.WindowState = FormWindowState.Minimized;
@@ -337,21 +337,21 @@ namespace Janus.Windows.Ribbon
 
         // The size of the square buttons in the tab row (help, minimize, the MDI child's window
         // buttons): a little less than the row, at least 16 px.
-        internal int I()
+        internal int GetTabRowButtonSize()
         {
             return System.Math.Max(16, _tabRowHeight - 4);
         }
 
         // The margins of the tab content inside the ribbon: one pixel at each side and seven
         // below the groups, where the content's bottom border and shadow are drawn.
-        internal Padding g()
+        internal Padding GetContentMargins()
         {
             return new Padding(1, 0, 1, 7);
         }
 
         internal Padding BodyMargin
         {
-            get { return g(); }
+            get { return GetContentMargins(); }
         }
 
         // The space between the tab row and the groups.
@@ -368,13 +368,13 @@ namespace Janus.Windows.Ribbon
 
         // The first tab starts right of the round application button when the title bar strip
         // holds it (4 px from the left, aw() wide), else at the ribbon's left edge. The tab row is
-        // laid out before the title bar strip makes the button (bgo) and places it (bga), so the
+        // laid out before the title bar strip makes the button (controlBoxButton) and places it (bga), so the
         // offset follows the mode, not those two.
         internal int FirstTabOffset
         {
             get
             {
-                if (o() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !aB())
+                if (GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !IsMerged())
                 {
                     return 4 + aw().Width + 2;
                 }
@@ -385,37 +385,37 @@ namespace Janus.Windows.Ribbon
         // The bounds of a contextual tab's tabs in the tab row, laid out first when stale.
         internal Rectangle a(Graphics g, RibbonContextualTab contextualTab)
         {
-            if (bek.Bounds.IsEmpty)
+            if (tabStrip.Bounds.IsEmpty)
             {
                 a(g, false);
             }
-            return bek.GetContextualTabBounds(contextualTab);
+            return tabStrip.GetContextualTabBounds(contextualTab);
         }
 
         // The bounds of a tab's header in the tab row as far as it is visible between the scroll
         // buttons; empty while the tab has no header there.
         internal Rectangle GetTabBounds(RibbonTab tab)
         {
-            if (bek.Bounds.IsEmpty)
+            if (tabStrip.Bounds.IsEmpty)
             {
                 using (Graphics g = CreateGraphics())
                 {
                     a(g, false);
                 }
             }
-            RibbonTabItem item = bek.FindItem(tab);
-            return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
+            RibbonTabItem item = tabStrip.FindItem(tab);
+            return item != null ? tabStrip.GetVisibleBounds(item) : Rectangle.Empty;
         }
 
         // The bounds of a command's element on the ribbon: in the selected tab's groups or in the
         // quick access toolbar; empty while the command shows nowhere.
         internal Rectangle GetBounds(CommandBase command)
         {
-            foreach (RibbonGroupItem group in bel.Items)
+            foreach (RibbonGroupItem group in tabContent.Items)
             {
                 if (group.Command == command)
                 {
-                    return group.ml;
+                    return group.areaBounds;
                 }
                 if (group.CommandLayoutItems != null)
                 {
@@ -423,18 +423,18 @@ namespace Janus.Windows.Ribbon
                     {
                         if (element.Command == command)
                         {
-                            return element.ml;
+                            return element.areaBounds;
                         }
                     }
                 }
             }
-            if (bem != null && bem.items != null)
+            if (quickAccessBar != null && quickAccessBar.items != null)
             {
-                foreach (LayoutItem element in bem.items)
+                foreach (LayoutItem element in quickAccessBar.items)
                 {
-                    if (element.Command == command && element.mn)
+                    if (element.Command == command && element.isShown)
                     {
-                        return element.ml;
+                        return element.areaBounds;
                     }
                 }
             }
@@ -447,8 +447,8 @@ namespace Janus.Windows.Ribbon
         {
             if (relayOut)
             {
-                bek.InvalidateLayout();
-                bfz.InvalidateContextualTabs();
+                tabStrip.InvalidateLayout();
+                titleBar.InvalidateContextualTabs();
                 InvalidateRibbonLayout();
             }
             else
@@ -485,12 +485,12 @@ namespace Janus.Windows.Ribbon
         // quick access toolbar builds its items (and their images) again.
         internal void ActiveLayoutChanged(bool reloadImages)
         {
-            if (reloadImages && bem != null)
+            if (reloadImages && quickAccessBar != null)
             {
-                bem.Refresh();
+                quickAccessBar.Refresh();
             }
-            bek.InvalidateLayout();
-            bfz.InvalidateContextualTabs();
+            tabStrip.InvalidateLayout();
+            titleBar.InvalidateContextualTabs();
             InvalidateRibbonLayout();
         }
 
@@ -529,12 +529,12 @@ namespace Janus.Windows.Ribbon
         internal void a(Graphics g, bool layoutContent)
         {
             Rectangle client = ClientRectangle;
-            bfz.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !aB() ? _titleBarHeight : 0);
-            if (_invalidateRibbonTabLayout || bek.Bounds.IsEmpty)
+            titleBar.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !IsMerged() ? _titleBarHeight : 0);
+            if (_invalidateRibbonTabLayout || tabStrip.Bounds.IsEmpty)
             {
                 _invalidateRibbonTabLayout = false;
-                Rectangle tabRow = q() ? Rectangle.Empty : new Rectangle(client.X, client.Y + _titleBarHeight, client.Width, _ribbonTabsTop);
-                bek.ComputeLayout(g, tabRow, 0);
+                Rectangle tabRow = HasNoVisibleTabs() ? Rectangle.Empty : new Rectangle(client.X, client.Y + _titleBarHeight, client.Width, _ribbonTabsTop);
+                tabStrip.ComputeLayout(g, tabRow, 0);
             }
             if (layoutContent || _invalidateRibbon)
             {
@@ -542,15 +542,15 @@ namespace Janus.Windows.Ribbon
                 _bodyBounds.Width = client.Width - BodyMargin.Left - BodyMargin.Right;
                 if (!Minimized && SelectedTab != null && _bodyBounds.Width > 0 && _bodyBounds.Height > 0)
                 {
-                    bel.ComputeLayout(g, ContentBounds());
+                    tabContent.ComputeLayout(g, ContentBounds());
                 }
                 else
                 {
-                    bel.Bounds = Rectangle.Empty;
+                    tabContent.Bounds = Rectangle.Empty;
                 }
-                if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
+                if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
                 {
-                    bem.ComputeLayout(g, client.X, client.Bottom - 26);
+                    quickAccessBar.ComputeLayout(g, client.X, client.Bottom - 26);
                 }
                 System.EventHandler handler = Events[EventLayoutComplete] as System.EventHandler;
                 if (handler != null)
@@ -599,16 +599,16 @@ namespace Janus.Windows.Ribbon
                 {
                     g.DrawRectangle(pen, body.X, body.Y, body.Width - 1, body.Height - 1);
                 }
-                bel.Paint(g, clipRectangle);
+                tabContent.Paint(g, clipRectangle);
             }
-            if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
+            if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
             {
-                bem.OnPaint(g, colors, clipRectangle);
+                quickAccessBar.OnPaint(g, colors, clipRectangle);
             }
-            bek.Paint(g, clipRectangle);
-            if (!bfz.Bounds.IsEmpty)
+            tabStrip.Paint(g, clipRectangle);
+            if (!titleBar.Bounds.IsEmpty)
             {
-                bfz.Paint(g, v(), true);
+                titleBar.Paint(g, IsCaptionActive(), true);
             }
         }
 
@@ -626,14 +626,14 @@ namespace Janus.Windows.Ribbon
             _isPainting = true;
             try
             {
-                if (bhp == null)
+                if (bufferedGraphics == null)
                 {
                     SetBufferedGraphics();
                 }
-                if (bhp != null)
+                if (bufferedGraphics != null)
                 {
                     UpdateBufferedGraphics(ClientRectangle);
-                    bhp.Render(e.Graphics);
+                    bufferedGraphics.Render(e.Graphics);
                 }
                 else
                 {

@@ -42,9 +42,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.closeButton;
+                    return this.ribbon.nonClientAreaHandler.closeButton;
                 }
                 return null;
             }
@@ -53,9 +53,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.minimizeButton;
+                    return this.ribbon.nonClientAreaHandler.minimizeButton;
                 }
                 return null;
             }
@@ -64,9 +64,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.helpButton;
+                    return this.ribbon.nonClientAreaHandler.helpButton;
                 }
                 return null;
             }
@@ -75,9 +75,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.bex != null)
+                if (this.ribbon.nonClientAreaHandler != null)
                 {
-                    return this.ribbon.bex.maximizeButton;
+                    return this.ribbon.nonClientAreaHandler.maximizeButton;
                 }
                 return null;
             }
@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.controlBoxButton.ml;
+                return this.controlBoxButton.areaBounds;
             }
         }
         public int TopBorderHeight
@@ -330,9 +330,9 @@ namespace Janus.Windows.Ribbon
         public void CreateContextualTabs()
         {
             this.contextualTabs = new List<ContextualTabGroupItem>();
-            if (this.ribbon.Visible && !this.ribbon.aB())
+            if (this.ribbon.Visible && !this.ribbon.IsMerged())
             {
-                foreach (RibbonContextualTab current in this.ribbon.bec)
+                foreach (RibbonContextualTab current in this.ribbon.activeContextualTabs)
                 {
                     this.contextualTabs.Add(new ContextualTabGroupItem(current, this.ribbon));
                 }
@@ -373,7 +373,7 @@ namespace Janus.Windows.Ribbon
         }
         public bool HandleMouseMove(Point point)
         {
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 if (this.quickAccessToolbar != null)
                 {
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
         {
             this.showingSystemMenu = true;
             this.menuPoint = point;
-            Win32NativeMethods.a(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
+            Win32NativeMethods.SendMessage(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
             this.showingSystemMenu = false;
             this.menuPoint = Point.Empty;
 
@@ -411,9 +411,9 @@ namespace Janus.Windows.Ribbon
             }
             if (this.iconBounds.Contains(point))
             {
-                return this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
+                return this.ribbon != null && this.ribbon.GetEffectiveControlBoxMode() != ControlBoxMode.ControlBoxButton;
             }
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 return true;
             }
@@ -421,7 +421,7 @@ namespace Janus.Windows.Ribbon
         }
         public bool HandleDoubleClick(Point point)
         {
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 if (!this.ribbon.IsInDesignMode && this.ribbon.ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.CloseForm && this.ribbon.GetHookForm() != null)
                 {
@@ -431,7 +431,7 @@ namespace Janus.Windows.Ribbon
             }
             Rectangle iconArea = this.iconBounds;
             iconArea.Inflate(1, 1);
-            return iconArea.Contains(point) && this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
+            return iconArea.Contains(point) && this.ribbon != null && this.ribbon.GetEffectiveControlBoxMode() != ControlBoxMode.ControlBoxButton;
         }
         public bool HandleMouseDown(Point point)
         {
@@ -441,9 +441,9 @@ namespace Janus.Windows.Ribbon
             }
             if (this.iconBounds.Contains(point))
             {
-                return this.ribbon != null && this.ribbon.o() == ControlBoxMode.ControlBoxButton;
+                return this.ribbon != null && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton;
             }
-            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 this.PushedButton = (ButtonArea)this.controlBoxButton;
                 this.ribbon.ax();
@@ -460,7 +460,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator.MoveNext())
                     {
                         ContextualTabGroupItem current = enumerator.Current;
-                        if (current.ml.Contains(point))
+                        if (current.areaBounds.Contains(point))
                         {
                             return true;
                         }
@@ -476,7 +476,7 @@ namespace Janus.Windows.Ribbon
             {
                 return false;
             }
-            if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 this.ribbon.ShowQuickCustomizeMenu(null);
                 return true;
@@ -495,7 +495,7 @@ namespace Janus.Windows.Ribbon
                         while (enumerator.MoveNext())
                         {
                             ContextualTabGroupItem current = enumerator.Current;
-                            if (current.ml.Contains(point))
+                            if (current.areaBounds.Contains(point))
                             {
                                 foreach (RibbonTab tab in current.ContextualTab.Tabs)
                                 {
@@ -504,7 +504,7 @@ namespace Janus.Windows.Ribbon
                                         this.ribbon.SelectedTab = tab;
                                         if (this.ribbon.Minimized)
                                         {
-                                            this.ribbon.bek.ShowMinimizedPopup();
+                                            this.ribbon.tabStrip.ShowMinimizedPopup();
                                         }
                                         if (this.ribbon.IsInDesignMode)
                                         {
@@ -517,7 +517,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                 }
-                if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+                if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
                 {
                     return true;
                 }
@@ -555,29 +555,29 @@ namespace Janus.Windows.Ribbon
             {
                 CreateContextualTabs();
             }
-            if (this.ribbon.Visible && this.ribbon.o() == ControlBoxMode.ControlBoxButton && !this.ribbon.aB())
+            if (this.ribbon.Visible && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && !this.ribbon.IsMerged())
             {
-                if (this.ribbon.bgo == null)
+                if (this.ribbon.controlBoxButton == null)
                 {
-                    this.ribbon.bgo = new ControlBoxButtonItem(this.ribbon);
+                    this.ribbon.controlBoxButton = new ControlBoxButtonItem(this.ribbon);
                 }
             }
             else
             {
-                this.ribbon.bgo = null;
+                this.ribbon.controlBoxButton = null;
             }
-            this.controlBoxButton = this.ribbon.bgo;
+            this.controlBoxButton = this.ribbon.controlBoxButton;
             this.layoutDirty = false;
             int topOffset = 0;
-            // Above the strip only where the frame handler (bex) paints the caption in the form's frame;
+            // Above the strip only where the frame handler (nonClientAreaHandler) paints the caption in the form's frame;
             // a caption strip in the ribbon's client area holds the button.
-            if (!this.ribbon.p() && this.ribbon.bex != null)
+            if (!this.ribbon.IsFrameOnGlass() && this.ribbon.nonClientAreaHandler != null)
             {
                 this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
             }
             else
             {
-                if (this.ribbon.x())
+                if (this.ribbon.IsFormMaximized())
                 {
                     topOffset += 4;
                 }
@@ -591,7 +591,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
-                if (this.ribbon.x())
+                if (this.ribbon.IsFormMaximized())
                 {
                     topOffset -= 2;
                 }
@@ -606,20 +606,20 @@ namespace Janus.Windows.Ribbon
             }
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
-            int leftOffset = (this.ribbon.o() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
+            int leftOffset = (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
             if (this.ribbon.IsCompositionEnabled)
             {
                 leftOffset += this.frameSize.Width;
             }
             if (this.controlBoxButton != null)
             {
-                if (this.ribbon.x())
+                if (this.ribbon.IsFormMaximized())
                 {
-                    this.controlBoxButton.ml = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 else
                 {
-                    this.controlBoxButton.ml = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 this.iconBounds = Rectangle.Empty;
             }
@@ -628,7 +628,7 @@ namespace Janus.Windows.Ribbon
                 int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.aw().Height) / 2 + 2;
                 if (this.ribbon.IsCompositionEnabled)
                 {
-                    if (this.ribbon.x())
+                    if (this.ribbon.IsFormMaximized())
                     {
                         iconTop += 4;
                     }
@@ -639,13 +639,13 @@ namespace Janus.Windows.Ribbon
                 }
                 Version windows8Version = new Version(6, 2, 9200, 0);
                 bool onWindows8 = false;
-                if (Environment.OSVersion.Platform == System.PlatformID.Win32NT && (Environment.OSVersion.Version >= windows8Version && this.ribbon != null && (this.ribbon.Dock == System.Windows.Forms.DockStyle.Top && this.ribbon.u()) && this.ribbon.HandlesTitleBar && this.ribbon.p()))
+                if (Environment.OSVersion.Platform == System.PlatformID.Win32NT && (Environment.OSVersion.Version >= windows8Version && this.ribbon != null && (this.ribbon.Dock == System.Windows.Forms.DockStyle.Top && this.ribbon.IsOnForm()) && this.ribbon.HandlesTitleBar && this.ribbon.IsFrameOnGlass()))
                 {
                     leftOffset += 6;
                     onWindows8 = true;
                 }
                 this.iconBounds = new Rectangle(this.layoutBounds.X + leftOffset, iconTop, this.ribbon.aw().Width, this.ribbon.aw().Height);
-                if (this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.QuickAccessCommands.Count == 0)
+                if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && this.ribbon.QuickAccessCommands.Count == 0)
                 {
                     iconWidth = this.layoutBounds.Height - 8;
                 }
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
             }
             int availableWidth = this.layoutBounds.Width - iconWidth - 12;
             int left = this.layoutBounds.X + iconWidth;
-            if (this.ribbon.o() == ControlBoxMode.ControlBoxButton)
+            if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton)
             {
                 left += leftOffset + 6;
             }
@@ -666,27 +666,27 @@ namespace Janus.Windows.Ribbon
             }
             if (MinimizeButton != null)
             {
-                availableWidth -= MinimizeButton.ml.Width;
+                availableWidth -= MinimizeButton.areaBounds.Width;
             }
             if (MaximizeButton != null)
             {
-                availableWidth -= MaximizeButton.ml.Width;
+                availableWidth -= MaximizeButton.areaBounds.Width;
             }
             if (CloseButton != null)
             {
-                availableWidth -= CloseButton.ml.Width;
+                availableWidth -= CloseButton.areaBounds.Width;
             }
             if (HelpButton != null)
             {
-                availableWidth -= HelpButton.ml.Width;
+                availableWidth -= HelpButton.areaBounds.Width;
             }
             int quickAccessLeft = left;
-            if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
+            if (this.ribbon.Visible && !this.ribbon.IsMerged() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
                 if (this.quickAccessToolbar == null)
                 {
                     this.quickAccessToolbar = new TitleBarQuickAccessToolbar(this.ribbon, this);
-                    this.ribbon.bem = this.quickAccessToolbar;
+                    this.ribbon.quickAccessBar = this.quickAccessToolbar;
                 }
                 if (this.frameSize.Height > 0)
                 {
@@ -743,7 +743,7 @@ namespace Janus.Windows.Ribbon
                     Rectangle tabBounds = this.ribbon.a(g, current.ContextualTab);
                     if (tabBounds.IsEmpty)
                     {
-                        current.mn = false;
+                        current.isShown = false;
                     }
                     else
                     {
@@ -790,7 +790,7 @@ namespace Janus.Windows.Ribbon
                         {
                             current.ags = true;
                         }
-                        if (this.ribbon.IsCompositionEnabled && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
                         {
                             tabBounds.Offset(this.frameSize.Width, 0);
                         }
@@ -801,12 +801,12 @@ namespace Janus.Windows.Ribbon
                         }
                         if (tabBounds.Width <= 0)
                         {
-                            current.ml = Rectangle.Empty;
-                            current.mn = false;
+                            current.areaBounds = Rectangle.Empty;
+                            current.isShown = false;
                         }
                         else
                         {
-                            current.mn = true;
+                            current.isShown = true;
                             if (tabsLeft == -1 || tabBounds.X < tabsLeft)
                             {
                                 tabsLeft = tabBounds.X;
@@ -877,7 +877,7 @@ namespace Janus.Windows.Ribbon
                     this.applicationNameBounds = new Rectangle(this.documentNameBounds.Right, textArea.Y, applicationWidth, textArea.Height);
                     return;
                 }
-                if (this.ribbon.Visible && !this.ribbon.aB())
+                if (this.ribbon.Visible && !this.ribbon.IsMerged())
                 {
                     this.documentNameBounds = new Rectangle(textArea.X + (textArea.Width - documentWidth - applicationWidth) / 2, textArea.Y, documentWidth, textArea.Height);
                 }
@@ -997,7 +997,7 @@ namespace Janus.Windows.Ribbon
         private void PaintBackground(Graphics g, Rectangle area, bool fill)
         {
             Rectangle rectangle = area;
-            if (ribbon.v())
+            if (ribbon.IsCaptionActive())
             {
                 if (fill)
                 {
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.Ribbon
             if (this.ribbon != null)
             {
                 bool compatibleText = true;
-                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm() && this.ribbon.IsFormMaximized())
                 {
                     compatibleText = false;
                 }
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator.MoveNext())
                     {
                         ContextualTabGroupItem current = enumerator.Current;
-                        if (current.mn)
+                        if (current.isShown)
                         {
                             current.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, Color.White, Rectangle.Empty);
                         }
@@ -1081,7 +1081,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
                 bool compatibleText = true;
-                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm() && this.ribbon.IsFormMaximized())
                 {
                     compatibleText = false;
                 }
@@ -1091,7 +1091,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.ComputeLayout(g, textRenderer);
                 }
-                if (this.ribbon.Visible && !this.ribbon.aB())
+                if (this.ribbon.Visible && !this.ribbon.IsMerged())
                 {
                     if (this.controlBoxButton != null)
                     {
@@ -1114,14 +1114,14 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.formHandle != IntPtr.Zero)
                 {
-                    if (this.CurrentVisualStyle == VisualStyle.Office2010 || !this.ribbon.Visible || this.ribbon.aB())
+                    if (this.CurrentVisualStyle == VisualStyle.Office2010 || !this.ribbon.Visible || this.ribbon.IsMerged())
                     {
                         if (!this.iconBounds.IsEmpty)
                         {
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
+                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm());
                             }
                         }
                     }
@@ -1134,14 +1134,14 @@ namespace Janus.Windows.Ribbon
                             documentColor = this.ribbon.bes.dJ;
                             applicationColor = this.ribbon.bes.dL;
                         }
-                        if (this.ribbon.IsCompositionEnabled && this.ribbon.u())
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm())
                         {
                             if (this.DocumentText.Length > 0 && this.ApplicationText.Length > 0)
                             {
                                 Rectangle textBounds = this.documentNameBounds;
                                 textBounds.Width += this.applicationNameBounds.Width;
                                 string text = this.DocumentText + this.ApplicationText;
-                                RibbonUtilities.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                                RibbonUtilities.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.IsFormMaximized());
                             }
                             else
                             {
@@ -1149,12 +1149,12 @@ namespace Janus.Windows.Ribbon
                                 {
                                     Rectangle documentBounds = this.documentNameBounds;
                                     string documentText = this.DocumentText;
-                                    RibbonUtilities.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.IsFormMaximized());
                                 }
                                 if (this.ApplicationText.Length > 0)
                                 {
                                     Rectangle applicationBounds = this.applicationNameBounds;
-                                    RibbonUtilities.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                    RibbonUtilities.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.IsFormMaximized());
                                 }
                             }
                         }
@@ -1236,28 +1236,28 @@ namespace Janus.Windows.Ribbon
         {
             if (button == null || button == this.CloseButton)
             {
-                if (this.CloseButton != null && this.CloseButton.mn)
+                if (this.CloseButton != null && this.CloseButton.isShown)
                 {
                     PaintCloseButton(g);
                 }
             }
             if (button == null || button == MaximizeButton)
             {
-                if (MaximizeButton != null && MaximizeButton.mn)
+                if (MaximizeButton != null && MaximizeButton.isShown)
                 {
                     PaintMaximizeButton(g);
                 }
             }
             if (button == null || button == MinimizeButton)
             {
-                if (MinimizeButton != null && MinimizeButton.mn)
+                if (MinimizeButton != null && MinimizeButton.isShown)
                 {
                     PaintMinimizeButton(g);
                 }
             }
             if (button == null || button == HelpButton)
             {
-                if (HelpButton != null && HelpButton.mn)
+                if (HelpButton != null && HelpButton.isShown)
                 {
                     PaintHelpButton(g);
                 }
@@ -1265,32 +1265,32 @@ namespace Janus.Windows.Ribbon
         }
         private void PaintHelpButton(Graphics g)
         {
-            if (HelpButton.ml.Width <= 0 || HelpButton.ml.Height <= 0)
+            if (HelpButton.areaBounds.Width <= 0 || HelpButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = HelpButton.ml;
-            if (!ribbon.aB())
+            Rectangle buttonBounds = HelpButton.areaBounds;
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
         }
         private void PaintMaximizeButton(Graphics g)
         {
-            if (MaximizeButton.ml.Width <= 0 || MaximizeButton.ml.Height <= 0)
+            if (MaximizeButton.areaBounds.Width <= 0 || MaximizeButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = MaximizeButton.ml;
-            if (!ribbon.aB())
+            Rectangle buttonBounds = MaximizeButton.areaBounds;
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
@@ -1299,58 +1299,58 @@ namespace Janus.Windows.Ribbon
                 DrawingHelper.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
                 if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
-                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
                 }
-                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
             if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
-                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;
             }
-            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
         }
         private void PaintMinimizeButton(Graphics g)
         {
-            if (MinimizeButton.ml.Width <= 0 || MinimizeButton.ml.Height <= 0)
+            if (MinimizeButton.areaBounds.Width <= 0 || MinimizeButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = MinimizeButton.ml;
-            if (!ribbon.aB())
+            Rectangle buttonBounds = MinimizeButton.areaBounds;
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
                 return;
             }
             DrawingHelper.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
         }
         private void PaintCloseButton(Graphics g)
         {
-            if (this.CloseButton.ml.Width <= 0 || this.CloseButton.ml.Height <= 0)
+            if (this.CloseButton.areaBounds.Width <= 0 || this.CloseButton.areaBounds.Height <= 0)
             {
                 return;
             }
-            Rectangle buttonBounds = this.CloseButton.ml;
-            if (!ribbon.aB())
+            Rectangle buttonBounds = this.CloseButton.areaBounds;
+            if (!ribbon.IsMerged())
             {
                 buttonBounds.Offset(-RibbonUtilities.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 DrawingHelper.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
-                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
                 return;
             }
-            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
         }
     }
 }
