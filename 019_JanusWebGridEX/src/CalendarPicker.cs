@@ -45,12 +45,12 @@ namespace Janus.Web.GridEX
 
         private string PreviousImageUrl
         {
-            get { return Owner.bbf(a.ase(@"ᓓᓜᒹᓛᓎᓟᓒᓘᓞᓜᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
+            get { return Owner.GetWebResourceUrl(a.ase(@"ᓓᓜᒹᓛᓎᓟᓒᓘᓞᓜᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
         }
 
         private string NextImageUrl
         {
-            get { return Owner.bbf(a.ase(@"ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
+            get { return Owner.GetWebResourceUrl(a.ase(@"ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
         }
 
         /// <summary>

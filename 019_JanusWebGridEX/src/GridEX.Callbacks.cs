@@ -144,7 +144,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			GridEXRow row = this.bap(argument);
+			GridEXRow row = this.GetRowFromArgument(argument);
 			if (row != null)
 			{
 				row.CancelEdit();
@@ -192,7 +192,7 @@ namespace Janus.Web.GridEX
 			{
 				return string.Empty;
 			}
-			GridEXRow parent = this.bap(argument);
+			GridEXRow parent = this.GetRowFromArgument(argument);
 			if (parent == null)
 			{
 				return string.Empty;

@@ -776,7 +776,7 @@ namespace Janus.Web.GridEX
             this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = string.IsNullOrEmpty(dataMember) ? null : dataMember;
             if (dropRows)
             {
-                this.agg = null;
+                this.shownRows = null;
                 this.bab();
             }
             this.OnDataPropertyChanged();
@@ -785,11 +785,11 @@ namespace Janus.Web.GridEX
         // A loaded layout changes the tables, columns, groups and sorts the rows are built from.
         private void RefreshAfterLayoutLoad()
         {
-            this.azx();
+            this.RequireRebind();
         }
 
         // After a change to the tables, groups or sorts the grid binds its rows again before it renders.
-        internal void azx()
+        internal void RequireRebind()
         {
             this.RequiresDataBinding = true;
         }

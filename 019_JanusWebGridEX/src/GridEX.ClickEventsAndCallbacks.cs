@@ -335,7 +335,7 @@ namespace Janus.Web.GridEX
 
         internal void w(string argument)
         {
-            GridEXRow row = this.bap(argument);
+            GridEXRow row = this.GetRowFromArgument(argument);
             if (row == null)
                 return;
             this.c(row, true);
@@ -423,7 +423,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void k(string argument)
         {
-            GridEXRow row = this.bap(argument);
+            GridEXRow row = this.GetRowFromArgument(argument);
             if (row != null)
                 this.k(row);
         }

@@ -172,7 +172,7 @@ using Janus.Windows.Common.Layouts;
             if (this.aez == -1)
             {
                 this.aez = 0;
-                JanusRow[] agg = this.agg;
+                JanusRow[] agg = this.shownRows;
                 for (int i = 0; i < agg.Length; i++)
                 {
                     if (agg[i].Visible)
@@ -744,7 +744,7 @@ using Janus.Windows.Common.Layouts;
                     }
                     if (this.IsDesignMode())
                     {
-                        this.azx();
+                        this.RequireRebind();
                     }
                 }
             }

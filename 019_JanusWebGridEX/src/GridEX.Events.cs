@@ -485,7 +485,7 @@ namespace Janus.Web.GridEX {
             GridEXTable table = Tables.GetTable(parts[0]);
             GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
             OnColumnHeaderClick(new ColumnActionEventArgs(column));
-            azx();
+            RequireRebind();
             if (AutomaticSort) {
                 table.SortByColumn(column);
             }
@@ -634,7 +634,7 @@ namespace Janus.Web.GridEX {
             GridEXTable table = Tables.GetTable(parts[0]);
             GridEXGroup group = table.Groups[int.Parse(parts[1])];
             OnGroupByBoxHeaderClick(new GroupActionEventArgs(group));
-            azx();
+            RequireRebind();
             table.asy(group);
         }
         #endregion GroupByBoxHeaderClick
@@ -680,7 +680,7 @@ namespace Janus.Web.GridEX {
                 }
             }
             this.RaiseGroupsChanged(table);
-            this.azx();
+            this.RequireRebind();
         }
         #endregion GroupsChanged
 

@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX
 					DataSourceManager.RowManager.ResumeIndex();
 					if (c > 0)
 					{
-						agg = null;
+						shownRows = null;
 						Row = idx;
 					}
 				}

@@ -833,7 +833,7 @@ namespace Janus.Web.GridEX
         {
             if (string.Compare(AscendingSortImage, "jssortasc.gif", true) == 0)
             {
-                return this.bbf(AscendingSortImage);
+                return this.GetWebResourceUrl(AscendingSortImage);
             }
             string res = AscendingSortImage;
             try

@@ -86,8 +86,8 @@ namespace Janus.Web.GridEX
 		private string adx;
 		private bool adu;
 		private bool ajn;
-		private Janus.Data.JanusRow[] agq;
-		private Janus.Data.JanusRow[] agg;
+		private Janus.Data.JanusRow[] rowsInPage;
+		private Janus.Data.JanusRow[] shownRows;
 		private GridEXRow[] agp;
 
 		// Backing fields of the format style properties that GridEX.cs does not declare.
@@ -139,10 +139,10 @@ namespace Janus.Web.GridEX
 		private string aga;
 		private string agb;
 		private string agc;
-		private GridEXRow[] agh;
-		// The rows shown (agg) that agh was made from.
-		private Janus.Data.JanusRow[] aghSource;
-		// The rows shown (agg) that the pages were divided from.
+		private GridEXRow[] shownGridRows;
+		// The rows shown (shownRows) that shownGridRows was made from.
+		private Janus.Data.JanusRow[] shownGridRowsSource;
+		// The rows shown (shownRows) that the pages were divided from.
 		private Janus.Data.JanusRow[] pagesSource;
 
 		private System.Collections.Hashtable hiddenColumnValues;
@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX
 				this.DataSourceManager.RootRow.Expanded = true;
 			this.RestoreExpandedStates();
 			this.RestoreCheckedStates(this.DataSourceManager.RootRow);
-			this.agg = null;
+			this.shownRows = null;
 			this.bab();
 			this.CreateBoundChildControls();
 			this.c(false);
@@ -363,7 +363,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void CancelPendingCallbacks()
 		{
-			this.agg = null;
+			this.shownRows = null;
 			this.bab();
 		}
 
@@ -441,7 +441,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal int GetPagedRowCount()
 		{
-			return this.azl().Length;
+			return this.GetShownRows().Length;
 		}
 
 		/// <summary>
@@ -712,7 +712,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void ConnectRootTable()
 		{
-			this.agh = null;
+			this.shownGridRows = null;
 			this.GetActiveRows().Clear();
 		}
 
@@ -734,7 +734,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal string GetCalendarDropDownButtonImage()
 		{
-			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.bbf(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
+			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.GetWebResourceUrl(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
 		}
 	}
 }

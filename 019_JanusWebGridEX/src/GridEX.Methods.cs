@@ -247,9 +247,9 @@ namespace Janus.Web.GridEX {
             if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
                 Janus.Data.JanusRow[] rows = null;
                 if(this.IsPagingAllowed()) {
-                    rows = this.azp();
+                    rows = this.GetDataRowsInPage();
                 } else {
-                    rows = this.azl();
+                    rows = this.GetShownRows();
                 }
                 a(check, rows, this.RootTable);
             } else {
@@ -264,7 +264,7 @@ namespace Janus.Web.GridEX {
                 if(tableRow != null) {
                     if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
                         if(tableRow.ChildrenLoaded) {
-                            Janus.Data.JanusRow[] visibleRows = this.azp();
+                            Janus.Data.JanusRow[] visibleRows = this.GetDataRowsInPage();
                             Janus.Data.JanusRow[] children = tableRow.GetChildRows();
                             foreach(Janus.Data.JanusRow row in children) {
                                 if(Array.IndexOf(visibleRows, row) != -1 &&
@@ -439,11 +439,11 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <param name="rowPosition">The row index to retrieve.</param>
         /// <returns>The row indexed by rowPosition. Or null if the row is not found.</returns>
-        internal Janus.Data.JanusRow baq(int rowPosition) {
+        internal Janus.Data.JanusRow GetDataRowAt(int rowPosition) {
             Janus.Data.JanusRow exRow = null;
-            if(this.agg != null) {
-                for(int i = 0; i < agg.Length && exRow == null; i++) {
-                    Janus.Data.JanusRow currentExRow = agg[i];
+            if(this.shownRows != null) {
+                for(int i = 0; i < shownRows.Length && exRow == null; i++) {
+                    Janus.Data.JanusRow currentExRow = shownRows[i];
                     if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition == rowPosition) {
                         exRow = currentExRow;
                     }
@@ -463,7 +463,7 @@ namespace Janus.Web.GridEX {
         /// <param name="rowPosition">The position of the row that is required.</param>
         /// <returns>The row currently occupying the given row position. Or null if the row is not found.</returns>
         public GridEXRow GetRow(int rowPosition) {
-            Janus.Data.JanusRow dataRow = this.baq(rowPosition);
+            Janus.Data.JanusRow dataRow = this.GetDataRowAt(rowPosition);
             if(dataRow != null) {
                 return this.GetGridRow(dataRow);
             }
@@ -486,9 +486,9 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>An one-dimension array of GridEXRow, representing all the rows in the GridEX control.</returns>
         public GridEXRow[] GetRows() {
-            return bbq(true);
+            return GetTopLevelRows(true);
         }
-        internal GridEXRow[] bbq(bool includeHidden) {
+        internal GridEXRow[] GetTopLevelRows(bool includeHidden) {
             if(DataSourceManager != null && DataSourceManager.RootRow != null) {
                 Janus.Data.JanusRowCollection row = DataSourceManager.RootRow.Rows;
                 GridEXRow[] res = new GridEXRow[row.Count];
@@ -509,7 +509,7 @@ namespace Janus.Web.GridEX {
             }
             return new GridEXRow[0];
         }
-        private Janus.Data.JanusRow azk() {
+        private Janus.Data.JanusRow GetTotalDataRow() {
             Janus.Data.JanusTableRow rootTableRow = this.DataSourceManager.RootRow;
             if(rootTableRow != null) {
                 // Try find and return the render total row
@@ -550,7 +550,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>A GridEXRow object that represents the total row in the GridEX control.</returns>
         public GridEXRow GetTotalRow() {
-            Janus.Data.JanusRow exRow = azk();
+            Janus.Data.JanusRow exRow = GetTotalDataRow();
             if(exRow != null) {
                 return this.GetGridRow(exRow);
             }
@@ -668,19 +668,19 @@ namespace Janus.Web.GridEX {
             return rowPosition;
         }
         /// <summary>
-        /// The filter row left the root table without a filter (ahg): the rows shown, worked out once (azl), are
+        /// The filter row left the root table without a filter (ahg): the rows shown, worked out once (GetShownRows), are
         /// worked out again from the data.
         /// </summary>
-        internal void baw() {
+        internal void DiscardShownRows() {
             this.ahg = false;
-            this.agg = null;
+            this.shownRows = null;
         }
-        internal Janus.Data.JanusRow[] azl() {
-            if(this.agg == null) {
+        internal Janus.Data.JanusRow[] GetShownRows() {
+            if(this.shownRows == null) {
                 if(ahg) {
-                    baw();
+                    DiscardShownRows();
                 }
-                agg = new Janus.Data.JanusRow[0];
+                shownRows = new Janus.Data.JanusRow[0];
                 // The row map (RowMap) takes each shown row by its position, by which postbacks name the rows.
                 this.RowMap.Clear();
                 ArrayList res = new ArrayList();
@@ -690,7 +690,7 @@ namespace Janus.Web.GridEX {
                     rowPosition = AddRows(rowPosition, res, row);
                 }
                 if(this.RootTable != null && (this.RootTable.IsTotalRowVisible() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
-                    Janus.Data.JanusRow totalRow = azk();
+                    Janus.Data.JanusRow totalRow = GetTotalDataRow();
                     if(totalRow != null) {
                         if(!(totalRow.Tag is Janus.Web.GridEX.Data.RowPositionTag)) {
                             totalRow.Tag = new Janus.Web.GridEX.Data.RowPositionTag();
@@ -698,22 +698,22 @@ namespace Janus.Web.GridEX {
                         (totalRow.Tag as Janus.Web.GridEX.Data.RowPositionTag).rowPosition = rowPosition;
                     }
                 }
-                this.agg = (Janus.Data.JanusRow[])res.ToArray(typeof(Janus.Data.JanusRow));
+                this.shownRows = (Janus.Data.JanusRow[])res.ToArray(typeof(Janus.Data.JanusRow));
             }
-            return this.agg;
+            return this.shownRows;
         }
-        // The grid rows of the rows shown (azl), made again when those are worked out again.
-        internal GridEXRow[] azm() {
-            Janus.Data.JanusRow[] visibleRows = azl();
-            if(agh == null || aghSource != visibleRows) {
+        // The grid rows of the rows shown (GetShownRows), made again when those are worked out again.
+        internal GridEXRow[] GetShownGridRows() {
+            Janus.Data.JanusRow[] visibleRows = GetShownRows();
+            if(shownGridRows == null || shownGridRowsSource != visibleRows) {
                 ArrayList res = new ArrayList();
-                this.aghSource = visibleRows;
+                this.shownGridRowsSource = visibleRows;
                 for(int i = 0; i < visibleRows.Length; i++) {
                     res.Add(this.GetGridRow(visibleRows[i]));
                 }
-                this.agh = (GridEXRow[])res.ToArray(typeof(GridEXRow));
+                this.shownGridRows = (GridEXRow[])res.ToArray(typeof(GridEXRow));
             }
-            return this.agh;
+            return this.shownGridRows;
 
         }
 

@@ -120,7 +120,7 @@ namespace Janus.Web.GridEX
 			if (y())
 			{
 				ArrayList attaux = new ArrayList();
-				foreach (Janus.Data.JanusRow r in azp())
+				foreach (Janus.Data.JanusRow r in GetDataRowsInPage())
 				{					
 					if (r is Janus.Data.JanusGroupRow && r.Group == group)
 					{

@@ -25,12 +25,12 @@ namespace Janus.Web.GridEX
 	Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport,
     Janus.Web.Common.IJanusControl, IPostBackEventHandler, ICallbackEventHandler
 	{		
-		internal string bbf(string key)
+		internal string GetWebResourceUrl(string key)
 		{
 			return Page.ClientScript.GetWebResourceUrl(typeof(GridEX), String.Format(global::a.asl("ᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᓛᓎᓜᓘᓞᓛᓌᓎᓜᒗᓒᓖᓊᓐᓎᓜᒗᓤᒙᓦ"), key));
 		}
 
-		internal string bcj(string url)
+		internal string TryResolveClientUrl(string url)
 		{
 			try
 			{
@@ -52,12 +52,12 @@ namespace Janus.Web.GridEX
 				return agp;
 			// The pages are divided again when the shown rows were worked out again since (a group or sort added
 			// by a postback regroups the rows after the grid bound).
-			if (this.IsPagingAllowed() && this.AllowPaging != AllowPaging.Custom && this.pagesSource != this.azl())
+			if (this.IsPagingAllowed() && this.AllowPaging != AllowPaging.Custom && this.pagesSource != this.GetShownRows())
 				this.c(false);
 
 			if (AllowPaging ==  AllowPaging.Custom)
 			{
-				Janus.Data.JanusRow[] rows = azl();
+				Janus.Data.JanusRow[] rows = GetShownRows();
 				agp = new GridEXRow[rows.Length];
 				for (int i = 0; i < rows.Length; i++)
 				{
@@ -84,18 +84,18 @@ namespace Janus.Web.GridEX
 		/// Gets the data rows in the current page of the grid.
 		/// </summary>
 		/// <returns>The JanusRow elements.</returns>
-		internal Janus.Data.JanusRow[] azp()
+		internal Janus.Data.JanusRow[] GetDataRowsInPage()
 		{
-			if (agq != null)
-				return agq;
+			if (rowsInPage != null)
+				return rowsInPage;
 
 			int from = GetPageFirstRow();
 			int to = GetPageLastRow();
 			if (to < from) from = to;
 			ArrayList attaux = a(GetCurrentPage(), from, to);
-			agq = new Janus.Data.JanusRow[attaux.Count];
-			attaux.CopyTo(agq, 0);
-			return agq;
+			rowsInPage = new Janus.Data.JanusRow[attaux.Count];
+			attaux.CopyTo(rowsInPage, 0);
+			return rowsInPage;
 		}
 		
 
@@ -108,13 +108,13 @@ namespace Janus.Web.GridEX
 			int beforePage = -1;
 			Janus.Data.JanusRow[] rows = new Janus.Data.JanusRow[]{};
 			if (g() > 1)
-				rows = azl();
+				rows = GetShownRows();
 			agr = new ArrayList();
 			for (int i= 0 ; i < g() && i < page; i++)
 			{
 				int index = i + 1;
 				if (index == GetCurrentPage())
-					agr.Add(azp());
+					agr.Add(GetDataRowsInPage());
 				else
 				{
 					int localFrom = bba(index);
@@ -229,7 +229,7 @@ namespace Janus.Web.GridEX
 			int pages = (int) Math.Ceiling((double)records/(double)h());			
 			if (AllowPaging == Janus.Web.GridEX.AllowPaging.Custom)
 			{
-				Janus.Data.JanusRow[] rows = azl();
+				Janus.Data.JanusRow[] rows = GetShownRows();
 				SetPageFirstRow(0);
 				SetPageLastRow(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.RowPositionTag).rowPosition);				
 			}
@@ -435,7 +435,7 @@ namespace Janus.Web.GridEX
 				RequestCustomPageData();
 				return;
 			}
-			this.pagesSource = azl();
+			this.pagesSource = GetShownRows();
 			SetPageCount(BuildPageRanges(this.pagesSource));
 			if (g() > 0)
 			{
@@ -473,10 +473,10 @@ namespace Janus.Web.GridEX
 				Array.Clear(agp, 0, agp.Length);
 				agp = null;
 			}
-			if (agq != null)
+			if (rowsInPage != null)
 			{
-				Array.Clear(agq, 0, agq.Length);
-				agq = null;
+				Array.Clear(rowsInPage, 0, rowsInPage.Length);
+				rowsInPage = null;
 			}
 		}
 
@@ -654,7 +654,7 @@ namespace Janus.Web.GridEX
 		internal ArrayList a(int globalPageIndex, int fromPageIndex, int toPageIndex)
 		{
 			int v = -1;
-			return a(azl(), ref v, globalPageIndex, fromPageIndex, toPageIndex);			
+			return a(GetShownRows(), ref v, globalPageIndex, fromPageIndex, toPageIndex);			
 		}
 
         internal ArrayList a(Janus.Data.JanusRow[] rows, ref int idx, int globalPageIndex, int fromPageIndex, int toPageIndex)

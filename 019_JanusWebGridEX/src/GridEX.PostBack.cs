@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX {
         /// <param name="values">Diccionario que contiene todas las claves y todos los valores de los datos de publicación.</param>
         protected virtual bool LoadPostData(string postDataKey, NameValueCollection values) {
             if (ahg) {
-                this.baw();
+                this.DiscardShownRows();
                 this.c(false);
             }
             if (this.RequiresDataBinding) {
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         protected virtual void RaisePostDataChangedEvent() {
             if (this.adx.Length > 0) {
-                if (this.ahg) { this.baw(); }
+                if (this.ahg) { this.DiscardShownRows(); }
                 this.adx = this.adx.Replace("_AmpersandString_", "&");
                 this.adx = this.adx.Replace("_PercentString_", "%");
                 if (this.adx.IndexOf("<ApplyFilter") >= 0) {
@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <param name="eventArgument">Valor de la cadena proveniente del Evento</param>
         internal void e(string eventArgument) {
-            GridEXRow row = this.bap(eventArgument);
+            GridEXRow row = this.GetRowFromArgument(eventArgument);
             if (row == null) {
                 return;
             }

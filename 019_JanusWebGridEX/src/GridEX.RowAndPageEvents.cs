@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void n(string argument)
         {
-            GridEXRow row = argument.Length == 0 ? GetRow() : bap(argument);
+            GridEXRow row = argument.Length == 0 ? GetRow() : GetRowFromArgument(argument);
             if (row != null)
                 row.Expanded = true;
         }
@@ -210,7 +210,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void p(string argument)
         {
-            GridEXRow row = argument.Length == 0 ? GetRow() : bap(argument);
+            GridEXRow row = argument.Length == 0 ? GetRow() : GetRowFromArgument(argument);
             if (row != null)
                 row.Expanded = false;
         }
@@ -227,7 +227,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// The row whose client id follows the command in a postback argument ("command:row id").
         /// </summary>
-        internal GridEXRow bap(string argument)
+        internal GridEXRow GetRowFromArgument(string argument)
         {
             return RowMap.GetRow(argument.Substring(argument.IndexOf(':') + 1));
         }
@@ -687,14 +687,14 @@ namespace Janus.Web.GridEX
                 adt = e.DataSource;
             else
                 adt = null;
-            azx();
+            RequireRebind();
 
             g(NewIndex);
 
             PageNavigatorSettings.InternalSetPageData("FirstItemIndex", e.FirstItemIndex);
             PageNavigatorSettings.InternalSetPageData("LastItemIndex", e.LastItemIndex);
             
-            azx();
+            RequireRebind();
             
         }
         
@@ -729,7 +729,7 @@ namespace Janus.Web.GridEX
                 g(nextPageIndex);
 
                 agm = !agl;
-                azx();
+                RequireRebind();
                 agm = false;
                 if (!KeepSelectionOnSort)
                 {

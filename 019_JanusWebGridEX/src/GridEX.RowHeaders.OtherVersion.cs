@@ -48,7 +48,7 @@ namespace Janus.Web.GridEX
 			if (regFunction)
 			{
 				var result = new StringBuilder();
-				var rows = !this.y() ? this.azl() : this.azp();
+				var rows = !this.IsPagingAllowed() ? this.GetShownRows() : this.GetDataRowsInPage();
 				
 				foreach (var row in rows)
 				{

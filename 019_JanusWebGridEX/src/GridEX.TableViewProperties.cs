@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX {
 		internal string ClearFilterImageUrl {
 			get {
 				if (string.Compare(ClearFilterImage, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
-					return bbf(ClearFilterImage);
+					return GetWebResourceUrl(ClearFilterImage);
 				}
 				return ClearFilterImage;
 			}
@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX {
 					}
 				}
 				if (String.Compare(global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), RowHeadersImage, System.StringComparison.OrdinalIgnoreCase) == 0) {
-					return bbf(RowHeadersImage);
+					return GetWebResourceUrl(RowHeadersImage);
 				}
 				return RowHeadersImage;
 			}
@@ -265,7 +265,7 @@ namespace Janus.Web.GridEX {
 					}
 				}
 				if (string.Compare(this.RowHeaderNewImage, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
-					return bbf(this.RowHeaderNewImage);
+					return GetWebResourceUrl(this.RowHeaderNewImage);
 				}
 				return this.RowHeaderNewImage;
 			}
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX {
 		internal string RowHeaderEditImageUrl {
 			get {
 				if (string.Compare(this.RowHeaderEditImage, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
-					return bbf(this.RowHeaderEditImage);
+					return GetWebResourceUrl(this.RowHeaderEditImage);
 				}
 				return this.RowHeaderEditImage;
 			}
@@ -323,7 +323,7 @@ namespace Janus.Web.GridEX {
 		internal string RowHeaderFilterImageUrl {
 			get {
 				if (string.Compare(this.RowHeaderFilterImage, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
-					return bbf(this.RowHeaderFilterImage);
+					return GetWebResourceUrl(this.RowHeaderFilterImage);
 				}
 				return this.RowHeaderFilterImage;
 			}
@@ -463,7 +463,7 @@ namespace Janus.Web.GridEX {
 		internal string OpenedImageUrl {
 			get {
 				if (string.IsNullOrEmpty(this.aev)) {
-					aev = bbf(global::a.asl("ᓓᓜᓘᓙᓎᓗᒗᓐᓒᓏ"));
+					aev = GetWebResourceUrl(global::a.asl("ᓓᓜᓘᓙᓎᓗᒗᓐᓒᓏ"));
 				}
 				return this.aev;
 			}
@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX {
 		internal string CollapseImageUrl {
 			get {
 				if (string.IsNullOrEmpty(this.aew)) {
-					aew = bbf(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒬᓘᓕᓕᓊᓙᓜᓎᒗᓐᓒᓏ"));
+					aew = GetWebResourceUrl(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒬᓘᓕᓕᓊᓙᓜᓎᒗᓐᓒᓏ"));
 				}
 				return this.aew;
 			}
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX {
 		internal string ClosedImageUrl {
 			get {
 				if (string.IsNullOrEmpty(this.aex)) {
-					aex = bbf(global::a.asl("ᓓᓜᓌᓕᓘᓜᓎᓍᒗᓐᓒᓏ"));
+					aex = GetWebResourceUrl(global::a.asl("ᓓᓜᓌᓕᓘᓜᓎᓍᒗᓐᓒᓏ"));
 				}
 				return this.aex;
 			}
@@ -487,7 +487,7 @@ namespace Janus.Web.GridEX {
 		internal string ExpandImageUrl {
 			get {
 				if (string.IsNullOrEmpty(this.aey)) {
-					aey = bbf(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒮᓡᓙᓊᓗᓍᒗᓐᓒᓏ"));
+					aey = GetWebResourceUrl(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒮᓡᓙᓊᓗᓍᒗᓐᓒᓏ"));
 				}
 				return this.aey;
 			}
@@ -516,7 +516,7 @@ namespace Janus.Web.GridEX {
 		internal string TotalImageUrl {
 			get {
 				if (string.Compare(TotalImage, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
-					return bbf(TotalImage);
+					return GetWebResourceUrl(TotalImage);
 				}
 				return TotalImage;
 			}

@@ -1293,7 +1293,7 @@ return null;
 				|| this.GridDataBinder.RootRow == null)
 				return null;
 			// The positions are those the shown rows take when they are worked out.
-			this.azl();
+			this.GetShownRows();
 			foreach (Janus.Data.JanusRow row in ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable))
 			{
 				if (Data.RowPositionTag.GetRowPosition(row) == position)

@@ -77,8 +77,8 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if (string.Compare(NextBlockImage, "jsNextPageBlockBlue.gif", true) == 0)
-					return OwnerControl.bbf(NextBlockImage);
-				return OwnerControl.bcj(NextBlockImage);
+					return OwnerControl.GetWebResourceUrl(NextBlockImage);
+				return OwnerControl.TryResolveClientUrl(NextBlockImage);
 			}
 		}
 		[Editor(typeof(GridEXImageUrlEditor), typeof(UITypeEditor))]
@@ -107,8 +107,8 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if (string.Compare("jsNextPageBlockHot.gif", NextBlockHotImage, true) == 0)
-					return OwnerControl.bbf(NextBlockHotImage);
-				return OwnerControl.bcj(NextBlockHotImage);
+					return OwnerControl.GetWebResourceUrl(NextBlockHotImage);
+				return OwnerControl.TryResolveClientUrl(NextBlockHotImage);
 			}
 		}
 		[Editor(typeof(GridEXImageUrlEditor), typeof(UITypeEditor))]
@@ -137,8 +137,8 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if (string.Compare("jsNextPageBlockPressed.gif", NextBlockPressedImage, true) == 0)
-					return OwnerControl.bbf(NextBlockPressedImage);
-				return OwnerControl.bcj(NextBlockPressedImage);
+					return OwnerControl.GetWebResourceUrl(NextBlockPressedImage);
+				return OwnerControl.TryResolveClientUrl(NextBlockPressedImage);
 			}
 		}
 		

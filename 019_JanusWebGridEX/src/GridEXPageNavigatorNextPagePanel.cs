@@ -36,9 +36,9 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if(String.Compare(NextPageImage, Const.NextPagePanelDefaultImageUrl, true) == 0)
-					return OwnerControl.bbf(NextPageImage);
+					return OwnerControl.GetWebResourceUrl(NextPageImage);
 
-				return OwnerControl.bcj(NextPageImage);
+				return OwnerControl.TryResolveClientUrl(NextPageImage);
 			}
 		}
 		[Editor(typeof(GridEXImageUrlEditor), typeof(UITypeEditor))]
@@ -65,9 +65,9 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if(String.Compare(NextPageHotImage, Const.NextPagePanelHotImageUrl, true) == 0)
-					return OwnerControl.bbf(NextPageHotImage);
+					return OwnerControl.GetWebResourceUrl(NextPageHotImage);
 
-				return OwnerControl.bcj(NextPageHotImage);
+				return OwnerControl.TryResolveClientUrl(NextPageHotImage);
 			}
 		}
 		[DefaultValue("jsNextPagePressed.gif")]
@@ -94,9 +94,9 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if(String.Compare(NextPagePressedImage, Const.NextPagePanelPressedImageUrl, true) == 0)
-					return OwnerControl.bbf(NextPagePressedImage);
+					return OwnerControl.GetWebResourceUrl(NextPagePressedImage);
 
-				return OwnerControl.bcj(NextPagePressedImage);
+				return OwnerControl.TryResolveClientUrl(NextPagePressedImage);
 			}
 		}
 		[Description("Gets or sets a value containing the tooltip to use in the next page link.")]

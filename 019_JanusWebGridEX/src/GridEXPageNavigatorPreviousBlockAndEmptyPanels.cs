@@ -47,9 +47,9 @@ namespace Janus.Web.GridEX {
 
         private string GetPreviousBlockImageUrl() {
             if (String.Compare(this.PreviousBlockImage, "jsPreviousPageBlockBlue.gif", true) == 0) {
-                return this.OwnerControl.bbf(this.PreviousBlockImage);
+                return this.OwnerControl.GetWebResourceUrl(this.PreviousBlockImage);
             }
-            return this.OwnerControl.bcj(this.PreviousBlockImage);
+            return this.OwnerControl.TryResolveClientUrl(this.PreviousBlockImage);
         }
         
         /// <summary>
@@ -80,9 +80,9 @@ namespace Janus.Web.GridEX {
 
         private string GetPreviousBlockHotImageUrl() {
             if (String.Compare(this.PreviousBlockHotImage, "jsPreviousPageBlockHot.gif", true) == 0) {
-                return this.OwnerControl.bbf(this.PreviousBlockHotImage);
+                return this.OwnerControl.GetWebResourceUrl(this.PreviousBlockHotImage);
             }
-            return this.OwnerControl.bcj(this.PreviousBlockHotImage);
+            return this.OwnerControl.TryResolveClientUrl(this.PreviousBlockHotImage);
         }
         
         /// <summary>
@@ -113,9 +113,9 @@ namespace Janus.Web.GridEX {
 
         private string GetPreviousBlockPressedImageUrl() {
             if (String.Compare("jsPreviousPageBlockPressed.gif", this.PreviousBlockPressedImage, true) == 0) {
-                return this.OwnerControl.bbf(this.PreviousBlockPressedImage);
+                return this.OwnerControl.GetWebResourceUrl(this.PreviousBlockPressedImage);
             }
-            return this.OwnerControl.bcj(this.PreviousBlockPressedImage);
+            return this.OwnerControl.TryResolveClientUrl(this.PreviousBlockPressedImage);
         }
         
         /// <summary>

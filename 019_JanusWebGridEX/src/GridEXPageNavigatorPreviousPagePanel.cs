@@ -42,8 +42,8 @@ namespace Janus.Web.GridEX
 			get
 			{
 				if (String.Compare(PreviousPageImage, "jsPreviousPageBlue.gif", true) == 0)
-					return OwnerControl.bbf(PreviousPageImage);
-				return OwnerControl.bcj(PreviousPageImage);
+					return OwnerControl.GetWebResourceUrl(PreviousPageImage);
+				return OwnerControl.TryResolveClientUrl(PreviousPageImage);
 			}
 		}
 

@@ -74,11 +74,11 @@ namespace Janus.Web.GridEX
 					{
 						// Without GridEX.y(), the row just before the found one is used when both
 						// share this header's parent; otherwise FindLastRowInGroup searches
-						// backward from it. With y(), the last descendant among GridEX.azp() is
+						// backward from it. With y(), the last descendant among GridEX.GetDataRowsInPage() is
 						// used.
 						if (lastGroupFooter.ParentRow == this.logicalRow.ParentRow)
 						{
-							this.lastGroupRow = this.GridEX.baq(RowPositionTag.GetRowPosition(lastGroupFooter) - 1);
+							this.lastGroupRow = this.GridEX.GetDataRowAt(RowPositionTag.GetRowPosition(lastGroupFooter) - 1);
 						}
 						else
 						{
@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						JanusRow[] rows = GetDescendantsInRows(this.logicalRow, this.GridEX.azp());
+						JanusRow[] rows = GetDescendantsInRows(this.logicalRow, this.GridEX.GetDataRowsInPage());
 						if (rows.Length > 0)
 						{
 							this.lastGroupRow = rows[rows.Length - 1];
@@ -110,7 +110,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						JanusRow[] rows = GetDescendantsInRows(this.logicalRow, this.GridEX.azp());
+						JanusRow[] rows = GetDescendantsInRows(this.logicalRow, this.GridEX.GetDataRowsInPage());
 						if (rows.Length > 0)
 						{
 							this.lastGroupRow = rows[rows.Length - 1];

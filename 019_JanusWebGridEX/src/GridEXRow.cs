@@ -2745,9 +2745,9 @@ namespace Janus.Web.GridEX
 
 			int posThisTable = index;
 
-			// Returns the offset minus one plus the number of this row's records in GridEX.azp().
+			// Returns the offset minus one plus the number of this row's records in GridEX.GetDataRowsInPage().
 			// Example: offset 10 with 4 records gives 13.
-			JanusRow[] rowsthisparent = GridEXRow.GetRecordsInRows(this.logicalRow, this.GridEX.azp());
+			JanusRow[] rowsthisparent = GridEXRow.GetRecordsInRows(this.logicalRow, this.GridEX.GetDataRowsInPage());
 			int resulti = posThisTable - 1 + rowsthisparent.Length;
 
 			return resulti;
@@ -2760,7 +2760,7 @@ namespace Janus.Web.GridEX
 			// are skipped. With nothing found, this row itself is returned.
 			while (index > mainpos)
 			{
-				JanusRow rr = this.GridEX.baq(index);
+				JanusRow rr = this.GridEX.GetDataRowAt(index);
 				for (; rr != null && (rr.ParentRow != this.logicalRow.ParentRow); rr = rr.ParentRow)
 				{
 				}
@@ -2770,7 +2770,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					JanusRow s = this.GridEX.baq(mainpos);
+					JanusRow s = this.GridEX.GetDataRowAt(mainpos);
 					// When the row at mainpos is a group header whose table does not set group
 					// totals to Never, the result moves back to that header's own footer if one
 					// lies between, so the footer is returned instead of the last record.
@@ -2780,7 +2780,7 @@ namespace Janus.Web.GridEX
 						int ti = index;
 						for (; ti > mainpos; ti--)
 						{
-							JanusRow t = this.GridEX.baq(ti);
+							JanusRow t = this.GridEX.GetDataRowAt(ti);
 							if (BoundRowHelper.bfe(t) == RowType.GroupFooter && s == t.ParentRow)
 							{
 								groupfooter = true;
@@ -2793,7 +2793,7 @@ namespace Janus.Web.GridEX
 							index = ti;
 						}
 					}
-					return this.GridEX.baq(index);
+					return this.GridEX.GetDataRowAt(index);
 				}
 			}
 

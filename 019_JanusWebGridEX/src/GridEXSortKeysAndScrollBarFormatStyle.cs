@@ -276,7 +276,7 @@ namespace Janus.Web.GridEX
 		protected override void OnClearComplete()
 		{
 			base.OnClearComplete();
-			_GetGridEX().azx();
+			_GetGridEX().RequireRebind();
 			if (tracking)
 				this.clearChanges = true;
 		}

@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX
         {
             if (GridEX != null && !GridEX.IsDesignMode())
             {
-                GridEX.baw();
+                GridEX.DiscardShownRows();
                 GridEX.c(false);
                 GridEX.activeRows = null;
             }

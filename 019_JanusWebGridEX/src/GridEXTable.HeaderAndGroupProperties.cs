@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX
         internal string GetPreviewRowExpandImage()
         {
             if (string.Compare(PreviewRowExpandImage, "jsprevright.gif", true) == 0)
-                return GridEX.bbf(PreviewRowExpandImage);
+                return GridEX.GetWebResourceUrl(PreviewRowExpandImage);
 
             return PreviewRowExpandImage;
         }

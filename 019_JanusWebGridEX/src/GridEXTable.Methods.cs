@@ -434,7 +434,7 @@ namespace Janus.Web.GridEX
             else if (SortKeys.Count == 0)
             {
                 SortKeys.Add(new GridEXSortKey(column));
-                this.GridEX.azx();
+                this.GridEX.RequireRebind();
             }
             else
             {
@@ -443,7 +443,7 @@ namespace Janus.Web.GridEX
                 if (key != null)
                 {
                     key.ToggleSortOrder();
-                    this.GridEX.azx();
+                    this.GridEX.RequireRebind();
                 }
                 else
                 {

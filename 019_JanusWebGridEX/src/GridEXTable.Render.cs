@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool t()
 		{
-			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.GetShownGridRows();
 			foreach (GridEXRow row in rows)
 			{
 				if (row.Table == this)
@@ -288,7 +288,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal string GetBlankImage()
 		{
-			return this.GridEX.bbf("blank.gif");
+			return this.GridEX.GetWebResourceUrl("blank.gif");
 		}
 
 		/// <summary>
@@ -345,7 +345,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool u()
 		{
-			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.GetShownGridRows();
 			bool any = false;
 			foreach (GridEXRow row in rows)
 			{
@@ -377,7 +377,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this.GridEX != null)
 			{
-				this.GridEX.azx();
+				this.GridEX.RequireRebind();
 			}
 		}
 
@@ -404,7 +404,7 @@ namespace Janus.Web.GridEX
 		{
 			if (rebind && this.GridEX != null)
 			{
-				this.GridEX.azx();
+				this.GridEX.RequireRebind();
 			}
 		}
 	}

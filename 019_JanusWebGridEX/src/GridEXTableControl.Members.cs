@@ -192,7 +192,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void e(System.Web.UI.HtmlTextWriter writer)
 		{
-			GridEXRow[] rows = this.Grid.IsPagingAllowed() ? this.Grid.GetRowsInPage() : this.Grid.azm();
+			GridEXRow[] rows = this.Grid.IsPagingAllowed() ? this.Grid.GetRowsInPage() : this.Grid.GetShownGridRows();
 			this.SetRowStyleClasses(rows);
 			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, ((int)InternalGridEXObjectType.TableRows).ToString());
 			if (this.Grid.RightToLeft)

@@ -75,12 +75,12 @@ namespace Janus.Web.GridEX
 				if (ahx != null)
 					ahx.Clear();
 				ahx = null;
-				if(agg != null)
-					Array.Clear(agg, 0, agg.Length);
-				agg = null;
-				if (agq != null)
-					Array.Clear(agq, 0, agq.Length);
-				agq = null;
+				if(shownRows != null)
+					Array.Clear(shownRows, 0, shownRows.Length);
+				shownRows = null;
+				if (rowsInPage != null)
+					Array.Clear(rowsInPage, 0, rowsInPage.Length);
+				rowsInPage = null;
 				if (this.ChildControlsCreated)
 					Controls.Clear();
 				ConnectRootTable();
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX
 				{
 					string imageUrl;
 					if (string.Compare(RecordAlignmentImage, "jsAlignment.gif", true) == 0)
-						imageUrl = bbf(RecordAlignmentImage);
+						imageUrl = GetWebResourceUrl(RecordAlignmentImage);
 					else
 						imageUrl = RecordAlignmentImage;
 

@@ -153,12 +153,12 @@ namespace Janus.Web.GridEX
 
 				if (string.Compare(this.SliderBackgroundImage, "", true) == 0)
 				{
-					return g.bbf(this.SliderBackgroundImage);
+					return g.GetWebResourceUrl(this.SliderBackgroundImage);
 
 				}
 				else
 				{
-					return g.bcj(this.SliderBackgroundImage);
+					return g.TryResolveClientUrl(this.SliderBackgroundImage);
 
 				}
 
@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
 			get
 			{
 				GridEX g = this.OwnerControl;
-				return g.bcj(this.SliderSelectorImage);
+				return g.TryResolveClientUrl(this.SliderSelectorImage);
 
 
 			}
@@ -234,7 +234,7 @@ namespace Janus.Web.GridEX
 			get
 			{
 				GridEX g = this.OwnerControl;
-				return g.bcj(this.SliderSelectorHotImage);
+				return g.TryResolveClientUrl(this.SliderSelectorHotImage);
 
 
 			}
@@ -271,7 +271,7 @@ namespace Janus.Web.GridEX
 			get
 			{
 				GridEX g = this.OwnerControl;
-				return g.bcj(this.SliderSelectorPressedImage);
+				return g.TryResolveClientUrl(this.SliderSelectorPressedImage);
 
 
 			}

@@ -108,7 +108,7 @@ namespace Janus.Web.GridEX
         public GridEXRow GetRow(string id)
         {
             // The shown rows are worked out (which fills the map) before a row is looked up by its id.
-            this._GridEX.azl();
+            this._GridEX.GetShownRows();
             int indexr = id.LastIndexOf("_R", StringComparison.Ordinal);
             int value = int.Parse(id.Substring(indexr + 2));
 

@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX.Export
 		private void Serialize(Stream stream)
 		{
 			ExportRowSerializer serializer = new ExportRowSerializer();
-			serializer.a(stream, this, gridEX.bbq(false));
+			serializer.a(stream, this, gridEX.GetTopLevelRows(false));
 			gridEX.aho = true;
 		}
 	}
