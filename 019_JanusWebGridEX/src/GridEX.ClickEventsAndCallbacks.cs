@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX
                         if (json == null)
                         {
                             json = new StringBuilder();
-                            json.Append("{\"formatingColumns\":true, \"TableKey\":\"" + cell.Row.Table.e() + "\"");
+                            json.Append("{\"formatingColumns\":true, \"TableKey\":\"" + cell.Row.Table.GetClientKey() + "\"");
                         }
                         if (json.Length > 0)
                             json.Append(",");

@@ -452,7 +452,7 @@ namespace Janus.Web.GridEX
 						counter = parentLevels;
 						if (pageCount > 0)
 						{
-							if (RootTable.g())
+							if (RootTable.CanAddRows())
 								counter++;
 							if (FilterMode != FilterMode.None)
 								counter++;

@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXRow r = rows[i];
 
-				if (r.LogicalRow is JanusDataRow && r.Table.j())
+				if (r.LogicalRow is JanusDataRow && r.Table.CanDeleteRows())
 				{
 					rd.Add(r.LogicalRow);
 

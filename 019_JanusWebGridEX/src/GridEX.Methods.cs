@@ -414,7 +414,7 @@ namespace Janus.Web.GridEX {
 
                 if(includeHeaders && exRow.Table != tableHeaderAdded) {
                     tableHeaderAdded = exRow.Table;
-                    if(exRow.Table.a(result, columnDelimeter, rowDelimeter)) {
+                    if(exRow.Table.AppendClipHeader(result, columnDelimeter, rowDelimeter)) {
                         result.Append(rowDelimeter);
                     }
                 }

@@ -75,9 +75,9 @@ namespace Janus.Web.GridEX {
                 // Tables analysis...
                 string hidClientTableInfo = null;
                 foreach(GridEXTable table in this.Tables) {
-                    hidClientTableInfo = values.Get(table.e() + "ExpandedRows");
+                    hidClientTableInfo = values.Get(table.GetClientKey() + "ExpandedRows");
                     if (!string.IsNullOrEmpty(hidClientTableInfo)) {
-                        table.b(hidClientTableInfo);
+                        table.ExpandPostedRows(hidClientTableInfo);
                     }
                     if (rootTableWithRows == null) {
                         if (table.HasSelectorColumns()) {

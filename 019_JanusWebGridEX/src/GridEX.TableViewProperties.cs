@@ -135,7 +135,7 @@ namespace Janus.Web.GridEX {
 				if (this.aef == null) {
 					aef = false;
 					foreach (GridEXTable ah in this.Tables) {
-						if (ah.g() || ah.h()) {
+						if (ah.CanAddRows() || ah.CanEditRows()) {
 							aef = true;
 							break;
 						}
@@ -152,7 +152,7 @@ namespace Janus.Web.GridEX {
 				if (this.aeg == null) {
 					aeg = false;
 					foreach (GridEXTable ah in this.Tables) {
-						if (ah.j()) {
+						if (ah.CanDeleteRows()) {
 							aeg = true;
 							break;
 						}

@@ -27,19 +27,19 @@ namespace Janus.Web.GridEX {
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, "16px");
           }
           if (!GridEX.AllowRegisterOnClick()) {
-            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, aus("SelectUnselectAllRows"));
+            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, GetHeaderPostBackScript("SelectUnselectAllRows"));
           }
           else {
             bool isPostBack = GridEX.R;
             if (isPostBack) {
               writer.AddAttribute(HtmlTextWriterAttribute.Onclick,
                 String.Format("e(0,1,2);__doPostBack('{2}','SelectUnselectAllRows');", 
-                e(), Table.e(), GridEX.ClientID));
+                GetClientName(), Table.GetClientKey(), GridEX.ClientID));
             }
             else {
               writer.AddAttribute(HtmlTextWriterAttribute.Onclick,
                 String.Format("e(0,1,2);__doPostBack('{2}','SelectUnselectAllRows');", 
-                e(), Table.e(), GridEX.ClientID));
+                GetClientName(), Table.GetClientKey(), GridEX.ClientID));
             }
           }
 
@@ -103,7 +103,7 @@ namespace Janus.Web.GridEX {
                 }
 
                 // add column logical id
-                writer.AddAttribute(HtmlTextWriterAttribute.Id, this.e());
+                writer.AddAttribute(HtmlTextWriterAttribute.Id, this.GetClientName());
                 // add column index attribute
                 writer.AddAttribute("index", this.Position.ToString());
 
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX {
 
                 if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowSort) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
-                        this.aus("GridEX_PopupMenu"));
+                        this.GetHeaderPostBackScript("GridEX_PopupMenu"));
                 }                
 
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -161,7 +161,7 @@ namespace Janus.Web.GridEX {
                 if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowGroup) {
                     writer.AddStyleAttribute("width", Unit.Pixel(12).ToString());
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
-                        this.aus("Group"));
+                        this.GetHeaderPostBackScript("Group"));
                     writer.RenderBeginTag(HtmlTextWriterTag.A);
 
                     if (ColumnSet != null && RowSpan > 1) {

@@ -161,7 +161,7 @@ namespace Janus.Web.GridEX
 
 			NullText = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.NullText, typeof(string), "" );
 			PasswordChar = (char)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.PasswordChar, typeof(char), '\0' );
-			this.a( (int)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.Width, typeof(int), -1 ) );
+			this.SetWidthInPixels( (int)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.Width, typeof(int), -1 ) );
 			ScrollBars = (ScrollBars)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.ScrollBars, typeof(ScrollBars), Janus.Web.GridEX.ScrollBars.None );
 			
 			Selectable = (bool)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.Selectable, typeof(bool), true );

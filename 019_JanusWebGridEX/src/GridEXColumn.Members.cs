@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Sets the column's width from a width in pixels that an older layout holds (-1 for none).
 		/// </summary>
-		internal void a(int width)
+		internal void SetWidthInPixels(int width)
 		{
 			if (width != -1)
 			{
@@ -93,7 +93,7 @@ namespace Janus.Web.GridEX
 		/// The width in pixels the column takes in the table: its own width, with the given width the first column
 		/// takes in addition (-1 for none) and the expandable preview rows' 18-pixel button column.
 		/// </summary>
-		internal int a(int extraWidth, bool expandablePreview)
+		internal int GetWidthInTable(int extraWidth, bool expandablePreview)
 		{
 			int width = GridEXHelper.ayr(this.Width);
 			if (extraWidth != -1)
@@ -110,9 +110,9 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The column's name in the grid's client names and style classes: its table's key and its index.
 		/// </summary>
-		internal string e()
+		internal string GetClientName()
 		{
-			return this.Table.e() + "_" + this.Index.ToString();
+			return this.Table.GetClientKey() + "_" + this.Index.ToString();
 		}
 
 		/// <summary>
@@ -120,7 +120,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal string EditControlID
 		{
-			get { return this.GridEX.ClientID + "_" + this.e(); }
+			get { return this.GridEX.ClientID + "_" + this.GetClientName(); }
 		}
 
 		/// <summary>
@@ -128,12 +128,12 @@ namespace Janus.Web.GridEX
 		/// ("GridEX_PopupMenu"), its group image groups by it ("Group"), its selector checks or unchecks all the
 		/// records ("SelectUnselectAllRows").
 		/// </summary>
-		private string aus(string action)
+		private string GetHeaderPostBackScript(string action)
 		{
 			string argument;
 			if (action == "Group")
 			{
-				argument = string.Format("{0}:1:{1}:{2}", global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), this.Table.e(), this.Key);
+				argument = string.Format("{0}:1:{1}:{2}", global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), this.Table.GetClientKey(), this.Key);
 			}
 			else if (action == "SelectUnselectAllRows")
 			{
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				argument = string.Format("{0}:{1}:{2}", global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), this.Table.e(), this.Key);
+				argument = string.Format("{0}:{1}:{2}", global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), this.Table.GetClientKey(), this.Key);
 			}
 			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, argument);
 		}

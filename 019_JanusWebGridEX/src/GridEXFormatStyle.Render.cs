@@ -375,7 +375,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The style's CSS text under a down-level visual style: its colours, font and listed attributes.
 		/// </summary>
-		internal string ad()
+		internal string GetDownLevelCssText()
 		{
 			return this.GetRowCss();
 		}
@@ -383,7 +383,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The colours of the style as CSS text, with the default back colour of its kind.
 		/// </summary>
-		internal string ae()
+		internal string GetColorsCssText()
 		{
 			return this.GetColorsCss(false, this.GetDefaultBackColor());
 		}
@@ -391,7 +391,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The style sets a back colour of its own.
 		/// </summary>
-		internal bool u()
+		internal bool HasOwnBackColor()
 		{
 			return !this.BackColor.IsEmpty;
 		}
@@ -399,7 +399,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the style's back colour goes into its CSS text.
 		/// </summary>
-		internal bool apk
+		internal bool BackColorInCssText
 		{
 			get { return this.UseDefaultStyle; }
 			set { this.UseDefaultStyle = value; }
@@ -408,49 +408,49 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The group row draws the group border of its visual style (Outlook 2003).
 		/// </summary>
-		internal bool apf
+		internal bool DrawsGroupBorder
 		{
 			get { return this.HasGroupBorder; }
 			set { this.HasGroupBorder = value; }
 		}
 
 		/// <summary>
-		/// The style has a border on the top (f), bottom (c), left (d) or right (e) side.
+		/// The style has a border on the top (HasTopBorder), bottom (HasBottomBorder), left (HasLeftBorder) or right (HasRightBorder) side.
 		/// </summary>
-		internal bool f()
+		internal bool HasTopBorder()
 		{
 			return this.BorderTop.Length > 0 || !this.BorderTopWidth.IsEmpty;
 		}
 
-		internal bool c()
+		internal bool HasBottomBorder()
 		{
 			return this.BorderBottom.Length > 0;
 		}
 
-		internal bool d()
+		internal bool HasLeftBorder()
 		{
 			return this.BorderLeft.Length > 0 || !this.BorderLeftWidth.IsEmpty;
 		}
 
-		internal bool e()
+		internal bool HasRightBorder()
 		{
 			return this.BorderRight.Length > 0 || !this.BorderRightWidth.IsEmpty;
 		}
 
 		/// <summary>
-		/// The width of the top (q), bottom (h) and right (m) border, falling back to the border width.
+		/// The width of the top (GetTopBorderWidth), bottom (GetBottomBorderWidth) and right (GetRightBorderWidth) border, falling back to the border width.
 		/// </summary>
-		internal string q()
+		internal string GetTopBorderWidth()
 		{
 			return this.SideWidth(this.BorderTopWidth);
 		}
 
-		internal string h()
+		internal string GetBottomBorderWidth()
 		{
 			return this.SideWidth(Unit.Empty);
 		}
 
-		internal string m()
+		internal string GetRightBorderWidth()
 		{
 			return this.SideWidth(this.BorderRightWidth);
 		}

@@ -2121,7 +2121,7 @@ namespace Janus.Web.GridEX
 			{
 				// The header line comes from the table. The row delimiter is appended only when
 				// the table reports that it wrote something, so no empty header line is produced.
-				if (this.Table.a(sb, columnDelimeter, rowDelimeter))
+				if (this.Table.AppendClipHeader(sb, columnDelimeter, rowDelimeter))
 				{
 					sb.Append(rowDelimeter);
 				}
@@ -3242,11 +3242,11 @@ namespace Janus.Web.GridEX
 							if (this.conditionKey.Length == 0)
 							{
 								index = this.StyleManager.GetTable().a(this.styleClass, this);
-								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.e(), index.ToString());
+								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.GetClientKey(), index.ToString());
 							}
 							else
 							{
-								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.e(), this.conditionKey);
+								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.GetClientKey(), this.conditionKey);
 							}
 						}
 						else
@@ -3266,8 +3266,8 @@ namespace Janus.Web.GridEX
 						{
 							if (!this.styleClass.IsCustomClass)
 							{
-								this.styleClass.StyleSheet.apf = (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
-								this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓌᓑᓒᓕᓍᓤᒚᓦ"), this.Table.e(), index.ToString());
+								this.styleClass.StyleSheet.DrawsGroupBorder = (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
+								this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓌᓑᓒᓕᓍᓤᒚᓦ"), this.Table.GetClientKey(), index.ToString());
 							}
 							else
 							{
@@ -3475,26 +3475,26 @@ namespace Janus.Web.GridEX
 				switch (this.RowType)
 				{
 					case RowType.NewRecord:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.GetClientKey() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ")]);
 						break;
 					case RowType.Record:
 						if (this.IsAlternate)
 						{
-							defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓊᓕᓝ")]);
+							defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.GetClientKey() + global::a.asl("ᓊᓕᓝ")]);
 						}
 						else
 						{
-							defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓛᓘᓠ")]);
+							defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.GetClientKey() + global::a.asl("ᓛᓘᓠ")]);
 						}
 						break;
 					case RowType.GroupHeader:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ")]);
 						break;
 					case RowType.GroupFooter:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ")]);
 						break;
 					case RowType.TotalRow:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓝᓘᓝᓊᓕ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.GetClientKey() + global::a.asl("ᓝᓘᓝᓊᓕ")]);
 						break;
 					case RowType.FilterRow:
 						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[global::a.asl("ᓏᓒᓕᓝᓎᓛ")]);
@@ -3711,7 +3711,7 @@ namespace Janus.Web.GridEX
 					// otherwise.
 					if (this.GridEX.HasDownLevelVisualStyle)
 					{
-						mainbackgroundcolor = this.selectedStyleClass.StyleSheet.ad();
+						mainbackgroundcolor = this.selectedStyleClass.StyleSheet.GetDownLevelCssText();
 					}
 					else
 					{
@@ -3722,9 +3722,9 @@ namespace Janus.Web.GridEX
 
 					// If the style doesn't contain a background color to overwrite the one
 					// inherited from the main style, extra css definitions are applied
-					if (!this.selectedStyleClass.StyleSheet.u())
+					if (!this.selectedStyleClass.StyleSheet.HasOwnBackColor())
 					{
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, this.selectedStyleClass.StyleSheet.ae());
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, this.selectedStyleClass.StyleSheet.GetColorsCssText());
 					}
 
 					// Under GridEX.HasDownLevelVisualStyle only the header rule, a fixed rule and two derived selector
@@ -3748,7 +3748,7 @@ namespace Janus.Web.GridEX
 					// Outlook2003 visual style.
 					formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 
-					if (!formatstyle.d())
+					if (!formatstyle.HasLeftBorder())
 					{
 						formatstyle.SetStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒖᓕᓎᓏᓝ"), global::a.asl("ᒚᓙᓡ"));
 					}
@@ -3773,9 +3773,9 @@ namespace Janus.Web.GridEX
 
 					// The same declarations are written for two selectors, each built from the
 					// table prefix and a different fixed suffix.
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.Table.e() + global::a.asl("ᒰᒱᒪ"), formatstyle.ac());
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.Table.GetClientKey() + global::a.asl("ᒰᒱᒪ"), formatstyle.ac());
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.Table.e() + global::a.asl("ᒰᒱᒳ"), formatstyle.ac());
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.Table.GetClientKey() + global::a.asl("ᒰᒱᒳ"), formatstyle.ac());
 
 					// Prepares a new style to define the style of the child object
 					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.StyleSheet);
@@ -3806,7 +3806,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						definition = this.selectedStyleClass.StyleSheet.ad();
+						definition = this.selectedStyleClass.StyleSheet.GetDownLevelCssText();
 					}
 
 					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, definition);
@@ -3821,13 +3821,13 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						definition = this.selectedStyleClass.StyleSheet.ad();
+						definition = this.selectedStyleClass.StyleSheet.GetDownLevelCssText();
 					}
 
 					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, definition);
 
-					// For expandable preview rows another rule targets RowControl.a(). Under
-					// GridEX.HasDownLevelVisualStyle the style's apk flag is turned off only while ad() builds the
+					// For expandable preview rows another rule targets RowControl.GetTableControl(). Under
+					// GridEX.HasDownLevelVisualStyle the style's BackColorInCssText flag is turned off only while GetDownLevelCssText() builds the
 					// text, and then turned back on.
 					if (this.Table.PreviewRow && this.Table.ExpandablePreviewRows)
 					{
@@ -3837,9 +3837,9 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							this.selectedStyleClass.StyleSheet.apk = false;
-							definition = this.selectedStyleClass.StyleSheet.ad();
-							this.selectedStyleClass.StyleSheet.apk = true;
+							this.selectedStyleClass.StyleSheet.BackColorInCssText = false;
+							definition = this.selectedStyleClass.StyleSheet.GetDownLevelCssText();
+							this.selectedStyleClass.StyleSheet.BackColorInCssText = true;
 						}
 
 						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.RowControl.GetTableControl(), definition);
@@ -3871,7 +3871,7 @@ namespace Janus.Web.GridEX
 							// the rule is built. This changes the style object of the class
 							// itself, which other rows sharing the class also use.
 							this.styleClass.StyleSheet.BackColor = Color.Empty;
-							mainbackgroundcolor = this.styleClass.StyleSheet.ad();
+							mainbackgroundcolor = this.styleClass.StyleSheet.GetDownLevelCssText();
 						}
 						else
 						{
@@ -3881,16 +3881,16 @@ namespace Janus.Web.GridEX
 
 						// If the style doesn't contain a background color to overwrite the one
 						// inherited from the main style, extra css definitions are applied
-						if (!this.styleClass.StyleSheet.u())
+						if (!this.styleClass.StyleSheet.HasOwnBackColor())
 						{
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.ClassName, this.styleClass.StyleSheet.ae());
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.ClassName, this.styleClass.StyleSheet.GetColorsCssText());
 						}
 
 						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
-							InternalStyleBase.GetGradientColor(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
+							InternalStyleBase.GetGradientColor(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.DrawsGroupBorder);
 
 							if (!this.GridEX.RightToLeft)
 							{
@@ -3906,17 +3906,17 @@ namespace Janus.Web.GridEX
 							// For each of three border sides that this style has and the selected
 							// style lacks, a border is added using the selected style's width and
 							// border style with this style's back color.
-							if (formatstyle.f() && !sk.StyleSheet.f())
+							if (formatstyle.HasTopBorder() && !sk.StyleSheet.HasTopBorder())
 							{
-								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.q().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
+								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.GetTopBorderWidth().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
-							if (formatstyle.c() && !sk.StyleSheet.c())
+							if (formatstyle.HasBottomBorder() && !sk.StyleSheet.HasBottomBorder())
 							{
-								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.h().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
+								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.GetBottomBorderWidth().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
-							if (formatstyle.e() && !sk.StyleSheet.e())
+							if (formatstyle.HasRightBorder() && !sk.StyleSheet.HasRightBorder())
 							{
-								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.m().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
+								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.GetRightBorderWidth().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
 
 							if (this.GridEX.RightToLeft)
@@ -3941,7 +3941,7 @@ namespace Janus.Web.GridEX
 							if ((this.RowType == RowType.GroupFooter && this.GridEX.HasDownLevelVisualStyle))
 							{
 								this.styleClass.StyleSheet.BackColor = Color.Empty;
-								definition = this.styleClass.StyleSheet.ad();
+								definition = this.styleClass.StyleSheet.GetDownLevelCssText();
 							}
 							else if (!this.GridEX.HasDownLevelVisualStyle)
 							{
@@ -3949,7 +3949,7 @@ namespace Janus.Web.GridEX
 							}
 							else
 							{
-								definition = this.styleClass.StyleSheet.ad();
+								definition = this.styleClass.StyleSheet.GetDownLevelCssText();
 							}
 
 							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.ClassName, definition);
@@ -3964,7 +3964,7 @@ namespace Janus.Web.GridEX
 							}
 							else
 							{
-								definition = this.styleClass.StyleSheet.ad();
+								definition = this.styleClass.StyleSheet.GetDownLevelCssText();
 							}
 
 							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.styleClass.ClassName, definition);

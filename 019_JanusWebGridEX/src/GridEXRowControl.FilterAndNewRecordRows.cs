@@ -14,10 +14,10 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count==0&&this.GridEX.AllowRegisterOnClick()&&!GetTableControl().o())
+			if(!this.GridEX.Hierarchical&&this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count==0&&this.GridEX.AllowRegisterOnClick()&&!GetTableControl().HasColumnSetLayout())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-				if(GetTableControl().f()==InheritableBoolean.True)
+				if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
 					headerWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
@@ -46,33 +46,33 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
-				GetTableControl().adq=row;
+				GetTableControl().RowBeingRendered=row;
 				k(writer);
-				GetTableControl().adq=null;
+				GetTableControl().RowBeingRendered=null;
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒙ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				if(!GetTableControl().o())
+				if(!GetTableControl().HasColumnSetLayout())
 				{
 					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 						if(!this.GridEX.IsIE)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().GetColumnsWidth()).ToString());
 						}
 					}
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.e()));
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.GetClientKey()));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse,global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!GetTableControl().o()&&this.GridEX.AllowRegisterOnClick())
+				if(!GetTableControl().HasColumnSetLayout()&&this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-					if(GetTableControl().f()==InheritableBoolean.True)
+					if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
 						innerHeaderWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX
 					WriteColumns(writer);
 					writer.RenderEndTag();
 				}
-				if(!GetTableControl().o())
+				if(!GetTableControl().HasColumnSetLayout())
 				{
 					if(isSelected)
 					{
@@ -109,14 +109,14 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(GetTableControl().o())
+			if(GetTableControl().HasColumnSetLayout())
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒚ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				GetTableControl().f();
+				GetTableControl().GetRowHeaders();
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Height,global::a.asl("ᒚᒙᒙᒎ"));
 				if(isSelected)
@@ -142,12 +142,12 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(GetTableControl().f()==InheritableBoolean.True)
+			if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 			{
 				GetTableControl().a(writer,RowHeaderType.FilterRow);
 			}
 			Array columnSets;
-			if(GetTableControl().o())
+			if(GetTableControl().HasColumnSetLayout())
 			{
 				columnSets=this.row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
@@ -204,10 +204,10 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count==0&&this.row.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&this.GridEX.AllowRegisterOnClick()&&!GetTableControl().o())
+			if(!this.GridEX.Hierarchical&&this.row.Table.ParentTable==null&&((JanusCollectionBase)this.row.Table.Groups).Count==0&&this.row.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&this.GridEX.AllowRegisterOnClick()&&!GetTableControl().HasColumnSetLayout())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-				if(GetTableControl().f()==InheritableBoolean.True)
+				if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
 					headerWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
@@ -260,7 +260,7 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().GetColumnsWidth()).ToString());
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 					writer.RenderEndTag();
@@ -274,9 +274,9 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
-				GetTableControl().adq=row;
+				GetTableControl().RowBeingRendered=row;
 				k(writer);
-				GetTableControl().adq=null;
+				GetTableControl().RowBeingRendered=null;
 				if(this.row.ParentRow!=null&&this.row.ParentRow.RowType==RowType.Record)
 				{
 					f(writer);
@@ -286,25 +286,25 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒙ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				if(!GetTableControl().o())
+				if(!GetTableControl().HasColumnSetLayout())
 				{
 					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 						if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().GetColumnsWidth()).ToString());
 						}
 					}
 					writer.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"),global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.e()));
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.GetClientKey()));
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse,global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!GetTableControl().o()&&this.GridEX.AllowRegisterOnClick())
+				if(!GetTableControl().HasColumnSetLayout()&&this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-					if(GetTableControl().f()==InheritableBoolean.True)
+					if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
 						innerHeaderWidth=GetTableControl().GetRowHeaderWidth(RowHeaderType.NewRecord,this.row);
@@ -318,7 +318,7 @@ namespace Janus.Web.GridEX
 					WriteColumns(writer);
 					writer.RenderEndTag();
 				}
-				if(!GetTableControl().o())
+				if(!GetTableControl().HasColumnSetLayout())
 				{
 					if(isSelected)
 					{
@@ -341,14 +341,14 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,9.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(GetTableControl().o())
+			if(GetTableControl().HasColumnSetLayout())
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒚ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				GetTableControl().f();
+				GetTableControl().GetRowHeaders();
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Height,global::a.asl("ᒚᒙᒙᒎ"));
 				if(isSelected)
@@ -371,11 +371,11 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,9.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
-			if(GetTableControl().f()==InheritableBoolean.True)
+			if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 			{
 				GetTableControl().a(writer,RowHeaderType.NewRecord,this.row);
 			}
-			if(GetTableControl().o())
+			if(GetTableControl().HasColumnSetLayout())
 			{
 				columnSets=this.row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
@@ -454,15 +454,15 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().c()).ToString());
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(GetTableControl().GetColumnsWidth()).ToString());
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 					writer.RenderEndTag();
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
-				GetTableControl().adq=row;
+				GetTableControl().RowBeingRendered=row;
 				f(writer,true);
-				GetTableControl().adq=null;
+				GetTableControl().RowBeingRendered=null;
 				if(this.row.ParentRow!=null&&this.row.ParentRow.RowType==RowType.Record)
 				{
 					c(writer,true);
@@ -490,7 +490,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					separatorStyle=this.row.Table.a()[this.row.Table.e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle=this.row.Table.a()[this.row.Table.GetClientKey()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if(separatorStyle.BackColor!=Color.Empty)
 					{
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor,ColorTranslator.ToHtml(separatorStyle.BackColor));
@@ -514,13 +514,13 @@ namespace Janus.Web.GridEX
 				{
 					separatorStyle.AddAttributesToRender(writer);
 				}
-				separatorWidth=GetTableControl().b();
+				separatorWidth=GetTableControl().GetGroupedRowWidth();
 				if(((JanusCollectionBase)this.row.Table.Groups).Count==0&&((JanusCollectionBase)this.row.Table.ChildTables).Count>0)
 				{
 					separatorWidth-=GridEXHelper.ayr(this.GridEX.Indent);
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(separatorWidth).ToString());
-				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),this.Row.Table.e()));
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),this.Row.Table.GetClientKey()));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
 				separatorStyle.c(writer,false);
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);

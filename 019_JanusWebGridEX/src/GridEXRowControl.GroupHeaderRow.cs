@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 
 			childWidth = e();
 
-			indent = this.GetTableControl().d();
+			indent = this.GetTableControl().GetRowWidth();
 
 			if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
@@ -121,9 +121,9 @@ namespace Janus.Web.GridEX
 
 			if (row.ParentRow != null)
 			{
-				this.GetTableControl().adq = this.row;
+				this.GetTableControl().RowBeingRendered = this.row;
 				row.ParentRow.RowControl.g(writer);
-				this.GetTableControl().adq = null;
+				this.GetTableControl().RowBeingRendered = null;
 			}
 
 			if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
@@ -153,7 +153,7 @@ namespace Janus.Web.GridEX
 
 			if (this.GridEX.AllowRegisterOnClick())
 			{
-				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("G{0}", this.Row.Table.e()));
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("G{0}", this.Row.Table.GetClientKey()));
 			}
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -190,14 +190,14 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 
-			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().atm(this.Row.Group.Index) : 0);
+			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0);
 			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
 
 			if (this.Row.Group.Index != 0)
 			{
 				groupOffset = this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
 				if (this.GridEX.IsIE)
-					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().atm(this.Row.Group.Index) : 0;
+					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -624,7 +624,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
 
 					if (JanusClient.SupportsUpLevelScripts(this.GetTableControl()))
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.GetTableControl().b(), this.Row.Table.e(), this.GridEX.ClientID, this.Row.GetRecordCount()));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.GetTableControl().GetGroupedRowWidth(), this.Row.Table.GetClientKey(), this.GridEX.ClientID, this.Row.GetRecordCount()));
 
 					writer.RenderBeginTag(HtmlTextWriterTag.Input);
 					writer.RenderEndTag();

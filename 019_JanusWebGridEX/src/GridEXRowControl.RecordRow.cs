@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						this.j(z);
-						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
+						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 						z.RenderBeginTag(HtmlTextWriterTag.Col);
 						z.RenderEndTag();
 						z.RenderEndTag();
@@ -59,9 +59,9 @@ namespace Janus.Web.GridEX
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					this.GetTableControl().adq = this.row;
+					this.GetTableControl().RowBeingRendered = this.row;
 					this.k(z);
-					this.GetTableControl().adq = null;
+					this.GetTableControl().RowBeingRendered = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
@@ -75,16 +75,16 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					}
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					if (!this.GetTableControl().o())
+					if (!this.GetTableControl().HasColumnSetLayout())
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
+						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.GetClientKey()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
 							if (!this.GridEX.IsIE)
 							{
-								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
+								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 							}
 						}
 					}
@@ -93,10 +93,10 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.GetTableControl().o() && this.GridEX.AllowRegisterOnClick())
+					if (!this.GetTableControl().HasColumnSetLayout() && this.GridEX.AllowRegisterOnClick())
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-						if (this.GetTableControl().f() == InheritableBoolean.True)
+						if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 						{
 							int num = -1;
 							if (this.Row.Table.PreviewRow)
@@ -124,13 +124,13 @@ namespace Janus.Web.GridEX
 						this.WriteColumns(z);
 						z.RenderEndTag();
 					}
-					if (!this.GetTableControl().o())
+					if (!this.GetTableControl().HasColumnSetLayout())
 					{
 						if (flag)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 						}
-						else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
+						else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().RowsUseClientScript()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 						{
 							this.row.StyleClass.AddDesignStyleAttributes(z);
 						}
@@ -162,21 +162,21 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.GetTableControl().o())
+				if (this.GetTableControl().HasColumnSetLayout())
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					this.GetTableControl().f();
+					this.GetTableControl().GetRowHeaders();
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
 					z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
 					if (flag)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 					}
-					else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
+					else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().RowsUseClientScript()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
 						this.row.StyleClass.AddDesignStyleAttributes(z);
 					}
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX
 					this.c(z);
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.GetTableControl().f() == InheritableBoolean.True)
+				if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 				{
 					if (this.Row.Table.PreviewRow)
 					{
@@ -221,7 +221,7 @@ namespace Janus.Web.GridEX
 						this.GetTableControl().l(z);
 					}
 				}
-				if (this.GetTableControl().o())
+				if (this.GetTableControl().HasColumnSetLayout())
 				{
 					GridEXColumnSetCollection columnSets = this.Row.Table.ColumnSets;
 					IEnumerator enumerator = columnSets.PRIVGETITEMS().GetEnumerator();
@@ -311,7 +311,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					if (this.GetTableControl().o())
+					if (this.GetTableControl().HasColumnSetLayout())
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 						z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -321,13 +321,13 @@ namespace Janus.Web.GridEX
 						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
-							z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowPreviewData{0}", this.Row.Table.e()));
+							z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowPreviewData{0}", this.Row.Table.GetClientKey()));
 						}
 						z.RenderBeginTag(HtmlTextWriterTag.Table);
 						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-							z.AddAttribute(HtmlTextWriterAttribute.Width, this.GetTableControl().c().ToString());
+							z.AddAttribute(HtmlTextWriterAttribute.Width, this.GetTableControl().GetColumnsWidth().ToString());
 							if (this.Row.ParentRow != null && this.Row.ParentRow.RowType == RowType.GroupHeader)
 							{
 								int num2 = 0;
@@ -351,12 +351,12 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
 						z.RenderBeginTag(HtmlTextWriterTag.Tr);
 					}
-					if (this.GetTableControl().f() == InheritableBoolean.True)
+					if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 					{
 						this.GetTableControl().drawHeaderElement(z, RowHeaderType.RowPreview, this.row);
 					}
 					Janus.Web.GridEX.Internal.InternalStyleBase columnCell = this.GetTableControl().GetTable().StyleClasses.GetFirst(StyleType.PreviewRowContent);
-					if (!this.GetTableControl().o())
+					if (!this.GetTableControl().HasColumnSetLayout())
 					{
 						int num3 = this.Row.Table.Columns.VisibleColumnCount;
 						if (this.Row.Table.ExpandablePreviewRows)
@@ -365,7 +365,7 @@ namespace Janus.Web.GridEX
 						}
 						z.AddAttribute(HtmlTextWriterAttribute.Colspan, num3.ToString());
 					}
-					if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
+					if ((this.GridEX.IsDesignMode() && !this.GetTableControl().RowsUseClientScript()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
 						columnCell.AddDesignStyleAttributes(z);
 					}
@@ -394,7 +394,7 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderEndTag();
 					z.RenderEndTag();
-					if (this.GetTableControl().o())
+					if (this.GetTableControl().HasColumnSetLayout())
 					{
 						z.RenderEndTag();
 						z.RenderEndTag();
@@ -438,7 +438,7 @@ namespace Janus.Web.GridEX
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						this.j(z);
-						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
+						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 						z.RenderBeginTag(HtmlTextWriterTag.Col);
 						z.RenderEndTag();
 						z.RenderEndTag();
@@ -452,9 +452,9 @@ namespace Janus.Web.GridEX
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					this.GetTableControl().adq = this.row;
+					this.GetTableControl().RowBeingRendered = this.row;
 					this.k(z);
-					this.GetTableControl().adq = null;
+					this.GetTableControl().RowBeingRendered = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					if (!this.GridEX.AllowRegisterOnClick())
@@ -466,16 +466,16 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					}
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					if (!this.GetTableControl().o())
+					if (!this.GetTableControl().HasColumnSetLayout())
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
+						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.GetClientKey()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
 							if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 							{
-								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
+								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 							}
 						}
 					}
@@ -484,10 +484,10 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.GetTableControl().o() && this.GridEX.AllowRegisterOnClick())
+					if (!this.GetTableControl().HasColumnSetLayout() && this.GridEX.AllowRegisterOnClick())
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-						if (this.GetTableControl().f() == InheritableBoolean.True)
+						if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 						{
 							int num4 = -1;
 							if (this.Row.Table.PreviewRow)
@@ -508,13 +508,13 @@ namespace Janus.Web.GridEX
 						this.WriteColumns(z);
 						z.RenderEndTag();
 					}
-					if (!this.GetTableControl().o())
+					if (!this.GetTableControl().HasColumnSetLayout())
 					{
 						if (flag2)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 						}
-						else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
+						else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().RowsUseClientScript()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 						{
 							this.row.StyleClass.AddDesignStyleAttributes(z);
 						}
@@ -539,20 +539,20 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Type, 3.ToString());
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.GetTableControl().o())
+				if (this.GetTableControl().HasColumnSetLayout())
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-					this.GetTableControl().f();
+					this.GetTableControl().GetRowHeaders();
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
 					z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
 					if (flag2)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.GetSelectedStyleClass().ClassName);
 					}
-					else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().n()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
+					else if ((this.GridEX.IsDesignMode() && !this.GetTableControl().RowsUseClientScript()) || (!this.GetTableControl().AllowDelete && !this.GetTableControl().AllowEdit))
 					{
 						this.row.StyleClass.AddDesignStyleAttributes(z);
 					}
@@ -571,7 +571,7 @@ namespace Janus.Web.GridEX
 					this.c(z);
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
-				if (this.GetTableControl().f() == InheritableBoolean.True)
+				if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 				{
 					this.GetTableControl().drawHeaderElement(z, RowHeaderType.Row, this.row);
 				}
@@ -579,7 +579,7 @@ namespace Janus.Web.GridEX
 				{
 					this.GetTableControl().c(z, false);
 				}
-				if (this.GetTableControl().o())
+				if (this.GetTableControl().HasColumnSetLayout())
 				{
 					GridEXColumnSetCollection columnSets2 = this.Row.Table.ColumnSets;
 					IEnumerator enumerator2 = columnSets2.PRIVGETITEMS().GetEnumerator();

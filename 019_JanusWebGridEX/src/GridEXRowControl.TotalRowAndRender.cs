@@ -18,8 +18,8 @@ namespace Janus.Web.GridEX
 			bool selected = this.Row.Selected;
 			this.AddAttributesToRender(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			bool nested = (row.ParentRow != null || this.GridEX.Hierarchical || (this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0)) && (this.Row.Table.ParentTable != null || !this.GetTableControl().n() || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed);
-			bool fixedBottomTotal = this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0 && this.GetTableControl().n() && this.GridEX.TotalRowPosition == TotalRowPosition.BottomFixed;
+			bool nested = (row.ParentRow != null || this.GridEX.Hierarchical || (this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0)) && (this.Row.Table.ParentTable != null || !this.GetTableControl().RowsUseClientScript() || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed);
+			bool fixedBottomTotal = this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0 && this.GetTableControl().RowsUseClientScript() && this.GridEX.TotalRowPosition == TotalRowPosition.BottomFixed;
 			if(nested || fixedBottomTotal)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
@@ -61,7 +61,7 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
-					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 					writer.RenderEndTag();
@@ -77,9 +77,9 @@ namespace Janus.Web.GridEX
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 				if(row.ParentRow != null)
 				{
-					this.GetTableControl().adq = this.row;
+					this.GetTableControl().RowBeingRendered = this.row;
 					row.ParentRow.RowControl.g(writer);
-					this.GetTableControl().adq = null;
+					this.GetTableControl().RowBeingRendered = null;
 					this.f(writer);
 				}
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
@@ -94,8 +94,8 @@ namespace Janus.Web.GridEX
 					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				}
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
-				writer.AddAttribute(HtmlTextWriterAttribute.Id, String.Format(global::a.asl("ᓤᒙᓦᓈᓒ"), this.Row.Table.e().ToString()));
-				if(!this.GetTableControl().o())
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, String.Format(global::a.asl("ᓤᒙᓦᓈᓒ"), this.Row.Table.GetClientKey().ToString()));
+				if(!this.GetTableControl().HasColumnSetLayout())
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 					if(this.GridEX.AllowRegisterOnClick())
@@ -104,7 +104,7 @@ namespace Janus.Web.GridEX
 					}
 					if(!this.GridEX.IsIE)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().c()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 					}
 				}
 				if(this.Row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
@@ -112,10 +112,10 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(!this.GetTableControl().o() && this.GridEX.AllowRegisterOnClick())
+				if(!this.GetTableControl().HasColumnSetLayout() && this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-					if(this.GetTableControl().f() == InheritableBoolean.True)
+					if(this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 					{
 						int headerWidth = this.GetTableControl().GetRowHeaderWidth(RowHeaderType.TotalRow, null);
 						if(headerWidth != -1)
@@ -128,7 +128,7 @@ namespace Janus.Web.GridEX
 					this.WriteColumns(writer);
 					writer.RenderEndTag();
 				}
-				if(!this.GetTableControl().o())
+				if(!this.GetTableControl().HasColumnSetLayout())
 				{
 					if(selected)
 					{
@@ -151,14 +151,14 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			}
-			if(this.GetTableControl().o())
+			if(this.GetTableControl().HasColumnSetLayout())
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒚ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
-				this.GetTableControl().f();
+				this.GetTableControl().GetRowHeaders();
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 				if(selected)
@@ -177,7 +177,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			}
-			if(this.GetTableControl().f() == InheritableBoolean.True)
+			if(this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 			{
 				this.GetTableControl().a(writer, RowHeaderType.TotalRow);
 			}
@@ -185,7 +185,7 @@ namespace Janus.Web.GridEX
 			{
 				this.GetTableControl().l(writer);
 			}
-			if(this.GetTableControl().o())
+			if(this.GetTableControl().HasColumnSetLayout())
 			{
 				Array columnSets = this.Row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
@@ -234,7 +234,7 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 			this.a(writer, formatStyle);
-			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
+			if(!this.GetTableControl().HasColumnSetLayout() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
 				{
@@ -275,7 +275,7 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.FilterRow)).ToString());
-			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
+			if(!this.GetTableControl().HasColumnSetLayout() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
 				{
@@ -293,7 +293,7 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.NewRecord)).ToString());
-			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
+			if(!this.GetTableControl().HasColumnSetLayout() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
 				{
@@ -317,7 +317,7 @@ namespace Janus.Web.GridEX
 			this.a(writer);
 			if(!this.GridEX.Hierarchical && row.ParentRow == null)
 			{
-				if(this.GetTableControl().n() || this.Row.Table.PreviewRow)
+				if(this.GetTableControl().RowsUseClientScript() || this.Row.Table.PreviewRow)
 				{
 					if(this.Row.a() is JanusDataRow)
 					{
@@ -332,12 +332,12 @@ namespace Janus.Web.GridEX
 			}
 			else if(this.GridEX.Hierarchical || row.ParentRow != null)
 			{
-				if(!this.GetTableControl().n())
+				if(!this.GetTableControl().RowsUseClientScript())
 				{
 					this.a(writer, formatStyle, false);
 				}
 			}
-			if(!this.GetTableControl().o() && !this.GridEX.Hierarchical && row.ParentRow == null)
+			if(!this.GetTableControl().HasColumnSetLayout() && !this.GridEX.Hierarchical && row.ParentRow == null)
 			{
 				if(this.Row.Selected)
 				{
@@ -404,10 +404,10 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
 			}
-			writer.AddAttribute(global::a.asl("ᓝ"), this.Row.Table.e().ToString());
+			writer.AddAttribute(global::a.asl("ᓝ"), this.Row.Table.GetClientKey().ToString());
 			if(this.Row.Table.ParentTable != null)
 			{
-				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.Row.Table.ParentTable.e().ToString());
+				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.Row.Table.ParentTable.GetClientKey().ToString());
 			}
 			if(this.Row.ParentRow != null)
 			{
@@ -453,27 +453,27 @@ namespace Janus.Web.GridEX
 			}
 			if(!(this.GridEX.TableSpacing.IsEmpty))
 			{
-				if(((this.GetTableControl().v() != null && this.GetTableControl().v() != this.Row.Table.e()) || (this.GetTableControl().v() == null && this.Row.Table.ParentTable != null)))
+				if(((this.GetTableControl().GetLastRenderedTableKey() != null && this.GetTableControl().GetLastRenderedTableKey() != this.Row.Table.GetClientKey()) || (this.GetTableControl().GetLastRenderedTableKey() == null && this.Row.Table.ParentTable != null)))
 				{
 					this.GridEX.a(writer, this.GetTableControl());
 				}
 			}
-			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.GetTableControl().tf) || (this.Row.Table.ParentTable != null && !this.GetTableControl().tf))
+			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.GetTableControl().columnHeadersWritten) || (this.Row.Table.ParentTable != null && !this.GetTableControl().columnHeadersWritten))
 			{
-				if(((this.GetTableControl().v() != null && this.GetTableControl().v() != this.Row.Table.e()) || (this.GetTableControl().v() == null && this.Row.Table.ParentTable != null || this.GetTableControl().adr)))
+				if(((this.GetTableControl().GetLastRenderedTableKey() != null && this.GetTableControl().GetLastRenderedTableKey() != this.Row.Table.GetClientKey()) || (this.GetTableControl().GetLastRenderedTableKey() == null && this.Row.Table.ParentTable != null || this.GetTableControl().ColumnHeadersPending)))
 				{
 					if(this.Row.RowType != RowType.GroupFooter)
 					{
 						this.GetTableControl().c(writer, this.row, false);
-						this.GetTableControl().adr = false;
+						this.GetTableControl().ColumnHeadersPending = false;
 						if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{
-							this.GetTableControl().tf = true;
+							this.GetTableControl().columnHeadersWritten = true;
 						}
 					}
 					else
 					{
-						this.GetTableControl().adr = true;
+						this.GetTableControl().ColumnHeadersPending = true;
 					}
 				}
 			}
@@ -485,27 +485,27 @@ namespace Janus.Web.GridEX
 			{
 			case RowType.NewRecord:
 				this.q(writer);
-				this.GetTableControl().b(this.Row.Table.e());
+				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.FilterRow:
 				this.p(writer);
-				this.GetTableControl().b(this.Row.Table.e());
+				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.Record:
 				this.r(writer);
-				this.GetTableControl().b(this.Row.Table.e());
+				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.GroupHeader:
 				this.o(writer);
-				this.GetTableControl().b(this.Row.Table.e());
+				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.GroupFooter:
 				this.n(writer);
-				this.GetTableControl().b(this.Row.Table.e());
+				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.TotalRow:
 				this.RenderTotalRow(writer);
-				this.GetTableControl().b(this.Row.Table.e());
+				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			}
 		}

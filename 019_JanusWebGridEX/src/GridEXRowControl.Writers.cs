@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private int e()
 		{
-			return this.GetTableControl().b();
+			return this.GetTableControl().GetGroupedRowWidth();
 		}
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 			if (this.row.ParentRow != null)
 			{
 				this.row.ParentRow.RowControl.i(writer);
-				if (this.row.RowType == RowType.Record && this.GetTableControl().b(this.row))
+				if (this.row.RowType == RowType.Record && this.GetTableControl().HasParentRecord(this.row))
 				{
 					this.WriteIndentColumn(writer, this.GridEX.Indent);
 				}
@@ -119,7 +119,7 @@ namespace Janus.Web.GridEX
 		private void k(HtmlTextWriter writer)
 		{
 			this.f(writer, false);
-			if (this.row.RowType == RowType.Record && this.GetTableControl().b(this.row))
+			if (this.row.RowType == RowType.Record && this.GetTableControl().HasParentRecord(this.row))
 			{
 				this.f(writer);
 			}
@@ -387,14 +387,14 @@ namespace Janus.Web.GridEX
 				}
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			this.GetTableControl().adq = this.row;
+			this.GetTableControl().RowBeingRendered = this.row;
 			this.f(writer, false);
-			this.GetTableControl().adq = null;
-			if (this.GetTableControl().f() == InheritableBoolean.True)
+			this.GetTableControl().RowBeingRendered = null;
+			if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 			{
 				this.GetTableControl().drawHeaderElement(writer, RowHeaderType.GroupFooter, this.row);
 			}
-			if (this.GetTableControl().o())
+			if (this.GetTableControl().HasColumnSetLayout())
 			{
 				foreach (GridEXColumnSet columnSet in this.Row.Table.ColumnSets.PRIVGETITEMS())
 				{

@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the user can add rows to the table (its setting, else its parent's, else the grid's).
 		/// </summary>
-		internal bool g()
+		internal bool CanAddRows()
 		{
 			return this.AllowAddNewValue();
 		}
@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the user can edit the table's rows.
 		/// </summary>
-		internal bool h()
+		internal bool CanEditRows()
 		{
 			return this.allowEditValue();
 		}
@@ -46,7 +46,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the user can delete the table's rows.
 		/// </summary>
-		internal bool j()
+		internal bool CanDeleteRows()
 		{
 			return this.allowDeleteValue();
 		}
@@ -54,14 +54,14 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The key that names the table in the grid's client names and in its table lookup.
 		/// </summary>
-		internal string e()
+		internal string GetClientKey()
 		{
 			return this.Key;
 		}
 		/// <summary>
 		/// Expands the table's rows that the client posted as expanded (their row ids, separated by '|').
 		/// </summary>
-		internal void b(string expandedRows)
+		internal void ExpandPostedRows(string expandedRows)
 		{
 			foreach (string id in expandedRows.Split('|'))
 			{
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
 		/// rows' lines are (GridEXRow.AppendClipString): one line in column order, or one line per column-set row
 		/// with a slot for each column of each visible set. Tells whether it wrote anything.
 		/// </summary>
-		internal bool a(System.Text.StringBuilder sb, char d1, char d2)
+		internal bool AppendClipHeader(System.Text.StringBuilder sb, char d1, char d2)
 		{
 			int start = sb.Length;
 			if (this.CellLayoutMode == CellLayoutMode.UseColumns)

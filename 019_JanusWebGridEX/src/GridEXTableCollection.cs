@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach (GridEXTable table in this.List)
 			{
-				if (String.Compare(table.e(), key, true) == 0)
+				if (String.Compare(table.GetClientKey(), key, true) == 0)
 					return table;
 			}
 

@@ -18,9 +18,9 @@ namespace Janus.Web.GridEX
 				
 					if (this.ChildTable.ParentTable != null)
 					{
-						writer.AddAttribute("tableID", this.ChildTable.ParentTable.e());
+						writer.AddAttribute("tableID", this.ChildTable.ParentTable.GetClientKey());
 					}
-                    writer.AddAttribute("columnSetID", this.GetTable().e());
+                    writer.AddAttribute("columnSetID", this.GetTable().GetClientKey());
 					if (row != null && row.ParentRow != null)
 					{
 						writer.AddAttribute("parentRowID", row.ParentRow.ClientObjectName);
@@ -40,11 +40,11 @@ namespace Janus.Web.GridEX
 							writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 								if (row.ParentRow != null)
 								{
-									this.adq = row;
+									this.RowBeingRendered = row;
 									row.ParentRow.RowControl.g(writer);
-									this.adq = null;
+									this.RowBeingRendered = null;
 								}
-								if (b(row))
+								if (HasParentRecord(row))
 								{
 									row.RowControl.f(writer);
 								}
@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX
 				{
 					if (columnSet.Visible)
 					{
-						if (isFirst && axl(row))
+						if (isFirst && HeaderSpansExpandColumn(row))
 						{
 							totalWidth += columnSet.GetColumnSetWidth(this.GetTable().ast());
 						}
@@ -111,7 +111,7 @@ namespace Janus.Web.GridEX
 				{
 					if (columnSet.Visible)
 					{
-						if (isFirst && axl(row))
+						if (isFirst && HeaderSpansExpandColumn(row))
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(this.GetTable().ast())).ToString());
 						}
@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
 			{
 				if (columnSet.Visible)
 				{
-					if (isFirst && axl(row))
+					if (isFirst && HeaderSpansExpandColumn(row))
 					{
 						columnSet.Render(writer, headerStyle, this.GetTable().ast());
 					}
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True && this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					this.GetTable().ct = row;
-					GridEXFormatStyle headerStyle = this.GetTable().a()[this.GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					GridEXFormatStyle headerStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if (this.GetTable().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						b(writer, headerStyle, nested, row);
@@ -217,7 +217,7 @@ namespace Janus.Web.GridEX
 			b(writer, row, nested);
 			if (this.ChildTable.ParentTable == null)
 			{
-				this.tf = true;
+				this.columnHeadersWritten = true;
 			}
 		}
 
@@ -231,13 +231,13 @@ namespace Janus.Web.GridEX
 
 		internal void i(HtmlTextWriter writer)
 		{
-			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.GetTable().g() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
+			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.GetTable().CanAddRows() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
 			{
 				if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 				{
 					b(writer, this.Grid.FilterRow, InternalGridEXObjectType.FilterRow);
 				}
-				if (this.ChildTable.ParentTable == null && this.GetTable().g() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow)
+				if (this.ChildTable.ParentTable == null && this.GetTable().CanAddRows() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow)
 				{
 					b(writer, this.Grid.NewRow, InternalGridEXObjectType.NewRecord);
 				}
@@ -290,11 +290,11 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute("border-collapse", "collapse");
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}tc", new object[]
 				{
-					this.GetTable().e()
+					this.GetTable().GetClientKey()
 				}));
 				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.c()).ToString());
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.GetColumnsWidth()).ToString());
 				}
 			}
 			if (this.GetTable().GridEX.RightToLeft)
@@ -332,7 +332,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
-					separatorStyle = this.GetTable().a()[this.GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 				}
 				else
 				{
@@ -394,7 +394,7 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("Grids['{0}'].DoExpandCollapse('{1}')/* AllowMultipleExpand */;", new object[]
 			{
 				this.Grid.ClientID,
-				this.GetTable().e()
+				this.GetTable().GetClientKey()
 			}));
 			writer.AddStyleAttribute("border-bottom-color", "Black");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
@@ -450,7 +450,7 @@ namespace Janus.Web.GridEX
 			GridEXFormatStyle headerStyle;
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 			{
-				headerStyle = this.GetTable().a()[this.GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+				headerStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 			}
 			else
 			{

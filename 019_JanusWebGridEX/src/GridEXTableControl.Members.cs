@@ -43,7 +43,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the table lays its cells out in column sets.
 		/// </summary>
-		internal bool o()
+		internal bool HasColumnSetLayout()
 		{
 			return this.tableOwner.HasColumnSetLayout();
 		}
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the table shows row headers: its own setting, else its parent table's, else the grid's.
 		/// </summary>
-		internal InheritableBoolean f()
+		internal InheritableBoolean GetRowHeaders()
 		{
 			return this.tableOwner.ResolveRowHeaders();
 		}
@@ -120,7 +120,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool AllowDelete
 		{
-			get { return this.tableOwner.j(); }
+			get { return this.tableOwner.CanDeleteRows(); }
 		}
 
 		/// <summary>
@@ -128,13 +128,13 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool AllowEdit
 		{
-			get { return this.tableOwner.h(); }
+			get { return this.tableOwner.CanEditRows(); }
 		}
 
 		/// <summary>
 		/// The width in pixels of a row with the indents of its groups (GroupedRowWidth).
 		/// </summary>
-		internal int b()
+		internal int GetGroupedRowWidth()
 		{
 			return this.GroupedRowWidth;
 		}
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The width in pixels of the cells of a row (ColumnsWidth).
 		/// </summary>
-		internal int c()
+		internal int GetColumnsWidth()
 		{
 			return this.ColumnsWidth;
 		}
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The width in pixels of a row (RowWidth).
 		/// </summary>
-		internal int d()
+		internal int GetRowWidth()
 		{
 			return this.RowWidth;
 		}
@@ -158,7 +158,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The row being rendered (CurrentRow).
 		/// </summary>
-		internal GridEXRow adq
+		internal GridEXRow RowBeingRendered
 		{
 			get { return this.currentRow; }
 			set { this.currentRow = value; }
@@ -173,7 +173,7 @@ namespace Janus.Web.GridEX
 		/// Whether the column headers of the table have been written in this rendering (set for the root table when
 		/// its headers are written, so its rows write them once, and for a child table that does not repeat them).
 		/// </summary>
-		internal bool tf;
+		internal bool columnHeadersWritten;
 
 		private int alternatingCounter;
 
@@ -190,7 +190,7 @@ namespace Janus.Web.GridEX
 		/// Writes the table's records: the rows of the current page when the grid pages, else every displayed row,
 		/// each through its row control with its style class, in the table that holds them.
 		/// </summary>
-		internal void e(System.Web.UI.HtmlTextWriter writer)
+		internal void RenderRecords(System.Web.UI.HtmlTextWriter writer)
 		{
 			GridEXRow[] rows = this.Grid.IsPagingAllowed() ? this.Grid.GetRowsInPage() : this.Grid.GetShownGridRows();
 			this.SetRowStyleClasses(rows);
@@ -244,7 +244,7 @@ namespace Janus.Web.GridEX
 			this.rowWidth = -1;
 			this.totalWidth = -1;
 			this.counter = 0;
-			this.tf = false;
+			this.columnHeadersWritten = false;
 			this.primaryCache = null;
 			this.secondaryCache = null;
 			this.lastTableKey = null;
@@ -284,12 +284,12 @@ namespace Janus.Web.GridEX
 		/// The key of the table whose row the grid rendered last (null before the first row), so that a row of another
 		/// table writes the table spacing and its table's column headers first.
 		/// </summary>
-		internal string v()
+		internal string GetLastRenderedTableKey()
 		{
 			return this.RenderRoot.lastTableKey;
 		}
 
-		internal void b(string tableKey)
+		internal void SetLastRenderedTableKey(string tableKey)
 		{
 			this.RenderRoot.lastTableKey = tableKey;
 		}
@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the column headers due before a group footer are still to be written, by the next row.
 		/// </summary>
-		internal bool adr
+		internal bool ColumnHeadersPending
 		{
 			get { return this.RenderRoot.headersAfterFooter; }
 			set { this.RenderRoot.headersAfterFooter = value; }
@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX
 		/// Whether the rows of the table carry the client handlers of the grid's script (AllowRegisterOnClick):
 		/// the script, not the server, then lays out and styles them.
 		/// </summary>
-		internal bool n()
+		internal bool RowsUseClientScript()
 		{
 			return this.Grid.AllowRegisterOnClick();
 		}
@@ -347,13 +347,13 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool ExpandRowByRow
 		{
-			get { return this.Grid.Hierarchical && (this.tableOwner.ChildTables.Count > 0 || this.tableOwner.IsSelfReferencing()) && !this.n(); }
+			get { return this.Grid.Hierarchical && (this.tableOwner.ChildTables.Count > 0 || this.tableOwner.IsSelfReferencing()) && !this.RowsUseClientScript(); }
 		}
 
 		/// <summary>
 		/// Whether a row stands under a parent record, so a tree-line cell stands before its cells.
 		/// </summary>
-		internal bool b(GridEXRow row)
+		internal bool HasParentRecord(GridEXRow row)
 		{
 			return row != null && row.ParentRow != null && row.ParentRow.RowType == RowType.Record;
 		}
@@ -362,7 +362,7 @@ namespace Janus.Web.GridEX
 		/// The pixels by which the tables of a group header at the given level stand out of line in XHTML strict
 		/// mode: each nested level's table is drawn one pixel to the left (MARGIN-LEFT -1px).
 		/// </summary>
-		internal int atm(int groupIndex)
+		internal int GetGroupHeaderOffset(int groupIndex)
 		{
 			return groupIndex;
 		}
@@ -371,7 +371,7 @@ namespace Janus.Web.GridEX
 		/// Forgets the style classes registered for the table in the last rendering, before its styles are prepared
 		/// again.
 		/// </summary>
-		private void axm()
+		private void ClearStyleClasses()
 		{
 			this.tableOwner.StyleClasses.Clear();
 		}
@@ -382,14 +382,14 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void ClearStyles()
 		{
-			this.tableOwner.a().b(this.tableOwner.e());
+			this.tableOwner.a().b(this.tableOwner.GetClientKey());
 		}
 
 		/// <summary>
 		/// Whether the first column of the table's headers also stands over the hierarchical expand column of its
 		/// records (GridEXTable.ast).
 		/// </summary>
-		private bool axl(GridEXRow row)
+		private bool HeaderSpansExpandColumn(GridEXRow row)
 		{
 			return this.tableOwner.ast() != -1;
 		}
@@ -406,7 +406,7 @@ namespace Janus.Web.GridEX
 			writer.AddStyleAttribute("border-collapse", "collapse");
 			if (columnsWidth)
 			{
-				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(this.c()).ToString());
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(this.GetColumnsWidth()).ToString());
 			}
 			if (this.Grid.RightToLeft)
 			{

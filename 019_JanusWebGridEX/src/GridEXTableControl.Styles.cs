@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX
 
 							if (!headerStyle.Z())
 							{
-								string s = string.Format(global::a.asl("ᓤᒙᓦᓤᒚᓦᒪ"), column.e(), lastStyleOwnerCssClassIndex);
+								string s = string.Format(global::a.asl("ᓤᒙᓦᓤᒚᓦᒪ"), column.GetClientName(), lastStyleOwnerCssClassIndex);
 
 								s = GridEXHelper.b(s);
 								string coreCssName = s;
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX
 #region headers
 
 			GridEXFormatStyle columnHeadersStyle = GetTable().ResolveHeaderFormatStyle();
-			columnHeadersStyle.Key = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+			columnHeadersStyle.Key = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 			GetTable().a().a(columnHeadersStyle);
 
 			if (GetTable().ResolveRowHeaders() == InheritableBoolean.True)
@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX
 				if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True ||
 					this.ChildTable.GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
-					string kr = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+					string kr = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 					RowHeaderStyle kx = new RowHeaderStyle(GetTable().a()[kr], this);
 					GetTable().b(kx);
 				}
@@ -207,10 +207,10 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region NewRecord styles
-			if (GetTable().g())
+			if (GetTable().CanAddRows())
 			{
 				GridEXFormatStyle style = GetTable().GetInheritedNewRowFormatStyle();
-				style.Key = GetTable().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
+				style.Key = GetTable().GetClientKey() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				GetTable().a().a(style);
 				GetTable().b(new InternalStyleBase(StyleType.NewRecordDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
@@ -222,7 +222,7 @@ namespace Janus.Web.GridEX
 				GetTable().IsTotalRowVisible())
 			{
 				GridEXFormatStyle style = GetTable().GetTotalRowFormatStyle();
-				style.Key = GetTable().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
+				style.Key = GetTable().GetClientKey() + global::a.asl("ᓝᓘᓝᓊᓕ");
 				if (GetTable().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
@@ -246,7 +246,7 @@ namespace Janus.Web.GridEX
 #region RowDefault style
 
 				style = GetTable().GetRowFormatStyle();
-				style.Key = GetTable().e() + global::a.asl("ᓛᓘᓠ");
+				style.Key = GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠ");
 				if (GetTable().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
@@ -270,7 +270,7 @@ namespace Janus.Web.GridEX
 				style = GetTable().GetRowHotFormatStyle();
 				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems)
 				{
-					style.Key = GetTable().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
+					style.Key = GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
 					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX
 				style = GetTable().ResolveRowPressedFormatStyle();
 				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems)
 				{
-					style.Key = GetTable().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
+					style.Key = GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
 					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
@@ -309,7 +309,7 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region FocusCell style
-				if (GetTable().h() || this.Grid.FilterMode != FilterMode.None)
+				if (GetTable().CanEditRows() || this.Grid.FilterMode != FilterMode.None)
 				{
 					if (!this.Grid.afs)
 					{
@@ -369,7 +369,7 @@ namespace Janus.Web.GridEX
 				if (this.Grid.AlternatingColors)
 				{
 					style = GetTable().GetAlternatingRowFormatStyle();
-					style.Key = GetTable().e() + global::a.asl("ᓊᓕᓝ");
+					style.Key = GetTable().GetClientKey() + global::a.asl("ᓊᓕᓝ");
 					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
@@ -400,11 +400,11 @@ namespace Janus.Web.GridEX
 				if (this.ChildTable.PreviewRow)
 				{
 						style = GetTable().GetPreviewRowFormatStyle();
-						style.Key = GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
+						style.Key = GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
 						GetTable().a().a(style);
 
-					style = new GridEXFormatStyle(GetTable().a()[GetTable().e() + global::a.asl("ᓛᓘᓠ")]);
-					style.MergeWith(GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					style = new GridEXFormatStyle(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠ")]);
+					style.MergeWith(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
 					if (!style.IsEmpty)
 					{
@@ -416,8 +416,8 @@ namespace Janus.Web.GridEX
 
 					if (this.Grid.AlternatingColors)
 					{
-						style = new GridEXFormatStyle(GetTable().a()[GetTable().e() + global::a.asl("ᓊᓕᓝ")]);
-						style.MergeWith(GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+						style = new GridEXFormatStyle(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓊᓕᓝ")]);
+						style.MergeWith(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
 						InternalStyleBase nz = new InternalStyleBase(StyleType.AlternatePreviewRowDefault, style);
 						GetTable().b(nz);
@@ -426,8 +426,8 @@ namespace Janus.Web.GridEX
 
 				if (this.ChildTable.PreviewRow)
 				{
-					Unit previewRowMinHeight = GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
-					style = new GridEXFormatStyle(GetTable().a()[GetTable().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					Unit previewRowMinHeight = GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
+					style = new GridEXFormatStyle(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!previewRowMinHeight.IsEmpty)
 					{
@@ -445,7 +445,7 @@ namespace Janus.Web.GridEX
 				if (this.ChildTable.Groups != null && this.ChildTable.Groups.Count > 0)
 				{
 					style = GetTable().ResolveGroupRowFormatStyle();
-					style.Key = GetTable().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
+					style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 					GetTable().a().a(style);
 					GetTable().b(new InternalStyleBase(StyleType.GroupRowDefault, style));
 
@@ -465,7 +465,7 @@ namespace Janus.Web.GridEX
 					if (GetTable().GetInheritedGroupTotals() != GroupTotals.Never)
 					{ 
 						style = GetTable().ResolveGroupTotalRowFormatStyle();
-						style.Key = GetTable().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
+						style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
 						if (GetTable().GridEX.HasVisualStyleVersion)
 						{
 							style.BorderStyle = BorderStyle.None;
@@ -485,7 +485,7 @@ namespace Janus.Web.GridEX
 				if (GetTable().IsTotalRowVisible() && this.ChildTable.ParentTable != null)
 				{
 					style = GetTable().GetTotalRowFormatStyle();
-					style.Key = GetTable().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
+					style.Key = GetTable().GetClientKey() + global::a.asl("ᓝᓘᓝᓊᓕ");
 					if (GetTable().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
@@ -502,7 +502,7 @@ namespace Janus.Web.GridEX
 				{
 					if (GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
-						string kr = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+						string kr = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = GetTable().a()[kr];
 						GetTable().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
@@ -536,7 +536,7 @@ namespace Janus.Web.GridEX
 				{
 					if (GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
-						string kr = GetTable().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+						string kr = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = GetTable().a()[kr];
 						GetTable().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
@@ -550,7 +550,7 @@ namespace Janus.Web.GridEX
 					if (this.ChildTable.Groups.Count > 0)
 					{
 						style = GetTable().ResolveGroupRowFormatStyle();
-						style.Key = GetTable().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
+						style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 						GetTable().a().a(style);
 
 						GetTable().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle(), true));
@@ -597,9 +597,9 @@ namespace Janus.Web.GridEX
 				}
 				if (this.ChildTable.ParentTable != null)
 				{
-					writer.AddAttribute(global::a.asl("ᓙᓝ"), this.ChildTable.ParentTable.e());
+					writer.AddAttribute(global::a.asl("ᓙᓝ"), this.ChildTable.ParentTable.GetClientKey());
 				}
-				writer.AddAttribute(global::a.asl("ᓝ"), GetTable().e());
+				writer.AddAttribute(global::a.asl("ᓝ"), GetTable().GetClientKey());
 				if (row != null && row.ParentRow != null)
 				{
 					writer.AddAttribute(global::a.asl("ᓙᓛ"), row.ParentRow.ClientObjectName);
@@ -653,7 +653,7 @@ namespace Janus.Web.GridEX
 								writer.RenderBeginTag(HtmlTextWriterTag.Col);
 								writer.RenderEndTag();
 							}
-							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(c()).ToString());
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GetColumnsWidth()).ToString());
 							writer.RenderBeginTag(HtmlTextWriterTag.Col);
 							writer.RenderEndTag();
 
@@ -676,14 +676,14 @@ namespace Janus.Web.GridEX
 
 				if (row.ParentRow != null)
 				{
-					this.adq = row;
+					this.RowBeingRendered = row;
 					row.aqk = false;
 					row.ParentRow.RowControl.g(writer);
-					this.adq = null;	
+					this.RowBeingRendered = null;	
 					row.aqk = true;
 				}
 
-				if (b(row))
+				if (HasParentRecord(row))
 				{
 					row.RowControl.vg = false;
 					row.RowControl.f(writer);
@@ -722,11 +722,11 @@ namespace Janus.Web.GridEX
 				{
 					if (!usedForGroup)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(c()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GetColumnsWidth()).ToString());
 					}
 					else
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(b()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GetGroupedRowWidth()).ToString());
 					}
 				}
 			}
@@ -760,14 +760,14 @@ namespace Janus.Web.GridEX
 				{
 					if (column.Visible)
 					{
-						if (isFirstColumn && axl(row))
+						if (isFirstColumn && HeaderSpansExpandColumn(row))
 						{
 							fixedWidthColumnsCount = GetTable().ast();
-							actualColumnWidth = column.a(fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
+							actualColumnWidth = column.GetWidthInTable(fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 						}
 						else
 						{
-							actualColumnWidth = column.a(-1, false);
+							actualColumnWidth = column.GetWidthInTable(-1, false);
 						}
 						writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(actualColumnWidth).ToString());
 						writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format(global::a.asl("ᓌᓤᒙᓦ"), column.Index));
@@ -801,7 +801,7 @@ namespace Janus.Web.GridEX
 			{
 				if (column.Visible)
 				{
-					if (isFirstColumn && axl(row))
+					if (isFirstColumn && HeaderSpansExpandColumn(row))
 					{
 						fixedWidthColumnsCount = GetTable().ast();
 						column.Render(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);

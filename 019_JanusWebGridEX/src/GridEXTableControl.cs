@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX
             {
                 if (this.columnsWidth == -1) {
                     int num = 0;
-                    if ((this.f() == InheritableBoolean.True)) {
+                    if ((this.GetRowHeaders() == InheritableBoolean.True)) {
                         num = (num + GridEXHelper.toPixels(this.Grid.RowHeaderWidth));
                     }
                     
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX
                         num = (num + 18);
                     }
                     
-                    if (this.o()) {
+                    if (this.HasColumnSetLayout()) {
                         foreach (GridEXColumnSet cSet in this.Table.ColumnSets.PRIVGETITEMS()) {
                             if (cSet.Visible) {
                                 num = (num + cSet.ColumnSetWidth);
@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
                         bool FirstTime = true;
                         foreach (GridEXColumn col in this.Table.Columns.SortedColumns) {
                             if (col.Visible) {
-                                num = (num + col.a(-1, false));
+                                num = (num + col.GetWidthInTable(-1, false));
                                 
                                 if (FirstTime) {
                                     FirstTime = false;
@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX
             this.secondaryCache = null;
             this.primaryCache = null;
             this.Reset();
-            this.axm();
+            this.ClearStyleClasses();
             this.ClearStyles();
             this.h();
             foreach (GridEXTable t in this.ChildTable.ChildTables) {
@@ -266,7 +266,7 @@ namespace Janus.Web.GridEX
         internal void PrepareRender()
         {
             this.counter = 0;
-            if (this.n()) {
+            if (this.RowsUseClientScript()) {
                 
                 if (this.Grid.IsEditing() || ((this.Grid.ParentTable == null) && (this.Grid.FilterRow != null))) {
                     foreach (GridEXColumn col in this.ChildTable.Columns) {
@@ -311,19 +311,19 @@ namespace Janus.Web.GridEX
                             }
                         }
                         
-                        if ((this.f() == InheritableBoolean.True)) {
+                        if ((this.GetRowHeaders() == InheritableBoolean.True)) {
                             this.Grid.HE()["ShowProgressiveSearchFocuses"] = 1;
                         }
                     }
                 }
                 
-                if ((this.f() == InheritableBoolean.True)) {
+                if ((this.GetRowHeaders() == InheritableBoolean.True)) {
                     this.Grid.HE()["ShowFocusRectangles"] = 1;
                 }
             }
             
             this.Reset();
-            this.axm();
+            this.ClearStyleClasses();
             this.ClearStyles();
             this.h();
             foreach (GridEXTable t in this.ChildTable.ChildTables) {
@@ -395,7 +395,7 @@ namespace Janus.Web.GridEX
                         this.i(output);
                     }
                     
-                    this.e(output);
+                    this.RenderRecords(output);
                     this.h(output);
                 }
             }

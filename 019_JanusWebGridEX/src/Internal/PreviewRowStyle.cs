@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX.Internal
                 }
             }
 
-            if (this.GridClass.o())
+            if (this.GridClass.HasColumnSetLayout())
             {
                 if (formatStyle.Appearance != Appearance.Custom || string.IsNullOrEmpty(formatStyle.CssClass))
                 {
@@ -155,13 +155,13 @@ namespace Janus.Web.GridEX.Internal
             }
             props.Append(global::a.asl("ᓦ"));
 
-            ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌ"), this.Table.e());
+            ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌ"), this.Table.GetClientKey());
             styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, props.ToString());
             props.Remove(0, props.Length);
 
             props.Append(global::a.asl("ᓤ"));
             props.Append(global::a.asl("ᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤ"));
-            if (!this.GridClass.o() || (this.GridClass.o() && !this.Table.ExpandablePreviewRows))
+            if (!this.GridClass.HasColumnSetLayout() || (this.GridClass.HasColumnSetLayout() && !this.Table.ExpandablePreviewRows))
             {
                 props.Append(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗᒣᓛᓎᓕᓊᓝᓒᓟᓎᒤ"));
             }
@@ -194,7 +194,7 @@ namespace Janus.Web.GridEX.Internal
             }
 
             props.Append(global::a.asl("ᓦ"));
-            ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌᓌ"), this.Table.e());
+            ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌᓌ"), this.Table.GetClientKey());
             styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, props.ToString());
         }
     }

@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			attribute.Append(global::a.asl("ᓟᓎᓛᓝᓒᓌᓊᓕᒖᓊᓕᓒᓐᓗᒣᓖᓒᓍᓍᓕᓎᒤ"));
 			attribute.Append(global::a.asl("ᓦ"));
-			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.GetTable().e());
+			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.GetTable().GetClientKey());
 			if (!this.table.Grid.WantsStandardAppearance())
 				ClassName = GridEXHelper.b(styleClassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX.Internal
 					break;
 			}
 			attribute.Append(global::a.asl("ᓦ"));
-			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.GetTable().e());
+			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.GetTable().GetClientKey());
 			if (!this.table.Grid.WantsStandardAppearance())
 				ChildClassName = GridEXHelper.b(childclassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());

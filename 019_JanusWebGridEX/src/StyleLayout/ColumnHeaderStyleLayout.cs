@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 string alignment;
                 if (flag)
                 {
-                    alignment = owner.FormatStyle.ad();
+                    alignment = owner.FormatStyle.GetDownLevelCssText();
                     if (!(column.GridEX.HasSchemeItems) || !(alignment == "left"))
                     {
                         builder.AppendFormat(".{0} {{{1}}}", owner.CoreCssName, alignment);
