@@ -214,7 +214,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result = (object)this.ViewState["DefaultGroupFormatMode"];
+                object result = this.ViewState["DefaultGroupFormatMode"];
                 if (result != null)
                 {
                     return (FormatMode)result;
@@ -329,7 +329,7 @@ namespace Janus.Web.GridEX
 	    {
 		    get
 		    {
-			    object result = (object)this.ViewState["DefaultValue"];
+			    object result = this.ViewState["DefaultValue"];
 			    if (result != null)
 			    {
                     return result;
@@ -374,7 +374,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result= (object) this.ViewState["EmptyStringValue"];
+                object result= this.ViewState["EmptyStringValue"];
                 if (result != null)
                 {
                     if (result is string && (string)result == "(null)")
@@ -583,7 +583,7 @@ namespace Janus.Web.GridEX
                 {
                     return ColumnType.CheckBox;
                 }
-                object result = (object)this.ViewState["ColumnType"];
+                object result = this.ViewState["ColumnType"];
                 if (result != null)
                 {
                     return (ColumnType)result;
@@ -641,7 +641,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result = (object)this.ViewState["EditTarget"];
+                object result = this.ViewState["EditTarget"];
                 if (result != null)
                 {
                     return (EditTarget)result;
@@ -684,7 +684,7 @@ namespace Janus.Web.GridEX
                 {
                     return EditType.NoEdit;
                 }
-                object result = (object)this.ViewState["EditType"];
+                object result = this.ViewState["EditType"];
                 if (result != null)
                 {
                     return (EditType)result;
@@ -724,7 +724,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result = (object)this.ViewState["DefaultFilterRowComparison"];
+                object result = this.ViewState["DefaultFilterRowComparison"];
                 if (result != null)
                 {
                     return (FilterConditionOperator)result;
@@ -793,7 +793,7 @@ namespace Janus.Web.GridEX
 	    {
             get
 			{
-                object result = (object)this.ViewState["FilterRowComparison"];
+                object result = this.ViewState["FilterRowComparison"];
                 if (result != null)
                 {
                     return (ConditionOperator)result;
@@ -839,7 +839,7 @@ namespace Janus.Web.GridEX
 	    {
 		    get
 		    {
-                object result = (object)this.ViewState["FilterRowButtonStyle"];
+                object result = this.ViewState["FilterRowButtonStyle"];
                 if (result != null)
                 {
                     return (FilterRowButtonStyle)result;
@@ -889,7 +889,7 @@ namespace Janus.Web.GridEX
                 {
                     return FilterEditType.NoEdit;
                 }
-                object result = (object)this.ViewState["FilterEditType"];
+                object result = this.ViewState["FilterEditType"];
                 if (result != null)
                 {
                     return (FilterEditType)result;

@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX.Data
 	{       
         public void Add(GridEXDataItem Range)
         {
-            this.List.Add((object)Range);
+            this.List.Add(Range);
         }
 
         public GridEXDataItem this[int index]
