@@ -45,8 +45,7 @@ namespace Janus.Web.GridEX
 
 		internal bool IsCallBackCSSDefinitionChanged(string value)
 		{
-			bool result =  !(String.Compare(CallBackCSSDefinition,value,true) == 0);
-			return result;
+			return !(String.Compare(CallBackCSSDefinition,value,true) == 0);
 		}
 		
 		#region PreRenderAll

@@ -392,8 +392,7 @@ namespace Janus.Web.GridEX.Designer.Design
         /// </summary>
         public DialogResult ShowDesigner(GridEX grid, GridEXTable table, IWin32Window windowOwner)
         {
-            DialogResult result = this.ShowDialog(grid, table, windowOwner);
-            return result;
+            return this.ShowDialog(grid, table, windowOwner);
         }
 
 		internal DialogResult ShowDialog(GridEX grid, GridEXTable table, System.Windows.Forms.IWin32Window windowOwner)

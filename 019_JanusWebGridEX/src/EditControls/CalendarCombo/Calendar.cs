@@ -1300,8 +1300,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			{
 				stylesList = new string[]{};
 			}
-			string result = String.Format("'{0}', '{1}'", className, (stylesList.Length == 0? String.Empty:String.Join(";", stylesList)));
-			return result;
+			return String.Format("'{0}', '{1}'", className, (stylesList.Length == 0? String.Empty:String.Join(";", stylesList)));
 		}
 
 		internal void Render(HtmlTextWriter writer)
