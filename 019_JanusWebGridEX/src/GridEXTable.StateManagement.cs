@@ -19,11 +19,11 @@ namespace Janus.Web.GridEX
 	public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{
 		// The number of slots in the table's saved view state (its bag, collections and styles, 0 to 23).
-		private const int bs = 24;
+		private const int ViewStateSlotCount = 24;
 
 		object IStateManager.SaveViewState()
 		{
-			object[] array = new object[bs];
+			object[] array = new object[ViewStateSlotCount];
 			// The key, data member and caption a table takes when it is made (a child table made from a relation)
 			// go into the state bag under their setters' keys, so that they are saved with the rest.
 			if (!string.IsNullOrEmpty(this.Key))
@@ -74,7 +74,7 @@ namespace Janus.Web.GridEX
 			array[21] = this.formatStyle12 != null && !this.formatStyle12.IsEmpty ? ((IStateManager)this.formatStyle12).SaveViewState() : null;
 			array[22] = groupCondition;
 			array[23] = groupHeaderTotals;
-			for (int i = 0; i < bs; i++)
+			for (int i = 0; i < ViewStateSlotCount; i++)
 			{
 				if (array[i] != null)
 				{
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			if (stateArray.Length != bs)
+			if (stateArray.Length != ViewStateSlotCount)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
