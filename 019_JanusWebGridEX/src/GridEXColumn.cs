@@ -28,7 +28,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
 	[ParseChildren(false)]
 	[PersistChildren(false)]
-	[ControlBuilderAttribute(typeof(Design.JNSZ))]
+	[ControlBuilderAttribute(typeof(Design.GridEXColumnControlBuilder))]
 	public partial class GridEXColumn: JanusFieldBase, IJanusXmlLayoutsSupport, Design.IGridEXColumnDesigner, IGridEXOwner, IStateManager, IParserAccessor
 	{
 		#region Fields

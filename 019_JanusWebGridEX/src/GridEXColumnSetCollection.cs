@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX
         {
             if (_items == null)
             {
-                JNSAZ comparer = new JNSAZ();
+                ColumnSetPositionComparer comparer = new ColumnSetPositionComparer();
                 _items = System.Array.CreateInstance(typeof(GridEXColumnSet), List.Count);
                 InnerList.CopyTo(_items);
                 System.Array.Sort(_items, comparer);

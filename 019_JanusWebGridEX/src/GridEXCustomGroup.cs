@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX
 	using Janus.Windows.Common.Layouts;
 
 	[
-	ControlBuilder(typeof(JNSY))
+	ControlBuilder(typeof(CustomGroupControlBuilder))
 	]
 	public class GridEXCustomGroup
 		: JanusCustomGroupBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager {

@@ -20,7 +20,7 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-    [ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSX))]
+    [ControlBuilder(typeof(Janus.Web.GridEX.Design.CustomGroupRowControlBuilder))]
     public class GridEXCustomGroupRow : JanusCustomGroupRowBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
     	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }

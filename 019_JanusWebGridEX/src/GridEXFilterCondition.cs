@@ -11,7 +11,7 @@ using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX {
 	[ParseChildren(false)]
-	[ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSBP))]
+	[ControlBuilder(typeof(Janus.Web.GridEX.Design.FilterConditionControlBuilder))]
 	[PersistChildren(false)]
 	public class GridEXFilterCondition : JanusConditionBase, ICloneable, IFilterCondition, IGridEXFilterConditionDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager {
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }

@@ -10,7 +10,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
-    [ControlBuilder(typeof(JNSAR))]
+    [ControlBuilder(typeof(GroupHeaderTotalBuilder))]
     public class GridEXGroupHeaderTotal : JanusGroupTotalBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
     	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }

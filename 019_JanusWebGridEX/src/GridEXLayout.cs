@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Implements a user layout and defines how the grid must be changed during runtime across postbacks. 
 	/// </summary>
-    [PersistChildren(false), ControlBuilderAttribute(typeof(JNSAH)), ParseChildren(false)]
+    [PersistChildren(false), ControlBuilderAttribute(typeof(GridEXLayoutControlBuilder)), ParseChildren(false)]
     public class GridEXLayout : ICloneable, IDataBindingsAccessor, IJanusLayout, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
     	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }

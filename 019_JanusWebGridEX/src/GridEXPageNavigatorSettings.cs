@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
     [ParseChildren(false)]
     [PersistChildren(false)]
-    [ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSBU))]
+    [ControlBuilder(typeof(Janus.Web.GridEX.Design.PageNavigatorSettingsControlBuilder))]
     public class GridEXPageNavigatorSettings:IJanusXmlLayoutsSupport,IParserAccessor,IStateManager
     {
     	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }

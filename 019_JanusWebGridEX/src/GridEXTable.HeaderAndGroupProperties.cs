@@ -11,7 +11,7 @@ using Janus.Windows.Common.Layouts;
 using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
-using JNSU = Janus.Web.GridEX.Design.JNSU;
+using JNSU = Janus.Web.GridEX.Design.GridEXTableBuilder;
 
 namespace Janus.Web.GridEX
 {

@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX
  ///  Represents the info about the rows in a GridEX control bound to data.
  /// </summary>
 [ParseChildren(false, "PreviewRowTemplate")]
-[ControlBuilder(typeof(JNSU))]
+[ControlBuilder(typeof(GridEXTableBuilder))]
 [PersistChildren(false)]
  public partial class GridEXTable:JanusTableBase,IFilterConditionOwner, IGridEXOwner, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
   { 

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 	[
 	  ParseChildren(true),
 	  PersistChildren(false),
-	   ControlBuilder(typeof(JNSCL))
+	   ControlBuilder(typeof(PageSelectorSliderPanelBuilder))
 	]
 	public class GridEXPageNavigatorPageSelectorSliderPanel : GridEXPageNavigatorPanel
 	{

@@ -8,10 +8,10 @@ namespace Janus.Web.GridEX.Design {
     using System.Security.Permissions;
     using Janus.Web.GridEX;
 
-    internal class JNSR {
+    internal class EditorListItem {
         private object obj;
         private string label;
-        internal JNSR(object obj, string name) {
+        internal EditorListItem(object obj, string name) {
             this.obj = obj;
             this.label = name;
         }
@@ -41,10 +41,10 @@ namespace Janus.Web.GridEX.Design {
 			string ind = new string(' ', indent * 4);
 
 			if (isChildTable)
-				list.Add(new JNSR(null, new string(' ', indent * 4 - 2) + JNSA.e7 + t.Key + JNSA.d10));
+				list.Add(new EditorListItem(null, new string(' ', indent * 4 - 2) + JNSA.e7 + t.Key + JNSA.d10));
 
 			foreach (GridEXColumn c in t.Columns) {
-				list.Add(new JNSR(c, ind + JNSA.d6 + c.Index + JNSA.d7 + c.Key + JNSA.d8));
+				list.Add(new EditorListItem(c, ind + JNSA.d6 + c.Index + JNSA.d7 + c.Key + JNSA.d8));
 			}
 			
 			if (childTablesAdded)
@@ -56,14 +56,14 @@ namespace Janus.Web.GridEX.Design {
 		private void GenerateLists(GridEXTable table, GridEXColumn currentColumn, ListBox listBox, bool addNullLabel) {
 			int selectedIndex = -1;
 			if (addNullLabel)
-				listBox.Items.Add(new JNSR(null, JNSA.d5()));
+				listBox.Items.Add(new EditorListItem(null, JNSA.d5()));
 
 			if (table != null) {
 				ArrayList cl = new ArrayList();
 				this.AddColumnsToList(cl, table, false, 0);
 
 				for (int i = 0; i < cl.Count; ++i) {
-					JNSR item = (JNSR)cl[i];
+					EditorListItem item = (EditorListItem)cl[i];
 					listBox.Items.Add (item);
 					if (item.Object == currentColumn)
 						selectedIndex = listBox.Items.Count - 1;
@@ -120,7 +120,7 @@ namespace Janus.Web.GridEX.Design {
                     if (list.SelectedIndex == -1) {
                         value = null;
                     } else {
-                        value = ((JNSR)list.SelectedItem).Object;
+                        value = ((EditorListItem)list.SelectedItem).Object;
                     }
 				}
 			}

@@ -1,7 +1,7 @@
 /*
  * Lets a user pick a data source and a nested data member at design time. A ShowDialog overload
  * scans a container's components for IListSource and IList objects. It fills the sources combo box
- * with JNSR entries and a final "(none)" entry, then preselects the entry whose value is the
+ * with EditorListItem entries and a final "(none)" entry, then preselects the entry whose value is the
  * current source. Choosing a source rebuilds the members tree through BuildPath from the list's
  * typed item properties. Selecting a node rebuilds the dotted member path, and DataSource and
  * DataMember expose the last values these handlers stored.
@@ -185,23 +185,23 @@ namespace Janus.Web.GridEX.Design {
                             subPropertyDescriptors.Sort();
                             foreach (PropertyDescriptor subPropertyDescriptor in subPropertyDescriptors) {
                                 if (typeof(DataTable).IsAssignableFrom(subPropertyDescriptor.PropertyType)) {
-                                    this.sources.Items.Add(new JNSR(subPropertyDescriptor.GetValue(component), this.SiteString(component, subPropertyDescriptor.Name)));
+                                    this.sources.Items.Add(new EditorListItem(subPropertyDescriptor.GetValue(component), this.SiteString(component, subPropertyDescriptor.Name)));
                                 }
                             }
                         }
-                        this.sources.Items.Add(new JNSR(component, component.Site.Name));
+                        this.sources.Items.Add(new EditorListItem(component, component.Site.Name));
                         // Skipping the IList test keeps an object that is both IListSource and
                         // IList from being listed twice.
                         continue;
                     }
                     if (component is IList) {
-                        this.sources.Items.Add(new JNSR(component, component.Site.Name));
+                        this.sources.Items.Add(new EditorListItem(component, component.Site.Name));
                     }
                 }
                 // Always added last, so its null value is the match when the current data source
                 // is null.
-                this.sources.Items.Add(new JNSR(null, "(none)"));
-                foreach (JNSR item in this.sources.Items) {
+                this.sources.Items.Add(new EditorListItem(null, "(none)"));
+                foreach (EditorListItem item in this.sources.Items) {
                     // Reference comparison; the first equal entry wins. Setting SelectedItem
                     // raises SelectedIndexChanged, which builds the members tree before the form
                     // shows.
@@ -230,19 +230,19 @@ namespace Janus.Web.GridEX.Design {
                             subPropertyDescriptors.Sort();
                             foreach (PropertyDescriptor subPropertyDescriptor in subPropertyDescriptors) {
                                 if (typeof(DataTable).IsAssignableFrom(subPropertyDescriptor.PropertyType)) {
-                                    this.sources.Items.Add(new JNSR(subPropertyDescriptor.GetValue(component), this.SiteString(component, subPropertyDescriptor.Name)));
+                                    this.sources.Items.Add(new EditorListItem(subPropertyDescriptor.GetValue(component), this.SiteString(component, subPropertyDescriptor.Name)));
                                 }
                             }
                         }
-                        this.sources.Items.Add(new JNSR(component, component.Site.Name));
+                        this.sources.Items.Add(new EditorListItem(component, component.Site.Name));
                         continue;
                     }
                     if (component is IList) {
-                        this.sources.Items.Add(new JNSR(component, component.Site.Name));
+                        this.sources.Items.Add(new EditorListItem(component, component.Site.Name));
                     }
                 }
-                this.sources.Items.Add(new JNSR(null, "(none)"));
-                foreach (JNSR item in this.sources.Items) {
+                this.sources.Items.Add(new EditorListItem(null, "(none)"));
+                foreach (EditorListItem item in this.sources.Items) {
                     if (item.Object == dataSource) {
                         this.sources.SelectedItem = item;
                         break;
@@ -270,7 +270,7 @@ namespace Janus.Web.GridEX.Design {
             // The old tree is cleared first so nodes from a previously chosen source never remain.
             this.members.Nodes.Clear();
             if (this.sources.SelectedItem != null) {
-                object value = ((JNSR)this.sources.SelectedItem).Object;
+                object value = ((EditorListItem)this.sources.SelectedItem).Object;
                 this.dataSourceValue = value;
                 if (value != null) {
                     this.BuildPath(this.members.Nodes, value);

@@ -24,14 +24,14 @@ namespace Janus.Web.GridEX.Design
             {
                 foreach (GridEXDropDown drop in gex.DropDowns)
                 {
-                    box.Items.Add(new JNSR(drop, drop.Key));
+                    box.Items.Add(new EditorListItem(drop, drop.Key));
                     if (drop == col.DropDown)
                     {
                         j = box.Items.Count - 1;
                     }
                 }
             }
-            box.Items.Add(new JNSR(null, "(None)"));
+            box.Items.Add(new EditorListItem(null, "(None)"));
             if (j == -1)
             {
                 box.SelectedIndex = box.Items.Count - 1;
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX.Design
                     box.MouseUp += new MouseEventHandler(this.DropDown_MouseUp);
                     this.AddKey((GridEXColumn)context.Instance, box);
                     this.editorService.DropDownControl(box);
-                    value = ((JNSR)box.SelectedItem).Object;
+                    value = ((EditorListItem)box.SelectedItem).Object;
                 }
             }
 

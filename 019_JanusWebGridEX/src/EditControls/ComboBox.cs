@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX.EditControls
 	ValidationProperty("SelectedValue"),
 	LicenseProvider(typeof(Janus.Web.GridEX.JNSBR)),
 	Designer(typeof(System.Web.UI.Design.WebControls.DataBoundControlDesigner)),
-	ControlBuilder(typeof(JNSAF)),
+	ControlBuilder(typeof(ComboBoxControlBuilder)),
 	ParseChildren(false),
 	PersistChildren(false),
 	ToolboxData("<{0}:ComboBox runat=server></{0}:ComboBox>")

@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX.EditControls
     /// Do not use this class directly in your code. Use one of the derived classes:
     /// <see cref="EditTextBox"/>, <see cref="EditIntegerBox"/>
     /// </remarks>
-    [ControlBuilder(typeof(Design.JNSCK))]
+    [ControlBuilder(typeof(Design.EditBoxControlBuilder))]
     public abstract class EditBox : EditBase
     {
         #region Fields

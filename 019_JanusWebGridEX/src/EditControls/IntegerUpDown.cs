@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX.EditControls
 	ToolboxData("<{0}:IntegerUpDown runat=server></{0}:IntegerUpDown>"),
 	Designer(typeof(IntegerUpDownDesigner)),
 	ToolboxBitmap(typeof(IntegerUpDown), "IntegerUpDown.bmp"),
-	ControlBuilderAttribute(typeof(JNSBO))]
+	ControlBuilderAttribute(typeof(IntegerUpDownControlBuilder))]
 	public class IntegerUpDown : EditBase, IGridEXOwner
 	{
 		// Events

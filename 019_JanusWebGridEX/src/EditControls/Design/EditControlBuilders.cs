@@ -3,7 +3,7 @@ namespace Janus.Web.GridEX.EditControls.Design
 	/// <summary>
 	/// Maps the child tags of an <see cref="EditBox"/> to the objects the control takes.
 	/// </summary>
-	internal class JNSCK : PRIREREL
+	internal class EditBoxControlBuilder : PRIREREL
 	{
 		protected override void FillFilteredProperties()
 		{
@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX.EditControls.Design
 	/// <summary>
 	/// Maps the child tags of an <see cref="IntegerUpDown"/> to the objects the control takes.
 	/// </summary>
-	internal class JNSBO : PRIREREL
+	internal class IntegerUpDownControlBuilder : PRIREREL
 	{
 		protected override void FillFilteredProperties()
 		{
@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX.EditControls.Design
 	/// <summary>
 	/// Maps the child tags of a <see cref="ComboBox"/> to the objects the control takes.
 	/// </summary>
-	internal class JNSAF : PRIREREL
+	internal class ComboBoxControlBuilder : PRIREREL
 	{
 		protected override void FillFilteredProperties()
 		{

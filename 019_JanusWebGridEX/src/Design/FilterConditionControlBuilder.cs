@@ -6,12 +6,12 @@ namespace Janus.Web.GridEX.Design
 	/// <summary>
 	/// Descriptor that filters one property, mapping it to the GridEXFilterCondition type.
 	/// The ControlBuilder that GridEXFilterCondition names (this class stood in Design/_cs, a file without the .cs
-	/// extension, as JNSBV : JNSD, names from another pass for JNSBP and FilteredPropertiesBuilder).
+	/// extension, as JNSBV : JNSD, names from another pass for this class and FilteredPropertiesBuilder).
 	/// </summary>
-	internal class JNSBP : FilteredPropertiesBuilder
+	internal class FilterConditionControlBuilder : FilteredPropertiesBuilder
 	{
 	
-		public JNSBP()
+		public FilterConditionControlBuilder()
 		{
 
 		}

@@ -5,7 +5,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Orders column sets by their position in the table.
 	/// </summary>
-	internal class JNSAZ : IComparer
+	internal class ColumnSetPositionComparer : IComparer
 	{
 		public int Compare(object x, object y)
 		{

@@ -2,9 +2,9 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Design
 {
-    internal class JNSY : FilteredPropertiesBuilder
+    internal class CustomGroupControlBuilder : FilteredPropertiesBuilder
     {
-        public JNSY() : base()
+        public CustomGroupControlBuilder() : base()
         {
         }
 

@@ -2,9 +2,9 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Design
 {
-    internal class JNSX : FilteredPropertiesBuilder
+    internal class CustomGroupRowControlBuilder : FilteredPropertiesBuilder
     {
-        public JNSX() : base()
+        public CustomGroupRowControlBuilder() : base()
         {
         }
 

@@ -4,9 +4,9 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Design
 {
-    internal class JNSZ : FilteredPropertiesBuilder
+    internal class GridEXColumnControlBuilder : FilteredPropertiesBuilder
     {
-        public JNSZ() : base()
+        public GridEXColumnControlBuilder() : base()
         {
         }
 

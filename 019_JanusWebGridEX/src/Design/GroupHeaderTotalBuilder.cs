@@ -6,9 +6,9 @@ using System.Web.UI.Design;
 
 namespace Janus.Web.GridEX.Design
 {
-	internal class JNSAR: FilteredPropertiesBuilder
+	internal class GroupHeaderTotalBuilder: FilteredPropertiesBuilder
 	{
-		public JNSAR()
+		public GroupHeaderTotalBuilder()
 		{
 		}
 

@@ -5,7 +5,7 @@ namespace Janus.Web.GridEX.Design
 {
     // Maps a table's format style tags to GridEXFormatStyle and names each style after its tag, by which the
     // table sets it (SetFormatStyle); the table's other children are found through the page's tag prefixes.
-    internal class JNSU : FilteredPropertiesBuilder
+    internal class GridEXTableBuilder : FilteredPropertiesBuilder
     {
         private static readonly string[] styleTags = new string[] {
             "AlternatingRowFormatStyle", "GroupByBoxInfoFormatStyle", "GroupIndentFormatStyle", "GroupRowFormatStyle",
@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX.Design
             "PreviewRowFormatStyle", "RowFormatStyle", "RowHotFormatStyle", "RowPressedFormatStyle",
             "TableHeaderFormatStyle", "TotalRowFormatStyle" };
 
-        public JNSU() : base()
+        public GridEXTableBuilder() : base()
         {
         }
 

@@ -4,9 +4,9 @@ using System.Collections;
 namespace Janus.Web.GridEX.Design
 {
     // Maps a layout's child layout tags to GridEXLayout.
-    internal class JNSAH : FilteredPropertiesBuilder
+    internal class GridEXLayoutControlBuilder : FilteredPropertiesBuilder
     {
-        public JNSAH() : base()
+        public GridEXLayoutControlBuilder() : base()
         {
         }
 

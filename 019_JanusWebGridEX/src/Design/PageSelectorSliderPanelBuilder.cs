@@ -1,8 +1,8 @@
 namespace Janus.Web.GridEX.Design {
 
     // Maps the page selector slider panel's client side template tag to its container.
-    internal class JNSCL : FilteredPropertiesBuilder {
-        public JNSCL() {
+    internal class PageSelectorSliderPanelBuilder : FilteredPropertiesBuilder {
+        public PageSelectorSliderPanelBuilder() {
         }
 
         protected override void FillFilteredProperties() {

@@ -2,10 +2,10 @@ using System;
 using System.Collections;
 namespace Janus.Web.GridEX.Design
 {
-	internal class JNSBU : FilteredPropertiesBuilder
+	internal class PageNavigatorSettingsControlBuilder : FilteredPropertiesBuilder
 	{
 		int navigatorPosition = -1;
-		internal JNSBU()
+		internal PageNavigatorSettingsControlBuilder()
 		{
 		}
 
