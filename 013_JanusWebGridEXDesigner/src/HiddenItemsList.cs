@@ -26,12 +26,12 @@ namespace Janus.Web.GridEX.Designer
 	/// </summary>
 	internal class HiddenItemsList : BorderedScrollControl
 	{
-        private JNSP gridPreview;
+        private GridEXPreview gridPreview;
         /// <summary>
         /// Number of rows the control's height is sized for; 8 by default.
         /// </summary>
         private int visibleItemCount = 8;
-        private JNSAO columnSetDesigner;
+        private GridEXLayoutGrid columnSetDesigner;
 		private bool showUngroupedColumns;
         private GridEXTable table;
         /// <summary>
@@ -62,12 +62,12 @@ namespace Janus.Web.GridEX.Designer
             base.Dispose(disposing);
         }
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal JNSP GetGridPreview() {
+		internal GridEXPreview GetGridPreview() {
 			return gridPreview;
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal void SetGridPreview(JNSP value) {
+		internal void SetGridPreview(GridEXPreview value) {
 			if(gridPreview != value) {
 				gridPreview = value;
 				// The preview's style is shared with this list so both draw alike. value must be a
@@ -78,12 +78,12 @@ namespace Janus.Web.GridEX.Designer
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal JNSAO GetColumnSetDesigner() {
+		internal GridEXLayoutGrid GetColumnSetDesigner() {
 			return columnSetDesigner;
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal void SetColumnSetDesigner(JNSAO value) {
+		internal void SetColumnSetDesigner(GridEXLayoutGrid value) {
 			columnSetDesigner = value;
 		}
 

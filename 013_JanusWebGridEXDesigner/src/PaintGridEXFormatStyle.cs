@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX.Designer
         /// the grid through it, and both steps are skipped while it is null, as in every copy made
         /// by the copy constructor.
         /// </summary>
-        internal JNSO owner = null;
+        internal IPreviewStyleOwner owner = null;
 
         /// <summary>
         /// Free-form key. Reset, IsDefault and the copy constructor never touch it, so merged and
@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX.Designer
         /// </summary>
         private float fontScale = 1f;
         /// <summary>
-        /// Opacity used when an alpha mode is UseAlpha. Reset stores JNSP.gb here and Merge treats
+        /// Opacity used when an alpha mode is UseAlpha. Reset stores GridEXPreview.gb here and Merge treats
         /// that value as unset, while ApplyDefaults replaces only -1.
         /// </summary>
         private int alpha;
@@ -162,7 +162,7 @@ namespace Janus.Web.GridEX.Designer
         /// <summary>
         /// Reset writes the fields directly, so constructing does not notify the new owner.
         /// </summary>
-        internal PaintGridEXFormatStyle(JNSO owner, PredefinedStyle predefinedStyle)
+        internal PaintGridEXFormatStyle(IPreviewStyleOwner owner, PredefinedStyle predefinedStyle)
         {
             this.owner = owner;
             this.predefinedStyle = predefinedStyle;
@@ -185,7 +185,7 @@ namespace Janus.Web.GridEX.Designer
         /// Null-safe route to the owner's grid. BlendValue, BlendGradientValue and BaseBackColor
         /// fall back to fixed values when it returns null.
         /// </summary>
-        internal JNSP GridEX
+        internal GridEXPreview GridEX
         {
             get
             {
@@ -204,7 +204,7 @@ namespace Janus.Web.GridEX.Designer
         /// </summary>
         public void Reset()
         {
-            this.alpha = JNSP.gb;
+            this.alpha = GridEXPreview.gb;
             this.appearance = Appearance_;
             this.backColor = BackColor_;
             this.backColorAlphaMode = AlphaMode.Empty;
@@ -246,7 +246,7 @@ namespace Janus.Web.GridEX.Designer
         {
             get
             {
-                if (alpha != JNSP.gb)
+                if (alpha != GridEXPreview.gb)
                 {
                     return false;
                 }
@@ -469,8 +469,8 @@ namespace Janus.Web.GridEX.Designer
             }
             if (!foreOnly)
             {
-                // JNSP.gb counts as unset for alpha, matching what Reset stores.
-                if (formatStyle.alpha != JNSP.gb)
+                // GridEXPreview.gb counts as unset for alpha, matching what Reset stores.
+                if (formatStyle.alpha != GridEXPreview.gb)
                 {
                     result.alpha = formatStyle.alpha;
                 }

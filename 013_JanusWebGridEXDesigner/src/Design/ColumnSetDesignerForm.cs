@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		private System.ComponentModel.Container components;
 		private System.Windows.Forms.Button cmdAdd;
 		private System.Windows.Forms.Button cmdRemove;
-		private JNSAO layoutGrid1;
+		private GridEXLayoutGrid layoutGrid1;
 		private System.Windows.Forms.Label tabColSetList;
 		private System.Windows.Forms.Label tabLayoutGrid;
 		private System.Windows.Forms.Panel panelAttributes;
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		#region Windows Form Designer generated code
         private void InitializeComponent()
         {
-            layoutGrid1 = new JNSAO();
+            layoutGrid1 = new GridEXLayoutGrid();
             colSetLayoutGrid1 = new HiddenItemsList();
             cmdAdd = new System.Windows.Forms.Button();
             cmdRemove = new System.Windows.Forms.Button();
@@ -429,7 +429,7 @@ namespace Janus.Web.GridEX.Designer.Design
                 this.layoutGrid1.SetThemedAreas(ThemedArea.All);
 
                 this.colSetLayoutGrid1.SetShowUngroupedColumns(true);
-                this.colSetLayoutGrid1.SetGridPreview(new JNSP(grid));
+                this.colSetLayoutGrid1.SetGridPreview(new GridEXPreview(grid));
                 this.colSetLayoutGrid1.SetTable(table);
                 this.colSetLayoutGrid1.SetColumnSetDesigner(layoutGrid1);
                 this.colSetLayoutGrid1.SetVisibleItemCount(6);

@@ -4,9 +4,9 @@
  */
 namespace Janus.Web.GridEX.Designer.Internal
 {
-	internal interface JNSO
+	internal interface IPreviewStyleOwner
 	{
-		JNSP GridEX { get; }
+		GridEXPreview GridEX { get; }
 
 		void InvalidateFormatStyleLayout();
 	}
@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 	/// The drag state of the column-set layout grid: during a resize a is the leftmost x the guide
 	/// line may reach and b the x where it is drawn (-1 when none).
 	/// </summary>
-	internal class JNSAD
+	internal class LayoutGridDragState
 	{
 		internal int a;
 		internal int b = -1;

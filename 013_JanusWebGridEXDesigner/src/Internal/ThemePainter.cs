@@ -1,10 +1,10 @@
 /*
  * Decides whether themed drawing is available and paints themed headers, menu items, scroll bar
- * pieces, combo box buttons and glyphs onto a Graphics surface. Each drawing method asks JNSX for
+ * pieces, combo box buttons and glyphs onto a Graphics surface. Each drawing method asks UxThemeNativeMethods for
  * a handle by class name string and returns false, or an empty rectangle, when that handle is
- * zero. Otherwise it takes the device context from the Graphics and passes JNSX a part number and
+ * zero. Otherwise it takes the device context from the Graphics and passes UxThemeNativeMethods a part number and
  * a state number worked out from its flags. It then releases the context and gives the handle to
- * JNSX.b. Text drawing shares GetTextFlags, and most scroll bar methods only pick numbers and
+ * UxThemeNativeMethods.b. Text drawing shares GetTextFlags, and most scroll bar methods only pick numbers and
  * delegate to one SCROLLBAR painter.
  */
 using System;
@@ -15,7 +15,7 @@ using System.Windows.Forms;
 
 namespace Janus.Web.GridEX.Designer.Internal
 {
-	internal class JNST
+	internal class ThemePainter
 	{
 		/// <summary>
 		/// Returns true only when the platform reports theme support and IsThemeActive agrees.
@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 				}
 				SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 				securityPermission.Assert();
-				return JNST.IsThemeActive();
+				return ThemePainter.IsThemeActive();
 			}
 			catch
 			{
@@ -41,14 +41,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 		}
 
 		/// <summary>
-		/// Both conditions must hold: bit 1 of the value from JNSX.ads must be set and JNSX.b()
+		/// Both conditions must hold: bit 1 of the value from UxThemeNativeMethods.ads must be set and UxThemeNativeMethods.b()
 		/// must return true.
 		/// </summary>
 		private static bool IsThemeActive()
 		{
-			int appProperties = JNSX.ads();
+			int appProperties = UxThemeNativeMethods.ads();
 			bool controlsThemed = (appProperties & 1) != 0;
-			return controlsThemed && JNSX.b();
+			return controlsThemed && UxThemeNativeMethods.b();
 		}
 
 		/// <summary>
@@ -94,13 +94,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, Font font, string text, bool hot, bool pressed, TextAlignment horizontalAlignment, TextAlignment verticalAlignment, bool wordWrap)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "GridHeader");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
 			if (pressed)
 			{
@@ -110,23 +110,23 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			JNSX.a(theme, hdc, 1, state, rect, rect);
+			UxThemeNativeMethods.a(theme, hdc, 1, state, rect, rect);
 			if (text != null && text.Length > 0)
 			{
-				// ToHfont creates an unmanaged font handle that the caller owns. The value JNSX.b
-				// returns is passed back to it before hFont goes to JNSX.c, and every text path in
+				// ToHfont creates an unmanaged font handle that the caller owns. The value UxThemeNativeMethods.b
+				// returns is passed back to it before hFont goes to UxThemeNativeMethods.c, and every text path in
 				// this class keeps that order.
 				IntPtr hFont = font.ToHfont();
-				IntPtr oldFont = JNSX.b(hdc, hFont);
-				int textFlags = JNST.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
-				JNSX.a(theme, hdc, 1, state, text, text.Length, textFlags, 0, rect);
-				JNSX.b(hdc, oldFont);
-				JNSX.c(hFont);
+				IntPtr oldFont = UxThemeNativeMethods.b(hdc, hFont);
+				int textFlags = ThemePainter.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
+				UxThemeNativeMethods.a(theme, hdc, 1, state, text, text.Length, textFlags, 0, rect);
+				UxThemeNativeMethods.b(hdc, oldFont);
+				UxThemeNativeMethods.c(hFont);
 			}
 			// The device context must be released before the Graphics is used again. The theme
-			// handle goes to JNSX.b only after all drawing is done.
+			// handle goes to UxThemeNativeMethods.b only after all drawing is done.
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
@@ -137,12 +137,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, Font font, string text, bool hot, bool pressed, TextAlignment horizontalAlignment, TextAlignment verticalAlignment, bool wordWrap, SortOrder sortOrder, ImageList imageList, int imageIndex)
 		{
-			IntPtr hTheme = JNSX.a(IntPtr.Zero, "GridHeader");
+			IntPtr hTheme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
 			if (hTheme == IntPtr.Zero)
 			{
 				return false;
 			}
-			JNSX.ab pRect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab pRect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
 			if (pressed)
 			{
@@ -152,11 +152,11 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			// The colour number from JNSX.a becomes the gradient's end colour. After that,
+			// The colour number from UxThemeNativeMethods.a becomes the gradient's end colour. After that,
 			// colorRef is reused as the output of the later lookups.
-			int colorRef = JNSX.a(hTheme, 15);
+			int colorRef = UxThemeNativeMethods.a(hTheme, 15);
 			Color color = ColorTranslator.FromOle(colorRef);
-			JNSX.a(hTheme, 1, state, 3822, ref colorRef);
+			UxThemeNativeMethods.a(hTheme, 1, state, 3822, ref colorRef);
 			Color color2 = ColorTranslator.FromOle(colorRef);
 			Brush brush = new LinearGradientBrush(bounds, SystemColors.ControlLightLight, color, 90f);
 			g.FillRectangle(brush, bounds);
@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				pRect.c++;
 				pRect.d++;
-				JNSX.a(hTheme, 1, state, 3805, ref colorRef);
+				UxThemeNativeMethods.a(hTheme, 1, state, 3805, ref colorRef);
 				color2 = ColorTranslator.FromOle(colorRef);
 				Pen pen = new Pen(Color.FromArgb(100, color2));
 				g.DrawLine(pen, pRect.pa, pRect.d - 2, pRect.pa, pRect.b + 1);
@@ -178,11 +178,11 @@ namespace Janus.Web.GridEX.Designer.Internal
 				g.DrawLine(pen, pRect.pa + 1, pRect.d - 2, pRect.pa + 1, pRect.b + 1);
 				g.DrawLine(pen, pRect.pa + 1, pRect.b + 2, pRect.c - 1, pRect.b + 2);
 				pen.Dispose();
-				JNSX.a(hTheme, 1, state, 3806, ref colorRef);
+				UxThemeNativeMethods.a(hTheme, 1, state, 3806, ref colorRef);
 				// A separate variable keeps colorRef holding the 3806 result, which is used for
 				// the innermost pair of lines drawn last.
 				int borderColorRef = 0;
-				JNSX.a(hTheme, 1, state, 3822, ref borderColorRef);
+				UxThemeNativeMethods.a(hTheme, 1, state, 3822, ref borderColorRef);
 				color2 = ColorTranslator.FromOle(borderColorRef);
 				pen = new Pen(Color.FromArgb(150, color2));
 				g.DrawLine(pen, pRect.pa, pRect.d - 2, pRect.c - 2, pRect.d - 2);
@@ -197,8 +197,8 @@ namespace Janus.Web.GridEX.Designer.Internal
 			IntPtr hdc = g.GetHdc();
 			// contentRect begins as a copy of pRect, and both the image and the text are placed
 			// from it.
-			JNSX.ab contentRect = pRect;
-			JNSX.b(hTheme, hdc, 1, state, pRect, contentRect);
+			UxThemeNativeMethods.ab contentRect = pRect;
+			UxThemeNativeMethods.b(hTheme, hdc, 1, state, pRect, contentRect);
 			if (imageList != null && imageIndex != -1)
 			{
 				Image image = null;
@@ -237,14 +237,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 				// Two units come off contentRect.c before the text is drawn into it.
 				contentRect.c -= 2;
 				IntPtr hFont = font.ToHfont();
-				IntPtr oldFont = JNSX.b(hdc, hFont);
-				int textFlags = JNST.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
-				JNSX.a(hTheme, hdc, 1, state, text, text.Length, textFlags, 0, contentRect);
-				JNSX.b(hdc, oldFont);
-				JNSX.c(hFont);
+				IntPtr oldFont = UxThemeNativeMethods.b(hdc, hFont);
+				int textFlags = ThemePainter.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
+				UxThemeNativeMethods.a(hTheme, hdc, 1, state, text, text.Length, textFlags, 0, contentRect);
+				UxThemeNativeMethods.b(hdc, oldFont);
+				UxThemeNativeMethods.c(hFont);
 			}
 			g.ReleaseHdc(hdc);
-			JNSX.b(hTheme);
+			UxThemeNativeMethods.b(hTheme);
 			return true;
 		}
 
@@ -255,18 +255,18 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static Rectangle a(Graphics g, Rectangle bounds)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return Rectangle.Empty;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab pRect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab pRect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
-			JNSX.ab pRect2 = pRect;
-			JNSX.b(theme, hdc, 3, state, pRect, pRect2);
+			UxThemeNativeMethods.ab pRect2 = pRect;
+			UxThemeNativeMethods.b(theme, hdc, 3, state, pRect, pRect2);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return new Rectangle(pRect2.pa, pRect2.b, pRect2.c - pRect2.pa + 1, pRect2.d - pRect2.b + 1);
 		}
 
@@ -276,13 +276,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, Font font, string text, bool selected, TextAlignment horizontalAlignment, TextAlignment verticalAlignment, bool wordWrap, ImageList imageList, int imageIndex)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab pRect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab pRect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
 			int part;
 			if (!selected)
@@ -293,14 +293,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				part = 12;
 			}
-			JNSX.a(theme, hdc, part, state, pRect, pRect);
-			JNSX.ab ab = pRect;
+			UxThemeNativeMethods.a(theme, hdc, part, state, pRect, pRect);
+			UxThemeNativeMethods.ab ab = pRect;
 			ab.pa += 4;
 			if (imageList != null && imageIndex != -1)
 			{
 				// A zero result (S_OK) means the image was drawn and moves the text start past it.
 				// Either way the text is drawn next.
-				IntPtr drawn = JNSX.a(theme, hdc, part, state, ab, imageList.Handle, imageIndex);
+				IntPtr drawn = UxThemeNativeMethods.a(theme, hdc, part, state, ab, imageList.Handle, imageIndex);
 				if (drawn == IntPtr.Zero)
 				{
 					ab.pa += imageList.ImageSize.Width + 2;
@@ -310,14 +310,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				ab.c -= 2;
 				IntPtr hFont = font.ToHfont();
-				IntPtr oldFont = JNSX.b(hdc, hFont);
-				int textFlags = JNST.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
-				JNSX.a(theme, hdc, part, state, text, text.Length, textFlags, 0, ab);
-				JNSX.b(hdc, oldFont);
-				JNSX.c(hFont);
+				IntPtr oldFont = UxThemeNativeMethods.b(hdc, hFont);
+				int textFlags = ThemePainter.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
+				UxThemeNativeMethods.a(theme, hdc, part, state, text, text.Length, textFlags, 0, ab);
+				UxThemeNativeMethods.b(hdc, oldFont);
+				UxThemeNativeMethods.c(hFont);
 			}
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
@@ -326,7 +326,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool hot, bool pressed, bool sorted, bool hover)
 		{
-			return JNST.b(g, bounds, hot, pressed, sorted, hover);
+			return ThemePainter.b(g, bounds, hot, pressed, sorted, hover);
 		}
 
 		/// <summary>
@@ -338,13 +338,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		{
 			try
 			{
-				IntPtr theme = JNSX.a(IntPtr.Zero, "GridHeader");
+				IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
 				if (theme == IntPtr.Zero)
 				{
 					return false;
 				}
 				IntPtr hdc = g.GetHdc();
-				JNSX.ab rect = JNSX.ab.a(bounds);
+				UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 				int state;
 				if (sorted)
 				{
@@ -388,9 +388,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 				{
 					state = 1;
 				}
-				JNSX.a(theme, hdc, 3, state, rect, rect);
+				UxThemeNativeMethods.a(theme, hdc, 3, state, rect, rect);
 				g.ReleaseHdc(hdc);
-				JNSX.b(theme);
+				UxThemeNativeMethods.b(theme);
 				return true;
 			}
 			catch
@@ -405,16 +405,16 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, int part, int state)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "SCROLLBAR");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "SCROLLBAR");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
-			JNSX.a(theme, hdc, part, state, rect, rect);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.a(theme, hdc, part, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
@@ -424,13 +424,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "COMBOBOX");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "COMBOBOX");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
 			if (!enabled)
 			{
@@ -444,9 +444,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			JNSX.a(theme, hdc, 1, state, rect, rect);
+			UxThemeNativeMethods.a(theme, hdc, 1, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
@@ -455,13 +455,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool expanded)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "BUTTON");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "BUTTON");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 			int state;
 			if (expanded)
 			{
@@ -471,9 +471,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			JNSX.a(theme, hdc, 2, state, rect, rect);
+			UxThemeNativeMethods.a(theme, hdc, 2, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
@@ -482,13 +482,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool hot, bool pressed)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "GridHeader");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 			int state;
 			if (hot)
 			{
@@ -498,9 +498,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			JNSX.a(theme, hdc, 2, state, rect, rect);
+			UxThemeNativeMethods.a(theme, hdc, 2, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
@@ -524,7 +524,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return JNST.a(g, bounds, 1, state);
+			return ThemePainter.a(g, bounds, 1, state);
 		}
 
 		public static bool c(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -542,7 +542,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 6;
 			}
-			return JNST.a(g, bounds, 1, state);
+			return ThemePainter.a(g, bounds, 1, state);
 		}
 
 		/// <summary>
@@ -564,12 +564,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			bool drawn = JNST.a(g, bounds, 3, state);
+			bool drawn = ThemePainter.a(g, bounds, 3, state);
 			if (!drawn)
 			{
 				return false;
 			}
-			return JNST.a(g, bounds, 9, state);
+			return ThemePainter.a(g, bounds, 9, state);
 		}
 
 		/// <summary>
@@ -591,7 +591,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return JNST.a(g, bounds, 6, state);
+			return ThemePainter.a(g, bounds, 6, state);
 		}
 
 		public static bool e(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -609,7 +609,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return JNST.a(g, bounds, 7, state);
+			return ThemePainter.a(g, bounds, 7, state);
 		}
 
 		public static bool f(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -627,7 +627,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 10;
 			}
-			return JNST.a(g, bounds, 1, state);
+			return ThemePainter.a(g, bounds, 1, state);
 		}
 
 		public static bool g(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -645,7 +645,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 14;
 			}
-			return JNST.a(g, bounds, 1, state);
+			return ThemePainter.a(g, bounds, 1, state);
 		}
 
 		/// <summary>
@@ -666,12 +666,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			bool drawn = JNST.a(g, bounds, 2, state);
+			bool drawn = ThemePainter.a(g, bounds, 2, state);
 			if (!drawn)
 			{
 				return false;
 			}
-			return JNST.a(g, bounds, 8, state);
+			return ThemePainter.a(g, bounds, 8, state);
 		}
 
 		public static bool h(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -689,7 +689,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return JNST.a(g, bounds, 4, state);
+			return ThemePainter.a(g, bounds, 4, state);
 		}
 
 		public static bool i(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -707,7 +707,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return JNST.a(g, bounds, 5, state);
+			return ThemePainter.a(g, bounds, 5, state);
 		}
 
 		/// <summary>
@@ -716,13 +716,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool j(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
 			if (!enabled)
 			{
@@ -736,21 +736,21 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			JNSX.a(theme, hdc, 1, state, rect, rect);
+			UxThemeNativeMethods.a(theme, hdc, 1, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 
 		public static bool k(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
-			IntPtr theme = JNSX.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			JNSX.ab rect = JNSX.ab.a(bounds);
+			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
 			int state = 1;
 			if (!enabled)
 			{
@@ -764,9 +764,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			JNSX.a(theme, hdc, 2, state, rect, rect);
+			UxThemeNativeMethods.a(theme, hdc, 2, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			JNSX.b(theme);
+			UxThemeNativeMethods.b(theme);
 			return true;
 		}
 	}

@@ -22,13 +22,13 @@ namespace Janus.Web.GridEX.Designer
 	/// Settings are kept in private fields behind short-named getter and setter pairs, and most
 	/// setters write only when the value actually changes.
 	/// </summary>
-	internal class JNSP : BorderedScrollControl, Janus.Web.GridEX.Designer.Internal.JNSO
+	internal class GridEXPreview : BorderedScrollControl, Janus.Web.GridEX.Designer.Internal.IPreviewStyleOwner
 	{
 		/// <summary>
 		/// Every constructor overwrites this, so it always refers to the most recently created
 		/// instance.
 		/// </summary>
-		internal static JNSP ga = null;
+		internal static GridEXPreview ga = null;
 		private GridEX gridEX;
 		private Janus.Web.GridEX.Designer.Internal.IGridEXRow currentRow;
 		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer dragBuffer;
@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX.Designer
 		/// Starts at gb (-1) and is passed into every style resolution; nothing in this class
 		/// changes it.
 		/// </summary>
-		private int formatState = JNSP.gb;
+		private int formatState = GridEXPreview.gb;
 		private AlphaMode alphaMode = AlphaMode.Opaque;
 		/// <summary>
 		/// When this or foreAlphaMode holds Inherit, GetBackAlphaMode and GetForeAlphaMode fall
@@ -80,16 +80,16 @@ namespace Janus.Web.GridEX.Designer
 		/// Builds the format styles before publishing the instance through ga, so a reader of ga
 		/// never sees null styles.
 		/// </summary>
-		internal JNSP()
+		internal GridEXPreview()
 		{
 			this.Initialize();
-			JNSP.ga = this;
+			GridEXPreview.ga = this;
 		}
 		/// <summary>
 		/// Chains to the parameterless constructor, so the styles already exist when gridEX is
 		/// assigned.
 		/// </summary>
-		internal JNSP(GridEX gridex) : this()
+		internal GridEXPreview(GridEX gridex) : this()
 		{
 			this.gridEX = gridex;
 		}
@@ -528,7 +528,7 @@ namespace Janus.Web.GridEX.Designer
 					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.Column != null && item.Column.ActAsSelector && item.Column.UseHeaderSelector)
 					{
 						bool on = false;
-						Janus.Web.GridEX.Designer.Internal.JNST.a(graphics, bounds, item.yb, item.yc, false, on);
+						Janus.Web.GridEX.Designer.Internal.ThemePainter.a(graphics, bounds, item.yb, item.yc, false, on);
 					}
 					if (format != null)
 					{
@@ -1086,13 +1086,13 @@ namespace Janus.Web.GridEX.Designer
 			}
 			return bounds;
 		}
-		void Janus.Web.GridEX.Designer.Internal.JNSO.InvalidateFormatStyleLayout()
+		void Janus.Web.GridEX.Designer.Internal.IPreviewStyleOwner.InvalidateFormatStyleLayout()
 		{
 		}
 		/// <summary>
 		/// Returns this instance itself, not the gridEX field.
 		/// </summary>
-		JNSP Janus.Web.GridEX.Designer.Internal.JNSO.GridEX
+		GridEXPreview Janus.Web.GridEX.Designer.Internal.IPreviewStyleOwner.GridEX
 		{
 			get
 			{

@@ -25,7 +25,7 @@ using System.Windows.Forms.Design;
 
 namespace Janus.Web.GridEX.Designer.Design
 {
-	internal class JNSAO : BorderedScrollControl
+	internal class GridEXLayoutGrid : BorderedScrollControl
 	{
 		#region Fields
 
@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		private const int padding = 8;
 
-		private JNSP m_gridPainter = null;
+		private GridEXPreview m_gridPainter = null;
 		private GridEXTable table = null;
 		private Janus.Web.GridEX.Designer.Internal.LayoutRow layoutSource = null;
 		/// <summary>
@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// During a resize, dragData.a is the leftmost x the guide line may reach and dragData.b is
 		/// the x of the line currently drawn, or -1 when no line is drawn.
 		/// </summary>
-		private Janus.Web.GridEX.Designer.Internal.JNSAD dragData = new Janus.Web.GridEX.Designer.Internal.JNSAD();
+		private Janus.Web.GridEX.Designer.Internal.LayoutGridDragState dragData = new Janus.Web.GridEX.Designer.Internal.LayoutGridDragState();
 		private Janus.Web.GridEX.Designer.Internal.LayoutItem dragSource = null;
 		private bool dragging = false;
 
@@ -75,7 +75,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		#region Methods
 
-		public JNSAO()
+		public GridEXLayoutGrid()
 		{
 			SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		public void a(GridEXTable t)
 		{
-			this.m_gridPainter = new JNSP(t.GridEX);
+			this.m_gridPainter = new GridEXPreview(t.GridEX);
 			this.table = t;
 			this.RightToLeft = this.m_gridPainter.RightToLeft;
 			a();
@@ -288,9 +288,9 @@ namespace Janus.Web.GridEX.Designer.Design
 					// The minimum line x is the header's left edge plus padding. With r.Right 180
 					// and width 100 it is 88, which dragColumnWidth turns into a width of 9.
 					if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.dragData.a = r.Right - (int)l.Column.Width.Value + JNSAO.padding;
+						this.dragData.a = r.Right - (int)l.Column.Width.Value + GridEXLayoutGrid.padding;
 					else
-						this.dragData.a = r.Right - (int)l.ColumnSet.Width.Value + JNSAO.padding;
+						this.dragData.a = r.Right - (int)l.ColumnSet.Width.Value + GridEXLayoutGrid.padding;
 
 					// This call blocks until the mouse is released, while OnQueryContinueDrag
 					// moves the guide line and applies the width at the end.
@@ -699,18 +699,18 @@ namespace Janus.Web.GridEX.Designer.Design
 					{
 						// Scroll horizontally when the cursor is near an edge.
 						//
-						if (cp.X > 0 && cp.X < JNSAO.padding)
+						if (cp.X > 0 && cp.X < GridEXLayoutGrid.padding)
 						{
 							if (offset > 0)
 							{
 								this.indicator.EraseArrows();
 								this.indicator.EraseHeader();
-								this.offset = this.offset - 10 * JNSAO.padding;
+								this.offset = this.offset - 10 * GridEXLayoutGrid.padding;
 								this.Update();
 								indicator.Move();
 							}
 						}
-						else if (cp.X > this.GetClientArea().Right - JNSAO.padding)
+						else if (cp.X > this.GetClientArea().Right - GridEXLayoutGrid.padding)
 						{
 							// The new offset is capped so the table's end meets GetClientArea().Right. With
 							// width 1000, GetClientArea().Right 400 and offset 560, 640 is capped to 600.
@@ -719,7 +719,7 @@ namespace Janus.Web.GridEX.Designer.Design
 							{
 								this.indicator.EraseArrows();
 								this.indicator.EraseHeader();
-								int newOffset = offset + 10 * JNSAO.padding;
+								int newOffset = offset + 10 * GridEXLayoutGrid.padding;
 								if (width - newOffset < this.GetClientArea().Right)
 									newOffset = width - this.GetClientArea().Right;
 

@@ -1,5 +1,5 @@
 /*
- * The visual-styles (uxtheme) and GDI calls the themed painter JNST makes: theme handles by class
+ * The visual-styles (uxtheme) and GDI calls the themed painter ThemePainter makes: theme handles by class
  * name, themed backgrounds, text, icons and colours, and the font selection around themed text.
  */
 using System;
@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 namespace Janus.Web.GridEX.Designer.Internal
 {
 	[System.Security.SuppressUnmanagedCodeSecurity]
-	internal class JNSX
+	internal class UxThemeNativeMethods
 	{
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeAppProperties")]
 		internal static extern int ads();
@@ -24,16 +24,16 @@ namespace Janus.Web.GridEX.Designer.Internal
 		internal static extern IntPtr b(IntPtr hTheme);
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeBackground")]
-		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, JNSX.ab rect, JNSX.ab clipRect);
+		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.ab rect, UxThemeNativeMethods.ab clipRect);
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeText", CharSet = CharSet.Unicode)]
-		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, string text, int charCount, int textFlags, int textFlags2, JNSX.ab rect);
+		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, string text, int charCount, int textFlags, int textFlags2, UxThemeNativeMethods.ab rect);
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeIcon")]
-		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, JNSX.ab rect, IntPtr hImageList, int imageIndex);
+		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.ab rect, IntPtr hImageList, int imageIndex);
 
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeBackgroundContentRect")]
-		internal static extern IntPtr b(IntPtr hTheme, IntPtr hDC, int partId, int stateId, JNSX.ab boundingRect, JNSX.ab contentRect);
+		internal static extern IntPtr b(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.ab boundingRect, UxThemeNativeMethods.ab contentRect);
 
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeSysColor")]
 		internal static extern int a(IntPtr hTheme, int colorId);
