@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX
                         if (json == null)
                         {
                             json = new StringBuilder();
-                            json.Append("{\"formatingColumns\":true, \"TableKey\":\"" + cell.Row.Table.e() + "\"");
+                            json.Append("{\"formatingColumns\":true, \"TableKey\":\"" + cell.Row.Table.GetClientKey() + "\"");
                         }
                         if (json.Length > 0)
                             json.Append(",");
@@ -335,7 +335,7 @@ namespace Janus.Web.GridEX
 
         internal void w(string argument)
         {
-            GridEXRow row = this.bap(argument);
+            GridEXRow row = this.GetRowFromArgument(argument);
             if (row == null)
                 return;
             this.c(row, true);
@@ -423,7 +423,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void k(string argument)
         {
-            GridEXRow row = this.bap(argument);
+            GridEXRow row = this.GetRowFromArgument(argument);
             if (row != null)
                 this.k(row);
         }

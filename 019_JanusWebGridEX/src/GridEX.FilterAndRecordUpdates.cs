@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXRow r = rows[i];
 
-				if (r.LogicalRow is JanusDataRow && r.Table.j())
+				if (r.LogicalRow is JanusDataRow && r.Table.CanDeleteRows())
 				{
 					rd.Add(r.LogicalRow);
 
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX
 					DataSourceManager.RowManager.ResumeIndex();
 					if (c > 0)
 					{
-						agg = null;
+						shownRows = null;
 						Row = idx;
 					}
 				}

@@ -11,7 +11,7 @@ using Janus.Windows.Common.Layouts;
 using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
-using JNSU = Janus.Web.GridEX.Design.JNSU;
+using JNSU = Janus.Web.GridEX.Design.GridEXTableBuilder;
 
 namespace Janus.Web.GridEX
 {
@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX
         internal string GetPreviewRowExpandImage()
         {
             if (string.Compare(PreviewRowExpandImage, "jsprevright.gif", true) == 0)
-                return GridEX.bbf(PreviewRowExpandImage);
+                return GridEX.GetWebResourceUrl(PreviewRowExpandImage);
 
             return PreviewRowExpandImage;
         }
