@@ -6,7 +6,7 @@ namespace Janus.Windows.Schedule
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;
 
-    internal class JNSAL
+    internal class ScheduleColorTable
     {
         public Color weekViewColor = Color.Empty;
         public Color mediumColor = Color.Empty;
@@ -41,7 +41,7 @@ namespace Janus.Windows.Schedule
         internal OfficeColorScheme colorScheme;
         internal Color officeCustomColor;
 
-        internal JNSAL(OfficeColorScheme officeColorScheme, Color officeCustomColor)
+        internal ScheduleColorTable(OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
             if (officeColorScheme == OfficeColorScheme.Default)
             {

@@ -9,9 +9,9 @@ namespace Janus.Windows.Schedule
     /// <summary>
     /// Represents an Office color scheme.
     /// </summary>
-    internal class JNSAM : JNSAL
+    internal class OfficeScheduleColorTable : ScheduleColorTable
     {
-        internal JNSAM(OfficeColorScheme officeColorScheme, Color officeCustomColor)
+        internal OfficeScheduleColorTable(OfficeColorScheme officeColorScheme, Color officeCustomColor)
             : base(officeColorScheme, officeCustomColor)
         {
         }

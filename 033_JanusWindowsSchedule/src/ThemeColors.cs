@@ -8,7 +8,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.Schedule
 {
-    internal class JNSBC
+    internal class ThemeColors
     {
         private Color brLightBackColorStart = Color.FromArgb(239, 226, 188);
         private Color brLightBackColorEnd = Color.FromArgb(248, 206, 106);
@@ -45,7 +45,7 @@ namespace Janus.Windows.Schedule
         private System.Drawing.Pen darkPen;
         private System.Drawing.Pen darkDarkPen;
 
-        public JNSBC(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
+        public ThemeColors(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
             if (officeColorScheme == OfficeColorScheme.Default)
                 officeColorScheme = ScheduleHelper.a(VisualStyleManager.DefaultOfficeColorScheme);
