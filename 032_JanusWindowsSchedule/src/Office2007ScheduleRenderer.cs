@@ -58,7 +58,7 @@ namespace Janus.Windows.Schedule
 
         internal Office2007ScheduleRenderer(Office2007ColorScheme officeColorScheme, Color officeCustomColor)
         {
-            // Default is mapped through JNSAT.a before being stored, so the switch in Init
+            // Default is mapped through ScheduleUtility.ToScheduleColorScheme before being stored, so the switch in Init
             // normally sees a concrete scheme; the Default case there is still kept together with
             // Blue.
             if (officeColorScheme == Office2007ColorScheme.Default)
@@ -239,7 +239,7 @@ namespace Janus.Windows.Schedule
         }
 
         /// <summary>
-        /// Derives every scheme colour by mixing the custom colour toward white with JNSAT.a. A
+        /// Derives every scheme colour by mixing the custom colour toward white with ScheduleUtility.BlendColors. A
         /// larger last argument gives a paler result, so 85 for the header top is lighter than 66
         /// for the header bottom. The unmixed colour is used only for the find-button border and
         /// the max-selected highlight.
@@ -709,7 +709,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                // Neither side is rounded, so JNSAT.a draws plain rectangle outlines.
+                // Neither side is rounded, so ScheduleUtility.DrawBorder draws plain rectangle outlines.
                 ScheduleUtility.DrawBorder(g, borderPenDark, r);
                 r.Inflate(-1, -1);
                 ScheduleUtility.DrawBorder(g, borderPenLight, r);

@@ -207,7 +207,7 @@ namespace Janus.Windows.Schedule.EditControls
                 items.Add(new NamedObject(null, global::a.bck("ᒑᓗᓘᓗᓎᒒ")));
                 foreach (ScheduleField field in fields)
                 {
-                    // Without a caption member, captions come from JNSAT.a for the schedule. With
+                    // Without a caption member, captions come from ScheduleUtility.GetObjectName for the schedule. With
                     // one, they come from the named ScheduleField property.
                     if (captionProperty == null)
                     {
