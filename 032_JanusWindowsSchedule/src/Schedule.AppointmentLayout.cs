@@ -816,7 +816,7 @@ namespace Janus.Windows.Schedule
 
 						PlaceAllDayLayout(aApp, widthForOtherColumn, bDoSched, eDoSched, pxAllCol);
 						// Later days get their own layout from GetAllDayLayout and are placed by
-						// recursing from the next day. This stops at the last day in jq or the
+						// recursing from the next day. This stops at the last day in dates or the
 						// appointment's last day.
 						if (ksdd.Date < dates[dates.Count - 1].Date && ksdd.Date < aVal.endTime.Date)
 						{

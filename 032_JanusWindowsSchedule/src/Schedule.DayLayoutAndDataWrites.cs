@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule
 				}
 			}
 
-			// The list is seeded again if pruning emptied it, so jq[0] below has an element.
+			// The list is seeded again if pruning emptied it, so dates[0] below has an element.
 			if (this.dates.Count == 0)
 			{
 				this.Dates.Add(this.layoutDate.Date);

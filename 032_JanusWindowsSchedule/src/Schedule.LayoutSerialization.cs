@@ -229,7 +229,7 @@ namespace Janus.Windows.Schedule
                 {
                     if (loadDates)
                     {
-                        // Unlike the other collections, jq is replaced only when the layout
+                        // Unlike the other collections, dates is replaced only when the layout
                         // contains dates, so an absent entry keeps the dates currently shown.
                         // WriteLayout often omits them: it writes dates only in DayView with more
                         // than one date.

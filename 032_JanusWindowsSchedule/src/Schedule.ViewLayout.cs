@@ -2,7 +2,7 @@
  * Chooses a layout for the current view, computes pixel rectangles for each visible date, and
  * fills the text of the headers and labels drawn around them. UpdateUI dispatches to the day
  * drawer, the month layout or the week layout, creating a Graphics when none is passed and
- * disposing only the one it created. Both layouts walk the dates in jq, reuse a matching cell from
+ * disposing only the one it created. Both layouts walk the dates in dates, reuse a matching cell from
  * cachedDays or create one, and collect the cells in shownDays. Headers go into headerCells and week-range labels into weekRangeLabels;
  * these are rebuilt on every pass. Working-hour lookups combine the control's schema with an
  * owner's schema, or find hours already stored on a cell.
@@ -19,7 +19,7 @@ namespace Janus.Windows.Schedule
   public partial class Schedule
   {
     /// <summary>
-    /// Places each date from jq left to right and wraps to the next row when one more column would
+    /// Places each date from dates left to right and wraps to the next row when one more column would
     /// pass h(). Cell width is the integer share of the usable width, and cell height is the share
     /// of the height left after the headers. The leftover pixels, plus one, go to the last cell of
     /// each row and to the last row.
