@@ -505,11 +505,11 @@ namespace Janus.Windows.Schedule
         public void OnDragOver(DragEventArgs e)
         {
             // Only a move drag that the schedule itself started (ownDragRunning is set around the drag call in
-            // OnMouseMove) sets an effect. With the Control key alone held and gy set, it becomes
+            // OnMouseMove) sets an effect. With the Control key alone held and copyOnControlDrag set, it becomes
             // a copy.
             if (schedule.ownDragRunning && schedule.dragType == DragType.Move)
             {
-                if (schedule.gy && System.Windows.Forms.Control.ModifierKeys == Keys.Control)
+                if (schedule.copyOnControlDrag && System.Windows.Forms.Control.ModifierKeys == Keys.Control)
                 {
                     e.Effect = DragDropEffects.Copy;
                 }
@@ -1350,9 +1350,9 @@ namespace Janus.Windows.Schedule
                 DrawImages(g, bounds.Width, bounds.Left, bounds.Top, bounds.Height, appointment, image1, image2, image3,
                        image4, true);
             }
-            // While the in-place editor owns the appointment and qo is set, the text is skipped so
+            // While the in-place editor owns the appointment and hideUnselectedText is set, the text is skipped so
             // it does not show behind the editor.
-            if (state == AppointmentState.Normal || !schedule.qo)
+            if (state == AppointmentState.Normal || !schedule.hideUnselectedText)
             {
                 Font font = FormatStyle.ResolveFont(TextFont);
                 // The extra 2 px vertical inset is used only if the row still leaves more than 4
@@ -1468,9 +1468,9 @@ namespace Janus.Windows.Schedule
 
         internal bool HasImages(int image1, int image2, int image3, int image4)
         {
-            // While this appointment is being edited with qo set, no images are drawn, so the
+            // While this appointment is being edited with hideUnselectedText set, no images are drawn, so the
             // editor gets the whole area.
-            if (schedule.qo && (schedule.textEditor != null) && schedule.textEditor.appointment.Equals(appointment))
+            if (schedule.hideUnselectedText && (schedule.textEditor != null) && schedule.textEditor.appointment.Equals(appointment))
             {
                 return false;
             }
@@ -2146,7 +2146,7 @@ namespace Janus.Windows.Schedule
                 g.Clip = clipRegion;
                 DrawImages(g, bounds.Width, bounds.Left, bounds.Top, bounds.Height, appointment, image1, image2, image3, image4, true);
             }
-            if (state == AppointmentState.Normal || !schedule.qo)
+            if (state == AppointmentState.Normal || !schedule.hideUnselectedText)
             {
                 Rectangle textBounds = new Rectangle(TextLeft, bounds.Top, bounds.Right - TextLeft, bounds.Height);
                 if (!HasVisibleStart)

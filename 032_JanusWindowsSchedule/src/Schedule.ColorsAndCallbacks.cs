@@ -297,7 +297,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// True: the appointments not selected are drawn without their text, and one edited in place without its images.
 		/// </summary>
-		internal bool qo;
+		internal bool hideUnselectedText;
 
 		private Pen outlinePen;
 

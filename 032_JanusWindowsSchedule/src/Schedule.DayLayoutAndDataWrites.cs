@@ -181,9 +181,9 @@ namespace Janus.Windows.Schedule
 				this.layoutDate = dates[0];
 			}
 
-			// With jt set and a single date, the Date setter takes over and areDatesAdded is cleared, so
+			// With singleDateSetsDate set and a single date, the Date setter takes over and areDatesAdded is cleared, so
 			// this method does not raise DatesChanged.
-			if(jt && dates.Count==1)
+			if(singleDateSetsDate && dates.Count==1)
 			{
 				this.Date = dates[0];
 				areDatesAdded = false;
@@ -986,9 +986,9 @@ namespace Janus.Windows.Schedule
 					addOnItemAdded = false;
 					object row = null;
 					bool isNewObject = false;
-					// Unless oc is set, GetNewObject handlers may supply the row. Such a row is
+					// Unless skipGetNewObject is set, GetNewObject handlers may supply the row. Such a row is
 					// added to the list by hand at the end.
-					if (!oc)
+					if (!skipGetNewObject)
 					{
 						GetNewObjectEventArgs e = new GetNewObjectEventArgs();
 						OnGetNewObject(e);

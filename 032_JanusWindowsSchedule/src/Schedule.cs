@@ -473,10 +473,10 @@ namespace Janus.Windows.Schedule
 		internal bool layoutPending;
 		internal bool raisingDatesChanged;
 		internal bool readingLayout;
-		internal bool jt;
-		internal bool oc;
+		internal bool singleDateSetsDate;
+		internal bool skipGetNewObject;
 		internal bool printing;
-		internal bool gy;
+		internal bool copyOnControlDrag;
 		internal bool re;
 		internal bool acceptsTab;
 		internal int spareHeight;
