@@ -403,10 +403,10 @@ namespace Janus.Windows.Schedule
 					this.viewAppointments = applicableApps;
 					foreach (ScheduleAppointment scheduleAppointment in applicableApps)
 					{
-						// When ld is set, appointments of 24 hours or more are left to the all-day
-						// strip, which AdjustAllDaySizes only fills when ld is set. Appointments
+						// When allDayAreaVisible is set, appointments of 24 hours or more are left to the all-day
+						// strip, which AdjustAllDaySizes only fills when allDayAreaVisible is set. Appointments
 						// starting after this day are skipped.
-						if (ld && scheduleAppointment.DurationInHours >= 24) continue;
+						if (allDayAreaVisible && scheduleAppointment.DurationInHours >= 24) continue;
 						if (scheduleAppointment.StartTime.Date > inAss.Date) continue;
 
 						PlaceNextAppointment(this.appointmentArray, scheduleAppointment, inAss.Date, inAss);
@@ -1607,9 +1607,9 @@ namespace Janus.Windows.Schedule
 				inAssNow.ResetOffScreenState();
 			}
 
-			// With ld off, allDayAppointments is emptied and no all-day layout is done, which is why
+			// With allDayAreaVisible off, allDayAppointments is emptied and no all-day layout is done, which is why
 			// SetAppPositions keeps long appointments in the day columns in that case.
-			if (!this.ld)
+			if (!this.allDayAreaVisible)
 			{
 				if (this.allDayAppointments == null)
 				{

@@ -358,9 +358,9 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				// With ld the header height comes from the title. Otherwise it is headerRowHeight, plus one
+				// With allDayAreaVisible the header height comes from the title. Otherwise it is headerRowHeight, plus one
 				// more headerRowHeight in owner view when showOwnersHeader is set.
-				if (ld)
+				if (allDayAreaVisible)
 					this.allDayAreaHeight = CalculateAllDayAreaHeight()+2;
 				else
 				{
@@ -400,7 +400,7 @@ namespace Janus.Windows.Schedule
 			}
 
 			// Must Have The Same Height In Order To Draw Line Properly
-			if (ld)
+			if (allDayAreaVisible)
 			{
 				this.allDayAreaHeight = CalculateAllDayAreaHeight()+2;
 				this.allDayArea.rowHeight = slotHeight;
@@ -424,9 +424,9 @@ namespace Janus.Windows.Schedule
 			// if there's uncovered space, and not resizing then spread entries over uncovered space
 			if (this.spareHeight > 0)
 			{
-				// With ld the leftover goes to the header. Otherwise it is divided over the slots,
+				// With allDayAreaVisible the leftover goes to the header. Otherwise it is divided over the slots,
 				// which is 19/21 = 0 extra pixels in the example above.
-				if (ld)
+				if (allDayAreaVisible)
 					this.allDayAreaHeight += this.spareHeight;
 				else
 				{
@@ -440,12 +440,12 @@ namespace Janus.Windows.Schedule
 			// Make Sure Time Ruler Doesn't Exceed Bounds
 			int minuteDifference = (this.ClientRectangle.Height - this.allDayAreaHeight) / slotHeight;
 			// If more slots fit than the working day holds, slotHeight grows so that exactly intervalConst
-			// slots fill the area: 460 pixels and 40 slots give slotHeight 11. With ld the header takes
+			// slots fill the area: 460 pixels and 40 slots give slotHeight 11. With allDayAreaVisible the header takes
 			// the remainder.
 			if (minuteDifference > intervalConst)
 			{
 				slotHeight = (this.ClientRectangle.Height - this.allDayAreaHeight) / intervalConst;
-				if (ld)
+				if (allDayAreaVisible)
 					this.allDayAreaHeight += this.ClientRectangle.Height - this.allDayAreaHeight - intervalConst * slotHeight;
 				minuteDifference = intervalConst;
 			}
@@ -476,9 +476,9 @@ namespace Janus.Windows.Schedule
 			if (topSlot != null && topSlot.GetViewMinute() != topSlotIndex)
 				topSlot.SetViewMinute(topSlotIndex);
 	
-			// With ld, when the rest of the day fits with room to spare, the header takes the
+			// With allDayAreaVisible, when the rest of the day fits with room to spare, the header takes the
 			// spare pixels so the last slot ends at the bottom.
-			if(ld)
+			if(allDayAreaVisible)
 			{
 				if( this.ClientRectangle.Height - (hourva-topSlotIndex) * slotHeight - this.allDayAreaHeight>0)
 					this.allDayAreaHeight = this.ClientRectangle.Height - (hourva - topSlotIndex) * slotHeight;

@@ -71,7 +71,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.allDayAppointments == null)
 				this.appointmentsChanged = true;
-			return this.ld && this.AdjustAllDaySizes(g);
+			return this.allDayAreaVisible && this.AdjustAllDaySizes(g);
 		}
 
 		/// <summary>

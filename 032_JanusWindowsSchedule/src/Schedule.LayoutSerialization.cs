@@ -77,7 +77,7 @@ namespace Janus.Windows.Schedule
             this.defaultBlend = (float)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
             this.appearance = (Appearance)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), typeof(Appearance), Appearance.Light3D);
             this.qw = (bool)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᒽᓒᓖᓎᒪᓜᒬᓕᓘᓌᓔᓜ"), typeof(bool), true);
-            this.ld = (bool)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), typeof(bool), true);
+            this.allDayAreaVisible = (bool)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), typeof(bool), true);
             this.showLabelColumn = (TriState)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᓀᓎᓎᓔᒱᓎᓊᓍᓎᓛᓜ"), typeof(TriState), TriState.Empty);
             this.qj = (bool)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᒽᓘᓘᓕᓝᓒᓙᓜ"), typeof(bool), true);
             Office2007ColorScheme = (Office2007ColorScheme)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒸᓏᓏᓒᓌᓎᒛᒙᒙᒠᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), typeof(Janus.Windows.Schedule.Office2007ColorScheme), Janus.Windows.Schedule.Office2007ColorScheme.Default);

@@ -416,7 +416,7 @@ namespace Janus.Windows.Schedule
 		internal int dayColumnsLeft;
 		internal int firstVisibleColumn;
 		internal int rg;
-		internal bool ld = true;
+		internal bool allDayAreaVisible = true;
 		internal ArrayList slotColumns;
 		internal ImageList pw;
 		internal ScheduleAppointmentCollection rowAppointments;
@@ -528,8 +528,8 @@ namespace Janus.Windows.Schedule
 		internal bool _allowed = true;
 		internal bool _loading;
 		internal bool _allocationDates;
-		// ShowAllDayArea: whether the day view shows the all-day area (ld).
-		internal bool showAllDayArea { get { return this.ld; } set { this.ld = value; } }
+		// ShowAllDayArea: whether the day view shows the all-day area (allDayAreaVisible).
+		internal bool showAllDayArea { get { return this.allDayAreaVisible; } set { this.allDayAreaVisible = value; } }
 		internal bool showDayNavigation;
 		internal TimeSpan workEndTime = new TimeSpan(17, 0, 0);
 		internal TimeSpan _dayStart;

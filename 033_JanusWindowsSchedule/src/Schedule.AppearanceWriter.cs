@@ -170,9 +170,9 @@ namespace Janus.Windows.Schedule
 			{
 				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒪᓜᒬᓕᓘᓌᓔᓜ"), this.qw);
 			}
-			if (!this.ld)
+			if (!this.allDayAreaVisible)
 			{
-				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), this.ld);
+				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), this.allDayAreaVisible);
 			}
 			if (this.showLabelColumn != default(TriState))
 			{
