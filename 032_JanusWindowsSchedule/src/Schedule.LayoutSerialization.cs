@@ -359,34 +359,34 @@ namespace Janus.Windows.Schedule
         }
 
         /// <summary>
-        /// Always replaces pw with a new ImageList. Each property falls back to the new list's own
+        /// Always replaces internalImageList with a new ImageList. Each property falls back to the new list's own
         /// value when its key is absent, so a layout saved with no images gives an empty list with
         /// ImageList defaults. ColorDepth and ImageSize are applied before ImageStream, in the same
         /// order WriteInternalImageList writes them.
         /// </summary>
         private void ReadInternalImageList(Common.Layouts.JanusLayoutReader reader)
         {
-            if (this.pw != null)
-                this.pw = null;
-            this.pw = new ImageList();
-            this.pw.ColorDepth = (System.Windows.Forms.ColorDepth)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), typeof(System.Windows.Forms.ColorDepth), this.pw.ColorDepth);
-            this.pw.ImageSize = (System.Drawing.Size)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), typeof(System.Drawing.Size), this.pw.ImageSize);
-            this.pw.ImageStream = (ImageListStreamer)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), typeof(ImageListStreamer), this.pw.ImageStream);
-            this.pw.TransparentColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), typeof(Color), this.pw.TransparentColor);
+            if (this.internalImageList != null)
+                this.internalImageList = null;
+            this.internalImageList = new ImageList();
+            this.internalImageList.ColorDepth = (System.Windows.Forms.ColorDepth)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), typeof(System.Windows.Forms.ColorDepth), this.internalImageList.ColorDepth);
+            this.internalImageList.ImageSize = (System.Drawing.Size)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), typeof(System.Drawing.Size), this.internalImageList.ImageSize);
+            this.internalImageList.ImageStream = (ImageListStreamer)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), typeof(ImageListStreamer), this.internalImageList.ImageStream);
+            this.internalImageList.TransparentColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), typeof(Color), this.internalImageList.TransparentColor);
         }
 
         /// <summary>
-        /// Writes the four image list entries only when pw exists and holds at least one image;
+        /// Writes the four image list entries only when internalImageList exists and holds at least one image;
         /// otherwise nothing is written and reading creates an empty list.
         /// </summary>
         private void WriteInternalImageList(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.pw != null && this.pw.Images.Count > 0)
+            if (this.internalImageList != null && this.internalImageList.Images.Count > 0)
             {
-                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), this.pw.ColorDepth);
-                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), this.pw.ImageSize);
-                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), this.pw.ImageStream);
-                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), this.pw.TransparentColor);
+                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), this.internalImageList.ColorDepth);
+                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), this.internalImageList.ImageSize);
+                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), this.internalImageList.ImageStream);
+                writer.AddValue(global::a.bck("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), this.internalImageList.TransparentColor);
             }
         }
     }

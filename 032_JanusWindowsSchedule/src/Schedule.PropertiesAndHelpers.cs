@@ -364,12 +364,12 @@ namespace Janus.Windows.Schedule
 		[Description("The images the appointments and owners refer to by index or key.")]
 		public ImageList Images
 		{
-			get { return this.imageList1; }
+			get { return this.externalImageList; }
 			set
 			{
-				if (this.imageList1 != value)
+				if (this.externalImageList != value)
 				{
-					this.imageList1 = value;
+					this.externalImageList = value;
 					this.Invalidate(true);
 				}
 			}
@@ -625,7 +625,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal ImageList GetImageList()
 		{
-			return this.imageSource == ImageSource.ExternalImageList ? this.imageList1 : this.pw;
+			return this.imageSource == ImageSource.ExternalImageList ? this.externalImageList : this.internalImageList;
 		}
 
 		/// <summary>

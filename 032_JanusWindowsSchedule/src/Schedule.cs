@@ -356,7 +356,7 @@ namespace Janus.Windows.Schedule
 		private Appearance appearance = Appearance.Light3D;
 		private bool flag31;
 		private ImageSource imageSource = ImageSource.ExternalImageList;
-		private ImageList imageList1;
+		private ImageList externalImageList;
 		private int value21 = -2;
 		private int value22 = -2;
 		private int value23 = -2;
@@ -418,7 +418,7 @@ namespace Janus.Windows.Schedule
 		internal int rg;
 		internal bool allDayAreaVisible = true;
 		internal ArrayList slotColumns;
-		internal ImageList pw;
+		internal ImageList internalImageList;
 		internal ScheduleAppointmentCollection rowAppointments;
 		internal ArrayList viewAppointments;
 		internal ArrayList allDayAppointments;

@@ -160,7 +160,7 @@ namespace Janus.Windows.Schedule {
 
             if (this.filterCondition != null && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.FilterCondition) == 0))) { return true; }
 
-            if ((this.pw != null && this.pw.Images.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.InternalImageList) == 0))) { return true; }
+            if ((this.internalImageList != null && this.internalImageList.Images.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.InternalImageList) == 0))) { return true; }
 
             if (workingHoursSchema.Exceptions.Count > 0 || workingHoursSchema.WorkingHoursRange.Count > 0) {
                 if (this.currentLayout == null) { return true; }
