@@ -381,8 +381,8 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance")]
 		public int ReminderImageIndex
 		{
-			get { return this.value21; }
-			set { this.value21 = value; this.Invalidate(true); }
+			get { return this.reminderImageIndex; }
+			set { this.reminderImageIndex = value; this.Invalidate(true); }
 		}
 
 		/// <summary>
@@ -391,8 +391,8 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance")]
 		public int RecurrenceImageIndex
 		{
-			get { return this.value22; }
-			set { this.value22 = value; this.Invalidate(true); }
+			get { return this.recurrenceImageIndex; }
+			set { this.recurrenceImageIndex = value; this.Invalidate(true); }
 		}
 
 		/// <summary>
@@ -401,8 +401,8 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance")]
 		public int RecurrenceExceptionImageIndex
 		{
-			get { return this.value23; }
-			set { this.value23 = value; this.Invalidate(true); }
+			get { return this.recurrenceExceptionImageIndex; }
+			set { this.recurrenceExceptionImageIndex = value; this.Invalidate(true); }
 		}
 
 		/// <summary>

@@ -357,9 +357,9 @@ namespace Janus.Windows.Schedule
 		private bool flag31;
 		private ImageSource imageSource = ImageSource.ExternalImageList;
 		private ImageList externalImageList;
-		private int value21 = -2;
-		private int value22 = -2;
-		private int value23 = -2;
+		private int reminderImageIndex = -2;
+		private int recurrenceImageIndex = -2;
+		private int recurrenceExceptionImageIndex = -2;
 		private ImageList imageList2;
 		private OwnerDrawnArea ownerDrawnArea;
 		private System.Drawing.Rectangle rect3 = System.Drawing.Rectangle.Empty;
@@ -375,7 +375,7 @@ namespace Janus.Windows.Schedule
 		private bool flag37;
 		private bool flag38 = true;
 		internal bool flag39;
-		internal ScheduleAppointment appointment5;
+		internal ScheduleAppointment currentAppointment;
 		private bool flag40;
 		private bool flag41;
 		private bool flag42;

@@ -248,9 +248,9 @@ namespace Janus.Windows.Schedule {
         /// </summary>
         [Browsable(false), DefaultValue(null)]
         public ScheduleAppointment CurrentAppointment {
-            get { return this.appointment5; }
+            get { return this.currentAppointment; }
             set {
-                this.appointment5 = value;
+                this.currentAppointment = value;
                 this.EndEdit( );
                 this.SelectedAppointments.Clear( );
 
