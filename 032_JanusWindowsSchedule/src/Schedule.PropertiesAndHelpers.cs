@@ -364,12 +364,12 @@ namespace Janus.Windows.Schedule
 		[Description("The images the appointments and owners refer to by index or key.")]
 		public ImageList Images
 		{
-			get { return this.imageList1; }
+			get { return this.externalImageList; }
 			set
 			{
-				if (this.imageList1 != value)
+				if (this.externalImageList != value)
 				{
-					this.imageList1 = value;
+					this.externalImageList = value;
 					this.Invalidate(true);
 				}
 			}
@@ -381,8 +381,8 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance")]
 		public int ReminderImageIndex
 		{
-			get { return this.value21; }
-			set { this.value21 = value; this.Invalidate(true); }
+			get { return this.reminderImageIndex; }
+			set { this.reminderImageIndex = value; this.Invalidate(true); }
 		}
 
 		/// <summary>
@@ -391,8 +391,8 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance")]
 		public int RecurrenceImageIndex
 		{
-			get { return this.value22; }
-			set { this.value22 = value; this.Invalidate(true); }
+			get { return this.recurrenceImageIndex; }
+			set { this.recurrenceImageIndex = value; this.Invalidate(true); }
 		}
 
 		/// <summary>
@@ -401,8 +401,8 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance")]
 		public int RecurrenceExceptionImageIndex
 		{
-			get { return this.value23; }
-			set { this.value23 = value; this.Invalidate(true); }
+			get { return this.recurrenceExceptionImageIndex; }
+			set { this.recurrenceExceptionImageIndex = value; this.Invalidate(true); }
 		}
 
 		/// <summary>
@@ -625,7 +625,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal ImageList GetImageList()
 		{
-			return this.imageSource == ImageSource.ExternalImageList ? this.imageList1 : this.pw;
+			return this.imageSource == ImageSource.ExternalImageList ? this.externalImageList : this.internalImageList;
 		}
 
 		/// <summary>

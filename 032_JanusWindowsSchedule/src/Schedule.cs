@@ -356,10 +356,10 @@ namespace Janus.Windows.Schedule
 		private Appearance appearance = Appearance.Light3D;
 		private bool flag31;
 		private ImageSource imageSource = ImageSource.ExternalImageList;
-		private ImageList imageList1;
-		private int value21 = -2;
-		private int value22 = -2;
-		private int value23 = -2;
+		private ImageList externalImageList;
+		private int reminderImageIndex = -2;
+		private int recurrenceImageIndex = -2;
+		private int recurrenceExceptionImageIndex = -2;
 		private ImageList imageList2;
 		private OwnerDrawnArea ownerDrawnArea;
 		private System.Drawing.Rectangle rect3 = System.Drawing.Rectangle.Empty;
@@ -375,7 +375,7 @@ namespace Janus.Windows.Schedule
 		private bool flag37;
 		private bool flag38 = true;
 		internal bool flag39;
-		internal ScheduleAppointment appointment5;
+		internal ScheduleAppointment currentAppointment;
 		private bool flag40;
 		private bool flag41;
 		private bool flag42;
@@ -416,9 +416,9 @@ namespace Janus.Windows.Schedule
 		internal int dayColumnsLeft;
 		internal int firstVisibleColumn;
 		internal int rg;
-		internal bool ld = true;
+		internal bool allDayAreaVisible = true;
 		internal ArrayList slotColumns;
-		internal ImageList pw;
+		internal ImageList internalImageList;
 		internal ScheduleAppointmentCollection rowAppointments;
 		internal ArrayList viewAppointments;
 		internal ArrayList allDayAppointments;
@@ -473,10 +473,10 @@ namespace Janus.Windows.Schedule
 		internal bool layoutPending;
 		internal bool raisingDatesChanged;
 		internal bool readingLayout;
-		internal bool jt;
-		internal bool oc;
+		internal bool singleDateSetsDate;
+		internal bool skipGetNewObject;
 		internal bool printing;
-		internal bool gy;
+		internal bool copyOnControlDrag;
 		internal bool re;
 		internal bool acceptsTab;
 		internal int spareHeight;
@@ -528,8 +528,8 @@ namespace Janus.Windows.Schedule
 		internal bool _allowed = true;
 		internal bool _loading;
 		internal bool _allocationDates;
-		// ShowAllDayArea: whether the day view shows the all-day area (ld).
-		internal bool showAllDayArea { get { return this.ld; } set { this.ld = value; } }
+		// ShowAllDayArea: whether the day view shows the all-day area (allDayAreaVisible).
+		internal bool showAllDayArea { get { return this.allDayAreaVisible; } set { this.allDayAreaVisible = value; } }
 		internal bool showDayNavigation;
 		internal TimeSpan workEndTime = new TimeSpan(17, 0, 0);
 		internal TimeSpan _dayStart;
