@@ -352,27 +352,27 @@ namespace Janus.Windows.TimeLine
 												   bool findNextAvail)
 		{
 			// Check to see if this MonthGridCell is even within our bounds
-			MonthGridCell firstCell = dateCells[0, 0];
+			MonthGridCell cell = dateCells[0, 0];
 			MonthGridCell lastCell = dateCells[5, 6];
-			if (y < firstCell.Bounds.Top || y >= lastCell.Bounds.Bottom)
+			if (y < cell.Bounds.Top || y >= lastCell.Bounds.Bottom)
 				return null;
-			if (x < firstCell.Bounds.Left || x >= lastCell.Bounds.Right)
+			if (x < cell.Bounds.Left || x >= lastCell.Bounds.Right)
 				return null;
 
 			// Change our variables to reflect control value
-			x -= firstCell.Bounds.Left;
-			y -= firstCell.Bounds.Top;
+			x -= cell.Bounds.Left;
+			y -= cell.Bounds.Top;
 
 			// Calculate our row and column location
 			int row = y / sizeCell.Height;
 			int col = x / sizeCell.Width;
 
 			// Get our MonthGridCell
-			firstCell = dateCells[row, col];
+			cell = dateCells[row, col];
 
 			// If this is an empty date or we just want to know
 			// some non empty parent, do so
-			if (firstCell.IsPaintText || !findNextAvail) return firstCell;
+			if (cell.IsPaintText || !findNextAvail) return cell;
 
 			int i = col;
 
@@ -381,9 +381,9 @@ namespace Janus.Windows.TimeLine
 			{
 				// While we didn't get a painted value, move col right
 				// to get the next nth cell
-				while (!firstCell.IsPaintText)
+				while (!cell.IsPaintText)
 				{
-					firstCell = dateCells[row, i];
+					cell = dateCells[row, i];
 					++i;
 				}
 			}
@@ -393,12 +393,12 @@ namespace Janus.Windows.TimeLine
 				do
 				{
 					if (i < 0) { --row; i = 6; }
-					firstCell = dateCells[row, i];
+					cell = dateCells[row, i];
 					--i;
 				}
-				while (!firstCell.IsPaintText);
+				while (!cell.IsPaintText);
 			}
-			return firstCell;
+			return cell;
 		}
 		#endregion
 	}

@@ -126,8 +126,8 @@ namespace Janus.Windows.TimeLine
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
 				TimeLineDataProvider.GetTimeLineItem(dRow);
-				ItemTag jdrh = (ItemTag) dRow.DataHolder.Tag;
-				if (jdrh.item == item) 
+				ItemTag tag = (ItemTag) dRow.DataHolder.Tag;
+				if (tag.item == item) 
 				{
 					return i;
 				}
@@ -327,8 +327,8 @@ namespace Janus.Windows.TimeLine
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
                 TimeLineDataProvider.GetTimeLineItem(dRow);
-                ItemTag jdrh = (ItemTag)dRow.DataHolder.Tag;
-                if (jdrh.item == item)
+                ItemTag tag = (ItemTag)dRow.DataHolder.Tag;
+                if (tag.item == item)
                     return true;
             }
             return false;
@@ -377,8 +377,8 @@ namespace Janus.Windows.TimeLine
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
                 TimeLineDataProvider.GetTimeLineItem(dRow);
-                ItemTag jdrh = (ItemTag)dRow.DataHolder.Tag;
-                ar.Add(jdrh.item);
+                ItemTag tag = (ItemTag)dRow.DataHolder.Tag;
+                ar.Add(tag.item);
             }
             return ar.GetEnumerator();
         }
