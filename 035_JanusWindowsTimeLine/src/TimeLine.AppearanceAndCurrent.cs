@@ -304,7 +304,7 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Assigning the value already held does nothing. A change stores the flag, calls ad() and
+		/// Assigning the value already held does nothing. A change stores the flag, calls UpdateUpdateTimer() and
 		/// repaints the whole control.
 		/// </summary>
 		[Description("Specifies whether the current date-time will be highlighted")]

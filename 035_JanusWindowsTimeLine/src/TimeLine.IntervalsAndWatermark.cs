@@ -854,7 +854,7 @@ namespace Janus.Windows.TimeLine
                         Rectangle editorBounds = TimeLineHelper.ToRectangle(this.editItem.itemBounds);
                         int minLeft = this.GetGroupColumnsRight(this.ClientRectangle.Left);
                         // Overflow on the left is cut from the width and the left edge moved to
-                        // minLeft, and sh is set false. For example, X 120 and width 200 with
+                        // minLeft, and DrawLeftBorder is set false. For example, X 120 and width 200 with
                         // minLeft 141 become X 141 and width 179.
                         if (editorBounds.X < minLeft)
                         {
@@ -863,7 +863,7 @@ namespace Janus.Windows.TimeLine
                             editorBounds.Width -= overflow;
                             editorBounds.X = minLeft;
                         }
-                        // Overflow on the right is cut from the width only, and si is set false.
+                        // Overflow on the right is cut from the width only, and DrawRightBorder is set false.
                         if (editorBounds.Right > this.ClientRectangle.Right)
                         {
                             int overflow = editorBounds.Right - this.ClientRectangle.Right;

@@ -63,7 +63,7 @@ namespace Janus.Windows.TimeLine
                 // is the same offset OnPaint uses for the top of the item clip.
                 int num = (base.GetHeaderHeight() + base.ClientRectangle.Top) + 1;
                 // rowsInvalid is cleared before the rebuild so that OnPaint and EnsureVisible do not call
-                // M again for the same pending change.
+                // BuildLayoutRows again for the same pending change.
                 this.rowsInvalid = false;
                 this.GetRowWithLanesHeights(graphics, this.dataManager.RootRow.Rows, rootRow, num);
                 this.BuildRowList();
@@ -147,7 +147,7 @@ namespace Janus.Windows.TimeLine
 
         private void SaveTimescaleDisplay()
         {
-            // Saves timescaleTiers into appliedTimescaleTiers and calls ResetDisplay on the three timescale objects topTier, middleTier and bottomTier; O
+            // Saves timescaleTiers into appliedTimescaleTiers and calls ResetDisplay on the three timescale objects topTier, middleTier and bottomTier; RestoreTimescaleDisplay
             // undoes both steps with ApplyDisplay.
             this.appliedTimescaleTiers = this.timescaleTiers;
             this.topTier.ResetDisplay();
@@ -555,7 +555,7 @@ namespace Janus.Windows.TimeLine
             {
                 item = TimeLineDataProvider.GetTimeLineItem(dataRow);
                 // The found item is used only if it starts strictly between MinDate and MaxDate;
-                // otherwise the search falls back to the group returned by f().
+                // otherwise the search falls back to the group returned by GetPreviousGroupRow().
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
@@ -963,7 +963,7 @@ namespace Janus.Windows.TimeLine
                 dataRow.EnsureVisible();
                 // rowPosition is item.GetRowIndex() plus item.GetSubRowIndex(). If Value plus LargeChange is less than rowPosition + 1, Value is
                 // moved so that rowPosition is the last position shown; if Value is past rowPosition, Value becomes
-                // rowPosition. For example, l 10, h 5 and rowPosition 20 give e(16).
+                // rowPosition. For example, Value 10, LargeChange 5 and rowPosition 20 give Value 16.
                 int rowPosition = item.GetRowIndex() + item.GetSubRowIndex();
                 if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (rowPosition + 1))
                 {
@@ -1283,7 +1283,7 @@ namespace Janus.Windows.TimeLine
             e.Graphics.Clip = clip;
             format.Dispose();
             this.DrawControlBorder(e.Graphics, base.GetBorderBounds(), this.painter, base.GetBorderStyle());
-            // T releases painter and the other drawing resources once per paint, so S and the next
+            // ReleasePaintingResources releases painter and the other drawing resources once per paint, so GetBorderPen and the next
             // paint create them again.
             this.ReleasePaintingResources();
             // base.OnPaint runs after all custom drawing, so Paint handlers draw on top of the

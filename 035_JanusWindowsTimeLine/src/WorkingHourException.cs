@@ -103,7 +103,7 @@ namespace Janus.Windows.TimeLine
 					collection.InvalidateTimeLine();
 		}
 
-		#region ITimeLineDataMonitor Members
+		#region IHourRangeContainer Members
 
 		TimeLine IHourRangeContainer.TimeLine
 		{
