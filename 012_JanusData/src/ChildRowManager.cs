@@ -11,7 +11,7 @@ namespace Janus.Data
 		DataRow _row;
 		int _index;
 		global::Janus.Data.ChildViewManager _view;
-		global::Janus.Data.JNST _parentRowManager;
+		global::Janus.Data.ChildRowsView _parentRowManager;
 		#endregion
 
 		#region Ctors
@@ -27,7 +27,7 @@ namespace Janus.Data
 		internal DataRow Row
 		{ get { return _row; } }
 
-		internal global::Janus.Data.JNST ParentRowManager
+		internal global::Janus.Data.ChildRowsView ParentRowManager
 		{
 			get { return _parentRowManager; }
 			set { _parentRowManager = value; }

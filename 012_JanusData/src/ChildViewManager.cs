@@ -48,12 +48,12 @@ namespace Janus.Data
 
 		private void ParentTable_TableCleared(object sender, DataTableClearEventArgs e)
 		{
-			List<global::Janus.Data.JNST> dataRowViewMngrList = new List<global::Janus.Data.JNST>();
-			foreach (global::Janus.Data.JNST update in _rowDataViewList.Values)
+			List<global::Janus.Data.ChildRowsView> dataRowViewMngrList = new List<global::Janus.Data.ChildRowsView>();
+			foreach (global::Janus.Data.ChildRowsView update in _rowDataViewList.Values)
 			{
 				dataRowViewMngrList.Add(update);
 			}
-			foreach (global::Janus.Data.JNST update in dataRowViewMngrList)
+			foreach (global::Janus.Data.ChildRowsView update in dataRowViewMngrList)
 			{
 				update.Dispose();
 			}
@@ -64,7 +64,7 @@ namespace Janus.Data
 		{
 			if (_rowDataViewList.ContainsKey(e.Row))
 			{
-				((global::Janus.Data.JNST)_rowDataViewList[e.Row]).Dispose();
+				((global::Janus.Data.ChildRowsView)_rowDataViewList[e.Row]).Dispose();
 			}
 		}
 
@@ -72,7 +72,7 @@ namespace Janus.Data
 		{
 			if (e.Action == DataRowAction.Change)
 			{
-				global::Janus.Data.JNST update = _rowDataViewList[e.Row] as global::Janus.Data.JNST;
+				global::Janus.Data.ChildRowsView update = _rowDataViewList[e.Row] as global::Janus.Data.ChildRowsView;
 				if (update != null)
 				{
 					Update(update);
@@ -103,7 +103,7 @@ namespace Janus.Data
 				_view = null;
 			}
 
-			foreach (global::Janus.Data.JNST parentRow in _rowDataViewList.Values)
+			foreach (global::Janus.Data.ChildRowsView parentRow in _rowDataViewList.Values)
 			{ parentRow.Dispose(); }
 			_rowDataViewList.Clear();
 			_rowDataViewList = null;
@@ -174,7 +174,7 @@ namespace Janus.Data
 			dataRowViewManager.Detach();
 		}
 
-		internal void Update(global::Janus.Data.JNST parentRowManager)
+		internal void Update(global::Janus.Data.ChildRowsView parentRowManager)
 		{
 			DataRow parentRow = parentRowManager.ParentRow.Row;
 			object[] childKeys = new object[_relation.ChildColumns.Length];
@@ -203,7 +203,7 @@ namespace Janus.Data
 			_dataSourceManager.RowManager.SuspendIndex();
 			SyncListChildItemsCache();
 			ArrayList detachedRows = new ArrayList();
-			foreach (global::Janus.Data.JNST parentRow in _rowDataViewList.Values)
+			foreach (global::Janus.Data.ChildRowsView parentRow in _rowDataViewList.Values)
 			{
 				DataRow row = parentRow.ParentRow.Row;
 				if (row.RowState == DataRowState.Detached)
@@ -228,7 +228,7 @@ namespace Janus.Data
 					parentRow.EndLoad();
 				}
 			}
-			foreach (global::Janus.Data.JNST parent in detachedRows)
+			foreach (global::Janus.Data.ChildRowsView parent in detachedRows)
 			{
 				parent.Dispose();
 			}
@@ -282,7 +282,7 @@ namespace Janus.Data
 			{
 				((global::Janus.Data.ChildRowManager)_dataRowViewList[i]).Index = i;
 			}
-			global::Janus.Data.JNST parentRowManager = GetParentRowManager(newChildRow);
+			global::Janus.Data.ChildRowsView parentRowManager = GetParentRowManager(newChildRow);
 			if (parentRowManager != null)
 			{
 				parentRowManager.AddRow(newChildRow);
@@ -296,13 +296,13 @@ namespace Janus.Data
 			_ignoreViewChangedEvents = false;
 		}
 
-		private global::Janus.Data.JNST GetParentRowManager(global::Janus.Data.ChildRowManager childRowManager)
+		private global::Janus.Data.ChildRowsView GetParentRowManager(global::Janus.Data.ChildRowManager childRowManager)
 		{
 			DataRow parentRow = childRowManager.RowView.Row.GetParentRow(_relation);
 			if (parentRow == null)
 				return null;
 			else
-				return (global::Janus.Data.JNST)_rowDataViewList[parentRow];
+				return (global::Janus.Data.ChildRowsView)_rowDataViewList[parentRow];
 		}
 
 		private void SyncForMove(int oldIndex, int newIndex)
@@ -344,23 +344,23 @@ namespace Janus.Data
 				//remove the row and reinsert to place it in the new position
 				row.ParentRowManager.RemoveRow(row);
 			}
-			global::Janus.Data.JNST parentRow = GetParentRowManager(row);
+			global::Janus.Data.ChildRowsView parentRow = GetParentRowManager(row);
 			if (parentRow != null)
 				parentRow.AddRow(row);
 		}
 
-		internal void RemoveParentRowManager(global::Janus.Data.JNST tower)
+		internal void RemoveParentRowManager(global::Janus.Data.ChildRowsView tower)
 		{
 			if (!_disposed && _rowDataViewList.Contains(tower.ParentRowValue))
 				_rowDataViewList.Remove(tower.ParentRowValue);
 		}
 
-		internal global::Janus.Data.JNST GetOrCreateParentRowManager(DataRowView row)
+		internal global::Janus.Data.ChildRowsView GetOrCreateParentRowManager(DataRowView row)
 		{
 			if (_rowDataViewList.ContainsKey(row.Row))
-				return (global::Janus.Data.JNST)_rowDataViewList[row.Row];
+				return (global::Janus.Data.ChildRowsView)_rowDataViewList[row.Row];
 
-			global::Janus.Data.JNST parentRowManager = new global::Janus.Data.JNST(this, row);
+			global::Janus.Data.ChildRowsView parentRowManager = new global::Janus.Data.ChildRowsView(this, row);
 			object[] childKeys = new object[_relation.ChildColumns.Length];
 			for (int i = 0; i < _relation.ParentColumns.Length; i++)
 				childKeys[i] = row[_relation.ParentColumns[i].ColumnName];

@@ -35,7 +35,7 @@ namespace Janus.Data
 			get
 			{
 				object o = GetCurrentRowOfList();
-				JNSQ item = o as JNSQ;
+				SelfReferencingNode item = o as SelfReferencingNode;
 				if(item != null)
 					return item.DataIndex;
 				return listIndex;
@@ -277,7 +277,7 @@ namespace Janus.Data
 			object o = ParentListRow.GetItem(this.listIndex);
 			if(this.TableInterface.HierarchicalMode == HierarchicalMode.SelfReferencing)
 			{
-				JNSQ source = o as JNSQ;
+				SelfReferencingNode source = o as SelfReferencingNode;
 				if(source != null)
 					return source.ChildRows;
 			}
@@ -302,12 +302,12 @@ namespace Janus.Data
 			return null;
 		}
 
-		internal JNSQ ListItem
+		internal SelfReferencingNode ListItem
 		{
 			get
 			{
 				object o = this.GetCurrentRowOfList();
-				return o as JNSQ;
+				return o as SelfReferencingNode;
 			}
 		}
 		#endregion
@@ -321,7 +321,7 @@ namespace Janus.Data
 			get 
 			{
 				object o = this.GetCurrentRowOfList();
-				JNSQ source = o as JNSQ;
+				SelfReferencingNode source = o as SelfReferencingNode;
 				if(source != null)
 					return source.GetListObject();
 				else

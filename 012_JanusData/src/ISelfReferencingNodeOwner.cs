@@ -4,10 +4,10 @@ namespace Janus.Data
     {
         #region Methods
 
-        void AddNode(JNSQ node, bool notify);
-        void RemoveNode(JNSQ node);
-        JNSP SelfReferencingManager { get; }
-        JNSN ChildRows { get; }
+        void AddNode(SelfReferencingNode node, bool notify);
+        void RemoveNode(SelfReferencingNode node);
+        SelfReferencingManager SelfReferencingManager { get; }
+        SelfReferencingNodeCollection ChildRows { get; }
         #endregion
     }
 }

@@ -11,7 +11,7 @@ namespace Janus.Data
 			this.groupCaption = global::a.yb("");
 		}
 
-        internal static JanusCustomGroupRowBase CreateRemainingRowsRow(JNSI source)
+        internal static JanusCustomGroupRowBase CreateRemainingRowsRow(SettingsFactorySource source)
         {
             JanusCustomGroupRowBase result = new JanusCustomGroupRowBase();
             result.showRemainingRows = true;

@@ -47,7 +47,7 @@ namespace Janus.Data
 			set { saveFieldValue = value; }
 		}
 
-		internal void CheckToAdd(IJanusTable dataTable, JNSQ row, int index)
+		internal void CheckToAdd(IJanusTable dataTable, SelfReferencingNode row, int index)
 		{
 			ChangeCache(5);
 			DataRow(row.GetListObject());
@@ -56,7 +56,7 @@ namespace Janus.Data
 				ItemArray(-2);
 			else
 			{
-				JNSQ multi = row.GetListObject() as JNSQ;
+				SelfReferencingNode multi = row.GetListObject() as SelfReferencingNode;
 				if (multi == null)
 					ItemArray(-1);
 				else
@@ -176,7 +176,7 @@ namespace Janus.Data
 					}
 				}
 
-				JNSQ multi = dhr.DataRow as JNSQ;
+				SelfReferencingNode multi = dhr.DataRow as SelfReferencingNode;
 				if (multi != null)
 					Value(multi.DataIndex);
 				else
@@ -445,12 +445,12 @@ namespace Janus.Data
 		internal int IndexOrder = -1;
 		internal int ParentIndexOrder = -1;
 
-		internal void SetIndexOrderPosition(JanusTableBase table, JNSQ node, int position)
+		internal void SetIndexOrderPosition(JanusTableBase table, SelfReferencingNode node, int position)
 		{
 			IndexOrder = position;
 			IDIndex = node.GetID();
 			ParentIDIndex = node.GetParentID();
-			JNSQ parent = node.ParentNode as JNSQ;
+			SelfReferencingNode parent = node.ParentNode as SelfReferencingNode;
 			ParentIndexOrder = parent == null ? -1 : parent.DataIndex;
 		}
 		#endregion

@@ -17,7 +17,7 @@ namespace Janus.Data
     private SelfReferencingAggregationMode _aggregationMode;
     private bool _treatOrphanRowsAsRoot;
 
-    internal static JanusSelfReferencingSettingsBase _Create(Janus.Data.Internal.JNSI ssi, JanusTableBase owner)
+    internal static JanusSelfReferencingSettingsBase _Create(Janus.Data.Internal.SettingsFactorySource ssi, JanusTableBase owner)
     {
       JanusSelfReferencingSettingsBase l = new JanusSelfReferencingSettingsBase(owner);
       return l;

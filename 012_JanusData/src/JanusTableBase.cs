@@ -260,7 +260,7 @@ namespace Janus.Data
 
         protected virtual JanusSelfReferencingSettingsBase CreateSelfReferencingSettings()
         {
-            return JanusSelfReferencingSettingsBase._Create((JNSI)null, this);
+            return JanusSelfReferencingSettingsBase._Create((SettingsFactorySource)null, this);
         }
 
         protected virtual JanusGroupCollectionBase CreateGroupsCollection()

@@ -13,7 +13,7 @@ namespace Janus.Data
 	/// </summary>
 	public class TableListHolderRow : JanusRow
 	{
-		private JNSP _multipleTableWrapper;
+		private SelfReferencingManager _multipleTableWrapper;
 		private BindableList _listSource;
 		private IJanusTable _dataTable;
 
@@ -183,7 +183,7 @@ namespace Janus.Data
 					}
 					else
 					{
-						_multipleTableWrapper = new JNSP(DataSourceManager, Table, value);
+						_multipleTableWrapper = new SelfReferencingManager(DataSourceManager, Table, value);
 						value = new BindableList(_multipleTableWrapper.ChildRows);
 					}
 				}
@@ -361,7 +361,7 @@ namespace Janus.Data
 				object obj = ListSource[i];
 				DataHolderRow row = null;
 
-				JNSQ multi = obj as JNSQ;
+				SelfReferencingNode multi = obj as SelfReferencingNode;
 				if (multi != null)
 					obj = multi.GetListObject();
 				DataRowView drv = obj as DataRowView;
@@ -403,7 +403,7 @@ namespace Janus.Data
 				if (row.LastPosition >= 0)
 				{
 					row.SetListIndex(row.LastPosition);
-					JNSQ obj2 = ListSource[row.LastPosition] as JNSQ;
+					SelfReferencingNode obj2 = ListSource[row.LastPosition] as SelfReferencingNode;
 
 					if (obj2 != null)
 						row.RefreshChildLists();
@@ -482,9 +482,9 @@ namespace Janus.Data
 				newRow.UpdateUnboundValues();
 				newRow.RemoveEmptyUnboundColumns();
 			}
-			if (_listSource.List is JNSN)
+			if (_listSource.List is SelfReferencingNodeCollection)
 			{
-				((JNSN)_listSource.List).NewRow(newRow.DataRow);
+				((SelfReferencingNodeCollection)_listSource.List).NewRow(newRow.DataRow);
 			}
 			else
 			{
@@ -789,7 +789,7 @@ namespace Janus.Data
 		{
 			if (rowCache.multipleCache != null)
 			{
-				_multipleTableWrapper = new JNSP(
+				_multipleTableWrapper = new SelfReferencingManager(
 					DataSourceManager, Table, null);
 				_multipleTableWrapper.Load(
 					rowCache.multipleCache, last);

@@ -2,9 +2,9 @@ namespace Janus.Data.Internal
 {
     public class JanusUnboundDataRow
     {
-        internal JanusDataSourceRow a;
+        internal JanusDataSourceRow row;
         internal JanusDataSourceRow Row
-        { get { return a; } set { a = value; } }
+        { get { return row; } set { row = value; } }
         private object bookmark;
         public JanusUnboundDataRow(object bookmark)
         { this.bookmark = bookmark; }

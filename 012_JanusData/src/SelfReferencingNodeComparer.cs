@@ -5,9 +5,9 @@ using System.Collections;
 
 namespace Janus.Data
 {
-    internal class JNSR : IComparer
+    internal class SelfReferencingNodeComparer : IComparer
     {
-        internal JNSR()
+        internal SelfReferencingNodeComparer()
         {
 
         }
@@ -16,8 +16,8 @@ namespace Janus.Data
 
         int IComparer.Compare(object x, object y)
         {
-            JNSQ t1 = x as JNSQ;
-            JNSQ t2 = y as JNSQ;
+            SelfReferencingNode t1 = x as SelfReferencingNode;
+            SelfReferencingNode t2 = y as SelfReferencingNode;
             if (t1 != null && t2 != null)
                 return t1.DataIndex.CompareTo(t2.DataIndex);
             else

@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace Janus.Data
 {
-    internal class JNSQ : IComparable, IEditableObject, ISelfReferencingNodeOwner
+    internal class SelfReferencingNode : IComparable, IEditableObject, ISelfReferencingNodeOwner
     {
         internal int IndexedRowCache;
         private ISelfReferencingNodeOwner _parentNode;
@@ -12,13 +12,13 @@ namespace Janus.Data
         private object id;
         private object parentID;
 
-        private JNSP _selfReferencingManager;
-        private JNSN _childRows;
+        private SelfReferencingManager _selfReferencingManager;
+        private SelfReferencingNodeCollection _childRows;
         internal bool isEditing;
 
-        internal JNSQ(JNSP selfReferencingManager, int dataRowIndex)
+        internal SelfReferencingNode(SelfReferencingManager selfReferencingManager, int dataRowIndex)
         {
-            _childRows = new JNSN(selfReferencingManager, this);
+            _childRows = new SelfReferencingNodeCollection(selfReferencingManager, this);
             DataRowIndex = dataRowIndex;
             _selfReferencingManager = selfReferencingManager;
         }
@@ -33,7 +33,7 @@ namespace Janus.Data
             get { return this._parentNode; }
         }
 
-        internal JNSN ChildRows
+        internal SelfReferencingNodeCollection ChildRows
         {
             get { return this._childRows; }
         }
@@ -79,7 +79,7 @@ namespace Janus.Data
         int IComparable.CompareTo(object o)
         {
             object val;
-            JNSQ other = o as JNSQ;
+            SelfReferencingNode other = o as SelfReferencingNode;
             if (other != null)
             {
                 val = other.GetID(); 
@@ -144,22 +144,22 @@ namespace Janus.Data
             }
         }
 
-        void ISelfReferencingNodeOwner.AddNode(JNSQ node, bool notify)
+        void ISelfReferencingNodeOwner.AddNode(SelfReferencingNode node, bool notify)
         {
             _childRows.AddItem(node, notify);
         }
 
-        void ISelfReferencingNodeOwner.RemoveNode(JNSQ node)
+        void ISelfReferencingNodeOwner.RemoveNode(SelfReferencingNode node)
         {
             this._childRows.DetachObjectControl(node);
         }
 
-        JNSP ISelfReferencingNodeOwner.SelfReferencingManager
+        SelfReferencingManager ISelfReferencingNodeOwner.SelfReferencingManager
         {
             get { return _selfReferencingManager; }
         }
 
-        JNSN ISelfReferencingNodeOwner.ChildRows
+        SelfReferencingNodeCollection ISelfReferencingNodeOwner.ChildRows
         {
             get 
             { 

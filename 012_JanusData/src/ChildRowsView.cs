@@ -6,7 +6,7 @@ using System.Data;
 
 namespace Janus.Data
 {
-    internal class JNST : IBindingList, ITypedList
+    internal class ChildRowsView : IBindingList, ITypedList
     {
         private DataRowView _parentRow;
         private ArrayList _rows;
@@ -17,7 +17,7 @@ namespace Janus.Data
         private event ListChangedEventHandler _listChanged;
         private bool _firstLoad;
 
-        internal JNST(ChildViewManager manager, DataRowView parentRow)
+        internal ChildRowsView(ChildViewManager manager, DataRowView parentRow)
         {
             this._parentRow = parentRow;
             this._sp = manager;

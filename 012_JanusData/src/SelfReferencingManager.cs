@@ -6,11 +6,11 @@ using System.Data;
 
 namespace Janus.Data
 {
-    internal class JNSP : ISelfReferencingNodeOwner
+    internal class SelfReferencingManager : ISelfReferencingNodeOwner
     {
         private ArrayList _indexOrder;
         private ArrayList _dataRowIndexOrder;
-        private JNSN _childRows;
+        private SelfReferencingNodeCollection _childRows;
         private JanusTableBase _table;
         private BindableList _sourceList;
         private PropertyDescriptor _idProp;
@@ -22,12 +22,12 @@ namespace Janus.Data
 
         private DataSourceManager _dataSourceManager;
 
-        internal JNSP(DataSourceManager dataSourceManager, JanusTableBase table, BindableList sourceList)
+        internal SelfReferencingManager(DataSourceManager dataSourceManager, JanusTableBase table, BindableList sourceList)
         {
             this._dataSourceManager = dataSourceManager;
             this._parentIDPropName = string.Empty;
             this._idPropName = string.Empty;
-            this._childRows = new JNSN(this, null);
+            this._childRows = new SelfReferencingNodeCollection(this, null);
             this._table = table;
             this.SourceList = sourceList;
         }
@@ -47,11 +47,11 @@ namespace Janus.Data
                 this._dataRowIndexOrder = new ArrayList(this._sourceList.Count);
                 this._childRows.Clear();
 
-                JNSQ[] orderedNodes = new JNSQ[this._sourceList.Count];
+                SelfReferencingNode[] orderedNodes = new SelfReferencingNode[this._sourceList.Count];
                 for (int i = 0; i < this._sourceList.Count; i++)
                 {
                     JanusRowCache cache = rows[i];
-                    JNSQ node = new JNSQ(this, i);
+                    SelfReferencingNode node = new SelfReferencingNode(this, i);
                     parentIndexes[cache.DataRowIndex] = node;
                     node.SetID(cache.IDIndex);
                     node.SetParentID(cache.ParentIDIndex);
@@ -69,9 +69,9 @@ namespace Janus.Data
                     JanusRowCache cache = rows[i];
                     int v = cache.ParentIndexOrder;
                     if (v == -1)
-                        ((JNSQ)this._dataRowIndexOrder[i]).SetParentNode(this, false);
+                        ((SelfReferencingNode)this._dataRowIndexOrder[i]).SetParentNode(this, false);
                     else if (v != -2)
-                        ((JNSQ)this._dataRowIndexOrder[i]).SetParentNode((JNSQ)parentIndexes[v], false);
+                        ((SelfReferencingNode)this._dataRowIndexOrder[i]).SetParentNode((SelfReferencingNode)parentIndexes[v], false);
                 }
             }
             else
@@ -164,7 +164,7 @@ namespace Janus.Data
             }
         }
 
-        private void LoadParent(JNSQ node)
+        private void LoadParent(SelfReferencingNode node)
         {
             if (_parentIDPropName.Length > 0 && _idPropName.Length > 0)
             {
@@ -206,7 +206,7 @@ namespace Janus.Data
                         this._indexOrder.Insert(pos, node);
                     }
 
-                    foreach (JNSQ cachedRow in this._dataRowIndexOrder)
+                    foreach (SelfReferencingNode cachedRow in this._dataRowIndexOrder)
                     {
                         if (DataUtility.Compare(this._dataSourceManager.CurrentCulture, cachedRow.GetParentID(), node.GetID(), null, true, true) == 0)
                         {
@@ -224,7 +224,7 @@ namespace Janus.Data
             }
         }
 
-        private bool IsRoot(JNSQ node)
+        private bool IsRoot(SelfReferencingNode node)
         {
             IJanusSelfReferencingSettings savedSettings = ((IJanusTable)this._table).SelfReferencingSettings;
             switch (savedSettings.ParentRootMode)
@@ -249,7 +249,7 @@ namespace Janus.Data
             }
         }
 
-        private void AssignParentNode(JNSQ node, bool notify)
+        private void AssignParentNode(SelfReferencingNode node, bool notify)
         {
             ISelfReferencingNodeOwner pn = null;
 
@@ -261,7 +261,7 @@ namespace Janus.Data
                 int n = this._indexOrder.BinarySearch(node.GetParentID());
                 if (n >= 0)
                 {
-                    JNSQ parent = (JNSQ)this._indexOrder[n];
+                    SelfReferencingNode parent = (SelfReferencingNode)this._indexOrder[n];
                     if (parent != node)
                         pn = parent;
                 }
@@ -284,7 +284,7 @@ namespace Janus.Data
                 int i = 0;
                 foreach (object item in _sourceList.List)
                 {
-                    JNSQ node = new JNSQ(this, i);
+                    SelfReferencingNode node = new SelfReferencingNode(this, i);
                     if (_parentIDField != null)
                     {
                         node.SetParentID(_parentIDField.GetValue(item));
@@ -309,7 +309,7 @@ namespace Janus.Data
                 }
 
                 this._indexOrder.Sort();
-                foreach (JNSQ v in this._dataRowIndexOrder)
+                foreach (SelfReferencingNode v in this._dataRowIndexOrder)
                 {
                     AssignParentNode(v, false);
                 }
@@ -334,7 +334,7 @@ namespace Janus.Data
                 this._sourceList.ListChanged += new ListChangedEventHandler(OnListChanged);
         }
 
-        internal void RowChanged(JNSQ rec, bool forceChange)
+        internal void RowChanged(SelfReferencingNode rec, bool forceChange)
         {
             if (this._sourceList.SupportsChangeNotification == false || forceChange == true)
             {
@@ -342,7 +342,7 @@ namespace Janus.Data
             }
         }
 
-        internal void RowChanged(JNSQ rec)
+        internal void RowChanged(SelfReferencingNode rec)
         {
             if (this._sourceList.SupportsChangeNotification == false)
             {
@@ -418,13 +418,13 @@ namespace Janus.Data
                 if (row.IsNew)
                     return;
             }
-            JNSQ node = new JNSQ(this, newIndex);
+            SelfReferencingNode node = new SelfReferencingNode(this, newIndex);
             this._dataRowIndexOrder.Insert(newIndex, node);
 
             int i;
             for (i = newIndex + 1; i < this._dataRowIndexOrder.Count; i++)
             {
-                ((JNSQ)this._dataRowIndexOrder[i]).DataIndex = i;
+                ((SelfReferencingNode)this._dataRowIndexOrder[i]).DataIndex = i;
             }
 
             LoadParent(node);
@@ -433,7 +433,7 @@ namespace Janus.Data
 
         private void OnListItemChanged(int index)
         {
-            JNSQ node = (JNSQ)this._dataRowIndexOrder[index];
+            SelfReferencingNode node = (SelfReferencingNode)this._dataRowIndexOrder[index];
             if (node.isEditing)
                 return;
             
@@ -446,7 +446,7 @@ namespace Janus.Data
 
         private void OnListItemDeleted(int index)
         {
-            JNSQ node = (JNSQ)this._dataRowIndexOrder[index];
+            SelfReferencingNode node = (SelfReferencingNode)this._dataRowIndexOrder[index];
 
             //Remove node
             this._indexOrder.Remove(node);
@@ -456,7 +456,7 @@ namespace Janus.Data
 
             for (int i = index; i < this._dataRowIndexOrder.Count; i++)
             {
-                ((JNSQ)this._dataRowIndexOrder[i]).DataIndex = i;
+                ((SelfReferencingNode)this._dataRowIndexOrder[i]).DataIndex = i;
             }
         }
 
@@ -465,17 +465,17 @@ namespace Janus.Data
             get { return this._childRows; }
         }
 
-        void ISelfReferencingNodeOwner.AddNode(JNSQ node, bool notify)
+        void ISelfReferencingNodeOwner.AddNode(SelfReferencingNode node, bool notify)
         {
             this._childRows.AddItem(node, notify);
         }
 
-        void ISelfReferencingNodeOwner.RemoveNode(JNSQ node)
+        void ISelfReferencingNodeOwner.RemoveNode(SelfReferencingNode node)
         {
             this._childRows.DetachObjectControl(node);
         }
 
-        JNSP ISelfReferencingNodeOwner.SelfReferencingManager
+        SelfReferencingManager ISelfReferencingNodeOwner.SelfReferencingManager
         {
             get { return this; }
         }
@@ -494,25 +494,25 @@ namespace Janus.Data
             }
         }
 
-        JNSN ISelfReferencingNodeOwner.ChildRows
+        SelfReferencingNodeCollection ISelfReferencingNodeOwner.ChildRows
         {
             get { return this._childRows; }
         }
 
         internal void FillRows(DataSourceManager dataSourceManager, List<JanusRowCache> dataCache, int index)
         {
-            foreach (JNSQ node in this._dataRowIndexOrder)
+            foreach (SelfReferencingNode node in this._dataRowIndexOrder)
             {
                 FillRow(dataSourceManager, dataCache, node, index);
             }
             //Save index and sorting data
-            foreach (JNSQ node in this._dataRowIndexOrder)
+            foreach (SelfReferencingNode node in this._dataRowIndexOrder)
             {
                 IndexRow(dataCache, node);
             }
         }
 
-        private void FillRow(DataSourceManager dataSourceManager, List<JanusRowCache> dataCache, JNSQ node, int index)
+        private void FillRow(DataSourceManager dataSourceManager, List<JanusRowCache> dataCache, SelfReferencingNode node, int index)
         {
             JanusRowCache cache = dataSourceManager.CreateRowCache(null);
             cache.Managed = 5;
@@ -522,7 +522,7 @@ namespace Janus.Data
             dataCache.Add(cache);
         }
 
-        private void IndexRow(List<JanusRowCache> dataCache, JNSQ node)
+        private void IndexRow(List<JanusRowCache> dataCache, SelfReferencingNode node)
         {
             int i;
             JanusRowCache cache = dataCache[node.IndexedRowCache];

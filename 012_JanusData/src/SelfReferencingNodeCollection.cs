@@ -13,16 +13,16 @@ namespace Janus.Data
 	/// A list object used to hold the RowCollection
 	/// </summary>
 	[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1034:NestedTypesShouldNotBeVisible")]
-	internal class JNSN : IBindingList, IList, ICollection, IEnumerable
+	internal class SelfReferencingNodeCollection : IBindingList, IList, ICollection, IEnumerable
 		, ITypedList
 	{
 		private ArrayList _arr;
-		private JNSP _owner;
+		private SelfReferencingManager _owner;
 
-		private JNSQ _parent;
-		private JNSR _comparer;
+		private SelfReferencingNode _parent;
+		private SelfReferencingNodeComparer _comparer;
 
-		internal JNSN(JNSP manager, JNSQ parent)
+		internal SelfReferencingNodeCollection(SelfReferencingManager manager, SelfReferencingNode parent)
 		{
 			this._arr = new ArrayList();
 			_owner = manager;
@@ -40,7 +40,7 @@ namespace Janus.Data
 
 		#endregion
 
-		internal void DetachObjectControl(JNSQ obj)
+		internal void DetachObjectControl(SelfReferencingNode obj)
 		{
 			int index = this._arr.IndexOf(obj);
 			if (index >= 0 && index < this._arr.Count)
@@ -61,7 +61,7 @@ namespace Janus.Data
 			OnListChanged(args);
 		}
 
-		internal void ChangeItem(JNSQ obj)
+		internal void ChangeItem(SelfReferencingNode obj)
 		{
 			int index = this._arr.IndexOf(obj);
 			ListChangedEventArgs args = new ListChangedEventArgs(ListChangedType.ItemChanged, index, -1);
@@ -80,17 +80,17 @@ namespace Janus.Data
 
 		#region Custom Methods
 
-		private JNSR Comparer
+		private SelfReferencingNodeComparer Comparer
 		{
 			get
 			{
 				if (_comparer == null)
-					_comparer = new JNSR();
+					_comparer = new SelfReferencingNodeComparer();
 				return _comparer;
 			}
 		}
 
-		internal void AddItem(JNSQ obj, bool fireInsert)
+		internal void AddItem(SelfReferencingNode obj, bool fireInsert)
 		{
 			int index = this._arr.BinarySearch(obj, Comparer);
 			if (index < 0)
@@ -163,7 +163,7 @@ namespace Janus.Data
 
 		bool System.Collections.IList.Contains(object value)
 		{
-			foreach (JNSQ ctrl in this._arr)
+			foreach (SelfReferencingNode ctrl in this._arr)
 			{
 				if (ctrl.GetListObject() == value)
 					return true;
@@ -175,7 +175,7 @@ namespace Janus.Data
 		{
 			for (int i = 0; i < this._arr.Count; i++)
 			{
-				JNSQ ctrl = (JNSQ)_arr[i];
+				SelfReferencingNode ctrl = (SelfReferencingNode)_arr[i];
 				if (ctrl.GetListObject() == value)
 					return i;
 			}
@@ -208,7 +208,7 @@ namespace Janus.Data
 			int index = ((System.Collections.IList)this).IndexOf(value);
 			if (index >= 0 && index < this._arr.Count)
 			{
-				JNSQ ctrl = (JNSQ)_arr[index];
+				SelfReferencingNode ctrl = (SelfReferencingNode)_arr[index];
 				_owner.RemoveRow(ctrl.DataIndex);
 				return;
 			}
@@ -219,7 +219,7 @@ namespace Janus.Data
 		{
 			if (index >= 0 && index < this._arr.Count)
 			{
-				JNSQ ctrl = (JNSQ)_arr[index];
+				SelfReferencingNode ctrl = (SelfReferencingNode)_arr[index];
 				_owner.RemoveRow(ctrl.DataIndex);
 				return;
 			}

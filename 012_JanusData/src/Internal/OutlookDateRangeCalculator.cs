@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace Janus.Data.Internal
 {
-    internal class JNSL
+    internal class OutlookDateRangeCalculator
     {
         internal enum DateRangeType
         {
@@ -59,7 +59,7 @@ namespace Janus.Data.Internal
         private RangeEntry[] ranges;
         private DataSourceManager dataSourceManager;
         private DateTime today;
-        internal JNSL(DataSourceManager manager)
+        internal OutlookDateRangeCalculator(DataSourceManager manager)
         {
             dataSourceManager = manager;
             today = System.DateTime.Today;
@@ -156,7 +156,7 @@ namespace Janus.Data.Internal
             end.AddDays(1);
             ranges[22] = new RangeEntry(end, end, DateRangeType.GreaterThanMaximum, GetRangeName(OutlookDateRange.BeyondNextMonth));
         }
-        internal OutlookDateRange zo(object value)
+        internal OutlookDateRange GetDateRange(object value)
         {
             for (int i = 0; i < ranges.Length; i++)
             {
@@ -179,7 +179,7 @@ namespace Janus.Data.Internal
         { return new DateTime(date.Year, date.Month, 1); }
         private static DateTime GetMonthEnd(Calendar calendar, DateTime date)
         { return new DateTime(date.Year, date.Month, calendar.GetDaysInMonth(date.Year, date.Month)); }
-        internal string b(OutlookDateRange range)
+        internal string GetRangeText(OutlookDateRange range)
         {
             int index = (int)range;
             return ranges[index].Name;
