@@ -32,7 +32,7 @@ namespace Janus.Windows.ExplorerBar
 	    /// </summary>
 	    protected override void OnRightToLeftChanged(EventArgs e)
 		{
-		    foreach (ExplorerBarGroup group in this.lh) {
+		    foreach (ExplorerBarGroup group in this.groups) {
 		        group.c(Rectangle.Empty);
 		    }
 		    this.AdjustSize();
@@ -50,7 +50,7 @@ namespace Janus.Windows.ExplorerBar
 				this.Invalidate();
 			else if (this.nd && this.ShowFocusRectangle && this.Groups.Count > 0)
 			{
-				this.ActiveGroup = this.lh[0];
+				this.ActiveGroup = this.groups[0];
 				this.Invalidate();
 			}
 			this.nd = true;
@@ -85,7 +85,7 @@ namespace Janus.Windows.ExplorerBar
 		}
 		/// <summary>
 		/// Looks up the form again only when one can already be found. The getter calls FindForm
-		/// itself whenever mf is null.
+		/// itself whenever parentForm is null.
 		/// </summary>
 		protected override void OnParentVisibleChanged(EventArgs e)
 		{
@@ -112,7 +112,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			get
 			{
-				if (mf == null)
+				if (parentForm == null)
 				{
 					UIPermission up = new UIPermission(UIPermissionWindow.AllWindows);
 					up.Assert();
@@ -126,20 +126,20 @@ namespace Janus.Windows.ExplorerBar
 					}
 				}
 				else
-					return mf;
+					return parentForm;
 			}
 			set
 			{
 				// Assigning the same form again does nothing, so handlers and the message filter
 				// are never added twice. Activated and Deactivate share one handler, because
 				// either change calls for a repaint of the active group.
-				if (mf != value)
+				if (parentForm != value)
 				{
 
-					if (mf != null)
+					if (parentForm != null)
 					{
-						mf.Activated -= FormListening_Activated;
-						mf.Deactivate -= FormListening_Activated;
+						parentForm.Activated -= FormListening_Activated;
+						parentForm.Deactivate -= FormListening_Activated;
 						SecurityPermission sp = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 						sp.Assert();
 						try
@@ -154,11 +154,11 @@ namespace Janus.Windows.ExplorerBar
 							SecurityPermission.RevertAssert();
 						}
 					}
-					mf = value;
-					if (mf != null)
+					parentForm = value;
+					if (parentForm != null)
 					{
-						mf.Activated += FormListening_Activated;
-						mf.Deactivate += FormListening_Activated;
+						parentForm.Activated += FormListening_Activated;
+						parentForm.Deactivate += FormListening_Activated;
 					    SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 						sp1.Assert();
 						try
@@ -264,10 +264,10 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         void AdjustSizeColumns(Graphics g, int width)
 		{
-			int columns = this.mi;
+			int columns = this.columns;
 
 			int descColumns = 0;
-		    foreach (ExplorerBarGroup group1 in this.lh) {
+		    foreach (ExplorerBarGroup group1 in this.groups) {
 		        if (group1.Visible)
 		            descColumns += group1.ColumnSpan;
 		    }
@@ -277,14 +277,14 @@ namespace Janus.Windows.ExplorerBar
 		    if (descColumns < columns) columns = descColumns;
 			if (columns == 0) columns = 1;
 
-			int gapWidth = this.lw; // horisontal gap width
+			int gapWidth = this.columnSeparation; // horisontal gap width
 			// Example: width 502, 3 columns, gap 10 gives (502 - 20) / 3 = 160 per column, and
 			// colDiff = 502 - 20 - 480 = 2. The leftover 2 pixels are added to a group's width
 			// when it starts in the last column.
 			int widthPerColumn = ((width - (columns - 1) * gapWidth) / columns);
 			if (widthPerColumn < 0) widthPerColumn = 0;
-			ExplorerBarFormatStyle standarGstyle = new ExplorerBarFormatStyle(ke);
-			ExplorerBarFormatStyle itemsGstyle = new ExplorerBarFormatStyle(kg);
+			ExplorerBarFormatStyle standarGstyle = new ExplorerBarFormatStyle(groupsFormatStyle);
+			ExplorerBarFormatStyle itemsGstyle = new ExplorerBarFormatStyle(itemsFormatStyle);
 
 		    this.me = false;
 
@@ -301,7 +301,7 @@ namespace Janus.Windows.ExplorerBar
             int colDiff = width - (columns - 1) * gapWidth - (widthPerColumn * columns);
             int colSpan = 1;
             int colWidth = widthPerColumn;
-	        foreach (ExplorerBarGroup group in this.lh) {
+	        foreach (ExplorerBarGroup group in this.groups) {
 	            {
 	                colWidth = widthPerColumn;
 	                if (group.Visible) {
@@ -665,7 +665,7 @@ namespace Janus.Windows.ExplorerBar
 
 			// Any value of Columns other than 1 hands the layout to AdjustSizeColumns, provided
 			// groups exist. That path returns early and skips jx.BringToFront.
-			if (this.mi != 1 && this.lh.Count > 0)
+			if (this.columns != 1 && this.groups.Count > 0)
 			{
 				this.AdjustSizeColumns(g, width);
 				mh = false;
@@ -677,12 +677,12 @@ namespace Janus.Windows.ExplorerBar
 			int itemYEndIndent = 0;
 			// The cascade starts from the base group and item styles. Every derived style is
 			// released with th once it has been used.
-			ExplorerBarFormatStyle standarGstyle = new ExplorerBarFormatStyle(km.FormatStyle);
-			ExplorerBarFormatStyle itemsGstyle = new ExplorerBarFormatStyle(kl.FormatStyle);
+			ExplorerBarFormatStyle standarGstyle = new ExplorerBarFormatStyle(itemCustomGroupStateStyles.FormatStyle);
+			ExplorerBarFormatStyle itemsGstyle = new ExplorerBarFormatStyle(itemStateStyles.FormatStyle);
 
 		    bool added = false;
 
-			foreach (ExplorerBarGroup group in lh)
+			foreach (ExplorerBarGroup group in groups)
 			{
 				if (group.Visible)
 				{
@@ -925,14 +925,14 @@ namespace Janus.Windows.ExplorerBar
         [DefaultValue(1)]
         [Description("Indicates the number of groups displayed horizontally across the ExplorerBar control.")]
         public int Columns {
-            get { return mi; }
+            get { return columns; }
             set {
-                if (mi != value) {
+                if (columns != value) {
                     if (value < 1) {
                         throw new InvalidOperationException();
                     }
                     else {
-                        mi = value;
+                        columns = value;
                         this.AdjustSize();
                     }
                 }
@@ -957,7 +957,7 @@ namespace Janus.Windows.ExplorerBar
 		[DefaultValue(VerticalScrollBar.Automatic)]
 		[Category("Behavior")]
 		[Description("Specifies when the vertical scroll bar will be visible.")]
-		public VerticalScrollBar VerticalScrollBar {get {return mk;} set { if (!Enum.IsDefined(typeof(VerticalScrollBar), value)) throw new InvalidEnumArgumentException();
-			if (mk != value) { mk = value; if (value == VerticalScrollBar.Never) ml = 0; this.AdjustSize();} } }
+		public VerticalScrollBar VerticalScrollBar {get {return verticalScrollBar;} set { if (!Enum.IsDefined(typeof(VerticalScrollBar), value)) throw new InvalidEnumArgumentException();
+			if (verticalScrollBar != value) { verticalScrollBar = value; if (value == VerticalScrollBar.Never) ml = 0; this.AdjustSize();} } }
 	}
 }

@@ -61,14 +61,14 @@ namespace Janus.Windows.ExplorerBar
             }
         }
         /// <summary>
-        /// Builds the control-wide style. The style first receives nn, F() and G(), and only if
+        /// Builds the control-wide style. The style first receives alpha, F() and G(), and only if
         /// that leaves BackColor empty is the effective back colour filled in. ForeColor is always
         /// overwritten with the effective fore colour, whatever a set.
         /// </summary>
         private ExplorerBarFormatStyle CreateControlFormatStyle()
         {
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle();
-            style.a(nn, F(), G());
+            style.a(alpha, F(), G());
             if (style.BackColor.IsEmpty)
                 style.BackColor = this.GetEffectiveBackColor();
             style.ForeColor = this.GetEffectiveForeColor();
@@ -133,8 +133,8 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// Clears lb and passes the visual style, Office 2007 scheme and custom colour to jr. It
-        /// then rebuilds jw from those same three values and hands kd and the stored format styles
-        /// to a. kl has all five of its states passed, while km and kn have only their normal and
+        /// then rebuilds jw from those same three values and hands backgroundItemStyle and the stored format styles
+        /// to a. itemStateStyles has all five of its states passed, while itemCustomGroupStateStyles and itemSubItemStateStyles have only their normal and
         /// disabled styles passed.
         /// </summary>
         private void RefreshVisualStyle()
@@ -149,16 +149,16 @@ namespace Janus.Windows.ExplorerBar
                 jr.a(Office2007CustomColor);
             }
             jw = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
-            a(kd);
-            a(km.FormatStyle);
-            a(km.DisabledFormatStyle);
-            a(kl.FormatStyle);
-            a(kl.HotFormatStyle);
-            a(kl.SelectedFormatStyle);
-            a(kl.PressedFormatStyle);
-            a(kl.DisabledFormatStyle);
-            a(kn.FormatStyle);
-            a(kn.DisabledFormatStyle);
+            a(backgroundItemStyle);
+            a(itemCustomGroupStateStyles.FormatStyle);
+            a(itemCustomGroupStateStyles.DisabledFormatStyle);
+            a(itemStateStyles.FormatStyle);
+            a(itemStateStyles.HotFormatStyle);
+            a(itemStateStyles.SelectedFormatStyle);
+            a(itemStateStyles.PressedFormatStyle);
+            a(itemStateStyles.DisabledFormatStyle);
+            a(itemSubItemStateStyles.FormatStyle);
+            a(itemSubItemStateStyles.DisabledFormatStyle);
         }
         /// <summary>
         /// When ll is false, a(graphics) runs before any group, so whatever it draws lies
@@ -173,7 +173,7 @@ namespace Janus.Windows.ExplorerBar
             PaintGroups(graphics, clipRectangle);
         }
         /// <summary>
-        /// Layers styles from general to specific. The copy of kl's items style is merged with the
+        /// Layers styles from general to specific. The copy of itemStateStyles's items style is merged with the
         /// group's items style, and then with the item's own style when an item is given. Each
         /// merge goes through a on the previous result, and C() runs before any of it.
         /// </summary>
@@ -181,7 +181,7 @@ namespace Janus.Windows.ExplorerBar
         {
             this.C();
             bool themedItems = this.a(ThemedArea.Items);
-            ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.kl.FormatStyle);
+            ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.itemStateStyles.FormatStyle);
             style = style.a(group.ItemsStateStyles.FormatStyle);
             if (item != null)
             {
@@ -197,7 +197,7 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// VS2005 item areas never get a border, whatever the group says. Otherwise Default defers
-        /// to mr, True shows the border and False hides it. For example, a group with
+        /// to showGroupBorder, True shows the border and False hides it. For example, a group with
         /// ShowGroupBorder True under VS2005 still returns false.
         /// </summary>
         internal bool ShowsGroupBorder(ExplorerBarGroup group)
@@ -208,7 +208,7 @@ namespace Janus.Windows.ExplorerBar
                 return false;
             }
             if (group.ShowGroupBorder == TriState.Empty)
-                return this.mr;
+                return this.showGroupBorder;
             if (group.ShowGroupBorder == TriState.True)
                 return true;
             return false;
@@ -261,7 +261,7 @@ namespace Janus.Windows.ExplorerBar
             return style;
         }
         /// <summary>
-        /// Special groups start from a copy of kn and all others from km. The group's own state
+        /// Special groups start from a copy of itemSubItemStateStyles and all others from itemCustomGroupStateStyles. The group's own state
         /// styles are then merged on top.
         /// </summary>
         private ExplorerBarFormatStyle GetGroupHeaderFormatStyle(ExplorerBarGroup group)
@@ -269,11 +269,11 @@ namespace Janus.Windows.ExplorerBar
             ExplorerBarStateStyles styles;
             if (group.SpecialGroup)
             {
-                styles = new ExplorerBarStateStyles(this.kn);
+                styles = new ExplorerBarStateStyles(this.itemSubItemStateStyles);
             }
             else
             {
-                styles = new ExplorerBarStateStyles(this.km);
+                styles = new ExplorerBarStateStyles(this.itemCustomGroupStateStyles);
             }
             styles = styles.a(group.StateStyles);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(styles.FormatStyle);
@@ -314,9 +314,9 @@ namespace Janus.Windows.ExplorerBar
             {
                 mn = new JNSQ();
             }
-            // Groups are painted in lh order, and hidden groups are skipped entirely, border
+            // Groups are painted in groups order, and hidden groups are skipped entirely, border
             // included.
-            foreach (ExplorerBarGroup @group in this.lh)
+            foreach (ExplorerBarGroup @group in this.groups)
             {
                 if (@group.Visible)
                 {
@@ -392,7 +392,7 @@ namespace Janus.Windows.ExplorerBar
                         {
                             // The control's items styles are copied and then merged with the
                             // group's items styles, as in ApplyContainerFormatStyle.
-                            ExplorerBarStateStyles itemsStyles = new ExplorerBarStateStyles(kl);                            
+                            ExplorerBarStateStyles itemsStyles = new ExplorerBarStateStyles(itemStateStyles);                            
                             itemsStyles = itemsStyles.a(@group.ItemsStateStyles);
                             handled = false;
                             if (ownerDrawItems)
@@ -520,23 +520,23 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (!group.Enabled || !Enabled)
                         {
-                            // An empty key, or one that lr does not hold, is skipped rather than
+                            // An empty key, or one that images does not hold, is skipped rather than
                             // treated as an error.
-                            if (group.DisabledImageKey.Length > 0 && lr.Images.ContainsKey(group.DisabledImageKey))
+                            if (group.DisabledImageKey.Length > 0 && images.Images.ContainsKey(group.DisabledImageKey))
                             {
-                                return lr.Images.IndexOfKey(group.DisabledImageKey);
+                                return images.Images.IndexOfKey(group.DisabledImageKey);
                             }
                         }
                         else if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
                         {
-                            if (group.FocusImageKey.Length > 0 && lr.Images.ContainsKey(group.FocusImageKey))
+                            if (group.FocusImageKey.Length > 0 && images.Images.ContainsKey(group.FocusImageKey))
                             {
-                                return lr.Images.IndexOfKey(group.FocusImageKey);
+                                return images.Images.IndexOfKey(group.FocusImageKey);
                             }
                         }
-                        if (group.ImageKey.Length > 0 && lr.Images.ContainsKey(group.ImageKey))
+                        if (group.ImageKey.Length > 0 && images.Images.ContainsKey(group.ImageKey))
                         {
-                            return lr.Images.IndexOfKey(group.ImageKey);
+                            return images.Images.IndexOfKey(group.ImageKey);
                         }
                     }
                 }
@@ -549,8 +549,8 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// Follows the same state order as the key lookup but by index, with each index checked
-        /// against lr's image count. It then falls back to the control-wide key mw and then the
-        /// index mv. For example, with 5 images, a disabled group with DisabledImageIndex 7 is out
+        /// against images's image count. It then falls back to the control-wide key defaultGroupImageKey and then the
+        /// index defaultGroupImageIndex. For example, with 5 images, a disabled group with DisabledImageIndex 7 is out
         /// of range, so an ImageIndex of 2 is returned.
         /// </summary>
         private int GetGroupImageIndex(ExplorerBarGroup group)
@@ -559,33 +559,33 @@ namespace Janus.Windows.ExplorerBar
             {
                 try
                 {
-                    if (lr != null)
+                    if (images != null)
                     {
                         if (!group.Enabled || !Enabled)
                         {
-                            if (group.DisabledImageIndex >= 0 && group.DisabledImageIndex < lr.Images.Count)
+                            if (group.DisabledImageIndex >= 0 && group.DisabledImageIndex < images.Images.Count)
                             {
                                 return group.DisabledImageIndex;
                             }
                         }
                         else if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
                         {
-                            if (group.FocusImageIndex >= 0 && group.FocusImageIndex < lr.Images.Count)
+                            if (group.FocusImageIndex >= 0 && group.FocusImageIndex < images.Images.Count)
                             {
                                 return group.FocusImageIndex;
                             }
                         }
-                        if (group.ImageIndex >= 0 && group.ImageIndex < lr.Images.Count)
+                        if (group.ImageIndex >= 0 && group.ImageIndex < images.Images.Count)
                         {
                             return group.ImageIndex;
                         }
-                        if (mw.Length > 0 && lr.Images.ContainsKey(mw))
+                        if (defaultGroupImageKey.Length > 0 && images.Images.ContainsKey(defaultGroupImageKey))
                         {
-                            return lr.Images.IndexOfKey(mw);
+                            return images.Images.IndexOfKey(defaultGroupImageKey);
                         }
-                        if (mv >= 0 && mv < lr.Images.Count)
+                        if (defaultGroupImageIndex >= 0 && defaultGroupImageIndex < images.Images.Count)
                         {
-                            return mv;
+                            return defaultGroupImageIndex;
                         }
                     }
                 }
@@ -608,7 +608,7 @@ namespace Janus.Windows.ExplorerBar
             }
             try
             {
-                if (lr != null)
+                if (images != null)
                 {
                     // Keys are tried before indexes, and a -1 from the key lookup triggers the
                     // index lookup.
@@ -617,11 +617,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         index = this.GetGroupImageIndex(group);
                     }
-                    // The index is range-checked again before lr is read; any exception from the
+                    // The index is range-checked again before images is read; any exception from the
                     // lookups yields null.
-                    if (index >= 0 && index < lr.Images.Count)
+                    if (index >= 0 && index < images.Images.Count)
                     {
-                        return lr.Images[index];
+                        return images.Images[index];
                     }
                 }
             }
@@ -836,38 +836,38 @@ namespace Janus.Windows.ExplorerBar
             // Only expandable groups whose b() is not empty get a button.
             if (group.Expandable && group.b() != Rectangle.Empty)
             {
-                // An image from lr replaces all other drawing. Expanded groups look for
+                // An image from images replaces all other drawing. Expanded groups look for
                 // ExpandButtonImageKey and then ExpandButtonImageIndex; collapsed groups look for
                 // CollapsedButtonImageKey and then CollapsedButtonImageIndex.
                 Image customImage = null;
                 if (expanded)
                 {
-                    if (this.lr != null)
+                    if (this.images != null)
                     {
-                        if (group.ExpandButtonImageKey.Length > 0 && this.lr.Images.ContainsKey(group.ExpandButtonImageKey))
+                        if (group.ExpandButtonImageKey.Length > 0 && this.images.Images.ContainsKey(group.ExpandButtonImageKey))
                         {
-                            customImage = this.lr.Images[group.ExpandButtonImageKey];
+                            customImage = this.images.Images[group.ExpandButtonImageKey];
                         }
                         else
                         {
-                            if (group.ExpandButtonImageIndex >= 0 && group.ExpandButtonImageIndex < this.lr.Images.Count)
+                            if (group.ExpandButtonImageIndex >= 0 && group.ExpandButtonImageIndex < this.images.Images.Count)
                             {
-                                customImage = this.lr.Images[group.ExpandButtonImageIndex];
+                                customImage = this.images.Images[group.ExpandButtonImageIndex];
                             }
                         }
                     }
                 }
-                else if (this.lr != null)
+                else if (this.images != null)
                 {
-                    if (group.CollapsedButtonImageKey.Length > 0 && this.lr.Images.ContainsKey(group.CollapsedButtonImageKey))
+                    if (group.CollapsedButtonImageKey.Length > 0 && this.images.Images.ContainsKey(group.CollapsedButtonImageKey))
                     {
-                        customImage = this.lr.Images[group.CollapsedButtonImageKey];
+                        customImage = this.images.Images[group.CollapsedButtonImageKey];
                     }
                     else
                     {
-                        if (group.CollapsedButtonImageIndex >= 0 && group.CollapsedButtonImageIndex < this.lr.Images.Count)
+                        if (group.CollapsedButtonImageIndex >= 0 && group.CollapsedButtonImageIndex < this.images.Images.Count)
                         {
-                            customImage = this.lr.Images[group.CollapsedButtonImageIndex];
+                            customImage = this.images.Images[group.CollapsedButtonImageIndex];
                         }
                     }
                 }
@@ -1108,7 +1108,7 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mm;
+                return this.backgroundThemeStyle;
             }
             // None is rejected with ArgumentException. Setting the current value does nothing, and
             // a new value repaints the control together with its child controls.
@@ -1118,9 +1118,9 @@ namespace Janus.Windows.ExplorerBar
                 {
                     throw new ArgumentException();
                 }
-                if (mm != value)
+                if (backgroundThemeStyle != value)
                 {
-                    this.mm = value;
+                    this.backgroundThemeStyle = value;
                     this.Invalidate(true);
                 }
             }
@@ -1161,7 +1161,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 radius = 4;
             }
-            HeaderRoundCorners corners = this.kv;
+            HeaderRoundCorners corners = this.groupHeaderRoundCorners;
             if (corners == HeaderRoundCorners.UseDefault)
             {
                 if (visualStyle == VisualStyle.Office2003)

@@ -30,7 +30,7 @@ namespace Janus.Windows.ExplorerBar
         #region Properties
 
         /// <summary>
-        /// The value is only stored in my. Nothing is invalidated, so a change shows up at the next
+        /// The value is only stored in hotArea. Nothing is invalidated, so a change shows up at the next
         /// paint.
         /// </summary>
         [DefaultValue(OwnerDrawnArea.None), Category("Behavior"), TypeConverter(typeof(FlagsEnumConverter)), Editor(typeof(FlagsEnumEditor), typeof(UITypeEditor)), Description("Gets or sets a value specifying which area of a ExplorerBar control needs to be drawn manually.")]
@@ -38,11 +38,11 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return my;
+                return hotArea;
             }
             set
             {
-                my = value;
+                hotArea = value;
             }
         }
 
@@ -50,7 +50,7 @@ namespace Janus.Windows.ExplorerBar
         public ThemedArea ThemedAreas
         {
             // When i() returns an object, its UseThemes flag decides between All and None and the
-            // stored mz is ignored. In that case a value assigned through the setter does not read
+            // stored themedAreas is ignored. In that case a value assigned through the setter does not read
             // back.
             get
             {
@@ -64,16 +64,16 @@ namespace Janus.Windows.ExplorerBar
                     return ThemedArea.None;
                 }
 
-                return this.mz;
+                return this.themedAreas;
             }
             set
             {
                 // The scroll bar check below reads the ThemedAreas getter, not the new value. So
                 // while i() is non-null, the scroll bar follows UseThemes rather than the value
                 // just assigned.
-                if (this.mz != value)
+                if (this.themedAreas != value)
                 {
-                    this.mz = value;
+                    this.themedAreas = value;
 
                     // We need to initialize the scrolling process, so we show the ScrollBar.
                     if ((ThemedAreas & ThemedArea.ScrollBar) != ThemedArea.None)
@@ -97,7 +97,7 @@ namespace Janus.Windows.ExplorerBar
         {
             // This checks the raw field rather than the getter, so it matches ResetThemedAreas and
             // makes All the effective default for designer serialization.
-            return !(this.mz == ThemedArea.All);
+            return !(this.themedAreas == ThemedArea.All);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -131,13 +131,13 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return nf;
+                return activeItem;
             }
             set
             {
                 // Reassigning the same item does nothing, so SelectedItem and the repaint are
                 // skipped.
-                if (nf == value)
+                if (activeItem == value)
                 {
                     return;
                 }
@@ -149,9 +149,9 @@ namespace Janus.Windows.ExplorerBar
                     return;
                 }
 
-                nf = value;
+                activeItem = value;
 
-                if (nf != null)
+                if (activeItem != null)
                 {
                     // Container items and an already focused control skip the HelperFunctions.a(this) call,
                     // which is the same call OnMouseDown makes when kx is set.
@@ -162,7 +162,7 @@ namespace Janus.Windows.ExplorerBar
 
                     // Setting an item clears the explicit group, so ActiveGroup falls back to the
                     // item's own group.
-                    ng = null;
+                    activeGroup = null;
                 }
 
                 // SelectedItem is kept in step with the active item, including when it is cleared
@@ -179,21 +179,21 @@ namespace Janus.Windows.ExplorerBar
             {
                 // An explicitly activated group wins. Otherwise the active item's group is
                 // reported, and null when neither exists.
-                if (ng != null)
+                if (activeGroup != null)
                 {
-                    return ng;
+                    return activeGroup;
                 }
 
-                if (nf != null)
+                if (activeItem != null)
                 {
-                    return nf.Group;
+                    return activeItem.Group;
                 }
 
                 return null;
             }
             set
             {
-                if (ng == value)
+                if (activeGroup == value)
                 {
                     return;
                 }
@@ -205,13 +205,13 @@ namespace Janus.Windows.ExplorerBar
                     return;
                 }
 
-                ng = value;
+                activeGroup = value;
 
                 // A group and an item are never active at the same time. Activating a group drops
-                // the item, but setting null clears only ng and leaves nf in place.
-                if (ng != null)
+                // the item, but setting null clears only activeGroup and leaves activeItem in place.
+                if (activeGroup != null)
                 {
-                    nf = null;
+                    activeItem = null;
                 }
 
                 this.Invalidate();
@@ -229,7 +229,7 @@ namespace Janus.Windows.ExplorerBar
         private void a(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
         {
             JNSN textFormat = new JNSN(UseCompatibleTextRendering == false);
-            textFormat.c(mb);
+            textFormat.c(useMnemonic);
 
             // Shrinks one pixel on each side horizontally. Example: bounds (0,0,200,24) becomes
             // X=1, Width=198, and the text then starts at X=3 with Width=196.
@@ -273,11 +273,11 @@ namespace Janus.Windows.ExplorerBar
             Alignment textAlignment = this.AdjustAlignmentForRightToLeft(item.TextAlignment);
             Alignment imageAlignment = this.AdjustAlignmentForRightToLeft(item.ImageAlignment);
 
-            // An undefined foreground theme style falls back to the control-wide mx. The change is
+            // An undefined foreground theme style falls back to the control-wide foregroundThemeStyle. The change is
             // written into the caller's style object.
             if (formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.Empty)
             {
-                formatStyle.ForegroundThemeStyle = mx;
+                formatStyle.ForegroundThemeStyle = foregroundThemeStyle;
             }
 
             if (item.ItemType == ItemType.LinkButton)
@@ -372,9 +372,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                 }
             }
-            else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == kl.FormatStyle.dd)
+            else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == itemStateStyles.FormatStyle.dd)
             {
-                // Description items whose fore color still equals kl.FormatStyle.dd get the
+                // Description items whose fore color still equals itemStateStyles.FormatStyle.dd get the
                 // control text colour, taken from i() when that object exists.
                 System.Drawing.Color descriptionColor = System.Drawing.SystemColors.ControlText;
 
@@ -453,7 +453,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     if (enabled)
                     {
-                        // The index comes from f(), with e() as the fallback. The image list lr is
+                        // The index comes from f(), with e() as the fallback. The image list images is
                         // used only when the index is in range and its ImageSize equals the target
                         // size exactly. Otherwise the image is scaled into imageBounds with
                         // DrawImage.
@@ -464,9 +464,9 @@ namespace Janus.Windows.ExplorerBar
                             imageIndex = GetItemImageIndex(item);
                         }
 
-                        if (imageIndex >= 0 && this.lr != null && imageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
+                        if (imageIndex >= 0 && this.images != null && imageIndex < this.images.Images.Count && this.images.ImageSize == imageBounds.Size)
                         {
-                            this.lr.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, imageIndex);
+                            this.images.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, imageIndex);
                         }
                         else
                         {
@@ -554,7 +554,7 @@ namespace Janus.Windows.ExplorerBar
                             // the control contains focus, and only when both ShowFocusRectangle
                             // and kt are set. Its width is the measured text width, limited to the
                             // item's width.
-                            if (this.ShowFocusRectangle && this.ContainsFocus && item == nf && this.kt)
+                            if (this.ShowFocusRectangle && this.ContainsFocus && item == activeItem && this.kt)
                             {
                                 System.Drawing.Color focusColor = System.Drawing.SystemColors.ControlText;
 
@@ -680,9 +680,9 @@ namespace Janus.Windows.ExplorerBar
 
         /// <summary>
         /// Resolves the style for an area. Each a(...) call on a style returns a combined style
-        /// that replaces the variable. Headers start from kf for special groups and ke for others,
+        /// that replaces the variable. Headers start from specialFormatStyle for special groups and groupsFormatStyle for others,
         /// then add the group's state style. For hovered or pressed headers (Focus or
-        /// SelectedFocus) of enabled groups, kk or kj is added on top.
+        /// SelectedFocus) of enabled groups, hoverSpecialGroupFormatStyle or hoverFormatStyle is added on top.
         /// </summary>
         private ExplorerBarFormatStyle a(ExplorerArea area, object target)
         {
@@ -693,11 +693,11 @@ namespace Janus.Windows.ExplorerBar
 
                 if (group.SpecialGroup == true)
                 {
-                    baseStyle = new ExplorerBarFormatStyle(this.kf);
+                    baseStyle = new ExplorerBarFormatStyle(this.specialFormatStyle);
                 }
                 else
                 {
-                    baseStyle = new ExplorerBarFormatStyle(this.ke);
+                    baseStyle = new ExplorerBarFormatStyle(this.groupsFormatStyle);
                 }
 
                 ExplorerBarFormatStyle headerStyle = baseStyle.a(group.StateStyles.FormatStyle);
@@ -709,11 +709,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (group.SpecialGroup == true)
                         {
-                            headerStyle = headerStyle.a(this.kk);
+                            headerStyle = headerStyle.a(this.hoverSpecialGroupFormatStyle);
                         }
                         else
                         {
-                            headerStyle = headerStyle.a(this.kj);
+                            headerStyle = headerStyle.a(this.hoverFormatStyle);
                         }
                     }
                 }
@@ -738,10 +738,10 @@ namespace Janus.Windows.ExplorerBar
                     group = (ExplorerBarGroup)target;
                 }
 
-                // Non-header areas start from kg and add the group's item styles. Items then add
-                // their own style, and ki is added while they are hovered or pressed and fully
+                // Non-header areas start from itemsFormatStyle and add the group's item styles. Items then add
+                // their own style, and hoverItemStyle is added while they are hovered or pressed and fully
                 // enabled.
-                ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(this.kg);
+                ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(this.itemsFormatStyle);
                 itemsStyle = itemsStyle.a(group.ItemsStateStyles.FormatStyle);
 
                 if (area == ExplorerArea.Items)
@@ -755,7 +755,7 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (itemEnabled)
                         {
-                            itemsStyle = itemsStyle.a(this.ki);
+                            itemsStyle = itemsStyle.a(this.hoverItemStyle);
                         }
                     }
 
@@ -772,13 +772,13 @@ namespace Janus.Windows.ExplorerBar
 
         internal System.Drawing.Brush b(ExplorerArea area, object target)
         {
-            // Background brushes come from w() layered with kd and sized to the client area.
+            // Background brushes come from w() layered with backgroundItemStyle and sized to the client area.
             // Headers use the header bounds c(), items their Bounds, and other group areas the
             // group area d().
             if (area == ExplorerArea.Background)
             {
                 ExplorerBarFormatStyle backgroundStyle = w();
-                backgroundStyle = backgroundStyle.a(kd);
+                backgroundStyle = backgroundStyle.a(backgroundItemStyle);
                 return backgroundStyle.b(this.ClientRectangle);
             }
             else if (area == ExplorerArea.GroupHeader)
@@ -942,11 +942,11 @@ namespace Janus.Windows.ExplorerBar
 
                 if (group.SpecialGroup == true)
                 {
-                    baseStyle = new ExplorerBarFormatStyle(kf);
+                    baseStyle = new ExplorerBarFormatStyle(specialFormatStyle);
                 }
                 else
                 {
-                    baseStyle = new ExplorerBarFormatStyle(ke);
+                    baseStyle = new ExplorerBarFormatStyle(groupsFormatStyle);
                 }
 
                 headerStyle = GetGroupHeaderFormatStyle(group);
@@ -958,7 +958,7 @@ namespace Janus.Windows.ExplorerBar
                 return;
             }
 
-            ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(kg);
+            ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(itemsFormatStyle);
             itemsStyle = itemsStyle.a(group.ItemsStateStyles.FormatStyle);
 
             if (area == ExplorerArea.Items)
@@ -984,7 +984,7 @@ namespace Janus.Windows.ExplorerBar
             }
             else
             {
-                ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(kl);
+                ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(itemStateStyles);
                 stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
                 this.a(graphics, item, item.Bounds, itemStyle, false);
@@ -1127,10 +1127,10 @@ namespace Janus.Windows.ExplorerBar
 
             if (!this.a(ThemedArea.Border))
             {
-                // Unthemed borders use the background colour from w() with kd, plus
+                // Unthemed borders use the background colour from w() with backgroundItemStyle, plus
                 // FlatBorderColor and the configured style.
                 ExplorerBarFormatStyle backgroundStyle = w();
-                backgroundStyle = backgroundStyle.a(kd);
+                backgroundStyle = backgroundStyle.a(backgroundItemStyle);
                 lf = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
                 return;
             }
@@ -1213,7 +1213,7 @@ namespace Janus.Windows.ExplorerBar
             // The effect path runs only at run time, with an effect chosen and me and mo both
             // false. mc is set only around i(group), and groups with no items get neither the
             // effect nor the reset below.
-            if (ms != Janus.Windows.ExplorerBar.Effect.None && !this.DesignMode && !me && !mo)
+            if (backEffect != Janus.Windows.ExplorerBar.Effect.None && !this.DesignMode && !me && !mo)
             {
                 if (group.Items.Count > 0)
                 {
@@ -1245,15 +1245,15 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// Hit-tests items of visible groups in lh order and returns the first visible item
+        /// Hit-tests items of visible groups in groups order and returns the first visible item
         /// containing the point. Containers and disabled items are not filtered here; OnMouseDown
         /// filters them.
         /// </summary>
         private ExplorerBarItem a(int x, int y)
         {
-            if (lh.Count > 0)
+            if (groups.Count > 0)
             {
-                foreach (ExplorerBarGroup group in lh)
+                foreach (ExplorerBarGroup group in groups)
                 {
                     if (!group.Visible)
                     {
@@ -1466,7 +1466,7 @@ namespace Janus.Windows.ExplorerBar
 
         private ExplorerBarItem E()
         {
-            return nh;
+            return hotItem;
         }
 
         /// <summary>
@@ -1476,27 +1476,27 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private void h(ExplorerBarItem item)
         {
-            if (item == nh)
+            if (item == hotItem)
             {
                 return;
             }
 
-            if (nh != null)
+            if (hotItem != null)
             {
-                nh.fe = ItemState.Normal;
-                this.Invalidate(nh.Bounds);
+                hotItem.fe = ItemState.Normal;
+                this.Invalidate(hotItem.Bounds);
             }
 
-            nh = item;
+            hotItem = item;
 
-            if (nh != null)
+            if (hotItem != null)
             {
-                if (nh.fe != ItemState.SelectedFocus)
+                if (hotItem.fe != ItemState.SelectedFocus)
                 {
-                    nh.fe = ItemState.Focus;
+                    hotItem.fe = ItemState.Focus;
                 }
 
-                this.Invalidate(nh.Bounds);
+                this.Invalidate(hotItem.Bounds);
             }
         }
     }

@@ -394,7 +394,7 @@ namespace Janus.Windows.ExplorerBar
 
 		/// <summary>
 		/// PageUp and PageDown move the scroll bar by one page while it is shown; Enter and Space click the
-		/// active item and toggle the explicitly active group (ng, not the item's group) when it can expand,
+		/// active item and toggle the explicitly active group (activeGroup, not the item's group) when it can expand,
 		/// is enabled and shows its caption.
 		/// Handlers of KeyDown run first and can mark the key handled.
 		/// </summary>
@@ -427,9 +427,9 @@ namespace Janus.Windows.ExplorerBar
 					{
 						this.ActiveItem.InvokeOnClick();
 					}
-					if (this.ng != null && this.ng.Expandable && this.ng.Enabled && this.ng.ShowGroupCaption)
+					if (this.activeGroup != null && this.activeGroup.Expandable && this.activeGroup.Enabled && this.activeGroup.ShowGroupCaption)
 					{
-						this.ng.Expanded = !this.ng.Expanded;
+						this.activeGroup.Expanded = !this.activeGroup.Expanded;
 					}
 					break;
 			}
@@ -474,12 +474,12 @@ namespace Janus.Windows.ExplorerBar
 						break;
 					case Keys.Return:
 					case Keys.Space:
-						if (this.ng == null || this.nf != null || !this.Focused || !this.ng.Enabled || !this.ng.Expandable)
+						if (this.activeGroup == null || this.activeItem != null || !this.Focused || !this.activeGroup.Enabled || !this.activeGroup.Expandable)
 						{
 							break;
 						}
-						this.OnGroupClick(new GroupEventArgs(this.ng));
-						this.ng.Expanded = !this.ng.Expanded;
+						this.OnGroupClick(new GroupEventArgs(this.activeGroup));
+						this.activeGroup.Expanded = !this.activeGroup.Expanded;
 						return true;
 					case Keys.Shift | Keys.Tab:
 						if (this.ProcessKeyNavigateBackward(false))
@@ -515,26 +515,26 @@ namespace Janus.Windows.ExplorerBar
 			int startIndex = 0;
 			ExplorerBarGroup group = null;
 			this.kt = true;
-			if (this.nf != null)
+			if (this.activeItem != null)
 			{
-				if (this.nf.ContainerControl != null && this.FormListening != null)
+				if (this.activeItem.ContainerControl != null && this.FormListening != null)
 				{
 					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
-					if (this.nf.ContainerControl.SelectNextControl(activeControl, true, true, true, false))
+					if (this.activeItem.ContainerControl.SelectNextControl(activeControl, true, true, true, false))
 					{
 						return true;
 					}
 				}
-				group = this.nf.Group;
-				startIndex = this.nf.Index + 1;
+				group = this.activeItem.Group;
+				startIndex = this.activeItem.Index + 1;
 			}
-			else if (this.ng != null)
+			else if (this.activeGroup != null)
 			{
-				group = this.ng;
-				if (this.ng.ContainerControl != null && this.FormListening != null)
+				group = this.activeGroup;
+				if (this.activeGroup.ContainerControl != null && this.FormListening != null)
 				{
 					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
-					if (this.ng.ContainerControl.SelectNextControl(activeControl, true, true, true, false))
+					if (this.activeGroup.ContainerControl.SelectNextControl(activeControl, true, true, true, false))
 					{
 						return true;
 					}
@@ -591,30 +591,30 @@ namespace Janus.Windows.ExplorerBar
 			this.kt = true;
 			int index = -1;
 			ExplorerBarGroup group = null;
-			if (this.nf != null)
+			if (this.activeItem != null)
 			{
-				if (this.nf.ContainerControl != null && this.FormListening != null)
+				if (this.activeItem.ContainerControl != null && this.FormListening != null)
 				{
 					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
-					if (this.nf.ContainerControl.Controls.Contains(activeControl) && this.nf.ContainerControl.SelectNextControl(activeControl, false, true, true, false))
+					if (this.activeItem.ContainerControl.Controls.Contains(activeControl) && this.activeItem.ContainerControl.SelectNextControl(activeControl, false, true, true, false))
 					{
 						return true;
 					}
 				}
-				group = this.nf.Group;
-				index = this.nf.Index - 1;
+				group = this.activeItem.Group;
+				index = this.activeItem.Index - 1;
 			}
 			else
 			{
-				if (this.ng == null)
+				if (this.activeGroup == null)
 				{
 					return false;
 				}
-				group = this.ng;
-				if (this.ng.ContainerControl != null && this.FormListening != null)
+				group = this.activeGroup;
+				if (this.activeGroup.ContainerControl != null && this.FormListening != null)
 				{
 					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
-					if (this.ng.ContainerControl.Controls.Contains(activeControl) && this.ng.ContainerControl.SelectNextControl(activeControl, false, true, true, false))
+					if (this.activeGroup.ContainerControl.Controls.Contains(activeControl) && this.activeGroup.ContainerControl.SelectNextControl(activeControl, false, true, true, false))
 					{
 						return true;
 					}
@@ -631,7 +631,7 @@ namespace Janus.Windows.ExplorerBar
 						return true;
 					}
 				}
-				if (this.ng == null)
+				if (this.activeGroup == null)
 				{
 					this.ActiveGroup = group;
 					this.Focus();

@@ -51,30 +51,7 @@ namespace Janus.Windows.ExplorerBar
 		private bool mo;
 		private bool me;
 
-		#region Short names of the fields in ExplorerBar.cs
-		// The slices .2 to .5 and v3 read and write these fields of ExplorerBar.cs under short names.
-
-		private Form mf { get { return this.parentForm; } set { this.parentForm = value; } }
-		private ExplorerBarItem nf { get { return this.activeItem; } set { this.activeItem = value; } }
-		private ExplorerBarGroup ng { get { return this.activeGroup; } set { this.activeGroup = value; } }
-		private ExplorerBarItem nh { get { return this.hotItem; } set { this.hotItem = value; } }
-		private ExplorerBarGroupCollection lh { get { return this.groups; } }
-		private int mt { get { return this.defaultItemImageIndex; } set { this.defaultItemImageIndex = value; } }
-		private string mu { get { return this.defaultItemImageKey; } set { this.defaultItemImageKey = value; } }
-		private int mv { get { return this.defaultGroupImageIndex; } set { this.defaultGroupImageIndex = value; } }
-		private string mw { get { return this.defaultGroupImageKey; } set { this.defaultGroupImageKey = value; } }
-		private ThemedArea mz { get { return this.themedAreas; } set { this.themedAreas = value; } }
-		private bool mr { get { return this.showGroupBorder; } set { this.showGroupBorder = value; } }
-		private BackgroundThemeStyle mm { get { return this.backgroundThemeStyle; } set { this.backgroundThemeStyle = value; } }
-		private ForegroundThemeStyle mx { get { return this.foregroundThemeStyle; } set { this.foregroundThemeStyle = value; } }
-		private VerticalScrollBar mk { get { return this.verticalScrollBar; } set { this.verticalScrollBar = value; } }
-		private int mi { get { return this.columns; } set { this.columns = value; } }
-		private Effect ms { get { return this.backEffect; } set { this.backEffect = value; } }
-		private HeaderRoundCorners kv { get { return this.groupHeaderRoundCorners; } set { this.groupHeaderRoundCorners = value; } }
-		private bool mb { get { return this.useMnemonic; } set { this.useMnemonic = value; } }
-		private int lw { get { return this.columnSeparation; } set { this.columnSeparation = value; } }
-		private OwnerDrawnArea my { get { return this.hotArea; } set { this.hotArea = value; } }
-		private int nn { get { return this.alpha; } }
+		#region Other names of the fields in ExplorerBar.cs
 
 		// Names the layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs gives the same fields: each is read under the key
 		// WriteLayout writes that field under.
@@ -159,39 +136,21 @@ namespace Janus.Windows.ExplorerBar
 		private int lm;
 
 		/// <summary>
-		/// The state styles of items (kl), group headers (km) and special group headers (kn), and the
-		/// background style (kd): the fields of ExplorerBar.cs that WriteLayout writes under the keys the
-		/// layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs reads them from. The other short names are their states.
+		/// The state styles of items (itemStateStyles), group headers (itemCustomGroupStateStyles) and special group headers (itemSubItemStateStyles), and the
+		/// background style (backgroundItemStyle): the fields of ExplorerBar.cs that WriteLayout writes under the keys the
+		/// layout reader in ExplorerBar.LayoutFilesAndFormatStyles.cs reads them from. The other names are their states.
 		/// </summary>
-		internal ExplorerBarStateStyles kl { get { return this.itemStateStyles; } }
-		internal ExplorerBarStateStyles km { get { return this.itemCustomGroupStateStyles; } }
-		internal ExplorerBarStateStyles kn { get { return this.itemSubItemStateStyles; } }
-		private ExplorerBarFormatStyle kd { get { return this.backgroundItemStyle; } }
-		private ExplorerBarFormatStyle ke { get { return this.km.FormatStyle; } }
-		private ExplorerBarFormatStyle kf { get { return this.kn.FormatStyle; } }
-		private ExplorerBarFormatStyle kg { get { return this.kl.FormatStyle; } }
-		private ExplorerBarFormatStyle ki { get { return this.kl.HotFormatStyle; } }
-		private ExplorerBarFormatStyle kj { get { return this.km.HotFormatStyle; } }
-		private ExplorerBarFormatStyle kk { get { return this.kn.HotFormatStyle; } }
-		private ExplorerBarStateStyles stateStyles { get { return this.kl; } }
-		private ExplorerBarStateStyles stateStylesForGroupsHeader { get { return this.km; } }
-		private ExplorerBarStateStyles stateStylesForSpecialGroupsHeader { get { return this.kn; } }
-		private ExplorerBarFormatStyle backgroundFormatStyle { get { return this.kd; } }
-		private ExplorerBarFormatStyle itemsFormatStyle { get { return this.kl.FormatStyle; } }
-		private ExplorerBarFormatStyle selectedItemStyle { get { return this.kl.SelectedFormatStyle; } }
-		private ExplorerBarFormatStyle hoverItemStyle { get { return this.kl.HotFormatStyle; } }
-		private ExplorerBarFormatStyle groupsFormatStyle { get { return this.km.FormatStyle; } }
-		private ExplorerBarFormatStyle hoverFormatStyle { get { return this.km.HotFormatStyle; } }
-		private ExplorerBarFormatStyle specialFormatStyle { get { return this.kn.FormatStyle; } }
-		private ExplorerBarFormatStyle hoverSpecialGroupFormatStyle { get { return this.kn.HotFormatStyle; } }
-
-		/// <summary>
-		/// The image list under the short name the painting code uses.
-		/// </summary>
-		private ImageList lr
-		{
-			get { return this.images; }
-		}
+		private ExplorerBarStateStyles stateStyles { get { return this.itemStateStyles; } }
+		private ExplorerBarStateStyles stateStylesForGroupsHeader { get { return this.itemCustomGroupStateStyles; } }
+		private ExplorerBarStateStyles stateStylesForSpecialGroupsHeader { get { return this.itemSubItemStateStyles; } }
+		private ExplorerBarFormatStyle backgroundFormatStyle { get { return this.backgroundItemStyle; } }
+		private ExplorerBarFormatStyle itemsFormatStyle { get { return this.itemStateStyles.FormatStyle; } }
+		private ExplorerBarFormatStyle selectedItemStyle { get { return this.itemStateStyles.SelectedFormatStyle; } }
+		private ExplorerBarFormatStyle hoverItemStyle { get { return this.itemStateStyles.HotFormatStyle; } }
+		private ExplorerBarFormatStyle groupsFormatStyle { get { return this.itemCustomGroupStateStyles.FormatStyle; } }
+		private ExplorerBarFormatStyle hoverFormatStyle { get { return this.itemCustomGroupStateStyles.HotFormatStyle; } }
+		private ExplorerBarFormatStyle specialFormatStyle { get { return this.itemSubItemStateStyles.FormatStyle; } }
+		private ExplorerBarFormatStyle hoverSpecialGroupFormatStyle { get { return this.itemSubItemStateStyles.HotFormatStyle; } }
 
 		/// <summary>
 		/// Represents the collection of the ExplorerBarGroup objects contained in this ExplorerBar.
@@ -718,7 +677,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				return Janus.Windows.ExplorerBar.HitTest.ScrollBar;
 			}
-			foreach (ExplorerBarGroup group in this.lh)
+			foreach (ExplorerBarGroup group in this.groups)
 			{
 				if (group.c().Contains(pt))
 				{
@@ -777,7 +736,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private ExplorerBarGroup b(int x, int y)
 		{
-			foreach (ExplorerBarGroup group in this.lh)
+			foreach (ExplorerBarGroup group in this.groups)
 			{
 				if (group.Visible && group.c().Contains(x, y))
 				{
@@ -851,7 +810,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		bool IMessageFilter.PreFilterMessage(ref Message msg)
 		{
-			if (this.mf == null || !this.mf.Enabled || !this.Enabled)
+			if (this.parentForm == null || !this.parentForm.Enabled || !this.Enabled)
 			{
 				return false;
 			}
@@ -859,9 +818,9 @@ namespace Janus.Windows.ExplorerBar
 			uIPermission.Assert();
 			try
 			{
-				if (!object.ReferenceEquals(this.mf, Form.ActiveForm))
+				if (!object.ReferenceEquals(this.parentForm, Form.ActiveForm))
 				{
-					if (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || !object.ReferenceEquals(Form.ActiveForm.ActiveMdiChild, this.mf))
+					if (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || !object.ReferenceEquals(Form.ActiveForm.ActiveMdiChild, this.parentForm))
 					{
 						return false;
 					}
@@ -923,7 +882,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private bool ProcessShortcut(Shortcut shortcut)
 		{
-			foreach (ExplorerBarGroup group in this.lh)
+			foreach (ExplorerBarGroup group in this.groups)
 			{
 				if (group.Enabled)
 				{

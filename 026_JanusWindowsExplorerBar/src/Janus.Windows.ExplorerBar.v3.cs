@@ -101,12 +101,12 @@ namespace Janus.Windows.ExplorerBar
             }
             enabled = Enabled && group.Enabled;
             focused = false;
-            // A style without a foreground theme takes the control default held in mx
+            // A style without a foreground theme takes the control default held in foregroundThemeStyle
             // (DefaultForegroundThemeStlye); the assignment changes the passed style object
             // itself.
             if (style.ForegroundThemeStyle == default(Janus.Windows.ExplorerBar.ForegroundThemeStyle))
             {
-                style.ForegroundThemeStyle = mx;
+                style.ForegroundThemeStyle = foregroundThemeStyle;
             }
             // focused is only true for an enabled header in the Focus or SelectedFocus state, so a
             // disabled group is never painted focused even while it holds that state. With a
@@ -208,7 +208,7 @@ namespace Janus.Windows.ExplorerBar
                     }
                     else if (enabled)
                     {
-                        // Index from f, falling back to g when f gives -1. lr draws the image
+                        // Index from f, falling back to g when f gives -1. images draws the image
                         // directly only when the index is inside its Images and its ImageSize
                         // equals the layout size; in every other case the image from h is drawn
                         // scaled into imageBounds.
@@ -217,9 +217,9 @@ namespace Janus.Windows.ExplorerBar
                         {
                             imageIndex = GetGroupImageIndex(group);
                         }
-                        if (imageIndex >= 0 && this.lr != null && imageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
+                        if (imageIndex >= 0 && this.images != null && imageIndex < this.images.Images.Count && this.images.ImageSize == imageBounds.Size)
                         {
-                            this.lr.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, imageIndex);
+                            this.images.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, imageIndex);
                         }
                         else
                         {
@@ -238,7 +238,7 @@ namespace Janus.Windows.ExplorerBar
             // follows the group's TextAlignment, with anything but Near or Far treated as center;
             // vertical alignment is always centered and overlong captions end in an ellipsis.
             textRenderer = new Janus.Windows.ExplorerBar.JNSN(!UseCompatibleTextRendering);
-            textRenderer.c(this.mb);
+            textRenderer.c(this.useMnemonic);
             textAlignment = this.AdjustAlignmentForRightToLeft(group.TextAlignment);
             if (textAlignment == Janus.Windows.ExplorerBar.Alignment.Near)
             {
@@ -292,7 +292,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     PaintCloseButton(graphics, group, style);
                 }
-                // Same icon-before-image choice and same lr size check as the unthemed path, now
+                // Same icon-before-image choice and same images size check as the unthemed path, now
                 // drawn over the themed background.
                 if (group.Icon != null)
                 {
@@ -320,9 +320,9 @@ namespace Janus.Windows.ExplorerBar
                         {
                             themedImageIndex = GetGroupImageIndex(group);
                         }
-                        if (themedImageIndex >= 0 && this.lr != null && themedImageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
+                        if (themedImageIndex >= 0 && this.images != null && themedImageIndex < this.images.Images.Count && this.images.ImageSize == imageBounds.Size)
                         {
-                            this.lr.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, themedImageIndex);
+                            this.images.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, themedImageIndex);
                         }
                         else
                         {
@@ -336,10 +336,10 @@ namespace Janus.Windows.ExplorerBar
                 }
             }
             // The dotted focus rectangle needs ShowFocusRectangle, focus inside the control, this
-            // group being the one held in ng, and kt set; it sits 2 pixels inside the header
+            // group being the one held in activeGroup, and kt set; it sits 2 pixels inside the header
             // bounds. Its color is i().ControlTextColor when i() returns an object, otherwise the
             // system ControlText color.
-            if (this.ShowFocusRectangle && this.ContainsFocus && (object)group == (object)this.ng && this.kt)
+            if (this.ShowFocusRectangle && this.ContainsFocus && (object)group == (object)this.activeGroup && this.kt)
             {
                 focusColor = System.Drawing.SystemColors.ControlText;
                 if ((object)i() != null)
@@ -421,17 +421,17 @@ namespace Janus.Windows.ExplorerBar
             {
                 this.mn = new Janus.Windows.ExplorerBar.JNSQ();
             }
-            // Special groups copy their style from kf and derive the header style with kk; other
-            // groups use ke and kj. th() is called on both copies at the end.
+            // Special groups copy their style from specialFormatStyle and derive the header style with hoverSpecialGroupFormatStyle; other
+            // groups use groupsFormatStyle and hoverFormatStyle. th() is called on both copies at the end.
             if (group.SpecialGroup)
             {
-                groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.kf);
-                headerStyle = groupStyle.a(this.kk);
+                groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.specialFormatStyle);
+                headerStyle = groupStyle.a(this.hoverSpecialGroupFormatStyle);
             }
             else
             {
-                groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.ke);
-                headerStyle = groupStyle.a(this.kj);
+                groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.groupsFormatStyle);
+                headerStyle = groupStyle.a(this.hoverFormatStyle);
             }
             if (this.a(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.mn == null)
             {
@@ -491,7 +491,7 @@ namespace Janus.Windows.ExplorerBar
                 contentBuffer.Render();
                 frameBuffer.Render();
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
-                if (this.ms == Janus.Windows.ExplorerBar.Effect.Fade)
+                if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
                     this.a(contentGraphics, group.d(), 190);
                 }
@@ -606,7 +606,7 @@ namespace Janus.Windows.ExplorerBar
                 contentBuffer.Render();
                 frameBuffer.Render();
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
-                if (this.ms == Janus.Windows.ExplorerBar.Effect.Fade)
+                if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
                     this.a(contentGraphics, group.d(), 190);
                 }
@@ -725,15 +725,15 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mr;
+                return this.showGroupBorder;
             }
             // A real change relayouts through m() when me is set and otherwise only invalidates;
             // assigning the current value does nothing.
             set
             {
-                if (this.mr != value)
+                if (this.showGroupBorder != value)
                 {
-                    this.mr = value;
+                    this.showGroupBorder = value;
                     if (this.me)
                     {
                         m();
@@ -752,13 +752,13 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.ms;
+                return this.backEffect;
             }
             // No repaint; AnimateGroup reads the value on the next expand or collapse to decide
             // whether to take the Fade step.
             set
             {
-                this.ms = value;
+                this.backEffect = value;
             }
         }
         [System.ComponentModel.TypeConverterAttribute(typeof(Janus.Windows.ExplorerBar.Design.ImageIndexConverter))]
@@ -770,16 +770,16 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mt;
+                return this.defaultItemImageIndex;
             }
             // Index and key are exclusive: a new index clears DefaultItemImageKey, and m() runs
             // after any real change.
             set
             {
-                if (this.mt != value)
+                if (this.defaultItemImageIndex != value)
                 {
-                    this.mt = value;
-                    this.mu = "";
+                    this.defaultItemImageIndex = value;
+                    this.defaultItemImageKey = "";
                     m();
                 }
             }
@@ -793,20 +793,20 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mu;
+                return this.defaultItemImageKey;
             }
-            // null is stored as an empty string, so this setter never leaves mu null for the
-            // mu.Length check in GetItemImageIndex. A new key sets the default index to -1.
+            // null is stored as an empty string, so this setter never leaves defaultItemImageKey null for the
+            // defaultItemImageKey.Length check in GetItemImageIndex. A new key sets the default index to -1.
             set
             {
                 if (value == null)
                 {
                     value = "";
                 }
-                if (this.mu != value)
+                if (this.defaultItemImageKey != value)
                 {
-                    this.mu = value;
-                    this.mt = -1;
+                    this.defaultItemImageKey = value;
+                    this.defaultItemImageIndex = -1;
                     m();
                 }
             }
@@ -820,15 +820,15 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mv;
+                return this.defaultGroupImageIndex;
             }
             // Same exclusivity for groups: a new index clears DefaultGroupImageKey and m() runs.
             set
             {
-                if (this.mv != value)
+                if (this.defaultGroupImageIndex != value)
                 {
-                    this.mv = value;
-                    this.mw = "";
+                    this.defaultGroupImageIndex = value;
+                    this.defaultGroupImageKey = "";
                     m();
                 }
             }
@@ -842,7 +842,7 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mw;
+                return this.defaultGroupImageKey;
             }
             // null becomes an empty string and a new key resets DefaultGroupImageIndex to -1
             // before m() runs.
@@ -852,18 +852,18 @@ namespace Janus.Windows.ExplorerBar
                 {
                     value = "";
                 }
-                if (this.mw != value)
+                if (this.defaultGroupImageKey != value)
                 {
-                    this.mw = value;
-                    this.mv = -1;
+                    this.defaultGroupImageKey = value;
+                    this.defaultGroupImageIndex = -1;
                     m();
                 }
             }
         }
         /// <summary>
-        /// Returns an index into lr's Images, or -1. Only plain items without their own Image or
+        /// Returns an index into images's Images, or -1. Only plain items without their own Image or
         /// Icon get one. A state index is tried first; a missing or out-of-range state index falls
-        /// through to ImageIndex, then to the default key mu, then to the default index mt. Any
+        /// through to ImageIndex, then to the default key defaultItemImageKey, then to the default index defaultItemImageIndex. Any
         /// exception also gives -1.
         /// </summary>
         private int GetItemImageIndex(Janus.Windows.ExplorerBar.ExplorerBarItem item)
@@ -876,43 +876,43 @@ namespace Janus.Windows.ExplorerBar
             {
                 try
                 {
-                    if (this.lr != null)
+                    if (this.images != null)
                     {
                         // Disabled wins over selection and focus: a disabled item, group or
                         // control shows ImageDisabledIndex even for the item held in lu. Otherwise
                         // being lu beats the Focus and SelectedFocus states.
                         if (!item.Enabled || !Enabled || !item.Group.Enabled)
                         {
-                            if (item.ImageDisabledIndex >= 0 && item.ImageDisabledIndex < this.lr.Images.Count)
+                            if (item.ImageDisabledIndex >= 0 && item.ImageDisabledIndex < this.images.Images.Count)
                             {
                                 return item.ImageDisabledIndex;
                             }
                         }
                         else if ((object)item == (object)this.lu)
                         {
-                            if (item.ImageSelectedIndex >= 0 && item.ImageSelectedIndex < this.lr.Images.Count)
+                            if (item.ImageSelectedIndex >= 0 && item.ImageSelectedIndex < this.images.Images.Count)
                             {
                                 return item.ImageSelectedIndex;
                             }
                         }
                         else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                         {
-                            if (item.ImageFocusIndex >= 0 && item.ImageFocusIndex < this.lr.Images.Count)
+                            if (item.ImageFocusIndex >= 0 && item.ImageFocusIndex < this.images.Images.Count)
                             {
                                 return item.ImageFocusIndex;
                             }
                         }
-                        if (item.ImageIndex >= 0 && item.ImageIndex < this.lr.Images.Count)
+                        if (item.ImageIndex >= 0 && item.ImageIndex < this.images.Images.Count)
                         {
                             return item.ImageIndex;
                         }
-                        if (this.mu.Length > 0 && this.lr.Images.ContainsKey(this.mu))
+                        if (this.defaultItemImageKey.Length > 0 && this.images.Images.ContainsKey(this.defaultItemImageKey))
                         {
-                            return this.lr.Images.IndexOfKey(this.mu);
+                            return this.images.Images.IndexOfKey(this.defaultItemImageKey);
                         }
-                        if (this.mt >= 0 && this.mt < this.lr.Images.Count)
+                        if (this.defaultItemImageIndex >= 0 && this.defaultItemImageIndex < this.images.Images.Count)
                         {
-                            return this.mt;
+                            return this.defaultItemImageIndex;
                         }
                     }
                 }
@@ -938,32 +938,32 @@ namespace Janus.Windows.ExplorerBar
             {
                 try
                 {
-                    if (this.lr != null)
+                    if (this.images != null)
                     {
                         if (!item.Enabled || !Enabled || !item.Group.Enabled)
                         {
-                            if (item.ImageDisabledKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageDisabledKey))
+                            if (item.ImageDisabledKey.Length > 0 && this.images.Images.ContainsKey(item.ImageDisabledKey))
                             {
-                                return this.lr.Images.IndexOfKey(item.ImageDisabledKey);
+                                return this.images.Images.IndexOfKey(item.ImageDisabledKey);
                             }
                         }
                         else if ((object)item == (object)this.lu)
                         {
-                            if (item.ImageSelectedKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageSelectedKey))
+                            if (item.ImageSelectedKey.Length > 0 && this.images.Images.ContainsKey(item.ImageSelectedKey))
                             {
-                                return this.lr.Images.IndexOfKey(item.ImageSelectedKey);
+                                return this.images.Images.IndexOfKey(item.ImageSelectedKey);
                             }
                         }
                         else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                         {
-                            if (item.ImageFocusKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageFocusKey))
+                            if (item.ImageFocusKey.Length > 0 && this.images.Images.ContainsKey(item.ImageFocusKey))
                             {
-                                return this.lr.Images.IndexOfKey(item.ImageFocusKey);
+                                return this.images.Images.IndexOfKey(item.ImageFocusKey);
                             }
                         }
-                        if (item.ImageKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageKey))
+                        if (item.ImageKey.Length > 0 && this.images.Images.ContainsKey(item.ImageKey))
                         {
-                            return this.lr.Images.IndexOfKey(item.ImageKey);
+                            return this.images.Images.IndexOfKey(item.ImageKey);
                         }
                     }
                 }
@@ -993,16 +993,16 @@ namespace Janus.Windows.ExplorerBar
             }
             try
             {
-                if (this.lr != null)
+                if (this.images != null)
                 {
                     int index = GetItemImageKeyIndex(item);
                     if (index == -1)
                     {
                         index = GetItemImageIndex(item);
                     }
-                    if (index >= 0 && index < this.lr.Images.Count)
+                    if (index >= 0 && index < this.images.Images.Count)
                     {
-                        return this.lr.Images[index];
+                        return this.images.Images[index];
                     }
                 }
             }
@@ -1019,19 +1019,19 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.mx;
+                return this.foregroundThemeStyle;
             }
             // The default enum value is rejected with ArgumentException because DrawGroupHeader
-            // replaces that value with mx; the check only runs when the value actually changes.
+            // replaces that value with foregroundThemeStyle; the check only runs when the value actually changes.
             set
             {
-                if (this.mx != value)
+                if (this.foregroundThemeStyle != value)
                 {
                     if (value == default(Janus.Windows.ExplorerBar.ForegroundThemeStyle))
                     {
                         throw new System.ArgumentException();
                     }
-                    this.mx = value;
+                    this.foregroundThemeStyle = value;
                     Invalidate(true);
                 }
             }
@@ -1182,10 +1182,10 @@ namespace Janus.Windows.ExplorerBar
                     return false;
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.GroupHeader:
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader:
-                    // Header corners come from kv; while kv holds its default value they follow
+                    // Header corners come from groupHeaderRoundCorners; while groupHeaderRoundCorners holds its default value they follow
                     // the style: Left for Office2003, None for VS2005, Both for every other style.
-                    corners = kv;
-                    if (kv == default(Janus.Windows.ExplorerBar.HeaderRoundCorners))
+                    corners = groupHeaderRoundCorners;
+                    if (groupHeaderRoundCorners == default(Janus.Windows.ExplorerBar.HeaderRoundCorners))
                     {
                         if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                         {
