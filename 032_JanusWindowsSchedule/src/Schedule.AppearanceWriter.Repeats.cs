@@ -9,7 +9,7 @@
  * CreateDataSourceAsTable instead. List and item change events arrive through the two
  * CurrencyManager handlers, are marshalled to the UI thread with Invoke, and are routed to add,
  * refresh, remove, move or full reload of appointments. A refreshed appointment is re-checked
- * against the active filter, which decides whether it stays in jm.
+ * against the active filter, which decides whether it stays in appointments.
  */
 using System;
 using System.Collections;

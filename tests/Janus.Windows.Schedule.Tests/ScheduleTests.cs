@@ -789,7 +789,7 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			schedule.View = ScheduleView.DayView;
 			Pump();
-			// kd: the occurrences of the day laid out last
+			// viewAppointments: the occurrences of the day laid out last
 			Assert.Equal(SlotBounds(schedule, 9).Height, DrawnBounds(schedule, (ScheduleAppointment)((IList)Field(schedule, "viewAppointments"))[0]).Height);
 		}
 
