@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
 
 			// Fields are laid out whenever expandableCards is off or the card is measured for design or print.
 			// Otherwise they are laid out only when JanusRowHelper reports b() for the row.
-			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b() || !expandableCards))
+			if ((designMode || Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(row.GetJanusRow()).IsCardExpanded() || !expandableCards))
 			{
 				dist += cardInnerSpacing;
 
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX
 			// the total height does not count the pixel added to the last field for its line.
 			if (this.cardViewGridlines == CardViewGridlines.Both || this.cardViewGridlines == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
 			{
-				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b() || !expandableCards)
+				if (designMode || Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(row.GetJanusRow()).IsCardExpanded() || !expandableCards)
 				{
 					dist -= 1;
 				}

@@ -471,13 +471,13 @@ namespace Janus.Windows.GridEX
         public void CollapseCards()
         {
             // Rows are collapsed only outside TableView and when a row manager exists, but Relayout()
-            // runs in every case. Each row is changed through JanusRowHelper.a(row).b(false).
+            // runs in every case. Each row is changed through JanusRowHelper.GetRowState(row).SetCardExpanded(false).
             if (viewMode != View.TableView && aR() != null)
             {
                 for (int i = 0; i < aR().Count; i++)
                 {
                     JanusRow row = aR()[i];
-                    JanusRowHelper.a(row).b(false);
+                    JanusRowHelper.GetRowState(row).SetCardExpanded(false);
                 }
             }
             Relayout();
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < aR().Count; i++)
                 {
                     JanusRow row = aR()[i];
-                    JanusRowHelper.a(row).b(true);
+                    JanusRowHelper.GetRowState(row).SetCardExpanded(true);
                 }
             }
             Relayout();
@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
                         selectedItems.Clear();
                         if (keepSelected)
                         {
-                            JanusRowHelper.a(currentGridEXRow.GetJanusRow()).a(true);
+                            JanusRowHelper.GetRowState(currentGridEXRow.GetJanusRow()).SetSelected(true);
                             selectedItems.Add(new GridEXSelectedItem(this, currentGridEXRow.GetJanusRow()));
                             selectedItems.Sort();
                         }

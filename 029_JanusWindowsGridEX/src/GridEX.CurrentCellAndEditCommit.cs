@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
                 // the row's data, held in group, is true.
                 if (col != null && viewMode != View.TableView)
                 {
-                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b();
+                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(row.GetJanusRow()).IsCardExpanded();
 
                     if (!group)
                         col = null;
@@ -927,18 +927,18 @@ namespace Janus.Windows.GridEX
                                         // When the JanusRowHelper flag is false it is set true, the grid is
                                         // repainted at once, and then the flag is restored and the
                                         // grid repainted again.
-                                        bool oldExpanded = Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a();
+                                        bool oldExpanded = Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(jrow).IsSelected();
                                         if (!oldExpanded)
                                         {
                                             jrow.EnsureVisible();
 
                                             this.EnsureVisible(jrow.RowManagerPosition);
 
-                                            Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a(true);
+                                            Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(jrow).SetSelected(true);
                                             this.Invalidate();
                                             this.Update();
 
-                                            Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a(oldExpanded);
+                                            Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(jrow).SetSelected(oldExpanded);
                                             this.Invalidate();
                                             this.Update();
                                         }

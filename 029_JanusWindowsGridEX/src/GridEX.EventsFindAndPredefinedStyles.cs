@@ -613,12 +613,12 @@ namespace Janus.Windows.GridEX
 				if (includeParentRows)
 				{
 					// Walks upward from the immediate parent until it reaches a JanusRootRow, so
-					// the root is never written. Virtual rows, rows for which JanusRowHelper.a(parent).a()
+					// the root is never written. Virtual rows, rows for which JanusRowHelper.GetRowState(parent).IsSelected()
 					// is true, and rows already collected are left out. Ancestors are appended in
 					// the order met, immediate parent first.
 					for (JanusRow parent = selectedRow.ParentRow; !(parent is JanusRootRow); parent = parent.ParentRow)
 					{
-						if (!parent.IsVirtualRow() && !JanusRowHelper.a(parent).a() && !rows.Contains(parent))
+						if (!parent.IsVirtualRow() && !JanusRowHelper.GetRowState(parent).IsSelected() && !rows.Contains(parent))
 							rows.Add(parent);
 					}
 				}

@@ -750,7 +750,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Toggles only when the current state differs from toExpand, so asking for the state a
 			// row already has does nothing. In card layout the current state comes from
-			// JanusRowHelper.a(row).b().
+			// JanusRowHelper.GetRowState(row).IsCardExpanded().
 			if (viewMode == View.TableView)
 			{
 				if (row.Expanded != toExpand)
@@ -758,7 +758,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				if (JanusRowHelper.a(row).b() != toExpand)
+				if (JanusRowHelper.GetRowState(row).IsCardExpanded() != toExpand)
 					ToggleCardExpand(row);
 			}
 		}
@@ -790,8 +790,8 @@ namespace Janus.Windows.GridEX
 				{
 					return;
 				}
-				JNSBW jwsrd = JanusRowHelper.a(row);
-				if (jwsrd.b())
+				GridRowState jwsrd = JanusRowHelper.GetRowState(row);
+				if (jwsrd.IsCardExpanded())
 				{
 					if (!CanCollapseRow(row))
 					{
@@ -802,10 +802,10 @@ namespace Janus.Windows.GridEX
 				{
 					return;
 				}
-				jwsrd.b(!jwsrd.b());
+				jwsrd.SetCardExpanded(!jwsrd.IsCardExpanded());
 				Relayout();
 				GridEXRow gridExRow = GetGridEXRow(row);
-				if (jwsrd.b())
+				if (jwsrd.IsCardExpanded())
 				{
 					OnRowExpanded(new RowActionEventArgs(gridExRow));
 				}

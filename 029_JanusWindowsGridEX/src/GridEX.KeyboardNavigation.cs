@@ -718,8 +718,8 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                // In card views with no current row, Down calls l(0, 0). With no current column it
-                // calls l(Row, 0) when JanusRowHelper.a(currentGridEXRow.GetJanusRow()).b() holds, and otherwise calls c(Row + 1,
+                // In card views with no current row, Down calls SetCurrentCell(0, 0). With no current column it
+                // calls SetCurrentCell(Row, 0) when JanusRowHelper.GetRowState(currentGridEXRow.GetJanusRow()).IsCardExpanded() holds, and otherwise calls SetCurrentCell(Row + 1,
                 // null). With a current column it takes the next cell.
                 if (currentGridEXRow == null)
                 {
@@ -731,7 +731,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (currentGridEXColumn == null)
                     {
-                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.a(currentGridEXRow.GetJanusRow()).b();
+                        bool expandable = Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(currentGridEXRow.GetJanusRow()).IsCardExpanded();
                         if (expandable)
                             SetCurrentCell(Row, 0);
                         else
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.GridEX
         
         /// <summary>
         /// Ignores -1 and any position outside 0 to aR().Count - 1, including -2 and -3. For a
-        /// valid position it passes value to JanusRowHelper.a(dr).a for the data row that dataSourceManager.RowManager[pos] returns.
+        /// valid position it passes value to JanusRowHelper.GetRowState(dr).SetSelected for the data row that dataSourceManager.RowManager[pos] returns.
         /// </summary>
         private void SetRowState(int pos, bool value)
         {
@@ -1235,7 +1235,7 @@ namespace Janus.Windows.GridEX
             if (pos >= 0 && pos < aR().Count)
             {
                 Janus.Data.JanusRow dr = dataSourceManager.RowManager[pos];
-                Janus.Windows.GridEX.Data.JanusRowHelper.a(dr).a(value);
+                Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(dr).SetSelected(value);
             }
         }
 

@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
             bool currentRowReset = false ;
             if (row != null)
             {
-                JanusRowHelper.a( row ).a() ;
+                JanusRowHelper.GetRowState( row ).IsSelected() ;
             }
             if( currentGridEXRow != null && currentGridEXRow.GetJanusRow() != null )
             {

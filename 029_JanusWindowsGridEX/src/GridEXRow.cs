@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX
 		// grid's selected items, or takes it out of them.
 		public bool Selected
 		{
-			get { return this.dataRow != null && Janus.Windows.GridEX.Data.JanusRowHelper.a(this.dataRow).a(); }
+			get { return this.dataRow != null && Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(this.dataRow).IsSelected(); }
 			set
 			{
 				if (value == this.Selected || this.gridEX == null)

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (item.row == null)
 					continue;
-				Janus.Windows.GridEX.Data.JanusRowHelper.a(item.row).a(false);
+				Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(item.row).SetSelected(false);
 				if (this.gridEX != null)
 					this.gridEX.InvalidateRow(item.row);
 			}

@@ -589,11 +589,11 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			GridEXSelectedItem item = null;
-			if (!Janus.Windows.GridEX.Data.JanusRowHelper.a(row).a())
+			if (!Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(row).IsSelected())
 			{
 				item = new GridEXSelectedItem(this, row);
 				// The row is flagged and repainted before the item joins selectedItems.
-				Janus.Windows.GridEX.Data.JanusRowHelper.a(row).a(true);
+				Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(row).SetSelected(true);
 				this.InvalidateRow(row);
 				selectedItems.Add(item);
 			}
@@ -698,7 +698,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void a(GridEXSelectedItem item)
 		{
-			Janus.Windows.GridEX.Data.JanusRowHelper.a(item.row).a(false);
+			Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(item.row).SetSelected(false);
 			this.InvalidateRow(item.row);
 			if (!xx)
 			{
@@ -718,7 +718,7 @@ namespace Janus.Windows.GridEX
 			}
 			foreach (GridEXSelectedItem selectedItem in selectedItems)
 			{
-				Janus.Windows.GridEX.Data.JanusRowHelper.a(selectedItem.row).a(false);
+				Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(selectedItem.row).SetSelected(false);
 				this.InvalidateRow(selectedItem.row);
 			}
 			selectedItems.Clear();

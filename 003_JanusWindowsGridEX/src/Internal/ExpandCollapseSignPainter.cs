@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX.Internal
 					foreColor = ds.ColorTable.GetColor(GridColors.CardCaptionText);
 			}
 
-			bool isFilter = Data.JanusRowHelper.a(item.LayoutRow.GridEXRow.GetJanusRow()).b();
+			bool isFilter = Data.JanusRowHelper.GetRowState(item.LayoutRow.GridEXRow.GetJanusRow()).IsCardExpanded();
 			if (!isFilter)
 			{
 				Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image03, Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);

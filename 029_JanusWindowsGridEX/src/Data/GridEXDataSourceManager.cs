@@ -156,7 +156,7 @@ namespace Janus.Windows.GridEX.Data
                 return;
             if (!childTables && row.Table != this.RootTable)
                 return;
-            if (selectionOnly && !(row.Tag is JNSBW && ((JNSBW)row.Tag).a()))
+            if (selectionOnly && !(row.Tag is GridRowState && ((GridRowState)row.Tag).IsSelected()))
                 return;
             rows.Add(row);
         }

@@ -3,14 +3,14 @@ namespace Janus.Windows.GridEX.Data
 	#region JanusRowHelper
 	internal class JanusRowHelper
 	{
-		internal static JNSBW a( Janus.Data.JanusRow r )
+		internal static GridRowState GetRowState( Janus.Data.JanusRow r )
 		{
-			if ( !( r.Tag is JNSBW ) )
+			if ( !( r.Tag is GridRowState ) )
 			{
-				r.Tag = new JNSBW();
+				r.Tag = new GridRowState();
 			}
 
-			return ( JNSBW )r.Tag;
+			return ( GridRowState )r.Tag;
 		}
 
 		internal static GridEXGroup cnx( Janus.Data.JanusRow r )

@@ -3,12 +3,12 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX.Data
 {
-    internal class JNSBW
+    internal class GridRowState
     {
         bool _AutomaticSize;
         bool _ResizeHandles;
         TextFormat designerAdater;
-        internal JNSBW()
+        internal GridRowState()
         {
             this._AutomaticSize = true;
             this._ResizeHandles = false;
@@ -18,22 +18,22 @@ namespace Janus.Windows.GridEX.Data
         bool selected;
         bool cardExpanded = true;
 
-        internal bool a()
+        internal bool IsSelected()
         {
             return this.selected;
         }
 
-        internal void a(bool value)
+        internal void SetSelected(bool value)
         {
             this.selected = value;
         }
 
-        internal bool b()
+        internal bool IsCardExpanded()
         {
             return this.cardExpanded;
         }
 
-        internal void b(bool value)
+        internal void SetCardExpanded(bool value)
         {
             this.cardExpanded = value;
         }
