@@ -1102,7 +1102,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Syncs recordNavigatorControl with currentGridEXRow, only when recordNavigatorControl is set. A root-table row passes its RecordPosition and
         /// whether it is the new record (the navigator then shows the position button). A child-table
-        /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.coc and false. With no row, -1 is passed.
+        /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.GetRootDataRow and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         recordNavigatorControl.ShowPositionButton = false;
-                        recordNavigatorControl.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
+                        recordNavigatorControl.Item = ((JanusRow)JanusRowHelper.GetRootDataRow(currentGridEXRow.GetJanusRow())).RecordPosition;
                     }
                 }
                 else

@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
                 // assignment is made only when the row's data has a ParentCollection.
                 if (currencyManager != null && pendingState)
                 {
-                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.GetJanusRow());
+                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.GetRootDataRow(row.GetJanusRow());
                     int position = -1;
 
                     if (r != null)

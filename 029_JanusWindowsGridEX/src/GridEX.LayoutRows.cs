@@ -374,11 +374,11 @@ namespace Janus.Windows.GridEX
                                 }
                             }
 
-                            // A header is drawn when the table repeats its headers, when JanusRowHelper.c(currentRow)
+                            // A header is drawn when the table repeats its headers, when JanusRowHelper.IsFirstChild(currentRow)
                             // is true, or when no previous row exists, and only if the table
-                            // shows column headers. azu is true only when JanusRowHelper.c is false and a
+                            // shows column headers. azu is true only when JanusRowHelper.IsFirstChild is false and a
                             // previous row exists.
-                            if (table.GetDefaultOrGridEXRepeatHeaders() || JanusRowHelper.c(currentRow) || previousRow == null)
+                            if (table.GetDefaultOrGridEXRepeatHeaders() || JanusRowHelper.IsFirstChild(currentRow) || previousRow == null)
                             {
                                 if (table.ShouldDisplayHeaderColumns)
                                 {
@@ -392,7 +392,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, GetFrozenColumnCount(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
-                                        layoutRow.followsSpacer = !JanusRowHelper.c(currentRow) && previousRow!=null ;
+                                        layoutRow.followsSpacer = !JanusRowHelper.IsFirstChild(currentRow) && previousRow!=null ;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)

@@ -705,7 +705,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// A null row toggles dataSourceManager.RootRow. Otherwise, only when tryEndEdit() is true, the table row from
-		/// JanusRowHelper.cod(row) is toggled. The new state is Unchecked only when the old one is Checked,
+		/// JanusRowHelper.GetTableRow(row) is toggled. The new state is Unchecked only when the old one is Checked,
 		/// so any other state becomes Checked. The toggle and event happen only if this.a(...)
 		/// returns true.
 		/// </summary>
@@ -732,7 +732,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (tryEndEdit())
 			{
-				JanusRow tableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(row);
+				JanusRow tableRow = Janus.Windows.GridEX.Data.JanusRowHelper.GetTableRow(row);
 				RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(tableRow.CheckedState);
 				RowCheckState newState = RowCheckState.Checked;
 				if (oldState == RowCheckState.Checked)

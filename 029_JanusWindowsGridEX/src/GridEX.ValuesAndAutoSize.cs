@@ -973,12 +973,12 @@ namespace Janus.Windows.GridEX
 				texBuffer.Dispose();
 
 				// The hierarchy column adds room for indentation: one more than the level returned
-				// by JanusRowHelper.coa, times the table's indent width, minus 4. For example, level 1
+				// by JanusRowHelper.GetSelfReferencingLevel, times the table's indent width, minus 4. For example, level 1
 				// with an indent of 16 adds 2*16-4 = 28.
 				if (column.Table.SelfReferencingExpandColumn == column)
 				{
 					//Get the level of the row
-					int level = JanusRowHelper.coa(row.GetJanusRow()) + 1;
+					int level = JanusRowHelper.GetSelfReferencingLevel(row.GetJanusRow()) + 1;
 					level = level*column.Table.GetGroupIndentWidth();
 					maxWidth += (level) - 4;
 				}

@@ -475,7 +475,7 @@ namespace Janus.Windows.GridEX
 
             if (((GridEXTable)row1.Table).HierarchyLevel > ((GridEXTable)row2.Table).HierarchyLevel)
             {
-                parents = JanusRowHelper.cnz(row1);
+                parents = JanusRowHelper.GetRowPath(row1);
                 for (int p = 0; p < parents.Count; p++)
                 {
                     JanusRow r = (JanusRow)parents[p];
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
                             if (t.GetDefaultOrGridEXGridLines() == GridLines.Both || t.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
                                     item.Borders = BorderFlags.Right;
-                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
+                            if (JanusRowHelper.IsLastVisibleChild(r) == false || r == row1 || JanusRowHelper.GetNextVisibleSibling(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
-                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
+                            if (JanusRowHelper.IsLastVisibleChild(r) == false || r == row1 || JanusRowHelper.GetNextVisibleSibling(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);
@@ -528,7 +528,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                parents = JanusRowHelper.cnz(row2);
+                parents = JanusRowHelper.GetRowPath(row2);
                 for (int p = 0; p < parents.Count; p++)
                 {
                     JanusRow r = (JanusRow)parents[p];
@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                                 item.Borders = BorderFlags.Right;
-                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
+                            if (JanusRowHelper.IsLastVisibleChild(r) == false || r == row1 || JanusRowHelper.GetNextVisibleSibling(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
-                            if (JanusRowHelper.d(r) == false || r == row1 || JanusRowHelper.cof(r) != null)
+                            if (JanusRowHelper.IsLastVisibleChild(r) == false || r == row1 || JanusRowHelper.GetNextVisibleSibling(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.Left += rect.Width;
                             separator.items.Add(item);

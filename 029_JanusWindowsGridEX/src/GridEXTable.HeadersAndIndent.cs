@@ -391,18 +391,18 @@ namespace Janus.Windows.GridEX
         {
             if (row == null) return -1;
 
-            ArrayList sources = JanusRowHelper.cnz(row);
+            ArrayList sources = JanusRowHelper.GetRowPath(row);
             Janus.Windows.GridEX.Internal.LayoutItem i;
             Rectangle r;
 
-            JanusRow nextRow = JanusRowHelper.cof(row);
-            RowType rowT = JanusRowHelper.coe(row);
+            JanusRow nextRow = JanusRowHelper.GetNextVisibleSibling(row);
+            RowType rowT = JanusRowHelper.GetRowType(row);
 
             int j;
             for (j = 0; j < sources.Count; j++)
             {
                 JanusRow obj = (JanusRow)sources[j];
-                RowType objT = JanusRowHelper.coe(obj);
+                RowType objT = JanusRowHelper.GetRowType(obj);
                 GridEXTable objTable = (GridEXTable)obj.Table;
                 if (objT == RowType.Record && objTable.IsLeafTable
                     && obj.Table == row.Table && (j == 0 || ((JanusRow)sources[j - 1]).Table == row.Table))
@@ -423,14 +423,14 @@ namespace Janus.Windows.GridEX
                             {
                                 // Connector.
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorRight);
-                                if (!obj.Expanded && JanusRowHelper.cof(obj) != null ||
+                                if (!obj.Expanded && JanusRowHelper.GetNextVisibleSibling(obj) != null ||
                                     ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                                     i.Borders |= BorderFlags.ConnectorBottom;
                                 else if (obj.FirstChild != null)
                                     i.Borders |= BorderFlags.ConnectorBottom;
                                 // End Connector;
                             }
-                            else if (!obj.Expanded && JanusRowHelper.cof(obj) != null ||
+                            else if (!obj.Expanded && JanusRowHelper.GetNextVisibleSibling(obj) != null ||
                                      ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                             {
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
                         }
-                        else if (!obj.Expanded && JanusRowHelper.cof(obj) != null && JanusRowHelper.coe(JanusRowHelper.cof(obj)) != RowType.GroupFooter ||
+                        else if (!obj.Expanded && JanusRowHelper.GetNextVisibleSibling(obj) != null && JanusRowHelper.GetRowType(JanusRowHelper.GetNextVisibleSibling(obj)) != RowType.GroupFooter ||
                                  ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow // The row header IS the fill gap that's why we need to check its type.
                             )
                         {
@@ -475,7 +475,7 @@ namespace Janus.Windows.GridEX
 
                             if (!obj.Expanded)
                             {
-                                if (JanusRowHelper.cof(obj) == null)
+                                if (JanusRowHelper.GetNextVisibleSibling(obj) == null)
                                 {
                                     i.Borders |= BorderFlags.Bottom;
                                 }
@@ -550,7 +550,7 @@ namespace Janus.Windows.GridEX
                                     RowType nextT;
                                     if (nextRow != null &&
                                         nextRow.Table == row.Table &&
-                                        ((nextT = JanusRowHelper.coe(nextRow)) == RowType.GroupHeader || nextT == RowType.GroupFooter))
+                                        ((nextT = JanusRowHelper.GetRowType(nextRow)) == RowType.GroupHeader || nextT == RowType.GroupFooter))
                                         i.Borders = BorderFlags.Bottom;
                                 }
                             }

@@ -315,7 +315,7 @@ namespace Janus.Windows.GridEX
 					int rowHeight = 0;
 					// A change of table adds tableSpacing spacing when positive. It also adds the height
 					// from table.a(g, style, false), plus table.a(g) when q() holds, if l() or
-					// JanusRowHelper.c() is true or the row is the first of the pass. These heights are not
+					// JanusRowHelper.IsFirstChild() is true or the row is the first of the pass. These heights are not
 					// cached in heights.
 					if (currentTable != table)
 					{
@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX
 							totalHeight += tableSpacing;
 							top += tableSpacing;
 						}
-						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JanusRowHelper.c(dataRow) || previousRow == null)
+						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JanusRowHelper.IsFirstChild(dataRow) || previousRow == null)
 						{
 							style = this.GetHeaderFormatStyle(table);
 							rowHeight = table.GetMaxColumnHeaderHeightForTable(g, style, false);

@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX.Data
 			return ( GridRowState )r.Tag;
 		}
 
-		internal static GridEXGroup cnx( Janus.Data.JanusRow r )
+		internal static GridEXGroup GetGroup( Janus.Data.JanusRow r )
 		{
 			return ( GridEXGroup )r.Group;
 		}
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX.Data
 			return false;
 		}
 
-		internal static System.Collections.ArrayList cnz( Janus.Data.JanusRow r )
+		internal static System.Collections.ArrayList GetRowPath( Janus.Data.JanusRow r )
 		{
 			System.Collections.ArrayList list = new System.Collections.ArrayList();
 			Janus.Data.JanusRow r1;
@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.Data
 			return list;
 		}
 
-		internal static int coa( Janus.Data.JanusRow r )
+		internal static int GetSelfReferencingLevel( Janus.Data.JanusRow r )
 		{
 			int i = 0;
 			GridEXTable tbl = ( GridEXTable )r.Table;
@@ -83,7 +83,7 @@ namespace Janus.Windows.GridEX.Data
 			return i;
 		}
 
-		internal static bool b( Janus.Data.JanusRow r )
+		internal static bool HasVisibleSelfReferencingChildren( Janus.Data.JanusRow r )
 		{
 			if( r is Janus.Data.JanusDataRow )
 			{
@@ -99,12 +99,12 @@ namespace Janus.Windows.GridEX.Data
 			return false;
 		}
 
-		internal static bool c( Janus.Data.JanusRow r )
+		internal static bool IsFirstChild( Janus.Data.JanusRow r )
 		{
 			return r.ParentRow != null && r.ParentRow.FirstChild == r;
 		}
 
-		internal static bool d( Janus.Data.JanusRow r )
+		internal static bool IsLastVisibleChild( Janus.Data.JanusRow r )
 		{
 			if ( r.ParentRow != null )
 			{
@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX.Data
 			return false;
 		}
 
-		internal static Janus.Data.JanusRow cob( Janus.Data.JanusRow r )
+		internal static Janus.Data.JanusRow GetNextRowInManager( Janus.Data.JanusRow r )
 		{
 			GridEXDataSourceManager jsm = ( GridEXDataSourceManager )r.DataSourceManager;
 			
@@ -146,7 +146,7 @@ namespace Janus.Windows.GridEX.Data
 			return null;
 		}
 
-		internal static Janus.Data.JanusRow cof( Janus.Data.JanusRow r )
+		internal static Janus.Data.JanusRow GetNextVisibleSibling( Janus.Data.JanusRow r )
         {
 			if( r.ParentCollection != null )
 			{
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX.Data
 			return null;
 		}
 
-		internal static Janus.Data.JanusDataRow coc( Janus.Data.JanusRow r )
+		internal static Janus.Data.JanusDataRow GetRootDataRow( Janus.Data.JanusRow r )
 		{
 			if( r.Table == null )
 			{
@@ -208,7 +208,7 @@ namespace Janus.Windows.GridEX.Data
 			return null;
 		}
 
-		internal static Janus.Data.JanusTableRow cod( Janus.Data.JanusRow r )
+		internal static Janus.Data.JanusTableRow GetTableRow( Janus.Data.JanusRow r )
 		{
 			for( ; r != null; r = r.ParentRow )
 			{
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX.Data
 			return null;
 		}
 
-		internal static RowType coe( Janus.Data.JanusRow r )
+		internal static RowType GetRowType( Janus.Data.JanusRow r )
 		{
 			if( r is Janus.Data.JanusGroupRow ) return RowType.GroupHeader;
 			if( r is Janus.Data.JanusDataRow || r is Janus.Data.DataHolderRow ) return RowType.Record;

@@ -243,10 +243,10 @@ internal class LayoutItem
                 {
                     if (this.Column == this.Column.Table.SelfReferencingExpandColumn)
                     {
-                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.coa(this.LayoutRow.GridEXRow.GetJanusRow()) + 1;
+                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.GetSelfReferencingLevel(this.LayoutRow.GridEXRow.GetJanusRow()) + 1;
                         indent *= this.Column.Table.GetGroupIndentWidth();
                         this.LeftMargin += indent;
-                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.b(this.LayoutRow.GridEXRow.GetJanusRow());
+                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.HasVisibleSelfReferencingChildren(this.LayoutRow.GridEXRow.GetJanusRow());
                     }
                     if (this.Column.ShowRowSelector)
                     {
@@ -889,7 +889,7 @@ internal class LayoutItem
                                 }
                                 else
                                 {
-                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(this.boundRow);
+                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.GetTableRow(this.boundRow);
                                     return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
@@ -956,7 +956,7 @@ internal class LayoutItem
                                 }
                                 else
                                 {
-                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(this.boundRow);
+                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.GetTableRow(this.boundRow);
                                     return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
