@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX
 		private ArrayList rows;
 		private int nextRow;
 		// The page of columns being printed: a table wider than the page prints its rows once for each page of
-		// its columns (its print layout's Levels), each layout item on the page its layout gives it (bao).
+		// its columns (its print layout's Levels), each layout item on the page its layout gives it (ColumnPage).
 		private int columnPage;
 		private int pageNumber;
 
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX
 			layout.Location = new Point(left, top);
 			foreach (LayoutItem item in layout.Items)
 			{
-				if (item.bao != this.columnPage)
+				if (item.ColumnPage != this.columnPage)
 					continue;
 				Rectangle rect = layout.GetItemRect(item.GetBounds());
 				this.gridEX.DrawPrinterRow(g, this, item, style, rect);

@@ -693,7 +693,7 @@ namespace Janus.Windows.GridEX
 			layout.Top = tableHeaderHeight;
 			foreach (LayoutItem existingItem in layout.items)
 			{
-				existingItem.bao = 0;
+				existingItem.ColumnPage = 0;
 			}
 			int pageLeft = layout.Left;
 			int pendingIndent = indent;
@@ -716,7 +716,7 @@ namespace Janus.Windows.GridEX
 							int columnSetWidth = page.GetColumnSetWidth(columnSet) + pendingIndent;
 							Rectangle columnSetBounds = new Rectangle(layout.Left, layout.Top, columnSetWidth, layout.Height);
 							LayoutItem columnSetItem = new LayoutItem(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
-							columnSetItem.bao = pageIndex;
+							columnSetItem.ColumnPage = pageIndex;
 							layout.Left += columnSetWidth;
 							if (pendingIndent != 0)
 							{
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
 							}
 							Rectangle bounds = new Rectangle(layout.Left, layout.Top, cellWidth, cellHeight);
 							LayoutItem headerItem = new LayoutItem(LayoutItemType.ColumnHeader, layout, cell.Column, bounds);
-							headerItem.bao = pageIndex;
+							headerItem.ColumnPage = pageIndex;
 							layout.Left += headerItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
@@ -776,7 +776,7 @@ namespace Janus.Windows.GridEX
 							int emptyHeight = layout.Height;
 							Rectangle emptyBounds = new Rectangle(layout.Left, layout.Top, emptyWidth, emptyHeight);
 							LayoutItem emptyItem = new LayoutItem(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
-							emptyItem.bao = pageIndex;
+							emptyItem.ColumnPage = pageIndex;
 							layout.Left += emptyItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
@@ -805,7 +805,7 @@ namespace Janus.Windows.GridEX
 					}
 					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.Left - tableHeaderLeft, tableHeaderHeight);
 					LayoutItem tableHeaderItem = new LayoutItem(LayoutItemType.TableHeader, layout, null, tableHeaderBounds);
-					tableHeaderItem.bao = pageIndex;
+					tableHeaderItem.ColumnPage = pageIndex;
 					layout.items.Add(tableHeaderItem);
 				}
 				pageLeft = 0;

@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX
             this.AddIndentItems(layi, row.GetJanusRow(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
-                ll.bao = 0;
+                ll.ColumnPage = 0;
 
             int count = layi.items.Count;
             int rowStartX = layi.Left;
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
-                            litem.bao = setIndex;
+                            litem.ColumnPage = setIndex;
                             litem.SetMargins(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX
                             int emptyHeight = layi.Height;
                             Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
-                            litem.bao = setIndex;
+                            litem.ColumnPage = setIndex;
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -277,7 +277,7 @@ namespace Janus.Windows.GridEX
                         prevs -= previewSize;
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
-                        litem.bao = setIndex;
+                        litem.ColumnPage = setIndex;
                         TextFormat dummy = litem.GetStringFormat(formatStyle, false);
                         dummy.WordWrap = true;
                         SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
                         Rectangle pRowBounds = new Rectangle(rowStartX, layi.Top, prevs, layi.Height);
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
-                        litem.bao = setIndex;
+                        litem.ColumnPage = setIndex;
                         if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         {
                             litem.Borders = BorderFlags.Right;
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
             this.AddIndentItems(layi, row.GetJanusRow(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
-                ll.bao = 0;
+                ll.ColumnPage = 0;
 
             int count = layi.items.Count;
             int rowStartX = layi.Left;
@@ -526,7 +526,7 @@ namespace Janus.Windows.GridEX
 
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
-                            litem.bao = setIndex;
+                            litem.ColumnPage = setIndex;
                             litem.SetMargins(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
@@ -550,7 +550,7 @@ namespace Janus.Windows.GridEX
                             int emptyHeight = layi.Height;
                             Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
-                            litem.bao = setIndex;
+                            litem.ColumnPage = setIndex;
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -604,7 +604,7 @@ namespace Janus.Windows.GridEX
                         prevs -= previewSize;
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
-                        litem.bao = setIndex;
+                        litem.ColumnPage = setIndex;
                         TextFormat dummy = litem.GetStringFormat(formatStyle, false);
                         dummy.WordWrap = true;
                         SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
@@ -634,7 +634,7 @@ namespace Janus.Windows.GridEX
                         Rectangle pRowBounds = new Rectangle(rowStartX, layi.Top, prevs, layi.Height);
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
-                        litem.bao = setIndex;
+                        litem.ColumnPage = setIndex;
                         if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         {
                             litem.Borders = BorderFlags.Right;

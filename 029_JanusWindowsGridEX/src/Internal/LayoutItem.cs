@@ -45,7 +45,7 @@ internal class LayoutItem
         // The row within its column set that a header, total or cell item stands in, the column set or page
         // the table's layout puts it in, and whether a row header belongs to the first row of the layout.
         internal int RowIndex;
-        internal int bao;
+        internal int ColumnPage;
         internal bool Far;
 
         internal bool Disabled
