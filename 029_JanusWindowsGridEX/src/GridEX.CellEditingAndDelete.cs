@@ -865,7 +865,7 @@ namespace Janus.Windows.GridEX
 
 
 			// Delete records
-			int flag1 = 0;
+			int deletedCount = 0;
 			// xx is true and xy false while rows are deleted. xx is cleared in finally, and xy is
 			// set again after it.
 			xx = true;
@@ -885,7 +885,7 @@ namespace Janus.Windows.GridEX
 				{
 					Janus.Data.JanusDataRow dataRow = (Janus.Data.JanusDataRow)dataRowsToDelete[i];
 					// Rows that refuse deletion, or whose DeletingRecord handler cancels, are
-					// skipped. flag1 counts only rows actually deleted.
+					// skipped. deletedCount counts only rows actually deleted.
 					if (dataRow.CanDelete())
 					{
 						Janus.Windows.GridEX.GridEXRow gridExRow = this.GetGridEXRow(dataRow);
@@ -900,7 +900,7 @@ namespace Janus.Windows.GridEX
 						}
 
 						dataRow.Delete();
-						flag1++;
+						deletedCount++;
 					}
 				}
 			}
@@ -941,7 +941,7 @@ namespace Janus.Windows.GridEX
 			xy = true;
 			// RecordsDeleted and SelectionChanged are raised only if at least one row was deleted.
 			// Refresh runs either way.
-			if (flag1 > 0)
+			if (deletedCount > 0)
 			{
 				this.OnRecordsDeleted(System.EventArgs.Empty);
 				this.EnsureVisible();
@@ -963,7 +963,7 @@ namespace Janus.Windows.GridEX
 		internal void Delete(Janus.Windows.GridEX.GridEXRow gridExRow)
 		{
 			// Delete record
-			bool flag1 = false;
+			bool deleted = false;
 
 			if (gridExRow != null && gridExRow.RowType == RowType.Record)
 			{
@@ -988,7 +988,7 @@ namespace Janus.Windows.GridEX
 					}
 					gridExRow.DataChanged = false;
 					gridExRow.GetJanusRow().Delete();
-					flag1 = true;
+					deleted = true;
 				}
 				catch (System.Exception exception1)
 				{
@@ -1020,7 +1020,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				xy = true;
-				if (flag1)
+				if (deleted)
 				{
 					this.EnsureVisible();
 					OnSelectionChanged(System.EventArgs.Empty);

@@ -60,18 +60,18 @@ namespace Janus.Windows.GridEX
 		internal void c()
 		{
 			ArrayList list = new ArrayList();
-			foreach (object obj2 in this.rowTable.Keys)
+			foreach (object key in this.rowTable.Keys)
 			{
-				GridEXRow row = (GridEXRow) this.rowTable[obj2];
+				GridEXRow row = (GridEXRow) this.rowTable[key];
 				if (row.layoutDirty)
 				{
 					row.ResetConditionStyles();
-					list.Add(obj2);
+					list.Add(key);
 				}
 			}
-			foreach (object obj3 in list)
+			foreach (object key in list)
 			{
-				this.rowTable.Remove(obj3);
+				this.rowTable.Remove(key);
 			}
 		}
 

@@ -66,57 +66,57 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 			}
-			bool flag = false;
+			bool drawLeftBorder = false;
 			if (owner.IsPrinting())
 			{
 				if (item.ItemType == LayoutItemType.GroupExpandBox && item.Table != null)
 				{
 					GridLines gridLines = item.Table.GetDefaultOrGridEXGridLines();
-					flag = (gridLines == GridLines.Both || gridLines == GridLines.Vertical || gridLines == GridLines.RowOutline);
+					drawLeftBorder = (gridLines == GridLines.Both || gridLines == GridLines.Vertical || gridLines == GridLines.RowOutline);
 				}
 				else if (item.ItemType != LayoutItemType.GroupHeaderRow)
 				{
-					flag = item.HasLeftBorder;
+					drawLeftBorder = item.HasLeftBorder;
 				}
 			}
-			bool flag2 = item.HasRightBorder;
+			bool drawRightBorder = item.HasRightBorder;
 			if (item.Table != null && this.owner.IsPrinting())
 			{
-				bool flag3 = false;
+				bool isCell = false;
 				if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell)
 				{
-					flag3 = true;
+					isCell = true;
 				}
-				if (flag3 && item.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
+				if (isCell && item.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
 				{
-					LayoutRowInfo jNSCX = item.LayoutRow as LayoutRowInfo;
-					if (jNSCX != null)
+					LayoutRowInfo layoutRow = item.LayoutRow as LayoutRowInfo;
+					if (layoutRow != null)
 					{
 						Rectangle rectangle = item.GetBounds();
-						Rectangle rectangle2 = jNSCX.GetBounds();
-						flag2 = (rectangle.Right == rectangle2.Right);
-						flag = (rectangle.Left == rectangle2.Left);
+						Rectangle rectangle2 = layoutRow.GetBounds();
+						drawRightBorder = (rectangle.Right == rectangle2.Right);
+						drawLeftBorder = (rectangle.Left == rectangle2.Left);
 					}
 				}
 			}
             if (rightToLeft)
             {
-                if (flag && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
+                if (drawLeftBorder && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
                 {
                     g.DrawLine(pen, rect.Right, rect.Top, rect.Right, rect.Bottom - 1);
                 }
-                if (flag2)
+                if (drawRightBorder)
                 {
                     g.DrawLine(pen, rect.X, rect.Top, rect.X, rect.Bottom - 1);
                 }
             }
             else
             {
-                if (flag && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
+                if (drawLeftBorder && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
                 {
                     g.DrawLine(pen, rect.X - 1, rect.Top, rect.X - 1, rect.Bottom - 1);
                 }
-                if (flag2)
+                if (drawRightBorder)
                 {
                     g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
                 }
