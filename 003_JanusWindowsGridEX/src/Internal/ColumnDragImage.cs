@@ -48,12 +48,12 @@ namespace Janus.Windows.GridEX.Internal
 
         internal virtual void Move()
         {
-            int num;
-            int num2;
+            int x;
+            int y;
             Point point = Cursor.Position;
-            num = point.X;
-            num2 = Cursor.Position.Y;
-            Point point2 = new Point(num - this.offset.X, num2 - this.offset.Y);
+            x = point.X;
+            y = Cursor.Position.Y;
+            Point point2 = new Point(x - this.offset.X, y - this.offset.Y);
             this.location = point2;
         }
 

@@ -1165,8 +1165,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void UpdateMonths()
 		{
-			bool flag1;
-			bool flag2;
+			bool showOtherMonthToBegin;
+			bool showOtherMonthToEnd;
 
 			DateTime date1 = this.firstMonth;
 			for (int i = 0; i < this.rowCount; i++)
@@ -1177,9 +1177,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					cal.MonthShown = date1.Month;
 					cal.YearShown = date1.Year;
 
-					flag1 = (i == 0) & (j == 0);
-					flag2 = (i == (this.rowCount - 1)) & (j ==(this.columnCount - 1));
-					cal.SetMonthView(flag1, flag2, this.firstDayOfWeek);
+					showOtherMonthToBegin = (i == 0) & (j == 0);
+					showOtherMonthToEnd = (i == (this.rowCount - 1)) & (j ==(this.columnCount - 1));
+					cal.SetMonthView(showOtherMonthToBegin, showOtherMonthToEnd, this.firstDayOfWeek);
 
 					try
 					{
