@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
                     return false;
                 if (currentGridEXRow.RowType == RowType.FilterRow)
                 {
-                    return n(false);
+                    return ApplyFilterRow(false);
                 }
                 if (currentGridEXRow.DataChanged)
                 {
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX
         /// Raises GetNewRow and returns whatever object the handler stored in NewRow; the argument
         /// e is not read by this method.
         /// </summary>
-        internal object a(JanusNewDataRow e)
+        internal object GetNewRowObject(JanusNewDataRow e)
         {
             GetNewRowEventArgs args = new GetNewRowEventArgs();
             OnGetNewRow(args);
@@ -841,7 +841,7 @@ namespace Janus.Windows.GridEX
         /// event is cancelled. It also returns false when the mode waits for the Return key and
         /// force is false. Otherwise it returns true, including when nothing was applied.
         /// </summary>
-        bool n(bool force)
+        bool ApplyFilterRow(bool force)
         {
             // zf is true while ApplyingFilter handlers run, so a nested call from a handler skips
             // the event and does not raise it again.

@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
 					if (e.IsValueSelected())
 					{
 						tryEndEdit();
-						this.n(false);
+						this.ApplyFilterRow(false);
 						StartCellEdit(false, '\0', false);
 					}
 					break;
@@ -362,7 +362,7 @@ namespace Janus.Windows.GridEX
 				selectionLength = EditTextBox.SelectionLength;
 			}
 
-			this.n(false);
+			this.ApplyFilterRow(false);
 			CurrentColumn = yf;
 			yf = null;
 			// Restoring continues only while Row is still -2. The filter cell's editor opens again first, and the saved
@@ -434,7 +434,7 @@ namespace Janus.Windows.GridEX
 
 			column.ResetFilterRowComparison();
 			currentGridEXRow.Cells[column].SetValue((object)null, true);
-			this.n(true);
+			this.ApplyFilterRow(true);
 			// Exceptions from this second assignment to Row are ignored, so ClearFilterButtonClick
 			// can still be raised.
 			try

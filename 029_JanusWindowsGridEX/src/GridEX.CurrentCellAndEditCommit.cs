@@ -829,7 +829,7 @@ namespace Janus.Windows.GridEX
 					// The filter row ends its edit and then calls n(true).
 					case Janus.Windows.GridEX.RowType.FilterRow:
 						tryEndEdit();
-						this.n(true);
+						this.ApplyFilterRow(true);
 						return;
 					case Janus.Windows.GridEX.RowType.Record:
 						// The column index and the next row are taken before UpdateData, because
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.GridEX
 		    else if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow)
 			{
                 tryEndEdit();
-                return this.n(false);
+                return this.ApplyFilterRow(false);
 			}
 
             if (currentGridEXRow != null && currentGridEXRow.IsEditing)

@@ -409,7 +409,7 @@ namespace Janus.Windows.GridEX
          rowMap = new GridEXRowMap(this);
          dataSourceManager = new Janus.Windows.GridEX.Data.GridEXDataSourceManager(this);
          // The grid's tables: none until a root table is set.
-         xv = n((GridEXTable)null);
+         xv = CreateTableCollection((GridEXTable)null);
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);

@@ -1175,7 +1175,7 @@ namespace Janus.Windows.GridEX
 
 		bool IJanusContainer.PreProcessDialogKey(Keys keyData)
 		{
-			return a(keyData);
+			return HandleSpecialKey(keyData);
 		}
 	}
 }

@@ -570,13 +570,13 @@ namespace Janus.Windows.GridEX
                 {
                     if ((p == -2 && currentGridEXRow.Table == RootTable)
                         || rows[p].Table == currentGridEXRow.Table)
-                        u(p);
+                        TryAddSelectedRow(p);
                 }
             }
             else
             {
                 for (int p = pos; p <= endPos; p++)
-                    u(p);
+                    TryAddSelectedRow(p);
             }
 
             xx = false;
@@ -641,7 +641,7 @@ namespace Janus.Windows.GridEX
         [UIPermission(SecurityAction.Assert, Window = UIPermissionWindow.AllWindows)]
         protected override bool ProcessDialogKey(Keys keyData)
         {
-            if (this.a(keyData))
+            if (this.HandleSpecialKey(keyData))
                 return true;
             else
                 return base.ProcessDialogKey(keyData);

@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
 		/// the plain Tab branch. Most consumed keys return true even when a KeyDown handler set
 		/// Handled, so the key goes no further either way.
 		/// </summary>
-		private bool a(Keys keyData)
+		private bool HandleSpecialKey(Keys keyData)
 		{
 			KeyEventArgs args = new KeyEventArgs(keyData);
 			if ((keyData & Keys.Shift) != 0)
@@ -172,9 +172,9 @@ namespace Janus.Windows.GridEX
 					if (!args.Handled)
 					{
 						if (currentGridEXRow.Selected)
-							v(Row);
+							RemoveSelectedRow(Row);
 						else
-							u(Row);
+							TryAddSelectedRow(Row);
 					}
 					return true;
 				}
@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX
 		/// false and an item was changed or deleted while there is no current row currentGridEXRow, the current row
 		/// is taken from the currency manager again (SyncCurrentRow(false), with no refetch).
 		/// </summary>
-		internal void a(JanusRow row, RowChangeType change)
+		internal void HandleDataRowChange(JanusRow row, RowChangeType change)
 		{
 			OnDataSourceManagerRowChange(row, change);
 			switch (change)

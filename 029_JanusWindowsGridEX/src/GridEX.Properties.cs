@@ -156,9 +156,9 @@ namespace Janus.Windows.GridEX
 						{
 							wf = Row;
 							if (item.LayoutRow.GridEXRow.Selected)
-								v(Row);
+								RemoveSelectedRow(Row);
 							else
-								u(Row);
+								TryAddSelectedRow(Row);
 						}
 					}
 					else if (this.a(item, true))
@@ -189,9 +189,9 @@ namespace Janus.Windows.GridEX
 						{
 							wf = Row;
 							if (item.LayoutRow.GridEXRow.Selected)
-								v(Row);
+								RemoveSelectedRow(Row);
 							else
-								u(Row);
+								TryAddSelectedRow(Row);
 						}
 						else
 						{

@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 			for (int position = System.Math.Min(fromPosition, toPosition); position <= System.Math.Max(fromPosition, toPosition); position++)
 			{
 				if (!sameTable || (this.IsValidRowPosition(position) && this.GetRow(position).Table == this.CurrentTable))
-					this.u(position);
+					this.TryAddSelectedRow(position);
 			}
 			if (xy)
 				this.OnSelectionChanged(System.EventArgs.Empty);

@@ -143,7 +143,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (item.row == this.dataRow)
 					{
-						this.gridEX.a(item);
+						this.gridEX.UnmarkSelectedItem(item);
 						this.gridEX.SelectedItems.Remove(item);
 						break;
 					}

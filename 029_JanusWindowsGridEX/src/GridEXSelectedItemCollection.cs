@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 		// Selects the row at a position of the grid and returns its new item; null when the row was already selected.
 		public GridEXSelectedItem Add(int position)
 		{
-			return this.gridEX.s(position);
+			return this.gridEX.AddSelectedRow(position);
 		}
 
 		// Clearing the selection unselects its rows: each row's selected flag is cleared and the row repainted, so a

@@ -3,7 +3,7 @@
  * selected-items collection and each row's selected flag in step, and repaints the rows or cells
  * affected. o() and p() measure with a temporary Graphics: table view walks rows upward from a
  * target row in b(), and card view stacks cards backward in columns in a(). Selection changes flag
- * the row, invalidate its band through h(), and raise SelectionChanged unless xx is set; SelectCurrentRowOnly() sets
+ * the row, invalidate its band through InvalidateRow(), and raise SelectionChanged unless xx is set; SelectCurrentRowOnly() sets
  * xx so a full rebuild raises at most one event. Cell lookups search the row layouts in bodyLayoutRows, topLayoutRows and
  * bottomLayoutRows, or the cards in cardLayouts. f() merges a cell's format style in layers, and g() decides whether a
  * cell can be edited.
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Same range test against the card count cardLayouts.b(). Unlike q(), it returns false when cardLayouts is
+		/// Same range test against the card count cardLayouts.b(). Unlike IsPositionShown(), it returns false when cardLayouts is
 		/// null.
 		/// </summary>
 		private bool IsCardShown(int position)
@@ -527,7 +527,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Returns a new collection holding just the given table, or an empty one for null.
 		/// </summary>
-		internal static GridEXTableCollection n(GridEXTable table)
+		internal static GridEXTableCollection CreateTableCollection(GridEXTable table)
 		{
 			GridEXTableCollection gridEXTableCollection = new GridEXTableCollection();
             if (table != null)
@@ -540,7 +540,7 @@ namespace Janus.Windows.GridEX
 		internal void av()
 		{
 			// Tables is replaced, not modified: it holds RootTable and its child tables (or nothing) afterward.
-			xv = n(RootTable);
+			xv = CreateTableCollection(RootTable);
 			this.Relayout();
 		}
 
@@ -562,10 +562,10 @@ namespace Janus.Windows.GridEX
 		/// Selects the row at position and returns its new item. It throws
 		/// InvalidOperationException in single selection when something is already selected, or
 		/// when a same-table multiple selection would mix tables. It throws ArgumentNullException
-		/// when t() rejects the position. An already-flagged row adds no item and returns null, yet
+		/// when IsValidRowPosition() rejects the position. An already-flagged row adds no item and returns null, yet
 		/// SelectionChanged is still raised unless xx is set.
 		/// </summary>
-		internal GridEXSelectedItem s(int position)
+		internal GridEXSelectedItem AddSelectedRow(int position)
 		{
 			if (selectionMode == Janus.Windows.GridEX.SelectionMode.SingleSelection && selectedItems.Count > 0)
 			{
@@ -696,7 +696,7 @@ namespace Janus.Windows.GridEX
 		/// Clears the row's selected flag, then repaints the row. It does not
 		/// remove the item from selectedItems.
 		/// </summary>
-		internal void a(GridEXSelectedItem item)
+		internal void UnmarkSelectedItem(GridEXSelectedItem item)
 		{
 			Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(item.row).SetSelected(false);
 			this.InvalidateRow(item.row);
@@ -817,7 +817,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Same search and repaint as h(), but layouts are matched to the GridEXRow through
+		/// Same search and repaint as InvalidateRow(JanusRow), but layouts are matched to the GridEXRow through
 		/// IsSameRow(item.gridEXRow, gridExRow).
 		/// </summary>
 		internal void InvalidateRow(GridEXRow gridExRow)
@@ -877,7 +877,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Does nothing until layoutCurrent is set. In table view it repaints each selected row in bodyLayoutRows and topLayoutRows,
-		/// without the margin h() adds, and bottomLayoutRows is not searched.
+		/// without the margin InvalidateRow() adds, and bottomLayoutRows is not searched.
 		/// </summary>
 		private void InvalidateSelectedRows()
 		{
@@ -956,7 +956,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Returns RowCount when the root table's TotalRow is True, or when it is Inherit and the
-		/// grid's is True. Otherwise it returns -3, which t() has already rejected before
+		/// grid's is True. Otherwise it returns -3, which IsValidRowPosition() has already rejected before
 		/// comparing.
 		/// </summary>
 		private int GetTotalRowPosition()
@@ -976,9 +976,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Invalid positions are ignored silently instead of throwing as s() does.
+		/// Invalid positions are ignored silently instead of throwing as AddSelectedRow() does.
 		/// </summary>
-		private void u(int position)
+		private void TryAddSelectedRow(int position)
 		{
 			if (!this.IsValidRowPosition(position))
 			{
@@ -991,7 +991,7 @@ namespace Janus.Windows.GridEX
 		/// Stops after the first match, so one item at most is removed and the loop does not
 		/// continue over the changed collection.
 		/// </summary>
-		private void v(int position)
+		private void RemoveSelectedRow(int position)
 		{
 			foreach (GridEXSelectedItem selectedItem in this.selectedItems)
 			{
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.GridEX
 
 			xx = true;
 			this.ClearSelectedRows();
-			this.u(Row);
+			this.TryAddSelectedRow(Row);
 			// A Row of -2 resets wf to 0; any other Row is copied.
 			if (Row == -2)
 			{
