@@ -1162,7 +1162,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// A row from this grid is looked up again by its DataRow, so an outdated row object is
-        /// replaced before it is scrolled into view, made current through w and selected through
+        /// replaced before it is scrolled into view, made current through SetCurrentRow and selected through
         /// SelectCurrentRowOnly. A row from another grid throws InvalidOperationException. A row with no GridEX is
         /// ignored. A null row sets Row to -3.
         /// </summary>
@@ -1330,7 +1330,7 @@ namespace Janus.Windows.GridEX
                             if (parentPos == -1)
                                 return;
                         }
-                        // The row is selected only when c(parentPos, currentGridEXColumn) reports that the new
+                        // The row is selected only when SetCurrentCell(parentPos, currentGridEXColumn) reports that the new
                         // record was entered.
                         if (this.SetCurrentCell(parentPos, currentGridEXColumn))
                             SelectCurrentRowOnly();

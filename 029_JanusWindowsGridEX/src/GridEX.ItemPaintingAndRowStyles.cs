@@ -811,7 +811,7 @@ namespace Janus.Windows.GridEX
 				{
 					// A TopRow new row uses position -1. Otherwise the position comes from dataSourceManager.NewRow,
 					// and if none is found the method returns without calling Relayout() or
-					// EnsureVisible(). autoEdit is switched off around w(position) and then put back.
+					// EnsureVisible(). autoEdit is switched off around SetCurrentRow(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
 						int position = -1;

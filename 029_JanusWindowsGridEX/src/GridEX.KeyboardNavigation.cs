@@ -222,7 +222,7 @@ namespace Janus.Windows.GridEX
                     // and on an expanded header it moves Row down by one. On a collapsed record
                     // for which JanusRowHelper.e(currentGridEXRow.GetJanusRow()) holds, the row expands when d(currentGridEXRow) gives no column
                     // or currentGridEXColumn already equals it; otherwise the next cell is used. With no current
-                    // row, SelectCurrentRowOnly() runs only if l(0, 0) returns true. Card views always take the next
+                    // row, SelectCurrentRowOnly() runs only if SetCurrentCell(0, 0) returns true. Card views always take the next
                     // cell.
                     case Keys.Right:
                         if (viewMode == View.TableView)
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX
                         Col = 0;
                         break;
                     case Keys.End:
-                        // End goes through LastColumn. On a group header it passes the row to w
+                        // End goes through LastColumn. On a group header it passes the row to SetCurrentRow
                         // without choosing a column.
                         LastColumn(Row);
                         break;
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
                         if (editContainer != null)
                             editContainer.DropList();
                         break;
-                    // Shift+PageDown passes the page target to w and, if w returns true, rebuilds
+                    // Shift+PageDown passes the page target to SetCurrentRow and, if it returns true, rebuilds
                     // the selection between the new Row and wf. In MultipleSelectionSameTable the
                     // target becomes the first row of the current table at or after the page
                     // target. For example, a target of 10 calls NextRowOfTable(9), which starts
@@ -835,8 +835,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// With no current row this goes to l(0, 0), and on a group header to l(Row + 1, 0) after
-        /// d(0). Otherwise l(Row, Col + 1) is used until currentGridEXColumn reaches the column d(currentGridEXRow) returns; with
+        /// With no current row this goes to SetCurrentCell(0, 0), and on a group header to SetCurrentCell(Row + 1, 0) after
+        /// ScrollHorizontallyTo(0). Otherwise SetCurrentCell(Row, Col + 1) is used until currentGridEXColumn reaches the column GetLastSelectableColumn(currentGridEXRow) returns; with
         /// no current column Col is -1, so Col + 1 targets position 0. At that last column the move
         /// wraps to column 0 of the next row, except in SingleCard view. On the last row, a changed
         /// new record is committed with UpdateData instead, and if that succeeds Col returns to 0.
@@ -889,8 +889,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Does nothing unless t(position) accepts the position. A group header is passed to w
-        /// without a column. Any other row gets c(position, d(row)), using the same column that the
+        /// Does nothing unless IsValidRowPosition(position) accepts the position. A group header is passed to SetCurrentRow
+        /// without a column. Any other row gets SetCurrentCell(position, GetLastSelectableColumn(row)), using the same column that the
         /// Col setter treats as the upper bound.
         /// </summary>
         private void LastColumn(int position)
@@ -914,7 +914,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Never moves in SingleCard view. With no current row it goes to position 0. Otherwise it
         /// advances only while Row is below RowCount - 1. From -2 the next position is -1 when
-        /// t(-1) accepts it, and 0 otherwise. suspendEnsureVisible blocks scrolling during w and SelectCurrentRowOnly, and
+        /// IsValidRowPosition(-1) accepts it, and 0 otherwise. suspendEnsureVisible blocks scrolling during SetCurrentRow and SelectCurrentRowOnly, and
         /// EnsureVisible then runs once for the final row.
         /// </summary>
         private void CheckNextRow(bool activate)
@@ -950,7 +950,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// With no current row it sets Row to -1 if t(-1) accepts it, or else to 0 if t(0) accepts
+        /// With no current row it sets Row to -1 if IsValidRowPosition(-1) accepts it, or else to 0 if IsValidRowPosition(0) accepts
         /// it. In table view, row 0 goes to -1 when the new row is on top, or else to -2 when filterModeValue is
         /// not FilterMode.None. From -1 it goes to -2 under the same filter test. Card views stop
         /// at row 0. Only the Row &gt; 0 branch raises suspendEnsureVisible and scrolls explicitly.
@@ -1161,7 +1161,7 @@ namespace Janus.Windows.GridEX
                 return -3;
             }
             // Throws for any value that t rejects, except -3, which can always be assigned. suspendEnsureVisible is
-            // held around w and SelectCurrentRowOnly so EnsureVisible returns early there, and the final
+            // held around SetCurrentRow and SelectCurrentRowOnly so EnsureVisible returns early there, and the final
             // EnsureVisible scrolls once.
             set
             {

@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX
 					return false;
 				}
 				// In MultipleSelectionSameTable mode the row above or below is looked up within
-				// CurrentTable. The selection changes only when such a row exists and w accepts
+				// CurrentTable. The selection changes only when such a row exists and SetCurrentRow accepts
 				// its position. When there is no such row, for example at the end of the table,
 				// the key is still consumed but nothing changes.
 				if (selectionMode == SelectionMode.MultipleSelectionSameTable)
