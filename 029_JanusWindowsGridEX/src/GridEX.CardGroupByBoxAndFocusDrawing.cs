@@ -939,7 +939,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// When pressedLayoutItem is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to e and repainted at
+        /// When pressedLayoutItem is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to InvalidateItem and repainted at
         /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
         /// </summary>
         private void DrawRolloverCell(Graphics g)

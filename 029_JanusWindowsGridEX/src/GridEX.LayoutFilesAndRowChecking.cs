@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// None, the default, turns type-ahead searching off: GetSearchColumn then returns null, and a(char)
+        /// None, the default, turns type-ahead searching off: GetSearchColumn then returns null, and IncrementalSearch(char)
         /// does nothing and returns false.
         /// </summary>
         [Description("Specifies how the control will search records when the user types the control"), DefaultValue(IncrementalSearchMode.None)]        public IncrementalSearchMode IncrementalSearchMode

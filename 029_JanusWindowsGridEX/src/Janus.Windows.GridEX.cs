@@ -1457,7 +1457,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Requires the cell's whole rectangle to fit inside ClientRectangle, unlike IsCellVisible,
-        /// which accepts a partial overlap. A rowPosition of -1 skips the q() check.
+        /// which accepts a partial overlap. A rowPosition of -1 skips the IsPositionShown() check.
         /// </summary>
         private bool IsCellInClientArea(int rowPosition, GridEXColumn column)
         {
