@@ -332,17 +332,17 @@ namespace Janus.Windows.GridEX
         /// Creates the frame renderer on first use and returns the same instance afterwards, so
         /// repeated DrawRectangle calls share one object.
         /// </summary>
-        private PRIREREL GetFrameRenderer()
+        private DropShadowPainter GetFrameRenderer()
         {
-            if (wa == null)
-                wa = new PRIREREL();
-            return wa;
+            if (dropShadowPainter == null)
+                dropShadowPainter = new DropShadowPainter();
+            return dropShadowPainter;
         }
 
         private void DrawRectangle(Graphics g, Rectangle rect)
         {
-            wa = GetFrameRenderer();
-            wa.Paint(g, rect);
+            dropShadowPainter = GetFrameRenderer();
+            dropShadowPainter.Paint(g, rect);
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace Janus.Windows.GridEX
 		private bool afm;
 		private Janus.Windows.Common.JanusApplicationSettings afq;
 		private Rectangle[] cardSeparatorLines;
-		private PRIREREL wa;
+		private DropShadowPainter dropShadowPainter;
 		private GridLineStyle gridLineStyleValue;
 		private bool allowCardSizing = true;
 		private bool acceptsEscape = true;

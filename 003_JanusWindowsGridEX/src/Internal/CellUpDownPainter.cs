@@ -191,9 +191,9 @@ namespace Janus.Windows.GridEX.Internal
                     if (image == null)
                         image = item.Column.ButtonImage;
                 }
-                else if (item.Tag is JNSI)
+                else if (item.Tag is ItemImageInfo)
                 {
-                    JNSI jnsa = (JNSI)item.Tag;
+                    ItemImageInfo jnsa = (ItemImageInfo)item.Tag;
                     image = jnsa.ImageReference;
                     imageIndex = jnsa.ImageIndex;
                     il = jnsa.ImageList;

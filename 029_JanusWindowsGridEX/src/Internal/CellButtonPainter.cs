@@ -209,9 +209,9 @@ namespace Janus.Windows.GridEX.Internal
                 if (image == null)
                     image = item.Column.ButtonImage;
             }
-            else if (item.Tag is JNSI)
+            else if (item.Tag is ItemImageInfo)
             {
-                JNSI radioButton = (JNSI)item.Tag;
+                ItemImageInfo radioButton = (ItemImageInfo)item.Tag;
                 image = radioButton.ImageReference;
                 imageIndex = radioButton.ImageIndex;
                 imageList = radioButton.ImageList;

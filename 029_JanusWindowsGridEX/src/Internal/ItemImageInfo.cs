@@ -3,11 +3,11 @@ using System.Drawing.Text;
 
 namespace Janus.Windows.GridEX.Internal
 {
-    internal class JNSI
+    internal class ItemImageInfo
     {
         #region Constructors
 
-        internal JNSI()
+        internal ItemImageInfo()
         {
             imageKey = "";
         }
@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX.Internal
         #endregion
     }
 
-    internal class PRIREREL
+    internal class DropShadowPainter
     {
         #region Private members
 
@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX.Internal
 
         #region Constructors
 
-        internal PRIREREL()
+        internal DropShadowPainter()
         {
         }
 
