@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Design
         private ComboBox cboParentRootMode;
         private Label lblParentRootMode;
         private CheckBox chkTreatOrphanRowsAsRoot;
-        private JNSAU parentRootValueEditor;
+        private TypedValueEditor parentRootValueEditor;
         private GroupBox grpSelfReferencingChildList;
         private ComboBox cboChildListMember;
         private Label lblChildListMember;
@@ -47,7 +47,7 @@ namespace Janus.Windows.GridEX.Design
         {
             this.grpSelfReferencing = new GroupBox();
             this.grpParentRootValue = new GroupBox();
-            this.parentRootValueEditor = new JNSAU();
+            this.parentRootValueEditor = new TypedValueEditor();
             this.lblRootRowsHint = new Label();
             this.chkTreatOrphanRowsAsRoot = new CheckBox();
             this.cboParentRootMode = new ComboBox();
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX.Design
             this.cboParentRootMode.DataSource = Enum.GetValues(typeof(ParentRootMode));
             this.cboParentRootMode.SelectedItem = settings.ParentRootMode;
             this.FillExpandColumns(this.table);
-            this.parentRootValueEditor.a(settings.ParentRootValue);
+            this.parentRootValueEditor.SetValue(settings.ParentRootValue);
             this.chkTreatOrphanRowsAsRoot.Checked = settings.TreatOrphanRowsAsRoot;
             this.FillMembers(this.cboChildListMember, this.table.GetTableProperties(false, true));
             this.cboChildListMember.Text = settings.ChildListMember;
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX.Design
                 this.table.SelfReferencingSettings.ParentRootMode = (ParentRootMode)this.cboParentRootMode.SelectedItem;
                 if (this.table.SelfReferencingSettings.ParentRootMode == ParentRootMode.UseParentRootValue)
                 {
-                    this.table.SelfReferencingSettings.ParentRootValue = this.parentRootValueEditor.b();
+                    this.table.SelfReferencingSettings.ParentRootValue = this.parentRootValueEditor.GetValue();
                 }
                 else
                 {

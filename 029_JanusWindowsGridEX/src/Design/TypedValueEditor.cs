@@ -6,11 +6,11 @@ using System.Windows.Forms;
 namespace Janus.Windows.GridEX.Design
 {
 	/// <summary>
-	/// The value editor of the hierarchical settings dialog (its parent root value): a type and a text. a(value)
-	/// shows a value, b() reads the text back as a value of the chosen type (null for "(null)"; the text itself
+	/// The value editor of the hierarchical settings dialog (its parent root value): a type and a text. SetValue(value)
+	/// shows a value, GetValue() reads the text back as a value of the chosen type (null for "(null)"; the text itself
 	/// when it is not a valid value of the type).
 	/// </summary>
-	internal class JNSAU : UserControl
+	internal class TypedValueEditor : UserControl
 	{
 		private static readonly Type[] Types = new Type[]
 		{
@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX.Design
 		private readonly ComboBox typeCombo = new ComboBox();
 		private readonly TextBox valueText = new TextBox();
 
-		internal JNSAU()
+		internal TypedValueEditor()
 		{
 			this.SuspendLayout();
 			Label typeLabel = new Label();
@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// Shows a value: its type chosen when it is one of the editor's types (else String), its text invariant.
 		/// </summary>
-		internal void a(object value)
+		internal void SetValue(object value)
 		{
 			if (value == null || value == DBNull.Value)
 			{
@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX.Design
 		/// <summary>
 		/// The value the editor holds.
 		/// </summary>
-		internal object b()
+		internal object GetValue()
 		{
 			Type type = Types[Math.Max(0, this.typeCombo.SelectedIndex)];
 			if (type == null)
