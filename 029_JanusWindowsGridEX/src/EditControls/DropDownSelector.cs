@@ -6,7 +6,7 @@ using System.ComponentModel;
 namespace Janus.Windows.GridEX.EditControls
 {
     [ToolboxItem(false)]
-    internal class DropDownSelector : Control, JNSAM
+    internal class DropDownSelector : Control, IControlStyleOwner
     {
         private ControlStyle style;
         private int selectedIndex = -1;
@@ -31,23 +31,23 @@ namespace Janus.Windows.GridEX.EditControls
         {
             get { return this.style; }
         }
-        void JNSAM.OnControlStyleChanged()
+        void IControlStyleOwner.OnControlStyleChanged()
         {
             this.Invalidate();
         }
-        DrawingStyle JNSAM.GetDrawingStyle(GridStyleArea styleArea)
+        DrawingStyle IControlStyleOwner.GetDrawingStyle(GridStyleArea styleArea)
         {
             return new DrawingStyle(null, true);
         }
-        System.Drawing.Font JNSAM.ControlStyleFont
+        System.Drawing.Font IControlStyleOwner.ControlStyleFont
         {
             get { return this.Font; }
         }
-        ImageList JNSAM.GetImageList()
+        ImageList IControlStyleOwner.GetImageList()
         {
             return null;
         }
-        bool JNSAM.IsRightToLeft
+        bool IControlStyleOwner.IsRightToLeft
         {
             get { return this.RightToLeft == RightToLeft.Yes; }
         }

@@ -4,7 +4,7 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX
 {
-	internal interface JNSAM
+	internal interface IControlStyleOwner
 	{
         DrawingStyle GetDrawingStyle(GridStyleArea styleArea);
 
