@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
                     return false;
                 if (currentGridEXRow.RowType == RowType.FilterRow)
                 {
-                    return n(false);
+                    return ApplyFilterRow(false);
                 }
                 if (currentGridEXRow.DataChanged)
                 {
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX
         /// Raises GetNewRow and returns whatever object the handler stored in NewRow; the argument
         /// e is not read by this method.
         /// </summary>
-        internal object a(JanusNewDataRow e)
+        internal object GetNewRowObject(JanusNewDataRow e)
         {
             GetNewRowEventArgs args = new GetNewRowEventArgs();
             OnGetNewRow(args);
@@ -471,13 +471,13 @@ namespace Janus.Windows.GridEX
         public void CollapseCards()
         {
             // Rows are collapsed only outside TableView and when a row manager exists, but Relayout()
-            // runs in every case. Each row is changed through JanusRowHelper.a(row).b(false).
+            // runs in every case. Each row is changed through JanusRowHelper.GetRowState(row).SetCardExpanded(false).
             if (viewMode != View.TableView && aR() != null)
             {
                 for (int i = 0; i < aR().Count; i++)
                 {
                     JanusRow row = aR()[i];
-                    JanusRowHelper.a(row).b(false);
+                    JanusRowHelper.GetRowState(row).SetCardExpanded(false);
                 }
             }
             Relayout();
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < aR().Count; i++)
                 {
                     JanusRow row = aR()[i];
-                    JanusRowHelper.a(row).b(true);
+                    JanusRowHelper.GetRowState(row).SetCardExpanded(true);
                 }
             }
             Relayout();
@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
                         selectedItems.Clear();
                         if (keepSelected)
                         {
-                            JanusRowHelper.a(currentGridEXRow.GetJanusRow()).a(true);
+                            JanusRowHelper.GetRowState(currentGridEXRow.GetJanusRow()).SetSelected(true);
                             selectedItems.Add(new GridEXSelectedItem(this, currentGridEXRow.GetJanusRow()));
                             selectedItems.Sort();
                         }
@@ -841,7 +841,7 @@ namespace Janus.Windows.GridEX
         /// event is cancelled. It also returns false when the mode waits for the Return key and
         /// force is false. Otherwise it returns true, including when nothing was applied.
         /// </summary>
-        bool n(bool force)
+        bool ApplyFilterRow(bool force)
         {
             // zf is true while ApplyingFilter handlers run, so a nested call from a handler skips
             // the event and does not raise it again.
@@ -1102,7 +1102,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Syncs recordNavigatorControl with currentGridEXRow, only when recordNavigatorControl is set. A root-table row passes its RecordPosition and
         /// whether it is the new record (the navigator then shows the position button). A child-table
-        /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.coc and false. With no row, -1 is passed.
+        /// row passes the RecordPosition of the JanusRow given by JanusRowHelper.GetRootDataRow and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         recordNavigatorControl.ShowPositionButton = false;
-                        recordNavigatorControl.Item = ((JanusRow)JanusRowHelper.coc(currentGridEXRow.GetJanusRow())).RecordPosition;
+                        recordNavigatorControl.Item = ((JanusRow)JanusRowHelper.GetRootDataRow(currentGridEXRow.GetJanusRow())).RecordPosition;
                     }
                 }
                 else
@@ -1162,7 +1162,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// A row from this grid is looked up again by its DataRow, so an outdated row object is
-        /// replaced before it is scrolled into view, made current through w and selected through
+        /// replaced before it is scrolled into view, made current through SetCurrentRow and selected through
         /// SelectCurrentRowOnly. A row from another grid throws InvalidOperationException. A row with no GridEX is
         /// ignored. A null row sets Row to -3.
         /// </summary>
@@ -1330,7 +1330,7 @@ namespace Janus.Windows.GridEX
                             if (parentPos == -1)
                                 return;
                         }
-                        // The row is selected only when c(parentPos, currentGridEXColumn) reports that the new
+                        // The row is selected only when SetCurrentCell(parentPos, currentGridEXColumn) reports that the new
                         // record was entered.
                         if (this.SetCurrentCell(parentPos, currentGridEXColumn))
                             SelectCurrentRowOnly();

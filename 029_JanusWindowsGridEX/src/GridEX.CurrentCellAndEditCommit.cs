@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX
                 // the row's data, held in group, is true.
                 if (col != null && viewMode != View.TableView)
                 {
-                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.a(row.GetJanusRow()).b();
+                    bool group = Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(row.GetJanusRow()).IsCardExpanded();
 
                     if (!group)
                         col = null;
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
                 // assignment is made only when the row's data has a ParentCollection.
                 if (currencyManager != null && pendingState)
                 {
-                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.coc(row.GetJanusRow());
+                    JanusDataRow r = Janus.Windows.GridEX.Data.JanusRowHelper.GetRootDataRow(row.GetJanusRow());
                     int position = -1;
 
                     if (r != null)
@@ -829,7 +829,7 @@ namespace Janus.Windows.GridEX
 					// The filter row ends its edit and then calls n(true).
 					case Janus.Windows.GridEX.RowType.FilterRow:
 						tryEndEdit();
-						this.n(true);
+						this.ApplyFilterRow(true);
 						return;
 					case Janus.Windows.GridEX.RowType.Record:
 						// The column index and the next row are taken before UpdateData, because
@@ -927,18 +927,18 @@ namespace Janus.Windows.GridEX
                                         // When the JanusRowHelper flag is false it is set true, the grid is
                                         // repainted at once, and then the flag is restored and the
                                         // grid repainted again.
-                                        bool oldExpanded = Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a();
+                                        bool oldExpanded = Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(jrow).IsSelected();
                                         if (!oldExpanded)
                                         {
                                             jrow.EnsureVisible();
 
                                             this.EnsureVisible(jrow.RowManagerPosition);
 
-                                            Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a(true);
+                                            Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(jrow).SetSelected(true);
                                             this.Invalidate();
                                             this.Update();
 
-                                            Janus.Windows.GridEX.Data.JanusRowHelper.a(jrow).a(oldExpanded);
+                                            Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(jrow).SetSelected(oldExpanded);
                                             this.Invalidate();
                                             this.Update();
                                         }
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.GridEX
 		    else if (currentGridEXRow != null && currentGridEXRow.RowType == RowType.FilterRow)
 			{
                 tryEndEdit();
-                return this.n(false);
+                return this.ApplyFilterRow(false);
 			}
 
             if (currentGridEXRow != null && currentGridEXRow.IsEditing)

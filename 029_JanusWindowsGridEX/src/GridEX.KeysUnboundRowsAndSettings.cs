@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
 		/// the plain Tab branch. Most consumed keys return true even when a KeyDown handler set
 		/// Handled, so the key goes no further either way.
 		/// </summary>
-		private bool a(Keys keyData)
+		private bool HandleSpecialKey(Keys keyData)
 		{
 			KeyEventArgs args = new KeyEventArgs(keyData);
 			if ((keyData & Keys.Shift) != 0)
@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX
 					return false;
 				}
 				// In MultipleSelectionSameTable mode the row above or below is looked up within
-				// CurrentTable. The selection changes only when such a row exists and w accepts
+				// CurrentTable. The selection changes only when such a row exists and SetCurrentRow accepts
 				// its position. When there is no such row, for example at the end of the table,
 				// the key is still consumed but nothing changes.
 				if (selectionMode == SelectionMode.MultipleSelectionSameTable)
@@ -172,9 +172,9 @@ namespace Janus.Windows.GridEX
 					if (!args.Handled)
 					{
 						if (currentGridEXRow.Selected)
-							v(Row);
+							RemoveSelectedRow(Row);
 						else
-							u(Row);
+							TryAddSelectedRow(Row);
 					}
 					return true;
 				}
@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX
 		/// false and an item was changed or deleted while there is no current row currentGridEXRow, the current row
 		/// is taken from the currency manager again (SyncCurrentRow(false), with no refetch).
 		/// </summary>
-		internal void a(JanusRow row, RowChangeType change)
+		internal void HandleDataRowChange(JanusRow row, RowChangeType change)
 		{
 			OnDataSourceManagerRowChange(row, change);
 			switch (change)

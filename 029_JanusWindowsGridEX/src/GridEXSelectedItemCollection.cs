@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 		// Selects the row at a position of the grid and returns its new item; null when the row was already selected.
 		public GridEXSelectedItem Add(int position)
 		{
-			return this.gridEX.s(position);
+			return this.gridEX.AddSelectedRow(position);
 		}
 
 		// Clearing the selection unselects its rows: each row's selected flag is cleared and the row repainted, so a
@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (item.row == null)
 					continue;
-				Janus.Windows.GridEX.Data.JanusRowHelper.a(item.row).a(false);
+				Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(item.row).SetSelected(false);
 				if (this.gridEX != null)
 					this.gridEX.InvalidateRow(item.row);
 			}

@@ -45,7 +45,7 @@ internal class LayoutItem
         // The row within its column set that a header, total or cell item stands in, the column set or page
         // the table's layout puts it in, and whether a row header belongs to the first row of the layout.
         internal int RowIndex;
-        internal int bao;
+        internal int ColumnPage;
         internal bool Far;
 
         internal bool Disabled
@@ -243,10 +243,10 @@ internal class LayoutItem
                 {
                     if (this.Column == this.Column.Table.SelfReferencingExpandColumn)
                     {
-                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.coa(this.LayoutRow.GridEXRow.GetJanusRow()) + 1;
+                        indent = Janus.Windows.GridEX.Data.JanusRowHelper.GetSelfReferencingLevel(this.LayoutRow.GridEXRow.GetJanusRow()) + 1;
                         indent *= this.Column.Table.GetGroupIndentWidth();
                         this.LeftMargin += indent;
-                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.b(this.LayoutRow.GridEXRow.GetJanusRow());
+                        hasExpandBox = Janus.Windows.GridEX.Data.JanusRowHelper.HasVisibleSelfReferencingChildren(this.LayoutRow.GridEXRow.GetJanusRow());
                     }
                     if (this.Column.ShowRowSelector)
                     {
@@ -889,7 +889,7 @@ internal class LayoutItem
                                 }
                                 else
                                 {
-                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(this.boundRow);
+                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.GetTableRow(this.boundRow);
                                     return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
@@ -956,7 +956,7 @@ internal class LayoutItem
                                 }
                                 else
                                 {
-                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.cod(this.boundRow);
+                                    JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JanusRowHelper.GetTableRow(this.boundRow);
                                     return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
