@@ -295,11 +295,11 @@ namespace Janus.Windows.UI.CommandBars
 		private Office2007Renderer office2007Renderer;
 		private FormBorderButtons formButtons;
 		private JNSAS aag;
-		private Form abx;
-		private Form abw;
+		private Form mdiChild;
+		private Form hostForm;
 		private ArrayList rows;
-		private UICommand abt;
-		private UICommand acd;
+		private UICommand controlBoxCommand;
+		private UICommand selectedCommand;
 		private UICommand _cmdCustomize;
 		private Guid zv;
 		internal Color abp;

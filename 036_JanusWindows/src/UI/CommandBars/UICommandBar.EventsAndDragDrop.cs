@@ -5,7 +5,7 @@
  * and each protected virtual On method looks the handler up and invokes it. Dragging goes through
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
  * dropIndex through h(int), and b removes the command from its old collection and inserts it into
- * Commands. The selected command is held in acd and set through h(UICommand), which may open a
+ * Commands. The selected command is held in selectedCommand and set through h(UICommand), which may open a
  * PopupMenuControl for a parent command. When P().a(screen) yields a PopupMenuControl, the JNSAI members hand the call
  * to it before the bar itself reacts.
  */
@@ -985,7 +985,7 @@ namespace Janus.Windows.UI.CommandBars
             if (elm != null && !elm.Command.ag())
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
-                // command, because h also passes the bar to the same call when acd is non-null.
+                // command, because h also passes the bar to the same call when selectedCommand is non-null.
                 this.CommandManager.a((ICommandDropTarget)this);
                 this.h(elm.Command);
                 Rectangle r = elm.Bounds;
@@ -999,32 +999,32 @@ namespace Janus.Windows.UI.CommandBars
 
         internal UICommand aT()
         {
-            return this.acd;
+            return this.selectedCommand;
         }
         /// <summary>
-        /// Stores acd. With a command and no P(), a cell whose IsParent is true and whose
+        /// Stores selectedCommand. With a command and no P(), a cell whose IsParent is true and whose
         /// AllowCustomizeCommands is not False gets a PopupMenuControl over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
         /// selection is cleared while CommandManager.DropTarget is P().
         /// </summary>
         internal void h(UICommand value)
         {
-            this.acd = value;
+            this.selectedCommand = value;
             if (this.CommandManager != null)
             {
-                if (this.acd != null)
+                if (this.selectedCommand != null)
                 {
                     this.CommandManager.a((ICommandDropTarget)this);
 
                     if (this.P() == null)
                     {
-                        CommandItem elm = this.ye.a(this.acd);
+                        CommandItem elm = this.ye.a(this.selectedCommand);
                         if (elm != null && elm.IsParent)
                         {
                             if (elm.Command != null && elm.Command.AllowCustomizeCommands != InheritableBoolean.False)
                             {
-                                UIPopupSettings settings = this.GetPopupSettings(this.acd);
-                                PopupMenuControl toolbar = new PopupMenuControl(this.acd.Commands, elm, this, settings, false);
+                                UIPopupSettings settings = this.GetPopupSettings(this.selectedCommand);
+                                PopupMenuControl toolbar = new PopupMenuControl(this.selectedCommand.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((ICommandDropTarget)toolbar);
                                 toolbar.b(this.PointToScreen(elm.Bounds.Location));
@@ -1046,12 +1046,12 @@ namespace Janus.Windows.UI.CommandBars
             this.Invalidate();
         }
         /// <summary>
-        /// Returns the cell in ye that holds acd, or null when no command is selected.
+        /// Returns the cell in ye that holds selectedCommand, or null when no command is selected.
         /// </summary>
         internal CommandItem aU()
         {
-            if (this.acd != null)
-                return this.ye.a(acd);
+            if (this.selectedCommand != null)
+                return this.ye.a(selectedCommand);
             return null;
         }
 

@@ -498,7 +498,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Returns false when the bar is disabled or hidden. Otherwise the first enabled, available
-		/// command with the shortcut wins: first in abt.Commands, then recursively through
+		/// command with the shortcut wins: first in controlBoxCommand.Commands, then recursively through
 		/// commands. The command is clicked when there is no sender or the sender does not need the
 		/// message. Otherwise the message is rebuilt as a native MSG, translated and dispatched, so
 		/// the sender handles the key instead. abv is true only during InvokeClick.
@@ -508,9 +508,9 @@ namespace Janus.Windows.UI.CommandBars
 			if(!Enabled || !Visible)
 				return false;
 			
-            if (abt != null)
+            if (controlBoxCommand != null)
 			{
-				foreach(UICommand com in abt.Commands)
+				foreach(UICommand com in controlBoxCommand.Commands)
 				{
 					if (com.IsEnabled && com.IsAvailable() && com.Shortcut == shortcut)
 					{
@@ -542,7 +542,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (cmd.Shortcut == shortcut)
                     {
                         // This message goes to the target window only for commands found in
-                        // commands, not for those in abt.
+                        // commands, not for those in controlBoxCommand.
                         NativeMethods.SendMessage(msg.HWnd, 135, IntPtr.Zero, IntPtr.Zero);
 						
 						if (sender == null || sender.PreProcessControlMessage(ref msg) == PreProcessControlState.MessageNotNeeded)
@@ -581,25 +581,25 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		internal Form HostForm
 		{
-			get { return this.abw; }
+			get { return this.hostForm; }
 			set
 			{
-				if (this.abw != value)
+				if (this.hostForm != value)
 				{
-					if (this.abw != null)
-						this.abw.MdiChildActivate -= new EventHandler(OnLocalFormActivateInternal);
+					if (this.hostForm != null)
+						this.hostForm.MdiChildActivate -= new EventHandler(OnLocalFormActivateInternal);
 
-					this.abw = value;
+					this.hostForm = value;
 
-					if (this.abw != null)
-						this.abw.MdiChildActivate += new EventHandler(OnLocalFormActivateInternal);
+					if (this.hostForm != null)
+						this.hostForm.MdiChildActivate += new EventHandler(OnLocalFormActivateInternal);
 				}
 			}
 		}
 		
 		internal Form MdiChild
 		{
-			get { return this.abx; }
+			get { return this.mdiChild; }
 		}
 
 		/// <summary>
@@ -609,17 +609,17 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		private void UpdateMdiFormData()
 		{
-			if (this.abx != null)
-				this.abx.SizeChanged -= new EventHandler(OnLocalActiveMdiChildChanged);
+			if (this.mdiChild != null)
+				this.mdiChild.SizeChanged -= new EventHandler(OnLocalActiveMdiChildChanged);
 
-			if (this.abw != null && this.yo == CommandBarType.Menu)
+			if (this.hostForm != null && this.yo == CommandBarType.Menu)
 			{
-				this.abx = abw.ActiveMdiChild;
+				this.mdiChild = hostForm.ActiveMdiChild;
 
-				if (this.abx != null)
+				if (this.mdiChild != null)
 				{
-					this.abx.SizeChanged += new EventHandler(OnLocalActiveMdiChildChanged);
-					MdiMaximized = this.abx.WindowState == FormWindowState.Maximized;
+					this.mdiChild.SizeChanged += new EventHandler(OnLocalActiveMdiChildChanged);
+					MdiMaximized = this.mdiChild.WindowState == FormWindowState.Maximized;
 				}
 				else
 					MdiMaximized = false;
@@ -637,8 +637,8 @@ namespace Janus.Windows.UI.CommandBars
 		private void OnLocalActiveMdiChildChanged(object sender, EventArgs e)
 		{
 
-			if (abx != null && this.yo == CommandBarType.Menu)
-				MdiMaximized = abx.WindowState == System.Windows.Forms.FormWindowState.Maximized;
+			if (mdiChild != null && this.yo == CommandBarType.Menu)
+				MdiMaximized = mdiChild.WindowState == System.Windows.Forms.FormWindowState.Maximized;
 			else
 				MdiMaximized = false;
 		}
@@ -649,40 +649,40 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		internal void PassCloseToMdiChild()
 		{
-			if (this.abx != null)
-				this.abx.Close();
+			if (this.mdiChild != null)
+				this.mdiChild.Close();
 		}
 
 		internal void PassRestoreToMdiChild()
 		{
-			if (this.abx != null)
+			if (this.mdiChild != null)
 			{
 				// Layout is suspended while the state changes, and the child is invalidated
 				// together with its controls before layout resumes.
-				this.abx.SuspendLayout();
-				this.abx.WindowState = FormWindowState.Normal;
-				this.abx.Invalidate(true);
-				this.abx.ResumeLayout();
+				this.mdiChild.SuspendLayout();
+				this.mdiChild.WindowState = FormWindowState.Normal;
+				this.mdiChild.Invalidate(true);
+				this.mdiChild.ResumeLayout();
 			}
 		}
 
 		internal void PassMinimizeToMdiChild()
 		{
-			if (this.abx != null)
-				this.abx.WindowState = FormWindowState.Minimized;
+			if (this.mdiChild != null)
+				this.mdiChild.WindowState = FormWindowState.Minimized;
 		}
 
 		/// <summary>
 		/// With a tracked child the getter reads its WindowState, so aby is used only when there is
-		/// no child. A new value invalidates the menu. False also clears formButtons and abt, and true sets
+		/// no child. A new value invalidates the menu. False also clears formButtons and controlBoxCommand, and true sets
 		/// Wrappable to True.
 		/// </summary>
 		internal bool MdiMaximized
 		{
 			get
 			{
-				if (this.abx != null)
-					return abx.WindowState == FormWindowState.Maximized;
+				if (this.mdiChild != null)
+					return mdiChild.WindowState == FormWindowState.Maximized;
 
 				return this.aby;
 			}
@@ -695,7 +695,7 @@ namespace Janus.Windows.UI.CommandBars
 					if (!value)
 					{
 						this.formButtons = null;
-						this.abt = null;
+						this.controlBoxCommand = null;
 					}
 					else
 						Wrappable = InheritableBoolean.True;

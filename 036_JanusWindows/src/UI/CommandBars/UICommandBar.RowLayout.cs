@@ -78,23 +78,23 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Builds a fresh parent command in abt on every call, so each layout pass that shows the
+        /// Builds a fresh parent command in controlBoxCommand on every call, so each layout pass that shows the
         /// control box replaces the previous one. Its children are Restore, Move, Size, Minimize,
         /// Maximize, a separator and Close (Ctrl+F4). Only Restore, Minimize and Close get a Click
         /// handler. Move, Size and Maximize are created disabled and have none.
         /// </summary>
         private UICommand CreateControlBoxCommand()
         {
-            if (abt != null && abt.Icon != null)
-                abt.Icon.Dispose();
-            abt = new UICommand();
+            if (controlBoxCommand != null && controlBoxCommand.Icon != null)
+                controlBoxCommand.Icon.Dispose();
+            controlBoxCommand = new UICommand();
 
             // Use the icon of the active MDI child, or the form's own icon otherwise.
             if (CommandManager.z().ActiveMdiChild != null)
-                abt.Icon = new Icon(CommandManager.z().ActiveMdiChild.Icon, 16, 16);
+                controlBoxCommand.Icon = new Icon(CommandManager.z().ActiveMdiChild.Icon, 16, 16);
             else
-                abt.Icon = new Icon(CommandManager.z().Icon, 16, 16);
-            abt.CommandStyle = Janus.Windows.UI.CommandBars.CommandStyle.Image;
+                controlBoxCommand.Icon = new Icon(CommandManager.z().Icon, 16, 16);
+            controlBoxCommand.CommandStyle = Janus.Windows.UI.CommandBars.CommandStyle.Image;
 
             Janus.Windows.UI.CommandBars.UICommand command;
 
@@ -108,7 +108,7 @@ namespace Janus.Windows.UI.CommandBars
             // or Enabled on one template never carry over to the next child.
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
-            abt.Commands.Add(command);
+            controlBoxCommand.Commands.Add(command);
 
             // Move Command.
             string moveText = yn.BuiltInTexts[CommandsBuiltInText.Move];
@@ -117,14 +117,14 @@ namespace Janus.Windows.UI.CommandBars
             // ControlBoxCommand_Click.
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand moveCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
-            abt.Commands.Add(moveCommand);
+            controlBoxCommand.Commands.Add(moveCommand);
 
             // Size Command.
             string sizeText = yn.BuiltInTexts[CommandsBuiltInText.Size];
             template = new Janus.Windows.UI.CommandBars.UICommand("&Size", sizeText);
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand sizeCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
-            abt.Commands.Add(sizeCommand);
+            controlBoxCommand.Commands.Add(sizeCommand);
 
             // Minimize Command.
             string minimizeText = yn.BuiltInTexts[CommandsBuiltInText.Minimize];
@@ -132,17 +132,17 @@ namespace Janus.Windows.UI.CommandBars
             template.Image = JNSCB.a(BuiltInPictures.y());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
-            abt.Commands.Add(command);
+            controlBoxCommand.Commands.Add(command);
 
             // Maximize Command.
             string maximizeText = yn.BuiltInTexts[CommandsBuiltInText.Maximize];
             template = new Janus.Windows.UI.CommandBars.UICommand("Ma&ximize", maximizeText);
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand maximizeCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
-            abt.Commands.Add(maximizeCommand);
+            controlBoxCommand.Commands.Add(maximizeCommand);
 
             // Separator.
-            abt.Commands.Add(new Janus.Windows.UI.CommandBars.UICommand("Separator", "", Janus.Windows.UI.CommandBars.CommandType.Separator));
+            controlBoxCommand.Commands.Add(new Janus.Windows.UI.CommandBars.UICommand("Separator", "", Janus.Windows.UI.CommandBars.CommandType.Separator));
 
             // Close command.
             string closeText = yn.BuiltInTexts[CommandsBuiltInText.Close];
@@ -150,9 +150,9 @@ namespace Janus.Windows.UI.CommandBars
             template.Image = JNSCB.a(BuiltInPictures.i());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
-            abt.Commands.Add(command);
+            controlBoxCommand.Commands.Add(command);
 
-            return abt;
+            return controlBoxCommand;
         }
 
         /// <summary>
@@ -286,9 +286,9 @@ namespace Janus.Windows.UI.CommandBars
 
             UIFormatStyle formatStyle = styles.FormatStyle;
 
-            // The control box is added only when aK() is true and abx.ControlBox is set. It adds
+            // The control box is added only when aK() is true and mdiChild.ControlBox is set. It adds
             // 51 to totalLength and gets an formButtons element with 20 as its fixed cross size.
-            if (aK() && abx != null && abx.ControlBox)
+            if (aK() && mdiChild != null && mdiChild.ControlBox)
             {
                 totalLength += 51;
                 if (formButtons == null)
