@@ -1627,8 +1627,8 @@ namespace Janus.Windows.EditControls {
 				p.Dispose();
 			}
 
-			// The format's ctw() and the string format are released after every paint.
-			format.ctw();
+			// The format's DisposeInternal() and the string format are released after every paint.
+			format.DisposeInternal();
 			stringFormat.Dispose();
 
             // Released only after DrawText has run, because DrawText reads _visualStyles to choose
@@ -1673,7 +1673,7 @@ namespace Janus.Windows.EditControls {
                 
                 var pen = new Pen(format.a());
                 DrawingHelper.b(g, 11, rectDropDown, 1, pen);
-                formatDropDown.ctw();
+                formatDropDown.DisposeInternal();
 
                 pen.Dispose();
             }

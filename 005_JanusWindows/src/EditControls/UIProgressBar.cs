@@ -621,7 +621,7 @@ namespace Janus.Windows.EditControls
                     else
                         bounds = DrawingHelper.a(graphics, bgStyle.BackColor, _FlatBorderColor, base.ClientRectangle, BorderStyle.Flat);
                 }
-                bgStyle.ctw();
+                bgStyle.DisposeInternal();
                 // The text area is the whole inner track, taken before the width is cut to the
                 // filled part, so the text stays positioned over the full bar.
                 bounds.Inflate(-3, -3);
@@ -687,7 +687,7 @@ namespace Janus.Windows.EditControls
                 theme.ctc();
                 theme = null;
             }
-            barStyle.ctw();
+            barStyle.DisposeInternal();
             base.OnPaint(e);
         }
 

@@ -2290,7 +2290,7 @@ namespace Janus.Windows.EditControls
 					}
                     Pen myPen = new Pen(ufs.GetForeColorWithAlpha());
                     JNSCB.b(e.Graphics, 11, dropDownArea, 1, myPen);
-                    ufsDown.czo();
+                    ufsDown.DisposeInternal();
                     myPen.Dispose();
                     myPen = null;
                 }
@@ -2313,7 +2313,7 @@ namespace Janus.Windows.EditControls
                 focusPen.Dispose();
            }
 
-            ufs.czo();
+            ufs.DisposeInternal();
             sf.cyt();
             
             if (renderer != null)

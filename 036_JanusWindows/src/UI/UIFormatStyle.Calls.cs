@@ -1,4 +1,4 @@
-// UIFormatStyle's helpers under the other names its callers use (`a`, ForeBrush, ctw, czo, ctx); each member
+// UIFormatStyle's helpers under the other names its callers use (`a`, ForeBrush, ctx); each member
 // hands on to the method of the same signature and job.
 using System.Drawing;
 using Janus.Windows.Common;
@@ -80,17 +80,6 @@ namespace Janus.Windows.UI
             get { return this.GetForegroundBrush(); }
         }
 
-        // Called on a style once its painting or measuring is done (005 names it ctw, 036 czo).
-        internal void ctw()
-        {
-            this.DisposeInternal();
-        }
-
-        internal void czo()
-        {
-            this.DisposeInternal();
-        }
-
         // The customize list's painter (JNSCG) fills a selected combo's button with the style's back colour as
         // it is rendered.
         internal Color GetActualColor()
@@ -109,10 +98,6 @@ namespace Janus.Windows.UI
             return this.IsEmpty();
         }
 
-        internal void dgz()
-        {
-            this.DisposeInternal();
-        }
 
         internal void Dispose()
         {

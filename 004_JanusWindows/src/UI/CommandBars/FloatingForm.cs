@@ -619,7 +619,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         image = JNSCB.a(JNSBX.i());
         DrawingHelper.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
-        format.dgz();
+        format.DisposeInternal();
         if (!borderColor.IsEmpty)
         {
           using (Pen pen = new Pen(borderColor))
@@ -635,7 +635,7 @@ namespace Janus.Windows.UI.CommandBars
       }
       image = JNSCB.a(JNSBX.i());
       DrawingHelper.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
-      format.dgz();
+      format.DisposeInternal();
     }
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
     {
@@ -681,7 +681,7 @@ namespace Janus.Windows.UI.CommandBars
           }
 
           this.DrawDropDownArrow(graphics, this.dropDownButton.Bounds.Width, format.ForeColor);
-          format.dgz();
+          format.DisposeInternal();
         }
         else
         {
@@ -695,7 +695,7 @@ namespace Janus.Windows.UI.CommandBars
           DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.ControlItem)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.Bounds.Width, format.ForeColor);
 
-          format.dgz();
+          format.DisposeInternal();
           if (!borderColor.IsEmpty)
           {
             using (Pen pen = new Pen(borderColor))
@@ -721,7 +721,7 @@ namespace Janus.Windows.UI.CommandBars
         DrawingHelper.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.ControlItem)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.Bounds.Width, format.ForeColor);
 
-        format.dgz();
+        format.DisposeInternal();
       }
     }
 
@@ -867,7 +867,7 @@ namespace Janus.Windows.UI.CommandBars
         borderColor = darkColor;
       Color
         captionColor = borderColor;
-      // The shared format style is mutated for this paint; dgz() at the end is the matching
+      // The shared format style is mutated for this paint; DisposeInternal() at the end is the matching
       // release.
       if (style != VisualStyle.Office2010)
       {
@@ -905,7 +905,7 @@ namespace Janus.Windows.UI.CommandBars
       else if (this.commandBar.t())
       {
         this.PaintThemed(e.Graphics);
-        styles.FormatStyle.dgz();
+        styles.FormatStyle.DisposeInternal();
         return;
       }
 
@@ -947,7 +947,7 @@ namespace Janus.Windows.UI.CommandBars
         UIFormatStyle
           format = this.d().GetFormatStyle(buttonStyles, false, false, true, false);
         this.PaintDropDownPressedBorder(e.Graphics, this.pressedItem.Bounds, format);
-        format.dgz();
+        format.DisposeInternal();
       }
       // A renderer left by the button painters is released here, so each paint builds a fresh one.
       if (this.renderer != null)
@@ -955,7 +955,7 @@ namespace Janus.Windows.UI.CommandBars
         this.renderer.b();
         this.renderer = null;
       }
-      styles.FormatStyle.dgz();
+      styles.FormatStyle.DisposeInternal();
     }
     private void PaintDropDownPressedBorder(Graphics graphics, Rectangle bounds, UIFormatStyle format)
     {

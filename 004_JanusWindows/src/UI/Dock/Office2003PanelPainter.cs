@@ -454,7 +454,7 @@ namespace Janus.Windows.UI.Dock
                     g.SmoothingMode = smoothingMode;
                     pen.Dispose();
                     path.Dispose();
-                    formatStyle.dgz();
+                    formatStyle.DisposeInternal();
                     return;
                 }
                 // The separator moves one pixel away from the strip edge: down for bottom tabs and

@@ -1571,7 +1571,7 @@ namespace Janus.Windows.UI.Dock
 
 					}
 
-					formatStyle.dgz();
+					formatStyle.DisposeInternal();
 
 					using (Pen pen2 = new Pen(Color.FromArgb(204, Color.White)))
 

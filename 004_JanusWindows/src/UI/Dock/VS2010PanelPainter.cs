@@ -708,7 +708,7 @@ namespace Janus.Windows.UI.Dock
 
 					g.SmoothingMode = oldsm;
 
-					formatStyle.dgz();
+					formatStyle.DisposeInternal();
 				}
 				else
 				{

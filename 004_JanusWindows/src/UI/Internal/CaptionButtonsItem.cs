@@ -485,7 +485,7 @@ namespace Janus.Windows.UI.Internal
                     pen = null;
                 }
                 // The temporary style is released by this call once drawing is done.
-                formatStyle.dgz();
+                formatStyle.DisposeInternal();
             }
         }
 

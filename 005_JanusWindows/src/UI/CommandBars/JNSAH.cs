@@ -804,9 +804,9 @@ namespace Janus.Windows.UI.CommandBars
             Image image = DrawingHelper.a(global::b.a("ᒬᓕᓘᓜᓎᒗᓋᓖᓙ"));
             DrawingHelper.a(g, this.closeButton, image, this.c().w(), uIFormatStyle, hot, this.closeButton.d());
 
-            // Every UIFormatStyle made or copied here is released through ctw() once drawing is
+            // Every UIFormatStyle made or copied here is released through DisposeInternal() once drawing is
             // done.
-            uIFormatStyle.ctw();
+            uIFormatStyle.DisposeInternal();
         }
 
         private void PaintMenuButton(Graphics g, UIStateStyles styles)
@@ -828,7 +828,7 @@ namespace Janus.Windows.UI.CommandBars
             DrawingHelper.a(g, (ControlItem)this.menuButton, (Image)null, this.c().w(), uIFormatStyle, hot, pressed);
             this.PaintArrow(g, this.menuButton.Bounds.Width, uIFormatStyle.ForeColor);
 
-            uIFormatStyle.ctw();
+            uIFormatStyle.DisposeInternal();
         }
 
         /// <summary>
@@ -877,7 +877,7 @@ namespace Janus.Windows.UI.CommandBars
             Color color2 = color1;
 
             // The bar's shared format style is forced to bold white text here and released through
-            // ctw() at the end.
+            // DisposeInternal() at the end.
             uIStyles.FormatStyle.FontBold = TriState.True;
             uIStyles.FormatStyle.ForeColor = Color.White;
 
@@ -948,10 +948,10 @@ namespace Janus.Windows.UI.CommandBars
 
                 this.PaintPopupConnection(e.Graphics, this.pressedItem.Bounds, cFormatStyle);
 
-                cFormatStyle.ctw();
+                cFormatStyle.DisposeInternal();
             }
             
-            uIStyles.FormatStyle.ctw();
+            uIStyles.FormatStyle.DisposeInternal();
         }
 
         /// <summary>

@@ -551,7 +551,7 @@ namespace Janus.Windows.UI.Dock
                 borderPen.Dispose();
                 path.Dispose();
 
-                formatStyle.ctw();
+                formatStyle.DisposeInternal();
             }
             else
             {

@@ -145,7 +145,7 @@ namespace Janus.Windows.UI.Internal
 			bza = new Rectangle(left, borderSize.Height, imageColumnWidth, y - borderSize.Height);
 			bye = new Size(width2 + borderSize.Width * 2, y + borderSize.Height);
 			bzd = new Rectangle(Point.Empty, bye);
-			style.ctw();
+			style.DisposeInternal();
 		}
 	}
 }

@@ -3321,7 +3321,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (backStyle != null)
 			{
-				backStyle.ctw();
+				backStyle.DisposeInternal();
 			}
 		}
 		
@@ -3578,7 +3578,7 @@ namespace Janus.Windows.UI.Internal
 									pen = null;
 								}
 							}
-							itemStyle.ctw();
+							itemStyle.DisposeInternal();
 						}
 					}
 				}
@@ -3626,7 +3626,7 @@ namespace Janus.Windows.UI.Internal
 						
 						a(graphics, dragHandle, handleStyle, false);
 						
-						handleStyle.ctw();
+						handleStyle.DisposeInternal();
 					}
 				}
 			}
@@ -3668,7 +3668,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						
 						this.a(graphics, expandButton, expandStyle, imageAreaPainted);
-						expandStyle.ctw();
+						expandStyle.DisposeInternal();
 					}
 				}
 			}
@@ -3689,8 +3689,8 @@ namespace Janus.Windows.UI.Internal
 				}
 			}
 			
-			popupSettings.ImageAreaFormatStyle.ctw();
-			infrequentStyle.ctw();
+			popupSettings.ImageAreaFormatStyle.DisposeInternal();
+			infrequentStyle.DisposeInternal();
 		}
 		
 		private void b(Graphics graphics, UIFormatStyle baseStyle, System.Drawing.StringFormat format, System.Drawing.Rectangle clipRectangle)
@@ -3729,7 +3729,7 @@ namespace Janus.Windows.UI.Internal
 							}
 							if (itemStyle != null)
 							{
-								itemStyle.ctw();
+								itemStyle.DisposeInternal();
 							}
 						}
 					}
@@ -3780,7 +3780,7 @@ namespace Janus.Windows.UI.Internal
 				
 				JNSCX.a(graphics, handleBounds, false);
 			}
-			highlightStyle.ctw();
+			highlightStyle.DisposeInternal();
 		}
 		
 		private void b(Graphics graphics, System.Drawing.Rectangle bounds)
@@ -3928,7 +3928,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				UIFormatStyle sidebarStyle = new UIFormatStyle(popupSettings.SidebarFormatStyle);
 				DrawingHelper.a(e.Graphics, sidebarStyle, bzd, bzb);
-				sidebarStyle.ctw();
+				sidebarStyle.DisposeInternal();
 			}
 			
 			if (!useThemes || !isStandardStyle)
@@ -3963,7 +3963,7 @@ namespace Janus.Windows.UI.Internal
 				themePainter = null;
 			}
 			
-			style.ctw();
+			style.DisposeInternal();
 			
 			popupSettings.cqh();
 			
@@ -4155,7 +4155,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (checkStyle != null)
 			{
-				checkStyle.ctw();
+				checkStyle.DisposeInternal();
 			}
 		}
 		

@@ -116,7 +116,7 @@ namespace Janus.Windows.UI.StatusBar
 							// Image and text are centred together; the text follows the image.
 							UIFormatStyle textStyle = defaultStyle.a(panel.FormatStyle);
 							int textWidth = (int)g.MeasureString(text, textStyle.ctx(this.Font), 0, textFormat).Width + 2;
-							textStyle.ctw();
+							textStyle.DisposeInternal();
 							int start = bounds.X;
 							if (bounds.Width > textWidth + imageSize.Width)
 								start += (bounds.Width - textWidth - imageSize.Width) / 2;

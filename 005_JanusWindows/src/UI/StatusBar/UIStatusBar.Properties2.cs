@@ -305,7 +305,7 @@ namespace Janus.Windows.UI.StatusBar
 				Font panelFont = textStyle.ctx(this.Font);
 
 				w += (int)g.MeasureString(currentText, panelFont, 0, drawFormat).Width + 4;
-				textStyle.ctw();
+				textStyle.DisposeInternal();
 			}
 
 			if (w + 4 < panel.MinWidth) return panel.MinWidth;

@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.StatusBar
 				}
 			}
 
-			panelStyle.ctw();
+			panelStyle.DisposeInternal();
 		}
 
 		/// <summary>
@@ -322,7 +322,7 @@ namespace Janus.Windows.UI.StatusBar
 				this.themedPainter.Dispose();
 				themedPainter = null;
 			}
-			statusBarDefaultStyle.ctw();
+			statusBarDefaultStyle.DisposeInternal();
 
 			textFormat.Dispose();
 			textFormat = null;

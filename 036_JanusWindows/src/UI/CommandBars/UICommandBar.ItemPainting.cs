@@ -5,7 +5,7 @@
  * argument or through JNSCB helpers. It then hands off to the method at 853 for the image and
  * caption. Most helpers choose among three paths: a office2007Renderer path, a w() path, or a path keyed on the
  * VisualStyle from D(). Pens, brushes and paths are disposed in the method that creates them, and
- * czo() is called on each UIFormatStyle obtained here once it has been used.
+ * DisposeInternal() is called on each UIFormatStyle obtained here once it has been used.
  */
 using System;
 using System.ComponentModel;
@@ -291,7 +291,7 @@ namespace Janus.Windows.UI.CommandBars
 							pen.Dispose();
 							pen = null;
 						}
-						style.czo();
+						style.DisposeInternal();
 					}
 					else if (shapeBounds.Width > 0 && shapeBounds.Height > 0)
 					{
@@ -324,7 +324,7 @@ namespace Janus.Windows.UI.CommandBars
 						formatStyle.BackColor = abp;
 					}
 					DrawingHelper.DrawButtonBorders(g, (ControlItem)command, null, D(), formatStyle, hot, pressed);
-					formatStyle.czo();
+					formatStyle.DisposeInternal();
 				}
 			}
 			if (endGlyph != null)
@@ -828,7 +828,7 @@ namespace Janus.Windows.UI.CommandBars
 			if (command.Command.ag())
 			{
 				a(g, command, style, !isHorizontal);
-				style.czo();
+				style.DisposeInternal();
 				return;
 			}
 			a(ref format, command.Command);
@@ -841,7 +841,7 @@ namespace Janus.Windows.UI.CommandBars
 					if (command.c() || pushed)
 					{
 						a(g, command, style.czp(Font), format);
-						style.czo();
+						style.DisposeInternal();
 						return;
 					}
 				}
@@ -974,7 +974,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 			a(g, command, style, format);
-			style.czo();
+			style.DisposeInternal();
 		}
 
 		/// <summary>

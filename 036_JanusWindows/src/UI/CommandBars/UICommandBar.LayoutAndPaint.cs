@@ -61,7 +61,7 @@ namespace Janus.Windows.UI.CommandBars
             int totalWidth = 0;
             if (zu.Count > 0)
             {
-                // Each command's own FormatStyle is merged onto a copy of the bar style. czo is
+                // Each command's own FormatStyle is merged onto a copy of the bar style. DisposeInternal is
                 // called on that merged style after each command and on oldStyle after the loop.
                 UIFormatStyle oldStyle = style.FormatStyle;
                 UIFormatStyle saveStyle = null;
@@ -159,7 +159,7 @@ namespace Janus.Windows.UI.CommandBars
                                 this.abm.a((ControlItem)comData);
                             }
                         }
-                        saveStyle.czo();
+                        saveStyle.DisposeInternal();
                     }
                     else
                     {
@@ -298,7 +298,7 @@ namespace Janus.Windows.UI.CommandBars
                 // TextAlign.Underneath.
                 this.yd = false;
                 VerticallyAlignItemsInRow(am(), ye, A());
-                oldStyle.czo();
+                oldStyle.DisposeInternal();
             }
             else
             {
@@ -440,7 +440,7 @@ namespace Janus.Windows.UI.CommandBars
                                 this.abm.a((ControlItem)comData);
                             }
                         }
-                        saveStyle.czo();
+                        saveStyle.DisposeInternal();
                     }
                     else
                     {
@@ -556,7 +556,7 @@ namespace Janus.Windows.UI.CommandBars
                     // Clears yd and passes the placed commands to b with the thickness and A().
                     this.yd = false;
                     this.b(am(), ye, A());
-                    oldStyle.czo();
+                    oldStyle.DisposeInternal();
                 }
             }
             else
@@ -1167,7 +1167,7 @@ namespace Janus.Windows.UI.CommandBars
                     JNSCB.a(g, oldStyle, cr, currentBarFrame);
                 }
             }
-            oldStyle.czo();
+            oldStyle.DisposeInternal();
         }
 
         #endregion
@@ -1393,7 +1393,7 @@ namespace Janus.Windows.UI.CommandBars
                                 UIStateStyles states = drawStates.a(this.selectedElement.Command.ac());
                                 UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);
                                 this.a(e.Graphics, this.selectedElement.Bounds, oldStyle);
-                                oldStyle.czo();
+                                oldStyle.DisposeInternal();
                             }
                         }
                     }

@@ -423,13 +423,13 @@ namespace Janus.Windows.UI.CommandBars
                         item.IsParent = command.IsParent;
                         group.a().Add(item);
                         ye.a((ControlItem)item);
-                        commandStyle.czo();
+                        commandStyle.DisposeInternal();
                     }
 
                     else if (command.Y())
                         DisplayCommand(command);
 
-                    formatStyle.czo();
+                    formatStyle.DisposeInternal();
                 }
 
                 // Trailing items whose command has ag() true are removed from the last group,

@@ -151,7 +151,7 @@ internal class JNSD : JNSC
         g.SmoothingMode = smoothingMode;
         pen.Dispose();
         a.Dispose();
-        formatStyle.czo();
+        formatStyle.DisposeInternal();
       }
       else
       {

@@ -231,7 +231,7 @@ namespace Janus.Windows.UI.Dock
                     gp.Dispose();
 
                     // Called only after a selected or pressed tab has been painted.
-                    formatStyle.czo();
+                    formatStyle.DisposeInternal();
                 }
                 else
                 {

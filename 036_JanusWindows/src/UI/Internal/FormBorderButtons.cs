@@ -373,7 +373,7 @@ namespace Janus.Windows.UI.Internal
 					pen.Dispose();
 					pen = null;
 				}
-				formatStyle.czo();
+				formatStyle.DisposeInternal();
 			}
 		}
 	}

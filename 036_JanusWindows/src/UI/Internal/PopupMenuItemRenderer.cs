@@ -232,7 +232,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					graphics.FillRectangle(imageAreaBrush, rectangle);
 				}
-				this.popupSettings.ImageAreaFormatStyle.czo();
+				this.popupSettings.ImageAreaFormatStyle.DisposeInternal();
 				imageAreaDrawn = true;
 			}
 			this.LayoutItem(graphics, item, bounds);
@@ -245,7 +245,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				this.DrawItemContent(graphics, item, uIFormatStyle.a(), uIFormatStyle.BackColor, uIFormatStyle.ForeColor);
 			}
-			uIFormatStyle.czo();
+			uIFormatStyle.DisposeInternal();
 		}
 
 		private void DrawSeparator(Graphics graphics, CommandItem item)
@@ -310,7 +310,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (this.baseFormatStyle != null)
 			{
-				this.baseFormatStyle.czo();
+				this.baseFormatStyle.DisposeInternal();
 			}
 			if (this.textRenderer != null)
 			{

@@ -931,7 +931,7 @@ namespace Janus.Windows.UI.StatusBar
 				SizeF textSize = formatString.a(graphics, text, font, 0);
 				contentWidth += (int)textSize.Width + 4;
 				
-				panelStyle.czo();
+				panelStyle.DisposeInternal();
 			}
 			
 			// Make sure the panel size is taken into account
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.UI.StatusBar
 								UIFormatStyle panelStyle = style.a(panel.FormatStyle);
 								Font font = panelStyle.czp(this.Font);
 								int textWidth = (int)formatString.a(graphics, text, font, 0).Width + 2;
-								panelStyle.czo();
+								panelStyle.DisposeInternal();
 								
 								int startPos = pos;
 								if (panel.ig.Width > textWidth + imageSize.Width)
@@ -1836,7 +1836,7 @@ namespace Janus.Windows.UI.StatusBar
 				this._officeRenderer = null;
 			}
 
-			rclCopy.czo();
+			rclCopy.DisposeInternal();
 			formatString.cyt();
 			
 			base.OnPaint(e);
@@ -2019,7 +2019,7 @@ namespace Janus.Windows.UI.StatusBar
 					this._officeRenderer.b(g, panel.ig, this.VisualStyle);
 			}
 			
-			panelStyle.czo();
+			panelStyle.DisposeInternal();
 		}
 		
 		void IVisualStyleManagerListener.OnDefaultSettingsChanged()
