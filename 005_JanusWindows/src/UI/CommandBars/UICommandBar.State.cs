@@ -63,9 +63,6 @@ namespace Janus.Windows.UI.CommandBars
 		internal UIRebar M() { return this.ParentRebar; }
 		// True while the bar lies horizontally (docked top or bottom, or floating).
 		internal bool I() { return this.isHorizontal; }
-		// The longest and the shortest length the bar may take along its row.
-		internal int al() { return this.LengthMax; }
-		internal int ak() { return this.MinimumLength; }
 		// The row the bar lies in and the rebar that holds it.
 		internal void a(RebarRow row) { this.dockedRow = row; }
 		internal RebarRow GetRow() { return this.dockedRow; }
@@ -245,7 +242,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The bar's thickness as the layout sets and reads it (g, am), and its shortest length, the width a new bar starts with.
 		private void SetFixedHeight(int height) { this.g(height); }
 		private int GetDefaultHeight() { return this.am(); }
-		private int GetDefaultWidth() { return this.ak(); }
+		private int GetDefaultWidth() { return this.MinimumLength; }
 		// The colour scheme and the Office 2007 scheme and colour the bar inherits, as its style interfaces read them.
 		private string GetColorSchemeName() { return this.InheritsColorScheme; }
 		private void SetColorSchemeName(string name) { this.InheritsColorScheme = name; }

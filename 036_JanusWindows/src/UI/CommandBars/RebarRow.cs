@@ -57,7 +57,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (other.ai().X < bar.ai().X || (other.ai().X == bar.ai().X && (other.Location.X < bar.Location.X || (other.Location.X == bar.Location.X && other.g() < bar.g()))))
                         {
-                            result += other.al();
+                            result += other.LengthMax;
                         }
                     }
                 }
@@ -76,15 +76,15 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (other.ai().X < bar.ai().X || (other.ai().X == bar.ai().X && (other.Location.X < bar.Location.X || (other.Location.X == bar.Location.X && other.g() < bar.g()))))
                         {
-                            result += other.ak();
+                            result += other.MinimumLength;
                         }
                         else
                         {
-                            followingLength += other.al();
+                            followingLength += other.LengthMax;
                         }
                     }
                 }
-                int fromRight = this.Bounds.Right - followingLength - bar.al();
+                int fromRight = this.Bounds.Right - followingLength - bar.LengthMax;
                 if (fromRight > result)
                 {
                     return fromRight;
@@ -104,7 +104,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (other.ai().Y < bar.ai().Y || (other.ai().Y == bar.ai().Y && (other.Location.Y < bar.Location.Y || (other.Location.Y == bar.Location.Y && other.g() < bar.g()))))
                         {
-                            result += other.al();
+                            result += other.LengthMax;
                         }
                     }
                 }
@@ -123,15 +123,15 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (other.ai().Y < bar.ai().Y || (other.ai().Y == bar.ai().Y && (other.Location.Y < bar.Location.Y || (other.Location.Y == bar.Location.Y && other.g() < bar.g()))))
                         {
-                            result += other.ak();
+                            result += other.MinimumLength;
                         }
                         else
                         {
-                            followingLength += other.al();
+                            followingLength += other.LengthMax;
                         }
                     }
                 }
-                int fromBottom = this.Bounds.Bottom - followingLength - bar.al();
+                int fromBottom = this.Bounds.Bottom - followingLength - bar.LengthMax;
                 if (fromBottom > result)
                 {
                     return fromBottom;
@@ -165,7 +165,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             foreach (UICommandBar bar in this.CommandBars)
             {
-                if (!bar.u() && bar.al() > length)
+                if (!bar.u() && bar.LengthMax > length)
                 {
                     bar.ar();
                 }
@@ -207,7 +207,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             foreach (UICommandBar bar in this.CommandBars)
             {
-                if (!bar.u() && bar.al() > length)
+                if (!bar.u() && bar.LengthMax > length)
                 {
                     bar.a(InheritableBoolean.True);
                     bar.Z();
@@ -257,7 +257,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (bar.Visible)
                 {
-                    this.barsLength += bar.al();
+                    this.barsLength += bar.LengthMax;
                 }
             }
         }
@@ -267,32 +267,32 @@ namespace Janus.Windows.UI.CommandBars
             int result = 0;
             if (!this.IsFull)
             {
-                result = this.Bounds.Bottom - bar.al();
+                result = this.Bounds.Bottom - bar.LengthMax;
                 foreach (UICommandBar other in this.commandBars)
                 {
                     if (other.Visible && other != bar)
                     {
                         if (other.ai().Y >= bar.ai().Y && other.Location.Y > bar.Location.Y)
                         {
-                            result -= other.al();
+                            result -= other.LengthMax;
                         }
                     }
                 }
             }
             else
             {
-                int followingLength = bar.ak();
+                int followingLength = bar.MinimumLength;
                 foreach (UICommandBar other in this.commandBars)
                 {
                     if (other.Visible && other != bar)
                     {
                         if (other.ai().Y < bar.ai().Y || (other.ai().Y == bar.ai().Y && (other.Location.Y > bar.Location.Y || (other.Location.Y == bar.Location.Y && other.g() < bar.g()))))
                         {
-                            result += other.al();
+                            result += other.LengthMax;
                         }
                         else
                         {
-                            followingLength += other.ak();
+                            followingLength += other.MinimumLength;
                         }
                     }
                 }
@@ -313,32 +313,32 @@ namespace Janus.Windows.UI.CommandBars
             int result = 0;
             if (!this.IsFull)
             {
-                result = this.Bounds.Right - bar.al();
+                result = this.Bounds.Right - bar.LengthMax;
                 foreach (UICommandBar other in this.commandBars)
                 {
                     if (other.Visible && other != bar)
                     {
                         if (other.ai().X >= bar.ai().X && other.Location.X > bar.Location.X)
                         {
-                            result -= other.al();
+                            result -= other.LengthMax;
                         }
                     }
                 }
             }
             else
             {
-                int followingLength = bar.ak();
+                int followingLength = bar.MinimumLength;
                 foreach (UICommandBar other in this.commandBars)
                 {
                     if (other.Visible && other != bar)
                     {
                         if (other.ai().X < bar.ai().X || (other.ai().X == bar.ai().X && (other.Location.X > bar.Location.X || (other.Location.X == bar.Location.X && other.g() < bar.g()))))
                         {
-                            result += other.al();
+                            result += other.LengthMax;
                         }
                         else
                         {
-                            followingLength += other.ak();
+                            followingLength += other.MinimumLength;
                         }
                     }
                 }
@@ -451,7 +451,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (bar.Visible)
                 {
-                    result += bar.ak();
+                    result += bar.MinimumLength;
                 }
             }
             return result;
@@ -464,12 +464,12 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (bar.Visible)
                 {
-                    result += bar.ak();
+                    result += bar.MinimumLength;
                 }
             }
             if (this.nextRow != null && this.nextRow.CommandBars.Count > 0)
             {
-                result += this.nextRow.CommandBars[this.nextRow.CommandBars.Count - 1].ak();
+                result += this.nextRow.CommandBars[this.nextRow.CommandBars.Count - 1].MinimumLength;
             }
             return result;
         }
@@ -603,10 +603,10 @@ namespace Janus.Windows.UI.CommandBars
                         if (bar.L() == this)
                         {
                             newWidth = bar.Width + delta;
-                            if (newWidth < bar.ak())
+                            if (newWidth < bar.MinimumLength)
                             {
-                                delta += bar.Width - bar.ak();
-                                bar.Width = bar.ak();
+                                delta += bar.Width - bar.MinimumLength;
+                                bar.Width = bar.MinimumLength;
                             }
                             else
                             {
@@ -629,10 +629,10 @@ namespace Janus.Windows.UI.CommandBars
                             if (!bar.IsFullShown)
                             {
                                 newWidth = bar.Width + delta;
-                                if (newWidth > bar.al())
+                                if (newWidth > bar.LengthMax)
                                 {
-                                    delta -= bar.al() - bar.Width;
-                                    bar.Width = bar.al();
+                                    delta -= bar.LengthMax - bar.Width;
+                                    bar.Width = bar.LengthMax;
                                 }
                                 else
                                 {
@@ -663,10 +663,10 @@ namespace Janus.Windows.UI.CommandBars
                     if (bar.Visible && bar.L() == this)
                     {
                         newHeight = bar.Height + delta;
-                        if (newHeight < bar.ak())
+                        if (newHeight < bar.MinimumLength)
                         {
-                            delta += bar.Height - bar.ak();
-                            bar.Height = bar.ak();
+                            delta += bar.Height - bar.MinimumLength;
+                            bar.Height = bar.MinimumLength;
                         }
                         else
                         {
@@ -684,10 +684,10 @@ namespace Janus.Windows.UI.CommandBars
                     if (bar.Visible && bar.L() == this && !bar.IsFullShown)
                     {
                         newHeight = bar.Height + delta;
-                        if (newHeight > bar.al())
+                        if (newHeight > bar.LengthMax)
                         {
-                            delta -= bar.al() - bar.Height;
-                            bar.Height = bar.al();
+                            delta -= bar.LengthMax - bar.Height;
+                            bar.Height = bar.LengthMax;
                         }
                         else
                         {
@@ -926,7 +926,7 @@ namespace Janus.Windows.UI.CommandBars
             UICommandBar bar = (UICommandBar)sender;
             if (bar.Visible)
             {
-                if (bar.al() == 0)
+                if (bar.LengthMax == 0)
                 {
                     bar.f(true);
                 }
@@ -1154,7 +1154,7 @@ namespace Janus.Windows.UI.CommandBars
 
         internal int GetFittingLength(UICommandBar bar)
         {
-            int minimumLength = bar.ak();
+            int minimumLength = bar.MinimumLength;
             if (this.horizontal)
             {
                 int freeWidth = this.Bounds.Width;
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             freeWidth -= other.Width;
                         }
-                        othersLength += other.al();
+                        othersLength += other.LengthMax;
                     }
                 }
                 if (this.barsLength >= this.Bounds.Width)
@@ -1210,7 +1210,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             freeHeight -= other.Height;
                         }
-                        othersLength += other.al();
+                        othersLength += other.LengthMax;
                     }
                 }
                 if (this.barsLength >= this.Bounds.Height)
@@ -1352,9 +1352,9 @@ namespace Janus.Windows.UI.CommandBars
                                     if (!bar.IsFullShown)
                                     {
                                         int newWidth = bar.Width - delta;
-                                        if (newWidth > bar.al())
+                                        if (newWidth > bar.LengthMax)
                                         {
-                                            newWidth = bar.al();
+                                            newWidth = bar.LengthMax;
                                         }
                                         if (bar.Width < newWidth)
                                         {
@@ -1410,9 +1410,9 @@ namespace Janus.Windows.UI.CommandBars
                                     else
                                     {
                                         int newWidth = bar.Width + delta;
-                                        if (newWidth > bar.al())
+                                        if (newWidth > bar.LengthMax)
                                         {
-                                            newWidth = bar.al();
+                                            newWidth = bar.LengthMax;
                                         }
                                         if (bar.Width < newWidth)
                                         {
@@ -1428,9 +1428,9 @@ namespace Janus.Windows.UI.CommandBars
                                     if (!bar.IsFullShown)
                                     {
                                         int newWidth = bar.Width + delta;
-                                        if (newWidth > bar.al())
+                                        if (newWidth > bar.LengthMax)
                                         {
-                                            newWidth = bar.al();
+                                            newWidth = bar.LengthMax;
                                         }
                                         if (bar.Width < newWidth)
                                         {
@@ -1510,9 +1510,9 @@ namespace Janus.Windows.UI.CommandBars
                                     if (!bar.IsFullShown)
                                     {
                                         int newHeight = bar.Height - delta;
-                                        if (newHeight > bar.al())
+                                        if (newHeight > bar.LengthMax)
                                         {
-                                            newHeight = bar.al();
+                                            newHeight = bar.LengthMax;
                                         }
                                         if (bar.Height < newHeight)
                                         {
@@ -1568,9 +1568,9 @@ namespace Janus.Windows.UI.CommandBars
                                     else
                                     {
                                         int newHeight = bar.Height + delta;
-                                        if (newHeight > bar.al())
+                                        if (newHeight > bar.LengthMax)
                                         {
-                                            newHeight = bar.al();
+                                            newHeight = bar.LengthMax;
                                         }
                                         if (bar.Height < newHeight)
                                         {
@@ -1586,9 +1586,9 @@ namespace Janus.Windows.UI.CommandBars
                                     if (!bar.IsFullShown)
                                     {
                                         int newHeight = bar.Height + delta;
-                                        if (newHeight > bar.al())
+                                        if (newHeight > bar.LengthMax)
                                         {
-                                            newHeight = bar.al();
+                                            newHeight = bar.LengthMax;
                                         }
                                         if (bar.Height < newHeight)
                                         {

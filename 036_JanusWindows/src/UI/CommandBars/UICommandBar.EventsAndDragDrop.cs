@@ -276,7 +276,7 @@ namespace Janus.Windows.UI.CommandBars
             CommandItem elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
             // which P() is true. Otherwise, unless abi is set, a double-click inside grip's bounds
-            // sets Width or Height, depending on isHorizontal, to al().
+            // sets Width or Height, depending on isHorizontal, to LengthMax.
             if (elm != null && elm.Command.IsParent)
             {
                 // launch command
@@ -289,9 +289,9 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.grip != null && this.grip.Bounds.Contains(p))
                 {
                     if (this.isHorizontal)
-                        this.Width = this.al();
+                        this.Width = this.LengthMax;
                     else
-                        this.Height = this.al();
+                        this.Height = this.LengthMax;
                 }
             }
         }

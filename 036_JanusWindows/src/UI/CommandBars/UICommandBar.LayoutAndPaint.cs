@@ -236,8 +236,8 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        // With nothing placed, the caption sits at ak() minus its own width.
-                        startOffset = ak() - startCaption;
+                        // With nothing placed, the caption sits at MinimumLength minus its own width.
+                        startOffset = MinimumLength - startCaption;
                     }
 
                     // When w() holds, the caption rectangle starts at the top with height am()-2;
@@ -302,7 +302,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             else
             {
-                // Empty command list: default thickness 26, and width becomes ak() with only the
+                // Empty command list: default thickness 26, and width becomes MinimumLength with only the
                 // caption placed.
                 this.g(26);
                 if (n())
@@ -313,7 +313,7 @@ namespace Janus.Windows.UI.CommandBars
                         this.abq.cdm = this;
                     }
 
-                    startOffset = ak() - startCaption;
+                    startOffset = MinimumLength - startCaption;
                     if (w())
                     {
                         this.abq.Bounds = new Rectangle(startOffset,
@@ -332,7 +332,7 @@ namespace Janus.Windows.UI.CommandBars
                     this.abq = null;
                 }
 
-                captionWidth = ak();
+                captionWidth = MinimumLength;
                 this.LengthMax = captionWidth;
                 this.Size = new Size(captionWidth, am());
             }
@@ -508,7 +508,7 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         else
                         {
-                            currentOffset = ak() - startCaption;
+                            currentOffset = MinimumLength - startCaption;
                         }
 
                         // Caption rectangle spans the thickness: full width am()-2 when w() holds,
@@ -561,7 +561,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             else
             {
-                // Empty list: default thickness 26 and height ak() with only the caption.
+                // Empty list: default thickness 26 and height MinimumLength with only the caption.
                 this.g(26);
                 if (n())
                 {
@@ -571,7 +571,7 @@ namespace Janus.Windows.UI.CommandBars
                         this.abq.cdm = this;
                     }
 
-                    currentOffset = ak() - startCaption;
+                    currentOffset = MinimumLength - startCaption;
                     if (w())
                     {
                         this.abq.Bounds = new Rectangle(startOffset,
@@ -590,7 +590,7 @@ namespace Janus.Windows.UI.CommandBars
                     this.abq = null;
                 }
 
-                captionWidth = ak();
+                captionWidth = MinimumLength;
                 this.LengthMax = captionWidth;
                 this.Size = new Size(am(), captionWidth);
             }
@@ -680,15 +680,15 @@ namespace Janus.Windows.UI.CommandBars
                 barLength = this.Location.X + this.Width;
 
             // If the bar would extend past the available length, it may be moved instead. For
-            // example, barLength 500, ak() 120 and Left 400 give 520 > 500 and margin 380; when
+            // example, barLength 500, MinimumLength 120 and Left 400 give 520 > 500 and margin 380; when
             // 380 ≥ L().a(this), e(380) is called and layout stops for this pass.
-            if (this.Left + ak() > barLength)
+            if (this.Left + MinimumLength > barLength)
             {
-                int margin = barLength - ak();
+                int margin = barLength - MinimumLength;
                 int maxWidth = L().a(this);
                 if (margin >= maxWidth)
                 {
-                    this.e(barLength - ak());
+                    this.e(barLength - MinimumLength);
                     return;
                 }
             }
@@ -751,14 +751,14 @@ namespace Janus.Windows.UI.CommandBars
                 this.grip.Bounds.Height = am() - 2;
             }
             // When L().i() is false, a bar hanging past the host's right edge is moved back by e.
-            // A bar with no overflow whose Left plus al() crosses that edge gets e(Left).
+            // A bar with no overflow whose Left plus LengthMax crosses that edge gets e(Left).
             if (L() != null && !L().i())
             {
                 if (this.Left + this.Width > L().ayc.Right)
                 {
                     this.e(L().ayc.Right - this.Width);
                 }
-                else if (!this.abi && this.Left + al() > L().ayc.Right)
+                else if (!this.abi && this.Left + LengthMax > L().ayc.Right)
                 {
                     this.e(this.Left);
                 }

@@ -464,9 +464,9 @@ namespace Janus.Windows.UI.CommandBars
             }
             else
             {
-                // With no commands at all, the content length comes from ak() instead of from
+                // With no commands at all, the content length comes from MinimumLength instead of from
                 // measured items.
-                totalLength = ak();
+                totalLength = MinimumLength;
             }
 
             if (formButtons != null)
@@ -1223,8 +1223,8 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Lays out within a bottom limit taken from L().e(this) when limitToRebar is set, from the
         /// bar's own bottom when L().f() is false, and from the L().ayc height otherwise. When the
-        /// bar would extend past that limit by ak(), it is first moved up instead. For example,
-        /// bottom 300, Top 250 and ak() 80 give a new top of 220; if that is not above L().b(this),
+        /// bar would extend past that limit by MinimumLength, it is first moved up instead. For example,
+        /// bottom 300, Top 250 and MinimumLength 80 give a new top of 220; if that is not above L().b(this),
         /// d(220) is called and no layout happens.
         /// </summary>
         internal void a(Graphics graphics, TextFormat painter, UIStateStyles styles, bool limitToRebar)
@@ -1251,13 +1251,13 @@ namespace Janus.Windows.UI.CommandBars
                 bottom = Location.Y + Height;
             }
 
-            if (Top + ak() > bottom)
+            if (Top + MinimumLength > bottom)
             {
-                newTop = bottom - ak();
+                newTop = bottom - MinimumLength;
                 minTop = L().b(this);
                 if (newTop >= minTop)
                 {
-                    d(bottom - ak());
+                    d(bottom - MinimumLength);
                     return;
                 }
             }
@@ -1320,7 +1320,7 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             // When L() exists and L().i() is false, a bar that ends below L().ayc.Bottom is moved
-            // up to end there. Otherwise, when abi is false and Top plus al() overflows, d(Top) is
+            // up to end there. Otherwise, when abi is false and Top plus LengthMax overflows, d(Top) is
             // called.
             if (L() != null && !L().i())
             {
@@ -1328,7 +1328,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     d(L().ayc.Bottom - Height);
                 }
-                else if (!abi && Top + al() > L().ayc.Bottom)
+                else if (!abi && Top + LengthMax > L().ayc.Bottom)
                 {
                     d(Top);
                 }
