@@ -14,9 +14,7 @@ namespace Janus.Windows.UI.CommandBars
 	{
 		private UICommandCollection zu { get { return this.commands; } set { this.commands = value; } }
 		private UICommandCollection _commands { get { return this.commands; } set { this.commands = value; } }
-		private UICommandManager yn { get { return this.commandManager; } set { this.commandManager = value; } }
 		private UICommandManager _commandManager { get { return this.commandManager; } set { this.commandManager = value; } }
-		private FloatingForm zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
 		private UIRebar zr { get { return this.rebar; } set { this.rebar = value; } }
 		private BarsDockStyle zp { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private BarsDockStyle _dockStyle { get { return this.dockStyle; } set { this.dockStyle = value; } }
@@ -46,10 +44,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
-		internal CommandItem abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
 		// The items that do not fit on the bar; the chevron opens them.
 		internal ControlItemCollection abm;
-		internal CommandItem aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
 		internal RebarRow L() { return this.WindowSizedKEandling; }
@@ -416,7 +412,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The chevron turns hot under the pointer (ay). Moving onto another item of a toolbar while a popup is
 		// open starts the menu-mode timer, which closes the popup if the pointer stays out of it (aP); staying
 		// on the item stops it (aQ).
-		internal void ay() { this.e(this.abq); }
+		internal void ay() { this.e(this.chevronItem); }
 		internal void aP() { this.StartMenuModeTimer(); }
 		internal void aQ() { this.StopMenuModeTimer(); }
 		// Hot tracking starts again from nothing: no hot item and no item the tooltip follows.
@@ -428,8 +424,8 @@ namespace Janus.Windows.UI.CommandBars
 		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
 		private void SetKeyboardMode(CommandItem element, PopupMenuControl menu)
 		{
-			if (element == null && this.aak != null && this.aak.IsKeyboardFocus)
-				this.DeactivateControl(this.aak);
+			if (element == null && this.focusedItem != null && this.focusedItem.IsKeyboardFocus)
+				this.DeactivateControl(this.focusedItem);
 		}
 		// A bar that moves inside a row while its layout is its own keeps that place as its origin.
 		private void ChangeLocationPriv(Point location) { this.SetOrigin(location); }
@@ -490,7 +486,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void a(Graphics g, Rectangle r, UIFormatStyle format)
 		{
 			PopupMenuControl menu = this.GetActiveMenu();
-			if (menu == null || (this.selectedElement == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
+			if (menu == null || (this.selectedElement == this.chevronItem && this.Focused && this.CommandBarType != CommandBarType.Menu))
 				return;
 			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
 			int right = r.Right - 1;

@@ -1,6 +1,6 @@
 /*
  * Implements much of a docking toolbar control in three parts. A group of properties resolves each
- * display setting from the bar's own value, falling back to yn or CommandManager when that value
+ * display setting from the bar's own value, falling back to commandManager or CommandManager when that value
  * is Default or empty. A dock-style state machine moves the bar between rebars and a floating
  * window. The rest tracks the open popup, the captured, selected and focused elements and the
  * current tooltip. Setters that change appearance call the internal Refresh, which also redraws
@@ -74,9 +74,9 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Yields null when yn is null, so callers such as the custom tooltip constructor
+                // Yields null when commandManager is null, so callers such as the custom tooltip constructor
                 // in SetToolTip(string) can receive a null scheme.
-                return yn != null ? yn.o() : null;
+                return commandManager != null ? commandManager.o() : null;
             }
         }
         #endregion
@@ -114,10 +114,10 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // An explicit value wins. Default defers to yn's TextAlign, and with no yn it
-                // falls back to Right, so TextAlign Default and yn null gives Right.
+                // An explicit value wins. Default defers to commandManager's TextAlign, and with no commandManager it
+                // falls back to Right, so TextAlign Default and commandManager null gives Right.
                 if (zf == TextAlign.Default)
-                    return yn != null ? yn.TextAlign : TextAlign.Right;
+                    return commandManager != null ? commandManager.TextAlign : TextAlign.Right;
                 else
                     return zf;
             }
@@ -156,11 +156,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Resolution goes two levels. PopupView Default takes yn's PopupView, and without
-                // yn it falls back to InheritsView, that is the bar's own View or SmallIcons. With
-                // PopupView Default, View LargeIcons and yn null, popups resolve to LargeIcons.
+                // Resolution goes two levels. PopupView Default takes commandManager's PopupView, and without
+                // commandManager it falls back to InheritsView, that is the bar's own View or SmallIcons. With
+                // PopupView Default, View LargeIcons and commandManager null, popups resolve to LargeIcons.
                 if (zg == Janus.Windows.UI.CommandBars.View.Default)
-                    return yn != null ? yn.PopupView : InheritsView;
+                    return commandManager != null ? commandManager.PopupView : InheritsView;
                 else
                     return zg;
             }
@@ -199,11 +199,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // An explicit View wins, while Default takes yn's View, or SmallIcons when yn is
+                // An explicit View wins, while Default takes commandManager's View, or SmallIcons when commandManager is
                 // null. GetCommandImage uses this result to choose between the small and large
                 // image lists.
                 if (zh == Janus.Windows.UI.CommandBars.View.Default)
-                    return yn != null ? yn.View : Janus.Windows.UI.CommandBars.View.SmallIcons;
+                    return commandManager != null ? commandManager.View : Janus.Windows.UI.CommandBars.View.SmallIcons;
                 else
                     return this.View;
             }
@@ -220,9 +220,9 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 // Same pattern as InheritsView, with Office2003 as the last fallback.
-                // PopupSettings reads this value once, when it creates its settings without yn.
+                // PopupSettings reads this value once, when it creates its settings without commandManager.
                 if (this.VisualStyle == VisualStyle.Default)
-                    return yn != null ? yn.VisualStyle : VisualStyle.Office2003;
+                    return commandManager != null ? commandManager.VisualStyle : VisualStyle.Office2003;
                 else
                     return this.VisualStyle;
             }
@@ -238,7 +238,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Unlike its neighbours this falls back to CommandManager rather than yn, and ends
+                // Unlike its neighbours this falls back to CommandManager rather than commandManager, and ends
                 // at Blue when no manager is set.
                 if (this.Office2007ColorScheme == Office2007ColorScheme.Default)
                     return CommandManager != null ? CommandManager.Office2007ColorScheme : Office2007ColorScheme.Blue;
@@ -291,12 +291,12 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Default takes yn's ShowToolTips. Only an explicit False yields false; True, and
-                // Default without yn, both yield true.
+                // Default takes commandManager's ShowToolTips. Only an explicit False yields false; True, and
+                // Default without commandManager, both yield true.
                 if (aab == InheritableBoolean.Default)
                 {
-                    if (yn != null)
-                        return yn.ShowToolTips;
+                    if (commandManager != null)
+                        return commandManager.ShowToolTips;
                 }
                 else if (aab == InheritableBoolean.False)
                     return false;
@@ -311,17 +311,17 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Default resolves through yn's MenuAnimation, and a Default there or a missing yn
+                // Default resolves through commandManager's MenuAnimation, and a Default there or a missing commandManager
                 // ends at System, so this getter never returns Default. For example, own value
-                // Default and yn.MenuAnimation Default gives System.
+                // Default and commandManager.MenuAnimation Default gives System.
                 if (zi == DropDownAnimation.Default)
                 {
-                    if (yn != null)
+                    if (commandManager != null)
                     {
-                        if (yn.MenuAnimation == DropDownAnimation.Default)
+                        if (commandManager.MenuAnimation == DropDownAnimation.Default)
                             return DropDownAnimation.System;
                         else
-                            return yn.MenuAnimation;
+                            return commandManager.MenuAnimation;
                     }
                     else
                         return DropDownAnimation.System;
@@ -335,8 +335,8 @@ namespace Janus.Windows.UI.CommandBars
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal bool IsDynamicCustomized
         {
-            // While a floater (zn) exists this returns true whatever isHorizontal holds.
-            get { return zn != null ? true : isHorizontal; }
+            // While a floater (floatingForm) exists this returns true whatever isHorizontal holds.
+            get { return floatingForm != null ? true : isHorizontal; }
         }
         #endregion
 
@@ -400,7 +400,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 zk = value;
                 if (Floater != null)
-                    zn.Location = zk;
+                    floatingForm.Location = zk;
             }
         }
 
@@ -500,22 +500,22 @@ namespace Janus.Windows.UI.CommandBars
         [Browsable(false)]
         internal FloatingForm Floater
         {
-            get { return zn; }
+            get { return floatingForm; }
             set
             {
                 // The field is reassigned before the old floater is disposed, so any code reading
                 // Floater during that disposal already sees the new value. Assigning null is how
                 // DockStyle and SetClose dispose the current floater.
-                if (zn != value)
+                if (floatingForm != value)
                 {
-                    if (zn != null)
+                    if (floatingForm != null)
                     {
-                        FloatingForm oldFloater = zn;
-                        zn = value;
+                        FloatingForm oldFloater = floatingForm;
+                        floatingForm = value;
                         oldFloater.Dispose();
                     }
                     else
-                        zn = value;
+                        floatingForm = value;
                 }
             }
         }
@@ -609,7 +609,7 @@ namespace Janus.Windows.UI.CommandBars
                                         FloatingForm floater = new FloatingForm(this);
                                         Size = this.FloatingSize;
                                         floater.a(this.FloatingLocation);
-                                        zn = floater;
+                                        floatingForm = floater;
                                         Z();
                                     }
                                     break;
@@ -748,12 +748,12 @@ namespace Janus.Windows.UI.CommandBars
                     Visible = true;
                     if (DockStyle == BarsDockStyle.Floating &&
                         CommandManager != null &&
-                        zn == null)
+                        floatingForm == null)
                     {
                         FloatingForm floater = new FloatingForm(this);
                         Size = this.FloatingSize;
                         floater.a(this.FloatingLocation);
-                        zn = floater;
+                        floatingForm = floater;
                         Z();
                     }
                 }
@@ -856,12 +856,12 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Created lazily. With yn present the settings use the inheriting constructor;
+                // Created lazily. With commandManager present the settings use the inheriting constructor;
                 // without it they are built with the visual style resolved at that moment and
                 // false.
                 if (zz == null)
                 {
-                    if (yn != null)
+                    if (commandManager != null)
                         zz = new UIPopupSettings(this);
                     else
                         zz = new UIPopupSettings(this, InheritsVisualStyle, false);
@@ -1187,7 +1187,7 @@ namespace Janus.Windows.UI.CommandBars
         private void ToolTip1_Popup(object sender, EventArgs e)
         {
             // Marks the element's accessible role as ToolTip and tells accessibility clients it
-            // was shown. The child id is ye.Count when the element is abq, otherwise the element's
+            // was shown. The child id is ye.Count when the element is chevronItem, otherwise the element's
             // own cdg. Any exception from the notification is swallowed, so it cannot interrupt
             // the tooltip.
             if (toolTipElement != null)
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.CommandBars
                 toolTipElement.a(AccessibleRole.ToolTip);
                 try
                 {
-                    if (toolTipElement == abq)
+                    if (toolTipElement == chevronItem)
                         AccessibilityNotifyClients(AccessibleEvents.Show, ye.Count);
                     else
                         AccessibilityNotifyClients(AccessibleEvents.Show, toolTipElement.cdg);
@@ -1268,19 +1268,19 @@ namespace Janus.Windows.UI.CommandBars
                     aaa.SelectedCommand != null)
                     return aaa.SelectedCommand;
 
-                if (aak != null)
-                    return aak.Command;
+                if (focusedItem != null)
+                    return focusedItem.Command;
 
                 return null;
             }
         }
         internal Janus.Windows.UI.Internal.CommandItem FocusedElement
         {
-            get { return aak; }
+            get { return focusedItem; }
         }
         internal void SetFocusedElement(IUIElement value)
         {
-            if (aak != value)
+            if (focusedItem != value)
             {
                 // While a popup is open, two changes are ignored. One is a null focus. The other
                 // is a different element object whose command has the same Key and Q() as the
@@ -1289,10 +1289,10 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (value == null)
                         return;
-                    if (aak != null && aak.Command != null &&
+                    if (focusedItem != null && focusedItem.Command != null &&
                         value.Command != null &&
-                        value.Command.Key == aak.Command.Key &&
-                        value.Command.Q() == aak.Command.Q())
+                        value.Command.Key == focusedItem.Command.Key &&
+                        value.Command.Q() == focusedItem.Command.Q())
                         return;
                 }
 
@@ -1302,48 +1302,48 @@ namespace Janus.Windows.UI.CommandBars
 
                 // The old element is cleaned up first. its control is deactivated (DeactivateControl) when its HostsControl flag is set,
                 // c(false) is called, and its command's at() runs.
-                if (aak != null)
+                if (focusedItem != null)
                 {
-                    if (aak.HostsControl)
-                        DeactivateControl(aak);
+                    if (focusedItem.HostsControl)
+                        DeactivateControl(focusedItem);
 
-                    aak.c(false);
+                    focusedItem.c(false);
 
-                    if (aak.Command != null)
-                        aak.Command.OnMouseLeave();
+                    if (focusedItem.Command != null)
+                        focusedItem.Command.OnMouseLeave();
                 }
 
-                aak = value;
+                focusedItem = value;
 
-                if (aak != null)
+                if (focusedItem != null)
                 {
                     // A disabled command only raises its hover, and the method returns. The
                     // element is stored as focused but is not highlighted and opens no popup.
-                    if (aak.Command != null && !aak.Command.IsEnabled)
+                    if (focusedItem.Command != null && !focusedItem.Command.IsEnabled)
                     {
-                        aak.Command.OnHover();
+                        focusedItem.Command.OnHover();
                         return;
                     }
-                    if (aak != SelectedElement && aak.Command != null)
+                    if (focusedItem != SelectedElement && focusedItem.Command != null)
                     {
                         // Highlighting applies only to an element other than the selected one, and
                         // only when its command's X() is true or isHorizontal is false. The second case
                         // covers every command on a bar docked Left or Right.
-                        if (aak.Command.X() || !isHorizontal)
-                            aak.c(true);
+                        if (focusedItem.Command.X() || !isHorizontal)
+                            focusedItem.c(true);
                     }
-                    aak.Command.OnHover();
+                    focusedItem.Command.OnHover();
 
                     // With yf set, focusing a parent command opens its popup unless one for this
                     // element is already open. Focusing any other command closes the open popup.
                     if (yf)
                     {
-                        if (aak.Command.IsParent)
+                        if (focusedItem.Command.IsParent)
                         {
-                            if (PopupMenu != null && PopupMenu.aml == aak)
+                            if (PopupMenu != null && PopupMenu.aml == focusedItem)
                                 return;
 
-                            ShowInternalPopup(aak, false);
+                            ShowInternalPopup(focusedItem, false);
                         }
                         else
                         {
@@ -1378,22 +1378,22 @@ namespace Janus.Windows.UI.CommandBars
         #region UICommandBar - Image Handling
         internal System.Windows.Forms.ImageList InheritsImageList(View view, UICommand command)
         {
-            // SmallIcons uses the bar's ImageList, then yn's list; every other view uses the
-            // LargeImageList chain. For a merged command, yn's customized small or large list wins over yn's normal
+            // SmallIcons uses the bar's ImageList, then commandManager's list; every other view uses the
+            // LargeImageList chain. For a merged command, commandManager's customized small or large list wins over commandManager's normal
             // list when set. Null means no list was found anywhere.
             switch (view)
             {
                 case Janus.Windows.UI.CommandBars.View.SmallIcons:
                     if (aal != null)
                         return aal;
-                    else if (yn != null)
-                        return command != null && command.IsMergedCommand && yn.SmallImageListCustomized != null ? yn.SmallImageListCustomized : yn.ImageList;
+                    else if (commandManager != null)
+                        return command != null && command.IsMergedCommand && commandManager.SmallImageListCustomized != null ? commandManager.SmallImageListCustomized : commandManager.ImageList;
                     break;
                 default:
                     if (aam != null)
                         return aam;
-                    else if (yn != null)
-                        return command != null && command.IsMergedCommand && yn.LargeImageListCustomized != null ? yn.LargeImageListCustomized : yn.LargeImageList;
+                    else if (commandManager != null)
+                        return command != null && command.IsMergedCommand && commandManager.LargeImageListCustomized != null ? commandManager.LargeImageListCustomized : commandManager.LargeImageList;
                     break;
             }
             return null;

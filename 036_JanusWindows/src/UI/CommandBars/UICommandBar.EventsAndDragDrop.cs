@@ -328,9 +328,9 @@ namespace Janus.Windows.UI.CommandBars
             if (!this.CommandManager.e(this))
                 return;
             
-            // When zn is null and the form from aE() is neither focused nor an MDI child, tracking
+            // When floatingForm is null and the form from aE() is neither focused nor an MDI child, tracking
             // continues only if the form found by JNSCB.a holds focus.
-            if (this.zn == null && this.aE() != null && !this.aE().ContainsFocus && !this.aE().IsMdiChild)
+            if (this.floatingForm == null && this.aE() != null && !this.aE().ContainsFocus && !this.aE().IsMdiChild)
             {
                 Form form = JNSCB.a((Control)this);
                 if (form == null || !form.ContainsFocus)
@@ -343,21 +343,21 @@ namespace Janus.Windows.UI.CommandBars
             if (this.formButtons != null && this.formButtons.OnMouseMove(e))
                 this.SetToolTip(this.formButtons.ToolTipText);
 
-            // abq is handled before the cells. If abq is pressed or no button is down, a point
+            // chevronItem is handled before the cells. If chevronItem is pressed or no button is down, a point
             // inside its bounds calls ay and shows the customize command's tooltip (SetToolTip) and then returns; a point outside it calls
-            // abq.c(false).
-            if (this.abq != null)
+            // chevronItem.c(false).
+            if (this.chevronItem != null)
             {
-                if (this.abq.MouseDown || e.Button == MouseButtons.None)
+                if (this.chevronItem.MouseDown || e.Button == MouseButtons.None)
                 {
-                    if (this.abq.Bounds.Contains(e.X, e.Y))
+                    if (this.chevronItem.Bounds.Contains(e.X, e.Y))
                     {
                         this.ay();
-                        this.SetToolTip(this.q(), this.abq);
+                        this.SetToolTip(this.q(), this.chevronItem);
                         return;
                     }
                     else
-                        this.abq.c(false);
+                        this.chevronItem.c(false);
                 }
             }
 
@@ -411,10 +411,10 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            // With K() non-null the font change goes to zn.j(); otherwise the bar refreshes itself
+            // With K() non-null the font change goes to floatingForm.j(); otherwise the bar refreshes itself
             // through X().
             if (this.K() != null)
-                this.zn.j();
+                this.floatingForm.j();
             else
                 this.X();
         }
@@ -445,19 +445,19 @@ namespace Janus.Windows.UI.CommandBars
                 this.zt = !this.Visible;
 
             // A floating bar without yb that becomes visible with no ancestor and has a
-            // CommandManager but no zn gets a new FloatingForm. Size is taken from FloatingSize before zn
+            // CommandManager but no floatingForm gets a new FloatingForm. Size is taken from FloatingSize before floatingForm
             // is set, the window is placed at FloatingLocation, and Z() runs after yk is cleared.
             if (this.zp == BarsDockStyle.Floating && !this.yb)
             {
                 if (this.Visible && ancestor == null)
                 {
-                    if (this.CommandManager != null && this.zn == null)
+                    if (this.CommandManager != null && this.floatingForm == null)
                     {
                         // create top level control for this instance
                         this.yk = true;
                         FloatingForm window = new FloatingForm(this);
                         this.Size = this.FloatingSize;
-                        this.zn = window;
+                        this.floatingForm = window;
                         window.a(this.FloatingLocation);
                         this.yk = false;
                         this.Z();
@@ -687,9 +687,9 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            // A point on abq that found no index targets the last command with inverted set, so
+            // A point on chevronItem that found no index targets the last command with inverted set, so
             // callers place the drop after it.
-            if (this.abq != null && index < 0 && this.abq.Bounds.Contains(pt.X, pt.Y))
+            if (this.chevronItem != null && index < 0 && this.chevronItem.Bounds.Contains(pt.X, pt.Y))
             {
                 index = this.Commands.Count - 1;
                 inverted = true;
@@ -991,7 +991,7 @@ namespace Janus.Windows.UI.CommandBars
                 Rectangle r = elm.Bounds;
                 r.Location = PointToScreen(r.Location);
                 this.Invalidate();
-                JNSDK drag = new JNSDK(this.yn, elm.Command, this.Commands, r);
+                JNSDK drag = new JNSDK(this.commandManager, elm.Command, this.Commands, r);
                 drag.ddb();
             }
             return null;
@@ -1117,10 +1117,10 @@ namespace Janus.Windows.UI.CommandBars
 
         public override int GetChildCount()
         {
-            // One child for each item in ye, plus one for abq when present; GetChild uses the same
+            // One child for each item in ye, plus one for chevronItem when present; GetChild uses the same
             // order.
             int count = this.a.ye.Count;
-            if (this.a.abq != null)
+            if (this.a.chevronItem != null)
                 count++;
             return count;
         }
@@ -1129,12 +1129,12 @@ namespace Janus.Windows.UI.CommandBars
         public override AccessibleObject GetChild(int index)
         {
             // Indexes below ye.Count return the cell's accessible object through AccessibleObject, and the next
-            // index returns abq's when it exists. Any other index returns the bar's own
+            // index returns chevronItem's when it exists. Any other index returns the bar's own
             // AccessibilityObject rather than null.
             if (index >= 0 && index < this.a.ye.Count)
                 return ((CommandItem)this.a.ye.a(index)).AccessibleObject;
-            else if (index >= this.a.ye.Count && this.a.abq != null)
-                return this.a.abq.AccessibleObject;
+            else if (index >= this.a.ye.Count && this.a.chevronItem != null)
+                return this.a.chevronItem.AccessibleObject;
 
             return this.a.AccessibilityObject;
         }

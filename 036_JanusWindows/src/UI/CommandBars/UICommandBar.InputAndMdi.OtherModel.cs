@@ -95,9 +95,9 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (GetActiveMenu() != null)
 			{
-				// The border is skipped only when selectedElement equals abq, the bar is focused and the bar
+				// The border is skipped only when selectedElement equals chevronItem, the bar is focused and the bar
 				// type is not Menu, all at the same time.
-				if(selectedElement != abq || !IsFocusedBar() || CommandBarType == CommandBarType.Menu)
+				if(selectedElement != chevronItem || !IsFocusedBar() || CommandBarType == CommandBarType.Menu)
 				{
 					bool releasePen = true;
 					Color color = format.BackColor;

@@ -171,10 +171,10 @@ namespace Janus.Windows.UI.CommandBars
         }
 
 		/// <summary>
-		/// Scans forward from the element after aak, or from 0 when aak is null, for an element
+		/// Scans forward from the element after focusedItem, or from 0 when focusedItem is null, for an element
 		/// that is enabled, visible and not excluded from navigation. Example: with 4 elements and
-		/// aak at index 3 the start is 4. Without abq the start becomes 0, so the selection wraps
-		/// to the first element. With abq the scan finds nothing, and ExitMenuMode selects abq.
+		/// focusedItem at index 3 the start is 4. Without chevronItem the start becomes 0, so the selection wraps
+		/// to the first element. With chevronItem the scan finds nothing, and ExitMenuMode selects chevronItem.
 		/// </summary>
 		internal void SelectNextElement()
 		{
@@ -183,16 +183,16 @@ namespace Janus.Windows.UI.CommandBars
 			CommandManager.SetActiveCommandBar(this);
             savedCursorPosition = Cursor.Position;
 			int startPosition = 0;
-			if (aak != null)
-				startPosition = aak.RelativeIndex + 1;
+			if (focusedItem != null)
+				startPosition = focusedItem.RelativeIndex + 1;
 
-			if( startPosition >= this.ye.Count && abq == null)
+			if( startPosition >= this.ye.Count && chevronItem == null)
 				startPosition = 0;
 
-			// abq is deselected before the scan, and ExitMenuMode selects it again if no element
+			// chevronItem is deselected before the scan, and ExitMenuMode selects it again if no element
 			// qualifies.
-			if (abq != null && abq.Selected)
-				abq.Selected = false;
+			if (chevronItem != null && chevronItem.Selected)
+				chevronItem.Selected = false;
 			for (int i = startPosition; i < this.ye.Count; i++)
 			{
                 UIElement element = (UIElement)this.ye.GetElement(i);
@@ -219,40 +219,40 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 			
-			if (abq != null)
+			if (chevronItem != null)
 				ExitMenuMode();
 		}
 
 		/// <summary>
-		/// Moves the selection from aak to abq. If a popup is open and aak has no keyboard focus,
-		/// abq is selected and the 350 ms timer starts, leaving aak and the popup untouched.
-		/// Otherwise aak is cleared only when CloseActiveMenus returns true.
+		/// Moves the selection from focusedItem to chevronItem. If a popup is open and focusedItem has no keyboard focus,
+		/// chevronItem is selected and the 350 ms timer starts, leaving focusedItem and the popup untouched.
+		/// Otherwise focusedItem is cleared only when CloseActiveMenus returns true.
 		/// </summary>
 		private void ExitMenuMode()
 		{
-            if (aak != null)
+            if (focusedItem != null)
 			{
-				if (aak.IsKeyboardFocus)
-                    DeactivateControl(aak);
+				if (focusedItem.IsKeyboardFocus)
+                    DeactivateControl(focusedItem);
 				else if (GetActiveMenu() != null)
 				{
-					abq.Selected = true;
+					chevronItem.Selected = true;
 					StartMenuModeTimer();
 					return;
 				}
 
 				if (CloseActiveMenus(CommandCloseReason.CommandFocused))
 				{
-					aak.Selected = false;
-					if (aak.Command != null)
-						aak.Command.OnUnPressed();
-					aak = null;
+					focusedItem.Selected = false;
+					if (focusedItem.Command != null)
+						focusedItem.Command.OnUnPressed();
+					focusedItem = null;
 					if (ContainsFocus)
 						CommandManager.SetFocus(false);
 				}
 			}
-			// Every caller in this file checks first that abq is not null.
-			abq.Selected = true;
+			// Every caller in this file checks first that chevronItem is not null.
+			chevronItem.Selected = true;
 		}
 
 		/// <summary>
@@ -271,10 +271,10 @@ namespace Janus.Windows.UI.CommandBars
 			if (ye.Contains(element))
 			{
                 savedCursorPosition = Cursor.Position;
-				aak = element;
-				aak.Selected = true;
+				focusedItem = element;
+				focusedItem.Selected = true;
 			}
-			else if (element != null && abq == element)
+			else if (element != null && chevronItem == element)
 				ExitMenuMode();
 
 			if (selectNext)
@@ -288,9 +288,9 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
-		/// Mirrors SelectNextElement but scans backward. With only abq selected the scan starts at
-		/// the last element. Example: if aak is at index 0 and abq exists, the start is -1, nothing
-		/// is scanned and ExitMenuMode selects abq. Without abq, a negative start wraps to the last
+		/// Mirrors SelectNextElement but scans backward. With only chevronItem selected the scan starts at
+		/// the last element. Example: if focusedItem is at index 0 and chevronItem exists, the start is -1, nothing
+		/// is scanned and ExitMenuMode selects chevronItem. Without chevronItem, a negative start wraps to the last
 		/// element.
 		/// </summary>
 		internal void SelectPreviousElement()
@@ -300,21 +300,21 @@ namespace Janus.Windows.UI.CommandBars
 			CommandManager.SetActiveCommandBar(this);
 
 			int startPosition = 0;
-			if (aak != null)
-				startPosition = aak.RelativeIndex - 1;
-			else if (abq != null && abq.Selected)
+			if (focusedItem != null)
+				startPosition = focusedItem.RelativeIndex - 1;
+			else if (chevronItem != null && chevronItem.Selected)
 				startPosition = ye.Count - 1;
 
 
 			if (startPosition < 0) {
-				if (abq != null)
+				if (chevronItem != null)
 					startPosition = -1;
 				else
 					startPosition = ye.Count - 1;
 			}
 
-			if (abq != null && abq.Selected)
-				abq.Selected = false;
+			if (chevronItem != null && chevronItem.Selected)
+				chevronItem.Selected = false;
 
 			for (int i = startPosition; i >= 0; i--)
 			{
@@ -338,14 +338,14 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 
-			if (abq != null)
+			if (chevronItem != null)
 				ExitMenuMode();
 		}
 
 		/// <summary>
 		/// A selected element whose enabled command has child commands opens its popup after yi and
 		/// yf are set. A hosted UIComboBase has its popup cleared and is dropped down. With no
-		/// selected element but abq selected, abq's popup opens at abq's screen position.
+		/// selected element but chevronItem selected, chevronItem's popup opens at chevronItem's screen position.
 		/// </summary>
 		private void ProcessEnterPressed()
 		{
@@ -359,17 +359,17 @@ namespace Janus.Windows.UI.CommandBars
 					this.ShowInternalPopup(GetSelectedElement(), true);
 					return;
 				}
-				if (aak.Command.Control is Janus.Windows.EditControls.UIComboBase)
+				if (focusedItem.Command.Control is Janus.Windows.EditControls.UIComboBase)
 				{
-					Janus.Windows.EditControls.UIComboBase combo = aak.Command.Control as Janus.Windows.EditControls.UIComboBase;
+					Janus.Windows.EditControls.UIComboBase combo = focusedItem.Command.Control as Janus.Windows.EditControls.UIComboBase;
 					UIUtilities.ClearComboPopup(combo);
 					combo.DroppedDown = true;
 					return;
 				}
 			}
-			else if (abq != null && abq.Selected)
+			else if (chevronItem != null && chevronItem.Selected)
 			{
-				CreateAndShowPopup(abq, PointToScreen(abq.Bounds.Location));
+				CreateAndShowPopup(chevronItem, PointToScreen(chevronItem.Bounds.Location));
 			}
 		}
 
@@ -825,8 +825,8 @@ namespace Janus.Windows.UI.CommandBars
         {
             base.OnTextChanged(e);
 
-            if (zn != null)
-                zn.j();
+            if (floatingForm != null)
+                floatingForm.j();
         }
 
         /// <summary>
@@ -856,7 +856,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (GetTitleBar() != null)
             {
-                zn.j();
+                floatingForm.j();
                 return;
             }
 
@@ -888,7 +888,7 @@ namespace Janus.Windows.UI.CommandBars
 
         
 		/// <summary>
-		/// Clears the hot element of formButtons and the active element, and deselects grip and abq. All hot
+		/// Clears the hot element of formButtons and the active element, and deselects grip and chevronItem. All hot
 		/// elements are reset only when the pointer is outside the client area.
 		/// </summary>
 		internal void ClearHotTracking()
@@ -904,8 +904,8 @@ namespace Janus.Windows.UI.CommandBars
 			if (grip != null)
 				grip.Selected = false;
 
-			if (abq != null)
-				abq.Selected = false;
+			if (chevronItem != null)
+				chevronItem.Selected = false;
 		}
 
 		/// <summary>
@@ -955,15 +955,15 @@ namespace Janus.Windows.UI.CommandBars
             // command.
             if(GetSelectedElement() != null)
 			{
-				if(aak.Command != null)
+				if(focusedItem.Command != null)
 				{
-					if (aak.Command.CanActivate())
+					if (focusedItem.Command.CanActivate())
 					{
-						aak.Selected = true;
+						focusedItem.Selected = true;
 					}
 				}
 				else
-					aak.Selected = true;
+					focusedItem.Selected = true;
             }
 
 			if(GetActiveMenu() == null)
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.UI.CommandBars
 			CommandManager.BroadcastCommandClicking(CommandCloseReason.AppClicked);
 
 			// A left click is handled in this order: grip (position saved in abz), then formButtons, then
-			// abq's popup, then the command element under the pointer.
+			// chevronItem's popup, then the command element under the pointer.
 			if(e.Button == MouseButtons.Left)
 			{
 				if(grip != null && grip.Bounds.Contains(e.X, e.Y))
@@ -1053,9 +1053,9 @@ namespace Janus.Windows.UI.CommandBars
 				if (formButtons != null)
 					formButtons.OnMouseDown(e);
 
-				if (abq != null && abq.Bounds.Contains(e.X, e.Y))
+				if (chevronItem != null && chevronItem.Bounds.Contains(e.X, e.Y))
 				{
-					CreateAndShowPopup(abq, PointToScreen(abq.Bounds.Location));
+					CreateAndShowPopup(chevronItem, PointToScreen(chevronItem.Bounds.Location));
 					return;
 				}
 
@@ -1151,7 +1151,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>
 		/// Acts once, because the timer is stopped first. If a popup is open and the pointer is
 		/// outside it, the menus close and the bar stops being the active command bar. If the
-		/// pointer is also outside the bar, the active element is cleared and abq is deselected.
+		/// pointer is also outside the bar, the active element is cleared and chevronItem is deselected.
 		/// </summary>
 		private void CloseMenuModeTimer(object sender, EventArgs e)
 		{
@@ -1173,8 +1173,8 @@ namespace Janus.Windows.UI.CommandBars
 						if (!ClientRectangle.Contains(clientMouseLoc))
 						{
 							SetActiveElement(null);
-							if (abq != null)
-								abq.Selected = false;
+							if (chevronItem != null)
+								chevronItem.Selected = false;
 						}
 					}
 				}

@@ -3,7 +3,7 @@
  * per-pass state and takes one of several early paths. On the main path it works out the length
  * available from L(), reserves room for the 8-pixel grip and the caption, and calls
  * PushCaptionCommands. That pass walks zu and measures each command. Commands that fit go into ye
- * and the rest go into abm. It then grows the bar's thickness, places the caption abq and resizes
+ * and the rest go into abm. It then grows the bar's thickness, places the caption chevronItem and resizes
  * the control, sometimes re-entering DrawMask. OnPaint runs DrawMask first whenever yd is set, so
  * rectangles are current. It then paints the background through office2007Renderer or DrawFormat, then the
  * commands in ye, the grip, the caption and selectedElement, and finally releases its per-paint objects.
@@ -34,7 +34,7 @@ namespace Janus.Windows.UI.CommandBars
         /// width. startCaption is the width kept for the caption. Commands are measured in zu
         /// order. Each one is appended to ye while the running remainder stays non-negative; after
         /// the first overflow every later command goes to abm. The method then sets the thickness,
-        /// positions abq and assigns Size.
+        /// positions chevronItem and assigns Size.
         /// </summary>
         private void PushCaptionCommands(Graphics g, TextFormat painter, UIStateStyles style,
                                          int startOffset, int currentOffset, int barLength,
@@ -210,10 +210,10 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // The caption element is created once and reused by later passes; cdm links it
                     // back to this bar.
-                    if (this.abq == null)
+                    if (this.chevronItem == null)
                     {
-                        this.abq = new CommandItem(q(), global::a.cxq(""));
-                        this.abq.cdm = this;
+                        this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                        this.chevronItem.cdm = this;
                     }
                     
                     
@@ -244,20 +244,20 @@ namespace Janus.Windows.UI.CommandBars
                     // otherwise it is inset 2 pixels with height am()-4.
                     if (w())
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      startCaption, am() - 2);
                     }
                     else
                     {
-                        this.abq.Bounds = new Rectangle(startOffset, currentOffset + 2,
+                        this.chevronItem.Bounds = new Rectangle(startOffset, currentOffset + 2,
                                                      startCaption, am() - 4);
                     }
                     startOffset += startCaption;
                 }
                 else
                 {
-                    this.abq = null;
+                    this.chevronItem = null;
                 }
 
                 {
@@ -307,29 +307,29 @@ namespace Janus.Windows.UI.CommandBars
                 this.g(26);
                 if (n())
                 {
-                    if (this.abq == null)
+                    if (this.chevronItem == null)
                     {
-                        this.abq = new CommandItem(q(), global::a.cxq(""));
-                        this.abq.cdm = this;
+                        this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                        this.chevronItem.cdm = this;
                     }
 
                     startOffset = MinimumLength - startCaption;
                     if (w())
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      startCaption, am() - 2);
                     }
                     else
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset + 2,
                                                      startCaption, am() - 4);
                     }
                 }
                 else
                 {
-                    this.abq = null;
+                    this.chevronItem = null;
                 }
 
                 captionWidth = MinimumLength;
@@ -482,10 +482,10 @@ namespace Janus.Windows.UI.CommandBars
 
                     if (n())
                     {
-                        if (this.abq == null)
+                        if (this.chevronItem == null)
                         {
-                            this.abq = new CommandItem(q(), global::a.cxq(""));
-                            this.abq.cdm = this;
+                            this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                            this.chevronItem.cdm = this;
                         }
                     
                     
@@ -515,13 +515,13 @@ namespace Janus.Windows.UI.CommandBars
                         // otherwise inset 2 pixels with width am()-4.
                         if (w())
                         {
-                            this.abq.Bounds = new Rectangle(startOffset,
+                            this.chevronItem.Bounds = new Rectangle(startOffset,
                                                          currentOffset,
                                                          am() - 2, startCaption);
                         }
                         else
                         {
-                            this.abq.Bounds = new Rectangle(
+                            this.chevronItem.Bounds = new Rectangle(
                                                          startOffset + 2,
                                                          currentOffset,
                                                          am() - 4, startCaption);
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        this.abq = null;
+                        this.chevronItem = null;
                     }
 
                     {
@@ -565,29 +565,29 @@ namespace Janus.Windows.UI.CommandBars
                 this.g(26);
                 if (n())
                 {
-                    if (this.abq == null)
+                    if (this.chevronItem == null)
                     {
-                        this.abq = new CommandItem(q(), global::a.cxq(""));
-                        this.abq.cdm = this;
+                        this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                        this.chevronItem.cdm = this;
                     }
 
                     currentOffset = MinimumLength - startCaption;
                     if (w())
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      am() - 2, startCaption);
                     }
                     else
                     {
-                        this.abq.Bounds = new Rectangle(startOffset + 2,
+                        this.chevronItem.Bounds = new Rectangle(startOffset + 2,
                                                      currentOffset,
                                                      am() - 4, startCaption);
                     }
                 }
                 else
                 {
-                    this.abq = null;
+                    this.chevronItem = null;
                 }
 
                 captionWidth = MinimumLength;
@@ -1053,14 +1053,14 @@ namespace Janus.Windows.UI.CommandBars
                     JNSCB.a(g, oldStyle, cr, currentBarFrame);
                     {
                         // The Standard style fills, then re-expands the frame by one pixel along
-                        // the short axis. It draws a RaisedLight3D border only when zn is null,
+                        // the short axis. It draws a RaisedLight3D border only when floatingForm is null,
                         // using the style's rendering back color or BackColor when that is empty.
                         if (isHorizontal)
                             currentBarFrame.Inflate(0, 1);
                         else
                             currentBarFrame.Inflate(1, 0);
 
-                        if (this.zn==null)
+                        if (this.floatingForm==null)
                         {
                             Color color = oldStyle.GetRenderingBackColor();
                             if (color.IsEmpty)
@@ -1077,10 +1077,10 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if(currentBarFrame.Height>0 && currentBarFrame.Width>0)
                         {
-                            // With zn set and several rows in rows, each row is painted as its own
+                            // With floatingForm set and several rows in rows, each row is painted as its own
                             // band. For example, rows of 26 and 24 pixels fill y 0–26 and 26–50 in
                             // turn.
-                            if (zn!=null && this.rows!=null && this.rows.Count>1)
+                            if (floatingForm!=null && this.rows!=null && this.rows.Count>1)
                             {
                                 Rectangle cr2 = this.ClientRectangle;
                                 foreach (JNSBN bar in this.rows)
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.UI.CommandBars
                                 }
                             }
 
-                            if (this.zn==null)
+                            if (this.floatingForm==null)
                             {
                                 this.DrawGrips(g, style);
                             }
@@ -1194,13 +1194,13 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Bars without yn paint only the base control. Otherwise the paint order is: optional
+        /// Bars without commandManager paint only the base control. Otherwise the paint order is: optional
         /// relayout, background, formButtons, the commands in ye, grip, caption, selectedElement, then a(g) when aT()
         /// is present, and finally base.OnPaint.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (this.yn == null)
+            if (this.commandManager == null)
             {
                 base.OnPaint(e);
                 return;
@@ -1253,17 +1253,17 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (this.yo == CommandBarType.ToolBar)
                     {
-                        // hasStatusBarAppend mirrors DrawFormat's multi-row banding: zn set and
+                        // hasStatusBarAppend mirrors DrawFormat's multi-row banding: floatingForm set and
                         // more than one row in rows.
                         bool hasStatusBarAppend = false;
-                        if (this.zn!=null && this.rows!=null && this.rows.Count>1)
+                        if (this.floatingForm!=null && this.rows!=null && this.rows.Count>1)
                         {
                             hasStatusBarAppend = true;
                         }
                         this.office2007Renderer.a(e.Graphics, this.ClientRectangle, I(), K()==null, hasStatusBarAppend, 
                             this.rows, D());
 
-                        if (this.zn==null)
+                        if (this.floatingForm==null)
                         {
                             DrawGrips(e.Graphics, null);
                         }
@@ -1296,22 +1296,22 @@ namespace Janus.Windows.UI.CommandBars
 
             Region clipRegion=null, opldSaveRegion=null;
 
-            // When u() holds and zn is null, commands are clipped to the client area inset by one
+            // When u() holds and floatingForm is null, commands are clipped to the client area inset by one
             // pixel and cut off at the caption. For example, with the caption's left at 260, the
             // clip runs from x = 1 to 261.
-            if (u() && this.zn==null)
+            if (u() && this.floatingForm==null)
             {
                 Rectangle cs = this.ClientRectangle;
                 cs.Inflate(-1, -1);
-                if (this.abq != null)
+                if (this.chevronItem != null)
                 {
                     if (isHorizontal)
                     {
-                        cs.Width = this.abq.Bounds.Left;
+                        cs.Width = this.chevronItem.Bounds.Left;
                     }
                     else
                     {
-                        cs.Height = this.abq.Bounds.Top;
+                        cs.Height = this.chevronItem.Bounds.Top;
                     }
                 }
 
@@ -1368,12 +1368,12 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (this.abq != null)
+            if (this.chevronItem != null)
             {
-                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abq.Bounds);
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.chevronItem.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
-                    this.a(e.Graphics, drawStates, this.abq, this.abq.Bounds);
+                    this.a(e.Graphics, drawStates, this.chevronItem, this.chevronItem.Bounds);
                 }
             }
 

@@ -558,9 +558,9 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else
                     size += 26;
-                // The extra 17 or 13 is added only when abq is present or ye holds more than one
+                // The extra 17 or 13 is added only when chevronItem is present or ye holds more than one
                 // item. It is 17 when t() is true and w() is false.
-                if (abq != null || (ye != null && ye.Count > 1))
+                if (chevronItem != null || (ye != null && ye.Count > 1))
                 {
                     if (t() && !w())
                         size += 17;
@@ -1331,7 +1331,7 @@ namespace Janus.Windows.UI.CommandBars
         #region Resolve Inheritance
         /// <summary>
         /// Resolves the command style in order, taking the first value that is not Inherit: the
-        /// command's I(), the bar's zy, then yn.CommandsStyle. If all three are Inherit, Menu bars
+        /// command's I(), the bar's zy, then commandManager.CommandsStyle. If all three are Inherit, Menu bars
         /// use Text and other bars use TextImage.
         /// </summary>
         private CommandStyle GetStyle(UICommand cmd)
@@ -1342,8 +1342,8 @@ namespace Janus.Windows.UI.CommandBars
             if (zy != CommandStyle.Default)
                 return zy;
 
-            if (yn.CommandsStyle != CommandStyle.Default)
-                return yn.CommandsStyle;
+            if (commandManager.CommandsStyle != CommandStyle.Default)
+                return commandManager.CommandsStyle;
 
             if (this.yo == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 return CommandStyle.Text;
@@ -1422,9 +1422,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal void LayoutCommands(bool forceFlatButtons)
         {
-            // Returns without any layout until the window handle exists and yn is set, so calls
+            // Returns without any layout until the window handle exists and commandManager is set, so calls
             // made earlier have no effect and layout has to be run again later.
-            if (!IsHandleCreated || yn == null)
+            if (!IsHandleCreated || commandManager == null)
                 return;
 
             Graphics g = CreateGraphics();

@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.CommandBars
     {
         /// <summary>
         /// Returns dockedRow.d() whenever dockedRow is set and only falls back to the value stored by g(int)
-        /// otherwise; the layout passes use it as the cross extent of abq's rectangle and as the
+        /// otherwise; the layout passes use it as the cross extent of chevronItem's rectangle and as the
         /// width of grip's rectangle.
         /// </summary>
         internal int am()
@@ -99,7 +99,7 @@ namespace Janus.Windows.UI.CommandBars
             Janus.Windows.UI.CommandBars.UICommand command;
 
             // Restore Command.
-            string restoreText = yn.BuiltInTexts[CommandsBuiltInText.Restore];
+            string restoreText = commandManager.BuiltInTexts[CommandsBuiltInText.Restore];
             // The first constructor argument strings "Restore", "Minimize" and "Close" are the
             // same strings ControlBoxCommand_Click switches on, so they must be changed together.
             Janus.Windows.UI.CommandBars.UICommand template = new Janus.Windows.UI.CommandBars.UICommand("Restore", restoreText);
@@ -111,7 +111,7 @@ namespace Janus.Windows.UI.CommandBars
             controlBoxCommand.Commands.Add(command);
 
             // Move Command.
-            string moveText = yn.BuiltInTexts[CommandsBuiltInText.Move];
+            string moveText = commandManager.BuiltInTexts[CommandsBuiltInText.Move];
             template = new Janus.Windows.UI.CommandBars.UICommand("&Move", moveText);
             // Disabled and given no Click handler, so choosing Move can never reach
             // ControlBoxCommand_Click.
@@ -120,14 +120,14 @@ namespace Janus.Windows.UI.CommandBars
             controlBoxCommand.Commands.Add(moveCommand);
 
             // Size Command.
-            string sizeText = yn.BuiltInTexts[CommandsBuiltInText.Size];
+            string sizeText = commandManager.BuiltInTexts[CommandsBuiltInText.Size];
             template = new Janus.Windows.UI.CommandBars.UICommand("&Size", sizeText);
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand sizeCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
             controlBoxCommand.Commands.Add(sizeCommand);
 
             // Minimize Command.
-            string minimizeText = yn.BuiltInTexts[CommandsBuiltInText.Minimize];
+            string minimizeText = commandManager.BuiltInTexts[CommandsBuiltInText.Minimize];
             template = new Janus.Windows.UI.CommandBars.UICommand("Minimize", minimizeText);
             template.Image = JNSCB.a(BuiltInPictures.y());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
@@ -135,7 +135,7 @@ namespace Janus.Windows.UI.CommandBars
             controlBoxCommand.Commands.Add(command);
 
             // Maximize Command.
-            string maximizeText = yn.BuiltInTexts[CommandsBuiltInText.Maximize];
+            string maximizeText = commandManager.BuiltInTexts[CommandsBuiltInText.Maximize];
             template = new Janus.Windows.UI.CommandBars.UICommand("Ma&ximize", maximizeText);
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand maximizeCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
@@ -145,7 +145,7 @@ namespace Janus.Windows.UI.CommandBars
             controlBoxCommand.Commands.Add(new Janus.Windows.UI.CommandBars.UICommand("Separator", "", Janus.Windows.UI.CommandBars.CommandType.Separator));
 
             // Close command.
-            string closeText = yn.BuiltInTexts[CommandsBuiltInText.Close];
+            string closeText = commandManager.BuiltInTexts[CommandsBuiltInText.Close];
             template = new Janus.Windows.UI.CommandBars.UICommand("Close", closeText, -1, Shortcut.CtrlF4);
             template.Image = JNSCB.a(BuiltInPictures.i());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
@@ -184,9 +184,9 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Lays out a docked or floating bar in one pass. It clears ye and reserves the grip strip
-        /// and the abq size, adds the control box when it applies, and measures visible commands
+        /// and the chevronItem size, adds the control box when it applies, and measures visible commands
         /// into groups. It then derives a row length and row count, arranges the rows, sets the bar
-        /// size and finally places grip, abq and formButtons. When zn and dockedRow are both null it returns right
+        /// size and finally places grip, chevronItem and formButtons. When floatingForm and dockedRow are both null it returns right
         /// after clearing ye, leaving the bar's size untouched.
         /// </summary>
         private void a(Graphics graphics, TextFormat painter, UIStateStyles styles)
@@ -196,7 +196,7 @@ namespace Janus.Windows.UI.CommandBars
             ye.Clear();
             System.Collections.ArrayList groups = new ArrayList();
 
-            abq = null;
+            chevronItem = null;
             // aax collects the largest single item length along the layout direction; it later
             // becomes the minimum row length, so one item never needs more than one row.
             aax = 0;
@@ -209,10 +209,10 @@ namespace Janus.Windows.UI.CommandBars
             int top = this.ClientRectangle.Top;
             bool horizontal = true;
 
-            // With zn null, I() picks horizontal layout with a 1-pixel left offset, or vertical
-            // layout with a 1-pixel top offset; with zn set the layout stays horizontal with no
+            // With floatingForm null, I() picks horizontal layout with a 1-pixel left offset, or vertical
+            // layout with a 1-pixel top offset; with floatingForm set the layout stays horizontal with no
             // offset.
-            if (zn == null)
+            if (floatingForm == null)
             {
                 if (dockedRow == null)
                     return;
@@ -230,8 +230,8 @@ namespace Janus.Windows.UI.CommandBars
 
             // grip is created once and reused across passes. It gets an 8-pixel strip at the start
             // edge, spanning the client extent minus 2, and the start position moves past it. When
-            // r() is false or zn is set, grip is dropped.
-            if (this.r() && zn == null)
+            // r() is false or floatingForm is set, grip is dropped.
+            if (this.r() && floatingForm == null)
             {
                 if (grip == null)
                 {
@@ -254,7 +254,7 @@ namespace Janus.Windows.UI.CommandBars
                 grip = null;
             }
 
-            if (this.n() && zn == null)
+            if (this.n() && floatingForm == null)
             {
                 // The chevron length is 17 when t() is true and w() is false; otherwise it is 13,
                 // or half the image width plus 5 when an image list exists. For example, 16-pixel
@@ -273,15 +273,15 @@ namespace Janus.Windows.UI.CommandBars
                     }
                 }
 
-                if (abq == null)
+                if (chevronItem == null)
                 {
-                    abq = new CommandItem(q(), "");
-                    abq.cdm = this;
+                    chevronItem = new CommandItem(q(), "");
+                    chevronItem.cdm = this;
                 }
             }
             else
             {
-                abq = null;
+                chevronItem = null;
             }
 
             UIFormatStyle formatStyle = styles.FormatStyle;
@@ -489,7 +489,7 @@ namespace Janus.Windows.UI.CommandBars
             // A floating bar wraps at FloatingSize.Width. A docked bar uses the L().ayc extent
             // minus 9 when grip exists or 1 otherwise, minus the chevron length plus 1. For
             // example, 400 with grip and a 13-pixel chevron gives 400-9-14 = 377.
-            if (zn != null)
+            if (floatingForm != null)
             {
                 rowLength = this.FloatingSize.Width;
             }
@@ -547,7 +547,7 @@ namespace Janus.Windows.UI.CommandBars
                 barSize = this.ArrangeRows(groups, rowCount, totalLength, rowLength, horizontal);
             }
 
-            if (zn != null)
+            if (floatingForm != null)
             {
                 // Only a floating bar stores its size in zl and its row count in abg; aq() returns
                 // that count.
@@ -556,7 +556,7 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             // A docked bar that takes its whole row keeps the length its row gives it.
-            if (zn == null && u())
+            if (floatingForm == null && u())
             {
                 int rowFit = L().GetFittingLength(this);
                 if (horizontal)
@@ -589,31 +589,31 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (abq != null)
+            if (chevronItem != null)
             {
-                // abq sits at the far end of the bar. With w() it is flush and am()-2 thick;
+                // chevronItem sits at the far end of the bar. With w() it is flush and am()-2 thick;
                 // otherwise it is inset by 2 and am()-4 thick. For example, a client right of 400
                 // with a 13-pixel chevron gives x = 385 when not w().
                 if (horizontal)
                 {
                     if (w())
                     {
-                        abq.Bounds = new Rectangle(ClientRectangle.Right - chevronSize, top, chevronSize, am() - 2);
+                        chevronItem.Bounds = new Rectangle(ClientRectangle.Right - chevronSize, top, chevronSize, am() - 2);
                     }
                     else
                     {
-                        abq.Bounds = new Rectangle(ClientRectangle.Right - chevronSize - 2, top + 2, chevronSize, am() - 4);
+                        chevronItem.Bounds = new Rectangle(ClientRectangle.Right - chevronSize - 2, top + 2, chevronSize, am() - 4);
                     }
                 }
                 else
                 {
                     if (w())
                     {
-                        abq.Bounds = new Rectangle(left, ClientRectangle.Bottom - chevronSize, am() - 2, chevronSize);
+                        chevronItem.Bounds = new Rectangle(left, ClientRectangle.Bottom - chevronSize, am() - 2, chevronSize);
                     }
                     else
                     {
-                        abq.Bounds = new Rectangle(left + 2, ClientRectangle.Bottom - chevronSize - 2, am() - 4, chevronSize);
+                        chevronItem.Bounds = new Rectangle(left + 2, ClientRectangle.Bottom - chevronSize - 2, am() - 4, chevronSize);
                     }
                 }
             }
@@ -623,7 +623,7 @@ namespace Janus.Windows.UI.CommandBars
                 // The control box is placed within the client rectangle minus the chevron area,
                 // with an offset argument of 0xB when grip exists and 2 otherwise.
                 Rectangle controlBoxBounds = this.ClientRectangle;
-                if (abq != null)
+                if (chevronItem != null)
                 {
                     if (horizontal)
                     {
@@ -688,7 +688,7 @@ namespace Janus.Windows.UI.CommandBars
         private bool TryPlaceSeparatorRow(JNSBN row, ref JNSBN group, int rowIndex, ref int remainingLength)
         {
             // Never applies to menu bars or to a floating bar for which w() is true.
-            if (this.CommandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu || (this.w() && this.zn != null))
+            if (this.CommandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu || (this.w() && this.floatingForm != null))
                 return false;
             // Only when the row is still empty and the group begins with an item whose command has
             // ag() true. That item is taken out of the group and put alone in a new row marked bgr
@@ -786,7 +786,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// An explicit True or False on the bar wins; Default defers to yn.AllowMerge.
+        /// An explicit True or False on the bar wins; Default defers to commandManager.AllowMerge.
         /// </summary>
         internal bool ao()
         {
@@ -794,7 +794,7 @@ namespace Janus.Windows.UI.CommandBars
                 return false;
             if (abe == InheritableBoolean.True)
                 return true;
-            return yn.AllowMerge;
+            return commandManager.AllowMerge;
         }
 
         internal bool ap()
@@ -867,7 +867,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // Everything is forced into the row only on the last row of a floating
                         // bar; docked bars keep testing fit and spill onto added rows instead.
-                        int movedLength = this.MoveCommandsToRow(currentRow, ref group, rowSpace, totalSpace, ref remainingLength, rowIndex == rowCount && zn != null, horizontal);
+                        int movedLength = this.MoveCommandsToRow(currentRow, ref group, rowSpace, totalSpace, ref remainingLength, rowIndex == rowCount && floatingForm != null, horizontal);
                         if (group.a().Count > 0)
                         {
                             rowIndex++;
@@ -921,7 +921,7 @@ namespace Janus.Windows.UI.CommandBars
                     else
                     {
                         rowSize = this.ArrangeHorizontalRow(row, height);
-                        if (this.zn == null)
+                        if (this.floatingForm == null)
                         {
                             // Docked horizontal rows get 4 extra pixels of height; floating rows
                             // keep their measured height.
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.UI.CommandBars
                 // the focused control is handed to the manager.
                 if (CommandManager.H() != this)
                 {
-                    yn.BroadcastCommandClicking(Janus.Windows.UI.CommandBars.CommandCloseReason.AppClicked);
+                    commandManager.BroadcastCommandClicking(Janus.Windows.UI.CommandBars.CommandCloseReason.AppClicked);
                 }
 
                 CommandManager.d(sender as Control);
