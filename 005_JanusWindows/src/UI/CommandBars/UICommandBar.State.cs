@@ -16,20 +16,10 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandCollection _commands { get { return this.commands; } set { this.commands = value; } }
 		private UICommandManager _commandManager { get { return this.commandManager; } set { this.commandManager = value; } }
 		private UIRebar zr { get { return this.rebar; } set { this.rebar = value; } }
-		private BarsDockStyle zp { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private BarsDockStyle _dockStyle { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private View zh { get { return this.view; } set { this.view = value; } }
-		private View zg { get { return this.commandsView; } set { this.commandsView = value; } }
-		private DropDownAnimation zi { get { return this.animation; } set { this.animation = value; } }
-		private TextAlign zf { get { return this.textAlign; } set { this.textAlign = value; } }
 		private CommandStyle zy { get { return this.commandStyle; } set { this.commandStyle = value; } }
 		private UIPopupSettings zz { get { return this.popupSettings; } set { this.popupSettings = value; } }
-		private UIStateStyles zw { get { return this.commandsStateStyles; } set { this.commandsStateStyles = value; } }
-		private UIFormatStyle zx { get { return this.formatStyle; } set { this.formatStyle = value; } }
-		private InheritableBoolean abe { get { return this.allowMerge; } set { this.allowMerge = value; } }
-		private Point zk { get { return this.floatingLocation; } set { this.floatingLocation = value; } }
-		private Size zl { get { return this.floatingSize; } set { this.floatingSize = value; } }
-		private CommandBarType yo { get { return this.commandBarType; } set { this.commandBarType = value; } }
 		private CommandBarType _commandBarType { get { return this.commandBarType; } set { this.commandBarType = value; } }
 		private InheritableBoolean _allowCustomize { get { return this.allowCustomize; } set { this.allowCustomize = value; } }
 		private InheritableBoolean _allowClose { get { return this.allowClose; } set { this.allowClose = value; } }
@@ -37,10 +27,6 @@ namespace Janus.Windows.UI.CommandBars
 		private Office2007ColorScheme _office2007ColorScheme { get { return this.office2007ColorScheme; } set { this.office2007ColorScheme = value; } }
 		private Color _office2007CustomColor { get { return this.office2007CustomColor; } set { this.office2007CustomColor = value; } }
 		private string _key { get { return this.key; } set { this.key = value; } }
-		private ToolTip aah { get { return this.toolTip; } set { this.toolTip = value; } }
-		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
-		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
-		private PopupMenuControl aaa { get { return this.childMenu; } set { this.childMenu = value; } }
 		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
@@ -132,8 +118,8 @@ namespace Janus.Windows.UI.CommandBars
 		// customize mode, where the menus a drag opens run no loop that would close them.
 		internal void a(PopupMenuControl menu)
 		{
-			PopupMenuControl old = this.aaa;
-			this.aaa = menu;
+			PopupMenuControl old = this.childMenu;
+			this.childMenu = menu;
 			if (old != null && old != menu && this.CommandManager != null && this.CommandManager.IsCustomizing)
 				old.Dispose();
 		}
@@ -338,7 +324,6 @@ namespace Janus.Windows.UI.CommandBars
 		private bool aby;
 		private bool yk;
 		// Set while the bar must be placed again even on the dock style it has (a new, restored or re-synced bar).
-		internal bool zo { get { return this.layoutDirty; } set { this.layoutDirty = value; } }
 		private bool yp;
 		private bool yb;
 		private bool aas;

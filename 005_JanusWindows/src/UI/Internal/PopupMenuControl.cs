@@ -2993,7 +2993,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (commandBar.Floater == null)
 			{
-				commandBar.zo = true;
+				commandBar.layoutDirty = true;
 				commandBar.DockStyle = BarsDockStyle.Floating;
 			}
 			

@@ -90,16 +90,16 @@ namespace Janus.Windows.UI.CommandBars
         [Localizable(false)]
         public TextAlign TextAlign
         {
-            get { return zf; }
+            get { return textAlign; }
             // A value outside the enum, such as (TextAlign)99 cast from an int, throws before
             // anything is stored; an unchanged value skips the repaint.
             set
             {
                 if (!Enum.IsDefined(typeof(TextAlign), value))
                     throw new InvalidEnumArgumentException();
-                if (zf != value)
+                if (textAlign != value)
                 {
-                    zf = value;
+                    textAlign = value;
                     // This is the class's own Refresh, so the floater and any open popup are
                     // redrawn along with the bar.
                     Refresh();
@@ -116,10 +116,10 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // An explicit value wins. Default defers to commandManager's TextAlign, and with no commandManager it
                 // falls back to Right, so TextAlign Default and commandManager null gives Right.
-                if (zf == TextAlign.Default)
+                if (textAlign == TextAlign.Default)
                     return commandManager != null ? commandManager.TextAlign : TextAlign.Right;
                 else
-                    return zf;
+                    return textAlign;
             }
         }
         #endregion
@@ -133,14 +133,14 @@ namespace Janus.Windows.UI.CommandBars
         [Description("Specifies which ImageList will be used to get the images for the UICommand objects in a popup window.")]
         public Janus.Windows.UI.CommandBars.View PopupView
         {
-            get { return zg; }
+            get { return commandsView; }
             set
             {
                 if (!Enum.IsDefined(typeof(Janus.Windows.UI.CommandBars.View), value))
                     throw new InvalidEnumArgumentException();
-                if (zg != value)
+                if (commandsView != value)
                 {
-                    zg = value;
+                    commandsView = value;
                     Refresh();
                 }
             }
@@ -159,10 +159,10 @@ namespace Janus.Windows.UI.CommandBars
                 // Resolution goes two levels. PopupView Default takes commandManager's PopupView, and without
                 // commandManager it falls back to InheritsView, that is the bar's own View or SmallIcons. With
                 // PopupView Default, View LargeIcons and commandManager null, popups resolve to LargeIcons.
-                if (zg == Janus.Windows.UI.CommandBars.View.Default)
+                if (commandsView == Janus.Windows.UI.CommandBars.View.Default)
                     return commandManager != null ? commandManager.PopupView : InheritsView;
                 else
-                    return zg;
+                    return commandsView;
             }
         }
         #endregion
@@ -273,14 +273,14 @@ namespace Janus.Windows.UI.CommandBars
         [DefaultValue(DropDownAnimation.Default)]
         public DropDownAnimation Animation
         {
-            get { return zi; }
+            get { return animation; }
             // The value is only validated and stored, with no repaint. InheritedAnimation resolves
             // Default whenever the value is read.
             set
             {
                 if (!Enum.IsDefined(typeof(DropDownAnimation), value))
                     throw new InvalidEnumArgumentException();
-                zi = value;
+                animation = value;
             }
         }
         #endregion
@@ -314,7 +314,7 @@ namespace Janus.Windows.UI.CommandBars
                 // Default resolves through commandManager's MenuAnimation, and a Default there or a missing commandManager
                 // ends at System, so this getter never returns Default. For example, own value
                 // Default and commandManager.MenuAnimation Default gives System.
-                if (zi == DropDownAnimation.Default)
+                if (animation == DropDownAnimation.Default)
                 {
                     if (commandManager != null)
                     {
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.CommandBars
                     else
                         return DropDownAnimation.System;
                 }
-                return zi;
+                return animation;
             }
         }
         #endregion
@@ -393,14 +393,14 @@ namespace Janus.Windows.UI.CommandBars
         [Description("The position of the top-left corner of the UICommandBar when the control is floated.")]
         public Point FloatingLocation
         {
-            get { return zk; }
+            get { return floatingLocation; }
             // Stores the location and, when a floater already exists, moves it at once; otherwise
             // the value is used the next time a floater is created.
             set
             {
-                zk = value;
+                floatingLocation = value;
                 if (Floater != null)
-                    floatingForm.Location = zk;
+                    floatingForm.Location = floatingLocation;
             }
         }
 
@@ -415,7 +415,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // An empty point is not persisted, and ResetFloatingLocation assigns exactly that
             // value.
-            return !zk.IsEmpty;
+            return !floatingLocation.IsEmpty;
         }
 
         /// <summary>
@@ -438,18 +438,18 @@ namespace Janus.Windows.UI.CommandBars
                 // An unset size is derived from aba and the current Height or Width, chosen by isHorizontal.
                 // With aba 120, Height 26 and isHorizontal true the result is 120 x 32; with isHorizontal false and
                 // Width 30 it is 120 x 36. Once set, the stored size is returned unchanged.
-                if (zl.IsEmpty)
+                if (floatingSize.IsEmpty)
                     return isHorizontal ? new Size(aba, Height + 6) : new Size(aba, Width + 6);
                 else
-                    return zl;
+                    return floatingSize;
             }
             set
             {
                 // The value is only stored. It takes effect when DockStyle or SetClose creates a
                 // floater, since both assign FloatingSize to Size before positioning the floater.
-                if (zl != value)
+                if (floatingSize != value)
                 {
-                    zl = value;
+                    floatingSize = value;
                 }
             }
         }
@@ -465,7 +465,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Only an explicitly set size is persisted. The derived size is not, because it
             // follows the bar's current dimensions.
-            return !zl.IsEmpty;
+            return !floatingSize.IsEmpty;
         }
 
         /// <summary>
@@ -529,22 +529,22 @@ namespace Janus.Windows.UI.CommandBars
         [DefaultValue(BarsDockStyle.Top)]
         public BarsDockStyle DockStyle
         {
-            get { return zp; }
+            get { return dockStyle; }
             set
             {
                 if (!Enum.IsDefined(typeof(BarsDockStyle), value))
                     throw new InvalidEnumArgumentException();
-                // zo forces the body to run even when the style is unchanged, and it is cleared at
+                // layoutDirty forces the body to run even when the style is unchanged, and it is cleared at
                 // once so the forced pass happens only once. ChangingDockStyle is raised, and can
                 // cancel, only on a real change; a cancel returns before any state is touched.
-                if (zp != value || zo)
+                if (dockStyle != value || layoutDirty)
                 {
-                    zo = false;
-                    bool fire = zp != value;
-                    BarsDockStyle oldStyle = zp;
+                    layoutDirty = false;
+                    bool fire = dockStyle != value;
+                    BarsDockStyle oldStyle = dockStyle;
                     if (fire)
                     {
-                        DockStyleCancelEventArgs args = new DockStyleCancelEventArgs(zp, value);
+                        DockStyleCancelEventArgs args = new DockStyleCancelEventArgs(dockStyle, value);
                         OnChangingDockStyle(args);
                         if (args.Cancel)
                             return;
@@ -558,12 +558,12 @@ namespace Janus.Windows.UI.CommandBars
                     else if (WindowSizedKEandling != null && aca == null && value == BarsDockStyle.Floating)
                         af();
 
-                    zp = value;
-                    // When yl is set and the target is a docked style, only zp and isHorizontal change. No
+                    dockStyle = value;
+                    // When yl is set and the target is a docked style, only dockStyle and isHorizontal change. No
                     // rebar is joined, no Refresh happens and DockStyleChanged is not raised.
                     if (yl && value != BarsDockStyle.Floating)
                     {
-                        isHorizontal = zp != BarsDockStyle.Right && zp != BarsDockStyle.Left;
+                        isHorizontal = dockStyle != BarsDockStyle.Right && dockStyle != BarsDockStyle.Left;
                     }
                     else
                     {
@@ -573,7 +573,7 @@ namespace Janus.Windows.UI.CommandBars
                         // from being added to the same rebar twice.
                         if (CommandManager != null && CommandManager.ContainerControl != null)
                         {
-                            switch (zp)
+                            switch (dockStyle)
                             {
                                 case BarsDockStyle.Top:
                                     DynamicCustomize(true);
@@ -616,10 +616,10 @@ namespace Janus.Windows.UI.CommandBars
                             }
                         }
                         Refresh();
-                        // oldStyle was captured before the assignment to zp, so the event carries
+                        // oldStyle was captured before the assignment to dockStyle, so the event carries
                         // both states. On a forced pass with an unchanged value, old and new are
                         // equal.
-                        DockStyleEventArgs eventArgs = new DockStyleEventArgs(oldStyle, zp);
+                        DockStyleEventArgs eventArgs = new DockStyleEventArgs(oldStyle, dockStyle);
                         OnDockStyleChanged(eventArgs);
                     }
                 }
@@ -800,10 +800,10 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 // Created on first access with the bar as owner, then kept for the bar's lifetime.
-                if (zw == null)
-                    zw = new UIStateStyles(this);
+                if (commandsStateStyles == null)
+                    commandsStateStyles = new UIStateStyles(this);
 
-                return zw;
+                return commandsStateStyles;
             }
         }
         #endregion
@@ -819,9 +819,9 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 // Created lazily with the bar as owner, the same way as CommandsStateStyles.
-                if (zx == null)
-                    zx = new UIFormatStyle(this);
-                return zx;
+                if (formatStyle == null)
+                    formatStyle = new UIFormatStyle(this);
+                return formatStyle;
             }
         }
         #endregion
@@ -897,9 +897,9 @@ namespace Janus.Windows.UI.CommandBars
             // or command. With a popup open, the command's a(reason) decides. On true the popup is
             // dropped through PopupMenu, which disposes it. On false the popup stays and the false
             // result stops ShowInternalPopup from opening another.
-            if (aaa != null && aaa.aml != null && aaa.aml.Command != null)
+            if (childMenu != null && childMenu.aml != null && childMenu.aml.Command != null)
             {
-                UICommand currentPopup = aaa.aml.Command;
+                UICommand currentPopup = childMenu.aml.Command;
                 if (currentPopup.a(reason))
                 {
                     PopupMenu = null;
@@ -912,18 +912,18 @@ namespace Janus.Windows.UI.CommandBars
 
         internal Janus.Windows.UI.Internal.PopupMenuControl PopupMenu
         {
-            get { return aaa; }
+            get { return childMenu; }
             set
             {
                 // The old popup is disposed first. When a new one replaces it, the form found by
                 // JNSCB.a is invalidated and updated, so it paints synchronously before the new
                 // popup appears. Any tooltip is then cleared, since SetToolTip with a null element
                 // calls ClearToolTip. Only a non-null popup triggers the CommandManager calls.
-                if (aaa != value)
+                if (childMenu != value)
                 {
-                    if (aaa != null)
+                    if (childMenu != null)
                     {
-                        aaa.Dispose();
+                        childMenu.Dispose();
                         if (value != null)
                         {
                             Form f = JNSCB.a(this);
@@ -935,10 +935,10 @@ namespace Janus.Windows.UI.CommandBars
                         }
                     }
 
-                    aaa = value;
+                    childMenu = value;
                     SetToolTip((UICommand)null, null);
 
-                    if (aaa != null)
+                    if (childMenu != null)
                     {
                         if (CommandManager != null)
                         {
@@ -1099,10 +1099,10 @@ namespace Janus.Windows.UI.CommandBars
                 aag.q();
                 aag = null;
             }
-            if (aah != null)
+            if (toolTip != null)
             {
-                aah.Dispose();
-                aah = null;
+                toolTip.Dispose();
+                toolTip = null;
             }
         }
 
@@ -1153,9 +1153,9 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        if (aah == null)
-                            aah = new ToolTip();
-                        aah.SetToolTip(this, aai);
+                        if (toolTip == null)
+                            toolTip = new ToolTip();
+                        toolTip.SetToolTip(this, aai);
                     }
                 }
             }
@@ -1177,9 +1177,9 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     aag.a(aai);
                 }
-                else if (aah != null)
+                else if (toolTip != null)
                 {
-                    aah.SetToolTip(this, aai);
+                    toolTip.SetToolTip(this, aai);
                 }
             }
         }
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.UI.CommandBars
                 // InitialDelay and ReshowDelay. Moving from one command to the next therefore
                 // shows the next tip at once.
                 int delay = -1;
-                if (aag != null || aah != null)
+                if (aag != null || toolTip != null)
                 {
                     delay = 0;
                     ClearToolTip();
@@ -1239,18 +1239,18 @@ namespace Janus.Windows.UI.CommandBars
 
                 VisualStyleSupport.c();
 
-                if (aah == null)
+                if (toolTip == null)
                 {
-                    aah = new ToolTip();
+                    toolTip = new ToolTip();
 
                     if (delay >= 0)
                     {
-                        aah.InitialDelay = delay;
-                        aah.ReshowDelay = delay;
+                        toolTip.InitialDelay = delay;
+                        toolTip.ReshowDelay = delay;
                     }
                 }
 
-                aah.SetToolTip(this, text);
+                toolTip.SetToolTip(this, text);
             }
         }
         #endregion
@@ -1264,9 +1264,9 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The open popup's SelectedCommand takes priority over the bar's own focused element, so while
                 // a popup is open the command focused inside it is reported.
-                if (aaa != null &&
-                    aaa.SelectedCommand != null)
-                    return aaa.SelectedCommand;
+                if (childMenu != null &&
+                    childMenu.SelectedCommand != null)
+                    return childMenu.SelectedCommand;
 
                 if (focusedItem != null)
                     return focusedItem.Command;
@@ -1384,14 +1384,14 @@ namespace Janus.Windows.UI.CommandBars
             switch (view)
             {
                 case Janus.Windows.UI.CommandBars.View.SmallIcons:
-                    if (aal != null)
-                        return aal;
+                    if (smallImageList != null)
+                        return smallImageList;
                     else if (commandManager != null)
                         return command != null && command.IsMergedCommand && commandManager.SmallImageListCustomized != null ? commandManager.SmallImageListCustomized : commandManager.ImageList;
                     break;
                 default:
-                    if (aam != null)
-                        return aam;
+                    if (largeImageList != null)
+                        return largeImageList;
                     else if (commandManager != null)
                         return command != null && command.IsMergedCommand && commandManager.LargeImageListCustomized != null ? commandManager.LargeImageListCustomized : commandManager.LargeImageList;
                     break;
@@ -1409,14 +1409,14 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return aal;
+                return smallImageList;
             }
             set
             {
                 // Repaints only when a different list is assigned.
-                if (aal != value)
+                if (smallImageList != value)
                 {
-                    aal = value;
+                    smallImageList = value;
                     Refresh();
                 }
             }
@@ -1434,14 +1434,14 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return aam;
+                return largeImageList;
             }
             set
             {
                 // Repaints only when a different list is assigned.
-                if (aam != value)
+                if (largeImageList != value)
                 {
-                    aam = value;
+                    largeImageList = value;
                     Refresh();
                 }
             }

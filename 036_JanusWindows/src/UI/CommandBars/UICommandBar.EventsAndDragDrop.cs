@@ -367,7 +367,7 @@ namespace Janus.Windows.UI.CommandBars
             this.d(item);
             // Outside menu bars, moving onto a cell other than selectedElement while P() is non-null calls aP;
             // staying on selectedElement, or having no P(), calls aQ.
-            if (item != null && this.yo != CommandBarType.Menu)
+            if (item != null && this.commandBarType != CommandBarType.Menu)
             {
                 if (item != this.selectedElement && this.P() != null) // new command fly and arrow is down
                     this.aP();
@@ -437,17 +437,17 @@ namespace Janus.Windows.UI.CommandBars
 
             Control ancestor = JNSCB.b((Control)this);
             // zt follows the inverse of Visible only while the ancestor from JNSCB.b is visible,
-            // or when there is no ancestor and zp is Floating. When a hidden ancestor is the case,
+            // or when there is no ancestor and dockStyle is Floating. When a hidden ancestor is the case,
             // zt keeps its earlier value.
             if (ancestor != null && ancestor.Visible)
                 this.zt = !this.Visible;
-            else if (ancestor == null && this.zp == BarsDockStyle.Floating)
+            else if (ancestor == null && this.dockStyle == BarsDockStyle.Floating)
                 this.zt = !this.Visible;
 
             // A floating bar without yb that becomes visible with no ancestor and has a
             // CommandManager but no floatingForm gets a new FloatingForm. Size is taken from FloatingSize before floatingForm
             // is set, the window is placed at FloatingLocation, and Z() runs after yk is cleared.
-            if (this.zp == BarsDockStyle.Floating && !this.yb)
+            if (this.dockStyle == BarsDockStyle.Floating && !this.yb)
             {
                 if (this.Visible && ancestor == null)
                 {

@@ -122,7 +122,7 @@ namespace Janus.Windows.UI.CommandBars
 					// A horizontal non-main menu gets all four sides, and a horizontal main menu
 					// leaves out the top line. The vertical case mirrors this: a vertical main
 					// menu leaves out the left line.
-					if(aaa.Horizontal)
+					if(childMenu.Horizontal)
 					{
 						if(!GetActiveMenu().IsMainMenu)
 						{
@@ -180,17 +180,17 @@ namespace Janus.Windows.UI.CommandBars
 						// The background is filled when isHorizontal is false or the menu is the main menu.
 						// Without isHorizontal the start edge is left out, and with isHorizontal a main menu leaves
 						// out the end edge.
-						aad.FillBackground = !isHorizontal || aaa.IsMainMenu;
+						aad.FillBackground = !isHorizontal || childMenu.IsMainMenu;
 
-						if (!aaa.Horizontal && !aaa.IsMainMenu && !isHorizontal)
+						if (!childMenu.Horizontal && !childMenu.IsMainMenu && !isHorizontal)
 							aad.DrawMainMenu = false;
 
 						if (!isHorizontal)
 							aad.DrawStartEdge = false;
-						else if (aaa.IsMainMenu)
+						else if (childMenu.IsMainMenu)
 							aad.DrawEndEdge = false;
 
-						aad.IsMainMenu = aaa.IsMainMenu;
+						aad.IsMainMenu = childMenu.IsMainMenu;
 						aad.Render(rectangle, GetVisualStyle(), IsMenuBar(), GetVisualStyleManager());
 					}
 				}

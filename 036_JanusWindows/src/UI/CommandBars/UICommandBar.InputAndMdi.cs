@@ -67,7 +67,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Checks the bar's own elements first and returns the first visible one whose bounds
-		/// contain the point. It then walks the chain of child menus starting at aaa, converting
+		/// contain the point. It then walks the chain of child menus starting at childMenu, converting
 		/// the point through screen space into each menu's client space. Returns null when ye is
 		/// null or nothing matches.
 		/// </summary>
@@ -82,10 +82,10 @@ namespace Janus.Windows.UI.CommandBars
 					return element;
 			}
 
-			if (aaa != null)
+			if (childMenu != null)
 			{
 				//search childmenu
-                UIRebarMenu menu = aaa;
+                UIRebarMenu menu = childMenu;
                 // The walk stops at the end of the chain or at the first disposed menu.
                 while (menu != null && !menu.IsDisposed)
 				{
@@ -102,7 +102,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// When yd is set, the commands are laid out (Layout) before the search. The result is the bounds of
-        /// the first element bound to the command, else the rectangle that aaa reports, else
+        /// the first element bound to the command, else the rectangle that childMenu reports, else
         /// Rectangle.Empty.
         /// </summary>
         public Rectangle GetCommandBounds(UICommand command)
@@ -121,8 +121,8 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (aaa != null)
-				return aaa.GetElementRectangle(command);
+            if (childMenu != null)
+				return childMenu.GetElementRectangle(command);
 
             return Rectangle.Empty;
         }
@@ -612,7 +612,7 @@ namespace Janus.Windows.UI.CommandBars
 			if (this.mdiChild != null)
 				this.mdiChild.SizeChanged -= new EventHandler(OnLocalActiveMdiChildChanged);
 
-			if (this.hostForm != null && this.yo == CommandBarType.Menu)
+			if (this.hostForm != null && this.commandBarType == CommandBarType.Menu)
 			{
 				this.mdiChild = hostForm.ActiveMdiChild;
 
@@ -637,7 +637,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void OnLocalActiveMdiChildChanged(object sender, EventArgs e)
 		{
 
-			if (mdiChild != null && this.yo == CommandBarType.Menu)
+			if (mdiChild != null && this.commandBarType == CommandBarType.Menu)
 				MdiMaximized = mdiChild.WindowState == System.Windows.Forms.FormWindowState.Maximized;
 			else
 				MdiMaximized = false;
@@ -814,7 +814,7 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnLocationChanged(EventArgs e)
         {
             base.OnLocationChanged(e);
-            if (yl && zp != BarsDockStyle.Floating)
+            if (yl && dockStyle != BarsDockStyle.Floating)
                 this.ChangeLocationPriv(Location);
 
             if (zr != null)
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (element.Command.CanBePressed())
 					{
-						if (yo != CommandBarType.Menu || !element.Command.IsParent)
+						if (commandBarType != CommandBarType.Menu || !element.Command.IsParent)
 						{
 							if (!element.DropDownRectangle.Contains(e.X, e.Y))
 							{
@@ -1085,7 +1085,7 @@ namespace Janus.Windows.UI.CommandBars
 						// Outside a Menu bar, a split button opens its popup only from its
 						// drop-down part, which is marked Expanded. A click on the button part
 						// returns after the press above.
-						if (yo != CommandBarType.Menu && element.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+						if (commandBarType != CommandBarType.Menu && element.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
 						{
 							if (!element.DropDownRectangle.Contains(e.X, e.Y))
 								return;

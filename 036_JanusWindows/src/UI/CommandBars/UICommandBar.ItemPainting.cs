@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.CommandBars
 						startGlyph = JNSCB.a(BuiltInPictures.c());
 					}
 					endGlyph = JNSCB.a(BuiltInPictures.b());
-                    if (yo == CommandBarType.Menu)
+                    if (commandBarType == CommandBarType.Menu)
 					{
 						office2007Renderer.a(g, bounds, command.c(), pressed, isHorizontal);
 					}
@@ -236,7 +236,7 @@ namespace Janus.Windows.UI.CommandBars
 				// Menu bars in the w() look draw the button as an eight-point polygon with clipped
 				// corners. A vertical gradient is used when isHorizontal is true and a horizontal one
 				// otherwise.
-				if (w() && yo == CommandBarType.Menu)
+				if (w() && commandBarType == CommandBarType.Menu)
 				{
 					GraphicsPath path = new GraphicsPath();
 					path.StartFigure();
@@ -836,7 +836,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
                 // A menu painter with bie draws a hot or pushed item as a highlighted menu item
                 // and returns early, so no arrow or normal caption is drawn.
-                if (yo == CommandBarType.Menu && painter.bie)
+                if (commandBarType == CommandBarType.Menu && painter.bie)
 				{
 					if (command.c() || pushed)
 					{

@@ -1071,7 +1071,7 @@ namespace Janus.Windows.UI.CommandBars
                         DrawGrips(g, style);
                     }
                 }
-                else if (this.yo==CommandBarType.ToolBar)
+                else if (this.commandBarType==CommandBarType.ToolBar)
                 {
                     if (w())
                     {
@@ -1251,7 +1251,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (w())
                 {
-                    if (this.yo == CommandBarType.ToolBar)
+                    if (this.commandBarType == CommandBarType.ToolBar)
                     {
                         // hasStatusBarAppend mirrors DrawFormat's multi-row banding: floatingForm set and
                         // more than one row in rows.

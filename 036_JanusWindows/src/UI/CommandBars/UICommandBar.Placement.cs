@@ -69,7 +69,7 @@ namespace Janus.Windows.UI.CommandBars
                         base.Location = value;
                         // A floating bar moves freely, but its Origin keeps the last docked
                         // position.
-                        if (zp != BarsDockStyle.Floating)
+                        if (dockStyle != BarsDockStyle.Floating)
                         {
                             Origin = Location;
                         }
@@ -1079,7 +1079,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     Font textFont = formatStyle.czp(Font);
                     stringSize = textSize.a(g, command.o(), textFont, 0).ToSize();
-                    if (yo == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+                    if (commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                     {
                         if (commandStyle == CommandStyle.Text || (imageSize.IsEmpty && commandStyle == CommandStyle.TextImage))
                             stringSize.Height += 6;
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.UI.CommandBars
             // A split-button parent on a CommandBar-type bar gets a drop-down part cds added after
             // the cell: 14 pixels wide when yx is true and w() is false, otherwise 11, and the
             // width grows by the same amount.
-            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.ToolBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+            if (command.IsParent && commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.ToolBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
             {
                 if (yx && !w())
                 {
@@ -1212,7 +1212,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         Font textFont = formatStyle.czp(Font);
                         stringSize = textSize.a(g, command.o(), textFont, 0).ToSize();
-                        if (yo == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+                        if (commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                         {
                             if (commandStyle == CommandStyle.Text || (imageSize.IsEmpty && commandStyle == CommandStyle.TextImage))
                                 stringSize.Width += 5;
@@ -1259,7 +1259,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (itemHeight < minHeight)
                     itemHeight = minHeight;
             }
-            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.ToolBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+            if (command.IsParent && commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.ToolBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
             {
                 if (yx && !w())
                 {
@@ -1345,7 +1345,7 @@ namespace Janus.Windows.UI.CommandBars
             if (commandManager.CommandsStyle != CommandStyle.Default)
                 return commandManager.CommandsStyle;
 
-            if (this.yo == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+            if (this.commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 return CommandStyle.Text;
             else
                 return CommandStyle.TextImage;
@@ -1388,7 +1388,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // Only Menu bars get the colour override. A Default scheme is first resolved through
             // JNSCB.a from VisualStyleManager.DefaultOffice2007ColorScheme.
-            if (this.yo == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+            if (this.commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
             {
                 Office2007ColorScheme color2007 = E();
                 if (color2007 == Office2007ColorScheme.Default)

@@ -549,9 +549,9 @@ namespace Janus.Windows.UI.CommandBars
 
             if (floatingForm != null)
             {
-                // Only a floating bar stores its size in zl and its row count in abg; aq() returns
+                // Only a floating bar stores its size in floatingSize and its row count in abg; aq() returns
                 // that count.
-                zl = barSize;
+                floatingSize = barSize;
                 abg = rowCount;
             }
 
@@ -781,8 +781,8 @@ namespace Janus.Windows.UI.CommandBars
         [DefaultValue(InheritableBoolean.Default)]
         public InheritableBoolean AllowMerge
         {
-            get { return abe; }
-            set { abe = value; }
+            get { return allowMerge; }
+            set { allowMerge = value; }
         }
 
         /// <summary>
@@ -790,9 +790,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal bool ao()
         {
-            if (abe == InheritableBoolean.False)
+            if (allowMerge == InheritableBoolean.False)
                 return false;
-            if (abe == InheritableBoolean.True)
+            if (allowMerge == InheritableBoolean.True)
                 return true;
             return commandManager.AllowMerge;
         }
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.UI.CommandBars
                 item.Bounds = bounds;
                 // TextBoxRectangle is shifted only for items whose a() is true on non-menu bars, and only when
                 // the item has no command or its command is a split button.
-                if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+                if (item.a() && commandBarType != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
                     if (item.Command == null || item.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
@@ -1063,7 +1063,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 System.Drawing.Rectangle bounds = new Rectangle(left, top + item.Bounds.Y, item.Bounds.Width, item.Bounds.Height);
                 item.Bounds = bounds;
-                if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+                if (item.a() && commandBarType != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
                     if (item.Command == null || item.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
