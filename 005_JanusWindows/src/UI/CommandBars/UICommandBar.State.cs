@@ -34,7 +34,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal ControlItemCollection abm;
 
 		// The getters that the partial files call as methods.
-		internal RebarRow L() { return this.WindowSizedKEandling; }
+		internal RebarRow L() { return this.CurrentRow; }
 		internal Point ai() { return this.Origin; }
 		internal TextAlign A() { return this.InheritedTextAlign; }
 		internal VisualStyle D() { return this.InheritsVisualStyle; }

@@ -551,11 +551,11 @@ namespace Janus.Windows.UI.CommandBars
                     }
 
                     // Any existing floater is disposed first, whatever the target style. af() runs
-                    // only when there was no floater, WindowSizedKEandling is set, aca is null and
+                    // only when there was no floater, CurrentRow is set, aca is null and
                     // the target is Floating.
                     if (Floater != null)
                         Floater = null;
-                    else if (WindowSizedKEandling != null && aca == null && value == BarsDockStyle.Floating)
+                    else if (CurrentRow != null && aca == null && value == BarsDockStyle.Floating)
                         af();
 
                     dockStyle = value;
@@ -627,9 +627,9 @@ namespace Janus.Windows.UI.CommandBars
         }
         #endregion
 
-        #region WindowSizedKEandling
+        #region CurrentRow
         [Browsable(false)]
-        internal RebarRow WindowSizedKEandling
+        internal RebarRow CurrentRow
         {
             get { return dockedRow; }
             set

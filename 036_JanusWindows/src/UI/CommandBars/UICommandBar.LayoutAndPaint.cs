@@ -1,7 +1,7 @@
 /*
  * Lays out, sizes and paints a command bar. DrawMask is the layout entry point. It resets the
  * per-pass state and takes one of several early paths. On the main path it works out the length
- * available from L(), reserves room for the 8-pixel grip and the caption, and calls
+ * available from CurrentRow, reserves room for the 8-pixel grip and the caption, and calls
  * PushCaptionCommands. That pass walks zu and measures each command. Commands that fit go into ye
  * and the rest go into abm. It then grows the bar's thickness, places the caption chevronItem and resizes
  * the control, sometimes re-entering DrawMask. OnPaint runs DrawMask first whenever yd is set, so
@@ -220,12 +220,12 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.ye.Count>0)
                     {
                         // With commands placed, the caption may be pushed right toward
-                        // L().f(this), leaving startCaption plus a 2-pixel gap. For example,
+                        // CurrentRow.f(this), leaving startCaption plus a 2-pixel gap. For example,
                         // startOffset 120, startCaption 13 and addOffset 200 give 135 < 200, so
                         // startOffset becomes 185. It is never pulled left.
-                        if (L()!=null)
+                        if (CurrentRow!=null)
                         {
-                            int addOffset = L().f(this);
+                            int addOffset = CurrentRow.f(this);
                         
                             int minOffsetDist = 2;
                             if (startOffset + startCaption + minOffsetDist < addOffset)
@@ -491,12 +491,12 @@ namespace Janus.Windows.UI.CommandBars
                     
                         if (this.ye.Count>0)
                         {
-                            if (L()!=null)
+                            if (CurrentRow!=null)
                             {
-                                int addOffset = L().f(this);
+                                int addOffset = CurrentRow.f(this);
 
                                 int minOffsetDist = 2;
-                                // The caption is moved down toward L().f(this), keeping its own
+                                // The caption is moved down toward CurrentRow.f(this), keeping its own
                                 // height plus 2 pixels clear. For example, currentOffset 150,
                                 // startCaption 13 and addOffset 240 give 165 < 240, so
                                 // currentOffset becomes 225.
@@ -629,8 +629,8 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            // Without a host L(), or when v() holds, layout is delegated to a(g, painter, state).
-            if (L() == null || v())
+            // Without a host CurrentRow, or when v() holds, layout is delegated to a(g, painter, state).
+            if (CurrentRow == null || v())
             {
                 this.a(g, painter, state);
 
@@ -669,23 +669,23 @@ namespace Janus.Windows.UI.CommandBars
             Rectangle das = this.ClientRectangle;
             currentOffset = das.Top;
 
-            // Available length comes from the host width. It comes from L().e(this) when
+            // Available length comes from the host width. It comes from CurrentRow.e(this) when
             // non-visible commands are included, or is pinned to the bar's current right edge when
-            // L().f() is false, so the bar cannot grow.
-            int barLength = L().ayc.Width;
+            // CurrentRow.f() is false, so the bar cannot grow.
+            int barLength = CurrentRow.ayc.Width;
             int captionWidth = 2;
             if (includeNonVisible)
-                barLength = L().e(this);
-            else if (!L().f())
+                barLength = CurrentRow.e(this);
+            else if (!CurrentRow.f())
                 barLength = this.Location.X + this.Width;
 
             // If the bar would extend past the available length, it may be moved instead. For
             // example, barLength 500, MinimumLength 120 and Left 400 give 520 > 500 and margin 380; when
-            // 380 ≥ L().a(this), e(380) is called and layout stops for this pass.
+            // 380 ≥ CurrentRow.a(this), e(380) is called and layout stops for this pass.
             if (this.Left + MinimumLength > barLength)
             {
                 int margin = barLength - MinimumLength;
-                int maxWidth = L().a(this);
+                int maxWidth = CurrentRow.a(this);
                 if (margin >= maxWidth)
                 {
                     this.e(barLength - MinimumLength);
@@ -750,15 +750,15 @@ namespace Janus.Windows.UI.CommandBars
                 // The grip height follows the final thickness, which is only known after the pass.
                 this.grip.Bounds.Height = am() - 2;
             }
-            // When L().i() is false, a bar hanging past the host's right edge is moved back by e.
+            // When CurrentRow.i() is false, a bar hanging past the host's right edge is moved back by e.
             // A bar with no overflow whose Left plus LengthMax crosses that edge gets e(Left).
-            if (L() != null && !L().i())
+            if (CurrentRow != null && !CurrentRow.i())
             {
-                if (this.Left + this.Width > L().ayc.Right)
+                if (this.Left + this.Width > CurrentRow.ayc.Right)
                 {
-                    this.e(L().ayc.Right - this.Width);
+                    this.e(CurrentRow.ayc.Right - this.Width);
                 }
-                else if (!this.abi && this.Left + LengthMax > L().ayc.Right)
+                else if (!this.abi && this.Left + LengthMax > CurrentRow.ayc.Right)
                 {
                     this.e(this.Left);
                 }

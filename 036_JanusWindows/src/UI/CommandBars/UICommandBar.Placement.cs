@@ -1,7 +1,7 @@
 /*
  * Sizes and places a command bar, its rows in a toolbar area, and the rectangles of its commands.
  * Setting Location or RowIndex sends the bar into SetLocationX or SetLocationY, which clamp the
- * move against bounds taken from L() and report the change back to L(). LayoutCommands gets the
+ * move against bounds taken from CurrentRow and report the change back to CurrentRow. LayoutCommands gets the
  * resolved state styles and runs a measuring pass on a temporary Graphics; CalculateCommandBounds
  * and CalculateCommandBounds2 measure each command, and CalculateButtonBounds or
  * CalculateButtonBounds2 turn image and text sizes into rectangles. Several members share state:
@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.CommandBars
     {
         #region Location
         /// <summary>
-        /// Hides Control.Location so that a move of a bar held by L() goes through the clamping of
+        /// Hides Control.Location so that a move of a bar held by CurrentRow goes through the clamping of
         /// SetLocationX or SetLocationY and does not set the raw position.
         /// </summary>
         public new Point Location
@@ -45,10 +45,10 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (base.Location != value)
                 {
-                    // With L() present and a() false, only one axis of the new point is applied, X
+                    // With CurrentRow present and a() false, only one axis of the new point is applied, X
                     // when I() is true and Y otherwise, so the other coordinate of value is
                     // ignored.
-                    if (L() != null && !this.a())
+                    if (CurrentRow != null && !this.a())
                     {
                         if (I())
                         {
@@ -151,9 +151,9 @@ namespace Janus.Windows.UI.CommandBars
                 this.PrevDockStyle = DockStyle;
                 this.PrevWindowLocation = Location;
                 // The row index stored here is whatever M().b returns for this bar and the
-                // contents of L().a(), so the call must run while L() still returns the bar's
+                // contents of CurrentRow.a(), so the call must run while CurrentRow still returns the bar's
                 // current row.
-                this.PrevRowIndex = M().b(this, L().a());
+                this.PrevRowIndex = M().b(this, CurrentRow.a());
 
             }
         }
@@ -169,7 +169,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // DockStyle is restored first, so the row insertion and the Location setter below
                 // run under the old dock style.
-                M().a(L(), PrevRowIndex, this);
+                M().a(CurrentRow, PrevRowIndex, this);
                 Location = this.PrevWindowLocation;
                 aas = false;
                 // AddToRebar reads PrevDockStyle, so it has to run before the reset below sets
@@ -199,21 +199,21 @@ namespace Janus.Windows.UI.CommandBars
                     rowIndex = 0;
                 storedRowIndex = rowIndex;
                 // If the target row exists and cyx reports that it does not hold this bar,
-                // M().a(L(), rowIndex) handles the move and the method stops without re-applying
+                // M().a(CurrentRow, rowIndex) handles the move and the method stops without re-applying
                 // the origin.
                 if (M().n().Count > rowIndex)
                 {
                     RebarRow row = (RebarRow)M().n()[rowIndex];
                     if (!row.cyx(this))
                     {
-                        M().a(L(), rowIndex);
+                        M().a(CurrentRow, rowIndex);
                         return;
                     }
                 }
                 // The bar leaves its current row before it joins the target. A bar that is already
                 // in the target row is taken out and added back to the same row.
-                if (L() != null)
-                    L().a().Remove(this);
+                if (CurrentRow != null)
+                    CurrentRow.a().Remove(this);
                 if (rowIndex >= M().n().Count)
                 {
                     M().a(this);
@@ -227,8 +227,8 @@ namespace Janus.Windows.UI.CommandBars
             }
             // Only a bar that shares its row with other bars gets its position re-applied from
             // Origin, along X when I() is true and along Y otherwise.
-            if (L() != null &&
-                L().a().Count > 1)
+            if (CurrentRow != null &&
+                CurrentRow.a().Count > 1)
             {
                 if (I())
                 {
@@ -248,13 +248,13 @@ namespace Janus.Windows.UI.CommandBars
         [Localizable(true)]
         public int RowIndex
         {
-            // When L() returns a row, the getter gives that row's index in M().n(); otherwise it
+            // When CurrentRow returns a row, the getter gives that row's index in M().n(); otherwise it
             // gives the stored storedRowIndex. After a move the two can differ until the bar is placed in a
             // row.
             get
             {
-                if (L() != null)
-                    return M().n().IndexOf(L());
+                if (CurrentRow != null)
+                    return M().n().IndexOf(CurrentRow);
                 else
                     return storedRowIndex;
             }
@@ -287,7 +287,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         // removeFirst starts out true only when the bar is alone in its current
                         // row, so leaving that row empties it.
-                        bool removeFirst = L() != null && !(L().a().Count > 1);
+                        bool removeFirst = CurrentRow != null && !(CurrentRow.a().Count > 1);
                         if (removeFirst)
                         {
                             if (M().n().Count > storedRowIndex)
@@ -297,25 +297,25 @@ namespace Janus.Windows.UI.CommandBars
                                 if (!row.cyx(this))
                                 {
                                     // A lone bar moving to a higher row that does not already hold
-                                    // it is handed to M().a(L(), storedRowIndex), and the setter returns.
+                                    // it is handed to M().a(CurrentRow, storedRowIndex), and the setter returns.
                                     // Moving to a lower or equal index clears removeFirst, so the
                                     // bar is appended through M().a(this) below.
                                     if (storedRowIndex > RowIndex)
                                     {
-                                        M().a(L(), storedRowIndex);
+                                        M().a(CurrentRow, storedRowIndex);
                                         return;
                                     }
                                     else
                                         removeFirst = false;
                                 }
                             }
-                            // For a lone bar, L().a().Count is at most 1, so any storedRowIndex above zero
+                            // For a lone bar, CurrentRow.a().Count is at most 1, so any storedRowIndex above zero
                             // that reaches this point is lowered by one. For example, 2 becomes 1.
-                            if (storedRowIndex > 0 && L() != null && L().a().Count <= storedRowIndex)
+                            if (storedRowIndex > 0 && CurrentRow != null && CurrentRow.a().Count <= storedRowIndex)
                                 storedRowIndex--;
                         }
-                        if (L() != null)
-                            L().a().Remove(this);
+                        if (CurrentRow != null)
+                            CurrentRow.a().Remove(this);
                         // The bar goes into a new row through M().a(this) when removeFirst is
                         // false or when no rows remain. Otherwise it is added to row storedRowIndex, or also
                         // to a new row if storedRowIndex is past the end.
@@ -344,7 +344,7 @@ namespace Janus.Windows.UI.CommandBars
                     // Once the bar is in a row, an empty Origin is seeded from the current
                     // Location. Then, unless j() is true, the origin's coordinate is re-applied
                     // along X when isHorizontal is true and along Y otherwise.
-                    if (L() != null)
+                    if (CurrentRow != null)
                     {
                         Point pt = Origin;
 
@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
             if (zr != null && zr.j())
                 return;
-            if (L() != null && L().a().Count > 1)
+            if (CurrentRow != null && CurrentRow.a().Count > 1)
             {
 
                 // The horizontal case, when I() is true, compares X. Moving to a smaller X pushes
@@ -397,7 +397,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (value.X < origin.X)
                     {
-                        foreach (UICommandBar bar in L().a())
+                        foreach (UICommandBar bar in CurrentRow.a())
                         {
                             if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.X == value.X)
                                 bar.origin = new Point(bar.Origin.X + 1, bar.Origin.Y);
@@ -408,7 +408,7 @@ namespace Janus.Windows.UI.CommandBars
                         // Moving to a larger or equal X pulls a bar at that X one pixel to the
                         // left. For example, if this bar moves from 10 to 30, a bar at 30 becomes
                         // 29.
-                        foreach (UICommandBar bar in L().a())
+                        foreach (UICommandBar bar in CurrentRow.a())
                         {
                             if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.X == value.X)
                             {
@@ -431,7 +431,7 @@ namespace Janus.Windows.UI.CommandBars
                     // The vertical case works the same way on Y.
                     if (value.Y < origin.Y)
                     {
-                        foreach (UICommandBar bar in L().a())
+                        foreach (UICommandBar bar in CurrentRow.a())
                         {
                             if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.Y == value.Y)
                                 bar.origin = new Point(bar.Origin.X, bar.Origin.Y + 1);
@@ -439,7 +439,7 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        foreach (UICommandBar bar in L().a())
+                        foreach (UICommandBar bar in CurrentRow.a())
                         {
                             if (bar != this && bar.storedRowIndex == this.storedRowIndex && bar.Origin.Y == value.Y)
                             {
@@ -511,16 +511,16 @@ namespace Janus.Windows.UI.CommandBars
                         return aax;
                 }
                 int size = 0;
-                // When u() is true and L() is not null, the length is the full extent of L().ayc
+                // When u() is true and CurrentRow is not null, the length is the full extent of CurrentRow.ayc
                 // on the axis, or 26 when that extent is zero.
-                if (u() && L() != null)
+                if (u() && CurrentRow != null)
                 {
                     if (isHorizontal)
                     {
-                        size = L().ayc.Width;
+                        size = CurrentRow.ayc.Width;
                     }
                     else
-                        size = L().ayc.Height;
+                        size = CurrentRow.ayc.Height;
 
                     if (size == 0)
                     {
@@ -570,30 +570,30 @@ namespace Janus.Windows.UI.CommandBars
                 // Worked example, horizontal: grip width 10, first ye item width 23 and three
                 // items, t() true and w() false, gives 10 + 23 + 17 + 2 = 52.
                 size += 2;
-                // The summed length never exceeds the extent of L().ayc. With ayc 40 wide, the 52
+                // The summed length never exceeds the extent of CurrentRow.ayc. With ayc 40 wide, the 52
                 // above becomes 40.
-                if (L() != null)
+                if (CurrentRow != null)
                 {
                     if (isHorizontal)
                     {
-                        if (L().ayc.Width < size)
-                            return L().ayc.Width;
+                        if (CurrentRow.ayc.Width < size)
+                            return CurrentRow.ayc.Width;
                     }
-                    else if (L().ayc.Height < size)
-                        return L().ayc.Height;
+                    else if (CurrentRow.ayc.Height < size)
+                        return CurrentRow.ayc.Height;
                 }
                 return size;
             }
         }
 
         /// <summary>
-        /// Moves the bar horizontally within its row. The target X is clamped between L().a(this)
-        /// and L().d(this), the width is adjusted to fit between MinimumLength and LengthMax, and
-        /// the applied shift is reported to L().a(this, newWidth).
+        /// Moves the bar horizontally within its row. The target X is clamped between CurrentRow.a(this)
+        /// and CurrentRow.d(this), the width is adjusted to fit between MinimumLength and LengthMax, and
+        /// the applied shift is reported to CurrentRow.a(this, newWidth).
         /// </summary>
         internal void SetLocationX(int locationX)
         {
-            if (L() == null || this.a() || L().ayc.Width <= 0)
+            if (CurrentRow == null || this.a() || CurrentRow.ayc.Width <= 0)
                 return;
 			
             // When CommandManager.LoadingLayout is true, the X is applied as given, with no clamping and no
@@ -622,14 +622,14 @@ namespace Janus.Windows.UI.CommandBars
                     return;
             }
 
-            // The upper bound L().d(this) is used only when it is not below the lower bound
-            // L().a(this), so the lower bound wins when the two cross.
-            int left = L().a(this);
+            // The upper bound CurrentRow.d(this) is used only when it is not below the lower bound
+            // CurrentRow.a(this), so the lower bound wins when the two cross.
+            int left = CurrentRow.a(this);
             if (locationX < left)
                 locationX = left;
             else
             {
-                int right = L().d(this);
+                int right = CurrentRow.d(this);
                 if (locationX > right && right >= left)
                     locationX = right;
             }
@@ -639,36 +639,36 @@ namespace Janus.Windows.UI.CommandBars
             if (aaz)
                 newWidth = 0;
             // A move to the left grows the bar by the size of the shift, when abi is false and
-            // L().h() is true. For example, Width 80 and a shift of -15 give 95, capped at aba,
+            // CurrentRow.h() is true. For example, Width 80 and a shift of -15 give 95, capped at aba,
             // which backs LengthMax. The new width is applied only if the right edge stays within
-            // L().ayc.Right.
+            // CurrentRow.ayc.Right.
             if (newWidth < 0)
             {
                 int newRelWidth = 0;
-                if (!abi && L().h())
+                if (!abi && CurrentRow.h())
                 {
                     newRelWidth = Width - newWidth;
                     if (newRelWidth > LengthMax)
                         newRelWidth = aba;
                     if (newRelWidth < MinimumLength)
                         newRelWidth = MinimumLength;
-                    if (locationX + newRelWidth <= L().ayc.Right && Width != newRelWidth)
+                    if (locationX + newRelWidth <= CurrentRow.ayc.Right && Width != newRelWidth)
                     {
                         this.Width = newRelWidth;
-                        if (L() != null)
-                            L().cyz();
+                        if (CurrentRow != null)
+                            CurrentRow.cyz();
                     }
                 }
             }
-            // If the bar would run past L().e(this), its width becomes the larger of L().f(this)
+            // If the bar would run past CurrentRow.e(this), its width becomes the larger of CurrentRow.f(this)
             // and the space that is left. For example, with e = 300 and X = 250, the width becomes
             // 50 unless f gives more, with MinimumLength as a floor.
-            int availWidth = L().e(this);
+            int availWidth = CurrentRow.e(this);
             if (locationX + Width > availWidth)
             {
                 int newAbsWidth = 0;
-                if (L().f(this) > availWidth - locationX)
-                    newAbsWidth = L().f(this);
+                if (CurrentRow.f(this) > availWidth - locationX)
+                    newAbsWidth = CurrentRow.f(this);
                 else
                     newAbsWidth = availWidth - locationX;
                 if (newAbsWidth < MinimumLength)
@@ -676,25 +676,25 @@ namespace Janus.Windows.UI.CommandBars
                 if (Width != newAbsWidth)
                 {
                     Width = newAbsWidth;
-                    if (L() != null)
-                        L().cyz();
+                    if (CurrentRow != null)
+                        CurrentRow.cyz();
                 }
             }
-            // The width is settled before the position is set, and L().cyz() has already run after
+            // The width is settled before the position is set, and CurrentRow.cyz() has already run after
             // each width change, so the final position is applied to a bar of its final size.
             base.Location = new Point(locationX, Location.Y);
 			
-            // L() receives the shift, not the new X.
-            L().a(this, newWidth);
+            // CurrentRow receives the shift, not the new X.
+            CurrentRow.a(this, newWidth);
         }
 
         /// <summary>
-        /// The same as SetLocationX along Y and Height, with bounds from L().b(this) and
-        /// L().c(this) and the bottom limit from L().ayc.Bottom.
+        /// The same as SetLocationX along Y and Height, with bounds from CurrentRow.b(this) and
+        /// CurrentRow.c(this) and the bottom limit from CurrentRow.ayc.Bottom.
         /// </summary>
         internal void SetLocationY(int locationY)
         {
-            if (L() == null || this.a() || L().ayc.Height <= 0)
+            if (CurrentRow == null || this.a() || CurrentRow.ayc.Height <= 0)
                 return;
 
             if (CommandManager != null && CommandManager.LoadingLayout)
@@ -715,18 +715,18 @@ namespace Janus.Windows.UI.CommandBars
                     return;
             }
 
-            // The upper bound L().c(this) is used only when it is not below the lower bound
-            // L().b(this), so the lower bound wins when the two cross.
-            int left = L().b(this);
+            // The upper bound CurrentRow.c(this) is used only when it is not below the lower bound
+            // CurrentRow.b(this), so the lower bound wins when the two cross.
+            int left = CurrentRow.b(this);
             if (locationY < left)
                 locationY = left;
             else
             {
-                int right = L().c(this);
+                int right = CurrentRow.c(this);
                 if (locationY > right && right >= left)
                     locationY = right;
             }
-            // newHeight holds the vertical shift and is reported to L().b(this, newHeight) at the
+            // newHeight holds the vertical shift and is reported to CurrentRow.b(this, newHeight) at the
             // end. It is 0 when aaz is true.
             int newHeight = locationY - Location.Y;
             if (aaz)
@@ -734,27 +734,27 @@ namespace Janus.Windows.UI.CommandBars
             if (newHeight < 0)
             {
                 int newRelHeight = 0;
-                if (!abi && L().h())
+                if (!abi && CurrentRow.h())
                 {
                     newRelHeight = Height - newHeight;
                     if (newRelHeight > LengthMax)
                         newRelHeight = aba;
                     if (newRelHeight < MinimumLength)
                         newRelHeight = MinimumLength;
-                    if (locationY + newRelHeight <= L().ayc.Bottom && Height != newRelHeight)
+                    if (locationY + newRelHeight <= CurrentRow.ayc.Bottom && Height != newRelHeight)
                     {
                         Height = newRelHeight;
-                        if (L() != null)
-                            L().cyz();
+                        if (CurrentRow != null)
+                            CurrentRow.cyz();
                     }
                 }
             }
-            int availHeight = L().e(this);
+            int availHeight = CurrentRow.e(this);
             if (locationY + Height > availHeight)
             {
                 int newAbsHeight = 0;
-                if (L().f(this) > availHeight - locationY)
-                    newAbsHeight = L().f(this);
+                if (CurrentRow.f(this) > availHeight - locationY)
+                    newAbsHeight = CurrentRow.f(this);
                 else
                     newAbsHeight = availHeight - locationY;
                 if (newAbsHeight < MinimumLength)
@@ -762,17 +762,17 @@ namespace Janus.Windows.UI.CommandBars
                 if (Height != newAbsHeight)
                 {
                     Height = newAbsHeight;
-                    if (L() != null)
-                        L().cyz();
+                    if (CurrentRow != null)
+                        CurrentRow.cyz();
                 }
             }
 
             base.Location = new Point(Location.X, locationY);
-            L().b(this, newHeight);
+            CurrentRow.b(this, newHeight);
         }
         /// <summary>
         /// Upper bound on the bar's length, used by the negative-position and grow branches of
-        /// SetLocationX and SetLocationY. A change calls L().cyz() when dockedRow is not null.
+        /// SetLocationX and SetLocationY. A change calls CurrentRow.cyz() when dockedRow is not null.
         /// </summary>
         internal int LengthMax
         {
@@ -786,7 +786,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     aba = value;
                     if (dockedRow != null)
-                        L().cyz();
+                        CurrentRow.cyz();
                 }
             }
         }

@@ -486,7 +486,7 @@ namespace Janus.Windows.UI.CommandBars
                 totalLength = 63;
 
             int rowLength = 0;
-            // A floating bar wraps at FloatingSize.Width. A docked bar uses the L().ayc extent
+            // A floating bar wraps at FloatingSize.Width. A docked bar uses the CurrentRow.ayc extent
             // minus 9 when grip exists or 1 otherwise, minus the chevron length plus 1. For
             // example, 400 with grip and a 13-pixel chevron gives 400-9-14 = 377.
             if (floatingForm != null)
@@ -497,11 +497,11 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (horizontal)
                 {
-                    rowLength = L().ayc.Width;
+                    rowLength = CurrentRow.ayc.Width;
                 }
                 else
                 {
-                    rowLength = L().ayc.Height;
+                    rowLength = CurrentRow.ayc.Height;
                 }
 
                 if (grip != null)
@@ -558,7 +558,7 @@ namespace Janus.Windows.UI.CommandBars
             // A docked bar that takes its whole row keeps the length its row gives it.
             if (floatingForm == null && u())
             {
-                int rowFit = L().GetFittingLength(this);
+                int rowFit = CurrentRow.GetFittingLength(this);
                 if (horizontal)
                     barSize.Width = Math.Max(barSize.Width, rowFit);
                 else
@@ -1221,10 +1221,10 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Lays out within a bottom limit taken from L().e(this) when limitToRebar is set, from the
-        /// bar's own bottom when L().f() is false, and from the L().ayc height otherwise. When the
+        /// Lays out within a bottom limit taken from CurrentRow.e(this) when limitToRebar is set, from the
+        /// bar's own bottom when CurrentRow.f() is false, and from the CurrentRow.ayc height otherwise. When the
         /// bar would extend past that limit by MinimumLength, it is first moved up instead. For example,
-        /// bottom 300, Top 250 and MinimumLength 80 give a new top of 220; if that is not above L().b(this),
+        /// bottom 300, Top 250 and MinimumLength 80 give a new top of 220; if that is not above CurrentRow.b(this),
         /// d(220) is called and no layout happens.
         /// </summary>
         internal void a(Graphics graphics, TextFormat painter, UIStateStyles styles, bool limitToRebar)
@@ -1238,15 +1238,15 @@ namespace Janus.Windows.UI.CommandBars
             top = clientBounds.Top + 1;
             Rectangle clientArea = this.ClientRectangle;
             left = clientArea.Left;
-            bottom = L().ayc.Height;
+            bottom = CurrentRow.ayc.Height;
 
             extraLength = 2;
 
             if (limitToRebar)
             {
-                bottom = L().e(this);
+                bottom = CurrentRow.e(this);
             }
-            else if (!L().f())
+            else if (!CurrentRow.f())
             {
                 bottom = Location.Y + Height;
             }
@@ -1254,7 +1254,7 @@ namespace Janus.Windows.UI.CommandBars
             if (Top + MinimumLength > bottom)
             {
                 newTop = bottom - MinimumLength;
-                minTop = L().b(this);
+                minTop = CurrentRow.b(this);
                 if (newTop >= minTop)
                 {
                     d(bottom - MinimumLength);
@@ -1319,16 +1319,16 @@ namespace Janus.Windows.UI.CommandBars
                 grip.Bounds.Width = am() - 2;
             }
 
-            // When L() exists and L().i() is false, a bar that ends below L().ayc.Bottom is moved
+            // When CurrentRow exists and CurrentRow.i() is false, a bar that ends below CurrentRow.ayc.Bottom is moved
             // up to end there. Otherwise, when abi is false and Top plus LengthMax overflows, d(Top) is
             // called.
-            if (L() != null && !L().i())
+            if (CurrentRow != null && !CurrentRow.i())
             {
-                if (Top + Height > L().ayc.Bottom)
+                if (Top + Height > CurrentRow.ayc.Bottom)
                 {
-                    d(L().ayc.Bottom - Height);
+                    d(CurrentRow.ayc.Bottom - Height);
                 }
-                else if (!abi && Top + LengthMax > L().ayc.Bottom)
+                else if (!abi && Top + LengthMax > CurrentRow.ayc.Bottom)
                 {
                     d(Top);
                 }
