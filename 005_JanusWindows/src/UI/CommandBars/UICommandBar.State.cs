@@ -14,24 +14,12 @@ namespace Janus.Windows.UI.CommandBars
 	{
 		private UICommandCollection zu { get { return this.commands; } set { this.commands = value; } }
 		private UICommandCollection _commands { get { return this.commands; } set { this.commands = value; } }
-		private UICommandManager yn { get { return this.commandManager; } set { this.commandManager = value; } }
 		private UICommandManager _commandManager { get { return this.commandManager; } set { this.commandManager = value; } }
-		private FloatingForm zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
 		private UIRebar zr { get { return this.rebar; } set { this.rebar = value; } }
-		private BarsDockStyle zp { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private BarsDockStyle _dockStyle { get { return this.dockStyle; } set { this.dockStyle = value; } }
 		private View zh { get { return this.view; } set { this.view = value; } }
-		private View zg { get { return this.commandsView; } set { this.commandsView = value; } }
-		private DropDownAnimation zi { get { return this.animation; } set { this.animation = value; } }
-		private TextAlign zf { get { return this.textAlign; } set { this.textAlign = value; } }
 		private CommandStyle zy { get { return this.commandStyle; } set { this.commandStyle = value; } }
 		private UIPopupSettings zz { get { return this.popupSettings; } set { this.popupSettings = value; } }
-		private UIStateStyles zw { get { return this.commandsStateStyles; } set { this.commandsStateStyles = value; } }
-		private UIFormatStyle zx { get { return this.formatStyle; } set { this.formatStyle = value; } }
-		private InheritableBoolean abe { get { return this.allowMerge; } set { this.allowMerge = value; } }
-		private Point zk { get { return this.floatingLocation; } set { this.floatingLocation = value; } }
-		private Size zl { get { return this.floatingSize; } set { this.floatingSize = value; } }
-		private CommandBarType yo { get { return this.commandBarType; } set { this.commandBarType = value; } }
 		private CommandBarType _commandBarType { get { return this.commandBarType; } set { this.commandBarType = value; } }
 		private InheritableBoolean _allowCustomize { get { return this.allowCustomize; } set { this.allowCustomize = value; } }
 		private InheritableBoolean _allowClose { get { return this.allowClose; } set { this.allowClose = value; } }
@@ -39,20 +27,14 @@ namespace Janus.Windows.UI.CommandBars
 		private Office2007ColorScheme _office2007ColorScheme { get { return this.office2007ColorScheme; } set { this.office2007ColorScheme = value; } }
 		private Color _office2007CustomColor { get { return this.office2007CustomColor; } set { this.office2007CustomColor = value; } }
 		private string _key { get { return this.key; } set { this.key = value; } }
-		private ToolTip aah { get { return this.toolTip; } set { this.toolTip = value; } }
-		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
-		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
-		private PopupMenuControl aaa { get { return this.childMenu; } set { this.childMenu = value; } }
 		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
-		internal CommandItem abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
 		// The items that do not fit on the bar; the chevron opens them.
 		internal ControlItemCollection abm;
-		internal CommandItem aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
-		internal RebarRow L() { return this.WindowSizedKEandling; }
+		internal RebarRow L() { return this.CurrentRow; }
 		internal Point ai() { return this.Origin; }
 		internal TextAlign A() { return this.InheritedTextAlign; }
 		internal VisualStyle D() { return this.InheritsVisualStyle; }
@@ -63,9 +45,6 @@ namespace Janus.Windows.UI.CommandBars
 		internal UIRebar M() { return this.ParentRebar; }
 		// True while the bar lies horizontally (docked top or bottom, or floating).
 		internal bool I() { return this.isHorizontal; }
-		// The longest and the shortest length the bar may take along its row.
-		internal int al() { return this.LengthMax; }
-		internal int ak() { return this.MinimumLength; }
 		// The row the bar lies in and the rebar that holds it.
 		internal void a(RebarRow row) { this.dockedRow = row; }
 		internal RebarRow GetRow() { return this.dockedRow; }
@@ -139,8 +118,8 @@ namespace Janus.Windows.UI.CommandBars
 		// customize mode, where the menus a drag opens run no loop that would close them.
 		internal void a(PopupMenuControl menu)
 		{
-			PopupMenuControl old = this.aaa;
-			this.aaa = menu;
+			PopupMenuControl old = this.childMenu;
+			this.childMenu = menu;
 			if (old != null && old != menu && this.CommandManager != null && this.CommandManager.IsCustomizing)
 				old.Dispose();
 		}
@@ -245,7 +224,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The bar's thickness as the layout sets and reads it (g, am), and its shortest length, the width a new bar starts with.
 		private void SetFixedHeight(int height) { this.g(height); }
 		private int GetDefaultHeight() { return this.am(); }
-		private int GetDefaultWidth() { return this.ak(); }
+		private int GetDefaultWidth() { return this.MinimumLength; }
 		// The colour scheme and the Office 2007 scheme and colour the bar inherits, as its style interfaces read them.
 		private string GetColorSchemeName() { return this.InheritsColorScheme; }
 		private void SetColorSchemeName(string name) { this.InheritsColorScheme = name; }
@@ -295,11 +274,11 @@ namespace Janus.Windows.UI.CommandBars
 		private Office2007Renderer office2007Renderer;
 		private FormBorderButtons formButtons;
 		private JNSAS aag;
-		private Form abx;
-		private Form abw;
+		private Form mdiChild;
+		private Form hostForm;
 		private ArrayList rows;
-		private UICommand abt;
-		private UICommand acd;
+		private UICommand controlBoxCommand;
+		private UICommand selectedCommand;
 		private UICommand _cmdCustomize;
 		private Guid zv;
 		internal Color abp;
@@ -345,7 +324,6 @@ namespace Janus.Windows.UI.CommandBars
 		private bool aby;
 		private bool yk;
 		// Set while the bar must be placed again even on the dock style it has (a new, restored or re-synced bar).
-		internal bool zo { get { return this.layoutDirty; } set { this.layoutDirty = value; } }
 		private bool yp;
 		private bool yb;
 		private bool aas;
@@ -419,7 +397,7 @@ namespace Janus.Windows.UI.CommandBars
 		// The chevron turns hot under the pointer (ay). Moving onto another item of a toolbar while a popup is
 		// open starts the menu-mode timer, which closes the popup if the pointer stays out of it (aP); staying
 		// on the item stops it (aQ).
-		internal void ay() { this.e(this.abq); }
+		internal void ay() { this.e(this.chevronItem); }
 		internal void aP() { this.StartMenuModeTimer(); }
 		internal void aQ() { this.StopMenuModeTimer(); }
 		// Hot tracking starts again from nothing: no hot item and no item the tooltip follows.
@@ -431,8 +409,8 @@ namespace Janus.Windows.UI.CommandBars
 		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
 		private void SetKeyboardMode(CommandItem element, PopupMenuControl menu)
 		{
-			if (element == null && this.aak != null && this.aak.IsKeyboardFocus)
-				this.DeactivateControl(this.aak);
+			if (element == null && this.focusedItem != null && this.focusedItem.IsKeyboardFocus)
+				this.DeactivateControl(this.focusedItem);
 		}
 		// A bar that moves inside a row while its layout is its own keeps that place as its origin.
 		private void ChangeLocationPriv(Point location) { this.SetOrigin(location); }
@@ -493,7 +471,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void a(Graphics g, Rectangle r, UIFormatStyle format)
 		{
 			PopupMenuControl menu = this.GetActiveMenu();
-			if (menu == null || (this.selectedElement == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
+			if (menu == null || (this.selectedElement == this.chevronItem && this.Focused && this.CommandBarType != CommandBarType.Menu))
 				return;
 			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
 			int right = r.Right - 1;

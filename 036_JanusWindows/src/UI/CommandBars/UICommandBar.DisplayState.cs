@@ -1,6 +1,6 @@
 /*
  * Implements much of a docking toolbar control in three parts. A group of properties resolves each
- * display setting from the bar's own value, falling back to yn or CommandManager when that value
+ * display setting from the bar's own value, falling back to commandManager or CommandManager when that value
  * is Default or empty. A dock-style state machine moves the bar between rebars and a floating
  * window. The rest tracks the open popup, the captured, selected and focused elements and the
  * current tooltip. Setters that change appearance call the internal Refresh, which also redraws
@@ -74,9 +74,9 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Yields null when yn is null, so callers such as the custom tooltip constructor
+                // Yields null when commandManager is null, so callers such as the custom tooltip constructor
                 // in SetToolTip(string) can receive a null scheme.
-                return yn != null ? yn.o() : null;
+                return commandManager != null ? commandManager.o() : null;
             }
         }
         #endregion
@@ -90,16 +90,16 @@ namespace Janus.Windows.UI.CommandBars
         [Localizable(false)]
         public TextAlign TextAlign
         {
-            get { return zf; }
+            get { return textAlign; }
             // A value outside the enum, such as (TextAlign)99 cast from an int, throws before
             // anything is stored; an unchanged value skips the repaint.
             set
             {
                 if (!Enum.IsDefined(typeof(TextAlign), value))
                     throw new InvalidEnumArgumentException();
-                if (zf != value)
+                if (textAlign != value)
                 {
-                    zf = value;
+                    textAlign = value;
                     // This is the class's own Refresh, so the floater and any open popup are
                     // redrawn along with the bar.
                     Refresh();
@@ -114,12 +114,12 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // An explicit value wins. Default defers to yn's TextAlign, and with no yn it
-                // falls back to Right, so TextAlign Default and yn null gives Right.
-                if (zf == TextAlign.Default)
-                    return yn != null ? yn.TextAlign : TextAlign.Right;
+                // An explicit value wins. Default defers to commandManager's TextAlign, and with no commandManager it
+                // falls back to Right, so TextAlign Default and commandManager null gives Right.
+                if (textAlign == TextAlign.Default)
+                    return commandManager != null ? commandManager.TextAlign : TextAlign.Right;
                 else
-                    return zf;
+                    return textAlign;
             }
         }
         #endregion
@@ -133,14 +133,14 @@ namespace Janus.Windows.UI.CommandBars
         [Description("Specifies which ImageList will be used to get the images for the UICommand objects in a popup window.")]
         public Janus.Windows.UI.CommandBars.View PopupView
         {
-            get { return zg; }
+            get { return commandsView; }
             set
             {
                 if (!Enum.IsDefined(typeof(Janus.Windows.UI.CommandBars.View), value))
                     throw new InvalidEnumArgumentException();
-                if (zg != value)
+                if (commandsView != value)
                 {
-                    zg = value;
+                    commandsView = value;
                     Refresh();
                 }
             }
@@ -156,13 +156,13 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Resolution goes two levels. PopupView Default takes yn's PopupView, and without
-                // yn it falls back to InheritsView, that is the bar's own View or SmallIcons. With
-                // PopupView Default, View LargeIcons and yn null, popups resolve to LargeIcons.
-                if (zg == Janus.Windows.UI.CommandBars.View.Default)
-                    return yn != null ? yn.PopupView : InheritsView;
+                // Resolution goes two levels. PopupView Default takes commandManager's PopupView, and without
+                // commandManager it falls back to InheritsView, that is the bar's own View or SmallIcons. With
+                // PopupView Default, View LargeIcons and commandManager null, popups resolve to LargeIcons.
+                if (commandsView == Janus.Windows.UI.CommandBars.View.Default)
+                    return commandManager != null ? commandManager.PopupView : InheritsView;
                 else
-                    return zg;
+                    return commandsView;
             }
         }
         #endregion
@@ -199,11 +199,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // An explicit View wins, while Default takes yn's View, or SmallIcons when yn is
+                // An explicit View wins, while Default takes commandManager's View, or SmallIcons when commandManager is
                 // null. GetCommandImage uses this result to choose between the small and large
                 // image lists.
                 if (zh == Janus.Windows.UI.CommandBars.View.Default)
-                    return yn != null ? yn.View : Janus.Windows.UI.CommandBars.View.SmallIcons;
+                    return commandManager != null ? commandManager.View : Janus.Windows.UI.CommandBars.View.SmallIcons;
                 else
                     return this.View;
             }
@@ -220,9 +220,9 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 // Same pattern as InheritsView, with Office2003 as the last fallback.
-                // PopupSettings reads this value once, when it creates its settings without yn.
+                // PopupSettings reads this value once, when it creates its settings without commandManager.
                 if (this.VisualStyle == VisualStyle.Default)
-                    return yn != null ? yn.VisualStyle : VisualStyle.Office2003;
+                    return commandManager != null ? commandManager.VisualStyle : VisualStyle.Office2003;
                 else
                     return this.VisualStyle;
             }
@@ -238,7 +238,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Unlike its neighbours this falls back to CommandManager rather than yn, and ends
+                // Unlike its neighbours this falls back to CommandManager rather than commandManager, and ends
                 // at Blue when no manager is set.
                 if (this.Office2007ColorScheme == Office2007ColorScheme.Default)
                     return CommandManager != null ? CommandManager.Office2007ColorScheme : Office2007ColorScheme.Blue;
@@ -273,14 +273,14 @@ namespace Janus.Windows.UI.CommandBars
         [DefaultValue(DropDownAnimation.Default)]
         public DropDownAnimation Animation
         {
-            get { return zi; }
+            get { return animation; }
             // The value is only validated and stored, with no repaint. InheritedAnimation resolves
             // Default whenever the value is read.
             set
             {
                 if (!Enum.IsDefined(typeof(DropDownAnimation), value))
                     throw new InvalidEnumArgumentException();
-                zi = value;
+                animation = value;
             }
         }
         #endregion
@@ -291,12 +291,12 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Default takes yn's ShowToolTips. Only an explicit False yields false; True, and
-                // Default without yn, both yield true.
+                // Default takes commandManager's ShowToolTips. Only an explicit False yields false; True, and
+                // Default without commandManager, both yield true.
                 if (aab == InheritableBoolean.Default)
                 {
-                    if (yn != null)
-                        return yn.ShowToolTips;
+                    if (commandManager != null)
+                        return commandManager.ShowToolTips;
                 }
                 else if (aab == InheritableBoolean.False)
                     return false;
@@ -311,22 +311,22 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Default resolves through yn's MenuAnimation, and a Default there or a missing yn
+                // Default resolves through commandManager's MenuAnimation, and a Default there or a missing commandManager
                 // ends at System, so this getter never returns Default. For example, own value
-                // Default and yn.MenuAnimation Default gives System.
-                if (zi == DropDownAnimation.Default)
+                // Default and commandManager.MenuAnimation Default gives System.
+                if (animation == DropDownAnimation.Default)
                 {
-                    if (yn != null)
+                    if (commandManager != null)
                     {
-                        if (yn.MenuAnimation == DropDownAnimation.Default)
+                        if (commandManager.MenuAnimation == DropDownAnimation.Default)
                             return DropDownAnimation.System;
                         else
-                            return yn.MenuAnimation;
+                            return commandManager.MenuAnimation;
                     }
                     else
                         return DropDownAnimation.System;
                 }
-                return zi;
+                return animation;
             }
         }
         #endregion
@@ -335,8 +335,8 @@ namespace Janus.Windows.UI.CommandBars
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal bool IsDynamicCustomized
         {
-            // While a floater (zn) exists this returns true whatever isHorizontal holds.
-            get { return zn != null ? true : isHorizontal; }
+            // While a floater (floatingForm) exists this returns true whatever isHorizontal holds.
+            get { return floatingForm != null ? true : isHorizontal; }
         }
         #endregion
 
@@ -393,14 +393,14 @@ namespace Janus.Windows.UI.CommandBars
         [Description("The position of the top-left corner of the UICommandBar when the control is floated.")]
         public Point FloatingLocation
         {
-            get { return zk; }
+            get { return floatingLocation; }
             // Stores the location and, when a floater already exists, moves it at once; otherwise
             // the value is used the next time a floater is created.
             set
             {
-                zk = value;
+                floatingLocation = value;
                 if (Floater != null)
-                    zn.Location = zk;
+                    floatingForm.Location = floatingLocation;
             }
         }
 
@@ -415,7 +415,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // An empty point is not persisted, and ResetFloatingLocation assigns exactly that
             // value.
-            return !zk.IsEmpty;
+            return !floatingLocation.IsEmpty;
         }
 
         /// <summary>
@@ -438,18 +438,18 @@ namespace Janus.Windows.UI.CommandBars
                 // An unset size is derived from aba and the current Height or Width, chosen by isHorizontal.
                 // With aba 120, Height 26 and isHorizontal true the result is 120 x 32; with isHorizontal false and
                 // Width 30 it is 120 x 36. Once set, the stored size is returned unchanged.
-                if (zl.IsEmpty)
+                if (floatingSize.IsEmpty)
                     return isHorizontal ? new Size(aba, Height + 6) : new Size(aba, Width + 6);
                 else
-                    return zl;
+                    return floatingSize;
             }
             set
             {
                 // The value is only stored. It takes effect when DockStyle or SetClose creates a
                 // floater, since both assign FloatingSize to Size before positioning the floater.
-                if (zl != value)
+                if (floatingSize != value)
                 {
-                    zl = value;
+                    floatingSize = value;
                 }
             }
         }
@@ -465,7 +465,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Only an explicitly set size is persisted. The derived size is not, because it
             // follows the bar's current dimensions.
-            return !zl.IsEmpty;
+            return !floatingSize.IsEmpty;
         }
 
         /// <summary>
@@ -500,22 +500,22 @@ namespace Janus.Windows.UI.CommandBars
         [Browsable(false)]
         internal FloatingForm Floater
         {
-            get { return zn; }
+            get { return floatingForm; }
             set
             {
                 // The field is reassigned before the old floater is disposed, so any code reading
                 // Floater during that disposal already sees the new value. Assigning null is how
                 // DockStyle and SetClose dispose the current floater.
-                if (zn != value)
+                if (floatingForm != value)
                 {
-                    if (zn != null)
+                    if (floatingForm != null)
                     {
-                        FloatingForm oldFloater = zn;
-                        zn = value;
+                        FloatingForm oldFloater = floatingForm;
+                        floatingForm = value;
                         oldFloater.Dispose();
                     }
                     else
-                        zn = value;
+                        floatingForm = value;
                 }
             }
         }
@@ -529,41 +529,41 @@ namespace Janus.Windows.UI.CommandBars
         [DefaultValue(BarsDockStyle.Top)]
         public BarsDockStyle DockStyle
         {
-            get { return zp; }
+            get { return dockStyle; }
             set
             {
                 if (!Enum.IsDefined(typeof(BarsDockStyle), value))
                     throw new InvalidEnumArgumentException();
-                // zo forces the body to run even when the style is unchanged, and it is cleared at
+                // layoutDirty forces the body to run even when the style is unchanged, and it is cleared at
                 // once so the forced pass happens only once. ChangingDockStyle is raised, and can
                 // cancel, only on a real change; a cancel returns before any state is touched.
-                if (zp != value || zo)
+                if (dockStyle != value || layoutDirty)
                 {
-                    zo = false;
-                    bool fire = zp != value;
-                    BarsDockStyle oldStyle = zp;
+                    layoutDirty = false;
+                    bool fire = dockStyle != value;
+                    BarsDockStyle oldStyle = dockStyle;
                     if (fire)
                     {
-                        DockStyleCancelEventArgs args = new DockStyleCancelEventArgs(zp, value);
+                        DockStyleCancelEventArgs args = new DockStyleCancelEventArgs(dockStyle, value);
                         OnChangingDockStyle(args);
                         if (args.Cancel)
                             return;
                     }
 
                     // Any existing floater is disposed first, whatever the target style. af() runs
-                    // only when there was no floater, WindowSizedKEandling is set, aca is null and
+                    // only when there was no floater, CurrentRow is set, aca is null and
                     // the target is Floating.
                     if (Floater != null)
                         Floater = null;
-                    else if (WindowSizedKEandling != null && aca == null && value == BarsDockStyle.Floating)
+                    else if (CurrentRow != null && aca == null && value == BarsDockStyle.Floating)
                         af();
 
-                    zp = value;
-                    // When yl is set and the target is a docked style, only zp and isHorizontal change. No
+                    dockStyle = value;
+                    // When yl is set and the target is a docked style, only dockStyle and isHorizontal change. No
                     // rebar is joined, no Refresh happens and DockStyleChanged is not raised.
                     if (yl && value != BarsDockStyle.Floating)
                     {
-                        isHorizontal = zp != BarsDockStyle.Right && zp != BarsDockStyle.Left;
+                        isHorizontal = dockStyle != BarsDockStyle.Right && dockStyle != BarsDockStyle.Left;
                     }
                     else
                     {
@@ -573,7 +573,7 @@ namespace Janus.Windows.UI.CommandBars
                         // from being added to the same rebar twice.
                         if (CommandManager != null && CommandManager.ContainerControl != null)
                         {
-                            switch (zp)
+                            switch (dockStyle)
                             {
                                 case BarsDockStyle.Top:
                                     DynamicCustomize(true);
@@ -609,17 +609,17 @@ namespace Janus.Windows.UI.CommandBars
                                         FloatingForm floater = new FloatingForm(this);
                                         Size = this.FloatingSize;
                                         floater.a(this.FloatingLocation);
-                                        zn = floater;
+                                        floatingForm = floater;
                                         Z();
                                     }
                                     break;
                             }
                         }
                         Refresh();
-                        // oldStyle was captured before the assignment to zp, so the event carries
+                        // oldStyle was captured before the assignment to dockStyle, so the event carries
                         // both states. On a forced pass with an unchanged value, old and new are
                         // equal.
-                        DockStyleEventArgs eventArgs = new DockStyleEventArgs(oldStyle, zp);
+                        DockStyleEventArgs eventArgs = new DockStyleEventArgs(oldStyle, dockStyle);
                         OnDockStyleChanged(eventArgs);
                     }
                 }
@@ -627,9 +627,9 @@ namespace Janus.Windows.UI.CommandBars
         }
         #endregion
 
-        #region WindowSizedKEandling
+        #region CurrentRow
         [Browsable(false)]
-        internal RebarRow WindowSizedKEandling
+        internal RebarRow CurrentRow
         {
             get { return dockedRow; }
             set
@@ -748,12 +748,12 @@ namespace Janus.Windows.UI.CommandBars
                     Visible = true;
                     if (DockStyle == BarsDockStyle.Floating &&
                         CommandManager != null &&
-                        zn == null)
+                        floatingForm == null)
                     {
                         FloatingForm floater = new FloatingForm(this);
                         Size = this.FloatingSize;
                         floater.a(this.FloatingLocation);
-                        zn = floater;
+                        floatingForm = floater;
                         Z();
                     }
                 }
@@ -800,10 +800,10 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 // Created on first access with the bar as owner, then kept for the bar's lifetime.
-                if (zw == null)
-                    zw = new UIStateStyles(this);
+                if (commandsStateStyles == null)
+                    commandsStateStyles = new UIStateStyles(this);
 
-                return zw;
+                return commandsStateStyles;
             }
         }
         #endregion
@@ -819,9 +819,9 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 // Created lazily with the bar as owner, the same way as CommandsStateStyles.
-                if (zx == null)
-                    zx = new UIFormatStyle(this);
-                return zx;
+                if (formatStyle == null)
+                    formatStyle = new UIFormatStyle(this);
+                return formatStyle;
             }
         }
         #endregion
@@ -856,12 +856,12 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // Created lazily. With yn present the settings use the inheriting constructor;
+                // Created lazily. With commandManager present the settings use the inheriting constructor;
                 // without it they are built with the visual style resolved at that moment and
                 // false.
                 if (zz == null)
                 {
-                    if (yn != null)
+                    if (commandManager != null)
                         zz = new UIPopupSettings(this);
                     else
                         zz = new UIPopupSettings(this, InheritsVisualStyle, false);
@@ -897,9 +897,9 @@ namespace Janus.Windows.UI.CommandBars
             // or command. With a popup open, the command's a(reason) decides. On true the popup is
             // dropped through PopupMenu, which disposes it. On false the popup stays and the false
             // result stops ShowInternalPopup from opening another.
-            if (aaa != null && aaa.aml != null && aaa.aml.Command != null)
+            if (childMenu != null && childMenu.aml != null && childMenu.aml.Command != null)
             {
-                UICommand currentPopup = aaa.aml.Command;
+                UICommand currentPopup = childMenu.aml.Command;
                 if (currentPopup.a(reason))
                 {
                     PopupMenu = null;
@@ -912,18 +912,18 @@ namespace Janus.Windows.UI.CommandBars
 
         internal Janus.Windows.UI.Internal.PopupMenuControl PopupMenu
         {
-            get { return aaa; }
+            get { return childMenu; }
             set
             {
                 // The old popup is disposed first. When a new one replaces it, the form found by
                 // JNSCB.a is invalidated and updated, so it paints synchronously before the new
                 // popup appears. Any tooltip is then cleared, since SetToolTip with a null element
                 // calls ClearToolTip. Only a non-null popup triggers the CommandManager calls.
-                if (aaa != value)
+                if (childMenu != value)
                 {
-                    if (aaa != null)
+                    if (childMenu != null)
                     {
-                        aaa.Dispose();
+                        childMenu.Dispose();
                         if (value != null)
                         {
                             Form f = JNSCB.a(this);
@@ -935,10 +935,10 @@ namespace Janus.Windows.UI.CommandBars
                         }
                     }
 
-                    aaa = value;
+                    childMenu = value;
                     SetToolTip((UICommand)null, null);
 
-                    if (aaa != null)
+                    if (childMenu != null)
                     {
                         if (CommandManager != null)
                         {
@@ -1099,10 +1099,10 @@ namespace Janus.Windows.UI.CommandBars
                 aag.q();
                 aag = null;
             }
-            if (aah != null)
+            if (toolTip != null)
             {
-                aah.Dispose();
-                aah = null;
+                toolTip.Dispose();
+                toolTip = null;
             }
         }
 
@@ -1153,9 +1153,9 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        if (aah == null)
-                            aah = new ToolTip();
-                        aah.SetToolTip(this, aai);
+                        if (toolTip == null)
+                            toolTip = new ToolTip();
+                        toolTip.SetToolTip(this, aai);
                     }
                 }
             }
@@ -1177,9 +1177,9 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     aag.a(aai);
                 }
-                else if (aah != null)
+                else if (toolTip != null)
                 {
-                    aah.SetToolTip(this, aai);
+                    toolTip.SetToolTip(this, aai);
                 }
             }
         }
@@ -1187,7 +1187,7 @@ namespace Janus.Windows.UI.CommandBars
         private void ToolTip1_Popup(object sender, EventArgs e)
         {
             // Marks the element's accessible role as ToolTip and tells accessibility clients it
-            // was shown. The child id is ye.Count when the element is abq, otherwise the element's
+            // was shown. The child id is ye.Count when the element is chevronItem, otherwise the element's
             // own cdg. Any exception from the notification is swallowed, so it cannot interrupt
             // the tooltip.
             if (toolTipElement != null)
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.CommandBars
                 toolTipElement.a(AccessibleRole.ToolTip);
                 try
                 {
-                    if (toolTipElement == abq)
+                    if (toolTipElement == chevronItem)
                         AccessibilityNotifyClients(AccessibleEvents.Show, ye.Count);
                     else
                         AccessibilityNotifyClients(AccessibleEvents.Show, toolTipElement.cdg);
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.UI.CommandBars
                 // InitialDelay and ReshowDelay. Moving from one command to the next therefore
                 // shows the next tip at once.
                 int delay = -1;
-                if (aag != null || aah != null)
+                if (aag != null || toolTip != null)
                 {
                     delay = 0;
                     ClearToolTip();
@@ -1239,18 +1239,18 @@ namespace Janus.Windows.UI.CommandBars
 
                 VisualStyleSupport.c();
 
-                if (aah == null)
+                if (toolTip == null)
                 {
-                    aah = new ToolTip();
+                    toolTip = new ToolTip();
 
                     if (delay >= 0)
                     {
-                        aah.InitialDelay = delay;
-                        aah.ReshowDelay = delay;
+                        toolTip.InitialDelay = delay;
+                        toolTip.ReshowDelay = delay;
                     }
                 }
 
-                aah.SetToolTip(this, text);
+                toolTip.SetToolTip(this, text);
             }
         }
         #endregion
@@ -1264,23 +1264,23 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The open popup's SelectedCommand takes priority over the bar's own focused element, so while
                 // a popup is open the command focused inside it is reported.
-                if (aaa != null &&
-                    aaa.SelectedCommand != null)
-                    return aaa.SelectedCommand;
+                if (childMenu != null &&
+                    childMenu.SelectedCommand != null)
+                    return childMenu.SelectedCommand;
 
-                if (aak != null)
-                    return aak.Command;
+                if (focusedItem != null)
+                    return focusedItem.Command;
 
                 return null;
             }
         }
         internal Janus.Windows.UI.Internal.CommandItem FocusedElement
         {
-            get { return aak; }
+            get { return focusedItem; }
         }
         internal void SetFocusedElement(IUIElement value)
         {
-            if (aak != value)
+            if (focusedItem != value)
             {
                 // While a popup is open, two changes are ignored. One is a null focus. The other
                 // is a different element object whose command has the same Key and Q() as the
@@ -1289,10 +1289,10 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (value == null)
                         return;
-                    if (aak != null && aak.Command != null &&
+                    if (focusedItem != null && focusedItem.Command != null &&
                         value.Command != null &&
-                        value.Command.Key == aak.Command.Key &&
-                        value.Command.Q() == aak.Command.Q())
+                        value.Command.Key == focusedItem.Command.Key &&
+                        value.Command.Q() == focusedItem.Command.Q())
                         return;
                 }
 
@@ -1302,48 +1302,48 @@ namespace Janus.Windows.UI.CommandBars
 
                 // The old element is cleaned up first. its control is deactivated (DeactivateControl) when its HostsControl flag is set,
                 // c(false) is called, and its command's at() runs.
-                if (aak != null)
+                if (focusedItem != null)
                 {
-                    if (aak.HostsControl)
-                        DeactivateControl(aak);
+                    if (focusedItem.HostsControl)
+                        DeactivateControl(focusedItem);
 
-                    aak.c(false);
+                    focusedItem.c(false);
 
-                    if (aak.Command != null)
-                        aak.Command.OnMouseLeave();
+                    if (focusedItem.Command != null)
+                        focusedItem.Command.OnMouseLeave();
                 }
 
-                aak = value;
+                focusedItem = value;
 
-                if (aak != null)
+                if (focusedItem != null)
                 {
                     // A disabled command only raises its hover, and the method returns. The
                     // element is stored as focused but is not highlighted and opens no popup.
-                    if (aak.Command != null && !aak.Command.IsEnabled)
+                    if (focusedItem.Command != null && !focusedItem.Command.IsEnabled)
                     {
-                        aak.Command.OnHover();
+                        focusedItem.Command.OnHover();
                         return;
                     }
-                    if (aak != SelectedElement && aak.Command != null)
+                    if (focusedItem != SelectedElement && focusedItem.Command != null)
                     {
                         // Highlighting applies only to an element other than the selected one, and
                         // only when its command's X() is true or isHorizontal is false. The second case
                         // covers every command on a bar docked Left or Right.
-                        if (aak.Command.X() || !isHorizontal)
-                            aak.c(true);
+                        if (focusedItem.Command.X() || !isHorizontal)
+                            focusedItem.c(true);
                     }
-                    aak.Command.OnHover();
+                    focusedItem.Command.OnHover();
 
                     // With yf set, focusing a parent command opens its popup unless one for this
                     // element is already open. Focusing any other command closes the open popup.
                     if (yf)
                     {
-                        if (aak.Command.IsParent)
+                        if (focusedItem.Command.IsParent)
                         {
-                            if (PopupMenu != null && PopupMenu.aml == aak)
+                            if (PopupMenu != null && PopupMenu.aml == focusedItem)
                                 return;
 
-                            ShowInternalPopup(aak, false);
+                            ShowInternalPopup(focusedItem, false);
                         }
                         else
                         {
@@ -1378,22 +1378,22 @@ namespace Janus.Windows.UI.CommandBars
         #region UICommandBar - Image Handling
         internal System.Windows.Forms.ImageList InheritsImageList(View view, UICommand command)
         {
-            // SmallIcons uses the bar's ImageList, then yn's list; every other view uses the
-            // LargeImageList chain. For a merged command, yn's customized small or large list wins over yn's normal
+            // SmallIcons uses the bar's ImageList, then commandManager's list; every other view uses the
+            // LargeImageList chain. For a merged command, commandManager's customized small or large list wins over commandManager's normal
             // list when set. Null means no list was found anywhere.
             switch (view)
             {
                 case Janus.Windows.UI.CommandBars.View.SmallIcons:
-                    if (aal != null)
-                        return aal;
-                    else if (yn != null)
-                        return command != null && command.IsMergedCommand && yn.SmallImageListCustomized != null ? yn.SmallImageListCustomized : yn.ImageList;
+                    if (smallImageList != null)
+                        return smallImageList;
+                    else if (commandManager != null)
+                        return command != null && command.IsMergedCommand && commandManager.SmallImageListCustomized != null ? commandManager.SmallImageListCustomized : commandManager.ImageList;
                     break;
                 default:
-                    if (aam != null)
-                        return aam;
-                    else if (yn != null)
-                        return command != null && command.IsMergedCommand && yn.LargeImageListCustomized != null ? yn.LargeImageListCustomized : yn.LargeImageList;
+                    if (largeImageList != null)
+                        return largeImageList;
+                    else if (commandManager != null)
+                        return command != null && command.IsMergedCommand && commandManager.LargeImageListCustomized != null ? commandManager.LargeImageListCustomized : commandManager.LargeImageList;
                     break;
             }
             return null;
@@ -1409,14 +1409,14 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return aal;
+                return smallImageList;
             }
             set
             {
                 // Repaints only when a different list is assigned.
-                if (aal != value)
+                if (smallImageList != value)
                 {
-                    aal = value;
+                    smallImageList = value;
                     Refresh();
                 }
             }
@@ -1434,14 +1434,14 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return aam;
+                return largeImageList;
             }
             set
             {
                 // Repaints only when a different list is assigned.
-                if (aam != value)
+                if (largeImageList != value)
                 {
-                    aam = value;
+                    largeImageList = value;
                     Refresh();
                 }
             }

@@ -5,7 +5,7 @@
  * and each protected virtual On method looks the handler up and invokes it. Dragging goes through
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
  * dropIndex through h(int), and b removes the command from its old collection and inserts it into
- * Commands. The selected command is held in acd and set through h(UICommand), which may open a
+ * Commands. The selected command is held in selectedCommand and set through h(UICommand), which may open a
  * PopupMenuControl for a parent command. When P().a(screen) yields a PopupMenuControl, the JNSAI members hand the call
  * to it before the bar itself reacts.
  */
@@ -276,7 +276,7 @@ namespace Janus.Windows.UI.CommandBars
             CommandItem elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
             // which P() is true. Otherwise, unless abi is set, a double-click inside grip's bounds
-            // sets Width or Height, depending on isHorizontal, to al().
+            // sets Width or Height, depending on isHorizontal, to LengthMax.
             if (elm != null && elm.Command.IsParent)
             {
                 // launch command
@@ -289,9 +289,9 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.grip != null && this.grip.Bounds.Contains(p))
                 {
                     if (this.isHorizontal)
-                        this.Width = this.al();
+                        this.Width = this.LengthMax;
                     else
-                        this.Height = this.al();
+                        this.Height = this.LengthMax;
                 }
             }
         }
@@ -328,9 +328,9 @@ namespace Janus.Windows.UI.CommandBars
             if (!this.CommandManager.e(this))
                 return;
             
-            // When zn is null and the form from aE() is neither focused nor an MDI child, tracking
+            // When floatingForm is null and the form from aE() is neither focused nor an MDI child, tracking
             // continues only if the form found by JNSCB.a holds focus.
-            if (this.zn == null && this.aE() != null && !this.aE().ContainsFocus && !this.aE().IsMdiChild)
+            if (this.floatingForm == null && this.aE() != null && !this.aE().ContainsFocus && !this.aE().IsMdiChild)
             {
                 Form form = JNSCB.a((Control)this);
                 if (form == null || !form.ContainsFocus)
@@ -343,21 +343,21 @@ namespace Janus.Windows.UI.CommandBars
             if (this.formButtons != null && this.formButtons.OnMouseMove(e))
                 this.SetToolTip(this.formButtons.ToolTipText);
 
-            // abq is handled before the cells. If abq is pressed or no button is down, a point
+            // chevronItem is handled before the cells. If chevronItem is pressed or no button is down, a point
             // inside its bounds calls ay and shows the customize command's tooltip (SetToolTip) and then returns; a point outside it calls
-            // abq.c(false).
-            if (this.abq != null)
+            // chevronItem.c(false).
+            if (this.chevronItem != null)
             {
-                if (this.abq.MouseDown || e.Button == MouseButtons.None)
+                if (this.chevronItem.MouseDown || e.Button == MouseButtons.None)
                 {
-                    if (this.abq.Bounds.Contains(e.X, e.Y))
+                    if (this.chevronItem.Bounds.Contains(e.X, e.Y))
                     {
                         this.ay();
-                        this.SetToolTip(this.q(), this.abq);
+                        this.SetToolTip(this.q(), this.chevronItem);
                         return;
                     }
                     else
-                        this.abq.c(false);
+                        this.chevronItem.c(false);
                 }
             }
 
@@ -367,7 +367,7 @@ namespace Janus.Windows.UI.CommandBars
             this.d(item);
             // Outside menu bars, moving onto a cell other than selectedElement while P() is non-null calls aP;
             // staying on selectedElement, or having no P(), calls aQ.
-            if (item != null && this.yo != CommandBarType.Menu)
+            if (item != null && this.commandBarType != CommandBarType.Menu)
             {
                 if (item != this.selectedElement && this.P() != null) // new command fly and arrow is down
                     this.aP();
@@ -411,10 +411,10 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            // With K() non-null the font change goes to zn.j(); otherwise the bar refreshes itself
+            // With K() non-null the font change goes to floatingForm.j(); otherwise the bar refreshes itself
             // through X().
             if (this.K() != null)
-                this.zn.j();
+                this.floatingForm.j();
             else
                 this.X();
         }
@@ -437,27 +437,27 @@ namespace Janus.Windows.UI.CommandBars
 
             Control ancestor = JNSCB.b((Control)this);
             // zt follows the inverse of Visible only while the ancestor from JNSCB.b is visible,
-            // or when there is no ancestor and zp is Floating. When a hidden ancestor is the case,
+            // or when there is no ancestor and dockStyle is Floating. When a hidden ancestor is the case,
             // zt keeps its earlier value.
             if (ancestor != null && ancestor.Visible)
                 this.zt = !this.Visible;
-            else if (ancestor == null && this.zp == BarsDockStyle.Floating)
+            else if (ancestor == null && this.dockStyle == BarsDockStyle.Floating)
                 this.zt = !this.Visible;
 
             // A floating bar without yb that becomes visible with no ancestor and has a
-            // CommandManager but no zn gets a new FloatingForm. Size is taken from FloatingSize before zn
+            // CommandManager but no floatingForm gets a new FloatingForm. Size is taken from FloatingSize before floatingForm
             // is set, the window is placed at FloatingLocation, and Z() runs after yk is cleared.
-            if (this.zp == BarsDockStyle.Floating && !this.yb)
+            if (this.dockStyle == BarsDockStyle.Floating && !this.yb)
             {
                 if (this.Visible && ancestor == null)
                 {
-                    if (this.CommandManager != null && this.zn == null)
+                    if (this.CommandManager != null && this.floatingForm == null)
                     {
                         // create top level control for this instance
                         this.yk = true;
                         FloatingForm window = new FloatingForm(this);
                         this.Size = this.FloatingSize;
-                        this.zn = window;
+                        this.floatingForm = window;
                         window.a(this.FloatingLocation);
                         this.yk = false;
                         this.Z();
@@ -687,9 +687,9 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            // A point on abq that found no index targets the last command with inverted set, so
+            // A point on chevronItem that found no index targets the last command with inverted set, so
             // callers place the drop after it.
-            if (this.abq != null && index < 0 && this.abq.Bounds.Contains(pt.X, pt.Y))
+            if (this.chevronItem != null && index < 0 && this.chevronItem.Bounds.Contains(pt.X, pt.Y))
             {
                 index = this.Commands.Count - 1;
                 inverted = true;
@@ -985,13 +985,13 @@ namespace Janus.Windows.UI.CommandBars
             if (elm != null && !elm.Command.ag())
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
-                // command, because h also passes the bar to the same call when acd is non-null.
+                // command, because h also passes the bar to the same call when selectedCommand is non-null.
                 this.CommandManager.a((ICommandDropTarget)this);
                 this.h(elm.Command);
                 Rectangle r = elm.Bounds;
                 r.Location = PointToScreen(r.Location);
                 this.Invalidate();
-                JNSDK drag = new JNSDK(this.yn, elm.Command, this.Commands, r);
+                JNSDK drag = new JNSDK(this.commandManager, elm.Command, this.Commands, r);
                 drag.ddb();
             }
             return null;
@@ -999,32 +999,32 @@ namespace Janus.Windows.UI.CommandBars
 
         internal UICommand aT()
         {
-            return this.acd;
+            return this.selectedCommand;
         }
         /// <summary>
-        /// Stores acd. With a command and no P(), a cell whose IsParent is true and whose
+        /// Stores selectedCommand. With a command and no P(), a cell whose IsParent is true and whose
         /// AllowCustomizeCommands is not False gets a PopupMenuControl over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
         /// selection is cleared while CommandManager.DropTarget is P().
         /// </summary>
         internal void h(UICommand value)
         {
-            this.acd = value;
+            this.selectedCommand = value;
             if (this.CommandManager != null)
             {
-                if (this.acd != null)
+                if (this.selectedCommand != null)
                 {
                     this.CommandManager.a((ICommandDropTarget)this);
 
                     if (this.P() == null)
                     {
-                        CommandItem elm = this.ye.a(this.acd);
+                        CommandItem elm = this.ye.a(this.selectedCommand);
                         if (elm != null && elm.IsParent)
                         {
                             if (elm.Command != null && elm.Command.AllowCustomizeCommands != InheritableBoolean.False)
                             {
-                                UIPopupSettings settings = this.GetPopupSettings(this.acd);
-                                PopupMenuControl toolbar = new PopupMenuControl(this.acd.Commands, elm, this, settings, false);
+                                UIPopupSettings settings = this.GetPopupSettings(this.selectedCommand);
+                                PopupMenuControl toolbar = new PopupMenuControl(this.selectedCommand.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((ICommandDropTarget)toolbar);
                                 toolbar.b(this.PointToScreen(elm.Bounds.Location));
@@ -1046,12 +1046,12 @@ namespace Janus.Windows.UI.CommandBars
             this.Invalidate();
         }
         /// <summary>
-        /// Returns the cell in ye that holds acd, or null when no command is selected.
+        /// Returns the cell in ye that holds selectedCommand, or null when no command is selected.
         /// </summary>
         internal CommandItem aU()
         {
-            if (this.acd != null)
-                return this.ye.a(acd);
+            if (this.selectedCommand != null)
+                return this.ye.a(selectedCommand);
             return null;
         }
 
@@ -1117,10 +1117,10 @@ namespace Janus.Windows.UI.CommandBars
 
         public override int GetChildCount()
         {
-            // One child for each item in ye, plus one for abq when present; GetChild uses the same
+            // One child for each item in ye, plus one for chevronItem when present; GetChild uses the same
             // order.
             int count = this.a.ye.Count;
-            if (this.a.abq != null)
+            if (this.a.chevronItem != null)
                 count++;
             return count;
         }
@@ -1129,12 +1129,12 @@ namespace Janus.Windows.UI.CommandBars
         public override AccessibleObject GetChild(int index)
         {
             // Indexes below ye.Count return the cell's accessible object through AccessibleObject, and the next
-            // index returns abq's when it exists. Any other index returns the bar's own
+            // index returns chevronItem's when it exists. Any other index returns the bar's own
             // AccessibilityObject rather than null.
             if (index >= 0 && index < this.a.ye.Count)
                 return ((CommandItem)this.a.ye.a(index)).AccessibleObject;
-            else if (index >= this.a.ye.Count && this.a.abq != null)
-                return this.a.abq.AccessibleObject;
+            else if (index >= this.a.ye.Count && this.a.chevronItem != null)
+                return this.a.chevronItem.AccessibleObject;
 
             return this.a.AccessibilityObject;
         }

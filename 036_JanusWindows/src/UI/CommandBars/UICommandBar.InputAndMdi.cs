@@ -67,7 +67,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Checks the bar's own elements first and returns the first visible one whose bounds
-		/// contain the point. It then walks the chain of child menus starting at aaa, converting
+		/// contain the point. It then walks the chain of child menus starting at childMenu, converting
 		/// the point through screen space into each menu's client space. Returns null when ye is
 		/// null or nothing matches.
 		/// </summary>
@@ -82,10 +82,10 @@ namespace Janus.Windows.UI.CommandBars
 					return element;
 			}
 
-			if (aaa != null)
+			if (childMenu != null)
 			{
 				//search childmenu
-                UIRebarMenu menu = aaa;
+                UIRebarMenu menu = childMenu;
                 // The walk stops at the end of the chain or at the first disposed menu.
                 while (menu != null && !menu.IsDisposed)
 				{
@@ -102,7 +102,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// When yd is set, the commands are laid out (Layout) before the search. The result is the bounds of
-        /// the first element bound to the command, else the rectangle that aaa reports, else
+        /// the first element bound to the command, else the rectangle that childMenu reports, else
         /// Rectangle.Empty.
         /// </summary>
         public Rectangle GetCommandBounds(UICommand command)
@@ -121,8 +121,8 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (aaa != null)
-				return aaa.GetElementRectangle(command);
+            if (childMenu != null)
+				return childMenu.GetElementRectangle(command);
 
             return Rectangle.Empty;
         }
@@ -171,10 +171,10 @@ namespace Janus.Windows.UI.CommandBars
         }
 
 		/// <summary>
-		/// Scans forward from the element after aak, or from 0 when aak is null, for an element
+		/// Scans forward from the element after focusedItem, or from 0 when focusedItem is null, for an element
 		/// that is enabled, visible and not excluded from navigation. Example: with 4 elements and
-		/// aak at index 3 the start is 4. Without abq the start becomes 0, so the selection wraps
-		/// to the first element. With abq the scan finds nothing, and ExitMenuMode selects abq.
+		/// focusedItem at index 3 the start is 4. Without chevronItem the start becomes 0, so the selection wraps
+		/// to the first element. With chevronItem the scan finds nothing, and ExitMenuMode selects chevronItem.
 		/// </summary>
 		internal void SelectNextElement()
 		{
@@ -183,16 +183,16 @@ namespace Janus.Windows.UI.CommandBars
 			CommandManager.SetActiveCommandBar(this);
             savedCursorPosition = Cursor.Position;
 			int startPosition = 0;
-			if (aak != null)
-				startPosition = aak.RelativeIndex + 1;
+			if (focusedItem != null)
+				startPosition = focusedItem.RelativeIndex + 1;
 
-			if( startPosition >= this.ye.Count && abq == null)
+			if( startPosition >= this.ye.Count && chevronItem == null)
 				startPosition = 0;
 
-			// abq is deselected before the scan, and ExitMenuMode selects it again if no element
+			// chevronItem is deselected before the scan, and ExitMenuMode selects it again if no element
 			// qualifies.
-			if (abq != null && abq.Selected)
-				abq.Selected = false;
+			if (chevronItem != null && chevronItem.Selected)
+				chevronItem.Selected = false;
 			for (int i = startPosition; i < this.ye.Count; i++)
 			{
                 UIElement element = (UIElement)this.ye.GetElement(i);
@@ -219,40 +219,40 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 			
-			if (abq != null)
+			if (chevronItem != null)
 				ExitMenuMode();
 		}
 
 		/// <summary>
-		/// Moves the selection from aak to abq. If a popup is open and aak has no keyboard focus,
-		/// abq is selected and the 350 ms timer starts, leaving aak and the popup untouched.
-		/// Otherwise aak is cleared only when CloseActiveMenus returns true.
+		/// Moves the selection from focusedItem to chevronItem. If a popup is open and focusedItem has no keyboard focus,
+		/// chevronItem is selected and the 350 ms timer starts, leaving focusedItem and the popup untouched.
+		/// Otherwise focusedItem is cleared only when CloseActiveMenus returns true.
 		/// </summary>
 		private void ExitMenuMode()
 		{
-            if (aak != null)
+            if (focusedItem != null)
 			{
-				if (aak.IsKeyboardFocus)
-                    DeactivateControl(aak);
+				if (focusedItem.IsKeyboardFocus)
+                    DeactivateControl(focusedItem);
 				else if (GetActiveMenu() != null)
 				{
-					abq.Selected = true;
+					chevronItem.Selected = true;
 					StartMenuModeTimer();
 					return;
 				}
 
 				if (CloseActiveMenus(CommandCloseReason.CommandFocused))
 				{
-					aak.Selected = false;
-					if (aak.Command != null)
-						aak.Command.OnUnPressed();
-					aak = null;
+					focusedItem.Selected = false;
+					if (focusedItem.Command != null)
+						focusedItem.Command.OnUnPressed();
+					focusedItem = null;
 					if (ContainsFocus)
 						CommandManager.SetFocus(false);
 				}
 			}
-			// Every caller in this file checks first that abq is not null.
-			abq.Selected = true;
+			// Every caller in this file checks first that chevronItem is not null.
+			chevronItem.Selected = true;
 		}
 
 		/// <summary>
@@ -271,10 +271,10 @@ namespace Janus.Windows.UI.CommandBars
 			if (ye.Contains(element))
 			{
                 savedCursorPosition = Cursor.Position;
-				aak = element;
-				aak.Selected = true;
+				focusedItem = element;
+				focusedItem.Selected = true;
 			}
-			else if (element != null && abq == element)
+			else if (element != null && chevronItem == element)
 				ExitMenuMode();
 
 			if (selectNext)
@@ -288,9 +288,9 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
-		/// Mirrors SelectNextElement but scans backward. With only abq selected the scan starts at
-		/// the last element. Example: if aak is at index 0 and abq exists, the start is -1, nothing
-		/// is scanned and ExitMenuMode selects abq. Without abq, a negative start wraps to the last
+		/// Mirrors SelectNextElement but scans backward. With only chevronItem selected the scan starts at
+		/// the last element. Example: if focusedItem is at index 0 and chevronItem exists, the start is -1, nothing
+		/// is scanned and ExitMenuMode selects chevronItem. Without chevronItem, a negative start wraps to the last
 		/// element.
 		/// </summary>
 		internal void SelectPreviousElement()
@@ -300,21 +300,21 @@ namespace Janus.Windows.UI.CommandBars
 			CommandManager.SetActiveCommandBar(this);
 
 			int startPosition = 0;
-			if (aak != null)
-				startPosition = aak.RelativeIndex - 1;
-			else if (abq != null && abq.Selected)
+			if (focusedItem != null)
+				startPosition = focusedItem.RelativeIndex - 1;
+			else if (chevronItem != null && chevronItem.Selected)
 				startPosition = ye.Count - 1;
 
 
 			if (startPosition < 0) {
-				if (abq != null)
+				if (chevronItem != null)
 					startPosition = -1;
 				else
 					startPosition = ye.Count - 1;
 			}
 
-			if (abq != null && abq.Selected)
-				abq.Selected = false;
+			if (chevronItem != null && chevronItem.Selected)
+				chevronItem.Selected = false;
 
 			for (int i = startPosition; i >= 0; i--)
 			{
@@ -338,14 +338,14 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 
-			if (abq != null)
+			if (chevronItem != null)
 				ExitMenuMode();
 		}
 
 		/// <summary>
 		/// A selected element whose enabled command has child commands opens its popup after yi and
 		/// yf are set. A hosted UIComboBase has its popup cleared and is dropped down. With no
-		/// selected element but abq selected, abq's popup opens at abq's screen position.
+		/// selected element but chevronItem selected, chevronItem's popup opens at chevronItem's screen position.
 		/// </summary>
 		private void ProcessEnterPressed()
 		{
@@ -359,17 +359,17 @@ namespace Janus.Windows.UI.CommandBars
 					this.ShowInternalPopup(GetSelectedElement(), true);
 					return;
 				}
-				if (aak.Command.Control is Janus.Windows.EditControls.UIComboBase)
+				if (focusedItem.Command.Control is Janus.Windows.EditControls.UIComboBase)
 				{
-					Janus.Windows.EditControls.UIComboBase combo = aak.Command.Control as Janus.Windows.EditControls.UIComboBase;
+					Janus.Windows.EditControls.UIComboBase combo = focusedItem.Command.Control as Janus.Windows.EditControls.UIComboBase;
 					UIUtilities.ClearComboPopup(combo);
 					combo.DroppedDown = true;
 					return;
 				}
 			}
-			else if (abq != null && abq.Selected)
+			else if (chevronItem != null && chevronItem.Selected)
 			{
-				CreateAndShowPopup(abq, PointToScreen(abq.Bounds.Location));
+				CreateAndShowPopup(chevronItem, PointToScreen(chevronItem.Bounds.Location));
 			}
 		}
 
@@ -498,7 +498,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		/// <summary>
 		/// Returns false when the bar is disabled or hidden. Otherwise the first enabled, available
-		/// command with the shortcut wins: first in abt.Commands, then recursively through
+		/// command with the shortcut wins: first in controlBoxCommand.Commands, then recursively through
 		/// commands. The command is clicked when there is no sender or the sender does not need the
 		/// message. Otherwise the message is rebuilt as a native MSG, translated and dispatched, so
 		/// the sender handles the key instead. abv is true only during InvokeClick.
@@ -508,9 +508,9 @@ namespace Janus.Windows.UI.CommandBars
 			if(!Enabled || !Visible)
 				return false;
 			
-            if (abt != null)
+            if (controlBoxCommand != null)
 			{
-				foreach(UICommand com in abt.Commands)
+				foreach(UICommand com in controlBoxCommand.Commands)
 				{
 					if (com.IsEnabled && com.IsAvailable() && com.Shortcut == shortcut)
 					{
@@ -542,7 +542,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (cmd.Shortcut == shortcut)
                     {
                         // This message goes to the target window only for commands found in
-                        // commands, not for those in abt.
+                        // commands, not for those in controlBoxCommand.
                         NativeMethods.SendMessage(msg.HWnd, 135, IntPtr.Zero, IntPtr.Zero);
 						
 						if (sender == null || sender.PreProcessControlMessage(ref msg) == PreProcessControlState.MessageNotNeeded)
@@ -581,25 +581,25 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		internal Form HostForm
 		{
-			get { return this.abw; }
+			get { return this.hostForm; }
 			set
 			{
-				if (this.abw != value)
+				if (this.hostForm != value)
 				{
-					if (this.abw != null)
-						this.abw.MdiChildActivate -= new EventHandler(OnLocalFormActivateInternal);
+					if (this.hostForm != null)
+						this.hostForm.MdiChildActivate -= new EventHandler(OnLocalFormActivateInternal);
 
-					this.abw = value;
+					this.hostForm = value;
 
-					if (this.abw != null)
-						this.abw.MdiChildActivate += new EventHandler(OnLocalFormActivateInternal);
+					if (this.hostForm != null)
+						this.hostForm.MdiChildActivate += new EventHandler(OnLocalFormActivateInternal);
 				}
 			}
 		}
 		
 		internal Form MdiChild
 		{
-			get { return this.abx; }
+			get { return this.mdiChild; }
 		}
 
 		/// <summary>
@@ -609,17 +609,17 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		private void UpdateMdiFormData()
 		{
-			if (this.abx != null)
-				this.abx.SizeChanged -= new EventHandler(OnLocalActiveMdiChildChanged);
+			if (this.mdiChild != null)
+				this.mdiChild.SizeChanged -= new EventHandler(OnLocalActiveMdiChildChanged);
 
-			if (this.abw != null && this.yo == CommandBarType.Menu)
+			if (this.hostForm != null && this.commandBarType == CommandBarType.Menu)
 			{
-				this.abx = abw.ActiveMdiChild;
+				this.mdiChild = hostForm.ActiveMdiChild;
 
-				if (this.abx != null)
+				if (this.mdiChild != null)
 				{
-					this.abx.SizeChanged += new EventHandler(OnLocalActiveMdiChildChanged);
-					MdiMaximized = this.abx.WindowState == FormWindowState.Maximized;
+					this.mdiChild.SizeChanged += new EventHandler(OnLocalActiveMdiChildChanged);
+					MdiMaximized = this.mdiChild.WindowState == FormWindowState.Maximized;
 				}
 				else
 					MdiMaximized = false;
@@ -637,8 +637,8 @@ namespace Janus.Windows.UI.CommandBars
 		private void OnLocalActiveMdiChildChanged(object sender, EventArgs e)
 		{
 
-			if (abx != null && this.yo == CommandBarType.Menu)
-				MdiMaximized = abx.WindowState == System.Windows.Forms.FormWindowState.Maximized;
+			if (mdiChild != null && this.commandBarType == CommandBarType.Menu)
+				MdiMaximized = mdiChild.WindowState == System.Windows.Forms.FormWindowState.Maximized;
 			else
 				MdiMaximized = false;
 		}
@@ -649,40 +649,40 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		internal void PassCloseToMdiChild()
 		{
-			if (this.abx != null)
-				this.abx.Close();
+			if (this.mdiChild != null)
+				this.mdiChild.Close();
 		}
 
 		internal void PassRestoreToMdiChild()
 		{
-			if (this.abx != null)
+			if (this.mdiChild != null)
 			{
 				// Layout is suspended while the state changes, and the child is invalidated
 				// together with its controls before layout resumes.
-				this.abx.SuspendLayout();
-				this.abx.WindowState = FormWindowState.Normal;
-				this.abx.Invalidate(true);
-				this.abx.ResumeLayout();
+				this.mdiChild.SuspendLayout();
+				this.mdiChild.WindowState = FormWindowState.Normal;
+				this.mdiChild.Invalidate(true);
+				this.mdiChild.ResumeLayout();
 			}
 		}
 
 		internal void PassMinimizeToMdiChild()
 		{
-			if (this.abx != null)
-				this.abx.WindowState = FormWindowState.Minimized;
+			if (this.mdiChild != null)
+				this.mdiChild.WindowState = FormWindowState.Minimized;
 		}
 
 		/// <summary>
 		/// With a tracked child the getter reads its WindowState, so aby is used only when there is
-		/// no child. A new value invalidates the menu. False also clears formButtons and abt, and true sets
+		/// no child. A new value invalidates the menu. False also clears formButtons and controlBoxCommand, and true sets
 		/// Wrappable to True.
 		/// </summary>
 		internal bool MdiMaximized
 		{
 			get
 			{
-				if (this.abx != null)
-					return abx.WindowState == FormWindowState.Maximized;
+				if (this.mdiChild != null)
+					return mdiChild.WindowState == FormWindowState.Maximized;
 
 				return this.aby;
 			}
@@ -695,7 +695,7 @@ namespace Janus.Windows.UI.CommandBars
 					if (!value)
 					{
 						this.formButtons = null;
-						this.abt = null;
+						this.controlBoxCommand = null;
 					}
 					else
 						Wrappable = InheritableBoolean.True;
@@ -814,7 +814,7 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnLocationChanged(EventArgs e)
         {
             base.OnLocationChanged(e);
-            if (yl && zp != BarsDockStyle.Floating)
+            if (yl && dockStyle != BarsDockStyle.Floating)
                 this.ChangeLocationPriv(Location);
 
             if (zr != null)
@@ -825,8 +825,8 @@ namespace Janus.Windows.UI.CommandBars
         {
             base.OnTextChanged(e);
 
-            if (zn != null)
-                zn.j();
+            if (floatingForm != null)
+                floatingForm.j();
         }
 
         /// <summary>
@@ -856,7 +856,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (GetTitleBar() != null)
             {
-                zn.j();
+                floatingForm.j();
                 return;
             }
 
@@ -888,7 +888,7 @@ namespace Janus.Windows.UI.CommandBars
 
         
 		/// <summary>
-		/// Clears the hot element of formButtons and the active element, and deselects grip and abq. All hot
+		/// Clears the hot element of formButtons and the active element, and deselects grip and chevronItem. All hot
 		/// elements are reset only when the pointer is outside the client area.
 		/// </summary>
 		internal void ClearHotTracking()
@@ -904,8 +904,8 @@ namespace Janus.Windows.UI.CommandBars
 			if (grip != null)
 				grip.Selected = false;
 
-			if (abq != null)
-				abq.Selected = false;
+			if (chevronItem != null)
+				chevronItem.Selected = false;
 		}
 
 		/// <summary>
@@ -955,15 +955,15 @@ namespace Janus.Windows.UI.CommandBars
             // command.
             if(GetSelectedElement() != null)
 			{
-				if(aak.Command != null)
+				if(focusedItem.Command != null)
 				{
-					if (aak.Command.CanActivate())
+					if (focusedItem.Command.CanActivate())
 					{
-						aak.Selected = true;
+						focusedItem.Selected = true;
 					}
 				}
 				else
-					aak.Selected = true;
+					focusedItem.Selected = true;
             }
 
 			if(GetActiveMenu() == null)
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.UI.CommandBars
 			CommandManager.BroadcastCommandClicking(CommandCloseReason.AppClicked);
 
 			// A left click is handled in this order: grip (position saved in abz), then formButtons, then
-			// abq's popup, then the command element under the pointer.
+			// chevronItem's popup, then the command element under the pointer.
 			if(e.Button == MouseButtons.Left)
 			{
 				if(grip != null && grip.Bounds.Contains(e.X, e.Y))
@@ -1053,9 +1053,9 @@ namespace Janus.Windows.UI.CommandBars
 				if (formButtons != null)
 					formButtons.OnMouseDown(e);
 
-				if (abq != null && abq.Bounds.Contains(e.X, e.Y))
+				if (chevronItem != null && chevronItem.Bounds.Contains(e.X, e.Y))
 				{
-					CreateAndShowPopup(abq, PointToScreen(abq.Bounds.Location));
+					CreateAndShowPopup(chevronItem, PointToScreen(chevronItem.Bounds.Location));
 					return;
 				}
 
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (element.Command.CanBePressed())
 					{
-						if (yo != CommandBarType.Menu || !element.Command.IsParent)
+						if (commandBarType != CommandBarType.Menu || !element.Command.IsParent)
 						{
 							if (!element.DropDownRectangle.Contains(e.X, e.Y))
 							{
@@ -1085,7 +1085,7 @@ namespace Janus.Windows.UI.CommandBars
 						// Outside a Menu bar, a split button opens its popup only from its
 						// drop-down part, which is marked Expanded. A click on the button part
 						// returns after the press above.
-						if (yo != CommandBarType.Menu && element.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+						if (commandBarType != CommandBarType.Menu && element.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
 						{
 							if (!element.DropDownRectangle.Contains(e.X, e.Y))
 								return;
@@ -1151,7 +1151,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>
 		/// Acts once, because the timer is stopped first. If a popup is open and the pointer is
 		/// outside it, the menus close and the bar stops being the active command bar. If the
-		/// pointer is also outside the bar, the active element is cleared and abq is deselected.
+		/// pointer is also outside the bar, the active element is cleared and chevronItem is deselected.
 		/// </summary>
 		private void CloseMenuModeTimer(object sender, EventArgs e)
 		{
@@ -1173,8 +1173,8 @@ namespace Janus.Windows.UI.CommandBars
 						if (!ClientRectangle.Contains(clientMouseLoc))
 						{
 							SetActiveElement(null);
-							if (abq != null)
-								abq.Selected = false;
+							if (chevronItem != null)
+								chevronItem.Selected = false;
 						}
 					}
 				}

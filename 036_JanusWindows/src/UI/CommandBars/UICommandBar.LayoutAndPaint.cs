@@ -1,9 +1,9 @@
 /*
  * Lays out, sizes and paints a command bar. DrawMask is the layout entry point. It resets the
  * per-pass state and takes one of several early paths. On the main path it works out the length
- * available from L(), reserves room for the 8-pixel grip and the caption, and calls
+ * available from CurrentRow, reserves room for the 8-pixel grip and the caption, and calls
  * PushCaptionCommands. That pass walks zu and measures each command. Commands that fit go into ye
- * and the rest go into abm. It then grows the bar's thickness, places the caption abq and resizes
+ * and the rest go into abm. It then grows the bar's thickness, places the caption chevronItem and resizes
  * the control, sometimes re-entering DrawMask. OnPaint runs DrawMask first whenever yd is set, so
  * rectangles are current. It then paints the background through office2007Renderer or DrawFormat, then the
  * commands in ye, the grip, the caption and selectedElement, and finally releases its per-paint objects.
@@ -34,7 +34,7 @@ namespace Janus.Windows.UI.CommandBars
         /// width. startCaption is the width kept for the caption. Commands are measured in zu
         /// order. Each one is appended to ye while the running remainder stays non-negative; after
         /// the first overflow every later command goes to abm. The method then sets the thickness,
-        /// positions abq and assigns Size.
+        /// positions chevronItem and assigns Size.
         /// </summary>
         private void PushCaptionCommands(Graphics g, TextFormat painter, UIStateStyles style,
                                          int startOffset, int currentOffset, int barLength,
@@ -61,7 +61,7 @@ namespace Janus.Windows.UI.CommandBars
             int totalWidth = 0;
             if (zu.Count > 0)
             {
-                // Each command's own FormatStyle is merged onto a copy of the bar style. czo is
+                // Each command's own FormatStyle is merged onto a copy of the bar style. DisposeInternal is
                 // called on that merged style after each command and on oldStyle after the loop.
                 UIFormatStyle oldStyle = style.FormatStyle;
                 UIFormatStyle saveStyle = null;
@@ -159,7 +159,7 @@ namespace Janus.Windows.UI.CommandBars
                                 this.abm.a((ControlItem)comData);
                             }
                         }
-                        saveStyle.czo();
+                        saveStyle.DisposeInternal();
                     }
                     else
                     {
@@ -210,22 +210,22 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // The caption element is created once and reused by later passes; cdm links it
                     // back to this bar.
-                    if (this.abq == null)
+                    if (this.chevronItem == null)
                     {
-                        this.abq = new CommandItem(q(), global::a.cxq(""));
-                        this.abq.cdm = this;
+                        this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                        this.chevronItem.cdm = this;
                     }
                     
                     
                     if (this.ye.Count>0)
                     {
                         // With commands placed, the caption may be pushed right toward
-                        // L().f(this), leaving startCaption plus a 2-pixel gap. For example,
+                        // CurrentRow.f(this), leaving startCaption plus a 2-pixel gap. For example,
                         // startOffset 120, startCaption 13 and addOffset 200 give 135 < 200, so
                         // startOffset becomes 185. It is never pulled left.
-                        if (L()!=null)
+                        if (CurrentRow!=null)
                         {
-                            int addOffset = L().f(this);
+                            int addOffset = CurrentRow.f(this);
                         
                             int minOffsetDist = 2;
                             if (startOffset + startCaption + minOffsetDist < addOffset)
@@ -236,28 +236,28 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        // With nothing placed, the caption sits at ak() minus its own width.
-                        startOffset = ak() - startCaption;
+                        // With nothing placed, the caption sits at MinimumLength minus its own width.
+                        startOffset = MinimumLength - startCaption;
                     }
 
                     // When w() holds, the caption rectangle starts at the top with height am()-2;
                     // otherwise it is inset 2 pixels with height am()-4.
                     if (w())
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      startCaption, am() - 2);
                     }
                     else
                     {
-                        this.abq.Bounds = new Rectangle(startOffset, currentOffset + 2,
+                        this.chevronItem.Bounds = new Rectangle(startOffset, currentOffset + 2,
                                                      startCaption, am() - 4);
                     }
                     startOffset += startCaption;
                 }
                 else
                 {
-                    this.abq = null;
+                    this.chevronItem = null;
                 }
 
                 {
@@ -298,41 +298,41 @@ namespace Janus.Windows.UI.CommandBars
                 // TextAlign.Underneath.
                 this.yd = false;
                 VerticallyAlignItemsInRow(am(), ye, A());
-                oldStyle.czo();
+                oldStyle.DisposeInternal();
             }
             else
             {
-                // Empty command list: default thickness 26, and width becomes ak() with only the
+                // Empty command list: default thickness 26, and width becomes MinimumLength with only the
                 // caption placed.
                 this.g(26);
                 if (n())
                 {
-                    if (this.abq == null)
+                    if (this.chevronItem == null)
                     {
-                        this.abq = new CommandItem(q(), global::a.cxq(""));
-                        this.abq.cdm = this;
+                        this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                        this.chevronItem.cdm = this;
                     }
 
-                    startOffset = ak() - startCaption;
+                    startOffset = MinimumLength - startCaption;
                     if (w())
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      startCaption, am() - 2);
                     }
                     else
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset + 2,
                                                      startCaption, am() - 4);
                     }
                 }
                 else
                 {
-                    this.abq = null;
+                    this.chevronItem = null;
                 }
 
-                captionWidth = ak();
+                captionWidth = MinimumLength;
                 this.LengthMax = captionWidth;
                 this.Size = new Size(captionWidth, am());
             }
@@ -440,7 +440,7 @@ namespace Janus.Windows.UI.CommandBars
                                 this.abm.a((ControlItem)comData);
                             }
                         }
-                        saveStyle.czo();
+                        saveStyle.DisposeInternal();
                     }
                     else
                     {
@@ -482,21 +482,21 @@ namespace Janus.Windows.UI.CommandBars
 
                     if (n())
                     {
-                        if (this.abq == null)
+                        if (this.chevronItem == null)
                         {
-                            this.abq = new CommandItem(q(), global::a.cxq(""));
-                            this.abq.cdm = this;
+                            this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                            this.chevronItem.cdm = this;
                         }
                     
                     
                         if (this.ye.Count>0)
                         {
-                            if (L()!=null)
+                            if (CurrentRow!=null)
                             {
-                                int addOffset = L().f(this);
+                                int addOffset = CurrentRow.f(this);
 
                                 int minOffsetDist = 2;
-                                // The caption is moved down toward L().f(this), keeping its own
+                                // The caption is moved down toward CurrentRow.f(this), keeping its own
                                 // height plus 2 pixels clear. For example, currentOffset 150,
                                 // startCaption 13 and addOffset 240 give 165 < 240, so
                                 // currentOffset becomes 225.
@@ -508,20 +508,20 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         else
                         {
-                            currentOffset = ak() - startCaption;
+                            currentOffset = MinimumLength - startCaption;
                         }
 
                         // Caption rectangle spans the thickness: full width am()-2 when w() holds,
                         // otherwise inset 2 pixels with width am()-4.
                         if (w())
                         {
-                            this.abq.Bounds = new Rectangle(startOffset,
+                            this.chevronItem.Bounds = new Rectangle(startOffset,
                                                          currentOffset,
                                                          am() - 2, startCaption);
                         }
                         else
                         {
-                            this.abq.Bounds = new Rectangle(
+                            this.chevronItem.Bounds = new Rectangle(
                                                          startOffset + 2,
                                                          currentOffset,
                                                          am() - 4, startCaption);
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.CommandBars
                     }
                     else
                     {
-                        this.abq = null;
+                        this.chevronItem = null;
                     }
 
                     {
@@ -556,41 +556,41 @@ namespace Janus.Windows.UI.CommandBars
                     // Clears yd and passes the placed commands to b with the thickness and A().
                     this.yd = false;
                     this.b(am(), ye, A());
-                    oldStyle.czo();
+                    oldStyle.DisposeInternal();
                 }
             }
             else
             {
-                // Empty list: default thickness 26 and height ak() with only the caption.
+                // Empty list: default thickness 26 and height MinimumLength with only the caption.
                 this.g(26);
                 if (n())
                 {
-                    if (this.abq == null)
+                    if (this.chevronItem == null)
                     {
-                        this.abq = new CommandItem(q(), global::a.cxq(""));
-                        this.abq.cdm = this;
+                        this.chevronItem = new CommandItem(q(), global::a.cxq(""));
+                        this.chevronItem.cdm = this;
                     }
 
-                    currentOffset = ak() - startCaption;
+                    currentOffset = MinimumLength - startCaption;
                     if (w())
                     {
-                        this.abq.Bounds = new Rectangle(startOffset,
+                        this.chevronItem.Bounds = new Rectangle(startOffset,
                                                      currentOffset,
                                                      am() - 2, startCaption);
                     }
                     else
                     {
-                        this.abq.Bounds = new Rectangle(startOffset + 2,
+                        this.chevronItem.Bounds = new Rectangle(startOffset + 2,
                                                      currentOffset,
                                                      am() - 4, startCaption);
                     }
                 }
                 else
                 {
-                    this.abq = null;
+                    this.chevronItem = null;
                 }
 
-                captionWidth = ak();
+                captionWidth = MinimumLength;
                 this.LengthMax = captionWidth;
                 this.Size = new Size(am(), captionWidth);
             }
@@ -629,8 +629,8 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            // Without a host L(), or when v() holds, layout is delegated to a(g, painter, state).
-            if (L() == null || v())
+            // Without a host CurrentRow, or when v() holds, layout is delegated to a(g, painter, state).
+            if (CurrentRow == null || v())
             {
                 this.a(g, painter, state);
 
@@ -669,26 +669,26 @@ namespace Janus.Windows.UI.CommandBars
             Rectangle das = this.ClientRectangle;
             currentOffset = das.Top;
 
-            // Available length comes from the host width. It comes from L().e(this) when
+            // Available length comes from the host width. It comes from CurrentRow.e(this) when
             // non-visible commands are included, or is pinned to the bar's current right edge when
-            // L().f() is false, so the bar cannot grow.
-            int barLength = L().ayc.Width;
+            // CurrentRow.f() is false, so the bar cannot grow.
+            int barLength = CurrentRow.ayc.Width;
             int captionWidth = 2;
             if (includeNonVisible)
-                barLength = L().e(this);
-            else if (!L().f())
+                barLength = CurrentRow.e(this);
+            else if (!CurrentRow.f())
                 barLength = this.Location.X + this.Width;
 
             // If the bar would extend past the available length, it may be moved instead. For
-            // example, barLength 500, ak() 120 and Left 400 give 520 > 500 and margin 380; when
-            // 380 ≥ L().a(this), e(380) is called and layout stops for this pass.
-            if (this.Left + ak() > barLength)
+            // example, barLength 500, MinimumLength 120 and Left 400 give 520 > 500 and margin 380; when
+            // 380 ≥ CurrentRow.a(this), e(380) is called and layout stops for this pass.
+            if (this.Left + MinimumLength > barLength)
             {
-                int margin = barLength - ak();
-                int maxWidth = L().a(this);
+                int margin = barLength - MinimumLength;
+                int maxWidth = CurrentRow.a(this);
                 if (margin >= maxWidth)
                 {
-                    this.e(barLength - ak());
+                    this.e(barLength - MinimumLength);
                     return;
                 }
             }
@@ -750,15 +750,15 @@ namespace Janus.Windows.UI.CommandBars
                 // The grip height follows the final thickness, which is only known after the pass.
                 this.grip.Bounds.Height = am() - 2;
             }
-            // When L().i() is false, a bar hanging past the host's right edge is moved back by e.
-            // A bar with no overflow whose Left plus al() crosses that edge gets e(Left).
-            if (L() != null && !L().i())
+            // When CurrentRow.i() is false, a bar hanging past the host's right edge is moved back by e.
+            // A bar with no overflow whose Left plus LengthMax crosses that edge gets e(Left).
+            if (CurrentRow != null && !CurrentRow.i())
             {
-                if (this.Left + this.Width > L().ayc.Right)
+                if (this.Left + this.Width > CurrentRow.ayc.Right)
                 {
-                    this.e(L().ayc.Right - this.Width);
+                    this.e(CurrentRow.ayc.Right - this.Width);
                 }
-                else if (!this.abi && this.Left + al() > L().ayc.Right)
+                else if (!this.abi && this.Left + LengthMax > CurrentRow.ayc.Right)
                 {
                     this.e(this.Left);
                 }
@@ -1053,14 +1053,14 @@ namespace Janus.Windows.UI.CommandBars
                     JNSCB.a(g, oldStyle, cr, currentBarFrame);
                     {
                         // The Standard style fills, then re-expands the frame by one pixel along
-                        // the short axis. It draws a RaisedLight3D border only when zn is null,
+                        // the short axis. It draws a RaisedLight3D border only when floatingForm is null,
                         // using the style's rendering back color or BackColor when that is empty.
                         if (isHorizontal)
                             currentBarFrame.Inflate(0, 1);
                         else
                             currentBarFrame.Inflate(1, 0);
 
-                        if (this.zn==null)
+                        if (this.floatingForm==null)
                         {
                             Color color = oldStyle.GetRenderingBackColor();
                             if (color.IsEmpty)
@@ -1071,16 +1071,16 @@ namespace Janus.Windows.UI.CommandBars
                         DrawGrips(g, style);
                     }
                 }
-                else if (this.yo==CommandBarType.ToolBar)
+                else if (this.commandBarType==CommandBarType.ToolBar)
                 {
                     if (w())
                     {
                         if(currentBarFrame.Height>0 && currentBarFrame.Width>0)
                         {
-                            // With zn set and several rows in rows, each row is painted as its own
+                            // With floatingForm set and several rows in rows, each row is painted as its own
                             // band. For example, rows of 26 and 24 pixels fill y 0–26 and 26–50 in
                             // turn.
-                            if (zn!=null && this.rows!=null && this.rows.Count>1)
+                            if (floatingForm!=null && this.rows!=null && this.rows.Count>1)
                             {
                                 Rectangle cr2 = this.ClientRectangle;
                                 foreach (JNSBN bar in this.rows)
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.UI.CommandBars
                                 }
                             }
 
-                            if (this.zn==null)
+                            if (this.floatingForm==null)
                             {
                                 this.DrawGrips(g, style);
                             }
@@ -1167,7 +1167,7 @@ namespace Janus.Windows.UI.CommandBars
                     JNSCB.a(g, oldStyle, cr, currentBarFrame);
                 }
             }
-            oldStyle.czo();
+            oldStyle.DisposeInternal();
         }
 
         #endregion
@@ -1194,13 +1194,13 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Bars without yn paint only the base control. Otherwise the paint order is: optional
+        /// Bars without commandManager paint only the base control. Otherwise the paint order is: optional
         /// relayout, background, formButtons, the commands in ye, grip, caption, selectedElement, then a(g) when aT()
         /// is present, and finally base.OnPaint.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (this.yn == null)
+            if (this.commandManager == null)
             {
                 base.OnPaint(e);
                 return;
@@ -1251,19 +1251,19 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (w())
                 {
-                    if (this.yo == CommandBarType.ToolBar)
+                    if (this.commandBarType == CommandBarType.ToolBar)
                     {
-                        // hasStatusBarAppend mirrors DrawFormat's multi-row banding: zn set and
+                        // hasStatusBarAppend mirrors DrawFormat's multi-row banding: floatingForm set and
                         // more than one row in rows.
                         bool hasStatusBarAppend = false;
-                        if (this.zn!=null && this.rows!=null && this.rows.Count>1)
+                        if (this.floatingForm!=null && this.rows!=null && this.rows.Count>1)
                         {
                             hasStatusBarAppend = true;
                         }
                         this.office2007Renderer.a(e.Graphics, this.ClientRectangle, I(), K()==null, hasStatusBarAppend, 
                             this.rows, D());
 
-                        if (this.zn==null)
+                        if (this.floatingForm==null)
                         {
                             DrawGrips(e.Graphics, null);
                         }
@@ -1296,22 +1296,22 @@ namespace Janus.Windows.UI.CommandBars
 
             Region clipRegion=null, opldSaveRegion=null;
 
-            // When u() holds and zn is null, commands are clipped to the client area inset by one
+            // When u() holds and floatingForm is null, commands are clipped to the client area inset by one
             // pixel and cut off at the caption. For example, with the caption's left at 260, the
             // clip runs from x = 1 to 261.
-            if (u() && this.zn==null)
+            if (u() && this.floatingForm==null)
             {
                 Rectangle cs = this.ClientRectangle;
                 cs.Inflate(-1, -1);
-                if (this.abq != null)
+                if (this.chevronItem != null)
                 {
                     if (isHorizontal)
                     {
-                        cs.Width = this.abq.Bounds.Left;
+                        cs.Width = this.chevronItem.Bounds.Left;
                     }
                     else
                     {
-                        cs.Height = this.abq.Bounds.Top;
+                        cs.Height = this.chevronItem.Bounds.Top;
                     }
                 }
 
@@ -1368,12 +1368,12 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (this.abq != null)
+            if (this.chevronItem != null)
             {
-                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abq.Bounds);
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.chevronItem.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
-                    this.a(e.Graphics, drawStates, this.abq, this.abq.Bounds);
+                    this.a(e.Graphics, drawStates, this.chevronItem, this.chevronItem.Bounds);
                 }
             }
 
@@ -1393,7 +1393,7 @@ namespace Janus.Windows.UI.CommandBars
                                 UIStateStyles states = drawStates.a(this.selectedElement.Command.ac());
                                 UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);
                                 this.a(e.Graphics, this.selectedElement.Bounds, oldStyle);
-                                oldStyle.czo();
+                                oldStyle.DisposeInternal();
                             }
                         }
                     }

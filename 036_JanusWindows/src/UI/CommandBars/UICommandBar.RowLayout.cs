@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.CommandBars
     {
         /// <summary>
         /// Returns dockedRow.d() whenever dockedRow is set and only falls back to the value stored by g(int)
-        /// otherwise; the layout passes use it as the cross extent of abq's rectangle and as the
+        /// otherwise; the layout passes use it as the cross extent of chevronItem's rectangle and as the
         /// width of grip's rectangle.
         /// </summary>
         internal int am()
@@ -78,28 +78,28 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Builds a fresh parent command in abt on every call, so each layout pass that shows the
+        /// Builds a fresh parent command in controlBoxCommand on every call, so each layout pass that shows the
         /// control box replaces the previous one. Its children are Restore, Move, Size, Minimize,
         /// Maximize, a separator and Close (Ctrl+F4). Only Restore, Minimize and Close get a Click
         /// handler. Move, Size and Maximize are created disabled and have none.
         /// </summary>
         private UICommand CreateControlBoxCommand()
         {
-            if (abt != null && abt.Icon != null)
-                abt.Icon.Dispose();
-            abt = new UICommand();
+            if (controlBoxCommand != null && controlBoxCommand.Icon != null)
+                controlBoxCommand.Icon.Dispose();
+            controlBoxCommand = new UICommand();
 
             // Use the icon of the active MDI child, or the form's own icon otherwise.
             if (CommandManager.z().ActiveMdiChild != null)
-                abt.Icon = new Icon(CommandManager.z().ActiveMdiChild.Icon, 16, 16);
+                controlBoxCommand.Icon = new Icon(CommandManager.z().ActiveMdiChild.Icon, 16, 16);
             else
-                abt.Icon = new Icon(CommandManager.z().Icon, 16, 16);
-            abt.CommandStyle = Janus.Windows.UI.CommandBars.CommandStyle.Image;
+                controlBoxCommand.Icon = new Icon(CommandManager.z().Icon, 16, 16);
+            controlBoxCommand.CommandStyle = Janus.Windows.UI.CommandBars.CommandStyle.Image;
 
             Janus.Windows.UI.CommandBars.UICommand command;
 
             // Restore Command.
-            string restoreText = yn.BuiltInTexts[CommandsBuiltInText.Restore];
+            string restoreText = commandManager.BuiltInTexts[CommandsBuiltInText.Restore];
             // The first constructor argument strings "Restore", "Minimize" and "Close" are the
             // same strings ControlBoxCommand_Click switches on, so they must be changed together.
             Janus.Windows.UI.CommandBars.UICommand template = new Janus.Windows.UI.CommandBars.UICommand("Restore", restoreText);
@@ -108,51 +108,51 @@ namespace Janus.Windows.UI.CommandBars
             // or Enabled on one template never carry over to the next child.
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
-            abt.Commands.Add(command);
+            controlBoxCommand.Commands.Add(command);
 
             // Move Command.
-            string moveText = yn.BuiltInTexts[CommandsBuiltInText.Move];
+            string moveText = commandManager.BuiltInTexts[CommandsBuiltInText.Move];
             template = new Janus.Windows.UI.CommandBars.UICommand("&Move", moveText);
             // Disabled and given no Click handler, so choosing Move can never reach
             // ControlBoxCommand_Click.
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand moveCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
-            abt.Commands.Add(moveCommand);
+            controlBoxCommand.Commands.Add(moveCommand);
 
             // Size Command.
-            string sizeText = yn.BuiltInTexts[CommandsBuiltInText.Size];
+            string sizeText = commandManager.BuiltInTexts[CommandsBuiltInText.Size];
             template = new Janus.Windows.UI.CommandBars.UICommand("&Size", sizeText);
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand sizeCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
-            abt.Commands.Add(sizeCommand);
+            controlBoxCommand.Commands.Add(sizeCommand);
 
             // Minimize Command.
-            string minimizeText = yn.BuiltInTexts[CommandsBuiltInText.Minimize];
+            string minimizeText = commandManager.BuiltInTexts[CommandsBuiltInText.Minimize];
             template = new Janus.Windows.UI.CommandBars.UICommand("Minimize", minimizeText);
             template.Image = JNSCB.a(BuiltInPictures.y());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
-            abt.Commands.Add(command);
+            controlBoxCommand.Commands.Add(command);
 
             // Maximize Command.
-            string maximizeText = yn.BuiltInTexts[CommandsBuiltInText.Maximize];
+            string maximizeText = commandManager.BuiltInTexts[CommandsBuiltInText.Maximize];
             template = new Janus.Windows.UI.CommandBars.UICommand("Ma&ximize", maximizeText);
             template.Enabled = InheritableBoolean.False;
             Janus.Windows.UI.CommandBars.UICommand maximizeCommand = new Janus.Windows.UI.CommandBars.UICommand(template);
-            abt.Commands.Add(maximizeCommand);
+            controlBoxCommand.Commands.Add(maximizeCommand);
 
             // Separator.
-            abt.Commands.Add(new Janus.Windows.UI.CommandBars.UICommand("Separator", "", Janus.Windows.UI.CommandBars.CommandType.Separator));
+            controlBoxCommand.Commands.Add(new Janus.Windows.UI.CommandBars.UICommand("Separator", "", Janus.Windows.UI.CommandBars.CommandType.Separator));
 
             // Close command.
-            string closeText = yn.BuiltInTexts[CommandsBuiltInText.Close];
+            string closeText = commandManager.BuiltInTexts[CommandsBuiltInText.Close];
             template = new Janus.Windows.UI.CommandBars.UICommand("Close", closeText, -1, Shortcut.CtrlF4);
             template.Image = JNSCB.a(BuiltInPictures.i());
             command = new Janus.Windows.UI.CommandBars.UICommand(template);
             command.Click += new CommandEventHandler(ControlBoxCommand_Click);
-            abt.Commands.Add(command);
+            controlBoxCommand.Commands.Add(command);
 
-            return abt;
+            return controlBoxCommand;
         }
 
         /// <summary>
@@ -184,9 +184,9 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Lays out a docked or floating bar in one pass. It clears ye and reserves the grip strip
-        /// and the abq size, adds the control box when it applies, and measures visible commands
+        /// and the chevronItem size, adds the control box when it applies, and measures visible commands
         /// into groups. It then derives a row length and row count, arranges the rows, sets the bar
-        /// size and finally places grip, abq and formButtons. When zn and dockedRow are both null it returns right
+        /// size and finally places grip, chevronItem and formButtons. When floatingForm and dockedRow are both null it returns right
         /// after clearing ye, leaving the bar's size untouched.
         /// </summary>
         private void a(Graphics graphics, TextFormat painter, UIStateStyles styles)
@@ -196,7 +196,7 @@ namespace Janus.Windows.UI.CommandBars
             ye.Clear();
             System.Collections.ArrayList groups = new ArrayList();
 
-            abq = null;
+            chevronItem = null;
             // aax collects the largest single item length along the layout direction; it later
             // becomes the minimum row length, so one item never needs more than one row.
             aax = 0;
@@ -209,10 +209,10 @@ namespace Janus.Windows.UI.CommandBars
             int top = this.ClientRectangle.Top;
             bool horizontal = true;
 
-            // With zn null, I() picks horizontal layout with a 1-pixel left offset, or vertical
-            // layout with a 1-pixel top offset; with zn set the layout stays horizontal with no
+            // With floatingForm null, I() picks horizontal layout with a 1-pixel left offset, or vertical
+            // layout with a 1-pixel top offset; with floatingForm set the layout stays horizontal with no
             // offset.
-            if (zn == null)
+            if (floatingForm == null)
             {
                 if (dockedRow == null)
                     return;
@@ -230,8 +230,8 @@ namespace Janus.Windows.UI.CommandBars
 
             // grip is created once and reused across passes. It gets an 8-pixel strip at the start
             // edge, spanning the client extent minus 2, and the start position moves past it. When
-            // r() is false or zn is set, grip is dropped.
-            if (this.r() && zn == null)
+            // r() is false or floatingForm is set, grip is dropped.
+            if (this.r() && floatingForm == null)
             {
                 if (grip == null)
                 {
@@ -254,7 +254,7 @@ namespace Janus.Windows.UI.CommandBars
                 grip = null;
             }
 
-            if (this.n() && zn == null)
+            if (this.n() && floatingForm == null)
             {
                 // The chevron length is 17 when t() is true and w() is false; otherwise it is 13,
                 // or half the image width plus 5 when an image list exists. For example, 16-pixel
@@ -273,22 +273,22 @@ namespace Janus.Windows.UI.CommandBars
                     }
                 }
 
-                if (abq == null)
+                if (chevronItem == null)
                 {
-                    abq = new CommandItem(q(), "");
-                    abq.cdm = this;
+                    chevronItem = new CommandItem(q(), "");
+                    chevronItem.cdm = this;
                 }
             }
             else
             {
-                abq = null;
+                chevronItem = null;
             }
 
             UIFormatStyle formatStyle = styles.FormatStyle;
 
-            // The control box is added only when aK() is true and abx.ControlBox is set. It adds
+            // The control box is added only when aK() is true and mdiChild.ControlBox is set. It adds
             // 51 to totalLength and gets an formButtons element with 20 as its fixed cross size.
-            if (aK() && abx != null && abx.ControlBox)
+            if (aK() && mdiChild != null && mdiChild.ControlBox)
             {
                 totalLength += 51;
                 if (formButtons == null)
@@ -423,13 +423,13 @@ namespace Janus.Windows.UI.CommandBars
                         item.IsParent = command.IsParent;
                         group.a().Add(item);
                         ye.a((ControlItem)item);
-                        commandStyle.czo();
+                        commandStyle.DisposeInternal();
                     }
 
                     else if (command.Y())
                         DisplayCommand(command);
 
-                    formatStyle.czo();
+                    formatStyle.DisposeInternal();
                 }
 
                 // Trailing items whose command has ag() true are removed from the last group,
@@ -464,9 +464,9 @@ namespace Janus.Windows.UI.CommandBars
             }
             else
             {
-                // With no commands at all, the content length comes from ak() instead of from
+                // With no commands at all, the content length comes from MinimumLength instead of from
                 // measured items.
-                totalLength = ak();
+                totalLength = MinimumLength;
             }
 
             if (formButtons != null)
@@ -486,10 +486,10 @@ namespace Janus.Windows.UI.CommandBars
                 totalLength = 63;
 
             int rowLength = 0;
-            // A floating bar wraps at FloatingSize.Width. A docked bar uses the L().ayc extent
+            // A floating bar wraps at FloatingSize.Width. A docked bar uses the CurrentRow.ayc extent
             // minus 9 when grip exists or 1 otherwise, minus the chevron length plus 1. For
             // example, 400 with grip and a 13-pixel chevron gives 400-9-14 = 377.
-            if (zn != null)
+            if (floatingForm != null)
             {
                 rowLength = this.FloatingSize.Width;
             }
@@ -497,11 +497,11 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (horizontal)
                 {
-                    rowLength = L().ayc.Width;
+                    rowLength = CurrentRow.ayc.Width;
                 }
                 else
                 {
-                    rowLength = L().ayc.Height;
+                    rowLength = CurrentRow.ayc.Height;
                 }
 
                 if (grip != null)
@@ -547,18 +547,18 @@ namespace Janus.Windows.UI.CommandBars
                 barSize = this.ArrangeRows(groups, rowCount, totalLength, rowLength, horizontal);
             }
 
-            if (zn != null)
+            if (floatingForm != null)
             {
-                // Only a floating bar stores its size in zl and its row count in abg; aq() returns
+                // Only a floating bar stores its size in floatingSize and its row count in abg; aq() returns
                 // that count.
-                zl = barSize;
+                floatingSize = barSize;
                 abg = rowCount;
             }
 
             // A docked bar that takes its whole row keeps the length its row gives it.
-            if (zn == null && u())
+            if (floatingForm == null && u())
             {
-                int rowFit = L().GetFittingLength(this);
+                int rowFit = CurrentRow.GetFittingLength(this);
                 if (horizontal)
                     barSize.Width = Math.Max(barSize.Width, rowFit);
                 else
@@ -589,31 +589,31 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            if (abq != null)
+            if (chevronItem != null)
             {
-                // abq sits at the far end of the bar. With w() it is flush and am()-2 thick;
+                // chevronItem sits at the far end of the bar. With w() it is flush and am()-2 thick;
                 // otherwise it is inset by 2 and am()-4 thick. For example, a client right of 400
                 // with a 13-pixel chevron gives x = 385 when not w().
                 if (horizontal)
                 {
                     if (w())
                     {
-                        abq.Bounds = new Rectangle(ClientRectangle.Right - chevronSize, top, chevronSize, am() - 2);
+                        chevronItem.Bounds = new Rectangle(ClientRectangle.Right - chevronSize, top, chevronSize, am() - 2);
                     }
                     else
                     {
-                        abq.Bounds = new Rectangle(ClientRectangle.Right - chevronSize - 2, top + 2, chevronSize, am() - 4);
+                        chevronItem.Bounds = new Rectangle(ClientRectangle.Right - chevronSize - 2, top + 2, chevronSize, am() - 4);
                     }
                 }
                 else
                 {
                     if (w())
                     {
-                        abq.Bounds = new Rectangle(left, ClientRectangle.Bottom - chevronSize, am() - 2, chevronSize);
+                        chevronItem.Bounds = new Rectangle(left, ClientRectangle.Bottom - chevronSize, am() - 2, chevronSize);
                     }
                     else
                     {
-                        abq.Bounds = new Rectangle(left + 2, ClientRectangle.Bottom - chevronSize - 2, am() - 4, chevronSize);
+                        chevronItem.Bounds = new Rectangle(left + 2, ClientRectangle.Bottom - chevronSize - 2, am() - 4, chevronSize);
                     }
                 }
             }
@@ -623,7 +623,7 @@ namespace Janus.Windows.UI.CommandBars
                 // The control box is placed within the client rectangle minus the chevron area,
                 // with an offset argument of 0xB when grip exists and 2 otherwise.
                 Rectangle controlBoxBounds = this.ClientRectangle;
-                if (abq != null)
+                if (chevronItem != null)
                 {
                     if (horizontal)
                     {
@@ -688,7 +688,7 @@ namespace Janus.Windows.UI.CommandBars
         private bool TryPlaceSeparatorRow(JNSBN row, ref JNSBN group, int rowIndex, ref int remainingLength)
         {
             // Never applies to menu bars or to a floating bar for which w() is true.
-            if (this.CommandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu || (this.w() && this.zn != null))
+            if (this.CommandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu || (this.w() && this.floatingForm != null))
                 return false;
             // Only when the row is still empty and the group begins with an item whose command has
             // ag() true. That item is taken out of the group and put alone in a new row marked bgr
@@ -781,20 +781,20 @@ namespace Janus.Windows.UI.CommandBars
         [DefaultValue(InheritableBoolean.Default)]
         public InheritableBoolean AllowMerge
         {
-            get { return abe; }
-            set { abe = value; }
+            get { return allowMerge; }
+            set { allowMerge = value; }
         }
 
         /// <summary>
-        /// An explicit True or False on the bar wins; Default defers to yn.AllowMerge.
+        /// An explicit True or False on the bar wins; Default defers to commandManager.AllowMerge.
         /// </summary>
         internal bool ao()
         {
-            if (abe == InheritableBoolean.False)
+            if (allowMerge == InheritableBoolean.False)
                 return false;
-            if (abe == InheritableBoolean.True)
+            if (allowMerge == InheritableBoolean.True)
                 return true;
-            return yn.AllowMerge;
+            return commandManager.AllowMerge;
         }
 
         internal bool ap()
@@ -867,7 +867,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // Everything is forced into the row only on the last row of a floating
                         // bar; docked bars keep testing fit and spill onto added rows instead.
-                        int movedLength = this.MoveCommandsToRow(currentRow, ref group, rowSpace, totalSpace, ref remainingLength, rowIndex == rowCount && zn != null, horizontal);
+                        int movedLength = this.MoveCommandsToRow(currentRow, ref group, rowSpace, totalSpace, ref remainingLength, rowIndex == rowCount && floatingForm != null, horizontal);
                         if (group.a().Count > 0)
                         {
                             rowIndex++;
@@ -921,7 +921,7 @@ namespace Janus.Windows.UI.CommandBars
                     else
                     {
                         rowSize = this.ArrangeHorizontalRow(row, height);
-                        if (this.zn == null)
+                        if (this.floatingForm == null)
                         {
                             // Docked horizontal rows get 4 extra pixels of height; floating rows
                             // keep their measured height.
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.UI.CommandBars
                 item.Bounds = bounds;
                 // TextBoxRectangle is shifted only for items whose a() is true on non-menu bars, and only when
                 // the item has no command or its command is a split button.
-                if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+                if (item.a() && commandBarType != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
                     if (item.Command == null || item.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
@@ -1063,7 +1063,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 System.Drawing.Rectangle bounds = new Rectangle(left, top + item.Bounds.Y, item.Bounds.Width, item.Bounds.Height);
                 item.Bounds = bounds;
-                if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
+                if (item.a() && commandBarType != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
                     if (item.Command == null || item.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.UI.CommandBars
                 // the focused control is handed to the manager.
                 if (CommandManager.H() != this)
                 {
-                    yn.BroadcastCommandClicking(Janus.Windows.UI.CommandBars.CommandCloseReason.AppClicked);
+                    commandManager.BroadcastCommandClicking(Janus.Windows.UI.CommandBars.CommandCloseReason.AppClicked);
                 }
 
                 CommandManager.d(sender as Control);
@@ -1221,10 +1221,10 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Lays out within a bottom limit taken from L().e(this) when limitToRebar is set, from the
-        /// bar's own bottom when L().f() is false, and from the L().ayc height otherwise. When the
-        /// bar would extend past that limit by ak(), it is first moved up instead. For example,
-        /// bottom 300, Top 250 and ak() 80 give a new top of 220; if that is not above L().b(this),
+        /// Lays out within a bottom limit taken from CurrentRow.e(this) when limitToRebar is set, from the
+        /// bar's own bottom when CurrentRow.f() is false, and from the CurrentRow.ayc height otherwise. When the
+        /// bar would extend past that limit by MinimumLength, it is first moved up instead. For example,
+        /// bottom 300, Top 250 and MinimumLength 80 give a new top of 220; if that is not above CurrentRow.b(this),
         /// d(220) is called and no layout happens.
         /// </summary>
         internal void a(Graphics graphics, TextFormat painter, UIStateStyles styles, bool limitToRebar)
@@ -1238,26 +1238,26 @@ namespace Janus.Windows.UI.CommandBars
             top = clientBounds.Top + 1;
             Rectangle clientArea = this.ClientRectangle;
             left = clientArea.Left;
-            bottom = L().ayc.Height;
+            bottom = CurrentRow.ayc.Height;
 
             extraLength = 2;
 
             if (limitToRebar)
             {
-                bottom = L().e(this);
+                bottom = CurrentRow.e(this);
             }
-            else if (!L().f())
+            else if (!CurrentRow.f())
             {
                 bottom = Location.Y + Height;
             }
 
-            if (Top + ak() > bottom)
+            if (Top + MinimumLength > bottom)
             {
-                newTop = bottom - ak();
-                minTop = L().b(this);
+                newTop = bottom - MinimumLength;
+                minTop = CurrentRow.b(this);
                 if (newTop >= minTop)
                 {
-                    d(bottom - ak());
+                    d(bottom - MinimumLength);
                     return;
                 }
             }
@@ -1319,16 +1319,16 @@ namespace Janus.Windows.UI.CommandBars
                 grip.Bounds.Width = am() - 2;
             }
 
-            // When L() exists and L().i() is false, a bar that ends below L().ayc.Bottom is moved
-            // up to end there. Otherwise, when abi is false and Top plus al() overflows, d(Top) is
+            // When CurrentRow exists and CurrentRow.i() is false, a bar that ends below CurrentRow.ayc.Bottom is moved
+            // up to end there. Otherwise, when abi is false and Top plus LengthMax overflows, d(Top) is
             // called.
-            if (L() != null && !L().i())
+            if (CurrentRow != null && !CurrentRow.i())
             {
-                if (Top + Height > L().ayc.Bottom)
+                if (Top + Height > CurrentRow.ayc.Bottom)
                 {
-                    d(L().ayc.Bottom - Height);
+                    d(CurrentRow.ayc.Bottom - Height);
                 }
-                else if (!abi && Top + al() > L().ayc.Bottom)
+                else if (!abi && Top + LengthMax > CurrentRow.ayc.Bottom)
                 {
                     d(Top);
                 }
