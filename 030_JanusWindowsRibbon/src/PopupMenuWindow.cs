@@ -305,7 +305,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 if (Ribbon != null)
-                    return Ribbon.bjw;
+                    return Ribbon.imageList1;
                 return null;
             }
         }
@@ -1903,7 +1903,7 @@ namespace Janus.Windows.Ribbon
                                                 Ribbon rg = Ribbon;
                                                 if (CloseMenu(CommandCloseReason.Keyboard))
                                                 {
-                                                    if (rg != null && rg.m() && rg.bfp != null)
+                                                    if (rg != null && rg.m() && rg.keyTipLevel != null)
                                                         rg.KeyTipsBack();
 
                                                     redirectToMenu = false;
@@ -2012,7 +2012,7 @@ namespace Janus.Windows.Ribbon
             IList<KeyTipItem> keyTips = new List<KeyTipItem>();
             if (Ribbon != null)
             {
-                Ribbon.bfp = DropDownItem as ICommandContainer;
+                Ribbon.keyTipLevel = DropDownItem as ICommandContainer;
                 foreach (LayoutItem wi in this.flat)
                 {
                     if (!(wi.Command is Gallery) && wi.Command is IKeyTipProvider)
@@ -3632,7 +3632,7 @@ namespace Janus.Windows.Ribbon
             {
                 RibbonContextMenu menu1 = new RibbonContextMenu();
                 if (this.Ribbon != null)
-                    menu1.ImageList = this.Ribbon.bjw;
+                    menu1.ImageList = this.Ribbon.imageList1;
                 ButtonCommand deleteItem = new ButtonCommand("$MoveTopItem", "クイック アクセス ツールバーから削除する");
                 deleteItem.ImageIndex = 8;
                 ButtonCommand moveUp = new ButtonCommand("$MoveUpItem", "コマンドを一つ移動");

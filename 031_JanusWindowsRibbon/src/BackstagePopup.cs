@@ -556,7 +556,7 @@ namespace Janus.Windows.Ribbon
 			{
 				// The key tips shown are the backstage menu's level (Ribbon.KeyTipsBack goes from it
 				// back to the top level tips).
-				ribbon.bfp = OwnerMenu;
+				ribbon.keyTipLevel = OwnerMenu;
 				foreach (LayoutItem item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.Command is IKeyTipProvider)

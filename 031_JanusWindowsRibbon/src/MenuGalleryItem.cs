@@ -121,7 +121,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.Ribbon != null)
                 {
-                    return this.Ribbon.bjw;
+                    return this.Ribbon.imageList1;
                 }
                 return null;
             }

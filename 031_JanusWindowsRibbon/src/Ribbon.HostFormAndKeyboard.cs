@@ -5,8 +5,8 @@
  * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
  * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
  * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
- * to ProcessKeyTipChar and key combinations to ProcessShortcut. These methods share state in bfm
- * (typed key tip text), bfp (the level KeyTipsBack returns from) and bfc (the command whose tip is
+ * to ProcessKeyTipChar and key combinations to ProcessShortcut. These methods share state in typedKeyTip
+ * (typed key tip text), keyTipLevel (the level KeyTipsBack returns from) and keyTipCommand (the command whose tip is
  * shown).
  */
 using System;
@@ -74,27 +74,27 @@ namespace Janus.Windows.Ribbon
         // the second one on that element, so a double click minimizes the ribbon.
         internal RibbonTabItem bhg;
         internal bool bhh;
-        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
+        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, mergedChildRibbon the ribbon
         // merged into this one.
         internal Ribbon fakeParentRibbon;
-        internal Ribbon bfu;
+        internal Ribbon mergedChildRibbon;
         internal RibbonTitleBar titleBar;
         internal RibbonTab selectedTab;
         internal JanusSuperTip superTip;
         internal bool bfn;
         internal BuiltInTextList builtInTexts;
-        internal bool bgr;
-        internal bool bhb;
+        internal bool isCompositionEnabled;
+        internal bool changingVisibleForFormSize;
         // Set while the designer's add-command menu is open.
         internal bool bgz;
         // Set while a quick access item handles a mouse release.
         internal bool mouseUpIn;
-        internal bool bhc;
+        internal bool requestedVisible;
         internal bool bhn;
         internal bool bho;
         internal bool bhq;
         internal BufferedGraphics bufferedGraphics;
-        internal int bhr;
+        internal int superTipDelay;
         internal BackstageMenu backstageMenu;
         internal ButtonCommand helpButton;
         internal bool bii;
@@ -118,12 +118,12 @@ namespace Janus.Windows.Ribbon
         internal bool bgt;
         internal Size bgu;
         internal Size bhd;
-        internal Color bhe;
-        internal Color bhf;
+        internal Color ribbonForeColor;
+        internal Color foreColorWhenTextIsHidden;
         internal bool bhi;
-        internal string bhj;
-        internal string bhk;
-        internal Font bhl;
+        internal string pinUrl;
+        internal string helpUrl;
+        internal Font overlayFont;
         internal int bhs;
         internal bool bht;
         internal ControlBoxDoubleClickAction controlBoxDoubleClickAction;
@@ -154,15 +154,15 @@ namespace Janus.Windows.Ribbon
         private PopupMenuWindow childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
-        private System.ComponentModel.IContainer bju;
-        internal ImageList bjw;
-        internal string bfm;
-        internal ICommandContainer bfp;
-        internal CommandBase bfc;
+        private System.ComponentModel.IContainer components;
+        internal ImageList imageList1;
+        internal string typedKeyTip;
+        internal ICommandContainer keyTipLevel;
+        internal CommandBase keyTipCommand;
         internal CommandBase bfo;
         internal int bfr;
         internal bool bhv;
-        internal IList<KeyTipItem> bfi;
+        internal IList<KeyTipItem> shownKeyTips;
         internal Form bgc;
         internal ControlBoxButtonItem controlBoxButton;
         internal QuickAccessToolbar quickAccessBar;
@@ -174,12 +174,12 @@ namespace Janus.Windows.Ribbon
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
-        // True when the desktop composes windows (DWM, glass frames): bgr, queried when the ribbon
+        // True when the desktop composes windows (DWM, glass frames): isCompositionEnabled, queried when the ribbon
         // is built and again when the system colours (and so the theme or frame) change.
         internal bool IsCompositionEnabled
         {
-            get { return bgr; }
-            set { bgr = value; }
+            get { return isCompositionEnabled; }
+            set { isCompositionEnabled = value; }
         }
 
         // True while a designer hosts the ribbon.
@@ -262,40 +262,40 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Every other method here relies on the fields set in this method. ShowSuperTip reads superTip
-        /// and bhr, the MoveFocus* methods read tabStrip, tabContent and bfm, and ProcessShortcut walks the
+        /// and superTipDelay, the MoveFocus* methods read tabStrip, tabContent and typedKeyTip, and ProcessShortcut walks the
         /// collections built here. helpButton is handed to this ribbon before the tab collections exist,
         /// and its image, visibility and hs flag are set only after aI() has run.
         /// </summary>
         private void InitializeMembers()
         {
             // The Win32NativeMethods.DwmIsCompositionEnabled query runs only when the OS major version is 6 or higher. On older
-            // systems bgr is forced to false. In design mode bgr is false whatever the query
+            // systems isCompositionEnabled is forced to false. In design mode isCompositionEnabled is false whatever the query
             // reports.
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 bool enabled = false;
                 Win32NativeMethods.DwmIsCompositionEnabled(ref enabled);
-                bgr = enabled && !DesignMode;
+                isCompositionEnabled = enabled && !DesignMode;
             }
             else
             {
-                bgr = false;
+                isCompositionEnabled = false;
             }
             bib = true;
             superTip = new JanusSuperTip();
             // Only the delay before a tip appears is fixed here; how long it stays is set per tip
-            // in ShowSuperTip from bhr.
+            // in ShowSuperTip from superTipDelay.
             superTip.InitialDelay = 900;
             superTip.Font = Font;
             superTip.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
-            bhk = global::a.bpk("");
-            bhj = global::a.bpk("");
+            helpUrl = global::a.bpk("");
+            pinUrl = global::a.bpk("");
             bhd = Size.Empty;
-            bhc = true;
+            requestedVisible = true;
             builtInTexts = new BuiltInTextList(this);
-            // ShowSuperTip passes bhr to superTip as AutoPopDelay. A value of zero or less makes it
+            // ShowSuperTip passes superTipDelay to superTip as AutoPopDelay. A value of zero or less makes it
             // switch to ShowAlways instead.
-            bhr = 9000;
+            superTipDelay = 9000;
             quickAccessCommands = new CommandCollection(this, true);
             controlBoxCommands = new CommandCollection(this, true);
             quickAccessCustomizeList = new CommandCollection(this, true);
@@ -675,9 +675,9 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Sets Visible from the form size. With MinimumFormSize 500x0, a form 500 wide hides the
-        /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to bhc. A
+        /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to requestedVisible. A
         /// zero width or height turns off the check for that axis. Minimized or hidden forms leave
-        /// Visible untouched. bhb is set true while Visible is changed here.
+        /// Visible untouched. changingVisibleForFormSize is set true while Visible is changed here.
         /// </summary>
         private void UpdateVisibilityForFormSize()
         {
@@ -685,23 +685,23 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            bhb = true;
+            changingVisibleForFormSize = true;
             if (GetHookForm() != null && GetHookForm().Visible && GetHookForm().WindowState != FormWindowState.Minimized)
             {
                 if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHookForm().Width)
                 {
                     Visible = false;
-                    bhb = false;
+                    changingVisibleForFormSize = false;
                     return;
                 }
                 if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHookForm().Height)
                 {
                     Visible = false;
-                    bhb = false;
+                    changingVisibleForFormSize = false;
                     return;
                 }
-                // Restores bhc rather than true, so the result follows whatever bhc holds.
-                Visible = bhc;
+                // Restores requestedVisible rather than true, so the result follows whatever requestedVisible holds.
+                Visible = requestedVisible;
                 // For an MDI child form, UpdateHeight() runs again when IsMerged() is true and the ribbon already
                 // has a height.
                 if (GetHookForm().IsMdiChild && IsMerged() && Height > 0)
@@ -709,7 +709,7 @@ namespace Janus.Windows.Ribbon
                     UpdateHeight();
                 }
             }
-            bhb = false;
+            changingVisibleForFormSize = false;
         }
 
         /// <summary>
@@ -767,8 +767,8 @@ namespace Janus.Windows.Ribbon
         [Description("The time in milliseconds a supertip stays up; zero or less keeps it up.")]
         public int SuperTipDelay
         {
-            get { return bhr; }
-            set { bhr = value; }
+            get { return superTipDelay; }
+            set { superTipDelay = value; }
         }
 
         /// <summary>
@@ -1217,16 +1217,16 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Each MoveFocus* method starts the same way: ar(), then bfp and bfm are cleared. This
-        /// drops a partly typed key tip sequence, and a later KeyTipsBack with bfp null ends in
+        /// Each MoveFocus* method starts the same way: ar(), then keyTipLevel and typedKeyTip are cleared. This
+        /// drops a partly typed key tip sequence, and a later KeyTipsBack with keyTipLevel null ends in
         /// a(false). Down is then given to quickAccessBar when it owns the focused element l(), otherwise to
         /// the open backstage, otherwise to tabContent.c.
         /// </summary>
         private void MoveFocusDown()
         {
             ar();
-            bfp = null;
-            bfm = global::a.bpk("");
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
             if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
                 ((ILayoutNavigator)quickAccessBar).MoveDown(l());
@@ -1249,8 +1249,8 @@ namespace Janus.Windows.Ribbon
         private void MoveFocusUp()
         {
             ar();
-            bfp = null;
-            bfm = global::a.bpk("");
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
             if (quickAccessBar != null && quickAccessBar.Contains(l()))
             {
                 ((ILayoutNavigator)quickAccessBar).MoveUp(l());
@@ -1288,8 +1288,8 @@ namespace Janus.Windows.Ribbon
         private void MoveFocusLeft()
         {
             ar();
-            bfp = null;
-            bfm = global::a.bpk("");
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
             if (controlBoxButton != null && l() == controlBoxButton)
             {
                 tabStrip.SelectLastTab();
@@ -1322,8 +1322,8 @@ namespace Janus.Windows.Ribbon
         private void MoveFocusRight()
         {
             ar();
-            bfp = null;
-            bfm = global::a.bpk("");
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
             if (controlBoxButton != null && l() == controlBoxButton)
             {
                 tabStrip.SelectFirstTab();
@@ -1357,8 +1357,8 @@ namespace Janus.Windows.Ribbon
         private void MoveFocusNext()
         {
             ar();
-            bfp = null;
-            bfm = global::a.bpk("");
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
             if (controlBoxButton != null && l() == controlBoxButton)
             {
                 if (quickAccessBar != null)
@@ -1413,8 +1413,8 @@ namespace Janus.Windows.Ribbon
         private void MoveFocusPrevious()
         {
             ar();
-            bfp = null;
-            bfm = global::a.bpk("");
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
             if (controlBoxButton != null && l() == controlBoxButton)
             {
                 tabContent.c();
@@ -1960,13 +1960,13 @@ namespace Janus.Windows.Ribbon
                 HideSuperTip();
                 return;
             }
-            // bfc holds the command whose tip is up, so calling again for the same command does
-            // not restart the tip. HideSuperTip clears bfc so that the next call shows a tip
+            // keyTipCommand holds the command whose tip is up, so calling again for the same command does
+            // not restart the tip. HideSuperTip clears keyTipCommand so that the next call shows a tip
             // again.
-            if (command != bfc)
+            if (command != keyTipCommand)
             {
                 HideSuperTip();
-                bfc = command;
+                keyTipCommand = command;
                 string shortcutText = global::a.bpk("");
                 // When ShowShortcutInToolTips is on and the button has a Shortcut, the RibbonUtilities.a
                 // text for that Shortcut is added to the header text between two further strings.
@@ -1977,16 +1977,16 @@ namespace Janus.Windows.Ribbon
                 // The header change is made on the object Clone() returns, not on settings itself.
                 SuperTipSettings tipSettings = settings.Clone();
                 tipSettings.HeaderText = string.Concat(tipSettings.HeaderText, shortcutText);
-                // bhr, 9000 from InitializeMembers, is the auto-pop delay. Zero or less keeps the
+                // superTipDelay, 9000 from InitializeMembers, is the auto-pop delay. Zero or less keeps the
                 // tip up through ShowAlways.
-                if (bhr <= 0)
+                if (superTipDelay <= 0)
                 {
                     superTip.ShowAlways = true;
                 }
                 else
                 {
                     superTip.ShowAlways = false;
-                    superTip.AutoPopDelay = bhr;
+                    superTip.AutoPopDelay = superTipDelay;
                 }
                 superTip.BodyWidth = SuperTipWidth;
                 superTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
@@ -2020,7 +2020,7 @@ namespace Janus.Windows.Ribbon
                 {
                     location = PointToScreen(location);
                 }
-                superTip.Show(tipSettings, this, location, bhr);
+                superTip.Show(tipSettings, this, location, superTipDelay);
             }
         }
 
@@ -2030,9 +2030,9 @@ namespace Janus.Windows.Ribbon
             {
                 superTip.HideActiveToolTip();
             }
-            // Clearing bfc makes the next ShowSuperTip treat any command as new, even the one just
+            // Clearing keyTipCommand makes the next ShowSuperTip treat any command as new, even the one just
             // hidden.
-            bfc = null;
+            keyTipCommand = null;
         }
         #endregion
 
@@ -2108,23 +2108,23 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// bfm collects the typed characters and is compared, ignoring case, with each key tip text
-        /// in bfi. An exact match empties bfm and returns true. Otherwise the tips that start with
-        /// bfm are passed to a(matches); when none do, the last character is removed again. With
+        /// typedKeyTip collects the typed characters and is compared, ignoring case, with each key tip text
+        /// in shownKeyTips. An exact match empties typedKeyTip and returns true. Otherwise the tips that start with
+        /// typedKeyTip are passed to a(matches); when none do, the last character is removed again. With
         /// tips FA, FB and H: f narrows the list to FA and FB, x is discarded leaving f, and a
-        /// completes FA. Every other result is false, including when bfi is null.
+        /// completes FA. Every other result is false, including when shownKeyTips is null.
         /// </summary>
         internal bool ProcessKeyTipChar(char keyChar)
         {
-            bfm += keyChar.ToString();
-            if (bfi != null)
+            typedKeyTip += keyChar.ToString();
+            if (shownKeyTips != null)
             {
                 IList<KeyTipItem> matches = new List<KeyTipItem>();
-                foreach (KeyTipItem keyTip in bfi)
+                foreach (KeyTipItem keyTip in shownKeyTips)
                 {
-                    if (string.Compare(bfm, keyTip.KeyTip, true) == 0)
+                    if (string.Compare(typedKeyTip, keyTip.KeyTip, true) == 0)
                     {
-                        bfm = global::a.bpk("");
+                        typedKeyTip = global::a.bpk("");
                         // The tip's IsEnabled chooses between calling this.a with the tip's command
                         // and item and ending with a(false).
                         if (keyTip.IsEnabled)
@@ -2137,10 +2137,10 @@ namespace Janus.Windows.Ribbon
                         }
                         return true;
                     }
-                    if (keyTip.KeyTip.Length > bfm.Length)
+                    if (keyTip.KeyTip.Length > typedKeyTip.Length)
                     {
-                        string prefix = keyTip.KeyTip.Substring(0, bfm.Length);
-                        if (string.Compare(prefix, bfm, true) == 0)
+                        string prefix = keyTip.KeyTip.Substring(0, typedKeyTip.Length);
+                        if (string.Compare(prefix, typedKeyTip, true) == 0)
                         {
                             matches.Add(keyTip);
                         }
@@ -2148,7 +2148,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (matches.Count == 0)
                 {
-                    bfm = bfm.Remove(bfm.Length - 1);
+                    typedKeyTip = typedKeyTip.Remove(typedKeyTip.Length - 1);
                 }
                 else
                 {
@@ -2159,31 +2159,31 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Steps back one level, chosen by the type of bfp. The ribbon itself calls a(false), and a
-        /// tab or BackstageMenu calls aq(). A group calls ap() with bfp set to SelectedTab when d()
-        /// is non-null, and b(SelectedTab) otherwise. With bfp null, a(false) runs.
+        /// Steps back one level, chosen by the type of keyTipLevel. The ribbon itself calls a(false), and a
+        /// tab or BackstageMenu calls aq(). A group calls ap() with keyTipLevel set to SelectedTab when d()
+        /// is non-null, and b(SelectedTab) otherwise. With keyTipLevel null, a(false) runs.
         /// </summary>
         internal void KeyTipsBack()
         {
-            bfm = global::a.bpk("");
+            typedKeyTip = global::a.bpk("");
             ar();
-            if (bfp != null)
+            if (keyTipLevel != null)
             {
-                if (bfp is Ribbon)
+                if (keyTipLevel is Ribbon)
                 {
                     this.a(false);
                     return;
                 }
-                if (bfp is RibbonTab || bfp is BackstageMenu)
+                if (keyTipLevel is RibbonTab || keyTipLevel is BackstageMenu)
                 {
                     aq();
                     return;
                 }
-                if (bfp is RibbonGroup)
+                if (keyTipLevel is RibbonGroup)
                 {
                     if (ChildMenu != null)
                     {
-                        bfp = SelectedTab;
+                        keyTipLevel = SelectedTab;
                         ap();
                         return;
                     }
@@ -2192,11 +2192,11 @@ namespace Janus.Windows.Ribbon
                 }
                 // A drop-down is resolved through its owner from l(). An owning drop-down calls
                 // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and controlBoxButton exists;
-                // otherwise selectedTab, when set, takes the ribbon's place. bfp then becomes that owner
+                // otherwise selectedTab, when set, takes the ribbon's place. keyTipLevel then becomes that owner
                 // and the method recurses on it. A null owner does nothing.
-                if (bfp is DropDownCommand)
+                if (keyTipLevel is DropDownCommand)
                 {
-                    ICommandContainer owner = ((CommandBase)bfp).ParentCommand;
+                    ICommandContainer owner = ((CommandBase)keyTipLevel).ParentCommand;
                     if (owner != null)
                     {
                         if (owner is DropDownCommand)
@@ -2216,7 +2216,7 @@ namespace Janus.Windows.Ribbon
                                 owner = selectedTab;
                             }
                         }
-                        bfp = owner;
+                        keyTipLevel = owner;
                         KeyTipsBack();
                     }
                 }

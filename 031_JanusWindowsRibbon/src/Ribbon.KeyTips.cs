@@ -5,7 +5,7 @@
  * (ProcessKeyTipChar, a(matches)); a complete tip runs its command through a(command, item),
  * which opens the next level: a tab shows its groups' tips (b(tab)), a drop-down or the
  * application menu shows the tips of the menu it opened (ap()). KeyTipsBack steps back one level
- * and a(false) leaves the mode. bfi holds the tips on screen, bfp the level they belong to.
+ * and a(false) leaves the mode. shownKeyTips holds the tips on screen, keyTipLevel the level they belong to.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -51,7 +51,7 @@ namespace Janus.Windows.Ribbon
         // the keyboard focus item cleared.
         internal void a(bool show)
         {
-            bfm = "";
+            typedKeyTip = "";
             if (show)
             {
                 if (!Visible || IsInDesignMode)
@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 ar();
-                bfp = null;
+                keyTipLevel = null;
                 if (keyTipMode)
                 {
                     keyTipMode = false;
@@ -77,22 +77,22 @@ namespace Janus.Windows.Ribbon
         // Hides the key tips on screen.
         internal void ar()
         {
-            if (bfi != null)
+            if (shownKeyTips != null)
             {
-                foreach (KeyTipItem keyTip in bfi)
+                foreach (KeyTipItem keyTip in shownKeyTips)
                 {
                     keyTip.ReleaseToolTip();
                 }
-                bfi = null;
+                shownKeyTips = null;
             }
         }
 
         // Keeps only the given tips on screen: the ones that start with the typed characters.
         internal void a(IList<KeyTipItem> keyTips)
         {
-            if (bfi != null)
+            if (shownKeyTips != null)
             {
-                foreach (KeyTipItem keyTip in bfi)
+                foreach (KeyTipItem keyTip in shownKeyTips)
                 {
                     if (!keyTips.Contains(keyTip))
                     {
@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            bfi = keyTips;
+            shownKeyTips = keyTips;
         }
 
         // Shows the top level tips: the application button's, the quick access toolbar's and the
@@ -112,8 +112,8 @@ namespace Janus.Windows.Ribbon
                 CloseDropDown(CommandCloseReason.Keyboard);
             }
             ar();
-            bfm = "";
-            bfp = this;
+            typedKeyTip = "";
+            keyTipLevel = this;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
             using (Graphics g = CreateGraphics())
             {
@@ -135,15 +135,15 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            bfi = keyTips;
+            shownKeyTips = keyTips;
         }
 
         // Shows the tips of a tab's groups and commands.
         internal void b(RibbonTab tab)
         {
             ar();
-            bfm = "";
-            bfp = tab;
+            typedKeyTip = "";
+            keyTipLevel = tab;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
             if (tabContent != null)
             {
@@ -152,25 +152,25 @@ namespace Janus.Windows.Ribbon
                     tabContent.AddKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering), Font, keyTips, true);
                 }
             }
-            bfi = keyTips;
+            shownKeyTips = keyTips;
         }
 
         // Shows the tips of the open drop-down or application menu.
         internal void ap()
         {
             ar();
-            bfm = "";
+            typedKeyTip = "";
             if (ChildMenu == null)
             {
                 return;
             }
             if (ChildMenu.DropDownItem is ICommandContainer)
             {
-                bfp = (ICommandContainer)ChildMenu.DropDownItem;
+                keyTipLevel = (ICommandContainer)ChildMenu.DropDownItem;
             }
             using (Graphics g = ChildMenu.CreateGraphics())
             {
-                bfi = ChildMenu.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
+                shownKeyTips = ChildMenu.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
             }
         }
 
@@ -215,7 +215,7 @@ namespace Janus.Windows.Ribbon
                     ap();
                     if (command is ICommandContainer)
                     {
-                        bfp = (ICommandContainer)command;
+                        keyTipLevel = (ICommandContainer)command;
                     }
                 }
                 else if (backstageControl != null)
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
                     // The backstage item opened the backstage: its commands' tips show next.
                     using (Graphics g = backstageControl.CreateGraphics())
                     {
-                        bfi = backstageControl.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
+                        shownKeyTips = backstageControl.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
                     }
                 }
                 else

@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
                 pv.DeserializeObject(builtInTexts);
             }
 
-            bhr = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
+            superTipDelay = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
             bee = ((Size)JanusLayoutReader.GetPropertyValue(reader, "GroupCaptionButtonSize", typeof(Size), new Size(32, 32)));
             bef = ((int)JanusLayoutReader.GetPropertyValue(reader, "MinimumHeaderWidth", typeof(int), 3));
             
@@ -88,13 +88,13 @@ namespace Janus.Windows.Ribbon
 
             bfb = (int)JanusLayoutReader.GetPropertyValue(reader, "LiteModeWidth", typeof(int), 210);
             beq = (int)JanusLayoutReader.GetPropertyValue(reader, "DefaultTabHeight", typeof(int), 34);
-            bhk = (string)JanusLayoutReader.GetPropertyValue(reader, "HelpUrl", typeof(string), "");
-            bhj = (string)JanusLayoutReader.GetPropertyValue(reader, "PinUrl", typeof(string), "");
+            helpUrl = (string)JanusLayoutReader.GetPropertyValue(reader, "HelpUrl", typeof(string), "");
+            pinUrl = (string)JanusLayoutReader.GetPropertyValue(reader, "PinUrl", typeof(string), "");
             bij = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoLockCommands", typeof(bool), true);
             // The defaults for these two colors come from bes, so a missing key keeps the colors
             // bes currently reports.
-            bhf = (Color) JanusLayoutReader.GetPropertyValue(reader, "ForeColorWhenTextIsHidden", typeof(Color), bes.ForeColorWhenTextIsHidden);
-            bhe = (Color)JanusLayoutReader.GetPropertyValue(reader, "ForeColor", typeof(Color), bes.ForeColor);
+            foreColorWhenTextIsHidden = (Color) JanusLayoutReader.GetPropertyValue(reader, "ForeColorWhenTextIsHidden", typeof(Color), bes.ForeColorWhenTextIsHidden);
+            ribbonForeColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "ForeColor", typeof(Color), bes.ForeColor);
             bhi = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowProductInformationButton", typeof(bool), true);
             bgm = (bool)JanusLayoutReader.GetPropertyValue(reader, "IsRightToLeft", typeof(bool), false);
             bhd = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
             bgs = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoHideApplicationMenu", typeof(bool), true);
             ShowControlBoxButton = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowControlBoxButton", typeof(bool), true);
             controlBoxMode = (ControlBoxMode)JanusLayoutReader.GetPropertyValue(reader, "ControlBoxMode", typeof(ControlBoxMode), ControlBoxMode.Default);
-            bhl = (Font)JanusLayoutReader.GetPropertyValue(reader, "OverlayFont", typeof(Font), null);
+            overlayFont = (Font)JanusLayoutReader.GetPropertyValue(reader, "OverlayFont", typeof(Font), null);
             bhs = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayTextColorIndex", typeof(int), -1);
             bim = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayMargin", typeof(int), 48);
             bht = (bool)JanusLayoutReader.GetPropertyValue(reader, "AnimateCommandClick", typeof(bool), true);
@@ -234,8 +234,8 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("Office2007Style", bfs);
             if (builtInTexts != null)
                 writer.AddValue("GroupsDisplayModeOptions", builtInTexts);
-            if (bhr != 9000)
-                writer.AddValue("AlwaysShowGroupCaptions", bhr);
+            if (superTipDelay != 9000)
+                writer.AddValue("AlwaysShowGroupCaptions", superTipDelay);
             if (bee != new Size(32, 32))
                 writer.AddValue("GroupCaptionButtonSize", bee);
             if (bef != 3)
@@ -256,16 +256,16 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("LiteModeWidth", bfb);
             if (beq != 34)
                 writer.AddValue("DefaultTabHeight", beq);
-            if (!string.IsNullOrEmpty(bhk))
-                writer.AddValue("HelpUrl", bhk);
-            if (!string.IsNullOrEmpty(bhj))
-                writer.AddValue("PinUrl", bhj);
+            if (!string.IsNullOrEmpty(helpUrl))
+                writer.AddValue("HelpUrl", helpUrl);
+            if (!string.IsNullOrEmpty(pinUrl))
+                writer.AddValue("PinUrl", pinUrl);
             if (!bij)
                 writer.AddValue("AutoLockCommands", bij);
-            if (bhf != bes.ForeColorWhenTextIsHidden)
-                writer.AddValue("ForeColorWhenTextIsHidden", bhf);
-            if (bhe != bes.ForeColor)
-                writer.AddValue("ForeColor", bhe);
+            if (foreColorWhenTextIsHidden != bes.ForeColorWhenTextIsHidden)
+                writer.AddValue("ForeColorWhenTextIsHidden", foreColorWhenTextIsHidden);
+            if (ribbonForeColor != bes.ForeColor)
+                writer.AddValue("ForeColor", ribbonForeColor);
             if (!bhi)
                 writer.AddValue("ShowProductInformationButton", bhi);
             if (bgm)
@@ -284,8 +284,8 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("ShowControlBoxButton", false);
             if (controlBoxMode != ControlBoxMode.Default)
                 writer.AddValue("ControlBoxMode", controlBoxMode);
-            if (bhl != null)
-                writer.AddValue("OverlayFont", bhl);
+            if (overlayFont != null)
+                writer.AddValue("OverlayFont", overlayFont);
             if (bhs != -1)
                 writer.AddValue("OverlayTextColorIndex", bhs);
             if (bim != 48)
@@ -637,12 +637,12 @@ namespace Janus.Windows.Ribbon
             {
                 SaveComponentSettings();
             }
-            // bjv is set before teardown; the check further down reads the same field on bfu so
-            // that SetOwnerRibbon is skipped once bfu's bjv is set.
+            // bjv is set before teardown; the check further down reads the same field on mergedChildRibbon so
+            // that SetOwnerRibbon is skipped once mergedChildRibbon's bjv is set.
             bjv = true;
-            if (disposing && bju != null)
+            if (disposing && components != null)
             {
-                bju.Dispose();
+                components.Dispose();
             }
             
             if(superTip != null)
@@ -718,13 +718,13 @@ namespace Janus.Windows.Ribbon
 
             // Any exception from SetOwnerRibbon is swallowed so the rest of disposal, including
             // base.Dispose, still runs.
-            if (bfu != null)
+            if (mergedChildRibbon != null)
             {
                 try
                 {
-                    if (!bfu.bjv)
+                    if (!mergedChildRibbon.bjv)
                     {
-                        bfu.SetOwnerRibbon(null);
+                        mergedChildRibbon.SetOwnerRibbon(null);
                     }
                 }
                 catch
@@ -744,29 +744,29 @@ namespace Janus.Windows.Ribbon
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.bju = new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Ribbon));
-            this.bjw = new System.Windows.Forms.ImageList(this.bju);
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.SuspendLayout();
             // 
             // imageList1
             // 
-            this.bjw.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-            this.bjw.TransparentColor = System.Drawing.Color.Transparent;
-            this.bjw.Images.SetKeyName(0, "Add.Ico");
-            this.bjw.Images.SetKeyName(1, "Options.ico");
-            this.bjw.Images.SetKeyName(2, "QatAbove.Ico");
-            this.bjw.Images.SetKeyName(3, "QatBelow.Ico");
-            this.bjw.Images.SetKeyName(4, "QatMoveDown.ico");
-            this.bjw.Images.SetKeyName(5, "QatMoveUp.ico");
-            this.bjw.Images.SetKeyName(6, "QatRemove.ico");
-            this.bjw.Images.SetKeyName(7, "IconContextCustom.ico");
-            this.bjw.Images.SetKeyName(8, "MinusSBCommand.ico");
-            this.bjw.Images.SetKeyName(9, "PlusSBCommand.ico");
-            this.bjw.Images.SetKeyName(10, "AutoHide16.bmp");
-            this.bjw.Images.SetKeyName(11, "Pin16.bmp");
-            this.bjw.Images.SetKeyName(12, "IconExpandUp.ico");
-            this.bjw.Images.SetKeyName(13, "IconExpandDown.ico");
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
+            this.imageList1.Images.SetKeyName(0, "Add.Ico");
+            this.imageList1.Images.SetKeyName(1, "Options.ico");
+            this.imageList1.Images.SetKeyName(2, "QatAbove.Ico");
+            this.imageList1.Images.SetKeyName(3, "QatBelow.Ico");
+            this.imageList1.Images.SetKeyName(4, "QatMoveDown.ico");
+            this.imageList1.Images.SetKeyName(5, "QatMoveUp.ico");
+            this.imageList1.Images.SetKeyName(6, "QatRemove.ico");
+            this.imageList1.Images.SetKeyName(7, "IconContextCustom.ico");
+            this.imageList1.Images.SetKeyName(8, "MinusSBCommand.ico");
+            this.imageList1.Images.SetKeyName(9, "PlusSBCommand.ico");
+            this.imageList1.Images.SetKeyName(10, "AutoHide16.bmp");
+            this.imageList1.Images.SetKeyName(11, "Pin16.bmp");
+            this.imageList1.Images.SetKeyName(12, "IconExpandUp.ico");
+            this.imageList1.Images.SetKeyName(13, "IconExpandDown.ico");
             // 
             // Ribbon
             // 

@@ -17,12 +17,12 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         private void _MergeRibbon(Ribbon mergedRibbon)
         {
-            if (mergedRibbon == this || (mergedRibbon != null && mergedRibbon == bfu))
+            if (mergedRibbon == this || (mergedRibbon != null && mergedRibbon == mergedChildRibbon))
             {
                 return;
             }
             _isMerging = true;
-            Ribbon unmerged = bfu;
+            Ribbon unmerged = mergedChildRibbon;
             try
             {
                 if (unmerged != null)
@@ -34,11 +34,11 @@ namespace Janus.Windows.Ribbon
                     ControlBoxMenu.RightCommands.Unmerge();
                     ControlBoxMenu.BottomCommands.Unmerge();
                     unmerged.SetOwnerRibbon(null);
-                    bfu = null;
+                    mergedChildRibbon = null;
                 }
                 if (mergedRibbon != null)
                 {
-                    bfu = mergedRibbon;
+                    mergedChildRibbon = mergedRibbon;
                     mergedRibbon.SetOwnerRibbon(this);
                     Tabs.a(mergedRibbon.Tabs);
                     ContextualTabs.MergeCollection(mergedRibbon.ContextualTabs);

@@ -78,10 +78,10 @@ namespace Janus.Windows.Ribbon
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
-            // While bhb is set (the ribbon is hidden or shown for the form's size), the visibility
-            // change is not saved, so those changes do not replace the requested state in bhc.
-            if (!bhb)
-                bhc = Visible;
+            // While changingVisibleForFormSize is set (the ribbon is hidden or shown for the form's size), the visibility
+            // change is not saved, so those changes do not replace the requested state in requestedVisible.
+            if (!changingVisibleForFormSize)
+                requestedVisible = Visible;
             // The title bar lays out again, and so re-checks whether its application button
             // exists, each time visibility changes.
             titleBar.InvalidateLayout();
@@ -181,10 +181,10 @@ namespace Janus.Windows.Ribbon
 
         protected override void SetVisibleCore(bool value)
         {
-            // The requested visibility is recorded in bhc unless bhb is set, that is unless the
+            // The requested visibility is recorded in requestedVisible unless changingVisibleForFormSize is set, that is unless the
             // change comes from hiding the ribbon for a small form (UpdateVisibilityForFormSize).
-            if (!this.bhb)
-                this.bhc = value;
+            if (!this.changingVisibleForFormSize)
+                this.requestedVisible = value;
             base.SetVisibleCore(value);
         }
 
