@@ -92,14 +92,14 @@ namespace Janus.Windows.Ribbon
         internal bool requestedVisible;
         internal bool bhn;
         internal bool bho;
-        internal bool bhq;
+        internal bool bufferPainted;
         internal BufferedGraphics bufferedGraphics;
         internal int superTipDelay;
         internal BackstageMenu backstageMenu;
         internal ButtonCommand helpButton;
         internal bool bii;
         internal bool bjr;
-        internal bool bjv;
+        internal bool isDisposingRibbon;
         internal Size bee;
         internal int bef;
         internal bool? beg;

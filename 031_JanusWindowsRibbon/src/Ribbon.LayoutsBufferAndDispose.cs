@@ -3,7 +3,7 @@
  * tears the control down on disposal. Deserialize reads single settings first, then fills the
  * contextual tab, tab, control box and quick access collections through helper methods that empty
  * a collection when its key is missing. It then reselects a tab, lays out and redraws. Painting
- * shares the bufferedGraphics buffer and the bhq flag: SetBufferedGraphics allocates the buffer,
+ * shares the bufferedGraphics buffer and the bufferPainted flag: SetBufferedGraphics allocates the buffer,
  * UpdateBufferedGraphics paints into it at most once, and OnInvalidated marks it stale. Dispose
  * saves settings, unhooks handlers, and detaches and disposes every owned command, tab and menu
  * before the base class runs.
@@ -519,15 +519,15 @@ namespace Janus.Windows.Ribbon
         #region -- Painting of Components --
     
         /// <summary>
-        /// Paints the whole visual style into the buffer only when bhq says it is stale and a
-        /// buffer exists; after one paint, calls do nothing until OnInvalidated resets bhq.
+        /// Paints the whole visual style into the buffer only when bufferPainted says it is stale and a
+        /// buffer exists; after one paint, calls do nothing until OnInvalidated resets bufferPainted.
         /// </summary>
         private void UpdateBufferedGraphics(Rectangle rect)
         {
-            if (bhq) return;
+            if (bufferPainted) return;
             if (bufferedGraphics == null) return;
             PaintVisualStyle(bufferedGraphics.Graphics, rect);
-            bhq = true;
+            bufferPainted = true;
         }
         
         /// <summary>
@@ -563,7 +563,7 @@ namespace Janus.Windows.Ribbon
         {
             // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics
             // repaints it.
-            bhq = false;
+            bufferPainted = false;
             base.OnInvalidated(e);
         }
     
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
             bufferedGraphics = BufferedGraphicsManager.Current.Allocate(graphics, r);
             graphics.Dispose();
             // A new buffer starts blank, so it is marked stale to force the first paint.
-            bhq = false;
+            bufferPainted = false;
             
             #endregion
         }
@@ -637,9 +637,9 @@ namespace Janus.Windows.Ribbon
             {
                 SaveComponentSettings();
             }
-            // bjv is set before teardown; the check further down reads the same field on mergedChildRibbon so
-            // that SetOwnerRibbon is skipped once mergedChildRibbon's bjv is set.
-            bjv = true;
+            // isDisposingRibbon is set before teardown; the check further down reads the same field on mergedChildRibbon so
+            // that SetOwnerRibbon is skipped once mergedChildRibbon's isDisposingRibbon is set.
+            isDisposingRibbon = true;
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -722,7 +722,7 @@ namespace Janus.Windows.Ribbon
             {
                 try
                 {
-                    if (!mergedChildRibbon.bjv)
+                    if (!mergedChildRibbon.isDisposingRibbon)
                     {
                         mergedChildRibbon.SetOwnerRibbon(null);
                     }
