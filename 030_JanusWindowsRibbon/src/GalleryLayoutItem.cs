@@ -600,7 +600,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                System.Drawing.Color backColor = colorScheme.aw;
+                System.Drawing.Color backColor = colorScheme.GalleryBackground;
                 if (base.Hot)
                 {
                     backColor = colorScheme.ax;

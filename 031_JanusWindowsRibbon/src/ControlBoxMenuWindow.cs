@@ -374,7 +374,7 @@ namespace Janus.Windows.Ribbon
 				linearGradientBrush2.Blend = blend2;
 				g.FillRectangle(linearGradientBrush2, rect2);
 			}
-			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.cj))
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.FileMenuBorder))
 			{
 				clientRectangle = RibbonUtilities.DrawRectangleCorner(g, pen, clientRectangle);
 				g.DrawLine(pen, clientRectangle.X, rect.Bottom - 1, clientRectangle.Right - 1, rect.Bottom - 1);
@@ -391,11 +391,11 @@ namespace Janus.Windows.Ribbon
 				return;
 			}
 			System.Drawing.Rectangle clientRectangle = ClientRectangle;
-			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.cj))
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.FileMenuBorder))
 			{
 				clientRectangle = RibbonUtilities.DrawRectangleCorner(g, pen, clientRectangle);
 			}
-			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(parentMenuColorScheme.ck))
+			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(parentMenuColorScheme.FileMenuBorderLight))
 			{
 				clientRectangle = RibbonUtilities.DrawRectangleCorner(g, pen2, clientRectangle);
 			}
@@ -406,7 +406,7 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle rect2 = new System.Drawing.Rectangle(clientRectangle.Left, val2, val, clientRectangle.Height - val2 - bottomAreaHeight);
 			System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(clientRectangle.Right - val, val2, val, clientRectangle.Height - val2 - bottomAreaHeight);
 			System.Drawing.Rectangle rect4 = new System.Drawing.Rectangle(clientRectangle.Left, clientRectangle.Bottom - val3, clientRectangle.Width, val3);
-			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(parentMenuColorScheme.cl))
+			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(parentMenuColorScheme.FileMenuBackground))
 			{
 				g.FillRectangle(brush, rect2);
 				g.FillRectangle(brush, rect3);
@@ -414,11 +414,11 @@ namespace Janus.Windows.Ribbon
 			int val4 = rect.Height / 2;
 			System.Drawing.Rectangle rect5 = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width, val4);
 			System.Drawing.Rectangle rect6 = new System.Drawing.Rectangle(rect.X, rect5.Bottom, rect.Width, rect.Bottom - rect5.Bottom);
-			using (System.Drawing.Brush brush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, parentMenuColorScheme.cm, parentMenuColorScheme.cn, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			using (System.Drawing.Brush brush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, parentMenuColorScheme.FileMenuLight, parentMenuColorScheme.FileMenuLightGradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 			{
 				g.FillRectangle(brush2, rect5);
 			}
-			using (System.Drawing.Brush brush3 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, parentMenuColorScheme.co, parentMenuColorScheme.cp, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			using (System.Drawing.Brush brush3 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, parentMenuColorScheme.FileMenuDark, parentMenuColorScheme.FileMenuDarkGradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 			{
 				g.FillRectangle(brush3, rect6);
 			}
@@ -427,12 +427,12 @@ namespace Janus.Windows.Ribbon
 				val4 = val3 / 2;
 				rect5 = new System.Drawing.Rectangle(rect4.X, rect4.Y, rect4.Width, val4 - 1);
 				rect6 = new System.Drawing.Rectangle(rect4.X, rect5.Bottom, rect4.Width, rect4.Bottom - rect5.Bottom);
-				using (System.Drawing.Brush brush4 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, parentMenuColorScheme.cq, parentMenuColorScheme.cr, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				using (System.Drawing.Brush brush4 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, parentMenuColorScheme.FileMenuBottomLight, parentMenuColorScheme.FileMenuBottomLightGradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 				{
 					g.FillRectangle(brush4, rect5);
 				}
 				rect6.Y -= 1;
-				using (System.Drawing.Brush brush5 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, parentMenuColorScheme.cs, parentMenuColorScheme.di, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				using (System.Drawing.Brush brush5 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, parentMenuColorScheme.FileMenuBottomDark, parentMenuColorScheme.FileMenuBottomDarkGradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 				{
 					rect6.Y += 1;
 					g.FillRectangle(brush5, rect6);
@@ -440,17 +440,17 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				using (System.Drawing.Brush brush6 = new System.Drawing.SolidBrush(parentMenuColorScheme.cl))
+				using (System.Drawing.Brush brush6 = new System.Drawing.SolidBrush(parentMenuColorScheme.FileMenuBackground))
 				{
 					g.FillRectangle(brush6, rect4);
 				}
 			}
 			System.Drawing.Rectangle rect7 = new System.Drawing.Rectangle(rect2.Right, rect.Bottom, rect3.X - rect2.Right, rect4.Top - rect.Bottom);
-			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(parentMenuColorScheme.ck))
+			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(parentMenuColorScheme.FileMenuBorderLight))
 			{
 				rect7 = RibbonUtilities.DrawRectangleCorner(g, pen3, rect7);
 			}
-			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(parentMenuColorScheme.cj))
+			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(parentMenuColorScheme.FileMenuBorder))
 			{
 				rect7 = RibbonUtilities.DrawRectangleCorner(g, pen4, rect7);
 			}
@@ -566,7 +566,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (VisualStyle == VisualStyle.Office2010)
 				{
-					System.Drawing.Color x = parentMenuColorScheme.X;
+					System.Drawing.Color x = parentMenuColorScheme.RibbonGroupBorderGradient;
 					System.Drawing.Rectangle rect = new System.Drawing.Rectangle(leftPanel.areaBounds.Right, leftPanel.areaBounds.Top, 1, leftPanel.areaBounds.Height);
 					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, parentMenuColorScheme.W, x, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 					System.Drawing.Drawing2D.Blend blend = new System.Drawing.Drawing2D.Blend(4);

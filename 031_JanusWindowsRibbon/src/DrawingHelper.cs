@@ -1944,7 +1944,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (pressed || hot)
 			{
-				Color color = colors.n;
+				Color color = colors.CaptionHotButtonBorder1;
 				using (Pen pen = new Pen(color))
 				{
 					a(graphics, bounds, pen);
@@ -1954,7 +1954,7 @@ namespace Janus.Windows.Ribbon
 					int[] alphas = new int[] { 80, 50, 30, 10 };
 					for (int i = 0; i < 4; i++)
 					{
-						color = Color.FromArgb(alphas[i], colors.n);
+						color = Color.FromArgb(alphas[i], colors.CaptionHotButtonBorder1);
 						bounds.Inflate(-1, -1);
 						using (Pen pen = new Pen(color))
 						{
@@ -2086,7 +2086,7 @@ namespace Janus.Windows.Ribbon
 
 		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
-			Color color = colors.m;
+			Color color = colors.StateButtonGlyphColor1;
 			bounds.Inflate(-1, -1);
 			using (Pen pen = new Pen(color))
 			{
@@ -2309,7 +2309,7 @@ namespace Janus.Windows.Ribbon
 					}
 				}
 			}
-			Color color2 = colors.m;
+			Color color2 = colors.StateButtonGlyphColor1;
 			if (pressed)
 			{
 				color2 = colors.eu;
@@ -2629,7 +2629,7 @@ namespace Janus.Windows.Ribbon
 
 		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
-			Color color = colors.m;
+			Color color = colors.StateButtonGlyphColor1;
 			Pen pen = new Pen(Color.FromArgb(160, color));
 			bounds.Inflate(-1, -1);
 			using (Pen pen2 = new Pen(color))
@@ -2719,7 +2719,7 @@ namespace Janus.Windows.Ribbon
 		}
 		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
-			Color color = colors.m;
+			Color color = colors.StateButtonGlyphColor1;
 			bounds.Inflate(-1, -1);
 			using (Pen pen = new Pen(color))
 			{

@@ -14,20 +14,20 @@ namespace Janus.Windows.Ribbon
 	{
 		private readonly VisualStyle visualStyle;
 
-		internal Color p, A, X, ck, aw, m, n, q, r, s, B, C, D, E, F, H, I, J, K, L, M, N, W, aa, ab, ag, ah, ai, aj, ao, ap, aq, ax, ay, az, aA, aB, aC, aD, aF, aG, aH, aJ, aK, aL, aM, aN, aO, aP, aQ, aR, aS, aT, aU, aV, aW, aX, aY, aZ, ba, bb, bc, bd, be, bf, bg, bh, bi, bj, bk, bl, bm, bn, bo, bp, bq, br, bs, bt, bu, bv, bw, bx, by, bz, bA, bB, bC, bD, bE, bF, bG, bH, bI, bJ, bK, bL, bM, bN, bO, bP, bQ, bR, bS, bT, bU, bV, bW, bX, bY, bZ, ca, cb, cc, cd, ce, cf, cg, ch, ci, cj, cl, cm, cn, co, cp, cq, cr, cs, ct, cu, cv, cw, cx, cy, cz, cA, cB, cC, cD, cE, cF, cG, cH, cI, cK, cL, cT, cU, cV, cW, cX, cY, cZ, da, db, dc, dd, dh, di, dj, dk, dl, dm, dn, @do, dp, dq, dz, dA, dB, dC, dD, dE, dF, dG, dH, dI, dJ, dK, dL, dN, dO, dP, dQ, dR, dS, dT, dU, dV, dW, dX, dY, dZ, ea, eb, ec, ed, ee, ef, eg, eh, ei, ej, ek, em, en, eu, ev, ew, ex;
+		internal Color p, RibbonBackgroundGradient, RibbonGroupBorderGradient, FileMenuBorderLight, GalleryBackground, StateButtonGlyphColor1, CaptionHotButtonBorder1, q, r, s, B, C, D, E, F, H, I, J, K, L, M, N, W, aa, ab, ag, ah, ai, aj, ao, ap, aq, ax, ay, az, aA, aB, aC, aD, aF, aG, aH, aJ, aK, aL, aM, aN, aO, aP, aQ, aR, aS, aT, aU, aV, aW, aX, aY, aZ, ba, bb, bc, bd, be, bf, bg, bh, bi, bj, bk, bl, bm, bn, bo, bp, bq, br, bs, bt, bu, bv, bw, bx, by, bz, bA, bB, bC, bD, bE, bF, bG, bH, bI, bJ, bK, bL, bM, bN, bO, bP, bQ, bR, bS, bT, bU, bV, bW, bX, bY, bZ, ca, cb, cc, cd, ce, cf, cg, ch, ci, FileMenuBorder, FileMenuBackground, FileMenuLight, FileMenuLightGradient, FileMenuDark, FileMenuDarkGradient, FileMenuBottomLight, FileMenuBottomLightGradient, FileMenuBottomDark, ct, cu, cv, cw, cx, cy, cz, cA, cB, cC, cD, cE, cF, cG, cH, cI, cK, cL, cT, cU, cV, cW, cX, cY, cZ, da, db, dc, dd, dh, FileMenuBottomDarkGradient, dj, dk, dl, dm, dn, @do, dp, dq, dz, dA, dB, dC, dD, dE, dF, dG, dH, dI, dJ, dK, dL, dN, dO, dP, dQ, dR, dS, dT, dU, dV, dW, dX, dY, dZ, ea, eb, ec, ed, ee, ef, eg, eh, ei, ej, ek, em, en, eu, ev, ew, ex;
 		internal Color MenuBorder, ImageAreaBackground, MenuSeparator, MenuResizeBarBorder, MenuResizeBarBackgroundGradient, ResizeGripperColor1, ResizeGripperColor2, ResizeGripperColor3, ResizeGripperColor4, WindowShadowColor;
 		internal Color ButtonGroupBorder, ButtonGroupBottomEnd, ButtonGroupBottomStart, ButtonGroupTopEnd, ButtonGroupTopStart, ClnBorder, DarkTabGroupBackColor1, DarkTabGroupBackColor2, DarkTabGroupBottomGradientMid, DarkTabGroupBottomGradientStart, DarkTabGroupInnerStroke, DarkTabGroupOuterStrokeBottom, DarkTabGroupOuterStrokeTopEnd, DarkTabGroupTopColor1, DarkTabGroupTopColor2, DarkTabGroupTopGradientMid, DarkTabGroupTopGradientStart, ForeColor, ForeColorWhenTextIsHidden, HighlightTextColor, MenuPanelBackColor2, MenuPanelBackColor3, OuterBorder, OuterBorderGradient, RibbonContextGroupHotTrakedShadowColor, RibbonContextGroupHotTrakedStartColor, RibbonGroupHotTrakedBoder1, RibbonGroupHotTrakedBoder2, RibbonGroupHotTrakedBorderEnd, RibbonGroupHotTrakedBorderStart, RibbonGroupHotTrakedBottomGradientEnd, RibbonGroupHotTrakedBottomGradientStart, RibbonGroupHotTrakedLight, RibbonGroupHotTrakedTopGradientEnd, RibbonGroupHotTrakedTopGradientStart, RibbonGroupNormalBottomGradientEnd, RibbonGroupNormalBottomGradientStart, RibbonGroupNormalTopGradientEnd, RibbonGroupNormalTopGradientStart, RibbonGroupTextBottomGradientEnd, RibbonGroupTextBottomGradientStart, RibbonGroupTextColor, RibbonGroupTextRectangleGradientEnd, RibbonGroupTextRectangleGradientStart, RibbonGroupTextSmoothing, RibbonGroupVerticalBottomBackground, RibbonGroupVerticalBottomGradientEnd, RibbonGroupVerticalHotTrakedBorderEnd, RibbonGroupVerticalHotTrakedBorderStart, RibbonGroupVerticalTopBackground, RibbonInactiveGroupTextColor, SeparatorDark, SeparatorDarkEnd, SeparatorDarkStart, SeparatorLight, SeparatorLightEnd, SeparatorLightStart, SeparatorShadow, SeparatorShadowDark, SeparatorShadowLight, TopColor, TopColor2, backgroundGradientDark, backgroundGradientLight, backgroundGradientLighter, backgroundGradientLightest, backgroundGradientSelectedDark, backgroundGradientSelectedLight, backgroundGradientSelectedLighter, backgroundGradientSelectedLightest, cellBackColor, commandTextColor, commandTextHiddenColor, m_ToolbarButtonArrowColor, m_ToolbarButtonArrowColor2, menuSeparatorDark, normalText, sizeGripDark, sizeGripLight, tab2010QuickAccessBorbder, tab2010QuickAccessBorbderBack, tab2010QuickAcess1, tab2010QuickAcess2, TooltipBackgroundGradient, TooltipBorder, TooltipSeparator;
 
 		public RibbonColors(Color[] colors, VisualStyle visualStyle)
 		{
 			this.visualStyle = visualStyle;
-			this.m = At(colors, OfficeSchemeInformationBase.StateButtonGlyphColor1);
-			this.n = At(colors, OfficeSchemeInformationBase.CaptionHotButtonBorder1);
+			this.StateButtonGlyphColor1 = At(colors, OfficeSchemeInformationBase.StateButtonGlyphColor1);
+			this.CaptionHotButtonBorder1 = At(colors, OfficeSchemeInformationBase.CaptionHotButtonBorder1);
 			this.p = At(colors, OfficeSchemeInformationBase.MenuBorder);
 			this.q = At(colors, 1);
 			this.r = At(colors, 2);
 			this.s = At(colors, 3);
-			this.A = At(colors, OfficeSchemeInformationBase.RibbonBackgroundGradient);
+			this.RibbonBackgroundGradient = At(colors, OfficeSchemeInformationBase.RibbonBackgroundGradient);
 			this.B = At(colors, 12);
 			this.C = At(colors, 13);
 			this.D = At(colors, 14);
@@ -41,7 +41,7 @@ namespace Janus.Windows.Ribbon
 			this.M = At(colors, 22);
 			this.N = At(colors, 23);
 			this.W = At(colors, 32);
-			this.X = At(colors, OfficeSchemeInformationBase.RibbonGroupBorderGradient);
+			this.RibbonGroupBorderGradient = At(colors, OfficeSchemeInformationBase.RibbonGroupBorderGradient);
 			this.aa = At(colors, 36);
 			this.ab = At(colors, 37);
 			this.ag = At(colors, 43);
@@ -51,7 +51,7 @@ namespace Janus.Windows.Ribbon
 			this.ao = At(colors, 50);
 			this.ap = At(colors, 51);
 			this.aq = At(colors, 51);
-			this.aw = At(colors, OfficeSchemeInformationBase.GalleryBackground);
+			this.GalleryBackground = At(colors, OfficeSchemeInformationBase.GalleryBackground);
 			this.ax = At(colors, 58);
 			this.ay = At(colors, 59);
 			this.az = At(colors, 60);
@@ -140,16 +140,16 @@ namespace Janus.Windows.Ribbon
 			this.cg = At(colors, 145);
 			this.ch = At(colors, 146);
 			this.ci = At(colors, 147);
-			this.cj = At(colors, OfficeSchemeInformationBase.FileMenuBorder);
-			this.ck = At(colors, OfficeSchemeInformationBase.FileMenuBorderLight);
-			this.cl = At(colors, OfficeSchemeInformationBase.FileMenuBackground);
-			this.cm = At(colors, OfficeSchemeInformationBase.FileMenuLight);
-			this.cn = At(colors, OfficeSchemeInformationBase.FileMenuLightGradient);
-			this.co = At(colors, OfficeSchemeInformationBase.FileMenuDark);
-			this.cp = At(colors, OfficeSchemeInformationBase.FileMenuDarkGradient);
-			this.cq = At(colors, OfficeSchemeInformationBase.FileMenuBottomLight);
-			this.cr = At(colors, OfficeSchemeInformationBase.FileMenuBottomLightGradient);
-			this.cs = At(colors, OfficeSchemeInformationBase.FileMenuBottomDark);
+			this.FileMenuBorder = At(colors, OfficeSchemeInformationBase.FileMenuBorder);
+			this.FileMenuBorderLight = At(colors, OfficeSchemeInformationBase.FileMenuBorderLight);
+			this.FileMenuBackground = At(colors, OfficeSchemeInformationBase.FileMenuBackground);
+			this.FileMenuLight = At(colors, OfficeSchemeInformationBase.FileMenuLight);
+			this.FileMenuLightGradient = At(colors, OfficeSchemeInformationBase.FileMenuLightGradient);
+			this.FileMenuDark = At(colors, OfficeSchemeInformationBase.FileMenuDark);
+			this.FileMenuDarkGradient = At(colors, OfficeSchemeInformationBase.FileMenuDarkGradient);
+			this.FileMenuBottomLight = At(colors, OfficeSchemeInformationBase.FileMenuBottomLight);
+			this.FileMenuBottomLightGradient = At(colors, OfficeSchemeInformationBase.FileMenuBottomLightGradient);
+			this.FileMenuBottomDark = At(colors, OfficeSchemeInformationBase.FileMenuBottomDark);
 			this.ct = At(colors, 191);
 			this.cu = At(colors, 154);
 			this.cv = At(colors, 155);
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
 			this.dc = At(colors, 184);
 			this.dd = At(colors, 185);
 			this.dh = At(colors, 189);
-			this.di = At(colors, OfficeSchemeInformationBase.FileMenuBottomDarkGradient);
+			this.FileMenuBottomDarkGradient = At(colors, OfficeSchemeInformationBase.FileMenuBottomDarkGradient);
 			this.dj = At(colors, 197);
 			this.dk = At(colors, 198);
 			this.dl = At(colors, 199);
