@@ -45,7 +45,7 @@ namespace Janus.Windows.Ribbon.Tests
 			return null;
 		}
 
-		// Job 9: the ribbon designer lists the ribbon's tabs and, for a ribbon without layouts, shows the default layout;
+		// the ribbon designer lists the ribbon's tabs and, for a ribbon without layouts, shows the default layout;
 		// on the Tabs page, New adds a tab, which OK keeps without asking whether to save the changes.
 		[Fact]
 		public void RibbonDesignerAddsATab()

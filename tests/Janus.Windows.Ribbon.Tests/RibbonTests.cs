@@ -21,7 +21,7 @@ namespace Janus.Windows.Ribbon.Tests
 			return form;
 		}
 
-		// Job 1: tabs, groups and commands; a click on a tab selects it (SelectedTabChanged), a click on a
+		// tabs, groups and commands; a click on a tab selects it (SelectedTabChanged), a click on a
 		// button raises CommandClick with that command.
 		[Fact]
 		public void ClicksOnATabAndOnAButtonSelectTheTabAndRaiseCommandClick()
@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon.Tests
 			return Rectangle.Empty;
 		}
 
-		// Job 2: the quick access toolbar runs its commands and its customise menu adds a command to it;
+		// the quick access toolbar runs its commands and its customise menu adds a command to it;
 		// a double click on the selected tab minimises the ribbon.
 		[Fact]
 		public void QuickAccessToolbarAndMinimisingByDoubleClick()
@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon.Tests
 			return ribbon;
 		}
 
-		// Job 5: an MDI parent's ribbon takes its child's tabs on MergeRibbon, where a click selects them and runs
+		// an MDI parent's ribbon takes its child's tabs on MergeRibbon, where a click selects them and runs
 		// their commands, and gives them back on UnmergeRibbon (the parent's own tab is selected again).
 		[Fact]
 		public void MergedTabsAreClickedOnTheParentRibbonUntilUnmerged()
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 
-		// Job 7: a click on a status bar panel raises the bar's CommandClick; a RibbonContextMenu shown at a
+		// a click on a status bar panel raises the bar's CommandClick; a RibbonContextMenu shown at a
 		// point runs the entry clicked.
 		[Fact]
 		public void StatusBarPanelAndContextMenuEntriesAreClicked()
@@ -250,7 +250,7 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 
-		// Job 8: a layout saved to a stream and loaded again brings back the tabs, groups and commands
+		// a layout saved to a stream and loaded again brings back the tabs, groups and commands
 		// as they were when it was saved, each command as the kind it was saved as.
 		[Fact]
 		public void ALayoutSavedAndLoadedBringsTheRibbonBack()
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon.Tests
 			return (Rectangle)typeof(Ribbon).GetField("bga", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ribbon);
 		}
 
-		// Job 3: the application button opens the application menu, whose entries run their commands; in
+		// the application button opens the application menu, whose entries run their commands; in
 		// backstage mode the backstage item opens the backstage view, where a click selects a backstage tab.
 		[Fact]
 		public void ApplicationMenuAndBackstageOpenFromTheirButtons()
@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 	
-		// Job 9: DesignHelper opens the ribbon designer and the about box as modal windows, which a user closes.
+		// DesignHelper opens the ribbon designer and the about box as modal windows, which a user closes.
 		[Fact]
 		public void DesignerAndAboutBoxOpenAndClose()
 		{
@@ -389,7 +389,7 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 
-		// Job 6: the Office 2007 colour schemes and the Office 2010 style paint the ribbon in their own colours,
+		// the Office 2007 colour schemes and the Office 2010 style paint the ribbon in their own colours,
 		// and the tabs still answer clicks in each.
 		[Fact]
 		public void StylesAndColourSchemesPaintTheirOwnColours()
@@ -423,7 +423,7 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 	
-		// Job 4: an active contextual tab joins the tab row and is clicked there; Alt and a tab's key tip
+		// an active contextual tab joins the tab row and is clicked there; Alt and a tab's key tip
 		// select the tab from the keyboard; resting the pointer on a command with SuperTip settings pops
 		// its SuperTip up.
 		[Fact]
@@ -469,7 +469,7 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 
-		// Job 6: a ribbon form still open when the program exits is finalized there; the ribbon's Dispose(false) runs
+		// a ribbon form still open when the program exits is finalized there; the ribbon's Dispose(false) runs
 		// on the finalizer thread, where disposing its tabs and hosted controls throws and ends the process.
 		[Fact]
 		public void AProgramThatExitsWithARibbonFormOpenExitsCleanly()
