@@ -15,10 +15,10 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Rectangle textBounds;
 
-        // The span of the group's tabs in the title bar (agq), and whether its left edge shows
-        // (ags), which the title bar sets and the tab row draws the group's edge lines from.
-        internal Rectangle agq;
-        internal bool ags;
+        // The span of the group's tabs in the title bar (tabsSpan), and whether its left edge shows
+        // (leftEdgeShown), which the title bar sets and the tab row draws the group's edge lines from.
+        internal Rectangle tabsSpan;
+        internal bool leftEdgeShown;
 
         private RibbonContextualTab contextualTab;
 

@@ -10,12 +10,12 @@ namespace Janus.Windows.Ribbon
 		// The hot glow's alpha (255: fully hot; below, DrawingHelper paints the glow faded over the normal
 		// face) and whether the glow shows without the mouse over the button. Nothing animates
 		// them: the button paints fully hot or not at all.
-		internal byte na;
-		internal bool my;
+		internal byte glowAlpha;
+		internal bool glowWithoutMouse;
 		public ControlBoxButtonItem(Ribbon ribbon) : base((Control)ribbon)
 		{
 			Ribbon = ribbon;
-			na = byte.MaxValue;
+			glowAlpha = byte.MaxValue;
 		}
 		public bool a()
 		{
@@ -65,18 +65,18 @@ namespace Janus.Windows.Ribbon
 				}
 				return;
 			}
-			bool flag = base.Hot || my || base.Active;
+			bool flag = base.Hot || glowWithoutMouse || base.Active;
 			if (base.Pushed || this.a())
 			{
 				DrawingHelper.b(g, areaBounds, colorScheme);
 			}
 			else if (flag)
 			{
-				if (na != byte.MaxValue)
+				if (glowAlpha != byte.MaxValue)
 				{
 					DrawingHelper.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.a(g, areaBounds, Ribbon.controlBoxButton.na, colorScheme);
+				DrawingHelper.a(g, areaBounds, Ribbon.controlBoxButton.glowAlpha, colorScheme);
 			}
 			else
 			{

@@ -612,13 +612,13 @@ namespace Janus.Windows.Ribbon
 				{
 					DrawingHelper.b(g, bga, parentMenuColorScheme);
 				}
-				else if ((Ribbon.controlBoxButton.Hot || Ribbon.controlBoxButton.Active) || Ribbon.controlBoxButton.my)
+				else if ((Ribbon.controlBoxButton.Hot || Ribbon.controlBoxButton.Active) || Ribbon.controlBoxButton.glowWithoutMouse)
 				{
-					if (Ribbon.controlBoxButton.na != 255)
+					if (Ribbon.controlBoxButton.glowAlpha != 255)
 					{
 						DrawingHelper.a(g, bga, parentMenuColorScheme);
 					}
-					DrawingHelper.a(g, bga, Ribbon.controlBoxButton.na, parentMenuColorScheme);
+					DrawingHelper.a(g, bga, Ribbon.controlBoxButton.glowAlpha, parentMenuColorScheme);
 				}
 				else
 				{

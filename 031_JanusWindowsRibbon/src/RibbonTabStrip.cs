@@ -1132,11 +1132,11 @@ namespace Janus.Windows.Ribbon
                         groupBounds.Offset(-this.ribbon.titleBar.FrameSize.Width, 0);
                     }
                     Pen pen = new Pen(brush);
-                    if (group.ags)
+                    if (group.leftEdgeShown)
                     {
                         graphics.DrawLine(pen, groupBounds.X, this.Bounds.Y, groupBounds.X, this.Bounds.Bottom - 1);
                     }
-                    if (groupBounds.Width == group.agq.Width)
+                    if (groupBounds.Width == group.tabsSpan.Width)
                     {
                         graphics.DrawLine(pen, groupBounds.Right - 1, this.Bounds.Y, groupBounds.Right - 1, this.Bounds.Bottom - 1);
                     }
@@ -1206,13 +1206,13 @@ namespace Janus.Windows.Ribbon
             };
             Pen pen = new Pen(linearGradientBrush2);
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
-            graphics.DrawLine(pen, group.agq.Right - 1, bounds.Y, group.agq.Right - 1, bounds.Bottom - 1);
+            graphics.DrawLine(pen, group.tabsSpan.Right - 1, bounds.Y, group.tabsSpan.Right - 1, bounds.Bottom - 1);
             pen.Dispose();
             linearGradientBrush2.Dispose();
             System.Drawing.Brush brush = new LinearGradientBrush(rect3, Color.FromArgb(200, Color.White), Color.FromArgb(10, Color.White), LinearGradientMode.Vertical);
             pen = new Pen(brush);
             graphics.DrawLine(pen, bounds.X - 1, bounds.Y, bounds.X - 1, bounds.Bottom - 1);
-            graphics.DrawLine(pen, group.agq.Right, bounds.Y, group.agq.Right, bounds.Bottom - 1);
+            graphics.DrawLine(pen, group.tabsSpan.Right, bounds.Y, group.tabsSpan.Right, bounds.Bottom - 1);
             pen.Dispose();
             brush.Dispose();
         }

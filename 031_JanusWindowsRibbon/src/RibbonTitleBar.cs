@@ -783,18 +783,18 @@ namespace Janus.Windows.Ribbon
                                 int overlap = left - tabBounds.X - 10;
                                 tabBounds.X = left - 10;
                                 tabBounds.Width -= overlap;
-                                current.ags = false;
+                                current.leftEdgeShown = false;
                             }
                         }
                         else
                         {
-                            current.ags = true;
+                            current.leftEdgeShown = true;
                         }
                         if (this.ribbon.IsCompositionEnabled && this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
                         {
                             tabBounds.Offset(this.frameSize.Width, 0);
                         }
-                        current.agq = tabBounds;
+                        current.tabsSpan = tabBounds;
                         if (tabBounds.Right > captionArea.Right)
                         {
                             tabBounds.Width = captionArea.Right - tabBounds.X;
