@@ -62,9 +62,9 @@ namespace Janus.Windows.Ribbon
                     this.CommandLayoutItems.Add(item);
                 }
             }
-            if ((this.nm && (this.CommandLayoutItems.Count > 0)) && (base.a() == null))
+            if ((this.nm && (this.CommandLayoutItems.Count > 0)) && (base.GetSelectedChild() == null))
             {
-                base.a(this.CommandLayoutItems[0]);
+                base.SetSelectedChild(this.CommandLayoutItems[0]);
                 this.nm = false;
             }
             if (this.Ribbon.IsInDesignMode)
@@ -117,7 +117,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseDown(MouseEventArgs e)
         {
-            LayoutItem item = this.a(e.X, e.Y);
+            LayoutItem item = this.GetChildAt(e.X, e.Y);
             if ((item != null) && (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab))
             {
                 this.a(item);
@@ -146,14 +146,14 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseMove(MouseEventArgs e)
         {
-            LayoutItem item = this.a(e.X, e.Y);
+            LayoutItem item = this.GetChildAt(e.X, e.Y);
             if ((e.Button != MouseButtons.None) && (item != ((LayoutItem) this).Owner.MouseDownItem))
             {
-                base.a((LayoutItem) null);
+                base.SetSelectedChild((LayoutItem) null);
             }
             else
             {
-                base.a(item);
+                base.SetSelectedChild(item);
                 if (item != null)
                 {
                     item.OnMouseMove(e);
@@ -167,7 +167,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(MouseEventArgs e)
         {
-            LayoutItem item = this.a(e.X, e.Y);
+            LayoutItem item = this.GetChildAt(e.X, e.Y);
             if (item != null)
             {
                 item.OnMouseUp(e);
@@ -356,9 +356,9 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             int index = 0;
-            if (base.a() != null)
+            if (base.GetSelectedChild() != null)
             {
-                index = this.CommandLayoutItems.IndexOf(base.a()) + 1;
+                index = this.CommandLayoutItems.IndexOf(base.GetSelectedChild()) + 1;
             }
             else if (this.a() != null)
             {
@@ -393,13 +393,13 @@ namespace Janus.Windows.Ribbon
                                 RibbonUtilities.SetFocus(((LayoutItem) this).Owner.ParentControl);
                             }
                         }
-                        base.a(this.CommandLayoutItems[i]);
+                        base.SetSelectedChild(this.CommandLayoutItems[i]);
                         return;
                     }
                 }
                 else if (index == (count - 1))
                 {
-                    base.a((LayoutItem) null);
+                    base.SetSelectedChild((LayoutItem) null);
                     this.Invalidate();
                 }
             }
@@ -412,9 +412,9 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             int index = -1;
-            if (base.a() != null)
+            if (base.GetSelectedChild() != null)
             {
-                index = this.CommandLayoutItems.IndexOf(base.a()) - 1;
+                index = this.CommandLayoutItems.IndexOf(base.GetSelectedChild()) - 1;
             }
             else if (this.a() != null)
             {
@@ -455,7 +455,7 @@ namespace Janus.Windows.Ribbon
                         RibbonUtilities.SetFocus(((LayoutItem) this).Owner.ParentControl);
                     }
                 }
-                base.a(this.CommandLayoutItems[num3]);
+                base.SetSelectedChild(this.CommandLayoutItems[num3]);
                 return;
             }
         }

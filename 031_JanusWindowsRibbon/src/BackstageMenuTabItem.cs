@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
 			backstageMenu = backStageMenu;
 			backStageMenu.gv = this;
 		}
-		public BackstageMenu a()
+		public BackstageMenu GetBackstageMenu()
 		{
 			return backstageMenu;
 		}

@@ -83,11 +83,11 @@ namespace Janus.Windows.Ribbon
 
 		internal void EnsureFocusItem()
 		{
-			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).a() == null)
+			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).GetSelectedChild() == null)
 			{
 				if (itemsPanel.CommandLayoutItems.Count > 0)
 				{
-					((ContainerItem)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
+					((ContainerItem)(object)itemsPanel).SetSelectedChild(itemsPanel.CommandLayoutItems[0]);
 				}
 				else
 				{
@@ -405,11 +405,11 @@ namespace Janus.Windows.Ribbon
 				}
 				return base.ProcessDialogKey(keyData);
 			}
-			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).a() != null)
+			if (itemsPanel != null && ((ContainerItem)(object)itemsPanel).GetSelectedChild() != null)
 			{
-				if (((ContainerItem)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
+				if (((ContainerItem)(object)itemsPanel).GetSelectedChild().CommandType == CommandType.SmallButton)
 				{
-					((ContainerItem)(object)itemsPanel).a().Command.InvokeOnClick();
+					((ContainerItem)(object)itemsPanel).GetSelectedChild().Command.InvokeOnClick();
 				}
 				return true;
 			}
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave(e);
-			((ContainerItem)(object)itemsPanel).a((LayoutItem)null);
+			((ContainerItem)(object)itemsPanel).SetSelectedChild((LayoutItem)null);
 			if (ribbon != null)
 			{
 				ribbon.ShowSuperTip(null);
@@ -619,11 +619,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				return ((ContainerItem)(object)itemsPanel).a();
+				return ((ContainerItem)(object)itemsPanel).GetSelectedChild();
 			}
 			set
 			{
-				((ContainerItem)(object)itemsPanel).a(value);
+				((ContainerItem)(object)itemsPanel).SetSelectedChild(value);
 			}
 		}
 

@@ -1,6 +1,6 @@
 /*
  * A layout item that holds other layout items: a ribbon group, a button group, a menu column or
- * a backstage panel. CommandLayoutItems are the items it lays out, in order; a() is the child
+ * a backstage panel. CommandLayoutItems are the items it lays out, in order; GetSelectedChild() is the child
  * item that is selected in it, which the container repaints as the selection moves. The mouse
  * goes on to the child item under the pointer; the item the pointer enters gets its command's mouse
  * enter and its super tip, the one it leaves its mouse leave.
@@ -80,13 +80,13 @@ namespace Janus.Windows.Ribbon
 			get { return this.CommandLayoutItems.Count > 0; }
 		}
 
-		internal LayoutItem a()
+		internal LayoutItem GetSelectedChild()
 		{
 			return this.selectedItem;
 		}
 
 		// The child item whose bounds hold a point, or null.
-		internal LayoutItem a(int x, int y)
+		internal LayoutItem GetChildAt(int x, int y)
 		{
 			foreach (LayoutItem item in this.CommandLayoutItems)
 			{
@@ -101,15 +101,15 @@ namespace Janus.Windows.Ribbon
 		// pointer is the selected (hot) one.
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			LayoutItem item = this.a(e.X, e.Y);
+			LayoutItem item = this.GetChildAt(e.X, e.Y);
 			if (item != null)
 				item.OnMouseDown(e);
 		}
 
 		public override void OnMouseMove(MouseEventArgs e)
 		{
-			LayoutItem item = this.a(e.X, e.Y);
-			LayoutItem previous = this.a();
+			LayoutItem item = this.GetChildAt(e.X, e.Y);
+			LayoutItem previous = this.GetSelectedChild();
 			if (previous != item)
 			{
 				if (previous != null)
@@ -120,7 +120,7 @@ namespace Janus.Windows.Ribbon
 				}
 				if (item != null && item.Command is IMouseEventTarget)
 					((IMouseEventTarget)item.Command).InvokeMouseEnter();
-				this.a(item);
+				this.SetSelectedChild(item);
 				if (this.Ribbon != null)
 					this.Ribbon.ShowSuperTip(item);
 			}
@@ -130,12 +130,12 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseUp(MouseEventArgs e)
 		{
-			LayoutItem item = this.Owner != null && this.CommandLayoutItems.Contains(this.Owner.MouseDownItem) ? this.Owner.MouseDownItem : this.a(e.X, e.Y);
+			LayoutItem item = this.Owner != null && this.CommandLayoutItems.Contains(this.Owner.MouseDownItem) ? this.Owner.MouseDownItem : this.GetChildAt(e.X, e.Y);
 			if (item != null)
 				item.OnMouseUp(e);
 		}
 
-		internal void a(LayoutItem item)
+		internal void SetSelectedChild(LayoutItem item)
 		{
 			if (this.selectedItem == item)
 				return;

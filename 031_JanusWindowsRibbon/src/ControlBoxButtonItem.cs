@@ -17,11 +17,11 @@ namespace Janus.Windows.Ribbon
 			Ribbon = ribbon;
 			glowAlpha = byte.MaxValue;
 		}
-		public bool a()
+		public bool IsShowPressed()
 		{
 			return showPressed;
 		}
-		public void a(bool g)
+		public void SetShowPressed(bool g)
 		{
 			if (showPressed != g)
 			{
@@ -41,16 +41,16 @@ namespace Janus.Windows.Ribbon
 				{
 					if (!value)
 					{
-						this.b();
+						this.HideControlBoxSuperTip();
 					}
 					base.Hot = value;
 					if (value)
 					{
-						bpr();
+						ShowControlBoxSuperTip();
 					}
 					else
 					{
-						b();
+						HideControlBoxSuperTip();
 					}
 				}
 			}
@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
 				return;
 			}
 			bool flag = base.Hot || glowWithoutMouse || base.Active;
-			if (base.Pushed || this.a())
+			if (base.Pushed || this.IsShowPressed())
 			{
 				DrawingHelper.b(g, areaBounds, colorScheme);
 			}
@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		internal void bpr()
+		internal void ShowControlBoxSuperTip()
 		{
 			if (Ribbon.ShowToolTips && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
 				Ribbon.superTip.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}
-		internal void b()
+		internal void HideControlBoxSuperTip()
 		{
 			if (Ribbon != null && !Ribbon.Disposing && !Ribbon.IsDisposed && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{

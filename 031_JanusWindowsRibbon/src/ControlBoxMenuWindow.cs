@@ -608,7 +608,7 @@ namespace Janus.Windows.Ribbon
 				{
 					bga.Y -= Ribbon.bgq;
 				}
-				if (Ribbon.controlBoxButton.Pushed || Ribbon.controlBoxButton.a())
+				if (Ribbon.controlBoxButton.Pushed || Ribbon.controlBoxButton.IsShowPressed())
 				{
 					DrawingHelper.b(g, bga, parentMenuColorScheme);
 				}
