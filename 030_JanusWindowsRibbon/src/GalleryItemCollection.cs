@@ -1,5 +1,5 @@
 /*
- * Holds the gallery items of a ICommandContainer parent held in alj, keeps each item's index in step with its
+ * Holds the gallery items of a ICommandContainer parent held in commandContainer, keeps each item's index in step with its
  * position, and tells the parent about public adds and removals. Public Add, Insert and Remove go
  * through CollectionBase and its completion hooks, while the internal a and b overloads work on
  * InnerList and skip those hooks and the parent notifications. Layout support writes items under
@@ -27,13 +27,13 @@ namespace Janus.Windows.Ribbon
         /// Shared with every item added, and used for container lookup and CommandAdded and
         /// CommandRemoved notifications.
         /// </summary>
-        internal ICommandContainer alj;
+        internal ICommandContainer commandContainer;
         #endregion
         
         #region Constructors and Destructors
         internal GalleryItemCollection(ICommandContainer parent)
         {
-            alj = parent;            
+            commandContainer = parent;            
         }
         #endregion
 
@@ -77,13 +77,13 @@ namespace Janus.Windows.Ribbon
                 // items keep their container.
                 if (item.Container==null)
                 {
-                    if (!(alj is Ribbon) && alj.Ribbon!=null)
-                        alj.Ribbon.AddToContainer(alj as Component, "Items");
-                    // If there is no alj.Ribbon at this point
+                    if (!(commandContainer is Ribbon) && commandContainer.Ribbon!=null)
+                        commandContainer.Ribbon.AddToContainer(commandContainer as Component, "Items");
+                    // If there is no commandContainer.Ribbon at this point
                     // it would change to a Ribbon after the AddRange method
                     // so it won't add the new galleryItems to the container later
                     AddToContainer(item, name);
-                    item.SetParentCommand(alj);
+                    item.SetParentCommand(commandContainer);
                 }
 
                 propertyValue.DeserializeObject(item);
@@ -93,10 +93,10 @@ namespace Janus.Windows.Ribbon
                 index += 1;
                 propertyValue = reader["Items" + index];
             }
-            ICommandContainer parent = alj;
-            // b() also nulls alj, so the parent is saved and restored around the clear.
+            ICommandContainer parent = commandContainer;
+            // b() also nulls commandContainer, so the parent is saved and restored around the clear.
             this.b();
-            alj = parent;
+            commandContainer = parent;
 
             // Re-adding through b(GalleryItem) uses InnerList, so no CommandAdded or
             // CommandRemoved events are raised for the reload.
@@ -117,9 +117,9 @@ namespace Janus.Windows.Ribbon
 
         private void AddToContainer(Component componentX, string name)
         {
-            if (alj != null)
+            if (commandContainer != null)
             {
-                Ribbon ribbonX = alj.Ribbon;
+                Ribbon ribbonX = commandContainer.Ribbon;
                 // Components are added only when the ribbon's r() is true and it has a container;
                 // otherwise nothing is registered.
                 if (ribbonX != null && ribbonX.ShouldAddOrRemove() && ribbonX.Container != null)
@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
             InnerList.Add(item);
             UpdateIndices();
             if (!item.Migrated)
-                item.SetParentCommand(alj);
+                item.SetParentCommand(commandContainer);
         }
 
         /// <summary>
@@ -268,7 +268,7 @@ namespace Janus.Windows.Ribbon
         #region Clone Methods
         internal void b()
         {
-            alj = null;
+            commandContainer = null;
             InnerList.Clear();
         }
         #endregion
@@ -378,8 +378,8 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
             if (!x.Migrated)
-                x.SetParentCommand(alj);
-            alj.CommandAdded(x);
+                x.SetParentCommand(commandContainer);
+            commandContainer.CommandAdded(x);
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace Janus.Windows.Ribbon
             GalleryItem x = (GalleryItem)value;
             if (!x.Migrated)
                 ((CommandBase)x).SetParentCommand((ICommandContainer)null);
-            alj.CommandRemoved(x);
+            commandContainer.CommandRemoved(x);
         }
 
         #endregion
@@ -446,11 +446,11 @@ namespace Janus.Windows.Ribbon
                 // The incoming item is matched to an existing one by Key, without case; itemX is
                 // null when there is none.
                 GalleryItem itemX = b(item.Key);
-                if (alj != null)
-                    item.SetIsRibbonOperation(alj.Ribbon, true);
+                if (commandContainer != null)
+                    item.SetIsRibbonOperation(commandContainer.Ribbon, true);
                 else
                     item.SetIsRibbonOperation(true);
-                item.loadLayoutTo = alj.Ribbon;
+                item.loadLayoutTo = commandContainer.Ribbon;
                 switch (mergeType)
                 {
                     // Add and MergeItems both append the incoming item through List.Add, so each
@@ -538,8 +538,8 @@ namespace Janus.Windows.Ribbon
                         a(item, item.holderCommand);
                     }
                     item.holderCommand = null;
-                    if (alj != null)
-                        item.SetIsRibbonOperation(alj.Ribbon, false);
+                    if (commandContainer != null)
+                        item.SetIsRibbonOperation(commandContainer.Ribbon, false);
                     else
                         item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
@@ -553,8 +553,8 @@ namespace Janus.Windows.Ribbon
                     //Because the last one is gone, we need to decrement the already incremented counter.
                     i--;
 
-                    if (alj != null)
-                        item.SetIsRibbonOperation(alj.Ribbon, false);
+                    if (commandContainer != null)
+                        item.SetIsRibbonOperation(commandContainer.Ribbon, false);
                     else
                         item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;

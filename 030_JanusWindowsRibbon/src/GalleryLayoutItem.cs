@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
         private LayoutItem hotItem;
         internal bool collapseWhenEmpty;
         // Set once the group has taken columns away (GroupItemColumn): the layout keeps the shrunk count.
-        internal bool aig;
+        internal bool columnsShrunk;
 
         public GalleryLayoutItem(Gallery gallery, ICommandHost owner, LayoutItem itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
         {
@@ -529,7 +529,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (!this.IsCollapsed)
                 {
-                    if (!this.aig)
+                    if (!this.columnsShrunk)
                         this.columns = this.gallery.MaxGalleryColumns;
                     if ((this.columns <= 0) && (this.itemWidth > 0))
                     {

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
         internal BackstagePopup layoutEngine;
         internal bool hideLastClicked = true;
         // The menu's tab in the tab row while it is shown there.
-        internal BackstageMenuTabItem gv;
+        internal BackstageMenuTabItem tabRowItem;
 
         #endregion
 

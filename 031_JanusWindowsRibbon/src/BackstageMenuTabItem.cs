@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 		public BackstageMenuTabItem(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
 		{
 			backstageMenu = backStageMenu;
-			backStageMenu.gv = this;
+			backStageMenu.tabRowItem = this;
 		}
 		public BackstageMenu GetBackstageMenu()
 		{
@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
 			base.Dispose();
 			if (backstageMenu != null)
 			{
-				backstageMenu.gv = null;
+				backstageMenu.tabRowItem = null;
 			}
 			backstageMenu = null;
 		}

@@ -80,10 +80,10 @@ namespace Janus.Windows.Ribbon
 			{
 				Point location = owner.PointToScreen(new Point(areaBounds.Left, areaBounds.Bottom));
 				base.Pushed = true;
-				Ribbon.bgz = true;
-				a().akq = areaBounds.Height;
+				Ribbon.addCommandMenuOpen = true;
+				a().dropItemHeight = areaBounds.Height;
 				a().Show(location);
-				Ribbon.bgz = false;
+				Ribbon.addCommandMenuOpen = false;
 				base.Pushed = false;
 			}
 		}

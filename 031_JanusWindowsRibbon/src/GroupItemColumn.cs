@@ -237,11 +237,11 @@ namespace Janus.Windows.Ribbon
 
 						if (gallery != null)
 						{
-							// Each call drops one column and sets aig. The flag follows
+							// Each call drops one column and sets columnsShrunk. The flag follows
 							// IsAtMinimumSize here, and the early return skips the unconditional
 							// assignment below.
 							gallery.Columns--;
-							gallery.aig = true;
+							gallery.columnsShrunk = true;
 							VisibilityIsUndefined = gallery.IsAtMinimumSize();
 							return;
 						}

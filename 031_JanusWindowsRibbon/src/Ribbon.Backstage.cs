@@ -71,13 +71,13 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Opens the backstage when it is closed, under the backstage item of the tab row (the
-        /// item the menu keeps in gv while the tab row shows it).
+        /// item the menu keeps in tabRowItem while the tab row shows it).
         /// </summary>
         internal void ShowBackstage()
         {
             if (backstageControl == null)
             {
-                a(BackstageMenu.gv);
+                a(BackstageMenu.tabRowItem);
             }
         }
 

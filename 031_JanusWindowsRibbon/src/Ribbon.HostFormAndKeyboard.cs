@@ -70,10 +70,10 @@ namespace Janus.Windows.Ribbon
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
         internal NonClientAreaHandler nonClientAreaHandler;
-        // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
+        // pressedSelectedTabItem: the tab element pressed last while its tab was already selected; isSecondTabPress: the press was
         // the second one on that element, so a double click minimizes the ribbon.
-        internal RibbonTabItem bhg;
-        internal bool bhh;
+        internal RibbonTabItem pressedSelectedTabItem;
+        internal bool isSecondTabPress;
         // MDI merging: fakeParentRibbon is the ribbon this one is merged into, mergedChildRibbon the ribbon
         // merged into this one.
         internal Ribbon fakeParentRibbon;
@@ -86,7 +86,7 @@ namespace Janus.Windows.Ribbon
         internal bool isCompositionEnabled;
         internal bool changingVisibleForFormSize;
         // Set while the designer's add-command menu is open.
-        internal bool bgz;
+        internal bool addCommandMenuOpen;
         // Set while a quick access item handles a mouse release.
         internal bool mouseUpIn;
         internal bool requestedVisible;

@@ -1649,13 +1649,13 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!this.ribbon.Minimized)
                     {
-                        if (this.ribbon.bhh)
+                        if (this.ribbon.isSecondTabPress)
                         {
                             this.ribbon.Minimized = true;
                         }
                         else if (item.Tab == this.ribbon.SelectedTab)
                         {
-                            this.ribbon.bhg = item;
+                            this.ribbon.pressedSelectedTabItem = item;
                         }
                     }
                     else if (this.ribbon.Minimized)
@@ -1730,20 +1730,20 @@ namespace Janus.Windows.Ribbon
                     else if (item.Tab != null && item.Tab.Enabled)
                     {
                         this.ribbon.HideSuperTip();
-                        if (this.ribbon.bhg == item)
+                        if (this.ribbon.pressedSelectedTabItem == item)
                         {
-                            this.ribbon.bhh = true;
+                            this.ribbon.isSecondTabPress = true;
                         }
                         else
                         {
-                            this.ribbon.bhh = false;
+                            this.ribbon.isSecondTabPress = false;
                             if (item.Tab == this.ribbon.SelectedTab)
                             {
-                                this.ribbon.bhg = item;
+                                this.ribbon.pressedSelectedTabItem = item;
                             }
                             else
                             {
-                                this.ribbon.bhg = null;
+                                this.ribbon.pressedSelectedTabItem = null;
                             }
                         }
                         bool minimized = this.ribbon.Minimized;
