@@ -546,7 +546,7 @@ namespace Janus.Windows.Ribbon
 			c.CommandsSizeStyle = CommandsSizeStyle;
 			c.Description = Description;
 			c.Enabled = Enabled;
-			c._galleryItems = _galleryItems.a(c);
+			c._galleryItems = _galleryItems.CloneFor(c);
 			c.Icon = Icon;
 			c.Image = Image;
 			c.ItemsImageAlignment = ItemsImageAlignment;

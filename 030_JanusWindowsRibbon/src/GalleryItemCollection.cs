@@ -400,7 +400,7 @@ namespace Janus.Windows.Ribbon
         /// Builds a new collection owned by item from clones of every member; Add runs the insert
         /// hook, so the new parent gets CommandAdded for each clone.
         /// </summary>
-        internal GalleryItemCollection a(ICommandContainer item)
+        internal GalleryItemCollection CloneFor(ICommandContainer item)
         {
             GalleryItemCollection copy = new GalleryItemCollection(item);
             foreach (GalleryItem command in List)

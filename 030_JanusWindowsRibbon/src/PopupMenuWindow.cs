@@ -1265,7 +1265,7 @@ namespace Janus.Windows.Ribbon
         {
             if (parentMenu is Ribbon)
             {
-                ((Ribbon)parentMenu).a(false);
+                ((Ribbon)parentMenu).SetKeyTipMode(false);
                 parentMenu.ChildMenu = null;
             }
             else if (parentMenu is PopupMenuWindow)
@@ -1903,7 +1903,7 @@ namespace Janus.Windows.Ribbon
                                                 Ribbon rg = Ribbon;
                                                 if (CloseMenu(CommandCloseReason.Keyboard))
                                                 {
-                                                    if (rg != null && rg.m() && rg.keyTipLevel != null)
+                                                    if (rg != null && rg.IsInKeyTipMode() && rg.keyTipLevel != null)
                                                         rg.KeyTipsBack();
 
                                                     redirectToMenu = false;
@@ -2752,7 +2752,7 @@ namespace Janus.Windows.Ribbon
                     return;
 
                 case WM_CHAR:
-                    if (Ribbon != null && Ribbon.m())
+                    if (Ribbon != null && Ribbon.IsInKeyTipMode())
                     {
                         Ribbon.ProcessKeyTipChar((char)(int)m.WParam);
                         return;
@@ -2891,7 +2891,7 @@ namespace Janus.Windows.Ribbon
                         ChildMenu.ownerItem != wi)
                     {
                         if (this.Ribbon != null)
-                            this.Ribbon.a(false);
+                            this.Ribbon.SetKeyTipMode(false);
                         StartOpenSubMenuTimer();
                     }
                 }
@@ -2928,7 +2928,7 @@ namespace Janus.Windows.Ribbon
         {
             base.OnMouseDown(e);
             if (this.Ribbon != null)
-                this.Ribbon.a(false);
+                this.Ribbon.SetKeyTipMode(false);
             if (dragRect.Contains(e.X, e.Y))
             {
                 // store starting mouse location
@@ -3082,14 +3082,14 @@ namespace Janus.Windows.Ribbon
                     else if (parentMenu is CommandBase)
                     {
                         if (this.Ribbon != null)
-                            this.Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                            this.Ribbon.RaiseComponentChanging((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonContextMenu != null)
                             RibbonContextMenu.SetDirty((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonStatusBar != null)
                             RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as CommandBase), "DropDown");
                     }
                     else if (this.parentMenu is Ribbon)
-                        this.Ribbon.a((Component)Ribbon, "DropDown");
+                        this.Ribbon.RaiseComponentChanging((Component)Ribbon, "DropDown");
                     else if (this.parentMenu is RibbonStatusBar)
                         RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
                     ItemCollection.InsertInternal(index, dd.LayoutItem.Command);
@@ -3517,9 +3517,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
+                    DropDownItem.Ribbon.RaiseComponentChanging((Component)DropDownItem, "DropDown");
                 else if (this.Ribbon != null)
-                    this.Ribbon.a((Component)this.Ribbon, "DropDown");
+                    this.Ribbon.RaiseComponentChanging((Component)this.Ribbon, "DropDown");
 
                 collection.Add(command);
                 RemeasureItems();
@@ -3542,9 +3542,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
+                    DropDownItem.Ribbon.RaiseComponentChanging((Component)DropDownItem, "DropDown");
                 else if (Ribbon != null)
-                    Ribbon.a((Component)Ribbon, "DropDown");
+                    Ribbon.RaiseComponentChanging((Component)Ribbon, "DropDown");
 
                 dcc.Commands.Add(command);
                 RemeasureItems();
@@ -3572,11 +3572,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    Ribbon.RaiseComponentChanging((Component)(parentMenu as RibbonContextMenu), "Commands");
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    Ribbon.RaiseComponentChanging((Component)(parentMenu as CommandBase), "DropDown");
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    Ribbon.RaiseComponentChanging((Component)Ribbon, "DropDown");
                             }
                             else if (parentMenu is RibbonStatusBar)
                                 ((RibbonStatusBar)parentMenu).UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
@@ -3673,11 +3673,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    Ribbon.RaiseComponentChanging((Component)(parentMenu as RibbonContextMenu), "Commands");
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    Ribbon.RaiseComponentChanging((Component)(parentMenu as CommandBase), "DropDown");
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    Ribbon.RaiseComponentChanging((Component)Ribbon, "DropDown");
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)
@@ -3690,11 +3690,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    Ribbon.RaiseComponentChanging((Component)(parentMenu as RibbonContextMenu), "Commands");
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    Ribbon.RaiseComponentChanging((Component)(parentMenu as CommandBase), "DropDown");
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    Ribbon.RaiseComponentChanging((Component)Ribbon, "DropDown");
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)

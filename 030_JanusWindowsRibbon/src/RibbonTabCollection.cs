@@ -146,7 +146,7 @@ namespace Janus.Windows.Ribbon
 		{
 			InnerList.Add(tab);
 			UpdateIndexes();
-			if (!tab.c())
+			if (!tab.IsFromMergedRibbon())
 			{
 				tab.ParentCommandContainer = owner as ICommandContainer;
 			}
@@ -240,7 +240,7 @@ namespace Janus.Windows.Ribbon
 		{
 			UpdateIndexes();
 			RibbonTab ribbonTab = (RibbonTab)value;
-			if (!ribbonTab.c())
+			if (!ribbonTab.IsFromMergedRibbon())
 			{
 				ribbonTab.ParentCommandContainer = owner as ICommandContainer;
 			}
@@ -251,7 +251,7 @@ namespace Janus.Windows.Ribbon
 		{
 			UpdateIndexes();
 			RibbonTab ribbonTab = (RibbonTab)value;
-			if (!ribbonTab.c())
+			if (!ribbonTab.IsFromMergedRibbon())
 			{
 				ribbonTab.ParentCommandContainer = null;
 			}
@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
 			for (int index = 0; index < base.List.Count; index++)
 			{
 				RibbonTab ribbonTab = (RibbonTab)base.List[index];
-				if (ribbonTab.c())
+				if (ribbonTab.IsFromMergedRibbon())
 				{
 					bel.Add(ribbonTab);
 					InnerList.Remove(ribbonTab);
@@ -362,7 +362,7 @@ namespace Janus.Windows.Ribbon
 				case CommandMergeType.MergeItems:
 					if (existingTab != null)
 					{
-						existingTab.Groups.a(item.Groups);
+						existingTab.Groups.MergeGroups(item.Groups);
 					}
 					else
 					{
@@ -396,10 +396,10 @@ namespace Janus.Windows.Ribbon
 			while (index < Count)
 			{
 				RibbonTab ribbonTab = (RibbonTab)List[index];
-				if (!ribbonTab.c())
+				if (!ribbonTab.IsFromMergedRibbon())
 				{
 					ribbonTab.Hidden = false;
-					ribbonTab.Groups.d();
+					ribbonTab.Groups.UnmergeGroups();
 				}
 				else if (ribbonTab.mergedTab != null)
 				{

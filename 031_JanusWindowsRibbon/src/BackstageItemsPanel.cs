@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
                 item.OnMouseDown(e);
                 if (((this.Ribbon != null) && this.Ribbon.IsInDesignMode) && (item.Command != null))
                 {
-                    this.Ribbon.a((Component) item.Command);
+                    this.Ribbon.SelectComponentInDesigner((Component) item.Command);
                 }
             }
             else
@@ -281,7 +281,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.Ribbon != null)
                 {
-                    this.Ribbon.a(this.backstageMenu, "Add");
+                    this.Ribbon.RaiseComponentChanging(this.backstageMenu, "Add");
                 }
                 this.backstageMenu.Commands.Add(command);
             }

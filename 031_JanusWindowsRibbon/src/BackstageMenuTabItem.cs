@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Ribbon != null)
 			{
-				Ribbon.a(this);
+				Ribbon.ToggleBackstage(this);
 			}
 		}
 	}

@@ -673,7 +673,7 @@ namespace Janus.Windows.Ribbon
 			}
 			set
 			{
-				ribbon.a(value);
+				ribbon.ReplaceOpenMenu(value);
 			}
 		}
 

@@ -408,7 +408,7 @@ namespace Janus.Windows.Ribbon
 
         // The command came into the collection from a merged ribbon (the merge's sort, CommandMergeOrderComparer, puts
         // it after the own commands of the same merge order).
-        internal bool i()
+        internal bool IsFromMergedRibbon()
         {
             return this.Migrated;
         }
@@ -1075,11 +1075,11 @@ namespace Janus.Windows.Ribbon
             if (this.Ribbon != null)
             {
                 // A click ends keyboard selection: the ribbon leaves key tip mode and clears its
-                // focused item (Ribbon.a(false)).
+                // focused item (Ribbon.SetKeyTipMode(false)).
                 if (this.Ribbon.fakeParentRibbon != null)
-                    this.Ribbon.fakeParentRibbon.a(false);
+                    this.Ribbon.fakeParentRibbon.SetKeyTipMode(false);
 
-                this.Ribbon.a(false);
+                this.Ribbon.SetKeyTipMode(false);
             }
 
             var eventArgs = new CommandEventArgs(this);

@@ -22,8 +22,8 @@ namespace Janus.Windows.Ribbon
 			int num = left.MergeOrder.CompareTo(right.MergeOrder);
 			if (num == 0)
 			{
-				bool leftIsContextual = left.i();
-				bool rightIsContextual = right.i();
+				bool leftIsContextual = left.IsFromMergedRibbon();
+				bool rightIsContextual = right.IsFromMergedRibbon();
 				num = leftIsContextual.CompareTo(rightIsContextual);
 				if (num == 0)
 				{

@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					RibbonUtilities.DrawImage(g, Ribbon.r(), areaBounds, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.GetFormIcon(), areaBounds, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
-				RibbonUtilities.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+				RibbonUtilities.DrawImage(g, Ribbon.GetFormIcon(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 			}
 		}
 		public override void Invalidate()
@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
-			Ribbon.ax();
+			Ribbon.ToggleControlBoxMenu();
 		}
 	}
 }

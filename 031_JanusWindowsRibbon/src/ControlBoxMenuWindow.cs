@@ -630,7 +630,7 @@ namespace Janus.Windows.Ribbon
 					rectangle.Inflate(-6, -6);
 					rectangle.X++;
 					rectangle.Y++;
-					RibbonUtilities.DrawImage(g, Ribbon.r(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.GetFormIcon(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 			}
 		}

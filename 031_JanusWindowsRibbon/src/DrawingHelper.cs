@@ -2218,7 +2218,7 @@ namespace Janus.Windows.Ribbon
 				topColor = colors.cz;
 				bottomColor = colors.cA;
 			}
-			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.c());
+			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetFrameHelpGlyph());
 			if (image != null)
 			{
 				RibbonUtilities.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
@@ -2227,7 +2227,7 @@ namespace Janus.Windows.Ribbon
 		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Color color = colors.aB;
-			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.h());
+			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetFrameHelpGlyphSingleColor());
 			if (image != null)
 			{
 				RibbonUtilities.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);

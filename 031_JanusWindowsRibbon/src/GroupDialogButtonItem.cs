@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
                     DrawingHelper.e(g, this.areaBounds, colorScheme, true);
             }
 
-            Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.b());
+            Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetDialogLauncher());
             if (image != null)
             {
                 Rectangle imageBounds = new Rectangle(areaBounds.X + (areaBounds.Width - image.Size.Width) / 2 + 1,

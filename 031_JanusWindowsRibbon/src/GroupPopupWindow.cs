@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon
                 PaintGlowBorder(e.Graphics, ClientRectangle, parentMenuColorScheme);
             else
             {
-                brush = new LinearGradientBrush(ClientRectangle, parentMenu.Ribbon.h(), parentMenu.ColorScheme.RibbonBackgroundGradient,
+                brush = new LinearGradientBrush(ClientRectangle, parentMenu.Ribbon.GetCaptionBackColor(), parentMenu.ColorScheme.RibbonBackgroundGradient,
                                                 LinearGradientMode.Vertical);
                 try
                 {

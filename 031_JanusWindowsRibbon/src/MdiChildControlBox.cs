@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
 				this.ribbon.Invalidate(this.bounds);
 				if (this.ribbon.IsCompositionEnabled)
 				{
-					this.ribbon.g(true);
+					this.ribbon.InvalidateTitleBar(true);
 				}
 			}
 		}

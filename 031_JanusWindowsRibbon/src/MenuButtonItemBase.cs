@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
 
             if (!smallImageSize)
             {
-                Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.a());
+                Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetCheckMark());
                 Rectangle bounds = this.imageArea;
                 if (image != null)
                 {

@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
             // Draws a check mark.
             if (!imageDrawn)
             {
-                Image check = RibbonUtilities.ObtainBitmap(RibbonGlyphs.a());
+                Image check = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetCheckMark());
 
                 Rectangle checkBounds = this.imageArea;
 

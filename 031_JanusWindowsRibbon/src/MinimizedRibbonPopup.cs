@@ -2,7 +2,7 @@
  * The popup of a minimized ribbon: a click on a tab shows the tab's groups in a window under the
  * tab row, as wide as the ribbon. The groups are the popup's own tab content (RibbonTabContent), owned by
  * the popup so that they paint and take the mouse there; a click on another tab builds them again
- * (RefreshItems, when the ribbon's tabContent.brv() asks the popup to measure itself again).
+ * (RefreshItems, when the ribbon's tabContent.RebuildForMinimizedPopup() asks the popup to measure itself again).
  */
 using System.Drawing;
 using System.Windows.Forms;

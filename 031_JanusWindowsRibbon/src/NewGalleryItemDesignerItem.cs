@@ -52,7 +52,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">Arguments.</param>
         public override void OnMouseUp(MouseEventArgs e)
         {
-            this.Ribbon.a(_gallery, "GalleryItems");
+            this.Ribbon.RaiseComponentChanging(_gallery, "GalleryItems");
 
             // Create a new item and add it to the gallery collection.
             GalleryItem newItem = new GalleryItem();

@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
 				if (!Active)
 				{
 					this.Active = true;
-                    Ribbon.a(this.qaBarOwner.PointToScreen(this, new Point(this.areaBounds.X, this.areaBounds.Bottom)), this.areaBounds.Size);
+                    Ribbon.ShowQuickAccessCustomizeMenu(this.qaBarOwner.PointToScreen(this, new Point(this.areaBounds.X, this.areaBounds.Bottom)), this.areaBounds.Size);
 					this.Hot = false;
 					this.Active = false;
 				}

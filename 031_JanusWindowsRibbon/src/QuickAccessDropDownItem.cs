@@ -18,7 +18,7 @@ namespace Janus.Windows.Ribbon
 			{
 				// A command merged in from another ribbon draws as the ribbon it is merged into.
 				CommandBase command = ((LayoutItem)this).Command;
-				if (command != null && command.i() && command.loadLayoutTo != null)
+				if (command != null && command.IsFromMergedRibbon() && command.loadLayoutTo != null)
 				{
 					return command.loadLayoutTo.IsCompositionEnabled;
 				}

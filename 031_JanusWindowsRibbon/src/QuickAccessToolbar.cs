@@ -675,7 +675,7 @@ namespace Janus.Windows.Ribbon
 
             if (item != null)
             {
-                this.ribbon.a(item);
+                this.ribbon.SetFocusedItem(item);
                 return true;
             }
             else
@@ -752,7 +752,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.a(next);
+                this.ribbon.SetFocusedItem(next);
                 return true;
             }
 
@@ -761,7 +761,7 @@ namespace Janus.Windows.Ribbon
                 RibbonTabItem activeTab = this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab);
                 if (activeTab != null)
                 {
-                    this.ribbon.a(activeTab);
+                    this.ribbon.SetFocusedItem(activeTab);
                     return true;
                 }
             }
@@ -830,7 +830,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.a(next);
+                this.ribbon.SetFocusedItem(next);
                 return true;
             }
             return false;
@@ -878,7 +878,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.a(next);
+                this.ribbon.SetFocusedItem(next);
                 return true;
             }
             return false;
@@ -894,12 +894,12 @@ namespace Janus.Windows.Ribbon
                 if (ribbonPage != null)
                 {
                     this.ribbon.SelectedTab = ribbonPage.Tab;
-                    this.ribbon.a(ribbonPage);
+                    this.ribbon.SetFocusedItem(ribbonPage);
                     return true;
                 }
                 else
                 {
-                    ribbon.a(this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab));
+                    ribbon.SetFocusedItem(this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab));
                 }
             }
             return false;
@@ -916,17 +916,17 @@ namespace Janus.Windows.Ribbon
                     if (ribbonItem != null)
                     {
                         this.ribbon.SelectedTab = ribbonItem.Tab;
-                        this.ribbon.a(ribbonItem);
+                        this.ribbon.SetFocusedItem(ribbonItem);
                         return true;
                     }
                     else
                     {
-                        this.ribbon.a(this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab));
+                        this.ribbon.SetFocusedItem(this.ribbon.tabStrip.FindItem(this.ribbon.SelectedTab));
                     }
                 }
                 else if (this.ribbon.tabContent != null)
                 {
-                    this.ribbon.tabContent.c();
+                    this.ribbon.tabContent.FocusLastElement();
                 }
             }
             return false;
@@ -936,19 +936,19 @@ namespace Janus.Windows.Ribbon
         {
             if (this.customizeItem != null && this.customizeItem.isShown)
             {
-                this.ribbon.a(this.customizeItem);
+                this.ribbon.SetFocusedItem(this.customizeItem);
                 return true;
             }
 
             if (this.popupItem != null)
             {
-                this.ribbon.a(this.popupItem);
+                this.ribbon.SetFocusedItem(this.popupItem);
                 return true;
             }
 
             if (this.items.Count > 0)
             {
-                this.ribbon.a((LayoutItem)this.items[this.items.Count - 1]);
+                this.ribbon.SetFocusedItem((LayoutItem)this.items[this.items.Count - 1]);
                 return true;
             }
             return false;
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items.Count > 0)
             {
-                this.ribbon.a((LayoutItem)this.items[0]);
+                this.ribbon.SetFocusedItem((LayoutItem)this.items[0]);
                 return true;
             }
             return false;

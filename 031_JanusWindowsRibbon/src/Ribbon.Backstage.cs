@@ -1,6 +1,6 @@
 /*
  * Opening and closing the backstage view (BackstagePopup) of a ribbon whose control box mode is
- * BackstageMenu. The tab row's backstage item (BackstageMenuTabItem) calls a(BackstageMenuTabItem) when it is clicked, and its
+ * BackstageMenu. The tab row's backstage item (BackstageMenuTabItem) calls ToggleBackstage(BackstageMenuTabItem) when it is clicked, and its
  * key tip drop-down does too; BackstageMenu.DropDown and Hide come through ShowBackstage and
  * HideBackstage. The order is the one the ribbon's events give (Ribbon.MessagesAndEvents.cs): BackstageOpening can
  * cancel, BackstageOpened follows a shown view; BackstageClosing can cancel the closing,
@@ -29,12 +29,12 @@ namespace Janus.Windows.Ribbon
         /// Opens the backstage under the tab row's backstage item, or closes it when it is open.
         /// Keyboard focus leaves the ribbon's items and an open drop-down is closed first.
         /// </summary>
-        internal void a(BackstageMenuTabItem item)
+        internal void ToggleBackstage(BackstageMenuTabItem item)
         {
-            a((LayoutItem)null);
+            SetFocusedItem((LayoutItem)null);
             if (ChildMenu != null)
             {
-                a((PopupMenuWindow)null);
+                ReplaceOpenMenu((PopupMenuWindow)null);
             }
 
             if (backstageControl != null)
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
         {
             if (backstageControl == null)
             {
-                a(BackstageMenu.tabRowItem);
+                ToggleBackstage(BackstageMenu.tabRowItem);
             }
         }
 

@@ -217,7 +217,7 @@ namespace Janus.Windows.Ribbon
 
         // The size of the round application button, or of the form's icon that stands in the
         // title bar in its place.
-        internal Size aw()
+        internal Size GetApplicationButtonSize()
         {
             if (GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton)
             {
@@ -227,21 +227,21 @@ namespace Janus.Windows.Ribbon
         }
 
         // The form's icon, drawn on the application button and in the title bar.
-        internal Icon r()
+        internal Icon GetFormIcon()
         {
             Form form = GetHookForm();
             return form != null && form.ShowIcon ? form.Icon : null;
         }
 
         // The colour of the title bar strip and of the tab row where no frame or glass paints them.
-        internal Color h()
+        internal Color GetCaptionBackColor()
         {
             return bes.B;
         }
 
         // Repaints the title bar strip: through the frame handler when it paints the caption,
         // else in the ribbon's client area; update paints at once.
-        internal void g(bool update)
+        internal void InvalidateTitleBar(bool update)
         {
             if (nonClientAreaHandler != null)
             {
@@ -278,7 +278,7 @@ namespace Janus.Windows.Ribbon
 
         // The colour a hot tab's border fades to at its foot, where it meets the tab content: the
         // colour the tab row draws a tab's border with (RibbonTabItem's corner colour).
-        internal Color i()
+        internal Color GetHotTabBorderFootColor()
         {
             return bes.C;
         }
@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
         // Redraws the title bar strip at once.
         internal void U()
         {
-            g(true);
+            InvalidateTitleBar(true);
         }
 
         // The active MDI child of the ribbon's form while it is maximized: its window buttons
@@ -367,7 +367,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The first tab starts right of the round application button when the title bar strip
-        // holds it (4 px from the left, aw() wide), else at the ribbon's left edge. The tab row is
+        // holds it (4 px from the left, GetApplicationButtonSize() wide), else at the ribbon's left edge. The tab row is
         // laid out before the title bar strip makes the button (controlBoxButton) and places it (bga), so the
         // offset follows the mode, not those two.
         internal int FirstTabOffset
@@ -376,7 +376,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !IsMerged())
                 {
-                    return 4 + aw().Width + 2;
+                    return 4 + GetApplicationButtonSize().Width + 2;
                 }
                 return 2;
             }
@@ -584,7 +584,7 @@ namespace Janus.Windows.Ribbon
             }
             a(g, false);
             RibbonColors colors = bes;
-            using (Brush brush = new SolidBrush(h()))
+            using (Brush brush = new SolidBrush(GetCaptionBackColor()))
             {
                 g.FillRectangle(brush, client);
             }

@@ -264,7 +264,7 @@ namespace Janus.Windows.Ribbon
         /// Every other method here relies on the fields set in this method. ShowSuperTip reads superTip
         /// and superTipDelay, the MoveFocus* methods read tabStrip, tabContent and typedKeyTip, and ProcessShortcut walks the
         /// collections built here. helpButton is handed to this ribbon before the tab collections exist,
-        /// and its image, visibility and hs flag are set only after aI() has run.
+        /// and its image, visibility and hs flag are set only after RebuildColorScheme() has run.
         /// </summary>
         private void InitializeMembers()
         {
@@ -311,8 +311,8 @@ namespace Janus.Windows.Ribbon
             layoutCollection = new RibbonLayoutCollection(this);
             officeColorScheme = OfficeColorScheme.Default;
             officeCustomColor = Color.Empty;
-            aI();
-            helpButton.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.g());
+            RebuildColorScheme();
+            helpButton.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetHelpButtonImage());
             helpButton.Visible = false;
             helpButton.AllowAddToQuickAccessBar = false;
             bef = 3;
@@ -488,14 +488,14 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// After the host form recreates its handle, key tip mode ends first (a(false)). nonClientAreaHandler is then either moved to
+        /// After the host form recreates its handle, key tip mode ends first (SetKeyTipMode(false)). nonClientAreaHandler is then either moved to
         /// the new handle, which ends the method in design mode, or the new handle goes to
         /// Win32NativeMethods.RemoveProp and nonClientAreaHandler is disposed. The closing a(!IsInDesignMode, true) runs both after that
         /// disposal and when nonClientAreaHandler is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
         {
-            this.a(false);
+            this.SetKeyTipMode(false);
             if (nonClientAreaHandler != null)
             {
                 if (IsInDesignMode)
@@ -514,26 +514,26 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_LostFocus(object sender, EventArgs e)
         {
-            // a(false) runs only while d() is null. Whatever d() refers to therefore keeps the
+            // SetKeyTipMode(false) runs only while d() is null. Whatever d() refers to therefore keeps the
             // ribbon's state while focus moves away from the form.
             if (ChildMenu == null)
             {
-                this.a(false);
+                this.SetKeyTipMode(false);
             }
         }
 
         private void ParentForm_Deactivate(object sender, EventArgs e)
         {
-            // au() runs on every deactivation, and nonClientAreaHandler.a(false) runs whenever nonClientAreaHandler exists. As on
-            // LostFocus, a(false) is skipped while d() is non-null.
-            au();
+            // StopKeyTipsTimer() runs on every deactivation, and nonClientAreaHandler.a(false) runs whenever nonClientAreaHandler exists. As on
+            // LostFocus, SetKeyTipMode(false) is skipped while d() is non-null.
+            StopKeyTipsTimer();
             if (nonClientAreaHandler != null)
             {
                 nonClientAreaHandler.SetActive(false);
             }
             if (ChildMenu == null)
             {
-                this.a(false);
+                this.SetKeyTipMode(false);
             }
         }
 
@@ -544,20 +544,20 @@ namespace Janus.Windows.Ribbon
         }
 
         // The colour scheme (bes) is built again from the scheme and custom colour set.
-        internal void aI()
+        internal void RebuildColorScheme()
         {
             colorSchemeCache = null;
         }
 
         // Records the host form's active MDI child in bgc.
-        internal void aE()
+        internal void RecordActiveMdiChild()
         {
             Form form = GetHookForm();
             bgc = form != null ? form.ActiveMdiChild : null;
         }
 
         // The ribbon that sits on a form, or null.
-        internal Ribbon b(Form form)
+        internal Ribbon GetRibbonOfForm(Form form)
         {
             foreach (Control control in form.Controls)
             {
@@ -576,8 +576,8 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            aE();
-            // On an MDI container, the ribbon merges with the one that b(bgc) returns, but only
+            RecordActiveMdiChild();
+            // On an MDI container, the ribbon merges with the one that GetRibbonOfForm(bgc) returns, but only
             // when both this ribbon and that one allow merging. bjr records that a merge was made.
             // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
             // happened before.
@@ -585,7 +585,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bgc != null && AllowMerge)
                 {
-                    Ribbon childRibbon = b(bgc);
+                    Ribbon childRibbon = GetRibbonOfForm(bgc);
                     if (childRibbon != null && childRibbon.AllowMerge)
                     {
                         MergeRibbon(childRibbon);
@@ -916,7 +916,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The designer hears that a member of a component on the ribbon is about to change.
-        internal void a(Component component, string memberName)
+        internal void RaiseComponentChanging(Component component, string memberName)
         {
             ISite site = component != null && component.Site != null ? component.Site : this.Site;
             System.ComponentModel.Design.IComponentChangeService service = site != null ? (System.ComponentModel.Design.IComponentChangeService)site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService)) : null;
@@ -925,7 +925,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Makes a component on the ribbon the designer's selection (a click on it in design mode).
-        internal void a(Component component)
+        internal void SelectComponentInDesigner(Component component)
         {
             ISite site = component != null && component.Site != null ? component.Site : this.Site;
             System.ComponentModel.Design.ISelectionService service = site != null ? (System.ComponentModel.Design.ISelectionService)site.GetService(typeof(System.ComponentModel.Design.ISelectionService)) : null;
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
         private void Command_Click(object sender, CommandEventArgs e)
         {
             // When bfo is set and a different command is clicked, the click only drops bfo through
-            // d().DropCommand and ends. Otherwise bfn makes ap() run once, and bfn is then
+            // d().DropCommand and ends. Otherwise bfn makes ShowDropDownKeyTips() run once, and bfn is then
             // cleared.
             if (bfo != null && bfo != e.Command)
             {
@@ -968,15 +968,15 @@ namespace Janus.Windows.Ribbon
             }
             if (bfn)
             {
-                ap();
+                ShowDropDownKeyTips();
                 bfn = false;
             }
         }
 
         /// <summary>
         /// Moves bfr 10 pixels per tick toward the available width, which is the client width minus
-        /// GetContentMargins().Left and GetContentMargins().Right. Once bfr plus tabContent.a() crosses that width, bfr snaps to it and
-        /// av() runs. Example: 600 available, tabContent.a() of 0 and bfr at 625. The ticks give 615, then
+        /// GetContentMargins().Left and GetContentMargins().Right. Once bfr plus tabContent.GetOverflowWidth() crosses that width, bfr snaps to it and
+        /// av() runs. Example: 600 available, tabContent.GetOverflowWidth() of 0 and bfr at 625. The ticks give 615, then
         /// 605, then 595, which is snapped to 600 before av() is called.
         /// </summary>
         private void AnimationTimer_Tick(object sender, EventArgs e)
@@ -984,7 +984,7 @@ namespace Janus.Windows.Ribbon
             if (bfr > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
             {
                 bfr -= 10;
-                if (bfr + tabContent.a() < ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
+                if (bfr + tabContent.GetOverflowWidth() < ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
                 {
                     bfr = ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right;
                     ((Timer)sender).Stop();
@@ -993,7 +993,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 bfr += 10;
-                if (bfr + tabContent.a() > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
+                if (bfr + tabContent.GetOverflowWidth() > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
                 {
                     bfr = ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right;
                     ((Timer)sender).Stop();
@@ -1007,13 +1007,13 @@ namespace Janus.Windows.Ribbon
 
         private void KeyTipsTimer_Tick(object sender, EventArgs e)
         {
-            // au() runs on every tick first. a(true) is called only when m() and bhv are both
+            // StopKeyTipsTimer() runs on every tick first. SetKeyTipMode(true) is called only when IsInKeyTipMode() and bhv are both
             // false. bhn then records that call, so the Alt key-up handled in ProcessFilterMessage
-            // does not toggle it back with a(!m()).
-            au();
-            if (!m() && !bhv)
+            // does not toggle it back with SetKeyTipMode(!IsInKeyTipMode()).
+            StopKeyTipsTimer();
+            if (!IsInKeyTipMode() && !bhv)
             {
-                this.a(true);
+                this.SetKeyTipMode(true);
                 bhn = true;
             }
         }
@@ -1217,19 +1217,19 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Each MoveFocus* method starts the same way: ar(), then keyTipLevel and typedKeyTip are cleared. This
+        /// Each MoveFocus* method starts the same way: HideKeyTips(), then keyTipLevel and typedKeyTip are cleared. This
         /// drops a partly typed key tip sequence, and a later KeyTipsBack with keyTipLevel null ends in
-        /// a(false). Down is then given to quickAccessBar when it owns the focused element l(), otherwise to
-        /// the open backstage, otherwise to tabContent.c.
+        /// SetKeyTipMode(false). Down is then given to quickAccessBar when it owns the focused element GetFocusedItem(), otherwise to
+        /// the open backstage, otherwise to tabContent.FocusDownFrom.
         /// </summary>
         private void MoveFocusDown()
         {
-            ar();
+            HideKeyTips();
             keyTipLevel = null;
             typedKeyTip = global::a.bpk("");
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveDown(l());
+                ((ILayoutNavigator)quickAccessBar).MoveDown(GetFocusedItem());
                 return;
             }
             if (backstageControl != null)
@@ -1237,23 +1237,23 @@ namespace Janus.Windows.Ribbon
                 backstageControl.SelectNextItem();
                 return;
             }
-            tabContent.c(l());
+            tabContent.FocusDownFrom(GetFocusedItem());
         }
 
         /// <summary>
         /// Up follows the same quickAccessBar-then-backstage order. From a RibbonTabItem element, focus goes to quickAccessBar only
         /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
-        /// areaBounds.X 100 and Width 40 that is 120. From any other element tabContent.bsf is tried. If it cannot
+        /// areaBounds.X 100 and Width 40 that is 120. From any other element tabContent.FocusUpFrom is tried. If it cannot
         /// move, focus returns to the element tabStrip gives for SelectedTab.
         /// </summary>
         private void MoveFocusUp()
         {
-            ar();
+            HideKeyTips();
             keyTipLevel = null;
             typedKeyTip = global::a.bpk("");
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveUp(l());
+                ((ILayoutNavigator)quickAccessBar).MoveUp(GetFocusedItem());
                 return;
             }
             if (backstageControl != null)
@@ -1261,19 +1261,19 @@ namespace Janus.Windows.Ribbon
                 backstageControl.SelectPreviousItem();
                 return;
             }
-            if (l() is RibbonTabItem)
+            if (GetFocusedItem() is RibbonTabItem)
             {
                 if (bgk == QuickAccessPosition.AboveRibbon && quickAccessBar != null)
                 {
-                    quickAccessBar.ProcessMouseMove(l().areaBounds.X + l().areaBounds.Width / 2);
+                    quickAccessBar.ProcessMouseMove(GetFocusedItem().areaBounds.X + GetFocusedItem().areaBounds.Width / 2);
                 }
             }
             else
             {
-                bool moved = tabContent.bsf(l());
+                bool moved = tabContent.FocusUpFrom(GetFocusedItem());
                 if (!moved)
                 {
-                    this.a((LayoutItem)tabStrip.FindItem(SelectedTab));
+                    this.SetFocusedItem((LayoutItem)tabStrip.FindItem(SelectedTab));
                 }
             }
         }
@@ -1283,83 +1283,83 @@ namespace Janus.Windows.Ribbon
         /// tabStrip element, when that element is the one for selectedTab and controlBoxButton exists, moves to controlBoxButton. Any
         /// other Left on a RibbonTabItem element, or with nothing focused, calls tabStrip.SelectPreviousTab(true) and then
         /// focuses the element for selectedTab. Elements owned by quickAccessBar go to its MoveLeft, and all others go
-        /// to tabContent.bsb.
+        /// to tabContent.FocusLeftFrom.
         /// </summary>
         private void MoveFocusLeft()
         {
-            ar();
+            HideKeyTips();
             keyTipLevel = null;
             typedKeyTip = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
                 tabStrip.SelectLastTab();
                 return;
             }
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveLeft(l());
+                ((ILayoutNavigator)quickAccessBar).MoveLeft(GetFocusedItem());
                 return;
             }
-            if (l() == null || l() is RibbonTabItem)
+            if (GetFocusedItem() == null || GetFocusedItem() is RibbonTabItem)
             {
-                if (tabStrip.Items.IndexOf((RibbonTabItem)l()) == 0 && ((RibbonTabItem)l()).Tab == selectedTab && controlBoxButton != null)
+                if (tabStrip.Items.IndexOf((RibbonTabItem)GetFocusedItem()) == 0 && ((RibbonTabItem)GetFocusedItem()).Tab == selectedTab && controlBoxButton != null)
                 {
-                    this.a((LayoutItem)controlBoxButton);
+                    this.SetFocusedItem((LayoutItem)controlBoxButton);
                     return;
                 }
                 tabStrip.SelectPreviousTab(true);
-                this.a((LayoutItem)tabStrip.FindItem(selectedTab));
+                this.SetFocusedItem((LayoutItem)tabStrip.FindItem(selectedTab));
                 return;
             }
-            tabContent.bsb(l());
+            tabContent.FocusLeftFrom(GetFocusedItem());
         }
 
         /// <summary>
         /// Mirrors MoveFocusLeft. The last tabStrip element for selectedTab leads to controlBoxButton, and controlBoxButton itself calls
         /// tabStrip.SelectFirstTab(). Otherwise tabStrip.SelectNextTab(true) runs before the element for selectedTab is focused. Unlike the
-        /// left case, a null l() skips the controlBoxButton test.
+        /// left case, a null GetFocusedItem() skips the controlBoxButton test.
         /// </summary>
         private void MoveFocusRight()
         {
-            ar();
+            HideKeyTips();
             keyTipLevel = null;
             typedKeyTip = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
                 tabStrip.SelectFirstTab();
                 return;
             }
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveRight(l());
+                ((ILayoutNavigator)quickAccessBar).MoveRight(GetFocusedItem());
                 return;
             }
-            if (l() == null || l() is RibbonTabItem)
+            if (GetFocusedItem() == null || GetFocusedItem() is RibbonTabItem)
             {
-                if (l() != null && tabStrip.Items.IndexOf((RibbonTabItem)l()) == tabStrip.Items.Count - 1 && ((RibbonTabItem)l()).Tab == selectedTab && controlBoxButton != null)
+                if (GetFocusedItem() != null && tabStrip.Items.IndexOf((RibbonTabItem)GetFocusedItem()) == tabStrip.Items.Count - 1 && ((RibbonTabItem)GetFocusedItem()).Tab == selectedTab && controlBoxButton != null)
                 {
-                    this.a((LayoutItem)controlBoxButton);
+                    this.SetFocusedItem((LayoutItem)controlBoxButton);
                     return;
                 }
                 tabStrip.SelectNextTab(true);
-                this.a((LayoutItem)tabStrip.FindItem(selectedTab));
+                this.SetFocusedItem((LayoutItem)tabStrip.FindItem(selectedTab));
                 return;
             }
-            tabContent.bse(l());
+            tabContent.FocusRightFrom(GetFocusedItem());
         }
 
         /// <summary>
         /// Tab order as coded. From controlBoxButton, focus goes to quickAccessBar through MoveNext(null), or to the
-        /// element for SelectedTab when there is no quickAccessBar. From a RibbonTabItem element, tabContent.brw() is tried,
-        /// and tabStrip.SelectNextTab(false) runs when it returns false. From any other element, tabContent.b is tried;
+        /// element for SelectedTab when there is no quickAccessBar. From a RibbonTabItem element, tabContent.FocusFirstElement() is tried,
+        /// and tabStrip.SelectNextTab(false) runs when it returns false. From any other element, tabContent.FocusNextFrom is tried;
         /// when it cannot move, focus goes to controlBoxButton, or to quickAccessBar when controlBoxButton is null.
         /// </summary>
         private void MoveFocusNext()
         {
-            ar();
+            HideKeyTips();
             keyTipLevel = null;
             typedKeyTip = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
                 if (quickAccessBar != null)
                 {
@@ -1369,31 +1369,31 @@ namespace Janus.Windows.Ribbon
                 RibbonTabItem tabElement = tabStrip.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
-                    this.a((LayoutItem)tabElement);
+                    this.SetFocusedItem((LayoutItem)tabElement);
                 }
             }
             else
             {
-                if (quickAccessBar != null && quickAccessBar.Contains(l()))
+                if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
                 {
-                    ((ILayoutNavigator)quickAccessBar).MoveNext(l());
+                    ((ILayoutNavigator)quickAccessBar).MoveNext(GetFocusedItem());
                     return;
                 }
-                if (l() is RibbonTabItem)
+                if (GetFocusedItem() is RibbonTabItem)
                 {
-                    if (!tabContent.brw())
+                    if (!tabContent.FocusFirstElement())
                     {
                         tabStrip.SelectNextTab(false);
                     }
                 }
                 else if (tabContent != null)
                 {
-                    bool moved = tabContent.b(l());
+                    bool moved = tabContent.FocusNextFrom(GetFocusedItem());
                     if (!moved)
                     {
                         if (controlBoxButton != null)
                         {
-                            this.a((LayoutItem)controlBoxButton);
+                            this.SetFocusedItem((LayoutItem)controlBoxButton);
                             return;
                         }
                         if (quickAccessBar != null)
@@ -1406,26 +1406,26 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Reverses MoveFocusNext. controlBoxButton goes back through tabContent.c(). A RibbonTabItem element goes to quickAccessBar
+        /// Reverses MoveFocusNext. controlBoxButton goes back through tabContent.FocusLastElement(). A RibbonTabItem element goes to quickAccessBar
         /// through MovePrevious(null), or to controlBoxButton when there is no quickAccessBar. An element under tabContent that
         /// cannot move back goes to the element for SelectedTab.
         /// </summary>
         private void MoveFocusPrevious()
         {
-            ar();
+            HideKeyTips();
             keyTipLevel = null;
             typedKeyTip = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
-                tabContent.c();
+                tabContent.FocusLastElement();
                 return;
             }
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MovePrevious(l());
+                ((ILayoutNavigator)quickAccessBar).MovePrevious(GetFocusedItem());
                 return;
             }
-            if (l() is RibbonTabItem)
+            if (GetFocusedItem() is RibbonTabItem)
             {
                 if (quickAccessBar != null)
                 {
@@ -1434,18 +1434,18 @@ namespace Janus.Windows.Ribbon
                 }
                 if (controlBoxButton != null)
                 {
-                    this.a((LayoutItem)controlBoxButton);
+                    this.SetFocusedItem((LayoutItem)controlBoxButton);
                 }
             }
             else if (tabContent != null)
             {
-                bool moved = tabContent.bsc(l());
+                bool moved = tabContent.FocusPreviousFrom(GetFocusedItem());
                 if (!moved)
                 {
                     RibbonTabItem tabElement = tabStrip.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
-                        this.a((LayoutItem)tabElement);
+                        this.SetFocusedItem((LayoutItem)tabElement);
                     }
                 }
             }
@@ -1457,8 +1457,8 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when the message is consumed. It returns false early when the top-level
         /// control is missing or disabled. It also returns false when this ribbon's form is neither
-        /// the active form nor the active form's active MDI child; in that case it calls au() and
-        /// a(false) first.
+        /// the active form nor the active form's active MDI child; in that case it calls StopKeyTipsTimer() and
+        /// SetKeyTipMode(false) first.
         /// </summary>
         private bool ProcessFilterMessage(ref Message msg)
         {
@@ -1481,8 +1481,8 @@ namespace Janus.Windows.Ribbon
                     if (form != Form.ActiveForm &&
                         (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || Form.ActiveForm.ActiveMdiChild != form))
                     {
-                        au();
-                        this.a(false);
+                        StopKeyTipsTimer();
+                        this.SetKeyTipMode(false);
                         return false;
                     }
                 }
@@ -1496,12 +1496,12 @@ namespace Janus.Windows.Ribbon
                 CodeAccessPermission.RevertAssert();
             }
             // Activation messages and any mouse button press, in the client or non-client area,
-            // call a(false) but leave handled false. The message still reaches its target.
+            // call SetKeyTipMode(false) but leave handled false. The message still reaches its target.
             switch (msg.Msg)
             {
                 case 6: // WM_ACTIVATE
                 case 28: // WM_ACTIVATEAPP
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                     break;
                 case 161: // WM_NCLBUTTONDOWN
                 case 164: // WM_NCRBUTTONDOWN
@@ -1510,7 +1510,7 @@ namespace Janus.Windows.Ribbon
                 case 516: // WM_RBUTTONDOWN
                 case 519: // WM_MBUTTONDOWN
                 case 523: // WM_XBUTTONDOWN
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                     break;
                 case 522: // WM_MOUSEWHEEL
                     // The wheel scrolls tabs only when the ribbon is not Minimized and HasNoVisibleTabs() is
@@ -1548,37 +1548,37 @@ namespace Janus.Windows.Ribbon
                     break;
                 case 256: // WM_KEYDOWN
                     {
-                        // au() runs on every key press before the key is examined.
-                        au();
+                        // StopKeyTipsTimer() runs on every key press before the key is examined.
+                        StopKeyTipsTimer();
                         Keys keyData = (Keys)GetKeyData(msg.WParam);
                         switch (keyData)
                         {
                             // Escape, the arrows and Tab return straight away, handled only when
-                            // m() is true. These keys never reach ProcessShortcut below.
+                            // IsInKeyTipMode() is true. These keys never reach ProcessShortcut below.
                             case Keys.Escape:
                                 HideSuperTip();
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     KeyTipsBack();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Left:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusLeft();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Shift | Keys.Tab:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusPrevious();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Tab:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     if (ModifierKeys == Keys.Shift)
                                     {
@@ -1592,53 +1592,53 @@ namespace Janus.Windows.Ribbon
                                 }
                                 return handled;
                             case Keys.Right:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusRight();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Down:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusDown();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Up:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusUp();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.F4:
-                                // F4 is consumed only when m() is true and l() is a IDropDownCommand, which
+                                // F4 is consumed only when IsInKeyTipMode() is true and GetFocusedItem() is a IDropDownCommand, which
                                 // gets DropDown(true). Otherwise the case breaks out to the
                                 // shortcut lookup, so an F4 Shortcut can still fire.
-                                if (m() && l() is IDropDownCommand)
+                                if (IsInKeyTipMode() && GetFocusedItem() is IDropDownCommand)
                                 {
-                                    ((IDropDownCommand)l()).DropDown(true);
+                                    ((IDropDownCommand)GetFocusedItem()).DropDown(true);
                                     return true;
                                 }
                                 break;
                             case Keys.Enter:
                             case Keys.Space:
-                                // Enter and Space are consumed whenever m() is true, even when l()
+                                // Enter and Space are consumed whenever IsInKeyTipMode() is true, even when GetFocusedItem()
                                 // is null or its command is disabled; in those cases nothing runs.
                                 // A IDropDownCommand drops down, and a command that is a IMouseEventTarget gets
                                 // InvokeOnClick. Other commands are ignored.
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
-                                    if (l() != null && (l().Command == null || l().Command.Enabled))
+                                    if (GetFocusedItem() != null && (GetFocusedItem().Command == null || GetFocusedItem().Command.Enabled))
                                     {
-                                        if (l() is IDropDownCommand)
+                                        if (GetFocusedItem() is IDropDownCommand)
                                         {
-                                            ((IDropDownCommand)l()).DropDown(true);
+                                            ((IDropDownCommand)GetFocusedItem()).DropDown(true);
                                         }
-                                        else if (l().Command is IMouseEventTarget)
+                                        else if (GetFocusedItem().Command is IMouseEventTarget)
                                         {
-                                            l().Command.InvokeOnClick();
+                                            GetFocusedItem().Command.InvokeOnClick();
                                         }
                                     }
                                     handled = true;
@@ -1679,12 +1679,12 @@ namespace Janus.Windows.Ribbon
                         break;
                     }
                 case 262: // WM_SYSCHAR
-                    // Runs only when m() is false and bhv is true. F10 is cast through GetKeyData,
+                    // Runs only when IsInKeyTipMode() is false and bhv is true. F10 is cast through GetKeyData,
                     // and any other key is cast as Keys.Alt plus wParam. Only letters and digits
                     // get through, whether or not they form a defined Alt shortcut; they cause
-                    // a(true) and then ProcessKeyTipChar. A repeat (lParam bit 30, the previous
+                    // SetKeyTipMode(true) and then ProcessKeyTipChar. A repeat (lParam bit 30, the previous
                     // key state, set) is skipped. handled stays false in every case.
-                    if (!m() && bhv)
+                    if (!IsInKeyTipMode() && bhv)
                     {
                         bool isAltKey = false;
                         Shortcut shortcut;
@@ -1705,7 +1705,7 @@ namespace Janus.Windows.Ribbon
                                 char keyChar = (char)(int)msg.WParam;
                                 if (char.IsLetterOrDigit(keyChar))
                                 {
-                                    this.a(true);
+                                    this.SetKeyTipMode(true);
                                     ProcessKeyTipChar(keyChar);
                                 }
                             }
@@ -1713,11 +1713,11 @@ namespace Janus.Windows.Ribbon
                     }
                     break;
                 case 258: // WM_CHAR
-                    // While m() is true, a typed character goes to ProcessKeyTipChar and is
+                    // While IsInKeyTipMode() is true, a typed character goes to ProcessKeyTipChar and is
                     // consumed. The exception is when bii is set and PreProcessMessage takes the
-                    // message; then a(false) runs instead. bii is cleared by the first character
+                    // message; then SetKeyTipMode(false) runs instead. bii is cleared by the first character
                     // it lets through, and PreProcessMessage is not called while bii is false.
-                    if (m())
+                    if (IsInKeyTipMode())
                     {
                         if (!bii || !PreProcessMessage(ref msg))
                         {
@@ -1727,24 +1727,24 @@ namespace Janus.Windows.Ribbon
                         }
                         else
                         {
-                            this.a(false);
+                            this.SetKeyTipMode(false);
                         }
                     }
                     break;
                 case 261: // WM_SYSKEYUP
-                    // Skipped when Control alone is held. For F10, a(false) runs unless bho shows
-                    // that the matching key-down just called a(true). For Alt (Keys.Menu), a(!m())
-                    // toggles unless bhn shows the timer already called a(true). Both keys are
+                    // Skipped when Control alone is held. For F10, SetKeyTipMode(false) runs unless bho shows
+                    // that the matching key-down just called SetKeyTipMode(true). For Alt (Keys.Menu), SetKeyTipMode(!IsInKeyTipMode())
+                    // toggles unless bhn shows the timer already called SetKeyTipMode(true). Both keys are
                     // marked handled either way. Both flags are cleared after every system key-up,
                     // so they never outlive one press.
-                    au();
+                    StopKeyTipsTimer();
                     if (ModifierKeys != Keys.Control)
                     {
                         if ((int)msg.WParam == (int)Keys.F10)
                         {
                             if (!bho)
                             {
-                                this.a(false);
+                                this.SetKeyTipMode(false);
                             }
                             handled = true;
                         }
@@ -1752,7 +1752,7 @@ namespace Janus.Windows.Ribbon
                         {
                             if (!bhn)
                             {
-                                this.a(!m());
+                                this.SetKeyTipMode(!IsInKeyTipMode());
                             }
                             handled = true;
                         }
@@ -1761,11 +1761,11 @@ namespace Janus.Windows.Ribbon
                     bhn = false;
                     break;
                 case 260: // WM_SYSKEYDOWN
-                    // While m() is true, Alt plus any key other than Alt or F10 goes to
+                    // While IsInKeyTipMode() is true, Alt plus any key other than Alt or F10 goes to
                     // ProcessKeyTipChar when it is not a defined Alt shortcut, and that method's
-                    // result becomes handled. When m() and bhv are both false, a defined shortcut
+                    // result becomes handled. When IsInKeyTipMode() and bhv are both false, a defined shortcut
                     // is searched in the same way as for WM_KEYDOWN.
-                    if (m())
+                    if (IsInKeyTipMode())
                     {
                         if ((int)msg.WParam != (int)Keys.Menu && (int)msg.WParam != (int)Keys.F10)
                         {
@@ -1789,7 +1789,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (Enum.IsDefined(typeof(Shortcut), shortcut))
                         {
-                            au();
+                            StopKeyTipsTimer();
                             SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
                             securityPermission.Assert();
                             Control control = null;
@@ -1814,22 +1814,22 @@ namespace Janus.Windows.Ribbon
                             else if ((int)msg.WParam == (int)Keys.F10 &&
                                 (control == null || control.PreProcessControlMessage(ref msg) == PreProcessControlState.MessageNotNeeded))
                             {
-                                // An F10 that matched no shortcut calls a(true) and sets bho,
+                                // An F10 that matched no shortcut calls SetKeyTipMode(true) and sets bho,
                                 // unless the focused control wants the message. bho stops the
                                 // following key-up from undoing this.
-                                this.a(true);
+                                this.SetKeyTipMode(true);
                                 bho = true;
                             }
                         }
                         else if ((int)msg.WParam == (int)Keys.Menu)
                         {
-                            // A bare Alt press calls at(). Any other key that is not a shortcut
-                            // calls au().
-                            at();
+                            // A bare Alt press calls StartKeyTipsTimer(). Any other key that is not a shortcut
+                            // calls StopKeyTipsTimer().
+                            StartKeyTipsTimer();
                         }
                         else
                         {
-                            au();
+                            StopKeyTipsTimer();
                         }
                     }
                     break;
@@ -1843,7 +1843,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when d() is null or the close went ahead. Returns false when the
         /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
-        /// Cancel. On success, a((PopupMenuWindow)null) runs, while a(false) is skipped for keyboard closes.
+        /// Cancel. On success, ReplaceOpenMenu((PopupMenuWindow)null) runs, while SetKeyTipMode(false) is skipped for keyboard closes.
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
@@ -1856,9 +1856,9 @@ namespace Janus.Windows.Ribbon
                     {
                         if (reason != CommandCloseReason.Keyboard)
                         {
-                            this.a(false);
+                            this.SetKeyTipMode(false);
                         }
-                        this.a((PopupMenuWindow)null);
+                        this.ReplaceOpenMenu((PopupMenuWindow)null);
                         return true;
                     }
                     return false;
@@ -1873,9 +1873,9 @@ namespace Janus.Windows.Ribbon
                 }
                 if (reason != CommandCloseReason.Keyboard)
                 {
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                 }
-                this.a((PopupMenuWindow)null);
+                this.ReplaceOpenMenu((PopupMenuWindow)null);
                 OnControlBoxClosed(EventArgs.Empty);
                 return true;
             }
@@ -1887,7 +1887,7 @@ namespace Janus.Windows.Ribbon
         /// closes it when it is open. ControlBoxOpening can cancel the opening; ControlBoxOpened
         /// follows it. The call returns when the menu is closed.
         /// </summary>
-        internal void ax()
+        internal void ToggleControlBoxMenu()
         {
             if (ChildMenu is ControlBoxMenuWindow)
             {
@@ -1905,7 +1905,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             ControlBoxMenuWindow menu = new ControlBoxMenuWindow(controlBoxMenu);
-            menu.selectFirstAvailable = m();
+            menu.selectFirstAvailable = IsInKeyTipMode();
             OnControlBoxOpened(EventArgs.Empty);
             menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
         }
@@ -2110,7 +2110,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// typedKeyTip collects the typed characters and is compared, ignoring case, with each key tip text
         /// in shownKeyTips. An exact match empties typedKeyTip and returns true. Otherwise the tips that start with
-        /// typedKeyTip are passed to a(matches); when none do, the last character is removed again. With
+        /// typedKeyTip are passed to ShowMatchingKeyTips(matches); when none do, the last character is removed again. With
         /// tips FA, FB and H: f narrows the list to FA and FB, x is discarded leaving f, and a
         /// completes FA. Every other result is false, including when shownKeyTips is null.
         /// </summary>
@@ -2126,14 +2126,14 @@ namespace Janus.Windows.Ribbon
                     {
                         typedKeyTip = global::a.bpk("");
                         // The tip's IsEnabled chooses between calling this.a with the tip's command
-                        // and item and ending with a(false).
+                        // and item and ending with SetKeyTipMode(false).
                         if (keyTip.IsEnabled)
                         {
-                            this.a(keyTip.Command, keyTip.LayoutItem);
+                            this.RunKeyTip(keyTip.Command, keyTip.LayoutItem);
                         }
                         else
                         {
-                            this.a(false);
+                            this.SetKeyTipMode(false);
                         }
                         return true;
                     }
@@ -2152,31 +2152,31 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    this.a(matches);
+                    this.ShowMatchingKeyTips(matches);
                 }
             }
             return false;
         }
 
         /// <summary>
-        /// Steps back one level, chosen by the type of keyTipLevel. The ribbon itself calls a(false), and a
-        /// tab or BackstageMenu calls aq(). A group calls ap() with keyTipLevel set to SelectedTab when d()
-        /// is non-null, and b(SelectedTab) otherwise. With keyTipLevel null, a(false) runs.
+        /// Steps back one level, chosen by the type of keyTipLevel. The ribbon itself calls SetKeyTipMode(false), and a
+        /// tab or BackstageMenu calls ShowTopLevelKeyTips(). A group calls ShowDropDownKeyTips() with keyTipLevel set to SelectedTab when d()
+        /// is non-null, and ShowTabKeyTips(SelectedTab) otherwise. With keyTipLevel null, SetKeyTipMode(false) runs.
         /// </summary>
         internal void KeyTipsBack()
         {
             typedKeyTip = global::a.bpk("");
-            ar();
+            HideKeyTips();
             if (keyTipLevel != null)
             {
                 if (keyTipLevel is Ribbon)
                 {
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                     return;
                 }
                 if (keyTipLevel is RibbonTab || keyTipLevel is BackstageMenu)
                 {
-                    aq();
+                    ShowTopLevelKeyTips();
                     return;
                 }
                 if (keyTipLevel is RibbonGroup)
@@ -2184,14 +2184,14 @@ namespace Janus.Windows.Ribbon
                     if (ChildMenu != null)
                     {
                         keyTipLevel = SelectedTab;
-                        ap();
+                        ShowDropDownKeyTips();
                         return;
                     }
-                    b(SelectedTab);
+                    ShowTabKeyTips(SelectedTab);
                     return;
                 }
-                // A drop-down is resolved through its owner from l(). An owning drop-down calls
-                // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and controlBoxButton exists;
+                // A drop-down is resolved through its owner from GetFocusedItem(). An owning drop-down calls
+                // ShowDropDownKeyTips(). If the owner is the ribbon, ShowDropDownKeyTips() runs when d() is a ControlBoxMenuWindow and controlBoxButton exists;
                 // otherwise selectedTab, when set, takes the ribbon's place. keyTipLevel then becomes that owner
                 // and the method recurses on it. A null owner does nothing.
                 if (keyTipLevel is DropDownCommand)
@@ -2201,14 +2201,14 @@ namespace Janus.Windows.Ribbon
                     {
                         if (owner is DropDownCommand)
                         {
-                            ap();
+                            ShowDropDownKeyTips();
                             return;
                         }
                         if (owner == this)
                         {
                             if (ChildMenu != null && ChildMenu is ControlBoxMenuWindow && controlBoxButton != null)
                             {
-                                ap();
+                                ShowDropDownKeyTips();
                                 return;
                             }
                             if (selectedTab != null)
@@ -2223,7 +2223,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.a(false);
+                this.SetKeyTipMode(false);
             }
         }
         #endregion

@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // A click ends keyboard navigation: the keyboard focus item is cleared first.
-            this.a((LayoutItem)null);
+            this.SetFocusedItem((LayoutItem)null);
             Point point = new Point(e.X, e.Y);
             bool taken = e.Button == MouseButtons.Right ? titleBar.HandleRightButtonDown(point) : titleBar.HandleMouseDown(point);
             if (taken)

@@ -1,11 +1,11 @@
 /*
- * The ribbon's key tip mode. Holding Alt starts the key tips timer (at()); when it fires, or when
- * Alt is released or F10 pressed, a(true) shows the key tips of the top level: the application
+ * The ribbon's key tip mode. Holding Alt starts the key tips timer (StartKeyTipsTimer()); when it fires, or when
+ * Alt is released or F10 pressed, SetKeyTipMode(true) shows the key tips of the top level: the application
  * button, the quick access toolbar and the tabs. Typed characters narrow the shown tips
- * (ProcessKeyTipChar, a(matches)); a complete tip runs its command through a(command, item),
- * which opens the next level: a tab shows its groups' tips (b(tab)), a drop-down or the
- * application menu shows the tips of the menu it opened (ap()). KeyTipsBack steps back one level
- * and a(false) leaves the mode. shownKeyTips holds the tips on screen, keyTipLevel the level they belong to.
+ * (ProcessKeyTipChar, ShowMatchingKeyTips(matches)); a complete tip runs its command through RunKeyTip(command, item),
+ * which opens the next level: a tab shows its groups' tips (ShowTabKeyTips(tab)), a drop-down or the
+ * application menu shows the tips of the menu it opened (ShowDropDownKeyTips()). KeyTipsBack steps back one level
+ * and SetKeyTipMode(false) leaves the mode. shownKeyTips holds the tips on screen, keyTipLevel the level they belong to.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -20,13 +20,13 @@ namespace Janus.Windows.Ribbon
 
         // True while the ribbon is in key tip mode: arrows, Tab, Enter and typed characters go to
         // the ribbon's elements.
-        internal bool m()
+        internal bool IsInKeyTipMode()
         {
             return keyTipMode;
         }
 
         // Starts the timer that shows the key tips while Alt is held.
-        internal void at()
+        internal void StartKeyTipsTimer()
         {
             if (keyTipsTimer == null)
             {
@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Stops the key tips timer.
-        internal void au()
+        internal void StopKeyTipsTimer()
         {
             if (keyTipsTimer != null)
             {
@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
 
         // Enters key tip mode with the top level tips shown, or leaves it with every tip hidden and
         // the keyboard focus item cleared.
-        internal void a(bool show)
+        internal void SetKeyTipMode(bool show)
         {
             typedKeyTip = "";
             if (show)
@@ -59,23 +59,23 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
                 keyTipMode = true;
-                aq();
+                ShowTopLevelKeyTips();
             }
             else
             {
-                ar();
+                HideKeyTips();
                 keyTipLevel = null;
                 if (keyTipMode)
                 {
                     keyTipMode = false;
-                    this.a((LayoutItem)null);
+                    this.SetFocusedItem((LayoutItem)null);
                     Invalidate();
                 }
             }
         }
 
         // Hides the key tips on screen.
-        internal void ar()
+        internal void HideKeyTips()
         {
             if (shownKeyTips != null)
             {
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Keeps only the given tips on screen: the ones that start with the typed characters.
-        internal void a(IList<KeyTipItem> keyTips)
+        internal void ShowMatchingKeyTips(IList<KeyTipItem> keyTips)
         {
             if (shownKeyTips != null)
             {
@@ -105,13 +105,13 @@ namespace Janus.Windows.Ribbon
 
         // Shows the top level tips: the application button's, the quick access toolbar's and the
         // tabs'. Any open drop-down is closed first.
-        internal void aq()
+        internal void ShowTopLevelKeyTips()
         {
             if (ChildMenu != null)
             {
                 CloseDropDown(CommandCloseReason.Keyboard);
             }
-            ar();
+            HideKeyTips();
             typedKeyTip = "";
             keyTipLevel = this;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
@@ -139,9 +139,9 @@ namespace Janus.Windows.Ribbon
         }
 
         // Shows the tips of a tab's groups and commands.
-        internal void b(RibbonTab tab)
+        internal void ShowTabKeyTips(RibbonTab tab)
         {
-            ar();
+            HideKeyTips();
             typedKeyTip = "";
             keyTipLevel = tab;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
@@ -156,9 +156,9 @@ namespace Janus.Windows.Ribbon
         }
 
         // Shows the tips of the open drop-down or application menu.
-        internal void ap()
+        internal void ShowDropDownKeyTips()
         {
-            ar();
+            HideKeyTips();
             typedKeyTip = "";
             if (ChildMenu == null)
             {
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
         // Runs the command of a completed key tip: a tab is selected and shows its own tips, an
         // element that drops down opens and shows the tips of what it opened, a button is clicked
         // and key tip mode ends.
-        internal void a(object command, LayoutItem item)
+        internal void RunKeyTip(object command, LayoutItem item)
         {
             RibbonTab tab = command as RibbonTab;
             if (tab != null && !(tab is BackstageMenu))
@@ -202,17 +202,17 @@ namespace Janus.Windows.Ribbon
                 {
                     ((IDropDownCommand)item).DropDown(true);
                 }
-                b(tab);
+                ShowTabKeyTips(tab);
                 return;
             }
             if (item is IDropDownCommand)
             {
-                ar();
-                this.a(item);
+                HideKeyTips();
+                this.SetFocusedItem(item);
                 ((IDropDownCommand)item).DropDown(true);
                 if (ChildMenu != null)
                 {
-                    ap();
+                    ShowDropDownKeyTips();
                     if (command is ICommandContainer)
                     {
                         keyTipLevel = (ICommandContainer)command;
@@ -228,11 +228,11 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                 }
                 return;
             }
-            this.a(false);
+            this.SetKeyTipMode(false);
             CommandBase cmd = command as CommandBase;
             if (cmd != null && cmd.Enabled)
             {
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Replaces the drop-down or application menu open on the ribbon, closing the old one.
-        internal void a(PopupMenuWindow menu)
+        internal void ReplaceOpenMenu(PopupMenuWindow menu)
         {
             if (childMenu == menu)
             {

@@ -1,6 +1,6 @@
 /*
  * The menu of the quick access toolbar's customize button (QuickAccessCustomizeItem.ShowQuickAccessMenu calls
- * a(location, size)). It lists, under a Customize Quick Access Toolbar caption, the commands of
+ * ShowQuickAccessCustomizeMenu(location, size)). It lists, under a Customize Quick Access Toolbar caption, the commands of
  * QuickAccessCustomizeList (the collection CommandBase's obsolete member points to for "the
  * customize menu"), each checked while it is on the toolbar; a click adds the command to
  * QuickAccessCommands or removes it. More Commands... raises CustomizeCommandClick only (the
@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
         /// Opens the quick access customize menu at a screen point, the bottom left corner of the
         /// customize button (whose size is given; the menu finds its own room on the screen).
         /// </summary>
-        internal void a(Point screenLocation, Size buttonSize)
+        internal void ShowQuickAccessCustomizeMenu(Point screenLocation, Size buttonSize)
         {
             if (DesignMode)
                 return;

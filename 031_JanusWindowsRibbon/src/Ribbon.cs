@@ -1126,7 +1126,7 @@ namespace Janus.Windows.Ribbon
                         {
                             bfo = command;
                         }
-                        ax();
+                        ToggleControlBoxMenu();
                         bfo = null;
                     }
                 }
@@ -1425,12 +1425,12 @@ namespace Janus.Windows.Ribbon
         }
 
         // The item that has the keyboard focus; it is drawn hot while it has it.
-        internal LayoutItem l()
+        internal LayoutItem GetFocusedItem()
         {
             return focusItem;
         }
 
-        internal void a(LayoutItem value)
+        internal void SetFocusedItem(LayoutItem value)
         {
             if (focusItem == value)
                 return;
@@ -1469,8 +1469,8 @@ namespace Janus.Windows.Ribbon
 
         LayoutItem ICommandHost.FocusItem
         {
-            get { return l(); }
-            set { this.a(value); }
+            get { return GetFocusedItem(); }
+            set { this.SetFocusedItem(value); }
         }
 
         LayoutItem ICommandHost.MouseDownItem
@@ -1480,11 +1480,11 @@ namespace Janus.Windows.Ribbon
         }
 
         // The element the keyboard moves to in the groups and the quick access bar: the ribbon's
-        // focused item, drawn hot (l() and a(item)).
+        // focused item, drawn hot (GetFocusedItem() and SetFocusedItem(item)).
         LayoutItem ICommandHost.ActiveInputItem
         {
-            get { return l(); }
-            set { a(value); }
+            get { return GetFocusedItem(); }
+            set { SetFocusedItem(value); }
         }
 
         LayoutItem ICommandHost.SelectedItem
@@ -1521,7 +1521,7 @@ namespace Janus.Windows.Ribbon
         PopupMenuWindow ICommandHost.ChildMenu
         {
             get { return childMenu; }
-            set { this.a(value); }
+            set { this.ReplaceOpenMenu(value); }
         }
 
         CommandCollection ICommandHost.Commands

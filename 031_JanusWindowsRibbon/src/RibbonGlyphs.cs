@@ -15,7 +15,7 @@ namespace Janus.Windows.Ribbon
         private static readonly Color LowerMark = Color.FromArgb(0, 0, 128);
 
         // The check mark of a check box item.
-        internal static Bitmap a()
+        internal static Bitmap GetCheckMark()
         {
             return Glyph(
                 "......#",
@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The dialog launcher of a group: a corner with an arrow pointing to it.
-        internal static Bitmap b()
+        internal static Bitmap GetDialogLauncher()
         {
             return Glyph(
                 "#######",
@@ -40,7 +40,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The help button's question mark in the frame, its lower part in the second colour.
-        internal static Bitmap c()
+        internal static Bitmap GetFrameHelpGlyph()
         {
             return Glyph(
                 ".####.",
@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The ribbon's collapse glyph: an upward chevron.
-        internal static Bitmap d()
+        internal static Bitmap GetCollapseGlyph()
         {
             return Glyph(
                 "...#...",
@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The ribbon's expand glyph: a downward chevron.
-        internal static Bitmap e()
+        internal static Bitmap GetExpandGlyph()
         {
             return Glyph(
                 "##...##",
@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The pin shown while the minimized ribbon's tab content is open.
-        internal static Bitmap f()
+        internal static Bitmap GetPin()
         {
             return Glyph(
                 "....#######.",
@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The help button's image at the right of the tab row: a blue disc with a white question mark.
-        internal static Bitmap g()
+        internal static Bitmap GetHelpButtonImage()
         {
             Bitmap bitmap = new Bitmap(16, 16);
             using (Graphics graphics = Graphics.FromImage(bitmap))
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The help glyph of the frame's help button in one colour.
-        internal static Bitmap h()
+        internal static Bitmap GetFrameHelpGlyphSingleColor()
         {
             return Glyph(
                 ".####.",

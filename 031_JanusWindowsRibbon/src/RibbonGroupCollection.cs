@@ -175,7 +175,7 @@ namespace Janus.Windows.Ribbon
         /// group of the same key, MergeItems merges the commands of the group of the same key
         /// (or appends), Replace puts the group in the place of the one of the same key.
         /// </summary>
-        internal void a(RibbonGroupCollection groups)
+        internal void MergeGroups(RibbonGroupCollection groups)
         {
             Ribbon ribbon = owner.Ribbon;
             foreach (RibbonGroup newGroup in groups)
@@ -222,10 +222,10 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Undoes a(): own groups are shown again and their commands unmerged, a hidden or
+        /// Undoes MergeGroups(): own groups are shown again and their commands unmerged, a hidden or
         /// replaced group gets its place back, and groups that came with the merge go.
         /// </summary>
-        internal void d()
+        internal void UnmergeGroups()
         {
             for (int i = 0; i < Count; i++)
             {

@@ -520,19 +520,19 @@ namespace Janus.Windows.Ribbon
     }
 
     // The tab came into this collection from a merged ribbon.
-    internal bool c()
+    internal bool IsFromMergedRibbon()
     {
       return this.ParentSelected;
     }
 
     // The tab's place in its collection.
-    internal int d()
+    internal int GetCollectionIndex()
     {
       return this.index;
     }
 
     // The place the tab had before the merge (the unmerge sort reads it).
-    internal int e()
+    internal int GetPositionBeforeMerge()
     {
       return this.mergedIndex;
     }

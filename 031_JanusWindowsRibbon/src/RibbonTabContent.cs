@@ -2,7 +2,7 @@
  * The ribbon's tab content: the group elements (RibbonGroupItem) of the selected tab, laid out left to right
  * in the area under the tab row. Groups that do not fit are collapsed from the right into their
  * one-button form. The content paints the groups, sends them the mouse, walks the keyboard focus
- * through them (c, b, bsb, bse, bsf, bsc, brw) and collects their key tips.
+ * through them (FocusDownFrom, FocusNextFrom, FocusLeftFrom, FocusRightFrom, FocusUpFrom, FocusPreviousFrom, FocusFirstElement, FocusLastElement) and collects their key tips.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The width the groups take beyond the content area.
-        internal int a()
+        internal int GetOverflowWidth()
         {
             return this.overflow;
         }
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon
 
         // Builds the content again for a newly selected tab while the minimized ribbon shows it in
         // its popup.
-        internal void brv()
+        internal void RebuildForMinimizedPopup()
         {
             this.itemsDirty = true;
             if (this.ribbon.ChildMenu != null)
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Down from the tab row enters the first group; inside a group it moves down there.
-        internal void c(LayoutItem from)
+        internal void FocusDownFrom(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -286,14 +286,14 @@ namespace Janus.Windows.Ribbon
         }
 
         // Up inside a group; false when the element is in the group's top row.
-        internal bool bsf(LayoutItem from)
+        internal bool FocusUpFrom(LayoutItem from)
         {
             int index = this.IndexOf(from);
             return index >= 0 && Navigator(this.items[index]).MoveUp(from);
         }
 
         // Left inside a group, then into the group before it.
-        internal void bsb(LayoutItem from)
+        internal void FocusLeftFrom(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Right inside a group, then into the group after it.
-        internal void bse(LayoutItem from)
+        internal void FocusRightFrom(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -323,19 +323,19 @@ namespace Janus.Windows.Ribbon
         }
 
         // Focuses the first element of the content; false when there is none.
-        internal bool brw()
+        internal bool FocusFirstElement()
         {
             return this.SelectFrom(0, true);
         }
 
         // Focuses the last element of the content.
-        internal void c()
+        internal void FocusLastElement()
         {
             this.SelectFrom(this.items.Count - 1, false);
         }
 
         // The next element in tab order; false after the last one.
-        internal bool b(LayoutItem from)
+        internal bool FocusNextFrom(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The previous element in tab order; false before the first one.
-        internal bool bsc(LayoutItem from)
+        internal bool FocusPreviousFrom(LayoutItem from)
         {
             int index = this.IndexOf(from);
             if (index < 0)

@@ -199,7 +199,7 @@ namespace Janus.Windows.Ribbon
             base.AssignItemWidth(Width);
         }
         // Moves the tab header, with its image and text, to x (the tab row scrolling its tabs).
-        internal void b(int x)
+        internal void MoveHeaderTo(int x)
         {
             int dx = x - areaBounds.X;
             areaBounds.Offset(dx, 0);
@@ -307,7 +307,7 @@ namespace Janus.Windows.Ribbon
         {
             if (RendersOnGlass)
             {
-                Ribbon.g(true);
+                Ribbon.InvalidateTitleBar(true);
                 return;
             }
             base.Invalidate();
@@ -644,7 +644,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                Brush borderBrush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), penColor, Ribbon.i(), LinearGradientMode.Vertical);
+                Brush borderBrush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), penColor, Ribbon.GetHotTabBorderFootColor(), LinearGradientMode.Vertical);
                 using (Pen pen = new Pen(borderBrush))
                 {
                     graphics.DrawPath(pen, myPath);

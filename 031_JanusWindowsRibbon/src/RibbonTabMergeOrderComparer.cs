@@ -20,8 +20,8 @@ namespace Janus.Windows.Ribbon
 			num = num.CompareTo(right.MergeOrder);
 			if (num == 0)
 			{
-				bool leftIsContextual = left.c();
-				bool rightIsContextual = right.c();
+				bool leftIsContextual = left.IsFromMergedRibbon();
+				bool rightIsContextual = right.IsFromMergedRibbon();
 				num = leftIsContextual.CompareTo(rightIsContextual);
 				if (num == 0)
 				{

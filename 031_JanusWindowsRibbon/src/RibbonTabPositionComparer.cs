@@ -16,8 +16,8 @@ namespace Janus.Windows.Ribbon
 			}
 			RibbonTab left = (RibbonTab)x;
 			RibbonTab right = (RibbonTab)y;
-			int num = left.e();
-			num = num.CompareTo(right.e());
+			int num = left.GetPositionBeforeMerge();
+			num = num.CompareTo(right.GetPositionBeforeMerge());
 			if (num == 0)
 			{
 				num = left.Index.CompareTo(right.Index);

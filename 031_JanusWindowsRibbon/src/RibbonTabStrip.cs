@@ -375,7 +375,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.IsGlassMode)
             {
-                this.ribbon.g(true);
+                this.ribbon.InvalidateTitleBar(true);
             }
             else
             {
@@ -459,7 +459,7 @@ namespace Janus.Windows.Ribbon
                     if (item.clickable)
                     {
                         this.ribbon.SelectedTab = item.Tab;
-                        this.ribbon.a((LayoutItem)item);
+                        this.ribbon.SetFocusedItem((LayoutItem)item);
                     }
                 }
             }
@@ -475,7 +475,7 @@ namespace Janus.Windows.Ribbon
                     if (item.clickable)
                     {
                         this.ribbon.SelectedTab = item.Tab;
-                        this.ribbon.a((LayoutItem)item);
+                        this.ribbon.SetFocusedItem((LayoutItem)item);
                     }
                 }
             }
@@ -870,7 +870,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (!(item is BackstageMenuTabItem))
                 {
-                    item.b(x);
+                    item.MoveHeaderTo(x);
                     x += item.areaBounds.Width + 5;
                 }
             }
@@ -969,7 +969,7 @@ namespace Janus.Windows.Ribbon
             format.LineAlignment = StringAlignment.Center;
             if (!this.IsGlassMode)
             {
-                using (System.Drawing.Brush brush = new SolidBrush(this.ribbon.h()))
+                using (System.Drawing.Brush brush = new SolidBrush(this.ribbon.GetCaptionBackColor()))
                 {
                     graphics.FillRectangle(brush, this.Bounds);
                 }
@@ -1263,18 +1263,18 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.ribbon.ChildMenu != null)
                     {
-                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.f());
+                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetPin());
                         width = 12;
                         height = 9;
                     }
                     else
                     {
-                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.e());
+                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetExpandGlyph());
                     }
                 }
                 else
                 {
-                    image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.d());
+                    image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetCollapseGlyph());
                 }
                 System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.areaBounds.X + (this.minimizeButton.areaBounds.Width - width) / 2, this.minimizeButton.areaBounds.Y + (this.minimizeButton.areaBounds.Height - height) / 2, width, height);
                 if (image != null)
@@ -1661,7 +1661,7 @@ namespace Janus.Windows.Ribbon
                     else if (this.ribbon.Minimized)
                     {
                         this.ribbon.Minimized = false;
-                        this.ribbon.a((PopupMenuWindow)null);
+                        this.ribbon.ReplaceOpenMenu((PopupMenuWindow)null);
                     }
                 }
                 return true;
@@ -1716,13 +1716,13 @@ namespace Janus.Windows.Ribbon
                     {
                         if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.BackstageMenu)
                         {
-                            this.ribbon.a(item as BackstageMenuTabItem);
+                            this.ribbon.ToggleBackstage(item as BackstageMenuTabItem);
                             this.mouseCaptured = false;
                             this.pressedItem = null;
                         }
                         else if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxTab)
                         {
-                            this.ribbon.ax();
+                            this.ribbon.ToggleControlBoxMenu();
                             this.mouseCaptured = false;
                             this.pressedItem = null;
                         }
@@ -1756,11 +1756,11 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wasSelected)
                                 {
-                                    this.ribbon.a((PopupMenuWindow)null);
+                                    this.ribbon.ReplaceOpenMenu((PopupMenuWindow)null);
                                 }
                                 else
                                 {
-                                    this.ribbon.tabContent.brv();
+                                    this.ribbon.tabContent.RebuildForMinimizedPopup();
                                 }
                             }
                             else
@@ -1777,7 +1777,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.ribbon.a((PopupMenuWindow)null);
+                this.ribbon.ReplaceOpenMenu((PopupMenuWindow)null);
             }
             return this.Bounds.Contains(e.X, e.Y) && item != null;
         }

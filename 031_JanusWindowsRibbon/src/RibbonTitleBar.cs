@@ -446,7 +446,7 @@ namespace Janus.Windows.Ribbon
             if (this.controlBoxButton != null && this.controlBoxButton.areaBounds.Contains(point))
             {
                 this.PushedButton = (ButtonArea)this.controlBoxButton;
-                this.ribbon.ax();
+                this.ribbon.ToggleControlBoxMenu();
                 return true;
             }
             if (this.quickAccessToolbar != null && ((QuickAccessToolbar)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
@@ -508,7 +508,7 @@ namespace Janus.Windows.Ribbon
                                         }
                                         if (this.ribbon.IsInDesignMode)
                                         {
-                                            this.ribbon.a((Component)current.ContextualTab);
+                                            this.ribbon.SelectComponentInDesigner((Component)current.ContextualTab);
                                         }
                                         return true;
                                     }
@@ -573,7 +573,7 @@ namespace Janus.Windows.Ribbon
             // a caption strip in the ribbon's client area holds the button.
             if (!this.ribbon.IsFrameOnGlass() && this.ribbon.nonClientAreaHandler != null)
             {
-                this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.GetApplicationButtonSize().Width, this.ribbon.GetApplicationButtonSize().Height);
             }
             else
             {
@@ -585,11 +585,11 @@ namespace Janus.Windows.Ribbon
                 Size systemSize = RibbonUtilities.SystemFrameBorderSize;
                 if (!systemSize.IsEmpty)
                 {
-                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, RibbonUtilities.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, RibbonUtilities.SystemFrameBorderSize.Height) + topOffset, this.ribbon.GetApplicationButtonSize().Width, this.ribbon.GetApplicationButtonSize().Height);
                 }
                 else
                 {
-                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + 4, this.ribbon.GetApplicationButtonSize().Width, this.ribbon.GetApplicationButtonSize().Height);
                 }
                 if (this.ribbon.IsFormMaximized())
                 {
@@ -604,7 +604,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.frameSize = RibbonUtilities.SystemFrameBorderSize;
             }
-            Size iconSize = this.ribbon.aw();
+            Size iconSize = this.ribbon.GetApplicationButtonSize();
             int iconWidth = iconSize.Width;
             int leftOffset = (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
             if (this.ribbon.IsCompositionEnabled)
@@ -615,17 +615,17 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.IsFormMaximized())
                 {
-                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.GetApplicationButtonSize().Width, this.ribbon.GetApplicationButtonSize().Height);
                 }
                 else
                 {
-                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.controlBoxButton.areaBounds = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.GetApplicationButtonSize().Width, this.ribbon.GetApplicationButtonSize().Height);
                 }
                 this.iconBounds = Rectangle.Empty;
             }
             else
             {
-                int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.aw().Height) / 2 + 2;
+                int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.GetApplicationButtonSize().Height) / 2 + 2;
                 if (this.ribbon.IsCompositionEnabled)
                 {
                     if (this.ribbon.IsFormMaximized())
@@ -644,7 +644,7 @@ namespace Janus.Windows.Ribbon
                     leftOffset += 6;
                     onWindows8 = true;
                 }
-                this.iconBounds = new Rectangle(this.layoutBounds.X + leftOffset, iconTop, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                this.iconBounds = new Rectangle(this.layoutBounds.X + leftOffset, iconTop, this.ribbon.GetApplicationButtonSize().Width, this.ribbon.GetApplicationButtonSize().Height);
                 if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxButton && this.ribbon.QuickAccessCommands.Count == 0)
                 {
                     iconWidth = this.layoutBounds.Height - 8;
@@ -1057,7 +1057,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.formHandle == IntPtr.Zero || (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().FormBorderStyle == FormBorderStyle.None))
                 {
-                    Brush brush = new SolidBrush(this.ribbon.h());
+                    Brush brush = new SolidBrush(this.ribbon.GetCaptionBackColor());
                     try
                     {
                         g.FillRectangle(brush, this.Bounds);
@@ -1121,7 +1121,7 @@ namespace Janus.Windows.Ribbon
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                RibbonUtilities.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm());
+                                RibbonUtilities.DrawImage(g, this.ribbon.GetFormIcon(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.IsOnForm());
                             }
                         }
                     }
@@ -1207,7 +1207,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.formHandle != IntPtr.Zero && this.ribbon != null && this.ribbon.IsCompositionEnabled)
             {
-                this.ribbon.g(redraw);
+                this.ribbon.InvalidateTitleBar(redraw);
                 return;
             }
             this.ribbon.Invalidate(this.Bounds);

@@ -434,7 +434,7 @@ namespace Janus.Windows.Ribbon.Design
 
         private TreeNode CreateNode(RibbonContextualTab contextualTab)
         {
-            TreeNode node = new TreeNode(a(contextualTab), 0, 0);
+            TreeNode node = new TreeNode(GetNodeText(contextualTab), 0, 0);
             node.Tag = contextualTab;
             node.Nodes.Add(this.CreateNode(contextualTab.Tabs));
             return node;
@@ -442,7 +442,7 @@ namespace Janus.Windows.Ribbon.Design
 
         private TreeNode CreateNode(RibbonTab tab)
         {
-            TreeNode node = new TreeNode(a(tab), 4, 4);
+            TreeNode node = new TreeNode(GetNodeText(tab), 4, 4);
             node.Nodes.Add(this.CreateNode(tab.Groups));
             node.Tag = tab;
             return node;
@@ -540,7 +540,7 @@ namespace Janus.Windows.Ribbon.Design
                     imageIndex = 19;
                     break;
             }
-            TreeNode node = new TreeNode(a(command), imageIndex, imageIndex);
+            TreeNode node = new TreeNode(GetNodeText(command), imageIndex, imageIndex);
             node.Tag = command;
             if (command is DropDownCommand)
             {
@@ -623,7 +623,7 @@ namespace Janus.Windows.Ribbon.Design
         }
 
         // The text of a tree node: the element's index and, when it has one, its key.
-        private static string a(object obj)
+        private static string GetNodeText(object obj)
         {
             string text = "";
             if (obj is RibbonTab)

@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon.Design
         public static void ShowFileMenu(Ribbon ribbon)
         {
             // The file menu is the application (control box) menu under the application button.
-            ribbon.ax();
+            ribbon.ToggleControlBoxMenu();
         }
 
         public static bool OwnerCanParentCommandType(object owner, CommandType commandType)
