@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
 				{
 					DrawingHelper.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.a(g, areaBounds, Ribbon.controlBoxButton.glowAlpha, colorScheme);
+				DrawingHelper.DrawApplicationButtonGlow(g, areaBounds, Ribbon.controlBoxButton.glowAlpha, colorScheme);
 			}
 			else
 			{

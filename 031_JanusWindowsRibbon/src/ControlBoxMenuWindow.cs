@@ -618,7 +618,7 @@ namespace Janus.Windows.Ribbon
 					{
 						DrawingHelper.a(g, bga, parentMenuColorScheme);
 					}
-					DrawingHelper.a(g, bga, Ribbon.controlBoxButton.glowAlpha, parentMenuColorScheme);
+					DrawingHelper.DrawApplicationButtonGlow(g, bga, Ribbon.controlBoxButton.glowAlpha, parentMenuColorScheme);
 				}
 				else
 				{

@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 	/// </summary>
 	internal class DrawingHelper
 	{
-		internal static void a(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
+		internal static void DrawVerticalArrow(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
 		{
 			int length = bounds.Width / 2;
 			if (length % 2 == 0)
@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
 			pen.Dispose();
 		}
 
-		internal static void b(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
+		internal static void DrawHorizontalArrow(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
 		{
 			int length = bounds.Width / 2;
 			if (length % 2 == 0)
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 
-		internal static void a(Graphics graphics, Rectangle bounds, int alpha, RibbonColors colors)
+		internal static void DrawApplicationButtonGlow(Graphics graphics, Rectangle bounds, int alpha, RibbonColors colors)
 		{
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;

@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
 			Rectangle rect = this.arrowGlyphBounds;
 			if (((LayoutItem)this).VisualStyle == VisualStyle.Office2010)
 			{
-				DrawingHelper.a(g, rect, 1, this.clickable, colorScheme.ca);
+				DrawingHelper.DrawVerticalArrow(g, rect, 1, this.clickable, colorScheme.ca);
 				return;
 			}
 			rect.Offset(0, 1);

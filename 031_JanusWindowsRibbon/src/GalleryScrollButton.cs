@@ -250,13 +250,13 @@ namespace Janus.Windows.Ribbon {
 
                     arrowBounds.Offset(0, 2);
 
-                    DrawingHelper.a(graphics, arrowBounds, 1, clickable, arrowColor);
+                    DrawingHelper.DrawVerticalArrow(graphics, arrowBounds, 1, clickable, arrowColor);
                     break;
                 case GalleryScrollButton.ScrollButtonType.ScrollDown:
-                    DrawingHelper.a(graphics, arrowBounds, 1, clickable, arrowColor);
+                    DrawingHelper.DrawVerticalArrow(graphics, arrowBounds, 1, clickable, arrowColor);
                     break;
                 case GalleryScrollButton.ScrollButtonType.ScrollUp:
-                    DrawingHelper.a(graphics, arrowBounds, -1, clickable, arrowColor);
+                    DrawingHelper.DrawVerticalArrow(graphics, arrowBounds, -1, clickable, arrowColor);
                     break;
 
             }

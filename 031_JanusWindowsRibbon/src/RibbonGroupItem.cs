@@ -1551,7 +1551,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle textShadowRectangle = titleTextBounds;
                 textShadowRectangle.Offset(0, 1);
 
-                DrawingHelper.a(graphics, textShadowRectangle, 1, clickable, colorScheme.RibbonInactiveGroupTextColor);
+                DrawingHelper.DrawVerticalArrow(graphics, textShadowRectangle, 1, clickable, colorScheme.RibbonInactiveGroupTextColor);
 
                 if (!this.subImageRectangle.IsEmpty)
                 {

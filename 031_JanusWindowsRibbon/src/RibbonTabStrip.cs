@@ -1384,10 +1384,10 @@ namespace Janus.Windows.Ribbon
             r2.Inflate(-1, -1);
             if (!left)
             {
-                DrawingHelper.b(graphics, r2, 1, button.clickable, colors.aq);
+                DrawingHelper.DrawHorizontalArrow(graphics, r2, 1, button.clickable, colors.aq);
                 return;
             }
-            DrawingHelper.b(graphics, r2, -1, button.clickable, colors.aq);
+            DrawingHelper.DrawHorizontalArrow(graphics, r2, -1, button.clickable, colors.aq);
         }
 
         private void PaintScrollRightButton(Graphics graphics, RibbonColors colors, ButtonArea button)
