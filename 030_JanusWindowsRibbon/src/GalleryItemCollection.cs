@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
                     itemReader, "Name", typeof(string), "");
                 // An existing item with the same name, compared without case, is reused so its
                 // settings are overwritten in place; an empty name always yields a new item.
-                GalleryItem item = a(name);
+                GalleryItem item = FindByName(name);
                 if (item == null)
                     item = new GalleryItem();
                 // Only items not yet in a container are registered and given the parent; reused
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Find Methods
-        internal GalleryItem a(string name)
+        internal GalleryItem FindByName(string name)
         {
             // An empty name never matches; lookups are case-insensitive using the invariant
             // culture.
@@ -348,7 +348,7 @@ namespace Janus.Windows.Ribbon
                         return item;
                     }
                 }
-                // Unlike b(string), which returns null, the key indexer throws when no item
+                // Unlike FindByKey(string), which returns null, the key indexer throws when no item
                 // matches.
                 throw new ArgumentOutOfRangeException("The command with key: " + key + " does not exist in the collection.", key);
             }
@@ -410,7 +410,7 @@ namespace Janus.Windows.Ribbon
             }
             return copy;
         }
-        internal GalleryItem b(string key)
+        internal GalleryItem FindByKey(string key)
         {
             CultureInfo invariantCulture = CultureInfo.InvariantCulture;
 
@@ -445,7 +445,7 @@ namespace Janus.Windows.Ribbon
                 CommandMergeType mergeType = item.MergeType;
                 // The incoming item is matched to an existing one by Key, without case; itemX is
                 // null when there is none.
-                GalleryItem itemX = b(item.Key);
+                GalleryItem itemX = FindByKey(item.Key);
                 if (commandContainer != null)
                     item.SetIsRibbonOperation(commandContainer.Ribbon, true);
                 else

@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JanusLayoutReader layoutReader = propertyValue.GetLayoutReader();
 				string name = (string)JanusLayoutReader.GetPropertyValue(layoutReader, global::a.bjq("ᒷᓊᓖᓎ"), typeof(string), global::a.bjq(""));
-				RibbonTab ribbonTab = a(name);
+				RibbonTab ribbonTab = FindByName(name);
 				if (ribbonTab == null)
 				{
 					ribbonTab = new RibbonTab();
@@ -193,7 +193,7 @@ namespace Janus.Windows.Ribbon
 			return List.IndexOf(tab);
 		}
 
-		internal RibbonTab a(string name)
+		internal RibbonTab FindByName(string name)
 		{
 			if (name.Length == 0)
 			{
@@ -258,7 +258,7 @@ namespace Janus.Windows.Ribbon
 			owner.TabRemoved(ribbonTab);
 		}
 
-		internal RibbonTab b(string key)
+		internal RibbonTab FindByKey(string key)
 		{
 			CultureInfo invariantCulture = CultureInfo.InvariantCulture;
 			foreach (RibbonTab item in (IEnumerable)base.List)
@@ -337,7 +337,7 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 				CommandMergeType mergeType = item.MergeType;
-				RibbonTab existingTab = b(item.Key);
+				RibbonTab existingTab = FindByKey(item.Key);
 				if (owner != null)
 				{
 					item.SetParentSelected(owner.Ribbon, true);

@@ -26,7 +26,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                Form form = this.frame.d();
+                Form form = this.frame.GetForm();
                 return form != null ? form.Text : base.Name;
             }
         }
@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                Form form = this.frame.d();
+                Form form = this.frame.GetForm();
                 return form != null ? form.Bounds : Rectangle.Empty;
             }
         }
@@ -44,7 +44,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                Form form = this.frame.d();
+                Form form = this.frame.GetForm();
                 return form != null ? form.AccessibilityObject : null;
             }
         }

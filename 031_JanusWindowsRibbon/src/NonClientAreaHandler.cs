@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
 		/// Gets the associated ribbon.
 		/// </summary>
 		/// <value>The ribbon.</value>
-		public Ribbon c()
+		public Ribbon GetRibbon()
 		{
 			return this.ribbon;
 		}
@@ -220,7 +220,7 @@ namespace Janus.Windows.Ribbon
 		/// Gets the associated form.
 		/// </summary>
 		/// <value>The associated form.</value>
-		public Form d()
+		public Form GetForm()
 		{
 			return this.form;
 		}
