@@ -1631,21 +1631,21 @@ namespace Janus.Windows.Ribbon
         }
 
         // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
-        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
+        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (AddLayoutChangedHandler, RemoveLayoutChangedHandler), and the
         // status bar has it repaint the frame when the colours change.
         private NonClientAreaHandler frameHandler;
 
-        internal void a(NonClientAreaHandler handler)
+        internal void SetFrameHandler(NonClientAreaHandler handler)
         {
             this.frameHandler = handler;
         }
 
-        internal void c(EventHandler handler)
+        internal void AddLayoutChangedHandler(EventHandler handler)
         {
             LayoutChanged += handler;
         }
 
-        internal void d(EventHandler handler)
+        internal void RemoveLayoutChangedHandler(EventHandler handler)
         {
             LayoutChanged -= handler;
         }
