@@ -281,8 +281,8 @@ namespace Janus.Windows.Ribbon
             if (this.statusBar != null)
             {
                 this.statusBar.VisibleChanged -= new EventHandler(this.OnStatusBarVisibleChanged);
-                this.statusBar.RemoveLayoutChangedHandler(new EventHandler(this.OnStatusBarChanged));
-                this.statusBar.SetFrameHandler((NonClientAreaHandler)null);
+                this.statusBar.d(new EventHandler(this.OnStatusBarChanged));
+                this.statusBar.a((NonClientAreaHandler)null);
             }
             this.statusBar = null;
             if (this.form != null)
@@ -299,8 +299,8 @@ namespace Janus.Windows.Ribbon
             if (this.statusBar != null)
             {
                 this.statusBar.VisibleChanged += new EventHandler(this.OnStatusBarVisibleChanged);
-                this.statusBar.AddLayoutChangedHandler(new EventHandler(this.OnStatusBarChanged));
-                this.statusBar.SetFrameHandler(this);
+                this.statusBar.c(new EventHandler(this.OnStatusBarChanged));
+                this.statusBar.a(this);
             }
             this.HasStatusBar = ((this.statusBar != null) && this.statusBar.Visible);
         }
@@ -585,10 +585,10 @@ namespace Janus.Windows.Ribbon
             base.ReleaseHandle();
             if (this.statusBar != null)
             {
-                this.statusBar.SetFrameHandler((NonClientAreaHandler)null);
+                this.statusBar.a((NonClientAreaHandler)null);
                 this.statusBar.VisibleChanged -= new EventHandler(this.OnStatusBarVisibleChanged);
-                this.statusBar.RemoveLayoutChangedHandler(new EventHandler(this.OnStatusBarChanged));
-                this.statusBar.SetFrameHandler((NonClientAreaHandler)null);
+                this.statusBar.d(new EventHandler(this.OnStatusBarChanged));
+                this.statusBar.a((NonClientAreaHandler)null);
             }
 		}
 

@@ -1631,21 +1631,21 @@ namespace Janus.Windows.Ribbon
         }
 
         // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
-        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (AddLayoutChangedHandler, RemoveLayoutChangedHandler), and the
+        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
         // status bar has it repaint the frame when the colours change.
         private NonClientAreaHandler frameHandler;
 
-        internal void SetFrameHandler(NonClientAreaHandler handler)
+        internal void a(NonClientAreaHandler handler)
         {
             this.frameHandler = handler;
         }
 
-        internal void AddLayoutChangedHandler(EventHandler handler)
+        internal void c(EventHandler handler)
         {
             LayoutChanged += handler;
         }
 
-        internal void RemoveLayoutChangedHandler(EventHandler handler)
+        internal void d(EventHandler handler)
         {
             LayoutChanged -= handler;
         }
