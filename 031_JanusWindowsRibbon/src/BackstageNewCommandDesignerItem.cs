@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 				Point location = owner.PointToScreen(new Point(areaBounds.Left, areaBounds.Bottom));
 				base.Pushed = true;
 				Ribbon.addCommandMenuOpen = true;
-				a().dropItemHeight = areaBounds.Height;
+				a().akq = areaBounds.Height;
 				a().Show(location);
 				Ribbon.addCommandMenuOpen = false;
 				base.Pushed = false;

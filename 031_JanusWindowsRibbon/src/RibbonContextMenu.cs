@@ -264,7 +264,7 @@ namespace Janus.Windows.Ribbon
 
 		internal int visualStyleRevision;
 		// The height of the item the menu drops from: where there is no room below, the menu opens above it.
-		internal int dropItemHeight;
+		internal int akq;
 
  		private RibbonLicenseProvider.LicenseImpl licenseInfo;
 		private string name;
@@ -1439,7 +1439,7 @@ namespace Janus.Windows.Ribbon
 			// Set some member variables on the popup object.
 			jp.ImageSize = this.menuImageSize;
 			jp.VisualStyleRevision = this.visualStyleRevision;
-			jp.ownerSize = new Size(0, this.dropItemHeight);
+			jp.ownerSize = new Size(0, this.akq);
 			this.ChildMenu = jp;
 
 			UIPermission p = new UIPermission(UIPermissionWindow.AllWindows);
