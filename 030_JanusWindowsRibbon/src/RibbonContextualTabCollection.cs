@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon
                         case CommandMergeType.MergeItems:
                             if (target != null)
                             {
-                                target.Tabs.a(tab.Tabs);
+                                target.Tabs.MergeTabs(tab.Tabs);
                             }
                             else
                             {
@@ -405,7 +405,7 @@ namespace Janus.Windows.Ribbon
                 if (!item.IsInParent)
                 {
                     item.RestoreHidden(false);
-                    item.Tabs.f();
+                    item.Tabs.UnmergeTabs();
                 }
                 else if (item.PrimaryContextualTab != null)
                 {

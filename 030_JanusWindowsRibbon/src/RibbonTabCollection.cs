@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 	{
 		private ITabContainer owner;
 
-		internal IList<RibbonTab> bel;
+		internal IList<RibbonTab> setAsideTabs;
 
 		string IJanusXmlLayoutsSupport.Identifier => null;
 
@@ -64,10 +64,10 @@ namespace Janus.Windows.Ribbon
 					i--;
 				}
 			}
-			a();
+			RemoveAllCore();
 			foreach (RibbonTab item in loadedTabs)
 			{
-				b(item);
+				AddCore(item);
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal void b(RibbonTab tab)
+		internal void AddCore(RibbonTab tab)
 		{
 			InnerList.Add(tab);
 			UpdateIndexes();
@@ -161,7 +161,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal void a()
+		internal void RemoveAllCore()
 		{
 			for (int index = 0; index < base.List.Count; index--, index++)
 			{
@@ -280,28 +280,28 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal void d()
+		internal void SetAsideMergedTabs()
 		{
-			bel = new List<RibbonTab>();
+			setAsideTabs = new List<RibbonTab>();
 			for (int index = 0; index < base.List.Count; index++)
 			{
 				RibbonTab ribbonTab = (RibbonTab)base.List[index];
 				if (ribbonTab.IsFromMergedRibbon())
 				{
-					bel.Add(ribbonTab);
+					setAsideTabs.Add(ribbonTab);
 					InnerList.Remove(ribbonTab);
 					index--;
 				}
 			}
 		}
 
-		internal void e()
+		internal void RestoreSetAsideTabs()
 		{
-			if (bel == null)
+			if (setAsideTabs == null)
 			{
 				return;
 			}
-			foreach (RibbonTab item in bel)
+			foreach (RibbonTab item in setAsideTabs)
 			{
 				if (item.MergedIndex < base.InnerList.Count)
 				{
@@ -323,10 +323,10 @@ namespace Janus.Windows.Ribbon
 					item.ParentSelected = false;
 				}
 			}
-			bel = new List<RibbonTab>();
+			setAsideTabs = new List<RibbonTab>();
 		}
 
-		internal void a(RibbonTabCollection other)
+		internal void MergeTabs(RibbonTabCollection other)
 		{
 			other.StoreIndexes();
 			StoreIndexes();
@@ -375,7 +375,7 @@ namespace Janus.Windows.Ribbon
 						if (!Contains(item))
 						{
 							item.mergedTab = existingTab;
-							a(existingTab, item);
+							ReplaceTab(existingTab, item);
 						}
 					}
 					else
@@ -390,7 +390,7 @@ namespace Janus.Windows.Ribbon
 			UpdateIndexes();
 		}
 
-		internal void f()
+		internal void UnmergeTabs()
 		{
 			int index = 0;
 			while (index < Count)
@@ -409,7 +409,7 @@ namespace Janus.Windows.Ribbon
 					}
 					else
 					{
-						a(ribbonTab, ribbonTab.mergedTab);
+						ReplaceTab(ribbonTab, ribbonTab.mergedTab);
 					}
 					ribbonTab.mergedTab = null;
 					if (owner != null)
@@ -443,7 +443,7 @@ namespace Janus.Windows.Ribbon
 			UpdateIndexes();
 		}
 
-		internal void a(RibbonTab externaltab, RibbonTab internaltab)
+		internal void ReplaceTab(RibbonTab externaltab, RibbonTab internaltab)
 		{
 			int index = List.IndexOf(externaltab);
 			List[index] = internaltab;

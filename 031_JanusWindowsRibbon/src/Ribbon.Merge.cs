@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (unmerged != null)
                 {
-                    Tabs.f();
+                    Tabs.UnmergeTabs();
                     ContextualTabs.UnMerge();
                     QuickAccessCommands.Unmerge();
                     ControlBoxMenu.LeftCommands.Unmerge();
@@ -40,7 +40,7 @@ namespace Janus.Windows.Ribbon
                 {
                     mergedChildRibbon = mergedRibbon;
                     mergedRibbon.SetOwnerRibbon(this);
-                    Tabs.a(mergedRibbon.Tabs);
+                    Tabs.MergeTabs(mergedRibbon.Tabs);
                     ContextualTabs.MergeCollection(mergedRibbon.ContextualTabs);
                     QuickAccessCommands.Merge(mergedRibbon.QuickAccessCommands);
                     ControlBoxMenu.LeftCommands.Merge(mergedRibbon.ControlBoxMenu.LeftCommands);

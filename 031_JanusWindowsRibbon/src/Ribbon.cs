@@ -608,11 +608,11 @@ namespace Janus.Windows.Ribbon
                 _FillHash(rt1.Groups, commandsHashtable);
             }
 
-            // Tabs set aside from merged ribbons (Tabs.bel) are walked separately from the
+            // Tabs set aside from merged ribbons (Tabs.setAsideTabs) are walked separately from the
             // top-level tabs, and only when present.
-            if (Tabs.bel != null)
+            if (Tabs.setAsideTabs != null)
             {
-                foreach (RibbonTab childTab in Tabs.bel)
+                foreach (RibbonTab childTab in Tabs.setAsideTabs)
                 {
                     _FillHash(childTab.Groups, commandsHashtable);
                 }
