@@ -94,14 +94,14 @@ namespace Janus.Windows.Ribbon
                 propertyValue = reader["Items" + index];
             }
             ICommandContainer parent = commandContainer;
-            // b() also nulls commandContainer, so the parent is saved and restored around the clear.
-            this.b();
+            // ClearCore() also nulls commandContainer, so the parent is saved and restored around the clear.
+            this.ClearCore();
             commandContainer = parent;
 
-            // Re-adding through b(GalleryItem) uses InnerList, so no CommandAdded or
+            // Re-adding through AddCore(GalleryItem) uses InnerList, so no CommandAdded or
             // CommandRemoved events are raised for the reload.
             foreach (GalleryItem galleryItem in source)
-                b(galleryItem);
+                AddCore(galleryItem);
         }
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
         {
             List.Remove(item);
         }
-        internal void a(GalleryItem item)
+        internal void RemoveCore(GalleryItem item)
         {
             if (Contains(item))
             {
@@ -204,7 +204,7 @@ namespace Janus.Windows.Ribbon
             List.Insert(index, item);
         }
 
-        internal void b(GalleryItem item)
+        internal void AddCore(GalleryItem item)
         {
             // Adds without going through the insert hooks, then renumbers all items and gives the
             // item the parent when it is not Migrated.
@@ -227,14 +227,14 @@ namespace Janus.Windows.Ribbon
                 Remove(item);
             }
         }
-        internal void a()
+        internal void RemoveAllCore()
         {
-            // Same loop as Clear, but each item goes through a(GalleryItem), so no notifications
+            // Same loop as Clear, but each item goes through RemoveCore(GalleryItem), so no notifications
             // are raised.
             for (int i = 0; i < List.Count; i--, i++)
             {
                 GalleryItem item = (GalleryItem)List[i];
-                this.a(item);
+                this.RemoveCore(item);
             }
         }
 
@@ -266,7 +266,7 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Clone Methods
-        internal void b()
+        internal void ClearCore()
         {
             commandContainer = null;
             InnerList.Clear();
@@ -434,7 +434,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void a(GalleryItemCollection collection)
+        internal void MergeGalleryItems(GalleryItemCollection collection)
         {
             // Positions in both collections are recorded before any change so the later sort has
             // them to work from.
@@ -491,7 +491,7 @@ namespace Janus.Windows.Ribbon
                                 if (!Contains(item))
                                 {
                                     item.holderCommand = itemX;
-                                    a(itemX, item);
+                                    ReplaceItem(itemX, item);
                                 }
                             }
                             else
@@ -513,7 +513,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void e()
+        internal void UnmergeGalleryItems()
         {
             for (int i = 0; i < Count; i++)
             {
@@ -535,7 +535,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        a(item, item.holderCommand);
+                        ReplaceItem(item, item.holderCommand);
                     }
                     item.holderCommand = null;
                     if (commandContainer != null)
@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
         }
 
-        internal void a(CommandBase oldItem, CommandBase newItem)
+        internal void ReplaceItem(CommandBase oldItem, CommandBase newItem)
         {
             int index = List.IndexOf(oldItem);
             // The slot is set in place through the list indexer, so OnInsertComplete does not run;

@@ -611,7 +611,7 @@ namespace Janus.Windows.Ribbon
 
                                 case CommandType.Gallery:
                                     (((Gallery)oldCommand)).Commands.Merge(((Gallery)newCommand).Commands);
-                                    (((Gallery)oldCommand)).GalleryItems.a(((Gallery)newCommand).GalleryItems);
+                                    (((Gallery)oldCommand)).GalleryItems.MergeGalleryItems(((Gallery)newCommand).GalleryItems);
                                     break;
 
                                 case CommandType.Box:
@@ -678,7 +678,7 @@ namespace Janus.Windows.Ribbon
                             break;
                         case CommandType.Gallery:
                             (((Gallery)command)).Commands.Unmerge();
-                            (((Gallery)command)).GalleryItems.e();
+                            (((Gallery)command)).GalleryItems.UnmergeGalleryItems();
                             break;
                     }
                 }
