@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
                 RibbonUtilities.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.imageArea,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.Ribbon;
-                if (this.ContextualTab.e())
+                if (this.ContextualTab.IsFromMergedRibbon())
                 {
                     ActTab = this.ContextualTab.GetTopMostParentRibbon();
                 }

@@ -20,12 +20,12 @@ namespace Janus.Windows.Ribbon
 			num = num.CompareTo(right.MergeOrder);
 			if (num == 0)
 			{
-				bool leftIsContextual = left.e();
-				bool rightIsContextual = right.e();
+				bool leftIsContextual = left.IsFromMergedRibbon();
+				bool rightIsContextual = right.IsFromMergedRibbon();
 				num = leftIsContextual.CompareTo(rightIsContextual);
 				if (num == 0)
 				{
-					num = left.c().CompareTo(right.c());
+					num = left.GetIndex().CompareTo(right.GetIndex());
 				}
 			}
 			return num;

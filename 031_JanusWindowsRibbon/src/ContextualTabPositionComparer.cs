@@ -16,11 +16,11 @@ namespace Janus.Windows.Ribbon
 			}
 			RibbonContextualTab left = (RibbonContextualTab)x;
 			RibbonContextualTab right = (RibbonContextualTab)y;
-			int num = left.g();
-			num = num.CompareTo(right.g());
+			int num = left.GetPositionBeforeMerge();
+			num = num.CompareTo(right.GetPositionBeforeMerge());
 			if (num == 0)
 			{
-				num = left.c().CompareTo(right.c());
+				num = left.GetIndex().CompareTo(right.GetIndex());
 			}
 			return num;
 		}

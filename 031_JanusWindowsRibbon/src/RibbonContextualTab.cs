@@ -564,7 +564,7 @@ namespace Janus.Windows.Ribbon
             this.absoluteMergeOrder = value;
         }
 
-        internal int c()
+        internal int GetIndex()
         {
             return this.absoluteMergeOrder;
         }
@@ -572,7 +572,7 @@ namespace Janus.Windows.Ribbon
         // The place the contextual tab had before a merge, restored by the unmerge's sort.
         private int mergedIndex = -1;
 
-        internal int g()
+        internal int GetPositionBeforeMerge()
         {
             return this.mergedIndex;
         }
@@ -591,7 +591,7 @@ namespace Janus.Windows.Ribbon
             get { return this.isInParent; }
         }
 
-        internal bool e()
+        internal bool IsFromMergedRibbon()
         {
             return this.isInParent;
         }
