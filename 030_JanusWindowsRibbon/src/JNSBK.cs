@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
 
                 case CommandType.LargeButton:
                 case CommandType.SmallButton:
-                    return new JNSBL((ButtonCommand)command, this.statusBar, null);
+                    return new ButtonItem((ButtonCommand)command, this.statusBar, null);
 
 
                 case CommandType.Label:
@@ -126,7 +126,7 @@ namespace Janus.Windows.Ribbon
                 JNSI item = this.aij[i];
                 item.CalculateFullItemWidth(g, areaType, font);
                 num += item.mj;
-                if (item is JNSBL && i < (this.aij.Count - 1))
+                if (item is ButtonItem && i < (this.aij.Count - 1))
                 {
                     num += 2;
                 }
@@ -151,7 +151,7 @@ namespace Janus.Windows.Ribbon
             {
                 JNSI item = this.aij[i];
                 num += item.mj;
-                if (item is JNSBL && i < (this.aij.Count - 1))
+                if (item is ButtonItem && i < (this.aij.Count - 1))
                 {
                     num += 2;
                 }
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon
                     item.mf = true;
                     item.ComputeLayout(g, areaType, x, bounds.Top + 1, item.mj, bounds.Height - 2);
                     x += item.me.Width;
-                    if ((item is JNSBL) && (i < (this.aij.Count - 1)))
+                    if ((item is ButtonItem) && (i < (this.aij.Count - 1)))
                     {
                         x += 2;
                     }
@@ -325,7 +325,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                  
-                    if (j is JNSBL && i < this.aij.Count - 1)
+                    if (j is ButtonItem && i < this.aij.Count - 1)
                     {
                         this.DrawSeparator(g, j.me.Right, colors);
                     }

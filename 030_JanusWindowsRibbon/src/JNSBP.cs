@@ -95,11 +95,11 @@ namespace Janus.Windows.Ribbon
 
                 PopupMenuWindow pcPanel = new PopupMenuWindow(parent, dd.Commands, this, dd);
                 pcPanel.ns = selectFirstItem;
-                ((JNSBL)this).a(true);
+                ((ButtonItem)this).a(true);
                 akm = false;
                 pcPanel.a(this._qaBarOwner.PointToScreen(this, new Point(_rectangle.X, _rectangle.Y)));
                 akm = true;
-                ((JNSBL)this).a(false);
+                ((ButtonItem)this).a(false);
             }
         }
 

@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Represents a label in a ribbon
 	/// </summary>
-	internal class JNSCK : JNSBL
+	internal class JNSCK : ButtonItem
 	{
 		public JNSCK(LabelCommand command, JNSC owner, JNSI layoutItemOwner)
 			: base(command, owner, layoutItemOwner)

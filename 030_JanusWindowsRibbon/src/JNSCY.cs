@@ -164,7 +164,7 @@ namespace Janus.Windows.Ribbon
 			JNSI item = this.HitTest(e.X, e.Y);
 			if (mouseIsDown)
 			{
-				if (item is JNSBN)
+				if (item is NewCommandDesignerItem)
 				{
 					item.OnMouseMove(e);
 				}

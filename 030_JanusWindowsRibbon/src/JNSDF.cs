@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
         private ControlBoxPanelType panelType;
         private JNSI hotItem;
         private JNSI pressedItem;
-        private JNSBN optionsItem;
+        private NewCommandDesignerItem optionsItem;
 
         public JNSDF(CommandCollection commands, JNSC owner, PopupMenuWindow menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
             : base((CommandBase)null, owner, (JNSI)null)
@@ -74,12 +74,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSBN OptionsItem
+        public NewCommandDesignerItem OptionsItem
         {
             get
             {
                 if (optionsItem == null)
-                    optionsItem = new JNSBN(base.a(), this, false);
+                    optionsItem = new NewCommandDesignerItem(base.a(), this, false);
 
                 return optionsItem;
             }
@@ -150,7 +150,7 @@ namespace Janus.Windows.Ribbon
                     return g_separator;
                 default:
                     if (panelType == ControlBoxPanelType.Left)
-                        return new JNSAZ(command as ButtonCommand, base.a());
+                        return new LargeMenuItem(command as ButtonCommand, base.a());
                     else if (panelType == ControlBoxPanelType.Bottom)
                         return new JNSAA(command as ButtonCommand, base.a(), menuOwner.oc.SmallImageSize);
                     else
@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
             switch (item.CommandType)
             {
                 case CommandType.LargeButton:
-                    return ((JNSAZ)item).a;
+                    return ((LargeMenuItem)item).a;
                 case CommandType.SmallButton:
                     return defaultHeight;
                 case CommandType.Gallery:

@@ -106,7 +106,7 @@ namespace Janus.Windows.Ribbon.Design
 }
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSCJ : JNSBL
+	internal class JNSCJ : ButtonItem
 	{
 		private bool showText;
 
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon
 
 			bool hot = base.Hot || base.Active;
 			bool pushed = base.Pushed;
-			bool chk = ((JNSBL)this).a().Checked;
+			bool chk = ((ButtonItem)this).a().Checked;
 
 			if (this.StatusBarPanel.PanelBehavior == PanelBehavior.Label)
 			{
@@ -232,7 +232,7 @@ namespace Janus.Windows.Ribbon
 				pushed = false;
 			}
 
-			if (((JNSBL)this).a())
+			if (((ButtonItem)this).a())
 			{
 				pushed = false;
 				chk = true;
@@ -251,11 +251,11 @@ namespace Janus.Windows.Ribbon
 				Rectangle textBounds = ((JNSH)this).b;
 				textRenderer.b(StringAlignment.Center);
 				textRenderer.a(false);
-				textRenderer.a(g, this.Text, textBounds, ((JNSBL)this).a().ForegroundStyle, font, foreColor, colorScheme.ei, ((JNSI)this).a().IsEnabled);
+				textRenderer.a(g, this.Text, textBounds, ((ButtonItem)this).a().ForegroundStyle, font, foreColor, colorScheme.ei, ((JNSI)this).a().IsEnabled);
 			}
 			if (this.mk)
 			{
-				JNSBH.a(g, ((JNSBL)this).a(), ((JNSI)this).a().GetLargeImageList(((JNSI)this).a()), ((JNSI)this).a().GetImageList(((JNSI)this).a()), ((JNSH)this).c, this.SizeStyle, this.UseBitmap);
+				JNSBH.a(g, ((ButtonItem)this).a(), ((JNSI)this).a().GetLargeImageList(((JNSI)this).a()), ((JNSI)this).a().GetImageList(((JNSI)this).a()), ((JNSH)this).c, this.SizeStyle, this.UseBitmap);
 			}
 			textRenderer.a(alignment);
 		}
