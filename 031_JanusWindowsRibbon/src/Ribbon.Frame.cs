@@ -548,7 +548,7 @@ namespace Janus.Windows.Ribbon
                 {
                     tabContent.Bounds = Rectangle.Empty;
                 }
-                if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
+                if (quickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
                 {
                     quickAccessBar.ComputeLayout(g, client.X, client.Bottom - 26);
                 }
@@ -601,7 +601,7 @@ namespace Janus.Windows.Ribbon
                 }
                 tabContent.Paint(g, clipRectangle);
             }
-            if (bgk == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
+            if (quickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessBar != null && !IsMerged())
             {
                 quickAccessBar.OnPaint(g, colors, clipRectangle);
             }

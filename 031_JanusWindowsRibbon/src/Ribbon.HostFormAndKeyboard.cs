@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
         internal RibbonContextualTabCollection contextualTabs;
         internal CommandCollection backstageCommands;
         internal List<RibbonContextualTab> activeContextualTabs;
-        internal Size bed;
+        internal Size imageSize;
         internal RibbonTabStrip tabStrip;
         internal RibbonTabContent tabContent;
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
         internal bool bii;
         internal bool bjr;
         internal bool isDisposingRibbon;
-        internal Size bee;
+        internal Size groupCaptionButtonSize;
         internal int bef;
         internal bool? beg;
         internal bool ben;
@@ -117,7 +117,7 @@ namespace Janus.Windows.Ribbon
         internal bool bgs;
         internal bool bgt;
         internal Size bgu;
-        internal Size bhd;
+        internal Size minimumFormSize;
         internal Color ribbonForeColor;
         internal Color foreColorWhenTextIsHidden;
         internal bool bhi;
@@ -152,8 +152,8 @@ namespace Janus.Windows.Ribbon
         private LayoutItem mouseDownItem;
         private LayoutItem selectedItem;
         private PopupMenuWindow childMenu;
-        internal RibbonContextMenu bgp;
-        internal Form ch;
+        internal RibbonContextMenu customizeContextMenu;
+        internal Form parentForm;
         private System.ComponentModel.IContainer components;
         internal ImageList imageList1;
         internal string typedKeyTip;
@@ -163,12 +163,12 @@ namespace Janus.Windows.Ribbon
         internal int bfr;
         internal bool bhv;
         internal IList<KeyTipItem> shownKeyTips;
-        internal Form bgc;
+        internal Form activeMdiChild;
         internal ControlBoxButtonItem controlBoxButton;
         internal QuickAccessToolbar quickAccessBar;
         internal Rectangle bga;
         private CommandBase customizedCommand;
-        internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
+        internal QuickAccessPosition quickAccessPosition = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
         private bool? _useCompatibleTextRendering;
@@ -290,7 +290,7 @@ namespace Janus.Windows.Ribbon
             superTip.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
             helpUrl = global::a.bpk("");
             pinUrl = global::a.bpk("");
-            bhd = Size.Empty;
+            minimumFormSize = Size.Empty;
             requestedVisible = true;
             builtInTexts = new BuiltInTextList(this);
             // ShowSuperTip passes superTipDelay to superTip as AutoPopDelay. A value of zero or less makes it
@@ -316,8 +316,8 @@ namespace Janus.Windows.Ribbon
             helpButton.Visible = false;
             helpButton.AllowAddToQuickAccessBar = false;
             bef = 3;
-            bed = new Size(16, 16);
-            bee = new Size(32, 32);
+            imageSize = new Size(16, 16);
+            groupCaptionButtonSize = new Size(32, 32);
             bgu = new Size(4, 4);
             ben = true;
             beo = true;
@@ -401,8 +401,8 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public Size MinimumFormSize
         {
-            get { return bhd; }
-            set { bhd = value; }
+            get { return minimumFormSize; }
+            set { minimumFormSize = value; }
         }
 
         /// <summary>
@@ -421,7 +421,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Form ParentForm
         {
-            get { return ch; }
+            get { return parentForm; }
         }
 
         /// <summary>
@@ -445,31 +445,31 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void SetParentForm(Form form)
         {
-            if (ch == form)
+            if (parentForm == form)
                 return;
-            if (ch != null)
+            if (parentForm != null)
             {
-                ch.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
-                ch.LostFocus -= new EventHandler(ParentForm_LostFocus);
-                ch.Deactivate -= new EventHandler(ParentForm_Deactivate);
-                ch.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
-                ch.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
-                ch.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
-                ch.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
-                ch.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
+                parentForm.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
+                parentForm.LostFocus -= new EventHandler(ParentForm_LostFocus);
+                parentForm.Deactivate -= new EventHandler(ParentForm_Deactivate);
+                parentForm.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
+                parentForm.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
+                parentForm.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
+                parentForm.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
+                parentForm.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
                 Application.RemoveMessageFilter(this);
             }
-            ch = form;
-            if (ch != null)
+            parentForm = form;
+            if (parentForm != null)
             {
-                ch.HandleCreated += new EventHandler(ParentForm_HandleCreated);
-                ch.LostFocus += new EventHandler(ParentForm_LostFocus);
-                ch.Deactivate += new EventHandler(ParentForm_Deactivate);
-                ch.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
-                ch.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
-                ch.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
-                ch.LocationChanged += new EventHandler(ParentForm_LocationChanged);
-                ch.SizeChanged += new EventHandler(ParentForm_SizeChanged);
+                parentForm.HandleCreated += new EventHandler(ParentForm_HandleCreated);
+                parentForm.LostFocus += new EventHandler(ParentForm_LostFocus);
+                parentForm.Deactivate += new EventHandler(ParentForm_Deactivate);
+                parentForm.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
+                parentForm.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
+                parentForm.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
+                parentForm.LocationChanged += new EventHandler(ParentForm_LocationChanged);
+                parentForm.SizeChanged += new EventHandler(ParentForm_SizeChanged);
                 if (!DesignMode)
                     Application.AddMessageFilter(this);
             }
@@ -549,11 +549,11 @@ namespace Janus.Windows.Ribbon
             colorSchemeCache = null;
         }
 
-        // Records the host form's active MDI child in bgc.
+        // Records the host form's active MDI child in activeMdiChild.
         internal void RecordActiveMdiChild()
         {
             Form form = GetHookForm();
-            bgc = form != null ? form.ActiveMdiChild : null;
+            activeMdiChild = form != null ? form.ActiveMdiChild : null;
         }
 
         // The ribbon that sits on a form, or null.
@@ -577,15 +577,15 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             RecordActiveMdiChild();
-            // On an MDI container, the ribbon merges with the one that GetRibbonOfForm(bgc) returns, but only
+            // On an MDI container, the ribbon merges with the one that GetRibbonOfForm(activeMdiChild) returns, but only
             // when both this ribbon and that one allow merging. bjr records that a merge was made.
             // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
             // happened before.
             if (GetHookForm().IsMdiContainer)
             {
-                if (bgc != null && AllowMerge)
+                if (activeMdiChild != null && AllowMerge)
                 {
-                    Ribbon childRibbon = GetRibbonOfForm(bgc);
+                    Ribbon childRibbon = GetRibbonOfForm(activeMdiChild);
                     if (childRibbon != null && childRibbon.AllowMerge)
                     {
                         MergeRibbon(childRibbon);
@@ -1263,7 +1263,7 @@ namespace Janus.Windows.Ribbon
             }
             if (GetFocusedItem() is RibbonTabItem)
             {
-                if (bgk == QuickAccessPosition.AboveRibbon && quickAccessBar != null)
+                if (quickAccessPosition == QuickAccessPosition.AboveRibbon && quickAccessBar != null)
                 {
                     quickAccessBar.ProcessMouseMove(GetFocusedItem().areaBounds.X + GetFocusedItem().areaBounds.Width / 2);
                 }

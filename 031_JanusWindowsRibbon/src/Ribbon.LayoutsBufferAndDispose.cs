@@ -65,7 +65,7 @@ namespace Janus.Windows.Ribbon
         internal void Deserialize(JanusLayoutReader reader)
         {
             // Each GetPropertyValue call returns the stored value, or the given default when the
-            // key is absent; for example, a layout without ImageSize yields 16x16 for bed.
+            // key is absent; for example, a layout without ImageSize yields 16x16 for imageSize.
             bfs = ((bool)JanusLayoutReader.GetPropertyValue(reader, "Office2007Style", typeof(bool), true));
             PropertyValue pv = reader["GroupsDisplayModeOptions"];
             // When GroupsDisplayModeOptions is absent, builtInTexts keeps whatever values it already had;
@@ -76,15 +76,15 @@ namespace Janus.Windows.Ribbon
             }
 
             superTipDelay = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
-            bee = ((Size)JanusLayoutReader.GetPropertyValue(reader, "GroupCaptionButtonSize", typeof(Size), new Size(32, 32)));
+            groupCaptionButtonSize = ((Size)JanusLayoutReader.GetPropertyValue(reader, "GroupCaptionButtonSize", typeof(Size), new Size(32, 32)));
             bef = ((int)JanusLayoutReader.GetPropertyValue(reader, "MinimumHeaderWidth", typeof(int), 3));
             
-            bgk = ((QuickAccessPosition)JanusLayoutReader.GetPropertyValue(reader, "QuickAccessPosition", typeof(QuickAccessPosition), QuickAccessPosition.AboveRibbon));
+            quickAccessPosition = ((QuickAccessPosition)JanusLayoutReader.GetPropertyValue(reader, "QuickAccessPosition", typeof(QuickAccessPosition), QuickAccessPosition.AboveRibbon));
             bgd = ((bool)JanusLayoutReader.GetPropertyValue(reader, "ShowQuickAccessToolbar", typeof(bool), true));
             bfd = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowGroupCaptionButton", typeof(bool), false);
             bfe = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowSingleGroupCaption", typeof(bool), false);
             bep = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowGroupCaptions", typeof(bool), true);
-            bed = ((Size)JanusLayoutReader.GetPropertyValue(reader, "ImageSize", typeof(Size), new Size(16, 16)));
+            imageSize = ((Size)JanusLayoutReader.GetPropertyValue(reader, "ImageSize", typeof(Size), new Size(16, 16)));
 
             bfb = (int)JanusLayoutReader.GetPropertyValue(reader, "LiteModeWidth", typeof(int), 210);
             beq = (int)JanusLayoutReader.GetPropertyValue(reader, "DefaultTabHeight", typeof(int), 34);
@@ -97,7 +97,7 @@ namespace Janus.Windows.Ribbon
             ribbonForeColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "ForeColor", typeof(Color), bes.ForeColor);
             bhi = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowProductInformationButton", typeof(bool), true);
             bgm = (bool)JanusLayoutReader.GetPropertyValue(reader, "IsRightToLeft", typeof(bool), false);
-            bhd = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
+            minimumFormSize = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
             // The two VisualStyleManager_Office2007 values are read only to serve as fallbacks: if
             // OfficeColorScheme is absent, the stored Office2007 scheme converted by
             // RibbonUtilities.ConvertOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
@@ -236,12 +236,12 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("GroupsDisplayModeOptions", builtInTexts);
             if (superTipDelay != 9000)
                 writer.AddValue("AlwaysShowGroupCaptions", superTipDelay);
-            if (bee != new Size(32, 32))
-                writer.AddValue("GroupCaptionButtonSize", bee);
+            if (groupCaptionButtonSize != new Size(32, 32))
+                writer.AddValue("GroupCaptionButtonSize", groupCaptionButtonSize);
             if (bef != 3)
                 writer.AddValue("MinimumHeaderWidth", bef);
-            if (bgk != QuickAccessPosition.AboveRibbon)
-                writer.AddValue("QuickAccessPosition", bgk);
+            if (quickAccessPosition != QuickAccessPosition.AboveRibbon)
+                writer.AddValue("QuickAccessPosition", quickAccessPosition);
             if (!bgd)
                 writer.AddValue("ShowQuickAccessToolbar", bgd);
             if (bfd)
@@ -250,8 +250,8 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("ShowSingleGroupCaption", bfe);
             if (!bep)
                 writer.AddValue("ShowGroupCaptions", bep);
-            if (bed != new Size(16, 16))
-                writer.AddValue("ImageSize", bed);
+            if (imageSize != new Size(16, 16))
+                writer.AddValue("ImageSize", imageSize);
             if (bfb != 210)
                 writer.AddValue("LiteModeWidth", bfb);
             if (beq != 34)
@@ -270,8 +270,8 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("ShowProductInformationButton", bhi);
             if (bgm)
                 writer.AddValue("IsRightToLeft", bgm);
-            if (bhd != Size.Empty)
-                writer.AddValue("MinimumSize", bhd);
+            if (minimumFormSize != Size.Empty)
+                writer.AddValue("MinimumSize", minimumFormSize);
             if (officeColorScheme != OfficeColorScheme.Default)
                 writer.AddValue("OfficeColorScheme", officeColorScheme);
             if (!officeCustomColor.IsEmpty)
@@ -657,10 +657,10 @@ namespace Janus.Windows.Ribbon
             // No control box animation or caption timer runs in this model (the title bar strip
             // paints its caption and control box in the paint pass), so none is stopped here.
 
-            if (bgp != null)
+            if (customizeContextMenu != null)
             {
-                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
-                bgp.Dispose();
+                customizeContextMenu.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                customizeContextMenu.Dispose();
             }
             // Removing the listener stops OnDefaultSettingsChanged from being called after
             // disposal.

@@ -56,7 +56,7 @@ namespace Janus.Windows.Ribbon
                 // from the low 16 bits and Y from the high 16 bits.
                 Point wordPoint = new Point(m.LParam.ToInt32());
                 Point point = PointToClient(wordPoint);
-                if (ch != null && ch.FormBorderStyle != FormBorderStyle.None)
+                if (parentForm != null && parentForm.FormBorderStyle != FormBorderStyle.None)
                 {
                     // Points inside the title bar strip on a bordered window are answered with -1
                     // (transparent), so the form's frame handler takes them; base processing is
@@ -114,10 +114,10 @@ namespace Janus.Windows.Ribbon
 
             // The frame handler (nonClientAreaHandler) is disposed and cleared, so it cannot outlive the old
             // colors. The form is told of the theme change first (WM_THEMECHANGED), and only when
-            // ch has a created handle.
+            // parentForm has a created handle.
             if (nonClientAreaHandler != null)
             {
-                if (ch != null && ch.IsHandleCreated)
+                if (parentForm != null && parentForm.IsHandleCreated)
                     Win32NativeMethods.SendMessage(ParentForm.Handle, 0x031A, IntPtr.Zero, IntPtr.Zero);
                 nonClientAreaHandler.Dispose();
                 nonClientAreaHandler = null;
@@ -138,10 +138,10 @@ namespace Janus.Windows.Ribbon
             else
                 IsCompositionEnabled = false;
 
-            if (ch != null)
+            if (parentForm != null)
             {
                 // The form's frame is taken up again (a(true, false): hooked, not painted at
-                // once) when ch is set, before the colors are reset.
+                // once) when parentForm is set, before the colors are reset.
                 this.a(true, false);
             }
 
@@ -162,18 +162,18 @@ namespace Janus.Windows.Ribbon
                 Width += 1;
                 Width -= 1;
 
-                if (ch != null)
+                if (parentForm != null)
                 {
                     if (Environment.OSVersion.Version.Major >= 6)
                     {
-                        // On OS major version 6 or later, ch gets a SetWindowPos call with the
-                        // flags shown and its layout is resumed. ch and all its children are then
+                        // On OS major version 6 or later, parentForm gets a SetWindowPos call with the
+                        // flags shown and its layout is resumed. parentForm and all its children are then
                         // invalidated on every version.
-                        Win32NativeMethods.SetWindowPos(ch.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
-                        ch.ResumeLayout();
+                        Win32NativeMethods.SetWindowPos(parentForm.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                        parentForm.ResumeLayout();
                     }
 
-                    ch.Invalidate(true);
+                    parentForm.Invalidate(true);
                 }
             }
             catch { }

@@ -1074,16 +1074,16 @@ namespace Janus.Windows.Ribbon
         {
             base.OnDoubleClick(e);
 
-            // A close-on-double-click action applies only when the control box exists, ch is set,
+            // A close-on-double-click action applies only when the control box exists, parentForm is set,
             // the ribbon handles the title bar, and the pointer is inside ribbonControlRect.
-            if (ribbonControlBox != null && ch != null && HandlesTitleBar && ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.Close)
+            if (ribbonControlBox != null && parentForm != null && HandlesTitleBar && ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.Close)
             {
                 // EventArgs carries no position, so the current cursor position is read and
                 // converted to client coordinates.
                 Point point = PointToClient(Cursor.Position);
                 if (ribbonControlRect.Contains(point))
                 {
-                    ch.Close();
+                    parentForm.Close();
                     // Returning here keeps a double-click on the control box from also toggling
                     // the minimized state.
                     return;

@@ -21,19 +21,19 @@ namespace Janus.Windows.Ribbon
         {
             if (DesignMode)
                 return;
-            if (bgp != null)
+            if (customizeContextMenu != null)
             {
-                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
-                bgp.CommandClick -= new CommandEventHandler(QuickAccessMenu_CommandClick);
-                bgp.Dispose();
+                customizeContextMenu.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                customizeContextMenu.CommandClick -= new CommandEventHandler(QuickAccessMenu_CommandClick);
+                customizeContextMenu.Dispose();
             }
             customizedCommand = null;
-            bgp = new RibbonContextMenu();
-            bgp.VisualStyle = VisualStyle;
+            customizeContextMenu = new RibbonContextMenu();
+            customizeContextMenu.VisualStyle = VisualStyle;
 
             LabelCommand caption = new LabelCommand();
             caption.Text = builtInTexts[RibbonBuiltInText.CustomizeQA];
-            bgp.Commands.Add(caption);
+            customizeContextMenu.Commands.Add(caption);
 
             foreach (CommandBase command in quickAccessCustomizeList)
             {
@@ -42,19 +42,19 @@ namespace Janus.Windows.Ribbon
                 ButtonCommand item = new ButtonCommand(command.Key, button != null ? button.Text : command.Key);
                 item.Tag = command;
                 item.Checked = quickAccessCommands.Contains(command);
-                bgp.Commands.Add(item);
+                customizeContextMenu.Commands.Add(item);
             }
 
             AddCustomizeMenuItem(CustomizeCommandButton.MoreCommands, RibbonBuiltInText.CustomizeMoreCommands);
-            bgp.Commands.Add(new SeparatorCommand());
+            customizeContextMenu.Commands.Add(new SeparatorCommand());
             AddCustomizeMenuItem(CustomizeCommandButton.QuickAccessBarPosition,
-                bgk == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
+                quickAccessPosition == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
             ButtonCommand minimize = AddCustomizeMenuItem(CustomizeCommandButton.MinimizeRibbon, RibbonBuiltInText.MinimizeRibbon);
             minimize.Checked = Minimized;
 
-            bgp.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
-            bgp.CommandClick += new CommandEventHandler(QuickAccessMenu_CommandClick);
-            bgp.Show(screenLocation);
+            customizeContextMenu.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
+            customizeContextMenu.CommandClick += new CommandEventHandler(QuickAccessMenu_CommandClick);
+            customizeContextMenu.Show(screenLocation);
         }
 
         // An entry standing for a command of QuickAccessCustomizeList puts the command on the

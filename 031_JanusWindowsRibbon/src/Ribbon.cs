@@ -240,12 +240,12 @@ namespace Janus.Windows.Ribbon
         [DefaultValue(QuickAccessPosition.AboveRibbon)]
         public QuickAccessPosition QuickAccessPosition
         {
-            get { return bgk; }
+            get { return quickAccessPosition; }
             set
             {
-                if (bgk != value)
+                if (quickAccessPosition != value)
                 {
-                    bgk = value;
+                    quickAccessPosition = value;
                     UpdateHeight();
                     InvalidateRibbonLayout();
                 }
@@ -799,7 +799,7 @@ namespace Janus.Windows.Ribbon
                     _titleBarHeight = 0;
                 }
 
-                _tabRowHeight = bed.Height;
+                _tabRowHeight = imageSize.Height;
 
                 // Font.Height is the fallback until a handle exists. Afterwards the measured text
                 // height is used, plus one pixel for fonts that RibbonHelper does not consider
@@ -1454,12 +1454,12 @@ namespace Janus.Windows.Ribbon
 
         Size ICommandHost.SmallImageSize
         {
-            get { return bed; }
+            get { return imageSize; }
         }
 
         Size ICommandHost.LargeImageSize
         {
-            get { return bee; }
+            get { return groupCaptionButtonSize; }
         }
 
         RibbonColors ICommandHost.ColorScheme
@@ -1548,36 +1548,36 @@ namespace Janus.Windows.Ribbon
         {
             if (DesignMode)
                 return;
-            if (bgp != null)
+            if (customizeContextMenu != null)
             {
-                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
-                bgp.Dispose();
+                customizeContextMenu.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                customizeContextMenu.Dispose();
             }
             customizedCommand = command;
-            bgp = new RibbonContextMenu();
-            bgp.VisualStyle = VisualStyle;
+            customizeContextMenu = new RibbonContextMenu();
+            customizeContextMenu.VisualStyle = VisualStyle;
             if (command != null)
             {
                 if (quickAccessCommands.Contains(command))
                     AddCustomizeMenuItem(CustomizeCommandButton.RemoveFromQuickAccessBar, RibbonBuiltInText.RemoveFromQA);
                 else
                     AddCustomizeMenuItem(CustomizeCommandButton.AddToQuickAccessBar, RibbonBuiltInText.AddToQA);
-                bgp.Commands.Add(new SeparatorCommand());
+                customizeContextMenu.Commands.Add(new SeparatorCommand());
             }
             AddCustomizeMenuItem(CustomizeCommandButton.QuickAccessBarPosition,
-                bgk == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
-            bgp.Commands.Add(new SeparatorCommand());
+                quickAccessPosition == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
+            customizeContextMenu.Commands.Add(new SeparatorCommand());
             ButtonCommand minimize = AddCustomizeMenuItem(CustomizeCommandButton.MinimizeRibbon, RibbonBuiltInText.MinimizeRibbon);
             minimize.Checked = Minimized;
-            bgp.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
-            bgp.Show(this);
+            customizeContextMenu.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
+            customizeContextMenu.Show(this);
         }
 
         private ButtonCommand AddCustomizeMenuItem(CustomizeCommandButton button, RibbonBuiltInText text)
         {
             ButtonCommand item = new ButtonCommand(button.ToString(), builtInTexts[text]);
             item.Tag = button;
-            bgp.Commands.Add(item);
+            customizeContextMenu.Commands.Add(item);
             return item;
         }
 
@@ -1604,7 +1604,7 @@ namespace Janus.Windows.Ribbon
                         quickAccessCommands.Remove(customizedCommand);
                     break;
                 case CustomizeCommandButton.QuickAccessBarPosition:
-                    QuickAccessPosition = bgk == QuickAccessPosition.AboveRibbon ? QuickAccessPosition.BelowRibbon : QuickAccessPosition.AboveRibbon;
+                    QuickAccessPosition = quickAccessPosition == QuickAccessPosition.AboveRibbon ? QuickAccessPosition.BelowRibbon : QuickAccessPosition.AboveRibbon;
                     break;
                 case CustomizeCommandButton.MinimizeRibbon:
                     Minimized = !Minimized;
