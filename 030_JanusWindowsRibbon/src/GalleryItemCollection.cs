@@ -1,5 +1,5 @@
 /*
- * Holds the gallery items of a ICommandContainer parent held in alj, keeps each item's index in step with its
+ * Holds the gallery items of a ICommandContainer parent held in commandContainer, keeps each item's index in step with its
  * position, and tells the parent about public adds and removals. Public Add, Insert and Remove go
  * through CollectionBase and its completion hooks, while the internal a and b overloads work on
  * InnerList and skip those hooks and the parent notifications. Layout support writes items under
@@ -27,13 +27,13 @@ namespace Janus.Windows.Ribbon
         /// Shared with every item added, and used for container lookup and CommandAdded and
         /// CommandRemoved notifications.
         /// </summary>
-        internal ICommandContainer alj;
+        internal ICommandContainer commandContainer;
         #endregion
         
         #region Constructors and Destructors
         internal GalleryItemCollection(ICommandContainer parent)
         {
-            alj = parent;            
+            commandContainer = parent;            
         }
         #endregion
 
@@ -70,20 +70,20 @@ namespace Janus.Windows.Ribbon
                     itemReader, "Name", typeof(string), "");
                 // An existing item with the same name, compared without case, is reused so its
                 // settings are overwritten in place; an empty name always yields a new item.
-                GalleryItem item = a(name);
+                GalleryItem item = FindByName(name);
                 if (item == null)
                     item = new GalleryItem();
                 // Only items not yet in a container are registered and given the parent; reused
                 // items keep their container.
                 if (item.Container==null)
                 {
-                    if (!(alj is Ribbon) && alj.Ribbon!=null)
-                        alj.Ribbon.AddToContainer(alj as Component, "Items");
-                    // If there is no alj.Ribbon at this point
+                    if (!(commandContainer is Ribbon) && commandContainer.Ribbon!=null)
+                        commandContainer.Ribbon.AddToContainer(commandContainer as Component, "Items");
+                    // If there is no commandContainer.Ribbon at this point
                     // it would change to a Ribbon after the AddRange method
                     // so it won't add the new galleryItems to the container later
                     AddToContainer(item, name);
-                    item.SetParentCommand(alj);
+                    item.SetParentCommand(commandContainer);
                 }
 
                 propertyValue.DeserializeObject(item);
@@ -93,15 +93,15 @@ namespace Janus.Windows.Ribbon
                 index += 1;
                 propertyValue = reader["Items" + index];
             }
-            ICommandContainer parent = alj;
-            // b() also nulls alj, so the parent is saved and restored around the clear.
-            this.b();
-            alj = parent;
+            ICommandContainer parent = commandContainer;
+            // ClearCore() also nulls commandContainer, so the parent is saved and restored around the clear.
+            this.ClearCore();
+            commandContainer = parent;
 
-            // Re-adding through b(GalleryItem) uses InnerList, so no CommandAdded or
+            // Re-adding through AddCore(GalleryItem) uses InnerList, so no CommandAdded or
             // CommandRemoved events are raised for the reload.
             foreach (GalleryItem galleryItem in source)
-                b(galleryItem);
+                AddCore(galleryItem);
         }
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
@@ -117,9 +117,9 @@ namespace Janus.Windows.Ribbon
 
         private void AddToContainer(Component componentX, string name)
         {
-            if (alj != null)
+            if (commandContainer != null)
             {
-                Ribbon ribbonX = alj.Ribbon;
+                Ribbon ribbonX = commandContainer.Ribbon;
                 // Components are added only when the ribbon's r() is true and it has a container;
                 // otherwise nothing is registered.
                 if (ribbonX != null && ribbonX.ShouldAddOrRemove() && ribbonX.Container != null)
@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
         {
             List.Remove(item);
         }
-        internal void a(GalleryItem item)
+        internal void RemoveCore(GalleryItem item)
         {
             if (Contains(item))
             {
@@ -204,14 +204,14 @@ namespace Janus.Windows.Ribbon
             List.Insert(index, item);
         }
 
-        internal void b(GalleryItem item)
+        internal void AddCore(GalleryItem item)
         {
             // Adds without going through the insert hooks, then renumbers all items and gives the
             // item the parent when it is not Migrated.
             InnerList.Add(item);
             UpdateIndices();
             if (!item.Migrated)
-                item.SetParentCommand(alj);
+                item.SetParentCommand(commandContainer);
         }
 
         /// <summary>
@@ -227,14 +227,14 @@ namespace Janus.Windows.Ribbon
                 Remove(item);
             }
         }
-        internal void a()
+        internal void RemoveAllCore()
         {
-            // Same loop as Clear, but each item goes through a(GalleryItem), so no notifications
+            // Same loop as Clear, but each item goes through RemoveCore(GalleryItem), so no notifications
             // are raised.
             for (int i = 0; i < List.Count; i--, i++)
             {
                 GalleryItem item = (GalleryItem)List[i];
-                this.a(item);
+                this.RemoveCore(item);
             }
         }
 
@@ -266,15 +266,15 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Clone Methods
-        internal void b()
+        internal void ClearCore()
         {
-            alj = null;
+            commandContainer = null;
             InnerList.Clear();
         }
         #endregion
 
         #region Find Methods
-        internal GalleryItem a(string name)
+        internal GalleryItem FindByName(string name)
         {
             // An empty name never matches; lookups are case-insensitive using the invariant
             // culture.
@@ -348,7 +348,7 @@ namespace Janus.Windows.Ribbon
                         return item;
                     }
                 }
-                // Unlike b(string), which returns null, the key indexer throws when no item
+                // Unlike FindByKey(string), which returns null, the key indexer throws when no item
                 // matches.
                 throw new ArgumentOutOfRangeException("The command with key: " + key + " does not exist in the collection.", key);
             }
@@ -378,8 +378,8 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
             if (!x.Migrated)
-                x.SetParentCommand(alj);
-            alj.CommandAdded(x);
+                x.SetParentCommand(commandContainer);
+            commandContainer.CommandAdded(x);
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace Janus.Windows.Ribbon
             GalleryItem x = (GalleryItem)value;
             if (!x.Migrated)
                 ((CommandBase)x).SetParentCommand((ICommandContainer)null);
-            alj.CommandRemoved(x);
+            commandContainer.CommandRemoved(x);
         }
 
         #endregion
@@ -400,7 +400,7 @@ namespace Janus.Windows.Ribbon
         /// Builds a new collection owned by item from clones of every member; Add runs the insert
         /// hook, so the new parent gets CommandAdded for each clone.
         /// </summary>
-        internal GalleryItemCollection a(ICommandContainer item)
+        internal GalleryItemCollection CloneFor(ICommandContainer item)
         {
             GalleryItemCollection copy = new GalleryItemCollection(item);
             foreach (GalleryItem command in List)
@@ -410,7 +410,7 @@ namespace Janus.Windows.Ribbon
             }
             return copy;
         }
-        internal GalleryItem b(string key)
+        internal GalleryItem FindByKey(string key)
         {
             CultureInfo invariantCulture = CultureInfo.InvariantCulture;
 
@@ -434,7 +434,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void a(GalleryItemCollection collection)
+        internal void MergeGalleryItems(GalleryItemCollection collection)
         {
             // Positions in both collections are recorded before any change so the later sort has
             // them to work from.
@@ -445,12 +445,12 @@ namespace Janus.Windows.Ribbon
                 CommandMergeType mergeType = item.MergeType;
                 // The incoming item is matched to an existing one by Key, without case; itemX is
                 // null when there is none.
-                GalleryItem itemX = b(item.Key);
-                if (alj != null)
-                    item.SetIsRibbonOperation(alj.Ribbon, true);
+                GalleryItem itemX = FindByKey(item.Key);
+                if (commandContainer != null)
+                    item.SetIsRibbonOperation(commandContainer.Ribbon, true);
                 else
                     item.SetIsRibbonOperation(true);
-                item.loadLayoutTo = alj.Ribbon;
+                item.loadLayoutTo = commandContainer.Ribbon;
                 switch (mergeType)
                 {
                     // Add and MergeItems both append the incoming item through List.Add, so each
@@ -491,7 +491,7 @@ namespace Janus.Windows.Ribbon
                                 if (!Contains(item))
                                 {
                                     item.holderCommand = itemX;
-                                    a(itemX, item);
+                                    ReplaceItem(itemX, item);
                                 }
                             }
                             else
@@ -513,7 +513,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void e()
+        internal void UnmergeGalleryItems()
         {
             for (int i = 0; i < Count; i++)
             {
@@ -535,11 +535,11 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        a(item, item.holderCommand);
+                        ReplaceItem(item, item.holderCommand);
                     }
                     item.holderCommand = null;
-                    if (alj != null)
-                        item.SetIsRibbonOperation(alj.Ribbon, false);
+                    if (commandContainer != null)
+                        item.SetIsRibbonOperation(commandContainer.Ribbon, false);
                     else
                         item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
@@ -553,8 +553,8 @@ namespace Janus.Windows.Ribbon
                     //Because the last one is gone, we need to decrement the already incremented counter.
                     i--;
 
-                    if (alj != null)
-                        item.SetIsRibbonOperation(alj.Ribbon, false);
+                    if (commandContainer != null)
+                        item.SetIsRibbonOperation(commandContainer.Ribbon, false);
                     else
                         item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
@@ -567,7 +567,7 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
         }
 
-        internal void a(CommandBase oldItem, CommandBase newItem)
+        internal void ReplaceItem(CommandBase oldItem, CommandBase newItem)
         {
             int index = List.IndexOf(oldItem);
             // The slot is set in place through the list indexer, so OnInsertComplete does not run;

@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 	{
 		private ITabContainer owner;
 
-		internal IList<RibbonTab> bel;
+		internal IList<RibbonTab> setAsideTabs;
 
 		string IJanusXmlLayoutsSupport.Identifier => null;
 
@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JanusLayoutReader layoutReader = propertyValue.GetLayoutReader();
 				string name = (string)JanusLayoutReader.GetPropertyValue(layoutReader, global::a.bjq("ᒷᓊᓖᓎ"), typeof(string), global::a.bjq(""));
-				RibbonTab ribbonTab = a(name);
+				RibbonTab ribbonTab = FindByName(name);
 				if (ribbonTab == null)
 				{
 					ribbonTab = new RibbonTab();
@@ -64,10 +64,10 @@ namespace Janus.Windows.Ribbon
 					i--;
 				}
 			}
-			a();
+			RemoveAllCore();
 			foreach (RibbonTab item in loadedTabs)
 			{
-				b(item);
+				AddCore(item);
 			}
 		}
 
@@ -142,11 +142,11 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal void b(RibbonTab tab)
+		internal void AddCore(RibbonTab tab)
 		{
 			InnerList.Add(tab);
 			UpdateIndexes();
-			if (!tab.c())
+			if (!tab.IsFromMergedRibbon())
 			{
 				tab.ParentCommandContainer = owner as ICommandContainer;
 			}
@@ -161,7 +161,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal void a()
+		internal void RemoveAllCore()
 		{
 			for (int index = 0; index < base.List.Count; index--, index++)
 			{
@@ -193,7 +193,7 @@ namespace Janus.Windows.Ribbon
 			return List.IndexOf(tab);
 		}
 
-		internal RibbonTab a(string name)
+		internal RibbonTab FindByName(string name)
 		{
 			if (name.Length == 0)
 			{
@@ -240,7 +240,7 @@ namespace Janus.Windows.Ribbon
 		{
 			UpdateIndexes();
 			RibbonTab ribbonTab = (RibbonTab)value;
-			if (!ribbonTab.c())
+			if (!ribbonTab.IsFromMergedRibbon())
 			{
 				ribbonTab.ParentCommandContainer = owner as ICommandContainer;
 			}
@@ -251,14 +251,14 @@ namespace Janus.Windows.Ribbon
 		{
 			UpdateIndexes();
 			RibbonTab ribbonTab = (RibbonTab)value;
-			if (!ribbonTab.c())
+			if (!ribbonTab.IsFromMergedRibbon())
 			{
 				ribbonTab.ParentCommandContainer = null;
 			}
 			owner.TabRemoved(ribbonTab);
 		}
 
-		internal RibbonTab b(string key)
+		internal RibbonTab FindByKey(string key)
 		{
 			CultureInfo invariantCulture = CultureInfo.InvariantCulture;
 			foreach (RibbonTab item in (IEnumerable)base.List)
@@ -280,28 +280,28 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal void d()
+		internal void SetAsideMergedTabs()
 		{
-			bel = new List<RibbonTab>();
+			setAsideTabs = new List<RibbonTab>();
 			for (int index = 0; index < base.List.Count; index++)
 			{
 				RibbonTab ribbonTab = (RibbonTab)base.List[index];
-				if (ribbonTab.c())
+				if (ribbonTab.IsFromMergedRibbon())
 				{
-					bel.Add(ribbonTab);
+					setAsideTabs.Add(ribbonTab);
 					InnerList.Remove(ribbonTab);
 					index--;
 				}
 			}
 		}
 
-		internal void e()
+		internal void RestoreSetAsideTabs()
 		{
-			if (bel == null)
+			if (setAsideTabs == null)
 			{
 				return;
 			}
-			foreach (RibbonTab item in bel)
+			foreach (RibbonTab item in setAsideTabs)
 			{
 				if (item.MergedIndex < base.InnerList.Count)
 				{
@@ -323,10 +323,10 @@ namespace Janus.Windows.Ribbon
 					item.ParentSelected = false;
 				}
 			}
-			bel = new List<RibbonTab>();
+			setAsideTabs = new List<RibbonTab>();
 		}
 
-		internal void a(RibbonTabCollection other)
+		internal void MergeTabs(RibbonTabCollection other)
 		{
 			other.StoreIndexes();
 			StoreIndexes();
@@ -337,7 +337,7 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 				CommandMergeType mergeType = item.MergeType;
-				RibbonTab existingTab = b(item.Key);
+				RibbonTab existingTab = FindByKey(item.Key);
 				if (owner != null)
 				{
 					item.SetParentSelected(owner.Ribbon, true);
@@ -362,7 +362,7 @@ namespace Janus.Windows.Ribbon
 				case CommandMergeType.MergeItems:
 					if (existingTab != null)
 					{
-						existingTab.Groups.a(item.Groups);
+						existingTab.Groups.MergeGroups(item.Groups);
 					}
 					else
 					{
@@ -375,7 +375,7 @@ namespace Janus.Windows.Ribbon
 						if (!Contains(item))
 						{
 							item.mergedTab = existingTab;
-							a(existingTab, item);
+							ReplaceTab(existingTab, item);
 						}
 					}
 					else
@@ -390,16 +390,16 @@ namespace Janus.Windows.Ribbon
 			UpdateIndexes();
 		}
 
-		internal void f()
+		internal void UnmergeTabs()
 		{
 			int index = 0;
 			while (index < Count)
 			{
 				RibbonTab ribbonTab = (RibbonTab)List[index];
-				if (!ribbonTab.c())
+				if (!ribbonTab.IsFromMergedRibbon())
 				{
 					ribbonTab.Hidden = false;
-					ribbonTab.Groups.d();
+					ribbonTab.Groups.UnmergeGroups();
 				}
 				else if (ribbonTab.mergedTab != null)
 				{
@@ -409,7 +409,7 @@ namespace Janus.Windows.Ribbon
 					}
 					else
 					{
-						a(ribbonTab, ribbonTab.mergedTab);
+						ReplaceTab(ribbonTab, ribbonTab.mergedTab);
 					}
 					ribbonTab.mergedTab = null;
 					if (owner != null)
@@ -443,7 +443,7 @@ namespace Janus.Windows.Ribbon
 			UpdateIndexes();
 		}
 
-		internal void a(RibbonTab externaltab, RibbonTab internaltab)
+		internal void ReplaceTab(RibbonTab externaltab, RibbonTab internaltab)
 		{
 			int index = List.IndexOf(externaltab);
 			List[index] = internaltab;

@@ -10,9 +10,9 @@ namespace Janus.Windows.Ribbon
 		public BackstageMenuTabItem(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
 		{
 			backstageMenu = backStageMenu;
-			backStageMenu.gv = this;
+			backStageMenu.tabRowItem = this;
 		}
-		public BackstageMenu a()
+		public BackstageMenu GetBackstageMenu()
 		{
 			return backstageMenu;
 		}
@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
 			base.Dispose();
 			if (backstageMenu != null)
 			{
-				backstageMenu.gv = null;
+				backstageMenu.tabRowItem = null;
 			}
 			backstageMenu = null;
 		}
@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Ribbon != null)
 			{
-				Ribbon.a(this);
+				Ribbon.ToggleBackstage(this);
 			}
 		}
 	}

@@ -15,10 +15,10 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Rectangle textBounds;
 
-        // The span of the group's tabs in the title bar (agq), and whether its left edge shows
-        // (ags), which the title bar sets and the tab row draws the group's edge lines from.
-        internal Rectangle agq;
-        internal bool ags;
+        // The span of the group's tabs in the title bar (tabsSpan), and whether its left edge shows
+        // (leftEdgeShown), which the title bar sets and the tab row draws the group's edge lines from.
+        internal Rectangle tabsSpan;
+        internal bool leftEdgeShown;
 
         private RibbonContextualTab contextualTab;
 
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
                 RibbonUtilities.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.imageArea,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.Ribbon;
-                if (this.ContextualTab.e())
+                if (this.ContextualTab.IsFromMergedRibbon())
                 {
                     ActTab = this.ContextualTab.GetTopMostParentRibbon();
                 }

@@ -10,18 +10,18 @@ namespace Janus.Windows.Ribbon
 		// The hot glow's alpha (255: fully hot; below, DrawingHelper paints the glow faded over the normal
 		// face) and whether the glow shows without the mouse over the button. Nothing animates
 		// them: the button paints fully hot or not at all.
-		internal byte na;
-		internal bool my;
+		internal byte glowAlpha;
+		internal bool glowWithoutMouse;
 		public ControlBoxButtonItem(Ribbon ribbon) : base((Control)ribbon)
 		{
 			Ribbon = ribbon;
-			na = byte.MaxValue;
+			glowAlpha = byte.MaxValue;
 		}
-		public bool a()
+		public bool IsShowPressed()
 		{
 			return showPressed;
 		}
-		public void a(bool g)
+		public void SetShowPressed(bool g)
 		{
 			if (showPressed != g)
 			{
@@ -41,16 +41,16 @@ namespace Janus.Windows.Ribbon
 				{
 					if (!value)
 					{
-						this.b();
+						this.HideControlBoxSuperTip();
 					}
 					base.Hot = value;
 					if (value)
 					{
-						bpr();
+						ShowControlBoxSuperTip();
 					}
 					else
 					{
-						b();
+						HideControlBoxSuperTip();
 					}
 				}
 			}
@@ -61,22 +61,22 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					RibbonUtilities.DrawImage(g, Ribbon.r(), areaBounds, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+					RibbonUtilities.DrawImage(g, Ribbon.GetFormIcon(), areaBounds, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
-			bool flag = base.Hot || my || base.Active;
-			if (base.Pushed || this.a())
+			bool flag = base.Hot || glowWithoutMouse || base.Active;
+			if (base.Pushed || this.IsShowPressed())
 			{
 				DrawingHelper.b(g, areaBounds, colorScheme);
 			}
 			else if (flag)
 			{
-				if (na != byte.MaxValue)
+				if (glowAlpha != byte.MaxValue)
 				{
 					DrawingHelper.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.a(g, areaBounds, Ribbon.controlBoxButton.na, colorScheme);
+				DrawingHelper.DrawApplicationButtonGlow(g, areaBounds, Ribbon.controlBoxButton.glowAlpha, colorScheme);
 			}
 			else
 			{
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
-				RibbonUtilities.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
+				RibbonUtilities.DrawImage(g, Ribbon.GetFormIcon(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 			}
 		}
 		public override void Invalidate()
@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 		}
-		internal void bpr()
+		internal void ShowControlBoxSuperTip()
 		{
 			if (Ribbon.ShowToolTips && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
 				Ribbon.superTip.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}
-		internal void b()
+		internal void HideControlBoxSuperTip()
 		{
 			if (Ribbon != null && !Ribbon.Disposing && !Ribbon.IsDisposed && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
-			Ribbon.ax();
+			Ribbon.ToggleControlBoxMenu();
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 	/// </summary>
 	internal class DrawingHelper
 	{
-		internal static void a(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
+		internal static void DrawVerticalArrow(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
 		{
 			int length = bounds.Width / 2;
 			if (length % 2 == 0)
@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
 			pen.Dispose();
 		}
 
-		internal static void b(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
+		internal static void DrawHorizontalArrow(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
 		{
 			int length = bounds.Width / 2;
 			if (length % 2 == 0)
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 
-		internal static void a(Graphics graphics, Rectangle bounds, int alpha, RibbonColors colors)
+		internal static void DrawApplicationButtonGlow(Graphics graphics, Rectangle bounds, int alpha, RibbonColors colors)
 		{
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1944,7 +1944,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (pressed || hot)
 			{
-				Color color = colors.n;
+				Color color = colors.CaptionHotButtonBorder1;
 				using (Pen pen = new Pen(color))
 				{
 					a(graphics, bounds, pen);
@@ -1954,7 +1954,7 @@ namespace Janus.Windows.Ribbon
 					int[] alphas = new int[] { 80, 50, 30, 10 };
 					for (int i = 0; i < 4; i++)
 					{
-						color = Color.FromArgb(alphas[i], colors.n);
+						color = Color.FromArgb(alphas[i], colors.CaptionHotButtonBorder1);
 						bounds.Inflate(-1, -1);
 						using (Pen pen = new Pen(color))
 						{
@@ -2086,7 +2086,7 @@ namespace Janus.Windows.Ribbon
 
 		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
-			Color color = colors.m;
+			Color color = colors.StateButtonGlyphColor1;
 			bounds.Inflate(-1, -1);
 			using (Pen pen = new Pen(color))
 			{
@@ -2218,7 +2218,7 @@ namespace Janus.Windows.Ribbon
 				topColor = colors.cz;
 				bottomColor = colors.cA;
 			}
-			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.c());
+			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetFrameHelpGlyph());
 			if (image != null)
 			{
 				RibbonUtilities.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
@@ -2227,7 +2227,7 @@ namespace Janus.Windows.Ribbon
 		internal static void d(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot)
 		{
 			Color color = colors.aB;
-			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.h());
+			Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetFrameHelpGlyphSingleColor());
 			if (image != null)
 			{
 				RibbonUtilities.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);
@@ -2309,7 +2309,7 @@ namespace Janus.Windows.Ribbon
 					}
 				}
 			}
-			Color color2 = colors.m;
+			Color color2 = colors.StateButtonGlyphColor1;
 			if (pressed)
 			{
 				color2 = colors.eu;
@@ -2629,7 +2629,7 @@ namespace Janus.Windows.Ribbon
 
 		internal static void a(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
-			Color color = colors.m;
+			Color color = colors.StateButtonGlyphColor1;
 			Pen pen = new Pen(Color.FromArgb(160, color));
 			bounds.Inflate(-1, -1);
 			using (Pen pen2 = new Pen(color))
@@ -2719,7 +2719,7 @@ namespace Janus.Windows.Ribbon
 		}
 		internal static void c(Graphics graphics, Rectangle bounds, RibbonColors colors, bool active, bool pressed, bool hot, bool enabled)
 		{
-			Color color = colors.m;
+			Color color = colors.StateButtonGlyphColor1;
 			bounds.Inflate(-1, -1);
 			using (Pen pen = new Pen(color))
 			{

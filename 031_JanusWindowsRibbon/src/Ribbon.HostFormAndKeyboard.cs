@@ -5,8 +5,8 @@
  * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
  * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
  * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
- * to ProcessKeyTipChar and key combinations to ProcessShortcut. These methods share state in bfm
- * (typed key tip text), bfp (the level KeyTipsBack returns from) and bfc (the command whose tip is
+ * to ProcessKeyTipChar and key combinations to ProcessShortcut. These methods share state in typedKeyTip
+ * (typed key tip text), keyTipLevel (the level KeyTipsBack returns from) and keyTipCommand (the command whose tip is
  * shown).
  */
 using System;
@@ -64,43 +64,43 @@ namespace Janus.Windows.Ribbon
         internal RibbonContextualTabCollection contextualTabs;
         internal CommandCollection backstageCommands;
         internal List<RibbonContextualTab> activeContextualTabs;
-        internal Size bed;
+        internal Size imageSize;
         internal RibbonTabStrip tabStrip;
         internal RibbonTabContent tabContent;
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
         internal NonClientAreaHandler nonClientAreaHandler;
-        // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
+        // pressedSelectedTabItem: the tab element pressed last while its tab was already selected; isSecondTabPress: the press was
         // the second one on that element, so a double click minimizes the ribbon.
-        internal RibbonTabItem bhg;
-        internal bool bhh;
-        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
+        internal RibbonTabItem pressedSelectedTabItem;
+        internal bool isSecondTabPress;
+        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, mergedChildRibbon the ribbon
         // merged into this one.
         internal Ribbon fakeParentRibbon;
-        internal Ribbon bfu;
+        internal Ribbon mergedChildRibbon;
         internal RibbonTitleBar titleBar;
         internal RibbonTab selectedTab;
         internal JanusSuperTip superTip;
         internal bool bfn;
         internal BuiltInTextList builtInTexts;
-        internal bool bgr;
-        internal bool bhb;
+        internal bool isCompositionEnabled;
+        internal bool changingVisibleForFormSize;
         // Set while the designer's add-command menu is open.
-        internal bool bgz;
+        internal bool addCommandMenuOpen;
         // Set while a quick access item handles a mouse release.
         internal bool mouseUpIn;
-        internal bool bhc;
+        internal bool requestedVisible;
         internal bool bhn;
         internal bool bho;
-        internal bool bhq;
+        internal bool bufferPainted;
         internal BufferedGraphics bufferedGraphics;
-        internal int bhr;
+        internal int superTipDelay;
         internal BackstageMenu backstageMenu;
         internal ButtonCommand helpButton;
         internal bool bii;
         internal bool bjr;
-        internal bool bjv;
-        internal Size bee;
+        internal bool isDisposingRibbon;
+        internal Size groupCaptionButtonSize;
         internal int bef;
         internal bool? beg;
         internal bool ben;
@@ -117,13 +117,13 @@ namespace Janus.Windows.Ribbon
         internal bool bgs;
         internal bool bgt;
         internal Size bgu;
-        internal Size bhd;
-        internal Color bhe;
-        internal Color bhf;
+        internal Size minimumFormSize;
+        internal Color ribbonForeColor;
+        internal Color foreColorWhenTextIsHidden;
         internal bool bhi;
-        internal string bhj;
-        internal string bhk;
-        internal Font bhl;
+        internal string pinUrl;
+        internal string helpUrl;
+        internal Font overlayFont;
         internal int bhs;
         internal bool bht;
         internal ControlBoxDoubleClickAction controlBoxDoubleClickAction;
@@ -152,34 +152,34 @@ namespace Janus.Windows.Ribbon
         private LayoutItem mouseDownItem;
         private LayoutItem selectedItem;
         private PopupMenuWindow childMenu;
-        internal RibbonContextMenu bgp;
-        internal Form ch;
-        private System.ComponentModel.IContainer bju;
-        internal ImageList bjw;
-        internal string bfm;
-        internal ICommandContainer bfp;
-        internal CommandBase bfc;
+        internal RibbonContextMenu customizeContextMenu;
+        internal Form parentForm;
+        private System.ComponentModel.IContainer components;
+        internal ImageList imageList1;
+        internal string typedKeyTip;
+        internal ICommandContainer keyTipLevel;
+        internal CommandBase keyTipCommand;
         internal CommandBase bfo;
         internal int bfr;
         internal bool bhv;
-        internal IList<KeyTipItem> bfi;
-        internal Form bgc;
+        internal IList<KeyTipItem> shownKeyTips;
+        internal Form activeMdiChild;
         internal ControlBoxButtonItem controlBoxButton;
         internal QuickAccessToolbar quickAccessBar;
         internal Rectangle bga;
         private CommandBase customizedCommand;
-        internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
+        internal QuickAccessPosition quickAccessPosition = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
-        // True when the desktop composes windows (DWM, glass frames): bgr, queried when the ribbon
+        // True when the desktop composes windows (DWM, glass frames): isCompositionEnabled, queried when the ribbon
         // is built and again when the system colours (and so the theme or frame) change.
         internal bool IsCompositionEnabled
         {
-            get { return bgr; }
-            set { bgr = value; }
+            get { return isCompositionEnabled; }
+            set { isCompositionEnabled = value; }
         }
 
         // True while a designer hosts the ribbon.
@@ -262,40 +262,40 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Every other method here relies on the fields set in this method. ShowSuperTip reads superTip
-        /// and bhr, the MoveFocus* methods read tabStrip, tabContent and bfm, and ProcessShortcut walks the
+        /// and superTipDelay, the MoveFocus* methods read tabStrip, tabContent and typedKeyTip, and ProcessShortcut walks the
         /// collections built here. helpButton is handed to this ribbon before the tab collections exist,
-        /// and its image, visibility and hs flag are set only after aI() has run.
+        /// and its image, visibility and hs flag are set only after RebuildColorScheme() has run.
         /// </summary>
         private void InitializeMembers()
         {
             // The Win32NativeMethods.DwmIsCompositionEnabled query runs only when the OS major version is 6 or higher. On older
-            // systems bgr is forced to false. In design mode bgr is false whatever the query
+            // systems isCompositionEnabled is forced to false. In design mode isCompositionEnabled is false whatever the query
             // reports.
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 bool enabled = false;
                 Win32NativeMethods.DwmIsCompositionEnabled(ref enabled);
-                bgr = enabled && !DesignMode;
+                isCompositionEnabled = enabled && !DesignMode;
             }
             else
             {
-                bgr = false;
+                isCompositionEnabled = false;
             }
             bib = true;
             superTip = new JanusSuperTip();
             // Only the delay before a tip appears is fixed here; how long it stays is set per tip
-            // in ShowSuperTip from bhr.
+            // in ShowSuperTip from superTipDelay.
             superTip.InitialDelay = 900;
             superTip.Font = Font;
             superTip.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
-            bhk = global::a.bpk("");
-            bhj = global::a.bpk("");
-            bhd = Size.Empty;
-            bhc = true;
+            helpUrl = global::a.bpk("");
+            pinUrl = global::a.bpk("");
+            minimumFormSize = Size.Empty;
+            requestedVisible = true;
             builtInTexts = new BuiltInTextList(this);
-            // ShowSuperTip passes bhr to superTip as AutoPopDelay. A value of zero or less makes it
+            // ShowSuperTip passes superTipDelay to superTip as AutoPopDelay. A value of zero or less makes it
             // switch to ShowAlways instead.
-            bhr = 9000;
+            superTipDelay = 9000;
             quickAccessCommands = new CommandCollection(this, true);
             controlBoxCommands = new CommandCollection(this, true);
             quickAccessCustomizeList = new CommandCollection(this, true);
@@ -311,13 +311,13 @@ namespace Janus.Windows.Ribbon
             layoutCollection = new RibbonLayoutCollection(this);
             officeColorScheme = OfficeColorScheme.Default;
             officeCustomColor = Color.Empty;
-            aI();
-            helpButton.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.g());
+            RebuildColorScheme();
+            helpButton.Image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetHelpButtonImage());
             helpButton.Visible = false;
             helpButton.AllowAddToQuickAccessBar = false;
             bef = 3;
-            bed = new Size(16, 16);
-            bee = new Size(32, 32);
+            imageSize = new Size(16, 16);
+            groupCaptionButtonSize = new Size(32, 32);
             bgu = new Size(4, 4);
             ben = true;
             beo = true;
@@ -401,8 +401,8 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public Size MinimumFormSize
         {
-            get { return bhd; }
-            set { bhd = value; }
+            get { return minimumFormSize; }
+            set { minimumFormSize = value; }
         }
 
         /// <summary>
@@ -421,7 +421,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Form ParentForm
         {
-            get { return ch; }
+            get { return parentForm; }
         }
 
         /// <summary>
@@ -445,31 +445,31 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void SetParentForm(Form form)
         {
-            if (ch == form)
+            if (parentForm == form)
                 return;
-            if (ch != null)
+            if (parentForm != null)
             {
-                ch.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
-                ch.LostFocus -= new EventHandler(ParentForm_LostFocus);
-                ch.Deactivate -= new EventHandler(ParentForm_Deactivate);
-                ch.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
-                ch.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
-                ch.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
-                ch.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
-                ch.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
+                parentForm.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
+                parentForm.LostFocus -= new EventHandler(ParentForm_LostFocus);
+                parentForm.Deactivate -= new EventHandler(ParentForm_Deactivate);
+                parentForm.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
+                parentForm.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
+                parentForm.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
+                parentForm.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
+                parentForm.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
                 Application.RemoveMessageFilter(this);
             }
-            ch = form;
-            if (ch != null)
+            parentForm = form;
+            if (parentForm != null)
             {
-                ch.HandleCreated += new EventHandler(ParentForm_HandleCreated);
-                ch.LostFocus += new EventHandler(ParentForm_LostFocus);
-                ch.Deactivate += new EventHandler(ParentForm_Deactivate);
-                ch.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
-                ch.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
-                ch.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
-                ch.LocationChanged += new EventHandler(ParentForm_LocationChanged);
-                ch.SizeChanged += new EventHandler(ParentForm_SizeChanged);
+                parentForm.HandleCreated += new EventHandler(ParentForm_HandleCreated);
+                parentForm.LostFocus += new EventHandler(ParentForm_LostFocus);
+                parentForm.Deactivate += new EventHandler(ParentForm_Deactivate);
+                parentForm.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
+                parentForm.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
+                parentForm.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
+                parentForm.LocationChanged += new EventHandler(ParentForm_LocationChanged);
+                parentForm.SizeChanged += new EventHandler(ParentForm_SizeChanged);
                 if (!DesignMode)
                     Application.AddMessageFilter(this);
             }
@@ -488,14 +488,14 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// After the host form recreates its handle, key tip mode ends first (a(false)). nonClientAreaHandler is then either moved to
+        /// After the host form recreates its handle, key tip mode ends first (SetKeyTipMode(false)). nonClientAreaHandler is then either moved to
         /// the new handle, which ends the method in design mode, or the new handle goes to
         /// Win32NativeMethods.RemoveProp and nonClientAreaHandler is disposed. The closing a(!IsInDesignMode, true) runs both after that
         /// disposal and when nonClientAreaHandler is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
         {
-            this.a(false);
+            this.SetKeyTipMode(false);
             if (nonClientAreaHandler != null)
             {
                 if (IsInDesignMode)
@@ -514,26 +514,26 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_LostFocus(object sender, EventArgs e)
         {
-            // a(false) runs only while d() is null. Whatever d() refers to therefore keeps the
+            // SetKeyTipMode(false) runs only while d() is null. Whatever d() refers to therefore keeps the
             // ribbon's state while focus moves away from the form.
             if (ChildMenu == null)
             {
-                this.a(false);
+                this.SetKeyTipMode(false);
             }
         }
 
         private void ParentForm_Deactivate(object sender, EventArgs e)
         {
-            // au() runs on every deactivation, and nonClientAreaHandler.a(false) runs whenever nonClientAreaHandler exists. As on
-            // LostFocus, a(false) is skipped while d() is non-null.
-            au();
+            // StopKeyTipsTimer() runs on every deactivation, and nonClientAreaHandler.a(false) runs whenever nonClientAreaHandler exists. As on
+            // LostFocus, SetKeyTipMode(false) is skipped while d() is non-null.
+            StopKeyTipsTimer();
             if (nonClientAreaHandler != null)
             {
                 nonClientAreaHandler.SetActive(false);
             }
             if (ChildMenu == null)
             {
-                this.a(false);
+                this.SetKeyTipMode(false);
             }
         }
 
@@ -544,20 +544,20 @@ namespace Janus.Windows.Ribbon
         }
 
         // The colour scheme (bes) is built again from the scheme and custom colour set.
-        internal void aI()
+        internal void RebuildColorScheme()
         {
             colorSchemeCache = null;
         }
 
-        // Records the host form's active MDI child in bgc.
-        internal void aE()
+        // Records the host form's active MDI child in activeMdiChild.
+        internal void RecordActiveMdiChild()
         {
             Form form = GetHookForm();
-            bgc = form != null ? form.ActiveMdiChild : null;
+            activeMdiChild = form != null ? form.ActiveMdiChild : null;
         }
 
         // The ribbon that sits on a form, or null.
-        internal Ribbon b(Form form)
+        internal Ribbon GetRibbonOfForm(Form form)
         {
             foreach (Control control in form.Controls)
             {
@@ -576,16 +576,16 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            aE();
-            // On an MDI container, the ribbon merges with the one that b(bgc) returns, but only
+            RecordActiveMdiChild();
+            // On an MDI container, the ribbon merges with the one that GetRibbonOfForm(activeMdiChild) returns, but only
             // when both this ribbon and that one allow merging. bjr records that a merge was made.
             // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
             // happened before.
             if (GetHookForm().IsMdiContainer)
             {
-                if (bgc != null && AllowMerge)
+                if (activeMdiChild != null && AllowMerge)
                 {
-                    Ribbon childRibbon = b(bgc);
+                    Ribbon childRibbon = GetRibbonOfForm(activeMdiChild);
                     if (childRibbon != null && childRibbon.AllowMerge)
                     {
                         MergeRibbon(childRibbon);
@@ -675,9 +675,9 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Sets Visible from the form size. With MinimumFormSize 500x0, a form 500 wide hides the
-        /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to bhc. A
+        /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to requestedVisible. A
         /// zero width or height turns off the check for that axis. Minimized or hidden forms leave
-        /// Visible untouched. bhb is set true while Visible is changed here.
+        /// Visible untouched. changingVisibleForFormSize is set true while Visible is changed here.
         /// </summary>
         private void UpdateVisibilityForFormSize()
         {
@@ -685,23 +685,23 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            bhb = true;
+            changingVisibleForFormSize = true;
             if (GetHookForm() != null && GetHookForm().Visible && GetHookForm().WindowState != FormWindowState.Minimized)
             {
                 if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHookForm().Width)
                 {
                     Visible = false;
-                    bhb = false;
+                    changingVisibleForFormSize = false;
                     return;
                 }
                 if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHookForm().Height)
                 {
                     Visible = false;
-                    bhb = false;
+                    changingVisibleForFormSize = false;
                     return;
                 }
-                // Restores bhc rather than true, so the result follows whatever bhc holds.
-                Visible = bhc;
+                // Restores requestedVisible rather than true, so the result follows whatever requestedVisible holds.
+                Visible = requestedVisible;
                 // For an MDI child form, UpdateHeight() runs again when IsMerged() is true and the ribbon already
                 // has a height.
                 if (GetHookForm().IsMdiChild && IsMerged() && Height > 0)
@@ -709,7 +709,7 @@ namespace Janus.Windows.Ribbon
                     UpdateHeight();
                 }
             }
-            bhb = false;
+            changingVisibleForFormSize = false;
         }
 
         /// <summary>
@@ -767,8 +767,8 @@ namespace Janus.Windows.Ribbon
         [Description("The time in milliseconds a supertip stays up; zero or less keeps it up.")]
         public int SuperTipDelay
         {
-            get { return bhr; }
-            set { bhr = value; }
+            get { return superTipDelay; }
+            set { superTipDelay = value; }
         }
 
         /// <summary>
@@ -916,7 +916,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The designer hears that a member of a component on the ribbon is about to change.
-        internal void a(Component component, string memberName)
+        internal void RaiseComponentChanging(Component component, string memberName)
         {
             ISite site = component != null && component.Site != null ? component.Site : this.Site;
             System.ComponentModel.Design.IComponentChangeService service = site != null ? (System.ComponentModel.Design.IComponentChangeService)site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService)) : null;
@@ -925,7 +925,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Makes a component on the ribbon the designer's selection (a click on it in design mode).
-        internal void a(Component component)
+        internal void SelectComponentInDesigner(Component component)
         {
             ISite site = component != null && component.Site != null ? component.Site : this.Site;
             System.ComponentModel.Design.ISelectionService service = site != null ? (System.ComponentModel.Design.ISelectionService)site.GetService(typeof(System.ComponentModel.Design.ISelectionService)) : null;
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
         private void Command_Click(object sender, CommandEventArgs e)
         {
             // When bfo is set and a different command is clicked, the click only drops bfo through
-            // d().DropCommand and ends. Otherwise bfn makes ap() run once, and bfn is then
+            // d().DropCommand and ends. Otherwise bfn makes ShowDropDownKeyTips() run once, and bfn is then
             // cleared.
             if (bfo != null && bfo != e.Command)
             {
@@ -968,15 +968,15 @@ namespace Janus.Windows.Ribbon
             }
             if (bfn)
             {
-                ap();
+                ShowDropDownKeyTips();
                 bfn = false;
             }
         }
 
         /// <summary>
         /// Moves bfr 10 pixels per tick toward the available width, which is the client width minus
-        /// GetContentMargins().Left and GetContentMargins().Right. Once bfr plus tabContent.a() crosses that width, bfr snaps to it and
-        /// av() runs. Example: 600 available, tabContent.a() of 0 and bfr at 625. The ticks give 615, then
+        /// GetContentMargins().Left and GetContentMargins().Right. Once bfr plus tabContent.GetOverflowWidth() crosses that width, bfr snaps to it and
+        /// av() runs. Example: 600 available, tabContent.GetOverflowWidth() of 0 and bfr at 625. The ticks give 615, then
         /// 605, then 595, which is snapped to 600 before av() is called.
         /// </summary>
         private void AnimationTimer_Tick(object sender, EventArgs e)
@@ -984,7 +984,7 @@ namespace Janus.Windows.Ribbon
             if (bfr > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
             {
                 bfr -= 10;
-                if (bfr + tabContent.a() < ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
+                if (bfr + tabContent.GetOverflowWidth() < ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
                 {
                     bfr = ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right;
                     ((Timer)sender).Stop();
@@ -993,7 +993,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 bfr += 10;
-                if (bfr + tabContent.a() > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
+                if (bfr + tabContent.GetOverflowWidth() > ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right)
                 {
                     bfr = ClientRectangle.Width - GetContentMargins().Left - GetContentMargins().Right;
                     ((Timer)sender).Stop();
@@ -1007,13 +1007,13 @@ namespace Janus.Windows.Ribbon
 
         private void KeyTipsTimer_Tick(object sender, EventArgs e)
         {
-            // au() runs on every tick first. a(true) is called only when m() and bhv are both
+            // StopKeyTipsTimer() runs on every tick first. SetKeyTipMode(true) is called only when IsInKeyTipMode() and bhv are both
             // false. bhn then records that call, so the Alt key-up handled in ProcessFilterMessage
-            // does not toggle it back with a(!m()).
-            au();
-            if (!m() && !bhv)
+            // does not toggle it back with SetKeyTipMode(!IsInKeyTipMode()).
+            StopKeyTipsTimer();
+            if (!IsInKeyTipMode() && !bhv)
             {
-                this.a(true);
+                this.SetKeyTipMode(true);
                 bhn = true;
             }
         }
@@ -1217,19 +1217,19 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Each MoveFocus* method starts the same way: ar(), then bfp and bfm are cleared. This
-        /// drops a partly typed key tip sequence, and a later KeyTipsBack with bfp null ends in
-        /// a(false). Down is then given to quickAccessBar when it owns the focused element l(), otherwise to
-        /// the open backstage, otherwise to tabContent.c.
+        /// Each MoveFocus* method starts the same way: HideKeyTips(), then keyTipLevel and typedKeyTip are cleared. This
+        /// drops a partly typed key tip sequence, and a later KeyTipsBack with keyTipLevel null ends in
+        /// SetKeyTipMode(false). Down is then given to quickAccessBar when it owns the focused element GetFocusedItem(), otherwise to
+        /// the open backstage, otherwise to tabContent.FocusDownFrom.
         /// </summary>
         private void MoveFocusDown()
         {
-            ar();
-            bfp = null;
-            bfm = global::a.bpk("");
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            HideKeyTips();
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveDown(l());
+                ((ILayoutNavigator)quickAccessBar).MoveDown(GetFocusedItem());
                 return;
             }
             if (backstageControl != null)
@@ -1237,23 +1237,23 @@ namespace Janus.Windows.Ribbon
                 backstageControl.SelectNextItem();
                 return;
             }
-            tabContent.c(l());
+            tabContent.FocusDownFrom(GetFocusedItem());
         }
 
         /// <summary>
         /// Up follows the same quickAccessBar-then-backstage order. From a RibbonTabItem element, focus goes to quickAccessBar only
         /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
-        /// areaBounds.X 100 and Width 40 that is 120. From any other element tabContent.bsf is tried. If it cannot
+        /// areaBounds.X 100 and Width 40 that is 120. From any other element tabContent.FocusUpFrom is tried. If it cannot
         /// move, focus returns to the element tabStrip gives for SelectedTab.
         /// </summary>
         private void MoveFocusUp()
         {
-            ar();
-            bfp = null;
-            bfm = global::a.bpk("");
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            HideKeyTips();
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveUp(l());
+                ((ILayoutNavigator)quickAccessBar).MoveUp(GetFocusedItem());
                 return;
             }
             if (backstageControl != null)
@@ -1261,19 +1261,19 @@ namespace Janus.Windows.Ribbon
                 backstageControl.SelectPreviousItem();
                 return;
             }
-            if (l() is RibbonTabItem)
+            if (GetFocusedItem() is RibbonTabItem)
             {
-                if (bgk == QuickAccessPosition.AboveRibbon && quickAccessBar != null)
+                if (quickAccessPosition == QuickAccessPosition.AboveRibbon && quickAccessBar != null)
                 {
-                    quickAccessBar.ProcessMouseMove(l().areaBounds.X + l().areaBounds.Width / 2);
+                    quickAccessBar.ProcessMouseMove(GetFocusedItem().areaBounds.X + GetFocusedItem().areaBounds.Width / 2);
                 }
             }
             else
             {
-                bool moved = tabContent.bsf(l());
+                bool moved = tabContent.FocusUpFrom(GetFocusedItem());
                 if (!moved)
                 {
-                    this.a((LayoutItem)tabStrip.FindItem(SelectedTab));
+                    this.SetFocusedItem((LayoutItem)tabStrip.FindItem(SelectedTab));
                 }
             }
         }
@@ -1283,83 +1283,83 @@ namespace Janus.Windows.Ribbon
         /// tabStrip element, when that element is the one for selectedTab and controlBoxButton exists, moves to controlBoxButton. Any
         /// other Left on a RibbonTabItem element, or with nothing focused, calls tabStrip.SelectPreviousTab(true) and then
         /// focuses the element for selectedTab. Elements owned by quickAccessBar go to its MoveLeft, and all others go
-        /// to tabContent.bsb.
+        /// to tabContent.FocusLeftFrom.
         /// </summary>
         private void MoveFocusLeft()
         {
-            ar();
-            bfp = null;
-            bfm = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            HideKeyTips();
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
                 tabStrip.SelectLastTab();
                 return;
             }
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveLeft(l());
+                ((ILayoutNavigator)quickAccessBar).MoveLeft(GetFocusedItem());
                 return;
             }
-            if (l() == null || l() is RibbonTabItem)
+            if (GetFocusedItem() == null || GetFocusedItem() is RibbonTabItem)
             {
-                if (tabStrip.Items.IndexOf((RibbonTabItem)l()) == 0 && ((RibbonTabItem)l()).Tab == selectedTab && controlBoxButton != null)
+                if (tabStrip.Items.IndexOf((RibbonTabItem)GetFocusedItem()) == 0 && ((RibbonTabItem)GetFocusedItem()).Tab == selectedTab && controlBoxButton != null)
                 {
-                    this.a((LayoutItem)controlBoxButton);
+                    this.SetFocusedItem((LayoutItem)controlBoxButton);
                     return;
                 }
                 tabStrip.SelectPreviousTab(true);
-                this.a((LayoutItem)tabStrip.FindItem(selectedTab));
+                this.SetFocusedItem((LayoutItem)tabStrip.FindItem(selectedTab));
                 return;
             }
-            tabContent.bsb(l());
+            tabContent.FocusLeftFrom(GetFocusedItem());
         }
 
         /// <summary>
         /// Mirrors MoveFocusLeft. The last tabStrip element for selectedTab leads to controlBoxButton, and controlBoxButton itself calls
         /// tabStrip.SelectFirstTab(). Otherwise tabStrip.SelectNextTab(true) runs before the element for selectedTab is focused. Unlike the
-        /// left case, a null l() skips the controlBoxButton test.
+        /// left case, a null GetFocusedItem() skips the controlBoxButton test.
         /// </summary>
         private void MoveFocusRight()
         {
-            ar();
-            bfp = null;
-            bfm = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            HideKeyTips();
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
                 tabStrip.SelectFirstTab();
                 return;
             }
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MoveRight(l());
+                ((ILayoutNavigator)quickAccessBar).MoveRight(GetFocusedItem());
                 return;
             }
-            if (l() == null || l() is RibbonTabItem)
+            if (GetFocusedItem() == null || GetFocusedItem() is RibbonTabItem)
             {
-                if (l() != null && tabStrip.Items.IndexOf((RibbonTabItem)l()) == tabStrip.Items.Count - 1 && ((RibbonTabItem)l()).Tab == selectedTab && controlBoxButton != null)
+                if (GetFocusedItem() != null && tabStrip.Items.IndexOf((RibbonTabItem)GetFocusedItem()) == tabStrip.Items.Count - 1 && ((RibbonTabItem)GetFocusedItem()).Tab == selectedTab && controlBoxButton != null)
                 {
-                    this.a((LayoutItem)controlBoxButton);
+                    this.SetFocusedItem((LayoutItem)controlBoxButton);
                     return;
                 }
                 tabStrip.SelectNextTab(true);
-                this.a((LayoutItem)tabStrip.FindItem(selectedTab));
+                this.SetFocusedItem((LayoutItem)tabStrip.FindItem(selectedTab));
                 return;
             }
-            tabContent.bse(l());
+            tabContent.FocusRightFrom(GetFocusedItem());
         }
 
         /// <summary>
         /// Tab order as coded. From controlBoxButton, focus goes to quickAccessBar through MoveNext(null), or to the
-        /// element for SelectedTab when there is no quickAccessBar. From a RibbonTabItem element, tabContent.brw() is tried,
-        /// and tabStrip.SelectNextTab(false) runs when it returns false. From any other element, tabContent.b is tried;
+        /// element for SelectedTab when there is no quickAccessBar. From a RibbonTabItem element, tabContent.FocusFirstElement() is tried,
+        /// and tabStrip.SelectNextTab(false) runs when it returns false. From any other element, tabContent.FocusNextFrom is tried;
         /// when it cannot move, focus goes to controlBoxButton, or to quickAccessBar when controlBoxButton is null.
         /// </summary>
         private void MoveFocusNext()
         {
-            ar();
-            bfp = null;
-            bfm = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            HideKeyTips();
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
                 if (quickAccessBar != null)
                 {
@@ -1369,31 +1369,31 @@ namespace Janus.Windows.Ribbon
                 RibbonTabItem tabElement = tabStrip.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
-                    this.a((LayoutItem)tabElement);
+                    this.SetFocusedItem((LayoutItem)tabElement);
                 }
             }
             else
             {
-                if (quickAccessBar != null && quickAccessBar.Contains(l()))
+                if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
                 {
-                    ((ILayoutNavigator)quickAccessBar).MoveNext(l());
+                    ((ILayoutNavigator)quickAccessBar).MoveNext(GetFocusedItem());
                     return;
                 }
-                if (l() is RibbonTabItem)
+                if (GetFocusedItem() is RibbonTabItem)
                 {
-                    if (!tabContent.brw())
+                    if (!tabContent.FocusFirstElement())
                     {
                         tabStrip.SelectNextTab(false);
                     }
                 }
                 else if (tabContent != null)
                 {
-                    bool moved = tabContent.b(l());
+                    bool moved = tabContent.FocusNextFrom(GetFocusedItem());
                     if (!moved)
                     {
                         if (controlBoxButton != null)
                         {
-                            this.a((LayoutItem)controlBoxButton);
+                            this.SetFocusedItem((LayoutItem)controlBoxButton);
                             return;
                         }
                         if (quickAccessBar != null)
@@ -1406,26 +1406,26 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Reverses MoveFocusNext. controlBoxButton goes back through tabContent.c(). A RibbonTabItem element goes to quickAccessBar
+        /// Reverses MoveFocusNext. controlBoxButton goes back through tabContent.FocusLastElement(). A RibbonTabItem element goes to quickAccessBar
         /// through MovePrevious(null), or to controlBoxButton when there is no quickAccessBar. An element under tabContent that
         /// cannot move back goes to the element for SelectedTab.
         /// </summary>
         private void MoveFocusPrevious()
         {
-            ar();
-            bfp = null;
-            bfm = global::a.bpk("");
-            if (controlBoxButton != null && l() == controlBoxButton)
+            HideKeyTips();
+            keyTipLevel = null;
+            typedKeyTip = global::a.bpk("");
+            if (controlBoxButton != null && GetFocusedItem() == controlBoxButton)
             {
-                tabContent.c();
+                tabContent.FocusLastElement();
                 return;
             }
-            if (quickAccessBar != null && quickAccessBar.Contains(l()))
+            if (quickAccessBar != null && quickAccessBar.Contains(GetFocusedItem()))
             {
-                ((ILayoutNavigator)quickAccessBar).MovePrevious(l());
+                ((ILayoutNavigator)quickAccessBar).MovePrevious(GetFocusedItem());
                 return;
             }
-            if (l() is RibbonTabItem)
+            if (GetFocusedItem() is RibbonTabItem)
             {
                 if (quickAccessBar != null)
                 {
@@ -1434,18 +1434,18 @@ namespace Janus.Windows.Ribbon
                 }
                 if (controlBoxButton != null)
                 {
-                    this.a((LayoutItem)controlBoxButton);
+                    this.SetFocusedItem((LayoutItem)controlBoxButton);
                 }
             }
             else if (tabContent != null)
             {
-                bool moved = tabContent.bsc(l());
+                bool moved = tabContent.FocusPreviousFrom(GetFocusedItem());
                 if (!moved)
                 {
                     RibbonTabItem tabElement = tabStrip.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
-                        this.a((LayoutItem)tabElement);
+                        this.SetFocusedItem((LayoutItem)tabElement);
                     }
                 }
             }
@@ -1457,8 +1457,8 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when the message is consumed. It returns false early when the top-level
         /// control is missing or disabled. It also returns false when this ribbon's form is neither
-        /// the active form nor the active form's active MDI child; in that case it calls au() and
-        /// a(false) first.
+        /// the active form nor the active form's active MDI child; in that case it calls StopKeyTipsTimer() and
+        /// SetKeyTipMode(false) first.
         /// </summary>
         private bool ProcessFilterMessage(ref Message msg)
         {
@@ -1481,8 +1481,8 @@ namespace Janus.Windows.Ribbon
                     if (form != Form.ActiveForm &&
                         (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || Form.ActiveForm.ActiveMdiChild != form))
                     {
-                        au();
-                        this.a(false);
+                        StopKeyTipsTimer();
+                        this.SetKeyTipMode(false);
                         return false;
                     }
                 }
@@ -1496,12 +1496,12 @@ namespace Janus.Windows.Ribbon
                 CodeAccessPermission.RevertAssert();
             }
             // Activation messages and any mouse button press, in the client or non-client area,
-            // call a(false) but leave handled false. The message still reaches its target.
+            // call SetKeyTipMode(false) but leave handled false. The message still reaches its target.
             switch (msg.Msg)
             {
                 case 6: // WM_ACTIVATE
                 case 28: // WM_ACTIVATEAPP
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                     break;
                 case 161: // WM_NCLBUTTONDOWN
                 case 164: // WM_NCRBUTTONDOWN
@@ -1510,7 +1510,7 @@ namespace Janus.Windows.Ribbon
                 case 516: // WM_RBUTTONDOWN
                 case 519: // WM_MBUTTONDOWN
                 case 523: // WM_XBUTTONDOWN
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                     break;
                 case 522: // WM_MOUSEWHEEL
                     // The wheel scrolls tabs only when the ribbon is not Minimized and HasNoVisibleTabs() is
@@ -1548,37 +1548,37 @@ namespace Janus.Windows.Ribbon
                     break;
                 case 256: // WM_KEYDOWN
                     {
-                        // au() runs on every key press before the key is examined.
-                        au();
+                        // StopKeyTipsTimer() runs on every key press before the key is examined.
+                        StopKeyTipsTimer();
                         Keys keyData = (Keys)GetKeyData(msg.WParam);
                         switch (keyData)
                         {
                             // Escape, the arrows and Tab return straight away, handled only when
-                            // m() is true. These keys never reach ProcessShortcut below.
+                            // IsInKeyTipMode() is true. These keys never reach ProcessShortcut below.
                             case Keys.Escape:
                                 HideSuperTip();
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     KeyTipsBack();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Left:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusLeft();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Shift | Keys.Tab:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusPrevious();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Tab:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     if (ModifierKeys == Keys.Shift)
                                     {
@@ -1592,53 +1592,53 @@ namespace Janus.Windows.Ribbon
                                 }
                                 return handled;
                             case Keys.Right:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusRight();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Down:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusDown();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.Up:
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
                                     MoveFocusUp();
                                     handled = true;
                                 }
                                 return handled;
                             case Keys.F4:
-                                // F4 is consumed only when m() is true and l() is a IDropDownCommand, which
+                                // F4 is consumed only when IsInKeyTipMode() is true and GetFocusedItem() is a IDropDownCommand, which
                                 // gets DropDown(true). Otherwise the case breaks out to the
                                 // shortcut lookup, so an F4 Shortcut can still fire.
-                                if (m() && l() is IDropDownCommand)
+                                if (IsInKeyTipMode() && GetFocusedItem() is IDropDownCommand)
                                 {
-                                    ((IDropDownCommand)l()).DropDown(true);
+                                    ((IDropDownCommand)GetFocusedItem()).DropDown(true);
                                     return true;
                                 }
                                 break;
                             case Keys.Enter:
                             case Keys.Space:
-                                // Enter and Space are consumed whenever m() is true, even when l()
+                                // Enter and Space are consumed whenever IsInKeyTipMode() is true, even when GetFocusedItem()
                                 // is null or its command is disabled; in those cases nothing runs.
                                 // A IDropDownCommand drops down, and a command that is a IMouseEventTarget gets
                                 // InvokeOnClick. Other commands are ignored.
-                                if (m())
+                                if (IsInKeyTipMode())
                                 {
-                                    if (l() != null && (l().Command == null || l().Command.Enabled))
+                                    if (GetFocusedItem() != null && (GetFocusedItem().Command == null || GetFocusedItem().Command.Enabled))
                                     {
-                                        if (l() is IDropDownCommand)
+                                        if (GetFocusedItem() is IDropDownCommand)
                                         {
-                                            ((IDropDownCommand)l()).DropDown(true);
+                                            ((IDropDownCommand)GetFocusedItem()).DropDown(true);
                                         }
-                                        else if (l().Command is IMouseEventTarget)
+                                        else if (GetFocusedItem().Command is IMouseEventTarget)
                                         {
-                                            l().Command.InvokeOnClick();
+                                            GetFocusedItem().Command.InvokeOnClick();
                                         }
                                     }
                                     handled = true;
@@ -1679,12 +1679,12 @@ namespace Janus.Windows.Ribbon
                         break;
                     }
                 case 262: // WM_SYSCHAR
-                    // Runs only when m() is false and bhv is true. F10 is cast through GetKeyData,
+                    // Runs only when IsInKeyTipMode() is false and bhv is true. F10 is cast through GetKeyData,
                     // and any other key is cast as Keys.Alt plus wParam. Only letters and digits
                     // get through, whether or not they form a defined Alt shortcut; they cause
-                    // a(true) and then ProcessKeyTipChar. A repeat (lParam bit 30, the previous
+                    // SetKeyTipMode(true) and then ProcessKeyTipChar. A repeat (lParam bit 30, the previous
                     // key state, set) is skipped. handled stays false in every case.
-                    if (!m() && bhv)
+                    if (!IsInKeyTipMode() && bhv)
                     {
                         bool isAltKey = false;
                         Shortcut shortcut;
@@ -1705,7 +1705,7 @@ namespace Janus.Windows.Ribbon
                                 char keyChar = (char)(int)msg.WParam;
                                 if (char.IsLetterOrDigit(keyChar))
                                 {
-                                    this.a(true);
+                                    this.SetKeyTipMode(true);
                                     ProcessKeyTipChar(keyChar);
                                 }
                             }
@@ -1713,11 +1713,11 @@ namespace Janus.Windows.Ribbon
                     }
                     break;
                 case 258: // WM_CHAR
-                    // While m() is true, a typed character goes to ProcessKeyTipChar and is
+                    // While IsInKeyTipMode() is true, a typed character goes to ProcessKeyTipChar and is
                     // consumed. The exception is when bii is set and PreProcessMessage takes the
-                    // message; then a(false) runs instead. bii is cleared by the first character
+                    // message; then SetKeyTipMode(false) runs instead. bii is cleared by the first character
                     // it lets through, and PreProcessMessage is not called while bii is false.
-                    if (m())
+                    if (IsInKeyTipMode())
                     {
                         if (!bii || !PreProcessMessage(ref msg))
                         {
@@ -1727,24 +1727,24 @@ namespace Janus.Windows.Ribbon
                         }
                         else
                         {
-                            this.a(false);
+                            this.SetKeyTipMode(false);
                         }
                     }
                     break;
                 case 261: // WM_SYSKEYUP
-                    // Skipped when Control alone is held. For F10, a(false) runs unless bho shows
-                    // that the matching key-down just called a(true). For Alt (Keys.Menu), a(!m())
-                    // toggles unless bhn shows the timer already called a(true). Both keys are
+                    // Skipped when Control alone is held. For F10, SetKeyTipMode(false) runs unless bho shows
+                    // that the matching key-down just called SetKeyTipMode(true). For Alt (Keys.Menu), SetKeyTipMode(!IsInKeyTipMode())
+                    // toggles unless bhn shows the timer already called SetKeyTipMode(true). Both keys are
                     // marked handled either way. Both flags are cleared after every system key-up,
                     // so they never outlive one press.
-                    au();
+                    StopKeyTipsTimer();
                     if (ModifierKeys != Keys.Control)
                     {
                         if ((int)msg.WParam == (int)Keys.F10)
                         {
                             if (!bho)
                             {
-                                this.a(false);
+                                this.SetKeyTipMode(false);
                             }
                             handled = true;
                         }
@@ -1752,7 +1752,7 @@ namespace Janus.Windows.Ribbon
                         {
                             if (!bhn)
                             {
-                                this.a(!m());
+                                this.SetKeyTipMode(!IsInKeyTipMode());
                             }
                             handled = true;
                         }
@@ -1761,11 +1761,11 @@ namespace Janus.Windows.Ribbon
                     bhn = false;
                     break;
                 case 260: // WM_SYSKEYDOWN
-                    // While m() is true, Alt plus any key other than Alt or F10 goes to
+                    // While IsInKeyTipMode() is true, Alt plus any key other than Alt or F10 goes to
                     // ProcessKeyTipChar when it is not a defined Alt shortcut, and that method's
-                    // result becomes handled. When m() and bhv are both false, a defined shortcut
+                    // result becomes handled. When IsInKeyTipMode() and bhv are both false, a defined shortcut
                     // is searched in the same way as for WM_KEYDOWN.
-                    if (m())
+                    if (IsInKeyTipMode())
                     {
                         if ((int)msg.WParam != (int)Keys.Menu && (int)msg.WParam != (int)Keys.F10)
                         {
@@ -1789,7 +1789,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (Enum.IsDefined(typeof(Shortcut), shortcut))
                         {
-                            au();
+                            StopKeyTipsTimer();
                             SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
                             securityPermission.Assert();
                             Control control = null;
@@ -1814,22 +1814,22 @@ namespace Janus.Windows.Ribbon
                             else if ((int)msg.WParam == (int)Keys.F10 &&
                                 (control == null || control.PreProcessControlMessage(ref msg) == PreProcessControlState.MessageNotNeeded))
                             {
-                                // An F10 that matched no shortcut calls a(true) and sets bho,
+                                // An F10 that matched no shortcut calls SetKeyTipMode(true) and sets bho,
                                 // unless the focused control wants the message. bho stops the
                                 // following key-up from undoing this.
-                                this.a(true);
+                                this.SetKeyTipMode(true);
                                 bho = true;
                             }
                         }
                         else if ((int)msg.WParam == (int)Keys.Menu)
                         {
-                            // A bare Alt press calls at(). Any other key that is not a shortcut
-                            // calls au().
-                            at();
+                            // A bare Alt press calls StartKeyTipsTimer(). Any other key that is not a shortcut
+                            // calls StopKeyTipsTimer().
+                            StartKeyTipsTimer();
                         }
                         else
                         {
-                            au();
+                            StopKeyTipsTimer();
                         }
                     }
                     break;
@@ -1843,7 +1843,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when d() is null or the close went ahead. Returns false when the
         /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
-        /// Cancel. On success, a((PopupMenuWindow)null) runs, while a(false) is skipped for keyboard closes.
+        /// Cancel. On success, ReplaceOpenMenu((PopupMenuWindow)null) runs, while SetKeyTipMode(false) is skipped for keyboard closes.
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
@@ -1856,9 +1856,9 @@ namespace Janus.Windows.Ribbon
                     {
                         if (reason != CommandCloseReason.Keyboard)
                         {
-                            this.a(false);
+                            this.SetKeyTipMode(false);
                         }
-                        this.a((PopupMenuWindow)null);
+                        this.ReplaceOpenMenu((PopupMenuWindow)null);
                         return true;
                     }
                     return false;
@@ -1873,9 +1873,9 @@ namespace Janus.Windows.Ribbon
                 }
                 if (reason != CommandCloseReason.Keyboard)
                 {
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                 }
-                this.a((PopupMenuWindow)null);
+                this.ReplaceOpenMenu((PopupMenuWindow)null);
                 OnControlBoxClosed(EventArgs.Empty);
                 return true;
             }
@@ -1887,7 +1887,7 @@ namespace Janus.Windows.Ribbon
         /// closes it when it is open. ControlBoxOpening can cancel the opening; ControlBoxOpened
         /// follows it. The call returns when the menu is closed.
         /// </summary>
-        internal void ax()
+        internal void ToggleControlBoxMenu()
         {
             if (ChildMenu is ControlBoxMenuWindow)
             {
@@ -1905,7 +1905,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             ControlBoxMenuWindow menu = new ControlBoxMenuWindow(controlBoxMenu);
-            menu.selectFirstAvailable = m();
+            menu.selectFirstAvailable = IsInKeyTipMode();
             OnControlBoxOpened(EventArgs.Empty);
             menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
         }
@@ -1960,13 +1960,13 @@ namespace Janus.Windows.Ribbon
                 HideSuperTip();
                 return;
             }
-            // bfc holds the command whose tip is up, so calling again for the same command does
-            // not restart the tip. HideSuperTip clears bfc so that the next call shows a tip
+            // keyTipCommand holds the command whose tip is up, so calling again for the same command does
+            // not restart the tip. HideSuperTip clears keyTipCommand so that the next call shows a tip
             // again.
-            if (command != bfc)
+            if (command != keyTipCommand)
             {
                 HideSuperTip();
-                bfc = command;
+                keyTipCommand = command;
                 string shortcutText = global::a.bpk("");
                 // When ShowShortcutInToolTips is on and the button has a Shortcut, the RibbonUtilities.a
                 // text for that Shortcut is added to the header text between two further strings.
@@ -1977,16 +1977,16 @@ namespace Janus.Windows.Ribbon
                 // The header change is made on the object Clone() returns, not on settings itself.
                 SuperTipSettings tipSettings = settings.Clone();
                 tipSettings.HeaderText = string.Concat(tipSettings.HeaderText, shortcutText);
-                // bhr, 9000 from InitializeMembers, is the auto-pop delay. Zero or less keeps the
+                // superTipDelay, 9000 from InitializeMembers, is the auto-pop delay. Zero or less keeps the
                 // tip up through ShowAlways.
-                if (bhr <= 0)
+                if (superTipDelay <= 0)
                 {
                     superTip.ShowAlways = true;
                 }
                 else
                 {
                     superTip.ShowAlways = false;
-                    superTip.AutoPopDelay = bhr;
+                    superTip.AutoPopDelay = superTipDelay;
                 }
                 superTip.BodyWidth = SuperTipWidth;
                 superTip.OfficeColorScheme = RibbonUtilities.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
@@ -2020,7 +2020,7 @@ namespace Janus.Windows.Ribbon
                 {
                     location = PointToScreen(location);
                 }
-                superTip.Show(tipSettings, this, location, bhr);
+                superTip.Show(tipSettings, this, location, superTipDelay);
             }
         }
 
@@ -2030,9 +2030,9 @@ namespace Janus.Windows.Ribbon
             {
                 superTip.HideActiveToolTip();
             }
-            // Clearing bfc makes the next ShowSuperTip treat any command as new, even the one just
+            // Clearing keyTipCommand makes the next ShowSuperTip treat any command as new, even the one just
             // hidden.
-            bfc = null;
+            keyTipCommand = null;
         }
         #endregion
 
@@ -2108,39 +2108,39 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// bfm collects the typed characters and is compared, ignoring case, with each key tip text
-        /// in bfi. An exact match empties bfm and returns true. Otherwise the tips that start with
-        /// bfm are passed to a(matches); when none do, the last character is removed again. With
+        /// typedKeyTip collects the typed characters and is compared, ignoring case, with each key tip text
+        /// in shownKeyTips. An exact match empties typedKeyTip and returns true. Otherwise the tips that start with
+        /// typedKeyTip are passed to ShowMatchingKeyTips(matches); when none do, the last character is removed again. With
         /// tips FA, FB and H: f narrows the list to FA and FB, x is discarded leaving f, and a
-        /// completes FA. Every other result is false, including when bfi is null.
+        /// completes FA. Every other result is false, including when shownKeyTips is null.
         /// </summary>
         internal bool ProcessKeyTipChar(char keyChar)
         {
-            bfm += keyChar.ToString();
-            if (bfi != null)
+            typedKeyTip += keyChar.ToString();
+            if (shownKeyTips != null)
             {
                 IList<KeyTipItem> matches = new List<KeyTipItem>();
-                foreach (KeyTipItem keyTip in bfi)
+                foreach (KeyTipItem keyTip in shownKeyTips)
                 {
-                    if (string.Compare(bfm, keyTip.KeyTip, true) == 0)
+                    if (string.Compare(typedKeyTip, keyTip.KeyTip, true) == 0)
                     {
-                        bfm = global::a.bpk("");
+                        typedKeyTip = global::a.bpk("");
                         // The tip's IsEnabled chooses between calling this.a with the tip's command
-                        // and item and ending with a(false).
+                        // and item and ending with SetKeyTipMode(false).
                         if (keyTip.IsEnabled)
                         {
-                            this.a(keyTip.Command, keyTip.LayoutItem);
+                            this.RunKeyTip(keyTip.Command, keyTip.LayoutItem);
                         }
                         else
                         {
-                            this.a(false);
+                            this.SetKeyTipMode(false);
                         }
                         return true;
                     }
-                    if (keyTip.KeyTip.Length > bfm.Length)
+                    if (keyTip.KeyTip.Length > typedKeyTip.Length)
                     {
-                        string prefix = keyTip.KeyTip.Substring(0, bfm.Length);
-                        if (string.Compare(prefix, bfm, true) == 0)
+                        string prefix = keyTip.KeyTip.Substring(0, typedKeyTip.Length);
+                        if (string.Compare(prefix, typedKeyTip, true) == 0)
                         {
                             matches.Add(keyTip);
                         }
@@ -2148,67 +2148,67 @@ namespace Janus.Windows.Ribbon
                 }
                 if (matches.Count == 0)
                 {
-                    bfm = bfm.Remove(bfm.Length - 1);
+                    typedKeyTip = typedKeyTip.Remove(typedKeyTip.Length - 1);
                 }
                 else
                 {
-                    this.a(matches);
+                    this.ShowMatchingKeyTips(matches);
                 }
             }
             return false;
         }
 
         /// <summary>
-        /// Steps back one level, chosen by the type of bfp. The ribbon itself calls a(false), and a
-        /// tab or BackstageMenu calls aq(). A group calls ap() with bfp set to SelectedTab when d()
-        /// is non-null, and b(SelectedTab) otherwise. With bfp null, a(false) runs.
+        /// Steps back one level, chosen by the type of keyTipLevel. The ribbon itself calls SetKeyTipMode(false), and a
+        /// tab or BackstageMenu calls ShowTopLevelKeyTips(). A group calls ShowDropDownKeyTips() with keyTipLevel set to SelectedTab when d()
+        /// is non-null, and ShowTabKeyTips(SelectedTab) otherwise. With keyTipLevel null, SetKeyTipMode(false) runs.
         /// </summary>
         internal void KeyTipsBack()
         {
-            bfm = global::a.bpk("");
-            ar();
-            if (bfp != null)
+            typedKeyTip = global::a.bpk("");
+            HideKeyTips();
+            if (keyTipLevel != null)
             {
-                if (bfp is Ribbon)
+                if (keyTipLevel is Ribbon)
                 {
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                     return;
                 }
-                if (bfp is RibbonTab || bfp is BackstageMenu)
+                if (keyTipLevel is RibbonTab || keyTipLevel is BackstageMenu)
                 {
-                    aq();
+                    ShowTopLevelKeyTips();
                     return;
                 }
-                if (bfp is RibbonGroup)
+                if (keyTipLevel is RibbonGroup)
                 {
                     if (ChildMenu != null)
                     {
-                        bfp = SelectedTab;
-                        ap();
+                        keyTipLevel = SelectedTab;
+                        ShowDropDownKeyTips();
                         return;
                     }
-                    b(SelectedTab);
+                    ShowTabKeyTips(SelectedTab);
                     return;
                 }
-                // A drop-down is resolved through its owner from l(). An owning drop-down calls
-                // ap(). If the owner is the ribbon, ap() runs when d() is a ControlBoxMenuWindow and controlBoxButton exists;
-                // otherwise selectedTab, when set, takes the ribbon's place. bfp then becomes that owner
+                // A drop-down is resolved through its owner from GetFocusedItem(). An owning drop-down calls
+                // ShowDropDownKeyTips(). If the owner is the ribbon, ShowDropDownKeyTips() runs when d() is a ControlBoxMenuWindow and controlBoxButton exists;
+                // otherwise selectedTab, when set, takes the ribbon's place. keyTipLevel then becomes that owner
                 // and the method recurses on it. A null owner does nothing.
-                if (bfp is DropDownCommand)
+                if (keyTipLevel is DropDownCommand)
                 {
-                    ICommandContainer owner = ((CommandBase)bfp).ParentCommand;
+                    ICommandContainer owner = ((CommandBase)keyTipLevel).ParentCommand;
                     if (owner != null)
                     {
                         if (owner is DropDownCommand)
                         {
-                            ap();
+                            ShowDropDownKeyTips();
                             return;
                         }
                         if (owner == this)
                         {
                             if (ChildMenu != null && ChildMenu is ControlBoxMenuWindow && controlBoxButton != null)
                             {
-                                ap();
+                                ShowDropDownKeyTips();
                                 return;
                             }
                             if (selectedTab != null)
@@ -2216,14 +2216,14 @@ namespace Janus.Windows.Ribbon
                                 owner = selectedTab;
                             }
                         }
-                        bfp = owner;
+                        keyTipLevel = owner;
                         KeyTipsBack();
                     }
                 }
             }
             else
             {
-                this.a(false);
+                this.SetKeyTipMode(false);
             }
         }
         #endregion

@@ -1,11 +1,11 @@
 /*
- * The ribbon's key tip mode. Holding Alt starts the key tips timer (at()); when it fires, or when
- * Alt is released or F10 pressed, a(true) shows the key tips of the top level: the application
+ * The ribbon's key tip mode. Holding Alt starts the key tips timer (StartKeyTipsTimer()); when it fires, or when
+ * Alt is released or F10 pressed, SetKeyTipMode(true) shows the key tips of the top level: the application
  * button, the quick access toolbar and the tabs. Typed characters narrow the shown tips
- * (ProcessKeyTipChar, a(matches)); a complete tip runs its command through a(command, item),
- * which opens the next level: a tab shows its groups' tips (b(tab)), a drop-down or the
- * application menu shows the tips of the menu it opened (ap()). KeyTipsBack steps back one level
- * and a(false) leaves the mode. bfi holds the tips on screen, bfp the level they belong to.
+ * (ProcessKeyTipChar, ShowMatchingKeyTips(matches)); a complete tip runs its command through RunKeyTip(command, item),
+ * which opens the next level: a tab shows its groups' tips (ShowTabKeyTips(tab)), a drop-down or the
+ * application menu shows the tips of the menu it opened (ShowDropDownKeyTips()). KeyTipsBack steps back one level
+ * and SetKeyTipMode(false) leaves the mode. shownKeyTips holds the tips on screen, keyTipLevel the level they belong to.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -20,13 +20,13 @@ namespace Janus.Windows.Ribbon
 
         // True while the ribbon is in key tip mode: arrows, Tab, Enter and typed characters go to
         // the ribbon's elements.
-        internal bool m()
+        internal bool IsInKeyTipMode()
         {
             return keyTipMode;
         }
 
         // Starts the timer that shows the key tips while Alt is held.
-        internal void at()
+        internal void StartKeyTipsTimer()
         {
             if (keyTipsTimer == null)
             {
@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Stops the key tips timer.
-        internal void au()
+        internal void StopKeyTipsTimer()
         {
             if (keyTipsTimer != null)
             {
@@ -49,9 +49,9 @@ namespace Janus.Windows.Ribbon
 
         // Enters key tip mode with the top level tips shown, or leaves it with every tip hidden and
         // the keyboard focus item cleared.
-        internal void a(bool show)
+        internal void SetKeyTipMode(bool show)
         {
-            bfm = "";
+            typedKeyTip = "";
             if (show)
             {
                 if (!Visible || IsInDesignMode)
@@ -59,40 +59,40 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
                 keyTipMode = true;
-                aq();
+                ShowTopLevelKeyTips();
             }
             else
             {
-                ar();
-                bfp = null;
+                HideKeyTips();
+                keyTipLevel = null;
                 if (keyTipMode)
                 {
                     keyTipMode = false;
-                    this.a((LayoutItem)null);
+                    this.SetFocusedItem((LayoutItem)null);
                     Invalidate();
                 }
             }
         }
 
         // Hides the key tips on screen.
-        internal void ar()
+        internal void HideKeyTips()
         {
-            if (bfi != null)
+            if (shownKeyTips != null)
             {
-                foreach (KeyTipItem keyTip in bfi)
+                foreach (KeyTipItem keyTip in shownKeyTips)
                 {
                     keyTip.ReleaseToolTip();
                 }
-                bfi = null;
+                shownKeyTips = null;
             }
         }
 
         // Keeps only the given tips on screen: the ones that start with the typed characters.
-        internal void a(IList<KeyTipItem> keyTips)
+        internal void ShowMatchingKeyTips(IList<KeyTipItem> keyTips)
         {
-            if (bfi != null)
+            if (shownKeyTips != null)
             {
-                foreach (KeyTipItem keyTip in bfi)
+                foreach (KeyTipItem keyTip in shownKeyTips)
                 {
                     if (!keyTips.Contains(keyTip))
                     {
@@ -100,20 +100,20 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            bfi = keyTips;
+            shownKeyTips = keyTips;
         }
 
         // Shows the top level tips: the application button's, the quick access toolbar's and the
         // tabs'. Any open drop-down is closed first.
-        internal void aq()
+        internal void ShowTopLevelKeyTips()
         {
             if (ChildMenu != null)
             {
                 CloseDropDown(CommandCloseReason.Keyboard);
             }
-            ar();
-            bfm = "";
-            bfp = this;
+            HideKeyTips();
+            typedKeyTip = "";
+            keyTipLevel = this;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
             using (Graphics g = CreateGraphics())
             {
@@ -135,15 +135,15 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            bfi = keyTips;
+            shownKeyTips = keyTips;
         }
 
         // Shows the tips of a tab's groups and commands.
-        internal void b(RibbonTab tab)
+        internal void ShowTabKeyTips(RibbonTab tab)
         {
-            ar();
-            bfm = "";
-            bfp = tab;
+            HideKeyTips();
+            typedKeyTip = "";
+            keyTipLevel = tab;
             List<KeyTipItem> keyTips = new List<KeyTipItem>();
             if (tabContent != null)
             {
@@ -152,25 +152,25 @@ namespace Janus.Windows.Ribbon
                     tabContent.AddKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering), Font, keyTips, true);
                 }
             }
-            bfi = keyTips;
+            shownKeyTips = keyTips;
         }
 
         // Shows the tips of the open drop-down or application menu.
-        internal void ap()
+        internal void ShowDropDownKeyTips()
         {
-            ar();
-            bfm = "";
+            HideKeyTips();
+            typedKeyTip = "";
             if (ChildMenu == null)
             {
                 return;
             }
             if (ChildMenu.DropDownItem is ICommandContainer)
             {
-                bfp = (ICommandContainer)ChildMenu.DropDownItem;
+                keyTipLevel = (ICommandContainer)ChildMenu.DropDownItem;
             }
             using (Graphics g = ChildMenu.CreateGraphics())
             {
-                bfi = ChildMenu.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
+                shownKeyTips = ChildMenu.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
             }
         }
 
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
         // Runs the command of a completed key tip: a tab is selected and shows its own tips, an
         // element that drops down opens and shows the tips of what it opened, a button is clicked
         // and key tip mode ends.
-        internal void a(object command, LayoutItem item)
+        internal void RunKeyTip(object command, LayoutItem item)
         {
             RibbonTab tab = command as RibbonTab;
             if (tab != null && !(tab is BackstageMenu))
@@ -202,20 +202,20 @@ namespace Janus.Windows.Ribbon
                 {
                     ((IDropDownCommand)item).DropDown(true);
                 }
-                b(tab);
+                ShowTabKeyTips(tab);
                 return;
             }
             if (item is IDropDownCommand)
             {
-                ar();
-                this.a(item);
+                HideKeyTips();
+                this.SetFocusedItem(item);
                 ((IDropDownCommand)item).DropDown(true);
                 if (ChildMenu != null)
                 {
-                    ap();
+                    ShowDropDownKeyTips();
                     if (command is ICommandContainer)
                     {
-                        bfp = (ICommandContainer)command;
+                        keyTipLevel = (ICommandContainer)command;
                     }
                 }
                 else if (backstageControl != null)
@@ -223,16 +223,16 @@ namespace Janus.Windows.Ribbon
                     // The backstage item opened the backstage: its commands' tips show next.
                     using (Graphics g = backstageControl.CreateGraphics())
                     {
-                        bfi = backstageControl.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
+                        shownKeyTips = backstageControl.GetKeyTips(g, new RibbonTextRenderer(!UseCompatibleTextRendering));
                     }
                 }
                 else
                 {
-                    this.a(false);
+                    this.SetKeyTipMode(false);
                 }
                 return;
             }
-            this.a(false);
+            this.SetKeyTipMode(false);
             CommandBase cmd = command as CommandBase;
             if (cmd != null && cmd.Enabled)
             {
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Replaces the drop-down or application menu open on the ribbon, closing the old one.
-        internal void a(PopupMenuWindow menu)
+        internal void ReplaceOpenMenu(PopupMenuWindow menu)
         {
             if (childMenu == menu)
             {

@@ -3,7 +3,7 @@
  * tears the control down on disposal. Deserialize reads single settings first, then fills the
  * contextual tab, tab, control box and quick access collections through helper methods that empty
  * a collection when its key is missing. It then reselects a tab, lays out and redraws. Painting
- * shares the bufferedGraphics buffer and the bhq flag: SetBufferedGraphics allocates the buffer,
+ * shares the bufferedGraphics buffer and the bufferPainted flag: SetBufferedGraphics allocates the buffer,
  * UpdateBufferedGraphics paints into it at most once, and OnInvalidated marks it stale. Dispose
  * saves settings, unhooks handlers, and detaches and disposes every owned command, tab and menu
  * before the base class runs.
@@ -65,7 +65,7 @@ namespace Janus.Windows.Ribbon
         internal void Deserialize(JanusLayoutReader reader)
         {
             // Each GetPropertyValue call returns the stored value, or the given default when the
-            // key is absent; for example, a layout without ImageSize yields 16x16 for bed.
+            // key is absent; for example, a layout without ImageSize yields 16x16 for imageSize.
             bfs = ((bool)JanusLayoutReader.GetPropertyValue(reader, "Office2007Style", typeof(bool), true));
             PropertyValue pv = reader["GroupsDisplayModeOptions"];
             // When GroupsDisplayModeOptions is absent, builtInTexts keeps whatever values it already had;
@@ -75,29 +75,29 @@ namespace Janus.Windows.Ribbon
                 pv.DeserializeObject(builtInTexts);
             }
 
-            bhr = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
-            bee = ((Size)JanusLayoutReader.GetPropertyValue(reader, "GroupCaptionButtonSize", typeof(Size), new Size(32, 32)));
+            superTipDelay = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
+            groupCaptionButtonSize = ((Size)JanusLayoutReader.GetPropertyValue(reader, "GroupCaptionButtonSize", typeof(Size), new Size(32, 32)));
             bef = ((int)JanusLayoutReader.GetPropertyValue(reader, "MinimumHeaderWidth", typeof(int), 3));
             
-            bgk = ((QuickAccessPosition)JanusLayoutReader.GetPropertyValue(reader, "QuickAccessPosition", typeof(QuickAccessPosition), QuickAccessPosition.AboveRibbon));
+            quickAccessPosition = ((QuickAccessPosition)JanusLayoutReader.GetPropertyValue(reader, "QuickAccessPosition", typeof(QuickAccessPosition), QuickAccessPosition.AboveRibbon));
             bgd = ((bool)JanusLayoutReader.GetPropertyValue(reader, "ShowQuickAccessToolbar", typeof(bool), true));
             bfd = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowGroupCaptionButton", typeof(bool), false);
             bfe = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowSingleGroupCaption", typeof(bool), false);
             bep = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowGroupCaptions", typeof(bool), true);
-            bed = ((Size)JanusLayoutReader.GetPropertyValue(reader, "ImageSize", typeof(Size), new Size(16, 16)));
+            imageSize = ((Size)JanusLayoutReader.GetPropertyValue(reader, "ImageSize", typeof(Size), new Size(16, 16)));
 
             bfb = (int)JanusLayoutReader.GetPropertyValue(reader, "LiteModeWidth", typeof(int), 210);
             beq = (int)JanusLayoutReader.GetPropertyValue(reader, "DefaultTabHeight", typeof(int), 34);
-            bhk = (string)JanusLayoutReader.GetPropertyValue(reader, "HelpUrl", typeof(string), "");
-            bhj = (string)JanusLayoutReader.GetPropertyValue(reader, "PinUrl", typeof(string), "");
+            helpUrl = (string)JanusLayoutReader.GetPropertyValue(reader, "HelpUrl", typeof(string), "");
+            pinUrl = (string)JanusLayoutReader.GetPropertyValue(reader, "PinUrl", typeof(string), "");
             bij = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoLockCommands", typeof(bool), true);
             // The defaults for these two colors come from bes, so a missing key keeps the colors
             // bes currently reports.
-            bhf = (Color) JanusLayoutReader.GetPropertyValue(reader, "ForeColorWhenTextIsHidden", typeof(Color), bes.ForeColorWhenTextIsHidden);
-            bhe = (Color)JanusLayoutReader.GetPropertyValue(reader, "ForeColor", typeof(Color), bes.ForeColor);
+            foreColorWhenTextIsHidden = (Color) JanusLayoutReader.GetPropertyValue(reader, "ForeColorWhenTextIsHidden", typeof(Color), bes.ForeColorWhenTextIsHidden);
+            ribbonForeColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "ForeColor", typeof(Color), bes.ForeColor);
             bhi = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowProductInformationButton", typeof(bool), true);
             bgm = (bool)JanusLayoutReader.GetPropertyValue(reader, "IsRightToLeft", typeof(bool), false);
-            bhd = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
+            minimumFormSize = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
             // The two VisualStyleManager_Office2007 values are read only to serve as fallbacks: if
             // OfficeColorScheme is absent, the stored Office2007 scheme converted by
             // RibbonUtilities.ConvertOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
             bgs = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoHideApplicationMenu", typeof(bool), true);
             ShowControlBoxButton = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowControlBoxButton", typeof(bool), true);
             controlBoxMode = (ControlBoxMode)JanusLayoutReader.GetPropertyValue(reader, "ControlBoxMode", typeof(ControlBoxMode), ControlBoxMode.Default);
-            bhl = (Font)JanusLayoutReader.GetPropertyValue(reader, "OverlayFont", typeof(Font), null);
+            overlayFont = (Font)JanusLayoutReader.GetPropertyValue(reader, "OverlayFont", typeof(Font), null);
             bhs = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayTextColorIndex", typeof(int), -1);
             bim = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayMargin", typeof(int), 48);
             bht = (bool)JanusLayoutReader.GetPropertyValue(reader, "AnimateCommandClick", typeof(bool), true);
@@ -234,14 +234,14 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("Office2007Style", bfs);
             if (builtInTexts != null)
                 writer.AddValue("GroupsDisplayModeOptions", builtInTexts);
-            if (bhr != 9000)
-                writer.AddValue("AlwaysShowGroupCaptions", bhr);
-            if (bee != new Size(32, 32))
-                writer.AddValue("GroupCaptionButtonSize", bee);
+            if (superTipDelay != 9000)
+                writer.AddValue("AlwaysShowGroupCaptions", superTipDelay);
+            if (groupCaptionButtonSize != new Size(32, 32))
+                writer.AddValue("GroupCaptionButtonSize", groupCaptionButtonSize);
             if (bef != 3)
                 writer.AddValue("MinimumHeaderWidth", bef);
-            if (bgk != QuickAccessPosition.AboveRibbon)
-                writer.AddValue("QuickAccessPosition", bgk);
+            if (quickAccessPosition != QuickAccessPosition.AboveRibbon)
+                writer.AddValue("QuickAccessPosition", quickAccessPosition);
             if (!bgd)
                 writer.AddValue("ShowQuickAccessToolbar", bgd);
             if (bfd)
@@ -250,28 +250,28 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("ShowSingleGroupCaption", bfe);
             if (!bep)
                 writer.AddValue("ShowGroupCaptions", bep);
-            if (bed != new Size(16, 16))
-                writer.AddValue("ImageSize", bed);
+            if (imageSize != new Size(16, 16))
+                writer.AddValue("ImageSize", imageSize);
             if (bfb != 210)
                 writer.AddValue("LiteModeWidth", bfb);
             if (beq != 34)
                 writer.AddValue("DefaultTabHeight", beq);
-            if (!string.IsNullOrEmpty(bhk))
-                writer.AddValue("HelpUrl", bhk);
-            if (!string.IsNullOrEmpty(bhj))
-                writer.AddValue("PinUrl", bhj);
+            if (!string.IsNullOrEmpty(helpUrl))
+                writer.AddValue("HelpUrl", helpUrl);
+            if (!string.IsNullOrEmpty(pinUrl))
+                writer.AddValue("PinUrl", pinUrl);
             if (!bij)
                 writer.AddValue("AutoLockCommands", bij);
-            if (bhf != bes.ForeColorWhenTextIsHidden)
-                writer.AddValue("ForeColorWhenTextIsHidden", bhf);
-            if (bhe != bes.ForeColor)
-                writer.AddValue("ForeColor", bhe);
+            if (foreColorWhenTextIsHidden != bes.ForeColorWhenTextIsHidden)
+                writer.AddValue("ForeColorWhenTextIsHidden", foreColorWhenTextIsHidden);
+            if (ribbonForeColor != bes.ForeColor)
+                writer.AddValue("ForeColor", ribbonForeColor);
             if (!bhi)
                 writer.AddValue("ShowProductInformationButton", bhi);
             if (bgm)
                 writer.AddValue("IsRightToLeft", bgm);
-            if (bhd != Size.Empty)
-                writer.AddValue("MinimumSize", bhd);
+            if (minimumFormSize != Size.Empty)
+                writer.AddValue("MinimumSize", minimumFormSize);
             if (officeColorScheme != OfficeColorScheme.Default)
                 writer.AddValue("OfficeColorScheme", officeColorScheme);
             if (!officeCustomColor.IsEmpty)
@@ -284,8 +284,8 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("ShowControlBoxButton", false);
             if (controlBoxMode != ControlBoxMode.Default)
                 writer.AddValue("ControlBoxMode", controlBoxMode);
-            if (bhl != null)
-                writer.AddValue("OverlayFont", bhl);
+            if (overlayFont != null)
+                writer.AddValue("OverlayFont", overlayFont);
             if (bhs != -1)
                 writer.AddValue("OverlayTextColorIndex", bhs);
             if (bim != 48)
@@ -519,15 +519,15 @@ namespace Janus.Windows.Ribbon
         #region -- Painting of Components --
     
         /// <summary>
-        /// Paints the whole visual style into the buffer only when bhq says it is stale and a
-        /// buffer exists; after one paint, calls do nothing until OnInvalidated resets bhq.
+        /// Paints the whole visual style into the buffer only when bufferPainted says it is stale and a
+        /// buffer exists; after one paint, calls do nothing until OnInvalidated resets bufferPainted.
         /// </summary>
         private void UpdateBufferedGraphics(Rectangle rect)
         {
-            if (bhq) return;
+            if (bufferPainted) return;
             if (bufferedGraphics == null) return;
             PaintVisualStyle(bufferedGraphics.Graphics, rect);
-            bhq = true;
+            bufferPainted = true;
         }
         
         /// <summary>
@@ -563,7 +563,7 @@ namespace Janus.Windows.Ribbon
         {
             // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics
             // repaints it.
-            bhq = false;
+            bufferPainted = false;
             base.OnInvalidated(e);
         }
     
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
             bufferedGraphics = BufferedGraphicsManager.Current.Allocate(graphics, r);
             graphics.Dispose();
             // A new buffer starts blank, so it is marked stale to force the first paint.
-            bhq = false;
+            bufferPainted = false;
             
             #endregion
         }
@@ -637,12 +637,12 @@ namespace Janus.Windows.Ribbon
             {
                 SaveComponentSettings();
             }
-            // bjv is set before teardown; the check further down reads the same field on bfu so
-            // that SetOwnerRibbon is skipped once bfu's bjv is set.
-            bjv = true;
-            if (disposing && bju != null)
+            // isDisposingRibbon is set before teardown; the check further down reads the same field on mergedChildRibbon so
+            // that SetOwnerRibbon is skipped once mergedChildRibbon's isDisposingRibbon is set.
+            isDisposingRibbon = true;
+            if (disposing && components != null)
             {
-                bju.Dispose();
+                components.Dispose();
             }
             
             if(superTip != null)
@@ -657,10 +657,10 @@ namespace Janus.Windows.Ribbon
             // No control box animation or caption timer runs in this model (the title bar strip
             // paints its caption and control box in the paint pass), so none is stopped here.
 
-            if (bgp != null)
+            if (customizeContextMenu != null)
             {
-                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
-                bgp.Dispose();
+                customizeContextMenu.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                customizeContextMenu.Dispose();
             }
             // Removing the listener stops OnDefaultSettingsChanged from being called after
             // disposal.
@@ -718,13 +718,13 @@ namespace Janus.Windows.Ribbon
 
             // Any exception from SetOwnerRibbon is swallowed so the rest of disposal, including
             // base.Dispose, still runs.
-            if (bfu != null)
+            if (mergedChildRibbon != null)
             {
                 try
                 {
-                    if (!bfu.bjv)
+                    if (!mergedChildRibbon.isDisposingRibbon)
                     {
-                        bfu.SetOwnerRibbon(null);
+                        mergedChildRibbon.SetOwnerRibbon(null);
                     }
                 }
                 catch
@@ -744,29 +744,29 @@ namespace Janus.Windows.Ribbon
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.bju = new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Ribbon));
-            this.bjw = new System.Windows.Forms.ImageList(this.bju);
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.SuspendLayout();
             // 
             // imageList1
             // 
-            this.bjw.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-            this.bjw.TransparentColor = System.Drawing.Color.Transparent;
-            this.bjw.Images.SetKeyName(0, "Add.Ico");
-            this.bjw.Images.SetKeyName(1, "Options.ico");
-            this.bjw.Images.SetKeyName(2, "QatAbove.Ico");
-            this.bjw.Images.SetKeyName(3, "QatBelow.Ico");
-            this.bjw.Images.SetKeyName(4, "QatMoveDown.ico");
-            this.bjw.Images.SetKeyName(5, "QatMoveUp.ico");
-            this.bjw.Images.SetKeyName(6, "QatRemove.ico");
-            this.bjw.Images.SetKeyName(7, "IconContextCustom.ico");
-            this.bjw.Images.SetKeyName(8, "MinusSBCommand.ico");
-            this.bjw.Images.SetKeyName(9, "PlusSBCommand.ico");
-            this.bjw.Images.SetKeyName(10, "AutoHide16.bmp");
-            this.bjw.Images.SetKeyName(11, "Pin16.bmp");
-            this.bjw.Images.SetKeyName(12, "IconExpandUp.ico");
-            this.bjw.Images.SetKeyName(13, "IconExpandDown.ico");
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
+            this.imageList1.Images.SetKeyName(0, "Add.Ico");
+            this.imageList1.Images.SetKeyName(1, "Options.ico");
+            this.imageList1.Images.SetKeyName(2, "QatAbove.Ico");
+            this.imageList1.Images.SetKeyName(3, "QatBelow.Ico");
+            this.imageList1.Images.SetKeyName(4, "QatMoveDown.ico");
+            this.imageList1.Images.SetKeyName(5, "QatMoveUp.ico");
+            this.imageList1.Images.SetKeyName(6, "QatRemove.ico");
+            this.imageList1.Images.SetKeyName(7, "IconContextCustom.ico");
+            this.imageList1.Images.SetKeyName(8, "MinusSBCommand.ico");
+            this.imageList1.Images.SetKeyName(9, "PlusSBCommand.ico");
+            this.imageList1.Images.SetKeyName(10, "AutoHide16.bmp");
+            this.imageList1.Images.SetKeyName(11, "Pin16.bmp");
+            this.imageList1.Images.SetKeyName(12, "IconExpandUp.ico");
+            this.imageList1.Images.SetKeyName(13, "IconExpandDown.ico");
             // 
             // Ribbon
             // 

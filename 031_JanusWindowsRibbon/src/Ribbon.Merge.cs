@@ -17,30 +17,30 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         private void _MergeRibbon(Ribbon mergedRibbon)
         {
-            if (mergedRibbon == this || (mergedRibbon != null && mergedRibbon == bfu))
+            if (mergedRibbon == this || (mergedRibbon != null && mergedRibbon == mergedChildRibbon))
             {
                 return;
             }
             _isMerging = true;
-            Ribbon unmerged = bfu;
+            Ribbon unmerged = mergedChildRibbon;
             try
             {
                 if (unmerged != null)
                 {
-                    Tabs.f();
+                    Tabs.UnmergeTabs();
                     ContextualTabs.UnMerge();
                     QuickAccessCommands.Unmerge();
                     ControlBoxMenu.LeftCommands.Unmerge();
                     ControlBoxMenu.RightCommands.Unmerge();
                     ControlBoxMenu.BottomCommands.Unmerge();
                     unmerged.SetOwnerRibbon(null);
-                    bfu = null;
+                    mergedChildRibbon = null;
                 }
                 if (mergedRibbon != null)
                 {
-                    bfu = mergedRibbon;
+                    mergedChildRibbon = mergedRibbon;
                     mergedRibbon.SetOwnerRibbon(this);
-                    Tabs.a(mergedRibbon.Tabs);
+                    Tabs.MergeTabs(mergedRibbon.Tabs);
                     ContextualTabs.MergeCollection(mergedRibbon.ContextualTabs);
                     QuickAccessCommands.Merge(mergedRibbon.QuickAccessCommands);
                     ControlBoxMenu.LeftCommands.Merge(mergedRibbon.ControlBoxMenu.LeftCommands);

@@ -1,6 +1,6 @@
 /*
  * The menu of the quick access toolbar's customize button (QuickAccessCustomizeItem.ShowQuickAccessMenu calls
- * a(location, size)). It lists, under a Customize Quick Access Toolbar caption, the commands of
+ * ShowQuickAccessCustomizeMenu(location, size)). It lists, under a Customize Quick Access Toolbar caption, the commands of
  * QuickAccessCustomizeList (the collection CommandBase's obsolete member points to for "the
  * customize menu"), each checked while it is on the toolbar; a click adds the command to
  * QuickAccessCommands or removes it. More Commands... raises CustomizeCommandClick only (the
@@ -17,23 +17,23 @@ namespace Janus.Windows.Ribbon
         /// Opens the quick access customize menu at a screen point, the bottom left corner of the
         /// customize button (whose size is given; the menu finds its own room on the screen).
         /// </summary>
-        internal void a(Point screenLocation, Size buttonSize)
+        internal void ShowQuickAccessCustomizeMenu(Point screenLocation, Size buttonSize)
         {
             if (DesignMode)
                 return;
-            if (bgp != null)
+            if (customizeContextMenu != null)
             {
-                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
-                bgp.CommandClick -= new CommandEventHandler(QuickAccessMenu_CommandClick);
-                bgp.Dispose();
+                customizeContextMenu.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                customizeContextMenu.CommandClick -= new CommandEventHandler(QuickAccessMenu_CommandClick);
+                customizeContextMenu.Dispose();
             }
             customizedCommand = null;
-            bgp = new RibbonContextMenu();
-            bgp.VisualStyle = VisualStyle;
+            customizeContextMenu = new RibbonContextMenu();
+            customizeContextMenu.VisualStyle = VisualStyle;
 
             LabelCommand caption = new LabelCommand();
             caption.Text = builtInTexts[RibbonBuiltInText.CustomizeQA];
-            bgp.Commands.Add(caption);
+            customizeContextMenu.Commands.Add(caption);
 
             foreach (CommandBase command in quickAccessCustomizeList)
             {
@@ -42,19 +42,19 @@ namespace Janus.Windows.Ribbon
                 ButtonCommand item = new ButtonCommand(command.Key, button != null ? button.Text : command.Key);
                 item.Tag = command;
                 item.Checked = quickAccessCommands.Contains(command);
-                bgp.Commands.Add(item);
+                customizeContextMenu.Commands.Add(item);
             }
 
             AddCustomizeMenuItem(CustomizeCommandButton.MoreCommands, RibbonBuiltInText.CustomizeMoreCommands);
-            bgp.Commands.Add(new SeparatorCommand());
+            customizeContextMenu.Commands.Add(new SeparatorCommand());
             AddCustomizeMenuItem(CustomizeCommandButton.QuickAccessBarPosition,
-                bgk == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
+                quickAccessPosition == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
             ButtonCommand minimize = AddCustomizeMenuItem(CustomizeCommandButton.MinimizeRibbon, RibbonBuiltInText.MinimizeRibbon);
             minimize.Checked = Minimized;
 
-            bgp.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
-            bgp.CommandClick += new CommandEventHandler(QuickAccessMenu_CommandClick);
-            bgp.Show(screenLocation);
+            customizeContextMenu.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
+            customizeContextMenu.CommandClick += new CommandEventHandler(QuickAccessMenu_CommandClick);
+            customizeContextMenu.Show(screenLocation);
         }
 
         // An entry standing for a command of QuickAccessCustomizeList puts the command on the

@@ -375,7 +375,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.IsGlassMode)
             {
-                this.ribbon.g(true);
+                this.ribbon.InvalidateTitleBar(true);
             }
             else
             {
@@ -459,7 +459,7 @@ namespace Janus.Windows.Ribbon
                     if (item.clickable)
                     {
                         this.ribbon.SelectedTab = item.Tab;
-                        this.ribbon.a((LayoutItem)item);
+                        this.ribbon.SetFocusedItem((LayoutItem)item);
                     }
                 }
             }
@@ -475,7 +475,7 @@ namespace Janus.Windows.Ribbon
                     if (item.clickable)
                     {
                         this.ribbon.SelectedTab = item.Tab;
-                        this.ribbon.a((LayoutItem)item);
+                        this.ribbon.SetFocusedItem((LayoutItem)item);
                     }
                 }
             }
@@ -870,7 +870,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (!(item is BackstageMenuTabItem))
                 {
-                    item.b(x);
+                    item.MoveHeaderTo(x);
                     x += item.areaBounds.Width + 5;
                 }
             }
@@ -969,7 +969,7 @@ namespace Janus.Windows.Ribbon
             format.LineAlignment = StringAlignment.Center;
             if (!this.IsGlassMode)
             {
-                using (System.Drawing.Brush brush = new SolidBrush(this.ribbon.h()))
+                using (System.Drawing.Brush brush = new SolidBrush(this.ribbon.GetCaptionBackColor()))
                 {
                     graphics.FillRectangle(brush, this.Bounds);
                 }
@@ -1132,11 +1132,11 @@ namespace Janus.Windows.Ribbon
                         groupBounds.Offset(-this.ribbon.titleBar.FrameSize.Width, 0);
                     }
                     Pen pen = new Pen(brush);
-                    if (group.ags)
+                    if (group.leftEdgeShown)
                     {
                         graphics.DrawLine(pen, groupBounds.X, this.Bounds.Y, groupBounds.X, this.Bounds.Bottom - 1);
                     }
-                    if (groupBounds.Width == group.agq.Width)
+                    if (groupBounds.Width == group.tabsSpan.Width)
                     {
                         graphics.DrawLine(pen, groupBounds.Right - 1, this.Bounds.Y, groupBounds.Right - 1, this.Bounds.Bottom - 1);
                     }
@@ -1206,13 +1206,13 @@ namespace Janus.Windows.Ribbon
             };
             Pen pen = new Pen(linearGradientBrush2);
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
-            graphics.DrawLine(pen, group.agq.Right - 1, bounds.Y, group.agq.Right - 1, bounds.Bottom - 1);
+            graphics.DrawLine(pen, group.tabsSpan.Right - 1, bounds.Y, group.tabsSpan.Right - 1, bounds.Bottom - 1);
             pen.Dispose();
             linearGradientBrush2.Dispose();
             System.Drawing.Brush brush = new LinearGradientBrush(rect3, Color.FromArgb(200, Color.White), Color.FromArgb(10, Color.White), LinearGradientMode.Vertical);
             pen = new Pen(brush);
             graphics.DrawLine(pen, bounds.X - 1, bounds.Y, bounds.X - 1, bounds.Bottom - 1);
-            graphics.DrawLine(pen, group.agq.Right, bounds.Y, group.agq.Right, bounds.Bottom - 1);
+            graphics.DrawLine(pen, group.tabsSpan.Right, bounds.Y, group.tabsSpan.Right, bounds.Bottom - 1);
             pen.Dispose();
             brush.Dispose();
         }
@@ -1263,18 +1263,18 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.ribbon.ChildMenu != null)
                     {
-                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.f());
+                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetPin());
                         width = 12;
                         height = 9;
                     }
                     else
                     {
-                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.e());
+                        image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetExpandGlyph());
                     }
                 }
                 else
                 {
-                    image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.d());
+                    image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetCollapseGlyph());
                 }
                 System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.areaBounds.X + (this.minimizeButton.areaBounds.Width - width) / 2, this.minimizeButton.areaBounds.Y + (this.minimizeButton.areaBounds.Height - height) / 2, width, height);
                 if (image != null)
@@ -1384,10 +1384,10 @@ namespace Janus.Windows.Ribbon
             r2.Inflate(-1, -1);
             if (!left)
             {
-                DrawingHelper.b(graphics, r2, 1, button.clickable, colors.aq);
+                DrawingHelper.DrawHorizontalArrow(graphics, r2, 1, button.clickable, colors.aq);
                 return;
             }
-            DrawingHelper.b(graphics, r2, -1, button.clickable, colors.aq);
+            DrawingHelper.DrawHorizontalArrow(graphics, r2, -1, button.clickable, colors.aq);
         }
 
         private void PaintScrollRightButton(Graphics graphics, RibbonColors colors, ButtonArea button)
@@ -1649,19 +1649,19 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!this.ribbon.Minimized)
                     {
-                        if (this.ribbon.bhh)
+                        if (this.ribbon.isSecondTabPress)
                         {
                             this.ribbon.Minimized = true;
                         }
                         else if (item.Tab == this.ribbon.SelectedTab)
                         {
-                            this.ribbon.bhg = item;
+                            this.ribbon.pressedSelectedTabItem = item;
                         }
                     }
                     else if (this.ribbon.Minimized)
                     {
                         this.ribbon.Minimized = false;
-                        this.ribbon.a((PopupMenuWindow)null);
+                        this.ribbon.ReplaceOpenMenu((PopupMenuWindow)null);
                     }
                 }
                 return true;
@@ -1716,13 +1716,13 @@ namespace Janus.Windows.Ribbon
                     {
                         if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.BackstageMenu)
                         {
-                            this.ribbon.a(item as BackstageMenuTabItem);
+                            this.ribbon.ToggleBackstage(item as BackstageMenuTabItem);
                             this.mouseCaptured = false;
                             this.pressedItem = null;
                         }
                         else if (this.ribbon.GetEffectiveControlBoxMode() == ControlBoxMode.ControlBoxTab)
                         {
-                            this.ribbon.ax();
+                            this.ribbon.ToggleControlBoxMenu();
                             this.mouseCaptured = false;
                             this.pressedItem = null;
                         }
@@ -1730,20 +1730,20 @@ namespace Janus.Windows.Ribbon
                     else if (item.Tab != null && item.Tab.Enabled)
                     {
                         this.ribbon.HideSuperTip();
-                        if (this.ribbon.bhg == item)
+                        if (this.ribbon.pressedSelectedTabItem == item)
                         {
-                            this.ribbon.bhh = true;
+                            this.ribbon.isSecondTabPress = true;
                         }
                         else
                         {
-                            this.ribbon.bhh = false;
+                            this.ribbon.isSecondTabPress = false;
                             if (item.Tab == this.ribbon.SelectedTab)
                             {
-                                this.ribbon.bhg = item;
+                                this.ribbon.pressedSelectedTabItem = item;
                             }
                             else
                             {
-                                this.ribbon.bhg = null;
+                                this.ribbon.pressedSelectedTabItem = null;
                             }
                         }
                         bool minimized = this.ribbon.Minimized;
@@ -1756,11 +1756,11 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wasSelected)
                                 {
-                                    this.ribbon.a((PopupMenuWindow)null);
+                                    this.ribbon.ReplaceOpenMenu((PopupMenuWindow)null);
                                 }
                                 else
                                 {
-                                    this.ribbon.tabContent.brv();
+                                    this.ribbon.tabContent.RebuildForMinimizedPopup();
                                 }
                             }
                             else
@@ -1777,7 +1777,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.ribbon.a((PopupMenuWindow)null);
+                this.ribbon.ReplaceOpenMenu((PopupMenuWindow)null);
             }
             return this.Bounds.Contains(e.X, e.Y) && item != null;
         }
