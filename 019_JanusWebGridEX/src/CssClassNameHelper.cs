@@ -1,11 +1,11 @@
-// Internal helper class CssClassNameHelper: makes CSS class names from generated ones (GridEXHelper.b keeps letters, digits, '_' and '-').
+// Internal helper class CssClassNameHelper: makes CSS class names from generated ones (GridEXHelper.ToClientName keeps letters, digits, '_' and '-').
 namespace Janus.Web.GridEX
 {
 	internal static class CssClassNameHelper
 	{
 		internal static string CreateClassName(string name)
 		{
-			return GridEXHelper.b(name);
+			return GridEXHelper.ToClientName(name);
 		}
 
 		/// <summary>
@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal static string NormalizeClassName(string name, bool lowerCase)
 		{
-			string className = GridEXHelper.b(name);
+			string className = GridEXHelper.ToClientName(name);
 			return lowerCase && className != null ? className.ToLowerInvariant() : className;
 		}
 
@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 
 		internal static string b(string name)
 		{
-			return GridEXHelper.b(name);
+			return GridEXHelper.ToClientName(name);
 		}
 	}
 }

@@ -26,12 +26,12 @@ namespace Janus.Web.GridEX
                 {
                     if (table.Groups.Count > 0)
                     {
-                        res += GridEXHelper.ayr(table.d().Height);
+                        res += GridEXHelper.GetUnitValue(table.d().Height);
                     }
                 }
                 if (res == 0)
                 {
-                    res += GridEXHelper.ayr(this.HeaderFormatStyle.Height);
+                    res += GridEXHelper.GetUnitValue(this.HeaderFormatStyle.Height);
                 }
                 res += 11;
             }
@@ -39,21 +39,21 @@ namespace Janus.Web.GridEX
             {
                 if (this.RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets && RootTable.ColumnSets.Count > 0)
                 {
-                    res += GridEXHelper.ayr(RootTable.d().Height) * RootTable.ColumnSetRowCount;
+                    res += GridEXHelper.GetUnitValue(RootTable.d().Height) * RootTable.ColumnSetRowCount;
                 }
                 else if (this.RootTable.CellLayoutMode == CellLayoutMode.UseColumns)
                 {
-                    res += GridEXHelper.ayr(RootTable.d().Height);
+                    res += GridEXHelper.GetUnitValue(RootTable.d().Height);
                 }
             }
             if (RootTable.HasNewRow && RootTable.NewRowPosition == Janus.Web.GridEX.NewRowPosition.TopRow)
             {
-                res += GridEXHelper.ayr(RootTable.VisibleRow.Height);
+                res += GridEXHelper.GetUnitValue(RootTable.VisibleRow.Height);
                 res += 5;
             }
             if (RootTable.HasTotalRow && TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)
             {
-                res += GridEXHelper.ayr(RootTable.TotalRow.Height);
+                res += GridEXHelper.GetUnitValue(RootTable.TotalRow.Height);
                 res += 5;
             }
             //if size filter row
@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
                 }
                 else
                 {
-                    res += GridEXHelper.ayr(this.FilterRowFormatStyle.Height);
+                    res += GridEXHelper.GetUnitValue(this.FilterRowFormatStyle.Height);
                 }
                 res += 5;
             }

@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal int GetWidthInTable(int extraWidth, bool expandablePreview)
 		{
-			int width = GridEXHelper.ayr(this.Width);
+			int width = GridEXHelper.GetUnitValue(this.Width);
 			if (extraWidth != -1)
 			{
 				width += extraWidth;
@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void SetDirty()
 		{
-			GridEXHelper.a(this.ViewState);
+			GridEXHelper.SetBagDirty(this.ViewState);
 		}
 	}
 }

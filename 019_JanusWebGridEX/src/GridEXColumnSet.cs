@@ -545,17 +545,17 @@ namespace Janus.Web.GridEX
           throw new ArgumentException();
         }
 
-        // When `GridEXHelper.ayq` accepts the value, the value differs from the current target (or is
+        // When `GridEXHelper.IsPixelUnit` accepts the value, the value differs from the current target (or is
         // Pixel(-1)) and the matrix exists, the value becomes the new target and `CalculateWidth`
         // spreads it over the sub-columns. A target of -1 makes `CalculateWidth` fall back to the
         // sum of the widths.
-        if (GridEXHelper.ayq(value))
+        if (GridEXHelper.IsPixelUnit(value))
         {
-          if (GridEXHelper.ayr(value) != width || value == Unit.Pixel(-1))
+          if (GridEXHelper.GetUnitValue(value) != width || value == Unit.Pixel(-1))
           {
             if (columns != null)
             {
-              width = GridEXHelper.ayr(value);
+              width = GridEXHelper.GetUnitValue(value);
               ValidWith = false;
               CalculateWidth();
               return;
@@ -981,9 +981,9 @@ namespace Janus.Web.GridEX
         // 80. It is never widened here.
         if (tableColumns)
         {
-          if (GridEXHelper.ayr(column.Width) < columnWidths[col])
+          if (GridEXHelper.GetUnitValue(column.Width) < columnWidths[col])
           {
-            columnWidths[col] = GridEXHelper.ayr(column.Width);
+            columnWidths[col] = GridEXHelper.GetUnitValue(column.Width);
           }
         }
 
@@ -1138,7 +1138,7 @@ namespace Janus.Web.GridEX
           col = columns[i, column];
           if (col != null && col.ColumnSetRow == i)
           {
-            ((IGridEXColumnDesigner) col).SetWidth(GridEXHelper.ayr(col.Width) + delta);
+            ((IGridEXColumnDesigner) col).SetWidth(GridEXHelper.GetUnitValue(col.Width) + delta);
           }
         }
 
@@ -1174,7 +1174,7 @@ namespace Janus.Web.GridEX
               {
                 if(column.width == -1)
                 {
-                  widths[column.ColumnSetColumn] = GridEXHelper.ayr(column.Width);
+                  widths[column.ColumnSetColumn] = GridEXHelper.GetUnitValue(column.Width);
                 }
                 else
                 {
@@ -1759,7 +1759,7 @@ namespace Janus.Web.GridEX
     {
       if (this.stateBag != null)
       {
-        GridEXHelper.a(this.stateBag);
+        GridEXHelper.SetBagDirty(this.stateBag);
       }
 
       if (this.headerStyle != null)

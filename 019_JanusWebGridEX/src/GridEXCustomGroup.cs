@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX
 		// Marks all recorded values dirty, so the next SaveViewState writes them even if they were set before
 		// tracking began.
 		internal void SetDirty() {
-			GridEXHelper.a(this.ViewState);
+			GridEXHelper.SetBagDirty(this.ViewState);
 		}
 
 		private StateBag ViewState {

@@ -756,7 +756,7 @@ namespace Janus.Web.GridEX {
 
 		internal void MarkStateDirty() {
 			if (viewState != null) {
-				GridEXHelper.a(viewState);
+				GridEXHelper.SetBagDirty(viewState);
 			}
 			if (Conditions != null) {
 				foreach (GridEXFilterCondition condition in Conditions) {

@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX
         {
             if (this.Key.Length == 0)
                 this.Key = string.Format("FormatCondition{0}", ((JanusCollectionElement)this).Index);
-            GridEXHelper.a(this.ViewState);
+            GridEXHelper.SetBagDirty(this.ViewState);
             if (this.formatStyle != null)
                 this.formatStyle.AddStyleAttributesToRenderIfDefined();
         }

@@ -1740,7 +1740,7 @@ namespace Janus.Web.GridEX
 			// style causes no call.
 			if (this.ViewState.Keys.Count > 0)
 			{
-                GridEXHelper.a(this.ViewState);
+                GridEXHelper.SetBagDirty(this.ViewState);
             }
 		}
 

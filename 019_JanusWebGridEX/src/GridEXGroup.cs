@@ -921,7 +921,7 @@ namespace Janus.Web.GridEX
         {
             if (state != null)
             {
-                GridEXHelper.a(state);
+                GridEXHelper.SetBagDirty(state);
             }
             if (CustomGroup != null)
             {

@@ -349,7 +349,7 @@ namespace Janus.Web.GridEX
         internal void SaveViewState()
         {
             if (this.viewState != null)
-                GridEXHelper.a(this.viewState);
+                GridEXHelper.SetBagDirty(this.viewState);
             if (filterCondition != null)
                 filterCondition.MarkStateDirty();
         }

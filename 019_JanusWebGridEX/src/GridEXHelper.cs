@@ -13,12 +13,12 @@ namespace Janus.Web.GridEX
 	{
 		#region Units
 
-		internal static bool ayq(Unit unit)
+		internal static bool IsPixelUnit(Unit unit)
 		{
 			return !unit.IsEmpty && unit.Type == UnitType.Pixel;
 		}
 
-		internal static int ayr(Unit unit)
+		internal static int GetUnitValue(Unit unit)
 		{
 			if (unit.IsEmpty)
 			{
@@ -29,37 +29,37 @@ namespace Janus.Web.GridEX
 
 		internal static bool JNSAX(Unit unit)
 		{
-			return ayq(unit);
+			return IsPixelUnit(unit);
 		}
 
 		internal static int JNSAY(Unit unit)
 		{
-			return ayr(unit);
+			return GetUnitValue(unit);
 		}
 
 		internal static int toPixels(Unit unit)
 		{
-			return ayr(unit);
+			return GetUnitValue(unit);
 		}
 
 		internal static int ToPixels(this Unit unit)
 		{
-			return ayr(unit);
+			return GetUnitValue(unit);
 		}
 
 		internal static bool IsPixel(this Unit unit)
 		{
-			return ayq(unit);
+			return IsPixelUnit(unit);
 		}
 
 		internal static int GetPixelValue(this Unit unit)
 		{
-			return ayr(unit);
+			return GetUnitValue(unit);
 		}
 
 		internal static int ParseInt(Unit unit)
 		{
-			return ayr(unit);
+			return GetUnitValue(unit);
 		}
 
 		internal static bool IsNotNothing(Unit unit)
@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX
 		{
 			if (value is Unit)
 			{
-				value = ayr((Unit)value);
+				value = GetUnitValue((Unit)value);
 			}
 			if (IsNothing(value))
 			{
@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX
 		/// Makes a CSS class or client name from a generated one: characters other than letters, digits,
 		/// '_' and '-' become '_'.
 		/// </summary>
-		internal static string b(string name)
+		internal static string ToClientName(string name)
 		{
 			if (string.IsNullOrEmpty(name))
 			{
@@ -171,33 +171,33 @@ namespace Janus.Web.GridEX
 
 		internal static void a(ref string name)
 		{
-			name = b(name);
+			name = ToClientName(name);
 		}
 
 		internal static string fixKeyName(string name)
 		{
-			return b(name);
+			return ToClientName(name);
 		}
 
 		internal static string CorrectClassName(string name)
 		{
-			return b(name);
+			return ToClientName(name);
 		}
 
 		internal static string EscapeClientName(string name)
 		{
-			return b(name);
+			return ToClientName(name);
 		}
 
 		internal static string GetClassName(string name)
 		{
-			return b(name);
+			return ToClientName(name);
 		}
 
 		/// <summary>
 		/// Escapes a string for a single-quoted client script literal.
 		/// </summary>
-		internal static string ayp(string text)
+		internal static string EscapeScriptLiteral(string text)
 		{
 			if (text == null)
 			{
@@ -209,7 +209,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The name of the design-time assembly to load, from its path or display name.
 		/// </summary>
-		internal static AssemblyName a(string assembly)
+		internal static AssemblyName GetAssemblyName(string assembly)
 		{
 			if (System.IO.File.Exists(assembly))
 			{
@@ -220,12 +220,12 @@ namespace Janus.Web.GridEX
 
 		internal static AssemblyName ToAssemblyName(string assembly)
 		{
-			return a(assembly);
+			return GetAssemblyName(assembly);
 		}
 
 		internal static AssemblyName JNSCU(string assembly)
 		{
-			return a(assembly);
+			return GetAssemblyName(assembly);
 		}
 
 		#endregion
@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX
 			return value;
 		}
 
-		internal static void a(StateBag bag)
+		internal static void SetBagDirty(StateBag bag)
 		{
 			bag.SetDirty(true);
 		}

@@ -832,7 +832,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void OnChanging()
         {
-            GridEXHelper.a(this.ViewState);
+            GridEXHelper.SetBagDirty(this.ViewState);
         }
 
         internal void DecodeLayoutString()

@@ -3254,11 +3254,11 @@ namespace Janus.Web.GridEX
 							this.styleClass.ClassName = formatStyle.CssClass;
 						}
 
-						// Generated names go through GridEXHelper.b unless GridEX.AllowRegisterOnClick() is true, and the
+						// Generated names go through GridEXHelper.ToClientName unless GridEX.AllowRegisterOnClick() is true, and the
 						// selected names below follow the same rule.
 						if (!this.GridEX.AllowRegisterOnClick() && !this.styleClass.IsCustomClass)
 						{
-							this.styleClass.ClassName = GridEXHelper.b(this.styleClass.ClassName);
+							this.styleClass.ClassName = GridEXHelper.ToClientName(this.styleClass.ClassName);
 						}
 
 						// Group rows have a parent element and a child element
@@ -3284,7 +3284,7 @@ namespace Janus.Web.GridEX
 							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 							if (!this.GridEX.AllowRegisterOnClick())
 							{
-								this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+								this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 							}
 							this.StyleManager.GetTable().b(this.selectedStyleClass);
 						}
@@ -3321,7 +3321,7 @@ namespace Janus.Web.GridEX
 								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 								if (!this.GridEX.AllowRegisterOnClick())
 								{
-									this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+									this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 								}
 								this.StyleManager.GetTable().b(this.selectedStyleClass);
 							}
@@ -3517,7 +3517,7 @@ namespace Janus.Web.GridEX
 					this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						this.styleClass.ClassName = GridEXHelper.b(this.styleClass.ClassName);
+						this.styleClass.ClassName = GridEXHelper.ToClientName(this.styleClass.ClassName);
 					}
 
 					// The child class name that applies to conform to the Outlook or Real style
@@ -3538,7 +3538,7 @@ namespace Janus.Web.GridEX
 					this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+						this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 					}
 					this.StyleManager.GetTable().b(this.selectedStyleClass);
 
@@ -3582,7 +3582,7 @@ namespace Janus.Web.GridEX
 						this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 						if (!this.GridEX.AllowRegisterOnClick())
 						{
-							this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+							this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 						}
 						this.StyleManager.GetTable().b(this.selectedStyleClass);
 					}

@@ -517,7 +517,7 @@ namespace Janus.Web.GridEX
 				separatorWidth=GetTableControl().GetGroupedRowWidth();
 				if(((JanusCollectionBase)this.row.Table.Groups).Count==0&&((JanusCollectionBase)this.row.Table.ChildTables).Count>0)
 				{
-					separatorWidth-=GridEXHelper.ayr(this.GridEX.Indent);
+					separatorWidth-=GridEXHelper.GetUnitValue(this.GridEX.Indent);
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(separatorWidth).ToString());
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),this.Row.Table.GetClientKey()));

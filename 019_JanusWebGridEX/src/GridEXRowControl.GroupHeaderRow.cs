@@ -59,12 +59,12 @@ namespace Janus.Web.GridEX
 			indent = this.GetTableControl().GetRowWidth();
 
 			if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 			else
-				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 
 			if (this.Row.Group.Index != 0)
-				innerRowsMarginLef -= this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef -= this.Row.Group.Index * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 
 			if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 			{
@@ -186,16 +186,16 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 			writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.ayr(this.GridEX.GroupIndent)).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.GetUnitValue(this.GridEX.GroupIndent)).ToString());
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 
-			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0);
+			width = (innerRowsMarginLef + indent) - GridEXHelper.GetUnitValue(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0);
 			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
 
 			if (this.Row.Group.Index != 0)
 			{
-				groupOffset = this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				groupOffset = this.Row.Group.Index * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 				if (this.GridEX.IsIE)
 					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
@@ -274,9 +274,9 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassNameControl);
 						if (groupStyles.controlStyle.Z())
 						{
-							if (GridEXHelper.ayr(groupStyles.indent) > 0)
+							if (GridEXHelper.GetUnitValue(groupStyles.indent) > 0)
 							{
-								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.ayr(groupStyles.indent) - (1)).ToString());
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.GetUnitValue(groupStyles.indent) - (1)).ToString());
 							}
 							else
 							{

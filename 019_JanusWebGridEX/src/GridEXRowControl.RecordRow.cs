@@ -333,11 +333,11 @@ namespace Janus.Web.GridEX
 								int num2 = 0;
 								if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								{
-									num2 = (this.Row.Table.Groups.Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
+									num2 = (this.Row.Table.Groups.Count - 1) * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 								}
 								else
 								{
-									num2 = this.Row.Table.Groups.Count * GridEXHelper.ayr(this.GridEX.GroupIndent);
+									num2 = this.Row.Table.Groups.Count * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 								}
 								if (num2 != 0)
 								{

@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX
 						int width = this.GetRowWidth();
 						if(this.Row.ParentRow != null)
 						{
-							width += GridEXHelper.ayr(this.GridEX.Indent);
+							width += GridEXHelper.GetUnitValue(this.GridEX.Indent);
 						}
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(width).ToString());
 					}

@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
 
 		private void WriteIndentColumn(HtmlTextWriter writer, Unit width)
 		{
-			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.ayr(width)).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.GetUnitValue(width)).ToString());
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 		}
@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX
 			if (this.row.RowType == RowType.GroupHeader)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
-				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.ayr(this.GridEX.GroupIndent)).ToString());
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.GetUnitValue(this.GridEX.GroupIndent)).ToString());
 				if (separator)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(4).ToString());
@@ -152,7 +152,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void c(HtmlTextWriter writer, bool separator)
 		{
-			int indent = GridEXHelper.ayr(this.GridEX.Indent);
+			int indent = GridEXHelper.GetUnitValue(this.GridEX.Indent);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(indent).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX
 			{
 				return string.Empty;
 			}
-			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.row.Group.Index * GridEXHelper.ayr(groupIndent)));
+			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.row.Group.Index * GridEXHelper.GetUnitValue(groupIndent)));
 		}
 
 		/// <summary>

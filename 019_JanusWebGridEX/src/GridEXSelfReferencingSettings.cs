@@ -580,7 +580,7 @@ namespace Janus.Web.GridEX
         {
             if (this._stateBag!=null)
             {
-                GridEXHelper.a(this._stateBag);
+                GridEXHelper.SetBagDirty(this._stateBag);
             }
         }
 

@@ -225,7 +225,7 @@ namespace Janus.Web.GridEX
 		// Marks every entry of the key's state as changed, so that the key saves all of it.
 		internal void SetDirty()
 		{
-			GridEXHelper.a(ViewState);
+			GridEXHelper.SetBagDirty(ViewState);
 		}
 
 		internal void ClearViewState()

@@ -506,17 +506,17 @@ namespace Janus.Web.GridEX
                 {
                     groupIndent = groupIndent == -1 ? 0 : groupIndent;
 
-                    if (GridEXHelper.ayq(this.GridEX.GroupIndent) && Groups.Count > 0)
+                    if (GridEXHelper.IsPixelUnit(this.GridEX.GroupIndent) && Groups.Count > 0)
                     {
                         if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                         {
-                            groupIndent += (Groups.Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
+                            groupIndent += (Groups.Count - 1) * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
                             if (this.GridEX.RenderGroupRowsInStrictMode && this.GridEX.HasContentBody())
                                 groupIndent += Groups.Count - 1;
                         }
                         else
                         {
-                            groupIndent += Groups.Count * GridEXHelper.ayr(this.GridEX.GroupIndent);
+                            groupIndent += Groups.Count * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
                             if (this.GridEX.RenderGroupRowsInStrictMode && this.GridEX.HasContentBody())
                                 groupIndent += Groups.Count;
                         }
@@ -529,7 +529,7 @@ namespace Janus.Web.GridEX
                     if (ParentTable == null || (ParentTable != null && Groups != null && Groups.Count > 0))
                     {
                         groupIndent = groupIndent == -1 ? 0 : groupIndent;
-                        groupIndent += GridEXHelper.ayr(this.GridEX.Indent);
+                        groupIndent += GridEXHelper.GetUnitValue(this.GridEX.Indent);
                     }
                 }
 

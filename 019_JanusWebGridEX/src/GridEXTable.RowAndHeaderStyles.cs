@@ -539,7 +539,7 @@ namespace Janus.Web.GridEX
 			{
 				if (value != RowHeaderWidth)
 				{
-					if (GridEXHelper.ayq(value) && GridEXHelper.ayr(value) == Unit.Pixel(18) && ResolveRowHeaderContent() == RowHeaderContent.RowHeaderText)
+					if (GridEXHelper.IsPixelUnit(value) && GridEXHelper.GetUnitValue(value) == Unit.Pixel(18) && ResolveRowHeaderContent() == RowHeaderContent.RowHeaderText)
 					{
 						GetStateBag()[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓀᓒᓍᓝᓑ")] = null;
 					}
@@ -956,7 +956,7 @@ namespace Janus.Web.GridEX
 		// made before the grid tracked its state (RetrieveStructure) saves its key and data member this way.
 		internal void SetDirty()
 		{
-			GridEXHelper.a(GetStateBag());
+			GridEXHelper.SetBagDirty(GetStateBag());
 			foreach (GridEXTable child in this.ChildTables)
 			{
 				child.SetDirty();

@@ -34,7 +34,7 @@ namespace Janus.Web.GridEX
 				GetStateBag()["Caption"] = this.Caption;
 			if (this.viewState != null)
 			{
-				GridEXHelper.a(this.viewState);
+				GridEXHelper.SetBagDirty(this.viewState);
 			}
 			object stateBag = this.viewState != null ? ((IStateManager)this.viewState).SaveViewState() : null;
 			object columns = (object)Columns != null ? ((IStateManager)Columns).SaveViewState() : null;

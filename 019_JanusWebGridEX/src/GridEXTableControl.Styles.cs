@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX
 							{
 								string s = string.Format(global::a.asl("ᓤᒙᓦᓤᒚᓦᒪ"), column.GetClientName(), lastStyleOwnerCssClassIndex);
 
-								s = GridEXHelper.b(s);
+								s = GridEXHelper.ToClientName(s);
 								string coreCssName = s;
 
 								styleOwner.CoreCssName = s;
@@ -179,7 +179,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FocusRow, formatStyle);
-				kx.ClassName = GridEXHelper.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
+				kx.ClassName = GridEXHelper.ToClientName(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
 				GetTable().b(kx);
 				this.Grid.afq = kx.ClassName;
 				this.Grid.aft = true;
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
 							{
 								InternalStyleBase kx = new InternalStyleBase(StyleType.FocusCell, formatStyle);
-								kx.ClassName = GridEXHelper.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
+								kx.ClassName = GridEXHelper.ToClientName(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
 								GetTable().b(kx);
 								this.Grid.afr = kx.ClassName;
 							}

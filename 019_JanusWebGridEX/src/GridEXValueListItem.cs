@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX
 
         internal void bpi()
         {
-            GridEXHelper.a(viewState);
+            GridEXHelper.SetBagDirty(viewState);
         }
 
         #region IJanusXmlLayoutsSupport Members

@@ -116,15 +116,15 @@ namespace Janus.Web.GridEX
 			}
 			if (this.owner.RowType == RowType.Record && this.owner.Table.HierarchicalMode == HierarchicalMode.UseChildTables)
 			{
-				num += GridEXHelper.ayr(this.Table.Indent);
+				num += GridEXHelper.GetUnitValue(this.Table.Indent);
 			}
 			if (this.owner.RowType == RowType.GroupHeader)
 			{
 				if (this.owner.ParentRow != null && this.owner.ParentRow.RowType == RowType.Record)
 				{
-					num += GridEXHelper.ayr(this.Table.Indent);
+					num += GridEXHelper.GetUnitValue(this.Table.Indent);
 				}
-				num += GridEXHelper.ayr(this.Table.GroupIndent);
+				num += GridEXHelper.GetUnitValue(this.Table.GroupIndent);
 			}
 			return num;
 		}
@@ -138,7 +138,7 @@ namespace Janus.Web.GridEX
 			}
 			if (this.owner.RowType == RowType.Record && this.Grid.Hierarchical && this.Table.HierarchicalMode == HierarchicalMode.UseChildTables && (this.Table.ChildTables.Count > 0 || this.Table.ParentTable != null))
 			{
-				num += GridEXHelper.ayr(this.Table.Indent);
+				num += GridEXHelper.GetUnitValue(this.Table.Indent);
 			}
 			return num;
 		}
@@ -435,7 +435,7 @@ namespace Janus.Web.GridEX
 				if ( this.Grid.Q() )
 				{
 					writer.AddAttribute( "onclick" ,
-						string.Format( "HandleJsArray (83 , '{0}' ) ;" , GridEXHelper.ayp( this.Grid.Page.ClientScript.GetPostBackEventReference( this , "RowSelection" ) ) ) );
+						string.Format( "HandleJsArray (83 , '{0}' ) ;" , GridEXHelper.EscapeScriptLiteral( this.Grid.Page.ClientScript.GetPostBackEventReference( this , "RowSelection" ) ) ) );
 				}
 				else if ( this.Grid.k() || this.Grid.j() )
 				{

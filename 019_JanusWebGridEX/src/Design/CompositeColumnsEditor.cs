@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX.Design
 				string asmString = GridEXDesigner.GetDesignerAssembly();
 				if (asmString != "")
 				{
-					Assembly asm = AppDomain.CurrentDomain.Load(GridEXHelper.a(asmString));
+					Assembly asm = AppDomain.CurrentDomain.Load(GridEXHelper.GetAssemblyName(asmString));
 					Type compositeType = asm.GetType("Janus.Web.GridEX.Design.CompositeColumnsRemoteEditor");
 					editor = Activator.CreateInstance(
 						compositeType,

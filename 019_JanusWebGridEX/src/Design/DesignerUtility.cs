@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX.Design
 		/// </summary>
 		internal static AssemblyName GetDesignerAssemblyName(string path)
 		{
-			return GridEXHelper.a(path);
+			return GridEXHelper.GetAssemblyName(path);
 		}
 	}
 }

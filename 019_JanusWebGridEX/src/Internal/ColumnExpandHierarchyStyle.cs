@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX.Internal
 			stylevalues.Append( "width:16px;" );
 			stylevalues.AppendFormat( "left:0 -16px -16px -16px;color:{0}", ColorTranslator.ToHtml( SystemColors.GrayText ) );
 			stylevalues.Append( "}");
-			m_normalID = GridEXHelper.b( this.Layout.BasePath + "_exNormal" );
+			m_normalID = GridEXHelper.ToClientName( this.Layout.BasePath + "_exNormal" );
 			styledefinition.AppendFormat( ".{0}{1}" , m_normalID, stylevalues.ToString() );
 						
 			// CRAWLER
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX.Internal
 			stylevalues.Append( "position:static;" );
 			stylevalues.Append( "cursor:none;" );
 			stylevalues.Append( "}");
-			m_crawlerID = GridEXHelper.b( this.Layout.BasePath + "_exCrawler" );
+			m_crawlerID = GridEXHelper.ToClientName( this.Layout.BasePath + "_exCrawler" );
 			styledefinition.AppendFormat( ".{0}{1}" , m_crawlerID, stylevalues.ToString()); 
 						
 			// COLLAPSE

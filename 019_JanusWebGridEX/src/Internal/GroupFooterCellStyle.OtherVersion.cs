@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX.Internal
         {
             ClassName = This.UniqueID + "_DGR";
             if (! f.Design) {
-                ClassName = GridEXHelper.b(styleClassName);
+                ClassName = GridEXHelper.ToClientName(styleClassName);
             }
 
             if (f.@as ())
@@ -162,14 +162,14 @@ namespace Janus.Web.GridEX.Internal
                 fr = This.UniqueID + "_DSRDGR";
                 if (!f.Design)
                 {
-                    fr = GridEXHelper.b(fr);
+                    fr = GridEXHelper.ToClientName(fr);
                 }
             }
 
             ChildClassName = This.UniqueID + "_DGRC";
 
             if (! f.Design) {
-                ChildClassName = GridEXHelper.b(childclassName);
+                ChildClassName = GridEXHelper.ToClientName(childclassName);
             }
 
             if (! formatStyle.fc()) 

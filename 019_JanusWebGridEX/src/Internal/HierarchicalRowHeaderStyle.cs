@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX.Internal
 				builder.Append(" vertical-align: middle !important;");
 				builder.Append(" font-size: 1px !important;");
 				builder.Append("}");
-				this.styleHeaderExpandButtonStyle = GridEXHelper.b(this.Control.ClientID + "_HeaderExpandButtonStyle");
+				this.styleHeaderExpandButtonStyle = GridEXHelper.ToClientName(this.Control.ClientID + "_HeaderExpandButtonStyle");
 				styledefinition.AppendFormat("#HTDA {0}\n{1}\n", this.styleHeaderExpandButtonStyle, builder.ToString());
 				builder.Remove(0, builder.Length);
 				builder.Append("{");
@@ -114,7 +114,7 @@ namespace Janus.Web.GridEX.Internal
 					builder.AppendFormat(" background-color: {0} !important;", ColorTranslator.ToHtml(this.Control.BackColor));
 				}
 				builder.Append("}");
-				this.styleHeaderNonExpandButtonStyle = GridEXHelper.b(this.Control.ClientID + "_HeaderNonExpandButtonStyle");
+				this.styleHeaderNonExpandButtonStyle = GridEXHelper.ToClientName(this.Control.ClientID + "_HeaderNonExpandButtonStyle");
 				styledefinition.AppendFormat("#HTDA {0}\n{1}\n", this.styleHeaderNonExpandButtonStyle, builder.ToString());
 				builder.Remove(0, builder.Length);
 				builder.Append("{");
@@ -134,7 +134,7 @@ namespace Janus.Web.GridEX.Internal
 				builder.AppendFormat(" height: {0} !important;", Unit.Pixel(10).ToString());
 				builder.Append(" font-size: 1px !important;");
 				builder.Append("}");
-				this.styleRowHeaderStyle = GridEXHelper.b(this.Control.ClientID + "_RowHeaderStyle");
+				this.styleRowHeaderStyle = GridEXHelper.ToClientName(this.Control.ClientID + "_RowHeaderStyle");
 				styledefinition.AppendFormat("#HTDA {0}\n{1}\n", this.styleRowHeaderStyle, builder.ToString());
 				builder.Remove(0, builder.Length);
 				builder.Append("{");
@@ -160,7 +160,7 @@ namespace Janus.Web.GridEX.Internal
 				}
 				builder.Append("font-size: 1px !important;");
 				builder.Append("}");
-				this.styleLevel1HeaderStyle = GridEXHelper.b(this.Control.ClientID + "_Level1HeaderStyle");
+				this.styleLevel1HeaderStyle = GridEXHelper.ToClientName(this.Control.ClientID + "_Level1HeaderStyle");
 				styledefinition.AppendFormat("#HTDA {0}\n{1}\n", this.styleLevel1HeaderStyle, builder.ToString());
 			}
 		}

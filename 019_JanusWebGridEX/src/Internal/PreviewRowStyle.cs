@@ -95,9 +95,9 @@ namespace Janus.Web.GridEX.Internal
                 int width = 0;
                 foreach (GridEXColumn col in this.Table.Columns)
                 {
-                    if (col.Visible && GridEXHelper.ayq(col.Width))
+                    if (col.Visible && GridEXHelper.IsPixelUnit(col.Width))
                     {
-                        width += GridEXHelper.ayr(col.Width);
+                        width += GridEXHelper.GetUnitValue(col.Width);
                     }
                 }
 

@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.GetTable().GetClientKey());
 			if (!this.table.Grid.WantsStandardAppearance())
-				ClassName = GridEXHelper.b(styleClassName);
+				ClassName = GridEXHelper.ToClientName(styleClassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
 			attribute.Remove(0, attribute.Length);
 			attribute.Append(global::a.asl("ᓤ"));
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.GetTable().GetClientKey());
 			if (!this.table.Grid.WantsStandardAppearance())
-				ChildClassName = GridEXHelper.b(childclassName);
+				ChildClassName = GridEXHelper.ToClientName(childclassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());
 		}
 	}

@@ -203,7 +203,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 string childCssName = owner.ChildCssName;
                 if (!(column.GridEX.WantsStandardAppearance()))
                 {
-                    childCssName = GridEXHelper.b(childCssName);
+                    childCssName = GridEXHelper.ToClientName(childCssName);
                 }
                 builder.AppendFormat(".{0} {{{1}}}", childCssName, style2.ac());
                 owner.DefinitionApplied = true;

@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX.StyleLayout
 		{
 			get
 			{
-                return GridEXHelper.b(string.Format("{0}MZ", mCoreCssName));
+                return GridEXHelper.ToClientName(string.Format("{0}MZ", mCoreCssName));
 			}
 		}
 	}

@@ -77,7 +77,7 @@
                             Assembly winCommonAssembly = Assembly.LoadFrom(String.Format(JNSA.d13(), remoteServerPath, GridEXDesigner.JNWC_DLL));
                             Assembly winGridAssembly = Assembly.LoadFrom(String.Format(JNSA.d13(), remoteServerPath, GridEXDesigner.JNWG_DLL));
 
-                            Assembly assembly = AppDomain.CurrentDomain.Load(GridEXHelper.a(remoteAssemblyStr));
+                            Assembly assembly = AppDomain.CurrentDomain.Load(GridEXHelper.GetAssemblyName(remoteAssemblyStr));
                             object result = -1;
 
                             switch (editorType) {
