@@ -1630,7 +1630,7 @@ namespace Janus.Web.GridEX
 					// when at least one template cell exists.
 					if (!first)
 					{
-						this.RowControl.axt();
+						this.RowControl.ClearCellTemplateControls();
 						first = true;
 					}
 

@@ -6,7 +6,7 @@ namespace Janus.Web.GridEX
 {
 	internal partial class GridEXRowControl:System.Web.UI.WebControls.WebControl,System.Web.UI.INamingContainer,System.Web.UI.IPostBackEventHandler
 	{
-		private void p(System.Web.UI.HtmlTextWriter writer)
+		private void RenderFilterRow(System.Web.UI.HtmlTextWriter writer)
 		{
 			if(GetTableControl()==null)
 			{
@@ -47,7 +47,7 @@ namespace Janus.Web.GridEX
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 				GetTableControl().RowBeingRendered=row;
-				k(writer);
+				WriteIndentCells(writer);
 				GetTableControl().RowBeingRendered=null;
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
@@ -100,7 +100,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 					}
-					c(writer);
+					AddRowTableAttributes(writer);
 				}
 				else
 				{
@@ -138,7 +138,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 				}
-				c(writer);
+				AddRowTableAttributes(writer);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
@@ -168,13 +168,13 @@ namespace Janus.Web.GridEX
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.VerticalAlign,global::a.asl("ᓝᓘᓙ"));
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
-						a(columnSet,writer,rowStyle);
+						WriteColumnSetCells(columnSet,writer,rowStyle);
 						writer.RenderEndTag();
 					}
 				}
 				if(!this.GridEX.AllowRegisterOnClick())
 				{
-					e(writer,rowStyle);
+					WriteFilterRowCommandCell(writer,rowStyle);
 				}
 				writer.RenderEndTag();
 				writer.RenderEndTag();
@@ -196,7 +196,7 @@ namespace Janus.Web.GridEX
 			writer.RenderEndTag();
 			vc=true;
 		}
-		private void q(System.Web.UI.HtmlTextWriter writer)
+		private void RenderNewRecordRow(System.Web.UI.HtmlTextWriter writer)
 		{
 			if(GetTableControl()==null)
 			{
@@ -253,7 +253,7 @@ namespace Janus.Web.GridEX
 				if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-					j(writer);
+					WriteIndentColumns(writer);
 					if(row.ParentRow!=null&&row.ParentRow.RowType==RowType.Record)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,this.GridEX.Indent.ToString());
@@ -275,11 +275,11 @@ namespace Janus.Web.GridEX
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 				GetTableControl().RowBeingRendered=row;
-				k(writer);
+				WriteIndentCells(writer);
 				GetTableControl().RowBeingRendered=null;
 				if(this.row.ParentRow!=null&&this.row.ParentRow.RowType==RowType.Record)
 				{
-					f(writer);
+					WriteTreeLineCell(writer);
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
@@ -332,7 +332,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.row.StyleClass.ClassName);
 					}
-					c(writer);
+					AddRowTableAttributes(writer);
 				}
 				else
 				{
@@ -367,7 +367,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Alt,global::a.asl("ᒚ"));
 				}
-				c(writer);
+				AddRowTableAttributes(writer);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,9.ToString());
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			}
@@ -396,13 +396,13 @@ namespace Janus.Web.GridEX
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.VerticalAlign,global::a.asl("ᓝᓘᓙ"));
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
-						a(columnSet,writer,rowStyle);
+						WriteColumnSetCells(columnSet,writer,rowStyle);
 						writer.RenderEndTag();
 					}
 				}
 				if(!this.GridEX.AllowRegisterOnClick())
 				{
-					g(writer,rowStyle);
+					WriteNewRowCommandCell(writer,rowStyle);
 				}
 				writer.RenderEndTag();
 				writer.RenderEndTag();
@@ -447,7 +447,7 @@ namespace Janus.Web.GridEX
 				if(this.GridEX.AllowRegisterOnClick()&&!this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
-					j(writer);
+					WriteIndentColumns(writer);
 					if(row.ParentRow!=null&&row.ParentRow.RowType==RowType.Record)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,this.GridEX.Indent.ToString());
@@ -461,11 +461,11 @@ namespace Janus.Web.GridEX
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 				GetTableControl().RowBeingRendered=row;
-				f(writer,true);
+				WriteParentIndentCells(writer,true);
 				GetTableControl().RowBeingRendered=null;
 				if(this.row.ParentRow!=null&&this.row.ParentRow.RowType==RowType.Record)
 				{
-					c(writer,true);
+					WriteTreeLineCell(writer,true);
 				}
 				writer.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"),global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,global::a.asl("ᒚᒙᒙᒎ"));

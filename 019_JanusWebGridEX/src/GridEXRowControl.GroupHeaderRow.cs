@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
     internal partial class GridEXRowControl : WebControl, INamingContainer, IPostBackEventHandler
     {
-		private void o(HtmlTextWriter writer)
+		private void RenderGroupHeaderRow(HtmlTextWriter writer)
 		{
 			if (this.GetTableControl() == null)
 				return;
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX
                 }
             }
 
-			childWidth = e();
+			childWidth = GetGroupTableWidth();
 
 			indent = this.GetTableControl().GetRowWidth();
 
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if (row.ParentRow != null)
 					{
-						row.ParentRow.RowControl.i(writer);
+						row.ParentRow.RowControl.WriteChildIndentColumns(writer);
 					}
 
 					if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
@@ -122,14 +122,14 @@ namespace Janus.Web.GridEX
 			if (row.ParentRow != null)
 			{
 				this.GetTableControl().RowBeingRendered = this.row;
-				row.ParentRow.RowControl.g(writer);
+				row.ParentRow.RowControl.WriteChildIndentCells(writer);
 				this.GetTableControl().RowBeingRendered = null;
 			}
 
 			if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
             {
 				vg = true;
-				f(writer);
+				WriteTreeLineCell(writer);
 				vg = true;
             }
 
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) RowType.GroupHeader).ToString());
-			c(writer);
+			AddRowTableAttributes(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
@@ -291,9 +291,9 @@ namespace Janus.Web.GridEX
 				if ((this.GridEX.ExpandableGroups == InheritableBoolean.True) && (this.GridEX.AllowRegisterOnClick()))
 				{
 					if (this.Row.Expanded)
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("COLLAPSE"));
 					else
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("EXPAND"));
 				}
 
 				writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
@@ -381,9 +381,9 @@ namespace Janus.Web.GridEX
 						if (!this.GridEX.AllowRegisterOnClick())
 						{
 							if (this.Row.Expanded)
-								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
+								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("COLLAPSE"));
 							else
-								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
+								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("EXPAND"));
 
 							writer.AddStyleAttribute("CURSOR", this.GridEX.BrowserSpecificValue);
 							writer.RenderBeginTag(HtmlTextWriterTag.A);
@@ -611,7 +611,7 @@ namespace Janus.Web.GridEX
 				}
 
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
-				b(writer, this.GetTableControl().GetTable());
+				WriteGroupRowSelector(writer, this.GetTableControl().GetTable());
 				writer.AddStyleAttribute("DISPLAY", "block");
 				writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
@@ -630,7 +630,7 @@ namespace Janus.Web.GridEX
 					writer.RenderEndTag();
 				}
 
-				strAlign = this.a(this.GridEX.GroupIndent);
+				strAlign = this.GetNestedGroupCaptionSpacer(this.GridEX.GroupIndent);
 				if (strAlign.Length > 0)
 					writer.Write(strAlign);
 
@@ -699,7 +699,7 @@ namespace Janus.Web.GridEX
 							infoRangePropertiesImgs = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangePropertiesImgs.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.bga(), infoRangePropertiesImgs[1], this.bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.GetTableControl().GetTable()), infoRangePropertiesImgs[3]));
+								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.GetFirstRecordNumberInPage(), infoRangePropertiesImgs[1], this.GetLastRecordNumberInPage(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.GetTableControl().GetTable()), infoRangePropertiesImgs[3]));
 							}
 						}
 					}

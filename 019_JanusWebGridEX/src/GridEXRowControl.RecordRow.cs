@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX
 	internal partial class GridEXRowControl : WebControl, INamingContainer, System.Web.UI.IPostBackEventHandler
 	{
 		private GridEXRow row;
-		private void r(HtmlTextWriter z)
+		private void RenderRecordRow(HtmlTextWriter z)
 		{
 			if (this.GetTableControl() == null)
 			{
@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX
 					if (!this.GridEX.IsIE)
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-						this.j(z);
+						this.WriteIndentColumns(z);
 						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 						z.RenderBeginTag(HtmlTextWriterTag.Col);
 						z.RenderEndTag();
@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 					this.GetTableControl().RowBeingRendered = this.row;
-					this.k(z);
+					this.WriteIndentCells(z);
 					this.GetTableControl().RowBeingRendered = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -144,9 +144,9 @@ namespace Janus.Web.GridEX
 						}
 						if (this.GetTableControl().ExpandRowByRow)
 						{
-							this.b(z);
+							this.AddExpandOnDoubleClickAttributes(z);
 						}
-						this.c(z);
+						this.AddRowTableAttributes(z);
 					}
 					else
 					{
@@ -190,13 +190,13 @@ namespace Janus.Web.GridEX
 					}
 					if (this.GetTableControl().ExpandRowByRow)
 					{
-						this.b(z);
+						this.AddExpandOnDoubleClickAttributes(z);
 					}
 					if (this.Row.Table.PreviewRow)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Type, 4.ToString());
 					}
-					this.c(z);
+					this.AddRowTableAttributes(z);
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
 				if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
@@ -246,7 +246,7 @@ namespace Janus.Web.GridEX
 									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Row.Table.ColumnSetRowHeight.ToString());
 								}
 								z.RenderBeginTag(HtmlTextWriterTag.Td);
-								this.a(current, z, formatStyle);
+								this.WriteColumnSetCells(current, z, formatStyle);
 								z.RenderEndTag();
 							}
 						}
@@ -263,7 +263,7 @@ namespace Janus.Web.GridEX
 					{
 						if (this.GetTableControl().AllowEdit || this.GetTableControl().AllowDelete)
 						{
-							this.h(z, formatStyle);
+							this.WriteRecordCommandCell(z, formatStyle);
 						}
 					}
 					z.RenderEndTag();
@@ -305,7 +305,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
-					this.c(z);
+					this.AddRowTableAttributes(z);
 					if (!this.Row.PreviewRowVisible)
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
@@ -437,7 +437,7 @@ namespace Janus.Web.GridEX
 					if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-						this.j(z);
+						this.WriteIndentColumns(z);
 						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetTableControl().GetColumnsWidth()).ToString());
 						z.RenderBeginTag(HtmlTextWriterTag.Col);
 						z.RenderEndTag();
@@ -453,7 +453,7 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 					this.GetTableControl().RowBeingRendered = this.row;
-					this.k(z);
+					this.WriteIndentCells(z);
 					this.GetTableControl().RowBeingRendered = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -528,9 +528,9 @@ namespace Janus.Web.GridEX
 						}
 						if (this.GetTableControl().ExpandRowByRow)
 						{
-							this.b(z);
+							this.AddExpandOnDoubleClickAttributes(z);
 						}
-						this.c(z);
+						this.AddRowTableAttributes(z);
 					}
 					else
 					{
@@ -566,9 +566,9 @@ namespace Janus.Web.GridEX
 					}
 					if (this.GetTableControl().ExpandRowByRow)
 					{
-						this.b(z);
+						this.AddExpandOnDoubleClickAttributes(z);
 					}
-					this.c(z);
+					this.AddRowTableAttributes(z);
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
 				}
 				if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
@@ -603,7 +603,7 @@ namespace Janus.Web.GridEX
 									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Row.Table.ColumnSetRowHeight.ToString());
 								}
 								z.RenderBeginTag(HtmlTextWriterTag.Td);
-								this.a(current2, z, formatStyle);
+								this.WriteColumnSetCells(current2, z, formatStyle);
 								z.RenderEndTag();
 							}
 						}
@@ -620,7 +620,7 @@ namespace Janus.Web.GridEX
 					{
 						if (this.GetTableControl().AllowEdit || this.GetTableControl().AllowDelete)
 						{
-							this.h(z, formatStyle);
+							this.WriteRecordCommandCell(z, formatStyle);
 						}
 					}
 					z.RenderEndTag();

@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX
 				if(this.GridEX.AllowRegisterOnClick() && !this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-					this.j(writer);
+					this.WriteIndentColumns(writer);
 					if(row.ParentRow != null)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.GridEX.Indent.ToString());
@@ -78,9 +78,9 @@ namespace Janus.Web.GridEX
 				if(row.ParentRow != null)
 				{
 					this.GetTableControl().RowBeingRendered = this.row;
-					row.ParentRow.RowControl.g(writer);
+					row.ParentRow.RowControl.WriteChildIndentCells(writer);
 					this.GetTableControl().RowBeingRendered = null;
-					this.f(writer);
+					this.WriteTreeLineCell(writer);
 				}
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 					}
-					this.c(writer);
+					this.AddRowTableAttributes(writer);
 				}
 				else
 				{
@@ -173,7 +173,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
-				this.c(writer);
+				this.AddRowTableAttributes(writer);
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			}
@@ -204,7 +204,7 @@ namespace Janus.Web.GridEX
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Row.Table.ColumnSetRowHeight.ToString());
 						}
 						writer.RenderBeginTag(HtmlTextWriterTag.Td);
-						this.a(columnSet, writer, formatStyle);
+						this.WriteColumnSetCells(columnSet, writer, formatStyle);
 						writer.RenderEndTag();
 					}
 				}
@@ -233,7 +233,7 @@ namespace Janus.Web.GridEX
 			GridEXFormatStyle formatStyle = this.RowStyle;
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
-			this.a(writer, formatStyle);
+			this.AddRowWideStyle(writer, formatStyle);
 			if(!this.GetTableControl().HasColumnSetLayout() && !this.GridEX.Hierarchical && row.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
 				if(this.Row.Selected)
@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
-				this.c(writer);
+				this.AddRowTableAttributes(writer);
 			}
 		}
 
@@ -285,7 +285,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
-				this.c(writer);
+				this.AddRowTableAttributes(writer);
 			}
 		}
 
@@ -303,7 +303,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 				}
-				this.c(writer);
+				this.AddRowTableAttributes(writer);
 			}
 		}
 
@@ -314,7 +314,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			}
-			this.a(writer);
+			this.AddRowStyle(writer);
 			if(!this.GridEX.Hierarchical && row.ParentRow == null)
 			{
 				if(this.GetTableControl().RowsUseClientScript() || this.Row.Table.PreviewRow)
@@ -327,14 +327,14 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.MiscRecord)).ToString());
 					}
-					this.a(writer, formatStyle, true);
+					this.AddRowWideStyle(writer, formatStyle, true);
 				}
 			}
 			else if(this.GridEX.Hierarchical || row.ParentRow != null)
 			{
 				if(!this.GetTableControl().RowsUseClientScript())
 				{
-					this.a(writer, formatStyle, false);
+					this.AddRowWideStyle(writer, formatStyle, false);
 				}
 			}
 			if(!this.GetTableControl().HasColumnSetLayout() && !this.GridEX.Hierarchical && row.ParentRow == null)
@@ -353,13 +353,13 @@ namespace Janus.Web.GridEX
 				}
 				if(this.GetTableControl().ExpandRowByRow)
 				{
-					this.b(writer);
+					this.AddExpandOnDoubleClickAttributes(writer);
 				}
 				if(this.Row.IsAlternate)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Alt, global::a.asl("ᒚ"));
 				}
-				this.c(writer);
+				this.AddRowTableAttributes(writer);
 			}
 			if(this.Row.Expanded)
 			{
@@ -484,23 +484,23 @@ namespace Janus.Web.GridEX
 			switch(this.Row.RowType)
 			{
 			case RowType.NewRecord:
-				this.q(writer);
+				this.RenderNewRecordRow(writer);
 				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.FilterRow:
-				this.p(writer);
+				this.RenderFilterRow(writer);
 				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.Record:
-				this.r(writer);
+				this.RenderRecordRow(writer);
 				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.GroupHeader:
-				this.o(writer);
+				this.RenderGroupHeaderRow(writer);
 				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.GroupFooter:
-				this.n(writer);
+				this.RenderGroupFooterRow(writer);
 				this.GetTableControl().SetLastRenderedTableKey(this.Row.Table.GetClientKey());
 				break;
 			case RowType.TotalRow:

@@ -24,19 +24,19 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The width in pixels of the table that holds the rows of a group: the row width with the group indents.
 		/// </summary>
-		private int e()
+		private int GetGroupTableWidth()
 		{
 			return this.GetTableControl().GetGroupedRowWidth();
 		}
 
 		/// <summary>
-		/// Writes the columns of the indent cells that the row's children stand behind (see g).
+		/// Writes the columns of the indent cells that the row's children stand behind (see WriteChildIndentCells).
 		/// </summary>
-		internal void i(HtmlTextWriter writer)
+		internal void WriteChildIndentColumns(HtmlTextWriter writer)
 		{
 			if (this.row.ParentRow != null)
 			{
-				this.row.ParentRow.RowControl.i(writer);
+				this.row.ParentRow.RowControl.WriteChildIndentColumns(writer);
 				if (this.row.ParentRow.RowType == RowType.Record)
 				{
 					this.WriteIndentColumn(writer, this.GridEX.Indent);
@@ -49,13 +49,13 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Writes the columns of the indent cells that stand before the row's own cells (see k).
+		/// Writes the columns of the indent cells that stand before the row's own cells (see WriteIndentCells).
 		/// </summary>
-		internal void j(HtmlTextWriter writer)
+		internal void WriteIndentColumns(HtmlTextWriter writer)
 		{
 			if (this.row.ParentRow != null)
 			{
-				this.row.ParentRow.RowControl.i(writer);
+				this.row.ParentRow.RowControl.WriteChildIndentColumns(writer);
 				if (this.row.RowType == RowType.Record && this.GetTableControl().HasParentRecord(this.row))
 				{
 					this.WriteIndentColumn(writer, this.GridEX.Indent);
@@ -75,21 +75,21 @@ namespace Janus.Web.GridEX
 		/// tree-line cell under a parent record (its line passes on unless the row is the last child), and a group
 		/// indent when the row is a group header.
 		/// </summary>
-		internal void g(HtmlTextWriter writer)
+		internal void WriteChildIndentCells(HtmlTextWriter writer)
 		{
-			this.g(writer, false);
+			this.WriteChildIndentCells(writer, false);
 		}
 
-		private void g(HtmlTextWriter writer, bool separator)
+		private void WriteChildIndentCells(HtmlTextWriter writer, bool separator)
 		{
 			if (this.row.ParentRow != null)
 			{
-				this.row.ParentRow.RowControl.g(writer, separator);
+				this.row.ParentRow.RowControl.WriteChildIndentCells(writer, separator);
 				if (this.row.ParentRow.RowType == RowType.Record)
 				{
 					this.vh = this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 					this.vg = false;
-					this.c(writer, separator);
+					this.WriteTreeLineCell(writer, separator);
 					this.vg = true;
 					this.vh = false;
 				}
@@ -113,26 +113,26 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Writes the indent cells that stand before the row's own cells: its parents' (g), and for a record under a
+		/// Writes the indent cells that stand before the row's own cells: its parents' (WriteChildIndentCells), and for a record under a
 		/// parent record its own tree-line cell.
 		/// </summary>
-		private void k(HtmlTextWriter writer)
+		private void WriteIndentCells(HtmlTextWriter writer)
 		{
-			this.f(writer, false);
+			this.WriteParentIndentCells(writer, false);
 			if (this.row.RowType == RowType.Record && this.GetTableControl().HasParentRecord(this.row))
 			{
-				this.f(writer);
+				this.WriteTreeLineCell(writer);
 			}
 		}
 
 		/// <summary>
-		/// Writes the indent cells of the row's parents (g); on a separator row they are four pixels high.
+		/// Writes the indent cells of the row's parents (WriteChildIndentCells); on a separator row they are four pixels high.
 		/// </summary>
-		private void f(HtmlTextWriter writer, bool separator)
+		private void WriteParentIndentCells(HtmlTextWriter writer, bool separator)
 		{
 			if (this.row.ParentRow != null)
 			{
-				this.row.ParentRow.RowControl.g(writer, separator);
+				this.row.ParentRow.RowControl.WriteChildIndentCells(writer, separator);
 			}
 		}
 
@@ -140,9 +140,9 @@ namespace Janus.Web.GridEX
 		/// Writes the row's tree-line cell, an indent as wide as the grid's Indent beside a row under a parent
 		/// record.
 		/// </summary>
-		internal void f(HtmlTextWriter writer)
+		internal void WriteTreeLineCell(HtmlTextWriter writer)
 		{
-			this.c(writer, false);
+			this.WriteTreeLineCell(writer, false);
 		}
 
 		/// <summary>
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX
 		/// has ended (vh); beside the row itself (vg) the line turns to the row and stops there when the row is its
 		/// parent's last child.
 		/// </summary>
-		private void c(HtmlTextWriter writer, bool separator)
+		private void WriteTreeLineCell(HtmlTextWriter writer, bool separator)
 		{
 			int indent = GridEXHelper.GetUnitValue(this.GridEX.Indent);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
 		/// Adds the attributes of the table row that holds the row's cells: on the script-less path, when the page
 		/// handles clicks on the grid, a click selects the row by postback.
 		/// </summary>
-		private void c(HtmlTextWriter writer)
+		private void AddRowTableAttributes(HtmlTextWriter writer)
 		{
 			if (!this.GridEX.AllowRegisterOnClick() && this.GridEX.AllowRegisterServerOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null && this.row.RowType == RowType.Record)
 			{
@@ -203,18 +203,18 @@ namespace Janus.Web.GridEX
 		/// Adds the attributes of a row whose table expands its rows one by one: a double click expands or collapses
 		/// the row by postback.
 		/// </summary>
-		private void b(HtmlTextWriter writer)
+		private void AddExpandOnDoubleClickAttributes(HtmlTextWriter writer)
 		{
 			if (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null)
 			{
-				writer.AddAttribute("ondblclick", this.a(this.row.Expanded ? "COLLAPSE" : "EXPAND"));
+				writer.AddAttribute("ondblclick", this.GetExpandCollapseScript(this.row.Expanded ? "COLLAPSE" : "EXPAND"));
 			}
 		}
 
 		/// <summary>
 		/// The client script that posts the grid back to expand ("EXPAND") or collapse ("COLLAPSE") the row.
 		/// </summary>
-		private string a(string action)
+		private string GetExpandCollapseScript(string action)
 		{
 			return this.PostBackScript(action == "COLLAPSE" ? global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ") : global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"));
 		}
@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX
 		/// The spacer that indents the caption of a nested group header standing without its parents' indent cells:
 		/// as wide as the group indent for each group level above it.
 		/// </summary>
-		private string a(Unit groupIndent)
+		private string GetNestedGroupCaptionSpacer(Unit groupIndent)
 		{
 			if (this.row.ParentRow != null || this.row.Group == null || this.row.Group.Index == 0)
 			{
@@ -243,7 +243,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Writes the check box of a group header row when the table shows selectors in group rows.
 		/// </summary>
-		private void b(HtmlTextWriter writer, GridEXTable table)
+		private void WriteGroupRowSelector(HtmlTextWriter writer, GridEXTable table)
 		{
 			if (!table.RowGroupRowSelector())
 			{
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The number, within its group, of the first record of a group header that the page shows.
 		/// </summary>
-		private int bga()
+		private int GetFirstRecordNumberInPage()
 		{
 			GridEXRow[] records = this.row.GetChildRecords(this.row.Table);
 			GridEXRow[] pageRecords = this.row.GetRecordsInRows(this.GridEX.GetRowsInPage());
@@ -272,9 +272,9 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The number, within its group, of the last record of a group header that the page shows.
 		/// </summary>
-		private int bgc()
+		private int GetLastRecordNumberInPage()
 		{
-			int first = this.bga();
+			int first = this.GetFirstRecordNumberInPage();
 			return first == 0 ? 0 : first + this.row.GetRecordsInRows(this.GridEX.GetRowsInPage()).Length - 1;
 		}
 
@@ -282,7 +282,7 @@ namespace Janus.Web.GridEX
 		/// Writes the row's cells in a column set: the set's table with the cells in the rows and order of the set's
 		/// columns (GridEXColumnSet.ColumnsOrder), an empty cell where the set leaves one.
 		/// </summary>
-		private void a(GridEXColumnSet columnSet, HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		private void WriteColumnSetCells(GridEXColumnSet columnSet, HtmlTextWriter writer, GridEXFormatStyle rowStyle)
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
@@ -318,7 +318,7 @@ namespace Janus.Web.GridEX
 		/// Writes the command cell of a record in the script-less column-set layout: a link that deletes the row by
 		/// postback when the table allows deleting.
 		/// </summary>
-		private void h(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		private void WriteRecordCommandCell(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
 		{
 			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX
 		/// Writes the command cell of the filter row in the script-less column-set layout: the clear-filter image,
 		/// a link that removes the filters by postback.
 		/// </summary>
-		private void e(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		private void WriteFilterRowCommandCell(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
 		{
 			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -356,7 +356,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Writes the command cell of the new row in the script-less column-set layout: the new-row image.
 		/// </summary>
-		private void g(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		private void WriteNewRowCommandCell(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
 		{
 			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -371,7 +371,7 @@ namespace Janus.Web.GridEX
 		/// Writes a group footer row: the row's attributes, the indent cells of its parents, the row header when the
 		/// table shows row headers, then the footer's cells (the group totals) in the row's style.
 		/// </summary>
-		private void n(HtmlTextWriter writer)
+		private void RenderGroupFooterRow(HtmlTextWriter writer)
 		{
 			GridEXFormatStyle formatStyle = this.RowStyle;
 			this.AddAttributesToRender(writer);
@@ -388,7 +388,7 @@ namespace Janus.Web.GridEX
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			this.GetTableControl().RowBeingRendered = this.row;
-			this.f(writer, false);
+			this.WriteParentIndentCells(writer, false);
 			this.GetTableControl().RowBeingRendered = null;
 			if (this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 			{
@@ -403,7 +403,7 @@ namespace Janus.Web.GridEX
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
 						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
 						writer.RenderBeginTag(HtmlTextWriterTag.Td);
-						this.a(columnSet, writer, formatStyle);
+						this.WriteColumnSetCells(columnSet, writer, formatStyle);
 						writer.RenderEndTag();
 					}
 				}
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 		/// Adds the row's own style, the one its FormattingRow and RowLoad handlers set (RowStyle), to the row when it
 		/// holds one and the row is not selected.
 		/// </summary>
-		private void a(HtmlTextWriter writer)
+		private void AddRowStyle(HtmlTextWriter writer)
 		{
 			if (!this.row.Selected && !this.row.RowStyle.IsEmpty)
 			{
@@ -430,16 +430,16 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Adds the row-wide values of the style the row renders with: its font size and height.
 		/// </summary>
-		private void a(HtmlTextWriter writer, GridEXFormatStyle formatStyle)
+		private void AddRowWideStyle(HtmlTextWriter writer, GridEXFormatStyle formatStyle)
 		{
-			this.a(writer, formatStyle, true);
+			this.AddRowWideStyle(writer, formatStyle, true);
 		}
 
 		/// <summary>
 		/// Adds the row-wide values of the style the row renders with: its font size and, when the table row holds
 		/// the cells itself (not a nested table of them), its height.
 		/// </summary>
-		private void a(HtmlTextWriter writer, GridEXFormatStyle formatStyle, bool holdsCells)
+		private void AddRowWideStyle(HtmlTextWriter writer, GridEXFormatStyle formatStyle, bool holdsCells)
 		{
 			if (formatStyle == null)
 			{
@@ -458,7 +458,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Clears the controls of the row before the containers of its cell templates join it again.
 		/// </summary>
-		internal void axt()
+		internal void ClearCellTemplateControls()
 		{
 			this.Controls.Clear();
 		}

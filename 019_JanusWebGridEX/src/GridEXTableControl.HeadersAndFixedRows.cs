@@ -41,12 +41,12 @@ namespace Janus.Web.GridEX
 								if (row.ParentRow != null)
 								{
 									this.RowBeingRendered = row;
-									row.ParentRow.RowControl.g(writer);
+									row.ParentRow.RowControl.WriteChildIndentCells(writer);
 									this.RowBeingRendered = null;
 								}
 								if (HasParentRecord(row))
 								{
-									row.RowControl.f(writer);
+									row.RowControl.WriteTreeLineCell(writer);
 								}
                                 writer.AddStyleAttribute("border-style", "solid");
 								writer.RenderBeginTag(HtmlTextWriterTag.Td);

@@ -645,7 +645,7 @@ namespace Janus.Web.GridEX
 						if (row.ParentRow != null)
 						{
 							writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-							row.RowControl.j(writer);
+							row.RowControl.WriteIndentColumns(writer);
 							if (!GetTable().f())
 							{
 								int rowHeaderWidth = GetRowHeaderWidth(RowHeaderType.Row, row);
@@ -678,7 +678,7 @@ namespace Janus.Web.GridEX
 				{
 					this.RowBeingRendered = row;
 					row.aqk = false;
-					row.ParentRow.RowControl.g(writer);
+					row.ParentRow.RowControl.WriteChildIndentCells(writer);
 					this.RowBeingRendered = null;	
 					row.aqk = true;
 				}
@@ -686,7 +686,7 @@ namespace Janus.Web.GridEX
 				if (HasParentRecord(row))
 				{
 					row.RowControl.vg = false;
-					row.RowControl.f(writer);
+					row.RowControl.WriteTreeLineCell(writer);
 					row.RowControl.vg = true;
 				}
 
