@@ -194,7 +194,7 @@ namespace Janus.Web.GridEX
 				writer.RenderEndTag();
 			}
 			writer.RenderEndTag();
-			vc=true;
+			fixedRowWritten=true;
 		}
 		private void RenderNewRecordRow(System.Web.UI.HtmlTextWriter writer)
 		{
@@ -532,7 +532,7 @@ namespace Janus.Web.GridEX
 				writer.RenderEndTag();
 				writer.RenderEndTag();
 			}
-			vc=true;
+			fixedRowWritten=true;
 		}
 	}
 }

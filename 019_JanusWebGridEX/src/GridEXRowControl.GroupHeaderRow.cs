@@ -128,9 +128,9 @@ namespace Janus.Web.GridEX
 
 			if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
             {
-				vg = true;
+				besideOwnRow = true;
 				WriteTreeLineCell(writer);
-				vg = true;
+				besideOwnRow = true;
             }
 
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");

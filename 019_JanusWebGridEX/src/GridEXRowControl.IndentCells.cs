@@ -98,7 +98,7 @@ namespace Janus.Web.GridEX
                     writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Overflow, "hidden");
                 }
                 bool appliedClass = false;
-                if (!this.GridEX.TreeLines || vh)
+                if (!this.GridEX.TreeLines || treeLineEnds)
                 {
                     writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundImage, global::a.asl("ᓗᓘᓗᓎ"));
                 }
@@ -111,7 +111,7 @@ namespace Janus.Web.GridEX
                 {
                     if (this.GridEX.RowType == RowType.GroupHeader)
                     {
-                        if (this.GridEX.ParentRow.GetLastChildRow() == this.GridEX && vg)
+                        if (this.GridEX.ParentRow.GetLastChildRow() == this.GridEX && besideOwnRow)
                         {
                             if (this.GridEX.IsMasterLayout || !this.GridEX.IsFixedLayout)
                             {
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
                     }
                     else if (!this.GridEX.HideEmptyParentRows && this.GridEX.FirstParentRow == this.GridEX)
                     {
-                        if (vg)
+                        if (besideOwnRow)
                         {
                             if (this.GridEX.IsMasterLayout || !this.GridEX.IsFixedLayout)
                             {
@@ -139,7 +139,7 @@ namespace Janus.Web.GridEX
                             }
                         }
                     }
-                    else if (this.GridEX.HideEmptyParentRows && this.GridEX.ParentRow.GetLastNonEmptyParentRow(this.GridEX.Table) == this.GridEX && vg)
+                    else if (this.GridEX.HideEmptyParentRows && this.GridEX.ParentRow.GetLastNonEmptyParentRow(this.GridEX.Table) == this.GridEX && besideOwnRow)
                     {
                         if (this.GridEX.IsMasterLayout || !this.GridEX.IsFixedLayout)
                         {
@@ -169,7 +169,7 @@ namespace Janus.Web.GridEX
                 }
                 bool writeSpace = true;
                 writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);
-                if (this.GridEX.TreeLines && !vh && !separator && vg && this.GridEX.ParentRow != null)
+                if (this.GridEX.TreeLines && !treeLineEnds && !separator && besideOwnRow && this.GridEX.ParentRow != null)
                 {
                     if (this.GridEX.IsMasterLayout)
                     {
@@ -233,12 +233,12 @@ namespace Janus.Web.GridEX
                 {
                     if (row.ParentRow.GetLastChildRow() == this.GridEX)
                     {
-                        row.RowControl.vh = true;
+                        row.RowControl.treeLineEnds = true;
                     }
-                    row.RowControl.vg = false;
+                    row.RowControl.besideOwnRow = false;
                     row.RowControl.ProcessHierarchicalTreeLines(writer, separator);
-                    row.RowControl.vg = true;
-                    row.RowControl.vh = false;
+                    row.RowControl.besideOwnRow = true;
+                    row.RowControl.treeLineEnds = false;
                 }
                 row.RowControl.ProcessGroupItem(writer, separator);
             }        

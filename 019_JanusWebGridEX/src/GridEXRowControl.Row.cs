@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the row control has written its filter or new row, which it writes once.
 		/// </summary>
-		private bool vc;
+		private bool fixedRowWritten;
 
 		internal GridEXRow Row
 		{

@@ -447,7 +447,7 @@ namespace Janus.Web.GridEX
 					return;
 				}
 			}
-			if(this.vc && !this.GridEX.aho)
+			if(this.fixedRowWritten && !this.GridEX.aho)
 			{
 				return;
 			}

@@ -14,12 +14,12 @@ namespace Janus.Web.GridEX
 		/// Whether the tree-line cell being written stands beside the row itself (true), which joins the line to
 		/// the row, or beside a row below it (false), where the line only passes by.
 		/// </summary>
-		internal bool vg = true;
+		internal bool besideOwnRow = true;
 
 		/// <summary>
 		/// Whether the tree line ends at the row: the row is the last child of its parent record.
 		/// </summary>
-		internal bool vh;
+		internal bool treeLineEnds;
 
 		/// <summary>
 		/// The width in pixels of the table that holds the rows of a group: the row width with the group indents.
@@ -87,11 +87,11 @@ namespace Janus.Web.GridEX
 				this.row.ParentRow.RowControl.WriteChildIndentCells(writer, separator);
 				if (this.row.ParentRow.RowType == RowType.Record)
 				{
-					this.vh = this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
-					this.vg = false;
+					this.treeLineEnds = this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
+					this.besideOwnRow = false;
 					this.WriteTreeLineCell(writer, separator);
-					this.vg = true;
-					this.vh = false;
+					this.besideOwnRow = true;
+					this.treeLineEnds = false;
 				}
 			}
 			if (this.row.RowType == RowType.GroupHeader)
@@ -147,7 +147,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Writes a tree-line cell. With the grid's TreeLines the cell draws the line down its middle, unless the line
-		/// has ended (vh); beside the row itself (vg) the line turns to the row and stops there when the row is its
+		/// has ended (treeLineEnds); beside the row itself (besideOwnRow) the line turns to the row and stops there when the row is its
 		/// parent's last child.
 		/// </summary>
 		private void WriteTreeLineCell(HtmlTextWriter writer, bool separator)
@@ -166,14 +166,14 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
-			if (this.GridEX.TreeLines && !this.vh)
+			if (this.GridEX.TreeLines && !this.treeLineEnds)
 			{
-				bool last = this.vg && this.row.aqk && this.row.ParentRow != null && this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
+				bool last = this.besideOwnRow && this.row.aqk && this.row.ParentRow != null && this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.MarginLeft, Unit.Pixel(indent / 2).ToString());
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(last ? 50 : 100).ToString());
 				writer.AddStyleAttribute("border-left", "1px dotted gray");
-				if (this.vg && !separator)
+				if (this.besideOwnRow && !separator)
 				{
 					writer.AddStyleAttribute("border-bottom", "1px dotted gray");
 				}

@@ -685,9 +685,9 @@ namespace Janus.Web.GridEX
 
 				if (HasParentRecord(row))
 				{
-					row.RowControl.vg = false;
+					row.RowControl.besideOwnRow = false;
 					row.RowControl.WriteTreeLineCell(writer);
-					row.RowControl.vg = true;
+					row.RowControl.besideOwnRow = true;
 				}
 
 				writer.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
