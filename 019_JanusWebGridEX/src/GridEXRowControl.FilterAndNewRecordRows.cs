@@ -144,7 +144,7 @@ namespace Janus.Web.GridEX
 			}
 			if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 			{
-				GetTableControl().a(writer,RowHeaderType.FilterRow);
+				GetTableControl().RenderRowHeaderCell(writer,RowHeaderType.FilterRow);
 			}
 			Array columnSets;
 			if(GetTableControl().HasColumnSetLayout())
@@ -373,7 +373,7 @@ namespace Janus.Web.GridEX
 			}
 			if(GetTableControl().GetRowHeaders()==InheritableBoolean.True)
 			{
-				GetTableControl().a(writer,RowHeaderType.NewRecord,this.row);
+				GetTableControl().RenderRowHeaderCell(writer,RowHeaderType.NewRecord,this.row);
 			}
 			if(GetTableControl().HasColumnSetLayout())
 			{

@@ -179,7 +179,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.GetTableControl().GetRowHeaders() == InheritableBoolean.True)
 			{
-				this.GetTableControl().a(writer, RowHeaderType.TotalRow);
+				this.GetTableControl().RenderRowHeaderCell(writer, RowHeaderType.TotalRow);
 			}
 			if(this.Row.Table.ExpandablePreviewRows && this.Row.Table.Groups != null && this.Row.Table.Groups.Count == 0)
 			{
@@ -464,7 +464,7 @@ namespace Janus.Web.GridEX
 				{
 					if(this.Row.RowType != RowType.GroupFooter)
 					{
-						this.GetTableControl().c(writer, this.row, false);
+						this.GetTableControl().RenderHeaders(writer, this.row, false);
 						this.GetTableControl().ColumnHeadersPending = false;
 						if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{

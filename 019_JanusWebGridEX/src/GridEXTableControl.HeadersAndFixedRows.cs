@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX
 {
 	internal partial class GridEXTableControl : WebControl, INamingContainer
 	{
-		private void b(HtmlTextWriter writer, GridEXFormatStyle headerStyle, bool nested, GridEXRow row)
+		private void RenderColumnSetHeaders(HtmlTextWriter writer, GridEXFormatStyle headerStyle, bool nested, GridEXRow row)
 		{
 			writer.Indent++;
 			if (!nested)
@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
                 writer.AddAttribute("align", "right");
 			}
             writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
-			this.a(writer, false, headerStyle);
+			this.AddColumnHeaderBlockAttributes(writer, false, headerStyle);
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			if (!this.Grid.IsIE)
@@ -193,7 +193,7 @@ namespace Janus.Web.GridEX
 			writer.Indent--;
 		}
 
-		internal void b(HtmlTextWriter writer, GridEXRow row, bool nested)
+		internal void RenderColumnHeaders(HtmlTextWriter writer, GridEXRow row, bool nested)
 		{
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True && this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX
 					GridEXFormatStyle headerStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if (this.GetTable().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
-						b(writer, headerStyle, nested, row);
+						RenderColumnSetHeaders(writer, headerStyle, nested, row);
 					}
 					else if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
@@ -211,25 +211,25 @@ namespace Janus.Web.GridEX
 				}
 			}
 
-		internal void c(HtmlTextWriter writer, GridEXRow row, bool nested)
+		internal void RenderHeaders(HtmlTextWriter writer, GridEXRow row, bool nested)
 		{
-			this.a(writer, row, nested);
-			b(writer, row, nested);
+			this.RenderTableHeader(writer, row, nested);
+			RenderColumnHeaders(writer, row, nested);
 			if (this.ChildTable.ParentTable == null)
 			{
 				this.columnHeadersWritten = true;
 			}
 		}
 
-		internal void h(HtmlTextWriter writer)
+		internal void RenderBottomFixedTotalRow(HtmlTextWriter writer)
 		{
 			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.GetTable().IsTotalRowVisible())
 			{
-				this.a(writer, this.Grid.GetTotalRow(), InternalGridEXObjectType.TotalRow);
+				this.RenderFixedRow(writer, this.Grid.GetTotalRow(), InternalGridEXObjectType.TotalRow);
 			}
 		}
 
-		internal void i(HtmlTextWriter writer)
+		internal void RenderTopFixedRows(HtmlTextWriter writer)
 		{
 			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.GetTable().CanAddRows() && this.GetTable().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
 			{
@@ -244,20 +244,20 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private void a(HtmlTextWriter writer, GridEXRow row, InternalGridEXObjectType objectType)
+		private void RenderFixedRow(HtmlTextWriter writer, GridEXRow row, InternalGridEXObjectType objectType)
 		{
 			if (row == null)
 			{
 				return;
 			}
 			((IStyleClassOwner)row).SetStyleClass();
-			this.j(writer);
+			this.RenderRowSeparator(writer);
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
-			this.b(writer, false);
+			this.OpenFixedRowTable(writer, false);
 			row.RowControl.RenderControl(writer);
-			this.b(writer);
+			this.CloseFixedRowTable(writer);
 		}
 
 		private void b(HtmlTextWriter writer, GridEXRow row, InternalGridEXObjectType objectType)
@@ -305,10 +305,10 @@ namespace Janus.Web.GridEX
 			row.RowControl.RenderControl(writer);
 			writer.RenderEndTag();
 			writer.RenderEndTag();
-			this.j(writer);
+			this.RenderRowSeparator(writer);
 		}
 
-		private void j(HtmlTextWriter writer)
+		private void RenderRowSeparator(HtmlTextWriter writer)
 		{
 			GridEXFormatStyle separatorStyle = null;
 			if (this.GetTable().GridEX.HasVisualStyleVersion || this.GetTable().GridEX.HasDownLevelVisualStyle)
@@ -440,12 +440,12 @@ namespace Janus.Web.GridEX
 			writer.RenderEndTag();
 		}
 
-		internal void a(HtmlTextWriter writer, RowHeaderType headerType)
+		internal void RenderRowHeaderCell(HtmlTextWriter writer, RowHeaderType headerType)
 		{
-			this.a(writer, headerType, null);
+			this.RenderRowHeaderCell(writer, headerType, null);
 		}
 
-		internal void a(HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
+		internal void RenderRowHeaderCell(HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
 		{
 			GridEXFormatStyle headerStyle;
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)

@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
 		/// Writes the table's header, the table's image and caption in the header style, when the table shows one
 		/// (ResolveTableHeader); written among the rows (not nested), it takes a row of its own.
 		/// </summary>
-		private void a(System.Web.UI.HtmlTextWriter writer, GridEXRow row, bool nested)
+		private void RenderTableHeader(System.Web.UI.HtmlTextWriter writer, GridEXRow row, bool nested)
 		{
 			if (this.tableOwner.ResolveTableHeader() != InheritableBoolean.True)
 			{
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
 
 		internal void drawHeaderElement(System.Web.UI.HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
 		{
-			this.a(writer, headerType, row);
+			this.RenderRowHeaderCell(writer, headerType, row);
 		}
 
 		/// <summary>
@@ -308,7 +308,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void WriteStyles(System.Text.StringBuilder styles)
 		{
-			this.b(styles);
+			this.AppendStyleSheetDefinitions(styles);
 		}
 
 		/// <summary>
@@ -398,7 +398,7 @@ namespace Janus.Web.GridEX
 		/// Opens the block and table that hold a row written apart from the records (the total row), with the
 		/// attributes queued for the block; the table is as wide as the columns when it stands for the columns.
 		/// </summary>
-		private void b(System.Web.UI.HtmlTextWriter writer, bool columnsWidth)
+		private void OpenFixedRowTable(System.Web.UI.HtmlTextWriter writer, bool columnsWidth)
 		{
 			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
 			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding, "0");
@@ -416,9 +416,9 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Closes the table and block that b(writer, columnsWidth) opened.
+		/// Closes the table and block that OpenFixedRowTable(writer, columnsWidth) opened.
 		/// </summary>
-		private void b(System.Web.UI.HtmlTextWriter writer)
+		private void CloseFixedRowTable(System.Web.UI.HtmlTextWriter writer)
 		{
 			writer.RenderEndTag();
 			writer.RenderEndTag();
@@ -428,7 +428,7 @@ namespace Janus.Web.GridEX
 		/// Queues the attributes of the block that holds the column headers: the header style's back colour and,
 		/// unless the headers stand inside a group's rows, the block's full width.
 		/// </summary>
-		private void a(System.Web.UI.HtmlTextWriter writer, bool usedForGroup, GridEXFormatStyle headerStyle)
+		private void AddColumnHeaderBlockAttributes(System.Web.UI.HtmlTextWriter writer, bool usedForGroup, GridEXFormatStyle headerStyle)
 		{
 			if (!usedForGroup)
 			{
@@ -443,7 +443,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Queues the attributes of the column headers' table: collapsed borders and the header style's font.
 		/// </summary>
-		private void a(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle headerStyle)
+		private void AddColumnHeaderTableAttributes(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle headerStyle)
 		{
 			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse, "collapse");
 			if (headerStyle != null && !string.IsNullOrEmpty(headerStyle.Font.Name))

@@ -101,7 +101,7 @@ namespace Janus.Web.GridEX
             }
             vbtWriter.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
 
-            b(vbtWriter, vrwkType);
+            AddRowHeaderCellAttributes(vbtWriter, vrwkType);
             // Queues the cell's width and border colours. It runs before the Td begin tag so that
             // they apply to the cell.
             AddRowHeaderBorders(vbtWriter, vstStyle, vbFilter, vrwkType, vrwRow);
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX
             {
                 // Passes whether the header text is empty, and runs before the span below is
                 // opened.
-                this.a(vbtWriter, vstStyle, vbFilter, vrwkType, vrwRow, string.IsNullOrEmpty(str));
+                this.AddRowHeaderInnerAttributes(vbtWriter, vstStyle, vbFilter, vrwkType, vrwRow, string.IsNullOrEmpty(str));
                 vbtWriter.RenderBeginTag(HtmlTextWriterTag.Span);
 
                 // Without column sets, total and filter rows show their icon as an image inside
@@ -558,7 +558,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// Queues the header cell's attributes by the kind of row: a new row's header centres its image.
         /// </summary>
-        private void b(HtmlTextWriter vbtWriter, RowHeaderType vrwkType)
+        private void AddRowHeaderCellAttributes(HtmlTextWriter vbtWriter, RowHeaderType vrwkType)
         {
             if (vrwkType == RowHeaderType.NewRecord)
             {
@@ -570,7 +570,7 @@ namespace Janus.Web.GridEX
         /// Queues the attributes of the header's inner element: the row indicator image, centred, in the header of
         /// the grid's current row. Without header text the element takes the indicator's 18 pixels.
         /// </summary>
-        private void a(HtmlTextWriter vbtWriter, GridEXFormatStyle vstStyle, bool vbFilter, RowHeaderType vrwkType, GridEXRow vrwRow, bool vbNoText)
+        private void AddRowHeaderInnerAttributes(HtmlTextWriter vbtWriter, GridEXFormatStyle vstStyle, bool vbFilter, RowHeaderType vrwkType, GridEXRow vrwRow, bool vbNoText)
         {
             if (vrwRow == null || vrwRow != this.Grid.GetRow() || (vrwkType != RowHeaderType.Row && vrwkType != RowHeaderType.RowWithPreview))
             {

@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
 
 #region styles processing and rendering
 
-		private void h()
+		private void PrepareStyles()
 		{
 
 			te = new Hashtable();
@@ -566,7 +566,7 @@ namespace Janus.Web.GridEX
 
 		}
 
-		private void b(StringBuilder sb)
+		private void AppendStyleSheetDefinitions(StringBuilder sb)
 		{
 			IStyleLayout[] stylesStack = StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout));
 			if (stylesStack != null)
@@ -704,7 +704,7 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
 #region alignment
 
-			a(writer, usedForGroup, formatStyle);
+			AddColumnHeaderBlockAttributes(writer, usedForGroup, formatStyle);
 
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
@@ -713,7 +713,7 @@ namespace Janus.Web.GridEX
 
 #endregion
 
-			a(writer, formatStyle);
+			AddColumnHeaderTableAttributes(writer, formatStyle);
 
 			if (this.Grid.AllowRegisterOnClick())
 			{

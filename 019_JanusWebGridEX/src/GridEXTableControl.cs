@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
             this.Reset();
             this.ClearStyleClasses();
             this.ClearStyles();
-            this.h();
+            this.PrepareStyles();
             foreach (GridEXTable t in this.ChildTable.ChildTables) {
                 t.HI().ResetLayout();
             }
@@ -325,7 +325,7 @@ namespace Janus.Web.GridEX
             this.Reset();
             this.ClearStyleClasses();
             this.ClearStyles();
-            this.h();
+            this.PrepareStyles();
             foreach (GridEXTable t in this.ChildTable.ChildTables) {
                 t.HI().PrepareRender();
             }
@@ -390,13 +390,13 @@ namespace Janus.Web.GridEX
         {
             try {
                 if ((this.Grid.ParentTable == null)) {
-                    this.c(output, null, true);
+                    this.RenderHeaders(output, null, true);
                     if ((this.Grid.x() == false)) {
-                        this.i(output);
+                        this.RenderTopFixedRows(output);
                     }
                     
                     this.RenderRecords(output);
-                    this.h(output);
+                    this.RenderBottomFixedTotalRow(output);
                 }
             }
             catch (Exception ex) {
