@@ -630,11 +630,11 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether the first column of the row's table also stands over the table's hierarchical expand column
-		/// (GridEXTable.ast), so its cells take that column's width too.
+		/// (GridEXTable.GetExpandColumnWidth), so its cells take that column's width too.
 		/// </summary>
 		internal bool IsColumnHeaderSelected(GridEXRow row)
 		{
-			return row != null && row.Table.ast() != -1;
+			return row != null && row.Table.GetExpandColumnWidth() != -1;
 		}
 
 		/// <summary>

@@ -189,7 +189,7 @@ namespace Janus.Web.GridEX
 		/// Writes the space the grid leaves before the rows of another table: an empty row as high as TableSpacing,
 		/// in the grid's back colour.
 		/// </summary>
-		internal void a(System.Web.UI.HtmlTextWriter writer, GridEXTableControl table)
+		internal void RenderTableSpacing(System.Web.UI.HtmlTextWriter writer, GridEXTableControl table)
 		{
 			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, ((int)InternalGridEXObjectType.RowSeparator).ToString());
 			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height, this.TableSpacing.ToString());

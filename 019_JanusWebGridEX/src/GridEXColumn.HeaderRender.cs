@@ -44,8 +44,8 @@ namespace Janus.Web.GridEX {
           }
 
           if (Table.ParentTable == null) {
-            if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows && Table.u() ||
-                (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectPage && Table.u())) {
+            if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows && Table.AreAllPageRecordsChecked() ||
+                (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectPage && Table.AreAllPageRecordsChecked())) {
               writer.AddAttribute(HtmlTextWriterAttribute.Checked, String.Empty);
             }
           }

@@ -137,7 +137,7 @@ namespace Janus.Web.GridEX
 			}
 			else if (action == "SelectUnselectAllRows")
 			{
-				CheckedChangeAction change = this.Table.u() ? CheckedChangeAction.HeaderUncheck : CheckedChangeAction.HeaderCheck;
+				CheckedChangeAction change = this.Table.AreAllPageRecordsChecked() ? CheckedChangeAction.HeaderUncheck : CheckedChangeAction.HeaderCheck;
 				argument = string.Format("{0}:{1}", global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), (int)change);
 			}
 			else

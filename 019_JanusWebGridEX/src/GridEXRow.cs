@@ -3220,18 +3220,18 @@ namespace Janus.Web.GridEX
 
 					// Otherwise a registered RowCondition class with an equal style is looked up,
 					// so rows with identical condition results share one class.
-					this.styleClass = this.StyleManager.GetTable().b(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
+					this.styleClass = this.StyleManager.GetTable().FindStyleClass(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
 					if (this.styleClass == null)
 					{
 						// A Row class that is being replaced is handed to the style manager's beo
 						// before the new condition class is registered.
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
-							this.StyleManager.GetTable().beo(oldStyleClass);
+							this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 						}
 						formatStyle = new GridEXFormatStyle(this.conditionStyle);
 						this.styleClass = new InternalStyleBase(this, formatStyle, StyleType.RowCondition, null);
-						this.StyleManager.GetTable().b(this.styleClass);
+						this.StyleManager.GetTable().RegisterStyleClass(this.styleClass);
 
 						// Generated names use the table prefix from e() plus either a new index
 						// from the style manager or the condition key supplied by
@@ -3241,7 +3241,7 @@ namespace Janus.Web.GridEX
 						{
 							if (this.conditionKey.Length == 0)
 							{
-								index = this.StyleManager.GetTable().a(this.styleClass, this);
+								index = this.StyleManager.GetTable().GetStyleClassNumber(this.styleClass, this);
 								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.GetClientKey(), index.ToString());
 							}
 							else
@@ -3286,14 +3286,14 @@ namespace Janus.Web.GridEX
 							{
 								this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 							}
-							this.StyleManager.GetTable().b(this.selectedStyleClass);
+							this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 						}
 					}
 					else
 					{
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
-							this.StyleManager.GetTable().beo(oldStyleClass);
+							this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 						}
 
 						if (!this.selectedStyleClass.StyleSheet.Z())
@@ -3323,7 +3323,7 @@ namespace Janus.Web.GridEX
 								{
 									this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 								}
-								this.StyleManager.GetTable().b(this.selectedStyleClass);
+								this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 							}
 						}
 					}
@@ -3419,15 +3419,15 @@ namespace Janus.Web.GridEX
 				{
 					if (oldStyleClass != null)
 					{
-						this.StyleManager.GetTable().beo(oldStyleClass);
+						this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 					}
 					this.styleClass = new InternalStyleBase(this, this.RowStyle, StyleType.Row, null);
 					this.styleClass.ClassName = this.RowStyle.CssClass;
-					this.StyleManager.GetTable().b(this.styleClass);
+					this.StyleManager.GetTable().RegisterStyleClass(this.styleClass);
 				}
 				else if (oldStyleClass != null)
 				{
-					this.StyleManager.GetTable().beo(oldStyleClass);
+					this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 				}
 
 				// Selected classes are the table's shared ones for records and for group headers; other
@@ -3510,7 +3510,7 @@ namespace Janus.Web.GridEX
 				// Looks for a registered Row class with this style for this row type. Only when
 				// none exists is a row-specific class created, with a name built from
 				// ClientObjectName.
-				this.styleClass = this.StyleManager.GetTable().a(StyleType.Row, defaultstyle, this.RowType);
+				this.styleClass = this.StyleManager.GetTable().FindRowStyleClass(StyleType.Row, defaultstyle, this.RowType);
 				if (this.styleClass == null)
 				{
 					this.styleClass = new InternalStyleBase(this, defaultstyle, StyleType.Row, null);
@@ -3527,7 +3527,7 @@ namespace Janus.Web.GridEX
 						// name.
 						this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒬ"), this.ClientObjectName);
 					}
-					this.StyleManager.GetTable().b(this.styleClass);
+					this.StyleManager.GetTable().RegisterStyleClass(this.styleClass);
 					// Creates the selected version of the style class.
 					// get a new instance of the same style
 					defaultstyle = new GridEXFormatStyle(defaultstyle);
@@ -3540,7 +3540,7 @@ namespace Janus.Web.GridEX
 					{
 						this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 					}
-					this.StyleManager.GetTable().b(this.selectedStyleClass);
+					this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 
 					if (this.RowType == RowType.GroupFooter ||
 						this.RowType == RowType.Record ||
@@ -3575,7 +3575,7 @@ namespace Janus.Web.GridEX
 					// by style and row type, or created and registered.
 					defaultstyle.MergeWith(this.GridEX.InternalFormatStyles[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
 
-					this.selectedStyleClass = this.StyleManager.GetTable().a(StyleType.SelectedRow, defaultstyle, this.RowType);
+					this.selectedStyleClass = this.StyleManager.GetTable().FindRowStyleClass(StyleType.SelectedRow, defaultstyle, this.RowType);
 					if (this.selectedStyleClass == null)
 					{
 						this.selectedStyleClass = new InternalStyleBase(this, defaultstyle, StyleType.SelectedRow, null);
@@ -3584,7 +3584,7 @@ namespace Janus.Web.GridEX
 						{
 							this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 						}
-						this.StyleManager.GetTable().b(this.selectedStyleClass);
+						this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 					}
 
 					if (this.RowType == RowType.GroupFooter ||

@@ -490,7 +490,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					separatorStyle=this.row.Table.a()[this.row.Table.GetClientKey()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle=this.row.Table.GetRenderStyles()[this.row.Table.GetClientKey()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if(separatorStyle.BackColor!=Color.Empty)
 					{
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor,ColorTranslator.ToHtml(separatorStyle.BackColor));

@@ -455,7 +455,7 @@ namespace Janus.Web.GridEX
 			{
 				if(((this.GetTableControl().GetLastRenderedTableKey() != null && this.GetTableControl().GetLastRenderedTableKey() != this.Row.Table.GetClientKey()) || (this.GetTableControl().GetLastRenderedTableKey() == null && this.Row.Table.ParentTable != null)))
 				{
-					this.GridEX.a(writer, this.GetTableControl());
+					this.GridEX.RenderTableSpacing(writer, this.GetTableControl());
 				}
 			}
 			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.GetTableControl().columnHeadersWritten) || (this.Row.Table.ParentTable != null && !this.GetTableControl().columnHeadersWritten))

@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX
 		/// The styles the grid's tables prepare for a rendering (the grid's internal styles), where the table's
 		/// styles stand under keys made from its key.
 		/// </summary>
-		internal GridEXFormatStyleCollection a()
+		internal GridEXFormatStyleCollection GetRenderStyles()
 		{
 			return this.GridEX.InternalFormatStyles;
 		}
@@ -110,7 +110,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Registers a style class for the table; the class then knows the control that renders the table.
 		/// </summary>
-		internal void b(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
+		internal void RegisterStyleClass(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
 		{
 			styleClass.GridClass = this.GetTableControl();
 			this.StyleClasses.AddStyleClass(styleClass);
@@ -123,21 +123,21 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The registered class of the given kind whose style equals the given one, or null; a row takes the class found.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.InternalStyleBase b(StyleType styleType, GridEXFormatStyle formatStyle)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase FindStyleClass(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
 			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle));
 		}
 
 		internal Janus.Web.GridEX.Internal.InternalStyleBase a(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
-			return this.b(styleType, formatStyle);
+			return this.FindStyleClass(styleType, formatStyle);
 		}
 
 		/// <summary>
 		/// The registered class of the given kind for rows of the given kind whose style equals the given one, or null;
 		/// a row takes the class found.
 		/// </summary>
-		internal Janus.Web.GridEX.Internal.InternalStyleBase a(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
+		internal Janus.Web.GridEX.Internal.InternalStyleBase FindRowStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
 		{
 			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle, rowType));
 		}
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// A row gives up the class it held (it takes another one).
 		/// </summary>
-		internal void beo(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
+		internal void ReleaseStyleClass(Janus.Web.GridEX.Internal.InternalStyleBase styleClass)
 		{
 			this.StyleClasses.Release(styleClass);
 		}
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The number that names a registered class of a row: its place among the table's classes.
 		/// </summary>
-		internal int a(Janus.Web.GridEX.Internal.InternalStyleBase styleClass, GridEXRow row)
+		internal int GetStyleClassNumber(Janus.Web.GridEX.Internal.InternalStyleBase styleClass, GridEXRow row)
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}
@@ -177,7 +177,7 @@ namespace Janus.Web.GridEX
 		/// hierarchical expand column of the records (18 pixels) when the grid shows the table's child tables,
 		/// else -1.
 		/// </summary>
-		internal int ast()
+		internal int GetExpandColumnWidth()
 		{
 			if (this.GridEX.Hierarchical && this.HierarchicalMode == HierarchicalMode.UseChildTables && this.ChildTables.Count > 0)
 			{
@@ -189,7 +189,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the table's rows are among the rows the page shows.
 		/// </summary>
-		internal bool t()
+		internal bool HasRowsInPage()
 		{
 			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.GetShownGridRows();
 			foreach (GridEXRow row in rows)
@@ -205,7 +205,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the table is a child table of a hierarchical grid, whose rows the page loads with their parents.
 		/// </summary>
-		internal bool v()
+		internal bool IsHierarchicalChildTable()
 		{
 			return this.ParentTable != null && this.GridEX.Hierarchical;
 		}
@@ -213,11 +213,11 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether rows of one of the table's child tables are among the rows the page shows.
 		/// </summary>
-		internal bool r()
+		internal bool HasChildRowsInPage()
 		{
 			foreach (GridEXTable childTable in this.ChildTables)
 			{
-				if (childTable.t() || childTable.r())
+				if (childTable.HasRowsInPage() || childTable.HasChildRowsInPage())
 				{
 					return true;
 				}
@@ -228,7 +228,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the table's style sheet comes from the grid's scheme items rather than its own styles.
 		/// </summary>
-		internal bool d()
+		internal bool UsesSchemeItemsStyle()
 		{
 			return this.GridEX.HasSchemeItems;
 		}
@@ -236,7 +236,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether the table shows no row headers.
 		/// </summary>
-		internal bool f()
+		internal bool HasNoRowHeaders()
 		{
 			return this.ResolveRowHeaders() != InheritableBoolean.True;
 		}
@@ -343,7 +343,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Whether every record of the table that the page shows is checked (and the page shows one).
 		/// </summary>
-		internal bool u()
+		internal bool AreAllPageRecordsChecked()
 		{
 			GridEXRow[] rows = this.GridEX.IsPagingAllowed() ? this.GridEX.GetRowsInPage() : this.GridEX.GetShownGridRows();
 			bool any = false;

@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirst && HeaderSpansExpandColumn(row))
 						{
-							totalWidth += columnSet.GetColumnSetWidth(this.GetTable().ast());
+							totalWidth += columnSet.GetColumnSetWidth(this.GetTable().GetExpandColumnWidth());
 						}
 						else
 						{
@@ -113,7 +113,7 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirst && HeaderSpansExpandColumn(row))
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(this.GetTable().ast())).ToString());
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(this.GetTable().GetExpandColumnWidth())).ToString());
 						}
 						else
 						{
@@ -170,7 +170,7 @@ namespace Janus.Web.GridEX
 				{
 					if (isFirst && HeaderSpansExpandColumn(row))
 					{
-						columnSet.Render(writer, headerStyle, this.GetTable().ast());
+						columnSet.Render(writer, headerStyle, this.GetTable().GetExpandColumnWidth());
 					}
 					else
 					{
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True && this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					this.GetTable().ct = row;
-					GridEXFormatStyle headerStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					GridEXFormatStyle headerStyle = this.GetTable().GetRenderStyles()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if (this.GetTable().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						RenderColumnSetHeaders(writer, headerStyle, nested, row);
@@ -332,7 +332,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
-					separatorStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle = this.GetTable().GetRenderStyles()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 				}
 				else
 				{
@@ -450,7 +450,7 @@ namespace Janus.Web.GridEX
 			GridEXFormatStyle headerStyle;
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 			{
-				headerStyle = this.GetTable().a()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+				headerStyle = this.GetTable().GetRenderStyles()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 			}
 			else
 			{

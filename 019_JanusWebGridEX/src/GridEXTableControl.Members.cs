@@ -382,16 +382,16 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void ClearStyles()
 		{
-			this.tableOwner.a().b(this.tableOwner.GetClientKey());
+			this.tableOwner.GetRenderStyles().b(this.tableOwner.GetClientKey());
 		}
 
 		/// <summary>
 		/// Whether the first column of the table's headers also stands over the hierarchical expand column of its
-		/// records (GridEXTable.ast).
+		/// records (GridEXTable.GetExpandColumnWidth).
 		/// </summary>
 		private bool HeaderSpansExpandColumn(GridEXRow row)
 		{
-			return this.tableOwner.ast() != -1;
+			return this.tableOwner.GetExpandColumnWidth() != -1;
 		}
 
 		/// <summary>

@@ -151,7 +151,7 @@ namespace Janus.Web.GridEX
 
 			GridEXFormatStyle columnHeadersStyle = GetTable().ResolveHeaderFormatStyle();
 			columnHeadersStyle.Key = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-			GetTable().a().a(columnHeadersStyle);
+			GetTable().GetRenderStyles().a(columnHeadersStyle);
 
 			if (GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 			{
@@ -160,13 +160,13 @@ namespace Janus.Web.GridEX
 					this.ChildTable.GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
 					string kr = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-					RowHeaderStyle kx = new RowHeaderStyle(GetTable().a()[kr], this);
-					GetTable().b(kx);
+					RowHeaderStyle kx = new RowHeaderStyle(GetTable().GetRenderStyles()[kr], this);
+					GetTable().RegisterStyleClass(kx);
 				}
 				else
 				{
 					RowHeaderStyle kx = new RowHeaderStyle(new GridEXFormatStyle(GetTable().HeaderFormatStyle), this);
-					GetTable().b(kx);
+					GetTable().RegisterStyleClass(kx);
 				}
 			}
 
@@ -180,7 +180,7 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FocusRow, formatStyle);
 				kx.ClassName = GridEXHelper.ToClientName(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
-				GetTable().b(kx);
+				GetTable().RegisterStyleClass(kx);
 				this.Grid.afq = kx.ClassName;
 				this.Grid.aft = true;
 			}
@@ -194,11 +194,11 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle filterStyle = new GridEXFormatStyle(this.Grid, this.Grid.FilterRowFormatStyle);
 				filterStyle.MergeControlStyle(this.Grid.ControlStyle);
 				filterStyle.Key = global::a.asl("ᓏᓒᓕᓝᓎᓛ");
-				GetTable().a().a(filterStyle);
-				GridEXFormatStyle formatStyle = GetTable().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
+				GetTable().GetRenderStyles().a(filterStyle);
+				GridEXFormatStyle formatStyle = GetTable().GetRenderStyles()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FilterDefault, formatStyle);
-				GetTable().b(kx);
+				GetTable().RegisterStyleClass(kx);
 
 
 
@@ -211,8 +211,8 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle style = GetTable().GetInheritedNewRowFormatStyle();
 				style.Key = GetTable().GetClientKey() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
-				GetTable().a().a(style);
-				GetTable().b(new InternalStyleBase(StyleType.NewRecordDefault, style));
+				GetTable().GetRenderStyles().a(style);
+				GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.NewRecordDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
@@ -228,16 +228,16 @@ namespace Janus.Web.GridEX
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
 				}
-				GetTable().a().a(style);
-				GetTable().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
+				GetTable().GetRenderStyles().a(style);
+				GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
 #region Rows styles
 
-			if ((GetTable().t()
-				|| GetTable().v() && this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad
+			if ((GetTable().HasRowsInPage()
+				|| GetTable().IsHierarchicalChildTable() && this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad
 				&& this.ChildTable.ParentTable != null))
 			{
 				GridEXFormatStyle style;
@@ -255,12 +255,12 @@ namespace Janus.Web.GridEX
 
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 
-				GetTable().a().a(style);
+				GetTable().GetRenderStyles().a(style);
 
 				if (!style.IsEmpty)
 				{
 					js = new InternalStyleBase(StyleType.RowDefault, style);
-					GetTable().b(js);
+					GetTable().RegisterStyleClass(js);
 				}
 #endregion
 				
@@ -277,12 +277,12 @@ namespace Janus.Web.GridEX
 						style.Height = Unit.Percentage(100);
 					}
 				}
-				GetTable().a().a(style);
+				GetTable().GetRenderStyles().a(style);
 
 				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
 					js = new InternalStyleBase(StyleType.RowHot, style);
-					GetTable().b(js);
+					GetTable().RegisterStyleClass(js);
 				}
 #endregion
 
@@ -298,12 +298,12 @@ namespace Janus.Web.GridEX
 						style.Height = Unit.Percentage(100);
 					}
 				}
-				GetTable().a().a(style);
+				GetTable().GetRenderStyles().a(style);
 
 				if (!style.IsEmpty  || GetTable().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
 					js = new InternalStyleBase(StyleType.RowPressed, style);
-					GetTable().b(js);
+					GetTable().RegisterStyleClass(js);
 				}
 
 #endregion
@@ -320,7 +320,7 @@ namespace Janus.Web.GridEX
 							{
 								InternalStyleBase kx = new InternalStyleBase(StyleType.FocusCell, formatStyle);
 								kx.ClassName = GridEXHelper.ToClientName(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
-								GetTable().b(kx);
+								GetTable().RegisterStyleClass(kx);
 								this.Grid.afr = kx.ClassName;
 							}
 							else if (formatStyle.Z())
@@ -352,7 +352,7 @@ namespace Janus.Web.GridEX
 					style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 				}
 				style.Key = global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ");
-				GetTable().a().a(style);
+				GetTable().GetRenderStyles().a(style);
 				
 
 				if (GetTable().GridEX.HasVisualStyleVersion)
@@ -361,7 +361,7 @@ namespace Janus.Web.GridEX
 				}
 
 				InternalStyleBase jt = new InternalStyleBase(StyleType.SelectedRowDefault, style);
-				GetTable().b(jt);	
+				GetTable().RegisterStyleClass(jt);	
 	
 #endregion
 
@@ -375,11 +375,11 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					GetTable().a().a(style);
+					GetTable().GetRenderStyles().a(style);
 
 					if (!style.IsEmpty)
 					{
-						GetTable().b(new InternalStyleBase(StyleType.AlternateRowDefault, style));
+						GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.AlternateRowDefault, style));
 					}
 
 					style = new GridEXFormatStyle(style);
@@ -389,7 +389,7 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					GetTable().b(new InternalStyleBase(StyleType.SelectedAlternateRowDefault, style));
+					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.SelectedAlternateRowDefault, style));
 
 				}
 #endregion
@@ -401,39 +401,39 @@ namespace Janus.Web.GridEX
 				{
 						style = GetTable().GetPreviewRowFormatStyle();
 						style.Key = GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
-						GetTable().a().a(style);
+						GetTable().GetRenderStyles().a(style);
 
-					style = new GridEXFormatStyle(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠ")]);
-					style.MergeWith(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					style = new GridEXFormatStyle(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠ")]);
+					style.MergeWith(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
 					if (!style.IsEmpty)
 					{
 						InternalStyleBase laa = new InternalStyleBase(StyleType.PreviewRowDefault, style);
-						GetTable().b(laa);
+						GetTable().RegisterStyleClass(laa);
 					}
 
-					GetTable().b(new PreviewRowStyle(style));
+					GetTable().RegisterStyleClass(new PreviewRowStyle(style));
 
 					if (this.Grid.AlternatingColors)
 					{
-						style = new GridEXFormatStyle(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓊᓕᓝ")]);
-						style.MergeWith(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+						style = new GridEXFormatStyle(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓊᓕᓝ")]);
+						style.MergeWith(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
 						InternalStyleBase nz = new InternalStyleBase(StyleType.AlternatePreviewRowDefault, style);
-						GetTable().b(nz);
+						GetTable().RegisterStyleClass(nz);
 					}
 				}
 
 				if (this.ChildTable.PreviewRow)
 				{
-					Unit previewRowMinHeight = GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
-					style = new GridEXFormatStyle(GetTable().a()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					Unit previewRowMinHeight = GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
+					style = new GridEXFormatStyle(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!previewRowMinHeight.IsEmpty)
 					{
 						style.Height = previewRowMinHeight;
 					}
-					GetTable().b(new InternalStyleBase(StyleType.SelectedPreviewRowDefault, style));
+					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.SelectedPreviewRowDefault, style));
 	
 
 				}
@@ -446,10 +446,10 @@ namespace Janus.Web.GridEX
 				{
 					style = GetTable().ResolveGroupRowFormatStyle();
 					style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
-					GetTable().a().a(style);
-					GetTable().b(new InternalStyleBase(StyleType.GroupRowDefault, style));
+					GetTable().GetRenderStyles().a(style);
+					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.GroupRowDefault, style));
 
-					GetTable().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle()));
+					GetTable().RegisterStyleClass(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle()));
 					style = new GridEXFormatStyle(GetTable().ResolveGroupRowFormatStyle());
 					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!this.Grid.SelectedFormatStyle.BorderWidth.IsEmpty)
@@ -460,7 +460,7 @@ namespace Janus.Web.GridEX
 					{
 						style.Height = GetTable().ResolveGroupRowFormatStyle().Height;
 					}
-					GetTable().b(new InternalStyleBase(StyleType.SelectedGroupRowDefault, style));
+					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.SelectedGroupRowDefault, style));
 
 					if (GetTable().GetInheritedGroupTotals() != GroupTotals.Never)
 					{ 
@@ -471,8 +471,8 @@ namespace Janus.Web.GridEX
 							style.BorderStyle = BorderStyle.None;
 							style.Height = Unit.Percentage(100);
 						}
-						GetTable().a().a(style);
-						GetTable().b(new InternalStyleBase(StyleType.GroupFooterRowDefault, style));
+						GetTable().GetRenderStyles().a(style);
+						GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.GroupFooterRowDefault, style));
 
 						secondaryCache = new SortedList();
 						this.PopulateCellSchema(secondaryCache);
@@ -491,8 +491,8 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					GetTable().a().a(style);
-					GetTable().b(new InternalStyleBase(StyleType.TotalRowDefault, style));
+					GetTable().GetRenderStyles().a(style);
+					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				}
 #endregion
 
@@ -503,13 +503,13 @@ namespace Janus.Web.GridEX
 					if (GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						string kr = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-						GridEXFormatStyle ih = GetTable().a()[kr];
-						GetTable().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						GridEXFormatStyle ih = GetTable().GetRenderStyles()[kr];
+						GetTable().RegisterStyleClass(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						GetTable().b(new HierarchicalRowHeaderStyle(GetTable().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						GetTable().RegisterStyleClass(new HierarchicalRowHeaderStyle(GetTable().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 				}
@@ -519,11 +519,11 @@ namespace Janus.Web.GridEX
 					(this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencing ||
 					this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencingChildList))
 				{
-					GetTable().b(new ColumnExpandHierarchyStyle());
+					GetTable().RegisterStyleClass(new ColumnExpandHierarchyStyle());
 				}
 
 			}
-				else if (!GetTable().t() && GetTable().r() && 
+				else if (!GetTable().HasRowsInPage() && GetTable().HasChildRowsInPage() && 
 					!this.Grid.RepeatBrokenHierarchy &&
 					this.Grid.Hierarchical &&
 					this.ChildTable.ChildTables.Count > 0)
@@ -537,13 +537,13 @@ namespace Janus.Web.GridEX
 					if (GetTable().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						string kr = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-						GridEXFormatStyle ih = GetTable().a()[kr];
-						GetTable().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						GridEXFormatStyle ih = GetTable().GetRenderStyles()[kr];
+						GetTable().RegisterStyleClass(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						GetTable().b(new HierarchicalRowHeaderStyle(GetTable().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						GetTable().RegisterStyleClass(new HierarchicalRowHeaderStyle(GetTable().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 
@@ -551,9 +551,9 @@ namespace Janus.Web.GridEX
 					{
 						style = GetTable().ResolveGroupRowFormatStyle();
 						style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
-						GetTable().a().a(style);
+						GetTable().GetRenderStyles().a(style);
 
-						GetTable().b(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle(), true));
+						GetTable().RegisterStyleClass(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle(), true));
 
 					}
 				}
@@ -580,7 +580,7 @@ namespace Janus.Web.GridEX
 
 			GetTable().StyleClasses.RegisterStyleSheetDefinition(sb);
 
-			if (!GetTable().d())
+			if (!GetTable().UsesSchemeItemsStyle())
 			{
 			}
 
@@ -646,7 +646,7 @@ namespace Janus.Web.GridEX
 						{
 							writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 							row.RowControl.WriteIndentColumns(writer);
-							if (!GetTable().f())
+							if (!GetTable().HasNoRowHeaders())
 							{
 								int rowHeaderWidth = GetRowHeaderWidth(RowHeaderType.Row, row);
 								writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(rowHeaderWidth).ToString());
@@ -762,7 +762,7 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirstColumn && HeaderSpansExpandColumn(row))
 						{
-							fixedWidthColumnsCount = GetTable().ast();
+							fixedWidthColumnsCount = GetTable().GetExpandColumnWidth();
 							actualColumnWidth = column.GetWidthInTable(fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 						}
 						else
@@ -803,7 +803,7 @@ namespace Janus.Web.GridEX
 				{
 					if (isFirstColumn && HeaderSpansExpandColumn(row))
 					{
-						fixedWidthColumnsCount = GetTable().ast();
+						fixedWidthColumnsCount = GetTable().GetExpandColumnWidth();
 						column.Render(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					else
