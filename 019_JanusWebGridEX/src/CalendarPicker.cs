@@ -548,7 +548,7 @@ namespace Janus.Web.GridEX
         /// Returns true only for the culture names listed here. For those cultures the headings use
         /// the shortest day names in place of the first letter of the abbreviated name.
         /// </summary>
-        private bool bcw()
+        private bool UsesShortestDayNames()
         {
             string c = Thread.CurrentThread.CurrentCulture.Name;
             if (string.Compare(c, a.ase(@"ᓣᓑᒖᒬᒱᒼ"), true) == 0 || string.Compare(c, a.ase(@"ᓣᓑᒖᒶᒸ"), true) == 0)
@@ -568,7 +568,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         private string GetDayName(int dow)
         {
-            bool b = bcw();
+            bool b = UsesShortestDayNames();
 
             string dayname;
             int num = dow;

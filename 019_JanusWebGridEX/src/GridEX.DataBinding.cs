@@ -378,7 +378,7 @@ namespace Janus.Web.GridEX
 			if (pageIndex == 0)
 				return 0;
 			if (AllowPaging == AllowPaging.Custom)
-				return PageNavigatorSettings.a();
+				return PageNavigatorSettings.GetFirstItemIndex();
 			int count = 0;
 			for (int page = 0; page < pageIndex; page++)
 			{
@@ -391,7 +391,7 @@ namespace Janus.Web.GridEX
 		internal int GetRowCountThroughPage(int pageIndex)
 		{
 			if (AllowPaging == AllowPaging.Custom)
-				return PageNavigatorSettings.b();
+				return PageNavigatorSettings.GetLastItemIndex();
 			Triplet range = (Triplet)agn[pageIndex];
 			return (int)range.Third + this.GetRowCountBeforePage(pageIndex);
 		}

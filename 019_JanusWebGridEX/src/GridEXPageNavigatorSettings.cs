@@ -949,7 +949,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// The number of rows before the current page, as the custom paging handler gave it.
         /// </summary>
-        internal int a()
+        internal int GetFirstItemIndex()
         {
             object val = this.ViewState["FirstItemIndex"];
             return val == null ? 0 : (int)val;
@@ -958,7 +958,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// The number of rows up to the end of the current page, as the custom paging handler gave it.
         /// </summary>
-        internal int b()
+        internal int GetLastItemIndex()
         {
             object val = this.ViewState["LastItemIndex"];
             return val == null ? 0 : (int)val;

@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX.Internal
             return this.grxSchemeElements[(int)element];
         }
 
-        public string b()
+        public string GetScriptResourceName()
         {
             return String.Format("Janus.Web.GridEX.{0}.js", this.VisualStyleToString);
         }
@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX.Internal
                 String.Format("Janus.Web.GridEX.{0}.css.{1}", this.VisualStyleToString, resourceName));
         }
 
-        public void a(GridEXScrollBarFormatStyle scrollBarStyle)
+        public void ApplyScrollBarColors(GridEXScrollBarFormatStyle scrollBarStyle)
         {
             if (this.visualStyle == VisualStyle.Office2003Blue)
             {
