@@ -4,7 +4,7 @@
  * a handle by class name string and returns false, or an empty rectangle, when that handle is
  * zero. Otherwise it takes the device context from the Graphics and passes UxThemeNativeMethods a part number and
  * a state number worked out from its flags. It then releases the context and gives the handle to
- * UxThemeNativeMethods.b. Text drawing shares GetTextFlags, and most scroll bar methods only pick numbers and
+ * UxThemeNativeMethods.CloseThemeData. Text drawing shares GetTextFlags, and most scroll bar methods only pick numbers and
  * delegate to one SCROLLBAR painter.
  */
 using System;
@@ -41,14 +41,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 		}
 
 		/// <summary>
-		/// Both conditions must hold: bit 1 of the value from UxThemeNativeMethods.ads must be set and UxThemeNativeMethods.b()
+		/// Both conditions must hold: bit 1 of the value from UxThemeNativeMethods.GetThemeAppProperties must be set and UxThemeNativeMethods.IsThemeActive()
 		/// must return true.
 		/// </summary>
 		private static bool IsThemeActive()
 		{
-			int appProperties = UxThemeNativeMethods.ads();
+			int appProperties = UxThemeNativeMethods.GetThemeAppProperties();
 			bool controlsThemed = (appProperties & 1) != 0;
-			return controlsThemed && UxThemeNativeMethods.b();
+			return controlsThemed && UxThemeNativeMethods.IsThemeActive();
 		}
 
 		/// <summary>
@@ -94,13 +94,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, Font font, string text, bool hot, bool pressed, TextAlignment horizontalAlignment, TextAlignment verticalAlignment, bool wordWrap)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "GridHeader");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
 			if (pressed)
 			{
@@ -110,23 +110,23 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			UxThemeNativeMethods.a(theme, hdc, 1, state, rect, rect);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 1, state, rect, rect);
 			if (text != null && text.Length > 0)
 			{
-				// ToHfont creates an unmanaged font handle that the caller owns. The value UxThemeNativeMethods.b
-				// returns is passed back to it before hFont goes to UxThemeNativeMethods.c, and every text path in
+				// ToHfont creates an unmanaged font handle that the caller owns. The value UxThemeNativeMethods.SelectObject
+				// returns is passed back to it before hFont goes to UxThemeNativeMethods.DeleteObject, and every text path in
 				// this class keeps that order.
 				IntPtr hFont = font.ToHfont();
-				IntPtr oldFont = UxThemeNativeMethods.b(hdc, hFont);
+				IntPtr oldFont = UxThemeNativeMethods.SelectObject(hdc, hFont);
 				int textFlags = ThemePainter.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
-				UxThemeNativeMethods.a(theme, hdc, 1, state, text, text.Length, textFlags, 0, rect);
-				UxThemeNativeMethods.b(hdc, oldFont);
-				UxThemeNativeMethods.c(hFont);
+				UxThemeNativeMethods.DrawThemeText(theme, hdc, 1, state, text, text.Length, textFlags, 0, rect);
+				UxThemeNativeMethods.SelectObject(hdc, oldFont);
+				UxThemeNativeMethods.DeleteObject(hFont);
 			}
 			// The device context must be released before the Graphics is used again. The theme
-			// handle goes to UxThemeNativeMethods.b only after all drawing is done.
+			// handle goes to UxThemeNativeMethods.CloseThemeData only after all drawing is done.
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
@@ -137,12 +137,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, Font font, string text, bool hot, bool pressed, TextAlignment horizontalAlignment, TextAlignment verticalAlignment, bool wordWrap, SortOrder sortOrder, ImageList imageList, int imageIndex)
 		{
-			IntPtr hTheme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
+			IntPtr hTheme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "GridHeader");
 			if (hTheme == IntPtr.Zero)
 			{
 				return false;
 			}
-			UxThemeNativeMethods.ab pRect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT pRect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
 			if (pressed)
 			{
@@ -152,11 +152,11 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			// The colour number from UxThemeNativeMethods.a becomes the gradient's end colour. After that,
+			// The colour number from UxThemeNativeMethods.GetThemeSysColor becomes the gradient's end colour. After that,
 			// colorRef is reused as the output of the later lookups.
-			int colorRef = UxThemeNativeMethods.a(hTheme, 15);
+			int colorRef = UxThemeNativeMethods.GetThemeSysColor(hTheme, 15);
 			Color color = ColorTranslator.FromOle(colorRef);
-			UxThemeNativeMethods.a(hTheme, 1, state, 3822, ref colorRef);
+			UxThemeNativeMethods.GetThemeColor(hTheme, 1, state, 3822, ref colorRef);
 			Color color2 = ColorTranslator.FromOle(colorRef);
 			Brush brush = new LinearGradientBrush(bounds, SystemColors.ControlLightLight, color, 90f);
 			g.FillRectangle(brush, bounds);
@@ -166,39 +166,39 @@ namespace Janus.Web.GridEX.Designer.Internal
 			// pair. The enlarged pRect is what the content step below starts from.
 			if (!hot)
 			{
-				pRect.c++;
-				pRect.d++;
-				UxThemeNativeMethods.a(hTheme, 1, state, 3805, ref colorRef);
+				pRect.right++;
+				pRect.bottom++;
+				UxThemeNativeMethods.GetThemeColor(hTheme, 1, state, 3805, ref colorRef);
 				color2 = ColorTranslator.FromOle(colorRef);
 				Pen pen = new Pen(Color.FromArgb(100, color2));
-				g.DrawLine(pen, pRect.pa, pRect.d - 2, pRect.pa, pRect.b + 1);
-				g.DrawLine(pen, pRect.pa, pRect.b + 1, pRect.c - 1, pRect.b + 1);
+				g.DrawLine(pen, pRect.left, pRect.bottom - 2, pRect.left, pRect.top + 1);
+				g.DrawLine(pen, pRect.left, pRect.top + 1, pRect.right - 1, pRect.top + 1);
 				pen.Dispose();
 				pen = new Pen(Color.FromArgb(50, color2));
-				g.DrawLine(pen, pRect.pa + 1, pRect.d - 2, pRect.pa + 1, pRect.b + 1);
-				g.DrawLine(pen, pRect.pa + 1, pRect.b + 2, pRect.c - 1, pRect.b + 2);
+				g.DrawLine(pen, pRect.left + 1, pRect.bottom - 2, pRect.left + 1, pRect.top + 1);
+				g.DrawLine(pen, pRect.left + 1, pRect.top + 2, pRect.right - 1, pRect.top + 2);
 				pen.Dispose();
-				UxThemeNativeMethods.a(hTheme, 1, state, 3806, ref colorRef);
+				UxThemeNativeMethods.GetThemeColor(hTheme, 1, state, 3806, ref colorRef);
 				// A separate variable keeps colorRef holding the 3806 result, which is used for
 				// the innermost pair of lines drawn last.
 				int borderColorRef = 0;
-				UxThemeNativeMethods.a(hTheme, 1, state, 3822, ref borderColorRef);
+				UxThemeNativeMethods.GetThemeColor(hTheme, 1, state, 3822, ref borderColorRef);
 				color2 = ColorTranslator.FromOle(borderColorRef);
 				pen = new Pen(Color.FromArgb(150, color2));
-				g.DrawLine(pen, pRect.pa, pRect.d - 2, pRect.c - 2, pRect.d - 2);
-				g.DrawLine(pen, pRect.c - 2, pRect.b + 1, pRect.c - 2, pRect.d - 2);
+				g.DrawLine(pen, pRect.left, pRect.bottom - 2, pRect.right - 2, pRect.bottom - 2);
+				g.DrawLine(pen, pRect.right - 2, pRect.top + 1, pRect.right - 2, pRect.bottom - 2);
 				pen.Dispose();
 				color2 = ColorTranslator.FromOle(colorRef);
 				pen = new Pen(Color.FromArgb(50, color2));
-				g.DrawLine(pen, pRect.pa + 2, pRect.d - 3, pRect.c - 3, pRect.d - 3);
-				g.DrawLine(pen, pRect.c - 3, pRect.b + 2, pRect.c - 3, pRect.d - 3);
+				g.DrawLine(pen, pRect.left + 2, pRect.bottom - 3, pRect.right - 3, pRect.bottom - 3);
+				g.DrawLine(pen, pRect.right - 3, pRect.top + 2, pRect.right - 3, pRect.bottom - 3);
 				pen.Dispose();
 			}
 			IntPtr hdc = g.GetHdc();
 			// contentRect begins as a copy of pRect, and both the image and the text are placed
 			// from it.
-			UxThemeNativeMethods.ab contentRect = pRect;
-			UxThemeNativeMethods.b(hTheme, hdc, 1, state, pRect, contentRect);
+			UxThemeNativeMethods.RECT contentRect = pRect;
+			UxThemeNativeMethods.GetThemeBackgroundContentRect(hTheme, hdc, 1, state, pRect, contentRect);
 			if (imageList != null && imageIndex != -1)
 			{
 				Image image = null;
@@ -216,18 +216,18 @@ namespace Janus.Web.GridEX.Designer.Internal
 					// GDI+ calls on a Graphics fail while its device context is held. That is why
 					// the context is released around DrawImage and taken again afterwards.
 					g.ReleaseHdc(hdc);
-					Region region = new Region(new Rectangle(contentRect.pa, contentRect.b, contentRect.c - contentRect.pa, contentRect.d - contentRect.b));
+					Region region = new Region(new Rectangle(contentRect.left, contentRect.top, contentRect.right - contentRect.left, contentRect.bottom - contentRect.top));
 					Region clip = g.Clip;
 					g.Clip = region;
 					// The image keeps its list size and is centred vertically. With b = 10, d = 30
 					// and height 16, its top is 10 + (30 - 10 + 1 - 16) / 2 = 12 under integer
 					// division. The clip keeps it inside contentRect, and the earlier clip is put
 					// back afterwards.
-					g.DrawImage(image, contentRect.pa, contentRect.b + (contentRect.d - contentRect.b + 1 - imageList.ImageSize.Height) / 2, imageList.ImageSize.Width, imageList.ImageSize.Height);
+					g.DrawImage(image, contentRect.left, contentRect.top + (contentRect.bottom - contentRect.top + 1 - imageList.ImageSize.Height) / 2, imageList.ImageSize.Width, imageList.ImageSize.Height);
 					g.Clip = clip;
 					region.Dispose();
 					region = null;
-					contentRect.pa += imageList.ImageSize.Width + 2;
+					contentRect.left += imageList.ImageSize.Width + 2;
 					bounds.Width -= imageList.ImageSize.Width + 2;
 					hdc = g.GetHdc();
 				}
@@ -235,54 +235,54 @@ namespace Janus.Web.GridEX.Designer.Internal
 			if (text != null && text.Length > 0)
 			{
 				// Two units come off contentRect.c before the text is drawn into it.
-				contentRect.c -= 2;
+				contentRect.right -= 2;
 				IntPtr hFont = font.ToHfont();
-				IntPtr oldFont = UxThemeNativeMethods.b(hdc, hFont);
+				IntPtr oldFont = UxThemeNativeMethods.SelectObject(hdc, hFont);
 				int textFlags = ThemePainter.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
-				UxThemeNativeMethods.a(hTheme, hdc, 1, state, text, text.Length, textFlags, 0, contentRect);
-				UxThemeNativeMethods.b(hdc, oldFont);
-				UxThemeNativeMethods.c(hFont);
+				UxThemeNativeMethods.DrawThemeText(hTheme, hdc, 1, state, text, text.Length, textFlags, 0, contentRect);
+				UxThemeNativeMethods.SelectObject(hdc, oldFont);
+				UxThemeNativeMethods.DeleteObject(hFont);
 			}
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(hTheme);
+			UxThemeNativeMethods.CloseThemeData(hTheme);
 			return true;
 		}
 
 		/// <summary>
-		/// Builds the result from pRect2 after the part 3 call, with width c - pa + 1 and height d
-		/// - b + 1. So pa = 4 and c = 20 give a width of 17. An empty rectangle means there was no
+		/// Builds the result from pRect2 after the part 3 call, with width right - left + 1 and height bottom
+		/// - top + 1. So left = 4 and right = 20 give a width of 17. An empty rectangle means there was no
 		/// MENU handle.
 		/// </summary>
 		public static Rectangle a(Graphics g, Rectangle bounds)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return Rectangle.Empty;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab pRect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT pRect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
-			UxThemeNativeMethods.ab pRect2 = pRect;
-			UxThemeNativeMethods.b(theme, hdc, 3, state, pRect, pRect2);
+			UxThemeNativeMethods.RECT pRect2 = pRect;
+			UxThemeNativeMethods.GetThemeBackgroundContentRect(theme, hdc, 3, state, pRect, pRect2);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
-			return new Rectangle(pRect2.pa, pRect2.b, pRect2.c - pRect2.pa + 1, pRect2.d - pRect2.b + 1);
+			UxThemeNativeMethods.CloseThemeData(theme);
+			return new Rectangle(pRect2.left, pRect2.top, pRect2.right - pRect2.left + 1, pRect2.bottom - pRect2.top + 1);
 		}
 
 		/// <summary>
 		/// Uses part 8 when not selected and part 12 when selected, and the state is always 1.
-		/// Image and text start 4 units in from pa.
+		/// Image and text start 4 units in from left.
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, Font font, string text, bool selected, TextAlignment horizontalAlignment, TextAlignment verticalAlignment, bool wordWrap, ImageList imageList, int imageIndex)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab pRect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT pRect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
 			int part;
 			if (!selected)
@@ -293,31 +293,31 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				part = 12;
 			}
-			UxThemeNativeMethods.a(theme, hdc, part, state, pRect, pRect);
-			UxThemeNativeMethods.ab ab = pRect;
-			ab.pa += 4;
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, part, state, pRect, pRect);
+			UxThemeNativeMethods.RECT ab = pRect;
+			ab.left += 4;
 			if (imageList != null && imageIndex != -1)
 			{
 				// A zero result (S_OK) means the image was drawn and moves the text start past it.
 				// Either way the text is drawn next.
-				IntPtr drawn = UxThemeNativeMethods.a(theme, hdc, part, state, ab, imageList.Handle, imageIndex);
+				IntPtr drawn = UxThemeNativeMethods.DrawThemeIcon(theme, hdc, part, state, ab, imageList.Handle, imageIndex);
 				if (drawn == IntPtr.Zero)
 				{
-					ab.pa += imageList.ImageSize.Width + 2;
+					ab.left += imageList.ImageSize.Width + 2;
 				}
 			}
 			if (text != null && text.Length > 0)
 			{
-				ab.c -= 2;
+				ab.right -= 2;
 				IntPtr hFont = font.ToHfont();
-				IntPtr oldFont = UxThemeNativeMethods.b(hdc, hFont);
+				IntPtr oldFont = UxThemeNativeMethods.SelectObject(hdc, hFont);
 				int textFlags = ThemePainter.GetTextFlags(horizontalAlignment, verticalAlignment, wordWrap, false);
-				UxThemeNativeMethods.a(theme, hdc, part, state, text, text.Length, textFlags, 0, ab);
-				UxThemeNativeMethods.b(hdc, oldFont);
-				UxThemeNativeMethods.c(hFont);
+				UxThemeNativeMethods.DrawThemeText(theme, hdc, part, state, text, text.Length, textFlags, 0, ab);
+				UxThemeNativeMethods.SelectObject(hdc, oldFont);
+				UxThemeNativeMethods.DeleteObject(hFont);
 			}
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
@@ -338,13 +338,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		{
 			try
 			{
-				IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
+				IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "GridHeader");
 				if (theme == IntPtr.Zero)
 				{
 					return false;
 				}
 				IntPtr hdc = g.GetHdc();
-				UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+				UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 				int state;
 				if (sorted)
 				{
@@ -388,9 +388,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 				{
 					state = 1;
 				}
-				UxThemeNativeMethods.a(theme, hdc, 3, state, rect, rect);
+				UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 3, state, rect, rect);
 				g.ReleaseHdc(hdc);
-				UxThemeNativeMethods.b(theme);
+				UxThemeNativeMethods.CloseThemeData(theme);
 				return true;
 			}
 			catch
@@ -405,16 +405,16 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, int part, int state)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "SCROLLBAR");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "SCROLLBAR");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
-			UxThemeNativeMethods.a(theme, hdc, part, state, rect, rect);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, part, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
@@ -424,13 +424,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "COMBOBOX");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "COMBOBOX");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
 			if (!enabled)
 			{
@@ -444,9 +444,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			UxThemeNativeMethods.a(theme, hdc, 1, state, rect, rect);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 1, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
@@ -455,13 +455,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool expanded)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "BUTTON");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "BUTTON");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state;
 			if (expanded)
 			{
@@ -471,9 +471,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			UxThemeNativeMethods.a(theme, hdc, 2, state, rect, rect);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 2, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
@@ -482,13 +482,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool a(Graphics g, Rectangle bounds, bool hot, bool pressed)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "GridHeader");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "GridHeader");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state;
 			if (hot)
 			{
@@ -498,9 +498,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			UxThemeNativeMethods.a(theme, hdc, 2, state, rect, rect);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 2, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
@@ -716,13 +716,13 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		public static bool j(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
 			if (!enabled)
 			{
@@ -736,21 +736,21 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			UxThemeNativeMethods.a(theme, hdc, 1, state, rect, rect);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 1, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 
 		public static bool k(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
-			IntPtr theme = UxThemeNativeMethods.a(IntPtr.Zero, "MENU");
+			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "MENU");
 			if (theme == IntPtr.Zero)
 			{
 				return false;
 			}
 			IntPtr hdc = g.GetHdc();
-			UxThemeNativeMethods.ab rect = UxThemeNativeMethods.ab.a(bounds);
+			UxThemeNativeMethods.RECT rect = UxThemeNativeMethods.RECT.FromRectangle(bounds);
 			int state = 1;
 			if (!enabled)
 			{
@@ -764,9 +764,9 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			UxThemeNativeMethods.a(theme, hdc, 2, state, rect, rect);
+			UxThemeNativeMethods.DrawThemeBackground(theme, hdc, 2, state, rect, rect);
 			g.ReleaseHdc(hdc);
-			UxThemeNativeMethods.b(theme);
+			UxThemeNativeMethods.CloseThemeData(theme);
 			return true;
 		}
 	}

@@ -12,59 +12,59 @@ namespace Janus.Web.GridEX.Designer.Internal
 	internal class UxThemeNativeMethods
 	{
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeAppProperties")]
-		internal static extern int ads();
+		internal static extern int GetThemeAppProperties();
 
 		[DllImport("uxtheme.dll", EntryPoint = "IsThemeActive")]
-		internal static extern bool b();
+		internal static extern bool IsThemeActive();
 
 		[DllImport("uxtheme.dll", EntryPoint = "OpenThemeData", CharSet = CharSet.Unicode)]
-		internal static extern IntPtr a(IntPtr hWnd, string classList);
+		internal static extern IntPtr OpenThemeData(IntPtr hWnd, string classList);
 
 		[DllImport("uxtheme.dll", EntryPoint = "CloseThemeData")]
-		internal static extern IntPtr b(IntPtr hTheme);
+		internal static extern IntPtr CloseThemeData(IntPtr hTheme);
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeBackground")]
-		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.ab rect, UxThemeNativeMethods.ab clipRect);
+		internal static extern IntPtr DrawThemeBackground(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.RECT rect, UxThemeNativeMethods.RECT clipRect);
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeText", CharSet = CharSet.Unicode)]
-		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, string text, int charCount, int textFlags, int textFlags2, UxThemeNativeMethods.ab rect);
+		internal static extern IntPtr DrawThemeText(IntPtr hTheme, IntPtr hDC, int partId, int stateId, string text, int charCount, int textFlags, int textFlags2, UxThemeNativeMethods.RECT rect);
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeIcon")]
-		internal static extern IntPtr a(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.ab rect, IntPtr hImageList, int imageIndex);
+		internal static extern IntPtr DrawThemeIcon(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.RECT rect, IntPtr hImageList, int imageIndex);
 
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeBackgroundContentRect")]
-		internal static extern IntPtr b(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.ab boundingRect, UxThemeNativeMethods.ab contentRect);
+		internal static extern IntPtr GetThemeBackgroundContentRect(IntPtr hTheme, IntPtr hDC, int partId, int stateId, UxThemeNativeMethods.RECT boundingRect, UxThemeNativeMethods.RECT contentRect);
 
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeSysColor")]
-		internal static extern int a(IntPtr hTheme, int colorId);
+		internal static extern int GetThemeSysColor(IntPtr hTheme, int colorId);
 
 		[DllImport("uxtheme.dll", EntryPoint = "GetThemeColor")]
-		internal static extern IntPtr a(IntPtr hTheme, int partId, int stateId, int propId, ref int color);
+		internal static extern IntPtr GetThemeColor(IntPtr hTheme, int partId, int stateId, int propId, ref int color);
 
 		[DllImport("gdi32.dll", EntryPoint = "SelectObject")]
-		internal static extern IntPtr b(IntPtr hDC, IntPtr hObject);
+		internal static extern IntPtr SelectObject(IntPtr hDC, IntPtr hObject);
 
 		[DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
-		internal static extern IntPtr c(IntPtr hObject);
+		internal static extern IntPtr DeleteObject(IntPtr hObject);
 
 		/// <summary>
-		/// A Win32 RECT (left pa, top b, right c, bottom d), passed by reference.
+		/// A Win32 RECT (left, top, right, bottom), passed by reference.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]
-		internal class ab
+		internal class RECT
 		{
-			internal int pa;
-			internal int b;
-			internal int c;
-			internal int d;
+			internal int left;
+			internal int top;
+			internal int right;
+			internal int bottom;
 
-			internal static ab a(Rectangle r)
+			internal static RECT FromRectangle(Rectangle r)
 			{
-				ab rect = new ab();
-				rect.pa = r.Left;
-				rect.b = r.Top;
-				rect.c = r.Right;
-				rect.d = r.Bottom;
+				RECT rect = new RECT();
+				rect.left = r.Left;
+				rect.top = r.Top;
+				rect.right = r.Right;
+				rect.bottom = r.Bottom;
 				return rect;
 			}
 		}
