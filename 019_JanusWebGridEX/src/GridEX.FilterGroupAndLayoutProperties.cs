@@ -184,11 +184,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.afv == null)
+        if (this._internalFormatStyles == null)
         {
-          this.afv = new GridEXFormatStyleCollection(this);
+          this._internalFormatStyles = new GridEXFormatStyleCollection(this);
         }
-        return this.afv;
+        return this._internalFormatStyles;
       }
     }
 

@@ -562,15 +562,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (afm == null)
+                if (_schemeItems == null)
                 {
-                    afm = new GridEXSchemeItemsList();
+                    _schemeItems = new GridEXSchemeItemsList();
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)afm).TrackViewState();
+                        ((IStateManager)_schemeItems).TrackViewState();
                     }
                 }
-                return afm;
+                return _schemeItems;
             }
         }
         /// <summary>
@@ -586,16 +586,16 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (afm == null)
+                if (_schemeItems == null)
                 {
                     return null;
                 }
                 else
                 {
-                    if (afm.IsDirty())
+                    if (_schemeItems.IsDirty())
                     {
                         GridEXStoredSchemeItemsList list = new GridEXStoredSchemeItemsList();
-                        afm.CopySchemeItemsTo(list);
+                        _schemeItems.CopySchemeItemsTo(list);
                         if (list.Count == 0)
                         {
                             return null;

@@ -132,13 +132,13 @@ namespace Janus.Web.GridEX
 		private bool adv;
 		private bool agv;
 		// The addresses of the grid's images, worked out on first use.
-		private string aev;
-		private string aew;
-		private string aex;
-		private string aey;
-		private string aga;
-		private string agb;
-		private string agc;
+		private string _openedImageUrl;
+		private string _collapseImageUrl;
+		private string _closedImageUrl;
+		private string _expandImageUrl;
+		private string _recordExpandImageUrl;
+		private string _recordCollapseImageUrl;
+		private string _recordAlignmentImageUrl;
 		private GridEXRow[] shownGridRows;
 		// The rows shown (shownRows) that shownGridRows was made from.
 		private Janus.Data.JanusRow[] shownGridRowsSource;
@@ -161,7 +161,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private GridEXFormatStyleCollection afv;
+		private GridEXFormatStyleCollection _internalFormatStyles;
 		private bool aet;
 		private bool aht;
 		private int aci = -1;
@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private CalendarPicker _calendarPicker;
 		private CalendarPicker _comboCalendarPicker;
-		private GridEXSchemeItemsList afm;
+		private GridEXSchemeItemsList _schemeItems;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
 		private bool aeb;
@@ -265,7 +265,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool HasSchemeItems
 		{
-			get { return this.afm != null && this.afm.IsDirty(); }
+			get { return this._schemeItems != null && this._schemeItems.IsDirty(); }
 		}
 
 		/// <summary>

@@ -462,34 +462,34 @@ namespace Janus.Web.GridEX {
 		}
 		internal string OpenedImageUrl {
 			get {
-				if (string.IsNullOrEmpty(this.aev)) {
-					aev = GetWebResourceUrl(global::a.asl("ᓓᓜᓘᓙᓎᓗᒗᓐᓒᓏ"));
+				if (string.IsNullOrEmpty(this._openedImageUrl)) {
+					_openedImageUrl = GetWebResourceUrl(global::a.asl("ᓓᓜᓘᓙᓎᓗᒗᓐᓒᓏ"));
 				}
-				return this.aev;
+				return this._openedImageUrl;
 			}
 		}
 		internal string CollapseImageUrl {
 			get {
-				if (string.IsNullOrEmpty(this.aew)) {
-					aew = GetWebResourceUrl(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒬᓘᓕᓕᓊᓙᓜᓎᒗᓐᓒᓏ"));
+				if (string.IsNullOrEmpty(this._collapseImageUrl)) {
+					_collapseImageUrl = GetWebResourceUrl(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒬᓘᓕᓕᓊᓙᓜᓎᒗᓐᓒᓏ"));
 				}
-				return this.aew;
+				return this._collapseImageUrl;
 			}
 		}
 		internal string ClosedImageUrl {
 			get {
-				if (string.IsNullOrEmpty(this.aex)) {
-					aex = GetWebResourceUrl(global::a.asl("ᓓᓜᓌᓕᓘᓜᓎᓍᒗᓐᓒᓏ"));
+				if (string.IsNullOrEmpty(this._closedImageUrl)) {
+					_closedImageUrl = GetWebResourceUrl(global::a.asl("ᓓᓜᓌᓕᓘᓜᓎᓍᒗᓐᓒᓏ"));
 				}
-				return this.aex;
+				return this._closedImageUrl;
 			}
 		}
 		internal string ExpandImageUrl {
 			get {
-				if (string.IsNullOrEmpty(this.aey)) {
-					aey = GetWebResourceUrl(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒮᓡᓙᓊᓗᓍᒗᓐᓒᓏ"));
+				if (string.IsNullOrEmpty(this._expandImageUrl)) {
+					_expandImageUrl = GetWebResourceUrl(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒮᓡᓙᓊᓗᓍᒗᓐᓒᓏ"));
 				}
-				return this.aey;
+				return this._expandImageUrl;
 			}
 		}
 		[DefaultValue("sum.gif")]

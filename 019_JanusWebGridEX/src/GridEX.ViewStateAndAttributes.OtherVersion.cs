@@ -258,8 +258,8 @@ namespace Janus.Web.GridEX
 				((IStateManager)this._pageNavigatorSettings).TrackViewState();
 			if(this._builtInTexts != null)
 				((IStateManager)this._builtInTexts).TrackViewState();
-			if(this.afm != null)
-				((IStateManager)this.afm).TrackViewState();
+			if(this._schemeItems != null)
+				((IStateManager)this._schemeItems).TrackViewState();
 			if(this.__standartStylesCacheInfo != null)
 				this.__standartStylesCacheInfo.TrackViewState();
 			if(this._unboundColumnCollection != null)

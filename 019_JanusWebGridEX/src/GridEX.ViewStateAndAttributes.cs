@@ -92,7 +92,7 @@ namespace Janus.Web.GridEX
 				myState[7 + i] = SaveItemState(styles[i]);
 			myState[27] = SaveItemState(this._pageNavigatorSettings);
 			myState[28] = SaveItemState(this._builtInTexts);
-			myState[29] = SaveItemState(this.afm);
+			myState[29] = SaveItemState(this._schemeItems);
 			return myState;
 		}
 
@@ -108,7 +108,7 @@ namespace Janus.Web.GridEX
 				this._alternatingRowStyle, this._groupByBoxStyle, this._groupByBoxInfoStyle, this._groupRowStyle, this._groupIndentStyle, this._groupRowIndentJunctionStyle,
 				this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this._pageNavigatorStyle, this._previewRowStyle, this._rowStyle,
 				this._selectedStyle, this._tableHeaderStyle, this._totalRowStyle, this._focusCellStyle, this._rowHotStyle, this._rowPressedStyle, this._styles, this._scrollBars,
-				this._pageNavigatorSettings, this._builtInTexts, this.afm };
+				this._pageNavigatorSettings, this._builtInTexts, this._schemeItems };
 			foreach(object item in items)
 				if(item != null)
 					((IStateManager)item).TrackViewState();

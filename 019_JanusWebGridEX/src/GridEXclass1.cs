@@ -188,7 +188,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (string.IsNullOrEmpty(aga))
+				if (string.IsNullOrEmpty(_recordExpandImageUrl))
 				{
 					string imageUrl = this.RecordExpandImage;
 					try
@@ -198,9 +198,9 @@ namespace Janus.Web.GridEX
 					catch
 					{
 					}
-					this.aga = imageUrl;
+					this._recordExpandImageUrl = imageUrl;
 				}
-				return this.aga;
+				return this._recordExpandImageUrl;
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (string.IsNullOrEmpty(agb))
+				if (string.IsNullOrEmpty(_recordCollapseImageUrl))
 				{
 					string imageUrl = this.RecordCollapseImage;
 					try
@@ -252,9 +252,9 @@ namespace Janus.Web.GridEX
 					catch
 					{
 					}
-					this.agb = imageUrl;
+					this._recordCollapseImageUrl = imageUrl;
 				}
-				return this.agb;
+				return this._recordCollapseImageUrl;
 			}
 		}
 
@@ -296,7 +296,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (string.IsNullOrEmpty(agc))
+				if (string.IsNullOrEmpty(_recordAlignmentImageUrl))
 				{
 					string imageUrl;
 					if (string.Compare(RecordAlignmentImage, "jsAlignment.gif", true) == 0)
@@ -304,9 +304,9 @@ namespace Janus.Web.GridEX
 					else
 						imageUrl = RecordAlignmentImage;
 
-					this.agc = imageUrl;
+					this._recordAlignmentImageUrl = imageUrl;
 				}
-				return this.agc;
+				return this._recordAlignmentImageUrl;
 			}
 		}
 
