@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX {
                 }
 
                 this.AddHeaderAttributes(writer, level);
-                ((IStyleLayout)this.ks).ApplyStyle(writer);
+                ((IStyleLayout)this.HeaderStyleLayout).ApplyStyle(writer);
 
                 if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowSort) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
@@ -132,7 +132,7 @@ namespace Janus.Web.GridEX {
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 if (this.GridEX.HasSchemeItems) {
                   if (this.GridEX.HasVisualStyleVersion) {
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, ((IStyleLayout)this.ks).StyleOwner.CssNameMZ);
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, ((IStyleLayout)this.HeaderStyleLayout).StyleOwner.CssNameMZ);
                   }
                   this.AddHeaderStyleAttributes(writer, columnCount, renderHighlightStyle);
                   writer.RenderBeginTag(HtmlTextWriterTag.Div);
@@ -145,7 +145,7 @@ namespace Janus.Web.GridEX {
 
                 this.AddHeaderStyleAttributes(writer, columnCount, renderHighlightStyle);
 
-                ((IStyleLayout)this.ks).ApplyChildStyle(writer);
+                ((IStyleLayout)this.HeaderStyleLayout).ApplyChildStyle(writer);
 
                 if (UseHeaderSelector && !ActAsSelector) {
                     writer.AddStyleAttribute("filter", " ");

@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The layout of the header's style (its class or attributes), set when the table prepares its styles.
 		/// </summary>
-		internal Janus.Web.GridEX.StyleLayout.ColumnHeaderStyleLayout ks;
+		internal Janus.Web.GridEX.StyleLayout.ColumnHeaderStyleLayout HeaderStyleLayout;
 
 		/// <summary>
 		/// Whether the column's template fills the cells of the given rows (TemplateCells).

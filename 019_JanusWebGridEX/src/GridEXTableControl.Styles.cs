@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX
 							inversionState = new ColumnHeaderStyleLayout(column, styleOwner);
 						}	
 	
-						column.ks = inversionState;
+						column.HeaderStyleLayout = inversionState;
 						StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout), inversionState);
 					}
 				}
