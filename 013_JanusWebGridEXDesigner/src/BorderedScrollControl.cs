@@ -125,11 +125,11 @@ namespace Janus.Web.GridEX.Designer
             this.horizontalPanel.TabStop = false;
             this.verticalScrollBar.Visible = false;
             this.verticalScrollBar.TabStop = false;
-            this.verticalScrollBar.a(new ScrollEventHandler(this.OnVerticalScroll));
-            this.verticalScrollBar.a(new System.EventHandler(OnVerticalScrollChanged));
+            this.verticalScrollBar.AddScrollHandler(new ScrollEventHandler(this.OnVerticalScroll));
+            this.verticalScrollBar.AddValueChangedHandler(new System.EventHandler(OnVerticalScrollChanged));
             this.horizontalScrollBar.TabStop = false;
-            this.horizontalScrollBar.a(new System.Windows.Forms.ScrollEventHandler(this.OnHorizontalScroll));
-            this.horizontalScrollBar.a(new System.EventHandler(this.OnHorizontalScrollChanged));
+            this.horizontalScrollBar.AddScrollHandler(new System.Windows.Forms.ScrollEventHandler(this.OnHorizontalScroll));
+            this.horizontalScrollBar.AddValueChangedHandler(new System.EventHandler(this.OnHorizontalScrollChanged));
 
             this.horizontalPanel.TabStop = false;
             // Any resize of the panel fits the horizontal bar inside it again.
@@ -529,11 +529,11 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void SetHorizontalScrollRange(int minimum, int maximum, int itemHeight, int value) {
 			try {
-			this.horizontalScrollBar.b(minimum);
-			this.horizontalScrollBar.c(maximum);
+			this.horizontalScrollBar.SetMinimum(minimum);
+			this.horizontalScrollBar.SetMaximum(maximum);
 			if(itemHeight > 0)
-				this.horizontalScrollBar.a(itemHeight);
-			this.horizontalScrollBar.d(value);
+				this.horizontalScrollBar.SetLargeChange(itemHeight);
+			this.horizontalScrollBar.SetValue(value);
 			}
 			catch {}
 		}
@@ -548,13 +548,13 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void SetVerticalScrollRange(int minimum, int maximum, int itemHeight, int value) {
 			try {
-			this.verticalScrollBar.b(minimum);
-			this.verticalScrollBar.c(maximum);
+			this.verticalScrollBar.SetMinimum(minimum);
+			this.verticalScrollBar.SetMaximum(maximum);
 			if(itemHeight > 0)
-				this.verticalScrollBar.a(itemHeight);
+				this.verticalScrollBar.SetLargeChange(itemHeight);
 			else
-				this.verticalScrollBar.a(1);
-			this.verticalScrollBar.d(value);
+				this.verticalScrollBar.SetLargeChange(1);
+			this.verticalScrollBar.SetValue(value);
 			}
 			catch {}
 		}
@@ -698,13 +698,13 @@ namespace Janus.Web.GridEX.Designer
 		internal void ScrollByWheel(int delta) {
 			if(delta < 0) {
 				if(GetVerticalScrollRequired()) {
-					verticalScrollBar.d(verticalScrollBar.f() + verticalScrollBar.g() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
+					verticalScrollBar.SetValue(verticalScrollBar.GetValue() + verticalScrollBar.GetSmallChange() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
 				}
 			}
 			else
 				if(delta > 0)
 					if(GetVerticalScrollRequired()) {
-						verticalScrollBar.d(verticalScrollBar.f() - verticalScrollBar.g() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
+						verticalScrollBar.SetValue(verticalScrollBar.GetValue() - verticalScrollBar.GetSmallChange() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
 
 					}
 		}
@@ -737,9 +737,9 @@ namespace Janus.Web.GridEX.Designer
         protected virtual void OnThemedAreasChanged()
         {
             if (verticalScrollBar != null)
-                verticalScrollBar.a(IsThemed(ThemedArea.ScrollBars));
+                verticalScrollBar.SetThemed(IsThemed(ThemedArea.ScrollBars));
             if (horizontalScrollBar != null)
-                horizontalScrollBar.a(IsThemed(ThemedArea.ScrollBars));
+                horizontalScrollBar.SetThemed(IsThemed(ThemedArea.ScrollBars));
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]

@@ -31,17 +31,17 @@ namespace Janus.Web.GridEX.Designer
 			this.Controls.Add(this.bar);
 		}
 
-		internal void a(ScrollEventHandler handler)
+		internal void AddScrollHandler(ScrollEventHandler handler)
 		{
 			this.bar.Scroll += handler;
 		}
 
-		internal void a(EventHandler handler)
+		internal void AddValueChangedHandler(EventHandler handler)
 		{
 			this.bar.ValueChanged += handler;
 		}
 
-		internal void a(bool value)
+		internal void SetThemed(bool value)
 		{
 			this.themed = value;
 		}
@@ -49,17 +49,17 @@ namespace Janus.Web.GridEX.Designer
 		/// <summary>
 		/// The page size.
 		/// </summary>
-		internal void a(int value)
+		internal void SetLargeChange(int value)
 		{
 			this.bar.LargeChange = value;
 		}
 
-		internal void b(int value)
+		internal void SetMinimum(int value)
 		{
 			this.bar.Minimum = value;
 		}
 
-		internal void c(int value)
+		internal void SetMaximum(int value)
 		{
 			this.bar.Maximum = value;
 		}
@@ -67,7 +67,7 @@ namespace Janus.Web.GridEX.Designer
 		/// <summary>
 		/// Moves the bar, kept between the minimum and the last position a whole page can start at.
 		/// </summary>
-		internal void d(int value)
+		internal void SetValue(int value)
 		{
 			int last = Math.Max(this.bar.Minimum, this.bar.Maximum - this.bar.LargeChange + 1);
 			this.bar.Value = Math.Max(this.bar.Minimum, Math.Min(value, last));
@@ -76,17 +76,17 @@ namespace Janus.Web.GridEX.Designer
 		/// <summary>
 		/// The line step.
 		/// </summary>
-		internal void e(int value)
+		internal void SetSmallChange(int value)
 		{
 			this.bar.SmallChange = value;
 		}
 
-		internal int f()
+		internal int GetValue()
 		{
 			return this.bar.Value;
 		}
 
-		internal int g()
+		internal int GetSmallChange()
 		{
 			return this.bar.SmallChange;
 		}

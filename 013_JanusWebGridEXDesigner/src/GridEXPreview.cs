@@ -415,7 +415,7 @@ namespace Janus.Web.GridEX.Designer
 			graphics.Dispose();
 			graphics = null;
 			base.Update();
-			this.dragBuffer.a(true);
+			this.dragBuffer.SetCanDrop(true);
 			graphics = this.dragBuffer.GetGraphics();
 			this.dragBuffer.pk = new Point(x, y);
 			// Moves the item to the buffer origin: bounds (40, 20, 100, 18) become (0, 0, 100,

@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX.Designer
 			switch(scrollCode) {
 				case VerticalScrollChanged:
 				case VerticalThumbTrack:
-					this.SetTopIndex(GetVerticalScrollBar().f());
+					this.SetTopIndex(GetVerticalScrollBar().GetValue());
 					break;
 			}
 		}
@@ -407,7 +407,7 @@ namespace Janus.Web.GridEX.Designer
 				// match.
 				RefreshItems();
 
-				GetVerticalScrollBar().d(topIndex);
+				GetVerticalScrollBar().SetValue(topIndex);
 				Invalidate();
 			}
 		}

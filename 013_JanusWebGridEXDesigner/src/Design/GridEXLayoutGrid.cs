@@ -137,7 +137,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			// reset directly, which skips the setter's k().d call.
 			if (this.width > this.GetClientArea().Width)
 			{
-				this.GetHorizontalScrollBar().e(6);
+				this.GetHorizontalScrollBar().SetSmallChange(6);
 				this.SetHorizontalScrollRange(0, this.width, this.GetClientArea().Width, this._offset);
 				this.SetHorizontalScrollRequired(true);
 			}
@@ -171,7 +171,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				if (this._offset != value)
 				{
 					this._offset = value;
-					this.GetHorizontalScrollBar().d(this._offset);
+					this.GetHorizontalScrollBar().SetValue(this._offset);
 					this.Invalidate();
 				}
 			}
@@ -260,10 +260,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			switch (scrollCode)
 			{
 				case 2:
-					this.offset = this.GetHorizontalScrollBar().f();
+					this.offset = this.GetHorizontalScrollBar().GetValue();
 					break;
 				case 3:
-					this.offset = this.GetHorizontalScrollBar().f();
+					this.offset = this.GetHorizontalScrollBar().GetValue();
 					break;
 			}
 		}
@@ -584,7 +584,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 					this.Update();
 
-					indicator.a(true);
+					indicator.SetCanDrop(true);
 
 					g = indicator.GetGraphics();
 					indicator.pk = new Point(me.X - r.X, me.Y - r.Y);
@@ -646,7 +646,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			g = null;
 
 			this.Update();
-			this.indicator.a(true);
+			this.indicator.SetCanDrop(true);
 
 			g = this.indicator.GetGraphics();
 			this.indicator.pk = new Point(x, y);
@@ -691,11 +691,11 @@ namespace Janus.Web.GridEX.Designer.Design
 				if (target.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 				{
 					if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.indicator.a(target.OwnerTable == this.indicator.pg.Column.Table);
+						this.indicator.SetCanDrop(target.OwnerTable == this.indicator.pg.Column.Table);
 					else
-						this.indicator.a(target.OwnerTable == this.indicator.pg.ColumnSet.Table);
+						this.indicator.SetCanDrop(target.OwnerTable == this.indicator.pg.ColumnSet.Table);
 
-					if (this.indicator.a())
+					if (this.indicator.CanDrop())
 					{
 						// Scroll horizontally when the cursor is near an edge.
 						//
@@ -822,10 +822,10 @@ namespace Janus.Web.GridEX.Designer.Design
 					}
 				}
 				else
-					this.indicator.a(false);
+					this.indicator.SetCanDrop(false);
 			}
 			else
-				this.indicator.a(false);
+				this.indicator.SetCanDrop(false);
 		}
 
 		/// <summary>
@@ -847,7 +847,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					this.indicator.EraseHeader();
 
 					if (e.Action == DragAction.Drop
-						&& this.indicator.a()
+						&& this.indicator.CanDrop()
 						&& this.indicator.pf != null)
 					{
 						if (this.indicator.pd != -1 || this.hintSource != null)

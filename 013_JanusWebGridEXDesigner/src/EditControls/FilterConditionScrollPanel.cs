@@ -279,8 +279,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					value = 0;
 				}
 
-				this.GetHorizontalScrollBar().d(value);
-				this.horizontalOffset = this.GetHorizontalScrollBar().f();
+				this.GetHorizontalScrollBar().SetValue(value);
+				this.horizontalOffset = this.GetHorizontalScrollBar().GetValue();
 				this.filterEditor.Left = -(this.horizontalOffset - 2);
 			}
 		}
@@ -299,8 +299,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					value = 0;
 				}
 
-				this.GetVerticalScrollBar().d(value);
-				this.verticalOffset = this.GetVerticalScrollBar().f();
+				this.GetVerticalScrollBar().SetValue(value);
+				this.verticalOffset = this.GetVerticalScrollBar().GetValue();
 				this.filterEditor.Top = -(this.verticalOffset - 4);
 			}
 		}
@@ -315,12 +315,12 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			{
 				case 2:
 				case 3:
-					this.ScrollOffsetX = this.GetHorizontalScrollBar().f();
+					this.ScrollOffsetX = this.GetHorizontalScrollBar().GetValue();
 					break;
 
 				case 0:
 				case 1:
-					this.ScrollOffsetY = this.GetVerticalScrollBar().f();
+					this.ScrollOffsetY = this.GetVerticalScrollBar().GetValue();
 					break;
 			}
 		}

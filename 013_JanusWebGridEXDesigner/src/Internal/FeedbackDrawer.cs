@@ -44,12 +44,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// <summary>
 		/// Whether the item may be dropped where the cursor is.
 		/// </summary>
-		internal bool a()
+		internal bool CanDrop()
 		{
 			return this.canDrop;
 		}
 
-		internal void a(bool value)
+		internal void SetCanDrop(bool value)
 		{
 			this.canDrop = value;
 		}
