@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX.Designer
         /// <summary>
         /// The style is created first because both bars receive it through dz. The vertical bar and
         /// the panel start hidden until LayoutControls decides otherwise, and each bar gets one
-        /// ScrollEventHandler and one EventHandler through a().
+        /// ScrollEventHandler and one EventHandler through AddScrollHandler and AddValueChangedHandler.
         /// </summary>
         private void InitializeComponents()
         {
@@ -524,7 +524,7 @@ namespace Janus.Web.GridEX.Designer
 
 		/// <summary>
 		/// Hands minimum, maximum, itemHeight and value to the bar in that order; a non-positive
-		/// itemHeight makes no a() call. Any exception is swallowed, so callers never see a
+		/// itemHeight makes no SetLargeChange call. Any exception is swallowed, so callers never see a
 		/// failure, and the steps after the failing one are skipped.
 		/// </summary>
 		internal void SetHorizontalScrollRange(int minimum, int maximum, int itemHeight, int value) {
