@@ -272,7 +272,7 @@ namespace Janus.Web.GridEX.Designer
 
 		/// <summary>
 		/// Flat and both Light3D styles give 1 pixel, Raised and Sunken give 2, and any other style
-		/// gives 0. Any non-zero width becomes 2 when the border area is themed and ThemePainter.a()
+		/// gives 0. Any non-zero width becomes 2 when the border area is themed and ThemePainter.IsThemingAvailable()
 		/// returns true.
 		/// </summary>
 		private void UpdateBorderWidth() {
@@ -292,16 +292,16 @@ namespace Janus.Web.GridEX.Designer
                     borderWidth = 0;
                     break;
             }
-            if (borderWidth != 0 && IsThemed(ThemedArea.ControlBorder) && ThemePainter.a())
+            if (borderWidth != 0 && IsThemed(ThemedArea.ControlBorder) && ThemePainter.IsThemingAvailable())
                 borderWidth = 2;
 		}
 
         /// <summary>
-        /// True only when the area's flag is set in themedAreas and ThemePainter.a() also returns true.
+        /// True only when the area's flag is set in themedAreas and ThemePainter.IsThemingAvailable() also returns true.
         /// </summary>
         internal bool IsThemed(ThemedArea area)
         {
-            if ((themedAreas & area) != 0 && ThemePainter.a())
+            if ((themedAreas & area) != 0 && ThemePainter.IsThemingAvailable())
                 return true;
             return false;
         }

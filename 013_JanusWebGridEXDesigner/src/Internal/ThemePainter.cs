@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// Unmanaged code permission is asserted before that check, and any exception is turned
 		/// into false instead of propagating.
 		/// </summary>
-		public static bool a()
+		public static bool IsThemingAvailable()
 		{
 			try
 			{
@@ -403,7 +403,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// Every scroll bar helper below ends here, and part and state are passed through
 		/// untouched. False means there was no SCROLLBAR handle.
 		/// </summary>
-		public static bool a(Graphics g, Rectangle bounds, int part, int state)
+		public static bool DrawScrollBarPart(Graphics g, Rectangle bounds, int part, int state)
 		{
 			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "SCROLLBAR");
 			if (theme == IntPtr.Zero)
@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// Draws COMBOBOX part 1. Disabled outranks pressed, which outranks hot, giving 4, 3, 2 or
 		/// else 1.
 		/// </summary>
-		public static bool a(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
+		public static bool DrawComboBoxButton(Graphics g, Rectangle bounds, bool hot, bool pressed, bool enabled)
 		{
 			IntPtr theme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "COMBOBOX");
 			if (theme == IntPtr.Zero)
@@ -524,7 +524,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return ThemePainter.a(g, bounds, 1, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 1, state);
 		}
 
 		public static bool c(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -542,7 +542,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 6;
 			}
-			return ThemePainter.a(g, bounds, 1, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 1, state);
 		}
 
 		/// <summary>
@@ -564,12 +564,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			bool drawn = ThemePainter.a(g, bounds, 3, state);
+			bool drawn = ThemePainter.DrawScrollBarPart(g, bounds, 3, state);
 			if (!drawn)
 			{
 				return false;
 			}
-			return ThemePainter.a(g, bounds, 9, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 9, state);
 		}
 
 		/// <summary>
@@ -591,7 +591,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return ThemePainter.a(g, bounds, 6, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 6, state);
 		}
 
 		public static bool e(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -609,7 +609,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return ThemePainter.a(g, bounds, 7, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 7, state);
 		}
 
 		public static bool f(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -627,7 +627,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 10;
 			}
-			return ThemePainter.a(g, bounds, 1, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 1, state);
 		}
 
 		public static bool g(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -645,7 +645,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 14;
 			}
-			return ThemePainter.a(g, bounds, 1, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 1, state);
 		}
 
 		/// <summary>
@@ -666,12 +666,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 1;
 			}
-			bool drawn = ThemePainter.a(g, bounds, 2, state);
+			bool drawn = ThemePainter.DrawScrollBarPart(g, bounds, 2, state);
 			if (!drawn)
 			{
 				return false;
 			}
-			return ThemePainter.a(g, bounds, 8, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 8, state);
 		}
 
 		public static bool h(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -689,7 +689,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return ThemePainter.a(g, bounds, 4, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 4, state);
 		}
 
 		public static bool i(Graphics g, Rectangle bounds, bool hot, bool pressed, bool disabled)
@@ -707,7 +707,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				state = 2;
 			}
-			return ThemePainter.a(g, bounds, 5, state);
+			return ThemePainter.DrawScrollBarPart(g, bounds, 5, state);
 		}
 
 		/// <summary>
