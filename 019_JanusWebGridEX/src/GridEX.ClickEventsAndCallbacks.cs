@@ -349,7 +349,7 @@ namespace Janus.Web.GridEX
         internal void c(GridEXRow row, bool makeCurrent)
         {
             bool changeSelection = this.SelectionMode != SelectionMode.NoSelection;
-            if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.aqy)
+            if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.reselectRaisesSelectionChanged)
             {
                 changeSelection = false;
             }

@@ -17,13 +17,13 @@ namespace Janus.Web.GridEX
 		/// Whether the indent cells being written stand beside the row itself (true), not beside the column headers
 		/// written before it (false), where the row's tree line does not turn to it.
 		/// </summary>
-		internal bool aqk = true;
+		internal bool indentsBesideRow = true;
 
 		/// <summary>
 		/// Whether selecting the row raises SelectionChanged even while it is already the one selected row
 		/// (GridEX.c(row, makeCurrent)); nothing sets it, so selecting the selected row again raises no event.
 		/// </summary>
-		internal bool aqy;
+		internal bool reselectRaisesSelectionChanged;
 
 		/// <summary>
 		/// The row's level in a self-referencing table: the number of its parent records in its own table.

@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			if (this.GridEX.TreeLines && !this.treeLineEnds)
 			{
-				bool last = this.besideOwnRow && this.row.aqk && this.row.ParentRow != null && this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
+				bool last = this.besideOwnRow && this.row.indentsBesideRow && this.row.ParentRow != null && this.GridEX.IsPagingAllowed() && this.row.ParentRow.GetLastChildRow(this.row.Table) == this.row;
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.MarginLeft, Unit.Pixel(indent / 2).ToString());
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(last ? 50 : 100).ToString());

@@ -75,7 +75,7 @@ namespace Janus.Web.GridEX
 
             FilterCondition = null;
 
-            bu = null;
+            _previewRowTemplate = null;
             this.formatStyle1 = null;
             this.formatStyle4 = null;
         }
@@ -500,7 +500,7 @@ namespace Janus.Web.GridEX
 
                 info.AddValue("PreviewRowMember", PreviewRowMember);
 
-            if (bu != null)
+            if (_previewRowTemplate != null)
             {
                 if (typeof(TemplateBuilder).IsAssignableFrom(PreviewRowTemplate.GetType()))
                 {

@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The template of the preview row.
 		/// </summary>
-		private System.Web.UI.ITemplate bu;
+		private System.Web.UI.ITemplate _previewRowTemplate;
 
 		/// <summary>
 		/// Whether the user can add rows to the table (its setting, else its parent's, else the grid's).

@@ -924,12 +924,12 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return bu;
+				return _previewRowTemplate;
 			}
 			set 
             {
-				bu = value;
-				if (bu != null)
+				_previewRowTemplate = value;
+				if (_previewRowTemplate != null)
                     b(true);
 			}
 		}

@@ -677,10 +677,10 @@ namespace Janus.Web.GridEX
 				if (row.ParentRow != null)
 				{
 					this.RowBeingRendered = row;
-					row.aqk = false;
+					row.indentsBesideRow = false;
 					row.ParentRow.RowControl.WriteChildIndentCells(writer);
 					this.RowBeingRendered = null;	
-					row.aqk = true;
+					row.indentsBesideRow = true;
 				}
 
 				if (HasParentRecord(row))
