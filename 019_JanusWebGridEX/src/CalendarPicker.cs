@@ -466,7 +466,7 @@ namespace Janus.Web.GridEX
                             // true and IsCustom is false. Otherwise it comes from Owner.t().
                             if (Owner.HasVisualStyleVersion && !Owner.IsCustom)
                             {
-                                writer.AddAttribute(HtmlTextWriterAttribute.Src, Owner.a().a(GridEX.un));
+                                writer.AddAttribute(HtmlTextWriterAttribute.Src, Owner.a().a(GridEX.DropDownButtonImageResource));
                             }
                             else
                             {

@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX
         /// <param name="row">The row being formatted.</param>
         internal void i(GridEXRow row)
         {
-            if (this.aht || (!this.aht && !row.aqi))
+            if (this.aht || (!this.aht && !row.formattingRowRaised))
             {
                 try
                 {
@@ -82,7 +82,7 @@ namespace Janus.Web.GridEX
                     throw ex;
                 }
 
-                row.aqi = true;
+                row.formattingRowRaised = true;
             }
 
             if (SendHiddenColumnsToClient && row.RowType != RowType.GroupHeader)

@@ -173,7 +173,7 @@ namespace Janus.Web.GridEX {
                 handler(this, args);
                 // The list the handler filled is the current row's.
                 if (column.HasValueList && column.ValueList != null) {
-                    column.ValueList.it = GetRow().b();
+                    column.ValueList.dropDownRow = GetRow().b();
                     return;
                 }
                 column.DropDown.ParentRow = GetRow().b();

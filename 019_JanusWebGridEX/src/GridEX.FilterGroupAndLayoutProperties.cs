@@ -173,11 +173,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (afr == "" && afq == "")
+        if (focusCellClassName == "" && focusRowClassName == "")
           return TextDecoder.Decode("ᓗᓞᓕᓕ");
         else
           return string.Format(TextDecoder.Decode("ᓄᓤᒙᓦᒕᓤᒚᓦᓆ"),
-            (afr == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), afr)), (afq == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), afq)));
+            (focusCellClassName == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), focusCellClassName)), (focusRowClassName == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), focusRowClassName)));
       }
     }
     internal GridEXFormatStyleCollection InternalFormatStyles

@@ -120,8 +120,8 @@ namespace Janus.Web.GridEX
 		private GridEXRow aid;
 		private GridEXRow adm;
 		private string ads;
-		internal string afr = "";
-		internal string afq = "";
+		internal string focusCellClassName = "";
+		internal string focusRowClassName = "";
 		private int ahe = -1;
 		private bool agm;
 		private bool agl;
@@ -727,14 +727,14 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The name of the built-in image of a drop-down button.
 		/// </summary>
-		internal static readonly string un = "jsDropDown.gif";
+		internal static readonly string DropDownButtonImageResource = "jsDropDown.gif";
 
 		/// <summary>
 		/// The image of the calendar popup's drop-down button: the grid's DropDownButtonImage, else the built-in one.
 		/// </summary>
 		internal string GetCalendarDropDownButtonImage()
 		{
-			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.GetWebResourceUrl(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
+			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.GetWebResourceUrl(GridEX.DropDownButtonImageResource) : this.ResolveClientUrl(this.DropDownButtonImage);
 		}
 	}
 }

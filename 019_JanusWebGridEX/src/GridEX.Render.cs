@@ -162,10 +162,10 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Whether the focused cell's class (afr) and the focused row's class (afq) have been registered for this
+		/// Whether the focused cell's class (focusCellClassName) and the focused row's class (focusRowClassName) have been registered for this
 		/// rendering; the grid's tables register them once.
 		/// </summary>
-		internal bool afs;
+		internal bool focusClassesRegistered;
 
 		internal bool aft;
 

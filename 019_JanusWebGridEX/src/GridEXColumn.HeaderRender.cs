@@ -51,16 +51,16 @@ namespace Janus.Web.GridEX {
           }
           else {
             if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows) {
-              if (Table.ct != null) {
-                JanusTableRow row = BoundRowHelper.a(Table.ct.a(), Table);
+              if (Table.headersBeforeRow != null) {
+                JanusTableRow row = BoundRowHelper.a(Table.headersBeforeRow.a(), Table);
                 if (row != null && row.IsChecked) {
                   writer.AddAttribute(HtmlTextWriterAttribute.Checked, String.Empty);
                 }
               }
             }
             else {
-              if (Table.ct != null) {
-                JanusTableRow row = BoundRowHelper.a(Table.ct.a(), Table);
+              if (Table.headersBeforeRow != null) {
+                JanusTableRow row = BoundRowHelper.a(Table.headersBeforeRow.a(), Table);
                 if (row != null) {
                   int countChecked = GridEX.c(row, Table).Length;
                   int count = GridEX.b(row, Table).Length;

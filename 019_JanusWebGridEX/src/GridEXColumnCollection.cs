@@ -746,7 +746,7 @@ namespace Janus.Web.GridEX
 
 					BaseAdd(column);
 					((IStateManager)column).LoadViewState(savedStates[i]);
-                    Table.da = true;
+                    Table.columnsLoadedFromViewState = true;
 				}
 			}
             this.enableAdd = true;

@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool IsWritingHeaders()
 		{
-			return this.Table != null && this.Table.ct == this;
+			return this.Table != null && this.Table.headersBeforeRow == this;
 		}
 
 		internal bool AlternateRow

@@ -717,7 +717,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The grid has raised FormattingRow for the row.
 		/// </summary>
-		internal bool aqi;
+		internal bool formattingRowRaised;
 
 		/// <summary>
 		/// Gets the number of non-table based child rows

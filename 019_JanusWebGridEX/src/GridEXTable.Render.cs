@@ -88,7 +88,7 @@ namespace Janus.Web.GridEX
 		/// The row before which the table's column headers are being written (null while none are, or when they
 		/// head the table).
 		/// </summary>
-		internal GridEXRow ct;
+		internal GridEXRow headersBeforeRow;
 
 		private Janus.Web.GridEX.Internal.StyleClassList styleClasses;
 
@@ -395,7 +395,7 @@ namespace Janus.Web.GridEX
 		/// Whether the table's columns were loaded from view state, so its sort keys and groups find their columns
 		/// again by index once the table's own state is loaded.
 		/// </summary>
-		internal bool da;
+		internal bool columnsLoadedFromViewState;
 
 		/// <summary>
 		/// Marks the table's rows to be made again from its data: the grid binds again before it renders.

@@ -268,7 +268,7 @@ namespace Janus.Web.GridEX
 			{
 				((IStateManager)GroupHeaderTotals).LoadViewState(stateArray[23]);
 			}
-			if (da)
+			if (columnsLoadedFromViewState)
 			{
 				this.FixSortKeysAndGroupsColumnIndex();
 			}

@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this.GetTable().GetColumnHeaders() == InheritableBoolean.True && this.GetTable().GetColumnHeaders() == InheritableBoolean.True)
 				{
-					this.GetTable().ct = row;
+					this.GetTable().headersBeforeRow = row;
 					GridEXFormatStyle headerStyle = this.GetTable().GetRenderStyles()[this.GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if (this.GetTable().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX
 					{
 						this.a(writer, headerStyle, nested, row);
 					}
-					this.GetTable().ct = null;
+					this.GetTable().headersBeforeRow = null;
 				}
 			}
 

@@ -314,7 +314,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The column-header layouts registered while the table's styles are prepared, by layout type.
 		/// </summary>
-		private System.Collections.Hashtable te;
+		private System.Collections.Hashtable columnHeaderLayouts;
 
 		/// <summary>
 		/// The table's registered classes whose parent class is the given one.

@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
 		private void PrepareStyles()
 		{
 
-			te = new Hashtable();
+			columnHeaderLayouts = new Hashtable();
 
 			if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True)
 			{		
@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
 
 						StyleOwner lastStyleOwner = null;
 						int lastStyleOwnerCssClassIndex = 0;
-						IStyleLayout[] stylesStack = StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout));
+						IStyleLayout[] stylesStack = StyleLayoutRegistry.a(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout));
 
 
 						if (stylesStack != null)
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 						}	
 	
 						column.HeaderStyleLayout = inversionState;
-						StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout), inversionState);
+						StyleLayoutRegistry.a(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout), inversionState);
 					}
 				}
 			}
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FocusRow, formatStyle);
 				kx.ClassName = GridEXHelper.ToClientName(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
 				GetTable().RegisterStyleClass(kx);
-				this.Grid.afq = kx.ClassName;
+				this.Grid.focusRowClassName = kx.ClassName;
 				this.Grid.aft = true;
 			}
 #endregion
@@ -311,7 +311,7 @@ namespace Janus.Web.GridEX
 #region FocusCell style
 				if (GetTable().CanEditRows() || this.Grid.FilterMode != FilterMode.None)
 				{
-					if (!this.Grid.afs)
+					if (!this.Grid.focusClassesRegistered)
 					{
 						if (!GetTable().GridEX.HasVisualStyleVersion)
 						{
@@ -321,23 +321,23 @@ namespace Janus.Web.GridEX
 								InternalStyleBase kx = new InternalStyleBase(StyleType.FocusCell, formatStyle);
 								kx.ClassName = GridEXHelper.ToClientName(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
 								GetTable().RegisterStyleClass(kx);
-								this.Grid.afr = kx.ClassName;
+								this.Grid.focusCellClassName = kx.ClassName;
 							}
 							else if (formatStyle.Z())
 							{
-								this.Grid.afr = formatStyle.CssClass;
+								this.Grid.focusCellClassName = formatStyle.CssClass;
 							}
 							else
 							{
-								this.Grid.afr = string.Empty;
+								this.Grid.focusCellClassName = string.Empty;
 							}
 						}
 						else
 						{
-							this.Grid.afr = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
+							this.Grid.focusCellClassName = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
 						}
 						
-						this.Grid.afs = true;
+						this.Grid.focusClassesRegistered = true;
 					}
 				}
 #endregion
@@ -568,7 +568,7 @@ namespace Janus.Web.GridEX
 
 		private void AppendStyleSheetDefinitions(StringBuilder sb)
 		{
-			IStyleLayout[] stylesStack = StyleLayoutRegistry.a(te, typeof(ColumnHeaderStyleLayout));
+			IStyleLayout[] stylesStack = StyleLayoutRegistry.a(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout));
 			if (stylesStack != null)
 			{
 				for (int i = 0; i < stylesStack.Length; i++)

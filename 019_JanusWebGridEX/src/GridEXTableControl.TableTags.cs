@@ -492,7 +492,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return te;
+                return columnHeaderLayouts;
             }
         }
     }

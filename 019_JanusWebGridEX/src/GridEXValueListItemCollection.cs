@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
         /// The grid row whose cell the list was filled for by the grid's DropDown event (null for a list that
         /// depends on no row).
         /// </summary>
-        internal Janus.Data.JanusRow it;
+        internal Janus.Data.JanusRow dropDownRow;
         internal string ItemImagesRelativePath = string.Empty;
 
 		#region Constructor
