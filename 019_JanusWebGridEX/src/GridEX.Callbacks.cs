@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void ProcessGroupPageCallback(string argument)
 		{
-			this.s(argument);
+			this.GoToPageFromArgument(argument);
 		}
 
 		/// <summary>

@@ -421,7 +421,7 @@ namespace Janus.Web.GridEX
         /// Raises RowCheckedChanged for the row that a postback argument ("command:row id") names, whose checked
         /// state the posted data gave.
         /// </summary>
-        internal void k(string argument)
+        internal void RaiseRowCheckedChangedFromArgument(string argument)
         {
             GridEXRow row = this.GetRowFromArgument(argument);
             if (row != null)

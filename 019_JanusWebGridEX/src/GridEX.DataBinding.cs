@@ -281,14 +281,14 @@ namespace Janus.Web.GridEX
 				return;
 			if (this._currentRow == null)
 			{
-				if (SelectedItems.a() != null)
+				if (SelectedItems.GetFirstSelectedRow() != null)
 				{
-					if (SelectedItems.a().a() is JanusDataRow)
+					if (SelectedItems.GetFirstSelectedRow().a() is JanusDataRow)
 					{
-						agj = SelectedItems.a().a().DataRow;
+						agj = SelectedItems.GetFirstSelectedRow().a().DataRow;
 					}
 					else
-						aid = SelectedItems.a();
+						aid = SelectedItems.GetFirstSelectedRow();
 				}
 			}
 			else

@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The page size list's post-back: the new size is the list's posted value.
 		/// </summary>
-		internal void q(string eventArgument)
+		internal void ChangePageSizeFromPostBack(string eventArgument)
 		{
 			// A post-back without the client's event parameter field carries none.
 			if (this.adw == null)

@@ -393,7 +393,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("GroupExpanded", 0) == 0)
 				{
-					this.n(eventArgument);
+					this.ExpandRowFromArgument(eventArgument);
 					callbackName = "GroupExpanded";
 					renderResult = true;
 				}
@@ -405,7 +405,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("PageSelectedIndexChanged", 0) == 0)
 				{
-					this.s(eventArgument);
+					this.GoToPageFromArgument(eventArgument);
 					callbackName = "PageSelectedIndexChanged";
 					renderResult = true;
 				}

@@ -260,7 +260,7 @@ namespace Janus.Web.GridEX {
         private void a(bool check, GridEXTable table, string checkedMember) {
             Janus.Data.JanusRow checkedRow = this.RowMap[checkedMember];
             if(checkedRow != null) {
-                Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.BoundRowHelper.a(checkedRow, table);
+                Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.BoundRowHelper.GetChildTableRow(checkedRow, table);
                 if(tableRow != null) {
                     if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
                         if(tableRow.ChildrenLoaded) {

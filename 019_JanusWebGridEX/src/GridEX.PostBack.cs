@@ -140,7 +140,7 @@ namespace Janus.Web.GridEX {
                                 }
                             }
                         }
-                        this.SelectedItems.ave(row, infoRow[4] == "1");
+                        this.SelectedItems.SetPostedSelection(row, infoRow[4] == "1");
                         if (infoRow[5] == "1") {
                             this.c(row);
                             if (this.RowStateMode == RowStateMode.Lite && this._currentRow != null && this._currentRow.RowType == RowType.NewRecord) {
@@ -262,16 +262,16 @@ namespace Janus.Web.GridEX {
                     this.PageSizeChange(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒹᓊᓐᓎ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.s(eventArgument);
+                    this.GoToPageFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒫᓕᓘᓌᓔ"), 0, System.StringComparison.Ordinal) >= 0) {
-                    this.r(eventArgument);
+                    this.GoToPageBlockFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒬᓘᓕᓞᓖᓗᒼᓠᓊᓙᓙᓒᓗᓐ"), 0, System.StringComparison.Ordinal) >= 0) {
                     this.ProcessExpanding();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓕᓒᓌᓔᒱᓎᓊᓍᓎᓛᒼᓎᓕᓎᓌᓝᓘᓛ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.k(eventArgument);
+                    this.RaiseRowCheckedChangedFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.x(eventArgument);
@@ -280,22 +280,22 @@ namespace Janus.Web.GridEX {
                     this.bdo();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.n(eventArgument);
+                    this.ExpandRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.m(eventArgument);
+                    this.ExpandAndSelectRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.n(string.Empty);
+                    this.ExpandRowFromArgument(string.Empty);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.p(eventArgument);
+                    this.CollapseRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.o(eventArgument);
+                    this.CollapseAndSelectRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.p(string.Empty);
+                    this.CollapseRowFromArgument(string.Empty);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.w(eventArgument);

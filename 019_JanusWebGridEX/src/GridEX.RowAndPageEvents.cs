@@ -189,7 +189,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// Expands the row that a postback argument ("command:row id") names, or the current row when it names none.
         /// </summary>
-        internal void n(string argument)
+        internal void ExpandRowFromArgument(string argument)
         {
             GridEXRow row = argument.Length == 0 ? GetRow() : GetRowFromArgument(argument);
             if (row != null)
@@ -199,16 +199,16 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// Expands the row that a postback argument names and makes it the selected, current row.
         /// </summary>
-        internal void m(string argument)
+        internal void ExpandAndSelectRowFromArgument(string argument)
         {
-            n(argument);
+            ExpandRowFromArgument(argument);
             w(argument);
         }
 
         /// <summary>
         /// Collapses the row that a postback argument ("command:row id") names, or the current row when it names none.
         /// </summary>
-        internal void p(string argument)
+        internal void CollapseRowFromArgument(string argument)
         {
             GridEXRow row = argument.Length == 0 ? GetRow() : GetRowFromArgument(argument);
             if (row != null)
@@ -218,9 +218,9 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// Collapses the row that a postback argument names and makes it the selected, current row.
         /// </summary>
-        internal void o(string argument)
+        internal void CollapseAndSelectRowFromArgument(string argument)
         {
-            p(argument);
+            CollapseRowFromArgument(argument);
             w(argument);
         }
 
@@ -441,7 +441,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// Shows the page that the page navigator's postback argument ("command:page", the first page 1) names.
         /// </summary>
-        internal void s(string argument)
+        internal void GoToPageFromArgument(string argument)
         {
             RequestPageChange(this.NavigatorPageIndex, Int32.Parse(argument.Substring(argument.IndexOf(':') + 1)));
         }
@@ -449,7 +449,7 @@ namespace Janus.Web.GridEX
         /// <summary>
         /// Shows the page block that the page navigator's postback argument ("command:block", the first block 1) names.
         /// </summary>
-        internal void r(string argument)
+        internal void GoToPageBlockFromArgument(string argument)
         {
             SetPageBlock(NavigatorPageBlock, Int32.Parse(argument.Substring(argument.IndexOf(':') + 1)));
         }

@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The cell of the column with the given key, or null when the table has no such column.
 		/// </summary>
-		internal GridEXCell b(string key)
+		internal GridEXCell FindCell(string key)
 		{
 			return this[key];
 		}

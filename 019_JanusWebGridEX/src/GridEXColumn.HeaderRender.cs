@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX {
           else {
             if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows) {
               if (Table.headersBeforeRow != null) {
-                JanusTableRow row = BoundRowHelper.a(Table.headersBeforeRow.a(), Table);
+                JanusTableRow row = BoundRowHelper.GetChildTableRow(Table.headersBeforeRow.a(), Table);
                 if (row != null && row.IsChecked) {
                   writer.AddAttribute(HtmlTextWriterAttribute.Checked, String.Empty);
                 }
@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX {
             }
             else {
               if (Table.headersBeforeRow != null) {
-                JanusTableRow row = BoundRowHelper.a(Table.headersBeforeRow.a(), Table);
+                JanusTableRow row = BoundRowHelper.GetChildTableRow(Table.headersBeforeRow.a(), Table);
                 if (row != null) {
                   int countChecked = GridEX.c(row, Table).Length;
                   int count = GridEX.b(row, Table).Length;

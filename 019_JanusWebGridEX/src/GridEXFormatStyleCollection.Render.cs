@@ -8,7 +8,7 @@ namespace Janus.Web.GridEX
 		/// Keeps the style under its key, in place of a style kept earlier under the same key. The style keeps its
 		/// owner: the collection only holds it for the rendering.
 		/// </summary>
-		internal void a(GridEXFormatStyle style)
+		internal void KeepStyle(GridEXFormatStyle style)
 		{
 			for (int i = this.InnerList.Count - 1; i >= 0; i--)
 			{
@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Forgets the styles kept under keys that begin with the given table key.
 		/// </summary>
-		internal void b(string tableKey)
+		internal void RemoveTableStyles(string tableKey)
 		{
 			for (int i = this.InnerList.Count - 1; i >= 0; i--)
 			{

@@ -261,7 +261,7 @@ namespace Janus.Web.GridEX
 					this.ViewState[global::a.asl("ᒰᓛᓘᓞᓙᒲᓖᓊᓐᓎ")] = grc.GroupImage;
 				}
 
-				GridEXGroup group = BoundRowHelper.bfd(this.logicalRow);
+				GridEXGroup group = BoundRowHelper.GetGroup(this.logicalRow);
 				GridEXColumn column = group.Column;
 				this.groupCaption = (this.logicalRow as JanusGroupRow).GroupText;
 
@@ -582,7 +582,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return BoundRowHelper.bfe(this.logicalRow);
+				return BoundRowHelper.GetRowType(this.logicalRow);
 			}
 		}
 
@@ -1269,7 +1269,7 @@ namespace Janus.Web.GridEX
 					if (String.IsNullOrEmpty(result))
 					{
 						result = string.Empty;
-						GridEXCell cell = this.Cells.b(this.Table.PreviewRowMember);
+						GridEXCell cell = this.Cells.FindCell(this.Table.PreviewRowMember);
 						if (cell != null)
 						{
 							member = this.GetCellValue(cell.Column);
@@ -1721,7 +1721,7 @@ namespace Janus.Web.GridEX
 
 			if (this.Selected)
 			{
-				this.GridEX.SelectedItems.avg(this);
+				this.GridEX.SelectedItems.RemoveRow(this);
 			}
 			this.logicalRow.Delete();
 		}
@@ -2500,7 +2500,7 @@ namespace Janus.Web.GridEX
 			foreach (JanusRow row in rows)
 			{
 				rs.Add(row);
-				if (BoundRowHelper.bfe(row) == RowType.GroupHeader)
+				if (BoundRowHelper.GetRowType(row) == RowType.GroupHeader)
 				{
 					rs.AddRange(GridEXRow.GetDisplayedRows(row, s));
 				}
@@ -2554,8 +2554,8 @@ namespace Janus.Web.GridEX
 			foreach (JanusRow row in rows)
 			{
 				rs.Add(row);
-				if (BoundRowHelper.bfe(row) == RowType.GroupHeader ||
-					BoundRowHelper.bfe(row) == RowType.Record)
+				if (BoundRowHelper.GetRowType(row) == RowType.GroupHeader ||
+					BoundRowHelper.GetRowType(row) == RowType.Record)
 				{
 					if (row.ChildrenLoaded)
 					{
@@ -2623,8 +2623,8 @@ namespace Janus.Web.GridEX
 				if (row.ParentRow == r)
 				{
 					rs.Add(row);
-					if (BoundRowHelper.bfe(row) == RowType.GroupHeader ||
-						BoundRowHelper.bfe(row) == RowType.Record)
+					if (BoundRowHelper.GetRowType(row) == RowType.GroupHeader ||
+						BoundRowHelper.GetRowType(row) == RowType.Record)
 					{
 						if (row.ChildrenLoaded)
 						{
@@ -2774,14 +2774,14 @@ namespace Janus.Web.GridEX
 					// When the row at mainpos is a group header whose table does not set group
 					// totals to Never, the result moves back to that header's own footer if one
 					// lies between, so the footer is returned instead of the last record.
-					if (BoundRowHelper.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
+					if (BoundRowHelper.GetRowType(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;
 						for (; ti > mainpos; ti--)
 						{
 							JanusRow t = this.GridEX.GetDataRowAt(ti);
-							if (BoundRowHelper.bfe(t) == RowType.GroupFooter && s == t.ParentRow)
+							if (BoundRowHelper.GetRowType(t) == RowType.GroupFooter && s == t.ParentRow)
 							{
 								groupfooter = true;
 								break;

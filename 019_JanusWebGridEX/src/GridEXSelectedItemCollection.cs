@@ -56,11 +56,11 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Takes the selected state the client posted for the row: selects it, or takes it out of the selection.
 		/// </summary>
-		internal int ave(GridEXRow row, bool flag)
+		internal int SetPostedSelection(GridEXRow row, bool flag)
 		{
 			if (!flag)
 			{
-				avg(row);
+				RemoveRow(row);
 				return -1;
 			}
 			return Add(row, flag);
@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Removes the row from the selection.
 		/// </summary>
-		internal void avg(GridEXRow row)
+		internal void RemoveRow(GridEXRow row)
 		{
 			int index = IndexOf(row);
 			if (index >= 0)
@@ -110,7 +110,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The first selected row, or null when no row is selected.
 		/// </summary>
-		internal GridEXRow a()
+		internal GridEXRow GetFirstSelectedRow()
 		{
 			return List.Count > 0 ? this[0].GetRow() : null;
 		}

@@ -382,7 +382,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private void ClearStyles()
 		{
-			this.tableOwner.GetRenderStyles().b(this.tableOwner.GetClientKey());
+			this.tableOwner.GetRenderStyles().RemoveTableStyles(this.tableOwner.GetClientKey());
 		}
 
 		/// <summary>

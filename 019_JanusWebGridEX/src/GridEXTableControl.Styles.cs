@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
 
 						StyleOwner lastStyleOwner = null;
 						int lastStyleOwnerCssClassIndex = 0;
-						IStyleLayout[] stylesStack = StyleLayoutRegistry.a(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout));
+						IStyleLayout[] stylesStack = StyleLayoutRegistry.GetLayouts(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout));
 
 
 						if (stylesStack != null)
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 						}	
 	
 						column.HeaderStyleLayout = inversionState;
-						StyleLayoutRegistry.a(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout), inversionState);
+						StyleLayoutRegistry.AddLayout(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout), inversionState);
 					}
 				}
 			}
@@ -151,7 +151,7 @@ namespace Janus.Web.GridEX
 
 			GridEXFormatStyle columnHeadersStyle = GetTable().ResolveHeaderFormatStyle();
 			columnHeadersStyle.Key = GetTable().GetClientKey() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
-			GetTable().GetRenderStyles().a(columnHeadersStyle);
+			GetTable().GetRenderStyles().KeepStyle(columnHeadersStyle);
 
 			if (GetTable().ResolveRowHeaders() == InheritableBoolean.True)
 			{
@@ -194,7 +194,7 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle filterStyle = new GridEXFormatStyle(this.Grid, this.Grid.FilterRowFormatStyle);
 				filterStyle.MergeControlStyle(this.Grid.ControlStyle);
 				filterStyle.Key = global::a.asl("ᓏᓒᓕᓝᓎᓛ");
-				GetTable().GetRenderStyles().a(filterStyle);
+				GetTable().GetRenderStyles().KeepStyle(filterStyle);
 				GridEXFormatStyle formatStyle = GetTable().GetRenderStyles()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
 				InternalStyleBase kx = new InternalStyleBase(StyleType.FilterDefault, formatStyle);
@@ -211,7 +211,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle style = GetTable().GetInheritedNewRowFormatStyle();
 				style.Key = GetTable().GetClientKey() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
-				GetTable().GetRenderStyles().a(style);
+				GetTable().GetRenderStyles().KeepStyle(style);
 				GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.NewRecordDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
@@ -228,7 +228,7 @@ namespace Janus.Web.GridEX
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
 				}
-				GetTable().GetRenderStyles().a(style);
+				GetTable().GetRenderStyles().KeepStyle(style);
 				GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX
 
 				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 
-				GetTable().GetRenderStyles().a(style);
+				GetTable().GetRenderStyles().KeepStyle(style);
 
 				if (!style.IsEmpty)
 				{
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX
 						style.Height = Unit.Percentage(100);
 					}
 				}
-				GetTable().GetRenderStyles().a(style);
+				GetTable().GetRenderStyles().KeepStyle(style);
 
 				if (!style.IsEmpty || GetTable().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
@@ -298,7 +298,7 @@ namespace Janus.Web.GridEX
 						style.Height = Unit.Percentage(100);
 					}
 				}
-				GetTable().GetRenderStyles().a(style);
+				GetTable().GetRenderStyles().KeepStyle(style);
 
 				if (!style.IsEmpty  || GetTable().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
@@ -352,7 +352,7 @@ namespace Janus.Web.GridEX
 					style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 				}
 				style.Key = global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ");
-				GetTable().GetRenderStyles().a(style);
+				GetTable().GetRenderStyles().KeepStyle(style);
 				
 
 				if (GetTable().GridEX.HasVisualStyleVersion)
@@ -375,7 +375,7 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					GetTable().GetRenderStyles().a(style);
+					GetTable().GetRenderStyles().KeepStyle(style);
 
 					if (!style.IsEmpty)
 					{
@@ -401,7 +401,7 @@ namespace Janus.Web.GridEX
 				{
 						style = GetTable().GetPreviewRowFormatStyle();
 						style.Key = GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
-						GetTable().GetRenderStyles().a(style);
+						GetTable().GetRenderStyles().KeepStyle(style);
 
 					style = new GridEXFormatStyle(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓛᓘᓠ")]);
 					style.MergeWith(GetTable().GetRenderStyles()[GetTable().GetClientKey() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
@@ -446,7 +446,7 @@ namespace Janus.Web.GridEX
 				{
 					style = GetTable().ResolveGroupRowFormatStyle();
 					style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
-					GetTable().GetRenderStyles().a(style);
+					GetTable().GetRenderStyles().KeepStyle(style);
 					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.GroupRowDefault, style));
 
 					GetTable().RegisterStyleClass(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle()));
@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX
 							style.BorderStyle = BorderStyle.None;
 							style.Height = Unit.Percentage(100);
 						}
-						GetTable().GetRenderStyles().a(style);
+						GetTable().GetRenderStyles().KeepStyle(style);
 						GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.GroupFooterRowDefault, style));
 
 						secondaryCache = new SortedList();
@@ -491,7 +491,7 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					GetTable().GetRenderStyles().a(style);
+					GetTable().GetRenderStyles().KeepStyle(style);
 					GetTable().RegisterStyleClass(new InternalStyleBase(StyleType.TotalRowDefault, style));
 				}
 #endregion
@@ -551,7 +551,7 @@ namespace Janus.Web.GridEX
 					{
 						style = GetTable().ResolveGroupRowFormatStyle();
 						style.Key = GetTable().GetClientKey() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
-						GetTable().GetRenderStyles().a(style);
+						GetTable().GetRenderStyles().KeepStyle(style);
 
 						GetTable().RegisterStyleClass(new GroupRowHeaderStyle(this.Grid.GroupIndent, style, GetTable().ResolveGroupRowIndentJunctionFormatStyle(), GetTable().ResolveGroupIndentFormatStyle(), true));
 
@@ -568,7 +568,7 @@ namespace Janus.Web.GridEX
 
 		private void AppendStyleSheetDefinitions(StringBuilder sb)
 		{
-			IStyleLayout[] stylesStack = StyleLayoutRegistry.a(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout));
+			IStyleLayout[] stylesStack = StyleLayoutRegistry.GetLayouts(columnHeaderLayouts, typeof(ColumnHeaderStyleLayout));
 			if (stylesStack != null)
 			{
 				for (int i = 0; i < stylesStack.Length; i++)

@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX.Data
 		/// The kind of grid row that a bound row makes: a new row, a group footer (the total row of a group),
 		/// the table's total row, a group header or a record.
 		/// </summary>
-		internal static RowType bfe(JanusRow row)
+		internal static RowType GetRowType(JanusRow row)
 		{
 			if (row is JanusNewDataRow)
 			{
@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX.Data
 		/// <summary>
 		/// The grid group of a group row, or null when the row belongs to no group.
 		/// </summary>
-		internal static GridEXGroup bfd(JanusRow row)
+		internal static GridEXGroup GetGroup(JanusRow row)
 		{
 			return row == null ? null : row.Group as GridEXGroup;
 		}
@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX.Data
 		/// The row of the given child table under a bound row: the row itself when it is that table's row,
 		/// else the child table row of that table, or null.
 		/// </summary>
-		internal static JanusTableRow a(JanusRow row, GridEXTable table)
+		internal static JanusTableRow GetChildTableRow(JanusRow row, GridEXTable table)
 		{
 			JanusTableRow tableRow = row as JanusTableRow;
 			if (tableRow != null && tableRow.Table == table)

@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX.StyleLayout
 		/// <summary>
 		/// The layouts registered under the given type, or null when there are none.
 		/// </summary>
-		internal static IStyleLayout[] a(Hashtable layouts, Type layoutType)
+		internal static IStyleLayout[] GetLayouts(Hashtable layouts, Type layoutType)
 		{
 			ArrayList list = layouts[layoutType] as ArrayList;
 			if (list == null || list.Count == 0)
@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX.StyleLayout
 		/// <summary>
 		/// Adds a layout under the given type.
 		/// </summary>
-		internal static void a(Hashtable layouts, Type layoutType, IStyleLayout layout)
+		internal static void AddLayout(Hashtable layouts, Type layoutType, IStyleLayout layout)
 		{
 			ArrayList list = layouts[layoutType] as ArrayList;
 			if (list == null)
