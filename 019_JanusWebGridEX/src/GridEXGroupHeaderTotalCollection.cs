@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Marks the items' state to be saved in full (GridEXTable.ResetViewState).
 		/// </summary>
-		internal void a()
+		internal void TrackItemsViewState()
 		{
 			foreach (IStateManager item in List)
 			{

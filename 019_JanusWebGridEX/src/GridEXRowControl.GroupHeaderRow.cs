@@ -266,7 +266,7 @@ namespace Janus.Web.GridEX
 
 				}
 				else if ((this.GridEX.IsDesignMode()) || ((!this.GridEX.AllowRegisterOnClick()) && (!this.GridEX.AllowRegisterServerOnClick())))
-					groupStyles.a(writer);
+					groupStyles.AddControlStyleAttributes(writer);
 				else
 				{
 					if (this.Row.Expanded)

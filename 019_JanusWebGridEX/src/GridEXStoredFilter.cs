@@ -73,7 +73,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Marks the filter as the one applied to its table, or not.
 		/// </summary>
-		internal void a(bool current)
+		internal void SetCurrent(bool current)
 		{
 			this.BaseIsCurrent = current;
 		}

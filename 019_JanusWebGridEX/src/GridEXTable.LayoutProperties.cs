@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX
             this.groupCondition = null;
 
             if (FilterApplied != null && FilterCondition is GridEXStoredFilter)
-                ((GridEXStoredFilter)FilterCondition).a(false);
+                ((GridEXStoredFilter)FilterCondition).SetCurrent(false);
 
             FilterCondition = null;
 

@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this.viewState != null)
 			{
-				GridEXHelper.a(this.viewState);
+				GridEXHelper.SetBagDirty(this.viewState);
 			}
 			if ((object)Columns != null)
 			{
@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX
 			}
 			if ((object)CustomGroups != null)
 			{
-				CustomGroups.a();
+				CustomGroups.TrackItemsViewState();
 			}
 			if ((object)Groups != null)
 			{
@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX
 			}
 			if ((object)GroupHeaderTotals != null)
 			{
-				GroupHeaderTotals.a();
+				GroupHeaderTotals.TrackItemsViewState();
 			}
 			if (this.compositeDataKeyMembers != null)
 			{

@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// Writes the expand control's style on the element being opened.
 		/// </summary>
-		internal void a(HtmlTextWriter writer)
+		internal void AddControlStyleAttributes(HtmlTextWriter writer)
 		{
 			this.addControlStyle();
 			this.controlStyle.AddAttributesToRender(writer);
