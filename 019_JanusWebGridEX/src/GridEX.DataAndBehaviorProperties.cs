@@ -450,12 +450,12 @@ using Janus.Windows.Common.Layouts;
 
         internal void SetPendingDataSource(object dataSource)
         {
-            this.afe = dataSource;
+            this._pendingDataSource = dataSource;
         }
 
         internal object GetPendingDataSource()
         {
-            return this.afe;
+            return this._pendingDataSource;
         }
 
         internal void SetDataSourceValue(object dataSource)

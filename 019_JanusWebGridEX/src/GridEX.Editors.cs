@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal ArrayList PageLimits
 		{
-			get { return this.ajt; }
+			get { return this._pageLimits; }
 		}
 
 		/// <summary>

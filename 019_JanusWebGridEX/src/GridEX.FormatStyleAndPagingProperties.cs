@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX
         /// <version>  1.0 </version>
         internal void SetFocusRow(GridEXRow value)
         {
-            adm = value;
+            _focusRow = value;
         }
         /// <summary>
         /// Gets the focused row.
@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX
         /// <version>  1.0 </version>
         internal GridEXRow GetFocusRow()
         {
-            return adm;
+            return _focusRow;
         }
         /// <summary>
         /// Sets the client side events.
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX
         /// <version>  1.0 </version>
         internal void SetClientSideEvents(string value)
         {
-            ads = value;
+            _clientSideEvents = value;
         }
         /// <summary>
         /// Gets the client side events.
@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX
         /// <version>  1.0 </version>
         internal string GetClientSideEvents()
         {
-            return ads;
+            return _clientSideEvents;
         }
         /// <summary>
         /// Gets the list of GridEXTable(s) associated with this grid control.
@@ -466,7 +466,7 @@ namespace Janus.Web.GridEX
         /// <version>  1.0 24 Sep 2005 </version>
         private HtmlForm GetParentForm()
         {
-            if (afl == null)
+            if (_parentForm == null)
             {
                 Control parent = Parent;
                 do
@@ -475,7 +475,7 @@ namespace Janus.Web.GridEX
                     {
                         if (typeof(HtmlForm).IsAssignableFrom(parent.GetType()))
                         {
-                            afl = (HtmlForm)parent;
+                            _parentForm = (HtmlForm)parent;
                             break;
                         }
                         else
@@ -485,7 +485,7 @@ namespace Janus.Web.GridEX
                     }
                 } while (parent != null);
             }
-            return (HtmlForm)afl;
+            return (HtmlForm)_parentForm;
         }
         /// <summary>
         /// Gets the name of the form.

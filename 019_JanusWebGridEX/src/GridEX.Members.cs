@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX
 		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
 		private System.Collections.ArrayList agr;
 		private System.Collections.ArrayList ags;
-		private System.Collections.ArrayList ajt;
+		private System.Collections.ArrayList _pageLimits;
 		private System.Collections.ArrayList ahx;
 		private System.Collections.IEnumerable agi;
 		private object afd;
@@ -115,11 +115,11 @@ namespace Janus.Web.GridEX
 		private object agj;
 		private object agz;
 		private GridEXBuiltInTextList _builtInTexts;
-		private System.Web.UI.HtmlControls.HtmlForm afl;
+		private System.Web.UI.HtmlControls.HtmlForm _parentForm;
 		private Janus.Web.GridEX.Internal.GridEXScheme _scheme;
 		private GridEXRow aid;
-		private GridEXRow adm;
-		private string ads;
+		private GridEXRow _focusRow;
+		private string _clientSideEvents;
 		internal string focusCellClassName = "";
 		internal string focusRowClassName = "";
 		private int ahe = -1;
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX
 		private string lastLoadedLayoutString;
 		private string lastLoadedQualifiedLayoutString;
 		private int aez = -1;
-		private object afe;
+		private object _pendingDataSource;
 		private string aff;
 		private bool afg;
 		private string[] afh;
@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
 		private GridEXRow ail;
 		private bool aii;
 		private bool aij;
-		private bool? ahq;
+		private bool? _isAjaxCallback;
 		private bool isInCallback;
 		private string callbackArgument;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.

@@ -85,7 +85,7 @@ namespace Janus.Web.GridEX
         internal void RequestCustomPages()
         {
             ajs = null;
-            ajt = null;
+            _pageLimits = null;
 
             GetCustomPagesEventArgs e = new GetCustomPagesEventArgs();
             OnGetCustomPages(e);
@@ -100,7 +100,7 @@ namespace Janus.Web.GridEX
                 }
             }
             if (PageNavigatorSettings.SendPageLimits && e.PageLimits != null)
-                ajt = e.PageLimits;
+                _pageLimits = e.PageLimits;
 
             PageNavigatorSettings.InternalSetPageData("RowsCount", e.RowsCount);
             PageNavigatorSettings.InternalSetPageData("PageCount", e.PageCount);

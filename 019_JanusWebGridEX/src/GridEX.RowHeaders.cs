@@ -159,10 +159,10 @@ namespace Janus.Web.GridEX
 		
 		internal bool IsAjaxCallback()
 		{
-			if (this.ahq == null)
-				this.ahq = JanusCommon.IsAJAXCallback(this);
+			if (this._isAjaxCallback == null)
+				this._isAjaxCallback = JanusCommon.IsAJAXCallback(this);
 
-			return this.ahq != null && (bool) this.ahq;
+			return this._isAjaxCallback != null && (bool) this._isAjaxCallback;
 		}
 		
 		
