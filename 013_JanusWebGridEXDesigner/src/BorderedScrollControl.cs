@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX.Designer
         /// <summary>
         /// The style is created first because both bars receive it through dz. The vertical bar and
         /// the panel start hidden until LayoutControls decides otherwise, and each bar gets one
-        /// ScrollEventHandler and one EventHandler through a().
+        /// ScrollEventHandler and one EventHandler through AddScrollHandler and AddValueChangedHandler.
         /// </summary>
         private void InitializeComponents()
         {
@@ -125,11 +125,11 @@ namespace Janus.Web.GridEX.Designer
             this.horizontalPanel.TabStop = false;
             this.verticalScrollBar.Visible = false;
             this.verticalScrollBar.TabStop = false;
-            this.verticalScrollBar.a(new ScrollEventHandler(this.OnVerticalScroll));
-            this.verticalScrollBar.a(new System.EventHandler(OnVerticalScrollChanged));
+            this.verticalScrollBar.AddScrollHandler(new ScrollEventHandler(this.OnVerticalScroll));
+            this.verticalScrollBar.AddValueChangedHandler(new System.EventHandler(OnVerticalScrollChanged));
             this.horizontalScrollBar.TabStop = false;
-            this.horizontalScrollBar.a(new System.Windows.Forms.ScrollEventHandler(this.OnHorizontalScroll));
-            this.horizontalScrollBar.a(new System.EventHandler(this.OnHorizontalScrollChanged));
+            this.horizontalScrollBar.AddScrollHandler(new System.Windows.Forms.ScrollEventHandler(this.OnHorizontalScroll));
+            this.horizontalScrollBar.AddValueChangedHandler(new System.EventHandler(this.OnHorizontalScrollChanged));
 
             this.horizontalPanel.TabStop = false;
             // Any resize of the panel fits the horizontal bar inside it again.
@@ -272,7 +272,7 @@ namespace Janus.Web.GridEX.Designer
 
 		/// <summary>
 		/// Flat and both Light3D styles give 1 pixel, Raised and Sunken give 2, and any other style
-		/// gives 0. Any non-zero width becomes 2 when the border area is themed and ThemePainter.a()
+		/// gives 0. Any non-zero width becomes 2 when the border area is themed and ThemePainter.IsThemingAvailable()
 		/// returns true.
 		/// </summary>
 		private void UpdateBorderWidth() {
@@ -292,16 +292,16 @@ namespace Janus.Web.GridEX.Designer
                     borderWidth = 0;
                     break;
             }
-            if (borderWidth != 0 && IsThemed(ThemedArea.ControlBorder) && ThemePainter.a())
+            if (borderWidth != 0 && IsThemed(ThemedArea.ControlBorder) && ThemePainter.IsThemingAvailable())
                 borderWidth = 2;
 		}
 
         /// <summary>
-        /// True only when the area's flag is set in themedAreas and ThemePainter.a() also returns true.
+        /// True only when the area's flag is set in themedAreas and ThemePainter.IsThemingAvailable() also returns true.
         /// </summary>
         internal bool IsThemed(ThemedArea area)
         {
-            if ((themedAreas & area) != 0 && ThemePainter.a())
+            if ((themedAreas & area) != 0 && ThemePainter.IsThemingAvailable())
                 return true;
             return false;
         }
@@ -524,16 +524,16 @@ namespace Janus.Web.GridEX.Designer
 
 		/// <summary>
 		/// Hands minimum, maximum, itemHeight and value to the bar in that order; a non-positive
-		/// itemHeight makes no a() call. Any exception is swallowed, so callers never see a
+		/// itemHeight makes no SetLargeChange call. Any exception is swallowed, so callers never see a
 		/// failure, and the steps after the failing one are skipped.
 		/// </summary>
 		internal void SetHorizontalScrollRange(int minimum, int maximum, int itemHeight, int value) {
 			try {
-			this.horizontalScrollBar.b(minimum);
-			this.horizontalScrollBar.c(maximum);
+			this.horizontalScrollBar.SetMinimum(minimum);
+			this.horizontalScrollBar.SetMaximum(maximum);
 			if(itemHeight > 0)
-				this.horizontalScrollBar.a(itemHeight);
-			this.horizontalScrollBar.d(value);
+				this.horizontalScrollBar.SetLargeChange(itemHeight);
+			this.horizontalScrollBar.SetValue(value);
 			}
 			catch {}
 		}
@@ -548,13 +548,13 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void SetVerticalScrollRange(int minimum, int maximum, int itemHeight, int value) {
 			try {
-			this.verticalScrollBar.b(minimum);
-			this.verticalScrollBar.c(maximum);
+			this.verticalScrollBar.SetMinimum(minimum);
+			this.verticalScrollBar.SetMaximum(maximum);
 			if(itemHeight > 0)
-				this.verticalScrollBar.a(itemHeight);
+				this.verticalScrollBar.SetLargeChange(itemHeight);
 			else
-				this.verticalScrollBar.a(1);
-			this.verticalScrollBar.d(value);
+				this.verticalScrollBar.SetLargeChange(1);
+			this.verticalScrollBar.SetValue(value);
 			}
 			catch {}
 		}
@@ -698,13 +698,13 @@ namespace Janus.Web.GridEX.Designer
 		internal void ScrollByWheel(int delta) {
 			if(delta < 0) {
 				if(GetVerticalScrollRequired()) {
-					verticalScrollBar.d(verticalScrollBar.f() + verticalScrollBar.g() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
+					verticalScrollBar.SetValue(verticalScrollBar.GetValue() + verticalScrollBar.GetSmallChange() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
 				}
 			}
 			else
 				if(delta > 0)
 					if(GetVerticalScrollRequired()) {
-						verticalScrollBar.d(verticalScrollBar.f() - verticalScrollBar.g() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
+						verticalScrollBar.SetValue(verticalScrollBar.GetValue() - verticalScrollBar.GetSmallChange() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
 
 					}
 		}
@@ -737,9 +737,9 @@ namespace Janus.Web.GridEX.Designer
         protected virtual void OnThemedAreasChanged()
         {
             if (verticalScrollBar != null)
-                verticalScrollBar.a(IsThemed(ThemedArea.ScrollBars));
+                verticalScrollBar.SetThemed(IsThemed(ThemedArea.ScrollBars));
             if (horizontalScrollBar != null)
-                horizontalScrollBar.a(IsThemed(ThemedArea.ScrollBars));
+                horizontalScrollBar.SetThemed(IsThemed(ThemedArea.ScrollBars));
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]

@@ -71,7 +71,7 @@ namespace Janus.Web.GridEX
         /// <param name="row">The row being formatted.</param>
         internal void i(GridEXRow row)
         {
-            if (this.aht || (!this.aht && !row.aqi))
+            if (this.aht || (!this.aht && !row.formattingRowRaised))
             {
                 try
                 {
@@ -82,7 +82,7 @@ namespace Janus.Web.GridEX
                     throw ex;
                 }
 
-                row.aqi = true;
+                row.formattingRowRaised = true;
             }
 
             if (SendHiddenColumnsToClient && row.RowType != RowType.GroupHeader)
@@ -349,7 +349,7 @@ namespace Janus.Web.GridEX
         internal void c(GridEXRow row, bool makeCurrent)
         {
             bool changeSelection = this.SelectionMode != SelectionMode.NoSelection;
-            if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.aqy)
+            if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.reselectRaisesSelectionChanged)
             {
                 changeSelection = false;
             }
@@ -421,7 +421,7 @@ namespace Janus.Web.GridEX
         /// Raises RowCheckedChanged for the row that a postback argument ("command:row id") names, whose checked
         /// state the posted data gave.
         /// </summary>
-        internal void k(string argument)
+        internal void RaiseRowCheckedChangedFromArgument(string argument)
         {
             GridEXRow row = this.GetRowFromArgument(argument);
             if (row != null)

@@ -281,14 +281,14 @@ namespace Janus.Web.GridEX
 				return;
 			if (this._currentRow == null)
 			{
-				if (SelectedItems.a() != null)
+				if (SelectedItems.GetFirstSelectedRow() != null)
 				{
-					if (SelectedItems.a().a() is JanusDataRow)
+					if (SelectedItems.GetFirstSelectedRow().a() is JanusDataRow)
 					{
-						agj = SelectedItems.a().a().DataRow;
+						agj = SelectedItems.GetFirstSelectedRow().a().DataRow;
 					}
 					else
-						aid = SelectedItems.a();
+						aid = SelectedItems.GetFirstSelectedRow();
 				}
 			}
 			else
@@ -378,7 +378,7 @@ namespace Janus.Web.GridEX
 			if (pageIndex == 0)
 				return 0;
 			if (AllowPaging == AllowPaging.Custom)
-				return PageNavigatorSettings.a();
+				return PageNavigatorSettings.GetFirstItemIndex();
 			int count = 0;
 			for (int page = 0; page < pageIndex; page++)
 			{
@@ -391,7 +391,7 @@ namespace Janus.Web.GridEX
 		internal int GetRowCountThroughPage(int pageIndex)
 		{
 			if (AllowPaging == AllowPaging.Custom)
-				return PageNavigatorSettings.b();
+				return PageNavigatorSettings.GetLastItemIndex();
 			Triplet range = (Triplet)agn[pageIndex];
 			return (int)range.Third + this.GetRowCountBeforePage(pageIndex);
 		}

@@ -173,22 +173,22 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (afr == "" && afq == "")
+        if (focusCellClassName == "" && focusRowClassName == "")
           return TextDecoder.Decode("ᓗᓞᓕᓕ");
         else
           return string.Format(TextDecoder.Decode("ᓄᓤᒙᓦᒕᓤᒚᓦᓆ"),
-            (afr == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), afr)), (afq == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), afq)));
+            (focusCellClassName == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), focusCellClassName)), (focusRowClassName == "" ? TextDecoder.Decode("ᓗᓞᓕᓕ") : string.Format(TextDecoder.Decode("ᒐᓤᒙᓦᒐ"), focusRowClassName)));
       }
     }
     internal GridEXFormatStyleCollection InternalFormatStyles
     {
       get
       {
-        if (this.afv == null)
+        if (this._internalFormatStyles == null)
         {
-          this.afv = new GridEXFormatStyleCollection(this);
+          this._internalFormatStyles = new GridEXFormatStyleCollection(this);
         }
-        return this.afv;
+        return this._internalFormatStyles;
       }
     }
 

@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX
 		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
 		private System.Collections.ArrayList agr;
 		private System.Collections.ArrayList ags;
-		private System.Collections.ArrayList ajt;
+		private System.Collections.ArrayList _pageLimits;
 		private System.Collections.ArrayList ahx;
 		private System.Collections.IEnumerable agi;
 		private object afd;
@@ -115,13 +115,13 @@ namespace Janus.Web.GridEX
 		private object agj;
 		private object agz;
 		private GridEXBuiltInTextList _builtInTexts;
-		private System.Web.UI.HtmlControls.HtmlForm afl;
+		private System.Web.UI.HtmlControls.HtmlForm _parentForm;
 		private Janus.Web.GridEX.Internal.GridEXScheme _scheme;
 		private GridEXRow aid;
-		private GridEXRow adm;
-		private string ads;
-		internal string afr = "";
-		internal string afq = "";
+		private GridEXRow _focusRow;
+		private string _clientSideEvents;
+		internal string focusCellClassName = "";
+		internal string focusRowClassName = "";
 		private int ahe = -1;
 		private bool agm;
 		private bool agl;
@@ -132,13 +132,13 @@ namespace Janus.Web.GridEX
 		private bool adv;
 		private bool agv;
 		// The addresses of the grid's images, worked out on first use.
-		private string aev;
-		private string aew;
-		private string aex;
-		private string aey;
-		private string aga;
-		private string agb;
-		private string agc;
+		private string _openedImageUrl;
+		private string _collapseImageUrl;
+		private string _closedImageUrl;
+		private string _expandImageUrl;
+		private string _recordExpandImageUrl;
+		private string _recordCollapseImageUrl;
+		private string _recordAlignmentImageUrl;
 		private GridEXRow[] shownGridRows;
 		// The rows shown (shownRows) that shownGridRows was made from.
 		private Janus.Data.JanusRow[] shownGridRowsSource;
@@ -161,7 +161,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private GridEXFormatStyleCollection afv;
+		private GridEXFormatStyleCollection _internalFormatStyles;
 		private bool aet;
 		private bool aht;
 		private int aci = -1;
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX
 		private string lastLoadedLayoutString;
 		private string lastLoadedQualifiedLayoutString;
 		private int aez = -1;
-		private object afe;
+		private object _pendingDataSource;
 		private string aff;
 		private bool afg;
 		private string[] afh;
@@ -191,13 +191,13 @@ namespace Janus.Web.GridEX
 		private GridEXRow ail;
 		private bool aii;
 		private bool aij;
-		private bool? ahq;
+		private bool? _isAjaxCallback;
 		private bool isInCallback;
 		private string callbackArgument;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private CalendarPicker _calendarPicker;
 		private CalendarPicker _comboCalendarPicker;
-		private GridEXSchemeItemsList afm;
+		private GridEXSchemeItemsList _schemeItems;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
 		private bool aeb;
@@ -265,7 +265,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal bool HasSchemeItems
 		{
-			get { return this.afm != null && this.afm.IsDirty(); }
+			get { return this._schemeItems != null && this._schemeItems.IsDirty(); }
 		}
 
 		/// <summary>
@@ -630,11 +630,11 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether the first column of the row's table also stands over the table's hierarchical expand column
-		/// (GridEXTable.ast), so its cells take that column's width too.
+		/// (GridEXTable.GetExpandColumnWidth), so its cells take that column's width too.
 		/// </summary>
 		internal bool IsColumnHeaderSelected(GridEXRow row)
 		{
-			return row != null && row.Table.ast() != -1;
+			return row != null && row.Table.GetExpandColumnWidth() != -1;
 		}
 
 		/// <summary>
@@ -727,14 +727,14 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The name of the built-in image of a drop-down button.
 		/// </summary>
-		internal static readonly string un = "jsDropDown.gif";
+		internal static readonly string DropDownButtonImageResource = "jsDropDown.gif";
 
 		/// <summary>
 		/// The image of the calendar popup's drop-down button: the grid's DropDownButtonImage, else the built-in one.
 		/// </summary>
 		internal string GetCalendarDropDownButtonImage()
 		{
-			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.GetWebResourceUrl(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
+			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.GetWebResourceUrl(GridEX.DropDownButtonImageResource) : this.ResolveClientUrl(this.DropDownButtonImage);
 		}
 	}
 }

@@ -95,7 +95,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal int GetWidthInTable(int extraWidth, bool expandablePreview)
 		{
-			int width = GridEXHelper.ayr(this.Width);
+			int width = GridEXHelper.GetUnitValue(this.Width);
 			if (extraWidth != -1)
 			{
 				width += extraWidth;
@@ -137,7 +137,7 @@ namespace Janus.Web.GridEX
 			}
 			else if (action == "SelectUnselectAllRows")
 			{
-				CheckedChangeAction change = this.Table.u() ? CheckedChangeAction.HeaderUncheck : CheckedChangeAction.HeaderCheck;
+				CheckedChangeAction change = this.Table.AreAllPageRecordsChecked() ? CheckedChangeAction.HeaderUncheck : CheckedChangeAction.HeaderCheck;
 				argument = string.Format("{0}:{1}", global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), (int)change);
 			}
 			else
@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void SetDirty()
 		{
-			GridEXHelper.a(this.ViewState);
+			GridEXHelper.SetBagDirty(this.ViewState);
 		}
 	}
 }

@@ -261,7 +261,7 @@ namespace Janus.Web.GridEX
 					this.ViewState[global::a.asl("ᒰᓛᓘᓞᓙᒲᓖᓊᓐᓎ")] = grc.GroupImage;
 				}
 
-				GridEXGroup group = BoundRowHelper.bfd(this.logicalRow);
+				GridEXGroup group = BoundRowHelper.GetGroup(this.logicalRow);
 				GridEXColumn column = group.Column;
 				this.groupCaption = (this.logicalRow as JanusGroupRow).GroupText;
 
@@ -582,7 +582,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return BoundRowHelper.bfe(this.logicalRow);
+				return BoundRowHelper.GetRowType(this.logicalRow);
 			}
 		}
 
@@ -717,7 +717,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The grid has raised FormattingRow for the row.
 		/// </summary>
-		internal bool aqi;
+		internal bool formattingRowRaised;
 
 		/// <summary>
 		/// Gets the number of non-table based child rows
@@ -1269,7 +1269,7 @@ namespace Janus.Web.GridEX
 					if (String.IsNullOrEmpty(result))
 					{
 						result = string.Empty;
-						GridEXCell cell = this.Cells.b(this.Table.PreviewRowMember);
+						GridEXCell cell = this.Cells.FindCell(this.Table.PreviewRowMember);
 						if (cell != null)
 						{
 							member = this.GetCellValue(cell.Column);
@@ -1630,7 +1630,7 @@ namespace Janus.Web.GridEX
 					// when at least one template cell exists.
 					if (!first)
 					{
-						this.RowControl.axt();
+						this.RowControl.ClearCellTemplateControls();
 						first = true;
 					}
 
@@ -1721,7 +1721,7 @@ namespace Janus.Web.GridEX
 
 			if (this.Selected)
 			{
-				this.GridEX.SelectedItems.avg(this);
+				this.GridEX.SelectedItems.RemoveRow(this);
 			}
 			this.logicalRow.Delete();
 		}
@@ -2500,7 +2500,7 @@ namespace Janus.Web.GridEX
 			foreach (JanusRow row in rows)
 			{
 				rs.Add(row);
-				if (BoundRowHelper.bfe(row) == RowType.GroupHeader)
+				if (BoundRowHelper.GetRowType(row) == RowType.GroupHeader)
 				{
 					rs.AddRange(GridEXRow.GetDisplayedRows(row, s));
 				}
@@ -2554,8 +2554,8 @@ namespace Janus.Web.GridEX
 			foreach (JanusRow row in rows)
 			{
 				rs.Add(row);
-				if (BoundRowHelper.bfe(row) == RowType.GroupHeader ||
-					BoundRowHelper.bfe(row) == RowType.Record)
+				if (BoundRowHelper.GetRowType(row) == RowType.GroupHeader ||
+					BoundRowHelper.GetRowType(row) == RowType.Record)
 				{
 					if (row.ChildrenLoaded)
 					{
@@ -2623,8 +2623,8 @@ namespace Janus.Web.GridEX
 				if (row.ParentRow == r)
 				{
 					rs.Add(row);
-					if (BoundRowHelper.bfe(row) == RowType.GroupHeader ||
-						BoundRowHelper.bfe(row) == RowType.Record)
+					if (BoundRowHelper.GetRowType(row) == RowType.GroupHeader ||
+						BoundRowHelper.GetRowType(row) == RowType.Record)
 					{
 						if (row.ChildrenLoaded)
 						{
@@ -2774,14 +2774,14 @@ namespace Janus.Web.GridEX
 					// When the row at mainpos is a group header whose table does not set group
 					// totals to Never, the result moves back to that header's own footer if one
 					// lies between, so the footer is returned instead of the last record.
-					if (BoundRowHelper.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
+					if (BoundRowHelper.GetRowType(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;
 						for (; ti > mainpos; ti--)
 						{
 							JanusRow t = this.GridEX.GetDataRowAt(ti);
-							if (BoundRowHelper.bfe(t) == RowType.GroupFooter && s == t.ParentRow)
+							if (BoundRowHelper.GetRowType(t) == RowType.GroupFooter && s == t.ParentRow)
 							{
 								groupfooter = true;
 								break;
@@ -3220,18 +3220,18 @@ namespace Janus.Web.GridEX
 
 					// Otherwise a registered RowCondition class with an equal style is looked up,
 					// so rows with identical condition results share one class.
-					this.styleClass = this.StyleManager.GetTable().b(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
+					this.styleClass = this.StyleManager.GetTable().FindStyleClass(StyleType.RowCondition, new GridEXFormatStyle(this.conditionStyle));
 					if (this.styleClass == null)
 					{
 						// A Row class that is being replaced is handed to the style manager's beo
 						// before the new condition class is registered.
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
-							this.StyleManager.GetTable().beo(oldStyleClass);
+							this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 						}
 						formatStyle = new GridEXFormatStyle(this.conditionStyle);
 						this.styleClass = new InternalStyleBase(this, formatStyle, StyleType.RowCondition, null);
-						this.StyleManager.GetTable().b(this.styleClass);
+						this.StyleManager.GetTable().RegisterStyleClass(this.styleClass);
 
 						// Generated names use the table prefix from e() plus either a new index
 						// from the style manager or the condition key supplied by
@@ -3241,7 +3241,7 @@ namespace Janus.Web.GridEX
 						{
 							if (this.conditionKey.Length == 0)
 							{
-								index = this.StyleManager.GetTable().a(this.styleClass, this);
+								index = this.StyleManager.GetTable().GetStyleClassNumber(this.styleClass, this);
 								this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓤᒚᓦ"), this.Table.GetClientKey(), index.ToString());
 							}
 							else
@@ -3254,11 +3254,11 @@ namespace Janus.Web.GridEX
 							this.styleClass.ClassName = formatStyle.CssClass;
 						}
 
-						// Generated names go through GridEXHelper.b unless GridEX.AllowRegisterOnClick() is true, and the
+						// Generated names go through GridEXHelper.ToClientName unless GridEX.AllowRegisterOnClick() is true, and the
 						// selected names below follow the same rule.
 						if (!this.GridEX.AllowRegisterOnClick() && !this.styleClass.IsCustomClass)
 						{
-							this.styleClass.ClassName = GridEXHelper.b(this.styleClass.ClassName);
+							this.styleClass.ClassName = GridEXHelper.ToClientName(this.styleClass.ClassName);
 						}
 
 						// Group rows have a parent element and a child element
@@ -3284,16 +3284,16 @@ namespace Janus.Web.GridEX
 							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 							if (!this.GridEX.AllowRegisterOnClick())
 							{
-								this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+								this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 							}
-							this.StyleManager.GetTable().b(this.selectedStyleClass);
+							this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 						}
 					}
 					else
 					{
 						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
-							this.StyleManager.GetTable().beo(oldStyleClass);
+							this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 						}
 
 						if (!this.selectedStyleClass.StyleSheet.Z())
@@ -3321,9 +3321,9 @@ namespace Janus.Web.GridEX
 								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 								if (!this.GridEX.AllowRegisterOnClick())
 								{
-									this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+									this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 								}
-								this.StyleManager.GetTable().b(this.selectedStyleClass);
+								this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 							}
 						}
 					}
@@ -3419,15 +3419,15 @@ namespace Janus.Web.GridEX
 				{
 					if (oldStyleClass != null)
 					{
-						this.StyleManager.GetTable().beo(oldStyleClass);
+						this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 					}
 					this.styleClass = new InternalStyleBase(this, this.RowStyle, StyleType.Row, null);
 					this.styleClass.ClassName = this.RowStyle.CssClass;
-					this.StyleManager.GetTable().b(this.styleClass);
+					this.StyleManager.GetTable().RegisterStyleClass(this.styleClass);
 				}
 				else if (oldStyleClass != null)
 				{
-					this.StyleManager.GetTable().beo(oldStyleClass);
+					this.StyleManager.GetTable().ReleaseStyleClass(oldStyleClass);
 				}
 
 				// Selected classes are the table's shared ones for records and for group headers; other
@@ -3510,14 +3510,14 @@ namespace Janus.Web.GridEX
 				// Looks for a registered Row class with this style for this row type. Only when
 				// none exists is a row-specific class created, with a name built from
 				// ClientObjectName.
-				this.styleClass = this.StyleManager.GetTable().a(StyleType.Row, defaultstyle, this.RowType);
+				this.styleClass = this.StyleManager.GetTable().FindRowStyleClass(StyleType.Row, defaultstyle, this.RowType);
 				if (this.styleClass == null)
 				{
 					this.styleClass = new InternalStyleBase(this, defaultstyle, StyleType.Row, null);
 					this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						this.styleClass.ClassName = GridEXHelper.b(this.styleClass.ClassName);
+						this.styleClass.ClassName = GridEXHelper.ToClientName(this.styleClass.ClassName);
 					}
 
 					// The child class name that applies to conform to the Outlook or Real style
@@ -3527,7 +3527,7 @@ namespace Janus.Web.GridEX
 						// name.
 						this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒬ"), this.ClientObjectName);
 					}
-					this.StyleManager.GetTable().b(this.styleClass);
+					this.StyleManager.GetTable().RegisterStyleClass(this.styleClass);
 					// Creates the selected version of the style class.
 					// get a new instance of the same style
 					defaultstyle = new GridEXFormatStyle(defaultstyle);
@@ -3538,9 +3538,9 @@ namespace Janus.Web.GridEX
 					this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
 					{
-						this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+						this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 					}
-					this.StyleManager.GetTable().b(this.selectedStyleClass);
+					this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 
 					if (this.RowType == RowType.GroupFooter ||
 						this.RowType == RowType.Record ||
@@ -3575,16 +3575,16 @@ namespace Janus.Web.GridEX
 					// by style and row type, or created and registered.
 					defaultstyle.MergeWith(this.GridEX.InternalFormatStyles[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
 
-					this.selectedStyleClass = this.StyleManager.GetTable().a(StyleType.SelectedRow, defaultstyle, this.RowType);
+					this.selectedStyleClass = this.StyleManager.GetTable().FindRowStyleClass(StyleType.SelectedRow, defaultstyle, this.RowType);
 					if (this.selectedStyleClass == null)
 					{
 						this.selectedStyleClass = new InternalStyleBase(this, defaultstyle, StyleType.SelectedRow, null);
 						this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 						if (!this.GridEX.AllowRegisterOnClick())
 						{
-							this.selectedStyleClass.ClassName = GridEXHelper.b(this.selectedStyleClass.ClassName);
+							this.selectedStyleClass.ClassName = GridEXHelper.ToClientName(this.selectedStyleClass.ClassName);
 						}
-						this.StyleManager.GetTable().b(this.selectedStyleClass);
+						this.StyleManager.GetTable().RegisterStyleClass(this.selectedStyleClass);
 					}
 
 					if (this.RowType == RowType.GroupFooter ||

@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
     internal partial class GridEXRowControl : WebControl, INamingContainer, IPostBackEventHandler
     {
-		private void o(HtmlTextWriter writer)
+		private void RenderGroupHeaderRow(HtmlTextWriter writer)
 		{
 			if (this.GetTableControl() == null)
 				return;
@@ -54,17 +54,17 @@ namespace Janus.Web.GridEX
                 }
             }
 
-			childWidth = e();
+			childWidth = GetGroupTableWidth();
 
 			indent = this.GetTableControl().GetRowWidth();
 
 			if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 			else
-				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 
 			if (this.Row.Group.Index != 0)
-				innerRowsMarginLef -= this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				innerRowsMarginLef -= this.Row.Group.Index * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 
 			if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 			{
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if (row.ParentRow != null)
 					{
-						row.ParentRow.RowControl.i(writer);
+						row.ParentRow.RowControl.WriteChildIndentColumns(writer);
 					}
 
 					if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
@@ -122,15 +122,15 @@ namespace Janus.Web.GridEX
 			if (row.ParentRow != null)
 			{
 				this.GetTableControl().RowBeingRendered = this.row;
-				row.ParentRow.RowControl.g(writer);
+				row.ParentRow.RowControl.WriteChildIndentCells(writer);
 				this.GetTableControl().RowBeingRendered = null;
 			}
 
 			if ((row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record))
             {
-				vg = true;
-				f(writer);
-				vg = true;
+				besideOwnRow = true;
+				WriteTreeLineCell(writer);
+				besideOwnRow = true;
             }
 
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.row.StyleClass.ClassName);
 
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) RowType.GroupHeader).ToString());
-			c(writer);
+			AddRowTableAttributes(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
@@ -186,16 +186,16 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 			writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.ayr(this.GridEX.GroupIndent)).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(GridEXHelper.GetUnitValue(this.GridEX.GroupIndent)).ToString());
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 
-			width = (innerRowsMarginLef + indent) - GridEXHelper.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0);
+			width = (innerRowsMarginLef + indent) - GridEXHelper.GetUnitValue(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0);
 			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
 
 			if (this.Row.Group.Index != 0)
 			{
-				groupOffset = this.Row.Group.Index * GridEXHelper.ayr(this.GridEX.GroupIndent);
+				groupOffset = this.Row.Group.Index * GridEXHelper.GetUnitValue(this.GridEX.GroupIndent);
 				if (this.GridEX.IsIE)
 					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.GetTableControl().GetGroupHeaderOffset(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
@@ -266,7 +266,7 @@ namespace Janus.Web.GridEX
 
 				}
 				else if ((this.GridEX.IsDesignMode()) || ((!this.GridEX.AllowRegisterOnClick()) && (!this.GridEX.AllowRegisterServerOnClick())))
-					groupStyles.a(writer);
+					groupStyles.AddControlStyleAttributes(writer);
 				else
 				{
 					if (this.Row.Expanded)
@@ -274,9 +274,9 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassNameControl);
 						if (groupStyles.controlStyle.Z())
 						{
-							if (GridEXHelper.ayr(groupStyles.indent) > 0)
+							if (GridEXHelper.GetUnitValue(groupStyles.indent) > 0)
 							{
-								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.ayr(groupStyles.indent) - (1)).ToString());
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GridEXHelper.GetUnitValue(groupStyles.indent) - (1)).ToString());
 							}
 							else
 							{
@@ -291,9 +291,9 @@ namespace Janus.Web.GridEX
 				if ((this.GridEX.ExpandableGroups == InheritableBoolean.True) && (this.GridEX.AllowRegisterOnClick()))
 				{
 					if (this.Row.Expanded)
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("COLLAPSE"));
 					else
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("EXPAND"));
 				}
 
 				writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
@@ -381,9 +381,9 @@ namespace Janus.Web.GridEX
 						if (!this.GridEX.AllowRegisterOnClick())
 						{
 							if (this.Row.Expanded)
-								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
+								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("COLLAPSE"));
 							else
-								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
+								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.GetExpandCollapseScript("EXPAND"));
 
 							writer.AddStyleAttribute("CURSOR", this.GridEX.BrowserSpecificValue);
 							writer.RenderBeginTag(HtmlTextWriterTag.A);
@@ -611,7 +611,7 @@ namespace Janus.Web.GridEX
 				}
 
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
-				b(writer, this.GetTableControl().GetTable());
+				WriteGroupRowSelector(writer, this.GetTableControl().GetTable());
 				writer.AddStyleAttribute("DISPLAY", "block");
 				writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
@@ -630,7 +630,7 @@ namespace Janus.Web.GridEX
 					writer.RenderEndTag();
 				}
 
-				strAlign = this.a(this.GridEX.GroupIndent);
+				strAlign = this.GetNestedGroupCaptionSpacer(this.GridEX.GroupIndent);
 				if (strAlign.Length > 0)
 					writer.Write(strAlign);
 
@@ -699,7 +699,7 @@ namespace Janus.Web.GridEX
 							infoRangePropertiesImgs = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangePropertiesImgs.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.bga(), infoRangePropertiesImgs[1], this.bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.GetTableControl().GetTable()), infoRangePropertiesImgs[3]));
+								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.GetFirstRecordNumberInPage(), infoRangePropertiesImgs[1], this.GetLastRecordNumberInPage(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.GetTableControl().GetTable()), infoRangePropertiesImgs[3]));
 							}
 						}
 					}
