@@ -112,7 +112,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 1: groups with items are laid out; a header click collapses the group with its events; an
+		// Groups with items are laid out; a header click collapses the group with its events; an
 		// item click raises ItemClick and selects the item.
 		[Fact]
 		public void HeaderClickCollapsesAndItemClickSelects()
@@ -175,7 +175,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 2: the close button hides the group after GroupClosing and GroupClosed; a container group
+		// The close button hides the group after GroupClosing and GroupClosed; a container group
 		// hosts its control below the header.
 		[Fact]
 		public void CloseButtonHidesTheGroupAndContainerHostsItsControl()
@@ -211,7 +211,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 3: groups taller than the bar show the scroll bar, and moving it moves the groups; hit tests
+		// Groups taller than the bar show the scroll bar, and moving it moves the groups; hit tests
 		// name what lies under a point.
 		[Fact]
 		public void TallGroupsScrollAndHitTestsFindGroupsAndItems()
@@ -324,7 +324,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 4: each visual style paints the bar, and an owner-drawn area is left to DrawExplorerBarArea.
+		// Each visual style paints the bar, and an owner-drawn area is left to DrawExplorerBarArea.
 		[Fact]
 		public void VisualStylesPaintAndOwnerDrawnHeadersAreLeftToTheHandler()
 		{
@@ -409,7 +409,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 6: the groups designer, opened by the Groups button of a PropertyGrid as in the example: groups added
+		// The groups designer, opened by the Groups button of a PropertyGrid as in the example: groups added
 		// with its New button land in the bar once OK is clicked, and the designer is disposed once closed.
 		[Fact]
 		public void TheGroupsDesignerOpenedFromAPropertyGridAddsAGroup()
@@ -433,7 +433,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 5: the layout saved to a stream brings back the groups' state when it is loaded.
+		// The layout saved to a stream brings back the groups' state when it is loaded.
 		[Fact]
 		public void SavedLayoutLoadsBack()
 		{
@@ -464,7 +464,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 5: the current layout reports the bar's changes made after it was applied.
+		// The current layout reports the bar's changes made after it was applied.
 		[Fact]
 		public void CurrentLayoutIsDirtyOnceTheBarChanges()
 		{
@@ -480,7 +480,7 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 5: the component settings keep the layout under the bar's settings key.
+		// The component settings keep the layout under the bar's settings key.
 		[Fact]
 		public void ComponentSettingsComeBackUnderTheSameKey()
 		{
