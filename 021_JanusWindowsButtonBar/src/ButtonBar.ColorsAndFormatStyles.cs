@@ -178,17 +178,17 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		/// <summary>
-		/// Order matters: VisibleColorScheme is assigned first, so RefreshColors, the dy assignment,
-		/// the new dz and the layout pass all run with the new scheme in place. The dy assignment is
-		/// skipped while dy is null.
+		/// Order matters: VisibleColorScheme is assigned first, so RefreshColors, the skinShadows assignment,
+		/// the new painter and the layout pass all run with the new scheme in place. The skinShadows assignment is
+		/// skipped while skinShadows is null.
 		/// </summary>
 		private void UpdateVisibleColorScheme()
 		{
 			this.VisibleColorScheme = GetColorScheme();
 			RefreshColors();
-			if (this.dy != null)
-				this.dy.ColorScheme = this.VisibleColorScheme;
-			this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+			if (this.skinShadows != null)
+				this.skinShadows.ColorScheme = this.VisibleColorScheme;
+			this.painter = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 			RefreshLayout(false);
 		}
 
@@ -281,37 +281,37 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (style.BackColor.IsEmpty)
 				{
-					this.dy.BackColor = this.GroupsBackgroundFormatStyle.BackColor;
-					this.dy.BorderColor = this.FlatBorderColor;
+					this.skinShadows.BackColor = this.GroupsBackgroundFormatStyle.BackColor;
+					this.skinShadows.BorderColor = this.FlatBorderColor;
 				}
 				else
 				{
-					this.dy.BackColor = style.BackColor;
-					this.dy.BorderColor = SystemColors.Highlight;
+					this.skinShadows.BackColor = style.BackColor;
+					this.skinShadows.BorderColor = SystemColors.Highlight;
 				}
-				if (this.dy.BackColor.IsEmpty)
+				if (this.skinShadows.BackColor.IsEmpty)
 				{
-					this.dy.BackColor = this.EffectiveBackColor;
-					this.dy.BorderColor = this.FlatBorderColor;
+					this.skinShadows.BackColor = this.EffectiveBackColor;
+					this.skinShadows.BorderColor = this.FlatBorderColor;
 				}
-				this.dy.DrawBackground(g, itemBounds, hot, selected, appearance, style);
+				this.skinShadows.DrawBackground(g, itemBounds, hot, selected, appearance, style);
 			}
 			else
 			{
-				// dz is created on the first themed draw, using the VisualStyle, OfficeColorScheme
+				// painter is created on the first themed draw, using the VisualStyle, OfficeColorScheme
 				// and OfficeCustomColor current at that moment, and is reused until the colour
 				// scheme changes.
-				if (this.dz == null)
-					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+				if (this.painter == null)
+					this.painter = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				// Office styles paint no background for an idle item, so it shows whatever lies
 				// beneath. Other themes always paint and pass the enabled flag through.
 				if (HelperFunctions.IsOfficePaintStyle(visualStyle))
 				{
 					if (hot || selected)
-						this.dz.DrawOfficeBackground(g, visualStyle, itemBounds, hot, selected);
+						this.painter.DrawOfficeBackground(g, visualStyle, itemBounds, hot, selected);
 				}
 				else
-					this.dz.DrawThemedBackground(g, itemBounds, hot, selected, enabled, this.ey);
+					this.painter.DrawThemedBackground(g, itemBounds, hot, selected, enabled, this.ey);
 			}
 
 			// Selected items shift their image one pixel right and down, either in PopUp
@@ -472,32 +472,32 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (style.BackColor.IsEmpty)
 				{
-					this.dy.BackColor = this.GroupsBackgroundFormatStyle.BackColor;
-					this.dy.BorderColor = this.FlatBorderColor;
+					this.skinShadows.BackColor = this.GroupsBackgroundFormatStyle.BackColor;
+					this.skinShadows.BorderColor = this.FlatBorderColor;
 				}
 				else
 				{
-					this.dy.BackColor = style.BackColor;
-					this.dy.BorderColor = SystemColors.Highlight;
+					this.skinShadows.BackColor = style.BackColor;
+					this.skinShadows.BorderColor = SystemColors.Highlight;
 				}
-				if (this.dy.BackColor.IsEmpty)
+				if (this.skinShadows.BackColor.IsEmpty)
 				{
-					this.dy.BackColor = this.EffectiveBackColor;
-					this.dy.BorderColor = this.FlatBorderColor;
+					this.skinShadows.BackColor = this.EffectiveBackColor;
+					this.skinShadows.BorderColor = this.FlatBorderColor;
 				}
-				this.dy.DrawBackground(g, bounds, hot, selected, appearance, style);
+				this.skinShadows.DrawBackground(g, bounds, hot, selected, appearance, style);
 			}
 			else
 			{
-				if (this.dz == null)
-					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+				if (this.painter == null)
+					this.painter = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				if (HelperFunctions.IsOfficePaintStyle(visualStyle))
 				{
 					if (hot || selected)
-						this.dz.DrawOfficeBackground(g, visualStyle, bounds, hot, selected);
+						this.painter.DrawOfficeBackground(g, visualStyle, bounds, hot, selected);
 				}
 				else
-					this.dz.DrawThemedBackground(g, bounds, hot, selected, enabled, this.ey);
+					this.painter.DrawThemedBackground(g, bounds, hot, selected, enabled, this.ey);
 			}
 
 			// Selected items shift the image one pixel. The text follows only when the whole item

@@ -47,7 +47,7 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>
 		/// Assigns bounds, and for large icons text bounds, to a group's visible items; nothing is
-		/// painted here. It walks forward from the anchor item df, then backward from df so earlier
+		/// painted here. It walks forward from the anchor item anchorItem, then backward from anchorItem so earlier
 		/// items sit above it. Container, hidden and empty groups are skipped. Large-icon groups in
 		/// full-item selection mode go to DrawGroupItemsInIconsView, and horizontal bars go to
 		/// DrawGroupInSmallIconsHorizontal.
@@ -70,22 +70,22 @@ namespace Janus.Windows.ButtonBar
 					return;
 				}
 				
-				// If df is null or hidden, FindTopVisibleItem supplies a new anchor and layout
-				// starts at scrollArea.Top. Otherwise df keeps its current top, so the scroll position
+				// If anchorItem is null or hidden, FindTopVisibleItem supplies a new anchor and layout
+				// starts at scrollArea.Top. Otherwise anchorItem keeps its current top, so the scroll position
 				// survives a relayout.
 				int top = scrollArea.Top;
-				if (df == null || !df.Visible)
+				if (anchorItem == null || !anchorItem.Visible)
 				{
-					df = FindTopVisibleItem(selectedGroup);
+					anchorItem = FindTopVisibleItem(selectedGroup);
 					top = scrollArea.Top;
 				}
 				else
 				{
-					Rectangle rc = df.Bounds;
+					Rectangle rc = anchorItem.Bounds;
 					top = rc.Top;
 				}
 				// With no anchor there is no visible item to start from, so no item bounds change.
-				if (df == null)
+				if (anchorItem == null)
 					return;
 
 				// Group state styles are combined over the control's, and each item's styles over
@@ -97,7 +97,7 @@ namespace Janus.Windows.ButtonBar
 				{
 					ButtonBarTextFormat format = new ButtonBarTextFormat(!UseCompatibleTextRendering);
 					format.ShowCaret = co;
-					for (int j = df.Index; j < group.Items.Count; j++)
+					for (int j = anchorItem.Index; j < group.Items.Count; j++)
 					{
 						ButtonBarItem item = group.Items[j];
 						if (item.Visible)
@@ -126,10 +126,10 @@ namespace Janus.Windows.ButtonBar
 					}
 					// Items before the anchor are placed upward from its top, so they land above
 					// the anchor and out of the visible run.
-					if (df.Index > 0)
+					if (anchorItem.Index > 0)
 					{
-						top = df.Bounds.Top;
-						for (int j = df.Index - 1; j >= 0; j--)
+						top = anchorItem.Bounds.Top;
+						for (int j = anchorItem.Index - 1; j >= 0; j--)
 						{
 							ButtonBarItem item = group.Items[j];
 							if (item.Visible)
@@ -186,7 +186,7 @@ namespace Janus.Windows.ButtonBar
 					format.WrapText = true;
 					format.ShowCaret = co;
 					Size sz = Size.Empty;
-					for (int j = df.Index; j < group.Items.Count; j++)
+					for (int j = anchorItem.Index; j < group.Items.Count; j++)
 					{
 						ButtonBarItem item = group.Items[j];
 						if (item.Visible)
@@ -220,12 +220,12 @@ namespace Janus.Windows.ButtonBar
 							itemStyle.ReleaseFont();
 						}
 					}
-					if (df.Index > 0)
+					if (anchorItem.Index > 0)
 					{
 						// The backward pass restarts at the anchor's top and uses the same sizing
 						// rules as the forward pass.
-						top = df.Bounds.Top;
-						for (int j = df.Index - 1; j >= 0; j--)
+						top = anchorItem.Bounds.Top;
+						for (int j = anchorItem.Index - 1; j >= 0; j--)
 						{
 							ButtonBarItem item = group.Items[j];
 							if (item.Visible)
@@ -1031,11 +1031,11 @@ namespace Janus.Windows.ButtonBar
 
 			if (orientation == ButtonBarOrientation.Horizontal)
 			{
-				if (selectedGroup.View == ButtonBarView.SmallIcons && df != null)
+				if (selectedGroup.View == ButtonBarView.SmallIcons && anchorItem != null)
 				{
 					xMove = false;
-					if (itemHit != null && itemHit.Index < df.Index)
-						df = GetItemAt(df.Index);
+					if (itemHit != null && itemHit.Index < anchorItem.Index)
+						anchorItem = GetItemAt(anchorItem.Index);
 				}
 			}
 			
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.ButtonBar
 					if (itemDroppedOn != null)
 					{
 						draggedItemIndex = itemHit.Index;
-						topItemIndex = df.Index;
+						topItemIndex = anchorItem.Index;
 						hoveredItemIndex = itemDroppedOn.Index;
 						hoveredContainer = itemHit.Group;
 						// Removing itemHit first shifts later items down by one, so a drop on a later
@@ -1087,25 +1087,25 @@ namespace Janus.Windows.ButtonBar
 							else
 								selectedGroup.Items.Insert(hoveredItemIndex, itemHit);
 
-							// Keeps the anchor df consistent. If the target was the anchor, itemHit
+							// Keeps the anchor anchorItem consistent. If the target was the anchor, itemHit
 							// becomes the anchor at the target's old position. If itemHit was the
 							// anchor, the item now at the old anchor index takes over at itemHit's old
 							// position.
-							if (itemDroppedOn == df)
+							if (itemDroppedOn == anchorItem)
 							{
-								df = itemHit;
+								anchorItem = itemHit;
 								if (orientation == ButtonBarOrientation.Vertical)
-									df.SetY(itemDroppedOn.Bounds.Top);
+									anchorItem.SetY(itemDroppedOn.Bounds.Top);
 								else
-									df.SetX(itemDroppedOn.Bounds.Left);
+									anchorItem.SetX(itemDroppedOn.Bounds.Left);
 							}
-							else if (itemHit == df)
+							else if (itemHit == anchorItem)
 							{
-								df = selectedGroup.Items[topItemIndex];
+								anchorItem = selectedGroup.Items[topItemIndex];
 								if (orientation == ButtonBarOrientation.Vertical)
-									df.SetY(itemHit.Bounds.Top);
+									anchorItem.SetY(itemHit.Bounds.Top);
 								else
-									df.SetX(itemHit.Bounds.Left);
+									anchorItem.SetX(itemHit.Bounds.Left);
 							}
 						}
 						else
@@ -1121,21 +1121,21 @@ namespace Janus.Windows.ButtonBar
 							else
 								selectedGroup.Items.Insert(hoveredItemIndex, itemHit);
 
-							if (itemDroppedOn == df)
+							if (itemDroppedOn == anchorItem)
 							{
-								df = selectedGroup.Items[topItemIndex];
+								anchorItem = selectedGroup.Items[topItemIndex];
 								if (orientation == ButtonBarOrientation.Vertical)
-									df.SetY(itemDroppedOn.Bounds.Top);
+									anchorItem.SetY(itemDroppedOn.Bounds.Top);
 								else
-									df.SetX(itemDroppedOn.Bounds.Left);
+									anchorItem.SetX(itemDroppedOn.Bounds.Left);
 							}
 						}
 					}
 					else
 					{
-						// A drop on empty space in scrollArea appends itemHit to selectedGroup. Clearing df makes the next
+						// A drop on empty space in scrollArea appends itemHit to selectedGroup. Clearing anchorItem makes the next
 						// layout choose a new anchor.
-						df = null;
+						anchorItem = null;
 						oldContainer = itemHit.Group;
 						oldContainer.Items.Remove(itemHit);
 						selectedGroup.Items.Add(itemHit);
@@ -1163,8 +1163,8 @@ namespace Janus.Windows.ButtonBar
 					if (selected)
 						dragGroup.Selected = true;
 
-					// df is cleared so the next layout picks an anchor in the new group order.
-					df = null;
+					// anchorItem is cleared so the next layout picks an anchor in the new group order.
+					anchorItem = null;
 				}
 			}
 			base.OnDragDrop(e);

@@ -643,7 +643,7 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Shows or hides scrollUpPane and scrollDownPane from where df and selectedGroup's first and last visible items sit
+        /// Shows or hides scrollUpPane and scrollDownPane from where anchorItem and selectedGroup's first and last visible items sit
         /// relative to scrollArea. It uses vertical edges when orientation is Vertical and horizontal edges
         /// otherwise. It reads item Bounds as they stand, so those rectangles must already reflect
         /// the current layout.
@@ -662,12 +662,12 @@ namespace Janus.Windows.ButtonBar
                     return;
                 }
                 
-                // scrollUpPane shows when df is an item other than the first visible one, or when df is the
-                // first visible item but starts above scrollArea. Example: df at index 0 with Bounds.Top =
+                // scrollUpPane shows when anchorItem is an item other than the first visible one, or when anchorItem is the
+                // first visible item but starts above scrollArea. Example: anchorItem at index 0 with Bounds.Top =
                 // -12 and scrollArea.Top = 0 shows scrollUpPane.
-                if (df != null && firstItem != null &&
-                   (df.Index != firstItem.Index ||
-                   df.Bounds.Top < scrollArea.Top))
+                if (anchorItem != null && firstItem != null &&
+                   (anchorItem.Index != firstItem.Index ||
+                   anchorItem.Bounds.Top < scrollArea.Top))
                     scrollUpPane.SetScrollButtonVisibility(true);
                 else
                     scrollUpPane.SetScrollButtonVisibility(false);
@@ -676,16 +676,16 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (selectedGroup.View == ButtonBarView.LargeIcons)
                     {
-                        // In large-icon view, a null df hides scrollDownPane and ends the method.
-                        if (df == null)
+                        // In large-icon view, a null anchorItem hides scrollDownPane and ends the method.
+                        if (anchorItem == null)
                         {
                             scrollDownPane.SetScrollButtonVisibility(false);
                             return;
                         }
                         // Large icons test the bottom of the last item's TextRectangle rather than
-                        // its Bounds. scrollDownPane stays hidden once df already is the last visible item.
+                        // its Bounds. scrollDownPane stays hidden once anchorItem already is the last visible item.
                         Rectangle textBounds = lastItem.TextRectangle;
-                        if (textBounds.Bottom > scrollArea.Bottom && df.Index != lastItem.Index)
+                        if (textBounds.Bottom > scrollArea.Bottom && anchorItem.Index != lastItem.Index)
                             scrollDownPane.SetScrollButtonVisibility(true);
                         else
                             scrollDownPane.SetScrollButtonVisibility(false);
@@ -693,7 +693,7 @@ namespace Janus.Windows.ButtonBar
                     else
                     {
                         // Other views show scrollDownPane whenever the last visible item's Bounds extends past
-                        // scrollArea's bottom, without consulting df.
+                        // scrollArea's bottom, without consulting anchorItem.
                         Rectangle lastItemBounds = lastItem.Bounds;
                         if (lastItemBounds.Bottom > scrollArea.Bottom)
                             scrollDownPane.SetScrollButtonVisibility(true);
@@ -714,9 +714,9 @@ namespace Janus.Windows.ButtonBar
                     return;
                 }
                 // Same rule as the vertical case, comparing Left edges instead of Top edges.
-                if (df != null && firstItem != null &&
-                   (df.Index != firstItem.Index ||
-                   df.Bounds.Left < scrollArea.Left))
+                if (anchorItem != null && firstItem != null &&
+                   (anchorItem.Index != firstItem.Index ||
+                   anchorItem.Bounds.Left < scrollArea.Left))
                     scrollUpPane.SetScrollButtonVisibility(true);
                 else
                     scrollUpPane.SetScrollButtonVisibility(false);
@@ -728,22 +728,22 @@ namespace Janus.Windows.ButtonBar
                     {
                         Rectangle lastItemBounds = item.Bounds;
                         // Hides scrollDownPane when the last visible item's right edge plus 10 still fits
-                        // within scrollArea, or when df already is that item. Example: Right = 195 and
+                        // within scrollArea, or when anchorItem already is that item. Example: Right = 195 and
                         // scrollArea.Right = 200 give 205 > 200, so the checks continue; Right = 190 gives
                         // 200 <= 200, which hides scrollDownPane.
-                        if (lastItemBounds.Right + 10 <= scrollArea.Right || df == item)
+                        if (lastItemBounds.Right + 10 <= scrollArea.Right || anchorItem == item)
                         {
                             scrollDownPane.SetScrollButtonVisibility(false);
                             return;
                         }
-                        if (df == null)
+                        if (anchorItem == null)
                         {
                             scrollDownPane.SetScrollButtonVisibility(false);
                             return;
                         }
                         Rectangle ownerBounds = item.Bounds;
-                        // scrollDownPane shows only when the last visible item does not share df's left edge.
-                        if (ownerBounds.Left != df.Bounds.Left)
+                        // scrollDownPane shows only when the last visible item does not share anchorItem's left edge.
+                        if (ownerBounds.Left != anchorItem.Bounds.Left)
                             scrollDownPane.SetScrollButtonVisibility(true);
                         else
                             scrollDownPane.SetScrollButtonVisibility(false);
@@ -886,12 +886,12 @@ namespace Janus.Windows.ButtonBar
             Rectangle clientArea = ClientRectangle;
 
             VisualStyle visualStyle = GetVisualStyle(ThemedArea.Background);
-            // Schemed backgrounds take their brush from dz, which is created on first use from the
+            // Schemed backgrounds take their brush from painter, which is created on first use from the
             // control's style, colour scheme and custom colour.
             if (ShouldPaintSchemedArea(ThemedArea.Background))
             {
-                if (dz == null)
-                    dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+                if (painter == null)
+                    painter = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
                 // The brush angle is 90 for a horizontal bar and 0 otherwise.
                 float angle = 0;
@@ -899,7 +899,7 @@ namespace Janus.Windows.ButtonBar
                     angle = 90;
                 // The brush is sized to the whole ClientRectangle but only clipRectangle is
                 // filled, so a partial repaint lines up with a full repaint.
-                Brush brush = dz.GetBrush(ClientRectangle, visualStyle, angle);
+                Brush brush = painter.GetBrush(ClientRectangle, visualStyle, angle);
                 if (brush != null)
                 {
                     g.FillRectangle(brush, clipRectangle);
@@ -931,11 +931,11 @@ namespace Janus.Windows.ButtonBar
             // deflates background to allow for the border style to be drawn
             newBorderStyle borderStyle = newBorderStyle.SunkenLight3D;
             // A schemed border is allowed one pixel, so the inner area shrinks by one on each
-            // side. Other non-None borders take the inner area that dy.DrawBorder returns.
+            // side. Other non-None borders take the inner area that skinShadows.DrawBorder returns.
             if (ShouldPaintSchemedArea(ThemedArea.Border) && GetBorderStyle() != Janus.Windows.ButtonBar.BorderStyle.None)
             {
-                if (dz == null)
-                    dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+                if (painter == null)
+                    painter = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
                 clientArea.Inflate(-1, -1);
             }
             else
@@ -946,11 +946,11 @@ namespace Janus.Windows.ButtonBar
                     borderStyle = newBorderStyle.Flat;
                 if (GetBorderStyle() != Janus.Windows.ButtonBar.BorderStyle.None)
                 {
-                    dy.SetBackgroundColor(GetBackgroundColor());
-                    dy.SetForeColor(FlatBorderColor);
+                    skinShadows.SetBackgroundColor(GetBackgroundColor());
+                    skinShadows.SetForeColor(FlatBorderColor);
                     // This first DrawBorder call supplies the inner rectangle used for items and
                     // headers; the border is drawn again at the end, on top of them.
-                    clientArea = dy.DrawBorder(g, dy, ClientRectangle, borderStyle);
+                    clientArea = skinShadows.DrawBorder(g, skinShadows, ClientRectangle, borderStyle);
                 }
             }
 
@@ -991,23 +991,23 @@ namespace Janus.Windows.ButtonBar
             if (ShouldPaintSchemedArea(ThemedArea.Border) && GetBorderStyle() != Janus.Windows.ButtonBar.BorderStyle.None)
             {
                 Pen borderPen;
-                // Schemed border styles stroke with a copy of dz.BorderPen that is disposed right
-                // after use; other styles paint with dz's painter.
+                // Schemed border styles stroke with a copy of painter.BorderPen that is disposed right
+                // after use; other styles paint with painter's painter.
                 if (StyleHelper.IsSchemed(GetVisualStyle(ThemedArea.Border)))
                 {
-                    borderPen = new Pen(dz.BorderPen);
+                    borderPen = new Pen(painter.BorderPen);
                     clientArea = StyleHelper.PaintBorder(g, borderPen, clientArea);
                     borderPen.Dispose();
                     borderPen = null;
                 }
                 else
-                    clientArea = StyleHelper.PaintBorder(g, dz.GetPainter(), clientArea);
+                    clientArea = StyleHelper.PaintBorder(g, painter.GetPainter(), clientArea);
             }
             else if (GetBorderStyle() != Janus.Windows.ButtonBar.BorderStyle.None)
             {
-                dy.SetBackgroundColor(GetBackgroundColor());
-                dy.SetForeColor(FlatBorderColor);
-                clientArea = dy.DrawBorder(g, dy, ClientRectangle, borderStyle);
+                skinShadows.SetBackgroundColor(GetBackgroundColor());
+                skinShadows.SetForeColor(FlatBorderColor);
+                clientArea = skinShadows.DrawBorder(g, skinShadows, ClientRectangle, borderStyle);
             }
 
             bn = clientArea;

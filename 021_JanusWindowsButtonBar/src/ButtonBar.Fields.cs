@@ -58,7 +58,7 @@ namespace Janus.Windows.ButtonBar
 		private int cd = -1;
 		private bool cf;
 		private bool cg;
-		private ToolTipWindow ci;
+		private ToolTipWindow toolTipWindow;
 		private bool cj;
 		private bool ck;
 		private bool cl;
@@ -72,14 +72,14 @@ namespace Janus.Windows.ButtonBar
 		private bool cz;
 		private bool db;
 		private bool dc;
-		private ButtonBarItem df;
-		private ButtonBarItem dg;
-		private ItemTextPopup dh;
+		private ButtonBarItem anchorItem;
+		private ButtonBarItem focusedItem;
+		private ItemTextPopup itemTextPopup;
 		private bool dn;
 		private bool ds;
 		private bool du;
-		private SkinShadows dy = new SkinShadows();
-		private ButtonBarPainter dz;
+		private SkinShadows skinShadows = new SkinShadows();
+		private ButtonBarPainter painter;
 		private bool ea;
 		private static readonly object eb = new object();
 		private static readonly object ec = new object();

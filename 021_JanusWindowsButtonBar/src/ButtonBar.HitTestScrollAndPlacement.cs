@@ -294,23 +294,23 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Clears dy, then closes dh and drops the reference. Because of the null check, Reset can
-        /// run any number of times without closing dh twice. The small-icon scroll steps call it
+        /// Clears skinShadows, then closes itemTextPopup and drops the reference. Because of the null check, Reset can
+        /// run any number of times without closing itemTextPopup twice. The small-icon scroll steps call it
         /// after every shift.
         /// </summary>
         private void Reset()
         {
-            dy.Clear();
-            if (dh != null)
+            skinShadows.Clear();
+            if (itemTextPopup != null)
             {
-                dh.Close();
-                dh = null;
+                itemTextPopup.Close();
+                itemTextPopup = null;
             }
         }
 
         /// <summary>
         /// The handler named for the up button calls ScrollDown. ScrollDown adds offsets, so items
-        /// move toward larger coordinates and the item before df comes into view.
+        /// move toward larger coordinates and the item before anchorItem comes into view.
         /// </summary>
         private void ScrollButtonUp(object sender, EventArgs e)
         {
@@ -327,9 +327,9 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Moves every item of selectedGroup by the size of the item before df so that earlier item comes into
+        /// Moves every item of selectedGroup by the size of the item before anchorItem so that earlier item comes into
         /// view, then updates the visibility of scrollDownPane and scrollUpPane. Returns false without moving anything
-        /// when df is null or no item comes before it; otherwise returns true.
+        /// when anchorItem is null or no item comes before it; otherwise returns true.
         /// </summary>
         internal bool ScrollDown()
         {
@@ -340,11 +340,11 @@ namespace Janus.Windows.ButtonBar
             // The last visible item is captured before the shift. Its bounds, read again after the
             // shift, decide whether scrollDownPane has to be shown.
             ButtonBarItem item = GetLastVisibleItem(selectedGroup);
-            if (df == null)
+            if (anchorItem == null)
                 return false;
 
-            // GetItemBefore gives null when df is the first item, and then nothing is moved.
-            ButtonBarItem firstItem = this.GetItemBefore(df.itemIndex);
+            // GetItemBefore gives null when anchorItem is the first item, and then nothing is moved.
+            ButtonBarItem firstItem = this.GetItemBefore(anchorItem.itemIndex);
             if (firstItem == null)
                 return false;
 
@@ -455,16 +455,16 @@ namespace Janus.Windows.ButtonBar
                         scrollDownPane.IsVisible = true;
                 }
             }
-            // df moves to the item just revealed. The exception is horizontal small-icon view,
-            // where df becomes whatever item covers the point one pixel inside scrollArea's top-left
+            // anchorItem moves to the item just revealed. The exception is horizontal small-icon view,
+            // where anchorItem becomes whatever item covers the point one pixel inside scrollArea's top-left
             // corner; that lookup can return null.
             if (selectedGroup.View == ButtonBarView.LargeIcons || !isHorizontal)
-                df = firstItem;
+                anchorItem = firstItem;
             else
-                df = this.GetItemFromPoint(scrollArea.Left + 1, scrollArea.Top + 1);
+                anchorItem = this.GetItemFromPoint(scrollArea.Left + 1, scrollArea.Top + 1);
 
-            // scrollUpPane is hidden once df is item 0. A null df leaves scrollUpPane as it was.
-            if (df != null && df.Index == 0)
+            // scrollUpPane is hidden once anchorItem is item 0. A null anchorItem leaves scrollUpPane as it was.
+            if (anchorItem != null && anchorItem.Index == 0)
             {
                 this.scrollUpPane.IsVisible = false;
             }
@@ -472,7 +472,7 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Does the reverse of ScrollDown: every item of selectedGroup moves back by df's own size, and df
+        /// Does the reverse of ScrollDown: every item of selectedGroup moves back by anchorItem's own size, and anchorItem
         /// advances toward the next item. It returns nothing. The whole body sits inside a
         /// catch-all, so any exception ends the call quietly and keeps whatever positions had
         /// already changed.
@@ -488,40 +488,40 @@ namespace Janus.Windows.ButtonBar
                 // The last visible item is read before the shift, so its bounds after the shift
                 // decide whether scrollDownPane is hidden.
                 ButtonBarItem item = GetLastVisibleItem(selectedGroup);
-                if (df == null)
+                if (anchorItem == null)
                     return;
 
-                // GetItemAfter gives the item following df, or null at the end; the branches below
-                // check for it before moving df.
-                ButtonBarItem firstItem = GetItemAfter(df.itemIndex);
+                // GetItemAfter gives the item following anchorItem, or null at the end; the branches below
+                // check for it before moving anchorItem.
+                ButtonBarItem firstItem = GetItemAfter(anchorItem.itemIndex);
                 int newY, newX;
                 bool fullItem = false;
                 if (selectedGroup.View == ButtonBarView.SmallIcons)
                 {
-                    // The step is df's height (vertical) or width (horizontal), read before df
-                    // changes. Example: df 22 pixels high moves every item up by 22.
+                    // The step is anchorItem's height (vertical) or width (horizontal), read before anchorItem
+                    // changes. Example: anchorItem 22 pixels high moves every item up by 22.
                     foreach (ButtonBarItem itemTemp in selectedGroup.Items)
                     {
                         if (!isHorizontal)
-                            itemTemp.itemY -= df.itemBounds.Height;
+                            itemTemp.itemY -= anchorItem.itemBounds.Height;
                         else
-                            itemTemp.itemX -= df.itemBounds.Width;
+                            itemTemp.itemX -= anchorItem.itemBounds.Width;
                     }
                     Invalidate(scrollArea);
                     Reset();
-                    // df advances only while it still comes before the last visible item. In
+                    // anchorItem advances only while it still comes before the last visible item. In
                     // horizontal orientation it becomes the item one pixel inside scrollArea's top-left
                     // corner instead.
-                    if (item != null && df.Index < item.itemIndex)
+                    if (item != null && anchorItem.Index < item.itemIndex)
                     {
                         if (!isHorizontal)
-                            df = firstItem;
+                            anchorItem = firstItem;
                         else
-                            df = this.GetItemFromPoint(scrollArea.Left + 1, scrollArea.Top + 1);
+                            anchorItem = this.GetItemFromPoint(scrollArea.Left + 1, scrollArea.Top + 1);
                     }
 
-                    // scrollUpPane is shown as soon as df is past item 0.
-                    if (df != null && df.Index > 0 && !scrollUpPane.IsVisible)
+                    // scrollUpPane is shown as soon as anchorItem is past item 0.
+                    if (anchorItem != null && anchorItem.Index > 0 && !scrollUpPane.IsVisible)
                         scrollUpPane.IsVisible = true;
 
                     if (!isHorizontal)
@@ -540,16 +540,16 @@ namespace Janus.Windows.ButtonBar
                 else
                 {
                     // Uses the same step sizes as ScrollDown's large-icon branch, but measured on
-                    // df. Example: df 36 high with a 30-pixel caption gives 36 + 30 + 10 = 76
+                    // anchorItem. Example: anchorItem 36 high with a 30-pixel caption gives 36 + 30 + 10 = 76
                     // vertically, or 36 with FullItem.
-                    newY = df.itemBounds.Height + df.imageTextBounds.Height + 10;
-                    newX = df.itemBounds.Width + 25;
+                    newY = anchorItem.itemBounds.Height + anchorItem.imageTextBounds.Height + 10;
+                    newX = anchorItem.itemBounds.Width + 25;
 
                     fullItem = false;
                     if (this.SelectionArea == SelectionArea.FullItem)
                     {
                         fullItem = true;
-                        newY = df.itemBounds.Height;
+                        newY = anchorItem.itemBounds.Height;
                         newX = newX - 25;
                     }
 
@@ -581,11 +581,11 @@ namespace Janus.Windows.ButtonBar
                         }
                     }
                     Invalidate(scrollArea);
-                    // df advances only when a following item exists and has a larger index.
-                    if (firstItem != null && df.Index < firstItem.itemIndex)
-                        df = firstItem;
+                    // anchorItem advances only when a following item exists and has a larger index.
+                    if (firstItem != null && anchorItem.Index < firstItem.itemIndex)
+                        anchorItem = firstItem;
 
-                    if (df != null && df.Index > 0 && !scrollUpPane.IsVisible)
+                    if (anchorItem != null && anchorItem.Index > 0 && !scrollUpPane.IsVisible)
                         scrollUpPane.IsVisible = true;
 
                     if (!isHorizontal)
@@ -794,8 +794,8 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Lays out the visible items of bbg around df. A forward pass runs from df to the end and
-        /// a backward pass from just before df down to item 0, so earlier items can end up left of
+        /// Lays out the visible items of bbg around anchorItem. A forward pass runs from anchorItem to the end and
+        /// a backward pass from just before anchorItem down to item 0, so earlier items can end up left of
         /// or above scrollArea. Hidden items are skipped and keep their old bounds.
         /// </summary>
         private void PlaceItemsIconsXY(System.Drawing.Graphics g, ButtonBarGroup bbg)
@@ -815,21 +815,21 @@ namespace Janus.Windows.ButtonBar
             int itemWidth = this.scrollArea.Top;
             Font font = null;
 
-            // When df is null or hidden, the layout restarts from the first visible item of selectedGroup at
-            // scrollArea.Left. Otherwise it keeps df's current left edge, which preserves any scroll
+            // When anchorItem is null or hidden, the layout restarts from the first visible item of selectedGroup at
+            // scrollArea.Left. Otherwise it keeps anchorItem's current left edge, which preserves any scroll
             // offset.
-            if (df == null || !df.Visible)
+            if (anchorItem == null || !anchorItem.Visible)
             {
-                df = this.GetFirstVisibleItem(selectedGroup);
+                anchorItem = this.GetFirstVisibleItem(selectedGroup);
                 totalWidth = this.scrollArea.Left;
             }
             else
             {
-                totalWidth = df.itemBounds.Left;
+                totalWidth = anchorItem.itemBounds.Left;
             }
 
             // Nothing is placed when no visible item exists.
-            if (df == null)
+            if (anchorItem == null)
             {
                 stringFormat.Dispose();
                 return;
@@ -851,7 +851,7 @@ namespace Janus.Windows.ButtonBar
                 totalWidth = this.scrollArea.Left + 12;
 
                 #region Forward Items
-                for (int i = df.itemIndex; i < bbg.Items.Count; i++)
+                for (int i = anchorItem.itemIndex; i < bbg.Items.Count; i++)
                 {
                     ButtonBarItem bbi = bbg.Items[i];
                     if (bbi.Visible)
@@ -881,16 +881,16 @@ namespace Janus.Windows.ButtonBar
                 #endregion
 
                 #region Backward ITems
-                // The backward pass starts 5 pixels left of df's caption box and places earlier
+                // The backward pass starts 5 pixels left of anchorItem's caption box and places earlier
                 // items leftward. Their boxes are the icon width plus 4, inflated only vertically,
                 // and their captions are not measured. Example: a caption left edge of 0 gives
                 // totalWidth = -5 - 56 = -61, an item at X -51 and a caption at -61; the next item
                 // starts from -66.
-                if (df.itemIndex > 0)
+                if (anchorItem.itemIndex > 0)
                 {
-                    Rectangle rect = df.imageTextBounds;
+                    Rectangle rect = anchorItem.imageTextBounds;
                     totalWidth = rect.Left - 5;
-                    for (int i = df.itemIndex - 1; i >= 0; i--)
+                    for (int i = anchorItem.itemIndex - 1; i >= 0; i--)
                     {
                         ButtonBarItem bbi = bbg.Items[i];
                         if (bbi.Visible)
@@ -920,7 +920,7 @@ namespace Janus.Windows.ButtonBar
                 int totalColumnWidth = 0;
                 ArrayList itemsPerColumn = new ArrayList();
                 #region Forward Items
-                for (int i = df.itemIndex; i < bbg.Items.Count; i++)
+                for (int i = anchorItem.itemIndex; i < bbg.Items.Count; i++)
                 {
                     ButtonBarItem bbi = bbg.Items[i];
                     if (bbi.Visible)
@@ -984,12 +984,12 @@ namespace Janus.Windows.ButtonBar
                 // fills, its items are shifted left by its widest width and up so the top one sits
                 // at scrollArea.Top. Example: with scrollArea from 0 to 100 and rows 22 high, items land at 78,
                 // 56, 34 and 12, and then shift up by 12 to 66, 44, 22 and 0.
-                if (df.itemIndex > 0)
+                if (anchorItem.itemIndex > 0)
                 {
                     totalColumnWidth = 0;
                     itemWidth = scrollArea.Bottom;
                     totalWidth = scrollArea.Left;
-                    for (int i = df.itemIndex - 1; i >= 0; i--)
+                    for (int i = anchorItem.itemIndex - 1; i >= 0; i--)
                     {
                         ButtonBarItem bbi = bbg.Items[i];
                         if (bbi.Visible)
@@ -1053,7 +1053,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Lays out items with the caption under the icon. Vertical orientation stacks full-width
-        /// items; horizontal places full-height items side by side. Both go forward from df and
+        /// items; horizontal places full-height items side by side. Both go forward from anchorItem and
         /// then backward before it. Unlike PlaceItemsIconsXY, this method also writes imageBounds
         /// and always starts at scrollArea.Left.
         /// </summary>
@@ -1064,9 +1064,9 @@ namespace Janus.Windows.ButtonBar
             int itemWidth = this.scrollArea.Top;
             int maxHeight, maxWidth, totalHeight, totalWidth = this.scrollArea.Left, viewableHeight;
 
-            if (df == null || !df.Visible)
+            if (anchorItem == null || !anchorItem.Visible)
             {
-                df = this.GetFirstVisibleItem(selectedGroup);
+                anchorItem = this.GetFirstVisibleItem(selectedGroup);
             }
 
             Size roundSize;
@@ -1085,7 +1085,7 @@ namespace Janus.Windows.ButtonBar
                 height = 32;
             }
 
-            if (df == null)
+            if (anchorItem == null)
                 return;
             ButtonBarTextFormat stringFormat = new ButtonBarTextFormat(!this.UseCompatibleTextRendering);
             stringFormat.SetAlignment(StringAlignment.Center);
@@ -1100,7 +1100,7 @@ namespace Janus.Windows.ButtonBar
                 // an item 70 high.
                 maxHeight = this.scrollArea.Width;
                 #region Forward Items
-                for (int i = df.itemIndex; i < bbg.Items.Count; i++)
+                for (int i = anchorItem.itemIndex; i < bbg.Items.Count; i++)
                 {
                     ButtonBarItem bbi = bbg.Items[i];
                     if (bbi.Visible)
@@ -1132,14 +1132,14 @@ namespace Janus.Windows.ButtonBar
                 #endregion
 
                 #region Backward Items
-                // The backward pass walks upward from df's top. Each item is the caption height
-                // plus the icon height plus 12, matching the forward total. Example: df at 70 with
+                // The backward pass walks upward from anchorItem's top. Each item is the caption height
+                // plus the icon height plus 12, matching the forward total. Example: anchorItem at 70 with
                 // 70-pixel items puts the previous item at 0.
-                if (df.itemIndex > 0)
+                if (anchorItem.itemIndex > 0)
                 {
-                    Rectangle rect = df.itemBounds;
+                    Rectangle rect = anchorItem.itemBounds;
                     itemWidth = rect.Top;
-                    for (int i = df.itemIndex - 1; i >= 0; i--)
+                    for (int i = anchorItem.itemIndex - 1; i >= 0; i--)
                     {
                         ButtonBarItem bbi = bbg.Items[i];
                         if (bbi.Visible)
@@ -1194,7 +1194,7 @@ namespace Janus.Windows.ButtonBar
 
                 verticalLoc += (viewableHeight - height - textHeight) / 2;
                 #region Forward Items
-                for (int i = df.itemIndex; i < bbg.Items.Count; i++)
+                for (int i = anchorItem.itemIndex; i < bbg.Items.Count; i++)
                 {
                     ButtonBarItem bbi = bbg.Items[i];
                     if (bbi.Visible)
@@ -1226,12 +1226,12 @@ namespace Janus.Windows.ButtonBar
                 #endregion
 
                 #region Backward Itens
-                // The backward pass moves leftward from df's left edge, giving each earlier item
+                // The backward pass moves leftward from anchorItem's left edge, giving each earlier item
                 // the same icon-plus-24 width and the shared icon top.
-                if (df.itemIndex > 0)
+                if (anchorItem.itemIndex > 0)
                 {
-                    totalWidth = df.itemBounds.Left;
-                    for (int i = df.itemIndex - 1; i >= 0; i--)
+                    totalWidth = anchorItem.itemBounds.Left;
+                    for (int i = anchorItem.itemIndex - 1; i >= 0; i--)
                     {
                         ButtonBarItem bbi = bbg.Items[i];
                         if (bbi.Visible)

@@ -413,10 +413,10 @@ namespace Janus.Windows.ButtonBar
 			if (this.orientation == ButtonBarOrientation.Horizontal && this.selectedGroup.View == ButtonBarView.LargeIcons)
 				largeIconsHorizontal = true;
 
-			// The item whose index equals df.similarItemIndex, approached from before, puts the
+			// The item whose index equals anchorItem.similarItemIndex, approached from before, puts the
 			// line at scrollArea.Top + 8 or scrollArea.Left + 8; the drawing methods treat that exact value as the
 			// start of the area and draw corner arrows there.
-			if ((currentMousePosition == this.df.similarItemIndex) && (this.cg == false))
+			if ((currentMousePosition == this.anchorItem.similarItemIndex) && (this.cg == false))
 			{
 				if (largeIconsHorizontal == false) /// Vertical = Default
 					dropIndicatorBottomPositionY = this.scrollArea.Top + 8;
@@ -698,7 +698,7 @@ namespace Janus.Windows.ButtonBar
 					buttonRightPos = lastItem.GetDropLineRectangle().Right;
 			}
 
-			if (df == null || positionY == scrollArea.Left + 8)
+			if (anchorItem == null || positionY == scrollArea.Left + 8)
 			{
 				positionY = scrollArea.Left + 5;
 
@@ -857,8 +857,8 @@ namespace Janus.Windows.ButtonBar
 				}
 
 				// Start-of-area shape: corner arrows opening downward at scrollArea.Top + 5, or at scrollArea.Top
-				// + 1 in horizontal orientation. It is also used whenever df is null.
-				if (df == null || (positionX == scrollArea.Top + 8 && verticalOrientation))
+				// + 1 in horizontal orientation. It is also used whenever anchorItem is null.
+				if (anchorItem == null || (positionX == scrollArea.Top + 8 && verticalOrientation))
 				{
 					if (!horizontalOrientation)
 					{

@@ -73,7 +73,7 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		private void ResetLocation()
 		{
-			this.df = null;
+			this.anchorItem = null;
 		}
 
 		private void InitializeRendering()
@@ -164,7 +164,7 @@ namespace Janus.Windows.ButtonBar
 		internal void ReCalcItems(bool resetItem)
 		{
 			if (resetItem)
-				this.df = null;
+				this.anchorItem = null;
 			this.A();
 		}
 
@@ -222,7 +222,7 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		private void r()
 		{
-			this.df = null;
+			this.anchorItem = null;
 			this.dc = false;
 			this.db = false;
 		}

@@ -97,7 +97,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Shows text as a tooltip, but only while ShowToolTips (showToolTips) is on and the owning form is
         /// missing or holds the focus. Depending on HelperFunctions.HasUmanagedCodePermission(), it either reuses the ToolTipWindow instance in
-        /// ci, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
+        /// toolTipWindow, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
         /// new one.
         /// </summary>
         private void a(string text)
@@ -121,22 +121,22 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (HelperFunctions.HasUmanagedCodePermission())
                     {
-                        if (this.ci == null)
+                        if (this.toolTipWindow == null)
                         {
-                            // ci is created lazily on the first tooltip and is released only by
+                            // toolTipWindow is created lazily on the first tooltip and is released only by
                             // y().
-                            this.ci = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
+                            this.toolTipWindow = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
                         }
                         if (this.K() != null)
                         {
                             // The tooltip colors follow the info colors from K() when it returns a
                             // value; otherwise the ToolTipWindow keeps whatever colors it already had.
-                            this.ci.b(this.K().InfoColor);
-                            this.ci.a(this.K().InfoTextColor);
+                            this.toolTipWindow.SetBackcolor(this.K().InfoColor);
+                            this.toolTipWindow.SetForecolor(this.K().InfoTextColor);
                         }
-                        this.ci.a(this.Font);
-                        this.ci.b(0);
-                        this.ci.a(text, this);
+                        this.toolTipWindow.SetFont(this.Font);
+                        this.toolTipWindow.SetDisplayDelay(0);
+                        this.toolTipWindow.ShowTip(text, this);
                     }
                     else
                     {
@@ -161,10 +161,10 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private void y()
         {
-            if (this.ci != null)
+            if (this.toolTipWindow != null)
             {
-                this.ci.r();
-                this.ci = null;
+                this.toolTipWindow.DestroyTip();
+                this.toolTipWindow = null;
             }
             if (this.toolTip != null)
             {
@@ -814,11 +814,11 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (buttonBarItem == this.pressedItem)
                     {
-                        if (this.dh != null)
+                        if (this.itemTextPopup != null)
                         {
-                            this.dh.vg();
-                            this.dh.b();
-                            this.dh = null;
+                            this.itemTextPopup.vg();
+                            this.itemTextPopup.b();
+                            this.itemTextPopup = null;
                         }
                         // The selection is changed before InvokeOnClick, so click handlers already
                         // see the clicked item as SelectedItem.
@@ -1235,7 +1235,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Replaces the group collection and requests a full reset and repaint, including the
-        /// cached df.
+        /// cached anchorItem.
         /// </summary>
         internal void a(ButtonBarGroupCollection groups)
         {
@@ -1293,7 +1293,7 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Full visual reset. It clears the hovered item, clears df only when resetItem is true,
+        /// Full visual reset. It clears the hovered item, clears anchorItem only when resetItem is true,
         /// resets the dc and db flags, and invalidates this control together with its child
         /// controls.
         /// </summary>
@@ -1302,7 +1302,7 @@ namespace Janus.Windows.ButtonBar
             this.f((ButtonBarItem)null);
             if (resetItem)
             {
-                this.df = null;
+                this.anchorItem = null;
             }
             this.dc = false;
             this.db = false;
@@ -1340,10 +1340,10 @@ namespace Janus.Windows.ButtonBar
                 if (this.flatBorderColor != value)
                 {
                     this.flatBorderColor = value;
-                    // dy receives the raw value, which may be Empty, while the scroll buttons
+                    // skinShadows receives the raw value, which may be Empty, while the scroll buttons
                     // receive the resolved FlatBorderColor, so resetting to Empty still gives them
                     // a real color.
-                    this.dy.g(value);
+                    this.skinShadows.g(value);
                     if (this.scrollDownPane != null)
                     {
                         this.scrollDownPane.tp.g(this.FlatBorderColor);
@@ -1404,7 +1404,7 @@ namespace Janus.Windows.ButtonBar
         [SpecialName]
         private ButtonBarItem D()
         {
-            return this.dg;
+            return this.focusedItem;
         }
     }
 }

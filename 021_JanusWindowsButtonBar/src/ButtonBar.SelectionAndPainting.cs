@@ -33,7 +33,7 @@ namespace Janus.Windows.ButtonBar
         #region FocusedItem
 
         /// <summary>
-        /// Moves focus from the item in dg to the given item. It first demotes the old item's
+        /// Moves focus from the item in focusedItem to the given item. It first demotes the old item's
         /// state, closes any open popup and repaints the old item. It then promotes the new item
         /// and, in small-icons view, may open a popup that shows the item's full text. Passing null
         /// only clears focus, which SelectedGroup relies on when the group changes.
@@ -42,51 +42,51 @@ namespace Janus.Windows.ButtonBar
         {
             // Refocusing the same item is a no-op, so the popup is not rebuilt on every repeated
             // call.
-            if (item == dg)
+            if (item == focusedItem)
                 return;
 
-            if (dg != null)
+            if (focusedItem != null)
             {
                 // This reads as SelectedFocus || (Selected && bh). A SelectedFocus item always
                 // stays Selected. A plain Selected item stays Selected only while bh is true, and
                 // every other state drops to Normal.
-                if (dg.state == ItemState.SelectedFocus || dg.state == ItemState.Selected && bh)
-                    dg.state = ItemState.Selected;
-                else dg.state = ItemState.Normal;
+                if (focusedItem.state == ItemState.SelectedFocus || focusedItem.state == ItemState.Selected && bh)
+                    focusedItem.state = ItemState.Selected;
+                else focusedItem.state = ItemState.Normal;
 
                 // The popup belongs to the item losing focus, so it is hidden, closed and dropped
-                // before dg changes. Otherwise it would stay on screen over the next item.
-                if (dh != null)
+                // before focusedItem changes. Otherwise it would stay on screen over the next item.
+                if (itemTextPopup != null)
                 {
-                    dh.HidePopup();
-                    dh.Close();
-                    dh = null;
+                    itemTextPopup.HidePopup();
+                    itemTextPopup.Close();
+                    itemTextPopup = null;
                 }
-                InvalidateItem(dg);
+                InvalidateItem(focusedItem);
             }
 
-            dg = item;
+            focusedItem = item;
             // When there is no new item, or the item equals renameTextBox.Tag, the method stops here and
             // leaves that item's state unchanged.
-            if (dg == null || dg == renameTextBox.Tag)
+            if (focusedItem == null || focusedItem == renameTextBox.Tag)
                 return;
 
-            // This reads as (dg == selectedItem && bh) || dg.state == SelectedFocus. The selected item, or
+            // This reads as (focusedItem == selectedItem && bh) || focusedItem.state == SelectedFocus. The selected item, or
             // one already marked SelectedFocus, gets SelectedFocus while bh is true and Selected
             // otherwise. Any other item simply gets Focus.
-            if (dg == selectedItem && bh || dg.state == ItemState.SelectedFocus)
+            if (focusedItem == selectedItem && bh || focusedItem.state == ItemState.SelectedFocus)
             {
                 if (bh)
-                    dg.state = ItemState.SelectedFocus;
-                else dg.state = ItemState.Selected;
+                    focusedItem.state = ItemState.SelectedFocus;
+                else focusedItem.state = ItemState.Selected;
             }
-            else dg.state = ItemState.Focus;
+            else focusedItem.state = ItemState.Focus;
 
             // Only the small-icons view can show the full-text popup; in any other view the item
             // is just repainted in place.
             if (selectedGroup.View != ButtonBarView.SmallIcons)
             {
-                InvalidateItem(dg);
+                InvalidateItem(focusedItem);
                 return;
             }
 
@@ -96,9 +96,9 @@ namespace Janus.Windows.ButtonBar
             // A popup is needed only when the measured text width exceeds the item box. For
             // example, fullWidth 140 in a 100-pixel-wide item opens a 140 by Bounds.Height popup,
             // while fullWidth 90 just repaints the item.
-            if (dg.fullWidth <= dg.Bounds.Width)
+            if (focusedItem.fullWidth <= focusedItem.Bounds.Width)
             {
-                InvalidateItem(dg);
+                InvalidateItem(focusedItem);
                 return;
             }
 
@@ -113,22 +113,22 @@ namespace Janus.Windows.ButtonBar
                 {
                     // The popup surface has the full text width and the item's height, and the
                     // item is drawn into it through its Graphics.
-                    dh = new Janus.Windows.ButtonBar.Internal.ItemTextPopup(dg, dg.fullWidth, dg.Bounds.Height);
-                    Graphics g = dh.GetGraphics();
+                    itemTextPopup = new Janus.Windows.ButtonBar.Internal.ItemTextPopup(focusedItem, focusedItem.fullWidth, focusedItem.Bounds.Height);
+                    Graphics g = itemTextPopup.GetGraphics();
                     g.TextRenderingHint = TextRenderingHint.AntiAlias;
                     // ey and the transform both shift drawing by minus the item's location. The
                     // item can therefore be drawn with its normal control coordinates and land at
                     // the popup's origin. For an item at (4, 60), a point at (4, 60) draws at (0,
                     // 0).
-                    ey = new Point(-dg.Bounds.X, -dg.Bounds.Y);
-                    g.TranslateTransform(-dg.Bounds.X, -dg.Bounds.Y);
+                    ey = new Point(-focusedItem.Bounds.X, -focusedItem.Bounds.Y);
+                    g.TranslateTransform(-focusedItem.Bounds.X, -focusedItem.Bounds.Y);
 
-                    Rectangle itemRect = new Rectangle(dg.Bounds.X, dg.Bounds.Y, dg.fullWidth, dg.Bounds.Height);
+                    Rectangle itemRect = new Rectangle(focusedItem.Bounds.X, focusedItem.Bounds.Y, focusedItem.fullWidth, focusedItem.Bounds.Height);
                     // The item's style comes from the control's state styles merged with its
                     // group's state styles. The groups background style is then merged underneath,
                     // so the popup matches what is drawn in place.
-                    ButtonBarStateStyles stateStyles = ItemsStateStyles.Merge(dg.Group.ItemsStateStyles);
-                    ButtonBarFormatStyle fs = GetItemFormatStyle(dg, stateStyles);
+                    ButtonBarStateStyles stateStyles = ItemsStateStyles.Merge(focusedItem.Group.ItemsStateStyles);
+                    ButtonBarFormatStyle fs = GetItemFormatStyle(focusedItem, stateStyles);
                     ButtonBarFormatStyle groupsStyle = GetBackgroundFormatStyle().Merge(groupsBackgroundFormatStyle);
                     fs = groupsStyle.Merge(fs);
                     // When no level sets a back color, the control background color is used so the
@@ -143,21 +143,21 @@ namespace Janus.Windows.ButtonBar
                     // ap is cleared only while the item is drawn into the popup and is set again
                     // right after.
                     ap = false;
-                    DrawListItem(g, dg, itemRect, fs, true);
+                    DrawListItem(g, focusedItem, itemRect, fs, true);
                     ap = true;
                     fs.Dispose();
                     g.Dispose();
 
                     // The popup is shown at the item's top-left corner in screen coordinates, so
                     // it overlays the clipped item exactly.
-                    Point location = PointToScreen(dg.Bounds.Location);
-                    dh.Show(location);
+                    Point location = PointToScreen(focusedItem.Bounds.Location);
+                    itemTextPopup.Show(location);
                 }
                 catch
                 {
                     // If any step of building or showing the popup fails, the item is just
                     // repainted inside the control instead.
-                    InvalidateItem(dg);
+                    InvalidateItem(focusedItem);
                 }
             }
             finally
@@ -298,12 +298,12 @@ namespace Janus.Windows.ButtonBar
                 MeasureGroups(g);
                 g.Dispose();
             }
-            // If df is still null after a synchronous paint, the method gives up without
+            // If anchorItem is still null after a synchronous paint, the method gives up without
             // scrolling.
-            if (df == null)
+            if (anchorItem == null)
             {
                 Update();
-                if (df == null)
+                if (anchorItem == null)
                     return;
             }
             // Scrolling works only inside the selected group, so the item's group is selected and
@@ -399,9 +399,9 @@ namespace Janus.Windows.ButtonBar
                     selectedGroup = value;
 
                     EventArgs e2 = new EventArgs();
-                    // df is reset and focus is cleared, so state left over from the old group does
+                    // anchorItem is reset and focus is cleared, so state left over from the old group does
                     // not carry into the new one.
-                    df = null;
+                    anchorItem = null;
                     if (selectedGroup != null)
                         selectedGroup.SetIsSelected(true);
                     SetFocusedItem(null);
@@ -516,7 +516,7 @@ namespace Janus.Windows.ButtonBar
         #region ShouldApplyVisualStyle, ThemedBackground
         /// <summary>
         /// True only for Office2007 and Office2010; used to choose outer-frame selected headers and
-        /// whether OnPaint creates dz.
+        /// whether OnPaint creates painter.
         /// </summary>
         internal bool ShouldApplyAero(VisualStyle visualStyle)
         {
@@ -633,12 +633,12 @@ namespace Janus.Windows.ButtonBar
                 ThemedBackground = true;
             else ThemedBackground = false;
 
-            // dz is created on first need, either for themed drawing or for Office2007 and
+            // painter is created on first need, either for themed drawing or for Office2007 and
             // Office2010 styles, and is kept for later paints.
-            if (dz == null)
+            if (painter == null)
             {
                 if (ds || ShouldApplyAero(VisualStyle))
-                    dz = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    painter = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
             }
 
             // ey is reset so normal painting uses control coordinates, unlike the popup, which
@@ -1033,7 +1033,7 @@ namespace Janus.Windows.ButtonBar
 
             #region Draw header
 
-            dy.BackColor = format.BackColor;
+            skinShadows.BackColor = format.BackColor;
 
             #region --Borders--
             BorderFlags borderFlags = BorderFlags.None;
@@ -1086,20 +1086,20 @@ namespace Janus.Windows.ButtonBar
                     if (r.Top == bn.Top && this.BorderStyle == BorderStyle.None)
                         borderFlags |= BorderFlags.Top;
                 }
-                // The background is painted by dy only without themed drawing. Office rendering
-                // always asks dy for the Flat appearance, whatever GroupAppearance is set to.
+                // The background is painted by skinShadows only without themed drawing. Office rendering
+                // always asks skinShadows for the Flat appearance, whatever GroupAppearance is set to.
                 if (!ShouldApplyVisualStyle(ThemedArea.Groups))
                 {
                     if (HelperFunctions.IsOfficePaintStyle(visualStyleCompare))
-                        dy.DrawGroupBackground(g, r, pressed, outerFrame, GroupAppearance.Flat, borderFlags, format);
-                    else dy.DrawGroupBackground(g, r, pressed, outerFrame, groupAppareance, borderFlags, format);
+                        skinShadows.DrawGroupBackground(g, r, pressed, outerFrame, GroupAppearance.Flat, borderFlags, format);
+                    else skinShadows.DrawGroupBackground(g, r, pressed, outerFrame, groupAppareance, borderFlags, format);
                 }
             }
             else
             {
                 borderFlags = BorderFlags.All;
                 if (!ShouldApplyVisualStyle(ThemedArea.Groups))
-                    dy.DrawGroupBackground(g, r, pressed, outerFrame, groupAppareance, borderFlags, format);
+                    skinShadows.DrawGroupBackground(g, r, pressed, outerFrame, groupAppareance, borderFlags, format);
             }
             #endregion
 
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.ButtonBar
                     rect.Offset(1, 1);
                 }
 
-                // Without themed drawing the icon is drawn here; with themed drawing dz.DrawGroup
+                // Without themed drawing the icon is drawn here; with themed drawing painter.DrawGroup
                 // draws it along with the text.
                 if (!ShouldApplyVisualStyle(ThemedArea.Groups))
                 {
@@ -1205,7 +1205,7 @@ namespace Janus.Windows.ButtonBar
             if (horizontal)
             {
                 // Horizontal bars use angle 0, and vertical bars keep 90. The angle is passed to
-                // dz.DrawGroup.
+                // painter.DrawGroup.
                 angle = 0.0f;
                 // In horizontal orientation without themed drawing, the text is drawn here through
                 // the overload that takes the group, and the method returns early. The format is
@@ -1225,10 +1225,10 @@ namespace Janus.Windows.ButtonBar
 
             if (ShouldApplyVisualStyle(ThemedArea.Groups))
             {
-                if (dz == null)
-                    dz = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                if (painter == null)
+                    painter = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
 
-                dz.DrawGroup(g, r, imageRect, rect, f, group.Text, pressed, outerFrame, icon, group.Icon, enabled, sf, format.GetTextBrush(GetForeColor()), angle, drawMustFocus, visualStyleCompare, borderFlags);
+                painter.DrawGroup(g, r, imageRect, rect, f, group.Text, pressed, outerFrame, icon, group.Icon, enabled, sf, format.GetTextBrush(GetForeColor()), angle, drawMustFocus, visualStyleCompare, borderFlags);
 
                 // With themed drawing, a disabled header also gets the embossed or gray text one
                 // pixel down and right, but only when drawMustFocus is true.
@@ -1360,14 +1360,14 @@ namespace Janus.Windows.ButtonBar
                 Rectangle intersection = System.Drawing.Rectangle.Intersect(entireWindowRelativeToControl, background);
                 if (intersection.Width == 0 || intersection.Height == 0)
                     return;
-                if (dz == null)
-                    dz = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                if (painter == null)
+                    painter = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
                 VisualStyle visualStyleCompare = GetOfficeCompareVisualStyle(ThemedArea.Background);
                 float angle = 0.0f;
                 // Vertical bars use a 0 degree gradient and horizontal bars use 90 degrees.
                 if (orientation == ButtonBarOrientation.Horizontal)
                     angle = 90.0f;
-                Brush visualStyleBackBrush = dz.GetBrush(bn, visualStyleCompare, angle);
+                Brush visualStyleBackBrush = painter.GetBrush(bn, visualStyleCompare, angle);
                 if (visualStyleBackBrush != null)
                 {
                     g.FillRectangle(visualStyleBackBrush, intersection);

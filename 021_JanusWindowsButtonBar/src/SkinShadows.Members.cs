@@ -1,4 +1,4 @@
-// The names under which ButtonBar's slices reach its skin painter (the field dy): the face and
+// The names under which ButtonBar's slices reach its skin painter (the field skinShadows): the face and
 // flat-border colours, the colour scheme and the drawing calls, passing to the painter's own members.
 using System.Drawing;
 using Janus.Windows.Common;

@@ -1,4 +1,4 @@
-// The names under which ButtonBar reaches its layered tooltip window (the field ci), passing to the
+// The names under which ButtonBar reaches its layered tooltip window (the field toolTipWindow), passing to the
 // window's own members, and the handle release that Mono needs.
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,32 +7,32 @@ namespace Janus.Windows.ButtonBar
 {
 	internal partial class ToolTipWindow
 	{
-		internal void a(Color foreColor)
+		internal void SetForecolor(Color foreColor)
 		{
 			this.Forecolor = foreColor;
 		}
 
-		internal void b(Color backColor)
+		internal void SetBackcolor(Color backColor)
 		{
 			this.Backcolor = backColor;
 		}
 
-		internal void a(Font font)
+		internal void SetFont(Font font)
 		{
 			this.Font = font;
 		}
 
-		internal void b(int displayDelay)
+		internal void SetDisplayDelay(int displayDelay)
 		{
 			this.DisplayDelay = displayDelay;
 		}
 
-		internal void a(string message, Control control)
+		internal void ShowTip(string message, Control control)
 		{
 			this.Show(message, control);
 		}
 
-		internal void r()
+		internal void DestroyTip()
 		{
 			this.Destroy();
 		}

@@ -1,4 +1,4 @@
-// The names under which ButtonBar's slices reach its schemed painter (the field dz), passing to the
+// The names under which ButtonBar's slices reach its schemed painter (the field painter), passing to the
 // painter's own members; the themed item background is drawn with the theme's push-button part where
 // the platform has one, and with the painter's own button face otherwise.
 using System.Drawing;
