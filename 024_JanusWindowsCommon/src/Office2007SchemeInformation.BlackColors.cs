@@ -5,7 +5,7 @@ namespace Janus.Windows.Common
 {
     public partial class Office2007SchemeInformation
     {
-        private static Color[] d() {
+        private static Color[] GetBlackColors() {
             Color[] colors = new Color[271];
             a(colors);
             colors[TabHotAccent] = Color.FromArgb(StateButtonPressedGlyphColor1, RibbonGroupShrinkHotLight, PressedInnerBorderColor3);

@@ -4,7 +4,7 @@ namespace Janus.Windows.Common
 {
 	public partial class Office2007SchemeInformation
 	{
-		private static Color[] b()
+		private static Color[] GetSilverColors()
 		{
 			Color[] array = new Color[271];
 			a(array);
