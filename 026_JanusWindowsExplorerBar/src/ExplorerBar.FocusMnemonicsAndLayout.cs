@@ -1,12 +1,12 @@
 /*
  * Keeps the bar tied to its hosting form, routes keyboard mnemonics and focus to groups and items,
  * and computes the bounds of every group, item and hosted container control. Layout runs through
- * AdjustSize, which sizes the control behind jx and the scroll bar jr and then either does a
+ * AdjustSize, which sizes the control behind borderControl and the scroll bar scrollBar and then either does a
  * single-column pass itself or hands off to AdjustSizeColumns when Columns is not 1. Both passes
  * stack captions, item rows and container heights in steps of Spacing, then turn the total height
- * into 8-pixel scroll lines for UpdateScrolBars. Showing or hiding jr changes the usable width, so
- * the passes call AdjustSize again after such a change. The mh flag blocks reentry while a pass is
- * running, and ll and mg record that a layout has run and the content height it produced.
+ * into 8-pixel scroll lines for UpdateScrolBars. Showing or hiding scrollBar changes the usable width, so
+ * the passes call AdjustSize again after such a change. The inLayout flag blocks reentry while a pass is
+ * running, and ll and contentHeight record that a layout has run and the content height it produced.
  */
 using System;
 using System.ComponentModel;
@@ -290,14 +290,14 @@ namespace Janus.Windows.ExplorerBar
 
 			int[] columnHeigts = new int[columns];
 			// Every column starts at the same top, shifted up by ml * 8. The same shift is added
-			// back at the end, so mg does not depend on ml.
-			int h = this.lf.Top + t() - ml * 8;
+			// back at the end, so contentHeight does not depend on ml.
+			int h = this.layoutArea.Top + t() - ml * 8;
 			for (int ww = 0; ww < columns; ww++)
 				columnHeigts.SetValue(h, ww);
 			int maxH = h;
 			int top = h;
             int col = 1;
-            int colY = this.lf.Left + r();
+            int colY = this.layoutArea.Left + r();
             int colDiff = width - (columns - 1) * gapWidth - (widthPerColumn * columns);
             int colSpan = 1;
             int colWidth = widthPerColumn;
@@ -321,7 +321,7 @@ namespace Janus.Windows.ExplorerBar
 
 	                    // Advances from the previous group's position by its span. Example:
 	                    // previous span 1, width 160, gap 10 gives colY += 170 - 1 = 169.
-	                    if (col == 1) colY = this.lf.Left + r();
+	                    if (col == 1) colY = this.layoutArea.Left + r();
 	                    else colY += (colWidth + gapWidth)*colSpan - colSpan;
 
 
@@ -522,64 +522,64 @@ namespace Janus.Windows.ExplorerBar
 			// Removes the Spacing added after the last group and undoes the ml * 8 shift.
 			h = h - Spacing;
 			h = h + ml * 8;
-			mg = h;
-			if (h < this.lf.Bottom) h = this.lf.Bottom;
+			contentHeight = h;
+			if (h < this.layoutArea.Bottom) h = this.layoutArea.Bottom;
 			// Heights are counted in 8-pixel lines. Example: a viewport 400 high with top 0 and
-			// content 650 high gives 50 visible lines and 650 / 8 - 1 = 80 total, so jr is
+			// content 650 high gives 50 visible lines and 650 / 8 - 1 = 80 total, so scrollBar is
 			// enabled.
-			mh = false;
-			int visibleYLines = this.lf.Height / 8;
+			inLayout = false;
+			int visibleYLines = this.layoutArea.Height / 8;
 			int totalYLines = h / 8 - 1;
 			// Example: bottom 400 and content 408 gives 51 - 1 = 50 lines, which equals the 50
 			// visible lines. The extra line lets the last 8 pixels scroll into view.
-			if (totalYLines == visibleYLines && h > this.lf.Bottom) totalYLines++;				
+			if (totalYLines == visibleYLines && h > this.layoutArea.Bottom) totalYLines++;				
 			this.UpdateScrolBars(0, totalYLines, visibleYLines, ml);
 			if (visibleYLines >= totalYLines)
-				jr.Enabled = false;
+				scrollBar.Enabled = false;
 			else
-				jr.Enabled = true;
+				scrollBar.Enabled = true;
 
-			// With VerticalScrollBar set to Never, jr is always hidden, and the layout is rerun
+			// With VerticalScrollBar set to Never, scrollBar is always hidden, and the layout is rerun
 			// only if it was visible.
 			if (this.VerticalScrollBar == VerticalScrollBar.Never)
 			{
-				if (jr.Visible)
+				if (scrollBar.Visible)
 				{
-					jr.Visible = false;
+					scrollBar.Visible = false;
 					this.AdjustSize();
 					return;
 				}
 				else
-					jr.Visible = false;
+					scrollBar.Visible = false;
 				return;
 			}
 
-			// Under Automatic, jr is hidden when nothing can scroll and shown otherwise. A change
+			// Under Automatic, scrollBar is hidden when nothing can scroll and shown otherwise. A change
 			// in its visibility changes the usable width, so AdjustSize is called again when mp is
 			// not set.
-			if (! jr.Enabled && this.VerticalScrollBar == VerticalScrollBar.Automatic)
+			if (! scrollBar.Enabled && this.VerticalScrollBar == VerticalScrollBar.Automatic)
 			{
 				ml = 0;
-					if (jr.Visible)
+					if (scrollBar.Visible)
 					{
-						jr.Visible = false;
-						if (!mp && (!jr.Visible)) 
+						scrollBar.Visible = false;
+						if (!mp && (!scrollBar.Visible)) 
 						{ 
-							if (ln) lm = 30 + jr.Width + 1;							
+							if (ln) lm = 30 + scrollBar.Width + 1;							
 							AdjustSize(g);
 							return;
 						}
 					}
 					else
 					{
-						jr.Visible = false;
+						scrollBar.Visible = false;
 						return;
 					}
 			}
-			else if (jr.Visible == false) 
+			else if (scrollBar.Visible == false) 
 			{
-				jr.Visible = true;
-				if (!mp && (jr.Visible)) 
+				scrollBar.Visible = true;
+				if (!mp && (scrollBar.Visible)) 
 				{ 
 					if (ln) lm = 30;							
 					AdjustSize(g);
@@ -587,13 +587,13 @@ namespace Janus.Windows.ExplorerBar
 				}
 			}
 			else
-				jr.Visible = true;
+				scrollBar.Visible = true;
 			
 		}
 
 	    /// <summary>
 	    /// Returns 0 at design time. Otherwise it runs a layout with a temporary Graphics if none
-	    /// has run yet, so the returned mg is current.
+	    /// has run yet, so the returned contentHeight is current.
 	    /// </summary>
 	    [Browsable(false)]
 		[DefaultValue(0)]
@@ -608,7 +608,7 @@ namespace Janus.Windows.ExplorerBar
 					using(Graphics Grp = this.CreateGraphics())
 						AdjustSize(Grp);
 				}				
-				return mg;
+				return contentHeight;
 			}
 		}
 
@@ -617,58 +617,58 @@ namespace Janus.Windows.ExplorerBar
 	    /// </summary>
 	    internal void AdjustSize(Graphics g)
 		{
-			// mh blocks reentry while a pass runs. It is cleared before the scroll bar step at the
+			// inLayout blocks reentry while a pass runs. It is cleared before the scroll bar step at the
 			// end, so the nested calls made there run a full pass.
-			if (mh) return;
-			mh = true;
+			if (inLayout) return;
+			inLayout = true;
 			ln = false;
 			mo = false;
 			this.me = false;
 			this.SetVerticalOffSets();
-			// The groups are laid out in the area OnPaint paints them in (lf = ClientRectangle), which
+			// The groups are laid out in the area OnPaint paints them in (layoutArea = ClientRectangle), which
 			// the border step of the last paint may have left narrower or stale after a resize.
-			this.lf = this.ClientRectangle;
+			this.layoutArea = this.ClientRectangle;
 
-			// jx is created once, added to Controls if missing, sized to the client area, and
-			// shown only while jy is not 0.
-			if (jx == null) jx = new ItemsContainerControl(this);
-			if (!Controls.Contains(jx)) Controls.Add(jx);
+			// borderControl is created once, added to Controls if missing, sized to the client area, and
+			// shown only while borderWidth is not 0.
+			if (borderControl == null) borderControl = new ItemsContainerControl(this);
+			if (!Controls.Contains(borderControl)) Controls.Add(borderControl);
 
-		    jx.BorderWidth = jy;
-			jx.Bounds = ClientRectangle;
-			jx.Visible = (jy != 0);
+		    borderControl.BorderWidth = borderWidth;
+			borderControl.Bounds = ClientRectangle;
+			borderControl.Visible = (borderWidth != 0);
 
 			// benchmark test...
 			long x = DateTime.Now.Ticks;
-			// jr takes the right edge of the viewport, or the left edge when RightToLeft is Yes.
+			// scrollBar takes the right edge of the viewport, or the left edge when RightToLeft is Yes.
 			// Its width is the system's vertical scroll arrow height.
 			int scrollBarWidth = SystemInformation.VerticalScrollBarArrowHeight;
             if (this.RightToLeft == RightToLeft.No)
-                jr.SetBounds(this.lf.Right - scrollBarWidth, this.lf.Top, scrollBarWidth, this.lf.Height);
+                scrollBar.SetBounds(this.layoutArea.Right - scrollBarWidth, this.layoutArea.Top, scrollBarWidth, this.layoutArea.Height);
             else
-                jr.SetBounds(this.lf.Left, this.lf.Top, scrollBarWidth, this.lf.Height);
-            int h = this.lf.Top + t() - ml * 8;
-            int colY = this.lf.Left + r();
+                scrollBar.SetBounds(this.layoutArea.Left, this.layoutArea.Top, scrollBarWidth, this.layoutArea.Height);
+            int h = this.layoutArea.Top + t() - ml * 8;
+            int colY = this.layoutArea.Left + r();
             int width = 0;
             
-			// When jr is visible its width is removed from the layout width, and right-to-left
+			// When scrollBar is visible its width is removed from the layout width, and right-to-left
 			// layouts also move the start past it.
-			if (jr.Visible)
+			if (scrollBar.Visible)
 			{
-				width = (this.lf.Width - r() - s() - scrollBarWidth);
+				width = (this.layoutArea.Width - r() - s() - scrollBarWidth);
 				if (RightToLeft == RightToLeft.Yes)
 					colY += scrollBarWidth;
 
 			}
 			else
-				width = this.lf.Width - r() - s();
+				width = this.layoutArea.Width - r() - s();
 
 			// Any value of Columns other than 1 hands the layout to AdjustSizeColumns, provided
-			// groups exist. That path returns early and skips jx.BringToFront.
+			// groups exist. That path returns early and skips borderControl.BringToFront.
 			if (this.columns != 1 && this.groups.Count > 0)
 			{
 				this.AdjustSizeColumns(g, width);
-				mh = false;
+				inLayout = false;
 				return;
 			}
 			int descWidthDelta = 0;
@@ -860,61 +860,61 @@ namespace Janus.Windows.ExplorerBar
 			ll = true;
 			h = h - Spacing;
 			h = h + ml * 8;
-            mg = h;
-			if (h < this.lf.Bottom) h = this.lf.Bottom;
-			int visibleYLines = this.lf.Height/8;
+            contentHeight = h;
+			if (h < this.layoutArea.Bottom) h = this.layoutArea.Bottom;
+			int visibleYLines = this.layoutArea.Height/8;
 			int totalYLines = h/8-1;
-			mh = false; 
+			inLayout = false; 
             
-            if (totalYLines <= visibleYLines + ml && h > this.lf.Bottom) totalYLines++;
+            if (totalYLines <= visibleYLines + ml && h > this.layoutArea.Bottom) totalYLines++;
 
 		    this.UpdateScrolBars(0, totalYLines, visibleYLines, ml);
 		    if (visibleYLines >= totalYLines)
-		        jr.Enabled = false;
+		        scrollBar.Enabled = false;
 		    else
-		        jr.Enabled = true;
-            // A change in jr's visibility changes the usable width, so AdjustSize runs again with
+		        scrollBar.Enabled = true;
+            // A change in scrollBar's visibility changes the usable width, so AdjustSize runs again with
             // the new width.
             if (this.VerticalScrollBar == VerticalScrollBar.Never)
 			{
-				if (jr.Visible)
+				if (scrollBar.Visible)
 				{
-					jr.Visible = false;
+					scrollBar.Visible = false;
 					this.AdjustSize();
 				}
 				else
-					jr.Visible = false;
+					scrollBar.Visible = false;
 			}
-			else if (jr.Enabled == false && this.VerticalScrollBar == VerticalScrollBar.Automatic)
+			else if (scrollBar.Enabled == false && this.VerticalScrollBar == VerticalScrollBar.Automatic)
 			{
-                    // Under Automatic with nothing to scroll, ml is reset to 0 before jr is
+                    // Under Automatic with nothing to scroll, ml is reset to 0 before scrollBar is
                     // hidden.
                     ml = 0;
-					if (jr.Visible)
+					if (scrollBar.Visible)
 					{
-						jr.Visible = false;
-						if (!jr.Visible) 
+						scrollBar.Visible = false;
+						if (!scrollBar.Visible) 
 						{ 
-							if (ln) lm = 30 + jr.Width;							
+							if (ln) lm = 30 + scrollBar.Width;							
 							AdjustSize(g);
 						}
 					}
 					else
-						jr.Visible = false;
+						scrollBar.Visible = false;
 			}
-			else if (jr.Visible == false) 
+			else if (scrollBar.Visible == false) 
 			{
-				jr.Visible = true;
-				if (jr.Visible) 
+				scrollBar.Visible = true;
+				if (scrollBar.Visible) 
 				{ 
 					if (ln) lm = 30;							
 					AdjustSize(g);
 				}
 			}
 			else
-				jr.Visible = true;
-			// Keeps jx above the hosted container controls added during the pass.
-			jx.BringToFront();
+				scrollBar.Visible = true;
+			// Keeps borderControl above the hosted container controls added during the pass.
+			borderControl.BringToFront();
 			x = DateTime.Now.Ticks - x;
 		}
 
@@ -940,12 +940,12 @@ namespace Janus.Windows.ExplorerBar
         }
 		internal bool InternalFlag
 		{
-			get { return mj; }
+			get { return internalFlag; }
 			set
 			{
-				if (mj != value)
+				if (internalFlag != value)
 				{
-					mj = value;
+					internalFlag = value;
 				}
 			}
 		}

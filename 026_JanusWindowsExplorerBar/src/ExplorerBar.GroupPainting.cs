@@ -5,7 +5,7 @@
  * expanded group's items area is filled, bordered and given its watermark. Buttons are drawn per
  * visual style and usually finish with a black glyph recoloured to a state colour. Resize, font
  * and visibility changes all call m. System colour changes refresh the colour holders and re-apply
- * visual style to every stored format style. Field mn is created lazily and shared by the themed
+ * visual style to every stored format style. Field normalColors is created lazily and shared by the themed
  * drawing paths.
  */
 using System;
@@ -33,28 +33,28 @@ namespace Janus.Windows.ExplorerBar
         #region Custom Functions
 
         /// <summary>
-        /// Pushes the four scroll values into jr in a fixed order: minimum, maximum, large change,
+        /// Pushes the four scroll values into scrollBar in a fixed order: minimum, maximum, large change,
         /// then value.
         /// </summary>
         internal void UpdateScrollBar(int minimum, int maximum, int largeChange, int value)
         {
-            // Any exception from the jr calls is swallowed, including a NullReferenceException
-            // when jr is null, so the caller always continues.
+            // Any exception from the scrollBar calls is swallowed, including a NullReferenceException
+            // when scrollBar is null, so the caller always continues.
             try
             {
-                jr.b(minimum);
-                jr.c(maximum);
-                // A large change of zero or below is replaced by 1, so jr never receives a
+                scrollBar.b(minimum);
+                scrollBar.c(maximum);
+                // A large change of zero or below is replaced by 1, so scrollBar never receives a
                 // non-positive page size. For example, 0 or -5 becomes 1, and 120 stays 120.
                 if (largeChange > 0)
                 {
-                    jr.a(largeChange);
+                    scrollBar.a(largeChange);
                 }
                 else
                 {
-                    jr.a(1);
+                    scrollBar.a(1);
                 }
-                jr.d(value);
+                scrollBar.d(value);
             }
             catch
             {
@@ -121,34 +121,34 @@ namespace Janus.Windows.ExplorerBar
         /// <param name="e"></param>
         protected override void OnSystemColorsChanged(EventArgs e)
         {
-            // The base event is raised first, then jt, jv, ju and jw each receive i() in turn.
-            // RefreshVisualStyle runs last and replaces jw with a new VisualStyleColors, so jw's update here
+            // The base event is raised first, then jt, jv, ju and visualStyleColors each receive i() in turn.
+            // RefreshVisualStyle runs last and replaces visualStyleColors with a new VisualStyleColors, so visualStyleColors's update here
             // applies to the object that is about to be replaced.
             base.OnSystemColorsChanged(e);
             jt.a(this.i());
             jv.a(this.i());
             ju.a(this.i());
-            jw.a(this.i());
+            visualStyleColors.a(this.i());
             this.RefreshVisualStyle();
         }
         /// <summary>
-        /// Clears lb and passes the visual style, Office 2007 scheme and custom colour to jr. It
-        /// then rebuilds jw from those same three values and hands backgroundItemStyle and the stored format styles
+        /// Clears office2007Painter and passes the visual style, Office 2007 scheme and custom colour to scrollBar. It
+        /// then rebuilds visualStyleColors from those same three values and hands backgroundItemStyle and the stored format styles
         /// to a. itemStateStyles has all five of its states passed, while itemCustomGroupStateStyles and itemSubItemStateStyles have only their normal and
         /// disabled styles passed.
         /// </summary>
         private void RefreshVisualStyle()
         {
-            lb = null;
-            // When jr is null its three updates are skipped, but jw and the format styles are
+            office2007Painter = null;
+            // When scrollBar is null its three updates are skipped, but visualStyleColors and the format styles are
             // still rebuilt.
-            if (jr != null)
+            if (scrollBar != null)
             {
-                jr.a(VisualStyle);
-                jr.a(Office2007ColorScheme);
-                jr.a(Office2007CustomColor);
+                scrollBar.a(VisualStyle);
+                scrollBar.a(Office2007ColorScheme);
+                scrollBar.a(Office2007CustomColor);
             }
-            jw = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+            visualStyleColors = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
             a(backgroundItemStyle);
             a(itemCustomGroupStateStyles.FormatStyle);
             a(itemCustomGroupStateStyles.DisabledFormatStyle);
@@ -188,11 +188,11 @@ namespace Janus.Windows.ExplorerBar
                 style = style.a(item.StateStyles.FormatStyle);
             }
             container.ExplorerBarFormatStyle = style;
-            // When item areas are themed and the merged style asks for a theme background, mn is
+            // When item areas are themed and the merged style asks for a theme background, normalColors is
             // created if missing, so later themed drawing finds an instance.
-            if (themedItems && (style.BackgroundThemeStyle != BackgroundThemeStyle.None) && (mn == null))
+            if (themedItems && (style.BackgroundThemeStyle != BackgroundThemeStyle.None) && (normalColors == null))
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
         }
         /// <summary>
@@ -231,15 +231,15 @@ namespace Janus.Windows.ExplorerBar
             {
                 bool selected;
                 selected = false;
-                // selected is true when lv is set and this item is lu, or when this item is ls and
+                // selected is true when lv is set and this item is lu, or when this item is pressedItem and
                 // its fe is Focus.
-                if (((this.lv == true) && (item == this.lu)) || ((item == this.ls) && (item.fe == ItemState.Focus)))
+                if (((this.lv == true) && (item == this.lu)) || ((item == this.pressedItem) && (item.fe == ItemState.Focus)))
                 {
                     selected = true;
                 }
                 // Precedence is: selected with Focus gives Pressed, Focus alone gives Hot,
                 // selected alone gives Selected, and anything else gives the plain merged style.
-                // For example, item ls in Focus state always gets Pressed, because the test above
+                // For example, item pressedItem in Focus state always gets Pressed, because the test above
                 // marks it selected.
                 if ((selected && (item.fe == ItemState.Focus)))
                 {
@@ -308,11 +308,11 @@ namespace Janus.Windows.ExplorerBar
             bool ownerDrawHeaders = this.a(OwnerDrawnArea.GroupHeader);
             bool ownerDrawItems = this.a(OwnerDrawnArea.Item);
             bool handled = false;
-            // mn is created here whenever na is set, so the themed drawing below has an instance
+            // normalColors is created here whenever useDescriptionColor is set, so the themed drawing below has an instance
             // even if ApplyContainerFormatStyle never made one.
-            if (mn == null && na)
+            if (normalColors == null && useDescriptionColor)
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
             // Groups are painted in groups order, and hidden groups are skipped entirely, border
             // included.
@@ -352,7 +352,7 @@ namespace Janus.Windows.ExplorerBar
                             DrawGroupHeader(graphics, @group, @group.c(), headerStyle, true);
                         }
                         // Only the control-wide VS2005 style draws a line one pixel below the
-                        // header. Themed headers take a colour from HelperFunctions.a on mn.m and mn.n with
+                        // header. Themed headers take a colour from HelperFunctions.a on normalColors.m and normalColors.n with
                         // 0.83. Otherwise the header style's brush for c() is used, and no line is
                         // drawn when that brush is null.
                         if (VisualStyle == VisualStyle.VS2005)
@@ -362,7 +362,7 @@ namespace Janus.Windows.ExplorerBar
                             Brush lineBrush;
                             if (themedHeader)
                             {
-                                linePen = new Pen(HelperFunctions.a(mn.m, mn.n, 0.83f));
+                                linePen = new Pen(HelperFunctions.a(normalColors.m, normalColors.n, 0.83f));
                             }
                             else
                             {
@@ -461,7 +461,7 @@ namespace Janus.Windows.ExplorerBar
                 if (themedItems || (itemsStyle == VisualStyle.Office2003 || itemsStyle == VisualStyle.Office2007))
                 {
                     if (itemsStyle == VisualStyle.Office2007)
-                        borderColor = this.jw.j;
+                        borderColor = this.visualStyleColors.j;
                     else
                         borderColor = Color.White;
                 }
@@ -666,9 +666,9 @@ namespace Janus.Windows.ExplorerBar
                 bool themed = this.a(ThemedArea.GroupHeader);
                 VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
                 VisualStyle currentStyle = visualStyle;
-                // Office 2007 hands the button to h(). Office 2003 uses mn when themed, and
+                // Office 2007 hands the button to h(). Office 2003 uses normalColors when themed, and
                 // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
-                // fill and frame. Other styles use mn when themed and return without a glyph, or
+                // fill and frame. Other styles use normalColors when themed and return without a glyph, or
                 // otherwise use HelperFunctions.a. Every path except that themed return then adds the tinted
                 // close glyph.
                 switch (currentStyle)
@@ -679,7 +679,7 @@ namespace Janus.Windows.ExplorerBar
                     case VisualStyle.Office2003:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.a(), hot, enabled);
+                            this.normalColors.a(graphics, group.a(), hot, enabled);
                             break;
                         }
                         else
@@ -748,7 +748,7 @@ namespace Janus.Windows.ExplorerBar
                     default:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.a(), group.CloseButtonDown, hot, enabled);
+                            this.normalColors.a(graphics, group.a(), group.CloseButtonDown, hot, enabled);
                             return;
                         }
                         else
@@ -883,7 +883,7 @@ namespace Janus.Windows.ExplorerBar
                 VisualStyle currentStyle = visualStyle;
                 // Themed VS2005 uses the system tree view open or closed glyph, chosen from
                 // group.Expanded rather than the expanded argument, and then returns. Themed
-                // default styles also return after mn draws. All other paths fall through to the
+                // default styles also return after normalColors draws. All other paths fall through to the
                 // tinted glyph.
                 switch (currentStyle)
                 {
@@ -893,7 +893,7 @@ namespace Janus.Windows.ExplorerBar
                     case VisualStyle.Office2003:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.b(), hot, enabled);
+                            this.normalColors.a(graphics, group.b(), hot, enabled);
                         }
                         else
                         {
@@ -948,7 +948,7 @@ namespace Janus.Windows.ExplorerBar
                     default:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.b(), group.SpecialGroup, expanded, hot, enabled);
+                            this.normalColors.a(graphics, group.b(), group.SpecialGroup, expanded, hot, enabled);
                             return;
                         }
                         else

@@ -6,7 +6,7 @@
  * lines. Format styles are built by layering control-wide styles, group item styles, item styles
  * and hover styles. Mouse down records the pressed header, close button or item, and mouse up
  * compares that record with the pointer to close, toggle, activate or click. Hover state is kept
- * in ne for headers and nh for items, and each change repaints only the affected bounds.
+ * in hotHeaderGroup for headers and nh for items, and each change repaints only the affected bounds.
  */
 using System;
 using System.ComponentModel;
@@ -114,13 +114,13 @@ namespace Janus.Windows.ExplorerBar
         {
             get
             {
-                return this.na;
+                return this.useDescriptionColor;
             }
             set
             {
-                if (this.na != value)
+                if (this.useDescriptionColor != value)
                 {
-                    this.na = value;
+                    this.useDescriptionColor = value;
                     this.m();
                 }
             }
@@ -363,10 +363,10 @@ namespace Janus.Windows.ExplorerBar
                         isHot = true;
                     }
 
-                    // An item is highlighted when lv is set and it equals lu, or when it equals ls
+                    // An item is highlighted when lv is set and it equals lu, or when it equals pressedItem
                     // while hovered.
                     if (lv && item == lu ||
-                        item == ls && item.fe == ItemState.Focus)
+                        item == pressedItem && item.fe == ItemState.Focus)
                     {
                         isHighlighted = true;
                     }
@@ -389,7 +389,7 @@ namespace Janus.Windows.ExplorerBar
             // The plain path fills the row with the style's brush. Hot or highlighted rows also
             // get an outline in the highlight colour, except under the Standard items style. A
             // null brush draws nothing at all.
-            if (!na || (ThemedAreas & ThemedArea.Items) == ThemedArea.None)
+            if (!useDescriptionColor || (ThemedAreas & ThemedArea.Items) == ThemedArea.None)
             {
                 System.Drawing.Brush backBrush = formatStyle.b(bounds);
 
@@ -645,7 +645,7 @@ namespace Janus.Windows.ExplorerBar
                         // gives the separator a shadow.
                         if (itemsStyle == VS.Office2007)
                         {
-                            System.Drawing.Pen shadowPen = new System.Drawing.Pen(jw.i);
+                            System.Drawing.Pen shadowPen = new System.Drawing.Pen(visualStyleColors.i);
 
                             try
                             {
@@ -964,7 +964,7 @@ namespace Janus.Windows.ExplorerBar
             if (area == ExplorerArea.Items)
             {
                 // Unthemed groups paint items with the style built above. Themed groups use
-                // mn.a(), and mn is created on demand because OnPaint discards it after each
+                // normalColors.a(), and normalColors is created on demand because OnPaint discards it after each
                 // paint.
                 if (!this.a(ThemedArea.Items))
                 {
@@ -972,12 +972,12 @@ namespace Janus.Windows.ExplorerBar
                 }
                 else
                 {
-                    if (mn == null)
+                    if (normalColors == null)
                     {
-                        mn = new JNSQ();
+                        normalColors = new JNSQ();
                     }
 
-                    this.a(graphics, group, group.d(), mn.a(), group.d());
+                    this.a(graphics, group, group.d(), normalColors.a(), group.d());
                 }
 
                 group.WatermarkImage.PaintImage(graphics, group.d());
@@ -1064,33 +1064,33 @@ namespace Janus.Windows.ExplorerBar
             nb = true;
 
             // The description-colour flag is refreshed first because the background and item
-            // drawing read na.
+            // drawing read useDescriptionColor.
             this.C();
 
-            if (mn == null && na)
+            if (normalColors == null && useDescriptionColor)
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
 
             System.Drawing.Region previousClip = e.Graphics.Clip;
-            // lf starts as the full client rectangle for the background and the content clip. The
+            // layoutArea starts as the full client rectangle for the background and the content clip. The
             // border step at the end then replaces it with the area left inside the border.
-            lf = this.ClientRectangle;
+            layoutArea = this.ClientRectangle;
             bool handled = false;
 
             if (this.a(Janus.Windows.ExplorerBar.OwnerDrawnArea.Background))
             {
-                DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs(e.Graphics, this, ExplorerBarArea.Background, lf, null);
+                DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs(e.Graphics, this, ExplorerBarArea.Background, layoutArea, null);
                 this.OnDrawExplorerBarArea(args);
                 handled = args.Handled;
             }
 
             if (!handled)
             {
-                this.a(e.Graphics, lf, e.ClipRectangle);
+                this.a(e.Graphics, layoutArea, e.ClipRectangle);
             }
 
-            System.Drawing.Region contentClip = new System.Drawing.Region(lf);
+            System.Drawing.Region contentClip = new System.Drawing.Region(layoutArea);
             e.Graphics.Clip = contentClip;
             this.PaintControl(e.Graphics, e.ClipRectangle);
             contentClip.Dispose();
@@ -1102,12 +1102,12 @@ namespace Janus.Windows.ExplorerBar
             // it.
             this.b(e.Graphics);
 
-            // mn lives only for one paint. It is rebuilt on the next one, so theme changes are
+            // normalColors lives only for one paint. It is rebuilt on the next one, so theme changes are
             // picked up.
-            if (mn != null)
+            if (normalColors != null)
             {
-                mn.un();
-                mn = null;
+                normalColors.un();
+                normalColors = null;
             }
 
             base.OnPaint(e);
@@ -1115,8 +1115,8 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// Draws the border and stores the rectangle returned by the drawing call in lf.
-        /// BorderStyle None leaves both the graphics and lf unchanged.
+        /// Draws the border and stores the rectangle returned by the drawing call in layoutArea.
+        /// BorderStyle None leaves both the graphics and layoutArea unchanged.
         /// </summary>
         internal void b(System.Drawing.Graphics graphics)
         {
@@ -1131,13 +1131,13 @@ namespace Janus.Windows.ExplorerBar
                 // FlatBorderColor and the configured style.
                 ExplorerBarFormatStyle backgroundStyle = w();
                 backgroundStyle = backgroundStyle.a(backgroundItemStyle);
-                lf = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
+                layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
                 return;
             }
 
-            if (mn == null)
+            if (normalColors == null)
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
 
             // An undefined border style falls back to the control's visual style.
@@ -1148,31 +1148,31 @@ namespace Janus.Windows.ExplorerBar
                 borderStyle = this.VisualStyle;
             }
 
-            // Office2007 uses h(), Office2003 a pen from mn.g and VS2005 a pen from mn.n. Any
-            // other style draws mn.a() first and then a ControlLightLight line inside the
+            // Office2007 uses h(), Office2003 a pen from normalColors.g and VS2005 a pen from normalColors.n. Any
+            // other style draws normalColors.a() first and then a ControlLightLight line inside the
             // rectangle that call returns.
             if (borderStyle == VS.Office2007)
             {
-                lf = h().DrawGroupContainerBorder(graphics, this.ClientRectangle);
+                layoutArea = h().DrawGroupContainerBorder(graphics, this.ClientRectangle);
             }
             else if (borderStyle == VS.Office2003)
             {
-                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(mn.g))
+                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.g))
                 {
-                    lf = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else if (borderStyle == VS.VS2005)
             {
-                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(mn.n))
+                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.n))
                 {
-                    lf = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else
             {
-                lf = HelperFunctions.a(graphics, mn.ComboBorderBrush, this.ClientRectangle);
-                lf = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, lf);
+                layoutArea = HelperFunctions.a(graphics, normalColors.ComboBorderBrush, this.ClientRectangle);
+                layoutArea = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, layoutArea);
             }
         }
 
@@ -1301,9 +1301,9 @@ namespace Janus.Windows.ExplorerBar
                 if (nc)
                 {
                     // The close button of the group was pressed.
-                    if (ne.a().Contains(e.X, e.Y))
+                    if (hotHeaderGroup.a().Contains(e.X, e.Y))
                     {
-                        ExplorerBarGroup closingGroup = ne;
+                        ExplorerBarGroup closingGroup = hotHeaderGroup;
                         GroupCancelEventArgs cancelArgs = new GroupCancelEventArgs(closingGroup);
                         this.OnGroupClosing(cancelArgs);
 
@@ -1337,7 +1337,7 @@ namespace Janus.Windows.ExplorerBar
 
                     // The header that was put into SelectedFocus on mouse down goes back to Focus,
                     // since the pointer is still over it.
-                    if (ne != null)
+                    if (hotHeaderGroup != null)
                     {
                         D().State = ItemState.Focus;
                     }
@@ -1410,7 +1410,7 @@ namespace Janus.Windows.ExplorerBar
 
         private ExplorerBarGroup D()
         {
-            return ne;
+            return hotHeaderGroup;
         }
 
         /// <summary>
@@ -1419,46 +1419,46 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private void k(ExplorerBarGroup group)
         {
-            if (ne != group)
+            if (hotHeaderGroup != group)
             {
                 System.Drawing.Rectangle invalidBounds = System.Drawing.Rectangle.Empty;
 
-                if (ne != null)
+                if (hotHeaderGroup != null)
                 {
                     D().CloseButtonDown = false;
-                    ne.ExpandButtonDown = false;
-                    ne.State = ItemState.Normal;
-                    invalidBounds = ne.c();
+                    hotHeaderGroup.ExpandButtonDown = false;
+                    hotHeaderGroup.State = ItemState.Normal;
+                    invalidBounds = hotHeaderGroup.c();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
                 }
 
-                ne = group;
+                hotHeaderGroup = group;
 
-                if (ne != null)
+                if (hotHeaderGroup != null)
                 {
                     // A new hover header shows Focus unless it is already Selected or
                     // SelectedFocus, or b() is true.
-                    if (ne.State != ItemState.Selected && ne.State != ItemState.SelectedFocus && !ne.ExpandButtonDown)
+                    if (hotHeaderGroup.State != ItemState.Selected && hotHeaderGroup.State != ItemState.SelectedFocus && !hotHeaderGroup.ExpandButtonDown)
                     {
-                        ne.State = ItemState.Focus;
+                        hotHeaderGroup.State = ItemState.Focus;
                     }
 
-                    invalidBounds = ne.c();
+                    invalidBounds = hotHeaderGroup.c();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
                 }
             }
-            else if (ne != null && ne.State != ItemState.SelectedFocus)
+            else if (hotHeaderGroup != null && hotHeaderGroup.State != ItemState.SelectedFocus)
             {
                 if (group.ExpandButtonDown || nc)
                 {
-                    ne.State = ItemState.Normal;
+                    hotHeaderGroup.State = ItemState.Normal;
                     return;
                 }
 
-                ne.State = ItemState.Focus;
-                System.Drawing.Rectangle headerBounds = ne.c();
+                hotHeaderGroup.State = ItemState.Focus;
+                System.Drawing.Rectangle headerBounds = hotHeaderGroup.c();
                 headerBounds.Inflate(1, 1);
                 this.Invalidate(headerBounds);
             }

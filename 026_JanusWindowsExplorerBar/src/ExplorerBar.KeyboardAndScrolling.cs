@@ -249,10 +249,10 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void UpdateScrolBars(int minimum, int maximum, int largeChange, int value)
 		{
-			this.jr.b(minimum);
-			this.jr.c(maximum);
-			this.jr.a(largeChange);
-			this.jr.d(value);
+			this.scrollBar.b(minimum);
+			this.scrollBar.c(maximum);
+			this.scrollBar.a(largeChange);
+			this.scrollBar.d(value);
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void SetVerticalOffSets()
 		{
-			this.ml = this.jr.WindowValue;
+			this.ml = this.scrollBar.WindowValue;
 		}
 
 		/// <summary>
@@ -268,7 +268,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void ScrollBar_ValueChanged(object sender, EventArgs e)
 		{
-			if (this.ml != this.jr.WindowValue)
+			if (this.ml != this.scrollBar.WindowValue)
 			{
 				this.m();
 			}
@@ -408,18 +408,18 @@ namespace Janus.Windows.ExplorerBar
 			switch (e.KeyData)
 			{
 				case Keys.PageUp:
-					if (this.jr == null || !this.jr.Visible)
+					if (this.scrollBar == null || !this.scrollBar.Visible)
 					{
 						break;
 					}
-					this.jr.WindowValue = this.jr.WindowValue - this.jr.ScrollRange;
+					this.scrollBar.WindowValue = this.scrollBar.WindowValue - this.scrollBar.ScrollRange;
 					return;
 				case Keys.PageDown:
-					if (this.jr == null || !this.jr.Visible)
+					if (this.scrollBar == null || !this.scrollBar.Visible)
 					{
 						break;
 					}
-					this.jr.WindowValue = this.jr.WindowValue + this.jr.ScrollRange;
+					this.scrollBar.WindowValue = this.scrollBar.WindowValue + this.scrollBar.ScrollRange;
 					return;
 				case Keys.Return:
 				case Keys.Space:
@@ -726,25 +726,25 @@ namespace Janus.Windows.ExplorerBar
 
 		private void ScrollInto(int top, int bottom)
 		{
-			int value = this.jr.WindowValue;
-			if (top < this.lf.Top && value > 0)
+			int value = this.scrollBar.WindowValue;
+			if (top < this.layoutArea.Top && value > 0)
 			{
-				while (top < this.lf.Top)
+				while (top < this.layoutArea.Top)
 				{
 					top += 8;
 					value--;
 				}
-				this.jr.WindowValue = value;
+				this.scrollBar.WindowValue = value;
 				return;
 			}
-			if (bottom > this.lf.Bottom)
+			if (bottom > this.layoutArea.Bottom)
 			{
-				while (bottom > this.lf.Bottom)
+				while (bottom > this.layoutArea.Bottom)
 				{
 					bottom -= 8;
 					value++;
 				}
-				this.jr.WindowValue = value;
+				this.scrollBar.WindowValue = value;
 			}
 		}
 		#endregion

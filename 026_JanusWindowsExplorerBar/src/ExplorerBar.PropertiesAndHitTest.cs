@@ -20,33 +20,33 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The control's own vertical scroll bar.
 		/// </summary>
-		internal ExplorerBarScrollBar jr;
+		internal ExplorerBarScrollBar scrollBar;
 
 		/// <summary>
 		/// The client area left inside the border, where groups are laid out.
 		/// </summary>
-		internal Rectangle lf;
+		internal Rectangle layoutArea;
 
 		/// <summary>
 		/// The border control kept over the client area, and its border width.
 		/// </summary>
-		private ItemsContainerControl jx;
-		private int jy;
+		private ItemsContainerControl borderControl;
+		private int borderWidth;
 
 		/// <summary>
 		/// The painter of the standard look, created on demand and released after painting.
 		/// </summary>
-		internal JNSQ mn;
+		internal JNSQ normalColors;
 
 		/// <summary>
 		/// The colour set of the current visual style and Office 2007 scheme.
 		/// </summary>
-		internal VisualStyleColors jw;
+		internal VisualStyleColors visualStyleColors;
 
 		/// <summary>
-		/// mh blocks reentry into the layout pass; ln, mo and me are the flags the pass clears and sets.
+		/// inLayout blocks reentry into the layout pass; ln, mo and me are the flags the pass clears and sets.
 		/// </summary>
-		private bool mh;
+		private bool inLayout;
 		private bool ln;
 		private bool mo;
 		private bool me;
@@ -68,47 +68,47 @@ namespace Janus.Windows.ExplorerBar
 		#endregion
 
 		/// <summary>
-		/// The hot group header (ne), the flags of UseDescriptionColor (na), InternalFlag (mj), the height of
-		/// the laid-out groups (mg) and the left offset of the layout (lm).
+		/// The hot group header (hotHeaderGroup), the flags of UseDescriptionColor (useDescriptionColor), InternalFlag (internalFlag), the height of
+		/// the laid-out groups (contentHeight) and the left offset of the layout (lm).
 		/// </summary>
-		private ExplorerBarGroup ne;
-		private bool na;
+		private ExplorerBarGroup hotHeaderGroup;
+		private bool useDescriptionColor;
 		private int ml;
 		private bool ll;
 		private bool nc;
 		private bool mp;
 		private ExplorerBarItem lu;
-		private ExplorerBarItem ls;
+		private ExplorerBarItem pressedItem;
 
 		/// <summary>
-		/// The header pressed by OnMouseDown (p, set by b) and the pressed item (o, set by b), held in ls, which
+		/// The header pressed by OnMouseDown (p, set by b) and the pressed item (o, set by b), held in pressedItem, which
 		/// the item painter shows as pressed while it has the focus state; OnMouseUp acts on them and clears both.
 		/// </summary>
 		private ExplorerBarGroup pressedGroup;
 
 		/// <summary>
-		/// RefreshVisualStyle hands each format style the colours of the current visual style (jw).
+		/// RefreshVisualStyle hands each format style the colours of the current visual style (visualStyleColors).
 		/// </summary>
 		private void a(ExplorerBarFormatStyle style)
 		{
-			style.SetThemeColors(this.jw);
+			style.SetThemeColors(this.visualStyleColors);
 		}
 
 		/// <summary>
 		/// The Office 2007 painter (ColorScheme) for the control's Office 2007 colour scheme and custom colour,
-		/// kept in lb; RefreshVisualStyle clears lb, so a new scheme or colour gets a new painter.
+		/// kept in office2007Painter; RefreshVisualStyle clears office2007Painter, so a new scheme or colour gets a new painter.
 		/// </summary>
-		private global::Janus.Windows.ExplorerBar.ColorScheme lb;
+		private global::Janus.Windows.ExplorerBar.ColorScheme office2007Painter;
 		internal global::Janus.Windows.ExplorerBar.ColorScheme h()
 		{
-			if (this.lb == null)
+			if (this.office2007Painter == null)
 			{
-				this.lb = new global::Janus.Windows.ExplorerBar.ColorScheme(this.Office2007ColorScheme, this.Office2007CustomColor);
+				this.office2007Painter = new global::Janus.Windows.ExplorerBar.ColorScheme(this.Office2007ColorScheme, this.Office2007CustomColor);
 			}
-			return this.lb;
+			return this.office2007Painter;
 		}
 		private ExplorerBarGroup p() { return this.pressedGroup; }
-		private ExplorerBarItem o() { return this.ls; }
+		private ExplorerBarItem o() { return this.pressedItem; }
 		private void b(ExplorerBarGroup group)
 		{
 			if (this.pressedGroup != group)
@@ -119,9 +119,9 @@ namespace Janus.Windows.ExplorerBar
 		}
 		private void b(ExplorerBarItem item)
 		{
-			if (this.ls != item)
+			if (this.pressedItem != item)
 			{
-				this.ls = item;
+				this.pressedItem = item;
 				this.Invalidate();
 			}
 		}
@@ -131,8 +131,8 @@ namespace Janus.Windows.ExplorerBar
 		private bool kx;
 		private bool kt;
 		private bool mc;
-		private bool mj;
-		private int mg;
+		private bool internalFlag;
+		private int contentHeight;
 		private int lm;
 
 		/// <summary>
@@ -373,10 +373,10 @@ namespace Janus.Windows.ExplorerBar
 			this.itemSubItemStateStyles = new ExplorerBarStateStyles(this, new ExplorerBarFormatStyle(this, PredefinedStyle.SpecialGroupHeader), null, null);
 			this.visualStyleAreas = new ExplorerBarVisualStyleAreas(this);
 			this.watermarkImage = new ExplorerBarWatermarkImage(this);
-			this.jr = new ExplorerBarScrollBar(ScrollBarType.Vertical);
-			this.jr.Visible = false;
-			this.jr.ValueChanged += new EventHandler(this.ScrollBar_ValueChanged);
-			this.Controls.Add(this.jr);
+			this.scrollBar = new ExplorerBarScrollBar(ScrollBarType.Vertical);
+			this.scrollBar.Visible = false;
+			this.scrollBar.ValueChanged += new EventHandler(this.ScrollBar_ValueChanged);
+			this.Controls.Add(this.scrollBar);
 			this.RefreshVisualStyle();
 		}
 
@@ -441,7 +441,7 @@ namespace Janus.Windows.ExplorerBar
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ControlStyle ScrollBarStyle
 		{
-			get { return this.jr.Style; }
+			get { return this.scrollBar.Style; }
 		}
 
 		/// <summary>
@@ -673,7 +673,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		public HitTest HitTest(Point pt)
 		{
-			if (this.jr.Visible && this.jr.Bounds.Contains(pt))
+			if (this.scrollBar.Visible && this.scrollBar.Bounds.Contains(pt))
 			{
 				return Janus.Windows.ExplorerBar.HitTest.ScrollBar;
 			}

@@ -236,10 +236,10 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.explorerBarFormatStyle.Dispose();
                 }
-                if ( this.explorerBar.mn != null )
+                if ( this.explorerBar.normalColors != null )
                 {
-                    this.explorerBar.mn.un();
-                    this.explorerBar.mn = null;
+                    this.explorerBar.normalColors.un();
+                    this.explorerBar.normalColors = null;
                 }
             }
             

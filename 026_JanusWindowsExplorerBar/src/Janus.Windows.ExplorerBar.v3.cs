@@ -403,10 +403,10 @@ namespace Janus.Windows.ExplorerBar
             contentBitmap = null;
             frameBitmap = null;
             relayout = false;
-            // The old lf is kept as previousBounds and handed to every frame's background repaint,
-            // while lf is reset to the current client area and sizes all bitmaps and buffers.
-            previousBounds = this.lf;
-            this.lf = ClientRectangle;
+            // The old layoutArea is kept as previousBounds and handed to every frame's background repaint,
+            // while layoutArea is reset to the current client area and sizes all bitmaps and buffers.
+            previousBounds = this.layoutArea;
+            this.layoutArea = ClientRectangle;
             contentGraphics = null;
             frameGraphics = null;
             screenGraphics = CreateGraphics();
@@ -414,12 +414,12 @@ namespace Janus.Windows.ExplorerBar
             C();
             animating = true;
             offset = 0;
-            // DrawThemedText dereferences mn without a null check and DrawThemedBackground returns
-            // false without it for non-Office2007 styles, so mn is created here when na is set or
+            // DrawThemedText dereferences normalColors without a null check and DrawThemedBackground returns
+            // false without it for non-Office2007 styles, so normalColors is created here when useDescriptionColor is set or
             // the background area is themed.
-            if (this.na && this.mn == null)
+            if (this.useDescriptionColor && this.normalColors == null)
             {
-                this.mn = new Janus.Windows.ExplorerBar.JNSQ();
+                this.normalColors = new Janus.Windows.ExplorerBar.JNSQ();
             }
             // Special groups copy their style from specialFormatStyle and derive the header style with hoverSpecialGroupFormatStyle; other
             // groups use groupsFormatStyle and hoverFormatStyle. th() is called on both copies at the end.
@@ -433,9 +433,9 @@ namespace Janus.Windows.ExplorerBar
                 groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.groupsFormatStyle);
                 headerStyle = groupStyle.a(this.hoverFormatStyle);
             }
-            if (this.a(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.mn == null)
+            if (this.a(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.normalColors == null)
             {
-                this.mn = new Janus.Windows.ExplorerBar.JNSQ();
+                this.normalColors = new Janus.Windows.ExplorerBar.JNSQ();
             }
             // Expanded is already false here, so this branch is the collapse: the content moves up
             // 15 pixels per frame.
@@ -449,7 +449,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 // Returns without animating when the client area has no width or no height,
                 // clearing rb first.
-                if (this.lf.Width <= 0 || this.lf.Height <= 0)
+                if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
                     group.rb = false;
                     this.mp = false;
@@ -460,16 +460,16 @@ namespace Janus.Windows.ExplorerBar
                 }
                 // Both bitmaps are as tall as the client area plus the group's d() height, leaving
                 // room for the whole slide distance.
-                contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
-                frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
+                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Height, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Height, screenGraphics);
                 frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
                 // Each bitmap gets a BufferedGraphics over it; drawing goes to the buffer's
                 // Graphics and Render() copies the buffer into the bitmap, which is why Render
                 // runs before MakeTransparent and before any frame uses the bitmaps.
-                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
                 frameGraphics = frameBuffer.Graphics;
                 contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
                 contentGraphics = contentBuffer.Graphics;
                 // Antialiased text for the content image in every style except Office2003, and
                 // except Standard when the items area is themed.
@@ -483,7 +483,7 @@ namespace Janus.Windows.ExplorerBar
                 // Magenta marks every pixel the content painting leaves untouched; MakeTransparent
                 // then clears those pixels so the repainted background shows through them in each
                 // frame.
-                collapseBounds = new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Bottom + group.d().Height);
+                collapseBounds = new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Bottom + group.d().Height);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, collapseBounds);
                 this.a(contentGraphics, collapseBounds);
                 this.PaintControl(contentGraphics, collapseBounds);
@@ -499,11 +499,11 @@ namespace Janus.Windows.ExplorerBar
                 // single column, only the group's own column when Columns is above 1.
                 if (this.Columns <= 1)
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.lf.X, group.c().Bottom, this.lf.Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.c().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.c().Bottom));
                 }
                 else
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.d().X, group.c().Bottom, group.d().Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.d().X, group.c().Bottom, group.d().Width, this.layoutArea.Height - group.c().Bottom));
                 }
                 {
                     System.Drawing.Rectangle client = ClientRectangle;
@@ -540,10 +540,10 @@ namespace Janus.Windows.ExplorerBar
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
                         }
                     }
-                    // After the loop lf loses the group's d() height, and the control with its
+                    // After the loop layoutArea loses the group's d() height, and the control with its
                     // children is invalidated and updated at once so the final layout replaces the
                     // last frame.
-                    this.lf.Height -= group.d().Height;
+                    this.layoutArea.Height -= group.d().Height;
                     group.rb = false;
                     this.mp = false;
                     this.AdjustSize(screenGraphics);
@@ -553,17 +553,17 @@ namespace Janus.Windows.ExplorerBar
             }
             else
             {
-                // Expand: this.a(screenGraphics) may change jr.Visible. If jr became visible it is
+                // Expand: this.a(screenGraphics) may change scrollBar.Visible. If scrollBar became visible it is
                 // hidden for the duration of the animation, ll is set and a relayout is requested;
                 // its visibility is restored after the last frame.
-                wasVisible = this.jr.Visible;
+                wasVisible = this.scrollBar.Visible;
                 this.AdjustSize(screenGraphics);
-                isVisible = this.jr.Visible;
+                isVisible = this.scrollBar.Visible;
                 if (isVisible != wasVisible)
                 {
                     if (isVisible)
                     {
-                        this.jr.Visible = false;
+                        this.scrollBar.Visible = false;
                         this.ll = true;
                         relayout = true;
                     }
@@ -573,7 +573,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     PaintCloseButton(screenGraphics, group, headerStyle);
                 }
-                if (this.lf.Width <= 0 || this.lf.Height <= 0)
+                if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
                     this.mp = false;
                     screenGraphics.Dispose();
@@ -581,11 +581,11 @@ namespace Janus.Windows.ExplorerBar
                     groupStyle.th();
                     return;
                 }
-                // In this branch the bitmaps are as tall as lf plus the bottom of d(), while the
-                // buffers over them cover lf plus d()'s height.
-                contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
+                // In this branch the bitmaps are as tall as layoutArea plus the bottom of d(), while the
+                // buffers over them cover layoutArea plus d()'s height.
+                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Bottom, screenGraphics);
                 contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
                 contentGraphics = contentBuffer.Graphics;
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
@@ -594,11 +594,11 @@ namespace Janus.Windows.ExplorerBar
                         contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                     }
                 }
-                frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Bottom, screenGraphics);
                 frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
-                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
                 frameGraphics = frameBuffer.Graphics;
-                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.lf.Height + group.d().Bottom);
+                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.layoutArea.Height + group.d().Bottom);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
                 this.a(contentGraphics, expandBounds);
                 this.PaintControl(contentGraphics, expandBounds);
@@ -612,11 +612,11 @@ namespace Janus.Windows.ExplorerBar
                 }
                 if (this.Columns <= 1)
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.lf.X, group.c().Bottom, this.lf.Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.c().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.c().Bottom));
                 }
                 else
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.c().X, group.c().Bottom, group.c().Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.c().X, group.c().Bottom, group.c().Width, this.layoutArea.Height - group.c().Bottom));
                 }
                 {
                     System.Drawing.Rectangle client = ClientRectangle;
@@ -646,9 +646,9 @@ namespace Janus.Windows.ExplorerBar
                         }
                     }
                     this.mp = false;
-                    this.jr.Visible = isVisible;
-                    this.lf.Height -= group.d().Height;
-                    // When jr's visibility changed, m() runs a full relayout instead of a plain
+                    this.scrollBar.Visible = isVisible;
+                    this.layoutArea.Height -= group.d().Height;
+                    // When scrollBar's visibility changed, m() runs a full relayout instead of a plain
                     // invalidate; Update() then paints at once in either case.
                     if (relayout)
                     {
@@ -1038,7 +1038,7 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// VS2005 and Office2007 areas skip theming and use the style's brush, drawing nothing when
-        /// it is null. Other styles switch on ForegroundThemeStyle: the two header kinds go to mn
+        /// it is null. Other styles switch on ForegroundThemeStyle: the two header kinds go to normalColors
         /// with the special flag, Item picks an enabled or gray brush, and any other value draws
         /// nothing.
         /// </summary>
@@ -1057,24 +1057,24 @@ namespace Janus.Windows.ExplorerBar
             switch (style.ForegroundThemeStyle)
             {
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.GroupHeader:
-                    mn.a(graphics, font, text, areaStyle, false, bounds, textRenderer, focused, enabled);
+                    normalColors.a(graphics, font, text, areaStyle, false, bounds, textRenderer, focused, enabled);
                     break;
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.SpecialGroupHeader:
-                    mn.a(graphics, font, text, areaStyle, true, bounds, textRenderer, focused, enabled);
+                    normalColors.a(graphics, font, text, areaStyle, true, bounds, textRenderer, focused, enabled);
                     break;
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item:
-                    // Enabled item text: Office2003 wraps mn.x in a new brush, other styles take
-                    // the brush from mn.c(focused). Disabled text uses i().GrayTextColor when i()
+                    // Enabled item text: Office2003 wraps normalColors.x in a new brush, other styles take
+                    // the brush from normalColors.c(focused). Disabled text uses i().GrayTextColor when i()
                     // returns an object, else the system GrayText color.
                     if (enabled)
                     {
                         if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                         {
-                            brush = new System.Drawing.SolidBrush(mn.x);
+                            brush = new System.Drawing.SolidBrush(normalColors.x);
                         }
                         else
                         {
-                            brush = mn.c(focused);
+                            brush = normalColors.c(focused);
                         }
                         if (brush != null)
                         {
@@ -1140,8 +1140,8 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// Returns true when the background was painted or needs no painting, and false when a
-        /// non-Office2007 style needs mn and mn is null. Office2007 paints through h(), every other
-        /// style through mn. Theme styles outside the switch, such as None, return true without
+        /// non-Office2007 style needs normalColors and normalColors is null. Office2007 paints through h(), every other
+        /// style through normalColors. Theme styles outside the switch, such as None, return true without
         /// drawing.
         /// </summary>
         internal bool DrawThemedBackground(System.Drawing.Graphics graphics, Janus.Windows.ExplorerBar.BackgroundThemeStyle themeStyle, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipBounds, Janus.Windows.ExplorerBar.ExplorerArea area, bool highlighted, bool selected, bool enabled, bool expandable)
@@ -1162,9 +1162,9 @@ namespace Janus.Windows.ExplorerBar
                         h().DrawContentBackground(graphics, bounds, clipBounds);
                         return true;
                     }
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, clipBounds, areaStyle);
+                        normalColors.a(graphics, bounds, clipBounds, areaStyle);
                         return true;
                     }
                     return false;
@@ -1174,9 +1174,9 @@ namespace Janus.Windows.ExplorerBar
                         h().DrawGroupContainerBackground(graphics, bounds, clipBounds, highlighted, selected);
                         return true;
                     }
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, clipBounds, areaStyle, highlighted, selected);
+                        normalColors.a(graphics, bounds, clipBounds, areaStyle, highlighted, selected);
                         return true;
                     }
                     return false;
@@ -1205,18 +1205,18 @@ namespace Janus.Windows.ExplorerBar
                         h().DrawGroupBackground(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
                         return true;
                     }
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, areaStyle, corners);
+                        normalColors.a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, areaStyle, corners);
                         return true;
                     }
                     return false;
-                // The inverted header has no Office2007 branch; it always uses mn and ignores the
+                // The inverted header has no Office2007 branch; it always uses normalColors and ignores the
                 // resolved area style.
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.GroupHeaderInverted:
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, false);
+                        normalColors.a(graphics, bounds, false);
                         return true;
                     }
                     return false;

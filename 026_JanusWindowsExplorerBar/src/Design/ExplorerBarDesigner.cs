@@ -88,7 +88,7 @@ namespace Janus.Windows.ExplorerBar.Design
                 case 0x201: // WM_LBUTTONDOWN
                     bar = (ExplorerBar)Control;
                     cursor = bar.PointToClient(Cursor.Position);
-                    Rectangle rect1 = bar.jr.Bounds;
+                    Rectangle rect1 = bar.scrollBar.Bounds;
                     if (rect1.Contains(cursor))
                     {
                         DefWndProc(ref msg);
@@ -100,16 +100,16 @@ namespace Janus.Windows.ExplorerBar.Design
                     bar = (ExplorerBar)Control;
                     cursor = Cursor.Position;
                     cursor = bar.PointToClient(cursor);
-                    bar.jr.a(cursor);
-                    Rectangle rect = bar.jr.Bounds;
-                    if (rect.Contains(cursor) && bar.jr.pressedArea != -1)
+                    bar.scrollBar.a(cursor);
+                    Rectangle rect = bar.scrollBar.Bounds;
+                    if (rect.Contains(cursor) && bar.scrollBar.pressedArea != -1)
                     {
                         DefWndProc(ref msg);
                         return;
                     }
-                    if (!bar.jr.Bounds.Contains(cursor) && bar.jr.pressedArea != -1)
+                    if (!bar.scrollBar.Bounds.Contains(cursor) && bar.scrollBar.pressedArea != -1)
                     {
-                        bar.jr.pressedArea = -1;
+                        bar.scrollBar.pressedArea = -1;
                     }
                     group = bar.GetGroupAt(cursor);
                     if (group != null && group.Expandable)
