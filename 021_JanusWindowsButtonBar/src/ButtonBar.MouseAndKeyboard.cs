@@ -42,7 +42,7 @@ namespace Janus.Windows.ButtonBar
                 // otherwise it goes back to Normal.
                 if (this.itemHit != this.selectedItem || !this.bh)
                 {
-                    this.itemHit.jp = ItemState.Normal;
+                    this.itemHit.itemState = ItemState.Normal;
                 }
                 this.pressedItem = null;
             }
@@ -367,19 +367,19 @@ namespace Janus.Windows.ButtonBar
                 if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.itemHit) && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                 {
                     this.a(buttonBarItem.Cursor);
-                    // Item and group tips are tracked in separate fields, cp for iq and cq for gw,
+                    // Item and group tips are tracked in separate fields, cp for the item _index and cq for the group index,
                     // so an item and a group with the same index never hide each other's tip. A
                     // tip is replaced only when the pointer reaches a different item.
-                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem.iq)
+                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem._index)
                     {
                         if (this.cp != -1 || this.cq != -1)
                         {
                             this.y();
                         }
-                        this.cp = buttonBarItem.iq;
+                        this.cp = buttonBarItem._index;
                         this.a(buttonBarItem.ToolTipText);
                     }
-                    else if (this.cp != buttonBarItem.iq)
+                    else if (this.cp != buttonBarItem._index)
                     {
                         this.y();
                     }
@@ -402,16 +402,16 @@ namespace Janus.Windows.ButtonBar
                 if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dragGroup) && buttonBarGroup.Enabled)
                 {
                     this.a(buttonBarGroup.Cursor);
-                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.gw)
+                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.index)
                     {
                         if (this.cp != -1 || this.cq != -1)
                         {
                             this.y();
                         }
-                        this.cq = buttonBarGroup.gw;
+                        this.cq = buttonBarGroup.index;
                         this.a(buttonBarGroup.ToolTipText);
                     }
-                    else if (this.cq != buttonBarGroup.gw)
+                    else if (this.cq != buttonBarGroup.index)
                     {
                         this.y();
                     }
@@ -659,7 +659,7 @@ namespace Janus.Windows.ButtonBar
                         // The hover is cleared before the state change and set again after it, so
                         // the old hover rectangle and the newly pressed item both get repainted.
                         this.f((ButtonBarItem)null);
-                        buttonBarItem.jp = ItemState.SelectedFocus;
+                        buttonBarItem.itemState = ItemState.SelectedFocus;
                         this.pressedItem = buttonBarItem;
                         this.f(buttonBarItem);
                         this.itemHit = buttonBarItem;
@@ -671,7 +671,7 @@ namespace Janus.Windows.ButtonBar
                     ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
                     if (buttonBarGroup != null && buttonBarGroup.Enabled)
                     {
-                        buttonBarGroup.hh = ItemState.Selected;
+                        buttonBarGroup.state = ItemState.Selected;
                         this.hotGroup = buttonBarGroup;
                         base.Invalidate(buttonBarGroup.Bounds);
                         // itemHit is set to null so that a later drag from this press drags the group,
@@ -781,11 +781,11 @@ namespace Janus.Windows.ButtonBar
             if (!this.scrollArea.Contains(e.X, e.Y))
             {
                 ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
-                if (buttonBarGroup != null && buttonBarGroup.hh == ItemState.Selected)
+                if (buttonBarGroup != null && buttonBarGroup.state == ItemState.Selected)
                 {
                     GroupEventArgs groupEventArgs = new GroupEventArgs(buttonBarGroup);
                     this.OnGroupClick(groupEventArgs);
-                    buttonBarGroup.hh = ItemState.Normal;
+                    buttonBarGroup.state = ItemState.Normal;
                     base.Invalidate(buttonBarGroup.Bounds);
                     // The header's Normal look is painted synchronously before the click handler's
                     // group switch, which may run a blocking animation.
@@ -832,14 +832,14 @@ namespace Janus.Windows.ButtonBar
                         // Released on a different item, or on empty space, cancels the press: the
                         // pressed item goes back to Normal and is handed to g, and no click is
                         // raised.
-                        this.pressedItem.jp = ItemState.Normal;
+                        this.pressedItem.itemState = ItemState.Normal;
                         this.g(this.pressedItem);
                         this.pressedItem = null;
                     }
                 }
                 else if (this.pressedItem != null)
                 {
-                    this.pressedItem.jp = ItemState.Normal;
+                    this.pressedItem.itemState = ItemState.Normal;
                     this.g(this.pressedItem);
                     this.pressedItem = null;
                 }
@@ -848,7 +848,7 @@ namespace Janus.Windows.ButtonBar
             // drag without a new press.
             this.dragGroup = null;
             this.itemHit = null;
-            if (this.selectedItem != null && this.selectedItem.jp != ItemState.Normal && !this.bh)
+            if (this.selectedItem != null && this.selectedItem.itemState != ItemState.Normal && !this.bh)
             {
                 this.f(this.selectedItem);
                 this.f((ButtonBarItem)null);
@@ -925,9 +925,9 @@ namespace Janus.Windows.ButtonBar
             {
                 Rectangle currentBounds = this.selectedGroup.Bounds;
                 Rectangle nextBounds = Rectangle.Empty;
-                if (this.selectedGroup.gw < this.groups.Count - 1)
+                if (this.selectedGroup.index < this.groups.Count - 1)
                 {
-                    nextBounds = this.groups[this.selectedGroup.gw + 1].Bounds;
+                    nextBounds = this.groups[this.selectedGroup.index + 1].Bounds;
                 }
                 if (!horizontal)
                 {
@@ -946,9 +946,9 @@ namespace Janus.Windows.ButtonBar
                     clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
                 }
                 this.selectedGroup.a(currentBounds);
-                if (this.selectedGroup.gw < this.groups.Count - 1)
+                if (this.selectedGroup.index < this.groups.Count - 1)
                 {
-                    this.groups[this.selectedGroup.gw + 1].a(nextBounds);
+                    this.groups[this.selectedGroup.index + 1].a(nextBounds);
                 }
             }
             else if (!horizontal)
@@ -962,10 +962,10 @@ namespace Janus.Windows.ButtonBar
                 clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
             }
             BufferedGraphics bufferedGraphics;
-            // Selecting an earlier group (lower gw) makes the content slide down (or right).
+            // Selecting an earlier group (lower index) makes the content slide down (or right).
             // Selecting a later group makes the new content come up from the bottom (or in from
             // the right). Each direction defines its own cy source rectangle and clip.
-            if (group.gw < previousGroup.gw)
+            if (group.index < previousGroup.index)
             {
                 if (!horizontal)
                 {
@@ -1386,15 +1386,15 @@ namespace Janus.Windows.ButtonBar
             {
                 if (this.hotGroup != null)
                 {
-                    this.hotGroup.hh = ItemState.Normal;
+                    this.hotGroup.state = ItemState.Normal;
                     base.Invalidate(this.hotGroup.Bounds);
                 }
                 this.hotGroup = value;
                 if (this.hotGroup != null)
                 {
-                    if (this.hotGroup.hh != ItemState.Selected)
+                    if (this.hotGroup.state != ItemState.Selected)
                     {
-                        this.hotGroup.hh = ItemState.Focus;
+                        this.hotGroup.state = ItemState.Focus;
                     }
                     base.Invalidate(this.hotGroup.Bounds);
                 }

@@ -7,12 +7,9 @@ namespace Janus.Windows.ButtonBar
 	public partial class ButtonBarGroup
 	{
 		internal ref ButtonBarGroupCollection Collection => ref collection;
-		internal ref ButtonBarGroupCollection gs => ref collection;
 		internal ref int collectionIndex => ref index;
-		internal int gw => index;
 		internal int similarGroupIndex => index;
 		internal int GroupIndex => index;
-		internal ref ItemState hh => ref state;
 		internal ItemState groupState => state;
 		internal ItemState _suggestedItemState => state;
 		internal bool IsContainer => isContainer;

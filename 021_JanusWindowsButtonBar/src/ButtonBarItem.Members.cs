@@ -14,17 +14,13 @@ namespace Janus.Windows.ButtonBar
 
 		internal ref ButtonBarItemCollection buttonBarItemCollection => ref collection;
 		internal ref ButtonBarItemCollection items => ref collection;
-		internal ref ButtonBarItemCollection im => ref collection;
 		internal ButtonBarItemCollection parentGroup => collection;
 		internal ref int idx => ref _index;
 		internal ref int itemIndex => ref _index;
-		internal int ix => _index;
-		internal int iq => _index;
 		internal int similarItemIndex => _index;
 		internal ref ItemState ItemState => ref itemState;
 		internal ref ItemState state => ref itemState;
 		internal ref ItemState State => ref itemState;
-		internal ref ItemState jp => ref itemState;
 		internal ItemState _suggestedItemState => itemState;
 		internal ref Rectangle itemBounds => ref _fullBounds;
 		internal ref Rectangle imageBounds => ref _imageBounds;

@@ -75,7 +75,7 @@ namespace Janus.Windows.ButtonBar.Design
 				try 
 				{
 					string s	= "";
-					s		= String.Concat(parent.Name, "_Group", bi.Group.Index,"_Item" , bi.ix);
+					s		= String.Concat(parent.Name, "_Group", bi.Group.Index,"_Item" , bi._index);
 					return s;
 				} 
 				

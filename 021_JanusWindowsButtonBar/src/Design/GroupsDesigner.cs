@@ -359,7 +359,7 @@ namespace Janus.Windows.ButtonBar.Design {
 				this.groupsNode.Tag = tmpGroups;
 				tmpTreeNode.Nodes.Add(this.groupsNode);
 				foreach (ButtonBarGroup item in tmpGroups) {
-					TreeNode tmpGroupNode = new TreeNode("["+item.gw+"] "+item.Key, 13, 13);
+					TreeNode tmpGroupNode = new TreeNode("["+item.index+"] "+item.Key, 13, 13);
 					tmpGroupNode.Tag = item;
 					this.groupsNode.Nodes.Add(tmpGroupNode);
 					// Items
@@ -367,7 +367,7 @@ namespace Janus.Windows.ButtonBar.Design {
 					tmpNode.Tag = item.Items;
 					tmpGroupNode.Nodes.Add(tmpNode);
 					foreach (ButtonBarItem bbItem in item.Items) {
-						TreeNode tmpItemNode = new TreeNode("["+bbItem.iq+"] "+bbItem.Key, 15, 15);
+						TreeNode tmpItemNode = new TreeNode("["+bbItem._index+"] "+bbItem.Key, 15, 15);
 						tmpItemNode.Tag = bbItem;
 						tmpNode.Nodes.Add(tmpItemNode);
 					}
@@ -482,7 +482,7 @@ namespace Janus.Windows.ButtonBar.Design {
 					tmpGroup.Key = HelperFunctions.GetUniqueKey(typeof(ButtonBarGroup), "Group", 1, tmpKeys);
 					tmpNode = new TreeNode("["+this.groupsNode.Nodes.Count+"] "+tmpGroup.Key, 13, 13);
 					tmpNode.Tag = tmpGroup;
-					tmpGroup.gs = (ButtonBarGroupCollection)this.groupsNode.Tag;
+					tmpGroup.collection = (ButtonBarGroupCollection)this.groupsNode.Tag;
 					this.groupsNode.Nodes.Add(tmpNode);
 					this.treeView.SelectedNode = tmpNode;
 					this.AddItemsNode (tmpNode, tmpGroup);
@@ -554,7 +554,7 @@ namespace Janus.Windows.ButtonBar.Design {
 			}
 			int selectedGroupIndex = 0;
 			if (this.buttonBar.selectedGroup != null) {
-				selectedGroupIndex = this.buttonBar.selectedGroup.gw;
+				selectedGroupIndex = this.buttonBar.selectedGroup.index;
 			}
 			this.buttonBar.Groups.refreshCollection();
 			this.buttonBar.Groups.AddRange(newGroups);
@@ -582,7 +582,7 @@ namespace Janus.Windows.ButtonBar.Design {
 				ButtonBarItem[] items = new ButtonBarItem[parent.Nodes.Count];
 				for (int k=0; k < parent.Nodes.Count; k++) {
 					ButtonBarItem tmpItem = (ButtonBarItem)parent.Nodes[k].Tag;
-					tmpItem.im = null;
+					tmpItem.collection = null;
 					items[k] = tmpItem;
 				}
 				group.Items.Clear();
@@ -592,7 +592,7 @@ namespace Janus.Windows.ButtonBar.Design {
 
 		private void RemoveOrphanItems(ButtonBarGroup group) {
 			foreach (ButtonBarItem item in group.Items) {
-				if (item.im == null) {
+				if (item.collection == null) {
 					group.Items.Remove(item);
 				}
 			}
@@ -601,7 +601,7 @@ namespace Janus.Windows.ButtonBar.Design {
 		private void cancelButton_Click(object sender, System.EventArgs e) {
 			foreach (TreeNode node in this.groupsNode.Nodes) {
 				ButtonBarGroup grp = (ButtonBarGroup)node.Tag;
-				if (grp.gs == null) {
+				if (grp.collection == null) {
 					this.buttonBar.Groups.Remove(grp);
 				}
 				this.RemoveOrphanItems (grp);
@@ -649,7 +649,7 @@ namespace Janus.Windows.ButtonBar.Design {
 				foreach (TreeNode node in tmpParent.Nodes) {
 					tmpKeys.Add(node.Tag);
 				}
-				tmpItem.im = (ButtonBarItemCollection)tmpParent.Tag;
+				tmpItem.collection = (ButtonBarItemCollection)tmpParent.Tag;
 				tmpItem.Key = HelperFunctions.GetUniqueKey(typeof(ButtonBarItem), "Item", 1, tmpKeys);
 				tmpNode = new TreeNode("["+tmpParent.Nodes.Count+"] "+tmpItem.Key, 15, 15);
 				tmpNode.Tag = tmpItem;
