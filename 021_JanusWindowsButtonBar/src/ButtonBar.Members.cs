@@ -207,20 +207,10 @@ namespace Janus.Windows.ButtonBar
 			this.UpdateScrollButtons();
 		}
 
-		private void d(Graphics g)
-		{
-			this.MeasureGroups(g);
-		}
-
-		private void d(Graphics g, ButtonBarGroup group)
-		{
-			this.MeasureItems(g, group);
-		}
-
 		/// <summary>
 		/// Forgets the scroll anchor and both layout passes before another group is laid out.
 		/// </summary>
-		private void r()
+		private void ResetScrollAnchor()
 		{
 			this.anchorItem = null;
 			this.dc = false;
@@ -328,11 +318,6 @@ namespace Janus.Windows.ButtonBar
 			return this.FindGroup(x, y);
 		}
 
-		private ButtonBarGroup b(int x, int y)
-		{
-			return this.FindGroup(x, y);
-		}
-
 		private ButtonBarItem FindItemAt(int x, int y)
 		{
 			return this.FindElement(x, y);
@@ -397,21 +382,6 @@ namespace Janus.Windows.ButtonBar
 			this.hotItem = item;
 			if (item != null)
 				this.Invalidate(item.Bounds);
-		}
-
-		private void f(ButtonBarItem item)
-		{
-			this.SetHotItem(item);
-		}
-
-		private void g(ButtonBarItem item)
-		{
-			this.InvalidateItem(item);
-		}
-
-		private ButtonBarItem a(int x, int y)
-		{
-			return this.FindElement(x, y);
 		}
 
 		internal void a(ButtonBarGroup group, bool visible)
@@ -495,16 +465,6 @@ namespace Janus.Windows.ButtonBar
 			this.ScrollUp();
 		}
 
-		private void s()
-		{
-			this.ScrollDown();
-		}
-
-		private void t()
-		{
-			this.ScrollUp();
-		}
-
 		private void ScrollUpPane_Click(object sender, EventArgs e)
 		{
 			this.ScrollButtonUp(sender, e);
@@ -519,46 +479,11 @@ namespace Janus.Windows.ButtonBar
 
 		#region Dragging
 
-		private void d(int x, int y)
-		{
-			this.MouseDragOver(x, y);
-		}
-
-		private void x()
-		{
-			this.ResetDrag();
-		}
-
-		private bool e(int x, int y)
-		{
-			return this.CheckStartDrag(x, y);
-		}
-
-		private void a(Graphics g, int position)
-		{
-			this.AreaDropIndicator(g, position);
-		}
-
-		private void a(Graphics g, ButtonBarItem insertPoint)
-		{
-			this.ItemInsertIndicator(g, insertPoint);
-		}
-
-		private void e(Graphics g, ButtonBarGroup insertPoint)
-		{
-			this.GroupInsertIndicator(g, insertPoint);
-		}
-
 		#endregion
 
 		#region Painting
 
 		private void DrawButtonBarCore(Graphics g, Rectangle clipRectangle, bool drawItems)
-		{
-			this.DrawBackground(g, clipRectangle, drawItems);
-		}
-
-		private void a(Graphics g, Rectangle clipRectangle, bool drawItems)
 		{
 			this.DrawBackground(g, clipRectangle, drawItems);
 		}

@@ -53,7 +53,7 @@ namespace Janus.Windows.ButtonBar
                 // coordinates before d receives it.
                 Point location = Control.MousePosition;
                 location = base.PointToClient(location);
-                this.d(location.X, location.Y);
+                this.MouseDragOver(location.X, location.Y);
                 // When cf is set, the drag is cancelled at once, before Escape is even checked.
                 if (this.cf)
                 {
@@ -66,15 +66,15 @@ namespace Janus.Windows.ButtonBar
                     // -1 argument.
                     if (this.bz != -1)
                     {
-                        this.a((Graphics)null, -1);
+                        this.AreaDropIndicator((Graphics)null, -1);
                     }
                     if (this.cc != -1)
                     {
-                        this.a((Graphics)null, (ButtonBarItem)null);
+                        this.ItemInsertIndicator((Graphics)null, (ButtonBarItem)null);
                     }
                     if (this.cd != -1)
                     {
-                        this.e((Graphics)null, (ButtonBarGroup)null);
+                        this.GroupInsertIndicator((Graphics)null, (ButtonBarGroup)null);
                     }
                     e.Action = DragAction.Cancel;
                 }
@@ -89,7 +89,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            this.f((ButtonBarItem)null);
+            this.SetHotItem((ButtonBarItem)null);
             this.g((ButtonBarGroup)null);
             this.y();
         }
@@ -329,18 +329,18 @@ namespace Janus.Windows.ButtonBar
                 // The drag starts only when e approves the current screen position. The item
                 // recorded in itemHit takes precedence. A group drag needs both a pressed group in dragGroup
                 // and AllowDragGroups.
-                if (this.e(position.X, position.Y))
+                if (this.CheckStartDrag(position.X, position.Y))
                 {
                     if (this.itemHit != null)
                     {
                         // The AllowDrop value is saved, HelperFunctions.SetAllowDrop is called with true, and the saved
                         // value is passed back to it afterwards. DoDragDrop blocks until the drag
-                        // ends, so x() and the reset of mouseDownLocation and cf run only after the drop or
+                        // ends, so ResetDrag() and the reset of mouseDownLocation and cf run only after the drop or
                         // cancel.
                         bool allowDrop = base.AllowDrop;
                         HelperFunctions.SetAllowDrop(this, true);
                         base.DoDragDrop(this.itemHit, DragDropEffects.All);
-                        this.x();
+                        this.ResetDrag();
                         HelperFunctions.SetAllowDrop(this, allowDrop);
                         this.mouseDownLocation = Point.Empty;
                         this.cf = false;
@@ -350,7 +350,7 @@ namespace Janus.Windows.ButtonBar
                         bool allowDrop2 = base.AllowDrop;
                         HelperFunctions.SetAllowDrop(this, true);
                         base.DoDragDrop(this.dragGroup, DragDropEffects.All);
-                        this.x();
+                        this.ResetDrag();
                         HelperFunctions.SetAllowDrop(this, allowDrop2);
                         this.mouseDownLocation = Point.Empty;
                         this.cf = false;
@@ -359,7 +359,7 @@ namespace Janus.Windows.ButtonBar
             }
             else if (this.scrollArea.Contains(e.X, e.Y))
             {
-                ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
                 this.g((ButtonBarGroup)null);
                 // While the left button is held, only the pressed item (itemHit) gets hover feedback;
                 // other items under the pointer are treated as empty space. Disabled items, and
@@ -383,19 +383,19 @@ namespace Janus.Windows.ButtonBar
                     {
                         this.y();
                     }
-                    this.f(buttonBarItem);
+                    this.SetHotItem(buttonBarItem);
                     return;
                 }
                 // Empty space or a non-hoverable item restores the saved cursor, hides tips and
                 // clears the hover item.
                 this.a((Cursor)null);
                 this.y();
-                this.f((ButtonBarItem)null);
+                this.SetHotItem((ButtonBarItem)null);
                 return;
             }
             else
             {
-                ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                ButtonBarGroup buttonBarGroup = this.FindGroup(e.X, e.Y);
                 // Follows the same rules as the item branch. While the left button is held, only
                 // the group pressed on mouse down (dragGroup) is highlighted, so dragging off a header
                 // drops its Selected state through g.
@@ -425,7 +425,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 // Outside scrollArea no item can be hovered, so any item highlight left over from the
                 // content area is cleared.
-                this.f((ButtonBarItem)null);
+                this.SetHotItem((ButtonBarItem)null);
             }
         }
 
@@ -600,7 +600,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Scrolls by one step per wheel event whatever the size of delta. A negative delta calls
-        /// t() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls s() under the same
+        /// ScrollUp() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls ScrollDown() under the same
         /// test on scrollUpPane. Nothing happens before the handle exists or while the client area is empty.
         /// </summary>
         private void a(int delta)
@@ -614,13 +614,13 @@ namespace Janus.Windows.ButtonBar
                     {
                         if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.d())
                         {
-                            this.t();
+                            this.ScrollUp();
                             return;
                         }
                     }
                     else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.d())
                     {
-                        this.s();
+                        this.ScrollDown();
                     }
                 }
             }
@@ -653,22 +653,22 @@ namespace Janus.Windows.ButtonBar
             {
                 if (this.scrollArea.Contains(e.X, e.Y))
                 {
-                    ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                    ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
                     if (buttonBarItem != null && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                     {
                         // The hover is cleared before the state change and set again after it, so
                         // the old hover rectangle and the newly pressed item both get repainted.
-                        this.f((ButtonBarItem)null);
+                        this.SetHotItem((ButtonBarItem)null);
                         buttonBarItem.itemState = ItemState.SelectedFocus;
                         this.pressedItem = buttonBarItem;
-                        this.f(buttonBarItem);
+                        this.SetHotItem(buttonBarItem);
                         this.itemHit = buttonBarItem;
                         return;
                     }
                 }
                 else
                 {
-                    ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                    ButtonBarGroup buttonBarGroup = this.FindGroup(e.X, e.Y);
                     if (buttonBarGroup != null && buttonBarGroup.Enabled)
                     {
                         buttonBarGroup.state = ItemState.Selected;
@@ -780,7 +780,7 @@ namespace Janus.Windows.ButtonBar
             this.mouseDownLocation = Point.Empty;
             if (!this.scrollArea.Contains(e.X, e.Y))
             {
-                ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                ButtonBarGroup buttonBarGroup = this.FindGroup(e.X, e.Y);
                 if (buttonBarGroup != null && buttonBarGroup.state == ItemState.Selected)
                 {
                     GroupEventArgs groupEventArgs = new GroupEventArgs(buttonBarGroup);
@@ -792,7 +792,7 @@ namespace Janus.Windows.ButtonBar
                     base.Update();
                     if (buttonBarGroup != this.selectedGroup)
                     {
-                        this.f((ButtonBarItem)null);
+                        this.SetHotItem((ButtonBarItem)null);
                         // The animated switch in e runs only when bq is false, scrollArea has a positive
                         // size and inAndOutEffect is UnfoldEffect.None. Otherwise SelectedGroup is assigned
                         // directly.
@@ -809,7 +809,7 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
                 if (buttonBarItem != null)
                 {
                     if (buttonBarItem == this.pressedItem)
@@ -833,14 +833,14 @@ namespace Janus.Windows.ButtonBar
                         // pressed item goes back to Normal and is handed to g, and no click is
                         // raised.
                         this.pressedItem.itemState = ItemState.Normal;
-                        this.g(this.pressedItem);
+                        this.InvalidateItem(this.pressedItem);
                         this.pressedItem = null;
                     }
                 }
                 else if (this.pressedItem != null)
                 {
                     this.pressedItem.itemState = ItemState.Normal;
-                    this.g(this.pressedItem);
+                    this.InvalidateItem(this.pressedItem);
                     this.pressedItem = null;
                 }
             }
@@ -850,8 +850,8 @@ namespace Janus.Windows.ButtonBar
             this.itemHit = null;
             if (this.selectedItem != null && this.selectedItem.itemState != ItemState.Normal && !this.bh)
             {
-                this.f(this.selectedItem);
-                this.f((ButtonBarItem)null);
+                this.SetHotItem(this.selectedItem);
+                this.SetHotItem((ButtonBarItem)null);
             }
         }
 
@@ -900,7 +900,7 @@ namespace Janus.Windows.ButtonBar
                 this.cz = false;
                 if (this.cd != -1)
                 {
-                    this.e((Graphics)null, (ButtonBarGroup)null);
+                    this.GroupInsertIndicator((Graphics)null, (ButtonBarGroup)null);
                     this.cd = -1;
                 }
                 return;
@@ -1002,16 +1002,16 @@ namespace Janus.Windows.ButtonBar
                 {
                     extent = this.scrollArea.Width;
                 }
-                // Captures the old state into cw. r() and selectedGroup = group then switch the layout, and
+                // Captures the old state into cw. ResetScrollAnchor() and selectedGroup = group then switch the layout, and
                 // the new state is drawn into cx.
-                this.a(imageGraphics, clipBounds, true);
+                this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
-                this.r();
+                this.ResetScrollAnchor();
                 this.selectedGroup = group;
-                this.d(imageGraphics);
+                this.MeasureGroups(imageGraphics);
                 try
                 {
-                    this.d(imageGraphics, group);
+                    this.MeasureItems(imageGraphics, group);
                 }
                 catch
                 {
@@ -1033,7 +1033,7 @@ namespace Janus.Windows.ButtonBar
                 bitmapGraphics = Graphics.FromImage(this.cx);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
-                this.a(imageGraphics, clipBounds, true);
+                this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 imageGraphics.Dispose();
                 bitmapGraphics.Dispose();
@@ -1115,14 +1115,14 @@ namespace Janus.Windows.ButtonBar
                 Graphics bitmapGraphics = Graphics.FromImage(this.cw);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 Graphics imageGraphics = bufferedGraphics.Graphics;
-                this.a(imageGraphics, clipBounds, true);
+                this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
-                this.r();
+                this.ResetScrollAnchor();
                 this.selectedGroup = group;
-                this.d(imageGraphics);
+                this.MeasureGroups(imageGraphics);
                 try
                 {
-                    this.d(imageGraphics, group);
+                    this.MeasureItems(imageGraphics, group);
                 }
                 catch
                 {
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.ButtonBar
                 bitmapGraphics = Graphics.FromImage(this.cx);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
                 imageGraphics = bufferedGraphics.Graphics;
-                this.a(imageGraphics, this.bn, true);
+                this.DrawBackground(imageGraphics, this.bn, true);
                 bufferedGraphics.Render();
                 imageGraphics.Dispose();
                 bitmapGraphics.Dispose();
@@ -1209,7 +1209,7 @@ namespace Janus.Windows.ButtonBar
             // repaints synchronously from the real layout, replacing the last blended frame.
             this.scrollDownPane.Visible = true;
             this.scrollUpPane.Visible = true;
-            this.r();
+            this.ResetScrollAnchor();
             this.cw.Dispose();
             this.cx.Dispose();
             graphics.Dispose();
@@ -1299,7 +1299,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         internal void a(bool resetItem)
         {
-            this.f((ButtonBarItem)null);
+            this.SetHotItem((ButtonBarItem)null);
             if (resetItem)
             {
                 this.anchorItem = null;
