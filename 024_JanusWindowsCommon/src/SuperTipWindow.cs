@@ -272,7 +272,7 @@ namespace Janus.Windows.Common
 			{
 				return PlainText(withShadow);
 			}
-			nint hdc = JNSL.GetDC(IntPtr.Zero);
+			nint hdc = WinApi.GetDC(IntPtr.Zero);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
 			TextFormatter format = new TextFormatter(!systemTextRendering);
 			format.Alignment = StringAlignment.Near;
@@ -405,7 +405,7 @@ namespace Janus.Windows.Common
 			}
 			Size result = new Size(width, headerHeight + bodyHeight + footerHeight);
 			graphics.Dispose();
-			JNSL.ReleaseDC(IntPtr.Zero, hdc);
+			WinApi.ReleaseDC(IntPtr.Zero, hdc);
 			if (withShadow)
 			{
 				result.Width += 4;
@@ -416,7 +416,7 @@ namespace Janus.Windows.Common
 
 		private Size PlainText(bool withShadow)
 		{
-			nint hdc = JNSL.GetDC(IntPtr.Zero);
+			nint hdc = WinApi.GetDC(IntPtr.Zero);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
 			TextFormatter format = new TextFormatter(!systemTextRendering);
 			format.Alignment = StringAlignment.Near;
@@ -457,7 +457,7 @@ namespace Janus.Windows.Common
 			}
 			Size result = new Size(width, height);
 			graphics.Dispose();
-			JNSL.ReleaseDC(IntPtr.Zero, hdc);
+			WinApi.ReleaseDC(IntPtr.Zero, hdc);
 			if (withShadow)
 			{
 				result.Width += 4;
@@ -480,7 +480,7 @@ namespace Janus.Windows.Common
 			{
 				control.CreateControl();
 			}
-			JNSL.SetParent(Handle, control.Handle);
+			WinApi.SetParent(Handle, control.Handle);
 		}
 
 		private Image TopRightShadowImage
@@ -582,10 +582,10 @@ namespace Janus.Windows.Common
 				{
 					return false;
 				}
-				nint hdc = JNSL.GetDC(IntPtr.Zero);
-				IntPtr handle = JNSL.GetDeviceCaps(hdc, 12);
+				nint hdc = WinApi.GetDC(IntPtr.Zero);
+				IntPtr handle = WinApi.GetDeviceCaps(hdc, 12);
 				int colorDepth = handle.ToInt32();
-				JNSL.ReleaseDC(IntPtr.Zero, hdc);
+				WinApi.ReleaseDC(IntPtr.Zero, hdc);
 				if (colorDepth < 16)
 				{
 					return false;
@@ -656,7 +656,7 @@ namespace Janus.Windows.Common
 				createParams.ExStyle += 524288;
 			}
 			CreateHandle(createParams);
-			JNSL.ShowWindow(Handle, 4);
+			WinApi.ShowWindow(Handle, 4);
 			OnShown(EventArgs.Empty);
 			if (fadeOnShow && layered)
 			{
@@ -774,7 +774,7 @@ namespace Janus.Windows.Common
 				System.Security.CodeAccessPermission.RevertAssert();
 			}
 			CreateTooltipWindow();
-			JNSL.SetCursor(JNSL.LoadCursor(IntPtr.Zero, 32512u));
+			WinApi.SetCursor(WinApi.LoadCursor(IntPtr.Zero, 32512u));
 			isOpen = true;
 		}
 
@@ -783,7 +783,7 @@ namespace Janus.Windows.Common
 			RequestedRegionOpacity = 255;
 			fadeOnShow = false;
 			bounds.Location = point;
-			JNSL.SetWindowPos(Handle, IntPtr.Zero, point.X, point.Y, 0, 0, 529u);
+			WinApi.SetWindowPos(Handle, IntPtr.Zero, point.X, point.Y, 0, 0, 529u);
 			if (useShadow)
 			{
 				UpdateLayeredWindowRegion();
@@ -811,7 +811,7 @@ namespace Janus.Windows.Common
 			}
 			if (isOpen)
 			{
-				JNSL.ShowWindow(Handle, 0);
+				WinApi.ShowWindow(Handle, 0);
 				DestroyHandle();
 				filterTimer = new System.Windows.Forms.Timer();
 				filterTimer.Tick += this.UnregisterMessageFilter;
@@ -860,7 +860,7 @@ namespace Janus.Windows.Common
 			autoPopStarted = false;
 			if (isOpen)
 			{
-				JNSL.ShowWindow(Handle, 0);
+				WinApi.ShowWindow(Handle, 0);
 				DestroyHandle();
 				new System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode).Assert();
 				try
@@ -955,7 +955,7 @@ namespace Janus.Windows.Common
 				Close();
 				break;
 			case 32:
-				JNSL.SetCursor(JNSL.LoadCursor(IntPtr.Zero, 32512u));
+				WinApi.SetCursor(WinApi.LoadCursor(IntPtr.Zero, 32512u));
 				break;
 			case 33:
 				m.Result = (IntPtr)3;
@@ -979,39 +979,39 @@ namespace Janus.Windows.Common
 				graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
 			DrawTooltip(graphics, rect);
-			nint screenDc = JNSL.GetDC(IntPtr.Zero);
-			nint memoryDc = JNSL.CreateCompatibleDC(screenDc);
+			nint screenDc = WinApi.GetDC(IntPtr.Zero);
+			nint memoryDc = WinApi.CreateCompatibleDC(screenDc);
 			nint hbitmap = bitmap.GetHbitmap(Color.FromArgb(0));
-			nint oldBitmap = JNSL.SelectObject(memoryDc, hbitmap);
-			JNSL.POINTAPI position = default(JNSL.POINTAPI);
+			nint oldBitmap = WinApi.SelectObject(memoryDc, hbitmap);
+			WinApi.POINTAPI position = default(WinApi.POINTAPI);
 			position.x = bounds.X;
 			position.y = bounds.Y;
-			JNSL.POINTAPI source = default(JNSL.POINTAPI);
+			WinApi.POINTAPI source = default(WinApi.POINTAPI);
 			source.x = 0;
 			source.y = 0;
-			JNSL.SIZEAPI size = default(JNSL.SIZEAPI);
+			WinApi.SIZEAPI size = default(WinApi.SIZEAPI);
 			size.cx = bounds.Width;
 			size.cy = bounds.Height;
-			JNSL.BLENDFUNCTION blend = default(JNSL.BLENDFUNCTION);
+			WinApi.BLENDFUNCTION blend = default(WinApi.BLENDFUNCTION);
 			blend.BlendOp = 0;
 			blend.SourceConstantAlpha = (byte)RequestedRegionOpacity;
 			blend.BlendFlags = 0;
 			blend.AlphaFormat = 1;
-			JNSL.UpdateLayeredWindow(Handle, screenDc, ref position, ref size, memoryDc, ref source, 0, ref blend, 2);
-			JNSL.SelectObject(memoryDc, oldBitmap);
-			JNSL.ReleaseDC(IntPtr.Zero, screenDc);
-			JNSL.DeleteObject(hbitmap);
-			JNSL.DeleteDC(memoryDc);
+			WinApi.UpdateLayeredWindow(Handle, screenDc, ref position, ref size, memoryDc, ref source, 0, ref blend, 2);
+			WinApi.SelectObject(memoryDc, oldBitmap);
+			WinApi.ReleaseDC(IntPtr.Zero, screenDc);
+			WinApi.DeleteObject(hbitmap);
+			WinApi.DeleteDC(memoryDc);
 			graphics.Dispose();
 			bitmap.Dispose();
 		}
 
 		protected void DrawLayeredWindowRegion(Message m)
 		{
-			JNSL.PAINTSTRUCT paintStruct = default(JNSL.PAINTSTRUCT);
-			nint hdc = JNSL.BeginPaint(m.HWnd, ref paintStruct);
-			JNSL.RECTx windowRect = default(JNSL.RECTx);
-			JNSL.GetWindowRect(m.HWnd, ref windowRect);
+			WinApi.PAINTSTRUCT paintStruct = default(WinApi.PAINTSTRUCT);
+			nint hdc = WinApi.BeginPaint(m.HWnd, ref paintStruct);
+			WinApi.RECTx windowRect = default(WinApi.RECTx);
+			WinApi.GetWindowRect(m.HWnd, ref windowRect);
 			Rectangle rectangle = new Rectangle(0, 0, windowRect.Right - windowRect.Left, windowRect.Bottom - windowRect.Top);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
 			Bitmap bitmap = new Bitmap(rectangle.Width, rectangle.Height);
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.Common
 			graphics2.Dispose();
 			bitmap.Dispose();
 			graphics.Dispose();
-			JNSL.EndPaint(m.HWnd, ref paintStruct);
+			WinApi.EndPaint(m.HWnd, ref paintStruct);
 		}
 
 		private void CreateTimer()

@@ -9,7 +9,7 @@ namespace Janus.Windows.Common
     /// WinAPI.
     /// </summary>
     [SuppressUnmanagedCodeSecurity]
-    internal class JNSL
+    internal class WinApi
     {
         [DllImport("User32")]
         public static extern bool GetWindowRect(IntPtr hwnd, ref RECTx lpRect);
