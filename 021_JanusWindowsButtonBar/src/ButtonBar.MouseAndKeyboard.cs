@@ -90,7 +90,7 @@ namespace Janus.Windows.ButtonBar
         {
             base.OnMouseLeave(e);
             this.SetHotItem((ButtonBarItem)null);
-            this.g((ButtonBarGroup)null);
+            this.SetHotGroup((ButtonBarGroup)null);
             this.y();
         }
 
@@ -360,7 +360,7 @@ namespace Janus.Windows.ButtonBar
             else if (this.scrollArea.Contains(e.X, e.Y))
             {
                 ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
-                this.g((ButtonBarGroup)null);
+                this.SetHotGroup((ButtonBarGroup)null);
                 // While the left button is held, only the pressed item (itemHit) gets hover feedback;
                 // other items under the pointer are treated as empty space. Disabled items, and
                 // items when the selectedGroup group is disabled, get none.
@@ -415,13 +415,13 @@ namespace Janus.Windows.ButtonBar
                     {
                         this.y();
                     }
-                    this.g(buttonBarGroup);
+                    this.SetHotGroup(buttonBarGroup);
                 }
                 else
                 {
                     this.a((Cursor)null);
                     this.y();
-                    this.g((ButtonBarGroup)null);
+                    this.SetHotGroup((ButtonBarGroup)null);
                 }
                 // Outside scrollArea no item can be hovered, so any item highlight left over from the
                 // content area is cleared.
@@ -1374,13 +1374,13 @@ namespace Janus.Windows.ButtonBar
         }
 
         [SpecialName]
-        private ButtonBarGroup C()
+        private ButtonBarGroup GetHotGroup()
         {
             return this.hotGroup;
         }
 
         [SpecialName]
-        private void g(ButtonBarGroup value)
+        private void SetHotGroup(ButtonBarGroup value)
         {
             if (this.hotGroup != value)
             {
@@ -1402,7 +1402,7 @@ namespace Janus.Windows.ButtonBar
         }
 
         [SpecialName]
-        private ButtonBarItem D()
+        private ButtonBarItem GetFocusedItem()
         {
             return this.focusedItem;
         }
