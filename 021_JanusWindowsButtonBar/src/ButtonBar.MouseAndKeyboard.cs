@@ -66,15 +66,15 @@ namespace Janus.Windows.ButtonBar
                     // -1 argument.
                     if (this.bz != -1)
                     {
-                        this.AreaDropIndicator((Graphics)null, -1);
+                        this.AreaDropIndicator(null, -1);
                     }
                     if (this.cc != -1)
                     {
-                        this.ItemInsertIndicator((Graphics)null, (ButtonBarItem)null);
+                        this.ItemInsertIndicator(null, null);
                     }
                     if (this.cd != -1)
                     {
-                        this.GroupInsertIndicator((Graphics)null, (ButtonBarGroup)null);
+                        this.GroupInsertIndicator(null, null);
                     }
                     e.Action = DragAction.Cancel;
                 }
@@ -89,8 +89,8 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            this.SetHotItem((ButtonBarItem)null);
-            this.SetHotGroup((ButtonBarGroup)null);
+            this.SetHotItem(null);
+            this.SetHotGroup(null);
             this.y();
         }
 
@@ -360,7 +360,7 @@ namespace Janus.Windows.ButtonBar
             else if (this.scrollArea.Contains(e.X, e.Y))
             {
                 ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
-                this.SetHotGroup((ButtonBarGroup)null);
+                this.SetHotGroup(null);
                 // While the left button is held, only the pressed item (itemHit) gets hover feedback;
                 // other items under the pointer are treated as empty space. Disabled items, and
                 // items when the selectedGroup group is disabled, get none.
@@ -390,7 +390,7 @@ namespace Janus.Windows.ButtonBar
                 // clears the hover item.
                 this.a((Cursor)null);
                 this.y();
-                this.SetHotItem((ButtonBarItem)null);
+                this.SetHotItem(null);
                 return;
             }
             else
@@ -421,11 +421,11 @@ namespace Janus.Windows.ButtonBar
                 {
                     this.a((Cursor)null);
                     this.y();
-                    this.SetHotGroup((ButtonBarGroup)null);
+                    this.SetHotGroup(null);
                 }
                 // Outside scrollArea no item can be hovered, so any item highlight left over from the
                 // content area is cleared.
-                this.SetHotItem((ButtonBarItem)null);
+                this.SetHotItem(null);
             }
         }
 
@@ -658,7 +658,7 @@ namespace Janus.Windows.ButtonBar
                     {
                         // The hover is cleared before the state change and set again after it, so
                         // the old hover rectangle and the newly pressed item both get repainted.
-                        this.SetHotItem((ButtonBarItem)null);
+                        this.SetHotItem(null);
                         buttonBarItem.itemState = ItemState.SelectedFocus;
                         this.pressedItem = buttonBarItem;
                         this.SetHotItem(buttonBarItem);
@@ -792,7 +792,7 @@ namespace Janus.Windows.ButtonBar
                     base.Update();
                     if (buttonBarGroup != this.selectedGroup)
                     {
-                        this.SetHotItem((ButtonBarItem)null);
+                        this.SetHotItem(null);
                         // The animated switch in e runs only when bq is false, scrollArea has a positive
                         // size and inAndOutEffect is UnfoldEffect.None. Otherwise SelectedGroup is assigned
                         // directly.
@@ -851,7 +851,7 @@ namespace Janus.Windows.ButtonBar
             if (this.selectedItem != null && this.selectedItem.itemState != ItemState.Normal && !this.bh)
             {
                 this.SetHotItem(this.selectedItem);
-                this.SetHotItem((ButtonBarItem)null);
+                this.SetHotItem(null);
             }
         }
 
@@ -900,7 +900,7 @@ namespace Janus.Windows.ButtonBar
                 this.cz = false;
                 if (this.cd != -1)
                 {
-                    this.GroupInsertIndicator((Graphics)null, (ButtonBarGroup)null);
+                    this.GroupInsertIndicator(null, null);
                     this.cd = -1;
                 }
                 return;
@@ -1299,7 +1299,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         internal void a(bool resetItem)
         {
-            this.SetHotItem((ButtonBarItem)null);
+            this.SetHotItem(null);
             if (resetItem)
             {
                 this.anchorItem = null;
