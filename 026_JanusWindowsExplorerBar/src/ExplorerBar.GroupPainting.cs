@@ -61,14 +61,14 @@ namespace Janus.Windows.ExplorerBar
             }
         }
         /// <summary>
-        /// Builds the control-wide style. The style first receives alpha, F() and G(), and only if
+        /// Builds the control-wide style. The style first receives alpha, GetBackColorAlphaMode() and GetForeColorAlphaMode(), and only if
         /// that leaves BackColor empty is the effective back colour filled in. ForeColor is always
         /// overwritten with the effective fore colour, whatever a set.
         /// </summary>
         private ExplorerBarFormatStyle CreateControlFormatStyle()
         {
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle();
-            style.a(alpha, F(), G());
+            style.a(alpha, GetBackColorAlphaMode(), GetForeColorAlphaMode());
             if (style.BackColor.IsEmpty)
                 style.BackColor = this.GetEffectiveBackColor();
             style.ForeColor = this.GetEffectiveForeColor();
@@ -134,7 +134,7 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Clears office2007Painter and passes the visual style, Office 2007 scheme and custom colour to scrollBar. It
         /// then rebuilds visualStyleColors from those same three values and hands backgroundItemStyle and the stored format styles
-        /// to a. itemStateStyles has all five of its states passed, while itemCustomGroupStateStyles and itemSubItemStateStyles have only their normal and
+        /// to ApplyThemeColors. itemStateStyles has all five of its states passed, while itemCustomGroupStateStyles and itemSubItemStateStyles have only their normal and
         /// disabled styles passed.
         /// </summary>
         private void RefreshVisualStyle()
@@ -149,16 +149,16 @@ namespace Janus.Windows.ExplorerBar
                 scrollBar.a(Office2007CustomColor);
             }
             visualStyleColors = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
-            a(backgroundItemStyle);
-            a(itemCustomGroupStateStyles.FormatStyle);
-            a(itemCustomGroupStateStyles.DisabledFormatStyle);
-            a(itemStateStyles.FormatStyle);
-            a(itemStateStyles.HotFormatStyle);
-            a(itemStateStyles.SelectedFormatStyle);
-            a(itemStateStyles.PressedFormatStyle);
-            a(itemStateStyles.DisabledFormatStyle);
-            a(itemSubItemStateStyles.FormatStyle);
-            a(itemSubItemStateStyles.DisabledFormatStyle);
+            ApplyThemeColors(backgroundItemStyle);
+            ApplyThemeColors(itemCustomGroupStateStyles.FormatStyle);
+            ApplyThemeColors(itemCustomGroupStateStyles.DisabledFormatStyle);
+            ApplyThemeColors(itemStateStyles.FormatStyle);
+            ApplyThemeColors(itemStateStyles.HotFormatStyle);
+            ApplyThemeColors(itemStateStyles.SelectedFormatStyle);
+            ApplyThemeColors(itemStateStyles.PressedFormatStyle);
+            ApplyThemeColors(itemStateStyles.DisabledFormatStyle);
+            ApplyThemeColors(itemSubItemStateStyles.FormatStyle);
+            ApplyThemeColors(itemSubItemStateStyles.DisabledFormatStyle);
         }
         /// <summary>
         /// When ll is false, a(graphics) runs before any group, so whatever it draws lies
@@ -455,7 +455,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 bool themedItems = this.a(ThemedArea.Items);
                 VisualStyle itemsStyle = this.b(ExplorerArea.Items);
-                // Themed or Office item areas ignore the passed colour: Office 2007 uses h().j and
+                // Themed or Office item areas ignore the passed colour: Office 2007 uses GetOffice2007Painter().j and
                 // the others use white. Other non-Standard styles keep the colour and widen the
                 // bounds by one pixel instead.
                 if (themedItems || (itemsStyle == VisualStyle.Office2003 || itemsStyle == VisualStyle.Office2007))
@@ -666,7 +666,7 @@ namespace Janus.Windows.ExplorerBar
                 bool themed = this.a(ThemedArea.GroupHeader);
                 VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
                 VisualStyle currentStyle = visualStyle;
-                // Office 2007 hands the button to h(). Office 2003 uses normalColors when themed, and
+                // Office 2007 hands the button to GetOffice2007Painter(). Office 2003 uses normalColors when themed, and
                 // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
                 // fill and frame. Other styles use normalColors when themed and return without a glyph, or
                 // otherwise use HelperFunctions.a. Every path except that themed return then adds the tinted
@@ -674,7 +674,7 @@ namespace Janus.Windows.ExplorerBar
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.h().DrawItemBackground(graphics, group.a(), hot, enabled);
+                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.a(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)
@@ -888,7 +888,7 @@ namespace Janus.Windows.ExplorerBar
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.h().DrawItemBackground(graphics, group.b(), hot, enabled);
+                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.b(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)

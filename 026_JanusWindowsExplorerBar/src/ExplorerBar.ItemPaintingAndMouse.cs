@@ -641,7 +641,7 @@ namespace Janus.Windows.ExplorerBar
                         graphics.DrawLine(System.Drawing.SystemPens.ControlLightLight, lineLeft, lineY, (lineLeft + item.Bounds.Width) - 16,
                                      lineY);
 
-                        // Office2007 adds a second line one pixel right and down in h().i, which
+                        // Office2007 adds a second line one pixel right and down in GetOffice2007Painter().i, which
                         // gives the separator a shadow.
                         if (itemsStyle == VS.Office2007)
                         {
@@ -1148,12 +1148,12 @@ namespace Janus.Windows.ExplorerBar
                 borderStyle = this.VisualStyle;
             }
 
-            // Office2007 uses h(), Office2003 a pen from normalColors.g and VS2005 a pen from normalColors.n. Any
+            // Office2007 uses GetOffice2007Painter(), Office2003 a pen from normalColors.g and VS2005 a pen from normalColors.n. Any
             // other style draws normalColors.a() first and then a ControlLightLight line inside the
             // rectangle that call returns.
             if (borderStyle == VS.Office2007)
             {
-                layoutArea = h().DrawGroupContainerBorder(graphics, this.ClientRectangle);
+                layoutArea = GetOffice2007Painter().DrawGroupContainerBorder(graphics, this.ClientRectangle);
             }
             else if (borderStyle == VS.Office2003)
             {
@@ -1314,7 +1314,7 @@ namespace Janus.Windows.ExplorerBar
                         }
                     }
                 }
-                else if (p() == D())
+                else if (GetPressedGroup() == D())
                 {
                     ExplorerBarGroup group = D();
 
@@ -1343,19 +1343,19 @@ namespace Janus.Windows.ExplorerBar
                     }
                 }
             }
-            else if (o() != null && o() == GetItemAt(e.X, e.Y))
+            else if (GetPressedItem() != null && GetPressedItem() == GetItemAt(e.X, e.Y))
             {
-                ItemEventArgs args = new ItemEventArgs(o());
-                SelectedItem = o();
-                ActiveItem = o();
+                ItemEventArgs args = new ItemEventArgs(GetPressedItem());
+                SelectedItem = GetPressedItem();
+                ActiveItem = GetPressedItem();
                 args.Item.InvokeOnClick();
             }
 
             // The pressed state is always cleared, whatever branch ran, so the next press starts
             // fresh.
             nc = false;
-            this.b((ExplorerBarGroup)null);
-            this.b((ExplorerBarItem)null);
+            this.SetPressedGroup((ExplorerBarGroup)null);
+            this.SetPressedItem((ExplorerBarItem)null);
         }
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
@@ -1394,7 +1394,7 @@ namespace Janus.Windows.ExplorerBar
                     this.k(group);
                 }
 
-                this.b(group);
+                this.SetPressedGroup(group);
                 return;
             }
 
@@ -1404,7 +1404,7 @@ namespace Janus.Windows.ExplorerBar
             // pressed. Separators and descriptions are ignored.
             if (item != null && item.Visible && item.ItemType == ItemType.LinkButton && this.Enabled && item.Enabled && item.Group.Enabled && !item.Container)
             {
-                this.b(item);
+                this.SetPressedItem(item);
             }
         }
 

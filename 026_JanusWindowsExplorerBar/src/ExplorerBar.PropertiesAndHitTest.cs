@@ -62,8 +62,8 @@ namespace Janus.Windows.ExplorerBar
 		private OwnerDrawnArea ownerDrawnArea { get { return this.hotArea; } set { this.hotArea = value; } }
 		private bool initializing { get { return this.beginInitCalled; } set { this.beginInitCalled = value; } }
 		private JanusApplicationSettings applicationSettings { get { return this.customCaptionImages; } set { this.customCaptionImages = value; } }
-		private AlphaMode F() { return this.backColorAlphaMode; }
-		private AlphaMode G() { return this.foreColorAlphaMode; }
+		private AlphaMode GetBackColorAlphaMode() { return this.backColorAlphaMode; }
+		private AlphaMode GetForeColorAlphaMode() { return this.foreColorAlphaMode; }
 
 		#endregion
 
@@ -81,7 +81,7 @@ namespace Janus.Windows.ExplorerBar
 		private ExplorerBarItem pressedItem;
 
 		/// <summary>
-		/// The header pressed by OnMouseDown (p, set by b) and the pressed item (o, set by b), held in pressedItem, which
+		/// The header pressed by OnMouseDown (GetPressedGroup, set by SetPressedGroup) and the pressed item (GetPressedItem, set by SetPressedItem), held in pressedItem, which
 		/// the item painter shows as pressed while it has the focus state; OnMouseUp acts on them and clears both.
 		/// </summary>
 		private ExplorerBarGroup pressedGroup;
@@ -89,7 +89,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// RefreshVisualStyle hands each format style the colours of the current visual style (visualStyleColors).
 		/// </summary>
-		private void a(ExplorerBarFormatStyle style)
+		private void ApplyThemeColors(ExplorerBarFormatStyle style)
 		{
 			style.SetThemeColors(this.visualStyleColors);
 		}
@@ -99,7 +99,7 @@ namespace Janus.Windows.ExplorerBar
 		/// kept in office2007Painter; RefreshVisualStyle clears office2007Painter, so a new scheme or colour gets a new painter.
 		/// </summary>
 		private global::Janus.Windows.ExplorerBar.ColorScheme office2007Painter;
-		internal global::Janus.Windows.ExplorerBar.ColorScheme h()
+		internal global::Janus.Windows.ExplorerBar.ColorScheme GetOffice2007Painter()
 		{
 			if (this.office2007Painter == null)
 			{
@@ -107,9 +107,9 @@ namespace Janus.Windows.ExplorerBar
 			}
 			return this.office2007Painter;
 		}
-		private ExplorerBarGroup p() { return this.pressedGroup; }
-		private ExplorerBarItem o() { return this.pressedItem; }
-		private void b(ExplorerBarGroup group)
+		private ExplorerBarGroup GetPressedGroup() { return this.pressedGroup; }
+		private ExplorerBarItem GetPressedItem() { return this.pressedItem; }
+		private void SetPressedGroup(ExplorerBarGroup group)
 		{
 			if (this.pressedGroup != group)
 			{
@@ -117,7 +117,7 @@ namespace Janus.Windows.ExplorerBar
 				this.Invalidate();
 			}
 		}
-		private void b(ExplorerBarItem item)
+		private void SetPressedItem(ExplorerBarItem item)
 		{
 			if (this.pressedItem != item)
 			{

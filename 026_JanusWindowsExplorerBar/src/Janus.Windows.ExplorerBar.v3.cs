@@ -1140,7 +1140,7 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// Returns true when the background was painted or needs no painting, and false when a
-        /// non-Office2007 style needs normalColors and normalColors is null. Office2007 paints through h(), every other
+        /// non-Office2007 style needs normalColors and normalColors is null. Office2007 paints through GetOffice2007Painter(), every other
         /// style through normalColors. Theme styles outside the switch, such as None, return true without
         /// drawing.
         /// </summary>
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.ExplorerBar
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.ControlBackground:
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().DrawContentBackground(graphics, bounds, clipBounds);
+                        GetOffice2007Painter().DrawContentBackground(graphics, bounds, clipBounds);
                         return true;
                     }
                     if (normalColors != null)
@@ -1171,7 +1171,7 @@ namespace Janus.Windows.ExplorerBar
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.Items:
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().DrawGroupContainerBackground(graphics, bounds, clipBounds, highlighted, selected);
+                        GetOffice2007Painter().DrawGroupContainerBackground(graphics, bounds, clipBounds, highlighted, selected);
                         return true;
                     }
                     if (normalColors != null)
@@ -1202,7 +1202,7 @@ namespace Janus.Windows.ExplorerBar
                     }
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().DrawGroupBackground(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
+                        GetOffice2007Painter().DrawGroupBackground(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
                         return true;
                     }
                     if (normalColors != null)
