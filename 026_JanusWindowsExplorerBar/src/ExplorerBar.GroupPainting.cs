@@ -175,11 +175,11 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Layers styles from general to specific. The copy of itemStateStyles's items style is merged with the
         /// group's items style, and then with the item's own style when an item is given. Each
-        /// merge goes through a on the previous result, and C() runs before any of it.
+        /// merge goes through a on the previous result, and UpdateUseDescriptionColor() runs before any of it.
         /// </summary>
         internal void ApplyContainerFormatStyle(ExplorerBarContainerControl container, ExplorerBarGroup group, ExplorerBarItem item)
         {
-            this.C();
+            this.UpdateUseDescriptionColor();
             bool themedItems = this.a(ThemedArea.Items);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.itemStateStyles.FormatStyle);
             style = style.a(group.ItemsStateStyles.FormatStyle);
@@ -427,7 +427,7 @@ namespace Janus.Windows.ExplorerBar
                             }
                             // Items are drawn after the background, then the watermark is drawn
                             // over d(), and itemsStyles.a() is called last.
-                            a(graphics, @group, clipRectangle, itemsStyles, borderColor);
+                            DrawGroupItems(graphics, @group, clipRectangle, itemsStyles, borderColor);
                             @group.WatermarkImage.PaintImage(graphics, @group.d());
                             itemsStyles.a();
                         }

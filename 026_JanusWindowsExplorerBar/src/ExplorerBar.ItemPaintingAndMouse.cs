@@ -107,7 +107,7 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// C() recomputes this on every paint. m() runs only when the value actually flips, not
+        /// UpdateUseDescriptionColor() recomputes this on every paint. m() runs only when the value actually flips, not
         /// once per paint.
         /// </summary>
         private bool UseDescriptionColor
@@ -341,7 +341,7 @@ namespace Janus.Windows.ExplorerBar
 
                 if (enabled)
                 {
-                    // Focus on an item means the pointer is over it; h() sets this. When drawing
+                    // Focus on an item means the pointer is over it; SetHotItem() sets this. When drawing
                     // plainly or with the Item foreground theme, Standard and Office2007 hover
                     // styles turn an undefined cn into True.
                     if (item.fe == ItemState.Focus)
@@ -673,7 +673,7 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Lets other types raise the owner-draw event through the protected OnDrawExplorerBarArea.
         /// </summary>
-        internal void a(DrawExplorerBarAreaEventArgs args)
+        internal void RaiseDrawExplorerBarArea(DrawExplorerBarAreaEventArgs args)
         {
             this.OnDrawExplorerBarArea(args);
         }
@@ -684,7 +684,7 @@ namespace Janus.Windows.ExplorerBar
         /// then add the group's state style. For hovered or pressed headers (Focus or
         /// SelectedFocus) of enabled groups, hoverSpecialGroupFormatStyle or hoverFormatStyle is added on top.
         /// </summary>
-        private ExplorerBarFormatStyle a(ExplorerArea area, object target)
+        private ExplorerBarFormatStyle GetAreaFormatStyle(ExplorerArea area, object target)
         {
             if (area == ExplorerArea.GroupHeader)
             {
@@ -770,7 +770,7 @@ namespace Janus.Windows.ExplorerBar
             }
         }
 
-        internal System.Drawing.Brush b(ExplorerArea area, object target)
+        internal System.Drawing.Brush GetAreaBackBrush(ExplorerArea area, object target)
         {
             // Background brushes come from w() layered with backgroundItemStyle and sized to the client area.
             // Headers use the header bounds c(), items their Bounds, and other group areas the
@@ -783,7 +783,7 @@ namespace Janus.Windows.ExplorerBar
             }
             else if (area == ExplorerArea.GroupHeader)
             {
-                ExplorerBarFormatStyle headerStyle = this.a(area, target);
+                ExplorerBarFormatStyle headerStyle = this.GetAreaFormatStyle(area, target);
                 ExplorerBarGroup header = (ExplorerBarGroup)target;
 
                 if (headerStyle != null)
@@ -799,13 +799,13 @@ namespace Janus.Windows.ExplorerBar
                 if (area == ExplorerArea.Items)
                 {
                     item = (ExplorerBarItem)target;
-                    ExplorerBarFormatStyle itemStyle = this.a(area, target);
+                    ExplorerBarFormatStyle itemStyle = this.GetAreaFormatStyle(area, target);
                     return itemStyle.a(item.Bounds);
                 }
                 else
                 {
                     group = (ExplorerBarGroup)target;
-                    ExplorerBarFormatStyle groupStyle = this.a(area, target);
+                    ExplorerBarFormatStyle groupStyle = this.GetAreaFormatStyle(area, target);
                     return groupStyle.a(group.d());
                 }
             }
@@ -813,10 +813,10 @@ namespace Janus.Windows.ExplorerBar
             return null;
         }
 
-        internal Color c(ExplorerArea area, object target)
+        internal Color GetAreaBackColor(ExplorerArea area, object target)
         {
             // Background colour comes from A(). Every other area returns the BackColor of the
-            // style resolved by a(area, target).
+            // style resolved by GetAreaFormatStyle(area, target).
             if (area == ExplorerArea.Background)
             {
                 return GetEffectiveBackColor();
@@ -825,7 +825,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (area == ExplorerArea.GroupHeader)
                 {
-                    ExplorerBarFormatStyle fs = this.a(area, target);
+                    ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
                     ExplorerBarGroup group = (ExplorerBarGroup)target;
 
                     if (fs != null)
@@ -838,14 +838,14 @@ namespace Janus.Windows.ExplorerBar
                     if (area == ExplorerArea.Items)
                     {
                         ExplorerBarItem item = (ExplorerBarItem)target;
-                        ExplorerBarFormatStyle fs = this.a(area, target);
+                        ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
 
                         return fs.BackColor;
                     }
                     else
                     {
                         ExplorerBarGroup group = (ExplorerBarGroup)target;
-                        ExplorerBarFormatStyle fs = this.a(area, target);
+                        ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
 
                         return fs.BackColor;
                     }
@@ -859,12 +859,12 @@ namespace Janus.Windows.ExplorerBar
         /// Returns the text brush built by te(z()) from the resolved style. Separators, which draw
         /// no text, get null.
         /// </summary>
-        internal Brush d(ExplorerArea area, object target)
+        internal Brush GetAreaForeBrush(ExplorerArea area, object target)
         {
             if (area == ExplorerArea.GroupHeader)
             {
                 ExplorerBarGroup group = (ExplorerBarGroup)target;
-                ExplorerBarFormatStyle formatStyle = this.a(area, target);
+                ExplorerBarFormatStyle formatStyle = this.GetAreaFormatStyle(area, target);
 
                 return formatStyle.GetForeBrush(GetEffectiveForeColor());
             }
@@ -877,7 +877,7 @@ namespace Janus.Windows.ExplorerBar
                     return null;
                 }
 
-                ExplorerBarFormatStyle formatStyle = this.a(area, target);
+                ExplorerBarFormatStyle formatStyle = this.GetAreaFormatStyle(area, target);
 
                 return formatStyle.GetForeBrush(GetEffectiveForeColor());
             }
@@ -886,12 +886,12 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// This is the colour counterpart of the brush above. Separators return Color.Empty.
         /// </summary>
-        internal Color e(ExplorerArea area, object target)
+        internal Color GetAreaForeColor(ExplorerArea area, object target)
         {
             if (area == ExplorerArea.GroupHeader)
             {
                 ExplorerBarGroup group = (ExplorerBarGroup)target;
-                ExplorerBarFormatStyle fs = this.a(area, target);
+                ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
                 return fs.ForeColor;
             }
             else
@@ -903,7 +903,7 @@ namespace Janus.Windows.ExplorerBar
                     return Color.Empty;
                 }
 
-                ExplorerBarFormatStyle fs = this.a(area, target);
+                ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
                 return fs.ForeColor;
             }
         }
@@ -913,7 +913,7 @@ namespace Janus.Windows.ExplorerBar
         /// A header is drawn with the style from e(group), and Items repaints every item of the
         /// group followed by its watermark.
         /// </summary>
-        internal void a(System.Drawing.Graphics graphics, ExplorerArea area, object target)
+        internal void DrawArea(System.Drawing.Graphics graphics, ExplorerArea area, object target)
         {
             if (area == ExplorerArea.Background)
             {
@@ -999,7 +999,7 @@ namespace Janus.Windows.ExplorerBar
         /// the group area. Drawing is clipped to the group area, and the previous clip is restored
         /// at the end.
         /// </summary>
-        private void a(System.Drawing.Graphics graphics, ExplorerBarGroup group, System.Drawing.Rectangle clipBounds, ExplorerBarStateStyles stateStyles, System.Drawing.Color backColor)
+        private void DrawGroupItems(System.Drawing.Graphics graphics, ExplorerBarGroup group, System.Drawing.Rectangle clipBounds, ExplorerBarStateStyles stateStyles, System.Drawing.Color backColor)
         {
             // With no groups at all, nothing is drawn and the clip is left untouched.
             if (this.Groups.Count <= 0)
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.ExplorerBar
 
             // The description-colour flag is refreshed first because the background and item
             // drawing read useDescriptionColor.
-            this.C();
+            this.UpdateUseDescriptionColor();
 
             if (normalColors == null && useDescriptionColor)
             {
@@ -1100,7 +1100,7 @@ namespace Janus.Windows.ExplorerBar
 
             // The border is drawn last, after the clip is restored, so content cannot paint over
             // it.
-            this.b(e.Graphics);
+            this.DrawBorder(e.Graphics);
 
             // normalColors lives only for one paint. It is rebuilt on the next one, so theme changes are
             // picked up.
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.ExplorerBar
         /// Draws the border and stores the rectangle returned by the drawing call in layoutArea.
         /// BorderStyle None leaves both the graphics and layoutArea unchanged.
         /// </summary>
-        internal void b(System.Drawing.Graphics graphics)
+        internal void DrawBorder(System.Drawing.Graphics graphics)
         {
             if (l() == BorderStyle.None)
             {
@@ -1176,7 +1176,7 @@ namespace Janus.Windows.ExplorerBar
             }
         }
 
-        private void C()
+        private void UpdateUseDescriptionColor()
         {
             // This is true only when at least one area is themed and JNSQ.a returns true for the
             // Office2003 check. The setter calls m() only when the value changes.
@@ -1188,7 +1188,7 @@ namespace Janus.Windows.ExplorerBar
         /// Expanded state, and a cancel stops everything before any change. The new state passed to
         /// c() is the opposite of rb, not of Expanded.
         /// </summary>
-        internal void j(ExplorerBarGroup group)
+        internal void ToggleGroup(ExplorerBarGroup group)
         {
             GroupCancelEventArgs cancelArgs = new GroupCancelEventArgs(group);
             bool expand = !group.rb;
@@ -1229,7 +1229,7 @@ namespace Janus.Windows.ExplorerBar
                 // dropped and the whole control repaints.
                 lm = 30;
                 ll = false;
-                this.h((ExplorerBarItem)null);
+                this.SetHotItem((ExplorerBarItem)null);
                 this.Invalidate();
             }
 
@@ -1249,7 +1249,7 @@ namespace Janus.Windows.ExplorerBar
         /// containing the point. Containers and disabled items are not filtered here; OnMouseDown
         /// filters them.
         /// </summary>
-        private ExplorerBarItem a(int x, int y)
+        private ExplorerBarItem FindItemAt(int x, int y)
         {
             if (groups.Count > 0)
             {
@@ -1278,8 +1278,8 @@ namespace Janus.Windows.ExplorerBar
             // Leaving the control clears both hover trackers, which returns the last item and
             // header to Normal and repaints them.
             base.OnMouseLeave(e);
-            this.h((ExplorerBarItem)null);
-            this.k((ExplorerBarGroup)null);
+            this.SetHotItem((ExplorerBarItem)null);
+            this.SetHotHeaderGroup((ExplorerBarGroup)null);
         }
 
         protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
@@ -1289,11 +1289,11 @@ namespace Janus.Windows.ExplorerBar
             // A release acts on the header only when it is enabled and either a() reports true or
             // its state is Selected or SelectedFocus. The a(false) call then clears that pressed
             // flag.
-            if (D() != null &&
-                (D().CloseButtonDown || D().State == ItemState.Selected || D().State == ItemState.SelectedFocus) &&
-                D().Enabled)
+            if (GetHotHeaderGroup() != null &&
+                (GetHotHeaderGroup().CloseButtonDown || GetHotHeaderGroup().State == ItemState.Selected || GetHotHeaderGroup().State == ItemState.SelectedFocus) &&
+                GetHotHeaderGroup().Enabled)
             {
-                D().CloseButtonDown = false;
+                GetHotHeaderGroup().CloseButtonDown = false;
 
                 // nc records that the press started on the close button. The group is hidden only
                 // when the release is still inside that button, and the Closing handler can cancel
@@ -1314,15 +1314,15 @@ namespace Janus.Windows.ExplorerBar
                         }
                     }
                 }
-                else if (GetPressedGroup() == D())
+                else if (GetPressedGroup() == GetHotHeaderGroup())
                 {
-                    ExplorerBarGroup group = D();
+                    ExplorerBarGroup group = GetHotHeaderGroup();
 
                     // OnGroupClick is skipped when the release point lies inside group.b(), but
                     // activation and the toggle still happen.
                     if (!group.b().Contains(e.X, e.Y))
                     {
-                        this.OnGroupClick(new GroupEventArgs(D()));
+                        this.OnGroupClick(new GroupEventArgs(GetHotHeaderGroup()));
                     }
 
                     // Goes through the ActiveGroup setter, so it is ignored while kx is false, yet
@@ -1339,7 +1339,7 @@ namespace Janus.Windows.ExplorerBar
                     // since the pointer is still over it.
                     if (hotHeaderGroup != null)
                     {
-                        D().State = ItemState.Focus;
+                        GetHotHeaderGroup().State = ItemState.Focus;
                     }
                 }
             }
@@ -1391,14 +1391,14 @@ namespace Janus.Windows.ExplorerBar
                 else
                 {
                     group.State = ItemState.SelectedFocus;
-                    this.k(group);
+                    this.SetHotHeaderGroup(group);
                 }
 
                 this.SetPressedGroup(group);
                 return;
             }
 
-            ExplorerBarItem item = this.a(e.X, e.Y);
+            ExplorerBarItem item = this.FindItemAt(e.X, e.Y);
 
             // Only visible, enabled, non-container items of type Item in enabled groups can be
             // pressed. Separators and descriptions are ignored.
@@ -1408,7 +1408,7 @@ namespace Janus.Windows.ExplorerBar
             }
         }
 
-        private ExplorerBarGroup D()
+        private ExplorerBarGroup GetHotHeaderGroup()
         {
             return hotHeaderGroup;
         }
@@ -1417,7 +1417,7 @@ namespace Janus.Windows.ExplorerBar
         /// Tracks the header under the pointer. Switching headers resets the old one to Normal and
         /// repaints both. The header bounds are inflated by one pixel so its edges repaint too.
         /// </summary>
-        private void k(ExplorerBarGroup group)
+        private void SetHotHeaderGroup(ExplorerBarGroup group)
         {
             if (hotHeaderGroup != group)
             {
@@ -1425,7 +1425,7 @@ namespace Janus.Windows.ExplorerBar
 
                 if (hotHeaderGroup != null)
                 {
-                    D().CloseButtonDown = false;
+                    GetHotHeaderGroup().CloseButtonDown = false;
                     hotHeaderGroup.ExpandButtonDown = false;
                     hotHeaderGroup.State = ItemState.Normal;
                     invalidBounds = hotHeaderGroup.c();
@@ -1464,7 +1464,7 @@ namespace Janus.Windows.ExplorerBar
             }
         }
 
-        private ExplorerBarItem E()
+        private ExplorerBarItem GetHotItem()
         {
             return hotItem;
         }
@@ -1474,7 +1474,7 @@ namespace Janus.Windows.ExplorerBar
         /// SelectedFocus. The new item shows Focus unless it is SelectedFocus, and both rows are
         /// repainted.
         /// </summary>
-        private void h(ExplorerBarItem item)
+        private void SetHotItem(ExplorerBarItem item)
         {
             if (item == hotItem)
             {

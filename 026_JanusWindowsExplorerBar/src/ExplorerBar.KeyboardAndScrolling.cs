@@ -294,7 +294,7 @@ namespace Janus.Windows.ExplorerBar
 			}
 			if (!painted)
 			{
-				Brush backgroundBrush = this.b(ExplorerArea.Background, null);
+				Brush backgroundBrush = this.GetAreaBackBrush(ExplorerArea.Background, null);
 				if (backgroundBrush != null)
 				{
 					graphics.FillRectangle(backgroundBrush, intersectRect);
@@ -334,7 +334,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (bounds.Width <= 0 || bounds.Height <= 0)
 				return;
-			Color backColor = this.c(ExplorerArea.Background, null);
+			Color backColor = this.GetAreaBackColor(ExplorerArea.Background, null);
 			if (backColor.IsEmpty)
 				return;
 			using (Brush brush = new SolidBrush(Color.FromArgb(opacity, backColor)))
@@ -371,21 +371,21 @@ namespace Janus.Windows.ExplorerBar
 				{
 					group.CloseButtonDown = group.a().Contains(e.X, e.Y);
 				}
-				this.h((ExplorerBarItem)null);
+				this.SetHotItem((ExplorerBarItem)null);
 				group.ExpandButtonDown = group.a().Contains(e.X, e.Y);
-				this.k(group);
+				this.SetHotHeaderGroup(group);
 			}
 			else
 			{
-				this.k((ExplorerBarGroup)null);
-				ExplorerBarItem item = this.a(e.X, e.Y);
+				this.SetHotHeaderGroup((ExplorerBarGroup)null);
+				ExplorerBarItem item = this.FindItemAt(e.X, e.Y);
 				if (item != null && item.ItemType == ItemType.LinkButton)
 				{
-					this.h(item);
+					this.SetHotItem(item);
 				}
 				else
 				{
-					this.h((ExplorerBarItem)null);
+					this.SetHotItem((ExplorerBarItem)null);
 				}
 			}
 		}

@@ -702,17 +702,17 @@ namespace Janus.Windows.ExplorerBar
 		public ExplorerBarItem GetItemAt()
 		{
 			Point pt = this.PointToClient(Cursor.Position);
-			return this.a(pt.X, pt.Y);
+			return this.FindItemAt(pt.X, pt.Y);
 		}
 
 		public ExplorerBarItem GetItemAt(int x, int y)
 		{
-			return this.a(x, y);
+			return this.FindItemAt(x, y);
 		}
 
 		public ExplorerBarItem GetItemAt(Point point)
 		{
-			return this.a(point.X, point.Y);
+			return this.FindItemAt(point.X, point.Y);
 		}
 
 		public ExplorerBarGroup GetGroupAt()

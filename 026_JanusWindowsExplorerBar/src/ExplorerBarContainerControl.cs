@@ -66,7 +66,7 @@ namespace Janus.Windows.ExplorerBar
         internal Color ItemsBackColor()
         {
             if ( this.ExplorerBar != null && this.BackColor == this.ExplorerBar.BackColor )
-                return this.ExplorerBar.c( ExplorerArea.Items, this.Group );
+                return this.ExplorerBar.GetAreaBackColor( ExplorerArea.Items, this.Group );
             return this.BackColor;
         }
 

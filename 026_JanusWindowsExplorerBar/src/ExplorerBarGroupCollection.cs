@@ -83,7 +83,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.ExplorerBar != null)
 			{
-                this.ExplorerBar.j(group);
+                this.ExplorerBar.ToggleGroup(group);
 			}
 		}
 
@@ -346,7 +346,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.exb != null)
 			{
-				this.exb.j(group);
+				this.exb.ToggleGroup(group);
 			}
 			else
 			{

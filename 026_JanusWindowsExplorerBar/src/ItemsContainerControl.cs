@@ -46,7 +46,7 @@ namespace Janus.Windows.ExplorerBar
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			if (this.explorerBar != null)
-				this.explorerBar.b(e.Graphics);
+				this.explorerBar.DrawBorder(e.Graphics);
 		}
 
 		private void UpdateRegion()

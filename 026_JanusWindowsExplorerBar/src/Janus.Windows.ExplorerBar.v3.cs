@@ -411,7 +411,7 @@ namespace Janus.Windows.ExplorerBar
             frameGraphics = null;
             screenGraphics = CreateGraphics();
             bufferContext = System.Drawing.BufferedGraphicsManager.Current;
-            C();
+            UpdateUseDescriptionColor();
             animating = true;
             offset = 0;
             // DrawThemedText dereferences normalColors without a null check and DrawThemedBackground returns
