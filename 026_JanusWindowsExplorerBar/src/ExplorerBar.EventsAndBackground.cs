@@ -333,13 +333,6 @@ namespace Janus.Windows.ExplorerBar
 		{
 			e.DrawImage(image, bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
 		}
-		/// <summary>
-		/// The slices fill a group's items area as a(graphics, group, bounds, brush, clip): DrawGroupBackground.
-		/// </summary>
-		internal void a(Graphics graphics, ExplorerBarGroup group, Rectangle bounds, Brush backBrush, Rectangle clipRectangle)
-		{
-			this.DrawGroupBackground(graphics, group, bounds, backBrush, clipRectangle);
-		}
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeWatermarkImage()
 		{

@@ -291,13 +291,13 @@ namespace Janus.Windows.ExplorerBar
 			int[] columnHeigts = new int[columns];
 			// Every column starts at the same top, shifted up by ml * 8. The same shift is added
 			// back at the end, so contentHeight does not depend on ml.
-			int h = this.layoutArea.Top + t() - ml * 8;
+			int h = this.layoutArea.Top + GetTopMargin() - ml * 8;
 			for (int ww = 0; ww < columns; ww++)
 				columnHeigts.SetValue(h, ww);
 			int maxH = h;
 			int top = h;
             int col = 1;
-            int colY = this.layoutArea.Left + r();
+            int colY = this.layoutArea.Left + GetLeftMargin();
             int colDiff = width - (columns - 1) * gapWidth - (widthPerColumn * columns);
             int colSpan = 1;
             int colWidth = widthPerColumn;
@@ -321,7 +321,7 @@ namespace Janus.Windows.ExplorerBar
 
 	                    // Advances from the previous group's position by its span. Example:
 	                    // previous span 1, width 160, gap 10 gives colY += 170 - 1 = 169.
-	                    if (col == 1) colY = this.layoutArea.Left + r();
+	                    if (col == 1) colY = this.layoutArea.Left + GetLeftMargin();
 	                    else colY += (colWidth + gapWidth)*colSpan - colSpan;
 
 
@@ -368,7 +368,7 @@ namespace Janus.Windows.ExplorerBar
 	                        me = true;
 	                        added = true;
 	                        if (group.ContainerControl == null)
-	                            c(group);
+	                            UpdateContainerControl(group);
 
 	                        ExplorerBarContainerControl cont = group.ContainerControl;
 	                        if (cont.ExplorerBar == null) {
@@ -428,7 +428,7 @@ namespace Janus.Windows.ExplorerBar
 	                                added = true;
 	                                if (item.Container) {
 	                                    me = true;
-	                                    if (item.ContainerControl == null) c(item);
+	                                    if (item.ContainerControl == null) UpdateContainerControl(item);
 	                                    ExplorerBarContainerControl cont = item.ContainerControl;
 	                                    if (cont.ExplorerBar == null) {
 	                                        cont.explorerBar = this;
@@ -647,21 +647,21 @@ namespace Janus.Windows.ExplorerBar
                 scrollBar.SetBounds(this.layoutArea.Right - scrollBarWidth, this.layoutArea.Top, scrollBarWidth, this.layoutArea.Height);
             else
                 scrollBar.SetBounds(this.layoutArea.Left, this.layoutArea.Top, scrollBarWidth, this.layoutArea.Height);
-            int h = this.layoutArea.Top + t() - ml * 8;
-            int colY = this.layoutArea.Left + r();
+            int h = this.layoutArea.Top + GetTopMargin() - ml * 8;
+            int colY = this.layoutArea.Left + GetLeftMargin();
             int width = 0;
             
 			// When scrollBar is visible its width is removed from the layout width, and right-to-left
 			// layouts also move the start past it.
 			if (scrollBar.Visible)
 			{
-				width = (this.layoutArea.Width - r() - s() - scrollBarWidth);
+				width = (this.layoutArea.Width - GetLeftMargin() - GetRightMargin() - scrollBarWidth);
 				if (RightToLeft == RightToLeft.Yes)
 					colY += scrollBarWidth;
 
 			}
 			else
-				width = this.layoutArea.Width - r() - s();
+				width = this.layoutArea.Width - GetLeftMargin() - GetRightMargin();
 
 			// Any value of Columns other than 1 hands the layout to AdjustSizeColumns, provided
 			// groups exist. That path returns early and skips borderControl.BringToFront.
@@ -710,7 +710,7 @@ namespace Janus.Windows.ExplorerBar
 						me = true;
                         added = true;
                         if (group.ContainerControl == null)
-                            c(group);
+                            UpdateContainerControl(group);
 
 						ExplorerBarContainerControl cont = group.ContainerControl;
 						if (cont.ExplorerBar == null)
@@ -778,7 +778,7 @@ namespace Janus.Windows.ExplorerBar
 								{
 									me = true;
 									if (item.ContainerControl == null)
-										c(item);
+										UpdateContainerControl(item);
 									ExplorerBarContainerControl cont = item.ContainerControl;
 									if (cont.ExplorerBar == null)
 									{

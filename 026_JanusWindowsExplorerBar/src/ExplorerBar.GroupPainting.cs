@@ -88,7 +88,7 @@ namespace Janus.Windows.ExplorerBar
             base.OnResize(e);
             // m runs after the base handler has raised Resize, so subscribers see the event before
             // m runs. The font and visibility handlers below follow the same order.
-            m();
+            Relayout();
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Janus.Windows.ExplorerBar
         {
             base.OnFontChanged(e);
             // A font change calls m, in the same order as a resize.
-            m();
+            Relayout();
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace Janus.Windows.ExplorerBar
         {
             base.OnVisibleChanged(e);
             // Showing or hiding the control also calls m after the base event.
-            m();
+            Relayout();
         }
 
         #endregion
@@ -121,14 +121,14 @@ namespace Janus.Windows.ExplorerBar
         /// <param name="e"></param>
         protected override void OnSystemColorsChanged(EventArgs e)
         {
-            // The base event is raised first, then jt, jv, ju and visualStyleColors each receive i() in turn.
+            // The base event is raised first, then jt, jv, ju and visualStyleColors each receive GetManagerColorScheme() in turn.
             // RefreshVisualStyle runs last and replaces visualStyleColors with a new VisualStyleColors, so visualStyleColors's update here
             // applies to the object that is about to be replaced.
             base.OnSystemColorsChanged(e);
-            jt.a(this.i());
-            jv.a(this.i());
-            ju.a(this.i());
-            visualStyleColors.a(this.i());
+            jt.a(this.GetManagerColorScheme());
+            jv.a(this.GetManagerColorScheme());
+            ju.a(this.GetManagerColorScheme());
+            visualStyleColors.a(this.GetManagerColorScheme());
             this.RefreshVisualStyle();
         }
         /// <summary>
@@ -180,7 +180,7 @@ namespace Janus.Windows.ExplorerBar
         internal void ApplyContainerFormatStyle(ExplorerBarContainerControl container, ExplorerBarGroup group, ExplorerBarItem item)
         {
             this.UpdateUseDescriptionColor();
-            bool themedItems = this.a(ThemedArea.Items);
+            bool themedItems = this.IsAreaThemed(ThemedArea.Items);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.itemStateStyles.FormatStyle);
             style = style.a(group.ItemsStateStyles.FormatStyle);
             if (item != null)
@@ -202,7 +202,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         internal bool ShowsGroupBorder(ExplorerBarGroup group)
         {
-            VisualStyle itemsStyle = this.b(ExplorerArea.Items);
+            VisualStyle itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
             if (itemsStyle == VisualStyle.VS2005)
             {
                 return false;
@@ -303,10 +303,10 @@ namespace Janus.Windows.ExplorerBar
         }
         private void PaintGroups(Graphics graphics, Rectangle clipRectangle)
         {            
-            bool themedItems = this.a(ThemedArea.Items);
+            bool themedItems = this.IsAreaThemed(ThemedArea.Items);
             Color borderColor = Color.Empty;
-            bool ownerDrawHeaders = this.a(OwnerDrawnArea.GroupHeader);
-            bool ownerDrawItems = this.a(OwnerDrawnArea.Item);
+            bool ownerDrawHeaders = this.IsExplorerBarElementOwnerDrawn(OwnerDrawnArea.GroupHeader);
+            bool ownerDrawItems = this.IsExplorerBarElementOwnerDrawn(OwnerDrawnArea.Item);
             bool handled = false;
             // normalColors is created here whenever useDescriptionColor is set, so the themed drawing below has an instance
             // even if ApplyContainerFormatStyle never made one.
@@ -357,7 +357,7 @@ namespace Janus.Windows.ExplorerBar
                         // drawn when that brush is null.
                         if (VisualStyle == VisualStyle.VS2005)
                         {
-                            bool themedHeader = this.a(ThemedArea.GroupHeader);
+                            bool themedHeader = this.IsAreaThemed(ThemedArea.GroupHeader);
                             Pen linePen = null;
                             Brush lineBrush;
                             if (themedHeader)
@@ -409,13 +409,13 @@ namespace Janus.Windows.ExplorerBar
                                 // becomes the fallback when a returns false.
                                 if (!themedItems || itemsStyles.FormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.None)
                                 {
-                                    a(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                    DrawGroupBackground(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
                                 }
                                 else
                                 {
-                                    if (!a(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.d(), @group.d(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
+                                    if (!DrawThemedBackground(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.d(), @group.d(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
                                     {
-                                        a(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                        DrawGroupBackground(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
                                     }
                                 }
                             }
@@ -453,8 +453,8 @@ namespace Janus.Windows.ExplorerBar
         {
             if (this.ShowsGroupBorder(group) && group.rb)
             {
-                bool themedItems = this.a(ThemedArea.Items);
-                VisualStyle itemsStyle = this.b(ExplorerArea.Items);
+                bool themedItems = this.IsAreaThemed(ThemedArea.Items);
+                VisualStyle itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
                 // Themed or Office item areas ignore the passed colour: Office 2007 uses GetOffice2007Painter().j and
                 // the others use white. Other non-Standard styles keep the colour and widen the
                 // bounds by one pixel instead.
@@ -663,8 +663,8 @@ namespace Janus.Windows.ExplorerBar
             // Nothing is drawn unless ShowCloseButton is set and group.a() is not empty.
             if (group.ShowCloseButton && group.a() != Rectangle.Empty)
             {
-                bool themed = this.a(ThemedArea.GroupHeader);
-                VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+                bool themed = this.IsAreaThemed(ThemedArea.GroupHeader);
+                VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
                 VisualStyle currentStyle = visualStyle;
                 // Office 2007 hands the button to GetOffice2007Painter(). Office 2003 uses normalColors when themed, and
                 // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
@@ -687,7 +687,7 @@ namespace Janus.Windows.ExplorerBar
                             if (hot)
                             {
                                 // The hot fill comes from GetHotButtonBackColor. The frame uses
-                                // the system highlight colour unless i() supplies its own, and the
+                                // the system highlight colour unless GetManagerColorScheme() supplies its own, and the
                                 // pen is disposed in finally even if the frame drawing throws.
                                 Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
                                 if (hotBrush != null)
@@ -695,9 +695,9 @@ namespace Janus.Windows.ExplorerBar
                                     graphics.FillRectangle(hotBrush, group.a());
                                 }
                                 Color frameColor = SystemColors.Highlight;
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    frameColor = this.i().HighlightColor;
+                                    frameColor = this.GetManagerColorScheme().HighlightColor;
                                 }
                                 Pen framePen = new Pen(frameColor);
                                 try
@@ -725,9 +725,9 @@ namespace Janus.Windows.ExplorerBar
                                 graphics.FillRectangle(vsBrush, group.a());
                             }
                             Color vsFrameColor = SystemColors.Highlight;
-                            if (this.i() != null)
+                            if (this.GetManagerColorScheme() != null)
                             {
-                                vsFrameColor = this.i().HighlightColor;
+                                vsFrameColor = this.GetManagerColorScheme().HighlightColor;
                             }
                             Pen vsFramePen = new Pen(vsFrameColor);
                             try
@@ -763,16 +763,16 @@ namespace Janus.Windows.ExplorerBar
                 {
                     // The glyph colour is grey text when disabled. A hot special group outside
                     // VS2005 gets control text, and everything else gets the style's fore colour.
-                    // Each colour is taken from i() when it exists and from SystemColors
+                    // Each colour is taken from GetManagerColorScheme() when it exists and from SystemColors
                     // otherwise.
                     Color glyphColor;
                     if (enabled)
                     {
                         if (group.SpecialGroup && visualStyle != VisualStyle.VS2005 && hot)
                         {
-                            if (this.i() != null)
+                            if (this.GetManagerColorScheme() != null)
                             {
-                                glyphColor = this.i().ControlTextColor;
+                                glyphColor = this.GetManagerColorScheme().ControlTextColor;
                             }
                             else
                             {
@@ -784,9 +784,9 @@ namespace Janus.Windows.ExplorerBar
                             glyphColor = style.ForeColor;
                         }
                     }
-                    else if (this.i() != null)
+                    else if (this.GetManagerColorScheme() != null)
                     {
-                        glyphColor = this.i().GrayTextColor;
+                        glyphColor = this.GetManagerColorScheme().GrayTextColor;
                     }
                     else
                     {
@@ -797,17 +797,17 @@ namespace Janus.Windows.ExplorerBar
             }
         }
         /// <summary>
-        /// Takes the control, highlight and window colours from i(), or from the system when i() is
+        /// Takes the control, highlight and window colours from GetManagerColorScheme(), or from the system when GetManagerColorScheme() is
         /// null. It combines control with highlight at 0.1, and that result with window at 0.33.
         /// </summary>
         private Color GetHotButtonBackColor()
         {
             Color controlColor, highlightColor, windowColor;
-            if (this.i() != null)
+            if (this.GetManagerColorScheme() != null)
             {
-                controlColor = this.i().ControlColor;
-                highlightColor = this.i().HighlightColor;
-                windowColor = this.i().WindowColor;
+                controlColor = this.GetManagerColorScheme().ControlColor;
+                highlightColor = this.GetManagerColorScheme().HighlightColor;
+                windowColor = this.GetManagerColorScheme().WindowColor;
             }
             else
             {
@@ -878,8 +878,8 @@ namespace Janus.Windows.ExplorerBar
                     graphics.DrawImage(customImage, group.b(), 0, 0, group.b().Width, group.b().Height, GraphicsUnit.Pixel);
                     return;
                 }
-                VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
-                bool themed = this.a(ThemedArea.GroupHeader);
+                VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
+                bool themed = this.IsAreaThemed(ThemedArea.GroupHeader);
                 VisualStyle currentStyle = visualStyle;
                 // Themed VS2005 uses the system tree view open or closed glyph, chosen from
                 // group.Expanded rather than the expanded argument, and then returns. Themed
@@ -907,9 +907,9 @@ namespace Janus.Windows.ExplorerBar
                                     graphics.FillRectangle(hotBrush, group.b());
                                 }
                                 Color frameColor = SystemColors.Highlight;
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    frameColor = this.i().HighlightColor;
+                                    frameColor = this.GetManagerColorScheme().HighlightColor;
                                 }
                                 Pen framePen = new Pen(frameColor);
                                 try
@@ -1008,9 +1008,9 @@ namespace Janus.Windows.ExplorerBar
                         {
                             if (hot || visualStyle == VisualStyle.VS2005)
                             {
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    glyphColor = this.i().ControlTextColor;
+                                    glyphColor = this.GetManagerColorScheme().ControlTextColor;
                                 }
                                 else
                                 {
@@ -1027,9 +1027,9 @@ namespace Janus.Windows.ExplorerBar
                             glyphColor = style.ForeColor;
                         }
                     }
-                    else if (this.i() != null)
+                    else if (this.GetManagerColorScheme() != null)
                     {
-                        glyphColor = this.i().GrayTextColor;
+                        glyphColor = this.GetManagerColorScheme().GrayTextColor;
                     }
                     else
                     {
@@ -1074,29 +1074,29 @@ namespace Janus.Windows.ExplorerBar
             }
         }
         /// <summary>
-        /// When ForeColor is still the system control text colour and i() exists, i()'s
+        /// When ForeColor is still the system control text colour and GetManagerColorScheme() exists, GetManagerColorScheme()'s
         /// ControlTextColor is used instead. Any other fore colour is returned exactly as set.
         /// </summary>
         [SpecialName]
         internal Color GetEffectiveForeColor()
         {
-            if (this.ForeColor == SystemColors.ControlText && (this.i() != null))
+            if (this.ForeColor == SystemColors.ControlText && (this.GetManagerColorScheme() != null))
             {
-                return this.i().ControlTextColor;
+                return this.GetManagerColorScheme().ControlTextColor;
             }
             return base.ForeColor;
         }
 
         /// <summary>
         /// A back colour left at SystemColors.Window, which ShouldSerializeBackColor treats as the
-        /// default, is replaced by i().WindowColor when i() exists.
+        /// default, is replaced by GetManagerColorScheme().WindowColor when GetManagerColorScheme() exists.
         /// </summary>
         [SpecialName]
         internal Color GetEffectiveBackColor()
         {
-            if ((!this.ShouldSerializeBackColor() && (this.i() != null)))
+            if ((!this.ShouldSerializeBackColor() && (this.GetManagerColorScheme() != null)))
             {
-                return this.i().WindowColor;
+                return this.GetManagerColorScheme().WindowColor;
             }
             return this.BackColor;
         }
@@ -1138,7 +1138,7 @@ namespace Janus.Windows.ExplorerBar
 
         /// <summary>
         /// After a reset, ShouldSerializeBackColor returns false and the effective back colour
-        /// follows i() again.
+        /// follows GetManagerColorScheme() again.
         /// </summary>
         public override void ResetBackColor()
         {
@@ -1155,7 +1155,7 @@ namespace Janus.Windows.ExplorerBar
                 return;
             }
             Brush brush = style.b(bounds);
-            VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+            VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
             int radius = 2;
             if (visualStyle == VisualStyle.Office2003)
             {

@@ -49,14 +49,14 @@ namespace Janus.Windows.ExplorerBar
         [Category("Appearance"), Description("Specifies which parts of the ExplorerBar will be drawn using Windows XP Visual Styles."), TypeConverter(typeof(FlagsEnumConverter)), Editor(typeof(FlagsEnumEditor), typeof(UITypeEditor))]
         public ThemedArea ThemedAreas
         {
-            // When i() returns an object, its UseThemes flag decides between All and None and the
+            // When GetManagerColorScheme() returns an object, its UseThemes flag decides between All and None and the
             // stored themedAreas is ignored. In that case a value assigned through the setter does not read
             // back.
             get
             {
-                if (this.i() != null)
+                if (this.GetManagerColorScheme() != null)
                 {
-                    if (this.i().UseThemes == true)
+                    if (this.GetManagerColorScheme().UseThemes == true)
                     {
                         return ThemedArea.All;
                     }
@@ -69,7 +69,7 @@ namespace Janus.Windows.ExplorerBar
             set
             {
                 // The scroll bar check below reads the ThemedAreas getter, not the new value. So
-                // while i() is non-null, the scroll bar follows UseThemes rather than the value
+                // while GetManagerColorScheme() is non-null, the scroll bar follows UseThemes rather than the value
                 // just assigned.
                 if (this.themedAreas != value)
                 {
@@ -107,7 +107,7 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// UpdateUseDescriptionColor() recomputes this on every paint. m() runs only when the value actually flips, not
+        /// UpdateUseDescriptionColor() recomputes this on every paint. Relayout() runs only when the value actually flips, not
         /// once per paint.
         /// </summary>
         private bool UseDescriptionColor
@@ -121,7 +121,7 @@ namespace Janus.Windows.ExplorerBar
                 if (this.useDescriptionColor != value)
                 {
                     this.useDescriptionColor = value;
-                    this.m();
+                    this.Relayout();
                 }
             }
         }
@@ -252,10 +252,10 @@ namespace Janus.Windows.ExplorerBar
             System.Drawing.Size imageSize = System.Drawing.Size.Empty;
             bool isHot = false;
             bool isHighlighted = false;
-            VS itemsStyle = this.b(ExplorerArea.Items);
+            VS itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
             // Items are drawn by the theme when that area is themed, except for VS2005. Office2007
             // forces themed drawing even when the area is not themed.
-            bool useThemes = this.a(ThemedArea.Items) && !(itemsStyle == VS.VS2005);
+            bool useThemes = this.IsAreaThemed(ThemedArea.Items) && !(itemsStyle == VS.VS2005);
 
             if (!useThemes && itemsStyle == VS.Office2007)
             {
@@ -284,7 +284,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (image != null || item.Icon != null)
                 {
-                    imageSize = this.a(item);
+                    imageSize = this.GetImageSize(item);
                     imageHeight = imageSize.Height;
                     imageWidth = imageSize.Width;
                     int imageTop = 0;
@@ -346,7 +346,7 @@ namespace Janus.Windows.ExplorerBar
                     // styles turn an undefined cn into True.
                     if (item.fe == ItemState.Focus)
                     {
-                        VS hoverStyle = this.b(ExplorerArea.HoverItem);
+                        VS hoverStyle = this.GetAreaVisualStyle(ExplorerArea.HoverItem);
 
                         if (!useThemes || formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.Item)
                         {
@@ -375,12 +375,12 @@ namespace Janus.Windows.ExplorerBar
             else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == itemStateStyles.FormatStyle.dd)
             {
                 // Description items whose fore color still equals itemStateStyles.FormatStyle.dd get the
-                // control text colour, taken from i() when that object exists.
+                // control text colour, taken from GetManagerColorScheme() when that object exists.
                 System.Drawing.Color descriptionColor = System.Drawing.SystemColors.ControlText;
 
-                if (this.i() != null)
+                if (this.GetManagerColorScheme() != null)
                 {
-                    descriptionColor = this.i().ControlTextColor;
+                    descriptionColor = this.GetManagerColorScheme().ControlTextColor;
                 }
 
                 formatStyle.ForeColor = descriptionColor;
@@ -402,9 +402,9 @@ namespace Janus.Windows.ExplorerBar
                     {
                         System.Drawing.Color highlightColor = System.Drawing.SystemColors.Highlight;
 
-                        if (this.i() != null)
+                        if (this.GetManagerColorScheme() != null)
                         {
-                            highlightColor = this.i().HighlightColor;
+                            highlightColor = this.GetManagerColorScheme().HighlightColor;
                         }
 
                         using (System.Drawing.Pen highlightPen = new Pen(highlightColor))
@@ -432,12 +432,12 @@ namespace Janus.Windows.ExplorerBar
                 {
                     // The Standard style passes the group's SpecialGroup flag in the argument slot
                     // where the other styles pass isHighlighted.
-                    this.a(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, item.Group.SpecialGroup,
+                    this.DrawThemedBackground(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, item.Group.SpecialGroup,
                            enabled, false);
                 }
                 else
                 {
-                    this.a(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, isHighlighted, enabled, false);
+                    this.DrawThemedBackground(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, isHighlighted, enabled, false);
                 }
             }
 
@@ -558,9 +558,9 @@ namespace Janus.Windows.ExplorerBar
                             {
                                 System.Drawing.Color focusColor = System.Drawing.SystemColors.ControlText;
 
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    focusColor = this.i().ControlTextColor;
+                                    focusColor = this.GetManagerColorScheme().ControlTextColor;
                                 }
 
                                 System.Drawing.Pen focusPen = new System.Drawing.Pen(focusColor);
@@ -772,12 +772,12 @@ namespace Janus.Windows.ExplorerBar
 
         internal System.Drawing.Brush GetAreaBackBrush(ExplorerArea area, object target)
         {
-            // Background brushes come from w() layered with backgroundItemStyle and sized to the client area.
+            // Background brushes come from CreateControlFormatStyle() layered with backgroundItemStyle and sized to the client area.
             // Headers use the header bounds c(), items their Bounds, and other group areas the
             // group area d().
             if (area == ExplorerArea.Background)
             {
-                ExplorerBarFormatStyle backgroundStyle = w();
+                ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
                 backgroundStyle = backgroundStyle.a(backgroundItemStyle);
                 return backgroundStyle.b(this.ClientRectangle);
             }
@@ -917,7 +917,7 @@ namespace Janus.Windows.ExplorerBar
         {
             if (area == ExplorerArea.Background)
             {
-                this.a(graphics, this.ClientRectangle, this.ClientRectangle);
+                this.PaintBackground(graphics, this.ClientRectangle, this.ClientRectangle);
                 return;
             }
 
@@ -966,9 +966,9 @@ namespace Janus.Windows.ExplorerBar
                 // Unthemed groups paint items with the style built above. Themed groups use
                 // normalColors.a(), and normalColors is created on demand because OnPaint discards it after each
                 // paint.
-                if (!this.a(ThemedArea.Items))
+                if (!this.IsAreaThemed(ThemedArea.Items))
                 {
-                    this.a(graphics, group, group.d(), itemsStyle.b(group.d()), group.d());
+                    this.DrawGroupBackground(graphics, group, group.d(), itemsStyle.b(group.d()), group.d());
                 }
                 else
                 {
@@ -977,7 +977,7 @@ namespace Janus.Windows.ExplorerBar
                         normalColors = new JNSQ();
                     }
 
-                    this.a(graphics, group, group.d(), normalColors.a(), group.d());
+                    this.DrawGroupBackground(graphics, group, group.d(), normalColors.a(), group.d());
                 }
 
                 group.WatermarkImage.PaintImage(graphics, group.d());
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.ExplorerBar
             // When owner drawing of items is on, each item first goes to the event. If a handler
             // sets Handled, that item's default painting is skipped; the flag is re-read for every
             // item.
-            bool ownerDrawItems = this.a(Janus.Windows.ExplorerBar.OwnerDrawnArea.Item);
+            bool ownerDrawItems = this.IsExplorerBarElementOwnerDrawn(Janus.Windows.ExplorerBar.OwnerDrawnArea.Item);
             System.Drawing.Region previousClip = graphics.Clip;
             System.Drawing.Region groupClip = new System.Drawing.Region(group.d());
             graphics.Clip = groupClip;
@@ -1078,7 +1078,7 @@ namespace Janus.Windows.ExplorerBar
             layoutArea = this.ClientRectangle;
             bool handled = false;
 
-            if (this.a(Janus.Windows.ExplorerBar.OwnerDrawnArea.Background))
+            if (this.IsExplorerBarElementOwnerDrawn(Janus.Windows.ExplorerBar.OwnerDrawnArea.Background))
             {
                 DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs(e.Graphics, this, ExplorerBarArea.Background, layoutArea, null);
                 this.OnDrawExplorerBarArea(args);
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (!handled)
             {
-                this.a(e.Graphics, layoutArea, e.ClipRectangle);
+                this.PaintBackground(e.Graphics, layoutArea, e.ClipRectangle);
             }
 
             System.Drawing.Region contentClip = new System.Drawing.Region(layoutArea);
@@ -1120,18 +1120,18 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         internal void DrawBorder(System.Drawing.Graphics graphics)
         {
-            if (l() == BorderStyle.None)
+            if (GetBorderStyle() == BorderStyle.None)
             {
                 return;
             }
 
-            if (!this.a(ThemedArea.Border))
+            if (!this.IsAreaThemed(ThemedArea.Border))
             {
-                // Unthemed borders use the background colour from w() with backgroundItemStyle, plus
+                // Unthemed borders use the background colour from CreateControlFormatStyle() with backgroundItemStyle, plus
                 // FlatBorderColor and the configured style.
-                ExplorerBarFormatStyle backgroundStyle = w();
+                ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
                 backgroundStyle = backgroundStyle.a(backgroundItemStyle);
-                layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
+                layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
                 return;
             }
 
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.ExplorerBar
         private void UpdateUseDescriptionColor()
         {
             // This is true only when at least one area is themed and JNSQ.a returns true for the
-            // Office2003 check. The setter calls m() only when the value changes.
+            // Office2003 check. The setter calls Relayout() only when the value changes.
             UseDescriptionColor = ThemedAreas != ThemedArea.None && JNSQ.a(this.VisualStyle == VS.Office2003);
         }
 
@@ -1375,7 +1375,7 @@ namespace Janus.Windows.ExplorerBar
             }
 
             // Headers are tested before items, so a point on a header never presses an item.
-            ExplorerBarGroup group = this.b(e.X, e.Y);
+            ExplorerBarGroup group = this.FindGroupHeaderAt(e.X, e.Y);
 
             if (group != null && group.Enabled && this.Enabled)
             {

@@ -17,7 +17,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// Left margin: leftMargin when zero or more, else 2 for VS2005 and 6 for other styles.
 		/// </summary>
-		private int r()
+		private int GetLeftMargin()
 		{
 			if (this.leftMargin >= 0)
 			{
@@ -29,9 +29,9 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Right margin, by the same rule as r().
+		/// Right margin, by the same rule as GetLeftMargin().
 		/// </summary>
-		private int s()
+		private int GetRightMargin()
 		{
 			if (this.rightMargin >= 0)
 			{
@@ -43,9 +43,9 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Top margin, by the same rule as r().
+		/// Top margin, by the same rule as GetLeftMargin().
 		/// </summary>
-		private int t()
+		private int GetTopMargin()
 		{
 			if (this.topMargin >= 0)
 			{
@@ -97,12 +97,12 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The painters lay an item's or a group's image out at this size.
 		/// </summary>
-		private Size a(ExplorerBarItem item)
+		private Size GetImageSize(ExplorerBarItem item)
 		{
 			return this.ImageSizeFor(this.GetItemImage(item), item.Icon);
 		}
 
-		private Size a(ExplorerBarGroup group)
+		private Size GetImageSize(ExplorerBarGroup group)
 		{
 			return this.ImageSizeFor(this.GetGroupImage(group), group.Icon);
 		}
@@ -115,7 +115,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			Font font = style.a(this.Font);
 			int textHeight = (int)Math.Ceiling(g.MeasureString(string.IsNullOrEmpty(group.Text) ? " " : group.Text, font).Height);
-			return Math.Max(textHeight, this.a(group).Height) + 10;
+			return Math.Max(textHeight, this.GetImageSize(group).Height) + 10;
 		}
 
 		/// <summary>
@@ -125,7 +125,7 @@ namespace Janus.Windows.ExplorerBar
 		private int DesignTimeHeight(Graphics g, ExplorerBarItem item, ExplorerBarFormatStyle style, int width, bool frame)
 		{
 			Font font = style.a(this.Font);
-			Size image = this.a(item);
+			Size image = this.GetImageSize(item);
 			int textWidth = width - image.Width - item.Indent - 6;
 			if (frame)
 			{
@@ -147,7 +147,7 @@ namespace Janus.Windows.ExplorerBar
 		/// gets a control (created when it has none) among the bar's children; otherwise its control leaves
 		/// them. The layout is redone.
 		/// </summary>
-		internal void c(ExplorerBarGroup group)
+		internal void UpdateContainerControl(ExplorerBarGroup group)
 		{
 			bool attached = group.Container && this.groups != null && this.groups.Contains(group);
 			if (attached)
@@ -165,14 +165,14 @@ namespace Janus.Windows.ExplorerBar
 			{
 				this.Controls.Remove(group.ContainerControl);
 			}
-			this.m();
+			this.Relayout();
 		}
 
 		/// <summary>
 		/// The same for an item: a container item still in its group gets a control among the bar's children;
 		/// an item that stops being a container, or leaves its group, takes its control away.
 		/// </summary>
-		internal void c(ExplorerBarItem item)
+		internal void UpdateContainerControl(ExplorerBarItem item)
 		{
 			bool attached = item.Container && item.explorerbarItemCollection != null && item.explorerbarItemCollection.Contains(item);
 			if (attached)
@@ -190,7 +190,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				this.Controls.Remove(item.ContainerControl);
 			}
-			this.m();
+			this.Relayout();
 		}
 
 		/// <summary>
@@ -198,7 +198,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		internal void SwitchItemMode(ExplorerBarItem item)
 		{
-			this.c(item);
+			this.UpdateContainerControl(item);
 		}
 
 		/// <summary>
@@ -270,7 +270,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.ml != this.scrollBar.WindowValue)
 			{
-				this.m();
+				this.Relayout();
 			}
 		}
 		#endregion
@@ -282,13 +282,13 @@ namespace Janus.Windows.ExplorerBar
 		/// when the background area is themed (the style's brush when the theme draws nothing), else the
 		/// background style's brush; then BackgroundImage laid out over bounds, then the watermark.
 		/// </summary>
-		internal void a(Graphics graphics, Rectangle bounds, Rectangle clipRectangle)
+		internal void PaintBackground(Graphics graphics, Rectangle bounds, Rectangle clipRectangle)
 		{
 			Rectangle intersectRect = Rectangle.Intersect(bounds, clipRectangle);
 			if (intersectRect.Width == 0 || intersectRect.Height == 0)
 				return;
 			bool painted = false;
-			if (this.a(ThemedArea.Background) && this.BackgroundThemeStyle != BackgroundThemeStyle.None)
+			if (this.IsAreaThemed(ThemedArea.Background) && this.BackgroundThemeStyle != BackgroundThemeStyle.None)
 			{
 				painted = this.DrawThemedBackground(graphics, this.BackgroundThemeStyle, bounds, intersectRect, ExplorerArea.Background, false, false, this.Enabled, false);
 			}
@@ -321,16 +321,16 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The animation repaints the background of a whole area.
 		/// </summary>
-		private void a(Graphics graphics, Rectangle bounds)
+		private void PaintBackground(Graphics graphics, Rectangle bounds)
 		{
-			this.a(graphics, bounds, bounds);
+			this.PaintBackground(graphics, bounds, bounds);
 		}
 
 		/// <summary>
 		/// The fade effect lays the background colour over an area with the given opacity (0 to 255), as part
 		/// 027's DrawBackgroundArea does for its unthemed path.
 		/// </summary>
-		private void a(Graphics graphics, Rectangle bounds, int opacity)
+		private void FadeBackground(Graphics graphics, Rectangle bounds, int opacity)
 		{
 			if (bounds.Width <= 0 || bounds.Height <= 0)
 				return;
@@ -364,7 +364,7 @@ namespace Janus.Windows.ExplorerBar
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			ExplorerBarGroup group = this.b(e.X, e.Y);
+			ExplorerBarGroup group = this.FindGroupHeaderAt(e.X, e.Y);
 			if (group != null)
 			{
 				if (e.Button == MouseButtons.Left && this.nc)
@@ -764,7 +764,7 @@ namespace Janus.Windows.ExplorerBar
 		internal void OnAreaStyleChanged(ExplorerArea area)
 		{
 			this.RefreshVisualStyle();
-			this.m();
+			this.Relayout();
 		}
 
 		/// <summary>

@@ -210,9 +210,9 @@ namespace Janus.Windows.ExplorerBar
 			{
 				// The colour scheme of the VisualStyleManager wins over the local field; a style without a case
 				// here, such as Office2003, maps to Office2003.
-				if (this.i() != null)
+				if (this.GetManagerColorScheme() != null)
 				{
-					switch (this.i().VisualStyle)
+					switch (this.GetManagerColorScheme().VisualStyle)
 					{
 						case Janus.Windows.Common.VisualStyle.Standard:
 							return VisualStyle.Standard;
@@ -328,7 +328,7 @@ namespace Janus.Windows.ExplorerBar
 
 		private void VisualStyleManager_ColorSchemeChanged(object sender, ColorSchemeChangedEventArgs e)
 		{
-			if (e.ColorScheme == null || e.ColorScheme == this.i())
+			if (e.ColorScheme == null || e.ColorScheme == this.GetManagerColorScheme())
 			{
 				this.RefreshVisualStyle();
 				this.Invalidate(true);
@@ -338,7 +338,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The colour scheme of the VisualStyleManager that applies to this control, or null without a manager.
 		/// </summary>
-		internal JanusColorScheme i()
+		internal JanusColorScheme GetManagerColorScheme()
 		{
 			if (this.visualStyleManager == null)
 			{
@@ -567,7 +567,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// True when area is among ThemedAreas and the system paints with visual styles.
 		/// </summary>
-		private bool a(ThemedArea area)
+		private bool IsAreaThemed(ThemedArea area)
 		{
 			return (this.ThemedAreas & area) == area && JNSQ.a(false);
 		}
@@ -578,21 +578,6 @@ namespace Janus.Windows.ExplorerBar
 		internal bool IsExplorerBarElementOwnerDrawn(OwnerDrawnArea area)
 		{
 			return (this.OwnerDrawnArea & area) == area;
-		}
-
-		private bool a(OwnerDrawnArea area)
-		{
-			return this.IsExplorerBarElementOwnerDrawn(area);
-		}
-
-		private VisualStyle b(ExplorerArea area)
-		{
-			return this.GetAreaVisualStyle(area);
-		}
-
-		private bool a(Graphics graphics, BackgroundThemeStyle themeStyle, Rectangle bounds, Rectangle clipBounds, ExplorerArea area, bool highlighted, bool selected, bool enabled, bool expandable)
-		{
-			return this.DrawThemedBackground(graphics, themeStyle, bounds, clipBounds, area, highlighted, selected, enabled, expandable);
 		}
 
 		private VisualStyle GetStyle(ExplorerArea area)
@@ -616,7 +601,7 @@ namespace Janus.Windows.ExplorerBar
 		/// its window exists (the collections call this while the constructor runs) it is left to the first
 		/// paint, which lays out while ll is false.
 		/// </summary>
-		internal void m()
+		internal void Relayout()
 		{
 			if (this.IsHandleCreated)
 				this.AdjustSize();
@@ -718,23 +703,23 @@ namespace Janus.Windows.ExplorerBar
 		public ExplorerBarGroup GetGroupAt()
 		{
 			Point pt = this.PointToClient(Cursor.Position);
-			return this.b(pt.X, pt.Y);
+			return this.FindGroupHeaderAt(pt.X, pt.Y);
 		}
 
 		public ExplorerBarGroup GetGroupAt(int x, int y)
 		{
-			return this.b(x, y);
+			return this.FindGroupHeaderAt(x, y);
 		}
 
 		public ExplorerBarGroup GetGroupAt(Point point)
 		{
-			return this.b(point.X, point.Y);
+			return this.FindGroupHeaderAt(point.X, point.Y);
 		}
 
 		/// <summary>
 		/// The visible group whose header contains the point; a point in a group's body gives null.
 		/// </summary>
-		private ExplorerBarGroup b(int x, int y)
+		private ExplorerBarGroup FindGroupHeaderAt(int x, int y)
 		{
 			foreach (ExplorerBarGroup group in this.groups)
 			{
@@ -901,14 +886,9 @@ namespace Janus.Windows.ExplorerBar
 
 		#endregion
 
-		private BorderStyle l()
+		private BorderStyle GetBorderStyle()
 		{
 			return this.borderStyle;
-		}
-
-		private ExplorerBarFormatStyle w()
-		{
-			return this.CreateControlFormatStyle();
 		}
 
 		private bool ShowGroupFrame(ExplorerBarGroup group)

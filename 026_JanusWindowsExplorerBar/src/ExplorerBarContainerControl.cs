@@ -111,13 +111,13 @@ namespace Janus.Windows.ExplorerBar
                     else
                         this.explorerBarGroup.ContainerHeight = this.Height + 1;
 
-                    this.explorerBar.m();
+                    this.explorerBar.Relayout();
                 }
                 else if ( this.explorerBarItem != null && this.explorerBarItem.Visible
                     && this.explorerBarItem.Group != null && this.explorerBarItem.Group.expanded )
                 {
                     this.explorerBarItem.ContainerHeight = this.Height;
-                    this.explorerBar.m();
+                    this.explorerBar.Relayout();
                 }
             }
             this.Invalidate( true );
@@ -189,7 +189,7 @@ namespace Janus.Windows.ExplorerBar
                             if (backColor.IsEmpty)
                                 this.explorerBarFormatStyle.BackColor = this.ItemsBackColor();
 
-                            this.explorerBar.a( e.Graphics, this.explorerBarGroup, this.ClientRectangle, this.explorerBarFormatStyle.b( this.ClientRectangle ), e.ClipRectangle);
+                            this.explorerBar.DrawGroupBackground( e.Graphics, this.explorerBarGroup, this.ClientRectangle, this.explorerBarFormatStyle.b( this.ClientRectangle ), e.ClipRectangle);
                         }                         
                         else
                         {
@@ -221,7 +221,7 @@ namespace Janus.Windows.ExplorerBar
                             if (this.explorerBarFormatStyle.BackColor.IsEmpty)
                                 this.explorerBarFormatStyle.BackColor = this.ItemsBackColor();
 
-                            this.explorerBar.a( e.Graphics, this.Group, clientRect, this.explorerBarFormatStyle.b( clientRect ), e.ClipRectangle);
+                            this.explorerBar.DrawGroupBackground( e.Graphics, this.Group, clientRect, this.explorerBarFormatStyle.b( clientRect ), e.ClipRectangle);
                         }
                         else
                         {
@@ -255,7 +255,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 this.explorerBarGroup.ContainerControl = null;
                 this.explorerBarGroup.Container = false;
-                this.explorerBar.c( this.explorerBarGroup );
+                this.explorerBar.UpdateContainerControl( this.explorerBarGroup );
                 this.explorerBar.Update();
                 this.explorerBarGroup = null;
             }

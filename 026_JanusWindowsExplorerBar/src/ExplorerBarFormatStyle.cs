@@ -950,7 +950,7 @@ namespace Janus.Windows.ExplorerBar
         {
             if (this.ExplorerBar != null)
                 if (this.canRaiseEvents)
-                    this.ExplorerBar.m();
+                    this.ExplorerBar.Relayout();
         }
 
         private void InvalidateColours()

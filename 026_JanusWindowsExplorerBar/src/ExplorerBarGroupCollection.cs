@@ -55,7 +55,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (exb != null)
 			{
-                exb.c(group);
+                exb.UpdateContainerControl(group);
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.ExplorerBar != null)
 			{
-                this.ExplorerBar.m();
+                this.ExplorerBar.Relayout();
 			}
 		}
 
@@ -361,7 +361,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.exb != null)
 			{
-				this.exb.m();
+				this.exb.Relayout();
 			}
 		}
 		#endregion

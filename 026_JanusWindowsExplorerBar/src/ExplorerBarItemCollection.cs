@@ -97,7 +97,7 @@ namespace Janus.Windows.ExplorerBar
 				this.InnerList.Remove(item);
                 if (item.ContainerControl != null && item.ExplorerBar != null)
                 {
-                    item.ExplorerBar.c(item);
+                    item.ExplorerBar.UpdateContainerControl(item);
                 }
 				item.explorerbarItemCollection = null;
 				this.TriggerSortItemsEvent();
@@ -249,7 +249,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.group != null && this.group.ExplorerBar != null)
 			{
-				this.group.ExplorerBar.m();
+				this.group.ExplorerBar.Relayout();
 			}
 		}
 		#endregion

@@ -477,8 +477,8 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            if ( explorerBar.i() != null )
-                                washColor = explorerBar.i().ControlDarkColor;
+                            if ( explorerBar.GetManagerColorScheme() != null )
+                                washColor = explorerBar.GetManagerColorScheme().ControlDarkColor;
                             else
                                 washColor = SystemColors.ControlDark;
                         }

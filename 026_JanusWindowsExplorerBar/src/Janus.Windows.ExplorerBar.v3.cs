@@ -34,7 +34,7 @@ namespace Janus.Windows.ExplorerBar
             // Themed when the header area is themed or resolves to Office2007. The themed path
             // paints the background first and puts text, buttons and image on top of it
             // afterwards.
-            bool themed = this.a(Janus.Windows.ExplorerBar.ThemedArea.GroupHeader) || this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader) == Janus.Windows.ExplorerBar.VisualStyle.Office2007;
+            bool themed = this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.GroupHeader) || this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader) == Janus.Windows.ExplorerBar.VisualStyle.Office2007;
             bool enabled = default(bool);
             bool focused = default(bool);
             System.Drawing.Image groupImage = default(System.Drawing.Image);
@@ -142,7 +142,7 @@ namespace Janus.Windows.ExplorerBar
             imageBounds = System.Drawing.Rectangle.Empty;
             if (groupImage != null || group.Icon != null)
             {
-                imageSize = this.a(group);
+                imageSize = this.GetImageSize(group);
                 imageHeight = imageSize.Height;
                 imageWidth = imageSize.Width;
                 imageTop = 0;
@@ -337,14 +337,14 @@ namespace Janus.Windows.ExplorerBar
             }
             // The dotted focus rectangle needs ShowFocusRectangle, focus inside the control, this
             // group being the one held in activeGroup, and kt set; it sits 2 pixels inside the header
-            // bounds. Its color is i().ControlTextColor when i() returns an object, otherwise the
+            // bounds. Its color is GetManagerColorScheme().ControlTextColor when GetManagerColorScheme() returns an object, otherwise the
             // system ControlText color.
             if (this.ShowFocusRectangle && this.ContainsFocus && (object)group == (object)this.activeGroup && this.kt)
             {
                 focusColor = System.Drawing.SystemColors.ControlText;
-                if ((object)i() != null)
+                if ((object)GetManagerColorScheme() != null)
                 {
-                    focusColor = i().ControlTextColor;
+                    focusColor = GetManagerColorScheme().ControlTextColor;
                 }
                 focusPen = new System.Drawing.Pen(focusColor);
                 focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
@@ -433,7 +433,7 @@ namespace Janus.Windows.ExplorerBar
                 groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.groupsFormatStyle);
                 headerStyle = groupStyle.a(this.hoverFormatStyle);
             }
-            if (this.a(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.normalColors == null)
+            if (this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.normalColors == null)
             {
                 this.normalColors = new Janus.Windows.ExplorerBar.JNSQ();
             }
@@ -475,7 +475,7 @@ namespace Janus.Windows.ExplorerBar
                 // except Standard when the items area is themed.
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
-                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.a(Janus.Windows.ExplorerBar.ThemedArea.Items))
+                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Items))
                     {
                         contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                     }
@@ -485,7 +485,7 @@ namespace Janus.Windows.ExplorerBar
                 // frame.
                 collapseBounds = new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Bottom + group.d().Height);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, collapseBounds);
-                this.a(contentGraphics, collapseBounds);
+                this.PaintBackground(contentGraphics, collapseBounds);
                 this.PaintControl(contentGraphics, collapseBounds);
                 this.PaintControl(frameGraphics, collapseBounds);
                 contentBuffer.Render();
@@ -493,7 +493,7 @@ namespace Janus.Windows.ExplorerBar
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
                 if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
-                    this.a(contentGraphics, group.d(), 190);
+                    this.FadeBackground(contentGraphics, group.d(), 190);
                 }
                 // Screen output is clipped to everything below the header: the full width with a
                 // single column, only the group's own column when Columns is above 1.
@@ -534,7 +534,7 @@ namespace Janus.Windows.ExplorerBar
                             // content slice starting at the header's bottom edge into
                             // collapseTarget, renders the buffer into frameBitmap and blits that
                             // bitmap unscaled at the control's origin.
-                            this.a(frameGraphics, previousBounds);
+                            this.PaintBackground(frameGraphics, previousBounds);
                             frameGraphics.DrawImage(contentBitmap, collapseTarget, collapseTarget.Left, group.c().Bottom, collapseTarget.Width, collapseTarget.Height, System.Drawing.GraphicsUnit.Pixel);
                             frameBuffer.Render();
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
@@ -589,7 +589,7 @@ namespace Janus.Windows.ExplorerBar
                 contentGraphics = contentBuffer.Graphics;
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
-                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.a(Janus.Windows.ExplorerBar.ThemedArea.Items))
+                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Items))
                     {
                         contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                     }
@@ -600,7 +600,7 @@ namespace Janus.Windows.ExplorerBar
                 frameGraphics = frameBuffer.Graphics;
                 expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.layoutArea.Height + group.d().Bottom);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
-                this.a(contentGraphics, expandBounds);
+                this.PaintBackground(contentGraphics, expandBounds);
                 this.PaintControl(contentGraphics, expandBounds);
                 this.PaintControl(frameGraphics, expandBounds);
                 contentBuffer.Render();
@@ -608,7 +608,7 @@ namespace Janus.Windows.ExplorerBar
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
                 if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
-                    this.a(contentGraphics, group.d(), 190);
+                    this.FadeBackground(contentGraphics, group.d(), 190);
                 }
                 if (this.Columns <= 1)
                 {
@@ -639,7 +639,7 @@ namespace Janus.Windows.ExplorerBar
                                 animating = false;
                             }
                             offset += 15;
-                            this.a(frameGraphics, previousBounds);
+                            this.PaintBackground(frameGraphics, previousBounds);
                             frameGraphics.DrawImage(contentBitmap, expandTarget, expandTarget.Left, group.c().Bottom, expandTarget.Width, expandTarget.Height, System.Drawing.GraphicsUnit.Pixel);
                             frameBuffer.Render();
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
@@ -648,11 +648,11 @@ namespace Janus.Windows.ExplorerBar
                     this.mp = false;
                     this.scrollBar.Visible = isVisible;
                     this.layoutArea.Height -= group.d().Height;
-                    // When scrollBar's visibility changed, m() runs a full relayout instead of a plain
+                    // When scrollBar's visibility changed, Relayout() runs a full relayout instead of a plain
                     // invalidate; Update() then paints at once in either case.
                     if (relayout)
                     {
-                        m();
+                        Relayout();
                     }
                     else
                     {
@@ -727,7 +727,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 return this.showGroupBorder;
             }
-            // A real change relayouts through m() when me is set and otherwise only invalidates;
+            // A real change relayouts through Relayout() when me is set and otherwise only invalidates;
             // assigning the current value does nothing.
             set
             {
@@ -736,7 +736,7 @@ namespace Janus.Windows.ExplorerBar
                     this.showGroupBorder = value;
                     if (this.me)
                     {
-                        m();
+                        Relayout();
                     }
                     else
                     {
@@ -772,7 +772,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 return this.defaultItemImageIndex;
             }
-            // Index and key are exclusive: a new index clears DefaultItemImageKey, and m() runs
+            // Index and key are exclusive: a new index clears DefaultItemImageKey, and Relayout() runs
             // after any real change.
             set
             {
@@ -780,7 +780,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.defaultItemImageIndex = value;
                     this.defaultItemImageKey = "";
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -807,7 +807,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.defaultItemImageKey = value;
                     this.defaultItemImageIndex = -1;
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -822,14 +822,14 @@ namespace Janus.Windows.ExplorerBar
             {
                 return this.defaultGroupImageIndex;
             }
-            // Same exclusivity for groups: a new index clears DefaultGroupImageKey and m() runs.
+            // Same exclusivity for groups: a new index clears DefaultGroupImageKey and Relayout() runs.
             set
             {
                 if (this.defaultGroupImageIndex != value)
                 {
                     this.defaultGroupImageIndex = value;
                     this.defaultGroupImageKey = "";
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -845,7 +845,7 @@ namespace Janus.Windows.ExplorerBar
                 return this.defaultGroupImageKey;
             }
             // null becomes an empty string and a new key resets DefaultGroupImageIndex to -1
-            // before m() runs.
+            // before Relayout() runs.
             set
             {
                 if (value == null)
@@ -856,7 +856,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.defaultGroupImageKey = value;
                     this.defaultGroupImageIndex = -1;
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.ExplorerBar
                     break;
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item:
                     // Enabled item text: Office2003 wraps normalColors.x in a new brush, other styles take
-                    // the brush from normalColors.c(focused). Disabled text uses i().GrayTextColor when i()
+                    // the brush from normalColors.c(focused). Disabled text uses GetManagerColorScheme().GrayTextColor when GetManagerColorScheme()
                     // returns an object, else the system GrayText color.
                     if (enabled)
                     {
@@ -1083,9 +1083,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                     else
                     {
-                        if ((object)i() != null)
+                        if ((object)GetManagerColorScheme() != null)
                         {
-                            brush = new System.Drawing.SolidBrush(i().GrayTextColor);
+                            brush = new System.Drawing.SolidBrush(GetManagerColorScheme().GrayTextColor);
                         }
                         else
                         {
