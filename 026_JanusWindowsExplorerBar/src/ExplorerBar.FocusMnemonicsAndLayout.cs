@@ -33,7 +33,7 @@ namespace Janus.Windows.ExplorerBar
 	    protected override void OnRightToLeftChanged(EventArgs e)
 		{
 		    foreach (ExplorerBarGroup group in this.groups) {
-		        group.c(Rectangle.Empty);
+		        group.SetHeaderBounds(Rectangle.Empty);
 		    }
 		    this.AdjustSize();
 			base.OnRightToLeftChanged(e);
@@ -358,7 +358,7 @@ namespace Janus.Windows.ExplorerBar
 	                        groupStyle.th();
 
 	                    var rectangle = new Rectangle(colY,h, colWidth, captionHeight);
-	                    group.c(rectangle);
+	                    group.SetHeaderBounds(rectangle);
 	                    h += captionHeight;
 
 	                    // A container group hides every item container, since only the group's own
@@ -383,20 +383,20 @@ namespace Janus.Windows.ExplorerBar
 	                                group.ContainerHeight = 100;
 	                            }
 	                            var containerRectangle = new Rectangle(colY, h, colWidth, contHeight);
-	                            group.d(containerRectangle);
+	                            group.SetItemsAreaBounds(containerRectangle);
 	                            if (!cont.Visible) cont.Visible = true;
 	                            cont.Enabled = group.Enabled;
 	                            h += contHeight;
 	                        }
 	                        else {
 	                            cont.Visible = false;
-	                            if (!DesignMode) group.d(Rectangle.Empty);
+	                            if (!DesignMode) group.SetItemsAreaBounds(Rectangle.Empty);
 	                        }
 
 
 	                        foreach (ExplorerBarItem item in group.Items) {
 	                            if (item.Container) {
-	                                item.c(Rectangle.Empty);
+	                                item.SetActualBounds(Rectangle.Empty);
 	                                if (item.ContainerControl != null) {
 	                                    item.ContainerControl.Visible = false;
 	                                }
@@ -442,7 +442,7 @@ namespace Janus.Windows.ExplorerBar
 	                                    }
 	                                    var contRectangle = new Rectangle(colY + itemXIndent, h + itemYIndent,
 	                                        colWidth - descWidthDelta, contHeight);
-	                                    item.c(contRectangle);
+	                                    item.SetActualBounds(contRectangle);
 	                                    if (!cont.Visible) cont.Visible = true;
 	                                    cont.Enabled = item.Enabled;
 	                                    h += contHeight;
@@ -457,14 +457,14 @@ namespace Janus.Windows.ExplorerBar
 	                                    if (itemheight < 0) itemheight = DesignTimeHeight(g, item, thisGstyle, colWidth, ShowGroupFrame(group));
 	                                    var itemRectangle = new Rectangle(colY + itemXIndent, h + itemYIndent,
 	                                        colWidth - descWidthDelta, itemheight);
-	                                    item.c(itemRectangle);
+	                                    item.SetActualBounds(itemRectangle);
 	                                    h += itemheight;
 	                                    if (thisGstyle != tempGstyle) thisGstyle.th();
 	                                    tempGstyle.th();
 	                                }
 	                            }
 	                            else {
-	                                item.c(System.Drawing.Rectangle.Empty);
+	                                item.SetActualBounds(System.Drawing.Rectangle.Empty);
 	                                if (item.ContainerControl != null) {
 	                                    item.ContainerControl.Visible = false;
 	                                    me = true;
@@ -476,10 +476,10 @@ namespace Janus.Windows.ExplorerBar
 	                        // Spacing is added only when the body is taller than 1 pixel or the
 	                        // caption has height, and the body becomes empty when nothing was
 	                        // placed.
-	                        group.d(new Rectangle(colY, group.c().Bottom, colWidth,
-	                            h - group.c().Bottom));
-	                        if (group.d().Height > 1 || group.c().Height != 0) h += Spacing;
-	                        if (!added) group.d(Rectangle.Empty);
+	                        group.SetItemsAreaBounds(new Rectangle(colY, group.GetHeaderBounds().Bottom, colWidth,
+	                            h - group.GetHeaderBounds().Bottom));
+	                        if (group.GetItemsAreaBounds().Height > 1 || group.GetHeaderBounds().Height != 0) h += Spacing;
+	                        if (!added) group.SetItemsAreaBounds(Rectangle.Empty);
 	                        // All spanned columns share the new bottom, so the next group in any
 	                        // of them starts below this one.
 	                        for (int i = 0; i < colSpan; i++) {
@@ -492,13 +492,13 @@ namespace Janus.Windows.ExplorerBar
 	                else {
 	                    // Hidden groups clear the rectangles of the group and all its items and
 	                    // hide every container control, so no stale control stays on screen.
-	                    group.c(Rectangle.Empty);
-	                    group.d(Rectangle.Empty);
+	                    group.SetHeaderBounds(Rectangle.Empty);
+	                    group.SetItemsAreaBounds(Rectangle.Empty);
 	                    if (group.ContainerControl != null) {
 	                        group.ContainerControl.Visible = false;
 	                    }
 	                    foreach (ExplorerBarItem item in group.Items) {
-	                        item.c(System.Drawing.Rectangle.Empty);
+	                        item.SetActualBounds(System.Drawing.Rectangle.Empty);
 	                        if (item.ContainerControl != null) {
 	                            item.ContainerControl.Visible = false;
 	                        }
@@ -697,7 +697,7 @@ namespace Janus.Windows.ExplorerBar
 						groupStyle.th();
 
                     var rectangle = new Rectangle(colY,h, width, captionHeight);
-                    group.c(rectangle);
+                    group.SetHeaderBounds(rectangle);
 					h += captionHeight;
 					descWidthDelta = 0;
 					itemXIndent = 0;
@@ -728,7 +728,7 @@ namespace Janus.Windows.ExplorerBar
 								group.ContainerHeight = 100;
 							}
                             var containerRectangle = new Rectangle(colY, h, width, contHeight);
-                            group.d(containerRectangle);
+                            group.SetItemsAreaBounds(containerRectangle);
                             if (!cont.Visible) cont.Visible = true;
                             cont.Enabled = group.Enabled;
                             h += contHeight;
@@ -736,7 +736,7 @@ namespace Janus.Windows.ExplorerBar
 						else
 						{
 							cont.Visible = false;
-							if (!DesignMode) group.d(Rectangle.Empty);
+							if (!DesignMode) group.SetItemsAreaBounds(Rectangle.Empty);
 						}
 			
 				
@@ -744,7 +744,7 @@ namespace Janus.Windows.ExplorerBar
 						{
 							if (item.Container)
 							{
-                                item.c(Rectangle.Empty);
+                                item.SetActualBounds(Rectangle.Empty);
 								if (item.ContainerControl != null) 
 								{ 
 									item.ContainerControl.Visible = false; 	
@@ -796,7 +796,7 @@ namespace Janus.Windows.ExplorerBar
                                     // written back to the item, and follow the item's Enabled
                                     // state.
                                     var contRectangle = new Rectangle(colY + itemXIndent,h + itemYIndent, width - descWidthDelta, contHeight);
-                                    item.c(contRectangle);
+                                    item.SetActualBounds(contRectangle);
                                     if (!cont.Visible) cont.Visible = true;
 									cont.Enabled = item.Enabled;
 									h += contHeight;
@@ -810,7 +810,7 @@ namespace Janus.Windows.ExplorerBar
                                     if (itemheight < 0)
                                         itemheight = DesignTimeHeight(g, item, thisGstyle, width, this.ShowGroupFrame(group));
                                     var itemRectangle = new Rectangle(colY + itemXIndent, h + itemYIndent, width - descWidthDelta, itemheight);
-                                    item.c(itemRectangle);
+                                    item.SetActualBounds(itemRectangle);
 									h += itemheight;
 									if (thisGstyle != tempGstyle) thisGstyle.th();
 									tempGstyle.th();
@@ -818,7 +818,7 @@ namespace Janus.Windows.ExplorerBar
 							}
 							else
 							{
-                                item.c(Rectangle.Empty);
+                                item.SetActualBounds(Rectangle.Empty);
 								if (item.ContainerControl != null) {
 									item.ContainerControl.Visible = false;
 									me = true;
@@ -829,18 +829,18 @@ namespace Janus.Windows.ExplorerBar
 					    // The body spans from the caption's bottom to the current height. Spacing
 					    // follows when the body is taller than 1 pixel or the caption has height,
 					    // and groups with nothing placed get an empty body.
-					    group.d(new Rectangle(colY, group.c().Bottom, width, h - group.c().Bottom));
-                        if (group.d().Height > 1 || @group.c().Height != 0) h += Spacing;
-					    if (!added) group.d(Rectangle.Empty);
+					    group.SetItemsAreaBounds(new Rectangle(colY, group.GetHeaderBounds().Bottom, width, h - group.GetHeaderBounds().Bottom));
+                        if (group.GetItemsAreaBounds().Height > 1 || @group.GetHeaderBounds().Height != 0) h += Spacing;
+					    if (!added) group.SetItemsAreaBounds(Rectangle.Empty);
 					}
 				}
 				else
 				{
-                    group.c(Rectangle.Empty);
-                    group.d(Rectangle.Empty);
+                    group.SetHeaderBounds(Rectangle.Empty);
+                    group.SetItemsAreaBounds(Rectangle.Empty);
 					foreach (ExplorerBarItem item in group.Items)
 					{
-                        item.c(Rectangle.Empty);
+                        item.SetActualBounds(Rectangle.Empty);
 						if (item.ContainerControl != null) {
 							item.ContainerControl.Visible = false;
 						}

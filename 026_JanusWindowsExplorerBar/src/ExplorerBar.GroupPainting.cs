@@ -232,8 +232,8 @@ namespace Janus.Windows.ExplorerBar
                 bool selected;
                 selected = false;
                 // selected is true when lv is set and this item is lu, or when this item is pressedItem and
-                // its fe is Focus.
-                if (((this.lv == true) && (item == this.lu)) || ((item == this.pressedItem) && (item.fe == ItemState.Focus)))
+                // its _state is Focus.
+                if (((this.lv == true) && (item == this.lu)) || ((item == this.pressedItem) && (item._state == ItemState.Focus)))
                 {
                     selected = true;
                 }
@@ -241,11 +241,11 @@ namespace Janus.Windows.ExplorerBar
                 // selected alone gives Selected, and anything else gives the plain merged style.
                 // For example, item pressedItem in Focus state always gets Pressed, because the test above
                 // marks it selected.
-                if ((selected && (item.fe == ItemState.Focus)))
+                if ((selected && (item._state == ItemState.Focus)))
                 {
                     return style.a(styles.PressedFormatStyle);
                 }
-                if (item.fe == ItemState.Focus)
+                if (item._state == ItemState.Focus)
                 {
                     return style.a(styles.HotFormatStyle);
                 }
@@ -320,9 +320,9 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (@group.Visible)
                 {
-                    // Header painting is skipped when the clip misses the header bounds c(). The
+                    // Header painting is skipped when the clip misses the header bounds GetHeaderBounds(). The
                     // border colour below is still derived from the header style even then.
-                    Rectangle visibleArea = Rectangle.Intersect(clipRectangle, @group.c());
+                    Rectangle visibleArea = Rectangle.Intersect(clipRectangle, @group.GetHeaderBounds());
                     ExplorerBarFormatStyle headerStyle = GetGroupHeaderFormatStyle(@group);
                     // The header back colour becomes the default border colour for the items area,
                     // with alpha from headerStyle.a applied when it is not 255. For example, an
@@ -341,7 +341,7 @@ namespace Janus.Windows.ExplorerBar
                         handled = false;
                         if (ownerDrawHeaders)
                         {
-                            DrawExplorerBarAreaEventArgs headerArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.GroupHeader, @group.c(), @group);
+                            DrawExplorerBarAreaEventArgs headerArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.GroupHeader, @group.GetHeaderBounds(), @group);
                             OnDrawExplorerBarArea(headerArgs);
                             handled = headerArgs.Handled;
                         }
@@ -349,11 +349,11 @@ namespace Janus.Windows.ExplorerBar
                         {
                             // The built-in header is painted with the state style chosen above;
                             // the final true is passed on to a.
-                            DrawGroupHeader(graphics, @group, @group.c(), headerStyle, true);
+                            DrawGroupHeader(graphics, @group, @group.GetHeaderBounds(), headerStyle, true);
                         }
                         // Only the control-wide VS2005 style draws a line one pixel below the
                         // header. Themed headers take a colour from HelperFunctions.a on normalColors.m and normalColors.n with
-                        // 0.83. Otherwise the header style's brush for c() is used, and no line is
+                        // 0.83. Otherwise the header style's brush for GetHeaderBounds() is used, and no line is
                         // drawn when that brush is null.
                         if (VisualStyle == VisualStyle.VS2005)
                         {
@@ -366,7 +366,7 @@ namespace Janus.Windows.ExplorerBar
                             }
                             else
                             {
-                                lineBrush = headerStyle.b(@group.c());
+                                lineBrush = headerStyle.b(@group.GetHeaderBounds());
                                 if (lineBrush != null)
                                 {
                                     linePen = new Pen(lineBrush);
@@ -374,7 +374,7 @@ namespace Janus.Windows.ExplorerBar
                             }
                             if (linePen != null)
                             {
-                                graphics.DrawLine(linePen, @group.c().X, @group.c().Bottom + 1, @group.c().Right - 1, @group.c().Bottom + 1);
+                                graphics.DrawLine(linePen, @group.GetHeaderBounds().X, @group.GetHeaderBounds().Bottom + 1, @group.GetHeaderBounds().Right - 1, @group.GetHeaderBounds().Bottom + 1);
                                 linePen.Dispose();
                                 linePen = null;
                             }
@@ -383,11 +383,11 @@ namespace Janus.Windows.ExplorerBar
                     // headerStyle.th() is called once the header and line are finished; the style
                     // is not used again for this group.
                     headerStyle.th();
-                    // The items area is painted only for an expanded group that has items and pl
-                    // false, and only where d() meets the clip.
-                    if (@group.Expanded && (@group.Items.Count > 0) && !@group.pl)
+                    // The items area is painted only for an expanded group that has items and containerMode
+                    // false, and only where GetItemsAreaBounds() meets the clip.
+                    if (@group.Expanded && (@group.Items.Count > 0) && !@group.containerMode)
                     {
-                        visibleArea = Rectangle.Intersect(clipRectangle, @group.d());
+                        visibleArea = Rectangle.Intersect(clipRectangle, @group.GetItemsAreaBounds());
                         if (!visibleArea.IsEmpty)
                         {
                             // The control's items styles are copied and then merged with the
@@ -397,25 +397,25 @@ namespace Janus.Windows.ExplorerBar
                             handled = false;
                             if (ownerDrawItems)
                             {
-                                DrawExplorerBarAreaEventArgs itemsArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.Items, @group.d(), @group);
+                                DrawExplorerBarAreaEventArgs itemsArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.Items, @group.GetItemsAreaBounds(), @group);
                                 OnDrawExplorerBarArea(itemsArgs);
                                 handled = itemsArgs.Handled;
                             }
                             if (!handled)
                             {
                                 // Without item theming, or when the merged style asks for no theme
-                                // background, the area is filled with the style's brush for d().
+                                // background, the area is filled with the style's brush for GetItemsAreaBounds().
                                 // Otherwise the themed background is tried first, and the brush
                                 // becomes the fallback when a returns false.
                                 if (!themedItems || itemsStyles.FormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.None)
                                 {
-                                    DrawGroupBackground(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                    DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.b(@group.GetItemsAreaBounds()), clipRectangle);
                                 }
                                 else
                                 {
-                                    if (!DrawThemedBackground(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.d(), @group.d(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
+                                    if (!DrawThemedBackground(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.GetItemsAreaBounds(), @group.GetItemsAreaBounds(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
                                     {
-                                        DrawGroupBackground(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                        DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.b(@group.GetItemsAreaBounds()), clipRectangle);
                                     }
                                 }
                             }
@@ -426,32 +426,32 @@ namespace Janus.Windows.ExplorerBar
                                 borderColor = Color.White;
                             }
                             // Items are drawn after the background, then the watermark is drawn
-                            // over d(), and itemsStyles.a() is called last.
+                            // over GetItemsAreaBounds(), and itemsStyles.a() is called last.
                             DrawGroupItems(graphics, @group, clipRectangle, itemsStyles, borderColor);
-                            @group.WatermarkImage.PaintImage(graphics, @group.d());
+                            @group.WatermarkImage.PaintImage(graphics, @group.GetItemsAreaBounds());
                             itemsStyles.a();
                         }
                     }
-                    // The border is drawn for every expanded group with a non-empty d(), even when
-                    // it has no items or pl is set.
-                    if (@group.Expanded && (@group.d() != Rectangle.Empty))
+                    // The border is drawn for every expanded group with a non-empty GetItemsAreaBounds(), even when
+                    // it has no items or containerMode is set.
+                    if (@group.Expanded && (@group.GetItemsAreaBounds() != Rectangle.Empty))
                     {
                         if (themedItems)
                         {
                             borderColor = Color.White;
                         }
-                        PaintGroupBorder(graphics, @group, @group.d(), borderColor);
+                        PaintGroupBorder(graphics, @group, @group.GetItemsAreaBounds(), borderColor);
                     }
                 }
             }
         }
         /// <summary>
-        /// Draws only when ShowsGroupBorder allows it and group.rb is set; the passed colour may be
+        /// Draws only when ShowsGroupBorder allows it and group.expanded is set; the passed colour may be
         /// replaced below.
         /// </summary>
         internal void PaintGroupBorder(Graphics graphics, ExplorerBarGroup group, Rectangle bounds, Color borderColor)
         {
-            if (this.ShowsGroupBorder(group) && group.rb)
+            if (this.ShowsGroupBorder(group) && group.expanded)
             {
                 bool themedItems = this.IsAreaThemed(ThemedArea.Items);
                 VisualStyle itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
@@ -660,8 +660,8 @@ namespace Janus.Windows.ExplorerBar
             // hot needs both the group and the control enabled, and then group.b().
             bool enabled = group.Enabled && this.Enabled;
             bool hot = (enabled == true) && group.ExpandButtonDown;
-            // Nothing is drawn unless ShowCloseButton is set and group.a() is not empty.
-            if (group.ShowCloseButton && group.a() != Rectangle.Empty)
+            // Nothing is drawn unless ShowCloseButton is set and group.GetCloseButtonBounds() is not empty.
+            if (group.ShowCloseButton && group.GetCloseButtonBounds() != Rectangle.Empty)
             {
                 bool themed = this.IsAreaThemed(ThemedArea.GroupHeader);
                 VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
@@ -674,12 +674,12 @@ namespace Janus.Windows.ExplorerBar
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.a(), hot, enabled);
+                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.GetCloseButtonBounds(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)
                         {
-                            this.normalColors.a(graphics, group.a(), hot, enabled);
+                            this.normalColors.a(graphics, group.GetCloseButtonBounds(), hot, enabled);
                             break;
                         }
                         else
@@ -692,7 +692,7 @@ namespace Janus.Windows.ExplorerBar
                                 Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
                                 if (hotBrush != null)
                                 {
-                                    graphics.FillRectangle(hotBrush, group.a());
+                                    graphics.FillRectangle(hotBrush, group.GetCloseButtonBounds());
                                 }
                                 Color frameColor = SystemColors.Highlight;
                                 if (this.GetManagerColorScheme() != null)
@@ -702,7 +702,7 @@ namespace Janus.Windows.ExplorerBar
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    HelperFunctions.a(graphics, framePen, group.a());
+                                    HelperFunctions.a(graphics, framePen, group.GetCloseButtonBounds());
                                 }
                                 finally
                                 {
@@ -722,7 +722,7 @@ namespace Janus.Windows.ExplorerBar
                             Brush vsBrush = new SolidBrush(this.GetHotButtonBackColor());
                             if (vsBrush != null)
                             {
-                                graphics.FillRectangle(vsBrush, group.a());
+                                graphics.FillRectangle(vsBrush, group.GetCloseButtonBounds());
                             }
                             Color vsFrameColor = SystemColors.Highlight;
                             if (this.GetManagerColorScheme() != null)
@@ -732,7 +732,7 @@ namespace Janus.Windows.ExplorerBar
                             Pen vsFramePen = new Pen(vsFrameColor);
                             try
                             {
-                                HelperFunctions.a(graphics, vsFramePen, group.a());
+                                HelperFunctions.a(graphics, vsFramePen, group.GetCloseButtonBounds());
                             }
                             finally
                             {
@@ -748,17 +748,17 @@ namespace Janus.Windows.ExplorerBar
                     default:
                         if (themed)
                         {
-                            this.normalColors.a(graphics, group.a(), group.CloseButtonDown, hot, enabled);
+                            this.normalColors.a(graphics, group.GetCloseButtonBounds(), group.CloseButtonDown, hot, enabled);
                             return;
                         }
                         else
                         {
-                            HelperFunctions.a(graphics, group.a(), hot, style, group.CloseButtonDown);
+                            HelperFunctions.a(graphics, group.GetCloseButtonBounds(), hot, style, group.CloseButtonDown);
                             break;
                         }
                 }
                 Image glyph = HelperFunctions.a(HeaderButtonImages.c());
-                Rectangle bounds = group.a();
+                Rectangle bounds = group.GetCloseButtonBounds();
                 if (glyph != null)
                 {
                     // The glyph colour is grey text when disabled. A hot special group outside
@@ -833,8 +833,8 @@ namespace Janus.Windows.ExplorerBar
         private void PaintExpandButton(Graphics graphics, ExplorerBarGroup group, bool hot, ExplorerBarFormatStyle style, bool expanded)
         {
             bool enabled = group.Enabled && this.Enabled;
-            // Only expandable groups whose b() is not empty get a button.
-            if (group.Expandable && group.b() != Rectangle.Empty)
+            // Only expandable groups whose GetExpandButtonBounds() is not empty get a button.
+            if (group.Expandable && group.GetExpandButtonBounds() != Rectangle.Empty)
             {
                 // An image from images replaces all other drawing. Expanded groups look for
                 // ExpandButtonImageKey and then ExpandButtonImageIndex; collapsed groups look for
@@ -873,9 +873,9 @@ namespace Janus.Windows.ExplorerBar
                 }
                 if (customImage != null)
                 {
-                    // The image is drawn into b() from a source region of b()'s size at the
+                    // The image is drawn into GetExpandButtonBounds() from a source region of its size at the
                     // image's top-left corner, so it is clipped rather than scaled.
-                    graphics.DrawImage(customImage, group.b(), 0, 0, group.b().Width, group.b().Height, GraphicsUnit.Pixel);
+                    graphics.DrawImage(customImage, group.GetExpandButtonBounds(), 0, 0, group.GetExpandButtonBounds().Width, group.GetExpandButtonBounds().Height, GraphicsUnit.Pixel);
                     return;
                 }
                 VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
@@ -888,12 +888,12 @@ namespace Janus.Windows.ExplorerBar
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.b(), hot, enabled);
+                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.GetExpandButtonBounds(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)
                         {
-                            this.normalColors.a(graphics, group.b(), hot, enabled);
+                            this.normalColors.a(graphics, group.GetExpandButtonBounds(), hot, enabled);
                         }
                         else
                         {
@@ -904,7 +904,7 @@ namespace Janus.Windows.ExplorerBar
                                 Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
                                 if (hotBrush != null)
                                 {
-                                    graphics.FillRectangle(hotBrush, group.b());
+                                    graphics.FillRectangle(hotBrush, group.GetExpandButtonBounds());
                                 }
                                 Color frameColor = SystemColors.Highlight;
                                 if (this.GetManagerColorScheme() != null)
@@ -914,7 +914,7 @@ namespace Janus.Windows.ExplorerBar
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    HelperFunctions.a(graphics, framePen, group.b());
+                                    HelperFunctions.a(graphics, framePen, group.GetExpandButtonBounds());
                                 }
                                 finally
                                 {
@@ -941,19 +941,19 @@ namespace Janus.Windows.ExplorerBar
                                 element = System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed;
                             }
                             System.Windows.Forms.VisualStyles.VisualStyleRenderer renderer = new System.Windows.Forms.VisualStyles.VisualStyleRenderer(element);
-                            renderer.DrawBackground(graphics, group.b());
+                            renderer.DrawBackground(graphics, group.GetExpandButtonBounds());
                             return;
                         }
                         break;
                     default:
                         if (themed)
                         {
-                            this.normalColors.a(graphics, group.b(), group.SpecialGroup, expanded, hot, enabled);
+                            this.normalColors.a(graphics, group.GetExpandButtonBounds(), group.SpecialGroup, expanded, hot, enabled);
                             return;
                         }
                         else
                         {
-                            HelperFunctions.a(graphics, group.b(), hot, style, false);
+                            HelperFunctions.a(graphics, group.GetExpandButtonBounds(), hot, style, false);
                             break;
                         }
                 }
@@ -1035,7 +1035,7 @@ namespace Janus.Windows.ExplorerBar
                     {
                         glyphColor = SystemColors.GrayText;
                     }
-                    this.DrawTintedGlyph(graphics, glyph, group.b(), glyphColor);
+                    this.DrawTintedGlyph(graphics, glyph, group.GetExpandButtonBounds(), glyphColor);
                 }
             }
         }

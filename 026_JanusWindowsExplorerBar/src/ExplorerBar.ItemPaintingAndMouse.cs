@@ -344,7 +344,7 @@ namespace Janus.Windows.ExplorerBar
                     // Focus on an item means the pointer is over it; SetHotItem() sets this. When drawing
                     // plainly or with the Item foreground theme, Standard and Office2007 hover
                     // styles turn an undefined cn into True.
-                    if (item.fe == ItemState.Focus)
+                    if (item._state == ItemState.Focus)
                     {
                         VS hoverStyle = this.GetAreaVisualStyle(ExplorerArea.HoverItem);
 
@@ -366,7 +366,7 @@ namespace Janus.Windows.ExplorerBar
                     // An item is highlighted when lv is set and it equals lu, or when it equals pressedItem
                     // while hovered.
                     if (lv && item == lu ||
-                        item == pressedItem && item.fe == ItemState.Focus)
+                        item == pressedItem && item._state == ItemState.Focus)
                     {
                         isHighlighted = true;
                     }
@@ -419,11 +419,11 @@ namespace Janus.Windows.ExplorerBar
                 System.Drawing.Rectangle themeBounds = bounds;
 
                 // With the Items background theme, the theme is drawn against the whole group area
-                // d(). The row is widened by one pixel on each side, which undoes the earlier
+                // GetItemsAreaBounds(). The row is widened by one pixel on each side, which undoes the earlier
                 // Inflate.
                 if (formatStyle.BackgroundThemeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.Items)
                 {
-                    themeBounds = item.Group.d();
+                    themeBounds = item.Group.GetItemsAreaBounds();
                     bounds.X -= 1;
                     bounds.Width += 2;
                 }
@@ -751,7 +751,7 @@ namespace Janus.Windows.ExplorerBar
 
                     bool itemEnabled = this.Enabled && group.Enabled && item.Enabled;
 
-                    if (item.fe == ItemState.Focus || item.fe == ItemState.SelectedFocus)
+                    if (item._state == ItemState.Focus || item._state == ItemState.SelectedFocus)
                     {
                         if (itemEnabled)
                         {
@@ -773,8 +773,8 @@ namespace Janus.Windows.ExplorerBar
         internal System.Drawing.Brush GetAreaBackBrush(ExplorerArea area, object target)
         {
             // Background brushes come from CreateControlFormatStyle() layered with backgroundItemStyle and sized to the client area.
-            // Headers use the header bounds c(), items their Bounds, and other group areas the
-            // group area d().
+            // Headers use the header bounds GetHeaderBounds(), items their Bounds, and other group areas the
+            // group area GetItemsAreaBounds().
             if (area == ExplorerArea.Background)
             {
                 ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
@@ -788,7 +788,7 @@ namespace Janus.Windows.ExplorerBar
 
                 if (headerStyle != null)
                 {
-                    return headerStyle.a(header.c());
+                    return headerStyle.a(header.GetHeaderBounds());
                 }
             }
             else
@@ -806,7 +806,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     group = (ExplorerBarGroup)target;
                     ExplorerBarFormatStyle groupStyle = this.GetAreaFormatStyle(area, target);
-                    return groupStyle.a(group.d());
+                    return groupStyle.a(group.GetItemsAreaBounds());
                 }
             }
 
@@ -950,7 +950,7 @@ namespace Janus.Windows.ExplorerBar
                 }
 
                 headerStyle = GetGroupHeaderFormatStyle(group);
-                this.DrawGroupHeader(graphics, group, group.c(), headerStyle, false);
+                this.DrawGroupHeader(graphics, group, group.GetHeaderBounds(), headerStyle, false);
 
                 headerStyle.th();
 
@@ -968,7 +968,7 @@ namespace Janus.Windows.ExplorerBar
                 // paint.
                 if (!this.IsAreaThemed(ThemedArea.Items))
                 {
-                    this.DrawGroupBackground(graphics, group, group.d(), itemsStyle.b(group.d()), group.d());
+                    this.DrawGroupBackground(graphics, group, group.GetItemsAreaBounds(), itemsStyle.b(group.GetItemsAreaBounds()), group.GetItemsAreaBounds());
                 }
                 else
                 {
@@ -977,10 +977,10 @@ namespace Janus.Windows.ExplorerBar
                         normalColors = new JNSQ();
                     }
 
-                    this.DrawGroupBackground(graphics, group, group.d(), normalColors.a(), group.d());
+                    this.DrawGroupBackground(graphics, group, group.GetItemsAreaBounds(), normalColors.a(), group.GetItemsAreaBounds());
                 }
 
-                group.WatermarkImage.PaintImage(graphics, group.d());
+                group.WatermarkImage.PaintImage(graphics, group.GetItemsAreaBounds());
             }
             else
             {
@@ -1008,13 +1008,13 @@ namespace Janus.Windows.ExplorerBar
             }
 
             bool handled = false;
-            System.Drawing.Rectangle visibleBounds = System.Drawing.Rectangle.Intersect(clipBounds, group.d());
+            System.Drawing.Rectangle visibleBounds = System.Drawing.Rectangle.Intersect(clipBounds, group.GetItemsAreaBounds());
             // When owner drawing of items is on, each item first goes to the event. If a handler
             // sets Handled, that item's default painting is skipped; the flag is re-read for every
             // item.
             bool ownerDrawItems = this.IsExplorerBarElementOwnerDrawn(Janus.Windows.ExplorerBar.OwnerDrawnArea.Item);
             System.Drawing.Region previousClip = graphics.Clip;
-            System.Drawing.Region groupClip = new System.Drawing.Region(group.d());
+            System.Drawing.Region groupClip = new System.Drawing.Region(group.GetItemsAreaBounds());
             graphics.Clip = groupClip;
 
             // Draw Items.
@@ -1186,12 +1186,12 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Toggles a group. The Collapsing or Expanding event is raised according to the current
         /// Expanded state, and a cancel stops everything before any change. The new state passed to
-        /// c() is the opposite of rb, not of Expanded.
+        /// c() is the opposite of expanded, not of Expanded.
         /// </summary>
         internal void ToggleGroup(ExplorerBarGroup group)
         {
             GroupCancelEventArgs cancelArgs = new GroupCancelEventArgs(group);
-            bool expand = !group.rb;
+            bool expand = !group.expanded;
 
             if (group.Expanded)
             {
@@ -1208,7 +1208,7 @@ namespace Janus.Windows.ExplorerBar
             }
 
             GroupEventArgs args = new GroupEventArgs(group);
-            group.rb = expand;
+            group.expanded = expand;
 
             // The effect path runs only at run time, with an effect chosen and me and mo both
             // false. mc is set only around i(group), and groups with no items get neither the
@@ -1301,7 +1301,7 @@ namespace Janus.Windows.ExplorerBar
                 if (nc)
                 {
                     // The close button of the group was pressed.
-                    if (hotHeaderGroup.a().Contains(e.X, e.Y))
+                    if (hotHeaderGroup.GetCloseButtonBounds().Contains(e.X, e.Y))
                     {
                         ExplorerBarGroup closingGroup = hotHeaderGroup;
                         GroupCancelEventArgs cancelArgs = new GroupCancelEventArgs(closingGroup);
@@ -1318,9 +1318,9 @@ namespace Janus.Windows.ExplorerBar
                 {
                     ExplorerBarGroup group = GetHotHeaderGroup();
 
-                    // OnGroupClick is skipped when the release point lies inside group.b(), but
+                    // OnGroupClick is skipped when the release point lies inside group.GetExpandButtonBounds(), but
                     // activation and the toggle still happen.
-                    if (!group.b().Contains(e.X, e.Y))
+                    if (!group.GetExpandButtonBounds().Contains(e.X, e.Y))
                     {
                         this.OnGroupClick(new GroupEventArgs(GetHotHeaderGroup()));
                     }
@@ -1332,7 +1332,7 @@ namespace Janus.Windows.ExplorerBar
                     if (group.Expandable)
                     {
                         group.Expanded = !group.Expanded;
-                        this.Invalidate(group.c());
+                        this.Invalidate(group.GetHeaderBounds());
                     }
 
                     // The header that was put into SelectedFocus on mouse down goes back to Focus,
@@ -1382,7 +1382,7 @@ namespace Janus.Windows.ExplorerBar
                 // Pressing the close button sets the group's pressed flag without changing the
                 // hover state. Pressing elsewhere on the header marks it SelectedFocus and makes
                 // it the hovered header.
-                nc = group.a().Contains(e.X, e.Y);
+                nc = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 
                 if (nc)
                 {
@@ -1428,7 +1428,7 @@ namespace Janus.Windows.ExplorerBar
                     GetHotHeaderGroup().CloseButtonDown = false;
                     hotHeaderGroup.ExpandButtonDown = false;
                     hotHeaderGroup.State = ItemState.Normal;
-                    invalidBounds = hotHeaderGroup.c();
+                    invalidBounds = hotHeaderGroup.GetHeaderBounds();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
                 }
@@ -1444,7 +1444,7 @@ namespace Janus.Windows.ExplorerBar
                         hotHeaderGroup.State = ItemState.Focus;
                     }
 
-                    invalidBounds = hotHeaderGroup.c();
+                    invalidBounds = hotHeaderGroup.GetHeaderBounds();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
                 }
@@ -1458,7 +1458,7 @@ namespace Janus.Windows.ExplorerBar
                 }
 
                 hotHeaderGroup.State = ItemState.Focus;
-                System.Drawing.Rectangle headerBounds = hotHeaderGroup.c();
+                System.Drawing.Rectangle headerBounds = hotHeaderGroup.GetHeaderBounds();
                 headerBounds.Inflate(1, 1);
                 this.Invalidate(headerBounds);
             }
@@ -1483,7 +1483,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (hotItem != null)
             {
-                hotItem.fe = ItemState.Normal;
+                hotItem._state = ItemState.Normal;
                 this.Invalidate(hotItem.Bounds);
             }
 
@@ -1491,9 +1491,9 @@ namespace Janus.Windows.ExplorerBar
 
             if (hotItem != null)
             {
-                if (hotItem.fe != ItemState.SelectedFocus)
+                if (hotItem._state != ItemState.SelectedFocus)
                 {
-                    hotItem.fe = ItemState.Focus;
+                    hotItem._state = ItemState.Focus;
                 }
 
                 this.Invalidate(hotItem.Bounds);

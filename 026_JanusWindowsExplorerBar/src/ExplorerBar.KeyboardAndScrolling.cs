@@ -221,7 +221,7 @@ namespace Janus.Windows.ExplorerBar
 			ExplorerBarContainerControl container = (ExplorerBarContainerControl)sender;
 			if (container.Group != null)
 			{
-				this.Invalidate(container.Group.c());
+				this.Invalidate(container.Group.GetHeaderBounds());
 			}
 		}
 
@@ -369,10 +369,10 @@ namespace Janus.Windows.ExplorerBar
 			{
 				if (e.Button == MouseButtons.Left && this.nc)
 				{
-					group.CloseButtonDown = group.a().Contains(e.X, e.Y);
+					group.CloseButtonDown = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 				}
 				this.SetHotItem((ExplorerBarItem)null);
-				group.ExpandButtonDown = group.a().Contains(e.X, e.Y);
+				group.ExpandButtonDown = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 				this.SetHotHeaderGroup(group);
 			}
 			else
@@ -704,12 +704,12 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		public void EnsureVisible(ExplorerBarGroup group)
 		{
-			Rectangle bottom = group.d();
+			Rectangle bottom = group.GetItemsAreaBounds();
 			if (bottom.IsEmpty)
 			{
-				bottom = group.c();
+				bottom = group.GetHeaderBounds();
 			}
-			this.ScrollInto(group.c().Top, bottom.Bottom);
+			this.ScrollInto(group.GetHeaderBounds().Top, bottom.Bottom);
 		}
 
 		/// <summary>

@@ -664,19 +664,19 @@ namespace Janus.Windows.ExplorerBar
 			}
 			foreach (ExplorerBarGroup group in this.groups)
 			{
-				if (group.c().Contains(pt))
+				if (group.GetHeaderBounds().Contains(pt))
 				{
-					if (group.b().Contains(pt))
+					if (group.GetExpandButtonBounds().Contains(pt))
 					{
 						return Janus.Windows.ExplorerBar.HitTest.CollapseHeaderButton;
 					}
-					if (group.a().Contains(pt))
+					if (group.GetCloseButtonBounds().Contains(pt))
 					{
 						return Janus.Windows.ExplorerBar.HitTest.CloseHeaderButton;
 					}
 					return Janus.Windows.ExplorerBar.HitTest.ExplorerBarGroup;
 				}
-				else if (group.d().Contains(pt))
+				else if (group.GetItemsAreaBounds().Contains(pt))
 				{
 					return Janus.Windows.ExplorerBar.HitTest.ExplorerBarItem;
 				}
@@ -723,7 +723,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			foreach (ExplorerBarGroup group in this.groups)
 			{
-				if (group.Visible && group.c().Contains(x, y))
+				if (group.Visible && group.GetHeaderBounds().Contains(x, y))
 				{
 					return group;
 				}

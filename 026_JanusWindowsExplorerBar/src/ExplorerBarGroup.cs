@@ -1617,30 +1617,26 @@ namespace Janus.Windows.ExplorerBar
             return (this.itemsStyle != null && !this.itemsStyle.IsEmpty());
         }
     
-        #region Short names
+        #region Other names
         // The collection and the painting code use these names for the fields above.
 
-        internal int pv { get { return this._index; } set { this._index = value; } }
-        internal ExplorerBarGroupCollection pk { get { return this.parent; } set { this.parent = value; } }
         internal ExplorerBarGroupCollection ownerCollection { get { return this.parent; } set { this.parent = value; } }
         internal ExplorerBarGroupCollection OwnerCollection { get { return this.parent; } set { this.parent = value; } }
-        internal bool rb { get { return this.expanded; } set { this.expanded = value; } }
-        internal bool pl { get { return this.containerMode; } }
 
         /// <summary>
-        /// The close button (a), the expand button (b), the header (c) and the items area (d).
+        /// The bounds of the close button, the expand button, the header and the items area.
         /// </summary>
-        internal Rectangle a() { return this.GroupButtonBounds; }
-        internal Rectangle b() { return this.ExpandButtonBounds; }
-        internal Rectangle c() { return this.GroupHeaderBounds; }
-        internal Rectangle d() { return this.InnerBoundsRect; }
-        internal void c(Rectangle bounds) { this.GroupHeaderBounds = bounds; }
+        internal Rectangle GetCloseButtonBounds() { return this.GroupButtonBounds; }
+        internal Rectangle GetExpandButtonBounds() { return this.ExpandButtonBounds; }
+        internal Rectangle GetHeaderBounds() { return this.GroupHeaderBounds; }
+        internal Rectangle GetItemsAreaBounds() { return this.InnerBoundsRect; }
+        internal void SetHeaderBounds(Rectangle bounds) { this.GroupHeaderBounds = bounds; }
 
         /// <summary>
         /// The column, from 1, the layout put the group in.
         /// </summary>
         internal int ColumnIndex { get; set; }
-        internal void d(Rectangle bounds) { this.InnerBoundsRect = bounds; }
+        internal void SetItemsAreaBounds(Rectangle bounds) { this.InnerBoundsRect = bounds; }
         #endregion
     }
 }

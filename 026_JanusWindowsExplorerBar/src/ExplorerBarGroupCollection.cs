@@ -32,8 +32,8 @@ namespace Janus.Windows.ExplorerBar
 		{
             for (int i = 0; i < Count; i++)
             {
-                this[i].pv = i;
-                this[i].pk = this; 
+                this[i]._index = i;
+                this[i].parent = this; 
             }
 		}
         internal ExplorerBar ExplorerBar
@@ -61,17 +61,17 @@ namespace Janus.Windows.ExplorerBar
 
 		public void Insert(int index, ExplorerBarGroup group)
 		{
-            if (group.pk != null)
+            if (group.parent != null)
 			{
 				throw new InvalidOperationException();
 			}
 			for (int i = index; i < this.Count; i++)
 			{
-                this[i].pv++;
+                this[i]._index++;
 			}
-            group.pv = index;
+            group._index = index;
 			this.InnerList.Insert(index, group);
-            group.pk = this;
+            group.parent = this;
             if (group.Container)
 			{
 				this.AddContainerGroup(group);
@@ -116,12 +116,12 @@ namespace Janus.Windows.ExplorerBar
 
 		public void Add(ExplorerBarGroup group)
 		{
-            if (group.pk != null)
+            if (group.parent != null)
 			{
 				throw new InvalidOperationException();
 			}
-            group.pv = this.Count;
-            group.pk = this;
+            group._index = this.Count;
+            group.parent = this;
 			this.InnerList.Add(group);
             if (group.Container)
 			{
@@ -136,11 +136,11 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		internal void AddGroup(ExplorerBarGroup group)
 		{
-			if (group.pk == null)
+			if (group.parent == null)
 			{
-				group.pk = this;
+				group.parent = this;
 			}
-			group.pv = this.Count;
+			group._index = this.Count;
 			this.InnerList.Add(group);
 		}
 
@@ -159,16 +159,16 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.InnerList.Contains(group))
 			{
-				for (int i = group.pv + 1; i < this.Count; i++)
+				for (int i = group._index + 1; i < this.Count; i++)
 				{
-                    this[i].pv--;
+                    this[i]._index--;
 				}
 				this.InnerList.Remove(group);
 				if (sortingInnerLoop)
 				{
 					group.Container = false;
 				}
-                group.pk = null;
+                group.parent = null;
 				this.Sort();
 			}
 		}
@@ -226,7 +226,7 @@ namespace Janus.Windows.ExplorerBar
 			}
 
 			//Now that we know the group belongs to the collection, extract its index.
-            int targetIndex = group.pv;
+            int targetIndex = group._index;
 
 			//Extract the group to be moved.
 			ExplorerBarGroup tempGroup = (ExplorerBarGroup)this.InnerList[index];
@@ -234,7 +234,7 @@ namespace Janus.Windows.ExplorerBar
 			//Remote the elements in the placed index and place the new group in the index.
 			this.InnerList.RemoveAt(index);
 			this.InnerList.Insert(index, group);
-            group.pv = index;
+            group._index = index;
 
 			//Now remove the group object from its original position.
 			this.InnerList.RemoveAt(targetIndex);
@@ -243,7 +243,7 @@ namespace Janus.Windows.ExplorerBar
 			this.InnerList.Insert(targetIndex, tempGroup);
 
 			//Update its index
-            tempGroup.pv = targetIndex;
+            tempGroup._index = targetIndex;
 			//Sort the collection again.
 			this.Sort();
 		}
@@ -257,7 +257,7 @@ namespace Janus.Windows.ExplorerBar
 				{
 					group.Container = false;   
 				}
-                group.pk = null;
+                group.parent = null;
 			}
 		}
 
@@ -302,8 +302,8 @@ namespace Janus.Windows.ExplorerBar
             {
                 ExplorerBarGroup g = new ExplorerBarGroup();
                 this.InnerList.Add(g);
-                g.pk = this;
-                g.pv = i;
+                g.parent = this;
+                g._index = i;
                 i++;
                 pv.DeserializeObject(g);
                 pv = info[(this as IJanusXmlLayoutsSupport).CollectionElementName + i];

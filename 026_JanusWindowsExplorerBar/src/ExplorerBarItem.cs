@@ -1209,18 +1209,17 @@ namespace Janus.Windows.ExplorerBar
 
 		#endregion
     
-        #region Short names
+        #region Other names
         // The collection and the painting code use these names for the fields above.
 
         internal int index { get { return this._index; } set { this._index = value; } }
         internal ExplorerBarItemCollection explorerbarItemCollection { get { return this._collection; } set { this._collection = value; } }
         internal ExplorerBarItemCollection OwnerCollection { get { return this._collection; } set { this._collection = value; } }
-        internal ItemState fe { get { return this._state; } set { this._state = value; } }
         internal ItemState State { get { return this._state; } set { this._state = value; } }
         #endregion
     
-        // The layout sets an item's bounds as c(rectangle), and the painters read them as c().
-        internal Rectangle c() { return this.ActualBounds; }
-        internal void c(Rectangle bounds) { this.ActualBounds = bounds; }
+        // The layout sets an item's bounds as SetActualBounds(rectangle), and the painters read them as GetActualBounds().
+        internal Rectangle GetActualBounds() { return this.ActualBounds; }
+        internal void SetActualBounds(Rectangle bounds) { this.ActualBounds = bounds; }
 }
 }

@@ -60,25 +60,25 @@ namespace Janus.Windows.ExplorerBar
             // text are laid out beside the button.
             if (group.Expandable)
             {
-                System.Drawing.Rectangle expandButtonBounds = group.c();
-                if (expandButtonBounds.Height > 0 && group.b() != System.Drawing.Rectangle.Empty)
+                System.Drawing.Rectangle expandButtonBounds = group.GetHeaderBounds();
+                if (expandButtonBounds.Height > 0 && group.GetExpandButtonBounds() != System.Drawing.Rectangle.Empty)
                 {
-                    captionBounds.Width -= group.b().Width;
+                    captionBounds.Width -= group.GetExpandButtonBounds().Width;
                     if (group.ExpandButtonAlign == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
                     {
-                        captionBounds.X += group.b().Width;
+                        captionBounds.X += group.GetExpandButtonBounds().Width;
                     }
                 }
             }
             // Same reservation for the close button; both can apply. With a 20-pixel expand button
             // and a 16-pixel close button on a 200-pixel header the caption ends up 164 pixels
             // wide.
-            if (group.ShowCloseButton && group.a() != System.Drawing.Rectangle.Empty)
+            if (group.ShowCloseButton && group.GetCloseButtonBounds() != System.Drawing.Rectangle.Empty)
             {
-                captionBounds.Width = captionBounds.Width - group.a().Width;
+                captionBounds.Width = captionBounds.Width - group.GetCloseButtonBounds().Width;
                 if (group.CloseButtonAlign == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
                 {
-                    captionBounds.X = captionBounds.X + group.a().Width;
+                    captionBounds.X = captionBounds.X + group.GetCloseButtonBounds().Width;
                 }
             }
             textBounds = captionBounds;
@@ -441,35 +441,35 @@ namespace Janus.Windows.ExplorerBar
             // 15 pixels per frame.
             if (!group.Expanded)
             {
-                group.rb = true;
+                group.expanded = true;
                 this.PaintExpandButton(screenGraphics, group, true, headerStyle, true);
                 if (group.ShowCloseButton)
                 {
                     PaintCloseButton(screenGraphics, group, headerStyle);
                 }
                 // Returns without animating when the client area has no width or no height,
-                // clearing rb first.
+                // clearing expanded first.
                 if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
-                    group.rb = false;
+                    group.expanded = false;
                     this.mp = false;
                     screenGraphics.Dispose();
                     headerStyle.th();
                     groupStyle.th();
                     return;
                 }
-                // Both bitmaps are as tall as the client area plus the group's d() height, leaving
+                // Both bitmaps are as tall as the client area plus the group's GetItemsAreaBounds() height, leaving
                 // room for the whole slide distance.
-                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Height, screenGraphics);
-                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Height, screenGraphics);
+                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height, screenGraphics);
                 frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
                 // Each bitmap gets a BufferedGraphics over it; drawing goes to the buffer's
                 // Graphics and Render() copies the buffer into the bitmap, which is why Render
                 // runs before MakeTransparent and before any frame uses the bitmaps.
-                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 frameGraphics = frameBuffer.Graphics;
                 contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 contentGraphics = contentBuffer.Graphics;
                 // Antialiased text for the content image in every style except Office2003, and
                 // except Standard when the items area is themed.
@@ -483,7 +483,7 @@ namespace Janus.Windows.ExplorerBar
                 // Magenta marks every pixel the content painting leaves untouched; MakeTransparent
                 // then clears those pixels so the repainted background shows through them in each
                 // frame.
-                collapseBounds = new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Bottom + group.d().Height);
+                collapseBounds = new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Bottom + group.GetItemsAreaBounds().Height);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, collapseBounds);
                 this.PaintBackground(contentGraphics, collapseBounds);
                 this.PaintControl(contentGraphics, collapseBounds);
@@ -493,23 +493,23 @@ namespace Janus.Windows.ExplorerBar
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
                 if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
-                    this.FadeBackground(contentGraphics, group.d(), 190);
+                    this.FadeBackground(contentGraphics, group.GetItemsAreaBounds(), 190);
                 }
                 // Screen output is clipped to everything below the header: the full width with a
                 // single column, only the group's own column when Columns is above 1.
                 if (this.Columns <= 1)
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.c().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.GetHeaderBounds().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 else
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.d().X, group.c().Bottom, group.d().Width, this.layoutArea.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.GetItemsAreaBounds().X, group.GetHeaderBounds().Bottom, group.GetItemsAreaBounds().Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 {
                     System.Drawing.Rectangle client = ClientRectangle;
                     // collapseTarget starts right under the header and spans the client width and
                     // the full bitmap height.
-                    collapseTarget = new System.Drawing.Rectangle(client.Left, group.c().Bottom, ClientRectangle.Width, contentBitmap.Height);
+                    collapseTarget = new System.Drawing.Rectangle(client.Left, group.GetHeaderBounds().Bottom, ClientRectangle.Width, contentBitmap.Height);
                     while (animating)
                     {
                         // The loop polls without sleeping; a frame is drawn only when IsFrameDue
@@ -518,16 +518,16 @@ namespace Janus.Windows.ExplorerBar
                         {
                             System.DateTime frameTime = System.DateTime.Now;
                             lastTicks = frameTime.Ticks;
-                            // Collapse step of 15 pixels up per frame. With a d() height of 100
+                            // Collapse step of 15 pixels up per frame. With a GetItemsAreaBounds() height of 100
                             // the offsets run 15, 30 ... 105, so the seventh frame ends the loop
                             // and snaps the content top to header bottom - 100 + 1.
                             offset += 15;
                             collapseTarget.Y -= 15;
-                            if (offset >= group.d().Height)
+                            if (offset >= group.GetItemsAreaBounds().Height)
                             {
-                                group.rb = false;
-                                System.Drawing.Rectangle headerBounds = group.c();
-                                collapseTarget.Y = headerBounds.Bottom - group.d().Height + 1;
+                                group.expanded = false;
+                                System.Drawing.Rectangle headerBounds = group.GetHeaderBounds();
+                                collapseTarget.Y = headerBounds.Bottom - group.GetItemsAreaBounds().Height + 1;
                                 animating = false;
                             }
                             // Each frame repaints the frame buffer for previousBounds, copies the
@@ -535,16 +535,16 @@ namespace Janus.Windows.ExplorerBar
                             // collapseTarget, renders the buffer into frameBitmap and blits that
                             // bitmap unscaled at the control's origin.
                             this.PaintBackground(frameGraphics, previousBounds);
-                            frameGraphics.DrawImage(contentBitmap, collapseTarget, collapseTarget.Left, group.c().Bottom, collapseTarget.Width, collapseTarget.Height, System.Drawing.GraphicsUnit.Pixel);
+                            frameGraphics.DrawImage(contentBitmap, collapseTarget, collapseTarget.Left, group.GetHeaderBounds().Bottom, collapseTarget.Width, collapseTarget.Height, System.Drawing.GraphicsUnit.Pixel);
                             frameBuffer.Render();
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
                         }
                     }
-                    // After the loop layoutArea loses the group's d() height, and the control with its
+                    // After the loop layoutArea loses the group's GetItemsAreaBounds() height, and the control with its
                     // children is invalidated and updated at once so the final layout replaces the
                     // last frame.
-                    this.layoutArea.Height -= group.d().Height;
-                    group.rb = false;
+                    this.layoutArea.Height -= group.GetItemsAreaBounds().Height;
+                    group.expanded = false;
                     this.mp = false;
                     this.AdjustSize(screenGraphics);
                     Invalidate(true);
@@ -581,11 +581,11 @@ namespace Janus.Windows.ExplorerBar
                     groupStyle.th();
                     return;
                 }
-                // In this branch the bitmaps are as tall as layoutArea plus the bottom of d(), while the
-                // buffers over them cover layoutArea plus d()'s height.
-                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Bottom, screenGraphics);
+                // In this branch the bitmaps are as tall as layoutArea plus the bottom of GetItemsAreaBounds(), while the
+                // buffers over them cover layoutArea plus GetItemsAreaBounds()'s height.
+                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Bottom, screenGraphics);
                 contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 contentGraphics = contentBuffer.Graphics;
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
@@ -594,11 +594,11 @@ namespace Janus.Windows.ExplorerBar
                         contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                     }
                 }
-                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.d().Bottom, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Bottom, screenGraphics);
                 frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
-                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 frameGraphics = frameBuffer.Graphics;
-                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.layoutArea.Height + group.d().Bottom);
+                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Bottom);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
                 this.PaintBackground(contentGraphics, expandBounds);
                 this.PaintControl(contentGraphics, expandBounds);
@@ -608,46 +608,46 @@ namespace Janus.Windows.ExplorerBar
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
                 if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
-                    this.FadeBackground(contentGraphics, group.d(), 190);
+                    this.FadeBackground(contentGraphics, group.GetItemsAreaBounds(), 190);
                 }
                 if (this.Columns <= 1)
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.c().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.GetHeaderBounds().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 else
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.c().X, group.c().Bottom, group.c().Width, this.layoutArea.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.GetHeaderBounds().X, group.GetHeaderBounds().Bottom, group.GetHeaderBounds().Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 {
                     System.Drawing.Rectangle client = ClientRectangle;
-                    // The expand target starts one d() height above the header bottom, so the
+                    // The expand target starts one GetItemsAreaBounds() height above the header bottom, so the
                     // content starts outside the clip, which begins at the header bottom, and
                     // moves down into view.
-                    expandTarget = new System.Drawing.Rectangle(client.Left, group.c().Bottom - group.d().Height, ClientRectangle.Width, contentBitmap.Height);
+                    expandTarget = new System.Drawing.Rectangle(client.Left, group.GetHeaderBounds().Bottom - group.GetItemsAreaBounds().Height, ClientRectangle.Width, contentBitmap.Height);
                     while (animating)
                     {
                         if (this.IsFrameDue(lastTicks))
                         {
                             lastTicks = System.DateTime.Now.Ticks;
-                            // The test adds 15 before comparing, so with a d() height of 100 the
+                            // The test adds 15 before comparing, so with a GetItemsAreaBounds() height of 100 the
                             // loop stops on the frame where offset goes from 90 to 105 and snaps
                             // the content to the header bottom; seven frames, as for a collapse.
                             expandTarget.Y += 15;
-                            if (offset + 15 >= group.d().Height)
+                            if (offset + 15 >= group.GetItemsAreaBounds().Height)
                             {
-                                expandTarget.Y = group.c().Bottom;
+                                expandTarget.Y = group.GetHeaderBounds().Bottom;
                                 animating = false;
                             }
                             offset += 15;
                             this.PaintBackground(frameGraphics, previousBounds);
-                            frameGraphics.DrawImage(contentBitmap, expandTarget, expandTarget.Left, group.c().Bottom, expandTarget.Width, expandTarget.Height, System.Drawing.GraphicsUnit.Pixel);
+                            frameGraphics.DrawImage(contentBitmap, expandTarget, expandTarget.Left, group.GetHeaderBounds().Bottom, expandTarget.Width, expandTarget.Height, System.Drawing.GraphicsUnit.Pixel);
                             frameBuffer.Render();
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
                         }
                     }
                     this.mp = false;
                     this.scrollBar.Visible = isVisible;
-                    this.layoutArea.Height -= group.d().Height;
+                    this.layoutArea.Height -= group.GetItemsAreaBounds().Height;
                     // When scrollBar's visibility changed, Relayout() runs a full relayout instead of a plain
                     // invalidate; Update() then paints at once in either case.
                     if (relayout)
@@ -895,7 +895,7 @@ namespace Janus.Windows.ExplorerBar
                                 return item.ImageSelectedIndex;
                             }
                         }
-                        else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                        else if (item._state == Janus.Windows.ExplorerBar.ItemState.Focus || item._state == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                         {
                             if (item.ImageFocusIndex >= 0 && item.ImageFocusIndex < this.images.Images.Count)
                             {
@@ -954,7 +954,7 @@ namespace Janus.Windows.ExplorerBar
                                 return this.images.Images.IndexOfKey(item.ImageSelectedKey);
                             }
                         }
-                        else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                        else if (item._state == Janus.Windows.ExplorerBar.ItemState.Focus || item._state == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                         {
                             if (item.ImageFocusKey.Length > 0 && this.images.Images.ContainsKey(item.ImageFocusKey))
                             {

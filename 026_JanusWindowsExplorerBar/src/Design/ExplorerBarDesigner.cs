@@ -114,7 +114,7 @@ namespace Janus.Windows.ExplorerBar.Design
                     group = bar.GetGroupAt(cursor);
                     if (group != null && group.Expandable)
                     {
-                        group.Expanded = !group.rb;
+                        group.Expanded = !group.expanded;
                         this.RaiseComponentChanged();
                     }
                     break;
