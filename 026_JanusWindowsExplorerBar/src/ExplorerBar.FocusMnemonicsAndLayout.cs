@@ -325,7 +325,7 @@ namespace Janus.Windows.ExplorerBar
 	                    else colY += (colWidth + gapWidth)*colSpan - colSpan;
 
 
-	                    ExplorerBarFormatStyle groupStyle = standarGstyle.a(group.StateStyles.FormatStyle);
+	                    ExplorerBarFormatStyle groupStyle = standarGstyle.GetUpdatedStyle(group.StateStyles.FormatStyle);
 	                    // A span of 0, or a span wider than what remains of the row, fills the
 	                    // rest of the row. Example: starting in column 2 of 3 gives a span of 2.
 	                    if (group.ColumnSpan == 0) colSpan = columns - (col - 1);
@@ -355,7 +355,7 @@ namespace Janus.Windows.ExplorerBar
 	                    if (captionHeight < 0)
 	                        captionHeight = DesignTimeHeight(g, group, groupStyle);
 	                    if (groupStyle != standarGstyle)
-	                        groupStyle.th();
+	                        groupStyle.Dispose();
 
 	                    var rectangle = new Rectangle(colY,h, colWidth, captionHeight);
 	                    group.SetHeaderBounds(rectangle);
@@ -448,8 +448,8 @@ namespace Janus.Windows.ExplorerBar
 	                                    h += contHeight;
 	                                }
 	                                else {
-	                                    ExplorerBarFormatStyle tempGstyle = itemsGstyle.a(group.ItemsStateStyles.FormatStyle);
-	                                    ExplorerBarFormatStyle thisGstyle = tempGstyle.a(item.StateStyles.FormatStyle);
+	                                    ExplorerBarFormatStyle tempGstyle = itemsGstyle.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
+	                                    ExplorerBarFormatStyle thisGstyle = tempGstyle.GetUpdatedStyle(item.StateStyles.FormatStyle);
 
 	                                    // A negative item Height is measured against the column
 	                                    // width, with the frame flag passed on.
@@ -459,8 +459,8 @@ namespace Janus.Windows.ExplorerBar
 	                                        colWidth - descWidthDelta, itemheight);
 	                                    item.SetActualBounds(itemRectangle);
 	                                    h += itemheight;
-	                                    if (thisGstyle != tempGstyle) thisGstyle.th();
-	                                    tempGstyle.th();
+	                                    if (thisGstyle != tempGstyle) thisGstyle.Dispose();
+	                                    tempGstyle.Dispose();
 	                                }
 	                            }
 	                            else {
@@ -515,8 +515,8 @@ namespace Janus.Windows.ExplorerBar
 			}
 			lm = 30;
 			h = maxH;
-			standarGstyle.th();
-			itemsGstyle.th();
+			standarGstyle.Dispose();
+			itemsGstyle.Dispose();
 			ll = true;
 
 			// Removes the Spacing added after the last group and undoes the ml * 8 shift.
@@ -687,14 +687,14 @@ namespace Janus.Windows.ExplorerBar
 				if (group.Visible)
 				{
 				    added = false;
-				    ExplorerBarFormatStyle groupStyle = standarGstyle.a(group.StateStyles.FormatStyle);
+				    ExplorerBarFormatStyle groupStyle = standarGstyle.GetUpdatedStyle(group.StateStyles.FormatStyle);
 
                     int captionHeight = group.HeaderHeight;
                     if (!group.ShowGroupCaption) captionHeight = 0;
                     if (captionHeight < 0)
 						captionHeight = DesignTimeHeight(g, group, groupStyle);
 					if (groupStyle != standarGstyle)
-						groupStyle.th();
+						groupStyle.Dispose();
 
                     var rectangle = new Rectangle(colY,h, width, captionHeight);
                     group.SetHeaderBounds(rectangle);
@@ -803,8 +803,8 @@ namespace Janus.Windows.ExplorerBar
 								}
 								else
 								{
-									ExplorerBarFormatStyle tempGstyle = itemsGstyle.a(group.ItemsStateStyles.FormatStyle);
-									ExplorerBarFormatStyle thisGstyle = tempGstyle.a(item.StateStyles.FormatStyle);
+									ExplorerBarFormatStyle tempGstyle = itemsGstyle.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
+									ExplorerBarFormatStyle thisGstyle = tempGstyle.GetUpdatedStyle(item.StateStyles.FormatStyle);
 
 									int itemheight = item.Height;
                                     if (itemheight < 0)
@@ -812,8 +812,8 @@ namespace Janus.Windows.ExplorerBar
                                     var itemRectangle = new Rectangle(colY + itemXIndent, h + itemYIndent, width - descWidthDelta, itemheight);
                                     item.SetActualBounds(itemRectangle);
 									h += itemheight;
-									if (thisGstyle != tempGstyle) thisGstyle.th();
-									tempGstyle.th();
+									if (thisGstyle != tempGstyle) thisGstyle.Dispose();
+									tempGstyle.Dispose();
 								}
 							}
 							else
@@ -855,8 +855,8 @@ namespace Janus.Windows.ExplorerBar
 			// is added whenever the total is within ml of the visible count and the content runs
 			// past the bottom.
 			lm = 30;
-			standarGstyle.th();
-			itemsGstyle.th();
+			standarGstyle.Dispose();
+			itemsGstyle.Dispose();
 			ll = true;
 			h = h - Spacing;
 			h = h + ml * 8;

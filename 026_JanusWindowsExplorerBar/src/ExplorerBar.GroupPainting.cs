@@ -68,7 +68,7 @@ namespace Janus.Windows.ExplorerBar
         private ExplorerBarFormatStyle CreateControlFormatStyle()
         {
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle();
-            style.a(alpha, GetBackColorAlphaMode(), GetForeColorAlphaMode());
+            style.SetAlpha(alpha, GetBackColorAlphaMode(), GetForeColorAlphaMode());
             if (style.BackColor.IsEmpty)
                 style.BackColor = this.GetEffectiveBackColor();
             style.ForeColor = this.GetEffectiveForeColor();
@@ -182,10 +182,10 @@ namespace Janus.Windows.ExplorerBar
             this.UpdateUseDescriptionColor();
             bool themedItems = this.IsAreaThemed(ThemedArea.Items);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.itemStateStyles.FormatStyle);
-            style = style.a(group.ItemsStateStyles.FormatStyle);
+            style = style.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
             if (item != null)
             {
-                style = style.a(item.StateStyles.FormatStyle);
+                style = style.GetUpdatedStyle(item.StateStyles.FormatStyle);
             }
             container.ExplorerBarFormatStyle = style;
             // When item areas are themed and the merged style asks for a theme background, normalColors is
@@ -243,20 +243,20 @@ namespace Janus.Windows.ExplorerBar
                 // marks it selected.
                 if ((selected && (item._state == ItemState.Focus)))
                 {
-                    return style.a(styles.PressedFormatStyle);
+                    return style.GetUpdatedStyle(styles.PressedFormatStyle);
                 }
                 if (item._state == ItemState.Focus)
                 {
-                    return style.a(styles.HotFormatStyle);
+                    return style.GetUpdatedStyle(styles.HotFormatStyle);
                 }
                 if (selected)
                 {
-                    return style.a(styles.SelectedFormatStyle);
+                    return style.GetUpdatedStyle(styles.SelectedFormatStyle);
                 }
             }
             else
             {
-                return style.a(styles.DisabledFormatStyle);
+                return style.GetUpdatedStyle(styles.DisabledFormatStyle);
             }            
             return style;
         }
@@ -284,20 +284,20 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (group.State == ItemState.SelectedFocus)
                 {
-                    return style.a(styles.PressedFormatStyle);
+                    return style.GetUpdatedStyle(styles.PressedFormatStyle);
                 }
                 if (group.State == ItemState.Focus)
                 {
-                    return style.a(styles.HotFormatStyle);
+                    return style.GetUpdatedStyle(styles.HotFormatStyle);
                 }
                 if (group.State == ItemState.Selected)
                 {
-                    return style.a(styles.SelectedFormatStyle);
+                    return style.GetUpdatedStyle(styles.SelectedFormatStyle);
                 }
             }
             else
             {
-                return style.a(styles.DisabledFormatStyle);
+                return style.GetUpdatedStyle(styles.DisabledFormatStyle);
             }     
             return style;
         }
@@ -329,7 +329,7 @@ namespace Janus.Windows.ExplorerBar
                     // alpha of 128 turns an opaque blue header into a half-transparent blue
                     // border.
                     borderColor = headerStyle.BackColor;
-                    int alpha = headerStyle.a(headerStyle.Alpha, headerStyle.BackColorAlphaMode);
+                    int alpha = headerStyle.GetAlpha(headerStyle.Alpha, headerStyle.BackColorAlphaMode);
                     if (alpha != 255)
                     {
                         borderColor = Color.FromArgb(alpha, borderColor);
@@ -366,7 +366,7 @@ namespace Janus.Windows.ExplorerBar
                             }
                             else
                             {
-                                lineBrush = headerStyle.b(@group.GetHeaderBounds());
+                                lineBrush = headerStyle.GetCachedBackBrush(@group.GetHeaderBounds());
                                 if (lineBrush != null)
                                 {
                                     linePen = new Pen(lineBrush);
@@ -380,9 +380,9 @@ namespace Janus.Windows.ExplorerBar
                             }
                         }
                     }
-                    // headerStyle.th() is called once the header and line are finished; the style
+                    // headerStyle.Dispose() is called once the header and line are finished; the style
                     // is not used again for this group.
-                    headerStyle.th();
+                    headerStyle.Dispose();
                     // The items area is painted only for an expanded group that has items and containerMode
                     // false, and only where GetItemsAreaBounds() meets the clip.
                     if (@group.Expanded && (@group.Items.Count > 0) && !@group.containerMode)
@@ -409,13 +409,13 @@ namespace Janus.Windows.ExplorerBar
                                 // becomes the fallback when a returns false.
                                 if (!themedItems || itemsStyles.FormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.None)
                                 {
-                                    DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.b(@group.GetItemsAreaBounds()), clipRectangle);
+                                    DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.GetCachedBackBrush(@group.GetItemsAreaBounds()), clipRectangle);
                                 }
                                 else
                                 {
                                     if (!DrawThemedBackground(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.GetItemsAreaBounds(), @group.GetItemsAreaBounds(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
                                     {
-                                        DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.b(@group.GetItemsAreaBounds()), clipRectangle);
+                                        DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.GetCachedBackBrush(@group.GetItemsAreaBounds()), clipRectangle);
                                     }
                                 }
                             }
@@ -1154,7 +1154,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 return;
             }
-            Brush brush = style.b(bounds);
+            Brush brush = style.GetCachedBackBrush(bounds);
             VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
             int radius = 2;
             if (visualStyle == VisualStyle.Office2003)

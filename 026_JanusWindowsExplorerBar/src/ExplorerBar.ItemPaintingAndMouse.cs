@@ -224,7 +224,7 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Paints one item into bounds with the given style. drawText set to false skips the text,
         /// which the single-area repaint uses. The style passed in is changed in place (theme
-        /// fallbacks, cn, ForeColor), and th() is called on it at the end.
+        /// fallbacks, cn, ForeColor), and Dispose() is called on it at the end.
         /// </summary>
         private void a(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
         {
@@ -372,9 +372,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                 }
             }
-            else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == itemStateStyles.FormatStyle.dd)
+            else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == itemStateStyles.FormatStyle.DefaultForeColor)
             {
-                // Description items whose fore color still equals itemStateStyles.FormatStyle.dd get the
+                // Description items whose fore color still equals itemStateStyles.FormatStyle.DefaultForeColor get the
                 // control text colour, taken from GetManagerColorScheme() when that object exists.
                 System.Drawing.Color descriptionColor = System.Drawing.SystemColors.ControlText;
 
@@ -391,7 +391,7 @@ namespace Janus.Windows.ExplorerBar
             // null brush draws nothing at all.
             if (!useDescriptionColor || (ThemedAreas & ThemedArea.Items) == ThemedArea.None)
             {
-                System.Drawing.Brush backBrush = formatStyle.b(bounds);
+                System.Drawing.Brush backBrush = formatStyle.GetCachedBackBrush(bounds);
 
                 if (backBrush != null)
                 {
@@ -511,7 +511,7 @@ namespace Janus.Windows.ExplorerBar
             textFormat.b(System.Drawing.StringAlignment.Center);
 
             {
-                System.Drawing.Font font = formatStyle.a(Font);
+                System.Drawing.Font font = formatStyle.GetDefaultFont(Font);
 
                 // Text that does not fit is trimmed with an ellipsis rather than wrapped past the
                 // row.
@@ -531,7 +531,7 @@ namespace Janus.Windows.ExplorerBar
                             // When visual styles draw the items, the control does not draw the text itself.
                             if (useThemes == false || formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.None)
                             {
-                                textBrush = formatStyle.a();
+                                textBrush = formatStyle.GetCachedForeBrush();
 
                                 if (textBrush != null)
                                 {
@@ -612,7 +612,7 @@ namespace Janus.Windows.ExplorerBar
                         {
                             if (useThemes == false || formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.None)
                             {
-                                System.Drawing.Brush disabledBrush = formatStyle.a();
+                                System.Drawing.Brush disabledBrush = formatStyle.GetCachedForeBrush();
 
                                 if (disabledBrush != null)
                                 {
@@ -662,9 +662,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                 }
 
-                // th() is called on the style passed in, and uj() on the text format built at the
+                // Dispose() is called on the style passed in, and uj() on the text format built at the
                 // top.
-                formatStyle.th();
+                formatStyle.Dispose();
                 textFormat.uj();
             }
         }
@@ -679,7 +679,7 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// Resolves the style for an area. Each a(...) call on a style returns a combined style
+        /// Resolves the style for an area. Each GetUpdatedStyle(...) call on a style returns a combined style
         /// that replaces the variable. Headers start from specialFormatStyle for special groups and groupsFormatStyle for others,
         /// then add the group's state style. For hovered or pressed headers (Focus or
         /// SelectedFocus) of enabled groups, hoverSpecialGroupFormatStyle or hoverFormatStyle is added on top.
@@ -700,7 +700,7 @@ namespace Janus.Windows.ExplorerBar
                     baseStyle = new ExplorerBarFormatStyle(this.groupsFormatStyle);
                 }
 
-                ExplorerBarFormatStyle headerStyle = baseStyle.a(group.StateStyles.FormatStyle);
+                ExplorerBarFormatStyle headerStyle = baseStyle.GetUpdatedStyle(group.StateStyles.FormatStyle);
                 bool groupEnabled = this.Enabled && group.Enabled;
 
                 if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
@@ -709,11 +709,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (group.SpecialGroup == true)
                         {
-                            headerStyle = headerStyle.a(this.hoverSpecialGroupFormatStyle);
+                            headerStyle = headerStyle.GetUpdatedStyle(this.hoverSpecialGroupFormatStyle);
                         }
                         else
                         {
-                            headerStyle = headerStyle.a(this.hoverFormatStyle);
+                            headerStyle = headerStyle.GetUpdatedStyle(this.hoverFormatStyle);
                         }
                     }
                 }
@@ -742,12 +742,12 @@ namespace Janus.Windows.ExplorerBar
                 // their own style, and hoverItemStyle is added while they are hovered or pressed and fully
                 // enabled.
                 ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(this.itemsFormatStyle);
-                itemsStyle = itemsStyle.a(group.ItemsStateStyles.FormatStyle);
+                itemsStyle = itemsStyle.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
 
                 if (area == ExplorerArea.Items)
                 {
                     // Using the specific format style of the item.
-                    itemsStyle = itemsStyle.a(item.StateStyles.FormatStyle);
+                    itemsStyle = itemsStyle.GetUpdatedStyle(item.StateStyles.FormatStyle);
 
                     bool itemEnabled = this.Enabled && group.Enabled && item.Enabled;
 
@@ -755,7 +755,7 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (itemEnabled)
                         {
-                            itemsStyle = itemsStyle.a(this.hoverItemStyle);
+                            itemsStyle = itemsStyle.GetUpdatedStyle(this.hoverItemStyle);
                         }
                     }
 
@@ -778,8 +778,8 @@ namespace Janus.Windows.ExplorerBar
             if (area == ExplorerArea.Background)
             {
                 ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
-                backgroundStyle = backgroundStyle.a(backgroundItemStyle);
-                return backgroundStyle.b(this.ClientRectangle);
+                backgroundStyle = backgroundStyle.GetUpdatedStyle(backgroundItemStyle);
+                return backgroundStyle.GetCachedBackBrush(this.ClientRectangle);
             }
             else if (area == ExplorerArea.GroupHeader)
             {
@@ -788,7 +788,7 @@ namespace Janus.Windows.ExplorerBar
 
                 if (headerStyle != null)
                 {
-                    return headerStyle.a(header.GetHeaderBounds());
+                    return headerStyle.GetBackBrush(header.GetHeaderBounds());
                 }
             }
             else
@@ -800,13 +800,13 @@ namespace Janus.Windows.ExplorerBar
                 {
                     item = (ExplorerBarItem)target;
                     ExplorerBarFormatStyle itemStyle = this.GetAreaFormatStyle(area, target);
-                    return itemStyle.a(item.Bounds);
+                    return itemStyle.GetBackBrush(item.Bounds);
                 }
                 else
                 {
                     group = (ExplorerBarGroup)target;
                     ExplorerBarFormatStyle groupStyle = this.GetAreaFormatStyle(area, target);
-                    return groupStyle.a(group.GetItemsAreaBounds());
+                    return groupStyle.GetBackBrush(group.GetItemsAreaBounds());
                 }
             }
 
@@ -952,14 +952,14 @@ namespace Janus.Windows.ExplorerBar
                 headerStyle = GetGroupHeaderFormatStyle(group);
                 this.DrawGroupHeader(graphics, group, group.GetHeaderBounds(), headerStyle, false);
 
-                headerStyle.th();
+                headerStyle.Dispose();
 
-                baseStyle.th();
+                baseStyle.Dispose();
                 return;
             }
 
             ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(itemsFormatStyle);
-            itemsStyle = itemsStyle.a(group.ItemsStateStyles.FormatStyle);
+            itemsStyle = itemsStyle.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
 
             if (area == ExplorerArea.Items)
             {
@@ -968,7 +968,7 @@ namespace Janus.Windows.ExplorerBar
                 // paint.
                 if (!this.IsAreaThemed(ThemedArea.Items))
                 {
-                    this.DrawGroupBackground(graphics, group, group.GetItemsAreaBounds(), itemsStyle.b(group.GetItemsAreaBounds()), group.GetItemsAreaBounds());
+                    this.DrawGroupBackground(graphics, group, group.GetItemsAreaBounds(), itemsStyle.GetCachedBackBrush(group.GetItemsAreaBounds()), group.GetItemsAreaBounds());
                 }
                 else
                 {
@@ -988,10 +988,10 @@ namespace Janus.Windows.ExplorerBar
                 stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
                 this.a(graphics, item, item.Bounds, itemStyle, false);
-                itemStyle.th();
+                itemStyle.Dispose();
             }
 
-            itemsStyle.th();
+            itemsStyle.Dispose();
         }
 
         /// <summary>
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.ExplorerBar
                             this.a(graphics, item, item.Bounds, itemStyle, true);
                         }
 
-                        itemStyle.th();
+                        itemStyle.Dispose();
                     }
                 }
             }
@@ -1130,7 +1130,7 @@ namespace Janus.Windows.ExplorerBar
                 // Unthemed borders use the background colour from CreateControlFormatStyle() with backgroundItemStyle, plus
                 // FlatBorderColor and the configured style.
                 ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
-                backgroundStyle = backgroundStyle.a(backgroundItemStyle);
+                backgroundStyle = backgroundStyle.GetUpdatedStyle(backgroundItemStyle);
                 layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
                 return;
             }

@@ -113,7 +113,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private int DesignTimeHeight(Graphics g, ExplorerBarGroup group, ExplorerBarFormatStyle style)
 		{
-			Font font = style.a(this.Font);
+			Font font = style.GetDefaultFont(this.Font);
 			int textHeight = (int)Math.Ceiling(g.MeasureString(string.IsNullOrEmpty(group.Text) ? " " : group.Text, font).Height);
 			return Math.Max(textHeight, this.GetImageSize(group).Height) + 10;
 		}
@@ -124,7 +124,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private int DesignTimeHeight(Graphics g, ExplorerBarItem item, ExplorerBarFormatStyle style, int width, bool frame)
 		{
-			Font font = style.a(this.Font);
+			Font font = style.GetDefaultFont(this.Font);
 			Size image = this.GetImageSize(item);
 			int textWidth = width - image.Width - item.Indent - 6;
 			if (frame)

@@ -189,7 +189,7 @@ namespace Janus.Windows.ExplorerBar
                             if (backColor.IsEmpty)
                                 this.explorerBarFormatStyle.BackColor = this.ItemsBackColor();
 
-                            this.explorerBar.DrawGroupBackground( e.Graphics, this.explorerBarGroup, this.ClientRectangle, this.explorerBarFormatStyle.b( this.ClientRectangle ), e.ClipRectangle);
+                            this.explorerBar.DrawGroupBackground( e.Graphics, this.explorerBarGroup, this.ClientRectangle, this.explorerBarFormatStyle.GetCachedBackBrush( this.ClientRectangle ), e.ClipRectangle);
                         }                         
                         else
                         {
@@ -221,7 +221,7 @@ namespace Janus.Windows.ExplorerBar
                             if (this.explorerBarFormatStyle.BackColor.IsEmpty)
                                 this.explorerBarFormatStyle.BackColor = this.ItemsBackColor();
 
-                            this.explorerBar.DrawGroupBackground( e.Graphics, this.Group, clientRect, this.explorerBarFormatStyle.b( clientRect ), e.ClipRectangle);
+                            this.explorerBar.DrawGroupBackground( e.Graphics, this.Group, clientRect, this.explorerBarFormatStyle.GetCachedBackBrush( clientRect ), e.ClipRectangle);
                         }
                         else
                         {

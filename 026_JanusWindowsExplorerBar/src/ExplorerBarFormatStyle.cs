@@ -1439,50 +1439,15 @@ namespace Janus.Windows.ExplorerBar
             this.InvalidateColours();
         }
     
-        #region Short names
-        // The painting code calls these members under short names; each forwards to the member above.
+        #region Other names
+        // The painting code calls these members; each forwards to the member above.
 
-        internal ExplorerBarFormatStyle a(ExplorerBarFormatStyle style)
-        {
-            return this.GetUpdatedStyle(style);
-        }
-
-        internal void a(int alpha, AlphaMode backColorAlphaMode, AlphaMode foreColorAlphaMode)
-        {
-            this.SetAlpha(alpha, backColorAlphaMode, foreColorAlphaMode);
-        }
-
-        internal Brush a()
+        internal Brush GetCachedForeBrush()
         {
             return this.CachedForeBrush;
         }
 
-        internal Brush b(Rectangle bounds)
-        {
-            return this.GetCachedBackBrush(bounds);
-        }
-
-        internal void th()
-        {
-            this.Dispose();
-        }
-
-        internal Font a(Font baseFont)
-        {
-            return this.GetDefaultFont(baseFont);
-        }
-
-        internal int a(int baseAlpha, AlphaMode alphaMode)
-        {
-            return this.GetAlpha(baseAlpha, alphaMode);
-        }
-
-        internal Brush a(Rectangle bounds)
-        {
-            return this.GetBackBrush(bounds);
-        }
-
-        internal Color dd
+        internal Color DefaultForeColor
         {
             get { return this.GetDefaultForeColor(); }
         }

@@ -595,7 +595,7 @@ namespace Janus.Windows.ExplorerBar
         }
         public static void a(Graphics g, Rectangle rectangle, bool mouseDown, ExplorerBarFormatStyle formatStyle, bool mouseOver)
         {
-            Brush brush1 = formatStyle.b(rectangle);
+            Brush brush1 = formatStyle.GetCachedBackBrush(rectangle);
             if (mouseDown)
             {                
                 if (mouseOver)

@@ -254,7 +254,7 @@ namespace Janus.Windows.ExplorerBar
             }
             textRenderer.b(System.Drawing.StringAlignment.Center);
             textRenderer.a(System.Drawing.StringTrimming.EllipsisCharacter);
-            font = style.a(Font);
+            font = style.GetDefaultFont(Font);
             this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader);
             // Plain text is drawn only when the style supplies a brush; with a null brush the
             // caption has no text at all.
@@ -262,9 +262,9 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (drawText)
                 {
-                    if (style.a() != null)
+                    if (style.GetCachedForeBrush() != null)
                     {
-                        textRenderer.a(graphics, group.Text, textBounds, font, style.a());
+                        textRenderer.a(graphics, group.Text, textBounds, font, style.GetCachedForeBrush());
                     }
                     drawText = false;
                 }
@@ -282,9 +282,9 @@ namespace Janus.Windows.ExplorerBar
                     {
                         this.DrawThemedText(graphics, group.Text, font, style, textBounds, Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader, textRenderer, focused, enabled);
                     }
-                    else if (style.a() != null)
+                    else if (style.GetCachedForeBrush() != null)
                     {
-                        textRenderer.a(graphics, group.Text, textBounds, font, style.a());
+                        textRenderer.a(graphics, group.Text, textBounds, font, style.GetCachedForeBrush());
                     }
                 }
                 this.PaintExpandButton(graphics, group, focused, style, group.Expanded);
@@ -355,7 +355,7 @@ namespace Janus.Windows.ExplorerBar
                 focusPen = null;
             }
             textRenderer.uj();
-            style.th();
+            style.Dispose();
             // Disposes only a Graphics created at the start of this call.
             if (ownsGraphics)
             {
@@ -422,16 +422,16 @@ namespace Janus.Windows.ExplorerBar
                 this.normalColors = new Janus.Windows.ExplorerBar.JNSQ();
             }
             // Special groups copy their style from specialFormatStyle and derive the header style with hoverSpecialGroupFormatStyle; other
-            // groups use groupsFormatStyle and hoverFormatStyle. th() is called on both copies at the end.
+            // groups use groupsFormatStyle and hoverFormatStyle. Dispose() is called on both copies at the end.
             if (group.SpecialGroup)
             {
                 groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.specialFormatStyle);
-                headerStyle = groupStyle.a(this.hoverSpecialGroupFormatStyle);
+                headerStyle = groupStyle.GetUpdatedStyle(this.hoverSpecialGroupFormatStyle);
             }
             else
             {
                 groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.groupsFormatStyle);
-                headerStyle = groupStyle.a(this.hoverFormatStyle);
+                headerStyle = groupStyle.GetUpdatedStyle(this.hoverFormatStyle);
             }
             if (this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.normalColors == null)
             {
@@ -454,8 +454,8 @@ namespace Janus.Windows.ExplorerBar
                     group.expanded = false;
                     this.mp = false;
                     screenGraphics.Dispose();
-                    headerStyle.th();
-                    groupStyle.th();
+                    headerStyle.Dispose();
+                    groupStyle.Dispose();
                     return;
                 }
                 // Both bitmaps are as tall as the client area plus the group's GetItemsAreaBounds() height, leaving
@@ -577,8 +577,8 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.mp = false;
                     screenGraphics.Dispose();
-                    headerStyle.th();
-                    groupStyle.th();
+                    headerStyle.Dispose();
+                    groupStyle.Dispose();
                     return;
                 }
                 // In this branch the bitmaps are as tall as layoutArea plus the bottom of GetItemsAreaBounds(), while the
@@ -699,8 +699,8 @@ namespace Janus.Windows.ExplorerBar
             {
                 screenGraphics.Dispose();
             }
-            headerStyle.th();
-            groupStyle.th();
+            headerStyle.Dispose();
+            groupStyle.Dispose();
         }
         /// <summary>
         /// True once mq milliseconds (10,000 ticks each) have passed since startTicks; each true
@@ -1048,9 +1048,9 @@ namespace Janus.Windows.ExplorerBar
             Janus.Windows.ExplorerBar.VisualStyle areaStyle = this.GetAreaVisualStyle(area);
             if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.VS2005 || areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
             {
-                if (style.a() != null)
+                if (style.GetCachedForeBrush() != null)
                 {
-                    textRenderer.a(graphics, text, bounds, font, style.a());
+                    textRenderer.a(graphics, text, bounds, font, style.GetCachedForeBrush());
                 }
                 return;
             }
