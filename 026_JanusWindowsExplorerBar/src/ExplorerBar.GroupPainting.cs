@@ -42,19 +42,19 @@ namespace Janus.Windows.ExplorerBar
             // when scrollBar is null, so the caller always continues.
             try
             {
-                scrollBar.b(minimum);
-                scrollBar.c(maximum);
+                scrollBar.SetMinimum(minimum);
+                scrollBar.SetMaximum(maximum);
                 // A large change of zero or below is replaced by 1, so scrollBar never receives a
                 // non-positive page size. For example, 0 or -5 becomes 1, and 120 stays 120.
                 if (largeChange > 0)
                 {
-                    scrollBar.a(largeChange);
+                    scrollBar.SetLargeChange(largeChange);
                 }
                 else
                 {
-                    scrollBar.a(1);
+                    scrollBar.SetLargeChange(1);
                 }
-                scrollBar.d(value);
+                scrollBar.SetWindowValue(value);
             }
             catch
             {
@@ -144,9 +144,9 @@ namespace Janus.Windows.ExplorerBar
             // still rebuilt.
             if (scrollBar != null)
             {
-                scrollBar.a(VisualStyle);
-                scrollBar.a(Office2007ColorScheme);
-                scrollBar.a(Office2007CustomColor);
+                scrollBar.SetVisualStyle(VisualStyle);
+                scrollBar.SetColorScheme(Office2007ColorScheme);
+                scrollBar.SetCustomColor(Office2007CustomColor);
             }
             visualStyleColors = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
             ApplyThemeColors(backgroundItemStyle);

@@ -249,10 +249,10 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void UpdateScrolBars(int minimum, int maximum, int largeChange, int value)
 		{
-			this.scrollBar.b(minimum);
-			this.scrollBar.c(maximum);
-			this.scrollBar.a(largeChange);
-			this.scrollBar.d(value);
+			this.scrollBar.SetMinimum(minimum);
+			this.scrollBar.SetMaximum(maximum);
+			this.scrollBar.SetLargeChange(largeChange);
+			this.scrollBar.SetWindowValue(value);
 		}
 
 		/// <summary>

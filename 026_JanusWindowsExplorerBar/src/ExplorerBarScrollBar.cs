@@ -1297,17 +1297,17 @@ namespace Janus.Windows.ExplorerBar
 			Page = 3,
 		}
 	
-		#region Short names
-		// The bar sets the scroll bar's values and looks through these names.
-		internal void b(int minimum) { this.MinimumAssignedValue = minimum; }
-		internal void c(int maximum) { this.MaximumAssignedValue = maximum; }
-		internal void a(int largeChange) { this.ScrollRange = largeChange; }
-		internal void d(int value) { this.WindowValue = value; }
-		internal void a(VisualStyle visualStyle) { this.VisualStyle = visualStyle; }
-		internal void a(Office2007ColorScheme colorScheme) { this.ColorScheme = colorScheme; }
-		internal void a(Color customColor) { this.TabGroupColor = customColor; }
+		#region Other names
+		// The bar sets the scroll bar's values and looks through these members.
+		internal void SetMinimum(int minimum) { this.MinimumAssignedValue = minimum; }
+		internal void SetMaximum(int maximum) { this.MaximumAssignedValue = maximum; }
+		internal void SetLargeChange(int largeChange) { this.ScrollRange = largeChange; }
+		internal void SetWindowValue(int value) { this.WindowValue = value; }
+		internal void SetVisualStyle(VisualStyle visualStyle) { this.VisualStyle = visualStyle; }
+		internal void SetColorScheme(Office2007ColorScheme colorScheme) { this.ColorScheme = colorScheme; }
+		internal void SetCustomColor(Color customColor) { this.TabGroupColor = customColor; }
 		// The bar's designer hands a mouse release at a point of the bar: the hot area follows that point.
-		internal void a(Point point) { this.UpdateHot(false, point.X - this.Left, point.Y - this.Top); }
+		internal void UpdateHotAt(Point point) { this.UpdateHot(false, point.X - this.Left, point.Y - this.Top); }
 		#endregion
 	}
 }

@@ -100,7 +100,7 @@ namespace Janus.Windows.ExplorerBar.Design
                     bar = (ExplorerBar)Control;
                     cursor = Cursor.Position;
                     cursor = bar.PointToClient(cursor);
-                    bar.scrollBar.a(cursor);
+                    bar.scrollBar.UpdateHotAt(cursor);
                     Rectangle rect = bar.scrollBar.Bounds;
                     if (rect.Contains(cursor) && bar.scrollBar.pressedArea != -1)
                     {
