@@ -228,7 +228,7 @@ namespace Janus.Windows.ButtonBar
 				if (this.itemAppearance != value)
 				{
 					this.itemAppearance = value;
-					Invalidate();
+					base.Invalidate();
 				}
 			}
 		}
@@ -674,7 +674,7 @@ namespace Janus.Windows.ButtonBar
 				if (!this.blendColor.Equals(value))
 				{
 					this.blendColor = value;
-					Invalidate();
+					base.Invalidate();
 				}
 			}
 		}
@@ -806,7 +806,7 @@ namespace Janus.Windows.ButtonBar
 			if (this.groupsBackgroundFormatStyle.ShouldSerialize())
 			{
 				this.groupsBackgroundFormatStyle.Reset();
-				Invalidate();
+				base.Invalidate();
 			}
 		}
 		#endregion
@@ -921,7 +921,7 @@ namespace Janus.Windows.ButtonBar
 			if (this.selectedFormatStyle.ShouldSerialize())
 			{
 				this.selectedFormatStyle.Reset();
-				Invalidate();
+				base.Invalidate();
 			}
 		}
 		#endregion
@@ -1075,7 +1075,7 @@ namespace Janus.Windows.ButtonBar
 				if (value != this.alpha)
 				{
 					this.alpha = value;
-					Invalidate();
+					base.Invalidate();
 				}
 			}
 		}
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.ButtonBar
 				if (this.alphaMode != value)
 				{
 					this.alphaMode = value;
-					Invalidate();
+					base.Invalidate();
 				}
 			}
 		}
@@ -1118,7 +1118,7 @@ namespace Janus.Windows.ButtonBar
 				if (value != this.fk)
 				{
 					this.fk = value;
-					Invalidate();
+					base.Invalidate();
 				}
 			}
 		}
@@ -1137,7 +1137,7 @@ namespace Janus.Windows.ButtonBar
 				if (value != this.fl)
 				{
 					this.fl = value;
-					Invalidate();
+					base.Invalidate();
 				}
 			}
 		}

@@ -1168,7 +1168,7 @@ namespace Janus.Windows.ButtonBar
 				}
 			}
 			base.OnDragDrop(e);
-			Invalidate();
+			base.Invalidate();
 		}
 
 		#endregion

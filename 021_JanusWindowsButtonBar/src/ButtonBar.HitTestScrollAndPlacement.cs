@@ -288,7 +288,7 @@ namespace Janus.Windows.ButtonBar
                         else
                             selectedItem.itemState = ItemState.Selected;
                     }
-                    Invalidate();
+                    base.Invalidate();
                 }
             }
         }

@@ -966,7 +966,7 @@ namespace Janus.Windows.ButtonBar
 			if (selectedItem != null && !bh)
 				selectedItem.state = ItemState.Normal;
 
-			Invalidate();
+			base.Invalidate();
 		}
 
 		/// <summary>

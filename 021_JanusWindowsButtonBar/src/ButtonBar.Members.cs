@@ -125,37 +125,37 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal void RecalcLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void DoLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void UpdateLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void RefreshLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void RefreshLayoutGroups(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void BarLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void UpdateAll()
 		{
-			this.a(false);
+			this.ResetLayout(false);
 		}
 
 		/// <summary>
@@ -165,22 +165,22 @@ namespace Janus.Windows.ButtonBar
 		{
 			if (resetItem)
 				this.anchorItem = null;
-			this.A();
+			this.RelayoutItems();
 		}
 
 		private void InvalidateItemsFormatStyle()
 		{
-			this.A();
+			this.RelayoutItems();
 		}
 
 		private void LayoutGroup(object sender, EventArgs e)
 		{
-			this.a(false);
+			this.ResetLayout(false);
 		}
 
 		private void OnItemMove(object sender, EventArgs e)
 		{
-			this.A();
+			this.RelayoutItems();
 		}
 
 		private void MeasureGroups(Graphics g)
@@ -280,22 +280,22 @@ namespace Janus.Windows.ButtonBar
 		{
 			if (group.ContainerControl != null)
 				group.ContainerControl.Visible = visible && group.Container;
-			this.a(true);
+			this.ResetLayout(true);
 		}
 
 		internal void onGroupAdded()
 		{
-			this.a(false);
+			this.ResetLayout(false);
 		}
 
 		internal void onGroupRemoved()
 		{
-			this.a(true);
+			this.ResetLayout(true);
 		}
 
 		internal void onGroupAddedToContainer(ButtonBarGroup group)
 		{
-			this.f(group);
+			this.UpdateGroupContainer(group);
 		}
 
 		internal void OnClickItem(ButtonBarItem item)

@@ -240,13 +240,13 @@ namespace Janus.Windows.ButtonBar
                 if (this.customGroupHeaderTransparency != value)
                 {
                     this.customGroupHeaderTransparency = new bool?(value);
-                    this.a(false);
+                    this.ResetLayout(false);
                 }
             }
         }
 
         /// <summary>
-        /// Changing it repaints through a(false), because mnemonic handling changes how captions
+        /// Changing it repaints through ResetLayout(false), because mnemonic handling changes how captions
         /// are drawn.
         /// </summary>
         [DefaultValue(true)]
@@ -263,7 +263,7 @@ namespace Janus.Windows.ButtonBar
                 if (this.co != value)
                 {
                     this.co = value;
-                    this.a(false);
+                    this.ResetLayout(false);
                 }
             }
         }
@@ -279,7 +279,7 @@ namespace Janus.Windows.ButtonBar
             if (this.customGroupHeaderTransparency != null)
             {
                 this.customGroupHeaderTransparency = null;
-                this.a(false);
+                this.ResetLayout(false);
             }
         }
 
@@ -635,7 +635,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            this.a(false);
+            this.ResetLayout(false);
         }
 
         /// <summary>
@@ -738,7 +738,7 @@ namespace Janus.Windows.ButtonBar
                 if (this.themedAreas != value)
                 {
                     this.themedAreas = value;
-                    this.a(false);
+                    this.ResetLayout(false);
                 }
             }
         }
@@ -945,10 +945,10 @@ namespace Janus.Windows.ButtonBar
                     this.cy = new Rectangle(0, 0, group.Bounds.Right, this.bn.Height + this.bn.Top);
                     clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
                 }
-                this.selectedGroup.a(currentBounds);
+                this.selectedGroup.SetBounds(currentBounds);
                 if (this.selectedGroup.index < this.groups.Count - 1)
                 {
-                    this.groups[this.selectedGroup.index + 1].a(nextBounds);
+                    this.groups[this.selectedGroup.index + 1].SetBounds(nextBounds);
                 }
             }
             else if (!horizontal)
@@ -986,7 +986,7 @@ namespace Janus.Windows.ButtonBar
                     this.scrollUpPane.Visible = true;
                     graphics.Dispose();
                     this.cz = false;
-                    this.a(true);
+                    this.ResetLayout(true);
                     return;
                 }
                 this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
@@ -1015,7 +1015,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 catch
                 {
-                    this.a(true);
+                    this.ResetLayout(true);
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
@@ -1104,7 +1104,7 @@ namespace Janus.Windows.ButtonBar
                     this.scrollUpPane.Visible = true;
                     graphics.Dispose();
                     this.cz = false;
-                    this.a(true);
+                    this.ResetLayout(true);
                     return;
                 }
                 int bottom = this.scrollArea.Bottom;
@@ -1126,7 +1126,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 catch
                 {
-                    this.a(true);
+                    this.ResetLayout(true);
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
@@ -1237,17 +1237,17 @@ namespace Janus.Windows.ButtonBar
         /// Replaces the group collection and requests a full reset and repaint, including the
         /// cached anchorItem.
         /// </summary>
-        internal void a(ButtonBarGroupCollection groups)
+        internal void SetGroups(ButtonBarGroupCollection groups)
         {
             this.groups = groups;
-            this.a(true);
+            this.ResetLayout(true);
         }
 
         /// <summary>
-        /// Clears db and invalidates the control, leaving dc untouched, unlike a(bool), which
+        /// Clears db and invalidates the control, leaving dc untouched, unlike ResetLayout(bool), which
         /// clears both.
         /// </summary>
-        internal void A()
+        internal void RelayoutItems()
         {
             this.db = false;
             base.Invalidate();
@@ -1256,11 +1256,11 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Brings a group's container control in line with its Container flag. If the flag is off,
         /// any existing container is disposed. If it is on and a container exists without an owner
-        /// group (fo), the container is linked to this group and bar. If it is on and none exists,
+        /// group (buttonBarGroup), the container is linked to this group and bar. If it is on and none exists,
         /// a container is created with empty bounds, added to the site's Container when there is
         /// one, and added as a child. Every path ends with a full reset.
         /// </summary>
-        internal void f(ButtonBarGroup group)
+        internal void UpdateGroupContainer(ButtonBarGroup group)
         {
             if (!group.Container)
             {
@@ -1272,10 +1272,10 @@ namespace Janus.Windows.ButtonBar
             }
             else if (group.ContainerControl != null)
             {
-                if (group.ContainerControl.fo == null)
+                if (group.ContainerControl.buttonBarGroup == null)
                 {
-                    group.ContainerControl.fo = group;
-                    group.ContainerControl.fn = this;
+                    group.ContainerControl.buttonBarGroup = group;
+                    group.ContainerControl.buttonBar = this;
                 }
             }
             else
@@ -1289,7 +1289,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 base.Controls.Add(buttonBarContainerControl);
             }
-            this.a(true);
+            this.ResetLayout(true);
         }
 
         /// <summary>
@@ -1297,7 +1297,7 @@ namespace Janus.Windows.ButtonBar
         /// resets the dc and db flags, and invalidates this control together with its child
         /// controls.
         /// </summary>
-        internal void a(bool resetItem)
+        internal void ResetLayout(bool resetItem)
         {
             this.SetHotItem(null);
             if (resetItem)
@@ -1307,11 +1307,6 @@ namespace Janus.Windows.ButtonBar
             this.dc = false;
             this.db = false;
             this.Invalidate(true);
-        }
-
-        internal void B()
-        {
-            this.Invalidate();
         }
 
         [Category("Appearance")]

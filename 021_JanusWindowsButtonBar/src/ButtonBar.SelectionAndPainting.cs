@@ -197,7 +197,7 @@ namespace Janus.Windows.ButtonBar
                             value.state = ItemState.Normal;
                             value.SetIsSelected(false);
                         }
-                        Invalidate();
+                        base.Invalidate();
                         return;
                     }
 
@@ -238,7 +238,7 @@ namespace Janus.Windows.ButtonBar
                         EnsureVisible(selectedItem);
                     }
 
-                    Invalidate();
+                    base.Invalidate();
                 }
             }
         }
@@ -355,7 +355,7 @@ namespace Janus.Windows.ButtonBar
             }
             // Invalidate repaints the control after scrolling, including when no scroll step was
             // taken.
-            Invalidate();
+            base.Invalidate();
         }
         #endregion
 
@@ -578,7 +578,7 @@ namespace Janus.Windows.ButtonBar
                 if (value != blendFactor)
                 {
                     blendFactor = value;
-                    Invalidate();
+                    base.Invalidate();
                 }
             }
         }

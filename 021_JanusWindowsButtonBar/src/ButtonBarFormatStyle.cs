@@ -839,7 +839,7 @@ namespace Janus.Windows.ButtonBar
         {
             if (this.ButtonBar != null && notifyChanges  == true)
             {
-                this.ButtonBar.a(false);
+                this.ButtonBar.ResetLayout(false);
             }
         }
 

@@ -19,11 +19,6 @@ namespace Janus.Windows.ButtonBar
 			this.HeaderRectangle = bounds;
 		}
 
-		internal void a(Rectangle bounds)
-		{
-			this.HeaderRectangle = bounds;
-		}
-
 		internal Rectangle GetHeaderBounds()
 		{
 			return this.headerBounds;
@@ -37,11 +32,6 @@ namespace Janus.Windows.ButtonBar
 		internal void SetIsSelected(bool value)
 		{
 			this.SetSelected(value);
-		}
-
-		internal ButtonBarGroup ue()
-		{
-			return this.Clone();
 		}
 
 		/// <summary>
@@ -66,41 +56,31 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal bool RaiseSelectedIndexChanged = true;
 
-		internal ButtonBar a()
-		{
-			return this.getBar();
-		}
-
-		internal void a(ButtonBarGroup group)
-		{
-			this.onAddContainerGroup(group);
-		}
-
 		/// <summary>
 		/// The selected group changed: everything is laid out again.
 		/// </summary>
-		internal void uf()
+		internal void OnSelectedGroupChanged()
 		{
 			if (this.buttonBar != null)
-				this.buttonBar.a(false);
+				this.buttonBar.ResetLayout(false);
 		}
 
 		/// <summary>
 		/// The items of the selected group are laid out again.
 		/// </summary>
-		internal void b()
+		internal void RelayoutSelectedItems()
 		{
 			if (this.buttonBar != null)
-				this.buttonBar.A();
+				this.buttonBar.RelayoutItems();
 		}
 
 		/// <summary>
 		/// The group headers are laid out again.
 		/// </summary>
-		internal void c()
+		internal void RelayoutHeaders()
 		{
 			if (this.buttonBar != null)
-				this.buttonBar.a(false);
+				this.buttonBar.ResetLayout(false);
 		}
 	}
 
@@ -124,9 +104,7 @@ namespace Janus.Windows.ButtonBar
 
 	public partial class ButtonBarContainerControl
 	{
-		internal ref ButtonBar fn => ref buttonBar;
 		internal ref ButtonBar parentBar => ref buttonBar;
-		internal ref ButtonBarGroup fo => ref buttonBarGroup;
 		internal ref ButtonBarGroup group => ref buttonBarGroup;
 	}
 }

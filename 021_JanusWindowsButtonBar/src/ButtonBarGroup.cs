@@ -289,9 +289,9 @@ namespace Janus.Windows.ButtonBar
 
 		internal void RefreshIfSelected()
 		{
-			if (collection != null && collection.a() != null && this == collection.a().SelectedGroup)
+			if (collection != null && collection.getBar() != null && this == collection.getBar().SelectedGroup)
 			{
-				collection.uf();
+				collection.OnSelectedGroupChanged();
 			}
 		}
 
@@ -299,7 +299,7 @@ namespace Janus.Windows.ButtonBar
 		{
 			if (collection != null)
 			{
-				collection.b();
+				collection.RelayoutSelectedItems();
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace Janus.Windows.ButtonBar
 		{
 			if (collection != null)
 			{
-				collection.c();
+				collection.RelayoutHeaders();
 			}
 		}
 
@@ -540,7 +540,7 @@ namespace Janus.Windows.ButtonBar
 					this.visible = value;
 					if (collection != null)
 					{
-						collection.a().a(this, value);
+						collection.getBar().a(this, value);
 					}
 				}
 			}
@@ -775,7 +775,7 @@ namespace Janus.Windows.ButtonBar
 					{
 						throw new InvalidOperationException();
 					}
-					collection.a().SelectedGroup = this;
+					collection.getBar().SelectedGroup = this;
 				}
 			}
 		}
@@ -829,7 +829,7 @@ namespace Janus.Windows.ButtonBar
 					this.isContainer = value;
 					if (collection != null)
 					{
-						collection.a(this);
+						collection.onAddContainerGroup(this);
 					}
 				}
 			}
@@ -850,8 +850,8 @@ namespace Janus.Windows.ButtonBar
 					this.containerControl = value;
 					if (collection != null && this.containerControl != null)
 					{
-						this.containerControl.fn = this.collection.a();
-						this.containerControl.fo = this;
+						this.containerControl.buttonBar = this.collection.getBar();
+						this.containerControl.buttonBarGroup = this;
 					}
 					RefreshIfSelected();
 				}
@@ -865,7 +865,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (collection != null)
 				{
-					return collection.a();
+					return collection.getBar();
 				}
 				return null;
 			}

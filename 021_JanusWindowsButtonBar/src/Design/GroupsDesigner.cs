@@ -335,7 +335,7 @@ namespace Janus.Windows.ButtonBar.Design {
 		private ButtonBarGroupCollection CloneGroups() {
 			ButtonBarGroupCollection tmpGroups = new ButtonBarGroupCollection(this.buttonBar);
 			foreach (ButtonBarGroup tmpGroup in this.buttonBar.Groups) {
-				ButtonBarGroup newTmpGroup = tmpGroup.ue();
+				ButtonBarGroup newTmpGroup = tmpGroup.Clone();
 				foreach (ButtonBarItem item in tmpGroup.Items) {
 					ButtonBarItem tmpItem = item.ug();
 					newTmpGroup.Items.Add(tmpItem);
