@@ -593,7 +593,7 @@ namespace Janus.Windows.ButtonBar
 			return this.EffectiveBackColor;
 		}
 
-		private Color P()
+		private Color GetEffectiveBackColor()
 		{
 			return this.EffectiveBackColor;
 		}
@@ -603,7 +603,7 @@ namespace Janus.Windows.ButtonBar
 			return this.EffectiveForeColor;
 		}
 
-		private JanusColorScheme K()
+		private JanusColorScheme GetVisibleColorScheme()
 		{
 			return this.VisibleColorScheme;
 		}
@@ -693,7 +693,7 @@ namespace Janus.Windows.ButtonBar
 			this.VisualStyleManager_ColorSchemeChanged(sender, e);
 		}
 
-		private void I()
+		private void InvalidateWithChildren()
 		{
 			this.Invalidate(true);
 		}

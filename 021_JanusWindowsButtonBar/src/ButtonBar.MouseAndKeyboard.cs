@@ -127,12 +127,12 @@ namespace Janus.Windows.ButtonBar
                             // y().
                             this.toolTipWindow = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
                         }
-                        if (this.K() != null)
+                        if (this.GetVisibleColorScheme() != null)
                         {
-                            // The tooltip colors follow the info colors from K() when it returns a
+                            // The tooltip colors follow the info colors from GetVisibleColorScheme() when it returns a
                             // value; otherwise the ToolTipWindow keeps whatever colors it already had.
-                            this.toolTipWindow.SetBackcolor(this.K().InfoColor);
-                            this.toolTipWindow.SetForecolor(this.K().InfoTextColor);
+                            this.toolTipWindow.SetBackcolor(this.GetVisibleColorScheme().InfoColor);
+                            this.toolTipWindow.SetForecolor(this.GetVisibleColorScheme().InfoTextColor);
                         }
                         this.toolTipWindow.SetFont(this.Font);
                         this.toolTipWindow.SetDisplayDelay(0);
@@ -178,7 +178,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in cl and
         /// ck, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
-        /// current d() value. I() runs in both cases.
+        /// current d() value. InvalidateWithChildren() runs in both cases.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
         {
@@ -195,7 +195,7 @@ namespace Janus.Windows.ButtonBar
                 this.scrollDownPane.a(false);
                 this.scrollUpPane.a(false);
             }
-            this.I();
+            this.InvalidateWithChildren();
         }
 
         /// <summary>
@@ -466,12 +466,12 @@ namespace Janus.Windows.ButtonBar
             }
             this.renameTextBox.Tag = item;
             this.renameTextBox.Text = item.Text;
-            Rectangle bounds = item.b();
+            Rectangle bounds = item.GetBounds();
             // In SmallText view the editor uses the rectangle from item.c(). When SelectionArea is
             // FullItem, the item rectangle is made 6 pixels taller.
             if (this.selectedGroup.View == ButtonBarView.SmallIcons)
             {
-                bounds = item.c();
+                bounds = item.GetTextBounds();
             }
             else if (this.selectionArea == SelectionArea.FullItem)
             {
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.ButtonBar
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
-                this.backBrush = new SolidBrush(this.P());
+                this.backBrush = new SolidBrush(this.GetEffectiveBackColor());
                 bitmapGraphics = Graphics.FromImage(this.cx);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;

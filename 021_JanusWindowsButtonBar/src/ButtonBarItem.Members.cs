@@ -155,14 +155,9 @@ namespace Janus.Windows.ButtonBar
 			return this.textBounds;
 		}
 
-		internal Rectangle b()
+		internal Rectangle GetBounds()
 		{
 			return this.Bounds;
-		}
-
-		internal Rectangle c()
-		{
-			return this.textBounds;
 		}
 
 		internal void SetIsSelected(bool value)
@@ -173,11 +168,6 @@ namespace Janus.Windows.ButtonBar
 		internal void ResetStyles()
 		{
 			this.ResetStateStyles();
-		}
-
-		internal ButtonBarItem ug()
-		{
-			return this.Clone();
 		}
 	}
 }

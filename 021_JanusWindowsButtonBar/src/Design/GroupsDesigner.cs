@@ -337,7 +337,7 @@ namespace Janus.Windows.ButtonBar.Design {
 			foreach (ButtonBarGroup tmpGroup in this.buttonBar.Groups) {
 				ButtonBarGroup newTmpGroup = tmpGroup.Clone();
 				foreach (ButtonBarItem item in tmpGroup.Items) {
-					ButtonBarItem tmpItem = item.ug();
+					ButtonBarItem tmpItem = item.Clone();
 					newTmpGroup.Items.Add(tmpItem);
 				}
 				tmpGroups.Add(newTmpGroup);
