@@ -220,7 +220,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private ExplorerBarFormatStyle GetItemFormatStyle(ExplorerBarItem item, ExplorerBarStateStyles baseStyles)
         {
-            ExplorerBarStateStyles styles = baseStyles.a(item.StateStyles);
+            ExplorerBarStateStyles styles = baseStyles.GetUpdatedStyles(item.StateStyles);
             styles.FormatStyle.BackColor = item.StateStyles.FormatStyle.BackColor;
             styles.FormatStyle.BackColorGradient = item.StateStyles.FormatStyle.BackColorGradient;
             styles.FormatStyle.BackgroundGradientMode = item.StateStyles.FormatStyle.BackgroundGradientMode;
@@ -275,7 +275,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 styles = new ExplorerBarStateStyles(this.itemCustomGroupStateStyles);
             }
-            styles = styles.a(group.StateStyles);
+            styles = styles.GetUpdatedStyles(group.StateStyles);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(styles.FormatStyle);
             // The state from group.a() maps SelectedFocus to Pressed, Focus to Hot and Selected to
             // Selected. A disabled group or control gets the disabled layer, and any other state
@@ -393,7 +393,7 @@ namespace Janus.Windows.ExplorerBar
                             // The control's items styles are copied and then merged with the
                             // group's items styles, as in ApplyContainerFormatStyle.
                             ExplorerBarStateStyles itemsStyles = new ExplorerBarStateStyles(itemStateStyles);                            
-                            itemsStyles = itemsStyles.a(@group.ItemsStateStyles);
+                            itemsStyles = itemsStyles.GetUpdatedStyles(@group.ItemsStateStyles);
                             handled = false;
                             if (ownerDrawItems)
                             {
@@ -426,10 +426,10 @@ namespace Janus.Windows.ExplorerBar
                                 borderColor = Color.White;
                             }
                             // Items are drawn after the background, then the watermark is drawn
-                            // over GetItemsAreaBounds(), and itemsStyles.a() is called last.
+                            // over GetItemsAreaBounds(), and itemsStyles.ReleaseCachedResources() is called last.
                             DrawGroupItems(graphics, @group, clipRectangle, itemsStyles, borderColor);
                             @group.WatermarkImage.PaintImage(graphics, @group.GetItemsAreaBounds());
-                            itemsStyles.a();
+                            itemsStyles.ReleaseCachedResources();
                         }
                     }
                     // The border is drawn for every expanded group with a non-empty GetItemsAreaBounds(), even when

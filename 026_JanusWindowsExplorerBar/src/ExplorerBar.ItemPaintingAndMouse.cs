@@ -985,7 +985,7 @@ namespace Janus.Windows.ExplorerBar
             else
             {
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(itemStateStyles);
-                stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
+                stateStyles = stateStyles.GetUpdatedStyles(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
                 this.a(graphics, item, item.Bounds, itemStyle, false);
                 itemStyle.Dispose();

@@ -111,7 +111,7 @@ namespace Janus.Windows.ExplorerBar
 		/// Returns a new set where each state's style is this one's with the settings of the same state in
 		/// styles laid over it.
 		/// </summary>
-		internal ExplorerBarStateStyles a(ExplorerBarStateStyles styles)
+		internal ExplorerBarStateStyles GetUpdatedStyles(ExplorerBarStateStyles styles)
 		{
 			ExplorerBarStateStyles result = new ExplorerBarStateStyles(this);
 			if (styles == null)
@@ -129,7 +129,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// Releases the brushes and fonts the styles cached while painting.
 		/// </summary>
-		internal void a()
+		internal void ReleaseCachedResources()
 		{
 			foreach (ExplorerBarFormatStyle style in new ExplorerBarFormatStyle[] { this.formatStyle, this.hotFormatStyle, this.selectedFormatStyle, this.pressedFormatStyle, this.disabledFormatStyle })
 			{
