@@ -73,7 +73,7 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		private void ResetLocation()
 		{
-			this.df = null;
+			this.anchorItem = null;
 		}
 
 		private void InitializeRendering()
@@ -125,37 +125,37 @@ namespace Janus.Windows.ButtonBar
 		/// </summary>
 		internal void RecalcLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void DoLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void UpdateLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void RefreshLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void RefreshLayoutGroups(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void BarLayout(bool resetItem)
 		{
-			this.a(resetItem);
+			this.ResetLayout(resetItem);
 		}
 
 		internal void UpdateAll()
 		{
-			this.a(false);
+			this.ResetLayout(false);
 		}
 
 		/// <summary>
@@ -164,23 +164,23 @@ namespace Janus.Windows.ButtonBar
 		internal void ReCalcItems(bool resetItem)
 		{
 			if (resetItem)
-				this.df = null;
-			this.A();
+				this.anchorItem = null;
+			this.RelayoutItems();
 		}
 
 		private void InvalidateItemsFormatStyle()
 		{
-			this.A();
+			this.RelayoutItems();
 		}
 
 		private void LayoutGroup(object sender, EventArgs e)
 		{
-			this.a(false);
+			this.ResetLayout(false);
 		}
 
 		private void OnItemMove(object sender, EventArgs e)
 		{
-			this.A();
+			this.RelayoutItems();
 		}
 
 		private void MeasureGroups(Graphics g)
@@ -207,22 +207,12 @@ namespace Janus.Windows.ButtonBar
 			this.UpdateScrollButtons();
 		}
 
-		private void d(Graphics g)
-		{
-			this.MeasureGroups(g);
-		}
-
-		private void d(Graphics g, ButtonBarGroup group)
-		{
-			this.MeasureItems(g, group);
-		}
-
 		/// <summary>
 		/// Forgets the scroll anchor and both layout passes before another group is laid out.
 		/// </summary>
-		private void r()
+		private void ResetScrollAnchor()
 		{
-			this.df = null;
+			this.anchorItem = null;
 			this.dc = false;
 			this.db = false;
 		}
@@ -290,22 +280,22 @@ namespace Janus.Windows.ButtonBar
 		{
 			if (group.ContainerControl != null)
 				group.ContainerControl.Visible = visible && group.Container;
-			this.a(true);
+			this.ResetLayout(true);
 		}
 
 		internal void onGroupAdded()
 		{
-			this.a(false);
+			this.ResetLayout(false);
 		}
 
 		internal void onGroupRemoved()
 		{
-			this.a(true);
+			this.ResetLayout(true);
 		}
 
 		internal void onGroupAddedToContainer(ButtonBarGroup group)
 		{
-			this.f(group);
+			this.UpdateGroupContainer(group);
 		}
 
 		internal void OnClickItem(ButtonBarItem item)
@@ -324,11 +314,6 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		private ButtonBarGroup GetGroup(int x, int y)
-		{
-			return this.FindGroup(x, y);
-		}
-
-		private ButtonBarGroup b(int x, int y)
 		{
 			return this.FindGroup(x, y);
 		}
@@ -397,21 +382,6 @@ namespace Janus.Windows.ButtonBar
 			this.hotItem = item;
 			if (item != null)
 				this.Invalidate(item.Bounds);
-		}
-
-		private void f(ButtonBarItem item)
-		{
-			this.SetHotItem(item);
-		}
-
-		private void g(ButtonBarItem item)
-		{
-			this.InvalidateItem(item);
-		}
-
-		private ButtonBarItem a(int x, int y)
-		{
-			return this.FindElement(x, y);
 		}
 
 		internal void a(ButtonBarGroup group, bool visible)
@@ -495,16 +465,6 @@ namespace Janus.Windows.ButtonBar
 			this.ScrollUp();
 		}
 
-		private void s()
-		{
-			this.ScrollDown();
-		}
-
-		private void t()
-		{
-			this.ScrollUp();
-		}
-
 		private void ScrollUpPane_Click(object sender, EventArgs e)
 		{
 			this.ScrollButtonUp(sender, e);
@@ -519,46 +479,11 @@ namespace Janus.Windows.ButtonBar
 
 		#region Dragging
 
-		private void d(int x, int y)
-		{
-			this.MouseDragOver(x, y);
-		}
-
-		private void x()
-		{
-			this.ResetDrag();
-		}
-
-		private bool e(int x, int y)
-		{
-			return this.CheckStartDrag(x, y);
-		}
-
-		private void a(Graphics g, int position)
-		{
-			this.AreaDropIndicator(g, position);
-		}
-
-		private void a(Graphics g, ButtonBarItem insertPoint)
-		{
-			this.ItemInsertIndicator(g, insertPoint);
-		}
-
-		private void e(Graphics g, ButtonBarGroup insertPoint)
-		{
-			this.GroupInsertIndicator(g, insertPoint);
-		}
-
 		#endregion
 
 		#region Painting
 
 		private void DrawButtonBarCore(Graphics g, Rectangle clipRectangle, bool drawItems)
-		{
-			this.DrawBackground(g, clipRectangle, drawItems);
-		}
-
-		private void a(Graphics g, Rectangle clipRectangle, bool drawItems)
 		{
 			this.DrawBackground(g, clipRectangle, drawItems);
 		}
@@ -668,7 +593,7 @@ namespace Janus.Windows.ButtonBar
 			return this.EffectiveBackColor;
 		}
 
-		private Color P()
+		private Color GetEffectiveBackColor()
 		{
 			return this.EffectiveBackColor;
 		}
@@ -678,7 +603,7 @@ namespace Janus.Windows.ButtonBar
 			return this.EffectiveForeColor;
 		}
 
-		private JanusColorScheme K()
+		private JanusColorScheme GetVisibleColorScheme()
 		{
 			return this.VisibleColorScheme;
 		}
@@ -768,7 +693,7 @@ namespace Janus.Windows.ButtonBar
 			this.VisualStyleManager_ColorSchemeChanged(sender, e);
 		}
 
-		private void I()
+		private void InvalidateWithChildren()
 		{
 			this.Invalidate(true);
 		}

@@ -42,7 +42,7 @@ namespace Janus.Windows.ButtonBar
                 // otherwise it goes back to Normal.
                 if (this.itemHit != this.selectedItem || !this.bh)
                 {
-                    this.itemHit.jp = ItemState.Normal;
+                    this.itemHit.itemState = ItemState.Normal;
                 }
                 this.pressedItem = null;
             }
@@ -53,7 +53,7 @@ namespace Janus.Windows.ButtonBar
                 // coordinates before d receives it.
                 Point location = Control.MousePosition;
                 location = base.PointToClient(location);
-                this.d(location.X, location.Y);
+                this.MouseDragOver(location.X, location.Y);
                 // When cf is set, the drag is cancelled at once, before Escape is even checked.
                 if (this.cf)
                 {
@@ -66,15 +66,15 @@ namespace Janus.Windows.ButtonBar
                     // -1 argument.
                     if (this.bz != -1)
                     {
-                        this.a((Graphics)null, -1);
+                        this.AreaDropIndicator(null, -1);
                     }
                     if (this.cc != -1)
                     {
-                        this.a((Graphics)null, (ButtonBarItem)null);
+                        this.ItemInsertIndicator(null, null);
                     }
                     if (this.cd != -1)
                     {
-                        this.e((Graphics)null, (ButtonBarGroup)null);
+                        this.GroupInsertIndicator(null, null);
                     }
                     e.Action = DragAction.Cancel;
                 }
@@ -89,15 +89,15 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            this.f((ButtonBarItem)null);
-            this.g((ButtonBarGroup)null);
+            this.SetHotItem(null);
+            this.SetHotGroup(null);
             this.y();
         }
 
         /// <summary>
         /// Shows text as a tooltip, but only while ShowToolTips (showToolTips) is on and the owning form is
         /// missing or holds the focus. Depending on HelperFunctions.HasUmanagedCodePermission(), it either reuses the ToolTipWindow instance in
-        /// ci, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
+        /// toolTipWindow, re-applying colors and font each time, or replaces the standard ToolTip in toolTip with a
         /// new one.
         /// </summary>
         private void a(string text)
@@ -121,22 +121,22 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (HelperFunctions.HasUmanagedCodePermission())
                     {
-                        if (this.ci == null)
+                        if (this.toolTipWindow == null)
                         {
-                            // ci is created lazily on the first tooltip and is released only by
+                            // toolTipWindow is created lazily on the first tooltip and is released only by
                             // y().
-                            this.ci = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
+                            this.toolTipWindow = new ToolTipWindow(this.Font, this.UseCompatibleTextRendering);
                         }
-                        if (this.K() != null)
+                        if (this.GetVisibleColorScheme() != null)
                         {
-                            // The tooltip colors follow the info colors from K() when it returns a
+                            // The tooltip colors follow the info colors from GetVisibleColorScheme() when it returns a
                             // value; otherwise the ToolTipWindow keeps whatever colors it already had.
-                            this.ci.b(this.K().InfoColor);
-                            this.ci.a(this.K().InfoTextColor);
+                            this.toolTipWindow.SetBackcolor(this.GetVisibleColorScheme().InfoColor);
+                            this.toolTipWindow.SetForecolor(this.GetVisibleColorScheme().InfoTextColor);
                         }
-                        this.ci.a(this.Font);
-                        this.ci.b(0);
-                        this.ci.a(text, this);
+                        this.toolTipWindow.SetFont(this.Font);
+                        this.toolTipWindow.SetDisplayDelay(0);
+                        this.toolTipWindow.ShowTip(text, this);
                     }
                     else
                     {
@@ -161,10 +161,10 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private void y()
         {
-            if (this.ci != null)
+            if (this.toolTipWindow != null)
             {
-                this.ci.r();
-                this.ci = null;
+                this.toolTipWindow.DestroyTip();
+                this.toolTipWindow = null;
             }
             if (this.toolTip != null)
             {
@@ -178,7 +178,7 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// When the control is disabled, the current scrollDownPane.d() and scrollUpPane.d() values are stored in cl and
         /// ck, and both scrollDownPane and scrollUpPane are given false. When it is enabled again, each is given its
-        /// current d() value. I() runs in both cases.
+        /// current d() value. InvalidateWithChildren() runs in both cases.
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e)
         {
@@ -195,7 +195,7 @@ namespace Janus.Windows.ButtonBar
                 this.scrollDownPane.a(false);
                 this.scrollUpPane.a(false);
             }
-            this.I();
+            this.InvalidateWithChildren();
         }
 
         /// <summary>
@@ -240,13 +240,13 @@ namespace Janus.Windows.ButtonBar
                 if (this.customGroupHeaderTransparency != value)
                 {
                     this.customGroupHeaderTransparency = new bool?(value);
-                    this.a(false);
+                    this.ResetLayout(false);
                 }
             }
         }
 
         /// <summary>
-        /// Changing it repaints through a(false), because mnemonic handling changes how captions
+        /// Changing it repaints through ResetLayout(false), because mnemonic handling changes how captions
         /// are drawn.
         /// </summary>
         [DefaultValue(true)]
@@ -263,7 +263,7 @@ namespace Janus.Windows.ButtonBar
                 if (this.co != value)
                 {
                     this.co = value;
-                    this.a(false);
+                    this.ResetLayout(false);
                 }
             }
         }
@@ -279,7 +279,7 @@ namespace Janus.Windows.ButtonBar
             if (this.customGroupHeaderTransparency != null)
             {
                 this.customGroupHeaderTransparency = null;
-                this.a(false);
+                this.ResetLayout(false);
             }
         }
 
@@ -329,18 +329,18 @@ namespace Janus.Windows.ButtonBar
                 // The drag starts only when e approves the current screen position. The item
                 // recorded in itemHit takes precedence. A group drag needs both a pressed group in dragGroup
                 // and AllowDragGroups.
-                if (this.e(position.X, position.Y))
+                if (this.CheckStartDrag(position.X, position.Y))
                 {
                     if (this.itemHit != null)
                     {
                         // The AllowDrop value is saved, HelperFunctions.SetAllowDrop is called with true, and the saved
                         // value is passed back to it afterwards. DoDragDrop blocks until the drag
-                        // ends, so x() and the reset of mouseDownLocation and cf run only after the drop or
+                        // ends, so ResetDrag() and the reset of mouseDownLocation and cf run only after the drop or
                         // cancel.
                         bool allowDrop = base.AllowDrop;
                         HelperFunctions.SetAllowDrop(this, true);
                         base.DoDragDrop(this.itemHit, DragDropEffects.All);
-                        this.x();
+                        this.ResetDrag();
                         HelperFunctions.SetAllowDrop(this, allowDrop);
                         this.mouseDownLocation = Point.Empty;
                         this.cf = false;
@@ -350,7 +350,7 @@ namespace Janus.Windows.ButtonBar
                         bool allowDrop2 = base.AllowDrop;
                         HelperFunctions.SetAllowDrop(this, true);
                         base.DoDragDrop(this.dragGroup, DragDropEffects.All);
-                        this.x();
+                        this.ResetDrag();
                         HelperFunctions.SetAllowDrop(this, allowDrop2);
                         this.mouseDownLocation = Point.Empty;
                         this.cf = false;
@@ -359,73 +359,73 @@ namespace Janus.Windows.ButtonBar
             }
             else if (this.scrollArea.Contains(e.X, e.Y))
             {
-                ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
-                this.g((ButtonBarGroup)null);
+                ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
+                this.SetHotGroup(null);
                 // While the left button is held, only the pressed item (itemHit) gets hover feedback;
                 // other items under the pointer are treated as empty space. Disabled items, and
                 // items when the selectedGroup group is disabled, get none.
                 if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.itemHit) && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                 {
                     this.a(buttonBarItem.Cursor);
-                    // Item and group tips are tracked in separate fields, cp for iq and cq for gw,
+                    // Item and group tips are tracked in separate fields, cp for the item _index and cq for the group index,
                     // so an item and a group with the same index never hide each other's tip. A
                     // tip is replaced only when the pointer reaches a different item.
-                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem.iq)
+                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem._index)
                     {
                         if (this.cp != -1 || this.cq != -1)
                         {
                             this.y();
                         }
-                        this.cp = buttonBarItem.iq;
+                        this.cp = buttonBarItem._index;
                         this.a(buttonBarItem.ToolTipText);
                     }
-                    else if (this.cp != buttonBarItem.iq)
+                    else if (this.cp != buttonBarItem._index)
                     {
                         this.y();
                     }
-                    this.f(buttonBarItem);
+                    this.SetHotItem(buttonBarItem);
                     return;
                 }
                 // Empty space or a non-hoverable item restores the saved cursor, hides tips and
                 // clears the hover item.
                 this.a((Cursor)null);
                 this.y();
-                this.f((ButtonBarItem)null);
+                this.SetHotItem(null);
                 return;
             }
             else
             {
-                ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                ButtonBarGroup buttonBarGroup = this.FindGroup(e.X, e.Y);
                 // Follows the same rules as the item branch. While the left button is held, only
                 // the group pressed on mouse down (dragGroup) is highlighted, so dragging off a header
                 // drops its Selected state through g.
                 if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dragGroup) && buttonBarGroup.Enabled)
                 {
                     this.a(buttonBarGroup.Cursor);
-                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.gw)
+                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.index)
                     {
                         if (this.cp != -1 || this.cq != -1)
                         {
                             this.y();
                         }
-                        this.cq = buttonBarGroup.gw;
+                        this.cq = buttonBarGroup.index;
                         this.a(buttonBarGroup.ToolTipText);
                     }
-                    else if (this.cq != buttonBarGroup.gw)
+                    else if (this.cq != buttonBarGroup.index)
                     {
                         this.y();
                     }
-                    this.g(buttonBarGroup);
+                    this.SetHotGroup(buttonBarGroup);
                 }
                 else
                 {
                     this.a((Cursor)null);
                     this.y();
-                    this.g((ButtonBarGroup)null);
+                    this.SetHotGroup(null);
                 }
                 // Outside scrollArea no item can be hovered, so any item highlight left over from the
                 // content area is cleared.
-                this.f((ButtonBarItem)null);
+                this.SetHotItem(null);
             }
         }
 
@@ -466,12 +466,12 @@ namespace Janus.Windows.ButtonBar
             }
             this.renameTextBox.Tag = item;
             this.renameTextBox.Text = item.Text;
-            Rectangle bounds = item.b();
+            Rectangle bounds = item.GetBounds();
             // In SmallText view the editor uses the rectangle from item.c(). When SelectionArea is
             // FullItem, the item rectangle is made 6 pixels taller.
             if (this.selectedGroup.View == ButtonBarView.SmallIcons)
             {
-                bounds = item.c();
+                bounds = item.GetTextBounds();
             }
             else if (this.selectionArea == SelectionArea.FullItem)
             {
@@ -600,7 +600,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Scrolls by one step per wheel event whatever the size of delta. A negative delta calls
-        /// t() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls s() under the same
+        /// ScrollUp() when scrollDownPane is visible and scrollDownPane.d() is true; a positive delta calls ScrollDown() under the same
         /// test on scrollUpPane. Nothing happens before the handle exists or while the client area is empty.
         /// </summary>
         private void a(int delta)
@@ -614,13 +614,13 @@ namespace Janus.Windows.ButtonBar
                     {
                         if (this.scrollDownPane != null && this.scrollDownPane.Visible && this.scrollDownPane.d())
                         {
-                            this.t();
+                            this.ScrollUp();
                             return;
                         }
                     }
                     else if (delta > 0 && this.scrollUpPane != null && this.scrollUpPane.Visible && this.scrollUpPane.d())
                     {
-                        this.s();
+                        this.ScrollDown();
                     }
                 }
             }
@@ -635,7 +635,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
-            this.a(false);
+            this.ResetLayout(false);
         }
 
         /// <summary>
@@ -653,25 +653,25 @@ namespace Janus.Windows.ButtonBar
             {
                 if (this.scrollArea.Contains(e.X, e.Y))
                 {
-                    ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                    ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
                     if (buttonBarItem != null && buttonBarItem.Enabled && this.selectedGroup.Enabled)
                     {
                         // The hover is cleared before the state change and set again after it, so
                         // the old hover rectangle and the newly pressed item both get repainted.
-                        this.f((ButtonBarItem)null);
-                        buttonBarItem.jp = ItemState.SelectedFocus;
+                        this.SetHotItem(null);
+                        buttonBarItem.itemState = ItemState.SelectedFocus;
                         this.pressedItem = buttonBarItem;
-                        this.f(buttonBarItem);
+                        this.SetHotItem(buttonBarItem);
                         this.itemHit = buttonBarItem;
                         return;
                     }
                 }
                 else
                 {
-                    ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                    ButtonBarGroup buttonBarGroup = this.FindGroup(e.X, e.Y);
                     if (buttonBarGroup != null && buttonBarGroup.Enabled)
                     {
-                        buttonBarGroup.hh = ItemState.Selected;
+                        buttonBarGroup.state = ItemState.Selected;
                         this.hotGroup = buttonBarGroup;
                         base.Invalidate(buttonBarGroup.Bounds);
                         // itemHit is set to null so that a later drag from this press drags the group,
@@ -738,7 +738,7 @@ namespace Janus.Windows.ButtonBar
                 if (this.themedAreas != value)
                 {
                     this.themedAreas = value;
-                    this.a(false);
+                    this.ResetLayout(false);
                 }
             }
         }
@@ -780,19 +780,19 @@ namespace Janus.Windows.ButtonBar
             this.mouseDownLocation = Point.Empty;
             if (!this.scrollArea.Contains(e.X, e.Y))
             {
-                ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
-                if (buttonBarGroup != null && buttonBarGroup.hh == ItemState.Selected)
+                ButtonBarGroup buttonBarGroup = this.FindGroup(e.X, e.Y);
+                if (buttonBarGroup != null && buttonBarGroup.state == ItemState.Selected)
                 {
                     GroupEventArgs groupEventArgs = new GroupEventArgs(buttonBarGroup);
                     this.OnGroupClick(groupEventArgs);
-                    buttonBarGroup.hh = ItemState.Normal;
+                    buttonBarGroup.state = ItemState.Normal;
                     base.Invalidate(buttonBarGroup.Bounds);
                     // The header's Normal look is painted synchronously before the click handler's
                     // group switch, which may run a blocking animation.
                     base.Update();
                     if (buttonBarGroup != this.selectedGroup)
                     {
-                        this.f((ButtonBarItem)null);
+                        this.SetHotItem(null);
                         // The animated switch in e runs only when bq is false, scrollArea has a positive
                         // size and inAndOutEffect is UnfoldEffect.None. Otherwise SelectedGroup is assigned
                         // directly.
@@ -809,16 +809,16 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                ButtonBarItem buttonBarItem = this.FindElement(e.X, e.Y);
                 if (buttonBarItem != null)
                 {
                     if (buttonBarItem == this.pressedItem)
                     {
-                        if (this.dh != null)
+                        if (this.itemTextPopup != null)
                         {
-                            this.dh.vg();
-                            this.dh.b();
-                            this.dh = null;
+                            this.itemTextPopup.vg();
+                            this.itemTextPopup.b();
+                            this.itemTextPopup = null;
                         }
                         // The selection is changed before InvokeOnClick, so click handlers already
                         // see the clicked item as SelectedItem.
@@ -832,15 +832,15 @@ namespace Janus.Windows.ButtonBar
                         // Released on a different item, or on empty space, cancels the press: the
                         // pressed item goes back to Normal and is handed to g, and no click is
                         // raised.
-                        this.pressedItem.jp = ItemState.Normal;
-                        this.g(this.pressedItem);
+                        this.pressedItem.itemState = ItemState.Normal;
+                        this.InvalidateItem(this.pressedItem);
                         this.pressedItem = null;
                     }
                 }
                 else if (this.pressedItem != null)
                 {
-                    this.pressedItem.jp = ItemState.Normal;
-                    this.g(this.pressedItem);
+                    this.pressedItem.itemState = ItemState.Normal;
+                    this.InvalidateItem(this.pressedItem);
                     this.pressedItem = null;
                 }
             }
@@ -848,10 +848,10 @@ namespace Janus.Windows.ButtonBar
             // drag without a new press.
             this.dragGroup = null;
             this.itemHit = null;
-            if (this.selectedItem != null && this.selectedItem.jp != ItemState.Normal && !this.bh)
+            if (this.selectedItem != null && this.selectedItem.itemState != ItemState.Normal && !this.bh)
             {
-                this.f(this.selectedItem);
-                this.f((ButtonBarItem)null);
+                this.SetHotItem(this.selectedItem);
+                this.SetHotItem(null);
             }
         }
 
@@ -900,7 +900,7 @@ namespace Janus.Windows.ButtonBar
                 this.cz = false;
                 if (this.cd != -1)
                 {
-                    this.e((Graphics)null, (ButtonBarGroup)null);
+                    this.GroupInsertIndicator(null, null);
                     this.cd = -1;
                 }
                 return;
@@ -925,9 +925,9 @@ namespace Janus.Windows.ButtonBar
             {
                 Rectangle currentBounds = this.selectedGroup.Bounds;
                 Rectangle nextBounds = Rectangle.Empty;
-                if (this.selectedGroup.gw < this.groups.Count - 1)
+                if (this.selectedGroup.index < this.groups.Count - 1)
                 {
-                    nextBounds = this.groups[this.selectedGroup.gw + 1].Bounds;
+                    nextBounds = this.groups[this.selectedGroup.index + 1].Bounds;
                 }
                 if (!horizontal)
                 {
@@ -945,10 +945,10 @@ namespace Janus.Windows.ButtonBar
                     this.cy = new Rectangle(0, 0, group.Bounds.Right, this.bn.Height + this.bn.Top);
                     clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
                 }
-                this.selectedGroup.a(currentBounds);
-                if (this.selectedGroup.gw < this.groups.Count - 1)
+                this.selectedGroup.SetBounds(currentBounds);
+                if (this.selectedGroup.index < this.groups.Count - 1)
                 {
-                    this.groups[this.selectedGroup.gw + 1].a(nextBounds);
+                    this.groups[this.selectedGroup.index + 1].SetBounds(nextBounds);
                 }
             }
             else if (!horizontal)
@@ -962,10 +962,10 @@ namespace Janus.Windows.ButtonBar
                 clipBounds = new Rectangle(this.scrollArea.Left + 1, 0, group.Bounds.Right - this.selectedGroup.Bounds.Right, this.bn.Height + this.bn.Top);
             }
             BufferedGraphics bufferedGraphics;
-            // Selecting an earlier group (lower gw) makes the content slide down (or right).
+            // Selecting an earlier group (lower index) makes the content slide down (or right).
             // Selecting a later group makes the new content come up from the bottom (or in from
             // the right). Each direction defines its own cy source rectangle and clip.
-            if (group.gw < previousGroup.gw)
+            if (group.index < previousGroup.index)
             {
                 if (!horizontal)
                 {
@@ -986,7 +986,7 @@ namespace Janus.Windows.ButtonBar
                     this.scrollUpPane.Visible = true;
                     graphics.Dispose();
                     this.cz = false;
-                    this.a(true);
+                    this.ResetLayout(true);
                     return;
                 }
                 this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
@@ -1002,20 +1002,20 @@ namespace Janus.Windows.ButtonBar
                 {
                     extent = this.scrollArea.Width;
                 }
-                // Captures the old state into cw. r() and selectedGroup = group then switch the layout, and
+                // Captures the old state into cw. ResetScrollAnchor() and selectedGroup = group then switch the layout, and
                 // the new state is drawn into cx.
-                this.a(imageGraphics, clipBounds, true);
+                this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
-                this.r();
+                this.ResetScrollAnchor();
                 this.selectedGroup = group;
-                this.d(imageGraphics);
+                this.MeasureGroups(imageGraphics);
                 try
                 {
-                    this.d(imageGraphics, group);
+                    this.MeasureItems(imageGraphics, group);
                 }
                 catch
                 {
-                    this.a(true);
+                    this.ResetLayout(true);
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
@@ -1029,11 +1029,11 @@ namespace Janus.Windows.ButtonBar
                 imageGraphics.Dispose();
                 bufferedGraphics.Dispose();
                 bitmapGraphics.Dispose();
-                this.backBrush = new SolidBrush(this.P());
+                this.backBrush = new SolidBrush(this.GetEffectiveBackColor());
                 bitmapGraphics = Graphics.FromImage(this.cx);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
-                this.a(imageGraphics, clipBounds, true);
+                this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 imageGraphics.Dispose();
                 bitmapGraphics.Dispose();
@@ -1104,7 +1104,7 @@ namespace Janus.Windows.ButtonBar
                     this.scrollUpPane.Visible = true;
                     graphics.Dispose();
                     this.cz = false;
-                    this.a(true);
+                    this.ResetLayout(true);
                     return;
                 }
                 int bottom = this.scrollArea.Bottom;
@@ -1115,18 +1115,18 @@ namespace Janus.Windows.ButtonBar
                 Graphics bitmapGraphics = Graphics.FromImage(this.cw);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 Graphics imageGraphics = bufferedGraphics.Graphics;
-                this.a(imageGraphics, clipBounds, true);
+                this.DrawBackground(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
-                this.r();
+                this.ResetScrollAnchor();
                 this.selectedGroup = group;
-                this.d(imageGraphics);
+                this.MeasureGroups(imageGraphics);
                 try
                 {
-                    this.d(imageGraphics, group);
+                    this.MeasureItems(imageGraphics, group);
                 }
                 catch
                 {
-                    this.a(true);
+                    this.ResetLayout(true);
                     bufferedGraphics.Dispose();
                     bitmapGraphics.Dispose();
                     graphics.Dispose();
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.ButtonBar
                 bitmapGraphics = Graphics.FromImage(this.cx);
                 bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
                 imageGraphics = bufferedGraphics.Graphics;
-                this.a(imageGraphics, this.bn, true);
+                this.DrawBackground(imageGraphics, this.bn, true);
                 bufferedGraphics.Render();
                 imageGraphics.Dispose();
                 bitmapGraphics.Dispose();
@@ -1209,7 +1209,7 @@ namespace Janus.Windows.ButtonBar
             // repaints synchronously from the real layout, replacing the last blended frame.
             this.scrollDownPane.Visible = true;
             this.scrollUpPane.Visible = true;
-            this.r();
+            this.ResetScrollAnchor();
             this.cw.Dispose();
             this.cx.Dispose();
             graphics.Dispose();
@@ -1235,19 +1235,19 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Replaces the group collection and requests a full reset and repaint, including the
-        /// cached df.
+        /// cached anchorItem.
         /// </summary>
-        internal void a(ButtonBarGroupCollection groups)
+        internal void SetGroups(ButtonBarGroupCollection groups)
         {
             this.groups = groups;
-            this.a(true);
+            this.ResetLayout(true);
         }
 
         /// <summary>
-        /// Clears db and invalidates the control, leaving dc untouched, unlike a(bool), which
+        /// Clears db and invalidates the control, leaving dc untouched, unlike ResetLayout(bool), which
         /// clears both.
         /// </summary>
-        internal void A()
+        internal void RelayoutItems()
         {
             this.db = false;
             base.Invalidate();
@@ -1256,11 +1256,11 @@ namespace Janus.Windows.ButtonBar
         /// <summary>
         /// Brings a group's container control in line with its Container flag. If the flag is off,
         /// any existing container is disposed. If it is on and a container exists without an owner
-        /// group (fo), the container is linked to this group and bar. If it is on and none exists,
+        /// group (buttonBarGroup), the container is linked to this group and bar. If it is on and none exists,
         /// a container is created with empty bounds, added to the site's Container when there is
         /// one, and added as a child. Every path ends with a full reset.
         /// </summary>
-        internal void f(ButtonBarGroup group)
+        internal void UpdateGroupContainer(ButtonBarGroup group)
         {
             if (!group.Container)
             {
@@ -1272,10 +1272,10 @@ namespace Janus.Windows.ButtonBar
             }
             else if (group.ContainerControl != null)
             {
-                if (group.ContainerControl.fo == null)
+                if (group.ContainerControl.buttonBarGroup == null)
                 {
-                    group.ContainerControl.fo = group;
-                    group.ContainerControl.fn = this;
+                    group.ContainerControl.buttonBarGroup = group;
+                    group.ContainerControl.buttonBar = this;
                 }
             }
             else
@@ -1289,29 +1289,24 @@ namespace Janus.Windows.ButtonBar
                 }
                 base.Controls.Add(buttonBarContainerControl);
             }
-            this.a(true);
+            this.ResetLayout(true);
         }
 
         /// <summary>
-        /// Full visual reset. It clears the hovered item, clears df only when resetItem is true,
+        /// Full visual reset. It clears the hovered item, clears anchorItem only when resetItem is true,
         /// resets the dc and db flags, and invalidates this control together with its child
         /// controls.
         /// </summary>
-        internal void a(bool resetItem)
+        internal void ResetLayout(bool resetItem)
         {
-            this.f((ButtonBarItem)null);
+            this.SetHotItem(null);
             if (resetItem)
             {
-                this.df = null;
+                this.anchorItem = null;
             }
             this.dc = false;
             this.db = false;
             this.Invalidate(true);
-        }
-
-        internal void B()
-        {
-            this.Invalidate();
         }
 
         [Category("Appearance")]
@@ -1340,10 +1335,10 @@ namespace Janus.Windows.ButtonBar
                 if (this.flatBorderColor != value)
                 {
                     this.flatBorderColor = value;
-                    // dy receives the raw value, which may be Empty, while the scroll buttons
+                    // skinShadows receives the raw value, which may be Empty, while the scroll buttons
                     // receive the resolved FlatBorderColor, so resetting to Empty still gives them
                     // a real color.
-                    this.dy.g(value);
+                    this.skinShadows.g(value);
                     if (this.scrollDownPane != null)
                     {
                         this.scrollDownPane.tp.g(this.FlatBorderColor);
@@ -1374,27 +1369,27 @@ namespace Janus.Windows.ButtonBar
         }
 
         [SpecialName]
-        private ButtonBarGroup C()
+        private ButtonBarGroup GetHotGroup()
         {
             return this.hotGroup;
         }
 
         [SpecialName]
-        private void g(ButtonBarGroup value)
+        private void SetHotGroup(ButtonBarGroup value)
         {
             if (this.hotGroup != value)
             {
                 if (this.hotGroup != null)
                 {
-                    this.hotGroup.hh = ItemState.Normal;
+                    this.hotGroup.state = ItemState.Normal;
                     base.Invalidate(this.hotGroup.Bounds);
                 }
                 this.hotGroup = value;
                 if (this.hotGroup != null)
                 {
-                    if (this.hotGroup.hh != ItemState.Selected)
+                    if (this.hotGroup.state != ItemState.Selected)
                     {
-                        this.hotGroup.hh = ItemState.Focus;
+                        this.hotGroup.state = ItemState.Focus;
                     }
                     base.Invalidate(this.hotGroup.Bounds);
                 }
@@ -1402,9 +1397,9 @@ namespace Janus.Windows.ButtonBar
         }
 
         [SpecialName]
-        private ButtonBarItem D()
+        private ButtonBarItem GetFocusedItem()
         {
-            return this.dg;
+            return this.focusedItem;
         }
     }
 }

@@ -5,7 +5,7 @@
  * expanded group's items area is filled, bordered and given its watermark. Buttons are drawn per
  * visual style and usually finish with a black glyph recoloured to a state colour. Resize, font
  * and visibility changes all call m. System colour changes refresh the colour holders and re-apply
- * visual style to every stored format style. Field mn is created lazily and shared by the themed
+ * visual style to every stored format style. Field normalColors is created lazily and shared by the themed
  * drawing paths.
  */
 using System;
@@ -33,42 +33,42 @@ namespace Janus.Windows.ExplorerBar
         #region Custom Functions
 
         /// <summary>
-        /// Pushes the four scroll values into jr in a fixed order: minimum, maximum, large change,
+        /// Pushes the four scroll values into scrollBar in a fixed order: minimum, maximum, large change,
         /// then value.
         /// </summary>
         internal void UpdateScrollBar(int minimum, int maximum, int largeChange, int value)
         {
-            // Any exception from the jr calls is swallowed, including a NullReferenceException
-            // when jr is null, so the caller always continues.
+            // Any exception from the scrollBar calls is swallowed, including a NullReferenceException
+            // when scrollBar is null, so the caller always continues.
             try
             {
-                jr.b(minimum);
-                jr.c(maximum);
-                // A large change of zero or below is replaced by 1, so jr never receives a
+                scrollBar.SetMinimum(minimum);
+                scrollBar.SetMaximum(maximum);
+                // A large change of zero or below is replaced by 1, so scrollBar never receives a
                 // non-positive page size. For example, 0 or -5 becomes 1, and 120 stays 120.
                 if (largeChange > 0)
                 {
-                    jr.a(largeChange);
+                    scrollBar.SetLargeChange(largeChange);
                 }
                 else
                 {
-                    jr.a(1);
+                    scrollBar.SetLargeChange(1);
                 }
-                jr.d(value);
+                scrollBar.SetWindowValue(value);
             }
             catch
             {
             }
         }
         /// <summary>
-        /// Builds the control-wide style. The style first receives alpha, F() and G(), and only if
+        /// Builds the control-wide style. The style first receives alpha, GetBackColorAlphaMode() and GetForeColorAlphaMode(), and only if
         /// that leaves BackColor empty is the effective back colour filled in. ForeColor is always
         /// overwritten with the effective fore colour, whatever a set.
         /// </summary>
         private ExplorerBarFormatStyle CreateControlFormatStyle()
         {
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle();
-            style.a(alpha, F(), G());
+            style.SetAlpha(alpha, GetBackColorAlphaMode(), GetForeColorAlphaMode());
             if (style.BackColor.IsEmpty)
                 style.BackColor = this.GetEffectiveBackColor();
             style.ForeColor = this.GetEffectiveForeColor();
@@ -88,7 +88,7 @@ namespace Janus.Windows.ExplorerBar
             base.OnResize(e);
             // m runs after the base handler has raised Resize, so subscribers see the event before
             // m runs. The font and visibility handlers below follow the same order.
-            m();
+            Relayout();
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Janus.Windows.ExplorerBar
         {
             base.OnFontChanged(e);
             // A font change calls m, in the same order as a resize.
-            m();
+            Relayout();
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace Janus.Windows.ExplorerBar
         {
             base.OnVisibleChanged(e);
             // Showing or hiding the control also calls m after the base event.
-            m();
+            Relayout();
         }
 
         #endregion
@@ -121,44 +121,44 @@ namespace Janus.Windows.ExplorerBar
         /// <param name="e"></param>
         protected override void OnSystemColorsChanged(EventArgs e)
         {
-            // The base event is raised first, then jt, jv, ju and jw each receive i() in turn.
-            // RefreshVisualStyle runs last and replaces jw with a new VisualStyleColors, so jw's update here
+            // The base event is raised first, then jt, jv, ju and visualStyleColors each receive GetManagerColorScheme() in turn.
+            // RefreshVisualStyle runs last and replaces visualStyleColors with a new VisualStyleColors, so visualStyleColors's update here
             // applies to the object that is about to be replaced.
             base.OnSystemColorsChanged(e);
-            jt.a(this.i());
-            jv.a(this.i());
-            ju.a(this.i());
-            jw.a(this.i());
+            jt.a(this.GetManagerColorScheme());
+            jv.a(this.GetManagerColorScheme());
+            ju.a(this.GetManagerColorScheme());
+            visualStyleColors.a(this.GetManagerColorScheme());
             this.RefreshVisualStyle();
         }
         /// <summary>
-        /// Clears lb and passes the visual style, Office 2007 scheme and custom colour to jr. It
-        /// then rebuilds jw from those same three values and hands backgroundItemStyle and the stored format styles
-        /// to a. itemStateStyles has all five of its states passed, while itemCustomGroupStateStyles and itemSubItemStateStyles have only their normal and
+        /// Clears office2007Painter and passes the visual style, Office 2007 scheme and custom colour to scrollBar. It
+        /// then rebuilds visualStyleColors from those same three values and hands backgroundItemStyle and the stored format styles
+        /// to ApplyThemeColors. itemStateStyles has all five of its states passed, while itemCustomGroupStateStyles and itemSubItemStateStyles have only their normal and
         /// disabled styles passed.
         /// </summary>
         private void RefreshVisualStyle()
         {
-            lb = null;
-            // When jr is null its three updates are skipped, but jw and the format styles are
+            office2007Painter = null;
+            // When scrollBar is null its three updates are skipped, but visualStyleColors and the format styles are
             // still rebuilt.
-            if (jr != null)
+            if (scrollBar != null)
             {
-                jr.a(VisualStyle);
-                jr.a(Office2007ColorScheme);
-                jr.a(Office2007CustomColor);
+                scrollBar.SetVisualStyle(VisualStyle);
+                scrollBar.SetColorScheme(Office2007ColorScheme);
+                scrollBar.SetCustomColor(Office2007CustomColor);
             }
-            jw = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
-            a(backgroundItemStyle);
-            a(itemCustomGroupStateStyles.FormatStyle);
-            a(itemCustomGroupStateStyles.DisabledFormatStyle);
-            a(itemStateStyles.FormatStyle);
-            a(itemStateStyles.HotFormatStyle);
-            a(itemStateStyles.SelectedFormatStyle);
-            a(itemStateStyles.PressedFormatStyle);
-            a(itemStateStyles.DisabledFormatStyle);
-            a(itemSubItemStateStyles.FormatStyle);
-            a(itemSubItemStateStyles.DisabledFormatStyle);
+            visualStyleColors = new VisualStyleColors(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+            ApplyThemeColors(backgroundItemStyle);
+            ApplyThemeColors(itemCustomGroupStateStyles.FormatStyle);
+            ApplyThemeColors(itemCustomGroupStateStyles.DisabledFormatStyle);
+            ApplyThemeColors(itemStateStyles.FormatStyle);
+            ApplyThemeColors(itemStateStyles.HotFormatStyle);
+            ApplyThemeColors(itemStateStyles.SelectedFormatStyle);
+            ApplyThemeColors(itemStateStyles.PressedFormatStyle);
+            ApplyThemeColors(itemStateStyles.DisabledFormatStyle);
+            ApplyThemeColors(itemSubItemStateStyles.FormatStyle);
+            ApplyThemeColors(itemSubItemStateStyles.DisabledFormatStyle);
         }
         /// <summary>
         /// When ll is false, a(graphics) runs before any group, so whatever it draws lies
@@ -175,24 +175,24 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Layers styles from general to specific. The copy of itemStateStyles's items style is merged with the
         /// group's items style, and then with the item's own style when an item is given. Each
-        /// merge goes through a on the previous result, and C() runs before any of it.
+        /// merge goes through a on the previous result, and UpdateUseDescriptionColor() runs before any of it.
         /// </summary>
         internal void ApplyContainerFormatStyle(ExplorerBarContainerControl container, ExplorerBarGroup group, ExplorerBarItem item)
         {
-            this.C();
-            bool themedItems = this.a(ThemedArea.Items);
+            this.UpdateUseDescriptionColor();
+            bool themedItems = this.IsAreaThemed(ThemedArea.Items);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.itemStateStyles.FormatStyle);
-            style = style.a(group.ItemsStateStyles.FormatStyle);
+            style = style.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
             if (item != null)
             {
-                style = style.a(item.StateStyles.FormatStyle);
+                style = style.GetUpdatedStyle(item.StateStyles.FormatStyle);
             }
             container.ExplorerBarFormatStyle = style;
-            // When item areas are themed and the merged style asks for a theme background, mn is
+            // When item areas are themed and the merged style asks for a theme background, normalColors is
             // created if missing, so later themed drawing finds an instance.
-            if (themedItems && (style.BackgroundThemeStyle != BackgroundThemeStyle.None) && (mn == null))
+            if (themedItems && (style.BackgroundThemeStyle != BackgroundThemeStyle.None) && (normalColors == null))
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
         }
         /// <summary>
@@ -202,7 +202,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         internal bool ShowsGroupBorder(ExplorerBarGroup group)
         {
-            VisualStyle itemsStyle = this.b(ExplorerArea.Items);
+            VisualStyle itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
             if (itemsStyle == VisualStyle.VS2005)
             {
                 return false;
@@ -220,7 +220,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private ExplorerBarFormatStyle GetItemFormatStyle(ExplorerBarItem item, ExplorerBarStateStyles baseStyles)
         {
-            ExplorerBarStateStyles styles = baseStyles.a(item.StateStyles);
+            ExplorerBarStateStyles styles = baseStyles.GetUpdatedStyles(item.StateStyles);
             styles.FormatStyle.BackColor = item.StateStyles.FormatStyle.BackColor;
             styles.FormatStyle.BackColorGradient = item.StateStyles.FormatStyle.BackColorGradient;
             styles.FormatStyle.BackgroundGradientMode = item.StateStyles.FormatStyle.BackgroundGradientMode;
@@ -231,32 +231,32 @@ namespace Janus.Windows.ExplorerBar
             {
                 bool selected;
                 selected = false;
-                // selected is true when lv is set and this item is lu, or when this item is ls and
-                // its fe is Focus.
-                if (((this.lv == true) && (item == this.lu)) || ((item == this.ls) && (item.fe == ItemState.Focus)))
+                // selected is true when lv is set and this item is lu, or when this item is pressedItem and
+                // its _state is Focus.
+                if (((this.lv == true) && (item == this.lu)) || ((item == this.pressedItem) && (item._state == ItemState.Focus)))
                 {
                     selected = true;
                 }
                 // Precedence is: selected with Focus gives Pressed, Focus alone gives Hot,
                 // selected alone gives Selected, and anything else gives the plain merged style.
-                // For example, item ls in Focus state always gets Pressed, because the test above
+                // For example, item pressedItem in Focus state always gets Pressed, because the test above
                 // marks it selected.
-                if ((selected && (item.fe == ItemState.Focus)))
+                if ((selected && (item._state == ItemState.Focus)))
                 {
-                    return style.a(styles.PressedFormatStyle);
+                    return style.GetUpdatedStyle(styles.PressedFormatStyle);
                 }
-                if (item.fe == ItemState.Focus)
+                if (item._state == ItemState.Focus)
                 {
-                    return style.a(styles.HotFormatStyle);
+                    return style.GetUpdatedStyle(styles.HotFormatStyle);
                 }
                 if (selected)
                 {
-                    return style.a(styles.SelectedFormatStyle);
+                    return style.GetUpdatedStyle(styles.SelectedFormatStyle);
                 }
             }
             else
             {
-                return style.a(styles.DisabledFormatStyle);
+                return style.GetUpdatedStyle(styles.DisabledFormatStyle);
             }            
             return style;
         }
@@ -275,7 +275,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 styles = new ExplorerBarStateStyles(this.itemCustomGroupStateStyles);
             }
-            styles = styles.a(group.StateStyles);
+            styles = styles.GetUpdatedStyles(group.StateStyles);
             ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(styles.FormatStyle);
             // The state from group.a() maps SelectedFocus to Pressed, Focus to Hot and Selected to
             // Selected. A disabled group or control gets the disabled layer, and any other state
@@ -284,35 +284,35 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (group.State == ItemState.SelectedFocus)
                 {
-                    return style.a(styles.PressedFormatStyle);
+                    return style.GetUpdatedStyle(styles.PressedFormatStyle);
                 }
                 if (group.State == ItemState.Focus)
                 {
-                    return style.a(styles.HotFormatStyle);
+                    return style.GetUpdatedStyle(styles.HotFormatStyle);
                 }
                 if (group.State == ItemState.Selected)
                 {
-                    return style.a(styles.SelectedFormatStyle);
+                    return style.GetUpdatedStyle(styles.SelectedFormatStyle);
                 }
             }
             else
             {
-                return style.a(styles.DisabledFormatStyle);
+                return style.GetUpdatedStyle(styles.DisabledFormatStyle);
             }     
             return style;
         }
         private void PaintGroups(Graphics graphics, Rectangle clipRectangle)
         {            
-            bool themedItems = this.a(ThemedArea.Items);
+            bool themedItems = this.IsAreaThemed(ThemedArea.Items);
             Color borderColor = Color.Empty;
-            bool ownerDrawHeaders = this.a(OwnerDrawnArea.GroupHeader);
-            bool ownerDrawItems = this.a(OwnerDrawnArea.Item);
+            bool ownerDrawHeaders = this.IsExplorerBarElementOwnerDrawn(OwnerDrawnArea.GroupHeader);
+            bool ownerDrawItems = this.IsExplorerBarElementOwnerDrawn(OwnerDrawnArea.Item);
             bool handled = false;
-            // mn is created here whenever na is set, so the themed drawing below has an instance
+            // normalColors is created here whenever useDescriptionColor is set, so the themed drawing below has an instance
             // even if ApplyContainerFormatStyle never made one.
-            if (mn == null && na)
+            if (normalColors == null && useDescriptionColor)
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
             // Groups are painted in groups order, and hidden groups are skipped entirely, border
             // included.
@@ -320,16 +320,16 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (@group.Visible)
                 {
-                    // Header painting is skipped when the clip misses the header bounds c(). The
+                    // Header painting is skipped when the clip misses the header bounds GetHeaderBounds(). The
                     // border colour below is still derived from the header style even then.
-                    Rectangle visibleArea = Rectangle.Intersect(clipRectangle, @group.c());
+                    Rectangle visibleArea = Rectangle.Intersect(clipRectangle, @group.GetHeaderBounds());
                     ExplorerBarFormatStyle headerStyle = GetGroupHeaderFormatStyle(@group);
                     // The header back colour becomes the default border colour for the items area,
                     // with alpha from headerStyle.a applied when it is not 255. For example, an
                     // alpha of 128 turns an opaque blue header into a half-transparent blue
                     // border.
                     borderColor = headerStyle.BackColor;
-                    int alpha = headerStyle.a(headerStyle.Alpha, headerStyle.BackColorAlphaMode);
+                    int alpha = headerStyle.GetAlpha(headerStyle.Alpha, headerStyle.BackColorAlphaMode);
                     if (alpha != 255)
                     {
                         borderColor = Color.FromArgb(alpha, borderColor);
@@ -341,7 +341,7 @@ namespace Janus.Windows.ExplorerBar
                         handled = false;
                         if (ownerDrawHeaders)
                         {
-                            DrawExplorerBarAreaEventArgs headerArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.GroupHeader, @group.c(), @group);
+                            DrawExplorerBarAreaEventArgs headerArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.GroupHeader, @group.GetHeaderBounds(), @group);
                             OnDrawExplorerBarArea(headerArgs);
                             handled = headerArgs.Handled;
                         }
@@ -349,24 +349,24 @@ namespace Janus.Windows.ExplorerBar
                         {
                             // The built-in header is painted with the state style chosen above;
                             // the final true is passed on to a.
-                            DrawGroupHeader(graphics, @group, @group.c(), headerStyle, true);
+                            DrawGroupHeader(graphics, @group, @group.GetHeaderBounds(), headerStyle, true);
                         }
                         // Only the control-wide VS2005 style draws a line one pixel below the
-                        // header. Themed headers take a colour from HelperFunctions.a on mn.m and mn.n with
-                        // 0.83. Otherwise the header style's brush for c() is used, and no line is
+                        // header. Themed headers take a colour from HelperFunctions.a on normalColors.m and normalColors.n with
+                        // 0.83. Otherwise the header style's brush for GetHeaderBounds() is used, and no line is
                         // drawn when that brush is null.
                         if (VisualStyle == VisualStyle.VS2005)
                         {
-                            bool themedHeader = this.a(ThemedArea.GroupHeader);
+                            bool themedHeader = this.IsAreaThemed(ThemedArea.GroupHeader);
                             Pen linePen = null;
                             Brush lineBrush;
                             if (themedHeader)
                             {
-                                linePen = new Pen(HelperFunctions.a(mn.m, mn.n, 0.83f));
+                                linePen = new Pen(HelperFunctions.a(normalColors.m, normalColors.n, 0.83f));
                             }
                             else
                             {
-                                lineBrush = headerStyle.b(@group.c());
+                                lineBrush = headerStyle.GetCachedBackBrush(@group.GetHeaderBounds());
                                 if (lineBrush != null)
                                 {
                                     linePen = new Pen(lineBrush);
@@ -374,48 +374,48 @@ namespace Janus.Windows.ExplorerBar
                             }
                             if (linePen != null)
                             {
-                                graphics.DrawLine(linePen, @group.c().X, @group.c().Bottom + 1, @group.c().Right - 1, @group.c().Bottom + 1);
+                                graphics.DrawLine(linePen, @group.GetHeaderBounds().X, @group.GetHeaderBounds().Bottom + 1, @group.GetHeaderBounds().Right - 1, @group.GetHeaderBounds().Bottom + 1);
                                 linePen.Dispose();
                                 linePen = null;
                             }
                         }
                     }
-                    // headerStyle.th() is called once the header and line are finished; the style
+                    // headerStyle.Dispose() is called once the header and line are finished; the style
                     // is not used again for this group.
-                    headerStyle.th();
-                    // The items area is painted only for an expanded group that has items and pl
-                    // false, and only where d() meets the clip.
-                    if (@group.Expanded && (@group.Items.Count > 0) && !@group.pl)
+                    headerStyle.Dispose();
+                    // The items area is painted only for an expanded group that has items and containerMode
+                    // false, and only where GetItemsAreaBounds() meets the clip.
+                    if (@group.Expanded && (@group.Items.Count > 0) && !@group.containerMode)
                     {
-                        visibleArea = Rectangle.Intersect(clipRectangle, @group.d());
+                        visibleArea = Rectangle.Intersect(clipRectangle, @group.GetItemsAreaBounds());
                         if (!visibleArea.IsEmpty)
                         {
                             // The control's items styles are copied and then merged with the
                             // group's items styles, as in ApplyContainerFormatStyle.
                             ExplorerBarStateStyles itemsStyles = new ExplorerBarStateStyles(itemStateStyles);                            
-                            itemsStyles = itemsStyles.a(@group.ItemsStateStyles);
+                            itemsStyles = itemsStyles.GetUpdatedStyles(@group.ItemsStateStyles);
                             handled = false;
                             if (ownerDrawItems)
                             {
-                                DrawExplorerBarAreaEventArgs itemsArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.Items, @group.d(), @group);
+                                DrawExplorerBarAreaEventArgs itemsArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.Items, @group.GetItemsAreaBounds(), @group);
                                 OnDrawExplorerBarArea(itemsArgs);
                                 handled = itemsArgs.Handled;
                             }
                             if (!handled)
                             {
                                 // Without item theming, or when the merged style asks for no theme
-                                // background, the area is filled with the style's brush for d().
+                                // background, the area is filled with the style's brush for GetItemsAreaBounds().
                                 // Otherwise the themed background is tried first, and the brush
                                 // becomes the fallback when a returns false.
                                 if (!themedItems || itemsStyles.FormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.None)
                                 {
-                                    a(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                    DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.GetCachedBackBrush(@group.GetItemsAreaBounds()), clipRectangle);
                                 }
                                 else
                                 {
-                                    if (!a(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.d(), @group.d(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
+                                    if (!DrawThemedBackground(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.GetItemsAreaBounds(), @group.GetItemsAreaBounds(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
                                     {
-                                        a(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                        DrawGroupBackground(graphics, @group, @group.GetItemsAreaBounds(), itemsStyles.FormatStyle.GetCachedBackBrush(@group.GetItemsAreaBounds()), clipRectangle);
                                     }
                                 }
                             }
@@ -426,42 +426,42 @@ namespace Janus.Windows.ExplorerBar
                                 borderColor = Color.White;
                             }
                             // Items are drawn after the background, then the watermark is drawn
-                            // over d(), and itemsStyles.a() is called last.
-                            a(graphics, @group, clipRectangle, itemsStyles, borderColor);
-                            @group.WatermarkImage.PaintImage(graphics, @group.d());
-                            itemsStyles.a();
+                            // over GetItemsAreaBounds(), and itemsStyles.ReleaseCachedResources() is called last.
+                            DrawGroupItems(graphics, @group, clipRectangle, itemsStyles, borderColor);
+                            @group.WatermarkImage.PaintImage(graphics, @group.GetItemsAreaBounds());
+                            itemsStyles.ReleaseCachedResources();
                         }
                     }
-                    // The border is drawn for every expanded group with a non-empty d(), even when
-                    // it has no items or pl is set.
-                    if (@group.Expanded && (@group.d() != Rectangle.Empty))
+                    // The border is drawn for every expanded group with a non-empty GetItemsAreaBounds(), even when
+                    // it has no items or containerMode is set.
+                    if (@group.Expanded && (@group.GetItemsAreaBounds() != Rectangle.Empty))
                     {
                         if (themedItems)
                         {
                             borderColor = Color.White;
                         }
-                        PaintGroupBorder(graphics, @group, @group.d(), borderColor);
+                        PaintGroupBorder(graphics, @group, @group.GetItemsAreaBounds(), borderColor);
                     }
                 }
             }
         }
         /// <summary>
-        /// Draws only when ShowsGroupBorder allows it and group.rb is set; the passed colour may be
+        /// Draws only when ShowsGroupBorder allows it and group.expanded is set; the passed colour may be
         /// replaced below.
         /// </summary>
         internal void PaintGroupBorder(Graphics graphics, ExplorerBarGroup group, Rectangle bounds, Color borderColor)
         {
-            if (this.ShowsGroupBorder(group) && group.rb)
+            if (this.ShowsGroupBorder(group) && group.expanded)
             {
-                bool themedItems = this.a(ThemedArea.Items);
-                VisualStyle itemsStyle = this.b(ExplorerArea.Items);
-                // Themed or Office item areas ignore the passed colour: Office 2007 uses h().j and
+                bool themedItems = this.IsAreaThemed(ThemedArea.Items);
+                VisualStyle itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
+                // Themed or Office item areas ignore the passed colour: Office 2007 uses GetOffice2007Painter().j and
                 // the others use white. Other non-Standard styles keep the colour and widen the
                 // bounds by one pixel instead.
                 if (themedItems || (itemsStyle == VisualStyle.Office2003 || itemsStyle == VisualStyle.Office2007))
                 {
                     if (itemsStyle == VisualStyle.Office2007)
-                        borderColor = this.jw.j;
+                        borderColor = this.visualStyleColors.j;
                     else
                         borderColor = Color.White;
                 }
@@ -660,26 +660,26 @@ namespace Janus.Windows.ExplorerBar
             // hot needs both the group and the control enabled, and then group.b().
             bool enabled = group.Enabled && this.Enabled;
             bool hot = (enabled == true) && group.ExpandButtonDown;
-            // Nothing is drawn unless ShowCloseButton is set and group.a() is not empty.
-            if (group.ShowCloseButton && group.a() != Rectangle.Empty)
+            // Nothing is drawn unless ShowCloseButton is set and group.GetCloseButtonBounds() is not empty.
+            if (group.ShowCloseButton && group.GetCloseButtonBounds() != Rectangle.Empty)
             {
-                bool themed = this.a(ThemedArea.GroupHeader);
-                VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+                bool themed = this.IsAreaThemed(ThemedArea.GroupHeader);
+                VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
                 VisualStyle currentStyle = visualStyle;
-                // Office 2007 hands the button to h(). Office 2003 uses mn when themed, and
+                // Office 2007 hands the button to GetOffice2007Painter(). Office 2003 uses normalColors when themed, and
                 // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
-                // fill and frame. Other styles use mn when themed and return without a glyph, or
+                // fill and frame. Other styles use normalColors when themed and return without a glyph, or
                 // otherwise use HelperFunctions.a. Every path except that themed return then adds the tinted
                 // close glyph.
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.h().DrawItemBackground(graphics, group.a(), hot, enabled);
+                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.GetCloseButtonBounds(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.a(), hot, enabled);
+                            this.normalColors.a(graphics, group.GetCloseButtonBounds(), hot, enabled);
                             break;
                         }
                         else
@@ -687,22 +687,22 @@ namespace Janus.Windows.ExplorerBar
                             if (hot)
                             {
                                 // The hot fill comes from GetHotButtonBackColor. The frame uses
-                                // the system highlight colour unless i() supplies its own, and the
+                                // the system highlight colour unless GetManagerColorScheme() supplies its own, and the
                                 // pen is disposed in finally even if the frame drawing throws.
                                 Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
                                 if (hotBrush != null)
                                 {
-                                    graphics.FillRectangle(hotBrush, group.a());
+                                    graphics.FillRectangle(hotBrush, group.GetCloseButtonBounds());
                                 }
                                 Color frameColor = SystemColors.Highlight;
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    frameColor = this.i().HighlightColor;
+                                    frameColor = this.GetManagerColorScheme().HighlightColor;
                                 }
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    HelperFunctions.a(graphics, framePen, group.a());
+                                    HelperFunctions.a(graphics, framePen, group.GetCloseButtonBounds());
                                 }
                                 finally
                                 {
@@ -722,17 +722,17 @@ namespace Janus.Windows.ExplorerBar
                             Brush vsBrush = new SolidBrush(this.GetHotButtonBackColor());
                             if (vsBrush != null)
                             {
-                                graphics.FillRectangle(vsBrush, group.a());
+                                graphics.FillRectangle(vsBrush, group.GetCloseButtonBounds());
                             }
                             Color vsFrameColor = SystemColors.Highlight;
-                            if (this.i() != null)
+                            if (this.GetManagerColorScheme() != null)
                             {
-                                vsFrameColor = this.i().HighlightColor;
+                                vsFrameColor = this.GetManagerColorScheme().HighlightColor;
                             }
                             Pen vsFramePen = new Pen(vsFrameColor);
                             try
                             {
-                                HelperFunctions.a(graphics, vsFramePen, group.a());
+                                HelperFunctions.a(graphics, vsFramePen, group.GetCloseButtonBounds());
                             }
                             finally
                             {
@@ -748,31 +748,31 @@ namespace Janus.Windows.ExplorerBar
                     default:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.a(), group.CloseButtonDown, hot, enabled);
+                            this.normalColors.a(graphics, group.GetCloseButtonBounds(), group.CloseButtonDown, hot, enabled);
                             return;
                         }
                         else
                         {
-                            HelperFunctions.a(graphics, group.a(), hot, style, group.CloseButtonDown);
+                            HelperFunctions.a(graphics, group.GetCloseButtonBounds(), hot, style, group.CloseButtonDown);
                             break;
                         }
                 }
                 Image glyph = HelperFunctions.a(HeaderButtonImages.c());
-                Rectangle bounds = group.a();
+                Rectangle bounds = group.GetCloseButtonBounds();
                 if (glyph != null)
                 {
                     // The glyph colour is grey text when disabled. A hot special group outside
                     // VS2005 gets control text, and everything else gets the style's fore colour.
-                    // Each colour is taken from i() when it exists and from SystemColors
+                    // Each colour is taken from GetManagerColorScheme() when it exists and from SystemColors
                     // otherwise.
                     Color glyphColor;
                     if (enabled)
                     {
                         if (group.SpecialGroup && visualStyle != VisualStyle.VS2005 && hot)
                         {
-                            if (this.i() != null)
+                            if (this.GetManagerColorScheme() != null)
                             {
-                                glyphColor = this.i().ControlTextColor;
+                                glyphColor = this.GetManagerColorScheme().ControlTextColor;
                             }
                             else
                             {
@@ -784,9 +784,9 @@ namespace Janus.Windows.ExplorerBar
                             glyphColor = style.ForeColor;
                         }
                     }
-                    else if (this.i() != null)
+                    else if (this.GetManagerColorScheme() != null)
                     {
-                        glyphColor = this.i().GrayTextColor;
+                        glyphColor = this.GetManagerColorScheme().GrayTextColor;
                     }
                     else
                     {
@@ -797,17 +797,17 @@ namespace Janus.Windows.ExplorerBar
             }
         }
         /// <summary>
-        /// Takes the control, highlight and window colours from i(), or from the system when i() is
+        /// Takes the control, highlight and window colours from GetManagerColorScheme(), or from the system when GetManagerColorScheme() is
         /// null. It combines control with highlight at 0.1, and that result with window at 0.33.
         /// </summary>
         private Color GetHotButtonBackColor()
         {
             Color controlColor, highlightColor, windowColor;
-            if (this.i() != null)
+            if (this.GetManagerColorScheme() != null)
             {
-                controlColor = this.i().ControlColor;
-                highlightColor = this.i().HighlightColor;
-                windowColor = this.i().WindowColor;
+                controlColor = this.GetManagerColorScheme().ControlColor;
+                highlightColor = this.GetManagerColorScheme().HighlightColor;
+                windowColor = this.GetManagerColorScheme().WindowColor;
             }
             else
             {
@@ -833,8 +833,8 @@ namespace Janus.Windows.ExplorerBar
         private void PaintExpandButton(Graphics graphics, ExplorerBarGroup group, bool hot, ExplorerBarFormatStyle style, bool expanded)
         {
             bool enabled = group.Enabled && this.Enabled;
-            // Only expandable groups whose b() is not empty get a button.
-            if (group.Expandable && group.b() != Rectangle.Empty)
+            // Only expandable groups whose GetExpandButtonBounds() is not empty get a button.
+            if (group.Expandable && group.GetExpandButtonBounds() != Rectangle.Empty)
             {
                 // An image from images replaces all other drawing. Expanded groups look for
                 // ExpandButtonImageKey and then ExpandButtonImageIndex; collapsed groups look for
@@ -873,27 +873,27 @@ namespace Janus.Windows.ExplorerBar
                 }
                 if (customImage != null)
                 {
-                    // The image is drawn into b() from a source region of b()'s size at the
+                    // The image is drawn into GetExpandButtonBounds() from a source region of its size at the
                     // image's top-left corner, so it is clipped rather than scaled.
-                    graphics.DrawImage(customImage, group.b(), 0, 0, group.b().Width, group.b().Height, GraphicsUnit.Pixel);
+                    graphics.DrawImage(customImage, group.GetExpandButtonBounds(), 0, 0, group.GetExpandButtonBounds().Width, group.GetExpandButtonBounds().Height, GraphicsUnit.Pixel);
                     return;
                 }
-                VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
-                bool themed = this.a(ThemedArea.GroupHeader);
+                VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
+                bool themed = this.IsAreaThemed(ThemedArea.GroupHeader);
                 VisualStyle currentStyle = visualStyle;
                 // Themed VS2005 uses the system tree view open or closed glyph, chosen from
                 // group.Expanded rather than the expanded argument, and then returns. Themed
-                // default styles also return after mn draws. All other paths fall through to the
+                // default styles also return after normalColors draws. All other paths fall through to the
                 // tinted glyph.
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.h().DrawItemBackground(graphics, group.b(), hot, enabled);
+                        this.GetOffice2007Painter().DrawItemBackground(graphics, group.GetExpandButtonBounds(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.b(), hot, enabled);
+                            this.normalColors.a(graphics, group.GetExpandButtonBounds(), hot, enabled);
                         }
                         else
                         {
@@ -904,17 +904,17 @@ namespace Janus.Windows.ExplorerBar
                                 Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
                                 if (hotBrush != null)
                                 {
-                                    graphics.FillRectangle(hotBrush, group.b());
+                                    graphics.FillRectangle(hotBrush, group.GetExpandButtonBounds());
                                 }
                                 Color frameColor = SystemColors.Highlight;
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    frameColor = this.i().HighlightColor;
+                                    frameColor = this.GetManagerColorScheme().HighlightColor;
                                 }
                                 Pen framePen = new Pen(frameColor);
                                 try
                                 {
-                                    HelperFunctions.a(graphics, framePen, group.b());
+                                    HelperFunctions.a(graphics, framePen, group.GetExpandButtonBounds());
                                 }
                                 finally
                                 {
@@ -941,19 +941,19 @@ namespace Janus.Windows.ExplorerBar
                                 element = System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed;
                             }
                             System.Windows.Forms.VisualStyles.VisualStyleRenderer renderer = new System.Windows.Forms.VisualStyles.VisualStyleRenderer(element);
-                            renderer.DrawBackground(graphics, group.b());
+                            renderer.DrawBackground(graphics, group.GetExpandButtonBounds());
                             return;
                         }
                         break;
                     default:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.b(), group.SpecialGroup, expanded, hot, enabled);
+                            this.normalColors.a(graphics, group.GetExpandButtonBounds(), group.SpecialGroup, expanded, hot, enabled);
                             return;
                         }
                         else
                         {
-                            HelperFunctions.a(graphics, group.b(), hot, style, false);
+                            HelperFunctions.a(graphics, group.GetExpandButtonBounds(), hot, style, false);
                             break;
                         }
                 }
@@ -1008,9 +1008,9 @@ namespace Janus.Windows.ExplorerBar
                         {
                             if (hot || visualStyle == VisualStyle.VS2005)
                             {
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    glyphColor = this.i().ControlTextColor;
+                                    glyphColor = this.GetManagerColorScheme().ControlTextColor;
                                 }
                                 else
                                 {
@@ -1027,15 +1027,15 @@ namespace Janus.Windows.ExplorerBar
                             glyphColor = style.ForeColor;
                         }
                     }
-                    else if (this.i() != null)
+                    else if (this.GetManagerColorScheme() != null)
                     {
-                        glyphColor = this.i().GrayTextColor;
+                        glyphColor = this.GetManagerColorScheme().GrayTextColor;
                     }
                     else
                     {
                         glyphColor = SystemColors.GrayText;
                     }
-                    this.DrawTintedGlyph(graphics, glyph, group.b(), glyphColor);
+                    this.DrawTintedGlyph(graphics, glyph, group.GetExpandButtonBounds(), glyphColor);
                 }
             }
         }
@@ -1074,29 +1074,29 @@ namespace Janus.Windows.ExplorerBar
             }
         }
         /// <summary>
-        /// When ForeColor is still the system control text colour and i() exists, i()'s
+        /// When ForeColor is still the system control text colour and GetManagerColorScheme() exists, GetManagerColorScheme()'s
         /// ControlTextColor is used instead. Any other fore colour is returned exactly as set.
         /// </summary>
         [SpecialName]
         internal Color GetEffectiveForeColor()
         {
-            if (this.ForeColor == SystemColors.ControlText && (this.i() != null))
+            if (this.ForeColor == SystemColors.ControlText && (this.GetManagerColorScheme() != null))
             {
-                return this.i().ControlTextColor;
+                return this.GetManagerColorScheme().ControlTextColor;
             }
             return base.ForeColor;
         }
 
         /// <summary>
         /// A back colour left at SystemColors.Window, which ShouldSerializeBackColor treats as the
-        /// default, is replaced by i().WindowColor when i() exists.
+        /// default, is replaced by GetManagerColorScheme().WindowColor when GetManagerColorScheme() exists.
         /// </summary>
         [SpecialName]
         internal Color GetEffectiveBackColor()
         {
-            if ((!this.ShouldSerializeBackColor() && (this.i() != null)))
+            if ((!this.ShouldSerializeBackColor() && (this.GetManagerColorScheme() != null)))
             {
-                return this.i().WindowColor;
+                return this.GetManagerColorScheme().WindowColor;
             }
             return this.BackColor;
         }
@@ -1138,7 +1138,7 @@ namespace Janus.Windows.ExplorerBar
 
         /// <summary>
         /// After a reset, ShouldSerializeBackColor returns false and the effective back colour
-        /// follows i() again.
+        /// follows GetManagerColorScheme() again.
         /// </summary>
         public override void ResetBackColor()
         {
@@ -1154,8 +1154,8 @@ namespace Janus.Windows.ExplorerBar
             {
                 return;
             }
-            Brush brush = style.b(bounds);
-            VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+            Brush brush = style.GetCachedBackBrush(bounds);
+            VisualStyle visualStyle = this.GetAreaVisualStyle(ExplorerArea.GroupHeader);
             int radius = 2;
             if (visualStyle == VisualStyle.Office2003)
             {

@@ -6,7 +6,7 @@
  * lines. Format styles are built by layering control-wide styles, group item styles, item styles
  * and hover styles. Mouse down records the pressed header, close button or item, and mouse up
  * compares that record with the pointer to close, toggle, activate or click. Hover state is kept
- * in ne for headers and nh for items, and each change repaints only the affected bounds.
+ * in hotHeaderGroup for headers and nh for items, and each change repaints only the affected bounds.
  */
 using System;
 using System.ComponentModel;
@@ -49,14 +49,14 @@ namespace Janus.Windows.ExplorerBar
         [Category("Appearance"), Description("Specifies which parts of the ExplorerBar will be drawn using Windows XP Visual Styles."), TypeConverter(typeof(FlagsEnumConverter)), Editor(typeof(FlagsEnumEditor), typeof(UITypeEditor))]
         public ThemedArea ThemedAreas
         {
-            // When i() returns an object, its UseThemes flag decides between All and None and the
+            // When GetManagerColorScheme() returns an object, its UseThemes flag decides between All and None and the
             // stored themedAreas is ignored. In that case a value assigned through the setter does not read
             // back.
             get
             {
-                if (this.i() != null)
+                if (this.GetManagerColorScheme() != null)
                 {
-                    if (this.i().UseThemes == true)
+                    if (this.GetManagerColorScheme().UseThemes == true)
                     {
                         return ThemedArea.All;
                     }
@@ -69,7 +69,7 @@ namespace Janus.Windows.ExplorerBar
             set
             {
                 // The scroll bar check below reads the ThemedAreas getter, not the new value. So
-                // while i() is non-null, the scroll bar follows UseThemes rather than the value
+                // while GetManagerColorScheme() is non-null, the scroll bar follows UseThemes rather than the value
                 // just assigned.
                 if (this.themedAreas != value)
                 {
@@ -107,21 +107,21 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// C() recomputes this on every paint. m() runs only when the value actually flips, not
+        /// UpdateUseDescriptionColor() recomputes this on every paint. Relayout() runs only when the value actually flips, not
         /// once per paint.
         /// </summary>
         private bool UseDescriptionColor
         {
             get
             {
-                return this.na;
+                return this.useDescriptionColor;
             }
             set
             {
-                if (this.na != value)
+                if (this.useDescriptionColor != value)
                 {
-                    this.na = value;
-                    this.m();
+                    this.useDescriptionColor = value;
+                    this.Relayout();
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Paints one item into bounds with the given style. drawText set to false skips the text,
         /// which the single-area repaint uses. The style passed in is changed in place (theme
-        /// fallbacks, cn, ForeColor), and th() is called on it at the end.
+        /// fallbacks, cn, ForeColor), and Dispose() is called on it at the end.
         /// </summary>
         private void a(System.Drawing.Graphics graphics, ExplorerBarItem item, System.Drawing.Rectangle bounds, ExplorerBarFormatStyle formatStyle, bool drawText)
         {
@@ -252,10 +252,10 @@ namespace Janus.Windows.ExplorerBar
             System.Drawing.Size imageSize = System.Drawing.Size.Empty;
             bool isHot = false;
             bool isHighlighted = false;
-            VS itemsStyle = this.b(ExplorerArea.Items);
+            VS itemsStyle = this.GetAreaVisualStyle(ExplorerArea.Items);
             // Items are drawn by the theme when that area is themed, except for VS2005. Office2007
             // forces themed drawing even when the area is not themed.
-            bool useThemes = this.a(ThemedArea.Items) && !(itemsStyle == VS.VS2005);
+            bool useThemes = this.IsAreaThemed(ThemedArea.Items) && !(itemsStyle == VS.VS2005);
 
             if (!useThemes && itemsStyle == VS.Office2007)
             {
@@ -284,7 +284,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (image != null || item.Icon != null)
                 {
-                    imageSize = this.a(item);
+                    imageSize = this.GetImageSize(item);
                     imageHeight = imageSize.Height;
                     imageWidth = imageSize.Width;
                     int imageTop = 0;
@@ -341,12 +341,12 @@ namespace Janus.Windows.ExplorerBar
 
                 if (enabled)
                 {
-                    // Focus on an item means the pointer is over it; h() sets this. When drawing
+                    // Focus on an item means the pointer is over it; SetHotItem() sets this. When drawing
                     // plainly or with the Item foreground theme, Standard and Office2007 hover
                     // styles turn an undefined cn into True.
-                    if (item.fe == ItemState.Focus)
+                    if (item._state == ItemState.Focus)
                     {
-                        VS hoverStyle = this.b(ExplorerArea.HoverItem);
+                        VS hoverStyle = this.GetAreaVisualStyle(ExplorerArea.HoverItem);
 
                         if (!useThemes || formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.Item)
                         {
@@ -363,24 +363,24 @@ namespace Janus.Windows.ExplorerBar
                         isHot = true;
                     }
 
-                    // An item is highlighted when lv is set and it equals lu, or when it equals ls
+                    // An item is highlighted when lv is set and it equals lu, or when it equals pressedItem
                     // while hovered.
                     if (lv && item == lu ||
-                        item == ls && item.fe == ItemState.Focus)
+                        item == pressedItem && item._state == ItemState.Focus)
                     {
                         isHighlighted = true;
                     }
                 }
             }
-            else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == itemStateStyles.FormatStyle.dd)
+            else if (item.ItemType == ItemType.Description && formatStyle.ForeColor == itemStateStyles.FormatStyle.DefaultForeColor)
             {
-                // Description items whose fore color still equals itemStateStyles.FormatStyle.dd get the
-                // control text colour, taken from i() when that object exists.
+                // Description items whose fore color still equals itemStateStyles.FormatStyle.DefaultForeColor get the
+                // control text colour, taken from GetManagerColorScheme() when that object exists.
                 System.Drawing.Color descriptionColor = System.Drawing.SystemColors.ControlText;
 
-                if (this.i() != null)
+                if (this.GetManagerColorScheme() != null)
                 {
-                    descriptionColor = this.i().ControlTextColor;
+                    descriptionColor = this.GetManagerColorScheme().ControlTextColor;
                 }
 
                 formatStyle.ForeColor = descriptionColor;
@@ -389,9 +389,9 @@ namespace Janus.Windows.ExplorerBar
             // The plain path fills the row with the style's brush. Hot or highlighted rows also
             // get an outline in the highlight colour, except under the Standard items style. A
             // null brush draws nothing at all.
-            if (!na || (ThemedAreas & ThemedArea.Items) == ThemedArea.None)
+            if (!useDescriptionColor || (ThemedAreas & ThemedArea.Items) == ThemedArea.None)
             {
-                System.Drawing.Brush backBrush = formatStyle.b(bounds);
+                System.Drawing.Brush backBrush = formatStyle.GetCachedBackBrush(bounds);
 
                 if (backBrush != null)
                 {
@@ -402,9 +402,9 @@ namespace Janus.Windows.ExplorerBar
                     {
                         System.Drawing.Color highlightColor = System.Drawing.SystemColors.Highlight;
 
-                        if (this.i() != null)
+                        if (this.GetManagerColorScheme() != null)
                         {
-                            highlightColor = this.i().HighlightColor;
+                            highlightColor = this.GetManagerColorScheme().HighlightColor;
                         }
 
                         using (System.Drawing.Pen highlightPen = new Pen(highlightColor))
@@ -419,11 +419,11 @@ namespace Janus.Windows.ExplorerBar
                 System.Drawing.Rectangle themeBounds = bounds;
 
                 // With the Items background theme, the theme is drawn against the whole group area
-                // d(). The row is widened by one pixel on each side, which undoes the earlier
+                // GetItemsAreaBounds(). The row is widened by one pixel on each side, which undoes the earlier
                 // Inflate.
                 if (formatStyle.BackgroundThemeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.Items)
                 {
-                    themeBounds = item.Group.d();
+                    themeBounds = item.Group.GetItemsAreaBounds();
                     bounds.X -= 1;
                     bounds.Width += 2;
                 }
@@ -432,12 +432,12 @@ namespace Janus.Windows.ExplorerBar
                 {
                     // The Standard style passes the group's SpecialGroup flag in the argument slot
                     // where the other styles pass isHighlighted.
-                    this.a(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, item.Group.SpecialGroup,
+                    this.DrawThemedBackground(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, item.Group.SpecialGroup,
                            enabled, false);
                 }
                 else
                 {
-                    this.a(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, isHighlighted, enabled, false);
+                    this.DrawThemedBackground(graphics, formatStyle.BackgroundThemeStyle, themeBounds, bounds, ExplorerArea.Items, isHot, isHighlighted, enabled, false);
                 }
             }
 
@@ -511,7 +511,7 @@ namespace Janus.Windows.ExplorerBar
             textFormat.b(System.Drawing.StringAlignment.Center);
 
             {
-                System.Drawing.Font font = formatStyle.a(Font);
+                System.Drawing.Font font = formatStyle.GetDefaultFont(Font);
 
                 // Text that does not fit is trimmed with an ellipsis rather than wrapped past the
                 // row.
@@ -531,7 +531,7 @@ namespace Janus.Windows.ExplorerBar
                             // When visual styles draw the items, the control does not draw the text itself.
                             if (useThemes == false || formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.None)
                             {
-                                textBrush = formatStyle.a();
+                                textBrush = formatStyle.GetCachedForeBrush();
 
                                 if (textBrush != null)
                                 {
@@ -558,9 +558,9 @@ namespace Janus.Windows.ExplorerBar
                             {
                                 System.Drawing.Color focusColor = System.Drawing.SystemColors.ControlText;
 
-                                if (this.i() != null)
+                                if (this.GetManagerColorScheme() != null)
                                 {
-                                    focusColor = this.i().ControlTextColor;
+                                    focusColor = this.GetManagerColorScheme().ControlTextColor;
                                 }
 
                                 System.Drawing.Pen focusPen = new System.Drawing.Pen(focusColor);
@@ -612,7 +612,7 @@ namespace Janus.Windows.ExplorerBar
                         {
                             if (useThemes == false || formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.None)
                             {
-                                System.Drawing.Brush disabledBrush = formatStyle.a();
+                                System.Drawing.Brush disabledBrush = formatStyle.GetCachedForeBrush();
 
                                 if (disabledBrush != null)
                                 {
@@ -641,11 +641,11 @@ namespace Janus.Windows.ExplorerBar
                         graphics.DrawLine(System.Drawing.SystemPens.ControlLightLight, lineLeft, lineY, (lineLeft + item.Bounds.Width) - 16,
                                      lineY);
 
-                        // Office2007 adds a second line one pixel right and down in h().i, which
+                        // Office2007 adds a second line one pixel right and down in GetOffice2007Painter().i, which
                         // gives the separator a shadow.
                         if (itemsStyle == VS.Office2007)
                         {
-                            System.Drawing.Pen shadowPen = new System.Drawing.Pen(jw.i);
+                            System.Drawing.Pen shadowPen = new System.Drawing.Pen(visualStyleColors.i);
 
                             try
                             {
@@ -662,9 +662,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                 }
 
-                // th() is called on the style passed in, and uj() on the text format built at the
+                // Dispose() is called on the style passed in, and uj() on the text format built at the
                 // top.
-                formatStyle.th();
+                formatStyle.Dispose();
                 textFormat.uj();
             }
         }
@@ -673,18 +673,18 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// Lets other types raise the owner-draw event through the protected OnDrawExplorerBarArea.
         /// </summary>
-        internal void a(DrawExplorerBarAreaEventArgs args)
+        internal void RaiseDrawExplorerBarArea(DrawExplorerBarAreaEventArgs args)
         {
             this.OnDrawExplorerBarArea(args);
         }
 
         /// <summary>
-        /// Resolves the style for an area. Each a(...) call on a style returns a combined style
+        /// Resolves the style for an area. Each GetUpdatedStyle(...) call on a style returns a combined style
         /// that replaces the variable. Headers start from specialFormatStyle for special groups and groupsFormatStyle for others,
         /// then add the group's state style. For hovered or pressed headers (Focus or
         /// SelectedFocus) of enabled groups, hoverSpecialGroupFormatStyle or hoverFormatStyle is added on top.
         /// </summary>
-        private ExplorerBarFormatStyle a(ExplorerArea area, object target)
+        private ExplorerBarFormatStyle GetAreaFormatStyle(ExplorerArea area, object target)
         {
             if (area == ExplorerArea.GroupHeader)
             {
@@ -700,7 +700,7 @@ namespace Janus.Windows.ExplorerBar
                     baseStyle = new ExplorerBarFormatStyle(this.groupsFormatStyle);
                 }
 
-                ExplorerBarFormatStyle headerStyle = baseStyle.a(group.StateStyles.FormatStyle);
+                ExplorerBarFormatStyle headerStyle = baseStyle.GetUpdatedStyle(group.StateStyles.FormatStyle);
                 bool groupEnabled = this.Enabled && group.Enabled;
 
                 if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
@@ -709,11 +709,11 @@ namespace Janus.Windows.ExplorerBar
                     {
                         if (group.SpecialGroup == true)
                         {
-                            headerStyle = headerStyle.a(this.hoverSpecialGroupFormatStyle);
+                            headerStyle = headerStyle.GetUpdatedStyle(this.hoverSpecialGroupFormatStyle);
                         }
                         else
                         {
-                            headerStyle = headerStyle.a(this.hoverFormatStyle);
+                            headerStyle = headerStyle.GetUpdatedStyle(this.hoverFormatStyle);
                         }
                     }
                 }
@@ -742,20 +742,20 @@ namespace Janus.Windows.ExplorerBar
                 // their own style, and hoverItemStyle is added while they are hovered or pressed and fully
                 // enabled.
                 ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(this.itemsFormatStyle);
-                itemsStyle = itemsStyle.a(group.ItemsStateStyles.FormatStyle);
+                itemsStyle = itemsStyle.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
 
                 if (area == ExplorerArea.Items)
                 {
                     // Using the specific format style of the item.
-                    itemsStyle = itemsStyle.a(item.StateStyles.FormatStyle);
+                    itemsStyle = itemsStyle.GetUpdatedStyle(item.StateStyles.FormatStyle);
 
                     bool itemEnabled = this.Enabled && group.Enabled && item.Enabled;
 
-                    if (item.fe == ItemState.Focus || item.fe == ItemState.SelectedFocus)
+                    if (item._state == ItemState.Focus || item._state == ItemState.SelectedFocus)
                     {
                         if (itemEnabled)
                         {
-                            itemsStyle = itemsStyle.a(this.hoverItemStyle);
+                            itemsStyle = itemsStyle.GetUpdatedStyle(this.hoverItemStyle);
                         }
                     }
 
@@ -770,25 +770,25 @@ namespace Janus.Windows.ExplorerBar
             }
         }
 
-        internal System.Drawing.Brush b(ExplorerArea area, object target)
+        internal System.Drawing.Brush GetAreaBackBrush(ExplorerArea area, object target)
         {
-            // Background brushes come from w() layered with backgroundItemStyle and sized to the client area.
-            // Headers use the header bounds c(), items their Bounds, and other group areas the
-            // group area d().
+            // Background brushes come from CreateControlFormatStyle() layered with backgroundItemStyle and sized to the client area.
+            // Headers use the header bounds GetHeaderBounds(), items their Bounds, and other group areas the
+            // group area GetItemsAreaBounds().
             if (area == ExplorerArea.Background)
             {
-                ExplorerBarFormatStyle backgroundStyle = w();
-                backgroundStyle = backgroundStyle.a(backgroundItemStyle);
-                return backgroundStyle.b(this.ClientRectangle);
+                ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
+                backgroundStyle = backgroundStyle.GetUpdatedStyle(backgroundItemStyle);
+                return backgroundStyle.GetCachedBackBrush(this.ClientRectangle);
             }
             else if (area == ExplorerArea.GroupHeader)
             {
-                ExplorerBarFormatStyle headerStyle = this.a(area, target);
+                ExplorerBarFormatStyle headerStyle = this.GetAreaFormatStyle(area, target);
                 ExplorerBarGroup header = (ExplorerBarGroup)target;
 
                 if (headerStyle != null)
                 {
-                    return headerStyle.a(header.c());
+                    return headerStyle.GetBackBrush(header.GetHeaderBounds());
                 }
             }
             else
@@ -799,24 +799,24 @@ namespace Janus.Windows.ExplorerBar
                 if (area == ExplorerArea.Items)
                 {
                     item = (ExplorerBarItem)target;
-                    ExplorerBarFormatStyle itemStyle = this.a(area, target);
-                    return itemStyle.a(item.Bounds);
+                    ExplorerBarFormatStyle itemStyle = this.GetAreaFormatStyle(area, target);
+                    return itemStyle.GetBackBrush(item.Bounds);
                 }
                 else
                 {
                     group = (ExplorerBarGroup)target;
-                    ExplorerBarFormatStyle groupStyle = this.a(area, target);
-                    return groupStyle.a(group.d());
+                    ExplorerBarFormatStyle groupStyle = this.GetAreaFormatStyle(area, target);
+                    return groupStyle.GetBackBrush(group.GetItemsAreaBounds());
                 }
             }
 
             return null;
         }
 
-        internal Color c(ExplorerArea area, object target)
+        internal Color GetAreaBackColor(ExplorerArea area, object target)
         {
             // Background colour comes from A(). Every other area returns the BackColor of the
-            // style resolved by a(area, target).
+            // style resolved by GetAreaFormatStyle(area, target).
             if (area == ExplorerArea.Background)
             {
                 return GetEffectiveBackColor();
@@ -825,7 +825,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (area == ExplorerArea.GroupHeader)
                 {
-                    ExplorerBarFormatStyle fs = this.a(area, target);
+                    ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
                     ExplorerBarGroup group = (ExplorerBarGroup)target;
 
                     if (fs != null)
@@ -838,14 +838,14 @@ namespace Janus.Windows.ExplorerBar
                     if (area == ExplorerArea.Items)
                     {
                         ExplorerBarItem item = (ExplorerBarItem)target;
-                        ExplorerBarFormatStyle fs = this.a(area, target);
+                        ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
 
                         return fs.BackColor;
                     }
                     else
                     {
                         ExplorerBarGroup group = (ExplorerBarGroup)target;
-                        ExplorerBarFormatStyle fs = this.a(area, target);
+                        ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
 
                         return fs.BackColor;
                     }
@@ -859,12 +859,12 @@ namespace Janus.Windows.ExplorerBar
         /// Returns the text brush built by te(z()) from the resolved style. Separators, which draw
         /// no text, get null.
         /// </summary>
-        internal Brush d(ExplorerArea area, object target)
+        internal Brush GetAreaForeBrush(ExplorerArea area, object target)
         {
             if (area == ExplorerArea.GroupHeader)
             {
                 ExplorerBarGroup group = (ExplorerBarGroup)target;
-                ExplorerBarFormatStyle formatStyle = this.a(area, target);
+                ExplorerBarFormatStyle formatStyle = this.GetAreaFormatStyle(area, target);
 
                 return formatStyle.GetForeBrush(GetEffectiveForeColor());
             }
@@ -877,7 +877,7 @@ namespace Janus.Windows.ExplorerBar
                     return null;
                 }
 
-                ExplorerBarFormatStyle formatStyle = this.a(area, target);
+                ExplorerBarFormatStyle formatStyle = this.GetAreaFormatStyle(area, target);
 
                 return formatStyle.GetForeBrush(GetEffectiveForeColor());
             }
@@ -886,12 +886,12 @@ namespace Janus.Windows.ExplorerBar
         /// <summary>
         /// This is the colour counterpart of the brush above. Separators return Color.Empty.
         /// </summary>
-        internal Color e(ExplorerArea area, object target)
+        internal Color GetAreaForeColor(ExplorerArea area, object target)
         {
             if (area == ExplorerArea.GroupHeader)
             {
                 ExplorerBarGroup group = (ExplorerBarGroup)target;
-                ExplorerBarFormatStyle fs = this.a(area, target);
+                ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
                 return fs.ForeColor;
             }
             else
@@ -903,7 +903,7 @@ namespace Janus.Windows.ExplorerBar
                     return Color.Empty;
                 }
 
-                ExplorerBarFormatStyle fs = this.a(area, target);
+                ExplorerBarFormatStyle fs = this.GetAreaFormatStyle(area, target);
                 return fs.ForeColor;
             }
         }
@@ -913,11 +913,11 @@ namespace Janus.Windows.ExplorerBar
         /// A header is drawn with the style from e(group), and Items repaints every item of the
         /// group followed by its watermark.
         /// </summary>
-        internal void a(System.Drawing.Graphics graphics, ExplorerArea area, object target)
+        internal void DrawArea(System.Drawing.Graphics graphics, ExplorerArea area, object target)
         {
             if (area == ExplorerArea.Background)
             {
-                this.a(graphics, this.ClientRectangle, this.ClientRectangle);
+                this.PaintBackground(graphics, this.ClientRectangle, this.ClientRectangle);
                 return;
             }
 
@@ -950,48 +950,48 @@ namespace Janus.Windows.ExplorerBar
                 }
 
                 headerStyle = GetGroupHeaderFormatStyle(group);
-                this.DrawGroupHeader(graphics, group, group.c(), headerStyle, false);
+                this.DrawGroupHeader(graphics, group, group.GetHeaderBounds(), headerStyle, false);
 
-                headerStyle.th();
+                headerStyle.Dispose();
 
-                baseStyle.th();
+                baseStyle.Dispose();
                 return;
             }
 
             ExplorerBarFormatStyle itemsStyle = new ExplorerBarFormatStyle(itemsFormatStyle);
-            itemsStyle = itemsStyle.a(group.ItemsStateStyles.FormatStyle);
+            itemsStyle = itemsStyle.GetUpdatedStyle(group.ItemsStateStyles.FormatStyle);
 
             if (area == ExplorerArea.Items)
             {
                 // Unthemed groups paint items with the style built above. Themed groups use
-                // mn.a(), and mn is created on demand because OnPaint discards it after each
+                // normalColors.a(), and normalColors is created on demand because OnPaint discards it after each
                 // paint.
-                if (!this.a(ThemedArea.Items))
+                if (!this.IsAreaThemed(ThemedArea.Items))
                 {
-                    this.a(graphics, group, group.d(), itemsStyle.b(group.d()), group.d());
+                    this.DrawGroupBackground(graphics, group, group.GetItemsAreaBounds(), itemsStyle.GetCachedBackBrush(group.GetItemsAreaBounds()), group.GetItemsAreaBounds());
                 }
                 else
                 {
-                    if (mn == null)
+                    if (normalColors == null)
                     {
-                        mn = new JNSQ();
+                        normalColors = new JNSQ();
                     }
 
-                    this.a(graphics, group, group.d(), mn.a(), group.d());
+                    this.DrawGroupBackground(graphics, group, group.GetItemsAreaBounds(), normalColors.a(), group.GetItemsAreaBounds());
                 }
 
-                group.WatermarkImage.PaintImage(graphics, group.d());
+                group.WatermarkImage.PaintImage(graphics, group.GetItemsAreaBounds());
             }
             else
             {
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(itemStateStyles);
-                stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
+                stateStyles = stateStyles.GetUpdatedStyles(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
                 this.a(graphics, item, item.Bounds, itemStyle, false);
-                itemStyle.th();
+                itemStyle.Dispose();
             }
 
-            itemsStyle.th();
+            itemsStyle.Dispose();
         }
 
         /// <summary>
@@ -999,7 +999,7 @@ namespace Janus.Windows.ExplorerBar
         /// the group area. Drawing is clipped to the group area, and the previous clip is restored
         /// at the end.
         /// </summary>
-        private void a(System.Drawing.Graphics graphics, ExplorerBarGroup group, System.Drawing.Rectangle clipBounds, ExplorerBarStateStyles stateStyles, System.Drawing.Color backColor)
+        private void DrawGroupItems(System.Drawing.Graphics graphics, ExplorerBarGroup group, System.Drawing.Rectangle clipBounds, ExplorerBarStateStyles stateStyles, System.Drawing.Color backColor)
         {
             // With no groups at all, nothing is drawn and the clip is left untouched.
             if (this.Groups.Count <= 0)
@@ -1008,13 +1008,13 @@ namespace Janus.Windows.ExplorerBar
             }
 
             bool handled = false;
-            System.Drawing.Rectangle visibleBounds = System.Drawing.Rectangle.Intersect(clipBounds, group.d());
+            System.Drawing.Rectangle visibleBounds = System.Drawing.Rectangle.Intersect(clipBounds, group.GetItemsAreaBounds());
             // When owner drawing of items is on, each item first goes to the event. If a handler
             // sets Handled, that item's default painting is skipped; the flag is re-read for every
             // item.
-            bool ownerDrawItems = this.a(Janus.Windows.ExplorerBar.OwnerDrawnArea.Item);
+            bool ownerDrawItems = this.IsExplorerBarElementOwnerDrawn(Janus.Windows.ExplorerBar.OwnerDrawnArea.Item);
             System.Drawing.Region previousClip = graphics.Clip;
-            System.Drawing.Region groupClip = new System.Drawing.Region(group.d());
+            System.Drawing.Region groupClip = new System.Drawing.Region(group.GetItemsAreaBounds());
             graphics.Clip = groupClip;
 
             // Draw Items.
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.ExplorerBar
                             this.a(graphics, item, item.Bounds, itemStyle, true);
                         }
 
-                        itemStyle.th();
+                        itemStyle.Dispose();
                     }
                 }
             }
@@ -1064,33 +1064,33 @@ namespace Janus.Windows.ExplorerBar
             nb = true;
 
             // The description-colour flag is refreshed first because the background and item
-            // drawing read na.
-            this.C();
+            // drawing read useDescriptionColor.
+            this.UpdateUseDescriptionColor();
 
-            if (mn == null && na)
+            if (normalColors == null && useDescriptionColor)
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
 
             System.Drawing.Region previousClip = e.Graphics.Clip;
-            // lf starts as the full client rectangle for the background and the content clip. The
+            // layoutArea starts as the full client rectangle for the background and the content clip. The
             // border step at the end then replaces it with the area left inside the border.
-            lf = this.ClientRectangle;
+            layoutArea = this.ClientRectangle;
             bool handled = false;
 
-            if (this.a(Janus.Windows.ExplorerBar.OwnerDrawnArea.Background))
+            if (this.IsExplorerBarElementOwnerDrawn(Janus.Windows.ExplorerBar.OwnerDrawnArea.Background))
             {
-                DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs(e.Graphics, this, ExplorerBarArea.Background, lf, null);
+                DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs(e.Graphics, this, ExplorerBarArea.Background, layoutArea, null);
                 this.OnDrawExplorerBarArea(args);
                 handled = args.Handled;
             }
 
             if (!handled)
             {
-                this.a(e.Graphics, lf, e.ClipRectangle);
+                this.PaintBackground(e.Graphics, layoutArea, e.ClipRectangle);
             }
 
-            System.Drawing.Region contentClip = new System.Drawing.Region(lf);
+            System.Drawing.Region contentClip = new System.Drawing.Region(layoutArea);
             e.Graphics.Clip = contentClip;
             this.PaintControl(e.Graphics, e.ClipRectangle);
             contentClip.Dispose();
@@ -1100,14 +1100,14 @@ namespace Janus.Windows.ExplorerBar
 
             // The border is drawn last, after the clip is restored, so content cannot paint over
             // it.
-            this.b(e.Graphics);
+            this.DrawBorder(e.Graphics);
 
-            // mn lives only for one paint. It is rebuilt on the next one, so theme changes are
+            // normalColors lives only for one paint. It is rebuilt on the next one, so theme changes are
             // picked up.
-            if (mn != null)
+            if (normalColors != null)
             {
-                mn.un();
-                mn = null;
+                normalColors.un();
+                normalColors = null;
             }
 
             base.OnPaint(e);
@@ -1115,29 +1115,29 @@ namespace Janus.Windows.ExplorerBar
         }
 
         /// <summary>
-        /// Draws the border and stores the rectangle returned by the drawing call in lf.
-        /// BorderStyle None leaves both the graphics and lf unchanged.
+        /// Draws the border and stores the rectangle returned by the drawing call in layoutArea.
+        /// BorderStyle None leaves both the graphics and layoutArea unchanged.
         /// </summary>
-        internal void b(System.Drawing.Graphics graphics)
+        internal void DrawBorder(System.Drawing.Graphics graphics)
         {
-            if (l() == BorderStyle.None)
+            if (GetBorderStyle() == BorderStyle.None)
             {
                 return;
             }
 
-            if (!this.a(ThemedArea.Border))
+            if (!this.IsAreaThemed(ThemedArea.Border))
             {
-                // Unthemed borders use the background colour from w() with backgroundItemStyle, plus
+                // Unthemed borders use the background colour from CreateControlFormatStyle() with backgroundItemStyle, plus
                 // FlatBorderColor and the configured style.
-                ExplorerBarFormatStyle backgroundStyle = w();
-                backgroundStyle = backgroundStyle.a(backgroundItemStyle);
-                lf = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, l());
+                ExplorerBarFormatStyle backgroundStyle = CreateControlFormatStyle();
+                backgroundStyle = backgroundStyle.GetUpdatedStyle(backgroundItemStyle);
+                layoutArea = HelperFunctions.a(graphics, backgroundStyle.BackColor, FlatBorderColor, this.ClientRectangle, GetBorderStyle());
                 return;
             }
 
-            if (mn == null)
+            if (normalColors == null)
             {
-                mn = new JNSQ();
+                normalColors = new JNSQ();
             }
 
             // An undefined border style falls back to the control's visual style.
@@ -1148,50 +1148,50 @@ namespace Janus.Windows.ExplorerBar
                 borderStyle = this.VisualStyle;
             }
 
-            // Office2007 uses h(), Office2003 a pen from mn.g and VS2005 a pen from mn.n. Any
-            // other style draws mn.a() first and then a ControlLightLight line inside the
+            // Office2007 uses GetOffice2007Painter(), Office2003 a pen from normalColors.g and VS2005 a pen from normalColors.n. Any
+            // other style draws normalColors.a() first and then a ControlLightLight line inside the
             // rectangle that call returns.
             if (borderStyle == VS.Office2007)
             {
-                lf = h().DrawGroupContainerBorder(graphics, this.ClientRectangle);
+                layoutArea = GetOffice2007Painter().DrawGroupContainerBorder(graphics, this.ClientRectangle);
             }
             else if (borderStyle == VS.Office2003)
             {
-                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(mn.g))
+                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.g))
                 {
-                    lf = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else if (borderStyle == VS.VS2005)
             {
-                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(mn.n))
+                using (System.Drawing.Pen borderPen = new System.Drawing.Pen(normalColors.n))
                 {
-                    lf = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
+                    layoutArea = HelperFunctions.a(graphics, borderPen, this.ClientRectangle);
                 }
             }
             else
             {
-                lf = HelperFunctions.a(graphics, mn.ComboBorderBrush, this.ClientRectangle);
-                lf = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, lf);
+                layoutArea = HelperFunctions.a(graphics, normalColors.ComboBorderBrush, this.ClientRectangle);
+                layoutArea = HelperFunctions.a(graphics, System.Drawing.SystemPens.ControlLightLight, layoutArea);
             }
         }
 
-        private void C()
+        private void UpdateUseDescriptionColor()
         {
             // This is true only when at least one area is themed and JNSQ.a returns true for the
-            // Office2003 check. The setter calls m() only when the value changes.
+            // Office2003 check. The setter calls Relayout() only when the value changes.
             UseDescriptionColor = ThemedAreas != ThemedArea.None && JNSQ.a(this.VisualStyle == VS.Office2003);
         }
 
         /// <summary>
         /// Toggles a group. The Collapsing or Expanding event is raised according to the current
         /// Expanded state, and a cancel stops everything before any change. The new state passed to
-        /// c() is the opposite of rb, not of Expanded.
+        /// c() is the opposite of expanded, not of Expanded.
         /// </summary>
-        internal void j(ExplorerBarGroup group)
+        internal void ToggleGroup(ExplorerBarGroup group)
         {
             GroupCancelEventArgs cancelArgs = new GroupCancelEventArgs(group);
-            bool expand = !group.rb;
+            bool expand = !group.expanded;
 
             if (group.Expanded)
             {
@@ -1208,7 +1208,7 @@ namespace Janus.Windows.ExplorerBar
             }
 
             GroupEventArgs args = new GroupEventArgs(group);
-            group.rb = expand;
+            group.expanded = expand;
 
             // The effect path runs only at run time, with an effect chosen and me and mo both
             // false. mc is set only around i(group), and groups with no items get neither the
@@ -1229,7 +1229,7 @@ namespace Janus.Windows.ExplorerBar
                 // dropped and the whole control repaints.
                 lm = 30;
                 ll = false;
-                this.h((ExplorerBarItem)null);
+                this.SetHotItem((ExplorerBarItem)null);
                 this.Invalidate();
             }
 
@@ -1249,7 +1249,7 @@ namespace Janus.Windows.ExplorerBar
         /// containing the point. Containers and disabled items are not filtered here; OnMouseDown
         /// filters them.
         /// </summary>
-        private ExplorerBarItem a(int x, int y)
+        private ExplorerBarItem FindItemAt(int x, int y)
         {
             if (groups.Count > 0)
             {
@@ -1278,8 +1278,8 @@ namespace Janus.Windows.ExplorerBar
             // Leaving the control clears both hover trackers, which returns the last item and
             // header to Normal and repaints them.
             base.OnMouseLeave(e);
-            this.h((ExplorerBarItem)null);
-            this.k((ExplorerBarGroup)null);
+            this.SetHotItem((ExplorerBarItem)null);
+            this.SetHotHeaderGroup((ExplorerBarGroup)null);
         }
 
         protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
@@ -1289,11 +1289,11 @@ namespace Janus.Windows.ExplorerBar
             // A release acts on the header only when it is enabled and either a() reports true or
             // its state is Selected or SelectedFocus. The a(false) call then clears that pressed
             // flag.
-            if (D() != null &&
-                (D().CloseButtonDown || D().State == ItemState.Selected || D().State == ItemState.SelectedFocus) &&
-                D().Enabled)
+            if (GetHotHeaderGroup() != null &&
+                (GetHotHeaderGroup().CloseButtonDown || GetHotHeaderGroup().State == ItemState.Selected || GetHotHeaderGroup().State == ItemState.SelectedFocus) &&
+                GetHotHeaderGroup().Enabled)
             {
-                D().CloseButtonDown = false;
+                GetHotHeaderGroup().CloseButtonDown = false;
 
                 // nc records that the press started on the close button. The group is hidden only
                 // when the release is still inside that button, and the Closing handler can cancel
@@ -1301,9 +1301,9 @@ namespace Janus.Windows.ExplorerBar
                 if (nc)
                 {
                     // The close button of the group was pressed.
-                    if (ne.a().Contains(e.X, e.Y))
+                    if (hotHeaderGroup.GetCloseButtonBounds().Contains(e.X, e.Y))
                     {
-                        ExplorerBarGroup closingGroup = ne;
+                        ExplorerBarGroup closingGroup = hotHeaderGroup;
                         GroupCancelEventArgs cancelArgs = new GroupCancelEventArgs(closingGroup);
                         this.OnGroupClosing(cancelArgs);
 
@@ -1314,15 +1314,15 @@ namespace Janus.Windows.ExplorerBar
                         }
                     }
                 }
-                else if (p() == D())
+                else if (GetPressedGroup() == GetHotHeaderGroup())
                 {
-                    ExplorerBarGroup group = D();
+                    ExplorerBarGroup group = GetHotHeaderGroup();
 
-                    // OnGroupClick is skipped when the release point lies inside group.b(), but
+                    // OnGroupClick is skipped when the release point lies inside group.GetExpandButtonBounds(), but
                     // activation and the toggle still happen.
-                    if (!group.b().Contains(e.X, e.Y))
+                    if (!group.GetExpandButtonBounds().Contains(e.X, e.Y))
                     {
-                        this.OnGroupClick(new GroupEventArgs(D()));
+                        this.OnGroupClick(new GroupEventArgs(GetHotHeaderGroup()));
                     }
 
                     // Goes through the ActiveGroup setter, so it is ignored while kx is false, yet
@@ -1332,30 +1332,30 @@ namespace Janus.Windows.ExplorerBar
                     if (group.Expandable)
                     {
                         group.Expanded = !group.Expanded;
-                        this.Invalidate(group.c());
+                        this.Invalidate(group.GetHeaderBounds());
                     }
 
                     // The header that was put into SelectedFocus on mouse down goes back to Focus,
                     // since the pointer is still over it.
-                    if (ne != null)
+                    if (hotHeaderGroup != null)
                     {
-                        D().State = ItemState.Focus;
+                        GetHotHeaderGroup().State = ItemState.Focus;
                     }
                 }
             }
-            else if (o() != null && o() == GetItemAt(e.X, e.Y))
+            else if (GetPressedItem() != null && GetPressedItem() == GetItemAt(e.X, e.Y))
             {
-                ItemEventArgs args = new ItemEventArgs(o());
-                SelectedItem = o();
-                ActiveItem = o();
+                ItemEventArgs args = new ItemEventArgs(GetPressedItem());
+                SelectedItem = GetPressedItem();
+                ActiveItem = GetPressedItem();
                 args.Item.InvokeOnClick();
             }
 
             // The pressed state is always cleared, whatever branch ran, so the next press starts
             // fresh.
             nc = false;
-            this.b((ExplorerBarGroup)null);
-            this.b((ExplorerBarItem)null);
+            this.SetPressedGroup((ExplorerBarGroup)null);
+            this.SetPressedItem((ExplorerBarItem)null);
         }
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
@@ -1375,14 +1375,14 @@ namespace Janus.Windows.ExplorerBar
             }
 
             // Headers are tested before items, so a point on a header never presses an item.
-            ExplorerBarGroup group = this.b(e.X, e.Y);
+            ExplorerBarGroup group = this.FindGroupHeaderAt(e.X, e.Y);
 
             if (group != null && group.Enabled && this.Enabled)
             {
                 // Pressing the close button sets the group's pressed flag without changing the
                 // hover state. Pressing elsewhere on the header marks it SelectedFocus and makes
                 // it the hovered header.
-                nc = group.a().Contains(e.X, e.Y);
+                nc = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 
                 if (nc)
                 {
@@ -1391,80 +1391,80 @@ namespace Janus.Windows.ExplorerBar
                 else
                 {
                     group.State = ItemState.SelectedFocus;
-                    this.k(group);
+                    this.SetHotHeaderGroup(group);
                 }
 
-                this.b(group);
+                this.SetPressedGroup(group);
                 return;
             }
 
-            ExplorerBarItem item = this.a(e.X, e.Y);
+            ExplorerBarItem item = this.FindItemAt(e.X, e.Y);
 
             // Only visible, enabled, non-container items of type Item in enabled groups can be
             // pressed. Separators and descriptions are ignored.
             if (item != null && item.Visible && item.ItemType == ItemType.LinkButton && this.Enabled && item.Enabled && item.Group.Enabled && !item.Container)
             {
-                this.b(item);
+                this.SetPressedItem(item);
             }
         }
 
-        private ExplorerBarGroup D()
+        private ExplorerBarGroup GetHotHeaderGroup()
         {
-            return ne;
+            return hotHeaderGroup;
         }
 
         /// <summary>
         /// Tracks the header under the pointer. Switching headers resets the old one to Normal and
         /// repaints both. The header bounds are inflated by one pixel so its edges repaint too.
         /// </summary>
-        private void k(ExplorerBarGroup group)
+        private void SetHotHeaderGroup(ExplorerBarGroup group)
         {
-            if (ne != group)
+            if (hotHeaderGroup != group)
             {
                 System.Drawing.Rectangle invalidBounds = System.Drawing.Rectangle.Empty;
 
-                if (ne != null)
+                if (hotHeaderGroup != null)
                 {
-                    D().CloseButtonDown = false;
-                    ne.ExpandButtonDown = false;
-                    ne.State = ItemState.Normal;
-                    invalidBounds = ne.c();
+                    GetHotHeaderGroup().CloseButtonDown = false;
+                    hotHeaderGroup.ExpandButtonDown = false;
+                    hotHeaderGroup.State = ItemState.Normal;
+                    invalidBounds = hotHeaderGroup.GetHeaderBounds();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
                 }
 
-                ne = group;
+                hotHeaderGroup = group;
 
-                if (ne != null)
+                if (hotHeaderGroup != null)
                 {
                     // A new hover header shows Focus unless it is already Selected or
                     // SelectedFocus, or b() is true.
-                    if (ne.State != ItemState.Selected && ne.State != ItemState.SelectedFocus && !ne.ExpandButtonDown)
+                    if (hotHeaderGroup.State != ItemState.Selected && hotHeaderGroup.State != ItemState.SelectedFocus && !hotHeaderGroup.ExpandButtonDown)
                     {
-                        ne.State = ItemState.Focus;
+                        hotHeaderGroup.State = ItemState.Focus;
                     }
 
-                    invalidBounds = ne.c();
+                    invalidBounds = hotHeaderGroup.GetHeaderBounds();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
                 }
             }
-            else if (ne != null && ne.State != ItemState.SelectedFocus)
+            else if (hotHeaderGroup != null && hotHeaderGroup.State != ItemState.SelectedFocus)
             {
                 if (group.ExpandButtonDown || nc)
                 {
-                    ne.State = ItemState.Normal;
+                    hotHeaderGroup.State = ItemState.Normal;
                     return;
                 }
 
-                ne.State = ItemState.Focus;
-                System.Drawing.Rectangle headerBounds = ne.c();
+                hotHeaderGroup.State = ItemState.Focus;
+                System.Drawing.Rectangle headerBounds = hotHeaderGroup.GetHeaderBounds();
                 headerBounds.Inflate(1, 1);
                 this.Invalidate(headerBounds);
             }
         }
 
-        private ExplorerBarItem E()
+        private ExplorerBarItem GetHotItem()
         {
             return hotItem;
         }
@@ -1474,7 +1474,7 @@ namespace Janus.Windows.ExplorerBar
         /// SelectedFocus. The new item shows Focus unless it is SelectedFocus, and both rows are
         /// repainted.
         /// </summary>
-        private void h(ExplorerBarItem item)
+        private void SetHotItem(ExplorerBarItem item)
         {
             if (item == hotItem)
             {
@@ -1483,7 +1483,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (hotItem != null)
             {
-                hotItem.fe = ItemState.Normal;
+                hotItem._state = ItemState.Normal;
                 this.Invalidate(hotItem.Bounds);
             }
 
@@ -1491,9 +1491,9 @@ namespace Janus.Windows.ExplorerBar
 
             if (hotItem != null)
             {
-                if (hotItem.fe != ItemState.SelectedFocus)
+                if (hotItem._state != ItemState.SelectedFocus)
                 {
-                    hotItem.fe = ItemState.Focus;
+                    hotItem._state = ItemState.Focus;
                 }
 
                 this.Invalidate(hotItem.Bounds);

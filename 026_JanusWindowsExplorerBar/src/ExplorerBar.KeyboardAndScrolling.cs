@@ -17,7 +17,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// Left margin: leftMargin when zero or more, else 2 for VS2005 and 6 for other styles.
 		/// </summary>
-		private int r()
+		private int GetLeftMargin()
 		{
 			if (this.leftMargin >= 0)
 			{
@@ -29,9 +29,9 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Right margin, by the same rule as r().
+		/// Right margin, by the same rule as GetLeftMargin().
 		/// </summary>
-		private int s()
+		private int GetRightMargin()
 		{
 			if (this.rightMargin >= 0)
 			{
@@ -43,9 +43,9 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Top margin, by the same rule as r().
+		/// Top margin, by the same rule as GetLeftMargin().
 		/// </summary>
-		private int t()
+		private int GetTopMargin()
 		{
 			if (this.topMargin >= 0)
 			{
@@ -97,12 +97,12 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The painters lay an item's or a group's image out at this size.
 		/// </summary>
-		private Size a(ExplorerBarItem item)
+		private Size GetImageSize(ExplorerBarItem item)
 		{
 			return this.ImageSizeFor(this.GetItemImage(item), item.Icon);
 		}
 
-		private Size a(ExplorerBarGroup group)
+		private Size GetImageSize(ExplorerBarGroup group)
 		{
 			return this.ImageSizeFor(this.GetGroupImage(group), group.Icon);
 		}
@@ -113,9 +113,9 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private int DesignTimeHeight(Graphics g, ExplorerBarGroup group, ExplorerBarFormatStyle style)
 		{
-			Font font = style.a(this.Font);
+			Font font = style.GetDefaultFont(this.Font);
 			int textHeight = (int)Math.Ceiling(g.MeasureString(string.IsNullOrEmpty(group.Text) ? " " : group.Text, font).Height);
-			return Math.Max(textHeight, this.a(group).Height) + 10;
+			return Math.Max(textHeight, this.GetImageSize(group).Height) + 10;
 		}
 
 		/// <summary>
@@ -124,8 +124,8 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private int DesignTimeHeight(Graphics g, ExplorerBarItem item, ExplorerBarFormatStyle style, int width, bool frame)
 		{
-			Font font = style.a(this.Font);
-			Size image = this.a(item);
+			Font font = style.GetDefaultFont(this.Font);
+			Size image = this.GetImageSize(item);
 			int textWidth = width - image.Width - item.Indent - 6;
 			if (frame)
 			{
@@ -147,7 +147,7 @@ namespace Janus.Windows.ExplorerBar
 		/// gets a control (created when it has none) among the bar's children; otherwise its control leaves
 		/// them. The layout is redone.
 		/// </summary>
-		internal void c(ExplorerBarGroup group)
+		internal void UpdateContainerControl(ExplorerBarGroup group)
 		{
 			bool attached = group.Container && this.groups != null && this.groups.Contains(group);
 			if (attached)
@@ -165,14 +165,14 @@ namespace Janus.Windows.ExplorerBar
 			{
 				this.Controls.Remove(group.ContainerControl);
 			}
-			this.m();
+			this.Relayout();
 		}
 
 		/// <summary>
 		/// The same for an item: a container item still in its group gets a control among the bar's children;
 		/// an item that stops being a container, or leaves its group, takes its control away.
 		/// </summary>
-		internal void c(ExplorerBarItem item)
+		internal void UpdateContainerControl(ExplorerBarItem item)
 		{
 			bool attached = item.Container && item.explorerbarItemCollection != null && item.explorerbarItemCollection.Contains(item);
 			if (attached)
@@ -190,7 +190,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				this.Controls.Remove(item.ContainerControl);
 			}
-			this.m();
+			this.Relayout();
 		}
 
 		/// <summary>
@@ -198,7 +198,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		internal void SwitchItemMode(ExplorerBarItem item)
 		{
-			this.c(item);
+			this.UpdateContainerControl(item);
 		}
 
 		/// <summary>
@@ -221,7 +221,7 @@ namespace Janus.Windows.ExplorerBar
 			ExplorerBarContainerControl container = (ExplorerBarContainerControl)sender;
 			if (container.Group != null)
 			{
-				this.Invalidate(container.Group.c());
+				this.Invalidate(container.Group.GetHeaderBounds());
 			}
 		}
 
@@ -249,10 +249,10 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void UpdateScrolBars(int minimum, int maximum, int largeChange, int value)
 		{
-			this.jr.b(minimum);
-			this.jr.c(maximum);
-			this.jr.a(largeChange);
-			this.jr.d(value);
+			this.scrollBar.SetMinimum(minimum);
+			this.scrollBar.SetMaximum(maximum);
+			this.scrollBar.SetLargeChange(largeChange);
+			this.scrollBar.SetWindowValue(value);
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void SetVerticalOffSets()
 		{
-			this.ml = this.jr.WindowValue;
+			this.ml = this.scrollBar.WindowValue;
 		}
 
 		/// <summary>
@@ -268,9 +268,9 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private void ScrollBar_ValueChanged(object sender, EventArgs e)
 		{
-			if (this.ml != this.jr.WindowValue)
+			if (this.ml != this.scrollBar.WindowValue)
 			{
-				this.m();
+				this.Relayout();
 			}
 		}
 		#endregion
@@ -282,19 +282,19 @@ namespace Janus.Windows.ExplorerBar
 		/// when the background area is themed (the style's brush when the theme draws nothing), else the
 		/// background style's brush; then BackgroundImage laid out over bounds, then the watermark.
 		/// </summary>
-		internal void a(Graphics graphics, Rectangle bounds, Rectangle clipRectangle)
+		internal void PaintBackground(Graphics graphics, Rectangle bounds, Rectangle clipRectangle)
 		{
 			Rectangle intersectRect = Rectangle.Intersect(bounds, clipRectangle);
 			if (intersectRect.Width == 0 || intersectRect.Height == 0)
 				return;
 			bool painted = false;
-			if (this.a(ThemedArea.Background) && this.BackgroundThemeStyle != BackgroundThemeStyle.None)
+			if (this.IsAreaThemed(ThemedArea.Background) && this.BackgroundThemeStyle != BackgroundThemeStyle.None)
 			{
 				painted = this.DrawThemedBackground(graphics, this.BackgroundThemeStyle, bounds, intersectRect, ExplorerArea.Background, false, false, this.Enabled, false);
 			}
 			if (!painted)
 			{
-				Brush backgroundBrush = this.b(ExplorerArea.Background, null);
+				Brush backgroundBrush = this.GetAreaBackBrush(ExplorerArea.Background, null);
 				if (backgroundBrush != null)
 				{
 					graphics.FillRectangle(backgroundBrush, intersectRect);
@@ -321,20 +321,20 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The animation repaints the background of a whole area.
 		/// </summary>
-		private void a(Graphics graphics, Rectangle bounds)
+		private void PaintBackground(Graphics graphics, Rectangle bounds)
 		{
-			this.a(graphics, bounds, bounds);
+			this.PaintBackground(graphics, bounds, bounds);
 		}
 
 		/// <summary>
 		/// The fade effect lays the background colour over an area with the given opacity (0 to 255), as part
 		/// 027's DrawBackgroundArea does for its unthemed path.
 		/// </summary>
-		private void a(Graphics graphics, Rectangle bounds, int opacity)
+		private void FadeBackground(Graphics graphics, Rectangle bounds, int opacity)
 		{
 			if (bounds.Width <= 0 || bounds.Height <= 0)
 				return;
-			Color backColor = this.c(ExplorerArea.Background, null);
+			Color backColor = this.GetAreaBackColor(ExplorerArea.Background, null);
 			if (backColor.IsEmpty)
 				return;
 			using (Brush brush = new SolidBrush(Color.FromArgb(opacity, backColor)))
@@ -364,28 +364,28 @@ namespace Janus.Windows.ExplorerBar
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			ExplorerBarGroup group = this.b(e.X, e.Y);
+			ExplorerBarGroup group = this.FindGroupHeaderAt(e.X, e.Y);
 			if (group != null)
 			{
 				if (e.Button == MouseButtons.Left && this.nc)
 				{
-					group.CloseButtonDown = group.a().Contains(e.X, e.Y);
+					group.CloseButtonDown = group.GetCloseButtonBounds().Contains(e.X, e.Y);
 				}
-				this.h((ExplorerBarItem)null);
-				group.ExpandButtonDown = group.a().Contains(e.X, e.Y);
-				this.k(group);
+				this.SetHotItem((ExplorerBarItem)null);
+				group.ExpandButtonDown = group.GetCloseButtonBounds().Contains(e.X, e.Y);
+				this.SetHotHeaderGroup(group);
 			}
 			else
 			{
-				this.k((ExplorerBarGroup)null);
-				ExplorerBarItem item = this.a(e.X, e.Y);
+				this.SetHotHeaderGroup((ExplorerBarGroup)null);
+				ExplorerBarItem item = this.FindItemAt(e.X, e.Y);
 				if (item != null && item.ItemType == ItemType.LinkButton)
 				{
-					this.h(item);
+					this.SetHotItem(item);
 				}
 				else
 				{
-					this.h((ExplorerBarItem)null);
+					this.SetHotItem((ExplorerBarItem)null);
 				}
 			}
 		}
@@ -408,18 +408,18 @@ namespace Janus.Windows.ExplorerBar
 			switch (e.KeyData)
 			{
 				case Keys.PageUp:
-					if (this.jr == null || !this.jr.Visible)
+					if (this.scrollBar == null || !this.scrollBar.Visible)
 					{
 						break;
 					}
-					this.jr.WindowValue = this.jr.WindowValue - this.jr.ScrollRange;
+					this.scrollBar.WindowValue = this.scrollBar.WindowValue - this.scrollBar.ScrollRange;
 					return;
 				case Keys.PageDown:
-					if (this.jr == null || !this.jr.Visible)
+					if (this.scrollBar == null || !this.scrollBar.Visible)
 					{
 						break;
 					}
-					this.jr.WindowValue = this.jr.WindowValue + this.jr.ScrollRange;
+					this.scrollBar.WindowValue = this.scrollBar.WindowValue + this.scrollBar.ScrollRange;
 					return;
 				case Keys.Return:
 				case Keys.Space:
@@ -704,12 +704,12 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		public void EnsureVisible(ExplorerBarGroup group)
 		{
-			Rectangle bottom = group.d();
+			Rectangle bottom = group.GetItemsAreaBounds();
 			if (bottom.IsEmpty)
 			{
-				bottom = group.c();
+				bottom = group.GetHeaderBounds();
 			}
-			this.ScrollInto(group.c().Top, bottom.Bottom);
+			this.ScrollInto(group.GetHeaderBounds().Top, bottom.Bottom);
 		}
 
 		/// <summary>
@@ -726,25 +726,25 @@ namespace Janus.Windows.ExplorerBar
 
 		private void ScrollInto(int top, int bottom)
 		{
-			int value = this.jr.WindowValue;
-			if (top < this.lf.Top && value > 0)
+			int value = this.scrollBar.WindowValue;
+			if (top < this.layoutArea.Top && value > 0)
 			{
-				while (top < this.lf.Top)
+				while (top < this.layoutArea.Top)
 				{
 					top += 8;
 					value--;
 				}
-				this.jr.WindowValue = value;
+				this.scrollBar.WindowValue = value;
 				return;
 			}
-			if (bottom > this.lf.Bottom)
+			if (bottom > this.layoutArea.Bottom)
 			{
-				while (bottom > this.lf.Bottom)
+				while (bottom > this.layoutArea.Bottom)
 				{
 					bottom -= 8;
 					value++;
 				}
-				this.jr.WindowValue = value;
+				this.scrollBar.WindowValue = value;
 			}
 		}
 		#endregion
@@ -764,7 +764,7 @@ namespace Janus.Windows.ExplorerBar
 		internal void OnAreaStyleChanged(ExplorerArea area)
 		{
 			this.RefreshVisualStyle();
-			this.m();
+			this.Relayout();
 		}
 
 		/// <summary>

@@ -20,33 +20,33 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The control's own vertical scroll bar.
 		/// </summary>
-		internal ExplorerBarScrollBar jr;
+		internal ExplorerBarScrollBar scrollBar;
 
 		/// <summary>
 		/// The client area left inside the border, where groups are laid out.
 		/// </summary>
-		internal Rectangle lf;
+		internal Rectangle layoutArea;
 
 		/// <summary>
 		/// The border control kept over the client area, and its border width.
 		/// </summary>
-		private ItemsContainerControl jx;
-		private int jy;
+		private ItemsContainerControl borderControl;
+		private int borderWidth;
 
 		/// <summary>
 		/// The painter of the standard look, created on demand and released after painting.
 		/// </summary>
-		internal JNSQ mn;
+		internal JNSQ normalColors;
 
 		/// <summary>
 		/// The colour set of the current visual style and Office 2007 scheme.
 		/// </summary>
-		internal VisualStyleColors jw;
+		internal VisualStyleColors visualStyleColors;
 
 		/// <summary>
-		/// mh blocks reentry into the layout pass; ln, mo and me are the flags the pass clears and sets.
+		/// inLayout blocks reentry into the layout pass; ln, mo and me are the flags the pass clears and sets.
 		/// </summary>
-		private bool mh;
+		private bool inLayout;
 		private bool ln;
 		private bool mo;
 		private bool me;
@@ -62,54 +62,54 @@ namespace Janus.Windows.ExplorerBar
 		private OwnerDrawnArea ownerDrawnArea { get { return this.hotArea; } set { this.hotArea = value; } }
 		private bool initializing { get { return this.beginInitCalled; } set { this.beginInitCalled = value; } }
 		private JanusApplicationSettings applicationSettings { get { return this.customCaptionImages; } set { this.customCaptionImages = value; } }
-		private AlphaMode F() { return this.backColorAlphaMode; }
-		private AlphaMode G() { return this.foreColorAlphaMode; }
+		private AlphaMode GetBackColorAlphaMode() { return this.backColorAlphaMode; }
+		private AlphaMode GetForeColorAlphaMode() { return this.foreColorAlphaMode; }
 
 		#endregion
 
 		/// <summary>
-		/// The hot group header (ne), the flags of UseDescriptionColor (na), InternalFlag (mj), the height of
-		/// the laid-out groups (mg) and the left offset of the layout (lm).
+		/// The hot group header (hotHeaderGroup), the flags of UseDescriptionColor (useDescriptionColor), InternalFlag (internalFlag), the height of
+		/// the laid-out groups (contentHeight) and the left offset of the layout (lm).
 		/// </summary>
-		private ExplorerBarGroup ne;
-		private bool na;
+		private ExplorerBarGroup hotHeaderGroup;
+		private bool useDescriptionColor;
 		private int ml;
 		private bool ll;
 		private bool nc;
 		private bool mp;
 		private ExplorerBarItem lu;
-		private ExplorerBarItem ls;
+		private ExplorerBarItem pressedItem;
 
 		/// <summary>
-		/// The header pressed by OnMouseDown (p, set by b) and the pressed item (o, set by b), held in ls, which
+		/// The header pressed by OnMouseDown (GetPressedGroup, set by SetPressedGroup) and the pressed item (GetPressedItem, set by SetPressedItem), held in pressedItem, which
 		/// the item painter shows as pressed while it has the focus state; OnMouseUp acts on them and clears both.
 		/// </summary>
 		private ExplorerBarGroup pressedGroup;
 
 		/// <summary>
-		/// RefreshVisualStyle hands each format style the colours of the current visual style (jw).
+		/// RefreshVisualStyle hands each format style the colours of the current visual style (visualStyleColors).
 		/// </summary>
-		private void a(ExplorerBarFormatStyle style)
+		private void ApplyThemeColors(ExplorerBarFormatStyle style)
 		{
-			style.SetThemeColors(this.jw);
+			style.SetThemeColors(this.visualStyleColors);
 		}
 
 		/// <summary>
 		/// The Office 2007 painter (ColorScheme) for the control's Office 2007 colour scheme and custom colour,
-		/// kept in lb; RefreshVisualStyle clears lb, so a new scheme or colour gets a new painter.
+		/// kept in office2007Painter; RefreshVisualStyle clears office2007Painter, so a new scheme or colour gets a new painter.
 		/// </summary>
-		private global::Janus.Windows.ExplorerBar.ColorScheme lb;
-		internal global::Janus.Windows.ExplorerBar.ColorScheme h()
+		private global::Janus.Windows.ExplorerBar.ColorScheme office2007Painter;
+		internal global::Janus.Windows.ExplorerBar.ColorScheme GetOffice2007Painter()
 		{
-			if (this.lb == null)
+			if (this.office2007Painter == null)
 			{
-				this.lb = new global::Janus.Windows.ExplorerBar.ColorScheme(this.Office2007ColorScheme, this.Office2007CustomColor);
+				this.office2007Painter = new global::Janus.Windows.ExplorerBar.ColorScheme(this.Office2007ColorScheme, this.Office2007CustomColor);
 			}
-			return this.lb;
+			return this.office2007Painter;
 		}
-		private ExplorerBarGroup p() { return this.pressedGroup; }
-		private ExplorerBarItem o() { return this.ls; }
-		private void b(ExplorerBarGroup group)
+		private ExplorerBarGroup GetPressedGroup() { return this.pressedGroup; }
+		private ExplorerBarItem GetPressedItem() { return this.pressedItem; }
+		private void SetPressedGroup(ExplorerBarGroup group)
 		{
 			if (this.pressedGroup != group)
 			{
@@ -117,11 +117,11 @@ namespace Janus.Windows.ExplorerBar
 				this.Invalidate();
 			}
 		}
-		private void b(ExplorerBarItem item)
+		private void SetPressedItem(ExplorerBarItem item)
 		{
-			if (this.ls != item)
+			if (this.pressedItem != item)
 			{
-				this.ls = item;
+				this.pressedItem = item;
 				this.Invalidate();
 			}
 		}
@@ -131,8 +131,8 @@ namespace Janus.Windows.ExplorerBar
 		private bool kx;
 		private bool kt;
 		private bool mc;
-		private bool mj;
-		private int mg;
+		private bool internalFlag;
+		private int contentHeight;
 		private int lm;
 
 		/// <summary>
@@ -210,9 +210,9 @@ namespace Janus.Windows.ExplorerBar
 			{
 				// The colour scheme of the VisualStyleManager wins over the local field; a style without a case
 				// here, such as Office2003, maps to Office2003.
-				if (this.i() != null)
+				if (this.GetManagerColorScheme() != null)
 				{
-					switch (this.i().VisualStyle)
+					switch (this.GetManagerColorScheme().VisualStyle)
 					{
 						case Janus.Windows.Common.VisualStyle.Standard:
 							return VisualStyle.Standard;
@@ -328,7 +328,7 @@ namespace Janus.Windows.ExplorerBar
 
 		private void VisualStyleManager_ColorSchemeChanged(object sender, ColorSchemeChangedEventArgs e)
 		{
-			if (e.ColorScheme == null || e.ColorScheme == this.i())
+			if (e.ColorScheme == null || e.ColorScheme == this.GetManagerColorScheme())
 			{
 				this.RefreshVisualStyle();
 				this.Invalidate(true);
@@ -338,7 +338,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// The colour scheme of the VisualStyleManager that applies to this control, or null without a manager.
 		/// </summary>
-		internal JanusColorScheme i()
+		internal JanusColorScheme GetManagerColorScheme()
 		{
 			if (this.visualStyleManager == null)
 			{
@@ -373,10 +373,10 @@ namespace Janus.Windows.ExplorerBar
 			this.itemSubItemStateStyles = new ExplorerBarStateStyles(this, new ExplorerBarFormatStyle(this, PredefinedStyle.SpecialGroupHeader), null, null);
 			this.visualStyleAreas = new ExplorerBarVisualStyleAreas(this);
 			this.watermarkImage = new ExplorerBarWatermarkImage(this);
-			this.jr = new ExplorerBarScrollBar(ScrollBarType.Vertical);
-			this.jr.Visible = false;
-			this.jr.ValueChanged += new EventHandler(this.ScrollBar_ValueChanged);
-			this.Controls.Add(this.jr);
+			this.scrollBar = new ExplorerBarScrollBar(ScrollBarType.Vertical);
+			this.scrollBar.Visible = false;
+			this.scrollBar.ValueChanged += new EventHandler(this.ScrollBar_ValueChanged);
+			this.Controls.Add(this.scrollBar);
 			this.RefreshVisualStyle();
 		}
 
@@ -441,7 +441,7 @@ namespace Janus.Windows.ExplorerBar
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ControlStyle ScrollBarStyle
 		{
-			get { return this.jr.Style; }
+			get { return this.scrollBar.Style; }
 		}
 
 		/// <summary>
@@ -567,7 +567,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// True when area is among ThemedAreas and the system paints with visual styles.
 		/// </summary>
-		private bool a(ThemedArea area)
+		private bool IsAreaThemed(ThemedArea area)
 		{
 			return (this.ThemedAreas & area) == area && JNSQ.a(false);
 		}
@@ -578,21 +578,6 @@ namespace Janus.Windows.ExplorerBar
 		internal bool IsExplorerBarElementOwnerDrawn(OwnerDrawnArea area)
 		{
 			return (this.OwnerDrawnArea & area) == area;
-		}
-
-		private bool a(OwnerDrawnArea area)
-		{
-			return this.IsExplorerBarElementOwnerDrawn(area);
-		}
-
-		private VisualStyle b(ExplorerArea area)
-		{
-			return this.GetAreaVisualStyle(area);
-		}
-
-		private bool a(Graphics graphics, BackgroundThemeStyle themeStyle, Rectangle bounds, Rectangle clipBounds, ExplorerArea area, bool highlighted, bool selected, bool enabled, bool expandable)
-		{
-			return this.DrawThemedBackground(graphics, themeStyle, bounds, clipBounds, area, highlighted, selected, enabled, expandable);
 		}
 
 		private VisualStyle GetStyle(ExplorerArea area)
@@ -616,7 +601,7 @@ namespace Janus.Windows.ExplorerBar
 		/// its window exists (the collections call this while the constructor runs) it is left to the first
 		/// paint, which lays out while ll is false.
 		/// </summary>
-		internal void m()
+		internal void Relayout()
 		{
 			if (this.IsHandleCreated)
 				this.AdjustSize();
@@ -673,25 +658,25 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		public HitTest HitTest(Point pt)
 		{
-			if (this.jr.Visible && this.jr.Bounds.Contains(pt))
+			if (this.scrollBar.Visible && this.scrollBar.Bounds.Contains(pt))
 			{
 				return Janus.Windows.ExplorerBar.HitTest.ScrollBar;
 			}
 			foreach (ExplorerBarGroup group in this.groups)
 			{
-				if (group.c().Contains(pt))
+				if (group.GetHeaderBounds().Contains(pt))
 				{
-					if (group.b().Contains(pt))
+					if (group.GetExpandButtonBounds().Contains(pt))
 					{
 						return Janus.Windows.ExplorerBar.HitTest.CollapseHeaderButton;
 					}
-					if (group.a().Contains(pt))
+					if (group.GetCloseButtonBounds().Contains(pt))
 					{
 						return Janus.Windows.ExplorerBar.HitTest.CloseHeaderButton;
 					}
 					return Janus.Windows.ExplorerBar.HitTest.ExplorerBarGroup;
 				}
-				else if (group.d().Contains(pt))
+				else if (group.GetItemsAreaBounds().Contains(pt))
 				{
 					return Janus.Windows.ExplorerBar.HitTest.ExplorerBarItem;
 				}
@@ -702,43 +687,43 @@ namespace Janus.Windows.ExplorerBar
 		public ExplorerBarItem GetItemAt()
 		{
 			Point pt = this.PointToClient(Cursor.Position);
-			return this.a(pt.X, pt.Y);
+			return this.FindItemAt(pt.X, pt.Y);
 		}
 
 		public ExplorerBarItem GetItemAt(int x, int y)
 		{
-			return this.a(x, y);
+			return this.FindItemAt(x, y);
 		}
 
 		public ExplorerBarItem GetItemAt(Point point)
 		{
-			return this.a(point.X, point.Y);
+			return this.FindItemAt(point.X, point.Y);
 		}
 
 		public ExplorerBarGroup GetGroupAt()
 		{
 			Point pt = this.PointToClient(Cursor.Position);
-			return this.b(pt.X, pt.Y);
+			return this.FindGroupHeaderAt(pt.X, pt.Y);
 		}
 
 		public ExplorerBarGroup GetGroupAt(int x, int y)
 		{
-			return this.b(x, y);
+			return this.FindGroupHeaderAt(x, y);
 		}
 
 		public ExplorerBarGroup GetGroupAt(Point point)
 		{
-			return this.b(point.X, point.Y);
+			return this.FindGroupHeaderAt(point.X, point.Y);
 		}
 
 		/// <summary>
 		/// The visible group whose header contains the point; a point in a group's body gives null.
 		/// </summary>
-		private ExplorerBarGroup b(int x, int y)
+		private ExplorerBarGroup FindGroupHeaderAt(int x, int y)
 		{
 			foreach (ExplorerBarGroup group in this.groups)
 			{
-				if (group.Visible && group.c().Contains(x, y))
+				if (group.Visible && group.GetHeaderBounds().Contains(x, y))
 				{
 					return group;
 				}
@@ -901,14 +886,9 @@ namespace Janus.Windows.ExplorerBar
 
 		#endregion
 
-		private BorderStyle l()
+		private BorderStyle GetBorderStyle()
 		{
 			return this.borderStyle;
-		}
-
-		private ExplorerBarFormatStyle w()
-		{
-			return this.CreateControlFormatStyle();
 		}
 
 		private bool ShowGroupFrame(ExplorerBarGroup group)

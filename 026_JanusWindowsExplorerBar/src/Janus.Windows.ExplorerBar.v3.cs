@@ -34,7 +34,7 @@ namespace Janus.Windows.ExplorerBar
             // Themed when the header area is themed or resolves to Office2007. The themed path
             // paints the background first and puts text, buttons and image on top of it
             // afterwards.
-            bool themed = this.a(Janus.Windows.ExplorerBar.ThemedArea.GroupHeader) || this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader) == Janus.Windows.ExplorerBar.VisualStyle.Office2007;
+            bool themed = this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.GroupHeader) || this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader) == Janus.Windows.ExplorerBar.VisualStyle.Office2007;
             bool enabled = default(bool);
             bool focused = default(bool);
             System.Drawing.Image groupImage = default(System.Drawing.Image);
@@ -60,25 +60,25 @@ namespace Janus.Windows.ExplorerBar
             // text are laid out beside the button.
             if (group.Expandable)
             {
-                System.Drawing.Rectangle expandButtonBounds = group.c();
-                if (expandButtonBounds.Height > 0 && group.b() != System.Drawing.Rectangle.Empty)
+                System.Drawing.Rectangle expandButtonBounds = group.GetHeaderBounds();
+                if (expandButtonBounds.Height > 0 && group.GetExpandButtonBounds() != System.Drawing.Rectangle.Empty)
                 {
-                    captionBounds.Width -= group.b().Width;
+                    captionBounds.Width -= group.GetExpandButtonBounds().Width;
                     if (group.ExpandButtonAlign == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
                     {
-                        captionBounds.X += group.b().Width;
+                        captionBounds.X += group.GetExpandButtonBounds().Width;
                     }
                 }
             }
             // Same reservation for the close button; both can apply. With a 20-pixel expand button
             // and a 16-pixel close button on a 200-pixel header the caption ends up 164 pixels
             // wide.
-            if (group.ShowCloseButton && group.a() != System.Drawing.Rectangle.Empty)
+            if (group.ShowCloseButton && group.GetCloseButtonBounds() != System.Drawing.Rectangle.Empty)
             {
-                captionBounds.Width = captionBounds.Width - group.a().Width;
+                captionBounds.Width = captionBounds.Width - group.GetCloseButtonBounds().Width;
                 if (group.CloseButtonAlign == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
                 {
-                    captionBounds.X = captionBounds.X + group.a().Width;
+                    captionBounds.X = captionBounds.X + group.GetCloseButtonBounds().Width;
                 }
             }
             textBounds = captionBounds;
@@ -142,7 +142,7 @@ namespace Janus.Windows.ExplorerBar
             imageBounds = System.Drawing.Rectangle.Empty;
             if (groupImage != null || group.Icon != null)
             {
-                imageSize = this.a(group);
+                imageSize = this.GetImageSize(group);
                 imageHeight = imageSize.Height;
                 imageWidth = imageSize.Width;
                 imageTop = 0;
@@ -254,7 +254,7 @@ namespace Janus.Windows.ExplorerBar
             }
             textRenderer.b(System.Drawing.StringAlignment.Center);
             textRenderer.a(System.Drawing.StringTrimming.EllipsisCharacter);
-            font = style.a(Font);
+            font = style.GetDefaultFont(Font);
             this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader);
             // Plain text is drawn only when the style supplies a brush; with a null brush the
             // caption has no text at all.
@@ -262,9 +262,9 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (drawText)
                 {
-                    if (style.a() != null)
+                    if (style.GetCachedForeBrush() != null)
                     {
-                        textRenderer.a(graphics, group.Text, textBounds, font, style.a());
+                        textRenderer.a(graphics, group.Text, textBounds, font, style.GetCachedForeBrush());
                     }
                     drawText = false;
                 }
@@ -282,9 +282,9 @@ namespace Janus.Windows.ExplorerBar
                     {
                         this.DrawThemedText(graphics, group.Text, font, style, textBounds, Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader, textRenderer, focused, enabled);
                     }
-                    else if (style.a() != null)
+                    else if (style.GetCachedForeBrush() != null)
                     {
-                        textRenderer.a(graphics, group.Text, textBounds, font, style.a());
+                        textRenderer.a(graphics, group.Text, textBounds, font, style.GetCachedForeBrush());
                     }
                 }
                 this.PaintExpandButton(graphics, group, focused, style, group.Expanded);
@@ -337,14 +337,14 @@ namespace Janus.Windows.ExplorerBar
             }
             // The dotted focus rectangle needs ShowFocusRectangle, focus inside the control, this
             // group being the one held in activeGroup, and kt set; it sits 2 pixels inside the header
-            // bounds. Its color is i().ControlTextColor when i() returns an object, otherwise the
+            // bounds. Its color is GetManagerColorScheme().ControlTextColor when GetManagerColorScheme() returns an object, otherwise the
             // system ControlText color.
             if (this.ShowFocusRectangle && this.ContainsFocus && (object)group == (object)this.activeGroup && this.kt)
             {
                 focusColor = System.Drawing.SystemColors.ControlText;
-                if ((object)i() != null)
+                if ((object)GetManagerColorScheme() != null)
                 {
-                    focusColor = i().ControlTextColor;
+                    focusColor = GetManagerColorScheme().ControlTextColor;
                 }
                 focusPen = new System.Drawing.Pen(focusColor);
                 focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
@@ -355,7 +355,7 @@ namespace Janus.Windows.ExplorerBar
                 focusPen = null;
             }
             textRenderer.uj();
-            style.th();
+            style.Dispose();
             // Disposes only a Graphics created at the start of this call.
             if (ownsGraphics)
             {
@@ -403,79 +403,79 @@ namespace Janus.Windows.ExplorerBar
             contentBitmap = null;
             frameBitmap = null;
             relayout = false;
-            // The old lf is kept as previousBounds and handed to every frame's background repaint,
-            // while lf is reset to the current client area and sizes all bitmaps and buffers.
-            previousBounds = this.lf;
-            this.lf = ClientRectangle;
+            // The old layoutArea is kept as previousBounds and handed to every frame's background repaint,
+            // while layoutArea is reset to the current client area and sizes all bitmaps and buffers.
+            previousBounds = this.layoutArea;
+            this.layoutArea = ClientRectangle;
             contentGraphics = null;
             frameGraphics = null;
             screenGraphics = CreateGraphics();
             bufferContext = System.Drawing.BufferedGraphicsManager.Current;
-            C();
+            UpdateUseDescriptionColor();
             animating = true;
             offset = 0;
-            // DrawThemedText dereferences mn without a null check and DrawThemedBackground returns
-            // false without it for non-Office2007 styles, so mn is created here when na is set or
+            // DrawThemedText dereferences normalColors without a null check and DrawThemedBackground returns
+            // false without it for non-Office2007 styles, so normalColors is created here when useDescriptionColor is set or
             // the background area is themed.
-            if (this.na && this.mn == null)
+            if (this.useDescriptionColor && this.normalColors == null)
             {
-                this.mn = new Janus.Windows.ExplorerBar.JNSQ();
+                this.normalColors = new Janus.Windows.ExplorerBar.JNSQ();
             }
             // Special groups copy their style from specialFormatStyle and derive the header style with hoverSpecialGroupFormatStyle; other
-            // groups use groupsFormatStyle and hoverFormatStyle. th() is called on both copies at the end.
+            // groups use groupsFormatStyle and hoverFormatStyle. Dispose() is called on both copies at the end.
             if (group.SpecialGroup)
             {
                 groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.specialFormatStyle);
-                headerStyle = groupStyle.a(this.hoverSpecialGroupFormatStyle);
+                headerStyle = groupStyle.GetUpdatedStyle(this.hoverSpecialGroupFormatStyle);
             }
             else
             {
                 groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.groupsFormatStyle);
-                headerStyle = groupStyle.a(this.hoverFormatStyle);
+                headerStyle = groupStyle.GetUpdatedStyle(this.hoverFormatStyle);
             }
-            if (this.a(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.mn == null)
+            if (this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.normalColors == null)
             {
-                this.mn = new Janus.Windows.ExplorerBar.JNSQ();
+                this.normalColors = new Janus.Windows.ExplorerBar.JNSQ();
             }
             // Expanded is already false here, so this branch is the collapse: the content moves up
             // 15 pixels per frame.
             if (!group.Expanded)
             {
-                group.rb = true;
+                group.expanded = true;
                 this.PaintExpandButton(screenGraphics, group, true, headerStyle, true);
                 if (group.ShowCloseButton)
                 {
                     PaintCloseButton(screenGraphics, group, headerStyle);
                 }
                 // Returns without animating when the client area has no width or no height,
-                // clearing rb first.
-                if (this.lf.Width <= 0 || this.lf.Height <= 0)
+                // clearing expanded first.
+                if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
-                    group.rb = false;
+                    group.expanded = false;
                     this.mp = false;
                     screenGraphics.Dispose();
-                    headerStyle.th();
-                    groupStyle.th();
+                    headerStyle.Dispose();
+                    groupStyle.Dispose();
                     return;
                 }
-                // Both bitmaps are as tall as the client area plus the group's d() height, leaving
+                // Both bitmaps are as tall as the client area plus the group's GetItemsAreaBounds() height, leaving
                 // room for the whole slide distance.
-                contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
-                frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
+                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height, screenGraphics);
                 frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
                 // Each bitmap gets a BufferedGraphics over it; drawing goes to the buffer's
                 // Graphics and Render() copies the buffer into the bitmap, which is why Render
                 // runs before MakeTransparent and before any frame uses the bitmaps.
-                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 frameGraphics = frameBuffer.Graphics;
                 contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 contentGraphics = contentBuffer.Graphics;
                 // Antialiased text for the content image in every style except Office2003, and
                 // except Standard when the items area is themed.
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
-                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.a(Janus.Windows.ExplorerBar.ThemedArea.Items))
+                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Items))
                     {
                         contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                     }
@@ -483,9 +483,9 @@ namespace Janus.Windows.ExplorerBar
                 // Magenta marks every pixel the content painting leaves untouched; MakeTransparent
                 // then clears those pixels so the repainted background shows through them in each
                 // frame.
-                collapseBounds = new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Bottom + group.d().Height);
+                collapseBounds = new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Bottom + group.GetItemsAreaBounds().Height);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, collapseBounds);
-                this.a(contentGraphics, collapseBounds);
+                this.PaintBackground(contentGraphics, collapseBounds);
                 this.PaintControl(contentGraphics, collapseBounds);
                 this.PaintControl(frameGraphics, collapseBounds);
                 contentBuffer.Render();
@@ -493,23 +493,23 @@ namespace Janus.Windows.ExplorerBar
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
                 if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
-                    this.a(contentGraphics, group.d(), 190);
+                    this.FadeBackground(contentGraphics, group.GetItemsAreaBounds(), 190);
                 }
                 // Screen output is clipped to everything below the header: the full width with a
                 // single column, only the group's own column when Columns is above 1.
                 if (this.Columns <= 1)
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.lf.X, group.c().Bottom, this.lf.Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.GetHeaderBounds().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 else
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.d().X, group.c().Bottom, group.d().Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.GetItemsAreaBounds().X, group.GetHeaderBounds().Bottom, group.GetItemsAreaBounds().Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 {
                     System.Drawing.Rectangle client = ClientRectangle;
                     // collapseTarget starts right under the header and spans the client width and
                     // the full bitmap height.
-                    collapseTarget = new System.Drawing.Rectangle(client.Left, group.c().Bottom, ClientRectangle.Width, contentBitmap.Height);
+                    collapseTarget = new System.Drawing.Rectangle(client.Left, group.GetHeaderBounds().Bottom, ClientRectangle.Width, contentBitmap.Height);
                     while (animating)
                     {
                         // The loop polls without sleeping; a frame is drawn only when IsFrameDue
@@ -518,33 +518,33 @@ namespace Janus.Windows.ExplorerBar
                         {
                             System.DateTime frameTime = System.DateTime.Now;
                             lastTicks = frameTime.Ticks;
-                            // Collapse step of 15 pixels up per frame. With a d() height of 100
+                            // Collapse step of 15 pixels up per frame. With a GetItemsAreaBounds() height of 100
                             // the offsets run 15, 30 ... 105, so the seventh frame ends the loop
                             // and snaps the content top to header bottom - 100 + 1.
                             offset += 15;
                             collapseTarget.Y -= 15;
-                            if (offset >= group.d().Height)
+                            if (offset >= group.GetItemsAreaBounds().Height)
                             {
-                                group.rb = false;
-                                System.Drawing.Rectangle headerBounds = group.c();
-                                collapseTarget.Y = headerBounds.Bottom - group.d().Height + 1;
+                                group.expanded = false;
+                                System.Drawing.Rectangle headerBounds = group.GetHeaderBounds();
+                                collapseTarget.Y = headerBounds.Bottom - group.GetItemsAreaBounds().Height + 1;
                                 animating = false;
                             }
                             // Each frame repaints the frame buffer for previousBounds, copies the
                             // content slice starting at the header's bottom edge into
                             // collapseTarget, renders the buffer into frameBitmap and blits that
                             // bitmap unscaled at the control's origin.
-                            this.a(frameGraphics, previousBounds);
-                            frameGraphics.DrawImage(contentBitmap, collapseTarget, collapseTarget.Left, group.c().Bottom, collapseTarget.Width, collapseTarget.Height, System.Drawing.GraphicsUnit.Pixel);
+                            this.PaintBackground(frameGraphics, previousBounds);
+                            frameGraphics.DrawImage(contentBitmap, collapseTarget, collapseTarget.Left, group.GetHeaderBounds().Bottom, collapseTarget.Width, collapseTarget.Height, System.Drawing.GraphicsUnit.Pixel);
                             frameBuffer.Render();
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
                         }
                     }
-                    // After the loop lf loses the group's d() height, and the control with its
+                    // After the loop layoutArea loses the group's GetItemsAreaBounds() height, and the control with its
                     // children is invalidated and updated at once so the final layout replaces the
                     // last frame.
-                    this.lf.Height -= group.d().Height;
-                    group.rb = false;
+                    this.layoutArea.Height -= group.GetItemsAreaBounds().Height;
+                    group.expanded = false;
                     this.mp = false;
                     this.AdjustSize(screenGraphics);
                     Invalidate(true);
@@ -553,17 +553,17 @@ namespace Janus.Windows.ExplorerBar
             }
             else
             {
-                // Expand: this.a(screenGraphics) may change jr.Visible. If jr became visible it is
+                // Expand: this.a(screenGraphics) may change scrollBar.Visible. If scrollBar became visible it is
                 // hidden for the duration of the animation, ll is set and a relayout is requested;
                 // its visibility is restored after the last frame.
-                wasVisible = this.jr.Visible;
+                wasVisible = this.scrollBar.Visible;
                 this.AdjustSize(screenGraphics);
-                isVisible = this.jr.Visible;
+                isVisible = this.scrollBar.Visible;
                 if (isVisible != wasVisible)
                 {
                     if (isVisible)
                     {
-                        this.jr.Visible = false;
+                        this.scrollBar.Visible = false;
                         this.ll = true;
                         relayout = true;
                     }
@@ -573,34 +573,34 @@ namespace Janus.Windows.ExplorerBar
                 {
                     PaintCloseButton(screenGraphics, group, headerStyle);
                 }
-                if (this.lf.Width <= 0 || this.lf.Height <= 0)
+                if (this.layoutArea.Width <= 0 || this.layoutArea.Height <= 0)
                 {
                     this.mp = false;
                     screenGraphics.Dispose();
-                    headerStyle.th();
-                    groupStyle.th();
+                    headerStyle.Dispose();
+                    groupStyle.Dispose();
                     return;
                 }
-                // In this branch the bitmaps are as tall as lf plus the bottom of d(), while the
-                // buffers over them cover lf plus d()'s height.
-                contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
+                // In this branch the bitmaps are as tall as layoutArea plus the bottom of GetItemsAreaBounds(), while the
+                // buffers over them cover layoutArea plus GetItemsAreaBounds()'s height.
+                contentBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Bottom, screenGraphics);
                 contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 contentGraphics = contentBuffer.Graphics;
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
-                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.a(Janus.Windows.ExplorerBar.ThemedArea.Items))
+                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.IsAreaThemed(Janus.Windows.ExplorerBar.ThemedArea.Items))
                     {
                         contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                     }
                 }
-                frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Bottom, screenGraphics);
                 frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
-                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.layoutArea.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Height));
                 frameGraphics = frameBuffer.Graphics;
-                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.lf.Height + group.d().Bottom);
+                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.layoutArea.Height + group.GetItemsAreaBounds().Bottom);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
-                this.a(contentGraphics, expandBounds);
+                this.PaintBackground(contentGraphics, expandBounds);
                 this.PaintControl(contentGraphics, expandBounds);
                 this.PaintControl(frameGraphics, expandBounds);
                 contentBuffer.Render();
@@ -608,51 +608,51 @@ namespace Janus.Windows.ExplorerBar
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
                 if (this.backEffect == Janus.Windows.ExplorerBar.Effect.Fade)
                 {
-                    this.a(contentGraphics, group.d(), 190);
+                    this.FadeBackground(contentGraphics, group.GetItemsAreaBounds(), 190);
                 }
                 if (this.Columns <= 1)
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.lf.X, group.c().Bottom, this.lf.Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.layoutArea.X, group.GetHeaderBounds().Bottom, this.layoutArea.Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 else
                 {
-                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.c().X, group.c().Bottom, group.c().Width, this.lf.Height - group.c().Bottom));
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.GetHeaderBounds().X, group.GetHeaderBounds().Bottom, group.GetHeaderBounds().Width, this.layoutArea.Height - group.GetHeaderBounds().Bottom));
                 }
                 {
                     System.Drawing.Rectangle client = ClientRectangle;
-                    // The expand target starts one d() height above the header bottom, so the
+                    // The expand target starts one GetItemsAreaBounds() height above the header bottom, so the
                     // content starts outside the clip, which begins at the header bottom, and
                     // moves down into view.
-                    expandTarget = new System.Drawing.Rectangle(client.Left, group.c().Bottom - group.d().Height, ClientRectangle.Width, contentBitmap.Height);
+                    expandTarget = new System.Drawing.Rectangle(client.Left, group.GetHeaderBounds().Bottom - group.GetItemsAreaBounds().Height, ClientRectangle.Width, contentBitmap.Height);
                     while (animating)
                     {
                         if (this.IsFrameDue(lastTicks))
                         {
                             lastTicks = System.DateTime.Now.Ticks;
-                            // The test adds 15 before comparing, so with a d() height of 100 the
+                            // The test adds 15 before comparing, so with a GetItemsAreaBounds() height of 100 the
                             // loop stops on the frame where offset goes from 90 to 105 and snaps
                             // the content to the header bottom; seven frames, as for a collapse.
                             expandTarget.Y += 15;
-                            if (offset + 15 >= group.d().Height)
+                            if (offset + 15 >= group.GetItemsAreaBounds().Height)
                             {
-                                expandTarget.Y = group.c().Bottom;
+                                expandTarget.Y = group.GetHeaderBounds().Bottom;
                                 animating = false;
                             }
                             offset += 15;
-                            this.a(frameGraphics, previousBounds);
-                            frameGraphics.DrawImage(contentBitmap, expandTarget, expandTarget.Left, group.c().Bottom, expandTarget.Width, expandTarget.Height, System.Drawing.GraphicsUnit.Pixel);
+                            this.PaintBackground(frameGraphics, previousBounds);
+                            frameGraphics.DrawImage(contentBitmap, expandTarget, expandTarget.Left, group.GetHeaderBounds().Bottom, expandTarget.Width, expandTarget.Height, System.Drawing.GraphicsUnit.Pixel);
                             frameBuffer.Render();
                             screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
                         }
                     }
                     this.mp = false;
-                    this.jr.Visible = isVisible;
-                    this.lf.Height -= group.d().Height;
-                    // When jr's visibility changed, m() runs a full relayout instead of a plain
+                    this.scrollBar.Visible = isVisible;
+                    this.layoutArea.Height -= group.GetItemsAreaBounds().Height;
+                    // When scrollBar's visibility changed, Relayout() runs a full relayout instead of a plain
                     // invalidate; Update() then paints at once in either case.
                     if (relayout)
                     {
-                        m();
+                        Relayout();
                     }
                     else
                     {
@@ -699,8 +699,8 @@ namespace Janus.Windows.ExplorerBar
             {
                 screenGraphics.Dispose();
             }
-            headerStyle.th();
-            groupStyle.th();
+            headerStyle.Dispose();
+            groupStyle.Dispose();
         }
         /// <summary>
         /// True once mq milliseconds (10,000 ticks each) have passed since startTicks; each true
@@ -727,7 +727,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 return this.showGroupBorder;
             }
-            // A real change relayouts through m() when me is set and otherwise only invalidates;
+            // A real change relayouts through Relayout() when me is set and otherwise only invalidates;
             // assigning the current value does nothing.
             set
             {
@@ -736,7 +736,7 @@ namespace Janus.Windows.ExplorerBar
                     this.showGroupBorder = value;
                     if (this.me)
                     {
-                        m();
+                        Relayout();
                     }
                     else
                     {
@@ -772,7 +772,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 return this.defaultItemImageIndex;
             }
-            // Index and key are exclusive: a new index clears DefaultItemImageKey, and m() runs
+            // Index and key are exclusive: a new index clears DefaultItemImageKey, and Relayout() runs
             // after any real change.
             set
             {
@@ -780,7 +780,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.defaultItemImageIndex = value;
                     this.defaultItemImageKey = "";
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -807,7 +807,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.defaultItemImageKey = value;
                     this.defaultItemImageIndex = -1;
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -822,14 +822,14 @@ namespace Janus.Windows.ExplorerBar
             {
                 return this.defaultGroupImageIndex;
             }
-            // Same exclusivity for groups: a new index clears DefaultGroupImageKey and m() runs.
+            // Same exclusivity for groups: a new index clears DefaultGroupImageKey and Relayout() runs.
             set
             {
                 if (this.defaultGroupImageIndex != value)
                 {
                     this.defaultGroupImageIndex = value;
                     this.defaultGroupImageKey = "";
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -845,7 +845,7 @@ namespace Janus.Windows.ExplorerBar
                 return this.defaultGroupImageKey;
             }
             // null becomes an empty string and a new key resets DefaultGroupImageIndex to -1
-            // before m() runs.
+            // before Relayout() runs.
             set
             {
                 if (value == null)
@@ -856,7 +856,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.defaultGroupImageKey = value;
                     this.defaultGroupImageIndex = -1;
-                    m();
+                    Relayout();
                 }
             }
         }
@@ -895,7 +895,7 @@ namespace Janus.Windows.ExplorerBar
                                 return item.ImageSelectedIndex;
                             }
                         }
-                        else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                        else if (item._state == Janus.Windows.ExplorerBar.ItemState.Focus || item._state == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                         {
                             if (item.ImageFocusIndex >= 0 && item.ImageFocusIndex < this.images.Images.Count)
                             {
@@ -954,7 +954,7 @@ namespace Janus.Windows.ExplorerBar
                                 return this.images.Images.IndexOfKey(item.ImageSelectedKey);
                             }
                         }
-                        else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                        else if (item._state == Janus.Windows.ExplorerBar.ItemState.Focus || item._state == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                         {
                             if (item.ImageFocusKey.Length > 0 && this.images.Images.ContainsKey(item.ImageFocusKey))
                             {
@@ -1038,7 +1038,7 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// VS2005 and Office2007 areas skip theming and use the style's brush, drawing nothing when
-        /// it is null. Other styles switch on ForegroundThemeStyle: the two header kinds go to mn
+        /// it is null. Other styles switch on ForegroundThemeStyle: the two header kinds go to normalColors
         /// with the special flag, Item picks an enabled or gray brush, and any other value draws
         /// nothing.
         /// </summary>
@@ -1048,33 +1048,33 @@ namespace Janus.Windows.ExplorerBar
             Janus.Windows.ExplorerBar.VisualStyle areaStyle = this.GetAreaVisualStyle(area);
             if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.VS2005 || areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
             {
-                if (style.a() != null)
+                if (style.GetCachedForeBrush() != null)
                 {
-                    textRenderer.a(graphics, text, bounds, font, style.a());
+                    textRenderer.a(graphics, text, bounds, font, style.GetCachedForeBrush());
                 }
                 return;
             }
             switch (style.ForegroundThemeStyle)
             {
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.GroupHeader:
-                    mn.a(graphics, font, text, areaStyle, false, bounds, textRenderer, focused, enabled);
+                    normalColors.a(graphics, font, text, areaStyle, false, bounds, textRenderer, focused, enabled);
                     break;
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.SpecialGroupHeader:
-                    mn.a(graphics, font, text, areaStyle, true, bounds, textRenderer, focused, enabled);
+                    normalColors.a(graphics, font, text, areaStyle, true, bounds, textRenderer, focused, enabled);
                     break;
                 case Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item:
-                    // Enabled item text: Office2003 wraps mn.x in a new brush, other styles take
-                    // the brush from mn.c(focused). Disabled text uses i().GrayTextColor when i()
+                    // Enabled item text: Office2003 wraps normalColors.x in a new brush, other styles take
+                    // the brush from normalColors.c(focused). Disabled text uses GetManagerColorScheme().GrayTextColor when GetManagerColorScheme()
                     // returns an object, else the system GrayText color.
                     if (enabled)
                     {
                         if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                         {
-                            brush = new System.Drawing.SolidBrush(mn.x);
+                            brush = new System.Drawing.SolidBrush(normalColors.x);
                         }
                         else
                         {
-                            brush = mn.c(focused);
+                            brush = normalColors.c(focused);
                         }
                         if (brush != null)
                         {
@@ -1083,9 +1083,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                     else
                     {
-                        if ((object)i() != null)
+                        if ((object)GetManagerColorScheme() != null)
                         {
-                            brush = new System.Drawing.SolidBrush(i().GrayTextColor);
+                            brush = new System.Drawing.SolidBrush(GetManagerColorScheme().GrayTextColor);
                         }
                         else
                         {
@@ -1140,8 +1140,8 @@ namespace Janus.Windows.ExplorerBar
         }
         /// <summary>
         /// Returns true when the background was painted or needs no painting, and false when a
-        /// non-Office2007 style needs mn and mn is null. Office2007 paints through h(), every other
-        /// style through mn. Theme styles outside the switch, such as None, return true without
+        /// non-Office2007 style needs normalColors and normalColors is null. Office2007 paints through GetOffice2007Painter(), every other
+        /// style through normalColors. Theme styles outside the switch, such as None, return true without
         /// drawing.
         /// </summary>
         internal bool DrawThemedBackground(System.Drawing.Graphics graphics, Janus.Windows.ExplorerBar.BackgroundThemeStyle themeStyle, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipBounds, Janus.Windows.ExplorerBar.ExplorerArea area, bool highlighted, bool selected, bool enabled, bool expandable)
@@ -1159,24 +1159,24 @@ namespace Janus.Windows.ExplorerBar
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.ControlBackground:
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().DrawContentBackground(graphics, bounds, clipBounds);
+                        GetOffice2007Painter().DrawContentBackground(graphics, bounds, clipBounds);
                         return true;
                     }
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, clipBounds, areaStyle);
+                        normalColors.a(graphics, bounds, clipBounds, areaStyle);
                         return true;
                     }
                     return false;
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.Items:
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().DrawGroupContainerBackground(graphics, bounds, clipBounds, highlighted, selected);
+                        GetOffice2007Painter().DrawGroupContainerBackground(graphics, bounds, clipBounds, highlighted, selected);
                         return true;
                     }
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, clipBounds, areaStyle, highlighted, selected);
+                        normalColors.a(graphics, bounds, clipBounds, areaStyle, highlighted, selected);
                         return true;
                     }
                     return false;
@@ -1202,21 +1202,21 @@ namespace Janus.Windows.ExplorerBar
                     }
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().DrawGroupBackground(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
+                        GetOffice2007Painter().DrawGroupBackground(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
                         return true;
                     }
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, areaStyle, corners);
+                        normalColors.a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, areaStyle, corners);
                         return true;
                     }
                     return false;
-                // The inverted header has no Office2007 branch; it always uses mn and ignores the
+                // The inverted header has no Office2007 branch; it always uses normalColors and ignores the
                 // resolved area style.
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.GroupHeaderInverted:
-                    if (mn != null)
+                    if (normalColors != null)
                     {
-                        mn.a(graphics, bounds, false);
+                        normalColors.a(graphics, bounds, false);
                         return true;
                     }
                     return false;
