@@ -866,9 +866,9 @@ namespace Janus.Windows.GridEX
 
 			// Delete records
 			int deletedCount = 0;
-			// xx is true and xy false while rows are deleted. xx is cleared in finally, and xy is
+			// suppressSelectionChanged is true and xy false while rows are deleted. suppressSelectionChanged is cleared in finally, and xy is
 			// set again after it.
-			xx = true;
+			suppressSelectionChanged = true;
 			xy = false;
 
 			try
@@ -928,7 +928,7 @@ namespace Janus.Windows.GridEX
 				{
 					currencyManager.PositionChanged += new System.EventHandler(CurrencyManager_PositionChanged);
 				}
-				xx = false;
+				suppressSelectionChanged = false;
 				if (tempPosition < RowCount)
 				{
 					this.SetRowAndSelect(tempPosition);
@@ -978,7 +978,7 @@ namespace Janus.Windows.GridEX
 				this.tryEndEdit(false);
 				this.CancelCurrentEdit();
 
-				xx = true;
+				suppressSelectionChanged = true;
 				xy = false;
 				try
 				{
@@ -1008,7 +1008,7 @@ namespace Janus.Windows.GridEX
 					{
 						currencyManager.PositionChanged += new System.EventHandler(CurrencyManager_PositionChanged);
 					}
-					xx = false;
+					suppressSelectionChanged = false;
 					if (tempPosition < RowCount)
 					{
 						this.SetRowAndSelect(tempPosition);

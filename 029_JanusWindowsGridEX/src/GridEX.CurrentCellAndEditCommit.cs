@@ -1174,9 +1174,9 @@ namespace Janus.Windows.GridEX
 						    }
 						}
 					}
-					// In Table view with a valid Row the editor area stops at vt.
+					// In Table view with a valid Row the editor area stops at bodyRowsBottom.
 					if (viewMode == View.TableView && Row >= 0 && Row < RowCount)
-						clientRectangle.Height = vt - clientRectangle.Top;
+						clientRectangle.Height = bodyRowsBottom - clientRectangle.Top;
 
 					// When the editor moves, the spot it leaves is repainted; an editor that stays where it is asks
 					// for no paint (it is placed again after each paint).

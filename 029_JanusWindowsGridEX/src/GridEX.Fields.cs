@@ -64,11 +64,11 @@ namespace Janus.Windows.GridEX
 		private LayoutRowInfoCollection topLayoutRows;
 		private LayoutItem resizingHeader;
 		private bool autoEdit;
-		private bool xx;
+		private bool suppressSelectionChanged;
 		private BufferedGraphics paintBuffer;
-		private int vt;
+		private int bodyRowsBottom;
 		private int firstRowIndex;
-		private int vs;
+		private int bodyRowsTop;
 		private Timer ya;
 		private LayoutItem hotItemValue;
 		private SelectionMode selectionMode;

@@ -754,10 +754,10 @@ namespace Janus.Windows.GridEX
 							}
 						}
 						afh = true;
-						xx = true;
+						suppressSelectionChanged = true;
 						currentGridEXRow = null;
 						selectedItems.Clear();
-						xx = false;
+						suppressSelectionChanged = false;
 						xy = false;
 						// suspendEnsureVisible is true during the moveCurrentCell(position, currentGridEXColumn, false) call only when the old
 						// current row had empty cell bounds, and it is reset right after.
@@ -772,7 +772,7 @@ namespace Janus.Windows.GridEX
 							{
 								SelectCurrentRowOnly();
 							}
-							xx = true;
+							suppressSelectionChanged = true;
 							foreach (Janus.Data.JanusRow selectedRow in selectedRows)
 							{
 								if (selectedRow.Visible == true && selectedRow.RowManagerPosition >= 0)
@@ -780,7 +780,7 @@ namespace Janus.Windows.GridEX
 									SelectedItems.Add(selectedRow.RowManagerPosition);
 								}
 							}
-							xx = false;
+							suppressSelectionChanged = false;
 						}
 
 						afh = false;

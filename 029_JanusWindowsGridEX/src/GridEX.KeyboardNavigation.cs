@@ -549,12 +549,12 @@ namespace Janus.Windows.GridEX
         /// Clears selectedItems, then calls u for every position from the smaller to the larger of pos and
         /// endPos, inclusive; for example, 7 and 3 give positions 3 to 7, five calls. With
         /// sameTable only positions whose row has the table of currentGridEXRow are taken, and -2 is taken when
-        /// that table is RootTable. xx stays true for the whole loop, and SelectionChanged is
+        /// that table is RootTable. suppressSelectionChanged stays true for the whole loop, and SelectionChanged is
         /// raised once after it.
         /// </summary>
         private void SelectRange(int pos, int endPos, bool sameTable)
         {
-            xx = true;
+            suppressSelectionChanged = true;
             ClearSelectedRows();
 
             if (pos > endPos)
@@ -579,7 +579,7 @@ namespace Janus.Windows.GridEX
                     TryAddSelectedRow(p);
             }
 
-            xx = false;
+            suppressSelectionChanged = false;
             this.OnSelectionChanged(EventArgs.Empty);
         }
 

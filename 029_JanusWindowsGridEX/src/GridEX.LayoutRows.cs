@@ -93,22 +93,22 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index firstRowIndex and stop
-        /// once top reaches vt. With measureAll true, firstRowIndex is set to 0 and the bottom edge no longer
+        /// once top reaches bodyRowsBottom. With measureAll true, firstRowIndex is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. layoutCurrent starts true and ends false when
         /// the pass stops early after a change in horizontal scrollbar state.
         /// </summary>
         private void a(Graphics graphics, bool measureAll)
         {
-            // vs follows the lower edge of the fixed rows above the data. It stays 0 when no
+            // bodyRowsTop follows the lower edge of the fixed rows above the data. It stays 0 when no
             // header, filter or top new-record row is placed.
-            vs = 0;
+            bodyRowsTop = 0;
             GridEXTable previousTable = RootTable;
             layoutCurrent = true;
             int top = ClientRectangle.Top;
             Rectangle clientBounds = ClientRectangle;
-            // vt is the lower limit for data rows. It starts at the client bottom and shrinks by
+            // bodyRowsBottom is the lower limit for data rows. It starts at the client bottom and shrinks by
             // the height of a bottom-fixed total row.
-            vt = clientBounds.Bottom;
+            bodyRowsBottom = clientBounds.Bottom;
             if (columnAutoResize)
             {
                 foreach (GridEXTable childTable in xv)
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
-                    vs = top;
+                    bodyRowsTop = top;
                     if (xd)
                     {
                         layoutRow.followsSpacer = true;
@@ -259,7 +259,7 @@ namespace Janus.Windows.GridEX
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
-                    vs = top;
+                    bodyRowsTop = top;
                     topLayoutRows.Add(layoutRow);
                 }
 
@@ -291,10 +291,10 @@ namespace Janus.Windows.GridEX
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     topLayoutRows.Add(layoutRow);
-                    vs = top;
+                    bodyRowsTop = top;
                 }
 
-                // A bottom-fixed total row is placed before any data row so that vt already
+                // A bottom-fixed total row is placed before any data row so that bodyRowsBottom already
                 // excludes it. For example, a client bottom of 400 and a total row height of 20
                 // place the row at y 380, and data rows stop at 380. The row is used only if it
                 // really is the root table's total row.
@@ -309,8 +309,8 @@ namespace Janus.Windows.GridEX
                         Internal.LayoutRowInfo layoutRow = RootTable.BuildTotalRowLayout(graphics, row, null, formatStyle, GetFrozenColumnCount() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
-                        vt -= layoutRow.Height;
-                        layoutRow.Location = new Point(ClientRectangle.Left, vt);
+                        bodyRowsBottom -= layoutRow.Height;
+                        layoutRow.Location = new Point(ClientRectangle.Left, bodyRowsBottom);
                         bottomLayoutRows.Add(layoutRow);
                     }
                 }
@@ -331,8 +331,8 @@ namespace Janus.Windows.GridEX
                     bool afterSpace = false;
 
                     // Rows are taken in row-manager order until the manager runs out or, unless
-                    // measureAll is set, the next top reaches vt.
-                    while (currentRow != null && (top < vt || measureAll) )
+                    // measureAll is set, the next top reaches bodyRowsBottom.
+                    while (currentRow != null && (top < bodyRowsBottom || measureAll) )
                     {
                         Internal.LayoutRowInfo layoutRow;
                         table = (GridEXTable)currentRow.Table;
@@ -555,14 +555,14 @@ namespace Janus.Windows.GridEX
                         }
                     }
 
-                    // When emptyRows is set, the space left above vt is filled with empty rows that share
+                    // When emptyRows is set, the space left above bodyRowsBottom is filled with empty rows that share
                     // one GridEXRow over dataSourceManager.EmptyRow. rowPosition goes up by one for each, so each
                     // empty row gets the style for the next position. For example, after root row
                     // 6 the fill uses positions 7, 8 and so on.
-                    if (emptyRows && top < vt)
+                    if (emptyRows && top < bodyRowsBottom)
                     {
                         GridEXRow row = new GridEXRow( dataSourceManager.EmptyRow , this );
-                        while (top < vt )
+                        while (top < bodyRowsBottom )
                         {
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
@@ -577,9 +577,9 @@ namespace Janus.Windows.GridEX
                             top += emptyRow.Height;
                         }
                     }
-                    // The data area given to bodyLayoutRows runs from rowsTop to vt. For example, rowsTop 60
-                    // and vt 380 give a height of 320.
-                    bodyLayoutRows.SetTop(rowsTop, vt - rowsTop);
+                    // The data area given to bodyLayoutRows runs from rowsTop to bodyRowsBottom. For example, rowsTop 60
+                    // and bodyRowsBottom 380 give a height of 320.
+                    bodyLayoutRows.SetTop(rowsTop, bodyRowsBottom - rowsTop);
                     // When the grid has more rows than bodyLayoutRows.CountVisible, base.a(true) is called after b
                     // receives the full row range, bodyLayoutRows.CountVisible and firstRowIndex; for example 500 rows and c() =
                     // 16 give b(0, 499, 16, firstRowIndex). Otherwise FirstRow goes back to 0 and
@@ -752,7 +752,7 @@ namespace Janus.Windows.GridEX
                 if( currentRowReset )
                 {
                     // When yk is false, a row still within RowCount goes to m if deleted, or to n
-                    // with xx set and xy cleared around the call. A position at or past the end
+                    // with suppressSelectionChanged set and xy cleared around the call. A position at or past the end
                     // moves back one, so position 10 of 10 rows becomes n(9).
                     if( !yk )
                     {
@@ -764,11 +764,11 @@ namespace Janus.Windows.GridEX
                             }
                             else
                             {
-                                xx = true;
+                                suppressSelectionChanged = true;
                                 xy = false;
                                 SetRowAndSelect(row.RowManagerPosition);
                                 xy = true;
-                                xx = false;
+                                suppressSelectionChanged = false;
                             }
                         }
                         else

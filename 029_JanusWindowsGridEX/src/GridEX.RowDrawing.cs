@@ -43,15 +43,15 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// In TableView the rows area runs vertically from vs to vt across the full client width;
-        /// in every other view it is the whole ClientRectangle. For example, with vs 40 and vt 400
+        /// In TableView the rows area runs vertically from bodyRowsTop to bodyRowsBottom across the full client width;
+        /// in every other view it is the whole ClientRectangle. For example, with bodyRowsTop 40 and bodyRowsBottom 400
         /// on a control 600 wide starting at x 0, the result spans (0,40) to (600,400).
         /// </summary>
         [SpecialName]
         private Rectangle GetRowsBounds()
         {
             if (viewMode == Janus.Windows.GridEX.View.TableView)
-                return Rectangle.FromLTRB(ClientRectangle.Left, vs, ClientRectangle.Right, vt);
+                return Rectangle.FromLTRB(ClientRectangle.Left, bodyRowsTop, ClientRectangle.Right, bodyRowsBottom);
             return ClientRectangle;
         }
         /// <summary>

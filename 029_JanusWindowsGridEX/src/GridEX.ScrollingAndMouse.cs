@@ -277,26 +277,26 @@ namespace Janus.Windows.GridEX
 				// shift is how far the row moved up. For example, oldTop 180 and newTop 60 give
 				// 120. A shift of zero or less returns false.
 				int shift = oldTop - newTop;
-				int scrollTop = vs;
+				int scrollTop = bodyRowsTop;
 
 				if (shift > 0)
 				{
 					ValidateWindow();
-					// Pixels from vs down to vt move up by shift. ScrollBuffer then invalidates
+					// Pixels from bodyRowsTop down to bodyRowsBottom move up by shift. ScrollBuffer then invalidates
 					// and paints the strip uncovered at the bottom.
 					Rectangle scrollArea = this.ClientRectangle;
 					scrollArea.Y = scrollTop;
-					scrollArea.Height = vt - scrollTop;
+					scrollArea.Height = bodyRowsBottom - scrollTop;
 					this.ScrollBuffer(0, -shift, scrollArea, true);
 
 					Rectangle invalidArea;
-					// If the row did not land exactly at vs, the band from vs to newTop is painted
+					// If the row did not land exactly at bodyRowsTop, the band from bodyRowsTop to newTop is painted
 					// as well.
-					if (newTop != vs)
+					if (newTop != bodyRowsTop)
 					{
 						invalidArea = this.ClientRectangle;
-						invalidArea.Y = vs;
-						invalidArea.Height = newTop - vs;
+						invalidArea.Y = bodyRowsTop;
+						invalidArea.Height = newTop - bodyRowsTop;
 						this.Invalidate(invalidArea);
 						PaintInvalidatedArea();
 					}
@@ -304,8 +304,8 @@ namespace Janus.Windows.GridEX
 					if (bottomLayoutRows != null && bottomLayoutRows.Count > 0)
 					{
 						invalidArea = this.ClientRectangle;
-						invalidArea.Y = vt;
-						invalidArea.Height = this.Height - vt;
+						invalidArea.Y = bodyRowsBottom;
+						invalidArea.Height = this.Height - bodyRowsBottom;
 						this.Invalidate(invalidArea);
 						PaintInvalidatedArea();
 					}
@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX
 			else if (newFirstRow < oldFirstRow)
 			{
 				// Scrolling up: the old first row is measured instead, because it moves down by
-				// shift. The region from oldTop to vt moves down, which uncovers oldTop to oldTop
+				// shift. The region from oldTop to bodyRowsBottom moves down, which uncovers oldTop to oldTop
 				// + shift, and the band above oldTop is painted separately.
 				if (!IsPositionShown(oldFirstRow))
 					return false;
@@ -372,15 +372,15 @@ namespace Janus.Windows.GridEX
 					ValidateWindow();
 					Rectangle scrollArea = this.ClientRectangle;
 					scrollArea.Y = scrollTop;
-					scrollArea.Height = vt - scrollTop;
+					scrollArea.Height = bodyRowsBottom - scrollTop;
 					this.ScrollBuffer(0, shift, scrollArea, true);
 
 					Rectangle invalidArea;
-					if (oldTop != vs)
+					if (oldTop != bodyRowsTop)
 					{
 						invalidArea = this.ClientRectangle;
-						invalidArea.Y = vs;
-						invalidArea.Height = oldTop - vs;
+						invalidArea.Y = bodyRowsTop;
+						invalidArea.Height = oldTop - bodyRowsTop;
 						this.Invalidate(invalidArea);
 						PaintInvalidatedArea();
 					}
@@ -388,8 +388,8 @@ namespace Janus.Windows.GridEX
 					if (bottomLayoutRows != null && bottomLayoutRows.Count > 0)
 					{
 						invalidArea = this.ClientRectangle;
-						invalidArea.Y = vt;
-						invalidArea.Height = this.Height - vt;
+						invalidArea.Y = bodyRowsBottom;
+						invalidArea.Height = this.Height - bodyRowsBottom;
 						this.Invalidate(invalidArea);
 						PaintInvalidatedArea();
 					}
@@ -973,10 +973,10 @@ namespace Janus.Windows.GridEX
 			int position = -1;
 			bool outside = false;
 
-			// Above vs, FirstRow moves to firstRowIndex - 1 and the selection extends to firstRowIndex. Below the client
+			// Above bodyRowsTop, FirstRow moves to firstRowIndex - 1 and the selection extends to firstRowIndex. Below the client
 			// area, FirstRow advances one row unless q(RowCount - 1) is true, and the selection
 			// extends to the row at the bottom edge, or to the last row.
-			if (y < vs)
+			if (y < bodyRowsTop)
 			{
 				this.FirstRow = firstRowIndex - 1;
 				position = firstRowIndex;

@@ -123,7 +123,7 @@ namespace Janus.Windows.GridEX
 		// the current table. Like SelectCurrentRowOnly, it raises one SelectionChanged when xy is set.
 		private void a(int fromPosition, int toPosition, bool sameTable)
 		{
-			xx = true;
+			suppressSelectionChanged = true;
 			this.ClearSelectedRows();
 			for (int position = System.Math.Min(fromPosition, toPosition); position <= System.Math.Max(fromPosition, toPosition); position++)
 			{
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (xy)
 				this.OnSelectionChanged(System.EventArgs.Empty);
-			xx = false;
+			suppressSelectionChanged = false;
 		}
 
 		// Whether the row at a position, or its cell in a column, can be made current: the row when the position

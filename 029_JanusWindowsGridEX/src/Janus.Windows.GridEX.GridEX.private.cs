@@ -3,8 +3,8 @@
  * selected-items collection and each row's selected flag in step, and repaints the rows or cells
  * affected. o() and p() measure with a temporary Graphics: table view walks rows upward from a
  * target row in b(), and card view stacks cards backward in columns in a(). Selection changes flag
- * the row, invalidate its band through InvalidateRow(), and raise SelectionChanged unless xx is set; SelectCurrentRowOnly() sets
- * xx so a full rebuild raises at most one event. Cell lookups search the row layouts in bodyLayoutRows, topLayoutRows and
+ * the row, invalidate its band through InvalidateRow(), and raise SelectionChanged unless suppressSelectionChanged is set; SelectCurrentRowOnly() sets
+ * suppressSelectionChanged so a full rebuild raises at most one event. Cell lookups search the row layouts in bodyLayoutRows, topLayoutRows and
  * bottomLayoutRows, or the cards in cardLayouts. f() merges a cell's format style in layers, and g() decides whether a
  * cell can be edited.
  */
@@ -272,7 +272,7 @@ namespace Janus.Windows.GridEX
 			return i;
 		}
 		/// <summary>
-		/// Finds the smallest first row for which rows firstRow through rowIndex fit in vt - vs.
+		/// Finds the smallest first row for which rows firstRow through rowIndex fit in bodyRowsBottom - bodyRowsTop.
 		/// Each pass moves firstRow up by one and re-sums the heights. heights caches measured row
 		/// heights (-1 means not measured), so each row is laid out once. Example: 100 available,
 		/// rows 30 high, rowIndex 5. Starting at 5 gives 30, at 4 gives 60, at 3 gives 90, and at 2
@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private int b(Graphics g, int rowIndex)
 		{
-			int availableHeight = (vt - vs);
+			int availableHeight = (bodyRowsBottom - bodyRowsTop);
 			if (availableHeight <= 0 || aR() == null)
 			{
 				return rowIndex;
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXTable currentTable = RootTable;
 				int totalHeight = 0;
-				int top = vs;
+				int top = bodyRowsTop;
 				Janus.Data.JanusRow dataRow = null;
 				int position = firstRow;
 				if (position >= 0 && position < rows.Count)
@@ -563,7 +563,7 @@ namespace Janus.Windows.GridEX
 		/// InvalidOperationException in single selection when something is already selected, or
 		/// when a same-table multiple selection would mix tables. It throws ArgumentNullException
 		/// when IsValidRowPosition() rejects the position. An already-flagged row adds no item and returns null, yet
-		/// SelectionChanged is still raised unless xx is set.
+		/// SelectionChanged is still raised unless suppressSelectionChanged is set.
 		/// </summary>
 		internal GridEXSelectedItem AddSelectedRow(int position)
 		{
@@ -597,9 +597,9 @@ namespace Janus.Windows.GridEX
 				this.InvalidateRow(row);
 				selectedItems.Add(item);
 			}
-			// xx suppresses the event, which lets SelectCurrentRowOnly() make several changes under one
+			// suppressSelectionChanged suppresses the event, which lets SelectCurrentRowOnly() make several changes under one
 			// notification.
-			if (!xx)
+			if (!suppressSelectionChanged)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
 			}
@@ -700,7 +700,7 @@ namespace Janus.Windows.GridEX
 		{
 			Janus.Windows.GridEX.Data.JanusRowHelper.GetRowState(item.row).SetSelected(false);
 			this.InvalidateRow(item.row);
-			if (!xx)
+			if (!suppressSelectionChanged)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
 			}
@@ -722,7 +722,7 @@ namespace Janus.Windows.GridEX
 				this.InvalidateRow(selectedItem.row);
 			}
 			selectedItems.Clear();
-			if (!xx)
+			if (!suppressSelectionChanged)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
 			}
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Makes the selection exactly the current Row. It skips the work when Row is -3 with
 		/// nothing selected, or when the single selected item already has Row and currentGridEXRow's row. While
-		/// rebuilding, xx is set so per-item events stay quiet, and one SelectionChanged is raised
+		/// rebuilding, suppressSelectionChanged is set so per-item events stay quiet, and one SelectionChanged is raised
 		/// only when xy is set.
 		/// </summary>
 		private void SelectCurrentRowOnly()
@@ -1027,7 +1027,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			xx = true;
+			suppressSelectionChanged = true;
 			this.ClearSelectedRows();
 			this.TryAddSelectedRow(Row);
 			// A Row of -2 resets wf to 0; any other Row is copied.
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
 			}
-			xx = false;
+			suppressSelectionChanged = false;
 		}
 
 		/// <summary>
