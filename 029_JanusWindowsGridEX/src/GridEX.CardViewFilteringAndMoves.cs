@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
                 }
                 if (currentGridEXRow.DataChanged)
                 {
-                    // Only rows whose a() result is a JanusDataRow or JanusNewDataRow are
+                    // Only rows whose GetJanusRow() result is a JanusDataRow or JanusNewDataRow are
                     // committed; any other result skips straight to the final return true.
                     if (currentGridEXRow.GetJanusRow() is Janus.Data.JanusDataRow || currentGridEXRow.GetJanusRow() is Janus.Data.JanusNewDataRow)
                     {
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    // When currentGridEXRow.GetJanusRow() is false the pending edit is cancelled instead, with yk set for
+                    // When currentGridEXRow.DataChanged is false the pending edit is cancelled instead, with yk set for
                     // the duration of CancelEdit.
                     yk = true;
                     currentGridEXRow.CancelEdit();

@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX
 
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
-				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.GetJanusRow() instead.
+				// values, an unchanged cell takes currentGridEXColumn.GetGroupedValue applied to currentGridEXRow.GetJanusRow() instead.
 				object value = item.Value;
 				if (currentGridEXColumn.MultipleValues && currentGridEXColumn.IsGrouped && !currentGridEXRow.Cells[currentGridEXColumn].DataChanged)
 					value = currentGridEXColumn.GetGroupedValue(currentGridEXRow.GetJanusRow());

@@ -218,9 +218,9 @@ namespace Janus.Windows.GridEX
                     case Keys.Up:
                         HandleUp();
                         break;
-                    // In table view, Right on a collapsed group header calls d(0) and ToggleRowExpand,
+                    // In table view, Right on a collapsed group header calls ScrollHorizontallyTo(0) and ToggleRowExpand,
                     // and on an expanded header it moves Row down by one. On a collapsed record
-                    // for which JanusRowHelper.e(currentGridEXRow.GetJanusRow()) holds, the row expands when d(currentGridEXRow) gives no column
+                    // for which JanusRowHelper.ShowsExpandBox(currentGridEXRow.GetJanusRow()) holds, the row expands when GetLastSelectableColumn(currentGridEXRow) gives no column
                     // or currentGridEXColumn already equals it; otherwise the next cell is used. With no current
                     // row, SelectCurrentRowOnly() runs only if SetCurrentCell(0, 0) returns true. Card views always take the next
                     // cell.

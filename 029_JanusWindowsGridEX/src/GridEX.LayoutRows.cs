@@ -830,8 +830,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Refreshes the one grid row for row. When the current row wraps it and currentGridEXRow.GetJanusRow() is true,
-        /// only Format runs. Otherwise the grid row, or the current row if it matches, gets layoutDirty.
+        /// Refreshes the one grid row for row. When the current row wraps it and currentGridEXRow.DataChanged is true,
+        /// only PrepareRow runs. Otherwise the grid row, or the current row if it matches, gets layoutDirty.
         /// </summary>
         internal void c(JanusRow row)
         {
