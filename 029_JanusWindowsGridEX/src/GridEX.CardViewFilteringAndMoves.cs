@@ -72,8 +72,8 @@ namespace Janus.Windows.GridEX
                         // succeeded, with no EndEdit and no Added or Updated event.
                         if (!DataChanged)
                             return true;
-                        // xr and yk stay true from here until EndEdit returns; the catch block
-                        // resets yk (and suspendEnsureVisible) so the flags are never left set after a failure.
+                        // xr and movingCurrencyManager stay true from here until EndEdit returns; the catch block
+                        // resets movingCurrencyManager (and suspendEnsureVisible) so the flags are never left set after a failure.
                         xr = true;
                         object dataRow = currentGridEXRow.DataRow;
                         // A DataRowView is unwrapped to its underlying DataRow, because that is
@@ -81,7 +81,7 @@ namespace Janus.Windows.GridEX
                         // EndEdit.
                         if (dataRow is System.Data.DataRowView)
                             dataRow = ((System.Data.DataRowView)dataRow).Row;
-                        yk = true;
+                        movingCurrencyManager = true;
                         // A cell's value is written to the data row as it changes, so only the
                         // unchanged cells of a new record get the column DefaultValue here.
                         // UnboundFetch columns are never written.
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
                         GridEXRow tempRow = currentGridEXRow;
                         currentGridEXRow.EndEdit();
                         xr = false;
-                        yk = false;
+                        movingCurrencyManager = false;
                         // After EndEdit the grid row is looked up again from the data row. If the
                         // data row is not found, or GetGridEXRow(dr, true) gives null, the old currentGridEXRow is kept.
                         JanusRow dr = dataSourceManager.FindDataRow(dataRow);
@@ -141,20 +141,20 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    // When currentGridEXRow.DataChanged is false the pending edit is cancelled instead, with yk set for
+                    // When currentGridEXRow.DataChanged is false the pending edit is cancelled instead, with movingCurrencyManager set for
                     // the duration of CancelEdit.
-                    yk = true;
+                    movingCurrencyManager = true;
                     currentGridEXRow.CancelEdit();
-                    yk = false;
+                    movingCurrencyManager = false;
                     return true;
                 }
             }
             catch (Exception ex)
             {
-                // Any exception in the commit resets suspendEnsureVisible and yk, is passed to a(ex, true), and
+                // Any exception in the commit resets suspendEnsureVisible and movingCurrencyManager, is passed to a(ex, true), and
                 // makes the method return false instead of propagating.
                 suspendEnsureVisible = false;
-                yk = false;
+                movingCurrencyManager = false;
                 HandleAnError(ex, true);
                 return false;
             }

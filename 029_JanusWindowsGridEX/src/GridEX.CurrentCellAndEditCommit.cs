@@ -6,7 +6,7 @@
  * edit control out of editContainer into endingEditContainer while it converts the value and raises ParseEditValue and
  * UpdatingCell; every refusal puts the control back into editContainer and returns false, and success
  * detaches its events and hides it. endEdit and cancelEdit choose their steps from the RowType of
- * currentGridEXRow, and ensureEdit calls BeginEdit on currentGridEXRow with the currencyManager handlers detached. The flags yk and afh are
+ * currentGridEXRow, and ensureEdit calls BeginEdit on currentGridEXRow with the currencyManager handlers detached. The flags movingCurrencyManager and suppressCurrentCellEvents are
  * set around data source changes that the grid makes itself.
  */
 #pragma warning disable 1591
@@ -91,10 +91,10 @@ namespace Janus.Windows.GridEX
                 return false;
             }
 
-            // Both the changing and changed events are skipped while afh is set; cancelEdit sets
-            // afh around its row reset.
+            // Both the changing and changed events are skipped while suppressCurrentCellEvents is set; cancelEdit sets
+            // suppressCurrentCellEvents around its row reset.
             Janus.Windows.GridEX.CurrentCellChangingEventArgs e = new CurrentCellChangingEventArgs(row, col, false);
-            if (!afh)
+            if (!suppressCurrentCellEvents)
                 OnCurrentCellChanging(e);
 
             if (e.Cancel)
@@ -173,8 +173,8 @@ namespace Janus.Windows.GridEX
                 if (row.Position == -1)
                     row = currentGridEXRow;
                 // When currencyManager is set and pendingState is true, currencyManager.Position moves to the DataRowIndex of the
-                // row's data. When there is no data row but the list has items, it moves to 0. yk
-                // stays true during the assignment. A failure is shown through a(ex, true), yk is
+                // row's data. When there is no data row but the list has items, it moves to 0. movingCurrencyManager
+                // stays true during the assignment. A failure is shown through a(ex, true), movingCurrencyManager is
                 // cleared, and the handler a(currencyManager, EventArgs.Empty) is called directly. The
                 // assignment is made only when the row's data has a ParentCollection.
                 if (currencyManager != null && pendingState)
@@ -193,7 +193,7 @@ namespace Janus.Windows.GridEX
 
                     if (position != -1 && currencyManager.Position != position)
                     {
-                        yk = true;
+                        movingCurrencyManager = true;
 
                         if (row.GetJanusRow().ParentCollection != null)
                         {
@@ -204,11 +204,11 @@ namespace Janus.Windows.GridEX
                             catch (System.Exception ex)
                             {
                                 this.HandleAnError(ex, true);
-                                yk = false;
+                                movingCurrencyManager = false;
                                 this.CurrencyManager_PositionChanged(currencyManager, EventArgs.Empty);
                             }
                         }
-                        yk = false;
+                        movingCurrencyManager = false;
                     }
                 }
             }
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
                 this.StartCellEdit(invalidate, '\0', false);
             }
 
-            if (!afh)
+            if (!suppressCurrentCellEvents)
                 OnCurrentCellChanged(EventArgs.Empty);
 
             return true;
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.GridEX
 
                             currentGridEXRow.UpdateDataChanged();
 
-                            // When currentGridEXRow.DataChanged is false, the row is reset with yk and afh set, so
+                            // When currentGridEXRow.DataChanged is false, the row is reset with movingCurrencyManager and suppressCurrentCellEvents set, so
                             // moveCurrentCell raises no cell events. currentGridEXRow is cleared and n(row)
                             // runs, then the column is restored.
                             if (!currentGridEXRow.DataChanged)
@@ -1033,16 +1033,16 @@ namespace Janus.Windows.GridEX
                                 // This may happen in new record, particularly when a combo is used.
                                 int row = Row;
                                 int col = Col;
-                                yk = true;
-                                afh = true;
+                                movingCurrencyManager = true;
+                                suppressCurrentCellEvents = true;
                                 currentGridEXRow.DataChanged = false;
                                 currentGridEXRow.CancelEdit();
                                 currentGridEXRow = null;
                                 this.SetRowAndSelect(row);
                                 Col = col;
                                 this.Relayout();
-                                yk = false;
-                                afh = false;
+                                movingCurrencyManager = false;
+                                suppressCurrentCellEvents = false;
                             }
                             else
                             {
@@ -1063,7 +1063,7 @@ namespace Janus.Windows.GridEX
 							return;
 						if (currentGridEXRow.IsEditing)
 						{
-							yk = true;
+							movingCurrencyManager = true;
 
 							int rowPosition = Row;
 							currentGridEXRow.DataChanged = false;
@@ -1071,18 +1071,18 @@ namespace Janus.Windows.GridEX
 							currentGridEXRow = null;
 							this.SetRowAndSelect(rowPosition);
 							this.Relayout();
-							yk = false;
+							movingCurrencyManager = false;
 						}
 						else if (currentGridEXRow.DataRow != null)
 						{
 							int rowPosition = Row;
-							yk = true;
+							movingCurrencyManager = true;
 							currentGridEXRow.DataChanged = false;
 							currentGridEXRow.CancelEdit();
 							currentGridEXRow = null;
 							this.SetRowAndSelect(rowPosition);
 							this.Relayout();
-							yk = false;
+							movingCurrencyManager = false;
 						}
 						DataChanged = false;
 						OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(currentGridEXRow));
@@ -1288,9 +1288,9 @@ namespace Janus.Windows.GridEX
 					if (!DataChanged)
 						return true;
 
-                    yk = true;
+                    movingCurrencyManager = true;
                     row.EndEdit();
-                    yk = false;
+                    movingCurrencyManager = false;
                     
                     GridEXRow tmpRow = currentGridEXRow;
 
@@ -1314,9 +1314,9 @@ namespace Janus.Windows.GridEX
 				}
 				else
 				{
-					yk = true;
+					movingCurrencyManager = true;
 					row.CancelEdit();
-					yk = false;
+					movingCurrencyManager = false;
                     return true;
 				}
 			}

@@ -295,9 +295,9 @@ namespace Janus.Windows.GridEX
 		// when the data source is empty.
 		private void SyncCurrentRow(Boolean allowInserion)
 		{
-			// Skips syncing while the grid moves the manager itself (yk), while it does not handle the
+			// Skips syncing while the grid moves the manager itself (movingCurrencyManager), while it does not handle the
 			// manager's events, or when no manager is attached.
-			if (!this.yk && this.isCurrencyManagerBound && CurrencyManager != null)
+			if (!this.movingCurrencyManager && this.isCurrencyManagerBound && CurrencyManager != null)
 			{
 				// Position -1, a null list and an empty list are all treated as "no current item".
 				if (this.currencyManager.Position == -1 || this.currencyManager.List == null

@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 		private int cardInnerSpacing;
 		private bool suspendEnsureVisible;
 		private bool layoutCurrent;
-		private bool yk;
+		private bool movingCurrencyManager;
 		private int wf;
 		private LayoutRowInfoCollection topLayoutRows;
 		private LayoutItem resizingHeader;
@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX
 		private GridEXTableCollection xv;
 		private int dragSelectionStartRow = -1; // the row where a drag selection in the row-select area began; -1 for none
 		private bool yg;
-		private bool afh;
+		private bool suppressCurrentCellEvents;
 		private AlphaMode defaultAlphaMode;
 		private AlphaMode defaultBackColorAlphaMode;
 		private AlphaMode defaultForeColorAlphaMode;

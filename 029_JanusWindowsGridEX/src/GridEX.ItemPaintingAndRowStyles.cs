@@ -753,7 +753,7 @@ namespace Janus.Windows.GridEX
 								selectedRows.Add(item.row);
 							}
 						}
-						afh = true;
+						suppressCurrentCellEvents = true;
 						suppressSelectionChanged = true;
 						currentGridEXRow = null;
 						selectedItems.Clear();
@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
 							suppressSelectionChanged = false;
 						}
 
-						afh = false;
+						suppressCurrentCellEvents = false;
 						xy = true;
 						return;
 					}

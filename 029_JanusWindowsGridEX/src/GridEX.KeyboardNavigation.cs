@@ -1303,7 +1303,7 @@ namespace Janus.Windows.GridEX
             }
             // A column from a table other than the current row's is not stored; only its Position
             // is passed to Col, which picks the column at that position in the current table.
-            // Otherwise CurrentCellChanging may cancel the change (it is not raised while afh is
+            // Otherwise CurrentCellChanging may cancel the change (it is not raised while suppressCurrentCellEvents is
             // set), and tryEndEdit() must return true before currentGridEXColumn changes.
             set
             {
@@ -1316,7 +1316,7 @@ namespace Janus.Windows.GridEX
                     }
 
                     CurrentCellChangingEventArgs ce = new CurrentCellChangingEventArgs(currentGridEXRow, value, false);
-                    if (!afh)
+                    if (!suppressCurrentCellEvents)
                         OnCurrentCellChanging(ce);
                     if (ce.Cancel)
                         return;
@@ -1327,7 +1327,7 @@ namespace Janus.Windows.GridEX
                     // After currentGridEXColumn changes, the cell is scrolled into view except on group headers,
                     // and f(currentGridEXRow) runs. When autoEdit is set and the control has focus, a(false, '\0',
                     // false) is called. CurrentCellChanged follows, and like the changing event it
-                    // is not raised while afh is set.
+                    // is not raised while suppressCurrentCellEvents is set.
                     if (currentGridEXRow != null)
                         if (currentGridEXRow.RowType != RowType.GroupHeader)
                             EnsureVisible();
@@ -1337,7 +1337,7 @@ namespace Janus.Windows.GridEX
                     if (autoEdit && this.ContainsFocus)
                         this.StartCellEdit(false, '\0', false);
 
-                    if (!afh)
+                    if (!suppressCurrentCellEvents)
                         OnCurrentCellChanged(EventArgs.Empty);
                 }
             }

@@ -764,16 +764,16 @@ namespace Janus.Windows.GridEX
                         bool oldState = this.autoEdit;
                         this.autoEdit = false;
                         // For a new-record row, clearing the flag also cancels the edit on currentGridEXRow.GetJanusRow()
-                        // and calls Relayout() with the row position read before the cancel; yk is true
+                        // and calls Relayout() with the row position read before the cancel; movingCurrencyManager is true
                         // only while this runs.
                         if (this.currentGridEXRow.RowType == RowType.NewRecord)
                         {
                             int oldRow = this.Row;
-                            this.yk = true;
+                            this.movingCurrencyManager = true;
                             this.currentGridEXRow.DataChanged = false;
                             this.currentGridEXRow.GetJanusRow().CancelEdit();
                             this.SetRowAndSelect(oldRow);
-                            this.yk = false;
+                            this.movingCurrencyManager = false;
                         }
                         this.autoEdit = oldState;
                     }
