@@ -913,15 +913,15 @@ namespace Janus.Windows.GridEX
 			}
 			finally
 			{
-				// afd is clamped against RecordCount, while the row the grid moves to is clamped
+				// savedRowPosition is clamped against RecordCount, while the row the grid moves to is clamped
 				// against RowCount.
 				if (tempPosition < RecordCount)
 				{
-					afd = tempPosition;
+					savedRowPosition = tempPosition;
 				}
 				else
 				{
-					afd = tempPosition - 1;
+					savedRowPosition = tempPosition - 1;
 				}
 
 				if (isCurrencyManagerBound)
@@ -998,11 +998,11 @@ namespace Janus.Windows.GridEX
 				{
 					if (tempPosition < RecordCount)
 					{
-						afd = tempPosition;
+						savedRowPosition = tempPosition;
 					}
 					else
 					{
-						afd = tempPosition - 1;
+						savedRowPosition = tempPosition - 1;
 					}
 					if (isCurrencyManagerBound)
 					{

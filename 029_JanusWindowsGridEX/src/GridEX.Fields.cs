@@ -84,7 +84,7 @@ namespace Janus.Windows.GridEX
 		private UpdateMode updateMode;
 		private GridEXFormatStyle selectedFormatStyleValue;
 		private Timer selectionScrollTimer;
-		private int afd;
+		private int savedRowPosition;
 		private bool cardBorders = true;
 		private bool columnAutoResize;
 		private GroupRowVisualStyle groupRowVisualStyle;
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
 		private int frozenColumns;
 		private InheritableBoolean repeatHeadersValue = InheritableBoolean.True;
 		private InheritableBoolean rowHeaders = InheritableBoolean.False;
-		private JanusRow afe;
+		private JanusRow savedJanusRow;
 		private float defaultBlend;
 		private bool flatBorderInHeaders;
 		private bool emptyRows;
@@ -218,8 +218,8 @@ namespace Janus.Windows.GridEX
 		private bool zh;
 		private int xe = 18;
 		private bool xi = true;
-		private bool aff;
-		private bool afg;
+		private bool savedNoCurrentRow;
+		private bool savedCellBoundsShown;
 		private bool saveSettings;
 		private Rectangle invalidatedArea;
 		private ImageSource imageSource = ImageSource.ExternalImageList;

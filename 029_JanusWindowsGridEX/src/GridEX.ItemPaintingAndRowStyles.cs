@@ -4,8 +4,8 @@
  * the clipping a overload. That overload refreshes cell-button flags through
  * UpdateButtonsVisibility and IsButtonVisible, picks a clip, raises OnDrawGridArea, and paints the
  * item. It then measures truncated text for tooltips and passes the children on in reverse order.
- * SaveCurrentRowKind and RestoreCurrentRowKind are a pair that must run in that order: SaveCurrentRowKind saves the kind of current row into aff,
- * afe, afd and afg, and RestoreCurrentRowKind reads them back to restore the row. Row and cell styles come from
+ * SaveCurrentRowKind and RestoreCurrentRowKind are a pair that must run in that order: SaveCurrentRowKind saves the kind of current row into savedNoCurrentRow,
+ * savedJanusRow, savedRowPosition and savedCellBoundsShown, and RestoreCurrentRowKind reads them back to restore the row. Row and cell styles come from
  * GetRowStyle and are flattened by ApplyFont.
  */
 using System;
@@ -660,25 +660,25 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Saves the current row's kind for RestoreCurrentRowKind and must run before it. aff records whether Row was
-		/// -3. afd is 0 by default, -1 for a new-record row and -2 for a filter row. afe keeps
-		/// currentGridEXRow.GetJanusRow() for other non-record kinds, and afg records whether the row's cell bounds were
-		/// non-empty. A Record row saves nothing beyond afg, so RestoreCurrentRowKind later falls back to lastCurrentDataRow.
+		/// Saves the current row's kind for RestoreCurrentRowKind and must run before it. savedNoCurrentRow records whether Row was
+		/// -3. savedRowPosition is 0 by default, -1 for a new-record row and -2 for a filter row. savedJanusRow keeps
+		/// currentGridEXRow.GetJanusRow() for other non-record kinds, and savedCellBoundsShown records whether the row's cell bounds were
+		/// non-empty. A Record row saves nothing beyond savedCellBoundsShown, so RestoreCurrentRowKind later falls back to lastCurrentDataRow.
 		/// </summary>
 		internal void SaveCurrentRowKind()
 		{
-			aff = (Row == -3);
-			afe = null;
-			afd = 0;
+			savedNoCurrentRow = (Row == -3);
+			savedJanusRow = null;
+			savedRowPosition = 0;
 
 			if (currentGridEXRow != null)
 			{
 				Rectangle bounds = GetCellBounds(Row, null);
-				afg = !bounds.IsEmpty;
+				savedCellBoundsShown = !bounds.IsEmpty;
 
 				if (currentGridEXRow.RowType == RowType.NewRecord)
 				{
-					afd = -1;
+					savedRowPosition = -1;
 				}
 				else if (currentGridEXRow.RowType == RowType.Record)
 				{
@@ -686,18 +686,18 @@ namespace Janus.Windows.GridEX
 				}
 				else if (currentGridEXRow.RowType == RowType.FilterRow)
 				{
-					afd = -2;
+					savedRowPosition = -2;
 				}
 				else if (currentGridEXRow != null)
 				{
-					afe = currentGridEXRow.GetJanusRow();
+					savedJanusRow = currentGridEXRow.GetJanusRow();
 				}
 			}
 		}
 
 		/// <summary>
 		/// After rowMap.b(), fallbacks are tried in order. A Row of -3 is set back directly. Next comes
-		/// a saved afe still owned by dataSourceManager and visible. Then the row for lastCurrentDataRow, keeping column currentGridEXColumn and
+		/// a saved savedJanusRow still owned by dataSourceManager and visible. Then the row for lastCurrentDataRow, keeping column currentGridEXColumn and
 		/// the selection. Then the first visible row of lastCurrentDataRow. Last come the saved new-record or other
 		/// kind.
 		/// </summary>
@@ -705,7 +705,7 @@ namespace Janus.Windows.GridEX
 		{
 			rowMap.b();
 
-			if (aff)
+			if (savedNoCurrentRow)
 			{
 				Row = -3;
 			}
@@ -713,11 +713,11 @@ namespace Janus.Windows.GridEX
 			{
 				currentGridEXRow = null;
 
-				if (afe != null)
+				if (savedJanusRow != null)
 				{
-					if (afe.DataSourceManager == dataSourceManager && afe.IsRowVisible())
+					if (savedJanusRow.DataSourceManager == dataSourceManager && savedJanusRow.IsRowVisible())
 					{
-						GridEXRow row = GetGridEXRow(afe);
+						GridEXRow row = GetGridEXRow(savedJanusRow);
 
 						if (row != null)
 						{
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
 						xy = false;
 						// suspendEnsureVisible is true during the moveCurrentCell(position, currentGridEXColumn, false) call only when the old
 						// current row had empty cell bounds, and it is reset right after.
-						suspendEnsureVisible = !afg;
+						suspendEnsureVisible = !savedCellBoundsShown;
 						moveCurrentCell(currentRow.Position, currentGridEXColumn, false);
 						suspendEnsureVisible = false;
 						// Every selection mode allows selection: SelectCurrentRowOnly() runs only if the row was
@@ -794,9 +794,9 @@ namespace Janus.Windows.GridEX
 					}
 				}
 
-				// afd 0 means a record row or no saved kind, so the first visible row showing lastCurrentDataRow
+				// savedRowPosition 0 means a record row or no saved kind, so the first visible row showing lastCurrentDataRow
 				// is tried before the saved-kind branches.
-				if (afd == 0 && lastCurrentDataRow != null)
+				if (savedRowPosition == 0 && lastCurrentDataRow != null)
 				{
 					GridEXRow row = this.GetFirstVisibleRow(lastCurrentDataRow);
 					if (row != null)
@@ -807,7 +807,7 @@ namespace Janus.Windows.GridEX
 					}
 				}
 
-				if (afd == -1)
+				if (savedRowPosition == -1)
 				{
 					// A TopRow new row uses position -1. Otherwise the position comes from dataSourceManager.NewRow,
 					// and if none is found the method returns without calling Relayout() or
@@ -842,7 +842,7 @@ namespace Janus.Windows.GridEX
 				else
 				{
 					// Any other saved kind is passed to n, for example -2 for a filter row.
-					SetRowAndSelect(afd);
+					SetRowAndSelect(savedRowPosition);
 				}
 
 				Relayout();
