@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX
 		private bool suspendEnsureVisible;
 		private bool layoutCurrent;
 		private bool movingCurrencyManager;
-		private int wf;
+		private int selectionAnchorRow;
 		private LayoutRowInfoCollection topLayoutRows;
 		private LayoutItem resizingHeader;
 		private bool autoEdit;

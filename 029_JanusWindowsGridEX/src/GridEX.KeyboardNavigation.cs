@@ -322,7 +322,7 @@ namespace Janus.Windows.GridEX
                             editContainer.DropList();
                         break;
                     // Shift+PageDown passes the page target to SetCurrentRow and, if it returns true, rebuilds
-                    // the selection between the new Row and wf. In MultipleSelectionSameTable the
+                    // the selection between the new Row and selectionAnchorRow. In MultipleSelectionSameTable the
                     // target becomes the first row of the current table at or after the page
                     // target. For example, a target of 10 calls NextRowOfTable(9), which starts
                     // scanning at 10, and the range is then limited to that table.
@@ -333,7 +333,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (!SetCurrentRow(RowIndexByPageDown()))
                                     break;
-                                SelectRange(Row, wf, false);
+                                SelectRange(Row, selectionAnchorRow, false);
                                 Update();
                             }
                             else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
                                 Janus.Data.JanusRow otherRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
                                 if (otherRow == null || !SetCurrentRow(otherRow.RowManagerPosition))
                                     break;
-                                SelectRange(Row, wf, true);
+                                SelectRange(Row, selectionAnchorRow, true);
                                 Update();
                             }
                         }
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (!SetCurrentRow(RowIndexByPageUp()))
                                     break;
-                                SelectRange(Row, wf, false);
+                                SelectRange(Row, selectionAnchorRow, false);
                                 Update();
                             }
                             else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
                                     otherRow = NextRowOfTable(0, CurrentTable);
                                 if (otherRow == null || !SetCurrentRow(otherRow.RowManagerPosition))
                                     break;
-                                SelectRange(Row, wf, true);
+                                SelectRange(Row, selectionAnchorRow, true);
                                 Update();
                             }
                         }

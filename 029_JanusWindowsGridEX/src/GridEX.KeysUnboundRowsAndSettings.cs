@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
 					return true;
 				}
 				// In MultipleSelection mode Shift+Up/Down moves with CheckNextRow or CheckPreviousRow and then calls a with
-				// Row and wf, which together give the rows to select. Any other Shift key returns
+				// Row and selectionAnchorRow, which together give the rows to select. Any other Shift key returns
 				// false.
 				if (selectionMode == SelectionMode.MultipleSelection)
 				{
@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							CheckNextRow(false);
-							a(Row, wf, false);
+							a(Row, selectionAnchorRow, false);
 							Update();
 						}
 						return true;
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							CheckPreviousRow(false);
-							a(Row, wf, false);
+							a(Row, selectionAnchorRow, false);
 							Update();
 						}
 						return true;
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
 							JanusRow nextRow = a(Row, CurrentTable);
 							if (nextRow != null && SetCurrentRow(nextRow.RowManagerPosition))
 							{
-								a(Row, wf, true);
+								a(Row, selectionAnchorRow, true);
 								Update();
 							}
 						}
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
 							JanusRow previousRow = b(Row, CurrentTable);
 							if (previousRow != null && SetCurrentRow(previousRow.RowManagerPosition))
 							{
-								a(Row, wf, true);
+								a(Row, selectionAnchorRow, true);
 								Update();
 							}
 						}
@@ -180,16 +180,16 @@ namespace Janus.Windows.GridEX
 				}
 				if (selectionMode == SelectionMode.MultipleSelection)
 				{
-					// Ctrl+Up/Down moves without extending the selection. Storing Row in wf makes
+					// Ctrl+Up/Down moves without extending the selection. Storing Row in selectionAnchorRow makes
 					// the new position the starting point that later Shift moves pass to a(Row,
-					// wf, ...).
+					// selectionAnchorRow, ...).
 					if (keyData == (Keys.Down | Keys.Control))
 					{
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
 							CheckNextRow(false);
-							wf = Row;
+							selectionAnchorRow = Row;
 							Update();
 						}
 						return true;
@@ -200,7 +200,7 @@ namespace Janus.Windows.GridEX
 						if (!args.Handled)
 						{
 							CheckPreviousRow(false);
-							wf = Row;
+							selectionAnchorRow = Row;
 							Update();
 						}
 						return true;

@@ -124,8 +124,8 @@ namespace Janus.Windows.GridEX
 						suspendEnsureVisible = false;
 						return;
 					}
-					// With Shift the range runs from the anchor wf to the new Row. If no anchor
-					// exists (wf < 0) it is set to Row first, so the range covers one row; with wf
+					// With Shift the range runs from the anchor selectionAnchorRow to the new Row. If no anchor
+					// exists (selectionAnchorRow < 0) it is set to Row first, so the range covers one row; with selectionAnchorRow
 					// = 3 and a click on row 7 the call is a(3, 7, true).
 					if (Control.ModifierKeys == Keys.Shift)
 					{
@@ -138,9 +138,9 @@ namespace Janus.Windows.GridEX
 						}
 						if (this.a(item, true))
 						{
-							if (wf < 0)
-								wf = Row;
-							this.a(wf, Row, true);
+							if (selectionAnchorRow < 0)
+								selectionAnchorRow = Row;
+							this.a(selectionAnchorRow, Row, true);
 						}
 					}
 					else if (Control.ModifierKeys == Keys.Control)
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX
 						// u(Row) otherwise, and the row becomes the new anchor.
 						if (item.LayoutRow.GridEXRow != null && this.a(item, true))
 						{
-							wf = Row;
+							selectionAnchorRow = Row;
 							if (item.LayoutRow.GridEXRow.Selected)
 								RemoveSelectedRow(Row);
 							else
@@ -163,14 +163,14 @@ namespace Janus.Windows.GridEX
 					}
 					else if (this.a(item, true))
 					{
-						wf = Row;
+						selectionAnchorRow = Row;
 						SelectCurrentRowOnly();
 						if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 							this.StartCellEdit(true, '\0', delayEditionOnClick && !item.Disabled);
 					}
 					break;
 				// Unlike MultipleSelectionSameTable, this mode has no CurrentTable check, and
-				// Shift passes false as the last argument and uses wf as it stands, even when
+				// Shift passes false as the last argument and uses selectionAnchorRow as it stands, even when
 				// negative.
 				case SelectionMode.MultipleSelection:
 					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
@@ -183,11 +183,11 @@ namespace Janus.Windows.GridEX
 					{
 						if (Control.ModifierKeys == Keys.Shift)
 						{
-							this.a(wf, Row, false);
+							this.a(selectionAnchorRow, Row, false);
 						}
 						else if (Control.ModifierKeys == Keys.Control)
 						{
-							wf = Row;
+							selectionAnchorRow = Row;
 							if (item.LayoutRow.GridEXRow.Selected)
 								RemoveSelectedRow(Row);
 							else
@@ -195,7 +195,7 @@ namespace Janus.Windows.GridEX
 						}
 						else
 						{
-							wf = Row;
+							selectionAnchorRow = Row;
 							SelectCurrentRowOnly();
 							if (item.Column == currentGridEXColumn && button == MouseButtons.Left)
 								this.StartCellEdit(true, '\0', delayEditionOnClick && !item.Disabled);

@@ -1030,14 +1030,14 @@ namespace Janus.Windows.GridEX
 			suppressSelectionChanged = true;
 			this.ClearSelectedRows();
 			this.TryAddSelectedRow(Row);
-			// A Row of -2 resets wf to 0; any other Row is copied.
+			// A Row of -2 resets selectionAnchorRow to 0; any other Row is copied.
 			if (Row == -2)
 			{
-				wf = 0;
+				selectionAnchorRow = 0;
 			}
 			else
 			{
-				wf = Row;
+				selectionAnchorRow = Row;
 			}
 			if (xy)
 			{
