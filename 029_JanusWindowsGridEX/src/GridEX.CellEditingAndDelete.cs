@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX
 
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
-				// values, an unchanged cell takes currentGridEXColumn.b applied to currentGridEXRow.GetJanusRow() instead.
+				// values, an unchanged cell takes currentGridEXColumn.GetGroupedValue applied to currentGridEXRow.GetJanusRow() instead.
 				object value = item.Value;
 				if (currentGridEXColumn.MultipleValues && currentGridEXColumn.IsGrouped && !currentGridEXRow.Cells[currentGridEXColumn].DataChanged)
 					value = currentGridEXColumn.GetGroupedValue(currentGridEXRow.GetJanusRow());
@@ -866,9 +866,9 @@ namespace Janus.Windows.GridEX
 
 			// Delete records
 			int deletedCount = 0;
-			// xx is true and xy false while rows are deleted. xx is cleared in finally, and xy is
+			// suppressSelectionChanged is true and xy false while rows are deleted. suppressSelectionChanged is cleared in finally, and xy is
 			// set again after it.
-			xx = true;
+			suppressSelectionChanged = true;
 			xy = false;
 
 			try
@@ -913,22 +913,22 @@ namespace Janus.Windows.GridEX
 			}
 			finally
 			{
-				// afd is clamped against RecordCount, while the row the grid moves to is clamped
+				// savedRowPosition is clamped against RecordCount, while the row the grid moves to is clamped
 				// against RowCount.
 				if (tempPosition < RecordCount)
 				{
-					afd = tempPosition;
+					savedRowPosition = tempPosition;
 				}
 				else
 				{
-					afd = tempPosition - 1;
+					savedRowPosition = tempPosition - 1;
 				}
 
 				if (isCurrencyManagerBound)
 				{
 					currencyManager.PositionChanged += new System.EventHandler(CurrencyManager_PositionChanged);
 				}
-				xx = false;
+				suppressSelectionChanged = false;
 				if (tempPosition < RowCount)
 				{
 					this.SetRowAndSelect(tempPosition);
@@ -978,7 +978,7 @@ namespace Janus.Windows.GridEX
 				this.tryEndEdit(false);
 				this.CancelCurrentEdit();
 
-				xx = true;
+				suppressSelectionChanged = true;
 				xy = false;
 				try
 				{
@@ -998,17 +998,17 @@ namespace Janus.Windows.GridEX
 				{
 					if (tempPosition < RecordCount)
 					{
-						afd = tempPosition;
+						savedRowPosition = tempPosition;
 					}
 					else
 					{
-						afd = tempPosition - 1;
+						savedRowPosition = tempPosition - 1;
 					}
 					if (isCurrencyManagerBound)
 					{
 						currencyManager.PositionChanged += new System.EventHandler(CurrencyManager_PositionChanged);
 					}
-					xx = false;
+					suppressSelectionChanged = false;
 					if (tempPosition < RowCount)
 					{
 						this.SetRowAndSelect(tempPosition);

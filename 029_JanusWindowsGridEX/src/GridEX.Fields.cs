@@ -59,16 +59,16 @@ namespace Janus.Windows.GridEX
 		private int cardInnerSpacing;
 		private bool suspendEnsureVisible;
 		private bool layoutCurrent;
-		private bool yk;
-		private int wf;
+		private bool movingCurrencyManager;
+		private int selectionAnchorRow;
 		private LayoutRowInfoCollection topLayoutRows;
 		private LayoutItem resizingHeader;
 		private bool autoEdit;
-		private bool xx;
+		private bool suppressSelectionChanged;
 		private BufferedGraphics paintBuffer;
-		private int vt;
+		private int bodyRowsBottom;
 		private int firstRowIndex;
-		private int vs;
+		private int bodyRowsTop;
 		private Timer ya;
 		private LayoutItem hotItemValue;
 		private SelectionMode selectionMode;
@@ -84,7 +84,7 @@ namespace Janus.Windows.GridEX
 		private UpdateMode updateMode;
 		private GridEXFormatStyle selectedFormatStyleValue;
 		private Timer selectionScrollTimer;
-		private int afd;
+		private int savedRowPosition;
 		private bool cardBorders = true;
 		private bool columnAutoResize;
 		private GroupRowVisualStyle groupRowVisualStyle;
@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX
 		private GridEXTableCollection xv;
 		private int dragSelectionStartRow = -1; // the row where a drag selection in the row-select area began; -1 for none
 		private bool yg;
-		private bool afh;
+		private bool suppressCurrentCellEvents;
 		private AlphaMode defaultAlphaMode;
 		private AlphaMode defaultBackColorAlphaMode;
 		private AlphaMode defaultForeColorAlphaMode;
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
 		private int frozenColumns;
 		private InheritableBoolean repeatHeadersValue = InheritableBoolean.True;
 		private InheritableBoolean rowHeaders = InheritableBoolean.False;
-		private JanusRow afe;
+		private JanusRow savedJanusRow;
 		private float defaultBlend;
 		private bool flatBorderInHeaders;
 		private bool emptyRows;
@@ -218,8 +218,8 @@ namespace Janus.Windows.GridEX
 		private bool zh;
 		private int xe = 18;
 		private bool xi = true;
-		private bool aff;
-		private bool afg;
+		private bool savedNoCurrentRow;
+		private bool savedCellBoundsShown;
 		private bool saveSettings;
 		private Rectangle invalidatedArea;
 		private ImageSource imageSource = ImageSource.ExternalImageList;

@@ -218,9 +218,9 @@ namespace Janus.Windows.GridEX
                     case Keys.Up:
                         HandleUp();
                         break;
-                    // In table view, Right on a collapsed group header calls d(0) and ToggleRowExpand,
+                    // In table view, Right on a collapsed group header calls ScrollHorizontallyTo(0) and ToggleRowExpand,
                     // and on an expanded header it moves Row down by one. On a collapsed record
-                    // for which JanusRowHelper.e(currentGridEXRow.GetJanusRow()) holds, the row expands when d(currentGridEXRow) gives no column
+                    // for which JanusRowHelper.ShowsExpandBox(currentGridEXRow.GetJanusRow()) holds, the row expands when GetLastSelectableColumn(currentGridEXRow) gives no column
                     // or currentGridEXColumn already equals it; otherwise the next cell is used. With no current
                     // row, SelectCurrentRowOnly() runs only if SetCurrentCell(0, 0) returns true. Card views always take the next
                     // cell.
@@ -322,7 +322,7 @@ namespace Janus.Windows.GridEX
                             editContainer.DropList();
                         break;
                     // Shift+PageDown passes the page target to SetCurrentRow and, if it returns true, rebuilds
-                    // the selection between the new Row and wf. In MultipleSelectionSameTable the
+                    // the selection between the new Row and selectionAnchorRow. In MultipleSelectionSameTable the
                     // target becomes the first row of the current table at or after the page
                     // target. For example, a target of 10 calls NextRowOfTable(9), which starts
                     // scanning at 10, and the range is then limited to that table.
@@ -333,7 +333,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (!SetCurrentRow(RowIndexByPageDown()))
                                     break;
-                                SelectRange(Row, wf, false);
+                                SelectRange(Row, selectionAnchorRow, false);
                                 Update();
                             }
                             else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
                                 Janus.Data.JanusRow otherRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
                                 if (otherRow == null || !SetCurrentRow(otherRow.RowManagerPosition))
                                     break;
-                                SelectRange(Row, wf, true);
+                                SelectRange(Row, selectionAnchorRow, true);
                                 Update();
                             }
                         }
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (!SetCurrentRow(RowIndexByPageUp()))
                                     break;
-                                SelectRange(Row, wf, false);
+                                SelectRange(Row, selectionAnchorRow, false);
                                 Update();
                             }
                             else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
                                     otherRow = NextRowOfTable(0, CurrentTable);
                                 if (otherRow == null || !SetCurrentRow(otherRow.RowManagerPosition))
                                     break;
-                                SelectRange(Row, wf, true);
+                                SelectRange(Row, selectionAnchorRow, true);
                                 Update();
                             }
                         }
@@ -549,12 +549,12 @@ namespace Janus.Windows.GridEX
         /// Clears selectedItems, then calls u for every position from the smaller to the larger of pos and
         /// endPos, inclusive; for example, 7 and 3 give positions 3 to 7, five calls. With
         /// sameTable only positions whose row has the table of currentGridEXRow are taken, and -2 is taken when
-        /// that table is RootTable. xx stays true for the whole loop, and SelectionChanged is
+        /// that table is RootTable. suppressSelectionChanged stays true for the whole loop, and SelectionChanged is
         /// raised once after it.
         /// </summary>
         private void SelectRange(int pos, int endPos, bool sameTable)
         {
-            xx = true;
+            suppressSelectionChanged = true;
             ClearSelectedRows();
 
             if (pos > endPos)
@@ -579,7 +579,7 @@ namespace Janus.Windows.GridEX
                     TryAddSelectedRow(p);
             }
 
-            xx = false;
+            suppressSelectionChanged = false;
             this.OnSelectionChanged(EventArgs.Empty);
         }
 
@@ -1303,7 +1303,7 @@ namespace Janus.Windows.GridEX
             }
             // A column from a table other than the current row's is not stored; only its Position
             // is passed to Col, which picks the column at that position in the current table.
-            // Otherwise CurrentCellChanging may cancel the change (it is not raised while afh is
+            // Otherwise CurrentCellChanging may cancel the change (it is not raised while suppressCurrentCellEvents is
             // set), and tryEndEdit() must return true before currentGridEXColumn changes.
             set
             {
@@ -1316,7 +1316,7 @@ namespace Janus.Windows.GridEX
                     }
 
                     CurrentCellChangingEventArgs ce = new CurrentCellChangingEventArgs(currentGridEXRow, value, false);
-                    if (!afh)
+                    if (!suppressCurrentCellEvents)
                         OnCurrentCellChanging(ce);
                     if (ce.Cancel)
                         return;
@@ -1327,7 +1327,7 @@ namespace Janus.Windows.GridEX
                     // After currentGridEXColumn changes, the cell is scrolled into view except on group headers,
                     // and f(currentGridEXRow) runs. When autoEdit is set and the control has focus, a(false, '\0',
                     // false) is called. CurrentCellChanged follows, and like the changing event it
-                    // is not raised while afh is set.
+                    // is not raised while suppressCurrentCellEvents is set.
                     if (currentGridEXRow != null)
                         if (currentGridEXRow.RowType != RowType.GroupHeader)
                             EnsureVisible();
@@ -1337,7 +1337,7 @@ namespace Janus.Windows.GridEX
                     if (autoEdit && this.ContainsFocus)
                         this.StartCellEdit(false, '\0', false);
 
-                    if (!afh)
+                    if (!suppressCurrentCellEvents)
                         OnCurrentCellChanged(EventArgs.Empty);
                 }
             }
