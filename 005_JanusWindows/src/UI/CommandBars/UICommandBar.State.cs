@@ -378,7 +378,7 @@ namespace Janus.Windows.UI.CommandBars
 		// location setters take the position as given (a); a bar whose rebar holds its layout back keeps its
 		// origin (j).
 		internal bool a() { return this._suspendLayoutUpdate; }
-		internal bool j() { return this.M() != null && this.M().j(); }
+		internal bool j() { return this.ParentRebar != null && this.ParentRebar.j(); }
 		// An item's image is placed in its image area by the command's image alignment; a hosted control takes
 		// the bar's look; the items of a row of a vertical bar are centred across it.
 		private void a(CommandItem element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
@@ -473,7 +473,7 @@ namespace Janus.Windows.UI.CommandBars
 			PopupMenuControl menu = this.GetActiveMenu();
 			if (menu == null || (this.selectedElement == this.chevronItem && this.Focused && this.CommandBarType != CommandBarType.Menu))
 				return;
-			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
+			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.InheritsColorSchema) : format.BackColor;
 			int right = r.Right - 1;
 			int bottom = r.Bottom - 1;
 			using (Pen pen = new Pen(ControlPaint.Dark(color, 0.4f)))

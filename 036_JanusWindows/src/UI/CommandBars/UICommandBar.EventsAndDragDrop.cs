@@ -6,7 +6,7 @@
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
  * dropIndex through h(int), and b removes the command from its old collection and inserts it into
  * Commands. The selected command is held in selectedCommand and set through h(UICommand), which may open a
- * PopupMenuControl for a parent command. When P().a(screen) yields a PopupMenuControl, the JNSAI members hand the call
+ * PopupMenuControl for a parent command. When PopupMenu.a(screen) yields a PopupMenuControl, the JNSAI members hand the call
  * to it before the bar itself reacts.
  */
 using System;
@@ -275,7 +275,7 @@ namespace Janus.Windows.UI.CommandBars
             Point p = this.PointToClient(Cursor.Position);
             CommandItem elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
-            // which P() is true. Otherwise, unless abi is set, a double-click inside grip's bounds
+            // which PopupMenu is true. Otherwise, unless abi is set, a double-click inside grip's bounds
             // sets Width or Height, depending on isHorizontal, to LengthMax.
             if (elm != null && elm.Command.IsParent)
             {
@@ -365,11 +365,11 @@ namespace Janus.Windows.UI.CommandBars
             // use it.
             CommandItem item = this.a(e.X, e.Y);
             this.d(item);
-            // Outside menu bars, moving onto a cell other than selectedElement while P() is non-null calls aP;
-            // staying on selectedElement, or having no P(), calls aQ.
+            // Outside menu bars, moving onto a cell other than selectedElement while PopupMenu is non-null calls aP;
+            // staying on selectedElement, or having no PopupMenu, calls aQ.
             if (item != null && this.commandBarType != CommandBarType.Menu)
             {
-                if (item != this.selectedElement && this.P() != null) // new command fly and arrow is down
+                if (item != this.selectedElement && this.PopupMenu != null) // new command fly and arrow is down
                     this.aP();
                 else
                     this.aQ();
@@ -468,9 +468,9 @@ namespace Janus.Windows.UI.CommandBars
                     this.Floater = null;
                 }
             }
-            else if (this.M() != null)
+            else if (this.ParentRebar != null)
             {
-                this.M().u();
+                this.ParentRebar.u();
                 if (this.Visible)
                     this.f(true);
             }
@@ -549,7 +549,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Takes a screen point. The result is true only for a visible bar, and only when the point
-        /// lies in the client area or P().a finds something at it.
+        /// lies in the client area or PopupMenu.a finds something at it.
         /// </summary>
         internal bool e(Point pt)
         {
@@ -560,21 +560,21 @@ namespace Janus.Windows.UI.CommandBars
             {
                 return true;
             }
-            else if (this.P() != null && this.P().a(pt) != null)
+            else if (this.PopupMenu != null && this.PopupMenu.a(pt) != null)
                 return true;
 
             return false;
         }
 
         /// <summary>
-        /// Clears the drop index first, so b is called for the old index, then calls m on P() when
+        /// Clears the drop index first, so b is called for the old index, then calls m on PopupMenu when
         /// present.
         /// </summary>
         internal void aS()
         {
             this.h(-1);
-            if (this.P() != null)
-                this.P().m();
+            if (this.PopupMenu != null)
+                this.PopupMenu.m();
         }
 
         /// <summary>
@@ -707,9 +707,9 @@ namespace Janus.Windows.UI.CommandBars
         {
             try
             {
-                if (this.P() != null)
+                if (this.PopupMenu != null)
                 {
-                    PopupMenuControl tb = this.P().a(screen);
+                    PopupMenuControl tb = this.PopupMenu.a(screen);
                     if (tb != null)
                     {
                         tb.b(command, screen, newParent, duplicate);
@@ -758,10 +758,10 @@ namespace Janus.Windows.UI.CommandBars
 
                 // A popup opens only for a parent cell that is not the dragged command and does
                 // not share its BaseCommand, whose AllowCustomizeCommands is not False, and that
-                // is not already P()'s aml.
+                // is not already PopupMenu's aml.
                 if (cell != null && cell.Command.IsParent && command != cell.Command.BaseCommand && command.BaseCommand != cell.Command.BaseCommand)
                 {
-                    if (cell.Command.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
+                    if (cell.Command.AllowCustomizeCommands != InheritableBoolean.False && (this.PopupMenu == null || cell != this.PopupMenu.aml)) // show popup
                     {
                         UIPopupSettings settings = this.GetPopupSettings(cell.Command);
                         PopupMenuControl toolbar = new PopupMenuControl(cell.Command.Commands, cell, this, settings, false);
@@ -771,7 +771,7 @@ namespace Janus.Windows.UI.CommandBars
                         this.Invalidate();
                     }                    
                 }
-                else if (this.P() != null)
+                else if (this.PopupMenu != null)
                     this.a((PopupMenuControl)null);
             }
             catch (Exception ex)
@@ -786,9 +786,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         void ICommandDropTarget.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
-            if (this.P() != null)
+            if (this.PopupMenu != null)
             {
-                PopupMenuControl tb = this.P().a(screen);
+                PopupMenuControl tb = this.PopupMenu.a(screen);
                 if (tb != null)
                 {
                     tb.a(command, screen, newParent, duplicate);
@@ -933,9 +933,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         void ICommandDropTarget.f(Point screen)
         {
-            if (this.P() != null)
+            if (this.PopupMenu != null)
             {
-                PopupMenuControl tb = this.P().a(screen);
+                PopupMenuControl tb = this.PopupMenu.a(screen);
                 if (tb != null)
                 {
                     tb.c(screen);
@@ -974,9 +974,9 @@ namespace Janus.Windows.UI.CommandBars
                 this.aca = new CommandBarDragController(this.CommandManager, this, pt);
                 return null;
             }
-            if (this.P() != null)
+            if (this.PopupMenu != null)
             {
-                PopupMenuControl tb = this.P().a(screen);
+                PopupMenuControl tb = this.PopupMenu.a(screen);
                 if (tb != null)
                     return tb.d(screen);
             }
@@ -1002,10 +1002,10 @@ namespace Janus.Windows.UI.CommandBars
             return this.selectedCommand;
         }
         /// <summary>
-        /// Stores selectedCommand. With a command and no P(), a cell whose IsParent is true and whose
+        /// Stores selectedCommand. With a command and no PopupMenu, a cell whose IsParent is true and whose
         /// AllowCustomizeCommands is not False gets a PopupMenuControl over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
-        /// selection is cleared while CommandManager.DropTarget is P().
+        /// selection is cleared while CommandManager.DropTarget is PopupMenu.
         /// </summary>
         internal void h(UICommand value)
         {
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     this.CommandManager.a((ICommandDropTarget)this);
 
-                    if (this.P() == null)
+                    if (this.PopupMenu == null)
                     {
                         CommandItem elm = this.ye.a(this.selectedCommand);
                         if (elm != null && elm.IsParent)
@@ -1036,7 +1036,7 @@ namespace Janus.Windows.UI.CommandBars
                     else
                         this.a((PopupMenuControl)null);
                 }
-                else if (this.CommandManager.DropTarget != this.P())
+                else if (this.CommandManager.DropTarget != this.PopupMenu)
                     this.a((PopupMenuControl)null);
 
                 // The manager's SelectedCommand receives the new value only after the popup has been handled.

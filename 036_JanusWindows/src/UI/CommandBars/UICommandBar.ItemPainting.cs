@@ -4,7 +4,7 @@
  * whether the command is hot or pushed, picks a format style, and paints through the painter
  * argument or through JNSCB helpers. It then hands off to the method at 853 for the image and
  * caption. Most helpers choose among three paths: a office2007Renderer path, a w() path, or a path keyed on the
- * VisualStyle from D(). Pens, brushes and paths are disposed in the method that creates them, and
+ * VisualStyle from InheritsVisualStyle. Pens, brushes and paths are disposed in the method that creates them, and
  * DisposeInternal() is called on each UIFormatStyle obtained here once it has been used.
  */
 using System;
@@ -39,16 +39,16 @@ namespace Janus.Windows.UI.CommandBars
 		private void a(Graphics g, ControlItem item, bool vertical)
 		{
 			Brush darkBrush = null;
-			Brush lightBrush = new SolidBrush(JNSCB.a(ColorName.Window, z()));
+			Brush lightBrush = new SolidBrush(JNSCB.a(ColorName.Window, InheritsColorSchema));
 			// The dark dot colour comes from office2007Renderer.J when office2007Renderer is set; otherwise it is the system
-			// ControlDark colour resolved through z().
+			// ControlDark colour resolved through InheritsColorSchema.
 			if (office2007Renderer != null)
 			{
 				darkBrush = new SolidBrush(office2007Renderer.J);
 			}
 			else
 			{
-				darkBrush = new SolidBrush(JNSCB.a(ColorName.ControlDark, z()));
+				darkBrush = new SolidBrush(JNSCB.a(ColorName.ControlDark, InheritsColorSchema));
 			}
 			Rectangle bounds = item.Bounds;
 			if (vertical)
@@ -93,7 +93,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		private void a(Graphics g, ControlItem item, Color backColor)
 		{
-			VisualStyle style = D();
+			VisualStyle style = InheritsVisualStyle;
 			if (w())
 			{
 				a(g, item, isHorizontal);
@@ -113,7 +113,7 @@ namespace Janus.Windows.UI.CommandBars
 			// Standard raised bar uses.
 			if (backColor.IsEmpty)
 			{
-				backColor = JNSCB.a(ColorName.Control, z());
+				backColor = JNSCB.a(ColorName.Control, InheritsColorSchema);
 			}
 			// The area shrinks 2 pixels on every side, then regains one pixel along its length:
 			// width when isHorizontal is true, height otherwise.
@@ -144,7 +144,7 @@ namespace Janus.Windows.UI.CommandBars
 				bounds.Inflate(-1, 0);
 				lineCount = bounds.Width / 2;
 			}
-			Color lineColor = JNSCB.a(ColorName.GrayText, z());
+			Color lineColor = JNSCB.a(ColorName.GrayText, InheritsColorSchema);
 			Pen pen = new Pen(lineColor);
 			for (int i = 0; i < lineCount; i++)
 			{
@@ -225,7 +225,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 				// In every style other than Standard, a pressed end button is drawn with neither
 				// hot nor pressed set, so it looks idle while pressed.
-				if (D() != VisualStyle.Standard)
+				if (InheritsVisualStyle != VisualStyle.Standard)
 				{
 					if (pressed)
 					{
@@ -274,7 +274,7 @@ namespace Janus.Windows.UI.CommandBars
 					// restored at the end of this branch.
 					SmoothingMode oldSmoothing = g.SmoothingMode;
 					g.SmoothingMode = SmoothingMode.AntiAlias;
-					Color lightColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, z()), JNSCB.a(ColorName.Window, z()), 0.75f);
+					Color lightColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, InheritsColorSchema), JNSCB.a(ColorName.Window, InheritsColorSchema), 0.75f);
 					if (hot || pressed)
 					{
 						UIFormatStyle style = GetFormatStyle(stateStyles, hot, pressed, true, false);
@@ -295,7 +295,7 @@ namespace Janus.Windows.UI.CommandBars
 					}
 					else if (shapeBounds.Width > 0 && shapeBounds.Height > 0)
 					{
-						LinearGradientBrush gradientBrush = new LinearGradientBrush(shapeBounds, lightColor, JNSCB.a(ColorName.ControlDark, z()), gradientMode);
+						LinearGradientBrush gradientBrush = new LinearGradientBrush(shapeBounds, lightColor, JNSCB.a(ColorName.ControlDark, InheritsColorSchema), gradientMode);
 						Blend blend = new Blend(4);
 						// The repeated 0.53 position makes the blend step from 0.3 to 0.35 in the
 						// middle, giving two shaded halves.
@@ -323,7 +323,7 @@ namespace Janus.Windows.UI.CommandBars
 						// paints the button.
 						formatStyle.BackColor = abp;
 					}
-					DrawingHelper.DrawButtonBorders(g, (ControlItem)command, null, D(), formatStyle, hot, pressed);
+					DrawingHelper.DrawButtonBorders(g, (ControlItem)command, null, InheritsVisualStyle, formatStyle, hot, pressed);
 					formatStyle.DisposeInternal();
 				}
 			}
@@ -351,11 +351,11 @@ namespace Janus.Windows.UI.CommandBars
 				// and hot. Every other case uses ControlText.
 				if (office2007Renderer != null && !office2007Renderer.bie && pressed != false && command.c())
 				{
-					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.HighlightText, z()));
+					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.HighlightText, InheritsColorSchema));
 				}
 				else
 				{
-					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.ControlText, z()));
+					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.ControlText, InheritsColorSchema));
 				}
 			}
 			if (startGlyph != null)
@@ -376,11 +376,11 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (pressed && command.c())
 					{
-						JNSCB.a(g, startGlyph, startBounds, JNSCB.a(ColorName.HighlightText, z()));
+						JNSCB.a(g, startGlyph, startBounds, JNSCB.a(ColorName.HighlightText, InheritsColorSchema));
 						return;
 					}
 				}
-				JNSCB.a(g, startGlyph, startBounds, JNSCB.a(ColorName.ControlText, z()));
+				JNSCB.a(g, startGlyph, startBounds, JNSCB.a(ColorName.ControlText, InheritsColorSchema));
 			}
 		}
 
@@ -391,7 +391,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		private void a(Graphics g, CommandItem command, Font font, TextFormat format)
 		{
-			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, z())))
+			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, InheritsColorSchema)))
 			{
 				g.FillRectangle(brush, command.Bounds);
 			}	
@@ -400,11 +400,11 @@ namespace Janus.Windows.UI.CommandBars
 				CommandStyle commandStyle = d(command.Command);
 				if (commandStyle != CommandStyle.Text)
 				{
-					a(g, command, JNSCB.a(ColorName.Highlight, z()));
+					a(g, command, JNSCB.a(ColorName.Highlight, InheritsColorSchema));
 				}
 				if (commandStyle != CommandStyle.Image && command.cdk.Length > 0)
 				{
-					format.a(g, command.cdk, command.TextBounds, font, JNSCB.a(ColorName.HighlightText, z()));
+					format.a(g, command.cdk, command.TextBounds, font, JNSCB.a(ColorName.HighlightText, InheritsColorSchema));
 				}
 			}
 		}
@@ -514,9 +514,9 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				if (grip != null)
 				{
-					// I() chooses layout along X; otherwise position and length are measured along
+					// isHorizontal chooses layout along X; otherwise position and length are measured along
 					// Y.
-					if (I())
+					if (isHorizontal)
 					{
 						position += grip.Bounds.Width;
 						length = grip.Bounds.Height;
@@ -546,7 +546,7 @@ namespace Janus.Windows.UI.CommandBars
 					CommandItem nextCommand = (CommandItem)ye.a(dropIndex + 1);
 					if (!nextCommand.Command.ag())
 					{
-						if (I())
+						if (isHorizontal)
 						{
 							position = nextCommand.Bounds.Left;
 							length = nextCommand.Bounds.Height;
@@ -557,7 +557,7 @@ namespace Janus.Windows.UI.CommandBars
 							length = nextCommand.Bounds.Width;
 						}
 					}
-					else if (I())
+					else if (isHorizontal)
 					{
 						position = command.Bounds.Right;
 						length = command.Bounds.Height;
@@ -568,7 +568,7 @@ namespace Janus.Windows.UI.CommandBars
 						length = command.Bounds.Width;
 					}
 				}
-				else if (I())
+				else if (isHorizontal)
 				{
 					// After the last command, the marker is moved back 6 pixels so that its
 					// 7-pixel caps stay inside that command.
@@ -583,7 +583,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			else if (command != null)
 			{
-				if (I())
+				if (isHorizontal)
 				{
 					position = command.Bounds.Left;
 					length = command.Bounds.Height;
@@ -594,9 +594,9 @@ namespace Janus.Windows.UI.CommandBars
 					length = command.Bounds.Width;
 				}
 			}
-			Color lineColor = JNSCB.a(ColorName.Control, z());
+			Color lineColor = JNSCB.a(ColorName.Control, InheritsColorSchema);
 			
-			if (I())
+			if (isHorizontal)
 			{
 				int top = ClientRectangle.Top + 1;
 				int height = ClientRectangle.Height - 3;
@@ -683,14 +683,14 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			else
 			{
-				lineColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, z()), JNSCB.a(ColorName.Window, z()), 0.7f);
+				lineColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, InheritsColorSchema), JNSCB.a(ColorName.Window, InheritsColorSchema), 0.7f);
 			}
 			Pen lightPen = null;
 			Pen darkPen = null;
 			// Standard draws a dark and a light line from abp. OfficeXP draws one line in a
 			// ControlDark and Window blend. Other styles draw a dark line and a white line one
 			// pixel along, shortened by 7 and starting 4 pixels in.
-			if (D() == VisualStyle.Standard)
+			if (InheritsVisualStyle == VisualStyle.Standard)
 			{
 				lineColor = abp;
 				Color darkColor = ControlPaint.Dark(lineColor, 0);
@@ -708,7 +708,7 @@ namespace Janus.Windows.UI.CommandBars
 					g.DrawLine(lightPen, x, y + 1, x + bounds.Width - 1, y + 1);
 				}
 			}
-			else if (D() == VisualStyle.OfficeXP)
+			else if (InheritsVisualStyle == VisualStyle.OfficeXP)
 			{
 				lightPen = new Pen(lineColor);
 				if (!horizontal)
@@ -817,8 +817,8 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			ImagesState commandStyles = stateStyles.a(command.Command.ac());
 			bool hot = command.c();
-			// A parent command whose popup is currently open (P().aml) is not drawn hot.
-			if (hot && command.Command.IsParent && P() != null && P().aml == command)
+			// A parent command whose popup is currently open (PopupMenu.aml) is not drawn hot.
+			if (hot && command.Command.IsParent && PopupMenu != null && PopupMenu.aml == command)
 			{
 				hot = false;
 			}
@@ -883,16 +883,16 @@ namespace Janus.Windows.UI.CommandBars
 			else
 			{
 				// In the w() look, selectedElement with no back colour gets a vertical gradient of Control and
-				// Window blends at 0.3 and 0.15. Fixed colours are used when z() is null.
+				// Window blends at 0.3 and 0.15. Fixed colours are used when InheritsColorSchema is null.
 				if (w() && command == selectedElement)
 				{
 					if (style.BackColor.IsEmpty)
 					{
 						UIFormatStyle activeStyle = new UIFormatStyle();
-						if (z() != null)
+						if (InheritsColorSchema != null)
 						{
-							Color controlColor = JNSCB.a(ColorName.Control, z());
-							Color windowColor = JNSCB.a(ColorName.Window, z());
+							Color controlColor = JNSCB.a(ColorName.Control, InheritsColorSchema);
+							Color windowColor = JNSCB.a(ColorName.Window, InheritsColorSchema);
 							activeStyle.BackColor = JNSCB.a(controlColor, windowColor, 0.3f);
 							activeStyle.BackColorGradient = JNSCB.a(controlColor, windowColor, 0.15f);
 						}
@@ -921,13 +921,13 @@ namespace Janus.Windows.UI.CommandBars
 						// Standard uses the 3D borders from 355. Other styles draw a one-pixel
 						// outline, in the colour from style.a, around the command and its arrow
 						// area.
-						if (D() == VisualStyle.Standard)
+						if (InheritsVisualStyle == VisualStyle.Standard)
 						{
 							a(g, command, style.BackColor, command.c(), pushed);
 						}
 						else
 						{
-							Pen borderPen = new Pen(style.a(command.c(), pushed, z()));
+							Pen borderPen = new Pen(style.a(command.c(), pushed, InheritsColorSchema));
 							JNSCB.a(g, borderPen, command.Bounds);
 							if (!command.TextBoxRectangle.IsEmpty)
 							{
@@ -944,7 +944,7 @@ namespace Janus.Windows.UI.CommandBars
 				// A disabled command in Standard style draws its arrow with the back colour when
 				// t() is false. Otherwise a pen is used, taking ForeColor first, then GrayText
 				// when disabled or ControlText when enabled.
-				if (!((ControlItem)command).b() && !t() && D() == VisualStyle.Standard)
+				if (!((ControlItem)command).b() && !t() && InheritsVisualStyle == VisualStyle.Standard)
 				{
 					Color arrowBackColor = style.BackColor;
 					if (arrowBackColor.IsEmpty)
@@ -960,11 +960,11 @@ namespace Janus.Windows.UI.CommandBars
 					{
 						if (!((ControlItem)command).b())
 						{
-							arrowColor = JNSCB.a(ColorName.GrayText, z());
+							arrowColor = JNSCB.a(ColorName.GrayText, InheritsColorSchema);
 						}
 						else
 						{
-							arrowColor = JNSCB.a(ColorName.ControlText, z());
+							arrowColor = JNSCB.a(ColorName.ControlText, InheritsColorSchema);
 						}
 					}
 					Pen arrowPen = new Pen(arrowColor);
@@ -992,7 +992,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (abp.IsEmpty)
 					{
-						abp = JNSCB.a(ColorName.Control, z());
+						abp = JNSCB.a(ColorName.Control, InheritsColorSchema);
 					}
 					backColor = abp;
 				}
@@ -1005,11 +1005,11 @@ namespace Janus.Windows.UI.CommandBars
 					// In Standard style, a disabled caption uses DrawStringDisabled with the back
 					// colour and returns. Every other caption is drawn by format in the style's
 					// font and the czq() colour.
-					if (!((ControlItem)command).b() && D() == VisualStyle.Standard)
+					if (!((ControlItem)command).b() && InheritsVisualStyle == VisualStyle.Standard)
 					{
 						if (abp.IsEmpty)
 						{
-							abp = JNSCB.a(ColorName.Control, z());
+							abp = JNSCB.a(ColorName.Control, InheritsColorSchema);
 						}
 						ControlPaint.DrawStringDisabled(g, command.cdk, style.czp(Font), backColor, command.TextBounds, format.a());
 						return;

@@ -294,10 +294,10 @@ namespace Janus.Windows.UI.CommandBars
                     }
                 }
                 // yd is cleared so OnPaint does not lay out again. The placed commands are then
-                // passed to a with the thickness and A(), the value GetClipper compares against
+                // passed to a with the thickness and InheritedTextAlign, the value GetClipper compares against
                 // TextAlign.Underneath.
                 this.yd = false;
-                VerticallyAlignItemsInRow(am(), ye, A());
+                VerticallyAlignItemsInRow(am(), ye, InheritedTextAlign);
                 oldStyle.DisposeInternal();
             }
             else
@@ -553,9 +553,9 @@ namespace Janus.Windows.UI.CommandBars
                             }
                         }
                     }
-                    // Clears yd and passes the placed commands to b with the thickness and A().
+                    // Clears yd and passes the placed commands to b with the thickness and InheritedTextAlign.
                     this.yd = false;
-                    this.b(am(), ye, A());
+                    this.b(am(), ye, InheritedTextAlign);
                     oldStyle.DisposeInternal();
                 }
             }
@@ -643,9 +643,9 @@ namespace Janus.Windows.UI.CommandBars
                 return;
             }
 
-            // Only when I() holds does the horizontal pass below run; otherwise a(...) with
+            // Only when isHorizontal holds does the horizontal pass below run; otherwise a(...) with
             // includeNonVisible does the layout.
-            if (!I())
+            if (!isHorizontal)
             {
                 this.a(g, painter, state, includeNonVisible);
 
@@ -844,10 +844,10 @@ namespace Janus.Windows.UI.CommandBars
                     if (bar.bgr)
                     {
                         CommandItem cd = (CommandItem)bar.a()[0];
-                        // When I() holds, rectangles span the client width and keep their own top
+                        // When isHorizontal holds, rectangles span the client width and keep their own top
                         // and height; otherwise they span the client height and keep their own
                         // left and width.
-                        if (I())
+                        if (isHorizontal)
                         {
                             if (this.grip != null)
                             {
@@ -878,7 +878,7 @@ namespace Janus.Windows.UI.CommandBars
                             Pen darkPen = new Pen(Color.FromArgb(216, 210, 189));
                             Pen lightPen = new Pen(Color.White);
                             Rectangle r = cd.Bounds;
-							if (I())
+							if (isHorizontal)
 							{
 								r.Inflate(-1, 0);
 								g.DrawLine(lightPen, r.Left, r.Top, r.Right, r.Top);
@@ -894,7 +894,7 @@ namespace Janus.Windows.UI.CommandBars
                             lightPen = null;
                         }
                         else
-                            this.a(g, cd, oldStyle, I());
+                            this.a(g, cd, oldStyle, isHorizontal);
                     }
                 }
             }
@@ -943,8 +943,8 @@ namespace Janus.Windows.UI.CommandBars
                 else
                 {
                     Color backColor = style.BackColor;
-                    Color ctrl = JNSCB.a(ColorName.Control, z());
-                    Color window = JNSCB.a(ColorName.Window, z());
+                    Color ctrl = JNSCB.a(ColorName.Control, InheritsColorSchema);
+                    Color window = JNSCB.a(ColorName.Window, InheritsColorSchema);
                     
                     // When backColor equals a 25% mix of the control and
                     // window colors, the control color is used instead. The edge line is then
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Builds the bar's effective style by merging, in order, a base style, the manager's
-        /// CommandBarsFormatStyle, M()'s CommandBarsFormatStyle when present, and this.FormatStyle.
+        /// CommandBarsFormatStyle, ParentRebar's CommandBarsFormatStyle when present, and this.FormatStyle.
         /// ToolBar bars start from the predefined CommandBar style; other bars start from an empty
         /// style. The result then selects a paint path by visual style and bar type.
         /// </summary>
@@ -1033,9 +1033,9 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             oldStyle = oldStyle.a(this.CommandManager.CommandBarsFormatStyle);
-            if (M() != null)
+            if (ParentRebar != null)
             {
-                oldStyle = oldStyle.a(M().CommandBarsFormatStyle);
+                oldStyle = oldStyle.a(ParentRebar.CommandBarsFormatStyle);
             }
             oldStyle = oldStyle.a(this.FormatStyle, false);
             // abp keeps the resolved back color; OnPaint sets it to SystemColors.Control instead
@@ -1048,7 +1048,7 @@ namespace Janus.Windows.UI.CommandBars
                 currentBarFrame.Inflate(-1, -1);
 
             { // Desenam formatul curent.
-                if (D() == Janus.Windows.UI.VisualStyle.Standard)
+                if (InheritsVisualStyle == Janus.Windows.UI.VisualStyle.Standard)
                 {
                     JNSCB.a(g, oldStyle, cr, currentBarFrame);
                     {
@@ -1119,13 +1119,13 @@ namespace Janus.Windows.UI.CommandBars
                             }
                         }
                     }
-                    else if (D() == Janus.Windows.UI.VisualStyle.OfficeXP)
+                    else if (InheritsVisualStyle == Janus.Windows.UI.VisualStyle.OfficeXP)
                     {
                         Brush hc=null;
                         // OfficeXP fills a frame inset by one pixel along the length. When the
                         // style supplies a brush, it then draws two lines with it across the ends
-                        // of the bar: left and right when I() holds, top and bottom otherwise.
-                        if (I())
+                        // of the bar: left and right when isHorizontal holds, top and bottom otherwise.
+                        if (isHorizontal)
                         {
                             currentBarFrame.Inflate(-1, 0);
                             hc = oldStyle.a(currentBarFrame);
@@ -1184,7 +1184,7 @@ namespace Janus.Windows.UI.CommandBars
 
             clip.a(false);
             clip.a(StringAlignment.Center);
-            if (!this.isHorizontal && A() != Janus.Windows.UI.CommandBars.TextAlign.Underneath)
+            if (!this.isHorizontal && InheritedTextAlign != Janus.Windows.UI.CommandBars.TextAlign.Underneath)
                 clip.d(true);
             clip.b(StringAlignment.Center);
             if (this.CommandManager == null || this.CommandManager.UseMnemonic)
@@ -1214,7 +1214,7 @@ namespace Janus.Windows.UI.CommandBars
             UIStateStyles drawStates = this.Y();
             // b gets true for Office2007, or when s() holds and VisualStyleSupport.a(w()) agrees, and false
             // otherwise, before anything is drawn.
-            if (D() == Janus.Windows.UI.VisualStyle.Office2007 || 
+            if (InheritsVisualStyle == Janus.Windows.UI.VisualStyle.Office2007 || 
                 (s() && VisualStyleSupport.a(w())))
             {
                 b(true);
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.UI.CommandBars
                 // nulled at the end, so the next paint builds a new one.
                 if (this.office2007Renderer==null)
                 {
-                    this.office2007Renderer=new Office2007Renderer(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), D(), E(), F());
+                    this.office2007Renderer=new Office2007Renderer(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), InheritsVisualStyle, InheritsOffice2007ColorScheme, InheritsOffice2007CustomColor);
                 }
 
                 if (w())
@@ -1260,8 +1260,8 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             hasStatusBarAppend = true;
                         }
-                        this.office2007Renderer.a(e.Graphics, this.ClientRectangle, I(), K()==null, hasStatusBarAppend, 
-                            this.rows, D());
+                        this.office2007Renderer.a(e.Graphics, this.ClientRectangle, isHorizontal, K()==null, hasStatusBarAppend, 
+                            this.rows, InheritsVisualStyle);
 
                         if (this.floatingForm==null)
                         {
@@ -1290,7 +1290,7 @@ namespace Janus.Windows.UI.CommandBars
                 Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.formButtons.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
-                    this.formButtons.Draw(e.Graphics, this.office2007Renderer, drawStates, D(), ForeColor);
+                    this.formButtons.Draw(e.Graphics, this.office2007Renderer, drawStates, InheritsVisualStyle, ForeColor);
                 }
             }
 
@@ -1388,7 +1388,7 @@ namespace Janus.Windows.UI.CommandBars
                         Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.selectedElement.Bounds);
                         if (inter.Width > 0 && inter.Height > 0)
                         {
-                            if (D() != Janus.Windows.UI.VisualStyle.Standard)
+                            if (InheritsVisualStyle != Janus.Windows.UI.VisualStyle.Standard)
                             {
                                 UIStateStyles states = drawStates.a(this.selectedElement.Command.ac());
                                 UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);

@@ -46,11 +46,11 @@ namespace Janus.Windows.UI.CommandBars
                 if (base.Location != value)
                 {
                     // With CurrentRow present and a() false, only one axis of the new point is applied, X
-                    // when I() is true and Y otherwise, so the other coordinate of value is
+                    // when isHorizontal is true and Y otherwise, so the other coordinate of value is
                     // ignored.
                     if (CurrentRow != null && !this.a())
                     {
-                        if (I())
+                        if (isHorizontal)
                         {
                             SetLocationX(value.X);
                         }
@@ -150,10 +150,10 @@ namespace Janus.Windows.UI.CommandBars
 
                 this.PrevDockStyle = DockStyle;
                 this.PrevWindowLocation = Location;
-                // The row index stored here is whatever M().b returns for this bar and the
+                // The row index stored here is whatever ParentRebar.b returns for this bar and the
                 // contents of CurrentRow.a(), so the call must run while CurrentRow still returns the bar's
                 // current row.
-                this.PrevRowIndex = M().b(this, CurrentRow.a());
+                this.PrevRowIndex = ParentRebar.b(this, CurrentRow.a());
 
             }
         }
@@ -169,7 +169,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // DockStyle is restored first, so the row insertion and the Location setter below
                 // run under the old dock style.
-                M().a(CurrentRow, PrevRowIndex, this);
+                ParentRebar.a(CurrentRow, PrevRowIndex, this);
                 Location = this.PrevWindowLocation;
                 aas = false;
                 // AddToRebar reads PrevDockStyle, so it has to run before the reset below sets
@@ -185,28 +185,28 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Moves the bar to a row by index without the extra checks of the RowIndex setter. Indexes
         /// below zero and above the row count are clamped, and an index equal to the row count
-        /// makes a new row through M().a(this).
+        /// makes a new row through ParentRebar.a(this).
         /// </summary>
         internal void SetRowIndex(int rowIndex)
         {
-            if (M() != null)
+            if (ParentRebar != null)
             {
                 // The allowed range is 0 to Count inclusive. For example, with 3 rows an index of
                 // 7 becomes 3, which is one past the last row.
-                if (rowIndex > M().n().Count)
-                    rowIndex = M().n().Count;
+                if (rowIndex > ParentRebar.n().Count)
+                    rowIndex = ParentRebar.n().Count;
                 if (rowIndex < 0)
                     rowIndex = 0;
                 storedRowIndex = rowIndex;
                 // If the target row exists and cyx reports that it does not hold this bar,
-                // M().a(CurrentRow, rowIndex) handles the move and the method stops without re-applying
+                // ParentRebar.a(CurrentRow, rowIndex) handles the move and the method stops without re-applying
                 // the origin.
-                if (M().n().Count > rowIndex)
+                if (ParentRebar.n().Count > rowIndex)
                 {
-                    RebarRow row = (RebarRow)M().n()[rowIndex];
+                    RebarRow row = (RebarRow)ParentRebar.n()[rowIndex];
                     if (!row.cyx(this))
                     {
-                        M().a(CurrentRow, rowIndex);
+                        ParentRebar.a(CurrentRow, rowIndex);
                         return;
                     }
                 }
@@ -214,9 +214,9 @@ namespace Janus.Windows.UI.CommandBars
                 // in the target row is taken out and added back to the same row.
                 if (CurrentRow != null)
                     CurrentRow.a().Remove(this);
-                if (rowIndex >= M().n().Count)
+                if (rowIndex >= ParentRebar.n().Count)
                 {
-                    M().a(this);
+                    ParentRebar.a(this);
                 }
                 else
                 {
@@ -226,11 +226,11 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
             // Only a bar that shares its row with other bars gets its position re-applied from
-            // Origin, along X when I() is true and along Y otherwise.
+            // Origin, along X when isHorizontal is true and along Y otherwise.
             if (CurrentRow != null &&
                 CurrentRow.a().Count > 1)
             {
-                if (I())
+                if (isHorizontal)
                 {
                     SetLocationX(Origin.X);
                     return;
@@ -248,13 +248,13 @@ namespace Janus.Windows.UI.CommandBars
         [Localizable(true)]
         public int RowIndex
         {
-            // When CurrentRow returns a row, the getter gives that row's index in M().n(); otherwise it
+            // When CurrentRow returns a row, the getter gives that row's index in ParentRebar.n(); otherwise it
             // gives the stored storedRowIndex. After a move the two can differ until the bar is placed in a
             // row.
             get
             {
                 if (CurrentRow != null)
-                    return M().n().IndexOf(CurrentRow);
+                    return ParentRebar.n().IndexOf(CurrentRow);
                 else
                     return storedRowIndex;
             }
@@ -280,29 +280,29 @@ namespace Janus.Windows.UI.CommandBars
                     if (yl)
                         return;
 
-                    if (M() != null)
+                    if (ParentRebar != null)
                     {
-                        if (storedRowIndex > M().n().Count)
-                            storedRowIndex = M().n().Count;
+                        if (storedRowIndex > ParentRebar.n().Count)
+                            storedRowIndex = ParentRebar.n().Count;
 
                         // removeFirst starts out true only when the bar is alone in its current
                         // row, so leaving that row empties it.
                         bool removeFirst = CurrentRow != null && !(CurrentRow.a().Count > 1);
                         if (removeFirst)
                         {
-                            if (M().n().Count > storedRowIndex)
+                            if (ParentRebar.n().Count > storedRowIndex)
                             {
 
-                                RebarRow row = (RebarRow)M().n()[storedRowIndex];
+                                RebarRow row = (RebarRow)ParentRebar.n()[storedRowIndex];
                                 if (!row.cyx(this))
                                 {
                                     // A lone bar moving to a higher row that does not already hold
-                                    // it is handed to M().a(CurrentRow, storedRowIndex), and the setter returns.
+                                    // it is handed to ParentRebar.a(CurrentRow, storedRowIndex), and the setter returns.
                                     // Moving to a lower or equal index clears removeFirst, so the
-                                    // bar is appended through M().a(this) below.
+                                    // bar is appended through ParentRebar.a(this) below.
                                     if (storedRowIndex > RowIndex)
                                     {
-                                        M().a(CurrentRow, storedRowIndex);
+                                        ParentRebar.a(CurrentRow, storedRowIndex);
                                         return;
                                     }
                                     else
@@ -316,20 +316,20 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         if (CurrentRow != null)
                             CurrentRow.a().Remove(this);
-                        // The bar goes into a new row through M().a(this) when removeFirst is
+                        // The bar goes into a new row through ParentRebar.a(this) when removeFirst is
                         // false or when no rows remain. Otherwise it is added to row storedRowIndex, or also
                         // to a new row if storedRowIndex is past the end.
-                        if (!removeFirst || M().n().Count == 0)
+                        if (!removeFirst || ParentRebar.n().Count == 0)
                         {
-                            M().a(this);
+                            ParentRebar.a(this);
                         }
                         else
                         {
                             // After the decrement storedRowIndex can still equal the row count, and that case
-                            // also goes through M().a(this).
-                            if (storedRowIndex >= M().n().Count)
+                            // also goes through ParentRebar.a(this).
+                            if (storedRowIndex >= ParentRebar.n().Count)
                             {
-                                M().a(this);
+                                ParentRebar.a(this);
                                 return;
                             }
                             RebarRow newRow = (RebarRow)zr.n()[storedRowIndex];
@@ -390,10 +390,10 @@ namespace Janus.Windows.UI.CommandBars
             if (CurrentRow != null && CurrentRow.a().Count > 1)
             {
 
-                // The horizontal case, when I() is true, compares X. Moving to a smaller X pushes
+                // The horizontal case, when isHorizontal is true, compares X. Moving to a smaller X pushes
                 // a bar at that X one pixel to the right. For example, if this bar moves from 50
                 // to 0 and another bar sits at 0, the other bar becomes 1.
-                if (I())
+                if (isHorizontal)
                 {
                     if (value.X < origin.X)
                     {
@@ -884,11 +884,11 @@ namespace Janus.Windows.UI.CommandBars
             UICommand command = rowItem.Command;
             TextImageRelation textImageRelation = command.L();
 
-            // DefaultValue is resolved from A(): Underneath means the image is above the text, and
+            // DefaultValue is resolved from InheritedTextAlign: Underneath means the image is above the text, and
             // anything else means the image is before the text.
             if (textImageRelation == TextImageRelation.Default)
             {
-                if (A() == Janus.Windows.UI.CommandBars.TextAlign.Underneath)
+                if (InheritedTextAlign == Janus.Windows.UI.CommandBars.TextAlign.Underneath)
                     textImageRelation = TextImageRelation.ImageAboveText;
                 else
                     textImageRelation = TextImageRelation.ImageBeforeText;
@@ -962,7 +962,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (textImageRelation == TextImageRelation.Default)
             {
-                if (A() == Janus.Windows.UI.CommandBars.TextAlign.Underneath)
+                if (InheritedTextAlign == Janus.Windows.UI.CommandBars.TextAlign.Underneath)
                     textImageRelation = TextImageRelation.ImageAboveText;
                 else
                     textImageRelation = TextImageRelation.ImageBeforeText;
@@ -1331,7 +1331,7 @@ namespace Janus.Windows.UI.CommandBars
         #region Resolve Inheritance
         /// <summary>
         /// Resolves the command style in order, taking the first value that is not Inherit: the
-        /// command's I(), the bar's zy, then commandManager.CommandsStyle. If all three are Inherit, Menu bars
+        /// command's isHorizontal, the bar's zy, then commandManager.CommandsStyle. If all three are Inherit, Menu bars
         /// use Text and other bars use TextImage.
         /// </summary>
         private CommandStyle GetStyle(UICommand cmd)
@@ -1354,7 +1354,7 @@ namespace Janus.Windows.UI.CommandBars
         #region Context Menu Support
 
         /// <summary>
-        /// Layers popup settings: the manager's settings for D() (or a new UIPopupSettings when
+        /// Layers popup settings: the manager's settings for InheritsVisualStyle (or a new UIPopupSettings when
         /// there is no manager), then this bar's PopupSettings and CommandsStateStyles, then the
         /// command's ad() and StateStyles. Later layers are merged over earlier ones through a().
         /// </summary>
@@ -1363,7 +1363,7 @@ namespace Janus.Windows.UI.CommandBars
             UIPopupSettings popupSettings = null;
 
             if (CommandManager != null)
-                popupSettings = CommandManager.a(D());
+                popupSettings = CommandManager.a(InheritsVisualStyle);
             else
                 popupSettings = new UIPopupSettings();
 
@@ -1376,13 +1376,13 @@ namespace Janus.Windows.UI.CommandBars
         }
         /// <summary>
         /// Without a CommandManager, the result is a copy of this bar's CommandsStateStyles.
-        /// Otherwise the manager's styles for D() are merged with this bar's CommandsStateStyles.
+        /// Otherwise the manager's styles for InheritsVisualStyle are merged with this bar's CommandsStateStyles.
         /// </summary>
         internal UIStateStyles GetStateStyles()
         {
             if (CommandManager == null)
                 return new UIStateStyles(CommandsStateStyles);
-            UIStateStyles stateStyles = CommandManager.b(D());
+            UIStateStyles stateStyles = CommandManager.b(InheritsVisualStyle);
 
             stateStyles = stateStyles.a(this.CommandsStateStyles);
 
@@ -1390,13 +1390,13 @@ namespace Janus.Windows.UI.CommandBars
             // JNSCB.a from VisualStyleManager.DefaultOffice2007ColorScheme.
             if (this.commandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu)
             {
-                Office2007ColorScheme color2007 = E();
+                Office2007ColorScheme color2007 = InheritsOffice2007ColorScheme;
                 if (color2007 == Office2007ColorScheme.Default)
                     color2007 = JNSCB.a(Janus.Windows.Common.VisualStyleManager.DefaultOffice2007ColorScheme);
                 // With the Black scheme under the Office2007 style, normal text becomes white, and
                 // hot, selected and pressed text becomes black. These set colours replace any
                 // colours merged above.
-                if (color2007 == Office2007ColorScheme.Black && D() == Janus.Windows.UI.VisualStyle.Office2007)
+                if (color2007 == Office2007ColorScheme.Black && InheritsVisualStyle == Janus.Windows.UI.VisualStyle.Office2007)
                 {
                     stateStyles.FormatStyle.ForeColor = Color.White;
                     stateStyles.HotFormatStyle.ForeColor = Color.Black;

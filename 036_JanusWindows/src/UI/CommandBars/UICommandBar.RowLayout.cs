@@ -37,7 +37,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Stores the new value in abb and calls M().u() only when the value actually changes, so
+        /// Stores the new value in abb and calls ParentRebar.u() only when the value actually changes, so
         /// repeated layouts that produce the same size do not trigger that call; the main layout
         /// pass calls it with the bar height when horizontal and the width when vertical.
         /// </summary>
@@ -46,9 +46,9 @@ namespace Janus.Windows.UI.CommandBars
             if (abb != height)
             {
                 abb = height;
-                if (M() != null)
+                if (ParentRebar != null)
                 {
-                    M().u();
+                    ParentRebar.u();
                 }
             }
         }
@@ -209,7 +209,7 @@ namespace Janus.Windows.UI.CommandBars
             int top = this.ClientRectangle.Top;
             bool horizontal = true;
 
-            // With floatingForm null, I() picks horizontal layout with a 1-pixel left offset, or vertical
+            // With floatingForm null, isHorizontal picks horizontal layout with a 1-pixel left offset, or vertical
             // layout with a 1-pixel top offset; with floatingForm set the layout stays horizontal with no
             // offset.
             if (floatingForm == null)
@@ -217,7 +217,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (dockedRow == null)
                     return;
 
-                if (this.I())
+                if (this.isHorizontal)
                 {
                     left++;
                 }
@@ -313,7 +313,7 @@ namespace Janus.Windows.UI.CommandBars
                 View savedView = zh;
                 zh = View.SmallIcons;
                 Size controlBoxSize;
-                if (I())
+                if (isHorizontal)
                 {
                     // For vertical bars the measuring call receives top and left swapped, so its
                     // first position argument is always the one along the layout direction.
@@ -932,7 +932,7 @@ namespace Janus.Windows.UI.CommandBars
                     row.b = rowSize.Height;
                     // row.b is updated to the final row height before VerticallyAlignItemsInRow receives that height
                     // and the row's items.
-                    VerticallyAlignItemsInRow(rowSize.Height, (ICollection)row.a(), A());
+                    VerticallyAlignItemsInRow(rowSize.Height, (ICollection)row.a(), InheritedTextAlign);
                     height += rowSize.Height;
 
                     if (rowSize.Width > width)
@@ -971,7 +971,7 @@ namespace Janus.Windows.UI.CommandBars
                             rowSize.Width = rowSize.Width + 2;
                     }
 
-                    this.b(rowSize.Width, (ICollection)row.a(), A());
+                    this.b(rowSize.Width, (ICollection)row.a(), InheritedTextAlign);
                     width += rowSize.Width;
                     row.b = rowSize.Width;
                     if (rowSize.Height > height)
@@ -1357,7 +1357,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 UIColorPicker colorPicker = (UIColorPicker)control;
                 colorPicker.UseThemes = t();
-                colorPicker.VisualStyle = D();
+                colorPicker.VisualStyle = InheritsVisualStyle;
                 colorPicker.BackColor = Color.Transparent;
                 colorPicker.f();
             }
