@@ -3219,7 +3219,7 @@ namespace Janus.Windows.UI.Internal
             if (ax)
             {
                 Rectangle rectangle = au;
-                foreach (Janus.Windows.UI.CommandBars.JNSBN current in ay)
+                foreach (Janus.Windows.UI.CommandBars.CommandItemGroup current in ay)
                 {
                     rectangle.Height = current.b;
                     this.DrawBandBackground(at, rectangle, av, aw, az);

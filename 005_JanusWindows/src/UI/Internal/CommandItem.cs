@@ -333,7 +333,7 @@ namespace Janus.Windows.UI.Internal
                         ctl = this.ParentControl;
                     }
 
-                    this._AccessibleObject = new Janus.Windows.UI.CommandBars.JNSAC(this, ctl);
+                    this._AccessibleObject = new Janus.Windows.UI.CommandBars.CommandItemAccessibleObject(this, ctl);
                 }
                 return this._AccessibleObject;
             }

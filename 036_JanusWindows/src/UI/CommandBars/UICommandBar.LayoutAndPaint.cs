@@ -839,7 +839,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (this.rows != null && this.rows.Count>1)
             {
-                foreach (JNSBN bar in this.rows)
+                foreach (CommandItemGroup bar in this.rows)
                 {
                     if (bar.bgr)
                     {
@@ -1083,7 +1083,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (floatingForm!=null && this.rows!=null && this.rows.Count>1)
                             {
                                 Rectangle cr2 = this.ClientRectangle;
-                                foreach (JNSBN bar in this.rows)
+                                foreach (CommandItemGroup bar in this.rows)
                                 {
                                     cr2.Height = bar.b;
                                     DrawFormatBackground(g, oldStyle, cr2);

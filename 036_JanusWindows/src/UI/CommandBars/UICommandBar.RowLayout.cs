@@ -200,7 +200,7 @@ namespace Janus.Windows.UI.CommandBars
             // aax collects the largest single item length along the layout direction; it later
             // becomes the minimum row length, so one item never needs more than one row.
             aax = 0;
-            JNSBN group = new JNSBN();
+            CommandItemGroup group = new CommandItemGroup();
             int groupLength = 0;
             int groupThickness = 0;
             int totalLength = 0;
@@ -325,7 +325,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 zh = savedView;
-                JNSBN controlBoxGroup = new JNSBN();
+                CommandItemGroup controlBoxGroup = new CommandItemGroup();
                 controlBoxGroup.a().Add(controlBoxItem);
                 if (horizontal)
                 {
@@ -402,7 +402,7 @@ namespace Janus.Windows.UI.CommandBars
 
                             groupLength = 0;
                             groupThickness = 0;
-                            group = new JNSBN();
+                            group = new CommandItemGroup();
                         }
 
                         if (horizontal)
@@ -473,7 +473,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The control-box element always gets its own row of 144 by 18, appended after
                 // every command group.
-                JNSBN controlBoxRow = new JNSBN();
+                CommandItemGroup controlBoxRow = new CommandItemGroup();
                 controlBoxRow.a().Add(formButtons);
                 controlBoxRow.bgs = 144;
                 controlBoxRow.b = 18;
@@ -685,7 +685,7 @@ namespace Janus.Windows.UI.CommandBars
             return false;
         }
 
-        private bool TryPlaceSeparatorRow(JNSBN row, ref JNSBN group, int rowIndex, ref int remainingLength)
+        private bool TryPlaceSeparatorRow(CommandItemGroup row, ref CommandItemGroup group, int rowIndex, ref int remainingLength)
         {
             // Never applies to menu bars or to a floating bar for which w() is true.
             if (this.CommandBarType == Janus.Windows.UI.CommandBars.CommandBarType.Menu || (this.w() && this.floatingForm != null))
@@ -707,7 +707,7 @@ namespace Janus.Windows.UI.CommandBars
                     group.bgs = group.bgs - 6;
                     group.a().Remove(firstItem);
 
-                    JNSBN separatorRow = new JNSBN();
+                    CommandItemGroup separatorRow = new CommandItemGroup();
                     separatorRow.a().Add(firstItem);
                     separatorRow.b = 6;
                     separatorRow.bgr = true;
@@ -730,7 +730,7 @@ namespace Janus.Windows.UI.CommandBars
         /// decremented after each Remove so the loop reads the item that slid into the same
         /// position.
         /// </summary>
-        private int MoveCommandsToRow(JNSBN row, ref JNSBN group, int rowSpace, int totalSpace, ref int remainingLength, bool takeAll, bool horizontal)
+        private int MoveCommandsToRow(CommandItemGroup row, ref CommandItemGroup group, int rowSpace, int totalSpace, ref int remainingLength, bool takeAll, bool horizontal)
         {
             int movedLength = 0;
             for (int index = 0; index < group.a().Count; index++)
@@ -827,10 +827,10 @@ namespace Janus.Windows.UI.CommandBars
             rows = new System.Collections.ArrayList();
 
             int index;
-            JNSBN newRow;
+            CommandItemGroup newRow;
             for (index = 0; index < rowCount; index++)
             {
-                newRow = new JNSBN();
+                newRow = new CommandItemGroup();
                 rows.Add(newRow);
             }
 
@@ -842,16 +842,16 @@ namespace Janus.Windows.UI.CommandBars
             int rowSpace = maxRowLength;
             int totalSpace = maxRowLength * (rowCount + 1);
             int remainingLength = totalLength;
-            JNSBN currentRow = null;
+            CommandItemGroup currentRow = null;
 
             for (int groupIndex = 0; groupIndex < groups.Count; groupIndex++)
             {
-                JNSBN group = (JNSBN)groups[groupIndex];
+                CommandItemGroup group = (CommandItemGroup)groups[groupIndex];
                 // A group is always accepted on the last row or on an empty row, so the advancing
                 // branch below never moves past the last row.
                 if (rowIndex == rowCount || rowSpace == maxRowLength || this.FitsInRow(rowSpace, totalSpace, group.bgs, group.a().Count, remainingLength))
                 {
-                    currentRow = (JNSBN)rows[rowIndex];
+                    currentRow = (CommandItemGroup)rows[rowIndex];
 
                     // A separator row was inserted, so the current index and the row count both
                     // move up by one, and the same group is retried on the row after it.
@@ -876,7 +876,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (rowIndex >= rowCount + 1)
                             {
                                 rowCount++;
-                                JNSBN extraRow = new JNSBN();
+                                CommandItemGroup extraRow = new CommandItemGroup();
                                 rows.Add(extraRow);
                             }
                             totalSpace = maxRowLength * (rowCount + 1 - rowIndex);
@@ -901,12 +901,12 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            // Posiciona os JNS nos JNSBN e soma os tamanhos.
+            // Posiciona os JNS nos CommandItemGroup e soma os tamanhos.
             if (horizontal)
             {
                 int height = 0;
                 int width = 0;
-                foreach (JNSBN row in this.rows)
+                foreach (CommandItemGroup row in this.rows)
                 {
                     System.Drawing.Size rowSize;
 
@@ -952,7 +952,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 int width = 0;
                 int height = 0;
-                foreach (JNSBN row in this.rows)
+                foreach (CommandItemGroup row in this.rows)
                 {
                     System.Drawing.Size rowSize;
                     if (row.bgr)
@@ -993,7 +993,7 @@ namespace Janus.Windows.UI.CommandBars
         /// returned width is the final left, so it includes the client left edge. For example,
         /// widths 23 and 40 measured at X 0 from a left of 0 land at 0 and 23 and return 63.
         /// </summary>
-        private System.Drawing.Size ArrangeHorizontalRow(JNSBN row, int top)
+        private System.Drawing.Size ArrangeHorizontalRow(CommandItemGroup row, int top)
         {
             int left = this.ClientRectangle.Left;
             int height = 22;
@@ -1055,7 +1055,7 @@ namespace Janus.Windows.UI.CommandBars
         /// width is the widest item with no minimum, and the returned height is the final top.
         /// Hosted controls are not positioned here.
         /// </summary>
-        private System.Drawing.Size ArrangeVerticalRow(JNSBN row, int left)
+        private System.Drawing.Size ArrangeVerticalRow(CommandItemGroup row, int left)
         {
             int top = this.ClientRectangle.Top;
             int width = 0;

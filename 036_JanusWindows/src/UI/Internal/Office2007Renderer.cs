@@ -1578,7 +1578,7 @@ namespace Janus.Windows.UI.Internal
 			if (pressed)
 			{
 				Rectangle tmpR = r;
-				foreach (JNSBN i in idxs)
+				foreach (CommandItemGroup i in idxs)
 				{
 					tmpR.Height = i.b;
 					this.FillBandBackground(g, tmpR, vert, oldStyle, Office2007);

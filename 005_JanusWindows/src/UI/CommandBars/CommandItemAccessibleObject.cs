@@ -9,11 +9,11 @@ namespace Janus.Windows.UI.CommandBars
     /// Accessibility object for one command-bar item, delegating role, state and name to the
     /// wrapped item and falling back to the owner control's role when no item is set.
     /// </summary>
-    internal class JNSAC : Control.ControlAccessibleObject
+    internal class CommandItemAccessibleObject : Control.ControlAccessibleObject
     {
         private CommandItem item;
 
-        internal JNSAC(CommandItem item, Control controlOwner) : base(controlOwner)
+        internal CommandItemAccessibleObject(CommandItem item, Control controlOwner) : base(controlOwner)
         {
             this.item = null;
             this.item = item;

@@ -3,7 +3,7 @@ using System.Collections;
 
 namespace Janus.Windows.UI.CommandBars
 {
-    internal class JNSBN
+    internal class CommandItemGroup
     {
         private ArrayList items;
 
@@ -13,7 +13,7 @@ namespace Janus.Windows.UI.CommandBars
 
         public int Width;
 
-        internal JNSBN()
+        internal CommandItemGroup()
         {
         }
 
