@@ -9,7 +9,6 @@ using Janus.Windows.UI.Design;
 using Janus.Windows.UI.Internal;
 using BarPosition = Janus.Windows.UI.Internal.CommandBarOrderEntry;
 using BarPositionComparer = Janus.Windows.UI.Internal.CommandBarOrderComparer;
-using RebarLayoutCollection = Janus.Windows.UI.Internal.JNSCF;
 using RebarThemeRenderer = Janus.Windows.UI.Internal.JNSCX;
 
 namespace Janus.Windows.UI.CommandBars

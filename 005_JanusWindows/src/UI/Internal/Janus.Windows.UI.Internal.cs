@@ -142,7 +142,7 @@ namespace Janus.Windows.UI.Internal
 	/// <summary>
 	/// Class for storing data serialization information
 	/// </summary>
-	internal class JNSCF:IJanusXmlLayoutsSupport
+	internal class RebarLayoutCollection:IJanusXmlLayoutsSupport
 	{
 		#region FIELDS
 		UICommandManager iCommandManager = null;
@@ -152,7 +152,7 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Initializes a new instance 
 		/// </summary>
-		public JNSCF(ArrayList bars, UICommandManager manager)
+		public RebarLayoutCollection(ArrayList bars, UICommandManager manager)
 		{
 			this._tbList = bars;
 			this.iCommandManager = manager;
