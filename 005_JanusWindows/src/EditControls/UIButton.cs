@@ -139,7 +139,7 @@ namespace Janus.Windows.EditControls {
         /// One of two tooltip mechanisms: EnableToolTip uses this handler when JNSCW.c() is true
         /// and the standard ToolTip otherwise. DisposeToolTip releases whichever exists.
         /// </summary>
-        private JNSCY _toolTipHandler;
+        private CustomToolTip _toolTipHandler;
         private ToolTip _toolTip;
 	    /// <summary>
 	    /// Exists only during a themed OnPaint: it is created at the start of that branch and
@@ -1277,11 +1277,11 @@ namespace Janus.Windows.EditControls {
                 return;
             }
 
-            // When JNSCW.c() is true, the first call creates a JNSCY handler with the control font
+            // When JNSCW.c() is true, the first call creates a CustomToolTip handler with the control font
             // and attaches it to this button, and later calls only change its text.
             if (JNSCW.c()) {
                 if (_toolTipHandler == null) {
-                    _toolTipHandler = new JNSCY(Font);
+                    _toolTipHandler = new CustomToolTip(Font);
                     _toolTipHandler.a(toolTipText, this);
                     return;
                 }

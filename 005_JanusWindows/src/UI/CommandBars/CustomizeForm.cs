@@ -14,7 +14,7 @@ namespace Janus.Windows.UI.CommandBars
 	using Janus.Windows.UI.Tab;
 
 	using Janus.Windows.UI.Internal;
-	using JNSCY = Janus.Windows.UI.Internal.CustomToolTip;
+	using CustomToolTip = Janus.Windows.UI.Internal.CustomToolTip;
 
 	/// <summary>
 	/// CustomizeForm
@@ -70,7 +70,7 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandBar _comemntBarForUI = null;
 		private IntPtr hCursor = IntPtr.Zero;
 		private bool killFloatingThread = false;
-		private JNSCY pop = null;
+		private CustomToolTip pop = null;
 
 
 		public CustomizeForm()
@@ -1705,7 +1705,7 @@ namespace Janus.Windows.UI.CommandBars
 				// An empty description falls back to the manager's built-in "no description" text.
 				if(desc.Length <= 0)
 					desc = uiCommandManager.BuiltInTexts[CommandsBuiltInText.NoDescriptionAvailable];
-				pop = new JNSCY(this.Font);
+				pop = new CustomToolTip(this.Font);
 				pop.UseScreenPosition = true;
 				
 				Point pt = btnDescription.PointToScreen( new Point(0,8));

@@ -43,7 +43,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal ControlItem aiq = null;
         private CommandItem menuButton = null;
-        private JNSCV popupShadow = null;
+        private MenuShadowWindow popupShadow = null;
         /// <summary>
         /// Set once Dispose has run, so later Dispose calls return at once.
         /// </summary>
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.UI.CommandBars
                 // it is only repositioned.
                 if (this.popupShadow == null && Janus.Windows.UI.Internal.ThemeSupport.c())
                 {
-                    this.popupShadow = new JNSCV();
+                    this.popupShadow = new MenuShadowWindow();
                     this.popupShadow.cbc = commandBarPopup.byv;
                     this.popupShadow.a(bounds, this.c().r(), this.c().w());
                 }

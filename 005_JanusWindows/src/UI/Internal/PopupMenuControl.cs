@@ -10,8 +10,6 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using System.Security;
 using System.Threading;
-using JNSCV = Janus.Windows.UI.Internal.MenuShadowWindow;
-using JNSCY = Janus.Windows.UI.Internal.CustomToolTip;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
@@ -80,7 +78,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private System.Drawing.Rectangle bzd;
 		
-		private JNSCV bze;
+		private MenuShadowWindow bze;
 		
 		private System.Drawing.Size borderSize;
 		
@@ -172,7 +170,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private CommandItem hotItem;
 		
-		private JNSCY cay = null;
+		private CustomToolTip cay = null;
 		
 		private ToolTip caz = null;
 		
@@ -2949,7 +2947,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (ThemeSupport.c())
 					{
-						bze = new JNSCV();
+						bze = new MenuShadowWindow();
 						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), useThemes, visualStyle);
 					}
 				}
@@ -5031,7 +5029,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (cay == null)
 					{
-						cay = new JNSCY(Font);
+						cay = new CustomToolTip(Font);
 						cay.a(text, this);
 					}
 					else

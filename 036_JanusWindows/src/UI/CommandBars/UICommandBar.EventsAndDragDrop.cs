@@ -18,7 +18,6 @@ using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Design;
-using JNSDK = Janus.Windows.UI.CommandBars.DragOperation;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -964,7 +963,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Starts a drag at a screen point. A point inside grip creates a CommandBarDragController from the client
         /// point. A PopupMenuControl under the point handles the call and may return a cell. Otherwise a cell
         /// whose Command.ag() is false is selected, its bounds are converted to screen coordinates, and
-        /// a JNSDK runs ddb on it.
+        /// a DragOperation runs ddb on it.
         /// </summary>
         CommandItem ICommandDropTarget.g(Point screen)
         {
@@ -991,7 +990,7 @@ namespace Janus.Windows.UI.CommandBars
                 Rectangle r = elm.Bounds;
                 r.Location = PointToScreen(r.Location);
                 this.Invalidate();
-                JNSDK drag = new JNSDK(this.commandManager, elm.Command, this.Commands, r);
+                DragOperation drag = new DragOperation(this.commandManager, elm.Command, this.Commands, r);
                 drag.ddb();
             }
             return null;
