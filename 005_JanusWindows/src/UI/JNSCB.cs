@@ -30,7 +30,7 @@ namespace Janus.Windows.UI
 			return bitmap;
 		}
 
-		// The glyph of an embedded icon file (JNSBX), under the name the panel painters call.
+		// The glyph of an embedded icon file (PanelGlyphs), under the name the panel painters call.
 		internal static Image GetImage(byte[] data)
 		{
 			return a(data);

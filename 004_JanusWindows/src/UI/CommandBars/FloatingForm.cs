@@ -7,7 +7,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
-using JNSBX = Janus.Windows.UI.Dock.JNSBX;
+using PanelGlyphs = Janus.Windows.UI.Dock.PanelGlyphs;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -583,7 +583,7 @@ namespace Janus.Windows.UI.CommandBars
         if (highlighted || pressed)
           this.renderer.b(graphics, this.closeButton.Bounds, Color.Empty, highlighted, pressed, true, true);
         format = new UIFormatStyle(styles.FormatStyle);
-        image = JNSCB.a(JNSBX.i());
+        image = JNSCB.a(PanelGlyphs.i());
         if (image != null)
         {
           JNSCB.a(graphics, image, closeButton.Bounds, format.ForeColor);
@@ -617,7 +617,7 @@ namespace Janus.Windows.UI.CommandBars
           format.ForeColor = SystemColors.ControlText;
           borderColor = this.renderer.J;
         }
-        image = JNSCB.a(JNSBX.i());
+        image = JNSCB.a(PanelGlyphs.i());
         DrawingHelper.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
         format.DisposeInternal();
         if (!borderColor.IsEmpty)
@@ -633,7 +633,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         format = this.commandBar.GetFormatStyle(styles, highlighted, pressed, true, false);
       }
-      image = JNSCB.a(JNSBX.i());
+      image = JNSCB.a(PanelGlyphs.i());
       DrawingHelper.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
       format.DisposeInternal();
     }

@@ -719,7 +719,7 @@ namespace Janus.Windows.UI.Dock
                 {
                     UICommand cmd = new UICommand("more", texts);
                     cmd.TagString = "more";
-                    cmd.Image = JNSCB.a(JNSBX.J());
+                    cmd.Image = JNSCB.a(PanelGlyphs.J());
                     // VisibleButtonCount is never -1, because the property clamps it. So this
                     // disables "more" only when all buttons are already shown.
                     if (VisibleButtonCount == -1 || VisibleButtonCount == bhh.Count)
@@ -732,7 +732,7 @@ namespace Janus.Windows.UI.Dock
                 {
                     UICommand cmd = new UICommand("less", texts);
                     cmd.TagString = "less";
-                    cmd.Image = JNSCB.a(JNSBX.I());
+                    cmd.Image = JNSCB.a(PanelGlyphs.I());
                     if (VisibleButtonCount == 0)
                         cmd.Enabled = InheritableBoolean.False;
                     menu.Commands.Add(cmd);

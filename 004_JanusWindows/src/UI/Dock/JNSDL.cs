@@ -281,9 +281,9 @@ namespace Janus.Windows.UI.Dock
             #endregion
             Image img = null;
             if (this.speed < 0)
-                img = JNSCB.GetImage(JNSBX.ResizeTop);
+                img = JNSCB.GetImage(PanelGlyphs.ResizeTop);
             else
-                img = JNSCB.GetImage(JNSBX.ResizeButton);
+                img = JNSCB.GetImage(PanelGlyphs.ResizeButton);
 
             // RotateFlip changes the image object returned by GetImage.
             if (!this.ResizeBarOrientationHorizontal)

@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.Dock
                 return;
             }
 
-            Image image = JNSCB.GetImage(JNSBX.GetImageArrow());
+            Image image = JNSCB.GetImage(PanelGlyphs.GetImageArrow());
 
             Rectangle chevronBounds = new Rectangle(bounds.X + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2, image.Width, image.Height);
             g.DrawImage(image, chevronBounds);

@@ -354,7 +354,7 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     this.DrawButton(g, m_buttonMinimizeBox, themeRender, stateStyles, style);
-                    image = JNSCB.a(JNSBX.H());
+                    image = JNSCB.a(PanelGlyphs.H());
                     if (image != null)
                     {
                         JNSCB.a(g, image, m_buttonMinimizeBox.m_bounds, borderColor);
@@ -370,7 +370,7 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     this.DrawButton(g, m_buttonRestore, themeRender, stateStyles, style);
-                    image = JNSCB.a(JNSBX.L());
+                    image = JNSCB.a(PanelGlyphs.L());
                     if (image != null)
                     {
                         JNSCB.a(g, image, m_buttonRestore.m_bounds, borderColor);
@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     this.DrawButton(g, m_buttonClose, themeRender, stateStyles, style);
-                    image = JNSCB.a(JNSBX.i());
+                    image = JNSCB.a(PanelGlyphs.i());
                     if (image != null)
                     {
                         JNSCB.a(g, image, m_buttonClose.m_bounds, borderColor);

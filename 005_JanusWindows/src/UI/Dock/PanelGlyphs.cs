@@ -3,7 +3,7 @@ using System.IO;
 
 namespace Janus.Windows.UI.Dock
 {
-	internal class JNSBX
+	internal class PanelGlyphs
 	{
 		// The chevron of a group's button bar.
 		internal static byte[] GetImageArrow()
@@ -19,7 +19,7 @@ namespace Janus.Windows.UI.Dock
 
 		private static byte[] Read(string name)
 		{
-			using (Stream stream = typeof(JNSBX).Assembly.GetManifestResourceStream(typeof(JNSBX), name))
+			using (Stream stream = typeof(PanelGlyphs).Assembly.GetManifestResourceStream(typeof(PanelGlyphs), name))
 			{
 				if (stream == null)
 					return null;
