@@ -6,7 +6,7 @@
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
  * dropIndex through h(int), and b removes the command from its old collection and inserts it into
  * Commands. The selected command is held in selectedCommand and set through h(UICommand), which may open a
- * PopupMenuControl for a parent command. When P().a(screen) yields a PopupMenuControl, the JNSAI members hand the call
+ * PopupMenuControl for a parent command. When PopupMenu.a(screen) yields a PopupMenuControl, the JNSAI members hand the call
  * to it before the bar itself reacts.
  */
 using System;
@@ -18,7 +18,6 @@ using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Design;
-using JNSDK = Janus.Windows.UI.CommandBars.DragOperation;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -275,7 +274,7 @@ namespace Janus.Windows.UI.CommandBars
             Point p = this.PointToClient(Cursor.Position);
             CommandItem elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
-            // which P() is true. Otherwise, unless abi is set, a double-click inside grip's bounds
+            // which PopupMenu is true. Otherwise, unless abi is set, a double-click inside grip's bounds
             // sets Width or Height, depending on isHorizontal, to LengthMax.
             if (elm != null && elm.Command.IsParent)
             {
@@ -365,11 +364,11 @@ namespace Janus.Windows.UI.CommandBars
             // use it.
             CommandItem item = this.a(e.X, e.Y);
             this.d(item);
-            // Outside menu bars, moving onto a cell other than selectedElement while P() is non-null calls aP;
-            // staying on selectedElement, or having no P(), calls aQ.
+            // Outside menu bars, moving onto a cell other than selectedElement while PopupMenu is non-null calls aP;
+            // staying on selectedElement, or having no PopupMenu, calls aQ.
             if (item != null && this.commandBarType != CommandBarType.Menu)
             {
-                if (item != this.selectedElement && this.P() != null) // new command fly and arrow is down
+                if (item != this.selectedElement && this.PopupMenu != null) // new command fly and arrow is down
                     this.aP();
                 else
                     this.aQ();
@@ -468,9 +467,9 @@ namespace Janus.Windows.UI.CommandBars
                     this.Floater = null;
                 }
             }
-            else if (this.M() != null)
+            else if (this.ParentRebar != null)
             {
-                this.M().u();
+                this.ParentRebar.u();
                 if (this.Visible)
                     this.f(true);
             }
@@ -549,7 +548,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Takes a screen point. The result is true only for a visible bar, and only when the point
-        /// lies in the client area or P().a finds something at it.
+        /// lies in the client area or PopupMenu.a finds something at it.
         /// </summary>
         internal bool e(Point pt)
         {
@@ -560,21 +559,21 @@ namespace Janus.Windows.UI.CommandBars
             {
                 return true;
             }
-            else if (this.P() != null && this.P().a(pt) != null)
+            else if (this.PopupMenu != null && this.PopupMenu.a(pt) != null)
                 return true;
 
             return false;
         }
 
         /// <summary>
-        /// Clears the drop index first, so b is called for the old index, then calls m on P() when
+        /// Clears the drop index first, so b is called for the old index, then calls m on PopupMenu when
         /// present.
         /// </summary>
         internal void aS()
         {
             this.h(-1);
-            if (this.P() != null)
-                this.P().m();
+            if (this.PopupMenu != null)
+                this.PopupMenu.m();
         }
 
         /// <summary>
@@ -707,9 +706,9 @@ namespace Janus.Windows.UI.CommandBars
         {
             try
             {
-                if (this.P() != null)
+                if (this.PopupMenu != null)
                 {
-                    PopupMenuControl tb = this.P().a(screen);
+                    PopupMenuControl tb = this.PopupMenu.a(screen);
                     if (tb != null)
                     {
                         tb.b(command, screen, newParent, duplicate);
@@ -758,10 +757,10 @@ namespace Janus.Windows.UI.CommandBars
 
                 // A popup opens only for a parent cell that is not the dragged command and does
                 // not share its BaseCommand, whose AllowCustomizeCommands is not False, and that
-                // is not already P()'s aml.
+                // is not already PopupMenu's aml.
                 if (cell != null && cell.Command.IsParent && command != cell.Command.BaseCommand && command.BaseCommand != cell.Command.BaseCommand)
                 {
-                    if (cell.Command.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
+                    if (cell.Command.AllowCustomizeCommands != InheritableBoolean.False && (this.PopupMenu == null || cell != this.PopupMenu.aml)) // show popup
                     {
                         UIPopupSettings settings = this.GetPopupSettings(cell.Command);
                         PopupMenuControl toolbar = new PopupMenuControl(cell.Command.Commands, cell, this, settings, false);
@@ -771,7 +770,7 @@ namespace Janus.Windows.UI.CommandBars
                         this.Invalidate();
                     }                    
                 }
-                else if (this.P() != null)
+                else if (this.PopupMenu != null)
                     this.a((PopupMenuControl)null);
             }
             catch (Exception ex)
@@ -786,9 +785,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         void ICommandDropTarget.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
-            if (this.P() != null)
+            if (this.PopupMenu != null)
             {
-                PopupMenuControl tb = this.P().a(screen);
+                PopupMenuControl tb = this.PopupMenu.a(screen);
                 if (tb != null)
                 {
                     tb.a(command, screen, newParent, duplicate);
@@ -933,9 +932,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         void ICommandDropTarget.f(Point screen)
         {
-            if (this.P() != null)
+            if (this.PopupMenu != null)
             {
-                PopupMenuControl tb = this.P().a(screen);
+                PopupMenuControl tb = this.PopupMenu.a(screen);
                 if (tb != null)
                 {
                     tb.c(screen);
@@ -964,7 +963,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Starts a drag at a screen point. A point inside grip creates a CommandBarDragController from the client
         /// point. A PopupMenuControl under the point handles the call and may return a cell. Otherwise a cell
         /// whose Command.ag() is false is selected, its bounds are converted to screen coordinates, and
-        /// a JNSDK runs ddb on it.
+        /// a DragOperation runs ddb on it.
         /// </summary>
         CommandItem ICommandDropTarget.g(Point screen)
         {
@@ -974,9 +973,9 @@ namespace Janus.Windows.UI.CommandBars
                 this.aca = new CommandBarDragController(this.CommandManager, this, pt);
                 return null;
             }
-            if (this.P() != null)
+            if (this.PopupMenu != null)
             {
-                PopupMenuControl tb = this.P().a(screen);
+                PopupMenuControl tb = this.PopupMenu.a(screen);
                 if (tb != null)
                     return tb.d(screen);
             }
@@ -991,7 +990,7 @@ namespace Janus.Windows.UI.CommandBars
                 Rectangle r = elm.Bounds;
                 r.Location = PointToScreen(r.Location);
                 this.Invalidate();
-                JNSDK drag = new JNSDK(this.commandManager, elm.Command, this.Commands, r);
+                DragOperation drag = new DragOperation(this.commandManager, elm.Command, this.Commands, r);
                 drag.ddb();
             }
             return null;
@@ -1002,10 +1001,10 @@ namespace Janus.Windows.UI.CommandBars
             return this.selectedCommand;
         }
         /// <summary>
-        /// Stores selectedCommand. With a command and no P(), a cell whose IsParent is true and whose
+        /// Stores selectedCommand. With a command and no PopupMenu, a cell whose IsParent is true and whose
         /// AllowCustomizeCommands is not False gets a PopupMenuControl over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
-        /// selection is cleared while CommandManager.DropTarget is P().
+        /// selection is cleared while CommandManager.DropTarget is PopupMenu.
         /// </summary>
         internal void h(UICommand value)
         {
@@ -1016,7 +1015,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     this.CommandManager.a((ICommandDropTarget)this);
 
-                    if (this.P() == null)
+                    if (this.PopupMenu == null)
                     {
                         CommandItem elm = this.ye.a(this.selectedCommand);
                         if (elm != null && elm.IsParent)
@@ -1036,7 +1035,7 @@ namespace Janus.Windows.UI.CommandBars
                     else
                         this.a((PopupMenuControl)null);
                 }
-                else if (this.CommandManager.DropTarget != this.P())
+                else if (this.CommandManager.DropTarget != this.PopupMenu)
                     this.a((PopupMenuControl)null);
 
                 // The manager's SelectedCommand receives the new value only after the popup has been handled.
