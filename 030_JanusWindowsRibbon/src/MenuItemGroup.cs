@@ -4,7 +4,7 @@ namespace Janus.Windows.Ribbon
 {
     internal class MenuItemGroup
     {
-        public IList<LayoutItem> ahy;
+        public IList<LayoutItem> items;
         private CommandType buttonType;
 
         public MenuItemGroup(CommandType commandType)
@@ -14,26 +14,26 @@ namespace Janus.Windows.Ribbon
                 commandType = CommandType.SmallButton;
 
             this.buttonType = commandType;
-            this.ahy = new List<LayoutItem>();
+            this.items = new List<LayoutItem>();
         }
 
         /// <summary>
         /// Gets the type of the button
         /// </summary>
-        public CommandType lw
+        public CommandType ButtonType
         {
             get { return buttonType; }
         }
 
 
-        public bool a(CommandType type)
+        public bool AcceptsType(CommandType type)
         {
             if(type == CommandType.ContainerControl)
             {
                 type = CommandType.SmallButton;
 
             }
-            if(type == lw)
+            if(type == ButtonType)
             {
                 return true;
             }
@@ -46,12 +46,12 @@ namespace Janus.Windows.Ribbon
 
         public void a(LayoutItem item)
         {
-            ahy.Add(item);
+            items.Add(item);
         }
         public int blz()
         {
             int num = 0;
-            foreach (LayoutItem item in ahy)
+            foreach (LayoutItem item in items)
             {
                 num += item.areaBounds.Height;
             }

@@ -935,9 +935,9 @@ namespace Janus.Windows.Ribbon
         protected void RelocateItem(LayoutItem wi, int index,
                                  ArrayList itemsList, ref MenuItemGroup wiContainer)
         {
-            if (wiContainer == null || !wiContainer.a(wi.CommandType))
+            if (wiContainer == null || !wiContainer.AcceptsType(wi.CommandType))
             {
-                if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.lw != CommandType.Gallery)
+                if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.ButtonType != CommandType.Gallery)
                 {
                     MenuGroupSeparatorItem separator = new MenuGroupSeparatorItem(this);
                     separator.m_Order = itemsList.Count;
@@ -2790,16 +2790,16 @@ namespace Janus.Windows.Ribbon
                 // paint the image margin rect first
                 foreach (MenuItemGroup container in containers)
                 {
-                    if (container.lw == CommandType.SmallButton)
+                    if (container.ButtonType == CommandType.SmallButton)
                     {
                         Rectangle collectionRect = new Rectangle(cliprect.X,
-                          container.ahy[0].areaBounds.Top,
+                          container.items[0].areaBounds.Top,
                           parentMenu.SmallImageSize.Width + 8,
                           container.blz());
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
                     }
 
-                    foreach (LayoutItem win in container.ahy)
+                    foreach (LayoutItem win in container.items)
                     {
                         Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.areaBounds);
                         if (rect1.Width > 0 && rect1.Height > 0)
