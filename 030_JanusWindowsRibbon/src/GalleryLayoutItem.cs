@@ -832,7 +832,7 @@ namespace Janus.Windows.Ribbon
 
         public override void DropDown(bool selectFirstItem)
         {
-            if (((DropDownCommand)this.gallery).c())
+            if (((DropDownCommand)this.gallery).MayOpenDropDown())
             {
                 if (this.IsCollapsed)
                 {

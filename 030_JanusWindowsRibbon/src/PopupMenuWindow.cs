@@ -2393,7 +2393,7 @@ namespace Janus.Windows.Ribbon
                 if (this.CloseChildMenu(CommandCloseReason.CommandFocused))
                 {
                     DropDownCommand dc = wi.Command as DropDownCommand;
-                    if (dc != null && dc.c())
+                    if (dc != null && dc.MayOpenDropDown())
                     {
                         PopupMenuWindow m1 = new PopupMenuWindow(this, dc.Commands, wi,
                                                           wi.Command as DropDownCommand);

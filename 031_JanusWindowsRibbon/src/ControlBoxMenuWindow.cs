@@ -317,7 +317,7 @@ namespace Janus.Windows.Ribbon
 				if (CloseChildMenu(CommandCloseReason.CommandFocused))
 				{
 					DropDownCommand dropDownCommand = item.Command as DropDownCommand;
-					if (dropDownCommand != null && dropDownCommand.c())
+					if (dropDownCommand != null && dropDownCommand.MayOpenDropDown())
 					{
 						PopupMenuWindow jNSAI = new PopupMenuWindow(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
 						if (leftPanel != null && leftPanel.items.Contains(item))

@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
 		/// <summary>
 		/// Asks the parent whether the drop-down may open; false when a handler cancelled it.
 		/// </summary>
-		internal bool c()
+		internal bool MayOpenDropDown()
 		{
 			if (this.ParentCommand == null)
 				return true;

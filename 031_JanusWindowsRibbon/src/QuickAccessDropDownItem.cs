@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 				return;
 			}
 			DropDownCommand dropDown = ((LayoutItem)this).Command as DropDownCommand;
-			if (dropDown.c())
+			if (dropDown.MayOpenDropDown())
 			{
 				ICommandHost owner = ((LayoutItem)this).Owner.ParentControl as ICommandHost;
 				if (owner == null && ((LayoutItem)this).Ribbon is Ribbon)

@@ -3,7 +3,7 @@
  * row and the tabs ask about the form the ribbon sits on: whether it sits on one (IsOnForm), whether the
  * frame is on glass (IsFrameOnGlass), maximized (IsFormMaximized) or active (IsCaptionActive), whether this ribbon is merged into another
  * one (IsMerged), whether the scheme is dark (IsDarkScheme), the icon and the application button's size, the
- * maximized MDI child whose window buttons the tab row shows. The layout pass a(Graphics, bool)
+ * maximized MDI child whose window buttons the tab row shows. The layout pass PerformRibbonLayout(Graphics, bool)
  * places the title bar strip, the tab row and the tab content in the heights UpdateHeight computes
  * (with the body margins and paddings here); PaintVisualStyle paints them into the buffer that
  * OnPaint copies to the screen. The bounds of tabs and commands, the notices of changed tabs and
@@ -262,7 +262,7 @@ namespace Janus.Windows.Ribbon
         // messages (NonClientAreaHandler has no WndProc of its own), so nonClientAreaHandler stays unset, the title bar strip is
         // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
         // means computing the heights that depend on it and laying out.
-        internal void a(bool hookFrame, bool update)
+        internal void RehookFrame(bool hookFrame, bool update)
         {
             if (_isMerging)
             {
@@ -383,11 +383,11 @@ namespace Janus.Windows.Ribbon
         }
 
         // The bounds of a contextual tab's tabs in the tab row, laid out first when stale.
-        internal Rectangle a(Graphics g, RibbonContextualTab contextualTab)
+        internal Rectangle GetContextualTabBounds(Graphics g, RibbonContextualTab contextualTab)
         {
             if (tabStrip.Bounds.IsEmpty)
             {
-                a(g, false);
+                PerformRibbonLayout(g, false);
             }
             return tabStrip.GetContextualTabBounds(contextualTab);
         }
@@ -400,7 +400,7 @@ namespace Janus.Windows.Ribbon
             {
                 using (Graphics g = CreateGraphics())
                 {
-                    a(g, false);
+                    PerformRibbonLayout(g, false);
                 }
             }
             RibbonTabItem item = tabStrip.FindItem(tab);
@@ -526,7 +526,7 @@ namespace Janus.Windows.Ribbon
         /// the tab row under it and, when layoutContent is set or the content is stale, the selected
         /// tab's groups in the body.
         /// </summary>
-        internal void a(Graphics g, bool layoutContent)
+        internal void PerformRibbonLayout(Graphics g, bool layoutContent)
         {
             Rectangle client = ClientRectangle;
             titleBar.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !IsMerged() ? _titleBarHeight : 0);
@@ -582,7 +582,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            a(g, false);
+            PerformRibbonLayout(g, false);
             RibbonColors colors = bes;
             using (Brush brush = new SolidBrush(GetCaptionBackColor()))
             {

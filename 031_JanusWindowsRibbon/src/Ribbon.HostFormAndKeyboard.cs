@@ -490,7 +490,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// After the host form recreates its handle, key tip mode ends first (SetKeyTipMode(false)). nonClientAreaHandler is then either moved to
         /// the new handle, which ends the method in design mode, or the new handle goes to
-        /// Win32NativeMethods.RemoveProp and nonClientAreaHandler is disposed. The closing a(!IsInDesignMode, true) runs both after that
+        /// Win32NativeMethods.RemoveProp and nonClientAreaHandler is disposed. The closing RehookFrame(!IsInDesignMode, true) runs both after that
         /// disposal and when nonClientAreaHandler is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
@@ -509,7 +509,7 @@ namespace Janus.Windows.Ribbon
                 Win32NativeMethods.RemoveProp(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 nonClientAreaHandler.Dispose();
             }
-            this.a(!IsInDesignMode, true);
+            this.RehookFrame(!IsInDesignMode, true);
         }
 
         private void ParentForm_LostFocus(object sender, EventArgs e)

@@ -196,7 +196,7 @@ namespace Janus.Windows.Ribbon
                 // The new tab is laid out at once, so that its tips stand at its own commands.
                 using (Graphics g = CreateGraphics())
                 {
-                    this.a(g, true);
+                    this.PerformRibbonLayout(g, true);
                 }
                 if (Minimized && item is IDropDownCommand)
                 {

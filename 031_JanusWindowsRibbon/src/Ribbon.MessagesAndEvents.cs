@@ -140,9 +140,9 @@ namespace Janus.Windows.Ribbon
 
             if (parentForm != null)
             {
-                // The form's frame is taken up again (a(true, false): hooked, not painted at
+                // The form's frame is taken up again (RehookFrame(true, false): hooked, not painted at
                 // once) when parentForm is set, before the colors are reset.
-                this.a(true, false);
+                this.RehookFrame(true, false);
             }
 
             titleBar.InvalidateLayout();

@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return;
                 }
-                this.ribbon.a(graphics, false);
+                this.ribbon.PerformRibbonLayout(graphics, false);
                 if (this.Bounds.IsEmpty)
                 {
                     return;

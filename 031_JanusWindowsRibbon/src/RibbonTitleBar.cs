@@ -740,7 +740,7 @@ namespace Janus.Windows.Ribbon
                 while (enumerator.MoveNext())
                 {
                     ContextualTabGroupItem current = enumerator.Current;
-                    Rectangle tabBounds = this.ribbon.a(g, current.ContextualTab);
+                    Rectangle tabBounds = this.ribbon.GetContextualTabBounds(g, current.ContextualTab);
                     if (tabBounds.IsEmpty)
                     {
                         current.isShown = false;
