@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
         private Ribbon ribbon;
         private LayoutItem hotItem;
         internal bool collapseWhenEmpty;
-        // Set once the group has taken columns away (GroupItemColumn): the layout keeps the shrunk count.
+        // Set once the group has taken columns away (ItemSubGroup): the layout keeps the shrunk count.
         internal bool columnsShrunk;
 
         public GalleryLayoutItem(Gallery gallery, ICommandHost owner, LayoutItem itemOwner, int maxColumns) : base(gallery, owner, itemOwner)

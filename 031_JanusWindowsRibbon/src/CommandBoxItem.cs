@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
     /// <exclude/>
     internal class CommandBoxItem : ContainerItem, ILayoutNavigator
     {
-        private IList<GroupItemColumn> mColumns;
+        private IList<ItemSubGroup> mColumns;
 
 		#region Constructors
 
@@ -87,7 +87,7 @@ namespace Janus.Windows.Ribbon
                 return tgl;
             }
             bool ctrlPressed = Control.ModifierKeys == Keys.Control;
-            foreach (GroupItemColumn col in mColumns)
+            foreach (ItemSubGroup col in mColumns)
             {
                 Rectangle colRect = col.GetBounds();
                 if (Command.BoxStyle == BoxStyle.Vertical)
@@ -156,8 +156,8 @@ namespace Janus.Windows.Ribbon
             int totalWidth = 0;
             int curRow = 0;
             int space = this.Command.ItemsSpace;
-            mColumns = new List<GroupItemColumn>();
-            GroupItemColumn curColumn = null;
+            mColumns = new List<ItemSubGroup>();
+            ItemSubGroup curColumn = null;
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
                 foreach (CommandBase command in this.Command.Commands)
@@ -192,7 +192,7 @@ namespace Janus.Windows.Ribbon
                         if (curColumn == null || columnType != curColumn.commandsType)
                         {
                             curRow = 0;
-                            curColumn = new GroupItemColumn(Ribbon, columnType);
+                            curColumn = new ItemSubGroup(Ribbon, columnType);
                             mColumns.Add(curColumn);
                         }
                         item.rowIndex = curRow;
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
                             CommandType commandType = item.CommandType;
                             if (commandType == CommandType.ButtonGroup || commandType == CommandType.ContainerControl)
                                 commandType = CommandType.SmallButton;
-                            curColumn = new GroupItemColumn(Ribbon, commandType);
+                            curColumn = new ItemSubGroup(Ribbon, commandType);
                             mColumns.Add(curColumn);
                         }
                         curColumn.items.Add(item);
@@ -290,7 +290,7 @@ namespace Janus.Windows.Ribbon
         private void CenterColumns()
         {
             int total = this.areaBounds.Height;
-            foreach (GroupItemColumn column in mColumns)
+            foreach (ItemSubGroup column in mColumns)
             {
                 column.ComputeLayout(total, Command.ItemsSpace);
             }
@@ -300,7 +300,7 @@ namespace Janus.Windows.Ribbon
         {
             if (((CommandBox)Command).AllowAutoSizeItems)
             {
-                foreach (GroupItemColumn column in mColumns)
+                foreach (ItemSubGroup column in mColumns)
                 {
                     if (column.ResizeToNextSize(true))
                         return true;
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
             {
                 for (int i = mColumns.Count - 1; i >= 0; i--)
                 {
-                    GroupItemColumn column = mColumns[i];
+                    ItemSubGroup column = mColumns[i];
                     if (column.ResizeToNextSize(true))
                     {
                         column.PerformNextResize();
@@ -338,7 +338,7 @@ namespace Janus.Windows.Ribbon
         {
             if (column < mColumns.Count && column >= 0)
             {
-                GroupItemColumn col = mColumns[column];
+                ItemSubGroup col = mColumns[column];
                 int maxRowIndex = Ribbon.MaxItemRows - 1;
                 if (col.items.Count - 2 > maxRowIndex && col.items.Count % 3 != 0)
                     maxRowIndex = col.items.Count % 3;
@@ -392,7 +392,7 @@ namespace Janus.Windows.Ribbon
                     return true;
                 return false;
             }
-            GroupItemColumn colDone = mColumns[selectedItem.groupIndex];
+            ItemSubGroup colDone = mColumns[selectedItem.groupIndex];
             if (colDone.SelectNextDown(selectedItem))
                 return true;
 
@@ -410,7 +410,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            GroupItemColumn colDone = mColumns[selectedItem.groupIndex];
+            ItemSubGroup colDone = mColumns[selectedItem.groupIndex];
             if (colDone.SelectPreviousDown(selectedItem))
                 return true;
             
@@ -426,7 +426,7 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectFirstItem();
             }
 
-            GroupItemColumn colDone = mColumns[selectedItem.groupIndex];
+            ItemSubGroup colDone = mColumns[selectedItem.groupIndex];
             if (colDone.SelectNextRight(selectedItem))
                 return true;
 
@@ -448,7 +448,7 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectLastItem();
             }
 
-            GroupItemColumn colDone = mColumns[selectedItem.groupIndex];
+            ItemSubGroup colDone = mColumns[selectedItem.groupIndex];
             if (colDone.SelectNextLeft(selectedItem))
                 return true;
 
@@ -492,7 +492,7 @@ namespace Janus.Windows.Ribbon
 
                     colNum = selectedItem.groupIndex;
                 }
-                GroupItemColumn colDone = null;
+                ItemSubGroup colDone = null;
                 if (colNum >= 0)
                     colDone = mColumns[colNum];
                 if (colDone != null)
@@ -528,7 +528,7 @@ namespace Janus.Windows.Ribbon
                         return false;
                     colNum = selectedItem.groupIndex;
                 }
-                GroupItemColumn colDone = null;
+                ItemSubGroup colDone = null;
                 if (colNum >= 0)
                     colDone = mColumns[colNum];
                 if (colDone != null)

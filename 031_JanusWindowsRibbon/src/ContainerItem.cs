@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 				case CommandType.Label:
 					return new LabelItem((LabelCommand)command, Owner, this);
 				case CommandType.Gallery:
-					// The in-ribbon gallery item the sub groups resize column by column (GroupItemColumn).
+					// The in-ribbon gallery item the sub groups resize column by column (ItemSubGroup).
 					return new GalleryLayoutItem((Gallery)command, Owner, this, -1);
 				default:
 					return new ButtonItem(command, Owner, this);

@@ -6,7 +6,7 @@
  * an item's click time cleared when it stops being hot; built items keep no click time. The
  * backstage tab item (BackstageTabItem): a flag q set to whether it has a command, which built items lack.
  * RibbonUtilities.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
- * renderer (RibbonTextRenderer) lacks. GroupItemColumn.PerformNextResize: a button group resize step; ResizeToNextSize
+ * renderer (RibbonTextRenderer) lacks. ItemSubGroup.PerformNextResize: a button group resize step; ResizeToNextSize
  * offers none for button groups, so the step is never taken. The in-ribbon gallery (GalleryLayoutItem, 030's
  * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
  * 030's popup menu window (PopupMenuWindow.cs): in design mode the gallery command placed after its items
@@ -32,7 +32,7 @@
 			if (ribbonLayoutAlgorithm.IsPrimaryRow)
 				f1 = (int)font.SizeInPoints - (int)font.SizeInPoints / 4;
 
-// GroupItemColumn.PerformNextResize, first case of the switch:
+// ItemSubGroup.PerformNextResize, first case of the switch:
 				case CommandType.ButtonGroup:
 					{
 						ButtonGroupItem buttonGroup = items[0] as ButtonGroupItem;

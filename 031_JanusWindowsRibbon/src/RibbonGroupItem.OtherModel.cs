@@ -44,7 +44,7 @@
                     // schimbam groupul
                     row = 0;
 
-                    lastGroup = new GroupItemColumn(Ribbon, commandType);
+                    lastGroup = new ItemSubGroup(Ribbon, commandType);
                     groupLayout.Add(lastGroup);
                 }
 
@@ -72,7 +72,7 @@
 
             if (Group.AllowAutoSizeItems && !vertical)
             {
-                foreach (GroupItemColumn group in groupLayout)
+                foreach (ItemSubGroup group in groupLayout)
                 {
                     if (group.HasResizableItem(ignoreSizingState))
                         return true;

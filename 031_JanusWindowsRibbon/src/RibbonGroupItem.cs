@@ -13,8 +13,8 @@ namespace Janus.Windows.Ribbon
         
         #region Private members
 
-        private IList<GroupItemColumn> groupLayout;
-        internal IList<GroupItemColumn> galleryGroupLayout;
+        private IList<ItemSubGroup> groupLayout;
+        internal IList<ItemSubGroup> galleryGroupLayout;
         public bool vertical;
         internal int fullHeight;
         internal int fullWidth;
@@ -193,10 +193,10 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        private void AddGalleryGroup(GroupItemColumn subGroup)
+        private void AddGalleryGroup(ItemSubGroup subGroup)
         {
             if (galleryGroupLayout == null)
-                galleryGroupLayout = new List<GroupItemColumn>();
+                galleryGroupLayout = new List<ItemSubGroup>();
             galleryGroupLayout.Add(subGroup);
         }
 
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
         {
             if (groupIndex < groupLayout.Count && groupIndex >= 0)
             {
-                GroupItemColumn tabGroup = groupLayout[groupIndex];
+                ItemSubGroup tabGroup = groupLayout[groupIndex];
                 int maxRows = Owner.MaxItemRows - 1;
                 if ((tabGroup.items.Count - 2) > (maxRows) && (tabGroup.items.Count % 3) != 0)
                 {
@@ -400,10 +400,10 @@ namespace Janus.Windows.Ribbon
             int totalWidth = 0;
             int row = 0;
 
-            this.groupLayout = new List<GroupItemColumn>();
+            this.groupLayout = new List<ItemSubGroup>();
             this.galleryGroupLayout = null;
 
-            GroupItemColumn lastGroup = null;
+            ItemSubGroup lastGroup = null;
             bool ignoreSizingState = false;
             bool subItemAdded = false;
             bool startNewGroup = true;
@@ -474,7 +474,7 @@ namespace Janus.Windows.Ribbon
 
                     row = 0;
 
-                    lastGroup = new GroupItemColumn(Ribbon, commandType);
+                    lastGroup = new ItemSubGroup(Ribbon, commandType);
                     lastGroup.Width = subWidth;
                     groupLayout.Add(lastGroup);
 
@@ -498,7 +498,7 @@ namespace Janus.Windows.Ribbon
 
             for (int groupIndex = 0; groupIndex < groupLayout.Count; groupIndex++)
             {
-                GroupItemColumn itemGroup = groupLayout[groupIndex];
+                ItemSubGroup itemGroup = groupLayout[groupIndex];
                 foreach (LayoutItem item in itemGroup.items)
                 {
                     if (item.CommandType == CommandType.ButtonGroup)
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
 
         private int AdjustedGroupForVersion(ButtonGroupItem item, int groupIndex, int totalHeight, int width)
         {
-            GroupItemColumn itemGroup = groupLayout[groupIndex];
+            ItemSubGroup itemGroup = groupLayout[groupIndex];
 
             if (item != null && Owner.VisualStyle == VisualStyle.Office2010)
             {
@@ -553,7 +553,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    GroupItemColumn nextGroup = groupLayout[groupIndex + 1];
+                    ItemSubGroup nextGroup = groupLayout[groupIndex + 1];
                     int nextGroupTotalHeight = 0;
                     foreach (LayoutItem subItem in nextGroup.items)
                     {
@@ -725,9 +725,9 @@ namespace Janus.Windows.Ribbon
         private void AdjustSubItemHeight()
         {
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
-            foreach (GroupItemColumn group in groupLayout)
+            foreach (ItemSubGroup group in groupLayout)
             {
-                // GroupItemColumn.ComputeLayout spreads the items of a sub group's last column over the height.
+                // ItemSubGroup.ComputeLayout spreads the items of a sub group's last column over the height.
                 group.ComputeLayout(subHeight, Group.ItemsSpace);
             }
         }
@@ -740,7 +740,7 @@ namespace Janus.Windows.Ribbon
                 {
                     for (int i = groupLayout.Count - 1; i >= 0; i--)
                     {
-                        GroupItemColumn group = groupLayout[i];
+                        ItemSubGroup group = groupLayout[i];
                         if (group.ResizeToNextSize(true))
                         {
                             group.PerformNextResize();
@@ -1725,7 +1725,7 @@ namespace Janus.Windows.Ribbon
 
             if (clip.Contains(pt))
             {
-                foreach (GroupItemColumn subGroup in groupLayout)
+                foreach (ItemSubGroup subGroup in groupLayout)
                 {
                     Rectangle r = subGroup.GetBounds();
 
@@ -1885,7 +1885,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            GroupItemColumn group = this.groupLayout[selectedItem.groupIndex];
+            ItemSubGroup group = this.groupLayout[selectedItem.groupIndex];
 
             if (group.SelectNextDown(selectedItem))
                 return true;
@@ -1911,7 +1911,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            GroupItemColumn group = this.groupLayout[selectedItem.groupIndex];
+            ItemSubGroup group = this.groupLayout[selectedItem.groupIndex];
 
             if (group.SelectPreviousDown(selectedItem))
                 return true;
@@ -1926,7 +1926,7 @@ namespace Janus.Windows.Ribbon
             if (selectedItem == null)
                 return ((ILayoutNavigator)this).SelectFirstItem();
 
-            GroupItemColumn group = groupLayout[selectedItem.groupIndex];
+            ItemSubGroup group = groupLayout[selectedItem.groupIndex];
             if (group.SelectNextRight(selectedItem))
                 return true;
 
@@ -1944,7 +1944,7 @@ namespace Janus.Windows.Ribbon
             if (selectedItem == null)
                 return ((ILayoutNavigator)this).SelectLastItem();
 
-            GroupItemColumn group = groupLayout[selectedItem.groupIndex];
+            ItemSubGroup group = groupLayout[selectedItem.groupIndex];
             if (group.SelectNextLeft(selectedItem))
                 return true;
 
@@ -2002,7 +2002,7 @@ namespace Janus.Windows.Ribbon
             }
 
 
-            GroupItemColumn group = null;
+            ItemSubGroup group = null;
             if (groupIndex >= 0 && groupLayout.Count > groupIndex)
                 group = groupLayout[groupIndex];
 
@@ -2078,7 +2078,7 @@ namespace Janus.Windows.Ribbon
 
             }
 
-            GroupItemColumn group = null;
+            ItemSubGroup group = null;
             if (groupIndex >= 0 && groupLayout.Count > groupIndex)
                 group = groupLayout[groupIndex];
 

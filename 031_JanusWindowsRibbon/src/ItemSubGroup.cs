@@ -15,7 +15,7 @@ using Janus.Windows.UI.CommandBars;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class GroupItemColumn
+	internal class ItemSubGroup
 	{
 		public IList<LayoutItem> items;
 		private int groupTitleRealWidth;
@@ -24,7 +24,7 @@ namespace Janus.Windows.Ribbon
 		private bool visibilityIsUndefined;
 		private int groupTitleAlpha;
 
-		public GroupItemColumn(ICommandHost owner, CommandType commandsType)
+		public ItemSubGroup(ICommandHost owner, CommandType commandsType)
 		{
 			items = new List<LayoutItem>();
 			this.owner = owner;
