@@ -119,7 +119,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    DrawingHelper.f(g, this.areaBounds, colorScheme, true);
+                    RibbonFormPainter.f(g, this.areaBounds, colorScheme, true);
                 }
             }
             if (this.HasChildren)

@@ -235,7 +235,7 @@ namespace Janus.Windows.Ribbon
         {
             if ((_arrowHot))
             {
-                DrawingHelper.b(g, _arrowRectangle, h, true);
+                RibbonFormPainter.b(g, _arrowRectangle, h, true);
             }
             Pen i = new Pen(Color.FromArgb(130, Color.White));
             Pen j = new Pen(h.m_ToolbarButtonArrowColor);

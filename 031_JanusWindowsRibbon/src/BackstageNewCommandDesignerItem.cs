@@ -48,11 +48,11 @@ namespace Janus.Windows.Ribbon
 		{
 			if (base.Pushed)
 			{
-				DrawingHelper.c(g, areaBounds, colorScheme, true);
+				RibbonFormPainter.c(g, areaBounds, colorScheme, true);
 			}
 			else
 			{
-				DrawingHelper.e(g, areaBounds, colorScheme, true);
+				RibbonFormPainter.e(g, areaBounds, colorScheme, true);
 			}
 			Rectangle c = textAreaBounds;
 			textRenderer.LineAlignment = StringAlignment.Center;

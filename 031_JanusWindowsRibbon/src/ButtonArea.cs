@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
 		internal virtual void DrawButtonBackground(Graphics g, Rectangle rect, RibbonColors colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
 		{
 			if (hot || selected || pushed)
-				DrawingHelper.a(g, rect, colorScheme, hot || pushed, selected || pushed);
+				RibbonFormPainter.a(g, rect, colorScheme, hot || pushed, selected || pushed);
 		}
 
 		public virtual string AccessibleName

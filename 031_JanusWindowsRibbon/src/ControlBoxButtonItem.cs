@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
 	internal class ControlBoxButtonItem : LayoutItem, IDropDownCommand
 	{
 		private bool showPressed;
-		// The hot glow's alpha (255: fully hot; below, DrawingHelper paints the glow faded over the normal
+		// The hot glow's alpha (255: fully hot; below, RibbonFormPainter paints the glow faded over the normal
 		// face) and whether the glow shows without the mouse over the button. Nothing animates
 		// them: the button paints fully hot or not at all.
 		internal byte glowAlpha;
@@ -68,19 +68,19 @@ namespace Janus.Windows.Ribbon
 			bool flag = base.Hot || glowWithoutMouse || base.Active;
 			if (base.Pushed || this.IsShowPressed())
 			{
-				DrawingHelper.b(g, areaBounds, colorScheme);
+				RibbonFormPainter.b(g, areaBounds, colorScheme);
 			}
 			else if (flag)
 			{
 				if (glowAlpha != byte.MaxValue)
 				{
-					DrawingHelper.a(g, areaBounds, colorScheme);
+					RibbonFormPainter.a(g, areaBounds, colorScheme);
 				}
-				DrawingHelper.DrawApplicationButtonGlow(g, areaBounds, Ribbon.controlBoxButton.glowAlpha, colorScheme);
+				RibbonFormPainter.DrawApplicationButtonGlow(g, areaBounds, Ribbon.controlBoxButton.glowAlpha, colorScheme);
 			}
 			else
 			{
-				DrawingHelper.a(g, areaBounds, colorScheme);
+				RibbonFormPainter.a(g, areaBounds, colorScheme);
 			}
 			if (Ribbon.GetHookForm() != null)
 			{

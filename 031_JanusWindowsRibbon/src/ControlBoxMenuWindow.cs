@@ -610,19 +610,19 @@ namespace Janus.Windows.Ribbon
 				}
 				if (Ribbon.controlBoxButton.Pushed || Ribbon.controlBoxButton.IsShowPressed())
 				{
-					DrawingHelper.b(g, bga, parentMenuColorScheme);
+					RibbonFormPainter.b(g, bga, parentMenuColorScheme);
 				}
 				else if ((Ribbon.controlBoxButton.Hot || Ribbon.controlBoxButton.Active) || Ribbon.controlBoxButton.glowWithoutMouse)
 				{
 					if (Ribbon.controlBoxButton.glowAlpha != 255)
 					{
-						DrawingHelper.a(g, bga, parentMenuColorScheme);
+						RibbonFormPainter.a(g, bga, parentMenuColorScheme);
 					}
-					DrawingHelper.DrawApplicationButtonGlow(g, bga, Ribbon.controlBoxButton.glowAlpha, parentMenuColorScheme);
+					RibbonFormPainter.DrawApplicationButtonGlow(g, bga, Ribbon.controlBoxButton.glowAlpha, parentMenuColorScheme);
 				}
 				else
 				{
-					DrawingHelper.a(g, bga, parentMenuColorScheme);
+					RibbonFormPainter.a(g, bga, parentMenuColorScheme);
 				}
 				if (Ribbon.GetHookForm() != null)
 				{

@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
 			Rectangle rect = this.arrowGlyphBounds;
 			if (((LayoutItem)this).VisualStyle == VisualStyle.Office2010)
 			{
-				DrawingHelper.DrawVerticalArrow(g, rect, 1, this.clickable, colorScheme.ca);
+				RibbonFormPainter.DrawVerticalArrow(g, rect, 1, this.clickable, colorScheme.ca);
 				return;
 			}
 			rect.Offset(0, 1);
@@ -423,12 +423,12 @@ namespace Janus.Windows.Ribbon
 			}
 			if (pushed || selected)
 			{
-				DrawingHelper.a(g, this.areaBounds, wholeRect, this.arrowBounds, colorScheme
+				RibbonFormPainter.a(g, this.areaBounds, wholeRect, this.arrowBounds, colorScheme
 					, this.GetArrowPressed() ? true : selected, this.SizeStyle == CommandSizeStyle.Large);
 			}
 			else if (hot)
 			{
-				DrawingHelper.b(g, this.areaBounds, wholeRect, this.arrowBounds, colorScheme
+				RibbonFormPainter.b(g, this.areaBounds, wholeRect, this.arrowBounds, colorScheme
 					, this.GetArrowHovering(), this.SizeStyle == CommandSizeStyle.Large);
 			}
 		}

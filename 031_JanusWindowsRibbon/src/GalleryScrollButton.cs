@@ -129,7 +129,7 @@ namespace Janus.Windows.Ribbon {
                     LinearGradientBrush gradientBrush = new LinearGradientBrush(bounds,
                         colors.aX, colors.aY, LinearGradientMode.Vertical);
                     Pen gradientPen = new Pen(gradientBrush);
-                    DrawingHelper.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
+                    RibbonFormPainter.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
                     gradientBrush.Dispose();
                     gradientPen.Dispose();
 
@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon {
                         gradientBrush = new LinearGradientBrush(innerBounds,
                          Color.FromArgb(alphas[i], colors.bf), Color.FromArgb(alphas[i], colors.bg), LinearGradientMode.Vertical);
                         gradientPen = new Pen(gradientBrush);
-                        DrawingHelper.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
+                        RibbonFormPainter.a(graphics, bounds, gradientPen, this.ButtonBorderFlags);
                         gradientBrush.Dispose();
                         gradientPen.Dispose();
                     }
@@ -167,16 +167,16 @@ namespace Janus.Windows.Ribbon {
                     Brush fillBrush = new SolidBrush(colors.aM);
                     graphics.FillRectangle(fillBrush, bounds);
                     fillBrush.Dispose();
-                    DrawingHelper.e(graphics, bounds, colors.aS);
+                    RibbonFormPainter.e(graphics, bounds, colors.aS);
 
                     Rectangle borderBounds = Rectangle.Inflate(this.areaBounds, -1, -1);
                     using (Pen borderPen = new Pen(colors.aQ))
-                        DrawingHelper.a(graphics, borderBounds, borderPen, this.ButtonBorderFlags);
+                        RibbonFormPainter.a(graphics, borderBounds, borderPen, this.ButtonBorderFlags);
 
                     LinearGradientBrush gradientBrush = new LinearGradientBrush(gradientBounds,
                         colors.aJ, colors.aK, LinearGradientMode.Vertical);
                     using (Pen gradientPen = new Pen(gradientBrush))
-                        DrawingHelper.a(graphics, this.areaBounds, gradientPen, this.ButtonBorderFlags);
+                        RibbonFormPainter.a(graphics, this.areaBounds, gradientPen, this.ButtonBorderFlags);
                     gradientBrush.Dispose();
 
                 }
@@ -194,7 +194,7 @@ namespace Janus.Windows.Ribbon {
                     graphics.DrawLine(borderPen, this.areaBounds.X, this.areaBounds.Y, this.areaBounds.X, this.areaBounds.Bottom - 1);
                     graphics.DrawLine(borderPen, this.areaBounds.Right - 1, this.areaBounds.Y, this.areaBounds.Right - 1, this.areaBounds.Bottom - 1);
                 } else {
-                    DrawingHelper.a(graphics, this.areaBounds, borderPen, this.ButtonBorderFlags);
+                    RibbonFormPainter.a(graphics, this.areaBounds, borderPen, this.ButtonBorderFlags);
                 }
                 borderPen.Dispose();
             } else {
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon {
                     graphics.DrawLine(borderPen, this.areaBounds.X, this.areaBounds.Y, this.areaBounds.X, this.areaBounds.Bottom - 1);
                     graphics.DrawLine(borderPen, this.areaBounds.Right - 1, this.areaBounds.Y, this.areaBounds.Right - 1, this.areaBounds.Bottom - 1);
                 } else {
-                    DrawingHelper.a(graphics, this.areaBounds, borderPen, this.ButtonBorderFlags);
+                    RibbonFormPainter.a(graphics, this.areaBounds, borderPen, this.ButtonBorderFlags);
                 }
                 borderPen.Dispose();
             }
@@ -250,13 +250,13 @@ namespace Janus.Windows.Ribbon {
 
                     arrowBounds.Offset(0, 2);
 
-                    DrawingHelper.DrawVerticalArrow(graphics, arrowBounds, 1, clickable, arrowColor);
+                    RibbonFormPainter.DrawVerticalArrow(graphics, arrowBounds, 1, clickable, arrowColor);
                     break;
                 case GalleryScrollButton.ScrollButtonType.ScrollDown:
-                    DrawingHelper.DrawVerticalArrow(graphics, arrowBounds, 1, clickable, arrowColor);
+                    RibbonFormPainter.DrawVerticalArrow(graphics, arrowBounds, 1, clickable, arrowColor);
                     break;
                 case GalleryScrollButton.ScrollButtonType.ScrollUp:
-                    DrawingHelper.DrawVerticalArrow(graphics, arrowBounds, -1, clickable, arrowColor);
+                    RibbonFormPainter.DrawVerticalArrow(graphics, arrowBounds, -1, clickable, arrowColor);
                     break;
 
             }
@@ -272,9 +272,9 @@ namespace Janus.Windows.Ribbon {
             #region Hot and pushed
             if (this.Hot && clickable) {
                 if (Pushed) {
-                    DrawingHelper.a(graphics, this.areaBounds, colors, true);
+                    RibbonFormPainter.a(graphics, this.areaBounds, colors, true);
                 } else {
-                    DrawingHelper.e(graphics, this.areaBounds, colors, true);
+                    RibbonFormPainter.e(graphics, this.areaBounds, colors, true);
                 }
             } else if (clickable) {
                 Pen borderPen = new Pen(colors.ax);

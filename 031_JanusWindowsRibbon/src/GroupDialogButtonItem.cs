@@ -59,9 +59,9 @@ namespace Janus.Windows.Ribbon
             if (Hot || Active)
             {
                 if (Pushed)
-                    DrawingHelper.a(g, this.areaBounds, colorScheme, true);
+                    RibbonFormPainter.a(g, this.areaBounds, colorScheme, true);
                 else
-                    DrawingHelper.e(g, this.areaBounds, colorScheme, true);
+                    RibbonFormPainter.e(g, this.areaBounds, colorScheme, true);
             }
 
             Image image = RibbonUtilities.ObtainBitmap(RibbonGlyphs.GetDialogLauncher());

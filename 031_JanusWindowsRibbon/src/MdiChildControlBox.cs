@@ -235,26 +235,26 @@ namespace Janus.Windows.Ribbon
 		{
 			// Minimize.
 			PaintButtonBackground(g, this.minimizeButton);
-			DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
+			RibbonFormPainter.b(g, this.minimizeButton.areaBounds, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 			// Maximize\restore.
 			PaintButtonBackground(g, this.maximizeButton);
-			DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+			RibbonFormPainter.b(g, this.maximizeButton.areaBounds, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			// Close.
 			PaintButtonBackground(g, this.closeButton);
-			DrawingHelper.f(g, this.closeButton.areaBounds, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
+			RibbonFormPainter.f(g, this.closeButton.areaBounds, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal void PaintButtonGlyphs(Graphics g)
 		{
 			// Minimize.
 			PaintButtonBackground(g, this.minimizeButton);
-			DrawingHelper.a(g, Rectangle.Inflate(this.minimizeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.clickable);
+			RibbonFormPainter.a(g, Rectangle.Inflate(this.minimizeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.clickable);
 			// Maximize\restore.
 			PaintButtonBackground(g, this.maximizeButton);
-			DrawingHelper.a(g, Rectangle.Inflate(this.maximizeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false);
+			RibbonFormPainter.a(g, Rectangle.Inflate(this.maximizeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false);
 			// Close.
 			PaintButtonBackground(g, this.closeButton);
-			DrawingHelper.e(g, Rectangle.Inflate(this.closeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false);
+			RibbonFormPainter.e(g, Rectangle.Inflate(this.closeButton.areaBounds, -2, -2), this.ribbon.bes, true, false, false);
 		}
 
 		private void PaintButtonBackground(Graphics g, ButtonArea btn)
@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
 			{
 				if (btn.Pushed)
 				{
-					DrawingHelper.a(g, btn.areaBounds, this.ribbon.bes, true);
+					RibbonFormPainter.a(g, btn.areaBounds, this.ribbon.bes, true);
 				}
 				else
 				{
-					DrawingHelper.e(g, btn.areaBounds, this.ribbon.bes, true);
+					RibbonFormPainter.e(g, btn.areaBounds, this.ribbon.bes, true);
 				}
 			}
 		}

@@ -239,7 +239,7 @@ namespace Janus.Windows.Ribbon
                 if (enabled)
                     DrawButtonBackground(g, areaBounds, colorScheme, CommandSizeStyle.Small, true, false, false);
                 else
-                    DrawingHelper.f(g, this.areaBounds, colorScheme, true);
+                    RibbonFormPainter.f(g, this.areaBounds, colorScheme, true);
                   
             }
 

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
-            DrawingHelper.e(g, this.areaBounds, colorScheme, true);
+            RibbonFormPainter.e(g, this.areaBounds, colorScheme, true);
 
             using (Brush foreBrush = new SolidBrush(foreColor))
             {

@@ -28,7 +28,7 @@ namespace Janus.Windows.Ribbon
 
         public override void Paint(Graphics g, RibbonTextRenderer textRenderer, RibbonColors colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
-            DrawingHelper.e(g, areaBounds, colorScheme, true);
+            RibbonFormPainter.e(g, areaBounds, colorScheme, true);
             textRenderer.Alignment = StringAlignment.Center;
             textRenderer.LineAlignment = StringAlignment.Center;
             using (Brush brush = new SolidBrush(foreColor))

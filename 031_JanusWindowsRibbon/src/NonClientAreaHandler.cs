@@ -743,12 +743,12 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				DrawingHelper.c(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-				DrawingHelper.c(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+				RibbonFormPainter.c(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+				RibbonFormPainter.c(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 				return;
 			}
-			DrawingHelper.b(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
-			DrawingHelper.d(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
+			RibbonFormPainter.b(g, this.helpButton.areaBounds, this.ColorScheme, this.helpButton.Hot, this.helpButton.Pushed);
+			RibbonFormPainter.d(g, this.helpButton.areaBounds, this.ColorScheme, this.IsActive(), this.helpButton.Hot, this.helpButton.Pushed);
 		}
 
 		private void DrawMaximizeButton(Graphics g)
@@ -759,25 +759,25 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+                RibbonFormPainter.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Maximized)
 				{
-					DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+					RibbonFormPainter.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 				}
 				else
 				{
-                    DrawingHelper.d(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
+                    RibbonFormPainter.d(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
 				}
 				return;
 			}
-            DrawingHelper.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+            RibbonFormPainter.b(g, this.maximizeButton.areaBounds, this.ColorScheme, this.maximizeButton.Hot, this.maximizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Maximized)
 			{
-				DrawingHelper.a(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
+				RibbonFormPainter.a(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed);
 			}
 			else
 			{
-                DrawingHelper.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
+                RibbonFormPainter.c(g, this.maximizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.maximizeButton.Hot, this.maximizeButton.Pushed, this.maximizeButton.clickable);
 			}
 		}
 
@@ -789,25 +789,25 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+                RibbonFormPainter.c(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
                 if (this.form.WindowState == FormWindowState.Minimized)
 				{
-					DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+					RibbonFormPainter.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 				}
 				else
 				{
-                    DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
+                    RibbonFormPainter.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 				}
 				return;
 			}
-			DrawingHelper.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
+			RibbonFormPainter.b(g, this.minimizeButton.areaBounds, this.ColorScheme, this.minimizeButton.Hot, this.minimizeButton.Pushed);
             if (this.form.WindowState == FormWindowState.Minimized)
 			{
-				DrawingHelper.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
+				RibbonFormPainter.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed);
 			}
 			else
 			{
-                DrawingHelper.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
+                RibbonFormPainter.a(g, this.minimizeButton.areaBounds, this.ColorScheme, this.IsActive(), this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.clickable);
 			}
 		}
 
@@ -819,11 +819,11 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.VisualStyle == VisualStyle.Office2007)
 			{
-                DrawingHelper.c(g, this.closeButton.areaBounds, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
-                DrawingHelper.f(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+                RibbonFormPainter.c(g, this.closeButton.areaBounds, this.ColorScheme, this.closeButton.Hot, this.closeButton.Pushed);
+                RibbonFormPainter.f(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
                 return;
 			}
-            DrawingHelper.e(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
+            RibbonFormPainter.e(g, this.closeButton.areaBounds, this.ColorScheme, this.IsActive(), this.closeButton.Hot, this.closeButton.Pushed);
 		}
 
 		internal virtual void DrawHeader(Graphics g)

@@ -84,16 +84,16 @@ namespace Janus.Windows.Ribbon
 				{
 					if (Selected || Pushed)
 					{
-                        DrawingHelper.c(g, this.areaBounds, colorScheme, true);
+                        RibbonFormPainter.c(g, this.areaBounds, colorScheme, true);
 					}
 					else
 					{
-                        DrawingHelper.e(g, this.areaBounds, colorScheme, true);
+                        RibbonFormPainter.e(g, this.areaBounds, colorScheme, true);
 						}
 				}
 				else if (Selected)
 				{
-					DrawingHelper.d(g, this.areaBounds, colorScheme, true);
+					RibbonFormPainter.d(g, this.areaBounds, colorScheme, true);
 				}
 			}
 

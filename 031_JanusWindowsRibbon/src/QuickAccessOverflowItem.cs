@@ -66,16 +66,16 @@ namespace Janus.Windows.Ribbon
             {
                 if (Selected || Pushed)
                 {
-                    DrawingHelper.c(g, this.areaBounds, colorScheme, true);
+                    RibbonFormPainter.c(g, this.areaBounds, colorScheme, true);
                 }
                 else
                 {
-                    DrawingHelper.e(g, this.areaBounds, colorScheme, true);
+                    RibbonFormPainter.e(g, this.areaBounds, colorScheme, true);
                 }
             }
             else if (Selected)
             {
-                DrawingHelper.d(g, this.areaBounds, colorScheme, true);
+                RibbonFormPainter.d(g, this.areaBounds, colorScheme, true);
             }
             // Hot, pushed and selected backgrounds as the quick access menu button (QuickAccessCustomizeItem) draws them.
             // The glyph: two right-pointing arrows 4 pixels apart, each over a lighter shadow copy

@@ -2,7 +2,7 @@
  * Stand-in for the ribbon's built-in glyph images (RibbonGlyphs): the first commit holds no such images, so each glyph
  * is drawn here as a small pixel picture. Black marks the glyph and magenta the background, which
  * RibbonUtilities.ObtainBitmap makes transparent; the help glyphs mark their lower part navy, the second colour the
- * caption button painter (DrawingHelper) recolours. Each call returns a new bitmap.
+ * caption button painter (RibbonFormPainter) recolours. Each call returns a new bitmap.
  */
 using System.Drawing;
 

@@ -952,12 +952,12 @@ namespace Janus.Windows.Ribbon
             if (vertical)
             {
                 i = hotTrackOpacity / 255d * 155d;
-                DrawingHelper.b(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
+                RibbonFormPainter.b(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
             }
             else
             {
                 double alpha = hotTrackOpacity / 255d * 210d;
-                DrawingHelper.c(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
+                RibbonFormPainter.c(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
             }
         }
 
@@ -1551,7 +1551,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle textShadowRectangle = titleTextBounds;
                 textShadowRectangle.Offset(0, 1);
 
-                DrawingHelper.DrawVerticalArrow(graphics, textShadowRectangle, 1, clickable, colorScheme.RibbonInactiveGroupTextColor);
+                RibbonFormPainter.DrawVerticalArrow(graphics, textShadowRectangle, 1, clickable, colorScheme.RibbonInactiveGroupTextColor);
 
                 if (!this.subImageRectangle.IsEmpty)
                 {

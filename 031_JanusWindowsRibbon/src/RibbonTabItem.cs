@@ -618,7 +618,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (contextualTab)
                 {
-                    DrawingHelper.a(graphics, rect, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.85f));
+                    RibbonFormPainter.a(graphics, rect, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
             }
             myPath.Dispose();
@@ -739,7 +739,7 @@ namespace Janus.Windows.Ribbon
 
                 if (contextualTab)
                 {
-                    DrawingHelper.a(g, rect, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.85f));
+                    RibbonFormPainter.a(g, rect, RibbonUtilities.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
 
             }

@@ -1223,11 +1223,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.HelpButtonPushed && this.HelpButtonHot)
                 {
-                    DrawingHelper.a(graphics, this.helpButton.areaBounds, colors, true);
+                    RibbonFormPainter.a(graphics, this.helpButton.areaBounds, colors, true);
                 }
                 else if (this.HelpButtonHot)
                 {
-                    DrawingHelper.e(graphics, this.helpButton.areaBounds, colors, true);
+                    RibbonFormPainter.e(graphics, this.helpButton.areaBounds, colors, true);
                 }
             }
             System.Drawing.Image image = this.ribbon.HelpButton.Image;
@@ -1250,11 +1250,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.MinimizeButtonPushed && this.MinimizeButtonHot)
                 {
-                    DrawingHelper.a(graphics, this.minimizeButton.areaBounds, colors, true);
+                    RibbonFormPainter.a(graphics, this.minimizeButton.areaBounds, colors, true);
                 }
                 else if (this.MinimizeButtonHot)
                 {
-                    DrawingHelper.e(graphics, this.minimizeButton.areaBounds, colors, true);
+                    RibbonFormPainter.e(graphics, this.minimizeButton.areaBounds, colors, true);
                 }
                 System.Drawing.Image image;
                 int width = this.minimizeButton.areaBounds.Width - 11;
@@ -1309,7 +1309,7 @@ namespace Janus.Windows.Ribbon
                     brush.Dispose();
                     LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rectangle, colors.aX, colors.aY, LinearGradientMode.Vertical);
                     Pen pen = new Pen(linearGradientBrush);
-                    DrawingHelper.a(graphics, rectangle, pen, flag);
+                    RibbonFormPainter.a(graphics, rectangle, pen, flag);
                     linearGradientBrush.Dispose();
                     pen.Dispose();
                     int[] alphas = new int[]
@@ -1326,7 +1326,7 @@ namespace Janus.Windows.Ribbon
                         rectangle2.Inflate(-1, -1);
                         linearGradientBrush = new LinearGradientBrush(rect, Color.FromArgb(alphas[i], colors.bf), Color.FromArgb(alphas[i], colors.bg), LinearGradientMode.Vertical);
                         pen = new Pen(linearGradientBrush);
-                        DrawingHelper.a(graphics, rectangle2, pen, flag);
+                        RibbonFormPainter.a(graphics, rectangle2, pen, flag);
                         linearGradientBrush.Dispose();
                         pen.Dispose();
                     }
@@ -1346,16 +1346,16 @@ namespace Janus.Windows.Ribbon
                     System.Drawing.Brush brush2 = new SolidBrush(colors.aM);
                     graphics.FillRectangle(brush2, rect2);
                     brush2.Dispose();
-                    DrawingHelper.e(graphics, rect2, colors.aS);
+                    RibbonFormPainter.e(graphics, rect2, colors.aS);
                     System.Drawing.Rectangle rectangle4 = System.Drawing.Rectangle.Inflate(rectangle, -1, -1);
                     using (Pen pen = new Pen(colors.aQ))
                     {
-                        DrawingHelper.a(graphics, rectangle4, pen, flag);
+                        RibbonFormPainter.a(graphics, rectangle4, pen, flag);
                     }
                     LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rectangle3, colors.aJ, colors.aK, LinearGradientMode.Vertical);
                     using (Pen pen = new Pen(linearGradientBrush))
                     {
-                        DrawingHelper.a(graphics, rectangle, pen, flag);
+                        RibbonFormPainter.a(graphics, rectangle, pen, flag);
                     }
                     linearGradientBrush.Dispose();
                 }
@@ -1376,7 +1376,7 @@ namespace Janus.Windows.Ribbon
                 borderArea.Height++;
                 LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(borderArea, colors.dz, colors.dA, LinearGradientMode.Vertical);
                 Pen pen2 = new Pen(linearGradientBrush2);
-                DrawingHelper.a(graphics, rectangle, pen2, flag);
+                RibbonFormPainter.a(graphics, rectangle, pen2, flag);
                 pen2.Dispose();
                 linearGradientBrush2.Dispose();
             }
@@ -1384,10 +1384,10 @@ namespace Janus.Windows.Ribbon
             r2.Inflate(-1, -1);
             if (!left)
             {
-                DrawingHelper.DrawHorizontalArrow(graphics, r2, 1, button.clickable, colors.aq);
+                RibbonFormPainter.DrawHorizontalArrow(graphics, r2, 1, button.clickable, colors.aq);
                 return;
             }
-            DrawingHelper.DrawHorizontalArrow(graphics, r2, -1, button.clickable, colors.aq);
+            RibbonFormPainter.DrawHorizontalArrow(graphics, r2, -1, button.clickable, colors.aq);
         }
 
         private void PaintScrollRightButton(Graphics graphics, RibbonColors colors, ButtonArea button)
@@ -1416,11 +1416,11 @@ namespace Janus.Windows.Ribbon
             SmoothingMode smoothingMode = graphics.SmoothingMode;
             if (button.Pushed && button.Hot)
             {
-                DrawingHelper.a(graphics, bounds, colors, true);
+                RibbonFormPainter.a(graphics, bounds, colors, true);
             }
             else if (button.Hot)
             {
-                DrawingHelper.e(graphics, bounds, colors, true);
+                RibbonFormPainter.e(graphics, bounds, colors, true);
             }
             else
             {
@@ -1524,11 +1524,11 @@ namespace Janus.Windows.Ribbon
             SmoothingMode smoothingMode = graphics.SmoothingMode;
             if (button.Pushed && button.Hot)
             {
-                DrawingHelper.a(graphics, bounds, colors, true);
+                RibbonFormPainter.a(graphics, bounds, colors, true);
             }
             else if (button.Hot)
             {
-                DrawingHelper.e(graphics, bounds, colors, true);
+                RibbonFormPainter.e(graphics, bounds, colors, true);
             }
             else
             {

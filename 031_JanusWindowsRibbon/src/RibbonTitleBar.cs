@@ -1276,12 +1276,12 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                DrawingHelper.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-                DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
+                RibbonFormPainter.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+                RibbonFormPainter.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
                 return;
             }
-            DrawingHelper.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
-            DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
+            RibbonFormPainter.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+            RibbonFormPainter.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), HelpButton.Hot, HelpButton.Pushed);
         }
         private void PaintMaximizeButton(Graphics g)
         {
@@ -1296,22 +1296,22 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                DrawingHelper.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+                RibbonFormPainter.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
                 if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
-                    DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                    RibbonFormPainter.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
                 }
-                DrawingHelper.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
+                RibbonFormPainter.d(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
                 return;
             }
-            DrawingHelper.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+            RibbonFormPainter.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
             if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
-                DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                RibbonFormPainter.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;
             }
-            DrawingHelper.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
+            RibbonFormPainter.c(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.clickable);
         }
         private void PaintMinimizeButton(Graphics g)
         {
@@ -1326,12 +1326,12 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                DrawingHelper.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-                DrawingHelper.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
+                RibbonFormPainter.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+                RibbonFormPainter.b(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
                 return;
             }
-            DrawingHelper.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
-            DrawingHelper.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
+            RibbonFormPainter.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+            RibbonFormPainter.a(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.clickable);
         }
         private void PaintCloseButton(Graphics g)
         {
@@ -1346,11 +1346,11 @@ namespace Janus.Windows.Ribbon
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
-                DrawingHelper.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
-                DrawingHelper.f(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
+                RibbonFormPainter.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
+                RibbonFormPainter.f(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
                 return;
             }
-            DrawingHelper.e(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
+            RibbonFormPainter.e(g, buttonBounds, ColorScheme, this.ribbon.IsCaptionActive(), this.CloseButton.Hot, this.CloseButton.Pushed);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Contains static methods that provide drawing functionality inside a ribbon form.
 	/// </summary>
-	internal class DrawingHelper
+	internal class RibbonFormPainter
 	{
 		internal static void DrawVerticalArrow(Graphics graphics, Rectangle bounds, int direction, bool shaded, Color color)
 		{
