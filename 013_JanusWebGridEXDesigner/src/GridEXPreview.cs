@@ -28,7 +28,7 @@ namespace Janus.Web.GridEX.Designer
 		/// Every constructor overwrites this, so it always refers to the most recently created
 		/// instance.
 		/// </summary>
-		internal static GridEXPreview ga = null;
+		internal static GridEXPreview LastCreated = null;
 		private GridEX gridEX;
 		private Janus.Web.GridEX.Designer.Internal.IGridEXRow currentRow;
 		private Janus.Web.GridEX.Designer.Internal.FeedbackDrawer dragBuffer;
@@ -77,13 +77,13 @@ namespace Janus.Web.GridEX.Designer
 		private Janus.Web.GridEX.Designer.Internal.JanusGridEXUIRenderer themePainter;
 		public static readonly int gb = -1;
 		/// <summary>
-		/// Builds the format styles before publishing the instance through ga, so a reader of ga
+		/// Builds the format styles before publishing the instance through LastCreated, so a reader of LastCreated
 		/// never sees null styles.
 		/// </summary>
 		internal GridEXPreview()
 		{
 			this.Initialize();
-			GridEXPreview.ga = this;
+			GridEXPreview.LastCreated = this;
 		}
 		/// <summary>
 		/// Chains to the parameterless constructor, so the styles already exist when gridEX is
@@ -417,7 +417,7 @@ namespace Janus.Web.GridEX.Designer
 			base.Update();
 			this.dragBuffer.SetCanDrop(true);
 			graphics = this.dragBuffer.GetGraphics();
-			this.dragBuffer.pk = new Point(x, y);
+			this.dragBuffer.cursorOffset = new Point(x, y);
 			// Moves the item to the buffer origin: bounds (40, 20, 100, 18) become (0, 0, 100,
 			// 18), which matches the buffer size.
 			bounds.Offset(-bounds.X, -bounds.Y);

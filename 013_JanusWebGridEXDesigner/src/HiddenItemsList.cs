@@ -494,7 +494,7 @@ namespace Janus.Web.GridEX.Designer
 						this.Update();
 
 						if(showUngroupedColumns)
-							columnSetDesigner.a(layoutItem, e.X - bounds.X, e.Y - bounds.Y);
+							columnSetDesigner.DragDetachedColumn(layoutItem, e.X - bounds.X, e.Y - bounds.Y);
 						else
 							gridPreview.a(layoutItem, e.X - bounds.X, e.Y - bounds.Y);
 

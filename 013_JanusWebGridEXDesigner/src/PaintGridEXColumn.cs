@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX.Designer
         /// <returns>A PaintGridEXFormatStyle object.</returns>
         internal static PaintGridEXFormatStyle GetColumnFormatStyle( GridEXColumn column )
         {
-            return new PaintGridEXFormatStyle( GridEXPreview.ga, PredefinedStyle.None );
+            return new PaintGridEXFormatStyle( GridEXPreview.LastCreated, PredefinedStyle.None );
         }
     }
 }

@@ -86,13 +86,13 @@ namespace Janus.Web.GridEX.Designer
 			{
 				return 0;
 			}
-			PaintGridEXFormatStyle vFormatStyle = GridEXPreview.ga.c(table);
+			PaintGridEXFormatStyle vFormatStyle = GridEXPreview.LastCreated.c(table);
 			// The height is the larger of the font-derived value and f().Height, plus 2, then 2
 			// more; for values 14 and 16 that gives max(16, 18) + 2 = 20.
-			vHeight = Janus.Web.GridEX.Designer.Internal.PaintHelper.Round(vFormatStyle.GetFont(GridEXPreview.ga.Font).GetHeight(graphics)) + 2;
-			if (vHeight < GridEXPreview.ga.f().Height + 2)
+			vHeight = Janus.Web.GridEX.Designer.Internal.PaintHelper.Round(vFormatStyle.GetFont(GridEXPreview.LastCreated.Font).GetHeight(graphics)) + 2;
+			if (vHeight < GridEXPreview.LastCreated.f().Height + 2)
 			{
-				vHeight = GridEXPreview.ga.f().Height + 2;
+				vHeight = GridEXPreview.LastCreated.f().Height + 2;
 			}
 			vHeight = vHeight + 2;
 			return vHeight;
@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX.Designer
 			// One height per column set row, reused in the placement pass so that cells spanning
 			// several rows can add up their heights.
 			int[] vRowsMaxHeight = new int[table.ColumnSetRowCount];
-			System.Drawing.Font vFont = GridEXPreview.ga.Font;
+			System.Drawing.Font vFont = GridEXPreview.LastCreated.Font;
 			Janus.Web.GridEX.Designer.Internal.LayoutItem vLayoutItem;
 			Janus.Web.GridEX.Designer.Internal.LayoutRow vRow = new Janus.Web.GridEX.Designer.Internal.LayoutRow(Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader, table);
 			int vColumnSetRowHeight;
@@ -412,17 +412,17 @@ namespace Janus.Web.GridEX.Designer
 			{
 				Janus.Web.GridEX.GridLineStyle vGridLineStyle = table.GridLineStyle;
 				PaintGridEXFormatStyle vFormatStyle;
-				// Default (inherit) is resolved from the direct parent only, then from GridEXPreview.ga.x() when
-				// GridEXPreview.ga is present.
+				// Default (inherit) is resolved from the direct parent only, then from GridEXPreview.LastCreated.x() when
+				// GridEXPreview.LastCreated is present.
 				if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Default)
 				{
 					if (table.ParentTable != null)
 					{
 						vGridLineStyle = table.ParentTable.GridLineStyle;
 					}
-					if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Default && GridEXPreview.ga != null)
+					if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Default && GridEXPreview.LastCreated != null)
 					{
-						vGridLineStyle = GridEXPreview.ga.x();
+						vGridLineStyle = GridEXPreview.LastCreated.x();
 					}
 				}
 				// Solid gets a plain 1-pixel pen in the grid line colour. Other styles get a pen
@@ -434,9 +434,9 @@ namespace Janus.Web.GridEX.Designer
 				}
 				else
 				{
-					if (GridEXPreview.ga != null)
+					if (GridEXPreview.LastCreated != null)
 					{
-						vFormatStyle = GridEXPreview.ga.b(table);
+						vFormatStyle = GridEXPreview.LastCreated.b(table);
 						vPen = Janus.Web.GridEX.Designer.Internal.PaintHelper.CreateDottedPen(PaintGridEXTable.GetGridLineColor(table), vFormatStyle.BackColor);
 						vFormatStyle.DisposeResources();
 					}

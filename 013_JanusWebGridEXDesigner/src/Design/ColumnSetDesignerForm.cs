@@ -425,7 +425,7 @@ namespace Janus.Web.GridEX.Designer.Design
                 cmbColSetHeader.Items.Add(InheritableBoolean.False);
                 cmbColSetHeader.Items.Add(InheritableBoolean.Default);
 
-                this.layoutGrid1.a(table);
+                this.layoutGrid1.SetTable(table);
                 this.layoutGrid1.SetThemedAreas(ThemedArea.All);
 
                 this.colSetLayoutGrid1.SetShowUngroupedColumns(true);

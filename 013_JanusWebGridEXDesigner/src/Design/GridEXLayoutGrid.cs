@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// Must run before anything else. Until it does, m_gridPainter is null, so a() returns at
 		/// once and OnPaint only paints the base.
 		/// </summary>
-		public void a(GridEXTable t)
+		public void SetTable(GridEXTable t)
 		{
 			this.m_gridPainter = new GridEXPreview(t.GridEX);
 			this.table = t;
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					this.width = l.Rectangle.Right;
 			}
 
-			this.d();
+			this.ComputeSelectionRect();
 
 			// Scrolling is enabled only when the headers are wider than GetClientArea(). Otherwise _offset is
 			// reset directly, which skips the setter's k().d call.
@@ -188,7 +188,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				if (this._selectedObject != value)
 				{
 					this._selectedObject = value;
-					this.d();
+					this.ComputeSelectionRect();
 					this.Invalidate();
 					this.OnSelectedObjectChange(EventArgs.Empty);
 				}
@@ -218,7 +218,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// union of every item whose ya is the set or whose column belongs to it, and for a column
 		/// it is the first item whose xt matches.
 		/// </summary>
-		private void d()
+		private void ComputeSelectionRect()
 		{
 			this.selectionRect = Rectangle.Empty;
 
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				object c = null;
 				// A hit on a header's right edge takes priority over selection and starts a width
 				// resize.
-				Janus.Web.GridEX.Designer.Internal.LayoutItem l = this.b(e.X, e.Y);
+				Janus.Web.GridEX.Designer.Internal.LayoutItem l = this.GetItemAtResizeEdge(e.X, e.Y);
 				if (l != null)
 				{
 					Rectangle r = this.a(l.RenderRectangle, l.xz);
@@ -566,7 +566,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					item.ColumnSet.Remove(col);
 					this.a();
 					this.Update();
-					this.a(item, me.X - r.X, me.Y - r.Y);
+					this.DragDetachedColumn(item, me.X - r.X, me.Y - r.Y);
 				}
 				else
 				{
@@ -587,7 +587,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					indicator.SetCanDrop(true);
 
 					g = indicator.GetGraphics();
-					indicator.pk = new Point(me.X - r.X, me.Y - r.Y);
+					indicator.cursorOffset = new Point(me.X - r.X, me.Y - r.Y);
 					r.Offset(-r.X, -r.Y);
 
 					item.yc = false;
@@ -632,7 +632,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// Drags a detached column item. Its header is painted into the indicator at the origin,
 		/// with x and y as the grab point, and AllowDrop is restored once DoDragDrop returns.
 		/// </summary>
-		internal void a(Janus.Web.GridEX.Designer.Internal.LayoutItem l, int x, int y)
+		internal void DragDetachedColumn(Janus.Web.GridEX.Designer.Internal.LayoutItem l, int x, int y)
 		{
 			Rectangle r = l.RenderRectangle;
 			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.TableHeader);
@@ -649,7 +649,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			this.indicator.SetCanDrop(true);
 
 			g = this.indicator.GetGraphics();
-			this.indicator.pk = new Point(x, y);
+			this.indicator.cursorOffset = new Point(x, y);
 			r.Offset(-r.X, -r.Y);
 
 			m_gridPainter.E();
@@ -670,7 +670,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// Runs on each continue step of a header drag. It accepts the target only when it is the
 		/// column-header row of the dragged item's own table, auto-scrolls near the edges, and
 		/// finds either an empty header for a column (hintSource) or an insert position for a
-		/// column set (pd).
+		/// column set (dropPosition).
 		/// </summary>
 		private void moveDrop(QueryContinueDragEventArgs e)
 		{
@@ -685,15 +685,15 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			Janus.Web.GridEX.Designer.Internal.LayoutRow target = this.a(cp);
 
-			this.indicator.pf = target;
+			this.indicator.rowUnderCursor = target;
 			if (target != null)
 			{
 				if (target.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 				{
-					if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.indicator.SetCanDrop(target.OwnerTable == this.indicator.pg.Column.Table);
+					if (this.indicator.draggedItem.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.indicator.SetCanDrop(target.OwnerTable == this.indicator.draggedItem.Column.Table);
 					else
-						this.indicator.SetCanDrop(target.OwnerTable == this.indicator.pg.ColumnSet.Table);
+						this.indicator.SetCanDrop(target.OwnerTable == this.indicator.draggedItem.ColumnSet.Table);
 
 					if (this.indicator.CanDrop())
 					{
@@ -733,7 +733,7 @@ namespace Janus.Web.GridEX.Designer.Design
 						//
 						Rectangle drawRect = Rectangle.Empty;
 
-						this.indicator.pd = -1;
+						this.indicator.dropPosition = -1;
 						
 						bool flag = false;
 
@@ -741,14 +741,14 @@ namespace Janus.Web.GridEX.Designer.Design
 						{
 							drawRect = this.a(item.RenderRectangle, item.xz);
 
-							if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+							if (this.indicator.draggedItem.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 							{
 								// A dragged column only targets empty headers. Entering a new one
 								// highlights it as the hint, and flag records that the cursor is
 								// still on a hint.
 								if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader && drawRect.Contains(cp))
 								{
-									if (item == this.indicator.pg)
+									if (item == this.indicator.draggedItem)
 										break;
 									else if (item != this.hintSource)
 									{
@@ -763,11 +763,11 @@ namespace Janus.Web.GridEX.Designer.Design
 									break;
 								}
 							}
-							else if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+							else if (this.indicator.draggedItem.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
 								&& item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
 								&& drawRect.Contains(cp))
 							{
-								if (item == this.indicator.pg)
+								if (item == this.indicator.draggedItem)
 									break;
 
 								// The right half of a column-set header inserts after it (Position
@@ -776,12 +776,12 @@ namespace Janus.Web.GridEX.Designer.Design
 								if (cp.X - drawRect.X > drawRect.Right - cp.X)
 								{
 									drawRect = new Rectangle(drawRect.Right, drawRect.Top, 0, drawRect.Height);
-									indicator.pd = item.ColumnSet.Position + 1;
+									indicator.dropPosition = item.ColumnSet.Position + 1;
 								}
 								else
 								{
 									drawRect = new Rectangle(drawRect.Left, drawRect.Top, 0, drawRect.Height);
-									indicator.pd = item.ColumnSet.Position;
+									indicator.dropPosition = item.ColumnSet.Position;
 								}
 
 								break;
@@ -789,9 +789,9 @@ namespace Janus.Web.GridEX.Designer.Design
 
 						}
 
-						if (this.indicator.pd != -1)
+						if (this.indicator.dropPosition != -1)
 						{
-							Rectangle sourceRect = this.a(this.indicator.pg.RenderRectangle, this.indicator.pg.xz);
+							Rectangle sourceRect = this.a(this.indicator.draggedItem.RenderRectangle, this.indicator.draggedItem.xz);
 							// Arrows stay hidden when the marker sits on the dragged header's own
 							// left or right edge in the same row. Otherwise x is clamped to
 							// 0..h().Right before it is converted to screen coordinates.
@@ -848,29 +848,29 @@ namespace Janus.Web.GridEX.Designer.Design
 
 					if (e.Action == DragAction.Drop
 						&& this.indicator.CanDrop()
-						&& this.indicator.pf != null)
+						&& this.indicator.rowUnderCursor != null)
 					{
-						if (this.indicator.pd != -1 || this.hintSource != null)
+						if (this.indicator.dropPosition != -1 || this.hintSource != null)
 						{
-							if (this.indicator.pf.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+							if (this.indicator.rowUnderCursor.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 							{
-								if (indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								if (indicator.draggedItem.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 								{
-									// pd counts positions with the dragged set still present, so a
-									// later target shifts down by one. A set at 1 dropped at pd 4
-									// ends at 3, and pd 0 gives 0.
-									if (this.indicator.pd <= this.indicator.pg.ColumnSet.Position)
-										this.indicator.pg.ColumnSet.Position = this.indicator.pd;
+									// dropPosition counts positions with the dragged set still present, so a
+									// later target shifts down by one. A set at 1 dropped at dropPosition 4
+									// ends at 3, and dropPosition 0 gives 0.
+									if (this.indicator.dropPosition <= this.indicator.draggedItem.ColumnSet.Position)
+										this.indicator.draggedItem.ColumnSet.Position = this.indicator.dropPosition;
 									else
-										this.indicator.pg.ColumnSet.Position = this.indicator.pd - 1;
-									this.indicator.pg.ColumnSet.Visible = true;
+										this.indicator.draggedItem.ColumnSet.Position = this.indicator.dropPosition - 1;
+									this.indicator.draggedItem.ColumnSet.Visible = true;
 								}
 								else if (hintSource != null)
 								{
 									// The column is added to the hinted header's ya with that
 									// item's xx and xw, and the column becomes the selection.
-									this.hintSource.ColumnSet.Add(this.indicator.pg.Column, this.hintSource.RowIndex, this.hintSource.IndentWidth);
-									selectedObject = indicator.pg.Column;
+									this.hintSource.ColumnSet.Add(this.indicator.draggedItem.Column, this.hintSource.RowIndex, this.hintSource.IndentWidth);
+									selectedObject = indicator.draggedItem.Column;
 								}
 							}
 						}
@@ -963,7 +963,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
-			Janus.Web.GridEX.Designer.Internal.LayoutItem l = b(e.X, e.Y);
+			Janus.Web.GridEX.Designer.Internal.LayoutItem l = GetItemAtResizeEdge(e.X, e.Y);
 			if (l != null)
 			{
 				this.a(Cursors.VSplit, true);
@@ -977,7 +977,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// Each column or column-set header has a 5-pixel edge zone from r.Right - 3 through
 		/// r.Right + 1, and the first match in layout order wins.
 		/// </summary>
-		private Janus.Web.GridEX.Designer.Internal.LayoutItem b(int x, int y)
+		private Janus.Web.GridEX.Designer.Internal.LayoutItem GetItemAtResizeEdge(int x, int y)
 		{
 			Point p = new Point(x, y);
 			foreach (Janus.Web.GridEX.Designer.Internal.LayoutItem l in this.layoutSource.Headers)

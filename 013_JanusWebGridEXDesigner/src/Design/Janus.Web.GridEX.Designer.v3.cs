@@ -736,11 +736,11 @@ namespace Janus.Web.GridEX.Designer
 	public class PaintGridEXColumnSet
 	{
 		/// <summary>
-		/// Builds a fresh style from GridEXPreview.ga with no predefined style.
+		/// Builds a fresh style from GridEXPreview.LastCreated with no predefined style.
 		/// </summary>
 		internal static PaintGridEXFormatStyle GetFormatStyle(GridEXColumnSet columnSet)
 		{
-			return new PaintGridEXFormatStyle(GridEXPreview.ga, PredefinedStyle.None);
+			return new PaintGridEXFormatStyle(GridEXPreview.LastCreated, PredefinedStyle.None);
 		}
 
 		/// <summary>

@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX.Designer.Design
         /// ignored. A null collection unbinds the grid. Any exception is shown in a message box and
         /// not rethrown, which can leave the fields updated while the grid is only partly set up.
         /// </summary>
-        internal void a(GridEXValueListItemCollection value, Type type)
+        internal void SetValueList(GridEXValueListItemCollection value, Type type)
         {
             if (_vlc != value)
             {

@@ -358,7 +358,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		/// The condition is handed to the editor first, then the control c(value) returns for it is
 		/// scrolled into view; when no control is found, nothing scrolls.
 		/// </summary>
-		public void b(GridEXFilterCondition value)
+		public void ShowCondition(GridEXFilterCondition value)
 		{
 			FilterItemControl control = this.filterEditor.SearchItemControl(value);
 			this.filterEditor.SelectedBracket = control;

@@ -1,6 +1,6 @@
 /*
  * Drag feedback for a layout item being dragged in the designer's grid preview. Callers paint the
- * item's image through GetGraphics, and Move shows it at the cursor position minus the pk offset,
+ * item's image through GetGraphics, and Move shows it at the cursor position minus the cursorOffset offset,
  * in a small borderless window that follows the cursor. TranslucentFeedbackDrawer derives from it to draw straight onto
  * the desktop when unmanaged code may run.
  */
@@ -14,19 +14,19 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// <summary>
 		/// Offset of the cursor inside the image.
 		/// </summary>
-		internal Point pk;
+		internal Point cursorOffset;
 		/// <summary>
 		/// The dragged layout item.
 		/// </summary>
-		internal LayoutItem pg;
+		internal LayoutItem draggedItem;
 		/// <summary>
 		/// The layout row under the cursor.
 		/// </summary>
-		internal LayoutRow pf;
+		internal LayoutRow rowUnderCursor;
 		/// <summary>
 		/// Position the item would take in its column set if dropped; -1 when none.
 		/// </summary>
-		internal int pd = -1;
+		internal int dropPosition = -1;
 		private bool canDrop;
 		private Bitmap image;
 		private Form window;
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 
 		internal FeedbackDrawer(Graphics g, LayoutItem item, int width, int height)
 		{
-			this.pg = item;
+			this.draggedItem = item;
 			this.image = new Bitmap(width, height, g);
 		}
 
@@ -73,7 +73,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 				this.window.Size = this.image.Size;
 			}
 			Point cursor = Cursor.Position;
-			this.window.Location = new Point(cursor.X - this.pk.X, cursor.Y - this.pk.Y);
+			this.window.Location = new Point(cursor.X - this.cursorOffset.X, cursor.Y - this.cursorOffset.Y);
 			if (!this.window.Visible)
 			{
 				this.window.Show();

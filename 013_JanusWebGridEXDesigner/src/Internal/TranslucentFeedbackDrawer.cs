@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 
 		private void Initialize(Graphics g, LayoutItem item, int width, int height)
 		{
-			this.pg = item;
+			this.draggedItem = item;
 
 			// Only the size is used; the origin is always zero.
 			headerRect = new Rectangle(0,0,width, height);
@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 				hdcTemp = NativeMethods.GetDC(IntPtr.Zero);
 				// Top-left of the image on screen. For example, a cursor at (500,300) with xpos
 				// (20,8) gives (480,292).
-				Point pt = new Point(x - this.pk.X, y - this.pk.Y);
+				Point pt = new Point(x - this.cursorOffset.X, y - this.cursorOffset.Y);
 
 				header = NativeMethods.CreateCompatibleDC(hdcTemp);
 

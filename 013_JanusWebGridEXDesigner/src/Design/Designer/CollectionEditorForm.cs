@@ -1120,7 +1120,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			GridEXColumn column = (GridEXColumn) ((ComboItem) listViewObjects.SelectedItem).Value;
 			ValueListDesigner valueListDesigner = new ValueListDesigner();
-			valueListDesigner.a(column.ValueList, column.Type);
+			valueListDesigner.SetValueList(column.ValueList, column.Type);
 			valueListDesigner.ShowDialog();
 		}
 
