@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <param name="column">The <see cref="Janus.Web.GridEX.GridEXColumn"/> object that contains each cell.</param>
         /// <param name="value">The value of the cell.</param>
-        internal string a(GridEXColumn column, object value)
+        internal string GetHiddenColumnJson(GridEXColumn column, object value)
         {
             if (JNSBQ.a(value))
                 return "null";
@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
         /// Raises the FormattingRow event for a row and collects the values of its hidden columns.
         /// </summary>
         /// <param name="row">The row being formatted.</param>
-        internal void i(GridEXRow row)
+        internal void FormatRow(GridEXRow row)
         {
             if (this.aht || (!this.aht && !row.formattingRowRaised))
             {
@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX
                         if (json.Length > 0)
                             json.Append(",");
                         value = cell.Value;
-                        string jsonValue = a(cell.Column, value);
+                        string jsonValue = GetHiddenColumnJson(cell.Column, value);
                         json.Append("\"" + cell.Column.Index + "\":" + jsonValue);
                     }
                 }
@@ -153,7 +153,7 @@ namespace Janus.Web.GridEX
 
         // A column button's postback ("command:row id:column index"): the row becomes the current row, and
         // ColumnButtonClick is raised for the column.
-        private void t(string argument)
+        private void HandleColumnButtonClick(string argument)
         {
             string[] sa = argument.Split(':');
             if (sa.Length < 3)
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal void u(string argument)
+        internal void RaiseCustomCallBackFromArgument(string argument)
         {
             string s = argument;
             string data = s.Split(':')[1];
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        private void v(string argument)
+        private void RaiseLinkClickedFromArgument(string argument)
         {
             string s = argument;
 
@@ -333,20 +333,20 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal void w(string argument)
+        internal void SelectRowFromArgument(string argument)
         {
             GridEXRow row = this.GetRowFromArgument(argument);
             if (row == null)
                 return;
-            this.c(row, true);
+            this.SelectRow(row, true);
         }
 
-        internal void j(GridEXRow row)
+        internal void SelectRow(GridEXRow row)
         {
-            this.c(row, false);
+            this.SelectRow(row, false);
         }
 
-        internal void c(GridEXRow row, bool makeCurrent)
+        internal void SelectRow(GridEXRow row, bool makeCurrent)
         {
             bool changeSelection = this.SelectionMode != SelectionMode.NoSelection;
             if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.reselectRaisesSelectionChanged)
@@ -425,10 +425,10 @@ namespace Janus.Web.GridEX
         {
             GridEXRow row = this.GetRowFromArgument(argument);
             if (row != null)
-                this.k(row);
+                this.RaiseRowCheckedChanged(row);
         }
 
-        internal void k(GridEXRow row)
+        internal void RaiseRowCheckedChanged(GridEXRow row)
         {
             this.OnRowCheckedChanged(new RowCheckedChangedEventArgs(row, row.IsChecked ? CheckedChangeAction.RowCheck : CheckedChangeAction.RowUncheck));
         }

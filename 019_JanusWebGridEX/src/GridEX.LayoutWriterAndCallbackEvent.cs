@@ -447,7 +447,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("SelectionChanged", 0) == 0)
 				{
-					this.w(eventArgument);
+					this.SelectRowFromArgument(eventArgument);
 					callbackName = "SelectionChanged";
 					renderResult = true;
 				}
@@ -464,7 +464,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("CustomCallBack", 0) == 0)
 				{
-					this.u(eventArgument);
+					this.RaiseCustomCallBackFromArgument(eventArgument);
 					callbackName = "CustomCallBack";
 					renderResult = true;
 				}

@@ -244,13 +244,13 @@ namespace Janus.Web.GridEX {
                     this.ProcessGroupByBoxHeaderClick();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0, System.StringComparison.Ordinal) >= 0) {
-                    this.t(eventArgument);
+                    this.HandleColumnButtonClick(eventArgument);
                 }
                 else if (eventArgument.IndexOf("<DoubleClick>", 0) >= 0) {
                     this.OnDoubleClick(EventArgs.Empty);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒵᓒᓗᓔᒬᓕᓒᓌᓔᓎᓍ"), 0, System.StringComparison.Ordinal) >= 0) {
-                    this.v(eventArgument);
+                    this.RaiseLinkClickedFromArgument(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.OrdinalIgnoreCase) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) == 0) {
                     this.ProcessColumnHeaderClick(eventArgument);
@@ -298,7 +298,7 @@ namespace Janus.Web.GridEX {
                     this.CollapseRowFromArgument(string.Empty);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.w(eventArgument);
+                    this.SelectRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓍᓒᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.i(eventArgument);
@@ -310,7 +310,7 @@ namespace Janus.Web.GridEX {
                     this.h(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.e(eventArgument);
+                    this.DeleteRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒪᓙᓙᓕᓢᒯᓒᓕᓝᓎᓛᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.bdg();
@@ -335,7 +335,7 @@ namespace Janus.Web.GridEX {
         /// Deletes the row that a postback argument ("command:row id") names.
         /// </summary>
         /// <param name="eventArgument">Valor de la cadena proveniente del Evento</param>
-        internal void e(string eventArgument) {
+        internal void DeleteRowFromArgument(string eventArgument) {
             GridEXRow row = this.GetRowFromArgument(eventArgument);
             if (row == null) {
                 return;

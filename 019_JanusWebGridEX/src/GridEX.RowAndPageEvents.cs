@@ -202,7 +202,7 @@ namespace Janus.Web.GridEX
         internal void ExpandAndSelectRowFromArgument(string argument)
         {
             ExpandRowFromArgument(argument);
-            w(argument);
+            SelectRowFromArgument(argument);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Janus.Web.GridEX
         internal void CollapseAndSelectRowFromArgument(string argument)
         {
             CollapseRowFromArgument(argument);
-            w(argument);
+            SelectRowFromArgument(argument);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether selecting the row raises SelectionChanged even while it is already the one selected row
-		/// (GridEX.c(row, makeCurrent)); nothing sets it, so selecting the selected row again raises no event.
+		/// (GridEX.SelectRow(row, makeCurrent)); nothing sets it, so selecting the selected row again raises no event.
 		/// </summary>
 		internal bool reselectRaisesSelectionChanged;
 

@@ -957,7 +957,7 @@ namespace Janus.Web.GridEX
 
 					if (this.GridEX != null)
 					{
-						this.GridEX.k(this);
+						this.GridEX.RaiseRowCheckedChanged(this);
 					}
 				}
 				else
@@ -2064,7 +2064,7 @@ namespace Janus.Web.GridEX
 						result.Append(global::a.asl("ᒕ"));
 					}
 
-					result.AppendFormat(global::a.asl("ᓤᒙᓦᒕᓤᒚᓦ"), ((JanusCollectionElement)cell.Column).Index, this.GridEX.a(cell.Column, cell.Value));
+					result.AppendFormat(global::a.asl("ᓤᒙᓦᒕᓤᒚᓦ"), ((JanusCollectionElement)cell.Column).Index, this.GridEX.GetHiddenColumnJson(cell.Column, cell.Value));
 				}
 			}
 

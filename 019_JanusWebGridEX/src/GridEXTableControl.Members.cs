@@ -227,7 +227,7 @@ namespace Janus.Web.GridEX
 					row.IsAlternate = (recordIndex + 1) % 2 == 0;
 					recordIndex++;
 				}
-				this.Grid.i(row);
+				this.Grid.FormatRow(row);
 				((IStyleClassOwner)row).SetStyleClass();
 				row.ApplyFormatConditions();
 			}

@@ -100,7 +100,7 @@ namespace Janus.Web.GridEX.Data
 				{
 					if (returnValue.Length > 0)
 						returnValue.Append(" ");
-					returnValue.AppendFormat("<{0}:{1}>", i, table.GridEX.a(column, ((object[])FieldValues).GetValue(i)));
+					returnValue.AppendFormat("<{0}:{1}>", i, table.GridEX.GetHiddenColumnJson(column, ((object[])FieldValues).GetValue(i)));
 				}
 			}
 
