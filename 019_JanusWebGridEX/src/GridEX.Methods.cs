@@ -234,7 +234,7 @@ namespace Janus.Web.GridEX {
         #endregion CheckAllRecords
 
         #region SetCheckState
-        internal void a(bool check, Janus.Data.JanusRow[] rows, GridEXTable table) {
+        internal void SetCheckState(bool check, Janus.Data.JanusRow[] rows, GridEXTable table) {
             foreach(Janus.Data.JanusRow row in rows) {
                 if(!row.IsVirtualRow() && row.Table is GridEXTable && row != null)
                     if(row.Table == table || table == null) {
@@ -243,7 +243,7 @@ namespace Janus.Web.GridEX {
                     }
             }
         }
-        private void b(bool check) {
+        private void SetHeaderCheckState(bool check) {
             if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
                 Janus.Data.JanusRow[] rows = null;
                 if(this.IsPagingAllowed()) {
@@ -251,13 +251,13 @@ namespace Janus.Web.GridEX {
                 } else {
                     rows = this.GetShownRows();
                 }
-                a(check, rows, this.RootTable);
+                SetCheckState(check, rows, this.RootTable);
             } else {
                 ((Janus.Data.JanusRow)DataSourceManager.RootRow).IsChecked = check;
             }
         }
 
-        private void a(bool check, GridEXTable table, string checkedMember) {
+        private void SetCheckState(bool check, GridEXTable table, string checkedMember) {
             Janus.Data.JanusRow checkedRow = this.RowMap[checkedMember];
             if(checkedRow != null) {
                 Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.BoundRowHelper.GetChildTableRow(checkedRow, table);
@@ -560,7 +560,7 @@ namespace Janus.Web.GridEX {
 
         #region IGridEXFormatSyleHolder Members
 
-        internal GridEXFormatStyle bbo(GridEXTable table) {
+        internal GridEXFormatStyle GetGroupRowFormatStyle(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.GroupRowFormatStyle);
             result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
@@ -569,7 +569,7 @@ namespace Janus.Web.GridEX {
             return result;
         }
 
-        internal GridEXFormatStyle b(GridEXTable table) {
+        internal GridEXFormatStyle GetHeaderFormatStyle(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.HeaderFormatStyle);
             result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
@@ -577,7 +577,7 @@ namespace Janus.Web.GridEX {
             }
             return result;
         }
-        internal GridEXFormatStyle c(GridEXTable table) {
+        internal GridEXFormatStyle GetRowFormatStyle(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.RowFormatStyle);
             result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
@@ -585,14 +585,14 @@ namespace Janus.Web.GridEX {
             }
             return result;
         }
-        internal GridEXFormatStyle a(GridEXTable table, int columnIndex) {
+        internal GridEXFormatStyle GetRowFormatStyle(GridEXTable table, int columnIndex) {
             if(!this.AlternatingColors) {
-                return this.c(table);
+                return this.GetRowFormatStyle(table);
             }
             if(columnIndex % 2 == 0) {
-                return this.c(table);
+                return this.GetRowFormatStyle(table);
             } else {
-                GridEXFormatStyle result = this.c(table);
+                GridEXFormatStyle result = this.GetRowFormatStyle(table);
                 result.MergeWith(this.AlternatingRowFormatStyle);
                 if(table != null) {
                     result.MergeWith(table.AlternatingRowFormatStyle);
@@ -600,7 +600,7 @@ namespace Janus.Web.GridEX {
                 return result;
             }
         }
-        internal GridEXFormatStyle d(GridEXTable table) {
+        internal GridEXFormatStyle GetTotalRowFormatStyle(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.TotalRowFormatStyle);
             result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {

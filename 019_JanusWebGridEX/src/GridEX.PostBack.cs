@@ -98,10 +98,10 @@ namespace Janus.Web.GridEX {
                         if (rootTableWithRows.Contains(table)) {
                             if (table.ParentTable == null) {
                                 //we're dealing with a root table
-                                this.b(infoRow[1] == "1");
+                                this.SetHeaderCheckState(infoRow[1] == "1");
                             }
                             else {
-                                this.a(infoRow[1] == "1", table, infoRow[2]);
+                                this.SetCheckState(infoRow[1] == "1", table, infoRow[2]);
                             }
                         }
                     }

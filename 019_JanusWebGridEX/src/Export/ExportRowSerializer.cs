@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX.Export
 			foreach (GridEXTable table in tables)
 			{
 				tableColumnIndexes.Add(table, columnIndex);
-				tableStyle = grid.b(table);
+				tableStyle = grid.GetHeaderFormatStyle(table);
 				// Store inner group headers
 				for (index = 0; index < table.Groups.Count; index++)
 				{
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX.Export
 		{
 			ExportItemCollection tableRow = new ExportItemCollection();
 			tableRow.indexOffset = (int) tableColumnIndexes[row.Table];
-			GridEXFormatStyle groupStyle = grid.bbo(row.Table);
+			GridEXFormatStyle groupStyle = grid.GetGroupRowFormatStyle(row.Table);
 			GridEXFormatStyle style;
 			int index;
 			ExportCell cell;
@@ -362,7 +362,7 @@ namespace Janus.Web.GridEX.Export
 				tableRows[rowIndex] = new ExportItemCollection();
 				tableRows[rowIndex].indexOffset = (int) tableColumnIndexes[row.Table];
 			}
-			GridEXFormatStyle footerStyle = grid.bbo(row.Table);
+			GridEXFormatStyle footerStyle = grid.GetGroupRowFormatStyle(row.Table);
 			
 			GridEXFormatStyle style;
 			ExportCell cell;
@@ -546,7 +546,7 @@ namespace Janus.Web.GridEX.Export
 			GridEXFormatStyle style;
 			if (row.Table.Groups.Count > 0)
 			{
-				baseStyle = grid.bbo(row.Table);
+				baseStyle = grid.GetGroupRowFormatStyle(row.Table);
 				for (groupIndex = 0; groupIndex < row.Table.Groups.Count; groupIndex++)
 				{
 					if (row.Table.Groups[groupIndex].Column != null)
@@ -561,7 +561,7 @@ namespace Janus.Web.GridEX.Export
 				    }
 				}
 			}
-			baseStyle = grid.a(row.Table, row.Position);
+			baseStyle = grid.GetRowFormatStyle(row.Table, row.Position);
 			GridEXFormatStyle rowStyle = null;
 			if ((row != null) && (((IStyleClassOwner) row).StyleClass != null))
 			    rowStyle = baseStyle.a(((IStyleClassOwner) row).StyleClass.StyleSheet);
@@ -711,7 +711,7 @@ namespace Janus.Web.GridEX.Export
 			GridEXFormatStyle style;
 			if (row.Table.Groups.Count > 0)
 			{
-				baseStyle = grid.bbo(row.Table);
+				baseStyle = grid.GetGroupRowFormatStyle(row.Table);
 				for (groupIndex = 0; groupIndex < row.Table.Groups.Count; groupIndex++)
 				{
 					if (row.Table.Groups[groupIndex].Column != null)
@@ -726,7 +726,7 @@ namespace Janus.Web.GridEX.Export
 				    }
 				}
 			}
-			baseStyle = grid.d(row.Table);
+			baseStyle = grid.GetTotalRowFormatStyle(row.Table);
 			int position;
 			if (row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 			{
