@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX
 					{
 						row.BeginEdit();
 						editRow = row;
-						bool canUpdate = bbb(row);
+						bool canUpdate = AllowRowUpdate(row);
 						if (canUpdate)
 						{
 							foreach (GridEXCell cell in row.Cells)

@@ -321,7 +321,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Raises RecordAdded or RecordUpdated for a row whose edited values UpdateData has written (after
-		/// AddingRecord or UpdatingRecord let it through, bbb), and hands the row to the grid's data source control
+		/// AddingRecord or UpdatingRecord let it through, AllowRowUpdate), and hands the row to the grid's data source control
 		/// as posted edits do (InsertIntoDataSource, UpdateDataSource).
 		/// </summary>
 		private void CommitUpdatedRow(GridEXRow row)

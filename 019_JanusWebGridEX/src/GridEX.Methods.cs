@@ -834,7 +834,7 @@ namespace Janus.Web.GridEX {
         }
 
         #endregion
-        private bool bbb(GridEXRow actualDataRow) {
+        private bool AllowRowUpdate(GridEXRow actualDataRow) {
             RowActionCancelEventArgs e = new RowActionCancelEventArgs(actualDataRow);
             if(actualDataRow.RowType == RowType.Record) {
                 this.OnUpdatingRecord(e);

@@ -606,7 +606,7 @@ namespace Janus.Web.GridEX
 			return finalView;
 		}
 
-		internal ITemplate bch(string value, TemplateType templateType)
+		internal ITemplate CreateTemplate(string value, TemplateType templateType)
 		{
 			if (value == null || value.Length == 0) return null;
 			

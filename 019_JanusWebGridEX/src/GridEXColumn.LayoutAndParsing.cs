@@ -47,7 +47,7 @@ namespace Janus.Web.GridEX
 				try
 				{					
           //Parse the Template string from layout and convert into object
-          ke = this.GridEX.bch( HttpUtility.HtmlDecode( cellTemplateStr ), TemplateType.Cell );
+          ke = this.GridEX.CreateTemplate( HttpUtility.HtmlDecode( cellTemplateStr ), TemplateType.Cell );
           cellTemplateHtml = cellTemplateStr;
 					
 				}

@@ -96,14 +96,14 @@ namespace Janus.Web.GridEX
                 kg = (int)ViewState["colSetWidth"];
             string tmp = (string)ViewState["CellTemplate"];
             if (tmp != null && tmp.Length > 0)
-                ke = this.GridEX.bch(tmp, TemplateType.Cell);
+                ke = this.GridEX.CreateTemplate(tmp, TemplateType.Cell);
             else
             {
                 tmp = (string)ViewState["encCT"];
                 if (tmp != null && tmp.Length > 0)
                 {
                     tmp = HttpUtility.HtmlDecode(tmp);
-                    ke = this.GridEX.bch(tmp, TemplateType.Cell);
+                    ke = this.GridEX.CreateTemplate(tmp, TemplateType.Cell);
 
                 }
             }

@@ -722,7 +722,7 @@ namespace Janus.Web.GridEX
                 try
                 {
                     this.serializedPageNavigatorTemplate = HttpUtility.UrlDecode((string)pvTemplate.GetValue(typeof(string)));
-                    this.pageNavigatorTemplate = _gridEX.bch(
+                    this.pageNavigatorTemplate = _gridEX.CreateTemplate(
                         serializedPageNavigatorTemplate, TemplateType.PageNavigator);
                 }
                 catch

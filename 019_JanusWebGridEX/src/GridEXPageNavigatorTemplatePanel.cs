@@ -83,7 +83,7 @@ namespace Janus.Web.GridEX
             {
                 string atemplate = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, StringResources.GridEXPageNavigatorPanelTemplate, typeof(string), string.Empty);
                 if (atemplate.Length > 0)
-                    this.template = this.OwnerControl.bch(atemplate, TemplateType.PageNavigatorPanel);
+                    this.template = this.OwnerControl.CreateTemplate(atemplate, TemplateType.PageNavigatorPanel);
                 else
                     this.template = null;
             }

@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX
 				try
 				{
 					this.text1 = HttpUtility.UrlDecode( ( string ) pvPreviewRowTemplate.GetValue( typeof( System.String ) ) );
-					_previewRowTemplate = GridEX.bch( this.text1, TemplateType.PreviewRow );
+					_previewRowTemplate = GridEX.CreateTemplate( this.text1, TemplateType.PreviewRow );
 				}
 				catch ( Exception )
 				{
