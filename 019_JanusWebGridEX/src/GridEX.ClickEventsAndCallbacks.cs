@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX
             if (row == null)
                 return;
 
-            this.c(row);
+            this.SetCurrentRow(row);
             this.OnColumnButtonClick(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[2])]));
         }
         #endregion
@@ -362,7 +362,7 @@ namespace Janus.Web.GridEX
             {
                 if (!(this._currentRow == row))
                 {
-                    this.c(row);
+                    this.SetCurrentRow(row);
                 }
             }
 

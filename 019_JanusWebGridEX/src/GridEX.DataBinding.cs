@@ -313,7 +313,7 @@ namespace Janus.Web.GridEX
 					{
 						if (item.GetRow() == row)
 						{
-							c(row);
+							SetCurrentRow(row);
 							return;
 						}
 					}
@@ -330,7 +330,7 @@ namespace Janus.Web.GridEX
 					{
 						if (candidate.RowType != RowType.NewRecord && candidate.RowType != RowType.FilterRow && candidate.RowType != RowType.GroupHeader)
 						{
-							c(candidate);
+							SetCurrentRow(candidate);
 							if (SelectionMode == SelectionMode.SingleSelection)
 								SelectedItems.Clear();
 							SelectedItems.a(this._currentRow, false);

@@ -280,7 +280,7 @@ namespace Janus.Web.GridEX {
                             }
                             table = Tables.GetTable(attribute.Value);
                             row.d(true);
-                            this.c(row);
+                            this.SetCurrentRow(row);
                             this.UpdateRecord(node, row, table);
                             row.d(false);
                             continue;
@@ -296,7 +296,7 @@ namespace Janus.Web.GridEX {
                 }
                 if (removedRows != null) {
                     foreach (GridEXRow removedRow in removedRows) {
-                        this.c(removedRow);
+                        this.SetCurrentRow(removedRow);
                         ArrayList deletedRows =     new ArrayList();
                         deletedRows.Add(removedRow);
                         this.DeleteRows(deletedRows);

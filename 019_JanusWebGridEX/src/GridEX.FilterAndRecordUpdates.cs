@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 				return;
 
 			NotInListEventHandler al = (NotInListEventHandler) Events[EventNotInList];
-			this.c(r);
+			this.SetCurrentRow(r);
 
 			GridEXColumn c = null;
 			XmlAttribute XA = null;
@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX
 
         private void AddRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            this.c(R);
+            this.SetCurrentRow(R);
 
             R.BeginEdit();
 
@@ -610,7 +610,7 @@ namespace Janus.Web.GridEX
                     if (nRow == null)
                         nRow = this._currentRow;
 
-                    this.c(nRow);
+                    this.SetCurrentRow(nRow);
                     ResetNewRow(this._currentRow);
                 }
                 else
@@ -713,7 +713,7 @@ namespace Janus.Web.GridEX
 
         private void UpdateRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            this.c(R);
+            this.SetCurrentRow(R);
 
             R.BeginEdit();
 

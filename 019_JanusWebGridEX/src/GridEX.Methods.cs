@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX {
             if(this._selectedItems != null) {
                 this._selectedItems.Clear();
             }
-            this.c((GridEXRow)null);
+            this.SetCurrentRow((GridEXRow)null);
         }
         /// <summary>
         /// Clears the structure of the GridEX and resets the SourceColumn property of each GridEXColumn to String.Empty.

@@ -138,18 +138,18 @@ namespace Janus.Web.GridEX
 			return gridEXTableCollection;
 		}
 
-		private GridEXRow azr()
+		private GridEXRow GetFirstRowInPage()
 		{
 			return GetRow(GetPageFirstRow());
 		}
 
-		private GridEXRow bbd(GridEXRow row)
+		private GridEXRow GetParentRecord(GridEXRow row)
 		{
 			if (row.ParentRow == null) return null;
 			if (row.ParentRow.RowType == RowType.Record)
 				return row.ParentRow;
 			else
-				return bbd(row.ParentRow);
+				return GetParentRecord(row.ParentRow);
 		}
 
 		private object a(GridEXRow row, object dataSource)
@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 
 
 
-		private void g(int records)
+		private void UpdatePageData(int records)
 		{
 			int pages = (int) Math.Ceiling((double)records/(double)h());			
 			if (AllowPaging == Janus.Web.GridEX.AllowPaging.Custom)
@@ -299,12 +299,12 @@ namespace Janus.Web.GridEX
 			return sacA;
 		}
 
-		internal void c(GridEXRow row)
+		internal void SetCurrentRow(GridEXRow row)
 		{
-			a(row, false);
+			SetCurrentRow(row, false);
 		}
 
-		internal void a(GridEXRow row, bool selectItem)
+		internal void SetCurrentRow(GridEXRow row, bool selectItem)
 		{
 			this._currentRow = row;
 			if (this._currentRow != null && this._currentRow.a() != null)

@@ -142,13 +142,13 @@ namespace Janus.Web.GridEX {
                         }
                         this.SelectedItems.SetPostedSelection(row, infoRow[4] == "1");
                         if (infoRow[5] == "1") {
-                            this.c(row);
+                            this.SetCurrentRow(row);
                             if (this.RowStateMode == RowStateMode.Lite && this._currentRow != null && this._currentRow.RowType == RowType.NewRecord) {
                                 this.ail = this._currentRow;
                             }
                         }
                         else if (infoRow[5] == "-1" && this._currentRow == row) {
-                            this.c((GridEXRow)null);
+                            this.SetCurrentRow((GridEXRow)null);
                         }
                     }
                 }

@@ -689,7 +689,7 @@ namespace Janus.Web.GridEX
                 adt = null;
             RequireRebind();
 
-            g(NewIndex);
+            UpdatePageData(NewIndex);
 
             PageNavigatorSettings.InternalSetPageData("FirstItemIndex", e.FirstItemIndex);
             PageNavigatorSettings.InternalSetPageData("LastItemIndex", e.LastItemIndex);
@@ -726,7 +726,7 @@ namespace Janus.Web.GridEX
 
             if (nextPageIndex != currentPageIndex)
             {
-                g(nextPageIndex);
+                UpdatePageData(nextPageIndex);
 
                 agm = !agl;
                 RequireRebind();

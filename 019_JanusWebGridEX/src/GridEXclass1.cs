@@ -68,7 +68,7 @@ namespace Janus.Web.GridEX
 		{
 			if (val)
 			{
-				c((GridEXRow)null);
+				SetCurrentRow((GridEXRow)null);
 				if (this._selectedItems != null)
 					this._selectedItems.Clear();
 				this._selectedItems = null;
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX
 			set
 			{
 				if (value == emptyCurrentRow)
-					c((GridEXRow)null);
+					SetCurrentRow((GridEXRow)null);
 				else
 				{
 					bool currentRowNotFound = true;
@@ -133,13 +133,13 @@ namespace Janus.Web.GridEX
 					{
 						if (r.Tag != null && Data.RowPositionTag.GetRowPosition(r) == value)
 						{
-							c(GetGridRow(r));
+							SetCurrentRow(GetGridRow(r));
 							currentRowNotFound = false;
 							break;
 						}
 					}
 					if (currentRowNotFound)
-						c((GridEXRow)null);
+						SetCurrentRow((GridEXRow)null);
 				}
 				SelectCurrentRow(true);
 			}
