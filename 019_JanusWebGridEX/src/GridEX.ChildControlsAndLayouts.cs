@@ -777,7 +777,7 @@ namespace Janus.Web.GridEX
             if (dropRows)
             {
                 this.shownRows = null;
-                this.bab();
+                this.ClearPageRows();
             }
             this.OnDataPropertyChanged();
         }

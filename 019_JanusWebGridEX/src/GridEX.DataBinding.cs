@@ -369,8 +369,8 @@ namespace Janus.Web.GridEX
 
 		private void ClearPageRanges()
 		{
-			if (agn != null)
-				agn.Clear();
+			if (pageRanges != null)
+				pageRanges.Clear();
 		}
 
 		internal int GetRowCountBeforePage(int pageIndex)
@@ -382,7 +382,7 @@ namespace Janus.Web.GridEX
 			int count = 0;
 			for (int page = 0; page < pageIndex; page++)
 			{
-				Triplet range = (Triplet)agn[page];
+				Triplet range = (Triplet)pageRanges[page];
 				count += (int)range.Third;
 			}
 			return count;
@@ -392,7 +392,7 @@ namespace Janus.Web.GridEX
 		{
 			if (AllowPaging == AllowPaging.Custom)
 				return PageNavigatorSettings.GetLastItemIndex();
-			Triplet range = (Triplet)agn[pageIndex];
+			Triplet range = (Triplet)pageRanges[pageIndex];
 			return (int)range.Third + this.GetRowCountBeforePage(pageIndex);
 		}
 
@@ -419,8 +419,8 @@ namespace Janus.Web.GridEX
 						counter++;
 					}
 					int startPosition = 0, endPosition = 0;
-					if (agn == null)
-						agn = new ArrayList();
+					if (pageRanges == null)
+						pageRanges = new ArrayList();
 					if (current == -1)
 					{
 						return 0;
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX
 						else
 							endPosition = ((Data.RowPositionTag)rows[current - 1].Tag).rowPosition;
 
-						agn.Add(new Triplet(startPosition, endPosition, rowsInPage));
+						pageRanges.Add(new Triplet(startPosition, endPosition, rowsInPage));
 						if (sendFirstRecord)
 						{
 							if (ago == null)
@@ -533,9 +533,9 @@ namespace Janus.Web.GridEX
 							while (firstRecord == null && rowIndex < rows.Length);
 						}
 
-						if (agn == null)
+						if (pageRanges == null)
 						{
-							agn = new ArrayList();
+							pageRanges = new ArrayList();
 						}
 
 						if (sendFirstRecord)
@@ -544,7 +544,7 @@ namespace Janus.Web.GridEX
 								ago = new ArrayList();
 							ago.Add(firstRecord);
 						}
-						agn.Add(new Triplet(pageStart, pageEnd, rowsInPage));
+						pageRanges.Add(new Triplet(pageStart, pageEnd, rowsInPage));
 					}
 					return pageCount;
 				}
@@ -556,9 +556,9 @@ namespace Janus.Web.GridEX
 				ArrayList expandedGroups = new ArrayList();
 				int rangeStart = 0, rangeRowCount = 0, parentCount = 0, totalRows = 0;
 				JanusRow lastRow = null;
-				if (agn == null)
+				if (pageRanges == null)
 				{
-					agn = new ArrayList();
+					pageRanges = new ArrayList();
 				}
 
 				for (int index = 0; index < rows.Length; index++)
@@ -632,7 +632,7 @@ namespace Janus.Web.GridEX
 								ago.Add(firstRecord);
 								firstRecord = null;
 							}
-							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
+							pageRanges.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
 							rangeRowCount = parentCount = 0;
 							pageCount++;
 							rangeStart = rangeEnd + 1;
@@ -649,12 +649,12 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				if (parentCount == 0 && agn.Count > 0)
+				if (parentCount == 0 && pageRanges.Count > 0)
 				{
-					Triplet lastRange = (Triplet)agn[agn.Count - 1];
+					Triplet lastRange = (Triplet)pageRanges[pageRanges.Count - 1];
 					lastRange.Second = ((Data.RowPositionTag)lastRow.Tag).rowPosition;
 				}
-				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count > 0)
+				else if (parentCount == 0 && pageRanges.Count == 0 && collapsedGroups.Count > 0)
 				{
 					int rangeEnd = 0, index = 0;
 					ArrayList topGroups = new ArrayList();
@@ -697,7 +697,7 @@ namespace Janus.Web.GridEX
 									ago = new ArrayList();
 								ago.Add(firstRecord);
 							}
-							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
+							pageRanges.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
 							if (index + 1 < topGroups.Count)
 								rangeStart = ((Data.RowPositionTag)((JanusRow)topGroups[index + 1]).Tag).rowPosition;
 							else
@@ -723,7 +723,7 @@ namespace Janus.Web.GridEX
 						{
 							rangeEnd++;
 						}
-						Triplet lastRange = (Triplet)agn[agn.Count - 1];
+						Triplet lastRange = (Triplet)pageRanges[pageRanges.Count - 1];
 						lastRange.Second = rangeEnd;
 					}
 					else
@@ -756,12 +756,12 @@ namespace Janus.Web.GridEX
 								ago = new ArrayList();
 							ago.Add(firstRecord);
 						}
-						agn.Add(range);
+						pageRanges.Add(range);
 						pageCount++;
 					}
 					return pageCount;
 				}
-				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count == 0)
+				else if (parentCount == 0 && pageRanges.Count == 0 && collapsedGroups.Count == 0)
 				{
 					int first = -1, last = -1;
 					int count = 0;
@@ -792,7 +792,7 @@ namespace Janus.Web.GridEX
 								ago = new ArrayList();
 							ago.Add(firstRecord);
 						}
-						agn.Add(range);
+						pageRanges.Add(range);
 						pageCount = 1;
 					}
 					else
@@ -844,7 +844,7 @@ namespace Janus.Web.GridEX
 							ago = new ArrayList();
 						ago.Add(firstRecord);
 					}
-					agn.Add(new Triplet(rangeStart, ((Data.RowPositionTag)lastRow.Tag).rowPosition, rangeRowCount));
+					pageRanges.Add(new Triplet(rangeStart, ((Data.RowPositionTag)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
 				PageNavigatorSettings.InternalSetPageData("RowsCount", totalRows);

@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX
 			if (current && this.RetrievedTopIndex >= 0)
 				return this.RetrievedTopIndex;
 			int top;
-			if (this.agn != null && pageIndex >= 0 && pageIndex < this.agn.Count)
+			if (this.pageRanges != null && pageIndex >= 0 && pageIndex < this.pageRanges.Count)
 				top = this.GetRowCountBeforePage(pageIndex);
 			else
 				top = Math.Max(pageIndex, 0) * this.GetPageSize();
@@ -50,7 +50,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal int GetLastRowIndex(int pageIndex)
 		{
-			if (this.agn != null && pageIndex >= 0 && pageIndex < this.agn.Count)
+			if (this.pageRanges != null && pageIndex >= 0 && pageIndex < this.pageRanges.Count)
 				return this.GetRowCountThroughPage(pageIndex);
 			return Math.Min((Math.Max(pageIndex, 0) + 1) * this.GetPageSize(), this.PageNavigatorSettings.RowsCount);
 		}

@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 		}
 
 		// Fields that the parts set and read under these names and that no part declares.
-		private System.Collections.ArrayList agn;
+		private System.Collections.ArrayList pageRanges;
 		private System.Collections.ArrayList ago;
 		private System.Collections.ArrayList agt;
 		private System.Collections.ArrayList ajs;
@@ -88,7 +88,7 @@ namespace Janus.Web.GridEX
 		private bool ajn;
 		private Janus.Data.JanusRow[] rowsInPage;
 		private Janus.Data.JanusRow[] shownRows;
-		private GridEXRow[] agp;
+		private GridEXRow[] gridRowsInPage;
 
 		// Backing fields of the format style properties that GridEX.cs does not declare.
 		private GridEXFormatStyle _pageNavigatorStyle;
@@ -308,9 +308,9 @@ namespace Janus.Web.GridEX
 			this.RestoreExpandedStates();
 			this.RestoreCheckedStates(this.DataSourceManager.RootRow);
 			this.shownRows = null;
-			this.bab();
+			this.ClearPageRows();
 			this.CreateBoundChildControls();
-			this.c(false);
+			this.DividePages(false);
 			// The selection read back from view state finds its rows, which then read as selected.
 			if (this._selectedItems != null)
 			{
@@ -364,7 +364,7 @@ namespace Janus.Web.GridEX
 		internal void CancelPendingCallbacks()
 		{
 			this.shownRows = null;
-			this.bab();
+			this.ClearPageRows();
 		}
 
 		/// <summary>

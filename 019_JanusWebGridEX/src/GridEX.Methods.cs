@@ -828,7 +828,7 @@ namespace Janus.Web.GridEX {
         public void GoToPage(int newPageIndex) {
             bool bs = RequestPageChange(this.GetCurrentPage(), newPageIndex);
             if(bs) {
-                bab();
+                ClearPageRows();
                 agj = null;
             }
         }

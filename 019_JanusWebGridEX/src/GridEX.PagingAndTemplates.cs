@@ -48,22 +48,22 @@ namespace Janus.Web.GridEX
 		/// <returns>An array of GridEXRow elements.</returns>
 		public GridEXRow[] GetRowsInPage()
 		{
-			if (agp != null)
-				return agp;
+			if (gridRowsInPage != null)
+				return gridRowsInPage;
 			// The pages are divided again when the shown rows were worked out again since (a group or sort added
 			// by a postback regroups the rows after the grid bound).
 			if (this.IsPagingAllowed() && this.AllowPaging != AllowPaging.Custom && this.pagesSource != this.GetShownRows())
-				this.c(false);
+				this.DividePages(false);
 
 			if (AllowPaging ==  AllowPaging.Custom)
 			{
 				Janus.Data.JanusRow[] rows = GetShownRows();
-				agp = new GridEXRow[rows.Length];
+				gridRowsInPage = new GridEXRow[rows.Length];
 				for (int i = 0; i < rows.Length; i++)
 				{
-					agp[i] = GetGridRow(rows[i]);
+					gridRowsInPage[i] = GetGridRow(rows[i]);
 				}
-				return agp;
+				return gridRowsInPage;
 			}
 			else
 			{
@@ -71,12 +71,12 @@ namespace Janus.Web.GridEX
 				int to = GetPageLastRow();
 				if (to < from) from = to;				
 				ArrayList list = a(GetCurrentPage(), from, to);
-				agp = new GridEXRow[list.Count];
+				gridRowsInPage = new GridEXRow[list.Count];
 				for (int i = 0; i < list.Count; i++)
 				{
-					agp[i] = GetGridRow(list[i] as Janus.Data.JanusRow);
+					gridRowsInPage[i] = GetGridRow(list[i] as Janus.Data.JanusRow);
 				}
-				return agp;
+				return gridRowsInPage;
 			}
 		}
 
@@ -117,8 +117,8 @@ namespace Janus.Web.GridEX
 					agr.Add(GetDataRowsInPage());
 				else
 				{
-					int localFrom = bba(index);
-					int localTo = a(localFrom, index);
+					int localFrom = GetFirstRowOfPage(index);
+					int localTo = GetLastRowOfPage(localFrom, index);
 					if (localTo < localFrom) localFrom = localTo;
 					ArrayList attaux = a(rows, ref beforePage, index, localFrom, localTo);
 					agr.Add(attaux.ToArray(typeof(Janus.Data.JanusRow)) as Janus.Data.JanusRow[]);
@@ -235,8 +235,8 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				SetPageFirstRow(bba(records));
-				SetPageLastRow(bbh(records));
+				SetPageFirstRow(GetFirstRowOfPage(records));
+				SetPageLastRow(GetLastRowOfPage(records));
 			}
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
@@ -344,17 +344,17 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private void h(int currentPage)
+		private void ShowPageRows(int currentPage)
 		{
 			int from = (currentPage - 1) * h() + 1;
-			SetPageFirstRow(bba(from));
-			SetPageLastRow(bbh(from));
+			SetPageFirstRow(GetFirstRowOfPage(from));
+			SetPageLastRow(GetLastRowOfPage(from));
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
-			bab();
+			ClearPageRows();
 		}
 
-		private int bba(int row)
+		private int GetFirstRowOfPage(int row)
 		{
 			int res = 0;			
 			if (RepeatBrokenHierarchy == false)
@@ -376,13 +376,13 @@ namespace Janus.Web.GridEX
 			{
 				if (RepeatBrokenHierarchy == true || PagingMode == Janus.Web.GridEX.PagingMode.ParentRecords)
 				{
-					if (agn == null || agn.Count == 0)
+					if (pageRanges == null || pageRanges.Count == 0)
 					{
 						return 0;
 					}
 					else
 					{
-						Triplet rt = (Triplet) agn[row-1];//x taken form vector of pages
+						Triplet rt = (Triplet) pageRanges[row-1];//x taken form vector of pages
 						res = (int) rt.First;
 					}
 				}
@@ -390,22 +390,22 @@ namespace Janus.Web.GridEX
 			return res;
 		}
 
-		private int bad()
+		private int GetLastRowOfCurrentPage()
 		{
-			return a(GetPageFirstRow(), GetCurrentPage());
+			return GetLastRowOfPage(GetPageFirstRow(), GetCurrentPage());
 		}		
 
-		private int bbh(int from)
+		private int GetLastRowOfPage(int from)
 		{
-			return a(GetPageFirstRow(), from);
+			return GetLastRowOfPage(GetPageFirstRow(), from);
 		}
-		private int a(int sp, int localFrom)
+		private int GetLastRowOfPage(int sp, int localFrom)
 		{
 			if (RepeatBrokenHierarchy == true || PagingMode == Janus.Web.GridEX.PagingMode.ParentRecords)
 			{
-				if (agn != null && agn.Count > 0)
+				if (pageRanges != null && pageRanges.Count > 0)
 				{
-					Triplet rt = (Triplet) agn[localFrom - 1];
+					Triplet rt = (Triplet) pageRanges[localFrom - 1];
 					return (int) rt.Second;
 				}
 				else return 0;
@@ -414,9 +414,9 @@ namespace Janus.Web.GridEX
 			{
 				if (RepeatBrokenHierarchy == false)
 				{
-					if (agn != null && agn.Count > 0)
+					if (pageRanges != null && pageRanges.Count > 0)
 					{
-						Triplet rt = (Triplet) agn[localFrom - 1];
+						Triplet rt = (Triplet) pageRanges[localFrom - 1];
 						return (int) rt.Second;
 					}
 					else return sp + i();
@@ -425,7 +425,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal void c(bool reload)
+		internal void DividePages(bool reload)
 		{				  
 			if (IsPagingAllowed() == false)
 				 { PageNavigatorSettings.ClearPageData(); return; }
@@ -443,7 +443,7 @@ namespace Janus.Web.GridEX
 				{
 					if (GetCurrentPage() <= g())
 					{
-						SetPageFirstRow(bba(GetCurrentPage()));
+						SetPageFirstRow(GetFirstRowOfPage(GetCurrentPage()));
 					}
 					else
 					{
@@ -457,21 +457,21 @@ namespace Janus.Web.GridEX
 					SetPageFirstRow(0);						
 					PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)GetCurrentPage() / (double)h()));
 				}
-				SetPageLastRow(a(GetPageFirstRow(), GetCurrentPage()));					
+				SetPageLastRow(GetLastRowOfPage(GetPageFirstRow(), GetCurrentPage()));					
 			}
 			else
 			{
 				PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
 				this.SetPageFirstRow(0);
-				SetPageLastRow(a(GetPageFirstRow(), GetCurrentPage()));
+				SetPageLastRow(GetLastRowOfPage(GetPageFirstRow(), GetCurrentPage()));
 			}
 		}
-		internal void bab()
+		internal void ClearPageRows()
 		{
-			if (agp != null)
+			if (gridRowsInPage != null)
 			{
-				Array.Clear(agp, 0, agp.Length);
-				agp = null;
+				Array.Clear(gridRowsInPage, 0, gridRowsInPage.Length);
+				gridRowsInPage = null;
 			}
 			if (rowsInPage != null)
 			{
@@ -481,7 +481,7 @@ namespace Janus.Web.GridEX
 		}
 
 		#region PagingMethods
-		private int bbc(GridEXRow row)
+		private int GetPageOfRow(GridEXRow row)
 		{			
 			if (g() <= 0)
 				throw new InvalidOperationException();
@@ -492,15 +492,15 @@ namespace Janus.Web.GridEX
 			{
 				if (RepeatBrokenHierarchy == true)
 				{
-					if (agn == null || agn.Count == 0)
+					if (pageRanges == null || pageRanges.Count == 0)
 					{
 						return 1;
 					}
 					else
 					{
-						for (int i = 0; i < agn.Count; i++)
+						for (int i = 0; i < pageRanges.Count; i++)
 						{
-							Triplet rt = (Triplet) agn[i];
+							Triplet rt = (Triplet) pageRanges[i];
 							if (row.Position >= (int) rt.First && row.Position <= (int) rt.Second)
 							{
 								return i + 1;
@@ -516,15 +516,15 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				if (agn == null || agn.Count == 0)
+				if (pageRanges == null || pageRanges.Count == 0)
 				{
 					return 1;
 				}
 				else
 				{
-					for (int i = 0; i < agn.Count; i++)
+					for (int i = 0; i < pageRanges.Count; i++)
 					{
-						Triplet rt = (Triplet) agn[i];
+						Triplet rt = (Triplet) pageRanges[i];
 						if (row.Position >= (int) rt.First && row.Position <= (int) rt.Second)
 						{
 							return i + 1;

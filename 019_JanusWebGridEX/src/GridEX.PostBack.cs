@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX {
         protected virtual bool LoadPostData(string postDataKey, NameValueCollection values) {
             if (ahg) {
                 this.DiscardShownRows();
-                this.c(false);
+                this.DividePages(false);
             }
             if (this.RequiresDataBinding) {
                 EnsureDataBound();

@@ -395,7 +395,7 @@ namespace Janus.Web.GridEX
                     newPageSize = e.NewPageSize;
                 SetPageSize(newPageSize);
                 OnPageSizeChanged(new PageSizeChangedEventArgs(newPageSize));
-                c(true);
+                DividePages(true);
                 ChangePageCount(GetPageCount());
             }
         }
@@ -500,7 +500,7 @@ namespace Janus.Web.GridEX
                 else
                 {
                     agm = true;
-                    h(nextBlockIndex);
+                    ShowPageRows(nextBlockIndex);
                     agm = false;
                     if (!KeepSelectionOnSort)
                     {
@@ -916,7 +916,7 @@ namespace Janus.Web.GridEX
                 // self-referencing table too) stand right after it.
                 this.DataSourceManager.RowManager.Refresh();
                 this.CancelPendingCallbacks();
-                this.c(false);
+                this.DividePages(false);
             }
         }
 
