@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX {
                     this.x(eventArgument);
                 }
                 else if (eventArgument.IndexOf("DoPostBack", 0) == 0) {
-                    this.bdo();
+                    this.HandleDoPostBack();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.ExpandRowFromArgument(eventArgument);
@@ -316,7 +316,7 @@ namespace Janus.Web.GridEX {
                     this.bdg();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒻᓎᓖᓘᓟᓎᒯᓒᓕᓝᓎᓛᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.bdi();
+                    this.HandleClearFilter();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓎᓌᓔᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.HandleReservedCommandB(eventArgument);
@@ -351,9 +351,9 @@ namespace Janus.Web.GridEX {
         internal void bdg() {
         }
         // The client's plain postback ("DoPostBack"): the grid's posted state was taken with its post data.
-        internal void bdo() {
+        internal void HandleDoPostBack() {
         }
-        internal void bdi() {
+        internal void HandleClearFilter() {
             if (this.RowStateMode == RowStateMode.Lite && this.adu == false) {
                 this.DataBind();
             }
