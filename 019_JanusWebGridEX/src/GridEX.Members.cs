@@ -105,7 +105,7 @@ namespace Janus.Web.GridEX
 		internal LogicalRowMap activeRows;
 		internal System.Text.StringBuilder ahr = new System.Text.StringBuilder();
 		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
-		private System.Collections.ArrayList agr;
+		private System.Collections.ArrayList pagesRows;
 		private System.Collections.ArrayList ags;
 		private System.Collections.ArrayList _pageLimits;
 		private System.Collections.ArrayList ahx;
@@ -648,7 +648,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The child rows of a child-table row that belong to the given table.
 		/// </summary>
-		internal Janus.Data.JanusRow[] b(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		internal Janus.Data.JanusRow[] GetChildRowsOfTable(Janus.Data.JanusTableRow tableRow, GridEXTable table)
 		{
 			System.Collections.ArrayList rows = new System.Collections.ArrayList();
 			foreach (Janus.Data.JanusRow row in tableRow.GetChildRows())
@@ -664,10 +664,10 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The checked child rows of a child-table row that belong to the given table.
 		/// </summary>
-		internal Janus.Data.JanusRow[] c(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		internal Janus.Data.JanusRow[] GetCheckedChildRowsOfTable(Janus.Data.JanusTableRow tableRow, GridEXTable table)
 		{
 			System.Collections.ArrayList rows = new System.Collections.ArrayList();
-			foreach (Janus.Data.JanusRow row in this.b(tableRow, table))
+			foreach (Janus.Data.JanusRow row in this.GetChildRowsOfTable(tableRow, table))
 			{
 				if (row.IsChecked)
 				{

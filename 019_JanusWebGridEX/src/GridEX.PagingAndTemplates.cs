@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX
 				int from = GetPageFirstRow();
 				int to = GetPageLastRow();
 				if (to < from) from = to;				
-				ArrayList list = a(GetCurrentPage(), from, to);
+				ArrayList list = GetPageRows(GetCurrentPage(), from, to);
 				gridRowsInPage = new GridEXRow[list.Count];
 				for (int i = 0; i < list.Count; i++)
 				{
@@ -92,39 +92,39 @@ namespace Janus.Web.GridEX
 			int from = GetPageFirstRow();
 			int to = GetPageLastRow();
 			if (to < from) from = to;
-			ArrayList attaux = a(GetCurrentPage(), from, to);
+			ArrayList attaux = GetPageRows(GetCurrentPage(), from, to);
 			rowsInPage = new Janus.Data.JanusRow[attaux.Count];
 			attaux.CopyTo(rowsInPage, 0);
 			return rowsInPage;
 		}
 		
 
-		internal ArrayList bas(int page)
+		internal ArrayList GetPagesRows(int page)
 		{
 			if (!IsPagingAllowed()) return null;
-			if (agr != null)
-				return agr;
+			if (pagesRows != null)
+				return pagesRows;
 						
 			int beforePage = -1;
 			Janus.Data.JanusRow[] rows = new Janus.Data.JanusRow[]{};
 			if (g() > 1)
 				rows = GetShownRows();
-			agr = new ArrayList();
+			pagesRows = new ArrayList();
 			for (int i= 0 ; i < g() && i < page; i++)
 			{
 				int index = i + 1;
 				if (index == GetCurrentPage())
-					agr.Add(GetDataRowsInPage());
+					pagesRows.Add(GetDataRowsInPage());
 				else
 				{
 					int localFrom = GetFirstRowOfPage(index);
 					int localTo = GetLastRowOfPage(localFrom, index);
 					if (localTo < localFrom) localFrom = localTo;
-					ArrayList attaux = a(rows, ref beforePage, index, localFrom, localTo);
-					agr.Add(attaux.ToArray(typeof(Janus.Data.JanusRow)) as Janus.Data.JanusRow[]);
+					ArrayList attaux = GetPageRows(rows, ref beforePage, index, localFrom, localTo);
+					pagesRows.Add(attaux.ToArray(typeof(Janus.Data.JanusRow)) as Janus.Data.JanusRow[]);
 				}
 			}
-			return agr;
+			return pagesRows;
 		}
 
 
@@ -651,13 +651,13 @@ namespace Janus.Web.GridEX
 			return template;
 		}		
 
-		internal ArrayList a(int globalPageIndex, int fromPageIndex, int toPageIndex)
+		internal ArrayList GetPageRows(int globalPageIndex, int fromPageIndex, int toPageIndex)
 		{
 			int v = -1;
-			return a(GetShownRows(), ref v, globalPageIndex, fromPageIndex, toPageIndex);			
+			return GetPageRows(GetShownRows(), ref v, globalPageIndex, fromPageIndex, toPageIndex);			
 		}
 
-        internal ArrayList a(Janus.Data.JanusRow[] rows, ref int idx, int globalPageIndex, int fromPageIndex, int toPageIndex)
+        internal ArrayList GetPageRows(Janus.Data.JanusRow[] rows, ref int idx, int globalPageIndex, int fromPageIndex, int toPageIndex)
 		{
 			try
 			{				

@@ -62,8 +62,8 @@ namespace Janus.Web.GridEX {
               if (Table.headersBeforeRow != null) {
                 JanusTableRow row = BoundRowHelper.GetChildTableRow(Table.headersBeforeRow.a(), Table);
                 if (row != null) {
-                  int countChecked = GridEX.c(row, Table).Length;
-                  int count = GridEX.b(row, Table).Length;
+                  int countChecked = GridEX.GetCheckedChildRowsOfTable(row, Table).Length;
+                  int count = GridEX.GetChildRowsOfTable(row, Table).Length;
                   if (countChecked == count) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Checked, String.Empty);
                   }

@@ -2676,7 +2676,7 @@ namespace Janus.Web.GridEX
 			// without it; the result is that count plus one. Example: this row in the two previous
 			// entries, with 5 and 4 records under it and none repeated, gives 10.
 			bool next = false;
-			ArrayList oldrows = this.GridEX.bas(this.GridEX.GetCurrentPage());
+			ArrayList oldrows = this.GridEX.GetPagesRows(this.GridEX.GetCurrentPage());
 			int index = 0;
 			int i = this.GridEX.GetCurrentPage() - 1;
 			int matchedrows = 0;
@@ -2738,7 +2738,7 @@ namespace Janus.Web.GridEX
 
 		internal int GetLastRowPosition()
 		{
-			this.GridEX.bas(this.GridEX.GetCurrentPage());
+			this.GridEX.GetPagesRows(this.GridEX.GetCurrentPage());
 			this.GridEX.GetCurrentPage();
 
 			int index = this.GetPageOffset();
