@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
             PreRenderAll();
             if (includeState)
             {
-                state = bdj();
+                state = GetNewEventNonce();
                 validation = bde(state);
             }
             StringBuilder html = new StringBuilder();
@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX
                 }
             }
 
-            this.a(document);
+            this.UpdateCallbackControls(document);
             StringWriter output = new StringWriter();
             XmlTextWriter xmlWriter = new XmlTextWriter(output);
             document.WriteTo(xmlWriter);

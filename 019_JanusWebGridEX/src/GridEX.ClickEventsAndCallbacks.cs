@@ -608,12 +608,12 @@ namespace Janus.Web.GridEX
             return viewState;
         }
 
-        private string bdj()
+        private string GetNewEventNonce()
         {
-            return this.bbr(true);
+            return this.GetEventNonce(true);
         }
 
-        private string bbr(bool createNonce)
+        private string GetEventNonce(bool createNonce)
         {
             string nonce = string.Empty;
             try
@@ -638,7 +638,7 @@ namespace Janus.Web.GridEX
         #region Callback Methods
 
         #endregion
-        private void a(XmlDocument document)
+        private void UpdateCallbackControls(XmlDocument document)
         {
             JanusCallBack.UpdateControls(this._controlsToUpdate, document);
             if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this._dropDownList != null && this._dropDownList.Count > 0 && this._renderingEnabled)))
@@ -646,7 +646,7 @@ namespace Janus.Web.GridEX
         }
         #region Callback methods
 
-        internal static void a(Page page, MethodInfo method, ArrayList scripts, ArrayList startups)
+        internal static void SetScriptContent(Page page, MethodInfo method, ArrayList scripts, ArrayList startups)
         {
             JanusCommon.SetScriptContentEx(page, method, scripts, startups);
         }
@@ -747,13 +747,13 @@ namespace Janus.Web.GridEX
                 registeredClientScriptBlocksMethodInfo = typeof(ClientScriptManager).GetMethod("GetRegisteredClientScriptBlocks", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 if (registeredClientScriptBlocksMethodInfo != null)
                 {
-                    GridEX.a(page, registeredClientScriptBlocksMethodInfo, psted, prested);
+                    GridEX.SetScriptContent(page, registeredClientScriptBlocksMethodInfo, psted, prested);
                 }
 
                 registeredClientScriptBlocksMethodInfo = typeof(ClientScriptManager).GetMethod("GetRegisteredStartupScriptBlocks", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 if (registeredClientScriptBlocksMethodInfo != null)
                 {
-                    GridEX.a(page, registeredClientScriptBlocksMethodInfo, psted, prested);
+                    GridEX.SetScriptContent(page, registeredClientScriptBlocksMethodInfo, psted, prested);
                 }
 
                 if (psted.Count > 0)
