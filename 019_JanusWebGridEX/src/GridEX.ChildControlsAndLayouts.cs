@@ -742,17 +742,17 @@ namespace Janus.Web.GridEX
             {
                 if (layout == null)
                 {
-                    this.a(null, Localization.Translate(""), true);
+                    this.SetDataSourceAndMember(null, Localization.Translate(""), true);
                 }
                 else
                 {
-                    this.a(layout.DataSource, layout.DataMember, true);
+                    this.SetDataSourceAndMember(layout.DataSource, layout.DataMember, true);
                 }
                 LoadFromStream(new Janus.Windows.Common.Layouts.JanusLayoutReader(), LayoutPersistenceMode.All);
             }
             else
             {
-                this.a(this._layout.DataSource, this._layout.DataMember, true);
+                this.SetDataSourceAndMember(this._layout.DataSource, this._layout.DataMember, true);
                 Janus.Windows.Common.Layouts.JanusLayoutReader gridConfiguration = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
                 Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
                 if (gridStateProperty != null)
@@ -770,7 +770,7 @@ namespace Janus.Web.GridEX
         // Binds the grid to a data source and member (the DataSource and DataMember setters, a loaded layout and
         // Reset); with dropRows, the rows kept from an earlier binding are dropped as well. The grid binds again when
         // it renders.
-        private void a(object dataSource, string dataMember, bool dropRows)
+        private void SetDataSourceAndMember(object dataSource, string dataMember, bool dropRows)
         {
             this.adt = dataSource;
             this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = string.IsNullOrEmpty(dataMember) ? null : dataMember;

@@ -435,7 +435,7 @@ using Janus.Windows.Common.Layouts;
                 {
                     throw new Exception("ᓒᓗᓟᓊᓕᓒᓍᒉᓍᓊᓝᓊᓜᓘᓞᓛᓌᓎ");
                 }
-                this.a(value, this.DataMember, false);
+                this.SetDataSourceAndMember(value, this.DataMember, false);
                 if (this.adt == null)
                 {
                     this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = null;
@@ -630,20 +630,20 @@ using Janus.Windows.Common.Layouts;
             set
             {
                 int index;
-                if (this.afg)
+                if (this.dataMembersStored)
                 {
-                    value = this.afh[0];
-                    for (index = 1; index < this.afh.Length; index++)
+                    value = this.storedDataMembers[0];
+                    for (index = 1; index < this.storedDataMembers.Length; index++)
                     {
                         GridEXTable table = this.Tables[index - 1];
-                        table.DataMember = this.afh[index];
+                        table.DataMember = this.storedDataMembers[index];
                     }
-                    this.afg = false;
+                    this.dataMembersStored = false;
                 }
                 string dataMember = this.DataMember;
                 try
                 {
-                    this.a(this.DataSource, value, false);
+                    this.SetDataSourceAndMember(this.DataSource, value, false);
                     if (this._layout != null)
                     {
                         this._layout.DataMember = value;
@@ -750,14 +750,14 @@ using Janus.Windows.Common.Layouts;
             }
         }
 
-        internal void azo()
+        internal void StoreDataMembers()
         {
-            this.afg = true;
-            this.afh = new string[this.Tables.Count + 1];
-            this.afh[0] = this.DataMember;
+            this.dataMembersStored = true;
+            this.storedDataMembers = new string[this.Tables.Count + 1];
+            this.storedDataMembers[0] = this.DataMember;
             for (int i = 0; i < this.Tables.Count; i++)
             {
-                this.afh[i + 1] = this.Tables[i].DataMember;
+                this.storedDataMembers[i + 1] = this.Tables[i].DataMember;
             }
         }
 

@@ -183,8 +183,8 @@ namespace Janus.Web.GridEX
 		private int aez = -1;
 		private object _pendingDataSource;
 		private string aff;
-		private bool afg;
-		private string[] afh;
+		private bool dataMembersStored;
+		private string[] storedDataMembers;
 		private System.Collections.Hashtable aed;
 		private System.Collections.ArrayList ady;
 		private System.Collections.ArrayList adz;

@@ -783,7 +783,7 @@ namespace Janus.Web.GridEX {
         public void Reset() {
             Janus.Windows.Common.Layouts.JanusLayoutReader lr = new Janus.Windows.Common.Layouts.JanusLayoutReader();
             this.LoadFromStream(lr, LayoutPersistenceMode.All);
-            this.a((object)null, "", true);
+            this.SetDataSourceAndMember((object)null, "", true);
         }
         #endregion Reset
         #region RetrieveStructure
