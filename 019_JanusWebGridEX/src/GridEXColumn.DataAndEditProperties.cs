@@ -360,7 +360,7 @@ namespace Janus.Web.GridEX
 		    }
 		    set
 		    {
-			    km = value;
+			    useDefaultValue = value;
 		    }
 	    }
 
@@ -420,7 +420,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kn = value;
+                useEmptyStringValue = value;
             }
         }
 
@@ -441,7 +441,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                ko = value;
+                useTypeEmptyStringValue = value;
             }
         }
 
@@ -460,7 +460,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kp = value;
+                useCheckBoxTrueValue = value;
             }
         }
 
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kq = value;
+                useCheckBoxFalseValue = value;
             }
         }
 
@@ -526,7 +526,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                h = value;
+                useDropDown = value;
             }
         }
 

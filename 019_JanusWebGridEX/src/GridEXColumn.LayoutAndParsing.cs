@@ -300,13 +300,13 @@ namespace Janus.Web.GridEX
     {
 			if ( obj is GridEXValueListItem )
 			{
-				if( kw == null )
+				if( parsedValueListItems == null )
 				{
-					kw = new ArrayList();
+					parsedValueListItems = new ArrayList();
 				}
 
 				GridEXValueListItem item = (GridEXValueListItem)obj;
-				kw.Add( item );
+				parsedValueListItems.Add( item );
 				return;
 			}
 

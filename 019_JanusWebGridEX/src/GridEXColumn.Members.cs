@@ -26,21 +26,21 @@ namespace Janus.Web.GridEX
 		private GridEXDropDown jx;
 		// The key of the drop-down that the page names for the column (UseDropDown); the table gives the column that
 		// drop-down once the grid holds it (GridEXTable.AddDropDown).
-		internal string h = string.Empty;
+		internal string useDropDown = string.Empty;
 		// The value list items that the column's markup gives, and the markup's values as text (default value,
 		// empty-string value and its type, check box values), which the table converts to the column's type once
 		// it parses the column (GridEXTable.ParsedObjects.cs).
-		internal ArrayList kw;
+		internal ArrayList parsedValueListItems;
 		private int kg = -1;
 		internal int kt = -1;
 		private int ju;
 		private int jv;
 		private int kr = -1;
-		internal string km;
-		internal string kn;
-		internal string ko;
-		internal string kp;
-		internal string kq;
+		internal string useDefaultValue;
+		internal string useEmptyStringValue;
+		internal string useTypeEmptyStringValue;
+		internal string useCheckBoxTrueValue;
+		internal string useCheckBoxFalseValue;
 		private bool ki;
 		internal bool ku;
 		internal bool kv;

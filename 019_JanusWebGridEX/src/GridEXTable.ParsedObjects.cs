@@ -26,11 +26,11 @@ namespace Janus.Web.GridEX
 				{
 					GridEXColumn o = ( GridEXColumn )obj;
 					this.Columns.Add( o );
-					if ( o.kw != null )
+					if ( o.parsedValueListItems != null )
 					{
-						for ( int i = 0; i < o.kw.Count; i++ )
+						for ( int i = 0; i < o.parsedValueListItems.Count; i++ )
 						{
-							GridEXValueListItem item = ( GridEXValueListItem ) o.kw[ i ];
+							GridEXValueListItem item = ( GridEXValueListItem ) o.parsedValueListItems[ i ];
 							if ( item.vn != null )
 							{
 								item.Value = PropertyValue.ConvertValue( item.vn, o.Type );
@@ -40,33 +40,33 @@ namespace Janus.Web.GridEX
 						}
 					}
 					// Convert these values into the appropiate type
-					if ( o.km != null )
-						o.DefaultValue = PropertyValue.ConvertValue( o.km, o.Type );
+					if ( o.useDefaultValue != null )
+						o.DefaultValue = PropertyValue.ConvertValue( o.useDefaultValue, o.Type );
 					
-					if ( o.kp != null )
-						o.CheckBoxTrueValue = PropertyValue.ConvertValue( o.kp, o.Type );
+					if ( o.useCheckBoxTrueValue != null )
+						o.CheckBoxTrueValue = PropertyValue.ConvertValue( o.useCheckBoxTrueValue, o.Type );
 					
-					if ( o.kq != null )
-						o.CheckBoxFalseValue = PropertyValue.ConvertValue( o.kq, o.Type );							
+					if ( o.useCheckBoxFalseValue != null )
+						o.CheckBoxFalseValue = PropertyValue.ConvertValue( o.useCheckBoxFalseValue, o.Type );							
 						
-					if ( o.kn != null )
+					if ( o.useEmptyStringValue != null )
 					{
-						if ( o.kn == "(null)" )
+						if ( o.useEmptyStringValue == "(null)" )
 							o.EmptyStringValue = null;
 						else
 						{
 							try
 							{
-								Type type = Type.GetType( o.ko );
-								o.EmptyStringValue = PropertyValue.ConvertValue( o.kn, type );
+								Type type = Type.GetType( o.useTypeEmptyStringValue );
+								o.EmptyStringValue = PropertyValue.ConvertValue( o.useEmptyStringValue, type );
 							}
 							catch
 							{
 								o.EmptyStringValue = string.Empty;
 							}
 						}
-						o.kn = null;
-						o.ko = null;
+						o.useEmptyStringValue = null;
+						o.useTypeEmptyStringValue = null;
 					}
 				}
 				else if ( obj is GridEXCustomGroup )
@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach ( GridEXColumn column in this.Columns )
 			{
-				if ( column.h.Length > 0 && ( string.Compare( column.h, dropDown.Key, true ) == 0 || string.Compare( column.h, dropDown.ID, true ) == 0 ) )
+				if ( column.useDropDown.Length > 0 && ( string.Compare( column.useDropDown, dropDown.Key, true ) == 0 || string.Compare( column.useDropDown, dropDown.ID, true ) == 0 ) )
 					column.DropDown = dropDown;
 			}
 		}
