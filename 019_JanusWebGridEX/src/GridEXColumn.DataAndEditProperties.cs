@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return jx;
+                return _dropDown;
             }
             set
             {
@@ -504,7 +504,7 @@ namespace Janus.Web.GridEX
                 if (value != null && value.GridEX != this.GridEX)
                     throw new InvalidOperationException();
                 
-                jx = value;
+                _dropDown = value;
             }
         }
 

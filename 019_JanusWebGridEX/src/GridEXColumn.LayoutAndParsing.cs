@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX
             {
                 int dropDownIndex = (int)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.DropDownIndex, typeof(int), -1);
                 if (dropDownIndex >= 0 && dropDownIndex < this.GridEX.DropDowns.Count)
-                    jx = this.GridEX.DropDowns[dropDownIndex];
+                    _dropDown = this.GridEX.DropDowns[dropDownIndex];
             }
 
 			// if the column set is null reset DesignerReference properties to their default values

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
 		private bool js;
 		private StateBag jt;
 		private ITemplate ke;
-		private GridEXDropDown jx;
+		private GridEXDropDown _dropDown;
 		// The key of the drop-down that the page names for the column (UseDropDown); the table gives the column that
 		// drop-down once the grid holds it (GridEXTable.AddDropDown).
 		internal string useDropDown = string.Empty;
@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX
 		// empty-string value and its type, check box values), which the table converts to the column's type once
 		// it parses the column (GridEXTable.ParsedObjects.cs).
 		internal ArrayList parsedValueListItems;
-		private int kg = -1;
+		private int loadedColumnSetWidth = -1;
 		internal int kt = -1;
 		private int ju;
 		private int jv;

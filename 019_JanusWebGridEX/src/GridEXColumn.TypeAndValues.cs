@@ -670,9 +670,9 @@ namespace Janus.Web.GridEX
         {
             // When jx is present and replaces values, its display text is returned as it is and
             // character casing is not applied.
-            if (jx != null && jx.ReplaceValues)
+            if (_dropDown != null && _dropDown.ReplaceValues)
             {
-                string formattedValue = jx.getDisplayText(value);
+                string formattedValue = _dropDown.getDisplayText(value);
                 return formattedValue;
             }
 
@@ -910,10 +910,10 @@ namespace Janus.Web.GridEX
 		internal void SetColumnSetInternal(GridEXColumnSet value)
 		{
 			columnSet = value;
-			// Clearing the column set also resets kg to -1.
+			// Clearing the column set also resets loadedColumnSetWidth to -1.
 			if (columnSet == null)
 			{
-                kg = -1;
+                loadedColumnSetWidth = -1;
 			}
 		}
 

@@ -91,9 +91,9 @@ namespace Janus.Web.GridEX
                 LoadLayoutSettings();
             }
             if (ViewState["DropDown"] != null)
-                this.jx = this.GridEX.DropDowns[(int)this.ViewState["DropDown"]];
+                this._dropDown = this.GridEX.DropDowns[(int)this.ViewState["DropDown"]];
             if (ViewState["colSetWidth"] != null)
-                kg = (int)ViewState["colSetWidth"];
+                loadedColumnSetWidth = (int)ViewState["colSetWidth"];
             string tmp = (string)ViewState["CellTemplate"];
             if (tmp != null && tmp.Length > 0)
                 ke = this.GridEX.CreateTemplate(tmp, TemplateType.Cell);
@@ -187,9 +187,9 @@ namespace Janus.Web.GridEX
             if (((IStateManager)this).IsTrackingViewState)
                 SavedLayoutSettings();
 
-            if (this.jx != null)
-                ViewState["DropDown"] = jx.Index;
-            if (this.ColumnSet != null && this.kg != -1)
+            if (this._dropDown != null)
+                ViewState["DropDown"] = _dropDown.Index;
+            if (this.ColumnSet != null && this.loadedColumnSetWidth != -1)
                 ViewState["colSetWidth"] = this.ColumnSet.GetColumnWidth(this.ColumnSetColumn);
             myState[(int)VS.Base] = jt == null ? null : ((IStateManager)jt).SaveViewState();
             myState[(int)VS.HeaderStyle] = _headerStyle == null || _headerStyle.IsEmpty ? null : ((IStateManager)_headerStyle).SaveViewState();
