@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <param name="column">The <see cref="Janus.Web.GridEX.GridEXColumn"/> object that contains each cell.</param>
         /// <param name="value">The value of the cell.</param>
-        internal string a(GridEXColumn column, object value)
+        internal string GetHiddenColumnJson(GridEXColumn column, object value)
         {
             if (JNSBQ.a(value))
                 return "null";
@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
         /// Raises the FormattingRow event for a row and collects the values of its hidden columns.
         /// </summary>
         /// <param name="row">The row being formatted.</param>
-        internal void i(GridEXRow row)
+        internal void FormatRow(GridEXRow row)
         {
             if (this.aht || (!this.aht && !row.formattingRowRaised))
             {
@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX
                         if (json.Length > 0)
                             json.Append(",");
                         value = cell.Value;
-                        string jsonValue = a(cell.Column, value);
+                        string jsonValue = GetHiddenColumnJson(cell.Column, value);
                         json.Append("\"" + cell.Column.Index + "\":" + jsonValue);
                     }
                 }
@@ -153,7 +153,7 @@ namespace Janus.Web.GridEX
 
         // A column button's postback ("command:row id:column index"): the row becomes the current row, and
         // ColumnButtonClick is raised for the column.
-        private void t(string argument)
+        private void HandleColumnButtonClick(string argument)
         {
             string[] sa = argument.Split(':');
             if (sa.Length < 3)
@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX
             if (row == null)
                 return;
 
-            this.c(row);
+            this.SetCurrentRow(row);
             this.OnColumnButtonClick(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[2])]));
         }
         #endregion
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal void u(string argument)
+        internal void RaiseCustomCallBackFromArgument(string argument)
         {
             string s = argument;
             string data = s.Split(':')[1];
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        private void v(string argument)
+        private void RaiseLinkClickedFromArgument(string argument)
         {
             string s = argument;
 
@@ -333,20 +333,20 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal void w(string argument)
+        internal void SelectRowFromArgument(string argument)
         {
             GridEXRow row = this.GetRowFromArgument(argument);
             if (row == null)
                 return;
-            this.c(row, true);
+            this.SelectRow(row, true);
         }
 
-        internal void j(GridEXRow row)
+        internal void SelectRow(GridEXRow row)
         {
-            this.c(row, false);
+            this.SelectRow(row, false);
         }
 
-        internal void c(GridEXRow row, bool makeCurrent)
+        internal void SelectRow(GridEXRow row, bool makeCurrent)
         {
             bool changeSelection = this.SelectionMode != SelectionMode.NoSelection;
             if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.reselectRaisesSelectionChanged)
@@ -362,7 +362,7 @@ namespace Janus.Web.GridEX
             {
                 if (!(this._currentRow == row))
                 {
-                    this.c(row);
+                    this.SetCurrentRow(row);
                 }
             }
 
@@ -425,10 +425,10 @@ namespace Janus.Web.GridEX
         {
             GridEXRow row = this.GetRowFromArgument(argument);
             if (row != null)
-                this.k(row);
+                this.RaiseRowCheckedChanged(row);
         }
 
-        internal void k(GridEXRow row)
+        internal void RaiseRowCheckedChanged(GridEXRow row)
         {
             this.OnRowCheckedChanged(new RowCheckedChangedEventArgs(row, row.IsChecked ? CheckedChangeAction.RowCheck : CheckedChangeAction.RowUncheck));
         }
@@ -608,12 +608,12 @@ namespace Janus.Web.GridEX
             return viewState;
         }
 
-        private string bdj()
+        private string GetNewEventNonce()
         {
-            return this.bbr(true);
+            return this.GetEventNonce(true);
         }
 
-        private string bbr(bool createNonce)
+        private string GetEventNonce(bool createNonce)
         {
             string nonce = string.Empty;
             try
@@ -638,7 +638,7 @@ namespace Janus.Web.GridEX
         #region Callback Methods
 
         #endregion
-        private void a(XmlDocument document)
+        private void UpdateCallbackControls(XmlDocument document)
         {
             JanusCallBack.UpdateControls(this._controlsToUpdate, document);
             if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this._dropDownList != null && this._dropDownList.Count > 0 && this._renderingEnabled)))
@@ -646,7 +646,7 @@ namespace Janus.Web.GridEX
         }
         #region Callback methods
 
-        internal static void a(Page page, MethodInfo method, ArrayList scripts, ArrayList startups)
+        internal static void SetScriptContent(Page page, MethodInfo method, ArrayList scripts, ArrayList startups)
         {
             JanusCommon.SetScriptContentEx(page, method, scripts, startups);
         }
@@ -747,13 +747,13 @@ namespace Janus.Web.GridEX
                 registeredClientScriptBlocksMethodInfo = typeof(ClientScriptManager).GetMethod("GetRegisteredClientScriptBlocks", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 if (registeredClientScriptBlocksMethodInfo != null)
                 {
-                    GridEX.a(page, registeredClientScriptBlocksMethodInfo, psted, prested);
+                    GridEX.SetScriptContent(page, registeredClientScriptBlocksMethodInfo, psted, prested);
                 }
 
                 registeredClientScriptBlocksMethodInfo = typeof(ClientScriptManager).GetMethod("GetRegisteredStartupScriptBlocks", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 if (registeredClientScriptBlocksMethodInfo != null)
                 {
-                    GridEX.a(page, registeredClientScriptBlocksMethodInfo, psted, prested);
+                    GridEX.SetScriptContent(page, registeredClientScriptBlocksMethodInfo, psted, prested);
                 }
 
                 if (psted.Count > 0)

@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 		}
 
 		// Fields that the parts set and read under these names and that no part declares.
-		private System.Collections.ArrayList agn;
+		private System.Collections.ArrayList pageRanges;
 		private System.Collections.ArrayList ago;
 		private System.Collections.ArrayList agt;
 		private System.Collections.ArrayList ajs;
@@ -88,7 +88,7 @@ namespace Janus.Web.GridEX
 		private bool ajn;
 		private Janus.Data.JanusRow[] rowsInPage;
 		private Janus.Data.JanusRow[] shownRows;
-		private GridEXRow[] agp;
+		private GridEXRow[] gridRowsInPage;
 
 		// Backing fields of the format style properties that GridEX.cs does not declare.
 		private GridEXFormatStyle _pageNavigatorStyle;
@@ -105,7 +105,7 @@ namespace Janus.Web.GridEX
 		internal LogicalRowMap activeRows;
 		internal System.Text.StringBuilder ahr = new System.Text.StringBuilder();
 		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
-		private System.Collections.ArrayList agr;
+		private System.Collections.ArrayList pagesRows;
 		private System.Collections.ArrayList ags;
 		private System.Collections.ArrayList _pageLimits;
 		private System.Collections.ArrayList ahx;
@@ -183,8 +183,8 @@ namespace Janus.Web.GridEX
 		private int aez = -1;
 		private object _pendingDataSource;
 		private string aff;
-		private bool afg;
-		private string[] afh;
+		private bool dataMembersStored;
+		private string[] storedDataMembers;
 		private System.Collections.Hashtable aed;
 		private System.Collections.ArrayList ady;
 		private System.Collections.ArrayList adz;
@@ -308,9 +308,9 @@ namespace Janus.Web.GridEX
 			this.RestoreExpandedStates();
 			this.RestoreCheckedStates(this.DataSourceManager.RootRow);
 			this.shownRows = null;
-			this.bab();
+			this.ClearPageRows();
 			this.CreateBoundChildControls();
-			this.c(false);
+			this.DividePages(false);
 			// The selection read back from view state finds its rows, which then read as selected.
 			if (this._selectedItems != null)
 			{
@@ -321,7 +321,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Raises RecordAdded or RecordUpdated for a row whose edited values UpdateData has written (after
-		/// AddingRecord or UpdatingRecord let it through, bbb), and hands the row to the grid's data source control
+		/// AddingRecord or UpdatingRecord let it through, AllowRowUpdate), and hands the row to the grid's data source control
 		/// as posted edits do (InsertIntoDataSource, UpdateDataSource).
 		/// </summary>
 		private void CommitUpdatedRow(GridEXRow row)
@@ -364,7 +364,7 @@ namespace Janus.Web.GridEX
 		internal void CancelPendingCallbacks()
 		{
 			this.shownRows = null;
-			this.bab();
+			this.ClearPageRows();
 		}
 
 		/// <summary>
@@ -648,7 +648,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The child rows of a child-table row that belong to the given table.
 		/// </summary>
-		internal Janus.Data.JanusRow[] b(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		internal Janus.Data.JanusRow[] GetChildRowsOfTable(Janus.Data.JanusTableRow tableRow, GridEXTable table)
 		{
 			System.Collections.ArrayList rows = new System.Collections.ArrayList();
 			foreach (Janus.Data.JanusRow row in tableRow.GetChildRows())
@@ -664,10 +664,10 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The checked child rows of a child-table row that belong to the given table.
 		/// </summary>
-		internal Janus.Data.JanusRow[] c(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		internal Janus.Data.JanusRow[] GetCheckedChildRowsOfTable(Janus.Data.JanusTableRow tableRow, GridEXTable table)
 		{
 			System.Collections.ArrayList rows = new System.Collections.ArrayList();
-			foreach (Janus.Data.JanusRow row in this.b(tableRow, table))
+			foreach (Janus.Data.JanusRow row in this.GetChildRowsOfTable(tableRow, table))
 			{
 				if (row.IsChecked)
 				{

@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX {
         protected virtual bool LoadPostData(string postDataKey, NameValueCollection values) {
             if (ahg) {
                 this.DiscardShownRows();
-                this.c(false);
+                this.DividePages(false);
             }
             if (this.RequiresDataBinding) {
                 EnsureDataBound();
@@ -98,10 +98,10 @@ namespace Janus.Web.GridEX {
                         if (rootTableWithRows.Contains(table)) {
                             if (table.ParentTable == null) {
                                 //we're dealing with a root table
-                                this.b(infoRow[1] == "1");
+                                this.SetHeaderCheckState(infoRow[1] == "1");
                             }
                             else {
-                                this.a(infoRow[1] == "1", table, infoRow[2]);
+                                this.SetCheckState(infoRow[1] == "1", table, infoRow[2]);
                             }
                         }
                     }
@@ -142,13 +142,13 @@ namespace Janus.Web.GridEX {
                         }
                         this.SelectedItems.SetPostedSelection(row, infoRow[4] == "1");
                         if (infoRow[5] == "1") {
-                            this.c(row);
+                            this.SetCurrentRow(row);
                             if (this.RowStateMode == RowStateMode.Lite && this._currentRow != null && this._currentRow.RowType == RowType.NewRecord) {
                                 this.ail = this._currentRow;
                             }
                         }
                         else if (infoRow[5] == "-1" && this._currentRow == row) {
-                            this.c((GridEXRow)null);
+                            this.SetCurrentRow((GridEXRow)null);
                         }
                     }
                 }
@@ -244,13 +244,13 @@ namespace Janus.Web.GridEX {
                     this.ProcessGroupByBoxHeaderClick();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0, System.StringComparison.Ordinal) >= 0) {
-                    this.t(eventArgument);
+                    this.HandleColumnButtonClick(eventArgument);
                 }
                 else if (eventArgument.IndexOf("<DoubleClick>", 0) >= 0) {
                     this.OnDoubleClick(EventArgs.Empty);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒵᓒᓗᓔᒬᓕᓒᓌᓔᓎᓍ"), 0, System.StringComparison.Ordinal) >= 0) {
-                    this.v(eventArgument);
+                    this.RaiseLinkClickedFromArgument(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.OrdinalIgnoreCase) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) == 0) {
                     this.ProcessColumnHeaderClick(eventArgument);
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX {
                     this.x(eventArgument);
                 }
                 else if (eventArgument.IndexOf("DoPostBack", 0) == 0) {
-                    this.bdo();
+                    this.HandleDoPostBack();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.ExpandRowFromArgument(eventArgument);
@@ -298,7 +298,7 @@ namespace Janus.Web.GridEX {
                     this.CollapseRowFromArgument(string.Empty);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.w(eventArgument);
+                    this.SelectRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓍᓒᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.i(eventArgument);
@@ -310,13 +310,13 @@ namespace Janus.Web.GridEX {
                     this.h(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.e(eventArgument);
+                    this.DeleteRowFromArgument(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒪᓙᓙᓕᓢᒯᓒᓕᓝᓎᓛᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.bdg();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒻᓎᓖᓘᓟᓎᒯᓒᓕᓝᓎᓛᒣ"), 0, System.StringComparison.Ordinal) == 0) {
-                    this.bdi();
+                    this.HandleClearFilter();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓎᓌᓔᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.HandleReservedCommandB(eventArgument);
@@ -335,7 +335,7 @@ namespace Janus.Web.GridEX {
         /// Deletes the row that a postback argument ("command:row id") names.
         /// </summary>
         /// <param name="eventArgument">Valor de la cadena proveniente del Evento</param>
-        internal void e(string eventArgument) {
+        internal void DeleteRowFromArgument(string eventArgument) {
             GridEXRow row = this.GetRowFromArgument(eventArgument);
             if (row == null) {
                 return;
@@ -351,9 +351,9 @@ namespace Janus.Web.GridEX {
         internal void bdg() {
         }
         // The client's plain postback ("DoPostBack"): the grid's posted state was taken with its post data.
-        internal void bdo() {
+        internal void HandleDoPostBack() {
         }
-        internal void bdi() {
+        internal void HandleClearFilter() {
             if (this.RowStateMode == RowStateMode.Lite && this.adu == false) {
                 this.DataBind();
             }

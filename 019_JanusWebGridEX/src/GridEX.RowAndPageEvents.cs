@@ -202,7 +202,7 @@ namespace Janus.Web.GridEX
         internal void ExpandAndSelectRowFromArgument(string argument)
         {
             ExpandRowFromArgument(argument);
-            w(argument);
+            SelectRowFromArgument(argument);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Janus.Web.GridEX
         internal void CollapseAndSelectRowFromArgument(string argument)
         {
             CollapseRowFromArgument(argument);
-            w(argument);
+            SelectRowFromArgument(argument);
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace Janus.Web.GridEX
                     newPageSize = e.NewPageSize;
                 SetPageSize(newPageSize);
                 OnPageSizeChanged(new PageSizeChangedEventArgs(newPageSize));
-                c(true);
+                DividePages(true);
                 ChangePageCount(GetPageCount());
             }
         }
@@ -500,7 +500,7 @@ namespace Janus.Web.GridEX
                 else
                 {
                     agm = true;
-                    h(nextBlockIndex);
+                    ShowPageRows(nextBlockIndex);
                     agm = false;
                     if (!KeepSelectionOnSort)
                     {
@@ -689,7 +689,7 @@ namespace Janus.Web.GridEX
                 adt = null;
             RequireRebind();
 
-            g(NewIndex);
+            UpdatePageData(NewIndex);
 
             PageNavigatorSettings.InternalSetPageData("FirstItemIndex", e.FirstItemIndex);
             PageNavigatorSettings.InternalSetPageData("LastItemIndex", e.LastItemIndex);
@@ -726,7 +726,7 @@ namespace Janus.Web.GridEX
 
             if (nextPageIndex != currentPageIndex)
             {
-                g(nextPageIndex);
+                UpdatePageData(nextPageIndex);
 
                 agm = !agl;
                 RequireRebind();
@@ -916,7 +916,7 @@ namespace Janus.Web.GridEX
                 // self-referencing table too) stand right after it.
                 this.DataSourceManager.RowManager.Refresh();
                 this.CancelPendingCallbacks();
-                this.c(false);
+                this.DividePages(false);
             }
         }
 

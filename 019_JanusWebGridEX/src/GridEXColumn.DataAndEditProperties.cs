@@ -360,7 +360,7 @@ namespace Janus.Web.GridEX
 		    }
 		    set
 		    {
-			    km = value;
+			    useDefaultValue = value;
 		    }
 	    }
 
@@ -420,7 +420,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kn = value;
+                useEmptyStringValue = value;
             }
         }
 
@@ -441,7 +441,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                ko = value;
+                useTypeEmptyStringValue = value;
             }
         }
 
@@ -460,7 +460,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kp = value;
+                useCheckBoxTrueValue = value;
             }
         }
 
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kq = value;
+                useCheckBoxFalseValue = value;
             }
         }
 
@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return jx;
+                return _dropDown;
             }
             set
             {
@@ -504,7 +504,7 @@ namespace Janus.Web.GridEX
                 if (value != null && value.GridEX != this.GridEX)
                     throw new InvalidOperationException();
                 
-                jx = value;
+                _dropDown = value;
             }
         }
 
@@ -526,7 +526,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                h = value;
+                useDropDown = value;
             }
         }
 

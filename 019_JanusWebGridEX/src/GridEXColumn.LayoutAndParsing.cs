@@ -47,7 +47,7 @@ namespace Janus.Web.GridEX
 				try
 				{					
           //Parse the Template string from layout and convert into object
-          ke = this.GridEX.bch( HttpUtility.HtmlDecode( cellTemplateStr ), TemplateType.Cell );
+          ke = this.GridEX.CreateTemplate( HttpUtility.HtmlDecode( cellTemplateStr ), TemplateType.Cell );
           cellTemplateHtml = cellTemplateStr;
 					
 				}
@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX
             {
                 int dropDownIndex = (int)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.DropDownIndex, typeof(int), -1);
                 if (dropDownIndex >= 0 && dropDownIndex < this.GridEX.DropDowns.Count)
-                    jx = this.GridEX.DropDowns[dropDownIndex];
+                    _dropDown = this.GridEX.DropDowns[dropDownIndex];
             }
 
 			// if the column set is null reset DesignerReference properties to their default values
@@ -300,13 +300,13 @@ namespace Janus.Web.GridEX
     {
 			if ( obj is GridEXValueListItem )
 			{
-				if( kw == null )
+				if( parsedValueListItems == null )
 				{
-					kw = new ArrayList();
+					parsedValueListItems = new ArrayList();
 				}
 
 				GridEXValueListItem item = (GridEXValueListItem)obj;
-				kw.Add( item );
+				parsedValueListItems.Add( item );
 				return;
 			}
 
